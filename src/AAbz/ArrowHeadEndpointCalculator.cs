@@ -1,0 +1,401 @@
+using Quaratia.Platform;
+using FA45;
+using System.Collections.Generic;
+using System.Linq;
+using static Quaratia.Platform.ArrowStyle;
+
+namespace AAbz
+{
+    public class ArrowHeadEndpointCalculator : HAiF.DAiL
+    {
+        public List<List<fAJO.cAJU>> newPathsForArrowHeads;
+        public List<fAJO.cAJU> changedSegments;
+
+        public void ChangeBeforePathsComputation()
+        {
+            // Reset on every call, so circle-head paths from an earlier computation never carry
+            // over.
+            newPathsForArrowHeads = new List<List<fAJO.cAJU>>();
+
+            FixFirstSegmentForOverlappingPointsAndAdjustForArrows();
+            FixLastSegmentForArrowAndForOverlappingPoints();
+        }
+
+        private void FixFirstSegmentForOverlappingPointsAndAdjustForArrows()
+        {
+            // Segments shorter than 0.001 are dropped first because they give no usable direction.
+            // An empty list ends the step with no arrowhead and no trimming.
+            changedSegments.RemoveAll(segment => segment.yFNE(0.001));
+            if (!changedSegments.Any()) return;
+
+            var firstSegment = changedSegments.First();
+            var direction = firstSegment.iFNH(0d);
+            var arrowPoint = firstSegment.mAJg;
+
+            var startArrow = rAiS.rMdT;
+            if (startArrow == None) return;
+
+            var arrowLength = vAib(startArrow, RAiZ);
+            if (arrowLength > 0.0001)
+            {
+                arrowPoint = SAi0(changedSegments, arrowLength, out direction, out fAJO.cAJU _);
+            }
+
+            // If either point or direction is degenerate, nothing is added and the segments are
+            // left untrimmed.
+            if (arrowPoint.YA5F() || direction.YA5F()) return;
+
+            direction = direction / direction.yA5x();
+            var firstFigure = c1Rc.l1RN.l1RA(startArrow);
+            // The start figure takes the reversed direction so it points away from the line,
+            // toward the start point.
+            CAiu.AddRange(PAiB(-direction, arrowPoint, firstFigure));
+
+            if (startArrow == CrowHollowCircle || startArrow == CrossBarHollowCircle)
+            {
+                // The kept stretch grows with line width. For example, RAiZ = 2 gives 5 + 3.6 =
+                // 8.6 units from the start.
+                newPathsForArrowHeads.Add(GetSegmentsNearStart(changedSegments, 5d + 1.8 * RAiZ));
+            }
+
+            var shortenedSegments = changedSegments;
+            var shortening = iAij(startArrow);
+            // Trimming is skipped when the shortening is zero within 1e-05, which avoids splitting
+            // a segment at its own endpoint.
+            if (!tVuE.XVuG.cVuv(shortening, 1e-05))
+            {
+                shortenedSegments = TrimStart(changedSegments, shortening);
+            }
+
+            var secondFigure = c1Rc.l1RN.P1RM(startArrow);
+            if (secondFigure != None)
+            {
+                var secondOffset = SAii(startArrow, RAiZ);
+                var secondPoint = SAi0(changedSegments, secondOffset, out var secondDirection, out fAJO.cAJU _);
+                if (!secondPoint.YA5F() && !secondDirection.YA5F())
+                {
+                    CAiu.AddRange(PAiB(-secondDirection / secondDirection.yA5x(), secondPoint, secondFigure));
+                }
+            }
+
+            // The trimmed list is stored only after the second figure is placed, so both figures
+            // are measured along the untrimmed line. Assigning it earlier would shift the second
+            // figure by the trim length.
+            changedSegments = shortenedSegments;
+        }
+
+        private void FixLastSegmentForArrowAndForOverlappingPoints()
+        {
+            // Filtered again because the start step may have trimmed the list and left a near-zero
+            // segment behind.
+            changedSegments.RemoveAll(segment => segment.yFNE(0.001));
+            if (!changedSegments.Any()) return;
+
+            var lastSegment = changedSegments.Last();
+            var direction = lastSegment.iFNH(1d);
+            var arrowPoint = lastSegment.SAJr;
+
+            var endArrow = rAiS.nMdj;
+            if (endArrow == None) return;
+
+            var arrowLength = vAib(endArrow, RAiZ);
+            if (arrowLength > 0.0001)
+            {
+                arrowPoint = EAiX(changedSegments, arrowLength, out direction, out fAJO.cAJU _);
+                // EAiX measures from the end, so its direction is flipped here. The end figure can
+                // then be passed with direction unchanged, mirroring the negated direction at the
+                // start.
+                direction = -direction;
+            }
+
+            if (arrowPoint.YA5F() || direction.YA5F()) return;
+
+            direction = direction / direction.yA5x();
+            var firstFigure = c1Rc.l1RN.l1RA(endArrow);
+            CAiu.AddRange(PAiB(direction, arrowPoint, firstFigure));
+
+            if (endArrow == CrowHollowCircle || endArrow == CrossBarHollowCircle)
+            {
+                newPathsForArrowHeads.Add(GetSegmentsNearEnd(changedSegments, 5d + 1.8 * RAiZ));
+            }
+
+            var shortenedSegments = changedSegments;
+            var shortening = iAij(endArrow);
+            if (!tVuE.XVuG.cVuv(shortening, 1e-05))
+            {
+                shortenedSegments = TrimEnd(changedSegments, shortening, false);
+            }
+
+            var secondFigure = c1Rc.l1RN.P1RM(endArrow);
+            if (secondFigure != None)
+            {
+                var secondOffset = SAii(endArrow, RAiZ);
+                var secondPoint = EAiX(changedSegments, secondOffset, out var secondDirection, out fAJO.cAJU _);
+                if (!secondPoint.YA5F() && !secondDirection.YA5F())
+                {
+                    CAiu.AddRange(PAiB(-secondDirection / secondDirection.yA5x(), secondPoint, secondFigure));
+                }
+            }
+
+            changedSegments = shortenedSegments;
+        }
+
+        public static EA4P GetStartArrowHeadBounds(object segment, ArrowStyle arrow, double lineWidth)
+        {
+            var path = (iA8Z.nA8X)segment;
+            var direction = path.iFNH(0d);
+            var arrowPoint = path.mAJg;
+
+            // A missing arrow or a path shorter than 0.0001 yields bounds at the arrow point with
+            // a zero second argument.
+            if (arrow == None || path.yFNE(0.0001))
+            {
+                return new EA4P(new QA5e.pA5n(arrowPoint, lMNp.XMN2.gMcf), 0d);
+            }
+
+            var points = new List<xAPw.dAPE>(2);
+            var arrowLength = vAib(arrow, lineWidth);
+            if (arrowLength > 0.0001)
+            {
+                var position = LAie(segment, arrowLength, out _);
+                arrowPoint = path.hFNj(position);
+                direction = path.iFNH(position);
+            }
+
+            var directionLength = direction.yA5x();
+            direction = direction / directionLength;
+            var firstFigure = c1Rc.l1RN.l1RA(arrow);
+            points.Add(direction * nAiT(firstFigure, lineWidth) + arrowPoint);
+
+            var secondFigure = c1Rc.l1RN.P1RM(arrow);
+            if (secondFigure == None)
+            {
+                // With no second figure, a second point is added one unit further along the
+                // direction, so UAiH always receives two points.
+                var firstPoint = points[0];
+                points.Add(direction + firstPoint);
+            }
+            else
+            {
+                var secondOffset = SAii(arrow, lineWidth);
+                var secondPosition = LAie(segment, secondOffset, out _);
+                var secondPoint = path.hFNj(secondPosition);
+                var secondDirection = path.iFNH(secondPosition);
+                // If this check fails, directionLength still holds the first direction's length.
+                // The second direction is then scaled by that value instead of its own length.
+                if (!secondPoint.EA5q())
+                {
+                    directionLength = secondDirection.yA5x();
+                }
+
+                points.Add(secondDirection * (nAiT(secondFigure, lineWidth) / directionLength) + secondPoint);
+            }
+
+            return UAiH(points, c1Rc.l1RN.t1Rq(arrow), lineWidth);
+        }
+
+        public static QA5e.pA5n GetArrowHeadRectangle(xAPw.dAPE start, xAPw.dAPE end, ArrowStyle arrow, double lineWidth)
+        {
+            var padding = AAis(lineWidth, c1Rc.l1RN.t1Rq(arrow));
+            var firstLength = vAib(arrow, lineWidth) + nAiT(c1Rc.l1RN.l1RA(arrow), lineWidth);
+            var secondFigure = c1Rc.l1RN.P1RM(arrow);
+            var totalLength = secondFigure == None
+                ? firstLength
+                : SAii(arrow, lineWidth) + nAiT(secondFigure, lineWidth);
+
+            double left, top, right, bottom;
+            // Extents are worked out along one axis only, and the other axis gets just padding
+            // around start. For example, start.Y = 10, end.Y = 50, firstLength 4 and totalLength 9
+            // give near = 14 and far = 19.
+            if (start.CAPR(end))
+            {
+                left = tVuE.XVuG.XVu7(start.X) - padding;
+                right = tVuE.XVuG.AVuD(start.X) + padding;
+
+                var direction = start.Y < end.Y ? 1 : -1;
+                var near = start.Y + direction * firstLength;
+                var far = start.Y + direction * totalLength;
+
+                double low, high;
+                // When the direction is -1, far lies below near, so the pair is ordered before
+                // rounding.
+                if (near < far)
+                {
+                    low = near;
+                    high = far;
+                }
+                else
+                {
+                    high = near;
+                    low = far;
+                }
+
+                top = tVuE.XVuG.XVu7(low) - padding;
+                bottom = tVuE.XVuG.AVuD(high) + padding;
+            }
+            else
+            {
+                top = tVuE.XVuG.XVu7(start.Y) - padding;
+                bottom = tVuE.XVuG.AVuD(start.Y) + padding;
+
+                var direction = start.X < end.X ? 1 : -1;
+                var near = start.X + direction * firstLength;
+                var far = start.X + direction * totalLength;
+
+                double low, high;
+                if (near < far)
+                {
+                    low = near;
+                    high = far;
+                }
+                else
+                {
+                    high = near;
+                    low = far;
+                }
+
+                left = tVuE.XVuG.XVu7(low) - padding;
+                right = tVuE.XVuG.AVuD(high) + padding;
+            }
+
+            return new QA5e.pA5n(left, top, right - left, bottom - top);
+        }
+
+        private static List<fAJO.cAJU> TrimStart(List<fAJO.cAJU> segments, double length)
+        {
+            var point = SAi0(segments, length, out _, out var segment);
+            // A null segment means the length used up the whole line, so nothing remains.
+            if (segment == null) return new List<fAJO.cAJU>();
+
+            if (!ReferenceEquals(segment, segments[0]))
+            {
+                // When the cut point falls past the first segment, only the first segment is
+                // dropped and the rest is returned whole.
+                return segments.GetRange(1, segments.Count - 1);
+            }
+
+            var trimmed = new List<fAJO.cAJU>(segments);
+            var first = trimmed[0];
+            if (point != first.mAJg)
+            {
+                // The part after the cut point is kept. Splitting is skipped when the point is
+                // already the segment start.
+                trimmed[0] = first.AAJL(point).Last();
+            }
+
+            return trimmed;
+        }
+
+        private static List<fAJO.cAJU> GetSegmentsNearEnd(List<fAJO.cAJU> segments, double length)
+        {
+            var result = new List<fAJO.cAJU>();
+            var point = EAiX(segments, length, out _, out var segment);
+            // An empty result is returned when no segment holds the point. Only the containing
+            // segment and the ones after it are collected.
+            if (segment == null) return result;
+
+            var found = false;
+            foreach (var current in segments)
+            {
+                if (ReferenceEquals(segment, current))
+                {
+                    if (point == current.mAJg)
+                    {
+                        result.Add(current);
+                    }
+                    else
+                    {
+                        result.Add(current.AAJL(point).Last());
+                    }
+
+                    found = true;
+                }
+                else if (found)
+                {
+                    result.Add(current);
+                }
+            }
+
+            return result;
+        }
+
+        private static List<fAJO.cAJU> TrimEnd(List<fAJO.cAJU> segments, double length, bool includePartial)
+        {
+            var point = EAiX(segments, length, out _, out var segment);
+            if (segment == null) return new List<fAJO.cAJU>();
+
+            var lastIndex = segments.Count - 1;
+            if (!ReferenceEquals(segment, segments[lastIndex]))
+            {
+                return segments.GetRange(0, lastIndex);
+            }
+
+            var trimmed = new List<fAJO.cAJU>(segments);
+            var last = trimmed[lastIndex];
+            if (point != last.SAJr)
+            {
+                // The part before the cut point is kept. TrimStart does the mirror of this by
+                // keeping the part after.
+                trimmed[lastIndex] = last.AAJL(point).First();
+            }
+
+            return trimmed;
+        }
+
+        private static List<fAJO.cAJU> GetSegmentsNearStart(List<fAJO.cAJU> segments, double length)
+        {
+            var result = new List<fAJO.cAJU>();
+            var point = SAi0(segments, length, out _, out var segment);
+            // The segments up to and including the one that holds the point are collected, cutting
+            // that one at the point.
+            if (segment == null) return result;
+
+            var beforePoint = true;
+            foreach (var current in segments)
+            {
+                if (ReferenceEquals(segment, current))
+                {
+                    if (point == current.SAJr)
+                    {
+                        result.Add(current);
+                    }
+                    else
+                    {
+                        result.Add(current.AAJL(point).First());
+                    }
+
+                    beforePoint = false;
+                }
+                else if (beforePoint)
+                {
+                    result.Add(current);
+                }
+            }
+
+            return result;
+        }
+
+        public void DrawArrowHeadPaths(xAkU.PAk1 canvas, IEnumerable<List<fAJO.cAJU>> paths, KAvz.MAvp context)
+        {
+            var shapes = paths.Select(path => CreateShapeForPath(path)).ToList();
+            // The canvas is called only when at least one shape exists.
+            if (shapes.Any())
+            {
+                canvas.YFga(context.qAnO(), shapes);
+            }
+        }
+
+        private AAfl.fAfK CreateShape(List<iA8Z.nA8X> segments)
+        {
+            var shape = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
+            shape.BoxModel = LAiK;
+            shape.aAvt(segments.Select<iA8Z.nA8X, AAfl.fAfK.iqrn>(segment => segment.cFNd()).ToList());
+            shape.sAvI();
+            shape.XAvW(new BAW8.OAW4(RAiZ));
+            return shape;
+        }
+
+        private AAfl.fAfK CreateShapeForPath(List<fAJO.cAJU> path) =>
+            CreateShape(path.Select<fAJO.cAJU, iA8Z.nA8X>(segment => segment).ToList());
+    }
+}

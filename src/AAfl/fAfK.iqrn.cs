@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using PathDataType = Quaratia.Platform.Drawing.PathDataType;
+using PointD = xAPw.dAPE;
+
+namespace AAfl
+{
+    public partial class ShapePath
+    {
+        /// <summary>
+        /// Base type for one piece of a ShapePath. Close and transform segments have no geometry.
+        /// </summary>
+        public abstract class PathSegment
+        {
+            public abstract PathDataType PathType { get; }
+
+            public abstract PointD GetStartPoint();
+
+            public abstract IEnumerable<PointD> GetBoundingPoints();
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using dAS7;
+using EVXj;
+using JVKG;
+using lLQ0;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml.Linq;
+using tVuE;
+using xAPw;
+using YAuI;
+
+namespace AAlH
+{
+    /// <summary>
+    /// Two-point shape whose endpoints are stored untransformed; callers needing placed coordinates
+    /// go through OAlT rather than reading the fields.
+    /// </summary>
+    public class jAl9 : BAuV
+    {
+        public dAPE vAlb;
+        public dAPE rAli;
+
+        /// <summary>
+        /// With no transform the stored points are returned as they are; otherwise both endpoints
+        /// go through the same transform, so the pair stays consistent.
+        /// </summary>
+        public void OAlT(out dAPE start, out dAPE end)
+        {
+            if (DAS6() == null)
+            {
+                start = vAlb;
+                end = rAli;
+                return;
+            }
+            kVK3 transform = DAS6().WMAt();
+            start = transform * vAlb;
+            end = transform * rAli;
+        }
+
+        /// <summary>
+        /// Endpoint attributes are written from the untransformed fields, so the transform must be
+        /// recorded separately for a reader to place the line.
+        /// </summary>
+        public XElement NAlj(out XElement secondary)
+        {
+            XElement element = new XElement(rASk.CAur + ELQe.ULf1(429322));
+            Dictionary<string, string> attributes = pAuU(out secondary);
+            attributes[ELQe.ULf1(429334)] = NVXT.nVZr(vAlb.X);
+            attributes[ELQe.ULf1(429342)] = NVXT.nVZr(vAlb.Y);
+            attributes[ELQe.ULf1(429350)] = NVXT.nVZr(rAli.X);
+            attributes[ELQe.ULf1(429358)] = NVXT.nVZr(rAli.Y);
+            // A value within 0.00001 of zero is treated as absent, so iAuq only runs when EAuY is
+            // noticeably nonzero.
+            if (!XVuG.cVuv(EAuY, 0.00001))
+            {
+                iAuq(element);
+            }
+            aAuA(attributes);
+            mAuM(attributes, element);
+            return element;
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, ELQe.ULf1(429366), vAlb, rAli);
+        }
+    }
+}

@@ -1,0 +1,247 @@
+using System;
+using Quaratia.Platform;
+using Quaratia.Constants;
+
+namespace AH9
+{
+	/// <summary>
+	/// Square side picker: clicking a 20-unit band along an edge toggles that side, and the
+	/// selected sides are combined into one Position value.
+	/// </summary>
+	public class FHE : EHB.MHo
+	{
+		private bool topSelected;
+		private bool leftSelected;
+		private bool rightSelected;
+		private bool bottomSelected;
+		private Position hoverPosition;
+		private readonly string selectTooltip;
+		private readonly string clearTooltip;
+
+		public FHE(PName pname) : base(pname)
+		{
+			selectTooltip = hVv.VV2.DT1g(wxDc.FxDB.bJku(31546));
+			clearTooltip = hVv.VV2.DT1g(wxDc.FxDB.bJku(31598));
+			// Starts as All; the side flags stay false until a value is applied.
+			Value = Position.All;
+			kb5(pname);
+			cxuS.UxuM size = new cxuS.UxuM(86d, 86d);
+			oso8(size);
+			Size = size;
+			esGr(false);
+			pCME(new EventHandler(AbV));
+		}
+
+		public override object nCMH()
+		{
+			// Starts from None, so with no side selected the value is None rather than a default.
+			Position position = Position.None;
+			if (topSelected)
+			{
+				position |= Position.Top;
+			}
+			if (bottomSelected)
+			{
+				position |= Position.Bottom;
+			}
+			if (leftSelected)
+			{
+				position |= Position.Left;
+			}
+			if (rightSelected)
+			{
+				position |= Position.Right;
+			}
+			return position;
+		}
+
+		protected override void UCMD(C20.a2t a2t0)
+		{
+			if (!os8R())
+			{
+				return;
+			}
+			// Clicks arriving while a value is being applied are ignored, so the incoming state
+			// cannot be toggled by them.
+			if (TbS)
+			{
+				return;
+			}
+			// A click resolves a mixed multi-selection, so the value stops being indeterminate
+			// before the toggle.
+			Indeterminate = false;
+			// A click outside all four bands yields None and toggles nothing, but the change is
+			// still raised below.
+			Position position = HitTest(a2t0.LvgK());
+			switch (position)
+			{
+			case Position.Left:
+				leftSelected = !leftSelected;
+				break;
+			case Position.Top:
+				topSelected = !topSelected;
+				break;
+			case Position.Right:
+				rightSelected = !rightSelected;
+				break;
+			case Position.Bottom:
+				bottomSelected = !bottomSelected;
+				break;
+			}
+			hbn.QTKX(this, EventArgs.Empty);
+			Ts74(false, false);
+		}
+
+		public override void QCMc(QvZ.Sv4 a)
+		{
+			base.QCMc(a);
+			Position previousPosition = hoverPosition;
+			hoverPosition = HitTest(a.Location);
+			switch (hoverPosition)
+			{
+			case Position.Left:
+				ToolTip = (leftSelected ? clearTooltip : selectTooltip);
+				break;
+			case Position.Top:
+				ToolTip = (topSelected ? clearTooltip : selectTooltip);
+				break;
+			case Position.Right:
+				ToolTip = (rightSelected ? clearTooltip : selectTooltip);
+				break;
+			case Position.Bottom:
+				ToolTip = (bottomSelected ? clearTooltip : selectTooltip);
+				break;
+			default:
+				ToolTip = "";
+				break;
+			}
+			// Repaints only when the hovered band changes, not on every mouse move.
+			if (hoverPosition != previousPosition)
+			{
+				Ts74(false, false);
+			}
+		}
+
+		private Position HitTest(Vxq4.vxqL point)
+		{
+			// Bands are tested top, bottom, left, right, so in the corner where the top and left
+			// bands overlap, a click counts as Top.
+			if (exQj.dxQC.WmrO(point, asoC().wChI(), new Vxq4.vxqL(asoC().fWyR(), 20d), asoC().dCh9()))
+			{
+				return Position.Top;
+			}
+			if (exQj.dxQC.WmrO(point, asoC().LChf(), new Vxq4.vxqL(asoC().fWyR(), asoC().Height - 20d), asoC().QChL()))
+			{
+				return Position.Bottom;
+			}
+			if (exQj.dxQC.WmrO(point, asoC().wChI(), asoC().eChK() + new Vxq4.vxqL(20d, 0d), asoC().LChf()))
+			{
+				return Position.Left;
+			}
+			if (exQj.dxQC.WmrO(point, asoC().dCh9(), asoC().yChj() - new Vxq4.vxqL(20d, 0d), asoC().QChL()))
+			{
+				return Position.Right;
+			}
+			return Position.None;
+		}
+
+		/// <summary>
+		/// Clearing the hover on leave removes the highlight and the hover colour on the next
+		/// paint.
+		/// </summary>
+		public override void jCMY(EventArgs a)
+		{
+			hoverPosition = Position.None;
+			Ts74(false, false);
+		}
+
+		public override void pCMd(dxd7.YxdQ a)
+		{
+			// TbS is set while the incoming value is applied so the click handler ignores input
+			// until the scope restores it.
+			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), TbS))
+			{
+				Indeterminate = a.Indeterminate;
+				Position position = ((yxda.Cxdq<Position>)(object)a).Value;
+				topSelected = G2e.a2K.Rvx6(position);
+				bottomSelected = G2e.a2K.HvxA(position);
+				leftSelected = G2e.a2K.HvxU(position);
+				rightSelected = G2e.a2K.ivxp(position);
+				hbn.QTKX(this, EventArgs.Empty);
+			}
+		}
+
+		protected yxAb.GxAR HoverColor
+		{
+			get
+			{
+				nxAg.NxAU color;
+				if (nvU.jvX.kv34().OvcY())
+				{
+					color = nxAg.NxAU.NmVi().WithAlpha(0.5);
+				}
+				else
+				{
+					color = norratra.HtN.avcn().HighlightColor;
+				}
+				return color.Pm7S();
+			}
+		}
+
+		protected static yxAb.GxAR GetEdgeColor(bool selected, bool enabled, bool hovered)
+		{
+			nxAg.NxAU color = norratra.HtN.avcn().FvEm().WithAlpha(100);
+			if (enabled)
+			{
+				color = (selected ? norratra.HtN.avcn().QvET() : norratra.HtN.avcn().StrongContrastUiColor);
+			}
+			return color.Pm7S();
+		}
+
+		public override void OnPaint(rvy.pvb a)
+		{
+			// Bars sit 3 in from the border and 5 thick, so the far-side offset is 3 + 5 = 8,
+			// matching the 86-unit control size.
+			int margin = 3;
+			int inset = margin + 5;
+			Ix7j.jx7C graphics = a.uvkq();
+			graphics.tCym(GetEdgeColor(leftSelected, os8R(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(margin, margin), new cxuS.UxuM(5d, 80d)));
+			graphics.tCym(GetEdgeColor(rightSelected, os8R(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(asoC().dCh9() + new Vxq4.vxqL(-inset, margin), new cxuS.UxuM(5d, 80d)));
+			graphics.tCym(GetEdgeColor(topSelected, os8R(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(inset, margin), new cxuS.UxuM(70d, 5d)));
+			graphics.tCym(GetEdgeColor(bottomSelected, os8R(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(asoC().LChf() + new Vxq4.vxqL(inset, -inset), new cxuS.UxuM(70d, 5d)));
+			// The hover band is painted over the bar, then the bar is drawn again so it stays
+			// visible on top.
+			if (os8R())
+			{
+				switch (hoverPosition)
+				{
+				case Position.Left:
+					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().wChI(), new cxuS.UxuM(11d, Size.Height)));
+					graphics.tCym(GetEdgeColor(leftSelected, os8R(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(margin, margin), new cxuS.UxuM(5d, 80d)));
+					break;
+				case Position.Top:
+					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(inset, 0d), new cxuS.UxuM(70d, 11d)));
+					graphics.tCym(GetEdgeColor(topSelected, os8R(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(inset, margin), new cxuS.UxuM(70d, 5d)));
+					break;
+				case Position.Right:
+					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().dCh9() - new Vxq4.vxqL(11d, 0d), new cxuS.UxuM(11d, Size.Height)));
+					graphics.tCym(GetEdgeColor(rightSelected, os8R(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(asoC().dCh9() + new Vxq4.vxqL(-inset, margin), new cxuS.UxuM(5d, 80d)));
+					break;
+				case Position.Bottom:
+					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().LChf() + new Vxq4.vxqL(inset, -11d), new cxuS.UxuM(70d, 11d)));
+					graphics.tCym(GetEdgeColor(bottomSelected, os8R(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(asoC().LChf() + new Vxq4.vxqL(inset, -inset), new cxuS.UxuM(70d, 5d)));
+					break;
+				}
+			}
+			yxAb.GxAR textColor = (os8R() ? nxAg.NxAU.BmFU().Pm7S() : norratra.HtN.avcn().DisabledTextColor.Pm7S());
+			// The caption box spans 80 - 2 * 8 = 64 wide starting 8 down, keeping it inside the
+			// four bars.
+			graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(31652)), norratra.HtN.Current.ovNQ(), textColor, new gxqi.Qxqy(11d, (double)inset, (double)(80 - 2 * inset), 69d), bxAt.VxAv.cmSk());
+		}
+
+		private void SetUpdating(bool updating)
+		{
+			TbS = updating;
+		}
+	}
+}

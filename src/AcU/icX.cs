@@ -1,0 +1,61 @@
+using acV;
+using BmV;
+
+namespace AcU;
+
+/// <summary>
+/// Undoable change to a link's custom flag, drag operations, drop effect and text.
+/// </summary>
+public class icX : LcP
+{
+    private readonly Lcp.JcW m_link;
+    private readonly bool m_oldCustom;
+    private readonly RmP m_oldAllowableDragOperations;
+    private readonly RmP m_oldDropEffect;
+    private readonly string m_oldLinkText;
+    private readonly bool m_newCustom;
+    private readonly RmP m_newAllowableDragOperations;
+    private readonly RmP m_newDropEffect;
+    private readonly string m_newLinkText;
+
+    private Lcp.JcW Link => m_link;
+
+    /// <summary>
+    /// The old values are taken from the link when the command is built, so it must be built before
+    /// the link is changed.
+    /// </summary>
+    public icX(Lcp.JcW link, bool custom, RmP allowableDragOperations, RmP dropEffect, string linkText) : base(true)
+    {
+        m_link = link;
+        m_oldCustom = link.Custom;
+        m_oldAllowableDragOperations = link.AllowableDragOperations;
+        m_oldDropEffect = link.DropEffect;
+        m_oldLinkText = link.LinkText;
+        m_newCustom = custom;
+        m_newAllowableDragOperations = allowableDragOperations;
+        m_newDropEffect = dropEffect;
+        m_newLinkText = linkText;
+    }
+
+    public override void Commit()
+    {
+        // IsStart is set to true both on commit and on rollback; its previous value is not
+        // restored.
+        Link.IsStart = true;
+        Link.Custom = m_newCustom;
+        Link.AllowableDragOperations = m_newAllowableDragOperations;
+        Link.DropEffect = m_newDropEffect;
+        Link.LinkText = m_newLinkText;
+        base.Commit();
+    }
+
+    public override void RollBack()
+    {
+        Link.IsStart = true;
+        Link.Custom = m_oldCustom;
+        Link.AllowableDragOperations = m_oldAllowableDragOperations;
+        Link.DropEffect = m_oldDropEffect;
+        Link.LinkText = m_oldLinkText;
+        base.RollBack();
+    }
+}

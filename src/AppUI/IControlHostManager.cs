@@ -1,0 +1,17 @@
+namespace AppUI {
+    public interface IControlHostManager : System.IDisposable, uUTa.JUTl
+    {
+        /// <summary>
+        /// Identity is optional; when it is omitted the host is created without one, visible and
+        /// non-modal by default.
+        /// </summary>
+        NOih.xOim CreateControlHost(lMNp.XMN2 size, Quaratia.Platform.DockStyle dock, System.Nullable<KABK.fABu> identity = null, bool visible = true, bool modal = false, IAppWindow owner = null);
+        [System.Runtime.CompilerServices.SpecialName] DUR8.YUR4 GetLayout();
+        [System.Runtime.CompilerServices.SpecialName] void SetLayout(DUR8.YUR4 value);
+        /// <summary>
+        /// dispose decides whether the host is destroyed or only detached from this manager.
+        /// </summary>
+        void ReleaseControlHost(NOih.xOim host, bool dispose);
+        bool ContainsControlHost(NOih.xOim host);
+    }
+}

@@ -1,0 +1,584 @@
+using OU4;
+using VV5;
+using Ewx;
+using Quaratia.Platform.Storage.RevisionTracking;
+using GVD;
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Linq;
+using jwP;
+using Hvl;
+using Wgh;
+using Quaratia.Platform.Configuration;
+using Quaratia.International;
+using System.IO;
+using Vwo;
+using wxDc;
+using dFD;
+using sPO;
+using cw3;
+using xwk;
+using RU8;
+using MV9;
+using fXY;
+using oP8;
+using d3i = d3M.d3i;
+
+namespace AwX
+{
+    public partial class Lwp
+    {
+        /// <summary>
+        /// Locks the given items on the server and records the returned lock tokens locally. Only
+        /// items the server returns in its result are recorded; any others are left unchanged.
+        /// </summary>
+        public void Lock(IEnumerable<string[]> paths, dVe store, string message, bool force)
+        {
+            var restPaths = paths.ToList();
+            // An empty path list returns before connecting, so no server call is made.
+            if (zgc.qTOt(restPaths))
+            {
+                return;
+            }
+
+            if (!Connect())
+            {
+                return;
+            }
+
+            // Binds lazily from the store. Every later step reads through _repository, so this
+            // must come first.
+            if (_repository == null)
+                BindRepository(ReadProject(store));
+
+            var account = GetAccount();
+            var postDatas = new LPv<string,string>();
+            postDatas.Add(FxDB.bJku(50978), _repository.Lsnp().Shortcut);
+            postDatas.Add(FxDB.bJku(50964), account.Token);
+            postDatas.Add(FxDB.bJku(402392), force.ToString());
+            // Sends the locally known revision along with the lock request.
+            postDatas.Add(FxDB.bJku(400172), this._repository.isnS().Revision.ToString());
+            var docStrMap = postDatas;
+            for (var i = 0; i < restPaths.Count(); i++)
+            {
+                // Each path gets its own indexed form key, built from a prefix, the index and a
+                // suffix, for example index 0 then 1. The indexes must stay dense and start at
+                // zero.
+                docStrMap[FxDB.bJku(402406) + i + FxDB.bJku(46150)] = ScreamingRelativePath(restPaths[i]);
+            }
+            // The payload maps each item key to a lock Guid. A null or empty payload leaves local
+            // state untouched.
+            var result = Rws.qs5w<LPv<string,Guid>>(FxDB.bJku(402424), docStrMap, account, FxDB.bJku(395946));
+            var lockedItems = result.Payload;
+            if (!zgc.qTOt(lockedItems))
+            {
+                foreach (var pair in lockedItems)
+                {
+                    // The token is stored in transformed form, using the same IsNo call with Xs63
+                    // that GetNewItem and Unlock use to compare tokens. Changing one side breaks
+                    // the lock matching.
+                    _repository.Lsnp().ts6t(pair.Key, IsNo(pair.Value, _repository.Lsnp().Xs63()));
+                    // Guid.Parse throws if a returned key is not a Guid. The cached entry is what
+                    // GetNewItem later reads to report who holds the lock.
+                    _repository.rsnz()[Guid.Parse(pair.Key)] = new ExCv {rBtP = pair.Value,wBtk = account.Email,lBt3=account.UserId};
+                }
+                _repository.Lsnp().Save();
+            }
+        }
+
+        /// <summary>
+        /// Releases locks on the given items. paths is enumerated twice, once to build the request
+        /// and once to clear local state, so it must yield the same sequence both times.
+        /// </summary>
+        public void Unlock(IEnumerable<string[]> paths, dVe store, bool force)
+        {
+            if (!Connect())
+            {
+                return;
+            }
+
+            if (_repository == null)
+                BindRepository(ReadProject(store));
+
+            var pathsToPost = new LPv<string,string>();
+            pathsToPost.Add(FxDB.bJku(50978), _repository.Lsnp().Shortcut);
+            pathsToPost.Add(FxDB.bJku(50964), GetAccount().Token);
+            pathsToPost.Add(FxDB.bJku(402392), force.ToString());
+
+            var path = 0;
+            foreach (var obj in paths)
+            {
+                var key = ScreamingRelativePath(obj);
+                pathsToPost[FxDB.bJku(402406) + path + FxDB.bJku(46150)] = key;
+                // Without force, the local token for each path is sent so the server can check
+                // ownership. Guid.Parse throws when no token is stored for that path.
+                if (!force)
+                {
+                    pathsToPost[FxDB.bJku(402446) + path + FxDB.bJku(46150)] = IsNo(Guid.Parse(_repository.Lsnp().NsYj(key)), _repository.Lsnp().Xs63());
+                }
+                path++;
+            }
+            // Local lock state is cleared only when the server answers true. A false answer, a
+            // null answer or a failure keeps the local locks.
+            var result = Rws.qs5w<Boolean?>(FxDB.bJku(402462), pathsToPost, GetAccount(), FxDB.bJku(395946));
+            var payload = result.Payload;
+            if (payload != null && (bool)payload)
+            {
+                foreach (var obj in paths)
+                {
+                    var s = ScreamingRelativePath(obj);
+                    _repository.Lsnp().Ds6w(s);
+                    Guid g;
+                    // Keys that are not Guids have no entry in the lock cache, so they are skipped
+                    // there instead of throwing.
+                    if (Guid.TryParse(s, out g))
+                        _repository.rsnz().Remove(g);
+                }
+                _repository.Lsnp().Save();
+            }
+        }
+
+        /// <summary>
+        /// Returns null, not an empty sequence, when the login is invalid. The object arguments are
+        /// cast directly and throw if they have the wrong type.
+        /// </summary>
+        public static IEnumerable<cwY> GetHistory(object login, object axversionShortCut, object startRevisionTag, object endRevisionTag)
+        {
+            if (!ValidateLogin(login))
+            {
+                return null;
+            }
+
+            var url = FxDB.bJku(402488);
+            // A tag equal to the special marker, compared case-insensitively, is replaced by a
+            // fixed server value. Any other tag is passed through unchanged.
+            var docStrMap = new LPv<string,string> { {FxDB.bJku(50978), (string)axversionShortCut}, {FxDB.bJku(50964), ((kvr)login).Token}, {FxDB.bJku(402512), (((string)startRevisionTag).Equals(FxDB.bJku(400050), StringComparison.OrdinalIgnoreCase)) ? FxDB.bJku(400192) : (string)startRevisionTag},
+                {FxDB.bJku(402532), (((string)endRevisionTag).Equals(FxDB.bJku(400050), StringComparison.OrdinalIgnoreCase)) ? FxDB.bJku(400192) : (string)endRevisionTag} };
+
+            var result = Rws.qs5w<List<cwY>>(url, docStrMap, login, FxDB.bJku(395946));
+            return result.Payload;
+        }
+
+        /// <summary>
+        /// Restores items under the prefix from the server copy. Items with a server copy are
+        /// copied back, get their revision and checksum recorded, and lose any conflict flag. Items
+        /// without one are deleted locally.
+        /// </summary>
+        public void LsS4(string[] a, dVe b)
+        {
+            if (_repository == null)
+                BindRepository(ReadProject(b));
+            using (var enumerator = PrefixedStoreItems(a, b).GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    HVg itemKey = enumerator.Current.Key;
+                    string[] itemPath = itemKey.Path;
+                    var repositoryRelativePath = RepositoryRelativePath(itemPath);
+                    var relativePath = RelativePath(repositoryRelativePath);
+                    if (b.tTgZ(relativePath))
+                    {
+                        jVp.hVW.pTPl(b, (HVg)relativePath, (HVg)itemPath);
+                        var keyInfo = _repository.isnS().hBwL(repositoryRelativePath);
+                        _repository.Lsnp().Ds6M(repositoryRelativePath, keyInfo.Revision, keyInfo.Checksum);
+                        if (_repository.Lsnp().As6B(repositoryRelativePath))
+                        {
+                            _repository.Lsnp().bs6W(repositoryRelativePath);
+                            // The save happens only when a conflict flag was cleared. Otherwise
+                            // the recorded revision waits for a later Save.
+                            _repository.Lsnp().Save();
+                        }
+                    }
+                    else
+                    {
+                        b.Delete(itemPath, false);
+                    }
+                }
+            }
+        }
+
+        public void esSO(IEnumerable<string[]> a, dVe b)
+        {
+            foreach (var path in a)
+            {
+                LsS4(path, b);
+            }
+        }
+
+        /// <summary>
+        /// Finds the latest update. When HsNr holds, it is taken from locally held key infos.
+        /// Otherwise it asks the server, where an empty string means no update.
+        /// </summary>
+        public SXF esSR(dVe storeEngine)
+        {
+            if (!Connect())
+            {
+                throw new iUa(new sUL(ValderoErrorType.None, OVE.wT3Y));
+            }
+
+            if (_repository == null)
+                BindRepository(ReadProject(storeEngine));
+
+            var a = GetAccount();
+
+            if (HsNr())
+            {
+                RevertToAfterBindRepository();
+
+                // The empty key is excluded because it would split into a single empty segment
+                // that names no item.
+                IEnumerable<string[]> strings = _repository.dsnA().KeyInfos.Keys.Where(s => s != "").Select(s => s.Split('/'));
+
+                // JsSx yields null for an empty set, so kTvc is returned instead.
+                return JsSx(strings) ?? SXF.kTvc();
+            }
+
+            var result = Rws.qs5w<string>(FxDB.bJku(402548), new LPv<string,string> {[FxDB.bJku(50978)] = _repository.Lsnp().Shortcut, [FxDB.bJku(50964)] = a.Token, [FxDB.bJku(400172)] = FxDB.bJku(400192)}, a, FxDB.bJku(395946));
+            // A missing payload is treated as a failure even when success is set.
+            if (!result.success || result.Payload == null)
+                throw new sUL(result.ErrorType, result.message, result.ExceptionId, result.ProjectId);
+            if (PUi.uUy.hTsc(result.Payload))
+                return SXF.kTvc();
+            return new SXF(result.Payload);
+        }
+
+        private SXF JsSx(IEnumerable<string[]> strings)
+        {
+            // Sorting relies on SXF ordering, so the last element is the highest. An empty list
+            // gives null.
+            var items = strings.ToList().ConvertAll<SXF>(wsSV);
+            items.Sort();
+            SXF result = items.LastOrDefault();
+            return result;
+        }
+
+        private string ksSa(string bButNoLock)
+        {
+            return bButNoLock.Replace(FxDB.bJku(202394), "");
+        }
+
+        /// <summary>
+        /// Refreshes repository data and the lock cache from the server. A failed request and a
+        /// null payload both throw.
+        /// </summary>
+        private void HsSi(string repositoryShortcut)
+        {
+            var repositoryRequest = Rws.qs5w<sPq<KxC2, Dictionary<Guid, sPq<string, Guid>?>>?>(FxDB.bJku(402580), new LPv<string,string> {{FxDB.bJku(50978), repositoryShortcut}, {FxDB.bJku(50964), GetAccount().Token}}, GetAccount(), FxDB.bJku(395946));
+            if (!repositoryRequest.success)
+                throw new sUL(repositoryRequest.ErrorType, repositoryRequest.message);
+            if (repositoryRequest.Payload == null)
+                throw new sUL(repositoryRequest.ErrorType, repositoryRequest.message);
+
+            _repository.Usnj(repositoryRequest.Payload.Value.First);
+
+            // Each lock entry must carry a value. A null entry throws on .Value, so the whole
+            // cache refresh fails.
+            _repository.PsUw(zgc.mT4H<KeyValuePair<Guid, sPq<string, Guid>?>, Guid, ExCv>(repositoryRequest.Payload.Value.OTRD(), arg => new KeyValuePair<Guid, ExCv>(arg.Key, new ExCv{wBtk = arg.Value.Value.First, lBt3 = arg.Value.Value.OTRD()}), false));
+        }
+
+        public twV ssSg(string[] path, dVe repository)
+        {
+            if (_repository == null)
+                BindRepository(ReadProject(repository));
+            return GetNewItem(path, repository, false);
+        }
+
+        /// <summary>
+        /// A single item yields one status. A folder yields statuses for all store items plus
+        /// entries for locally deleted items. Anything else unbinds the repository and throws.
+        /// </summary>
+        public IEnumerable<twV> GetStatus(string[] path, dVe store, bool connectToRepository)
+        {
+            if (_repository == null)
+                BindRepository(ReadProject(store));
+
+            if (store.tTgZ(path))
+            {
+                var list = new List<twV>();
+                list.Add(ssSg(path, store));
+                return list;
+            }
+
+            if (store.sTgl(new HVg(path)))
+            {
+                Dictionary<string[], twV> foldersChangesDictionary;
+                kvr login = null;
+
+                if (connectToRepository)
+                {
+                    login = GetAccount();
+                    var authenticated = ValidateLogin(login);
+                    if (!authenticated)
+                    {
+                        throw new iUa(new sUL(ValderoErrorType.None, OVE.wT3Y));
+                    }
+
+                    if (HsNr())
+                    {
+                        RevertToAfterBindRepository();
+                    }
+                    else
+                    {
+                        // The server state is refreshed before XsSP runs, because GetNewItem
+                        // compares against dsnA.
+                        HsSi(_repository.Lsnp().Shortcut);
+                        BackgroundUpdate(login, _repository.dsnA());
+                    }
+                }
+                    
+                foldersChangesDictionary = XsSP(FxDB.bJku(362770), store, connectToRepository);
+
+                using (var items = _repository.Lsnp().es6a().GetEnumerator())
+                    while (items.MoveNext())
+                    {
+                        // The dictionary keys are arrays, so this lookup matches only the same
+                        // array instance, not equal contents.
+                        if (foldersChangesDictionary.ContainsKey(items.Current))
+                        {
+                            foldersChangesDictionary[items.Current].QsUP(RepositoryItemState.Deleted);
+                        }
+                        else
+                        {
+                            var deletedItem = new twV();
+                            deletedItem.zsUG(items.Current);
+                            deletedItem.QsUP(RepositoryItemState.Deleted);
+                            var deletedItemLock = new AwN();
+                            deletedItemLock.osYu(RepositoryLockType.None);
+                            deletedItem.QsU9(deletedItemLock);
+                            foldersChangesDictionary.Add(items.Current, deletedItem);
+                        }
+                    }
+
+                // Runs on the folder path only, after every item has been evaluated.
+                RollbackHookRefreshing();
+                return foldersChangesDictionary.Values;
+            }
+
+            BindRepository(null);
+            throw new sUL(ValderoErrorType.LocalFolderAccessError, bsNZ(path));
+        }
+
+        /// <summary>
+        /// Maps each accepted store item to its computed status. Null items are dropped. Items
+        /// whose first segment differs from the marker are always kept.
+        /// </summary>
+        private Dictionary<string[], twV> XsSP(string prefix, dVe store, bool connectToRepository)
+        {
+            return store.Items.Where(item =>
+            {
+                if (item == null)
+                    return false;
+                var itemPath = RepositoryRelativePath(item.Key.Path);
+                if (!itemPath.IsNullOrEmpty())
+                {
+                    if (itemPath[0] != FxDB.bJku(17450))
+                    {
+                        return true;
+                    }
+                    var fullName = Path.GetFileNameWithoutExtension(new FileInfo(prefix).Name);
+                    if (prefix.Contains(fullName + Path.DirectorySeparatorChar + FxDB.bJku(1412) + itemPath))
+                    {
+                        return Directory.Exists(prefix.Substring(0, prefix.IndexOf(fullName + itemPath)));
+                    }
+                }
+                return true;
+            }).ToDictionary((item => item.Key.Path), item => GetNewItem(item.Key.Path, store, connectToRepository));
+        }
+
+        private static string AsciiHex(object str)
+        {
+            return BitConverter.ToString(Encoding.ASCII.GetBytes((string)str));
+        }
+
+        /// <summary>
+        /// Works out the local state, the server state and the lock state. Package dependencies
+        /// stay at None in both.
+        /// </summary>
+        private twV GetNewItem(string[] path, dVe store, bool connectToRepository)
+        {
+            var item = new twV();
+            item.zsUG(path);
+            var itemLock = new AwN();
+
+            var fileName = RepositoryRelativePath(path);
+            RepositoryItemState localState = RepositoryItemState.None, repositoryState = RepositoryItemState.None;
+
+            if (store.BTgb(new HVg(path)))
+            {
+                var name = RelativePath(fileName);
+                if (item.IsPackageDependency)
+                {
+                    localState = repositoryState = RepositoryItemState.None;
+                }
+                else if (!store.BTgb(new HVg(name)))
+                {
+                    localState = RepositoryItemState.New;
+                }
+                else
+                {
+                    using (d3i.Time(FxDB.bJku(402602)))
+                    {
+                        var keyInfo1 = _repository.isnS().hBwL(fileName);
+                        string checksum1 = keyInfo1?.Checksum;
+                        var checksum2 = _repository.Lsnp().Hs6g((HVg)fileName);
+
+                        var time1 = store.eTg8(fsNS(name));
+                        // The checksum is computed only when the working file is newer than the
+                        // base copy or no checksum was stored. For example, a working time of 10
+                        // against a base time of 5 triggers the check. Equal checksums keep the
+                        // state at None.
+                        if (store.eTg8(fsNS(path)) > time1 || checksum2 == null)
+                        {
+                            if (GetPartChecksum(path, store) != checksum1)
+                                localState = RepositoryItemState.Modified;
+                        }
+                    }
+
+                    var num = _repository.Lsnp().js6y(fileName);
+                    if (connectToRepository)
+                    {
+                        var remoteInfo = _repository.dsnA().hBwL(fileName);
+                        // The server state is Modified only when both revisions are known and
+                        // differ. For example, a local revision of 3 against a remote revision of
+                        // 4.
+                        if (remoteInfo != null && num.HasValue && num != remoteInfo.Revision)
+                        {
+                            repositoryState = RepositoryItemState.Modified;
+                        }
+                        else
+                        {
+                            if (!num.HasValue)
+                            {
+                                localState = RepositoryItemState.Deleted;
+                            }
+
+                            if (remoteInfo == null)
+                            {
+                                repositoryState = RepositoryItemState.Deleted;
+                                // When the server copy is gone and the item was changed or
+                                // flagged, it is turned into a New item. Its base copy and key
+                                // info are dropped so that it is added again.
+                                if (localState == RepositoryItemState.Modified || !item.bsUF() && _repository.Lsnp().ps6h(ScreamingRelativePath(fileName)))
+                                {
+                                    localState = RepositoryItemState.New;
+                                    store.Delete(RelativePath(fileName), false);
+                                    _repository.isnS().KeyInfos.Remove(bsNZ(fileName));
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        if (!num.HasValue)
+                        {
+                            localState = RepositoryItemState.Deleted;
+                        }
+                    }
+
+                    bool isConflicted = _repository.Lsnp().As6B(fileName);
+                    // A stored conflict flag, or a change on both sides, marks the item Conflicted
+                    // unless Ws6q holds. The flag is persisted only the first time.
+                    if (isConflicted || localState == RepositoryItemState.Modified && repositoryState == RepositoryItemState.Modified)
+                    {
+                        if (!_repository.Lsnp().Ws6q(fileName))
+                        {
+                            if (!isConflicted)
+                            {
+                                _repository.Lsnp().As6m(fileName);
+                                _repository.Lsnp().Save();
+                            }
+
+                            localState = RepositoryItemState.Conflicted;
+                            item.FsUo(RelativePath(fileName));
+
+                            item.VsUb(item.vsUQ());
+                            // The author shown comes from the server data when connected, and
+                            // otherwise from the local data.
+                            item.ksUO(connectToRepository
+                                ? _repository.dsnA().CommitAuthor
+                                : _repository.isnS().CommitAuthor);
+                            item.HsUa(connectToRepository
+                                ? _repository.dsnA().CommitAuthorId
+                                : _repository.isnS().CommitAuthorId);
+                        }
+                    }
+
+                    if (item.isUc())
+                    {
+                        //check lock information
+                        var str = ScreamingRelativePath(path);
+                        string lockToken;
+                        var b = !PUi.uUy.hTsc(lockToken = _repository.Lsnp().NsYj(str));
+
+                        ExCv lockInfo = null;
+                        if (_repository.rsnz() != null)
+                            _repository.rsnz().TryGetValue(new Guid(str), out lockInfo);
+                        if (connectToRepository)
+                        {
+                            if (lockInfo != null)
+                            {
+                                item.Locked = true;
+                                itemLock.CsYK(lockInfo.wBtk);
+                                itemLock.nsYy(lockInfo.wBtk);
+                                itemLock.rsYE(lockInfo.lBt3);
+                                // A local token together with a server lock means a local lock.
+                                // When the token differs from the server's, the extra flag osYk is
+                                // set.
+                                if (b)
+                                {
+                                    if (lockToken.Equals(IsNo(lockInfo.rBtP, _repository.Lsnp().Xs63())))
+                                        itemLock.osYu(RepositoryLockType.Local);
+                                    else
+                                    {
+                                        itemLock.osYu(RepositoryLockType.Local);
+                                        itemLock.osYk(true);
+                                    }
+                                }    
+                                else
+                                {
+                                    itemLock.osYu(RepositoryLockType.External);
+                                }
+                            }
+                            else
+                            {
+                                itemLock.rsYE(lockInfo?.lBt3 ?? Guid.Empty);
+                                // A local token with no server lock is still reported as Local,
+                                // and lsYi is set.
+                                if (b)
+                                {
+                                    item.Locked = true;
+                                    itemLock.osYu(RepositoryLockType.Local);
+                                    itemLock.lsYi(true);
+                                }
+                                else
+                                {
+                                    itemLock.osYu(RepositoryLockType.None);
+                                }
+                            }
+                        }
+                        else
+                        {
+                            itemLock.rsYE(lockInfo?.lBt3 ?? Guid.Empty);
+                            if (b)
+                            {
+                                item.Locked = true;
+                                itemLock.osYu(RepositoryLockType.Local);
+                            }
+                            else
+                            {
+                                itemLock.osYu(RepositoryLockType.None);
+                            }
+                        }
+                    }
+                }
+            }
+
+            item.QsUP(localState);
+            item.HsU1(repositoryState);
+            item.QsU9(itemLock);
+            return item;
+        }
+
+    }
+}

@@ -1,0 +1,462 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Threading.Tasks;
+using Quaratia.International;
+using Quaratia.Platform.Configuration;
+using Quaratia.Platform.Storage.RevisionTracking;
+
+namespace AwX
+{
+    public partial class Lwp
+    {
+        public cw3.twV ssS1(Guid id, string[] path, GVD.dVe store, bool isNew)
+        {
+            cw3.twV state = new cw3.twV();
+            state.zsUG(path);
+            xwk.AwN lockInfo = new xwk.AwN();
+            string checksum = this.isS2().Lsnp().XsYL(id);
+            bool hasChecksum = !PUi.uUy.hTsc(checksum);
+            Lwp.ExCv repoLock = null;
+            Dictionary<Guid, Lwp.ExCv> locks = this.isS2().rsnz();
+            if (locks != null)
+            {
+                locks.TryGetValue(id, out repoLock);
+            }
+            // A lock recorded on the server takes priority over local checksum state. The lock is
+            // "Local" when this client holds a checksum or the item is new; otherwise someone else
+            // holds it and the lock is "External".
+            if (repoLock != null)
+            {
+                state.Locked = true;
+                string owner = repoLock.wBtk;
+                lockInfo.CsYK(owner);
+                lockInfo.nsYy(owner);
+                lockInfo.rsYE(repoLock.lBt3);
+                // The non-short-circuit '|' is used, but both operands are plain bools, so it
+                // gives the same result as '||'.
+                if (hasChecksum | isNew)
+                {
+                    lockInfo.osYu(RepositoryLockType.Local);
+                    // A new item is always flagged. Otherwise the flag is set when the stored
+                    // checksum differs from the one derived from the lock's data.
+                    if (isNew || !checksum.Equals(IsNo(repoLock.rBtP, this.isS2().Lsnp().Xs63())))
+                    {
+                        lockInfo.osYk(true);
+                    }
+                }
+                else
+                {
+                    lockInfo.osYu(RepositoryLockType.External);
+                }
+            }
+            else
+            {
+                // With no server lock, a stored checksum alone still marks the item as locked
+                // locally. The extra flag is set only when a lock dictionary exists at all, even
+                // an empty one.
+                lockInfo.rsYE(Guid.Empty);
+                if (hasChecksum)
+                {
+                    state.Locked = true;
+                    lockInfo.osYu(RepositoryLockType.Local);
+                    if (this.isS2().rsnz() != null)
+                    {
+                        lockInfo.lsYi(true);
+                    }
+                }
+                else
+                {
+                    lockInfo.osYu(RepositoryLockType.None);
+                }
+            }
+            state.QsU9(lockInfo);
+            string[] key = QsNf(path);
+            // If the store has no entry under the derived key, the item reports as New and the
+            // manifest is never consulted.
+            if (!store.tTgZ(rsNe(key)))
+            {
+                state.QsUP(RepositoryItemState.New);
+                return state;
+            }
+            int? localRevision = this.isS2().Lsnp().js6y(key);
+            if (!localRevision.HasValue)
+            {
+                state.QsUP(RepositoryItemState.Deleted);
+            }
+            // The manifest returned by dsnA is preferred, and ssnY is used only when that one is
+            // null.
+            Lwp.KxC2 manifest = this.isS2().dsnA();
+            if (manifest == null)
+            {
+                manifest = this.isS2().ssnY();
+            }
+            Lwp.cxC9 keyInfo = manifest.hBwL(key);
+            // When the manifest has no entry, the secondary state is Deleted. The primary state
+            // becomes New only when this client holds the lock or the item is new; otherwise any
+            // Deleted set just above stands.
+            if (keyInfo == null)
+            {
+                state.HsU1(RepositoryItemState.Deleted);
+                if (lockInfo.RsYJ() == RepositoryLockType.Local | isNew)
+                {
+                    state.QsUP(RepositoryItemState.New);
+                }
+                return state;
+            }
+            // When As6B is false and the local revision is missing, equals the manifest revision,
+            // or is not locally locked, the state is returned as computed so far, without the
+            // conflict check.
+            if (!this.isS2().Lsnp().As6B(key))
+            {
+                if (!localRevision.HasValue || localRevision.Value == keyInfo.Revision || lockInfo.RsYJ() != RepositoryLockType.Local)
+                {
+                    return state;
+                }
+            }
+            // Reaching this point with Ws6q false marks a conflict. The manifest's commit author
+            // is attached so the caller can show who changed the item.
+            if (!this.isS2().Lsnp().Ws6q(key))
+            {
+                state.QsUP(RepositoryItemState.Conflicted);
+                state.ksUO(manifest.CommitAuthor);
+                state.HsUa(manifest.CommitAuthorId);
+            }
+            return state;
+        }
+
+        public RevisionProviderState BsSK()
+        {
+            RpResponseObject<bool?> rpResponseObject = psSQ(this.psNE());
+            bool? payload = rpResponseObject.Payload;
+            RevisionProviderState result;
+            // A missing payload and a false payload map the same way: read-only mode is reported
+            // only when the error type says so, and any other error means Offline. Only a true
+            // payload means Online.
+            if (!(payload != null))
+            {
+                if (rpResponseObject.ErrorType == ValderoErrorType.InReadonlyMode)
+                {
+                    result = RevisionProviderState.ReadOnly;
+                }
+                else
+                {
+                    result = RevisionProviderState.Offline;
+                }
+            }
+            else
+            {
+                if (payload.Value)
+                {
+                    result = RevisionProviderState.Online;
+                }
+                else
+                {
+                    if (rpResponseObject.ErrorType == ValderoErrorType.InReadonlyMode)
+                    {
+                        result = RevisionProviderState.ReadOnly;
+                    }
+                    else
+                    {
+                        result = RevisionProviderState.Offline;
+                    }
+                }
+            }
+            return result;
+        }
+
+        private static RpResponseObject<bool?> psSQ(object login)
+        {
+            return Ewx.Rws.qs5w<bool?>(wxDc.FxDB.bJku(402626), new sPO.LPv<string, string>(), login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+        }
+
+        public void UsSG(string[] path, GVD.dVe store, bool reset = false)
+        {
+            // The repository info is created lazily from the store the first time it is needed.
+            if (this.isS2() == null)
+            {
+                this.gsSf(this.esNF(store));
+            }
+            // Resetting calls Rs6J on the key. Otherwise the key's local state is cleared and its
+            // revision is set to the current manifest revision. That lookup throws if the manifest
+            // has no entry for the key.
+            if (reset)
+            {
+                this.isS2().Lsnp().Rs6J(QsNf(path));
+            }
+            else
+            {
+                string[] key = QsNf(path);
+                this.isS2().Lsnp().bs6W(key);
+                this.isS2().Lsnp().Ds6M(key, this.isS2().isnS().hBwL(key).Revision, null);
+                this.isS2().Lsnp().Ds6w(wsNn(key));
+            }
+            // Saving and jsN7 run on both paths.
+            this.isS2().Lsnp().Save();
+            this.jsN7();
+        }
+
+        private static Lwp.KxC2 xsSE(bool full, object login, object shortcut, object type)
+        {
+            string url = wxDc.FxDB.bJku(402648);
+            sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
+            parameters.Add(wxDc.FxDB.bJku(50978), (string)shortcut);
+            parameters.Add(wxDc.FxDB.bJku(50964), ((Hvl.kvr)login).Token);
+            parameters.Add(wxDc.FxDB.bJku(400172), (string)type);
+            // The flag goes to the server as "True" or "False", which is bool.ToString output.
+            parameters.Add(wxDc.FxDB.bJku(402694), full.ToString());
+            return Ewx.Rws.qs5w<Lwp.KxC2>(url, parameters, login, wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
+        }
+
+        private static void jsSI(object store, object manifest, object currentManifest)
+        {
+            Lwp.biw closure = new Lwp.biw();
+            closure.currentManifest = (Lwp.KxC2)currentManifest;
+            closure.store = (GVD.dVe)store;
+            ParallelOptions options = new ParallelOptions();
+            // Up to 20 items are processed concurrently, so the per-item callback must tolerate
+            // running in parallel. The store is saved once, after every item has finished.
+            options.MaxDegreeOfParallelism = 20;
+            Parallel.ForEach(((Lwp.KxC2)manifest).KeyInfos.Values, options, new Action<Lwp.cxC9>(closure.mtp));
+            closure.store.Save();
+        }
+
+        private static Guid? KsSl(object key)
+        {
+            Guid value;
+            // Only the text before the first '/' is parsed. A key such as "<guid>/page" yields the
+            // Guid, and a key with no leading Guid yields null.
+            if (Guid.TryParse(((string)key).Split(new char[]
+            {
+                '/'
+            })[0], out value))
+            {
+                return new Guid?(value);
+            }
+            return default(Guid?);
+        }
+
+        private static void bsSZ(object login, object manifest, object store, object shortcut, bool updateRepoInfo = false, jwP.uwl repoInfo = null, Lg5.Ogg reportProgress = null)
+        {
+            Lwp.bix closure = new Lwp.bix();
+            closure.reportProgress = reportProgress;
+            closure.store = (GVD.dVe)store;
+            closure.repoInfo = repoInfo;
+            closure.updateRepoInfo = updateRepoInfo;
+            closure.login = (Hvl.kvr)login;
+            closure.shortcut = (string)shortcut;
+            Dictionary<Guid, List<Lwp.cxC9>> dictionary = new Dictionary<Guid, List<Lwp.cxC9>>();
+            List<Lwp.cxC9> list = new List<Lwp.cxC9>();
+            string versionText = ((Lwp.KxC2)manifest).hBwz();
+            Version version;
+            if (versionText == null)
+            {
+                version = null;
+            }
+            else
+            {
+                version = gwg.gwU.Version(versionText);
+            }
+            // A null or unparsable version compares as not >= 9.0.1, so older or unversioned
+            // manifests download every key on its own. Newer ones group keys by their leading file
+            // Guid, and only keys without a Guid stay in the individual list.
+            if (!(version >= new Version(9, 0, 1)))
+            {
+                list.AddRange(((Lwp.KxC2)manifest).KeyInfos.Values);
+            }
+            else
+            {
+                foreach (Lwp.cxC9 current in ((Lwp.KxC2)manifest).KeyInfos.Values)
+                {
+                    Guid? guid = KsSl(current.Key);
+                    if (guid.HasValue)
+                    {
+                        Guid fileId = guid.Value;
+                        List<Lwp.cxC9> fileKeys;
+                        if (!dictionary.TryGetValue(fileId, out fileKeys))
+                        {
+                            fileKeys = new List<Lwp.cxC9>();
+                            dictionary[fileId] = fileKeys;
+                        }
+                        fileKeys.Add(current);
+                    }
+                    else
+                    {
+                        list.Add(current);
+                    }
+                }
+            }
+            try
+            {
+                try
+                {
+                    ParallelOptions options = new ParallelOptions();
+                    options.MaxDegreeOfParallelism = 20;
+                    Parallel.ForEach(list, options, new Action<Lwp.cxC9>(closure.mtq));
+                    // Grouped downloads run only after all individual downloads finish, and they
+                    // are bracketed by cv3y/jv30 calls.
+                    if (dictionary.Count > 0)
+                    {
+                        nvU.jvX.cv3y();
+                        ParallelOptions fileOptions = new ParallelOptions();
+                        fileOptions.MaxDegreeOfParallelism = 20;
+                        Parallel.ForEach(dictionary, fileOptions, new Action<KeyValuePair<Guid, List<Lwp.cxC9>>>(closure.mtr));
+                        nvU.jvX.jv30();
+                    }
+                }
+                catch (AggregateException ex)
+                {
+                    // The first inner exception is logged and rethrown in place of the
+                    // AggregateException, so callers see the underlying error type. Any further
+                    // inner exceptions are dropped.
+                    Exception inner = ex.InnerException;
+                    if (inner == null)
+                    {
+                        inner = ex;
+                    }
+                    UVR.EV6.nTiJ(wxDc.FxDB.bJku(402710) + inner.Message);
+                    throw inner;
+                }
+            }
+            finally
+            {
+                // The store is saved even when a download fails, so entries already written are
+                // kept.
+                closure.store.Save();
+            }
+        }
+
+        private static void EsSC(object store, object keyInfo, jwP.uwl repoInfo = null)
+        {
+            bool noRepoInfo = repoInfo == null;
+            Lwp.cxC9 info = (Lwp.cxC9)keyInfo;
+            VV5.HVg localPath = new VV5.HVg(vsNN(info.Path));
+            VV5.HVg basePath = new VV5.HVg(rsNe(info.Path));
+            VV5.HVg remotePath = new VV5.HVg(MsNc(info.Path));
+            using (Stream download = nvU.jvX.Nv3v().WClT())
+            {
+                // The download is attempted up to 5 times with a 200 argument between tries, and
+                // failure is reported as an InvalidFormat error.
+                if (!Ewx.Rws.tsfj(info.Url, download, null, false, null, 5, 200))
+                {
+                    throw new OU4.sUL(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
+                }
+                // All copies share one timestamp so local, base and remote files carry the same
+                // write time.
+                DateTime writeTime = DateTime.Now;
+                using (Stream stream = ((GVD.dVe)store).sC5h(localPath, new DateTime?(writeTime)))
+                {
+                    download.CopyTo(stream);
+                }
+                // The base and remote copies and the checksum are written only when repository
+                // info is supplied. The stream is rewound before each extra copy because CopyTo
+                // leaves it at the end.
+                if (!noRepoInfo)
+                {
+                    download.Seek(0L, SeekOrigin.Begin);
+                    using (Stream stream = ((GVD.dVe)store).sC5h(basePath, new DateTime?(writeTime)))
+                    {
+                        download.CopyTo(stream);
+                    }
+                    download.Seek(0L, SeekOrigin.Begin);
+                    using (Stream stream = ((GVD.dVe)store).sC5h(remotePath, new DateTime?(writeTime)))
+                    {
+                        download.CopyTo(stream);
+                    }
+                    repoInfo.Lsnp().qs6i((VV5.HVg)info.Path, info.Checksum);
+                }
+            }
+            // The Url is cleared only after a successful download, so a failed item keeps its Url.
+            info.Url = null;
+        }
+
+        private static void HsSb(object login, object store, object shortcut, Guid fileId, List<Lwp.cxC9> keyInfos, jwP.uwl repoInfo = null)
+        {
+            Lwp.biy closure = new Lwp.biy();
+            closure.keyinfos = keyInfos;
+            closure.currentRepoInfo = repoInfo;
+            closure.store = (GVD.dVe)store;
+            // The whole group is fetched at the revision of its first key. This assumes the list
+            // is non-empty and that the keys in it share a revision.
+            int revision = closure.keyinfos[0].Revision;
+            string url = string.Format(wxDc.FxDB.bJku(402818), ((Hvl.kvr)login).Host, wxDc.FxDB.bJku(395946), shortcut, revision, fileId.ToString());
+            closure.writeTime = DateTime.Now;
+            if (!Ewx.Rws.tsfj(url, null, new Action<Stream>(closure.mts), false, (Hvl.kvr)login, 5, 200))
+            {
+                throw new OU4.sUL(ValderoErrorType.InvalidFormat, "", default(Guid?), "");
+            }
+        }
+
+        public Stream wsSD(string item, string type)
+        {
+            Lwp.biz closure = new Lwp.biz();
+            // When gsNI(true) is false, null is returned and no request is made.
+            if (this.gsNI(true))
+            {
+                string url = wxDc.FxDB.bJku(402958);
+                sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
+                parameters.Add(wxDc.FxDB.bJku(50978), this.isS2().Lsnp().Shortcut);
+                parameters.Add(wxDc.FxDB.bJku(50964), this.psNE().Token);
+                parameters.Add(wxDc.FxDB.bJku(402988), item);
+                string typeKey = wxDc.FxDB.bJku(400172);
+                string typeValue;
+                // One particular type value is swapped for a different value before it is sent;
+                // any other type is passed through unchanged.
+                if (!type.Equals(wxDc.FxDB.bJku(400050)))
+                {
+                    typeValue = type;
+                }
+                else
+                {
+                    typeValue = wxDc.FxDB.bJku(400192);
+                }
+                parameters.Add(typeKey, typeValue);
+                string downloadUrl = Ewx.Rws.qs5w<string>(url, parameters, this.psNE(), wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
+                closure.destStream = new MemoryStream();
+                mw7.XwQ.ps5I(downloadUrl, new Action<HttpWebRequest>(closure.mtt), true);
+                this.jsN7();
+                return closure.destStream;
+            }
+            return null;
+        }
+
+        public static RpResponseObject<string> PsS7(object login, object name, object folder, Quaratia.Platform.ShortcutFileType fileType, object source)
+        {
+            string url = wxDc.FxDB.bJku(74444);
+            sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
+            parameters.Add(wxDc.FxDB.bJku(50964), ((Hvl.kvr)login).Token);
+            object folderValue = folder;
+            // A null folder is sent as an empty string.
+            if (folder == null)
+            {
+                folderValue = "";
+            }
+            parameters.Add(wxDc.FxDB.bJku(403006), (string)folderValue);
+            parameters.Add(wxDc.FxDB.bJku(74324), (string)name);
+            // The enum goes to the server as its invariant-culture integer value.
+            parameters.Add(wxDc.FxDB.bJku(403026), ((int)fileType).ToString(CultureInfo.InvariantCulture));
+            parameters.Add(wxDc.FxDB.bJku(69266), (string)source);
+            parameters.Add(wxDc.FxDB.bJku(401446), iNq.lN7.TTb0().ToString());
+            return Ewx.Rws.qs5w<string>(url, parameters, login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+        }
+
+        public static RpResponseObject<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?> osSo(object login, object shortcut)
+        {
+            string url = wxDc.FxDB.bJku(403046);
+            sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
+            parameters.Add(wxDc.FxDB.bJku(50978), (string)shortcut);
+            parameters.Add(wxDc.FxDB.bJku(50964), ((Hvl.kvr)login).Token);
+            return Ewx.Rws.qs5w<oP8.sPq<string, Quaratia.Platform.ShortcutFileType>?>(url, parameters, login, wxDc.FxDB.bJku(395946), true, false, false, null, false, null);
+        }
+
+        public static RpResponseObject<FilesystemFolderInfo> wsS8(object login, object folder)
+        {
+            sPO.LPv<string, string> parameters = new sPO.LPv<string, string>();
+            parameters.Add(wxDc.FxDB.bJku(50964), ((Hvl.kvr)login).Token);
+            parameters.Add(wxDc.FxDB.bJku(53670), (string)folder);
+            return Ewx.Rws.qs5w<FilesystemFolderInfo>(wxDc.FxDB.bJku(403100), parameters, login, wxDc.FxDB.bJku(403148), true, false, false, null, false, null);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+namespace Bay {
+    using System;
+    using Quaratia.DocumentModel.Objects;
+
+    public partial class Uab : fQd.wQx {
+        public partial class @get : de9 {
+            /// <summary>
+            /// Disposal runs in reverse: the bvC6 scope ends first, then the preview style, then
+            /// the cache guard, so S0M2 draws with preview styling applied and caching held back.
+            /// </summary>
+            public override void zCSl(Ix7j.jx7C context) {
+                using (IDisposable cacheGuard = this.CreateCacheGuard()) {
+                    using (IDisposable previewStyle = this.Py92.TrapPreviewStyle(10)) {
+                        using (RUk.lUN scope = lvt.gvv.bvC6()) {
+                            this.Py92.S0M2(this.eCSE(context), true);
+                        }
+                    }
+                }
+            }
+
+            IDisposable CreateCacheGuard() {
+                YJv.oJ2 target = this.Py92;
+                DynamicPanel panel = target as DynamicPanel;
+                if (panel != null)
+                    return RepeaterFunctions.GuardShouldCache(panel.CurrentPanelDiagram);
+                Repeater repeater = target as Repeater;
+                if (repeater != null)
+                    return repeater.GuardShouldCache();
+                ReferenceDiagramObject reference = target as ReferenceDiagramObject;
+                if (reference != null)
+                    return RepeaterFunctions.GuardShouldCache(reference.Diagram);
+                TableCell cell = target as TableCell;
+                if (cell != null)
+                    return RUk.lUN.kTWc(new ugr.Og1<bool>(value => cell.SoloDraw = value), cell.SoloDraw);
+                // Only dynamic panels, repeaters, page references and table cells get a guard; any
+                // other object gets null, which the using statement accepts and skips on disposal.
+                return null;
+            }
+        }
+
+        public class Ee0 : @get {
+            public Ee0(YJv.oJ2 diagramObject) : base(diagramObject) {
+            }
+
+            protected override mFb.bFR eCSE(Ix7j.jx7C context) {
+                mFb.bFR options = base.eCSE(context);
+                // Image maps are masked only in this subclass; the base draw leaves its option
+                // unchanged.
+                options.MaskImageMaps = true;
+                return options;
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using BxQ8;
+using CxAe;
+using nxAg;
+using ox7b;
+using Wgh;
+using yxAb;
+
+namespace BxAS
+{
+    /// <summary>
+    /// Bitmap
+    /// </summary>
+    public partial class wxAM : GxAR
+    {
+        ///<summary>
+        ///Image box of this Bitmap.
+        ///</summary>
+        private readonly Jx7R imageBox;
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public Jx7R Ym7a()
+        {
+            return imageBox;
+        }
+
+        /// <summary>
+        /// Image fills have no faded form here: callers get null for any factor that reaches this
+        /// method.
+        /// </summary>
+        protected override GxAR bCy2(double factor)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,211 @@
+using System;
+
+namespace COxV
+{
+	public class cOxc : tOxm.jOxd
+	{
+		private dU7A.CU7U<XOFN.YOFg> textBox;
+		private bool isUpdatingSelection;
+		private bool skipTextRestore;
+		private bool isFocusing;
+
+		public override string Text
+		{
+			get
+			{
+				// When the inner text box has no kUnV yet, the value cached in VOcs is returned
+				// instead, and a null result becomes an empty string.
+				return (this.InnerTextBox().kUnV != null ? this.InnerTextBox().Text : VOcs) ?? "";
+			}
+			set
+			{
+				// The RONy(true)/RONy(false) pair brackets both writes so that VOcs and the inner
+				// text box are updated together.
+				this.RONy(true);
+				VOcs = value;
+				if (this.InnerTextBox().kUnV != null)
+				{
+					this.InnerTextBox().Text = value;
+				}
+				this.RONy(false);
+				this.COF6(true, false);
+			}
+		}
+		public cOxc()
+		{
+			dLvA.DLvO.MTTr();
+			this.gOgF(false);
+			this.jOgI(false);
+			this.fOg0(true);
+			this.InnerTextBox().Text = "";
+			this.sOrR().uURY.RU2N(true);
+			this.sOrR().uURY.JUJD(BAW8.OAW4.bAW2());
+			this.sOrR().uURY.SUJ4(textBox);
+			textBox.yOjF(new EventHandler<S18i.p18b>(this.ForwardTextBoxEvent));
+			this.InnerTextBox().JOjU(new EventHandler(this.OnTextBoxGotFocus));
+			this.InnerTextBox().OOjM(new EventHandler(this.OnTextBoxLostFocus));
+			textBox.MU7t(new EventHandler<V15o.N15m<int>>(this.OnTextBoxValueChanged));
+		}
+		protected override void aFxK()
+		{
+			VOcY = new PU7X.TU70<XOFN.YOFg>(lLQ0.ELQe.ULf1(404802));
+			VOcY.SUzs(new BAW8.OAW4(1.0));
+			this.textBox = new dU7A.CU7U<XOFN.YOFg>(this.VOcY, true);
+			this.pOFV(this.textBox);
+		}
+		private void OnTextBoxValueChanged(object sender, V15o.N15m<int> e)
+		{
+			if (this.isUpdatingSelection)
+			{
+				return;
+			}
+			// Until disposed, this scope keeps isUpdatingSelection set, so the Select call below
+			// cannot re-enter this handler.
+			using (YVS5.dVSP.QVS4((bool updating) => this.isUpdatingSelection = updating, this.isUpdatingSelection))
+			{
+				this.BFx7();
+				if (!this.QONI() && this.JOgA() && this.rOrK() != null && EVXj.NVXT.WVXv(this.COxF()) && this.rOrK().Text.StartsWith(this.COxF()))
+				{
+					int value = e.Value;
+					this.yOxQ(true);
+					// The typed prefix up to e.Value stays in place and the completed tail is
+					// selected, so further typing replaces only the suggestion.
+					this.InnerTextBox().Select(value, Text.Length);
+					QOxs(Text.Substring(0, tVuE.XVuG.BVuJ(value, Text.Length)));
+				}
+			}
+		}
+		protected override void cFxl()
+		{
+			base.cFxl();
+		}
+		protected override void iFxa()
+		{
+		}
+		protected override void aFxk(double value)
+		{
+			this.QOxs(null);
+			foreach (XOFN.YOFg current in eVaz.mVap.gVkc<XOFN.YOFg>(this.sOrR().mOsB(), f => f.Visible))
+			{
+				current.Visible = true;
+			}
+			this.uOrP().XUJh(new xAPw.dAPE(0.0, 0.0));
+			if (!this.HOxB() && EVXj.NVXT.WVXv(this.VOcs))
+			{
+				this.eOxC(this.VOcs, true, false);
+			}
+		}
+		protected override lMNp.XMN2 BFx7()
+		{
+			double val = this.sOrR().AUC4();
+			if (this.YOg5() > 0.0)
+			{
+				val = Math.Min(val, this.YOg5());
+			}
+			// The width is never narrower than the control, and the height is the list height
+			// rounded up plus the text box height and top offset.
+			lMNp.XMN2 size = new lMNp.XMN2(Math.Max(val, this.Width), Math.Ceiling(this.sOrR().Height) + this.VOcY.SUzF().Height + this.VOcY.Top);
+			if (this.uOgR() > 0 && this.sOrR().UUDQ() > this.uOgR())
+			{
+				// With more rows than uOgR, the height stops at the bottom edge of the last
+				// allowed row.
+				double bottom = this.sOrR().eUDo(this.uOgR() - 1).Bottom;
+				size.Height = tVuE.XVuG.vVu8(bottom, this.sOrR().Height) + this.VOcY.Top;
+			}
+			size = WOrH(size);
+			this.textBox.Height = size.Height;
+			this.qOgx(size.Width);
+			return size;
+		}
+		public override XOFN.YOFg cLen()
+		{
+			return this.InnerTextBox().cLen();
+		}
+		private void OnTextBoxLostFocus(object sender, EventArgs e)
+		{
+			// The typed text is kept only if an item matches it exactly; otherwise the previous
+			// committed value VOcs is restored.
+			if (EVXj.NVXT.WVXv(this.gOra()) && this.VOcs != this.gOra())
+			{
+				int num = eVaz.mVap.BV7w<XOFN.YOFg>(this.Items, this.MatchesEditedText);
+				if (num < 0)
+				{
+					this.sOrk(this.VOcs);
+				}
+				else
+				{
+					if (this.cOrm() != num)
+					{
+						this.MOrh(num);
+					}
+					this.VOcs = this.gOra();
+				}
+			}
+			this.InnerTextBox().Text = "";
+			this.cLSa(EventArgs.Empty);
+			this.COF6(true, true);
+		}
+		private void OnTextBoxGotFocus(object sender, EventArgs e)
+		{
+			// Calling Focus below raises this handler again, and this guard ignores that nested
+			// call.
+			if (this.isFocusing)
+			{
+				return;
+			}
+			this.dOca = Text;
+			this.VOrF();
+			using (YVS5.dVSP.QVS4((bool focusing) => this.isFocusing = focusing, this.isFocusing))
+			{
+				this.InnerTextBox().Focus();
+			}
+			this.OnGotFocus(e);
+			this.COF6(true, false);
+			this.ROcl = this.cOrm();
+		}
+		private void ForwardTextBoxEvent(object sender, S18i.p18b e)
+		{
+			this.OL0r(e);
+		}
+		public string COxF()
+		{
+			return this.textBox.IU7j();
+		}
+		public void QOxs(string text)
+		{
+			this.textBox.LU7b(text);
+		}
+		public override bool VFxu()
+		{
+			return true;
+		}
+		public string AOxH()
+		{
+			return this.InnerTextBox().lUfn();
+		}
+		public void nOxT(string text)
+		{
+			this.InnerTextBox().xUfe(text);
+		}
+		private KUQl.PUQK InnerTextBox()
+		{
+			return this.textBox.vU7o;
+		}
+		public void LOxb(bool value)
+		{
+			this.sOrR().uURY.FU2G(value);
+		}
+		public bool HOxB()
+		{
+			return this.skipTextRestore;
+		}
+		public void pOxY(bool value)
+		{
+			this.skipTextRestore = value;
+		}
+		private bool MatchesEditedText(XOFN.YOFg item)
+		{
+			return !ROir.COix.tOiI<bool>(item, tOxm.jOxd.xOcV) && item.Text == this.gOra() && !kUey.oUeI.OUe1(item);
+		}
+	}
+}

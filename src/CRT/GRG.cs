@@ -1,0 +1,117 @@
+using System;
+using Quaratia.Platform;
+
+namespace CRT
+{
+	/// <summary>
+	/// Sign-in dialog with a heading, a message line, name and password fields, and a follow-up
+	/// checkbox.
+	/// </summary>
+	public class GRG : H4h.k4c
+	{
+
+		// user interface
+		private V0H.H0d _text;
+		private P0y.H0b userName;
+		private zfd.ffx userPassword;
+		private Htz.utm _checkbox;
+
+		private void _Initialize()
+		{
+			// Eight children fill a grid of four rows and two columns in order: heading and
+			// message, name label and field, password label and field, spacer and checkbox.
+			var stack = new d01.H05();
+			stack.Oshq(new[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			stack.nshJ(new[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+			stack.eshP(5);
+
+			// heading
+			var titleLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			{
+				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166142)),
+			};
+
+			// text
+			_text = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+
+			// labels
+			var userNameLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			{
+				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166158)),
+			};
+
+			// username
+			userName = new P0y.H0b();
+
+			// labels
+			var userPasswordLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			{
+				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166180)),
+			};
+
+			// password
+			userPassword = new zfd.ffx(ControlSize.Small);
+
+			// spacer
+			var spacer = new GnV.JnP();
+
+			_checkbox = new Htz.utm("", ControlSize.Regular, true, false, false, true)
+			{
+				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166202)),
+			};
+
+			stack.ks7M(new GnV.JnP[]
+			{
+				titleLabel,
+				_text,
+				userNameLabel,
+				userName,
+				userPasswordLabel,
+				userPassword,
+				spacer,
+				_checkbox,
+			});
+
+			Content = stack;
+		}
+
+		// focus on the user name field
+		private void OnInitialFocus(object sender, EventArgs e) => userName.Focus();
+
+		/// <summary>
+		/// The public values stay unset until OnAccept runs, so before that they hold their
+		/// defaults.
+		/// </summary>
+		public string Password { get; private set; }
+
+		private string _correctedPageName;
+		/// <summary>
+		/// Returns the name entered in the user name field, captured when the dialog is accepted.
+		/// </summary>
+		public string fMxd() => _correctedPageName;
+		private void SetCorrectedPageName(string value)
+		{
+			_correctedPageName = value;
+		}
+
+		public bool Save { get; private set; }
+
+		/// <summary>
+		/// A hidden checkbox keeps its checked state, and OnAccept still reads it into Save.
+		/// </summary>
+		private void SetSaveVisible(bool value)
+		{
+			_checkbox.Visible = value;
+		}
+
+		/// <summary>
+		/// Copies the field values so they remain readable after the controls are gone.
+		/// </summary>
+		private void OnAccept(object sender, h2J.C2k e)
+		{
+			Password = userPassword.Password;
+			SetCorrectedPageName(userName.Text);
+			Save = _checkbox.Selected;
+		}
+	}
+}

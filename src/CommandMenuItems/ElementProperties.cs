@@ -1,0 +1,277 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Interface.SiteProperties.Model;
+using Quaratia.MetaProperties;
+using Quaratia.Page.ObjectPropertyListModel.WidgetModels;
+using Quaratia.Constants;
+using Quaratia.Correctness;
+using Quaratia.Core;
+using Quaratia.Diagram.Admin;
+using Quaratia.Page;
+using Quaratia.Page.SitePropertyListModel;
+using Quaratia.Shapes;
+using Quaratia.StyleEditing;
+using Quaratia.Types;
+
+namespace CommandMenuItems {
+	using Commands=zLIk.gLIL;
+
+	public class CommandMenuItem : fMol.FMoK {
+		public CommandMenuItem() : base(null,null,null) {
+			// Location is fixed at Application and has no setter on this type.
+			location=Quaratia.Platform.Component.Menus.MenuItemLocation.Application;
+		}
+
+		int order;
+		public int GetOrder()=>order;
+		public void SetOrder(int value)=>order=value;
+
+		public Quaratia.Platform.Component.Menus.MenuItemLocation Location {
+			get=>location;
+		}
+
+		/// <summary>
+		/// Casts throw if text is not a string or command is not a Command. A null text passes the
+		/// cast.
+		/// </summary>
+		public static CommandMenuItem Create(object text,object command,int itemOrder=0) { var item=new CommandMenuItem();
+			item.Text=(string)text; item.sMQs((CommandModel.Command)command); item.SetOrder(itemOrder); return item; }
+
+		readonly Quaratia.Platform.Component.Menus.MenuItemLocation location;
+	} // CommandMenuItem
+} // CommandMenuItems
+namespace SubMenuItems {
+	using Commands=zLIk.gLIL;
+
+	public sealed class SubMenuItem : fMol.FMoK {
+		/// <summary>
+		/// Arrow, icon and text are shown by default. Children are added only when items is
+		/// non-null.
+		/// </summary>
+		public SubMenuItem(string text,fMol.FMoK[] items=null) : base(null,null,null) { SetShowArrow(true); SetShowIcon(true); Location=Quaratia.Platform.Component.Menus.MenuItemLocation.Application; SetShowText(true); Text=text; if(items!=null) uMQi(items); }
+
+		bool showText;
+		public bool GetShowText()=>showText;
+		public void SetShowText(bool value) { showText=value; }
+		Quaratia.Platform.Component.Menus.MenuItemLocation location;
+		public Quaratia.Platform.Component.Menus.MenuItemLocation Location { get=>location; set { location=value; }}
+		bool highlighted;
+		public bool GetHighlighted()=>highlighted;
+		public void SetHighlighted(bool value) { highlighted=value; }
+		bool showIcon;
+		public bool GetShowIcon()=>showIcon;
+		public void SetShowIcon(bool value) { showIcon=value; }
+		bool showArrow;
+		public bool GetShowArrow()=>showArrow;
+		public void SetShowArrow(bool value) { showArrow=value; }
+		int columns;
+		public int GetColumns()=>columns;
+		public void SetColumns(int value) { columns=value; }
+		int rows;
+		public int GetRows()=>rows;
+		public void SetRows(int value) { rows=value; }
+
+		public static SubMenuItem FromCommandMap(object text,object keys,System.Collections.Generic.Dictionary<string,CommandModel.Command> commandMap,object labels,object extras,EAkj.xAkT[] images=null) =>new SubMenuItem((string)text,fMQr(keys,commandMap,labels,extras,images));
+		/// <summary>
+		/// Zero columns or rows is stored as given.
+		/// </summary>
+		public static SubMenuItem FromCommands(object text,List<CommandModel.Command> commands,int columnCount=0,int rowCount=0) { var item=new SubMenuItem((string)text,vMQx(commands).ToArray());
+			item.SetColumns(columnCount); item.SetRows(rowCount); return item; }
+
+		ButtonCommands.ButtonCommand headerButton;
+		public ButtonCommands.ButtonCommand GetHeaderButton()=>headerButton;
+		public void SetHeaderButton(ButtonCommands.ButtonCommand value) { headerButton=value; }
+	} // SubMenuItem
+} // SubMenuItems
+namespace ArgCommands {
+	using Commands=zLIk.gLIL;
+
+	public class ArgCommand : WMvJ.EMv8 {
+		public ArgCommand() : base(Quaratia.Platform.Component.Commands.CommandType.Arg) {}
+	} // ArgCommand
+} // ArgCommands
+namespace ButtonCommands {
+	using Commands=zLIk.gLIL;
+
+	public class ButtonCommand : WMvJ.EMv8 {
+		public ButtonCommand(GMne.KMnn shortcut=null,GMne.KMnn altShortcut=null,params GMne.KMnn[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Button) { Shortcut=shortcut; uMnc(altShortcut);
+			// A null or empty params array is skipped. Each remaining alt shortcut is appended
+			// after the single altShortcut passed to uMnc. Value is set through base to true,
+			// going around the override's filter.
+			if(altShortcuts!=null && eVaz.mVap.yV7Q(altShortcuts)) eVaz.mVap.OVRL(altShortcuts,AddAltShortcut); base.Value=true; }
+
+		public override object Value {
+			set {
+				// Rejects any non-Boolean value with InvalidOperationException, including null.
+				if(!(value is Boolean)) throw new InvalidOperationException(AxuOfferingsResource.State_Null_Only);
+				// A false value is dropped without storing or throwing, so the value set at
+				// construction (true) stays in place.
+				if(!(bool)value) return;
+				base.Value=value;
+			}
+		} // Value
+		void AddAltShortcut(GMne.KMnn shortcut)=>iMnI().Add(shortcut);
+	} // ButtonCommand
+} // ButtonCommands
+namespace CommandModel {
+	using Commands=zLIk.gLIL;
+
+	public class Command {
+		public Command(string commandName,WMvJ.EMv8 commandInfo,string locIconLabelText=null,EAkj.xAkT locIconImageValue=null,string iconLabelText=null,EAkj.xAkT iconImageValue=null) {
+			visible=true; enabled=true;
+			name=commandName;
+			// Registers this command with its info object, so each EMv8 is tied to the Command
+			// built around it. A null commandInfo throws here.
+			info=commandInfo; commandInfo.KMnA(this);
+			locIconLabel=locIconLabelText; locIconImage=locIconImageValue; SetIconLabel(iconLabelText); SetIconImage(iconImageValue);
+		}
+
+		public string Name {
+			get=>name;
+		}
+
+		public string GetLocName()=>locName;
+		public void SetLocName(string value)=>locName=value;
+
+		public WMvJ.EMv8 Info {
+			get=>info;
+		}
+
+		public Quaratia.Constants.AxKeys Shortcut {
+			get { return Info.Shortcut.OMnZ(); }
+		}
+
+		public Quaratia.Constants.AxKeys GetAltShortcut() { return Info.PMnN().OMnZ(); }
+
+		public string GetLocIconLabel()=>locIconLabel;
+
+		public EAkj.xAkT GetLocIconImage()=>locIconImage;
+
+		public string GetIconLabel() {
+			// An empty or null own label falls back to the localized label given at construction.
+			return EVXj.NVXT.gVXf(iconLabel) ? GetLocIconLabel() : iconLabel;
+		}
+
+		public void SetIconLabel(string value) { iconLabel=value; }
+
+		/// <summary>
+		/// An explicit image set later takes precedence over the localized image. Setting null
+		/// restores the fallback.
+		/// </summary>
+		public EAkj.xAkT GetIconImage() { return iconImage ?? GetLocIconImage(); }
+		public void SetIconImage(EAkj.xAkT value) { iconImage=value; }
+
+		bool visible;
+
+		public bool Visible {
+			get=>visible;
+			// Assigning an equal value raises nothing. Handlers run only on a real change.
+			set { if(visible==value) return; visible=value; visibleChanged?.vIyi(this,EventArgs.Empty); }
+		}
+
+		pIyO.UIyU visibleChanged;
+
+		/// <summary>
+		/// The handler list is created only when the first handler is added. Raising the event with
+		/// no handlers is a no-op.
+		/// </summary>
+		public void AddVisibleChanged(EventHandler handler) { if(visibleChanged==null) visibleChanged=new pIyO.UIyU(); visibleChanged.Add(handler,true); }
+		public void RemoveVisibleChanged(EventHandler handler) { visibleChanged?.Remove(handler); }
+
+		bool enabled;
+		public bool GetEnabled()=>enabled;
+		/// <summary>
+		/// Same rule as Visible: no event unless the value actually changes.
+		/// </summary>
+		public void SetEnabled(bool value) { if(enabled==value) return; enabled=value; enabledChanged?.vIyi(this,EventArgs.Empty); }
+
+		pIyO.UIyU enabledChanged;
+
+		public void AddEnabledChanged(EventHandler handler) { if(enabledChanged==null) enabledChanged=new pIyO.UIyU(); enabledChanged.Add(handler,true); }
+		public void RemoveEnabledChanged(EventHandler handler) { enabledChanged?.Remove(handler); }
+
+		/// <summary>
+		/// names and infos must be object arrays. infos needs at least as many entries as names, or
+		/// indexing throws. Each pair is matched by position.
+		/// </summary>
+		public static IEnumerable<Command> CreateAll(object names,object infos) {
+			var commands=new Command[((Array)names).Length];
+			for(var i=0; i<((Array)names).Length; ++i) { var command=new Command((string)((object[])names)[i],(WMvJ.EMv8)((object[])infos)[i]); commands[i]=command; } return commands;
+		}
+
+		public void Fire()=>Info.Fire();
+		public void AddFired(EventHandler handler)=>Info.sMnj(handler);
+
+		public override string ToString()=>string.Format("{0} | {1}",Name,GetEnabled());
+
+		readonly string name;
+		string locName;
+		readonly WMvJ.EMv8 info;
+		readonly string locIconLabel;
+		readonly EAkj.xAkT locIconImage;
+		string iconLabel;
+		EAkj.xAkT iconImage;
+	}
+} // CommandModel
+namespace StyleEditCommands {
+	using Commands=zLIk.gLIL;
+
+	public class StyleEditCommand : WMvJ.EMv8 {
+		public StyleEditCommand() : base(Quaratia.Platform.Component.Commands.CommandType.IxStyleEdit) {}
+
+		public bool GetApplyToUnselected()=>applyToUnselected;
+		public void SetApplyToUnselected(bool value) { applyToUnselected=value; }
+		bool applyToUnselected;
+
+		/// <summary>
+		/// The flag is set before Value is assigned so that code reacting to the value change reads
+		/// the new setting. Leaving out toUnselected resets the flag to true.
+		/// </summary>
+		public void Apply(object value,bool toUnselected=true) { SetApplyToUnselected(toUnselected); Value=value; }
+	}
+} // StyleEditCommands
+namespace CheckCommands {
+	using Commands=zLIk.gLIL;
+
+	public class CheckCommand : WMvJ.EMv8 {
+		public CheckCommand(Boolean isChecked=false,GMne.KMnn shortcut=null,GMne.KMnn altShortcut=null,params GMne.KMnn[] altShortcuts) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=shortcut; uMnc(altShortcut);
+			// Unlike the button constructor, altShortcuts is passed straight to yV7Q without a
+			// null check.
+			if(eVaz.mVap.yV7Q(altShortcuts)) eVaz.mVap.OVRL(altShortcuts,AddAltShortcut); }
+
+		/// <summary>
+		/// The single AxKeys value is split into the two parts that KMnn takes. No alt shortcut is
+		/// set here.
+		/// </summary>
+		public CheckCommand(bool isChecked,Quaratia.Constants.AxKeys keys) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=new GMne.KMnn(PIsS.QIsZ.YI9c(keys),PIsS.QIsZ.YI9N(keys)); }
+		/// <summary>
+		/// uMnc is always called, even when altKeys is AxKeys.None. When keys and altKeys are the
+		/// only arguments, this overload and the two-argument one above take the same call.
+		/// </summary>
+		public CheckCommand(bool isChecked,Quaratia.Constants.AxKeys keys,Quaratia.Constants.AxKeys altKeys=Quaratia.Constants.AxKeys.None) : base(Quaratia.Platform.Component.Commands.CommandType.Check) { Value=isChecked; Shortcut=new GMne.KMnn(PIsS.QIsZ.YI9c(keys),PIsS.QIsZ.YI9N(keys)); uMnc(new GMne.KMnn(PIsS.QIsZ.YI9c(altKeys),PIsS.QIsZ.YI9N(altKeys))); }
+
+		public override object Value {
+			set {
+				// Accepts only bool values. A non-bool value throws before the base value changes.
+				if(!(value is bool)) throw new InvalidOperationException(AIVB.sIVi.UIVh(AxuOfferingsResource.Value_Boolean_Only));{
+				base.Value=value; } }
+		}
+
+		/// <summary>
+		/// Always passes false for notify to the base, so state updates on a check command never
+		/// notify through this path, whatever the caller asks.
+		/// </summary>
+		public override void vLpP<T>(cAUL.WAUM<T> state,bool notify=true) { base.vLpP(state,false); }
+
+		public void ApplyState(cAUL.WAUM<bool> state) {
+			// Runs its body when Value equals state.Value or when the indeterminate flag differs.
+			// It then copies Indeterminate and sets eMno only for a definite false state, then
+			// raises rMvz. Fire always runs, whether or not the state changed.
+			if(Equals(Value,state.Value) || Indeterminate!=state.Indeterminate) { Indeterminate=state.Indeterminate; eMno=!state.Indeterminate && !state.Value; rMvz(EventArgs.Empty); }
+			Fire();
+		}
+
+		void AddAltShortcut(GMne.KMnn shortcut)=>iMnI().Add(shortcut);
+	} // CheckCommand
+} // CheckCommands

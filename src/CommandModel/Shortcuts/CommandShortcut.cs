@@ -1,0 +1,76 @@
+using System;
+using System.Diagnostics;
+
+namespace CommandModel.Shortcuts
+{
+    [DebuggerDisplay("CommandShortcut {KeyData}")]
+    public class CommandShortcut
+    {
+        readonly Quaratia.Constants.AxKeys modifier;
+        //
+        // Summary:
+        //     The key modifier.
+        public Quaratia.Constants.AxKeys Modifier
+        {
+            get
+            {
+                return modifier;
+            }
+        }
+
+        readonly Quaratia.Constants.AxKeys key;
+        //
+        // Summary:
+        //     The key.
+        public Quaratia.Constants.AxKeys Key
+        {
+            get
+            {
+                return key;
+            }
+        }
+
+        public Quaratia.Constants.AxKeys KeyData
+        {
+            get
+            {
+                return Modifier | Key;
+            }
+        }
+
+        public CommandShortcut(Quaratia.Constants.AxKeys modifier, Quaratia.Constants.AxKeys key)
+        {
+            // Shift alone is rejected, and so is any other non-None modifier that fails the check;
+            // None is accepted.
+            if(modifier == Quaratia.Constants.AxKeys.Shift ||
+                (modifier != Quaratia.Constants.AxKeys.None && 
+                PIsS.QIsZ.YI9c(modifier) == false))
+                throw new InvalidOperationException($"Modifier must be control or alt, was {modifier}");
+
+            // The stored modifier and key come from this call, not straight from the arguments.
+            B12G.C123.D1pg().CLJO(modifier, key, out this.modifier, out this.key);
+        }
+
+        public Quaratia.Constants.AxKeys DisplayKeyData
+        {
+            get
+            {
+                return AIVB.sIVi.PIVo(Modifier | Key);
+            }
+        }
+
+        public override int GetHashCode()
+        {
+            return KeyData.GetHashCode();
+        }
+
+        public override bool Equals(object o)
+        {
+            if (o is CommandShortcut item == false) {
+                return false; }
+            // Equality compares only the combined modifier and key, so different splits that
+            // combine to the same bits are equal.
+            return this.KeyData == item.KeyData;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using Quaratia.Platform.Component.Commands;
+
+namespace ContextMenus;
+
+public class ContextMenuCommand : WMvJ.EMv8
+{
+	private lMoT.MMoH menu;
+
+	public lMoT.MMoH Menu
+	{
+		get
+		{
+			return menu;
+		}
+		set
+		{
+			menu = value;
+		}
+	}
+
+	/// <summary>
+	/// The setter rejects any value that is not an fMol.FMoK, including null, and throws before
+	/// base.Value is assigned, so the stored value stays as it was.
+	/// </summary>
+	public override object Value
+	{
+		set
+		{
+			if (!(value is fMol.FMoK))
+			{
+				throw new InvalidOperationException("Value must be a Boolean.");
+			}
+			base.Value = value;
+		}
+	}
+
+	public ContextMenuCommand()
+		: base(CommandType.ContextMenu)
+	{
+		dLvA.DLvO.MTTr();
+	}
+}

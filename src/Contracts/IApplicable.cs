@@ -1,0 +1,10 @@
+namespace Contracts
+{
+	/// <summary>
+	/// A single action that takes no inputs and returns no result.
+	/// </summary>
+	public interface IApplicable
+	{
+		void Apply();
+	}
+}

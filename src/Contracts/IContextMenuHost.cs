@@ -1,0 +1,23 @@
+using NMoE;
+using QA5e;
+using fMol;
+
+namespace Contracts
+{
+	/// <summary>
+	/// Shows context menus and updates them; BeginMenuUpdate and EndMenuUpdate bracket a run of
+	/// UpdateMenu calls.
+	/// </summary>
+	public interface IContextMenuHost
+	{
+		void ShowContextMenu(FMoK menu, pA5n item);
+
+		bool CanShowContextMenu();
+
+		void UpdateMenu(tMoG value);
+
+		void BeginMenuUpdate();
+
+		void EndMenuUpdate();
+	}
+}

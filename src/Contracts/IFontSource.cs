@@ -1,0 +1,15 @@
+using qAoa;
+
+namespace Contracts
+{
+	/// <summary>
+	/// Font access here is read-only, whereas IPasswordBox only sets Font.
+	/// </summary>
+	public interface IFontSource
+	{
+		nAol Font
+		{
+			get;
+		}
+	}
+}

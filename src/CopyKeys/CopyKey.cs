@@ -1,0 +1,27 @@
+namespace CopyKeys
+{
+    public class CopyKey
+    {
+        public readonly string Name;
+        public readonly SOWk.FOWa Kind;
+
+        /// <summary>
+        /// A name-only key always gets the default kind oOXu.
+        /// </summary>
+        public CopyKey(string a)
+        {
+            Name=a;
+            Kind=SOWk.FOWa.oOXu;
+        }
+
+        /// <summary>
+        /// Here the name comes from the kind itself, so two keys built from the same kind carry the
+        /// same name.
+        /// </summary>
+        public CopyKey(SOWk.FOWa a)
+        {
+            Name=a.nOXB();
+            Kind=a;
+        }
+    }
+}

@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using eVaz;
+using hAJm;
+using QA5e;
+using tVuE;
+
+namespace CurveGeometry
+{
+    /// <summary>
+    /// Finds parameter pairs where two curves meet. A result's X is a parameter on the first curve
+    /// and its Y a parameter on the second, each kept within its range.
+    /// </summary>
+    internal class CurveIntersector
+    {
+        internal CAed.aAet FirstCurve, SecondCurve;
+        xAPw.dAPE firstStart, firstEnd, secondStart, secondEnd;
+        zVlr.PVlx firstDerivative, secondDerivative;
+        internal double FirstParameter, SecondParameter;
+
+        internal MV8j.aV89<double, double> FirstRange, SecondRange;
+
+        /// <summary>
+        /// Gap between the two curve points at parameters m.X and m.Y. It is zero where the curves
+        /// cross.
+        /// </summary>
+        internal xAPw.dAPE Difference(xAPw.dAPE m)
+        {
+            return FirstCurve.HAef(m.X, FirstParameter) - SecondCurve.HAef(m.Y, SecondParameter);
+        }
+
+        /// <summary>
+        /// Copies only the curves and their parameters; the caller must set both ranges on the copy
+        /// before searching.
+        /// </summary>
+        CurveIntersector CloneCurves()
+        {
+            var retVal = new CurveIntersector();
+            retVal.FirstCurve = FirstCurve; retVal.SecondCurve = SecondCurve;
+            retVal.FirstParameter = FirstParameter; retVal.SecondParameter = SecondParameter;
+            return retVal;
+        }
+
+        internal List<xAPw.dAPE> FindIntersections(double nEXT_STEP, bool dbRecursive)
+        {
+            var retVal = new List<xAPw.dAPE>();
+            // When both curves pass the vAJI check, the search is replaced by one
+            // segment-to-segment test between the range endpoints, and at most one result is
+            // returned.
+            if (FirstCurve.vAJI && SecondCurve.vAJI)
+            {
+                var firstSegment = new XAJd(FirstCurve.HAef(FirstRange.First, FirstParameter), FirstCurve.HAef(FirstRange.BV8v(), FirstParameter));
+                var secondSegment = new XAJd(SecondCurve.HAef(SecondRange.First, SecondParameter), SecondCurve.HAef(SecondRange.BV8v(), SecondParameter));
+                var crosses = firstSegment.rFcj(secondSegment);
+                if (crosses.yV7Q())
+                {
+                    var firstValue = FirstCurve.eAeC(crosses[0][0].GAJt, crosses[0][0].AAJw);
+                    var secondValue = SecondCurve.eAeC(crosses[0][1].GAJt, crosses[0][1].AAJw);
+                    return new List<xAPw.dAPE> { new xAPw.dAPE(firstValue, secondValue) };
+                }
+                return retVal;
+            }
+            // Recursion runs only after a hit. A miss returns an empty list and ends that branch.
+            var returni = FindIntersection(nEXT_STEP);
+            if (!returni.YA5F())
+            {
+                retVal.Add(returni);
+                if (dbRecursive)
+                {
+                    // Children are searched only where the hit lies more than 0.05 inside a range
+                    // end. This stops recursion on slivers too thin to hold another crossing.
+                    bool center_x_after_first = returni.X > FirstRange.First + 0.05;
+                    bool center_x_before_last = returni.X < FirstRange.BV8v() - 0.05;
+                    bool center_y_after_first = returni.Y > SecondRange.First + 0.05;
+                    bool center_y_before_last = returni.Y < SecondRange.BV8v() - 0.05;
+
+                    if (center_x_after_first && center_y_after_first)
+                    {
+                        // Each quadrant excludes a 0.01 margin around the hit so the same crossing
+                        // is not found again. For example, a hit at X = 0.5 gives child ranges
+                        // ending at 0.49 or starting at 0.51.
+                        var q0 = CloneCurves();
+                        q0.FirstRange = new MV8j.aV89<double, double>(FirstRange.First, returni.X - 0.01);
+                        q0.SecondRange = new MV8j.aV89<double, double>(SecondRange.First, returni.Y - 0.01);
+                        retVal.AddRange(q0.FindIntersections(nEXT_STEP, true));
+                    }
+                    if (center_x_after_first && center_y_before_last)
+                    {
+                        var q1 = CloneCurves();
+                        q1.FirstRange = new MV8j.aV89<double, double>(FirstRange.First, returni.X - 0.01);
+                        q1.SecondRange = new MV8j.aV89<double, double>(returni.Y + 0.01, SecondRange.BV8v());
+                        retVal.AddRange(q1.FindIntersections(nEXT_STEP, true));
+                    }
+
+                    if (center_x_before_last && center_y_after_first)
+                    {
+                        var q3 = CloneCurves();
+                        q3.FirstRange = new MV8j.aV89<double, double>(returni.X + 0.01, FirstRange.BV8v());
+                        q3.SecondRange = new MV8j.aV89<double, double>(SecondRange.First, returni.Y - 0.01);
+                        retVal.AddRange(q3.FindIntersections(nEXT_STEP, true));
+                    }
+
+                    if (center_x_before_last && center_y_before_last)
+                    {
+                        var q2 = CloneCurves();
+                        q2.FirstRange = new MV8j.aV89<double, double>(returni.X + 0.01, FirstRange.BV8v());
+                        q2.SecondRange = new MV8j.aV89<double, double>(returni.Y + 0.01, SecondRange.BV8v());
+                        retVal.AddRange(q2.FindIntersections(nEXT_STEP, true));
+                    }
+                }
+
+            }
+            return retVal;
+        }
+
+        internal xAPw.dAPE FindIntersection(double nEXT_STEP)
+        {
+            firstStart = FirstCurve.HAef(FirstRange.First, FirstParameter);
+            firstEnd = FirstCurve.HAef(FirstRange.BV8v(), FirstParameter);
+            secondStart = SecondCurve.HAef(SecondRange.First, SecondParameter);
+            secondEnd = SecondCurve.HAef(SecondRange.BV8v(), SecondParameter);
+
+            XVuG.wVKj(firstStart.X, firstEnd.X, out var from_x_first, out var till_x_first);
+            XVuG.wVKj(firstStart.Y, firstEnd.Y, out var from_y_first, out var till_y_first);
+            XVuG.wVKj(secondStart.X, secondEnd.X, out var from_x_second, out var till_x_second);
+            XVuG.wVKj(secondStart.Y, secondEnd.Y, out var from_y_second, out var till_y_second);
+
+            // If the endpoint extents do not overlap on either axis, no crossing is reported. The
+            // test uses chord endpoints only, so a curve that bulges outside its chord's box can
+            // be missed.
+            if (!pA5n.GA58(till_x_first, from_x_first, till_x_second, from_x_second)) return xAPw.dAPE.wA5i;
+            if (!pA5n.GA58(till_y_first, from_y_first, till_y_second, from_y_second)) return xAPw.dAPE.wA5i;
+
+            // Shared endpoints are returned as exact range ends, with no iteration.
+            if (firstStart == secondStart) return new xAPw.dAPE(FirstRange.First, SecondRange.First);
+            if (firstStart == secondEnd) return new xAPw.dAPE(FirstRange.First, SecondRange.BV8v());
+            if (firstEnd == secondStart) return new xAPw.dAPE(FirstRange.BV8v(), SecondRange.First);
+            if (firstEnd == secondEnd) return new xAPw.dAPE(FirstRange.BV8v(), SecondRange.BV8v());
+
+            firstDerivative = FirstCurve.YAeD();
+            secondDerivative = SecondCurve.YAeD();
+
+            // Seeds sit at 5%, 50% and 95% of each range. For example, range [0, 1] gives 0.05,
+            // 0.5 and 0.95, keeping seeds off the ends.
+            var list_x = new double[] { FirstRange.First * 0.95 + FirstRange.BV8v() * 0.05, (FirstRange.First + FirstRange.BV8v()) / 2.0, FirstRange.First * 0.05 + FirstRange.BV8v() * 0.95, };
+            var list_y = new double[] { SecondRange.First * 0.95 + SecondRange.BV8v() * 0.05, (SecondRange.First + SecondRange.BV8v()) / 2.0, SecondRange.First * 0.05 + SecondRange.BV8v() * 0.95, };
+
+            // Distances of 1e6 or more never beat the start value, so best_x stays -1 and the
+            // index on the following line fails.
+            var best_length = 1e6;
+            var best_distance = xAPw.dAPE.wA5i;
+            var best_x = -1;
+            var best_y = -1;
+            var distances = new xAPw.dAPE[3, 3];
+            for (var it_x_c = 0; it_x_c < 3; it_x_c++)
+                for (var it_y_c = 0; it_y_c < 3; it_y_c++)
+                {
+                    distances[it_x_c, it_y_c] = Difference(new xAPw.dAPE(list_x[it_x_c], list_y[it_y_c]));
+                    var computed_length = distances[it_x_c, it_y_c].rAPz();
+                    if (computed_length < best_length)
+                    {
+                        best_length = computed_length;
+                        best_x = it_x_c;
+                        best_y = it_y_c;
+                        best_distance = distances[it_x_c, it_y_c];
+                    }
+                }
+
+            var start = new xAPw.dAPE(list_x[best_x], list_y[best_y]);
+            // A close seed is accepted without refinement only when both of its coordinates pass
+            // the 1e-05 checks.
+            if (best_length < 0.01
+                && (XVuG.cVuv(start.X, 1e-05) || XVuG.yVun(start.X, 1e-05))
+                && (XVuG.cVuv(start.Y, 1e-05) || XVuG.yVun(start.Y, 1e-05)))
+                return start;
+            if (XVuG.cVuv(best_length, 1e-05)) return start;
+
+            var true_RESULT = Refine(start, best_distance, nEXT_STEP);
+            // If the best seed diverges or leaves the ranges, the other eight seeds are tried in
+            // grid order.
+            if (IsInRange(true_RESULT) && !true_RESULT.EA5q()) return true_RESULT;
+
+            for (var it_x_c = 0; it_x_c < 3; it_x_c++)
+                for (var it_y_c = 0; it_y_c < 3; it_y_c++)
+                {
+                    if (it_x_c == best_x && it_y_c == best_y) continue;
+                    true_RESULT = Refine(new xAPw.dAPE(list_x[it_x_c], list_y[it_y_c]), distances[it_x_c, it_y_c], nEXT_STEP);
+                    if (IsInRange(true_RESULT) && !true_RESULT.EA5q()) return true_RESULT;
+                }
+
+            return xAPw.dAPE.wA5i;
+        }
+
+        /// <summary>
+        /// Accepts points up to 1e-05 outside either range, so values at a range end that are
+        /// slightly off after iteration still count.
+        /// </summary>
+        bool IsInRange(xAPw.dAPE p)
+        {
+            var inside_x = (p.X >= FirstRange.First && p.X <= FirstRange.BV8v())
+                || XVuG.bVuf(p.X, FirstRange.First, 1e-05)
+                || XVuG.bVuf(p.X, FirstRange.BV8v(), 1e-05);
+            if (!inside_x) return false;
+
+            return (p.Y >= SecondRange.First && p.Y <= SecondRange.BV8v())
+                || XVuG.bVuf(p.Y, SecondRange.First, 1e-05)
+                || XVuG.bVuf(p.Y, SecondRange.BV8v(), 1e-05);
+        }
+
+        /// <summary>
+        /// Newton iteration on Difference = 0. The Jacobian columns are the first curve's tangent
+        /// and the negated second tangent.
+        /// </summary>
+        private xAPw.dAPE Refine(xAPw.dAPE p, xAPw.dAPE step, double nEXT_STEP)
+        {
+            var retVal = p;
+            var iteration = 0;
+
+            var first_span = FirstRange.BV8v() - FirstRange.First;
+            var second_span = SecondRange.BV8v() - SecondRange.First;
+            while (true)
+            {
+                var first_tangent = FirstCurve.TAeQ(retVal.X, FirstParameter, firstDerivative);
+                var second_tangent = SecondCurve.TAeQ(retVal.Y, SecondParameter, secondDerivative);
+                var jacobian = default(JVKG.kVK3);
+                jacobian.lVKv(first_tangent.X);
+                jacobian.OVK0(-second_tangent.X);
+                jacobian.jVKZ(first_tangent.Y);
+                jacobian.XVKK(-second_tangent.Y);
+                var direction = jacobian.bVKh() * step;
+                // Each step is capped at 10% of each range's span and at a full Newton step. For
+                // example, a span of 2 with direction.X = 4 gives a factor of 0.05.
+                var s1 = Math.Abs(first_span / direction.X) * .1;
+                var s2 = Math.Abs(second_span / direction.Y) * .1;
+                var true_s = Math.Min(1.0, s1);
+                true_s = Math.Min(true_s, s2);
+                var diff = direction * true_s;
+                retVal = retVal - diff;
+                if (retVal.EA5q()) return retVal;
+
+                // Gives up after 101 updates and returns the same marker as for no result.
+                if (iteration > 100) return xAPw.dAPE.wA5i;
+                // Converges only when the step is below nEXT_STEP and the gap from the previous
+                // iterate is below 1.0.
+                if (diff.rAPz() < nEXT_STEP && step.rAPz() < 1.0) return retVal;
+
+                step = Difference(retVal);
+                iteration++;
+            }
+        }
+
+        /// <summary>
+        /// Snaps x to a range end within 1e-05. Otherwise it returns false with ANS set to NaN.
+        /// </summary>
+        bool TrySnapToRange(double x, MV8j.aV89<double, double> range, out double ANS)
+        {
+            if (XVuG.bVuf(x, range.First, 0.00001))
+            {
+                ANS = range.First;
+                return true;
+            }
+
+            if (XVuG.bVuf(x, range.BV8v(), 0.00001))
+            {
+                ANS = range.BV8v();
+                return true;
+            }
+
+            ANS = double.NaN;
+            return false;
+        }
+    }
+}

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml.Linq;
+using Quaratia.Platform.Drawing;
+using FxQy;
+using SxaK;
+using Vxq4;
+
+namespace CxQN
+{
+    /// <summary>
+    /// Linear gradient paint defined by a start and end point; the stops, opacity and gradient data
+    /// are kept by the base.
+    /// </summary>
+    public class cxQ3 : lxQb
+    {
+        public cxQ3(vxqL start, vxqL end, double opacity, txaS grad, double[] offsets)
+            : base(opacity, grad, offsets, null, FillRuleSvg.Unspecified)
+        {
+            this.Start = start;
+            this.End = end;
+        }
+
+        /// <summary>
+        /// Without a transform the stored points come back unchanged; otherwise both go through the
+        /// same matrix so they stay consistent.
+        /// </summary>
+        public void GetTransformedPoints(out vxqL start, out vxqL end)
+        {
+            var transform = this.AmrY();
+            if (transform != null)
+            {
+                var matrix = transform.QWa7();
+                start = matrix * this.Start;
+                end = matrix * this.End;
+            }
+            else
+            {
+                start = this.Start;
+                end = this.End;
+            }
+        }
+
+        public XElement ToSvgElement(out XElement definitions)
+        {
+            XElement element = new XElement(sxQR.fxQ6.Rmpt + "linearGradient");
+            // Attributes from the base are filled first so the point attributes below overwrite
+            // any same-named keys.
+            Dictionary<string, string> attributes = this.Ompv(out definitions);
+            // Coordinates are the untransformed points; the transform is not applied here.
+            attributes["x1"] = PUi.uUy.GTmq(this.Start.X);
+            attributes["y1"] = PUi.uUy.GTmq(this.Start.Y);
+            attributes["x2"] = PUi.uUy.GTmq(this.End.X);
+            attributes["y2"] = PUi.uUy.GTmq(this.End.Y);
+
+            // The extra step is skipped only when WmpP is within 1E-05 of one, the tolerance
+            // guarding against rounding noise.
+            if (!YUv.eU2.lTBJ(base.WmpP, 1E-05))
+            {
+                this.ympB(element);
+            }
+
+            this.impm(attributes);
+            lxQb.dmpW(attributes, element);
+            return element;
+        }
+
+        public override string ToString()
+        {
+            // Invariant culture keeps the decimal separator fixed regardless of the user's locale.
+            return string.Format(CultureInfo.InvariantCulture, "Start=({0}), End=({1})", new object[]
+            {
+                this.Start,
+                this.End
+            });
+        }
+
+        public vxqL Start;
+
+        public vxqL End;
+    }
+}

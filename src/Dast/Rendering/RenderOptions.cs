@@ -1,0 +1,26 @@
+namespace Dast.Rendering
+{
+    /// <summary>
+    /// Settings for one render: source item, scale, optional bounds and two switches.
+    /// </summary>
+    public class RenderOptions
+    {
+        public xAkU.PAk1 Source;
+        public bool FirstFlag;
+        public double Scale;
+        public QA5e.pA5n? Bounds;
+        public bool SecondFlag;
+
+        public RenderOptions() {}
+
+        public RenderOptions(xAkU.PAk1 source)
+        {
+            Source = source;
+            FirstFlag = false;
+            // Scale starts at 1 and Bounds empty.
+            Scale = 1;
+            Bounds = default;
+            SecondFlag = false;
+        }
+    }
+}

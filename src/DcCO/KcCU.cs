@@ -1,0 +1,74 @@
+namespace DcCO
+{
+    public class KcCU : jcDe.pcDn
+    {
+	/// <summary>
+	/// Measured once in the static constructor from the delete icon, so the icon is centered in the
+	/// button bounds.
+	/// </summary>
+	public static readonly lMNp.XMN2 EcCA;
+	protected override Quaratia.Platform.ScalingMode gLav()
+	{
+	    return Quaratia.Platform.ScalingMode.FixedSize 
+	    	| Quaratia.Platform.ScalingMode.FixedLowerRight;
+	}
+
+	public KcCU(qcku.YckS owner) : base(owner)
+	{
+	    dLvA.DLvO.MTTr();
+	    LclB(32);
+	}
+
+	/// <summary>
+	/// Enabled only when the base allows it and the panel holds more than one state, so the last
+	/// state can never be deleted here.
+	/// </summary>
+	public override bool ALkC()
+	{
+	    if (!base.ALkC())
+	    {
+		return false;
+	    }
+
+	    return Editor.zcbQ().NumberOfPanelStates > 1;
+	}
+
+	public override void KLZy(xAkU.PAk1 canvas)
+	{
+	    QA5e.pA5n bounds = CclF(canvas);
+	    Quaratia.Platform.ButtonRenderState renderState = JcD0();
+	    using (Editor.vcOf(canvas, false))
+	    {
+		// Drawn 2 units above center; disabled and hover looks follow the button render state.
+		gUig.yUir.Current.MUBk(canvas
+		    , eAZd.PAZt
+		    	.Center(
+		    	    EcCA
+		    	    , bounds) 
+			- new xAPw.dAPE(0d, 2d)
+		    , c1Rc.l1RN.MouseOver(renderState)
+		    , xAPw.dAPE.HA5T
+		    , c1Rc.l1RN.Disabled(renderState)
+		    , true);
+	    }
+	}
+
+	public override bool FLae(xAPw.dAPE point)
+	{
+	    if (!ALkC())
+	    {
+		return base.FLae(point);
+	    }
+	    // When disabled, the click falls through to the base handling and nothing is deleted.
+	    Editor.WcM4(false, false);
+	    LcDX().yc7F();
+	    return true;
+	}
+
+	static KcCU()
+	{
+	    dLvA.DLvO.MTTr();
+	    EcCA = pU1q.HU1M.delete.Size;
+	}
+    }
+}

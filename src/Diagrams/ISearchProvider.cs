@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace Diagrams {
+    /// <summary>
+    /// Returns results that match the text; it can return an empty sequence.
+    /// </summary>
+    public interface ISearchProvider
+    {
+        IEnumerable<AVnk.PVna> Search(string text);
+    }
+}

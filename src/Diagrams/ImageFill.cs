@@ -1,0 +1,11 @@
+namespace Diagrams {
+    /// <summary>
+    /// Image fill; a null Size uses the image's own size.
+    /// </summary>
+    public struct ImageFill
+    {
+        public pMd1.TMdy Image;
+        public lMNp.XMN2? Size;
+        public Quaratia.Platform.ImageRepeat Repeat;
+    }
+}

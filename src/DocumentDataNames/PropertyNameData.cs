@@ -1,0 +1,40 @@
+namespace DocumentDataNames
+{
+    using System;
+
+    public partial class PropertyNameData : MryA.pryg
+    {
+        private string name;
+        private Guid propertyNameId;
+
+        public PropertyNameData(SzW.rz2 document, string name, Guid propertyNameId) : base(document)
+        {
+            Name = name;
+            PropertyNameId = propertyNameId;
+        }
+
+        /// <summary>
+        /// Leaves name null and PropertyNameId as the empty Guid until assigned.
+        /// </summary>
+        public PropertyNameData(SzW.rz2 document, Guid id) : base(document, id)
+        {
+        }
+
+        public string Name
+        {
+            get { return this.name; }
+            set { this.name = value; }
+        }
+
+        public Guid PropertyNameId
+        {
+            get { return this.propertyNameId; }
+            set { this.propertyNameId = value; }
+        }
+
+        public override string TypeName
+        {
+            get { return fraD.xraI.qESJ(299280); }
+        }
+    }
+}

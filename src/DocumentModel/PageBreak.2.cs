@@ -1,0 +1,12 @@
+namespace DocumentModel
+{
+    /// <summary>
+    /// Inline marker with no data of its own.
+    /// </summary>
+    public class PageBreak : InlineElement
+    {
+        public PageBreak()
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace DqMf
+{
+    /// <summary>
+    /// Default handler whose OFVQ always declines; subclasses override it.
+    /// </summary>
+    public class jqMQ : xLVQ.tLVo, wqMo.tqMh, BLVh.pLVm
+    {
+        public virtual bool OFVQ(xAkU.PAk1 element, List<QA5e.pA5n> items)
+        {
+            return false;
+        }
+
+        public jqMQ()
+        {
+            dLvA.DLvO.MTTr();
+        }
+    }
+
+}

@@ -1,0 +1,654 @@
+using Quaratia.Platform.Win32.Direct2d.Text;
+
+using LrTF;
+
+using Newtonsoft.Json;
+
+using oUF;
+
+using qrE3;
+
+using SharpDX.DirectWrite;
+
+using zalrevo;
+
+using XrKJ;
+
+using static Quaratia.Platform.Win32.Direct2d.Text.DxTextProps;
+
+namespace DrEi
+{
+    /// <summary>
+    /// Pairs a Format with a DxTextProps mask. Only properties whose bit is set are meaningful; the
+    /// values of the rest in Format are ignored by every accessor, copy and comparison here.
+    /// </summary>
+    public struct MaskedFormat
+	{
+		/// <summary>
+		/// Chaining to this() initializes the auto-property backing fields before they are
+		/// assigned, as a struct constructor requires.
+		/// </summary>
+		public MaskedFormat (HrEf.Format format, DxTextProps props) : this ()
+		{
+			this.Format = format;
+			this.Props = props;
+		}
+
+		public HrEf.Format Format { get; set; }
+
+		public DxTextProps Props { get; set; }
+
+		/// <summary>
+		/// Passing false still sets the weight bit, so the preset asserts Normal weight instead of
+		/// leaving the weight unset.
+		/// </summary>
+		public static MaskedFormat Bold (bool val = true) 
+			=> new MaskedFormat (
+				new HrEf.Format { FontWeight = val ? SharpDX.DirectWrite.FontWeight.Bold : SharpDX.DirectWrite.FontWeight.Normal },
+				DxTextProps.FontWeight);
+
+		public static MaskedFormat Italic (bool val = true) 
+			=> new MaskedFormat (
+				new HrEf.Format { FontStyle = val ? SharpDX.DirectWrite.FontStyle.Italic : SharpDX.DirectWrite.FontStyle.Normal },
+				DxTextProps.FontStyle);
+
+		/// <summary>
+		/// Like the other presets, false sets the bit with IsUnderlined false, so applying it
+		/// removes underline rather than leaving it unchanged.
+		/// </summary>
+		public static MaskedFormat Underline (bool val = true) 
+			=> new MaskedFormat (
+				new HrEf.Format { IsUnderlined = val },
+				HasUnderline);
+
+		public MaskedFormat Decompose ()
+		{
+			return (Format, Props);
+		}
+
+		/// <summary>
+		/// Lets a (format, props) tuple be used wherever a MaskedFormat is expected.
+		/// </summary>
+		public static implicit operator MaskedFormat ((HrEf.Format Format, DxTextProps Props) arg)
+			=> new MaskedFormat (arg.Format, arg.Props);
+
+		public void Deconstruct (out HrEf.Format format, out DxTextProps props)
+		{
+			format = this.Format;
+			props = this.Props;
+		}
+
+		/// <summary>
+		/// Each accessor returns null when its bit is clear in Props, so null means "not set by
+		/// this format" rather than an empty value.
+		/// </summary>
+		public string? FontFamilyName
+		{
+			get
+			{
+				if (Props.HasFontFamilyName ())
+				{
+					return Format.FontFamilyName;
+				}
+
+				return null;
+			}
+		}
+
+		public double? FontSize
+		{
+			get
+			{
+				if (!Props.FontSize ())
+					return null;
+
+				return Format.FontSize;
+			}
+		}
+
+		public SharpDX.DirectWrite.FontWeight? FontWeight
+		{
+			get
+			{
+				if (Props.FontWeight ())
+				{
+					return Format.FontWeight;
+				}
+
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Casts the enum to its underlying number, for example FontWeight.Bold gives 700. Stays
+		/// null when the weight is unmasked.
+		/// </summary>
+		public int? FontWeightAsInt => this.FontWeight is { } wgt ? (int)wgt : null;
+
+		public SharpDX.DirectWrite.FontStretch? FontStretch
+		{
+			get
+			{
+				if (!Props.FontStretch ())
+				{
+					return null;
+				}
+
+				return Format.FontStretch;
+			}
+		}
+
+		public int? FontStretchAsInt => this.FontStretch is { } str ? (int)str : null;
+
+
+		public SharpDX.DirectWrite.FontStyle? FontStyle
+			{
+				get
+				{
+					if (!Props.FontStyle())
+					{
+						return null;
+					}
+
+					return Format.FontStyle;
+				}
+			}
+
+			/// <summary>
+			/// Shares the FontStyle bit with FontStyle, so both are null together or both set.
+			/// </summary>
+			public Quaratia.Platform.AxFontStyle? AxFontStyle
+			{
+				get
+				{
+					if (!Props.FontStyle())
+					{
+						return null;
+					}
+
+					return Format.FontStyle.ToAxFontStyle();
+				}
+			}
+
+			public Color? Color
+		{
+			get
+			{
+				if (!Props.Color ())
+				{
+					return null;
+				}
+
+				return Format.Color;
+			}
+		}
+
+		/// <summary>
+		/// Builds a new brush from the color on every read instead of caching one.
+		/// </summary>
+		public GrVi.Drawables.SolidColorBrush? Fill
+		{
+			get
+			{
+				if (!Props.Color ())
+				{
+					return null;
+				}
+
+				Color c = Format.Color;
+
+				return c.CreateSolidBrush ();
+			}
+		}
+
+		public object? Hyperlink
+		{
+			get
+			{
+				if (!Props.Hyperlink ())
+				{
+					return null;
+				}
+
+				return Format.Hyperlink;
+			}
+		}
+
+		/// <summary>
+		/// Reads the Underline bit, the same bit SelectWhatever and Matches check for IsUnderlined.
+		/// </summary>
+		public bool? IsUnderlined => Props.Underline() ? Format.IsUnderlined : null;
+
+		public bool? Strikethrough => Props.Strikethrough() ? Format.HasStrikethrough : null;
+
+		public double? CharacterSpacing
+		{
+			get
+			{
+				if (!Props.CharacterSpacing ())
+				{
+					return null;
+				}
+
+				return Format.CharacterSpacing;
+			}
+		}
+
+		public SharpDX.DirectWrite.TextAlignment? HorizontalAlignment
+		{
+			get
+			{
+				if (!Props.HorizontalAlignment ())
+				{
+					return null;
+				}
+
+				return Format.HorizontalAlignment;
+			}
+		}
+
+			/// <summary>
+			/// Shares the HorizontalAlignment bit with HorizontalAlignment, so both are null
+			/// together or both set.
+			/// </summary>
+			public Quaratia.Platform.AxStringAlignment? AxStringAlignment
+			{
+				get
+				{
+					if (!Props.HorizontalAlignment())
+					{
+						return null;
+					}
+
+					return Format.HorizontalAlignment.ToAxStringAlignment();
+				}
+			}
+
+			public double? LineSpacing
+		{
+			get
+			{
+				if (!Props.LineSpacing ())
+				{
+					return null;
+				}
+
+				return Format.LineSpacing;
+			}
+		}
+
+		public ListInfo? ListInfo
+		{
+			get
+			{
+				if (!Props.ListInfo ())
+				{
+					return null;
+				}
+
+				return Format.ListInfo;
+			}
+		}
+
+		public Quaratia.Platform.Baseline? TextBaseline
+		{
+			get
+			{
+				if (!Props.TextBaseline ())
+				{
+					return null;
+				}
+
+				return Format.TextBaseline;
+			}
+		}
+
+		/// <summary>
+		/// Copies onto resultantFormat only the properties whose bit is set in Props. Every other
+		/// property of resultantFormat keeps its current value, so applying a Bold preset changes
+		/// the weight and nothing else.
+		/// </summary>
+		public void SelectWhatever (HrEf.Format resultantFormat)
+		{
+			if (Props.HasFontFamilyName ())
+			{
+				resultantFormat.FontFamilyName = Format.FontFamilyName;
+			}
+
+			if (Props.FontSize ())
+			{
+				resultantFormat.FontSize = Format.FontSize;
+			}
+
+			if (Props.FontWeight ())
+			{
+				resultantFormat.FontWeight = Format.FontWeight;
+			}
+
+			if (Props.FontStretch ())
+			{
+				resultantFormat.FontStretch = Format.FontStretch;
+			}
+
+			if (Props.FontStyle ())
+			{
+				resultantFormat.FontStyle = Format.FontStyle;
+			}
+
+			if (Props.Color ())
+			{
+				resultantFormat.Color = Format.Color;
+			}
+
+			if (Props.Hyperlink ())
+			{
+				resultantFormat.Hyperlink = Format.Hyperlink;
+			}
+
+			if (Props.Underline ())
+			{
+				resultantFormat.IsUnderlined = Format.IsUnderlined;
+			}
+
+			if (Props.Strikethrough ())
+			{
+				resultantFormat.HasStrikethrough = Format.HasStrikethrough;
+			}
+
+			if (Props.CharacterSpacing ())
+			{
+				resultantFormat.CharacterSpacing = Format.CharacterSpacing;
+			}
+
+			if (Props.HorizontalAlignment ())
+			{
+				resultantFormat.HorizontalAlignment = Format.HorizontalAlignment;
+			}
+
+			if (Props.LineSpacing ())
+			{
+				resultantFormat.LineSpacing = Format.LineSpacing;
+			}
+
+			if (Props.ListInfo ())
+			{
+				resultantFormat.ListInfo = Format.ListInfo;
+			}
+
+			if (Props.TextBaseline ())
+			{
+				resultantFormat.TextBaseline = Format.TextBaseline;
+			}
+		}
+
+		/// <summary>
+		/// Only properties whose bit is set in Props are compared, so an empty mask matches any
+		/// format. Unset properties in this format are ignored even if they differ.
+		/// </summary>
+		public bool Matches (HrEf.Format comparison)
+		{
+			if (
+				Props.HasFontFamilyName ()
+				&& 
+				Format.FontFamilyName != comparison.FontFamilyName
+			)
+			{
+				return false;
+			}
+
+			// Font size, character spacing and line spacing are compared with a tolerance of
+			// 0.00001 rather than exact equality, so 12.0 and 12.000004 count as the same size.
+			if (
+				Props.FontSize ()
+				&& 
+				!NumberUtils.AreClose(Format.FontSize, comparison.FontSize, 0.00001)
+			)
+			{
+				return false;
+			}
+
+			if (
+				Props.FontWeight ()
+				&&
+				Format.FontWeight != comparison.FontWeight
+			)
+			{
+				return false;
+			}
+
+			if (
+				Props.FontStretch ()
+				&&
+				Format.FontStretch != comparison.FontStretch
+			)
+			{
+				return false;
+			}
+
+			if (
+				Props.FontStyle ()
+				&&
+				Format.FontStyle != comparison.FontStyle
+			)
+			{
+				return false;
+			}
+
+			if (Props.Color ())
+			{
+				if (Format.Color != comparison.Color)
+				{
+					return false;
+				}
+			}
+
+			if (Props.Hyperlink ())
+			{
+				if (Format.Hyperlink != comparison.Hyperlink)
+				{
+					return false;
+				}
+			}
+
+			if (
+				Props.Underline ()
+				&&
+				Format.IsUnderlined != comparison.IsUnderlined
+			)
+			{
+				return false;
+			}
+
+			if (
+				Props.Strikethrough ()
+				&&
+				Format.HasStrikethrough != comparison.HasStrikethrough
+			)
+			{
+				return false;
+			}
+
+			if (
+				Props.CharacterSpacing ()
+				&&
+				!NumberUtils.AreClose(Format.CharacterSpacing, comparison.CharacterSpacing, 0.00001)
+			)
+			{
+				return false;
+			}
+
+			if (
+				Props.HorizontalAlignment ()
+				&&
+				Format.HorizontalAlignment != comparison.HorizontalAlignment
+			)
+			{
+				return false;
+			}
+
+			if (
+				Props.LineSpacing ()
+				&&
+				!NumberUtils.AreClose(Format.LineSpacing, comparison.LineSpacing, 0.00001)
+			)
+			{
+				return false;
+			}
+
+			if (
+				Props.ListInfo ()
+				&&
+				Format.ListInfo != comparison.ListInfo
+			)
+			{
+				return false;
+			}
+
+			if (
+				Props.TextBaseline ()
+				&&
+				Format.TextBaseline != comparison.TextBaseline
+			)
+			{
+				return false;
+			}
+
+			return true;
+		}
+
+		// True when the other format sets a property that this one does not set to the same value.
+		public bool DiffersFrom (MaskedFormat other)
+		{
+			// The check is one-sided: only properties set by other are examined. Each one counts
+			// as a difference when this format leaves it unset or holds a different value, so a
+			// format that sets more than other can still return false.
+			if (
+				other.Props.HasFontFamilyName ()
+				&&
+				(Format.FontFamilyName != other.Format.FontFamilyName || !Props.HasFontFamilyName ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.FontSize ()
+				&&
+				(!NumberUtils.AreClose(Format.FontSize, other.Format.FontSize, 0.00001) || !Props.FontSize ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.FontWeight ()
+				&&
+				(Format.FontWeight != other.Format.FontWeight || !Props.FontWeight ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.FontStretch ()
+				&&
+				(Format.FontStretch != other.Format.FontStretch || !Props.FontStretch ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.FontStyle ()
+				&&
+				(Format.FontStyle != other.Format.FontStyle || !Props.FontStyle ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.Color ()
+				&&
+				(Format.Color != other.Format.Color || !Props.Color ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.Hyperlink ()
+				&&
+				(Format.Hyperlink != other.Format.Hyperlink || !Props.Hyperlink ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.Underline ()
+				&&
+				(Format.IsUnderlined != other.Format.IsUnderlined || !Props.Underline ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.Strikethrough ()
+				&&
+				(Format.HasStrikethrough != other.Format.HasStrikethrough || !Props.Strikethrough ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.CharacterSpacing ()
+				&&
+				(!NumberUtils.AreClose(Format.CharacterSpacing, other.Format.CharacterSpacing, 0.00001) || !Props.CharacterSpacing ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.HorizontalAlignment ()
+				&&
+				(Format.HorizontalAlignment != other.Format.HorizontalAlignment || !Props.HorizontalAlignment ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.LineSpacing ()
+				&&
+				(!NumberUtils.AreClose(Format.LineSpacing, other.Format.LineSpacing, 0.00001) || !Props.LineSpacing ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.ListInfo ()
+				&&
+				(Format.ListInfo != other.Format.ListInfo || !Props.ListInfo ())
+			)
+			{
+				return true;
+			}
+
+			if (
+				other.Props.TextBaseline ()
+				&&
+				(Format.TextBaseline != other.Format.TextBaseline || !Props.TextBaseline ())
+			)
+			{
+				return true;
+			}
+
+			return false;
+		}
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using Quaratia.Constants;
+using Quaratia.Platform;
+
+namespace DvI
+{
+    public abstract partial class Yv1
+    {
+        public static readonly Jr9.brh<PName> vv1j = Wgh.zgc.jTqX<PName>(Wgh.zgc.vTql<PName>(new Jr9.brh<PName>(Xxsz.fxsm.UmW1), new PName[] { PName.BASE_STYLE, PName.LINE_ENDS }));
+
+        public static ConnectorType ConnectorType { get; set; }
+
+        private static bool rememberStyles;
+        /// <summary>
+        /// The returned handle is what turns remembering on or off; the value given to the callback
+        /// is what rememberStyles becomes.
+        /// </summary>
+        public static IDisposable Yv1T()
+        {
+            return RUk.lUN.kTWc(new ugr.Og1<bool>(value => rememberStyles = value), rememberStyles);
+        }
+        
+		private static HxxX.lxxp style1; public static HxxX.lxxp xv1a() { return style1; } public static void kv1i(object value) { style1 = (HxxX.lxxp)value; }
+		private static HxxX.lxxp style2; public static HxxX.lxxp lv1g() { return style2; } public static void Bv1P(object value) { style2 = (HxxX.lxxp)value; }
+		private static HxxX.lxxp style3; public static HxxX.lxxp Hv1k() { return style3; } public static void mv13(object value) { style3 = (HxxX.lxxp)value; }
+		private static HxxX.lxxp style4; public static HxxX.lxxp zv11() { return style4; } public static void yv1K(object value) { style4 = (HxxX.lxxp)value; }
+		private static HxxX.lxxp style5; public static HxxX.lxxp pv1Q() { return style5; } public static void Rv1G(object value) { style5 = (HxxX.lxxp)value; }
+		/// <summary>
+		/// Setting the mode always calls mvev on the current instance, even when the value has not
+		/// changed.
+		/// </summary>
+		private static UiColorMode colorMode; public static UiColorMode xv1E() { return colorMode; } public static void Fv1I(UiColorMode value) { colorMode = value; norratra.HtN.Current.mvev(); }
+		public static void Nv10(object source, IEnumerable<PName> names) { Uv1m(source, ConnectorStyle); }
+		/// <summary>
+		/// None and any unlisted kind map to null, and Uv1m and CollectStyleEntries treat null as
+		/// having no remembered style.
+		/// </summary>
+		private static HxxX.lxxp GetRememberedStyle(RememberedStyle kind) { switch (kind) { case RememberedStyle.Vector: return VectorStyle; case RememberedStyle.Rect: return RectStyle; case RememberedStyle.Text: return TextStyle; case RememberedStyle.Misc: return ShapeStyle; default: return null; } }
+		public static void Iv1s(object source, RememberedStyle kind) { Uv1m(source, GetRememberedStyle(kind)); }
+		/// <summary>
+		/// Does nothing while style remembering is switched off, or when no remembered style exists
+		/// for this kind, so new shapes keep their defaults.
+		/// </summary>
+		public static void Uv1m(object source, object style) { if (!rememberStyles) { return; } if (style == null) { return; } ((XxxR.jxx6)style).smWr(((nxxY.ExxJ<HxxX.lxxp>)source).Omxv(vv1j), true, true); }
+		public static IEnumerable<dxd7.YxdQ> zv1W(nxde.UxdK lookup = null) { return CollectStyleEntries(ConnectorStyle, lookup); } public static IEnumerable<dxd7.YxdQ> tv1B(RememberedStyle kind, nxde.UxdK lookup = null) { return CollectStyleEntries(GetRememberedStyle(kind), lookup); }
+		/// <summary>
+		/// A null style gives an empty list rather than null, so callers can always enumerate the
+		/// result.
+		/// </summary>
+		private static IEnumerable<dxd7.YxdQ> CollectStyleEntries(object style, object lookup) { if (style == null) { return new List<dxd7.YxdQ>(); } var entries = Wgh.zgc.ITqD<dxd7.YxdQ>(((XxxR.jxx6)style).SmBq()); var key = Xxsz.fxsm.omWs(entries); if (Jxxn.nxxf.Fm3h(key)) { if (lookup == null || ((txdp.QxdD<HxxX.lxxp>)lookup).em1A(key.Value, true) == null) { entries.Remove((dxd7.YxdQ)key); } } return entries; }
+		public static bool CvK0; public static IDisposable Nv1u() { return RUk.lUN.kTWc(new ugr.Og1<bool>(value => CvK0 = value), CvK0); }
+		public static bool zvKs;
+		private static bool flag; public static bool Iv1Z() { return flag; } public static void ov1C(bool value) { flag = value; }
+		/// <summary>
+		/// Setting the same value again returns early, so Ds57 is cleared only when the proxy
+		/// setting really changes.
+		/// </summary>
+		private static bool proxyEnabled; public static bool ProxyEnabled { get { return proxyEnabled; } set { if (proxyEnabled == value) { return; } proxyEnabled = value; mw7.XwQ.Ds57 = false; } }
+		/// <summary>
+		/// As with ProxyEnabled, Ds57 is cleared only when the text differs; the other text setters
+		/// store without that side effect.
+		/// </summary>
+		private static string text1; public static string gv1o() { return text1; } public static void Yv18(object value) { if (text1 != (string)value) { text1 = (string)value; mw7.XwQ.Ds57 = false;
+}  }
+		private static string text2; public static string av1d() { return text2; } public static void Av19(object value) { if (text2 != (string)value) { text2 = (string)value; mw7.XwQ.Ds57 = false;
+} }
+		private static string text3; public static string Kv1H() { return text3; } public static void Dv1F(object value) { text3 = (string)value; }
+		private static string text4; public static string Mv1V() { return text4; } public static void dv12(object value) { text4 = (string)value; }
+		private static string text5; public static string Tv1f() { return text5; } public static void cv15(object value) { text5 = (string)value; }
+		private static string text6; public static string hv1c() { return text6; } public static void pv1N(object value) { text6 = (string)value; }
+		private static string text7; public static string Uv1S() { return text7; } public static void Iv1n(object value) { text7 = (string)value; }
+		private static string text8; public static string kv1U() { return text8; } public static void lv1Y(object value) { text8 = (string)value; }
+		private static string text9; public static string qv16() { return text9; } public static void Yv1r(object value) { text9 = (string)value; }
+		public class LxCD : EventArgs
+		{
+			public Guid FWA7; public LxCD(Guid pageId, TtF.DtJ page) { FWA7 = pageId; fWAo = page; } public readonly TtF.DtJ fWAo;
+		}
+		/// <summary>
+		/// Storing replaces any page already cached under the same id, and listeners are notified
+		/// on every store, replacements included.
+		/// </summary>
+		public static readonly ConcurrentDictionary<Guid, TtF.DtJ> YvKa = new ConcurrentDictionary<Guid, TtF.DtJ>(); public static void Jv1q(Guid pageId, object page) { YvKa[pageId] = (TtF.DtJ)page; RaisePageCached(new LxCD(pageId, (TtF.DtJ)page)); } public static TtF.DtJ Xv14(Guid pageId)
+			{
+				// A cache hit stamps the page with the current UTC time; a miss returns null and
+				// changes nothing.
+				TtF.DtJ page; if (YvKa.TryGetValue(pageId, out page))
+				{
+					page.UvUQ(DateTime.UtcNow);
+				} return page;
+			} static readonly M3A.G3d<LxCD> pageCachedHandlers = new M3A.G3d<LxCD>(); public static void Vv1p(EventHandler<LxCD> handler) { pageCachedHandlers.Add(handler, true); } public static void fv1X(EventHandler<LxCD> handler) { pageCachedHandlers.Remove(handler); } static void RaisePageCached(LxCD e) { pageCachedHandlers.QTKX(null, e); }
+
+        public enum RememberedStyle { None = 0, Vector = 1, Rect = 2, Text = 3, Misc = 4 }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using SharpDX;
+using SharpDX.DirectWrite;
+using Dx4D;
+using OxLM;
+using VxDz;
+
+namespace Dx4K
+{
+	public class FontLoader : CallbackBase, FontCollectionLoader, IUnknown, ICallbackable, IDisposable
+	{
+		/// <summary>
+		/// The collection key must point to at least four bytes holding an int index into the
+		/// registered font list.
+		/// </summary>
+		public unsafe FontFileEnumerator CreateEnumeratorFromKey(Factory factory, DataPointer collectionKey)
+		{
+			int index = *(int*)(void*)collectionKey.Pointer;
+			return new hx4e(factory, RxLi.FBJz().xB4r[index]);
+		}
+
+		public FontLoader()
+		{
+			txDm.oWct5B();
+		}
+	}
+}

@@ -1,0 +1,39 @@
+namespace ERX
+{
+    /// <summary>
+    /// Panel showing a single localized message in a small font.
+    /// </summary>
+    public class pRp : H4h.k4c
+	{
+		private d01.H05 rootPanel;
+		private V0H.H0d messageLabel;
+
+		private void InitializeComponents()
+		{
+			rootPanel = new d01.H05();
+			rootPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+			rootPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			{
+				VnM.jni tempPanel = new VnM.jni(true, 0.0, true, null);
+				messageLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+				messageLabel.Text = hVv.VV2.DT1g("");
+				// The label text is set from an empty key here; the visible text comes from the
+				// Message property.
+				messageLabel.JvrU(Quaratia.Platform.ControlSize.Small);
+				tempPanel.Es7T(messageLabel, true);
+				rootPanel.Es7T(tempPanel, true);
+                Content = rootPanel;
+            }
+		}
+		
+		public string Message
+        {
+            get
+            {
+				// The text is localized on every read, so it follows the current language rather
+				// than the one active at build time.
+				return hVv.VV2.DT1g("Creates a new page in the Cloud Storage profile. This icon is only available when the Configuration Management plugin is connected and in the Cloud Storage profile.");
+            }
+        }
+	}
+}

@@ -1,0 +1,436 @@
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.GarbageCollection;
+using Quaratia.Platform;
+using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.Platform.RichTextServices;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+
+namespace Ecx
+{
+	public static partial class Rcs
+	{
+		/// <summary>
+		/// Renders a vector shape as separate SVG pieces and returns one file name per piece, in
+		/// piece order. Empty pieces add the placeholder name L0nE and do not advance the piece
+		/// counter, so suffixes stay dense over the non-empty pieces only.
+		/// </summary>
+		private static List<string> O0nJ(this object widget, object output, object name, IxStyleState state, out List<RectD> regions)
+		{
+			IOutput context = (IOutput)output;
+			List<string> list = new List<string>();
+			int num = 0;
+			string fileName = Rcs.v0n4(output, name, state);
+			MasterOverrides mo = context.s051(((DocumentObject)widget).EmsJ());
+			using (List<RenderedImage>.Enumerator enumerator = ((VectorShape)widget).RenderToSvgPieces(context, out regions).GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					RenderedImage piece = enumerator.Current;
+					if (piece.Size.IsEmpty())
+					{
+						list.Add(Rcs.L0nE);
+					}
+					else
+					{
+						VectorShapeKey key = new VectorShapeKey((VectorShape)widget, (ViewTransform<ViewScale>)context.h0eV(), mo, true);
+						ImageResult vi;
+						// Every non-empty piece builds the same key from the widget, view
+						// transform and overrides, so once the key is cached each later piece
+						// reuses that cached image rather than its own.
+						if (!context.J0cN.ContainsKey((ImageKey)key))
+						{
+							vi = new ImageResult(piece);
+						}
+						else
+						{
+							vi = new ImageResult(context.J0cN[(ImageKey)key]);
+						}
+						ImageResult result = vi;
+						try
+						{
+							// The piece suffix is ".0", ".1" and so on, appended to the base name
+							// before the view and state suffixes are added.
+							string text = string.Format(".{0}", num);
+							string pieceName = Rcs.v0n4(output, (string)name + text, state);
+							string value2 = Rcs.r0na(result.B0NL, context.x05C(pieceName, ((Widget)widget).Name), output);
+							widget.s0ni(output, result, pieceName);
+							string text2 = context.x05C(fileName, ((Widget)widget).Name);
+							string.Concat(context.d05b(text2, default(RenderedImage)), PathHelper.Extension(value2));
+							list.Add(value2);
+							string cssFile;
+							if (context.k0er() != null)
+							{
+								cssFile = (string)name;
+							}
+							else
+							{
+								cssFile = null;
+							}
+							context.F05d((Widget)widget, value2, state, text, cssFile);
+						}
+						catch (ArgumentOutOfRangeException ex)
+						{
+							Log.RTi4(ex);
+						}
+						num++;
+					}
+				}
+			}
+			return list;
+		}
+
+		private static string D0nu(this object widget, object output, object name, IxStyleState state)
+		{
+			return widget.C0nq(output, name, state, ((Widget)widget).Rect);
+		}
+
+		/// <summary>
+		/// An empty rect or an unplaced widget yields the placeholder name, but F05d is still
+		/// called so the widget is registered either way.
+		/// </summary>
+		private static string C0nq(this object widget, object output, object name, IxStyleState state, RectD rect)
+		{
+			IOutput context = (IOutput)output;
+			string fileName = Rcs.L0nE;
+			if (!rect.aWyE() && ((Widget)widget).Placed)
+			{
+				using (((Widget)widget).c0hC(0.0))
+				{
+					fileName = widget.y0nO(output, rect + ((Widget)widget).u0hj(context.h0eV(), true, false), Rcs.v0n4(output, name, state), double.NaN);
+					context.g05N((Widget)widget, state, fileName);
+				}
+			}
+			context.F05d((Widget)widget, fileName, state, null, (context.k0er() != null) ? (string)name : null);
+			return fileName;
+		}
+
+		/// <summary>
+		/// Builds the file name as name, then view, then state. The base adaptive view and the
+		/// Normal state add nothing; a hover state in another view gives
+		/// "name.&lt;view&gt;.&lt;state&gt;".
+		/// </summary>
+		private static string v0n4(object output, object name, IxStyleState state)
+		{
+			IOutput context = (IOutput)output;
+			string arg;
+			if (AdaptiveViewHelper.Psrj(context.CurrentAdaptiveView))
+			{
+				arg = "";
+			}
+			else
+			{
+				arg = "." + context.r0en();
+			}
+			string text = arg;
+			string arg2;
+			if (state == IxStyleState.Normal)
+			{
+				arg2 = "";
+			}
+			else
+			{
+				arg2 = "." + StyleStateHelper.HTrq(state);
+			}
+			return (string)name + text + arg2;
+		}
+
+		/// <summary>
+		/// Any ArgumentException from rendering or saving is logged and turned into the placeholder
+		/// name, so callers always get a string.
+		/// </summary>
+		private static string y0nO(this object widget, object output, RectD rect, object name, double width = double.NaN)
+		{
+			string result;
+			try
+			{
+				result = widget.s0ni(output, widget.K0nR(output, rect, name, width), name);
+			}
+			catch (ArgumentException ex)
+			{
+				Log.RTi4(ex);
+				result = Rcs.L0nE;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Tries three sources in order: the untouched source image, the cached render for the key,
+		/// then a fresh render. Only the last is stored in the cache, and only when a key exists.
+		/// </summary>
+		private static ImageResult K0nR(this object widget, object output, RectD rect, object name, double width = double.NaN)
+		{
+			IOutput context = (IOutput)output;
+			ImageBox imageBox = widget as ImageBox;
+			MasterOverrides masterOverrides = context.s051(((DocumentObject)widget).EmsJ());
+			bool plainImage = false;
+			// A plain image has no extras, no active outer shadow and no active filter. It only
+			// counts as plain when P0eI is false.
+			if (imageBox != null && !imageBox.HasExtraStuff(true) && (imageBox.OuterShadow == null || !imageBox.OuterShadow.On) && !imageBox.ImageFilter.On)
+			{
+				plainImage = !context.P0eI();
+			}
+			if (plainImage && imageBox.ImageFilter.Im6a() && !imageBox.IsBaseImageVector && !masterOverrides.HasImage)
+			{
+				return new ImageResult(imageBox.Image);
+			}
+			ImageKey imageKey = ImageKey.n0Nz(widget, context.h0eV(), masterOverrides);
+			if (imageKey != null && context.J0cN.ContainsKey(imageKey))
+			{
+				return new ImageResult(context.J0cN[imageKey]);
+			}
+			RenderedImage image;
+			if (imageBox != null)
+			{
+				if (plainImage && imageBox.IsBaseImageVector && imageBox.Image.asLv() != null)
+				{
+					image = imageBox.Image;
+				}
+				else
+				{
+					image = imageBox.U0hL((RenderRect)rect, context, false);
+				}
+			}
+			else if (widget is VectorShape || widget is PlainTextObject || widget is SelectionButton || (Rcs.x0nb && widget is Screenshot))
+			{
+				image = ((Widget)widget).U0hL((RenderRect)rect, context, false);
+			}
+			else
+			{
+				Connector connector = widget as Connector;
+				if (connector != null)
+				{
+					image = connector.U0hL(RectHelper.YWyU(rect, width), context, false);
+				}
+				else
+				{
+					// Other widget kinds are rasterised to a bitmap under a GC lease held for the
+					// duration of the draw.
+					using (GcLease gcLease = Services.Nv3v().pClX(GCLevel.Normal))
+					{
+						using (RenderedBitmap bitmap = ((Widget)widget).y0hA(rect, context.h0eV(), default(RectD), width, default(CoordD), false))
+						{
+							image = ImageFactory.CvCf(bitmap);
+						}
+					}
+				}
+			}
+			if (imageKey != null)
+			{
+				context.J0cN[imageKey] = image.fsLx();
+			}
+			return new ImageResult(image);
+		}
+
+		/// <summary>
+		/// Flips the static switch that decides whether screenshots go through the shared U0hL
+		/// render path; each call toggles it, so paired calls restore the previous value.
+		/// </summary>
+		public static void N0nx()
+		{
+			Rcs.x0nb = !Rcs.x0nb;
+		}
+
+		/// <summary>
+		/// When P0eI is set, the image is flattened onto a solid background before saving. The
+		/// result is cached by the source image's key, so a repeated image is drawn only once.
+		/// </summary>
+		public static string r0na(this RenderedImage image, object name, object output)
+		{
+			IOutput context = (IOutput)output;
+			if (!context.P0eI())
+			{
+				return Rcs.W0ng(new ImageResult(image), name, output);
+			}
+			string key = context.J057(image.fsLx());
+			if (context.S0cc.ContainsKey(key))
+			{
+				return context.S0cc[key];
+			}
+			DrawingSurface surface;
+			using (RenderedBitmap bitmap = Services.ev3i().iCx8(image.Vsjp(), LineHeightOptions.Browser, out surface, false, true))
+			{
+				surface.tCym((IBrush)new SolidColorBrush(ColorHelper.Lmoe()), 0.0, 0.0, (double)bitmap.Width, (double)bitmap.Height);
+				using (DrawingSurface layer = GraphicsFactory.LWuE(surface, context.h0eV(), true))
+				{
+					layer.yCxI(image.vsLw(), BlendMode.Normal);
+				}
+				// The surface is disposed before the bitmap is wrapped, so drawing is finished by
+				// the time the bitmap is read.
+				surface.Dispose();
+				ImageResult result = new ImageResult(ImageFactory.CvCf(bitmap));
+				name = Rcs.W0ng(result, name, output);
+				context.c05D(image.fsLx(), result.g0Nj);
+				return (string)name;
+			}
+		}
+
+		private static string s0ni(this object widget, object output, object image, object name)
+		{
+			return Rcs.W0ng(image, ((IOutput)output).x05C((string)name, ((Widget)widget).Name), output);
+		}
+
+		/// <summary>
+		/// Saves an image once per content key and returns its name. A repeated key returns the
+		/// earlier name without writing again.
+		/// </summary>
+		private static string W0ng(object imageResult, object name, object output)
+		{
+			ImageResult result = (ImageResult)imageResult;
+			IOutput context = (IOutput)output;
+			string key = result.g0Nj;
+			if (context.S0cc.ContainsKey(key))
+			{
+				return context.S0cc[key];
+			}
+			RenderedImage image = result.B0NL;
+			// Null or empty images are never written and get the placeholder name. Nothing is
+			// stored in the name cache for them.
+			if (image == RenderedImage.isLd || image == default(RenderedImage))
+			{
+				return Rcs.L0nE;
+			}
+			string value = image.isLJ();
+			name = context.d05b((string)name, image) + value;
+			Func<string, string> resolvePath = new Func<string, string>(context.m05Z);
+			// Images that carry their source stream are copied byte for byte from its start. The
+			// position is rewound because earlier reads may have moved it.
+			if (image.rsjL())
+			{
+				using (FileStream fileStream = new FileStream(resolvePath((string)name), FileMode.Create))
+				{
+					image.asLv().Position = 0L;
+					image.asLv().CopyTo(fileStream);
+				}
+			}
+			else
+			{
+				try
+				{
+					image.FsjS(resolvePath((string)name), image.RsLO());
+				}
+				catch (Exception ex)
+				{
+					Log.nTiJ(string.Format("\tFailed to save. Can we transcode to Png? [Ext: {0}] [Name: {1}] [Exception: {2}]", value, name, ex));
+					// When the native save fails and the extension does not pass rTx8, it retries
+					// as PNG under the same name with its extension swapped to ".png". A failed
+					// retry is only logged.
+					if (!PathHelper.rTx8(value))
+					{
+						try
+						{
+							if (!string.IsNullOrEmpty(value))
+							{
+								name = FileNameHelper.MTsL((string)name, value, ".png");
+								image.FsjS(resolvePath((string)name), AxImageFormat.Png);
+							}
+						}
+						catch (Exception ex2)
+						{
+							Log.nTiJ(string.Format("\tFailed Png transcode [Ext: {0}] [Name: {1}] [Exception: {2}]", value, name, ex2));
+						}
+					}
+				}
+			}
+			// The name is cached even when both save attempts failed, so the same key is not
+			// retried later in this output.
+			context.S0cc[key] = (string)name;
+			return (string)name;
+		}
+
+		/// <summary>
+		/// Widgets that refer to another page are emitted as an inline frame. The toolbar is turned
+		/// off unless the widget is placed and passes j0yY.
+		/// </summary>
+		private static void m0nP(this object widget, object output)
+		{
+			IOutput context = (IOutput)output;
+			if ((widget is VectorShape && ((VectorShape)widget).ReferencePagePackageInfo != null) || (widget is Screenshot && ((Screenshot)widget).ReferredPackageId != Guid.Empty))
+			{
+				string arg = context.a054((Widget)widget) + "?";
+				context.k0eT().E0N1((Widget)widget, "");
+				Dictionary<string, string> nameValueCollection = new Dictionary<string, string>();
+				if (!((Widget)widget).j0yY() || !((Widget)widget).Placed)
+				{
+					nameValueCollection["toolbar"] = "false";
+				}
+				context.k0eT().p0cz(arg, "waspw", null, null, true, null, true, nameValueCollection);
+				// The frame is offset 8 by 10 units from QChL of the sizing rect, with a
+				// placeholder size of 1 by 1.
+				context.k0es().N02F(arg, new RectD(((Widget)widget).SizingRect.QChL() - new CoordD(8.0, 10.0), new CoordD(1.0, 1.0)), 0.0, 1.0, null, null, null, false, default(FrameScrollBars), false, false);
+			}
+		}
+
+		private static void U0nk(this object widget, object output, string name = null)
+		{
+			((IOutput)output).k0eT().E0N1((Widget)widget, name);
+			((IOutput)output).B05x((Widget)widget);
+		}
+
+		private static bool S0n3(this object widget)
+		{
+			if (!((Widget)widget).j0yY() || !((Widget)widget).Placed)
+			{
+				return false;
+			}
+			return true;
+		}
+
+		static Rcs()
+		{
+			Rcs.a0n1 = PathHelper.tTxS(new string[] { "[AogHHKIAFPf4sHA5pwQoPky0pTvQlRpeYg01HYJ8CVgPEK]", "_r" });
+			Rcs.k0nK = PathHelper.tTxS(new string[] { "[AogHHKIAFPf4sHA5pwQoPky0pTvQlRpeYg01HYJ8CVgPEK]", "wr" });
+			Rcs.N0nQ = PathHelper.tTxS(new string[] { "[AogHHKIAFPf4sHA5pwQoPky0pTvQlRpeYg01HYJ8CVgPEK]", "e" });
+			Rcs.K0nG = PathHelper.tTxS(new string[] { Rcs.k0nK, "t" });
+			Rcs.L0nE = PathHelper.tTxS(new string[] { Rcs.k0nK, "data:,a" });
+			Rcs.i0nI = PathHelper.tTxS(new string[] { "key=", "YOUR_KEY_HERE" });
+			Rcs.S0nl = new IxStyleState[]
+			{
+				IxStyleState.MouseOver,
+				IxStyleState.MouseDown,
+				IxStyleState.Selected,
+				IxStyleState.Focused,
+				IxStyleState.SelectedFocused,
+				IxStyleState.Disabled,
+				IxStyleState.Error
+			};
+			Rcs.g0nC = new Regex("^http(?:s?)\\://([^/]+)/(.*)$", RegexOptions.Compiled | RegexOptions.Singleline);
+		}
+
+		private partial class c9g : IDisposable
+		{
+			/// <summary>
+			/// Returns null unless the output allows it and the widget handles its own link with a
+			/// static (non-dynamic) link action.
+			/// </summary>
+			internal static Rcs.c9g xvJe(object widget, object output)
+			{
+				if (!((IOutput)output).g0ek())
+				{
+					return null;
+				}
+				if (!((Widget)widget).HandlesOwnHtmlLink())
+				{
+					return null;
+				}
+				IxLinkAction ixLinkAction = ((Widget)widget).f0vk();
+				if (ixLinkAction == null)
+				{
+					return null;
+				}
+				if (ixLinkAction.IsDynamicLink)
+				{
+					return null;
+				}
+				return new Rcs.c9g((Widget)widget, (IOutput)output, ixLinkAction);
+			}
+
+			private readonly IOutput QvJc;
+
+			private static Rcs.c9g ldrs;
+		}
+	}
+}

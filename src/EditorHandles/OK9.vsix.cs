@@ -1,0 +1,23 @@
+using System.Linq;
+namespace EditorHandles
+{
+    public class PivotHandle : sSn.RSf
+    {
+        private readonly cKE.rKh target;
+
+        public PivotHandle(PM6.RMZ context, cKE.rKh target) : base(context, target)
+        {
+            VxDz.txDm.oWct5B();
+            this.target = target;
+            // The handle is allowed to move freely in every direction.
+            aCS7(Quaratia.Platform.MovementFreedom.All);
+        }
+
+        public override void eCUB(double x, double y, Vxq4.vxqL offset)
+        {
+            // Before the base move handling runs, this opens the target of the handle.
+            Editor.fM6k(target.qyQz());
+            base.eCUB(x, y, offset);
+        }
+    }
+}

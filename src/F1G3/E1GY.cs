@@ -1,0 +1,71 @@
+using SOWk;
+using dLvA;
+
+namespace F1G3
+{
+	public class E1GY
+	{
+		public E1GY()
+		{
+			DLvO.MTTr();
+			// The text starts empty rather than null, so an edit built on a fresh object records
+			// an empty old text.
+			this.s1GW = string.Empty;
+		}
+
+		public bool Custom
+		{
+			get
+			{
+				return this.custom;
+			}
+			set
+			{
+				this.custom = value;
+			}
+		}
+
+		public FOWa d1Gw()
+		{
+			return this.firstValue;
+		}
+
+		public void N1Gt(FOWa value)
+		{
+			this.firstValue = value;
+		}
+
+		public FOWa p1Gm()
+		{
+			return this.secondValue;
+		}
+
+		public void z1Gh(FOWa value)
+		{
+			this.secondValue = value;
+		}
+
+		public bool B1GQ()
+		{
+			return this.changed;
+		}
+
+		/// <summary>
+		/// Only the edit class shown here sets this marker, in both directions.
+		/// </summary>
+		public void N1Gf(bool value)
+		{
+			this.changed = value;
+		}
+
+		private bool custom;
+
+		private FOWa firstValue;
+
+		private FOWa secondValue;
+
+		public string s1GW;
+
+		private bool changed;
+	}
+}

@@ -1,0 +1,306 @@
+namespace FNCF
+{
+    using Quaratia.Client.Interaction;
+    using Quaratia.DocumentModel.Expressions;
+    using Quaratia.DocumentModel.Interaction;
+    using Quaratia.Platform;
+    using BAW8;
+    using b14t;
+    using fD0;
+    using ggAc;
+    using iNCe;
+    using iU02;
+    using LgAZ;
+    using NOWU;
+    using nUd5;
+    using oOIL;
+    using System;
+    using System.Collections.Generic;
+    using vUEa;
+    using WUWq;
+    using XOFN;
+    using YUp2;
+
+    /// <summary>
+    /// Edits an action made of set-variable calls: one node per global variable, and the action is
+    /// rebuilt from the checked nodes.
+    /// </summary>
+    public class SetVariableValueEditor : oUEl
+    {
+        protected fUWM rootGrid;
+        private JUpJ variableListHost;
+        private oUEl valuePanel;
+        internal readonly SIDp.xID2 Owner;
+        internal readonly IxActionSetFunction Function;
+        private readonly TgAX valueEditor;
+        private readonly VariableTree variableTree;
+        private readonly pgAN mapContext;
+        private bool suppressUpdate;
+        private readonly qsM.MsA client;
+
+        #region Initialization
+
+        private void InitializeLayout()
+        {
+            this.rootGrid = new fUWM();
+            this.rootGrid.iUWR(new OU0J[] { OU0J.PUWI });
+            this.rootGrid.bUWD(new OU0J[] { OU0J.VUWy, OU0J.PUWI, OU0J.VUWy, OU0J.VUWy });
+            this.rootGrid.KO99(new OAW4(5d, 5d, 5d, 5d));
+            this.rootGrid.pUWp(5d);
+
+            fUWM headerGrid = new fUWM();
+            headerGrid.iUWR(new OU0J[] { OU0J.PUWI, OU0J.PUWI });
+            headerGrid.bUWD(new OU0J[] { OU0J.VUWy });
+            headerGrid.pUWp(5d);
+
+            oUEl labelPanel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4));
+            labelPanel.HorizontalAlignment = LayoutAlignment.Near;
+            labelPanel.VerticalAlignment = LayoutAlignment.Fit;
+            labelPanel.KO99(new OAW4(0d, 5d, 0d, 5d));
+
+            // # Variables label
+            yUdP variablesLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            variablesLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184258));
+            variablesLabel.UO9S(true);
+
+            oUEl linkPanel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4));
+            linkPanel.HorizontalAlignment = LayoutAlignment.Far;
+            linkPanel.VerticalAlignment = LayoutAlignment.Fit;
+            linkPanel.KO99(new OAW4(0d, 5d, 0d, 5d));
+
+            // # Manage variables link
+            zOIq manageLink = new zOIq();
+            manageLink.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184316));
+            manageLink.Link = true;
+            manageLink.UO9S(true);
+            manageLink.GOLJ(new EventHandler<c14w>(this.ManageVariablesLink_Clicked));
+
+            JUpJ listHost = new JUpJ();
+            listHost.NUzB(false);
+            this.variableListHost = listHost;
+
+            // # Value label
+            yUdP valueLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            valueLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184344));
+            valueLabel.UO9S(true);
+
+            oUEl panel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4));
+            panel.EO9n(50d);
+            this.valuePanel = panel;
+
+            // Layout
+            linkPanel.vOFS(manageLink, true);
+            labelPanel.vOFS(variablesLabel, true);
+            headerGrid.WOFX(new YOFg[] { labelPanel, linkPanel });
+            this.rootGrid.WOFX(new YOFg[] { headerGrid, this.variableListHost, valueLabel, this.valuePanel });
+            this.Content = this.rootGrid;
+        }
+
+        #endregion
+
+        public override void Dispose()
+        {
+            this.valueEditor.mgMJ(new EventHandler(this.ValueEditor_ValueChanged));
+            this.valueEditor.xgqV(new EventHandler(this.ValueEditor_VariablesChanged));
+            base.Dispose();
+        }
+
+        public qsM.MsA Client
+        {
+            get
+            {
+                return this.client;
+            }
+        }
+
+        #region Event handlers
+
+        void ValueEditor_ValueChanged(Object sender, EventArgs e)
+        {
+            // Only the selected node receives the edited expression; with no selection the change
+            // is dropped.
+            VariableValueNode node = (VariableValueNode)this.variableTree.Sus();
+
+            if (node == null) { return; }
+
+            node.Expr = (FCall)this.valueEditor.fgMK();
+            UpdateAction();
+        }
+
+        protected override void NLXy(EventArgs e)
+        {
+            // The map context gets the host before the editor refreshes, so the first UpdateEditor
+            // sees a hosted context.
+            this.mapContext.zgA3(Host);
+            UpdateEditor(this.variableTree.Sus());
+            base.NLXy(e);
+        }
+
+        void VariableTree_SelectionChanged(Object sender, EventArgs e)
+        {
+            UpdateEditor(this.variableTree.Sus());
+        }
+
+        void VariableTree_ItemChanged(Object sender, EventArgs e)
+        {
+            UpdateEditor(this.variableTree.Sus());
+        }
+
+        void ValueEditor_VariablesChanged(Object sender, EventArgs e)
+        {
+            RefreshVariables();
+        }
+
+        void ManageVariablesLink_Clicked(Object sender, c14w e)
+        {
+            // Variables are reloaded only when the manage dialog returns OK; a cancelled dialog
+            // leaves the list untouched.
+            if (new CguN.ggug(Client, Client.hLn7().GlobalVariableSet).cNUw() == AxDialogResult.OK)
+            {
+                RefreshVariables();
+            }
+        }
+
+        #endregion
+
+        void UpdateEditor(rDe selected)
+        {
+            VariableValueNode node = (VariableValueNode)selected;
+
+            if (node == null)
+            {
+                // With no selection the editor is reset to a variable read with no variable and
+                // disabled.
+                this.valueEditor.kgA5(ReadValueOperation.ValueOfVariable, null);
+                this.valueEditor.nO94(false);
+                return;
+            }
+
+            // The map context is refreshed from the function's map on every selection, before any
+            // expression is loaded.
+            this.mapContext.dgAs(this.Function.IxMap.GyV4());
+
+            // A value edited in this session wins over the call already stored in the action.
+            FCall expr = node.Expr ?? FindSetCall(node.Variable);
+
+            if (expr != null)
+            {
+                this.valueEditor.xgMl(expr);
+            }
+            else
+            {
+                // Loading a default expression can raise ValueChanged; the flag stops UpdateAction
+                // from rebuilding the action mid-load.
+                this.suppressUpdate = true;
+                this.valueEditor.kgA5(ReadValueOperation.ValueOfVariable, node.Variable.bLCT());
+                this.suppressUpdate = false;
+            }
+
+            // The editor is enabled only when the node's state allows it, so an unchecked variable
+            // cannot be edited.
+            this.valueEditor.nO94(node.BCb());
+        }
+
+        FCall FindSetCall(GOW1 variable)
+        {
+            // Assumes every sub-expression is a call whose first argument is a global variable
+            // literal; casts throw otherwise.
+            foreach (Expr expr in this.Function.Action.SubExpressions)
+            {
+                FCall call = (FCall)expr;
+                GlobalVariableLiteral literal = (GlobalVariableLiteral)call.T1YX(0);
+
+                // Variables are matched by the value bLCT returns rather than by reference, so a
+                // reloaded variable set still finds its call. A literal with no value is skipped.
+                if (literal.LiteralValue != null && ((GOW1)literal.LiteralValue).bLCT() == variable.bLCT())
+                {
+                    return call;
+                }
+            }
+
+            // No match means the variable has no set call yet.
+            return null;
+        }
+
+        public void UpdateAction()
+        {
+            // Without an owner there is nowhere to build the block, so the action is left as it
+            // is.
+            if (this.Owner == null) { return; }
+            if (this.suppressUpdate) { return; }
+
+            Block block = new Block(this.Owner.FORD());
+
+            // Only the nodes num returns are added, in tree order; their order becomes the order
+            // of the calls in the action.
+            foreach (rDe item in this.variableTree.num())
+            {
+                VariableValueNode node = (VariableValueNode)item;
+                block.V1Bw(node.Expr);
+            }
+
+            this.Function.Action = block;
+        }
+
+        void RefreshVariables()
+        {
+            this.valueEditor.JgA8();
+            // Replacing the variable set rebuilds every node and reloads existing calls before the
+            // action is rebuilt from them.
+            this.variableTree.Variables = Client.hLn7().GlobalVariableSet.mOWe();
+            UpdateAction();
+        }
+
+        internal class VariableTree : SZF.TZL
+        {
+            private readonly SetVariableValueEditor editor;
+            private IEnumerable<GOW1> variables;
+
+            public VariableTree(SetVariableValueEditor editor)
+            {
+                dLvA.DLvO.MTTr();
+                this.editor = editor;
+                zuV(true);
+                // Node text is read-only; only the check state and the value editor change an
+                // entry.
+                ReadOnly = true;
+            }
+
+            public IEnumerable<GOW1> Variables
+            {
+                get
+                {
+                    return this.variables;
+                }
+                set
+                {
+                    // The tree is cleared first so setting the same set twice does not duplicate
+                    // nodes.
+                    TS1();
+                    this.variables = value;
+
+                    foreach (GOW1 variable in this.Variables)
+                    {
+                        JSA(new VariableValueNode(variable));
+                    }
+
+                    foreach (rDe item in SSl())
+                    {
+                        VariableValueNode node = (VariableValueNode)item;
+                        FCall call = this.editor.FindSetCall(node.Variable);
+                        // A node is checked exactly when the action already holds a call for its
+                        // variable.
+                        node.YCi(call != null);
+
+                        if (call != null)
+                        {
+                            node.Expr = call;
+                        }
+                    }
+
+                    YZD(false);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using lxqe;
+using NxqP;
+using rxAc;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Vxq4;
+
+namespace FramedShapes
+{
+    internal class FramedShape : jxqo.yxqY
+    {
+        protected double cornerSize;
+        protected nxqb.SxqR outerBounds;
+        protected nxqb.SxqR innerBounds;
+        protected List<CxA6.lxAZ> hitSegments;
+        protected List<CxA6.lxAZ> outlineSegments;
+        protected IEnumerable<CxA6.lxAZ> innerSegments;
+        protected IEnumerable<List<CxA6.lxAZ>> strokeRuns;
+
+
+        protected override void Init(eU5.MUU<Sxxh.ixxc> glyph, Quaratia.Platform.Shape shape, gxqi.Qxqy parentInfo, double parentObjectScale, Quaratia.Platform.BoxModel boxModel, double drawingOffset, bool isInteractive, qxu8.vxua identGenerator)
+        {
+
+            base.Init(glyph, shape, parentInfo, parentObjectScale, boxModel, drawingOffset, isInteractive, identGenerator);
+
+            // Treats rWmt as zero within 1e-05; the inner bounds then equal the full bounds.
+            bool isUnitHeight = YUv.eU2.MTBB(this.rWmt, 0.0, 1e-05);
+            // Non-short-circuit "|" evaluates both operands; either condition alone chooses the
+            // inset bounds.
+            if (G2e.a2K.TvRF(boxModel) | isUnitHeight)
+            {
+                this.outerBounds = this.UWsD().qChQ(this.HWmw);
+                this.innerBounds = isUnitHeight ? ((nxqb.SxqR)this.UWsD()) : this.UWsD().qChQ(this.rWmt);
+            }
+            else if (G2e.a2K.evRV(boxModel))
+            {
+                this.outerBounds = (nxqb.SxqR)this.UWsD();
+                // Here the bounds grow by half the border width so the stroke straddles the
+                // original edge.
+                this.GWs7(this.UWsD() + BorderWidth * 0.5);
+            }
+
+            // The corner size is read after the bounds may have changed above.
+            this.cornerSize = GetCornerSize(this.UWsD());
+        }
+
+        public override void XChs()
+        {
+            if (this.wWmy)
+            {
+                this.BWvZ(jxqo.yxqY.xWvx(this.hitSegments, this.outerBounds.RChr(), false));
+            }
+            lWsr.Add(jxqo.yxqY.GWvQ(PWmM, outlineSegments));
+            if (this.WCh6())
+            {
+                lWsr.Add(jxqo.yxqY.GWvQ(innerBounds.RChr(), innerSegments));
+            }
+            CWsX.Add(Wgh.zgc.ITqD<mxqK>(jxqo.yxqY.xWvx(outlineSegments, PWmM, false)));
+            iWsA = Wgh.zgc.ITqD<List<mxqK>>(Wgh.zgc.Select<List<CxA6.lxAZ>, List<mxqK>>(strokeRuns, ToStrokeRun));
+        }
+
+        internal static double GetCornerSize(object bounds)
+        {
+            // Corner is 10% of the shorter side, capped at 5; for a 30 x 80 shape it is 3.
+            double num2 = Math.Min(((nxqb.SxqR)bounds).Width, ((nxqb.SxqR)bounds).Height);
+            return Math.Min(5.0, num2 * 0.1);
+        }
+
+        private List<mxqK> ToStrokeRun(List<CxA6.lxAZ> segments)
+        {
+            return Wgh.zgc.ITqD<mxqK>(jxqo.yxqY.xWvx(segments, this.PWmM, false));
+        }
+    }
+}

@@ -1,0 +1,484 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Constants;
+
+namespace G0o
+{
+    public abstract partial class IPageContainer<Page_T> : d01.H05 where Page_T : Gnl.Unr, Q0N.D03
+    {
+        public IEnumerable<VnM.jni> Children2
+        {
+            // Returns a new list on every read, so callers get a snapshot that later changes to
+            // the inner collection do not alter.
+            get
+            {
+                List<VnM.jni> list = new List<VnM.jni>();
+                foreach (GnV.JnP item in Hsyk().Ps4z.xsJh())
+                {
+                    // Each item is cast through object to VnM.jni; an item that is not that type
+                    // throws InvalidCastException here.
+                    list.Add((VnM.jni)(object)item);
+                }
+                return list;
+            }
+        }
+
+        public void ResetWidgetTree()
+        {
+            Hsyk().Dsu6(false, false);
+        }
+
+        public void ApplyCurrentItem()
+        {
+            // When FsyE() is false the inner view is handed null and the method returns without
+            // touching the current item.
+            if (!FsyE())
+            {
+                Hsyk().Dsqw(null);
+                return;
+            }
+            GnV.JnP current = rsTK();
+            // The current item is applied only when one exists and mCRX() is false; otherwise
+            // nothing changes.
+            if (current != null && !mCRX())
+            {
+                ks73(current, null);
+                // Copies the ksFi string value from the current item onto the first item of
+                // rs7e(); First throws if that sequence is empty.
+                fnN.xn3.TsF3<string>(Wgh.zgc.First<GnV.JnP>(current.rs7e()), GnV.JnP.ksFi, fnN.xn3.AsF1<string>(current, GnV.JnP.ksFi));
+            }
+        }
+
+        public IEnumerable<AxKeys> DisabledKeys
+        {
+            get
+            {
+                return Hsyk().Ps4z.rsB9();
+            }
+            set
+            {
+                Hsyk().Ps4z.lsBH(value);
+            }
+        }
+
+        public IEnumerable<AxKeys> ProhibitedKeys
+        {
+            get
+            {
+                return Hsyk().Ps4z.WsBV();
+            }
+            set
+            {
+                Hsyk().Ps4z.ysB2(value);
+            }
+        }
+
+        public void NotifyLoaded()
+        {
+            Hsyk().Csqs();
+        }
+
+        public void NotifyShown()
+        {
+            Hsyk().nsqm();
+        }
+
+        public event EventHandler<QvZ.Sv4> Shown
+        {
+            add
+            {
+                // The handler is added with true as the second argument, as in every event here;
+                // remove takes only the handler.
+                qsvl.Add(value, true);
+            }
+            remove
+            {
+                qsvl.Remove(value);
+            }
+        }
+
+        private void Content_Shown(object sender, QvZ.Sv4 e)
+        {
+            qsvl.QTKX(this, e);
+        }
+
+        private void Content_Loaded(object sender, EventArgs e)
+        {
+            RaiseLoaded(e);
+        }
+
+        private void Content_ActiveChanged(object sender, EventArgs e)
+        {
+            RaiseActiveChanged(e);
+        }
+
+        private void Content_Showing(object sender, EventArgs e)
+        {
+            RaiseShowing(e);
+        }
+
+        private void Content_NotShowing(object sender, EventArgs e)
+        {
+            RaiseNotShowing(e);
+        }
+
+        public event EventHandler Loaded
+        {
+            add
+            {
+                JsvZ.Add(value, true);
+            }
+            remove
+            {
+                JsvZ.Remove(value);
+            }
+        }
+
+        private void RaiseLoaded(EventArgs e)
+        {
+            JsvZ.QTKX(this, e);
+        }
+
+        public event EventHandler ActiveChanged
+        {
+            add
+            {
+                TsvC.Add(value, true);
+            }
+            remove
+            {
+                TsvC.Remove(value);
+            }
+        }
+
+        private void RaiseActiveChanged(EventArgs e)
+        {
+            TsvC.QTKX(this, e);
+        }
+
+        public event EventHandler Showing
+        {
+            add
+            {
+                lsvb.Add(value, true);
+            }
+            remove
+            {
+                lsvb.Remove(value);
+            }
+        }
+
+        private void RaiseShowing(EventArgs e)
+        {
+            lsvb.QTKX(this, e);
+        }
+
+        public event EventHandler NotShowing
+        {
+            add
+            {
+                wsvD.Add(value, true);
+            }
+            remove
+            {
+                wsvD.Remove(value);
+            }
+        }
+
+        private void RaiseNotShowing(EventArgs e)
+        {
+            wsvD.QTKX(this, e);
+        }
+
+        public bool ConditionBehaviorEnabled
+        {
+            get
+            {
+                return Hsyk().cs4u();
+            }
+            set
+            {
+                Hsyk().Qs4q(value);
+            }
+        }
+
+        public bool AdaptiveViewEnabled
+        {
+            get
+            {
+                return Hsyk().qs4O();
+            }
+            set
+            {
+                Hsyk().Xs4R(value);
+            }
+        }
+
+        public bool ChangeUrlEnabled
+        {
+            get
+            {
+                return Hsyk().Ds4a();
+            }
+            set
+            {
+                Hsyk().ms4i(value);
+            }
+        }
+
+        public bool ExportAsBackgroundImage
+        {
+            get
+            {
+                return Hsyk().ys4P();
+            }
+            set
+            {
+                Hsyk().as4k(value);
+            }
+        }
+
+        public bool ExceedUrlParameterLength
+        {
+            get
+            {
+                return Hsyk().Os41();
+            }
+            set
+            {
+                Hsyk().es4K(value);
+            }
+        }
+
+        protected override void LCRI(EventArgs e)
+        {
+            base.LCRI(e);
+            // The style name is chosen by os8R() each time this runs, and cClO passes it on to the
+            // inner parts.
+            cClO(os8R() ? wxDc.FxDB.bJku(145828) : wxDc.FxDB.bJku(32224));
+        }
+
+        /// <summary>
+        /// Forwards the style name to the base, then to each inner part; every part except the base
+        /// is null-checked, so a part that does not exist yet is skipped.
+        /// </summary>
+        public override void cClO(string value)
+        {
+            base.cClO(value);
+            if (Hsyk() != null)
+            {
+                Hsyk().cClO(value);
+            }
+            if (Gs0U != null)
+            {
+                Gs0U.cClO(value);
+            }
+            if (Cs06 != null)
+            {
+                Cs06.cClO(value);
+            }
+        }
+
+        public double ContentExtent
+        {
+            get
+            {
+                // Adds a fixed 30 to the extent when NsyZ() is true; for example, an extent of 200
+                // becomes 230.
+                return Gs0U.isoX() + (NsyZ() ? 30d : 0d);
+            }
+        }
+
+        public double TotalHeight
+        {
+            get
+            {
+                // Sums the base height, Us0r's height only when fC43() is true, and the heights of
+                // the two inner areas; with 20, 0, 300 and 24 the total is 344.
+                return GC4l() + (fC43() ? Us0r.ssoL() : 0d) + Hsyk().Tsgl().Height + Hsyk().Lsg0().Height;
+            }
+        }
+
+        /// <summary>
+        /// Runs once per closed Page_T type, so each generic instantiation gets its own copies of
+        /// these static fields.
+        /// </summary>
+        static IPageContainer()
+        {
+            GsvM = hVv.VV2.DT1g(wxDc.FxDB.bJku(393294));
+            rsvy = hVv.VV2.DT1g(wxDc.FxDB.bJku(88622));
+            // Fixed pair of values 10 and 6 shared by all instances of this closed type.
+            nsvT = new QxQd.SxQx(10d, 6d);
+        }
+
+        private void SetShownEventEnabled(bool enabled)
+        {
+            Asvv = enabled;
+        }
+
+        private void DisableAndRefresh()
+        {
+            FsTt(false);
+            // Refreshes only when EsTM() still holds after the flag is cleared.
+            if (EsTM())
+            {
+                xsMg();
+            }
+        }
+
+        private void DeactivateAndRefresh()
+        {
+            zsTV(false);
+            // Refreshes only when OsTd() still holds after deactivation.
+            if (OsTd())
+            {
+                HsMH();
+            }
+        }
+
+        /// <summary>
+        /// Describes one column: its index, header, width, check state and an optional sort
+        /// comparer whose presence makes the column sortable.
+        /// </summary>
+        public class Column
+        {
+            private int columnIndex;
+            private Page_T header;
+            private double width;
+            private bool isChecked;
+            private v0E.a0h sortComparer;
+
+            public int ColumnIndex
+            {
+                get
+                {
+                    return columnIndex;
+                }
+                set
+                {
+                    columnIndex = value;
+                }
+            }
+
+            public Page_T Header
+            {
+                get
+                {
+                    return header;
+                }
+                set
+                {
+                    header = value;
+                    ((Q0N.D03)header).TClz(IsSortable);
+                }
+            }
+
+            public double Width
+            {
+                get
+                {
+                    return width;
+                }
+                set
+                {
+                    width = value;
+                }
+            }
+
+            public bool IsChecked
+            {
+                get
+                {
+                    return isChecked;
+                }
+                set
+                {
+                    isChecked = value;
+                }
+            }
+
+            public v0E.a0h SortComparer
+            {
+                get
+                {
+                    return sortComparer;
+                }
+                set
+                {
+                    // Same-reference assignment returns early, so the header is not updated again.
+                    if (ReferenceEquals(sortComparer, value))
+                    {
+                        return;
+                    }
+                    sortComparer = value;
+                    // The header is told about the new sortable state only when one is set; a
+                    // header assigned later picks the state up in its own setter.
+                    if (Header != null)
+                    {
+                        ((Q0N.D03)Header).TClz(IsSortable);
+                    }
+                }
+            }
+
+            /// <summary>
+            /// Without a comparer this always reads false and a set is silently dropped.
+            /// </summary>
+            public bool Descending
+            {
+                get
+                {
+                    if (SortComparer != null)
+                    {
+                        return SortComparer.Nssh();
+                    }
+                    return false;
+                }
+                set
+                {
+                    if (SortComparer != null)
+                    {
+                        SortComparer.vssM(value);
+                    }
+                }
+            }
+
+            public bool IsSortable
+            {
+                get
+                {
+                    return SortComparer != null;
+                }
+                set
+                {
+                    // Setting true always builds a fresh comparer on ColumnIndex that compares
+                    // ToString() text in the current culture, replacing any custom comparer and
+                    // its descending state; set ColumnIndex first.
+                    SortComparer = value
+                        ? new v0E.a0h(ColumnIndex, (x, y) => string.Compare(x.ToString(), y.ToString(), StringComparison.CurrentCulture))
+                        : null;
+                }
+            }
+        }
+
+        private partial struct Bounds
+        {
+            public int Top { get; private set; }
+
+            public int Right { get; private set; }
+
+            public int Bottom { get; private set; }
+
+            public int Left { get; private set; }
+
+            public bool IsEmpty
+            {
+                get
+                {
+                    // Empty when the edges are inverted; a zero-size box with Left equal to Right
+                    // counts as not empty.
+                    return Left > Right || Top > Bottom;
+                }
+            }
+        }
+    }
+}

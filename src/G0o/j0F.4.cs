@@ -1,0 +1,503 @@
+using System;
+using System.Collections.Generic;
+using GnV;
+using Jr9;
+using Lg5;
+using RUk;
+using tvx;
+
+namespace G0o
+{
+	public abstract partial class j0F<j0Y> : d01.H05 where j0Y : Gnl.Unr, Q0N.D03
+	{
+		public System.IDisposable lsM9()
+		{
+			if (ksTF())
+			{
+				return null;
+			}
+			zsTV(true);
+			YsT9(false);
+			return new lUN(new Ogg(Ysya), null);
+		}
+
+		private static string zsTf()
+		{
+			return "";
+		}
+
+		protected void HsMH()
+		{
+			// While ksTF() holds, repainting is deferred and YsT9(true) records that it is still
+			// pending.
+			if (ksTF())
+			{
+				YsT9(true);
+				return;
+			}
+			// The previous selection is repainted with empty styles first so cells that left the
+			// selection lose their highlight before the current one is applied.
+			asMF(UsvG, zsTf(), zsTf(), zsTf());
+			asMF(ys0n, GC4h(), vC4y(), GC4x());
+			// Remember what was painted so the next call can clear exactly those cells.
+			UsvG = ys0n.AWLc();
+		}
+
+		protected virtual bool aC4E()
+		{
+			return false;
+		}
+
+		private void asMF(UxCo selection, string cellStyle, string partStyle, string fullStyle)
+		{
+			// When Vsy2() is true the last column is excluded, so n counts only the data columns
+			// the selection can span.
+			int n = Wgh.zgc.Count((object)Columns) - ((!Vsy2()) ? 0 : 1);
+			brh<int> brh1 = new brh<int>(n);
+			brh<int> brh2 = new brh<int>(n);
+			brh<int> brh3 = new brh<int>(n);
+
+			int startRow;
+			int startColumn;
+			int rowCount;
+			int columnCount;
+
+			// Row -1 is the header row; a selection that includes it starts at -1, so allRows
+			// expects one more row than the body count.
+			bool[,] array = selection.oWLU(out startRow, out startColumn, out rowCount, out columnCount);
+			bool wholeWidth = startColumn == 0 && columnCount == n;
+			bool allRows = startRow == -1 && rowCount == Hsyk().FsuY() + 1;
+			for (int i = 0; i < rowCount; i++)
+			{
+				bool flag = true;
+				bool flag2 = false;
+				int row = i + startRow;
+				bool isHeader = row == -1;
+				JnP jnP = (!isHeader) ? Hsyk().Ps4z.Js7m(row).Js7m(0) : null;
+				for (int j = 0; j < columnCount; j++)
+				{
+					int col = j + startColumn;
+					if (array[i, j])
+					{
+						brh1.Add(j);
+						if (isHeader)
+						{
+							if (!aC4E())
+							{
+								ksM2(col, cellStyle, true);
+							}
+							else
+							{
+								brh3.Add(j);
+							}
+						}
+						else
+						{
+							flag2 = true;
+							JnP jnP2 = jnP.Js7m(col);
+							jnP2.tCsB(cellStyle);
+							jnP2.Ts74(false, false);
+						}
+					}
+					else
+					{
+						brh2.Add(j);
+						flag = false;
+					}
+				}
+				// With aC4E() the row header is styled too: full style only when every column in
+				// the row is selected and the selection spans the whole width, part style when at
+				// least one body cell is.
+				if (aC4E())
+				{
+					if (flag & wholeWidth)
+					{
+						qsMV(row, fullStyle);
+					}
+					else if (flag2)
+					{
+						qsMV(row, partStyle);
+					}
+				}
+			}
+			// Without aC4E() header cells were already painted inline, so the column pass below is
+			// skipped.
+			if (!aC4E())
+			{
+				return;
+			}
+			for (int j = 0; j < columnCount; j++)
+			{
+				int col2 = j + startColumn;
+				// A column gets the full style only when all rows including the header are
+				// selected and no row left it out; otherwise header-only selection wins over
+				// partial.
+				if (allRows && !brh2.Contains(j))
+				{
+					ksM2(col2, fullStyle, true);
+				}
+				else if (brh3.Contains(j))
+				{
+					ksM2(col2, cellStyle, true);
+				}
+				else if (brh1.Contains(j))
+				{
+					ksM2(col2, partStyle, false);
+				}
+			}
+		}
+
+		private void qsMV(int number, string style)
+		{
+			// Header rows (-1) have no row-header cell to style.
+			if (number < 0)
+			{
+				return;
+			}
+			if (number < ls0A.vs7s())
+			{
+				JnP jnP = ls0A.Js7m(number);
+				jnP.tCsB(style);
+				jnP.Ts74(false, false);
+			}
+		}
+
+		private void ksM2(int number, string style, bool forColumn)
+		{
+			JnP jnP = Gs0U.Js7m(number);
+			jnP.tCsB(style);
+			jnP.Ts74(false, false);
+			// The second header strip is only touched for whole-column styling.
+			if (fC43() && forColumn)
+			{
+				JnP jnP2 = Bs0Y.Js7m(number);
+				jnP2.tCsB(style);
+				jnP2.Ts74(false, false);
+			}
+		}
+
+		public JnP msMf(int number, int index)
+		{
+			// Index -1 addresses the header row; out-of-range positions yield null rather than
+			// throwing.
+			if (number == -1)
+			{
+				if (index >= 0 && index < Gs0U.vs7s())
+				{
+					return Gs0U.Js7m(index);
+				}
+				return null;
+			}
+			if (number < 0 || number >= Hsyk().FsuY())
+			{
+				return null;
+			}
+			JnP jnP = Wgh.zgc.uT4I<JnP>(Hsyk(), number);
+			if (index >= 0 && index < jnP.vs7s())
+			{
+				return jnP.Js7m(index);
+			}
+			return null;
+		}
+
+		public string UsM5(int number, int index)
+		{
+			JnP jnP = msMf(number, index);
+			if (jnP == null)
+			{
+				return "";
+			}
+			j0Y textCell = jnP as j0Y;
+			if (textCell != null)
+			{
+				// An italic font marks the placeholder text, which reads as empty.
+				if (isyH() && ((JnP)textCell).Font.Italic)
+				{
+					return "";
+				}
+				return ((JnP)textCell).Text;
+			}
+			// Non-text cells hold the text box either directly as first child or inside a stack.
+			Tto.ftY container = (Tto.ftY)(object)jnP;
+			V0H.H0d textBox = container.Js7m(0) as V0H.H0d;
+			if (textBox == null)
+			{
+				VnM.jni stack = container.Js7m(0) as VnM.jni;
+				if (stack == null)
+				{
+					return "";
+				}
+				textBox = stack.Js7m(0) as V0H.H0d;
+				if (textBox == null)
+				{
+					return "";
+				}
+			}
+			if (isyH() && textBox.Font.Italic)
+			{
+				return "";
+			}
+			return textBox.Text;
+		}
+
+		public void vsMe(int number, int index, string value)
+		{
+			JnP jnP = msMf(number, index);
+			if (jnP == null)
+			{
+				return;
+			}
+			j0Y textCell = jnP as j0Y;
+			if (textCell != null)
+			{
+				((JnP)textCell).Text = value;
+				return;
+			}
+			Tto.ftY container = (Tto.ftY)(object)jnP;
+			// A leading GOm.vOw child shifts the text box to position 1.
+			int position = (container.Js7m(0) is GOm.vOw) ? 1 : 0;
+			V0H.H0d textBox = container.Js7m(position) as V0H.H0d;
+			if (textBox == null)
+			{
+				VnM.jni stack = container.Js7m(position) as VnM.jni;
+				if (stack != null)
+				{
+					textBox = stack.Js7m(0) as V0H.H0d;
+				}
+			}
+			if (textBox != null)
+			{
+				textBox.Text = value;
+			}
+		}
+
+		public void UsMc(int i1, int i2, JnP item)
+		{
+			int columnCount = Gs0U.vs7s();
+			if (Vsy2())
+			{
+				columnCount--;
+			}
+			if (i1 < 0 || i2 < 0 || i1 >= Hsyk().FsuY() || i2 >= columnCount)
+			{
+				return;
+			}
+			JnP jnP = Wgh.zgc.uT4I<JnP>(Hsyk(), i1).Js7m(i2);
+			// A stack as last child means an item is already attached; it may only receive one
+			// more when it holds just the content.
+			JnP last = jnP.Js7m(jnP.vs7s() - 1);
+			if (last is VnM.jni)
+			{
+				if (last.vs7s() != 1)
+				{
+					return;
+				}
+			}
+			else
+			{
+				JnP content = last;
+				VnM.jni stack = new VnM.jni(true, 0.0, true, (IEnumerable<JnP>)null);
+				stack.Vertical = false;
+				last = stack;
+				// The content shrinks by the item's width so the pair keeps the cell width, never
+				// below zero, e.g. 120 minus 30 gives 90.
+				content.ksoA(Math.Max(content.isoX() - item.isoX(), 0.0));
+				last.Es7T(content, true);
+				jnP.cC2p(content);
+				jnP.Es7T(last, true);
+			}
+			// The item takes the stack's height.
+			item.Gsoz(last.ssoL());
+			last.Es7T(item, true);
+		}
+
+		public JnP OsMN(int number, int index)
+		{
+			int columnCount = Gs0U.vs7s();
+			if (Vsy2())
+			{
+				columnCount--;
+			}
+			if (number < 0 || index < 0 || number >= Hsyk().FsuY() || index >= columnCount)
+			{
+				return null;
+			}
+			JnP jnP = Wgh.zgc.uT4I<JnP>(Hsyk(), number).Js7m(index);
+			VnM.jni stack = jnP.Js7m(0) as VnM.jni;
+			if (stack == null)
+			{
+				return null;
+			}
+			// The attached item, if any, sits second in the stack; the content is first.
+			JnP result = (stack.vs7s() > 1) ? stack.Js7m(1) : null;
+			JnP content = stack.Js7m(0);
+			jnP.cC2p(stack);
+			double num = jnP.isoX();
+			double num2 = (FsyE() ? nsvT.Width : 0.0);
+			// Content regains the full cell width, less nsvT's width when FsyE() is true.
+			content.ksoA(num - num2);
+			jnP.Es7T(content, true);
+			return result;
+		}
+
+		public JnP EsMS(int number, int index)
+		{
+			int num = Gs0U.vs7s();
+			if (Vsy2())
+			{
+				num--;
+			}
+			if (number < 0 || index < 0 || number >= Hsyk().FsuY() || index >= num)
+			{
+				return null;
+			}
+			VnM.jni jni = Wgh.zgc.uT4I<JnP>(Hsyk(), number).Js7m(index).Js7m(0) as VnM.jni;
+			if (jni == null || jni.vs7s() <= 1)
+			{
+				return null;
+			}
+			return jni.Js7m(1);
+		}
+
+		public bool[,] wsMn(out int startRow, out int startColumn, out int rowsCount, out int columnsCount)
+		{
+			return ys0n.oWLU(out startRow, out startColumn, out rowsCount, out columnsCount);
+		}
+
+		public List<int> JsMU()
+		{
+			return ys0n.pWL6();
+		}
+
+		public List<int> CsMY()
+		{
+			return ys0n.bWLr();
+		}
+
+		public bool XsM6(int number, int index)
+		{
+			int startRow;
+			int startColumn;
+			int rowsCount;
+			int columnsCount;
+			bool[,] selected = ys0n.oWLU(out startRow, out startColumn, out rowsCount, out columnsCount);
+			// Returns false for positions outside the selection rectangle before indexing the
+			// array.
+			if (number < startRow || number >= startRow + rowsCount)
+			{
+				return false;
+			}
+			if (index < startColumn || index >= startColumn + columnsCount)
+			{
+				return false;
+			}
+			return selected[number - startRow, index - startColumn];
+		}
+
+		public event EventHandler Bs0I
+		{
+			add { asvE.Add(value, true); }
+			remove { asvE.Remove(value); }
+		}
+
+		public event EventHandler<k2n.s2O<JnP>> js0C
+		{
+			add { osvI.Add(value, true); }
+			remove { osvI.Remove(value); }
+		}
+
+		private void jsMr(EventArgs args)
+		{
+			asvE.QTKX(this, args);
+		}
+
+		private void wsMp(k2n.s2O<JnP> args)
+		{
+			osvI.QTKX(this, args);
+		}
+
+		private void nsMX(object sender, EventArgs e)
+		{
+			jsMr(e);
+		}
+
+		private void SsMA(object sender, evs e)
+		{
+			if (FsyE())
+			{
+				dsMm();
+			}
+		}
+
+		private void nsMj(object sender, k2n.s2O<JnP> e)
+		{
+			wsMp(e);
+		}
+
+		public void isML()
+		{
+			Hsyk().zsup();
+			FsDL(true);
+		}
+
+		public void YsMz()
+		{
+			Hsyk().usuX();
+			tsDz();
+		}
+
+		public bool WsTe()
+		{
+			if (Rs8K())
+			{
+				return true;
+			}
+			return Hsyk().dsq2();
+		}
+
+		public IEnumerable<VnM.jni> Items
+		{
+			get { return new bgo(-2) { min = this }; }
+		}
+
+		public void esyw()
+		{
+			// Resetting the remembered selection avoids clearing styles on rows that no longer
+			// exist.
+			UsvG = new UxCo();
+			ys0n.Clear();
+			// Nothing is rebuilt when there are no rows.
+			if (Hsyk().FsuY() != 0)
+			{
+				Hsyk().Nsur();
+				ls0A.pClk();
+				xsMg();
+			}
+		}
+
+		public int Tsyt()
+		{
+			return Hsyk().FsuY();
+		}
+
+		public VnM.jni msyh(int i)
+		{
+			return (VnM.jni)(object)Wgh.zgc.uT4I<JnP>(Hsyk(), i);
+		}
+
+		public int asyM(JnP b)
+		{
+			return Hsyk().Ps4z.usBy(b);
+		}
+
+		public VnM.jni usTS()
+		{
+			return (VnM.jni)(object)Hsyk().JsqK();
+		}
+
+		public void osTn(VnM.jni b)
+		{
+			Hsyk().RsqQ(b);
+		}
+	}
+}

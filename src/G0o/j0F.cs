@@ -1,0 +1,381 @@
+using System;
+using System.Collections.Generic;
+namespace G0o
+{
+    public abstract partial class j0F<j0Y> : d01.H05 where j0Y : Gnl.Unr, Q0N.D03
+    {
+        /// <summary>
+        /// Rebuilds the list in comparer order by removing every item and re-adding it sorted. The
+        /// list's own selection is saved first and restored afterwards. A null comparer leaves the
+        /// list untouched.
+        /// </summary>
+        private void Sort (IComparer<VnM.jni> comparer)
+        {
+            if (comparer == null)
+                return;
+            // Paired with the call after the selection is restored, so the remove and re-add
+            // sequence is bracketed as one operation.
+            this.Hsyk().zsup();
+
+            var savedItem = this.Hsyk().JsqK();
+            // Sorts a separate copy, because the items are removed from the list while the copy is
+            // being walked.
+            var items = Wgh.zgc.ITqD<VnM.jni>(this.Items);
+            foreach (var item in items)
+                this.Hsyk().RemoveItem(item);
+            
+           Wgh.zgc.iTq9(items, comparer);
+            
+            foreach (var item in items)
+            {
+                this.Hsyk().Hsqt(item);
+            }
+
+            // Runs after the re-adds, so the saved item is in the list again when it is restored.
+            this.Hsyk().RsqQ(savedItem);
+            this.Hsyk().Dsu6(false, false);
+            this.Hsyk().usuX();
+
+        }
+
+        /// <summary>
+        /// Re-applies the stored sort column with the flag flipped from the column's current state.
+        /// It does nothing when no column is stored, when the index is past the column count, or
+        /// when the column's check fails.
+        /// </summary>
+        public void Sshp()
+        {
+            if (this.rsvs < 0)
+                return;
+            if (this.Tsyt() < this.rsvs + 1)
+                return;
+            var column = Wgh.zgc.uT4I(this.Columns, this.rsvs);
+			if (!column.mWLR())
+			{
+                return;
+            }
+
+			this.Tshr(this.rsvs, !column.XWLq());
+        }
+
+        /// <summary>
+        /// Runs when the content scrolls. The header rows follow the negated horizontal offset and
+        /// the side element follows the negated vertical offset, so all of them stay aligned with
+        /// the content.
+        /// </summary>
+        private void eshX(object sender, EventArgs e)
+        {
+            Vxq4.vxqL offset = this.Hsyk().Isg3();
+            double x = -offset.X;
+            offset = this.Hsyk().Isg3();
+            double y = -offset.Y;
+
+            // Each target is updated and redrawn only when its position actually changed, which
+            // avoids redundant repaints while scrolling.
+            if (this.Gs0U != null && this.Gs0U.X != x)
+            {
+                this.Gs0U.X = x;
+                this.Gs0U.Ts74(false, false);
+            }
+
+            if (this.fC43() && this.Bs0Y.X != x)
+            {
+                this.Bs0Y.X = x;
+                this.Bs0Y.Ts74(false, false);
+            }
+
+            if (NsyZ() && this.ls0A.Y != y)
+            {
+                this.ls0A.Y = y;
+                this.Ds0X.Ts74(false, false);
+            }
+
+            this.Hsyk().Content.Ts74(false, false);
+        }
+
+        private void FshA(object sender, rvy.pvb e)
+        {
+            if (!FsyE())
+            {
+                return;
+            }
+
+            Ix7j.jx7C point = e.uvkq();
+            GnV.JnP lastItem = Wgh.zgc.RTqu<GnV.JnP>(Hsyk().Items);
+            // Uses the last item's height, or a default height when the list is empty.
+            double itemHeight = (lastItem == null) ? zC4t() : lastItem.LsoI().Height;
+            var bounds = new gxqi.Qxqy(Vxq4.vxqL.LWMP, Hsyk().Tsgl());
+            nvU.jvX.kv34().mvcy(point, bounds, itemHeight, TC4d());
+            if (this.XC4G() > 0.0)
+            {
+                nvU.jvX.kv34().tvcT(point, bounds, this.zsy6(), this.XC4G());
+            }
+        }
+
+        protected void zshj(object sender, rvy.pvb e)
+        {
+            if (XC4G() <= 0d)
+            {
+                return;
+            }
+
+            nvU.jvX.kv34().tvcT(e.uvkq(), (sender as GnV.JnP).asoC(), zsy6(), XC4G());
+        }
+
+
+        /// <summary>
+        /// Rebuilds all columns and header rows from the given captions. When the flag is set, one
+        /// extra trailing caption is appended; it gets a modified font and its flag is turned off.
+        /// </summary>
+        public IEnumerable<string> Header
+        {
+            set
+            {
+                // Clears the previous header state before a new header is built.
+                if (Gs0U != null)
+                    this.AsM7(-1, -1);
+                var headers = Wgh.zgc.ITqD<string>(value);
+                if (Vsy2())
+                    headers.Add(GsvM);
+                // All columns start at the same width, and each one is tagged with its index.
+                int count = headers.Count;
+                List<xxCP> columns = new List<xxCP>(count);
+                for (int i = 0; i < count; i++)
+                {
+                    var column = new xxCP
+                    {
+                        Width = this.SC41()
+                    };
+                    column.FWLm(false);
+                    column.nWLh(i);
+                    column.OWLx(this.zs0L);
+                    columns.Add(column);
+                }
+
+                this.esyw();
+                Columns = columns;
+                if (Cs06 != null)
+                {
+                    Cs06.YsdO(gC4b);
+                }
+
+                // The element created here is only created once and is reused on later header
+                // changes.
+                if (Qs0p == null)
+                {
+                    Qs0p = new Gnl.Unr();
+                    Qs0p.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(185188));
+                    Qs0p.esd4(gC4b);
+                    fnN.xn3.TsF3<int>(Qs0p, G0r.W0I.Ast2, 0);
+                    fnN.xn3.TsF3<int>(Qs0p, G0r.W0I.YstV, 0);
+                    Es7T(Qs0p, true);
+                }
+
+                // The previous header container is disposed before it is replaced, so repeated
+                // assignment does not leak it.
+                Cs06?.Dispose();
+                Cs06 = new GnV.JnP();
+                Cs06.bs7o(true);
+                Cs06.Gsoz(GC4l());
+                fnN.xn3.TsF3<int>(Cs06, G0r.W0I.Ast2, 1);
+                fnN.xn3.TsF3<int>(Cs06, G0r.W0I.YstV, 0);
+                Cs06.esd4(gC4b);
+                Gs0U = new VnM.jni(true, 0d, true, null);
+                Gs0U.Vertical = false;
+                Gs0U.Height = GC4l();
+                Vxq4.vxqL offset = Hsyk().Isg3();
+                // Starts at the content's current scroll offset, so a header built while the
+                // content is scrolled is already aligned.
+                Gs0U.X = -offset.X;
+				Gs0U.zsCZ(this.XC4G());
+                if (this.XC4G() > 0.0)
+				{
+					this.Gs0U.esd4(this.zshj);
+				}
+                Cs06.Es7T(Gs0U, true);
+                if (fC43())
+                {
+                    mshz();
+                }
+
+                int lastIndex = headers.Count - 1;
+                for (int i = 0; i < headers.Count; i++)
+                {
+                    string header = headers[i];
+                    OshL(i, header, Vsy2() && i == lastIndex);
+                }
+
+                // The control and the list take the header row's width.
+                this.ksoA(Gs0U.isoX());
+                Hsyk().ksoA(Gs0U.isoX());
+                Es7T(Cs06, true);
+            }
+        }
+
+        /// <summary>
+        /// Creates the header cell for one column, registers it, and stores it as that column's
+        /// header. The sub-header cell is created too when the second header row is enabled.
+        /// </summary>
+        protected void OshL (int index, string header, bool isLast)
+        {
+            var item = ssyN()[index];
+            var headerItem = eC4c(header, item.Width, index, this, FsyE());
+            if (fC43())
+            {
+                Bs0Y.Fs70(index, xC4m(item.Width, index), true);
+            }
+
+            if (isLast)
+            {
+                headerItem.Font = headerItem.Font.gm5Q();
+                (headerItem as Q0N.D03).DC1N(false);
+            }
+
+            RsMP(headerItem);
+            Gs0U.Fs70(index, headerItem, true);
+            Wgh.zgc.uT4I(Columns, index).Header = headerItem;
+        }
+
+        
+        /// <summary>
+        /// Builds the optional second header row in grid row 1, using the same height, offset and
+        /// handler setup as the main header.
+        /// </summary>
+        private void mshz()
+        {
+            var spacer = new GnV.JnP();
+            spacer.esd4(IC48);
+            fnN.xn3.TsF3<int>(spacer, G0r.W0I.Ast2, 0);
+            fnN.xn3.TsF3<int>(spacer, G0r.W0I.YstV, 1);
+            Es7T(spacer, true);
+            Us0r?.Dispose();
+            Us0r = new GnV.JnP();
+            Us0r.bs7o(true);
+            Us0r.Gsoz(GC4l());
+            Us0r.esd4(IC48);
+            fnN.xn3.TsF3<int>(Us0r, G0r.W0I.Ast2, 1);
+            fnN.xn3.TsF3<int>(Us0r, G0r.W0I.YstV, 1);
+            Bs0Y = new VnM.jni(true, 0d, true, null);
+            Bs0Y.Vertical = false;
+            Bs0Y.Height = GC4l();
+            Vxq4.vxqL offset = Hsyk().Isg3();
+            Bs0Y.X = -offset.X;
+			Bs0Y.zsCZ(this.XC4G());
+            if (XC4G() > 0.0)
+			{
+				Bs0Y.esd4(zshj);
+            }
+
+            Us0r.Es7T(Bs0Y, true);
+            Es7T(Us0r, true);
+        }
+
+        protected void RsMw (EventHandler handler)
+        {
+            foreach (var item in Wgh.zgc.dTqw<j0Y>(this.Gs0U))
+            {
+                (item as Q0N.D03).TC1Z(handler);
+            }
+        }
+
+        protected void NsMt(EventHandler handler, int index)
+        {
+            (Gs0U.Js7m(index) as Q0N.D03).TC1Z(handler);
+        }
+
+        protected void lsMh(EventHandler handler)
+        {
+            foreach (var item in Wgh.zgc.dTqw<j0Y>(this.Gs0U))
+            {
+                (item as Q0N.D03).rC1u(handler);
+            }
+        }
+
+        protected void vsMM(EventHandler handler, int index)
+        {
+            (Gs0U.Js7m(index) as Q0N.D03).rC1u(handler);
+        }
+
+        /// <summary>
+        /// A width of -1 leaves that column unchanged. Otherwise the difference from the current
+        /// header width is applied. For example, a target of 120 against a current 100 applies +20.
+        /// </summary>
+        public void PsMy(IEnumerable<double> widths)
+        {
+            int index = 0;
+            foreach (double width in widths)
+            {
+                if (width != -1.0)
+                {
+                    double deltaWidth = width - Gs0U.Js7m(index).Width;
+                    HsMT(index, deltaWidth, false);
+                }
+
+                index++;
+            }
+        }
+
+        /// <summary>
+        /// Pass true for the third argument when the header cell was already resized, so only the
+        /// dependent elements are adjusted.
+        /// </summary>
+        public void HsMT(int index, double deltaWidth, bool headerAlreadyResized)
+        {
+            if (deltaWidth == 0.0)
+                return;
+            if (!headerAlreadyResized)
+            {
+                GnV.JnP headerItem = Gs0U.Js7m(index);
+                headerItem.ksoA(headerItem.isoX() + deltaWidth);
+                Wgh.zgc.uT4I(Columns, index).Width += deltaWidth;
+            }
+
+            if (fC43())
+            {
+                GnV.JnP subHeaderItem = Bs0Y.Js7m(index);
+                subHeaderItem.ksoA(subHeaderItem.isoX() + deltaWidth);
+            }
+
+            this.ksoA(Gs0U.isoX());
+            // The trailing extra column, when present, does not resize the list content.
+            if (!(Vsy2() && index == Gs0U.vs7s() - 1))
+            {
+                if (Vsy2())
+                {
+                    GnV.JnP row = Hsyk().LsoI();
+                    row.ksoA(row.isoX() + deltaWidth);
+                }
+
+                QOo.LOY list = Hsyk();
+                double height = Hsyk().Height;
+                list.Gsoz(height + Hsyk().pso9().Height);
+                // Applies the change minus 1 and then adds 1 back. The net change equals
+                // deltaWidth, but the width changes twice.
+                list.ksoA(list.isoX() + (deltaWidth - 1.0));
+                list.ksoA(list.isoX() + 1.0);
+                Hsyk().Width = Hsyk().isoX();
+            }
+
+            Ts74(false, false);
+            HsMH();
+        }
+
+        protected internal override void JCQx(Cvq.gv7 a)
+        {
+            if (FsyE())
+            {
+                psM0(a);
+            }
+
+            // When the event is already handled, the base handling is skipped.
+            if (a.rvPx())
+            {
+                return;
+            }
+
+            base.JCQx(a);
+        }
+
+        
+    }
+}

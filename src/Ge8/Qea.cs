@@ -1,0 +1,92 @@
+using System;
+using Quaratia.DocumentModel;
+using Quaratia.DocumentModel.Objects;
+using dxdh;
+using hPL;
+using oeu;
+using pxdB;
+using Wej;
+using WY7;
+using yeT;
+using Ye6;
+using yPj;
+using yYd;
+using yYm;
+
+namespace Ge8
+{
+    public class Qea : Ceq
+    {
+        private readonly Txdo source;
+
+
+        /// <summary>
+        /// The resolved scope identifier comes from the source item rather than from DiagramObject.
+        /// </summary>
+        public override Guid cCSc()
+        {
+            return ((xYQ)(object)source).EmsJ();
+        }
+
+
+        public override string MCS5()
+        {
+            return source.Name;
+        }
+
+
+        public cYx dylp()
+        {
+            Txdo item = source;
+            jxdc val;
+            if (item == null)
+            {
+                val = null;
+            }
+            else
+            {
+                val = item.Diagram;
+            }
+
+            // Returns null when there is no source or its diagram is not a cYx.
+            return (object)val as cYx;
+        }
+
+
+        public override string ICPp()
+        {
+            Txdo item = source;
+            jxdc val;
+            if (item == null)
+            {
+                val = null;
+            }
+            else
+            {
+                val = item.Diagram;
+            }
+
+            cYx diagram = (object)val as cYx;
+            if ((object)diagram != null)
+            {
+                return diagram.TypeName;
+            }
+
+            return null;
+        }
+
+
+        /// <summary>
+        /// Intentionally empty, so text edits on this node are ignored.
+        /// </summary>
+        public override void aCPC(string text)
+        {
+        }
+
+
+        public Qea(Txdo item)
+        {
+            source = item;
+        }
+    }
+}

@@ -1,0 +1,935 @@
+using System;
+using Quaratia.Platform;
+namespace Geometry
+{
+    public partial struct Rect : NA5v.GA5f
+    {
+        private double x;
+        private double y;
+        private double width;
+        private double height;
+        public static readonly Rect Empty;
+        public static readonly Rect Unit;
+        public static readonly Rect Default;
+        public static readonly Rect NaN;
+        public static readonly Rect Maximum;
+        /// <summary>
+        /// Position is a flag set, so corners are asked for by combining an edge with Top or
+        /// Bottom. Any other combination, including None, falls through to the default point.
+        /// </summary>
+        public xAPw.dAPE this[Position position]
+        {
+            get
+            {
+                switch (position)
+                {
+                    case Position.Left:
+                        return MiddleLeft;
+                    case Position.Top:
+                        return TopCenter;
+                    case Position.Top | Position.Left:
+                        return TopLeft;
+                    case Position.Right:
+                        return MiddleRight;
+                    case Position.Top | Position.Right:
+                        return TopRight;
+                    case Position.Bottom:
+                        return BottomCenter;
+                    case Position.Bottom | Position.Left:
+                        return BottomLeft;
+                    case Position.Bottom | Position.Right:
+                        return BottomRight;
+                    case Position.Center:
+                        return Center;
+                    default:
+                        return xAPw.dAPE.wA5i;
+                }
+            }
+        }
+        public double X
+        {
+            readonly get
+            {
+                return x;
+            }
+            set
+            {
+                x = value;
+            }
+        }
+        public double Y
+        {
+            readonly get
+            {
+                return y;
+            }
+            set
+            {
+                y = value;
+            }
+        }
+        public double Width
+        {
+            readonly get
+            {
+                return width;
+            }
+            set
+            {
+                width = value;
+            }
+        }
+        public double Height
+        {
+            readonly get
+            {
+                return height;
+            }
+            set
+            {
+                height = value;
+            }
+        }
+        public double Left
+        {
+            get
+            {
+                return X;
+            }
+        }
+        public double Top
+        {
+            get
+            {
+                return Y;
+            }
+        }
+        public double Right
+        {
+            get
+            {
+                return X + Width;
+            }
+        }
+        public double Bottom
+        {
+            get
+            {
+                return Y + Height;
+            }
+        }
+        /// <summary>
+        /// These are the last pixel column and row inside the rect. For example, X 0 and Width 10
+        /// give 9. They equal Right - 1 and Bottom - 1 even for widths below 1.
+        /// </summary>
+        public double InnerRight
+        {
+            get
+            {
+                return X + Width - 1d;
+            }
+        }
+        public double InnerBottom
+        {
+            get
+            {
+                return Y + Height - 1d;
+            }
+        }
+        public xAPw.dAPE TopLeft
+        {
+            get
+            {
+                return new xAPw.dAPE(Left, Top);
+            }
+        }
+        public xAPw.dAPE TopRight
+        {
+            get
+            {
+                return new xAPw.dAPE(Right, Top);
+            }
+        }
+        public xAPw.dAPE InnerTopRight
+        {
+            get
+            {
+                return new xAPw.dAPE(InnerRight, Top);
+            }
+        }
+        public xAPw.dAPE BottomLeft
+        {
+            get
+            {
+                return new xAPw.dAPE(Left, Bottom);
+            }
+        }
+        public xAPw.dAPE BottomRight
+        {
+            get
+            {
+                return new xAPw.dAPE(Right, Bottom);
+            }
+        }
+        public xAPw.dAPE InnerBottomLeft
+        {
+            get
+            {
+                return new xAPw.dAPE(Left, InnerBottom);
+            }
+        }
+        public xAPw.dAPE InnerBottomRight
+        {
+            get
+            {
+                return new xAPw.dAPE(InnerRight, InnerBottom);
+            }
+        }
+        public double CenterX
+        {
+            get
+            {
+                return X + Width / 2d;
+            }
+        }
+        public double CenterY
+        {
+            get
+            {
+                return Y + Height / 2d;
+            }
+        }
+        public xAPw.dAPE MiddleLeft
+        {
+            get
+            {
+                return new xAPw.dAPE(Left, Top + Height / 2d);
+            }
+        }
+        public xAPw.dAPE TopCenter
+        {
+            get
+            {
+                return new xAPw.dAPE(Left + Width / 2d, Top);
+            }
+        }
+        public xAPw.dAPE MiddleRight
+        {
+            get
+            {
+                return new xAPw.dAPE(Right, Top + Height / 2d);
+            }
+        }
+        public xAPw.dAPE InnerMiddleRight
+        {
+            get
+            {
+                return new xAPw.dAPE(InnerRight, Top + Height / 2d);
+            }
+        }
+        public xAPw.dAPE BottomCenter
+        {
+            get
+            {
+                return new xAPw.dAPE(Left + Width / 2d, Bottom);
+            }
+        }
+        public xAPw.dAPE Center
+        {
+            get
+            {
+                return new xAPw.dAPE(Left + Width / 2d, Top + Height / 2d);
+            }
+        }
+        public xAPw.dAPE Location
+        {
+            get
+            {
+                return new xAPw.dAPE(X, Y);
+            }
+            set
+            {
+                X = value.X;
+                Y = value.Y;
+            }
+        }
+        public lMNp.XMN2 Size
+        {
+            get
+            {
+                return new lMNp.XMN2(Width, Height);
+            }
+            // The height and width are set independently, so the order they are assigned in does
+            // not matter.
+            set
+            {
+                Height = value.Height;
+                Width = value.Width;
+            }
+        }
+        public double Area
+        {
+            get
+            {
+                return Height * Width;
+            }
+        }
+        public Rect AtOrigin
+        {
+            get
+            {
+                return new Rect(xAPw.dAPE.HA5T, Size);
+            }
+        }
+        public NA5v.GA5f ShapeAtOrigin
+        {
+            get
+            {
+                return new Rect(xAPw.dAPE.HA5T, Size);
+            }
+        }
+        public Rect WithLocation(xAPw.dAPE location)
+        {
+            return new Rect(location, Size);
+        }
+        public Rect WithSize(lMNp.XMN2 size)
+        {
+            return new Rect(Location, size);
+        }
+        /// <summary>
+        /// By default, a rect counts as empty when either side is within 1e-05 of zero. A
+        /// zero-width line of any height counts. With both set, both sides must be near zero.
+        /// </summary>
+        public bool IsEmpty(bool both = false)
+        {
+            if (both)
+            {
+                return tVuE.XVuG.cVuv(Width, 1e-05) && tVuE.XVuG.cVuv(Height, 1e-05);
+            }
+            return tVuE.XVuG.cVuv(Width, 1e-05) || tVuE.XVuG.cVuv(Height, 1e-05);
+        }
+        public bool IsZero
+        {
+            get
+            {
+                // This uses tolerance equality, so a rect with every component within 1e-05 of
+                // zero also counts as zero.
+                return this == Empty;
+            }
+        }
+        public bool IsNaN
+        {
+            get
+            {
+                // Every component must be NaN here, so a rect with only one NaN component is not
+                // IsNaN. HasNaN below catches any single NaN.
+                return double.IsNaN(X) && double.IsNaN(Y) && double.IsNaN(Width) && double.IsNaN(Height);
+            }
+        }
+        public bool HasNaN
+        {
+            get
+            {
+                return double.IsNaN(X) || double.IsNaN(Y) || double.IsNaN(Width) || double.IsNaN(Height);
+            }
+        }
+        public bool IsValid
+        {
+            get
+            {
+                return tVuE.XVuG.FVuu(X) && tVuE.XVuG.FVuu(Y) && tVuE.XVuG.FVuu(Width) && tVuE.XVuG.FVuu(Height);
+            }
+        }
+        public FA45.EA4P ToRotated(double rotation = 0d)
+        {
+            return new FA45.EA4P(this, rotation);
+        }
+        /// <summary>
+        /// The scale factors are 1 over width and 1 over height, so a zero width or height gives
+        /// infinity rather than an exception.
+        /// </summary>
+        public JVKG.kVK3 InverseScale
+        {
+            get
+            {
+                JVKG.kVK3 matrix = default(JVKG.kVK3);
+                matrix.lVKv(1d / Size.Width);
+                matrix.XVKK(1d / Size.Height);
+                return matrix;
+            }
+        }
+        /// <summary>
+        /// The scale comes from the size and the translation from the location. MapUnitRect uses
+        /// this matrix to turn unit coordinates into this rect's space.
+        /// </summary>
+        public JVKG.kVK3 Transform
+        {
+            get
+            {
+                JVKG.kVK3 matrix = default(JVKG.kVK3);
+                matrix.lVKv(Size.Width);
+                matrix.XVKK(Size.Height);
+                matrix.vVKk(X);
+                matrix.HVKC(Y);
+                return matrix;
+            }
+        }
+        public static implicit operator Rect((double Item1, double Item2, double Item3, double Item4) a)
+        {
+            return new Rect(a.Item1, a.Item2, a.Item3, a.Item4);
+        }
+        public static implicit operator Rect((xAPw.dAPE Item1, lMNp.XMN2 Item2) a)
+        {
+            return new Rect(a.Item1, a.Item2);
+        }
+        public void Deconstruct(out double x, out double y, out double width, out double height)
+        {
+            x = X;
+            y = Y;
+            width = Width;
+            height = Height;
+        }
+        public static Rect operator +(Rect a, Rect b)
+        {
+            return new Rect(a.Location + b.Location, a.Size + b.Size);
+        }
+        public static Rect operator -(Rect a, Rect b)
+        {
+            return new Rect(a.Location - b.Location, a.Size - b.Size);
+        }
+        public static Rect operator +(Rect a, xAPw.dAPE b)
+        {
+            return new Rect(a.Location + b, a.Size);
+        }
+        public static Rect operator -(Rect a, xAPw.dAPE b)
+        {
+            return new Rect(a.Location - b, a.Size);
+        }
+        public static Rect operator +(Rect a, lMNp.XMN2 b)
+        {
+            return new Rect(a.Location, a.Size + b);
+        }
+        public static Rect operator -(Rect a, lMNp.XMN2 b)
+        {
+            return new Rect(a.Location, a.Size - b);
+        }
+        /// <summary>
+        /// This moves the location back by b.Left and b.Top, and grows the size by b.Width and
+        /// b.Height. The subtraction operator below reverses it exactly.
+        /// </summary>
+        public static Rect operator +(Rect a, BAW8.OAW4 b)
+        {
+            return new Rect(a.Left - b.Left, a.Top - b.Top, a.Width + b.Width, a.Height + b.Height);
+        }
+        public static Rect operator -(Rect a, BAW8.OAW4 b)
+        {
+            return new Rect(a.Left + b.Left, a.Top + b.Top, a.Width - b.Width, a.Height - b.Height);
+        }
+        /// <summary>
+        /// This grows the rect by b on every side, so width and height each grow by 2b. For
+        /// example, (10,10,20,20) + 2 gives (8,8,24,24). A negative b shrinks it instead.
+        /// </summary>
+        public static Rect operator +(Rect a, double b)
+        {
+            return new Rect(a.Location - b, a.Size + b * 2d);
+        }
+        /// <summary>
+        /// This shrinks the rect by b on every side. If b exceeds half the width or height, the
+        /// size turns negative and nothing here clamps it.
+        /// </summary>
+        public static Rect operator -(Rect a, double b)
+        {
+            return new Rect(a.Location + b, a.Size - b * 2d);
+        }
+        public NA5v.GA5f Plus(double delta)
+        {
+            return this + delta;
+        }
+        public NA5v.GA5f Minus(double delta)
+        {
+            return this - delta;
+        }
+        public static Rect operator *(Rect a, double b)
+        {
+            return new Rect(a.X * b, a.Y * b, a.Width * b, a.Height * b);
+        }
+        public static Rect operator /(Rect a, double b)
+        {
+            return new Rect(a.X / b, a.Y / b, a.Width / b, a.Height / b);
+        }
+        public Rect Scale(double factor)
+        {
+            // The rect is scaled about the origin with this * factor, and that result is handed to
+            // Center together with the original rect.
+            return eAZd.PAZt.Center(this * factor, this);
+        }
+        public static Rect operator *(Rect a, (double X, double Y) b)
+        {
+            return new Rect(a.X * b.X, a.Y * b.Y, a.Width * b.X, a.Height * b.Y);
+        }
+        /// <summary>
+        /// Each axis is handled on its own, and the size is never changed. Because of the else-if,
+        /// a rect wider than bounds is pulled only so its left edge meets bounds.X, and it may
+        /// still stick out on the right.
+        /// </summary>
+        public Rect ConstrainTo(Rect bounds)
+        {
+            // Rects that already lie inside bounds come back with the same values.
+            double left = X;
+            double top = Y;
+            if (left < bounds.X)
+            {
+                left = bounds.X;
+            }
+            else if (Right > bounds.Right)
+            {
+                // The second argument puts the right edge on bounds.Right. The first keeps the
+                // left edge from passing bounds.X when the rect is wider than bounds.
+                left = tVuE.XVuG.jVu5(bounds.X, bounds.Right - Width);
+            }
+            if (top < bounds.Y)
+            {
+                top = bounds.Y;
+            }
+            else if (Bottom > bounds.Bottom)
+            {
+                top = tVuE.XVuG.jVu5(bounds.Y, bounds.Bottom - Height);
+            }
+            return new Rect(left, top, Width, Height);
+        }
+        public Rect WithSizeMin(lMNp.XMN2 size)
+        {
+            xAPw.dAPE location = Location;
+            lMNp.XMN2 current = Size;
+            return new Rect(location, current.GMcg(size));
+        }
+        public Rect WithSizeMax(lMNp.XMN2 size)
+        {
+            xAPw.dAPE location = Location;
+            lMNp.XMN2 current = Size;
+            return new Rect(location, current.EMcN(size));
+        }
+        /// <summary>
+        /// Left and top are rounded one way and right and bottom the other, before width and height
+        /// are worked out again from the edges. Rounding X and Width directly could lose the far
+        /// edge.
+        /// </summary>
+        public Rect ToPixelBounds(bool pad = false)
+        {
+            double left = tVuE.XVuG.iVuC(X);
+            double top = tVuE.XVuG.iVuC(Y);
+            double right = tVuE.XVuG.eVuR(Right);
+            double bottom = tVuE.XVuG.eVuR(Bottom);
+            // Padding is checked separately for each of the four edges, after rounding. Only edges
+            // that pass the zVuS test move one unit outward.
+            if (pad)
+            {
+                if (tVuE.XVuG.zVuS(left))
+                {
+                    left = left - 1d;
+                }
+                if (tVuE.XVuG.zVuS(top))
+                {
+                    top = top - 1d;
+                }
+                if (tVuE.XVuG.zVuS(right))
+                {
+                    right = right + 1d;
+                }
+                if (tVuE.XVuG.zVuS(bottom))
+                {
+                    bottom = bottom + 1d;
+                }
+            }
+            return new Rect(left, top, right - left, bottom - top);
+        }
+        public Rect Round(int digits = 0)
+        {
+            return new Rect(tVuE.XVuG.CVuK(X, digits, MidpointRounding.AwayFromZero), tVuE.XVuG.CVuK(Y, digits, MidpointRounding.AwayFromZero), tVuE.XVuG.CVuK(Width, digits, MidpointRounding.AwayFromZero), tVuE.XVuG.CVuK(Height, digits, MidpointRounding.AwayFromZero));
+        }
+        public Rect Quantize(int digits = 0)
+        {
+            return new Rect(tVuE.XVuG.rVul(X, digits), tVuE.XVuG.rVul(Y, digits), tVuE.XVuG.rVul(Width, digits), tVuE.XVuG.rVul(Height, digits));
+        }
+        public Rect Sanitize()
+        {
+            return new Rect(tVuE.XVuG.XVu7(X), tVuE.XVuG.XVu7(Y), tVuE.XVuG.XVu7(Width), tVuE.XVuG.XVu7(Height));
+        }
+        public NA5v.GA5f Offset(xAPw.dAPE offset)
+        {
+            return this + offset;
+        }
+        public NA5v.GA5f ResizeShape(lMNp.XMN2 delta, Position anchor)
+        {
+            return Resize(delta, anchor);
+        }
+        public Rect Resize(lMNp.XMN2 delta, Position anchor)
+        {
+            // The anchor point stays fixed while the size changes. The rect grows or shrinks by
+            // delta, then shifts back by how far the anchor moved. For example, (0,0,10,10) with
+            // delta (4,2) and anchor BottomRight becomes (0,0,14,12). Its BottomRight moves from
+            // (10,10) to (14,12), so the result is shifted by (-4,-2) to (-4,-2,14,12).
+            Rect resized = this + delta;
+            return resized + (this[anchor] - resized[anchor]);
+        }
+        public Rect FitDefault()
+        {
+            return eAZd.PAZt.zAZk(this, Default, true);
+        }
+        public Rect ExtendToOrigin()
+        {
+            xAPw.dAPE location = Location;
+            // The location is passed through RAPK and then used as a resize delta with BottomRight
+            // anchored. The bottom-right corner therefore stays where it is while the size changes
+            // by that amount.
+            return Resize(location.RAPK(), Position.BottomRight);
+        }
+        public static bool operator ==(Rect a, Rect b)
+        {
+            return a.Equals(b);
+        }
+        public static bool operator !=(Rect a, Rect b)
+        {
+            return !(a == b);
+        }
+        public override bool Equals(object obj)
+        {
+            if (obj is Rect rect && Equals(rect))
+            {
+                // Rect-to-rect equality allows a tolerance of 1e-05 per component. This operator,
+                // IsZero and the Equals overloads all go through it, so values that differ only
+                // slightly compare equal.
+                return true;
+            }
+            if (obj is FA45.EA4P rotated)
+            {
+                return Equals(rotated);
+            }
+            return false;
+        }
+        public bool Equals(FA45.EA4P other)
+        {
+            // A rotated shape matches only when its rotation is within 1e-05 of zero. Then its
+            // unrotated rect is compared component by component.
+            if (!tVuE.XVuG.bVuf(other.Rotation, 0d, 1e-05))
+            {
+                return false;
+            }
+            Rect rect = other.mFcV();
+            return tVuE.XVuG.bVuf(X, rect.X, 1e-05)
+                && tVuE.XVuG.bVuf(Y, rect.Y, 1e-05)
+                && tVuE.XVuG.bVuf(Width, rect.Width, 1e-05)
+                && tVuE.XVuG.bVuf(Height, rect.Height, 1e-05);
+        }
+        public bool Equals(Rect other)
+        {
+            return tVuE.XVuG.bVuf(X, other.X, 1e-05)
+                && tVuE.XVuG.bVuf(Y, other.Y, 1e-05)
+                && tVuE.XVuG.bVuf(Width, other.Width, 1e-05)
+                && tVuE.XVuG.bVuf(Height, other.Height, 1e-05);
+        }
+        /// <summary>
+        /// The hash is built from the exact bit values. Rects that are equal within the tolerance
+        /// can still hash differently.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            int hash = X.GetHashCode() * 397;
+            hash = (hash ^ Y.GetHashCode()) * 397;
+            hash = (hash ^ Width.GetHashCode()) * 397;
+            return hash ^ Height.GetHashCode();
+        }
+        public override string ToString()
+        {
+            return string.Format(lLQ0.ELQe.ULf1(514456), new object[]{X, Y, Width, Height});
+        }
+        public bool Contains(xAPw.dAPE point)
+        {
+            // The trailing true is passed for both axes, so X and Y follow the same boundary rule.
+            return tVuE.XVuG.WVKx(point.X, Left, Right, true) && tVuE.XVuG.WVKx(point.Y, Top, Bottom, true);
+        }
+        public xAPw.dAPE ToUnit(xAPw.dAPE point)
+        {
+            // Each coordinate is divided by the size only and the location is not subtracted, so
+            // the point must already be relative to this rect.
+            return point / Size;
+        }
+        public Rect BoundingRect
+        {
+            get
+            {
+                return this;
+            }
+        }
+        public Rect AxisAlignedRect
+        {
+            get
+            {
+                return this;
+            }
+        }
+        public double Rotation
+        {
+            get
+            {
+                return 0d;
+            }
+        }
+        public xAPw.dAPE Pivot
+        {
+            get
+            {
+                return Center;
+            }
+        }
+        public double Skew
+        {
+            get
+            {
+                return 0d;
+            }
+        }
+        public double ScaleFactor
+        {
+            get
+            {
+                return 1d;
+            }
+        }
+        public bool IsAxisAligned
+        {
+            get
+            {
+                return true;
+            }
+        }
+        /// <summary>
+        /// Rects that only touch give a zero-width or zero-height result at the shared edge, not
+        /// Empty. Empty comes back only when the overlap would be negative on some axis.
+        /// </summary>
+        public Rect Intersection(Rect rect)
+        {
+            double left = tVuE.XVuG.jVu5(Left, rect.Left);
+            double top = tVuE.XVuG.jVu5(Top, rect.Top);
+            double width = tVuE.XVuG.vVu8(Right, rect.Right) - left;
+            double height = tVuE.XVuG.vVu8(Bottom, rect.Bottom) - top;
+            if (width >= 0d && height >= 0d)
+            {
+                return new Rect(left, top, width, height);
+            }
+            return Empty;
+        }
+        public bool IntersectsWith(Rect other)
+        {
+            return Intersects(other);
+        }
+        /// <summary>
+        /// The vertical ranges are tested first, and the horizontal test runs only when they meet.
+        /// </summary>
+        public bool Intersects(Rect other)
+        {
+            if (!RangesIntersect(Bottom, Top, other.Bottom, other.Top))
+            {
+                return false;
+            }
+            return RangesIntersect(Right, Left, other.Right, other.Left);
+        }
+        public bool IntersectsWithin(Rect other, double tolerance)
+        {
+            if (!RangesOverlapWithin(Bottom, Top, other.Bottom, other.Top, tolerance))
+            {
+                return false;
+            }
+            return RangesOverlapWithin(Right, Left, other.Right, other.Left, tolerance);
+        }
+        /// <summary>
+        /// The tolerance widens both ranges. A positive value lets rects that are close together
+        /// count as overlapping, and a negative one demands real overlap deeper than that amount.
+        /// </summary>
+        private static bool RangesOverlapWithin(double end1, double start1, double end2, double start2, double tolerance)
+        {
+            return end1 + tolerance > start2 && end2 + tolerance > start1;
+        }
+        /// <summary>
+        /// A strict overlap passes first. After that, a range of near-zero length still counts when
+        /// it lies on an endpoint of the other range. This lets zero-width or zero-height rects
+        /// sitting on an edge intersect.
+        /// </summary>
+        public static bool RangesIntersect(double end1, double start1, double end2, double start2)
+        {
+            if (RangesOverlap(end1, start1, end2, start2))
+            {
+                return true;
+            }
+            if (tVuE.XVuG.bVuf(end1, start1, 1e-05))
+            {
+                if (tVuE.XVuG.bVuf(end1, start2, 1e-05))
+                {
+                    return true;
+                }
+                if (tVuE.XVuG.bVuf(end1, end2, 1e-05))
+                {
+                    return true;
+                }
+            }
+            if (tVuE.XVuG.bVuf(end2, start2, 1e-05))
+            {
+                if (tVuE.XVuG.bVuf(end2, start1, 1e-05))
+                {
+                    return true;
+                }
+                return tVuE.XVuG.bVuf(end2, end1, 1e-05);
+            }
+            return false;
+        }
+        private static bool RangesOverlap(double end1, double start1, double end2, double start2)
+        {
+            return end1 > start2 && end2 > start1;
+        }
+        /// <summary>
+        /// Only the top-left and bottom-right corners of other are tested against this rect. This
+        /// assumes other has a non-negative width and height.
+        /// </summary>
+        public bool Contains(Rect other)
+        {
+            if (!Contains(other.TopLeft))
+            {
+                return false;
+            }
+            return Contains(other.BottomRight);
+        }
+        public bool IntersectsSegment(xAPw.dAPE start, xAPw.dAPE end)
+        {
+            bool startLeft = start.X <= Left;
+            bool endLeft = end.X <= Left;
+            bool startRight = start.X >= Right;
+            bool endRight = end.X >= Right;
+            bool startAbove = start.Y <= Top;
+            bool endAbove = end.Y <= Top;
+            bool startBelow = start.Y >= Bottom;
+            bool endBelow = end.Y >= Bottom;
+            // If both endpoints lie fully to one side of an edge line, the segment cannot cross,
+            // so these early exits reject it before any division.
+            if (startLeft & endLeft)
+            {
+                return false;
+            }
+            if (startRight & endRight)
+            {
+                return false;
+            }
+            if (startAbove & endAbove)
+            {
+                return false;
+            }
+            if (startBelow & endBelow)
+            {
+                return false;
+            }
+            double dx = end.X - start.X;
+            double x1;
+            double x2;
+            // A nearly vertical or horizontal segment would divide by about zero, so a fixed
+            // parameter is used instead once the endpoint is known to be within range on that
+            // axis.
+            if (tVuE.XVuG.cVuv(dx, 1e-05))
+            {
+                if (startLeft | startRight)
+                {
+                    return false;
+                }
+                x1 = 1d;
+                x2 = 1d;
+            }
+            else
+            {
+                x1 = (Top - start.X) / dx;
+                x2 = (Bottom - start.X) / dx;
+            }
+            double dy = end.Y - start.Y;
+            double y1;
+            double y2;
+            if (start.JAPP(end))
+            {
+                if (startAbove | startBelow)
+                {
+                    return false;
+                }
+                y1 = 1d;
+                y2 = 0d;
+            }
+            else
+            {
+                y1 = (Left - start.Y) / dy;
+                y2 = (Right - start.Y) / dy;
+            }
+            tVuE.XVuG.wVKj(y1, y2, out double yMin, out double yMax);
+            tVuE.XVuG.wVKj(x1, x2, out double xMin, out double xMax);
+            return RangesOverlap(yMax, yMin, xMax, xMin);
+        }
+        public Rect MapUnitRect(xAPw.dAPE origin, xAPw.dAPE extent)
+        {
+            JVKG.kVK3 transform = Transform;
+            xAPw.dAPE start = transform * origin;
+            xAPw.dAPE end = transform * (xAPw.dAPE.EA5j + extent);
+            return new Rect(start, new lMNp.XMN2(end.X - start.X, end.Y - start.Y));
+        }
+        /// <summary>
+        /// More than one flag can be set. A rect equal to other within the tolerance returns all
+        /// four edges.
+        /// </summary>
+        public Position GetMatchingEdges(Rect other, double tolerance = 0.0001)
+        {
+            Position edges = Position.None;
+            if (tVuE.XVuG.bVuf(Left, other.Left, tolerance))
+            {
+                edges = edges | Position.Left;
+            }
+            if (tVuE.XVuG.bVuf(Right, other.Right, tolerance))
+            {
+                edges = edges | Position.Right;
+            }
+            if (tVuE.XVuG.bVuf(Top, other.Top, tolerance))
+            {
+                edges = edges | Position.Top;
+            }
+            if (tVuE.XVuG.bVuf(Bottom, other.Bottom, tolerance))
+            {
+                edges = edges | Position.Bottom;
+            }
+            return edges;
+        }
+        /// <summary>
+        /// Only a single edge flag is accepted. Corners, Center or None give NaN, so callers need
+        /// to check for it.
+        /// </summary>
+        public double GetEdge(Position edge)
+        {
+            switch (edge)
+            {
+                case Position.Left:
+                    return Left;
+                case Position.Top:
+                    return Top;
+                case Position.Right:
+                    return Right;
+                case Position.Bottom:
+                    return Bottom;
+                default:
+                    return double.NaN;
+            }
+        }
+        static Rect()
+        {
+            // This call runs before any static rect field is set.
+            dLvA.DLvO.MTTr();
+            Empty = new Rect(0d, 0d, 0d, 0d);
+            Unit = new Rect(0d, 0d, 1d, 1d);
+            Default = new Rect(0d, 0d, 10d, 10d);
+            NaN = new Rect(double.NaN, double.NaN, double.NaN, double.NaN);
+            // Maximum is centred on the origin, and its left edge plus its width does not overflow
+            // to infinity.
+            Maximum = new Rect(-4.4942328371557893E+307, -4.4942328371557893E+307, 8.988465674311579E+307, 8.988465674311579E+307);
+        }
+    }
+}

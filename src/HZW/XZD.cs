@@ -1,0 +1,11 @@
+namespace HZW
+{
+    using nLe;
+
+    /// <summary>
+    /// Empty subclass that adds no members to its base.
+    /// </summary>
+    internal class XZD : SLK
+    {
+    }
+}

@@ -1,0 +1,517 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Constants;
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.DocumentModel.Objects;
+using acV;
+using aTy;
+using cxuS;
+using d01;
+using Eff;
+using exQj;
+using g0M;
+using GnV;
+using gxqi;
+using h2J;
+using H4h;
+using hdw;
+using hVv;
+using iFk;
+using IFe;
+using inW;
+using Ix7j;
+using k2n;
+using nxAg;
+using ox7b;
+using Pb1;
+using pxAF;
+using Qf6;
+using QxQd;
+using rvy;
+using rxAc;
+using S2p;
+using tQX;
+using Tto;
+using uJ0;
+using uTC.ETT;
+using uvO;
+using V0H;
+using VOZ;
+using Vxq4;
+using wfu;
+using Wgh;
+using wTM;
+using wue.IuK;
+using wxDc;
+using x0g;
+using yxAb;
+using YgM;
+
+namespace Hbg {
+	public class AbU : k4c {
+		private Nb5 interactionTree;
+
+		private readonly Xdn treeClient;
+
+		private lnD addTabs;
+
+		private xOL<seo> eventList;
+
+		private xOL<H0d> actionList;
+
+		private ftY propertiesPanel;
+
+		private Ofq propertiesScroller;
+
+		private H05 rootGrid;
+
+		private H05 headerGrid;
+
+		private readonly Guid focusTargetId;
+
+		private Jx7R emptyIndicator;
+
+		private static readonly GxAR placeholderBrush;
+
+		private lFK Target => (lFK)interactionTree.CCD8();
+
+		private Guid FocusTargetId => focusTargetId;
+
+		private static gxAJ DefaultFont => nvU.jvX.kv34().yvN3();
+
+		private void Build(lFK target)
+		{
+			H05 grid = new H05();
+			// Seven rows that pair with the seven children added at the end of Build: 1-unit
+			// separator rows around the 235-high tab row, the stretching tree row and the
+			// properties row. Changing one list without the other shifts every child.
+			grid.Oshq(new Y0U[7]
+			{
+				Y0U.bstI(1.0, double.MinValue),
+				Y0U.bstI(235.0, double.MinValue),
+				Y0U.bstI(1.0, double.MinValue),
+				Y0U.IstE(1.0, double.MinValue, double.MaxValue),
+				Y0U.bstI(1.0, double.MinValue),
+				Y0U.IstE(1.0, norratra.HtN.Current.ovnO(), double.MaxValue),
+				Y0U.bstI(1.0, double.MinValue)
+			});
+			grid.nshJ(new Y0U[1] { Y0U.usto });
+			rootGrid = grid;
+
+			Nb5 tree = new Nb5();
+			tree.Client = treeClient;
+			tree.Ws7G(true);
+			tree.UF4(Quaratia.Platform.TreeNodeFit.Wrap);
+			tree.QCDk(target);
+			interactionTree = tree;
+			interactionTree.nVv(OnTreeSelectionChanged);
+			interactionTree.Hhvl(OnTreeRefreshed);
+			interactionTree.Et7q(OnEditCommitted);
+			interactionTree.esd4(OnTreePaint);
+
+			emptyIndicator = dxQC.omri(Hv0.empty_ix_indicator, new UxuM(13.0, 13.0), true);
+
+			lnD tabs = new lnD(double.MinValue, true, Quaratia.Platform.LayoutAlignment.Center);
+			tabs.AsbW(Quaratia.Platform.ControlSize.Mini);
+			tabs.Nsbn(true);
+			tabs.csbY(true);
+			wfO addEventTab = new wfO(Hv0.add_event, VV2.DT1g(FxDB.bJku(178952)), Quaratia.Platform.Position.Left, 5, Quaratia.Platform.ControlSize.Mini);
+			addEventTab.dsGB(new UxuM(15.0, 0.0));
+			addEventTab.bsGs(new UxuM(15.0, 0.0));
+			addEventTab.esQd(new vxqL(8.0, 0.0));
+			addEventTab.Gsoz(36.0);
+			wfO addActionTab = new wfO(Hv0.add_action, VV2.DT1g(FxDB.bJku(178974)), Quaratia.Platform.Position.Left, 5, Quaratia.Platform.ControlSize.Mini);
+			addActionTab.dsGB(new UxuM(15.0, 0.0));
+			addActionTab.bsGs(new UxuM(15.0, 0.0));
+			addActionTab.esQd(new vxqL(8.0, 0.0));
+			addActionTab.Gsoz(36.0);
+			tabs.Esbk(new wfO[2] { addEventTab, addActionTab });
+			tabs.XsoH(new SxQx(0.0, 1.0, 0.0, 0.0));
+			addTabs = tabs;
+
+			xOL<seo> events = new xOL<seo>(FxDB.bJku(178998), false);
+			events.SsWJ(Quaratia.Platform.ControlSize.Small);
+			UxuM tabSize = addTabs.esbZ();
+			// Side padding of the list is half the tab strip width at build time. It is read again
+			// for the action list below.
+			events.psWM(new SxQx(tabSize.Width / 2.0, 3.0));
+			events.LsWm(false);
+			events.NsWk = true;
+			eventList = events;
+			AddTargetEvents();
+			// Raised events from the referenced object are appended after the event sections.
+			// CreateRaisedEventItem casts the target object to ReferenceDiagramObject.
+			if (Target.e04V().tTqa())
+			{
+				eventList.Bsmz().DsWz(Target.e04V().Select(new igb<IxRaisedEventInfo, seo>(CreateRaisedEventItem)));
+			}
+			eventList.Bsmz().HsJ2(OnEventPicked);
+			eventList.Bsmz().esBS(true);
+			eventList.Bsmz().isBY(true);
+
+			xOL<H0d> actions = new xOL<H0d>(FxDB.bJku(179040), false);
+			actions.SsWJ(Quaratia.Platform.ControlSize.Small);
+			tabSize = addTabs.esbZ();
+			actions.psWM(new SxQx(tabSize.Width / 2.0, 5.0));
+			actions.LsWm(false);
+			actions.NsWk = true;
+			actionList = actions;
+			actionList.Bsmz().esBS(true);
+			actionList.Bsmz().isBY(true);
+			IEnumerable<string> actionNames;
+			// Which name the action list is filtered against depends on the type name of the
+			// tree's Dhvx result, so the two resolve actions are never offered together.
+			if (interactionTree.Dhvx() != null && interactionTree.Dhvx().qCEh().TypeName == FxDB.bJku(2338))
+			{
+				actionNames = ID4.iy2L.aTu2(new igb<string, bool>(s => s == IxConstants.ToIxDisplayName("ResolveHovered")));
+			}
+			else
+			{
+				actionNames = ID4.iy2L.aTu2(new igb<string, bool>(s => s == IxConstants.ToIxDisplayName("ResolveSelected")));
+			}
+			actionList.Bsmz().DsWz(actionNames.Select(new igb<string, H0d>(CreateActionItem)));
+			actionList.Bsmz().HsJ2(OnActionPicked);
+
+			addTabs.Pages = new JnP[2] { eventList, actionList };
+			headerGrid = new H05(new Y0U[2] { Y0U.Gst8, Y0U.usto }, new Y0U[1] { Y0U.usto });
+			SyncTitle();
+
+			Ofq treeScroller = new Ofq(FxDB.bJku(179084), true, false, null);
+			treeScroller.Content = interactionTree;
+			treeScroller.hs7F(Quaratia.Platform.BorderStyle.None);
+			treeScroller.hsgv(new SxQx(0.0));
+			treeScroller.MsgR(true);
+
+			// One font instance is shared by the tree and properties headers.
+			gxAJ headerFont = new gxAJ(norratra.HtN.Current.cvNI().Family, norratra.HtN.Current.GvNv());
+			headerFont.Om5e().CharacterSpacing = 1.0;
+
+			H0d treeHeader = new H0d(VV2.DT1g(FxDB.bJku(179124)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
+			treeHeader.Font = headerFont;
+			SxQx scrollerPadding = treeScroller.pso9();
+			// The left margin adds the scroller's padding so the header lines up with the tree
+			// content.
+			treeHeader.XsoH(new SxQx(16.0 + scrollerPadding.Left, 10.0));
+			treeHeader.bClt(FxDB.bJku(32816));
+			headerGrid.ks7M(new JnP[2] { treeHeader, treeScroller });
+
+			ftY panel = new ftY(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Center, default(SxQx));
+			panel.Padding = new SxQx(16.0, 0.0);
+			propertiesPanel = panel;
+
+			Ofq scroller = new Ofq(FxDB.bJku(179170), true, false, null);
+			scroller.Content = propertiesPanel;
+			scroller.MsgR(true);
+			scroller.hs7F(Quaratia.Platform.BorderStyle.None);
+			propertiesScroller = scroller;
+			propertiesScroller.esd4(OnPropertiesPaint);
+
+			H05 propertiesGrid = new H05(new Y0U[2] { Y0U.Gst8, Y0U.usto }, new Y0U[1] { Y0U.usto });
+			propertiesGrid.NshR(15.0);
+			H0d propertiesHeader = new H0d(VV2.DT1g(FxDB.bJku(179206)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
+			propertiesHeader.Font = headerFont;
+			propertiesHeader.XsoH(new SxQx(16.0, 10.0, 16.0, 0.0));
+			propertiesHeader.bClt(FxDB.bJku(32816));
+			propertiesGrid.ks7M(new JnP[2] { propertiesHeader, propertiesScroller });
+
+			// Order must match the row definitions above. The r0i separators sit in the 1-unit
+			// rows between the sections.
+			rootGrid.ks7M(new JnP[7]
+			{
+				new r0i(true),
+				addTabs,
+				new r0i(true),
+				headerGrid,
+				new r0i(true),
+				propertiesGrid,
+				new r0i(true)
+			});
+			Content = rootGrid;
+		}
+
+		public override void Dispose()
+		{
+			// The indicator may be null if Build never ran.
+			emptyIndicator?.Dispose();
+			base.Dispose();
+		}
+
+		private void AddTargetEvents()
+		{
+			if (Target.V04H().tTqa())
+			{
+				foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GetIxSections(Target.V04H(), Target.y047()))
+				{
+					AddEventSection(section.Key, section.Value, Target.y047());
+				}
+			}
+		}
+
+		private void AddEventSection(string title, IEnumerable<IxEventType> events, bJt target)
+		{
+			// The events are materialised once so the emptiness check and the loop don't enumerate
+			// the source twice.
+			IxEventType[] array = events as IxEventType[] ?? events.ToArray();
+			// An empty section adds neither a title nor items.
+			if (array.tTqa())
+			{
+				eventList.Bsmz().DsWX(seo.EydZ(title));
+				IxEventType[] array2 = array;
+				foreach (IxEventType x in array2)
+				{
+					eventList.Bsmz().DsWX(new seo(x, false, target));
+				}
+			}
+		}
+
+		private void SyncTitle()
+		{
+			string text = interactionTree.fhvG();
+			// The title and the header grid are updated, and layout runs again, only when the text
+			// actually changed.
+			if (interactionTree.rC29() != text)
+			{
+				interactionTree.tCsB(text);
+				headerGrid.tCsB(text);
+				headerGrid.Ts74(false, false);
+			}
+		}
+
+		private void OnEventPicked(object sender, s2O<seo> e)
+		{
+			seo seo = e.nvgd();
+			// Items where hydD is false take the else branch: a new entry is created from CydH and
+			// handed to the tree.
+			if (seo.hydD())
+			{
+				if (seo.xyd2)
+				{
+					interactionTree.yh0E(seo.mydf);
+				}
+				else if (!seo.hyde)
+				{
+					interactionTree.yh0G(seo.CydH);
+				}
+			}
+			else
+			{
+				KFN d = Target.g0qU(seo.CydH);
+				interactionTree.KtDn(d);
+				interactionTree.zHT();
+			}
+			// Marks the pick handled once the tree has been updated.
+			e.IvgF(true);
+		}
+
+		public override void OnPaint(pvb e)
+		{
+			base.OnPaint(e);
+			Qxqy bounds = rootGrid.rsog();
+			NxAU borderColor = norratra.HtN.avcn().PrimaryBorderColor;
+			e.uvkq().oCyy(borderColor.lm7n(1.0), bounds.wChI(), bounds.dCh9());
+			borderColor = norratra.HtN.avcn().PrimaryBorderColor;
+			e.uvkq().oCyy(borderColor.lm7n(1.0), bounds.LChf(), bounds.QChL());
+		}
+
+		public void fMEb()
+		{
+			Nb5 nb = interactionTree;
+			if (nb != null)
+			{
+				nb.QCRL();
+			}
+		}
+
+		public void eMED()
+		{
+			// Each event item's state is recomputed from whether the target finds a match. This
+			// runs on show and after every commit, so the list follows the tree.
+			foreach (seo item in eventList.Items)
+			{
+				if (item.xyd2)
+				{
+					item.Lyd7(Target.x0qr(item.ryd5, item.mydf) == null);
+				}
+				else
+				{
+					item.Lyd7(Target.s0qV(item.CydH, default(Guid), default(Guid)) == null);
+				}
+			}
+		}
+
+		private void OnActionPicked(object sender, s2O<H0d> e)
+		{
+			// With nothing selected in the tree, picked actions are ignored and the pick is not
+			// marked handled.
+			if (interactionTree.QFi() == null)
+			{
+				return;
+			}
+			string ixTypeByDisplayName = IxConstants.GetIxTypeByDisplayName(e.nvgd().Text);
+			VQp vQp = interactionTree.QFi();
+			// Edit mode is derived from the currently selected node.
+			ID4.jpC editMode = ID4.jpC.fyLr(interactionTree.m9P(vQp), true);
+			interactionTree.kh0Y(ixTypeByDisplayName, editMode);
+			e.IvgF(true);
+		}
+
+		private void OnClosing(object sender, C2k e)
+		{
+			// The tree's target is cleared inside the fh0P scope before the tree is disposed, so
+			// clearing it and disposing it stay two separate steps.
+			using (IDisposable scope = interactionTree.fh0P())
+			{
+				interactionTree.QCDk(null);
+			}
+			interactionTree.Dispose();
+		}
+
+		private void OnShown(object sender, EventArgs e)
+		{
+			eMED();
+			// Guid.Empty means no element was requested for focus.
+			if (FocusTargetId != Guid.Empty)
+			{
+				interactionTree.NFg(interactionTree.y9g(FocusTargetId));
+				interactionTree.zHT();
+			}
+		}
+
+		private void OnActivated(object sender, EventArgs e)
+		{
+			interactionTree.Focus();
+		}
+
+		private void OnEditCommitted(object sender, i2D<LcP> e)
+		{
+			// The edit value can be null; the item states and the title are still refreshed.
+			e.Value?.Commit();
+			eMED();
+			interactionTree.X96(false);
+			SyncTitle();
+		}
+
+		private void OnTreeRefreshed(object sender, EventArgs e)
+		{
+		}
+
+		private void ShowEventsTab()
+		{
+			addTabs.esb9(0);
+		}
+
+		private void ShowActionsTab()
+		{
+			addTabs.esb9(1);
+		}
+
+		private void OnTreeSelectionChanged(object sender, EventArgs e)
+		{
+			// With no selection the panel falls back to the event tab and clears the properties.
+			if (interactionTree.QFi() == null)
+			{
+				ShowEventsTab();
+				propertiesPanel.Content = null;
+				propertiesScroller.Ts74(false, false);
+				return;
+			}
+			ShowActionsTab();
+			// Selections that are not HTb leave the properties empty and show the placeholder.
+			HTb hTb = interactionTree.QFi() as HTb;
+			if (hTb != null)
+			{
+				fTi fTi = (fTi)hTb.zCPs();
+				fTi.ahso();
+				propertiesPanel.Content = fTi.JhsN();
+			}
+			else
+			{
+				propertiesPanel.Content = null;
+			}
+			// Layout is refreshed in both branches, because the content size changed.
+			propertiesScroller.Ts74(false, false);
+		}
+
+		private void OnTreePaint(object sender, pvb e)
+		{
+			// Placeholders are drawn only while GH6 returns zero; otherwise the tree paints
+			// itself.
+			if (interactionTree.GH6() != 0)
+			{
+				return;
+			}
+			// The arrow is 7×5 at (16, 32). The caption starts at 16 + 7 + 5 = 28 and spans 20
+			// high, so the first placeholder block begins at 58.
+			Qxqy qxqy = new Qxqy(16.0, 32.0, 7.0, 5.0);
+			FxAB arrow = FxAB.omck(qxqy, -90.0, null);
+			e.uvkq().gCy3(norratra.HtN.avcn().PrimaryTextColor.Pm7S(), arrow);
+			Qxqy qxqy2 = new Qxqy(qxqy.Right + 5.0, 28.0, interactionTree.Width, 20.0);
+			e.uvkq().fCxL(VV2.DT1g(FxDB.bJku(179244)), nvU.jvX.kv34().yvN3(), norratra.HtN.avcn().PrimaryTextColor.Pm7S(), qxqy2);
+			double y = DrawPlaceholderRows(e.uvkq(), qxqy2.Bottom + 10.0);
+			// A 24 gap separates the two placeholder blocks.
+			DrawPlaceholderRows(e.uvkq(), y + 24.0);
+		}
+
+		private void OnPropertiesPaint(object sender, pvb e)
+		{
+			// The placeholder shows only while no action properties are displayed.
+			if (propertiesPanel.Content != null)
+			{
+				return;
+			}
+			SxQx padding = propertiesPanel.Padding;
+			// The block spans the padded width. With a 300-wide panel and 16 padding each side
+			// that is 268, at y 20–110. The lines below take 60%, then 40% and 75% of that, 17
+			// apart.
+			Qxqy block = new Qxqy(padding.Left, 20.0, propertiesPanel.Width - padding.Width, 90.0);
+			Qxqy firstLine = new Qxqy(block.X, block.Bottom + 17.0, block.Width * 0.6, 20.0);
+			Qxqy secondLine = new Qxqy(firstLine.X, firstLine.Bottom + 17.0, firstLine.Width * 0.4, 20.0);
+			Qxqy secondLineRest = new Qxqy(secondLine.Right + 10.0, secondLine.Y, firstLine.Width * 0.75, 20.0);
+			e.uvkq().tCym(placeholderBrush, block);
+			e.uvkq().tCym(placeholderBrush, firstLine);
+			e.uvkq().tCym(placeholderBrush, secondLine);
+			e.uvkq().tCym(placeholderBrush, secondLineRest);
+		}
+
+		private seo CreateRaisedEventItem(IxRaisedEventInfo info)
+		{
+			ReferenceDiagramObject referenceDiagramObject = (ReferenceDiagramObject)Target.y047();
+			Guid referredPackageId = referenceDiagramObject.ReferredPackageId;
+			string displayName = referenceDiagramObject.DisplayName;
+			seo seo2 = new seo(info.Name, displayName, referredPackageId, info.RaisedEventInfoId, false);
+			seo2.Font = nvU.jvX.kv34().yvN3();
+			return seo2;
+		}
+
+		private static H0d CreateActionItem(string action)
+		{
+			// Items with the "Value:" prefix are built by QfZ.VsPN without it. Replace removes
+			// every occurrence of the prefix, not only the leading one.
+			if (action.StartsWith("Value:"))
+			{
+				return QfZ.VsPN(action.Replace("Value:", ""));
+			}
+			return new H0d(action, DefaultFont, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+		}
+
+		/// <summary>
+		/// Draws two rows of grey bars sized from the tree width and returns the bottom of the
+		/// second row. For a width of 400 the base is 140: the first row holds bars 140, 56 and 112
+		/// wide with 10 gaps, starting at x 16. The second row starts 37 lower and holds bars 56
+		/// and 168 wide. The result is top + 57.
+		/// </summary>
+		private double DrawPlaceholderRows(jx7C canvas, double top)
+		{
+			double num = interactionTree.Width * 0.35;
+			Qxqy qxqy = new Qxqy(16.0, top, num, 20.0);
+			Qxqy qxqy2 = new Qxqy(qxqy.Right + 10.0, qxqy.Y, num * 0.4, 20.0);
+			Qxqy qxqy3 = new Qxqy(qxqy2.Right + 10.0, qxqy.Y, num * 0.8, 20.0);
+			Qxqy qxqy4 = new Qxqy(16.0, qxqy.Bottom + 17.0, num * 0.4, 20.0);
+			Qxqy qxqy5 = new Qxqy(qxqy4.Right + 10.0, qxqy4.Y, num * 1.2, 20.0);
+			canvas.zCy8(placeholderBrush, new Qxqy[5] { qxqy, qxqy2, qxqy3, qxqy4, qxqy5 });
+			return qxqy5.Bottom;
+		}
+	}
+}

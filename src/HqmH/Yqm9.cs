@@ -1,0 +1,377 @@
+using KABK;
+using Quaratia.Platform.Win32.Direct2d.Text;
+using SharpDX.DirectWrite;
+using KABK.RdhK;
+using DAAo;
+using Rqdm;
+using gAlY;
+using rqd1;
+using Quaratia.Platform;
+using Quaratia.Platform.Win32;
+using wqsY;
+
+namespace HqmH
+{
+    /// <summary>
+    /// A partial text-run format: Format carries values, Mask says which of them are meaningful.
+    /// Attributes outside Mask are ignored by every reader below, whatever Format holds for them.
+    /// </summary>
+    public struct Yqm9
+    {
+        public Dqdd Format { readonly get; set; }
+
+        public DxTextProps Mask { readonly get; set; }
+
+        /// <summary>
+        /// Builds a change that touches only the weight; passing false yields Normal weight, so the
+        /// same change can clear bold as well as set it.
+        /// </summary>
+        public static Yqm9 Bold(bool val = true)
+        {
+            var fmt = new Dqdd { FontWeight = val ? SharpDX.DirectWrite.FontWeight.Bold : SharpDX.DirectWrite.FontWeight.Normal };
+            return new Yqm9(fmt, DxTextProps.FontWeight);
+        }
+
+        /// <summary>
+        /// Touches only the style; false yields Normal, so it can remove italic.
+        /// </summary>
+        public static Yqm9 Italic(bool val = true)
+        {
+            var fmt = new Dqdd { FontStyle = val ? SharpDX.DirectWrite.FontStyle.Italic : SharpDX.DirectWrite.FontStyle.Normal };
+            return new Yqm9(fmt, DxTextProps.FontStyle);
+        }
+
+        /// <summary>
+        /// Touches only the underline flag; false yields a change that removes underline rather
+        /// than one that does nothing.
+        /// </summary>
+        public static Yqm9 Underline(bool val = true)
+        {
+            var fmt = new Dqdd();
+            fmt.RqdD(val);
+            return new Yqm9(fmt, DxTextProps.HasUnderline);
+        }
+
+        /// <summary>
+        /// Format is stored by reference, so later edits to the passed format show through this
+        /// value and through any copy made without Copy.
+        /// </summary>
+        public Yqm9(Dqdd format, DxTextProps mask)
+        {
+            Format = format;
+            Mask = mask;
+        }
+
+        /// <summary>
+        /// Clones the format through Rqdh so the copy and this value do not share the same format
+        /// object; the mask is a plain value and is copied as is.
+        /// </summary>
+        public Yqm9 Copy() => ((Dqdd TextRunFormat, DxTextProps Mask))(Format.Rqdh(), Mask);
+
+        /// <summary>
+        /// Lets a (format, mask) tuple be used wherever this struct is expected, as Copy does.
+        /// </summary>
+        public static implicit operator Yqm9((Dqdd TextRunFormat, DxTextProps Mask) a)
+            => new Yqm9(a.TextRunFormat, a.Mask);
+
+        public void Deconstruct(out Dqdd format, out DxTextProps mask)
+        {
+            format = Format;
+            mask = Mask;
+        }
+
+        /// <summary>
+        /// Each accessor below returns null when its attribute is not flagged, so null means "not
+        /// set by this change", not an empty or default value.
+        /// </summary>
+        public string FontFamilyName => Aqdy.qqdU(Mask) ? Format.qqdQ() : null;
+
+        public double? FontSize => Aqdy.FontSize(Mask) ? Format.FontSize : (double?)null;
+
+        public FontWeight? FontWeight => Aqdy.FontWeight(Mask) ? Format.FontWeight : (FontWeight?)null;
+        /// <summary>
+        /// Numeric form of the weight, for callers that need the raw enum value.
+        /// </summary>
+        public int? FontWeightValue => Aqdy.FontWeight(Mask) ? (int?)Format.FontWeight : null;
+
+        public FontStretch? FontStretch => Aqdy.FontStretch(Mask) ? Format.FontStretch : (FontStretch?)null;
+        public int? FontStretchValue => Aqdy.FontStretch(Mask) ? (int?)Format.FontStretch : null;
+
+        public FontStyle? FontStyle => Aqdy.FontStyle(Mask) ? Format.FontStyle : (FontStyle?)null;
+        /// <summary>
+        /// Same style converted to the platform enum through aqsB.
+        /// </summary>
+        public AxFontStyle? PlatformFontStyle => Aqdy.FontStyle(Mask) ? (AxFontStyle?)aqsB.Iq9i(Format.FontStyle) : null;
+
+        public fABu? Color => Aqdy.Color(Mask) ? Format.Color : (fABu?)null;
+        /// <summary>
+        /// Fill is derived from Color and is null exactly when Color is.
+        /// </summary>
+        public qAlB Fill => Aqdy.Color(Mask) ? Format.Color.PAB2() : null;
+
+        public object Hyperlink => Aqdy.Hyperlink(Mask) ? Format.Hyperlink : (object)null;
+
+        public bool? IsUnderlined => Aqdy.vqdO(Mask) ? Format.Wqd7() : (bool?)null;
+
+        public bool? IsStrikethrough => Aqdy.AqdA(Mask) ? Format.fqdR() : (bool?)null;
+
+        public double? CharacterSpacing => Aqdy.CharacterSpacing(Mask) ? Format.CharacterSpacing : (double?)null;
+
+        public TextAlignment? HorizontalAlignment => Aqdy.HorizontalAlignment(Mask) ? Format.HorizontalAlignment : (TextAlignment?)null;
+        /// <summary>
+        /// Same alignment converted to the platform enum through aqsB.
+        /// </summary>
+        public AxStringAlignment? PlatformHorizontalAlignment => Aqdy.HorizontalAlignment(Mask) ? (AxStringAlignment?)aqsB.Aq93(Format.HorizontalAlignment) : null;
+
+        public double? LineSpacing => Aqdy.LineSpacing(Mask) ? Format.LineSpacing : (double?)null;
+
+        public LAAh? ListInfo => Aqdy.ListInfo(Mask) ? Format.ListInfo : (LAAh?)null;
+
+        public Baseline? TextBaseline => Aqdy.TextBaseline(Mask) ? Format.TextBaseline : (Baseline?)null;
+
+
+        /// <summary>
+        /// Copies only the flagged attributes onto target and leaves every other attribute of
+        /// target as it was. Target is changed in place, so the caller's format object is altered.
+        /// </summary>
+        public void ApplyTo(Dqdd target)
+        {
+            if (Aqdy.qqdU(Mask))
+            {
+                target.vqdf(Format.qqdQ());
+            }
+
+            if (Aqdy.FontSize(Mask))
+            {
+                target.FontSize = Format.FontSize;
+            }
+
+            if (Aqdy.FontWeight(Mask))
+            {
+                target.FontWeight = Format.FontWeight;
+            }
+
+            if (Aqdy.FontStretch(Mask))
+            {
+                target.FontStretch = Format.FontStretch;
+            }
+
+            if (Aqdy.FontStyle(Mask))
+            {
+                target.FontStyle = Format.FontStyle;
+            }
+
+            if (Aqdy.Color(Mask))
+            {
+                target.Color = Format.Color;
+            }
+
+            if (Aqdy.Hyperlink(Mask))
+            {
+                target.Hyperlink = Format.Hyperlink;
+            }
+
+            if (Aqdy.vqdO(Mask))
+            {
+                target.RqdD(Format.Wqd7());
+            }
+
+            if (Aqdy.AqdA(Mask))
+            {
+                target.Eqd6(Format.fqdR());
+            }
+
+            if (Aqdy.CharacterSpacing(Mask))
+            {
+                target.CharacterSpacing = Format.CharacterSpacing;
+            }
+
+            if (Aqdy.HorizontalAlignment(Mask))
+            {
+                target.HorizontalAlignment = Format.HorizontalAlignment;
+            }
+
+            if (Aqdy.LineSpacing(Mask))
+            {
+                target.LineSpacing = Format.LineSpacing;
+            }
+
+            if (Aqdy.ListInfo(Mask))
+            {
+                target.ListInfo = Format.ListInfo;
+            }
+
+            if (Aqdy.TextBaseline(Mask))
+            {
+                target.TextBaseline = Format.TextBaseline;
+            }
+        }
+
+
+        /// <summary>
+        /// A format matches when every attribute flagged in Mask equals the one in the given
+        /// format; unflagged attributes are ignored, so a zero Mask matches anything. Font size,
+        /// character spacing and line spacing compare within 1e-05 rather than exactly, so values
+        /// that differ only by rounding still match.
+        /// </summary>
+        public bool Matches(Dqdd format)
+        {
+            if (Aqdy.qqdU(Mask) && Format.qqdQ() != format.qqdQ())
+            {
+                return false;
+            }
+
+            if (Aqdy.FontSize(Mask) && !tVuE.XVuG.bVuf(Format.FontSize, format.FontSize, 1e-05))
+            {
+                return false;
+            }
+
+            if (Aqdy.FontWeight(Mask) && Format.FontWeight != format.FontWeight)
+            {
+                return false;
+            }
+
+            if (Aqdy.FontStretch(Mask) && Format.FontStretch != format.FontStretch)
+            {
+                return false;
+            }
+
+            if (Aqdy.FontStyle(Mask) && Format.FontStyle != format.FontStyle)
+            {
+                return false;
+            }
+
+            if (Aqdy.Color(Mask) && Format.Color != format.Color)
+            {
+                return false;
+            }
+
+            if (Aqdy.Hyperlink(Mask) && Format.Hyperlink != format.Hyperlink)
+            {
+                return false;
+            }
+
+            if (Aqdy.vqdO(Mask) && Format.Wqd7() != format.Wqd7())
+            {
+                return false;
+            }
+
+            if (Aqdy.AqdA(Mask) && Format.fqdR() != format.fqdR())
+            {
+                return false;
+            }
+
+            if (Aqdy.CharacterSpacing(Mask) && !tVuE.XVuG.bVuf(Format.CharacterSpacing, format.CharacterSpacing, 1e-05))
+            {
+                return false;
+            }
+
+            if (Aqdy.HorizontalAlignment(Mask) && Format.HorizontalAlignment != format.HorizontalAlignment)
+            {
+                return false;
+            }
+
+            if (Aqdy.LineSpacing(Mask) && !tVuE.XVuG.bVuf(Format.LineSpacing, format.LineSpacing, 1e-05))
+            {
+                return false;
+            }
+
+            if (Aqdy.ListInfo(Mask) && Format.ListInfo != format.ListInfo)
+            {
+                return false;
+            }
+
+            if (Aqdy.TextBaseline(Mask) && Format.TextBaseline != format.TextBaseline)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+
+        /// <summary>
+        /// True when other sets some attribute that this change either leaves unflagged or holds
+        /// with a different value. Only other's flags are walked, so attributes flagged here but
+        /// not in other never make this true; a zero other.Mask always gives false.
+        /// </summary>
+        public bool IsMissingAnyOf(Yqm9 other)
+        {
+            // The value test runs before the flag test, yet either one alone is enough, so the
+            // order of the two only affects which call is evaluated first, not the result.
+            if (Aqdy.qqdU(other.Mask) && (Format.qqdQ() != other.Format.qqdQ() || !Aqdy.qqdU(Mask)))
+            {
+                return true;
+            }
+
+            // Sizes within 1e-05 of each other count as the same, matching the tolerance used in
+            // Matches.
+            if (Aqdy.FontSize(other.Mask) && (!tVuE.XVuG.bVuf(Format.FontSize, other.Format.FontSize, 1e-05) || !Aqdy.FontSize(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.FontWeight(other.Mask) && (Format.FontWeight != other.Format.FontWeight || !Aqdy.FontWeight(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.FontStretch(other.Mask) && (Format.FontStretch != other.Format.FontStretch || !Aqdy.FontStretch(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.FontStyle(other.Mask) && (Format.FontStyle != other.Format.FontStyle || !Aqdy.FontStyle(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.Color(other.Mask) && (Format.Color != other.Format.Color || !Aqdy.Color(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.Hyperlink(other.Mask) && (Format.Hyperlink != other.Format.Hyperlink || !Aqdy.Hyperlink(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.vqdO(other.Mask) && (Format.Wqd7() != other.Format.Wqd7() || !Aqdy.vqdO(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.AqdA(other.Mask) && (Format.fqdR() != other.Format.fqdR() || !Aqdy.AqdA(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.CharacterSpacing(other.Mask) && (!tVuE.XVuG.bVuf(Format.CharacterSpacing, other.Format.CharacterSpacing, 1e-05) || !Aqdy.CharacterSpacing(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.HorizontalAlignment(other.Mask) && (Format.HorizontalAlignment != other.Format.HorizontalAlignment || !Aqdy.HorizontalAlignment(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.LineSpacing(other.Mask) && (!tVuE.XVuG.bVuf(Format.LineSpacing, other.Format.LineSpacing, 1e-05) || !Aqdy.LineSpacing(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.ListInfo(other.Mask) && (Format.ListInfo != other.Format.ListInfo || !Aqdy.ListInfo(Mask)))
+            {
+                return true;
+            }
+
+            if (Aqdy.TextBaseline(other.Mask) && (Format.TextBaseline != other.Format.TextBaseline || !Aqdy.TextBaseline(Mask)))
+            {
+                return true;
+            }
+
+            return false;
+        }
+    }
+}

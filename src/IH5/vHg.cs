@@ -1,0 +1,48 @@
+using System;
+using Quaratia.Platform;
+using Eff;
+using MHU;
+using x0g;
+namespace IH5;
+public class vHg : oHX
+{
+	/// <summary>
+	/// Cast holds because the content passed to the base is always a wfO.
+	/// </summary>
+	private wfO Link => (wfO)(object)ECp;
+
+	protected override void zCMS()
+	{
+		nshJ(new Y0U[1] { Y0U.Gst8 });
+		Oshq(new Y0U[2]
+		{
+			Y0U.Gst8,
+			Y0U.usto
+		});
+	}
+
+	private static wfO CreateLink(object text)
+	{
+		wfO link = new wfO();
+		link.Text = (string)text;
+		link.Link = true;
+		return link;
+	}
+
+	public ControlSize hbh()
+	{
+		return Link.gsGy();
+	}
+
+	public void ebM(ControlSize value)
+	{
+		Link.WsGT(value);
+	}
+
+	public override void jCMY(EventArgs e)
+	{
+		base.jCMY(e);
+		// The link is told too, since it sits inside ECp and must clear its own hover state.
+		Link.jCMY(e);
+	}
+}

@@ -1,0 +1,56 @@
+using Quaratia.Diagram;
+using Quaratia.Models.Diagram;
+using Quaratia.UI;
+using cSr;
+using LSO;
+using System.Collections.Generic;
+namespace ISP
+{
+	public abstract partial class ModeHotZone : HotZone
+	{
+		private readonly DiagramMode _mode;
+		protected DiagramMode Mode
+		{
+			get
+			{
+				return _mode;
+			}
+		}
+		protected IUserClient Client
+		{
+			get
+			{
+				return Mode.Client;
+			}
+		}
+		protected bool IsShared
+		{
+			get
+			{
+				return Mode.IsShared;
+			}
+		}
+		public ISelection Selection
+		{
+			get
+			{
+				return Mode.Selection;
+			}
+		}
+		/// <summary>
+		/// Rotation is taken only when exactly one object is selected; an empty or multiple
+		/// selection reports 0.
+		/// </summary>
+		public double Rotation
+		{
+			get
+			{
+				if (Selection.Count == 1)
+				{
+					return ExtensionMethods.First<IDiagramObject>((IEnumerable<IDiagramObject>)Selection).Rotation;
+				}
+				return 0.0;
+			}
+		}
+	}
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+
+using Quaratia.Platform;
+using Gui;
+using Localization;
+using Utilities;
+
+namespace Inclusion
+{
+    public class InclusionPanel : PanelBase
+    {
+        /// <summary>
+        /// Uses the same string as the include button, so the row label and the button read alike.
+        /// </summary>
+        private static readonly string IncludedText = Strings.Get(StringTable.Get(181146));
+        private static readonly string ExcludedText = Strings.Get(StringTable.Get(181180));
+
+        private GridLayout m_contentGrid;
+        private TableList m_table;
+        private readonly BiMap<Control, Guid> m_rowIds;
+        private List<Guid> m_includedIds;
+
+        public List<Guid> IncludedIds { get; private set; }
+
+        private void InitializeComponent()
+        {
+            var layout = new GridLayout();
+            layout.SetColumns(new[] { GridLength.Star });
+            layout.SetRows(new[] { GridLength.Auto, GridLength.Star });
+            layout.SetSpacing(5d);
+
+            var descriptionLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            descriptionLabel.SetFillWidth(true);
+            descriptionLabel.Text = Strings.Get(StringTable.Get(180428));
+
+            m_contentGrid = new GridLayout();
+            m_contentGrid.SetColumns(new[] { GridLength.Star, GridLength.Fixed(180d, double.MinValue) });
+            m_contentGrid.SetRows(new[] { GridLength.Star });
+            m_contentGrid.SetSpacing(5d);
+
+            m_table = new TableList();
+            m_table.Header = new[]
+            {
+                Strings.Get(StringTable.Get(91836)),
+                Strings.Get(StringTable.Get(165546)),
+                Strings.Get(StringTable.Get(179262))
+            };
+
+            var buttonArea = new AlignmentPanel(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(Thickness));
+            buttonArea.VerticalAlignment = LayoutAlignment.Near;
+
+            var buttonStack = new StackLayout(true, 0d, true, null);
+            buttonStack.SetSpacing(5d);
+
+            var includeButton = new Button();
+            includeButton.SetFillWidth(true);
+            includeButton.Text = Strings.Get(StringTable.Get(181146));
+            includeButton.AddClick(IncludeButton_Click);
+
+            var excludeButton = new Button();
+            excludeButton.SetFillWidth(true);
+            excludeButton.Text = Strings.Get(StringTable.Get(181180));
+            excludeButton.AddClick(ExcludeButton_Click);
+
+            var includeAllButton = new Button();
+            includeAllButton.SetFillWidth(true);
+            includeAllButton.Text = Strings.Get(StringTable.Get(181214));
+            includeAllButton.AddClick(IncludeAllButton_Click);
+
+            var excludeAllButton = new Button();
+            excludeAllButton.SetFillWidth(true);
+            excludeAllButton.Text = Strings.Get(StringTable.Get(181258));
+            excludeAllButton.AddClick(ExcludeAllButton_Click);
+
+            buttonStack.AddChildren(new Control[] { includeButton, excludeButton, includeAllButton, excludeAllButton });
+            buttonArea.AddChild(buttonStack, true);
+            m_contentGrid.AddChildren(new Control[] { m_table, buttonArea });
+            layout.AddChildren(new Control[] { descriptionLabel, m_contentGrid });
+            Content = layout;
+        }
+
+        private void Dialog_Closing(object sender, DialogClosingEventArgs e)
+        {
+            // IncludedIds stays at its earlier value unless at least one row is included, so an
+            // empty selection is never handed back.
+            if (m_includedIds.Count != 0)
+                IncludedIds = m_includedIds;
+        }
+
+        private void IncludeButton_Click(object sender, ClickEventArgs e)
+        {
+            StackLayout row = m_table.GetSelectedRow();
+            if (row == null)
+                return;
+
+            ((Label)row.GetChild(0)).Text = IncludedText;
+            // The check keeps each id in the list once when the same row is included again.
+            if (!m_includedIds.Contains(m_rowIds[row]))
+                m_includedIds.Add(m_rowIds[row]);
+        }
+
+        private void ExcludeButton_Click(object sender, ClickEventArgs e)
+        {
+            StackLayout row = m_table.GetSelectedRow();
+            if (row == null)
+                return;
+
+            ((Label)row.GetChild(0)).Text = ExcludedText;
+            // Removing an id that was not in the list leaves it unchanged, so excluding an already
+            // excluded row has no effect.
+            m_includedIds.Remove(m_rowIds[row]);
+        }
+
+        private void IncludeAllButton_Click(object sender, ClickEventArgs e)
+        {
+            foreach (StackLayout row in m_table.Items)
+                ((Label)row.GetChild(0)).Text = IncludedText;
+
+            // Rebuilt from every id in the row map, so the list matches the rows shown and holds
+            // no duplicates.
+            m_includedIds = new List<Guid>(m_rowIds.Values);
+        }
+
+        private void ExcludeAllButton_Click(object sender, ClickEventArgs e)
+        {
+            m_includedIds = new List<Guid>();
+
+            foreach (StackLayout row in m_table.Items)
+                ((Label)row.GetChild(0)).Text = ExcludedText;
+        }
+    }
+}

@@ -1,0 +1,733 @@
+namespace JU8a
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Diagnostics.CodeAnalysis;
+    using Quaratia;
+    using Quaratia.Platform;
+    using BAW8;
+    using B12G;
+    using B148;
+    using c1Rc;
+    using DUR8;
+    using eVaz;
+    using gUig;
+    using lLQ0;
+    using lMNp;
+    using lIy9;
+    using m12L;
+    using NOih;
+    using pIyO;
+    using QA5e;
+    using q1JU;
+    using ROir;
+    using tVuE;
+    using xAPw;
+    using XOFN;
+    using zUR5;
+
+    public class Popup
+    {
+        private bool isDetached;
+        private string title;
+        private bool isPersistent;
+        private DateTime hiddenTime;
+        private DateTime shownTime;
+        private readonly double hideGuardInterval;
+        private readonly double showGuardInterval;
+        private UIyU openedHandlers;
+        private UIyU closedHandlers;
+        private QIyF<r144> committedHandlers;
+        private UIyU visibleChangedHandlers;
+        private bool visible;
+        private UIyU isEnabledChangedHandlers;
+        private bool isEnabled;
+        private bool useHostHitTest;
+        private bool closeOnDeactivate;
+        private bool allowFocus = true;
+        private dAPE position;
+        private StartupLocationMode startupLocation;
+        public dAPE Anchor = dAPE.HA5T;
+        private XMN2? size;
+        private bool isTopMost = true;
+        private OAW4 opacity = new OAW4(1d);
+        private YOFg host;
+        private YOFg content;
+        private UIyU positionChangedHandlers;
+        private UIyU contentChangedHandlers;
+        private UIyU contentMouseUpHandlers;
+        private UIyU contentLeftMouseDownHandlers;
+        private bool isSticky;
+        private YOFg owner;
+        private bool closeOnClickOutside;
+        private bool closeOnEscape;
+        private object tag;
+        public bool HasOffset;
+        public double OffsetX;
+        public double OffsetY;
+        private xURP hideTimer;
+        public bool AlignRight;
+        public bool AlignBottom;
+        private bool showsInformation;
+        public double? MaxHeight;
+        public bool MatchOwnerWidth;
+        private long? identifier;
+        private bool hitTestEnabled = true;
+        private bool ignoresEditor;
+
+        public Popup(bool closeOnClickOutside = true)
+        {
+            CloseOnClickOutside = closeOnClickOutside;
+            CloseOnEscape = true;
+            IsEnabled = true;
+            CloseOnDeactivate = true;
+            IsTopMost = false;
+            hiddenTime = DateTime.MinValue;
+            shownTime = DateTime.MinValue;
+            hideGuardInterval = yUir.NU3o();
+            showGuardInterval = yUir.SU3f();
+        }
+
+        public bool IsDetached
+        {
+            get { return isDetached; }
+            set { isDetached = value; }
+        }
+
+        public string Title
+        {
+            get { return title; }
+            set { title = value; }
+        }
+
+        public bool IsPersistent
+        {
+            get { return isPersistent; }
+            set { isPersistent = value; }
+        }
+
+        public double HideGuardInterval
+        {
+            get { return hideGuardInterval; }
+        }
+
+        public double ShowGuardInterval
+        {
+            get { return showGuardInterval; }
+        }
+
+        public event EventHandler Opened
+        {
+            add
+            {
+                if (openedHandlers == null)
+                {
+                    openedHandlers = new UIyU();
+                }
+                openedHandlers.Add(value, true);
+            }
+            remove
+            {
+                UIyU handlers = openedHandlers;
+                if (handlers != null)
+                {
+                    handlers.Remove(value);
+                }
+            }
+        }
+
+        public void OnOpened(EventArgs e)
+        {
+            UIyU handlers = openedHandlers;
+            if (handlers != null)
+            {
+                handlers.vIyi(this, e);
+            }
+        }
+
+        public event EventHandler Closed
+        {
+            add
+            {
+                if (closedHandlers == null)
+                {
+                    closedHandlers = new UIyU();
+                }
+                closedHandlers.Add(value, true);
+            }
+            remove
+            {
+                UIyU handlers = closedHandlers;
+                if (handlers != null)
+                {
+                    handlers.Remove(value);
+                }
+            }
+        }
+
+        public void OnClosed(EventArgs e)
+        {
+            UIyU handlers = closedHandlers;
+            if (handlers != null)
+            {
+                handlers.vIyi(this, e);
+            }
+        }
+
+        public event EventHandler<r144> Committed
+        {
+            add
+            {
+                if (committedHandlers == null)
+                {
+                    committedHandlers = new QIyF<r144>();
+                }
+                committedHandlers.Add(value, true);
+            }
+            remove
+            {
+                QIyF<r144> handlers = committedHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        public void OnCommitted(r144 e)
+        {
+            QIyF<r144> handlers = committedHandlers;
+            if (handlers != null)
+            {
+                handlers.vIyi(this, e);
+            }
+        }
+
+        public void Show()
+        {
+            Host.XOF4(this);
+        }
+
+        public void Hide()
+        {
+            StopHideTimer();
+            Visible = false;
+        }
+
+        public bool IsSettled
+        {
+            get
+            {
+                if (IsRecentlyHidden)
+                {
+                    return false;
+                }
+                return !IsRecentlyShown;
+            }
+        }
+
+        public bool IsRecentlyHidden
+        {
+            get { return XVuG.GVKO(hiddenTime, DateTime.Now, HideGuardInterval); }
+        }
+
+        public bool IsRecentlyShown
+        {
+            get { return XVuG.GVKO(shownTime, DateTime.Now, ShowGuardInterval); }
+        }
+
+        public event EventHandler VisibleChanged
+        {
+            add
+            {
+                if (visibleChangedHandlers == null)
+                {
+                    visibleChangedHandlers = new UIyU();
+                }
+                visibleChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                UIyU handlers = visibleChangedHandlers;
+                if (handlers != null)
+                {
+                    handlers.Remove(value);
+                }
+            }
+        }
+
+        public bool Visible
+        {
+            get
+            {
+                return visible;
+            }
+            set
+            {
+                if (visible == value)
+                {
+                    return;
+                }
+                if (value)
+                {
+                    shownTime = DateTime.Now;
+                }
+                else
+                {
+                    hiddenTime = DateTime.Now;
+                }
+                visible = value;
+                UIyU handlers = visibleChangedHandlers;
+                if (handlers != null)
+                {
+                    handlers.vIyi(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        public event EventHandler IsEnabledChanged
+        {
+            add
+            {
+                if (isEnabledChangedHandlers == null)
+                {
+                    isEnabledChangedHandlers = new UIyU();
+                }
+                isEnabledChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                UIyU handlers = isEnabledChangedHandlers;
+                if (handlers != null)
+                {
+                    handlers.Remove(value);
+                }
+            }
+        }
+
+        protected void OnIsEnabledChanged(EventArgs e)
+        {
+            UIyU handlers = isEnabledChangedHandlers;
+            if (handlers != null)
+            {
+                handlers.vIyi(this, e);
+            }
+        }
+
+        public bool IsEnabled
+        {
+            get
+            {
+                return isEnabled;
+            }
+            set
+            {
+                if (isEnabled == value)
+                {
+                    return;
+                }
+                isEnabled = value;
+                OnIsEnabledChanged(EventArgs.Empty);
+            }
+        }
+
+        public bool UseHostHitTest
+        {
+            get { return useHostHitTest; }
+            set { useHostHitTest = value; }
+        }
+
+        public bool CloseOnDeactivate
+        {
+            get { return closeOnDeactivate; }
+            set { closeOnDeactivate = value; }
+        }
+
+        public bool AllowFocus
+        {
+            get { return allowFocus; }
+            set { allowFocus = value; }
+        }
+
+        public dAPE Position
+        {
+            get
+            {
+                return position;
+            }
+            set
+            {
+                if (position != value)
+                {
+                    position = value;
+                    UIyU handlers = positionChangedHandlers;
+                    if (handlers != null)
+                    {
+                        handlers.vIyi(this, EventArgs.Empty);
+                    }
+                }
+            }
+        }
+
+        public StartupLocationMode StartupLocation
+        {
+            get { return startupLocation; }
+            set { startupLocation = value; }
+        }
+
+        public XMN2? Size
+        {
+            get { return size; }
+            set { size = value; }
+        }
+
+        public XMN2 ActualSize
+        {
+            get
+            {
+                XMN2? explicitSize = Size;
+                if (explicitSize.HasValue)
+                {
+                    return explicitSize.GetValueOrDefault();
+                }
+                return Content.Size;
+            }
+        }
+
+        public dAPE ScreenLocation
+        {
+            get { return C123.O127().SL2K(this); }
+        }
+
+        public pA5n Bounds
+        {
+            get { return new pA5n(ScreenLocation, ActualSize); }
+        }
+
+        public bool IsTopMost
+        {
+            get { return isTopMost; }
+            set { isTopMost = value; }
+        }
+
+        public OAW4 Opacity
+        {
+            get { return opacity; }
+            set { opacity = value; }
+        }
+
+        public YOFg Host
+        {
+            get
+            {
+                return host;
+            }
+            set
+            {
+                if ((object)Host == (object)value)
+                {
+                    return;
+                }
+                if (host != null && Content != null)
+                {
+                    host.POFI(Content);
+                }
+                host = value;
+                if (host != null && Content != null)
+                {
+                    host.pOFV(Content);
+                }
+            }
+        }
+
+        public YOFg Content
+        {
+            get
+            {
+                return content;
+            }
+            set
+            {
+                if ((object)Content == (object)value)
+                {
+                    return;
+                }
+                if (content != null)
+                {
+                    content.jOHo(new EventHandler<X12q>(OnContentChanged));
+                    content.AOTx(new EventHandler<P1J1>(OnContentMouseUp));
+                    content.MouseDown -= new EventHandler<P1J1>(OnContentMouseDown);
+                    content.QOHb(false);
+                    if (Host != null)
+                    {
+                        Host.POFI(content);
+                    }
+                }
+                content = value;
+                if (content != null)
+                {
+                    content.QOHh(new EventHandler<X12q>(OnContentChanged));
+                    content.hOHz(new EventHandler<P1J1>(OnContentMouseUp));
+                    content.MouseDown += new EventHandler<P1J1>(OnContentMouseDown);
+                    content.QOHb(true);
+                    if (Host != null)
+                    {
+                        Host.pOFV(content);
+                    }
+                }
+            }
+        }
+
+        public event EventHandler PositionChanged
+        {
+            add
+            {
+                if (positionChangedHandlers == null)
+                {
+                    positionChangedHandlers = new UIyU();
+                }
+                positionChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                UIyU handlers = positionChangedHandlers;
+                if (handlers != null)
+                {
+                    handlers.Remove(value);
+                }
+            }
+        }
+
+        public event EventHandler ContentChanged
+        {
+            add
+            {
+                if (contentChangedHandlers == null)
+                {
+                    contentChangedHandlers = new UIyU();
+                }
+                contentChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                UIyU handlers = contentChangedHandlers;
+                if (handlers != null)
+                {
+                    handlers.Remove(value);
+                }
+            }
+        }
+
+        private void OnContentChanged(object sender, EventArgs e)
+        {
+            UIyU handlers = contentChangedHandlers;
+            if (handlers != null)
+            {
+                handlers.vIyi(this, e);
+            }
+        }
+
+        public event EventHandler<P1J1> ContentMouseUp
+        {
+            add
+            {
+                if (contentMouseUpHandlers == null)
+                {
+                    contentMouseUpHandlers = new UIyU();
+                }
+                contentMouseUpHandlers.Add(value, true);
+            }
+            remove
+            {
+                UIyU handlers = contentMouseUpHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        private void OnContentMouseUp(object sender, P1J1 e)
+        {
+            UIyU handlers = contentMouseUpHandlers;
+            if (handlers != null)
+            {
+                handlers.vIyi(this, e);
+            }
+        }
+
+        public event EventHandler<P1J1> ContentLeftMouseDown
+        {
+            add
+            {
+                if (contentLeftMouseDownHandlers == null)
+                {
+                    contentLeftMouseDownHandlers = new UIyU();
+                }
+                contentLeftMouseDownHandlers.Add(value, true);
+            }
+            remove
+            {
+                UIyU handlers = contentLeftMouseDownHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        private void OnContentMouseDown(object sender, P1J1 e)
+        {
+            if (!l1RN.Left(e.J1JM()))
+            {
+                return;
+            }
+            UIyU handlers = contentLeftMouseDownHandlers;
+            if (handlers != null)
+            {
+                handlers.vIyi(this, e);
+            }
+        }
+
+        public bool IsSticky
+        {
+            get { return isSticky; }
+            set { isSticky = value; }
+        }
+
+        public YOFg Owner
+        {
+            get { return owner; }
+            set { owner = value; }
+        }
+
+        public bool CloseOnClickOutside
+        {
+            get { return closeOnClickOutside; }
+            set { closeOnClickOutside = value; }
+        }
+
+        public bool CloseOnEscape
+        {
+            get { return closeOnEscape; }
+            set { closeOnEscape = value; }
+        }
+
+        public object Tag
+        {
+            get { return tag; }
+            set { tag = value; }
+        }
+
+        public xURP HideTimer
+        {
+            get { return hideTimer; }
+            private set { hideTimer = value; }
+        }
+
+        public void HideAfter(int seconds)
+        {
+            StopHideTimer();
+            if (seconds <= 0)
+            {
+                return;
+            }
+            HideTimer = C123.h12m(seconds * 1000, false, new EventHandler(OnHideTimerElapsed), ELQe.ULf1(404670), false);
+        }
+
+        private void StopHideTimer()
+        {
+            if (HideTimer == null)
+            {
+                return;
+            }
+            HideTimer.JFxL(new EventHandler(OnHideTimerElapsed));
+            HideTimer.Dispose();
+            HideTimer = null;
+        }
+
+        private void OnHideTimerElapsed(object sender, EventArgs e)
+        {
+            Hide();
+        }
+
+        public bool ShowsInformation
+        {
+            get
+            {
+                if (showsInformation)
+                {
+                    return C123.Information.kLJ6();
+                }
+                return false;
+            }
+            set
+            {
+                showsInformation = value;
+            }
+        }
+
+        public long? Identifier
+        {
+            get { return identifier; }
+            set { identifier = value; }
+        }
+
+        public bool HitTestHost(dAPE point, bool strict)
+        {
+            if (Host != null && UseHostHitTest)
+            {
+                return COix.dOi9(mVap.yVDZ<YOFg>(Host), point, strict);
+            }
+            return false;
+        }
+
+        public bool HitTestEnabled
+        {
+            get { return hitTestEnabled; }
+            set { hitTestEnabled = value; }
+        }
+
+        public bool IsHitTestTarget(dAPE point, bool strict)
+        {
+            if (!HitTestEnabled)
+            {
+                return false;
+            }
+            return !IsOverEditor(point, strict);
+        }
+
+        public bool IgnoresEditor
+        {
+            get { return ignoresEditor; }
+            set { ignoresEditor = value; }
+        }
+
+        public bool IsOverEditor(dAPE point, bool strict)
+        {
+            if (IgnoresEditor)
+            {
+                return false;
+            }
+            if (Host == null)
+            {
+                return false;
+            }
+            xOim hostView = Host.Host;
+            if (hostView == null)
+            {
+                return false;
+            }
+            YUR4 editor = hostView.LOBZ();
+            if (editor == null)
+            {
+                return false;
+            }
+            pA5n editorRect = editor.EditorRect;
+            return editorRect.Contains(point);
+        }
+    }
+}

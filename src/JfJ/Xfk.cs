@@ -1,0 +1,34 @@
+namespace JfJ
+{
+	public class Xfk : Eff.wfO
+	{
+
+		private bool isCollapsed;
+
+		public bool XsKL ()
+		{
+			return isCollapsed;
+		}
+
+		public void KsKz (bool collapsed)
+		{
+			isCollapsed = collapsed;
+		}
+
+		public Xfk ()
+		{
+VxDz.txDm.oWct5B();
+			Width = 10;
+			Height = 10;
+			oso8 (new cxuS.UxuM(Width, Height));
+			Qs8T (false);
+		}
+
+		public override void OnPaint (rvy.pvb e)
+		{
+// Passes the inverse of the collapsed state, so the glyph is drawn expanded when not collapsed.
+nvU.jvX.kv34().NvcD(e.uvkq(), asoC(),!XsKL(), os8R());
+		}
+
+	}
+}

@@ -1,0 +1,129 @@
+namespace Jfw
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using Quaratia.Platform;
+    using Quaratia.Platform.WindowlessControls;
+    using AQJ;
+
+    public class RPRadioGroup : QuaratiaTextBox
+    {
+        private readonly xV8K.BV8Z<ArrowStyle, XOFN.YOFg> arrowStyleToRadioButton;
+
+        private readonly List<ArrowStyle> styles;
+
+        private hMdF.IMdL arrowPair => (hMdF.IMdL)Value;
+
+        private void setarrowPair(hMdF.IMdL value)
+        {
+            Value = value;
+        }
+
+        private void RPRadioGroup_ThisRadioButtonChanged(object sender, EventArgs e)
+        {
+            var radioButton = (oOIL.zOIq)sender;
+            var container = radioButton.vO9I();
+
+            var arrowStyle = arrowStyleToRadioButton.GetKeyFromValue(container);
+            var index = container.vOFK(radioButton);
+
+            // Clears the same slot in every other style's group, so at most one style is checked
+            // per end across all groups.
+            foreach (var other in arrowStyleToRadioButton.Where(styleToControl => styleToControl.Key != arrowStyle).Select(styleToControl => styleToControl.Value))
+            {
+                ((oOIL.zOIq)other.mOFa(index)).pO1g(false);
+            }
+
+            hMdF.IMdL value;
+            // Slot 0 sets the start style and keeps the end; any other slot sets the end and keeps
+            // the start. Picking style A in slot 0 with pair (B, C) gives (A, C).
+            if (index == 0)
+            {
+                value = new hMdF.IMdL(arrowStyle, arrowPair.nMdj);
+            }
+            else
+            {
+                value = new hMdF.IMdL(arrowPair.rMdT, arrowStyle);
+            }
+
+            setarrowPair(value);
+
+            // While background is set by a bulk update, the pair still changes but no ValueChanged
+            // is raised.
+            if (!background)
+            {
+                Indeterminate = false;
+
+                eventHandlerList.vIyi(this, EventArgs.Empty);
+            }
+        }
+
+        private static void set_HasChecked(object sender, object value)
+        {
+            ((oOIL.zOIq)sender).NO1x(true);
+        }
+
+        private void base_MouseUp(object sender, b14t.c14w e)
+        {
+            // background stays true only inside the block, so the checks below do not each raise
+            // ValueChanged; a single event follows after it.
+            using (YVS5.dVSP.QVS4(value => background = value, background))
+            {
+                var container = ((oOIL.zOIq)sender).vO9I();
+                ((oOIL.zOIq)container.mOFa(0)).NO1x(true);
+                ((oOIL.zOIq)container.mOFa(2)).NO1x(true);
+
+                var arrowStyle = arrowStyleToRadioButton.GetKeyFromValue(container);
+
+                // Mouse-up on a group applies its style to both ends.
+                setarrowPair(new hMdF.IMdL(arrowStyle, arrowStyle));
+            }
+
+            Indeterminate = false;
+
+            eventHandlerList.vIyi(this, EventArgs.Empty);
+        }
+
+        private static CustomDrawType getCustomDrawType(ArrowStyle arrowStyle, bool pressed = false)
+        {
+            switch (arrowStyle)
+            {
+                // Both no-arrow styles share one drawing; other styles are looked up in the normal
+                // or pressed table.
+                case ArrowStyle.NoArrow1:
+                case ArrowStyle.NoArrow2: return CustomDrawType.NoArrow;
+                default:
+                    if (!pressed)
+                    {
+                        return gUig.yUir.HUG4[arrowStyle];
+                    }
+
+                    return gUig.yUir.iUG8[arrowStyle];
+            }
+        }
+
+        public override void ApplyDynamicPanelState(tA1v.lA1f dynamicPanelState)
+        {
+            using (YVS5.dVSP.QVS4(value => background = value, background))
+            {
+                Indeterminate = dynamicPanelState.Indeterminate;
+
+                // The state must carry an arrow pair; the cast throws otherwise, and both styles
+                // must be present in the map.
+                var xpArrowPair = ((cAUL.WAUM<hMdF.IMdL>)dynamicPanelState).Value;
+                ((oOIL.zOIq)arrowStyleToRadioButton[xpArrowPair.rMdT].mOFa(0)).NO1x(true);
+                ((oOIL.zOIq)arrowStyleToRadioButton[xpArrowPair.nMdj].mOFa(2)).NO1x(true);
+
+                // Raised even though background is set, so listeners always learn of the applied
+                // state.
+                eventHandlerList.vIyi(this, EventArgs.Empty);
+            }
+        }
+
+        public override object GetValue()
+        {
+            return Value;
+        }
+    }
+}

@@ -1,0 +1,362 @@
+namespace Jne
+{
+    /// <summary>
+    /// Stacks children along one axis with fixed spacing, then stretches or centers each across the
+    /// other axis. The container grows to fit the stack, and re-aligns children when they or it
+    /// change size.
+    /// </summary>
+    public class WnS<lnK> : Gnl.Unr, System.Collections.Generic.IEnumerable<lnK>, System.Collections.IEnumerable where lnK : GnV.JnP {
+        private double spacing;
+        private bool stretchChildren;
+        private bool centerChildren;
+        private bool vertical;
+        private double crossSize;
+        private bool layingOut;
+        private bool aligningChildren;
+        private bool resizingSelf;
+        private bool alignOnOwnResize;
+        public WnS(bool vertical = true, double spacing = 0.0, bool stretch = true, params lnK[] controls) : this(vertical, spacing, stretch, (System.Collections.Generic.IEnumerable<lnK>)controls) {
+        }
+        public WnS(bool vertical = true, double spacing = 0.0, bool stretch = true, System.Collections.Generic.IEnumerable<lnK> controls = null) {
+            this.centerChildren = true;
+            this.crossSize = -1.0;
+            this.vertical = vertical;
+            this.zsCZ(spacing);
+            this.ksCD(stretch);
+            this.js7y(controls);
+        }
+        public double asCl() {
+            return this.spacing;
+        }
+        public void zsCZ(double value) {
+            this.spacing = value;
+        }
+        public bool asCb() {
+            return this.stretchChildren;
+        }
+        public void ksCD(bool value) {
+            this.stretchChildren = value;
+        }
+        public bool YsCo() {
+            return this.centerChildren;
+        }
+        public void tsC8(bool value) {
+            this.centerChildren = value;
+        }
+        public bool Vertical {
+            get {
+                return this.vertical;
+            }
+            set {
+                if (this.vertical != value) {
+                    this.vertical = value;
+                    this.ys7h();
+                }
+            }
+        }
+        protected override void UCGn(System.EventArgs e) {
+            if (!this.layingOut) {
+                // Records the container's own cross size, width when vertical and height when
+                // horizontal, as the minimum for the next layout. The layingOut guard keeps the
+                // resize done by layout itself from overwriting that minimum.
+                this.crossSize = (this.Vertical ? this.isoX() : this.ssoL());
+            }
+            base.UCGn(e);
+        }
+        /// <summary>
+        /// Places visible children one after another, adding each child's near and far margins plus
+        /// the spacing between them. Hidden children are still positioned and sized, but they do
+        /// not move the offset or widen the cross size.
+        /// </summary>
+        protected override void iCQb() {
+            if (this.Vertical) {
+                double offset = 0.0;
+                double width = this.crossSize;
+                GnV.JnP lastVisible = null;
+                foreach (GnV.JnP current in this.rs7e()) {
+                    // A hidden child sits at the current offset without taking space, so it
+                    // overlaps the next visible child.
+                    current.Y = offset + current.pso9().Top;
+                    if (current.ssoL() >= 0.0) {
+                        current.Height = current.ssoL();
+                    }
+                    if (!current.ks8m()) {
+                        continue;
+                    }
+                    lastVisible = current;
+                    // The offset advances past this child's far margin plus spacing. Example:
+                    // Bottom 30, margin bottom 4, spacing 6 gives 40 for the next child.
+                    offset = current.Bottom + current.pso9().Bottom + this.asCl();
+                    width = System.Math.Max(width, current.isoX() + current.pso9().Width);
+                }
+                RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetLayingOutVertical), false);
+                try {
+                    // With no visible child, bottom plus margin stays null and the height falls
+                    // back to the spacing value.
+                    double? bottom = (lastVisible == null) ? default(double?) : new double?(lastVisible.Bottom);
+                    QxQd.SxQx margin = default(QxQd.SxQx);
+                    double? marginBottom;
+                    if (lastVisible == null) {
+                        marginBottom = default(double?);
+                    }
+                    else {
+                        margin = lastVisible.pso9();
+                        marginBottom = new double?(margin.Bottom);
+                    }
+                    double? total = (bottom + marginBottom);
+                    double height = ((total != null) ? total : new double?(this.asCl())).GetValueOrDefault();
+                    // If the cross size is not positive, only the main-axis length is applied and
+                    // the width is left alone.
+                    if (width > 0.0) {
+                        this.oso8(new cxuS.UxuM(width, height));
+                    }
+                    else {
+                        this.Gsoz(height);
+                    }
+                    // A parent of type VnM.jni is skipped; otherwise Height is applied while
+                    // resizingSelf is set, so OnResize does not re-align children for a size
+                    // change the layout made.
+                    if (!(this.LsoI() is VnM.jni)) {
+                        RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetResizingOwnHeight), false);
+                        try {
+                            this.Height = this.ssoL();
+                        } finally {
+                            if (resizeScope != null) {
+                                ((System.IDisposable)resizeScope).Dispose();
+                            }
+                        }
+                    }
+                }
+                finally {
+                    if (layoutScope != null) {
+                        ((System.IDisposable)layoutScope).Dispose();
+                    }
+                }
+            }
+            else {
+                double offset = 0.0;
+                double height = this.crossSize;
+                GnV.JnP lastVisible = null;
+                foreach (GnV.JnP current in this.rs7e()) {
+                    current.X = offset + current.pso9().Left;
+                    if (current.isoX() >= 0.0) {
+                        current.Width = current.isoX();
+                    }
+                    if (!current.ks8m()) {
+                        continue;
+                    }
+                    lastVisible = current;
+                    offset = current.Right + current.pso9().Right + this.asCl();
+                    height = System.Math.Max(height, current.ssoL() + current.pso9().Height);
+                }
+                RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetLayingOutHorizontal), false);
+                try {
+                    // Horizontal mirror of the vertical pass: X advances by right margins plus
+                    // spacing, and height takes the largest child height plus its vertical
+                    // margins.
+                    double? right = (lastVisible == null) ? default(double?) : new double?(lastVisible.Right);
+                    QxQd.SxQx margin = default(QxQd.SxQx);
+                    double? marginRight;
+                    if (lastVisible == null) {
+                        marginRight = default(double?);
+                    }
+                    else {
+                        margin = lastVisible.pso9();
+                        marginRight = new double?(margin.Right);
+                    }
+                    double? total = (right + marginRight);
+                    double width = ((total != null) ? total : new double?(this.asCl())).GetValueOrDefault();
+                    if (width > 0.0) {
+                        this.oso8(new cxuS.UxuM(width, height));
+                    }
+                    else {
+                        // This branch runs only when width is not positive, because the spacing
+                        // fallback or a zero-width last child gives no usable length.
+                        this.ksoA(width);
+                    }
+                    if (!(this.LsoI() is VnM.jni)) {
+                        RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetResizingOwnWidth), false);
+                        try {
+                            this.Width = this.isoX();
+                        } finally {
+                            if (resizeScope != null) {
+                                ((System.IDisposable)resizeScope).Dispose();
+                            }
+                        }
+                    }
+                }
+                finally {
+                    if (layoutScope != null) {
+                        ((System.IDisposable)layoutScope).Dispose();
+                    }
+                }
+            }
+            // Runs after both layout scopes are disposed, so layingOut and resizingSelf are
+            // already cleared.
+            this.Ts74(false, false);
+        }
+        protected override void rCla(tvx.evs e) {
+            GnV.JnP control = e.nvgd();
+            int index = this.Ns7v(control);
+            // The new child is placed right after its predecessor in the child order, not at the
+            // end of the stack.
+            GnV.JnP previous = (index > 0) ? this.Js7m(index - 1) : null;
+            QxQd.SxQx margin = control.pso9();
+            if (this.Vertical) {
+                control.Location = ((previous == null) ? new Vxq4.vxqL(margin.Left, margin.Top) : new Vxq4.vxqL(margin.Left, previous.Bottom + previous.pso9().Bottom + margin.Top));
+                this.AlignChild(control);
+            }
+            else {
+                // The horizontal placement leaves out spacing and the child's own left margin. The
+                // full layout triggered just below repositions the child anyway.
+                control.Location = ((previous == null) ? new Vxq4.vxqL(margin.Left, margin.Top) : new Vxq4.vxqL(previous.Right + previous.pso9().Right, margin.Top));
+                this.AlignChild(control);
+            }
+            this.ys7h();
+            // Handlers are attached after the layout request, so the layout does not start child
+            // events on this container.
+            this.AttachHandlers(e.nvgd());
+            base.rCla(e);
+        }
+        private void AttachHandlers(GnV.JnP control) {
+            control.Is93(new System.EventHandler(this.OnChildPropertyChanged));
+            control.Ms8p(new System.EventHandler<Uvp.DvW>(this.OnChildResized));
+            control.ps8j(new System.EventHandler(this.OnChildStateChanged));
+        }
+        private void DetachHandlers(GnV.JnP control) {
+            control.Is91(new System.EventHandler(this.OnChildPropertyChanged));
+            control.Vs8X(new System.EventHandler<Uvp.DvW>(this.OnChildResized));
+            control.Es8L(new System.EventHandler(this.OnChildStateChanged));
+        }
+        /// <summary>
+        /// Handlers are detached after base disposal, which relies on rs7e() still listing the
+        /// children at that point.
+        /// </summary>
+        public override void Dispose() {
+            base.Dispose();
+            foreach (GnV.JnP current in this.rs7e()) {
+                this.DetachHandlers(current);
+            }
+        }
+        protected override void MClY(tvx.evs e) {
+            GnV.JnP control = e.nvgd();
+            this.ys7h();
+            this.DetachHandlers(control);
+            base.MClY(e);
+        }
+        private void OnChildResized(object control, System.EventArgs e) {
+            // Ignores child resizes caused by this container's own aligning, which would otherwise
+            // recurse through AlignChild setting Width or Height.
+            if (this.aligningChildren) {
+                return;
+            }
+            RUk.lUN alignScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetAligningOnChildResize), false);
+            try {
+                this.AlignChild((GnV.JnP)control);
+                this.ys7h();
+            }
+            finally {
+                if (alignScope != null) {
+                    ((System.IDisposable)alignScope).Dispose();
+                }
+            }
+        }
+        private void OnChildStateChanged(object control, System.EventArgs e) {
+            this.ys7h();
+        }
+        private void OnChildPropertyChanged(object control, System.EventArgs e) {
+            this.ys7h();
+        }
+        public bool usCF() {
+            return this.alignOnOwnResize;
+        }
+        public void BsCV(bool value) {
+            this.alignOnOwnResize = value;
+        }
+        protected override void OnResize(Uvp.DvW e) {
+            // A resize made by layout re-aligns children only when usCF() is on. Any other resize
+            // always re-aligns them.
+            if (!this.resizingSelf || this.usCF()) {
+                RUk.lUN alignScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetAligningOnResize), false);
+                try {
+                    // PsDj(true) wraps the whole batch, presumably to defer repeated layout while
+                    // each child is aligned.
+                    using (this.PsDj(true)) {
+                        foreach (GnV.JnP current in this.rs7e()) {
+                            this.AlignChild(current);
+                        }
+                    }
+                }
+                finally {
+                    if (alignScope != null) {
+                        ((System.IDisposable)alignScope).Dispose();
+                    }
+                }
+            }
+            base.OnResize(e);
+        }
+        private void AlignChild(GnV.JnP control) {
+            if (this.Vertical) {
+                // Available cross space is the container size minus the child's total horizontal
+                // margins.
+                double available = this.Width - control.pso9().Width;
+                if (this.asCb()) {
+                    // Stretching takes precedence over centering, so the center setting is ignored
+                    // while stretch is on.
+                    control.Width = available;
+                    return;
+                }
+                if (!this.YsCo()) {
+                    return;
+                }
+                // Centers within the available space. The left margin is not added. Example:
+                // available 100 and child width 41 gives 29.5, rounded away from zero to 30.
+                control.X = YUv.eU2.sTBg((available - control.Width) / 2.0, 0, System.MidpointRounding.AwayFromZero);
+            }
+            else {
+                double available = this.Height - control.pso9().Height;
+                if (this.asCb()) {
+                    control.Height = available;
+                    return;
+                }
+                if (!this.YsCo()) {
+                    return;
+                }
+                control.Y = YUv.eU2.sTBg((available - control.Height) / 2.0, 0, System.MidpointRounding.AwayFromZero);
+            }
+        }
+        public virtual System.Collections.Generic.IEnumerator<lnK> GetEnumerator() {
+            foreach (GnV.JnP current in this.rs7e()) {
+                // The cast through object assumes every child is an lnK. If another child type has
+                // been added, it throws InvalidCastException here.
+                yield return (lnK)(object)current;
+            }
+        }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() {
+            return this.GetEnumerator();
+        }
+        public override string ToString() {
+            string text = base.ToString();
+            string separator = wxDc.FxDB.bJku(36058);
+            return text + separator + this.vs7s().ToString();
+        }
+        private void SetLayingOutVertical(bool value) {
+            this.layingOut = value;
+        }
+        private void SetResizingOwnHeight(bool value) {
+            this.resizingSelf = value;
+        }
+        private void SetLayingOutHorizontal(bool value) {
+            this.layingOut = value;
+        }
+        private void SetResizingOwnWidth(bool value) {
+            this.resizingSelf = value;
+        }
+        private void SetAligningOnChildResize(bool value) {
+            this.aligningChildren = value;
+        }
+        private void SetAligningOnResize(bool value) {
+            this.aligningChildren = value;
+        }
+    }
+}

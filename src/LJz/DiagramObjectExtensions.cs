@@ -1,0 +1,703 @@
+using System;
+using System.Collections.Generic;
+
+using Quaratia.Constants;
+using Quaratia.Platform;
+using Quaratia.Platform.Controls;
+using Quaratia.DocumentModel.Objects;
+using QxQd;
+using nxqb;
+using Wgh;
+using exQj;
+using gxqi;
+using Vxq4;
+using mFb;
+using KNC;
+using nF8;
+using Jr9;
+using gFu;
+using pJE;
+using rxAc;
+using yFn;
+using HxxX;
+using cxTT;
+using YJv;
+using Xxsz;
+
+namespace LJz
+{
+    public static class DiagramObjectExtensions
+    {
+        public static Query Q(this object objects) {
+            return new Query((IEnumerable<IDiagramObject>) objects);
+        }
+
+        public static IEnumerable<IDiagramObject> WithCapability(this IEnumerable<IDiagramObject> objects, PName pname) {
+            return Sequence.Where(objects, obj => CapabilityRules.Supports(obj.Capabilities, pname, null));
+        }
+
+        /// <summary>
+        /// Gets the capabilities for the specified diagram objects.
+        /// </summary>
+        /// <param name="objects">A collection of <see cref="IDiagramObject"/> objects.</param>
+        /// <returns>The combined capabilities of all the diagram objects, layers flattened.</returns>
+        public static Capabilities Capabilities(this IEnumerable<IDiagramObject> objects) {
+            IEnumerable<IDiagramObject> input = FlattenLayers(objects, true);
+            // ORs the capability flags together, starting from the default value, so an empty
+            // input gives the default.
+            return Sequence.Aggregate(input, default(Capabilities), (current, obj) => current | obj.Capabilities);
+        }
+
+        public static PropertyGridSupport CombineStyles(this IEnumerable<IDiagramObject> objects, object name, IEnumerable<PName> properties = null) {
+            // The input is materialized so the emptiness check and the loop do not enumerate a
+            // lazy source twice.
+            objects = Sequence.ToList(objects);
+            if (Sequence.IsEmpty(objects)) {
+                return PropertyGridSupport.Empty;
+            }
+
+            // The first object supplies the instance and the capabilities start empty. Each
+            // CombineStyle call then merges one object's style in.
+            var style = new PropertyGridSupport(Sequence.First(objects).GetInstance(), (string) name, false) { Capabilities = Quaratia.Platform.Controls.Capabilities.None };
+            foreach (var obj in objects) {
+                obj.CombineStyle(style, false, properties);
+            }
+
+            return style;
+        }
+
+        public static PropertyGridSupport MergedStyle(this IEnumerable<IDiagramObject> objects, object name, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
+            objects = Sequence.ToList(objects);
+            // Unlike CombineStyles, there is no empty check here. The First call below throws when
+            // the input is empty.
+            var style = StyleMerger.Merge<PropertyGridSupport>(Sequence.ToArray(Sequence.Select(objects, obj => obj.GetStyleForState(state, false))), name);
+            style.SetInstance(Sequence.First(objects).GetInstance());
+            // The capabilities are the union over all objects, with layers flattened.
+            style.Capabilities = Capabilities(objects);
+            return style;
+        }
+
+        public static bool HasMixedStyles(this IEnumerable<IDiagramObject> objects, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state) {
+            objects = Sequence.ToList(objects);
+            // A single object never has mixed styles. An empty input reaches First and throws.
+            if (Sequence.Count(objects) == 1) {
+                return false;
+            }
+
+            var firstStyle = Sequence.First(objects).GetModel().GetStyleData();
+            foreach (var obj in Sequence.Skip(objects, 1)) {
+                var otherStyle = obj.GetModel().GetStyleData();
+                // Every style is compared against the first object's style, using the capabilities
+                // of the object being compared.
+                if (firstStyle.Differs(otherStyle, state, obj.Capabilities)) {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        public static IEnumerable<IDiagramObject> Visible(this IEnumerable<IDiagramObject> objects) {
+            return Sequence.Where(objects, obj => obj.IsVisible());
+        }
+
+        /// <summary>
+        /// Selects from the collection only the placed diagram objects.
+        /// </summary>
+        /// <param name="objects">A collection of <see cref="IDiagramObject"/> objects.</param>
+        /// <returns>The placed objects.</returns>
+        public static IEnumerable<IDiagramObject> Placed(this IEnumerable<IDiagramObject> objects) {
+            return Sequence.Where(objects, obj => obj.IsPlaced());
+        }
+
+        public static IEnumerable<IDiagramObject> PlacementIgnored(this IEnumerable<IDiagramObject> objects) {
+            return Sequence.Where(objects, obj => PropertyValue.Ignore(obj.GetModel().Placed));
+        }
+
+        public static Rect SizingBounds(this IEnumerable<IDiagramObject> objects) {
+            if (!Sequence.IsEmpty(objects)) {
+                // An empty input gives Rect.Empty. BoundingRect and PlainBoundingRect return
+                // Rect.None, so callers must check for the matching sentinel.
+                return RectMath.Union(Sequence.SelectMany(objects, obj => obj.GetSizingRects(), false));
+            }
+            return Rect.Empty;
+        }
+
+        public static Rect BoundingRect(this IEnumerable<IDiagramObject> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true) {
+            if (!Sequence.IsEmpty(objects)) {
+                return RectMath.Union(Sequence.Select(objects, obj => obj.GetBoundingRect(shadow, border, footnote, hidden, @fixed)), true);
+            }
+            // An empty input gives Rect.None.
+            return Rect.None;
+        }
+
+        public static Rect PlainBoundingRect(this IEnumerable<IDiagramObject> objects, bool @fixed = false) {
+            if (!Sequence.IsEmpty(objects)) {
+                return RectMath.Union(Sequence.Select(objects, obj => obj.GetBoundingRect(false, false, false, false, @fixed)), true);
+            }
+            return Rect.None;
+        }
+
+        public static RotatedRect SizingRect(this IEnumerable<IDiagramObject> objects) {
+            // Only visible objects count here. With exactly one, its own rotated rect is returned
+            // unchanged, while several are combined into an axis-aligned union.
+            objects = Sequence.ToList(Visible(objects));
+            if (Sequence.IsEmpty(objects)) {
+                return (RotatedRect) Rect.Empty;
+            }
+            if (Sequence.Count(objects) == 1) {
+                return Sequence.First(objects).SizingRect;
+            }
+            return (RotatedRect) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRect));
+        }
+
+        public static RotatedRect SizingRectInEditorDiagram(this IEnumerable<IDiagramObject> objects) {
+            objects = Sequence.ToList(Visible(objects));
+            if (Sequence.IsEmpty(objects)) {
+                return (RotatedRect) Rect.Empty;
+            }
+            if (Sequence.Count(objects) == 1) {
+                return Sequence.First(objects).SizingRectInEditorDiagram;
+            }
+            return (RotatedRect) RectMath.Union(Sequence.Select(objects, obj => obj.SizingRectInEditorDiagram));
+        }
+
+        public static IEnumerable<IDiagramObject> FilterInRect(this IEnumerable<IDiagramObject> objects, Rect rect, bool intersect, object layer) {
+            // Containment is tested against top-level objects, so a child counts through its
+            // top-level parent. Intersection tests the objects as given.
+            if (!intersect) {
+                return Sequence.Where(TopLevelObjects(objects, (Layer) layer, false), obj => rect.Contains(obj.GetBounds()));
+            }
+            return Sequence.Where(objects, obj => obj.IntersectsRect(rect));
+        }
+
+        public static IEnumerable<IDiagramObject> FilterInRectClipToObject(this IEnumerable<IDiagramObject> objects, Rect rect, object ctx) {
+            var renderContext = (DiagramRenderContext) ctx;
+            return Sequence.Where(objects, obj => obj.ContainsRectThatUsesReferenceTransform(rect, renderContext));
+        }
+
+        public static FastList<IDiagramObject> FilterRectsActiveContainer(this IEnumerable<IDiagramObject> objects, FastList<Rect> rects, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
+            // The rects are materialized once because the filter enumerates them again for every
+            // object.
+            rects = Sequence.Materialize(rects);
+            var temp = new FastList<IDiagramObject>();
+            if (Sequence.HasElements(activeContainers)) {
+                // With active containers, only visible objects count. Without them, hidden objects
+                // can match a rect too.
+                ActiveContainerFilterHelper(temp, objects, obj => obj.IsVisible() && Sequence.Any(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
+            }
+            else {
+                ActiveContainerFilterHelper(temp, objects, obj => Sequence.Any(rects, obj.IsInBoundingRectangle), activeContainers, hitContainer);
+            }
+
+            return temp;
+        }
+
+        public static void ActiveContainerFilterHelper(ICollection<IDiagramObject> results, IEnumerable<IDiagramObject> objects, Func<IDiagramObject, bool> filter, IEnumerable<IEditContainer> activeContainers = null, IEditContainer hitContainer = null) {
+            IEditContainer containerToInclude = null;
+            // Containers are looked for after layers are flattened. Layers themselves are
+            // excluded, so only a non-layer active container can be picked.
+            foreach (var o in FlattenLayers(objects, true)) {
+                // Only the first active container met in flattened order is kept. It is skipped
+                // rather than filtered, then added after the loop.
+                if (containerToInclude == null && Sequence.IsNotNullOrEmpty(activeContainers)) {
+                    if (o is IEditContainer container &&
+                        Sequence.Contains(activeContainers, container) &&
+                        !(o is Layer)) {
+                        containerToInclude = container;
+                        continue;
+                    }
+                }
+
+                if (filter(o)) {
+                    results.Add(o);
+                }
+            }
+
+            if (containerToInclude != null) {
+                if (containerToInclude is IDiagramObject containerObject) {
+                    results.Add(containerObject);
+                }
+
+                // Recurses into the container's own top-level objects so they are filtered the
+                // same way. When the container is the hit container, it is added but its contents
+                // are not searched.
+                if (containerToInclude != hitContainer) {
+                    ActiveContainerFilterHelper(results, TopLevelObjects(containerToInclude.DiagramObjects, null, false), filter, activeContainers, hitContainer);
+                }
+            }
+        }
+
+        public static IDiagramObject GetSingleObjectAtPoint(this IEnumerable<IDiagramObject> objects, DiagramPoint point, IEditContainer container = null) {
+            return ObjectAtPoint(Visible(objects), point, container);
+        }
+
+        public static IDiagramObject ObjectAtPoint(this IEnumerable<IDiagramObject> objects, DiagramPoint point, IEditContainer container = null) {
+            return Sequence.FirstOrDefault(Objects(objects, container), obj => obj.IsAtPoint(point, false));
+        }
+
+        public static IDiagramObject NextObjectAtPoint(this IEnumerable<IDiagramObject> objects, DiagramPoint point, object currentObject) {
+            var current = (IDiagramObject) currentObject;
+            // The current object is filtered out, then one more object is skipped, before the hit
+            // test runs on the topmost-first order.
+            return Sequence.FirstOrDefault(
+                Sequence.Skip(Sequence.Filter(Objects(objects, null), obj => obj != current), 1),
+                obj => obj.IsAtPoint(point, false));
+        }
+
+        public static IEnumerable<IDiagramObject> Objects(this IEnumerable<IDiagramObject> objects, IEditContainer container = null) {
+            // The input is taken as back-to-front z order, so reversing it puts the topmost object
+            // first, which suits hit testing.
+            var reversed = Sequence.ToList(Sequence.Reverse(objects));
+            if (container != null) {
+                var layer = container as Layer;
+                if (layer == null) {
+                    layer = container is IDiagramObject containerObject ? containerObject.GetParentLayer() : null;
+                }
+
+                // Removes the container's layer and all of its ancestor layers from the
+                // candidates. Those enclosing layers are then never returned, so a hit resolves to
+                // something inside the container.
+                while (layer != null) {
+                    reversed.Remove(layer);
+                    layer = layer.GetParentLayer();
+                }
+            }
+
+            // Each object is yielded at most once. An object's ancestor layers come just before
+            // it, outermost first, unless they were removed above or already yielded.
+            var remaining = new HashSet<IDiagramObject>(reversed);
+            foreach (var obj in reversed) {
+                foreach (var ancestor in Sequence.Reverse(obj.AncestorLayers())) {
+                    if (remaining.Remove(ancestor)) {
+                        yield return ancestor;
+                    }
+                }
+
+                if (remaining.Remove(obj)) {
+                    yield return obj;
+                }
+            }
+        }
+
+        public static IEnumerable<IDiagramObject> IntersectFrom(this IEnumerable<IDiagramObject> objects, IEnumerable<IDiagramObject> others) {
+            var set = new DiagramObjectSet(objects);
+            return IntersectWithSet(others, set);
+        }
+
+        public static IEnumerable<IDiagramObject> IntersectObjects(this IEnumerable<IDiagramObject> objects, IEnumerable<IDiagramObject> others) {
+            return IntersectWithSet(objects, ToObjectSet(others));
+        }
+
+        public static IEnumerable<IDiagramObject> IntersectWithSet(this IEnumerable<IDiagramObject> source, object other) {
+            var set = (DiagramObjectSet) other;
+            foreach (var obj in source) {
+                if (set.Contains(obj)) {
+                    yield return obj;
+                }
+            }
+        }
+
+        public static IEnumerable<T> ExceptObjects<T>(this IEnumerable<T> source, IEnumerable<IDiagramObject> other) where T : IDiagramObject {
+            return ExceptSet<T>(source, ToObjectSet(other));
+        }
+
+        public static IEnumerable<T> ExceptSet<T>(this IEnumerable<T> source, object other) where T : IDiagramObject {
+            var set = (DiagramObjectSet) other;
+            foreach (var obj in source) {
+                if (!set.Contains(obj)) {
+                    yield return obj;
+                }
+            }
+        }
+
+        public static IEnumerable<T> ExceptList<T>(this IEnumerable<T> source, FastList<IDiagramObject> other) where T : IDiagramObject {
+            foreach (var obj in source) {
+                if (!other.Contains(obj)) {
+                    yield return obj;
+                }
+            }
+        }
+
+        public static IEnumerable<IDiagramObject> NotBackground(this IEnumerable<IDiagramObject> objects) {
+            return Sequence.Where(objects, obj => !obj.IsBackground);
+        }
+
+        public static IEnumerable<IDiagramObject> Unlocked(this IEnumerable<IDiagramObject> objects, bool backgroundOverridesLayer = true) {
+            return Sequence.Where(objects, obj => !obj.Locked(backgroundOverridesLayer));
+        }
+
+        public static IEnumerable<IDiagramObject> Locked(this IEnumerable<IDiagramObject> objects, bool backgroundOverridesLayer = true) {
+            // The result is a set, which callers can hand to ExceptSet or IntersectWithSet without
+            // building a copy.
+            return new DiagramObjectSet(Sequence.Where(objects, obj => obj.Locked(backgroundOverridesLayer)));
+        }
+
+        public static bool AllLocked(this IEnumerable<IDiagramObject> objects, bool backgroundOverridesLayer = true) {
+            return Sequence.All(objects, obj => obj.Locked(backgroundOverridesLayer));
+        }
+
+        public static bool NoneLocked(this IEnumerable<IDiagramObject> objects, bool backgroundOverridesLayer = true) {
+            // An empty input is true both here and in AllLocked.
+            return Sequence.All(objects, obj => !obj.Locked(backgroundOverridesLayer));
+        }
+
+        public static IEnumerable<IDiagramObject> OfTypeName(this IEnumerable<IDiagramObject> objects, ICollection<string> types) {
+            // A null type list means no filtering, so the input is returned as is.
+            if (types != null) {
+                return Sequence.Where(objects, obj => types.Contains(obj.ActualTypeName));
+            }
+            return objects;
+        }
+
+        public static IEnumerable<T> OfTypeName<T>(this IEnumerable<IDiagramObject> objects, ICollection<string> types) where T : IDiagramObject {
+            return Sequence.Cast<T>(OfTypeName(objects, types));
+        }
+
+        public static IEnumerable<IDiagramObject> WhereType<T>(this IEnumerable<IDiagramObject> objects) where T : IDiagramObject {
+            return Sequence.OfType(objects, typeof(T));
+        }
+
+        public static IEnumerable<IDiagramObject> NotContained(this IEnumerable<IDiagramObject> objects) {
+            return Sequence.Where(objects, obj => !obj.IsContained);
+        }
+
+        public static IEnumerable<IDiagramObject> Contained(this IEnumerable<IDiagramObject> objects) {
+            return Sequence.Where(objects, obj => obj.IsContained);
+        }
+
+        private static void FlattenLayersInto(IEnumerable<IDiagramObject> objects, FastList<IDiagramObject> list, bool includeLayers = true) {
+            foreach (var o in objects) {
+                // A layer is listed before its children, so parents precede their contents.
+                if (o is Layer layer) {
+                    if (includeLayers) {
+                        list.Add(o);
+                    }
+                    FlattenLayersInto(layer.DiagramObjects, list, includeLayers);
+                }
+                else {
+                    list.Add(o);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Flattens the collection into a list, recursing into edit containers.
+        /// </summary>
+        /// <param name="objects">The diagram objects to flatten.</param>
+        /// <param name="includeContainers">Whether or not to include containers in the returned list as well as their children</param>
+        /// <param name="filter">An optional filter that selects the objects to include and recurse into.</param>
+        /// <returns>A list of the flattened diagram objects</returns>
+        public static IEnumerable<IDiagramObject> FlattenContainers(this IEnumerable<IDiagramObject> objects, bool includeContainers = true,
+            Predicate<IDiagramObject> filter = null) {
+            var list = new FastList<IDiagramObject>();
+            // The filter decides both inclusion and recursion, so a rejected container hides its
+            // whole subtree.
+            foreach (var diagramObject in Sequence.Where(objects, o => filter == null || filter(o))) {
+                if (diagramObject is IEditContainer container) {
+                    if (includeContainers) {
+                        list.Add(diagramObject);
+                    }
+                    list.Add(FlattenContainers(container.DiagramObjects, includeContainers, filter));
+                }
+                else {
+                    list.Add(diagramObject);
+                }
+            }
+            return list;
+        }
+
+        public static IEnumerable<IDiagramObject> FlattenLayers(this IEnumerable<IDiagramObject> objects, bool includeLayers = true) {
+            var list = new FastList<IDiagramObject>();
+            FlattenLayersInto(objects, list, includeLayers);
+            return list;
+        }
+
+        public static IEnumerable<IDiagramObject> TopLevel(this IEnumerable<IDiagramObject> objects) {
+            return TopLevelObjects(objects, null, false);
+        }
+
+        public static IEnumerable<IDiagramObject> TopLevelObjects(this IEnumerable<IDiagramObject> objects, Layer layer = null, bool reverse = false) {
+            // Duplicates are removed once objects are mapped to their top-level ancestor, so
+            // several children of one group give a single entry.
+            var topLevel = Sequence.Distinct(Sequence.Select(objects, obj => obj.GetTopLevelObject(layer, false)));
+            if (!reverse) {
+                return topLevel;
+            }
+            return Sequence.Reverse(topLevel);
+        }
+
+        public static Layer CommonLayer(this IEnumerable<IDiagramObject> objects) {
+            objects = Sequence.ToList(objects);
+            // The seed is the first object's parent layer. The loop narrows it with each object,
+            // and it becomes null when there is no shared layer. Throws on an empty input.
+            var result = Sequence.First(objects).GetParentLayer();
+            foreach (var obj in objects) {
+                if (result == null) {
+                    return null;
+                }
+
+                result = result.CommonLayer(obj);
+            }
+
+            return result;
+        }
+
+        public static PageDiagram CommonDiagram(this IEnumerable<IDiagramObject> objects) {
+            objects = Sequence.ToList(objects);
+            var result = Diagram(objects);
+            foreach (var obj in objects) {
+                // Returns null when the diagram of the first object is null or when any object is
+                // on a different diagram.
+                if (result == null || result != obj.GetDiagram()) {
+                    return null;
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Gets the edge rectangles of the ancestor layers of the supplied objects.
+        /// </summary>
+        public static IEnumerable<Rect> AncestorLayerEdges(this IEnumerable<IDiagramObject> objects) {
+            var seenLayers = new HashSet<Layer>();
+            foreach (var obj in objects) {
+                foreach (var layer in obj.AncestorLayers()) {
+                    // A layer already seen means its ancestors were handled for an earlier object
+                    // as well, so the walk stops for this object.
+                    if (!seenLayers.Add(layer)) {
+                        break;
+                    }
+
+                    // Each layer yields four strips along its outline: top, right, bottom and
+                    // left. They come from the edges of a 1-unit border box set to the layer
+                    // bounds, so a 100 by 50 layer gives strips 100 wide and 50 tall.
+                    var layerRect = layer.BoundingRect;
+                    var borderBox = new BoxOutline(new Distance?(new Distance(1d)), BoxModel.BorderBox);
+                    borderBox.SetRect((RotatedRect) layerRect);
+                    var segments = Sequence.ToList(Sequence.Cast<BoxOutline.Edge>(borderBox.GetEdges()));
+                    yield return new Rect(segments[0].Start, layerRect.Width, 10d);
+                    yield return new Rect(segments[1].Start, 1d, layerRect.Height);
+                    yield return new Rect(segments[2].End, layerRect.Width, 1d);
+                    yield return new Rect(segments[3].End, 1d, layerRect.Height);
+                }
+            }
+        }
+
+        public static IEnumerable<Rect> LayerEdges(this IEnumerable<IDiagramObject> objects, IEnumerable<IDiagramObject> others) {
+            var layers = new HashSet<Layer>();
+            foreach (var obj in others) {
+                foreach (var layer in obj.AncestorLayers()) {
+                    // Stops the walk up the layer chain at the first layer already collected,
+                    // because its ancestors are already in the set.
+                    if (!layers.Add(layer)) {
+                        break;
+                    }
+                }
+            }
+
+            var edges = new List<Rect>();
+            // The layers are used in reverse set order. The objects argument is never read; only
+            // others decide which layers are outlined.
+            foreach (var layer in Sequence.Reverse(layers)) {
+                var layerRect = layer.BoundingRect;
+                var borderBox = new BoxOutline(new Distance?(new Distance(1d)), BoxModel.BorderBox);
+                borderBox.SetRect((RotatedRect) layerRect);
+                var segments = Sequence.ToList(Sequence.Cast<BoxOutline.Edge>(borderBox.GetEdges()));
+                edges.Add(new Rect(segments[0].Start, layerRect.Width, 10d));
+                edges.Add(new Rect(segments[1].Start, 1d, layerRect.Height));
+                edges.Add(new Rect(segments[2].End, layerRect.Width, 1d));
+                edges.Add(new Rect(segments[3].End, 1d, layerRect.Height));
+            }
+
+            return edges;
+        }
+
+        public static PageDiagram Diagram(this IEnumerable<IDiagramObject> objects) {
+            // Only the first object is used, and an empty input gives null.
+            var first = Sequence.FirstOrDefault(objects);
+            if (first == null) {
+                return null;
+            }
+            return first.GetDiagram();
+        }
+
+        public static IEnumerable<ReferenceDiagramObject> Refs(this IEnumerable<IDiagramObject> objects) {
+            // Walks panel states, masters and repeaters but not layers, without general recursion,
+            // then keeps only reference objects.
+            return Sequence.OfType<ReferenceDiagramObject>(FlattenObjects(objects, false, true, true, true, false, false, null));
+        }
+
+        /// <summary>
+        /// Gets the objects in the collection, with several flags that control the recursion.
+        /// </summary>
+        /// <param name="objects">The objects to flatten.</param>
+        /// <param name="recurse">Whether or not to recurse into objects that have sub-objects.</param>
+        /// <param name="recursePanels">Whether or not to recurse into all panel states of dynamic panels.</param>
+        /// <param name="recurseMasters">Whether or not to recurse into referenced masters.</param>
+        /// <param name="recurseRepeaters">Whether or not to recurse into object repeaters.</param>
+        /// <param name="recurseLayers">Whether or not to recurse into layers.</param>
+        /// <param name="recurseVisStates">Whether or not to recurse only into the current panel state.</param>
+        /// <param name="seenMasterInstances">The masters already recursed into.</param>
+        /// <returns>A collection of diagram objects.</returns>
+        public static IEnumerable<IDiagramObject> FlattenObjects(this IEnumerable<IDiagramObject> objects, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, bool recurseLayers, bool recurseVisStates = false, List<ISymbol> seenMasterInstances = null) {
+            // Callers may pass null. A fresh list then tracks masters for this enumeration only.
+            if (seenMasterInstances == null) {
+                seenMasterInstances = new List<ISymbol>();
+            }
+
+            foreach (var diagramObject in objects) {
+                if (recurse) {
+                    foreach (var child in SelfAndDescendants(diagramObject)) {
+                        yield return child;
+                    }
+                }
+                else {
+                    yield return diagramObject;
+                }
+
+                // A dynamic panel is handled here and then skipped with continue. The master,
+                // repeater and layer branches below never see a panel.
+                if ((recurseVisStates | recursePanels) && diagramObject is DynamicPanel panel) {
+                    // The panel's states are checked for null before any of them are walked, so a
+                    // malformed panel throws before it yields any of its children.
+                    if (panel.PanelDiagrams == null) {
+                        throw new Exception("Encountered null panel diagrams in dynamic panel");
+                    }
+                    if (Sequence.Any(panel.PanelDiagrams, p => p == null)) {
+                        throw new Exception("Encountered a null panel diagram in callout");
+                    }
+                    if (Sequence.Any(panel.PanelDiagrams, p => p.DiagramObjects == null)) {
+                        throw new Exception("Encountered null diagram objects in panel diagram");
+                    }
+
+                    // With recurseVisStates, only the current panel state is walked. The nested
+                    // call passes recursePanels as false and recurseVisStates as true, so deeper
+                    // panels also follow only their current state.
+                    if (recurseVisStates) {
+                        foreach (var panelObject in FlattenObjects(panel.CurrentPanelDiagram.DiagramObjects,
+                                     recurse, false, recurseMasters, recurseRepeaters,
+                                     recurseLayers, true, seenMasterInstances)) {
+                            yield return panelObject;
+                        }
+                    }
+                    else {
+                        // Walks every panel state in order. The nested call keeps recursePanels
+                        // set and clears recurseVisStates.
+                        foreach (var panelObject in Sequence.SelectMany(panel.PanelDiagrams,
+                                     diagram => FlattenObjects(diagram.DiagramObjects, recurse, true, recurseMasters,
+                                         recurseRepeaters, recurseLayers, false, seenMasterInstances), false)) {
+                            yield return panelObject;
+                        }
+                    }
+
+                    continue;
+                }
+
+                if (recurseMasters && diagramObject is ReferenceDiagramObject referenceDiagramObject) {
+                    if (referenceDiagramObject.BadMaster) {
+                        continue;
+                    }
+
+                    // Pages are matched by reference identity, not by equality.
+                    if (Sequence.Any(seenMasterInstances, page => ReferenceEquals(page, referenceDiagramObject.ReferredPage))) {
+                        continue;
+                    }
+
+                    if (referenceDiagramObject.ReferredPage == null) {
+                        throw new Exception("Encountered a null referred page for ref diagram obj");
+                    }
+
+                    if (referenceDiagramObject.ReferredPage.Diagram == null) {
+                        throw new Exception("Encountered a null diagram in instance: " + referenceDiagramObject.ReferredPage.Name);
+                    }
+
+                    if (referenceDiagramObject.ReferredPage.Diagram.DiagramObjects == null) {
+                        throw new Exception("Encountered null diagram objects in master");
+                    }
+
+                    foreach (var masterObject in FlattenObjects(referenceDiagramObject.ReferredPage.Diagram.DiagramObjects,
+                                 recurse, recursePanels, true, recurseRepeaters, recurseLayers,
+                                 recurseVisStates, seenMasterInstances)) {
+                        yield return masterObject;
+                    }
+
+                    // The page is recorded only after its objects have been yielded, so a page
+                    // that references itself is expanded again before this line runs.
+                    seenMasterInstances.Add(referenceDiagramObject.ReferredPage);
+                    continue;
+                }
+
+                // Inner repeaters are never expanded here. After a repeater's base objects are
+                // yielded, control falls through to the layer check instead of continuing.
+                if (recurseRepeaters && diagramObject is Repeater repeater && !repeater.IsInnerRepeater) {
+                    if (repeater.BaseDiagram == null) {
+                        throw new Exception("Encountered a null diagram in repeater");
+                    }
+
+                    if (repeater.BaseDiagram.DiagramObjects == null) {
+                        throw new Exception("Encountered null diagram objects in repeater");
+                    }
+
+                    foreach (var repeaterObject in FlattenObjects(repeater.BaseDiagram.DiagramObjects,
+                                 recurse, recursePanels, recurseMasters, true, recurseLayers,
+                                 recurseVisStates, seenMasterInstances)) {
+                        yield return repeaterObject;
+                    }
+                }
+
+                // When recurse is also set, a layer's children are already produced by
+                // SelfAndDescendants. In that case they are yielded a second time here.
+                if (recurseLayers && diagramObject is Layer layer) {
+                    foreach (var layerObject in FlattenObjects(layer.DiagramObjects,
+                                 recurse, recursePanels, recurseMasters, recurseRepeaters, true,
+                                 recurseVisStates, seenMasterInstances)) {
+                        yield return layerObject;
+                    }
+                }
+            }
+        }
+
+        public static IEnumerable<IDiagramObject> FlattenObject(this object diagramObject, bool recurse, bool recursePanels, bool recurseMasters, bool recurseRepeaters, List<ISymbol> seenMasterInstances = null) {
+            return FlattenObjects(Sequence.Yield((IDiagramObject) diagramObject), recurse, recursePanels, recurseMasters, recurseRepeaters, false, false, seenMasterInstances);
+        }
+
+        public static IEnumerable<IDiagramObject> AllWithDescendants(this IEnumerable<IDiagramObject> objects) {
+            return Sequence.SelectMany(objects, obj => SelfAndDescendants(obj), false);
+        }
+
+        public static IEnumerable<IDiagramObject> SelfAndDescendants(this object diagramObject) {
+            var obj = (IDiagramObject) diagramObject;
+            yield return obj;
+
+            // The walk is depth-first and pre-order, with each parent before its descendants.
+            if (obj is IDiagramObjectContainer container) {
+                foreach (var child in AllWithDescendants(container.DiagramObjects)) {
+                    yield return child;
+                }
+            }
+        }
+
+        public static DiagramObjectSet ToObjectSet(this IEnumerable<IDiagramObject> objects) {
+            // An existing set is reused rather than copied.
+            return objects as DiagramObjectSet ?? new DiagramObjectSet(objects);
+        }
+
+        public static Dictionary<PageDiagram, List<IDiagramObject>> GroupByDiagram(this IEnumerable<IDiagramObject> objects, object diagram) {
+            var groups = new Dictionary<PageDiagram, List<IDiagramObject>>();
+            // The objects are walked in the diagram's flattened order across all panel states and
+            // repeaters, and only those in the given collection are kept. Each is grouped by the
+            // diagram it actually lives on.
+            foreach (var obj in IntersectObjects(FlattenObjects(((PageDiagram) diagram).DiagramObjects, false, true, false, true, false, false, null), objects)) {
+                var objectDiagram = obj.GetDiagram();
+                if (!groups.ContainsKey(objectDiagram)) {
+                    groups[objectDiagram] = new List<IDiagramObject>();
+                }
+                groups[objectDiagram].Add(obj);
+            }
+
+            return groups;
+        }
+    }
+}

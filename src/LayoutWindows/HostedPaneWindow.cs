@@ -1,0 +1,23 @@
+using System;
+
+namespace LayoutWindows
+{
+    public class HostedPaneWindow : JU8a.sU8l
+    {
+        private ReK.Reu content;
+
+        public HostedPaneWindow(qsM.MsA data, bool option, bool baseOption = true) : base(baseOption)
+        {
+            content = new ReK.Reu(data, option);
+            // The content's hide request hides this window rather than closing it.
+            content.d0N(OnHideRequested);
+            SUJ4(content);
+            RU8z(true);
+        }
+
+        private void OnHideRequested(object sender, EventArgs e)
+        {
+            Hide();
+        }
+    }
+}

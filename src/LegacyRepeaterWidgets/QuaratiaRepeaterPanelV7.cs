@@ -1,0 +1,15 @@
+using Quaratia.DocumentModel.Objects;
+
+namespace LegacyRepeaterWidgets
+{
+	/// <summary>
+	/// Only a parameterless constructor over QuaratiaPanel; all behaviour comes from the base
+	/// class.
+	/// </summary>
+	public class QuaratiaRepeaterPanelV7 : QuaratiaPanel
+	{
+		public QuaratiaRepeaterPanelV7()
+		{
+		}
+	}
+}

@@ -1,0 +1,157 @@
+using Quaratia.Constants;
+using Quaratia.Platform;
+using GfF;
+using lMNp;
+using lLQ0;
+using XOFN;
+using Quaratia.Platform.WindowlessControls;
+using System;
+using b14t;
+using xAPw;
+
+#nullable enable
+
+namespace Lf5 {
+/// <summary>
+/// Four corner toggles in a 2x2 grid, whose value is the combined flags of the pressed corners.
+/// </summary>
+public class dfP : rfL {
+    readonly oOIL.zOIq topLeft, bottomLeft, topRight, bottomRight;
+    /// <summary>
+    /// Each corner is 13 units square, so four of them fill the 26 by 26 control exactly. Changing
+    /// cornerSize alone would leave the corners out of step with the control size.
+    /// </summary>
+    double cornerSize = 13d;
+    readonly string tooltip = sIVi.UIVh("bracket_rotate_tooltip");
+    readonly string hiddenTooltip = sIVi.UIVh("bracket_rotate_hidden_tooltip");
+
+    public dfP(Quaratia.Constants.PName name) : base(name) {
+        Value = Quaratia.Platform.Position.All;
+
+        // setup defaults
+        Ifj(name);
+        JOyk(false);
+        var control_size = new lMNp.XMN2(26d, 26d);
+        BO9L(control_size);
+        Size = control_size;
+
+        // controls
+        var a = new oOIL.zOIq(); // top-left
+        a.DOyw(true);
+        a.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopLeft);
+        a.JOyk(false);
+        a.Toggle = true;
+        a.Size = new lMNp.XMN2(cornerSize, cornerSize);
+        a.Location = new xAPw.dAPE(0d, 0d);
+        topLeft = a;
+        // All four corners share this handler, since the value is always rebuilt from every
+        // corner's state.
+        topLeft.GOLJ(new EventHandler<b14t.c14w>(OnCornerClicked));
+
+        var b = new oOIL.zOIq(); // bottom-left
+        b.DOyw(true);
+        b.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomLeft);
+        b.JOyk(false);
+        b.Toggle = true;
+        b.Size = new lMNp.XMN2(cornerSize, cornerSize);
+        b.Location = new xAPw.dAPE(0d, cornerSize);
+        bottomLeft = b;
+        bottomLeft.GOLJ(new EventHandler<b14t.c14w>(OnCornerClicked));
+
+        var c = new oOIL.zOIq(); // top-right
+        c.DOyw(true);
+        c.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopRight);
+        c.JOyk(false);
+        c.Toggle = true;
+        c.Size = new lMNp.XMN2(cornerSize, cornerSize);
+        c.Location = new xAPw.dAPE(cornerSize, 0d);
+        topRight = c;
+        topRight.GOLJ(new EventHandler<b14t.c14w>(OnCornerClicked));
+
+        var d = new oOIL.zOIq(); // bottom-right
+        d.DOyw(true);
+        d.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomRight);
+        d.JOyk(false);
+        d.Toggle = true;
+        d.Size = new lMNp.XMN2(cornerSize, cornerSize);
+        d.Location = new xAPw.dAPE(cornerSize, cornerSize);
+        bottomRight = d;
+        bottomRight.GOLJ(new EventHandler<b14t.c14w>(OnCornerClicked));
+
+        WOFX(new XOFN.YOFg[]{topLeft, bottomLeft, topRight, bottomRight});
+        lL0z(new EventHandler(rf9));
+    }
+
+    /// <summary>
+    /// Ignored while CfY is set, so setting the corners from uLWN raises no extra change per
+    /// corner. uLWN raises one event itself at the end.
+    /// </summary>
+    void OnCornerClicked(object sender, b14t.c14w e) {
+        if (CfY) {
+            return;
+        }
+        this.Indeterminate = false;
+        if3.vIyi(this, System.EventArgs.Empty);
+    }
+
+    /// <summary>
+    /// Reads each corner's pressed state and ORs together the matching flags. With none pressed,
+    /// the result is Position.None.
+    /// </summary>
+    public override object vLWc() {
+        Quaratia.Platform.Position result = Quaratia.Platform.Position.None;
+        if (topLeft.dOyz()) result |= c1Rc.l1RN.n15L();
+        if (bottomLeft.dOyz()) result |= c1Rc.l1RN.z15H();
+        if (topRight.dOyz()) result |= c1Rc.l1RN.M15s();
+        if (bottomRight.dOyz()) result |= c1Rc.l1RN.i15j();
+        return result;
+    }
+
+    /// <summary>
+    /// Each corner's tooltip is set again after its state, because the tooltip text depends on
+    /// whether the corner is pressed.
+    /// </summary>
+    public override void uLWN(tA1v.lA1f a) {
+        var dis = YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetUpdating), CfY);
+        try {
+            this.Indeterminate = a.Indeterminate;
+            Quaratia.Platform.Position v = ((cAUL.WAUM<Quaratia.Platform.Position>)a).Value;
+            if (topLeft != null) {
+                topLeft.NO1x(c1Rc.l1RN.s16X(v));
+                topLeft.ToolTip = topLeft.dOyz() ? hiddenTooltip : tooltip;
+            }
+            if (bottomLeft != null) {
+                bottomLeft.NO1x(c1Rc.l1RN.r16u(v));
+                bottomLeft.ToolTip = bottomLeft.dOyz() ? hiddenTooltip : tooltip;
+            }
+            if (topRight != null) {
+                topRight.NO1x(c1Rc.l1RN.q16Z(v));
+                topRight.ToolTip = topRight.dOyz() ? hiddenTooltip : tooltip;
+            }
+            if (bottomRight != null) {
+                bottomRight.NO1x(c1Rc.l1RN.m16S(v));
+                bottomRight.ToolTip = bottomRight.dOyz() ? hiddenTooltip : tooltip;
+            }
+            if3.vIyi(this, EventArgs.Empty);
+        } finally {
+            if (dis != null) ((IDisposable)dis).Dispose();
+        }
+    }
+
+    void SetUpdating(bool a) {
+        CfY = a;
+    }
+
+    /// <summary>
+    /// Shared static slot. gFFT reports whether it is empty, and uFFj returns it.
+    /// </summary>
+    internal static dfP? PFFH;
+    internal static bool gFFT() {
+        return dfP.PFFH == null;
+    }
+    internal static dfP? uFFj() {
+        return dfP.PFFH;
+    }
+}
+
+}

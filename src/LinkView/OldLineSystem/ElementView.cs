@@ -1,0 +1,6 @@
+namespace LinkView.OldLineSystem
+{
+    public abstract partial class ElementView : EditorObjectView
+    {
+    }
+}

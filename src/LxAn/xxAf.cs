@@ -1,0 +1,1726 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Platform.Drawing;
+using NxqP;
+using Kxq3;
+using Oxq5;
+using cUz;
+using GxQs;
+using gxqi;
+
+namespace LxAn
+{
+	public partial class xxAf : lxqe.mxqK
+	{
+		public Vxq4.vxqL Imnn;
+		public Vxq4.vxqL GmnU;
+		public jUf.nUO ymnY;
+		public jUf.nUO emn6;
+		protected jUf.nUO rmnr;
+		protected jUf.nUO dmnp;
+		protected jUf.nUO HmnX;
+		protected jUf.nUO GmnA;
+		/// <summary>
+		/// The extrema finders are built only by EnsurePolynomials and hold the parameters in [0,
+		/// 1] where the first derivative of x or y is zero.
+		/// </summary>
+		private Sgx.Hgs xExtremaFinder;
+		private Sgx.Hgs yExtremaFinder;
+		private List<GxQs.jxAz> intervals;
+		internal bool MmUw = true;
+		public bool LmUt = true;
+
+		/// <summary>
+		/// Twelve points on the unit square: each side's midpoint, plus points at 0.22 and 0.78
+		/// along the sides next to each corner.
+		/// </summary>
+		public static readonly List<Vxq4.vxqL> ImUh = new List<Vxq4.vxqL>
+		{
+			new Vxq4.vxqL(0.5, 0.0),
+			new Vxq4.vxqL(0.78, 0.0),
+			new Vxq4.vxqL(1.0, 0.21999999999999997),
+			new Vxq4.vxqL(1.0, 0.5),
+			new Vxq4.vxqL(1.0, 0.78),
+			new Vxq4.vxqL(0.78, 1.0),
+			new Vxq4.vxqL(0.5, 1.0),
+			new Vxq4.vxqL(0.21999999999999997, 1.0),
+			new Vxq4.vxqL(0.0, 0.78),
+			new Vxq4.vxqL(0.0, 0.5),
+			new Vxq4.vxqL(0.0, 0.21999999999999997),
+			new Vxq4.vxqL(0.21999999999999997, 0.0)
+		};
+
+		public Sgx.Hgs tmne()
+		{
+			EnsurePolynomials();
+			return xExtremaFinder;
+		}
+
+		public Sgx.Hgs ymnN()
+		{
+			EnsurePolynomials();
+			return yExtremaFinder;
+		}
+
+		/// <summary>
+		/// GmnA is the only guard, so anything that sets the other polynomials without GmnA (NmSX,
+		/// the copy made by nmnt) is rebuilt here on first use. Each axis keeps position, first
+		/// derivative and second derivative, plus a finder for that axis's extrema on [0, 1].
+		/// </summary>
+		private void EnsurePolynomials()
+		{
+			if (GmnA == null)
+			{
+				emn6 = new jUf.nUO(BezierCoefficients(kWTe.Y, GmnU.Y, Imnn.Y, VWT5.Y));
+				dmnp = emn6.yTJo();
+				GmnA = dmnp.yTJo();
+				yExtremaFinder = new Sgx.Hgs(dmnp);
+				yExtremaFinder.PTJn(0.0, 1.0);
+				yExtremaFinder.XTui();
+				ymnY = new jUf.nUO(BezierCoefficients(kWTe.X, GmnU.X, Imnn.X, VWT5.X));
+				rmnr = ymnY.yTJo();
+				HmnX = rmnr.yTJo();
+				xExtremaFinder = new Sgx.Hgs(rmnr);
+				xExtremaFinder.PTJn(0.0, 1.0);
+				xExtremaFinder.XTui();
+			}
+		}
+
+		/// <summary>
+		/// Sets up linear position polynomials from the endpoints alone and leaves GmnA null, so
+		/// the next EnsurePolynomials call replaces them with the cubic forms.
+		/// </summary>
+		internal void NmSX()
+		{
+			double[] yCoefficients = new double[] { kWTe.Y, VWT5.Y - kWTe.Y };
+			emn6 = new jUf.nUO(yCoefficients);
+			dmnp = emn6.yTJo();
+			double[] xCoefficients = new double[] { kWTe.X, VWT5.X - kWTe.X };
+			ymnY = new jUf.nUO(xCoefficients);
+			rmnr = ymnY.yTJo();
+		}
+
+		/// <summary>
+		/// Returns the derivative unless it is exactly zero or shorter than 1% of the chord. In
+		/// those cases it falls back to the finite difference in wCx2, so callers still get a
+		/// usable direction at a collapsed handle.
+		/// </summary>
+		internal override Vxq4.vxqL xCxM(double t)
+		{
+			if (kWTn)
+			{
+				return VWT5 - kWTe;
+			}
+			EnsurePolynomials();
+			Vxq4.vxqL derivative = new Vxq4.vxqL(rmnr.YTJ7(t), dmnp.YTJ7(t));
+			if (derivative == Vxq4.vxqL.LWMP)
+			{
+				return wCx2(t);
+			}
+			double length = derivative.IWMh();
+			Vxq4.vxqL chord = VWT5 - kWTe;
+			if (length / chord.IWMh() < 0.01)
+			{
+				return wCx2(t);
+			}
+			return derivative;
+		}
+
+		/// <summary>
+		/// When WWMq holds for the first derivative, the second derivative stands in for it. It is
+		/// negated past the midpoint so that near t = 1 it points back along the curve's approach.
+		/// </summary>
+		internal Vxq4.vxqL zmSA(double t)
+		{
+			Vxq4.vxqL tangent = new Vxq4.vxqL(rmnr.YTJ7(t), dmnp.YTJ7(t));
+			if (!tangent.WWMq())
+			{
+				return tangent;
+			}
+			Vxq4.vxqL secondDerivative = new Vxq4.vxqL(HmnX.YTJ7(t), GmnA.YTJ7(t));
+			// At t = 1 the second derivative of a collapsed handle points back toward the curve's
+			// interior, so it is negated there.
+			if (t > 0.5)
+			{
+				return -secondDerivative;
+			}
+			return secondDerivative;
+		}
+
+		internal Vxq4.vxqL NmSj(double t, double offset, jUf.nUO polynomial)
+		{
+			Vxq4.vxqL tangent = zmSA(t);
+			// A zero offset leaves the tangent unscaled, which skips the radius evaluation in
+			// Hmny.
+			if (!YUv.eU2.lTBJ(offset, 1E-05))
+			{
+				tangent = tangent * Hmny(offset, t, polynomial);
+			}
+			return tangent;
+		}
+
+		internal override Vxq4.vxqL wCx2(double t)
+		{
+			if (kWTn)
+			{
+				return VWT5 - kWTe;
+			}
+			EnsurePolynomials();
+			// The step is 0.1. A backward difference is used from t = 0.9 on, so the sample never
+			// goes past t = 1.
+			if (!(t < 0.9))
+			{
+				return XCxR(t) - XCxR(t - 0.1);
+			}
+			return XCxR(t + 0.1) - XCxR(t);
+		}
+
+		internal override Vxq4.vxqL XCxR(double t)
+		{
+			EnsurePolynomials();
+			return new Vxq4.vxqL(ymnY.YTJ7(t), emn6.YTJ7(t));
+		}
+
+		internal Vxq4.vxqL FmSL(double t, double offset)
+		{
+			EnsurePolynomials();
+			double x = ymnY.YTJ7(t);
+			double y = emn6.YTJ7(t);
+			// The point is pushed sideways by |offset| along PWMw of the tangent. Changing the
+			// sign of offset changes the side.
+			if (!YUv.eU2.lTBJ(offset, 1E-05))
+			{
+				Vxq4.vxqL tangent = xCxM(t);
+				Vxq4.vxqL scaled = tangent * (offset / tangent.SWMM());
+				Vxq4.vxqL normal = scaled.PWMw(true);
+				x += normal.X;
+				y += normal.Y;
+			}
+			return new Vxq4.vxqL(x, y);
+		}
+
+		/// <summary>
+		/// Converts Bernstein control values into power-basis coefficients c0 + c1 t + c2 t² + c3
+		/// t³. For example, 0, 1, 2, 3 gives [0, 3, 0, 0], which is the line 3t.
+		/// </summary>
+		private double[] BezierCoefficients(double b0, double b1, double b2, double b3)
+		{
+			return new double[]
+			{
+				b0,
+				3.0 * (b1 - b0),
+				3.0 * (b2 - 2.0 * b1 + b0),
+				b3 - 3.0 * (b2 - b1) - b0
+			};
+		}
+
+		/// <summary>
+		/// Turns Bernstein control values of any degree of at least 1 into power-basis coefficients
+		/// by recursing on the head and tail sub-arrays. For example, [0, 1, 2] gives [0, 2, 0],
+		/// which is 2t. A single value gives degree 0, which this recursion does not handle.
+		/// </summary>
+		internal double[] dmnw(double[] values)
+		{
+			int degree = values.Length - 1;
+			if (degree == 1)
+			{
+				return new double[]
+				{
+					values[0],
+					values[1] - values[0]
+				};
+			}
+			double[] head = new double[degree];
+			double[] tail = new double[degree];
+			for (int k = 0; k < degree; k++)
+			{
+				head[k] = values[k];
+				tail[k] = values[k + 1];
+			}
+			double[] headCoefficients = dmnw(head);
+			double[] tailCoefficients = dmnw(tail);
+			double[] result = new double[degree + 1];
+			result[0] = headCoefficients[0];
+			for (int j = 1; j < degree; j++)
+			{
+				result[j] = tailCoefficients[j - 1] + headCoefficients[j] - headCoefficients[j - 1];
+			}
+			result[degree] = tailCoefficients[degree - 1] - headCoefficients[degree - 1];
+			return result;
+		}
+
+		public xxAf(Vxq4.vxqL P0, Vxq4.vxqL P1, Vxq4.vxqL P2, Vxq4.vxqL P3, int parentIndex)
+		{
+			kWTe = P0;
+			// A handle for which vWMO holds is replaced by its adjacent endpoint. The curve stays
+			// cubic, and the derivative at that end becomes zero.
+			GmnU = (P1.vWMO() ? P0 : P1);
+			Imnn = (P2.vWMO() ? P3 : P2);
+			VWT5 = P3;
+			// kWTn is set only when both handles match vWMO. Many members then treat the segment
+			// as the straight chord.
+			kWTn = (P1.vWMO() && P2.vWMO());
+			wWTS = parentIndex;
+			ymnY = (emn6 = null);
+			intervals = null;
+			LmUt = true;
+		}
+
+		protected xxAf()
+		{
+		}
+
+		/// <summary>
+		/// The copy shares the polynomial and finder objects with this segment and takes the cached
+		/// bounds uWTf. GmnA is not copied, so the copy's first EnsurePolynomials call rebuilds its
+		/// own polynomials.
+		/// </summary>
+		public xxAf nmnt()
+		{
+			xxAf copy = new xxAf(kWTe, GmnU, Imnn, VWT5, wWTS);
+			copy.kWTn = kWTn;
+			copy.ymnY = ymnY;
+			copy.emn6 = emn6;
+			copy.LmUt = LmUt;
+			copy.rmnr = rmnr;
+			copy.dmnp = dmnp;
+			copy.xExtremaFinder = xExtremaFinder;
+			copy.yExtremaFinder = yExtremaFinder;
+			copy.uWTf = uWTf;
+			return copy;
+		}
+
+		public static xxAf zmnh(Vxq4.vxqL start, Vxq4.vxqL control, Vxq4.vxqL end)
+		{
+			mmnM(start, control, end, out Vxq4.vxqL control1, out Vxq4.vxqL control2);
+			return new xxAf(start, control1, control2, end, 0);
+		}
+
+		/// <summary>
+		/// Degree elevation from quadratic to cubic: each handle lies two thirds of the way from
+		/// its endpoint toward the quadratic control. For start 0, control 3 and end 6, the handles
+		/// are 2 and 4.
+		/// </summary>
+		public static void mmnM(Vxq4.vxqL start, Vxq4.vxqL control, Vxq4.vxqL end, out Vxq4.vxqL control1, out Vxq4.vxqL control2)
+		{
+			control1 = start * 0.3333333333333333 + control * 0.6666666666666667;
+			control2 = control * 0.6666666666666667 + end * 0.3333333333333333;
+		}
+
+		public override string ToString()
+		{
+			return string.Format(wxDc.FxDB.bJku(441370), kWTe, GmnU, Imnn, VWT5);
+		}
+
+		/// <summary>
+		/// Reversal swaps the endpoints and the handles. The new object has no polynomials or
+		/// cached bounds; these are built lazily.
+		/// </summary>
+		public override lxqe.mxqK SCxP()
+		{
+			return new xxAf
+			{
+				VWT5 = kWTe,
+				Imnn = GmnU,
+				GmnU = Imnn,
+				kWTe = VWT5,
+				kWTn = kWTn,
+				wWTS = wWTS,
+				LmUt = LmUt
+			};
+		}
+
+		public override lxqe.mxqK NCxD(Func<Vxq4.vxqL, Vxq4.vxqL> transform)
+		{
+			// Handles for which vWMO holds are passed through as lWM1 rather than transformed. The
+			// constructor then checks them again.
+			return new xxAf(transform(kWTe), GmnU.vWMO() ? Vxq4.vxqL.lWM1 : transform(GmnU), Imnn.vWMO() ? Vxq4.vxqL.lWM1 : transform(Imnn), transform(VWT5), wWTS);
+		}
+
+		/// <summary>
+		/// The end handle moves by the same delta as the endpoint, which keeps the tangent
+		/// direction at that end.
+		/// </summary>
+		internal override void PCx6(Vxq4.vxqL P)
+		{
+			Vxq4.vxqL delta = P - VWT5;
+			Imnn += delta;
+			VWT5 = P;
+			base.PCx6(P);
+		}
+
+		internal override void LCx4(Vxq4.vxqL P)
+		{
+			Vxq4.vxqL delta = P - kWTe;
+			GmnU += delta;
+			kWTe = P;
+			base.LCx4(P);
+		}
+
+		/// <summary>
+		/// Every cached polynomial, finder and interval list depends on the control points, so all
+		/// are dropped together before the base class resets.
+		/// </summary>
+		protected override void ICxs()
+		{
+			dmnp = null;
+			emn6 = null;
+			rmnr = null;
+			ymnY = null;
+			yExtremaFinder = null;
+			xExtremaFinder = null;
+			intervals = null;
+			base.ICxs();
+		}
+
+		/// <summary>
+		/// Scale factor for offsetting at t: (r + offset) / r, with the radius sign taken from the
+		/// given polynomial. For example, r = 10 and offset 2 give 1.2. An infinite radius, meaning
+		/// zero curvature, gives 1.
+		/// </summary>
+		internal double Hmny(double offset, double t, jUf.nUO polynomial)
+		{
+			double radius = polynomial.YTJ7(t) > 0.0 ? -amnG(t) : amnG(t);
+			if (double.IsInfinity(radius))
+			{
+				return 1.0;
+			}
+			return (radius + offset) / radius;
+		}
+
+		/// <summary>
+		/// Built once and cached until ICxs. Consecutive breakpoints from hmn0 become intervals, so
+		/// each interval is monotone in both x and y.
+		/// </summary>
+		internal List<GxQs.jxAz> TmnT()
+		{
+			if (intervals == null)
+			{
+				double[] parameters = hmn0();
+				intervals = new List<GxQs.jxAz>();
+				int index = 0;
+				while (index < parameters.Length - 1)
+				{
+					intervals.Add(new GxQs.jxAz(this, parameters[index], parameters[index + 1]));
+					index++;
+				}
+			}
+			return intervals;
+		}
+
+		/// <summary>
+		/// Breakpoints are 0, 1 and every axis extremum. Values that agree to 10 decimals collapse
+		/// into one, and the result is sorted ascending.
+		/// </summary>
+		internal double[] hmn0()
+		{
+			List<double> list = new List<double>
+			{
+				0.0,
+				1.0
+			};
+			if (!kWTn)
+			{
+				list.AddRange(tmne().pTJp());
+				list.AddRange(ymnN().pTJp());
+			}
+			return list
+				.GroupBy(z => YUv.eU2.sTBg(z, 10, MidpointRounding.AwayFromZero))
+				.Select(group => group.Key)
+				.OrderBy(x => x)
+				.ToArray();
+		}
+
+		/// <summary>
+		/// For a curved segment the search uses the squared distance polynomial. For a straight one
+		/// it projects onto the scaled chord. A projection outside [t0, t1] is returned as is;
+		/// otherwise the chord fraction is refined to a curve parameter with smnq.
+		/// </summary>
+		public Bxqr.AxqI Qmnv(Vxq4.vxqL point, double xScale, double yScale, out double distanceSquared, double granularity = 0.1, double t0 = 0.0, double t1 = 1.0)
+		{
+			if (!kWTn)
+			{
+				double bestParameter;
+				distanceSquared = Xmns(point, xScale, yScale, granularity, t0, t1, out bestParameter);
+				return new Bxqr.AxqI(this, bestParameter, XCxR(bestParameter));
+			}
+			Vxq4.vxqL scaledPoint = new Vxq4.vxqL(xScale * point.X, yScale * point.Y);
+			Vxq4.vxqL scaledStart = new Vxq4.vxqL(xScale * kWTe.X, yScale * kWTe.Y);
+			Vxq4.vxqL scaledEnd = new Vxq4.vxqL(xScale * VWT5.X, yScale * VWT5.Y);
+			hxAP.yxAl segment = new hxAP.yxAl(scaledStart, scaledEnd);
+			segment.Point = scaledPoint;
+			double distance = segment.km2g();
+			distanceSquared = distance * distance;
+			double parameter = segment.Om2J();
+			Vxq4.vxqL projected = segment.Om2B();
+			Vxq4.vxqL closest = new Vxq4.vxqL(projected.X / xScale, projected.Y / yScale);
+			if (parameter < t0 || parameter > t1)
+			{
+				return new Bxqr.AxqI(this, parameter, closest);
+			}
+			Vxq4.vxqL offset = projected - scaledStart;
+			double along = offset.IWMh();
+			offset = scaledEnd - scaledStart;
+			double estimate = along / offset.IWMh();
+			double refined = smnq(closest, estimate, 0.01);
+			return new Bxqr.AxqI(this, refined, closest);
+		}
+
+		/// <summary>
+		/// Minimises the scaled squared distance over [t0, t1]. Candidates are t0, the critical
+		/// points of the distance polynomial and t1. The finder's granularity is divided by the
+		/// larger scale, so it stays fixed in scaled units.
+		/// </summary>
+		public double Xmns(Vxq4.vxqL point, double xScale, double yScale, double granularity, double t0, double t1, out double parameter)
+		{
+			jUf.nUO yOffset = emn6.ITJd(point.Y).zTJH(yScale);
+			jUf.nUO xOffset = ymnY.ITJd(point.X).zTJH(xScale);
+			jUf.nUO distanceSquared = yOffset.ITJ8(yOffset).Plus(xOffset.ITJ8(xOffset));
+			cUz.mUm rootFinder = new cUz.mUm(distanceSquared.yTJo(), granularity / Math.Max(xScale, yScale));
+			rootFinder.PTJn(t0, t1);
+			rootFinder.jTus();
+			// At t0 ≈ 0 the value is taken from the constant coefficient, which equals the
+			// polynomial at zero.
+			double best = YUv.eU2.lTBJ(t0, 1E-05) ? distanceSquared.xTJ5()[0] : distanceSquared.YTJ7(t0);
+			parameter = t0;
+			foreach (double root in rootFinder.pTJp())
+			{
+				double value = distanceSquared.YTJ7(root);
+				if (value < best)
+				{
+					best = value;
+					parameter = root;
+				}
+			}
+			double atEnd = distanceSquared.YTJ7(t1);
+			if (atEnd < best)
+			{
+				best = atEnd;
+				parameter = t1;
+			}
+			return best;
+		}
+
+		private IEnumerable<GxQs.jxAz> ProjectIntervals(Vxq4.vxqL point, double xScale, double yScale, double granularity = 0.1)
+		{
+			return TmnT().Select(x => x.nmUL(point, xScale, yScale, granularity)).ToList();
+		}
+
+		private GxQs.jxAz ClosestInterval(Vxq4.vxqL point, double xScale, double yScale, double granularity = 0.1)
+		{
+			double closestDistance = 4E+08;
+			GxQs.jxAz closest = null;
+			foreach (GxQs.jxAz interval in ProjectIntervals(point, xScale, yScale, granularity))
+			{
+				if (closestDistance > interval.pmYy)
+				{
+					closestDistance = interval.pmYy;
+					closest = interval;
+				}
+			}
+			return closest;
+		}
+
+		/// <summary>
+		/// Element 0 is the nearest point to the given point and element 1 is the farthest, both
+		/// measured over [0, 1] with t = 0 as the starting guess.
+		/// </summary>
+		internal Bxqr.AxqI[] WmnB(Vxq4.vxqL point, double granularity = 0.1)
+		{
+			Bxqr.AxqI[] result = new Bxqr.AxqI[2];
+			jUf.nUO yOffset = emn6.ITJd(point.Y);
+			jUf.nUO xOffset = ymnY.ITJd(point.X);
+			jUf.nUO distanceSquared = yOffset.ITJ8(yOffset).Plus(xOffset.ITJ8(xOffset));
+			cUz.mUm rootFinder = new cUz.mUm(distanceSquared.yTJo(), granularity);
+			rootFinder.PTJn(0.0, 1.0);
+			rootFinder.jTus();
+			double nearestValue = distanceSquared.xTJ5()[0];
+			double nearestParameter = 0.0;
+			double farthestValue = distanceSquared.xTJ5()[0];
+			double farthestParameter = 0.0;
+			foreach (double root in rootFinder.pTJp())
+			{
+				double value = distanceSquared.YTJ7(root);
+				if (value < nearestValue)
+				{
+					nearestValue = value;
+					nearestParameter = root;
+				}
+				else if (value > farthestValue)
+				{
+					farthestValue = value;
+					farthestParameter = root;
+				}
+			}
+			double atEnd = distanceSquared.YTJ7(1.0);
+			if (atEnd < nearestValue)
+			{
+				nearestParameter = 1.0;
+			}
+			else if (atEnd > farthestValue)
+			{
+				farthestParameter = 1.0;
+			}
+			result[0] = new Bxqr.AxqI(this, nearestParameter, XCxR(nearestParameter));
+			result[1] = new Bxqr.AxqI(this, farthestParameter, XCxR(farthestParameter));
+			return result;
+		}
+
+		/// <summary>
+		/// Returns offset² · (x'y'' − y'x'')² − (x'² + y'²)³. It is zero where the offset distance
+		/// equals the radius of curvature. The cross polynomial is also handed back to the caller.
+		/// </summary>
+		internal jUf.nUO OmnJ(double offset, out jUf.nUO crossPolynomial)
+		{
+			EnsurePolynomials();
+			crossPolynomial = Tmnu();
+			jUf.nUO crossSquared = crossPolynomial.ITJ8(crossPolynomial);
+			jUf.nUO speedSquared = rmnr.ITJ8(rmnr).Plus(dmnp.ITJ8(dmnp));
+			jUf.nUO speedCubed = speedSquared.ITJ8(speedSquared.ITJ8(speedSquared));
+			return crossSquared.zTJH(offset * offset).ITJ9(speedCubed);
+		}
+
+		/// <summary>
+		/// The curvature numerator x'y'' − y'x''. Its sign gives the turning direction.
+		/// </summary>
+		internal jUf.nUO Tmnu()
+		{
+			jUf.nUO ySecond = dmnp.yTJo();
+			jUf.nUO xSecond = rmnr.yTJo();
+			return rmnr.ITJ8(ySecond).ITJ9(dmnp.ITJ8(xSecond));
+		}
+
+		/// <summary>
+		/// Maps a point to a parameter. Exact endpoint hits return 0 or 1 directly. Otherwise,
+		/// among the per-interval projections with OTRD below tolerance, it picks the one whose
+		/// parameter is closest to the hint.
+		/// </summary>
+		internal double smnq(Vxq4.vxqL point, double hint, double tolerance = 0.5)
+		{
+			if (YUv.eU2.lTBJ(hint, 1E-05) && point == kWTe)
+			{
+				return 0.0;
+			}
+			if (YUv.eU2.xTBu(hint, 1E-05) && point == VWT5)
+			{
+				return 1.0;
+			}
+			List<oP8.sPq<double, double>> candidates = TmnT().Select(x => x.AmUz(point, 1.0, 1.0, 1E-05)).ToList();
+			oP8.sPq<double, double> best = candidates[0];
+			// Parameters lie in [0, 1], so any real gap is under 2.
+			double bestGap = 2.0;
+			foreach (oP8.sPq<double, double> candidate in candidates)
+			{
+				if (!(tolerance > candidate.OTRD()))
+				{
+					continue;
+				}
+				double gap = candidate.First > hint ? candidate.First - hint : hint - candidate.First;
+				// The intervals are in ascending parameter order, so once the gap starts growing,
+				// later candidates are only farther from the hint.
+				if (bestGap < gap)
+				{
+					break;
+				}
+				best = candidate;
+				bestGap = gap;
+			}
+			return best.First;
+		}
+
+		/// <summary>
+		/// Finds a parameter for the point whose direction agrees with the hint. With a hint for
+		/// which WWMq holds, it tries the places where both derivatives vanish, within 0.1 of each
+		/// other, and then each one alone. Each is refined through smnq and the one nearest the
+		/// point is kept.
+		/// </summary>
+		internal double nmn4(Vxq4.vxqL point, Vxq4.vxqL hint)
+		{
+			if (kWTn)
+			{
+				Vxq4.vxqL chord = VWT5 - kWTe;
+				Vxq4.vxqL offset = point - kWTe;
+				double projection = chord * offset / chord.GWMt();
+				return smnq(point, projection, 0.5);
+			}
+			if (!hint.WWMq())
+			{
+				Sgx.Hgs xFinder = new Sgx.Hgs(rmnr);
+				xFinder.XTui();
+				Sgx.Hgs yFinder = new Sgx.Hgs(dmnp);
+				yFinder.XTui();
+				List<double> shared = new List<double>();
+				foreach (double xRoot in xFinder.pTJp())
+				{
+					foreach (double yRoot in yFinder.pTJp())
+					{
+						double difference = xRoot - yRoot;
+						if (difference > -0.1 && difference < 0.1)
+						{
+							shared.Add((xRoot + yRoot) / 2.0);
+						}
+					}
+				}
+				double best = double.NaN;
+				double bestDistance = double.NaN;
+				void Consider(double parameter)
+				{
+					if (YUv.eU2.YTBk(best))
+					{
+						best = smnq(point, parameter, 0.5);
+						bestDistance = (XCxR(best) - point).IWMh();
+					}
+					else
+					{
+						double candidate = smnq(point, parameter, 0.5);
+						double distance = (XCxR(candidate) - point).IWMh();
+						if (distance < bestDistance)
+						{
+							best = candidate;
+							bestDistance = distance;
+						}
+					}
+				}
+				foreach (double parameter in shared)
+				{
+					Consider(parameter);
+				}
+				if (!YUv.eU2.YTBk(best))
+				{
+					return best;
+				}
+				foreach (double parameter in xFinder.pTJp())
+				{
+					Consider(parameter);
+				}
+				foreach (double parameter in yFinder.pTJp())
+				{
+					Consider(parameter);
+				}
+				return best;
+			}
+			List<double> candidates;
+			List<double> matching;
+			// A hint with zero x looks for roots of x' whose y' sign matches hint.X; the next
+			// branch does the same for a zero y. In the general case it solves x'·hint.Y −
+			// y'·hint.X = 0 and keeps roots whose derivative signs match the hint.
+			if (YUv.eU2.lTBJ(hint.X, 1E-05))
+			{
+				Sgx.Hgs finder = new Sgx.Hgs(rmnr);
+				finder.XTui();
+				matching = new List<double>();
+				candidates = finder.pTJp().ToList();
+				foreach (double root in candidates)
+				{
+					if (!((rmnr.YTJ7(root) > 0.0) ^ (hint.X > 0.0)))
+					{
+						matching.Add(root);
+					}
+				}
+			}
+			else if (YUv.eU2.lTBJ(hint.Y, 1E-05))
+			{
+				Sgx.Hgs finder = new Sgx.Hgs(dmnp);
+				finder.XTui();
+				matching = new List<double>();
+				candidates = finder.pTJp().ToList();
+				foreach (double root in candidates)
+				{
+					if (!((dmnp.YTJ7(root) > 0.0) ^ (hint.Y > 0.0)))
+					{
+						matching.Add(root);
+					}
+				}
+			}
+			else
+			{
+				Sgx.Hgs finder = new Sgx.Hgs(rmnr.zTJH(hint.Y).ITJ9(dmnp.zTJH(hint.X)));
+				finder.XTui();
+				candidates = finder.pTJp().ToList();
+				matching = candidates.Where(root => !((rmnr.YTJ7(root) > 0.0) ^ (hint.X > 0.0)) && ((dmnp.YTJ7(root) > 0.0) == (hint.Y > 0.0))).ToList();
+			}
+			if (matching.Count == 1)
+			{
+				return smnq(point, matching[0], 0.5);
+			}
+			// When there is not exactly one match, the first two candidates are compared, which
+			// needs at least two roots.
+			double first = smnq(point, candidates[0], 0.5);
+			double second = smnq(point, candidates[1], 0.5);
+			Vxq4.vxqL firstPoint = XCxR(first);
+			Vxq4.vxqL secondPoint = XCxR(second);
+			if (!exQj.dxQC.Qmrw(firstPoint - point, secondPoint - point))
+			{
+				return second;
+			}
+			return first;
+		}
+
+		internal double AmnO(Vxq4.vxqL point)
+		{
+			return ClosestInterval(point, 1.0, 1.0, 1E-05).AmY0;
+		}
+
+		/// <summary>
+		/// Exact endpoint matches return 0 and 1. Next come roots of x(t) = point.X, then of y(t) =
+		/// point.Y, accepted only within 0.01 of the point. Straight segments with zero width or
+		/// height skip the degenerate axis. Failing all that, the closest interval's parameter is
+		/// used.
+		/// </summary>
+		internal double YmnR(Vxq4.vxqL point)
+		{
+			bool zeroWidth = false;
+			bool zeroHeight = false;
+			if (point == kWTe)
+			{
+				return 0.0;
+			}
+			if (point == VWT5)
+			{
+				return 1.0;
+			}
+			if (kWTn)
+			{
+				gxqi.Qxqy bounds = VCxa();
+				zeroWidth = YUv.eU2.MTBB(bounds.Width, 0.0, 1E-05);
+				zeroHeight = YUv.eU2.MTBB(bounds.Height, 0.0, 1E-05);
+			}
+			if (!zeroWidth)
+			{
+				cUz.mUm xRoots = new cUz.mUm(ymnY.ITJd(point.X), 1E-05);
+				xRoots.PTJn(0.0, 1.0);
+				xRoots.jTus();
+				foreach (double parameter in xRoots.pTJp().Where(p => exQj.dxQC.Im6z(point, XCxR(p), 0.01)))
+				{
+					return parameter;
+				}
+				if (zeroHeight)
+				{
+					return AmnO(point);
+				}
+			}
+			else if (zeroHeight)
+			{
+				return AmnO(point);
+			}
+			cUz.mUm yRoots = new cUz.mUm(emn6.ITJd(point.Y), 1E-05);
+			yRoots.PTJn(0.0, 1.0);
+			yRoots.jTus();
+			foreach (double parameter in yRoots.pTJp().Where(p => exQj.dxQC.Im6z(point, XCxR(p), 0.01)))
+			{
+				return parameter;
+			}
+			return AmnO(point);
+		}
+
+		/// <summary>
+		/// Intersects the curve with the segment from start to end by solving along the axis with
+		/// the larger usable delta. For example, start (0, 0) to end (10, 5) solves y − 0.5·x = 0
+		/// and keeps roots whose x offset lies between 0 and 10.
+		/// </summary>
+		public List<double> Emnx(Vxq4.vxqL start, Vxq4.vxqL end)
+		{
+			double dx = end.X - start.X;
+			double dy = end.Y - start.Y;
+			List<double> result = new List<double>();
+			if (ymnY == null || emn6 == null)
+			{
+				return result;
+			}
+			if (!YUv.eU2.lTBJ(dx, 1E-05))
+			{
+				jUf.nUO xOffset = ymnY.ITJd(start.X);
+				dgH.ngd solver = new dgH.ngd(emn6.ITJd(start.Y).ITJ9(xOffset.zTJH(dy / dx)));
+				solver.PTJn(0.0, 1.0);
+				solver.MTug();
+				foreach (double root in solver.UTJA())
+				{
+					if (oUw.fUn.vTJS(xOffset.YTJ7(root), 0.0, dx))
+					{
+						result.Add(root);
+					}
+				}
+			}
+			else
+			{
+				jUf.nUO yOffset = emn6.ITJd(start.Y);
+				dgH.ngd solver = new dgH.ngd(ymnY.ITJd(start.X).ITJ9(yOffset.zTJH(dx / dy)));
+				solver.PTJn(0.0, 1.0);
+				solver.MTug();
+				foreach (double root in solver.UTJA())
+				{
+					if (oUw.fUn.vTJS(yOffset.YTJ7(root), 0.0, dy))
+					{
+						result.Add(root);
+					}
+				}
+			}
+			return result;
+		}
+
+		public bool kmna(Vxq4.vxqL point, double xScale, double yScale, double threshold)
+		{
+			return TmnT().Any(x => x.amUA(point, xScale, yScale, threshold));
+		}
+
+		/// <summary>
+		/// Detects an overlap with another cubic segment. Each endpoint of either curve is matched
+		/// onto the other, the matched span is cut out of both, and the middle pieces must have
+		/// bounds that agree within tolerance.
+		/// </summary>
+		internal override Bxqr.AxqI[] FCxU(lxqe.mxqK other, double tolerance, ref bool sameDirection)
+		{
+			List<Bxqr.AxqI[]> overlaps = new List<Bxqr.AxqI[]>();
+			if (other.hChM() != PathDataType.Bezier)
+			{
+				return new Bxqr.AxqI[0];
+			}
+			xxAf otherCurve = other as xxAf;
+			double toleranceSquared = tolerance * tolerance;
+			bool startOnOther = false;
+			bool endOnOther = false;
+			bool otherStartOnThis = false;
+			bool otherEndOnThis = false;
+			Vxq4.vxqL startTangent = xCxM(0.0);
+			Vxq4.vxqL endTangent = xCxM(1.0);
+			Vxq4.vxqL otherStartTangent = other.xCxM(0.0);
+			Vxq4.vxqL otherEndTangent = other.xCxM(1.0);
+			Vxq4.vxqL chord = VWT5 - kWTe;
+			// The endpoint snap tolerance is 1% of the chord, clamped to [0.0001, 0.01]. A chord
+			// of 50 gives 0.01, and a chord of 0.5 gives 0.005.
+			double ownTolerance = Math.Max(Math.Min(chord.IWMh() / 100.0, 0.01), 0.0001);
+			chord = other.VWT5 - other.kWTe;
+			double otherTolerance = Math.Max(Math.Min(chord.IWMh() / 100.0, 0.01), 0.0001);
+			Bxqr.AxqI[] overlap = MatchEndpoint(this, otherCurve, otherTolerance, tolerance, toleranceSquared, startTangent, true, true, ref startOnOther, ref otherStartOnThis, ref otherEndOnThis);
+			if (overlap != null)
+			{
+				overlaps.Add(overlap);
+			}
+			overlap = MatchEndpoint(this, otherCurve, otherTolerance, tolerance, toleranceSquared, endTangent, false, true, ref endOnOther, ref otherStartOnThis, ref otherEndOnThis);
+			if (overlap != null)
+			{
+				overlaps.Add(overlap);
+			}
+			// The other curve's endpoints are tried only when fewer than two matches were found,
+			// and only if they were not already snapped to.
+			if (overlaps.Count < 2)
+			{
+				if (!otherStartOnThis)
+				{
+					overlap = MatchEndpoint(otherCurve, this, ownTolerance, tolerance, toleranceSquared, otherStartTangent, true, false, ref otherStartOnThis, ref startOnOther, ref endOnOther);
+					if (overlap != null)
+					{
+						overlaps.Add(overlap);
+					}
+				}
+				if (!otherEndOnThis)
+				{
+					overlap = MatchEndpoint(otherCurve, this, ownTolerance, tolerance, toleranceSquared, otherEndTangent, false, false, ref otherEndOnThis, ref startOnOther, ref endOnOther);
+					if (overlap != null)
+					{
+						overlaps.Add(overlap);
+					}
+				}
+			}
+			if (lxqe.mxqK.VWTZ(startOnOther, endOnOther, otherStartOnThis, otherEndOnThis, overlaps) < 2)
+			{
+				return new Bxqr.AxqI[0];
+			}
+			if (overlaps.Count < 2)
+			{
+				return new Bxqr.AxqI[0];
+			}
+			lxqe.mxqK.LWTC(overlaps, out Bxqr.AxqI thisFirst, out Bxqr.AxqI thisSecond, out Bxqr.AxqI otherFirst, out Bxqr.AxqI otherSecond, out bool thisForward, out bool otherForward);
+			IEnumerable<lxqe.mxqK> thisPieces = SWT7(new List<Vxq4.vxqL> { thisFirst.cW0v, thisSecond.cW0v }, new List<double> { thisFirst.BW00, thisSecond.BW00 }, 0.5);
+			IEnumerable<lxqe.mxqK> otherPieces = other.SWT7(new List<Vxq4.vxqL> { otherFirst.cW0v, otherSecond.cW0v }, new List<double> { otherFirst.BW00, otherSecond.BW00 }, 0.5);
+			gxqi.Qxqy thisBounds = thisPieces.ToList()[1].VCxa();
+			gxqi.Qxqy otherBounds = otherPieces.ToList()[1].VCxa();
+			if (!exQj.dxQC.Im6z(thisBounds.wChI(), otherBounds.wChI(), tolerance))
+			{
+				return new Bxqr.AxqI[0];
+			}
+			if (!exQj.dxQC.Im6z(thisBounds.QChL(), otherBounds.QChL(), tolerance))
+			{
+				return new Bxqr.AxqI[0];
+			}
+			sameDirection = thisForward == otherForward;
+			return new Bxqr.AxqI[] { thisFirst, thisSecond, otherFirst, otherSecond };
+		}
+
+		/// <summary>
+		/// Projects one endpoint of curve onto other and keeps the nearby interval whose tangent is
+		/// most nearly parallel. The result lies near the other curve's ends, it snaps to them. The
+		/// pair is ordered this-then-other, whichever curve is passed first.
+		/// </summary>
+		private static Bxqr.AxqI[] MatchEndpoint(xxAf curve, xxAf other, double endpointTolerance, double granularity, double distanceThreshold, Vxq4.vxqL tangent, bool atStart, bool curveFirst, ref bool found, ref bool otherStartMatched, ref bool otherEndMatched)
+		{
+			Vxq4.vxqL endpoint;
+			double endpointParameter;
+			if (atStart)
+			{
+				endpoint = curve.kWTe;
+				endpointParameter = 0.0;
+			}
+			else
+			{
+				endpoint = curve.VWT5;
+				endpointParameter = 1.0;
+			}
+			List<GxQs.jxAz> near = other.ProjectIntervals(endpoint, 1.0, 1.0, granularity).Where(x => x.pmYy < distanceThreshold).ToList();
+			if (!near.Any())
+			{
+				return null;
+			}
+			GxQs.jxAz best = near[0];
+			double bestCross = 2.0;
+			foreach (GxQs.jxAz interval in near)
+			{
+				double cross = Math.Abs(tangent.aWMT(other.xCxM(interval.AmY0)));
+				if (cross < bestCross)
+				{
+					bestCross = cross;
+					best = interval;
+				}
+			}
+			found = true;
+			Vxq4.vxqL otherPoint = best.NmYh;
+			double otherParameter = best.AmY0;
+			if (curveFirst)
+			{
+				if (best.AmY0 < 0.1 && exQj.dxQC.Im6z(endpoint, other.kWTe, endpointTolerance))
+				{
+					otherStartMatched = true;
+					otherPoint = other.kWTe;
+					otherParameter = 0.0;
+				}
+				if (best.AmY0 > 0.9 && exQj.dxQC.Im6z(endpoint, other.VWT5, endpointTolerance))
+				{
+					otherEndMatched = true;
+					otherPoint = other.VWT5;
+					otherParameter = 1.0;
+				}
+				return new Bxqr.AxqI[]
+				{
+					new Bxqr.AxqI(curve, endpointParameter, endpoint),
+					new Bxqr.AxqI(other, otherParameter, otherPoint)
+				};
+			}
+			return new Bxqr.AxqI[]
+			{
+				new Bxqr.AxqI(other, otherParameter, otherPoint),
+				new Bxqr.AxqI(curve, endpointParameter, endpoint)
+			};
+		}
+
+		/// <summary>
+		/// Pairs each monotone interval with each of the other's. For self-intersection only pairs
+		/// with i &gt; j are tried, and hits less than 0.1 apart in parameter are dropped, which
+		/// avoids reporting the curve touching itself.
+		/// </summary>
+		public List<Bxqr.AxqI[]> Dmng(xxAf other, bool precise)
+		{
+			List<Bxqr.AxqI[]> intersections = new List<Bxqr.AxqI[]>();
+			gxqi.Qxqy bounds = VCxa();
+			gxqi.Qxqy otherBounds = other.VCxa();
+			if (!bounds.RWMn(otherBounds))
+			{
+				return intersections;
+			}
+			double tolerance = precise ? 1E-06 : 0.001;
+			bool selfIntersection = ReferenceEquals(this, other);
+			GxQs.jxAz[] ownIntervals = TmnT().ToArray();
+			GxQs.jxAz[] otherIntervals = other.TmnT().ToArray();
+			for (int i = 0; i < ownIntervals.Length; i++)
+			{
+				for (int j = 0; j < otherIntervals.Length; j++)
+				{
+					if (selfIntersection && i <= j)
+					{
+						continue;
+					}
+					foreach (GxQs.jxAz[] pair in GxQs.jxAz.cmUV(ownIntervals[i], otherIntervals[j], tolerance))
+					{
+						double gap = pair[0].AmY0 - pair[1].AmY0;
+						if (gap > 0.1 || gap < -0.1 || !selfIntersection)
+						{
+							intersections.Add(new Bxqr.AxqI[]
+							{
+								new Bxqr.AxqI(pair[0]),
+								new Bxqr.AxqI(pair[1])
+							});
+						}
+					}
+				}
+			}
+			return intersections;
+		}
+
+		internal double VmnP(double x, double tolerance, double t0 = 0.0, double t1 = 1.0)
+		{
+			jUf.nUO offset = ymnY.ITJd(x);
+			return FindRoot(tolerance, t0, t1, offset);
+		}
+
+		internal double Lmnk(double y, double tolerance, double t0 = 0.0, double t1 = 1.0)
+		{
+			jUf.nUO offset = emn6.ITJd(y);
+			return FindRoot(tolerance, t0, t1, offset);
+		}
+
+		private static double FindRoot(double tolerance, double t0, double t1, jUf.nUO polynomial)
+		{
+			cUz.mUm rootFinder = new cUz.mUm(polynomial, tolerance);
+			rootFinder.PTJn(t0, t1);
+			rootFinder.jTus();
+			List<double> roots = rootFinder.pTJp().ToList();
+			if (roots.Any())
+			{
+				return roots.First();
+			}
+			if (YUv.eU2.lTBJ(polynomial.YTJ7(t0), 1E-05))
+			{
+				return t0;
+			}
+			if (YUv.eU2.lTBJ(polynomial.YTJ7(t1), 1E-05))
+			{
+				return t1;
+			}
+			return double.NaN;
+		}
+
+		private double FlatnessEstimate()
+		{
+			if (kWTn)
+			{
+				return 0.0;
+			}
+			// Uses the larger squared deviation of each handle from the one-third point of the
+			// chord, per axis, divided by 16. It is compared with a squared tolerance in Kmnd.
+			double startX = 3.0 * GmnU.X - 2.0 * kWTe.X - VWT5.X;
+			startX *= startX;
+			double startY = 3.0 * GmnU.Y - 2.0 * kWTe.Y - VWT5.Y;
+			startY *= startY;
+			double endX = 3.0 * Imnn.X - 2.0 * VWT5.X - kWTe.X;
+			endX *= endX;
+			double endY = 3.0 * Imnn.Y - 2.0 * VWT5.Y - kWTe.Y;
+			endY *= endY;
+			if (startX < endX)
+			{
+				startX = endX;
+			}
+			if (startY < endY)
+			{
+				startY = endY;
+			}
+			return (startX + startY) / 16.0;
+		}
+
+		/// <summary>
+		/// Fits a line or a single arc through both endpoints. Straight segments, segments with a
+		/// radius above 20000 at the midpoint, and centres for which vWMO holds all fall back to
+		/// the chord.
+		/// </summary>
+		internal Oxq5.Axqg PmnK()
+		{
+			if (kWTn)
+			{
+				return new NxqP.txql(kWTe, VWT5);
+			}
+			double radius = amnG(0.5);
+			if (radius > 20000.0)
+			{
+				return new NxqP.txql(kWTe, VWT5);
+			}
+			Vxq4.vxqL center = CmnQ(radius);
+			if (center.vWMO())
+			{
+				return new NxqP.txql(kWTe, VWT5);
+			}
+			// The sign of the cross product between the radius at the midpoint and the tangent
+			// chooses the arc's direction.
+			double turn = (XCxR(0.5) - center) ^ xCxM(0.5);
+			return new Kxq3.kxqV(kWTe, VWT5, center, radius, turn < 0.0);
+		}
+
+		/// <summary>
+		/// The centre lies on the chord's perpendicular at distance √(r² − c²/4), on the side
+		/// opposite the curve's midpoint. For example, chord 6 and r = 5 give a squared distance of
+		/// 16 before dividing by the normal's squared length.
+		/// </summary>
+		protected Vxq4.vxqL CmnQ(double radius)
+		{
+			Vxq4.vxqL midCurve = XCxR(0.5);
+			Vxq4.vxqL midChord = exQj.dxQC.hmr4(kWTe, VWT5, 0.5);
+			Vxq4.vxqL chord = VWT5 - kWTe;
+			Vxq4.vxqL normal = chord.PWMw(true);
+			double side = (midCurve - midChord) * normal;
+			double heightSquared = radius * radius - chord.GWMt() / 4.0;
+			double normalSquared = normal.GWMt();
+			double scale = Math.Sqrt(heightSquared / normalSquared);
+			if (side > 0.0)
+			{
+				return new Vxq4.vxqL(midChord.X - scale * normal.X, midChord.Y - scale * normal.Y);
+			}
+			return new Vxq4.vxqL(midChord.X + scale * normal.X, midChord.Y + scale * normal.Y);
+		}
+
+		/// <summary>
+		/// Radius of curvature (x'² + y'²)^1.5 / |x'y'' − y'x''|. A zero denominator gives
+		/// infinity, which Hmny and PmnK handle.
+		/// </summary>
+		internal double amnG(double t)
+		{
+			EnsurePolynomials();
+			jUf.nUO ySecond = dmnp.yTJo();
+			jUf.nUO xSecond = rmnr.yTJo();
+			double dx = rmnr.YTJ7(t);
+			double dy = dmnp.YTJ7(t);
+			double ddx = xSecond.YTJ7(t);
+			double ddy = ySecond.YTJ7(t);
+			double numerator = Math.Pow(dx * dx + dy * dy, 1.5);
+			double denominator = dx * ddy - dy * ddx;
+			return Math.Abs(numerator / denominator);
+		}
+
+		/// <summary>
+		/// Returns a squared error so it can be compared with tolerance². For an arc, the error is
+		/// the larger of how far the curve comes inside or goes outside the arc's radius.
+		/// </summary>
+		private double ApproximationError(lxqe.mxqK approximation)
+		{
+			if (approximation.hChM() == PathDataType.Line)
+			{
+				return FlatnessEstimate();
+			}
+			Kxq3.kxqV arc = (Kxq3.kxqV)approximation;
+			Bxqr.AxqI[] extremes = WmnB(arc.IW07, 0.0001);
+			Vxq4.vxqL offset = extremes[0].cW0v - arc.IW07;
+			double nearest = offset.SWMM();
+			offset = extremes[1].cW0v - arc.IW07;
+			double farthest = offset.SWMM();
+			double inside = arc.sW0o - nearest;
+			double outside = farthest - arc.sW0o;
+			double error = outside > inside ? outside : inside;
+			return error * error;
+		}
+
+		/// <summary>
+		/// The segment counts as a point only when both endpoints, and for curves both handles, are
+		/// within tolerance of each other.
+		/// </summary>
+		public override bool SCxS(double tolerance)
+		{
+			if (!exQj.dxQC.Im6z(VWT5, kWTe, tolerance))
+			{
+				return false;
+			}
+			if (kWTn)
+			{
+				return true;
+			}
+			if (!exQj.dxQC.Im6z(VWT5, Imnn, tolerance))
+			{
+				return false;
+			}
+			return exQj.dxQC.Im6z(kWTe, GmnU, tolerance);
+		}
+
+		/// <summary>
+		/// Each monotone interval is measured by its chord, so this is a lower estimate of the arc
+		/// length.
+		/// </summary>
+		private List<double> SegmentLengths()
+		{
+			return TmnT()
+				.Select(interval => interval.qmYM - interval.NmYh)
+				.Select(segment => segment.SWMM())
+				.ToList();
+		}
+
+		internal override double Length()
+		{
+			return SegmentLengths().Sum();
+		}
+
+		/// <summary>
+		/// Gives the bounds in the frame aligned with the chord. If the axis-aligned bounds are
+		/// smaller, or the chord has length about zero, it gives those instead with angle 0.
+		/// </summary>
+		public SxqS.SxqM pmnl()
+		{
+			if (SCxS(0.0001))
+			{
+				return new SxqS.SxqM(gxqi.Qxqy.LWyF, 0.0);
+			}
+			Vxq4.vxqL chord = VWT5 - kWTe;
+			Vxq4.vxqL middle = (kWTe + VWT5) * 0.5;
+			double length = chord.SWMM();
+			double sine = -chord.Y / length;
+			double cosine = chord.X / length;
+			qU0.pUt rotation = Vxq4.vxqL.HWMs(middle, sine, cosine);
+			Vxq4.vxqL rotatedStart = rotation * kWTe;
+			Vxq4.vxqL rotatedEnd = rotation * VWT5;
+			if (kWTn)
+			{
+				gxqi.Qxqy flat = new gxqi.Qxqy(rotatedStart, rotatedEnd.X - rotatedStart.X, 0.0);
+				return new SxqS.SxqM(flat.lWMF(true), cosine, -sine);
+			}
+			xxAf rotated = new xxAf(rotatedStart, rotation * GmnU, rotation * Imnn, rotatedEnd, 0);
+			gxqi.Qxqy rotatedBounds = (YUv.eU2.lTBJ(sine, 1E-05) || YUv.eU2.lTBJ(cosine, 1E-05)) ? rotated.VCxa().lWMF(true) : rotated.VCxa();
+			gxqi.Qxqy bounds = VCxa().lWMF(true);
+			if (bounds.pWy1() < rotatedBounds.pWy1() || YUv.eU2.lTBJ(length, 1E-05))
+			{
+				return new SxqS.SxqM(bounds, 0.0);
+			}
+			Vxq4.vxqL center = exQj.dxQC.umr9(rotatedBounds.Center, middle, -sine, cosine);
+			return new SxqS.SxqM(rotatedBounds + (center - rotatedBounds.Center), chord.X, chord.Y);
+		}
+
+		/// <summary>
+		/// Computes the handles from the through point's position relative to the chord. A normal
+		/// whose squared length is under 10 falls back to thirds of the sides.
+		/// </summary>
+		public static void GmnZ(Vxq4.vxqL start, Vxq4.vxqL through, Vxq4.vxqL end, out Vxq4.vxqL control1, out Vxq4.vxqL control2)
+		{
+			Vxq4.vxqL second = end - through;
+			Vxq4.vxqL first = through - start;
+			Vxq4.vxqL whole = end - start;
+			double firstLengthSquared = first.GWMt();
+			double ratio = Math.Sqrt(whole.GWMt() / firstLengthSquared);
+			Vxq4.vxqL offset = second / (ratio + 1.0) + through - start;
+			Vxq4.vxqL normal = offset.PWMw(true);
+			double normalLengthSquared = normal.GWMt();
+			if (normalLengthSquared < 10.0)
+			{
+				control1 = first / 3.0;
+				control2 = whole / 3.0;
+				return;
+			}
+			Vxq4.vxqL scale = normal * (0.56 / normalLengthSquared);
+			control1 = scale * (normal * first);
+			control2 = scale * (normal * whole);
+		}
+
+		public bool kmnC()
+		{
+			if (!kWTe.kWhX(VWT5))
+			{
+				return false;
+			}
+			if (!GmnU.vWMO() && !kWTe.kWhX(GmnU))
+			{
+				return false;
+			}
+			if (Imnn.vWMO())
+			{
+				return true;
+			}
+			return kWTe.kWhX(Imnn);
+		}
+
+		public bool Smnb()
+		{
+			if (!kWTe.xWhr(VWT5))
+			{
+				return false;
+			}
+			if (!GmnU.vWMO() && !kWTe.xWhr(GmnU))
+			{
+				return false;
+			}
+			if (Imnn.vWMO())
+			{
+				return true;
+			}
+			return kWTe.xWhr(Imnn);
+		}
+
+		/// <summary>
+		/// Splits at every given point by recursing on the middle one. A single point goes straight
+		/// to Jmn8. Parameters, when given, are remapped into each half's own [0, 1] around the
+		/// break.
+		/// </summary>
+		internal IEnumerable<lxqe.mxqK> BmnD(List<Vxq4.vxqL> points, List<double> parameters = null, double tolerance = 0.5)
+		{
+			int count = points.Count;
+			if (count == 1)
+			{
+				return Jmn8(parameters.First(), points.First(), tolerance);
+			}
+			if (count == 0)
+			{
+				return new xxAf[] { this };
+			}
+			int middle = (int)Math.Ceiling(count / 2.0);
+			// The point at middle − 1 is the break itself and is left out of both halves.
+			List<Vxq4.vxqL> leftPoints = points.GetRange(0, middle - 1);
+			List<Vxq4.vxqL> rightPoints = points.GetRange(middle, count - middle);
+			List<double> leftParameters = null;
+			List<double> rightParameters = null;
+			Vxq4.vxqL breakPoint = points[middle - 1];
+			double breakParameter;
+			if (parameters != null)
+			{
+				double suggestedBreakParam = parameters[middle - 1];
+				breakParameter = smnq(breakPoint, suggestedBreakParam, tolerance);
+				leftParameters = parameters.GetRange(0, middle - 1).Select(x => Remap(0.0, suggestedBreakParam, x)).ToList();
+				rightParameters = parameters.GetRange(middle, count - middle).Select(x => Remap(suggestedBreakParam, 1.0, x)).ToList();
+			}
+			else
+			{
+				breakParameter = AmnO(breakPoint);
+			}
+			xxAf[] halves = Jmn8(breakParameter, Vxq4.vxqL.lWM1, 0.5).ToArray();
+			IEnumerable<lxqe.mxqK> left = halves[0].BmnD(leftPoints, leftParameters, 0.5);
+			IEnumerable<lxqe.mxqK> right = halves[1].BmnD(rightPoints, rightParameters, 0.5);
+			return left.Concat(right);
+		}
+
+		/// <summary>
+		/// Sub-segment between from and to. The ends at 0 or 1 need just one split; otherwise it
+		/// splits at both and takes the middle piece.
+		/// </summary>
+		internal xxAf nmn7(double from, double to)
+		{
+			bool startsAtZero = YUv.eU2.lTBJ(from, 1E-05);
+			bool endsAtOne = YUv.eU2.xTBu(to, 1E-05);
+			if (startsAtZero)
+			{
+				if (!endsAtOne)
+				{
+					return Jmn8(to, XCxR(to), 0.5).First();
+				}
+				return nmnt();
+			}
+			if (endsAtOne)
+			{
+				return Jmn8(from, XCxR(from), 0.5).Last();
+			}
+			List<Vxq4.vxqL> points = new List<Vxq4.vxqL> { XCxR(from), XCxR(to) };
+			List<double> parameters = new List<double> { from, to };
+			return (xxAf)BmnD(points, parameters, 0.5).ToList()[1];
+		}
+
+		/// <summary>
+		/// Maps value from [start, end] onto [0, 1]. For example, [0.2, 0.6] and 0.4 give 0.5. An
+		/// empty span returns start.
+		/// </summary>
+		private double Remap(double start, double end, double value)
+		{
+			if (YUv.eU2.MTBB(start, end, 1E-05))
+			{
+				return start;
+			}
+			return (value - start) / (end - start);
+		}
+
+		/// <summary>
+		/// De Casteljau split. When the given point does not match vWMO, t is first snapped to that
+		/// point. For example, t = 0.5 puts the split point at the curve's midpoint, with a1, a2
+		/// and b2, c1 as the new handles.
+		/// </summary>
+		public IEnumerable<xxAf> Jmn8(double t, Vxq4.vxqL point, double tolerance = 0.5)
+		{
+			if (!point.vWMO())
+			{
+				t = smnq(point, t, tolerance);
+			}
+			Vxq4.vxqL a1 = kWTe + (GmnU - kWTe) * t;
+			Vxq4.vxqL b1 = GmnU + (Imnn - GmnU) * t;
+			Vxq4.vxqL c1 = Imnn + (VWT5 - Imnn) * t;
+			Vxq4.vxqL a2 = a1 + (b1 - a1) * t;
+			Vxq4.vxqL b2 = b1 + (c1 - b1) * t;
+			Vxq4.vxqL split = a2 + (b2 - a2) * t;
+			if (kWTn)
+			{
+				// For a straight segment, both halves are built with the two-point constructor,
+				// and kWTn is not copied to them.
+				xxAf firstLine = new xxAf(kWTe, split, wWTS);
+				xxAf secondLine = new xxAf(split, VWT5, wWTS);
+				firstLine.LmUt = secondLine.LmUt = LmUt;
+				return new xxAf[] { firstLine, secondLine };
+			}
+			xxAf first = new xxAf(kWTe, a1, a2, split, wWTS);
+			xxAf second = new xxAf(split, b2, c1, VWT5, wWTS);
+			first.LmUt = second.LmUt = LmUt;
+			return new xxAf[] { first, second };
+		}
+
+		/// <summary>
+		/// Halves at t = 0.5 until each piece's line or arc error falls below tolerance².
+		/// </summary>
+		internal IEnumerable<Oxq5.Axqg> Kmnd(double tolerance)
+		{
+			Oxq5.Axqg approximation = PmnK();
+			if (ApproximationError(approximation) < tolerance * tolerance)
+			{
+				return new List<Oxq5.Axqg> { approximation };
+			}
+			List<xxAf> halves = Jmn8(0.5, Vxq4.vxqL.lWM1, 0.5).ToList();
+			IEnumerable<Oxq5.Axqg> first = halves.First().Kmnd(tolerance);
+			IEnumerable<Oxq5.Axqg> second = halves.Last().Kmnd(tolerance);
+			return first.Concat(second);
+		}
+
+		internal IEnumerable<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>> Umn9(double tolerance)
+		{
+			Oxq5.Axqg approximation = PmnK();
+			if (ApproximationError(approximation) < tolerance * tolerance)
+			{
+				EnsurePolynomials();
+				return new List<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>>
+				{
+					new oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>(approximation, zmSA(0.0))
+				};
+			}
+			List<xxAf> halves = Jmn8(0.5, Vxq4.vxqL.lWM1, 0.5).ToList();
+			IEnumerable<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>> first = halves.First().Umn9(tolerance);
+			IEnumerable<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>> second = halves.Last().Umn9(tolerance);
+			return first.Concat(second);
+		}
+
+		/// <summary>
+		/// Walks the intervals from the start, subtracting chord lengths. Inside the interval that
+		/// holds the distance, it solves |P(t) − interval start|² = left² within that interval's
+		/// parameter range. If the distance goes past the end it returns NaN, with the distance
+		/// used given in remaining.
+		/// </summary>
+		internal double amnH(double distance, out double remaining)
+		{
+			double left = distance;
+			remaining = double.NaN;
+			foreach (GxQs.jxAz interval in TmnT())
+			{
+				double leftSquared = left * left;
+				Vxq4.vxqL chord = interval.qmYM - interval.NmYh;
+				double chordSquared = chord.GWMt();
+				if (chordSquared < leftSquared)
+				{
+					left -= Math.Sqrt(chordSquared);
+					continue;
+				}
+				jUf.nUO yOffset = emn6.ITJd(interval.NmYh.Y);
+				jUf.nUO xOffset = ymnY.ITJd(interval.NmYh.X);
+				cUz.mUm rootFinder = new cUz.mUm(xOffset.ITJ8(xOffset).Plus(yOffset.ITJ8(yOffset)).ITJd(leftSquared), 1E-05);
+				rootFinder.PTJn(interval.AmY0, interval.EmYv);
+				rootFinder.jTus();
+				return rootFinder.pTJp().First();
+			}
+			remaining = distance - left;
+			return double.NaN;
+		}
+
+		/// <summary>
+		/// Mirror of amnH that walks from the end and measures from each interval's end point.
+		/// </summary>
+		internal double mmnF(double distance, out double remaining)
+		{
+			double left = distance;
+			remaining = double.NaN;
+			List<GxQs.jxAz> all = TmnT();
+			for (int index = all.Count - 1; index >= 0; index--)
+			{
+				double leftSquared = left * left;
+				GxQs.jxAz interval = all[index];
+				Vxq4.vxqL chord = interval.qmYM - interval.NmYh;
+				double chordSquared = chord.GWMt();
+				if (!(chordSquared < leftSquared))
+				{
+					jUf.nUO yOffset = emn6.ITJd(interval.qmYM.Y);
+					jUf.nUO xOffset = ymnY.ITJd(interval.qmYM.X);
+					cUz.mUm rootFinder = new cUz.mUm(xOffset.ITJ8(xOffset).Plus(yOffset.ITJ8(yOffset)).ITJd(leftSquared), 1E-05);
+					rootFinder.PTJn(interval.AmY0, interval.EmYv);
+					rootFinder.jTus();
+					return rootFinder.pTJp().First();
+				}
+				left -= Math.Sqrt(chordSquared);
+			}
+			remaining = distance - left;
+			return double.NaN;
+		}
+
+		internal override Gxa9.TxaE SCx5(Vxq4.vxqL origin)
+		{
+			Gxa9.TxaE shape = null;
+			foreach (GxQs.jxAz interval in TmnT())
+			{
+				shape = shape == null ? interval.ymU9(origin) : shape.Add(interval.ymU9(origin));
+			}
+			return shape;
+		}
+
+		/// <summary>
+		/// An interval ending exactly at the parameter is merged with the next one, so the marked
+		/// shape covers the interval that contains the parameter. That changes the cached list
+		/// itself.
+		/// </summary>
+		internal override void mCxF(Vxq4.vxqL origin, double parameter, out Gxa9.TxaE before, out Gxa9.TxaE after)
+		{
+			Gxa9.TxaE first = null;
+			Gxa9.TxaE second = null;
+			List<GxQs.jxAz> all = TmnT();
+			int mergeIndex = -1;
+			for (int j = 0; j < all.Count - 1; j++)
+			{
+				if (YUv.eU2.MTBB(all[j].EmYv, parameter, 1E-05))
+				{
+					mergeIndex = j;
+					break;
+				}
+			}
+			if (mergeIndex >= 0)
+			{
+				GxQs.jxAz merged = new GxQs.jxAz(this, all[mergeIndex].AmY0, all[mergeIndex + 1].EmYv);
+				all.RemoveRange(mergeIndex, 2);
+				all.Insert(mergeIndex, merged);
+			}
+			foreach (GxQs.jxAz interval in all)
+			{
+				// The closing interval is included when the parameter is exactly 1, since the
+				// half-open test would miss it.
+				if ((interval.AmY0 <= parameter && interval.EmYv > parameter) || (interval.EmYv == 1.0 && parameter == 1.0))
+				{
+					Vxq4.vxqL start = interval.NmYh - origin;
+					Vxq4.vxqL end = interval.qmYM - origin;
+					Gxa9.TxaE plain = new Gxa9.TxaE(start, end, false, false);
+					Gxa9.TxaE marked = new Gxa9.TxaE(start, end, false, true);
+					if (first == null)
+					{
+						first = plain;
+						second = marked;
+					}
+					else
+					{
+						first = first.Add(plain);
+						second = second.Add(marked);
+					}
+				}
+				else
+				{
+					Gxa9.TxaE piece = interval.ymU9(origin);
+					if (first == null)
+					{
+						first = piece;
+						second = piece;
+					}
+					else
+					{
+						first = first.Add(piece);
+						second = second.Add(piece);
+					}
+				}
+			}
+			before = first;
+			after = second;
+		}
+
+		public override rxAc.FxAB.axj8 HCxc()
+		{
+			if (kWTn)
+			{
+				return new rxAc.FxAB.fxjL(kWTe, VWT5);
+			}
+			rxAc.FxAB.BxjZ bezier = new rxAc.FxAB.BxjZ();
+			bezier.ControlPoints = new Vxq4.vxqL[] { kWTe, GmnU, Imnn, VWT5 };
+			bezier.XBT2 = MmUw;
+			return bezier;
+		}
+
+		/// <summary>
+		/// uWTf caches the bounds until it is reset. The range of each axis covers both endpoints
+		/// and the curve's value at each axis extremum.
+		/// </summary>
+		public override gxqi.Qxqy VCxa()
+		{
+			if (!uWTf.jWyl())
+			{
+				return uWTf;
+			}
+			if (GmnU.vWMO() && Imnn.vWMO())
+			{
+				return VWT5.eWhN(kWTe);
+			}
+			Vxq4.vxqL min = default(Vxq4.vxqL);
+			Vxq4.vxqL max = default(Vxq4.vxqL);
+			List<double> xs = tmne().pTJp().Select(p => XAt(p)).ToList();
+			xs.Add(VWT5.X);
+			xs.Add(kWTe.X);
+			min.X = xs.Min();
+			max.X = xs.Max();
+			List<double> ys = ymnN().pTJp().Select(p => YAt(p)).ToList();
+			ys.Add(VWT5.Y);
+			ys.Add(kWTe.Y);
+			min.Y = ys.Min();
+			max.Y = ys.Max();
+			uWTf = new gxqi.Qxqy(min, max.X - min.X, max.Y - min.Y);
+			return uWTf;
+		}
+
+		/// <summary>
+		/// Equality compares the four control points and LmUt, but not kWTn or wWTS.
+		/// </summary>
+		public override bool Equals(object obj)
+		{
+			return QmnV(obj as xxAf);
+		}
+
+		public bool QmnV(xxAf other)
+		{
+			if (other == null)
+			{
+				return false;
+			}
+			if (!(GmnU == other.GmnU))
+			{
+				return false;
+			}
+			if (!(kWTe == other.kWTe))
+			{
+				return false;
+			}
+			if (!(Imnn == other.Imnn))
+			{
+				return false;
+			}
+			if (!(VWT5 == other.VWT5))
+			{
+				return false;
+			}
+			return LmUt == other.LmUt;
+		}
+
+		public static bool Xmn2(List<List<xxAf>> first, List<List<xxAf>> second)
+		{
+			if (first.Count != second.Count)
+			{
+				return false;
+			}
+			for (int i = 0; i < first.Count; i++)
+			{
+				List<xxAf> curves = first[i];
+				List<xxAf> others = second[i];
+				if (curves.Count != others.Count)
+				{
+					return false;
+				}
+				if (curves.Where((curve, j) => !curve.QmnV(others[j])).Any())
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		private double XAt(double t)
+		{
+			return ymnY.YTJ7(t);
+		}
+
+		private double YAt(double t)
+		{
+			return emn6.YTJ7(t);
+		}
+	}
+}

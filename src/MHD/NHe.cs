@@ -1,0 +1,1012 @@
+using Quaratia.Platform;
+using Quaratia.Platform.WindowlessControls;
+using System;
+using System.Collections.Generic;
+
+namespace MHD
+{
+	public class NHe : d01.H05
+	{
+		private VnM.jni leftToolbar;
+
+		private VnM.jni rightToolbar;
+
+		private VnM.jni zoomToolbar;
+
+		private hdw.Xdn host;
+
+		private double lastWidth;
+
+		private Eff.wfO overflowButton;
+
+		private readonly List<HAk.xAN> modeButtons;
+
+		private readonly List<List<HAk.xAN>> leftGroups;
+
+		private readonly List<List<HAk.xAN>> rightGroups;
+
+		public List<HAk.xAN> RightButtons;
+
+		private readonly Dictionary<string, List<HAk.xAN>> groupsByName;
+
+		private nfA.afH overflowPopup;
+
+		private PM6.RMZ DiagramEditor
+		{
+			get
+			{
+				return (PM6.RMZ)host.DiagramEditor;
+			}
+		}
+
+		/// <summary>
+		/// A null host returns before any subscription, leaving the toolbar unbuilt.
+		/// </summary>
+		private hdw.Xdn Client
+		{
+			set
+			{
+				host = value;
+				if (host == null)
+				{
+					return;
+				}
+				Commands.FWF4().Info.uW9Q(new EventHandler(OnCustomizeToolbar));
+				// The stored value is assigned before OnDisplayOptionChanged is attached, so this
+				// initial assignment does not reach that handler.
+				uxCs.jxTz.CWFx().Info.Value = pdN.Yd3.iBO;
+				uxCs.jxTz.CWFx().Info.uW9Q(new EventHandler(OnDisplayOptionChanged));
+				// BuildGroups needs host and Commands, and must run before the editor and account
+				// handlers can fire, since they touch modeButtons and AccountButton.
+				BuildGroups();
+				Commands.pWFJ().Info.oW9I(new EventHandler(OnAccountSettingChanged));
+				DiagramEditor.rMzL(new EventHandler(OnEditorToolChanged));
+				ets.Rvz.rv2p(new svn.Ovf(OnUserChanged));
+				host.Closed += new EventHandler(OnHostClosed);
+				DvI.Yv1.Vv1p(new EventHandler<DvI.Yv1.LxCD>(OnUserUpdated));
+			}
+		}
+
+		private uxCs.jxTz Commands
+		{
+			get
+			{
+				return host.DCA6();
+			}
+		}
+
+		public bool DisplayOptionEnabled
+		{
+			get
+			{
+				return (bool)uxCs.jxTz.CWFx().Info.Value;
+			}
+			set
+			{
+				uxCs.jxTz.CWFx().Info.Value = value;
+			}
+		}
+
+		/// <summary>
+		/// Order is left groups, then the clipboard buttons, then the right groups.
+		/// </summary>
+		public List<List<HAk.xAN>> AllGroups
+		{
+			get
+			{
+				List<HAk.xAN>[] clipboardGroup = new List<HAk.xAN>[1];
+				clipboardGroup[0] = new List<HAk.xAN> { ClipboardButtons };
+				return Wgh.zgc.ITqD<List<HAk.xAN>>(Wgh.zgc.vTqG<List<HAk.xAN>>(Wgh.zgc.vTql<List<HAk.xAN>>(leftGroups, clipboardGroup), rightGroups));
+			}
+		}
+
+		public bAO.nA0 ClipboardButtons { get; private set; }
+
+		public List<HAk.xAN> SelectionGroup { get; private set; }
+
+		public List<HAk.xAN> ZoomGroup { get; private set; }
+
+		public List<HAk.xAN> DrawGroup { get; private set; }
+
+		public List<HAk.xAN> ArrangeGroup { get; private set; }
+
+		public List<HAk.xAN> AlignGroup { get; private set; }
+
+		public List<HAk.xAN> HorizontalAlignGroup { get; private set; }
+
+		public List<HAk.xAN> VerticalAlignGroup { get; private set; }
+
+		public List<HAk.xAN> DistributeGroup { get; private set; }
+
+		public List<HAk.xAN> DistributeButtonsGroup { get; private set; }
+
+		public List<HAk.xAN> LockGroup { get; private set; }
+
+		public List<HAk.xAN> ViewGroup { get; private set; }
+
+		public List<HAk.xAN> GroupingGroup { get; private set; }
+
+		public CAo.hAY InsertGroup { get; private set; }
+
+		public uAE.NAh PreviewButton { get; private set; }
+
+		public qAc.kAB ShareButton { get; private set; }
+
+		public wAt.XAv AccountButton { get; private set; }
+
+		/// <summary>
+		/// Escape closes an open overflow popup and marks the key as handled, so it goes no
+		/// further.
+		/// </summary>
+		private void OnPreviewKey(object a, Cvq.gv7 b)
+		{
+			if (b.ivPu() == Quaratia.Constants.AxKeys.Escape && overflowPopup != null && overflowPopup.Visible)
+			{
+				overflowPopup.Hide();
+				b.RvPa(true);
+			}
+		}
+
+		/// <summary>
+		/// Only width changes re-run layout; height-only resizes are ignored.
+		/// </summary>
+		private void HandleSizeChanged(object a, EventArgs b)
+		{
+			if (lastWidth != Size.Width)
+			{
+				UpdateLayout();
+				lastWidth = Size.Width;
+			}
+		}
+
+		private void OnVisibilitySettingChanged(object a, EventArgs b)
+		{
+			bool visible = (bool)((ixT2.vxT9)a).Value;
+			Visible = visible;
+			pdN.Yd3.BBB = visible;
+			if (Visible)
+			{
+				UpdateLayout();
+			}
+		}
+
+		/// <summary>
+		/// Only updates for the current user who passes HvQv trigger a refresh, which is handed to
+		/// AClZ rather than run inline.
+		/// </summary>
+		private void OnUserUpdated(object a, DvI.Yv1.LxCD b)
+		{
+			Hvl.kvr user = ets.Rvz.Tv2m();
+			if (user != null && b.FWA7 == user.UserId && user.HvQv())
+			{
+				nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(RefreshAccountLocked), true);
+			}
+		}
+
+		/// <summary>
+		/// Detaches the handlers registered on static sources (ets.Rvz, DvI.Yv1 and the CWFx
+		/// option), which outlive the host.
+		/// </summary>
+		private void OnHostClosed(object a, EventArgs b)
+		{
+			ets.Rvz.Av2X(new svn.Ovf(OnUserChanged));
+			DvI.Yv1.fv1X(new EventHandler<DvI.Yv1.LxCD>(OnUserUpdated));
+			uxCs.jxTz.CWFx().Info.yW9G(new EventHandler(OnDisplayOptionChanged));
+		}
+
+		private void OnAccountSettingChanged(object a, EventArgs b)
+		{
+			Ts74(false, false);
+		}
+
+		/// <summary>
+		/// The customize dialog is placed below the toolbar, 400 to the left of its horizontal
+		/// centre.
+		/// </summary>
+		private void OnCustomizeToolbar(object a, EventArgs b)
+		{
+			if (!pdN.Yd3.BBB)
+			{
+				Commands.oWFm().Info.Value = true;
+			}
+			tjO.dj0 dialog = new tjO.dj0(this);
+			dialog.Show(vsDY(new Vxq4.vxqL(Location.X + Width / 2d - 400d, Location.Y + Height)));
+		}
+
+		private void OnDisplayOptionChanged(object a, EventArgs b)
+		{
+			bool enabled = (bool)((ixT2.vxT9)a).Value;
+			ApplyDisplayOption(enabled);
+		}
+
+		/// <summary>
+		/// Per-button updates run inside the PsDj scope; layout runs afterwards because button
+		/// widths can change.
+		/// </summary>
+		public void ApplyDisplayOption(bool enabled)
+		{
+			pdN.Yd3.iBO = enabled;
+			using (PsDj(true))
+			{
+				IEnumerable<HAk.xAN> buttons = Wgh.zgc.VTqh<HAk.xAN>(AllGroups);
+				foreach (HAk.xAN button in Wgh.zgc.bTuF<HAk.xAN>(buttons, item => item.Visible))
+				{
+					button.XC2T();
+				}
+			}
+			UpdateLayout();
+		}
+
+		private void BuildLayout()
+		{
+			overflowButton = new Eff.wfO(uvO.Hv0.more, cxuS.UxuM.gWu3, false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
+			overflowButton.XsoH(new QxQd.SxQx(14d, 6d, 0d, 6d));
+			overflowButton.Visible = false;
+			overflowButton.Size = new cxuS.UxuM(25d, 35d);
+			overflowButton.esGr(false);
+			overflowButton.osDP(new EventHandler<C20.a2t>(OnOverflowClicked));
+
+			rightToolbar = new VnM.jni(false, 14d, true, (IEnumerable<GnV.JnP>)null);
+			rightToolbar.XsoH(new QxQd.SxQx(0d, 0d, 14d, 0d));
+			for (int groupIndex = 0; groupIndex < rightGroups.Count; groupIndex++)
+			{
+				foreach (HAk.xAN button in rightGroups[groupIndex])
+				{
+					rightToolbar.Es7T(button, true);
+				}
+				if (groupIndex != rightGroups.Count - 1)
+				{
+					rightToolbar.Es7T(CreateSeparator(), true);
+				}
+			}
+
+			leftToolbar = new VnM.jni(false, 14d, true, (IEnumerable<GnV.JnP>)null);
+			leftToolbar.XsoH(new QxQd.SxQx(14d, 0d, 0d, 0d));
+			for (int groupIndex = 0; groupIndex < leftGroups.Count; groupIndex++)
+			{
+				foreach (HAk.xAN button in leftGroups[groupIndex])
+				{
+					leftToolbar.Es7T(button, true);
+				}
+				if (groupIndex != leftGroups.Count - 1)
+				{
+					leftToolbar.Es7T(CreateSeparator(), true);
+				}
+			}
+
+			zoomToolbar = new VnM.jni(false, 14d, true, (IEnumerable<GnV.JnP>)null);
+			zoomToolbar.XsoH(new QxQd.SxQx(44d, 0d));
+			ZoomGroup.ForEach(new Action<HAk.xAN>(AddToZoomToolbar));
+
+			Tto.ftY zoomContainer = new Tto.ftY(LayoutAlignment.Center, LayoutAlignment.Stretch, default(QxQd.SxQx));
+			zoomContainer.Content = zoomToolbar;
+
+			// Child order is clipboard, left, overflow, zoom, right; the overflow button sits
+			// right after the left toolbar it takes buttons from.
+			ks7M(new GnV.JnP[] { ClipboardButtons, leftToolbar, overflowButton, zoomContainer, rightToolbar });
+			host.dCAI(new EventHandler<L2v.n22>(OnThemeChanged));
+		}
+
+		private void OnThemeChanged(object a, L2v.n22 b)
+		{
+			Rs7R();
+		}
+
+		private static GnV.JnP CreateSeparator()
+		{
+			GnV.JnP separator = new GnV.JnP();
+			separator.tCsB(wxDc.FxDB.bJku(31036));
+			separator.Width = 16d;
+			separator.ksoA(16d);
+			return separator;
+		}
+
+		private void BuildGroups()
+		{
+			uAE.NAh CreateHintedButton(jxTc.fxTB command)
+			{
+				uAE.NAh button = new uAE.NAh(command, false, true, true, null, 4d);
+				button.j8s(command.EWdR());
+				return button;
+			}
+
+			bAO.nA0 clipboardButtons = new bAO.nA0("", false, new jxTc.fxTB[] { Commands.Cut, Commands.Copy, Commands.Paste });
+			clipboardButtons.j8s(string.Concat(new string[] { Commands.Cut.Name, wxDc.FxDB.bJku(29808), Commands.Copy.Name, wxDc.FxDB.bJku(29808), Commands.Paste.Name }));
+			ClipboardButtons = clipboardButtons;
+
+			SelectionGroup = CreateSelectionGroup();
+			leftGroups.Add(SelectionGroup);
+
+			InsertGroup = CreateInsertGroup();
+			leftGroups.Add(new List<HAk.xAN> { InsertGroup });
+
+			DrawGroup = CreateDrawGroup();
+			leftGroups.Add(DrawGroup);
+
+			ArrangeGroup = new List<HAk.xAN>
+			{
+				new uAE.NAh(Commands.BringToFront, true, true, true, null, 4d),
+				new uAE.NAh(Commands.BringForward, false, true, true, null, 4d),
+				new uAE.NAh(Commands.SendToBack, true, true, true, null, 4d),
+				new uAE.NAh(Commands.SendBackward, false, true, true, null, 4d)
+			};
+			leftGroups.Add(ArrangeGroup);
+
+			GroupingGroup = new List<HAk.xAN>
+			{
+				new uAE.NAh(Commands.Group, true, true, true, null, 4d),
+				new uAE.NAh(Commands.Ungroup, true, true, true, null, 4d)
+			};
+			leftGroups.Add(GroupingGroup);
+
+			tAn.VAf alignButton = new tAn.VAf(host, new jxTc.fxTB[]
+			{
+				Commands.sWFH(),
+				Commands.tWF2(),
+				Commands.yWFe(),
+				Commands.DWFS(),
+				Commands.AlignWidgetsVertMiddle,
+				Commands.CWFr()
+			}, Commands.AlignWidgetsOption.Name, Commands.AlignWidgetsOption.qWdg(), true, true, true, "");
+			AlignGroup = new List<HAk.xAN> { alignButton };
+			leftGroups.Add(AlignGroup);
+
+			HorizontalAlignGroup = new List<HAk.xAN>
+			{
+				CreateHintedButton(Commands.sWFH()),
+				CreateHintedButton(Commands.tWF2()),
+				CreateHintedButton(Commands.yWFe())
+			};
+			leftGroups.Add(HorizontalAlignGroup);
+
+			VerticalAlignGroup = new List<HAk.xAN>
+			{
+				CreateHintedButton(Commands.DWFS()),
+				CreateHintedButton(Commands.AlignWidgetsVertMiddle),
+				CreateHintedButton(Commands.CWFr())
+			};
+			leftGroups.Add(VerticalAlignGroup);
+
+			// Maps the combined align button's p8h to the separate horizontal and vertical align
+			// buttons, so the overflow menu lists those instead.
+			groupsByName.Add(alignButton.p8h(), Wgh.zgc.ITqD<HAk.xAN>(Wgh.zgc.vTqG<HAk.xAN>(HorizontalAlignGroup, VerticalAlignGroup)));
+
+			tAn.VAf distributeButton = new tAn.VAf(host, new jxTc.fxTB[]
+			{
+				Commands.WWFL(),
+				Commands.VWVt()
+			}, Commands.DistributeWidgetsOption.Name, Commands.DistributeWidgetsOption.qWdg(), true, true, true, "");
+			DistributeGroup = new List<HAk.xAN> { distributeButton };
+			leftGroups.Add(DistributeGroup);
+
+			DistributeButtonsGroup = new List<HAk.xAN>
+			{
+				CreateHintedButton(Commands.WWFL()),
+				CreateHintedButton(Commands.VWVt())
+			};
+			leftGroups.Add(DistributeButtonsGroup);
+
+			groupsByName.Add(distributeButton.p8h(), Wgh.zgc.ITqD<HAk.xAN>(Wgh.zgc.fTqz<HAk.xAN>(DistributeButtonsGroup, 1)));
+
+			LockGroup = new List<HAk.xAN>
+			{
+				new uAE.NAh(Commands.LockObjects, false, true, true, null, 4d),
+				new uAE.NAh(Commands.UnlockObjects, false, true, true, null, 4d)
+			};
+			leftGroups.Add(LockGroup);
+
+			tAn.VAf viewButton = new tAn.VAf(host, new jxTc.fxTB[]
+			{
+				Commands.ToggleLeftToolboxes,
+				Commands.ToggleRightToolboxes
+			}, Commands.ViewOptions.Name, Commands.ViewOptions.qWdg(), true, false, true, "");
+			ViewGroup = new List<HAk.xAN>
+			{
+				viewButton,
+				new uAE.NAh(Commands.ToggleLeftToolboxes, false, true, true, null, 4d),
+				new uAE.NAh(Commands.ToggleRightToolboxes, false, true, true, null, 4d)
+			};
+			leftGroups.Add(ViewGroup);
+
+			// Skips the first element, the combined view button itself, leaving the two toggle
+			// buttons.
+			groupsByName.Add(viewButton.p8h(), Wgh.zgc.ITqD<HAk.xAN>(Wgh.zgc.fTqz<HAk.xAN>(ViewGroup, 1)));
+
+			ZoomGroup = new List<HAk.xAN>
+			{
+				new RAm.gAw(host, Commands.ZoomList, wxDc.FxDB.bJku(31074), true)
+			};
+			leftGroups.Add(ZoomGroup);
+
+			uAE.NAh previewButton = new uAE.NAh(Commands.PreviewPrototype, true, true, true, (cxuS.UxuM)(42d, 32d), 9d);
+			previewButton.g8p(wxDc.FxDB.bJku(31086));
+			PreviewButton = previewButton;
+			PreviewButton.NdM.KsQe(brush => brush);
+
+			ShareButton = new qAc.kAB(Commands.ValdeRo);
+			UpdateAccountButton();
+
+			uAE.NAh specificationButton = new uAE.NAh(Commands.Specification, false, true, true, null, 4d);
+			specificationButton.j8s(hVv.VV2.DT1g(wxDc.FxDB.bJku(31156)));
+			RightButtons = new List<HAk.xAN>
+			{
+				PreviewButton,
+				ShareButton,
+				new uAE.NAh(Commands.Prototype, false, true, true, null, 4d),
+				specificationButton,
+				AccountButton
+			};
+			rightGroups.Add(RightButtons);
+		}
+
+		/// <summary>
+		/// The popup is created once and reused. Its contents are rebuilt on every open from
+		/// whatever is currently in overflow.
+		/// </summary>
+		private void OnOverflowClicked(object a, C20.a2t b)
+		{
+			if (overflowPopup == null)
+			{
+				nfA.afH popup = new nfA.afH(false);
+				popup.dsRp(true);
+				overflowPopup = popup;
+				overflowPopup.QsaZ(new EventHandler(OnPopupVisibilityChanged));
+			}
+			else if (!overflowPopup.Isx0())
+			{
+				return;
+			}
+			overflowPopup.qsxc(overflowButton);
+
+			IEnumerable<HAk.xAN> allButtons = Wgh.zgc.ATqM<List<HAk.xAN>, HAk.xAN>(leftGroups, group => group, false);
+			IEnumerable<HAk.xAN> hiddenButtons = Wgh.zgc.bTuF<HAk.xAN>(allButtons, button => button.v8W());
+			List<uAE.NAh> menuButtons = new List<uAE.NAh>();
+			foreach (HAk.xAN button in hiddenButtons)
+			{
+				// A hidden button that has an entry in groupsByName is replaced by the f8u members
+				// of its mapped list rather than shown itself.
+				if (groupsByName.ContainsKey(button.p8h()))
+				{
+					foreach (HAk.xAN member in Wgh.zgc.aTu2<HAk.xAN>(groupsByName[button.p8h()], item => item.f8u()))
+					{
+						menuButtons.AddRange(member.RC2q());
+					}
+					continue;
+				}
+				// The zoom list control is never put into the overflow menu.
+				if (!(button is RAm.gAw))
+				{
+					menuButtons.AddRange(button.RC2q());
+				}
+			}
+			overflowPopup.fsxn(new OverflowPanel(overflowPopup, menuButtons));
+
+			PtI.Ft1 desktop = nvU.jvX.Nv3v();
+			// Right-aligns the popup with the overflow button and places it just below this
+			// toolbar.
+			double x = overflowButton.Width - overflowPopup.gsxS().Width - overflowButton.pso9().Right;
+			double y = overflowButton.Height + pso9().Bottom - overflowButton.pso9().Bottom;
+			desktop.xCti(overflowPopup, vsDY(overflowButton.Location + new Vxq4.vxqL(x, y)), null);
+		}
+
+		private void OnPopupVisibilityChanged(object a, EventArgs b)
+		{
+			overflowButton.KsEv(((nfA.afH)a).Visible);
+		}
+
+		/// <summary>
+		/// Shares the lock on this with RefreshAccountLocked, so account refreshes from both paths
+		/// do not interleave.
+		/// </summary>
+		private void OnUserChanged(object a, Qvm.Rvw b)
+		{
+			int? userNumber = b.cvFP();
+			string userText = userNumber.HasValue ? userNumber.GetValueOrDefault().ToString() : null;
+			if (userText == null)
+			{
+				userText = wxDc.FxDB.bJku(31236);
+			}
+			UVR.EV6.KTia(string.Format(wxDc.FxDB.bJku(31168), DateTime.Now, userText));
+			lock (this)
+			{
+				RefreshAccount();
+			}
+		}
+
+		private void RefreshAccount()
+		{
+			UpdateAccountButton();
+			UpdateLayout();
+		}
+
+		/// <summary>
+		/// With no signed-in user, or when PUi.uUy.hTsc reports the user's email, and more than one
+		/// entry in the list, the entry at index 1 becomes the current user. The button shows the
+		/// account option when the user passes HvQv or the list does not hold exactly one entry;
+		/// otherwise it shows sign-in.
+		/// </summary>
+		public void UpdateAccountButton()
+		{
+			Hvl.kvr user = ets.Rvz.Tv2m();
+			if (user == null || PUi.uUy.hTsc(user.Email))
+			{
+				if (Wgh.zgc.Count((object)ets.Rvz.Jv2h()) > 1)
+				{
+					ets.Rvz.ov2W(Wgh.zgc.uT4I<Hvl.kvr>(ets.Rvz.Jv2h(), 1));
+					user = ets.Rvz.Tv2m();
+				}
+			}
+
+			string text = hVv.VV2.DT1g(wxDc.FxDB.bJku(31248));
+			jxTc.fxTB command = host.DCA6().SignInValdeRo;
+			CustomDrawType drawType = CustomDrawType.Login;
+			TtF.DtJ userInfo = null;
+			if (user != null && (user.HvQv() || Wgh.zgc.Count((object)ets.Rvz.Jv2h()) != 1))
+			{
+				text = hVv.VV2.DT1g(wxDc.FxDB.bJku(31266));
+				command = host.DCA6().SignInQuaratiaOptions;
+				drawType = CustomDrawType.AccountOption;
+				userInfo = DvI.Yv1.Xv14(user.UserId);
+			}
+
+			// The button is created once and later updated in place, so RightButtons and
+			// rightToolbar keep the same instance.
+			if (AccountButton != null)
+			{
+				AccountButton.hdB(text, command, drawType, ControlContext.MainToolbar, true, userInfo);
+				return;
+			}
+			AccountButton = new wAt.XAv(text, command, drawType, ControlContext.MainToolbar, true, userInfo);
+		}
+
+		private List<HAk.xAN> CreateDrawGroup()
+		{
+			List<HAk.xAN> buttons = new List<HAk.xAN>
+			{
+				new uAE.NAh(Commands.mWNI(), false, true, true, null, 4d),
+				new uAE.NAh(Commands.vWNC(), false, true, true, null, 4d),
+				new uAE.NAh(Commands.VectorEditMode, true, true, true, null, 4d)
+			};
+			modeButtons.AddRange(buttons);
+			return buttons;
+		}
+
+		private List<HAk.xAN> CreateSelectionGroup()
+		{
+			string key = wxDc.FxDB.bJku(31284);
+			string title = hVv.VV2.DT1g(key);
+			// The initial selection command is item 0 when pdN.Yd3.yBC is set and item 1
+			// otherwise, and it is highlighted right away.
+			int selectedIndex = pdN.Yd3.yBC ? 0 : 1;
+			tAn.VAf selectionButton = new tAn.VAf(host, Commands.bWfo(), key, title, true, true, false, Wgh.zgc.uT4I<jxTc.fxTB>(Commands.bWfo(), selectedIndex).Name);
+			uAE.NAh connectorButton = new uAE.NAh(Commands.ConnectorMode, true, true, true, null, 4d);
+			connectorButton.j8s(hVv.VV2.DT1g(wxDc.FxDB.bJku(31306)));
+			modeButtons.Add(selectionButton);
+			modeButtons.Add(connectorButton);
+			HighlightCommand(selectionButton.OdH());
+			return new List<HAk.xAN> { selectionButton, connectorButton };
+		}
+
+		private CAo.hAY CreateInsertGroup()
+		{
+			string shapesKey = wxDc.FxDB.bJku(31328);
+			string shapesTitle = hVv.VV2.DT1g(shapesKey);
+			tAn.VAf shapesButton = new tAn.VAf(host, new jxTc.fxTB[]
+			{
+				Commands.RectangleMode,
+				Commands.OvalMode,
+				Commands.LineMode,
+				Commands.dWf0(),
+				Commands.InsertImage
+			}, shapesKey, shapesTitle, true, true, true, "");
+			uAE.NAh textButton = new uAE.NAh(Commands.BWfM(), true, true, true, null, 4d);
+
+			string formsKey = wxDc.FxDB.bJku(31356);
+			string formsTitle = hVv.VV2.DT1g(formsKey);
+			tAn.VAf formsButton = new tAn.VAf(host, new jxTc.fxTB[]
+			{
+				Commands.TextFieldMode,
+				Commands.TextAreaMode,
+				Commands.DroplistMode,
+				Commands.ListBoxMode,
+				Commands.CheckboxMode,
+				Commands.RadioButtonMode
+			}, formsKey, formsTitle, true, true, true, "");
+
+			string containersKey = wxDc.FxDB.bJku(31384);
+			string containersTitle = hVv.VV2.DT1g(containersKey);
+			tAn.VAf containersButton = new tAn.VAf(host, new jxTc.fxTB[]
+			{
+				Commands.DynamicPanelMode,
+				Commands.RepeaterMode,
+				Commands.InlineFrameMode,
+				Commands.ImageMapMode,
+				Commands.ScreenshotMode
+			}, containersKey, containersTitle, true, true, true, "");
+			uAE.NAh vectorButton = new uAE.NAh(Commands.VectorMode, true, true, true, null, 4d);
+
+			List<HAk.xAN> content = new List<HAk.xAN> { shapesButton, textButton, formsButton, containersButton, vectorButton };
+			modeButtons.AddRange(content);
+			return new CAo.hAY(hVv.VV2.DT1g(wxDc.FxDB.bJku(31418)), content);
+		}
+
+		/// <summary>
+		/// Maps the editor's active tool to its toolbar command. Specific checks come before the
+		/// generic Shape check at the end, which would otherwise match first. When no check
+		/// matches, null is passed on to HighlightCommand.
+		/// </summary>
+		private void OnEditorToolChanged(object a, EventArgs b)
+		{
+			uSF.mSJ tool = DiagramEditor.cMjt();
+			jxTc.fxTB command = null;
+			if (jSk.kSN.Select(tool))
+			{
+				command = ((iSc.ySB)tool).Intersect ? Commands.PointerIntersectMode : Commands.PointerContainsMode;
+			}
+			else if (jSk.kSN.Connector(tool))
+			{
+				command = Commands.ConnectorMode;
+			}
+			else if (jSk.kSN.fygt(tool))
+			{
+				command = ((OSi.xSy)tool).Eyxa() ? Commands.VectorEditMode : Commands.VectorMode;
+			}
+			else if (jSk.kSN.Rectangle(tool))
+			{
+				command = Commands.RectangleMode;
+			}
+			else if (jSk.kSN.Oval(tool))
+			{
+				command = Commands.OvalMode;
+			}
+			else if (jSk.kSN.Paragraph(tool))
+			{
+				command = Commands.BWfM();
+			}
+			else if (jSk.kSN.Line(tool))
+			{
+				command = Commands.LineMode;
+			}
+			else if (jSk.kSN.pygw(tool))
+			{
+				command = ((BRISANEX.ESp)tool).Cyag() ? Commands.vWNC() : Commands.mWNI();
+			}
+			else if (jSk.kSN.EditConnectorPoints(tool))
+			{
+				command = Commands.FWN3();
+			}
+			else if (jSk.kSN.Repeater(tool))
+			{
+				command = Commands.RepeaterMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16166)))
+			{
+				command = Commands.TextFieldMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16798)))
+			{
+				command = Commands.TextAreaMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16612)))
+			{
+				command = Commands.DroplistMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16554)))
+			{
+				command = Commands.ListBoxMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16672)))
+			{
+				command = Commands.RadioButtonMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16738)))
+			{
+				command = Commands.CheckboxMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16486)))
+			{
+				command = Commands.DynamicPanelMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16360)))
+			{
+				command = Commands.InlineFrameMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16288)))
+			{
+				command = Commands.ImageMapMode;
+			}
+			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16224)))
+			{
+				command = Commands.ScreenshotMode;
+			}
+			else if (jSk.kSN.Shape(tool))
+			{
+				command = Commands.dWf0();
+			}
+			HighlightCommand(command);
+			// Any tool change closes an open overflow popup, since its contents may be out of
+			// date.
+			if (overflowPopup != null && overflowPopup.Visible)
+			{
+				overflowPopup.Hide();
+			}
+		}
+
+		private void HighlightCommand(jxTc.fxTB activeCommand)
+		{
+			modeButtons.ForEach(button => button.vC20(activeCommand));
+		}
+
+		public override void OnPaint(rvy.pvb context)
+		{
+			base.OnPaint(context);
+			if (nvU.jvX.dv3d())
+			{
+				context.uvkq().oCyy(ls8d().lm7n(1d), ms8t().wChI(), ms8t().dCh9());
+			}
+			context.uvkq().oCyy(ls8d().lm7n(1d), ms8t().LChf() - new Vxq4.vxqL(0d, 1d), ms8t().QChL() - new Vxq4.vxqL(0d, 1d));
+		}
+
+		public void UpdateLayout()
+		{
+			ArrangeForWidth(Size.Width);
+		}
+
+		/// <summary>
+		/// Fits the left toolbar into the width left over, pushing trailing controls into the
+		/// overflow popup. Nothing is done when the width does not exceed the right toolbar's
+		/// width, so a very narrow toolbar keeps its previous arrangement.
+		/// </summary>
+		public void ArrangeForWidth(double width)
+		{
+			if (width <= rightToolbar.Width)
+			{
+				return;
+			}
+			UpdateSeparators(Wgh.zgc.ITqD<GnV.JnP>(leftToolbar.rs7e()), leftGroups);
+			UpdateSeparators(Wgh.zgc.ITqD<GnV.JnP>(rightToolbar.rs7e()), rightGroups);
+			// Candidates are the visible controls plus buttons that were earlier moved to overflow
+			// (v8W). Those are restored first so every pass starts from the full set; separators
+			// hidden by an earlier pass are not candidates.
+			List<GnV.JnP> controls = Wgh.zgc.ITqD<GnV.JnP>(Wgh.zgc.bTuF<GnV.JnP>(leftToolbar.rs7e(), control =>
+			{
+				if (control.Visible)
+				{
+					return true;
+				}
+				HAk.xAN hiddenButton = control as HAk.xAN;
+				if (hiddenButton != null && hiddenButton.v8W())
+				{
+					hiddenButton.koj(true, false);
+					return true;
+				}
+				return false;
+			}));
+			zoomToolbar.Visible = Wgh.zgc.WTqi<HAk.xAN>(ZoomGroup, button => button.ks8m());
+			overflowButton.Visible = false;
+			// With zero or one candidate there is nothing worth moving to overflow, and the
+			// overflow button stays hidden.
+			if (controls.Count == 0 || controls.Count == 1)
+			{
+				return;
+			}
+
+			// The overflow button's width is reserved up front, so the cut point already leaves
+			// room for it.
+			double remaining = width - pso9().Width - leftToolbar.pso9().Width - rightToolbar.Width - rightToolbar.pso9().Width - overflowButton.Width - overflowButton.pso9().Width;
+			remaining -= ClipboardButtons.Visible ? ClipboardButtons.Width : 0d;
+			remaining -= zoomToolbar.Visible ? zoomToolbar.Width + zoomToolbar.pso9().Width : 0d;
+			// When the whole left toolbar fits in the remaining width, every candidate stays in
+			// place.
+			if (!(remaining < leftToolbar.Width))
+			{
+				return;
+			}
+
+			int index = 0;
+			while (index < controls.Count)
+			{
+				GnV.JnP control = controls[index];
+				// Each control costs its width plus the 14 spacing plus its margin. With 100
+				// remaining and three 40-wide controls without margin: 100-54=46, then 46-54=-8,
+				// so the second and third controls overflow.
+				remaining -= control.Width + 14d + control.pso9().Width;
+				if (remaining < 0d)
+				{
+					break;
+				}
+				index++;
+			}
+			// Everything from the first control that did not fit onward is removed, even if a
+			// later, smaller one would fit, so the toolbar order is kept.
+			for (; index < controls.Count; index++)
+			{
+				GnV.JnP control = controls[index];
+				HAk.xAN button = control as HAk.xAN;
+				if (button != null)
+				{
+					button.koj(false, true);
+					overflowButton.Visible = true;
+				}
+				else
+				{
+					// Non-button controls, which are the separators, are hidden outright because
+					// they have no overflow form.
+					control.Visible = false;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Assumes the layout built in BuildLayout: each group's buttons followed by one separator,
+		/// with none after the last group. For groups of sizes 2, 1 and 3, the separators sit at
+		/// indexes 2 and 4.
+		/// </summary>
+		private static void UpdateSeparators(IList<GnV.JnP> controls, IList<List<HAk.xAN>> groups)
+		{
+			int count = groups.Count;
+			if (count == 0 || count == 1)
+			{
+				return;
+			}
+			int position = -1;
+			int lastVisibleSeparator = -1;
+			for (int index = 0; index < count - 1; index++)
+			{
+				List<HAk.xAN> group = groups[index];
+				// A separator is shown only when the group before it has at least one f8u button.
+				bool visible = Wgh.zgc.WTqi<HAk.xAN>(group, button => button.f8u());
+				position += group.Count + 1;
+				controls[position].Visible = visible;
+				if (visible)
+				{
+					lastVisibleSeparator = position;
+				}
+			}
+			// When the last group has no f8u button, the last visible separator would trail with
+			// nothing after it, so it is hidden too.
+			if (lastVisibleSeparator > 0)
+			{
+				List<HAk.xAN> lastGroup = Wgh.zgc.Last<List<HAk.xAN>>(groups);
+				if (Wgh.zgc.All<HAk.xAN>(lastGroup, button => !button.f8u()))
+				{
+					controls[lastVisibleSeparator].Visible = false;
+				}
+			}
+		}
+
+		private void RefreshAccountLocked()
+		{
+			lock (this)
+			{
+				RefreshAccount();
+			}
+		}
+
+		private void AddToZoomToolbar(HAk.xAN button)
+		{
+			zoomToolbar.Es7T(button, true);
+		}
+
+		public class OverflowPanel : VnM.jni
+		{
+			private readonly nfA.afH popup;
+
+			private readonly bool hasToggles;
+
+			private readonly IEnumerable<uAE.NAh> buttons;
+
+			private uAE.NAh activeButton;
+
+			public OverflowPanel(nfA.afH popup, IEnumerable<uAE.NAh> buttons)
+				: base(true, 0d, true, (IEnumerable<GnV.JnP>)null)
+			{
+				Vertical = false;
+				zsCZ(14d);
+				this.popup = popup;
+				this.buttons = Wgh.zgc.ITqD<uAE.NAh>(buttons);
+				// With no buttons the panel stays empty: no columns and no dividers.
+				if (Wgh.zgc.qTOt(this.buttons))
+				{
+					return;
+				}
+				// At most 8 buttons per column, spread evenly. For 17 buttons: 3 columns of 5 with
+				// remainder 2, so the columns take 6, 6 and 5.
+				int columns = (int)Math.Ceiling(Wgh.zgc.Count((object)buttons) / 8d);
+				int remainder;
+				int perColumn = Math.DivRem(Wgh.zgc.Count((object)buttons), columns, out remainder);
+				while (true)
+				{
+					VnM.jni column = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
+					int take = perColumn;
+					if (remainder > 0)
+					{
+						take++;
+						remainder--;
+					}
+					int index = 0;
+					double columnWidth = 0d;
+					foreach (uAE.NAh button in Wgh.zgc.YT4w<uAE.NAh>(buttons, take))
+					{
+						bool first = index == 0;
+						bool last = index++ == take - 1;
+						// The outer edges of a column get 14 padding and inner edges 7, so
+						// adjacent buttons are spaced 14 apart.
+						button.Padding = new QxQd.SxQx(14d, first ? 14 : 7, 14d, last ? 14 : 7);
+						double buttonWidth = button.pso9().Width + button.Content.isoX() + button.Content.pso9().Width + button.Padding.Width;
+						columnWidth = YUv.eU2.CTBl(columnWidth, buttonWidth);
+						column.Es7T(button, true);
+						// Toggle buttons do not close the popup on click; they are activated by
+						// hover in QCMc instead.
+						if (button.NC2r())
+						{
+							hasToggles = true;
+						}
+						else
+						{
+							button.NdM.osDP(new EventHandler<C20.a2t>(OnButtonClicked));
+						}
+					}
+					column.ksoA(columnWidth);
+					// buttons is advanced past the ones just placed, so the next column takes the
+					// following slice.
+					buttons = Wgh.zgc.fTqz<uAE.NAh>(buttons, take);
+					columns--;
+					if (Height < column.Height + column.pso9().Height)
+					{
+						Height = column.Height + column.pso9().Height;
+					}
+					Es7T(column, true);
+					// A divider goes only between columns, never after the last one.
+					if (columns <= 0)
+					{
+						break;
+					}
+					g0M.r0i divider = new g0M.r0i(false);
+					divider.Width = 2d;
+					divider.Vertical = true;
+					divider.Xsw0(wxDc.FxDB.bJku(32304));
+					divider.XsoH(new QxQd.SxQx(0d, 28d, 0d, 28d));
+					Es7T(divider, true);
+				}
+			}
+
+			private void OnButtonClicked(object a, C20.a2t b)
+			{
+				if (popup != null)
+				{
+					popup.Hide();
+				}
+			}
+
+			/// <summary>
+			/// Only runs when the panel has toggle buttons. It switches the active toggle to the
+			/// hovered one, deactivating the previous one first. Hovering a non-toggle clears the
+			/// active toggle without activating anything.
+			/// </summary>
+			public override void QCMc(QvZ.Sv4 a)
+			{
+				base.QCMc(a);
+				if (!hasToggles)
+				{
+					return;
+				}
+				uAE.NAh hovered = Wgh.zgc.dTqq<uAE.NAh>(buttons, button => button.RsoB());
+				if (hovered == null || hovered == activeButton)
+				{
+					return;
+				}
+				if (activeButton != null)
+				{
+					activeButton.lC2v();
+				}
+				activeButton = null;
+				if (hovered.NC2r())
+				{
+					activeButton = hovered;
+					activeButton.GC2A();
+				}
+			}
+		}
+	}
+}

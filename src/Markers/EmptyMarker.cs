@@ -1,0 +1,10 @@
+namespace Markers
+{
+    /// <summary>
+    /// Class with no state; only instance identity carries meaning.
+    /// </summary>
+    public class EmptyMarker
+    {
+        public EmptyMarker() { }
+    }
+}

@@ -1,0 +1,308 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace MelsaVan
+{
+    public static partial class Myu2
+    {
+        #region Element Rendering
+        private static string DyKp(this eI6b.FI6j element, kyWe.nyWn writer, string baseName,
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
+        {
+            return element.tyKz(writer, baseName, state, element.Rect);
+        }
+
+        private static string tyKz(this eI6b.FI6j element, kyWe.nyWn writer, string baseName,
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, QA5e.pA5n bounds)
+        {
+            string path;
+            // Empty bounds or an unplaced element get the fylL path and draw nothing. The path is
+            // still passed to nyXO below, so the element is registered either way.
+            if (bounds.BA4o() || !element.Placed)
+                path = fylL;
+            else
+                using (element.tI62(0d))
+                {
+                    path = element.Aylr(writer, bounds + element.dIPB(writer.pyZL(), true, false), aylx(writer, baseName, state), double.NaN);
+                    writer.fyXj(element, state, path);
+                }
+
+            // baseName is passed on only when writer.ayZG() is set; otherwise null goes in its
+            // place.
+            writer.nyXO(element, path, state, null, writer.ayZG() == null ? null : baseName);
+            return path;
+        }
+
+        private static string aylx(kyWe.nyWn writer, string baseName, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state)
+        {
+            // The name is baseName, then the view suffix, then the state suffix, each suffix led
+            // by the same separator. For Normal state in a view where fOvT is true, the name is
+            // just baseName.
+            string viewSuffix = cOvH.nOv9.fOvT(writer.CurrentAdaptiveView)
+                ? ""
+                : lLQ0.ELQe.ULf1(67674) + writer.CyZi();
+            string stateSuffix = state != Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal
+                ? lLQ0.ELQe.ULf1(67674) + yIS3.XISY.fISP(state)
+                : "";
+            return baseName + viewSuffix + stateSuffix;
+        }
+
+        private static string Aylr(this eI6b.FI6j element, kyWe.nyWn writer, QA5e.pA5n bounds, string name,
+            double adjustment = double.NaN)
+        {
+            string path;
+            try
+            {
+                path = element.OylV(writer, element.Kylg(writer, bounds, name, adjustment), name);
+            }
+            catch (ArgumentException ex)
+            {
+                // An ArgumentException while rendering or writing is logged and the element falls
+                // back to fylL instead of aborting the page.
+                dVzA.TVzO.cVzH(ex);
+                path = fylL;
+            }
+            return path;
+        }
+
+        private static iyuh.Dyum Kylg(this eI6b.FI6j element, kyWe.nyWn writer, QA5e.pA5n bounds, string name,
+            double adjustment = double.NaN)
+        {
+            var imageBox = element as Quaratia.DocumentModel.Objects.ImageBox;
+            var overrides = writer.JyXx(element.bORZ());
+            var useOwnImage = false;
+            if (imageBox != null)
+            {
+                useOwnImage = !imageBox.HyCs(true)
+                    && (imageBox.OuterShadow == null || !imageBox.OuterShadow.On)
+                    && !imageBox.ImageFilter.On
+                    && !writer.GyZr();
+                // This early return hands back the image box's own image. It skips the cache
+                // lookup and is never stored in jyS9.
+                if (useOwnImage && imageBox.ImageFilter.JAZ1() && !imageBox.IsBaseImageVector && !overrides.HasImage)
+                    return new iyuh.Dyum(imageBox.Image);
+            }
+
+            // A null key disables caching for this element, so it is rendered every time.
+            var cacheKey = Lyuv.Ayuf.Syun(element, writer.pyZL(), overrides);
+            if (cacheKey != null && writer.jyS9.ContainsKey(cacheKey))
+                return new iyuh.Dyum(writer.jyS9[cacheKey]);
+
+            SOWk.FOWa image;
+            if (imageBox != null)
+            {
+                // The vector base image is reused only if SOXM() has content; otherwise the image
+                // box is rendered like any other.
+                if (useOwnImage && imageBox.IsBaseImageVector && imageBox.Image.SOXM() != null)
+                    image = imageBox.Image;
+                else
+                    image = imageBox.gIPY((NA5v.GA5f)bounds, writer, false);
+            }
+            else if (element is Quaratia.DocumentModel.Objects.VectorShape || element is Quaratia.DocumentModel.Objects.PlainTextObject || element is Quaratia.DocumentModel.Objects.SelectionButton || eylT && element is Quaratia.DocumentModel.Objects.Screenshot)
+                image = element.gIPY((NA5v.GA5f)bounds, writer, false);
+            else if (element is Quaratia.DocumentModel.Objects.Connector connector)
+                image = connector.gIPY(FA45.EA4P.JA8x(bounds, adjustment), writer, false);
+            else
+            {
+                // The drawing is disposed before the GC scope ends, since using blocks unwind in
+                // reverse order.
+                using (B12G.C123.O127().kLp9(Quaratia.GarbageCollection.GCLevel.Normal))
+                using (var drawing = element.NIPi(bounds, writer.pyZL(), default(QA5e.pA5n), adjustment, default(lMNp.XMN2), false))
+                {
+                    image = VUyP.qUy6.YUyJ(drawing);
+                }
+            }
+
+            if (cacheKey != null)
+                writer.jyS9[cacheKey] = image.nOXB();
+            return new iyuh.Dyum(image);
+        }
+
+        /// <summary>
+        /// Each call flips the flag, so two calls restore the previous behaviour.
+        /// </summary>
+        public static void GylN() => eylT = !eylT;
+
+        public static string Sylc(this SOWk.FOWa source, object fileName, object htmlWriter)
+        {
+            var writer = (kyWe.nyWn)htmlWriter;
+            var name = (string)fileName;
+            // Without GyZr the source is written as an ordinary image. Otherwise it is rendered as
+            // text, and results are reused by the key from wyXy.
+            if (!writer.GyZr())
+                return QylI(new iyuh.Dyum(source), name, writer);
+
+            var key = writer.wyXy(source.nOXB());
+            if (writer.QySs.ContainsKey(key))
+                return writer.QySs[key];
+
+            xAkU.PAk1 context;
+            using (EAkj.xAkT text = B12G.C123.D1px().QFND(source.SOWz(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out context, false, true))
+            {
+                context.aFg7((uABq.bABM)new oABs.RABF(KABK.fABu.QAY8()), 0d, 0d, text.Width, text.Height);
+                using (var renderer = VMcZ.XMcX.zMcS(context, writer.pyZL(), true))
+                {
+                    renderer.bFg8(source.iOXV(), xAPw.dAPE.HA5T);
+                }
+                // The drawing context is disposed here, before the text is turned into an image.
+                context.Dispose();
+
+                var image = new iyuh.Dyum(VUyP.qUy6.YUyJ(text));
+                name = QylI(image, name, writer);
+                // The rendered image is recorded under the source's nOXB() so the next call with
+                // the same source hits QySs.
+                writer.zyXI(source.nOXB(), image.pyuo);
+                return name;
+            }
+        }
+
+        private static string OylV(this eI6b.FI6j element, kyWe.nyWn writer, iyuh.Dyum image, string name)
+        {
+            return QylI(image, writer.TyXc(name, element.Name), writer);
+        }
+
+        private static string QylI(iyuh.Dyum image, string fileName, kyWe.nyWn writer)
+        {
+            // Each image is written at most once; later requests return the file name already
+            // recorded for pyuo.
+            if (writer.QySs.ContainsKey(image.pyuo))
+                return writer.QySs[image.pyuo];
+
+            var source = image.IyuQ;
+            // A null or oOXu source yields fylL and is not recorded in QySs.
+            if (source == SOWk.FOWa.oOXu || source == default(SOWk.FOWa))
+                return fylL;
+
+            var extension = source.WOX9();
+            fileName = writer.NyXV(fileName, source) + extension;
+            var resolvePath = new LVaf.gVah<string, string>(writer.oyXN);
+            // For qOXN sources the stream is copied as-is. Its position is reset first because it
+            // may already have been read.
+            if (source.qOXN())
+            {
+                using (var stream = new FileStream(resolvePath(fileName), FileMode.Create))
+                {
+                    source.SOXM().Position = 0L;
+                    source.SOXM().CopyTo(stream);
+                }
+            }
+            else
+            {
+                try
+                {
+                    source.BOW5(resolvePath(fileName), source.VOXb());
+                }
+                catch (Exception ex)
+                {
+                    dVzA.TVzO.zVzF(string.Format(lLQ0.ELQe.ULf1(331736), extension, fileName, ex));
+                    // After a failed save, a PNG retry happens only when sV2Q rejects the
+                    // extension and the extension is not empty. The retry renames the file before
+                    // saving.
+                    if (!zV2Y.bV2B.sV2Q(extension))
+                    {
+                        try
+                        {
+                            if (!string.IsNullOrEmpty(extension))
+                            {
+                                fileName = EVXj.NVXT.BVXa(fileName, extension, lLQ0.ELQe.ULf1(2594));
+                                source.BOW5(resolvePath(fileName), Quaratia.Platform.AxImageFormat.Png);
+                            }
+                        }
+                        catch (Exception retryEx)
+                        {
+                            // A failed retry is only logged; no exception leaves this method.
+                            dVzA.TVzO.zVzF(string.Format(lLQ0.ELQe.ULf1(331816), extension, fileName, retryEx));
+                        }
+                    }
+                }
+            }
+
+            // The name is recorded even when saving failed, so the failure is not retried for the
+            // same image.
+            writer.QySs[image.pyuo] = fileName;
+            return fileName;
+        }
+
+        private static void nyly(this eI6b.FI6j element, kyWe.nyWn writer)
+        {
+            bool referencesPackage;
+            if (element is Quaratia.DocumentModel.Objects.VectorShape shape && shape.ReferencePagePackageInfo != null)
+                referencesPackage = true;
+            else
+                referencesPackage = element is Quaratia.DocumentModel.Objects.Screenshot screenshot && screenshot.ReferredPackageId != Guid.Empty;
+            // Only vector shapes with package info or screenshots with a non-empty package id get
+            // this wrapper.
+            if (!referencesPackage)
+                return;
+
+            var id = writer.HyWR(element) + lLQ0.ELQe.ULf1(331910);
+            writer.QyXe().YyS8(element, lLQ0.ELQe.ULf1(331922));
+            var attributes = new Dictionary<string, string>();
+            // The extra attribute is added when YI49() is false or the element is not placed.
+            if (!element.YI49() || !element.Placed)
+                attributes[lLQ0.ELQe.ULf1(272372)] = lLQ0.ELQe.ULf1(331954);
+            writer.QyXe().nySm(id, lLQ0.ELQe.ULf1(332026), null, null, true, null, true, attributes);
+            // A 1x1 rect at the element's WFNp() position shifted back by (8, 10).
+            writer.tyXX().ey0M(id, new QA5e.pA5n(element.SizingRect.WFNp() - new lMNp.XMN2(8d, 10d), new lMNp.XMN2(1d, 1d)), 0d, 1d, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+        }
+
+        private static void ryl1(this eI6b.FI6j element, kyWe.nyWn writer, string cssClass = null)
+        {
+            writer.QyXe().YyS8(element, cssClass);
+            writer.myW5(element);
+        }
+
+        private static bool JylU(this eI6b.FI6j element)
+        {
+            return element.YI49() && element.Placed;
+        }
+        #endregion
+
+        private class X1SK : IDisposable
+        {
+            private readonly kyWe.nyWn writer;
+
+            internal static X1SK d1Sl(eI6b.FI6j element, kyWe.nyWn writer)
+            {
+                // A null return means no link markup. Using a null object in a using statement is
+                // allowed, so callers need no check.
+                if (!writer.LyX4() || !element.CL69())
+                    return null;
+                var link = element.fIJ8();
+                // Dynamic links get no static wrapper.
+                if (link == null || link.IsDynamicLink)
+                    return null;
+                return new X1SK(element, writer, link);
+            }
+
+            private X1SK(eI6b.FI6j element, kyWe.nyWn writer, Quaratia.DocumentModel.Interaction.IxLinkAction link)
+            {
+                this.writer = writer;
+                string tooltip = "";
+                var notes = eVaz.mVap.WV7Y<mIKp.QIK2>(element.wIJ2());
+                if (notes != null)
+                {
+                    var text = notes.GIlc(lLQ0.ELQe.ULf1(372752));
+                    if (!string.IsNullOrEmpty(text))
+                        tooltip = fyuM.uyuA.Qyus(text, true);
+                }
+
+                var output = this.writer.QyXe().fyuI();
+                var target = link.Target.S1qu(this.writer.hyXu(), false, false);
+                // A title attribute is emitted only when the notes text is non-empty.
+                var titleAttribute = tooltip == ""
+                    ? ""
+                    : lLQ0.ELQe.ULf1(372944) + tooltip + lLQ0.ELQe.ULf1(37130);
+                // The constructor writes the opening markup and Dispose writes the closing markup.
+                // Disposing exactly once keeps the output balanced.
+                output.AppendFormat(lLQ0.ELQe.ULf1(372772), target, titleAttribute);
+            }
+
+            public void Dispose()
+            {
+                writer.QyXe().fyuI().AppendFormat(lLQ0.ELQe.ULf1(372960));
+            }
+        }
+    }
+}

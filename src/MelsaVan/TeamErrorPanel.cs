@@ -1,0 +1,12 @@
+using System;
+
+namespace MelsaVan
+{
+    /// <summary>
+    /// A message panel that holds an exception.
+    /// </summary>
+    public class TeamErrorPanel : MessagePanel
+    {
+        private readonly Exception m_Error;
+    }
+}

@@ -1,0 +1,1 @@
+using Quaratia.Constants;

@@ -1,0 +1,45 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.Platform;
+using Quaratia.Platform.ObjectPersistanceContext;
+
+namespace Models.Interactions.Repeaters
+{
+    /// <summary>
+    /// Editor model for removing a filter from a repeater; the action is taken from base.Action and
+    /// cast, so it must be an IxRemoveFilterFromRepeaterAction.
+    /// </summary>
+    public class RemoveFilterActionModel : xTK.vTS
+    {
+        public IxRemoveFilterFromRepeaterAction GetRepeaterAction() => (IxRemoveFilterFromRepeaterAction)base.Action;
+        protected override void wC63()
+        {
+            string infoText = qylq();
+            string name = GetRepeaterAction().GetInfoText(VylF());
+            // The suffix is added only when the action yields a non-empty name, so an empty name
+            // leaves the base text alone.
+            if (name.Length > 0)
+            {
+                infoText += hVv.VV2.DT1g(wxDc.FxDB.bJku(93126));
+            }
+            Ryl4(infoText, name);
+            // The info text is set before the base refresh runs, so the base sees the updated
+            // text.
+            base.wC63();
+        }
+        public bool GetRemoveAll() => GetRepeaterAction().GetRemoveAll(VylF());
+        public void SetRemoveAll(bool value) { GetRepeaterAction().SetRemoveAll(VylF(), value); }
+        public string GetFilterToRemove() => GetRepeaterAction().GetFilterToRemove(VylF());
+        public void SetFilterToRemove(string value) { GetRepeaterAction().SetFilterToRemove(VylF(), value); }
+
+        internal IEnumerable<string> GetFilterLabels()
+        {
+            // Labels come from the add-filter infos found by fhsX; Distinct keeps only the first
+            // of duplicate labels.
+            return this.fhsX<AddFilterToRepeaterInfo>().Select(info => info.Label).Distinct().Select(label => label);
+        }
+    }
+}

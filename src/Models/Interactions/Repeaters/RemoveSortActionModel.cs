@@ -1,0 +1,50 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.Platform;
+using Quaratia.Platform.ObjectPersistanceContext;
+
+namespace Models.Interactions.Repeaters
+{
+    /// <summary>
+    /// Editor model for removing a sort from a repeater; base.Action must be an
+    /// IxRemoveSortFromRepeaterAction or the cast throws.
+    /// </summary>
+    public class RemoveSortActionModel : xTK.vTS
+    {
+        public IxRemoveSortFromRepeaterAction GetRepeaterAction() => (IxRemoveSortFromRepeaterAction)base.Action;
+        protected override void wC63()
+        {
+            string infoText = qylq();
+            string repeater = GetRepeaterAction().GetInfoText(VylF());
+            // The suffix is added only for a non-empty repeater text, matching the remove-filter
+            // model.
+            if (repeater.Length > 0)
+            {
+                infoText += hVv.VV2.DT1g(wxDc.FxDB.bJku(93126));
+            }
+            Ryl4(infoText, repeater);
+            base.wC63();
+        }
+
+        public IEnumerable<string> GetSortLabels()
+        {
+            // Sort labels from the add-sort infos found by fhsX, with duplicates merged so each
+            // label is offered once.
+            return this.fhsX<AddSortToRepeaterInfo>().Select(info => info.Label).Distinct().Select(label => label);
+        }
+
+        public bool GetRemoveAll() => GetRepeaterAction().GetRemoveAll(VylF());
+        public void SetRemoveAll(bool value) { GetRepeaterAction().SetRemoveAll(VylF(), value); }
+        /// <summary>
+        /// Label names the single sort to remove when remove-all is off.
+        /// </summary>
+        public string Label
+        {
+            get { return GetRepeaterAction().GetLabel(VylF()); }
+            set { GetRepeaterAction().SetLabel(VylF(), value); }
+        }
+    }
+}

@@ -1,0 +1,618 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace NC9
+{
+    public abstract partial class ACY<SCR> : WCH.TCU where SCR : Ywq.Gwu, zCf.kCd
+    {
+		private void XY7K(object sender, EventArgs e)
+		{
+			while (true)
+			{
+				lY7h(e);
+				break;
+			}
+		}
+
+		private void aY7f(object sender, B5z.g5l e)
+		{
+			if (UYGI())
+			{
+				hYjX();
+			}
+		}
+
+		private void OY7T(object sender, M52.L5O<Qw3.kwG> e)
+		{
+			tY7o(e);
+		}
+
+		public void dY7Z()
+		{
+			bYG2().tYEo();
+			QYUJ(true);
+		}
+
+		public void mY7P()
+		{
+			bYG2().bYEK();
+			cYU4();
+		}
+
+		/// <summary>
+		/// Returns true if aYLv() holds. Otherwise the result comes from bYG2().
+		/// </summary>
+		public bool nYO6()
+		{
+			if (aYLv())
+			{
+				return true;
+			}
+			return bYG2().yYed();
+		}
+
+		public IEnumerable<cwp.AwM> Items
+		{
+			get
+			{
+				return bYG2().vYRg();
+			}
+		}
+
+		/// <summary>
+		/// nc8l and Xc8u bracket the clearing with the same PYjU argument, so kY2m and RY2f are
+		/// cleared between the two calls. jYEh() is called only when cYEQ() is not zero.
+		/// </summary>
+		public void sY7W()
+		{
+			yYgc.nc8l(PYjU);
+			qY7G();
+			kY2m.Clear();
+			RY2f.oFSc();
+			yYgc.Xc8u(PYjU);
+			if (bYG2().cYEQ() == 0)
+			{
+				return;
+			}
+			bYG2().jYEh();
+		}
+
+		public int FY7w()
+		{
+			return bYG2().cYEQ();
+		}
+
+		public cwp.AwM wY7M(int index)
+		{
+			return (cwp.AwM)FHt.jHD.S21S<Qw3.kwG>(bYG2(), index);
+		}
+
+		public int QY7a(Qw3.kwG item)
+		{
+			return bYG2().qY1P.yYnH(item);
+		}
+
+		public cwp.AwM bYO9()
+		{
+			return (cwp.AwM)bYG2().pYeY();
+		}
+
+		public void cYOm(cwp.AwM item)
+		{
+			bYG2().fYen(item);
+		}
+
+		/// <summary>
+		/// Copies the current items into a new list, so changes made to the list afterwards stay
+		/// out of the view.
+		/// </summary>
+		public IEnumerable<cwp.AwM> vYOQ()
+		{
+			List<cwp.AwM> result = new List<cwp.AwM>();
+			foreach (Qw3.kwG item in bYG2().qY1P.tYcM())
+			{
+				result.Add((cwp.AwM)item);
+			}
+			return result;
+		}
+
+		public void dY7H()
+		{
+			while (true)
+			{
+				bYG2().aYEL(false, false);
+				break;
+			}
+		}
+
+		/// <summary>
+		/// With UYGI() false, oYEW(null) is passed and the method stops. When it is true, nothing
+		/// happens if there is no root or if HFdY() holds.
+		/// </summary>
+		public void RY7V()
+		{
+			if (!UYGI())
+			{
+				bYG2().oYEW(null);
+				return;
+			}
+			Qw3.kwG root = YYOY();
+			if (root == null)
+			{
+				return;
+			}
+			if (HFdY())
+			{
+				return;
+			}
+			DYUD(root, null);
+			// Copies the root's AYfM value onto the root's first FYQI() entry, once DYUD(root,
+			// null) has run. First() on an empty sequence throws, so the root must yield at least
+			// one entry by then.
+			fwf.Gwd.DYfD<string>(FHt.jHD.First<Qw3.kwG>(root.FYQI()), Qw3.kwG.AYfM, fwf.Gwd.LYfp<string>(root, Qw3.kwG.AYfM));
+		}
+
+		public IEnumerable<Quaratia.Constants.AxKeys> PYOh()
+		{
+			return bYG2().qY1P.vYc5();
+		}
+
+		public void PYOo(IEnumerable<Quaratia.Constants.AxKeys> keys)
+		{
+			bYG2().qY1P.eYcy(keys);
+		}
+
+		public IEnumerable<Quaratia.Constants.AxKeys> BYOf()
+		{
+			return bYG2().qY1P.QYc4();
+		}
+
+		public void bYOT(IEnumerable<Quaratia.Constants.AxKeys> keys)
+		{
+			bYG2().qY1P.BYcd(keys);
+		}
+
+		public void jY7D()
+		{
+			while (true)
+			{
+				bYG2().uYEv();
+				break;
+			}
+		}
+
+		public void XY7p()
+		{
+			while (true)
+			{
+				bYG2().uYEX();
+				break;
+			}
+		}
+
+		/// <summary>
+		/// The handler lists keep registrations in MYge, NYg1, HYgu, uYgl and lYgR, and C24H raises
+		/// each one with this view as the sender.
+		/// </summary>
+		public void DY2i(EventHandler<K7T.C7v> handler)
+		{
+			MYge.Add(handler, true);
+		}
+
+		public void nY23(EventHandler<K7T.C7v> handler)
+		{
+			MYge.Remove(handler);
+		}
+
+		private void uY7v(object sender, K7T.C7v e)
+		{
+			while (true)
+			{
+				MYge.C24H(this, e);
+				break;
+			}
+		}
+
+		private void cY7X(object sender, EventArgs e)
+		{
+			while (true)
+			{
+				WY70(e);
+				break;
+			}
+		}
+
+		private void MY7B(object sender, EventArgs e)
+		{
+			while (true)
+			{
+				eY7C(e);
+				break;
+			}
+		}
+
+		private void FY7b(object sender, EventArgs e)
+		{
+			while (true)
+			{
+				bY78(e);
+				break;
+			}
+		}
+
+		private void cY7N(object sender, EventArgs e)
+		{
+			while (true)
+			{
+				RY7t(e);
+				break;
+			}
+		}
+
+		public void AY2S(EventHandler handler)
+		{
+			while (true)
+			{
+				NYg1.Add(handler, true);
+				break;
+			}
+		}
+
+		public void AY25(EventHandler handler)
+		{
+			NYg1.Remove(handler);
+		}
+
+		private void WY70(EventArgs e)
+		{
+			while (true)
+			{
+				NYg1.C24H(this, e);
+				break;
+			}
+		}
+
+		public void oY2J(EventHandler handler)
+		{
+			while (true)
+			{
+				HYgu.Add(handler, true);
+				break;
+			}
+		}
+
+		public void yY24(EventHandler handler)
+		{
+			while (true)
+			{
+				HYgu.Remove(handler);
+				break;
+			}
+		}
+
+		private void eY7C(EventArgs e)
+		{
+			HYgu.C24H(this, e);
+		}
+
+		public void kY2k(EventHandler handler)
+		{
+			uYgl.Add(handler, true);
+		}
+
+		public void mY2A(EventHandler handler)
+		{
+			uYgl.Remove(handler);
+		}
+
+		private void bY78(EventArgs e)
+		{
+			uYgl.C24H(this, e);
+		}
+
+		public void fY2s(EventHandler handler)
+		{
+			while (true)
+			{
+				lYgR.Add(handler, true);
+				break;
+			}
+		}
+
+		public void IY2x(EventHandler handler)
+		{
+			lYgR.Remove(handler);
+		}
+
+		private void RY7t(EventArgs e)
+		{
+			while (true)
+			{
+				lYgR.C24H(this, e);
+				break;
+			}
+		}
+
+		public bool KYOP()
+		{
+			return bYG2().FYe0();
+		}
+
+		public void xYOW(bool value)
+		{
+			bYG2().dYeC(value);
+		}
+
+		public bool KYOM()
+		{
+			return bYG2().zYet();
+		}
+
+		public void CYOa(bool value)
+		{
+			while (true)
+			{
+				bYG2().CYez(value);
+				break;
+			}
+		}
+
+		public bool lYOV()
+		{
+			return bYG2().pY1j();
+		}
+
+		public void qYOD(bool value)
+		{
+			while (true)
+			{
+				bYG2().uY17(value);
+				break;
+			}
+		}
+
+		public bool nYOv()
+		{
+			return bYG2().eY1O();
+		}
+
+		public void dYOX(bool value)
+		{
+			bYG2().JY12(value);
+		}
+
+		public bool UYOb()
+		{
+			return bYG2().RY1q();
+		}
+
+		public void eYON(bool value)
+		{
+			bYG2().FY1Y(value);
+		}
+
+		/// <summary>
+		/// On a display mode change the text is chosen by yYLP(), and one of two resource strings
+		/// is applied.
+		/// </summary>
+		protected override void FFdF(System.EventArgs e)
+		{
+			base.FFdF(e);
+			if (yYLP())
+			{
+				MFS9(fraD.xraI.qESJ(145478));
+				return;
+			}
+			MFS9(fraD.xraI.qESJ(31950));
+		}
+
+		/// <summary>
+		/// Sends the text on to bYG2() and to LY2U and OY2L. Each receiver is skipped while it is
+		/// null.
+		/// </summary>
+		public override void MFS9(string text)
+		{
+			base.MFS9(text);
+			if (bYG2() != null)
+			{
+				bYG2().MFS9(text);
+			}
+			if (LY2U != null)
+			{
+				LY2U.MFS9(text);
+			}
+			if (OY2L != null)
+			{
+				OY2L.MFS9(text);
+			}
+		}
+
+		/// <summary>
+		/// Returns LY2U's OYLS() height, plus 30 when zYG1() is true. For example, 120 becomes 150.
+		/// </summary>
+		public double wYOC()
+		{
+			double height;
+			height = LY2U.OYLS();
+			if (!zYG1())
+			{
+				return height + (double)0;
+			}
+			return height + (double)30;
+		}
+
+		/// <summary>
+		/// Total height is bFwa(), plus OY2h.fYLJ() only when TFED() is true, plus the height from
+		/// EYFe() and the height of OY3D().
+		/// </summary>
+		public double rYOt()
+		{
+			xrnm.wrnp size;
+			NrVy.prKz bounds;
+			double height;
+			height = bFwa() + (TFED() ? OY2h.fYLJ() : 0.0);
+			size = bYG2().EYFe();
+			double result = height + (double)size.Height;
+			bounds = bYG2().OY3D();
+			double result2 = result + (double)bounds.Height;
+			return result2;
+		}
+
+		private void cY7z(bool value)
+		{
+			while (true)
+			{
+				xY2p = value;
+				break;
+			}
+		}
+
+		private void NYGr()
+		{
+			vYGw(false);
+			if (OYGa())
+			{
+				qY7G();
+			}
+		}
+
+		private void PYGj()
+		{
+			MYO4(false);
+			if (zYOS())
+			{
+				iY7y();
+			}
+		}
+
+		public partial class frhG
+		{
+			private int HcCm;
+			private SCR OcCU;
+			private double HcCQ;
+			private bool wcCL;
+			private kCL.BCt QcCh;
+			[System.Runtime.CompilerServices.SpecialName]
+			public int ScC1()
+			{
+				return HcCm;
+			}
+
+			[System.Runtime.CompilerServices.SpecialName]
+			public void fcCu(int value)
+			{
+				HcCm = value;
+			}
+
+			public SCR Header
+			{
+				get
+				{
+					return OcCU;
+				}
+				set
+				{
+					OcCU = value;
+					// The header is told at once whether this column sorts, so a header set after
+					// the sort setting still shows it. A null header throws here.
+					OcCU.hFSp(WcCs());
+				}
+			}
+
+			public double Width
+			{
+				get
+				{
+					return HcCQ;
+				}
+				set
+				{
+					HcCQ = value;
+				}
+			}
+
+			[System.Runtime.CompilerServices.SpecialName]
+			public bool ucCS()
+			{
+				return wcCL;
+			}
+
+			[System.Runtime.CompilerServices.SpecialName]
+			public void VcC5(bool value)
+			{
+				while (true)
+				{
+					wcCL = value;
+					break;
+				}
+			}
+
+			[System.Runtime.CompilerServices.SpecialName]
+			public kCL.BCt hcCJ()
+			{
+				return QcCh;
+			}
+
+			[System.Runtime.CompilerServices.SpecialName]
+			public void QcC4(kCL.BCt value)
+			{
+				// Only a different value replaces the sort setting. The header is told whether
+				// sorting is on through hFSp(WcCs()) and is skipped while no header is set.
+				if (QcCh != value)
+				{
+					QcCh = value;
+					if (Header != null)
+					{
+						Header.hFSp(WcCs());
+					}
+				}
+			}
+
+			[System.Runtime.CompilerServices.SpecialName]
+			public bool JcCk()
+			{
+				// With no sort setting the state reads as false, and setting it does nothing.
+				if (hcCJ() == null)
+				{
+					return false;
+				}
+				return hcCJ().jYgM();
+			}
+
+			[System.Runtime.CompilerServices.SpecialName]
+			public void icCA(bool value)
+			{
+				while (true)
+				{
+					if (hcCJ() == null)
+					{
+						return;
+					}
+					hcCJ().IYga(value);
+					break;
+				}
+			}
+
+			[System.Runtime.CompilerServices.SpecialName]
+			public bool WcCs()
+			{
+				// Sorting counts as enabled exactly when a sort setting exists.
+				return ((hcCJ() != null) ? true : false);
+			}
+
+			[System.Runtime.CompilerServices.SpecialName]
+			public void bcCx(bool enabled)
+			{
+				while (true)
+				{
+					// Passing false clears the sort setting. Passing true builds a new BCt from
+					// the column index whose delegate returns this column for any row and column,
+					// so the column must be numbered through fcCu first.
+					QcC4((!enabled) ? ((kCL.BCt)null) : new kCL.BCt(ScC1(), (object row, int column) => this));
+					break;
+				}
+			}
+		}
+	}
+}

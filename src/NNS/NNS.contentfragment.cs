@@ -1,0 +1,36 @@
+namespace NNS
+{
+	public class ContentFragment : hNx.oNb
+	{
+		/// <summary>
+		/// Shared slot read by HasNoCurrent and GetCurrent; nothing in this class assigns it, so it
+		/// stays null unless set elsewhere.
+		/// </summary>
+		internal static ContentFragment current;
+
+		public ContentFragment(string text, string tag = null, bool visible = true, bool flag = false) : base(text, tag, flag, false, 20d, false)
+		{
+			Lraj.eraw.uYtZJ6();
+			t6Z(visible);
+			// Indent is forced to zero regardless of the base constructor.
+			Indent = 0d;
+			z6b(0d);
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		protected override double JFv1()
+		{
+			return 0d;
+		}
+
+		internal static bool HasNoCurrent()
+		{
+			return current == null;
+		}
+
+		internal static ContentFragment GetCurrent()
+		{
+			return current;
+		}
+	}
+}

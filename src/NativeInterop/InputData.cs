@@ -1,0 +1,18 @@
+using System.Runtime.InteropServices;
+
+using eLHU;
+using HL95;
+
+namespace NativeInterop {
+    /// <summary>
+    /// Overlapping union matching the Win32 INPUT payload; all three members start at offset zero,
+    /// so only one is meaningful per event.
+    /// </summary>
+    [StructLayout(LayoutKind.Explicit)]
+    public struct InputData
+    {
+        [FieldOffset(0)] public MouseInput Mouse;
+        [FieldOffset(0)] public YLH1 Keyboard;
+        [FieldOffset(0)] public QL9P Hardware;
+    }
+}

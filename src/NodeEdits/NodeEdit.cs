@@ -1,0 +1,18 @@
+using acV;
+using SJf;
+
+namespace NodeEdits
+{
+	/// <summary>
+	/// Base for edits that act on one node, which subclasses expose through GetNode.
+	/// </summary>
+	public abstract class NodeEdit : LcP
+	{
+		[System.Runtime.CompilerServices.SpecialName]
+		public abstract NJO GetNode();
+		protected NodeEdit()
+			: base(true)
+		{
+		}
+	}
+}

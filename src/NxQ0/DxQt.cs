@@ -1,0 +1,576 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using Quaratia.Platform;
+using CxA6;
+using cxuS;
+using DrW;
+using FxQy;
+using gxqi;
+using GxQJ;
+using hxAP;
+using hxQV;
+using Ix7j;
+using kxQI;
+using LxAn;
+using lxqe;
+using nxAg;
+using nxqb;
+using NxqP;
+using PxQv;
+using QxQd;
+using qxug;
+using rxAc;
+using sxQR;
+using TxA2;
+using Uxqk;
+using UxQp;
+using vxQD;
+using Vxq4;
+using Wgh;
+using wxDc;
+using yxAb;
+using YgM;
+using YUv;
+
+namespace NxQ0;
+
+public class DxQt : NxQ2
+{
+	public readonly List<fxQ6> OmAU = new List<fxQ6>();
+
+	public UxuM NmAY;
+
+	public Qxqy AmA6;
+
+	public string XmAr = "";
+
+	public string cmAp = "";
+
+	public override string ToString()
+	{
+		try
+		{
+			if (OmAU.Count == 0)
+			{
+				return FxDB.bJku(526148);
+			}
+			// Lists counts per shape type, such as counts joined with type names.
+			IEnumerable<string> value = zgc.Select(zgc.STqm(OmAU, (fxQ6 x) => ((object)x).GetType().Name), (grK<string, fxQ6> x) => zgc.Count(x) + FxDB.bJku(3272) + x.Key);
+			return FxDB.bJku(526166) + string.Join(FxDB.bJku(13712), value);
+		}
+		catch
+		{
+			return FxDB.bJku(526196);
+		}
+	}
+
+	public DxQt(UxuM source, Qxqy jumpTo)
+	{
+		VxDz.txDm.oWct5B();
+		NmAY = source;
+		AmA6 = jumpTo;
+	}
+
+	public void PmAD(jx7C graphics)
+	{
+		List<fxQ6> sameStyleGroups = new List<fxQ6>();
+		CollectShapes(this, ref sameStyleGroups);
+		zgc.IT4E(GroupBySameStyle(sameStyleGroups), delegate(List<fxQ6> sameStyleGroup)
+		{
+			DrawGroup(graphics, sameStyleGroup);
+		});
+	}
+
+	private static void DrawGroup(object graphics, List<fxQ6> group)
+	{
+		// The first shape gives the style for the whole batch, since batching only groups matching
+		// styles.
+		lxQb shape = zgc.First(group) as lxQb;
+		if (shape != null && !(shape is AxQW))
+		{
+			SxaK.txaS stroke = shape.ampu();
+			NxQk lineSeg = stroke?.YChF(shape.rmpw);
+			double radius = shape.Cmpk;
+			NxQk fillBrush = shape.Fill?.YChF(shape.rmpw);
+			List<FxAB> outlineShapes = BuildOutlineShapes(group);
+			// Fill is drawn before the outline so the outline stays on top.
+			if (fillBrush != null && !fillBrush.IsTransparent)
+			{
+				GxAR fillComponent = fillBrush.MCx1(shape.rmpw, false);
+				((jx7C)graphics).tCyO(fillComponent, outlineShapes);
+			}
+			// The outline is drawn only for a non-zero, valid radius and a visible stroke.
+			if (!eU2.lTBJ(radius, 1E-05) && !eU2.YTBk(radius) && lineSeg != null && !lineSeg.IsTransparent)
+			{
+				zxA9 outlineComponent = new zxA9(lineSeg.MCx1(shape.rmpw, false), radius);
+				((jx7C)graphics).hCyh(outlineComponent, outlineShapes);
+			}
+		}
+		else
+		{
+			Debugger.Break();
+		}
+	}
+
+	private static List<FxAB> BuildOutlineShapes(List<fxQ6> list)
+	{
+		List<FxAB> outlines = new List<FxAB>();
+		foreach (fxQ6 item in list)
+		{
+			if (item is CxQN.cxQ3 segmentShape)
+			{
+				segmentShape.lmXj(out var start, out var end);
+				NxqP.txql segment = new NxqP.txql(start, end);
+				// A lone segment becomes a one-item list, kept as it is and never merged.
+				outlines.Add(tmAd(zgc.WTqS(segment), reptation: true, tryToMergeSubshapes: false));
+			}
+			else if (item is VxQ1 vertexShape)
+			{
+				List<xxAf> loopCurve_Shapes = BuildLoopCurves(zgc.ITqD(vertexShape.tmXX(false)));
+				outlines.Add(tmAd(loopCurve_Shapes, reptation: false, tryToMergeSubshapes: true));
+			}
+			else if (item is jxQe pathShape)
+			{
+				outlines.AddRange(zgc.Select(pathShape.BmXK, (List<lxAZ> loop) => tmAd(BuildLoopCurves(loop), reptation: false, tryToMergeSubshapes: false)));
+			}
+		}
+		return outlines;
+	}
+
+	private static List<xxAf> BuildLoopCurves(List<lxAZ> vertices)
+	{
+		List<xxAf> list = new List<xxAf>();
+		// Starting from the last vertex closes the loop, so the first segment joins the last
+		// vertex to the first.
+		lxAZ previous = zgc.Last(vertices);
+		foreach (lxAZ item in vertices)
+		{
+			xxAf segment;
+			if (previous.HigherSegmentExists)
+			{
+				segment = new xxAf(previous, item);
+			}
+			else
+			{
+				// Without a higher segment the edge is built from the plain points and marked so
+				// it is dropped from the result below.
+				segment = new xxAf(previous.Mm7B, item.Mm7B)
+				{
+					LmUt = false
+				};
+			}
+			list.Add(segment);
+			previous = item;
+		}
+		// Curves are linked in a ring, the last to the first, before the marked ones are filtered
+		// out.
+		xxAf previousCurve = zgc.Last(list);
+		foreach (xxAf item in list)
+		{
+			previousCurve.Link(item);
+			previousCurve = item;
+		}
+		return zgc.ITqD(zgc.bTuF(list, (xxAf curve) => curve.LmUt));
+	}
+
+	public static FxAB tmAd<TSegment>(List<TSegment> lineSegs, bool reptation, bool tryToMergeSubshapes = true) where TSegment : mxqK
+	{
+		if ((object)lineSegs == null)
+		{
+			return null;
+		}
+		if (!zgc.PTqx(lineSegs))
+		{
+			return null;
+		}
+		// With reptation the segments are used as they are; otherwise they pass through kWqi
+		// first.
+		IEnumerable<mxqK> subshapeSources = (reptation ? zgc.Select<TSegment, mxqK>(lineSegs, (TSegment x) => x) : qxug.jxuU.kWqi(lineSegs));
+		FxAB shape = new FxAB(default(SxQx?), BoxModel.BorderBox);
+		shape.VmNu(new SxQx(1.0));
+		shape.BoxModel = BoxModel.BorderBox;
+		shape.lmNM(zgc.ITqD(zgc.Select(subshapeSources, (mxqK x) => x.HCxc())), false);
+		if (tryToMergeSubshapes)
+		{
+			shape.gmcH();
+		}
+		return shape;
+	}
+
+	private static IEnumerable<List<fxQ6>> GroupBySameStyle(List<fxQ6> shapes)
+	{
+		List<List<fxQ6>> groups = new List<List<fxQ6>>();
+		if (!zgc.PTqx(shapes))
+		{
+			return groups;
+		}
+		fxQ6 first = zgc.First(shapes);
+		List<fxQ6> currentGroup = new List<fxQ6> { first };
+		lxQb previous = first as lxQb;
+		bool previousIsVector = previous != null;
+		// The first shape starts the first batch; an empty input gives no batches.
+		foreach (fxQ6 item in zgc.fTqz(shapes, 1))
+		{
+			lxQb vectorish = item as lxQb;
+			bool isVector = vectorish != null;
+			if (previousIsVector && isVector && HaveSameStyle(previous, vectorish) && !zgc.WTqi(currentGroup, (fxQ6 other) => vectorish.Vmrz.Rmp7(other.Vmrz)))
+			{
+				currentGroup.Add(item);
+			}
+			else
+			{
+				groups.Add(currentGroup);
+				currentGroup = new List<fxQ6> { item };
+			}
+			previous = vectorish;
+			previousIsVector = isVector;
+		}
+		groups.Add(currentGroup);
+		return groups;
+	}
+
+	private static bool HaveSameStyle(object first, object second)
+	{
+		if (SxaK.txaS.uWiy(((lxQb)first).Fill, ((lxQb)second).Fill) && SxaK.txaS.uWiy(((lxQb)first).ampu(), ((lxQb)second).ampu()) && eU2.MTBB(((lxQb)first).Cmpk, ((lxQb)second).Cmpk, 1E-05))
+		{
+			return eU2.MTBB(((lxQb)first).ImpC, ((lxQb)second).ImpC, 1E-05);
+		}
+		return false;
+	}
+
+	private static void CollectShapes(object node, ref List<fxQ6> shapes)
+	{
+		// Containers are expanded through FmAV without stroke combining, so stroke and fill pairs
+		// are merged but strokes are not widened.
+		if (node is bxQP container)
+		{
+			foreach (fxQ6 child in FmAV(container.KmXA, false))
+			{
+				CollectShapes(child, ref shapes);
+			}
+			return;
+		}
+		if (node is DxQt group)
+		{
+			foreach (fxQ6 child in group.OmAU)
+			{
+				CollectShapes(child, ref shapes);
+			}
+		}
+		else if (node is fxQ6 shape && !(shape is AxQW))
+		{
+			shape.GCxY(false);
+			shapes.Add(shape);
+		}
+	}
+
+	public static IEnumerable<fxQ6> FmAV(IEnumerable<fxQ6> shapes, bool combineStrokes = true)
+	{
+		List<fxQ6> quickShapesOutput = new List<fxQ6>();
+		// Only runs of consecutive lxQb shapes are filtered and merged; any other shape passes
+		// through as a run of its own, so draw order is kept.
+		foreach (List<fxQ6> item in zgc.ITqD(SplitIntoRuns(shapes)))
+		{
+			IEnumerable<lxQb> source = zgc.ATu5<lxQb>(item);
+			if (zgc.PTqx(source))
+			{
+				List<lxQb> list = zgc.ITqD(ApplyFilters(zgc.ITqD(source)));
+				// Merging edits shapes in place and removes the absorbed ones from the list.
+				MergeStrokeAndFill(list, combineStrokes);
+				quickShapesOutput.AddRange(list);
+			}
+			else
+			{
+				quickShapesOutput.AddRange(item);
+			}
+		}
+		return quickShapesOutput;
+	}
+
+	private static IEnumerable<List<fxQ6>> SplitIntoRuns(IEnumerable<fxQ6> shapes)
+	{
+		List<fxQ6> list = new List<fxQ6>();
+		List<List<fxQ6>> list2 = new List<List<fxQ6>>();
+		using (IEnumerator<fxQ6> enumerator = shapes.GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				fxQ6 current = enumerator.Current;
+				if (current is lxQb)
+				{
+					list.Add(current);
+					continue;
+				}
+				if (zgc.PTqx(list))
+				{
+					list2.Add(list);
+					list = new List<fxQ6>();
+				}
+				list2.Add(zgc.WTqS(current));
+			}
+		}
+		if (zgc.PTqx(list))
+		{
+			list2.Add(list);
+		}
+		return list2;
+	}
+
+	private static IEnumerable<lxQb> ApplyFilters(List<lxQb> shapes)
+	{
+		List<lxQb> merged = new List<lxQb>();
+		foreach (lxQb withFilter in zgc.bTuF(shapes, (lxQb x) => x.Filter != null))
+		{
+			NxAU fillColor = withFilter.Fill.OChY();
+			uxqN filteredFill;
+			if (withFilter.Filter.cWia(fillColor, out filteredFill))
+			{
+				// A filtered shape is folded into the first unfiltered shape sharing its Pmrj key;
+				// without one it keeps the filtered fill itself and drops its plain fill.
+				List<lxQb> list2 = zgc.ITqD(zgc.bTuF(shapes, (lxQb x) => x.Filter == null && x.Pmrj != null && x.Pmrj.Equals(withFilter.Pmrj)));
+				if (zgc.PTqx(list2))
+				{
+					lxQb target = zgc.First(list2);
+					merged.Add(withFilter);
+					target.VmpQ = filteredFill;
+				}
+				else
+				{
+					withFilter.VmpQ = filteredFill;
+					withFilter.Fill = null;
+				}
+			}
+			else if (withFilter.Filter.jWik(fillColor, out filteredFill))
+			{
+				List<lxQb> list3 = zgc.ITqD(zgc.bTuF(shapes, (lxQb x) => x.Filter == null && x.Pmrj != null && x.Pmrj.Equals(withFilter.Pmrj)));
+				if (zgc.PTqx(list3))
+				{
+					lxQb target = zgc.First(list3);
+					merged.Add(withFilter);
+					target.bmpG = filteredFill;
+				}
+				else
+				{
+					withFilter.bmpG = filteredFill;
+					withFilter.Fill = null;
+				}
+			}
+		}
+		// Removal happens after the loop so the list is not changed while it is being filtered.
+		foreach (lxQb item in merged)
+		{
+			shapes.Remove(item);
+		}
+		return shapes;
+	}
+
+	private static void MergeStrokeAndFill(List<lxQb> shapes, bool combineStrokes)
+	{
+		List<lxQb> list = new List<lxQb>();
+		bool mergedFill = false;
+		bool mergedStroke = false;
+		if (shapes.Count == 2)
+		{
+			bool bothPaths = shapes[0] is jxQe && shapes[1] is jxQe;
+			bool bothRects = shapes[0] is VxQ1 && shapes[1] is VxQ1;
+			lxQb stroked = null;
+			lxQb unstroked = null;
+			// Exactly one of the two shapes must lack a stroke; if both lack one, the pair is
+			// cleared and no merge happens.
+			for (int i = 0; i < 2; i++)
+			{
+				if (shapes[i].ampu() == null)
+				{
+					if (stroked != null)
+					{
+						unstroked = null;
+						stroked = null;
+					}
+					else
+					{
+						stroked = shapes[1 - i];
+						unstroked = shapes[i];
+					}
+				}
+			}
+			if (stroked != null)
+			{
+				if (bothPaths)
+				{
+					jxQe strokedPath = stroked as jxQe;
+					jxQe unstrokedPath = unstroked as jxQe;
+					List<List<xxAf>> source = zgc.ITqD(jxQe.qmXW(strokedPath.tmX1));
+					List<xxAf> list2 = zgc.ITqD(zgc.VTqh(jxQe.qmXW(unstrokedPath.tmX1)));
+					// The fill may sit anywhere inside the stroke band, so points of the stroked
+					// outline count as lying on the fill outline within half the stroke width,
+					// e.g. a stroke width of 4 allows a distance of 2.
+					double solidGreaterThanFillRange = strokedPath.WmpP * 0.5;
+					qxug.jxuU.fWqH(ref source);
+					mergedFill = CurvesLieOnCurves(source, list2, solidGreaterThanFillRange);
+					// A stroke laid exactly on the fill outline is only checked when the fill test
+					// failed and the stroked shape has no clip.
+					if (!mergedFill && stroked.MmpZ == null)
+					{
+						mergedStroke = CurvesLieOnCurves(source, list2);
+					}
+				}
+				else if (bothRects)
+				{
+					double halfStroke = stroked.WmpP * 0.5;
+					Qxqy strokedBounds = stroked.rmpw;
+					Qxqy unstrokedBounds = unstroked.rmpw;
+					// Identical bounds mean the stroke traces the fill edge; a zero-width stroke
+					// never merges.
+					mergedStroke = !eU2.lTBJ(halfStroke, 1E-05) && strokedBounds == unstrokedBounds && stroked.MmpZ == null;
+					// Each edge offset by half the stroke width means the stroke band surrounds
+					// the fill, e.g. half-stroke 2 gives edges 2 apart within 0.001.
+					if (!mergedStroke && eU2.MTBB(Math.Abs(strokedBounds.Left - unstrokedBounds.Left), halfStroke, 0.001) && eU2.MTBB(Math.Abs(strokedBounds.Right - unstrokedBounds.Right), halfStroke, 0.001) && eU2.MTBB(Math.Abs(strokedBounds.Top - unstrokedBounds.Top), halfStroke, 0.001) && eU2.MTBB(Math.Abs(strokedBounds.Bottom - unstrokedBounds.Bottom), halfStroke, 0.001))
+					{
+						mergedFill = true;
+					}
+				}
+				if (mergedFill)
+				{
+					if (combineStrokes)
+					{
+						// The stroke width is doubled, so a stroked shape wider than the fill
+						// keeps only its inner half to cover the same band; otherwise the stroke
+						// stays centred.
+						unstroked.vmpl = ((!(stroked.rmpw.Width > unstroked.rmpw.Width)) ? StrokeAlignment.Centered : StrokeAlignment.Inside);
+						TakeStroke(list, unstroked, stroked);
+						unstroked.WmpP *= 2.0;
+					}
+					else
+					{
+						TakeFill(list, stroked, unstroked);
+					}
+				}
+				else if (mergedStroke)
+				{
+					TakeStroke(list, unstroked, stroked);
+					unstroked.vmpl = StrokeAlignment.Centered;
+				}
+			}
+		}
+		// Clip folding is skipped once a fill merge has already removed one of the pair.
+		if (!mergedFill)
+		{
+			foreach (lxQb withClip in zgc.bTuF(shapes, (lxQb x) => x.MmpZ != null))
+			{
+				withClip.tmp0();
+				List<lxQb> list3 = zgc.ITqD(zgc.bTuF(shapes, (lxQb x) => x.MmpZ == null && x.Pmrj != null && x.Pmrj.Equals(withClip.Pmrj)));
+				if (zgc.PTqx(list3))
+				{
+					lxQb unclipped = zgc.First(list3);
+					list.Add(unclipped);
+					if (unclipped.VmpQ != null && withClip.VmpQ == null)
+					{
+						withClip.VmpQ = unclipped.VmpQ;
+					}
+					if (unclipped.bmpG != null && withClip.bmpG == null)
+					{
+						withClip.bmpG = unclipped.bmpG;
+					}
+					// The clipped shape takes over the fill and filtered fills of the unclipped
+					// twin, which is then removed.
+					withClip.Fill = unclipped.Fill;
+				}
+			}
+		}
+		foreach (lxQb item in list)
+		{
+			shapes.Remove(item);
+		}
+	}
+
+	private static void TakeStroke(List<lxQb> list, object shape, object newCurve)
+	{
+		list.Add((lxQb)newCurve);
+		((lxQb)shape).WmpP = ((lxQb)newCurve).WmpP;
+		((lxQb)shape).wmpq(((lxQb)newCurve).ampu());
+	}
+
+	private static void TakeFill(List<lxQb> list, object shape, object newCurve)
+	{
+		list.Add((lxQb)newCurve);
+		((lxQb)shape).Fill = ((lxQb)newCurve).Fill;
+	}
+
+	private static bool CurvesLieOnCurves(List<List<xxAf>> curveLists, List<xxAf> checkedCurveList, double radius = 0.0)
+	{
+		bool flag = true;
+		foreach (List<xxAf> curveList in curveLists)
+		{
+			if (!zgc.PTqx(curveList))
+			{
+				continue;
+			}
+			if (!flag)
+			{
+				break;
+			}
+			int num = 0;
+			// Each curve list is checked from its first curve and then every curve; one miss ends
+			// the whole test with false.
+			bool num2 = IsOnAnyCurve(checkedCurveList, curveList[0], radius, ref num);
+			using List<xxAf>.Enumerator enumerator2 = curveList.GetEnumerator();
+			while (enumerator2.MoveNext())
+			{
+				xxAf a = enumerator2.Current;
+				bool flag2 = IsOnAnyCurve(checkedCurveList, a, radius, ref num);
+				flag = num2 && flag2;
+				if (!flag)
+				{
+					break;
+				}
+			}
+		}
+		return flag;
+	}
+
+	private static bool IsOnAnyCurve(List<xxAf> curves, object seg, double r, ref int preci)
+	{
+		int count = curves.Count;
+		if (count == 1)
+		{
+			return IsPointOnCurve(curves[0], ((mxqK)seg).kWTe, r);
+		}
+		// The search wraps around the ring from the last hit index, so neighbouring points find
+		// their curve sooner.
+		eU2.fTJw(count, ref preci);
+		int stopIndex = preci;
+		eU2.fTJw(count, ref stopIndex);
+		while (preci != stopIndex)
+		{
+			if (IsPointOnCurve(curves[preci], ((mxqK)seg).kWTe, r))
+			{
+				return true;
+			}
+			eU2.OTBz(count, ref preci);
+		}
+		return false;
+	}
+
+	private static bool IsPointOnCurve(object curve, vxqL point, double radius)
+	{
+		// A bounding box grown by the radius plus 0.001 rejects far points before the exact
+		// distance test.
+		Qxqy bounds = ((mxqK)curve).VCxa() + (radius + 0.001);
+		if (!bounds.Contains(point))
+		{
+			return false;
+		}
+		if (((mxqK)curve).kWTn)
+		{
+			hxAP.yxAl line = new hxAP.yxAl(((mxqK)curve).kWTe, ((mxqK)curve).VWT5);
+			line.Point = point;
+			return eU2.MTBB(line.km2g(), radius, 0.001);
+		}
+		((xxAf)curve).tmne();
+		double distanceSquared = ((xxAf)curve).Xmns(point, 1.0, 1.0, 0.001, 0.0, 1.0, out double _);
+		// The curve distance is squared, so it is compared with the radius squared, e.g. radius 2
+		// gives 4.
+		return eU2.MTBB(distanceSquared, radius * radius, 0.001 * radius);
+	}
+}

@@ -1,0 +1,890 @@
+using Quaratia.DocumentModel.Objects;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+
+namespace OBh
+{
+    public class dBc
+    {
+        private readonly StringBuilder _builder;
+        public int? ViewIndex;
+        /// <summary>
+        /// Starts out null; appending a tab to null yields a single tab, so the first OpenTag still
+        /// indents correctly.
+        /// </summary>
+        private string _indent;
+
+        public StringBuilder Builder => _builder;
+
+        /// <summary>
+        /// Every GroupName that must be unique per adaptive view goes through this, so the same
+        /// widget written for several views gets distinct names.
+        /// </summary>
+        public string ScopedName(string name) => ApplySuffix(name, ViewIndex);
+
+        public static string ApplySuffix(object name, int? suffix)
+        {
+            // With no view index the name passes through unchanged, so single-view output keeps
+            // the plain names.
+            if (suffix == null)
+            {
+                return (string)name;
+            }
+            // Splits on the first underscore only and inserts the suffix after the head, turning
+            // any remaining underscores into a dash chain start. Example: "btn_ok_1" with suffix 2
+            // gives "btn_2-ok_1"; "btn" with suffix 2 gives "btn_2".
+            var parts = ((string)name).Split(new[] { '_' }, 2);
+            var result = $"{parts[0]}{"_"}{suffix.Value.ToString()}";
+            if (parts.Length == 2)
+            {
+                result += "-" + parts[1];
+            }
+            return result;
+        }
+
+        private void Indent() => _indent += "\t";
+
+        /// <summary>
+        /// Assumes a matching Indent happened earlier; an Outdent with no indent left throws
+        /// because Remove gets a negative start.
+        /// </summary>
+        private void Outdent() => _indent = _indent.Remove(_indent.Length - "\t".Length);
+
+        public void WriteRepeater(
+          string name
+          , string itemName
+          , string foreColor
+          , string objectName
+          , string borderColor
+          , string html
+          , bool isClipped
+          , bool isAlwaysVisible = false
+          , int rotation = int.MaxValue
+          , bool isVertical = false
+          , string tooltip = null
+          , bool isDatasetOverride = false
+          )
+        {
+            OpenTag("repeater");
+
+            WriteAttribute("GroupName", ScopedName(name));
+
+            WriteAttribute("ItemName", itemName);
+
+            WriteAttribute("ForeColor", VB9.SBE.F0N2(foreColor, true));
+
+            if (!string.IsNullOrEmpty(objectName))
+            {
+                WriteAttribute("Name", objectName);
+            }
+
+            if (!string.IsNullOrEmpty(borderColor))
+            {
+                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+            }
+
+            if (!string.IsNullOrEmpty(tooltip))
+            {
+                WriteAttribute("Tooltip", VB9.SBE.F0N2(tooltip, true));
+            }
+
+            if (!string.IsNullOrEmpty(html))
+            {
+                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+            }
+
+            if (isClipped)
+            {
+                WriteFlag("IsClipped");
+            }
+
+            if (isAlwaysVisible)
+            {
+                WriteFlag("AlwaysVisible");
+            }
+
+            if (isVertical)
+            {
+                WriteFlag("VerticalAlign");
+            }
+
+            if (isDatasetOverride)
+            {
+                WriteFlag("DatasetOverride");
+            }
+
+            // int.MaxValue is the sentinel for "no rotation", so a real rotation of that value can
+            // never be written.
+            if (rotation != int.MaxValue)
+            {
+                // Invariant culture keeps the number free of culture-specific formatting in the
+                // markup.
+                WriteAttribute("Rotation", rotation.ToString(CultureInfo.InvariantCulture));
+            }
+
+            CloseEmptyTag();
+        }
+
+        public void WriteDynamicPanel(
+          string name
+          , string diagram
+          , string objectName = null
+          , string borderColor = null
+          , bool isClipped = false
+          , bool isAlwaysVisible = false
+          , int rotation = int.MaxValue
+          , string html = null
+          )
+        {
+            OpenTag("dynamicPanel");
+
+            WriteAttribute("GroupName", ScopedName(name));
+
+            if (!string.IsNullOrEmpty(objectName))
+            {
+                WriteAttribute("Name", objectName);
+            }
+
+            if (!string.IsNullOrEmpty(borderColor))
+            {
+                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+            }
+
+            if (isClipped)
+            {
+                WriteFlag("IsClipped");
+            }
+
+            if (isAlwaysVisible)
+            {
+                WriteFlag("AlwaysVisible");
+            }
+
+            if (rotation != int.MaxValue)
+            {
+                WriteAttribute("Rotation", rotation.ToString());
+            }
+
+            if (!string.IsNullOrEmpty(html))
+            {
+                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+            }
+
+            CloseStartTag(true);
+
+            // The diagram text follows the start tag on the same line; non-breaking space entities
+            // are turned into numeric form so the output does not rely on a named entity being
+            // defined.
+            Builder.Append(VB9.SBE.F0N2(diagram, true).Replace("&nbsp;", "&#160;"));
+
+            CloseTag("dynamicPanel", true);
+        }
+
+        public void WriteStateGroup(
+          string name
+          , IEnumerable<Bxsc.sxsB> states
+          , string objectName
+          , string borderColor
+          , bool isClipped
+          , string html
+          , bool isCondition = false
+          , int defaultIndex = -1
+          )
+        {
+            OpenTag("stateGroup");
+            WriteAttribute("GroupName", ScopedName(name));
+            // -1 means no default state, so the attribute is omitted rather than written as -1.
+            if (defaultIndex != -1)
+            {
+                WriteAttribute("DefaultIndex", defaultIndex.ToString(CultureInfo.InvariantCulture));
+            }
+            if (!string.IsNullOrEmpty(objectName))
+            {
+                WriteAttribute("Name", objectName);
+            }
+            if (!string.IsNullOrEmpty(borderColor))
+            {
+                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+            }
+            if (isClipped)
+            {
+                WriteFlag("IsClipped");
+            }
+            if (isCondition)
+            {
+                WriteFlag("IsCondition");
+            }
+            if (!string.IsNullOrEmpty(html))
+            {
+                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+            }
+            CloseStartTag();
+            // Each state is written as its own nested element between the group's start and end
+            // tags; an empty sequence yields an empty group.
+            foreach (var state in states)
+            {
+                // Every state gets the same name, the raw group name plus an underscore, without
+                // the view suffix.
+                string stateName = name + "_";
+                WriteState(state.Selected, state.lmmb(), stateName);
+            }
+            CloseTag("stateGroup");
+        }
+
+        private void WriteState(bool isSelected, string content, string name)
+        {
+            OpenTag("state");
+            WriteAttribute("Name", name);
+            if (isSelected)
+            {
+                WriteFlag("IsDefault");
+            }
+            WriteAttribute("ForeColor", VB9.SBE.P0NV(content));
+            CloseStartTag(true);
+            Builder.Append(VB9.SBE.F0N2(content, true));
+            CloseTag("state", true);
+        }
+
+        public void WriteInlineFrame(
+          string name
+          , string url
+          , bool isWindow
+          , FrameScrollBars scrollBars
+          , string content
+          , bool writeName
+          )
+        {
+            OpenTag("inlineFrame");
+
+            WriteAttribute("GroupName", ScopedName(name));
+
+            if (writeName)
+            {
+                WriteAttribute("Name", name);
+            }
+
+            if (!string.IsNullOrEmpty(url))
+            {
+                WriteAttribute("BorderColor", VB9.SBE.F0N2(url, true));
+            }
+
+            // Scroll bar values outside these three cases write no Target attribute.
+            switch (scrollBars)
+            {
+                case FrameScrollBars.Always:
+                    WriteAttribute("Target", "[[Window.Target]]");
+                    break;
+                case FrameScrollBars.Never:
+                    WriteAttribute("Target", "[[Target.Target]]");
+                    break;
+                case FrameScrollBars.Vertical:
+                    WriteAttribute("Target", "[[Frame.Target]]");
+                    break;
+            }
+
+            // Always written explicitly as "true" or "false", unlike the optional flags that are
+            // only written when set.
+            WriteAttribute("IsWindow", isWindow ? "true" : "false");
+
+            WriteFlag("IsModal");
+
+            CloseStartTag(true);
+
+            if (!string.IsNullOrEmpty(content))
+            {
+                Builder.Append(content);
+            }
+
+            CloseTag("inlineFrame", true);
+        }
+
+        public void WriteTreeNode(
+          string name
+          , string objectName
+          , string borderColor
+          , bool hasParent
+         )
+        {
+            OpenTag("treeNodeObject");
+            WriteAttribute("GroupName", ScopedName(name));
+            WriteAttribute("Name", objectName);
+            if (!string.IsNullOrEmpty(borderColor))
+            {
+                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+            }
+            // Only a node without a parent is marked as root here.
+            if (!hasParent)
+            {
+                WriteAttribute("IsRoot", "true");
+            }
+            CloseStartTag();
+        }
+
+        public void BeginTreeNodeObject(
+          string name
+          , string objectName
+          , string borderColor = null
+          , string html = null
+          , bool hasParent = true
+          , string pseudoTags = null
+          , bool isEmpty = false
+          , Dictionary<string, string> attributes = null
+         )
+        {
+            OpenTag("treeNodeObject");
+
+            WriteAttribute("GroupName", ScopedName(name));
+
+            WriteAttribute("Name", objectName);
+
+            if (!string.IsNullOrEmpty(borderColor))
+            {
+                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+            }
+
+            if (!string.IsNullOrEmpty(html))
+            {
+                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+            }
+
+            if (!string.IsNullOrEmpty(pseudoTags))
+            {
+                WriteAttribute("PseudoTags", VB9.SBE.F0N2(pseudoTags, true));
+            }
+
+            Dictionary<string, string> dictionary;
+            // When the caller already supplies an IsRoot attribute, the view marker is appended to
+            // it instead of writing a second IsRoot; this mutates the caller's dictionary.
+            if (!hasParent)
+            {
+                if (attributes != null
+                    && attributes.ContainsKey("IsRoot"))
+                {
+                    dictionary = attributes;
+                    dictionary["IsRoot"] = dictionary["IsRoot"] + " [[Adaptive.View]]";
+                }
+                else
+                {
+                    WriteAttribute("IsRoot", " [[Adaptive.View]]");
+                }
+            }
+            else if (ViewIndex.HasValue)
+            {
+                if (attributes != null
+                    && attributes.ContainsKey("IsRoot"))
+                {
+                    dictionary = attributes;
+                    dictionary["IsRoot"] = dictionary["IsRoot"] + " [[Pages.UseAdaptive]]";
+                }
+                else
+                {
+                    WriteAttribute("IsRoot", " [[Pages.UseAdaptive]]");
+                }
+            }
+
+            // Caller attributes come after the built-in ones, so a key that duplicates one already
+            // written appears twice.
+            if (attributes != null)
+            {
+                foreach (KeyValuePair<string, string> keyValuePair in attributes)
+                {
+                    WriteAttribute(keyValuePair.Key, keyValuePair.Value);
+                }
+            }
+
+            // An empty node is closed at once and leaves the indent balanced; otherwise the caller
+            // must call EndTreeNodeObject.
+            if (isEmpty)
+            {
+                CloseStartTag(true);
+                CloseTag("treeNodeObject", true);
+                return;
+            }
+            CloseStartTag();
+        }
+
+        /// <summary>
+        /// Pairs with a non-empty BeginTreeNodeObject; calling it after an empty one unbalances the
+        /// indent.
+        /// </summary>
+        public void EndTreeNodeObject()
+        {
+            CloseTag("treeNodeObject");
+        }
+
+        public void WritePausedTreeNode(
+          string name
+          )
+        {
+            OpenTag("treeNodeObject");
+
+            WriteAttribute("GroupName", ScopedName(name));
+
+            WriteAttribute("IsRoot", " [[Panel.Paused]]");
+
+            CloseStartTag(true);
+
+            CloseTag("treeNodeObject", true);
+        }
+
+        public void WriteTreeNodeTemplate(
+          string name
+          , string objectName
+          , string borderColor
+          , string html
+          , string key = null
+          , string rootValue = null
+          )
+        {
+            OpenTag("treeNodeTemplate");
+
+            WriteAttribute("GroupName", ScopedName(name));
+
+            if (!string.IsNullOrEmpty(key))
+            {
+                WriteAttribute("Key", key);
+            }
+
+            WriteAttribute("Name", objectName);
+
+            if (!string.IsNullOrEmpty(borderColor))
+            {
+                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+            }
+
+            if (!string.IsNullOrEmpty(html))
+            {
+                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+            }
+
+            if (!string.IsNullOrEmpty(rootValue))
+            {
+                WriteAttribute("IsRoot", rootValue);
+            }
+
+            // Closes the start tag without a matching CloseTag, so the indent stays one level
+            // deeper until the caller closes the element.
+            CloseStartTag(true);
+        }
+
+        public void BeginPropagate(
+          string name
+          )
+        {
+            OpenTag("propagate");
+
+            // GroupName is the unsuffixed name plus "-node", while the reference uses the
+            // view-scoped name.
+            WriteAttribute("GroupName", name + "-node");
+
+            WriteAttribute("referenceDiagramObject", ScopedName(name));
+
+            WriteAttribute("IsRoot", "Target Diagram");
+
+            CloseStartTag();
+        }
+
+        public void EndPropagate()
+        {
+            CloseTag("propagate");
+        }
+
+        public void WritePerNodeObject(
+          string name
+         )
+        {
+            OpenTag("treeNodeObject");
+
+            WriteAttribute("GroupName", name + " [[LVAR.pernodename]]");
+
+            CloseEmptyTag();
+        }
+
+        public void BeginInertGroup(
+          string name
+          , string itemName
+          , string borderColor = null
+          , string html = null
+          )
+        {
+            OpenTag("inertGroup");
+
+            WriteAttribute("GroupName", name);
+
+            WriteAttribute("ItemName", itemName);
+
+            if (!string.IsNullOrEmpty(borderColor))
+            {
+                WriteAttribute("BorderColor", VB9.SBE.F0N2(borderColor, true));
+            }
+
+            if (!string.IsNullOrEmpty(html))
+            {
+                WriteAttribute("overridableHtml", VB9.SBE.F0N2(html, true));
+            }
+
+            CloseStartTag();
+        }
+
+        public void EndInertGroup()
+        {
+            CloseTag("inertGroup");
+        }
+
+        public void WritePanelDefinition(
+          string name
+          , string width
+          , string inputFieldWidth
+          , string objectName
+          )
+        {
+            OpenTag("panelDefinition");
+
+            WriteAttribute("GroupName", ScopedName(name));
+
+            WriteAttribute("Name", objectName);
+
+            WriteAttribute("Width", width);
+
+            if (!string.IsNullOrEmpty(inputFieldWidth))
+            {
+                WriteAttribute("InputFieldWidth", inputFieldWidth);
+            }
+
+            CloseEmptyTag();
+        }
+
+        public void WriteLine(
+          string text
+          )
+        {
+            Builder.Append(_indent + text);
+            NewLine();
+        }
+
+        public void WriteLoadingComment()
+        {
+            Builder.Append("<!--loading data file-->").AppendLine();
+        }
+
+        /// <summary>
+        /// Opens two nested elements; EndStatesList closes only the inner one, and EndStateButton
+        /// closes the outer stateContent as well.
+        /// </summary>
+        public void BeginStatesList(bool withFocusableItem = false)
+        {
+            OpenTag("stateContent");
+            if (withFocusableItem)
+            {
+                WriteAttribute("FirstFocusableItemScriptID", sxQR.fxQ6.impM.ToString());
+            }
+            CloseStartTag();
+            OpenTag("stateslist");
+            CloseStartTag();
+        }
+
+        public void EndStatesList()
+        {
+            CloseTag("stateslist");
+        }
+
+        public void BeginHomeGroup()
+        {
+            OpenTag("inertGroup");
+            WriteAttribute("ItemName", "Home");
+            CloseStartTag();
+        }
+
+        public void EndHomeGroup()
+        {
+            CloseTag("inertGroup");
+        }
+
+        public void BeginStateButton()
+        {
+            OpenTag("statebutton");
+            CloseStartTag();
+        }
+
+        /// <summary>
+        /// Closes stateContent too, so it must come after EndStatesList for the nesting to match.
+        /// </summary>
+        public void EndStateButton()
+        {
+            CloseTag("statebutton");
+            CloseTag("stateContent");
+        }
+
+        public void WriteSizedGroup(string width, string pauses = null)
+        {
+            OpenTag("inertGroup");
+
+            WriteAttribute("Width", width);
+
+            if (!string.IsNullOrEmpty(pauses))
+            {
+                WriteAttribute("pauses", pauses);
+            }
+
+            CloseStartTag(true);
+            CloseTag("inertGroup", true);
+        }
+
+        public void WriteOverridableHtml(string html)
+        {
+            OpenTag("overridableHtml");
+            CloseStartTag(true);
+            Builder.Append(html);
+            CloseTag("overridableHtml", true);
+        }
+
+        public void WriteStyledText(
+          string key
+         )
+        {
+            WriteText(key, "Text", "Styled_Text_54061", null);
+        }
+
+        public void WriteText(
+          string key
+          , string value
+          , string itemName = null
+          , string pseudoTags = null
+          )
+        {
+            OpenTag("span");
+
+            WriteAttribute("Key", key);
+
+            if (!string.IsNullOrEmpty(itemName))
+            {
+                WriteAttribute("ItemName", itemName);
+            }
+
+            WriteAttribute("Value", value);
+
+            if (!string.IsNullOrEmpty(pseudoTags))
+            {
+                WriteAttribute("pseudoTags", pseudoTags);
+            }
+
+            CloseEmptyTag();
+        }
+
+        public void WriteListItem(
+          string content
+          , string tooltip = null
+          , string fetch = null
+          )
+        {
+            OpenTag("listitem");
+
+            if (!string.IsNullOrEmpty(fetch))
+            {
+                WriteAttribute("fetch", fetch);
+            }
+
+            if (!string.IsNullOrEmpty(tooltip))
+            {
+                WriteAttribute("Tooltip", tooltip);
+            }
+
+            WriteAttribute("Content", content);
+
+            CloseEmptyTag();
+        }
+
+        public void WriteAnnotationCaption(dFt.oFv owner)
+        {
+            // Null owner or annotation yields a null title, which is passed to the check rather
+            // than throwing.
+            string title = owner?.Annotation?.TTXJ("Title");
+            if (PUi.uUy.cTsN(title))
+            {
+                WriteListItem(VB9.SBE.F0N2(title, true), "caption", null);
+            }
+        }
+
+        public void WriteEvents(IEnumerable<iY3.vYV> events)
+        {
+            // Disabled events write nothing.
+            foreach (var @event in events)
+            {
+                if (@event.Disabled)
+                {
+                    continue;
+                }
+                if (@event.FontFace)
+                {
+                    OpenTag("IsRoot");
+                    WriteAttribute("ItemName", "Styled_Text_54061");
+                    CloseStartTag();
+                    // Raw text is appended without encoding and with trailing whitespace removed,
+                    // so the span ends on its own line before the closing tag.
+                    Builder.AppendLine("<span>" + @event.Text.TrimEnd() + "</span>");
+                    CloseTag("IsRoot");
+                }
+                else
+                {
+                    WriteStyledText(@event.Text);
+                }
+            }
+        }
+
+        public void WriteSpans(IEnumerable<string> lines)
+        {
+            foreach (var item in lines)
+            {
+                OpenTag("IsRoot");
+                WriteAttribute("ItemName", "Styled_Text_54061");
+                CloseStartTag();
+                Builder.AppendLine(item);
+                CloseTag("IsRoot");
+            }
+        }
+
+        public void WriteElementHeader(YJv.oJ2 element, string closingTag = null)
+        {
+            if (!element.IsContained)
+            {
+                NewLine();
+            }
+            // Falls back to a looked-up label when the element has no name.
+            string elementName = !string.IsNullOrEmpty(element.Name)
+                ? element.Name
+                : hVv.VV2.DT1g("Unnamed");
+            // The current indent string is placed inside the id, so the id changes with nesting
+            // depth.
+            Builder.AppendFormat("<li id=\"u{0}u-{1}-{2}\">", _indent, elementName, element.FriendlyTypeName);
+            if (!string.IsNullOrEmpty(closingTag))
+            {
+                Builder.AppendFormat("</{0}>", closingTag);
+            }
+            else
+            {
+                Builder.Append("</li>");
+            }
+            NewLine();
+        }
+
+        public void WriteFormattedLine(string format, params object[] args)
+        {
+            // The format is applied to the arguments first, so braces in the arguments are not
+            // reinterpreted by the outer format.
+            Builder.AppendFormat("{0}{1}", _indent, string.Format(format, args));
+            NewLine();
+        }
+
+        /// <summary>
+        /// Every OpenTag raises the indent one level, so each one must be balanced by exactly one
+        /// CloseEmptyTag or CloseTag, or all following lines drift.
+        /// </summary>
+        private void OpenTag(string tagName)
+        {
+            Builder.AppendFormat("{0}<{1}>", _indent, tagName);
+            Indent();
+        }
+
+        /// <summary>
+        /// Leaves the indent raised; the caller must later close with CloseTag for the nesting to
+        /// balance.
+        /// </summary>
+        private void CloseStartTag(bool keepOnLine = false)
+        {
+            Builder.Append(" />");
+            if (!keepOnLine)
+            {
+                NewLine();
+            }
+        }
+
+        /// <summary>
+        /// Outdents after the line break, unlike CloseTag, so the next tag starts at the parent's
+        /// level.
+        /// </summary>
+        private void CloseEmptyTag()
+        {
+            Builder.Append("</");
+            NewLine();
+            Outdent();
+        }
+
+        /// <summary>
+        /// Outdents before writing so the closing tag lines up with its opening tag; inline closes
+        /// skip the indent because they follow content on the same line.
+        /// </summary>
+        private void CloseTag(string tagName, bool inline = false)
+        {
+            Outdent();
+            if (!inline)
+            {
+                Builder.Append(_indent);
+            }
+            Builder.AppendFormat("</{0}>", tagName);
+            NewLine();
+        }
+
+        private void NewLine()
+        {
+            Builder.AppendLine();
+        }
+
+        private void WriteAttribute(string parameterName, string value)
+        {
+            Builder.AppendFormat(" {0}=\"{1}\"", parameterName, value);
+        }
+
+        private void WriteFlag(string parameterName)
+        {
+            Builder.AppendFormat(" {0}=\"true\"", parameterName);
+        }
+
+        public string ExpandRepetitions(string variable, int count, string condition)
+        {
+            // With nothing to set and at most one repetition the buffer is returned as is.
+            if (string.IsNullOrEmpty(variable) && count <= 1)
+            {
+                return Builder.ToString();
+            }
+
+            // The marker built for the condition is searched for in the current output and
+            // replaced by the expanded block.
+            string marker = "<!--_if(" + IVT.HVG.tTxS(new string[] { condition, " //" }) + ")-->";
+            var expanded = new StringBuilder(marker);
+            expanded.AppendLine();
+
+            // Starts at 1, so count repetitions produce count - 1 extra loop lines beyond the
+            // marker itself. Example: count 3 adds lines with suffixes " -1//" and " -2//".
+            for (int i = 1; i < count; i++)
+            {
+                expanded.AppendFormat("{0}<!--_while(1)-->{1}", "\t", IVT.HVG.tTxS(new string[] { condition, RepetitionSuffix(i) })).AppendLine();
+            }
+
+            // The set/eval line is added only when a variable is given, and it has no trailing
+            // newline.
+            if (!string.IsNullOrEmpty(variable))
+            {
+                expanded.AppendFormat("{0}<!--_set({1}) --> <!--_eval()-->", "\t", variable);
+            }
+
+            return PUi.uUy.zTsj(Builder.ToString(), marker, expanded.ToString(), 0);
+        }
+
+        /// <summary>
+        /// Zero or negative counts give the bare " //" suffix; a positive count is inserted before
+        /// the slashes, so 2 gives " -2//".
+        /// </summary>
+        public static string RepetitionSuffix(int count)
+        {
+            if (count <= 0)
+            {
+                return " //";
+            }
+
+            return " //".Replace("//", "-" + count.ToString() + "//");
+        }
+    }
+}

@@ -1,0 +1,83 @@
+namespace OBr
+{
+    using System;
+    using System.Collections.Generic;
+    using vzf;
+
+    /// <summary>
+    /// Records which kinds of document change happened, and the ids and items they touched.
+    /// </summary>
+    public class ChangeSet
+    {
+        private List<Guid> changedIds;
+        private List<wzO> changedItems;
+
+        public ChangeSet()
+        {
+            // This call runs before the lists are created.
+            VxDz.txDm.oWct5B();
+            changedIds = new List<Guid>();
+            changedItems = new List<wzO>();
+        }
+
+        /// <summary>
+        /// True when any flag is set or either list is non-empty. A new ChangeSet reports false.
+        /// </summary>
+        public bool HasChanges
+        {
+            get
+            {
+                return ContentChanged
+                    || StructureChanged
+                    || InteractionsChanged
+                    || NotesChanged
+                    || changedIds.Count > 0
+                    || changedItems.Count > 0
+                    || PropertiesChanged
+                    || LayoutChanged
+                    || StyleChanged
+                    || TextChanged
+                    || VisibilityChanged
+                    || OrderChanged
+                    || SelectionChanged;
+            }
+        }
+
+        public bool PropertiesChanged { get; set; }
+
+        public bool LayoutChanged { get; set; }
+
+        public bool StyleChanged { get; set; }
+
+        public bool TextChanged { get; set; }
+
+        public bool VisibilityChanged { get; set; }
+
+        public bool OrderChanged { get; set; }
+
+        public bool SelectionChanged { get; set; }
+
+        public bool ContentChanged { get; set; }
+
+        public bool StructureChanged { get; set; }
+
+        public bool InteractionsChanged { get; set; }
+
+        public bool NotesChanged { get; set; }
+
+        public IEnumerable<Guid> ChangedIds
+        {
+            get { return changedIds; }
+            // The setter stores a copy, so later edits to the caller's sequence have no effect
+            // here. A null value throws ArgumentNullException.
+            set { changedIds = new List<Guid>(value); }
+        }
+
+        public IEnumerable<wzO> ChangedItems
+        {
+            // The getter returns the internal list itself, not a copy.
+            get { return changedItems; }
+            set { changedItems = new List<wzO>(value); }
+        }
+    }
+}

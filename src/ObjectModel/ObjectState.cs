@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+
+namespace ObjectModel
+{
+    public class ObjectState
+    {
+		public Guid Id { get; set; }
+
+		public Guid ParentId { get; set; }
+
+		public double Scale { get; set; }
+
+		/// <summary>
+		/// Vxq4.vxqL also types Size.
+		/// </summary>
+		public Vxq4.vxqL Location { get; set; }
+
+		public bool IsVisible { get; set; }
+
+		public Vxq4.vxqL Size { get; set; }
+
+        public Guid AdaptiveViewId { get; set; }
+
+		/// <summary>
+		/// Starts null unless assigned; callers must create the list before adding ids.
+		/// </summary>
+		public List<Guid> ChildIds { get; set; }
+    }
+}

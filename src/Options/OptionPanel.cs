@@ -1,0 +1,45 @@
+using System;
+
+using Quaratia.Platform;
+using Gui;
+using Localization;
+using Settings;
+using Utilities;
+
+namespace Options
+{
+    public class OptionPanel : PanelBase
+    {
+        private Label m_label;
+        private CheckBox m_checkBox;
+
+        public bool OptionEnabled
+        {
+            // Stored as a disabled flag, so this inverts it both ways.
+            get { return !UserSettings.IsOptionDisabled(); }
+            set { UserSettings.SetOptionDisabled(!value); }
+        }
+
+        private void InitializeComponent()
+        {
+            var stack = new StackLayout(true, 0d, true, null);
+            stack.SetSpacing(20d);
+
+            m_label = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+
+            m_checkBox = new CheckBox("", ControlSize.Regular, true, false, false, true);
+            m_checkBox.Text = Strings.Get(StringTable.Get(181492));
+            m_checkBox.Selected = OptionEnabled;
+            m_checkBox.AddCheckedChanged(CheckBox_CheckedChanged);
+
+            stack.AddChildren(new Control[] { m_label, m_checkBox });
+            Content = stack;
+        }
+
+        private void CheckBox_CheckedChanged(object sender, EventArgs e)
+        {
+            // Writes the setting at once, not when the dialog closes.
+            OptionEnabled = m_checkBox.Selected;
+        }
+    }
+}

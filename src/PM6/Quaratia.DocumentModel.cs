@@ -1,0 +1,460 @@
+#pragma warning disable 1591
+
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+
+namespace PM6
+{
+    public partial class RMZ
+    {
+        private sealed partial class tl
+        {
+            internal void fgm(Quaratia.Diagrams.AxDiagramPageView view)
+            {
+                var
+                diagrams =
+                adaptiveViewState
+                [view];
+
+                // Bounds of the styles of all non layer objects in this view; only the top left
+                // corner is used.
+                var bounds = exQj.dxQC.em6p(
+                    Wgh.zgc.Select(
+                        Wgh.zgc.jT4U(diagrams, LJz.CJm.R0mo<Quaratia.DocumentModel.Objects.Layer>(diagrams.Keys)),
+                        new YgM.igb<Quaratia.DocumentModel.BasicDiagramObjectStyle, SxqS.SxqM>(si.faa.fdk)));
+
+                var location = bounds.Location;
+
+                // The parent is moved to that corner first, so the children placed next are laid
+                // out against the new parent position.
+                subDiagramParent.F0hK(location, view);
+
+                subDiagramParent
+                .z0hx(
+                diagrams .Values, view);
+
+                // fgl caches the delegate, so it is built only on first use.
+                RMZ.lMUR(fgl ?? (fgl = fgn), diagrams, view, location);
+            }
+
+            /// <summary>
+            /// Finds the object in the sub diagram that matches the given one under Qmsw.
+            /// </summary>
+            internal Quaratia.DocumentModel.Objects.DiagramObject fgn(Quaratia.DocumentModel.Objects.DiagramObject oldObject) =>
+                Wgh.zgc.dTqq(
+                    subDiagram.DiagramObjects,
+                    new HgT.ag8<Quaratia.DocumentModel.Objects.DiagramObject>(oldObject.Qmsw));
+        }
+
+        private sealed class tm
+        {
+            public Dictionary<Quaratia.Diagrams.AxDiagramPageView, IDictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.BasicDiagramObjectStyle>> viewToObjectsToStyles;
+            public hF7.jFQ objects;
+            public List<Quaratia.DocumentModel.Objects.DiagramObject> newObjects;
+
+            internal void fgo(Quaratia.Diagrams.AxDiagramPageView view)
+            {
+                // Captures one style per object for this view, so the restore pass can later
+                // replay location, size and placement onto the copies.
+                viewToObjectsToStyles[view] =
+                (IDictionary<Quaratia.DocumentModel.Objects.DiagramObject,
+                Quaratia.DocumentModel.BasicDiagramObjectStyle>)Wgh.zgc.mT4H<Quaratia.DocumentModel.Objects.DiagramObject,
+                Quaratia.DocumentModel.Objects.DiagramObject,
+                Quaratia.DocumentModel.BasicDiagramObjectStyle>(
+                objects,
+                si.faa.fdl,
+                false);
+            }
+
+            internal void fgq(Quaratia.Diagrams.AxDiagramPageView view)
+            {
+                // Runs after the matching snapshot has filled this view's entry; a view with no
+                // entry throws on the dictionary lookup.
+                foreach
+                (
+                KeyValuePair<Quaratia.DocumentModel.Objects.DiagramObject,
+                Quaratia.DocumentModel.BasicDiagramObjectStyle>
+                p
+                in
+                viewToObjectsToStyles
+                [view]
+                )
+                {
+                    // First throws when no new object matches the old key, so every snapshotted
+                    // object must have a counterpart in newObjects.
+                    Quaratia.DocumentModel.Objects.DiagramObject
+                    obj1 =
+                    Wgh.zgc.First(
+                    newObjects,
+                    new YgM.igb<Quaratia.DocumentModel.Objects.DiagramObject, bool>(p.Key.Qmsw));
+
+                    Quaratia.DocumentModel.BasicDiagramObjectStyle
+                    style=
+                    p .Value;
+
+                    obj1.F0hK(
+                    style.Location ,view);
+
+                    // The size gets one of two adjustments picked by the box model test on the new
+                    // object, not on the style's owner.
+                    obj1.t0hI(
+                    style .Size+
+                    (G2e.a2K.TvRF(
+                    obj1.BoxModel) ?
+                    cxuS.UxuM.gWu3
+                    : cxuS.UxuM.LWu1),
+                    view);
+
+                    // Placement is restored last, after location and size are set for the same
+                    // view.
+                    obj1.C0ha(
+                    style .Placed ,view);
+                }
+            }
+        }
+
+        private sealed class tp
+        {
+            public Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdo;
+            public Dictionary<Quaratia.Diagrams.AxDiagramPageView, IDictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.BasicDiagramObjectStyle>> viewToObjectsToStyles;
+            public pJE.tJh diagram;
+            public Dictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.Objects.DiagramObject> oldToNewDeep;
+            public Dictionary<Quaratia.Diagrams.AxDiagramPageView, Quaratia.Diagrams.AxDiagramPageView> parentToMasterView;
+
+            internal void fgr(Quaratia.Diagrams.AxDiagramPageView view)
+            {
+                // Offset of the reference object in this view; it is added to the stored locations
+                // below.
+                var
+                p =
+                rdo .L0hQ
+                ( view);
+
+                viewToObjectsToStyles
+                [view] =
+                (IDictionary<Quaratia.DocumentModel.Objects.DiagramObject,
+                Quaratia.DocumentModel.BasicDiagramObjectStyle>)Wgh.zgc.mT4H<Quaratia.DocumentModel.Objects.DiagramObject,
+                Quaratia.DocumentModel.Objects.DiagramObject,
+                Quaratia.DocumentModel.BasicDiagramObjectStyle>(
+                LJz.CJm.l0mS(diagram.DiagramObjects, false, true, false, false, false, false, null),
+                si.faa.fdm,
+                false);
+
+                foreach
+                (
+                KeyValuePair<Quaratia.DocumentModel.Objects.DiagramObject,
+                Quaratia.DocumentModel.BasicDiagramObjectStyle>
+                p2
+                in
+                viewToObjectsToStyles
+                [view]
+                )
+                {
+                    // Only objects whose M0TD result is the copied diagram itself are shifted; the
+                    // rest keep their stored location.
+                    if (p2.Key.M0TD() == diagram)
+                    {
+                        Quaratia.DocumentModel.BasicDiagramObjectStyle
+                        dios=
+                        p2 .Value;
+
+                        // The style in the snapshot is changed in place, so the shifted location
+                        // is what the later restore pass applies. For example a location of (10,
+                        // 20) with an offset of (100, 50) becomes (110, 70).
+                        dios
+                        .Location =
+                        dios .Location + p;
+                    }
+                }
+            }
+
+            internal void fgs(Quaratia.Diagrams.AxDiagramPageView view)
+            {
+                // The map from old to new objects pairs the snapshot with the copies, and the
+                // parent to master view map goes along.
+                RMZ.tMUK
+                (viewToObjectsToStyles
+                , view , oldToNewDeep, parentToMasterView);
+            }
+        }
+
+        private sealed class tq
+        {
+            public CF6.oFZ subPath;
+            public YgM.igb<Quaratia.DocumentModel.Objects.DiagramObject, bool> fgt;
+
+            internal bool fgu(Quaratia.DocumentModel.Objects.DiagramObject obj) =>
+            subPath .v0Js(Wgh.zgc.WTqS<Guid>(obj
+            .EmsJ()));
+        }
+
+        private sealed class tr
+        {
+            public Dictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.Objects.DiagramObject> oldToNew;
+
+            /// <summary>
+            /// The indexer throws when the old object was never mapped.
+            /// </summary>
+            internal Quaratia.DocumentModel.Objects.DiagramObject fgv(Quaratia.DocumentModel.Objects.DiagramObject oldObject) =>
+            oldToNew [oldObject];
+        }
+
+        private sealed class ts
+        {
+            public Quaratia.DocumentModel.Objects.DynamicPanel panel;
+            public Dictionary<Quaratia.Diagrams.AxDiagramPageView, IDictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.BasicDiagramObjectStyle>> viewToObjectsToStyles;
+            public yYd.cYx diagram;
+            public Dictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.Objects.DiagramObject> oldToNew;
+
+            internal void fgw(Quaratia.Diagrams.AxDiagramPageView view)
+            {
+                // Offset of the panel in this view; every captured style below is moved by it.
+                var vector =
+                panel.L0hQ(view);
+
+                viewToObjectsToStyles
+                    [view] =
+                    (IDictionary<Quaratia.DocumentModel.Objects.DiagramObject,
+                    Quaratia.DocumentModel.BasicDiagramObjectStyle>)Wgh.zgc.mT4H<Quaratia.DocumentModel.Objects.DiagramObject,
+                    Quaratia.DocumentModel.Objects.DiagramObject,
+                    Quaratia.DocumentModel.BasicDiagramObjectStyle>(
+                    diagram
+                    .DiagramObjects,
+                    si.faa.fdn,
+                    false);
+
+                foreach
+                ( Quaratia.DocumentModel.BasicDiagramObjectStyle style in
+                viewToObjectsToStyles
+                    [view].Values)
+                {
+                    // Unlike the reference case, every style in this view is shifted, with no test
+                    // on the owning diagram.
+                    style .Location =
+                    style .Location + vector;
+                }
+            }
+            internal void fgx(Quaratia.Diagrams.AxDiagramPageView view)
+            {
+                // No view map is passed here, unlike the reference object case.
+                RMZ.tMUK
+                    (viewToObjectsToStyles,
+                    view,oldToNew,null);
+            }
+        }
+
+        private sealed class tt
+        {
+            public RMZ fgy;
+            public bool deleting;
+
+            internal IfHistorian fgz(Quaratia.DocumentModel.Objects.VectorShape s)
+            {
+                // A deletion keeps the forward direction and any other change keeps the reverse.
+                return this.fgy.uMYm(
+                    Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.VectorShape>(s),
+                    s.X0TH(),
+                    this.deleting ? Quaratia.DocumentModel.RetainAnn.Forward : Quaratia.DocumentModel.RetainAnn.Reverse);
+            }
+        }
+
+        private sealed class tu
+        {
+            public bool isHorizontal;
+
+            internal IfHistorian fha(
+            Quaratia.DocumentModel.Objects.VectorShape vector) =>
+            Quaratia.DocumentModel.
+            Objects
+            .VectorShapeEdit.DoFlipEdit
+            (vector ,this .isHorizontal );
+        }
+
+        private sealed class tv
+        {
+            public hF7.jFQ newSelection;
+            public Quaratia.DocumentModel.Objects.Layer layer;
+            public YgM.igb<Quaratia.DocumentModel.Objects.DiagramObject, bool> fhb;
+
+            internal bool fhc(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            {
+
+                // A null object is never counted as part of the new selection.
+                return obj != null ? this.newSelection.z0mp(obj) : false;
+            }
+
+            internal Quaratia.DocumentModel.Objects.DiagramObject fhd(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            {
+                return obj.R0M0(this.layer);
+            }
+
+            internal Quaratia.DocumentModel.Objects.DiagramObject fhe(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            {
+                return obj.R0M0(LJz.CJm.H0mf(this.newSelection));
+            }
+        }
+
+        private sealed class tw
+        {
+            public YJW.mJD ann;
+
+            internal bool fhf(string key) =>
+            PUi.uUy.cTsN
+            (this.ann.TTXJ(key));
+        }
+
+        private sealed class tx
+        {
+            public ArrayList depMasterGuids;
+
+            internal bool fhg(vzf.wzO info)
+            {
+                // Matched on the package id with a plain list lookup, so duplicate ids in the list
+                // do no harm.
+                return this.depMasterGuids.Contains(info.PackageId);
+            }
+        }
+
+        private sealed class ty
+        {
+            public RMZ fhi;
+            public xFg.gFU master;
+            public Quaratia.DocumentModel.Objects.ReferenceDiagramObject rdo;
+
+            internal void fhj(Quaratia.Diagrams.AxDiagramPageView view)
+            {
+                this.fhi.SMYx(this.rdo,
+                this.master, view);
+            }
+        }
+
+        private sealed class tz
+        {
+            public Quaratia.DocumentModel.Objects.DynamicPanel activePanel;
+            public Quaratia.DocumentModel.Objects.Layer currentLayer;
+            public YgM.igb<Quaratia.DocumentModel.Objects.DiagramObject, bool> fhk;
+
+            /// <summary>
+            /// Decides whether an object can be a snap target. Objects with snapping turned off,
+            /// objects failing m0yf, an active panel that fits to content, and the current layer
+            /// are all left out.
+            /// </summary>
+            internal bool fhm(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            {
+                if (!obj.SnapToThis)
+                    return false;
+                if (!obj.m0yf())
+                    return false;
+                if (this.activePanel != null
+                    && this.activePanel.FitToContent
+                    && obj == this.activePanel)
+                    return false;
+                // With no current layer, every object that got this far qualifies.
+                if (this.currentLayer == null)
+                    return true;
+                return obj != this.currentLayer;
+            }
+        }
+
+        private sealed class ua
+        {
+            public yFn.SFf page;
+
+            internal void fhn()
+            {
+                this.page.s0xj(false, false, false, true);
+            }
+        }
+
+        private sealed class ub
+        {
+            public bool val;
+
+            internal void fho(Quaratia.DocumentModel.Objects.DiagramObject obj)
+            {
+                obj.w0s2 = val;
+            }
+        }
+
+        private sealed class uc
+        {
+            public nxde.UxdK targetSheet;
+            public nxde.UxdK sourceSheet;
+            public Quaratia.DocumentModel.BasicDiagramObjectStyle originalDefaultStyle;
+            public List<Quaratia.DocumentModel.BasicDiagramObjectStyle> originalCustomStyles;
+            public Dictionary<Guid, Guid> originalIdToDuplicate;
+            public Dictionary<Quaratia.DocumentModel.Objects.DiagramObject, Guid> dict;
+            public IEnumerable<Quaratia.DocumentModel.Objects.Repeater> repeaters;
+
+            /// <summary>
+            /// Falls back to the given style when the target sheet has no match for it.
+            /// </summary>
+            internal Quaratia.DocumentModel.BasicDiagramObjectStyle fhp(Quaratia.DocumentModel.BasicDiagramObjectStyle style) =>
+                this.targetSheet.Em1v(style) ?? style;
+
+            /// <summary>
+            /// Puts the source sheet back as it was before an aborted change: its default style,
+            /// its custom styles and its id to duplicate map, then each object's style id.
+            /// </summary>
+            internal void fhq()
+            {
+                this.sourceSheet.DefaultStyle = originalDefaultStyle;
+                this.sourceSheet.MmKJ = originalCustomStyles;
+                this.sourceSheet.WmKq = originalIdToDuplicate;
+
+                foreach (KeyValuePair<Quaratia.DocumentModel.Objects.DiagramObject, Guid> keyValuePair in this.dict)
+                {
+                    keyValuePair.Key.MyStyle.qmBp().Value = keyValuePair.Value;
+                }
+
+                // Runs after every style id is restored, so it sees the final state of the sheet.
+                this.sourceSheet.Qm1X();
+
+                foreach (Quaratia.DocumentModel.Objects.Repeater repeater in this.repeaters)
+                {
+                    // Repeater caches are cleared last, so they rebuild from the restored styles.
+                    repeater.ClearRepeaterCache();
+                }
+            }
+        }
+
+        private sealed class ue
+        {
+            public Quaratia.Constants.AxKeys key;
+
+            internal bool fhs(
+            Quaratia.MouseAndShortcuts.Shortcut shortcut) =>
+
+            shortcut .aW9e ()
+            == key;
+        }
+
+        private sealed partial class uf : IEnumerable<GeometryManager.CollisionRect>, IEnumerable, IEnumerator<GeometryManager.CollisionRect>, IEnumerator, IDisposable
+        {
+            private int fht;
+            private GeometryManager.CollisionRect fhu;
+            private int fhv;
+            private GeometryManager.CollisionRect targetRect;
+            public GeometryManager.CollisionRect fhw;
+            private GeometryManager.CollisionRect baseRect;
+            public GeometryManager.CollisionRect fhx;
+
+            [DebuggerHidden]
+            public uf(int a)
+            {
+                // Keeps the starting state and the creating thread id, so the enumerator can tell
+                // whether it is being used on the same thread.
+                this.fht = a;
+                this.fhv = Environment.CurrentManagedThreadId;
+            }
+
+            [DebuggerHidden]
+            void IDisposable.Dispose()
+            {
+            }
+
+        }
+    }
+}

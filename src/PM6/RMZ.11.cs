@@ -1,0 +1,372 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel.Objects;
+
+namespace PM6
+{
+    public partial class RMZ : d01.H05
+    {
+        /// <summary>
+        /// Zooms the page, or the selection when a is true, to fit the view with a 15-unit margin
+        /// on each side, then scrolls so the fitted area is centred.
+        /// </summary>
+        public void gMnl(bool a = false)
+        {
+            if (Diagram == null) return;
+            // Fitting the selection needs at least one selected item; with none, the zoom and
+            // scroll stay unchanged.
+            if (a && pMAw() == 0) return;
+            gxqi.Qxqy r2a = a ? Selection.g0W5() : Diagram.b0wT(false);
+            if (!a)
+            {
+                cxuS.UxuM pageSize = RFO.SF0.X0xG(Diagram).Size;
+                Jm8.Pma adaptiveView = Client.rCA5().CurrentAdaptiveView;
+                // When an adaptive view is active on this page, its size replaces the page size,
+                // so the fit covers the adaptive frame.
+                if (adaptiveView != null && RFO.SF0.X0xG(Diagram).W0is())
+                {
+                    pageSize.Width = adaptiveView.Width;
+                    pageSize.Height = adaptiveView.Height;
+                }
+                // The page rectangle is combined with the content bounds, so the fit covers both
+                // the page and anything outside it.
+                r2a = exQj.dxQC.Em6r(r2a, pageSize.lWJn().xWM9(cxuS.UxuM.LWu1), true);
+            }
+
+            // Insetting by 15 on each side shrinks the width and height by 30. A 1000-wide view
+            // gives 970 usable units starting at 15.
+            gxqi.Qxqy currentView = OMjx() + new gxqi.Qxqy(15d, 15d, -30d, -30d);
+            // The smaller of the two ratios keeps the whole area visible. A 970x570 view and a
+            // 500x300 area give min(1.94, 1.9) = 1.9, which is then clamped to 0.1..10.
+            double b = rMn7(Math.Min(currentView.Width / r2a.Width, currentView.Height / r2a.Height));
+            gxqi.Qxqy r2aScale = r2a * b;
+            gxqi.Qxqy centered = exQj.dxQC.Center(r2aScale, OMjx().WWyQ());
+            // The scroll offset is the scaled area's location minus its centred location, so the
+            // scaled area sits in the middle of the view.
+            Vxq4.vxqL newLocation = -centered.Location + r2aScale.Location;
+            RMAj(b);
+            OMpT().NCGf(newLocation);
+            GMNj(true);
+        }
+        /// <summary>
+        /// Sets the zoom so that a units of content span the inset view width. If b is given, the
+        /// vertical scroll is set to b and the horizontal scroll is kept.
+        /// </summary>
+        public void jMnZ(double a, double? b = null) {
+        gxqi.Qxqy bounds = OMjx() + new gxqi.Qxqy(15d, 15d, -30d, -30d);
+        double num = rMn7(bounds.Width / a);
+        RMAj(num);
+        nMnC();
+        if (!b.HasValue) {
+            return;
+        }
+        tn0.Vnt vnt = OMpT();
+        Vxq4.vxqL loc = vnt.GCG9();
+        vnt.NCGf(new Vxq4.vxqL(loc.X, b.Value));
+}
+
+        /// <summary>
+        /// Scrolls without zooming: either centres the selection, or centres the page horizontally
+        /// and puts its top 15 units below the view edge.
+        /// </summary>
+        public void nMnC(bool a = false) {
+            gxqi.Qxqy r1b;
+            gxqi.Qxqy rSiz;
+            if (a)
+            {
+                if (pMAw() == 0)
+                {
+                    return;
+                }
+
+                r1b = Selection.g0W5() * BMAA();
+                gxqi.Qxqy centered = exQj.dxQC.Center(r1b, OMjx().WWyQ());
+                OMpT().NCGf(new Vxq4.vxqL(r1b.X - centered.X, r1b.Y - centered.Y));
+                return;
+            }
+
+            cxuS.UxuM z2e = RFO.SF0.X0xG(Diagram).Size;
+            Jm8.Pma adaptiveView = Client.rCA5().CurrentAdaptiveView;
+            if (adaptiveView != null && RFO.SF0.X0xG(Diagram).W0is())
+            {
+                z2e.Width = adaptiveView.Width;
+                z2e.Height = adaptiveView.Height;
+            }
+
+            // A page with zero width has nothing to centre, so the scroll is reset to the origin.
+            if (z2e.Width == 0d)
+            {
+                OMpT().NCGf(Vxq4.vxqL.LWMP);
+                return;
+            }
+
+            rSiz = z2e.lWJn() * BMAA();
+            gxqi.Qxqy lfc = OMjx().WWyQ() + new gxqi.Qxqy(0d, 15d, 0d, -15d);
+            rSiz = exQj.dxQC.Center(rSiz, lfc);
+            // A negative X would shift the page left of the view edge, so X is clamped at 0 and
+            // the page's left side stays visible when the page is wider than the view.
+            rSiz.X = Math.Max(0d, rSiz.X);
+            OMpT().NCGf(new Vxq4.vxqL(-rSiz.X, rSiz.Height == 0 ? 0 : -15));
+
+        }
+        private void oMnb() {
+            Vxq4.vxqL center = aMjO().Center;
+            RMAj(1d);
+            cMjs(center - aMjO().Size.fWut() / 2);
+        }
+        public void HMnD() {
+            if (OML9().WWMq()) {
+                cMjs(Vxq4.vxqL.LWMP);
+                return;
+            }
+            Vxq4.vxqL offset = FMzQ() ? KKj.BKC.by1P : new Vxq4.vxqL(10d, 30d);
+            cMjs(-OML9() - offset);
+        }
+
+        public double BMAA() {
+            pJE.tJh r1a;
+            if ((r1a = Diagram) != null) {
+                return r1a.X0tv();
+            }
+            return 1d;
+        }
+
+        /// <summary>
+        /// Zoom changes keep the point at the centre of the view in place: the centre is read
+        /// before the scale changes and restored afterwards.
+        /// </summary>
+        public void RMAj(double x) {
+            if (Iytf)
+            {
+                return;
+            }
+            // If the diagram is already at this zoom, only the cached value Ayte is updated. The
+            // refresh runs only when Ayte itself is different.
+            if (YUv.eU2.MTBB(BMAA(), x, 0.00001)) {
+                if (!YUv.eU2.MTBB(Ayte, x, 0.00001)) {
+                    sMn9();
+                }
+                Ayte = x;
+                return;
+            }
+            Vxq4.vxqL location = aMjO().Center;
+            oMYA(true);
+            if (Diagram != null) {
+                ((yFn.SFf)Diagram.qCEh()).Diagram.p0ts(x);
+            }
+            oMno();
+            cMjs(location - aMjO().Size.fWut() / 2);
+            sMn9();
+            sMSI(EventArgs.Empty);
+            Ayte = x;
+        }
+        /// <summary>
+        /// Every computed zoom is clamped to the range 0.1 to 10.
+        /// </summary>
+        private double rMn7(double num) {
+            return YUv.eU2.fTB9(num, 0.1, 10);
+        }
+        private void oMno() {
+            double BMAAA = BMAA();
+            OMpT().as2m(GMrN() * BMAAA);
+            OMpT().Ms2R(BywI * BMAAA);
+            mywd.Is8h(iMrz().OWJU(GMrN()) * BMAAA);
+            // The ratio of the new zoom to the old one rescales Fyt5, so it keeps its meaning in
+            // screen units.
+            double jjyl = BMAAA / uywo.EykX();
+            uywo.rykA(BMAAA);
+            pyw8.rykA(BMAAA);
+            mMnd(Fyt5 * jjyl);
+        }
+
+        private void qMn8()
+        {
+            Vxq4.vxqL size = WMjv() * BMAA();
+            uywo.qCSW(size);
+            pyw8.qCSW(size);
+        }
+
+        /// <summary>
+        /// Negative sizes are clamped to zero before the grid is stored and resized.
+        /// </summary>
+        private void mMnd(gxqi.Qxqy gridVisibility)
+        {
+            if (gridVisibility.Width < 0)
+            {
+                gridVisibility.Width = 0;
+            }
+
+            if (gridVisibility.Height < 0)
+            {
+                gridVisibility.Height = 0;
+            }
+
+            Fyt5 = gridVisibility;
+            qMn8();
+        }
+
+        private void sMn9() {
+            if (oytc) {
+                return;
+            }
+            rMNh();
+            iMNT();
+            if (hywg != null) {
+                hywg.Dispose();
+            }
+            hywg = null;
+            if (iywP != null) {
+                iywP.Dispose();
+            }
+            iywP = null;
+            GMNj(true);
+        }
+
+        public bool JMAz() {
+            return jSk.kSN.fygt(cMjt());
+        }
+
+        public void rMzL(EventHandler a) {
+            FytS.Add(a, true);
+        }
+
+        public void JMzz(EventHandler a) {
+            FytS.Remove(a);
+        }
+
+        internal void sMnH() {
+            FytS.QTKX(this, System.EventArgs.Empty);
+        }
+
+        public uSF.mSJ cMjt() {
+            return Cytn;
+        }
+
+        private void wMjh(uSF.mSJ a) {
+            Cytn = a;
+        }
+
+        public IDisposable iMnF() {
+            return RUk.lUN.kTWc(new ugr.Og1<bool>(bMrK), eytU);
+        }
+
+        /// <summary>
+        /// Switches the active page or item. The mytY flag blocks reentrant switches while a switch
+        /// is running.
+        /// </summary>
+        public void bMnV(uSF.mSJ vm, bool notifyPrevious = true, bool resetView = false) {
+            if (mytY)
+            {
+                return;
+            }
+
+            using (RUk.lUN.kTWc(new ugr.Og1<bool>(bMrQ), mytY))
+            {
+                if (cMjt() == vm)
+                {
+                    return;
+                }
+
+                if (resetView)
+                {
+                    oMYA(true);
+                }
+
+                KMYj();
+
+                // The outgoing item is told about the switch first. If it asks for it, its scroll
+                // is reset to the origin before the new item becomes active.
+                if (cMjt() != null)
+                {
+                    cMjt().xCUR(this, vm);
+                    if (cMjt().wCUA())
+                    {
+                        bMLy(Vxq4.vxqL.LWMP);
+                        eyhP = Vxq4.vxqL.LWMP;
+                    }
+                }
+
+                if (notifyPrevious)
+                {
+                    vm.vCUk(cMjt());
+                }
+
+                wMjh(vm);
+                cMjt().uCMR(this);
+                pMSf(true);
+
+                // MinValue forces the next comparison against ByhC to treat the value as changed.
+                ByhC = double.MinValue;
+                using (var enumerator = oyw2.GetEnumerator())
+                {
+                    while (enumerator.MoveNext())
+                    {
+                        enumerator.Current.nCSK();
+                    }
+                }
+
+                sMnH();
+
+                if (!eytU) {
+                    Focus();
+                }
+            }
+        }
+
+        internal RUk.lUN yMn2() {
+            RUk.lUN lunA = RUk.lUN.kTWc(new ugr.Og1<bool>(jMrG), false);
+            return lunA;
+        }
+
+        public void qMnf() {
+            bMnV(cMjt().Vyge(), false, false);
+        }
+
+        public void MMn5()
+        {
+            YJv.oJ2 target = Wgh.zgc.dTqq<YJv.oJ2>(WMn4(false), new HgT.ag8<YJv.oJ2>(si.faa.fda));
+            if (target == null)
+            {
+                return;
+            }
+
+            GMUr(target, false, true);
+            xMjy().ayPu.hygr = target;
+            bMnV(xMjy().ayPu, true, false);
+        }
+
+        public bool YMne(ref VectorShape a) {
+            if (a == null) {
+                a = Wgh.zgc.dTqq<VectorShape>(Wgh.zgc.ATu5<VectorShape>(wMXp()), new HgT.ag8<VectorShape>(si.faa.fdb));
+            }
+            if (a == null) {
+                return true;
+            }
+            if (Selection.Count > 1) {
+                jMUN(Wgh.zgc.FTuY<YJv.oJ2>(Selection, new YJv.oJ2[] { a }), false);
+            }
+            return false;
+        }
+
+        public void jMnc() {
+            if ((cMjt() == xMjy().nyPJ && cMjt().Vyge() != null)) {
+                qMnf();
+            }
+        }
+
+        public void vMnN(LxQh.JxQc a, Quaratia.Constants.PName b) {
+            var c = new sw();
+            c.propName = b;
+            List<YJv.oJ2> xyP = Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(WMn4(false), new YgM.igb<YJv.oJ2, bool>(c.ffu)));
+            if (Wgh.zgc.PTqx<YJv.oJ2>(xyP)) {
+                xMjy().nyPJ.EyyY(xyP, a);
+            }
+        }
+
+        public HSE.RSh xMjy() {
+            return Fytr;
+        }
+
+
+    }
+}

@@ -1,0 +1,373 @@
+namespace PM6
+{
+    using Lg5;
+    using NcI;
+    using RUk;
+    using Vxq4;
+    using acV;
+    using d01;
+    using tn0;
+    using Quaratia.DocumentModel;
+    using gcD;
+    using hKg;
+    using iHx;
+    using jSk;
+    using Wgh;
+    using cSr;
+    using Nxuv;
+    using YJv;
+    using LJz;
+    using nvU;
+    using RFO;
+    using nxqb;
+    using OSi;
+    using OSb;
+    using hF7;
+    using pxsC;
+    using PM6.PMz;
+    using Jm8;
+    using ehH;
+    using oEk;
+    using wEP;
+    using pJE;
+    using mFb;
+    using exQj;
+    using Quaratia.DocumentModel.Objects;
+    using ugr;
+    using HxxX;
+    using YgM;
+    using Ahf;
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
+    public partial class RMZ : H05
+    {
+        /// <summary>
+        /// Records an edit for undo and then wires its events. Returns false without wiring
+        /// anything when Tc1.hvwK rejects the edit.
+        /// </summary>
+        public bool mMUh(LcP edit, bool getFocus = true)
+        {
+            if (!NcI.Tc1.hvwK(edit))
+                return false;
+            using (HMUy())
+            {
+                // When gMpI reports true, uMYz(null) runs before the new edit is wired, inside the
+                // scope from HMUy.
+                if (gMpI())
+                    uMYz(null);
+                edit.DvwS(new EventHandler(BMrs));
+                edit.DvwY(new EventHandler(fMrm));
+                edit.Wvwp(new EventHandler(RMrq));
+                edit.Ovwj(new EventHandler<LcP.w91>(wMUT));
+                Client.Ixc().RCQS(edit);
+                if (getFocus)
+                    Focus();
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Defers mMUh until the returned object is disposed, so callers can change objects inside
+        /// a using block and record the edit afterwards.
+        /// </summary>
+        public IDisposable eMUM(LcP edit, bool getFocus = true)
+        {
+            return new lUN(new Ogg(() => this.mMUh(edit, getFocus)), null);
+        }
+
+        /// <summary>
+        /// Returns null when OMpT yields nothing; a using block accepts a null resource, so callers
+        /// need no check.
+        /// </summary>
+        public IDisposable HMUy()
+        {
+            tn0.Vnt c = OMpT();
+            if (c != null)
+                return c.rCEY();
+            return (IDisposable) null;
+        }
+
+        private void wMUT(object sender, LcP.w91 e)
+        {
+            nvU.jvX.dv3t(e.Message);
+        }
+
+        public bool Delete(bool allAdaptiveViews = false, IEnumerable<oJ2> objects = null)
+        {
+            if (IMXi())
+                return false;
+            // Any oyw2 entry whose jCUD holds and whose Delete succeeds handles the whole delete,
+            // and the selection is left untouched.
+            foreach (hSI current in this.oyw2)
+            {
+                if (current.jCUD() && current.Delete())
+                    return true;
+            }
+            // The sequence is materialized once so the checks and the edits below all see the same
+            // list.
+            objects = Wgh.zgc.ITqD<oJ2>(objects ?? (IEnumerable<oJ2>)this.Selection);
+            if (Wgh.zgc.IsEmpty((object)objects))
+                return false;
+            // If F0mC or W0mb holds, YMUS runs and the full list goes on to be deleted. Otherwise
+            // only the locked objects stay selected, and J0mZ narrows what is deleted.
+            if (CJm.F0mC(objects, false) || CJm.W0mb(objects, false))
+                this.YMUS(false, true);
+            else
+            {
+                fMUp(CJm.Locked(objects, false), false, true);
+                objects = CJm.J0mZ(objects, false);
+            }
+            // The non-short-circuit | still reads EditAllAdaptive when the argument is true.
+            if (Client.rCA5().EditAllAdaptive | allAdaptiveViews)
+                mMUh(fMUv(objects, true, RetainAnn.None), true);
+            else
+            {
+                // Adaptive objects get their own undo edit through fMUv, including related
+                // objects. The remaining objects are removed by mkK inside the gvwD scope.
+                List<oJ2> destruction = Wgh.zgc.ITqD<oJ2>(Wgh.zgc.bTuF<oJ2>((IEnumerable<oJ2>) objects, (igb<oJ2, bool>) (a => a.Adaptive)));
+                if (Wgh.zgc.PTqx<oJ2>(destruction))
+                {
+                    mMUh(fMUv(destruction, true, RetainAnn.None), true);
+                    using (LcP.gvwD())
+                        Client.Ixc().mkK(CJm.Q0mG<oJ2>(objects, destruction));
+                }
+                else
+                    Client.Ixc().mkK(objects);
+            }
+            // The selection is refreshed once, after all edits are applied.
+            this.QMro(null);
+            return true;
+        }
+
+        public bool Limbo()
+        {
+            // Limbo is gated on the client capabilities and does nothing when the check fails.
+            if (!cxTT.QxTG.Limbo(Client.Capabilities))
+                return false;
+            // The selection is copied before IMXi runs, so the list reflects the state at entry.
+            IEnumerable<oJ2> destruction = Wgh.zgc.ITqD<oJ2>(this.Selection);
+            if (IMXi())
+                return false;
+            if (Wgh.zgc.prs((object)destruction))
+                return false;
+            if (CJm.F0mC(destruction, false) || CJm.W0mb(destruction, false))
+                this.YMUS(false, true);
+            else
+            {
+                fMUp(CJm.Locked(destruction, false), false, true);
+                // Locked objects stay selected and are filtered out of what is sent to limbo, as
+                // in Delete.
+                destruction = Wgh.zgc.ITqD<oJ2>(CJm.J0mZ(destruction, false));
+            }
+            ((QHs)Client.nCA0()).mkK(destruction);
+            return true;
+        }
+
+        private LcP sMU0(oJ2 item, RetainAnn retainAnn)
+        {
+            return fMUv(Wgh.zgc.WTqS<oJ2>(item), false, retainAnn);
+        }
+
+        internal LcP fMUv(IEnumerable<oJ2> objects, bool includeRelated = true, RetainAnn retainAnn = RetainAnn.None)
+        {
+            // With includeRelated, d0mF widens the set before the edit is built.
+            return this.uMYm(!includeRelated ? objects : CJm.d0mF(objects, true), this.mMLF(), retainAnn);
+        }
+
+        public bool SelectSimilar()
+        {
+            // Only the first selected object sets the style type; with no selection nothing
+            // changes.
+            oJ2 oJ2 = Wgh.zgc.RTqu<oJ2>(this.Selection);
+            if (oJ2 == null)
+                return false;
+            var type = oJ2.StyleTypeName;
+            this.fMUp(Wgh.zgc.bTuF<oJ2>(this.DiagramObjects,
+                 (igb<oJ2, bool>)( a => a.StyleTypeName == type
+                    ))
+                ,
+                false, true);
+            return true;
+        }
+
+        public void qMUs()
+        {
+            eKU.YyK7(this.Selection, ImageBox.SvgContext(), false);
+        }
+
+        public void TMUm()
+        {
+            bFR c = ImageBox.SvgContext();
+            ((vxu2)c.z0uW()).eWOX((SxqR)this.Diagram.Bounds);
+            // Both NaN arguments pass no explicit value to km68. The scope covers only the yMcz
+            // call, and the export follows after it ends.
+            using (dxQC.km68(c.z0uW(), this.Tywa, double.NaN, double.NaN))
+            {
+                this.yMcz(c.z0uW());
+            }
+            eKU.YyK7(this.Diagram.DiagramObjects, c, true);
+        }
+
+        public void CombineToImage(bool svg)
+        {
+            jFQ e = this.Selection;
+            tJh diagram = CJm.Diagram(e);
+            // The flattened selection is what gets rendered into the image box. The original
+            // selection is removed by the first edit.
+            List<oJ2> oJ2List = Wgh.zgc.ITqD<oJ2>(CJm.l0mS(e, true, true, true, true, false, false, null));
+            ImageBox imageBox = ImageBox.CombineToImageBox(diagram, oJ2List, e, svg, out List<LcP> localMods);
+            // Delete, add image and the fv0S edit are recorded as one wce, so a single undo
+            // restores the originals. localMods are appended after them.
+            List<LcP> mArrays = new List<LcP>()
+              {
+                this.fMUv(e, true, RetainAnn.All),
+                (LcP) this.OMYW(imageBox, diagram.o0ti(), vxqL.LWMP, null),
+                (LcP) wEP.uEl.fv0S(diagram, imageBox, Wgh.zgc.First<oJ2>((IEnumerable<oJ2>)this.Selection).U0TJ())
+              };
+            mArrays.AddRange((IEnumerable<LcP>)localMods);
+            this.mMUh(new wce((IEnumerable<LcP>)mArrays), true);
+        }
+
+        [SpecialName]
+        internal IEnumerable<oJ2> pMji()
+        {
+            // Without mMLF, the candidates come from WMXM; otherwise all layers under mMLF are
+            // walked.
+            if (this.mMLF() == null)
+                return this.WMXM();
+            return this.mMLF().RecurseLayers(false);
+        }
+
+        public bool SelectAll()
+        {
+            if (this.IMXi())
+                return false;
+            // Inside a dynamic panel form, Select All goes to its panel, when there is one, and
+            // canvas objects are not selected.
+            if (this.cMjt() is xSy xsy)
+            {
+                VSR panel = xsy.JyxP();
+                if (panel != null)
+                    panel.GyRt();
+                return true;
+            }
+            if (!kSN.Select(this.cMjt()))
+                this.cMjt().iygm();
+            this.fMUp(this.pMji(), false, true);
+            return true;
+        }
+
+        public void SelectAllBelow()
+        {
+            this.fMUp(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.zMrE)), false, true);
+        }
+
+        public void SelectAllAbove()
+        {
+            this.fMUp(Wgh.zgc.bTuF<oJ2>(this.pMji(), new igb<oJ2, bool>(this.tMrI)), false, true);
+        }
+
+        public bool Group()
+        {
+            return this.BMUq(new Action(this.vMUW));
+        }
+
+        public void vMUW()
+        {
+            List<oJ2> list = Wgh.zgc.ITqD<oJ2>(this.Selection);
+            var selectionDeep = this.WMn4(true);
+            tJh diagram = CJm.Diagram(this.Selection);
+            // Text styles are captured per view before the grouping edit exists, so the edit can
+            // apply them to the new layer for each view.
+            Dictionary<Jm8.Pma, IDictionary<oJ2, lxxp>> viewsToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<oJ2, lxxp>>();
+            RFO.SF0.V0xE(diagram, new Og1<Jm8.Pma>(x =>
+            {
+                // Only AllStates views carry the default one-state style; other views map each
+                // object to null.
+                lxxp oneStateTextStyle = x.AllStates ? x.DefaultOneStateTextStyle : (lxxp)null;
+                Dictionary<oJ2, lxxp> dictionary = new Dictionary<oJ2, lxxp>();
+                foreach (oJ2 key in selectionDeep)
+                    dictionary.Add(key, oneStateTextStyle);
+                viewsToObjectsToStyles.Add(x, (IDictionary<oJ2, lxxp>)dictionary);
+            }), true, false);
+            Quaratia.DocumentModel.Objects.Layer newLayer = new Quaratia.DocumentModel.Objects.Layer(diagram.Vmsi());
+            this.mMUh(new Ihd(diagram, new Og1<Jm8.Pma>(p =>
+            {
+                ((Quaratia.DocumentModel.Objects.Layer)newLayer).TMq7(p.OViewTab4View());
+                if (p.AllStates)
+                    ((Quaratia.DocumentModel.Objects.Layer)newLayer).SetDefaultOneStateTextStyle(p, viewsToObjectsToStyles[p]);
+                else
+                    ((Quaratia.DocumentModel.Objects.Layer)newLayer).SetOneStateTextStyle(p, viewsToObjectsToStyles[p]);
+                ((Quaratia.DocumentModel.Objects.Layer)newLayer).SwitchToUIStates(p);
+            }), new LcP[] { new iEN(diagram, list, newLayer, this.OMYW(newLayer, this.mMLF(), default(vxqL), null), false, true) }), true);
+        }
+
+        [SpecialName]
+        public bool kMjP()
+        {
+            return Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.Layer>((IEnumerable<Quaratia.DocumentModel.Objects.Layer>)Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(this.Selection));
+        }
+
+        public void SMUB()
+        {
+            this.iMSx();
+            tJh parentDiagram = CJm.Diagram(this.Selection);
+            IEnumerable<Quaratia.DocumentModel.Objects.Layer> list = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(this.Selection);
+            this.mMUh(new wce((IEnumerable<LcP>)Wgh.zgc.Select<Quaratia.DocumentModel.Objects.Layer, iEN>(list, new igb<Quaratia.DocumentModel.Objects.Layer, iEN>(l => new iEN(parentDiagram, l.DOSo(), l.KZTC(), l.DOSo().RecurseLayersDepthFirst(false), false, true)))), true);
+        }
+
+        public void YMUJ()
+        {
+            // Only unlocked references are changed, so the recorded QhO edit covers exactly the
+            // objects touched.
+            List<ReferenceDiagramObject> list = Wgh.zgc.ITqD<ReferenceDiagramObject>(Wgh.zgc.bTuF<ReferenceDiagramObject>(Wgh.zgc.ATu5<ReferenceDiagramObject>(this.Selection), (igb<ReferenceDiagramObject, bool>) (a => !a.IsLocked)));
+            // The edit is recorded when the using block ends, after the locked, background and
+            // q0h3 changes.
+            using (this.eMUM(new QhO(list), true))
+            {
+                foreach (ReferenceDiagramObject diagramObject in list)
+                {
+                    diagramObject.IsLocked = true;
+                    diagramObject.IsBackground = true;
+                    diagramObject.q0h3(vxqL.LWMP, true, true);
+                }
+            }
+        }
+
+        public void aMUu()
+        {
+            List<ReferenceDiagramObject> list = Wgh.zgc.ITqD<ReferenceDiagramObject>(Wgh.zgc.bTuF<ReferenceDiagramObject>(Wgh.zgc.ATu5<ReferenceDiagramObject>(this.Selection), (igb<ReferenceDiagramObject, bool>) (a => a.IsLocked)));
+            using (this.eMUM(new QhO(list), true))
+            {
+                foreach (ReferenceDiagramObject diagramObject in list)
+                {
+                    diagramObject.IsLocked = false;
+                    diagramObject.IsBackground = false;
+                }
+            }
+        }
+
+        public bool CreateMaster()
+        {
+            return this.BMUq(new Action(this.jMU4));
+        }
+
+        private bool BMUq(Action a)
+        {
+            // An enclosing dynamic panel form is handled first; otherwise, when kSN.zyg0 holds,
+            // qMnf runs.
+            if (this.cMjt() is xSy enclosingDynamicPanelForm)
+                enclosingDynamicPanelForm.qyxs(false);
+            else if (kSN.zyg0(this.cMjt()))
+                this.qMnf();
+            this.iMSx();
+            // The action runs only when a selection remains after iMSx; the return value reports
+            // whether it ran.
+            bool hasSelection = Wgh.zgc.PTqx<oJ2>(this.Selection);
+            if (hasSelection)
+                a();
+            return hasSelection;
+        }
+    }
+}

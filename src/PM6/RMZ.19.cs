@@ -1,0 +1,510 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace PM6
+{
+	public partial class RMZ : d01.H05
+	{
+		public bool aMjY()
+		{
+			return this.Tyhi;
+		}
+
+		private void sMj6(bool bNewValue)
+		{
+			this.Tyhi = bNewValue;
+		}
+
+		public bool JMjp()
+		{
+			return this.Uyhg;
+		}
+
+		private void iMjX(bool bNewValue)
+		{
+			this.Uyhg = bNewValue;
+		}
+
+		private LSO.hS0 vMjj()
+		{
+			return this.DyhK;
+		}
+
+		private void KMjL(LSO.hS0 bNewValue)
+		{
+			if (this.uMYz(null))
+			{
+				UVR.EV6.nTiJ(string.Format(wxDc.FxDB.bJku(189836), this.vMjj(), PUi.uUy.STmy(bNewValue)));
+			}
+			this.DyhK = bNewValue;
+		}
+
+		internal Vxq4.vxqL tMjS()
+		{
+			return this.YyhR;
+		}
+
+		private void rMjn(Vxq4.vxqL bNewValue)
+		{
+			this.YyhR = bNewValue;
+		}
+
+		internal Vxq4.vxqL mMj5()
+		{
+			return this.jyht;
+		}
+
+		internal Vxq4.vxqL NMjc()
+		{
+			return this.qyhh;
+		}
+
+		public Vxq4.vxqL DMLM()
+		{
+			return this.lyhZ;
+		}
+
+		private void bMLy(Vxq4.vxqL bNewValue)
+		{
+			this.lyhZ = bNewValue;
+		}
+
+		public bool OMLw()
+		{
+			return this.jyhl;
+		}
+
+		private void OMLt(bool bNewValue)
+		{
+			this.jyhl = bNewValue;
+		}
+
+		private bool oMYF(QvZ.Sv4 mouseArgs, Ix7j.jx7C args)
+		{
+			foreach (cSr.hSI handler in this.oyw2)
+			{
+				if (handler.ECUp(mouseArgs, args))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		private bool zMYV(QvZ.Sv4 mouseArgs)
+		{
+			LSO.hS0 item = this.wMS2(this.DMLM()) as LSO.hS0;
+			if (item == null)
+			{
+				this.KMjL(null);
+				this.cyhE = null;
+				return false;
+			}
+			if (!this.wMXR() && item.lCSo())
+			{
+				return false;
+			}
+			this.qyhI = null;
+			// While Tyhi is set, a second press on the item pressed last returns BCSX() without
+			// starting a new press.
+			if (this.aMjY())
+			{
+				if (item is OSb.VSR.YW2)
+				{
+					if (item.BCSX())
+					{
+						OSi.xSy editor = this.cMjt() as OSi.xSy;
+						if (editor != null)
+						{
+							editor.Qyxv();
+							return true;
+						}
+					}
+				}
+				else if (object.ReferenceEquals(item, this.cyhE))
+				{
+					return item.BCSX();
+				}
+			}
+			this.KMjL(item);
+			this.dyhQ = item.VCSj();
+			// A left press is handled when xCUT takes it or UCSV is not zero; otherwise a right
+			// press is handled if fCUq takes it.
+			bool handled = G2e.a2K.Left(mouseArgs.HvP5()) && (item.xCUT(this.DMLM()) || item.UCSV() != 0);
+			if (!handled)
+			{
+				handled = G2e.a2K.Right(mouseArgs.HvP5()) && item.fCUq(this.DMLM());
+			}
+			this.cyhE = item;
+			return handled;
+		}
+
+		private bool WMY2(QvZ.Sv4 mouseArgs, Ix7j.jx7C args)
+		{
+			if (!G2e.a2K.Left(mouseArgs.HvP5()))
+			{
+				return false;
+			}
+			this.qyhI = this.vMYf(this.DMLM());
+			if (this.qyhI != null)
+			{
+				// A locked item under the pointer never starts a drag.
+				return !this.qyhI.IsLocked;
+			}
+			return false;
+		}
+
+		private YJv.oJ2 vMYf(Vxq4.vxqL location)
+		{
+			if (this.JMAz())
+			{
+				return null;
+			}
+			YJv.oJ2 found;
+			// Hits are cached per location in nytt, so repeated calls at one point skip the hit
+			// test.
+			if (this.nytt.MTRB(location))
+			{
+				found = this.nytt[location];
+			}
+			else
+			{
+				YJv.oJ2 hit = this.UMSS(location);
+				if (hit == null)
+				{
+					return null;
+				}
+				hit = hit.W0TY();
+				// A locked hit that is not selected is not returned; another item at the location
+				// is looked up instead.
+				if (hit.Locked(true) && !this.Selection.j0Wm(hit))
+				{
+					found = LJz.CJm.H0mg(LJz.CJm.J0mZ(this.jMp5(), true), location, this.yML5());
+				}
+				else
+				{
+					found = hit;
+				}
+				this.nytt[location] = found;
+			}
+			// A found item outside yML5 and not selected gives way to the selected item at that
+			// location.
+			if (found == null || this.yML5() == null || this.yML5().Contains(found) || this.Selection.j0Wm(found))
+			{
+				return found;
+			}
+			return LJz.CJm.P0mP(this.Selection, location, this.yML5());
+		}
+
+		private bool jMY5(QvZ.Sv4 mouseArgs, Ix7j.jx7C args)
+		{
+			if (this.cMjt().pCUv())
+			{
+				return false;
+			}
+			if (!G2e.a2K.Left(mouseArgs.HvP5()))
+			{
+				return false;
+			}
+			this.OMLt(true);
+			return true;
+		}
+
+		private void QMYD(Ix7j.jx7C args, Quaratia.Platform.GeometryEditType editType = Quaratia.Platform.GeometryEditType.Drag)
+		{
+			this.WM6H();
+			gxqi.Qxqy bounds = this.OMj2();
+			bool lockAxis = DNa.wNu.aTbz(nvU.jvX.Nv3v().yCtE());
+			bool snapping = !nvU.jvX.Nv3v().eCtG(nvU.jvX.Ev3P().VCnX()) && (SnapToGrid || SnapToGuides || SnapToObjects);
+			if (snapping)
+			{
+				bool snappedX = false;
+				if (lockAxis)
+				{
+					// With axis locking, only the free axis of the bounds is shifted by the locked
+					// offset, so snapping below sees the box where it will land.
+					Vxq4.vxqL constrained = this.cMYb(this.qyhh, out snappedX);
+					if (snappedX)
+					{
+						bounds.X = bounds.X + (constrained.X - this.qyhh.X);
+					}
+					else
+					{
+						bounds.Y = bounds.Y + (constrained.Y - this.qyhh.Y);
+					}
+				}
+				UKd.SKx.PWn handle = this.vMjj() as UKd.SKx.PWn;
+				Quaratia.Platform.Position position = (handle == null) ? default(Quaratia.Platform.Position) : (Quaratia.Platform.Position)G2e.a2K.Ivay(handle.Position);
+				// The snap is asked only for the axes that stay free under the lock; with no lock
+				// both axes snap.
+				Vxq4.vxqL location = this.qyhh + this.AMY0(bounds, position, args, !lockAxis || snappedX, !lockAxis || !snappedX);
+				// Rounded to whole units, with halves going away from zero, so 2.5 becomes 3 and
+				// -2.5 becomes -3.
+				this.myhM = location.LWhD(0, MidpointRounding.AwayFromZero);
+				if (lockAxis)
+				{
+					// The lock is applied again after snapping, since the snap may have moved the
+					// pinned axis.
+					this.myhM = this.UMYC(this.myhM);
+				}
+			}
+			else
+			{
+				this.myhM = this.qyhh.LWhD(0, MidpointRounding.AwayFromZero);
+				if (lockAxis)
+				{
+					this.myhM = this.UMYC(this.myhM);
+				}
+				// Without snapping, any snap state left from an earlier move is cleared.
+				this.aMY7();
+			}
+			Vxq4.vxqL gridLocation = exQj.dxQC.emru(this.myhM, args);
+			// The grid location is updated only when it changes, so sM6S runs once per new grid
+			// cell and not on every move.
+			if (this.jyhy != gridLocation)
+			{
+				this.sM6S();
+				this.jyhy = gridLocation;
+			}
+			this.nMSE(new S2p.i2D<ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>(new ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>(this.AMjF() + this.OML9(), editType)));
+		}
+
+		public void aMY7()
+		{
+			this.sM6S();
+			this.eyMM = new List<PFE.SFh.K9x>();
+			this.XyMy = new List<PFE.SFh.a9s>();
+			this.CMSV();
+		}
+
+		private void HMYE(I2Z.b24 data)
+		{
+			if (this.HMpC())
+			{
+				if (this.fyhW)
+				{
+					ch9.AhE dragFeedback = this.yyh2;
+					if (dragFeedback != null)
+					{
+						dragFeedback.evtS();
+					}
+				}
+				gxqi.Qxqy placedBounds = this.zMYI();
+				gxqi.Qxqy visibleBounds = this.DyhB.Intersection(placedBounds);
+				this.Syhq = visibleBounds - this.DMLM();
+				this.Lyh4 = placedBounds - this.TML0();
+				return;
+			}
+			bool isDuplicate = false;
+			pJE.tJh sourceDiagram = (pJE.tJh)data.cvRW(typeof(pJE.tJh));
+			if (sourceDiagram == null)
+			{
+				yFn.SFf source = (yFn.SFf)data.cvRW(typeof(yFn.SFf));
+				isDuplicate = source is xFg.gFU;
+				sourceDiagram = source.Diagram;
+			}
+			Quaratia.DocumentModel.Objects.RepeaterFunctions.SetShouldCache(sourceDiagram, true);
+			// The source page takes on the target page's styles only while the dragged items are
+			// built, and gets its own back in finally, even if building throws.
+			IDisposable styleRestore = this.FMYZ(sourceDiagram);
+			try
+			{
+				this.RyhJ = nvU.jvX.Nv3v().DClp(sourceDiagram.V0wu(false, isDuplicate));
+				// A duplicate uses its bounds reworked through QChL, YWhc and lWJn, while other
+				// sources use WWyQ on their bounds.
+				gxqi.Qxqy bounds = isDuplicate ? sourceDiagram.Bounds.QChL().YWhc().lWJn() : sourceDiagram.Bounds.WWyQ();
+				this.Lyh4 = this.Syhq = bounds;
+			}
+			finally
+			{
+				if (styleRestore != null)
+				{
+					styleRestore.Dispose();
+				}
+			}
+		}
+
+		private void dMYo(Ix7j.jx7C e, pvQ.PvA args)
+		{
+			// The dragged data is set up only once per drag; later drag-overs only move the
+			// feedback.
+			if (!this.JMpd())
+			{
+				this.FMp9(true);
+				bool flag = args.Data.vvRu(wxDc.FxDB.bJku(66654));
+				if (flag)
+				{
+					this.HMYE(args.Data);
+				}
+			}
+			this.QMYD(e, Quaratia.Platform.GeometryEditType.Drag);
+		}
+
+		private void wMY8(pJE.tJh a, pvQ.PvA args)
+		{
+			try
+			{
+				this.mywd.bsoR(false);
+				bool flag = HMpC();
+				bool flag2 = flag;
+				if (flag2)
+				{
+					this.QM6K();
+					args.tvgL(Quaratia.Platform.AxDragDropEffects.Move);
+					this.qyhI = null;
+				}
+				else
+				{
+					bool flag3 = JMpd();
+					bool flag4 = flag3;
+					if (flag4)
+					{
+						this.EMYu(a, null);
+						args.tvgL(Quaratia.Platform.AxDragDropEffects.Copy);
+					}
+				}
+				// The borrowed style state in RyhJ is released after every drop, whichever branch
+				// ran.
+				this.EMYd();
+			}
+			catch (Exception error)
+			{
+				UVR.EV6.RTi4(error);
+			}
+		}
+
+		private void EMYd()
+		{
+			ox7b.Jx7R restore = this.RyhJ;
+			bool flag = restore != null;
+			if (flag)
+			{
+				restore.Dispose();
+			}
+			this.RyhJ = null;
+		}
+
+		private void eMY9(object sender, EventArgs e)
+		{
+			this.UMYq((c8N.T83)sender);
+		}
+
+		private void oMYH(c8N.T83 htmlElement)
+		{
+			object obj = htmlElement;
+			bool lockTaken = false;
+			try
+			{
+				// The lock makes the Finished check and the handler hookup one step, so a finish
+				// between them does not go unnoticed.
+				Monitor.Enter(obj, ref lockTaken);
+				bool flag = htmlElement.etSd();
+				bool flag2 = flag;
+				if (flag2)
+				{
+					htmlElement.Finished += this.eMY9;
+				}
+				else
+				{
+					this.UMYq(htmlElement);
+				}
+			}
+			finally
+			{
+				bool flag3 = lockTaken;
+				if (flag3)
+				{
+					Monitor.Exit(obj);
+				}
+			}
+			this.EMYd();
+		}
+
+		private gxqi.Qxqy zMYI()
+		{
+			// When Lyhv is set, locked ife items are kept out of the placed bounds.
+			if (!this.Lyhv)
+			{
+				return LJz.CJm.T0mJ(LJz.CJm.Placed(this.Oyhf));
+			}
+			return LJz.CJm.T0mJ(Wgh.zgc.vTqG<YJv.oJ2>(LJz.CJm.Placed(this.Oyhf), Wgh.zgc.bTuF<YJv.oJ2>(this.Oyhf, (YJv.oJ2 a) => !((a is yFn.ife) && a.IsLocked))));
+		}
+
+		private void jMYl(bool selected)
+		{
+			Wgh.zgc.IT4E<YJv.oJ2>(this.Oyhf, delegate(YJv.oJ2 x)
+			{
+				x.val = selected;
+			});
+		}
+
+		private IDisposable FMYZ(pJE.tJh sourceDiagram)
+		{
+			List<YJv.oJ2> placedSheetItems = Wgh.zgc.ITqD<YJv.oJ2>(LJz.CJm.l0mS(sourceDiagram.DiagramObjects, true, true, true, true, false, false, null));
+			var repeaters = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Repeater>(placedSheetItems);
+			var sourceSheet = sourceDiagram.uCEn().StyleSheet;
+			var targetSheet = Diagram.uCEn().StyleSheet;
+			var originalDefaultStyle = sourceSheet.DefaultStyle;
+			var originalCustomStyles = sourceSheet.MmKJ;
+			var originalIdToDuplicate = sourceSheet.WmKq;
+			// The custom styles become a new list holding the same entries, so changes made to the
+			// list while borrowing do not touch the original list, which the returned restorer
+			// puts back.
+			sourceSheet.DefaultStyle = targetSheet.DefaultStyle;
+			sourceSheet.MmKJ = Wgh.zgc.ITqD<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>((IEnumerable<HxxX.lxxp>)originalCustomStyles, (HxxX.lxxp a) => a));
+			sourceSheet.WmKq = targetSheet.WmKq;
+			sourceSheet.Qm1X();
+			Dictionary<YJv.oJ2, Guid> dict = new Dictionary<YJv.oJ2, Guid>();
+			foreach (YJv.oJ2 item in LJz.CJm.Y0m8(placedSheetItems))
+			{
+				// Items whose own style is set have it cleared for the drop, and the id is kept in
+				// dict.
+				yxda.Cxdq<Guid> sourceStyle = item.MyStyle.qmBp();
+				if (Jxxn.nxxf.Fm3h(sourceStyle))
+				{
+					dict[item] = sourceStyle.Value;
+					item.MyStyle.mCyL(null);
+				}
+			}
+			sourceDiagram.ATzz(new axx3.dxxV(true));
+			if (sourceDiagram.uCEn().smvs())
+			{
+				foreach (YJv.oJ2 item2 in LJz.CJm.Y0m8(placedSheetItems))
+				{
+					item2.Translate();
+				}
+			}
+			// Disposing this puts back the source sheet's default style, custom styles and WmKq,
+			// in that order.
+			return new RUk.lUN(new Lg5.Ogg(() =>
+			{
+				sourceSheet.DefaultStyle = originalDefaultStyle;
+				sourceSheet.MmKJ = originalCustomStyles;
+				sourceSheet.WmKq = originalIdToDuplicate;
+			}), null);
+		}
+
+		private Vxq4.vxqL UMYC(Vxq4.vxqL location)
+		{
+			bool snappedX;
+			return this.cMYb(location, out snappedX);
+		}
+
+		private Vxq4.vxqL cMYb(Vxq4.vxqL location, out bool snappedX)
+		{
+			Vxq4.vxqL mouseLocation = this.DMLM();
+			// Whichever axis the pointer has moved less along, measured against qyhh, is pinned to
+			// TML0(); snappedX is true when X is pinned. Example: pointer moved 3 in X and 40 in
+			// Y, so X is pinned and only Y follows the drag.
+			bool flag = Math.Abs(mouseLocation.X - this.qyhh.X) < Math.Abs(mouseLocation.Y - this.qyhh.Y);
+			if (flag)
+			{
+				snappedX = true;
+				return new Vxq4.vxqL(this.TML0().X, location.Y);
+			}
+			snappedX = false;
+			return new Vxq4.vxqL(location.X, this.TML0().Y);
+		}
+	}
+}

@@ -1,0 +1,487 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using PM8;
+using SD1;
+using YJv;
+using d01;
+using gxqi;
+using GnV;
+using Ix7j;
+using JOT;
+using nvU;
+using Vxq4;
+using Quaratia.DocumentModel;
+using Quaratia.DocumentModel.Objects;
+using PM6;
+using JOT;
+using Quaratia.WebIO;
+using Quaratia;
+using Wgh;
+using ugr;
+using rJw;
+using Ww3;
+using jSk;
+using D0f7;
+using gsoY;
+using jTLN;
+using PM8.Model;
+using nxAg;
+using D0f7.Functional;
+using OKk;
+using D2c;
+using Szy8;
+using P0y;
+using Sg1S;
+using G2e;
+using rQs;
+using exQj;
+using Quaratia.WebIO.RecoverablePackage;
+using tOu;
+using Y2a;
+using zUdr;
+using gM2;
+using gu1Q;
+using pxsC;
+using DNa;
+using hKg;
+using hGr;
+using zan9;
+using la7g;
+using RUk;
+using pMmp;
+using cxuS;
+using BjD;
+
+namespace PM6
+{
+    public partial class RMZ : d01.H05
+    {
+        [System.Runtime.CompilerServices.SpecialName]
+        public Vxq4.vxqL TML0()
+        {
+            return DMLM().LWhD(0, MidpointRounding.AwayFromZero);
+        }
+
+
+        /// <summary>
+        /// Mouse-up handler for the canvas. It returns early when there is no diagram or IMXP()
+        /// fails, but only after fyhW and the mywd call have already run.
+        /// </summary>
+        private void OMYe(object sender, QvZ.Sv4 args)
+        {
+            fyhW = false;
+            mywd.bsoR(true);
+            if (Diagram == null || !IMXP())
+            {
+                return;
+            }
+
+            // A release counts as a double click only under these conditions. aMjY() must be
+            // false, the left button must be the one released, and the time since the previous
+            // release (ByhC) must be under the system interval from RCnD().
+            bool doubleClick = false;
+            if (!aMjY() && G2e.a2K.Left(args.HvP5()) && args.nvPA() - ByhC < nvU.jvX.Information.RCnD())
+            {
+                cxuS.UxuM size = nvU.jvX.Information.qCnQ();
+                // The distance check uses half of the size from qCnQ(). If that width is 4, a
+                // release within 2 of the previous point eyhP still qualifies.
+                if (exQj.dxQC.Im6z(args.Location, eyhP, size.Width / 2d))
+                {
+                    // Even inside the time and distance window, a true JMjp() means the release is
+                    // not reported as a double click.
+                    doubleClick = !JMjp();
+                }
+            }
+            sMj6(doubleClick);
+
+            // ByhC and eyhP must only be updated after the double-click test, because that test
+            // compares against the values from the previous release.
+            ByhC = args.nvPA();
+            EMrM();
+            GM6t();
+            mywd.Focus();
+
+            using (Ix7j.jx7C context = iMSZ(true))
+            {
+                // The release point is stored twice, in eyhP and in syhk. Each copy is converted
+                // through ymrJ with the same context before being passed on.
+                eyhP = args.Location;
+                bMLy(exQj.dxQC.ymrJ(eyhP, context));
+                syhk = args.Location;
+                QMz0(exQj.dxQC.ymrJ(syhk, context));
+                // iMSx() runs inside a scope built on bMrZ with false. The scope is disposed right
+                // after the call.
+                using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Og1<bool>(bMrZ), false))
+                {
+                    iMSx();
+                }
+
+                // IMXi() is read before oMYA(false) runs, so flag holds the state from before that
+                // reset. gCSu receives this earlier value.
+                bool flag = IMXi();
+                oMYA(false);
+                bool handled = false;
+                // When wCUA() is false, the handlers below are tried in a fixed order and each one
+                // runs only if the ones before it returned false. The order is oMYF, then zMYV,
+                // then gCSu, then WMY2, then jMY5.
+                if (!cMjt().wCUA())
+                {
+                    handled = oMYF(args, context);
+                    if (handled)
+                    {
+                        // When oMYF handles the release, cyhE is cleared.
+                        cyhE = null;
+                    }
+                    else
+                    {
+                        if (G2e.a2K.Left(args.HvP5()))
+                        {
+                            // uMjq(null) is called only for a left-button release that oMYF did
+                            // not handle.
+                            uMjq(null);
+                        }
+                        nMpl(false);
+                        handled = zMYV(args);
+                    }
+
+                    if (!handled)
+                    {
+                        handled = cMjt().gCSu(args.HvP5(), false, flag, false);
+                    }
+                    if (!handled)
+                    {
+                        handled = WMY2(args, context);
+                    }
+                    if (!handled)
+                    {
+                        handled = jMY5(args, context);
+                    }
+                }
+
+                // If nothing handled the release, aCSL gets a chance when aMjY() is true. ECUp
+                // runs only when aCSL was not tried or returned false.
+                if (!handled)
+                {
+                    if (aMjY())
+                    {
+                        handled = cMjt().aCSL(this, args, context);
+                    }
+                    if (!handled)
+                    {
+                        cMjt().ECUp(this, args, context);
+                    }
+                }
+                // evkM(true) is called on every path that got past the early return.
+                args.evkM(true);
+            }
+        }
+
+        public void CMYc(gxqi.Qxqy value)
+        {
+            // The value is scaled by BMAA() and then offset by 10. With a value of 5 and BMAA() of
+            // 2, hsFj receives 20.
+            OMpT().hsFj(value * BMAA() + 10d, true);
+        }
+
+        /// <summary>
+        /// Selects the element, opens its in-place editor with editDirectly set, and then selects
+        /// the given character range. The range is applied only if an editor from vMLB() exists.
+        /// </summary>
+        public void tMYN(YJv.oJ2 element, int start, int length)
+        {
+            GMUr(rJw.PJn.Q0sL(element, false), false, false);
+            pMYU(true, true);
+            JOT.cOG editor = vMLB();
+            if (editor != null)
+            {
+                editor.Select(start, length);
+            }
+        }
+
+        public void zMYS(YJv.oJ2 element, int start, int length, string text)
+        {
+            // If OCUj() is false, nothing is selected or replaced.
+            if (!OCUj())
+            {
+                return;
+            }
+            tMYN(element, start, length);
+            if (vMLB() != null)
+            {
+                vMLB().nC1t(text);
+            }
+        }
+
+        /// <summary>
+        /// Starts text editing on the single selected element and inserts text into it. When format
+        /// is given, format is applied instead of the text. Returns false when editing cannot
+        /// start.
+        /// </summary>
+        private bool eMYn(string text, Y2a.I2u format = null)
+        {
+            if (pMAw() != 1)
+            {
+                return false;
+            }
+            // The element must implement IHasText. List objects are excluded even though they may
+            // have text.
+            if (!(zMAh() is Quaratia.DocumentModel.Objects.IHasText) || zMAh() is Quaratia.DocumentModel.Objects.ListObject)
+            {
+                return false;
+            }
+            if (jSk.kSN.pygw(cMjt()))
+            {
+                return false;
+            }
+            // Vector shapes that reference a page or folder open a different action in pMYU, so
+            // they are rejected here.
+            if (zMAh() is Quaratia.DocumentModel.Objects.VectorShape shape && shape.HasReferencePageOrFolder)
+            {
+                return false;
+            }
+            pMYU(true, false);
+            if (vMLB() == null)
+            {
+                return false;
+            }
+            if (format != null)
+            {
+                vMLB().XC1e(format);
+            }
+            else
+            {
+                vMLB().nC1t(text);
+            }
+            return true;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public GnV.JnP eMLs()
+        {
+            return YyhD;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private void fMLm(GnV.JnP value)
+        {
+            YyhD = value;
+        }
+
+        /// <summary>
+        /// Returns the text editor of the current editing view. The editor comes from FsOb() on a
+        /// vOw view or from FvzP on an H0b host, and is null for any other kind of view.
+        /// </summary>
+        [System.Runtime.CompilerServices.SpecialName]
+        public JOT.cOG vMLB()
+        {
+            if (eMLs() == null)
+            {
+                return null;
+            }
+            GOm.vOw view = eMLs() as GOm.vOw;
+            if (view != null)
+            {
+                return (JOT.cOG)view.FsOb();
+            }
+            P0y.H0b host = eMLs() as P0y.H0b;
+            tOu.COq editor = null;
+            if (host != null)
+            {
+                editor = host.FvzP;
+            }
+            return editor;
+        }
+
+        /// <summary>
+        /// Opens in-place editing for the single selected element. It returns false if IMXi() is
+        /// true, if there is not exactly one selected element, or if pygw rejects the selection.
+        /// Each element type branches to its own editor.
+        /// </summary>
+        public bool pMYU(bool editDirectly = false, bool flag = false)
+        {
+            if (IMXi() || Selection.Count != 1 || jSk.kSN.pygw(cMjt()))
+            {
+                return false;
+            }
+
+            YJv.oJ2 selected = zMAh();
+            // If wMXR() is false, only elements with CanAlwaysEdit set are editable.
+            if (!wMXR() && !selected.CanAlwaysEdit)
+            {
+                return false;
+            }
+
+            if (selected is Quaratia.DocumentModel.Objects.Layer layer)
+            {
+                eM6m(layer.M0TD(), layer);
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.DynamicPanel panel)
+            {
+                eM6m(panel.CurrentPanelDiagram, null);
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference)
+            {
+                DMSK(reference);
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.Repeater repeater)
+            {
+                // Inner repeaters return true without calling YMSQ.
+                if (!repeater.IsInnerRepeater)
+                {
+                    YMSQ(repeater);
+                }
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.InlineFrame frame)
+            {
+                gM2.bM9.lymj(Wgh.zgc.WTqS<Quaratia.DocumentModel.Objects.InlineFrame>(frame), Client);
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.Screenshot screenshot)
+            {
+                // The dialog from ytX9 opens when the screenshot has no referred package or when
+                // it scales to fit. Otherwise oysy gets the screenshot.
+                if (screenshot.ReferredPackageInfo == null || screenshot.ScaleToFit)
+                {
+                    hGr.jGI.ytX9(this, Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Screenshot>(Selection));
+                }
+                else
+                {
+                    pMp3().oysy(screenshot);
+                }
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.ImageBox image)
+            {
+                // editDirectly, or the eTDt check on the current setting, opens the image in the
+                // inline editor. Otherwise yyK3 runs.
+                if (editDirectly || DNa.wNu.eTDt(nvU.jvX.Nv3v().yCtE()))
+                {
+                    kMYY(new OKk.tKN(this, image));
+                }
+                else
+                {
+                    hKg.eKU.yyK3(this, false);
+                }
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.Connector connector)
+            {
+                kMYY(new OKk.tKN(this, connector));
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.Button button)
+            {
+                kMYY(new OKk.tKN(this, button));
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.TextArea textArea)
+            {
+                kMYY(new OKk.tKN(this, textArea));
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.TextBox textBox)
+            {
+                kMYY(new OKk.tKN(this, textBox));
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.InlineLink link)
+            {
+                // The editor for a link is opened on the object that contains the link. It is
+                // started with the link's range.
+                OKk.tKN linkEditor = new OKk.tKN(this, link.ContainingObject);
+                linkEditor.FyQy(rKP.tKl.nyKf(link.Range));
+                kMYY(linkEditor);
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.ListObject list)
+            {
+                new xjN.Tj3(list, this).Khp2();
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.SelectionButton selectionButton)
+            {
+                kMYY(new OKk.tKN(this, selectionButton));
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.TableCell cell)
+            {
+                kMYY(new OKk.tKN(this, cell));
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.TreeNodeObject node)
+            {
+                // A tree root cannot be edited here, so this branch returns false. Other tree
+                // nodes edit their VectorShape.
+                if (node.IsTreeRoot)
+                {
+                    return false;
+                }
+                kMYY(new OKk.tKN(this, node.VectorShape));
+                return true;
+            }
+            if (selected is Quaratia.DocumentModel.Objects.VectorShape shape)
+            {
+                if (shape.HasReferencePageOrFolder)
+                {
+                    gM2.bM9.syBT();
+                }
+                else
+                {
+                    kMYY(new OKk.tKN(this, shape));
+                }
+                return true;
+            }
+            return false;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private OKk.tKN eMLu()
+        {
+            return Fyh7;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private void XMLq(OKk.tKN value)
+        {
+            Fyh7 = value;
+        }
+
+        /// <summary>
+        /// Shows editor over its element. The element is selected first if it is not already
+        /// selected, and then the value A0T3() returns goes to CMYc.
+        /// </summary>
+        private void kMYY(OKk.tKN editor)
+        {
+            YJv.oJ2 element = rJw.PJn.Q0sL(editor.iyKL(), false);
+            if (!Selection.j0Wm(element))
+            {
+                GMUr(element, false, true);
+            }
+            CMYc(element.A0T3());
+
+            nxAg.NxAU background;
+            // For a translucent element, or when wCxn() is true for its fill, the background color
+            // comes from eMNU. Otherwise the fill color is used directly.
+            if (element.Opacity < 1d || element.Fill.wCxn())
+            {
+                background = eMNU(element);
+            }
+            else
+            {
+                background = element.Fill.Color;
+            }
+
+            GOm.vOw view = editor.WyKY(background);
+            // The editor is stored before LMY6 shows its view.
+            XMLq(editor);
+            LMY6(view);
+            nMSv(element, null);
+        }
+    }
+}

@@ -1,0 +1,340 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Host;
+using Quaratia.Platform;
+using Quaratia.Program;
+using Quaratia.Util;
+
+namespace PM6
+{
+    public partial class RMZ : d01.H05
+    {
+        private void iM6v()
+        {
+            QML3().X0wj(true);
+            QML3().Update(Qwt.awv.Normal(wMpA(), true, false, false, true));
+            if (LMLK() != null)
+            {
+                // The active panel is pointed at the state holding the diagram now being edited
+                // (Pyho), so the edited page is visible inside it.
+                LMLK().CurrentPanelIndex = LMLK().GetPanelDiagramIndex(Pyho.EmsJ());
+                LMLK().CurrentPanelDiagram.m0tw(true);
+                LMLK().u0hF(true, true);
+            }
+
+            List<DynamicPanel> dynamicPanelList = xM6M();
+            YJv.oJ2 child = xMLI();
+            // Walks the nested panels outward: each panel selects the state containing the
+            // previous child, so every enclosing panel shows the path down to the edited diagram.
+            foreach (DynamicPanel dynamicPanel in dynamicPanelList)
+            {
+                if (dynamicPanel == LMLK())
+                    continue;
+                pJE.tJh childDiagram = child.M0TD();
+                zYA.yYH repeaterDiagram = childDiagram as zYA.yYH;
+                // A repeater's own diagram is not a panel state; the repeater's containing diagram
+                // is used to find the state instead.
+                if (repeaterDiagram != null)
+                    childDiagram = repeaterDiagram.Repeater.M0TD();
+                dynamicPanel.CurrentPanelIndex = dynamicPanel.GetPanelDiagramIndex(childDiagram.EmsJ());
+                dynamicPanel.CurrentPanelDiagram.m0tw(true);
+                dynamicPanel.u0hF(true, true);
+                child = dynamicPanel;
+            }
+
+            foreach (Repeater repeater in mM6y())
+            {
+                repeater.BaseDiagram.m0tw(true);
+                repeater.ClearRepeaterCache();
+            }
+
+            List<IEditContainer> editContainerList = xM6T();
+            IEditContainer openChild = null;
+            // Links each container to the one before it in the list, so the list order defines the
+            // open chain; the first gets null.
+            foreach (IEditContainer editContainer in editContainerList)
+            {
+                editContainer.OpenChildContainer = openChild;
+                openChild = editContainer;
+            }
+        }
+
+        internal void BM6s(bool updateSelection)
+        {
+            YJv.oJ2 selected = yML5() as YJv.oJ2;
+            // Only a repeater selection suspends updates, and only when the selection is also
+            // refreshed; otherwise the using block gets null and disposes nothing.
+            IDisposable suspension = updateSelection && selected is Repeater ? bM6u() : null;
+            using (suspension)
+            {
+                if (selected != null)
+                    eM6m(selected.M0TD(), selected.X0TH());
+                if (updateSelection)
+                    GMUr(selected, false, true);
+            }
+        }
+
+        public void eM6m(pJE.tJh diagram, Layer layer)
+        {
+            // Re-entrant calls are ignored while a switch is already in progress; XM6J sets this
+            // flag.
+            if (tMLc())
+                return;
+
+            Pyh8 = Vxq4.vxqL.lWM1;
+            bool changed = false;
+            if (QML3() != diagram)
+            {
+                using (XM6J())
+                {
+                    oMYA(true);
+                }
+                oM60();
+                if (Pyho != null)
+                    Pyho.G0tg(null);
+                // Editing the root diagram is stored as null, so Pyho is set only for a nested
+                // diagram.
+                Pyho = diagram == Diagram ? null : diagram;
+                // A null diagram leaves nothing to edit: leave all-states mode, hide, refresh and
+                // stop before the layer and panel steps run.
+                if (diagram == null)
+                {
+                    if (FMzQ())
+                        fMza(null);
+                    uMpO().Hide();
+                    GMNj(true);
+                    pMSf(true);
+                    return;
+                }
+                iM6v();
+                // Selection is cleared only when it is empty or holds the container just opened,
+                // so a selection inside the new diagram survives.
+                if (xMLI() != null && (Selection.IsEmpty() || Selection.j0Wm(xMLI())))
+                {
+                    using (XM6J())
+                    {
+                        GMUr(null, false, true);
+                    }
+                }
+                uMpO().Update();
+                QML3().X0wj(true);
+                changed = true;
+            }
+
+            if (QML3() != null && QML3().o0ti() != layer)
+            {
+                QML3().G0tg(layer);
+                changed = true;
+            }
+
+            // All-states mode is dropped when it is already off, when no diagram is current, or
+            // when Q0iL holds for the current diagram and panel.
+            if (FMzQ() && (!zMzx().InAllStatesMode || QML3() == null || vFm.MFw.Q0iL(QML3(), zMzx())))
+            {
+                zMzx().InAllStatesMode = false;
+                fMza(null);
+                changed = true;
+            }
+
+            yYd.cYx panelHost = vMrx(XMLi() as OYs.oFz);
+            DynamicPanel hostPanel = panelHost != null ? panelHost.j0gK() : null;
+            if (hostPanel != null && hostPanel != zMzx())
+            {
+                fMza(hostPanel);
+                changed = true;
+            }
+
+            // The refresh, bounds and change event are raised once at the end, and only if the
+            // diagram, layer or panel host actually changed.
+            if (changed)
+            {
+                bMpi().dyTD();
+                pMSf(true);
+                mMnd(xMLI() != null ? RMN9(false) : gxqi.Qxqy.BWy2);
+                GMNj(true);
+                SywF.IynW();
+                mM6W(EventArgs.Empty);
+            }
+            // Pyh8 was set to lWM1 at entry and is reset here on every path except the early
+            // return for a null diagram.
+            Pyh8 = -OML9();
+        }
+
+        public event EventHandler Mywh
+        {
+            add
+            {
+                Qyhd.Add(value, true);
+            }
+            remove
+            {
+                Qyhd.Remove(value);
+            }
+        }
+
+        private void mM6W(EventArgs e)
+        {
+            Qyhd.QTKX(this, e);
+        }
+
+        private void PM6B(pJE.tJh diagram, Layer layer)
+        {
+            if (nMph())
+                return;
+            // The offset reset applies only to the root diagram or to no diagram.
+            if (diagram != Diagram && diagram != null)
+                return;
+            if (layer != null)
+            {
+                int nestedCount = 0;
+                foreach (IEditContainer editContainer in xM6T())
+                {
+                    if (editContainer is DynamicPanel || editContainer is Repeater || editContainer is nSe.qSK)
+                    {
+                        nestedCount++;
+                        // With a layer given, the view stays put when more than one panel,
+                        // repeater or qSK is open along the path.
+                        if (nestedCount > 1)
+                            return;
+                    }
+                }
+            }
+            if (!DMrU())
+                return;
+            xMrS(new Vxq4.vxqL(0d, 0d));
+            zMrY(false);
+            MMnI();
+        }
+
+        private bool tMLc()
+        {
+            return uyh9;
+        }
+
+        private void HMLN(bool value)
+        {
+            uyh9 = value;
+        }
+
+        public RUk.lUN XM6J()
+        {
+            // A nested call returns null; only the outermost caller holds the guard, and disposing
+            // it runs WMrC.
+            if (tMLc())
+                return null;
+            HMLN(true);
+            return new RUk.lUN(new Lg5.Ogg(WMrC), null);
+        }
+
+        public IDisposable bM6u()
+        {
+            return uMpO().HyQk();
+        }
+
+        public void IM6q(YJv.oJ2 item)
+        {
+            // Hyh3 is in screen space; subtracting GMrN and scaling by BMAA gives the canvas point
+            // for the menu.
+            Vxq4.vxqL location = mywd.vsDY(Hyh3 - GMrN() * BMAA());
+            if (item != null)
+            {
+                yxTX.GxTp contextMenu = gM2.bM9.kyB6(item);
+                if (contextMenu != null)
+                {
+                    Client.ShowContextMenu(contextMenu, location);
+                    return;
+                }
+            }
+            JMS3(new mS1.gS5(item, location));
+        }
+
+        public void VM64(nfA.afH movingItem, Vxq4.vxqL location)
+        {
+            movingItem.ssxQ((location - GMrN()) * BMAA());
+            mywd.is7x(movingItem);
+        }
+
+        public Vxq4.vxqL dMLn()
+        {
+            return GyhH;
+        }
+
+        private void WMLU(Vxq4.vxqL value)
+        {
+            GyhH = value;
+        }
+
+        public Vxq4.vxqL fML6()
+        {
+            // The stored point rounded to 0 decimals with midpoint away from zero, e.g. 2.5
+            // becomes 3 and -2.5 becomes -3.
+            return dMLn().LWhD(0, MidpointRounding.AwayFromZero);
+        }
+
+        private void fM6O(object sender, QvZ.Sv4 e)
+        {
+            mywd.bsoR(false);
+            iMjX(false);
+            if (Diagram == null || !IMXP())
+                return;
+
+            qyhI = null;
+            nMpl(false);
+            Hyh3 = e.Location;
+            using (Ix7j.jx7C context = iMSZ(true))
+            {
+                WMLU(exQj.dxQC.ymrJ(Hyh3, context));
+                bool handled = false;
+                // Handlers are tried in order, and the first one that handles the press stops the
+                // rest.
+                if (!cMjt().fCUM())
+                {
+                    handled = iM6h();
+                    if (!handled)
+                        handled = TMYL(e, context);
+                    if (!handled)
+                        handled = KM6w(e, context);
+                    if (!handled)
+                    {
+                        Layer layerBefore = mMLF();
+                        handled = cMjt().gCSu(e.HvP5(), true, false, false);
+                        Layer layerAfter = mMLF();
+                        // A tool press that switched the active layer is recorded through
+                        // iMjX(true).
+                        if (layerBefore != layerAfter)
+                            iMjX(true);
+                    }
+                }
+                // Presses no handler took are passed on to the current tool as a fallback.
+                if (!handled)
+                    cMjt().kCUC(this, e, context);
+            }
+            FM6V();
+            XMNA();
+        }
+
+        private bool yM6R(QvZ.Sv4 e, Ix7j.jx7C context)
+        {
+            foreach (cSr.hSI tool in oyw2)
+            {
+                if (tool.zCUV(e, context))
+                    return true;
+            }
+            return false;
+        }
+
+        public void BM6x(IEnumerable<YJv.oJ2> items, GeometryEditType editType)
+        {
+            gxqi.Qxqy bounds = LJz.CJm.i0m4(items).RCh7();
+            nMSE(new S2p.i2D<ValueTuple<gxqi.Qxqy, GeometryEditType>>(
+                new ValueTuple<gxqi.Qxqy, GeometryEditType>(bounds.lWMF(false), editType)));
+        }
+
+        private LSO.hS0 gMLp()
+        {
+            return myhF;
+        }
+    }
+}

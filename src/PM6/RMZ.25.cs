@@ -1,0 +1,356 @@
+using System;
+using Quaratia.Constants;
+
+namespace PM6
+{
+	public partial class RMZ : d01.H05
+	{
+		#region Zoom
+
+		/// <summary>
+		/// Zoom in/out the viewer.
+		/// </summary>
+		/// <param name="factor">Factor to increase/decrease relating to the current.</param>
+		/// <param name="zoomPoint">Point the zoom is applied around.</param>
+		/// <param name="forceRefreshScreen">Whether force refresh the canvas.</param>
+		private void HM6U(double factor, Vxq4.vxqL zoomPoint = default, bool forceRefreshScreen = false, bool incremental = false)
+		{
+			bool wasActualSize = false;
+
+			if (!mMzW())
+			{
+				double current = BMAA();
+				cyhz = current;
+				ryhL = current;
+
+				if (incremental)
+				{
+					// The incremental check adds the factor to the zoom rather than scaling it,
+					// and returns early when the clamped target barely moves.
+					double target = cyhz * 1.0 + factor;
+					target = Math.Min(Math.Max(0.1, target), 10.0);
+					if (Math.Abs(target - ryhL) <= 0.01)
+					{
+						return;
+					}
+				}
+
+				if (cyhz == 1.0)
+				{
+					wasActualSize = true;
+				}
+			}
+
+			JMzB(!forceRefreshScreen);
+			if (mMzW())
+			{
+				GMNj(false);
+			}
+
+			// The factor is relative: 0.25 on a zoom of 2.0 gives 2.5, then the result is clamped
+			// to the range 0.1 to 10.0.
+			cyhz = cyhz * (1.0 + factor);
+			cyhz = Math.Min(Math.Max(0.1, cyhz), 10.0);
+			// Changes of 0.01 or less are dropped unless a refresh is forced.
+			if (!(Math.Abs(cyhz - ryhL) > 0.01 | forceRefreshScreen))
+			{
+				return;
+			}
+
+			if (!mMzW())
+			{
+				GMNj(false);
+			}
+
+			jyhA.Stop();
+			// Round to whole percent (e.g. 1.2345 becomes 1.23) so the zoom box and the stored
+			// zoom agree.
+			ryhL = YUv.eU2.sTBg(cyhz * 100.0, 0, MidpointRounding.AwayFromZero) / 100.0;
+			// Within 5% of 100% the zoom snaps to exactly 1.0, unless the zoom started at 1.0, so
+			// zooming away from actual size is not pulled back to it.
+			if (!wasActualSize && Math.Abs(ryhL - 1.0) < 0.05)
+			{
+				ryhL = 1.0;
+			}
+
+			// The ratio is new zoom over applied zoom and scales the offset of the zoom point so
+			// that point stays fixed on screen.
+			double ratio = ryhL / BMAA();
+			Vxq4.vxqL scaledBounds = GMrN() * ryhL;
+			cxuS.UxuM offset = BywI * ryhL - mywd.Host.SCGZ();
+			Vxq4.vxqL margin = offset.fWut();
+			Vxq4.vxqL shifted = zoomPoint * ratio - zoomPoint + mywd.Host.GCG9();
+			Vxq4.vxqL position = shifted.LWhD(0, MidpointRounding.AwayFromZero);
+			shifted = position.HWhH(margin);
+			position = shifted.vWh9(scaledBounds);
+			cyMw = position;
+
+			if (forceRefreshScreen)
+			{
+				SM66();
+				return;
+			}
+
+			// The zoom is only a preview here; SM66 applies it for real when the timer fires.
+			gywB.Zoom(ratio, cyMw, zoomPoint - OMpT().GCG9(), false);
+			jyhA.Start();
+			Lyhj = incremental;
+			// Iytf is set while the percentage box is written, so its change handler can tell the
+			// update came from here.
+			Iytf = true;
+			int percent = (int)YUv.eU2.sTBg(ryhL * 100.0, 0, MidpointRounding.AwayFromZero);
+			string info = hVv.VV2.IT1i(wxDc.FxDB.bJku(19132), new object[] { percent });
+			Client.DCA6().ZoomList.Info.Value = info;
+			Iytf = false;
+		}
+
+		private void AM6Y(object sender, EventArgs e)
+		{
+			// After an incremental zoom, JMzB is called with false before the zoom is applied.
+			if (Lyhj)
+			{
+				JMzB(false);
+			}
+
+			SM66();
+		}
+
+		private void SM66()
+		{
+			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Og1<bool>(cMrD), oytc))
+			{
+				RMAj(ryhL);
+				mywd.Host.NCGf(cyMw);
+				// The stored values are reset from the applied zoom so the next relative step
+				// starts from it.
+				double current = BMAA();
+				cyhz = current;
+				ryhL = current;
+				gywB.Zoom(1.0, cyMw, Vxq4.vxqL.LWMP, true);
+			}
+
+			sMn9();
+		}
+
+		private void tM6r()
+		{
+			double current = BMAA();
+			for (int index = 0; index < nyMh.Length; index++)
+			{
+				double step = nyMh[index];
+				// The first step above the current zoom is applied; at or above the last step
+				// nothing happens.
+				if (current < step)
+				{
+					RMAj(step);
+					return;
+				}
+			}
+		}
+
+		private void kM6p()
+		{
+			double current = BMAA();
+			for (int index = nyMh.Length - 1; index >= 0; index--)
+			{
+				double step = nyMh[index];
+				// The scan runs from the top, so the largest step below the current zoom is
+				// applied.
+				if (current > step)
+				{
+					RMAj(step);
+					return;
+				}
+			}
+		}
+
+		#endregion
+
+		#region Keys
+
+		private void TM6X(UvM.vvi keyArgs)
+		{
+			if (keyArgs.Xvkg())
+			{
+				return;
+			}
+
+			if (!OCUj())
+			{
+				return;
+			}
+
+			if (Selection.Count != 1)
+			{
+				return;
+			}
+
+			if (string.IsNullOrEmpty(keyArgs.Text))
+			{
+				return;
+			}
+
+			if (pdN.Yd3.FW9)
+			{
+				return;
+			}
+
+			char c = keyArgs.Text[0];
+			if (char.IsLetterOrDigit(c) || char.IsSymbol(c) || char.IsPunctuation(c))
+			{
+				// Character 8 is Backspace and sends an empty string instead of its text.
+				eMYn(c != (char)8 ? keyArgs.Text : "", null);
+				keyArgs.EvkP(true);
+			}
+		}
+
+		#endregion
+
+		public bool MM6A()
+		{
+			// A true result from kCSZ means focus only moves back to the canvas.
+			if (cMjt().kCSZ(this))
+			{
+				Focus();
+				return true;
+			}
+
+			if (IMXi())
+			{
+				oMYA(true);
+			}
+			else if (Selection.Count > 0)
+			{
+				if (mMLF() == null)
+				{
+					using (RUk.lUN scope = XM6J())
+					{
+						YMUS(false, true);
+					}
+				}
+				else
+				{
+					Quaratia.DocumentModel.Objects.Layer layer = mMLF();
+					eM6m(QML3(), layer.X0TH());
+					GMUr(layer, false, true);
+				}
+			}
+			else if (yML5() != null)
+			{
+				BM6s(true);
+			}
+			else
+			{
+				return false;
+			}
+
+			Focus();
+			return true;
+		}
+
+		private bool QM6j()
+		{
+			if (cMjt().DCSf(this) || SMYX())
+			{
+				return true;
+			}
+
+			return pMYU(false, false);
+		}
+
+		private void mM6L(object sender, UvM.vvi e)
+		{
+			TM6X(e);
+			e.EvkP(e.Xvkg() | !IMXi());
+		}
+
+		private void uM6z(object sender, Cvq.gv7 e)
+		{
+			EMrM();
+			e.RvPa(e.evPk() == AxKeys.Space);
+			NM6C();
+		}
+
+		private void qMrw(object sender, EventArgs e)
+		{
+			NM6C();
+		}
+
+		private void BMrt(object sender, EventArgs e)
+		{
+			foreach (cSr.hSI item in oyw2)
+			{
+				item.bCUG();
+			}
+
+			EMrM();
+			HMzM(cMjt().jCUE());
+			Client.ACQX(null);
+		}
+
+		private void MMrh(object sender, EventArgs e)
+		{
+			EMrM();
+		}
+
+		public bool NMzu()
+		{
+			return ayMT;
+		}
+
+		public void OMzq(bool value)
+		{
+			ayMT = value;
+			SMNp();
+		}
+
+		private bool hMzO()
+		{
+			if (jSk.kSN.BygM(cMjt()) && xMjy().NyPW.Eyky())
+			{
+				return true;
+			}
+
+			return NMzu();
+		}
+
+		private void EMrM()
+		{
+			if (nvU.jvX.Nv3v().cCty() && mywd.gs8e())
+			{
+				xMjy().NyPW.mykM(this);
+				return;
+			}
+
+			if (jSk.kSN.BygM(cMjt()))
+			{
+				qMnf();
+				HMzM(cMjt().jCUE());
+			}
+
+			xMjy().NyPW.mykM(this);
+		}
+
+		private bool EMry()
+		{
+			if (IMXi() || OMLw())
+			{
+				return false;
+			}
+
+			if (!jSk.kSN.BygM(cMjt()) && !jSk.kSN.hygT(cMjt()))
+			{
+				bMnV(xMjy().NyPW, true, false);
+				HMzM(cMjt().jCUE());
+			}
+
+			xMjy().NyPW.mykM(this);
+			return true;
+		}
+
+		private void VMrT(object sender, Cvq.gv7 e)
+		{
+			mMr0(e);
+		}
+	}
+}

@@ -1,0 +1,578 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using gxqi;
+using Wgh;
+
+namespace PM6
+{
+	public partial class RMZ : d01.H05
+	{
+		private static void uMNS(IDictionary<int, List<LSO.hS0>> zonesByLevel, object source, object renderContext)
+		{
+			cSr.hSI owner = (cSr.hSI)source;
+			Ix7j.jx7C context = (Ix7j.jx7C)renderContext;
+			// Zones at level 1 or below are drawn at once if visible and inside the clip area,
+			// except zones of type MS3.ESV. Higher levels are only collected per level so the
+			// caller can draw them afterwards in level order. The clip test runs before
+			// collecting, so off-screen zones are never queued.
+			foreach (LSO.hS0 zone in zgc.JT4o<LSO.hS0>(owner.HotZones))
+			{
+				if (zone.nCU7() <= 1 && zone.Visible)
+				{
+					if (!(zone is MS3.ESV) && zone.GyPd().fWyr(context.FCyP()))
+					{
+						zone.Render(context);
+					}
+				}
+				else if (zone.GyPd().fWyr(context.FCyP()))
+				{
+					if (zonesByLevel.ContainsKey(zone.nCU7()))
+					{
+						zonesByLevel[zone.nCU7()].Add(zone);
+					}
+					else
+					{
+						zonesByLevel[zone.nCU7()] = new List<LSO.hS0> { zone };
+					}
+				}
+			}
+		}
+
+		private static void AMNn(IDictionary<int, List<LSO.hS0>> zonesByLevel, object source, object renderContext)
+		{
+			cSr.hSI owner = (cSr.hSI)source;
+			Ix7j.jx7C context = (Ix7j.jx7C)renderContext;
+			// Unlike uMNS, this variant applies no clip test. It draws or collects only zones for
+			// which cNCh() is false, and only while Client.cCQu() holds; otherwise the sequence is
+			// empty.
+			IEnumerable<LSO.hS0> zones = zgc.bTuF<LSO.hS0>(owner.HotZones, (LSO.hS0 zone) => Client.cCQu() && !zone.cNCh());
+			foreach (LSO.hS0 zone in zgc.JT4o<LSO.hS0>(zones))
+			{
+				if (zone.nCU7() <= 1 && zone.Visible)
+				{
+					zone.Render(context);
+				}
+				else if (zonesByLevel.ContainsKey(zone.nCU7()))
+				{
+					zonesByLevel[zone.nCU7()].Add(zone);
+				}
+				else
+				{
+					zonesByLevel[zone.nCU7()] = new List<LSO.hS0> { zone };
+				}
+			}
+		}
+
+		/// <summary>
+		/// Builds the colour seen through nested filled objects. Starting from the selected object,
+		/// each candidate that strictly encloses the innermost container found so far is appended.
+		/// An opaque container stops the walk and drops the background.
+		/// </summary>
+		private nxAg.NxAU eMNU(YJv.oJ2 selectedObject)
+		{
+			List<YJv.oJ2> containers = new List<YJv.oJ2> { selectedObject };
+			bool includeBackground = true;
+			IEnumerable<YJv.oJ2> candidates = zgc.gT4h<YJv.oJ2>(Diagram.DiagramObjects, (YJv.oJ2 candidate) => selectedObject != null && ((!(candidate is Quaratia.DocumentModel.Objects.Layer) && candidate.X0TH() == null && candidate.Hw5t() && candidate.Fill.wCxn() && candidate.Fill.LCxx() > 0) || ReferenceEquals(candidate, selectedObject)));
+			foreach (YJv.oJ2 candidate in zgc.JT4o<YJv.oJ2>(candidates))
+			{
+				YJv.oJ2 innermost = zgc.Last<YJv.oJ2>(containers);
+				if (innermost.X > candidate.X && innermost.Y > candidate.Y && innermost.Right < candidate.Right && innermost.Bottom < candidate.Bottom)
+				{
+					containers.Add(candidate);
+					if (!candidate.Fill.wCxn())
+					{
+						includeBackground = false;
+						break;
+					}
+				}
+			}
+			List<nxAg.NxAU> fills = zgc.ITqD<nxAg.NxAU>(zgc.Select<YJv.oJ2, nxAg.NxAU>(containers, (YJv.oJ2 container) => PM6.Extensions.tLa(container)));
+			if (includeBackground)
+			{
+				fills.Add(MMNB());
+			}
+			// After reversing, the outermost fill (or the background) comes first, and each inner
+			// fill is blended over the accumulated result in turn.
+			fills.Reverse();
+			IEnumerable<nxAg.NxAU> rest = zgc.fTqz<nxAg.NxAU>(fills, 1);
+			nxAg.NxAU first = zgc.First<nxAg.NxAU>((IEnumerable<nxAg.NxAU>)fills);
+			return zgc.OT4v<nxAg.NxAU, nxAg.NxAU>(rest, first, (nxAg.NxAU below, nxAg.NxAU above) => below.vWJt(above));
+		}
+
+		private void fMNY(lxqj.LxqC node, Qxqy? bounds = default(Qxqy?))
+		{
+			tn0.Vnt host = mywd.Host;
+			if (host != null)
+			{
+				host.HCSw(node, bounds);
+			}
+		}
+
+		public void oMN6(lxqj.LxqC node, IReadOnlyCollection<Qxqy> bounds)
+		{
+			zgc.IT4E<Qxqy>(bounds, (Qxqy rect) => fMNY(node, rect));
+		}
+
+		private void JMNr()
+		{
+			GMNj(true);
+		}
+
+		public void SMNp()
+		{
+			GMNj(true);
+		}
+
+		public void oMNX(Qxqy? bounds = default(Qxqy?))
+		{
+			XMNA();
+		}
+
+		public void XMNA()
+		{
+			fMNY(iywJ);
+		}
+
+		public void GMNj(bool full = false)
+		{
+			// During a batch, the request is only recorded. vyw1 marks that a redraw is pending,
+			// and sywK is ORed so that a full request is never downgraded by a later partial one.
+			if (Client.cCQu())
+			{
+				vyw1 = true;
+				sywK |= full;
+				return;
+			}
+			// Order matters: the first layer is invalidated, the full pass runs if requested, then
+			// two conditional steps are skipped when mMzW() holds, and the iywJ node is
+			// invalidated last.
+			AMSw();
+			if (full)
+			{
+				HMSh();
+			}
+			if (!mMzW())
+			{
+				aMN4();
+			}
+			if (!mMzW())
+			{
+				sM6S();
+			}
+			XMNA();
+		}
+
+		/// <summary>
+		/// Sets gywQ until the returned handle is disposed. On dispose with doUpdate, toggling
+		/// iywJ.vsC changes the node's state, so the following invalidation of that node actually
+		/// redraws.
+		/// </summary>
+		public IDisposable RMNL(bool doUpdate)
+		{
+			gywQ = true;
+			return new RUk.lUN(new Lg5.Ogg(() =>
+			{
+				if (doUpdate)
+				{
+					iywJ.vsC = !iywJ.vsC;
+					XMNA();
+				}
+				gywQ = false;
+			}), null);
+		}
+
+		private void bMNz(Qxqy bounds)
+		{
+			if (Client.cCQu())
+			{
+				eywG.Add(bounds);
+			}
+			else
+			{
+				HMSh(bounds);
+			}
+		}
+
+		internal void AMSw(Qxqy? bounds = default(Qxqy?))
+		{
+			if (!bounds.HasValue)
+			{
+				bounds = OMpT().ss2q();
+			}
+			fMNY(zywW, bounds);
+		}
+
+		public void xMSt(Qxqy? bounds = default(Qxqy?))
+		{
+			if (Client.cCQu())
+			{
+				vyw1 = true;
+				sywK = true;
+			}
+			else
+			{
+				HMSh();
+			}
+		}
+
+		private void HMSh(Qxqy? bounds = default(Qxqy?))
+		{
+			if (!bounds.HasValue)
+			{
+				bounds = OMpT().ss2q();
+			}
+			fMNY(gywB, bounds);
+			List<Quaratia.DocumentModel.Objects.IEditContainer> containers = xM6T();
+			if (FMzQ())
+			{
+				containers.AddRange(zMzx().PanelDiagrams);
+			}
+			foreach (Quaratia.DocumentModel.Objects.IEditContainer container in zgc.JT4o<Quaratia.DocumentModel.Objects.IEditContainer>(zgc.jTqX<Quaratia.DocumentModel.Objects.IEditContainer>(containers)))
+			{
+				if (container is Quaratia.DocumentModel.Objects.Layer)
+				{
+					continue;
+				}
+				Qxqy current = container.FitBoundingRectInEditor() * BMAA();
+				if (aMre() && (container is Quaratia.DocumentModel.Objects.DynamicPanel || container is yYd.cYx))
+				{
+					current = exQj.dxQC.Em6r(current, nMj9() * BMAA(), true);
+				}
+				Qxqy previous = container.LastBoundsRendered * BMAA();
+				// Unchanged bounds produce no dirty area, so a container that did not move or
+				// resize costs nothing here.
+				if (previous == current)
+				{
+					continue;
+				}
+				List<Qxqy> dirtyAreas = new List<Qxqy>();
+				if (container.ShouldInvalidateFullBounds)
+				{
+					dirtyAreas.Add(exQj.dxQC.Em6r(previous, current, true));
+				}
+				else if (container.HasBackgroundToRender)
+				{
+					// When only the edges of a container with a background move, just the strips
+					// between the old and new edges are invalidated, not the whole union. For
+					// example, previous Y=10 and current Y=14 gives a strip 4 high at the top of
+					// the union.
+					Qxqy union = exQj.dxQC.Em6r(previous, current, true);
+					if (current.Y != previous.Y)
+					{
+						dirtyAreas.Add(new Qxqy(union.X, union.Y, union.Width, Math.Abs(current.Y - previous.Y)));
+					}
+					if (current.Bottom != previous.Bottom)
+					{
+						double height = Math.Abs(current.Bottom - previous.Bottom);
+						dirtyAreas.Add(new Qxqy(union.X, union.Bottom - height, union.Width, height));
+					}
+					if (current.X != previous.X)
+					{
+						dirtyAreas.Add(new Qxqy(union.X, union.Y, Math.Abs(current.X - previous.X), union.Height));
+					}
+					if (current.Right != previous.Right)
+					{
+						double width = Math.Abs(current.Right - previous.Right);
+						dirtyAreas.Add(new Qxqy(union.Right - width, union.Y, width, union.Height));
+					}
+				}
+				if (!zgc.PTqx<Qxqy>(dirtyAreas))
+				{
+					continue;
+				}
+				// For this fragment type, each dirty strip keeps its horizontal extent but takes
+				// the fragment's own vertical span (byT2).
+				if (container is yYd.cYx fragment && fragment.u0g7())
+				{
+					oMN6(gywB, zgc.ITqD<Qxqy>(zgc.Select<Qxqy, Qxqy>(dirtyAreas, (Qxqy area) => new Qxqy(area.X, fragment.byT2.Y, area.Width, fragment.byT2.Height))));
+				}
+				else
+				{
+					oMN6(gywB, dirtyAreas);
+				}
+			}
+			if (xMLI() != null)
+			{
+				mMnd(RMN9(false));
+			}
+		}
+
+		public void LMSM()
+		{
+			if (Client.cCQu())
+			{
+				pywE = true;
+			}
+			else
+			{
+				XMNA();
+			}
+		}
+
+		private void wMSy(Qc5.tcg change)
+		{
+			foreach (YJv.oJ2 changedObject in change.Objects)
+			{
+				SMSB(changedObject, null);
+				wMSJ(changedObject);
+			}
+			foreach (YJv.oJ2 relatedObject in change.ivwm())
+			{
+				wMSJ(relatedObject);
+			}
+		}
+
+		private void kMST(IEnumerable<YJv.oJ2> objects, Ix7j.jx7C context = null)
+		{
+			// The input is materialised once because it is enumerated twice, by the loop and by
+			// AMSs, and may also be queued for later during a batch.
+			objects = zgc.ITqD<YJv.oJ2>(objects);
+			if (Client.cCQu())
+			{
+				Kyty.Add(objects);
+				return;
+			}
+			Ix7j.jx7C scope = rMSC(ref context);
+			try
+			{
+				List<Qxqy> invalidAreas = new List<Qxqy>();
+				foreach (YJv.oJ2 diagramObject in objects)
+				{
+					nMS0(diagramObject, context, invalidAreas);
+				}
+				IMSm(invalidAreas, context);
+				AMSs(objects, context);
+			}
+			finally
+			{
+				scope?.Dispose();
+			}
+		}
+
+		public void nMS0(YJv.oJ2 diagramObject, Ix7j.jx7C context, List<Qxqy> invalidAreas)
+		{
+			if (diagramObject != null)
+			{
+				Ix7j.jx7C scope = rMSC(ref context);
+				try
+				{
+					if (diagramObject is Quaratia.DocumentModel.Objects.Connector connector)
+					{
+						// The pending set is read and then replaced with an empty map before
+						// recursing, so a connector reached again through a cycle finds nothing
+						// pending and the recursion ends.
+						ICollection<Quaratia.DocumentModel.Objects.Connector> connectors = connector.InvalidatedConnectors.Keys;
+						connector.InvalidatedConnectors = new sPO.LPv<Quaratia.DocumentModel.Objects.Connector, object>();
+						foreach (Quaratia.DocumentModel.Objects.Connector attached in connectors)
+						{
+							nMS0(attached, context, invalidAreas);
+						}
+					}
+					invalidAreas.Add(diagramObject.GetAndClearInvalidArea());
+					wMSJ(diagramObject);
+				}
+				finally
+				{
+					scope?.Dispose();
+				}
+			}
+			if (diagramObject == null)
+			{
+				return;
+			}
+			// Each enclosing layer, up to the outermost, is refreshed as well, since a change
+			// inside a layer affects how the layer is drawn.
+			for (Quaratia.DocumentModel.Objects.Layer layer = diagramObject.X0TH(); layer != null; layer = layer.X0TH())
+			{
+				wMSJ(layer);
+			}
+		}
+
+		public void nMSv(YJv.oJ2 diagramObject, Ix7j.jx7C context = null)
+		{
+			if (Client.cCQu())
+			{
+				Kyty.Add(diagramObject);
+				return;
+			}
+			List<Qxqy> invalidAreas = new List<Qxqy>();
+			nMS0(diagramObject, context, invalidAreas);
+			IMSm(invalidAreas);
+		}
+
+		public void AMSs(IEnumerable<YJv.oJ2> objects, Ix7j.jx7C context = null)
+		{
+			IMSm(zgc.ITqD<Qxqy>(LJz.CJm.V0me(objects)), context);
+		}
+
+		public void IMSm(IReadOnlyCollection<Qxqy> areas, Ix7j.jx7C context = null)
+		{
+			if (Diagram == null || zgc.IsEmpty(areas))
+			{
+				return;
+			}
+			Ix7j.jx7C scope = rMSC(ref context);
+			try
+			{
+				// Up to seven areas are invalidated one by one. Beyond that, a single combined
+				// rectangle is sent, trading some overdraw for far fewer invalidation calls.
+				if (areas.Count <= 7)
+				{
+					foreach (Qxqy area in areas)
+					{
+						iMSW(area, context);
+					}
+				}
+				else
+				{
+					iMSW(exQj.dxQC.sm6X(areas, true), context);
+				}
+			}
+			finally
+			{
+				scope?.Dispose();
+			}
+		}
+
+		public void iMSW(Qxqy area, Ix7j.jx7C context = null)
+		{
+			if (Diagram == null)
+			{
+				return;
+			}
+			Ix7j.jx7C scope = rMSC(ref context);
+			try
+			{
+				// Every invalid area is grown by a fixed 12-unit margin before conversion to
+				// screen space, so thin strokes and outlines at the edge of an object fall inside
+				// the redraw region.
+				Qxqy padded = area + 12.0;
+				Qxqy screenArea = exQj.dxQC.Cmr0(padded.lWMF(false), context);
+				// At zoom factors under 0.15, one extra unit of padding is added in screen space,
+				// so rounding after the scale-down cannot leave a one-pixel strip undrawn.
+				if (BMAA() < 0.15)
+				{
+					screenArea = screenArea + 1.0;
+				}
+				bMNz(screenArea);
+			}
+			finally
+			{
+				scope?.Dispose();
+			}
+		}
+
+		public void SMSB(YJv.oJ2 diagramObject, Ix7j.jx7C context = null)
+		{
+			iMSW(diagramObject.GetAndClearInvalidArea(), context);
+		}
+
+		public void wMSJ(YJv.oJ2 diagramObject)
+		{
+			if (diagramObject.hCan() || diagramObject.N0Mz())
+			{
+				bMpi().myT7(diagramObject);
+			}
+			if (diagramObject is Quaratia.DocumentModel.Objects.IDiagramObjectContainer container)
+			{
+				foreach (YJv.oJ2 child in container.DiagramObjects)
+				{
+					wMSJ(child);
+				}
+				return;
+			}
+			if (diagramObject is Quaratia.DocumentModel.Objects.Repeater repeater)
+			{
+				foreach (YJv.oJ2 child in repeater.DiagramObjects)
+				{
+					wMSJ(child);
+				}
+				return;
+			}
+			if (diagramObject is Quaratia.DocumentModel.Objects.DynamicPanel dynamicPanel)
+			{
+				foreach (YJv.oJ2 child in dynamicPanel.DiagramObjects)
+				{
+					wMSJ(child);
+				}
+			}
+		}
+
+		public void WMSu(IEnumerable<YJv.oJ2> objects)
+		{
+			foreach (YJv.oJ2 diagramObject in objects)
+			{
+				wMSJ(diagramObject);
+			}
+		}
+
+		public void KMSq(Ix7j.jx7C context = null)
+		{
+			IMSm(zgc.ITqD<Qxqy>(zgc.Select<yYd.cYx, Qxqy>(zMzx().PanelDiagrams, (yYd.cYx panel) => panel.FitBoundingRectInEditor())), context);
+		}
+
+		public nxAg.NxAU? pMS4(Vxq4.vxqL location)
+		{
+			// The control location is mapped into diagram space, offset by the scroll origin
+			// scaled by zoom, and rounded half away from zero to whole units.
+			Vxq4.vxqL point = (mywd.tsD6(location) + GMrN() * BMAA()).LWhD(0, MidpointRounding.AwayFromZero);
+			Qxqy visibleArea = OMjx();
+			if (!visibleArea.Contains(point))
+			{
+				return null;
+			}
+			Ix7j.jx7C scope = iMSZ(true);
+			try
+			{
+				// Renders only the filled objects covering a 1x1 area at the point, then reads the
+				// pixel at its origin to get the blended colour there.
+				Qxqy bounds = new Qxqy(exQj.dxQC.ymrJ(point, scope), 1.0, 1.0);
+				List<YJv.oJ2> filledObjects = new List<YJv.oJ2>();
+				LJz.CJm.k0mi(filledObjects, mMpz(), (YJv.oJ2 fil) => fil.Fill.LCxx() > 0 && ((fil.NN41 != null && fil.NN41.Left <= bounds.Left && fil.NN41.Top <= bounds.Top && fil.NN41.Right >= bounds.Right && fil.NN41.Bottom >= bounds.Bottom) || (fil.NN41 == null && fil.Left <= bounds.Left && fil.Top <= bounds.Top && fil.Right >= bounds.Right && fil.Bottom >= bounds.Bottom)), xM6T(), null);
+				using (ox7b.Jx7R renderer = Diagram.N0wJ(false, ShowBackgroundStyles, false, lMXd(), bounds, filledObjects))
+				{
+					return renderer.iCxQ(new Vxq4.vxqL(0.0, 0.0));
+				}
+			}
+			finally
+			{
+				scope?.Dispose();
+			}
+		}
+
+		[SpecialName]
+		public static Vxq4.vxqL GMrN()
+		{
+			return tywl;
+		}
+
+		[SpecialName]
+		public static void xMrS(Vxq4.vxqL value)
+		{
+			tywl = value;
+			FMrj(value.YWhc());
+			// Changing the static origin also updates dependent state through FMrj and KMpw, so
+			// assign through this setter rather than to tywl directly.
+			KMpw(BywI - YMrA());
+		}
+
+		[SpecialName]
+		public bool DMrU()
+		{
+			return hywZ;
+		}
+
+		[SpecialName]
+		public void zMrY(bool value)
+		{
+			hywZ = value;
+		}
+
+		[SpecialName]
+		public bool MMrr()
+		{
+			return WywC;
+		}
+	}
+}

@@ -1,0 +1,360 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Platform;
+using Quaratia.Platform.RichTextServices;
+using cxuS;
+using d01;
+using exQj;
+using G2e;
+using gxqi;
+using Ix7j;
+using norratra;
+using nvU;
+using Nxuv;
+using NxqP;
+using pdN;
+using PFE.SFh;
+using rxAc;
+using S2p;
+using TxA2;
+using Vxq4;
+using Wgh;
+using YgM;
+using YUv;
+
+namespace PM6
+{
+	public partial class RMZ : H05
+	{
+		public void RemoveHandlerOne(EventHandler a)
+		{
+			this.rywS.Remove(a);
+		}
+
+		public void AddHandlerTwo(EventHandler a)
+		{
+			this.Eywn.Add(a, true);
+		}
+
+		public void RemoveHandlerTwo(EventHandler a)
+		{
+			this.Eywn.Remove(a);
+		}
+
+		public void AddGeometryEditHandler(EventHandler<i2D<ValueTuple<Qxqy, GeometryEditType>>> a)
+		{
+			this.TywU.Add(a, true);
+		}
+
+		public void RemoveGeometryEditHandler(EventHandler<i2D<ValueTuple<Qxqy, GeometryEditType>>> a)
+		{
+			this.TywU.Remove(a);
+		}
+
+		public void AddHandlerThree(EventHandler a)
+		{
+			this.OywY.Add(a, true);
+		}
+
+		public void RemoveHandlerThree(EventHandler a)
+		{
+			this.OywY.Remove(a);
+		}
+
+		public void AddHandlerFour(EventHandler a)
+		{
+			this.ryw6.Add(a, true);
+		}
+
+		public void RemoveHandlerFour(EventHandler a)
+		{
+			this.ryw6.Remove(a);
+		}
+
+		/// <summary>
+		/// The context uses browser line-height rules. With applyTransform true, it also gets the
+		/// diagram transform and the centring.
+		/// </summary>
+		internal jx7C CreateContext(bool applyTransform = true)
+		{
+			vxu2 context = new vxu2(LineHeightOptions.Browser);
+			if (applyTransform)
+			{
+				this.ApplyDiagramTransform(context);
+			}
+			return context;
+		}
+
+		private jx7C GetOrCreateContext(ref jx7C context)
+		{
+			if (context == null)
+			{
+				context = this.CreateContext(true);
+				return context;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The returned scope must be disposed to leave the context. When applyTransform is false,
+		/// jCyk() is called instead of the diagram transform.
+		/// </summary>
+		internal IDisposable EnterContext(jx7C context, bool applyTransform = true)
+		{
+			jx7C target = context;
+			vxqL origin = default(vxqL);
+			IDisposable result = dxQC.km68(target, origin, double.NaN, double.NaN);
+			if (applyTransform)
+			{
+				this.ApplyDiagramTransform(context);
+				return result;
+			}
+			context.jCyk();
+			return result;
+		}
+
+		/// <summary>
+		/// Centres the page when the visible extent is larger than the diagram bounds. Each axis is
+		/// handled separately, and an axis where the page is as large or larger gets an offset of
+		/// 0.
+		/// </summary>
+		private void ApplyDiagramTransform(jx7C context)
+		{
+			if (this.Diagram == null)
+			{
+				return;
+			}
+			this.Diagram.ApplyCurrentTransform(context);
+			// Centring only happens when bMXq() holds. The diagram's own transform is applied in
+			// either case.
+			if (!this.bMXq())
+			{
+				return;
+			}
+			Qxqy bounds = this.Diagram.Bounds;
+			double offsetX = 0.0;
+			double offsetY = 0.0;
+			UxuM extent = dxQC.jmrm(this.OMpT().SCGZ(), context);
+			// For example, an extent 800 wide and bounds 600 wide give offsetX = (800 - 600) / 2 =
+			// 100.
+			if (bounds.Width < extent.Width)
+			{
+				offsetX = (extent.Width - bounds.Width) / 2.0;
+			}
+			if (bounds.Height < extent.Height)
+			{
+				offsetY = (extent.Height - bounds.Height) / 2.0;
+			}
+			context.BCxN(offsetX, offsetY);
+		}
+
+		public bool GetOptionA()
+		{
+			return this.Eywr;
+		}
+
+		public void SetOptionA(bool value)
+		{
+			this.Eywr = value;
+		}
+
+		public bool GetOptionB()
+		{
+			return this.fywp;
+		}
+
+		private void SetOptionB(bool value)
+		{
+			this.fywp = value;
+		}
+
+		private bool IsHighlighted()
+		{
+			return this.vywX;
+		}
+
+		private void SetHighlighted(bool value)
+		{
+			this.vywX = value;
+		}
+
+		public bool IsSelected()
+		{
+			return this.kywA;
+		}
+
+		private void SetSelected(bool value)
+		{
+			// The dependent state is recomputed only when the selection actually changes, but oygU
+			// is cleared on every call.
+			if (this.kywA != value)
+			{
+				this.kywA = value;
+				this.SMjC(this.FMzQ() && this.kywA && this.LMLK() == this.zMzx());
+			}
+			this.mMpG().oygU = false;
+		}
+
+		public bool CanInteract()
+		{
+			return !this.Eyhx && !this.Wywj;
+		}
+
+		public bool CanEdit()
+		{
+			return !this.Eyhx && !this.Wywj;
+		}
+
+		public void SetLocked(bool value)
+		{
+			this.Wywj = value;
+		}
+
+		private void DrawOverlay(jx7C context)
+		{
+			if (this.IsSelected() || this.LMLz() || this.IsHighlighted() || this.sMjZ())
+			{
+				// The highlight image is built once and cached in RyhJ, then reused on later
+				// draws.
+				if (this.RyhJ == null)
+				{
+					this.RyhJ = jvX.Nv3v().DClp(this.jytm.J0wB(false, this.Oyhf, new Qxqy?(this.Syhq + this.DMLM())));
+				}
+				Qxqy hotspot = this.nMj9();
+				if (!a2K.TvRF(this.Diagram.uCEn().BoxModel))
+				{
+					hotspot.Size = hotspot.Size + 1.0;
+				}
+				// A failure while drawing the highlight is swallowed, so the outline and snap
+				// lines below are still drawn.
+				try
+				{
+					// Full opacity is used only when the shape is highlighted and neither LMLz()
+					// nor sMjZ() holds. Every other case draws at 0.2.
+					double opacity = (!this.IsHighlighted() || this.LMLz() || this.sMjZ()) ? 0.2 : 1.0;
+					context.yCxI(this.RyhJ, hotspot, opacity);
+				}
+				catch
+				{
+				}
+			}
+			Qxqy area = dxQC.Cmr0(this.AMjF(), context);
+			List<txql> snapLines = this.GetSnapLines(context);
+			// The outline and snap lines are drawn without the diagram transform.
+			using (this.EnterContext(context, false))
+			{
+				if (this.IsSelected() || this.LMLz() || this.IsHighlighted() || this.sMjZ())
+				{
+					zxA9 pen = zxA9.gmNZ(HtN.avcn().pvE2(), 1.0);
+					FxAB outline = FxAB.emcg(area.MWMV(0), 1.0, BoxModel.BorderBox);
+					context.tCyd(pen, outline);
+				}
+				foreach (txql line in snapLines)
+				{
+					context.oCyy(new zxA9(Yd3.ObjectSnapLineColor, 1.0, AxDashStyle.Dash), line.kWTe, line.VWT5);
+				}
+				this.CMSV();
+			}
+		}
+
+		private void DrawSnapMatches(jx7C context, Qxqy rect)
+		{
+			// The vertical match is drawn before the horizontal one. A result for which LWyC()
+			// holds is not drawn.
+			Qxqy verticalMatch = this.FindVerticalSnap(rect);
+			if (!verticalMatch.LWyC())
+			{
+				this.YMNQ(context, rect, verticalMatch, true, false);
+			}
+			Qxqy horizontalMatch = this.FindHorizontalSnap(rect);
+			if (!horizontalMatch.LWyC())
+			{
+				this.YMNQ(context, rect, horizontalMatch, false, true);
+			}
+		}
+
+		internal List<txql> GetSnapLines(jx7C context)
+		{
+			RMZ.sr closure = new RMZ.sr();
+			closure.gfx = context;
+			List<txql> list = new List<txql>();
+			// With no context, the static selectors are used. Otherwise the selectors capture the
+			// context. In both cases XyMy lines come before eyMM lines.
+			if (closure.gfx == null)
+			{
+				list.AddRange(zgc.Select<a9s, txql>(this.XyMy, new igb<a9s, txql>(RMZ.si.faa.fcp)));
+				list.AddRange(zgc.Select<K9x, txql>(this.eyMM, new igb<K9x, txql>(RMZ.si.faa.fcq)));
+			}
+			else
+			{
+				list.AddRange(zgc.Select<a9s, txql>(this.XyMy, new igb<a9s, txql>(closure.ffe)));
+				list.AddRange(zgc.Select<K9x, txql>(this.eyMM, new igb<K9x, txql>(closure.fff)));
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// Both rectangles are moved to X = 0, so only their vertical gap counts. A guide qualifies
+		/// only if its position matches rect's left, centre or right within 1E-05. Candidates 10000
+		/// or more away are never chosen. If nothing qualifies, Qxqy.BWy2 is returned. Because the
+		/// test is strict, the first of several equally close candidates wins.
+		/// </summary>
+		private Qxqy FindVerticalSnap(Qxqy rect)
+		{
+			Qxqy source = new Qxqy(0.0, rect.Y, rect.Width, rect.Height);
+			Qxqy snapResult = Qxqy.BWy2;
+			double best = 10000.0;
+			foreach (K9x guide in this.eyMM)
+			{
+				foreach (Qxqy candidate in guide.AvvX)
+				{
+					if (!eU2.MTBB(guide.wvvY, rect.X, 1E-05) && !eU2.MTBB(guide.wvvY, rect.Center.X, 1E-05) && !eU2.MTBB(guide.wvvY, rect.Right, 1E-05))
+					{
+						continue;
+					}
+					Qxqy target = new Qxqy(0.0, candidate.Y, candidate.Width, candidate.Height);
+					double fromFirst = Math.Min(dxQC.xmrq(source.wChI(), target.wChI()), dxQC.xmrq(source.wChI(), target.LChf()));
+					double fromSecond = Math.Min(dxQC.xmrq(source.LChf(), target.wChI()), dxQC.xmrq(source.LChf(), target.LChf()));
+					double distance = Math.Min(fromFirst, fromSecond);
+					if (distance < best)
+					{
+						snapResult = candidate;
+						best = distance;
+					}
+				}
+			}
+			return snapResult;
+		}
+
+		/// <summary>
+		/// This mirrors FindVerticalSnap with the axes swapped. Rectangles are moved to Y = 0, and
+		/// a guide must match rect's top, centre or bottom.
+		/// </summary>
+		private Qxqy FindHorizontalSnap(Qxqy rect)
+		{
+			Qxqy source = new Qxqy(rect.X, 0.0, rect.Width, rect.Height);
+			Qxqy snapResult = Qxqy.BWy2;
+			double best = 10000.0;
+			foreach (a9s guide in this.XyMy)
+			{
+				foreach (Qxqy candidate in guide.TvvU)
+				{
+					if (!eU2.MTBB(guide.Nvvc, rect.Y, 1E-05) && !eU2.MTBB(guide.Nvvc, rect.Center.Y, 1E-05) && !eU2.MTBB(guide.Nvvc, rect.Bottom, 1E-05))
+					{
+						continue;
+					}
+					Qxqy target = new Qxqy(candidate.X, 0.0, candidate.Width, candidate.Height);
+					double fromFirst = Math.Min(dxQC.xmrq(source.wChI(), target.wChI()), dxQC.xmrq(source.wChI(), target.dCh9()));
+					double fromSecond = Math.Min(dxQC.xmrq(source.dCh9(), target.wChI()), dxQC.xmrq(source.dCh9(), target.dCh9()));
+					double distance = Math.Min(fromFirst, fromSecond);
+					if (distance < best)
+					{
+						snapResult = candidate;
+						best = distance;
+					}
+				}
+			}
+			return snapResult;
+		}
+	}
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Collections;
+using Quaratia.DocumentModel;
+using Quaratia.DocumentModel.Utils;
+using Quaratia.UserControls;
+using Quaratia.Constants;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.DocumentModel.Objects.RepeaterData;
+
+namespace PM6
+{
+  public partial class RMZ : Wrkspace
+  {
+    /// <summary>
+    /// The pending handler lists are cleared first, so no handler stays referenced after disposal.
+    /// </summary>
+    public override void Dispose()
+    {
+      UMXW().Clear();
+      sytJ.Clear();
+      if (hywg != null)
+        hywg.Dispose();
+      cMpx().Dispose();
+      if (iywP != null)
+        iywP.Dispose();
+      base.Dispose();
+    }
+
+    /// <summary>
+    /// When the diagram raises the event hooked with B0tk, it is detached from the workspace
+    /// through the Diagram setter.
+    /// </summary>
+    private void DMnJ(object a, EventArgs b)
+    {
+      Diagram = null;
+    }
+
+    private IEnumerable<Repeater> oMnB(Diagram a)
+    {
+      // A null diagram yields an empty sequence instead of failing.
+      return a == null ? Enumerable.Empty<Repeater>() : a.T0wv<Repeater>(true, true, false);
+    }
+
+    public void AMXJ(bool a)
+    {
+      mywd.Ws7G(a);
+    }
+
+    public bool bMXq()
+    {
+      return Pytq;
+    }
+  }
+}

@@ -1,0 +1,578 @@
+using System;
+using System.Collections.Generic;
+
+namespace PM6 {
+  public partial class RMZ : d01.H05 {
+    private lWy zywW;
+    private lWy gywB;
+    private lWy iywJ;
+    private bool Dywu = false;
+    private gxqi.Qxqy bywq;
+    private YJv.oJ2 myw4 = null;
+    public System.Collections.Generic.List<System.Guid> rywO = null;
+    private Vxq4.vxqL aywR;
+    private ox7b.Jx7R zywx;
+    private Vxq4.vxqL Tywa;
+    private bool mywi;
+    private ox7b.Jx7R hywg;
+    private ox7b.Jx7R iywP;
+    private bool Pywk;
+    private readonly System.Collections.Generic.List<gxqi.Qxqy> byw3;
+    private bool vyw1;
+    private bool sywK;
+    private static bool gywQ;
+    private readonly System.Collections.Generic.List<gxqi.Qxqy> eywG;
+    private bool pywE;
+    public static readonly cxuS.UxuM BywI;
+    private static Vxq4.vxqL tywl;
+    private bool hywZ;
+    private bool WywC;
+    private static cxuS.UxuM Bywb;
+    private static cxuS.UxuM qywD;
+    internal cK7.pKQ Oyw7;
+    internal readonly kSm.JSw uywo;
+    internal readonly kKT.rKG pyw8;
+    internal readonly GnV.JnP mywd;
+    private wfu.Ofq uyw9;
+    private readonly gWb yywH;
+    private readonly WW6 SywF;
+    public readonly GOm.vOw SywV;
+    internal readonly System.Collections.Generic.List<cSr.hSI> oyw2;
+    private LSO.hS0 Yywf;
+    private readonly M3A.G3d<mS1.gS5> Ryw5;
+    private readonly rVz.qVm qywe;
+    private readonly M3A.G3d<S2p.i2D<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>> oywc;
+    private readonly M3A.G3d<S2p.i2D<Quaratia.DocumentModel.Objects.Repeater>> jywN;
+    private readonly rVz.qVm rywS;
+    private readonly rVz.qVm Eywn;
+    private readonly M3A.G3d<S2p.i2D<System.ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>> TywU;
+    private readonly rVz.qVm OywY;
+    private readonly rVz.qVm ryw6;
+    private bool Eywr;
+    private bool fywp;
+    private bool vywX;
+    private bool kywA;
+    private bool Wywj;
+    private Jr9.brh<YJv.oJ2> UywL;
+    private Jr9.brh<YJv.oJ2> hywz;
+    private readonly Rln.bl0<Vxq4.vxqL, object> Lytw;
+    private readonly Rln.bl0<Vxq4.vxqL, YJv.oJ2> nytt;
+    private readonly Rln.bl0<Vxq4.vxqL, YJv.oJ2> Hyth;
+    private hdw.Xdn KytM;
+    private readonly Jr9.brh<YJv.oJ2> Kyty;
+    private readonly System.Collections.Generic.List<gxqi.Qxqy> yytT;
+    private bool tyt0;
+    private bool vytv;
+    private bool eyts;
+    private pJE.tJh jytm;
+    private bool fytW;
+    private readonly System.Collections.Generic.List<Vp0.Gpt> wytB;
+    private readonly System.Collections.Generic.HashSet<Vp0.Gpt> sytJ;
+    private bool uytu;
+    private bool Pytq;
+    private bool byt4;
+    private bool qytO;
+    private bool pytR;
+    private bool eytx;
+    private bool Syta;
+    private bool Tyti;
+    private bool mytg;
+    private bool PytP;
+    private bool zytk;
+    private bool uyt3;
+    private readonly hF7.jFQ cyt1;
+    private bool uytK;
+    private bool wytQ;
+    private nxAg.NxAU MytG;
+    private nxAg.NxAU EytE;
+    private Quaratia.Platform.GridStyle kytI;
+    private cxuS.UxuM Mytl;
+    private bool MytZ;
+    private nxAg.NxAU vytC;
+    private bool zytb;
+    private nxAg.NxAU oytD;
+    private bool xyt7;
+    private bool Lyto;
+    private bool Fyt8;
+    private bool bytd;
+    private bool Xyt9;
+    private bool LytH;
+    private nxAg.NxAU mytF;
+    private nxAg.NxAU aytV;
+    private double Dyt2;
+    private bool Iytf;
+    public gxqi.Qxqy Fyt5;
+    private static double Ayte;
+    private bool oytc;
+    private bool QytN;
+    private readonly rVz.qVm FytS;
+    private uSF.mSJ Cytn;
+    private bool eytU;
+    private bool mytY;
+    public bool lyt6;
+    private HSE.RSh Fytr;
+    private PFE.SFh aytp;
+    private bool BytX;
+    private LO1.jO5 NytA;
+    private g0X.r0p Mytj;
+    private bool JytL;
+    private bool kytz;
+    private bool lyhw;
+    private Vxq4.vxqL jyht;
+    private Vxq4.vxqL qyhh;
+    private Vxq4.vxqL myhM;
+    private Vxq4.vxqL jyhy;
+    private bool JyhT;
+    private bool Vyh0;
+    private bool Lyhv;
+    private TYi.YYy Dyhs;
+    private bool iyhm;
+    private bool fyhW;
+    private gxqi.Qxqy DyhB;
+    private ox7b.Jx7R RyhJ;
+    private string Yyhu;
+    private gxqi.Qxqy Syhq;
+    private gxqi.Qxqy Lyh4;
+    private I2Z.b24 ayhO;
+    private Vxq4.vxqL YyhR;
+    internal bool Eyhx;
+    private bool Uyha;
+    private bool Tyhi;
+    private bool Uyhg;
+    internal Vxq4.vxqL eyhP;
+    internal Vxq4.vxqL syhk;
+    private Vxq4.vxqL Hyh3;
+    private Quaratia.Platform.Controls.Capabilities vyh1;
+    private LSO.hS0 DyhK;
+    private Vxq4.vxqL dyhQ;
+    private Vxq4.vxqL zyhG;
+    private LSO.hS0 cyhE;
+    private YJv.oJ2 qyhI;
+    private bool jyhl;
+    private Vxq4.vxqL lyhZ;
+    private double ByhC;
+    private bool lyhb;
+    private GnV.JnP YyhD;
+    private OKk.tKN Fyh7;
+    private pJE.tJh Pyho;
+    private Vxq4.vxqL Pyh8;
+    private rVz.qVm Qyhd;
+    private bool uyh9;
+    private Vxq4.vxqL GyhH;
+    private LSO.hS0 myhF;
+    private Vxq4.vxqL kyhV;
+    private ch9.AhE yyh2;
+    private Jr9.brh<YJv.oJ2> Oyhf;
+    private Vxq4.vxqL Dyh5;
+    private bool myhe;
+    private Vxq4.vxqL oyhc;
+    private readonly LO1.jO5 OyhN;
+    private static readonly double[] EyhS;
+    private int xyhn;
+    private int oyhU;
+    private bool EyhY;
+    private int xyh6;
+    private bool Eyhr;
+    private int qyhp;
+    private double QyhX;
+    private readonly LO1.jO5 jyhA;
+    private bool Lyhj;
+    private double ryhL;
+    private double cyhz;
+    private Vxq4.vxqL cyMw;
+    private bool pyMt;
+    private readonly double[] nyMh;
+    private System.Collections.Generic.List<PFE.SFh.K9x> eyMM;
+    private System.Collections.Generic.List<PFE.SFh.a9s> XyMy;
+    private bool ayMT;
+    private readonly M3A.G3d<S2p.i2D<acV.LcP>> xyM0;
+    private rVz.qVm uyMv;
+    private Quaratia.DocumentModel.Objects.DynamicPanel RyMs;
+    private static RMZ ATM;
+    public void kMcf(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, pJE.tJh targetDiagram) {
+      // Builds the move as one undo group and applies it in a single step.
+      mMUh(mMc5(objects, targetDiagram), true);
+    }
+    /// <summary>
+    /// Moves objects into another diagram by copy-and-remove, returning the undo group without
+    /// applying it.
+    /// </summary>
+    public gcD.wce mMc5(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, pJE.tJh targetDiagram, Quaratia.DocumentModel.Objects.Layer layer = null, int index = -1) {
+      var undoGroup = new gcD.wce(new acV.LcP[0]);
+      // Materialized once because the sequence is read again for the first item, the copy and the
+      // removal step. An empty sequence fails at First, so callers must pass at least one object.
+      objects = Wgh.zgc.ITqD<YJv.oJ2>(objects);
+      // The source diagram comes from the first object only. All objects are assumed to share that
+      // diagram.
+      pJE.tJh sourceDiagram = RFO.SF0.X0xG(Wgh.zgc.First<YJv.oJ2>(objects)).Diagram;
+
+      // The copy is taken from the source diagram, and its clones are what get inserted. The
+      // originals are only handled by the removal step in the undo group below.
+      gYu.LYq copy = JMS6(sourceDiagram, objects, false, out System.Guid[] copiedIds, true, true);
+      var cloneMap = new System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2>();
+      System.Collections.Generic.List<YJv.oJ2> pastedObjects = Wgh.zgc.ITqD<YJv.oJ2>(copy.Diagram.DiagramObjects.M0Wx(targetDiagram.Vmsi(), cloneMap, true));
+      var targetOwner = targetDiagram as OYs.oFz;
+      // Clones keep their source coordinates, so they are shifted back by the target owner's
+      // location plus its offset to the editor diagram. For example, an owner at (100, 40) with an
+      // editor offset of (10, 0) moves each clone by (-110, -40). A target that is not an OYs.oFz
+      // uses LWMP instead.
+      Vxq4.vxqL offset = targetOwner == null ? Vxq4.vxqL.LWMP : targetOwner.E0gT() + targetOwner.OffsetToEditorDiagram(sourceDiagram);
+      System.Collections.Generic.List<YJv.oJ2>.Enumerator pastedEnumerator = pastedObjects.GetEnumerator();
+      try {
+        while (pastedEnumerator.MoveNext()) {
+          // Each move is resolved against the copied diagram's object set. The target decides
+          // whether adaptive views are edited together.
+          pastedEnumerator.Current.MoveAdaptive(-offset, copy.Diagram.DiagramObjects, targetDiagram.uCEn().EditAllAdaptive);
+        }
+      } finally {
+        pastedEnumerator.Dispose();
+      }
+
+      // The order matters: removing the originals comes before adding the clones, so undoing
+      // reverses them in the opposite order.
+      undoGroup.Add(new acV.LcP[] { fMUv(objects, true, Quaratia.DocumentModel.RetainAnn.All), Qc5.tcg.U0zG(pastedObjects, targetDiagram, layer) });
+
+      // -1 means the clones are not moved to a specific position.
+      if (index != -1) {
+        undoGroup.Add(wEP.uEl.vv0n(targetDiagram, pastedObjects, index));
+      }
+      return undoGroup;
+    }
+    private void LMce() {
+      this.zywW = new RMZ.lWy(this, wxDc.FxDB.bJku(189156), new Hg3.agl<object, rvy.pvb>(this.TMNs), true, false);
+      this.gywB = new RMZ.lWy(this, wxDc.FxDB.bJku(17506), new Hg3.agl<object, rvy.pvb>(this.xMcU), true, false);
+      this.iywJ = new RMZ.lWy(this, wxDc.FxDB.bJku(189180), new Hg3.agl<object, rvy.pvb>(this.xMcY), false, false);
+      // The third layer is registered as fsfM on the OMpT object.
+      this.OMpT().fsfM = this.iywJ;
+    }
+    private void sMcc() {
+      // When cCQu is true, scaling is deferred by setting Dywu rather than applied now.
+      if (!Client.cCQu()) {
+        this.gywB.Scale = this.BMAA();
+        this.XMNA();
+      } else {
+        this.Dywu = true;
+      }
+    }
+    internal mFb.bFR NMcN(Ix7j.jx7C context, bool applyPreference = false) {
+      var options = new mFb.bFR(context, false, false, null);
+      options.MaskHiddenObjects = this.MaskHiddenObjects;
+      options.N0uR(this.MaskMasters);
+      options.MaskDynamicPanels = this.MaskDynamicPanels;
+      options.MaskRepeaters = this.MaskRepeaters;
+      options.MaskHyperlinks = this.MaskHyperlinks;
+      options.MaskImageMaps = this.MaskImageMaps;
+      options.u0ud(this.gMpI());
+      // The stored preference is only consulted when the caller asks for it. Otherwise it is
+      // false.
+      bool preference = applyPreference ? G2e.a2K.OvxN(nvU.jvX.Qv3D()) : false;
+      options.v0uF(preference);
+      options.T0uf(new System.Nullable<gxqi.Qxqy>(this.aMjO()));
+      options.G0uc(((EO3.kOV)Client.RCAD()).ContentScale);
+      options.B0un(this.BMAA());
+      options.v0uX(true);
+      return options;
+    }
+    private void iMcS(object sender, rvy.pvb args) {
+      if (this.Diagram == null) {
+        return;
+      }
+      Ix7j.jx7C context = args.uvkq();
+      this.EMNm(context, false);
+      // Nothing more is drawn in either of these modes, after EMNm has already run.
+      if (this.hMzO() || this.mMzW()) {
+        return;
+      }
+      // The scope is disposed in finally so the context is restored even if an adorner throws.
+      System.IDisposable scope = this.cMSb(context, true);
+      try {
+        // When bytd is set, this pass skips vMND but still draws adorners.
+        if (!this.bytd) {
+          this.vMND(context);
+        }
+        // Selection adorners are only drawn for 1 to 10 selected objects. An empty or larger
+        // selection draws none here.
+        if (this.pMAw() > 0 && this.pMAw() <= 10) {
+          var selectionEnumerator = this.Selection.GetEnumerator();
+          try {
+            while (selectionEnumerator.MoveNext()) {
+              var selected = selectionEnumerator.Current;
+              pMg.WMU.RWS adorner = this.bMpi().oyTd(selected);
+              adorner?.Render(context);
+            }
+          } finally {
+            selectionEnumerator?.Dispose();
+          }
+        }
+      } finally {
+        scope?.Dispose();
+      }
+    }
+    private void qMcn(Ix7j.jx7C context) {
+      gxqi.Qxqy viewBounds = this.OMpT().ss2q();
+      // A 3x3 rect at the origin is mapped to view coordinates, and its X and Y place the two
+      // guide lines.
+      gxqi.Qxqy origin = exQj.dxQC.wmrv(new gxqi.Qxqy(0.0, 0.0, 3.0, 3.0).RCh7(), context);
+      // State is saved before jCyk and restored with kCyG so the dashed pen settings do not leak
+      // to later drawing.
+      Qx74.Nx7L state = context.Save();
+      context.jCyk();
+      TxA2.zxA9 pen = new TxA2.zxA9(nxAg.NxAU.Nm9c(), 1.0);
+      G2e.a2K.bvxH(pen, Quaratia.Platform.LineStyle.MediumDash);
+      // The vertical guide spans the full visible height, and the horizontal guide below spans the
+      // full width.
+      context.oCyy(pen, origin.X, viewBounds.Y, origin.X, viewBounds.Y + viewBounds.Height);
+      context.oCyy(pen, viewBounds.X, origin.Y, viewBounds.Right, origin.Y);
+      context.kCyG(state);
+    }
+    private void xMcU(object sender, rvy.pvb args) {
+      if (this.Diagram != null && !this.fMXv()) {
+        var scope = this.cMSb(args.uvkq(), true);
+        try {
+          this.vMNl(this.NMcN(this.FMNO(args.uvkq()), true), this.gMpI() && !this.AMpW().Aykg() ? this.AMpW().OykG : null, false);
+        } finally {
+          scope?.Dispose();
+        }
+      }
+    }
+    /// <summary>
+    /// The layer paint callback. Drawing order sets stacking: hot zones first, then layered zones,
+    /// hover highlights, nMN1, the diagram's own overlay, and adorners last.
+    /// </summary>
+    private void xMcY(object sender, rvy.pvb args) {
+      this.JMNF(args.uvkq());
+      // In this mode only the trailing overlays are painted, and the early return skips everything
+      // else.
+      if (this.mMzW()) {
+        this.LMpq().hyq3();
+        this.dMNJ(sender, args);
+        this.iMcS(sender, args);
+        this.YMcL(sender, args);
+        return;
+      }
+      if (this.Diagram != null && (!this.hMzO() || this.NMzu()) && !this.fMXv()) {
+        Ix7j.jx7C context = args.uvkq();
+        var scope = this.cMSb(context, true);
+        try {
+          if (!this.JMAz()) {
+            this.EMc6(context);
+          }
+          if (!this.gMpI()) {
+            if (!this.HMpC()) {
+              var hotZoneEnumerator = GS2.gS9.Visible<LSO.hS0>(this.pMp3().HotZones).GetEnumerator();
+              try {
+                while (hotZoneEnumerator.MoveNext()) {
+                  hotZoneEnumerator.Current.Render(context);
+                }
+              } finally {
+                hotZoneEnumerator?.Dispose();
+              }
+              // The keys are kept sorted so that layered zones render in ascending key order.
+              var layeredZones = new System.Collections.Generic.SortedDictionary<int, System.Collections.Generic.List<LSO.hS0>>();
+              if (!jSk.kSN.pygw(this.cMjt())) {
+                this.OMN2(context, layeredZones);
+                // Only filled when the cMjt check allows it. Otherwise the dictionary stays empty
+                // for JMN5.
+                var layeredZoneEnumerator = GS2.gS9.Visible((System.Collections.Generic.IDictionary<int, System.Collections.Generic.List<LSO.hS0>>)layeredZones).GetEnumerator();
+                try {
+                  while (layeredZoneEnumerator.MoveNext()) {
+                    layeredZoneEnumerator.Current.Render(context);
+                  }
+                } finally {
+                  layeredZoneEnumerator?.Dispose();
+                }
+              }
+              if (jSk.kSN.hygT(this.cMjt())) {
+                this.JMN5(context, layeredZones);
+              }
+            }
+          }
+          this.LMpq().hyq3();
+          if (!this.OMLw()) {
+            if (!this.gMpI() && !this.HMpC() && !jSk.kSN.hygT(this.cMjt())) {
+              if (!Client.VCAm()) {
+                YJv.oJ2 hovered = this.kMrd();
+                if (hovered != null) {
+                  if (!this.JMnR(hovered, false, false)) {
+                    if (this.mywd.RsoB() || this.NMr7() != null) {
+                      this.BMNK(context, Wgh.zgc.WTqS<YJv.oJ2>(hovered));
+                    }
+                    if (nvU.jvX.Gv3G() && !nvU.jvX.Nv3I() && this.pMAw() > 0) {
+                      // Selection boxes are drawn around the hovered object's rect, shifted by
+                      // KML2.
+                      this.YMNQ(context, LJz.CJm.T0mJ(this.Selection), hovered.BoundingRect + this.KML2(), true, true);
+                    }
+                  }
+                }
+              }
+            }
+          }
+          this.nMN1(context);
+          this.cMjt().sCSN(this, context);
+          // The nested ryPm is painted as well when the current diagram is xMjy's NyPW and its
+          // parent is ryPm.
+          if (this.cMjt() == this.xMjy().NyPW && this.cMjt().Vyge() == this.xMjy().ryPm) {
+            this.xMjy().ryPm.sCSN(this, context);
+          }
+          if (this.FMzQ()) {
+            // A fresh empty dictionary, so zones collected above are not reused here.
+            this.sMNN(context, new System.Collections.Generic.SortedDictionary<int, System.Collections.Generic.List<LSO.hS0>>());
+          }
+        } finally {
+          scope?.Dispose();
+        }
+        // Called after the scope is disposed, so these draw with the restored context state.
+        this.dMNJ(sender, args);
+        this.iMcS(sender, args);
+        this.YMcL(sender, args);
+      }
+    }
+
+    private YJv.oJ2 NMr7() {
+      return myw4;
+    }
+
+    /// <summary>
+    /// Sets the object pinned in a previewed panel.
+    /// </summary>
+    public void QMro(YJv.oJ2 value) {
+      // The old panel's preview override is cleared before a new value replaces it, so the
+      // override never stays on an unpinned panel.
+      if (myw4 != null) {
+        var previousPanel = myw4 as Quaratia.DocumentModel.Objects.DynamicPanel;
+        if (previousPanel != null) {
+          previousPanel.PreviewSelectionDiagramOverride = null;
+        }
+      }
+      if (value != null) {
+        // In this mode a value must be zMzx itself or lie inside it. Anything else is treated as
+        // null.
+        if (FMzQ()) {
+          if (value != zMzx() && !Wgh.zgc.zT4Q<Quaratia.DocumentModel.Objects.DynamicPanel>(value.c0To(), zMzx())) {
+            value = null;
+          }
+        }
+      }
+      myw4 = value;
+      // With no pinned object, the reference path in rywO is dropped too.
+      if (myw4 == null) {
+        rywO = null;
+      }
+      XMNA();
+    }
+
+    /// <summary>
+    /// A pinned object takes precedence over the object found from mMzT.
+    /// </summary>
+    private YJv.oJ2 kMrd() {
+      if (NMr7() != null) {
+        return NMr7();
+      }
+      return UMSS(mMzT());
+    }
+
+    private void EMc6(Ix7j.jx7C context) {
+      System.Collections.Generic.List<YJv.oJ2> placedObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.CJm.Placed(this.Selection));
+      var layerEnumerator = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(placedObjects).GetEnumerator();
+      try {
+        while (layerEnumerator.MoveNext()) {
+          var layer = layerEnumerator.Current;
+          this.BMcr(context, layer);
+        }
+      } finally {
+        layerEnumerator?.Dispose();
+      }
+      this.xMcp(context, placedObjects);
+    }
+    private void BMcr(Ix7j.jx7C context, Quaratia.DocumentModel.Objects.Layer layer, bool emphasized = false) {
+      gxqi.Qxqy layerBounds = layer.A0T3();
+      // The outline is shifted by 0.5 so a 1-pixel line falls on pixel centres instead of blurring
+      // across two pixels.
+      nxqb.SxqR outline = (nxqb.SxqR)(exQj.dxQC.Cmr0(layerBounds.RCh7(), context).lWMF(false) - 0.5);
+      var scope = this.cMSb(context);
+      try {
+        nxAg.NxAU color;
+        // A layer drawn only because ForceVisible is set gets its colour blended 25% toward kmFW,
+        // setting it apart from normal layers.
+        if (!layer.j0yY() && layer.ForceVisible) {
+          var baseColor = norratra.HtN.avcn().uvEc();
+          color = baseColor.imoM(nxAg.NxAU.kmFW(), 0.25);
+        } else {
+          color = norratra.HtN.avcn().EvE9();
+        }
+        TxA2.zxA9 pen = new TxA2.zxA9(color, emphasized ? 1.5 : 1.0);
+        // The first corner is repeated at the end so the outline closes.
+        rxAc.FxAB path = new rxAc.FxAB(new Vxq4.vxqL[] { outline.wChI(), outline.dCh9(), outline.QChL(), outline.LChf(), outline.wChI() });
+        path.gmcH();
+        context.tCyd(pen, path);
+      }
+      finally
+      {
+        scope?.Dispose();
+      }
+    }
+    private void xMcp(Ix7j.jx7C context, System.Collections.Generic.IReadOnlyCollection<YJv.oJ2> objects, bool highlight = false) {
+      if (highlight && NMr7() != null) {
+        var connectorEnumerator = LJz.CJm.R0mo<Quaratia.DocumentModel.Objects.Connector>(LJz.CJm.Placed(LJz.CJm.d0mF(objects, false))).GetEnumerator();
+        try {
+          while (connectorEnumerator.MoveNext()) {
+            var current = connectorEnumerator.Current;
+            Vxq4.vxqL offset = Vxq4.vxqL.LWMP;
+            // rywO lists reference-object ids from the outer diagram inward. Each step adds that
+            // reference's location and editor offset, then descends into its diagram. Every id
+            // must resolve to a ReferenceDiagramObject, or the cast throws.
+            if (this.rywO != null && Wgh.zgc.PTqx<System.Guid>(this.rywO)) {
+              pJE.tJh diagram = this.Diagram;
+              var pathEnumerator = this.rywO.GetEnumerator();
+              try {
+                while (pathEnumerator.MoveNext()) {
+                  var referenceId = pathEnumerator.Current;
+                  Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference = (Quaratia.DocumentModel.Objects.ReferenceDiagramObject)diagram.DiagramObjects.R0WF(referenceId);
+                  offset = offset + (reference.LocationInDiagram + reference.OffsetToEditorDiagram(diagram));
+                  diagram = reference.Diagram;
+                }
+              } finally {
+                pathEnumerator.Dispose();
+              }
+            }
+            // Connectors are drawn highlighted at the accumulated nested offset.
+            this.qMcA(context, current, true, offset);
+          }
+        } finally {
+          connectorEnumerator?.Dispose();
+        }
+      }
+      else {
+        // Without a pinned highlight, only objects passing nMra are drawn, and none use a nested
+        // offset.
+        var objectEnumerator = Wgh.zgc.bTuF<YJv.oJ2>(LJz.CJm.d0mF(objects, false), new YgM.igb<YJv.oJ2, bool>(this.nMra)).GetEnumerator();
+        try {
+          while (objectEnumerator.MoveNext()) {
+            this.qMcA(context, objectEnumerator.Current, highlight);
+          }
+        } finally {
+          objectEnumerator?.Dispose();
+        }
+      }
+      var linkEnumerator = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.InlineLink>(objects).GetEnumerator();
+      try {
+        while (linkEnumerator.MoveNext()) {
+          var link = linkEnumerator.Current;
+          var boundsEnumerator = link.Bounds.GetEnumerator();
+          try {
+            while (boundsEnumerator.MoveNext()) {
+              var bounds = boundsEnumerator.Current;
+              // Each link rectangle is relative to the link, so it is moved by the location from
+              // JCa9().W0Tq().
+              this.AMcj(context, bounds + link.JCa9().W0Tq(), highlight, false);
+            }
+          } finally {
+            boundsEnumerator.Dispose();
+          }
+        }
+      } finally {
+        linkEnumerator?.Dispose();
+      }
+    }
+  }
+}

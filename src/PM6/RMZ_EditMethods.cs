@@ -1,0 +1,41 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Quaratia.Constants;
+using Quaratia.CopyPaste;
+using Quaratia.DocumentModel;
+using Quaratia.DocumentModel.Interactions;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.DocumentModel.Objects.RepeaterData;
+using Quaratia.DocumentModel.Operations;
+using Quaratia.DocumentModel.Saving;
+using Quaratia.DocumentModel.Saving.Serializable;
+using Quaratia.DocumentModel.Saving.SvgExport;
+using Quaratia.DocumentModel.Utils;
+using Quaratia.Licensing;
+using Quaratia.Themes;
+using Quaratia.UserControls;
+using Microsoft.Win32;
+using Point = System.Drawing.Point;
+
+namespace PM6
+{
+  public partial class RMZ : Wrkspace
+  {
+    public void PasteAsAnnotation()
+    {
+      SywF.PasteAsAnnotation();
+    }
+
+    public void PasteIncludingLocked(bool fromContextMenu = false)
+    {
+      // A position from TML0 is passed only when the paste comes from the context menu; otherwise
+      // null is passed.
+      SywF.PasteIncludingLocked(fromContextMenu ? new Vxq4.vxqL?(TML0()) : null);
+    }
+
+    public void PasteStyle()
+    {
+      SywF.PasteStyle();
+    }
+  }
+}

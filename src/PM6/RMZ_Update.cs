@@ -1,0 +1,414 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.DocumentModel.Objects.RepeaterData;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.DocumentModel.Saving;
+using Quaratia.DocumentModel.Utils;
+using Quaratia.Masters;
+using Quaratia.UserControls;
+using Quaratia.DocumentModel;
+using Quaratia.Licensing;
+using Point = System.Drawing.Point;
+
+namespace PM6
+{
+  public partial class RMZ : Wrkspace
+  {
+    public Client Client
+    {
+      get { return KytM; }
+      // Handlers are removed from the old client before the field changes and added to the new one
+      // after, so a replaced client never calls back into this workspace.
+      private set
+      {
+        if (KytM != null)
+        {
+          KytM.PCAU().V092(YMnw);
+          KytM.PCAU().l09e(LMSz);
+          KytM.VCAy().PTv3(NMSL);
+        }
+        KytM = value;
+        if (KytM != null)
+        {
+          KytM.PCAU().X09V(YMnw);
+          KytM.PCAU().o095(LMSz);
+          KytM.VCAy().jTvk(NMSL);
+        }
+      }
+    }
+
+    /// <summary>
+    /// Flushes deferred refreshes; each flag is cleared only after its work runs, so a request made
+    /// while the client was not loaded is retried on the next call.
+    /// </summary>
+    public void YMSX()
+    {
+      if (Dywu)
+      {
+        sMcc();
+        Dywu = false;
+      }
+
+      yywH.syUq(!vyw1);
+
+      // A full refresh through GMNj supersedes the per-item work, so the pending items in eywG and
+      // byw3 are dropped without being processed individually.
+      if (vyw1)
+      {
+        GMNj(sywK);
+        vyw1 = false;
+        sywK = false;
+        eywG.Clear();
+        byw3.Clear();
+        Pywk = false;
+      }
+      else if (Wgh.zgc.PTqx(eywG))
+      {
+        foreach (var item in eywG)
+          bMNz(item);
+        eywG.Clear();
+      }
+
+      // When Pywk is set, one oMNX(null) call replaces all queued items; byw3 is cleared in either
+      // case.
+      if (Pywk)
+        oMNX(null);
+      else
+        foreach (var item in byw3)
+          oMNX(item);
+      byw3.Clear();
+      Pywk = false;
+
+      if (vytv)
+      {
+        vMSA();
+        vytv = false;
+      }
+
+      if (mywi)
+      {
+        aMN4();
+        mywi = false;
+      }
+
+      if (pywE)
+      {
+        LMSM();
+        pywE = false;
+      }
+
+      // Running aMSj already covers the editor refresh, so tyt0 is cleared along with eyts and
+      // UpdateEditors is not called twice.
+      if (eyts)
+      {
+        aMSj(EventArgs.Empty);
+        eyts = false;
+        tyt0 = false;
+      }
+      else if (tyt0)
+      {
+        UpdateEditors();
+        tyt0 = false;
+      }
+
+      if (myhe)
+      {
+        NM6C();
+        myhe = false;
+      }
+    }
+
+    public void UpdateEditors()
+    {
+      // While the client is not loaded, the request is only recorded in tyt0; YMSX retries it
+      // later.
+      if (!Client.Loaded)
+      {
+        tyt0 = true;
+        return;
+      }
+
+      Client.Cache.UpdateEditors.Fire();
+    }
+
+    public void vMSA()
+    {
+      if (!Client.Loaded)
+      {
+        vytv = true;
+        return;
+      }
+      pyw8.Ts74(false, false);
+      uywo.Ts74(false, false);
+    }
+
+    public void aMSj(EventArgs a)
+    {
+      if (!Client.Loaded)
+      {
+        eyts = true;
+        return;
+      }
+
+      using (HMUy())
+      {
+        // With an empty selection, the layer comes from mMLF and the diagram from QML3 instead of
+        // from the selection.
+        Layer selectedLayer = !Selection.IsEmpty() ? LJz.CJm.H0mf(Selection) : mMLF();
+        Diagram d = !Selection.IsEmpty() && !lMzk() ? LJz.CJm.g0m5(Selection) : QML3();
+        eM6m(d, selectedLayer);
+
+        if (!QytN && jSk.kSN.Shape(cMjt()))
+          qMnf();
+
+        mMpG().cygY = null;
+
+        pMSf(false);
+
+        rywS.QTKX(this, a);
+      }
+    }
+
+    private void NMSL(object a, EventArgs b)
+    {
+      GMUr(null, false, true);
+    }
+
+    /// <summary>
+    /// Subscribes PMnt to the report-generation events of the newly loaded model; YMnw removes the
+    /// same handlers.
+    /// </summary>
+    private void LMSz(object a, S2p.i2D<DocumentChangeAction> b)
+    {
+      if (Client.Model != null)
+      {
+        Client.Model.generatingReportLogViewFilesStart += PMnt;
+        Client.Model.generatingReportLogViewFilesProgress += PMnt;
+      }
+    }
+
+    private void YMnw(object a, S2p.i2D<DocumentChangeAction> b)
+    {
+      if (Client.Model != null)
+      {
+        Client.Model.generatingReportLogViewFilesStart -= PMnt;
+        Client.Model.generatingReportLogViewFilesProgress -= PMnt;
+      }
+    }
+
+    public DiagramGeneratorWrkspace CMpU() { return (DiagramGeneratorWrkspace)Diagram.qCEh(); }
+    public Diagram hMp6() { return CMpU().Diagram; }
+    private LinksManager EMpp() { return Client.Model.AxLinksManager; }
+    internal AdaptiveView wMpA() { return Client.Model.CurrentAdaptiveView; }
+
+    private void PMnt(object a, EventArgs b)
+    {
+      if (Diagram == null)
+        return;
+
+      // Updating is suspended so that the panel update, menu refresh and reselection happen as one
+      // batch.
+      using (Client.SuspendUpdating(false, null))
+      {
+        CMpU().Update(new Qwt.awv(wMpA(), Diagram, true, false, false, FMzQ(), false, false));
+
+        this.AMpW().updateMenu();
+        kMpJ().XyTX();
+        this.GMNj(true);
+
+        fMUp(LJz.CJm.Placed(Selection), false, true);
+      }
+    }
+
+    public Diagram Diagram
+    {
+      get { return jytm; }
+      // The old diagram's handlers are removed and cleanup runs through WMnM before jytm changes;
+      // the new diagram is hooked only when it is not null.
+      set
+      {
+        cMXs(true);
+        using (HMUy())
+        {
+          if (Diagram != null)
+          {
+            Diagram.F0wp(false);
+            Diagram.V0t3(DMnJ);
+          }
+
+          RepeaterFunctions.SetShouldCache(value, true);
+
+          WMnM();
+          jytm = value;
+          kMpJ().Hy0T();
+          bMpi().SyTZ();
+          if (Diagram != null)
+          {
+            Diagram.F0wp(true);
+            Diagram.B0tk(DMnJ);
+            kMnm();
+            oMno();
+            // Screenshot image state is invalidated so that cached images are not reused for the
+            // newly set diagram.
+            foreach (var sc in LJz.CJm.Y0m8(LJz.CJm.l0mS(jytm.DiagramObjects, false, true, true, true, false, false, null)).OfType<Screenshot>())
+              sc.InvalidateImageState();
+          }
+          sMcc();
+          this.GMNj(true);
+          this.OMnq();
+        }
+
+        NM6C();
+      }
+    }
+
+    public IEnumerable<DiagramObject> DiagramObjects
+    {
+      get
+      {
+        if (Diagram == null)
+          return Enumerable.Empty<DiagramObject>();
+
+        IEnumerable<DiagramObject> objects;
+        if (xMLI() != null && wMAo())
+          objects = QML3().DiagramObjects;
+        else if (FMzQ())
+          objects = this.zMzx().PanelDiagrams.SelectMany(p => p.DiagramObjects);
+        else
+          objects = Diagram.DiagramObjects;
+
+        // Hidden objects are left out, both from the main list and from the containers returned by
+        // xM6T.
+        return XMnh(objects, xM6T());
+      }
+    }
+
+    private IEnumerable<DiagramObject> XMnh(IEnumerable<DiagramObject> a, IEnumerable<Quaratia.DocumentModel.Objects.IEditContainer> b)
+    {
+      foreach (var d in a)
+        if(!d.DiagramObject.DiagramProperties.Hidden)
+          yield return d;
+      foreach (Quaratia.DocumentModel.Objects.IEditContainer div in b)
+        foreach (DiagramObject d in div.DiagramObjects)
+          if (!d.DiagramObject.DiagramProperties.Hidden)
+            yield return d;
+
+    }
+
+    public IEnumerable<DiagramObject> mMpz()
+    {
+      if(Diagram == null)
+      {
+        return Enumerable.Empty<DiagramObject>();
+      }
+      if (xMLI() != null && wMAo())
+      {
+        return QML3().L0wy();
+      }
+
+      if (FMzQ())
+        return Wgh.zgc.WTqS<DynamicPanel>(zMzx());
+
+      return Diagram.L0wy();
+    }
+
+    public IEnumerable<DiagramObject> dMXt()
+    {
+      return Diagram.p0tW();
+    }
+
+    private IEnumerable<DiagramObject> WMXM()
+    {
+      return QML3() != null ? LJz.CJm.o0m2(QML3().DiagramObjects, mMLF(), false) : LJz.CJm.o0m2(DiagramObjects, mMLF(), false);
+    }
+
+    public bool fMXv() { return fytW; }
+
+    public void cMXs(bool a) { fytW = a; }
+
+    private void WMnM()
+    {
+      // The flag read by fMXv stays true during teardown and is cleared at the end.
+      cMXs(true);
+      if (Diagram != null)
+      {
+        oMYA(true);
+        KMYj();
+        YMUS(false, false);
+        pMp3().RysB();
+        PMnW();
+        eM6m(null, null);
+      }
+      cMjs(Vxq4.vxqL.LWMP);
+      GMNj(false);
+      SywF.IynW();
+      zywx = null;
+      pMSf(true);
+      cMXs(false);
+    }
+
+    public void iMny()
+    {
+      Pyh8 = Vxq4.vxqL.lWM1;
+      pMSf(true);
+      this.GMNj(true);
+      // Pyh8 holds lWM1 only while pMSf and GMNj run, then takes the negated value of OML9.
+      Pyh8 = (Vxq4.vxqL)(-(int)OML9());
+    }
+
+    private List<LayerHandler> UMXW() { return wytB; }
+
+    public void QMnT(LayerHandler a)
+    {
+      UMXW().Add(a);
+    }
+
+    /// <summary>
+    /// While uytu is set, the handler is not removed from the list but added to sytJ, so that SMns
+    /// skips it.
+    /// </summary>
+    public void SMn0(LayerHandler a)
+    {
+      if (!uytu)
+        UMXW().Remove(a);
+      else
+        sytJ.Add(a);
+    }
+
+    public bool WMnv(LayerHandler a)
+    {
+      return UMXW().Contains(a);
+    }
+
+    /// <summary>
+    /// Handlers listed in sytJ are skipped; both lists are emptied afterwards, so each pending
+    /// handler updates at most once.
+    /// </summary>
+    public void SMns()
+    {
+      using (RUk.lUN.kTWc(lMrk, uytu))
+      {
+        foreach (LayerHandler lh in UMXW())
+        {
+          if (!sytJ.Contains(lh))
+            lh.Update();
+        }
+        UMXW().Clear();
+      }
+      sytJ.Clear();
+    }
+
+    private void kMnm()
+    {
+      yywH.fyUM(Diagram);
+      Diagram.PageFragment.Q0ii(FMNM);
+    }
+
+    private void PMnW()
+    {
+      yywH.XyUy(Diagram, false);
+      Diagram.PageFragment.J0ig(FMNM);
+    }
+  }
+}

@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+
+namespace Pb1
+{
+    /// <summary>
+    /// Designer for action paths; paste and commit both reset the selection and raise a null-item
+    /// notification afterwards.
+    /// </summary>
+    public class Nb5 : uTC.ETT
+    {
+        public Nb5()
+        {
+            VxDz.txDm.oWct5B();
+        }
+
+        public override bool cC24()
+        {
+            return true;
+        }
+
+        protected override bool wC4J()
+        {
+            return false;
+        }
+
+        protected override void kC4N(tQX.VQp values)
+        {
+            if (values is YCI.PC1)
+            {
+                return;
+            }
+
+            base.kC4N(values);
+        }
+
+        /// <summary>
+        /// Copying never produces a navigation map, so naviCopy is always null here.
+        /// </summary>
+        public override IFe.lFK FC6m(out Dictionary<Guid, Guid> naviCopy)
+        {
+            naviCopy = null;
+            return Dhvx();
+        }
+
+        public override IFe.lFK dC68()
+        {
+            return Dhvx();
+        }
+
+        /// <summary>
+        /// Paste inserts nothing of its own; it only clears the selection, refocuses and notifies
+        /// with a null item.
+        /// </summary>
+        public override void DC6k(IFe.lFK packageCcopy, IFe.lFK pastedPackage, Dictionary<Guid, Guid> naviCopy, bool isUndo = false)
+        {
+            SHR(Guid.Empty);
+            Focus();
+            Et73.QTKX(this, new S2p.i2D<acV.LcP>(null));
+        }
+
+        /// <summary>
+        /// Commits the item when one is given, then resets exactly as paste does, so a null item
+        /// still clears the selection.
+        /// </summary>
+        public override void JCDQ(S2p.i2D<acV.LcP> e)
+        {
+            var item = e.Value;
+            if (item != null)
+            {
+                item.Commit();
+            }
+
+            SHR(Guid.Empty);
+            Focus();
+            Et73.QTKX(this, new S2p.i2D<acV.LcP>(null));
+        }
+
+        /// <summary>
+        /// The extra event is raised only when the base close proceeds, so a cancelled close stays
+        /// silent.
+        /// </summary>
+        public override bool yCDR()
+        {
+            bool proceed = base.yCDR();
+            if (proceed)
+            {
+                b9Z(EventArgs.Empty);
+            }
+
+            return proceed;
+        }
+
+        /// <summary>
+        /// Returns early when no pending edit exists or registerModif is false, so nothing is
+        /// removed without a registered change.
+        /// </summary>
+        public override void jC6z(Quaratia.DocumentModel.Interaction.IxAction link, pxsC.gxsT path, bool registerModif = true)
+        {
+            var actionNode = (lCp.WCW)btDV(Dhvx().H01Y(link));
+            var pendingEdit = q9i(actionNode) as lCp.WCW.gDR;
+            if (pendingEdit == null)
+            {
+                return;
+            }
+
+            if (!registerModif)
+            {
+                return;
+            }
+
+            // When RhR0 holds, the pending edit handles the change and no path is removed.
+            if (actionNode.RhR0())
+            {
+                pendingEdit.dyfQ();
+                return;
+            }
+
+            tQX.VQp removePath = null;
+            // A null path means the node's own DNJ result is used instead of looking the path up.
+            if (path == null)
+            {
+                removePath = Wgh.zgc.RTqu<tQX.VQp>(actionNode.DNJ());
+            }
+            else
+            {
+                removePath = actionNode.FhON(path.EmsJ());
+            }
+
+            var target = (aTy.HTb)removePath;
+            // The cast yields null for a non-HTb removal candidate; that case is skipped.
+            if (target == null)
+            {
+                return;
+            }
+
+            NFg(target);
+            target.ahsO();
+        }
+
+        public aTy.HTb KMIT(Guid ns, lCp.WCW path)
+        {
+            int insertPos = 0;
+            var p2 = ah0c(ns, path);
+            // The new entry goes after the action node and its InfoCounts existing entries; e.g.
+            // node at 3 with 2 infos inserts at 5.
+            insertPos = Wgh.zgc.GT4Z<tQX.VQp>(zHS(), path) + path.Action.InfoCounts;
+            oHu(p2, insertPos);
+            NFg(p2);
+            return p2;
+        }
+
+        public void LMI0(aTy.HTb p)
+        {
+            // A negative index means p is not in the list, so nothing is selected or removed.
+            if (hVH.qyDP(p) < 0)
+            {
+                return;
+            }
+
+            List<tQX.VQp> listslide = new List<tQX.VQp>();
+            listslide.Add(p.cNZ());
+            listslide.Add(p.hNb());
+            listslide.Add(p.DCPw());
+            // Selection moves to a node built from the three neighbours before p is removed.
+            NFg(Wgh.zgc.RTqu<tQX.VQp>(Wgh.zgc.ATuf<tQX.VQp>(listslide)));
+            FMIv(p);
+        }
+
+        public void FMIv(tQX.VQp p)
+        {
+            hVH.Remove(p);
+        }
+
+        public override bool EditNode()
+        {
+            return base.EditNode();
+        }
+    }
+}

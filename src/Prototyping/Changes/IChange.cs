@@ -1,0 +1,7 @@
+namespace Prototyping.Changes
+{
+	public interface IChange
+	{
+		void Apply();
+	}
+}

@@ -1,0 +1,4 @@
+namespace Prototyping.Delegates
+{
+	public delegate void SimpleCallback();
+}

@@ -1,0 +1,9 @@
+using nxAg;
+
+namespace Prototyping.Model
+{
+	public interface IColorSource
+	{
+		NxAU Color { get; set; }
+	}
+}

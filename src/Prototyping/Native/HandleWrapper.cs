@@ -1,0 +1,9 @@
+using YxKp;
+
+namespace Prototyping.Native
+{
+	internal struct HandleWrapper
+	{
+		public fxKW Value;
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+
+using QvH;
+using VOA;
+using cxuS;
+
+namespace Prototyping.Windows {
+	/// <summary>
+	/// BeforeCloseWaitStart is settable so a caller can record when a wait before closing began and
+	/// measure it later.
+	/// </summary>
+	public interface IDialogWindow : JOH, IDisposable {
+		event EventHandler<Tvd> BeforeClosed;
+
+		event EventHandler<Tvd> BeforeActivateCanceled;
+
+		DateTime BeforeCloseWaitStart { get; set; }
+
+		UxuM GetDialogSize();
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Prototyping.Windows
+{
+	public interface INamedView
+	{
+		string Name { get; }
+
+		event EventHandler Load;
+	}
+}

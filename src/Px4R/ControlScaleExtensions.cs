@@ -1,0 +1,50 @@
+using Vxq4;
+using gxqi;
+using rxLf;
+
+namespace Px4R
+{
+	public static class ControlScaleExtensions
+	{
+		/// <summary>
+		/// Ratio of the control's reported DPI to 96, e.g. 144 gives 1.5; null gives 1.
+		/// </summary>
+		public static float Scale(this object control)
+		{
+			if (control == null)
+			{
+				return 1f;
+			}
+			return ((WxLO)control).iCx0() / 96f;
+		}
+
+		/// <summary>
+		/// Sums the Rect locations of the control and every ancestor.
+		/// </summary>
+		public static vxqL AbsoluteLocation(this object control)
+		{
+			WxLO element = (WxLO)control;
+			Qxqy rect = element.Rect;
+			vxqL result = rect.Location;
+			if (element.PCYZ() != null)
+			{
+				result += AbsoluteLocation(element.PCYZ());
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The control's own rectangle moved by its parent's absolute location.
+		/// </summary>
+		public static Qxqy AbsoluteRect(this object control)
+		{
+			WxLO element = (WxLO)control;
+			Qxqy result = element.Rect;
+			if (element.PCYZ() != null)
+			{
+				result += AbsoluteLocation(element.PCYZ());
+			}
+			return result;
+		}
+	}
+}

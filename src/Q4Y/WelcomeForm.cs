@@ -1,0 +1,824 @@
+namespace Q4Y
+{
+    using System;
+    using System.Collections.Generic;
+    using Quaratia.Constants;
+    using Quaratia.Platform;
+    using Quaratia.Platform.Configuration;
+    using Quaratia.Platform.ObjectPersistanceContext;
+    using Quaratia.Platform.WindowlessControls;
+
+    public class WelcomeForm : H4h.k4c
+    {
+        private bool m_licenseRequired;
+        private V0H.H0d m_licenseLinkLabel;
+        private V0H.H0d m_licenseContextLabel;
+        private V0H.H0d m_titleLabel;
+        private Eff.wfO m_newFileButton;
+        private Eff.wfO m_openFileButton;
+        private GnV.JnP m_recentFilesPanel;
+        private List<string> m_linksToDisplay;
+        private readonly bool m_integrateLinks = false;
+        private Htz.utm m_dontShowAgainCheckBox;
+
+        public static readonly cxuS.UxuM DefaultSize;
+
+        private string m_customCaption;
+        private bool m_skipNextActivation;
+
+        private LO1.jO5 m_timer;
+
+        public bool IsClosed;
+
+        private Ppf.opO m_client;
+        private VnM.jni m_licensePanel;
+        private GnV.JnP m_rightSplitPanel;
+        private GnV.JnP m_buttonsPanel;
+
+        private static readonly string m_licenseMessage;
+        private static readonly string m_updateMessage;
+        private static readonly string m_licenseButtonText;
+        private static readonly string m_updateButtonText;
+
+        private V0H.H0d m_updateLabel;
+        private Eff.wfO m_updateButton;
+        private VnM.jni m_updatePanel;
+
+        private readonly Dictionary<GnV.JnP, string> m_stringsByControl = new Dictionary<GnV.JnP, string>();
+        private LicenseStatusMessage? m_licenseStatus;
+        private Dictionary<VnM.jni, string> m_recentFilesByRow;
+
+        private List<string> LinksToDisplay
+        {
+            get { return this.m_linksToDisplay; }
+            set { this.m_linksToDisplay = value; }
+        }
+
+        public override string Caption
+        {
+            get { return this.m_customCaption; }
+            set { this.m_customCaption = value; }
+        }
+
+        private void MainWindow_Activated(object sender, EventArgs e)
+        {
+            // One activation can be swallowed by setting the flag. The flag clears itself, so only
+            // the next activation is skipped.
+            if (m_skipNextActivation)
+            {
+                m_skipNextActivation = false;
+                return;
+            }
+
+            dxAu.IxAq.JmCt(true, true);
+            // The refresh time is stored in UTC ticks, so it does not depend on the local time
+            // zone.
+            ets.Rvz.LastLicenseUpdateTime = DateTime.UtcNow.Ticks;
+        }
+
+        public override void Dispose()
+        {
+            ets.Rvz.Av2X(new svn.Ovf(LicenseSettings_Changed));
+            qhp5().vhAd(new EventHandler<h2J.C2k>(MainWindow_Closed));
+            qhp5().NhAS(new EventHandler(MainWindow_Activated));
+            this.Client = null;
+            base.Dispose();
+        }
+
+        private void RefreshLicenses(object sender, EventArgs e)
+        {
+            dxAu.IxAq.JmCt(true, true);
+            ets.Rvz.LastLicenseUpdateTime = DateTime.UtcNow.Ticks;
+        }
+
+        private void MainWindow_Closed(object sender, h2J.C2k e)
+        {
+            // The timer is stopped and disposed on close and the field is nulled. Nothing else
+            // here uses it after close.
+            this.m_timer.Stop();
+            this.m_timer.Dispose();
+            this.m_timer = null;
+
+            // Handlers are detached on close as well as in Dispose, so the closed form no longer
+            // reacts to license or configuration changes.
+            ets.Rvz.Av2X(new svn.Ovf(LicenseSettings_Changed));
+            dxAu.IxAq.CmbD(new EventHandler(Licenses_Changed));
+            Configurations.ActiveChanged -= new EventHandler(Configurations_ActiveChanged);
+
+            // If a license is still required when the window closes, the whole application exits
+            // instead of continuing without one.
+            if (m_licenseRequired)
+            {
+                nvU.jvX.Nv3v().Exit();
+            }
+
+            IsClosed = true;
+
+            // The activation prompt is offered only on the first close that finds the flag unset.
+            // The flag is set before the check so the prompt cannot repeat.
+            if (!ets.Rvz.HadChanceToActivate)
+            {
+                ets.Rvz.HadChanceToActivate = true;
+                if (!dxAu.IxAq.bmbB())
+                {
+                    ft5.Mtg.svfE(false);
+                }
+            }
+        }
+
+        private Ppf.opO Client
+        {
+            get { return this.m_client; }
+            set { this.m_client = value; }
+        }
+
+        private void InitializeLayout()
+        {
+            d01.H05 grid = new d01.H05();
+            grid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+            // The left column is a fixed 348 units wide. The right column takes the rest of the
+            // width.
+            grid.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(348d, double.MinValue), x0g.Y0U.usto });
+            grid.XsoH(new QxQd.SxQx(0d, 0d, 0d, 0d));
+
+            grid.Es7T(CreateLeftPanel(), true);
+            // The recent-files panel must exist before CreateRightPanel, which can place it in the
+            // right grid. LinksToDisplay must be set before this runs. A null list throws in the
+            // foreach.
+            RecentFilesListSetup();
+            grid.Es7T(CreateRightPanel(), true);
+            Content = grid;
+
+            dxAu.IxAq.wmbb(new EventHandler(Licenses_Changed));
+            Configurations.ActiveChanged += new EventHandler(Configurations_ActiveChanged);
+        }
+
+        private GnV.JnP CreateRightPanel()
+        {
+            if (m_integrateLinks)
+            {
+                d01.H05 grid = new d01.H05();
+                grid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+                grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+                this.m_rightSplitPanel = grid;
+
+                this.m_rightSplitPanel.Es7T(this.m_recentFilesPanel, true);
+            }
+            else
+            {
+                d01.H05 grid = new d01.H05();
+                // The banner image is a 2x asset, so its row is half the image height. A 200-pixel
+                // image gives a 100-unit row.
+                grid.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(BannerImage.Size.Height / 2d, double.MinValue), x0g.Y0U.usto, x0g.Y0U.Gst8 });
+                grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+                this.m_rightSplitPanel = grid;
+
+                Gnl.Unr banner = new Gnl.Unr();
+                banner.esd4(new EventHandler<rvy.pvb>(BannerPanel_Paint));
+                this.m_rightSplitPanel.Es7T(banner, true);
+
+                VnM.jni messagePanel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
+                messagePanel.XsoH(new QxQd.SxQx(20d, 20d));
+                messagePanel.zsCZ(20d);
+                messagePanel.ksCD(true);
+                messagePanel.tsC8(false);
+
+                string titleText = hVv.VV2.DT1g(wxDc.FxDB.bJku(142594));
+                pxAF.gxAJ titleFont = new pxAF.gxAJ(norratra.HtN.Current.Evcr(), 21d);
+                titleFont.Bold = true;
+                V0H.H0d title = new V0H.H0d(titleText, titleFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                title.bClt(wxDc.FxDB.bJku(142646));
+                messagePanel.Es7T(title, true);
+
+                V0H.H0d message = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(142710)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                message.bClt(wxDc.FxDB.bJku(142646));
+                messagePanel.Es7T(message, true);
+
+                this.m_rightSplitPanel.Es7T(messagePanel, true);
+            }
+
+            // The update panel is built here but not added. LicenseRequired swaps it in for the
+            // buttons panel when needed.
+            CreateButtonsPanel();
+            CreateUpdatePanel();
+            this.m_rightSplitPanel.Es7T(this.m_buttonsPanel, true);
+            return this.m_rightSplitPanel;
+        }
+
+        private GnV.JnP CreateButtonsPanel()
+        {
+            VnM.jni panel = new VnM.jni(false, 18d, false, (IEnumerable<GnV.JnP>)null);
+            panel.XsoH(new QxQd.SxQx(16d));
+            this.m_buttonsPanel = panel;
+            csDE(this.m_buttonsPanel);
+
+            Eff.wfO openButton = new Eff.wfO();
+            openButton.Qs8T(false);
+            openButton.esGr(false);
+            openButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(143140));
+            openButton.EsQz(CustomDrawType.Cancel);
+            openButton.WsGT(ControlSize.Micro);
+            // Size and the second size call use the same 170 by 26, so both buttons keep one size.
+            openButton.Size = new cxuS.UxuM(170d, 26d);
+            openButton.oso8(new cxuS.UxuM(170d, 26d));
+            this.m_openFileButton = openButton;
+            this.m_openFileButton.osDP(new EventHandler<C20.a2t>(OpenFileButton_Click));
+
+            Eff.wfO newButton = new Eff.wfO();
+            newButton.Qs8T(false);
+            newButton.esGr(false);
+            newButton.Text = string.Concat(wxDc.FxDB.bJku(117736), hVv.VV2.DT1g(wxDc.FxDB.bJku(143170)));
+            newButton.EsQz(CustomDrawType.PrimaryButton);
+            newButton.WsGT(ControlSize.Micro);
+            newButton.Size = new cxuS.UxuM(170d, 26d);
+            newButton.oso8(new cxuS.UxuM(170d, 26d));
+            this.m_newFileButton = newButton;
+            this.m_newFileButton.osDP(new EventHandler<C20.a2t>(NewFileButton_Click));
+
+            this.m_buttonsPanel.ks7M(new GnV.JnP[] { this.m_openFileButton, this.m_newFileButton });
+            return this.m_buttonsPanel;
+        }
+
+        private void CreateUpdatePanel()
+        {
+            VnM.jni panel = new VnM.jni(true, 10d, false, (IEnumerable<GnV.JnP>)null);
+            panel.XsoH(new QxQd.SxQx(16d));
+            this.m_updatePanel = panel;
+            csDE(this.m_updatePanel);
+
+            V0H.H0d label = new V0H.H0d(m_licenseMessage, norratra.HtN.Current.BvNx(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.bClt(wxDc.FxDB.bJku(143190));
+            this.m_updateLabel = label;
+
+            Eff.wfO button = new Eff.wfO();
+            button.Qs8T(false);
+            button.esGr(false);
+            button.Text = m_licenseButtonText;
+            button.EsQz(CustomDrawType.Cancel);
+            button.WsGT(ControlSize.Micro);
+            // The prompt button is 358 wide, unlike the 170-wide file buttons.
+            button.Size = new cxuS.UxuM(358d, 26d);
+            button.oso8(new cxuS.UxuM(358d, 26d));
+            this.m_updateButton = button;
+            this.m_updateButton.osDP(new EventHandler<C20.a2t>(UpdateButton_Click));
+
+            this.m_updatePanel.ks7M(new GnV.JnP[] { this.m_updateLabel, this.m_updateButton });
+        }
+
+        private void ShowUpdateAvailable(bool updateAvailable)
+        {
+            if (updateAvailable)
+            {
+                this.m_updateLabel.Text = m_updateMessage;
+                this.m_updateButton.Text = m_updateButtonText;
+            }
+            else
+            {
+                this.m_updateLabel.Text = m_licenseMessage;
+                this.m_updateButton.Text = m_licenseButtonText;
+            }
+        }
+
+        private GnV.JnP CreateLeftPanel()
+        {
+            this.m_licensePanel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
+
+            V0H.H0d contextLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            contextLabel.bClt(wxDc.FxDB.bJku(143190));
+            this.m_licenseContextLabel = contextLabel;
+            this.m_licenseContextLabel.osDP(new EventHandler<C20.a2t>(LicenseContextLabel_Click));
+
+            V0H.H0d linkLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            linkLabel.XsoH(new QxQd.SxQx(0d, 15d, 0d, 3d));
+            this.m_licenseLinkLabel = linkLabel;
+            this.m_licenseLinkLabel.evr9(hVv.VV2.IT1i(wxDc.FxDB.bJku(143218), new object[] { wxDc.FxDB.bJku(143966) }), null, null);
+
+            this.m_licensePanel.ks7M(new GnV.JnP[] { this.m_licenseContextLabel, this.m_licenseLinkLabel });
+            ets.Rvz.rv2p(new svn.Ovf(LicenseSettings_Changed));
+
+            Htz.utm checkBox = new Htz.utm(yV0.hVt.PTKg, ControlSize.Regular, true, false, false, true);
+            checkBox.WvY9(ControlContext.WelcomeScreen);
+            checkBox.XsoH(new QxQd.SxQx(0d, 15d, 0d, 0d));
+            this.m_dontShowAgainCheckBox = checkBox;
+            this.m_dontShowAgainCheckBox.Av6m(new EventHandler(DontShowAgainCheckBox_Changed));
+
+            GnV.JnP logoPanel = new GnV.JnP();
+            // The logo is also a 2x asset and is halved to layout units. The same halving is
+            // repeated when painting, so the two must change together.
+            cxuS.UxuM logoSize = uvO.Hv0.quaratia_welcome_logo_2x.Size / 2d;
+            oso8(logoSize);
+            logoPanel.Size = logoSize;
+            logoPanel.esd4(new EventHandler<rvy.pvb>(LogoPanel_Paint));
+
+            VnM.jni linksPanel = new VnM.jni(false, 7d, true, (IEnumerable<GnV.JnP>)null);
+            V0H.H0d firstLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144070)), string.Concat(yV0.hVt.XTKM, wxDc.FxDB.bJku(144096)));
+            V0H.H0d secondLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144116)), string.Concat(yV0.hVt.RT1N, wxDc.FxDB.bJku(144096)));
+            V0H.H0d thirdLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144130)), string.Concat(yV0.hVt.iT1p, wxDc.FxDB.bJku(144096)));
+
+            g0M.r0i firstSeparator = new g0M.r0i(true);
+            firstSeparator.Xsw0(wxDc.FxDB.bJku(53518));
+            firstSeparator.Padding = 2;
+            g0M.r0i secondSeparator = new g0M.r0i(true);
+            secondSeparator.Xsw0(wxDc.FxDB.bJku(53518));
+            secondSeparator.Padding = 2;
+            linksPanel.ks7M(new GnV.JnP[] { firstLink, firstSeparator, secondLink, secondSeparator, thirdLink });
+
+            d01.H05 bottomGrid = new d01.H05();
+            bottomGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            bottomGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            bottomGrid.XsoH(new QxQd.SxQx(26d, 10d, 23d, 23d));
+            bottomGrid.ks7M(new GnV.JnP[] { this.m_licensePanel, linksPanel, this.m_dontShowAgainCheckBox });
+
+            d01.H05 grid = new d01.H05();
+            grid.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(logoPanel.Height, double.MinValue), x0g.Y0U.usto });
+            grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            grid.Caption = wxDc.FxDB.bJku(144168);
+            grid.ks7M(new GnV.JnP[] { logoPanel, bottomGrid });
+            return grid;
+        }
+
+        private void LicenseContextLabel_Click(object sender, C20.a2t e)
+        {
+            // In beta builds, clicking the license label does nothing.
+            if (Configurations.IsBeta)
+            {
+                return;
+            }
+
+            Client.DCA6().ManageLicenseKey.Info.Value = (object)true;
+        }
+
+        private void SignInLabel_Click(object sender, C20.a2t e)
+        {
+            Client.DCA6().SignInValdeRo.Info.Value = (object)true;
+        }
+
+        private ox7b.Jx7R BannerImage
+        {
+            get { return uvO.Hv0.welcome_banner_no_recent_2x; }
+        }
+
+        private void LogoPanel_Paint(object sender, rvy.pvb e)
+        {
+            Ix7j.jx7C canvas = e.uvkq();
+            cxuS.UxuM logoSize = uvO.Hv0.quaratia_welcome_logo_2x.Size / 2d;
+            // The logo is drawn at the panel origin. The product name and edition positions are
+            // fixed offsets next to it.
+            canvas.yCxI(uvO.Hv0.quaratia_welcome_logo_2x, new gxqi.Qxqy(Vxq4.vxqL.LWMP, logoSize));
+
+            string productName = Configurations.ProductName(true, false);
+            pxAF.gxAJ productFont = new pxAF.gxAJ(norratra.HtN.Current.Evcr(), 22.5);
+            // The 10000 width keeps the measured name on one line in practice.
+            cxuS.UxuM productSize = nvU.jvX.MvkU(productName, productFont, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
+            canvas.fCxL(productName, productFont, nxAg.NxAU.AmFc().Pm7S(), new gxqi.Qxqy(130d, 40d, productSize));
+
+            string editionName = GetProductDescriptor();
+            cxuS.UxuM editionSize = nvU.jvX.MvkU(editionName, norratra.HtN.Current.OvNJ(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
+            canvas.fCxL(editionName, norratra.HtN.Current.OvNJ(), nxAg.NxAU.AmFc().Pm7S(), new gxqi.Qxqy(132d, 80d, editionSize));
+        }
+
+        private void BannerPanel_Paint(object sender, rvy.pvb e)
+        {
+            e.uvkq().yCxI(BannerImage, new gxqi.Qxqy(Vxq4.vxqL.LWMP, BannerImage.Size / 2d));
+        }
+
+        private void DefaultDocument_Click(object sender, C20.a2t e)
+        {
+            // Opening documents is blocked while a license is required.
+            if (LicenseRequired)
+            {
+                return;
+            }
+
+            this.OpenDocument(nvU.jvX.zv3J().VCYn());
+        }
+
+        private void LinkLabel_Click(object sender, C20.a2t e)
+        {
+            // Only labels made clickable through CreateLinkLabel are registered. Any other sender
+            // throws KeyNotFoundException.
+            string target = m_stringsByControl[(GnV.JnP)sender];
+            nvU.jvX.Nv3v().dClV(target);
+        }
+
+        private void Licenses_Changed(object sender, EventArgs e)
+        {
+            UpdateLicenseMessage();
+        }
+
+        private void Configurations_ActiveChanged(object sender, EventArgs e)
+        {
+            UpdateTitle();
+        }
+
+        private void UpdateTitle()
+        {
+            qhp5().Title = hVv.VV2.IT1i(wxDc.FxDB.bJku(144236), new object[] { Configurations.ProductName(true, false) });
+        }
+
+        private void LicenseSettings_Changed(object sender, Qvm.Rvw e)
+        {
+            int? changeKind = e.cvFP();
+            // A missing change kind is treated like kind 0. Both refresh the message, and every
+            // other kind is ignored.
+            if (!changeKind.HasValue || changeKind.Value == 0)
+            {
+                UpdateLicenseMessage();
+            }
+        }
+
+        private V0H.H0d CreateLinkLabel(string text, string target, string toolTip = "", bool clickable = true, double? fontSize = null)
+        {
+            V0H.H0d label = new V0H.H0d(text, new pxAF.gxAJ(norratra.HtN.Current.Evcr(), fontSize ?? norratra.HtN.Current.lvNM()), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.ToolTip = toolTip;
+            if (clickable)
+            {
+                label.Cursor = bxT8.rxTa.OWCp();
+                m_stringsByControl[(GnV.JnP)label] = target;
+                label.osDP(new EventHandler<C20.a2t>(LinkLabel_Click));
+            }
+            return label;
+        }
+
+        private void DontShowAgainCheckBox_Changed(object sender, EventArgs e)
+        {
+            // The setting is stored as the inverse of the box: checked means "don't show again",
+            // so the stored value is false.
+            ets.Rvz.UvVF(!this.m_dontShowAgainCheckBox.Selected);
+        }
+
+        public bool LicenseRequired
+        {
+            get { return this.m_licenseRequired; }
+            // The panel swap and the recent-files toggle run only when the value actually changes.
+            // Client.eCAT still gets every assignment, including repeats.
+            set
+            {
+                if (this.m_licenseRequired != value)
+                {
+                    this.m_licenseRequired = value;
+                    if (this.m_licenseRequired)
+                    {
+                        // The update panel replaces the buttons panel in the same slot of the
+                        // right grid, so only one of the two is shown at a time. Both must already
+                        // exist, so this setter must not run before CreateRightPanel.
+                        this.m_rightSplitPanel.is7B(this.m_buttonsPanel, this.m_updatePanel);
+                    }
+                    else
+                    {
+                        this.m_rightSplitPanel.is7B(this.m_updatePanel, this.m_buttonsPanel);
+                    }
+
+                    // Recent files stay visible but are switched off while a license is required.
+                    // Their click handlers also check the flag.
+                    this.m_recentFilesPanel.ts8x(!LicenseRequired);
+                }
+
+                Client.eCAT(value);
+            }
+        }
+
+        private void UpdateLicenseMessage()
+        {
+            // LicenseRequired is set before the status comparison below. The buttons/update panel
+            // swap and the recent-files toggle therefore follow the current license state even
+            // when the early return is taken.
+            LicenseRequired = !dxAu.IxAq.GmbR();
+
+            LicenseStatusMessage? previousStatus = this.m_licenseStatus;
+            string message;
+            bool unused1, unused2, unused3, unused4, unused5, statusFlagsValid;
+            // Only the message and the last flag are used. The other out values are discarded.
+            this.m_licenseStatus = dxAu.IxAq.RmZj(out message, out unused1, out unused2, out unused3, out unused4, out unused5, out statusFlagsValid);
+            this.m_licenseContextLabel.Xvrd(message);
+            // The width is fixed after the text is set, so the panel layout does not follow the
+            // message length.
+            this.m_licenseContextLabel.Width = 302d;
+
+            // Returning here skips the panel rebuild and the prompt refresh while the status is
+            // unchanged. The context label text and width are still refreshed on every call, so
+            // the message stays current even when the status value repeats.
+            if (previousStatus == this.m_licenseStatus)
+            {
+                return;
+            }
+
+            // Bit 16 of the status value is read as "update available", but only when the query
+            // reported its flags as valid. A null status always counts as no update, so the
+            // license wording is shown.
+            bool updateAvailable = statusFlagsValid && this.m_licenseStatus.HasValue && ((int)this.m_licenseStatus.Value & 16) == 16;
+
+            // The license panel is cleared and both labels are added back in their fixed order
+            // (context, then link). The context label's margin is reset first, so it carries no
+            // margin into the new layout.
+            this.m_licensePanel.pClk();
+            this.m_licenseContextLabel.XsoH(QxQd.SxQx.OmYO());
+            this.m_licensePanel.ks7M(new GnV.JnP[] { this.m_licenseContextLabel, this.m_licenseLinkLabel });
+
+            if (LicenseRequired)
+            {
+                ShowUpdateAvailable(updateAvailable);
+            }
+        }
+
+        private static string GetProductDescriptor()
+        {
+            if (Configurations.IsBeta)
+            {
+                return string.Concat(hVv.VV2.DT1g(wxDc.FxDB.bJku(144278)), wxDc.FxDB.bJku(3272), yV0.hVt.hT1f);
+            }
+
+            return string.Concat(Configurations.EditionName(), wxDc.FxDB.bJku(3272), yV0.hVt.hT1f);
+        }
+
+        private static void OpenHelpLink(object sender, object e)
+        {
+            nvU.jvX.Nv3v().dClV(yV0.hVt.BT1Y + wxDc.FxDB.bJku(144096));
+        }
+
+        private static void OpenSupportLink(object sender, object e)
+        {
+            nvU.jvX.Nv3v().dClV(yV0.hVt.JT1n);
+        }
+
+        private void UpdateButton_Click(object sender, EventArgs e)
+        {
+            // The mode is taken from the button's current text, which ShowUpdateAvailable sets. If
+            // the two message strings were ever equal, the button would always check for updates.
+            if (this.m_updateButton.Text == m_updateButtonText)
+            {
+                Client.DCA6().CheckForUpdate.Fire();
+                return;
+            }
+
+            Client.DCA6().ManageLicenseKey.Info.Value = (object)true;
+        }
+
+        private static g0M.r0i CreateSeparator()
+        {
+            g0M.r0i separator = new g0M.r0i(false);
+            separator.Xsw0(wxDc.FxDB.bJku(144290));
+            return separator;
+        }
+
+        private static g0M.r0i CreateRowSeparator()
+        {
+            g0M.r0i separator = new g0M.r0i(false);
+            separator.Xsw0(wxDc.FxDB.bJku(144368));
+            separator.Gsoz(1d);
+            return separator;
+        }
+
+        private void RecentFilesListSetup()
+        {
+            this.m_recentFilesPanel = new d01.H05((IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto }, (IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.usto });
+
+            V0H.H0d title = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(144448)), norratra.HtN.Current.SvNm(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            title.XsoH(new QxQd.SxQx(14d, 10d));
+
+            QOo.LOY list = new QOo.LOY();
+            list.PsqS(true);
+            list.Ssqp(true);
+            list.Ys4w(false);
+            list.isqa(false);
+            list.Xs4M(false);
+            list.AsqZ(QxQd.SxQx.OmYO());
+            list.GsqD(QxQd.SxQx.OmYO());
+
+            this.m_recentFilesPanel.ks7M(new GnV.JnP[] { title, list });
+            // A separator is also placed above the first row, so every row sits between two
+            // separators.
+            list.Hsqt(CreateRowSeparator());
+
+            this.m_recentFilesByRow = new Dictionary<VnM.jni, string>();
+
+            foreach (string fileName in LinksToDisplay)
+            {
+                VnM.jni row = new VnM.jni(false, 0d, true, (IEnumerable<GnV.JnP>)null);
+                row.Gsoz(26d);
+                row.osDP(new EventHandler<C20.a2t>(RecentFileRow_Click));
+                // Each row is a new object, so duplicate file names in the list still get their
+                // own rows without a key clash.
+                this.m_recentFilesByRow.Add(row, fileName);
+
+                // The extension is lowercased before matching. An unmatched extension gets no
+                // paint handler, so its icon slot stays blank but keeps its size.
+                GnV.JnP icon = CreateFileIcon(IVT.HVG.Extension(fileName).ToLower());
+                // The label is not clickable. Clicks are handled by the row, and names are cut to
+                // 45 characters.
+                V0H.H0d label = CreateLinkLabel(PUi.uUy.DTs5(IVT.HVG.FileName(fileName, false), 45, true), fileName, "", false, norratra.HtN.Current.lvNM());
+                row.ks7M(new GnV.JnP[] { icon, label });
+
+                list.Hsqt(row);
+                list.Hsqt(CreateRowSeparator());
+            }
+        }
+
+        private GnV.JnP CreateFileIcon(string extension)
+        {
+            GnV.JnP icon = new GnV.JnP();
+            double iconSize = 16d;
+            Gsoz(iconSize);
+            icon.ksoA(iconSize);
+            icon.XsoH(new QxQd.SxQx(16d, 6d, 6d, 0d));
+
+            if (extension == wxDc.FxDB.bJku(10384))
+            {
+                icon.esd4(new EventHandler<rvy.pvb>(DrawLibraryIcon));
+            }
+            else if (extension == wxDc.FxDB.bJku(144482) || extension == wxDc.FxDB.bJku(10400))
+            {
+                icon.esd4(new EventHandler<rvy.pvb>(DrawTeamLibraryIcon));
+            }
+            else if (extension == wxDc.FxDB.bJku(10366) || extension == wxDc.FxDB.bJku(144504))
+            {
+                icon.esd4(new EventHandler<rvy.pvb>(DrawTeamFileIcon));
+            }
+            else if (extension == wxDc.FxDB.bJku(8480))
+            {
+                icon.esd4(new EventHandler<rvy.pvb>(DrawFileIcon));
+            }
+
+            return icon;
+        }
+
+        private void DrawFileIcon(object sender, rvy.pvb e)
+        {
+            e.uvkq().yCxI(uvO.Hv0.rp_file_icon, Vxq4.vxqL.LWMP);
+        }
+
+        private void DrawTeamFileIcon(object sender, rvy.pvb e)
+        {
+            e.uvkq().yCxI(uvO.Hv0.team_file_icon, Vxq4.vxqL.LWMP);
+        }
+
+        private void DrawLibraryIcon(object sender, rvy.pvb e)
+        {
+            e.uvkq().yCxI(uvO.Hv0.rp_lib_file_icon, Vxq4.vxqL.LWMP);
+        }
+
+        private void DrawTeamLibraryIcon(object sender, rvy.pvb e)
+        {
+            e.uvkq().yCxI(uvO.Hv0.team_lib_file_icon, Vxq4.vxqL.LWMP);
+        }
+
+        private void RecentFileRow_Click(object sender, C20.a2t e)
+        {
+            // Same license gate as the default-document click. The row must have come from
+            // RecentFilesListSetup, or the lookup throws.
+            if (LicenseRequired)
+            {
+                return;
+            }
+
+            this.OpenDocument(this.m_recentFilesByRow[(VnM.jni)sender]);
+        }
+
+        private void OpenDocument(string fileName)
+        {
+            // When DCAW returns an object, it decides whether to take the file. The form closes
+            // only if it accepts. Otherwise the welcome screen stays open.
+            if (Client.DCAW() != null)
+            {
+                if (Client.DCAW().TCQG(fileName))
+                {
+                    // if we claim the file, no need to post user back to welcome screen
+                    Close();
+                }
+                return;
+            }
+
+            // The form is closed before the document opens, so the welcome window is gone before
+            // the document loads.
+            Close();
+            Client.OpenDocument(fileName, false);
+        }
+
+        private void NewFileButton_Click(object sender, EventArgs e)
+        {
+            this.CreateDocument(DesignDocumentType.Standard);
+        }
+
+        private void CreateDocument(DesignDocumentType documentType)
+        {
+            if (Client.DCAW() == null)
+            {
+                Close();
+                Client.QCA8(documentType, false);
+                return;
+            }
+
+            // If the new document is refused, the form stays open.
+            if (!Client.DCAW().ICQE(documentType))
+            {
+                return;
+            }
+
+            Close();
+        }
+
+        public void Close()
+        {
+            qhp5().mhXR();
+        }
+
+        protected internal override void JCQx(Cvq.gv7 a)
+        {
+            AxKeys key = a.ivPu();
+            // Enter runs the prompt action while a license is required, and creates a new file
+            // otherwise. Events already marked handled are left alone. Both keys still reach the
+            // base handler.
+            if (key == AxKeys.Enter)
+            {
+                if (!a.rvPx())
+                {
+                    if (LicenseRequired)
+                    {
+                        UpdateButton_Click(null, EventArgs.Empty);
+                    }
+                    else
+                    {
+                        NewFileButton_Click(null, EventArgs.Empty);
+                    }
+
+                    a.RvPa(true);
+                }
+            }
+            else if (key == AxKeys.Escape)
+            {
+                if (!a.rvPx())
+                {
+                    Close();
+                    a.RvPa(true);
+                }
+            }
+
+            base.JCQx(a);
+        }
+
+        private void OpenFileButton_Click(object sender, C20.a2t e)
+        {
+            this.OpenDocument();
+        }
+
+        private void OpenDocument()
+        {
+            DxCS.ixCM dialog = new DxCS.ixCM();
+            // Team projects add one more filter pair, so the filter array holds label/pattern
+            // pairs in order.
+            if (Configurations.Active.AllowTeamProjects)
+            {
+                dialog.xWXF(new string[] {
+                    hVv.VV2.DT1g(wxDc.FxDB.bJku(23112)),
+                    IVT.HVG.XTah,
+                    hVv.VV2.DT1g(wxDc.FxDB.bJku(9026)),
+                    IVT.HVG.PTaM,
+                    hVv.VV2.DT1g(wxDc.FxDB.bJku(23152)),
+                    IVT.HVG.TTaT,
+                    hVv.VV2.DT1g(wxDc.FxDB.bJku(23192)),
+                    IVT.HVG.ATa0,
+                    hVv.VV2.DT1g(wxDc.FxDB.bJku(23240)),
+                    IVT.HVG.NTav });
+            }
+            else
+            {
+                dialog.xWXF(new string[] {
+                    hVv.VV2.DT1g(wxDc.FxDB.bJku(23112)),
+                    IVT.HVG.GTat,
+                    hVv.VV2.DT1g(wxDc.FxDB.bJku(9026)),
+                    IVT.HVG.PTaM,
+                    hVv.VV2.DT1g(wxDc.FxDB.bJku(23152)),
+                    IVT.HVG.ATa0,
+                    hVv.VV2.DT1g(wxDc.FxDB.bJku(23240)),
+                    IVT.HVG.NTav });
+            }
+
+            // Any result other than OK leaves the form open without opening anything.
+            if (nvU.jvX.Nv3v().VCtd(dialog) != AxDialogResult.OK)
+            {
+                return;
+            }
+
+            this.OpenDocument(dialog.FileName);
+        }
+
+        static WelcomeForm()
+        {
+            VxDz.txDm.oWct5B();
+            // 740 by 524 is the form's default size in layout units.
+            DefaultSize = new cxuS.UxuM(740d, 524d);
+            m_licenseMessage = hVv.VV2.DT1g(wxDc.FxDB.bJku(144520));
+            m_updateMessage = hVv.VV2.DT1g(wxDc.FxDB.bJku(144626));
+            m_licenseButtonText = hVv.VV2.DT1g(wxDc.FxDB.bJku(144710));
+            m_updateButtonText = hVv.VV2.DT1g(wxDc.FxDB.bJku(144764));
+        }
+
+        internal static V0H.H0d CreateHtmlLink(object text, object url)
+        {
+            V0H.H0d label = new V0H.H0d("", norratra.HtN.Current.BvNx(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            // Text and URL are cast to string. Any other type throws InvalidCastException.
+            label.evr9(string.Concat(new string[] { wxDc.FxDB.bJku(144790), (string)url, wxDc.FxDB.bJku(83594), (string)text, wxDc.FxDB.bJku(144800) }), null, null);
+            return label;
+        }
+    }
+}

@@ -1,0 +1,391 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Constants;
+using Quaratia.Platform;
+using Quaratia.Platform.Drawing;
+using dxd7;
+using GxQJ;
+
+namespace QJL
+{
+	public static partial class uJj
+	{
+		private static void GTrt(this object style, object writer, object fms, object toFms, ref Jr9.brh<PName> props)
+		{
+			HxxX.lxxp lps = style as HxxX.lxxp;
+			if (lps is null)
+			{
+				return;
+			}
+			// When the caller passes no property set, one is built from the style's own
+			// properties, and the ref parameter hands the same set back to the caller.
+			if (props == null)
+			{
+				props = Wgh.zgc.jTqX<PName>(Wgh.zgc.Select<YxdQ, PName>(((XxxR.jxx6)style).Props, new YgM.igb<YxdQ, PName>(ahn.hvv.hwn)));
+			}
+			// These five properties are removed from the shared set so the generic writer does not
+			// emit them a second time; this method writes them itself from the resolved values
+			// below.
+			props.Remove(PName.FONT_NAME);
+			props.Remove(PName.FONT_WEIGHT);
+			props.Remove(PName.FONT_STYLE);
+			props.Remove(PName.FONT_STRETCH);
+			props.Remove(PName.FORE_GROUND_FILL);
+			// Collects only the font and fill values that pass the Fm3h check; keys absent here
+			// are never written, and the later overrides only replace keys already present, except
+			// FONT_NAME and FORE_GROUND_FILL.
+			Dictionary<PName, object> dictionary = new Dictionary<PName, object>();
+			if (Jxxn.nxxf.Fm3h(lps.imBj()))
+			{
+				dictionary[PName.FONT_NAME] = lps.FontName;
+			}
+			if (Jxxn.nxxf.Fm3h(lps.nmJP()))
+			{
+				dictionary[PName.FONT_WEIGHT] = lps.FontWeight;
+			}
+			if (Jxxn.nxxf.Fm3h(lps.SmJ3()))
+			{
+				dictionary[PName.FONT_STYLE] = lps.FontStyle;
+			}
+			if (Jxxn.nxxf.Fm3h(lps.jmJK()))
+			{
+				dictionary[PName.FONT_STRETCH] = lps.FontStretch;
+			}
+			if (Jxxn.nxxf.Fm3h(lps.lmJ5()))
+			{
+				dictionary[PName.FORE_GROUND_FILL] = lps.ForeGroundFill;
+			}
+			xxAk.dxAN typeface = lps.Typeface;
+			IxxO.hxx0 theme = ((cBB.QBo)fms).h0eV();
+			if (theme is not null)
+			{
+				if (cxTT.QxTG.FontFamily(lps.Capabilities) && Xxsz.fxsm.QmWR(theme))
+				{
+					if (toFms != null)
+					{
+						// Weight, style and stretch are taken from the target format only when the
+						// style set them itself, so unset values stay unset.
+						if (dictionary.ContainsKey(PName.FONT_WEIGHT))
+						{
+							dictionary[PName.FONT_WEIGHT] = ((Sxxh.ixxc)toFms).FontWeight;
+						}
+						if (dictionary.ContainsKey(PName.FONT_STYLE))
+						{
+							dictionary[PName.FONT_STYLE] = ((Sxxh.ixxc)toFms).FontStyle;
+						}
+						if (dictionary.ContainsKey(PName.FONT_STRETCH))
+						{
+							dictionary[PName.FONT_STRETCH] = ((Sxxh.ixxc)toFms).FontStretch;
+						}
+					}
+					// With a theme font in force the name always comes from the theme, even if the
+					// style had no explicit name, so FONT_NAME is written whenever this branch
+					// runs.
+					dictionary[PName.FONT_NAME] = theme.umk5().Value;
+					typeface = new xxAk.dxAN((string)dictionary.BTrh(PName.FONT_NAME), (int?)dictionary.BTrh(PName.FONT_WEIGHT), (AxFontStyle?)dictionary.BTrh(PName.FONT_STYLE), (int?)dictionary.BTrh(PName.FONT_STRETCH));
+					typeface = typeface.bmf0();
+				}
+				if (cxTT.QxTG.FontFill(lps.Capabilities) && Xxsz.fxsm.QmWR(theme))
+				{
+					// The target fill is used only when the style has no fill of its own; a fill
+					// set on the style always wins.
+					if (toFms != null && !dictionary.ContainsKey(PName.FORE_GROUND_FILL))
+					{
+						dictionary[PName.FORE_GROUND_FILL] = ((Sxxh.ixxc)toFms).ForeGroundFill;
+					}
+					if (dictionary.ContainsKey(PName.FORE_GROUND_FILL))
+					{
+						NxQk nxQk = (NxQk)dictionary[PName.FORE_GROUND_FILL];
+						// The fill goes through yCxE before saturation is applied, so the stored
+						// fill object is not changed.
+						nxQk = nxQk.yCxE();
+						nxQk.gCxy(Xxsz.fxsm.ColorSaturation(theme));
+						dictionary[PName.FORE_GROUND_FILL] = nxQk;
+					}
+				}
+			}
+			// The theme branch may have rewritten the typeface from the resolved values, so this
+			// flag is computed only after every override has been applied.
+			bool bUseTypefaceInfo = Wgh.zgc.WTqi<PName>(dictionary.Keys, new YgM.igb<PName, bool>(ahn.hvv.hwo));
+			Dictionary<string, string> dictionary2 = mBY.NBF.h0fr(lps, fms, true, typeface, bUseTypefaceInfo);
+			// Name, weight and style are replaced with the strings the format mapper returned, so
+			// the output uses the target format's spelling rather than raw values; stretch and
+			// fill keep their resolved values.
+			if (dictionary.ContainsKey(PName.FONT_NAME))
+			{
+				dictionary[PName.FONT_NAME] = dictionary2[wxDc.FxDB.bJku(285344)];
+			}
+			if (dictionary.ContainsKey(PName.FONT_WEIGHT))
+			{
+				dictionary[PName.FONT_WEIGHT] = dictionary2[wxDc.FxDB.bJku(145976)];
+			}
+			if (dictionary.ContainsKey(PName.FONT_STYLE))
+			{
+				dictionary[PName.FONT_STYLE] = dictionary2[wxDc.FxDB.bJku(146002)];
+			}
+			foreach (KeyValuePair<PName, object> keyValuePair in dictionary)
+			{
+				((hV4.oVL)writer).oC5t(bTrJ(keyValuePair.Key), false);
+				// Fills need structured output; every other value is written as its string form.
+				NxQk fill = keyValuePair.Value as NxQk;
+				if (fill is not null)
+				{
+					wTrW(fill, writer, fms, true);
+				}
+				else
+				{
+					((hV4.oVL)writer).JC5l(keyValuePair.Value.ToString(), false);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Returns null for a missing key so the typeface constructor receives an unset nullable
+		/// instead of a KeyNotFoundException.
+		/// </summary>
+		private static object BTrh(this Dictionary<PName, object> properties, PName name)
+		{
+			if (!properties.ContainsKey(name))
+			{
+				return null;
+			}
+			return properties[name];
+		}
+
+		public static void uTrM(this object value, object writer, object toFms, Jr9.brh<PName> props)
+		{
+			// The scope opened here must be disposed even if writing throws, so the writer's
+			// nesting stays balanced.
+			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+			try
+			{
+				LTry(((nxxY.ExxJ<Rxx1.cxx5>)value).Omxv(props), writer, toFms, props);
+			}
+			finally
+			{
+				inE.Dispose();
+			}
+		}
+
+		private static void LTry(this IEnumerable<YxdQ> cnts, object writer, object toFms, Jr9.brh<PName> props)
+		{
+			// Bold, italic, line spacing, character spacing and placement are written as named
+			// attributes; everything else falls through to a keyed value whose form depends on the
+			// property's value type.
+			foreach (YxdQ current in Xxsz.fxsm.Pmmz(Xxsz.fxsm.immX(cnts, props)))
+			{
+				switch (current.Name)
+				{
+				case PName.BOLD:
+				{
+					BoolOverride? bold = (BoolOverride?)current.xCyo();
+					if (KNC.iNT.BT7K(bold))
+					{
+						((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285370), KNC.iNT.True(bold.Value) ? wxDc.FxDB.bJku(138320) : wxDc.FxDB.bJku(285394), false, false);
+					}
+					continue;
+				}
+				case PName.ITALIC:
+				{
+					BoolOverride? italic = (BoolOverride?)current.xCyo();
+					if (KNC.iNT.BT7K(italic))
+					{
+						((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285410), KNC.iNT.True(italic.Value) ? wxDc.FxDB.bJku(46064) : wxDc.FxDB.bJku(285394), false, false);
+					}
+					continue;
+				}
+				case PName.LINE_SPACING:
+				{
+					double dbvalue = (double)current.xCyo();
+					((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285446), !YUv.eU2.lTBJ(dbvalue, 1e-05) ? mBY.NBF.i0fd(dbvalue, PName.LINE_SPACING, toFms) : wxDc.FxDB.bJku(285394), false, false);
+					continue;
+				}
+				case PName.CHARACTER_SPACING:
+				{
+					object spacing = (double)current.xCyo();
+					((hV4.oVL)writer).NTac(wxDc.FxDB.bJku(285472), mBY.NBF.l05w(spacing), false, false);
+					continue;
+				}
+				case PName.PLACED:
+					((hV4.oVL)writer).LTaU(jTpG(wxDc.FxDB.bJku(285432)), !((Bxdi.pxdy)(object)current).Placed, false);
+					continue;
+				}
+				((hV4.oVL)writer).oC5t(bTrJ(current.Name), false);
+				if (current is yxda.Cxdq<bool>)
+				{
+					((hV4.oVL)writer).JC5l((bool)current.xCyo());
+				}
+				else if (current is yxda.Cxdq<string>)
+				{
+					((hV4.oVL)writer).JC5l(current.xCyo().ToString(), false);
+				}
+				else if (current is yxda.Cxdq<Guid>)
+				{
+					((hV4.oVL)writer).JC5l((Guid)current.xCyo());
+				}
+				else if (current is yxda.Cxdq<double>)
+				{
+					((hV4.oVL)writer).JC5l(mBY.NBF.i0fd((double)current.xCyo(), current.Name, toFms), false);
+				}
+				else if (current is yxda.Cxdq<AxStringAlignment>)
+				{
+					((hV4.oVL)writer).JC5l(mBY.NBF.K0fc((AxStringAlignment)current.xCyo(), current.Name), false);
+				}
+				else if (current is yxda.Cxdq<LetterCasing>)
+				{
+					((hV4.oVL)writer).JC5l(mBY.NBF.I0fY((LetterCasing)current.xCyo()), false);
+				}
+				else if (current is yxda.Cxdq<NxQk>)
+				{
+					// For fills, the name-dependent flag decides how the fill is formatted.
+					wTrW((NxQk)current.xCyo(), writer, toFms, KNC.iNT.ATDS(current.Name));
+				}
+				else if (current is yxda.Cxdq<LineStyle>)
+				{
+					mTrs(((yxda.Cxdq<LineStyle>)(object)current).Value, writer);
+				}
+				else if (current is yxda.Cxdq<wmY.fmF>)
+				{
+					// A nested style collection opens its own scope and writes each contained
+					// style under its own name.
+					wmY.fmF spx = (wmY.fmF)current.xCyo();
+					hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+					try
+					{
+						foreach (HxxX.lxxp item in spx)
+						{
+							((hV4.oVL)writer).oC5t(jTpG(item.Name), false);
+							nTrw(item, writer, toFms, props, false, null);
+						}
+					}
+					finally
+					{
+						inE.Dispose();
+					}
+				}
+				else if (current is yxda.Cxdq<cxuS.UxuM>)
+				{
+					kTrv((cxuS.UxuM)current.xCyo(), writer);
+				}
+				else if (current is yxda.Cxdq<Vxq4.vxqL>)
+				{
+					tTr0((Vxq4.vxqL)current.xCyo(), writer);
+				}
+				else if (current is yxda.Cxdq<ColorStyle>)
+				{
+					((hV4.oVL)writer).JC5l(FTp0((Enum)(ColorStyle)current.xCyo()), false);
+				}
+				else if (current is yxda.Cxdq<ImageRepeat>)
+				{
+					((hV4.oVL)writer).JC5l(mBY.NBF.y0fe((ImageRepeat)current.xCyo()), false);
+				}
+				else if (current is yxda.Cxdq<LayoutAlignment>)
+				{
+					((hV4.oVL)writer).JC5l(FTp0((Enum)(LayoutAlignment)current.xCyo()), false);
+				}
+				else if (current is yxda.Cxdq<kxTj.XxTC>)
+				{
+					wTrT((kxTj.XxTC)current.xCyo(), writer);
+				}
+				else if (current is yxda.Cxdq<BmV.RmP>)
+				{
+					((hV4.oVL)writer).BC51();
+				}
+				else if (current is yxda.Cxdq<BxQ8.axQa>)
+				{
+					((hV4.oVL)writer).BC51();
+				}
+				else if (current is yxda.Cxdq<Uxqk.uxqN>)
+				{
+					bTrB((Uxqk.uxqN)current.xCyo(), writer);
+				}
+				else if (!(current is yxda.Cxdq<Position>))
+				{
+					throw new Exception(string.Format(wxDc.FxDB.bJku(285508), current.GetType()));
+				}
+			}
+		}
+
+		public static void wTrT(this kxTj.XxTC style, object writer)
+		{
+			((hV4.oVL)writer).JC5l(FTp0((Enum)style.wWDB), false);
+			((hV4.oVL)writer).JC5l(FTp0((Enum)style.eWDJ), false);
+		}
+
+		public static void tTr0(this Vxq4.vxqL style, object writer)
+		{
+			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+			try
+			{
+				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(80828), style.X, false);
+				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(80834), style.Y, false);
+			}
+			finally
+			{
+				inE.Dispose();
+			}
+		}
+
+		public static void kTrv(this cxuS.UxuM style, object writer)
+		{
+			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+			try
+			{
+				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(80840), style.Width, false);
+				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(80854), style.Height, false);
+			}
+			finally
+			{
+				inE.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// Several line style values share one output token; values without a case, including 0, 1
+		/// and undefined ones, fall to the default token.
+		/// </summary>
+		public static void mTrs(this LineStyle style, object writer)
+		{
+			switch ((int)style)
+			{
+			case 2:
+			case 3:
+			case 4:
+			case 7:
+				((hV4.oVL)writer).JC5l(wxDc.FxDB.bJku(285596), false);
+				break;
+			case 5:
+			case 6:
+			case 8:
+				((hV4.oVL)writer).JC5l(wxDc.FxDB.bJku(285612), false);
+				break;
+			case 9:
+				((hV4.oVL)writer).JC5l(wxDc.FxDB.bJku(271380), false);
+				break;
+			default:
+				((hV4.oVL)writer).JC5l(wxDc.FxDB.bJku(41370), false);
+				break;
+			}
+		}
+
+		/// <summary>
+		/// Writes the colour as R, the second channel from OmoQ and B, then the cmok value, inside
+		/// one scope.
+		/// </summary>
+		private static void cTrm(this nxAg.NxAU value, object writer)
+		{
+			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
+			try
+			{
+				((hV4.oVL)writer).KTaN(wxDc.FxDB.bJku(270830), value.R, false);
+				((hV4.oVL)writer).KTaN(wxDc.FxDB.bJku(285628), value.OmoQ(), false);
+				((hV4.oVL)writer).KTaN(wxDc.FxDB.bJku(28308), value.B, false);
+				((hV4.oVL)writer).KTan(wxDc.FxDB.bJku(33518), value.cmok(), false);
+			}
+			finally
+			{
+				inE.Dispose();
+			}
+		}
+	}
+}

@@ -1,0 +1,418 @@
+using System.Linq;
+using Quaratia;
+using Quaratia.DocumentModel;
+using Quaratia.Constants;
+using System;
+using Quaratia.DocumentModel.Interaction;
+using CF6;
+using Quaratia.Platform.ObjectPersistanceContext;
+using System.Drawing;
+using System.Collections.Generic;
+
+namespace QJL
+{
+    public static partial class uJj{
+        public static void wTrW(this object rect, object name, object writer, bool fg=false)
+        {
+            using (var scope = ((hV4.oVL)name).zTa9())
+            {
+            if(rect is hxuX.Dxup)
+            {
+                var roundRect=rect as hxuX.Dxup;
+                var colorEffect=roundRect.Color;
+                // When the context flags it, the exported color is adjusted by the context's
+                // saturation. The alpha below still uses the unadjusted color.
+                if(Xxsz.fxsm.QmWR(((cBB.QBo)writer).h0eV()))
+                {
+                    colorEffect=colorEffect.nm7U(Xxsz.fxsm.ColorSaturation(((cBB.QBo)writer).h0eV()));
+                }
+                ((hV4.oVL)name).NTac("Fill_Color_Alpha", "fill_Alpha", false, false);
+                ((hV4.oVL)name).oC5t("Color", false);
+                ((hV4.oVL)name).JC5l(colorEffect.rm7e(), true);
+                if(fg)
+                {
+                    var color=roundRect.Color;
+                    // Alpha is scaled from 0–255 to 0–1. Example: A=128 gives about 0.502.
+                    var alpha=(color.A/255.0);
+                    ((hV4.oVL)name).oC5t("fill_Alpha", false);
+                    ((hV4.oVL)name).JC5l(alpha);
+                }
+            }else if(rect is LxQh.JxQc)
+            {
+                var containerSingle=rect as LxQh.JxQc;
+                // This check comes before the hot-spot cast, so this type exports two borders and
+                // never reaches the three-state branch.
+                if(rect is Gx7D.Ex7e)
+                {
+                    ((hV4.oVL)name).NTac("Fill_Color_Alpha", "First_Border", false, false);
+                    ((hV4.oVL)name).oC5t("Color", false);
+                    // Assumes SmA3 holds at least two entries here and three in the branch below;
+                    // fewer throws.
+                    tTr0(containerSingle.SmA3[0],name);
+                    ((hV4.oVL)name).oC5t("Second_Border", false);
+                    tTr0(containerSingle.SmA3[1],name);
+                }
+                else
+                {
+                    // Any other JxQc must also be a xx7W, or this cast throws.
+                    var hotSpot=(Jx7p.xx7W)rect;
+                    ((hV4.oVL)name).NTac("Fill_Color_Alpha", "Rect", false, false);
+                    ((hV4.oVL)name).oC5t("Normal", false);
+                    tTr0(containerSingle.SmA3[0],name);
+                    ((hV4.oVL)name).oC5t("Mouse_Over", false);
+                    tTr0(containerSingle.SmA3[1],name);
+                    ((hV4.oVL)name).oC5t("Click", false);
+                    tTr0(containerSingle.SmA3[2],name);
+                }
+                ((hV4.oVL)name).oC5t("States", false);
+                using(var tmp2 = ((hV4.oVL)name).aTaH())
+                {
+                   // Every state is written with its color and name. Alpha is added per state only
+                   // when fg is set.
+                   foreach(var mState in containerSingle.DmA4())
+                   {
+                        using(var tmp = ((hV4.oVL)name).zTa9())
+                        {
+                            var color=mState.Color;
+                            ((hV4.oVL)name).oC5t("Color", false);
+                            ((hV4.oVL)name).JC5l(color.rm7e(), true);
+                            ((hV4.oVL)name).oC5t("State_Name", false);
+                            ((hV4.oVL)name).JC5l(mState.umAQ());
+                            if(fg)
+                            {
+                                var alpha=color.A/255.0;
+                                ((hV4.oVL)name).KTan("fill_Alpha", alpha, false);
+                            }
+                        }
+                   }
+                }
+            }
+            }
+        }
+        public static void bTrB(this object @case, object writer)
+        {
+            using (var tmp = ((hV4.oVL)writer).zTa9())
+            {
+                ((hV4.oVL)writer).LTaU("Enable", ((Uxqk.uxqN)@case).On, false);
+                ((hV4.oVL)writer).KTan("Offset_X", ((Uxqk.uxqN)@case).OffsetX, false);
+                ((hV4.oVL)writer).KTan("Offset_Y", ((Uxqk.uxqN)@case).OffsetY, false);
+                ((hV4.oVL)writer).KTan("Blur_Radius", ((Uxqk.uxqN)@case).BlurRadius, false);
+                ((hV4.oVL)writer).KTan("Spread", ((Uxqk.uxqN)@case).Spread, false);
+                ((hV4.oVL)writer).oC5t("Color", false);
+                // Color goes through cTrm, not rm7e, so its format may differ from the fill colors
+                // above.
+                cTrm(((Uxqk.uxqN)@case).Color, writer);
+            }
+        }
+
+        public static string bTrJ(this PName name)
+        {
+            return jTpG(KNC.iNT.Name(name));
+        }
+
+        public static string kTru(this IxStyleState state)
+        {
+            return jTpG(kmJ.Amk.Name(state));
+        }
+        public static string HTrq(this IxStyleState state)
+        {
+            return kTru(state);
+        }
+        public static void aTr4(this object eventMap, object writer, object hrc)
+        {
+            var ixMap=(IFe.lFK)eventMap;
+            var jsonWriter=(hV4.oVL)writer;
+            var context=(cBB.QBo)hrc;
+            // The event is rendered inside the writer's YTad wrapper so its output is nested
+            // there.
+            jsonWriter.YTad(() =>
+            {
+                oGDb.RenderEventsMaster.RenderEvent(ixMap.Event, context);
+            });
+        }
+        public static void UTrO(this object @event, object writer, object hrc)
+        {
+            var jsonWriter=(hV4.oVL)writer;
+            var ixEvent=(IxEvent)@event;
+            var context=(cBB.QBo)hrc;
+            jsonWriter.YTad(() =>
+            {
+                // Cases are written in event order, and each one is wrapped separately by kTra.
+                foreach (var @case in ixEvent.Cases)
+                {
+                    @case.kTra(jsonWriter, context);
+                }
+            });
+        }
+        /// <summary>
+        /// Groups each repeater's last refresh per if-group so one refresh is exported per repeater
+        /// per group. Fills vTpl, which ETri reads after writing an action, so this must run before
+        /// the actions are written.
+        /// </summary>
+        private static void ITrR(IEnumerable<IxCase> cases)
+        {
+            // vTpl is replaced on every call, so refresh links from earlier case lists are
+            // dropped.
+            vTpl=new Dictionary<IxAction, List<oFZ>>();
+            var actionMap=new Dictionary<oFZ, oP8.sPq<int, List<IxAction>>>(oFZ.s0Jq());
+           var lastCaseRefresh=new Dictionary<oFZ, IxAction>(oFZ.s0Jq());
+            int caseCount=0;
+            foreach(var @case in cases)
+            {
+                // Only a case that starts a new if-group advances the counter; the cases of one
+                // if/else-if chain share the same group number.
+                if(@case.IsNewIfGroup)
+                {
+                    caseCount++;
+                }
+                foreach(var action in Wgh.zgc.JT4o(@case.GetActions()))
+                {
+                        if(action.CausesRepeaterRefresh)
+                        {
+                            var repeaters=action.RefreshedRepeaters;
+                            
+                            // Only repeaters matching the "Repeater 1" test are tracked; others
+                            // never get a refresh entry.
+                            foreach(var repeater in Wgh.zgc.bTuF(repeaters, w=>w=="Repeater 1"))
+                            {
+                                // A later refresh of the same repeater in the same case overwrites
+                                // the earlier one, so only the last action before a wait or case
+                                // end is kept.
+                                lastCaseRefresh[repeater]=action;
+                            }
+                        }
+                        else if(action is IxWaitAction)
+                        {
+
+                            // A wait splits the case: refreshes collected so far are recorded on
+                            // their actions at once, so they fire before the wait rather than
+                            // being merged with later ones.
+                            foreach(var pair in lastCaseRefresh)
+                            {
+                                dTrx(pair.Value,pair.Key);
+                            }
+                            lastCaseRefresh.Clear();
+                        }
+                }
+                // Refreshes left at the end of a case go into actionMap keyed by repeater and
+                // tagged with the group number.
+                foreach(var pair in lastCaseRefresh)
+                {
+                    if(!actionMap.ContainsKey(pair.Key))
+                    {
+                        actionMap[pair.Key]=new (caseCount, new());
+                    }
+                    var lastAction=actionMap[pair.Key];
+                    // A new group number resets the repeater's list. Cases in the same if-group
+                    // add to one list, since any of the branches may run. Example: cases 1 and 2
+                    // in group 1 both refresh R and keep both actions; case 3 starting group 2
+                    // replaces the list with its own action.
+                    if(caseCount!=lastAction.First)
+                    {
+                        lastAction=new(caseCount, new());
+                        actionMap[pair.Key]=lastAction;
+                    }
+                    lastAction.OTRD().Add(pair.Value);
+                }
+                // Cleared per case so refreshes do not carry over into the next case.
+                lastCaseRefresh.Clear();
+            }
+            // Only the list of each repeater's most recent group survives here; lists from earlier
+            // groups were already replaced.
+            foreach(var pair in actionMap)
+            {
+                var action=pair.Value;
+                foreach(var iAction in action.OTRD())
+                {
+                    dTrx(iAction,pair.Key);
+                }
+            }
+        }
+        /// <summary>
+        /// Appends the repeater to the action's list and creates the list on first use. Duplicates
+        /// are not filtered.
+        /// </summary>
+        private static void dTrx(object action, object value)
+        {
+            if(!vTpl.ContainsKey((IxAction)action))
+            {
+                
+                vTpl[(IxAction)action]=new List<oFZ>();
+            }
+            vTpl[(IxAction)action].Add((oFZ)value);
+        }
+        public static void kTra(this object @case, object writer, object hrc)
+        {
+            var jsonWriter=(hV4.oVL)writer;
+            var ixCase=(IxCase)@case;
+            var context=(cBB.QBo)hrc;
+            jsonWriter.YTad(() =>
+            {
+                ixCase.kTra(context);
+            });
+        }
+        public static void ETri(this object action, object writer, object hrc)
+        {
+            using (var tmp = ((hV4.oVL)writer).zTa9())
+            {
+                ((hV4.oVL)writer).NTac("className", action.HTrg(), false, false);
+                ((hV4.oVL)writer).NTac("Description", VB9.SBE.F0N2((action as IxAction).Description, true), false, false);
+                ((hV4.oVL)writer).NTac("displayname", (action as IxAction).DisplayName, false, false);
+                var actionInfos = (action as IxAction).GetActionInfos();
+                // display_infos is written only when tTqa accepts the info list, so an empty or
+                // missing list adds no key.
+                if (Wgh.zgc.tTqa(actionInfos))
+                {
+                    ((hV4.oVL)writer).oC5t("display_infos", false);
+                    using (var tmp2 = ((hV4.oVL)writer).zTa9())
+                    {
+                        foreach (var info in actionInfos)
+                        {
+                            // Markup is removed from the key name only. The display name and type
+                            // are written as returned.
+                            var markUps=(action as IxAction).GetDisplayInfo(info.EmsJ());
+                            string name=markUps.Item1, displayName=markUps.Item2, desType=markUps.Item3;
+                            
+                            ((hV4.oVL)writer).oC5t(IxAction.RemoveDisplayInfoMarkup(name), false);
+                            using (var tmp3 = ((hV4.oVL)writer).zTa9())
+                            {
+                                ((hV4.oVL)writer).NTac(displayName, desType, false, false);
+                            }
+                        }
+                    }
+
+                }
+                var attrName=(action as pxsC.gxsT).TypeName;
+                // Dispatch uses the action's TypeName string, not its CLR type. An unlisted name
+                // writes only the common fields above.
+                switch (attrName)
+                {
+                    case "OpenLinkAction":
+                    LTrk(action as IxLinkWindowAction, writer, hrc);
+                    break;
+                    case "OpenLinkInFrameAction":
+                    YTrK(action as IxLinkFrameAction, writer, hrc);
+                    break;
+                    case "SetPanelStateAction":
+                    WTrG(action as IxSetPanelStateAction, writer, hrc);
+                    break;
+                    case "FadeWidgetsAction":
+                    tTrI(action as IxFadeWidgetAction, writer, hrc);
+                    break;
+                    case "MoveWidgetsAction":
+                    nTrZ(action as IxMoveWidgetAction, writer, hrc);
+                    break;
+                    case "RotateWidgetsAction":
+                    HTrb(action as IxRotateWidgetAction, writer, hrc);
+                    break;
+                    case "SetPanelOrderAction":
+                    YTr7(action as IxSetPanelOrderAction, writer, hrc);
+                    break;
+                    case "ResizeWidgetsAction":
+                    vTr8(action as IxSetWidgetSizeAction, writer, hrc);
+                    break;
+                    case "SetWidgetOpacityAction":
+                    YTr9(action as IxSetOpacityAction, writer, hrc);
+                    break;
+                    case "ShowHideWidgetsAction":
+                    DTrF(action as IxExprAction, writer, hrc);
+                    break;
+                    case "SetImageAction":
+                    cTrV(action as IxSetImageAction, writer, hrc);
+                    break;
+                    case "ScrollToWidgetAction":
+                    ETrf(action as IxScrollToWidgetAction, writer, hrc);
+                    break;
+                    case "SetAdaptiveViewModeAction":
+                    cTr5(action as IxSetAdaptiveViewAction, writer, hrc);
+                    break;
+                    case "EnableDisableWidgetsAction":
+                    jTre(action as IxEnableDisableWidgetsAction, writer, hrc);
+                    break;
+                    case "SetFocusOnWidgetAction":
+                    iTrN(action as IxSetFocusOnWidgetAction, writer, hrc);
+                    break;
+                    case "ExpandCollapseTreeNodesAction":
+                    vTrn(action as IxExpandCollapseTreeAction, writer, hrc);
+                    break;
+                    case "ModifyRepeaterData":
+                    fTrY(action as IxModifyDataSetEditItemsAction, writer, hrc);
+                    break;
+                    case "AddRepeaterItems":
+                    OTr6(action as IxAddItemsToDataSetAction, writer, hrc);
+                    break;
+                    case "DeleteRepeaterItems":
+                    QTrr(action as IxDeleteItemsFromDataSetAction, writer, hrc);
+                    break;
+                    case "UpdateRepeaterItems":
+                    iTrp(action as IxUpdateItemsInDataSetAction, writer, hrc);
+                    break;
+                    case "SetRepeaterAssignedData":
+                    DTrX(action as IxSetRepeaterToDataSetAction, writer, hrc);
+                    break;
+                    case "SetRepeaterFilter":
+                    lTrA(action as IxAddFilterToRepeaterAction, writer, hrc);
+                    break;
+                    case "RemoveRepeaterFilter":
+                    CTrj(action as IxRemoveFilterFromRepeaterAction, writer, hrc);
+                    break;
+                    case "SetRepeaterSorting":
+                    CTrL(action as IxAddSortToRepeaterAction, writer, hrc);
+                    break;
+                    case "RemoveRepeaterSorting":
+                    OTrz(action as IxRemoveSortFromRepeaterAction, writer, hrc);
+                    break;
+                    case "SetCurrentRepeaterItemDataSet":
+                    yTpw(action as IxSetRepeaterToPageAction, writer, hrc);
+                    break;
+                    case "SetRepeaterItemsPerPage":
+                    WTpt(action as IxSetItemsPerRepeaterPageAction, writer, hrc);
+                    break;
+                    case "SetRepeaterToRepeaterAction":
+                    OTph(action as IxRefreshRepeaterAction, writer, hrc);
+                    break;
+                    case "WaitAction":
+                    PTpM(action as IxWaitAction, writer, hrc);
+                    break;
+                    case "GoToConditionAction":
+                    bTpy(action as IxOtherAction, writer, hrc);
+                    break;
+                    case "RaiseEventAction":
+                    NTpT(action as IxFireEventsAction, writer, hrc);
+                    break;
+                    default:
+                    break;
+                }
+            }
+            // Runs after the action's own object, adding a separate repeater-refresh object for
+            // actions picked out by ITrN.
+            if(vTpl.ContainsKey(action as IxAction))
+            {
+                using (var tmp = ((hV4.oVL)writer).zTa9())
+                {
+                    ((hV4.oVL)writer).NTac("className", "AxRepeater", false, false);
+                    ((hV4.oVL)writer).NTac("Description", "Repeater_1", false, false);
+                    ((hV4.oVL)writer).oC5t("items", false);
+                    using (var tmp2 = ((hV4.oVL)writer).aTaH())
+                    {
+                        foreach(var item in vTpl[action as IxAction])
+                        {
+                            // Items whose j0JW(null) is null are skipped, so the items array can
+                            // be empty even though the object is written.
+                            if(item.j0JW(null)!=null)
+                            {
+                                ((hV4.oVL)writer).bTa5(item.c0JP());
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        public static string HTrg(this object a)
+        {
+            // Strips every "Ix" and "Action" substring anywhere in the type name, not only a
+            // prefix or suffix. Example: IxSetImageAction gives SetImage.
+            return jTpG(a.GetType().Name.Replace("Ix", "").Replace("Action", ""));
+        }
+    }
+}

@@ -1,0 +1,138 @@
+using System;
+using Quaratia.Platform;
+using Quaratia.Platform.Drawing;
+
+namespace QKX
+{
+	public class dKp : dK4.mKL, Vp0.Gpt
+	{
+		internal static dKp DVk;
+
+		private static readonly Vxq4.vxqL sharedRegion;
+
+		private yYd.cYx item;
+
+		protected override ScalingMode YCUX()
+		{
+			return ScalingMode.FixedSize | ScalingMode.FixedLowerLeft;
+		}
+
+		private static pxAF.gxAJ Font
+		{
+			get
+			{
+				return norratra.HtN.Current.TClS();
+			}
+		}
+
+		public dKp(KKj.BKC owner, yYd.cYx target) : base(owner)
+		{
+			VxDz.txDm.oWct5B();
+			wy1U(target);
+			IyPo(16);
+		}
+
+		public yYd.cYx Oy1n()
+		{
+			return item;
+		}
+
+		public void wy1U(yYd.cYx value)
+		{
+			// The handler is detached from the old item before the swap, so a replaced item no
+			// longer triggers redraws of this element.
+			if (item != null)
+			{
+				item.rCam(OnItemChanged);
+			}
+			item = value;
+			if (item != null)
+			{
+				item.uCa3(OnItemChanged);
+			}
+			else
+			{
+				Editor.SMn0(this);
+			}
+		}
+
+		private string GetLabelText()
+		{
+			return Oy1n().Name;
+		}
+
+		private void OnItemChanged(object sender, EventArgs e)
+		{
+			Qy1N();
+		}
+
+		public override void Render(Ix7j.jx7C a)
+		{
+			gxqi.Qxqy bounds = XyPE(a);
+			gxqi.Qxqy neighbourBounds = cy1G().zy3X().XyPE(a);
+			if (bounds.Right >= neighbourBounds.Left)
+			{
+				// Shrinks the width by the overlap so the right edge lands on the neighbour's left
+				// edge. For example, a width of 100 ending at 250 with the neighbour starting at
+				// 230 becomes 80 wide.
+				bounds = bounds.mWMo(new cxuS.UxuM(bounds.Width - (bounds.Right - neighbourBounds.Left), bounds.Height));
+			}
+			nxAg.NxAU ribbonTextColor;
+			// The first matching state wins, so the colour from the first branch overrides the one
+			// from the second branch.
+			if (Qy1Z() && DCSr())
+			{
+				ribbonTextColor = norratra.HtN.avcn().QvET();
+			}
+			else if (Oy1n() == Editor.mMz1())
+			{
+				ribbonTextColor = norratra.HtN.avcn().evEr();
+			}
+			else
+			{
+				ribbonTextColor = norratra.HtN.avcn().DefaultTextColor;
+			}
+			IDisposable ret = Editor.cMSb(a, false);
+			try
+			{
+				a.fCxL(GetLabelText(), Font, ribbonTextColor.Pm7S(), bounds, new bxAt.VxAv(AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.EllipsisCharacter, AxStringFormatFlags.None));
+			}
+			finally
+			{
+				// Disposed in finally so it is released even if drawing throws.
+				ret?.Dispose();
+			}
+		}
+
+		private double ScaledPadding()
+		{
+			// Eight divided by Editor.BMAA(), so a value of 2.0 gives 4.0.
+			return 8.0 * (1.0 / Editor.BMAA());
+		}
+
+		public override bool xCUT(Vxq4.vxqL a)
+		{
+			if (!DCSr())
+			{
+				return false;
+			}
+			Editor.eM6m(Oy1n(), null);
+			return true;
+		}
+
+		public void DCDF()
+		{
+			Qy1N();
+		}
+
+		internal static bool zVo()
+		{
+			return DVk == null;
+		}
+
+		internal static dKp lVT()
+		{
+			return DVk;
+		}
+	}
+}

@@ -1,0 +1,285 @@
+using System;
+using System.Runtime.CompilerServices;
+
+namespace QKn
+{
+/// <summary>
+/// Abstract base for panels: layout kept in document settings, tracking of two editors, and
+/// clipboard hooks.
+/// </summary>
+public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.WXA
+{
+  [SpecialName]
+  protected abstract double nCS6();
+
+  [SpecialName]
+  public abstract cxuS.UxuM UCS4();
+
+  [SpecialName]
+  public abstract cxuS.UxuM yCSs();
+
+  [SpecialName]
+  public abstract System.Guid tCSU();
+
+  [SpecialName]
+  protected abstract Xo4.aoL dCSS();
+
+  protected PM6.RMZ DiagramEditor => diagramEditor;
+
+  readonly PM6.RMZ diagramEditor;
+
+  protected doj.UoC DocumentSettings => Client.PCAU().DocumentSettings;
+
+  protected void MyG9()
+  {
+    // A layout stored in the document settings under this panel's Guid wins; dCSS supplies the
+    // default only when none was saved.
+    Layout = DocumentSettings.K07O(tCSU()) ?? dCSS();
+  }
+
+  public GnV.JnP Editor
+  {
+    get
+    {
+      return this.editor;
+    }
+    protected set
+    {
+      // Setting the same editor again returns early, so its host handlers are never subscribed
+      // twice.
+      if (value == this.editor)
+      {
+        return;
+      }
+      // Unsubscribe from the old editor before replacing it, so a swapped-out editor no longer
+      // reports host changes to this panel.
+      if (this.editor != null)
+      {
+        this.editor.Ysdt(new EventHandler(OnEditorHostDetaching));
+        this.editor.asdy(new EventHandler(OnEditorHostAttached));
+      }
+      this.editor = value;
+      if (this.editor != null)
+      {
+        this.editor.hsdw(new EventHandler(OnEditorHostDetaching));
+        this.editor.LsdM(new EventHandler(OnEditorHostAttached));
+      }
+    }
+  }
+
+  GnV.JnP editor;
+
+  [SpecialName]
+  public GnV.JnP JyGn() => secondaryEditor;
+
+  [SpecialName]
+  protected void DyGU(GnV.JnP a)
+  {
+    secondaryEditor = a;
+  }
+
+  GnV.JnP secondaryEditor;
+
+  [SpecialName]
+  public tn0.Vnt FCQQ() => Editor.Host;
+
+  private void OnEditorHostAttached(object a, EventArgs b)
+  {
+    if (FCQQ() != null)
+    {
+      FCQQ().Cs2b(new EventHandler(OnHostActivity));
+      FCQQ().Bs2S(new EventHandler<QvZ.Sv4>(OnHostNotification));
+    }
+  }
+
+  private void OnEditorHostDetaching(object a, EventArgs b)
+  {
+    if (FCQQ() != null)
+    {
+      FCQQ().ts2D(new EventHandler(OnHostActivity));
+      FCQQ().es2n(new EventHandler<QvZ.Sv4>(OnHostNotification));
+    }
+  }
+
+  private void OnHostNotification(object a, QvZ.Sv4 b)
+  {
+    Client.bCAM(this, null);
+  }
+
+  private void OnHostActivity(object a, EventArgs b) => ICQM();
+
+  public void ICQM()
+  {
+    (Client as hdw.Xdn).cRS(this);
+  }
+
+  protected override void WCSD(EventArgs a)
+  {
+    // Client handlers are added and removed as a pair through WCSD and tCQl, each before calling
+    // the base.
+    Client.vCA9(new EventHandler<L2v.n22>(OnClientChanged));
+    base.WCSD(a);
+  }
+
+  protected override void tCQl(EventArgs a)
+  {
+    Client.dCAI(new EventHandler<L2v.n22>(OnClientChanged));
+    base.tCQl(a);
+  }
+
+  private void OnClientChanged(object a, L2v.n22 b)
+  {
+    // Both editors are used without a null check, so the secondary editor must be set before the
+    // client raises this event.
+    JyGn().Rs7R();
+    Editor.Rs7R();
+  }
+
+  public virtual void Dispose()
+  {
+    Client = null;
+  }
+
+  internal void Hide()
+  {
+    if (Editor.RsoB())
+    {
+      DiagramEditor.QMro(null);
+    }
+  }
+
+  /// <summary>
+  /// The can* flags are readonly and never assigned here, so they stay false unless a subclass
+  /// overrides these.
+  /// </summary>
+  [SpecialName] public virtual bool JCQF() => canCut;
+
+  [SpecialName] public virtual bool BCQc() => canCopy;
+
+  [SpecialName] public virtual bool vCQa() => canPaste;
+
+  [SpecialName] public virtual bool dCQY() => canDelete;
+
+  public virtual void Cut()
+  {
+  }
+
+  public virtual void Copy()
+  {
+  }
+
+  public virtual void Paste()
+  {
+  }
+
+  public virtual void SelectAll()
+  {
+  }
+
+  public virtual void Delete()
+  {
+  }
+
+  [SpecialName] public cxuS.UxuM ayG6() => Layout.d08y();
+
+  [SpecialName]
+  public void SyGr(cxuS.UxuM a)
+  {
+    Layout.j08T(a);
+  }
+
+  public Vxq4.vxqL Location
+  {
+    get
+    {
+      // Layout keeps the stored position; DiagramEditor converts it on each read and write.
+      return DiagramEditor.vsDY(Layout.Location);
+    }
+    set
+    {
+      Layout.Location = DiagramEditor.tsD6(value);
+    }
+  }
+
+  [SpecialName] public cxuS.UxuM jyGj() => new cxuS.UxuM(nCS6(), JyGn().Height);
+
+  /// <summary>
+  /// While collapsed, Size reports jyGj (width from nCS6, height from the secondary editor) and
+  /// ignores writes, so the stored expanded size survives a collapse.
+  /// </summary>
+  public cxuS.UxuM Size
+  {
+    get
+    {
+      if (iyEM())
+      {
+        return jyGj();
+      }
+      return ayG6();
+    }
+    set
+    {
+      if (iyEM())
+      {
+        return;
+      }
+      SyGr(value);
+    }
+  }
+
+  [SpecialName] public gxqi.Qxqy cyEt() => new gxqi.Qxqy(Location, Size);
+
+  [SpecialName] public bool iyEM() => Layout.w08v();
+
+  [SpecialName]
+  protected void TyEy(bool a)
+  {
+    Layout.n08s(a);
+  }
+
+  public virtual void Collapse()
+  {
+    TyEy(true);
+  }
+
+  public virtual void Expand()
+  {
+    TyEy(false);
+  }
+
+  protected Xo4.aoL Layout
+  {
+    get
+    {
+      return layout;
+    }
+    private set
+    {
+      layout = value;
+    }
+  }
+
+  Xo4.aoL layout;
+
+  public void byG5()
+  {
+    // Stores the current layout under the same Guid that MyG9 reads back.
+    DocumentSettings.H07R(tCSU(), Layout);
+  }
+
+  readonly bool canCut;
+
+  readonly bool canCopy;
+
+  readonly bool canPaste;
+
+  readonly bool canDelete;
+
+  [SpecialName]
+  public void UyEs(bool a)
+  {
+    JyGn().ts8x(a);
+    Editor.ts8x(a);
+  }
+}
+}

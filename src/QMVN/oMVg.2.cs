@@ -1,0 +1,616 @@
+using System.Collections.Generic;
+
+namespace QMVN
+{
+   public partial class oMVg
+   {
+      /// <summary>
+      /// Per axis, gives a step of size threshold pointing from "from" toward "to", or 0 when that
+      /// axis differs by no more than threshold. Example: from.X = 0, to.X = 10, threshold = 2
+      /// gives deltaX = -10 and offsetX = +2. A gap of exactly 2 gives 0.
+      /// </summary>
+      private static xAPw.dAPE ComputeAxisOffset(xAPw.dAPE from, xAPw.dAPE to, double threshold)
+      {
+         double offsetX = 0;
+         double offsetY = 0;
+         double deltaX = from.X - to.X;
+         if (System.Math.Abs(deltaX) > threshold)
+         {
+            offsetX = deltaX < 0 ? threshold : -threshold;
+         }
+         double deltaY = from.Y - to.Y;
+         if (System.Math.Abs(deltaY) > threshold)
+         {
+            offsetY = deltaY < 0 ? threshold : -threshold;
+         }
+         return new xAPw.dAPE(offsetX, offsetY);
+      }
+      /// <summary>
+      /// Returns true only for exactly two vertices where exactly one matches the first predicate
+      /// and the second check over the list fails. Any other count returns false.
+      /// </summary>
+      public static bool SMVs<TVertex>(List<TVertex> vertices)
+         where TVertex : CAed.aAet
+      {
+         if (eVaz.mVap.Count<TVertex>((ICollection<TVertex>)vertices) == 2)
+         {
+            oMVg.bvd<TVertex>.ocg ??= new System.Predicate<TVertex>(oMVg.bvd<TVertex>.ocf.oci);
+            if (eVaz.mVap.Count<TVertex>((IEnumerable<TVertex>)vertices, oMVg.bvd<TVertex>.ocg) == 1)
+            {
+               oMVg.bvd<TVertex>.och ??= new LVaf.gVah<TVertex, bool>(oMVg.bvd<TVertex>.ocf.ocj);
+               return !eVaz.mVap.AV7e<TVertex>(vertices, oMVg.bvd<TVertex>.och);
+            }
+         }
+         return false;
+      }
+      /// <summary>
+      /// A missing stroke (LMIe == null) counts as solid.
+      /// </summary>
+      private bool HasSolidStroke()
+      {
+         return LMIe == null || LMIe.wAnE() == Quaratia.Platform.AxDashStyle.Solid;
+      }
+      /// <summary>
+      /// Builds an integer key from the stroke and fill colours. A gradient adds only its first and
+      /// last stop colours, and a plain brush adds one colour, so each list holds one or two
+      /// entries.
+      /// </summary>
+      private int ComputeColorKey()
+      {
+         oMVg.bve colors = new oMVg.bve();
+         List<KABK.fABu> strokeColors = new List<KABK.fABu>(2);
+         VABn.hABv strokeGradient = LMIe.qAnO() as VABn.hABv;
+         if (strokeGradient != null)
+         {
+            strokeColors.Add(eVaz.mVap.First<AAl4.DAl5>(strokeGradient.AABd()).Color); //start
+            strokeColors.Add(eVaz.mVap.Last<AAl4.DAl5>(strokeGradient.AABd()).Color); //end
+         }
+         else
+         {
+            strokeColors.Add(LMIe.qAnO().Color);
+         }
+         // fillColor must be set before the selector below runs, because that selector is bound to
+         // this colors object.
+         colors.fillColor = new List<KABK.fABu>(2);
+         mAlW.zAl0 fillGradient = lMIY().Fill as mAlW.zAl0; //from gradient
+         if (fillGradient != null)
+         {
+            colors.fillColor.Add(eVaz.mVap.First<AAl4.DAl5>(fillGradient.lAlK()).Color);
+            colors.fillColor.Add(eVaz.mVap.Last<AAl4.DAl5>(fillGradient.lAlK()).Color);
+         }
+         else
+         {
+            colors.fillColor.Add(lMIY().Fill.Color); //solid
+         }
+         // The key is derived per stroke colour through colors.ock, which reaches the fill colours
+         // through the captured object.
+         return eVaz.mVap.RVC5(eVaz.mVap.mVkR<KABK.fABu, int>(strokeColors, new LVaf.gVah<KABK.fABu, IEnumerable<int>>(colors.ock), false));
+      }
+      /// <summary>
+      /// Values inside the 1e-5 tolerance count as zero, so tiny positive rounding results are
+      /// treated like non-positive ones.
+      /// </summary>
+      internal static bool IsNegativeOrZero(double value)
+      {
+         return value < 0 || tVuE.XVuG.cVuv(value, 1.0E-05);
+      }
+      private void AppendFigureOutlines(List<List<nA0X.BA0W>> figures, int index, List<List<fAJO.cAJU>> outlines, List<List<fAJO.cAJU>> fills, List<List<CAed.aAet>> vertices)
+      {
+         List<nA0X.BA0W> figure = figures[index];
+         if (!eVaz.mVap.yV7Q<nA0X.BA0W>(figure))
+         {
+            return;
+         }
+         // The size limit is the stroke width plus KMIQ. It is the same limit that
+         // AppendLineOutline passes to WMVd.
+         double size = LMIe.Width + KMIQ;
+         bool isSmall = true;
+         QA5e.pA5n bounds = QA5e.pA5n.MA4k;
+         List<nA0X.BA0W>.Enumerator boundsEnumerator = figure.GetEnumerator();
+         try
+         {
+            while (boundsEnumerator.MoveNext())
+            {
+               nA0X.BA0W segment = boundsEnumerator.Current;
+               // The first segment takes its own bounds. Later segments are merged into the
+               // running bounds.
+               if (!bounds.xA4n())
+               {
+                  bounds = eAZd.PAZt.zAZk(bounds, segment.IFNm(), true);
+               }
+               else
+               {
+                  bounds = segment.IFNm();
+               }
+
+               // Leaves the loop as soon as either dimension reaches the limit, since bounds can
+               // only grow.
+               isSmall = bounds.Height < size && bounds.Width < size;
+               if (!isSmall)
+               {
+                  break;
+               }
+            }
+         }
+         finally
+         {
+            boundsEnumerator.Dispose();
+         }
+
+         // A small figure skips the outline builder. Its segment points are collected into one
+         // outline, and nothing is added to fills.
+         if (isSmall)
+         {
+            List<fAJO.cAJU> points = new List<fAJO.cAJU>();
+            List<nA0X.BA0W>.Enumerator pointEnumerator = figure.GetEnumerator();
+            try
+            {
+               while (pointEnumerator.MoveNext())
+               {
+                  nA0X.BA0W segment = pointEnumerator.Current;
+                  // Each segment is processed with itself and 1 before its eAWN points are read.
+                  segment.wA0J(segment, 1);
+                  oMVg.bvb.nzf ??= new LVaf.gVah<CARt.FARw, fAJO.cAJU>(oMVg.bvb.nyv.oav);
+                  points.AddRange(eVaz.mVap.Select<CARt.FARw, fAJO.cAJU>((IEnumerable<CARt.FARw>)segment.eAWN, oMVg.bvb.nzf));
+               }
+            }
+            finally
+            {
+               pointEnumerator.Dispose();
+            }
+
+            outlines.Add(points);
+            return;
+         }
+         // Larger figures go through the builder. cACy must run before hACt and Fill read its
+         // results.
+         nACI.XACV builder = new nACI.XACV(figures, index, size);
+         builder.cACy();
+         outlines.AddRange((IEnumerable<List<fAJO.cAJU>>)builder.hACt(vertices));
+         fills.AddRange((IEnumerable<List<fAJO.cAJU>>)builder.Fill());
+      }
+      /// <summary>
+      /// Same early-exit bounds test as in AppendFigureOutlines. It passes false rather than true
+      /// to the merge.
+      /// </summary>
+      private static bool IsBoundsSmallerThan(List<nA0X.BA0W> segments, double size)
+      {
+         bool isSmall = true;
+         QA5e.pA5n bounds = QA5e.pA5n.MA4k;
+         List<nA0X.BA0W>.Enumerator enumerator = segments.GetEnumerator();
+         try
+         {
+            while (enumerator.MoveNext())
+            {
+               nA0X.BA0W segment = enumerator.Current;
+               if (!bounds.xA4n())
+               {
+                  bounds = eAZd.PAZt.zAZk(bounds, segment.IFNm(), false);
+               }
+               else
+               {
+                  bounds = segment.IFNm();
+               }
+
+               isSmall = bounds.Height < size && bounds.Width < size;
+               if (!isSmall)
+               {
+                  break;
+               }
+            }
+         }
+         finally
+         {
+            enumerator.Dispose();
+         }
+
+         return isSmall;
+      }
+      private void AppendPathOutline(nA0X.BA0W[] shapes, bool isPath, List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> fills, List<List<fAJO.cAJU>> outlines)
+      {
+         int lastIndex = eVaz.mVap.Last<nA0X.BA0W>((IList<nA0X.BA0W>)segments).YAJV;
+         int firstIndex = eVaz.mVap.First<nA0X.BA0W>((IEnumerable<nA0X.BA0W>)segments).YAJV;
+         bool solid = HasSolidStroke();
+         // Side 1 is processed before side 0, and the last index is passed ahead of the first.
+         // AppendVertexLists and AppendLineOutline use the same order.
+         YMIx(shapes, lastIndex, firstIndex, 1);
+         YMIx(shapes, lastIndex, firstIndex, 0);
+         // side is 1 when TAgu(false) is false and 0 otherwise. It picks which offset side is used
+         // below.
+         int side = !lMIY().TAgu(false) ? 1 : 0;
+         List<fAJO.cAJU> outline;
+         List<List<fAJO.cAJU>> edges;
+         List<List<fAJO.cAJU>> boundaries;
+         if (isPath)
+         {
+            fMIr(shapes, lastIndex, firstIndex, 1);
+            if (!lMIY().TAgu(false))
+            {
+               if (solid)
+               {
+                  fMIr(shapes, lastIndex, firstIndex, 0);
+                  List<List<fAJO.cAJU>> sides = new List<List<fAJO.cAJU>>();
+                  sides.Add(pMVQ(segments, false, true, 0, zMI0));
+                  sides.Add(pMVQ(segments, true, true, 0, zMI0));
+                  edges = sides;
+                  // The two side outlines are normalised with UMIg and EMII before being combined,
+                  // and only a non-empty result reaches fills.
+                  UMIg<fAJO.cAJU>(ref edges);
+                  EMII<fAJO.cAJU>(edges);
+                  if (eVaz.mVap.yV7Q<List<fAJO.cAJU>>(edges))
+                  {
+                     fills.AddRange((IEnumerable<List<fAJO.cAJU>>)fAkD.HAk7.JA7E(edges));
+                  }
+               }
+               else
+               {
+                  boundaries = new List<List<fAJO.cAJU>>();
+                  AppendBoundaryOutlines(segments, boundaries, true);
+                  fills.AddRange((IEnumerable<List<fAJO.cAJU>>)boundaries);
+               }
+            }
+            List<fAJO.cAJU> pathOutline;
+            // A non-solid stroke uses the iMIF stroke polygon as the outline. A solid one uses the
+            // offset outline for the chosen side.
+            if (!solid)
+            {
+               pathOutline = iMIF(shapes, firstIndex, lastIndex);
+            }
+            else
+            {
+               pathOutline = pMVQ(segments, true, true, side, zMI0);
+            }
+            outline = pathOutline;
+            outlines.Add(fAJO.cAJU.mAJM<fAJO.cAJU>(outline));
+            return;
+         }
+         List<fAJO.cAJU> stroke = iMIF(shapes, firstIndex, lastIndex);
+         // Without a stroke polygon there is nothing to outline, so no outlines or fills are
+         // added.
+         if (!eVaz.mVap.yV7Q<fAJO.cAJU>(stroke))
+         {
+            return;
+         }
+         double[] offsets;
+         List<List<fAJO.cAJU>> result;
+         List<nA0X.BA0W>.Enumerator enumerator = segments.GetEnumerator();
+         try
+         {
+            while (enumerator.MoveNext())
+            {
+               nA0X.BA0W segment = enumerator.Current;
+               // Each segment runs bA0a and then BA0k before IMV7 reads the segments.
+               segment.bA0a();
+               segment.BA0k();
+            }
+         }
+         finally
+         {
+            enumerator.Dispose();
+         }
+
+         List<List<fAJO.cAJU>> rawOutlines = IMV7(segments, side, stroke, zMI0, out offsets);
+         oMVg.bvb.nzg ??= new LVaf.gVah<List<fAJO.cAJU>, bool>(oMVg.bvb.nyv.oaw);
+         result = eVaz.mVap.lVD1<List<fAJO.cAJU>>(eVaz.mVap.CVkx<List<fAJO.cAJU>>(rawOutlines, oMVg.bvb.nzg));
+         // The stroke itself is kept as an outline only when the offset for the chosen side is not
+         // zero within 1e-5.
+         if (offsets != null && !tVuE.XVuG.cVuv(offsets[side], 1.0E-05))
+         {
+            result.Add(stroke);
+         }
+         // Fills are added only when at least one outline survived the filter.
+         if (eVaz.mVap.yV7Q<List<fAJO.cAJU>>(result))
+         {
+            AppendFillOutline(segments, fills, solid, stroke);
+            oMVg.bvb.nzj ??= new LVaf.gVah<List<fAJO.cAJU>, bool>(oMVg.bvb.nyv.oax);
+            IEnumerable<List<fAJO.cAJU>> validOutlines = eVaz.mVap.CVkx<List<fAJO.cAJU>>(result, oMVg.bvb.nzj);
+            outlines.AddRange(validOutlines);
+         }
+      }
+      /// <summary>
+      /// Non-solid strokes fill with dash boundary outlines. Solid strokes fill with the stroke
+      /// polygon first, followed by the side-0 offset outlines when the check allows them.
+      /// </summary>
+      private void AppendFillOutline(List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> fills, bool solid, List<fAJO.cAJU> stroke)
+      {
+         List<List<fAJO.cAJU>> boundaries;
+         if (!solid)
+         {
+            boundaries = new List<List<fAJO.cAJU>>();
+            AppendBoundaryOutlines(segments, boundaries, false);
+            fills.AddRange((IEnumerable<List<fAJO.cAJU>>)boundaries);
+            return;
+         }
+         List<List<fAJO.cAJU>> strokeList = new List<List<fAJO.cAJU>>();
+         strokeList.Add(stroke);
+         List<List<fAJO.cAJU>> combined = strokeList;
+         List<List<fAJO.cAJU>> sideOutlines;
+         double[] offsets;
+         sideOutlines = IMV7(segments, 0, stroke, zMI0, out offsets);
+         oMVg.bvb.nzk ??= new LVaf.gVah<List<fAJO.cAJU>, bool>(oMVg.bvb.nyv.oaz);
+         if (eVaz.mVap.AV7e<List<fAJO.cAJU>>(sideOutlines, oMVg.bvb.nzk))
+         {
+            combined.AddRange((IEnumerable<List<fAJO.cAJU>>)sideOutlines);
+         }
+         fills.AddRange((IEnumerable<List<fAJO.cAJU>>)combined);
+      }
+      private void AppendVertexLists(nA0X.BA0W[] shapes, bool isPath, List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> fills)
+      {
+         List<CAed.aAet> vertices;
+         List<CAed.aAet> terminatedVertices;
+         if (isPath)
+         {
+            oMVg.bvb.nzl ??= new LVaf.gVah<nA0X.BA0W, CAed.aAet>(oMVg.bvb.nyv.oba);
+            vertices = eVaz.mVap.lVD1<CAed.aAet>(eVaz.mVap.Select<nA0X.BA0W, CAed.aAet>((IEnumerable<nA0X.BA0W>)segments, oMVg.bvb.nzl));
+            List<CAed.aAet> copy = new List<CAed.aAet>((IEnumerable<CAed.aAet>)vertices);
+            // The copy ends with a null entry and goes to dMIm. wMIo receives the list without
+            // that terminator.
+            copy.Add((CAed.aAet)null);
+            terminatedVertices = copy;
+            dMIm.Add(terminatedVertices);
+            wMIo.Add(vertices);
+         }
+         else
+         {
+            int lastIndex = eVaz.mVap.Last<nA0X.BA0W>((IList<nA0X.BA0W>)segments).YAJV;
+            int firstIndex = eVaz.mVap.First<nA0X.BA0W>((IEnumerable<nA0X.BA0W>)segments).YAJV;
+            YMIx(shapes, lastIndex, firstIndex, 1);
+            YMIx(shapes, lastIndex, firstIndex, 0);
+            List<fAJO.cAJU> stroke = iMIF(shapes, firstIndex, lastIndex);
+            if (!eVaz.mVap.yV7Q<fAJO.cAJU>(stroke))
+            {
+               return;
+            }
+            // The fill is added before the vertex list, and an empty stroke returns before either
+            // is added.
+            AppendFillOutline(segments, fills, HasSolidStroke(), stroke);
+            List<List<CAed.aAet>> vertexLists = wMIo;
+            List<nA0X.BA0W> source = segments;
+            LVaf.gVah<nA0X.BA0W, CAed.aAet> selector = oMVg.bvb.nzm;
+            if (selector == null)
+            {
+               selector = new LVaf.gVah<nA0X.BA0W, CAed.aAet>(oMVg.bvb.nyv.obb);
+               oMVg.bvb.nzm = selector;
+            }
+            vertexLists.Add(eVaz.mVap.lVD1<CAed.aAet>(eVaz.mVap.Select<nA0X.BA0W, CAed.aAet>((IEnumerable<nA0X.BA0W>)source, selector)));
+         }
+      }
+      private void AppendLineOutline(nA0X.BA0W[] shapes, List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> outlines, List<List<fAJO.cAJU>> fills)
+      {
+         // display holds the shapes so that the selectors built below can map run indices back to
+         // segments.
+         oMVg.bvf display = new oMVg.bvf();
+         display.shapeIndex = shapes;
+         bool solid = HasSolidStroke();
+         int lastIndex = eVaz.mVap.Last<nA0X.BA0W>((IList<nA0X.BA0W>)segments).YAJV;
+         int firstIndex = eVaz.mVap.First<nA0X.BA0W>((IEnumerable<nA0X.BA0W>)segments).YAJV;
+
+         YMIx(display.shapeIndex, lastIndex, firstIndex, 1);
+         YMIx(display.shapeIndex, lastIndex, firstIndex, 0);
+         fMIr(display.shapeIndex, lastIndex, firstIndex, 1);
+         fMIr(display.shapeIndex, lastIndex, firstIndex, 0);
+         List<List<fAJO.cAJU>> innerOutlines = new List<List<fAJO.cAJU>>();
+         List<List<fAJO.cAJU>> figureOutlines = new List<List<fAJO.cAJU>>();
+         List<List<fAJO.cAJU>> arrowOutlines = new List<List<fAJO.cAJU>>();
+         // Arrows, dash boundaries and outlines are built per visible run, not for the whole
+         // segment list.
+         List<List<int>> runs = EMVE<nA0X.BA0W>(segments);
+         hMdF.IMdL lineEnds = lMIY().LineEnds; //Arrow type
+         // Arrows are drawn when either line end has a type other than None.
+         bool hasArrows = !c1Rc.l1RN.None(lineEnds.rMdT) || !c1Rc.l1RN.None(lineEnds.nMdj);
+         List<List<fAJO.cAJU>> lineOutlines;
+         List<List<fAJO.cAJU>> strokes;
+         List<List<int>>.Enumerator runEnumerator = runs.GetEnumerator();
+         try
+         {
+            while (runEnumerator.MoveNext())
+            {
+               List<int> run = runEnumerator.Current;
+               display.ocl ??= new LVaf.gVah<int, nA0X.BA0W>(display.ocn);
+               List<nA0X.BA0W> runSegments = eVaz.mVap.lVD1<nA0X.BA0W>(eVaz.mVap.Select<int, nA0X.BA0W>((IEnumerable<int>)run, display.ocl));
+               if (hasArrows)
+               {
+                  EMVk(runSegments, lineEnds, arrowOutlines);
+               }
+               if (!solid)
+               {
+                  List<List<fAJO.cAJU>> boundaries = new List<List<fAJO.cAJU>>();
+                  AppendBoundaryOutlines(runSegments, boundaries, true);
+                  figureOutlines.AddRange((IEnumerable<List<fAJO.cAJU>>)boundaries);
+               }
+               else
+               {
+                  // The first pass builds side-0 outlines for fills. The second pass builds side-1
+                  // outlines used as inner shapes.
+                  List<fAJO.cAJU> outline = WMVd(runSegments, 0, zMI0, LMIe.Width + KMIQ);
+                  if (outline != null)
+                  {
+                     figureOutlines.Add(outline);
+                  }
+               }
+            }
+         }
+         finally
+         {
+            runEnumerator.Dispose();
+         }
+
+         UMIg<fAJO.cAJU>(ref figureOutlines);
+
+         runEnumerator = runs.GetEnumerator();
+         try
+         {
+            while (runEnumerator.MoveNext())
+            {
+               List<int> run = runEnumerator.Current;
+               display.ocm ??= new LVaf.gVah<int, nA0X.BA0W>(display.oco);
+               List<nA0X.BA0W> runSegments = eVaz.mVap.lVD1<nA0X.BA0W>(eVaz.mVap.Select<int, nA0X.BA0W>((IEnumerable<int>)run, display.ocm));
+               List<fAJO.cAJU> outline = WMVd(runSegments, 1, zMI0, LMIe.Width + KMIQ);
+               if (outline != null)
+               {
+                  innerOutlines.Add(outline);
+               }
+            }
+         }
+         finally
+         {
+            runEnumerator.Dispose();
+         }
+
+         strokes = new List<List<fAJO.cAJU>>()
+         {
+            iMIF(display.shapeIndex, firstIndex, lastIndex)
+         };
+         oMVg.bvb.nzn ??= new LVaf.gVah<nA0X.BA0W, bool>(oMVg.bvb.nyv.obc);
+         IEnumerable<nA0X.BA0W> filteredSegments = eVaz.mVap.CVkx<nA0X.BA0W>(segments, oMVg.bvb.nzn);
+         oMVg.bvb.nzo ??= new LVaf.gVah<nA0X.BA0W, double>(oMVg.bvb.nyv.obd);
+         // When the summed segment values are zero within 1e-5, the stroke polygon is used as-is
+         // and the inner shapes are ignored.
+         if (tVuE.XVuG.cVuv(eVaz.mVap.WV7Y<double>(eVaz.mVap.Select<nA0X.BA0W, double>(filteredSegments, oMVg.bvb.nzo)), 1.0E-05))
+         {
+            lineOutlines = new List<List<fAJO.cAJU>>((IEnumerable<List<fAJO.cAJU>>)strokes);
+         }
+         else
+         {
+            UMIg<fAJO.cAJU>(ref strokes);
+            EMII<fAJO.cAJU>(strokes);
+            List<List<fAJO.cAJU>> outerShapes;
+            if (eVaz.mVap.yV7Q<List<fAJO.cAJU>>(strokes))
+            {
+               outerShapes = fAkD.HAk7.JA7E(strokes);
+               UMIg<fAJO.cAJU>(ref outerShapes);
+               EMII<fAJO.cAJU>(outerShapes);
+            }
+            else
+            {
+               outerShapes = new List<List<fAJO.cAJU>>();
+            }
+            UMIg<fAJO.cAJU>(ref innerOutlines);
+            EMII<fAJO.cAJU>(innerOutlines);
+            List<List<fAJO.cAJU>> innerShapes;
+            if (eVaz.mVap.yV7Q<List<fAJO.cAJU>>(innerOutlines))
+            {
+               innerShapes = fAkD.HAk7.JA7E(innerOutlines);
+               UMIg<fAJO.cAJU>(ref innerShapes);
+               EMII<fAJO.cAJU>(innerShapes);
+            }
+            else
+            {
+               innerShapes = new List<List<fAJO.cAJU>>();
+            }
+            // No outer shapes gives an empty result. No inner shapes keeps the outer shapes
+            // unchanged. Otherwise the two sets are combined with uADh.
+            if (!eVaz.mVap.yV7Q<List<fAJO.cAJU>>(outerShapes))
+            {
+               lineOutlines = new List<List<fAJO.cAJU>>();
+            }
+            else if (!eVaz.mVap.yV7Q<List<fAJO.cAJU>>(innerShapes))
+            {
+               lineOutlines = outerShapes;
+            }
+            else
+            {
+               lineOutlines = fAkD.HAk7.uADh<fAJO.cAJU>(outerShapes, innerShapes, false);
+            }
+         }
+         if (lineOutlines != null)
+         {
+            oMVg.bvb.nzp ??= new LVaf.gVah<List<fAJO.cAJU>, bool>(oMVg.bvb.nyv.obe);
+            if (eVaz.mVap.AV7e<List<fAJO.cAJU>>(lineOutlines, oMVg.bvb.nzp))
+            {
+               outlines.AddRange((IEnumerable<List<fAJO.cAJU>>)lineOutlines);
+            }
+         }
+         // Figure outlines go into fills before arrow outlines.
+         fills.AddRange((IEnumerable<List<fAJO.cAJU>>)figureOutlines);
+         fills.AddRange((IEnumerable<List<fAJO.cAJU>>)arrowOutlines);
+      }
+      /// <summary>
+      /// Splits a closed vertex ring into runs of consecutive vertices whose UA0e flag is set and
+      /// returns each run as a list of YAJV indices.
+      /// </summary>
+      public static List<List<int>> EMVE<TVertex>(List<TVertex> vertices)
+         where TVertex : CAed.aAet
+      {
+         List<List<int>> runs = new List<List<int>>();
+         // Seeding previous with the last vertex lets the first vertex see its real ring
+         // neighbour, so a run that wraps past the end of the list stays in one piece.
+         TVertex previous = eVaz.mVap.Last<TVertex>((IList<TVertex>)vertices);
+         bool started = false;
+         List<int> run = new List<int>();
+         CAed.aAet startVertex = null;
+         TVertex vertex = eVaz.mVap.First<TVertex>((IEnumerable<TVertex>)vertices);
+         int position = 0;
+         oMVg.bvg<TVertex>.ocq ??= new LVaf.gVah<TVertex, bool>(oMVg.bvg<TVertex>.ocp.ocr);
+         // When this check fails, the walk is skipped and an empty list is returned.
+         if (eVaz.mVap.AV7e<TVertex>(vertices, oMVg.bvg<TVertex>.ocq))
+         {
+            // The walk is cyclic and ends on returning to the vertex that opened the first run, so
+            // each vertex is visited once from that point.
+            while ((object)vertex != (object)startVertex)
+            {
+               if (vertex.UA0e)
+               {
+                  // A run may open only where a flagged vertex follows an unflagged one. This
+                  // keeps the walk from starting in the middle of a wrapped run.
+                  if (!started && !previous.UA0e)
+                  {
+                     startVertex = (CAed.aAet)vertex;
+                     started = true;
+                  }
+                  if (started)
+                  {
+                     run.Add(vertex.YAJV);
+                  }
+               }
+               // A flagged-to-unflagged step closes the current run. An empty run is dropped, not
+               // stored.
+               if (!vertex.UA0e && previous.UA0e)
+               {
+                  if (eVaz.mVap.yV7Q<int>(run))
+                  {
+                     runs.Add(run);
+                  }
+                  run = new List<int>();
+               }
+               previous = vertex;
+               int next;
+               // Moves to the next position and wraps from the last position back to 0.
+               if (position != vertices.Count - 1)
+               {
+                  next = position + 1;
+               }
+               else
+               {
+                  next = 0;
+               }
+               position = next;
+               vertex = vertices[position];
+            }
+         }
+         return runs;
+      }
+      private void AppendBoundaryOutlines(List<nA0X.BA0W> segments, List<List<fAJO.cAJU>> outlines, bool outer)
+      {
+         FA6W.fA60 settings = new FA6W.fA60();
+         // Settings come from the stroke and the same width-plus-KMIQ size. Every segment's pAWy
+         // must be set before eA6s builds the boundaries.
+         settings.oA6X(LMIe, LMIe.Width + KMIQ);
+         List<nA0X.BA0W>.Enumerator enumerator = segments.GetEnumerator();
+         try
+         {
+            while (enumerator.MoveNext())
+            {
+               nA0X.BA0W segment = enumerator.Current;
+               segment.pAWy = oA6g.aA6r.VA6N(segment, settings);
+            }
+         }
+         finally
+         {
+            enumerator.Dispose();
+         }
+
+         oA6g.aA6r.eA6s(segments, outlines, outer); //Calc boundary
+      }
+   }
+}

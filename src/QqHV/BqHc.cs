@@ -1,0 +1,364 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using Quaratia.Platform;
+using Quaratia.Platform.RichTextServices;
+using Quaratia.Win32Wrapper.User32;
+
+namespace QqHV
+{
+    public class BqHc : NOih.xOim, sLGA.ILGO, IDisposable
+    {
+        private bool _isDragging;
+
+        private lqHN.yqHg _view;
+
+        private Dictionary<WAPr.LAPx, Aqjg.nqjr> _overlays;
+
+        private bool _flag;
+
+        private YqMn.bqMv _root;
+
+        private List<MU4H.IU49> _elements;
+
+        [DllImport("ole32.dll", EntryPoint = "DoDragDrop")]
+        private static extern int DoDragDrop(System.Runtime.InteropServices.ComTypes.IDataObject dataObject, sLGA.ILGO dropSource, int allowedEffects, int[] effect);
+
+        public lqHN.yqHg rqHL() {
+            return _view;
+        }
+
+        public void GqHF(lqHN.yqHg view) {
+            _view = view;
+        }
+
+        public BqHc() {
+            dLvA.DLvO.MTTr();
+            _overlays = new Dictionary<WAPr.LAPx, Aqjg.nqjr>();
+            _elements = new List<MU4H.IU49>();
+        }
+
+        /// <summary>
+        /// Overlays are released before the view they were created from is disposed.
+        /// </summary>
+        public void Dispose() {
+            foreach (Aqjg.nqjr overlay in _overlays.Values)
+                overlay.VqjO();
+
+            rqHL()?.Dispose();
+        }
+
+        public override lMNp.XMN2 BFxx() {
+            lqHN.yqHg view = rqHL();
+            lMNp.XMN2 size = view != null ? view.Rect.Size : lMNp.XMN2.OMcQ;
+            // Divides by the display scale to give logical units. With no view, the fallback size
+            // is used instead.
+            return size / (double)Fqiv.nqif.Scale(rqHL());
+        }
+
+        public override lMNp.XMN2 uLzz() {
+            return rqHL().Rect.Size;
+        }
+
+        public override xAPw.dAPE FFrQ() {
+            dLmz.oLmp cursor;
+            hLHR.dLHC.VLjQ(out cursor);
+            return wqsY.aqsB.lqsv(cursor);
+        }
+
+        public override bool OFrf() {
+            return _flag;
+        }
+
+        public override void lFrv(bool value) {
+            _flag = value;
+        }
+
+        private YqMn.bqMv GetRoot() {
+            return _root;
+        }
+
+        private void SetRoot(YqMn.bqMv root) {
+            _root = root;
+        }
+
+        /// <summary>
+        /// An overlay is attached to the root and positioned at once by zFrB. A frame is only
+        /// handed to the view and is not positioned here.
+        /// </summary>
+        public override void mFri(MU4H.IU49 element) {
+            _elements.Add(element);
+            object content = element.vU4o().HLzF();
+            if (content is MqYG.cqY3 overlay) {
+                SetRoot(rqHL().Root);
+                GetRoot().kLVN(overlay, null);
+                zFrB(element);
+                return;
+            }
+            hqiW.yqi0 frame;
+            if ((frame = content as hqiW.yqi0) != null)
+                rqHL().uFVZ(frame);
+        }
+
+        public override xAkU.PAk1 mFrd(LineHeightOptions lineHeight) {
+            return rqHL().fFVe(lineHeight);
+        }
+
+        public override void uFr3() {
+        }
+
+        /// <summary>
+        /// The flag is reset before the blocking native call. The result is always allowedEffects,
+        /// not the effect reported in the effect array.
+        /// </summary>
+        public override AxDragDropEffects kFrt(G1Ch.m1Cm data, AxDragDropEffects allowedEffects) {
+            EndDrag();
+            int[] effect = new int[1];
+            DoDragDrop((System.Runtime.InteropServices.ComTypes.IDataObject)data.J1CC().NativeObject, this, (int)allowedEffects, effect);
+            return allowedEffects;
+        }
+
+        public override void tFrb() {
+            rqHL()?.Root?.Window?.RqOH();
+        }
+
+        /// <summary>
+        /// Converts from the view's space and divides by the scale. Without a view, the point is
+        /// returned unchanged.
+        /// </summary>
+        public override xAPw.dAPE tFrT(xAPw.dAPE point) {
+            if (rqHL() != null)
+                return rqHL().hFVk(point) / (double)Fqiv.nqif.Scale(rqHL());
+            return point;
+        }
+
+        /// <summary>
+        /// Inverse of tFrT: multiplies by the scale before the view converts the point.
+        /// </summary>
+        public override xAPw.dAPE pFrH(xAPw.dAPE point) {
+            if (rqHL() != null)
+                return rqHL().jFVa(point * (double)Fqiv.nqif.Scale(rqHL()));
+            return point;
+        }
+
+        public override void MLkv(QA5e.pA5n rect) {
+            lqHN.yqHg view = rqHL();
+            if (view != null)
+                view.jFV4().dqjs(rect * (double)Fqiv.nqif.Scale(rqHL()));
+        }
+
+        /// <summary>
+        /// Requires a non-null view, since the overlay is built from it and registered with it.
+        /// </summary>
+        public override void KFrG(WAPr.LAPx key) {
+            Aqjg.nqjr overlay = new Aqjg.nqjr(rqHL(), key);
+            rqHL().tFV0(overlay);
+            // Dictionary.Add throws on a duplicate key, but only after the overlay has already
+            // been handed to the view.
+            _overlays.Add(key, overlay);
+        }
+
+        /// <summary>
+        /// Unknown keys are ignored. The rectangle is scaled to device pixels, then the view's
+        /// scroll offset is subtracted.
+        /// </summary>
+        public override void MLkv(WAPr.LAPx key, QA5e.pA5n? rect = null) {
+            if (_overlays.ContainsKey(key))
+                _overlays[key].dqjs(rect * (double)Fqiv.nqif.Scale(rqHL()) - rqHL().wFVK());
+        }
+
+        /// <summary>
+        /// Removes the element from the list before detaching its content. This relies on GetRoot
+        /// having been set by an earlier overlay add.
+        /// </summary>
+        public override void nFrY(MU4H.IU49 element) {
+            object content = element.vU4o().HLzF();
+            _elements.Remove(element);
+            MqYG.cqY3 overlay;
+            if ((overlay = content as MqYG.cqY3) != null) {
+                GetRoot().lLVc(overlay);
+            } else {
+                hqiW.yqi0 frame;
+                if ((frame = content as hqiW.yqi0) != null)
+                    rqHL().ALWB(frame);
+            }
+        }
+
+        public override void IFrj(XOFN.YOFg source, xAPw.dAPE location, string text) {
+            xAPw.dAPE point = source.uOFt(location);
+            YqMn.bqMv root = rqHL().Root;
+            if (root != null)
+                root.Window.TqO9(point, text);
+        }
+
+        /// <summary>
+        /// Only the first caller gets a token. Disposing it runs EndDrag. While a drag is flagged,
+        /// later calls return null, so callers must handle null.
+        /// </summary>
+        public override IDisposable XFre() {
+            if (!_isDragging) {
+                EndDrag();
+                _isDragging = true;
+                return new YVS5.dVSP(new rVaK.dVau(EndDrag), null);
+            }
+            return null;
+        }
+
+        private void EndDrag() {
+            _isDragging = false;
+        }
+
+        /// <summary>
+        /// Children are refreshed before the frame's own host.
+        /// </summary>
+        private void RefreshHosts(hqiW.yqi0 frame) {
+            foreach (hqiW.yqi0 child in frame.Children)
+                RefreshHosts(child);
+
+            frame.Host?.fqHU();
+        }
+
+        public void fqHU() {
+            foreach (MU4H.IU49 element in _elements)
+                zFrB(element);
+
+        }
+
+        /// <summary>
+        /// Starts from this view's rectangle and intersects it with every ancestor's rectangle, so
+        /// overlays are clipped to the visible region of the whole view chain.
+        /// </summary>
+        private QA5e.pA5n GetClipRect() {
+            QA5e.pA5n result = Fqiv.nqif.Dqie(rqHL());
+            lqHN.yqHg view = rqHL();
+            while (view.pL6W() != null) {
+                result = result.Intersection(Fqiv.nqif.Dqie(view.pL6W()));
+                view = view.pL6W();
+            }
+            return result;
+        }
+
+        public override void zFrB(MU4H.IU49 element) {
+            if (element.vU4o() == null)
+                return;
+            object content = element.vU4o().HLzF();
+            float scale = Fqiv.nqif.Scale(rqHL());
+            xAPw.dAPE location = element.gOF3(element.YU4e(), true) * (double)scale;
+            lMNp.XMN2 size = (element.Size + element.IU4W()) * (double)scale;
+            // A negative height, possible when IU4W is negative, is clamped to zero. Width is not
+            // clamped.
+            size = new lMNp.XMN2(size.Width, Math.Max(size.Height, 0.0));
+            hqiW.yqi0 frame = content as hqiW.yqi0;
+            if (frame != null) {
+                frame.Rect = (QA5e.pA5n)(location, size);
+                frame.Visible = element.Visible;
+                RefreshHosts(frame);
+                return;
+            }
+            MqYG.cqY3 overlay = content as MqYG.cqY3;
+            if (overlay != null) {
+                overlay.cqGU(GetClipRect());
+                // The overlay position also includes the offset from mqin, unlike frames, which
+                // use the scaled location alone.
+                overlay.sqGM(location + Fqiv.nqif.mqin(rqHL()));
+                overlay.qqGF(size);
+                overlay.Visible = element.Visible;
+            }
+        }
+
+        protected override void gFrE() {
+            rqHL().gFIx();
+        }
+
+        /// <summary>
+        /// The root window takes keyboard focus only when JOY5 is false. The view is activated
+        /// either way, and this instance becomes LO3H.
+        /// </summary>
+        protected override bool SFrn()
+        {
+            if (!NOih.xOim.JOY5)
+            {
+                YqMn.bqMv root = rqHL().Root;
+                if (root != null)
+                {
+                    ((System.Windows.Forms.Control)root.Window).Focus();
+                }
+            }
+
+            rqHL().rFVp();
+            NOih.xOim.LO3H = this;
+            return true;
+        }
+
+        protected override void UFrw() {
+            rqHL().RFV8();
+        }
+
+        /// <summary>
+        /// Moves the rectangle by offset, clamps it to the logical bounds from BFxx, then subtracts
+        /// offset again so the result is in the caller's coordinates.
+        /// </summary>
+        private QA5e.pA5n ClipToBounds(QA5e.pA5n rect, lMNp.XMN2 offset) {
+            lMNp.XMN2 bounds = BFxx();
+            QA5e.pA5n shifted = new QA5e.pA5n(rect.X + offset.Width, rect.Y + offset.Height, rect.Width, rect.Height);
+            double left = Math.Max(0.0, shifted.X);
+            double top = Math.Max(0.0, shifted.Y);
+            double right = Math.Min(bounds.Width, left + shifted.Width);
+            double bottom = Math.Min(bounds.Height, top + shifted.Height);
+            double x = left - offset.Width;
+            double y = top - offset.Height;
+            return new QA5e.pA5n(x, y, right - left, bottom - top);
+        }
+
+        public override xAPw.dAPE ScrollLocation {
+            get {
+                // Converts the view's scroll offset from device pixels to logical units.
+                return rqHL().wFVK() / (double)Fqiv.nqif.Scale(rqHL());
+            }
+            set {
+                GOi6(value);
+            }
+        }
+
+        protected override xAPw.dAPE xFrs(xAPw.dAPE point) {
+            float scale = Fqiv.nqif.Scale(rqHL());
+            xAPw.dAPE scaled = point * (double)scale;
+            // Snaps a logical point to whole device pixels. With scale 1.5, x = 10.1 becomes
+            // 15.15, rounds to 15, and comes back as 10.
+            return scaled.gAPh(0, MidpointRounding.AwayFromZero) / (double)scale;
+        }
+
+        protected override void bFr9(xAPw.dAPE from, xAPw.dAPE to) {
+            // The scroll delta is taken in device pixels and rounded away from zero before
+            // reaching the view, so the view only ever scrolls by whole pixels.
+            xAPw.dAPE delta = (from - to) * (double)Fqiv.nqif.Scale(rqHL());
+            xAPw.dAPE rounded = delta.gAPh(0, MidpointRounding.AwayFromZero);
+            rqHL().dFVS(rounded.X, rounded.Y, true);
+        }
+
+        /// <summary>
+        /// Escape is checked first, so it wins over any key state. The mouse-button checks only run
+        /// when escape is not pressed.
+        /// </summary>
+        public uint DFIr(int escapePressed, [In] [MarshalAs(UnmanagedType.U4)] int keyState) {
+            MouseInputKeyStateFlags keys = (MouseInputKeyStateFlags)keyState;
+            if (escapePressed != 0)
+                return 262401u;
+            if (wqsY.aqsB.uq9n(keys) || wqsY.aqsB.Qq9e(keys))
+                return 0u;
+            if (!wqsY.aqsB.Wq9X(keys))
+                return 262400u;
+            return 0u;
+        }
+
+        public uint hFIg([In] [MarshalAs(UnmanagedType.U4)] int effect) {
+            return 0u;
+        }
+
+        public void YqHM() {
+        }
+
+        public void WqHq() {
+        }
+    }
+}

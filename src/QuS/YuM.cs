@@ -1,0 +1,84 @@
+using System.Linq;
+using Quaratia.Platform;
+using d01;
+using G0Z;
+using QxQd;
+using Y2a;
+
+namespace QuS
+{
+    /// <summary>
+    /// Fixed-height display of at least 60 that satisfies the text-editor contract without itself
+    /// being editable.
+    /// </summary>
+    public class YuM : H05, k04
+    {
+        private readonly bool flag;
+        private readonly wfu.Ofq container;
+        private readonly V0H.H0d textLabel;
+
+        public YuM(bool flag) : base()
+        {
+            VxDz.txDm.oWct5B();
+            nshJ(new x0g.Y0U[]{x0g.Y0U.bstI(60.0, double.MinValue)});
+            Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
+            XsoH(new SxQx(14, 0, 14, 0));
+            this.flag = flag;
+            wfu.Ofq box = new wfu.Ofq(wxDc.FxDB.bJku(58230), false, false, null);
+            box.XsoH(new SxQx(13, 6, 0, 6));
+            // The row and the inner box are both set to 60 so the framed box fills the row.
+            Gsoz(60.0);
+            box.Height = 60.0;
+            box.hsgv(new SxQx(6, 0, 3, 0));
+            box.MsgR(true);
+            this.container = box;
+            // The label starts empty and is filled only through AttributedString.
+            this.textLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            container.Content = textLabel;
+            Es7T(container, true);
+        }
+        
+        public I2u AttributedString
+        {
+            get
+            {
+                return textLabel.AttributedString;
+            }
+            set
+            {
+                textLabel.AttributedString = value;
+            }
+        }
+
+        /// <summary>
+        /// The clip uses rounded corners of 5 inside a 1-unit border; within it a 13-wide band is
+        /// painted on the left, a divider line at x 13, then the outline, before the children paint
+        /// on top.
+        /// </summary>
+        public override void OnPaint(rvy.pvb args)
+        {
+            Ix7j.jx7C graphics = args.uvkq();
+            gxqi.Qxqy bounds = ms8t().WWyQ();
+            rxAc.FxAB clip = rxAc.FxAB.ymcP(bounds, 5, new SxQx(1), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+            graphics.UCx7(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);
+            graphics.tCym(norratra.HtN.avcn().ACeL().Pm7S(), new gxqi.Qxqy(bounds.Location, new cxuS.UxuM(13, bounds.Height)));
+            graphics.oCyy(norratra.HtN.avcn().wCep().lm7n(1), 13, 0, 13, bounds.Height);
+            graphics.tCyd(norratra.HtN.avcn().wCep().lm7n(1), clip);
+            base.OnPaint(args);
+        }
+
+        /// <summary>
+        /// Left empty so that selection requests do nothing on a read-only display.
+        /// </summary>
+        public void Select(long start, long length = 0)
+        {
+        }
+
+        /// <summary>
+        /// Left empty so that replacement requests leave the shown text unchanged.
+        /// </summary>
+        public void Replace(long start, long length, string text)
+        {
+        }
+    }
+}

@@ -1,0 +1,1292 @@
+#nullable enable
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Quaratia.Appearance;
+using Quaratia.Axvg.Extensions;
+using Quaratia.Constants;
+using Quaratia.DocumentModel;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Geometry;
+using Quaratia.Platform;
+
+namespace Quaratia.Axvg
+{
+	public partial class IntermediateFormatConverter
+	{
+		/// <summary>
+		/// Source document. Its image map and symbol masters are looked up while converting.
+		/// </summary>
+		private readonly Graphics.Root root;
+		private readonly IntermediateFormatConverterOptions options;
+		/// <summary>
+		/// Layers currently being filled. AddDiagramObject attaches each converted object to the
+		/// top one.
+		/// </summary>
+		private readonly Stack<Layer> layers;
+		/// <summary>
+		/// Symbol masters being expanded, paired with the placed symbol's rect so child rects can
+		/// be scaled into the instance.
+		/// </summary>
+		private readonly Stack<(Graphics.SymbolMaster Master, Graphics.Rect SymbolLayerRect)> masters;
+		/// <summary>
+		/// Artboards being converted. GetRect offsets by the top artboard when artboards import as
+		/// layers.
+		/// </summary>
+		private readonly Stack<Graphics.Artboard> artboards;
+		/// <summary>
+		/// Panels being filled. Child rects are made relative to the top panel's location.
+		/// </summary>
+		private readonly Stack<DynamicPanel> dynamicPanels;
+		/// <summary>
+		/// Image cache keyed both by the source hash key and by the content hash, so repeated
+		/// images share one ImageFill.
+		/// </summary>
+		private readonly Dictionary<string, ImageFill> imageFills;
+
+		private bool IsInsideLayer => layers.Count > 0;
+
+		private bool IsInsideMaster => masters.Count > 0;
+
+		private bool IsInsideArtboard => artboards.Count > 0;
+
+		private bool IsInsideDynamicPanel => dynamicPanels.Count > 0;
+
+		public IntermediateFormatConverter(Graphics.Root root, IntermediateFormatConverterOptions options)
+		{
+			layers = new Stack<Layer>();
+			masters = new Stack<(Graphics.SymbolMaster Master, Graphics.Rect SymbolLayerRect)>();
+			artboards = new Stack<Graphics.Artboard>();
+			dynamicPanels = new Stack<DynamicPanel>();
+			imageFills = new Dictionary<string, ImageFill>();
+			this.root = root;
+			this.options = options;
+		}
+
+		public void Add(Diagram diagram)
+		{
+			Add(root, diagram);
+
+			// Shapes placed at negative coordinates would sit off the page, so every top-level
+			// object is shifted right and down by the most negative X and Y. For example, bounds
+			// starting at (-20, 5) move everything by (20, 0).
+			if (diagram.Bounds.X < 0 || diagram.Bounds.Y < 0)
+			{
+				var x = diagram.Bounds.X < 0 ? Math.Abs(diagram.Bounds.X) : 0;
+				var y = diagram.Bounds.Y < 0 ? Math.Abs(diagram.Bounds.Y) : 0;
+
+				foreach (var diagramObject in diagram.DiagramObjects)
+				{
+					diagramObject.Move(new Vector(x, y), null, false, false, true);
+				}
+			}
+		}
+
+		private void Add(Graphics.Root root, Diagram diagram)
+		{
+			Add(root.Scene, diagram);
+		}
+
+		private void Add(Graphics.Scene scene, Diagram diagram)
+		{
+			if (scene == null) return;
+
+			var items = scene.Items;
+
+			for (var i = 0; i < items.Length; i++)
+			{
+				var sceneItem = items[i];
+				Add(sceneItem, diagram);
+			}
+		}
+
+		/// <summary>
+		/// Only layers, shapes and artboards become objects. Any other scene item is dropped.
+		/// </summary>
+		private void Add(Graphics.SceneItem sceneItem, Diagram diagram)
+		{
+			DiagramObject? diagramObject;
+			if (sceneItem is Graphics.Layer layer)
+				diagramObject = Add(layer, diagram, true);
+			else if (sceneItem is Graphics.Shape shape)
+				diagramObject = Add(shape, diagram);
+			else if (sceneItem is Graphics.Artboard artboard)
+				diagramObject = Add(artboard, diagram);
+			else
+				return;
+
+			if (diagramObject == null)
+				return;
+
+			// Dynamic names are cleared instead of copied.
+			if (sceneItem.IsNameDynamic)
+			{
+				diagramObject.Name = "";
+			}
+			else
+			{
+				diagramObject.Name = sceneItem.Name;
+			}
+
+			AddDiagramObject(diagramObject);
+		}
+
+		private void AddDiagramObject(DiagramObject diagramObject)
+		{
+			// Outside any layer, nothing is attached here, because callers have already added the
+			// object to the diagram itself.
+			if (IsInsideLayer)
+			{
+				layers.Peek().Add(diagramObject, -1);
+			}
+		}
+
+		private DiagramObject? Add(Graphics.Layer layer, Diagram diagram, bool addToDiagram = true)
+		{
+			// A layer made only of boolean-operated vectors becomes one combined outline instead
+			// of a layer.
+			if (IsBooleanGroup(layer))
+			{
+				var booleanGroup = ConvertBooleanGroup(layer, diagram);
+				// A masking boolean group is attached to the current layer directly, and the
+				// masked items follow as siblings. Returning null stops the caller from naming and
+				// attaching it a second time.
+				if (!layer.IsMask)
+					return booleanGroup;
+
+				AddDiagramObject(booleanGroup!);
+				Add(layer.MaskedScene, diagram);
+				return null;
+			}
+
+			var axLayer = new Layer(diagram.GetObjectIds());
+
+			if (addToDiagram)
+				diagram.DiagramObjects.Add(axLayer);
+
+			// Push before converting children so that they attach to this layer, and pop straight
+			// after, before rotation, so later siblings go to the parent.
+			layers.Push(axLayer);
+
+			Add(layer.Scene, diagram);
+
+			layers.Pop();
+
+			// Flip and rotation are applied to the children after they exist, because the layer
+			// itself has no geometry of its own.
+			ApplyLayerFlipToChildren(axLayer, layer);
+
+			Rotate(axLayer, GetRect(layer).Center, layer.Rotation);
+
+			TrySet(() => layer.Visible, visible => axLayer.SetVisible(visible));
+			TrySet(() => layer.IsLocked, isLocked => axLayer.IsLocked = isLocked);
+
+			ApplyResizingConstraints(axLayer, layer);
+
+			return axLayer;
+		}
+
+		/// <summary>
+		/// Returns false for an empty layer, for any non-vector child, and for any child with no
+		/// boolean operation.
+		/// </summary>
+		private bool IsBooleanGroup(Graphics.Layer layer)
+		{
+			if (!layer.Scene.Items.Any())
+				return false;
+
+			if (!layer.Scene.Items.All(item => item is Graphics.VectorShape))
+				return false;
+
+			var shapes = layer.Scene.Items.OfType<Graphics.VectorShape>();
+			return shapes.All(s => s.BooleanOperation != Graphics.BooleanOperation.None);
+		}
+
+		private DiagramObject? ConvertBooleanGroup(Graphics.Layer layer, Diagram diagram)
+		{
+			var vectors = layer.Scene.Items.OfType<Graphics.VectorShape>().ToList();
+			var vectorShape = CombineVectors(vectors, diagram);
+
+			if (vectorShape == null)
+				return null;
+
+			ApplyLayerTransform(vectorShape, layer);
+			ApplyLayerFlipToVector(vectorShape, layer);
+
+			diagram.DiagramObjects.Add(vectorShape);
+
+			return vectorShape;
+		}
+
+		/// <summary>
+		/// Folds every vector's outline into one outline, in scene order. The first convertible
+		/// vector is the starting outline, and each later one is combined using its own operation,
+		/// with None treated as Union. Vectors that fail to convert are skipped. Style comes from
+		/// the first vector, even if that one was skipped.
+		/// </summary>
+		private VectorShape? CombineVectors(List<Graphics.VectorShape> vectors, Diagram diagram)
+		{
+			if (vectors == null || !vectors.Any())
+				return null;
+
+			List<List<LoopPoint>>? loops = null;
+			foreach (var vector in vectors)
+			{
+				var axVector = ConvertVector(vector, diagram);
+				if (axVector == null)
+					continue;
+
+				var rotatedRect = RectExtensions.ToRotatedRect(ApplyTransformations(axVector, vector, diagram), axVector.Rotation);
+				var currentLoops = axVector.GetTransformedLoops(rotatedRect).ToList();
+
+				if (loops != null)
+				{
+					switch (vector.BooleanOperation)
+					{
+						case Graphics.BooleanOperation.None:
+						case Graphics.BooleanOperation.Union:
+							loops = BooleanLoopOperations.Union(loops, currentLoops);
+							break;
+						case Graphics.BooleanOperation.Subtract:
+							loops = BooleanLoopOperations.Subtract(loops, currentLoops);
+							break;
+						case Graphics.BooleanOperation.Intersect:
+							loops = BooleanLoopOperations.Intersection(loops, currentLoops);
+							break;
+						case Graphics.BooleanOperation.Difference:
+							loops = BooleanLoopOperations.Xor(loops, currentLoops);
+							break;
+					}
+				}
+				else
+				{
+					loops = currentLoops;
+				}
+			}
+
+			var diagramObject = new VectorShape(diagram.GetObjectIds(), Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
+
+			diagramObject.SetLoops(loops, false);
+
+			var firstVector = vectors.FirstOrDefault();
+			if (firstVector != null)
+			{
+				ApplyStyle(diagramObject, firstVector, diagramObject.Rect, diagram);
+			}
+
+			return diagramObject;
+		}
+
+		private DiagramObject? Add(Graphics.Artboard artboard, Diagram diagram)
+		{
+			// The artboard stays on the stack for the whole conversion so that GetRect can add its
+			// offset to children.
+			artboards.Push(artboard);
+
+			DiagramObject? result;
+			if (options.ImportArtboardsAsLayers)
+				result = ConvertArtboardToLayer(artboard, diagram);
+			else
+				result = ConvertArtboardToDynamicPanel(artboard, diagram);
+
+			artboards.Pop();
+			return result;
+		}
+
+		private DynamicPanel ConvertArtboardToDynamicPanel(Graphics.Artboard artboard, Diagram diagram)
+		{
+			var dynamicPanel = new DynamicPanel(diagram.GetObjectIds());
+
+			var dynamicPanelState = dynamicPanel.GetState(0);
+			dynamicPanelState.Diagram = diagram.CreateSubDiagram();
+
+			diagram.DiagramObjects.Add(dynamicPanel);
+
+			// This rect is not offset by the artboard: the artboard is on the stack, but that
+			// offset only applies when artboards import as layers.
+			var rect = IntermediateFormatExtensions.Convert(artboard.Rect);
+
+			dynamicPanel.SetRect(rect, true);
+
+			// The background fill goes on the panel state, not the panel, so that it shows as the
+			// state's background.
+			TrySet(() => GetFill(artboard.BackgroundFill, null, (RotatedRect)rect, null), fill => dynamicPanelState.GetStyle().SetValue(PName.FILL, fill));
+
+			Add(artboard.Scene, dynamicPanelState.Diagram);
+
+			return dynamicPanel;
+		}
+
+		private DiagramObject? ConvertArtboardToLayer(Graphics.Artboard item, Diagram diagram)
+		{
+			// The background becomes the first child so that it draws beneath the artboard's
+			// content. When there is no background shape, a rect at (0, 0) with the artboard's
+			// size is made; it is placed later by the artboard offset added in GetRect.
+			var shape = item.BackgroundShape ?? new Graphics.RectShape
+			{
+				Rect = new Graphics.Rect
+				{
+					Location = new Graphics.Point(0, 0),
+					Size = item.Rect.Size
+				},
+				Type = Graphics.ShapeType.Rect,
+				ItemType = Graphics.SceneItemType.Shape,
+				BackgroundFills = new Graphics.Fill[] { item.BackgroundFill },
+				Opacity = 1,
+				Visible = true,
+				ResizingConstraints = new Graphics.ResizingConstraints
+				{
+					HasFixedLeft = true,
+					HasFixedRight = true,
+					HasFixedTop = true,
+					HasFixedBottom = true,
+					HasFixedWidth = false,
+					HasFixedHeight = false,
+				},
+			};
+
+			// A fixed suffix keeps this shape's Id and name from clashing with the artboard's.
+			shape.Id = item.Id + "::Description";
+			shape.Name = item.Name + " ::Description";
+
+			var items = new List<Graphics.SceneItem> { shape };
+			items.AddRange(item.Scene.Items);
+
+			var artboardLayer = new Graphics.Layer
+			{
+				Name = item.Name,
+				Rect = item.Rect,
+				ItemType = Graphics.SceneItemType.Layer,
+				Scene = new Graphics.Scene
+				{
+					Items = items.ToArray()
+				},
+				Visible = true,
+			};
+
+			return Add(artboardLayer, diagram, true);
+		}
+
+		private DiagramObject? Add(Graphics.Shape shape, Diagram diagram)
+		{
+			var diagramObject = ConvertShape(shape, diagram);
+
+			if (diagramObject == null)
+				return null;
+
+			diagram.DiagramObjects.Add(diagramObject);
+
+			// The object is added to the diagram before transforms, because ApplyStyle may need
+			// the diagram for fills.
+			ApplyTransformations(diagramObject, shape, diagram);
+
+			return diagramObject;
+		}
+
+		private DiagramObject? ConvertShape(Graphics.Shape shape, Diagram diagram)
+		{
+			if (shape.IsMask)
+				return ConvertMask(shape, diagram);
+
+			if (shape is Graphics.VectorShape vectorShape)
+				return ConvertVector(vectorShape, diagram);
+			if (shape is Graphics.SymbolShape symbolShape)
+				return ConvertSymbol(symbolShape, diagram);
+			if (shape is Graphics.ImageShape imageShape)
+				return ConvertImage(imageShape, diagram);
+
+			return null;
+		}
+
+		private VectorShape? ConvertVector(Graphics.VectorShape vector, Diagram diagram)
+		{
+			VectorShape? diagramObject;
+			if (vector is Graphics.EllipseShape ellipse)
+				diagramObject = ConvertEllipse(ellipse, diagram);
+			else if (vector is Graphics.LineShape line)
+				diagramObject = ConvertLine(line, diagram);
+			else if (vector is Graphics.PathShape path)
+				diagramObject = ConvertPath(path, diagram);
+			else if (vector is Graphics.RectShape rectShape)
+				diagramObject = ConvertRect(rectShape, diagram);
+			else
+				return null;
+
+			if (diagramObject == null)
+				return null;
+
+			ApplyFlip(diagramObject, vector);
+
+			return diagramObject;
+		}
+
+		private VectorShape ConvertRect(Graphics.RectShape rectShape, Diagram diagram)
+		{
+			var diagramObject = new VectorShape(diagram.GetObjectIds(), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
+			SetCornerRadius(diagramObject, rectShape.Corners);
+			return diagramObject;
+		}
+
+		private DiagramObject ConvertImage(Graphics.ImageShape image, Diagram diagram)
+		{
+			var diagramObject = CreateImageBox(diagram, GetImageFill(image));
+			SetCornerRadius(diagramObject, image.Corners);
+			return diagramObject;
+		}
+
+		private static ImageBox CreateImageBox(Diagram diagram, ImageFill image)
+		{
+			var diagramObject = new ImageBox(diagram.GetObjectIds());
+			diagramObject.Image = image;
+			diagramObject.FitToImage = false;
+			return diagramObject;
+		}
+
+		private ImageFill GetImageFill(Graphics.ImageShape image)
+		{
+			var data = image.Data;
+
+			// Hash-referenced images are resolved through the root image map. Any other data is
+			// treated as inline base64.
+			if (image.IsHash && root.ImageMap.TryGetValue(data, out var externalImage))
+			{
+				return GetCachedImageFill(data, externalImage);
+			}
+
+			return GetImageFill(data);
+		}
+
+		private ImageFill GetImageFill(Graphics.PatternFill fill)
+		{
+			var data = fill.Image;
+
+			if (fill.IsHash && root.ImageMap.TryGetValue(data, out var externalImage))
+			{
+				return GetCachedImageFill(data, externalImage);
+			}
+
+			return GetImageFill(data);
+		}
+
+		/// <summary>
+		/// Caches by the source key, so one key is decoded only once even when two keys share the
+		/// same content.
+		/// </summary>
+		private ImageFill GetCachedImageFill(string key, string data)
+		{
+			if (imageFills.TryGetValue(key, out var cachedResult))
+			{
+				return cachedResult;
+			}
+
+			var result = GetImageFill(data);
+			imageFills.Add(key, result);
+			return result;
+		}
+
+		private ImageFill GetImageFill(string data)
+		{
+			// Throws on data that is not valid base64; callers do not catch this.
+			var bytes = System.Convert.FromBase64String(data);
+			var imgStream = new MemoryStream(bytes);
+			// Deduplicates by content hash. On a hit, the new stream is disposed because the
+			// cached fill already owns its own stream.
+			var imgHash = ImageFill.ComputeHash(imgStream);
+
+			if (imageFills.TryGetValue(imgHash, out var imageFill))
+			{
+				imgStream.Dispose();
+				return imageFill;
+			}
+
+			var strMime = GetMimeType(bytes);
+			var newImgFill = new ImageFill(imgStream, strMime, imgHash, true);
+			imageFills.Add(imgHash, newImgFill);
+
+			return newImgFill;
+		}
+
+		private VectorShape? ConvertPath(Graphics.PathShape path, Diagram diagram)
+		{
+			// A path whose only subpath has no data yields no shape. Empty data in one of several
+			// subpaths is not caught here, and Last() would throw on it.
+			if (path.Paths.Length == 1 && (path.Paths[0].Data == null || path.Paths[0].Data.Length < 1))
+				return null;
+
+			var diagramObject = new VectorShape(diagram.GetObjectIds(), Quaratia.Platform.Shape.Vector, "", VectorLegacyType.None, true);
+			var loops = new List<List<LoopPoint>>();
+
+			if (path.Paths.Length >= 1)
+			{
+				var v = path.Paths[0];
+				// Line-end decorations are read only from the first subpath.
+				var startDecoration = IntermediateFormatExtensions.ToArrowStyle(v.StartDecoration);
+				var endDecoration = IntermediateFormatExtensions.ToArrowStyle(v.EndDecoration);
+				diagramObject.LineEnds = new LineEnds(startDecoration, endDecoration);
+			}
+
+			foreach (var subPath in path.Paths)
+			{
+				var lastData = subPath.Data.Last();
+				var loop = new List<LoopPoint>();
+
+				foreach (var pathData in subPath.Data)
+				{
+					// Every point except the final one is marked closed. The final point is closed
+					// only when the subpath is closed, which leaves open paths open at their end.
+					var closed = !ReferenceEquals(pathData, lastData) || subPath.Closed;
+
+					if (pathData is Graphics.BezierData bezierData)
+						loop.Add(IntermediateFormatExtensions.ToLoopPoint(bezierData, closed));
+					else if (pathData is Graphics.LineData lineData)
+						loop.Add(IntermediateFormatExtensions.ToLoopPoint(lineData, closed));
+				}
+
+				loops.Add(loop);
+			}
+
+			diagramObject.InitializeLoops(loops);
+
+			return diagramObject;
+		}
+
+		/// <summary>
+		/// A symbol is expanded inline as a layer built from its master's scene. It returns null
+		/// because Add has already placed the layer, so the caller must not attach it again. A
+		/// symbol whose master is not found is dropped.
+		/// </summary>
+		private DiagramObject? ConvertSymbol(Graphics.SymbolShape shape, Diagram diagram)
+		{
+			if (!root.Masters.TryGetValue(shape.MasterId, out var master))
+				return null;
+
+			Graphics.SceneItem layer = new Graphics.Layer
+			{
+				Scene = master.Scene,
+				Rect = shape.Rect,
+				Name = shape.Name,
+				ItemType = Graphics.SceneItemType.Layer,
+			};
+
+			masters.Push((master, shape.Rect));
+			Add(layer, diagram);
+			masters.Pop();
+
+			return null;
+		}
+
+		private DiagramObject? ConvertMask(Graphics.Shape shape, Diagram diagram)
+		{
+			// Only vector masks are supported. Other mask shapes and their masked items are
+			// dropped.
+			if (shape is not Graphics.VectorShape vector)
+				return null;
+
+			var axVector = ConvertVector(vector, diagram);
+
+			// Rectangles, circles and rounded rectangles become clipping panels. Other outlines
+			// become a plain layer with the mask shape first.
+			if (CanConvertToDynamicPanel(shape, axVector!))
+				return ConvertToDynamicPanel(shape, axVector!, diagram);
+
+			return ConvertToMaskLayer(shape, diagram);
+		}
+
+		private static bool CanConvertToDynamicPanel(Graphics.Shape shape, VectorShape axVector)
+		{
+			if (axVector.Shape == Quaratia.Platform.Shape.Rectangle)
+				return true;
+
+			if (VectorShapeExtensions.IsCircle(shape))
+				return true;
+
+			return VectorShapeExtensions.IsRoundedRectangle(shape);
+		}
+
+		private DynamicPanel ConvertToDynamicPanel(Graphics.Shape shape, VectorShape axVector, Diagram diagram)
+		{
+			var dynamicPanel = new DynamicPanel(diagram.GetObjectIds());
+
+			// The layer and artboard stacks are handled by the unwind guards while the panel's
+			// children convert into its own sub-diagram.
+			using var unwindLayerStack = StackExtensions.OnStackUnwind(layers);
+			using var unwindArtboardStack = StackExtensions.OnStackUnwind(artboards);
+
+			dynamicPanels.Push(dynamicPanel);
+
+			var state = dynamicPanel.GetState(0);
+			state.Diagram = diagram.CreateSubDiagram();
+
+			var location = shape.Rect.Location;
+			// The mask is styled at the origin inside the panel, and its location is restored
+			// afterwards because the shape object is shared with the source.
+			shape.Rect.Location = new Graphics.Point(0, 0);
+			ApplyTransformations(axVector, shape, state.Diagram);
+			shape.Rect.Location = location;
+
+			var rect = GetRect(shape);
+			dynamicPanel.SetRect(rect, true);
+
+			TrySet(() => axVector.Fill.Color.ToAppColor(), fill => state.GetStyle().SetValue(PName.FILL, fill));
+			TrySet(() => axVector.BorderFill.Color.ToAppColor(), borderFill => state.GetStyle().SetValue(PName.BORDER_FILL, borderFill));
+			TrySet(() => axVector.BorderWidth, borderWidth => state.GetStyle().SetValue(PName.BORDER_WIDTH, borderWidth));
+
+			if (VectorShapeExtensions.IsCircle(shape))
+			{
+				// A circle's corner radius is half its width. For example, a width of 40 gives a
+				// radius of 20.
+				TrySet(() => rect.Width / 2.0, radius => state.GetStyle().SetValue(PName.CORNER_RADIUS, radius));
+			}
+			else
+			{
+				CopyStyleValue(PName.CORNER_RADIUS, axVector, state);
+			}
+
+			CopyStyleValues(new[] { PName.CORNER_VISIBILITY, PName.IMAGE_ALIGNMENT, PName.IMAGE_REPEAT, PName.OUTER_SHADOW, PName.INNER_SHADOW }, axVector, state);
+
+			// The vector's background image becomes the panel state's image.
+			CopyStyleValue(PName.BACK_IMAGE, axVector, PName.IMAGE, state);
+
+			Add(shape.MaskedScene, state.Diagram);
+
+			dynamicPanels.Pop();
+
+			return dynamicPanel;
+		}
+
+		private static void CopyStyleValue(PName pName, VectorShape from, DynamicPanelState to) =>
+			CopyStyleValue(pName, from, pName, to);
+
+		private static void CopyStyleValue(PName pName, VectorShape from, PName toName, DynamicPanelState to)
+		{
+			TrySet(() => from.GetStyle()[pName], value => to.GetStyle().SetValue(toName, value.ToInternalObject()));
+		}
+
+		private static void CopyStyleValues(IEnumerable<PName> pNames, VectorShape from, DynamicPanelState to)
+		{
+			foreach (var pName in pNames) CopyStyleValue(pName, from, to);
+		}
+
+		private DiagramObject? ConvertToMaskLayer(Graphics.Shape shape, Diagram diagram)
+		{
+			if (shape.MaskedScene == null)
+				return null;
+
+			var items = shape.MaskedScene.Items.ToList();
+			// This changes the source shape so that it converts as an ordinary first child and
+			// does not loop back into ConvertMask.
+			shape.IsMask = false;
+			items.Insert(0, shape);
+			var layer = new Graphics.Layer
+			{
+				Name = shape.Name,
+				Rect = shape.Rect,
+				ItemType = Graphics.SceneItemType.Layer,
+				Scene = new Graphics.Scene
+				{
+					Items = items.ToArray(),
+				},
+				Visible = true
+			};
+			// Not added to the diagram, because the caller adds it.
+			return Add(layer, diagram, false);
+		}
+
+		private void ApplyLayerTransform(DiagramObject diagramObject, Graphics.Layer layer)
+		{
+			// An odd number of flips mirrors the object, which reverses the direction of rotation,
+			// so the angle is negated. Note that this writes the changed value back to the source
+			// layer.
+			if (layer.FlippedHorizontal != layer.FlippedVertical)
+			{
+				layer.Rotation = -layer.Rotation;
+			}
+
+			diagramObject.SetRotation(layer.Rotation, layer.Rotation);
+
+			ApplyLayerStyle(diagramObject, layer);
+		}
+
+		private void ApplyLayerStyle(DiagramObject diagramObject, Graphics.Layer layer)
+		{
+			diagramObject.Name = layer.Name;
+
+			TrySet(() => layer.Visible, visible => diagramObject.SetVisible(visible));
+
+			ApplyEffects(diagramObject, layer.Effects);
+		}
+
+		private Rect ApplyTransformations(DiagramObject diagramObject, Graphics.Shape shape, Diagram diagram)
+		{
+			var rect = GetRect(shape);
+			diagramObject.SetRect(rect, true);
+
+			diagramObject.SetRotation(shape.Rotation, shape.Rotation);
+
+			ApplyStyle(diagramObject, shape, rect, diagram);
+
+			return rect;
+		}
+
+		private Rect GetRect(Graphics.Shape shape)
+		{
+			return GetRect(shape.Rect);
+		}
+
+		private Rect GetRect(Graphics.Layer layer)
+		{
+			return GetRect(layer.Rect);
+		}
+
+		/// <summary>
+		/// Inside a symbol, the rect is scaled to the instance size and offset by the instance
+		/// location. Inside a panel, it is made relative to the panel. Artboard-as-layer offsets
+		/// are then added on top of either case.
+		/// </summary>
+		private Rect GetRect(Graphics.Rect shapeRect)
+		{
+			Rect rect;
+
+			if (IsInsideMaster)
+			{
+				var (master, symbolLayerRect) = masters.Peek();
+				rect = GetSymbolRect(shapeRect, symbolLayerRect, master);
+				rect = rect + IntermediateFormatExtensions.Convert(symbolLayerRect.Location);
+			}
+			else if (IsInsideDynamicPanel)
+			{
+				var dynamicPanel = dynamicPanels.Peek();
+				rect = IntermediateFormatExtensions.Convert(shapeRect);
+				rect = rect - dynamicPanel.Rect.Location;
+			}
+			else
+			{
+				rect = IntermediateFormatExtensions.Convert(shapeRect);
+			}
+
+			if (IsInsideArtboard && options.ImportArtboardsAsLayers)
+			{
+				var artboard = artboards.Peek();
+				rect = rect + IntermediateFormatExtensions.Convert(artboard.Rect).Location;
+			}
+
+			return rect;
+		}
+
+		private void ApplyStyle(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, Diagram diagram)
+		{
+			diagramObject.Name = shape.Name;
+
+			// 72 is passed as the resolution for converting text sizes.
+			TrySet(() => IntermediateFormatExtensions.ToAttributedString(shape.Text, 72d), attributedString => diagramObject.AttributedString = attributedString);
+			TrySet(() => IntermediateFormatExtensions.GetLetterCasing(shape.Text), letterCase => diagramObject.GetStyle().LetterCase = letterCase);
+			TrySet(() => IntermediateFormatExtensions.ToVerticalAlignment(shape.TextAlignment), verticalAlignment => diagramObject.GetStyle().VerticalAlignment = verticalAlignment);
+			TrySet(() => IntermediateFormatExtensions.ToTextShadow(shape.TextShadows), textShadow => diagramObject.GetStyle().TextShadow = textShadow);
+			TrySet(() => GetBorderFill(shape.Strokes, (RotatedRect)rect), borderFill => diagramObject.GetStyle().BorderFill = borderFill);
+			TrySet(() => shape.StrokeThickness, borderWidth => diagramObject.BorderWidth = borderWidth);
+			TrySet(() => shape.Opacity, opacity => diagramObject.GetStyle().Opacity = opacity);
+			TrySet(() => shape.Visible, visible => diagramObject.SetVisible(visible));
+			TrySet(() => shape.IsLocked, isLocked => diagramObject.IsLocked = isLocked);
+
+			ApplyResizingConstraints(diagramObject, shape);
+			ApplyFill(diagramObject, shape, rect, diagram);
+
+			TrySet(() => GetLineStyle(shape), lineStyle => diagramObject.LinePattern = lineStyle);
+
+			SetTextPadding(diagramObject, shape.TextPadding);
+			ApplyEffects(diagramObject, shape.Effects);
+		}
+
+		/// <summary>
+		/// Dashes are stored as multiples of the stroke width. For example, a pattern of 6 with a
+		/// width of 2 becomes 3, and a single value is repeated as an equal dash and gap, [3, 3]. A
+		/// width of 0 gives infinite or NaN values, which match no known pattern and fall through
+		/// to LongDash.
+		/// </summary>
+		private LineStyle GetLineStyle(Graphics.Shape shape)
+		{
+			if (shape.StrokePattern.Length < 1)
+				return LineStyle.Solid;
+
+			var pattern = shape.StrokePattern.Select(val => val / shape.StrokeThickness).ToArray();
+
+			if (pattern.Length == 1)
+			{
+				var dash = pattern[0];
+				pattern = new[] { dash, dash };
+			}
+
+			var matchedStyle = MatchLineStyle(pattern);
+			if (matchedStyle != LineStyle.Solid)
+				return matchedStyle;
+
+			// When there is no exact match, the nearest style is chosen by first dash length,
+			// shortest first.
+			var firstDash = pattern[0];
+			if (firstDash <= GetDashPattern(LineStyle.Dot)[0])
+				return LineStyle.Dot;
+			if (firstDash <= GetDashPattern(LineStyle.ShortDash)[0])
+				return LineStyle.ShortDash;
+			if (firstDash <= GetDashPattern(LineStyle.MediumDash)[0])
+				return LineStyle.MediumDash;
+
+			return LineStyle.LongDash;
+		}
+
+		private LineStyle MatchLineStyle(double[] pattern)
+		{
+			foreach (var key in LineStyleDashPatterns.Patterns.Keys)
+			{
+				var val = GetDashPattern(key);
+				if (IsMatch(pattern, val))
+					return key;
+			}
+
+			return LineStyle.Solid;
+		}
+
+		/// <summary>
+		/// Returns {-1} for unknown styles so that no real pattern can match.
+		/// </summary>
+		private double[] GetDashPattern(LineStyle style)
+		{
+			if (!LineStyleDashPatterns.Patterns.ContainsKey(style))
+				return new[] { -1d };
+
+			var foundPattern = LineStyleDashPatterns.Patterns[style];
+
+			if (foundPattern is double[] dashArray)
+				return dashArray;
+
+			if (foundPattern is AxDashStyle dashStyle)
+			{
+				switch (dashStyle)
+				{
+					case AxDashStyle.Dash:
+						return new[] { 3d, 1d };
+					case AxDashStyle.Dot:
+						return new[] { 1d, 1d };
+				}
+			}
+
+			return new[] { -1d };
+		}
+
+		private bool IsMatch(double[] pattern1, double[] pattern2)
+		{
+			if (pattern1.Length != pattern2.Length) return false;
+
+			for (var i = 0; i < pattern1.Length; i++)
+			{
+				if (pattern1[i] != pattern2[i]) return false;
+			}
+
+			return true;
+		}
+
+		private void ApplyResizingConstraints(DiagramObject diagramObject, Graphics.SceneItem item)
+		{
+			TrySet(() => IntermediateFormatExtensions.GetHorizontalPin(item.ResizingConstraints), pinHorizontal => diagramObject.GetStyle().SetPinHorizontal(pinHorizontal));
+			TrySet(() => IntermediateFormatExtensions.GetVerticalPin(item.ResizingConstraints), pinVertical => diagramObject.GetStyle().SetPinVertical(pinVertical));
+			TrySet(() => item.ResizingConstraints.HasFixedWidth, fixedWidth => diagramObject.GetStyle().SetFixedWidth(fixedWidth));
+			TrySet(() => item.ResizingConstraints.HasFixedHeight, fixedHeight => diagramObject.GetStyle().SetFixedHeight(fixedHeight));
+		}
+
+		private void ApplyFill(DiagramObject diagramObject, Graphics.Shape shape, Rect rect, Diagram diagram)
+		{
+			var hasBackgroundImageFill = false;
+
+			// A background image takes priority over any colour fill and leaves the fill
+			// transparent.
+			TrySet(() => GetImageFill(shape.BackgroundFills), imageFill =>
+			{
+				var (image, alignment, repeat) = imageFill;
+				diagramObject.GetStyle().SetValue(PName.BACK_IMAGE, image);
+				diagramObject.GetStyle().SetValue(PName.IMAGE_ALIGNMENT, alignment);
+				diagramObject.GetStyle().SetValue(PName.IMAGE_REPEAT, repeat);
+				hasBackgroundImageFill = image != ImageFill.Empty;
+			});
+
+			if (hasBackgroundImageFill)
+			{
+				diagramObject.Fill = new AppColor(RgbaColor.Transparent());
+				return;
+			}
+
+			TrySet(() => GetFill(shape.BackgroundFills, shape, (RotatedRect)rect, diagram), fill => diagramObject.Fill = fill);
+		}
+
+		private Rect GetSymbolRect(Graphics.Rect rect, Graphics.Rect symbolLayerRect, Graphics.SymbolMaster master)
+		{
+			return ScaleToSymbol(rect, symbolLayerRect, master);
+		}
+
+		private Rect ScaleToSymbol(Graphics.Rect rect, Graphics.Rect symbolLayerRect, Graphics.SymbolMaster master)
+		{
+			var masterSize = IntermediateFormatExtensions.ToSize(master.Size);
+			var result = IntermediateFormatExtensions.Convert(rect);
+			var sizeDelta = GetSizeDelta(rect, symbolLayerRect, masterSize);
+			return result.Expand(sizeDelta, Position.TopLeft);
+		}
+
+		private Size GetSizeDelta(Graphics.Rect rect, Graphics.Rect symbolLayerRect, Size masterSize)
+		{
+			var converted = IntermediateFormatExtensions.Convert(rect);
+			var symbolRect = IntermediateFormatExtensions.Convert(symbolLayerRect);
+			return GetSizeDelta(converted.Size, symbolRect.Size, masterSize);
+		}
+
+		/// <summary>
+		/// Scales each size by the ratio of instance to master. For example, a size of 10 with a
+		/// master of 100 and an instance of 200 gives a delta of +10, so the result is 20.
+		/// </summary>
+		private Size GetSizeDelta(Size size, Size symbolSize, Size masterSize)
+		{
+			var scale = symbolSize / masterSize;
+			return -(size - size * scale);
+		}
+
+		/// <summary>
+		/// Padding follows CSS shorthand order: top, right, bottom, left. Values after the fourth
+		/// are ignored.
+		/// </summary>
+		private void SetTextPadding(DiagramObject diagramObject, double[] padding)
+		{
+			var style = diagramObject.GetStyle();
+
+			if (padding == null || padding.Length == 0)
+			{
+				style.PaddingTop = style.PaddingRight = style.PaddingBottom = style.PaddingLeft = 0d;
+				return;
+			}
+
+			switch (padding.Length)
+			{
+				case 1:
+					style.PaddingTop = style.PaddingRight = style.PaddingBottom = style.PaddingLeft = padding[0];
+					break;
+				case 2:
+					style.PaddingTop = style.PaddingBottom = padding[0];
+					style.PaddingRight = style.PaddingLeft = padding[1];
+					break;
+				case 3:
+					style.PaddingTop = padding[0];
+					style.PaddingRight = style.PaddingLeft = padding[1];
+					style.PaddingBottom = padding[2];
+					break;
+				default:
+					style.PaddingTop = padding[0];
+					style.PaddingRight = padding[1];
+					style.PaddingBottom = padding[2];
+					style.PaddingLeft = padding[3];
+					break;
+			}
+		}
+
+		private void ApplyEffects(DiagramObject diagramObject, Graphics.Effect[] effects)
+		{
+			if (effects == null || effects.Length == 0)
+				return;
+
+			foreach (var effect in effects)
+			{
+				// Blur has no equivalent in the diagram and is skipped. When several shadows of
+				// one type exist, the last one wins.
+				if (effect is Graphics.Blur)
+					continue;
+
+				if (effect is Graphics.Shadow shadow)
+					ApplyShadow(diagramObject, shadow);
+			}
+		}
+
+		private void ApplyShadow(DiagramObject diagramObject, Graphics.Shadow effect)
+		{
+			switch (effect.ShadowType)
+			{
+				case Graphics.ShadowType.Outer:
+					diagramObject.OuterShadow = IntermediateFormatExtensions.ToShadow(effect);
+					break;
+				case Graphics.ShadowType.Inner:
+					diagramObject.InnerShadow = IntermediateFormatExtensions.ToShadow(effect);
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Only one radius is supported: the first positive corner. Each corner with a positive
+		/// value switches on its side's visibility.
+		/// </summary>
+		private void SetCornerRadius(DiagramObject diagramObject, double[] corners)
+		{
+			if (corners == null || corners.Length == 0 || corners.All(corner => MathUtils.IsZero(corner, 1e-05)))
+			{
+				diagramObject.CornerRadius = 0d;
+				diagramObject.GetStyle().CornerVisibility = Position.All;
+				return;
+			}
+
+			diagramObject.CornerRadius = Array.Find(corners, corner => corner > 0d);
+			diagramObject.GetStyle().CornerVisibility = Position.None;
+
+			switch (corners.Length)
+			{
+				case 1:
+					diagramObject.GetStyle().CornerVisibility = Position.All;
+					break;
+				case 2:
+					if (corners[0] > 0d)
+					{
+						diagramObject.GetStyle().CornerVisibility |= Position.Left;
+						diagramObject.GetStyle().CornerVisibility |= Position.Right;
+					}
+
+					if (corners[1] > 0d)
+					{
+						diagramObject.GetStyle().CornerVisibility |= Position.Top;
+						diagramObject.GetStyle().CornerVisibility |= Position.Bottom;
+					}
+					break;
+				case 3:
+					if (corners[0] > 0d)
+						diagramObject.GetStyle().CornerVisibility |= Position.Left;
+
+					if (corners[1] > 0d)
+					{
+						diagramObject.GetStyle().CornerVisibility |= Position.Top;
+						diagramObject.GetStyle().CornerVisibility |= Position.Bottom;
+					}
+
+					if (corners[2] > 0d)
+						diagramObject.GetStyle().CornerVisibility |= Position.Right;
+					break;
+				case 4:
+					if (corners[0] > 0d)
+						diagramObject.GetStyle().CornerVisibility |= Position.Left;
+					if (corners[1] > 0d)
+						diagramObject.GetStyle().CornerVisibility |= Position.Top;
+					if (corners[2] > 0d)
+						diagramObject.GetStyle().CornerVisibility |= Position.Right;
+					if (corners[3] > 0d)
+						diagramObject.GetStyle().CornerVisibility |= Position.Bottom;
+					break;
+			}
+		}
+
+		private AppFill? GetBorderFill(Graphics.Stroke[] strokes, RotatedRect rect)
+		{
+			if (strokes == null || strokes.Length == 0)
+				return null;
+
+			// Only the first enabled stroke is used.
+			var stroke = Array.Find(strokes, s => s.Fill.Enabled);
+			if (stroke == null)
+				return null;
+
+			return GetFill(stroke.Fill, null, rect, null);
+		}
+
+		private AppFill? GetFill(Graphics.Fill[] fills, Graphics.Shape? shape, RotatedRect rect, Diagram? diagram)
+		{
+			if (fills == null || fills.Length == 0 || fills.All(d => !d.Enabled))
+				return new AppColor(RgbaColor.Transparent());
+
+			var fill = fills.First(d => d.Enabled);
+			return GetFill(fill, shape, rect, diagram);
+		}
+
+		private (ImageFill, ImageAlignment, ImageRepeat) GetImageFill(Graphics.Fill[] fills)
+		{
+			var result = (ImageFill.Empty, ImageAlignment.Default, ImageRepeat.None);
+
+			if (fills == null || fills.Length == 0)
+				return result;
+
+			// First throws if no fill is both enabled and of pattern type. TrySet in ApplyFill
+			// catches this, which leaves the style unchanged.
+			if (fills.First(d => d.Enabled && d.Type == Graphics.FillType.Pattern) is not Graphics.PatternFill patternFill)
+				return result;
+
+			return (GetImageFill(patternFill), IntermediateFormatExtensions.ToImageAlignment(patternFill.Alignment), IntermediateFormatExtensions.ToImageRepeat(patternFill.PatternFillType));
+		}
+
+		/// <summary>
+		/// Fill types other than gradient and solid return null, so TrySet leaves the existing
+		/// value.
+		/// </summary>
+		private AppFill? GetFill(Graphics.Fill fill, Graphics.Shape? shape, RotatedRect rect, Diagram? diagram)
+		{
+			if (fill is Graphics.GradientFill gradientFill)
+				return IntermediateFormatExtensions.ToAppGradient(gradientFill, rect);
+
+			if (fill is Graphics.SolidFill solidFill)
+				return IntermediateFormatExtensions.ToAppColor(solidFill);
+
+			return null;
+		}
+
+		private static string GetMimeType(byte[] data)
+		{
+			if (TryGetMimeType(data, out var mimeType))
+				return mimeType!;
+
+			return "";
+		}
+
+		private static bool TryGetMimeType(byte[] data, out string? mimeType)
+		{
+			mimeType = null;
+
+			if (data == null || data.Length == 0)
+				return false;
+
+			// Only the first byte is checked.
+			switch (data[0])
+			{
+				case 137:
+					mimeType = "";
+					return true;
+				case 255:
+					mimeType = "";
+					return true;
+				default:
+					return false;
+			}
+		}
+
+		/// <summary>
+		/// Any exception from either delegate is swallowed, and a null value leaves the target
+		/// unchanged. This lets a missing source property skip one attribute instead of stopping
+		/// the whole import.
+		/// </summary>
+		private static bool TrySet<T>(Func<T> get, Action<T> set)
+		{
+			try
+			{
+				var value = get();
+				if (value == null)
+					return false;
+
+				set(value);
+				return true;
+			}
+			catch
+			{
+				return false;
+			}
+		}
+
+		private void Rotate(Layer layer, Vector rotationOrigin, double angle)
+		{
+			foreach (var diagramObject in layer.DiagramObjects)
+			{
+				if (diagramObject is Layer childLayer)
+				{
+					Rotate(childLayer, rotationOrigin, angle);
+				}
+				else
+				{
+					Rotate((object)diagramObject, rotationOrigin, angle);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Moves the object's center around the origin and adds the angle to both the object and
+		/// text rotation, rounded to whole degrees and normalized.
+		/// </summary>
+		private static void Rotate(object diagramObject, Vector rotationOrigin, double angle)
+		{
+			var item = (DiagramObject)diagramObject;
+			var rect = item.Rect;
+			var center = rect.Center;
+			var location = item.Location + (PointUtils.RotatePoint(center, rotationOrigin, angle) - center);
+			var rotation = MathUtils.NormalizeAngle(MathUtils.Round(item.Rotation + angle, 0, MidpointRounding.AwayFromZero));
+			var textRotation = MathUtils.NormalizeAngle(MathUtils.Round(item.TextRotation + angle, 0, MidpointRounding.AwayFromZero));
+
+			item.SetRotation(rotation, textRotation);
+			item.SetLocation(location, false, true);
+		}
+
+		private void ApplyLayerFlip(DiagramObject diagramObject, Graphics.Layer layer)
+		{
+			if (diagramObject is Layer axLayer)
+				ApplyLayerFlipToChildren(axLayer, layer);
+			else if (diagramObject is DynamicPanel dynamicPanel)
+				ApplyLayerFlipToPanel(dynamicPanel, layer);
+			else if (diagramObject is VectorShape vectorShape)
+				ApplyLayerFlipToVector(vectorShape, layer);
+		}
+
+		private void ApplyLayerFlipToChildren(Layer axLayer, Graphics.Layer layer)
+		{
+			foreach (var diagramObject in axLayer.DiagramObjects)
+			{
+				ApplyLayerFlip(diagramObject, layer);
+			}
+		}
+
+		private void ApplyLayerFlipToPanel(DynamicPanel dynamicPanel, Graphics.Layer layer)
+		{
+			foreach (var diagramObject in dynamicPanel.DiagramObjects)
+			{
+				ApplyLayerFlip(diagramObject, layer);
+			}
+		}
+
+		private void ApplyLayerFlipToVector(VectorShape vectorShape, Graphics.Layer layer)
+		{
+			if (layer.FlippedHorizontal)
+				Flip(vectorShape, GetRect(layer), true);
+
+			if (layer.FlippedVertical)
+				Flip(vectorShape, GetRect(layer), false);
+		}
+
+		private void ApplyFlip(VectorShape vectorShape, Graphics.Shape shape)
+		{
+			if (shape.FlippedHorizontal)
+				Flip(vectorShape, GetRect(shape), true);
+
+			if (shape.FlippedVertical)
+				Flip(vectorShape, GetRect(shape), false);
+		}
+
+		private static void Flip(VectorShape vectorShape, Rect rect, bool horizontal)
+		{
+			var origin = rect.Center;
+			var sizingRectMatrix = vectorShape.SizingRect.ToMatrix();
+
+			// A sizing matrix whose entries sum to 2 or less is taken as unset or unit, and the
+			// rect's size is used instead so that the points are scaled before flipping.
+			if (sizingRectMatrix.GetM11() + sizingRectMatrix.GetM12() + sizingRectMatrix.GetM21() + sizingRectMatrix.GetM22() + sizingRectMatrix.GetOffsetX() + sizingRectMatrix.GetOffsetY() <= 2d)
+			{
+				sizingRectMatrix = new Matrix(rect.Size.Width, 0d, 0d, rect.Size.Height, 0d, 0d);
+			}
+
+			Func<Vector, Vector> flip = horizontal
+				? point => FlipHorizontal(origin, sizingRectMatrix * point)
+				: point => FlipVertical(origin, sizingRectMatrix * point);
+
+			var loops = vectorShape.GetLoops(0d)
+				.Select(loop => loop.Select(point => point.Transform(flip)).ToList())
+				.ToList();
+
+			vectorShape.SetLoops(loops, false);
+		}
+
+		private static Vector FlipHorizontal(Vector origin, Vector point)
+		{
+			Vector vector = point - origin;
+			return (new Vector(-vector.X, vector.Y)) + origin;
+		}
+
+		private static Vector FlipVertical(Vector origin, Vector point)
+		{
+			Vector v = point - origin;
+			return (new Vector(v.X, -v.Y)) + origin;
+		}
+	}
+}

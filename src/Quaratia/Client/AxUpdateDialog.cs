@@ -1,0 +1,306 @@
+using System;
+
+namespace Quaratia.Client
+{
+    public partial class AxUpdateDialog : H4h.k4c
+    {
+        #region Mark-up
+
+        private d01.H05 rootLayout;
+        private readonly cxuS.UxuM preferredSize;
+        private V0H.H0d titleLabel;
+        private V0H.H0d messageLabel;
+        private V0H.H0d statusLabel;
+        private Tto.ftY checkIcon;
+        private afV.SfP actionButton;
+        private Gfl.ffr secondaryButton;
+        private I0a.x0u progressBar;
+        private o8J.u8k task;
+
+        #endregion
+
+        private static AxUpdateDialog current;
+        private Ppf.opO client;
+        private bool cancelRequested;
+        private enum DialogState
+        {
+            Loading,
+            ErrorLoading,
+            Success
+        }
+        private DialogState state;
+
+        public static Quaratia.Platform.AxDialogResult ShowUpdateDialog(object source, object owner)
+        {
+            // The task is created from the source before the dialog so the constructor and SetTask
+            // receive the same instance.
+            var updateTask = new f8R.z86((qoX.Dop)source);
+            var dialog = new AxUpdateDialog(updateTask);
+            // Only one dialog is tracked at a time; a second call replaces this reference, and
+            // OnClosed clears it.
+            current = dialog;
+            current.SetTask(updateTask);
+            current.Client = (Ppf.opO)owner;
+            current.qhp5().YhXz(true);
+            // The task is started from Shown rather than here so progress events never arrive
+            // before the window exists.
+            current.qhp5().Shown += new System.EventHandler(current.OnShown);
+            // Blocks as a modal dialog until it closes and returns its result.
+            return dialog.Khp2();
+        }
+
+        private void OnShown(object sender, EventArgs e)
+        {
+            task.JC6U();
+        }
+
+        protected Ppf.opO Client
+        {
+            get => this.client;
+            set { this.client = value; }
+        }
+
+        private void BuildLayout()
+        {
+            var root = new d01.H05();
+            root.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            // Five rows match the five children added to the root below; the fourth, an empty
+            // control, takes the spare height and pushes the footer down.
+            root.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
+            root.eshP(5d);
+            root.XsoH(new QxQd.SxQx(0d, 20d, 0d, 0d));
+            rootLayout = root;
+
+            var header = new d01.H05();
+            header.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            header.cshi(15d);
+
+            titleLabel = new V0H.H0d(hVv.VV2.DT1g(""), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            titleLabel.Font = new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), 18d);
+
+            var textColumn = new d01.H05();
+            textColumn.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            textColumn.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            textColumn.cshi(6d);
+
+            messageLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            messageLabel.Font = new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), 10d);
+
+            var icon = new y0m.v0w();
+            icon.Visible = false;
+            icon.Csmq(new cxuS.UxuM(17d, 17d));
+            icon.csmg(hKg.eKU.IyKk(uvO.Hv0.team_checkedout, "", 0, true));
+            checkIcon = icon;
+
+            textColumn.ks7M(new GnV.JnP[] { checkIcon, messageLabel });
+
+            var titleStack = new VnM.jni(true, 5d, true, (System.Collections.Generic.IEnumerable<GnV.JnP>)null);
+            titleStack.ks7M(new GnV.JnP[] { titleLabel, textColumn });
+
+            var logo = new GnV.JnP();
+            logo.oso8(new cxuS.UxuM(55d, 55d));
+            logo.esd4(new System.EventHandler<rvy.pvb>(OnPaintLogo));
+
+            header.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            header.ks7M(new GnV.JnP[] { logo, titleStack });
+
+            statusLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            statusLabel.Font = new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), 10d);
+            statusLabel.XsoH(new QxQd.SxQx(0d, 15d, 0d, 0d));
+
+            var bar = new I0a.x0u();
+            // Both the preferred and the actual size are set, so the bar keeps its width of 200
+            // whatever the layout offers.
+            bar.oso8(new cxuS.UxuM(200d, norratra.HtN.Current.FvSG()));
+            bar.Size = new cxuS.UxuM(200d, norratra.HtN.Current.FvSG());
+            bar.XsoH(new QxQd.SxQx(0d, 5d, 0d, 0d));
+            progressBar = bar;
+
+            actionButton = new afV.SfP();
+            actionButton.Qs8T(true);
+
+            secondaryButton = new Gfl.ffr();
+            secondaryButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(57200));
+            secondaryButton.Qs8T(true);
+
+            var footer = new d01.H05();
+            footer.eshP(10d);
+            // The first footer column holds an empty control that takes the spare width, keeping
+            // both buttons on the right.
+            footer.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            footer.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            footer.ks7M(new GnV.JnP[] { new GnV.JnP(), actionButton, secondaryButton });
+
+            rootLayout.ks7M(new GnV.JnP[] { header, statusLabel, progressBar, new GnV.JnP(), footer });
+
+            actionButton.osDP(new System.EventHandler<C20.a2t>(OnActionClick));
+            secondaryButton.osDP(new System.EventHandler<C20.a2t>(OnSecondaryClick));
+
+            state = DialogState.Loading;
+            Content = rootLayout;
+        }
+
+        private void OnPaintLogo(object sender, rvy.pvb e)
+        {
+            var graphics = e.uvkq();
+            var image = (PxAo.FxAY)(object)uvO.Hv0.rp_logo;
+            // The logo is scaled to fill the 55 by 55 box set above; for a 110 by 110 image the
+            // factors are 0.5 and 0.5.
+            graphics.LCxJ(55d / image.Width, 55d / image.Height);
+            graphics.yCxI((ox7b.Jx7R)image, new Vxq4.vxqL(0d, 0d));
+            graphics.jCyk();
+        }
+
+        private void OnClosed(object sender, h2J.C2k e)
+        {
+            // Clearing the static reference on close keeps a finished dialog from being reached
+            // through it later.
+            current = null;
+            progressBar.Stop();
+        }
+
+        private void OnActionClick(object sender, C20.a2t e)
+        {
+            // Each button hides the check icon first, whatever the state.
+            checkIcon.Visible = false;
+            switch (state)
+            {
+                // While loading, the action button acts as cancel; the dialog stays open until the
+                // task reports Finished.
+                case DialogState.Loading:
+                    cancelRequested = true;
+                    var updateTask = GetTask();
+                    if (updateTask != null)
+                        updateTask.Cancel();
+                    return;
+
+                case DialogState.Success:
+                    qhp5().BhXx();
+                    return;
+
+                // ErrorLoading falls through to here; the dialog is dismissed through mhXR, the
+                // same path as a completed cancel.
+                default:
+                    qhp5().mhXR();
+                    return;
+            }
+        }
+
+        private void OnSecondaryClick(object sender, C20.a2t e)
+        {
+            checkIcon.Visible = false;
+            // The secondary button is hidden in both the loading and success views, so
+            // ErrorLoading is the only state it is expected in.
+            if (state == DialogState.ErrorLoading)
+            {
+                return;
+            }
+
+            throw new ArgumentOutOfRangeException();
+        }
+
+        /// <summary>
+        /// UI changes from task events are posted through the same AClZ queue, so they run one at a
+        /// time in the order they were raised.
+        /// </summary>
+        private void QueueLoadingState()
+        {
+            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(ShowLoadingState), true);
+        }
+
+        private void QueueStatusUpdate()
+        {
+            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(UpdateStatus), true);
+        }
+
+        private void QueueProgressUpdate()
+        {
+            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(UpdateProgress), true);
+        }
+
+        private void QueueCompletedState()
+        {
+            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(ShowCompletedState), true);
+        }
+
+        protected internal override void JCQx(Cvq.gv7 args)
+        {
+            if (args.ivPu() == Quaratia.Constants.AxKeys.Escape)
+            {
+                // An Escape already handled elsewhere is passed on untouched.
+                if (!args.rvPx())
+                {
+                    // Escape closes the dialog only after success; in the other states it goes
+                    // straight to the base handling.
+                    if (state == DialogState.Success)
+                    {
+                        qhp5().BhXx();
+                        args.RvPa(true);
+                    }
+                }
+            }
+            base.JCQx(args);
+        }
+
+        private void HandleFinished()
+        {
+            // A cancel clicked while loading still lets the task raise Finished; this check makes
+            // that end close the dialog instead of showing the success view.
+            if (cancelRequested)
+            {
+                qhp5().mhXR();
+                return;
+            }
+
+            // The success view is queued rather than applied here, so the installer hand-off below
+            // runs before the labels and buttons change.
+            QueueCompletedState();
+
+            // Only an owner that is also an hdw.Xdn gets the hand-off; any other owner just sees
+            // the completion view.
+            var installer = (object)Client as hdw.Xdn;
+            if (installer != null)
+            {
+                installer.exq();
+            }
+        }
+
+        private void ShowLoadingState()
+        {
+            state = DialogState.Loading;
+            titleLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(142010));
+            messageLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(142058));
+            actionButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68986));
+            secondaryButton.Visible = false;
+            progressBar.Visible = true;
+        }
+
+        private void UpdateStatus()
+        {
+            statusLabel.Text = GetTask()?.OtSn();
+        }
+
+        private void UpdateProgress()
+        {
+            // Clamped to 0..100 before scaling to the bar's 0..1 range, so a task reporting 150
+            // shows a full bar (1.0) and a negative value shows an empty one.
+            double percent = Math.Max(Math.Min(GetTask().HtSc(), 100d), 0d);
+            progressBar.Value = percent / 100d;
+        }
+
+        private void ShowCompletedState()
+        {
+            state = DialogState.Success;
+            titleLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(142236));
+            messageLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(142296));
+            actionButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(57200));
+            secondaryButton.Visible = false;
+            statusLabel.Visible = false;
+            progressBar.Visible = false;
+            if (a3j.f3C.fTGa())
+            {
+                actionButton.qsDx();
+            }
+        }
+    }
+}

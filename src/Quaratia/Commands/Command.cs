@@ -1,0 +1,193 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Commands.Shortcuts;
+using Quaratia.Platform.Component.Commands;
+using BGc;
+using dfj;
+using DrkD;
+using fraD;
+using Trex;
+
+
+namespace Quaratia.Commands {
+	
+	public class Command {
+		public CommandType Type => type;
+
+		public Command(CommandType type) {
+			additionalShortcuts = new IGt<CommandShortcut>();
+			this.type = type;
+		}
+
+		public CommandShortcut Shortcut {
+			get => shortcut;
+			protected set { shortcut = value; }
+		}
+		readonly CommandType type;
+		CommandShortcut shortcut;
+
+		public CommandShortcut? GetAlternateShortcut() => alternateShortcut;
+
+		protected void SetAlternateShortcut(CommandShortcut? a) { alternateShortcut = a; }
+		CommandShortcut? alternateShortcut;
+
+		public IGt<CommandShortcut> GetAdditionalShortcuts() => additionalShortcuts;
+		readonly IGt<CommandShortcut> additionalShortcuts;
+
+		/// <summary>
+		/// The main shortcut is yielded first, then the additional ones; a null main shortcut is
+		/// skipped.
+		/// </summary>
+		public IEnumerable<CommandShortcut> GetShortcuts() {
+			if (Shortcut != null) {
+				// menu shortcuts have priority
+				yield return Shortcut;
+			}
+
+			foreach (var command in GetAdditionalShortcuts()) {
+				yield return command;
+			}
+		}
+
+		public irkI? GetElement() => element;
+		/// <summary>
+		/// An element can be bound only once; a second call throws even if it passes the same
+		/// element.
+		/// </summary>
+		public void SetElement(irkI a) {
+			if (element != null) {
+				throw new InvalidOperationException(xraI.qESJ(546070));
+			}
+
+			element = a;
+		}
+		irkI? element;
+
+
+
+		public bool Indeterminate 
+		{ 
+			get => indeterminate; 
+			protected set { indeterminate = value; } 
+		}
+		bool indeterminate;
+		protected object? currentValue;
+		public virtual object? Value 
+		{ 
+			get => currentValue;
+			set {
+				// Setting a value while indeterminate always counts as a change, even when it
+				// equals the stored value, so listeners learn the mixed state ended.
+				if (Indeterminate || !Equals(currentValue, value)) {
+					Indeterminate = false;
+					currentValue = value;
+					OnValueChanged(EventArgs.Empty);
+				}
+				// Fire runs on every assignment, changed or not, so handlers also see repeated
+				// sets of the same value.
+				Fire();
+			} 
+		}
+
+		/// <summary>
+		/// Clears the indeterminate flag and stores the value without raising value-changed or
+		/// fired handlers.
+		/// </summary>
+		public void SetValueWithoutEvents(Object? p)
+		{
+			Indeterminate = false;
+			currentValue = p;
+		}
+
+		/// <summary>
+		/// With changingOnly set, an indeterminate model is ignored and the command keeps its
+		/// current value; otherwise the command becomes indeterminate and its value is reset to
+		/// default.
+		/// </summary>
+		public virtual void UpdateFromModel<T>(GreV<T> m, bool changingOnly = true) {
+			if (changingOnly) {
+				if (m.Indeterminate) {
+					return;
+				}
+			}
+			// Compares both value and indeterminate state, so switching to indeterminate with an
+			// equal value still raises value-changed.
+			if (!Equals(Value, m.Value) || Indeterminate != m.Indeterminate)
+			{
+				Indeterminate = m.Indeterminate;
+				currentValue = m.Indeterminate ? default : m.Value;
+				OnValueChanged(EventArgs.Empty);
+			}
+			Fire();
+		}
+		
+		public bool IsMarked() => marked;
+		public void SetMarked(bool a) { marked = a; }
+		bool marked;
+
+		internal void Fire() {
+			// Reads the field into a local before the null check, so a concurrent removal cannot
+			// null it between check and call.
+			var handler = firedHandlers;
+			if (handler == null) {
+				return;
+			}
+			handler.C24H(this, EventArgs.Empty);
+		}
+		public void AddFiredHandler(EventHandler a) {
+			if (firedHandlers == null) {
+				firedHandlers = new Ffw();
+			}
+			// New handlers go in front, so the most recently added fired handler is listed first.
+			firedHandlers.Add(a, putInFront: true);
+		}
+		public void RemoveFiredHandler(EventHandler a) {
+			if (firedHandlers == null) {
+				return;
+			}
+			firedHandlers.Remove(a);
+		}
+		Ffw? firedHandlers;
+
+		public void AddValueChangedHandler(EventHandler? a) {
+			if (valueChangedHandlers == null) {
+				valueChangedHandlers = new Ffw();
+			}
+			valueChangedHandlers.Add(a, putInFront: true);
+		}
+		public void RemoveValueChangedHandler(EventHandler? a) {
+			var handlers = valueChangedHandlers;
+			if (handlers == null) {
+				return;
+			}
+			handlers.Remove(a);
+		}
+		Ffw? valueChangedHandlers;
+		protected void OnValueChanged(EventArgs a) {
+			var handlers = valueChangedHandlers;
+			if (handlers == null) {
+				return;
+			}
+			handlers.C24H(this, a);
+		}
+		
+
+		
+		/// <summary>
+		/// Shared instance of type None; its state is visible to every user of Empty.
+		/// </summary>
+		public static readonly Command Empty = new Command(CommandType.None);
+		
+		// dev null
+
+		public string GetDebugText() =>string.Format(
+			xraI.qESJ(546246),
+			GetElement() == null ? xraI.qESJ(546196) : GetElement()!.Name,
+			Shortcut==null ? xraI.qESJ(546220) : (Shortcut.GetModifiers() | Shortcut.Key).ToString(),
+			Shortcut==null ? xraI.qESJ(546220) : Shortcut.ToDisplayKeys().ToString(),
+			Type,
+			Value,
+			Indeterminate
+			);
+	}
+}

@@ -1,0 +1,56 @@
+using System;
+using Quaratia.Platform;
+
+namespace Quaratia.Compiler.Dialogs
+{
+    public class PromptTextDialog : DialogBase {
+        private TextField _textField;
+
+        private readonly PromptTextField _promptTextField;
+
+        private void InitUI() {
+            GridPanel content = new GridPanel
+            {
+                Columns = new[] { GridLength.Auto, GridLength.Fill },
+                Rows = new[] { GridLength.Auto },
+                ColumnSpacing = 5
+            };
+
+            var label = new LabelControl("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {Text= _promptTextField.Label};
+            
+            _textField = new TextField {Width = 160};
+            _textField.Text = _promptTextField.Text;
+            _textField.TextChanged += OnChangedTextFieldText;
+
+            content.AddChildren(new ControlBase[] { label, _textField });
+            Content = content;
+        }
+
+        private void OnChangedTextFieldText(object sender, EventArgs e)
+        {
+            // Each edit goes straight back to the pane, so it always holds the latest text and
+            // there is no confirm step.
+            _promptTextField.Text = _textField.Text;
+        }
+
+        /// <summary>
+        /// The passed pane becomes Model and is read back from it as a PromptTextField.
+        /// </summary>
+        public PromptTextDialog(PromptTextField promptTextField) : base (promptTextField)
+        {
+            // This must be assigned before InitUI, which reads its Label and Text.
+            _promptTextField = (PromptTextField)Model;
+            Model.BackgroundVisible = false;
+            ShowShadow = true;
+            InitUI();
+            _promptTextField.DefaultSize = new Size(270, 52);
+            // When the pane gets focus, the text field gets it.
+            _promptTextField.Focus += OnFocused;
+        }
+
+        private void OnFocused(object sender, EventArgs e)
+        {
+            _textField.Focus();
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Quaratia.Platform;
+
+namespace Quaratia.Compiler.Dialogs
+{
+    /// <summary>
+    /// Shows one message label in a flow panel, inside a one-cell grid that fills the dialog.
+    /// </summary>
+    public class PublishErrorDialog : DialogBase
+    {
+        private LabelControl _labelErrorMessage;
+        private GridPanel _mainStack;
+
+        public string Message => Strings.PublishingFailedDialogMessage;
+
+        private void InitUI()
+        {
+            _mainStack = new GridPanel
+            {
+                Rows = new[] { GridLength.Fill },
+                Columns = new[] { GridLength.Fill }
+            };
+
+            var stack = new FlowPanel(true, 0, true, null);
+
+            // The label takes its text from a fixed resource string. It does not read Message.
+            _labelErrorMessage = new LabelControl("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {Text = Strings.BindSuiteFailDialogMessage};
+            _labelErrorMessage.Alignment(ControlSize.Small);
+            stack.AddChild(_labelErrorMessage, true);
+
+            _mainStack.AddChild(stack, true);
+            Content = _mainStack;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Quaratia.Platform;
+
+namespace Quaratia.Controls
+{
+    /// <summary>
+    /// Section that only shows one localized notice.
+    /// </summary>
+    public class MessageSection : InspectorSection
+    {
+        public MessageSection()
+        {
+            var label = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.Text = Localization.Translate(ResourceStrings.Get(181102));
+            Content = label;
+        }
+    }
+}

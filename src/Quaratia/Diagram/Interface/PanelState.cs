@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel.Diagram;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.DocumentModel;
+using Quaratia.DocumentModel.Styles;
+using Quaratia.DocumentModel.Utility;
+
+namespace Quaratia.Diagram.Interface
+{
+    /// <summary>
+    /// One state of a dynamic panel; its diagram is always a PanelStateDiagram, which StateDiagram
+    /// casts to.
+    /// </summary>
+    public class PanelState : Package, IPackageDiagram
+    {
+        public bool IsExpanded;
+
+        public DynamicPanel DynamicPanel
+        {
+            get { return StateDiagram.DynamicPanel; }
+            // The value must not be null; it also re-parents this package under the panel's
+            // package.
+            set
+            {
+                StateDiagram.DynamicPanel = value;
+                ParentPackageId = value.PackageId;
+            }
+        }
+
+        public PanelStateDiagram StateDiagram { get { return (PanelStateDiagram)Diagram; } }
+
+        public PanelState(Guid id, Guid parentPackageId) : base(id, parentPackageId)
+        {
+        }
+
+        public PanelState(Document doc, Guid parentPkgId, Func<Package, Dictionary<Guid, Guid>, BaseDiagram> diagramFactory, PackageProperties properties, Dictionary<Guid, Guid> idMap)
+            : base(doc, diagramFactory, parentPkgId, properties, idMap, null)
+        {
+        }
+
+        public override bool IsSubPackage { get { return true; } }
+
+        protected override BaseDiagram CreateDiagram()
+        {
+            return new PanelStateDiagram(this);
+        }
+
+        public override string TypeName { get { return StringTable.Get(18378); } }
+
+        protected override Style DefaultStyle { get { return DefaultStyles.PanelState; } }
+
+        /// <summary>
+        /// The base constructor calls CopyDiagram, which fills idMap with old-to-new ids. That map
+        /// must be complete before the annotation fragment is copied, or the fragment would point
+        /// at the original objects.
+        /// </summary>
+        public PanelState Duplicate(Document doc, Guid parentPkgId, out AnnotationTreeFragment frag)
+        {
+            var idMap = new Dictionary<Guid, Guid>();
+            var copy = new PanelState(doc, parentPkgId, CopyDiagram, Properties, idMap);
+            // Stores the copied diagram's canvas bounds on the new package.
+            copy.SetCanvasBounds(copy.Diagram.GetCanvasBounds());
+            frag = StateDiagram.AnnotationTree.CopyFragment(idMap, null);
+            return copy;
+        }
+
+        public override string Name
+        {
+            get { return StateDiagram.Name; }
+            set { StateDiagram.Name = value; }
+        }
+
+        public void CollectReferences(out List<ObjectReference> objects, out List<StyleReference> styles)
+        {
+            ((IPackageDiagram)Diagram).CollectReferences(out objects, out styles);
+        }
+
+        /// <summary>
+        /// Position of this state within its panel; needs DynamicPanel to be set.
+        /// </summary>
+        public int StateIndex { get { return DynamicPanel.GetStateIndex(this); } }
+
+        Guid IPackageDiagram.PackageId { get { return PackageId; } }
+
+        /// <summary>
+        /// Merges the ids produced by the diagram copy into the caller's map, which Duplicate reads
+        /// afterwards.
+        /// </summary>
+        private BaseDiagram CopyDiagram(Package owner, Dictionary<Guid, Guid> idMap)
+        {
+            Dictionary<Guid, Guid> copiedIds;
+            var diagram = (PanelStateDiagram)StateDiagram.Copy((IDocumentOwner)owner, out copiedIds);
+            DictionaryUtil.AddRange(idMap, copiedIds);
+            return diagram;
+        }
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+
+namespace Quaratia.Dialogs {
+
+    public partial class MessageDialog : H4h.k4c {
+
+        #region Fields
+
+        readonly string message;
+        readonly string extraButtonText;
+        Eff.wfO okButton;
+        readonly rVz.qVm extraButtonClickHandlers;
+        /// <summary>
+        /// Nothing shown assigns this field, so GetInstance returns null unless other code sets it.
+        /// </summary>
+        static MessageDialog instance;
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Shows a message dialog.
+        /// </summary>
+        /// <param name="title">Title of dialog</param>
+        /// <param name="message">Message (content) of dialog</param>
+        /// <param name="okButton">Text for OK button</param>
+        /// <param name="cancelButton">Text for cancel button</param>
+        public static Quaratia.Platform.AxDialogResult ShowMessage(object title, object message, object okButton, object cancelButton, cxuS.UxuM size = default) {
+            // The extra-button text is always empty here. Each argument is cast to string, so a
+            // non-string argument throws InvalidCastException.
+            MessageDialog messageBox = new MessageDialog((string)title, (string)message, (string)okButton, (string)cancelButton, "", size);
+            return messageBox.Khp2();
+        }
+
+        string Message {
+            get { return message; }
+        }
+
+        string ExtraButtonText {
+            get { return extraButtonText; }
+        }
+
+        Eff.wfO OkButton {
+            get { return okButton; }
+            set { okButton = value; }
+        }
+
+        void BuildContent() {
+            // This branch returns early, so the dialog built here has a message panel but none of
+            // the extra, cancel or OK buttons created below.
+            if (PUi.uUy.hTsc(ExtraButtonText)) {
+                d01.H05 messagePanel = new d01.H05();
+                messagePanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+                messagePanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+                messagePanel.eshP(10);
+                messagePanel.Es7T(new V0H.H0d(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
+                Es7T(messagePanel, true);
+                return;
+            }
+
+            qhp5().chAT(false);
+
+            d01.H05 mainPanel = new d01.H05();
+            mainPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+            mainPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            mainPanel.eshP(10);
+
+            d01.H05 buttonRow = new d01.H05();
+            buttonRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            buttonRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            buttonRow.XsoH(new QxQd.SxQx(0, 5, 0, 0));
+
+            Eff.wfO extraButton = new Eff.wfO();
+            extraButton.Qs8T(true);
+            extraButton.Text = ExtraButtonText;
+            extraButton.osDP(new EventHandler<C20.a2t>(OnExtraButtonClick));
+
+            Tto.ftY buttonHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Far, default(QxQd.SxQx));
+            buttonHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
+            buttonHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
+            buttonHost.Padding = new QxQd.SxQx(0, 0, 0, 1);
+
+            VnM.jni buttonStack = new VnM.jni(true, 0, true, (IEnumerable<GnV.JnP>)null);
+            buttonStack.Vertical = false;
+            buttonStack.XsoH(new QxQd.SxQx(0, 0, 0, 0));
+
+            Eff.wfO cancelButton = new Eff.wfO();
+            cancelButton.Qs8T(true);
+            cancelButton.XsoH(new QxQd.SxQx(0, 0, 5, 0));
+            cancelButton.Text = qhp5().IhXU();
+            cancelButton.osDP(new EventHandler<C20.a2t>(OnCancelButtonClick));
+
+            Eff.wfO okButtonControl = new Eff.wfO();
+            okButtonControl.Qs8T(true);
+            okButtonControl.Text = qhp5().DhXN();
+            // The OK button is stored in a field so that OnDialogLoaded can focus it once the
+            // dialog has loaded.
+            OkButton = okButtonControl;
+            OkButton.osDP(new EventHandler<C20.a2t>(OnOkButtonClick));
+
+            // Cancel comes before OK in the stack, and its right margin of five separates the two
+            // buttons.
+            buttonStack.ks7M(new GnV.JnP[] { cancelButton, OkButton });
+            buttonHost.Es7T(buttonStack, true);
+            buttonRow.ks7M(new GnV.JnP[] { extraButton, buttonHost });
+            mainPanel.ks7M(new GnV.JnP[] { new V0H.H0d(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), buttonRow });
+            Es7T(mainPanel, true);
+
+            // The handler is registered only on the path that creates the OK button. The other
+            // path never sets OkButton, so Focus is never called on a null field.
+            qhp5().RhAH(new EventHandler(OnDialogLoaded));
+        }
+
+        private void OnDialogLoaded(object sender, EventArgs e) {
+            OkButton.Focus();
+        }
+
+        /// <summary>
+        /// Enter is handled like OK. The event is marked handled before the base handler runs.
+        /// </summary>
+        protected internal override void JCQx(Cvq.gv7 args) {
+            if (args.evPk() == Quaratia.Constants.AxKeys.Enter) {
+                qhp5().BhXx();
+                args.RvPa(true);
+            }
+            base.JCQx(args);
+        }
+
+        private void OnOkButtonClick(object sender, C20.a2t e) {
+            qhp5().BhXx();
+        }
+
+        private void OnCancelButtonClick(object sender, C20.a2t e) {
+            qhp5().mhXR();
+        }
+
+        #region Event Aggregation
+
+        /// <summary>
+        /// Event is raised when the extra button is clicked
+        /// </summary>
+        public event EventHandler ExtraButtonClick
+        {
+            // Handlers are kept in the aggregated list and not in a plain delegate field. Removing
+            // a handler reverses the registration.
+            add { extraButtonClickHandlers.Add(value, true); }
+            remove { extraButtonClickHandlers.Remove(value); }
+        }
+
+        private void OnExtraButtonClick(object sender, C20.a2t e)
+        {
+            // The dialog itself is passed as the sender, not the button, and the arguments are
+            // always empty.
+            extraButtonClickHandlers.QTKX(this, EventArgs.Empty);
+        }
+
+        #endregion
+
+        internal static bool IsInstanceMissing() {
+            return instance == null;
+        }
+
+        internal static MessageDialog GetInstance() {
+            return instance;
+        }
+
+        #endregion
+    }
+}

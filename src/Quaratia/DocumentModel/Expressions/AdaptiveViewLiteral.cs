@@ -1,0 +1,67 @@
+using System;
+
+using JetBrains.Annotations;
+
+using Quaratia.Compile;
+using Quaratia.Platform;
+
+namespace Quaratia.DocumentModel.Expressions
+{
+    public class AdaptiveViewLiteral : LiteralExpr
+    {
+        private AdaptiveView _adaptiveView;
+        private string _literalTextValue;
+        private bool _unresolved;
+
+        public AdaptiveViewLiteral([NotNull] DeliverableCompiler compiler, Guid guid)
+            : base(compiler, guid)
+        {
+        }
+
+        public AdaptiveViewLiteral([NotNull] DeliverableCompiler compiler, AdaptiveView adaptiveView)
+            : base(compiler)
+        {
+            _adaptiveView = adaptiveView;
+        }
+
+        public override string TypeName
+        {
+            get { return "adaptive view"; }
+        }
+
+        /// <summary>
+        /// Re-resolves the view by its stored name before notifying the base, so listeners see the
+        /// updated view; nothing changes when no name is held or no view set is found.
+        /// </summary>
+        protected override void Modified()
+        {
+            if (_literalTextValue != null)
+            {
+                var parser = this.AdaptiveViewSet();
+                if (parser != null)
+                    _adaptiveView = parser.LookupNamed(_literalTextValue);
+            }
+            base.Modified();
+        }
+
+        /// <summary>
+        /// A missing view reports the compiler default view's id as text, not a name.
+        /// </summary>
+        public override string LiteralTextValue
+        {
+            get { return _adaptiveView == null ? Compiler.DefaultAdaptiveView.DeliverableViewId : _adaptiveView.Name; }
+        }
+
+        public override object LiteralValue
+        {
+            get { return _adaptiveView; }
+            set { _adaptiveView = (AdaptiveView)value; }
+        }
+
+        /// <summary>
+        /// A missing view maps to AdaptiveView.DefaultViewId, so callers never get an empty Guid
+        /// from this.
+        /// </summary>
+        public Guid ViewId => _adaptiveView == null ? AdaptiveView.DefaultViewId : _adaptiveView.Id;
+    }
+}

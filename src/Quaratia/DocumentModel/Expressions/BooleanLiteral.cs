@@ -1,0 +1,60 @@
+using System;
+
+using JetBrains.Annotations;
+
+using Quaratia.Compile;
+
+namespace Quaratia.DocumentModel.Expressions
+{
+    /// <summary>
+    /// Represents a Boolean. Syntax: true or false.
+    /// </summary>
+    public class BooleanLiteral : LiteralExpr
+    {
+        private bool _literalValue;
+        /// <summary>
+        /// Without a value argument the literal starts as false until LiteralValue or ReadProps
+        /// sets it.
+        /// </summary>
+        public BooleanLiteral([NotNull] DeliverableCompiler compiler, Guid guid) : base(compiler, guid) {}
+
+        public BooleanLiteral([NotNull] DeliverableCompiler compiler, bool value)
+            : base(compiler)
+        {
+            _literalValue = value;
+        }
+
+        public BooleanLiteral([NotNull] DeliverableCompiler compiler) : base(compiler) {}
+
+        public override string LiteralTextValue
+        {
+            get { return _literalValue.ToString(); }
+        }
+
+        public override object LiteralValue
+        {
+            get { return _literalValue; }
+            // The cast throws unless the value is a boxed bool.
+            set { _literalValue = (bool)value; }
+        }
+
+        public override string TypeName
+        {
+            get { return "boolean"; }
+        }
+
+        /// <summary>
+        /// Stored as the text from bool.ToString, "True" or "False", which ReadProps parses back
+        /// case-insensitively; a missing or other text makes bool.Parse throw.
+        /// </summary>
+        public override void WriteProps()
+        {
+            DataStore["Literal"] = DataPrimitive.FromValue(_literalValue.ToString());
+        }
+
+        public override void ReadProps()
+        {
+            _literalValue = bool.Parse((string)DataStore["Literal"]);
+        }
+    }
+}

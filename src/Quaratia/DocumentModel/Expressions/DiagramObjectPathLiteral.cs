@@ -1,0 +1,74 @@
+namespace Quaratia.DocumentModel.Expressions
+{
+    using Windows.Services.Diagram.PathPolyline;
+    using Windows.Services.Diagram.Stencils;
+
+    /// <summary>
+    /// Literal that refers to a diagram object; the referenced diagram may be null until set.
+    /// </summary>
+    public class DiagramObjectPathLiteral : LiteralExpr
+    {
+        private Diagram m_Diagram;
+
+        public DiagramObjectPathLiteral(IElement s, System.Guid id) : base(s, id)
+        {
+        }
+
+        public DiagramObjectPathLiteral(IElement s, Diagram diagram) : base(s)
+        {
+            this.m_Diagram = diagram;
+        }
+
+        #region Properties
+
+        public override string LiteralTextValue
+        {
+            get
+            {
+                // A null diagram shows the localized "missing" text, never an empty name.
+                if (this.m_Diagram != null)
+                {
+                    return this.m_Diagram.Name;
+                }
+                return Localizer.Instance.GetText("Element_Missing");
+            }
+        }
+
+        public override object LiteralValue 
+        {
+            get
+            {
+                return m_Diagram;
+            }
+            set
+            {
+                // Throws InvalidCastException if value is not a Diagram; null is accepted and
+                // clears the reference.
+                m_Diagram = (Diagram)value;
+            }
+        }
+
+        public override string TypeName
+        {
+            get
+            {
+                return "DiagramObjectPath";
+            }
+        }
+
+        /// <summary>
+        /// Null diagram counts as empty; a default diagram is never empty; otherwise empty when it
+        /// resolves to no element.
+        /// </summary>
+        public override bool IsNullLiteral()
+        {
+            if (m_Diagram == null)
+                return true;
+            if (m_Diagram.IsDefaultDiagram())
+                return false;
+            return m_Diagram.GetElement(null) == null;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,174 @@
+namespace Quaratia.DocumentModel.Expressions
+{
+    using System;
+
+    /// <summary>
+    /// Names a variable by id and name; the id is looked up among document globals first, then in
+    /// the expression's repeater scope.
+    /// </summary>
+    public class VarIdentifier : RepeaterAstNode
+    {
+        private Expr expr;
+        private Guid guid;
+        private string name;
+        private bool targetOverride;
+
+        public VarIdentifier(IPosition start, Guid id) : base(start, id)
+        {
+        }
+
+        public Expr Expr
+        {
+            get => this.expr;
+            set
+            {
+                this.expr = value;
+            }
+        }
+
+        public Guid Id
+        {
+            get => 
+                this.guid;
+            private set
+            {
+                this.guid = value;
+            }
+        }
+
+        public string Name
+        {
+            get => 
+                this.name;
+            set
+            {
+                // While TargetOverride is set, every assigned name gets the "%%" prefix, so the
+                // stored name may differ from the value passed in.
+                this.name = this.TargetOverride ? ("%%" + value) : value;
+            }
+        }
+
+        public bool TargetOverride
+        {
+            get => 
+                this.targetOverride;
+            set
+            {
+                // Turning the flag on re-prefixes the current name, and Name's setter sees the
+                // flag already true, so the name ends up with "%%" added twice, e.g. "x" becomes
+                // "%%%%x". Turning it off leaves the prefix in place.
+                this.targetOverride = value;
+                if (this.targetOverride)
+                {
+                    this.Name = Prefix(this.Name);
+                }
+            }
+        }
+
+        private static string Prefix(object s) => 
+            "%%" + (string) s;
+
+        /// <summary>
+        /// Two identifiers match only when both the id and the resolved name agree, so a global and
+        /// a target-override copy with the same id stay distinct.
+        /// </summary>
+        public bool Reference(VarIdentifier other)
+        {
+            if (this.Id == other.Id)
+            {
+                return (this.OverridenVarName == other.OverridenVarName);
+            }
+            return false;
+        }
+
+        public string OverridenVarName
+        {
+            get
+            {
+                GlobalVariableReference variableReference = this.Variable as GlobalVariableReference;
+                if (variableReference == null)
+                {
+                    if (this.Variable != null)
+                    {
+                        return this.Variable.Name;
+                    }
+                    return null;
+                }
+                // Only global references carry the "%%" marker here; repeater-local variables
+                // return their plain name.
+                return (this.TargetOverride ? ("%%" + variableReference.ResolveName()) : variableReference.ResolveName());
+            }
+        }
+
+        public GlobalVariable Variable
+        {
+            get
+            {
+                GlobalVariable variable = this.GetDocument().GlobalVariableSet.GetById(this.Id);
+                // Globals win over repeater locals when both share an id. Expr must be set before
+                // this is read.
+                if ((variable == null) && (this.Expr.RepeaterScope != null))
+                {
+                    variable = this.Expr.RepeaterScope.GetVariableLocal(this.Id);
+                }
+                return variable;
+            }
+        }
+
+        private GlobalVariable VariableFromName
+        {
+            get
+            {
+                GlobalVariable variable = this.GetDocument().GlobalVariableSet.GetByNameSilent(this.Name, false);
+                if ((variable == null) && (this.Expr.RepeaterScope != null))
+                {
+                    variable = this.Expr.RepeaterScope.GetVariableByName(this.Name);
+                }
+                return variable;
+            }
+        }
+
+        public override string TypeName =>
+            "variable";
+
+        /// <summary>
+        /// Only literals and global variables are accepted; any other node type throws.
+        /// </summary>
+        private void AssignFields(RepeaterAstNode node)
+        {
+            GlobalVariableLiteral literal = node as GlobalVariableLiteral;
+            if (literal != null)
+            {
+                this.Id = literal.VariableId;
+                this.Name = literal.LiteralTextValue;
+                return;
+            }
+            GlobalVariable variable = node as GlobalVariable;
+            if (variable == null)
+            {
+                throw new Exception(string.Format(Strings.VarIdentifier_UnknownGlobalVarNodeType, node.TypeName, node));
+            }
+            this.Id = variable.ResolveId();
+            this.Name = variable.ResolveName();
+        }
+
+        public int LegacyStartPosition { get; private set; }
+
+        public int LegacyLength { get; private set; }
+
+        protected override void OnBindNames()
+        {
+            // Projects at RP10Beta8 or later repair an id that no longer resolves by looking the
+            // variable up by name and keeping the id of the match.
+            if ((this.GetProjectVersion() >= XapFileSupport.RP10Beta8) && (this.Variable == null))
+            {
+                GlobalVariable variable = this.VariableFromName;
+                if (variable != null)
+                {
+                    this.Id = variable.ResolveId();
+                }
+            }
+            base.OnBindNames();
+        }
+    }
+}

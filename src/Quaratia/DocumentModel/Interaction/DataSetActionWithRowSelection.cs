@@ -1,0 +1,334 @@
+namespace Quaratia.DocumentModel.Interaction
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Text;
+    using System.Diagnostics.CodeAnalysis;
+    using System.Text.RegularExpressions;
+    using Quaratia.DocumentModel.Expressions;
+
+    [SuppressMessage("Microsoft.StyleCop.CSharp.MaintainabilityRules", "SA1402:FileMayOnlyContainASingleClass", Justification = "Must be in the Quaratia.DocumentModel.Interaction namespace")]
+    [SuppressMessage("Microsoft.StyleCop.CSharp.MaintainabilityRules", "SA1649:File name must match first type name", Justification = "Must be in the Quaratia.DocumentModel.Interaction namespace.")]
+    [SuppressMessage("Microsoft.StyleCop.CSharp.SpacingRules", "SA1027:TabsMustNotBeUsed", Justification = "Handled automatically by OXY source format.")]
+    public abstract class DataSetActionWithRowSelection<T> : Interaction.IxRepeaterAction<T> where T : Interaction.DataSetInfoWithRowSelection
+    {
+        /// <summary>
+        /// Passes a null dictionary to the base constructor; the cast picks the overload that takes
+        /// a dictionary.
+        /// </summary>
+        protected DataSetActionWithRowSelection(Quaratia.DocumentModel.GlobalClass p)
+            : base(p, (Dictionary<string, double>)null)
+        {
+        }
+
+        protected DataSetActionWithRowSelection(Quaratia.DocumentModel.GlobalClass p, System.Guid id)
+            : base(p, id)
+        {
+        }
+
+        /// <summary>
+        /// Gets a data set action's row indices as written by the user.
+        /// </summary>
+        /// <remarks>
+        /// This value is only valid if SelectionType is RowIndex.  The value of this label when SelectionType is not RowIndex should be ignored.
+        /// </remarks>
+        public string GetRowIndicesText(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        {
+            return this.Infos[path].RowIndicesText;
+        }
+
+        /// <summary>
+        /// Gets a data set action's row selection mechanism.
+        /// </summary>
+        public Quaratia.DocumentModel.Interaction.ItemSelectionType GetSelectionType(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        {
+            return this.Infos[path].SelectionType;
+        }
+
+        /// <summary>
+        /// Gets a data set action's row selection rule as entered by the user.
+        /// </summary>
+        /// <remarks>
+        /// This value is only valid if SelectionType is Rule.  The value of this label when SelectionType is not Rule should be ignored.
+        /// </remarks>
+        public Quaratia.DocumentModel.Expressions.StringLiteral GetRule(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        {
+            return this.Infos[path].Rule;
+        }
+
+        /// <summary>
+        /// Gets the row indices rule for the action.
+        /// </summary>        
+        public Quaratia.DocumentModel.Expressions.StringLiteral GetRowIndicesRule(Quaratia.Reflection.IPath<IInteractionView> path)
+        {
+            return this.Infos[path].RowIndicesRule;
+        }
+    
+        /// <summary>
+        /// Gets the scope of the action's row selection rule.
+        /// </summary>
+        public Quaratia.DocumentModel.Expressions.RepeaterScope GetScope(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        {
+            // Rule is null unless the selection type is Rule, so this call requires that selection
+            // type.
+            return this.Infos[path].Rule.Scope;
+        }
+
+        /// <summary>
+        /// Set the action's row indices.
+        /// </summary>
+        public void SetRowIndices(Quaratia.Reflection.IPath<IInteractionView> path, string rowIndicesText)
+        {
+            this.Infos[path].RowIndicesText = rowIndicesText;
+            // Keeps the text as typed for display and stores the converted list as the rule to
+            // evaluate. Assigning a non-null RowIndicesRule switches the selection type to
+            // RowIndex and disposes the previous index rule.
+            this.Infos[path].RowIndicesRule = new StringLiteral(this.GetGlobalModel(), ConvertRowIndicesTextToEvalString(rowIndicesText), null, DataSet, GetAt(path));
+        }
+
+        /// <summary>
+        /// Gets a data set action's row selection rule in its as written form.
+        /// </summary>
+        /// <remarks>
+        /// This value is only valid if SelectionType is Rule.  The value of this label when SelectionType is not Rule should be ignored.
+        /// </remarks>
+        public string GetRuleText(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        {
+            return this.Infos[path].RuleText;
+        }
+
+        /// <summary>
+        /// Set the action's row selection mechanism.
+        /// </summary>
+        public void SetSelectionType(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path, Quaratia.DocumentModel.Interaction.ItemSelectionType value)
+        {
+            // Setting the current type again keeps the existing rule or index list instead of
+            // replacing it with an empty one.
+            if (this.Infos[path].SelectionType == value)
+            {
+                return;
+            }
+
+            // Rule and RowIndex are not assigned directly. Assigning a fresh empty literal makes
+            // the info's setter switch the type and clear the other rule, so type and rule never
+            // disagree.
+            if (value == ItemSelectionType.Rule)
+            {
+                this.Infos[path].Rule = new StringLiteral(this.GetGlobalModel(), string.Empty, null/*targetScope*/, DataSet, GetAt(path));
+            }
+            else if (value == ItemSelectionType.RowIndex)
+            {
+                this.Infos[path].RowIndicesRule = new StringLiteral(this.GetGlobalModel(), string.Empty, null/*targetScope*/, DataSet, GetAt(path));
+            }
+            else
+            {
+                // Any other type clears both Rule and RowIndicesRule through the SelectionType
+                // setter.
+                this.Infos[path].SelectionType = value;
+            }
+        }
+
+        /// <summary>
+        /// Set the action's row selection rule.
+        /// </summary>
+        public void SetRule(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path, string ruleText, RepeaterScope targetScope)
+        {
+            // A non-null rule also forces the selection type to Rule, clearing any index rule.
+            this.Infos[path].Rule = new Quaratia.DocumentModel.Expressions.StringLiteral(this.GetGlobalModel(), ruleText, targetScope, DataSet, GetAt(path));
+        }
+
+        /// <summary>
+        /// Turns user index text into a bracketed list for the expression engine. Whitespace is
+        /// removed, then the text is split on commas. Plain integers are copied, negative ones
+        /// included. Ranges must be "a..b" with unsigned digits and b &gt;= a. Entries that are
+        /// reversed, overflow int, or are malformed are dropped without an error. For example, "1,
+        /// 3..5, x" keeps 1 and the range 3..5, and empty text gives "[]". Null text throws from
+        /// Regex.Replace.
+        /// </summary>
+        private static string ConvertRowIndicesTextToEvalString(string rowIndicesText)
+        {
+            System.Text.StringBuilder sb;
+            string[] values;
+            int i;
+            string currentValue;
+
+            int count;
+            System.Text.RegularExpressions.Match range;
+            int rangeStart, rangeEnd;
+
+            sb = new System.Text.StringBuilder("");
+            values = System.Text.RegularExpressions.Regex.Replace(rowIndicesText, @"\s", "").Split(new[] { ',' });
+            for (i = 0; i < values.Length; i++)
+            {
+                currentValue = values[i];
+                if (int.TryParse(currentValue, out count))
+                {
+                    // Each entry carries a trailing ", ", and the last one is trimmed after the
+                    // loop.
+                    sb.Append(string.Format("{0}, ", count));
+                }
+                else
+                {
+                    range = System.Text.RegularExpressions.Regex.Match(currentValue, @"^([0-9]+)\.\.([0-9]+)$");
+                    if (range.Success)
+                    {
+                        // TryParse can still fail on digit runs too large for int, so such ranges
+                        // are skipped.
+                        if (int.TryParse(range.Groups[1].Value, out rangeStart) && int.TryParse(range.Groups[2].Value, out rangeEnd) && rangeEnd >= rangeStart)
+                        {
+                            sb.Append(string.Format(Interaction.Constants.RowIndexRangeFormat, rangeStart, rangeEnd));
+                        }
+                    }
+                }
+            }
+
+            // Removes the final ", " separator. The length guard keeps empty output from getting a
+            // negative length. This only works if the range format also ends with a two-character
+            // separator.
+            if (sb.Length > 2)
+            {
+                sb.Length = sb.Length - 2;
+            }
+
+            return string.Format("[{0}]", sb);
+        }
+    }
+
+    [SuppressMessage("Microsoft.StyleCop.CSharp.MaintainabilityRules", "SA1402:FileMayOnlyContainASingleClass", Justification = "Must be in the Quaratia.DocumentModel.Interaction namespace")]
+    [SuppressMessage("Microsoft.StyleCop.CSharp.MaintainabilityRules", "SA1649:File name must match first type name", Justification = "Must be in the Quaratia.DocumentModel.Interaction namespace")]
+    public class IxUpdateItemsInDataSetAction : Interaction.DataSetActionWithRowSelection<Interaction.UpdateItemsInDataSetInfo>
+    {
+        public IxUpdateItemsInDataSetAction(Quaratia.DocumentModel.GlobalClass p)
+            : base(p)
+        {
+        }
+
+        public IxUpdateItemsInDataSetAction(Quaratia.DocumentModel.GlobalClass p, System.Guid id)
+            : base(p, id)
+        {
+        }
+
+        public override bool CausesRepeaterRefresh
+        {
+            get
+            {
+                // Returning true makes the repeater refresh after the action runs.
+                return true; // Updating items changes the facet.
+            }
+        }
+
+        public override string DefaultInfoText
+        {
+            get
+            {
+                return IxConstants.TextFor(Interaction.Constants.UpdateItemsInDataSetText);
+            }
+        }
+
+        protected override IEnumerable<string> SectionNames
+        {
+            get
+            {
+                // Produces a single section whose name is the default text with the item-selection
+                // suffix appended.
+                yield return this.DefaultInfoText + Constants.ItemSelectionSectionName;
+            }
+        }
+
+        protected override string GetLabel(KeyValuePair<Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView>, Interaction.UpdateItemsInDataSetInfo> infoEntry)
+        {
+            return Common.ResourceLoader.GetStringStatic(ResourceKeys.UpdateItemsInDataSetInfo_LabelTemplate, infoEntry.Value.GetLabel(), infoEntry.Key.GetName());
+        }
+
+        public override string GetEventTypeName(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path, string eventTypeName)
+        {
+            // On-load events get a formatted name. Other events keep the name they were given.
+            if (this.IsOnLoadEvent(path))
+                return Common.ResourceLoader.GetStringStatic(ResourceKeys.UpdateItemsInDataSetAction_EventTypeFormat, eventTypeName);
+            else
+                return eventTypeName;
+        }
+
+        public override string TypeName
+        {
+            get
+            {
+                return Interaction.Constants.UpdateItemsInDataSetText;
+            }
+        }
+
+        protected override Interaction.UpdateItemsInDataSetInfo CreateActionInfo(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        {
+            return new Interaction.UpdateItemsInDataSetInfo(this.GetGlobalModel());
+        }
+
+        public IEnumerable<string> GetUnaddedColumns(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        {
+            return this.Infos[path].UnaddedColumns;
+        }
+
+        public List<Guid> GetUnaddedColumnIds(Quaratia.Reflection.IPath<IInteractionView> path)
+        {
+            return this.Infos[path].UnaddedColumnIds;
+        }
+
+        public Quaratia.DocumentModel.Objects.DataSet GetDataSet(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path)
+        {
+            // Returns the result of Copy instead of the stored data set, so callers editing the
+            // result do not edit the action's data.
+            return (Quaratia.DocumentModel.Objects.DataSet)this.Infos[path].UpdateItemsDataSet.Copy(this.GetGlobalModel());
+        }
+
+        public void AddColumn(Quaratia.Reflection.IPath<IInteractionView> path, Objects.Repeater column)
+        {
+            // Metadata is rebuilt only when the info reports that the column was actually added.
+            if (this.Infos[path].AddColumn(column))
+            {
+                this.CreateActionMetadata();
+            }
+        }
+
+        public void UnaddColumn(Quaratia.Reflection.IPath<IInteractionView> path, Guid column)
+        {
+            this.Infos[path].UnaddColumn(column);
+            this.CreateActionMetadata();
+        }
+
+        public void DeleteColumn(Quaratia.Reflection.IPath<IInteractionView> path, int index)
+        {
+            this.Infos[path].DeleteColumn(index);
+            // Every column or value change rebuilds the action metadata so derived data stays in
+            // step with the info.
+            this.CreateActionMetadata();
+        }
+
+        public void UpdateValue(Quaratia.Reflection.IPath<Quaratia.DocumentModel.Interaction.IInteractionView> path, int row, int column, Quaratia.DocumentModel.Interaction.ValueOverride value)
+        {
+            this.Infos[path].UpdateValue(row, column, value);
+            this.CreateActionMetadata();
+        }
+
+        protected override string GetDefaultBroadcastText(Quaratia.DocumentModel.DocumentVersion version)
+        {
+            // Documents older than RepeaterDataSetVersion get the disabled broadcast text.
+            if (version >= Quaratia.DocumentModel.DocumentVersions.RepeaterDataSetVersion)
+            {
+                return Interaction.Constants.UpdateVariableBroadcastText;
+            }
+
+            return Interaction.Constants.DisabledUpdateVariableBroadcastText;
+        }
+
+        protected override string GetExportTypeName(Quaratia.DocumentModel.DocumentVersion version)
+        {
+            // Older document versions export under the legacy type name.
+            if (version >= Quaratia.DocumentModel.DocumentVersions.RepeaterDataSetVersion)
+            {
+                return Interaction.Constants.UpdateItemsInDataSetExportName;
+            }
+
+            return Interaction.Constants.LegacyUpdateItemsInDataSetExportName;
+        }
+    }
+}

@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Translate;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Constants;
+using JetBrains.Annotations;
+using QuaratiaRP;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+    public class FireEventsActionInfo : ActionInfo
+    {
+        private readonly List<Guid> _raisedEvents;
+        private readonly List<IxEventType> _firedEvents;
+        private bool _raised;
+        private IxFireEventsAction _parentAction;
+
+        /// <summary>
+        /// This overload sets Raised from its argument. The Guid overload leaves it false.
+        /// </summary>
+        public FireEventsActionInfo(AxElement axElement, GDP gdp, bool raised)
+            : base(axElement)
+        {
+            _raisedEvents = new List<Guid>();
+            _firedEvents = new List<IxEventType>();
+            Raised = raised;
+        }
+
+        public FireEventsActionInfo(AxElement axElement, Guid gdp)
+            : base(axElement, gdp)
+        {
+            _raisedEvents = new List<Guid>();
+            _firedEvents = new List<IxEventType>();
+        }
+
+        public override string TypeName
+        {
+            get { return Strings.Document_Actions_FireEvents; }
+        }
+
+        public override string GetLabel(GDP path = null)
+        {
+            return string.Format(Translations.GetString("Widget_Events_Info"), Raised ? Translations.GetString("Widget_Events_Raised") : Translations.GetString("Widget_Events_Fired"), GetEventNames(path));
+        }
+
+        public override string MarkEditedActionInfo(string oldToolTipString, GDP path)
+        {
+            return oldToolTipString + GetLabel(path);
+        }
+
+        public string GetEventNames(GDP eventInfoPath)
+        {
+            var path = eventInfoPath;
+            var eventNames = new List<string>();
+            var isPage = IsPage(path);
+            eventNames.AddRange(_firedEvents.Select(eventType => IxEvent.GetPresetEventDesigner(eventType, isPage)));
+            // This call can prune or clear _raisedEvents as a side effect, so building a label may
+            // change the stored raised events.
+            var master = GetSelectedMaster(path);
+            if (master != null)
+                eventNames.AddRange(_raisedEvents.Select(raisedEventId => GetRaisedEventName(master, raisedEventId)).ToList());
+            // An empty list covers both no fired events and no raised events that still resolve.
+            if (!eventNames.Any())
+                return Translations.GetString("Failed_to_get_Target_Page_(No_Page_Selected)");
+            // The names are joined with ", " and no separator goes before the first one. For
+            // example, names A and B give "A, B".
+            return eventNames.Aggregate("", (all, eventName) => (string.IsNullOrEmpty(all) ? "" : all + ", ") + eventName);
+        }
+
+        private static string GetRaisedEventName(object master, Guid raisedEventId)
+        {
+            var raisedEventsInMaster = ((Master) master);
+            var raisedEvent = raisedEventsInMaster.GetRaisedEventInfo(raisedEventId);
+            // An id the master no longer defines yields an empty name rather than null.
+            return raisedEvent == null ? "" : raisedEvent.Name;
+        }
+
+        /// <summary>
+        /// is the event triggered (Raised) by the action, or the other side (Fired)?
+        /// </summary>
+        public bool Raised
+        {
+            get { return _raised; }
+            set
+            {
+                _raised = value;
+            }
+        }
+
+        public bool IsPage(GDP path)
+        {
+            return path.IsPage;
+        }
+
+        public bool IsReferenceDiagramObject(GDP path)
+        {
+            // On a page this is true only when the owner itself is a master.
+            if (IsPage(path))
+                return OwnerMaster != null;
+            return path.ReferencedDiagramObject is ReferenceDiagramObject;
+        }
+
+        public bool IsNotReferenceDiagramObject(GDP path)
+        {
+            return IsPage(path) || !IsReferenceDiagramObject(path);
+        }
+
+        /// <summary>
+        /// ids of the raised events of the master that the action fires
+        /// </summary>
+        public IEnumerable<Guid> RaisedEvents
+        {
+            get { return _raisedEvents; }
+        }
+
+        public IEnumerable<IxEventType> FiredEvents
+        {
+            get { return _firedEvents; }
+        }
+
+        public void AddRaised(Guid raisedEvent)
+        {
+            // Duplicates are ignored, and MarkEdited runs only when the list actually changes.
+            if (_raisedEvents.Contains(raisedEvent)) return;
+            _raisedEvents.Add(raisedEvent);
+            MarkEdited();
+        }
+
+        public void AddFired(IxEventType firedEvent)
+        {
+            if (_firedEvents.Contains(firedEvent)) return;
+            _firedEvents.Add(firedEvent);
+            MarkEdited();
+        }
+
+        public void RemoveRaised(Guid raisedEvent)
+        {
+            // MarkEdited runs only if the id was present.
+            if (!_raisedEvents.Remove(raisedEvent)) return;
+            MarkEdited();
+        }
+
+        public void RemoveFired(IxEventType firedEvent)
+        {
+            if (_firedEvents.Remove(firedEvent))
+                MarkEdited();
+        }
+
+        [CanBeNull]
+        public Master GetMasterByPath(GDP path)
+        {
+            // On a page the master is this info's owner, and it is null when the owner is not a
+            // Master.
+            Master master = OwnerMaster;
+            if (IsPage(path))
+                return master;
+            // Otherwise the master comes from the referenced diagram object. If the path is null
+            // or the object is not a ReferenceDiagramObject, the result is null.
+            var referenceDiagram = path?.ReferencedDiagramObject as ReferenceDiagramObject;
+            var referredMaster = referenceDiagram?.ReferredMaster;
+            master = referredMaster;
+            return master;
+        }
+
+        /// <summary>
+        /// the owner of this info when it is a master
+        /// </summary>
+        private Master OwnerMaster
+        {
+            get { return Owner as Master; }
+        }
+
+        /// <summary>
+        /// the IxFireEventsAction that holds this info
+        /// </summary>
+        public IxFireEventsAction ParentAction
+        {
+            get { return _parentAction; }
+            set
+            {
+                _parentAction = value;
+            }
+        }
+
+        /// <summary>
+        /// gets the master of the path and drops the raised events it no longer has.
+        /// if there is no master, clears the raised events and returns null.
+        /// </summary>
+        /// <returns></returns>
+        public Master GetSelectedMaster(GDP path)
+        {
+            // Raised event ids are kept only while the master still defines them. A master that is
+            // still loading may not have all its events yet, so pruning is skipped then to avoid
+            // dropping valid ids.
+            Master result = GetMasterByPath(path);
+            if (result != null)
+            {
+                if (!result.IsLoading)
+                    _raisedEvents.RemoveAll(raisedEventId =>
+                        result.GetRaisedEventInfo(raisedEventId) == null);
+                return result;
+            }
+            // With no master the raised ids cannot be resolved. They are cleared, and the early
+            // return skips the clear when the list is already empty.
+            if (_raisedEvents.Count == 0) return null;
+            _raisedEvents.Clear();
+            return null;
+        }
+
+        public void UpdatePathAndMaster(GDP path, Master master, Guid raisedEvent)
+        {
+            // The event is removed only when the given master is the one this path resolves to.
+            // Unlike the other removals, this does not call MarkEdited.
+            if (master == GetMasterByPath(path))
+            {
+                _raisedEvents.Remove(raisedEvent);
+            }
+        }
+    }
+}

@@ -1,0 +1,339 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.DocumentModel.Options;
+using Quaratia.Platform;
+using Newtonsoft.Json.Linq;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+    [System.Diagnostics.DebuggerDisplay("{GetType().Name} {Description}")]
+    public abstract class IxAction : ModelObject
+    {
+        public static readonly string[] ActionTypes;
+
+        private InteractionMap _ixMap;
+        private ObjectReference _thisIdentifier;
+        protected bool declarationsCollected;
+
+        public InteractionMap IxMap
+        {
+            get { return _ixMap; }
+            set
+            {
+                if (_ixMap == value)
+                    return;
+
+                // The handler is detached from the old map before switching and attached to the
+                // new one only after the manual call below. That call syncs ThisObject to the new
+                // map's object (or clears it on null) without waiting for that map to raise its
+                // event.
+                if(_ixMap != null) _ixMap.RemoveMappedObjectChanged(IxMap_MappedObjectChanged);
+                _ixMap = value;
+                var newObj = _ixMap == null ? null : _ixMap.GetMappedObject();
+                IxMap_MappedObjectChanged(this, new EventArgs<EditableViewHierarchyNode>(newObj));
+                if(_ixMap != null) _ixMap.AddMappedObjectChanged(IxMap_MappedObjectChanged);
+            }
+        }
+
+        public virtual bool CausesRepeaterRefresh { get { return false; } }
+        public virtual List<ObjectReference> RefreshedRepeaters { get { return null; } }
+
+        protected IxAction(HFile hfile) : base(hfile)
+        {}
+
+        protected IxAction(HFile hfile, Guid id)
+            : base(hfile, id)
+        {}
+
+        public string Description
+        {
+            get { return Html.FromHtml(EditorText.Replace(ComponentText.StyleMarker, "").Replace(ComponentText.ExprMarker, "")); }
+        }
+
+        public virtual string EditorText { get { return ""; } }
+
+        public virtual String DisplayName { get { return IxConstants.GetDisplayName(TypeName); } }
+
+        public virtual bool CanHaveMultipleInfos { get { return false; } }
+
+        public virtual bool SupportsToggle(ObjectReference repeater) { return false; }
+
+        public int InfoCounts
+        {
+            get { return GetActionInfos().Count(); }
+        }
+
+        public virtual IEnumerable<ActionInfo> GetActionInfos()
+        {
+            // The default yields exactly one placeholder info, whose id is derived from this
+            // action's id with offset 0, so InfoCounts is 1 unless overridden.
+            yield return new DummyActionInfo(GetOwnerDocument(), BaseTargetId(0));
+        }
+
+        public virtual ModelObject GetTargetExprRoot()
+        {
+            return null;
+        }
+
+        public virtual void UpdateRelativePatherHierarchy(Guid parentId, bool ancestorsChanged = false)
+        {
+            if (!ancestorsChanged)
+                OnActionChanged();
+        }
+
+        public virtual ObjectReference GetRepeater(Guid id)
+        {
+            return null;
+        }
+
+        public virtual Guid GetRepeaterId(ObjectReference repeater)
+        {
+            return Guid.Empty;
+        }
+
+        public virtual void UpdateRepeater(ObjectReference oldOption, ObjectReference newOption)
+        {
+        }
+
+        public virtual void RemoveRepeater(ObjectReference repeater)
+        {
+        }
+
+        protected Guid BaseTargetId(int offset)
+        {
+            return GenId(GetId(), offset);
+        }
+
+        public static Guid GenId(Guid parent, int offset)
+        {
+            var str = parent.ToString();
+            string id = offset.ToString() + offset.ToString() + offset.ToString();
+            // Replaces the first id.Length characters of the parent's string form with the offset
+            // digit-string repeated three times, keeping the rest. Example: offset 1 gives "111",
+            // so a parent of "abcdef12-..." becomes "111def12-...". Offset 12 gives "121212",
+            // which replaces six characters. The result always has the same length, so it parses
+            // as long as the prefix stays within the leading hex block.
+            return new Guid(id + str.Substring(id.Length));
+        }
+
+        public (string, string, string) DefaultDisplayInfo
+        {
+            get { return (string.Empty, string.Empty, Description); }
+        }
+
+        public virtual (string , string, string) GenerateDisplayInfo(Guid id)
+        {
+            return DefaultDisplayInfo;
+        }
+
+        public static string RemoveMarkers(object s)
+        {
+            return ((string)s).Replace(ComponentText.StyleMarker, "").Replace(ComponentText.ExprMarker, "");
+        }
+
+        public virtual String Description2(ActionInfo targetId)
+        {
+            return "";
+        }
+
+        public override string TypeName { get { return "IxAction"; } }
+        public virtual void CreateRepeaterToggleActions(RepeaterDataSet dataSet)
+        {
+        }
+
+        public Dictionary<string, double> Durations { get; set; }
+        protected virtual IEnumerable<string> Filter
+        {
+            get { return Enumerable.Empty<string>(); }
+        }
+
+        public bool PassesFilter(string type)
+        {
+            return Filter.Contains(type);
+        }
+
+        private bool _actionChangedSuspended = false;
+        private bool? _pendingFire = null;
+        public bool ActionChangedSuspended 
+        { 
+            get { return _actionChangedSuspended; }
+            set
+            {
+                if(value != _actionChangedSuspended)
+                {
+                    _actionChangedSuspended = value;
+                    // Resuming fires a single ActionChanged for any number of changes that were
+                    // held back while suspended.
+                    if(!value && _pendingFire == true)
+                    {
+                        OnActionChanged();
+                    }
+                }
+            }
+        }
+
+        public IDisposable SuspendActionChangedEvents(bool? doFire = null)
+        {
+            return Bam.SI.Util.BoxHelpers.SetAndRestore(val =>
+            {
+                this.ActionChangedSuspended = val;
+                // _pendingFire is reset after ActionChangedSuspended is set. So when the scope
+                // ends, the setter first sees the pending value captured while suspended, fires if
+                // it is true, and only then clears it to null. Passing doFire = false keeps
+                // OnActionChanged from recording a pending fire, which drops the change events
+                // raised inside the scope.
+                _pendingFire = this.ActionChangedSuspended ? doFire : null;
+            }, this.ActionChangedSuspended);
+        }
+
+        private EventHandlers _actionChangedEvents = new EventHandlers();
+
+        public  void OnActionChanged()
+        {
+            if (ActionChangedSuspended)
+            {
+                // Only the first suppressed change is recorded, and only when no explicit doFire
+                // value was given. An explicit false from SuspendActionChangedEvents is never
+                // overwritten here.
+                if(_pendingFire == null)
+                    _pendingFire = true;
+                return;
+            }
+
+            _actionChangedEvents.Raise(this, EventArgs.Empty);
+        }        
+
+        public event EventHandler ActionChanged
+        {
+            add 
+            {
+                // The second argument passed to Add is true for every subscriber added through
+                // this event.
+                _actionChangedEvents.Add(value, true);
+            }
+            remove 
+            { 
+                _actionChangedEvents.Remove(value); 
+            }
+        }
+        
+        protected void IxMap_MappedObjectChanged(object sender, EventArgs<EditableViewHierarchyNode> e)
+        {
+            // Assigning ThisObject and running OnIxMapMappedObject can both cause change
+            // notifications. These are held back for the scope and released as at most one event
+            // when it is disposed.
+            using (SuspendActionChangedEvents())
+            {
+                ThisObject = e.Value as PageObject;
+                var mappedObject = e.Value as PageObject;
+                // The hook runs only after CollectDeclarations has completed, and only for a
+                // mapped object whose ActualTypeName is not listed in Filter. A null or
+                // non-PageObject value skips it.
+                if (declarationsCollected && mappedObject != null && !this.PassesFilter(mappedObject.ActualTypeName))
+                {                    
+                    OnIxMapMappedObject();
+                }
+            }
+            
+        }
+
+        protected virtual void OnIxMapMappedObject()
+        {
+
+        }
+
+        public virtual PageObject ThisObject
+        {
+            get
+            {
+                var p = _thisIdentifier;
+                return p == null ? null : p.Resolve(null);
+            }
+            protected set
+            {
+                if (value == null)
+                    _thisIdentifier = new ObjectReference(GetOwnerDocument(), null, null, default(Guid));
+                else
+                {
+                    var vars = new List<Guid>();
+                    DynamicInfo dp = value.GetDynamicParts();
+                    // When the object sits inside a repeater, the repeater id is recorded so the
+                    // reference can resolve against the repeated item.
+                    if (dp != null && dp.Repeater != null) vars.Add(dp.Repeater.GetId());
+                    _thisIdentifier = new ObjectReference(value.GetOwnerDocument(), new List<Guid>(), vars, value.GetId());
+                }
+            }
+        }
+
+        public ObjectReference ResolveThisReference(ObjectReference reference)
+        {
+            return reference.IsThis() ? _thisIdentifier : reference;
+        }
+
+        public PageObject ResolveTarget(ObjectReference reference)
+        {
+            return reference.IsThis() ? ThisObject : reference.Resolve(null);
+        }
+
+        public RepeaterDataSet DataSet
+        {
+            get
+            {
+                // IxMap must be set before reading DataSet, because the null map is not checked
+                // here.
+                var mappedObject = IxMap.GetMappedObject() as PageObject;
+                if (mappedObject == null)
+                    return null;
+                DynamicInfo info = mappedObject.GetDynamicParts();
+                // Dynamic parts supply the enclosing repeater. Without them, the mapped object
+                // itself is used if it is a Repeater. Both paths yield null data when neither
+                // applies.
+                Repeater repeater = info != null ? info.Repeater : mappedObject as Repeater;
+                return repeater != null ? repeater.Data : null;
+            }
+        }
+
+        public IxEvent GetIxEvent()
+        {
+            var ixMap = IxMap;
+            return ixMap == null ? null : ixMap.GetEvent(this);
+        }
+
+        public IxCase GetIxCase()
+        {
+            var ixMap = IxMap;
+            return ixMap == null ? null : ixMap.GetCase(this);
+        }
+
+        public virtual IEnumerable<ObjectReference> GetReferencedRepeaters()
+        {            
+            return Enumerable.Empty<ObjectReference>();
+        }
+
+        public virtual SpecialWidgets SpecialWidgets { get { return SpecialWidgets.None; } }
+        public virtual Containers SpecialSelectable { get { return Containers.None; } }
+
+        public override void CollectUsages()
+        {
+           
+        }
+
+        public override void CollectLocals()
+        {            
+        }
+
+        protected override void CollectDeclarations()
+        {
+            base.CollectDeclarations();
+            this.declarationsCollected = true;
+            // For files older than MultipleActionInfos, GetTargetExprRoot is called only for its
+            // side effects on subclasses that can hold multiple infos. The return value is
+            // ignored.
+            if (GetFormatVersion() < FormatVersions.MultipleActionInfos && CanHaveMultipleInfos && GetActionInfos().Any())
+                GetTargetExprRoot();
+        }
+    }
+}

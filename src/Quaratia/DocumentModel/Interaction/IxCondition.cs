@@ -1,0 +1,19 @@
+using System;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+    /// <summary>
+    /// Base for case conditions; by default the description and editor text are empty.
+    /// </summary>
+    public abstract class IxCondition : WidgetModelObject
+    {
+        protected IxCondition(Page p) : base(p) { }
+        protected IxCondition(Page p, Guid g) : base(p, g) { }
+
+        public virtual string Description { get { return ""; } }
+
+        public virtual string EditorText { get { return ""; } }
+
+        public override string TypeName { get { return WidgetModelStrings.IxCondition; } }
+    }
+}

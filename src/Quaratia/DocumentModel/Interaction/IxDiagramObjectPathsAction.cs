@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+    /// <summary>
+    /// Base class for actions that reference one or more diagram object paths.
+    /// </summary>
+    public abstract partial class IxDiagramObjectPathsAction : IxAction
+    {
+        private readonly List<DiagramObjectPath> _versionedDiagramObjectPaths;
+
+        protected IxDiagramObjectPathsAction(Page page) : base(page)
+        {
+            _versionedDiagramObjectPaths = new List<DiagramObjectPath>();
+        }
+
+        protected IxDiagramObjectPathsAction(Page page, Guid id) : base(page, id)
+        {
+            _versionedDiagramObjectPaths = new List<DiagramObjectPath>();
+        }
+
+        /// <summary>The widgets referenced in this action.</summary>
+        public virtual IEnumerable<DiagramObjectPath> DiagramObjectPaths
+        {
+            get { return _versionedDiagramObjectPaths; }
+        }
+
+        public IEnumerable<DiagramObjectPath> ActualDiagramObjectPaths
+        {
+            get
+            {
+                return DiagramObjectPaths.Select(ToActualPath);
+            }
+        }
+
+        /// <summary>The default text displayed in the Diagram Object Paths list if it is empty.</summary>
+        public virtual string DefaultDiagramObjectPathsText => LocalizableStrings.ThisWidget;
+
+        public string DiagramObjectPathsText
+        {
+            get { return BuildEnglishDescription(); }
+        }
+
+        /// <summary>
+        /// Paths whose display name equals the "this widget" text are skipped, so a list holding
+        /// only those falls back to the default text rather than returning an empty string.
+        /// </summary>
+        private string BuildEnglishDescription(string emptySetDescription = null)
+        {
+            // An empty list returns the caller's text, or the default when none is given.
+            if (!DiagramObjectPaths.Any()) return emptySetDescription ?? DefaultDiagramObjectPathsText;
+
+            string result = "";
+            foreach (DiagramObjectPath versionedDiagramObjectPath in DiagramObjectPaths)
+            {
+                string str = versionedDiagramObjectPath.GetDisplayName();
+
+                if (str == LocalizableStrings.ThisWidget)
+                {
+                    continue;
+                }
+
+                if (result.Length > 0)
+                {
+                    result += ", ";
+                }
+
+                result += str;
+            }
+
+            if (result.Length > 0)
+            {
+                return result;
+            }
+
+            return DefaultDiagramObjectPathsText;
+        }
+
+        public override string TypeName
+        {
+            get { return Instinct4LocalizableStrings.IxDiagramObjectPathsAction_TypeName; }
+        }
+
+        public override IEnumerable<ActionInfo> GetActions()
+        {
+            for (int i = 0; i < _versionedDiagramObjectPaths.Count; i++)
+            {
+                yield return GetInfo(i);
+            }
+        }
+
+        /// <summary>
+        /// The item id comes from the path's position, so removing a path shifts the ids of every
+        /// later path.
+        /// </summary>
+        private DummyActionInfo GetInfo(int index)
+        {
+            Guid txId = GetItemIdAt(index);
+
+            return new DummyActionInfo(Page, txId);
+        }
+
+        public override DiagramObjectPath GetPath(Guid id)
+        {
+            for (int i = 0; i < _versionedDiagramObjectPaths.Count; i++)
+            {
+                Guid itemId = GetItemIdAt(i);
+                if (id == itemId)
+                {
+                    return _versionedDiagramObjectPaths[i];
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Paths are compared with !=, so a match depends on how DiagramObjectPath defines that
+        /// operator; Guid.Empty means not found.
+        /// </summary>
+        public override Guid GetItemId(DiagramObjectPath path)
+        {
+            for (int i = 0; i < _versionedDiagramObjectPaths.Count; i++)
+            {
+                if (_versionedDiagramObjectPaths[i] != path) continue;
+                return GetItemIdAt(i);
+            }
+
+            return Guid.Empty;
+        }
+
+        /// <summary>
+        /// Duplicates are ignored, and Update runs only when the list really changed.
+        /// </summary>
+        public override void AddPath(DiagramObjectPath path)
+        {
+            if (!RefTypeInSet(path))
+            {
+                _versionedDiagramObjectPaths.Add(path);
+                Update();
+            }
+        }
+
+        /// <summary>
+        /// The info is built after removal, so it uses the id now held by the removed index; for
+        /// the last path that index lies past the end.
+        /// </summary>
+        public virtual ActionInfo RemovePath(DiagramObjectPath path)
+        {
+            int i = _versionedDiagramObjectPaths.IndexOf(path);
+            if (i < 0) return null;
+            _versionedDiagramObjectPaths.RemoveAt(i);
+            Update();
+            return GetInfo(i);
+        }
+
+        public virtual ActionInfo SelectPath(DiagramObjectPath path)
+        {
+            int index = _versionedDiagramObjectPaths.IndexOf(path);
+            if (index < 0) return null;
+            return GetInfo(index);
+        }
+
+        /// <summary>
+        /// A null newPath only removes oldPath. When newPath is already present, Update still runs
+        /// if oldPath was removed. A replacement is appended at the end rather than put in
+        /// oldPath's place.
+        /// </summary>
+        public override void ReplacePath(DiagramObjectPath oldPath, DiagramObjectPath newPath)
+        {
+            bool wasRemoved = (_versionedDiagramObjectPaths.Remove(oldPath));
+            if (newPath != null)
+            {
+                if (RefTypeInSet(newPath))
+                {
+                    if (wasRemoved)
+                        Update();
+                    return;
+                }
+                _versionedDiagramObjectPaths.Add(newPath);
+                Update();
+            }
+            else if (wasRemoved)
+            {
+                Update();
+            }
+        }
+
+        public override bool RefTypeInSet(DiagramObjectPath path)
+        {
+            return DiagramObjectPaths.Contains(path);
+        }
+
+        public override IEnumerable<DiagramObjectPath> IterateDiagramObjectPaths()
+        {
+            return DiagramObjectPaths;
+        }
+
+        /// <summary>
+        /// The list is registered before it is filled, so the filling relies on SetList keeping
+        /// this same ValueList instance.
+        /// </summary>
+        public override void Save()
+        {
+            base.Save();
+
+            ValueList values = new ValueList();
+            GetData().SetList("diagramObjectPaths", values);
+            foreach (DiagramObjectPath path in DiagramObjectPaths)
+            {
+                values.Add(new ObjectRefValue(path));
+            }
+        }
+
+        /// <summary>
+        /// Loaded paths are appended to whatever the list already holds, with no duplicate check.
+        /// </summary>
+        public override void Load()
+        {
+            base.Load();
+
+            _versionedDiagramObjectPaths.AddRange(ReadDiagramObjectPaths(GetData()));
+        }
+    }
+}

@@ -1,0 +1,446 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Quaratia.Constants;
+using Quaratia.Data.Nodes;
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Loggers;
+using Quaratia.Utils;
+using Quaratia.Values;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+	public partial class IxEvaluator
+	{
+		private void FireEvent(IxAction action)
+		{
+			foreach (Pair<Repeater, Trap> item in a1gK(null, null))
+			{
+				c1Vq(action, item.BV8v(), item.First);
+			}
+		}
+
+		private void ResetCyclicTrap(int id)
+		{
+			if (!P1V2.ContainsKey(id))
+			{
+				return;
+			}
+			// Takes a snapshot with ToList before any trap is removed or reloaded.
+			foreach (Trap item in P1V2[id].Where(j1Vo).ToList())
+			{
+				n1IM.Remove(item);
+				ReloadRepeater(item, (Repeater)p1Nx(item));
+			}
+		}
+
+		private void ReloadRepeater(Trap trap, Repeater repeater)
+		{
+			if (repeater == null || !a1V4)
+			{
+				return;
+			}
+			using (x1VM())
+			{
+				using (l1VL())
+				{
+					foreach (var diagramObject in repeater.DiagramObjects)
+					{
+						diagramObject.UL6c(new RenderInvalidateOptions(OverridableAction.HardReset, i1V5, false, true));
+					}
+					repeater.Yy5O();
+					// Reference contexts are entered in path order and disposed from the stack in
+					// reverse, so the innermost one closes first.
+					Stack<IDisposable> stack = new Stack<IDisposable>();
+					var topDiagram = TopDiagram;
+					foreach (Guid item in trap.Lygm())
+					{
+						ReferenceDiagramObject referenceDiagramObject = topDiagram.XICY<ReferenceDiagramObject>(true, true, false).First((ReferenceDiagramObject r) => r.bORZ() == item);
+						stack.Push(u1Vw(referenceDiagramObject));
+					}
+					foreach (int current in n1VH(repeater))
+					{
+						using (u1Vw(repeater, current))
+						{
+							// Each visible row runs the loading events and then the loaded events,
+							// with Finish after each so the first batch completes before the
+							// second starts.
+							h1gJ(repeater.BaseDiagram.DiagramObjects, false, false, false);
+							T1g2(repeater.BaseDiagram.DiagramObjects, false);
+							E1gX(repeater.BaseDiagram, repeater.QL6A().uyVr(IxEventType.PageBecomesLoading, default(Guid), default(Guid))?.K1IY().ToList(), repeater, current, i1V5, false, true, true, null, true, true);
+							Finish();
+							E1gX(repeater.BaseDiagram, repeater.QL6A().uyVr(IxEventType.PageBecameLoading, default(Guid), default(Guid))?.K1IY().ToList(), repeater, current, i1V5, false, true, true, null, true, true);
+							Finish();
+						}
+					}
+					while (stack.Any())
+					{
+						stack.Pop().Dispose();
+					}
+				}
+			}
+		}
+
+        public IEnumerable<int> n1VH(Repeater a)
+        {
+            // Row ids start as 0..n-1, so each id equals its position in the data before filtering
+            // and sorting.
+            RepeaterData data = a.Data;
+            List<int> ids = Enumerable.Range(0, data.pI7c()).ToList();
+
+            if (i1VZ != null)
+            {
+                Trap key = new Trap(a.FORD(), i1VZ.Lygm(), i1VZ.Oygw(), a.bORZ());
+                if (r1IU.ContainsKey(key))
+                {
+                    FilterItems(r1IU[key], a, ids);
+                }
+                if (I1I1.ContainsKey(key))
+                {
+                    List<Sort> sorts = I1I1[key];
+                    ids = ids.hVDL<int>((x, y) => CompareItems(x, y, sorts, data));
+                }
+            }
+
+            // An empty list skips paging, so an empty result never reaches GetRange.
+            if (!a.PageNoLimit && ids.Count != 0)
+            {
+                // Round up to whole pages and clamp the start page to the last page, e.g. 25 rows
+                // at 10 per page gives 3 pages, so StartPage 5 becomes 3, min 20, and rows 20 to
+                // 24 are returned.
+                int totalPages = ids.Count / a.ItemsPerPage;
+                if (ids.Count % a.ItemsPerPage != 0)
+                {
+                    totalPages++;
+                }
+                int startPage = Math.Min(totalPages, a.StartPage);
+                int size = ids.Count;
+                int min = (startPage - 1) * a.ItemsPerPage;
+                ids = ids.GetRange(min, Math.Min(a.ItemsPerPage, size - min));
+            }
+
+            return ids;
+        }
+
+        private void FilterItems(List<Filter> filters, Repeater repeater, List<int> ids)
+        {
+            if (!filters.Any())
+            {
+                return;
+            }
+            IEnumerable<Filter> allClauses = null;
+            IEnumerable<IEnumerable<Filter>> orGroupClauses = null;
+            // The last filter's combo type decides how the whole list is combined.
+            FilterComboType comboType = filters.Last().FilterComboType;
+            // In OR-group mode, every non-group clause must hold, and each group sharing a Group
+            // value needs at least one match.
+            if (comboType == FilterComboType.ORGroup)
+            {
+                allClauses = filters.Where((Filter f) => f.FilterComboType != FilterComboType.ORGroup);
+                IEnumerable<Filter> orClauses = filters.Except(allClauses);
+                var groupedOrClauses = orClauses.GroupBy((Filter f) => f.Group);
+                orGroupClauses = groupedOrClauses.Select(g => (IEnumerable<Filter>)g);
+            }
+            // Walks backwards and removes by value. The ids are still 0..n-1 in order here, so num
+            // is both the row id and its index.
+            for (int num = ids.Count - 1; num >= 0; num--)
+            {
+                if (FilterComboType.All == comboType)
+                {
+                    if (MatchesAll(filters, repeater, num))
+                    {
+                        continue;
+                    }
+                }
+                else if (FilterComboType.Any == comboType)
+                {
+                    if (MatchesAny(filters, repeater, num))
+                    {
+                        continue;
+                    }
+                }
+                else if (comboType == FilterComboType.ORGroup && MatchesGroups(allClauses, orGroupClauses, repeater, num))
+                {
+                    continue;
+                }
+                ids.Remove(num);
+            }
+        }
+
+        private bool MatchesAll(IEnumerable<Filter> conditions, Repeater repeater, int itemId)
+        {
+            return conditions.All((Filter c) => IsApplicable(c, repeater, itemId));
+        }
+
+        private bool MatchesAny(IEnumerable<Filter> conditions, Repeater repeater, int itemId)
+        {
+            return conditions.Any((Filter c) => IsApplicable(c, repeater, itemId));
+        }
+
+        private bool MatchesGroups(IEnumerable<Filter> allClauses, IEnumerable<IEnumerable<Filter>> orGroupClauses, Repeater repeater, int itemId)
+        {
+            // A row passes only if every OR group has one applicable clause and all plain clauses
+            // hold.
+            if (!orGroupClauses.All(grp => grp.Any(clause => IsApplicable(clause, repeater, itemId))))
+                return false;
+
+            return MatchesAll(allClauses, repeater, itemId);
+        }
+
+		private bool IsApplicable(Filter filter, Repeater repeater, int itemId)
+		{
+			// The filter state is applied for this row before the expression is evaluated in the
+			// row's context.
+			V1cY(filter.State, repeater, itemId);
+			using (h1cf(repeater.bORZ(), itemId))
+			{
+				using (m1g7(repeater, null))
+				{
+					Expr query = (filter.UseCondition ? filter.Condition : filter.Query);
+					// The expression result matches only if its lowercased text is "true". Any
+					// other text rejects the row.
+					return y1NS(query).ToLower() == "true";
+				}
+			}
+		}
+
+		private int CompareItems(int a, int b, IEnumerable<Sort> sorts, RepeaterData data)
+		{
+			// Sorts are tried in order. The first non-zero comparison decides, so later sorts only
+			// break ties.
+			return sorts.JVRQ()
+				.Select((Sort sort) => new Pair<Sort, int>(sort, CompareValues(data.GetValue(a, sort.Column), data.GetValue(b, sort.Column), sort)))
+				.Select((Pair<Sort, int> pair) => pair.BV8v())
+				.vV7G((int r) => r != 0);
+		}
+
+		private int CompareValues(string a, string b, Sort s)
+		{
+			int direction = s.Asc ? 1 : (-1);
+			switch (s.Type)
+			{
+			case SortType.Number:
+			{
+				// A value that does not parse as int gets a fixed result that ignores direction.
+				// An unparsable b returns -1 before a is checked.
+				if (!int.TryParse(b, out var result))
+				{
+					return -1;
+				}
+				if (!int.TryParse(a, out var result2))
+				{
+					return 1;
+				}
+				// The difference of the two ints is used as the sign, so its size carries no
+				// meaning.
+				return (result2 - result) * direction;
+			}
+			case SortType.String:
+			case SortType.CaseSensitiveString:
+				// Plain String compares lowercased copies. CaseSensitiveString keeps the case.
+				// Both compare in the current culture.
+				if (s.Type == SortType.String)
+				{
+					a = a.ToLower();
+					b = b.ToLower();
+				}
+				return string.Compare(a, b, StringComparison.CurrentCulture) * direction;
+			case SortType.Time1:
+				return CompareVersions(a, b) * direction;
+			case SortType.Date1:
+			case SortType.Date2:
+			{
+				bool isDate1 = s.Type == SortType.Date1;
+				Date? date = ParseDate(a, isDate1);
+				Date? date2 = ParseDate(b, isDate1);
+				// Unparsable dates get a fixed position that ignores direction, the same as
+				// unparsable numbers.
+				if (!date2.HasValue)
+				{
+					return -1;
+				}
+				if (!date.HasValue)
+				{
+					return 1;
+				}
+				Date date3 = date.Value;
+				Date date4 = date2.Value;
+				// Compares the three date fields in turn, and the first difference decides.
+				int num = date3.w1lg - date4.w1lg;
+				if (num == 0)
+				{
+					num = date3.L1lN - date4.L1lN;
+				}
+				if (num == 0)
+				{
+					num = date3.R1lc - date4.R1lc;
+				}
+				return num * direction;
+			}
+			default:
+				return 0;
+			}
+		}
+
+		private int CompareVersions(string aVersionString, string bVersionString)
+		{
+			if (aVersionString == bVersionString)
+			{
+				return 0;
+			}
+			// Parts are compared one by one, as ints where both parse and as strings otherwise.
+			string[] aVersions = Regex.Split(aVersionString, "\\.");
+			int aVersionCount = aVersions.Length;
+			string[] bVersions = Regex.Split(bVersionString, "\\.");
+			int bVersionCount = bVersions.Length;
+			for (int i = 0; i < aVersionCount; i++)
+			{
+				if (i >= bVersionCount)
+				{
+					// A shorter version that matches so far returns a positive count difference,
+					// e.g. "1.2" against "1.2.3" gives 3 - 2 = 1.
+					return bVersionCount - aVersionCount;
+				}
+				string aStr = aVersions[i];
+				string bStr = bVersions[i];
+				if (aStr == bStr)
+				{
+					continue;
+				}
+				if (!int.TryParse(aStr, out var a) || !int.TryParse(bStr, out var result))
+				{
+					return aStr.CompareTo(bStr);
+				}
+				return a.CompareTo(result);
+			}
+			return bVersionCount - aVersionCount;
+		}
+
+		private Date? ParseDate(string date, bool isDate1)
+		{
+			// Dashes are tried first and slashes only when there is no dash. Anything other than
+			// exactly three parts gives null.
+			string[] ls = date.Split('-');
+			if (ls.Length == 1)
+			{
+				ls = date.Split('/');
+			}
+			if (ls.Length != 3)
+			{
+				return null;
+			}
+			// Date1 reads the parts in order 0,1,2. The other format reads them as 2,0,1 into the
+			// same constructor slots.
+			if (!int.TryParse(ls[isDate1 ? 0 : 2], out var result) || !int.TryParse(ls[isDate1 ? 1 : 0], out var result2) || !int.TryParse(ls[isDate1 ? 2 : 1], out var result3))
+			{
+				return null;
+			}
+			return new Date(result, result2, result3);
+		}
+
+		/// <summary>
+		/// With no current trap, only the item scope is opened. Otherwise the object is appended to
+		/// the trap paths, and disposal pops it again.
+		/// </summary>
+		public IDisposable u1Vw(DiagramObject obj, int? itemId = null)
+		{
+			if (i1VZ == null)
+			{
+				return h1cf(obj.bORZ(), itemId);
+			}
+			List<IDisposable> list = new List<IDisposable>();
+			ReferenceDiagramObject referenceDiagramObject = obj as ReferenceDiagramObject;
+			if (referenceDiagramObject != null)
+			{
+				i1VZ.Lygm().Add(obj.bORZ());
+				list.Add(Trap.LygH(referenceDiagramObject.Diagram));
+			}
+			i1VZ.Oygw().Add(obj.bORZ());
+			list.Add(h1cf(obj.bORZ(), itemId));
+			A1g6(referenceDiagramObject?.Diagram);
+			// Keeps the previous repeater and row so disposal restores the outer context for
+			// nested repeaters.
+			Repeater repeater = i1V0;
+			int num = O1VW;
+			if (itemId.HasValue)
+			{
+				i1V0 = (Repeater)obj;
+				O1VW = itemId.Value;
+			}
+			return new DisposableAction(delegate
+			{
+				foreach (IDisposable trap in list)
+				{
+					trap.Dispose();
+				}
+				Y1Vt(obj);
+				i1V0 = repeater;
+				O1VW = num;
+			}, null);
+		}
+
+		public void Y1Vt(DiagramObject obj, IDisposable traps = null)
+		{
+			if (traps != null)
+			{
+				traps.Dispose();
+			}
+			if (i1VZ != null)
+			{
+				ReferenceDiagramObject referenceDiagramObject = obj as ReferenceDiagramObject;
+				R1gD(referenceDiagramObject?.Diagram);
+				// Removes the most recently pushed id. Calls must pair with u1Vw in LIFO order.
+				Guid value = i1VZ.Oygw().Last();
+				i1VZ.Lygm().Remove(value);
+				i1VZ.Oygw().Remove(value);
+			}
+		}
+
+		private Trap ExtendTrap(Trap last)
+		{
+			Trap newTrap = new Trap(i1VZ.FORD(), null, null, default(Guid));
+			newTrap.Lygm().AddRange(i1VZ.Lygm());
+			newTrap.Lygm().AddRange(last.Lygm());
+			IEnumerable<Guid> path;
+			// Uses the Oygw path when both paths end on the same id, and the Lygm path otherwise.
+			if (i1VZ.Lygm().Last() == i1VZ.Oygw().Last())
+			{
+				path = i1VZ.Oygw();
+			}
+			else
+			{
+				path = i1VZ.Lygm();
+			}
+			IEnumerable<Guid> source = path;
+			newTrap.Oygw().AddRange(source);
+			newTrap.Oygw().AddRange(last.Oygw());
+			newTrap.Wygn(last.lygv());
+			return newTrap;
+		}
+
+		private Trap TrimTrap(Trap trap, bool copy = false)
+		{
+			if (copy)
+			{
+				trap = (Trap)trap.Copy();
+			}
+			// An empty Lygm path cannot be trimmed and gives null.
+			if (!trap.Lygm().Any())
+			{
+				return null;
+			}
+			trap.Wygn(trap.Lygm().Last());
+			trap.Lygm().Remove(trap.lygv());
+			// If Oygw ends beyond the trimmed reference, that extra tail entry is dropped before
+			// the reference id itself is removed.
+			if (trap.Oygw().Last() != trap.lygv())
+			{
+				trap.Oygw().RemoveAt(trap.Oygw().Count - 1);
+			}
+			trap.Oygw().Remove(trap.lygv());
+			return trap;
+		}
+	}
+}

@@ -1,0 +1,315 @@
+using System;
+using Quaratia.DocumentModel.Artboard;
+using Quaratia.DocumentModel.Artboard.Versions;
+using Quaratia.DocumentModel.Base;
+using Quaratia.DocumentModel.Interaction.Conditions;
+using Quaratia.DocumentModel.Interaction.Datasets;
+using Quaratia.DocumentModel.Interaction.Events;
+using Quaratia.DocumentModel.Widget.Base;
+using Quaratia.DocumentModel.Widget.Forms;
+using Quaratia.DocumentModel.Widget.HtmlWidgets;
+using Quaratia.DocumentModel.Widget.Tree;
+using Quaratia.DocumentModel.Widget.Viz;
+using Quaratia.Platform;
+using Quaratia.UtilityV2.Extensions;
+using Quaratia.VizItems;
+using Quaratia.VizItems.Helpers;
+using Newtonsoft.Json;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+	public partial class IxEvaluator
+	{
+		public static RectD ScaleRect(RectD originalRect, RectD currentRect, PointD delta, Position resizeEdge, MovementFreedom freedom, out PointD scaledDelta, bool unconstrained = false)
+		{
+			// The drag delta is converted into the current rect's scale, e.g. a delta of 10 with
+			// current width 200 and original width 100 becomes 20.
+			scaledDelta = delta * currentRect.Size / originalRect.Size;
+			if (!unconstrained)
+			{
+				scaledDelta.Constrain(freedom);
+			}
+			scaledDelta.ApplyAnchor(resizeEdge.ToAnchor());
+			RectD result = currentRect.WithSize(scaledDelta.ToSize(), resizeEdge.ToAnchor());
+
+			// The raw delta is negated on right and bottom edges and zeroed on axes the freedom
+			// does not allow, so the second resize follows the same axes as the first.
+			double deltaX;
+			if (!freedom.Horizontal())
+			{
+				deltaX = 0d;
+			}
+			else if (resizeEdge.IsRight())
+			{
+				deltaX = -delta.X;
+			}
+			else
+			{
+				deltaX = delta.X;
+			}
+
+			double deltaY;
+			if (!freedom.Vertical())
+			{
+				deltaY = 0d;
+			}
+			else if (resizeEdge.IsBottom())
+			{
+				deltaY = -delta.Y;
+			}
+			else
+			{
+				deltaY = delta.Y;
+			}
+
+			// Location is kept as a fraction of the original size so the widget keeps its relative
+			// spot when the original rect is resized by the raw delta.
+			PointD relativeLocation = (currentRect.Location - originalRect.Location) / originalRect.Size;
+			RectD scaledOriginal = originalRect.WithSize(new SizeD(deltaX, deltaY), resizeEdge.ToAnchor());
+			result.Location = relativeLocation * scaledOriginal.Size + scaledOriginal.Location;
+			return result;
+		}
+
+		public static RectD ApplyPinning(object pinInfo, RectD originalRect, RectD currentRect, Position resizeEdge)
+		{
+			// The cast throws if pinInfo is not a PinInfo.
+			PinInfo pin = (PinInfo)pinInfo;
+			RectD newParent = pin.NewParentRect;
+			RectD parentChange = newParent - pin.OriginalParentRect;
+			SizeD parentSizeChange = parentChange.Size;
+			RectD change = currentRect - originalRect;
+			PointD locationChange = change.Location;
+			SizeD sizeChange = change.Size;
+			RectD result = currentRect;
+
+			if (pin.FixedWidth)
+			{
+				result.Width = originalRect.Width;
+			}
+			if (pin.FixedHeight)
+			{
+				result.Height = originalRect.Height;
+			}
+
+			double offsetX;
+			switch (pin.PinHorizontal)
+			{
+				// Unpinned widgets follow the edge being dragged; with no horizontal edge they
+				// move by half the sum of both edge shifts.
+				case Position.None:
+					if (resizeEdge.IsLeft())
+					{
+						result.X += pin.NewParentRect.X - pin.OriginalParentRect.X;
+					}
+					else if (resizeEdge.IsRight())
+					{
+						result.X += pin.NewParentRect.Right - pin.OriginalParentRect.Right;
+					}
+					else
+					{
+						result.X += (pin.NewParentRect.X - pin.OriginalParentRect.X + pin.NewParentRect.Right - pin.OriginalParentRect.Right) / 2d;
+					}
+					break;
+				case Position.Left:
+					offsetX = originalRect.Left - pin.OriginalParentRect.Left;
+					if (pin.FixedWidth)
+					{
+						result.X = newParent.Left + offsetX;
+					}
+					else if (resizeEdge.IsRight())
+					{
+						// Width is rescaled by the ratio of right edges, e.g. a right of 80 in a
+						// parent ending at 100 gives 0.8, so a new parent right of 150 puts the
+						// right edge at 120; width is kept between 1 and the parent width.
+						double ratio = originalRect.Right / pin.OriginalParentRect.Right;
+						// X is capped at the parent's right edge so the offset never pushes the
+						// widget past it.
+						result.X = Math.Min(newParent.Left + offsetX, newParent.Right);
+						result.Width = MathHelper.Clamp(ratio * newParent.Right - result.X, 1d, newParent.Width);
+					}
+					else
+					{
+						double previousX = result.X;
+						result.Width = MathHelper.Clamp(result.Width + previousX - result.X, 1d, newParent.Width);
+						result.X = newParent.Left + offsetX;
+					}
+					break;
+				case Position.Right:
+					offsetX = pin.OriginalParentRect.Right - originalRect.Right;
+					if (pin.FixedWidth)
+					{
+						result.X = newParent.Right - offsetX - result.Width;
+					}
+					else if (!resizeEdge.IsLeft())
+					{
+						result.X = newParent.Right - offsetX - result.Width;
+					}
+					else
+					{
+						// The parent's move is split between width and X in proportion to how much
+						// each already changed; when neither changed, total is zero and the rect
+						// is left as it is rather than dividing by zero.
+						double total = Math.Abs(sizeChange.Width) + Math.Abs(locationChange.X);
+						if (total != 0d)
+						{
+							double shift = newParent.Right - offsetX - result.Right;
+							double widthShare = Math.Abs((originalRect.Width - result.Width) / total);
+							double xShare = Math.Abs((originalRect.X - result.X) / total);
+							result.Width = Math.Max(widthShare * shift + result.Width, 0d);
+							result.X = Math.Max(xShare * shift + result.X, newParent.X);
+						}
+					}
+					break;
+				case Position.FillHorizontal:
+					// Fill keeps the original left offset and grows by exactly the parent's width
+					// change.
+					result.Width = originalRect.Width + parentSizeChange.Width;
+					offsetX = originalRect.Left - pin.OriginalParentRect.Left;
+					result.X = newParent.Left + offsetX;
+					break;
+				case Position.CenterHorizontal:
+					offsetX = originalRect.CenterX() - pin.OriginalParentRect.CenterX();
+					result.X = newParent.CenterX() + offsetX - result.Width / 2d;
+					break;
+			}
+
+			double offsetY;
+			switch (pin.PinVertical)
+			{
+				case Position.None:
+					if (resizeEdge.IsTop())
+					{
+						result.Y += pin.NewParentRect.Y - pin.OriginalParentRect.Y;
+					}
+					else if (resizeEdge.IsBottom())
+					{
+						result.Y += pin.NewParentRect.Bottom - pin.OriginalParentRect.Bottom;
+					}
+					else
+					{
+						result.Y += (pin.NewParentRect.Y - pin.OriginalParentRect.Y + pin.NewParentRect.Bottom - pin.OriginalParentRect.Bottom) / 2d;
+					}
+					break;
+				case Position.Top:
+					offsetY = originalRect.Top - pin.OriginalParentRect.Top;
+					if (pin.FixedHeight)
+					{
+						result.Y = newParent.Top + offsetY;
+					}
+					else if (resizeEdge.IsBottom())
+					{
+						double ratio = originalRect.Bottom / pin.OriginalParentRect.Bottom;
+						result.Y = Math.Min(newParent.Top + offsetY, newParent.Bottom);
+						result.Height = MathHelper.Clamp(ratio * newParent.Bottom - result.Y, 1d, newParent.Height);
+					}
+					else
+					{
+						double previousY = result.Y;
+						result.Height = MathHelper.Clamp(result.Height + previousY - result.Y, 1d, newParent.Height);
+						result.Y = newParent.Top + offsetY;
+					}
+					break;
+				case Position.Bottom:
+					offsetY = pin.OriginalParentRect.Bottom - originalRect.Bottom;
+					if (pin.FixedHeight)
+					{
+						result.Y = newParent.Bottom - offsetY - result.Height;
+					}
+					else if (!resizeEdge.IsTop())
+					{
+						result.Y = newParent.Bottom - offsetY - result.Height;
+					}
+					else
+					{
+						// Same proportional split as the horizontal Right case, guarded against a
+						// zero total.
+						double total = Math.Abs(sizeChange.Height) + Math.Abs(locationChange.Y);
+						if (total != 0d)
+						{
+							double shift = newParent.Bottom - offsetY - result.Bottom;
+							double heightShare = Math.Abs((originalRect.Height - result.Height) / total);
+							double yShare = Math.Abs((originalRect.Y - result.Y) / total);
+							result.Height = Math.Max(heightShare * shift + result.Height, 0d);
+							result.Y = Math.Max(yShare * shift + result.Y, newParent.Y);
+						}
+					}
+					break;
+				case Position.FillVertical:
+					result.Height = originalRect.Height + parentSizeChange.Height;
+					offsetY = originalRect.Top - pin.OriginalParentRect.Top;
+					result.Y = newParent.Top + offsetY;
+					break;
+				case Position.CenterVertical:
+					offsetY = originalRect.CenterY() - pin.OriginalParentRect.CenterY();
+					result.Y = newParent.CenterY() + offsetY - result.Height / 2d;
+					break;
+			}
+
+			return result;
+		}
+
+		/// <summary>
+		/// Returns None when the edge has no opposite along the given orientation.
+		/// </summary>
+		private static Position GetOppositeEdge(Position edge, Orientation orientation)
+		{
+			if (orientation.Horizontal())
+			{
+				if (edge.IsRight())
+				{
+					return Position.Left;
+				}
+				if (edge.IsLeft())
+				{
+					return Position.Right;
+				}
+			}
+			if (orientation.Vertical())
+			{
+				if (edge.IsBottom())
+				{
+					return Position.Top;
+				}
+				if (edge.IsTop())
+				{
+					return Position.Bottom;
+				}
+			}
+			return Position.None;
+		}
+
+		private void EvaluateEnableDisable(IxEnableDisableWidgetsAction action)
+		{
+			foreach (ObjectPath path in action.DiagramObjectPaths)
+			{
+				DiagramObject diagramObject = FindDiagramObject(path);
+				// A missing object is flagged and skipped so the remaining targets are still
+				// processed.
+				if (diagramObject == null)
+				{
+					t1Vk = true;
+					continue;
+				}
+
+				ObjectPath fullPath = ResolveFullPath(action.GetTargetPath(path));
+				// Stays true for any action type not listed below.
+				bool enabled = true;
+				switch (action.GetEnableActionType(path))
+				{
+					case EnableActionType.Enable:
+						enabled = true;
+						break;
+					case EnableActionType.Disable:
+						enabled = false;
+						break;
+					case EnableActionType.Toggle:
+						// Toggle passes the current Disabled value as the new enabled state, so a
+						// disabled widget becomes enabled and an enabled one becomes disabled.
+						enabled = diagramObject.Disabled;
+						break;
+				}
+				SetWidgetEnabled(fullPath, diagramObject, enabled);
+			}
+		}
+	}
+}

@@ -1,0 +1,155 @@
+using System;
+using cOam;
+
+namespace Quaratia.DocumentModel.Interaction;
+
+public class IxLinkWindowAction : IxLinkAction
+{
+    /// <summary>
+    /// Shared by every instance; updated only when the link type changes outside of loading, so it
+    /// tracks the user's last choice.
+    /// </summary>
+    private static LinkType lastLinkType = LinkType.Current;
+
+    private readonly LinkType[] linkTypes = new[]
+    {
+        LinkType.Current, LinkType.New, LinkType.Parent, LinkType.Popup
+    };
+
+    private readonly bool isLoading = false;
+    
+    private LinkType currentLinkType;
+    private IxPopup popup;
+
+    /// <summary>
+    /// Always creates a popup, even for non-popup types, so Popup is never null after this
+    /// constructor.
+    /// </summary>
+    public IxLinkWindowAction(Page page, LinkType linkType)
+        : base(page)
+    {
+        CurrentLinkType = linkType;
+        Popup = new IxPopup(FORD());
+    }
+
+    public IxLinkWindowAction(Page page, Guid id, LinkType linkType)
+        : base(page, id)
+    {
+        // Suppresses the lastLinkType update and q1xK call while restoring a saved link type;
+        // Popup stays null here unless the type is Popup.
+        isLoading = true;
+        CurrentLinkType = linkType;
+        isLoading = false;
+    }
+
+    public override string TypeName
+    {
+        get
+        {
+            return "链接切换";
+        }
+    }
+
+    public override string EditorText
+    {
+        get
+        {
+            return c17M.P17A.q17i(AIVB.sIVi.UIVh("切换到 {0}{1}"), new string[] { TargetText, LinkTypeText });
+        }
+    }
+
+    public string LinkTypeText
+    {
+        get
+        {
+            switch (CurrentLinkType)
+            {
+                case LinkType.Current:
+                    return AIVB.sIVi.UIVh("本窗口");
+                case LinkType.New:
+                    return AIVB.sIVi.UIVh("新窗口/标签");
+                case LinkType.Parent:
+                    return AIVB.sIVi.UIVh("父窗口");
+                case LinkType.Popup:
+                    return AIVB.sIVi.UIVh("弹出窗口");
+                default:
+                    return "";
+            }
+        }
+    }
+
+    public sealed override LinkType CurrentLinkType
+    {
+        get { return currentLinkType; }
+        set
+        {
+            // Setting the same value does nothing, so no popup is replaced and lastLinkType is
+            // left as it was.
+            if (value != currentLinkType)
+            {
+                currentLinkType = value;
+                // Switching to Popup replaces any existing popup with a new one.
+                if (CurrentLinkType == LinkType.Popup)
+                {
+                    Popup = new IxPopup(FORD());
+                }
+                if (!isLoading)
+                {
+                    lastLinkType = CurrentLinkType;
+                    q1xK();
+                }
+            }
+        }
+    }
+
+    public override (string, string, string) OLP7(Guid id)
+    {
+        string text = TargetText;
+        // Quotes the target text only when WVXv accepts it; a "-" separated window label is
+        // appended for every type except Current.
+        if (EVXj.NVXT.WVXv(text))
+        {
+            text = "“" + (text) + "”";
+        }
+        if (CurrentLinkType != LinkType.Current)
+        {
+            text = text + "-" + AIVB.sIVi.UIVh("打开在") + "-" + LinkTypeText;
+        }
+        return (text, "", Description);
+    }
+
+    public bool AllowReloadAndBack => CurrentLinkType == LinkType.Current;
+
+    public bool IsPopup => CurrentLinkType == LinkType.Popup;
+
+    /// <summary>
+    /// True only for Current and New; Parent and Popup return false.
+    /// </summary>
+    public bool hasSingleBasicLinkInOnClick => CurrentLinkType == LinkType.Current ||
+                                               CurrentLinkType == LinkType.New;
+
+    public IxPopup Popup
+    {
+        get { return popup; }
+        private set
+        {
+            popup = value;
+        }
+    }
+
+    public override void Dispose()
+    {
+        // Clears the reference after disposal so a second Dispose call skips the popup.
+        if (Popup != null)
+        {
+            Popup.Dispose();
+            Popup = null;
+        }
+        base.Dispose();
+    }
+
+    protected override void yLCi()
+    {
+        base.yLCi();
+    }
+}

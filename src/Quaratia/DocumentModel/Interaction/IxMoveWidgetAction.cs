@@ -1,0 +1,185 @@
+#region
+
+using System;
+using System.Collections.Generic;
+using Quaratia.Constants;
+using Quaratia.Core.Interfaces;
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.DocumentModel.Interaction.Interfaces;
+using Quaratia.DocumentModel.Interaction.Path.Interfaces;
+using Quaratia.DocumentModel.Javascripts;
+using Quaratia.Platform;
+using Wintellect.PowerCollections;
+
+#endregion
+
+namespace Quaratia.DocumentModel.Interaction
+{
+    /// <summary>
+    /// Keeps one MoveWidgetInfo per target with X and Y values, move type, trajectory, boundary
+    /// condition, easing and duration.
+    /// </summary>
+    public class IxMoveWidgetAction : IxPathInfoMapAction<MoveWidgetInfo>
+    {
+        static readonly string DefaultText = Localizer.Instance.Localize( "Move Widget" );
+
+        public IxMoveWidgetAction( DataSet ds, Dictionary<string, double> values ) : base( ds, values )
+        {
+        }
+
+        public IxMoveWidgetAction( DataSet ds, Guid guid ) : base( ds, guid )
+        {
+        }
+
+        protected override IEnumerable<string> Filter
+        {
+            get { return IxAction.DefaultFilter; }
+        }
+
+        public override string DefaultInfoText
+        {
+            get { return DefaultText; }
+        }
+
+        public override SpecialWidgets SpecialWidgets
+        {
+            get
+            {
+                // When the map's owner is a page, no extra widgets take part; otherwise the
+                // widgets below and to the right are included.
+                if( IxMap != null && IxMap.GetOwner() is IPage )
+                    return SpecialWidgets.None;
+
+                return SpecialWidgets.WidgetsBelow | SpecialWidgets.WidgetsRight;
+            }
+        }
+
+        protected override IEnumerable<string> SectionNames
+        {
+            get
+            {
+                yield return Localizer.Instance.Localize( StringResources.Get(373560) );
+            }
+        }
+
+        protected override string ToSummary( KeyValuePair<IxTarget, MoveWidgetInfo> pair )
+        {
+            return pair.Key.GetElementName() + StringResources.Get(3272) + pair.Value.GetInfoText( null );
+        }
+
+        public override string TypeName
+        {
+            get { return StringResources.Get(4708); }
+        }
+
+        protected override MoveWidgetInfo Create( IxTarget target )
+        {
+            IxEventType? eventType = null;
+            var behavior = MoveBehavior.None;
+
+            var ev = CurrentEvent;
+            if( ev != null )
+                eventType = ev.EventType;
+
+            // A step created while the current event is a resize starts as an absolute move; with
+            // no current event, or any other event, it starts with no move behavior.
+            if( eventType == IxEventType.OnResize ) behavior = MoveBehavior.Absolute;
+
+            // Duration comes from GetMillisecond keyed by TypeName, with 500 ms passed as the
+            // default.
+            return new MoveWidgetInfo( GetRootPath(), GetMillisecond( TypeName, 500 ), behavior );
+        }
+
+        /// <summary>
+        /// The per-target accessors index InfoMap directly, so the target must already have an
+        /// entry.
+        /// </summary>
+        public string XValueText(IxTarget target) { return InfoMap[target].XValueText; }
+        public StringLiteral XValue( IxTarget target ) { return InfoMap[target].XValue; }
+
+        public string YValueText(IxTarget target) { return InfoMap[target].YValueText; }
+        public StringLiteral YValue( IxTarget target ) { return InfoMap[target].YValue; }
+
+        public Scope GetXValueScope( IxTarget target ) { return InfoMap[target].XValue.Scope;}
+        public Scope GetYValueScope( IxTarget target ) { return InfoMap[target].YValue.Scope; }
+
+        public MoveBehavior GetMoveType( IxTarget target ) { return InfoMap[target].MoveType; }
+        public AnimationEasing GetAnimationEasing( IxTarget target ) { return InfoMap[target].Easing; }
+        public double GetDuration( IxTarget target ) { return InfoMap[target].Duration; }
+        public MoveTrajectory GetMoveTrajectory( IxTarget target ) { return InfoMap[target].Trajectory; }
+        public Expr GetBoundaryCondition( IxTarget target ) { return InfoMap[target].BoundaryCondition; }
+
+        public void SetXValue( IxTarget target, string text, Scope scope )
+        {
+            // The X value is rebuilt from the text and scope together with the target's data
+            // context, so the context follows the target it is set on.
+            InfoMap[target].XValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
+        }
+
+        public void SetYValue( IxTarget target, string text, Scope scope )
+        {
+            InfoMap[target].YValue = new StringLiteral( GetRootPath(), text, scope, DataSet, GetDataContext( target ) );
+        }
+
+        public void SetMoveType( IxTarget target, MoveBehavior type )
+        {
+            InfoMap[target].MoveType = type;
+        }
+
+        public void SetAnimationEasing( IxTarget target, AnimationEasing easing )
+        {
+            InfoMap[target].Easing = easing;
+        }
+
+        public void SetDuration( IxTarget target, double milliseconds )
+        {
+            // The duration is checked before it is stored, so a value CheckMillisecond rejects
+            // never reaches the info map.
+            CheckMillisecond( TypeName, milliseconds );
+            InfoMap[target].Duration = milliseconds;
+        }
+
+        public void SetMoveTrajectory( IxTarget target, MoveTrajectory trajectory )
+        {
+            InfoMap[target].Trajectory = trajectory;
+        }
+
+        public void SetBoundaryCondition( IxTarget target, Expr boundaryCondition )
+        {
+            InfoMap[target].BoundaryCondition = boundaryCondition;
+        }
+
+        protected override string GetParam1Node( FileVersion version )
+        {
+            return StringResources.Get(341834);
+        }
+        
+        protected override string GetParam2Node( FileVersion version )
+        {
+            return StringResources.Get(352284);
+        }
+
+        public override void MergeContent( IxTarget from, IxTarget to )
+        {
+            base.MergeContent( from, to );
+
+            // After merging another target's settings, an absolute or relative move is switched to
+            // delta unless the receiving target is a dynamic panel, so only dynamic panels keep
+            // absolute or relative moves.
+            if( Quaratia.DocumentModel.Expressions.IxConstants.IsAbsoluteOrRelative(InfoMap[to].MoveType) &&
+                !to.IsDynamicPanel() )
+                InfoMap[to].MoveType = MoveBehavior.Delta;
+        }
+
+        protected override FileVersion LoadVersion
+        {
+            get { return FileVersions.MoveWidgetLoadVersion; }
+        }
+
+        public override Containers SpecialSelectable
+        {
+            // Dynamic panels are flagged as selectable in addition to the default containers.
+            get { return ContainerFlags.With( Containers.DynamicPanel, true ); }
+        }
+    }
+}

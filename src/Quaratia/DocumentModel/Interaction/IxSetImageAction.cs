@@ -1,0 +1,143 @@
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.Platform;
+using Quaratia.Platform.ObjectPersistanceContext;
+using System;
+using System.Collections.Generic;
+namespace Quaratia.DocumentModel.Interaction
+{
+    public class IxSetImageAction : IxPathInfoMapAction<SetImageStatesInfo>
+    {
+        public static readonly string[] StateName = new string[1]
+        {
+            "Normal"
+        };
+
+        private static readonly string InfoTextPerfix = QuaratiaAppUtils.Current().GetLocalizedString("Set image");
+
+        protected override IEnumerable<string> Filter => StateName;
+
+        public IxSetImageAction(ActionDataCollection dataCollection)
+            : base(dataCollection, (Dictionary<string, double>)null)
+        {
+        }
+
+        public IxSetImageAction(ActionDataCollection dataCollection, Guid id)
+            : base(dataCollection, id)
+        {
+        }
+
+        public override string DefaultInfoText => InfoTextPerfix;
+
+        protected override IEnumerable<string> SectionNames
+        {
+            get
+            {
+                yield return QuaratiaAppUtils.Current().GetLocalizedString("Set image for");
+            }
+        }
+
+        protected override string GetInfoTextForValue(KeyValuePair<DiagramObjectPath, SetImageStatesInfo> pair)
+        {
+            Dictionary<IxStyleState, SetImageStateInfo> dictionary = pair.Value.GetStateInfos();
+            string text = pair.Key.GetDisplayText();
+            // With no state entries, only the path's display text is passed to the "span" string.
+            if (dictionary.Count == 0)
+            {
+                return QuaratiaAppUtils.Current().GetLocalizedString("span", text);
+            }
+            bool flag = true;
+            string text2 = "";
+            // Text order follows the dictionary's enumeration order, which is not sorted by state.
+            foreach (IxStyleState current in dictionary.Keys)
+            {
+                SetImageStateInfo setImageStateInfo = dictionary[current];
+                // A Normal state adds no state label; any other state reads as its enum name
+                // followed by " state", e.g. "Selected state".
+                string text3 = (setImageStateInfo.ImageState == IxStyleState.Normal) ? "" : (setImageStateInfo.ImageState.ToString() + " state");
+                // Only the first entry uses the format that includes the widget's display text;
+                // later entries append just their state and value, so the widget is named once.
+                if (flag)
+                {
+                    text2 += QuaratiaAppUtils.Current().GetLocalizedString("Interaction_SetImageActionInfoTextForValueFirst", text, text3, setImageStateInfo.ValueText);
+                    flag = false;
+                }
+                else
+                {
+                    text2 += QuaratiaAppUtils.Current().GetLocalizedString("Interaction_SetImageActionInfoTextForValue", text3, setImageStateInfo.ValueText);
+                }
+            }
+            return text2;
+        }
+
+        public override string TypeName => "SetImage";
+
+        protected override SetImageStatesInfo CreateNewValueForPath(DiagramObjectPath path) => new SetImageStatesInfo(ComponentId);
+
+        public override string DetailedInfoForPath(DiagramObjectPath path, string info)
+        {
+            // Paths whose value is unknown get the warning wrapped around the info text; other
+            // paths return the info unchanged.
+            if (IsValueUnknown(path))
+            {
+                return QuaratiaAppUtils.Current().GetLocalizedString("Interaction_SetImagePOWarning", info);
+            }
+            return info;
+        }
+
+        /// <summary>
+        /// PathInfoMap's indexer is used directly, so the path must already have an entry, and the
+        /// entry decides what a missing state returns.
+        /// </summary>
+        private SetImageStateInfo GetInfo(DiagramObjectPath path, IxStyleState state) => PathInfoMap[path].GetStateInfo(state);
+
+        public bool IsImageStatic(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).IsStaticImage;
+
+        public ImageAsset GetStaticImage(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).StaticImage;
+
+        public string GetLiteralText(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).ImageLiteralText;
+
+        /// <summary>
+        /// Reads the scope from the image literal, so this depends on GetImage returning a non-null
+        /// literal.
+        /// </summary>
+        public IxExpressionScope GetScope(DiagramObjectPath path, IxStyleState state) => GetImage(path, state).Scope;
+
+        public StringLiteral GetImage(DiagramObjectPath path, IxStyleState state) => GetInfo(path, state).ImageLiteral;
+
+        public void SetStaticImage(DiagramObjectPath path, IxStyleState state, ImageAsset newImage)
+        {
+            GetInfo(path, state).StaticImage = newImage;
+            OnChanged();
+        }
+
+        public void SetLiteral(DiagramObjectPath path, IxStyleState state, string newImage, IxExpressionScope scope)
+        {
+            // A new StringLiteral replaces the old one each time, bound to this component, the
+            // data set and the path's literal context.
+            GetInfo(path, state).ImageLiteral = new StringLiteral(ComponentId, newImage, scope, DataSet, GetLiteralContext(path));
+            OnChanged();
+        }
+
+        protected override string GetPathLevelWarning(PathDepth depth)
+        {
+            // Depends on the PathDepth ordering: NestedMaster and every deeper level get the
+            // child-page message.
+            if (depth >= PathDepth.NestedMaster)
+            {
+                return "Interaction_SetImage_ChooseChildPage";
+            }
+            return "Interaction_SetImage_Warning";
+        }
+
+        protected override string GetPanelPathInfo(PathDepth depth)
+        {
+            // Uses the same NestedMaster threshold as GetPathLevelWarning, so the warning and the
+            // panel info switch at the same depth.
+            if (depth >= PathDepth.NestedMaster)
+            {
+                return "Choose this to set the image of a master in a nested page.";
+            }
+            return "Choose this to set the image of all widgets in the dynamic panel.";
+        }
+    }
+}

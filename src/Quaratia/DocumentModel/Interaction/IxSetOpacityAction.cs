@@ -1,0 +1,194 @@
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.Platform;
+using System.Collections.Generic;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+	/// <summary>
+	/// Action that changes a widget's opacity, with optional easing and duration, kept per widget
+	/// path.
+	/// </summary>
+	public class IxSetOpacityAction : IxPathInfoMapAction<SetOpacityInfo>
+	{
+		protected override IEnumerable<string> Filter { get { return IxAction.SameLayerAsActionFilter; } }
+
+		public IxSetOpacityAction(Page p, Dictionary<string, double> d) : base(p, d) { }
+		public IxSetOpacityAction(Page p, System.Guid g) : base(p, g) { }
+
+		static readonly string kInfoText = Resources.Actions.IxSetOpacityAction.DefaultInfoText;
+		public override string DefaultInfoText
+		{
+			get { return kInfoText; }
+		}
+
+		protected override IEnumerable<string> SectionNames
+		{
+			get
+			{
+				yield return Resources.Categories.ANames.AppearanceCategory;
+			}
+		}
+
+		protected override string SetTextKeyToWordingText(KeyValuePair<WidgetPath, SetOpacityInfo> widgetInfo)
+		{
+			return widgetInfo.Key.PathOnPage + ": " + widgetInfo.Value.GetKeywordText();
+		}
+
+		public override string TypeName
+		{
+			get { return "SetOpacity"; }
+		}
+
+		protected override SetOpacityInfo CreateTypedInfo(WidgetPath path)
+		{
+			// A selected-widget path has no single widget to read, so the starting opacity falls
+			// back to 0.
+			var srcStyle = path.IsSelected() ? null : GetWidget(path).GetMappedStyle(null);
+			double curStyle = srcStyle == null ? 0.0 : srcStyle.Opacity;
+			// Style opacity is scaled by 100, so a style value of 0.5 becomes 50; the duration
+			// default is 500 unless GetDefaultDuration returns another value.
+			return new SetOpacityInfo(Page, curStyle * 100, GetDefaultDuration(TypeName, 500.0));
+		}
+				
+		public string GetOpacity(WidgetPath path)
+		{
+			return widgetInfo[path].OpacityText;
+		}
+
+		public StringLiteral GetStringLiteral(WidgetPath path)
+		{
+			return widgetInfo[path].Opacity;
+		}
+
+		public IScope GetOpacityExpressionScope(WidgetPath path)
+		{
+			return widgetInfo[path].Opacity.Scope;
+		}
+
+		public AnimationEasing GetEasing(WidgetPath path)
+		{
+			return widgetInfo[path].Easing;
+		}
+
+		public double GetOpacityDuration(WidgetPath path)
+		{
+			return widgetInfo[path].Duration;
+		}
+
+		/// <summary>
+		/// Note: This method only sets the widgetInfo. Not IsEnable.
+		/// </summary>
+		/// <param name="path"></param>
+		/// <param name="opacity"></param>
+		/// <param name="expressionScope"></param>
+		public void SetOpacity(WidgetPath path, string opacity, IScope expressionScope)
+		{
+			widgetInfo[path].Opacity = new StringLiteral(Page, opacity, expressionScope, DataSet, GetRepeaterScopeForAction(path));
+		}
+
+		public void SetEasing(WidgetPath path, AnimationEasing easing)
+		{
+			widgetInfo[path].Easing = easing;
+		}
+
+		public void SetOpacityDuration(WidgetPath path, double duration)
+		{
+			widgetInfo[path].Duration = duration;
+		}
+
+		public override Containers SpecialSelectable { get { return Containers.NotMaster; } }
+	}
+
+	public class SetOpacityInfo : ActionInfo
+	{
+		double duration;
+		AnimationEasing easing;
+		StringLiteral opacityLiteral;
+
+		public SetOpacityInfo(Page p, double opacity, double duration) : base(p)
+		{
+			this.duration = duration;
+			this.easing = AnimationEasing.None;
+			// The opacity is kept as text, so a number like 50.5 is stored as the string from
+			// ToString.
+			this.opacityLiteral = new StringLiteral(Page, opacity.ToString(), (IScope)null);
+		}
+		
+		/// <summary>
+		/// Leaves the opacity literal null, so OpacityText throws until Opacity is assigned.
+		/// </summary>
+		public SetOpacityInfo(Page p, System.Guid g) : base(p, g) {}
+
+		public override string GetKeywordText(WidgetPath path = null)
+		{
+			string s = OpacityText;
+			if (s == null)
+			{
+				s = "";
+			}
+			// Easing and duration are only worded when an easing is chosen; with None only the
+			// opacity text shows.
+			if (Easing != AnimationEasing.None)
+			{
+				s = string.Format(Resources.Actions.IxSetOpacityAction.KeywordFormat, s, IxConstants.GetTextForAnimationEasing(Easing), Duration);
+			}
+			return s;
+		}
+
+		public override string GetWordText(string key, WidgetPath widgetPath)
+		{
+			return key + ": " + string.Format(Resources.Actions.IxSetOpacityAction.Opacity, OpacityText);
+		}
+
+		public override string TypeName
+		{
+			get { return "SetOpacity"; }
+		}
+
+		public double Duration
+		{
+			get { return duration; }
+			set
+			{
+				if (Duration != value)
+				{
+					duration = value;
+					DirtyChange();
+				}
+			}
+		}
+
+		public AnimationEasing Easing
+		{
+			get { return easing; }
+			set
+			{
+				if (Easing != value)
+				{
+					easing = value;
+					DirtyChange();
+				}
+			}
+		}
+
+		public StringLiteral Opacity
+		{
+			get { return opacityLiteral; }
+			set
+			{
+				// This compares references, so a new literal with the same text still marks the
+				// info dirty.
+				if (opacityLiteral != value)
+				{
+					opacityLiteral = value;
+					DirtyChange();
+				}
+			}
+		}
+
+		public string OpacityText
+		{
+			get { return Opacity.LiteralTextValue; }
+		}
+	}
+}

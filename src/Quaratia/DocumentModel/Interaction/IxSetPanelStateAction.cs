@@ -1,0 +1,484 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.Platform;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+	/// <summary>
+	/// Keeps one SetPanelStateInfo per target element. All getters and setters use the indexer, so
+	/// the element must already have info.
+	/// </summary>
+	public class IxSetPanelStateAction : IxPathInfoMapAction<SetPanelStateInfo>
+	{
+		/// <summary>
+		/// Only paths tagged as a diagram or a target state are mapped by this action.
+		/// </summary>
+		protected override IEnumerable<string> Filter
+		{
+			get { yield return QuaratiaText.DiagramTag; yield return QuaratiaText.TargetStateTag; }
+		}
+
+		public IxSetPanelStateAction(UnitOfWork unitOfWork, Dictionary<string, double> extraInfo)
+			: base(unitOfWork, extraInfo)
+		{
+		}
+
+		public IxSetPanelStateAction(UnitOfWork unitOfWork, Guid startingDiagram)
+			: base(unitOfWork, startingDiagram)
+		{
+		}
+
+		public override string DefaultInfoText
+		{
+			get { return "None"; }
+		}
+
+		/// <summary>
+		/// Sheet names are listed in the order set, if, else.
+		/// </summary>
+		protected override IEnumerable<string> SectionNames
+		{
+			get
+			{ 
+				yield return ExportText.RPSetPanelStateSheet;
+				yield return ExportText.RPIfPanelStateSheet;
+				yield return ExportText.RPElsePanelStateSheet;
+			}
+		}
+
+		protected override string ActionInfo(KeyValuePair<Element, SetPanelStateInfo> element)
+		{
+			return MyResources.GetString("IxSetPanelStateAction_ActionInfo", element.Key.DisplayName, element.Value.GetInfoText(element.Key));
+		}
+
+		public override string TypeName
+		{
+			get { return ExportText.RPCaseTypeSetPanelState; }
+		}
+
+		/// <summary>
+		/// Applied as the set-state type of every info created by CreateDefaultInfo.
+		/// </summary>
+		SetStateType _DefaultSetStateType;
+		public SetStateType DefaultSetStateType
+		{
+			get { return _DefaultSetStateType; }
+			set { _DefaultSetStateType = value; }
+		}
+
+		protected override SetPanelStateInfo CreateDefaultInfo(Element element)
+		{
+			// An empty element, or a widget that is not a DynamicPanel, gets Guid.Empty as its
+			// state. Otherwise the panel's first diagram becomes the default target.
+			DynamicPanel panel = element.IsEmpty() ? null : WidgetListElement(element);
+			Guid diagramId = panel != null ? panel.GetDiagram(0).GetGuid() : Guid.Empty;
+			return new SetPanelStateInfo(diagramId, Document(),
+				LoadDefaultDuration("IxSetPanelStateAction_SetEaseInDuration_EaseInDuration", 500d),
+				LoadDefaultDuration("IxSetPanelStateAction_SetEaseOutDuration_EaseOutDuration", 500d),
+				DefaultSetStateType);
+		}
+		 
+		public override string OutputAction(Element element, string argument)
+		{
+			if (HasInfo(element)) return MyResources.GetString("IxControlAction_OutputActionDisabled", argument);
+			return argument;
+		}
+
+		public DynamicPanel WidgetListElement(Element element)
+		{
+			return WidgetElement(element) as DynamicPanel;
+		}
+
+		public SetStateType GetSetStateType(Element element)
+		{
+			return this[element].SetStateType;
+		}
+
+		public int DestinationStateIndex(Element element)
+		{
+			// Returns -1 when the element does not resolve to a DynamicPanel.
+			var destination = WidgetListElement(element);
+			if (destination != null) return destination.GetStateIndex(this[element].DiagramId);
+			return -1;
+		}
+
+		public Guid DestinationStateGuid(Element element)
+		{
+			return this[element].DiagramId;
+		}
+
+		public State DestinationState(Element element)
+		{
+			var destination = WidgetListElement(element);
+			// Returns null when the element is not a DynamicPanel. The state lookup itself is left
+			// to the panel.
+			if (destination != null) return destination.GetState(this[element].DiagramId);
+			return null;
+		}
+
+		public StringLiteral StateValueExpression(Element element)
+		{
+			return this[element].StateValue;
+		}
+
+		public string StateValueRaw(Element element)
+		{
+			return this[element].StateValueText;
+		}
+
+		public DataScope StateValueScope(Element element)
+		{
+			return this[element].StateValue.Scope;
+		}
+
+		public double EaseInDuration(Element element)
+		{
+			return this[element].EnterDuration;
+		}
+
+		public FadeEasingType EaseInType(Element element)
+		{
+			return this[element].EnterEasing;
+		}
+
+		public AnimationEasing EaseInAnimation(Element element)
+		{
+			return this[element].EnterAnimation;
+		}
+
+		public double EaseOutDuration(Element element)
+		{
+			return this[element].ExitDuration;
+		}
+
+		public FadeEasingType EaseOutType(Element element)
+		{
+			return this[element].ExitEasing;
+		}
+
+		public AnimationEasing EaseOutAnimation(Element element)
+		{
+			return this[element].ExitAnimation;
+		}
+
+		public bool LoopSubPanels(Element element)
+		{
+			return this[element].Loop;
+		}
+
+		public bool Repeat(Element element)
+		{
+			return this[element].Repeat;
+		}
+
+		public double RepeatInterval(Element element)
+		{
+			return this[element].RepeatInterval;
+		}
+
+		public bool RepeatSkipFirst(Element element)
+		{
+			return this[element].RepeatSkipFirst;
+		}
+
+		public bool ShowWhenSet(Element element)
+		{
+			return this[element].ShowWhenSet;
+		}
+
+		public bool Compress(Element element)
+		{
+			return this[element].Compress;
+		}
+
+		public AnimationEasing CompressEasing(Element element)
+		{
+			return this[element].CompressEasing;
+		}
+		
+		public double CompressDuration(Element element)
+		{
+			return this[element].CompressDuration;
+		}
+
+		public bool Vertical(Element element)
+		{
+			return this[element].Vertical;
+		}
+
+		public CompressDistance CompressDistanceType(Element element)
+		{
+			return this[element].CompressDistanceType;
+		}
+
+		public DataScope CustomCompressValueScope(Element element)
+		{
+			return this[element].CustomCompressValue.Scope;
+		}
+
+		public string CustomCompressValueRaw(Element element)
+		{
+			return this[element].CustomCompressText;
+		}
+
+		/// <summary>
+		/// A change is reported only when the id actually differs.
+		/// </summary>
+		public void SetDestinationStateGuid(Element element, Guid value)
+		{
+			if (this[element].DiagramId != value)
+			{
+				this[element].DiagramId = value;					
+				ChangeMade();
+			}
+			// Choosing a concrete state always switches the mode to Diagram, even when the id is
+			// unchanged. A target left on another mode would otherwise ignore the chosen state.
+			SetSetStateType(element, SetStateType.Diagram);
+		}
+
+		public void SetSetStateType(Element element, SetStateType value)
+		{
+			if (this[element].SetStateType == value) return;
+			this[element].SetStateType = value;
+			ChangeMade();
+		}
+
+		public void SetStateValueExpression(Element element, string text, DataScope scope)
+		{
+			// A new literal is always built and the change is always reported, even when the text
+			// and scope are the same.
+			this[element].StateValue = new StringLiteral(Document(), text, scope, DataSet, GetItemSchema(element));
+			ChangeMade();
+		}
+
+		public void SetEaseInDuration(Element element, double value)
+		{
+			if (this[element].EnterDuration == value) return;
+			this[element].EnterDuration = value;
+			// The chosen value becomes the remembered default for ease-in on new targets. It is
+			// saved only when the value differs from the current one.
+			SaveDefaultDuration("IxSetPanelStateAction_SetEaseInDuration_EaseInDuration", value);
+			ChangeMade();
+		}
+
+		public void SetEaseInType(Element element, FadeEasingType value)
+		{
+			if (this[element].EnterEasing != value)
+			{
+				this[element].EnterEasing = value;
+				ChangeMade();
+			}
+		}
+
+		public void SetEaseInAnimation(Element element, AnimationEasing value)
+		{
+			if (this[element].EnterAnimation != value)
+			{
+				this[element].EnterAnimation = value;
+				ChangeMade();
+			}
+		}
+
+		public void SetEaseOutDuration(Element element, double value)
+		{
+			if (this[element].ExitDuration == value) return;
+			this[element].ExitDuration = value;
+			// The chosen value becomes the remembered default for ease-out on new targets. It is
+			// saved only when the value differs from the current one.
+			SaveDefaultDuration("IxSetPanelStateAction_SetEaseOutDuration_EaseOutDuration", value);
+			ChangeMade();
+		}
+
+		public void SetEaseOutType(Element element, FadeEasingType value)
+		{
+			if (this[element].ExitEasing != value)
+			{
+				this[element].ExitEasing = value;
+				ChangeMade();
+			}
+		}
+
+		public void SetEaseOutAnimation(Element element, AnimationEasing value)
+		{
+			if (this[element].ExitAnimation != value)
+			{
+				this[element].ExitAnimation = value;
+				ChangeMade();
+			}
+		}
+
+		public void SetLoopSubPanels(Element element, bool value)
+		{
+			if (this[element].Loop == value) return;
+			this[element].Loop = value;
+			ChangeMade();
+		}
+
+		public void SetRepeat(Element element, bool value)
+		{
+			if (this[element].Repeat == value) return;
+			this[element].Repeat = value;
+			ChangeMade();
+		}
+
+		public void SetRepeatInterval(Element element, double value)
+		{
+			if (this[element].RepeatInterval == value) return;
+			this[element].RepeatInterval = value;
+			ChangeMade();
+		}
+
+		public void SetRepeatSkipFirst(Element element, bool value)
+		{
+			if (this[element].RepeatSkipFirst == value) return;
+			this[element].RepeatSkipFirst = value;
+			ChangeMade();
+		}
+
+		public void SetShowWhenSet(Element element, bool value)
+		{
+			if (this[element].ShowWhenSet == value) return;
+			this[element].ShowWhenSet = value;
+			ChangeMade();
+		}
+
+		public void SetCompress(Element element, bool value)
+		{
+			if (this[element].Compress == value) return;
+			this[element].Compress = value;
+			ChangeMade();
+		}
+
+		public void SetCompressEasing(Element element, AnimationEasing value)
+		{
+			if (this[element].CompressEasing == value) return;
+			this[element].CompressEasing = value;
+			ChangeMade();
+		}
+
+		/// <summary>
+		/// Sets the compress duration.
+		/// </summary>
+		public void SetEasingDuration(Element element, double value)
+		{
+			if (this[element].CompressDuration == value) return;
+			this[element].CompressDuration = value;
+			ChangeMade();
+		}
+
+		public void SetVertical(Element element, bool value)
+		{
+			if (this[element].Vertical == value) return;
+			this[element].Vertical = value;
+			ChangeMade();
+		}
+
+		public void SetCompressDistanceType(Element element, CompressDistance value)
+		{
+			this[element].CompressDistanceType = value;
+			ChangeMade();
+		}
+
+		public void SetCustomCompressValue(Element element, string text, DataScope scope)
+		{
+			// A new literal is always built and the change is always reported, even when the text
+			// and scope are the same.
+			this[element].CustomCompressValue = new StringLiteral(Document(), text, scope, DataSet, GetItemSchema(element));
+			ChangeMade();
+		}
+
+		public DocumentObject DocumentInfo()
+		{
+			// Document-level settings are stored under the element made from the document. The
+			// info is created on first use.
+			var element = Element.FromDocument(Document());
+			if (HasInfo(element)) return this[element];
+			return CreateInfo(element);
+		}
+
+		public override Containers SpecialSelectable
+		{
+			get { return Containers.DynamicPanel; }
+		}
+
+		protected override string ExportActionName(FileVersion version)
+		{
+			if (version >= FileVersions.NewExport) return "";
+			return "";
+		}
+
+		protected override string ExportFunctionName(FileVersion version)
+		{
+			if (version >= FileVersions.NewExport) return "";
+			return "";
+		}
+
+		protected override void UpgradeLegacyData()
+		{
+			if (LegacyData().GetHeader().GetVersion() >= FileVersions.SetStateTypes)
+			{
+				// Files at or after the set-state-types version store one flat list with nine
+				// entries per target: element, set-state type, state id, state value, loop, exit
+				// easing, exit duration, enter easing, enter duration. For example, three targets
+				// make a list of 27 entries, and the loop visits i = 0, 9 and 18.
+				var list = (LegacyList)LegacyData().GetValue("");
+				for (int i = 0; i < list.Count; i += 9)
+				{
+					var element = list[i].ToObject<Element>();
+					// AddElement must run before the indexer, because this[element] reads the info
+					// that AddElement creates.
+					AddElement(element);
+					SetPanelStateInfo info = this[element];
+					info.SetStateType = (SetStateType)(int)list[i + 1];
+					info.DiagramId = ((LegacyGuid)list[i + 2]).Value;
+					info.StateValue = list[i + 3].ToObject<StringLiteral>();
+					info.Loop = (bool)list[i + 4];
+					info.ExitEasing = (FadeEasingType)(int)list[i + 5];
+					info.ExitDuration = LegacyConvert.ToDouble(list[i + 6]);
+					info.EnterEasing = (FadeEasingType)(int)list[i + 7];
+					info.EnterDuration = LegacyConvert.ToDouble(list[i + 8]);
+					// Older files have no show-when-set flag, so every upgraded target is turned
+					// on.
+					info.ShowWhenSet = true;
+				}
+			}
+			else if (LegacyData().GetHeader().GetVersion() >= FileVersions.StateEasing)
+			{
+				// Files from the state-easing version up to set-state-types store six entries per
+				// target: element, state id, exit easing, exit duration, enter easing, enter
+				// duration. The set-state type and loop keep the values the new info was created
+				// with.
+				var list = (LegacyList)LegacyData().GetValue("");
+				for (int i = 0; i < list.Count; i += 6)
+				{
+					var element = list[i].ToObject<Element>();
+					AddElement(element);
+					SetPanelStateInfo info = this[element];
+					info.DiagramId = ((LegacyGuid)list[i + 1]).Value;
+					info.ExitEasing = (FadeEasingType)(int)list[i + 2];
+					info.ExitDuration = LegacyConvert.ToDouble(list[i + 3]);
+					info.EnterEasing = (FadeEasingType)(int)list[i + 4];
+					info.EnterDuration = LegacyConvert.ToDouble(list[i + 5]);
+					info.ShowWhenSet = true;
+				}
+			}
+			else if (LegacyData().GetValue("") != null)
+			{
+				// The oldest layout is pairs of element and state id. The easing and duration
+				// fields keep the defaults from creating the info.
+				var list = (LegacyList)LegacyData().GetValue("");
+				for (int i = 0; i < list.Count; i += 2)
+				{
+					var element = list[i].ToObject<Element>();
+					AddElement(element);
+					SetPanelStateInfo info = this[element];
+					info.DiagramId = ((LegacyGuid)list[i + 1]).Value;
+					info.ShowWhenSet = true;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel.Expressions;
+
+namespace Quaratia.DocumentModel.Interaction;
+
+/// <summary>
+/// Interaction action that moves each targeted repeater to a page, either a typed value or a page
+/// kind chosen through SetPageType.
+/// </summary>
+public class IxSetRepeaterToPageAction : IxRepeaterAction<SetRepeaterToPageInfo>
+{
+	private static readonly string defaultInfoText;
+
+	/// <summary>
+	/// No element filters apply when this action is edited.
+	/// </summary>
+	protected override IEnumerable<string> Filter => new string[0];
+
+	public IxSetRepeaterToPageAction(WidgetEventSection section)
+		: base(section, null)
+	{
+	}
+
+	public IxSetRepeaterToPageAction(WidgetEventSection section, Guid actionId)
+		: base(section, actionId)
+	{
+	}
+
+	/// <summary>
+	/// Changing the page changes which items show, so the repeater must be redrawn.
+	/// </summary>
+	public override bool CausesRepeaterRefresh => true;
+
+	public override string DefaultInfoText => defaultInfoText;
+
+	protected override IEnumerable<string> SectionNames
+	{
+		get
+		{
+			yield return "Repeater";
+		}
+	}
+
+	protected override string MakeActionDescription(KeyValuePair<Repeater, SetRepeaterToPageInfo> pair)
+	{
+		// The repeater's qualified name and the page text fill the format in that order.
+		return string.Format(Strings.ActionDescriptionFormat_SetRepeaterToPageInfo, pair.Key.GetFullyQualifiedNameForActionDescriptionChain(), pair.Value.GetActionDescription(null));
+	}
+
+	public override string TypeName => "SetRepeaterToPage";
+
+	public override string GetGroup(Repeater repeater, string section)
+	{
+		// Items of this repeater get their own group, named from the section.
+		if (IsThisItemSection(repeater))
+		{
+			return string.Format(Strings.GroupFormat_ThisItem, section);
+		}
+		return section;
+	}
+
+	protected override SetRepeaterToPageInfo GetDefaultInfo(Repeater repeater)
+	{
+		// Every repeater starts from the same default, so the repeater argument is not read.
+		return new SetRepeaterToPageInfo(GetActionRepeater());
+	}
+
+	public void SetPageType(Repeater repeater, SetPageType value)
+	{
+		// Every setter below throws if the repeater has no entry in Infos, and notifies only after
+		// the change is stored.
+		Infos[repeater].SetPageType = value;
+		NotifyChanged();
+	}
+
+	public void SetPageValue(Repeater repeater, string valueText, Scope scope)
+	{
+		// The literal is rebuilt with the action's data set and the repeater's scope, so it
+		// resolves against the current context.
+		Infos[repeater].PageValue = new StringLiteral(GetActionRepeater(), valueText, scope, base.DataSet, GetRepeaterScope(repeater));
+		NotifyChanged();
+	}
+
+	public void ClearPageValue(Repeater repeater)
+	{
+		Infos[repeater].ClearPageValue();
+		NotifyChanged();
+	}
+
+	public SetPageType GetPageType(Repeater repeater)
+	{
+		return Infos[repeater].SetPageType;
+	}
+
+	public string GetPageValueText(Repeater repeater)
+	{
+		return Infos[repeater].PageValueText;
+	}
+
+	public StringLiteral GetPageValue(Repeater repeater)
+	{
+		return Infos[repeater].PageValue;
+	}
+
+	protected override string ToReferences(CaseValue input)
+	{
+		// Values below the threshold name one item; the rest use the plural text.
+		if (input < CaseValue.SpecificValueCasesThreshold)
+		{
+			return Strings.ActionToReferencesFormat_Item;
+		}
+		return Strings.ActionToReferencesFormat_Items;
+	}
+
+	protected override string ToLocalReferences(CaseValue input)
+	{
+		// Same split as ToReferences, with a lower-case plural for local references.
+		if (input < CaseValue.SpecificValueCasesThreshold)
+		{
+			return Strings.ActionToReferencesFormat_Item;
+		}
+		return Strings.ActionToReferencesFormat_Items_LowerCase;
+	}
+
+	static IxSetRepeaterToPageAction()
+	{
+		defaultInfoText = Strings.DefaultInfoText_SetRepeaterPage;
+	}
+}

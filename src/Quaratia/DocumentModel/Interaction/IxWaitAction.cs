@@ -1,0 +1,51 @@
+using System;
+using Quaratia.Types;
+using AIVB;
+using c17M;
+using cOam;
+using dLvA;
+using Quaratia.DocumentModel.Interaction.Predefined;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+    public class IxWaitAction : IxAction
+    {
+        private int waitTime = 1000;
+
+        public IxWaitAction(GOad a) : base(a)
+        {
+        }
+
+        public IxWaitAction(GOad a, Guid b) : base(a, b)
+        {
+        }
+        
+        public int WaitTime
+        {
+            get => waitTime;
+            set
+            {
+				// Setting the same value returns early, so q1xK runs only on a real change.
+				if (WaitTime == value)
+                    return;
+                waitTime = value;
+                q1xK();
+            }
+        }
+
+        /// <summary>
+        /// E.g. 1000 gives "1000 Millisecond(s)".
+        /// </summary>
+        public string WaitTimeText => sIVi.CIVm("{0} Millisecond(s)", WaitTime);
+
+        public override string EditorText => P17A.q17i(sIVi.UIVh("Wait"), WaitTimeText);
+
+        public override string TypeName => "Wait";
+
+        public override (string result, string edgeTitle, string edgeNote) OLP7(Guid a)
+        {
+			// Edge title is always empty; the note is the action's Description.
+			return ("Wait " + WaitTimeText + " millisecond(s)", "", Description);
+        }
+    }
+}

@@ -1,0 +1,256 @@
+namespace Quaratia.DocumentModel.Interaction {
+    public class IxExprAction : IxAction {
+        private Quaratia.DocumentModel.Expressions.Block action;
+        private eI6b.FI6j pendingThisObject;
+
+        public IxExprAction(cOam.GOad owner) : base(owner) {
+            action = new Quaratia.DocumentModel.Expressions.Block(owner);
+        }
+
+        public IxExprAction(cOam.GOad owner, System.Guid id) : base(owner, id) {
+        }
+
+        /// <summary>
+        /// Setting the this-object retargets the block's calls to the new type, but only once o1xJ
+        /// is set; before that the value is parked in pendingThisObject and applied later in yLCi.
+        /// </summary>
+        public override eI6b.FI6j ThisObject {
+            protected set {
+                base.ThisObject = value;
+                if (!o1xJ) {
+                    pendingThisObject = value;
+                    return;
+                }
+                UpdateTargetType(value != null ? value.ActualTypeName : null);
+            }
+        }
+
+        /// <summary>
+        /// A null action means there is nothing to retarget. When the type name fails the gVXf
+        /// check and the map's GyV4 result is a gyUo, the type name of that result is used in its
+        /// place.
+        /// </summary>
+        private void UpdateTargetType(string typeName) {
+            if (action == null) {
+                return;
+            }
+            if (EVXj.NVXT.gVXf(typeName)) {
+                TycJ.pyc8 map = IxMap;
+                BIpd.yIpt target = map != null ? map.GyV4() : null;
+                if (target is oyUQ.gyUo) {
+                    typeName = IxMap.GyV4().TypeName;
+                }
+            }
+            // Every nested expression is visited, not only top-level ones. Any call that rejects
+            // the type name has its target passed to xLPa.
+            foreach (Quaratia.DocumentModel.Expressions.Expr expr in eVaz.mVap.lVD1<Quaratia.DocumentModel.Expressions.Expr>(Action.SubExpressions)) {
+                Quaratia.DocumentModel.Expressions.FCall call = expr as Quaratia.DocumentModel.Expressions.FCall;
+                if (call == null) {
+                    continue;
+                }
+                if (!call.K1Yl(typeName)) {
+                    xLPa(GetTarget(call), iygO.AygU.dygL(FORD()));
+                }
+            }
+        }
+
+        public Quaratia.DocumentModel.Expressions.Block Action {
+            get {
+                return action;
+            }
+
+            // q1xK runs only when a different block is assigned, so setting the same block again
+            // raises nothing.
+            set {
+                if (action != value) {
+                    action = value;
+                    q1xK();
+                }
+            }
+        }
+
+        public virtual string EmptyExprDescription {
+            get {
+                return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(350428));
+            }
+        }
+
+        /// <summary>
+        /// When there is no block or it holds no expressions, the description falls back to
+        /// EmptyExprDescription.
+        /// </summary>
+        protected string M1yx(bool full) {
+            bool hasExpressions = action != null && action.SubExpressionCount > 0;
+            if (hasExpressions) {
+                return Quaratia.DocumentModel.Expressions.ExprFunctions.j1Yw(action, false, full);
+            }
+            return EmptyExprDescription;
+        }
+
+        public string FullDescription {
+            get {
+                return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(87560), M1yx(true));
+            }
+        }
+
+        public override string EditorText {
+            get {
+                return c17M.P17A.q17i(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(350484)), M1yx(false));
+            }
+        }
+
+        public override string TypeName {
+            get {
+                return lLQ0.ELQe.ULf1(293788);
+            }
+        }
+
+        /// <summary>
+        /// The block is released and cleared before the base dispose, so a second Dispose skips it.
+        /// </summary>
+        public override void Dispose() {
+            if (action != null) {
+                action.Dispose();
+                action = null;
+            }
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// A this-object set before o1xJ held is applied here, then cleared so it is applied once.
+        /// </summary>
+        protected override void yLCi() {
+            base.yLCi();
+            if (pendingThisObject != null) {
+                UpdateTargetType(pendingThisObject.ActualTypeName);
+                pendingThisObject = null;
+            }
+        }
+
+        /// <summary>
+        /// With no block, this yields a single null instead of an empty sequence. Every top-level
+        /// subexpression is cast to FCall, so any other kind throws during enumeration.
+        /// </summary>
+        public System.Collections.Generic.IEnumerable<iygO.AygU> d1yr() {
+            if (Action == null) {
+                yield return null;
+                yield break;
+            }
+            foreach (Quaratia.DocumentModel.Expressions.FCall call in Action.SubExpressions) {
+                yield return GetTarget(call);
+            }
+        }
+
+        /// <summary>
+        /// A path literal in the first argument wins. Otherwise a call named by the 87930 string
+        /// targets the path built by QygA from FORD(). Any other call has no target and returns
+        /// null.
+        /// </summary>
+        private iygO.AygU GetTarget(Quaratia.DocumentModel.Expressions.FCall call) {
+            Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral path = call.T1YX(0) as Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral;
+            if (path != null) {
+                return (iygO.AygU)path.LiteralValue;
+            }
+            if (call.FunctionName == lLQ0.ELQe.ULf1(87930)) {
+                return iygO.AygU.QygA(FORD());
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A path literal is matched by Wyg1. A call named by the 87930 string without a path
+        /// matches only when target.QygS() holds. The first match is returned, and null when none
+        /// matches.
+        /// </summary>
+        public Quaratia.DocumentModel.Expressions.Expr X1yN(iygO.AygU target) {
+            foreach (Quaratia.DocumentModel.Expressions.FCall call in Action.SubExpressions) {
+                Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral path = call.T1YX(0) as Quaratia.DocumentModel.Expressions.DiagramObjectPathLiteral;
+                if (path != null) {
+                    if (gygy.FygI.Wyg1((iygO.AygU)path.LiteralValue, target)) {
+                        return call;
+                    }
+                } else if (call.FunctionName == lLQ0.ELQe.ULf1(87930) && target.QygS()) {
+                    return call;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Each first argument is cast straight to GlobalVariableLiteral, so any other kind throws.
+        /// A call matches either by its stored VariableId or by the bLCT of its resolved value.
+        /// </summary>
+        public Quaratia.DocumentModel.Expressions.Expr F1yc(NOWU.GOW1 variable) {
+            foreach (Quaratia.DocumentModel.Expressions.FCall call in Action.SubExpressions) {
+                Quaratia.DocumentModel.Expressions.GlobalVariableLiteral literal = (Quaratia.DocumentModel.Expressions.GlobalVariableLiteral)call.T1YX(0);
+                if (literal.VariableId == variable.bLCT()) {
+                    return call;
+                }
+                if (literal.LiteralValue != null && ((NOWU.GOW1)literal.LiteralValue).bLCT() == variable.bLCT()) {
+                    return call;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Only string and rich-text arguments of the calls take the repeater scope. All other
+        /// arguments are left unchanged.
+        /// </summary>
+        public override void WLPo(RIkh.WIkm scope) {
+            System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Expressions.FCall> calls = eVaz.mVap.qVkl<Quaratia.DocumentModel.Expressions.FCall>(Action.SubExpressions);
+            LVaf.gVah<Quaratia.DocumentModel.Expressions.FCall, System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Expressions.Expr>> selectArgs = call => call.Args;
+            foreach (Quaratia.DocumentModel.Expressions.Expr arg in eVaz.mVap.mVkR<Quaratia.DocumentModel.Expressions.FCall, Quaratia.DocumentModel.Expressions.Expr>(calls, selectArgs, false)) {
+                Quaratia.DocumentModel.Expressions.StringLiteral text = arg as Quaratia.DocumentModel.Expressions.StringLiteral;
+                if (text != null) {
+                    text.RepeaterScope = scope;
+                    continue;
+                }
+                Quaratia.DocumentModel.Expressions.RichTextLiteral richText = arg as Quaratia.DocumentModel.Expressions.RichTextLiteral;
+                if (richText != null) {
+                    richText.RepeaterScope = scope;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The path is returned unchanged when QygS holds, when it resolves to nothing, or when
+        /// SIpf gives null or the same object. Only when SIpf finds a different object is a copy
+        /// returned, pointed at that object, and the passed value is not modified.
+        /// </summary>
+        public static iygO.AygU y1yV(object value) {
+            iygO.AygU path = (iygO.AygU)value;
+            if (path.QygS()) {
+                return path;
+            }
+            eI6b.FI6j target = path.fygi(null);
+            if (target == null) {
+                return path;
+            }
+            eI6b.FI6j resolved = qIpQ.bIpo.SIpf(target, false);
+            if (resolved == null || resolved == target) {
+                return path;
+            }
+            iygO.AygU copy = (iygO.AygU)((wORE.RORG)value).Copy(((wORE.RORG)value).FORD());
+            copy.Wygn(resolved.bORZ());
+            return copy;
+        }
+    }
+
+    public static class ShowTypeExtensions {
+        /// <summary>
+        /// True for both CompressRight and CompressVertical, whereas Vertical is true only for
+        /// CompressVertical.
+        /// </summary>
+        public static bool H1y1(this ShowType showtype) {
+            if (showtype == ShowType.CompressRight) {
+                return true;
+            }
+            return showtype == ShowType.CompressVertical;
+        }
+
+        public static bool Vertical(this ShowType showtype) {
+            return showtype == ShowType.CompressVertical;
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using BCr7T;
+using cOam;
+namespace Quaratia.DocumentModel.Interaction;
+
+public class ModifyEditItemsInfo : DataSetInfoWithRowSelection
+{
+    public ModifyEditItemsInfo(Page page)
+        : base(page)
+    {
+        // Both constructors default SelectionType to This.
+        SelectionType = ItemSelectionType.This;
+    }
+
+    public ModifyEditItemsInfo(Page page, Guid id)
+        : base(page, id)
+    {
+        SelectionType = ItemSelectionType.This;
+    }
+
+    public override string TypeName => ("主数据集行写入");
+
+    /// <summary>
+    /// Versions below aIsF use the legacy key; all others use the query key.
+    /// </summary>
+    private string RuleKey => LORJ() < xIFu.xIFS.aIsF ? ("LegacyRuleKey") : ("TryEvalQuery");
+}

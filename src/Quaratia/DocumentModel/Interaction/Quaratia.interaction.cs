@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.DocumentModel;
+using Quaratia.DocumentModel.Model;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Platform.ObjectPersistanceContext;
+
+namespace Quaratia.DocumentModel.Interaction
+{
+    public partial class IxEvaluator
+    {
+        private void ApplyImageEvent(IxSetImageAction action)
+        {
+            foreach (DiagramObjectPath path in action.DiagramObjectPaths)
+            {
+                ImageBox imageBox;
+                imageBox = this.RetrieveDiagramObject(path) as ImageBox;
+                if (imageBox == null)
+                {
+                    continue;
+                }
+                // t1Vk is set only when the box has an image for at least one state. It is checked
+                // before any state is changed.
+                if (IxStyleStates.All.Any(state => imageBox.HasImage(state)))
+                {
+                    t1Vk = true;
+                }
+                // All five states are applied, each with its own lazily loaded image.
+                this.SetImageState(imageBox, path, action, IxStyleState.Normal);
+                this.SetImageState(imageBox, path, action, IxStyleState.Disabled);
+                this.SetImageState(imageBox, path, action, IxStyleState.Selected);
+                this.SetImageState(imageBox, path, action, IxStyleState.MouseOver);
+                this.SetImageState(imageBox, path, action, IxStyleState.MouseDown);
+            }
+        }
+
+        private void SetImageState(DiagramObject obj, DiagramObjectPath path, IxSetImageAction action, IxStyleState state)
+        {
+            this.ApplyToImage(this.ResolveTargetPath(action.GetTarget(path)), obj, state, () => this.LoadStateImage(obj, path, action, state));
+        }
+
+        private void ApplyExpandCollapseTreeEvent(IxExpandCollapseTreeAction action)
+        {
+            foreach (DiagramObjectPath path in action.DiagramObjectPaths)
+            {
+                TreeNodeObject obj = this.RetrieveDiagramObject(path) as TreeNodeObject;
+                if (obj == null)
+                {
+                    // Here t1Vk is set only when the object at the path is not a tree node, and
+                    // that path is then skipped.
+                    t1Vk = true;
+                }
+                if (obj != null)
+                {
+                    this.ApplyToTreeNode(this.ResolveTargetPath(action.GetTarget(path)), obj, action.GetExpandCollapse(path));
+                }
+            }
+        }
+
+        private void ApplySetOpacityEvent(IxSetOpacityAction action)
+        {
+            foreach (DiagramObjectPath path in action.DiagramObjectPaths)
+            {
+                t1Vk = true;
+                DiagramObject obj = this.RetrieveDiagramObject(path);
+                if (obj == null)
+                {
+                    continue;
+                }
+                double val;
+                // An opacity that does not parse as a double is skipped silently. t1Vk has already
+                // been set for this path either way.
+                if (double.TryParse(this.Evaluate(action.GetOpacityExpr(path)), out val))
+                {
+                    this.DoApplyToOpacity(this.ResolveTargetPath(action.GetTarget(path)), obj, val);
+                }
+            }
+        }
+
+        private void ApplyExprEvent(IxExprAction action)
+        {
+            this.Evaluate(action.Action);
+        }
+
+        private bool IsActiveEvaluator(Repeater thisRepeater)
+        {
+            return this.i1V0 == thisRepeater;
+        }
+
+        private void ApplyAddSortEvent(IxAddSortToRepeaterAction action)
+        {
+            Repeater repeater;
+            string label,
+                                    name;
+            SortType type;
+            bool ascending,
+                                    toggle,
+                                    clear;
+            List<Sort> sorts;
+            foreach (DiagramObjectPath path in action.DiagramObjectPaths)
+            {
+                t1Vk = true;
+                // The sort key comes from the resolved target path, but the repeater is looked up
+                // from the source path. Both are needed, and they can differ.
+                DiagramObjectPath repeaterPath = ResolveTargetPath(action.GetTarget(path));
+                // This is a direct cast, so a non-null object that is not a Repeater throws
+                // instead of being skipped. The page action uses as and skips such objects.
+                repeater = (Repeater)this.RetrieveDiagramObject(path);
+                if (repeater == null)
+                {
+                    continue;
+                }
+                // A repeater equal to i1V0 is left untouched, so its sorts, filters and page do
+                // not change while it is the active one.
+                if (IsActiveEvaluator(repeater))
+                {
+                    continue;
+                }
+                if (!this.I1I1.ContainsKey(repeaterPath))
+                {
+                    this.I1I1[repeaterPath] = new List<Sort>();
+                }
+                sorts = this.I1I1[repeaterPath];
+                label = action.GetSortLabel(path);
+                name = action.GetSortName(path);
+                type = action.GetSortType(path);
+                ascending = action.IsAscending(path);
+                toggle = action.IsToggle(path);
+                clear = action.IsClearingOtherSorts(path);
+                // Sorts are matched by Name here, while the remove-sort action matches by Type or
+                // Label instead.
+                Sort sort = sorts.Find(s => s.Name == name);
+                if (sort == null)
+                {
+                    // A new sort always takes the given ascending value, even when toggle is set.
+                    sort = new Sort(label, name, type, ascending);
+                }
+                else
+                {
+                    // Removing and re-adding moves an existing sort to the end of the list, so the
+                    // sort named last is always the last entry. Doing this before the clear step
+                    // means a cleared list still ends up holding this sort.
+                    sorts.Remove(sort);
+                    sort.Type = type;
+                    sort.Label = label;
+                    // With toggle on, the action's own ascending value is ignored. For example, an
+                    // existing sort with Asc true becomes false, and a repeat of the same action
+                    // makes it true again.
+                    if (toggle)
+                        sort.Asc = !sort.Asc;
+                    else
+                        sort.Asc = ascending;
+                }
+                if (clear)
+                {
+                    sorts.Clear();
+                }
+                sorts.Add(sort);
+                UpdateRepeater(action, repeaterPath, repeater);
+            }
+        }
+
+        private void ApplyRemoveSortEvent(IxRemoveSortFromRepeaterAction action)
+        {
+            foreach (DiagramObjectPath path in action.DiagramObjectPaths)
+            {
+                t1Vk = true;
+                DiagramObjectPath name = ResolveTargetPath(action.GetTarget(path));
+                Repeater repeater = (Repeater)this.RetrieveDiagramObject(path);
+                if (repeater == null)
+                {
+                    continue;
+                }
+                if (IsActiveEvaluator(repeater))
+                {
+                    continue;
+                }
+                // With no stored sorts for this path there is nothing to remove, and the repeater
+                // is not updated.
+                if (!this.I1I1.ContainsKey(name))
+                {
+                    continue;
+                }
+                List<Sort> sorts = this.I1I1[name];
+                if (action.RemovesAllSorts(path))
+                {
+                    sorts.Clear();
+                }
+                else
+                {
+                    // The action's IsByType choice decides the match: by type, every sort of that
+                    // type goes; by label, every sort with that label goes.
+                    sorts.RemoveAll(s => action.IsByType(path) ? s.Type == action.GetSortType(path) : s.Label == action.GetSortLabel(path));
+                }
+                UpdateRepeater(action, name, repeater);
+            }
+        }
+
+        private void ApplyAddFilterEvent(IxAddFilterToRepeaterAction action)
+        {
+            foreach (DiagramObjectPath path in action.DiagramObjectPaths)
+            {
+                t1Vk = true;
+                DiagramObjectPath name = ResolveTargetPath(action.GetTarget(path));
+                Repeater repeater = (Repeater)RetrieveDiagramObject(path);
+                if (repeater == null)
+                {
+                    continue;
+                }
+                if (IsActiveEvaluator(repeater))
+                {
+                    continue;
+                }
+                if (!r1IU.ContainsKey(name))
+                {
+                    r1IU[name] = new List<Filter>();
+                }
+                List<Filter> filters = r1IU[name];
+                bool replace = action.IsReplacingFilters(path);
+                if (replace)
+                {
+                    filters.Clear();
+                }
+                // When the filters are replaced, the combo type is forced to Any, whatever the
+                // action specifies. The s1VX.Peek() value is captured at the moment the filter is
+                // added.
+                filters.Add(new Filter(action.GetFilterName(path), s1VX.Peek(), action.GetFilterLabel(path), action.GetFilterFlag(path), action.GetFilterExpr(path), action.GetFilterText(path), replace ? FilterComboType.Any : action.GetComboType(path)));
+                UpdateRepeater(action, name, repeater);
+            }
+        }
+
+        private void ApplyRemoveFilterEvent(IxRemoveFilterFromRepeaterAction action)
+        {
+            foreach (DiagramObjectPath path in action.DiagramObjectPaths)
+            {
+                t1Vk = true;
+                DiagramObjectPath name = this.ResolveTargetPath(action.GetTarget(path));
+                Repeater repeater = (Repeater)this.RetrieveDiagramObject(path);
+                if (repeater == null)
+                {
+                    continue;
+                }
+                if (IsActiveEvaluator(repeater))
+                {
+                    continue;
+                }
+
+                // With no stored filters for this path there is nothing to remove, and the
+                // repeater is not updated.
+                if (!this.r1IU.ContainsKey(name))
+                {
+                    continue;
+                }
+
+                List<Filter> filters = this.r1IU[name];
+                if (action.RemovesAllFilters(path))
+                {
+                    filters.Clear();
+                }
+                else
+                {
+                    // Every filter with this name is removed, so duplicates are cleared together.
+                    filters.RemoveAll(f => f.Name == action.GetFilterName(path));
+                }
+                UpdateRepeater(action, name, repeater);
+            }
+        }
+
+        private void ApplySetRepeaterToPageEvent(IxSetRepeaterToPageAction action)
+        {
+            string page;
+            int pageInt;
+            Repeater repeater;
+            foreach (DiagramObjectPath path in action.DiagramObjectPaths)
+            {
+                t1Vk = true;
+                repeater = RetrieveDiagramObject(path) as Repeater;
+                if (repeater == null)
+                {
+                    continue;
+                }
+                if (IsActiveEvaluator(repeater))
+                {
+                    continue;
+                }
+                // The page expression is evaluated inside BeginRepeaterUpdate with a null second
+                // argument. The result is used only after that scope ends.
+                using (BeginRepeaterUpdate(repeater, null))
+                {
+                    page = Evaluate(action.GetPageExpr(path));
+                }
+                // A page value that is not an integer is ignored, so the item number and the
+                // repeater stay as they were.
+                if (int.TryParse(page, out pageInt))
+                {
+                    DiagramObjectPath name = ResolveTargetPath(action.GetTarget(path));
+                    SetItemNum(name, repeater, pageInt);
+                    UpdateRepeater(action, name, repeater);
+                }
+            }
+        }
+    }
+}

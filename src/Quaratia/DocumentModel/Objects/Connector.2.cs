@@ -1,0 +1,579 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Adaptive;
+using Quaratia.Constants;
+using Quaratia.Core;
+using Quaratia.Data;
+using Quaratia.DocumentModel.ObjectServices;
+using Quaratia.DocumentModel.States;
+using Quaratia.DocumentModel.Tools;
+using Quaratia.Output;
+using Quaratia.Platform;
+using Quaratia.Platform.Controls;
+using Quaratia.Platform.Defs;
+using Quaratia.Platform.Drawing;
+using Quaratia.Platform.Platform;
+using Quaratia.Platform.RichTextServices;
+using Quaratia.Shared.Exceptions;
+using Quaratia.Utility;
+using Quaratia.WPF;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public partial class Connector : RichTextObject
+    {
+        /// <summary>
+        /// For connected connectors.
+        /// </summary>
+        public static Point cylQ(Point startPoint, Point endPoint, object startObj, object endObj)
+        {
+            // Control point for a curved connector: the midpoint of the two ends pushed sideways
+            // by a tenth of the start-to-end vector. For ends (0,0) and (100,0) the base point is
+            // (50,0) and the push is 10 units to one side.
+            double range1, range2, range;
+
+            var deltaV = endPoint - startPoint;
+            var preferRight = endPoint.X > startPoint.X;
+
+            // When either end is attached, the bend side comes from where the shape centres lie
+            // relative to the chord rather than from the direction of travel, so the curve bows
+            // away from the attached shapes.
+            if (endObj != null || startObj != null)
+            {
+                range1 = 0;
+                range2 = 0;
+
+                if (endObj != null)
+                {
+                    var endObjRect = ((DiagramObject)endObj).Rect;
+                    range2 = endObjRect.Center - endPoint ^ deltaV;
+                }
+
+                if (startObj != null)
+                {
+                    var startObjRect = ((DiagramObject)startObj).Rect;
+                    range1 = startObjRect.Center - startPoint ^ deltaV;
+                }
+
+                range = range1 + range2;
+                // A sum within 1e-05 of zero gives no clear side, so the direction-based choice is
+                // kept; otherwise the sign of the sum decides.
+                if (!NumberUtil.cVuv(range, 1e-05))
+                    preferRight = range > 0;
+            }
+
+            // The offset scales with the chord, so a zero-length connector gets no bend and the
+            // point is just its endpoint.
+            var offset = deltaV.DAP2(preferRight) * 0.1;
+            return (endPoint + startPoint) * 0.5 + offset;
+        }
+
+        private void Rylf()
+        {
+            if (ConnType.p1Rb())
+                Rylm(MiddlePoint);
+        }
+        
+        public bool Initialized
+        {
+            get { return eyaD; }
+            protected set
+            {
+                eyaD = value;
+            }
+        }
+        
+        public void qylv()
+        {
+            StartObj = null;
+            QyaX = Guid.Empty;
+        }
+
+        public void Vyln()
+        {
+            EndObj = null;
+            fyaZ = Guid.Empty;
+        }
+
+        public override void bL6r(Point offset, bool isSizing = false)
+        {
+            BI6D(Location + offset, true, true);
+        }
+        
+        public override void lL6g(Point offset, IEnumerable<DiagramObject> coll, bool editAllAdaptive = false)
+        {
+            Move(offset, coll, true, false);
+        }
+
+        public override void Move(Point offset, IEnumerable<DiagramObject> coll, bool editAllAdaptive = false, bool blockReflow = false, bool updateInvalidate = true)
+        {
+            // Reflow is suppressed for the whole move only when both flags are set; the disposable
+            // restores the previous state on exit, even if an exception is thrown.
+            using (var context = DisposeAction.HVS8(qyaf, DyaS && blockReflow))
+            {
+                // The points are captured before detaching, because detaching an end can change
+                // how StartPoint and EndPoint are resolved.
+                var oldStartPoint = StartPoint;
+                var oldEndPoint = EndPoint;
+
+                // An end stays attached only when its shape moves in the same batch; otherwise the
+                // end is detached and shifted by the offset on its own.
+                if (StartObj == null || !coll.Contains(StartObj))
+                {
+                    qylv();
+                    StartPoint = oldStartPoint + offset;
+                }
+
+                if (EndObj == null || !coll.Contains(EndObj))
+                {
+                    Vyln();
+                    EndPoint = oldEndPoint + offset;
+                }
+
+                // Non-curved connector types do not keep a middle point, so it is reset here
+                // before any branch below would shift it.
+                if (!ConnType.p1Rb())
+                {
+                    MiddlePoint = Point.wA5i;
+                }
+                
+                // With auto reflow in the editor the route is rebuilt later, so shifting pivots or
+                // segments here would be overwritten.
+                if (AutoReflowInEditor)
+                {
+                    // no-op
+                }
+                else if (ConnType.p1Rb())
+                {
+                    MiddlePoint += offset;
+                }
+                else if (IsOrthogonal)
+                {
+                    EndPivot += offset;
+                    StartPivot += offset;
+
+                    foreach (var s in eya4)
+                    {
+                        s.FromPoint += offset;
+                        s.ToPoint += offset;
+                    }
+
+                    // Runs after all segments are shifted, so the derived state is computed from
+                    // the final positions.
+                    TyaU();
+                }
+                
+                // Intersection caches depend on the old geometry and are refreshed after every
+                // move, including the auto reflow case.
+                Intersections.HykC();
+                Intersections.AykZ();
+            }
+        }
+        
+        public void fyle(Size size)
+        {
+            // Both points are read before either is written, so setting one end cannot affect the
+            // value read for the other.
+            var endPt = EndPoint;
+            var startPt = StartPoint;
+            EndPoint = new Point(endPt.X + size.Width, endPt.Y + size.Height);
+            StartPoint = new Point(startPt.X + size.Width, startPt.Y + size.Height);
+            if (IsOrthogonal)
+            {
+                EndPivot += size;
+                StartPivot += size;
+                foreach (var s in eya4)
+                {
+                    s.FromPoint += size;
+                    s.ToPoint += size;
+                }
+                TyaU();
+                Intersections.HykC();
+            }
+        }
+
+        private IDisposable Ayl0()
+        {
+            jyaC = true;
+            return new DisposeAction(kyav, null);
+        }
+
+        private void kylW(object s, EventArgs e)
+        {
+            // The old label area is invalidated inside the guard scope; the rest of the update
+            // runs after the guard has been released.
+            using (Ayl0())
+                qI6E(new RectangleD[] { oLRw(true) });
+
+            JyaT(this.nVDP(), true);
+            Rylf();
+            if (ConnType.Line())
+                TyaU();
+        }
+
+        public override SizingRect SizingRect
+        {
+            get
+            {
+                if (ConnType.Line())
+                    return gyac(3);
+
+                if (ConnType.p1Rb())
+                    return (SizingRect)(ryla().IFNm() + 3);
+                
+                // The hit area grows to at least half the border width, so thick lines stay
+                // selectable and thin ones keep a minimum of 3.
+                return (SizingRect)jyaN(NumberUtil.jVu5(3, BorderWidth / 2)).VAZ7();
+            }
+        }
+
+        public override RectangleD Rect
+        {
+            get
+            {
+                var x = StartPoint;
+                var size = EndPoint - StartPoint;
+
+                return new RectangleD(x, size.RAPK());
+            }
+        }
+
+        private RectangleD wylX()
+        {
+            // A connector with no text has no label area, and callers then skip the label clearing
+            // step.
+            if (Text.gVXf())
+                return RectangleD.RA4K;
+
+            var txtSize = AttributedString.g175(LineHeightOptions.Browser);
+
+            var rlms = RichTextPanel.RectInDiagram;
+            // The label box is capped at the panel width plus a 20 margin and is centred in the
+            // panel. A 60-wide text in a 100-wide panel gives width 80 and xOffset 10. The box is
+            // then raised by 5 and made 10 taller.
+            var width = Math.Min(txtSize.Width, rlms.Width) + 20;
+            var xOffset = (rlms.Width - width) / 2;
+            rlms.Width = width;
+
+            return rlms + new Point(xOffset, -5) + new Size(0, 10);
+        }
+        
+        public override RectangleD RectForArrowRendering
+        {
+            get
+            {
+                var pt0 = StartPoint;
+                return pt0.WAPl(EndPoint);
+            }
+        }
+
+        public IEnumerable<SizingRect> kylS()
+        {
+            // Orthogonal routes pad by 4 plus half the border width and non-orthogonal ones by 1
+            // plus half, both rounded up. A border of 3 gives 6 and 3.
+            var enumerable = IsOrthogonal 
+                ? jyaN(System.Math.Ceiling(4 + 0.5 * BorderWidth)).Concat(MyaV())
+                : wylZ(System.Math.Ceiling(1 + 0.5 * BorderWidth)).Concat(NonOrthogonalArrowRects);
+
+            return enumerable;
+        }
+
+        private IEnumerable<ArrowCacheRect> NonOrthogonalArrowRects
+        {
+            get
+            {
+                // Arrow rectangles are cached and rebuilt only while the dirty flag is set. Index
+                // 0 is the start end and index 1 is the end end, which uses the reversed curve.
+                if (xyaK)
+                {
+                    PathCurve anyline = ConnType == ConnectorType.SimpleCurve
+                        ? ryla()
+                        : new LineSegment(StartPoint, EndPoint);
+
+                    kyaR[0] = LineEnds.rMdT != ArrowStyle.None ? ArrowRendering.iAiN(anyline, LineEnds.rMdT, BorderWidth) : null;
+                    kyaR[1] = LineEnds.nMdj != ArrowStyle.None ? ArrowRendering.iAiN(anyline.SFNb(), LineEnds.nMdj, BorderWidth) : null;
+                    xyaK = false;
+                }
+                // An end with no arrow style leaves a null slot, and those slots are filtered out
+                // here.
+                return kyaR.Where(arrowRect => arrowRect != null);
+            }
+        }
+        
+        public override Point FootnoteLocation => Location;
+
+        public override string TypeName => "Complex connector";
+
+        public override Capabilities Capabilities => (Capabilities.FontBasics
+                                                   | Capabilities.AllHorizontalAlign
+                                                   | Capabilities.BorderFill
+                                                   | Capabilities.BorderWidth
+                                                   | Capabilities.StyleName
+                                                   | Capabilities.LinePattern
+                                                   | Capabilities.LineEnds
+                                                   | Capabilities.BorderFillWithAlpha
+                                                   | Capabilities.PaddingAll
+                                                   | Capabilities.Visible);
+
+        public override bool CanAnnotate => false;
+
+        public override void RLRf(IRenderContext rctx)
+        {
+            // In this pass only hidden objects are masked, so there is nothing to draw unless
+            // masking is requested.
+            if (!rctx.MaskHiddenObjects)
+                return;
+            
+            if (LI45())
+                return;
+            
+            if (IsOrthogonal)
+            {
+                foreach (var q in tIPV())
+                    HIPb(rctx.VyNY(), DiagramObject.sI22, q.mFcV());
+            }
+            else
+            {
+                var shpVarB = new ShapeVarBlocker(DiagramObject.sI22, BorderWidth);
+                if(ConnType.Line())
+                    hyll(rctx.VyNY(), shpVarB, RectangleD.RA4K);
+                else
+                    dylK(rctx.VyNY(), shpVarB, RectangleD.RA4K);
+            }
+        }
+
+        public override void KLZy(IRenderContext context)
+        {
+            var renderTarget = context.VyNY();
+            using (var st = renderTarget.iAZm(default(Point), double.NaN, double.NaN))
+            {
+                if (!LI45())
+                {
+                    var blocker = new ShapeVarBlocker(BorderFill.AFNe((SizingRect)new RectangleD(0, 0, 10, 10), false), BorderWidth);
+
+                    blocker.e16L(LinePattern);
+
+                    var rlms = wylX();
+                    // When the label area is cleared directly, it is passed on as empty so the
+                    // line drawing does not clip around it a second time.
+                    if (!rlms.IsEmpty(false) && !context.rycA())
+                    {
+                        Wylu(renderTarget, rlms);
+                        rlms = RectangleD.RA4K;
+                    }
+
+                    if (ConnType.Line())
+                        hyll(renderTarget, blocker, rlms);
+                    else if (ConnType.p1Rb())
+                        dylK(renderTarget, blocker, rlms);
+                    else if (!Moving && Intersections != null)
+                    {
+                        OyaY(hyah(), renderTarget, blocker, rlms);
+                    }
+                    else if (ConnType.j1RH())
+                    {
+                        OyaY(Myaw(), renderTarget, blocker, rlms);
+                    }
+                    else
+                    {
+                        var points = xyax();
+                        // With a nonzero border width the points are adjusted for the width before
+                        // the segments are built.
+                        if (NumberUtil.zVuS(BorderWidth))
+                            points = points.OAvg(BorderWidth).ToArray();
+
+                        var len = points.Length;
+                        // Each pair of consecutive points becomes one segment, so n points give
+                        // n-1 lines. The code assumes at least one point, since a length of 0
+                        // would make the capacity negative.
+                        var lines = new List<Line>(len - 1);
+                        var last = 0;
+                        for (int i = 1; i < len; i++)
+                        {
+                            lines.Add(new LineSegment(points[last], points[i]));
+                            last = i;
+                        }
+                        OyaY(lines, renderTarget, blocker, rlms);
+                    }
+                }
+            }
+
+            base.KLZy(context);
+        }
+
+        private void Wylu(RenderTarget1 renderTarget, RectangleD reflowRect)
+        {
+            var rlms = rLRh(true, true, true, true, true).VAZ7();
+
+            renderTarget.xFg5((SizingRect)reflowRect, (SizingRect)rlms);
+        }
+
+        private void dylK(RenderTarget1 renderTarget, ShapeVarBlocker shpVarB, RectangleD rlms)
+        {
+            var curve = ryla();
+            if (!rlms.BA4o())
+            {
+                // A curve that fails either of these checks is drawn as a plain start-to-end line,
+                // which avoids the label clipping on the curve.
+                if (curve.YA01() || curve.aA0U())
+                {
+                    var line = new LineSegment(curve.mAJg, curve.SAJr);
+                    var lines = new List<Line>();
+                    lines.Add(line);
+                    OyaY(lines, renderTarget, shpVarB, rlms);
+                    return;
+                }
+
+                Wylu(renderTarget, rlms);
+            }
+
+            oya6.wMIv = SizingRect;
+            oya6.aMVc(rI8k());
+            oya6.dMVu(shpVarB, renderTarget, curve);
+        }
+
+        private void hyll(RenderTarget1 renderTarget, ShapeVarBlocker shpVarB, RectangleD rlms)
+        {
+            var startPt = StartPoint;
+            var endPt = EndPoint;
+            var firstAligned = startPt.CAPR(endPt);
+            var secondAligned = startPt.JAPP(endPt);
+            var offset = Point.HA5T;
+
+            // When the line lies along one axis, it is shifted by half a pixel so that thin lines
+            // fall on pixel centres instead of straddling two pixels.
+            if (NumberUtil.zVuS(BorderWidth))
+            {
+                if (firstAligned && !secondAligned)
+                    offset = new Point(0.5, 0);
+                else if (!firstAligned && secondAligned)
+                    offset = new Point(0, 0.5);
+            }
+
+            var line = new LineSegment(startPt + offset, endPt + offset);
+            var lines = new List<Line>();
+            lines.Add(line);
+            OyaY(lines, renderTarget, shpVarB, rlms);
+        }
+
+        private BezierCurve ryla()
+        {
+            var controls = Yya7;
+            return new BezierCurve(StartPoint, controls.HAB1, controls.PABU, EndPoint, 0);
+        }
+
+        protected override void JLC6(PropertyDictionary<Quaratia.Constants.PName> dict, bool updateRtp = true)
+        {
+            wI8D().W1pR(dict.k1JV());
+            if (updateRtp)
+                aylk();
+            base.JLC6(dict, updateRtp);
+        }
+        
+        public override void aLCP()
+        {
+            RichTextPanel.Xy4M();
+            base.aLCP();
+        }
+
+        public override bool ForceUpdate => true;
+
+        public override void hLPr(bool makeBig = true)
+        {
+            RichTextPanel.yy4q(new Size(100, 20));
+            ayl7();
+        }
+
+        public override RichTextPanel RichTextPanel
+        {
+            get { return MyaP; }
+            protected set { MyaP = value; }
+        }
+        
+        private void aylk()
+        {
+            RichTextPanel.Xy4M();
+
+            hLPr();
+        }
+
+        private void ayl7()
+        {
+            // The label panel is centred on the connector midpoint, in coordinates relative to
+            // Location.
+            RichTextPanel.ey4L(cylD() - Location - RichTextPanel.Size / 2);
+        }
+
+        /// <returns>Point</returns>
+        protected Point cylD()
+        {
+            if (ConnType.Line())
+            {
+                var point = (StartPoint + EndPoint)/2;
+                // For straight lines the midpoint is rounded with halves going away from zero, so
+                // the label sits on whole units.
+                return point.gAPh(0, MidpointRounding.AwayFromZero);
+            }
+
+            if (ConnType.p1Rb())
+                return MiddlePoint;
+
+            // A routed connector with no segments falls back to the origin.
+            if (Segments.IsEmpty())
+                return new Point(0, 0);
+
+            // The search walks the segments to find the one containing half of the total path
+            // length. The label point is then measured along that segment by the remaining
+            // distance. For segments of 40 and 60, the target is 50, which lands 10 into the
+            // second segment.
+            var targetLength = Segments.Sum(seg => seg.Length) / 2;
+
+            var lengthSoFar = 0.0;
+            var midSegment = Segments.First();
+            foreach (var seg in Segments)
+            {
+                if (lengthSoFar + seg.Length >= targetLength)
+                {
+                    midSegment = seg;
+                    break;
+                }
+                lengthSoFar += seg.Length;
+            }
+
+            return midSegment.FromPoint.d1RX(targetLength - lengthSoFar, midSegment.Direction.g1R0());
+        }
+
+        private Guid GylC(string nodeName)
+        {
+            switch (nodeName)
+            {
+                case "A_CONNECTOR_PT_ID":
+                    {
+                        return ConnectorPoint.dykp;
+                    }
+
+                case "B_CONNECTOR_PT_ID":
+                    {
+                        return ConnectorPoint.Oykz;
+                    }
+
+                case "B_CONNECTOR_PT_GUID":
+                    {
+                        return ConnectorPoint.my7x;
+                    }
+
+                case "CONNECTOR_PT_GUID":
+                    {
+                        return ConnectorPoint.ly7r;
+                    }
+
+                // Unknown node names map to the same point as the generic CONNECTOR_PT_GUID.
+                default:
+                    {
+                        return ConnectorPoint.ly7r;
+                    }
+            }
+        }
+    }
+}

@@ -1,0 +1,390 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using Quaratia.Platform;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    using PointD = xAPw.dAPE;
+    using ShapeBounds = NA5v.GA5f;
+    using BoundsRect = QA5e.pA5n;
+    using MathHelper = tVuE.XVuG;
+    using ConnectorHelper = c1Rc.l1RN;
+    using PointHelper = eAZd.PAZt;
+    using SequenceHelper = eVaz.mVap;
+    using UnitMapping = FA45.EA4P;
+    using StringTable = lLQ0.ELQe;
+
+    public partial class Connector : RichTextObject
+    {
+        /// <summary>
+        /// Returns false only when the connector type fails the helper check. It returns true when
+        /// there are no segments, or when an attached end has drifted more than 1.0 from the
+        /// matching segment end.
+        /// </summary>
+        public bool CheckValidity()
+        {
+            if (!ConnectorHelper.r1Rj(this.ConnType))
+            {
+                return false;
+            }
+            if (this.SegmentCount >= 1)
+            {
+                if (this.StartObj != null)
+                {
+                    if (!PointHelper.cAZP(this.StartPoint, this.GetFirstSegmentStart(), 1.0))
+                    {
+                        return true;
+                    }
+                }
+                if (this.EndObj != null)
+                {
+                    if (!PointHelper.cAZP(this.EndPoint, this.GetLastSegmentEnd(), 1.0))
+                    {
+                        return true;
+                    }
+                }
+                // Both attached ends still match their segments, so the result depends on the
+                // segments' isDraggable flags.
+                return SequenceHelper.AV7e<ConnectorSegment>(this.eya4, k => k.isDraggable);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Brings the first and last segments back in line with StartPoint and EndPoint along the
+        /// axis each segment runs on. The segments passed in get the same coordinate, so their ends
+        /// stay joined.
+        /// </summary>
+        private void AlignEndSegments(ConnectorSegment segment, ConnectorSegment lastSegment)
+        {
+            var firstSegment = this.ryar(0);
+            var start = this.StartPoint;
+            var end = this.EndPoint;
+            var lastSeg = this.ryar(this.SegmentCount - 1);
+            if (ConnectorHelper.Horizontal(firstSegment.Orientation))
+            {
+                double startY = start.Y;
+                // A difference within 1e-05 counts as already aligned, so the segment is not
+                // touched.
+                if (!MathHelper.bVuf(startY, firstSegment.FromPoint.Y, 1e-05))
+                {
+                    firstSegment.Xy7c(startY);
+                    segment.FromPoint = new PointD(segment.FromPoint.X, startY);
+                }
+            }
+            else if (ConnectorHelper.Vertical(firstSegment.Orientation))
+            {
+                double startX = start.X;
+                if (!MathHelper.bVuf(startX, firstSegment.FromPoint.X, 1e-05))
+                {
+                    firstSegment.jy7N(startX);
+                    segment.FromPoint = new PointD(startX, segment.FromPoint.Y);
+                }
+            }
+            if (ConnectorHelper.Horizontal(lastSeg.Orientation))
+            {
+                double endY = end.Y;
+                if (!end.JAPP(lastSeg.FromPoint))
+                {
+                    lastSeg.Xy7c(endY);
+                    lastSegment.ToPoint = new PointD(lastSegment.ToPoint.X, endY);
+                }
+            }
+            else if (ConnectorHelper.Vertical(lastSeg.Orientation))
+            {
+                double endX = end.X;
+                if (!end.CAPR(lastSeg.FromPoint))
+                {
+                    lastSeg.jy7N(endX);
+                    lastSegment.ToPoint = new PointD(endX, lastSegment.ToPoint.Y);
+                }
+            }
+        }
+
+        private void AlignSingleSegment()
+        {
+            var firstSegment = this.ryar(0);
+            var start = this.StartPoint;
+            PointD from = firstSegment.FromPoint;
+            PointD to = firstSegment.ToPoint;
+            var end = this.EndPoint;
+            PointD delta = to - from;
+            double height = Math.Abs(delta.Y);
+            double width = Math.Abs(delta.X);
+            bool horizontal = ConnectorHelper.Horizontal(firstSegment.Orientation);
+            // When the segment has neither orientation, the longer extent decides it. A tie in
+            // height and width counts as vertical.
+            if (!ConnectorHelper.Vertical(firstSegment.Orientation) && !horizontal)
+            {
+                horizontal = height < width;
+            }
+            if (horizontal)
+            {
+                // The start and end already line up, so only the segment is moved onto the start's
+                // Y and the attachment points stay where they are.
+                if (start.JAPP(end))
+                {
+                    firstSegment.Xy7c(start.Y);
+                    return;
+                }
+                // The new Y may move at most 10 units from the segment's current Y, rounded to a
+                // whole number with ties rounded away from zero.
+                double newY = MathHelper.CVuK(from.Y, 0, MidpointRounding.AwayFromZero);
+                double minTop = newY - 10.0;
+                double maxTop = newY + 10.0;
+                if (this.StartObj != null)
+                {
+                    // The window is narrowed to the vertical span of each attached shape, so the
+                    // shared Y stays level with both shapes. For example, a from.Y of 47.6 rounds
+                    // to 48, giving 38..58; a start shape spanning 50..100 narrows it to 50..58.
+                    BoundsRect startBounds = this.StartObj.SizingRect.BoundingRect;
+                    minTop = Math.Max(minTop, startBounds.Top);
+                    maxTop = Math.Min(maxTop, startBounds.Bottom);
+                }
+                if (this.EndObj != null)
+                {
+                    BoundsRect endBounds = this.EndObj.SizingRect.BoundingRect;
+                    minTop = Math.Max(minTop, endBounds.Top);
+                    maxTop = Math.Min(maxTop, endBounds.Bottom);
+                }
+                // The allowed spans do not overlap, so no single Y fits both shapes. Each end then
+                // keeps its own attached point's Y, and the segment is no longer level.
+                if (maxTop < minTop)
+                {
+                    firstSegment.FromPoint = new PointD(firstSegment.FromPoint.X, start.Y);
+                    firstSegment.ToPoint = new PointD(firstSegment.ToPoint.X, end.Y);
+                    return;
+                }
+                // The endpoints are moved before the segment. The segment is shifted only when the
+                // clamped Y differs from its old Y by more than 1e-05.
+                newY = MathHelper.lVKg(newY, minTop, maxTop);
+                this.MoveStartPoint(new PointD(start.X, newY), false);
+                this.MoveEndPoint(new PointD(end.X, newY), false);
+                if (!MathHelper.bVuf(newY, from.Y, 1e-05))
+                {
+                    firstSegment.Xy7c(newY);
+                }
+                return;
+            }
+            if (start.CAPR(end))
+            {
+                firstSegment.jy7N(start.X);
+                return;
+            }
+            double newX = MathHelper.CVuK(from.X, 0, MidpointRounding.AwayFromZero);
+            double minLeft = newX - 10.0;
+            double maxLeft = newX + 10.0;
+            // Same narrowing as the horizontal case, using the left and right edges of the
+            // attached shapes.
+            if (this.StartObj != null)
+            {
+                BoundsRect startBounds = this.StartObj.SizingRect.BoundingRect;
+                minLeft = Math.Max(minLeft, startBounds.Left);
+                maxLeft = Math.Min(maxLeft, startBounds.Right);
+            }
+            if (this.EndObj != null)
+            {
+                BoundsRect endBounds = this.EndObj.SizingRect.BoundingRect;
+                minLeft = Math.Max(minLeft, endBounds.Left);
+                maxLeft = Math.Min(maxLeft, endBounds.Right);
+            }
+            // The allowed spans do not overlap, so each end keeps its own attached point's X.
+            if (maxLeft < minLeft)
+            {
+                firstSegment.FromPoint = new PointD(start.X, firstSegment.FromPoint.Y);
+                firstSegment.ToPoint = new PointD(end.X, firstSegment.ToPoint.Y);
+                return;
+            }
+            newX = MathHelper.lVKg(newX, minLeft, maxLeft);
+            this.MoveStartPoint(new PointD(newX, start.Y), true);
+            this.MoveEndPoint(new PointD(newX, end.Y), true);
+            if (!MathHelper.bVuf(newX, from.X, 1e-05))
+            {
+                firstSegment.Xy7c(newX);
+            }
+        }
+
+        /// <summary>
+        /// The shape's connector point is updated only when the guid is non-empty and the shape
+        /// still holds that key. StartPoint is always set.
+        /// </summary>
+        private void MoveStartPoint(PointD newP, bool newVert)
+        {
+            if (this.StartObj != null && this.QyaX != Guid.Empty && this.StartObj.ConnectorPoints.ContainsKey(this.QyaX))
+            {
+                PointD location = ToUnitLocation(newP, this.StartObj.SizingRect, newVert);
+                this.StartObj.ConnectorPoints[this.QyaX].UnitRelativeLocation = location;
+            }
+            this.StartPoint = newP;
+        }
+
+        /// <summary>
+        /// Maps a point into the shape's unit frame, where 0..1 on each axis lies within the shape.
+        /// A point that maps inside is returned as it is. For a point outside, candidate hits are
+        /// tried along a horizontal probe when c is true and a vertical probe otherwise, and the
+        /// one with the smallest step is kept.
+        /// </summary>
+        private static PointD ToUnitLocation(PointD a, object b, bool c)
+        {
+            var bounds = (ShapeBounds)b;
+            PointD origin = bounds.rFN8();
+            PointD firstAxis = bounds.lFNJ() - origin;
+            PointD secondAxis = bounds.SFN2() - origin;
+            PointD connectorPointLocation = UnitMapping.uA8U(a, firstAxis, secondAxis, origin);
+            if (!(connectorPointLocation.X > 1.0 || connectorPointLocation.X < 0.0 || connectorPointLocation.Y > 1.0 || connectorPointLocation.Y < 0.0))
+            {
+                return connectorPointLocation;
+            }
+            PointD direction = c ? new PointD(1.0, 0.0) : new PointD(0.0, 1.0);
+            PointD probe = UnitMapping.uA8U(a + direction, firstAxis, secondAxis, origin);
+
+            double stepY = probe.Y - connectorPointLocation.Y;
+            double toTop = -connectorPointLocation.Y / stepY;
+            double toBottom = (1.0 - connectorPointLocation.Y) / stepY;
+            PointD topHit = a + direction * toTop;
+            bool topInside = topHit.X >= 0.0 && topHit.X <= 1.0;
+            PointD bottomHit = a + direction * toBottom;
+            bool bottomInside = bottomHit.X >= 0.0 && bottomHit.X <= 1.0;
+            // The starting value is larger than any step expected here, so the first candidate
+            // that lies inside replaces it.
+            double best = 10000.0;
+            if (topInside && Math.Abs(toTop) < best)
+            {
+                best = toTop;
+                connectorPointLocation = topHit;
+            }
+            if (bottomInside && Math.Abs(toBottom) < Math.Abs(best))
+            {
+                best = toBottom;
+                connectorPointLocation = bottomHit;
+            }
+
+            double stepX = probe.Y - connectorPointLocation.Y;
+            double toLeft = -connectorPointLocation.X / stepX;
+            double toRight = (1.0 - connectorPointLocation.X) / stepX;
+            PointD leftHit = a + direction * toLeft;
+            bool leftInside = leftHit.Y >= 0.0 && leftHit.Y <= 1.0;
+            PointD rightHit = a + direction * toRight;
+            bool rightInside = rightHit.Y >= 0.0 && rightHit.Y <= 1.0;
+            if (leftInside && Math.Abs(toLeft) < Math.Abs(best))
+            {
+                best = toLeft;
+                connectorPointLocation = leftHit;
+            }
+            if (rightInside && Math.Abs(toRight) < Math.Abs(best))
+            {
+                connectorPointLocation = rightHit;
+            }
+            return connectorPointLocation;
+        }
+
+        /// <summary>
+        /// Same rule as MoveStartPoint, applied to the end shape and its guid.
+        /// </summary>
+        private void MoveEndPoint(PointD newP, bool newVert)
+        {
+            if (this.EndObj != null)
+            {
+                if (this.fyaZ != Guid.Empty)
+                {
+                    if (this.EndObj.ConnectorPoints.ContainsKey(this.fyaZ))
+                    {
+                        PointD location = ToUnitLocation(newP, this.EndObj.SizingRect, newVert);
+                        this.EndObj.ConnectorPoints[this.fyaZ].UnitRelativeLocation = location;
+                    }
+                }
+            }
+            this.EndPoint = newP;
+        }
+
+        /// <summary>
+        /// Replaces b with whichever of the four side points lies closest to the side b names,
+        /// measured on a single axis. A null object or a shape that passes the rotation test leaves
+        /// b unchanged.
+        /// </summary>
+        private static void FindNearestConnectorPoint(object a, ref Guid b)
+        {
+            if (a == null)
+            {
+                return;
+            }
+            ShapeBounds sizingRect = ((eI6b.FI6j)a).SizingRect;
+            if (MathHelper.cVuv(sizingRect.Rotation, 1e-05))
+            {
+                return;
+            }
+            BoundsRect boundingRect = sizingRect.BoundingRect;
+            var points = new Dictionary<Guid, PointD>();
+            points[ConnectorPoint.dykp] = sizingRect.AFcx();
+            points[ConnectorPoint.Oykz] = sizingRect.NFNz();
+            points[ConnectorPoint.my7x] = sizingRect.aFcr();
+            points[ConnectorPoint.ly7r] = sizingRect.wFcg();
+            Guid nearest = Guid.Empty;
+            // This exceeds any distance between points within the bounds, so one of the four
+            // always wins. Ties keep the earlier entry because the test is strict.
+            double best = boundingRect.Height + boundingRect.Width + 10.0;
+            bool compareX = false;
+            // When b names none of the four sides, side stays 0 and Y is compared against 0.
+            double side = 0.0;
+            if (b.Equals(ConnectorPoint.dykp))
+            {
+                side = boundingRect.Top;
+            }
+            else if (b.Equals(ConnectorPoint.Oykz))
+            {
+                side = boundingRect.Left;
+                compareX = true;
+            }
+            else if (b.Equals(ConnectorPoint.my7x))
+            {
+                side = boundingRect.Right;
+                compareX = true;
+            }
+            else if (b.Equals(ConnectorPoint.ly7r))
+            {
+                side = boundingRect.Bottom;
+            }
+            foreach (KeyValuePair<Guid, PointD> pair in points)
+            {
+                PointD location = pair.Value;
+                double distance = Math.Abs((compareX ? location.X : location.Y) - side);
+                if (distance < best)
+                {
+                    nearest = pair.Key;
+                    best = distance;
+                }
+            }
+            b = nearest;
+        }
+
+        /// <summary>
+        /// Needs at least one segment; CheckValidity calls this only when SegmentCount is at least
+        /// 1.
+        /// </summary>
+        internal PointD GetFirstSegmentStart()
+        {
+            return SequenceHelper.First<ConnectorSegment>((System.Collections.Generic.IEnumerable<ConnectorSegment>)this.eya4).FromPoint;
+        }
+        internal PointD GetLastSegmentEnd()
+        {
+            return SequenceHelper.Last<ConnectorSegment>((System.Collections.Generic.IList<ConnectorSegment>)this.eya4).ToPoint;
+        }
+        private void InitializeCaption()
+        {
+            this.Cya8 = StringTable.ULf1(332834);
+        }
+
+        public Orientation StartPivotOrientation 
+        { 
+            get => this.QyaJ;
+            set => this.QyaJ = value;
+        }
+
+        public Orientation EndPivotOrientation
+        {
+            get => this.Rya2;
+            set => this.Rya2 = value;
+        }
+    }
+}

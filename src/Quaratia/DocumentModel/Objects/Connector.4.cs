@@ -1,0 +1,432 @@
+using Quaratia.Platform;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PointF = xAPw.dAPE;
+using RectangleF = NA5v.GA5f;
+using GeometryExtensions = c1Rc.l1RN;
+using GeometryHelper = FA45.EA4P;
+using MathHelper = tVuE.XVuG;
+
+namespace Quaratia.DocumentModel.Objects
+{
+	public partial class Connector : RichTextObject
+	{
+		#region Properties
+
+		public PointF StartPivot
+		{
+			get { return Uyap; }
+			set
+			{
+				Uyap = value;
+			}
+		}
+
+		public PointF EndPivot
+		{
+			get { return Qyaz; }
+			set
+			{
+				Qyaz = value;
+			}
+		}
+
+		internal ConnectorIntersections Intersections
+		{
+			get { return Yykx; }
+		}
+	    protected Direction StartPointDirection
+		{
+			get
+			{
+				if (eya4.Any())
+				{
+					return GeometryExtensions.g1R0(eya4[0].Direction);
+				}
+				return Direction.None;
+			}
+		}
+
+		public Position AssignedStartPointDirection
+		{
+			get
+			{
+				if (Myaa != null)
+				{
+					if (QyaX != Guid.Empty)
+					{
+						var point = Myaa.QI6d(QyaX);
+						if (point != null)
+						{
+							return point.lykJ(Myaa.SizingRect);
+						}
+					}
+						
+				}
+				return Position.None;
+			}
+		}
+
+	    private Direction EndPointDirection
+		{
+			get
+			{
+				if (eya4.Count > 0)
+				{
+					return eya4[eya4.Count - 1].Direction;
+				}
+				return Direction.None;
+			}
+		}
+
+		private Position AssignedEndPointDirection
+		{
+			get
+			{
+				if (wyak != null)
+				{
+					if (fyaZ != Guid.Empty)
+					{
+						var point = wyak.QI6d(fyaZ);
+						if (point != null)
+						{
+							return point.lykJ(wyak.SizingRect);
+						}
+					}
+						
+				}
+				return Position.None;
+			}
+		}
+	    public IEnumerable<ConnectorSegment> Segments
+		{
+			get
+			{
+				return (eya4);
+			}
+			set
+			{
+				if (value != null)
+				{
+					// Intersections are removed before the list is replaced and added back
+					// afterwards, so they match the new segments.
+					Intersections.HykC();
+					eya4 = new List<ConnectorSegment>(value); 
+					Intersections.AykZ();
+					if (value.Count() == 0)
+					{
+						Cya8 = "Connector is degenerate.";
+					}
+					HandleDesendants();
+				}
+			}
+		}
+	    #endregion
+	    #region Methods
+
+	    /// <summary>
+	    /// Builds start point, the joints between segments, then end point, so a connector with n
+	    /// segments yields n + 1 points. With 3 segments: StartPoint, seg0.To, seg1.To, EndPoint.
+	    /// The last segment's ToPoint is not read; EndPoint fills that slot.
+	    /// </summary>
+	    public PointF[] GetPoints()
+		{
+			var points = new PointF[eya4.Count + 1];
+			points[0] = StartPoint;
+			for (int index = 0; index < eya4.Count; ++index)
+			{
+				if (index < eya4.Count - 1)
+				{
+					points[index + 1] = eya4[index].ToPoint;
+				}
+			}
+			points[SegmentCount] = EndPoint;
+			return points;
+		}
+
+
+		public ConnectorSegment GetSegment(int index)
+		{
+			return (eya4[index]);
+		}
+
+		public void InsertSegment(int index, ConnectorSegment segment)
+		{
+			eya4.Insert(index, segment);
+		}
+
+		public int SegmentCount
+		{
+			get { return (eya4.Count); }
+		}
+
+		public IEnumerable<RectangleF> GetConnectorFlagsRects(double scale)
+		{
+			yield return GetFlagRect(1);
+			if (eya4.Count > 1)
+			{
+				yield return GetFlagRect(scale);
+			}
+		}
+
+		private RectangleF GetFlagRect(double scale)
+		{
+			PointF diff = EndPoint - StartPoint;
+
+			// Rectangle length is the Manhattan distance between the ends, times the scale, times
+			// 2.
+			return (GeometryHelper.xA8c(EndPoint, StartPoint, (System.Math.Abs(diff.X) + System.Math.Abs(diff.Y)) * scale * 2, 2, 0d, 0d, false));
+		}
+
+		public IEnumerable<RectangleF> GetConnectorHandlesBounds()
+		{
+			yield return GetStartHandleBounds();
+			yield return GetEndHandleBounds();
+		}
+
+		/// <summary>
+		/// Pivots sit at the inner joints. A single segment puts both pivots at its midpoint,
+		/// rounded away from zero, so (0,0)-(5,3) gives (3,2). Otherwise there must be at least 3
+		/// segments, because segments 1 and SegmentCount - 2 are read.
+		/// </summary>
+		public void LayoutSegments()
+		{
+			if (SegmentCount == 1)
+			{
+				var segment = GetSegment(0);
+				var midPoint = segment.FromPoint;
+				midPoint.X = MathHelper.CVuK((midPoint.X + segment.ToPoint.X) / 2, 0, MidpointRounding.AwayFromZero);
+				midPoint.Y = MathHelper.CVuK((midPoint.Y + segment.ToPoint.Y) / 2, 0, MidpointRounding.AwayFromZero);
+				StartPivot = midPoint;
+				EndPivot = midPoint;
+				var orientation = GeometryExtensions.Y16j(segment.Orientation);
+				StartPivotOrientation = orientation;
+				EndPivotOrientation = orientation;
+				return;
+			}
+			StartPivot = GetSegment(1).ToPoint;
+			StartPivotOrientation = GetSegment(1).Orientation;
+
+			EndPivot = GetSegment(SegmentCount - 2).FromPoint;
+			EndPivotOrientation = GetSegment(SegmentCount - 2).Orientation;
+		}
+
+		public void ClearSegments()
+		{
+			// Orthogonal connectors keep their segments.
+			if (IsOrthogonal) return;
+			eya4 = new List<ConnectorSegment>();
+		}
+
+		public List<int> GetHandleIndexes(Direction direction)
+		{
+			if (GeometryExtensions.Horizontal(direction))
+			{
+				return (Segments.Where(segment => (segment.IsHorizontal)).Select(segment => segment.Index)).ToList();
+			}
+			return (Segments.Where(segment => (segment.IsVertical)).Select(segment => segment.Index)).ToList();
+		}
+
+		protected void HandleDesendants()
+		{
+			rIPI(true, true);
+			hLPr(true);
+			lI6G(false, null);
+		}
+	    public void ReplaceSegment(ConnectorSegment segment, PointF offset, bool move = false)
+		{
+			qI6E();
+			Moving = !move;
+
+			if (move)
+			{
+				Intersections.HykC();
+			}
+
+			// AnalyseCondition can insert segments, so the index is looked up again after it runs.
+			AnalyseCondition(eya4.IndexOf(segment));
+			ChangeSegmentsToFit(eya4.IndexOf(segment), offset);
+
+			if (move)
+			{
+				Intersections.AykZ();
+			}
+			HandleDesendants();
+		}
+
+
+		public void Fit()
+		{
+			int i = 1;
+			// Starts at 1 and stops before the last segment, so the first and last segments are
+			// never dropped here.
+			while (i < eya4.Count - 1)
+			{
+				var segment = eya4[i];
+
+				// A segment shorter than 0.1 is removed together with the one after it, and the
+				// previous segment is stretched to the end of that next one. The loop then stays
+				// on the same index because the list has shifted left.
+				if (segment.Length < 0.1)
+				{
+					var previous = eya4[i - 1];
+					var next = eya4[i + 1];
+					previous.ToPoint = next.ToPoint;
+
+					eya4.RemoveAt(i);
+					eya4.RemoveAt(i);
+					continue;
+				}
+				i++;
+			}
+
+			i = 0;
+			// Second pass: when a segment's direction matches the g1R0 of the next one's, the two
+			// are joined by moving the next segment's FromPoint back and removing the current one.
+			// The index is not advanced after a removal.
+			while (i < eya4.Count - 1)
+			{
+				if (eya4[i].Direction == GeometryExtensions.g1R0(eya4[i + 1].Direction))
+				{
+					eya4[i + 1].FromPoint = eya4[i].FromPoint;
+
+					eya4.RemoveAt(i);
+					continue;
+				}
+				i++;
+			}
+		}
+		private void ChangeSegmentsToFit(int index, PointF offset)
+		{
+			var segment = GetSegment(index);
+			if (segment == null)
+			{
+				return;
+			}
+
+			// Zeroes the offset component along the segment, so a drag only moves the segment
+			// across its own axis.
+			if (GeometryExtensions.Horizontal(segment.Orientation))
+			{
+				offset.X = 0;
+			}
+			else
+			{
+				offset.Y = 0;
+			}
+
+			segment.FromPoint = segment.FromPoint + offset;
+			segment.ToPoint = segment.ToPoint + offset;
+
+			// Neighbours are reattached to the moved ends so the path stays continuous.
+			if (index < SegmentCount - 1)
+			{
+				GetSegment(index + 1).FromPoint = segment.ToPoint;
+			}
+
+			if (index > 0)
+			{
+				GetSegment(index - 1).ToPoint = segment.FromPoint;
+			}
+		}
+
+		#region Fit
+
+		/// <summary>
+		/// Before a drag on the first or last segment, adds a 10-unit stub pointing out from the
+		/// attachment plus a zero-length joint. This way the endpoint stays fixed while the dragged
+		/// segment moves. A single segment gets stubs at both ends.
+		/// </summary>
+		private void AnalyseCondition(int index)
+		{
+			if (index == 0)
+			{
+				bool isSingleSegment = SegmentCount == 1;
+
+				ConnectorSegment startConnectorSegment = GetSegment(0);
+
+				var start2 = new ConnectorSegment(
+					FORD(),
+					StartPoint,
+					GeometryExtensions.d1RX(StartPoint, 10d, StartPointDirection)
+				);
+				InsertSegment(0, start2);
+				InsertSegment(1, new ConnectorSegment(
+					FORD(),
+					start2.ToPoint, start2.ToPoint)
+				);
+				startConnectorSegment.FromPoint = start2.ToPoint;
+
+				if (!isSingleSegment)
+				{
+					return;
+				}
+
+				var end1 = new ConnectorSegment(
+					FORD(),
+					GeometryExtensions.d1RX(EndPoint, 10d, EndPointDirection),
+					EndPoint
+				);
+				InsertSegment(SegmentCount, new ConnectorSegment(
+					FORD(),
+					end1.FromPoint,
+					end1.FromPoint)
+				);
+				InsertSegment(SegmentCount, end1);
+
+				startConnectorSegment.ToPoint = end1.FromPoint;
+				return;
+
+			}
+
+			// A single segment only reaches here with an index other than 0, so nothing is added.
+			if (SegmentCount == 1)
+			{
+				return;
+			}
+
+			if (index == SegmentCount - 1)
+			{
+				ConnectorSegment endConnectorSegment = GetSegment(SegmentCount - 1);
+
+				var end2 = new ConnectorSegment(
+					FORD(),
+					GeometryExtensions.d1RX(EndPoint, 10d, EndPointDirection),
+					EndPoint
+				);
+				InsertSegment(SegmentCount, end2);
+				InsertSegment(SegmentCount - 1,
+					new ConnectorSegment(
+						FORD(),
+						end2.FromPoint,
+						end2.FromPoint)
+					);
+
+				endConnectorSegment.ToPoint = end2.FromPoint;
+
+
+				return;
+			}
+		}
+		private bool IsVerticalAlign(PointF point1, PointF point2)
+		{
+			if (System.Math.Abs(point1.X - point2.X) <= 20.1 && System.Math.Abs(point1.Y - point2.Y) < 0.1)
+			{
+				return true;
+			}
+			if (System.Math.Abs(point1.Y - point2.Y) <= 20.1)
+			{
+				return System.Math.Abs(point1.X - point2.X) < 0.1;
+			}
+			return false;
+		}
+		#endregion
+
+		public bool HasEqualPivotOrientations()
+		{
+			return StartPivotOrientation == EndPivotOrientation;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,348 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Platform;
+using SIDp;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public partial class Connector : RichTextObject
+    {
+        /// <summary>
+        /// Rebuilds only the segments at the end whose point has drifted from its anchor. Returns
+        /// false when nothing needs doing or the path is blocked, and true when a full reroute is
+        /// needed (both ends moved) or the rebuild succeeded.
+        /// </summary>
+        private bool CreateSegments(bool updateIntersections)
+        {
+            if (eVaz.mVap.owv(eya4))
+                throw new GVWp.xVW2(new Exception(lLQ0.ELQe.ULf1(333134)), GetPathFinderParams());
+
+            // 0.9 is the match threshold for CASy between an end point and its anchor.
+            var startMatches = eAZd.PAZt.CASy(StartPoint, uyl2()) > 0.9;
+            var endMatches = eAZd.PAZt.CASy(EndPoint, Oylp()) > 0.9;
+
+            if (startMatches && endMatches)
+                return false;
+
+            if (wI8j() == null)
+                return false;
+
+            // When both ends moved, local patching cannot work, so the caller is told to reroute.
+            if (!startMatches && !endMatches)
+                return true;
+
+            var corner = xAPw.dAPE.wA5i;
+            xAPw.dAPE first;
+            xAPw.dAPE second;
+            bool isVertical;
+            Quaratia.Platform.Direction direction;
+            bool blocked;
+
+            if (startMatches)
+            {
+                first = StartPoint;
+                second = StartPivot;
+                isVertical = c1Rc.l1RN.Vertical(StartPivotOrientation);
+                direction = eya4[0].Direction;
+                blocked = FindPathGrid.mykW(EndObj, second, first, !isVertical)
+                          || FindPathGrid.Gykn(StartObj, second, first, direction, AssignedStartPointDirection, ref corner);
+
+                if (corner.YA5F())
+                    corner = first;
+            }
+            else
+            {
+                first = EndPivot;
+                second = EndPoint;
+                isVertical = c1Rc.l1RN.Vertical(EndPivotOrientation);
+                direction = eVaz.mVap.Last<ConnectorSegment>(eya4).Direction;
+                blocked = FindPathGrid.mykW(StartObj, first, second, !isVertical)
+                          || FindPathGrid.Gykn(EndObj, first, second, direction, AssignedEndPointDirection, ref corner);
+
+                if (corner.YA5F())
+                    corner = second;
+            }
+
+            // Nothing has been changed yet, so bailing out leaves the segments as they were.
+            if (blocked)
+                return false;
+
+            // HykC runs before the segments change and AykZ after, so crossing marks are taken
+            // down and rebuilt around the edit.
+            if (updateIntersections)
+                Intersections.HykC();
+
+            if (startMatches)
+            {
+                var anchor = uyl2();
+                var firstEnd = eya4[0].ToPoint;
+
+                // Drop the old attached segment when the anchor no longer lines up with
+                // StartPivot, or when it sits on the first segment's end and other segments
+                // remain.
+                if ((!anchor.CAPR(StartPivot) && !anchor.JAPP(StartPivot)) || (anchor == firstEnd && SegmentCount > 1))
+                    eya4.RemoveAt(0);
+
+                // A zero-length head that already ends at StartPivot is removed; otherwise the
+                // head is re-pinned so it starts at StartPivot.
+                if (eya4[0].ToPoint == StartPivot)
+                    eya4.RemoveAt(0);
+                else
+                    eya4[0].FromPoint = StartPivot;
+
+                // When StartPoint and StartPivot share a row or column, a single straight segment
+                // links them, merging with the head if that is collinear.
+                if (first.CAPR(second) || first.JAPP(second))
+                {
+                    if (SegmentCount != 0 && (first.CAPR(eya4[0].ToPoint) || first.JAPP(eya4[0].ToPoint)))
+                        eya4[0].FromPoint = first;
+                    else
+                        eya4.Insert(0, new ConnectorSegment(FORD(), first, StartPivot));
+                }
+                else
+                {
+                    var isEmpty = SegmentCount == 0;
+                    var head = isEmpty ? null : eya4[0];
+                    var target = isEmpty ? EndPoint : head.FromPoint;
+                    xAPw.dAPE bend;
+
+                    // Otherwise an L-shaped bend is built: a vertical pivot bends at the target's
+                    // X on the start's Y, and a horizontal one takes the start's X and the
+                    // target's Y.
+                    if (isVertical)
+                    {
+                        bend = new xAPw.dAPE(target.X, first.Y);
+                        if (!isEmpty && c1Rc.l1RN.Vertical(head.Orientation))
+                            head.FromPoint = bend;
+                        else
+                            eya4.Insert(0, new ConnectorSegment(FORD(), bend, target));
+                    }
+                    else
+                    {
+                        bend = new xAPw.dAPE(first.X, target.Y);
+                        if (!isEmpty && c1Rc.l1RN.Horizontal(head.Orientation))
+                            head.FromPoint = bend;
+                        else
+                            eya4.Insert(0, new ConnectorSegment(FORD(), bend, target));
+                    }
+
+                    // The corner from Gykn is only used when it lies off the first-to-bend line;
+                    // if it equals the start or is already aligned, one segment suffices.
+                    if (corner == first || (isVertical ^ corner.CAPR(first)))
+                    {
+                        eya4.Insert(0, new ConnectorSegment(FORD(), first, bend));
+                    }
+                    else
+                    {
+                        eya4.InsertRange(0, new List<ConnectorSegment>
+                        {
+                            new ConnectorSegment(FORD(), first, corner),
+                            new ConnectorSegment(FORD(), corner, bend)
+                        });
+                    }
+                }
+            }
+            else
+            {
+                var anchor = Oylp();
+                var lastStart = eya4[SegmentCount - 1].FromPoint;
+
+                // Mirror of the start side, working on the tail segment and EndPivot instead of
+                // the head.
+                if ((!anchor.CAPR(EndPivot) && !anchor.JAPP(EndPivot)) || (anchor == lastStart && SegmentCount > 1))
+                    eya4.RemoveAt(SegmentCount - 1);
+
+                if (eya4[SegmentCount - 1].FromPoint == EndPivot)
+                    eya4.RemoveAt(SegmentCount - 1);
+                else
+                    eya4[SegmentCount - 1].ToPoint = EndPivot;
+
+                if (first.CAPR(second) || first.JAPP(second))
+                {
+                    var last = SegmentCount != 0 ? eya4[SegmentCount - 1] : null;
+                    if (last != null && (second.CAPR(last.FromPoint) || second.JAPP(last.FromPoint)))
+                        last.ToPoint = second;
+                    else
+                        eya4.Add(new ConnectorSegment(FORD(), EndPivot, second));
+                }
+                else
+                {
+                    var isEmpty = SegmentCount == 0;
+                    var tail = isEmpty ? null : eya4[SegmentCount - 1];
+                    var origin = isEmpty ? StartPoint : tail.ToPoint;
+                    xAPw.dAPE bend;
+
+                    if (isVertical)
+                    {
+                        // The bend here takes its Y (or X) from the corner, which was reset to
+                        // EndPoint when Gykn gave none.
+                        bend = new xAPw.dAPE(origin.X, corner.Y);
+                        if (!isEmpty && c1Rc.l1RN.Vertical(tail.Orientation))
+                            tail.ToPoint = bend;
+                        else
+                            eya4.Add(new ConnectorSegment(FORD(), origin, bend));
+                    }
+                    else
+                    {
+                        bend = new xAPw.dAPE(corner.X, origin.Y);
+                        if (!isEmpty && c1Rc.l1RN.Horizontal(tail.Orientation))
+                            tail.ToPoint = bend;
+                        else
+                            eya4.Add(new ConnectorSegment(FORD(), origin, bend));
+                    }
+
+                    // Same test as the start side: add two legs through the corner only when it
+                    // breaks the straight run to EndPoint.
+                    if (corner == second || (isVertical ^ corner.CAPR(second)))
+                    {
+                        eya4.Add(new ConnectorSegment(FORD(), bend, second));
+                    }
+                    else
+                    {
+                        eya4.Add(new ConnectorSegment(FORD(), bend, corner));
+                        eya4.Add(new ConnectorSegment(FORD(), corner, second));
+                    }
+                }
+            }
+
+            // Cya8 records whether the list was already empty before eyaA or was emptied by it;
+            // the note is passed on through GetPathFinderParams.
+            var noSegments = SegmentCount == 0;
+            if (noSegments)
+                Cya8 = lLQ0.ELQe.ULf1(333214);
+
+            eyaA();
+
+            if (!noSegments && SegmentCount == 0)
+                Cya8 = lLQ0.ELQe.ULf1(333298);
+
+            // An empty route after the rebuild is an error; the extra keys record which end was
+            // rebuilt and the orientation so the failure can be reproduced.
+            if (SegmentCount == 0)
+            {
+                var pathFindParams = GetPathFinderParams();
+                pathFindParams[lLQ0.ELQe.ULf1(333376)] = startMatches.ToString();
+                pathFindParams[lLQ0.ELQe.ULf1(333398)] = endMatches.ToString();
+                pathFindParams[lLQ0.ELQe.ULf1(333416)] = (isVertical ^ startMatches).ToString();
+                throw new GVWp.xVW2(new Exception(lLQ0.ELQe.ULf1(333438)), pathFindParams);
+            }
+
+            // On short paths (three or fewer segments with turns, two or fewer otherwise), the
+            // opposite pivot is moved into line with the rebuilt end so that no stray jog is left.
+            if (startMatches)
+            {
+                if (SyaF())
+                {
+                    if (isVertical)
+                    {
+                        if (StartPivot.CAPR(EndPivot) && SegmentCount <= 3)
+                            EndPivot = new xAPw.dAPE(EndPivot.X, StartPoint.Y);
+                    }
+                    else if (tVuE.XVuG.bVuf(StartPivot.Y, EndPivot.Y, 1e-05) && SegmentCount <= 3)
+                    {
+                        EndPivot = new xAPw.dAPE(StartPoint.X, EndPivot.Y);
+                    }
+                }
+                else if (StartPivot != EndPivot && SegmentCount <= 2)
+                {
+                    EndPivot = StartPoint;
+                }
+            }
+            else
+            {
+                if (SyaF())
+                {
+                    if (isVertical)
+                    {
+                        if (StartPivot.CAPR(EndPivot) && SegmentCount <= 3)
+                        {
+                            var pivot = StartPivot;
+                            pivot.Y = EndPoint.Y;
+                            StartPivot = pivot;
+                        }
+                    }
+                    else if (tVuE.XVuG.bVuf(StartPivot.Y, EndPivot.Y, 1e-05) && SegmentCount <= 3)
+                    {
+                        var pivot = StartPivot;
+                        pivot.X = EndPoint.X;
+                        StartPivot = pivot;
+                    }
+                }
+                else if (StartPivot != EndPivot && SegmentCount <= 2)
+                {
+                    StartPivot = EndPoint;
+                }
+            }
+
+            if (updateIntersections)
+                Intersections.AykZ();
+
+            TyaU();
+            return true;
+        }
+
+        /// <summary>
+        /// Gathers both ends' points and pivots as strings, plus the Cya8 note, to attach to
+        /// routing errors.
+        /// </summary>
+        Dictionary<string, string> GetPathFinderParams()
+        {
+            var param = new Dictionary<string, string>();
+
+            param[lLQ0.ELQe.ULf1(333542)] = StartPoint.X.ToString();
+            param[lLQ0.ELQe.ULf1(333560)] = StartPoint.Y.ToString();
+            param[lLQ0.ELQe.ULf1(333578)] = StartPivot.X.ToString();
+            param[lLQ0.ELQe.ULf1(333602)] = StartPivot.Y.ToString();
+
+            param[lLQ0.ELQe.ULf1(333626)] = EndPoint.X.ToString();
+            param[lLQ0.ELQe.ULf1(333640)] = EndPoint.Y.ToString();
+            param[lLQ0.ELQe.ULf1(333654)] = EndPivot.X.ToString();
+            param[lLQ0.ELQe.ULf1(333674)] = EndPivot.Y.ToString();
+
+            param[lLQ0.ELQe.ULf1(333694)] = Cya8;
+            return param;
+        }
+
+        public void UpdateSegments()
+        {
+            switch (ConnType)
+            {
+                case ConnectorType.RoundedTurn:
+                case ConnectorType.SharpTurn:
+                    // Orthogonal styles first try the incremental rebuild; when that reports
+                    // false, they fall back to Qyab with this connector.
+                    if (!CyaB(true))
+                        Qyab(true, eVaz.mVap.yVDZ<Connector>(this));
+                    break;
+                case ConnectorType.Line:
+                    TyaU();
+                    break;
+                case ConnectorType.SimpleCurve:
+                    fylo();
+                    break;
+                default:
+                    return;
+            }
+        }
+
+        /// <summary>
+        /// With redoIntersections set, a crossing refresh is requested along with the update. When
+        /// pIzf holds for the set, HIz0's items are handed to state.jhd; otherwise fyaj updates the
+        /// connectors directly.
+        /// </summary>
+        public static void UpdateConnectors(IEnumerable<Connector> connectors, bool redoIntersections = false)
+        {
+            var state = new aqq();
+            state.redoIntersections = redoIntersections;
+
+            if (eIpl.GIpK.pIzf(connectors))
+            {
+                eVaz.mVap.OVRL<sVPy.lVPc<xID2, eI6b.FI6j>>(eIpl.GIpK.HIz0(connectors),
+                    new Action<sVPy.lVPc<xID2, eI6b.FI6j>>(state.jhd));
+                return;
+            }
+
+            fyaj(connectors, state.redoIntersections);
+        }
+    }
+}

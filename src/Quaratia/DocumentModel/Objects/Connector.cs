@@ -1,0 +1,570 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Quaratia.Data;
+using Quaratia.DataChannel;
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.DocumentModel.Styles;
+using Quaratia.Graphics;
+using Quaratia.Helpers;
+using Quaratia.Platform;
+using Quaratia.Platform.Drawing;
+using Reinforced.Typings.Attributes;
+using static Quaratia.Platform.BoxModel;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public partial class Connector : RichTextObject
+    {
+        #region Fields
+
+        private ConnectorType directConnType;
+
+        private PointD directEndPoint;
+
+        private Guid directStartConnName;
+
+        private Guid directEndConnName;
+
+        private bool directAutoReflowInEditor;
+
+        private bool moving;
+
+        private bool geometryDirty;
+
+        private EventSource<Connector, object> directInvalidatedConnectors;
+
+        private RectangularObject directStartObj;
+
+        private RectangularObject directEndObj;
+
+        private ConnectorOverriddenMiddlePointD directOverriddenMiddlePointD;
+
+        private bool isUpdating;
+
+        private bool anchorsDetached;
+
+        private readonly ConnectorEndpoint[] directSegments;
+
+        /// <summary>
+        ///     Gets the drawing style of this shape only.
+        /// </summary>
+        private readonly ConnectorStyle connStyle;
+
+        private RichTextPanel richTextPanel;
+
+        public bool IsMarked;
+
+        private List<ConnectorSegment> segments;
+
+        private string cachedText;
+
+        private Orientation startOrientation;
+
+        private Orientation endOrientation;
+
+        private PointD startOffset;
+
+        private PointD endOffset;
+
+        private readonly ConnectorIntersections connectorIntersections;
+
+        /// <summary>
+        /// The upper limit of the middle point's projected fraction along the line; at or below it,
+        /// and at or above 0.1, a manual middle point is kept.
+        /// </summary>
+        private const double AutoReflowInEditor_thresholdPercent = 0.9;
+
+        #endregion
+
+        #region Properties
+
+        public override bool SnapToThis => false;
+
+        public override MovementFreedom SizingFreedoms => MovementFreedom.None;
+
+        public ConnectorType ConnType
+        {
+            get => directConnType;
+            set
+            {
+                if (directConnType != value)
+                {
+                    directConnType = value;
+                    // The chosen type also becomes the default for newly drawn connectors.
+                    ToolDefaults.ConnectorType = directConnType;
+                    Invalidate(false, null);
+                }
+            }
+        }
+
+        public bool IsOrthogonal => directConnType.IsOrthogonalConnType();
+
+        public bool Moving
+        {
+            get => moving;
+            protected set => moving = value;
+        }
+
+        #endregion
+
+        #region Constructors
+
+        public Connector(OwnerSet owners, Guid objId)
+            : base(owners, objId)
+        {
+            Utils.DummyCcode();
+            directEndPoint = PointD.Empty;
+            directAutoReflowInEditor = true;
+            geometryDirty = true;
+            directInvalidatedConnectors = new EventSource<Connector, object>();
+            // The middle point starts unset and not overridden, so the first reflow places it by
+            // default.
+            directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(PointD.Empty, false);
+            // One slot for each end of the connector.
+            directSegments = new ConnectorEndpoint[2];
+            segments = new List<ConnectorSegment>();
+            Initialized = false;
+
+            connStyle = new ConnectorStyle
+            {
+                BoxModel = FullBox,
+                LineJoin = LineJoin.Round
+            };
+
+            InitOutlineBounds();
+
+            connectorIntersections = new ConnectorIntersections(this);
+        }
+
+        #endregion
+
+        public void Initialize(Connector sourceConnector, RectD pageRelativeBounds, PointD pageRelativeLocation, MovementFreedom freedoms, RectD containerBounds, Position containerPosition)
+        {
+            // Orthogonal segments are rebuilt from the source connector. Each segment end is
+            // adapted as a 1x1 rectangle and rounded to whole units, and the segment keeps its
+            // original direction.
+            if (IsOrthogonal)
+            {
+                var adaptedSegments = new List<ConnectorSegment>();
+                foreach (var seg in sourceConnector.Segments)
+                {
+                    var fromPoint = seg.FromPoint;
+                    var toPoint = seg.ToPoint;
+                    var unitSize = new SizeD(1d, 1d);
+
+                    var adapted = IxEvaluator.GetAdaptedBounds(pageRelativeBounds, new RectD(fromPoint, unitSize), pageRelativeLocation, containerPosition, freedoms, out _, false);
+                    var fromBounds = adapted.Round(0);
+
+                    adapted = IxEvaluator.GetAdaptedBounds(pageRelativeBounds, new RectD(toPoint, unitSize), pageRelativeLocation, containerPosition, freedoms, out _, false);
+                    var toBounds = adapted.Round(0);
+
+                    adaptedSegments.Add(new ConnectorSegment(seg.GetDirection(), fromBounds.Location, toBounds.Location));
+                }
+
+                Segments = adaptedSegments;
+            }
+
+            // The middle point is computed while the start and end points still hold their old
+            // values.
+            if (ConnType.IsCurvedConnType())
+            {
+                if (AutoReflowInEditor)
+                {
+                    ReflowMiddlePoint();
+                }
+                else
+                {
+                    // Keeps a manual middle point at the same fractional position inside the new
+                    // bounds. An axis with almost no extent falls back to the centre (0.5) to
+                    // avoid dividing by a near-zero length.
+                    var direction = EndPoint - StartPoint;
+                    var middleOffset = MiddlePoint - StartPoint;
+                    var xf = MathUtils.IsNearlyZero(direction.X, 1e-05) ? 0.5 : middleOffset.X / direction.X;
+                    var yf = MathUtils.IsNearlyZero(direction.Y, 1e-05) ? 0.5 : middleOffset.Y / direction.Y;
+                    MiddlePoint = containerBounds.Location + new PointD(containerBounds.Width * xf, containerBounds.Height * yf);
+                }
+            }
+
+            // The end point is set before the start point. Setting the start point moves the
+            // location and calls UpdateAnchors, so it comes last.
+            EndPoint = containerBounds.BottomRight();
+            StartPoint = containerBounds.Location;
+        }
+
+        #region Overrides
+
+        /// <inheritdoc />
+        protected override bool AllowAdaptive => false;
+
+        /// <inheritdoc />
+        protected override bool AllowAdaptiveLocation => false;
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            EndObj = null;
+            StartObj = null;
+        }
+
+        /// <inheritdoc />
+        protected override void OnLocationChanged(EventArgs e)
+        {
+            base.OnLocationChanged(e);
+            RecalculateSegments();
+            Invalidate(false, null);
+            geometryDirty = true;
+        }
+
+        /// <inheritdoc />
+        public override void InvalidateOutlines(InvalidationArgs<object> invalidation, bool doPanelic = false)
+        {
+            // The flag is set before the base call, so any work triggered by the base sees the
+            // geometry as stale.
+            geometryDirty = true;
+            base.InvalidateOutlines(invalidation, doPanelic);
+        }
+
+        #endregion
+
+        #region AutoReflow
+
+        /// <summary>
+        /// Gets or sets whether the middle point is placed automatically.
+        /// </summary>
+        public bool AutoReflowInEditor
+        {
+            get => directAutoReflowInEditor;
+            set
+            {
+                if (AutoReflowInEditor != value)
+                {
+                    directAutoReflowInEditor = value;
+                    Invalidate(false, null);
+                }
+            }
+        }
+
+        public void MoveToStartPoint()
+        {
+            SetLocation(StartPoint, false, true);
+        }
+
+        public void ReflowMiddlePoint()
+        {
+            if (AutoReflowInEditor)
+            {
+                MiddlePoint = GetDefaultMiddlePoint(StartPoint, EndPoint, StartObj, EndObj);
+                return;
+            }
+
+            // When auto reflow is off, a manually placed middle point is kept unless it was never
+            // set.
+            var middlePoint = MiddlePoint;
+            if (middlePoint.IsUnset())
+            {
+                MiddlePoint = GetDefaultMiddlePoint(StartPoint, EndPoint, StartObj, EndObj);
+                return;
+            }
+
+            var direction = EndPoint - StartPoint;
+            // Projects the middle point onto the start-to-end line as a fraction of its length.
+            // Example: start (0,0), end (100,0), middle (50,30) gives 0.5. A zero-length connector
+            // divides by zero here.
+            var val = (MiddlePoint - StartPoint) * direction / direction.LengthSquared();
+            // A middle point projecting outside 0.1 to 0.9 of the line turns automatic placement
+            // back on. The point is still stored as overridden on the next line either way.
+            if (val < 0.1 || val > AutoReflowInEditor_thresholdPercent)
+            {
+                AutoReflowInEditor = true;
+            }
+
+            SetOverriddenMiddlePoint(MiddlePoint);
+        }
+
+        #endregion
+
+        #region Start
+
+        public PointD StartPoint
+        {
+            get
+            {
+                // When the anchors are detached, the start is the connector's own location, even
+                // if a shape is attached.
+                if (anchorsDetached)
+                {
+                    return Location;
+                }
+
+                // A missing shape, an empty anchor id, or an anchor the shape no longer has all
+                // fall back to the connector's own location.
+                if (StartObj == null || directStartConnName == Guid.Empty)
+                {
+                    return Location;
+                }
+
+                var point = StartObj.GetConnectorPoint(directStartConnName);
+                if (point == null)
+                {
+                    return Location;
+                }
+
+                // The anchor is resolved from the shape's unit-relative position and rounded away
+                // from zero. That way the start follows the shape as it moves or resizes.
+                var result = StartObj.GetLocationFromUnitRelativeLocation(point.UnitRelativeLocation);
+                return result.Round(0, MidpointRounding.AwayFromZero);
+            }
+            set
+            {
+                // The start point is stored as the connector's location rather than in a separate
+                // field.
+                SetLocation(value, false, true);
+                UpdateAnchors();
+                geometryDirty = true;
+            }
+        }
+
+        public EventSource<Connector, object> InvalidatedConnectors
+        {
+            get => directInvalidatedConnectors;
+            set => directInvalidatedConnectors = value;
+        }
+
+        public bool HasValidStartConnectorPoint
+        {
+            get
+            {
+                if (StartObj == null)
+                {
+                    return false;
+                }
+
+                if (directStartConnName == Guid.Empty)
+                {
+                    return false;
+                }
+
+                if (StartObj.GetConnectorPoint(directStartConnName) == null)
+                {
+                    return false;
+                }
+
+                return true;
+            }
+        }
+
+        /// <summary>
+        ///     Gets or sets the starting object.
+        /// </summary>
+        public RectangularObject StartObj
+        {
+            get => directStartObj;
+            set
+            {
+                // Handlers come off the old shape before the field is replaced, so that shape no
+                // longer notifies this connector.
+                if (directStartObj != null)
+                {
+                    DetachHandlers(directStartObj);
+                }
+
+                directStartObj = value;
+
+                if (directStartObj != null)
+                {
+                    // The connector is moved to its new start anchor before handlers are attached,
+                    // so the first notifications already see the new location.
+                    MoveToStartPoint();
+                    AttachHandlers(directStartObj);
+                }
+            }
+        }
+
+        /// <summary>
+        ///     Add event handlers to the passed-in <see cref="RectangularObject" /> for efficiently dealing with
+        ///     connected object resize.
+        /// </summary>
+        /// <param name="object">The <see cref="RectangularObject" /></param>
+        private void AttachHandlers(RectangularObject @object)
+        {
+            @object.InvalidLayout += OnConnectedObjectChanged;
+            @object.Resized += OnConnectedObjectChanged;
+            @object.ConnectorLayoutChanged += OnConnectedObjectChanged;
+            @object.DetachedStateChanged += OnConnectedObjectChanged;
+        }
+
+        private void DetachHandlers(RectangularObject @object)
+        {
+            @object.InvalidLayout -= OnConnectedObjectChanged;
+            @object.Resized -= OnConnectedObjectChanged;
+            @object.ConnectorLayoutChanged -= OnConnectedObjectChanged;
+            @object.DetachedStateChanged -= OnConnectedObjectChanged;
+        }
+
+        public Guid StartConnectorName
+        {
+            get => directStartConnName;
+            set
+            {
+                directStartConnName = value;
+                // Changing the start anchor moves the connector to the newly resolved start point
+                // at once.
+                MoveToStartPoint();
+            }
+        }
+
+        #endregion
+
+        #region End
+
+        /// <summary>
+        ///     Gets or sets the end point.
+        /// </summary>
+        public PointD EndPoint
+        {
+            get
+            {
+                if (anchorsDetached)
+                {
+                    return directEndPoint;
+                }
+
+                // When there is no usable end anchor, the stored end point is used; it was rounded
+                // when it was set.
+                if (EndObj == null || directEndConnName == Guid.Empty)
+                {
+                    return directEndPoint;
+                }
+
+                var point = EndObj.GetConnectorPoint(directEndConnName);
+                if (point == null)
+                {
+                    return directEndPoint;
+                }
+
+                var result = EndObj.GetLocationFromUnitRelativeLocation(point.UnitRelativeLocation);
+                return result.Round(0, MidpointRounding.AwayFromZero);
+            }
+            set
+            {
+                // The value is compared after rounding, so a change below half a unit does not
+                // recompute segments or invalidate. The geometry is still marked dirty afterwards.
+                if (directEndPoint != value.Round(0, MidpointRounding.AwayFromZero))
+                {
+                    directEndPoint = value.Round(0, MidpointRounding.AwayFromZero);
+                    RecalculateSegments();
+                    Invalidate(false, null);
+                }
+
+                geometryDirty = true;
+            }
+        }
+
+        public bool HasValidEndConnectorPoint
+        {
+            get
+            {
+                if (EndObj == null)
+                {
+                    return false;
+                }
+
+                if (directEndConnName == Guid.Empty)
+                {
+                    return false;
+                }
+
+                if (EndObj.GetConnectorPoint(directEndConnName) != null)
+                {
+                    return true;
+                }
+
+                return false;
+            }
+        }
+
+        /// <summary>
+        ///     Gets or sets the ending object.
+        /// </summary>
+        public RectangularObject EndObj
+        {
+            get => directEndObj;
+            set
+            {
+                if (directEndObj != null)
+                {
+                    DetachHandlers(directEndObj);
+                }
+
+                directEndObj = value;
+
+                // Unlike StartObj, assigning the end shape does not move anything. EndPoint is
+                // resolved from the shape each time it is read.
+                if (directEndObj != null)
+                {
+                    AttachHandlers(directEndObj);
+                }
+            }
+        }
+
+        public Guid EndConnectorName
+        {
+            get => directEndConnName;
+            // Setting the end anchor id does not move or invalidate the connector, unlike
+            // StartConnectorName.
+            set => directEndConnName = value;
+        }
+
+        #endregion
+
+        #region Middle
+
+        /// <summary>
+        ///     Gets or sets the middle point of the connector.
+        /// </summary>
+        public PointD MiddlePoint
+        {
+            get => directOverriddenMiddlePointD.Point;
+
+            set
+            {
+                // An unset point clears the override without computing control points or bounds.
+                if (value.IsUnset())
+                {
+                    directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(value, false);
+                }
+                else
+                {
+                    SetOverriddenMiddlePoint(value);
+                }
+
+                geometryDirty = true;
+            }
+        }
+
+        private void SetOverriddenMiddlePoint(PointD middlePoint)
+        {
+            // The old bounds are invalidated before the control points change, and the bounds are
+            // updated after the new override is stored.
+            InvalidateBounds(true, true);
+            GetControlPoints(StartPoint, EndPoint, middlePoint, out var firstControlPoint, out var secondControlPoint);
+            directOverriddenMiddlePointD = new ConnectorOverriddenMiddlePointD(middlePoint, firstControlPoint, secondControlPoint, true);
+            UpdateBounds();
+        }
+
+        public static void GetControlPoints(PointD startPoint, PointD endPoint, PointD middlePoint, out PointD firstControlPoint, out PointD secondControlPoint)
+        {
+            // The quadratic control point Q is chosen so the curve passes through middlePoint at t
+            // = 0.5: B(0.5) = (start + 2Q + end) / 4, so Q = (4M - start - end) / 2. Example:
+            // start (0,0), end (100,0), middle (50,20) gives Q = (50,40).
+            var quadraticControlPoint = (middlePoint * 4d - startPoint - endPoint) * 0.5;
+
+            // Degree elevation turns the quadratic into the two cubic control points used for
+            // drawing; the curve's shape stays the same.
+            BezierUtils.ElevateQuadratic(startPoint, quadraticControlPoint, endPoint, out firstControlPoint, out secondControlPoint);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,189 @@
+using System.Collections.Generic;
+using System.Linq;
+
+using JetBrains.Annotations;
+
+using Quaratia.DocumentModel.Repeater;
+using Quaratia.DocumentModel.Undo;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public class DynamicPanelStatesEdit : ObjectsEdit
+    {
+        private readonly string _initialName, _newName;
+        private readonly List<Pair<string, State>> _initialStates, _newStates;
+        private readonly bool _shiftFiringEvents;
+        private RepeaterDataEdit _repeaterDataEdit;
+
+        private readonly DynamicPanel _panel;
+        public DynamicPanel Panel => _panel;
+
+        /// <summary>
+        /// Captures the panel's current name and states as the undo target. Each new state pairs a
+        /// name with an existing State, or with null to ask for a new one.
+        /// </summary>
+        public DynamicPanelStatesEdit([NotNull]DynamicPanel panel, string newName, IEnumerable<Pair<string, State>> newStates, bool shiftFiringEvents) : base(true)
+        {
+            _shiftFiringEvents = shiftFiringEvents;
+            _panel = panel;
+            _initialName = panel.Name;
+            _initialStates = new List<Pair<string, State>>();
+            foreach(var state in panel.PanelStates) _initialStates.Add(new Pair<string, State>(state.Name, state));
+
+            _newName = newName;
+            _newStates = new List<Pair<string, State>>();
+            foreach(var state in newStates) _newStates.Add(state);
+        }
+
+        public static DynamicPanelStatesEdit GetAddNewPanelState(object panel)
+        {
+            var dp = (DynamicPanel)panel;
+            var stateName = dp.GetNewStateName(null, null);
+            // A null State entry asks ApplyNewValues to create the state named stateName.
+            var newStates = dp.PanelStates.Select(state => new Pair<string, State>(state.Name, state)).Concat(new[] { new Pair<string, State>(stateName, null) });
+            return new DynamicPanelStatesEdit((DynamicPanel)panel, ((Widget)panel).Name, newStates, false);
+        }
+
+        /// <summary>
+        /// All states passed in must belong to the first state's panel, and at least one must be
+        /// given, or indexing the first one throws.
+        /// </summary>
+        public static DynamicPanelStatesEdit GetDeletePanelState(params State[] statesToDelete)
+        {
+            var panel = statesToDelete[0].DynamicPanel;
+            var panelStates = panel.PanelStates.Except(statesToDelete);
+            var newStates = panelStates.Select(s => new Pair<string, State>(s.Name, s));
+            return new DynamicPanelStatesEdit(panel, panel.Name, newStates, false);
+        }
+
+        public static ObjectsEdit DuplicateState(object statesToDuplicate, out int newStateIndex)
+        {
+            // Objects passed in are of type State
+            var state = (State)statesToDuplicate;
+            var panel = state.DynamicPanel;
+            var index = panel.IndexOfState(state);
+            var newStates = PanelFunctions.DynamicPanelStateInitData(panel).ToList();
+            var existingFullPanelDiagramNames = panel.PanelDiagrams.Select(a => a.Name).AsSet();
+            var duplicatedState = state.Duplicate(state.XCondition, state.VisibilityCondition, out var stateData);
+
+            // The copied diagram gets fresh repeater ids, so the duplicate and the original state
+            // do not share them.
+            RepeaterFunctions.ResetRepeaterIds(duplicatedState.Diagram, true);
+            RepeaterDataEdit repeaterEdited = null;
+            if (stateData != null && stateData.HasRepeaterData)
+                repeaterEdited = RepeaterDataEdit.Create(state.GetRepeaterData(), stateData, null);
+
+            var newStateName = panel.GetNewStateName(existingFullPanelDiagramNames, null);
+            // The copy goes right after its source. For a source at index 2, the copy lands at
+            // index 3 and the later states shift up by one.
+            newStateIndex = index + 1;
+            newStates.Insert(newStateIndex, new Pair<string, State>(newStateName, duplicatedState));
+            var edit = new DynamicPanelStatesEdit(panel, panel.Name, newStates, false);
+            if (repeaterEdited == null) return edit;
+            // The repeater edit is grouped with the state edit so both are undone together.
+            var groupEdit = new GroupEdit(new ObjectsEdit[] { edit });
+            groupEdit.Add(repeaterEdited);
+            return groupEdit;
+        }
+
+        public static ObjectsEdit GetPanelNameChange(object panelObject, object nameObject)
+        {
+            string newName = (string) nameObject;
+            // Returns null when nothing changes, so no empty undo step is recorded.
+            if (((Widget)panelObject).Name == newName) return null;
+            return new DynamicPanelStatesEdit((DynamicPanel)panelObject, newName, PanelFunctions.DynamicPanelStateInitData(panelObject), false);
+        }
+
+        public static ObjectsEdit GetPanelStateNameChange([NotNull] object stateObject, [NotNull] object nameObject)
+        {
+            var state = (State) stateObject;
+            var newName = (string) nameObject;
+            if (state.Name == newName) return null;
+            // Blank or whitespace-only names are rejected by returning no edit.
+            if (newName == null || string.IsNullOrWhiteSpace(newName.Trim())) return null;
+            return new DynamicPanelStatesEdit(state.DynamicPanel, state.DynamicPanel.Name, StateDataForNameChangeEnumerator(state, newName), false);
+        }
+
+        private static IEnumerable<Pair<string, State>> StateDataForNameChangeEnumerator(State state, string newName)
+        {
+            foreach(var panelState in state.DynamicPanel.PanelStates)
+            {
+                if(panelState == state) yield return new Pair<string, State>(newName, state);
+                else yield return new Pair<string, State>(panelState.Name, panelState);
+            }
+        }
+
+        /// <summary>
+        /// Replaces the panel's name and state list with the target values and commits any repeater
+        /// data edit that came out of applying them. After the first run _newStates holds the
+        /// actual State objects, so a redo after an undo reapplies the same instances.
+        /// </summary>
+        public override void Commit()
+        {
+            _panel.Name = _newName;
+            // Repeater data is carried over only when panels are locked and events are not being
+            // shifted. The out edit is kept only while panels are locked, so a later commit made
+            // with panels unlocked leaves the one kept from an earlier commit in place.
+            _panel.ApplyNewValues(_newStates, out var repeaterDataEdit, !_shiftFiringEvents && ArePanelsLocked());
+            if (ArePanelsLocked()) _repeaterDataEdit = repeaterDataEdit;
+
+            // Entries passed in with a null State, such as a newly added state, are swapped for
+            // the State objects the panel created. Redo and RenamedStates then work against real
+            // instances.
+            _newStates.Clear();
+            foreach(var state in _panel.PanelStates) _newStates.Add(new Pair<string, State>(state.Name, state));
+            _repeaterDataEdit?.Commit();
+
+            InvalidateRepeaterDataEditModel();
+            base.Commit();
+        }
+
+        /// <summary>
+        /// Restores the initial name and the State instances captured at construction, then rolls
+        /// back any repeater data edit that commit applied.
+        /// </summary>
+        public override void Undo()
+        {
+            _panel.Name = _initialName;
+            _panel.ApplyNewValues(_initialStates, out _, false);
+            _repeaterDataEdit?.Undo();
+            InvalidateRepeaterDataEditModel();
+            base.Undo();
+        }
+
+        private void InvalidateRepeaterDataEditModel()
+        {
+            var repeaterData = Panel.Data;
+            repeaterData?.InvalidateModel();
+        }
+
+        /// <summary>
+        /// Yields states whose name differs from the one captured at construction. States that did
+        /// not exist then are skipped.
+        /// </summary>
+        public IEnumerable<State> RenamedStates()
+        {
+            var initialNames = _initialStates.ToDictionary(pair => pair.Second, pair => pair.First);
+            foreach(var pair in _newStates.Where(pair => pair.Second != null))
+            {
+                if (!initialNames.TryGetValue(pair.Second, out var initialName) || initialName == null) continue;
+                if (pair.First != initialName) yield return pair.Second;
+            }
+        }
+
+        public override IEnumerable<Widget> EditedWidgets(bool includeDeleted = false)
+        {
+            // When panels are locked, the panel is not reported as an edited widget.
+            if(!ArePanelsLocked()) yield return _panel;
+        }
+
+        public override IEnumerable<DocumentObject> EditedOuterObjects
+        {
+            get
+            {
+                yield return _panel.AsDocumentObject();
+                foreach(var state in RenamedStates()) yield return state;
+            }
+        }
+    }
+}

@@ -1,0 +1,520 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Annotations;
+using Quaratia.Constants;
+using Quaratia.DocumentModel.Style;
+using Quaratia.Interface.Configuration;
+using Quaratia.Interface.Library;
+using Quaratia.Interface.Preview;
+using Quaratia.Platform.Controls;
+using Quaratia.Utils;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public class Layer : InteractiveObject, IPropagates, IEditContainer
+    {
+        public override IEnumerable<IxEventType> SupportedIxEventTypes
+        {
+            get { return _supportedIxEventTypes; }
+        }
+
+        protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes
+        {
+            get { return _primaryIxEventTypes; }
+        }
+
+        private static readonly IxEventType[] _supportedIxEventTypes =
+            { IxEventType.OnClick, IxEventType.OnDoubleClick, IxEventType.OnContextMenu, IxEventType.OnMouseDown,
+                IxEventType.OnMouseUp, IxEventType.OnMouseMove, IxEventType.OnMouseOver,
+                IxEventType.OnMouseOut, IxEventType.OnMouseHover, IxEventType.OnLongClick, IxEventType.OnKeyDown, IxEventType.OnKeyUp,
+                IxEventType.OnMove, IxEventType.OnRotate, IxEventType.OnResize, IxEventType.OnShow,
+                IxEventType.OnHide, IxEventType.OnLoad, IxEventType.OnFocus, IxEventType.OnLostFocus };
+
+        private static readonly IxEventType[] _primaryIxEventTypes = { IxEventType.OnClick };
+
+        private bool _isTerminalParent;
+        private bool _propagate;
+        private ListWithEvents<InteractiveObject> _diagramObjects;
+        private Rect _simpleRectToRenderSaved;
+        private IEditContainer _containerChildBeingEdited;
+        private readonly ValueTracker<double> TempRotationBacking;
+
+        public override Capabilities Capabilities
+        {
+            get { return Capabilities.Pin | Capabilities.FixedWidth | Capabilities.FixedHeight | Capabilities.Visible; }
+        }
+
+        public override bool CanAlwaysEdit => true;
+        public override bool CanAnnotate => false;
+
+        public Layer(AxPage page, Guid id)
+            : base(page, id)
+        {
+            TempRotationBacking = new ValueTracker<double>(0, true);
+        }
+
+        public override string TypeName
+        {
+            get { return "layer"; }
+        }
+
+        internal override void HandleLocalObjOnNewPage(bool topLevel = true, bool cloning = true)
+        {
+            if (cloning)
+            {
+                foreach (var child in DiagramObjects)
+                    child.HandleLocalObjOnNewPage(false, cloning);
+            }
+            base.HandleLocalObjOnNewPage(topLevel, cloning);
+        }
+
+        protected internal override void EvaluateLinkablePortions()
+        {
+            base.EvaluateLinkablePortions();
+            foreach (var child in DiagramObjects)
+                child.EvaluateLinkablePortions();
+        }
+
+        protected internal override void ClearInteractionMapCache()
+        {
+            base.ClearInteractionMapCache();
+            foreach (var child in DiagramObjects)
+                child.ClearInteractionMapCache();
+        }
+
+        /// <summary>
+        /// Setting the flag on the layer pushes the same value to every member; an unchanged value
+        /// returns early so members are not touched.
+        /// </summary>
+        public override bool UnplacedOverride
+        {
+            get { return base.UnplacedOverride; }
+            set
+            {
+                var valueAsTrueOrFalse = value;
+                if (base.UnplacedOverride == valueAsTrueOrFalse) return;
+                base.UnplacedOverride = valueAsTrueOrFalse;
+
+                DiagramObjects.ForEach(obj => obj.UnplacedOverride = valueAsTrueOrFalse);
+            }
+        }
+
+        protected internal override void PurgeAdaptiveViewData()
+        {
+            base.PurgeAdaptiveViewData();
+            foreach (var child in DiagramObjects)
+                child.PurgeAdaptiveViewData();
+        }
+
+        /// <summary>
+        /// An empty layer reports its location and size as zero instead of using the bounds of no
+        /// members.
+        /// </summary>
+        public override Point Location
+        {
+            get
+            {
+                if (IsEmpty()) return new Point(0, 0);
+
+                return BoundingRect.Location;
+            }
+        }
+
+        public override Size Size
+        {
+            get
+            {
+                if (IsEmpty()) return new Size(0, 0);
+
+                return BoundingRect.Size;
+            }
+        }
+
+        public IEnumerable<InteractiveObject> CurrentPlacedObjects
+        {
+            get { return DiagramObjects.Placed(); }
+        }
+
+        public Rect GetChildrenBoundingRect()
+        {
+            return CurrentPlacedObjects.BoundsUnion(false, false, false, false, false);
+        }
+
+        /// <summary>
+        /// Layer-only properties go to the layer itself, and all other properties go to every
+        /// member, so each side gets only the properties it owns.
+        /// </summary>
+        public override void SetProperties(IEnumerable<PropEditValue> values, bool nonResizable = false)
+        {
+            base.SetProperties(values.Including(LayerPropertyFilter.LayerProps), nonResizable);
+            foreach (var child in DiagramObjects)
+            {
+                child.SetProperties(values.Excluding(LayerPropertyFilter.LayerProps), nonResizable);
+            }
+        }
+
+        /// <summary>
+        /// Members are resized first with behaviorless set to true, then the layer's own properties
+        /// are resized, adding the layer properties to any override list.
+        /// </summary>
+        public override void ResizeInStages(AdaptiveStyle context, bool behaviorless = false,
+            IEnumerable<PName> overrideProps = null)
+        {
+            foreach (var child in DiagramObjects.GetPlaceableObjects(false))
+                child.ResizeInStages(context, true, overrideProps);
+            context.ResizeProps(AdaptiveStyle(), overrideProps?.Concat(LayerPropertyFilter.LayerProps) ?? LayerPropertyFilter.LayerProps);
+        }
+
+        public override List<PropEditValue> GetEdit(AdaptiveStyle style, bool baseStyle)
+        {
+            // For the base style, edits are returned only when at least one nested object is not
+            // in a mixed state for the style; otherwise null.
+            if (baseStyle) // Only applies to base style
+                return !GetNestedObjects(false).All(o => o.IsStyleInMixedState(style)) ? GetBaseStyleEdit(style) : null;
+
+            // Member edits leave out layer properties, which are then taken from the layer's own
+            // local style with the layer's capabilities.
+            var arl = style.GetEdit(DiagramObjects.ToObjPropsWithDefaults().Props.Excluding(LayerPropertyFilter.LayerProps), DiagramObjects.Capabilities());
+            arl.AddRange(style.GetEdit(AdaptiveStyle().GetLocalProperties(LayerPropertyFilter.LayerProps), Capabilities));
+            return arl;
+        }
+
+        public bool IsTerminalParent
+        {
+            get { return _isTerminalParent; }
+            private set { _isTerminalParent = value; }
+        }
+
+        private IDisposable AddIsTerminalParentProvider()
+        {
+            return PropagatesKeyValueProvider.Subscribe(UpdateIsTerminalParent, IsTerminalParent);
+        }
+
+        public bool Propagate
+        {
+            get { return _propagate; }
+            set { _propagate = value; }
+        }
+
+        public bool IsCurrentLayer
+        {
+            get
+            {
+                var currentLayer = GetDiagram();
+                if (currentLayer != null)
+                    return currentLayer.GetCurrentLayer() == this;
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// The provider subscription lasts only while the bounds are computed and is disposed after
+        /// the union.
+        /// </summary>
+        public Rect VisibleBoundObjs
+        {
+            get
+            {
+                using (AddIsTerminalParentProvider())
+                    return GetPlaceableObjects(false).BoundsUnion(false);
+            }
+        }
+
+        /// <summary>
+        /// A layer with no members reports only the hidden indicator.
+        /// </summary>
+        protected override IEnumerable<IndicatorType> SubObjectIndicatorTypes(bool a, bool b, bool c, bool d, bool e)
+        {
+            if (!IsEmpty()) return DiagramObjects.SelectMany(obj => obj.Indicators(a, b, c, d, e));
+            return BoolIndicatorType.hidden.ToEnumerable();
+        }
+
+        public override void RefreshIndicators()
+        {
+            base.RefreshIndicators();
+            foreach (var child in DiagramObjects)
+                child.RefreshIndicators();
+        }
+
+
+        public override IEnumerable<HasManagedStyle> SubObjects { get { return DiagramObjects; } }
+
+        private ListWithEvents<InteractiveObject> _DiagramObjects
+        {
+            get { return _diagramObjects; }
+            set { _diagramObjects = value; }
+        }
+
+        public IEnumerable<InteractiveObject> DiagramObjects
+        {
+            get { return _DiagramObjects; }
+        }
+
+        public IEnumerable<InteractiveObject> GetPlaceableObjects(bool enableSpecialBounds = true)
+        {
+            return DiagramObjects.GetPlaceableObjects(enableSpecialBounds);
+        }
+
+        /// <summary>
+        /// Yields depth-first with the layer itself first when includeLayers is true, so the count
+        /// includes this layer.
+        /// </summary>
+        public override IEnumerable<InteractiveObject> GetNestedObjects(bool includeLayers = true)
+        {
+            if (includeLayers) yield return this;
+            foreach (var obj in DiagramObjects.SelectMany(child => child.GetNestedObjects(includeLayers)))
+                yield return obj;
+        }
+
+        /// <summary>
+        /// Both object parameters are cast without checks: lists must be a non-empty ListWithEvents
+        /// of InteractiveObject, and containingLayer must be a Layer or null. With null, candidate
+        /// layers are the diagram's top-level layers; otherwise the direct child layers of the
+        /// given layer.
+        /// </summary>
+        public static Dictionary<Layer, List<Guid>> ReleaseObjects(object containingLayer, object lists, PName releaseProps)
+        {
+            var ret = new Dictionary<Layer, List<Guid>>();
+
+            var objects = (ListWithEvents<InteractiveObject>)lists;
+            var diagram = objects[0].GetDiagram();
+            var page = diagram.GetPage();
+            var allLayers = containingLayer == null
+                ? diagram.GetObjects().OfType<Layer>().ToList()
+                : ((Layer)containingLayer).DiagramObjects.OfType<Layer>().ToList();
+            var releasedLayers = new List<Layer>();
+
+            foreach (var o in objects)
+            {
+                // Each candidate layer is released at most once, so the loop stops early once
+                // every candidate has been claimed.
+                if (allLayers.IsNullOrEmpty()) break;
+                var l = allLayers.FirstOrDefault(currLayer => currLayer.Contains(o));
+                if (l == null) continue;
+                allLayers.Remove(l);
+                releasedLayers.Add(l);
+            }
+
+            // For each released layer, collects ids of page objects, with their descendants, whose
+            // adaptive style for this layer has no value for releaseProps.
+            foreach (var layer in releasedLayers)
+            {
+                var guids = new List<Guid>();
+                foreach (var obj in page.GetAllObjects())
+                    layer.GetElegibleChildRecurse(obj, guids, releaseProps);
+                ret[layer] = guids;
+            }
+
+            return ret;
+        }
+
+        private void GetElegibleChildRecurse(UIObject child, List<Guid> guids, PName releaseProps)
+        {
+            // A set value for releaseProps excludes the object and its whole subtree from the
+            // result.
+            if (AdaptiveStyle(child.Id)[releaseProps] != null) return;
+            guids.Add(child.Id);
+            foreach (var grandChild in child.Children)
+                GetElegibleChildRecurse(grandChild, guids, releaseProps);
+        }
+
+        /// <summary>
+        /// Maps an index counted over flattened placed objects, where each nested layer also counts
+        /// its own placeable children, to a slot in this layer's direct member list. Example:
+        /// members [A, L(2 children), B], index 3 gives slot 1... counting A=1, L=1+2=4, so index 3
+        /// returns slot 2 only once count reaches 3.
+        /// </summary>
+        private int GetThisIndex(int index)
+        {
+            var childrenCount = 0;
+            for (var i = 0; i < _DiagramObjects.Count; i++)
+            {
+                // Returns the first slot whose running flattened count has reached the requested
+                // index, so an index landing inside a nested layer's span points at the member
+                // after that layer.
+                if (childrenCount >= index) return i;
+                if (_DiagramObjects[i] is Layer childLayer)
+                    childrenCount += childLayer.GetPlaceableObjects().Count();
+                childrenCount++;
+            }
+
+            // An index equal to the full flattened count means append at the end; any larger index
+            // gives -1.
+            return childrenCount == index ? _DiagramObjects.Count : -1;
+        }
+
+        /// <summary>
+        /// An index of -1 appends; otherwise the index is flattened and converted by GetThisIndex.
+        /// An object already present is not inserted again, but its container is still reset to
+        /// this layer.
+        /// </summary>
+        public void Add(InteractiveObject obj, int index = -1)
+        {
+            if (!_DiagramObjects.Contains(obj))
+            {
+                if (index == -1)
+                    _DiagramObjects.Add(obj);
+                else
+                    _DiagramObjects.Insert(GetThisIndex(index), obj);
+            }
+            obj.UpdateContainer(this);
+            MarkDependentsUpdated(true, true);
+        }
+
+        public void Add(IEnumerable<InteractiveObject> objs)
+        {
+            // Drops objects already in this layer so the batch adds no duplicates; ToList fixes
+            // the filtered set so the same objects are added and then told their container.
+            objs = objs.FilterDownTooNewAdoptChildren().Except(_DiagramObjects).ToList();
+            _DiagramObjects.AddRange(objs);
+            foreach (var obj in objs)
+                obj.UpdateContainer(this);
+            MarkDependentsUpdated(true, true);
+        }
+
+
+        /// <summary>
+        /// The container is cleared before the object leaves the list, and dependents are marked
+        /// updated even when the object was not a member.
+        /// </summary>
+        public void Remove(InteractiveObject obj)
+        {
+            obj.UpdateContainer(null);
+            _DiagramObjects.Remove(obj);
+            MarkDependentsUpdated(true, true);
+        }
+
+        public void Remove(IEnumerable<InteractiveObject> objs)
+        {
+            foreach (var obj in objs)
+                obj.UpdateContainer(null);
+            _DiagramObjects.Remove(objs);
+            MarkDependentsUpdated(true, true);
+        }
+
+        public bool Contains(InteractiveObject child)
+        {
+            return _DiagramObjects.Contains(child);
+        }
+
+        public void PaintEditOverlay(RenderContext context, Rect bounds) { }
+
+        public Rect LastBoundsRendered
+        {
+            get { return _simpleRectToRenderSaved; }
+            set { _simpleRectToRenderSaved = value; }
+        }
+
+        /// <summary>
+        /// Rotated bounds of the layer, widened to include the bounds of any nested container open
+        /// for editing, recursively.
+        /// </summary>
+        public Rect getRectToRenderForEditor()
+        {
+            var rect = BoundingRect + GetRotationMatrix(null);
+            if (OpenChildContainer != null) rect = rect.UnionWith(OpenChildContainer.getRectToRenderForEditor(), true);
+            return rect;
+        }
+
+        public IEditContainer OpenChildContainer
+        {
+            get { return _containerChildBeingEdited; }
+            set { _containerChildBeingEdited = value; }
+        }
+
+        public bool ShouldInvalidateFullBounds
+        {
+            get { return false; }
+        }
+
+        public bool HasBackgroundToRender
+        {
+            get { return false; }
+        }
+
+        public bool IsEmpty()
+        {
+            return _DiagramObjects.IsEmpty();
+        }
+
+        /// <summary>
+        /// Returns this layer when the object lies in it, otherwise the first of this layer's own
+        /// layers that also holds the object, or null when the object is in no layer.
+        /// </summary>
+        public Layer GetLayerIfCurrent(InteractiveObject obj)
+        {
+            var layers = obj.GetAllLayers().ToList();
+            if (layers.IsNullOrEmpty()) return null;
+            if (layers.Contains(this)) return this;
+            return GetAllLayers().FirstOrDefault(layers.Contains);
+        }
+
+        /// <summary>
+        /// Index of the last nested object when this layer and its nested objects lie contiguously
+        /// after the layer's own position.
+        /// </summary>
+        public int GetLastIndexIn(IEnumerable<InteractiveObject> objects)
+        {
+            return objects.IndexOf(this) + GetNestedObjects(true).Count() - 1;
+        }
+
+        public int GetNextIndexIn(IEnumerable<InteractiveObject> objects)
+        {
+            return objects.IndexOf(this) + 1;
+        }
+
+        /// <summary>
+        /// Trims override data on this layer's members, then repeats for each nested layer down the
+        /// tree.
+        /// </summary>
+        public void TrimViewIdsIfNeeded(IEnumerable<InteractiveObject> interactiveObjects)
+        {
+            _DiagramObjects.TrimOverrideAstsToSelection(interactiveObjects);
+            foreach (var layer in DiagramObjects.OfType<Layer>())
+                layer.TrimViewIdsIfNeeded(interactiveObjects);
+        }
+
+        public override void RenderContent(RenderContext context)
+        {
+        }
+
+        public Rect ResizingRect { get; set; }
+
+        /// <summary>
+        /// The resize outline is drawn before the base painting, one unit thick, only when the
+        /// render settings enable it.
+        /// </summary>
+        public override void PaintResizeBounds(RenderContext context)
+        {
+            if (RenderSettings.ShowResizeBounds())
+            {
+                var drawing = context.GetDrawing();
+                var pen = ResizePen.Create();
+                drawing.DrawRectangle(pen.WithThickness(1), ResizingRect);
+            }
+            base.PaintResizeBounds(context);
+        }
+
+        public double TempRotation
+        {
+            get { return TempRotationBacking.Value; }
+            set { TempRotationBacking.Value = value; }
+        }
+
+        /// <summary>
+        /// The temporary rotation is refreshed before the base caches so those caches see the
+        /// current value.
+        /// </summary>
+        public override void RefreshCaches(OperationContext context)
+        {
+            TempRotationBacking.RefreshIfNeeded(context, null);
+            base.RefreshCaches(context);
+        }
+
+        private void UpdateIsTerminalParent(bool propagatedValue)
+        {
+            IsTerminalParent = propagatedValue;
+        }
+    }
+}

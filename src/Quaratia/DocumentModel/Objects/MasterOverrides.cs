@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.LuaScripting;
+using Quaratia.WidgetUtil;
+using PowerCollections;
+using X18PMLNamespace;
+using Quaratia.Metadata;
+
+namespace Quaratia.DocumentModel.Objects
+{
+  public class MasterOverridesEdit : Edit
+  {
+    private readonly string _name;
+    private readonly MasterOverrides _old, _new;
+    private readonly ReferenceDiagramObject _diagramObject;
+
+    private ReferenceDiagramObject Rdo => _diagramObject;
+
+    public DocumentModelObject EditObject => Rdo;
+
+    public MasterOverridesEdit(ReferenceDiagramObject rdo, string name, MasterOverrides newOverrides = null)
+    : base(true)
+    {
+      _diagramObject = rdo;
+      _name = name;
+      // The prior value is captured at construction, so the edit must be created before
+      // MasterOverrides is changed; Rollback restores this snapshot.
+      _old = rdo.GetMasterOverrides(_name);
+      _new = newOverrides;
+    }
+
+    public override void Commit()
+    {
+      // A null new value means removal; when both old and new are null, commit and rollback leave
+      // the map untouched.
+      if(_new != null) Rdo.MasterOverrides[_name] = _new;
+      else if(_old != null) Rdo.MasterOverrides.Remove(_name);
+      base.Commit();
+    }
+
+    public override void Rollback()
+    {
+      if(_old != null) Rdo.MasterOverrides[_name] = _old;
+      else if(_new != null) Rdo.MasterOverrides.Remove(_name);
+      base.Rollback();
+    }
+
+    public override IEnumerable<DocumentModelObject> EditObjects(bool isValue = false)
+    {
+      if(!IsInvalid()) yield return EditObject;
+    }
+  }
+  
+  public partial class MasterOverrides
+  {
+    private string _text;
+    private ImageReference _image;
+    private Guid _viewId;
+
+    public MasterOverrides(string text = "", ImageReference image = default, Guid? viewId = null)
+    {
+      Text = text;
+      Image = image;
+      ViewId = viewId ?? Guid.Empty;
+    }
+
+    /// <summary>
+    /// An empty string still counts as text and replaces the value; only null leaves the value
+    /// unchanged.
+    /// </summary>
+    public bool HasText => Text != null;
+    public bool HasImage { get { var imageReference = Image; return !imageReference.IsEmpty(); } }
+    /// <summary>
+    /// Both Guid.Empty and NotInPageViewId mean no view is selected.
+    /// </summary>
+    public bool HasView => ViewId != CPTEditor.NotInPageViewId && ViewId != Guid.Empty;
+
+    public Value ApplyText(Value value) => HasText ? value.Replace(Text) : value;
+    public ImageReference ApplyImage(ImageReference image) => HasImage ? Image : image;
+
+    public string Text
+    {
+      get => _text;
+      set { _text = value; }
+    }
+    public ImageReference Image
+    {
+      get => _image;
+      set { _image = value; }
+    }
+    public Guid ViewId
+    {
+      get => _viewId;
+      set { _viewId = value; }
+    }
+
+    public List_Map Serialize()
+    {
+      List_Map tokens = new List_Map();
+      tokens.Add(CPTEditor.tText, (LuaValue)Text);
+      tokens.Add(CPTEditor.tImage, (LuaValue) CPTEditor.sImageRef(Image));
+      tokens.Add(CPTEditor.tViewId, (LuaValue) ViewId);
+      return tokens;
+    }
+
+    public MasterOverrides Copy()
+    {
+      // Copying goes through a serialize-and-parse round trip, so any field not written by
+      // Serialize is lost in the copy.
+      return Parse(Serialize());
+    }
+  }
+}

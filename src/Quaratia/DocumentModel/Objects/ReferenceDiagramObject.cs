@@ -1,0 +1,1098 @@
+namespace Quaratia.DocumentModel.Objects {
+	using System;
+	using System.Collections.Generic;
+
+	/// <summary>
+	/// An object placed on a diagram that references a Page or Master.
+	/// </summary>
+	public class ReferenceDiagramObject : eI6b.FI6j, IIsolates, tOlG.cOl3, IContainsReference
+{
+
+		private eOKA.DOKO cacheService;
+		private oyUQ.gyUo referredPage;
+		private Guid referredPackageId;
+
+		/// <summary>
+		/// Indicates that the reference chain has to be checked again for circular references and inner repeaters.
+		/// </summary>
+		private bool objectChainHasChanged;
+
+		/// <summary>
+		/// A record of all of the references that make up the circular chain.
+		/// </summary>
+		public List<Guid> ByPV;
+
+		private bool containsCircularChain;
+
+		/// <summary>
+		/// Determines whether there is a repeater located in any of the widgets contained within the referred diagram.
+		/// </summary>
+		private bool containsInnerRepeater;
+
+		private bool isolateRadioGroups;
+		private bool isolateSelectionGroups;
+		private bool isBackground;
+
+		/// <summary>
+		/// The adaptive view that was last applied to the referred page.
+		/// </summary>
+		private COnD.eOn7 appliedView;
+
+		/// <summary>
+		/// The adaptive view selected for this reference, if it is overridden.
+		/// </summary>
+		private SVST.kVS9<COnD.eOn7> viewOverride = new SVST.kVS9<COnD.eOn7>(uODH.DOD9.cOC4, true);
+
+		public static readonly Dictionary<Guid, bool> MyPq;
+
+		private readonly Dictionary<int, int> updateCounters = new Dictionary<int, int>();
+		private static readonly lMNp.XMN2 defaultSize;
+		private Guid trackedId;
+
+
+		/// <summary>
+		/// Mapping of masters to their overridden properties.
+		/// </summary>
+		public Dictionary<iygO.AygU, MasterOverrides> VyP9 = new Dictionary<iygO.AygU, MasterOverrides>(iygO.AygU.xygG());
+
+	static ReferenceDiagramObject()
+	{
+		dLvA.DLvO.MTTr();
+		MyPq = new Dictionary<System.Guid, bool>();
+		defaultSize = new lMNp.XMN2(300.0d, 170.0d);
+	}
+
+	public override Quaratia.Platform.Controls.Capabilities Capabilities {
+		get {
+			return Quaratia.Platform.Controls.Capabilities.Pin | Quaratia.Platform.Controls.Capabilities.Visible | Quaratia.Platform.Controls.Capabilities.MasterView;
+		}
+	}
+
+	public override string TypeName {
+		get {
+			return lLQ0.ELQe.ULf1(17080);
+		}
+	}
+
+	public override string FriendlyTypeName {
+		get {
+			if (this.ReferredPage != null && this.ReferredPage.zOal() != null)
+				return this.ReferredPage.Name;
+
+			return base.FriendlyTypeName;
+		}
+	}
+
+	public override bool CanAlwaysEdit {
+		get {
+			return true;
+		}
+	}
+
+	public override Quaratia.Platform.MovementFreedom SizingFreedoms {
+		get {
+			return Quaratia.Platform.MovementFreedom.None;
+		}
+	}
+
+	/// <summary>Initializes a new instance of the ReferenceDiagramObject class for the specified Page.</summary>
+	/// <param name="parent">The parent.</param>
+	/// <param name="rp">The Page or Master which is referenced by this object.</param>
+	public ReferenceDiagramObject(cOam.GOad parent, oyUQ.gyUo rp)
+			 : base(parent, null, false) {
+		dLvA.DLvO.MTTr();
+		this.objectChainHasChanged = true;
+
+		this.ReferredPage = rp;
+
+		this.IsolateRadioGroups = true;
+		this.IsolateSelectionGroups = true;
+
+	}
+
+	public ReferenceDiagramObject(cOam.GOad parent, Guid id)
+			 : base(parent, id) {
+		dLvA.DLvO.MTTr();
+		this.objectChainHasChanged = true;
+	}
+
+	/// <summary>
+	/// The cache service used to load referenced documents
+	/// </summary>
+	public eOKA.DOKO CacheService {
+		get {
+			return this.cacheService;
+		}
+
+		set {
+			cacheService = value;
+		}
+	}
+
+	/// <summary>
+	/// Loads from the specified cache service.
+	/// </summary>
+	/// <param name="cacheService">The cache service to load from.</param>
+	public void iy60(eOKA.DOKO cacheService) {
+		this.CacheService = cacheService;
+		// The cache lookup uses the stored package id. When the cache returns the same instance,
+		// or nothing, the current page is still refreshed through OnReferredPageChanged.
+		cOam.GOad cachedPage = this.CacheService[this.ReferredPackageId, Guid.Empty];
+
+		if (cachedPage != null && !ReferenceEquals(cachedPage, this.ReferredPage)) {
+			this.ReferredPage = (oyUQ.gyUo)cachedPage;
+		} else {
+			OnReferredPageChanged();
+		}
+
+		// Nested references inside the referred diagram are loaded recursively. This is skipped
+		// for bad masters because the walk would loop on a circular chain.
+		if (!this.BadMaster && this.Diagram != null) {
+			foreach (ReferenceDiagramObject referenceDiagramObject in this.Diagram.XICY<ReferenceDiagramObject>(true, false, true)) {
+				referenceDiagramObject.iy60(cacheService);
+			}
+		}
+	}
+
+	public MyI3.fyIY ReferredMaster {
+		get {
+			return this.ReferredPage as MyI3.fyIY;
+		}
+	}
+
+	/// <summary>
+	/// The Page or Master that is referenced by this object.
+	/// </summary>
+	public oyUQ.gyUo ReferredPage {
+		// This getter has side effects. Reading it can replace the field with a copy from the
+		// cache, or clear it when the owner itself is disposed.
+		get {
+			// A disposed page is reloaded from the cache service, unless the owner itself was disposed.
+			if (this.referredPage != null && this.referredPage.XOaW() && this.CacheService != null) {
+				Guid packageId = this.referredPage.PackageId;
+
+				if (this.FORD().XOaW()) {
+					this.referredPage = null;
+				} else {
+					// The cached entry is used when present; otherwise tL66 loads the page. Events
+					// are relinked because the page instance has changed.
+					this.referredPage = (oyUQ.gyUo)(this.CacheService.ContainsKey(packageId, Guid.Empty, false) ?
+						 this.CacheService[packageId, Guid.Empty] : this.CacheService.tL66(packageId, Guid.Empty, null));
+					LinkRaisedEvents();
+				}
+			}
+
+			return this.referredPage;
+		}
+		// Setting null clears every derived chain state so that no stale circular or repeater
+		// flags remain. Setting a non-null value recomputes the package id and marks the chain for
+		// recheck.
+		set {
+			this.referredPage = value;
+			if (value != null) {
+				OnReferredPageChanged();
+			} else {
+				this.ByPV = null;
+				this.ContainsCircularChain = false;
+				this.ContainsInnerRepeater = false;
+				this.ReferredPackageId = Guid.Empty;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Sets the ReferredPackageId based on the Page or Master field and refreshes the reference.
+	/// </summary>
+	private void OnReferredPageChanged() {
+		// The package id comes from the field rather than the property, so the disposed-page
+		// reload in the getter is not triggered here.
+		this.ReferredPackageId = this.referredPage == null ? Guid.Empty : this.referredPage.PackageId;
+		this.objectChainHasChanged = true;
+		LinkRaisedEvents();
+		this.rIPI(false, false);
+	}
+
+	/// <summary>
+	/// Disposes the referred Page or Master if it has not been disposed yet and drops the reference to it.
+	/// </summary>
+	public void Dy6X() {
+		if (this.referredPage != null && !this.referredPage.XOaW()) {
+			this.referredPage.Dispose();
+			this.referredPage = null;
+		}
+	}
+
+	/// <summary>
+	/// The id of the Page or Master referenced by this object.
+	/// </summary>
+	public Guid ReferredPackageId {
+		get {
+			return this.referredPackageId;
+		}
+		private set {
+			this.referredPackageId = value;
+		}
+	}
+
+	/// <summary>
+	/// Returns the referenced Page's or Master's PageDiagram.
+	/// </summary>
+	public SIDp.xID2 Diagram {
+		get {
+			if (this.ReferredPage != null)
+				return this.ReferredPage.Diagram;
+			else
+				return null;
+		}
+	}
+
+	/// <summary>The Bounds of the content of the referred page.</summary>
+	public QA5e.pA5n Bounds {
+		get {
+			using (Interaction.IxEvaluator.h1cf(this.bORZ(), null)) {
+				return this.Diagram.Bounds;
+			}
+		}
+	}
+
+	/// <summary>An enumeration of the DiagramObjects within the referenced page.</summary>
+	public vyxV.tyxc DiagramObjects {
+		get {
+			return this.Diagram.DiagramObjects;
+		}
+	}
+
+	/// <summary>
+	/// Gets the placed objects in the referenced page.
+	/// </summary>
+	public IEnumerable<eI6b.FI6j> PlacedObjects {
+		get {
+			return this.Diagram.DIRw();
+		}
+	}
+
+
+	/// <summary>
+	/// Marks the object chain as changed in the reference diagram.
+	/// </summary>
+	public void fLPi() {
+		this.objectChainHasChanged = true;
+
+	}
+
+	/// <summary>
+	/// Determines whether this <code>ReferenceDiagramObject</code> is part of a circular referential chain.
+	/// </summary>
+	/// <returns>True if this object is part of a circular referential chain.</returns>
+	public bool ContainsCircularChain {
+		get {
+			return this.containsCircularChain;
+		}
+		private set {
+			containsCircularChain = value;
+		}
+	}
+
+	/// <summary>
+	/// Determines whether the referenced diagram contains a repeater.
+	/// </summary>
+	public bool ContainsInnerRepeater {
+		get {
+			return this.containsInnerRepeater;
+		}
+		private set {
+			containsInnerRepeater = value;
+		}
+	}
+
+	/// <summary>
+	/// Checks if this object is not a valid ReferenceDiagramObject.
+	/// </summary>
+	public bool BadMaster {
+		get {
+			 return this.By6Z(this.FORD(), base.OI4z(), this.ReferredPage);
+		}
+	}
+
+	public bool By6Z(cOam.GOad owner, SIDp.xID2 diagram, oyUQ.gyUo page) {
+
+		// A null page is not treated as a bad master here; IsNullOrBadMaster covers the null case.
+		if (page == null) {
+			return false;
+		}
+
+		// The circular-chain and inner-repeater checks are costly, so they run only once after the
+		// chain is marked changed; the flag is cleared first, so a later call reuses the cached
+		// results until fLPi, fLC4 or a page change sets it again.
+		if (this.objectChainHasChanged) {
+			this.objectChainHasChanged = false;
+
+			if (rFrX() != null) {
+				this.ContainsCircularChain = rFrX().zODj(owner.kFra(), page.PackageId, true, out ByPV);
+			} else {
+				this.ContainsCircularChain = false;
+			}
+
+			// The inner-repeater check is skipped for a circular chain, since walking the referred
+			// diagram could recurse without end. ContainsInnerRepeater then keeps its earlier
+			// value, but the circular result returns true first anyway.
+			if (!this.ContainsCircularChain) {
+				if (pyA7.AyAk.lyAD(diagram) != null) {
+					this.ContainsInnerRepeater = eVaz.mVap.yV7Q<Repeater>(this.Diagram.XICY<Repeater>(true, true, true));
+				} else {
+					this.ContainsInnerRepeater = false;
+				}
+			}
+		}
+
+		if (this.ContainsCircularChain) {
+			return true;
+		}
+
+		return this.ContainsInnerRepeater;
+	}
+
+	/// <summary>
+	/// Checks if this object is not a valid ReferenceDiagramObject or has a null Referred Reference.
+	/// </summary>
+	public bool IsNullOrBadMaster {
+		get {
+			if (!(this.ReferredPage == null)) {
+				return this.BadMaster;
+			} else {
+				return true;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Marks whether the object chain needs to be checked again.
+	/// </summary>
+	protected override void fLC4() {
+		// The chain is rechecked only while both wI8j and the referred page are present.
+		this.objectChainHasChanged = (this.wI8j() != null) && this.ReferredPage != null;
+
+		base.fLC4();
+	}
+
+	/// <summary>
+	/// True if this page's radio buttons and corresponding events and cases 
+	/// should be isolated and have radio group names count as radio buttons 
+	/// on the isolated page.
+	/// </summary>
+	public bool IsolateRadioGroups {
+		get {
+			return this.isolateRadioGroups;
+		}
+		set {
+			if (this.isolateRadioGroups != value)
+			{
+				isolateRadioGroups = value;
+			}
+		}
+	}
+
+	/// <summary>
+	/// True if this page's selection-groups and corresponding events and cases 
+	/// should be isolated.
+	/// </summary>
+	public bool IsolateSelectionGroups {
+		get {
+			return this.isolateSelectionGroups;
+		}
+		set {
+			if (this.isolateSelectionGroups != value) {
+				this.isolateSelectionGroups = value;
+			}
+		}
+	}
+
+
+	/// <summary>Gets or sets a value indicating the Isbackground status for the object.
+	/// This represents if the object is a background object. False by default.</summary>
+	public override bool IsBackground {
+		get {
+			return this.isBackground;
+		}
+		set {
+			if (this.isBackground != value)
+			{
+				// A background reference is also locked; the two flags change together.
+				this.IsLocked = value;
+				this.isBackground = value;
+				rIPI(false, true);
+				GLRL(EventArgs.Empty);
+			}
+		}
+	}
+
+	private void SetViewOverride(COnD.eOn7 view) {
+		if (this.viewOverride.Value == view) {
+			return;
+		}
+
+		// When pOv3 is true for the view, null is stored instead of the view.
+		this.viewOverride.Value = ((!cOvH.nOv9.pOv3(view)) ? view : null);
+
+		vy6K();
+		ResizeDiagramObjects();
+	}
+
+	public COnD.eOn7 qy6u(COnD.eOn7 view) {
+		iOnT.UOnH masterViews = this.MasterViews;
+		if (masterViews == null) {
+			return null;
+		}
+		return masterViews.oOnY(this.aIPK(view).iAVy(), null);
+	}
+
+	/// <summary>Gets the current view, which may be overridden, subclasses should check 'Overridden' from the OverridableValue to know if 
+	/// the value it is getting the view of is overridden or not</summary>
+	public COnD.eOn7 CurrentView {
+		get {
+			if (this.viewOverride.Overridden)
+			{
+				return this.viewOverride.Value;
+			}
+			if (this.MasterViews != null)
+			{
+				return this.MasterViews.oOnY(this.WIJa(), null);
+			}
+			return uODH.DOD9.cOC4;
+		}
+	}
+
+	public iOnT.UOnH MasterViews {
+		get {
+			return lyUF.QyUL.AdaptiveViewSet(this.ReferredPage);
+		}
+	}
+
+	public void vy6K() {
+		// When syAx is false, the page is forced to the null view. UpdateReferredPage runs only
+		// when the target view differs from the page's current one, so repeated calls are cheap.
+		COnD.eOn7 currentView = this.ReferredPage.syAx() ? this.CurrentView : null;
+		if (currentView != this.ReferredPage.CurrentAdaptiveView) {
+			this.UpdateReferredPage(cOf5.oOfP.Normal(currentView, true, false, false, true));
+			this.appliedView = currentView;
+		}
+	}
+
+	/// <summary>
+	/// Each contained object is resized from the content bounds size to this object's size.
+	/// </summary>
+	private void ResizeDiagramObjects() {
+		lMNp.XMN2 contentSize = this.Bounds.WFNp().RAPK();
+		foreach (eI6b.FI6j diagramObject in this.DiagramObjects) {
+			diagramObject.eIPS(contentSize, this.Size);
+		}
+	}
+
+	/// <summary>
+	/// Updates this object and the referred page with the specified info.
+	/// </summary>
+	/// <param name="info"></param>
+	public override void Update(cOf5.oOfP info) {
+		// When hIPZ reports the update as handled, nothing below runs, including the style size
+		// assignment.
+		if (this.hIPZ(info)) {
+			return;
+		}
+
+		if (!this.BadMaster) {
+			base.Update(info);
+
+			using (info.aOf4(this.CurrentView)) {
+				this.UpdateReferredPage(info);
+			}
+
+			this.ResizeDiagramObjects();
+		}
+
+		// The style size is assigned even for bad masters, in which case it receives the default
+		// size.
+		MyStyle.Size = this.Size;
+	}
+
+	/// <summary>
+	/// Updates the referred page with the specified info.
+	/// </summary>
+	/// <param name="info"></param>
+	private void UpdateReferredPage(cOf5.oOfP info) {
+		this.ReferredPage.Update(info);
+	}
+
+	public override bool TLRC(tArH.eAr9 a) {
+		bool flag = false;
+
+		if (!this.BadMaster) {
+			flag = (flag | base.TLRC(a));
+
+			Guid guid = this.ReferredPage.PackageId;
+			// MyPq is static, keyed by package id and shared by every instance, so the result of
+			// yyU6 is computed once per referred package. Instances after the first reuse that
+			// stored value without calling yyU6 again.
+			if (ReferenceDiagramObject.MyPq.ContainsKey(guid)) {
+				flag = (flag | ReferenceDiagramObject.MyPq[guid]);
+			} else {
+				bool value = this.ReferredPage.yyU6(false, a as DArE.VArG);
+				ReferenceDiagramObject.MyPq[guid] = value;
+				flag |= value;
+			}
+		}
+
+		// When a change is reported the object is refreshed one way; when it is not, rIPI runs
+		// instead.
+		if (flag) {
+			this.lI6G(false, null);
+		} else {
+			this.rIPI(false, true);
+		}
+
+		return flag;
+	}
+
+	public override void UL6c(KVZ4.bVZ5 a) {
+		int key = a.aVSg;
+
+		// The counter for each key is reference-counted. An Override or Enable only passes through
+		// when the count goes from 0 to 1; later calls just raise the count and return early.
+		if (a.Override) {
+			if (!this.updateCounters.ContainsKey(key))
+				this.updateCounters[key] = 0;
+
+			int previous = this.updateCounters[key];
+			this.updateCounters[key] = previous + 1;
+
+			if (previous > 0)
+				return;
+		}
+
+		// When JVSN is set, a Disable resets the count and always passes through. Otherwise it
+		// decrements and passes through only when the count reaches 0 or below. For example, two
+		// Enables followed by one Disable leave a count of 1, and the call returns early.
+		if (a.Disable) {
+			if (a.JVSN) {
+				this.updateCounters[key] = 0;
+			} else {
+				if (!this.updateCounters.ContainsKey(key))
+					return;
+
+				int remaining = this.updateCounters[key] - 1;
+				this.updateCounters[key] = remaining;
+
+				if (remaining > 0)
+					return;
+			}
+		}
+
+		if (a.Enable) {
+			if (!this.updateCounters.ContainsKey(key))
+				this.updateCounters[key] = 0;
+
+			int previous = this.updateCounters[key];
+			this.updateCounters[key] = previous + 1;
+
+			if (previous > 0)
+				return;
+		}
+
+		if (this.ReferredPage != null)
+			this.ReferredPage.SyU8(a);
+
+		base.UL6c(a);
+	}
+
+	/// <summary>
+	/// The objects of the referred diagram.
+	/// </summary>
+	public override IEnumerable<YAA2.NAAJ> SubObjects {
+		get {
+			if (this.Diagram != null) {
+				return eIpl.GIpK.wIzh(this.Diagram.DiagramObjects, null, false);
+			} else {
+				return new YAA2.NAAJ[0];
+			}
+		}
+	}
+
+	/// <summary>
+	/// Determines whether this DiagramObject has a different view for the passed view id.
+	/// </summary>
+	/// <param name="view"></param>
+	/// <returns></returns>
+	public override bool tLRR(COnD.eOn7 view) {
+		if (this.BadMaster) {
+			return false;
+		}
+
+		if (!base.tLRR(view)) {
+			return eVaz.mVap.AV7e<eI6b.FI6j>(this.DiagramObjects, obj => obj.tLRR(view));
+		}
+
+		return true;
+	}
+
+
+	public void Uy6k() {
+		this.Diagram.LI6A = this.xI4u().Location;
+	}
+
+	/// <summary>
+	/// Returns the Size of the Diagram.
+	/// </summary>
+	public override lMNp.XMN2 Size {
+		get {
+			return this.ComputeSize(false);
+		}
+	}
+
+
+	/// <summary>
+	/// respectLimits is not read here; the size comes only from the state checks below. A bad or
+	/// missing diagram yields 300 by 170, and an empty diagram yields hMcv.
+	/// </summary>
+	private lMNp.XMN2 ComputeSize(bool respectLimits = false) {
+		if (this.BadMaster)
+			return ReferenceDiagramObject.defaultSize;
+
+		if (this.Diagram == null)
+			return ReferenceDiagramObject.defaultSize;
+
+		if (!eVaz.mVap.IsEmpty(this.PlacedObjects)) {
+			return this.Bounds.WFNp().RAPK();
+		} else {
+			return lMNp.XMN2.hMcv;
+		}
+	}
+
+	/// <summary>
+	/// True if the referred content cannot be drawn.
+	/// </summary>
+	public bool BadRectangle {
+		get {
+			if (this.BadMaster)
+				return true;
+			if (this.ReferredPage == null)
+				return true;
+			if (this.Diagram == null)
+				return true;
+
+			return eVaz.mVap.IsEmpty(this.PlacedObjects);
+		}
+	}
+
+	/// <summary>
+	/// This version doesn't limit the max width/height (this breaks border drawing bounds)
+	/// </summary>
+	protected override QA5e.pA5n RectInDiagramInternal {
+		// vy6K must run before Size is read so that bounds reflect the current view. The page is
+		// then updated with a null view after the rectangle has been captured.
+		get {
+			this.vy6K();
+			QA5e.pA5n rect = new QA5e.pA5n(this.LocationInDiagram, this.Size);
+			this.UpdateReferredPage(cOf5.oOfP.Normal(null, true, false, false, true));
+			return rect;
+		}
+	}
+
+
+	/// <summary>
+	/// Generates all of the drawing commands for the object, as it is drawn on the actual project canvas.
+	/// </summary>
+	/// <returns>An enumerator for the draw commands for this object.</returns>
+	protected override IEnumerable<NA5v.GA5f> rLRh(bool shadow, bool border, bool footnote, bool hidden, bool @fixed) {
+		// Bad content draws the base commands first, and then the embedded drawing below still
+		// runs.
+		if (this.BadRectangle) {
+			foreach (NA5v.GA5f command in base.rLRh(shadow, border, footnote, hidden, @fixed))
+				yield return command;
+		}
+
+		this.vy6K();
+		xAPw.dAPE location = this.LocationInDiagram;
+
+		using (Interaction.IxEvaluator.h1cf(bORZ(), null)) {
+			bool hasCommands = false;
+
+			// Background content is drawn at its own coordinates. Foreground commands are shifted
+			// by this object's location, and a rectangle is added at that location after them.
+			if (IsBackground) {
+				foreach (NA5v.GA5f command in eVaz.mVap.mVkR<eI6b.FI6j, NA5v.GA5f>(this.PlacedObjects, obj =>
+					obj.IIPy(shadow, border, false, hidden, @fixed), false)) {
+					hasCommands = true;
+					yield return command;
+				}
+
+				if (hasCommands)
+					yield return (NA5v.GA5f)QA5e.pA5n.WA4l;
+			} else {
+				foreach (NA5v.GA5f command in eVaz.mVap.mVkR<eI6b.FI6j, NA5v.GA5f>(this.PlacedObjects, obj =>
+					obj.IIPy(shadow, border, false, hidden, @fixed), false)) {
+					hasCommands = true;
+					yield return command.HLRc(location);
+				}
+
+				if (hasCommands)
+					yield return (NA5v.GA5f)new QA5e.pA5n(location, lMNp.XMN2.gMcf);
+			}
+
+			if (footnote) {
+				yield return (NA5v.GA5f)GIPA();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Links the raised events of the referred master to the interaction tree and removes the tree entries
+	/// that are no longer used.
+	/// </summary>
+	private void LinkRaisedEvents() {
+		// Each failed precondition throws instead of returning, so callers such as the
+		// ReferredPage getter and OnReferredPageChanged fail loudly when the interactions, the
+		// master, or an event entry is missing or disposed.
+		TycJ.pyc8 interactions = this.QL6A();
+		if (interactions == null) {
+			throw new Exception(lLQ0.ELQe.ULf1(336828));
+		}
+
+		if (this.ReferredMaster == null) {
+			throw new Exception(lLQ0.ELQe.ULf1(336860));
+		}
+
+		if (this.ReferredMaster.XOaW()) {
+			throw new Exception(lLQ0.ELQe.ULf1(336906));
+		}
+
+		// count holds the number of raised events seen and is used below as how many tree children
+		// to keep.
+		int count = 0;
+		if (this.ReferredMaster != null) {
+			foreach (Interaction.IxRaisedEventInfo raisedEventInfo in this.ReferredMaster.syIo()) {
+				count++;
+
+				if (raisedEventInfo == null)
+					throw new Exception(lLQ0.ELQe.ULf1(336960));
+
+				byyy.NyyI node = interactions.XyVq(this.ReferredMaster.PackageId, raisedEventInfo.RaisedEventInfoId);
+				if (node == null)
+					continue;
+
+				Interaction.IxEvent ixEvent = (Interaction.IxEvent)interactions.dy9E(node);
+				if (ixEvent == null)
+					throw new Exception(lLQ0.ELQe.ULf1(336990));
+
+				ixEvent.MasterContainingRaisedEvent = this.ReferredMaster;
+			}
+		}
+		// Removes interaction tree children from the end down to index count, so the later indices
+		// stay valid while removing. count is the number of raised events the master exposes,
+		// including those without a matching tree node.
+		if (interactions.Tree.MyyE() > count) {
+			for (int i = interactions.Tree.MyyE() - 1; i >= count; i--)
+				interactions.Tree.Children[i].Eyyq();
+		}
+		if (!eVaz.mVap.yV7Q<Interaction.IxEvent>(interactions.GyVx())) {
+			this.hI5B(Quaratia.Constants.IxEventType.Raised);
+		}
+	}
+
+	/// <summary>
+	/// Masks the hidden objects of the referred diagram.
+	/// </summary>
+	/// <param name="renderer">
+	/// The renderer to mask with.
+	/// </param>
+	public override void RLRf(cyNs.qyNF renderer) {
+		if (renderer.MaskHiddenObjects) {
+			using (eAZd.PAZt.iAZm(renderer.EyNG(), LocationInDiagram, double.NaN, double.NaN))
+			{
+				foreach (eI6b.FI6j diagramObject in eIpl.GIpK.IIpR(DiagramObjects)) {
+					diagramObject.RLRf(renderer);
+				}
+			}
+		}
+	}
+
+
+	public void qy6C(cyNs.qyNF renderer, QA5e.pA5n rect) {
+		if (this.pI4L() || this.JIPs(renderer))
+		{
+			if (renderer.lyNd())
+			{
+				renderer.EyNG().tFgK(gUig.yUir.zUBD().GUci().VABz(1.0), rect);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Renders this object on the specified canvas.
+	/// </summary>
+	/// <param name="renderer">The canvas to render upon</param>
+	public override void KLZy(cyNs.qyNF renderer)
+	{
+		this.vy6K();
+
+		// The renderer's background and foreground flags are saved here and restored at the end,
+		// so any early exit added between these points would leave them changed.
+		bool savedBackgroundFlag = renderer.VyNl();
+		bool savedForegroundFlag = renderer.DyNX();
+
+		if (this.IsBackground)
+			renderer.RyNa(true);
+		else
+			renderer.AyNZ(true);
+
+		xAkU.PAk1 canvas = renderer.EyNG();
+		QA5e.pA5n rect = this.Rect;
+
+		if (this.ContainsCircularChain)
+		{
+			canvas.aFg7(gUig.yUir.zUBD().WarningColor.pABp(), rect);
+
+			// The chain description joins one entry per package id in ByPV. TrimEnd removes the
+			// trailing separator characters '=', '>', newline and space that the join leaves
+			// behind.
+			string text = eVaz.mVap.QVCY<Guid>(this.ByPV, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(337024)), DescribeChainLink).TrimEnd(new char[]
+			{
+				'=',
+				'>',
+				'\n',
+				' '
+			});
+			canvas.PFgp(text, gUig.yUir.Current.iUY9(), gUig.yUir.zUBD().PrimaryTextColor.pABp(), rect, EAnD.cAn7.UAnJ());
+		}
+		else if (this.ContainsInnerRepeater)
+		{
+			canvas.aFg7(gUig.yUir.zUBD().WarningColor.pABp(), rect);
+			canvas.PFgp(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(337084)), gUig.yUir.Current.iUY9(), gUig.yUir.zUBD().PrimaryTextColor.pABp(), rect);
+		}
+		else if (eVaz.mVap.IsEmpty(this.PlacedObjects) && this.IsBackground)
+		{
+			canvas.aFg7((uABq.bABM)eI6b.FI6j.yI2p, rect);
+		}
+		else if (this.ReferredPage != null)
+		{
+			// These scopes nest in this order and are disposed in reverse. EnterRepeaterScope can
+			// return null, which a using statement accepts.
+			using (eAZd.PAZt.iAZm(canvas, rect.Location, double.NaN, double.NaN))
+			using (this.ReferredPage.Diagram.iICj(this.OI4z().gIR3()))
+			using (renderer.ByNi().u1Vw(this, null))
+			using (renderer.FyNT(this))
+			using (this.EnterRepeaterScope(renderer.ByNi()))
+			{
+				this.ReferredPage.Diagram.iICe(renderer, false);
+			}
+		}
+
+		this.qy6C(renderer, this.Rect);
+
+		if (PIyp.KIy2.NIOw)
+		{
+			canvas.tFgK(new KAvz.MAvp(KABK.fABu.Black, 5.0), rect);
+			this.zIPU(canvas);
+		}
+
+		renderer.RyNa(savedBackgroundFlag);
+		renderer.AyNZ(savedForegroundFlag);
+	}
+
+	/// <summary>
+	/// The rect that should be seen in the designer. This can be bigger than Bounds
+	/// when overridden text does not fit into its text area.
+	/// </summary>
+	public override QA5e.pA5n oLRw(bool considerRotation = true) {
+		QA5e.pA5n val = base.oLRw(considerRotation);
+		return this.IncludeOverriddenText(val, this, this.nI4W());
+	}
+
+	/// <summary>
+	/// Recurses into nested references and adds each one's location to the offset, so that text
+	/// overrides deep in the chain are placed in this object's coordinates. The top level adds no
+	/// location of its own.
+	/// </summary>
+	private QA5e.pA5n IncludeOverriddenText(QA5e.pA5n val, ReferenceDiagramObject refObj, xAPw.dAPE offset) {
+		foreach (KeyValuePair<iygO.AygU, MasterOverrides> current in refObj.VyP9) {
+			iygO.AygU key = current.Key;
+			MasterOverrides value = current.Value;
+
+			// Entries without override text are skipped; image and view overrides do not widen the
+			// rectangle.
+			if (EVXj.NVXT.gVXf(value.Text))
+				continue;
+
+			string text = value.Text;
+			TextRectObject textRectObject = key.fygi(refObj.Diagram) as TextRectObject;
+
+			if (textRectObject != null) {
+				QA5e.pA5n textRect = textRectObject.RichTextPanel.Uy49(text, null) + textRectObject.LocationInDiagram;
+				xAPw.dAPE location = refObj != this ? refObj.LocationInDiagram : xAPw.dAPE.HA5T;
+
+				val = eAZd.PAZt.zAZk(val, textRect + location + offset, true);
+			}
+		}
+
+
+		foreach (ReferenceDiagramObject refObj2 in eVaz.mVap.qVk1<ReferenceDiagramObject>(refObj.DiagramObjects)) {
+			xAPw.dAPE location = refObj != this ? refObj.LocationInDiagram : xAPw.dAPE.HA5T;
+
+			val = this.IncludeOverriddenText(val, refObj2, offset + location);
+		}
+
+		return val;
+	}
+
+	/// <summary>
+	/// Gets the master overrides for the specified property.
+	/// </summary>
+	/// <param name="id">The identifier.</param>
+	/// <returns></returns>
+	public MasterOverrides ry66(iygO.AygU id) {
+		if (this.VyP9.ContainsKey(id)) {
+			return this.VyP9[id];
+		} else
+			return null;
+	}
+
+	public string dy6P(iygO.AygU id) {
+		MasterOverrides masterOverrides = this.ry66(id);
+
+		if (masterOverrides == null)
+			return null;
+
+		return masterOverrides.Text;
+	}
+
+	/// <summary>
+	/// Sets the text override for the specified id
+	/// </summary>
+	/// <param name="id">The identifier.</param>
+	/// <param name="text">The text.</param>
+	/// <returns>The new MasterOverrides</returns>
+	public MasterOverrides Py65(iygO.AygU id, string text) {
+
+		MasterOverrides masterOverrides = this.ry66(id);
+
+		//If nothing to override, then don't
+		if (masterOverrides == null) {
+			if (EVXj.NVXT.gVXf(text))
+				return null;
+
+			SOWk.FOWa image = default(SOWk.FOWa);
+			Guid? viewId = default(Guid?);
+			return new MasterOverrides(text, image, viewId);
+		}
+
+		if (EVXj.NVXT.gVXf(text) && masterOverrides.Image.IsEmpty())
+			return null;
+
+		MasterOverrides newMasterOverrides = masterOverrides.Copy();
+		newMasterOverrides.Text = text;
+		return newMasterOverrides;
+	}
+
+	/// <summary>
+	/// Gets the image override for the specified id
+	/// </summary>
+	/// <param name="id">The identifier.</param>
+	/// <returns></returns>
+	public SOWk.FOWa? qy64(iygO.AygU id) {
+
+		MasterOverrides masterOverrides = ry66(id);
+
+		if (masterOverrides == null) {
+			return default(SOWk.FOWa?);
+		}
+
+		return masterOverrides.Image;
+	}
+
+	/// <summary>
+	/// Sets the image override for the specified id
+	/// </summary>
+	/// <param name="id">The identifier.</param>
+	/// <param name="img">The img.</param>
+	/// <returns>The new MasterOverrides</returns>
+	public MasterOverrides qy68(iygO.AygU id, SOWk.FOWa img) {
+
+		//If nothing to override, then don't
+		MasterOverrides masterOverrides = this.ry66(id);
+
+		if (masterOverrides == null) {
+			if (img.IsEmpty())
+				return null;
+
+			string text = "";
+			SOWk.FOWa image = img;
+			Guid? viewId = default(Guid?);
+			return new MasterOverrides(text, image, viewId);
+		}
+
+		if (img.IsEmpty() && EVXj.NVXT.gVXf(masterOverrides.Text))
+			return null;
+
+		MasterOverrides newMasterOverrides = masterOverrides.Copy();
+		newMasterOverrides.Image = img;
+		return newMasterOverrides;
+	}
+
+	/// <summary>
+	/// Gets the view overrides for the specified id
+	/// </summary>
+	/// <param name="id">The identifier.</param>
+	/// <returns></returns>
+	public Guid? uy6J(iygO.AygU id) {
+		MasterOverrides masterOverrides = this.ry66(id);
+		if (masterOverrides == null)
+			return default(Guid?);
+		return masterOverrides.ViewId;
+	}
+
+	/// <summary>
+	/// Sets the view overrides for the specified id
+	/// </summary>
+	/// <param name="id">The identifier.</param>
+	/// <param name="viewId">The view id.</param>
+	/// <returns>The new MasterOverrides</returns>
+	public MasterOverrides Gy62(iygO.AygU id, Guid viewId) {
+
+
+		MasterOverrides masterOverrides = this.ry66(id);
+
+		//If nothing to override, then don't
+		if (masterOverrides == null) {
+			if (viewId == Guid.Empty)
+				return null;
+
+		} else {
+			if (viewId == Guid.Empty)
+				return null;
+
+			MasterOverrides newMasterOverrides = masterOverrides.Copy();
+			newMasterOverrides.ViewId = viewId;
+			return newMasterOverrides;
+		}
+
+		return new MasterOverrides("", default(SOWk.FOWa), viewId);
+	}
+
+	private System.IDisposable EnterRepeaterScope(Interaction.IxEvaluator evaluator) {
+		uyMC.ayMD item = this.DI42();
+		Repeater repeater = item != null ? item.Repeater : null;
+
+		if (repeater == null)
+			return null;
+
+		// The repeater scope is entered only for repeaters whose id, as a string, appears in MVSA;
+		// all other cases return null.
+		if (!AVSI.pVSV.MVSA().Contains(repeater.bORZ().ToString()))
+			return null;
+
+		return evaluator.v1g5(Diagram);
+	}
+
+	private string DescribeChainLink(Guid packageId) {
+		return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(268272), new object[] { rFrX().gODS(packageId).SOlJ() });
+	}
+}
+}

@@ -1,0 +1,1947 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Constants;
+using Quaratia.Core.Utils;
+using Quaratia.Core.Diagram.Tabled;
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.DocumentModel.Spatial;
+using Quaratia.Types;
+using Quaratia.Platform;
+using Quaratia.Platform.Strings;
+using Quaratia.Platform.Objects;
+using Quaratia.Diagram.Enhancements;
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.DocumentModel.Properties;
+using Quaratia.Platform.Controls;
+using Quaratia.Platform.Drawing;
+using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.Core.Diagram.Objects.Media;
+using Quaratia.DocumentModel.Objects.Widgets;
+using Quaratia.Diagram.UI.Canvas;
+using Quaratia.Utils;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    /// <summary>
+    /// Represents a canvas object that repeats its internal diagram so that the diagram's
+    /// children can be operated against their corresponding data.
+    /// </summary>
+    public class Repeater : WidgetModel, IRepeaterModel, IContainsReference, IIsolates, IEditContainer, IPropagates
+    {
+        private static readonly IxEventType[] SupportedEventTypes = new[]
+                                                             {
+                                                                  IxEventType.OnLoad,
+                                                                  IxEventType.OnItemLoad,
+                                                                  IxEventType.OnItemResize
+                                                             };
+
+        private static readonly IxEventType[] PrimaryEventTypes = new[]
+                                                             {
+                                                                 IxEventType.OnLoad,
+                                                                 IxEventType.OnItemLoad,
+                                                                 IxEventType.OnItemResize
+                                                             };
+
+        public bool SuppressInteractionUpdates;
+
+        public bool AlwaysUnknown;
+
+        internal readonly Dictionary<Guid, AugmentedElement> AdaptiveStyles = new Dictionary<Guid, AugmentedElement>();
+
+        private readonly OverridableValue<AugmentedElementChain> _repeaterChain = new OverridableValue<AugmentedElementChain>(null, true);
+        private readonly EventHandlerList<PropertyChangedEventArgs<PName>> _repeaterStyleChanged = new EventHandlerList<PropertyChangedEventArgs<PName>>();
+        private readonly List<WidgetModel> _watchedChildren = new List<WidgetModel>();
+        private readonly Dictionary<string, bool> _sizeValid = new Dictionary<string, bool>();
+        private readonly Dictionary<string, Size> _cachedSizes = new Dictionary<string, Size>();
+        private readonly Dictionary<string, List<List<Rect>>> _cachedItemRects = new Dictionary<string, List<List<Rect>>>();
+        private readonly Dictionary<string, List<Rect>> _cachedItemInvalidationBounds = new Dictionary<string, List<Rect>>();
+        private readonly Dictionary<string, List<int>> _cachedOrderedIds = new Dictionary<string, List<int>>();
+        private readonly Dictionary<string, bool> _cachedUnknowns = new Dictionary<string, bool>();
+        private readonly List<string> _cachedKeys = new List<string>();
+        private readonly Dictionary<string, int> _keyToRootStackKey = new Dictionary<string, int>();
+
+        private int _stackPushCount;
+        private bool _isCalculating;
+        private int? _renderLimit;
+
+        public Repeater(IBuildContext context) : base(context, null, false)
+        {
+            BaseDiagram = new RepeaterBaseDiagram(context) { Repeater = this };
+            BaseDiagram.DiagramObjectsChanged += RepeaterObjectAdded;
+
+            MyRepeaterStyle = new AugmentedElement(context, UnaryKeys.RepeaterStyle, false);
+            Data = new RepeaterDataSet(context);
+        }
+
+        public Repeater(IBuildContext context, Guid modelId) : base(context, modelId)
+        {
+        }
+
+        public bool AllowsDeepSelection => false;
+
+        #region Widget Overrides
+
+        protected override void OnAttached(bool updateItems = true)
+        {
+            if (updateItems)
+                RefreshItems();
+
+            GetInteractions().Changed += OnInteractionsChanged;
+            base.OnAttached(updateItems);
+        }
+
+        public override void ReloadInteractions()
+        {
+            using (DisposableAction.PushBool(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates))
+            {
+                base.ReloadInteractions();
+            }
+        }
+
+        private void OnInteractionsChanged(object sender, EventArgs e)
+        {
+            if (!SuppressInteractionUpdates)
+                RefreshItems();
+        }
+
+        public void RefreshItems()
+        {
+            if (BaseDiagram.IsOpenForEdit())
+                return;
+
+            InvalidateBounds();
+            ClearEvalCacheAllKeys();
+        }
+
+        public override Capabilities Capabilities => Capabilities.Pin | Capabilities.Visible;
+
+        public override bool CanAlwaysEdit => true;
+
+        public override MovementFreedom SizingFreedoms => MovementFreedom.None;
+
+        private bool _isolateRadioGroups;
+
+        public bool IsolateRadioGroups
+        {
+            get => _isolateRadioGroups;
+            set 
+            {
+                if (value == _isolateRadioGroups)
+                    return;
+
+                _isolateRadioGroups = value; 
+            }
+        }
+
+        private bool _isolateSelectionGroups;
+
+        public bool IsolateSelectionGroups
+        {
+            get => _isolateSelectionGroups;
+            set 
+            {
+                if (value == _isolateSelectionGroups)
+                    return;
+
+                _isolateSelectionGroups = value; 
+            }
+        }
+
+        private bool _fitToContent;
+
+        public bool FitToContent
+        {
+            get => _fitToContent;
+            set 
+            {
+                if (value == _fitToContent)
+                    return;
+
+                InvalidateBounds();
+                ClearEvalCacheAllKeys();
+
+                _fitToContent = value;
+            }
+        }
+
+        private bool _propagate;
+
+        public bool Propagate
+        {
+            get => _propagate;
+            set => _propagate = value;
+        }
+
+        private bool _renderMaskOverride = true;
+
+        public bool RenderMaskOverride
+        {
+            get => _renderMaskOverride;
+            set => _renderMaskOverride = value;
+        }
+
+        #endregion
+
+        #region Repeater Object Handling
+
+        private void RepeaterObjectAdded(object sender, NotifyCollectionChangedEventArgs<WidgetModel> e)
+        {
+            RepeaterObjectAdded(e.Value);
+        }
+
+        private void RepeaterObjectAdded(WidgetModel obj)
+        {
+            if (!(obj is IRepeaterModel))
+                return;
+
+            GetBuildContext().GetRepeaterIndex().AddNested(AdaptiveViewUtils.GetReference(this));
+        }
+
+        protected override void AfterNameLoaded(EventArgs e)
+        {
+            BaseDiagram.Name = Name;
+            base.AfterNameLoaded(e);
+        }
+
+        #endregion
+
+        #region Eval Methods
+
+        private bool BlockEval => _stackPushCount > 0;
+
+        /// <summary>
+        /// This is a counter, not a flag, so nested pushes stay blocked until the outermost one is
+        /// disposed.
+        /// </summary>
+        public IDisposable PushBlockEval()
+        {
+            _stackPushCount++;
+
+            return new DisposableAction(() => _stackPushCount--, null);
+        }
+
+        /// <summary>
+        /// Returns null while evaluation is blocked; using blocks accept a null resource, so
+        /// callers need no null check.
+        /// </summary>
+        private IDisposable PushKey(bool clear)
+        {
+            if (BlockEval)
+                return null;
+
+            int rootKey = RootKey;
+
+            // The global variables and the base diagram must both receive the override for the
+            // same root key, and both must get the matching Disable later; otherwise one of them
+            // keeps per-item values after the pass.
+            GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Override, rootKey, clear, true));
+            BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Override, rootKey, clear, true));
+
+            return new DisposableAction(delegate
+            {
+                GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, rootKey, clear, true));
+                BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, rootKey, clear, true));
+            }, null);
+        }
+
+        /// <summary>
+        /// Runs OnBeforeItemLoad and then OnItemLoad for one item with that item pushed as current.
+        /// The returned disposable restores the stylesheet backup and pops the item, so it must be
+        /// disposed after the item has been measured or painted.
+        /// </summary>
+        private IDisposable PushKey(IxEvaluator eval, int itemIndex)
+        {
+            IDisposable trap = eval.PushRepeaterItemAsCurrent(this, itemIndex);
+
+            bool prevBlock = BlockEval;
+
+            // prevBlock is captured now so that the restore on dispose matches whether evaluation
+            // actually ran, even if the block count changes before disposal.
+            var pd = new DisposableAction(delegate
+            {
+                if (!prevBlock)
+                    eval.RestoreBackupStylesheetProperties();
+
+                trap?.Dispose();
+            }, null);
+
+            try
+            {
+                if (prevBlock)
+                    return pd;
+
+                IxEvent beforeItemLoad = GetInteractions().GetIxEvent(IxEventType.OnBeforeItemLoad, Guid.Empty, Guid.Empty);
+                eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(beforeItemLoad?.GetCases()), this, itemIndex, RootKey, false, false, true, null, true, true);
+                // Stylesheet changes made by before-item-load cases are rolled back before
+                // item-load runs. Only changes made by item-load stay active while the item is
+                // measured.
+                eval.RestoreBackupStylesheetProperties();
+
+                IxEvent itemLoad = GetInteractions().GetIxEvent(IxEventType.OnItemLoad, Guid.Empty, Guid.Empty);
+                eval.Evaluate(BaseDiagram, EnumerableUtils.OrEmpty(itemLoad?.GetCases()), this, itemIndex, RootKey, false, false, true, null, true, true);
+            }
+            catch
+            {
+                return pd;
+            }
+
+            return pd;
+        }
+
+        public IDisposable PushItemKey(int itemIdx)
+        {
+            return IxEvaluator.PushCurrentKey(GetModelId(), itemIdx);
+        }
+
+        public IDisposable PushEnabledRootKey()
+        {
+            if (BlockEval)
+                return null;
+
+            int rootKey = RootKey;
+
+            GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Enable, rootKey, false, true));
+            BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Enable, rootKey, false, true));
+
+            return new DisposableAction(delegate
+            {
+                GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, rootKey, false, true));
+                BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, rootKey, false, true));
+            }, null);
+        }
+
+        public override void OnFullReevaluated(KeyContribution echo)
+        {
+            // An override chain for a key gets a fresh head element, so per-item style changes
+            // land there and not in the persisted repeater style.
+            _repeaterChain.OnFullReevaluated(echo, chain => StyleExtensions.WithHead(chain, new AugmentedElement(GetBuildContext(), UnaryKeys.OverrideRepeaterStyle, false), true));
+
+            // On reset the override head is refilled from the flattened adaptive chain, so per-key
+            // overrides start again from the current view's styles.
+            if (echo.Reset)
+                _repeaterChain.Reset(echo.PushedKey, chain => chain.Head.CopyFrom(AdaptiveRepeaterChain.Flatten(AugmentedElement.Empty), true, true));
+
+            Data.OnFullReevaluated(echo);
+
+            if (echo.ShouldClearCase)
+                BaseDiagram.OnFullReevaluated(echo);
+
+            base.OnFullReevaluated(echo);
+        }
+
+        public void ReevaluateChildren()
+        {
+            OnFullReevaluated(new KeyContribution(OverridableAction.HardReset, RootKey, false, true));
+        }
+
+        #endregion
+
+        #region Chains
+
+        private AugmentedElementChain DefaultRepeaterChain => new AugmentedElementChain(new[] { MyRepeaterStyle, AugmentedElement.Base });
+
+        private IEnumerable<AugmentedElement> AdaptiveStylesFor(ViewElement view)
+        {
+            // The walk stops at the default view, whose style is MyRepeaterStyle and is already
+            // part of DefaultRepeaterChain.
+            for (; view != null && !view.Default; view = view.BaseView)
+            {
+                yield return AdaptiveRepeaterStyle(view.Id);
+            }
+        }
+
+        #endregion
+
+        #region Properties
+        #region RepeaterStyleProperties
+
+        /// <summary>
+        /// The PropertyChanged handler is only attached to a non-overridden chain, which is the
+        /// persisted style, so per-item override chains never raise repeater style changes.
+        /// </summary>
+        public AugmentedElementChain RepeaterChain
+        {
+            get => _repeaterChain.Value;
+            set
+            {
+                // The handler is detached from the old chain before replacing it, so that a
+                // discarded chain cannot keep raising events on this repeater.
+                if (_repeaterChain.Value != null && !_repeaterChain.Overridden)
+                    _repeaterChain.Value.PropertyChanged -= RepeaterStylePropertyChanged;
+
+                _repeaterChain.Value = value;
+
+                if (_repeaterChain.Value != null && !_repeaterChain.Overridden)
+                    _repeaterChain.Value.PropertyChanged += RepeaterStylePropertyChanged;
+            }
+        }
+
+        void RepeaterStylePropertyChanged(object sender, PropertyChangedEventArgs<PName> e)
+        {
+            OnRepeaterStyleChanged(e);
+        }
+
+        public event EventHandler<PropertyChangedEventArgs<PName>> RepeaterStyleChanged
+        {
+            add => _repeaterStyleChanged.Add(value, true);
+            remove => _repeaterStyleChanged.Remove(value);
+        }
+
+        private void OnRepeaterStyleChanged(PropertyChangedEventArgs<PName> e = null)
+        {
+            RepeaterChain.ClearCache();
+            _repeaterStyleChanged.Raise(this, e ?? new PropertyChangedEventArgs<PName>());
+        }
+
+        /// <summary>
+        /// With "edit all adaptive" on, the change goes to the default chain and every adaptive
+        /// style drops its own override for the touched properties; otherwise only the active chain
+        /// is changed.
+        /// </summary>
+        public void RepeaterStyleChange(List<PropertyModRecord> repeaterStylePropertyRecords)
+        {
+            if (!BaseDiagram.IsUpdating())
+            {
+                InvalidateRegions(new[] { GetInvalidationBounds(true) });
+            }
+
+            ClearEvalCacheAllKeys();
+
+            if (GetContext().EditAllAdaptive)
+            {
+                EditAllAdaptive(StyleExtensions.PropertyNames(StyleExtensions.Overridden(repeaterStylePropertyRecords)));
+
+                DefaultRepeaterChain.PropertyRecordModify(repeaterStylePropertyRecords, null, null);
+
+                OnRepeaterStyleChanged(null);
+                return;
+            }
+
+            RepeaterChain.PropertyRecordModify(repeaterStylePropertyRecords, null, null);
+        }
+
+        void ResetAdaptiveStyles()
+        {
+            foreach (AugmentedElement value in AdaptiveStyles.Values)
+            {
+                value.Overrides = false;
+            }
+        }
+
+        void EditAllAdaptive(IEnumerable<PName> modified)
+        {
+            List<PName> list = modified.ToList();
+
+            foreach (AugmentedElement value in AdaptiveStyles.Values)
+            {
+                value.ModifyBeyondBase(list);
+            }   
+        }
+
+        #region Repeater Style Properties (Defaults to Primary Base)
+
+        /// <summary>
+        /// The order matters: the most specific view's style comes first, then its base views, then
+        /// this repeater's own style, then the global base. A lookup takes the first element that
+        /// sets a property.
+        /// </summary>
+        private AugmentedElementChain AdaptiveRepeaterChain
+        {
+            get
+            {
+                if (CurrentAdaptiveView == null)
+                    return DefaultRepeaterChain;
+
+                return new AugmentedElementChain(AdaptiveStylesFor(CurrentAdaptiveView).Concat(DefaultRepeaterChain));
+            }
+        }
+
+        private AugmentedElement _repeaterStyle;
+
+        public AugmentedElement MyRepeaterStyle
+        {
+            get => _repeaterStyle;
+            internal set 
+            {
+                _repeaterStyle = value;
+                RepeaterChain = AdaptiveRepeaterChain;
+            }
+        }
+
+        /// <summary>
+        /// Adaptive styles are created the first time they are asked for, so reading a view's style
+        /// also adds an entry to AdaptiveStyles.
+        /// </summary>
+        public AugmentedElement AdaptiveRepeaterStyle(Guid id)
+        {
+            if (id == ViewElement.DefaultId)
+                return MyRepeaterStyle;
+
+            if (!AdaptiveStyles.ContainsKey(id))
+            {
+                AdaptiveStyles[id] = new AugmentedElement(GetBuildContext(), UnaryKeys.AdaptiveRepeaterStyle, false);
+            }
+
+            return AdaptiveStyles[id];
+        }
+
+        public override void ReplaceViewId(Guid oldViewId, Guid newViewId)
+        {
+            if (newViewId != oldViewId)
+            {
+                // The old style is fetched before its key is removed. If the old view had no
+                // style, an empty one is created and moved to the new id.
+                AdaptiveStyles[newViewId] = AdaptiveRepeaterStyle(oldViewId);
+                AdaptiveStyles.Remove(oldViewId);
+            }
+
+            foreach (WidgetModel obj in DiagramObjects)
+                obj.ReplaceViewId(oldViewId, newViewId);
+        }
+
+        public override void ResetStylesForView(ViewElement view, bool propagate = true)
+        {
+            base.ResetStylesForView(view, propagate);
+
+            DefaultRepeaterChain.PropertyRecordModify(StyleExtensions.ResetRecords(AdaptiveStylesFor(view)), null, null);
+
+            ResetAdaptiveStyles();
+
+            foreach (WidgetModel obj in BaseDiagram.DiagramObjects)
+            {
+                obj.ResetStylesForView(view, false);
+            }
+        }
+
+        #endregion
+
+        #region Repeater Style Properties (Direct to Primary Base)
+
+        private bool BorderTransparent
+        {
+            get
+            {
+                if (BorderStyle == LineStyle.None)
+                    return true;
+
+                return BorderColor.IsTransparent;
+            }
+        }
+
+        private double VisibleBorderWidth
+        {
+            get
+            {
+                if (BorderTransparent)
+                    return 0;
+
+                return BorderWidth;
+            }
+        }
+
+        public Brush BorderColor => RepeaterChain.GetBorderColor();
+
+        public double BorderWidth => RepeaterChain.BorderWidth;
+
+        public LineStyle BorderStyle => RepeaterChain.GetBorderStyle();
+
+        public double CornerRadius => RepeaterChain.CornerRadius;
+
+        public Brush RepeaterBackColor => RepeaterChain.GetFillColor();
+
+        public double PaddingLeft => RepeaterChain.PaddingLeft;
+
+        public double PaddingTop => RepeaterChain.PaddingTop;
+
+        public double PaddingRight => RepeaterChain.PaddingRight;
+
+        public double PaddingBottom => RepeaterChain.PaddingBottom;
+
+        public Size PaddingSize => new Size(this.PaddingLeft + this.PaddingRight, this.PaddingTop + this.PaddingBottom);
+
+        public Point PaddingLocation => new Point(this.PaddingLeft, this.PaddingTop);
+
+        public bool Vertical => RepeaterChain.Vertical;
+
+        public double HorizontalSpacing => RepeaterChain.GetHorizontalSpacing();
+
+        public double VerticalSpacing => RepeaterChain.GetVerticalSpacing();
+
+        public int Wrap => RepeaterChain.Wrap;
+        
+        public Brush BackColor => RepeaterChain.GetItemBackColor();
+
+        public bool HasAltColor => RepeaterChain.GetHasAltColor();
+
+        public Brush AltColor => RepeaterChain.GetAltColor();
+
+        public int ItemsPerPage => RepeaterChain.GetItemsPerPage();
+
+        public int StartPage => RepeaterChain.StartPage;
+
+        public bool PageNoLimit => ItemsPerPage == -1;
+
+        #endregion
+
+        #region Functions for Pages
+        
+        /// <summary>
+        /// In spite of its name, this returns the page to show: StartPage clamped to 1..pageCount.
+        /// Example: 25 items, 10 per page, StartPage 5 gives 3.
+        /// </summary>
+        public int NumPagesInData(int itemCount)
+        {
+            if (itemCount == 0) return 1;
+            int pageCount = (itemCount - 1) / ItemsPerPage + 1;
+            return MathUtils.Clamp(StartPage, 1, pageCount);
+        }
+
+        /// <summary>
+        /// Example: 25 items, 10 per page, on page 3 this gives 25 % 10 = 5; on a full last page,
+        /// such as 30 items, it gives 10. It returns -1 when paging is off.
+        /// </summary>
+        public int NumItemsOnPage(int itemCount)
+        {
+            int numPages = NumPagesInData(itemCount);
+            if (ItemsPerPage == -1)
+                return ItemsPerPage;
+            if ((itemCount - 1) / ItemsPerPage + 1 != numPages)
+                return ItemsPerPage;
+            if (ItemsPerPage * numPages == itemCount)
+                return ItemsPerPage;
+            return itemCount % ItemsPerPage;
+        }
+
+        /// <summary>
+        /// The range is 1-based and inclusive. Example: 25 items, 10 per page, page 3 gives 21..25.
+        /// </summary>
+        public Pair<int, int> ItemsToShowRange()
+        {
+            int dataCount = Data.GetRowCount();
+            var ip = new Pair<int, int>(1, dataCount);
+
+            if (ItemsPerPage == -1) return ip;
+            ip.First = (NumPagesInData(dataCount) - 1) * ItemsPerPage + 1;
+            ip.SetSecond(ip.First + NumItemsOnPage(dataCount) - 1);
+
+            return ip;
+        }
+
+        #endregion
+
+        public double ItemsHeight
+        {
+            get
+            {
+                Rect box = this.DiagramObjects.ApparentBounds(false);
+                return box.Bottom;
+            }
+        }
+
+        public double ItemsWidth
+        {
+            get
+            {
+                Rect box = this.DiagramObjects.ApparentBounds(false);
+                return box.Right;
+            }
+        }
+
+        #endregion
+        #endregion
+
+        #region Repeater Data Handling
+
+        private RepeaterDataSet _data;
+
+        public override RepeaterDataSet Data
+        {
+            get => _data;
+            set 
+            {
+                if (Data != null)
+                {
+                    Data.CollectionChanged -= OnDataChanged;
+                }
+
+                _data = value;
+
+                if (Data != null)
+                {
+                    Data.CollectionChanged += OnDataChanged;
+                }
+            }
+        }
+
+        private void OnDataChanged(object sender, EventArgs e)
+        {
+            if (BaseDiagram.IsOpenForEdit())
+                return;
+
+            InvalidateRegions(new[] { GetInvalidationBounds(true) });
+            ClearEvalCacheAllKeys();
+        }
+
+        #endregion
+
+        #region Containment Properties and Methods
+
+        public RepeaterBaseDiagram BaseDiagram { get; set; }
+
+        public bool Contains(WidgetModel otherObject)
+        {
+            return DiagramObjects.Contains(otherObject);
+        }
+
+        public Rect GetItemTemplateBounds()
+        {
+            Rect contents = BaseDiagram.DiagramObjects.ApparentBounds(false, false, false, false, false);
+            return contents.Normalized() + LocationInDiagram + new Point(PaddingLeft, PaddingTop);
+        }
+
+        #endregion
+
+        #region Bounds
+
+        public override Rect GetInvalidationBounds(bool includeChildren = true)
+        {
+            if (!BaseDiagram.IsOpenForEdit())
+                return base.GetInvalidationBounds(includeChildren);
+
+            return GetContentBounds(true, false) + LocationIn(null);
+        }
+
+        public Rect GetContentBounds(bool offsetToLocation = true, bool wantsMask = false)
+        {
+            Point offset = offsetToLocation
+                ? LocationInDiagram + new Point(PaddingLeft, PaddingTop)
+                : Point.Zero;
+
+            Rect contents = BaseDiagram.DiagramObjects.ApparentBounds(false, false, false, BaseDiagram.IsOpenForEdit(), wantsMask);
+
+            return RectUtils.Union(Size.Unit.ToRect(Point.Zero), contents, true) + offset;
+        }
+
+        public void PaintBackgroundOnly(PaintContext context, Rect bounds)
+        {
+            var options = context.GetRenderOptions();
+            if (options.ClipBounds.HasValue)
+                options.ClipBounds = options.ClipBounds.Value - LocationIn(null);
+
+            PaintBackground(context.GetGraphics(), bounds, true, true);
+
+            LastBoundsRendered = bounds;
+        }
+
+        public Rect LastBoundsRendered { get; set; }
+
+        public bool HasBackgroundToRender
+        {
+            get
+            {
+                if (this.RepeaterBackColor != null && !this.RepeaterBackColor.IsTransparent)
+                    return true;
+
+                return !this.BackColor.IsTransparent;
+            }
+        }
+
+        public Rect GetEditBounds()
+        {
+            Rect all = GetContentBounds(true, false) + LocationIn(null);
+
+            if (OpenChildContainer != null)
+                all = RectUtils.Union(all, OpenChildContainer.GetEditBounds(), true);
+
+            return all;
+        }
+
+        public IEditContainer OpenChildContainer { get; set; }
+
+        public bool ShouldInvalidateFullBounds => false;
+
+        public IEnumerable<WidgetModel> DiagramObjects => BaseDiagram.DiagramObjects;
+
+        public IEnumerable<WidgetModel> PlacedObjects => BaseDiagram.GetPlacedObjects();
+
+        public IEnumerable<ISubdiagram> SubDiagrams
+        {
+            get
+            {
+                yield return BaseDiagram;
+            }
+        }
+
+        public override IEnumerable<BaseObject> SubObjects => BaseDiagram.DiagramObjects.AllObjects(null, false);
+
+        public IEnumerable<Guid> AllContainedDiagramIds => BaseDiagram.GetAllDiagramIds();
+
+        private bool _needsRepeaterRecheck;
+        private bool _isInnerRepeater;
+
+        public void InvalidateInnerRepeaterCheck()
+        {
+            _needsRepeaterRecheck = true;
+        }
+
+        public bool IsInnerRepeater => CheckInnerRepeater(GetAncestry(), true);
+
+        /// <summary>
+        /// The result is cached until _needsRepeaterRecheck is set again. A repeater nested in
+        /// another repeater has its item interactions, template children and data rows deleted;
+        /// column 0 is kept.
+        /// </summary>
+        public bool CheckInnerRepeater(ModelPath path, bool clearIfInner = true)
+        {
+            if (_needsRepeaterRecheck)
+            {
+                _needsRepeaterRecheck = false;
+
+                _isInnerRepeater = RepeaterUtils.FindParentRepeater(path) != null;
+
+                if (_isInnerRepeater && clearIfInner)
+                {
+                    foreach (IxEventType eventType in SupportedIxEventTypes)
+                    {
+                        InteractionNode eventNode = GetInteractions().GetEventNode(eventType);
+
+                        if (eventNode == null)
+                            continue;
+
+                        foreach (InteractionNode child in eventNode.Children)
+                        {
+                            child.Delete();
+                        }
+                    }
+
+                    BaseDiagram.DiagramObjects.Clear();
+
+                    for (int i = Data.GetRowCount() - 1; i >= 0; i--)
+                    {
+                        Data.DeleteRow(i, true);
+                    }
+
+                    // The loop stops above index 0 so the data set keeps one column.
+                    for (int i = Data.GetColumnCount() - 1; i > 0; i--)
+                    {
+                        Data.DeleteColumn(i, true);
+                    }
+                }
+            }
+
+            return _isInnerRepeater;
+        }
+
+        #endregion
+
+        #region IModel Overrides
+
+        protected override void DoSelfCacheClear()
+        {
+            // The recheck is only set while attached, because the parent chain decides whether the
+            // repeater is nested.
+            if (GetParent() != null)
+                _needsRepeaterRecheck = true;
+
+            base.DoSelfCacheClear();
+        }
+
+        public override void Dispose()
+        {
+            if (BaseDiagram != null)
+            {
+                BaseDiagram.DiagramObjectsChanged -= RepeaterObjectAdded;
+
+                BaseDiagram.Dispose();
+            }
+
+            RepeaterChain = null;
+            base.Dispose();
+        }
+
+        #endregion
+
+        #region ModelElement Overrides
+
+        public override string TypeName => StringResources.PrebuildRendererDiagramView_TypeName;
+
+        #endregion
+
+        #region Repeater Properties
+
+        private Size CachedSize
+        {
+            get
+            {
+                if (!_cachedSizes.ContainsKey(CurrentKey))
+                {
+                    CalculateItemRects(true, null, false);
+                }
+                return _cachedSizes[CurrentKey];
+            }
+            set
+            {
+                if (_cachedSizes.ContainsKey(CurrentKey) && _cachedSizes[CurrentKey] == value)
+                    return;
+                
+                _cachedSizes[CurrentKey] = value;
+            }
+        }
+
+        private Size SizeAll
+        {
+            set
+            {
+                foreach (string key in _cachedSizes.Keys.ToList())
+                {
+                    _cachedSizes[key] = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// A nested repeater always reports a fixed 200x100 placeholder size, matching the warning
+        /// box that Paint draws for it.
+        /// </summary>
+        public override Size Size
+        {
+            get
+            {
+                if (IsInnerRepeater)
+                    return new Size(200d, 100d);
+
+                if (ShouldCache)
+                {
+                    CalculateItemRects(true, null, false);
+                    return CachedSize;
+                }
+
+                // The validity flag is set before layout, so a child change raised during the
+                // calculation marks the size dirty again and is not lost.
+                if (IsSizeDirty)
+                {
+                    SetSizeValid(true);
+                    CalculateItemRects(true, null, false);
+                }
+
+                return CachedSize;
+            }
+        }
+
+        private bool _saveEvalCache;
+
+        public bool SaveEvalCache
+        {
+            get => _saveEvalCache;
+            set => _saveEvalCache = value;
+        }
+
+        public override void Update(UpdateInfo info)
+        {
+            if (ShouldSkipUpdate(info))
+                return;
+
+            if (!SaveEvalCache)
+                ClearEvalCacheAllKeys();
+
+            // When per-key overrides exist, the template is updated once under each item's key so
+            // that every item's state is refreshed, and the override head is then resynced from
+            // the adaptive chain.
+            if (_repeaterChain.Overridden)
+            {
+                foreach (int itemId in CachedOrderedIds)
+                {
+                    using (PushItemKey(itemId))
+                    {
+                        BaseDiagram.Update(info);
+                    }
+                }
+
+                RepeaterChain.Head.CopyFrom(AdaptiveRepeaterChain.Flatten(AugmentedElement.Empty), true, true);
+            }
+            else
+            {
+                BaseDiagram.Update(info);
+                RepeaterChain = AdaptiveRepeaterChain;
+            }
+
+            OnRepeaterStyleChanged(null);
+            CalculateItemRects(true, null, false);
+            base.Update(info);
+        }
+
+        public override bool ApplyModelChange(ModelChange change)
+        {
+            bool changed = false;
+
+            if (!IsInnerRepeater)
+            {
+                changed |= base.ApplyModelChange(change);
+                changed |= BaseDiagram.ApplyModelChange(change);
+            }
+
+            if (changed)
+                Invalidate(false, null);
+
+            return changed;
+        }
+
+        public override bool HasAdaptiveStyle(ViewElement view)
+        {
+            if (base.HasAdaptiveStyle(view))
+                return true;
+
+            if (view != null && !StyleExtensions.IsNullOrEmpty(AdaptiveStyles.GetValueOrDefault(view.Id)))
+                return true;
+
+            return DiagramObjects.Any(obj => obj.HasAdaptiveStyle(view));
+        }
+
+        public Dictionary<Guid, Rect> GetItemBoundsByView()
+        {
+            var viewIdToRect = new Dictionary<Guid, Rect>();
+            AdaptiveViewUtils.ForEachView(BaseDiagram, view => viewIdToRect[view.Id] = EvaluateObjectBounds(false, false, false, false, false), true, true);
+            return viewIdToRect;
+        }
+
+        #endregion
+
+        #region Bounds
+
+        Rect EvaluateObjectBounds(bool wantsFootnote = false, bool wantsBorder = false, bool wantsShadow = false, bool wantsPlaceholderStyling = false, bool wantsMask = false)
+        {
+            Rect all = this.PlacedObjects.ApparentBounds(wantsFootnote, wantsBorder, wantsShadow, wantsPlaceholderStyling, wantsMask);
+
+            if (!wantsFootnote)
+                return all.Normalized();
+
+            return all.UnionWithOrigin();
+        }
+
+        protected override IEnumerable<Bounds> FullBounds(bool shadow, bool border, bool footnote, bool hidden, bool fixedPosition)
+        {
+            // An empty or nested repeater also yields the base widget bounds. The item bounds
+            // below are still yielded after them.
+            if (!PlacedObjects.Any() || IsInnerRepeater)
+            {
+                foreach (Bounds bounds in base.FullBounds(shadow, border, footnote, hidden, fixedPosition))
+                    yield return bounds;
+            }
+
+            if (CachedItemRects == null)
+                CalculateItemRects(true, null, false);
+
+            yield return (Bounds)Rect;
+
+            if (shadow)
+            {
+                IEnumerable<Rect> invalidationBounds = CachedItemInvalidationBounds;
+                if (RenderLimit.HasValue)
+                    invalidationBounds = invalidationBounds.Take(RenderLimit.Value);
+
+                yield return (Bounds)(RectUtils.BoundingRect(invalidationBounds, true) + LocationInDiagram);
+            }
+            else
+            {
+                IEnumerable<Rect> itemRects = CachedItemRects.SelectMany(row => row);
+                if (RenderLimit.HasValue)
+                    itemRects = itemRects.Take(RenderLimit.Value);
+
+                yield return (Bounds)(RectUtils.BoundingRect(itemRects, true) + LocationInDiagram);
+            }
+
+            if (footnote)
+                yield return (Bounds)GetFootnoteBounds();
+        }
+
+        internal override void ResetStateCore(bool resetValues = true, bool recursive = true)
+        {
+            if (recursive)
+            {
+                foreach (WidgetModel child in DiagramObjects.Descendants(false, true, true, false, false, false, null))
+                {
+                    child.ResetState(resetValues, true);
+                }
+            }
+
+            base.ResetStateCore(resetValues, recursive);
+        }
+
+        #endregion
+
+        #region Caching
+
+        private bool NeedsToCache => ShouldCache && !_cachedKeys.Contains(CurrentKey);
+
+        private bool _shouldCache;
+
+        public bool ShouldCache
+        {
+            // Caching is also on when a parent asks for it, so the setter's early return compares
+            // against the combined value and not only _shouldCache.
+            get => _shouldCache || ParentShouldCache();
+            set
+            {
+                if (ShouldCache == value)
+                    return;
+
+                _shouldCache = value;
+
+                // While caching, results are kept per key and child changes are not tracked. When
+                // caching is turned off, children are watched so that edits mark the size dirty.
+                if (ShouldCache)
+                {
+                    _sizeValid.Clear();
+                    BaseDiagram.DiagramObjectsChanged -= OnWatchedObjectsChanged;
+                    UnwatchChildren();
+                }
+                else
+                {
+                    foreach (string key in _cachedKeys)
+                    {
+                        _sizeValid[key] = true;
+                    }
+
+                    WatchChildren();
+                    BaseDiagram.DiagramObjectsChanged += OnWatchedObjectsChanged;
+                    ClearEvalCacheAllKeys();
+                }
+            }
+        }
+
+        public IDisposable PushShouldCache()
+        {
+            return DisposableAction.PushBool(value => ShouldCache = value, ShouldCache);
+        }
+
+        private void WatchChildren()
+        {
+            foreach (WidgetModel child in DiagramObjects)
+            {
+                child.ModelChanged += OnWatchedChildChanged;
+            }
+
+            _watchedChildren.AddRange(DiagramObjects);
+        }
+
+        private void UnwatchChildren()
+        {
+            foreach (WidgetModel child in _watchedChildren)
+            {
+                child.ModelChanged -= OnWatchedChildChanged;
+            }
+
+            _watchedChildren.Clear();
+        }
+
+        private void OnWatchedObjectsChanged(object sender, EventArgs e)
+        {
+            SetSizeValid(false);
+
+            // The watched list is reconciled with the current children in both directions; ToList
+            // takes a snapshot because the loops change _watchedChildren.
+            foreach (WidgetModel added in DiagramObjects.Except(_watchedChildren).ToList())
+            {
+                added.ModelChanged += OnWatchedChildChanged;
+                _watchedChildren.Add(added);
+            }
+
+            foreach (WidgetModel removed in _watchedChildren.Except(DiagramObjects).ToList())
+            {
+                removed.ModelChanged -= OnWatchedChildChanged;
+                _watchedChildren.Remove(removed);
+            }
+        }
+
+        private void OnWatchedChildChanged(object sender, ValueChangedEventArgs<object> e)
+        {
+            SetSizeValid(false);
+        }
+
+        private void SetSizeValid(bool valid)
+        {
+            _sizeValid[CurrentKey] = valid;
+        }
+
+        bool IsSizeDirty
+        {
+            get
+            {
+                if (!_sizeValid.ContainsKey(CurrentKey))
+                    return true;
+
+                return !_sizeValid[CurrentKey];
+            }
+        }
+
+        public List<List<Rect>> CachedItemRects
+        {
+            get
+            {
+                if (!_cachedItemRects.ContainsKey(CurrentKey) || NeedsToCache)
+                    CalculateItemRects(true, null, false);
+
+                return _cachedItemRects[CurrentKey];
+            }
+            set => _cachedItemRects[CurrentKey] = value;
+        }
+
+        public List<Rect> CachedItemInvalidationBounds
+        {
+            get
+            {
+                if (!_cachedItemInvalidationBounds.ContainsKey(CurrentKey) || NeedsToCache)
+                    CalculateItemRects(true, null, false);
+
+                return _cachedItemInvalidationBounds[CurrentKey];
+            }
+            set => _cachedItemInvalidationBounds[CurrentKey] = value;
+        }
+
+        public List<int> CachedOrderedIds
+        {
+            get
+            {
+                if (!_cachedOrderedIds.ContainsKey(CurrentKey) || NeedsToCache)
+                    CalculateItemRects(true, null, false);
+
+                return _cachedOrderedIds[CurrentKey];
+            }
+            set => _cachedOrderedIds[CurrentKey] = value;
+        }
+
+        public bool CachedUnknown
+        {
+            get
+            {
+                if (!_cachedUnknowns.ContainsKey(CurrentKey) || NeedsToCache)
+                    CalculateItemRects(true, null, false);
+
+                if (_cachedUnknowns[CurrentKey])
+                    return true;
+
+                return AlwaysUnknown;
+            }
+            set => _cachedUnknowns[CurrentKey] = value;
+        }
+
+        /// <summary>
+        /// Lays out the repeater items and, when requested, stores the result in the cache for the current key.
+        /// </summary>
+        public List<List<Rect>> CalculateItemRects(bool updateCache = true, IxEvaluator evaluator = null, bool force = false)
+        {
+            // A key already in _cachedKeys is only recalculated when force is set. Keys are only
+            // added while ShouldCache is true, so without caching every call lays the items out
+            // again.
+            if (updateCache && _cachedKeys.Contains(CurrentKey) && !force)
+                return CachedItemRects;
+
+            if (evaluator == null)
+                evaluator = new IxEvaluator();
+
+            if (updateCache)
+            {
+                // Per-item state is reset before the pass so that values left by a previous item
+                // evaluation do not leak into the first item's measurement.
+                ResetState(true, true);
+
+                if (ShouldCache)
+                    _cachedKeys.Add(CurrentKey);
+
+                CachedOrderedIds = evaluator.GetOrderedItemIds(this).ToList();
+                CachedItemRects = new List<List<Rect>>();
+                CachedItemInvalidationBounds = new List<Rect>();
+                CachedUnknown = false;
+                // DefaultSize is stored first so that a re-entrant Size read during the pass sees
+                // a plausible estimate rather than a missing key.
+                CachedSize = DefaultSize;
+            }
+
+            if (_isCalculating)
+                return new List<List<Rect>>();
+
+            // _isCalculating is set for the whole layout pass and restored afterwards; a
+            // re-entrant call made while items are being evaluated gets an empty layout instead of
+            // recursing without end. The cache reset above it still runs on re-entry, so the outer
+            // pass writes the final values when it finishes.
+            using (DisposableAction.PushBool(value => _isCalculating = value, _isCalculating))
+            {
+                int orderedIndex = 0;
+                // At least one slot is always laid out, even with no data rows, so an empty
+                // repeater still shows its template once. With no ids no item key is pushed and
+                // the template is measured as it stands.
+                int itemCount = Math.Max(1, CachedOrderedIds.Count);
+                var padding = new Point(PaddingLeft, PaddingTop);
+                Point offset = Point.Zero;
+                var currentRow = new List<Rect>();
+                var rows = new List<List<Rect>>();
+                var invalidationBounds = new List<Rect>();
+                Size size = Size.Empty;
+                bool fitToContent = updateCache && FitToContent;
+                Rect baseBounds = EvaluateObjectBounds(false, false, false, false, false);
+                Rect itemBounds = fitToContent ? Rect.Empty : baseBounds;
+                bool hasUnknown = false;
+                bool vertical = Vertical;
+                int wrap = Wrap;
+
+                // The root key is pushed for the whole pass so that item evaluations write into a
+                // per-key overlay, which is disabled again when the scope ends. The overlay is
+                // cleared on push only when the result is not being cached.
+                using (PushKey(!ShouldCache))
+                {
+                    for (int i = 0; i < itemCount; i++)
+                    {
+                        Point location = offset + padding;
+
+                        // Item interactions only run when the cache is being filled and there are
+                        // real ids. orderedIndex advances only here, so it stays in step with
+                        // CachedOrderedIds.
+                        IDisposable itemTrap = updateCache && CachedOrderedIds.Count != 0
+                            ? PushKey(evaluator, CachedOrderedIds[orderedIndex++])
+                            : null;
+
+                        try
+                        {
+                            if (updateCache)
+                            {
+                                // evaluator.HasUnknown is read before this item's bounds are
+                                // measured; once any item reports an unknown, the flag stays true
+                                // for the pass.
+                                hasUnknown = hasUnknown || evaluator.HasUnknown;
+
+                                ResetStateCore(true, true);
+
+                                Rect evaluated = EvaluateObjectBounds(true, true, false, false, false);
+                                // Unless FitToContent is on, each item's invalidation area is at
+                                // least the template's own bounds, so repainting a shrunk item
+                                // still covers the full template slot.
+                                if (!FitToContent)
+                                    evaluated = RectUtils.Union(evaluated, baseBounds, true);
+
+                                invalidationBounds.Add(evaluated + location);
+                            }
+
+                            // With fitToContent each item is measured after its own load
+                            // interactions. Otherwise every item reuses the bounds of the first
+                            // slot, because itemBounds carries its size forward and only the
+                            // location changes.
+                            Rect current = fitToContent ? EvaluateObjectBounds(false, false, false, false, false) : itemBounds;
+                            itemBounds = current.MovedTo(location);
+                            currentRow.Add(itemBounds);
+
+                            // Wrap counts items per row, or per column when vertical. A Wrap of -1
+                            // or 0 never equals a positive count, so everything stays in one line.
+                            if (currentRow.Count == wrap)
+                            {
+                                if (vertical)
+                                {
+                                    offset.Y = 0d;
+                                    double columnAdvance = HorizontalSpacing + currentRow.Max(r => r.Width);
+                                    offset.X += columnAdvance;
+                                    size.Width += columnAdvance;
+                                    // Example of a vertical column of three items 40 high with
+                                    // spacing 5: height = 120 + 2*5 = 130. The column advance is
+                                    // the widest item plus HorizontalSpacing.
+                                    size.Height = Math.Max(size.Height, currentRow.Sum(r => r.Height) + (currentRow.Count - 1) * VerticalSpacing);
+                                }
+                                else
+                                {
+                                    offset.X = 0d;
+                                    double rowAdvance = VerticalSpacing + currentRow.Max(r => r.Height);
+                                    offset.Y += rowAdvance;
+                                    size.Height += rowAdvance;
+                                    size.Width = Math.Max(size.Width, currentRow.Sum(r => r.Width) + (currentRow.Count - 1) * HorizontalSpacing);
+                                }
+
+                                rows.Add(currentRow);
+                                currentRow = new List<Rect>();
+                                // continue skips the per-item advance below, because the offset
+                                // has already moved to the start of the next line.
+                                continue;
+                            }
+
+                            if (vertical)
+                                offset.Y += itemBounds.Height + VerticalSpacing;
+                            else
+                                offset.X += itemBounds.Width + HorizontalSpacing;
+                        }
+                        finally
+                        {
+                            itemTrap?.Dispose();
+                        }
+                    }
+                }
+
+                if (updateCache)
+                    CachedUnknown = hasUnknown;
+
+                // A partly filled last line adds its extent without trailing spacing. When the
+                // loop ended exactly on a wrap boundary, the spacing added for a line that never
+                // came is taken back off instead.
+                if (currentRow.Any())
+                {
+                    if (vertical)
+                    {
+                        size.Width += currentRow.Max(r => r.Width);
+                        size.Height = Math.Max(size.Height, currentRow.Sum(r => r.Height) + (currentRow.Count - 1) * VerticalSpacing);
+                    }
+                    else
+                    {
+                        size.Height += currentRow.Max(r => r.Height);
+                        size.Width = Math.Max(size.Width, currentRow.Sum(r => r.Width) + (currentRow.Count - 1) * HorizontalSpacing);
+                    }
+
+                    rows.Add(currentRow);
+                }
+                else if (vertical)
+                {
+                    size.Width -= HorizontalSpacing;
+                }
+                else
+                {
+                    size.Height -= VerticalSpacing;
+                }
+
+                if (updateCache)
+                {
+                    CachedItemRects = rows;
+                    // Padding is added once around the whole grid. Item rects already include the
+                    // left and top padding through `location`.
+                    CachedSize = size + PaddingSize;
+                    CachedItemInvalidationBounds = invalidationBounds;
+                }
+
+                return rows;
+            }
+        }
+
+        /// <summary>
+        /// This is an estimate that assumes every item has the template's size. Example: 5 ids,
+        /// Wrap 2, horizontal, items 100x50, spacing 10: 3 rows and 2 columns give 210 x 170, plus
+        /// padding.
+        /// </summary>
+        private Size DefaultSize
+        {
+            get
+            {
+                // Reading CachedOrderedIds can start CalculateItemRects for a key that has not
+                // been computed yet; the _isCalculating guard keeps that from recursing.
+                List<int> ids = CachedOrderedIds;
+                if (ids == null || ids.Count == 0)
+                    return Size.Empty;
+
+                int rows, columns;
+
+                if (Wrap == -1 || Wrap >= ids.Count)
+                {
+                    rows = Vertical ? ids.Count : 1;
+                    columns = Vertical ? 1 : ids.Count;
+                }
+                else
+                {
+                    int wrapCount = (int)Math.Ceiling(ids.Count * 1d / Wrap);
+                    rows = Vertical ? Wrap : wrapCount;
+                    columns = Vertical ? wrapCount : Wrap;
+                }
+
+                Size itemSize = EvaluateObjectBounds(false, false, false, false, false).BottomRight().ToSize();
+
+                return new Size(columns * itemSize.Width + (columns - 1) * HorizontalSpacing
+                                 , rows * itemSize.Height + (rows - 1) * VerticalSpacing) + PaddingSize;
+            }
+        }
+
+        private int RootKey
+        {
+            get
+            {
+                if (!_keyToRootStackKey.ContainsKey(CurrentKey))
+                {
+                    // Each stack key gets one root stack key for its lifetime; the mapping is
+                    // never cleared here, so repeated passes reuse the same overlay key.
+                    _keyToRootStackKey[CurrentKey] = StackKeys.NextStackKey();
+                }
+
+                return _keyToRootStackKey[CurrentKey];
+            }
+        }
+
+        public void ClearChainCaches()
+        {
+            RepeaterChain.ClearCache();
+
+            foreach (AugmentedElementChain chain in _repeaterChain.OverriddenValues())
+            {
+                chain.ClearCache();
+            }
+        }
+
+        /// <summary>
+        /// Removes anything under the root stack keys and clears the entire cache.
+        /// </summary>
+        public void ClearEvalCacheAllKeys()
+        {
+            // Item state is reset even when nothing is cached, so interaction results do not stay
+            // visible after a data or style change.
+            ResetState(false, true);
+
+            if (!_cachedKeys.Any())
+                return;
+
+            // Every root key ever issued is disabled with clearing, so per-key overlays in the
+            // global variables and in the diagram are dropped together with the cached layouts.
+            foreach (int stackKey in _keyToRootStackKey.Values)
+            {
+                GetContext().GlobalVariableSet.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, stackKey, true, true));
+                BaseDiagram.OnFullReevaluated(new KeyContribution(OverridableAction.Disable, stackKey, true, true));
+            }
+
+            _cachedKeys.Clear();
+            _cachedSizes.Clear();
+            _cachedItemRects.Clear();
+            _cachedItemInvalidationBounds.Clear();
+            _cachedOrderedIds.Clear();
+            _cachedUnknowns.Clear();
+        }
+
+        static string CurrentKey => StackKeys.CurrentKey();
+
+        private int? RenderLimit
+        {
+            get => _renderLimit;
+            set
+            {
+                // Changing the limit resizes every cached key to the bounds of the first `limit`
+                // items, in row order, plus padding.
+                _renderLimit = value;
+                IEnumerable<Rect> rects = CachedItemRects.SelectMany(row => row);
+
+                if (RenderLimit.HasValue)
+                    rects = rects.Take(RenderLimit.Value);
+
+                SizeAll = RectUtils.BoundingRect(rects, true).Size + PaddingSize;
+            }
+        }
+
+        /// <summary>
+        /// Limits the number of repeater items used until the returned object is disposed.
+        /// </summary>
+        public IDisposable PushRenderLimit(int limit)
+        {
+            return DisposableAction.PushValue<int?>(value => RenderLimit = value, RenderLimit, limit);
+        }
+
+        #endregion
+
+        #region Rendering and Design Mode Graphics
+
+        public override void Paint(PaintContext context)
+        {
+            IPaperCanvas graphics = PaperCanvas.Create(context.GetGraphics().GetTarget(), ((IZoomable)GetBuildContext()).GetZoom(), true);
+
+            if (IsInnerRepeater)
+            {
+                graphics.FillRectangle(Skin.DynamicVersions.WarningColor.Modified(), Rect);
+                string s = StringResources.PrebuildRendererDiagramView_SetEditOnRepeaterShowChild;
+                graphics.FillText(s
+                                , Skin.Current.GetDefaultFont()
+                                , Skin.DynamicVersions.PrimaryTextColor.Modified()
+                                , Rect);
+            }
+            else if (!BaseDiagram.IsOpenForEdit() || context.IsExporting() || context.IsGeneratingThumbnail())
+            {
+                ResetState(true, true);
+                CalculateItemRects(true, null, false);
+
+                bool fillBackground = !RepeaterBackColor.IsTransparent;
+                bool renderBorder = !BorderColor.IsTransparent && BorderWidth > 0d && BorderStyle != LineStyle.None;
+
+                // itemLimit of 0 means there is no data; the template is then painted once in the
+                // first slot without an item key.
+                int itemLimit = RenderLimit.HasValue
+                    ? Math.Min(RenderLimit.Value, CachedOrderedIds.Count)
+                    : CachedOrderedIds.Count;
+
+                var bounds = new Rect(LocationInDiagram, CachedSize);
+                Shape outline = Shape.CreateBox(bounds, CornerRadius, new Thickness(BorderWidth), BoxModel, Position.All);
+
+                if (fillBackground)
+                    graphics.FillShape(RepeaterBackColor.ToFill((Bounds)bounds, false), outline);
+
+                if (renderBorder)
+                {
+                    var pen = new LinePen(BorderColor.ToFill((Bounds)bounds, false), BorderWidth);
+                    pen.SetDashStyle(BorderStyle);
+                    graphics.DrawShape(pen, outline);
+                }
+
+                using (PushEnabledRootKey())
+                using (BaseDiagram.PushRendering(context.GetRenderMode()))
+                {
+                    if (itemLimit == 0)
+                    {
+                        PaintItem(context, graphics, CachedItemRects[0][0], null, true);
+                    }
+                    else
+                    {
+                        // Dirty rects are moved into repeater-local coordinates so they can be
+                        // compared with the cached invalidation bounds, which are local as well.
+                        List<Rect> dirtyRects = graphics.GetDirtyRects().Select(r => r - LocationInDiagram).ToList();
+                        int index = 0;
+                        int count = 0;
+
+                        foreach (Rect itemRect in CachedItemRects.SelectMany(row => row))
+                        {
+                            if (count++ == itemLimit)
+                                break;
+
+                            // Items are painted only where their invalidation area meets a dirty
+                            // rect. index % 2 gives alternating colours, with the first item
+                            // counting as even.
+                            if (RectUtils.IntersectsAny(dirtyRects, CachedItemInvalidationBounds[index]))
+                                PaintItem(context, graphics, itemRect, CachedOrderedIds[index], index % 2 == 0);
+
+                            index++;
+                        }
+                    }
+                }
+
+                PaintMask(context, Rect, false);
+            }
+
+            base.Paint(context);
+
+            PaintOverlays(graphics);
+        }
+
+        private void PaintItem(PaintContext context, IPaperCanvas graphics, Rect itemRect, int? itemId, bool even)
+        {
+            // State is reset without resetting values before each item, so the pushed item key
+            // decides what the children show.
+            ResetStateCore(false, true);
+
+            using (RectUtils.PushTranslate(graphics, itemRect.Location + LocationInDiagram, double.NaN, double.NaN))
+            using (itemId.HasValue ? PushItemKey(itemId.Value) : null)
+            using (BaseDiagram.SuspendInvalidation())
+            using (context.GetEvaluator().PushDiagram(BaseDiagram))
+            {
+                Rect localRect = itemRect.WithZeroLocation();
+                Rect contentBounds = EvaluateObjectBounds(true, true, false, false, false);
+
+                if (!FitToContent)
+                    contentBounds = RectUtils.Union(contentBounds, localRect, true);
+
+                // Items entirely outside the clip are skipped after their key is pushed; the using
+                // scopes still unwind.
+                if (!contentBounds.IntersectsWith(context.GetGraphics().GetClipBounds()))
+                    return;
+
+                PaintBackground(context.GetGraphics(), localRect, even, false);
+
+                using (RectUtils.PushTranslate(graphics, new Point(), double.NaN, double.NaN))
+                {
+                    graphics.Clip(contentBounds, CombineMode.Intersect);
+                    BaseDiagram.PaintObjects(context, false);
+                }
+            }
+        }
+
+        public override void PaintMasks(PaintContext context)
+        {
+            PaintMask(context, Rect, true);
+        }
+
+        public void PaintMask(PaintContext context, Rect bounds, bool hiddenOnly = false)
+        {
+            if (!RenderMaskOverride)
+                return;
+
+            if (!hiddenOnly && (IgnoresVisibility() || IsVisible(context)))
+            {
+                if (context.MaskRepeaters)
+                    context.GetOverlayGraphics().DrawMask(Skin.DynamicVersions.GetRepeaterMaskColor().WithOpacity(1d), bounds);
+
+                return;
+            }
+
+            if (context.MaskHiddenObjects)
+                context.GetOverlayGraphics().FillRectangle(MaskFill, bounds);
+        }
+
+        public void PaintBackground(IPaperCanvas graphics, Rect bounds, bool even = true, bool fillRepeater = true)
+        {
+            if (fillRepeater)
+            {
+                Brush repeaterBackColor = RepeaterBackColor;
+                if (repeaterBackColor != null)
+                    graphics.FillRectangle(new SolidFill(repeaterBackColor.Color), bounds);
+            }
+
+            // Only solid brushes are used for item backgrounds. Any other brush type paints no
+            // item fill.
+            SolidColorBrush itemBrush = (!even && HasAltColor ? AltColor : BackColor) as SolidColorBrush;
+
+            if (itemBrush != null)
+                graphics.FillRectangle(new SolidFill(itemBrush.Color), bounds);
+        }
+
+        #endregion
+
+        #region Data From Widgets
+
+        /// <summary>
+        /// Rebuilds the data set from existing widgets: one column per widget, named after the
+        /// widget when that name is accepted, and one set-text, set-selected or set-image action
+        /// per column in the before-item-load case. Interaction refresh is suppressed until the end
+        /// so the many edits do not trigger a refresh each time.
+        /// </summary>
+        public void CreateDataFromWidgets(IEnumerable<DataWidget> widgets, int rowCount)
+        {
+            using (DisposableAction.PushBool(value => SuppressInteractionUpdates = value, SuppressInteractionUpdates))
+            {
+                RepeaterDataSet data = Data;
+                List<DataColumn> columns = data.Columns;
+                List<DataRow> rows = data.Rows;
+                DataWidget[] widgetArray = widgets.ToArray();
+                int widgetCount = widgetArray.Length;
+
+                // The old generated actions are removed before the columns they refer to are
+                // disposed.
+                ClearItemLoadActions();
+
+                EnumerableUtils.DisposeAll(rows);
+                rows.Clear();
+                EnumerableUtils.DisposeAll(columns);
+                columns.Clear();
+
+                for (int i = 0; i < rowCount; i++)
+                {
+                    data.AddRow(false);
+                }
+
+                // With no widgets the data set still gets one unnamed column, so it is never left
+                // without columns.
+                if (widgetCount == 0)
+                {
+                    data.AddColumn(0, false, null);
+                    return;
+                }
+
+                InteractionNode caseNode = GetItemLoadCaseNode();
+                // Generated names are only needed as fallbacks. The enumerator is advanced once
+                // per widget at the end of the loop, so its position stays tied to the widget
+                // index.
+                IEnumerator<string> columnNames = data.GenerateColumnNames(widgetCount).GetEnumerator();
+
+                for (int i = 0; i < widgetCount; i++)
+                {
+                    DataWidget widget = widgetArray[i];
+                    WidgetModel diagramObject = widget.DiagramObject;
+                    string name = diagramObject.Name;
+
+                    string columnName = RepeaterDataSet.ColumnName(ref name, data.GetColumnNames(), out _)
+                        ? name
+                        : columnNames.Current;
+
+                    data.AddColumn(i, false, columnName);
+
+                    DataColumn column = columns.Last();
+                    column.SetSource(widget.GetSource(GetBuildContext()));
+                    AddItemLoadAction(column, caseNode, diagramObject);
+
+                    for (int row = 0; row < rowCount; row++)
+                    {
+                        // Every row gets the widget's current value, so the rows start out
+                        // identical. An empty value leaves the column's cells unset.
+                        CellValue value = RepeaterDataSet.GetValue(widget.DiagramObject);
+                        if (value.IsEmpty())
+                            break;
+
+                        // Image values are registered with the data set and marked used before the
+                        // cell refers to them.
+                        if (DataType.Image == value.Type)
+                        {
+                            data.AddImage(value.GetImageId(), value.GetImage());
+                            data.MarkImageUsed(value.GetImageId());
+                        }
+
+                        data.SetValue(row, column, value, false, false);
+                    }
+
+                    columnNames.MoveNext();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Item-load actions always live in the first case of OnBeforeItemLoad; a case is created
+        /// when the event has none.
+        /// </summary>
+        private InteractionNode GetItemLoadCaseNode()
+        {
+            InteractionNode eventNode = GetInteractions().GetOrCreateEventNode(IxEventType.OnBeforeItemLoad);
+
+            if (eventNode.IsEmpty())
+                return GetInteractions().Insert(null, eventNode, 0, new IxCase(GetBuildContext()));
+
+            IEnumerable<IxCase> cases = GetInteractions().GetCases(IxEventType.OnBeforeItemLoad);
+            return GetInteractions().GetNode(cases.First());
+        }
+
+        private void ClearItemLoadActions()
+        {
+            List<InteractionNode> actions = GetItemLoadCaseNode().Children;
+            GetInteractions().RemoveNodes(actions);
+            EnumerableUtils.DisposeAll(actions);
+        }
+
+        private void AddSetImageAction(DataColumn column, InteractionNode caseNode)
+        {
+            var action = new IxSetImageAction(GetBuildContext());
+            action.AddTarget(column.GetTargetPath());
+            GetInteractions().Insert(null, caseNode, 0, action);
+            action.SetImage(column.GetTargetPath(), IxStyleState.Normal, ItemExpressions.ItemPrefix + column.GetName() + ItemExpressions.ItemSuffix, null);
+        }
+
+        private void AddSetFunctionAction(DataColumn column, InteractionNode caseNode, bool isText)
+        {
+            var action = new IxActionSetFunction(GetBuildContext(), isText ? FunctionNames.SetText : FunctionNames.SetSelected);
+            action.AddTarget(column.GetTargetPath());
+            GetInteractions().Insert(null, caseNode, 0, action);
+
+            var call = new FCall(GetBuildContext())
+            {
+                FunctionName = action.SetFunction
+            };
+            call.AddArgument(new DiagramObjectPathLiteral(GetBuildContext(), column.GetTargetPath()));
+            // The argument is the item reference built from the column name. RemoveItemLoadActions
+            // finds generated actions by this exact text in argument 1.
+            call.AddArgument(new StringLiteral(GetBuildContext(), ItemExpressions.ItemPrefix + column.GetName() + ItemExpressions.ItemSuffix, (IExpressionOwner)null, Data, (RepeaterDataSet)null));
+
+            if (!isText)
+                call.AddArgument(new BooleanLiteral(GetBuildContext(), true));
+
+            action.SetExpression(column.GetTargetPath(), call);
+        }
+
+        private void AddItemLoadAction(DataColumn column, InteractionNode caseNode, WidgetModel widget)
+        {
+            if (IxSetImageAction.SupportedTypeNames.Contains(widget.ActualTypeName))
+            {
+                AddSetImageAction(column, caseNode);
+                return;
+            }
+
+            AddSetFunctionAction(column, caseNode, IsTextWidget(widget));
+        }
+
+        private void AddItemLoadAction(DataColumn column, InteractionNode caseNode)
+        {
+            if (column == null || !column.HasTarget())
+                return;
+
+            WidgetModel widget = column.GetTargetPath().Resolve(BaseDiagram);
+
+            if (widget != null)
+                AddItemLoadAction(column, caseNode, widget);
+        }
+
+        public void AddItemLoadAction(DataColumn column)
+        {
+            AddItemLoadAction(column, GetItemLoadCaseNode());
+        }
+
+        private static bool IsTextWidget(object widget)
+        {
+            return widget is TextBox || widget is TextArea;
+        }
+
+        public void RemoveItemLoadActions(DataColumn column)
+        {
+            if (column == null || !column.HasTarget())
+                return;
+
+            string itemReference = ItemExpressions.ItemPrefix + column.GetName() + ItemExpressions.ItemSuffix;
+            InteractionNode caseNode = GetItemLoadCaseNode();
+
+            // Deleting a child inside the loop may shift later children down past i; the loop does
+            // not step back.
+            for (int i = 0; i < caseNode.Children.Count; i++)
+            {
+                InteractionNode child = caseNode.Children[i];
+                object action = GetInteractions().GetItem(child);
+
+                if (action is IxActionSetFunction setFunction)
+                {
+                    FCall call = setFunction.GetExpression(column.GetTargetPath()) as FCall;
+                    if (call == null || call.ArgCount < 2)
+                        continue;
+
+                    StringLiteral literal = call.GetArgument(1) as StringLiteral;
+                    string text = literal?.LiteralTextValue;
+
+                    if (text != null && text.Equals(itemReference))
+                        child.Delete();
+                }
+                else if (action is IxSetImageAction setImage)
+                {
+                    if (!setImage.HasTarget(column.GetTargetPath()))
+                        continue;
+
+                    string image = setImage.GetImage(column.GetTargetPath(), IxStyleState.Normal);
+
+                    if (image != null && image.Equals(itemReference))
+                        child.Delete();
+                }
+            }
+        }
+
+        #endregion
+
+        #region Actions
+
+        public override IEnumerable<IxEventType> SupportedIxEventTypes
+        {
+            get
+            {
+                if (!IsInnerRepeater)
+                    return SupportedEventTypes;
+
+                return new IxEventType[0];
+            }
+        }
+
+        protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes
+        {
+            get
+            {
+                if (!IsInnerRepeater)
+                    return PrimaryEventTypes;
+
+                return new IxEventType[0];
+            }
+        }
+
+        #endregion
+
+        #region Interaction Views
+
+        public override IEnumerable<ValueTuple<IxEventType, string>> CommonInteractions =>
+                new[]
+                {
+                    new ValueTuple<IxEventType, string>(IxEventType.OnLoad, StringResources
+                                                                    .IxEventTypeOptionPropagated + @" " + StringResources
+                                                                    .IxEventTypeOptionOnDisplayed),
+                    new ValueTuple<IxEventType, string>(IxEventType.OnLoad, StringResources
+                                                                    .IxEventTypeOptionSelfDisplayed)
+                };
+
+        #endregion
+
+        Guid IRepeaterModel.GetRepeaterModelId()
+        {
+            return GetModelId();
+        }
+    }
+}

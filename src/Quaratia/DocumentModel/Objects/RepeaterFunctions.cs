@@ -1,0 +1,138 @@
+namespace Quaratia.DocumentModel.Objects
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+
+    public static class RepeaterFunctions
+    {
+        public static IDisposable WithTemporaryCachePermission(this object o)
+        {
+            // ToList forces every trap to be created now, so the current ShouldCache values are
+            // captured before the caller changes anything.
+            var traps=
+                (from r in ((IDiagram)o).CoverUnique<Repeater>(true, true, false)
+                select Disposable.TemporarilySet(val => r.ShouldCache = val, r.ShouldCache)).ToList();
+            
+            return new Disposable(() => traps.DisposeAll(), null);
+        }
+
+        /// <summary>
+        /// Unlike the diagram overload, this one uses TemporarilyUnset on the given repeaters,
+        /// still restoring them when the result is disposed.
+        /// </summary>
+        public static IDisposable WithTemporaryCachePermission(this IEnumerable<Repeater> rs){
+            var traps=
+                (from r in rs
+                select Disposable.TemporarilyUnset(val => r.ShouldCache = val, r.ShouldCache)).ToList();
+            
+            return new Disposable(() => traps.DisposeAll(), null);
+        }
+        
+        /// <summary>
+        /// Sets ShouldCache directly with no restore, using Cover rather than CoverUnique, so a
+        /// repeater reached twice is simply set twice.
+        /// </summary>
+        public static void WithTemporaryCachePermission(this object o, bool val)
+        {
+            o.Cover(false, true, true, false, null).OfType<Repeater>().DisableCache(val);
+        }
+
+        public static void AllowEveryCache(this object o, bool val)
+        {
+            // A null object is ignored instead of failing the cast.
+            if(o==null)
+                return;
+            ((IDiagram)o).CoverUnique<Repeater>(true, true, false).DisableCache(val);
+        }
+        
+        static void DisableCache(this IEnumerable<Repeater> rs,bool val){
+            foreach(var r in rs){
+                r.ShouldCache=val;
+            }
+        }
+        
+        public static void InsertTimingInCaches(this IEnumerable<IDiagramObject> os)
+        {
+            foreach (var r in os.CoverAll(false, true, true, false, false, false, null).OfType<Repeater>())
+                r.ReadTimeIntoPayloadsInDiagramScoped();
+        }
+
+        public static bool IsDynamicPanel(this object o)
+        {
+            return o.IsOrIs(QUALIFIED_REPEATER_POPUPS);
+        }
+
+        static readonly string[] QUALIFIED_REPEATER_POPUPS = new[] {DynamicPanel.TypeCode,
+            ReferenceDiagramObject.TypeCode};
+
+        public static IEnumerable<DiagramContextTrack> RepeaterPopups(this object o)
+        {
+            // The walk starts from the repeater's base diagram with an empty reference path and a
+            // repeater path holding only this repeater's guid.
+            return ((Repeater)o).BaseDiagram.zRepeaterPopups(new List<Guid>(),new List<Guid>(){((DiagramObject)o).DiagramObjectGuid()});
+        }
+
+        /// <summary>
+        /// Walks one diagram lazily and yields every dynamic panel or page reference found,
+        /// descending into panel diagrams and referenced pages. Exceptions surface only when the
+        /// sequence is enumerated, not when this is called.
+        /// </summary>
+        static IEnumerable<DiagramContextTrack> zRepeaterPopups(this object o
+            , IReadOnlyList<Guid> rdoPath
+            , IReadOnlyList<Guid> repeaterPath)
+        {
+            var diagram = (IDiagram)o;
+            foreach (var dobj in diagram.DiagramObjects)
+            {
+                // A repeater nested anywhere below the starting repeater aborts the whole
+                // enumeration.
+                if (dobj is Repeater)
+                    throw new Exception(@"Repeater inside a repeater");
+                if (dobj.IsDynamicPanel())
+                    yield return new DiagramContextTrack(dobj, rdoPath, repeaterPath);
+
+                switch (dobj)
+                {
+                    case DynamicPanel dp:
+                        if(dp.PanelDiagrams==null)
+                            throw new Exception(@"dynamic panel without diagram");
+                        if (dp.PanelDiagrams.Any(p => p == null))
+                            throw new Exception(@"null panel diagram");
+                        if (dp.PanelDiagrams.Any(p => p.DiagramObjects == null))
+                            throw new Exception(@"unhandled empty panel diagram");
+
+                        foreach (var p in dp.PanelDiagrams
+                            .SelectMany(panelDiagram => panelDiagram.zRepeaterPopups(rdoPath, repeaterPath)))
+                            yield return p;
+                        break;
+                    case ReferenceDiagramObject rdo:
+                    {
+                        // A reference with a bad master is skipped silently rather than raising,
+                        // so it contributes neither a track nor any nested popups.
+                        if (rdo.BadMaster)
+                            continue;
+                        if (rdo.ReferredPage == null)
+                            throw new Exception(@"Page not found");
+                        if (rdo.ReferredPage.Diagram == null)
+                            throw new Exception(@"Page cannot manifest " + rdo.ReferredPage.PageName);
+                        if (rdo.ReferredPage.Diagram.DiagramObjects == null)
+                            throw new Exception(@"unhandled empty page");
+                        
+                        // Copies are taken so each branch extends its own path; sibling references
+                        // therefore never see each other's guids, and the caller's lists stay
+                        // unchanged.
+                        var rdoPath2 = new List<Guid>(rdoPath);
+                        rdoPath2.Add(rdo.DiagramObjectGuid());
+                        var repeaterPath2 = new List<Guid>(repeaterPath);
+                        repeaterPath2.Add(rdo.DiagramObjectGuid());
+                        foreach (var p in rdo.ReferredPage.Diagram.zRepeaterPopups(rdoPath2, repeaterPath2))
+                            yield return p;
+                        
+                        break;
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,323 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using QuaratiaRP;
+using Quaratia.Blob;
+using Quaratia.Platform.ObjectPersistanceContext;
+using Quaratia.Platform.Properties;
+using Quaratia.Platform.UI.WinFormsMono.Drawing;
+using Quaratia.Platform.Visitors;
+using Quaratia.Utility;
+using Quaratia.Platform;
+
+#pragma warning disable 659, 661
+
+namespace Quaratia.DocumentModel.Objects
+{
+    /// <summary>
+    /// A text label with different style
+    /// </summary>
+    public abstract class RichTextObject : DiagramObjectContainer, IHasText
+    {
+        protected bool _autoFitWidth;
+        internal bool legacyLockTextLocation;
+        internal LegacyRichTextPanel legacyPanel;
+
+        #region Initialization and Cleanup
+        protected RichTextObject(Quaratia.Platform.ObjectPersistanceContext.IObjectPersistanceContext doc, string diagramObjectName = null, bool isGenerated = false)
+            : base(doc, diagramObjectName, isGenerated)
+        {
+            RichTextPanel = new RichTextPanel(this, null);
+        }
+
+        protected RichTextObject(Quaratia.Platform.ObjectPersistanceContext.IObjectPersistanceContext doc, Guid objectType)
+            : base(doc, objectType)
+        {
+            RichTextPanel = new RichTextPanel(this, null);
+        }
+        #endregion
+
+        public abstract bool ForceUpdate { get; }
+
+        public abstract void FitObjectBounds(bool fit = true);
+
+        public abstract RichTextPanel RichTextPanel { get; protected set; }
+
+        #region LockTextLocation
+        private bool lockTextLocation;
+        internal bool LockTextLocation
+        {
+            get
+            {
+                return lockTextLocation;
+            }
+            set
+            {
+                lockTextLocation = value;
+            }
+        }
+        #endregion
+
+        #region Empty
+        protected bool IsEmpty
+        {
+            get { return this.RichTextPanel.AttrString.IsEmpty(); }
+        }
+        #endregion IsEmpty
+
+        #region Attributed Text
+
+        #region IHasText Members
+
+        /// <summary>
+        /// Plain text for given attributed string
+        /// </summary>
+        public override string Text
+        {
+            get
+            {
+                RichTextPanel dependency = this.RichTextPanel;
+                if (dependency != null)
+                    return dependency.Text;
+                return null;
+            }
+            set
+            {
+                this.RichTextPanel.Text = value;
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// attributed string used to show text and format information
+        /// </summary>
+        public AttributedString AttrString
+        {
+            get { return this.RichTextPanel.AttributedString; }
+            set
+            {
+                this.RichTextPanel.AttributedString = value;
+            }
+        }
+
+        /// <summary>
+        /// attributed string used to show text and format information
+        /// </summary>
+        public override AttributedString AttributedString
+        {
+            get { return this.RichTextPanel.AttributedString; }
+            set
+            {
+                this.RichTextPanel.AttributedString = value;
+            }
+        }
+        #endregion
+
+        #region Objects
+        /// <summary>
+        /// inline links in this rich text panel
+        /// </summary>
+        public override IEnumerable<InlineLink> InlineLinks
+        {
+            get { return this.DiagramObjects.OfType<InlineLink>(); }
+        }
+
+        ///<summary>
+        /// Adds an inline link to this rich text panel.
+        ///</summary>
+        ///<param name="diagramObject">the object to add</param>
+        public void AddInlineLink(InlineLink diagramObject)
+        {
+            // The link is bound to this panel before it joins the children, so it never shows up
+            // in InlineLinks without a containing panel.
+            diagramObject.ContainingPanel = RichTextPanel;
+            DiagramObjects.Add(diagramObject);
+        }
+
+        ///<summary>
+        /// Removes an inline link from this rich text panel.
+        ///</summary>
+        ///<param name="diagramObject">the object to remove</param>
+        public void RemoveInlineLink(InlineLink diagramObject)
+        {
+            DiagramObjects.Remove(diagramObject);
+            // The link leaves the children first, then loses its panel.
+            diagramObject.ContainingPanel = null;
+        }
+
+        #endregion
+
+        #region Unknown serialization
+
+        /// <summary>
+        /// Serializes the style of the inline links and of this object
+        /// </summary>
+        public override void SerializeStyle(IxStyleState state)
+        {
+            // Inline link styles are written before this object's own style.
+            foreach (InlineLink il in this.InlineLinks)
+                il.SerializeStyle(state);
+            base.SerializeStyle(state);
+        }
+        #endregion
+
+        public bool AutoFitWidth
+        {
+            get
+            {
+                // Auto-fit only applies in the normal interaction state and when text layout does
+                // not suppress it; in any other state the getter returns false even if the flag is
+                // set.
+                if (this._autoFitWidth && InteractionStates.Normal(GetInteractionState()))
+                {
+                    return !TextLayout.IsAutoFitSuppressed();
+                }
+                return false;
+            }
+            set
+            {
+                // Assigning the current value does nothing, so the bounds are refitted only on a
+                // real change.
+                if (_autoFitWidth == value)
+                    return;
+
+                _autoFitWidth = value;
+
+                FitObjectBounds();
+            }
+        }
+
+        /// <summary>
+        /// <see cref="DiagramObject.GraphicOffsetBounds"/>
+        /// </summary>
+        public override Rect GraphicOffsetBounds(bool actual = true)
+        {
+            InteractionStyle style = GetActiveInteractionStyle();
+            // Only interaction styles that offset text move the bounds; in every other case the
+            // base bounds are returned unchanged.
+            if (style == null || !InteractionStyles.OffsetsText(style.GetStyle()))
+            {
+                return base.GraphicOffsetBounds(actual);
+            }
+
+            Rect bounds = base.GraphicOffsetBounds(actual);
+            RichTextPanel panel = this.RichTextPanel;
+            // Without a panel the offset is zero, so the bounds stay where the base placed them.
+            Vector offset = panel != null
+                ? panel.GetTextOffset(TextStyles.Resolve(null, GetActiveInteractionStyle().GetStyle(), true))
+                : Vector.Zero;
+
+            return bounds + offset;
+        }
+
+        /// <summary>
+        /// <see cref="DiagramObject.SizeHintFor(Renderer)"/>
+        /// </summary>
+        public override Rect SizeHintFor(Renderer renderer)
+        {
+            MasterOverrides overrides = renderer.GetMasterOverrides(GetObjectType());
+
+            // With no master override text there is nothing to measure, so the plain bounds serve
+            // as the hint.
+            if (overrides.Text == null)
+                return GraphicOffsetBounds(true);
+
+            // The result is null when there is no panel, and the code then falls back to the plain
+            // bounds.
+            Rect? w = RichTextPanel?.MeasureText(overrides.Text, null) + GetTextPadding(null);
+
+            if (w == null)
+                return GraphicOffsetBounds(true);
+
+            return RenderHelper.ApplySizeHint(GraphicOffsetBounds(true), w.Value, true);
+        }
+
+        /// <summary>
+        /// <see cref="DiagramObject.Render(Renderer)"/>
+        /// </summary>
+        public override void Render(Renderer renderer)
+        {
+            base.Render(renderer);
+            var transform = renderer.GetTransform();
+
+            // During export the panel draws itself, placed at this object's location; otherwise
+            // the text is only handed to the collector when collection is active and the text is
+            // not empty.
+            if (renderer.IsExporting())
+            {
+                using (RenderHelper.Translate(transform, Location, double.NaN, double.NaN))
+                    RichTextPanel?.Draw(renderer);
+            }
+            else if (renderer.TextCollector != null
+                && !AttributedStringHelper.IsNullOrEmpty(AttributedString)
+                && renderer.IsCollectingText())
+            {
+                renderer.TextCollector.Add(this, transform.ToMatrix());
+            }
+        }
+
+        #region Updates
+
+        /// <summary>
+        /// Children are not saved with this object, because inline links and the panel are kept
+        /// through the panel's own state.
+        /// </summary>
+        protected override bool SaveObjects => false;
+
+        /// <summary>
+        /// Moves the content of a rich text panel from an older document into this object.
+        /// </summary>
+        public override void PostLoad()
+        {
+            // Only documents saved before rich text panels existed hold their text in a child
+            // LegacyRichTextPanel; newer files skip this conversion and go straight to the base
+            // PostLoad.
+            if (DocumentVersion.Loaded() < DocumentVersion.RichTextPanels)
+            {
+                LegacyRichTextPanel dependency = DiagramObjects.FirstOrDefault() as LegacyRichTextPanel;
+                if (dependency != null)
+                {
+                    // The legacy panel and its lock flag are kept in fields so later loading steps
+                    // can still read them after the panel has been detached.
+                    legacyPanel = dependency;
+                    legacyLockTextLocation = legacyPanel.LockTextLocation;
+                    // A value for auto-fit width that was already restored from the saved
+                    // properties wins over the one carried by the legacy panel.
+                    if (!GetSavedProperties().Contains(""))
+                    {
+                        _autoFitWidth = legacyPanel.AutoFitWidth;
+                    }
+                    // The legacy panel must leave DiagramObjects before its text is copied,
+                    // otherwise it would still be listed among the children alongside the new
+                    // panel.
+                    DiagramObjects.Clear();
+                    RichTextPanel.SetAttributedString(legacyPanel.AttributedString, false);
+                    // Bounds are read from the legacy panel after Detach, so Detach must leave its
+                    // Rect intact.
+                    legacyPanel.Detach();
+                    this.RichTextPanel.SetBounds(legacyPanel.Rect);
+
+                    // Listeners receive the original legacy panel so they can carry over anything
+                    // tied to it.
+                    IUpgradeListener listener = UpgradeListeners.For(this);
+                    if (listener != null)
+                        listener.Upgraded(dependency);
+                }
+            }
+            // The base load runs last, after the conversion, so it sees the converted state.
+            base.PostLoad();
+        }
+
+        /// <summary>
+        /// <see cref="UpdateChildren">DiagramObject.UpdateChildren</see>.
+        /// </summary>
+        protected override void UpdateChildren()
+        {
+            base.UpdateChildren();
+            // An empty panel is skipped so that updating it does no layout work.
+            if (IsEmpty == false)
+                this.RichTextPanel.Update(true);
+        }
+        #endregion
+    }
+}

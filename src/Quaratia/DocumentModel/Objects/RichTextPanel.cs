@@ -1,0 +1,417 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.DocumentModel;
+using Quaratia.Platform;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    [System.Diagnostics.DebuggerDisplay("{Text.First(30)} -- {nameof(Rect)}")]
+    public class RichTextPanel : TextPanel
+    {
+        public GraphicsObject Graphics;
+        AxString.AxStringAttributes _attrString;
+        bool _dontApplyStyleHack;
+        public AxString.AxStringAttributes EditedAttrString;
+        internal bool ApplyingFont;
+        public bool SuppressLinkSync;
+        RotatedRect LockedOrigin;
+        double LockedXJiggle;
+        double LockedYJiggle;
+        ContentSize OverflowMemo;
+
+        internal RichTextPanel(WidgetObject Parent, AxString.AxStringAttributes attrString = null) : base(Parent)
+        {
+            OverflowMemo = ContentSize.NaN;
+            SetFont(attrString ?? AxString.AxStringAttributes.BuildString(""));
+            // Text inside a tree node is single-line.
+            Multiline = BaseParent.GetOwner().IsNot<TreeNodeObject>();
+        }
+
+        public override bool AcceptsReturn
+        {
+            get
+            {
+                // Tables and menus never take a return key, whatever the base setting.
+                if (!BaseParent.GetOwner().IsNot<Table>())
+                    return false;
+                if (!BaseParent.GetOwner().IsNot<MenuObject>())
+                    return false;
+                return base.AcceptsReturn;
+            }
+        }
+
+        internal override bool IsBeingEdited { get { return EditGraphics != null && !Overridden; } }
+
+        public bool Overridden { get { return BaseParent.Overridden; } }
+
+        internal void InvalidateCache()
+        {
+            EditedAttrString = null;
+            Graphics = null;
+            OverflowMemo = ContentSize.NaN;
+        }
+
+        private GraphicsObject CachedGraphics
+        {
+            get
+            {
+                if (IsBeingEdited)
+                    return EditGraphics;
+                if (Overridden)
+                    return BuildGraphics(AttributedString, LetterCase, null);
+
+                // An overridden panel gets a fresh layout on every read, so the cache is kept only
+                // for the panel's own content.
+                return Graphics ?? (Graphics = BuildGraphics(AttributedString, LetterCase, null));
+            }
+        }
+
+        private LetterCasing LetterCase
+        {
+            get { return BaseParent?.GetStyle()?.LetterCase ?? default(LetterCasing); }
+        }
+
+        public AxString.AxStringAttributes BaseAttrString { get { return AttrString; } }
+        public AxString.AxStringAttributes AttrString
+        {
+            get { return _attrString; }
+            set { _attrString = value; }
+        }
+
+        internal void SetFont(AxString.AxStringAttributes attrString, bool apply = false)
+        {
+            AttrString = attrString;
+            AttrString.TrimTrailingWhiteSpace();
+
+            // Without apply, only the string is replaced and trimmed, with no cache reset, link
+            // sync or repaint; the constructor relies on this before the owner is fully set up.
+            if (!apply)
+                return;
+
+            if (Overridden)
+                return;
+
+            InvalidateCache();
+
+            // ApplyingFont stays set during the sync so that ApplyInlineLinkStyle and RefreshFont
+            // return early instead of re-entering the style and link logic.
+            using (FlagScope.Set(SetApplyingFont, ApplyingFont))
+            {
+                SyncInlineLinks(false);
+                SyncStyleToAttrString();
+                // The link bounds are read from the layout rebuilt after InvalidateCache, so they
+                // match the new text.
+                RefreshAttrStringLinkBounds();
+            }
+
+            NeedsRepaint();
+            BaseParent.PropertiesChanged(false, null);
+        }
+
+        internal bool DontApplyStyleHack
+        {
+            get { return _dontApplyStyleHack; }
+            set { _dontApplyStyleHack = value; }
+        }
+
+        public AxString.AxStringAttributes AttributedString
+        {
+            get
+            {
+                if (IsBeingEdited)
+                    return RtfEditor.AttributedString;
+                if (Overridden)
+                    return DontApplyStyleHack ? AttrString : StyleLinks(AttrString);
+
+                // The styled copy is cached in EditedAttrString, so AttrString itself is never
+                // styled on this path. An overridden panel is restyled on every read and styles
+                // AttrString in place unless DontApplyStyleHack is set.
+                return EditedAttrString ?? (EditedAttrString = StyleLinks(AttrString.Duplicate()));
+            }
+            set { SetFont(value.Duplicate(), true); }
+        }
+
+        public bool IsEmpty { get { return IsBeingEdited ? RtfEditor.IsEmpty : BaseAttrString.IsEmpty(); } }
+
+        AxString.AxStringAttributes StyleLinks(AxString.AxStringAttributes a)
+        {
+            a.ApplyStyleChain(Chain);
+            foreach (var link in a.GetHyperlinks())
+                ApplyInlineLinkStyle(link);
+            return a;
+        }
+
+        public void ApplyInlineLinkStyle(AttributedLink link)
+        {
+            if (ApplyingFont)
+                return;
+
+            link.ApplyStyle(((InlineLink)link.GetLink()).GetStyle());
+        }
+
+        private Dictionary<e_InlineLinkType, List<ContentRect>> LinkBounds { get { return CachedGraphics.GetLinkBounds(Size.Width); } }
+
+        public string Text
+        {
+            get { return IsBeingEdited ? RtfEditor.Text : AttributedString.Text; }
+            set { SetFont(AxString.AxStringAttributes.BuildString(value, AttributedString.SaveLayout()), true); }
+        }
+
+        public void RegenerateText()
+        {
+            Text = IndentedGuid.GetNewGuid(Text);
+        }
+
+        internal void SyncStyleToAttrString(bool fromLink = false)
+        {
+            if (IsBeingEdited)
+                return;
+
+            var attrString = fromLink ? AttributedString : BaseAttrString;
+
+            using (BaseParent.WithoutOverrideFormatting())
+            {
+                // The parent's props take the string's style while override formatting is
+                // suspended. The fromLink path then re-applies the styled string via SetFont
+                // without apply, so no repaint or link sync follows.
+                BaseParent.MergeProps(new AttributedStringStyle(attrString, ResourceStrings.Get(337526)).WithParent(Chain).Props.ToList(), false);
+                if (!fromLink)
+                {
+                    foreach (var link in InlineLinks)
+                        link.SyncLinkStyleToAttrString(attrString);
+                    return;
+                }
+                SetFont(attrString);
+            }
+        }
+
+        internal void RefreshFont()
+        {
+            if (IsBeingEdited || ApplyingFont)
+                return;
+            InvalidateCache();
+            NeedsRepaint();
+            SyncInlineLinks();
+        }
+
+        public double fullWidth { get { return CachedGraphics.MeasureString(true).Width; } }
+
+        public override void NeedsRepaint(bool notifyParent = false)
+        {
+            RichTextParent.Invalidate(true);
+            if (notifyParent && RichTextParent.ForceUpdate)
+                BaseParent.PropertiesChanged(false, null);
+        }
+
+        internal void Layout(ContentSize s)
+        {
+            // Auto-fit measures the unwrapped text; while editing, the height comes from the
+            // editor and the width is kept; an empty panel keeps its width and is 16 high;
+            // otherwise the text is wrapped to the current width.
+            if (RichTextParent.AutoFitWidth)
+                s = CachedGraphics.MeasureString(!IsBeingEdited);
+            else if (IsBeingEdited)
+                s = (ContentSize)(s.Width, RtfEditor.GetContentHeight());
+            else if (IsEmpty)
+                s = (ContentSize)(s.Width, 16d);
+            else
+                s = CachedGraphics.MeasureString(s.Width, true);
+
+            // Sizes round away from zero, so 12.5 becomes 13, but locations in
+            // Layout(ContentPoint) round to even, so 12.5 becomes 12. A fractional change
+            // therefore moves the rect and resyncs links only when the rounded value differs.
+            s = s.Round(0, MidpointRounding.AwayFromZero);
+            if (Rect.Size != s)
+            {
+                SetRect(Rect.ReplaceSize(s));
+                SyncInlineLinks();
+            }
+        }
+
+        internal void Layout(ContentPoint Location)
+        {
+            Location = Location.Round(0, MidpointRounding.ToEven);
+            if (Rect.Location != Location)
+            {
+                SetRect(Rect.ReplaceLocation(Location));
+                SyncInlineLinks();
+            }
+        }
+
+        void RefreshAttrStringLinkBounds()
+        {
+            if (!BaseAttrString.Links.HasItems())
+                return;
+            var linkRuns = AttributedString.GetLinkRuns();
+            var myLinkBounds = LinkBounds;
+            foreach (var run in linkRuns)
+                ((InlineLink)run.Hyperlink.GetLink()).SaveBounds(myLinkBounds[run.GetLinkType(0)], Rotation);
+        }
+
+        public IEnumerable<InlineLink> InlineLinks { get { return RichTextParent.InlineLinks; } }
+
+        public void SyncInlineLinks(bool alsoRefreshLinkBounds = true)
+        {
+            if (IsBeingEdited || SuppressLinkSync)
+                return;
+
+            // The parent's inline links are brought into line with those in the string; the
+            // removal list is copied first because removing changes InlineLinks while it is
+            // enumerated.
+            var attrLinks = AttrString.Links.OfType<InlineLink>().ToList();
+            foreach (var link in InlineLinks.Except(attrLinks).ToList())
+                RichTextParent.RemoveInlineLink(link);
+            foreach (var link in attrLinks.Except(InlineLinks))
+                RichTextParent.AddInlineLink(link);
+
+            if (alsoRefreshLinkBounds)
+                RefreshAttrStringLinkBounds();
+        }
+
+        public override ContentRect GetTextRect()
+        {
+            return new ContentRect(AlignLocation(Rect, Size), Size);
+        }
+
+        public double Rotation { get { return BaseParent.Rotation; } }
+
+        public bool LockLocation
+        {
+            get
+            {
+                var sw = RichTextParent;
+
+                if (sw == null)
+                    return false;
+
+                return sw.LockTextLocation;
+            }
+        }
+
+        public ContentRect MeasureTextRect(string label, AxString.AxStringAttributes attrStr = null)
+        {
+            if (attrStr == null)
+                attrStr = AxString.AxStringAttributes.BuildString(label, AttributedString.SaveLayout());
+
+            var shape = BaseParent as VectorShape;
+            // A left-aligned auto-fit vector shape measures against 10000 so that the label does
+            // not wrap.
+            double width = shape != null && shape.AutoFitWidth && shape.HorizontalAlignment == e_horizontalAlignment.Left ? 10000d : Size.Width;
+
+            var s = BuildGraphics(attrStr, LetterCase, null).MeasureString(width, true);
+
+            return new ContentRect(AlignLocation(Rect, s), s);
+        }
+
+        public void DrawText(PaintContext context)
+        {
+            // ignore when editing as we'll paint the editing object
+            if (IsBeingEdited)
+                return;
+
+            // While text location is locked, the first paint records the text's centre mapped into
+            // the parent's sizing rect, plus the rect's rotation and jiggle; later paints rebuild
+            // the rect from that snapshot, so the text stays put as the parent resizes. Unlocking
+            // clears the snapshot.
+            if (LockLocation)
+            {
+                if (BaseParent != null && LockedOrigin == null)
+                {
+                    var sizingRect = BaseParent.SizingRect;
+                    var mapPoint = GeometryHelper.MapPoint(sizingRect, Rect.Center / sizingRect.Size);
+                    var offset = mapPoint - new ContentPoint(Rect.Width / 2d, Rect.Height / 2d);
+                    LockedOrigin = new RotatedRect(new ContentRect(offset, Rect.Width, Rect.Height), sizingRect.Rotation);
+                    // The X jiggle is stored negated and the Y jiggle as is; LockedTextRect passes
+                    // both unchanged to UnrotatePoint, so the signs must stay paired.
+                    LockedXJiggle = -sizingRect.XJiggle();
+                    LockedYJiggle = sizingRect.YJiggle();
+                }
+            }
+            else
+                LockedOrigin = null;
+
+            var overrides = context.GetOverrides(BaseParent.GetOverrideKey());
+
+            AxString.AxStringAttributes attrString;
+            if (overrides.Text == null)
+                attrString = AttributedString;
+            else
+                attrString = AxString.AxStringAttributes.BuildString(overrides.Text, AttributedString.SaveLayout());
+
+            if (attrString.IsEmpty())
+                return;
+
+            ContentRect textRect;
+            if (overrides.Text != null)
+                textRect = MeasureTextRect(overrides.Text, attrString);
+            else if (LockLocation && BaseParent != null && LockedOrigin != null)
+                textRect = LockedTextRect();
+            else
+                textRect = GetTextRect();
+
+            var center = BaseParent.Rect.Normalize().Center;
+            // With auto-fit width and near alignment, a 10000 wide rect keeps the paint from
+            // wrapping text that the layout already measured on one line.
+            if (RichTextParent.AutoFitWidth && HorizontalAlignment.Near())
+                textRect.Width = 10000d;
+
+            var g = context.GetGraphics();
+            var rotation = Rotation;
+            // The outer transform rotates and applies opacity about the parent's centre; the inner
+            // one shifts back by that centre, so the text rect stays in unrotated coordinates.
+            using (GeometryHelper.PushTransform(g, center, Opacity, rotation))
+            using (GeometryHelper.PushTransform(g, -center, double.NaN, double.NaN))
+            {
+                // When the shadow follows rotation, it is turned by minus the rotation first, so
+                // after the outer transform its offset is unrotated on screen.
+                var textShadow = RenderSettings.Information.TextShadowFollowsRotation() ? TextShadow.Rotate(-rotation) : TextShadow;
+
+                if (textShadow.On)
+                    g.MakeTextShadow(textShadow.OffsetX, textShadow.OffsetY, textShadow.BlurRadius, textShadow.Color, true);
+
+                var d2dGraphics = g as Direct2DGraphics;
+
+                GraphicsObject gobj;
+                // The cached layout is reused only when the target is not a Direct2D surface whose
+                // style needs its own layout and no override text applies; otherwise a layout is
+                // built against this graphics object for this paint only.
+                if ((d2dGraphics == null || !TextRendering.NeedsOwnLayout(d2dGraphics.Style)) && overrides.Text == null)
+                    gobj = CachedGraphics;
+                else
+                    gobj = BuildGraphics(attrString, LetterCase, g);
+
+                if (context.IsExportingText())
+                    ((ITextExportTarget)g.GetExportTarget()).ExportText(gobj, textRect);
+                else
+                    gobj.Paint(g, textRect, AxStringAlignment.Near, false, AxStringTrimming.Word);
+            }
+        }
+
+        internal ContentSize GetOverflow(IARGraphics g)
+        {
+            if (!OverflowMemo.IsNaN())
+                return OverflowMemo;
+
+            var overflow = BuildGraphics(AttributedString, LetterCase, g).MeasureString(Size.Width, true) - Rect.Size;
+            // Only vertical overflow counts: if the measured height fits, the memo becomes Empty
+            // even when the width overflows. NaN marks "not computed", and InvalidateCache resets
+            // it.
+            OverflowMemo = overflow.Height <= 0d ? ContentSize.Empty : overflow;
+            return OverflowMemo;
+        }
+
+        private ContentRect LockedTextRect()
+        {
+            var sizingRect = BaseParent.SizingRect;
+            var topLeft = GeometryHelper.UnrotatePoint(LockedOrigin.TopLeft(), sizingRect.Center, LockedXJiggle, LockedYJiggle);
+            var bottomRight = GeometryHelper.UnrotatePoint(LockedOrigin.BottomRight(), sizingRect.Center, LockedXJiggle, LockedYJiggle);
+            return new ContentRect(topLeft - sizingRect.Location, bottomRight.X - topLeft.X, bottomRight.Y - topLeft.Y);
+        }
+
+        private void SetApplyingFont(bool value)
+        {
+            ApplyingFont = value;
+        }
+    }
+}

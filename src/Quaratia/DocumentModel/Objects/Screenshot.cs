@@ -1,0 +1,1129 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Quaratia.Constants;
+using Quaratia.DocumentModel.Interaction;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public class Screenshot : eI6b.FI6j, IContainsReference, tOlG.cOl3
+    {
+        readonly pIyO.UIyU PreviewMapChangedEvent = new pIyO.UIyU();
+        readonly pIyO.UIyU PanChangedEvent = new pIyO.UIyU();
+        readonly pIyO.UIyU ZoomChangedEvent = new pIyO.UIyU();
+        readonly SVST.kVS9<xAPw.dAPE> pan = new SVST.kVS9<xAPw.dAPE>(xAPw.dAPE.HA5T, true);
+        readonly int overrideId = AVSI.pVSV.cVSy();
+
+        Guid referredPackageId;
+        oyUQ.gyUo referredPage;
+        double zoom;
+        bool scaleToFit;
+        bool autoUpdate;
+        BAW8.OAW4 padding;
+
+        xAPw.dAPE prevPan;
+        double prevZoom;
+        bool prevScaleToFit;
+        Guid prevReferredPackageId;
+        lMNp.XMN2 prevSize;
+        BAW8.OAW4 prevPadding;
+
+        TycJ.pyc8 previewMap;
+        bool previewOverridesActive;
+        bool previewRendering;
+        nycW.Ayc0 renderParent;
+        bool circularChainDirty = true;
+        public List<Guid> CircularChainDiagramIds;
+        bool containsCircularChain;
+        SOWk.FOWa image;
+        oM1j.fM1T deferredContext;
+
+        static readonly IxEventType[] imageMapEventTypes = new IxEventType[]
+        {
+            IxEventType.OnClick,
+            IxEventType.OnDoubleClick,
+            IxEventType.OnContextMenu,
+            IxEventType.OnMouseDown,
+            IxEventType.OnMouseUp,
+            IxEventType.OnMouseMove,
+            IxEventType.OnMouseOver,
+            IxEventType.OnMouseOut,
+            IxEventType.OnMouseHover,
+            IxEventType.OnLongClick,
+            IxEventType.OnKeyDown,
+            IxEventType.OnKeyUp,
+            IxEventType.OnMove,
+            IxEventType.OnShow,
+            IxEventType.OnHide,
+            IxEventType.OnFocus,
+            IxEventType.OnLostFocus,
+            IxEventType.OnLoad
+        };
+
+        static readonly IxEventType[] primaryInteractionEventTypes = new IxEventType[]
+        {
+            IxEventType.OnClick,
+            IxEventType.OnMouseOver,
+            IxEventType.OnMouseOut
+        };
+
+        public Screenshot(cOam.GOad page, Guid id) : base(page, id)
+        {
+        }
+
+        /// <summary>
+        /// Builds a preview map in package mode, seeded from the load event cases, and installs it
+        /// through PreviewMap so that handlers are attached.
+        /// </summary>
+        public void CreatePreviewMap()
+        {
+            var map = new TycJ.pyc8(FORD(), (BIpd.yIpt)this);
+            map.PackageMode = true;
+            byyy.NyyI loadEvent = map.fy9n(null, map.Tree, 0, new IxEvent(FORD(), IxEventType.OnLoad));
+            var ixCase = new IxCase(FORD());
+            var names = new zVPW.PVPe<string>();
+            map.fy9f(null, loadEvent, loadEvent.MyyE(), ixCase, names, null);
+            PreviewMap = map;
+        }
+
+        public override string TypeName
+        {
+            get { return lLQ0.ELQe.ULf1(15278); }
+        }
+
+        public override Quaratia.Platform.Controls.Capabilities Capabilities
+        {
+            get
+            {
+                Quaratia.Platform.Controls.Capabilities capabilities = IsMaster
+                    ? (Quaratia.Platform.Controls.Capabilities)288541538999828736L
+                    : (Quaratia.Platform.Controls.Capabilities)288541538999828480L;
+                MI6Z(capabilities);
+                return capabilities;
+            }
+        }
+
+        public override bool ILC2()
+        {
+            return true;
+        }
+
+        protected virtual void OnPreviewMapChanged()
+        {
+            PreviewMapChangedEvent.vIyi(this, EventArgs.Empty);
+        }
+
+        public event EventHandler PreviewMapChanged
+        {
+            add { PreviewMapChangedEvent.Add(value, true); }
+            remove { PreviewMapChangedEvent.Remove(value); }
+        }
+
+        /// <summary>
+        /// Moves the four change handlers from the old map to the new one, so edits to a map that
+        /// was replaced no longer invalidate this image.
+        /// </summary>
+        public TycJ.pyc8 PreviewMap
+        {
+            get { return previewMap; }
+            set
+            {
+                if (previewMap != null)
+                {
+                    previewMap.ryHN(new EventHandler(OnPreviewMapModified));
+                    previewMap.Xy94(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
+                    previewMap.cy92(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
+                    previewMap.KyHx(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
+                }
+                previewMap = value;
+                InvalidateImage();
+                if (previewMap != null)
+                {
+                    previewMap.ByHg(new EventHandler(OnPreviewMapModified));
+                    previewMap.Ry95(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
+                    previewMap.Ty9J(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
+                    previewMap.Ry9z(new EventHandler<By9s.Ty9F>(OnPreviewMapModified));
+                }
+                OnPreviewMapChanged();
+            }
+        }
+
+        private void OnPreviewMapModified(object sender, EventArgs e)
+        {
+            InvalidateImage();
+        }
+
+        public Guid ReferredPackageId
+        {
+            get
+            {
+                return referredPackageId;
+            }
+            set
+            {
+                // Changing the target drops the resolved page and marks the circular check dirty,
+                // so both are recomputed against the new package.
+                if (referredPackageId != value)
+                {
+                    referredPackageId = value;
+                    referredPage = null;
+                    fLPi();
+                }
+            }
+        }
+
+        private bool IsMaster
+        {
+            get
+            {
+                return Diagram != null && Diagram.FORD() is MyI3.fyIY;
+            }
+        }
+
+        public SIDp.xID2 Diagram
+        {
+            get
+            {
+                return ReferredPage == null ? null : ReferredPage.Diagram;
+            }
+        }
+
+        public uOlo.mOlh ReferredPackageInfo
+        {
+            get
+            {
+                return rFrX().gODS(ReferredPackageId);
+            }
+        }
+
+        /// <summary>
+        /// Refetches the page from the cache service when the stored one is null or XOaW reports it
+        /// is no longer usable. Returns null while the reference is missing or circular.
+        /// </summary>
+        private oyUQ.gyUo ReferredPage
+        {
+            get
+            {
+                if (IsNullOrBadScreenshot)
+                    return null;
+                if (CacheService == null)
+                    return null;
+                if (referredPage == null || referredPage.XOaW())
+                    referredPage = rOKq.AOKM.mOKL(CacheService, ReferredPackageId, Guid.Empty,
+                        null) as oyUQ.gyUo;
+                return referredPage;
+            }
+        }
+
+        public event EventHandler PanChanged
+        {
+            add
+            {
+                PanChangedEvent.Add(value, true);
+            }
+            remove
+            {
+                PanChangedEvent.Remove(value);
+            }
+        }
+
+        public xAPw.dAPE Pan
+        {
+            get { return pan.Value; }
+            set
+            {
+                // Setting an equal pan does nothing, so PanChanged fires only on a real change.
+                if (Pan == value)
+                    return;
+                pan.Value = value;
+                PanChangedEvent.vIyi(this, EventArgs.Empty);
+            }
+        }
+
+        public double PanX
+        {
+            get { return Pan.X; }
+            set { Pan = new xAPw.dAPE(value, Pan.Y); }
+        }
+
+        public double PanY
+        {
+            get { return Pan.Y; }
+            set { Pan = new xAPw.dAPE(Pan.X, value); }
+        }
+
+        public event EventHandler ZoomChanged
+        {
+            add
+            {
+                ZoomChangedEvent.Add(value, true);
+            }
+            remove
+            {
+                ZoomChangedEvent.Remove(value);
+            }
+        }
+
+        public double Zoom
+        {
+            get
+            {
+                return zoom;
+            }
+            set
+            {
+                // Changes smaller than 0.00001 are ignored, so rounding noise never raises
+                // ZoomChanged.
+                if (tVuE.XVuG.bVuf(Zoom, value, 0.00001))
+                    return;
+
+                zoom = value;
+                ZoomChangedEvent.vIyi(this, EventArgs.Empty);
+            }
+        }
+
+        public bool ScaleToFit
+        {
+            get
+            {
+                return scaleToFit;
+            }
+            set
+            {
+                if (scaleToFit == value)
+                    return;
+                scaleToFit = value;
+                // Toggling fitting changes the layout, so lI6G is called to update it.
+                lI6G(false, null);
+            }
+        }
+
+        public bool AutoUpdate
+        {
+            get
+            {
+                return autoUpdate;
+            }
+            set
+            {
+                autoUpdate = value;
+            }
+        }
+
+        public BAW8.OAW4 Padding
+        {
+            get
+            {
+                return padding;
+            }
+            set
+            {
+                padding = value;
+            }
+        }
+
+        /// <summary>
+        /// Tells whether the cached image is stale by comparing the current state with the copy
+        /// saved by SaveStateForLazyCheck after the last redraw.
+        /// </summary>
+        bool ImageInvalid
+        {
+            get
+            {
+                if (prevScaleToFit != ScaleToFit)
+                    return true;
+                if (prevReferredPackageId != ReferredPackageId)
+                    return true;
+                if (prevSize != Size)
+                    return true;
+                if (prevPadding != Padding)
+                    return true;
+                // When scaling to fit, pan and zoom do not affect the output, so changing them
+                // alone must not force a redraw.
+                if (ScaleToFit)
+                    return false;
+                if (prevPan != Pan)
+                    return true;
+                return prevZoom != Zoom;
+            }
+        }
+
+        /// <summary>
+        /// Clears the saved package id so that the next ImageInvalid check sees a changed id and
+        /// redraws, without touching any other saved value.
+        /// </summary>
+        public void InvalidateImage()
+        {
+            prevReferredPackageId = Guid.Empty;
+        }
+
+        void SaveStateForLazyCheck()
+        {
+            prevSize = Size;
+            prevReferredPackageId = ReferredPackageId;
+            prevScaleToFit = ScaleToFit;
+            prevPan = Pan;
+            prevZoom = Zoom;
+            prevPadding = Padding;
+        }
+
+        protected override void JLC6(C18p.L18J<PName> props, bool index = true)
+        {
+            // A change that is only LOCATION moves the element without altering the snapshot, so
+            // the cache is kept; any other property, or more than one at once, drops it.
+            if (!props.IsEmpty())
+                if (eVaz.mVap.Count(props.k1JV()) > 1 || !props.e1JN(PName.LOCATION))
+                    InvalidateImage();
+
+            base.JLC6(props, index);
+        }
+
+        public override void aLCP()
+        {
+            InvalidateImage();
+            base.aLCP();
+        }
+
+        public override void UL6c(KVZ4.bVZ5 a)
+        {
+            base.UL6c(a);
+            if (a.Disable)
+                InvalidateImage();
+        }
+
+        /// <summary>
+        /// Returns null when a preview render is already in progress, so nested calls do not take
+        /// the flag again. Only the outermost disposer clears it.
+        /// </summary>
+        protected IDisposable EnterPreviewRendering(IxEvaluator evaluator)
+        {
+            if (previewRendering)
+                return null;
+            previewRendering = true;
+            return new YVS5.dVSP(new rVaK.dVau(ExitPreviewRendering), null);
+        }
+
+        private void ExitPreviewRendering()
+        {
+            previewRendering = false;
+        }
+
+        /// <summary>
+        /// Applies the preview interaction state and the repeater data of the referred page for one
+        /// render, and returns a disposable that undoes it all. Returns null when overrides are
+        /// already active, so nested renders reuse the outer overrides instead of stacking them.
+        /// </summary>
+        protected IDisposable GetPreviewOverridesIfPossible(IxEvaluator evaluator)
+        {
+            if (previewOverridesActive)
+                return null;
+            previewOverridesActive = true;
+
+            IDisposable renderTrap = EnterPreviewRendering(evaluator);
+            if (renderTrap == null)
+                return renderTrap;
+            if (Diagram == null)
+                return renderTrap;
+
+            // Global variables are overridden under this element's own overrideId, so the Disable
+            // call in the teardown removes only the values pushed here.
+            rFrX().GlobalVariableSet.GOWG(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Override, overrideId, false, true));
+            var onStates = LoadSelectedStates();
+            IDisposable pathTrap = AVSI.pVSV.mVS1("");
+            pan.TVSQ(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Override, overrideId, false, true), null);
+            IDisposable pageTrap = ReferredPage.TrapOverrides(overrideId);
+            IEnumerable<IDisposable> repeaterTraps = eVaz.mVap.DVkI<IDisposable>(PushRepeaterOverrides(evaluator, onStates));
+            // Evaluates the preview map's load cases against the referred diagram with the
+            // overrides in place, so the snapshot shows the page after its load interactions.
+            evaluator.E1gX(Diagram, PreviewMap.NyVy(), null, 0, -1, false, false, false, this, true, true);
+
+            // Teardown runs in roughly the reverse order of setup. Repeater traps come before the
+            // global variables, and the page and path traps come before pan.
+            // previewOverridesActive is cleared before the states are reloaded so they are read
+            // without overrides.
+            return new YVS5.dVSP(new rVaK.dVau(() =>
+            {
+                evaluator.Finish();
+                eVaz.mVap.VVkz<IDisposable>(repeaterTraps);
+                rFrX().GlobalVariableSet.GOWG(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true));
+                pageTrap.Dispose();
+                pathTrap.Dispose();
+                pan.TVSQ(new KVZ4.bVZ5(Quaratia.Utils.OverridableAction.Disable, overrideId, true, true), null);
+                previewOverridesActive = false;
+                LoadSelectedStates();
+            }), renderTrap);
+        }
+
+        /// <summary>
+        /// Evaluates the preview map with overrideId under the selected repeater states, then runs
+        /// each repeater's per-item cases. The returned disposables end with one that calls
+        /// evaluator.Finish.
+        /// </summary>
+        private IEnumerable<IDisposable> PushRepeaterOverrides(IxEvaluator evaluator,
+            IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> onStates)
+        {
+            // The selection trap is only needed while the map is evaluated, so the finally block
+            // releases it before the per-item cases run.
+            IDisposable disposable = RepeaterFunctions.IyPd(
+                eVaz.mVap.Select<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>, Repeater>(onStates, pair => pair.BV8v()));
+            try
+            {
+                evaluator.E1gX(
+                    Diagram,
+                    PreviewMap.NyVy(),
+                    null,
+                    0,
+                    overrideId,
+                    true,
+                    false,
+                    true,
+                    this,
+                    true,
+                    true);
+            }
+            finally
+            {
+                if (disposable != null)
+                    disposable.Dispose();
+            }
+            return eVaz.mVap.gV7p<IDisposable>(
+                PreviewRepeaterOverrides(onStates, evaluator),
+                new IDisposable[] { new YVS5.dVSP(new rVaK.dVau(evaluator.Finish), null) });
+        }
+
+        private IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> LoadSelectedStates()
+        {
+            List<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> result =
+                eVaz.mVap.lVD1<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>>(GetRepeaterStates());
+            foreach (var state in result)
+                state.BV8v().Yy5O();
+
+            return result;
+        }
+
+        private IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> GetRepeaterStates()
+        {
+            return CollectRepeaterStates(Diagram.DiagramObjects, new List<ReferenceDiagramObject>());
+        }
+
+        /// <summary>
+        /// Walks the objects of a diagram and yields every repeater together with the chain of
+        /// reference objects that leads to it, descending into each reference object.
+        /// </summary>
+        private IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> CollectRepeaterStates(
+            IEnumerable<eI6b.FI6j> diagramObjects, List<ReferenceDiagramObject> rdoList)
+        {
+            foreach (eI6b.FI6j obj in eIpl.GIpK.JIzl(diagramObjects, false, true, false, false, false, false, null))
+            {
+                var repeater = obj as Repeater;
+                var refDiagObj = obj as ReferenceDiagramObject;
+                if (repeater != null)
+                    yield return new MV8j.aV89<List<ReferenceDiagramObject>, Repeater>(rdoList, repeater);
+                if (refDiagObj != null)
+                {
+                    // Each branch gets its own copy of the path, so sibling reference objects
+                    // never share or extend one another's list.
+                    var newRdoList = new List<ReferenceDiagramObject>(rdoList);
+                    newRdoList.Add(refDiagObj);
+                    foreach (var state in CollectRepeaterStates(refDiagObj.DiagramObjects, newRdoList))
+                        yield return state;
+                }
+            }
+        }
+
+        /// <summary>
+        /// For each repeater, saves its cache flag and state into disposables that the caller owns,
+        /// then evaluates two event types per item inside that item's scope, calling Finish after
+        /// each.
+        /// </summary>
+        private IEnumerable<IDisposable> PreviewRepeaterOverrides(IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>>
+            repeaters, IxEvaluator evaluator)
+        {
+            var disposables = new List<IDisposable>();
+            foreach (var pair in repeaters)
+            {
+                var repeater = pair.BV8v();
+                disposables.Add(repeater.pyPS());
+                disposables.Add(RepeaterCacheHelper(repeater));
+                IDisposable rdoPathTrap = RepeaterPathHelper(evaluator, pair.First);
+                try
+                {
+                    foreach (var index in evaluator.n1VH(repeater))
+                    {
+                        IDisposable repeaterItemTrap = evaluator.u1Vw(repeater, index);
+                        try
+                        {
+                            IxEvent firstEvent = repeater.QL6A().uyVr((Constants.IxEventType)291, new System.Guid(), new System.Guid());
+                            // A repeater with no case for the event is still evaluated, with null
+                            // cases, so the item scope is still passed through.
+                            evaluator.E1gX(
+                                repeater.BaseDiagram,
+                                firstEvent == null ? null : eVaz.mVap.QVDO<IxCase>(firstEvent.K1IY()),
+                                repeater,
+                                index,
+                                -1,
+                                false,
+                                true,
+                                true,
+                                null,
+                                true,
+                                true);
+                            evaluator.Finish();
+                            IxEvent secondEvent = repeater.QL6A().uyVr((Constants.IxEventType)289, new System.Guid(), new System.Guid());
+                            evaluator.E1gX(
+                                repeater.BaseDiagram,
+                                secondEvent == null ? null : eVaz.mVap.QVDO<IxCase>(secondEvent.K1IY()),
+                                repeater,
+                                index,
+                                -1,
+                                false,
+                                true,
+                                true,
+                                null,
+                                true,
+                                true);
+                            evaluator.Finish();
+                        }
+                        finally
+                        {
+                            if (repeaterItemTrap != null)
+                                repeaterItemTrap.Dispose();
+                        }
+                    }
+                }
+                finally
+                {
+                    if (rdoPathTrap != null)
+                        rdoPathTrap.Dispose();
+                }
+                // Caching is turned on only after all items are evaluated. The saved value is
+                // restored when the RepeaterCacheHelper disposable is released.
+                repeater.ShouldCache = true;
+            }
+            return disposables;
+        }
+
+        /// <summary>
+        /// Enters the scope of each reference object on the path, outermost first, and returns one
+        /// disposable. Disposing it pops the stack, so the scopes are left innermost first.
+        /// </summary>
+        static IDisposable RepeaterPathHelper(object evaluatorObject, List<ReferenceDiagramObject> rdoList)
+        {
+            var evaluator = (IxEvaluator)evaluatorObject;
+            var rdoTraps = new Stack<IDisposable>(
+                eVaz.mVap.Select<ReferenceDiagramObject, IDisposable>(rdoList, rdo => evaluator.u1Vw(rdo, null)));
+            return new YVS5.dVSP(new rVaK.dVau(() =>
+            {
+                while (eVaz.mVap.yV7Q<IDisposable>(rdoTraps))
+                {
+                    rdoTraps.Pop().Dispose();
+                }
+            }), null);
+        }
+
+        /// <summary>
+        /// Returns a disposable that restores SaveEvalCache to the value it had at this call.
+        /// </summary>
+        static IDisposable RepeaterCacheHelper(object repeaterObject)
+        {
+            var repeater = (Repeater)repeaterObject;
+            return YVS5.dVSP.QVS4
+                (
+                    new bVak.tVal<bool>(val => repeater.SaveEvalCache = val),
+                    repeater.SaveEvalCache
+                );
+        }
+
+        /// <summary>
+        /// Link toggling is only passed to the base when the reference resolves and is not
+        /// circular; a change triggers lI6G.
+        /// </summary>
+        public override bool TLRC(tArH.eAr9 a)
+        {
+            bool isLinkTurnedOn = false;
+            if (!IsNullOrBadScreenshot && ReferredPage != null)
+            {
+                isLinkTurnedOn |= base.TLRC(a);
+            }
+            if (isLinkTurnedOn)
+                lI6G(false, null);
+            return isLinkTurnedOn;
+        }
+
+        /// <summary>
+        /// Draws the snapshot, rotated and faded with the element, and adds a shadow when one is
+        /// on. renderParent is only set for the length of this call so that nested renders can see
+        /// it.
+        /// </summary>
+        public override void KLZy(cyNs.qyNF a)
+        {
+            renderParent = a.Xycv;
+            xAkU.PAk1 renderContext = a.EyNG();
+            NA5v.GA5f screeshotrect = SizingRect;
+            VMcZ.XMcX wrapper = renderContext as VMcZ.XMcX;
+            oM1j.fM1T rc = renderContext.pFgw() as oM1j.fM1T;
+            JVKG.kVK3 baseRenderEnv = JVKG.kVK3.BVK6();
+            if (a.rycA())
+                baseRenderEnv = rc.WMUx();
+
+            IDisposable outerState = eAZd.PAZt.iAZm(renderContext, default(xAPw.dAPE), double.NaN, double.NaN);
+            try
+            {
+                iA1F.HA1L fillStyle = wrapper != null ? wrapper.Style : null;
+                QA5e.pA5n pA5n3;
+                EAkj.xAkT diplayImage = UpdateDisplayAsBitmap(fillStyle, cI5c(), CornerVisibility,
+                    renderContext.GFgt(), out pA5n3, rc);
+                // On the direct path, a missing image means there is nothing to draw, so the
+                // element body and base rendering are skipped.
+                if (diplayImage == null && !a.rycA())
+                    return;
+
+                QA5e.pA5n rect = screeshotrect.mFcV();
+                lMNp.XMN2 size = rect.Size;
+                xAPw.dAPE halfSize = size.hMcA() / 2.0;
+                xAPw.dAPE center = halfSize.qAPQ();
+                renderContext.jFgP(screeshotrect.mFcV().rFN8() + center);
+                renderContext.SetOpacity(Opacity);
+                System.IDisposable context2 = eAZd.PAZt.iAZm(renderContext, default(xAPw.dAPE), double.NaN, Rotation);
+                try
+                {
+                    var shadow = OuterShadow;
+                    if (shadow.On)
+                        renderContext.NFNc(shadow.OffsetX, shadow.OffsetY, shadow.BlurRadius,
+                            shadow.Color, true);
+                    var imageRenderer = new QA5e.pA5n(-center, screeshotrect.Size) + pA5n3;
+                    // On the deferred path the commands recorded by CreateCachedImage are
+                    // replayed, then dropped so they are never replayed twice.
+                    if (a.rycA())
+                    {
+                        if (renderParent != null)
+                            rc.lM1e(new StringBuilder(lLQ0.ELQe.ULf1(337572)));
+                        rc.RM1o(deferredContext, screeshotrect.Size, screeshotrect.mFcV(), baseRenderEnv);
+                        deferredContext = null;
+                    }
+                    else
+                        renderContext.bFg8(diplayImage, imageRenderer);
+                }
+                finally
+                {
+                    if (context2 != null)
+                        context2.Dispose();
+                }
+                if (diplayImage != null)
+                    diplayImage.Dispose();
+            }
+            finally
+            {
+                if (outerState != null)
+                    outerState.Dispose();
+            }
+            base.KLZy(a);
+            zIPU(renderContext);
+            renderParent = null;
+        }
+
+        /// <summary>
+        /// Redraws the cached image only when ImageInvalid says so, then composes the image, clip
+        /// and border. With no renderContext it draws into a new surface that the caller must
+        /// dispose. Otherwise it draws into deferredContext and returns null.
+        /// </summary>
+        private EAkj.xAkT UpdateDisplayAsBitmap(iA1F.HA1L hA1L, double c, Quaratia.Platform.Position quaratiaCornerVisibility,
+            bool renderForCanvas, out QA5e.pA5n rect, oM1j.fM1T renderContext)
+        {
+            if (ReferredPackageInfo != null)
+            {
+                if (ImageInvalid)
+                {
+                    UpdateDisplay(renderContext);
+                    SaveStateForLazyCheck();
+                }
+            }
+            else
+                Image = default(SOWk.FOWa);
+
+            rect = dIPB(hA1L, false, false);
+            xAPw.dAPE origin = new xAPw.dAPE(0d, 0d);
+            QA5e.pA5n r = new QA5e.pA5n(origin, Rect.Size);
+            QA5e.pA5n pA5n4 = r + rect.Size;
+            double num = BorderWidth;
+
+            EAkj.xAkT screenshotSurface;
+            xAkU.PAk1 surfaceContext;
+            xAkU.PAk1 C;
+            if (renderContext == null)
+            {
+                screenshotSurface = B12G.C123.D1px().QFND(pA5n4.Size,
+                    Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out surfaceContext, false, true);
+                C = VMcZ.XMcX.zMcS(surfaceContext, hA1L, true);
+            }
+            else
+            {
+                C = deferredContext;
+                screenshotSurface = null;
+                surfaceContext = null;
+            }
+            C.jFgP(-rect.Location);
+
+            IDisposable outerState = eAZd.PAZt.iAZm(C, default(xAPw.dAPE), double.NaN, double.NaN);
+            try
+            {
+                var brdrFillAttrs = AAfl.fAfK.JAf7(pA5n4, c, new BAW8.OAW4(num), BoxModel, quaratiaCornerVisibility);
+
+                var hideBorder = wI8D().TAgu(renderForCanvas);
+                IDisposable clipState = eAZd.PAZt.iAZm(C, default(xAPw.dAPE), double.NaN, double.NaN);
+                try
+                {
+                    AAfl.fAfK cliptofittedrectattr = new AAfl.fAfK(
+                        new BAW8.OAW4(hideBorder ? 0 : 1),
+                        Quaratia.Platform.BoxModel.BorderBox);
+
+                    cliptofittedrectattr.rAvT((NA5v.GA5f)r, c, quaratiaCornerVisibility);
+                    C.YFNV(cliptofittedrectattr, Quaratia.Platform.Drawing.CombineMode.Replace);
+
+                    // The grey fill and error icon appear only on the direct path when there is no
+                    // image to show.
+                    if (DisplayImage != null)
+                        C.bFg8(DisplayImage, r);
+                    else if (renderContext == null)
+                    {
+                        C.QFgk(new oABs.RABF(KABK.fABu.iABR(204, 204, 204)), brdrFillAttrs);
+                        DrawErrorImage(C, r);
+                    }
+                }
+                finally
+                {
+                    if (clipState != null)
+                        clipState.Dispose();
+                }
+                if (!hideBorder)
+                {
+                    IDisposable borderState = eAZd.PAZt.iAZm(C, default(xAPw.dAPE), double.NaN, double.NaN);
+                    try
+                    {
+                        oM1j.fM1T fM1T = deferredContext;
+                        if (fM1T != null)
+                        {
+                            fM1T.TFNN();
+                        }
+                        C.nFgu(qIP3((NA5v.GA5f)r, null), brdrFillAttrs);
+                    }
+                    finally
+                    {
+                        if (borderState != null)
+                            borderState.Dispose();
+                    }
+                }
+            }
+            finally
+            {
+                if (outerState != null)
+                    outerState.Dispose();
+            }
+            if (renderContext == null)
+                surfaceContext.Dispose();
+            return screenshotSurface;
+        }
+
+        /// <summary>
+        /// Draws a placeholder icon sized to 30% of the area, with a width-to-height ratio of 0.8,
+        /// and centers it.
+        /// </summary>
+        private void DrawErrorImage(xAkU.PAk1 context, QA5e.pA5n r)
+        {
+            // For example, a 100x200 area scales to 30x60. Width is not greater than height, so
+            // the height becomes 36.
+            QA5e.pA5n imageRect = r.Scale(0.3);
+            if (imageRect.Width > imageRect.Height)
+            {
+                imageRect.Width = imageRect.Height * 0.8;
+            }
+            else
+            {
+                imageRect.Height = imageRect.Width * 1.2;
+            }
+            imageRect = eAZd.PAZt.Center(imageRect, r);
+
+            var size = imageRect.Height * 0.3;
+
+            AAfl.fAfK frameAttrs = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
+            frameAttrs.XAvW(new BAW8.OAW4(1.0));
+            FA45.EA4P frame = frameAttrs.PAv9((NA5v.GA5f)imageRect, size);
+            frameAttrs.sAvI();
+
+            AAfl.fAfK strokeAttrs = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
+            strokeAttrs.XAvW(new BAW8.OAW4(1.0));
+            var widthRatio = size / frame.Width;
+            var heightRatio = size / frame.Height;
+            strokeAttrs.rAvN(new[]
+                {
+                    eAZd.PAZt.jAS1(frame.lFNJ(), frame.rFN8(), widthRatio).gAPh(0, MidpointRounding.AwayFromZero),
+                    eAZd.PAZt.JAZ4(frame, 1 - widthRatio, heightRatio).gAPh(0, MidpointRounding.AwayFromZero),
+                    eAZd.PAZt.jAS1(frame.lFNJ(), frame.WFNp(), heightRatio).gAPh(0, MidpointRounding.AwayFromZero)
+                },
+                Rotation);
+            context.nFgu(
+                new KAvz.MAvp(KABK.fABu.jAt1(), 2.0),
+                frameAttrs);
+            context.nFgu(
+                new KAvz.MAvp(KABK.fABu.jAt1(), 2.0),
+                strokeAttrs);
+        }
+
+        public void fLPi()
+        {
+            circularChainDirty = true;
+        }
+
+        public bool ContainsCircularChain
+        {
+            get
+            {
+                return containsCircularChain;
+            }
+            private set
+            {
+                containsCircularChain = value;
+            }
+        }
+
+        public bool HasCircularChain(cOam.GOad referringPage, SIDp.xID2 referringDiagram, uOlo.mOlh referendPackage)
+        {
+            if (referendPackage == null)
+                return false;
+
+            if (circularChainDirty)
+            {
+                circularChainDirty = false;
+                // Without a document service there is nothing to walk, so the chain is treated as
+                // absent rather than failing.
+                ContainsCircularChain = rFrX() != null
+                    ? rFrX().zODj(referringPage.kFra(), referendPackage.PackageId, true, out CircularChainDiagramIds)
+                    : false;
+            }
+            return ContainsCircularChain;
+        }
+
+        bool IsNullOrBadScreenshot
+        {
+            get
+            {
+                return ReferredPackageInfo == null ||
+                    HasCircularChain(FORD(), OI4z(), ReferredPackageInfo);
+            }
+        }
+
+        protected override void fLC4()
+        {
+            // The chain is rechecked only when the element is attached (wI8j is set) and refers to
+            // a package; otherwise the cached answer stays unchanged.
+            circularChainDirty = wI8j() != null && ReferredPackageInfo != null;
+            base.fLC4();
+        }
+
+        /// <summary>
+        /// Clears the image when the reference is missing or circular. Otherwise it rebuilds the
+        /// image, which stays empty on the deferred path because only the command list is produced
+        /// there.
+        /// </summary>
+        private void UpdateDisplay(oM1j.fM1T renderContext)
+        {
+            if (IsNullOrBadScreenshot || ReferredPage == null)
+            {
+                Image = default(SOWk.FOWa);
+                return;
+            }
+            EAkj.xAkT surface = CreateCachedImage(ScaleToFit, 1, renderContext);
+            try
+            {
+                if (renderContext == null)
+                    Image = VUyP.qUy6.YUyp(surface, "", -1d, true);
+            }
+            finally
+            {
+                if (surface != null)
+                    surface.Dispose();
+            }
+        }
+
+        private EAkj.xAkT DisplayImage
+        {
+            get
+            {
+                return Image.VOXO();
+            }
+        }
+
+        private SOWk.FOWa Image
+        {
+            get
+            {
+                return image;
+            }
+            set
+            {
+                image = value;
+            }
+        }
+
+        /// <summary>
+        /// Renders the referred diagram under preview overrides. With no rc it returns a new
+        /// surface that the caller must dispose. With an rc it stores the draw commands in
+        /// deferredContext and returns null.
+        /// </summary>
+        EAkj.xAkT CreateCachedImage(bool scale, int verticalAlignment, oM1j.fM1T rc)
+        {
+            QA5e.pA5n size = Rect.mA4m();
+            IxEvaluator evaluator = new IxEvaluator();
+            IDisposable trap = GetPreviewOverridesIfPossible(evaluator);
+            try
+            {
+                // Each repeater is refreshed inside the scope of its own reference path, so a
+                // repeater nested in a reference object reads the right data.
+                foreach (var g in GetRepeaterStates())
+                {
+                    IDisposable stateTrap = RepeaterPathHelper(evaluator, g.First);
+                    try
+                    {
+                        g.BV8v().ty51(true, evaluator, true);
+                    }
+                    finally
+                    {
+                        if (stateTrap != null)
+                            stateTrap.Dispose();
+                    }
+                }
+
+                QA5e.pA5n pageInvalidParameter = Diagram.rICB(true);
+                double pageWidth = pageInvalidParameter.Width;
+                double pageHeight = pageInvalidParameter.Height;
+                QA5e.pA5n size2 = size;
+                // The padding is taken off the available area before any fitting. For example, a
+                // 420x320 element with 10 padding on each side leaves 400x300.
+                size2.Width -= Padding.Left + Padding.Right;
+                size2.Height -= Padding.Top + Padding.Bottom;
+                double zoom;
+                // Fitting uses the tighter axis. For example, a 800x600 page in a 400x400 area
+                // gives 2 > 1.5, so zoom is 0.5 and the height shrinks to 300.
+                if (ScaleToFit)
+                {
+                    if (pageWidth / size2.Width > pageHeight / size2.Height)
+                    {
+                        zoom = size2.Width / pageWidth;
+                        size2.Height = pageHeight * zoom;
+                    }
+                    else
+                    {
+                        zoom = size2.Height / pageHeight;
+                        size2.Width = pageWidth * zoom;
+                    }
+                }
+                else
+                    zoom = Zoom;
+                // The fitted area never drops below 2x2, even when the padding meets or exceeds
+                // the element size.
+                if (size2.Height < 2)
+                    size2.Height = 2;
+                if (size2.Width < 2)
+                    size2.Width = 2;
+
+                xAkU.PAk1 context;
+                EAkj.xAkT result;
+                if (rc == null)
+                    result = B12G.C123.D1px().QFND(size.Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out context,
+                        false, true);
+                else
+                {
+                    context = new oM1j.fM1T(Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, rc);
+                    result = null;
+                }
+
+                gAlY.qAlB fill;
+                // A master page with its own non-transparent fill uses that fill. Otherwise the
+                // referred diagram's background is used.
+                if (!wI8D().Fill.IsTransparent)
+                {
+                    fill = !IsMaster ? Diagram.pLCv() : wI8D().Fill;
+                }
+                else
+                    fill = Diagram.pLCv();
+                gAlY.qAlB backgroundFill = fill;
+                context.QFgk(backgroundFill.gFN0(size), AAfl.fAfK.mAfk(size, 0d, Quaratia.Platform.BoxModel.BorderBox));
+                Diagram.NICv(context, size);
+                context.DFg6(zoom, zoom);
+                if (scale)
+                {
+                    // Negative page origins are clamped to zero, so only positive offsets are
+                    // shifted away.
+                    double con = Math.Max(pageInvalidParameter.X, 0d);
+                    double con1 = Math.Max(pageInvalidParameter.Y, 0d);
+                    context.jFgP(-con, -con1);
+                    // Centers horizontally in page units. For example, a width of 400 with no
+                    // padding at zoom 0.5 against a 600-wide page gives (800-600)/2 = 100.
+                    var pa = new xAPw.dAPE(((size.Width + Padding.Left - Padding.Right) / zoom -
+                                           pageInvalidParameter.Width) / 2.0, 0.0);
+                    // verticalAlignment 0 aligns to the top padding, 1 centers and 2 aligns to the
+                    // bottom. Any other value leaves Y at 0.
+                    switch (verticalAlignment)
+                    {
+                        case 0:
+                            pa.Y = Padding.Top / zoom;
+                            break;
+                        case 1:
+                            pa.Y = ((size.Height + Padding.Top - Padding.Bottom) / zoom - pageInvalidParameter.Height) / 2.0d;
+                            break;
+                        case 2:
+                            pa.Y = (size.Height - Padding.Bottom) / zoom - pageInvalidParameter.Height;
+                            break;
+                    }
+                    context.jFgP(pa);
+                }
+                else
+                    context.jFgP(Pan + new xAPw.dAPE(Padding.Left, Padding.Top));
+
+                xAkU.PAk1 wrap = VMcZ.XMcX.zMcS(context, Diagram.TIRU(), true);
+                var renderer = new cyNs.qyNF(wrap, false, false, evaluator);
+                renderer.Xycv = renderParent;
+                renderer.iyND(rc == null);
+                wrap.aFgQ(zoom);
+                Diagram.iICe(renderer, false);
+                if (rc == null)
+                {
+                    context.Dispose();
+                    return result;
+                }
+                // The deferred context is kept until KLZy replays it with RM1o and then clears it.
+                deferredContext = (oM1j.fM1T)context;
+                return null;
+            }
+            finally
+            {
+                if (trap != null)
+                    trap.Dispose();
+            }
+        }
+
+        public eOKA.DOKO CacheService
+        {
+            get
+            {
+                return FORD() == null ? null : FORD().GLnl();
+            }
+        }
+
+        public override System.Collections.Generic.IEnumerable<Quaratia.Constants.IxEventType> SupportedIxEventTypes
+        {
+            get
+            {
+                return imageMapEventTypes;
+            }
+        }
+
+        protected override System.Collections.Generic.IEnumerable<Quaratia.Constants.IxEventType> PrimaryInteractionEventTypes
+        {
+            get
+            {
+                return primaryInteractionEventTypes;
+            }
+        }
+    }
+}

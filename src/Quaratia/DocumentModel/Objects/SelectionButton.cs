@@ -1,0 +1,289 @@
+namespace Quaratia.DocumentModel.Objects
+{
+    using System;
+    using System.Collections.Generic;
+    using Quaratia.Constants;
+    using Quaratia.Platform;
+    using Quaratia.Platform.Controls;
+    using Quaratia.Platform.ObjectPersistanceContext;
+    using Quaratia.Platform.RichTextServices;
+
+    public abstract class SelectionButton : TextRectObject
+    {
+        private static readonly IxEventType[] supportedEventTypes;
+        private static readonly IxEventType[] primaryEventTypes;
+
+        private bool alignRight;
+        private bool previewingState;
+
+        protected SelectionButton(cOam.GOad document, string name = null) : base(document, name)
+        {
+            // A new button starts with its type name as the label; the Guid constructor leaves the
+            // text unset.
+            Text = FriendlyTypeName;
+        }
+
+        protected SelectionButton(cOam.GOad document, Guid id) : base(document, id)
+        {
+        }
+
+        protected abstract Shape GetButtonShape();
+
+        protected abstract void PaintSelectionMark(xAkU.PAk1 graphics, QA5e.pA5n buttonRect);
+
+        public override Capabilities Capabilities
+        {
+            get
+            {
+                return Capabilities.AllFont | Capabilities.AllHorizontalAlign | Capabilities.AllVerticalAlign | Capabilities.StyleName
+                    | Capabilities.LinePattern | Capabilities.AllFill | Capabilities.AllBorders | Capabilities.Pin | Capabilities.FixedWidth
+                    | Capabilities.AllStates | Capabilities.Opacity | Capabilities.CornerRadius | Capabilities.Visible | Capabilities.OuterShadow
+                    | Capabilities.InnerShadow | Capabilities.TextShadow | Capabilities.AllBackImage | Capabilities.CharacterSpacing
+                    | Capabilities.TextBaseline | Capabilities.LetterCase | Capabilities.ButtonSize | Capabilities.Strikethrough;
+            }
+        }
+
+        public override IEnumerable<IxEventType> SupportedIxEventTypes
+        {
+            get { return supportedEventTypes; }
+        }
+
+        protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes
+        {
+            get { return primaryEventTypes; }
+        }
+
+        public override IEnumerable<(IxEventType, string)> CommonInteractions
+        {
+            get
+            {
+                return new (IxEventType, string)[]
+                {
+                    (IxEventType.OnSelect, lLQ0.ELQe.ULf1(58326)),
+                    (IxEventType.OnUnselect, lLQ0.ELQe.ULf1(58394))
+                };
+            }
+        }
+
+        public override IEnumerable<IxStyleState> CommonStyleEffects
+        {
+            get { return new IxStyleState[] { IxStyleState.Focused }; }
+        }
+
+        public override MovementFreedom SizingFreedoms
+        {
+            get
+            {
+                // Width can always be resized. Height is only partly free, and only when the width
+                // fits automatically.
+                MovementFreedom freedom = MovementFreedom.Horizontal;
+                if (AutoFitWidth)
+                    freedom |= MovementFreedom.Semi;
+                return freedom;
+            }
+        }
+
+        public double ButtonSize
+        {
+            get { return wI8D().ButtonSize; }
+        }
+
+        private lMNp.XMN2 SELECTION_BUTTON_SIZE
+        {
+            get { return new lMNp.XMN2(ButtonSize, ButtonSize); }
+        }
+
+        public override bool NaturalFocus
+        {
+            get { return true; }
+        }
+
+        public bool AlignRight
+        {
+            get { return alignRight; }
+            set
+            {
+                if (alignRight != value)
+                {
+                    alignRight = value;
+                    // The text is laid out again because its left offset depends on which side the
+                    // button is on.
+                    ELPt();
+                    lI6G(false, null);
+                }
+            }
+        }
+
+        protected override void JLC6(C18p.L18J<PName> changedProperties, bool update = true)
+        {
+            // When the button grows wider than the object, the object is resized so it fits the
+            // button plus the existing text width before the base class handles the change.
+            if (changedProperties.e1JN(PName.BUTTON_SIZE) && !IsEmpty && ButtonSize > Width)
+            {
+                jI6P(new lMNp.XMN2(ButtonSize + RichTextPanel.Width, Height), false, true);
+            }
+            base.JLC6(changedProperties, update);
+        }
+
+        protected override double AdditionalWidthPadding
+        {
+            get { return ButtonSize; }
+        }
+
+        protected override void ELPt()
+        {
+            var panel = RichTextPanel;
+            double textTop = 0d;
+            bool textShorterThanButton = panel.Height < ButtonSize;
+
+            // The text is only shifted down when it is shorter than the button; otherwise it
+            // starts at the top and the button follows the text alignment instead.
+            if (textShorterThanButton)
+            {
+                AxStringAlignment alignment = VerticalAlignment;
+                if (alignment == AxStringAlignment.Near)
+                    textTop = PaddingTop;
+                else if (alignment == AxStringAlignment.Center)
+                    textTop = 0.5 * (ButtonSize - panel.Height + PaddingTop - PaddingBottom);
+                else
+                    textTop = ButtonSize - panel.Height - PaddingBottom;
+            }
+
+            // When the button sits on the left, the text is moved right by the button width so
+            // that the two do not overlap.
+            double textLeft = AlignRight ? PaddingLeft : PaddingLeft + AdditionalWidthPadding;
+            panel.ey4L(new xAPw.dAPE(textLeft, textTop));
+
+            QA5e.pA5n buttonRect = GetButtonRect();
+            // The union of the button rect and the text panel rect gives the content extent, but
+            // the width is then forced back to the current width so that layout never changes it.
+            QA5e.pA5n bounds = eAZd.PAZt.zAZk(buttonRect, panel.Size.PMcx(Location - panel.Location), true);
+            bounds.Width = Size.Width;
+            // When the text is shorter than the button, the button alone sets the height, so the
+            // union height is replaced by ButtonSize.
+            if (textShorterThanButton)
+                bounds.Height = ButtonSize;
+
+            jI6P(bounds.Size, false, true);
+        }
+
+        protected QA5e.pA5n CalculateButtonRect(xAkU.PAk1 graphics)
+        {
+            lMNp.XMN2 offset = eAZd.PAZt.EASg(new lMNp.XMN2(2d, 2d), graphics);
+            double top;
+
+            // An empty label or text shorter than the button pins the button to the top of the
+            // object, matching the height set in ELPt.
+            if (IsEmpty || RichTextPanel.Height < ButtonSize)
+            {
+                top = Y;
+            }
+            else
+            {
+                QA5e.pA5n textRect = RichTextPanel.Rect + LocationInDiagram;
+                AxStringAlignment alignment = VerticalAlignment;
+                if (alignment == AxStringAlignment.Near)
+                    top = textRect.Y + offset.Height;
+                else if (alignment == AxStringAlignment.Center)
+                    top = textRect.IA4B() - ButtonSize / 2d;
+                else
+                    top = textRect.Bottom - offset.Height - ButtonSize;
+            }
+
+            if (AlignRight)
+            {
+                QA5e.pA5n rect = Rect;
+                return new QA5e.pA5n(rect.Right - ButtonSize, top, SELECTION_BUTTON_SIZE);
+            }
+            return new QA5e.pA5n(X, top, SELECTION_BUTTON_SIZE);
+        }
+
+        public QA5e.pA5n GetButtonRect()
+        {
+            using (xAkU.PAk1 graphics = B12G.C123.D1px().wFN6(LineHeightOptions.Default))
+            {
+                dLCQ(graphics);
+                return CalculateButtonRect(graphics);
+            }
+        }
+
+        public override void KLZy(cyNs.qyNF ctx)
+        {
+            using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(val => ctx.VyNY().pFgE(val)), ctx.VyNY().LFgG()))
+            {
+                xAkU.PAk1 graphics = ctx.VyNY();
+                var style = rI8k();
+                using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), style.Value.Opacity, double.NaN))
+                {
+                    SOWk.FOWa image = wI8D().Image;
+                    QA5e.pA5n buttonRect = CalculateButtonRect(graphics);
+                    // The graphics state is saved here and restored after the button and mark are
+                    // painted, before the base class draws the text.
+                    xAkA.tAkO savedState = graphics.Save();
+                    CA2X.YA2W painter = CA2X.YA2W.YA2Z(style, GetButtonShape(), buttonRect, style.Value.BorderWidth, BoxModel.BorderBox, null, 0d, false);
+                    painter.KFcY();
+
+                    using (eAZd.PAZt.bAZv(graphics, OuterShadow, PlainTextObject.cy6j(buttonRect, this)))
+                    {
+                        KAvz.MAvp fill = qIP3((NA5v.GA5f)buttonRect, style.Value);
+                        rA2Q.vA2o paintOptions = ctx.fyNj();
+                        if (paintOptions.PA2e.HasValue)
+                        {
+                            // Shifts the paint option's value by FLRY so it applies relative to
+                            // this object.
+                            paintOptions.PA2e = paintOptions.PA2e.Value - FLRY(null);
+                        }
+                        painter.xAp0(paintOptions, fill, image, null, false, true);
+                    }
+
+                    // The mark is drawn for the selected state, or for what GI5z reports when no
+                    // preview is running. During a preview, only the forced Selected value counts.
+                    if (Selected || !previewingState && GI5z())
+                    {
+                        SOWk.FOWa normalImage;
+                        using (iIP6(IxStyleState.Normal))
+                        {
+                            normalImage = wI8D().Image;
+                        }
+                        // The mark is drawn only when there is no state image, or when the state
+                        // image is the same as the normal one. A distinct state image is assumed
+                        // to show the selection itself.
+                        if (image.IsEmpty() || !normalImage.IsEmpty() && normalImage.aOXc(image))
+                        {
+                            PaintSelectionMark(graphics, buttonRect);
+                        }
+                    }
+
+                    graphics.XFg0(savedState);
+                }
+            }
+            base.KLZy(ctx);
+        }
+
+        internal override bool ULPs(bool a, kyWe.nyWn b)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Temporarily forces the selected and disabled states for rendering. The returned handle
+        /// restores the previous values, including an outer preview flag, so previews can nest.
+        /// Dispose it in reverse order.
+        /// </summary>
+        internal IDisposable PreviewState(bool selected, bool disabled)
+        {
+            bool wasPreviewing = previewingState;
+            previewingState = true;
+            bool wasDisabled = Disabled;
+            Disabled = disabled;
+            bool wasSelected = Selected;
+            Selected = selected;
+            return new YVS5.dVSP(new rVaK.dVau(() =>
+            {
+                Disabled = wasDisabled;
+                Selected = wasSelected;
+                previewingState = wasPreviewing;
+            }), null);
+        }
+    }
+}

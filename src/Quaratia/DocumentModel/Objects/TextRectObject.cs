@@ -1,0 +1,751 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using Quaratia.Constants;
+
+namespace Quaratia.DocumentModel.Objects
+{
+  public abstract class TextRectObject : RichTextObject
+  {
+    public static readonly string FormattedText;
+
+    private readonly SVST.kVS9<RichTextPanel> _richTextPanel;
+    private string _originalText;
+    private bool _isOriginalTextOverriden;
+    private bool _autoFitHeight;
+    public QA5e.pA5n ResizeRect;
+    private bool _updating;
+    private QA5e.pA5n _computedRect;
+
+    protected TextRectObject(cOam.GOad doc, string name = null) : base(doc, name, false)
+    {
+      _richTextPanel = new SVST.kVS9<RichTextPanel>(null, true);
+      ResizeRect = QA5e.pA5n.MA4k;
+    }
+
+    protected TextRectObject(cOam.GOad doc, Guid id) : base(doc, id)
+    {
+      _richTextPanel = new SVST.kVS9<RichTextPanel>(null, true);
+      ResizeRect = QA5e.pA5n.MA4k;
+    }
+
+    public override RichTextPanel RichTextPanel
+    {
+      get
+      {
+        return _richTextPanel.Value;
+      }
+      protected set
+      {
+        _richTextPanel.Value = value;
+      }
+    }
+
+    public string OriginalText
+    {
+      get
+      {
+        if (_isOriginalTextOverriden)
+        {
+          return OriginalTextOverride;
+        }
+        return Text;
+      }
+    }
+
+    public string OriginalTextOverride
+    {
+      get
+      {
+        return _originalText;
+      }
+      set
+      {
+        // The override is write-once, and later assignments are ignored so the first captured text
+        // is kept.
+        if (_isOriginalTextOverriden)
+        {
+          return;
+        }
+        _isOriginalTextOverriden = true;
+        _originalText = value;
+      }
+    }
+
+    public override IEnumerable<System.ValueTuple<Quaratia.Constants.IxEventType, string>> CommonInteractions
+    {
+      get
+      {
+        return new System.ValueTuple<Quaratia.Constants.IxEventType, string>[]
+        {
+          new System.ValueTuple<Quaratia.Constants.IxEventType, string>(Quaratia.Constants.IxEventType.OnClick, lLQ0.ELQe.ULf1(57494)),
+          new System.ValueTuple<Quaratia.Constants.IxEventType, string>(Quaratia.Constants.IxEventType.OnClick, lLQ0.ELQe.ULf1(4638))
+        };
+      }
+    }
+
+    public override IEnumerable<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> CommonStyleEffects
+    {
+      get
+      {
+        return new Quaratia.Platform.ObjectPersistanceContext.IxStyleState[]
+        {
+          Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver
+        };
+      }
+    }
+
+    protected virtual double AdditionalWidthPadding
+    {
+      get
+      {
+        return 0.0;
+      }
+    }
+
+    private double WidthPadding
+    {
+      get
+      {
+        return PaddingLeft + PaddingRight + AdditionalWidthPadding;
+      }
+    }
+
+    protected double HeightPadding
+    {
+      get
+      {
+        return PaddingTop + PaddingBottom;
+      }
+    }
+
+    public bool AutoFitHeight
+    {
+      get
+      {
+        // Auto-fit height applies only when the flag is set, VIJ1 reports Normal and iIpT.ryra is
+        // false. The stored flag can therefore be true while this returns false.
+        if (_autoFitHeight && lOZr.nOZx.Normal(VIJ1()))
+        {
+          return !iIpT.ryra();
+        }
+        return false;
+      }
+      set
+      {
+        if (_autoFitHeight == value)
+        {
+          return;
+        }
+        _autoFitHeight = value;
+        hLPr(true);
+      }
+    }
+
+    internal virtual QA5e.pA5n OriginalRect()
+    {
+      lMNp.XMN2 size = Size;
+      return size.qMNz();
+    }
+
+    protected override lMNp.XMN2 XLRH(lMNp.XMN2 a)
+    {
+      return GetMinSize(a);
+    }
+
+    public double TextFullWidth
+    {
+      get
+      {
+        var panel = RichTextPanel;
+        if (panel == null)
+        {
+          return 0.0;
+        }
+        return panel.fullWidth;
+      }
+    }
+
+    private lMNp.XMN2 GetMinSize(lMNp.XMN2 a)
+    {
+      double width;
+
+      // Empty shapes keep the proposed size, because there is no text to fit.
+      if (IsEmpty)
+      {
+        return a;
+      }
+
+      if (AutoFitWidth)
+      {
+        width = this.RichTextPanel.Width + WidthPadding;
+      }
+      else
+      {
+        width = a.Width;
+      }
+
+      double height;
+
+      if (AutoFitHeight)
+      {
+        height = this.RichTextPanel.Height + HeightPadding;
+      }
+      else
+      {
+        height = a.Height;
+      }
+
+      return new lMNp.XMN2(width, height);
+    }
+
+    protected override void GLRL(EventArgs a)
+    {
+      hLPr(true);
+      base.GLRL(a);
+    }
+
+    public override bool ForceUpdate
+    {
+      get
+      {
+        return false;
+      }
+    }
+
+    public override void hLPr(bool remeasureLines = true)
+    {
+      // A reentry guard stops recursion, because resizing through xI6J and rIPI can raise property
+      // changes that call back into this method. _updating is set for the scope below and reset
+      // when it is disposed.
+      if (_updating)
+      {
+        return;
+      }
+
+      using var updatingScope = YVS5.dVSP.QVS4(SetUpdating, _updating);
+
+      if (remeasureLines)
+      {
+        // When ResizeRect holds a pending resize target, its size is used instead of the current
+        // Size, so fitting works against the box the user is dragging to.
+        lMNp.XMN2 rect = !ResizeRect.PA4f() ? ResizeRect.Size : Size;
+
+        if (AutoFitWidth)
+        {
+          this.RichTextPanel.yy4q(this.RichTextPanel.Size);
+        }
+        else if (AutoFitHeight)
+        {
+          // With only height auto-fit, lines are laid out at the usable width, which is the
+          // rotated layout width minus horizontal padding. The height of 1 is a minimal
+          // placeholder, because height comes from the laid-out lines.
+          this.RichTextPanel.yy4q(new lMNp.XMN2(TextLayoutWidth() - WidthPadding, 1d));
+        }
+
+        lMNp.XMN2 size = GetMinSize(rect);
+
+        double left = ResizeRect.PA4f() ? X : ResizeRect.X;
+        // When the fitted width differs from the target box width by more than 1e-05, the new left
+        // edge is shifted so the text keeps its horizontal anchor. Far keeps the right edge fixed;
+        // Center keeps the midpoint. With width 100 fitted to 60, Far moves left by 40.
+        if (!tVuE.XVuG.bVuf(size.Width, rect.Width, 1e-05))
+        {
+          var alignment = AttributedString.F1Dr().HorizontalAlignment;
+          if (alignment == Quaratia.Platform.AxStringAlignment.Far)
+          {
+            left = left - size.Width + rect.Width;
+          }
+          else if (alignment == Quaratia.Platform.AxStringAlignment.Center)
+          {
+            left = left + tVuE.XVuG.XVu7(rect.Width / 2d) - tVuE.XVuG.XVu7(size.Width / 2d);
+          }
+        }
+
+        double top = ResizeRect.PA4f() ? Y : ResizeRect.Y;
+        // The vertical counterpart of the horizontal shift keeps the bottom edge fixed for Far and
+        // the midpoint for Center, and leaves the top in place for Near.
+        if (!tVuE.XVuG.bVuf(size.Height, rect.Height, 1e-05))
+        {
+          var alignment = VerticalAlignment;
+          if (alignment == Quaratia.Platform.AxStringAlignment.Far)
+          {
+            top = top - size.Height + rect.Height;
+          }
+          else if (alignment == Quaratia.Platform.AxStringAlignment.Center)
+          {
+            top = top + tVuE.XVuG.XVu7(rect.Height / 2d) - tVuE.XVuG.XVu7(size.Height / 2d);
+          }
+        }
+
+        xI6J(new QA5e.pA5n(left, top, size), false);
+      }
+      // This runs even when remeasureLines is false, so the panel width and vertical offset always
+      // follow the current rect.
+      ApplyRichTextPanelSizing();
+      rIPI(false, true);
+    }
+
+    internal void ApplyRichTextPanelSizing()
+    {
+      this.RichTextPanel.yy4q(new lMNp.XMN2(TextLayoutWidth() - WidthPadding, 1d));
+      ApplyVerticalAlignment();
+    }
+
+    private double TextLayoutWidth()
+    {
+      // This caches the unrotated rect for ApplyVerticalAlignment, which reads _computedRect right
+      // after calling this method, so the call order between the two matters.
+      _computedRect = OriginalRect();
+      double rotation = Rotation;
+      double textRotation = TextRotation;
+
+      // When text rotation equals shape rotation, the text runs along the box and its width is
+      // used directly. Otherwise the width is that of the bounding rect of the box turned by the
+      // difference in rotation.
+      if (tVuE.XVuG.bVuf(rotation, textRotation, 1e-05))
+      {
+        return _computedRect.Width;
+      }
+      QA5e.pA5n bounds = new FA45.EA4P(_computedRect, rotation - textRotation).BoundingRect;
+      return bounds.Width;
+    }
+
+    protected virtual void ApplyVerticalAlignment()
+    {
+      double num = TextLayoutWidth();
+      // This centers the layout width horizontally inside the box after the left padding. It
+      // equals Left + PaddingLeft when no rotation offset applies.
+      double num2 = _computedRect.Left + PaddingLeft + (_computedRect.Width - num) / 2d;
+
+      switch (VerticalAlignment)
+      {
+        case Quaratia.Platform.AxStringAlignment.Near:
+          this.RichTextPanel.ey4L(new xAPw.dAPE(num2, _computedRect.Top + PaddingTop));
+          break;
+        case Quaratia.Platform.AxStringAlignment.Center:
+          // Center places the panel in the middle of the height left after padding. For a box 100
+          // high with padding 10 and 10 and a panel 40 high, the top offset is (100-20-40)/2+10 =
+          // 30.
+          this.RichTextPanel.ey4L(new xAPw.dAPE(num2, _computedRect.Top + (_computedRect.Height - HeightPadding - this.RichTextPanel.Height) / 2d + PaddingTop));
+          break;
+        default:
+          this.RichTextPanel.ey4L(new xAPw.dAPE(num2, _computedRect.Top + _computedRect.Height - this.RichTextPanel.Height - PaddingBottom));
+          break;
+      }
+    }
+
+    protected override IEnumerable<NA5v.GA5f> rLRh(bool shadow, bool border, bool footnote, bool hidden, bool @fixed)
+    {
+      foreach (var shape in base.rLRh(shadow, border, footnote, hidden, @fixed))
+      {
+        yield return shape;
+      }
+
+      if (IsEmpty)
+      {
+        yield break;
+      }
+
+      QA5e.pA5n panelRect = this.RichTextPanel.RectInDiagram;
+      var sizingRect = SizingRect;
+      // With no text rotation the panel rect is used as is. Otherwise it is turned around the
+      // sizing rect's center by the sizing rotation.
+      if (tVuE.XVuG.cVuv(TextRotation, 1e-05))
+      {
+        yield return (NA5v.GA5f)panelRect;
+      }
+      else
+      {
+        yield return new FA45.EA4P(panelRect, sizingRect.Center, sizingRect.Rotation);
+      }
+    }
+
+    public override void PLR2(IEnumerable<tA1v.lA1f> styles, bool overrideAll = false)
+    {
+      foreach (var link in this.InlineLinks)
+      {
+        link.PLR2(VOPp.oOP2.JO5Q(styles, true), overrideAll);
+      }
+      base.PLR2(styles, overrideAll);
+    }
+
+    public override void Update(cOf5.oOfP info)
+    {
+      if (hIPZ(info))
+      {
+        return;
+      }
+
+      foreach (var link in this.InlineLinks)
+      {
+        link.Update(info);
+      }
+      base.Update(info);
+      if (!info.xOvc())
+      {
+        return;
+      }
+      this.RichTextPanel.Xy4y();
+      hLPr(true);
+    }
+
+    public override bool TLRC(tArH.eAr9 a)
+    {
+      bool result = base.TLRC(a);
+      foreach (var link in this.InlineLinks)
+      {
+        result = result | link.TLRC(a);
+      }
+      return result;
+    }
+
+    public override bool tLRR(COnD.eOn7 a)
+    {
+      if (base.tLRR(a))
+      {
+        return true;
+      }
+      return eVaz.mVap.AV7e<InlineLink>(this.InlineLinks, link => link.tLRR(a));
+    }
+
+    protected override void JLC6(C18p.L18J<PName> a, bool includeChildren = true)
+    {
+      if (!_updating && includeChildren && !IsContained && (eVaz.mVap.Count((object)a.k1JV()) != 1 || eVaz.mVap.First<PName>(a.k1JV()) != PName.LOCATION))
+      {
+        FlushConvertedObjects();
+        hLPr(false);
+      }
+      base.JLC6(a, includeChildren);
+    }
+
+    public override void aLCP()
+    {
+      hLPr(false);
+      base.aLCP();
+    }
+
+    public void FlushConvertedObjects()
+    {
+      var panel = RichTextPanel;
+      if (panel == null)
+        return;
+      panel.Xy4M();
+    }
+
+    public bool DontApplyStyleHack
+    {
+      set
+      {
+        RichTextPanel.DontApplyStyleHack = value;
+      }
+    }
+
+    public override void UL6c(KVZ4.bVZ5 styleMask)
+    {
+      if (styleMask.Override)
+      {
+        // Only an override clones the panel, so the overridden style state gets its own copy while
+        // enable and disable keep the shared one.
+        _richTextPanel.TVSQ(styleMask, CloneRichTextPanel);
+      }
+      else if (styleMask.Enable)
+      {
+        _richTextPanel.TVSQ(styleMask, null);
+      }
+      else if (styleMask.Disable)
+      {
+        _richTextPanel.TVSQ(styleMask, null);
+      }
+      else if (styleMask.jVZz())
+      {
+        RestoreRichTextPanel(styleMask.aVSg);
+      }
+      base.UL6c(styleMask);
+    }
+
+    public void RestoreRichTextPanel(int? overrideBase = null)
+    {
+      if (overrideBase.HasValue)
+      {
+        _richTextPanel.dVSm(overrideBase.Value, false);
+        return;
+      }
+      _richTextPanel.fVSh();
+    }
+
+    public c17M.P17A FitTextToHeight()
+    {
+      var rotatedRect = OriginalRect();
+      var textBlock = rotatedRect.Size;
+
+      Func<string, string> casingFunction;
+      casingFunction = GetCasingFunction(wI8D().LetterCase);
+
+      lMNp.XMN2 textBlockLimits = new lMNp.XMN2(
+          textBlock.Width - PaddingLeft - PaddingRight,
+          textBlock.Height - PaddingTop - PaddingBottom);
+
+      lMNp.XMN2 measured = StretchMeasure(casingFunction,
+                   textBlockLimits,
+                   out var scaleFactor,
+                   out var numberOfLines,
+                   out var newlineLimit);
+
+      // Scales the measured line count to the available height. With a height of 90, 3 lines and a
+      // measured height of 30, 9 lines fit.
+      double linesThatFit = textBlockLimits.Height * numberOfLines / measured.Height;
+
+      // Full copies of the sample line are built ahead, and then the sample is appended once more
+      // and cut off at the point where it would overflow.
+      var stringBuilder = BuildRepeatedLines((int)Math.Ceiling(linesThatFit / scaleFactor) - 1);
+      string overrideText = stringBuilder.ToString();
+      stringBuilder.Append(lLQ0.ELQe.ULf1(246096));
+
+      string casedText = casingFunction.Invoke(stringBuilder.ToString());
+      List<int> lineLengths = CreateTextLayout(casedText).LLkJ(textBlockLimits.Width);
+
+      int overflowLength = 0;
+      // Characters on lines past the last whole line that fits are counted as overflow and trimmed
+      // from the last sample copy. The count is never below zero.
+      for (int line = Math.Max(0, (int)Math.Floor(linesThatFit)); line < lineLengths.Count; line++)
+      {
+        overflowLength = overflowLength + lineLengths[line];
+      }
+
+      int visibleLength = Math.Max(lLQ0.ELQe.ULf1(246096).Length - overflowLength, 0);
+      return BuildAttributedString(overrideText + lLQ0.ELQe.ULf1(246096).Substring(0, visibleLength), wI8D());
+    }
+
+    private lMNp.XMN2 StretchMeasure(Func<string, string> casingFunction, lMNp.XMN2 textBlockLimits, out double scaleFactor, out int numberOfLines, out int newlineLimit)
+    {
+      GOf1.VOfy layout = CreateTextLayout(casingFunction.Invoke(lLQ0.ELQe.ULf1(246096)));
+
+      List<int> lineLengths = layout.LLkJ(textBlockLimits.Width);
+
+      GOf1.VOfy.LMpd after = layout.RLk4(textBlockLimits.Width, true);
+
+      numberOfLines = lineLengths.Count;
+      if (!eVaz.mVap.yV7Q<int>(lineLengths))
+      {
+        newlineLimit = lLQ0.ELQe.ULf1(246096).Length;
+      }
+      else
+      {
+        newlineLimit = lineLengths[0];
+      }
+
+      if (numberOfLines > 1)
+      {
+        double runningTotal = eVaz.mVap.jVC0<int>(lineLengths, pair => pair);
+
+        int c = numberOfLines - 1;
+        int lastLined = lineLengths[c];
+        // The last, partial line is converted to a fraction of an average full line, capped at 1,
+        // so scaleFactor is roughly the number of lines one sample occupies. With 3 lines of 10,
+        // 10 and 5, this gives 2 + 0.5 = 2.5.
+        double fraction = (double)lastLined * c / (runningTotal - lastLined);
+        scaleFactor = (c) + Math.Min(fraction, 1);
+      }
+      else
+      {
+        var size = after.Size;
+        // A single-line sample gives the share of the width it fills, which is less than 1 when it
+        // fits.
+        scaleFactor = size.Width / textBlockLimits.Width;
+      }
+
+      return after.Size;
+    }
+
+    public void AdjustStretchTextToWidth(double limitWidth)
+    {
+      Func<string, string> casingFunction;
+      casingFunction = GetCasingFunction(wI8D().LetterCase);
+      lMNp.XMN2 textBlockLimits = new lMNp.XMN2(
+          limitWidth - PaddingLeft - PaddingRight,
+          10000d);
+
+      lMNp.XMN2 stretchAndScalingInfo = StretchMeasure(casingFunction,
+                     textBlockLimits,
+                     out var scaleFactor,
+                     out var numberOfLines,
+                     out var newlineLimit);
+
+      if (numberOfLines > 1)
+      {
+        var linesNeeded = Math.Ceiling(stretchAndScalingInfo.Height / scaleFactor);
+        jI6P(new lMNp.XMN2(limitWidth, ((linesNeeded) + PaddingTop + PaddingBottom)), true, true);
+        AttributedString = BuildAttributedString(lLQ0.ELQe.ULf1(246096).Substring(0, newlineLimit), wI8D());
+      }
+      else
+      {
+        jI6P(new lMNp.XMN2(limitWidth, stretchAndScalingInfo.Height + PaddingTop + PaddingBottom), true, true);
+        AttributedString = FitTextToHeight();
+      }
+
+      // Auto-fit is turned on last, after the size and text are set, so the setter's re-layout
+      // uses the new content.
+      AutoFitHeight = true;
+      AutoFitWidth = true;
+    }
+
+    private static System.Text.StringBuilder BuildRepeatedLines(int lines)
+    {
+      var stringBuilder = new System.Text.StringBuilder();
+      int linesWritten = 0;
+      // This always writes at least one line, even when lines is zero or negative.
+      while (linesWritten < lines || linesWritten == 0)
+      {
+        stringBuilder.Append(lLQ0.ELQe.ULf1(246096));
+        stringBuilder.Append(lLQ0.ELQe.ULf1(3272));
+        linesWritten++;
+      }
+
+      return stringBuilder;
+    }
+
+    public static c17M.P17A BuildAttributedString(object text, object styleContext)
+    {
+      Y1ko.g1kh paragraph = new Y1ko.g1kh((string)text, null);
+      paragraph.mLea((dO8q.qO8M)styleContext);
+
+      M1kH.V1k9 part = new M1kH.V1k9(eVaz.mVap.yVDZ<Y1ko.g1kh>(paragraph), (dO8q.qO8M)null);
+      part.mLea((dO8q.qO8M)styleContext);
+
+      return new c17M.P17A(eVaz.mVap.yVDZ<M1kH.V1k9>(part));
+    }
+
+    public void FillWithRepeatedLines(int lines)
+    {
+      // Filling is skipped while the panel is narrower than one unit, because text could not be
+      // laid out at that width.
+      if (this.RichTextPanel.Width < 1d)
+      {
+        return;
+      }
+      AttributedString = BuildAttributedString(BuildRepeatedLines(lines).ToString(), wI8D());
+    }
+
+    private GOf1.VOfy CreateTextLayout(string text)
+    {
+      T1Db.L1Dj textSource = new T1Db.L1Dj(c17M.P17A.g17T(text, wI8D()), (VMcZ.XMcX)null);
+      return B12G.C123.O127().hL2k(textSource, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
+    }
+
+    public GOf1.VOfy.LMpd MeasureSampleLines()
+    {
+      return CreateTextLayout(GetCasingFunction(wI8D().LetterCase).Invoke(lLQ0.ELQe.ULf1(246096))).RLk4(10000d, true);
+    }
+
+    private Func<string, string> GetCasingFunction(Quaratia.Platform.LetterCasing letterCasing)
+    {
+      if (letterCasing != Quaratia.Platform.LetterCasing.Uppercase)
+      {
+        // Any casing other than upper or lower leaves the text unchanged.
+        if (letterCasing != Quaratia.Platform.LetterCasing.Lowercase)
+        {
+          return (str) => str;
+        }
+        return (str) => str.ToLower();
+      }
+      return (str) => str.ToUpper();
+    }
+
+    public override void HLRc()
+    {
+      this.RichTextPanel?.ay4A();
+      base.HLRc();
+    }
+
+    public override IEnumerable<string> QLRV()
+    {
+      yield return Text;
+    }
+
+    public override bool CL69()
+    {
+      return true;
+    }
+
+    internal virtual bool IsAllowed(bool a, kyWe.nyWn b)
+    {
+      return true;
+    }
+
+    public EAkj.xAkT ComputeScaledBounds(bool relativePositionAndSize, double scale)
+    {
+      EAkj.xAkT result;
+      // The shape is measured while tI62(0d) is in effect, and the previous state is restored when
+      // the scope is disposed.
+      using (this.tI62(0d))
+      {
+        result = this.NIPi(this.Rect + (c1Rc.l1RN.y1RF(this.BoxModel) ? lMNp.XMN2.OMcQ : lMNp.XMN2.gMcf),
+                           null,
+                           default(QA5e.pA5n),
+                           double.NaN,
+                           this.Rect.Size * scale,
+                           relativePositionAndSize);
+      }
+      return result;
+    }
+
+    public virtual SOWk.FOWa Image { get { return this.wI8D().Image; } set { this.wI8D().Image = value; } }
+
+    internal static System.IDisposable PushRotation(object a, xAPw.dAPE b, double c)
+    {
+      xAkU.PAk1 gfx = (xAkU.PAk1)a;
+      // Rotation is done about point b by translating to it, rotating, and translating back. The
+      // returned disposable restores the saved graphics state, so callers must dispose it.
+      xAkA.tAkO unrotated = gfx.Save();
+      gfx.jFgP(b.X, b.Y);
+      gfx.gFgR(c);
+      gfx.jFgP(-b.X, -b.Y);
+      return new YVS5.dVSP((rVaK.dVau)delegate ()
+      {
+        gfx.XFg0(unrotated);
+      }, null);
+    }
+
+    protected override void yLCi()
+    {
+      base.yLCi();
+      if (IsEmpty || IsContained)
+      {
+        return;
+      }
+
+      var image = (object)this.FORD() as oyUQ.gyUo;
+      if (image == null || image.lyU5(this))
+      {
+        FlushConvertedObjects();
+      }
+
+      // A full re-fit runs for states below LIsH or when QyJe is set, except on table cells. In
+      // other cases only the panel sizing is reapplied.
+      if (LORJ() < xIFu.xIFS.LIsH || (QyJe && !(this is TableCell)))
+      {
+        hLPr(true);
+        return;
+      }
+      ApplyRichTextPanelSizing();
+    }
+
+    static TextRectObject()
+    {
+      FormattedText = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(338580));
+    }
+
+    private void SetUpdating(bool a)
+    {
+      _updating = a;
+    }
+
+    private RichTextPanel CloneRichTextPanel(RichTextPanel source)
+    {
+      RichTextPanel panel = new RichTextPanel(this, source.AttrString.t170());
+      panel.qyJY(source.Rect);
+      return panel;
+    }
+  }
+}

@@ -1,0 +1,14 @@
+namespace Quaratia.DocumentModel.Objects
+{
+    /// <summary>
+    /// Kinds of older vector content; None marks content that is not one of them.
+    /// </summary>
+    public enum VectorLegacyType
+	{
+		None,
+		FlowShape,
+		RoundedFlowShape,
+		HorizontalLine,
+		VerticalLine
+	}
+}

@@ -1,0 +1,363 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public partial class VectorShape : TextRectObject
+    {
+        public VectorShape(cOam.GOad owner, Guid id) : base(owner, id) { }
+
+        public override string TypeName => lLQ0.ELQe.ULf1(16710);
+
+        internal void wypY(Quaratia.Platform.Shape shape, bool toLine = true, bool silent = false, bool skipCapture = false)
+        {
+            var state = new avn
+                    {
+                        toLine = toLine
+                    };
+            if (!c1Rc.l1RN.J1Po(shape))
+            {
+                return;
+            }
+            if (!state.toLine && c1Rc.l1RN.d1PB(Shape))
+            {
+                return;
+            }
+            if (OI4z() == null)
+            {
+                return;
+            }
+            // Before the per-view loop, the current height or width is stored in X1xO so each view
+            // derives its new size from one shared base value. Silent or skipCapture calls reuse
+            // the stored value.
+            if (state.toLine && !silent && !skipCapture)
+            {
+                if (c1Rc.l1RN.O1PF(shape))
+                {
+                    X1xO.Height = Height;
+                }
+                else
+                {
+                    X1xO.Width = Width;
+                }
+            }
+
+            foreach (var view in lyUF.QyUL.WyUi(this))
+            {
+                var info = aIPK(view);
+                var head = info.Head;
+                // A view is processed only when its dO86 flag is set, or when converting to a line
+                // and its UOJ6 flag is set.
+                if (!XA19.eA1s.eA1T(head.dO86()) && !(state.toLine && XA19.eA1s.eA1T(head.UOJ6())))
+                {
+                    continue;
+                }
+                var size = info.Size;
+                if (c1Rc.l1RN.O1PF(shape))
+                {
+                    size.Height = IyzC(X1xO.Height, info, ref state);
+                }
+                else
+                {
+                    size.Width = IyzC(X1xO.Width, info, ref state);
+                }
+                // The active view goes through jI6P so layout updates. Other views only get their
+                // stored size replaced.
+                if (view == CurrentAdaptiveView)
+                {
+                    jI6P(size, false, true);
+                }
+                else
+                {
+                    info.Size = size;
+                }
+            }
+            // Silent calls update the sizes without raising the change event.
+            if (!silent)
+            {
+                GLRL(EventArgs.Empty);
+            }
+        }
+
+        protected override lMNp.XMN2 XLRH(lMNp.XMN2 a)
+        {
+            Quaratia.Platform.Shape shape = Shape;
+            // Line shapes keep their thickness equal to BorderWidth along the thin axis, whatever
+            // size is requested.
+            if (shape == Quaratia.Platform.Shape.HorizontalLine)
+            {
+                return new lMNp.XMN2(a.Width, BorderWidth);
+            }
+            if (shape == Quaratia.Platform.Shape.VerticalLine)
+            {
+                return new lMNp.XMN2(BorderWidth, a.Height);
+            }
+            return base.XLRH(a);
+        }
+
+        internal void syp3(xAPw.dAPE origin, xAPw.dAPE delta)
+        {
+            if (OI4z() == null)
+            {
+                return;
+            }
+            // A call with both origin and delta passing the QA5A check changes nothing, so it
+            // returns before any property write or change event.
+            if (origin.QA5A() && delta.QA5A())
+            {
+                return;
+            }
+            var dictionary = new Dictionary<COnD.eOn7, xAPw.dAPE>();
+            var dictionary2 = new Dictionary<COnD.eOn7, lMNp.XMN2>();
+            foreach (var view in lyUF.QyUL.WyUi(this))
+            {
+                var info = aIPK(view);
+                var head = info.Head;
+                // Views where the object is not placed, or none of the three checked header flags
+                // is set, keep their current bounds.
+                if (nI9b.oI9j.Ignore(info.Placed))
+                {
+                    continue;
+                }
+                if (!XA19.eA1s.eA1T(head.uO8C()) && !XA19.eA1s.eA1T(head.dO86()) && !XA19.eA1s.eA1T(head.nO2q()))
+                {
+                    continue;
+                }
+                // Each view's rect is scaled in its own rotated frame, so rotated instances scale
+                // along their own axes.
+                var bounds = new QA5e.pA5n(info.Location, info.Size);
+                FA45.EA4P transform = bounds.KFcM(info.Rotation);
+                QA5e.pA5n scaled = transform.VFcF(origin, delta);
+                QypG(ref scaled, transform, origin, delta);
+                dictionary[view] = scaled.Location;
+                dictionary2[view] = scaled.Size;
+            }
+            // Locations for every view are written before any size. All new rects are computed
+            // first, so writing them cannot affect the values read for a later view.
+            foreach (var pair in dictionary)
+            {
+                NIP0(Quaratia.Constants.PName.LOCATION, pair.Value, pair.Key);
+            }
+            foreach (var pair in dictionary2)
+            {
+                NIP0(Quaratia.Constants.PName.SIZE, pair.Value, pair.Key);
+            }
+            GLRL(EventArgs.Empty);
+        }
+
+        private void QypG(ref QA5e.pA5n rect, FA45.EA4P transform, xAPw.dAPE origin, xAPw.dAPE delta)
+        {
+            // Rects wider or taller than 20000 are clamped; below that limit the scaled rect from
+            // the first transform is kept unchanged.
+            bool flag = rect.Width > 20000.0;
+            bool flag2 = rect.Height > 20000.0;
+            if (!(flag | flag2))
+            {
+                return;
+            }
+            double num = origin.X;
+            double num3 = delta.X;
+            // Only the overflowing axis is adjusted. When the origin sits at 0 the far edge moves,
+            // so delta is shrunk; otherwise the origin is pulled toward 1 so the scaled width
+            // lands on 20000. For a transform width of 4000, delta becomes 20000/4000 - 1 = 4.
+            if (flag)
+            {
+                if (tVuE.XVuG.cVuv(num, 1E-05))
+                {
+                    num3 = 20000.0 / transform.Width - 1.0;
+                }
+                else
+                {
+                    num = 1.0 - 20000.0 / transform.Width;
+                }
+            }
+            double num2 = origin.Y;
+            double num4 = delta.Y;
+            if (flag2)
+            {
+                if (tVuE.XVuG.cVuv(num2, 1E-05))
+                {
+                    num4 = 20000.0 / transform.Height - 1.0;
+                }
+                else
+                {
+                    num2 = 1.0 - 20000.0 / transform.Height;
+                }
+            }
+            // The rect is recomputed from the same transform with the clamped origin and delta, so
+            // only the ref result changes.
+            rect = transform.VFcF(new xAPw.dAPE(num, num2), new xAPw.dAPE(num3, num4));
+        }
+
+        public IEnumerable<List<zAia.HAil>> CypE()
+        {
+            return Wypw(SizingRect);
+        }
+
+        public IEnumerable<List<zAia.HAil>> Wypw(NA5v.GA5f sizingRect)
+        {
+            var closure = new VectorShape.avo
+            {
+                sizingRect = sizingRect
+            };
+            return eVaz.mVap.Select<List<zAia.HAil>, List<zAia.HAil>>(UypO(0.0), new LVaf.gVah<List<zAia.HAil>, List<zAia.HAil>>(closure.khi));
+        }
+
+        private void kypt(yMIZ.JMIX target, double outset, double offset)
+        {
+            QA5e.pA5n rect = SizingRect.mFcV();
+            target.cMyj = rect.mA4m();
+            target.vMyb = BoxModel;
+            target.uMIS(rI8k());
+            double borderWidth = BorderWidth;
+            KAvz.MAvp mAvp2;
+            // With a line pattern set, the cached pen X1xL is used, or a pen is built from the
+            // sizing rect when the cache is null. With no pattern, a fully opaque pen of border
+            // width is used so geometry is still produced.
+            if (LinePattern != Quaratia.Platform.LineStyle.None)
+            {
+                mAvp2 = X1xL;
+                if (mAvp2 == null)
+                {
+                    rect = SizingRect.mFcV();
+                    mAvp2 = qIP3((NA5v.GA5f)rect.mA4m(), null);
+                }
+            }
+            else
+            {
+                KABK.fABu color = KABK.fABu.QAY8();
+                mAvp2 = color.VABz(1.0);
+                mAvp2.Width = borderWidth;
+            }
+            qyzp.iMyi = mAvp2;
+            qyzp.NMy9 = outset;
+            qyzp.iMyH = offset;
+        }
+
+        private void Mypd(double offset, double outset, int start = -1, int count = 0)
+        {
+            kypt(qyzp, outset, offset);
+            // Unplaced objects get their outline reset and no paths.
+            if (!Placed)
+            {
+                qyzp.mMIl();
+                return;
+            }
+            // Pie shapes use round joins, every other shape uses miter joins.
+            qyzp.mMyB = (Shape != Quaratia.Platform.Shape.Pie) ? Quaratia.Platform.Drawing.LineJoin.Miter : Quaratia.Platform.Drawing.LineJoin.Round;
+            List<List<CAed.aAet>> list = cyz1(outset, true, false);
+            // A negative start means all path groups. A range past the end yields an empty list
+            // rather than throwing.
+            if (start >= 0)
+            {
+                list = (list.Count >= start + count) ? list.GetRange(start, count) : new List<List<CAed.aAet>>();
+            }
+            qyzp.fMyT = list;
+            // Outline build failures are swallowed so drawing goes on, except in debug runs where
+            // they propagate.
+            try
+            {
+                qyzp.oMIK(offset, !TIpb);
+            }
+            catch (Exception)
+            {
+                if (PIyp.KIy2.RunDebug)
+                {
+                    throw;
+                }
+            }
+        }
+
+        public override void RLRf(cyNs.qyNF args)
+        {
+            if (args.MaskHiddenObjects)
+            {
+                NA5v.GA5f rect = SizingRect;
+                xAkU.PAk1 graphics = args.EyNG();
+                yMIZ.JMIX.lMIJ(graphics, out double scale, out double outset);
+                if (Shape != Quaratia.Platform.Shape.Vector)
+                {
+                    VectorShape.avp closure = new VectorShape.avp();
+                    // The outset-grown sizing rect is cached so Hypm returns it during this draw.
+                    // It is cleared afterwards so later calls compute it again.
+                    _CachedInternalSizingRect = Hypm(outset);
+                    closure.augmentedBorderWidth = BorderWidth + outset;
+                    KABK.fABu color = eI6b.FI6j.sI22.Color;
+                    // Opacity is taken from the mask colour's alpha and applied as a layer. The
+                    // brush itself is drawn fully opaque so overlapping parts do not add up alpha.
+                    double opacity = color.DAYo();
+                    color = eI6b.FI6j.sI22.Color;
+                    oABs.RABF brush = new oABs.RABF(color.WithAlpha(255));
+                    using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), opacity, double.NaN))
+                    {
+                        CA2X.YA2W geometry = CA2X.YA2W.YA2Z(this.rI8k(), this.Shape, this._CachedInternalSizingRect.mFcV(), closure.augmentedBorderWidth, this.BoxModel, this.A1xd, scale, true);
+                        geometry.KFcY();
+                        bool hasFirstPaths = eVaz.mVap.yV7Q<List<AAfl.fAfK.iqrn>>(geometry.yAz3);
+                        bool hasSecondPaths = eVaz.mVap.yV7Q<List<AAfl.fAfK.iqrn>>(geometry.wAzG);
+                        using (TextRectObject.LyJ5(graphics, rect.Center, rect.Rotation))
+                        {
+                            var outline = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox)
+                            {
+                                BoxModel = this.BoxModel
+                            };
+                            outline.wAvd(geometry.YAzB, true);
+                            graphics.QFgk(brush, outline);
+                            if (hasFirstPaths)
+                            {
+                                graphics.YFga(brush, eVaz.mVap.lVD1<AAfl.fAfK>(eVaz.mVap.Select<List<AAfl.fAfK.iqrn>, AAfl.fAfK>(geometry.yAz3, new LVaf.gVah<List<AAfl.fAfK.iqrn>, AAfl.fAfK>(closure.khj))));
+                            }
+
+                            if (hasSecondPaths)
+                            {
+                                graphics.YFga(brush, eVaz.mVap.lVD1<AAfl.fAfK>(eVaz.mVap.Select<List<AAfl.fAfK.iqrn>, AAfl.fAfK>(geometry.wAzG, new LVaf.gVah<List<AAfl.fAfK.iqrn>, AAfl.fAfK>(closure.khk))));
+                            }
+                        }
+                    }
+                    _CachedInternalSizingRect = null;
+                }
+                else
+                {
+                    // Vector shapes are drawn relative to their location, so the rotation centre
+                    // is offset by that location.
+                    using (eAZd.PAZt.iAZm(graphics, rect.Location, double.NaN, double.NaN))
+                    {
+                        Mypd(0.0, outset, -1, 0);
+                        using (TextRectObject.LyJ5(graphics, rect.Center - rect.Location, rect.Rotation))
+                        {
+                            List<AAfl.fAfK> fills = qyzp.gMIz();
+                            if (eVaz.mVap.yV7Q<AAfl.fAfK>(fills))
+                            {
+                                graphics.YFga(eI6b.FI6j.sI22, fills);
+                            }
+
+                            List<AAfl.fAfK> list = AAfl.fAfK.RAvh(qyzp.MMyL, BorderWidth + outset, BoxModel);
+                            if (eVaz.mVap.yV7Q<AAfl.fAfK>(list))
+                            {
+                                graphics.CFgS(new KAvz.MAvp((uABq.bABM)eI6b.FI6j.sI22, BorderWidth), list);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        public override bool ForceUpdate => Shape == Quaratia.Platform.Shape.Placeholder;
+
+        public void Qyph(gAlY.qAlB value)
+        {
+            O1xM = value;
+        }
+
+        private NA5v.GA5f Hypm(double outset = 0.0)
+        {
+            if (_CachedInternalSizingRect != null)
+            {
+                return _CachedInternalSizingRect;
+            }
+            // Negative outset is limited so the inflation never goes below zero. For example, an
+            // outset of -3 with a border of 2 inflates by 0.
+            return eAZd.PAZt.EASZ(System.Math.Max(outset + BorderWidth, 0.0), BoxModel, SizingRect, Shape);
+        }
+    }
+}

@@ -1,0 +1,409 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Platform;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public partial class VectorShape : TextRectObject
+    {
+        /// <summary>
+        /// Builds the fallback frame in X1xL only when width, pattern or fill would leave no
+        /// visible border. Any substitution sets needsFrame, and otherwise X1xL is cleared to null.
+        /// </summary>
+        public void zypo(KABK.fABu context)
+        {
+            // An opacity of about zero, within 1e-05, is forced to 1 on wI8D() for the frame pass.
+            if (tVuE.XVuG.cVuv(Opacity, 1e-05))
+                wI8D().Opacity = 1d;
+
+            bool needsFrame = false;
+            double frameWidth = BorderWidth;
+            if (tVuE.XVuG.cVuv(frameWidth, 1e-05))
+            {
+                // A zero width is replaced by 1 so the fallback frame has a drawable stroke.
+                frameWidth = 1d;
+                needsFrame = true;
+            }
+
+            LineStyle framePattern = LinePattern;
+            if (framePattern == LineStyle.None)
+            {
+                framePattern = LineStyle.Solid;
+                needsFrame = true;
+            }
+
+            gAlY.qAlB frameFill = BorderFill;
+            if (frameFill.IsTransparent)
+            {
+                frameFill = new gMc8.QMc4(context);
+                needsFrame = true;
+            }
+
+            X1xL = needsFrame ? eI6b.FI6j.FIPG(Rect, frameWidth, BoxModel, frameFill, framePattern) : null;
+        }
+
+        /// <summary>
+        /// Resets the cached override state. Setting R1xq to NaN makes KLZy fall back to Opacity.
+        /// </summary>
+        public void aypQ()
+        {
+            O1xM = null;
+            R1xq = double.NaN;
+            X1xL = null;
+        }
+
+        public override void KLZy(cyNs.qyNF context)
+        {
+            NA5v.GA5f sizingRect = SizingRect;
+            xAkU.PAk1 graphics = context.VyNY();
+            double renderScale, strokeScale;
+            yMIZ.JMIX.lMIJ(graphics, out renderScale, out strokeScale);
+
+            bool drawInnerShadow;
+            // Inner shadows are drawn only on Mac, and only when context.rycA() is false.
+            if (B12G.C123.Information.oLJQ() == OS.Mac)
+                drawInnerShadow = !context.rycA();
+            else
+                drawInnerShadow = false;
+
+            SOWk.FOWa image = Image;
+            if (!Image.IsEmpty())
+                image = context.tyN9(bORZ()).xyPB(image);
+
+            double opacity = tVuE.XVuG.NVua(R1xq) ? Opacity : R1xq;
+
+            QA5e.pA5n shadowMargin;
+            if (OuterShadow.On)
+            {
+                iA1F.HA1L owner = OI4z() != null ? OI4z().bIRy() : null;
+                shadowMargin = dIPB(owner, true, false).WA5K(false);
+            }
+            else
+            {
+                shadowMargin = QA5e.pA5n.RA4K;
+            }
+
+            rA2Q.vA2o clip = context.fyNj();
+            // FLRY(null) is subtracted from the clip only when one is set, because an unset clip
+            // must stay unset.
+            if (clip.PA2e.HasValue)
+                clip.PA2e -= FLRY(null);
+
+            if (Shape != Shape.Vector)
+            {
+                using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), opacity, double.NaN))
+                {
+                    // _CachedInternalSizingRect is only valid inside this block and is reset to
+                    // null at the end of it.
+                    _CachedInternalSizingRect = Hypm(strokeScale);
+                    // With a fallback frame, its width is added to the stroke scale. Without one,
+                    // the plain border width is used.
+                    double frameWidth = X1xL != null ? strokeScale + X1xL.Width : BorderWidth;
+
+                    CA2X.YA2W painter = CA2X.YA2W.YA2Z(rI8k(), Shape, _CachedInternalSizingRect.mFcV(), frameWidth, BoxModel, A1xd?.Copy(), renderScale, false);
+                    painter.KFcY();
+                    painter.YA2S(O1xM);
+
+                    QA5e.pA5n shadowRect = _CachedInternalSizingRect.mFcV();
+                    if (Shape == Shape.HorizontalLine || Shape == Shape.VerticalLine)
+                    {
+                        // Straight lines with line ends enlarge the shadow rectangle by the border
+                        // width so the shadow also covers the caps.
+                        if (LineEnds.HMd9())
+                            shadowRect = shadowRect + BorderWidth;
+                    }
+
+                    using (TextRectObject.LyJ5(graphics, sizingRect.Center, sizingRect.Rotation))
+                    {
+                        using (eAZd.PAZt.bAZv(graphics, OuterShadow, shadowRect + shadowMargin))
+                        {
+                            FA45.EA4P placeholderMark = null;
+                            if (Shape == Shape.Placeholder)
+                            {
+                                placeholderMark = zypv();
+                            }
+                            // If no fallback frame exists, a frame is built on demand from the
+                            // internal sizing rectangle.
+                            var frame = X1xL ?? qIP3(_CachedInternalSizingRect.mFcV(), null);
+                            painter.xAp0(clip, frame, image, placeholderMark, false, true);
+                        }
+
+                        if (drawInnerShadow)
+                            painter.VApP(graphics, InnerShadow);
+                    }
+
+                    _CachedInternalSizingRect = null;
+                }
+            }
+            else
+            {
+                using (eAZd.PAZt.iAZm(graphics, Location, opacity, double.NaN))
+                {
+                    UypO(strokeScale);
+                    Mypd(renderScale, strokeScale, -1, 0);
+                    KA2I.bA2V rotatedShadow = OuterShadow.Rotate(C1xA);
+
+                    // Entries matching keu, kev and kew are pruned before painting. vMyM and YMys
+                    // are optional and are skipped when null.
+                    qyzp.cMyO.RemoveAll(keu);
+                    if (qyzp.vMyM != null)
+                        qyzp.vMyM.RemoveAll(kev);
+                    if (qyzp.YMys != null)
+                        qyzp.YMys.RemoveAll(kew);
+
+                    // The vector branch draws relative to Location, which iAZm applies, so the
+                    // rotation centre is taken relative to Location too.
+                    using (TextRectObject.LyJ5(graphics, sizingRect.Center - sizingRect.Location, sizingRect.Rotation))
+                    using (eAZd.PAZt.bAZv(graphics, rotatedShadow, new QA5e.pA5n(xAPw.dAPE.HA5T, Size) + shadowMargin))
+                    {
+                        qyzp.bMIR(clip, O1xM, image, true);
+                        if (X1xL != null)
+                            qyzp.iMyi = X1xL;
+                        qyzp.uMIP(graphics, context.rycA());
+                    }
+                }
+            }
+
+            base.KLZy(context);
+            zIPU(graphics);
+        }
+
+        public static AAfl.fAfK Jypf(List<zAia.HAil> lines, object RotatedSizingRect, double padding, BoxModel boxModel, double maxWidth)
+        {
+            // Returns null when jV7v reports no lines, so callers must handle the null result.
+            if (!eVaz.mVap.jV7v<zAia.HAil>(lines))
+                return null;
+
+            var rect = (NA5v.GA5f)RotatedSizingRect;
+            xAPw.dAPE size;
+            // For this box model the size is derived from two corners, with 1 subtracted from the
+            // far corner, using 0.5 in jAS1.
+            if (c1Rc.l1RN.y1RF(boxModel))
+                size = eAZd.PAZt.jAS1(rect.rFN8(), rect.WFNp() - 1d, 0.5);
+            else
+                size = rect.PFcc();
+
+            var layoutRect = new FA45.EA4P(rect.mFcV(), size, rect.Rotation);
+
+            BAW8.OAW4? noMargin = null;
+            var layout = new AAfl.fAfK(noMargin, BoxModel.BorderBox);
+            layout.XAvW(new BAW8.OAW4(padding));
+            layout.BoxModel = boxModel;
+            layout.hAvE(layoutRect, lines, maxWidth);
+            return layout;
+        }
+
+        /// <summary>
+        /// Returns the cross-mark box for placeholder text, or null when the shape is not a
+        /// placeholder, when WVXv fails for Text, or when the box collapses.
+        /// </summary>
+        private FA45.EA4P zypv()
+        {
+            if (Shape != Shape.Placeholder)
+                return null;
+            if (!EVXj.NVXT.WVXv(Text))
+                return null;
+
+            NA5v.GA5f sizingRect = SizingRect;
+            QA5e.pA5n textRect = this.RichTextPanel.Rect;
+            var textBox = new FA45.EA4P(textRect, TextRotation);
+            double textWidth = TextFullWidth;
+
+            // The text rectangle is padded by 2 on each side before it is clamped.
+            double left = textRect.Left - 2d;
+            double right = textRect.Right + 2d;
+            double top = textRect.Top - 2d;
+            double bottom = textRect.Bottom + 2d;
+
+            double textRotation = TextRotation;
+            double relativeRotation = sizingRect.Rotation - textRotation;
+            // When the text is rotated relative to the shape, the bounds are clamped to the
+            // axis-aligned hull of the shape inset by 4 at that relative rotation.
+            if (!tVuE.XVuG.cVuv(relativeRotation, 1e-05))
+            {
+                var innerBox = new FA45.EA4P(sizingRect.mFcV().YA50(xAPw.dAPE.HA5T) - 4d, relativeRotation);
+                var corners = new List<xAPw.dAPE>();
+                corners.Add(innerBox.rFN8());
+                corners.Add(innerBox.lFNJ());
+                corners.Add(innerBox.SFN2());
+                corners.Add(innerBox.WFNp());
+
+                double minX = eVaz.mVap.NVCk<xAPw.dAPE, double>(corners, kex);
+                double maxX = eVaz.mVap.IVC2<xAPw.dAPE, double>(corners, kez);
+                double minY = eVaz.mVap.NVCk<xAPw.dAPE, double>(corners, kfa);
+                double maxY = eVaz.mVap.IVC2<xAPw.dAPE, double>(corners, kfb);
+
+                left = Math.Max(left, minX);
+                right = Math.Min(right, maxX);
+                top = Math.Max(top, minY);
+                bottom = Math.Min(bottom, maxY);
+            }
+
+            // Narrower text shrinks the mark to the text's width, placed according to the
+            // horizontal alignment.
+            if (textWidth < textRect.Width)
+            {
+                AxStringAlignment alignment = AttributedString.F1Dr().HorizontalAlignment;
+                if (c1Rc.l1RN.Near(alignment))
+                {
+                    right = left + textWidth;
+                }
+                else if (c1Rc.l1RN.Far(alignment))
+                {
+                    left = right - textWidth;
+                }
+                else
+                {
+                    left = (left + right) / 2d - textWidth / 2d;
+                    right = left + textWidth;
+                }
+            }
+
+            xAPw.dAPE offset = xAPw.dAPE.EA5j;
+            if (VerticalAlignment != AxStringAlignment.Center)
+            {
+                QA5e.pA5n area = sizingRect.mFcV().YA50(xAPw.dAPE.HA5T);
+                xAPw.dAPE shift = area.Center - textRect.Center;
+                // When vertical alignment is not centre, this offset corrects for rotation about
+                // the text centre instead of the area centre.
+                offset = shift - eAZd.PAZt.Rotate(shift, textRotation);
+            }
+
+            if (right < left)
+                return null;
+            if (bottom < top)
+                return null;
+
+            // The bounds are converted into fractions of the text rectangle, so VFcF can apply
+            // them in the rotated text box.
+            var topLeft = new xAPw.dAPE((left - textRect.Left) / textRect.Width, (top - textRect.Top) / textRect.Height);
+            var bottomRight = new xAPw.dAPE((right - textRect.Right) / textRect.Width, (bottom - textRect.Bottom) / textRect.Height);
+            return new FA45.EA4P(textBox.VFcF(topLeft, bottomRight) + (sizingRect.Location + offset), -relativeRotation);
+        }
+
+        public void wypn()
+        {
+            List<List<CAed.aAet>> paths = cyz1(0d, false, false);
+            Q1xj = new List<FA45.EA4P>();
+            // Only half the border width lies outside the path, so each box is grown by half.
+            double borderOut = BorderWidth / 2d;
+            foreach (var path in paths)
+            {
+                Q1xj.AddRange(eVaz.mVap.Select<FA45.EA4P, FA45.EA4P>(vyp0(path), box => rype(box, borderOut)));
+            }
+        }
+
+        internal static FA45.EA4P rype(object box, double borderOut)
+        {
+            var rotatedBox = (FA45.EA4P)box;
+            // The box rotation is rounded to a whole angle, and the leftover error grows the
+            // rectangle instead. For example, with a 10 by 2 box and an error of 0.3, the growth
+            // is 12 times wVuw(0.3), plus at least 0.5.
+            double roundedRotation = tVuE.XVuG.CVuK(rotatedBox.Rotation, 0, MidpointRounding.AwayFromZero);
+            double rotationError = Math.Abs(roundedRotation - rotatedBox.Rotation);
+            // The border term is never below 0.5, so even zero-width borders get a half-unit
+            // margin.
+            double delta = (rotatedBox.Height + rotatedBox.Width) * tVuE.XVuG.wVuw(rotationError) + Math.Max(borderOut, 0.5);
+            QA5e.pA5n twistRect = rotatedBox.mFcV() + delta;
+            return new FA45.EA4P(twistRect.WA5K(true), roundedRotation);
+        }
+
+        /// <summary>
+        /// Groups segment boxes into merged boxes, then adds line-end cap boxes. A path whose
+        /// segments are all degenerate yields an empty list, so it adds no boxes and no caps.
+        /// </summary>
+        private List<FA45.EA4P> vyp0(List<CAed.aAet> segments)
+        {
+            var degenerate = new Dictionary<CAed.aAet, bool>();
+            var allDegenerate = true;
+            foreach (var segment in segments)
+            {
+                var isDegenerate = segment.yFNE(0.0001);
+                degenerate[segment] = isDegenerate;
+                allDegenerate = allDegenerate & isDegenerate;
+            }
+            if (allDegenerate)
+                return new List<FA45.EA4P>();
+
+            var boxes = eVaz.mVap.lVD1<FA45.EA4P>(eVaz.mVap.Select<CAed.aAet, FA45.EA4P>(eVaz.mVap.CVkx<CAed.aAet>(segments, kfc), kfd));
+
+            // This sentinel can never equal a real quadrant, so the first box never extends a
+            // group. Because the group is still empty at that point, nothing is flushed.
+            const int dummyAngleDirection = -1000;
+            int oldRad4 = dummyAngleDirection;
+
+            var group = new List<FA45.EA4P>();
+            var result = new List<FA45.EA4P>();
+
+            foreach (var box in boxes)
+            {
+                // Integer division buckets rotation into 90-degree quadrants, for example 135
+                // becomes 1 and 45 becomes 0. A change of quadrant starts a new group.
+                var quadrant = (int)box.Rotation / 90;
+                var aspect = Math.Max(box.Width, 1.0) / Math.Max(box.Height, 1.0);
+                // A box whose aspect falls below 0.03 or above 30 closes the current group before
+                // it is added. With both sides clamped to at least 1, a 60 by 1 box gives 60 and
+                // forces the break.
+                if (quadrant != oldRad4 || 0.03 > aspect || 30.0 < aspect)
+                {
+                    if (eVaz.mVap.yV7Q<FA45.EA4P>(group))
+                    {
+                        result.Add(gypW(group));
+                        group = new List<FA45.EA4P>();
+                    }
+                }
+
+                group.Add(box);
+                oldRad4 = quadrant;
+            }
+            // The last group is flushed here because the loop only flushes when a break is found.
+            if (eVaz.mVap.yV7Q<FA45.EA4P>(group))
+            {
+                result.Add(gypW(group));
+            }
+
+            if (o1x9)
+            {
+                QMVN.oMVg.UMI1<CAed.aAet>(segments);
+                foreach (CAed.aAet segment in eVaz.mVap.CVkx<CAed.aAet>(segments, kfe))
+                {
+                    CAed.aAet first = segment;
+                    CAed.aAet last = segment;
+                    // These walks step off degenerate or non-UA0e segments toward neighbours. They
+                    // rely on such a neighbour existing, which holds because at least one segment
+                    // is known to be non-degenerate.
+                    while (!first.UA0e || degenerate[first])
+                        first = (CAed.aAet)first.tA82();
+                    while (!last.UA0e || degenerate[last])
+                        last = (CAed.aAet)last.lA84();
+
+                    if (first.UA0e && !degenerate[first])
+                    {
+                        FA45.EA4P startCap = AAbz.fAbp.iAiN(first, LineEnds.rMdT, BorderWidth);
+                        if (startCap != null)
+                        {
+                            // Caps whose rectangle satisfies xA4n are dropped and never enter the
+                            // result.
+                            if (!startCap.mFcV().xA4n())
+                                result.Add(startCap);
+                        }
+                    }
+
+                    if (last.UA0e && !degenerate[last])
+                    {
+                        // The end cap takes last.SFNb() while the start cap takes first as it is,
+                        // so each cap is computed from its own end of the path.
+                        FA45.EA4P endCap = AAbz.fAbp.iAiN(last.SFNb(), LineEnds.nMdj, BorderWidth);
+                        if (endCap != null)
+                        {
+                            if (!endCap.mFcV().xA4n())
+                                result.Add(endCap);
+                        }
+                    }
+                }
+            }
+
+            return result;
+        }
+    }
+}

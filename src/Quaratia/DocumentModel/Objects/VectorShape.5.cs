@@ -1,0 +1,340 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Platform;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public partial class VectorShape : TextRectObject
+    {
+        public bool DypJ()
+        {
+            var sg = Shape;
+            // A rectangle is open only when some of its borders are hidden.
+            if (sg == Shape.Rectangle)
+                return BorderVisibility != Position.All;
+            if (sg == Shape.Vector)
+                return pyp2();
+            return sg is Shape.Line or Shape.HorizontalLine or Shape.VerticalLine or Shape.Arrow
+                   or Shape.Arc or Shape.Brace
+                   or Shape.ConnectorLine or Shape.ConnectorCurve
+                   or Shape.Polyline or Shape.Curve
+                   or Shape.SketchLine or Shape.SketchArc or Shape.SketchArrow;
+        }
+
+        public bool pyp2()
+        {
+            var paths = UypO(0);
+            if (paths == null)
+                return false;
+            return eVaz.mVap.AV7e(paths, iypM);
+        }
+
+        public bool bypp()
+        {
+            var sg = Shape;
+            if (sg == Shape.Vector)
+                return pyp2();
+            return sg is Shape.Line or Shape.HorizontalLine or Shape.VerticalLine or Shape.Arrow
+                   or Shape.ConnectorLine or Shape.ConnectorCurve
+                   or Shape.Actor;
+        }
+
+        public FA45.EA4P uyzx()
+        {
+            var path  = eVaz.mVap.First(UypO(0));
+            // Assumes the first path has at least two segments; only the first two points define
+            // the marker direction.
+            var start = HI6n(path[0].zABy);
+            var end   = HI6n(path[1].zABy);
+            return pyzr(start, end);
+        }
+
+        public FA45.EA4P pyzr(xAPw.dAPE start, xAPw.dAPE end)
+        {
+            // Marker radius is half the border but never below 1, so a 6-wide border gives radius
+            // 3 and a 0.5 border still gives 1.
+            double radius = Math.Max(1.0, BorderWidth * 0.5);
+            return FA45.EA4P.QA8r((start + end) * 0.5, start, radius);
+        }
+
+        internal void Uyzg()
+        {
+            // Resets rotation of each rotatable styled part to cancel its current angle, e.g. a
+            // part at 90 gets 270.
+            foreach (COnD.eOn7 item in lyUF.QyUL.WyUi(this))
+            {
+                if (XA19.eA1s.eA1T(AdaptiveStyle(item).nO2q()))
+                    rI6z(tVuE.XVuG.yVKV(360.0 - KIPx(item), 360), 0.0, item);
+            }
+        }
+
+        internal void xyzN(double angle)
+        {
+            foreach (COnD.eOn7 item in lyUF.QyUL.WyUi(this))
+            {
+                // Default parts rotate even when their style would not otherwise allow it; angles
+                // wrap into the 0 to 360 range.
+                if (XA19.eA1s.eA1T(AdaptiveStyle(item).nO2q()) || item.Default)
+                    rI6z(tVuE.XVuG.yVKV(angle + KIPx(item), 360), 0.0, item);
+            }
+        }
+
+        private zAia.HAil TransformSegment(zAia.HAil segment)
+        {
+            return segment.fAiR(HI6n);
+        }
+
+        private static zAia.HAil TransformSegmentToSizing(zAia.HAil segment, object sizing)
+        {
+            var sizingToUse = (NA5v.GA5f)sizing;
+            return segment.fAiR(pt => BR9e.tjXHK70(pt, sizingToUse));
+        }
+
+        private static IEnumerable<zAia.HAil> TransformSegmentsToSizing(IEnumerable<zAia.HAil> segments, object sizing)
+        {
+            var sizingToUse = (NA5v.GA5f)sizing;
+            return eVaz.mVap.Select(segments, segment => TransformSegmentToSizing(segment, sizingToUse));
+        }
+
+        /// <summary>
+        /// A point counts as inside when at most one of the four ray-crossing tests gives an even
+        /// hit count, so one disagreeing test still reads as outside; edge-grazing points are
+        /// judged by majority.
+        /// </summary>
+        internal static bool byzy(xAPw.dAPE point, List<CAed.aAet> edges)
+        {
+            var outSideCheck = 0;
+            if (eVaz.mVap.lVCQ(eVaz.mVap.Select(eVaz.mVap.Select(edges, edge => edge.HsccH70(point)), hits => hits.Count)) % 2 == 0)
+                outSideCheck = outSideCheck + 1;
+
+            if (eVaz.mVap.lVCQ(eVaz.mVap.Select(eVaz.mVap.Select(edges, edge => edge.UJwLH70(point)), hits => hits.Count)) % 2 == 0)
+                outSideCheck = outSideCheck + 1;
+
+            if (eVaz.mVap.lVCQ(eVaz.mVap.Select(eVaz.mVap.Select(edges, edge => edge.KaJGH70(point)), hits => hits.Count)) % 2 == 0)
+                outSideCheck = outSideCheck + 1;
+
+            if (eVaz.mVap.lVCQ(eVaz.mVap.Select(eVaz.mVap.Select(edges, edge => edge.AGuZH70(point)), hits => hits.Count)) % 2 == 0)
+                outSideCheck = outSideCheck + 1;
+
+            // With four tests, outside needs at least two even counts; exactly two even and two
+            // odd reads as outside.
+            return outSideCheck < 2;
+        }
+
+        /// <summary>
+        /// Builds one closed, linked edge loop per path in sizing-rect space, snapping near-axis
+        /// edges to pixel centres when the rect is axis-aligned; a shape thinner than the border
+        /// collapses to a single two-edge line.
+        /// </summary>
+        public List<List<CAed.aAet>> cyz1(double borderWidth, bool normalized = false, bool keepRotation = false)
+        {
+            var polyLines = new List<List<CAed.aAet>>();
+
+            double totalWidth  = borderWidth + BorderWidth;
+            // When zVuS holds for the combined width the snap target shifts by half a pixel, so a
+            // 1-unit stroke lands on a pixel centre rather than straddling two pixels.
+            double pixelOffset = tVuE.XVuG.zVuS(totalWidth) ? 0.5 : 0.0;
+            bool contain = OI4z() != null;
+            double leftest  = double.NaN,
+                   rightest = double.NaN,
+                   upest    = double.NaN,
+                   downest  = double.NaN;
+
+            if (contain)
+            {
+                _CachedInternalSizingRect = Hypm(borderWidth);
+                if (normalized)
+                    _CachedInternalSizingRect = (NA5v.GA5f)_CachedInternalSizingRect
+                                                .mFcV().mA4m();
+                if (keepRotation)
+                    _CachedInternalSizingRect = (NA5v.GA5f)_CachedInternalSizingRect.mFcV();
+
+                var corners = new List<xAPw.dAPE>();
+
+                corners.Add(_CachedInternalSizingRect.rFN8());
+                corners.Add(_CachedInternalSizingRect.SFN2());
+                corners.Add(_CachedInternalSizingRect.lFNJ());
+                corners.Add(_CachedInternalSizingRect.WFNp());
+
+                leftest  = eVaz.mVap.NVCk(corners, n => n.X);
+                rightest = eVaz.mVap.IVC2(corners, n => n.X);
+                upest    = eVaz.mVap.NVCk(corners, n => n.Y);
+                downest  = eVaz.mVap.IVC2(corners, n => n.Y);
+
+                // Moving the extremes inward by the full width means that, for a 10-wide rect with
+                // a 2-wide total stroke, only edges strictly between 2 and 8 are snapped in the
+                // contained case.
+                if (_CachedInternalSizingRect.YFcA())
+                {
+                    leftest += totalWidth;
+                    rightest -= totalWidth;
+                    upest += totalWidth;
+                    downest -= totalWidth;
+                }
+            }
+            else
+            {
+                _CachedInternalSizingRect = normalized ? (NA5v.GA5f)SizingRect.mFcV().mA4m() : SizingRect;
+            }
+
+            var halfBorder = 0.0;
+            if (D1xg != null && eVaz.mVap.AV7e(D1xg, iypM))
+            {
+                halfBorder = totalWidth * 0.5;
+            }
+
+            // Once the height fits inside the stroke, the outline degenerates to a back-and-forth
+            // line pair; the second edge has UA0e cleared so it is not treated as a real side.
+            if (cyzz || _CachedInternalSizingRect.Height <= totalWidth - halfBorder)
+            {
+                var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.mAzl, byzP));
+                var lineEdges = new List<CAed.aAet>
+                {
+                    new CAed.aAet(ends[0], ends[1], 0),
+                    new CAed.aAet(ends[1], ends[0], 1) { UA0e = false }
+                };
+                // The cached rect is only valid during this call and is cleared on every return
+                // path.
+                _CachedInternalSizingRect = null;
+                return eVaz.mVap.yVDZ(lineEdges);
+            }
+
+            if (P1xx || _CachedInternalSizingRect.Width <= totalWidth - halfBorder)
+            {
+                var ends = eVaz.mVap.lVD1(eVaz.mVap.Select(CA2X.YA2W.dAza, Nyz5));
+                var lineEdges = new List<CAed.aAet>
+                {
+                    new CAed.aAet(ends[0], ends[1], 0),
+                    new CAed.aAet(ends[1], ends[0], 1) { UA0e = false }
+                };
+                _CachedInternalSizingRect = null;
+                return eVaz.mVap.yVDZ(lineEdges);
+            }
+
+            // Snapping applies only for the rotations these checks accept; flipV swaps which
+            // dimension supplies each tolerance, so tol always matches the axis being snapped.
+            var flipH = tVuE.XVuG.jVum(_CachedInternalSizingRect.Rotation) ||
+                        tVuE.XVuG.MVuh(_CachedInternalSizingRect.Rotation);
+            var flipV = tVuE.XVuG.vVud(_CachedInternalSizingRect.Rotation) ||
+                        tVuE.XVuG.fVuo(_CachedInternalSizingRect.Rotation);
+
+            double tol,
+                   tol2;
+            // Tolerance is 2% of the rect side: a 200-wide rect lets an edge move up to 4 units to
+            // its snapped position.
+            if (flipV)
+            {
+                tol = _CachedInternalSizingRect.Height / 50;
+                tol2 = _CachedInternalSizingRect.Width / 50;
+            }
+            else
+            {
+                tol2 = _CachedInternalSizingRect.Height / 50;
+                tol = _CachedInternalSizingRect.Width / 50;
+            }
+
+            foreach (var path in UypO(0))
+            {
+                var edges = new List<CAed.aAet>();
+                var segments = eVaz.mVap.lVD1(eVaz.mVap.CVkx(path, segment => segment.LwpaX70));
+                zAia.HAil[] scaled = eVaz.mVap.eVCO(TransformSegmentsToSizing(segments, _CachedInternalSizingRect));
+                double centerX = _CachedInternalSizingRect.Center.X, centerY = _CachedInternalSizingRect.Center.Y;
+                // Starting at the last segment pairs each segment with its predecessor, closing
+                // the loop from the final point back to the first.
+                int previous = segments.Count - 1;
+                if (flipH || flipV)
+                {
+                    bool isOpen = c1Rc.l1RN.u1RL(BoxModel) || iypM(path);
+                    double offset = isOpen ? pixelOffset : 0.0;
+                    for (int index = 0; index < segments.Count; index = index + 1)
+                    {
+                        var segment = segments[previous];
+                        // Only edges whose end handles test true under EA5q are snapped, so curved
+                        // joins keep their control geometry.
+                        if (segment.HigherSegmentExists && scaled[previous].PABU.EA5q() && scaled[index].HAB1.EA5q())
+                        {
+                            double x1 = scaled[index].zABy.X, x0 = scaled[previous].zABy.X;
+                            double y1 = scaled[index].zABy.Y, y0 = scaled[previous].zABy.Y;
+                            bool changed = false;
+                            // An edge counts as vertical when its x values agree within 0.1 and
+                            // its y values differ by more than 10; very short edges are left
+                            // unsnapped.
+                            if (tVuE.XVuG.bVuf(x0, x1, 0.1) && !tVuE.XVuG.bVuf(y0, y1, 10.0))
+                                if (!contain || isOpen || (x0 > leftest && x0 < rightest))
+                                {
+                                    var snappedX = AAfl.fAfK.DAvQ(x1, centerX, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
+                                    if (tVuE.XVuG.bVuf(x1, snappedX, tol))
+                                    {
+                                        double value = snappedX;
+                                        x0 = value;
+                                        x1 = value;
+                                        changed = true;
+                                    }
+                                }
+
+                            if (tVuE.XVuG.bVuf(y0, y1, 0.1) && !tVuE.XVuG.bVuf(x0, x1, 10.0))
+                                if (!contain || isOpen || (y0 > upest && y0 < downest))
+                                {
+                                    var snappedY = AAfl.fAfK.DAvQ(y1, centerY, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
+                                    if (tVuE.XVuG.bVuf(y1, snappedY, tol2))
+                                    {
+                                        double value = snappedY;
+                                        y0 = value;
+                                        y1 = value;
+                                        changed = true;
+                                    }
+                                }
+
+                            // Both endpoints are written back together so the snapped edge stays
+                            // exactly axis-aligned.
+                            if (changed)
+                            {
+                                var updated = scaled[index];
+                                updated.zABy = new xAPw.dAPE(x1, y1);
+                                scaled[index] = updated;
+
+                                updated = scaled[previous];
+                                updated.zABy = new xAPw.dAPE(x0, y0);
+                                scaled[previous] = updated;
+                            }
+                        }
+
+                        previous = index;
+                    }
+                }
+
+                previous = segments.Count - 1;
+                for (int index = 0; index < segments.Count; index = index + 1)
+                {
+                    var edge = new CAed.aAet(scaled[previous], scaled[index], -1);
+                    var segment = segments[previous];
+                    // Edges without a following higher segment are kept for linking but marked
+                    // with UA0e cleared.
+                    if (!segment.HigherSegmentExists)
+                        edge.UA0e = false;
+
+                    edges.Add(edge);
+                    previous = index;
+                }
+
+                // Empty paths add no loop; otherwise each edge is linked to the next, with the
+                // last linking to the first.
+                if (eVaz.mVap.yV7Q(edges))
+                {
+                    var last = eVaz.mVap.Last(edges);
+                    foreach (CAed.aAet edge in edges)
+                    {
+                        last.Link(edge);
+                        last = edge;
+                    }
+
+                    polyLines.Add(edges);
+                }
+            }
+
+            _CachedInternalSizingRect = null;
+            QMVN.oMVg.VMIc(polyLines);
+            return polyLines;
+        }
+    }
+}

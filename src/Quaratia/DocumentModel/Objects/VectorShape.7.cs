@@ -1,0 +1,327 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using FA45;
+using mAlW;
+using QA5e;
+using UO8i;
+using zAia;
+using NA5v;
+using xAPw;
+using BAW8;
+using COnD;
+using tA1v;
+using JVKG;
+using iOnT;
+using Quaratia.Constants;
+using VOPp;
+using gAg0;
+using uOlo;
+using NyIZ;
+using dIDy;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public partial class VectorShape : TextRectObject
+    {
+        private void SyzH()
+        {
+            var rotationProp = MyStyle.Props.FirstOrDefault(p => p is S1);
+            var baseRotation = rotationProp != null ? (double)rotationProp.QFgN() : 0d;
+            var rotationDelta = baseRotation - Rotation;
+
+            // A rotation difference within 1e-05 of zero, or a failed check on Text, means there
+            // is nothing to bake in, so only the text rotation is cleared.
+            if (tVuE.XVuG.cVuv(rotationDelta, 1e-05) || EVXj.NVXT.gVXf(Text))
+            {
+                MyStyle.TO4i(PName.TEXT_ROTATION);
+                return;
+            }
+
+            var bounds = SizingRect;
+            // Per-view bounds must be captured before hI6p and cypF change the geometry, because
+            // each child is later remapped from these old values.
+            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, OAW4, double>>();
+
+            var adaptiveViews = rFrX().AdaptiveViewSets.First().AdaptiveViews;
+
+            if (adaptiveViews.Any())
+                eVaz.mVap.QV6r(oldPathRendererBoundingPolys, nyzB(adaptiveViews, baseRotation));
+
+            // The corner and versor are taken from the unrotated bounds before the shape changes,
+            // and iyzT uses them for every view.
+            EA4P.EA81(bounds.mFcV().mA4m(), LLPd(), out var oldCorner, out var oldVersor);
+
+            if (!c1Rc.l1RN.d1PB(Shape))
+                zyzu(Quaratia.Platform.Shape.Vector, UypO(0d));
+
+            var paths = CypE().ToList();
+
+            // The rotation is applied first so that vypT measures the bounds of the already
+            // rotated paths.
+            hI6p(baseRotation, baseRotation);
+
+            var pathsBounds = vypT(paths, true, out var rotatedPaths);
+
+            // Auto-fit is turned off so the size set below comes from the rotated path bounds.
+            AutoFitHeight = false;
+            AutoFitWidth = false;
+
+            cypF(rotatedPaths);
+
+            EA4P.EA81(bounds.mFcV(), pathsBounds, out var relativeCorner, out var relativeVersor);
+
+            var newBounds = bounds.VFcF(relativeCorner, relativeVersor);
+
+            BI6D(newBounds.Location, false, true);
+            jI6P(newBounds.Size, false, true);
+
+            var unitToRect = SizingRect.VFcL();
+            var rectToUnit = unitToRect.bVKh();
+            // This maps unit coordinates under the old bounds into unit coordinates of the resized
+            // rect. It is reused for fills and connector points.
+            var globalTransformation = rectToUnit * bounds.VFcL();
+
+            wyzb(MyStyle, globalTransformation, rotationDelta);
+            iyzT(bounds, oldCorner, oldVersor, baseRotation, sI5V(), rectToUnit, newBounds, MyStyle);
+
+            foreach (var entry in oldPathRendererBoundingPolys)
+            {
+                // Views whose style no longer exists are skipped.
+                if (!xIpA.ContainsKey(entry.Key)) continue;
+
+                var oldBounds = entry.Value.Item1;
+                var style = xIpA[entry.Key];
+                // A child keeps its own offset from the shape's rotation and turns by the same
+                // delta.
+                var rotation = oldBounds.Rotation + rotationDelta;
+
+                if (XA19.eA1s.eA1T(style.nO2q()))
+                    style.Rotation = rotation;
+
+                var newChildBounds = oldBounds.VFcF(relativeCorner, relativeVersor);
+
+                if (XA19.eA1s.eA1T(style.uO8C()))
+                    style.Location = newChildBounds.Location;
+
+                if (XA19.eA1s.eA1T(style.dO86()))
+                    style.Size = newChildBounds.Size;
+
+                var childUnitToRect = new EA4P(newChildBounds, rotation).VFcL();
+                var childRectToUnit = childUnitToRect.bVKh();
+                var childTransformation = childRectToUnit * oldBounds.VFcL();
+
+                // Padding is recomputed before the fill transform. The order matches the
+                // shape-level calls above.
+                iyzT(oldBounds, oldCorner, oldVersor, entry.Value.Item3, entry.Value.Item2, childRectToUnit, newChildBounds, style);
+                wyzb(style, childTransformation, rotationDelta);
+            }
+
+            gyzj(globalTransformation);
+            AI88(null);
+
+            // Text rotation is cleared on every path, so no rotation is ever left pending after
+            // this call.
+            MyStyle.TO4i(PName.TEXT_ROTATION);
+        }
+
+        private static void iyzT(object bounds,
+            dAPE corner,
+            dAPE versor,
+            double oldRotation,
+            OAW4 oldPadding,
+            kVK3 newRectToUnit,
+            pA5n newBoundsExtents,
+            object rule)
+        {
+            // Zero corner and versor mean the rect maps onto itself, so the padding is left
+            // unchanged.
+            if (corner.QA5A() && versor.QA5A())
+                return;
+
+            var shapeBounds = (GA5f)bounds;
+            var oldRect = shapeBounds.VFcF(corner, versor);
+            var rotatedRect = new EA4P(oldRect, oldRotation - shapeBounds.Rotation);
+
+            EA4P.EA81(oldRect, rotatedRect.BoundingRect, out var relativeCorner, out var relativeVersor);
+
+            var newBounds = new EA4P(
+                new EA4P(oldRect - oldPadding, shapeBounds.Rotation).VFcF(relativeCorner, relativeVersor),
+                shapeBounds.Rotation);
+
+            // Each corner of the padded content rect is expressed in unit space of the new bounds.
+            var corners = new[]
+            {
+                newBounds.rFN8(),
+                newBounds.lFNJ(),
+                newBounds.WFNp(),
+                newBounds.SFN2()
+            }.Select(x => newRectToUnit * x).ToList();
+
+            ((zO8b)rule).PaddingLeft = Math.Max(0, corners.Max(x => x.X) * newBoundsExtents.Width);
+            ((zO8b)rule).PaddingRight = Math.Max(0, (1 - corners.Min(x => x.X)) * newBoundsExtents.Width);
+
+            ((zO8b)rule).PaddingTop = Math.Max(0, corners.Max(x => x.Y) * newBoundsExtents.Height);
+            ((zO8b)rule).PaddingBottom = Math.Max(0, (1 - corners.Min(x => x.Y)) * newBoundsExtents.Height);
+        }
+
+        private void gyzj(kVK3 globalTransformation)
+        {
+            var actualConnectorPoints = new Dictionary<Guid, ConnectorPoint>();
+
+            foreach (var i in ConnectorPoints)
+                actualConnectorPoints[i.Key] = new ConnectorPoint(globalTransformation * i.Value.UnitRelativeLocation);
+
+            CI6m(actualConnectorPoints);
+        }
+
+        private static void wyzb(object style, kVK3 globalTransformation, double rotationDelta)
+        {
+            byzi(style, globalTransformation, rotationDelta);
+
+            // Child styles receive the same transform and rotation delta as their parent.
+            foreach (var childStyle in ((zO8b)style).gOpR())
+                byzi(childStyle, globalTransformation, rotationDelta);
+        }
+
+        private static void byzi(object style, kVK3 globalTransformation, double rotationDelta)
+        {
+            var rule = (zO8b)style;
+
+            var fill = rule.Fill as zAl0;
+            if (fill != null)
+                fill.NAlu(globalTransformation);
+
+            var borderFill = rule.BorderFill as zAl0;
+            if (borderFill != null)
+                borderFill.NAlu(globalTransformation);
+
+            // Shadows that are off are left untouched.
+            if (rule.OuterShadow.On)
+                rule.OuterShadow = rule.OuterShadow.Rotate(rotationDelta);
+
+            if (rule.InnerShadow.On)
+                rule.InnerShadow = rule.InnerShadow.Rotate(rotationDelta);
+        }
+
+        private Dictionary<Guid, Tuple<EA4P, OAW4, double>> nyzB(IEnumerable<eOn7> V, double baseRotation)
+        {
+            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, OAW4, double>>();
+            var sorted = V.ToList();
+
+            // Each call removes its root and any descendants found in the list, so the loop ends
+            // and no view is recorded twice as a root.
+            while (sorted.Any())
+                iyzY(sorted, sorted.First(), wI8D(), oldPathRendererBoundingPolys, baseRotation);
+
+            return oldPathRendererBoundingPolys;
+        }
+
+        private void iyzY(List<eOn7> target, eOn7 n, QAge basePadding,
+            Dictionary<Guid, Tuple<EA4P, OAW4, double>> oldPathRendererBoundingPolys, double parentRotation)
+        {
+            // A child that is absent from the list is not an error, because Remove then does
+            // nothing.
+            target.Remove(n);
+
+            var ancestorPadding = basePadding;
+
+            EA4P padded;
+            OAW4 mergedPadding;
+
+            if (xIpA.ContainsKey(n.Id))
+            {
+                var v = xIpA[n.Id];
+
+                // Padding accumulates from the ancestors down, so a child sees its merged padding.
+                ancestorPadding = oOP2.MO5I<QAge, zO8b>(basePadding, v, false);
+
+                var props = v.Props;
+
+                if (props.Any(p => p is S1))
+                {
+                    // A view's own rotation overrides the inherited one and is passed on to its
+                    // descendants.
+                    parentRotation = (double)props.First(x => x is S1).QFgN();
+                }
+            }
+
+            padded = new EA4P(new pA5n(ancestorPadding.Location, ancestorPadding.Size), ancestorPadding.Rotation);
+            mergedPadding = new OAW4(ancestorPadding.PaddingLeft, ancestorPadding.PaddingTop,
+                ancestorPadding.PaddingRight, ancestorPadding.PaddingBottom);
+
+            oldPathRendererBoundingPolys[n.Id] = new Tuple<EA4P, OAW4, double>(padded, mergedPadding, parentRotation);
+
+            foreach (var child in n.Children) iyzY(target, child, ancestorPadding, oldPathRendererBoundingPolys, parentRotation);
+        }
+
+        public override void Dispose()
+        {
+            // Links are detached unless XOaW reports true.
+            if (!rFrX().XOaW())
+                dyzG();
+
+            base.Dispose();
+        }
+
+        public Guid ReferencePageOrFolderId
+        {
+            get => a1xE;
+            set
+            {
+                // Assigning the current id does nothing, which avoids detaching and reattaching
+                // the same target.
+                if (a1xE == value) return;
+                // Detaching must happen while the old id is still set, because the reference
+                // getters resolve through it.
+                dyzG();
+                a1xE = value;
+                Myz3();
+            }
+        }
+
+
+        public bool HasReferencePageOrFolder =>
+            ReferencePagePackageInfo != null
+            || ReferenceFolder != null;
+
+        public string ReferencePageOrFolderName
+        {
+            get
+            {
+                // A page takes precedence over a folder. An empty string is returned when neither
+                // resolves.
+                return ReferencePagePackageInfo != null
+                    ? ReferencePagePackageInfo.SOlJ()
+                    : ReferenceFolder != null
+                        ? ReferenceFolder.Name
+                        : string.Empty;
+            }
+        }
+
+        public mOlh ReferencePagePackageInfo =>
+            ReferencePageOrFolderId != Guid.Empty && ((IIDI)rFrX()).eIDq(ReferencePageOrFolderId)
+                ? rFrX().gODS(ReferencePageOrFolderId)
+                : null;
+
+        private tyIX ReferenceFolder => 
+            ReferencePageOrFolderId != Guid.Empty && Array.IndexOf(((IIDI) rFrX()).XIDL(true), ReferencePageOrFolderId) > -1 
+                ? ((IIDI)rFrX()).Sitemap.oy9h(ReferencePageOrFolderId) as tyIX
+                : null;
+
+        private void Myz3()
+        {
+            // At most one target is followed, and a page is preferred over a folder.
+            if (ReferencePagePackageInfo != null)
+            {
+                myzw();
+                ReferencePagePackageInfo.AOaq(GyzE);
+            }
+            else if (ReferenceFolder != null)
+            {
+                myzw();
+                ReferenceFolder.TyIk(GyzE);
+            }
+        }
+    }
+}

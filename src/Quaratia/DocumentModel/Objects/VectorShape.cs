@@ -1,0 +1,463 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Constants;
+using Quaratia.Platform;
+using Quaratia.Platform.Controls;
+
+namespace Quaratia.DocumentModel.Objects
+{
+    public partial class VectorShape : TextRectObject
+    {
+        private static readonly IxEventType[] ixEventTypes;
+        private static readonly IxEventType[] primaryEventTypes;
+        private readonly yMIZ.JMIX vectorData;
+        public bool IsHorizontalLine;
+        public bool IsVerticalLine;
+        private NA5v.GA5f cachedInternalSizingRect;
+        private List<List<zAia.HAil>> vectorPoints;
+        private double pointsLeft;
+        private double pointsRight;
+        private double pointsTop;
+        private double pointsBottom;
+        private readonly Y1pD.T1p7.RememberedStyle rememberedStyle;
+        public static readonly MV8j.aV89<zAia.HAil, int> PointIndex;
+        private readonly pIyO.UIyU pointsEditedHandlers;
+        private lMNp.XMN2 lastSize;
+        private double lastScale;
+        private gAlY.qAlB styleState;
+        private double lastRotation;
+        private KAvz.MAvp renderState;
+        private bool pendingLayout;
+        private bool pendingPoints;
+        private bool pendingStyle;
+        public static lMNp.XMN2 DefaultOffset;
+        public static lMNp.XMN2 DefaultScale;
+        public List<FA45.EA4P> Handles;
+        private List<List<CAed.aAet>> cachedPolyLines;
+        private IAJY.aAJB cachedPath;
+        private List<xAPw.dAPE> cachedOutlinePoints;
+        private List<xAPw.dAPE> cachedHandlePoints;
+        public VectorLegacyType LegacyType;
+        private readonly QA5e.pA5n originalBounds;
+        private Guid pointsId;
+        private readonly pIyO.UIyU shapeChangedHandlers;
+        private Shape shape;
+        public NMgO.IMgU CrossHairOffset;
+
+        #region Properties
+
+        public override IEnumerable<IxEventType> SupportedIxEventTypes => ixEventTypes;
+
+        protected override IEnumerable<IxEventType> PrimaryInteractionEventTypes => primaryEventTypes;
+
+        public override bool ILC2()
+        {
+            return true;
+        }
+
+        public override MovementFreedom SizingFreedoms
+        {
+            get
+            {
+                var base_prop = base.SizingFreedoms;
+                // A line-like shape can only be resized along its length; the auto-fit flags are
+                // then added on top.
+                if (c1Rc.l1RN.O1PF(Shape) || IsHorizontalLine)
+                    base_prop = MovementFreedom.Horizontal;
+                else if (c1Rc.l1RN.a1Ps(Shape) || IsVerticalLine)
+                    base_prop = MovementFreedom.Vertical;
+
+                if (AutoFitWidth)
+                    base_prop |= MovementFreedom.Semi;
+                if (AutoFitHeight)
+                    base_prop |= MovementFreedom.SemiVertical;
+                return base_prop;
+            }
+        }
+
+        private NA5v.GA5f _CachedInternalSizingRect { get => cachedInternalSizingRect; set => cachedInternalSizingRect = value; }
+
+        public override Capabilities Capabilities {
+            get {
+                var capabilities = Capabilities.AllFont | Capabilities.AllHorizontalAlign | Capabilities.AllVerticalAlign |
+                    Capabilities.StyleName | Capabilities.LinePattern | Capabilities.AllFill | Capabilities.AllBorders |
+                    Capabilities.Pin | Capabilities.FixedWidth | Capabilities.FixedHeight | Capabilities.AllStates |
+                    Capabilities.Links | Capabilities.Rotation | Capabilities.Opacity | Capabilities.CornerRadius |
+                    Capabilities.Visible | Capabilities.OuterShadow | Capabilities.InnerShadow | Capabilities.TextShadow |
+                    Capabilities.CornerVisibility | Capabilities.AllBackImage | Capabilities.CharacterSpacing |
+                    Capabilities.TextBaseline | Capabilities.LetterCase | Capabilities.Strikethrough;
+                switch (Shape)
+                {
+                    case Shape.Rectangle:
+                        capabilities |= Capabilities.BorderVisibility;
+                        break;
+                    case Shape.Placeholder:
+                        capabilities = SMtk.XMta.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
+                        break;
+                    case Shape.HorizontalLine:
+                    case Shape.VerticalLine:
+                    case Shape.Vector:
+                        capabilities = SMtk.XMta.Remove(capabilities, Capabilities.CornerRadius | Capabilities.CornerVisibility);
+                        // Line ends are offered for shapes where d1PB is false, and for the others
+                        // only when pyp2 holds.
+                        if (!c1Rc.l1RN.d1PB(Shape) || pyp2())
+                            capabilities |= Capabilities.LineEnds;
+                        break;
+                }
+                MI6Z(capabilities);
+                return capabilities;
+            }
+        }
+
+        public override bool AllowCornerRadius
+        {
+            get
+            {
+                if (!base.AllowCornerRadius)
+                    return false;
+                return c1Rc.l1RN.i1P3(Shape);
+            }
+        }
+
+        public List<List<zAia.HAil>> VectorPointsInternal(double increaseBorderSizeTemporaryBy = 0.0)
+        {
+            // Only shapes for which d1PB is false regenerate their points from the shape geometry
+            // on every call; the others keep their stored vector points.
+            if (!c1Rc.l1RN.d1PB(Shape))
+                SetVectorPoints(GenerateVectorPoints(null, increaseBorderSizeTemporaryBy));
+            return vectorPoints;
+        }
+
+        /// <summary>
+        /// Equality is by position: same ring count, same lengths, and pairwise equal points in
+        /// order.
+        /// </summary>
+        public static bool VectorsTheSame(List<List<zAia.HAil>> v1, List<List<zAia.HAil>> v2)
+        {
+            if (v1.Count != v2.Count)
+                return false;
+            for (var i = 0; i < v1.Count; i++)
+            {
+                if (v1[i].Count != v2[i].Count)
+                    return false;
+                for (var j = 0; j < v1[i].Count; j++)
+                {
+                    if (v1[i][j] != v2[i][j])
+                        return false;
+                }
+            }
+            return true;
+        }
+
+        public static bool VectorIsUniformBorder(List<zAia.HAil> l1)
+        {
+            return l1.TrueForAll(p => p.IsUniformBorder);
+        }
+
+        private List<List<zAia.HAil>> GenerateVectorPoints(NA5v.GA5f sizingRect = null, double increaseBorderSizeTemporaryBy = 0.0)
+        {
+            var rect = sizingRect ?? SizingRect;
+            // The corner radius is capped at the smaller side of the rect, so corners never exceed
+            // the shape.
+            var minL = Math.Min(CornerRadius, Math.Min(rect.Height, rect.Width));
+            return CA2X.YA2W.MApn(rect, Shape,
+                minL, BorderWidth + increaseBorderSizeTemporaryBy,
+                BoxModel, CrossHairOffset, BorderVisibility, CornerVisibility);
+        }
+
+        protected override void OnPaintContainer(System.EventArgs e)
+        {
+            // Flags are recomputed before painting because Size may have changed since the last
+            // calculation, and the line tests depend on it.
+            CalculateSizingFlags();
+            base.OnPaintContainer(e);
+        }
+
+        protected override void OnPropertyChanged(C18p.L18J<PName> properties, bool add_to_history = true)
+        {
+            // A new border width or base style changes the generated outline, so the points are
+            // rebuilt.
+            if (properties.e1JN(PName.BORDER_WIDTH)
+                || properties.e1JN(PName.BASE_STYLE))
+            {
+                wypY(Shape, true, false, true);
+            }
+            Y1pD.T1p7.T1pP(wI8D(), rememberedStyle);
+            base.OnPropertyChanged(properties, add_to_history);
+        }
+
+        private Y1pD.T1p7.RememberedStyle RememberedStyleForVectorType(Shape type)
+        {
+            switch (type)
+            {
+                case Shape.Rectangle:
+                    return Y1pD.T1p7.RememberedStyle.Rect;
+                case Shape.Paragraph:
+                    return Y1pD.T1p7.RememberedStyle.Text;
+                case Shape.Vector:
+                    return Y1pD.T1p7.RememberedStyle.Vector;
+                default:
+                    return Y1pD.T1p7.RememberedStyle.Misc;
+            }
+        }
+        #endregion
+        #region Serialization support
+
+        /// <summary>
+        /// The outline, handle and polyline caches all come from the points and are dropped
+        /// whenever the points are replaced.
+        /// </summary>
+        public void SetVectorPoints(IEnumerable<List<zAia.HAil>> points)
+        {
+            cachedHandlePoints = null;
+            cachedOutlinePoints = null;
+            vectorPoints = points.ToList();
+            cachedPolyLines = null;
+        }
+
+        /// <summary>
+        /// Sets the loc/size/vector points from a set of vector points.
+        /// </summary>
+        /// <param name="corners"></param>
+        /// <param name="suppressUpdates"></param>
+        public void SetVectorPointsAndBounds(List<List<zAia.HAil>> corners, bool suppressUpdates = false)
+        {
+            // The rect is taken with updates applied, so it is at least the minimum size before
+            // location and size are set.
+            var rect = CalculateRectAndPercentagePoints(corners, false, out var points);
+
+            BI6D(rect.Location, suppressUpdates, true);
+            jI6P(rect.Size, suppressUpdates, true);
+
+            SetVectorPoints(points);
+        }
+
+        public event EventHandler PointsEdited
+        {
+            add => pointsEditedHandlers.Add(value, true);
+            remove => pointsEditedHandlers.Remove(value);
+        }
+
+        public void RaisePointsEdited()
+        {
+            pointsEditedHandlers.vIyi(this, EventArgs.Empty);
+        }
+
+        private xAPw.dAPE GlobalPointToRectPercentageCoords(xAPw.dAPE p, QA5e.pA5n localRect)
+        {
+            var width = localRect.Width;
+            // Zero width would divide by zero, so the point is placed at the horizontal middle,
+            // 0.5, as with height below.
+            var localX = tVuE.XVuG.cVuv(width, 1e-05)
+                ? 0.5
+                : (p.X - localRect.Left) / width;
+            var height = localRect.Height;
+            var localY = tVuE.XVuG.cVuv(height, 1e-05)
+                ? 0.5
+                : (p.Y - localRect.Top) / height;
+            return new xAPw.dAPE(localX, localY);
+        }
+
+        /// <summary>
+        /// Returns the rect for the points, and the percentage corners
+        /// </summary>
+        /// <param name="corners"></param>
+        /// <param name="suppressUpdates"></param>
+        /// <param name="points"></param>
+        /// <returns></returns>
+        internal QA5e.pA5n CalculateRectAndPercentagePoints(List<List<zAia.HAil>> corners, bool suppressUpdates,
+            out List<List<zAia.HAil>> points)
+        {
+            NA5v.GA5f r = SizingRect;
+            // A near-zero rotation takes the simpler axis-aligned path; the rotated path below
+            // would give the same result with extra matrix work.
+            if (tVuE.XVuG.cVuv(r.Rotation, 1e-05)) return CalculateUnrotatedRectAndPercentagePoints(corners, suppressUpdates, out points);
+            var lineWidth = Math.Max(BorderWidth, 1);
+            // Inverse of the shape's rotation about its centre, so the points can be measured in
+            // the shape's own unrotated frame.
+            var aroundCenterInverseMatrix = xAPw.dAPE.FA5V(r.PFcc(), -r.DFcU(), r.jFcO());
+
+            //remove the rotation from the set of points and take the rect containing them
+            var unrotatedPolyLines = QMVN.oMVg.vMIO(corners
+                .Select(ring => ring.Select(p => p.Transform(aroundCenterInverseMatrix)).ToList())
+                .ToList());
+            var containingRect = eAZd.PAZt.BAZD(
+                eVaz.mVap.mVkR<List<CAed.aAet>, QA5e.pA5n>(unrotatedPolyLines, poly => poly.Select(segment => segment.Bounds), false),
+                false);
+
+            //rotate the corners of the containing rect back around the center by the 
+            //rotation in this shape
+            var rotateAround = xAPw.dAPE.FA5V(r.PFcc(), r.DFcU(), r.jFcO());
+            // The containing rect was found in the unrotated frame, so its corners are rotated
+            // back to find where that rect sits on the page.
+            var rotatedBackTopLeft = rotateAround * containingRect.rFN8();
+            var rotatedBackBottomRight = rotateAround * containingRect.WFNp();
+
+            // The midpoint of the rotated-back corners is the centre of the new bounds, which need
+            // not match the old centre when points moved.
+            var centerPoint = (rotatedBackTopLeft + rotatedBackBottomRight) / 2.0;
+
+            //move the unrotated corner into position
+            var translatedAroundCenterTopLeft = eAZd.PAZt.zASv(rotatedBackTopLeft, centerPoint, -r.DFcU(), r.jFcO());
+
+            var unnormalizedUnrotatedRect =
+                new QA5e.pA5n(translatedAroundCenterTopLeft, containingRect.Size);
+
+            var normalized = unnormalizedUnrotatedRect.WA5K(false);
+            var minimumSized = EnsureMinimumSize(normalized, lineWidth);
+            // With suppressUpdates the points are mapped against the exact rect; otherwise against
+            // the widened rect, so relative coordinates stay consistent with the size that is
+            // returned.
+            var fitRect = suppressUpdates ? normalized : minimumSized;
+
+            var rotateAroundFitRect = xAPw.dAPE.FA5V(fitRect.Center, r.DFcU(), r.jFcO());
+            var rotatedYetAgainTopLeft = rotateAroundFitRect * fitRect.rFN8();
+            var rotatedTopRight = rotateAroundFitRect * fitRect.lFNJ();
+            var rotatedBottomRight = rotateAroundFitRect * fitRect.WFNp();
+            // Edge vectors of the rotated fit rect; they act as the local x and y axes for
+            // projecting each point.
+            var quoteUnquoteHorizontal = rotatedTopRight - rotatedYetAgainTopLeft;
+            var quoteUnquoteVertical = rotatedBottomRight - rotatedTopRight;
+
+            points = new List<List<zAia.HAil>>();
+
+            foreach (var ring in corners)
+            {
+                var vectorPointsForRing = ring.Select(p =>
+                {
+                    // Projects the offset onto each rotated edge and divides by that edge's
+                    // squared length, giving a 0..1 fraction along it. Example: edge (10,0),
+                    // offset (5,3) gives 50/100 = 0.5.
+                    var offset = p.zABy - rotatedYetAgainTopLeft;
+                    var horizontalLengthSquared = quoteUnquoteHorizontal.X * quoteUnquoteHorizontal.X + quoteUnquoteHorizontal.Y * quoteUnquoteHorizontal.Y;
+                    var verticalLengthSquared = quoteUnquoteVertical.X * quoteUnquoteVertical.X + quoteUnquoteVertical.Y * quoteUnquoteVertical.Y;
+                    // A degenerate edge would divide by zero, so that axis puts every point at the
+                    // middle, 0.5.
+                    var localX = tVuE.XVuG.cVuv(horizontalLengthSquared, 1e-05)
+                        ? 0.5
+                        : (offset.X * quoteUnquoteHorizontal.X + offset.Y * quoteUnquoteHorizontal.Y) / horizontalLengthSquared;
+                    var localY = tVuE.XVuG.cVuv(verticalLengthSquared, 1e-05)
+                        ? 0.5
+                        : (offset.X * quoteUnquoteVertical.X + offset.Y * quoteUnquoteVertical.Y) / verticalLengthSquared;
+                    return p.WithLocation(new xAPw.dAPE(localX, localY));
+                }).ToList();
+
+                points.Add(vectorPointsForRing);
+            }
+
+            // Clears the cached sizing rect because the bounds are about to change.
+            _CachedInternalSizingRect = null;
+
+            // Extents come from the unnormalised rect while the fractions are taken against the
+            // minimum-sized rect, so a thin line reads as a small band inside the wider bounds.
+            UpdatePointExtents(unnormalizedUnrotatedRect, minimumSized);
+            return minimumSized;
+        }
+
+        private QA5e.pA5n CalculateUnrotatedRectAndPercentagePoints(List<List<zAia.HAil>> corners, bool suppressUpdates,
+            out List<List<zAia.HAil>> points)
+        {
+            var lineWidth = Math.Max(BorderWidth, 1.0);
+            var polyLines = QMVN.oMVg.vMIO(corners);
+            QA5e.pA5n pointsRect, boundsRect;
+            // Polylines can be empty while a lone point exists; the rect is then a zero-sized rect
+            // at that point rather than the bounds of no segments.
+            if (!polyLines.Any() && corners.Any() && corners.First().Any())
+            {
+                // This is also the only case where pointsRect and boundsRect are the same object.
+                pointsRect = new QA5e.pA5n(corners[0][0].zABy, lMNp.XMN2.OMcQ);
+                boundsRect = pointsRect;
+            }
+            else
+            {
+                boundsRect = eAZd.PAZt.BAZD(
+                    eVaz.mVap.mVkR<List<CAed.aAet>, QA5e.pA5n>(polyLines, poly => poly.Select(segment => segment.Bounds), false),
+                    false);
+                pointsRect = boundsRect.WA5K(false);
+            }
+            var minimumSized = EnsureMinimumSize(pointsRect, lineWidth);
+            var scaledPointSizingRect = suppressUpdates ? pointsRect : minimumSized;
+            points = corners
+                .Select(ring => ring
+                    .Select(p => p.WithLocation(GlobalPointToRectPercentageCoords(p.zABy, scaledPointSizingRect)))
+                    .ToList())
+                .ToList();
+            UpdatePointExtents(boundsRect, minimumSized);
+            return minimumSized;
+        }
+
+        private void UpdatePointExtents(QA5e.pA5n pointsRect, QA5e.pA5n fitRect)
+        {
+            // Division by width and height assumes fitRect has passed EnsureMinimumSize, which
+            // makes both at least the line width, and that width is at least 1.
+            var width = fitRect.Right - fitRect.Left;
+            var height = fitRect.Bottom - fitRect.Top;
+            // Extents are fractions of fitRect. Example: fitRect left 0 and width 10, pointsRect
+            // left 4.5 and right 5.5, gives 0.45 and 0.55.
+            pointsLeft = (pointsRect.Left - fitRect.Left) / width;
+            pointsRight = (pointsRect.Right - fitRect.Left) / width;
+            pointsTop = (pointsRect.Top - fitRect.Top) / height;
+            pointsBottom = (pointsRect.Bottom - fitRect.Top) / height;
+            // A span of 0.9 units or less on the page counts as a line, so a thin vector is
+            // treated as vertical or horizontal for sizing.
+            IsVerticalLine = (pointsRight - pointsLeft) * fitRect.Width <= 0.9;
+            IsHorizontalLine = (pointsBottom - pointsTop) * fitRect.Height <= 0.9;
+        }
+
+        internal void CalculateSizingFlags(bool recalculateExtents = false)
+        {
+            // Does nothing when there are no vector points, or when TIpb holds.
+            if (!eVaz.mVap.jV7v(vectorPoints) || TIpb)
+                return;
+            // Preset line shapes take their flags from the shape type; only free vectors measure
+            // their points.
+            if (shape != Shape.Vector)
+            {
+                IsVerticalLine = shape == Shape.VerticalLine;
+                IsHorizontalLine = shape == Shape.HorizontalLine;
+                return;
+            }
+            // A NaN pointsRight marks extents that have not been computed yet; the
+            // non-short-circuit | still evaluates both sides.
+            if (tVuE.XVuG.NVua(pointsRight) | recalculateExtents)
+            {
+                var bounds = eAZd.PAZt.BAZD(vectorPoints
+                    .Select(ring => QMVN.oMVg.LMIA(ring))
+                    .Select(poly => eAZd.PAZt.BAZD(poly.Select(segment => segment.Bounds), false)), false);
+                pointsLeft = bounds.Left;
+                pointsRight = bounds.Right;
+                pointsTop = bounds.Top;
+                pointsBottom = bounds.Bottom;
+            }
+            var size = Size;
+            // Extents are fractions, so they are scaled by the current Size to test the 0.9-unit
+            // threshold against the actual dimensions.
+            IsVerticalLine = (pointsRight - pointsLeft) * size.Width <= 0.9;
+            IsHorizontalLine = (pointsBottom - pointsTop) * size.Height <= 0.9;
+        }
+
+        private static QA5e.pA5n EnsureMinimumSize(QA5e.pA5n rect, double minimumSize)
+        {
+            var x = rect.X;
+            var width = rect.Width;
+            var y = rect.Y;
+            var height = rect.Height;
+            // A narrow rect is widened about its centre and the new left is floored. Example: x
+            // 10, width 0, minimum 2 gives x = floor(10 - 1) = 9, width 2.
+            if (width < minimumSize)
+            {
+                x = Math.Floor(x + (width - minimumSize) / 2.0);
+                width = minimumSize;
+            }
+            if (height < minimumSize)
+            {
+                y = Math.Floor(y + (height - minimumSize) / 2.0);
+                height = minimumSize;
+            }
+            return new QA5e.pA5n(x, y, width, height);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,9 @@
+namespace Quaratia.Generators.FormattedDocument
+{
+    /// <summary>
+    /// Carries no data; only its type marks it.
+    /// </summary>
+    public class Tab : Inline
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Quaratia.Generators.FormattedDocument
+{
+    public enum TableBorderStyle
+    {
+        Single, None
+    }
+}

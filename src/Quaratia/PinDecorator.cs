@@ -1,0 +1,61 @@
+using System;
+using Quaratia.Platform;
+using Quaratia.Platform.Drawing;
+
+
+namespace Quaratia;
+
+public class PinDecorator : QuaratiaControl
+{
+    public PinDecorator()
+    {
+    }
+    public Color Color
+    {
+        get { return _color; }
+        set
+        {
+            _color = value;
+            Invalidate(false, false);
+        }
+    }
+
+    Color _color;
+
+    public override void OnMouseEnter(MouseEventArgs e)
+    {
+        Invalidate(false, false);
+        base.OnMouseEnter(e);
+    }
+
+    public override void OnMouseLeave(EventArgs e)
+    {
+        Invalidate(false, false);
+        base.OnMouseLeave(e);
+    }
+
+    public override void OnPaint(PaintEventArgs e)
+    {
+        base.OnPaint(e);
+        var g = e.Graphics;
+        var box = new BoxShape(1, BoxModel.BorderBox);
+        // Radius 3 rounds all four corners.
+        box.SetRoundedRectangle(ClientBounds, 3, Position.All);
+        // Clipping to the rounded box keeps the checkerboard and the fill inside the rounded
+        // corners.
+        g.SetClip(box, CombineMode.Replace);
+        g.DrawImage(AM_Resources.transparency_checkerbox, ClientBounds, ClientBounds, null);
+        // Only fully transparent colors get the background fill and a diagonal warning stroke
+        // instead of the checkerboard showing through.
+        if (Color == Color.Transparent && Color.A == 0)
+        {
+            g.Fill(new SolidBrush(UiTheme.Current.PrimaryBackgroundColor), box);
+            g.DrawLine(new Pen(UiTheme.Current.WarningColor, 1), new Point(-1, ClientBounds.Height), new Point(ClientBounds.Width - 1, 0));
+        }
+        else
+        {
+            g.Fill(Color.ToBrush(), box);
+        }
+        g.Draw(new Pen(UiTheme.Current.SoftContrastUiColor), box);
+    }
+}

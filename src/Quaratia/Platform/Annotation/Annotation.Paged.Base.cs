@@ -1,0 +1,205 @@
+using System;
+
+namespace Quaratia.Platform.Annotation
+{
+	/// <summary>
+	/// Clickable handle for one edge position; a click toggles Selected, and each real change
+	/// repaints and raises SelectionChanged.
+	/// </summary>
+	internal class PinHandle : Gnl.Unr
+	{
+		public PinHandle(Position position)
+		{
+			VxDz.txDm.oWct5B();
+			this.handlePosition = position;
+			this.ToolTip = hVv.VV2.DT1g(PinHandle.GetToolTip(position));
+		}
+
+		/// <summary>
+		/// Tooltip text per position; None and any combined flags fall through to an empty string.
+		/// </summary>
+		protected static string GetToolTip(Position position)
+		{
+			switch (position)
+			{
+			case Position.Left:
+				return wxDc.FxDB.bJku(52312);
+			case Position.Top:
+				return wxDc.FxDB.bJku(52020);
+			case Position.Right:
+				return wxDc.FxDB.bJku(52114);
+			case Position.Bottom:
+				return wxDc.FxDB.bJku(52212);
+			case Position.CenterHorizontal:
+				return wxDc.FxDB.bJku(52526);
+			case Position.CenterVertical:
+				return wxDc.FxDB.bJku(52408);
+			default:
+				return "";
+			}
+		}
+
+		protected override void UCMD(C20.a2t e)
+		{
+			// Clicks are ignored while os8R() is false, which is the same flag that dims the pens
+			// in painting.
+			if (this.os8R())
+			{
+				this.Selected = !this.Selected;
+			}
+		}
+
+		protected override void mC2Q(EventArgs e)
+		{
+			base.mC2Q(e);
+			this.Ts74(false, false);
+		}
+
+		public event EventHandler SelectionChanged
+		{
+			add
+			{
+				// The handler list is created on first subscription, so a handle nobody listens to
+				// holds no list and raising the event does nothing.
+				if (this.selectionChangedHandlers == null)
+				{
+					this.selectionChangedHandlers = new rVz.qVm();
+				}
+				this.selectionChangedHandlers.Add(value, true);
+			}
+			remove
+			{
+				rVz.qVm handlers = this.selectionChangedHandlers;
+				if (handlers != null)
+				{
+					handlers.Remove(value);
+				}
+			}
+		}
+
+		protected void OnSelectionChanged()
+		{
+			rVz.qVm handlers = this.selectionChangedHandlers;
+			if (handlers != null)
+			{
+				handlers.QTKX(this, EventArgs.Empty);
+			}
+		}
+
+		internal bool Selected
+		{
+			get
+			{
+				return this.selected;
+			}
+			set
+			{
+				// Setting the current value is a no-op, so listeners never hear of a change that
+				// did not happen.
+				if (this.selected == value)
+				{
+					return;
+				}
+				this.selected = value;
+				this.Ts74(false, false);
+				this.OnSelectionChanged();
+			}
+		}
+
+		public virtual Position SelectedPosition
+		{
+			get
+			{
+				// An unselected handle reports None rather than its own position.
+				return (!this.Selected) ? Position.None : this.handlePosition;
+			}
+			protected set
+			{
+				// Selected follows whether the assigned flags include this handle's position, so a
+				// combined value selects every edge it names.
+				this.Selected = value.HasFlag(this.handlePosition);
+			}
+		}
+
+		public virtual void Reset()
+		{
+			this.Selected = false;
+		}
+
+		protected static bool AffectsVerticalAxis(Position position)
+		{
+			return G2e.a2K.Top(position) || G2e.a2K.Bottom(position) || G2e.a2K.jvah(position);
+		}
+
+		protected static bool AffectsHorizontalAxis(Position position)
+		{
+			return G2e.a2K.Left(position) || G2e.a2K.Right(position) || G2e.a2K.Ivat(position);
+		}
+
+		public override void OnPaint(rvy.pvb graphics)
+		{
+			// The pen is thick and in the accent color only while this handle is selected.
+			TxA2.zxA9 pen = PinHandle.CreateAxisPen(this.SelectedPosition == this.handlePosition, this.os8R());
+			Vxq4.vxqL start = Vxq4.vxqL.LWMP;
+			Vxq4.vxqL end = Vxq4.vxqL.LWMP;
+			switch (this.handlePosition)
+			{
+			case Position.Left:
+				// Start and end are rounded to whole units and pulled in by 3 on the inner side
+				// and 1 on the outer, so the line sits off-center toward the outer edge.
+				start = this.asoC().eChK().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(3d, 0d);
+				end = this.asoC().yChj().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(1d, 0d);
+				break;
+			case Position.Top:
+				start = this.asoC().hCho().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(0d, 3d);
+				end = this.asoC().kChp().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(0d, 1d);
+				break;
+			case Position.Right:
+				start = this.asoC().eChK().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(1d, 0d);
+				end = this.asoC().yChj().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(3d, 0d);
+				break;
+			case Position.Bottom:
+				start = this.asoC().hCho().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(0d, 1d);
+				end = this.asoC().kChp().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(0d, 3d);
+				break;
+			}
+			// The hover line is drawn first so the axis pen paints over it, and it is stretched
+			// one unit past each end along the axis.
+			if (this.RsoB() && this.os8R())
+			{
+				Orientation orientation = G2e.a2K.svaJ(this.handlePosition);
+				double right = G2e.a2K.Vertical(orientation) ? 0d : 1d;
+				double bottom = G2e.a2K.Vertical(orientation) ? 1d : 0d;
+				Vxq4.vxqL inflate = new Vxq4.vxqL(right, bottom);
+				graphics.uvkq().oCyy(this.HoverPen, start - inflate, end + inflate);
+			}
+			graphics.uvkq().oCyy(pen, start, end);
+			base.OnPaint(graphics);
+		}
+
+		protected static TxA2.zxA9 CreateAxisPen(bool active, bool enabled)
+		{
+			nxAg.NxAU color = active ? norratra.HtN.avcn().PrimaryUiAccentColor : norratra.HtN.avcn().SoftContrastUiColor;
+			if (!enabled)
+			{
+				color = norratra.HtN.avcn().KvQS(color);
+			}
+			// Active pens are 4 wide, others 2.
+			return new TxA2.zxA9(color, active ? 4d : 2d);
+		}
+
+		protected TxA2.zxA9 HoverPen
+		{
+			get
+			{
+				return new TxA2.zxA9(norratra.HtN.avcn().HighlightColor.Um77(0.02), 10d);
+			}
+		}
+
+		protected readonly Position handlePosition;
+
+		private rVz.qVm selectionChangedHandlers;
+
+		private bool selected;
+	}
+}

@@ -1,0 +1,14 @@
+namespace Quaratia.Platform
+{
+    /// <summary>
+    /// Specifies the sort order when sorting an array.
+    /// </summary>
+    public enum OrderSort
+    {
+        /// <summary>
+        /// FrontToBack is 0, the default order.
+        /// </summary>
+        FrontToBack,
+        BackToFront
+    }
+}

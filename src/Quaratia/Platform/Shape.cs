@@ -1,0 +1,46 @@
+namespace Quaratia.Platform
+{
+    public enum Shape
+    {
+        /// <summary>
+        /// Value 1 is unused; Top starts at 2 and the following names count up from there.
+        /// </summary>
+        Rectangle = 0,
+        
+        Top = 2, Bottom, Left, Right,
+        TabLeft, TabRight, TabBottomLeft, TabBottomRight,
+        Placeholder,
+        TriangleUp, TriangleRight, TriangleDown, TriangleLeft,
+        Ellipse,
+        ArrowButtonRight, ArrowButtonLeft,
+        Drop, SquareBracket, CurlyBracket, DropUpsideDown,
+        Star, Heart, Plus, ArrowRight, ArrowLeft,
+        SpeechBubbleRight, SpeechBubbleLeft, HorizontalLine,
+        VerticalLine, ArrowDouble, Pie, RightTriangle,
+
+        /// <summary>
+        /// Text shapes start at 100; H1 to H6 are 101 to 106.
+        /// </summary>
+        Paragraph = 100, H1, H2, H3, H4, H5, H6,
+        
+		/// <summary>
+		/// Starts at 202; Diamond through Trapezoid are 203 to 207.
+		/// </summary>
+		BeveledRectangle = 202,
+		Diamond, File, Bracket, Semicircle,  
+		Triangle, Trapezoid, 
+		/// <summary>
+		/// Hexagon jumps to 210; Parallelogram, Actor, Database and StackedRect are 211 to 214.
+		/// </summary>
+		Hexagon = 210, Parallelogram, Actor, Database,
+		/// <summary>
+		/// StackedFile is set to 216, leaving 215 unused.
+		/// </summary>
+		StackedRect, StackedFile = 216,
+		
+        /// <summary>
+        /// Vector sits alone at 300.
+        /// </summary>
+        Vector = 300
+    }
+}

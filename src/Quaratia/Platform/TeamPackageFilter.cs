@@ -1,0 +1,14 @@
+namespace Quaratia.Platform
+{
+	/// <summary>
+	/// Subsets of team packages that can be listed.
+	/// </summary>
+	public enum TeamPackageFilter
+	{
+		All,
+		AvaibleForCheckOut,
+		CheckedOutByMe,
+		ExternalCheckedOut,
+		Conflicted
+	}
+}

@@ -1,0 +1,520 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using Quaratia.RP.Document;
+
+using Quaratia.GeoMath.Drawing;
+
+using Quaratia.Controller;
+
+using Quaratia.Platform.Controls;
+
+namespace Quaratia.RP.View
+{
+	public partial class DiagramViewControl : Quaratia.Platform.Controls.DiagramView
+	{
+		#region Editing State
+
+		public void SetMaskAll( bool value )
+		{
+			Pytq = value;
+			if ( this.Diagram != null )
+			{
+				Redraw( false );
+			}
+		}
+
+		public bool IsEditable( )
+		{
+			if ( !this.Client.IsEditable( ) )
+			{
+				return false;
+			}
+			return this.Diagram != null;
+		}
+
+		public void SetEditable( bool value )
+		{
+			this.Client.SetEditable( value );
+			// Reads back through IsEditable rather than trusting the value, so an open interaction
+			// is also cancelled when the client stays editable but no diagram is loaded.
+			if ( !IsEditable( ) )
+			{
+				CancelInteraction( true );
+			}
+		}
+
+		public override bool CanAcceptInput( )
+		{
+			// Input is refused while any text edit, drag, tracking or busy state is active; the
+			// order only short-circuits and changes no result.
+			if ( !IsEditable( ) || IsTextEditing( ) || IsDragging( ) || IsTracking( ) || IsBusy( ) )
+			{
+				return false;
+			}
+			return !Eyhx;
+		}
+
+		private bool IsTextEditing( )
+		{
+			return GetActiveTextEditor( ) != null;
+		}
+
+		public bool AllowsInteraction( )
+		{
+			return byt4;
+		}
+
+		public void SetAllowsInteraction( bool value )
+		{
+			byt4 = value;
+			if ( !byt4 )
+			{
+				CancelInteraction( true );
+			}
+		}
+
+		#endregion
+
+		#region Masking
+
+		public bool MaskHiddenObjects
+		{
+			get
+			{
+				// The getter ANDs the preference with not-preview, so in preview it reads false
+				// even right after setting true.
+				return Quaratia.RP.DiagramPreferences.MaskHiddenObjects && !IsPreview( );
+			}
+			set
+			{
+				// The setter acts when either the shared preference or this view's own copy
+				// differs, so a view whose copy went stale still refreshes even if the preference
+				// already holds the value.
+				if ( Quaratia.RP.DiagramPreferences.MaskHiddenObjects != value || qytO != value )
+				{
+					qytO = value;
+					Quaratia.RP.DiagramPreferences.MaskHiddenObjects = value;
+					if ( this.Diagram != null )
+					{
+						// Only top-level objects are refreshed here, and only when a diagram is
+						// loaded; the view refresh after it runs either way.
+						RefreshObjects( this.DiagramObjects.Where( doc => doc.IsTopLevel ), null );
+					}
+					RefreshView( );
+				}
+			}
+		}
+
+		public bool MaskMasters
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.MaskMasters && !IsPreview( );
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.MaskMasters != value || pytR != value )
+				{
+					pytR = value;
+					Quaratia.RP.DiagramPreferences.MaskMasters = value;
+					RefreshView( );
+				}
+			}
+		}
+
+		public bool MaskDynamicPanels
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.MaskDynamicPanels && !IsPreview( );
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.MaskDynamicPanels != value || eytx != value )
+				{
+					eytx = value;
+					Quaratia.RP.DiagramPreferences.MaskDynamicPanels = value;
+					RefreshView( );
+				}
+			}
+		}
+
+		public bool MaskRepeaters
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.MaskRepeaters && !IsPreview( );
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.MaskRepeaters != value || Syta != value )
+				{
+					Syta = value;
+					Quaratia.RP.DiagramPreferences.MaskRepeaters = value;
+					RefreshView( );
+				}
+			}
+		}
+
+		public bool MaskHyperlinks
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.MaskHyperlinks && !IsPreview( );
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.MaskHyperlinks != value || Tyti != value )
+				{
+					Tyti = value;
+					Quaratia.RP.DiagramPreferences.MaskHyperlinks = value;
+					RefreshView( );
+				}
+			}
+		}
+
+		public bool MaskImageMaps
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.MaskImageMaps && !IsPreview( );
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.MaskImageMaps != value || mytg != value )
+				{
+					mytg = value;
+					Quaratia.RP.DiagramPreferences.MaskImageMaps = value;
+					RefreshView( );
+				}
+			}
+		}
+
+		public ViewportState GetViewportState( )
+		{
+			return mywd.GetState( );
+		}
+
+		#endregion
+
+		#region Footnotes
+
+		public bool GetShowFootnotes( )
+		{
+			return Quaratia.RP.DiagramPreferences.ShowFootnotes && !IsPreview( );
+		}
+
+		public void SetShowFootnotes( bool value )
+		{
+			if ( Quaratia.RP.DiagramPreferences.ShowFootnotes != value || PytP != value )
+			{
+				PytP = value;
+				Quaratia.RP.DiagramPreferences.ShowFootnotes = value;
+				if ( this.Diagram != null )
+				{
+					GetFootnoteManager( ).Invalidate( );
+					// Footnotes can change object extents, so a relayout follows the invalidation
+					// rather than a plain redraw.
+					RelayoutView( );
+				}
+			}
+		}
+
+		public void RefreshFootnote( )
+		{
+			GetFootnoteManager( ).Invalidate( );
+		}
+
+		#endregion
+
+		#region Halo
+
+		public bool ShowHalo
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.ShowHalo;
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.ShowHalo != value || zytk != value )
+				{
+					zytk = value;
+					Quaratia.RP.DiagramPreferences.ShowHalo = value;
+
+					if ( this.Diagram != null )
+					{
+						Redraw( false );
+					}
+				}
+			}
+		}
+
+		#endregion
+
+		#region Location/Size Tooltip
+
+		public bool ShowLocSizeTooltip
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.ShowLocSizeTooltip;
+			}
+			set
+			{
+				// Stored without a redraw; the tooltip reads it next time it shows.
+				Quaratia.RP.DiagramPreferences.ShowLocSizeTooltip = value;
+			}
+		}
+
+		#endregion
+
+		#region Background Styles
+
+		public bool IsOwnerEnabled( )
+		{
+			var diagram = this.Diagram;
+			if ( diagram == null )
+			{
+				return false;
+			}
+			var owner = diagram.GetOwner( );
+			// A missing owner maps to null, and null counts as not enabled, like false.
+			bool? enabled = owner != null ? OwnerHelper.IsEnabled( owner ) : ( bool? ) null;
+			return enabled == true;
+		}
+
+		public bool ShowBackgroundStyles
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.ShowBackgroundStyles;
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.ShowBackgroundStyles != value || uyt3 != value )
+				{
+					uyt3 = value;
+					Quaratia.RP.DiagramPreferences.ShowBackgroundStyles = value;
+
+					if ( this.Diagram != null )
+					{
+						// The light redraw comes before the full rebuild; both run only when a
+						// diagram is loaded.
+						Redraw( false );
+						this.FullRedraw( );
+					}
+				}
+			}
+		}
+
+		private void FullRedraw( )
+		{
+			// Re-applies the current view mode before rebuilding and invalidating the scene, so
+			// the rebuild sees the mode.
+			ApplyViewMode( zywW, null );
+			RebuildScene( );
+			InvalidateScene( );
+		}
+
+		#endregion
+
+		#region Controller & Capabilities & Selection
+
+		public IDiagramViewController Controller
+		{
+			get
+			{
+				return this.Client.Controller;
+			}
+		}
+
+		public Capabilities Capabilities
+		{
+			get
+			{
+				return vyh1;
+			}
+			private set
+			{
+				vyh1 = value;
+				// Every assignment raises the change notification, even when the same instance is
+				// assigned again.
+				CapabilitiesChanged( System.EventArgs.Empty );
+			}
+		}
+
+		public Selection Selection
+		{
+			get
+			{
+				return cyt1;
+			}
+		}
+
+		public Selection GetSelectionCopy( )
+		{
+			// The caller gets its own Selection object, so changing it leaves the live selection
+			// alone; GetSelection returns the live one.
+			return new Selection( this.Selection );
+		}
+
+		public Selection GetSelection( )
+		{
+			return this.Selection;
+		}
+
+		public IEnumerable<RPObject> GetSelectedObjects( bool sortedByZOrder = true )
+		{
+			return this.Selection.GetObjects( sortedByZOrder );
+		}
+
+		public IEnumerable<RPObject> GetSelectedDocumentObjects( )
+		{
+			return this.Selection.Where( IsDocumentObject );
+		}
+
+		public IEnumerable<RPObject> GetSelectedTopLevelObjects( )
+		{
+			return GetDistinctSelection( );
+		}
+
+		public int SelectionCount( )
+		{
+			return this.Selection.Count;
+		}
+
+		public RPObject FirstSelected( )
+		{
+			// First throws when the selection is empty; check SelectionCount first.
+			return this.Selection.First( );
+		}
+
+		public bool IsLargeSelection( )
+		{
+			// More than 100, so exactly 100 is not large.
+			return SelectionCount( ) > 100;
+		}
+
+		public bool IsSelected( RPObject item, bool deep = false, bool excludeDeepRoot = false )
+		{
+			return this.Selection.Contains( item, deep, excludeDeepRoot );
+		}
+
+		public bool IsOnlySelected( RPObject item )
+		{
+			// Count is checked first, so the Contains lookup only runs for a single-item
+			// selection.
+			return ( SelectionCount( ) == 1 ) && this.Selection.Contains( item );
+		}
+
+		private bool CheckOrigin( IEnumerable<RPObject> objs )
+		{
+			return SequenceHelper.Matches( objs, HasNoOrigin );
+		}
+
+		public void DeselectAll( )
+		{
+			Deselect( this.Selection, false, true );
+		}
+
+		#endregion
+
+		#region Rulers
+
+		public bool ShowRulers
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.ShowRulers;
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.ShowRulers != value || uytK != value )
+				{
+					uytK = value;
+
+					Quaratia.RP.DiagramPreferences.ShowRulers = value;
+					ShowRulers_();
+				}
+			}
+		}
+
+		private void ShowRulers_( )
+		{
+			// All three ruler controls follow the same flag.
+			pyw8.Visible = uywo.Visible = Oyw7.Visible = this.ShowRulers;
+		}
+
+		#endregion
+
+		#region Grid
+
+		public bool ShowGrid
+		{
+			get
+			{
+				if ( Quaratia.RP.DiagramPreferences.ShowGrid )
+				{
+					var direct = GridSize;
+
+					// The grid is drawn only when one cell spans at least 4 screen pixels; e.g. a
+					// width of 10 at scale 0.3 gives 3 and hides it, at 0.5 gives 5 and shows it.
+					// Only the width is tested, and preview mode never shows it.
+					if ( direct.Width * GetScale( ) >= 4 && !IsPreview( ) )
+					{
+						return !IsGridHidden( );
+					}
+				}
+				return false;
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.ShowGrid != value || wytQ != value )
+				{
+					wytQ = value;
+
+					Quaratia.RP.DiagramPreferences.ShowGrid = value;
+
+					// Grid and colour changes redo the grid but skip redraw when nothing changed.
+					RecalcGrid( );
+				}
+			}
+		}
+
+		public bool SnapToGrid
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.SnapToGrid;
+			}
+			set
+			{
+				Quaratia.RP.DiagramPreferences.SnapToGrid = value;
+			}
+		}
+
+		public Palette GridDotColor
+		{
+			get
+			{
+				return Quaratia.RP.DiagramPreferences.GridDotColor;
+			}
+			set
+			{
+				if ( Quaratia.RP.DiagramPreferences.GridDotColor != value || MytG != value )
+				{
+					MytG = value;
+
+					Quaratia.RP.DiagramPreferences.GridDotColor = value;
+
+					RecalcGrid( );
+				}
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel.Saving;
+using gzw;
+using oP8;
+using VxDz;
+using Wgh;
+
+namespace Quaratia.Team
+{
+    public class TeamPackageActionsEventArgs : EventArgs
+    {
+        private readonly List<sPq<Guid, TeamPackageAction>> actions;
+
+        public readonly bool IsForced;
+
+        public TeamPackageActionsEventArgs(IEnumerable<sPq<Guid, TeamPackageAction>> actions, bool isForced = false)
+        {
+            txDm.oWct5B();
+            // Copies the sequence into a new list, so later changes to the caller's collection do
+            // not show up here. A null sequence throws.
+            this.actions = new List<sPq<Guid, TeamPackageAction>>(actions);
+            IsForced = isForced;
+        }
+
+        public TeamPackageActionsEventArgs(Guid id, TeamPackageAction action, bool isForced = false)
+        {
+            txDm.oWct5B();
+            // Convenience form for a single id and action pair.
+            actions = zgc.WTqS(new sPq<Guid, TeamPackageAction>(id, action));
+            IsForced = isForced;
+        }
+
+        /// <summary>
+        /// Matches on the Guid of any pair, whatever its action.
+        /// </summary>
+        public bool ContainsId(Guid id)
+        {
+            return zgc.zT4Q<Guid>(zgc.uTuL<Guid, TeamPackageAction>(actions), id);
+        }
+
+        public bool ContainsObject(qzn obj)
+        {
+            // A null object counts as not contained and is not dereferenced.
+            return (obj == null) ? false : ContainsId(obj.WCEd());
+        }
+
+        /// <summary>
+        /// True only when a pair has both this object's id and exactly this action; the id alone is
+        /// not enough.
+        /// </summary>
+        public bool ContainsAction(qzn obj, TeamPackageAction action)
+        {
+            PairMatcher matcher = new PairMatcher
+            {
+                obj = obj,
+                action = action
+            };
+            // The null check runs before any matching, because Matches reads obj for every pair.
+            if (matcher.obj == null)
+            {
+                return false;
+            }
+            return zgc.WTqi(actions, matcher.Matches);
+        }
+
+        /// <summary>
+        /// Holds the object and action so the match test can be passed as a single delegate.
+        /// </summary>
+        private sealed class PairMatcher
+        {
+            public qzn obj;
+
+            public TeamPackageAction action;
+
+            public PairMatcher()
+            {
+                txDm.oWct5B();
+            }
+
+            internal bool Matches(sPq<Guid, TeamPackageAction> pair)
+            {
+                if (pair.First == obj.WCEd())
+                {
+                    return pair.OTRD() == action;
+                }
+                return false;
+            }
+        }
+    }
+}

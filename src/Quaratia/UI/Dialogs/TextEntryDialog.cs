@@ -1,0 +1,52 @@
+using Quaratia.Platform;
+using System;
+
+namespace Quaratia.UI.Dialogs
+{
+    /// <summary>
+    /// 文本输入
+    /// </summary>
+    public class TextEntryDialog : H4h.k4c
+    {
+        private d01.H05 layoutGrid;
+        private V0H.H0d promptLabel;
+        private W0C.d0T inputBox;
+        private string enteredText;
+
+        //初始化界面
+        private void InitializeComponent()
+        {
+            VnM.jni labelPanel;
+            d01.H05 grid = new d01.H05();
+            grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            grid.XsoH(new QxQd.SxQx(10d, 10d, 10d, 0d));
+            grid.eshP(5d);
+            layoutGrid = grid;
+            labelPanel = new VnM.jni(true, 0d, true, null);
+            labelPanel.zsCZ(5d);
+            V0H.H0d label = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166420));
+            label.Qs8T(true);
+            promptLabel = label;
+            inputBox = new W0C.d0T();
+            inputBox.IvAl(new EventHandler(OnInputChanged));
+            labelPanel.Es7T(promptLabel, true);
+            layoutGrid.ks7M(new GnV.JnP[] { labelPanel, inputBox });
+            Content = layoutGrid;
+        }
+
+        //输入内容变化
+        private void OnInputChanged(object sender, EventArgs e)
+        {
+            // Mirrors the box on every change, so EnteredText stays null until the user types.
+            EnteredText = inputBox.Text;
+        }
+
+        public string EnteredText
+        {
+            get { return enteredText; }
+            set { enteredText = value; }
+        }
+    }
+}

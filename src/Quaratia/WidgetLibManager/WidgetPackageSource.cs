@@ -1,0 +1,408 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+
+using Quaratia.IO;
+using Quaratia.DocumentModel.Saving;
+using Quaratia.Platform;
+
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace Quaratia.WidgetLibManager
+{
+    public partial class WidgetPackageSource : fryx.hryb, IDisposable
+    {
+        public WidgetPackageSource()
+            : base()
+        {
+            // The lock object must exist before Reload, which locks on it.
+            DesignDocLock = new object();
+            filePath = "";
+            dirtyWidgetIds = new BGc.IGt<Guid>();
+            documentChanged = new dXe.GXy<C5a.j5B<DocumentChangeAction>>();
+            documentChangeReceived = new dXe.GXy<C5a.j5B<DocumentChangeAction>>();
+            reloaded = new dfj.Ffw();
+            widgetsUpdated = new dXe.GXy<UDM.VDs>();
+            widgetsSaved = new dfj.Ffw();
+            widgetsImported = new dfj.Ffw();
+            isCurrent = true;
+            // Reload runs before savingHelper is assigned, so nothing reached from Reload may rely
+            // on savingHelper.
+            Reload();
+            savingHelper = new tFx(this);
+        }
+
+        #region Members
+
+        private readonly object DesignDocLock;
+
+        private string filePath;
+        private readonly BGc.IGt<Guid> dirtyWidgetIds;
+        private Tjk.RjA docPackage;
+        private readonly dXe.GXy<C5a.j5B<DocumentChangeAction>> documentChanged;
+        private readonly dXe.GXy<C5a.j5B<DocumentChangeAction>> documentChangeReceived;
+        private readonly dfj.Ffw reloaded;
+        private readonly dXe.GXy<UDM.VDs> widgetsUpdated;
+        private readonly dfj.Ffw widgetsSaved;
+        private readonly dfj.Ffw widgetsImported;
+        private bool isLoaded;
+        private bool isLoading;
+        private wJR.FJY packageVersion;
+        private bool isCurrent;
+        private bool isReadOnly;
+        private readonly tFx savingHelper;
+        private List<sUP.cU4> filters;
+        private IEnumerable<Guid> pendingWidgetIds;
+        private static WidgetPackageSource instance;
+
+        string widgetLibraryDirectory;
+        string WidgetLibraryDirectory
+        {
+            get
+            {
+                // The folder path is computed once and the folder is created on first use.
+                // SaveWidgets and UpdateWidgets share it.
+                if (widgetLibraryDirectory == null)
+                {
+                    widgetLibraryDirectory = Path.Combine(B7o.O78.Dq5B().AppTemporaryPath, "wpsDir");
+
+                    if (!System.IO.Directory.Exists(widgetLibraryDirectory))
+                        System.IO.Directory.CreateDirectory(widgetLibraryDirectory);
+                }
+
+                return widgetLibraryDirectory;
+            }
+        }
+
+        private string PackageKey
+        {
+            get
+            {
+                return DocPackage.YYM4();
+            }
+        }
+
+        public Tjk.RjA DocPackage
+        {
+            get
+            {
+                return docPackage;
+            }
+            set
+            {
+                docPackage = value;
+            }
+        }
+
+        public FDk.BDA DocumentSettings { get; private set; }
+
+        public CRD.DRI RepeaterWidgetSet
+        {
+            get;
+            private set;
+        }
+        #endregion
+
+        #region Events
+        public event EventHandler<C5a.j5B<DocumentChangeAction>> DocumentChanged
+        {
+            // Handlers are added with the second argument set to true, and the same is done for
+            // every event here.
+            add { documentChanged.Add(value, true); }
+            remove { documentChanged.Remove(value); }
+        }
+
+        public void OnDocumentChanged(DocumentChangeAction action)
+        {
+            documentChanged.C24H(this, new C5a.j5B<DocumentChangeAction>(action));
+        }
+
+        public event EventHandler<C5a.j5B<DocumentChangeAction>> DocumentChangeReceived
+        {
+            add { documentChangeReceived.Add(value, true); }
+            remove { documentChangeReceived.Remove(value); }
+        }
+
+        public event EventHandler Reloaded
+        {
+            add { reloaded.Add(value, true); }
+            remove { reloaded.Remove(value); }
+        }
+
+        private void OnReloaded(EventArgs e)
+        {
+            reloaded.C24H(this, e);
+        }
+
+        public event zDP.TD4 WidgetsUpdated
+        {
+            add { widgetsUpdated.Add(value, true); }
+            remove { widgetsUpdated.Remove(value); }
+        }
+
+        public void OnWidgetsUpdated(UDM.VDs e)
+        {
+            widgetsUpdated.C24H(this, e);
+        }
+
+        public event EventHandler WidgetsSaved
+        {
+            add { widgetsSaved.Add(value, true); }
+            remove { widgetsSaved.Remove(value); }
+        }
+
+        private void OnWidgetsSaved(EventArgs e)
+        {
+            widgetsSaved.C24H(this, e);
+        }
+
+        public event EventHandler WidgetsImported
+        {
+            add { widgetsImported.Add(value, true); }
+            remove { widgetsImported.Remove(value); }
+        }
+
+        private void OnWidgetsImported(EventArgs e)
+        {
+            widgetsImported.C24H(this, e);
+        }
+        #endregion
+
+        #region Package
+        public void Reload()
+        {
+            bool locked = false;
+            try
+            {
+                // The ref flag is set only once the lock is actually taken, so the finally block
+                // releases it only in that case.
+                Monitor.Enter(DesignDocLock, ref locked);
+
+                ReopenDocPackage();
+            }
+            finally
+            {
+                if (locked)
+                    Monitor.Exit(DesignDocLock);
+            }
+        }
+
+        private void ReopenDocPackage()
+        {
+            // Errors while closing the old package are swallowed so that a failing close never
+            // blocks opening a new one.
+            try
+            {
+                var dp = DocPackage;
+                if (dp != null)
+                    dp.Close();
+            }
+            catch (Exception)
+            {
+            }
+
+            // The new package is opened fully before it is assigned. If EYM7 throws, DocPackage
+            // still refers to the old package, which has already been closed.
+            var newPackage = new Tjk.RjA(AccessMode.ReadWrite);
+            newPackage.EYM7(cgKc());
+            DocPackage = newPackage;
+        }
+
+        public static wJR.FJY LoadPackageVersion(object filepath)
+        {
+            // The first matching case wins: a readable archive gives the highest version in its
+            // histories, then the w2Rd case reads a .v name, then V2la yields major.minor.0.0, and
+            // finally the .v lookup is used as a fallback.
+            if (Gfg.ffS.K2RJ(filepath))
+            {
+                using (var package = new UfB.If0(File.OpenRead((string)filepath), AccessMode.Read, true))
+                {
+                    IEnumerable<Kfo.Rf8> histories = tFx.GqYZ(package);
+                    return HighestPackageVersion(FHt.jHD.c2ed<string>(FHt.jHD.Select<Kfo.Rf8, string>(histories, history => SrW.Instance.D40(history).KWel())));
+                }
+            }
+
+            if (Gfg.ffS.w2Rd(filepath))
+                return GetPackageVersion(filepath);
+
+            int major, minor;
+            if (Ofb.tfV.V2la(filepath, out major, out minor))
+                return new wJR.FJY(major, minor, 0, 0);
+
+            return GetPackageVersion(filepath);
+        }
+
+        /*
+         *  Returns the version that has the highest number.
+         *
+         */
+        private static wJR.FJY HighestPackageVersion(List<string> versions)
+        {
+            // An empty list yields version 1.0.0.0.
+            if (FHt.jHD.pqo(versions)) return new wJR.FJY(1, 0, 0, 0);
+
+            // The loop starts from B2gK and keeps whichever parsed version compares highest.
+            wJR.FJY f = wJR.FJY.B2gK();
+            foreach (var version in versions)
+            {
+                var v = wJR.FJY.B2g6(version);
+
+                if (v > f) f = v;
+            }
+
+            return f;
+        }
+
+        /*
+         *  Returns the version based on the filename pattern (.v).
+         */
+        public static wJR.FJY GetPackageVersion(object o)
+        {
+            string versionFileName = "";
+
+            if (Gfg.ffS.w2Rd(o))
+            {
+                // Version files live in a ".history" folder beside the given path, and each one is
+                // named by its version with a ".v" extension.
+                string[] versionFiles = Directory.GetFileSystemEntries(Path.Combine(Path.GetDirectoryName((string)o), ".history"), "*.v");
+
+                // The last entry of the listing is used.
+                versionFileName = Path.GetFileNameWithoutExtension(versionFiles[versionFiles.Length - 1]);
+            }
+            else
+            {
+                var zip = new ZipInputStream(File.OpenRead((string)o));
+                ZipEntry currEntry = zip.GetNextEntry();
+
+                while (currEntry != null)
+                {
+                    // A later ".v" entry overwrites an earlier one, so the last one in archive
+                    // order wins. Replace removes every ".v" in the name, not only the suffix.
+                    if (currEntry.Name.EndsWith(".v"))
+                        versionFileName = currEntry.Name.Replace(".v", "");
+
+                    currEntry = zip.GetNextEntry();
+                }
+
+                zip.Close();
+            }
+
+            // If no ".v" entry is found, the version is built from an empty name.
+            return new wJR.FJY(versionFileName);
+        }
+
+        private Stream OpenDefaultLibraryStream()
+        {
+            return B7o.O78.jq5V().uF7r();
+        }
+
+        private Stream OpenProductBlobStream(Guid packageId, Guid subPackageId = default)
+        {
+            Stream stream = mjn.Ljx.SYWt(DocPackage, packageId, subPackageId, fraD.xraI.qESJ(214878));
+            if (stream == null)
+                return null;
+
+            if (!HasMinimumZipLength(stream))
+            {
+                stream.Close();
+                return null;
+            }
+
+            return HfI.sf9.F2yx(stream);
+        }
+
+        private bool HasMinimumZipLength(Stream stream)
+        {
+            // A ZIP archive is at least 22 bytes, the size of an empty archive's
+            // end-of-central-directory record, so anything shorter is rejected before it is
+            // wrapped.
+            return stream.Length >= 22L;
+        }
+        #endregion
+
+        #region Widgets
+        public void SaveWidgets(ICollection widgets)
+        {
+            // An empty collection returns before the lock is taken, so nothing is written.
+            if (widgets.Count <= 0)
+                return;
+
+            lock (DesignDocLock)
+            {
+                foreach (MzC.xzO widget in widgets)
+                {
+                    foreach (vjg.ljS blob in FHt.jHD.c2ed<vjg.ljS>(DocPackage.vYwk(widget.PackageId, default(Guid), null)))
+                    {
+                        using (Stream outStream = DocPackage.pYwy(blob))
+                        {
+                            if (outStream != null)
+                            {
+                                // The name is packageId~subPackageId~format followed by a dot. The
+                                // "N" format gives 32 hex digits with no hyphens, so the ids never
+                                // contain '~' or '.'. UpdateWidgets removes the dots and splits on
+                                // '~' to get the three parts back.
+                                string fileName = string.Concat(blob.PackageId.ToString("N"), "~", blob.SubPackageId.ToString("N"), "~", blob.JYwe(), ".");
+
+                                // File.Create overwrites an export left from an earlier save of
+                                // the same blob.
+                                using (FileStream fs = File.Create(Path.Combine(WidgetLibraryDirectory, fileName)))
+                                    outStream.CopyTo(fs);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        public void UpdateWidgets(Guid packageId)
+        {
+            lock (DesignDocLock)
+            {
+                // A prefix match on the "N" form of the id picks up every file that SaveWidgets
+                // wrote for this package.
+                foreach (string file in Directory.GetFiles(WidgetLibraryDirectory, packageId.ToString("N") + "*", SearchOption.TopDirectoryOnly))
+                {
+                    using (FileStream fs = File.OpenRead(file))
+                    {
+                        FileInfo fi = new FileInfo(file);
+                        if (fs == null)
+                            continue;
+                        // For example "ab12…~0000…~fmt." becomes ["ab12…", "0000…", "fmt"], which
+                        // is passed to Create.
+                        string[] IdAndFormatString = fi.Name.Replace(".", "").Split('~');
+
+                        using (Stream packageStream = DocPackage.Create(IdAndFormatString))
+                            fs.CopyTo(packageStream);
+                    }
+                }
+            }
+        }
+        #endregion
+
+        public void Dispose()
+        {
+            lock (DesignDocLock)
+            {
+                try
+                {
+                    // The package is closed only when a widget set is loaded and its document type
+                    // is not WidgetLibrary. Otherwise the package is left open.
+                    if (DocPackage != null
+                        && RepeaterWidgetSet != null
+                        && RepeaterWidgetSet.anOM() != ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
+                    {
+                        DocPackage.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+
+                // Close errors are ignored so that finalization is still suppressed.
+                GC.SuppressFinalize(this);
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+namespace QuaratiaRP.LowLevel.ProGo
+{
+	public abstract class TextEditorTheme
+	{
+		/// <summary>
+		/// Built once from FontFamily and FontSize when the type is initialised; later lookups of
+		/// FontFamily do not change it.
+		/// </summary>
+		private static readonly UiFont font = new UiFont(FontFamily, FontSize);
+
+		public static string FontFamily
+		{
+			get
+			{
+				return TextResources.Lookup(EncodedStrings.Get(441164));
+			}
+		}
+
+		public static float FontSize
+		{
+			get
+			{
+				// Point size of the shared editor font.
+				return 8f;
+			}
+		}
+
+		public static UiFont Font
+		{
+			get
+			{
+				return font;
+			}
+		}
+
+		public static UiColor HighlightColor
+		{
+			get
+			{
+				return UiColor.FromRgb(49, 106, 197);
+			}
+		}
+	}
+}

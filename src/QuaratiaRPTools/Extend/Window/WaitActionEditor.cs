@@ -1,0 +1,25 @@
+#region Packages
+using System;
+using Quaratia.DocumentModel.Interaction;
+using dCV;
+using rMT;
+#endregion
+
+namespace QuaratiaRPTools.Extend.Window
+{
+    /// <summary>
+    /// Holds the wait time of a wait action in whole units.
+    /// </summary>
+    public class WaitActionEditor : uMv
+    {
+        private readonly IxWaitAction mAction;
+        private readonly WCK mValue;
+
+        private void Value_ValueChanged(object sender, EventArgs e)
+        {
+            // Rounds the value away from zero at the midpoint before the int cast. For example,
+            // 2.5 becomes 3.
+            mAction.WaitTime = (int)oUF.KU1.T2cE(mValue.Value, 0, MidpointRounding.AwayFromZero);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
+using pxZk;
+
+namespace QuaratiaResourcePackServer.QuaratiaOAuth2
+{
+    class StartPageMiddleware
+    {
+        private readonly RequestDelegate _next;
+
+        public StartPageMiddleware(RequestDelegate next)
+        {
+            _next = next;
+        }
+
+        /// <summary>
+        /// The status is set before ICHa runs, and _next is never called, so this is where the
+        /// branch ends.
+        /// </summary>
+        public Task Invoke(HttpContext context, dxZN pageGenerator)
+        {
+            context.Response.StatusCode = 200;
+            pageGenerator.ICHa();
+            return Task.CompletedTask;
+        }
+
+    }
+}

@@ -1,0 +1,58 @@
+using Quaratia.Constants;
+using Quaratia.Platform.Controls;
+using CmB;
+using dxd7;
+using fXY;
+using wmY;
+using wxDc;
+using yxda;
+using IxStyleState = Quaratia.Platform.ObjectPersistanceContext.IxStyleState;
+
+namespace QxdS
+{
+    public class ExdM : Cxdq<fmF>
+    {
+        private ExdM()
+        {
+        }
+
+        internal ExdM(fmF value, PName name, bool overridden = true)
+            : base(value, name, overridden)
+        {
+        }
+
+        public override YxdQ GetEdit(YxdQ objProp, Capabilities capabilities)
+        {
+            // No edit is built without a counterpart, or when this setting is not overridden or is
+            // mixed.
+            if (objProp == null || !this.Overridden || this.Indeterminate)
+                return (YxdQ) null;
+            ExdM newProp = new ExdM(new fmF(), this.Name, this.Overridden);
+            ExdM exdM = (ExdM) objProp;
+            // The non-short-circuit | makes every state run through Pm1w, so all of them can fill
+            // newProp even after one already reports a change.
+            return this.Pm1w(IxStyleState.MouseOver, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.MouseDown, exdM, newProp, capabilities) | (this.Pm1w(IxStyleState.Selected, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Disabled, exdM, newProp, capabilities)) | (this.Pm1w(IxStyleState.Hint, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Focused, exdM, newProp, capabilities) | (this.Pm1w(IxStyleState.Error, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Custom1, exdM, newProp, capabilities))) | this.Pm1w(IxStyleState.Custom2, exdM, newProp, capabilities) | (this.Pm1w(IxStyleState.Custom3, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Custom4, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Custom5, exdM, newProp, capabilities))
+                ? (YxdQ) newProp
+                : (YxdQ) null;
+        }
+
+        public bool zm3z(ExdM other, IxStyleState state, Capabilities capabilities)
+        {
+            // When both sides are empty there is nothing to compare, so no difference is reported.
+            if (this.Value.IsEmpty() && other.Value.IsEmpty())
+                return false;
+            // A scratch property collects the changes for this single state and is discarded once
+            // the result is known.
+            ExdM objProp = (ExdM) YxdQ.Create(PName.IX_STYLES, (object) new fmF(), (object) FxDB.bJku(408960));
+            objProp.Overridden = this.Overridden;
+            return this.Pm1w(state, other, objProp, capabilities);
+        }
+
+        public static ExdM Load(PName name, object propDict, object version)
+        {
+            ExdM exdM = new ExdM();
+            exdM.cm3c(name, (kmo) propDict, (SXF) version);
+            return exdM;
+        }
+    }
+}

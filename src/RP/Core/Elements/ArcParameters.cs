@@ -1,0 +1,17 @@
+namespace Rp.Core.Elements
+{
+    /// <summary>
+    /// Base for one path segment kind; each subclass reports the point the segment ends at and
+    /// writes itself as a text token.
+    /// </summary>
+    public abstract class ArcParameters
+    {
+        protected ArcParameters()
+        {
+        }
+
+        public abstract Vxq4.vxqL GetEndPoint();
+
+        public abstract string Serialize();
+    }
+}

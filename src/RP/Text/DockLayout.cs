@@ -1,0 +1,71 @@
+namespace RP.Text
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using Quaratia.Math2D;
+
+    /// <summary>
+    /// Places docked items in order, each side item carving its strip from the area that remains.
+    /// </summary>
+    public static class DockLayout
+    {
+		public static void Arrange<TItem>(lMNp.XMN2 fullArea, IEnumerable<TItem> items, Func<TItem, QA5e.pA5n> getBounds, Func<TItem, Quaratia.Platform.DockStyle> getDockStyle, Action<TItem, QA5e.pA5n> saveBounds)
+		{
+			// r is the remaining free area, shrunk after each side-docked item.
+			var r = fullArea.qMNz();
+			foreach (var component in items)
+			{
+				var b = getBounds(component);
+				var style = getDockStyle(component);
+
+				// Side items keep their own width and take the full remaining height.
+				if (style == Quaratia.Platform.DockStyle.Left || style == Quaratia.Platform.DockStyle.Right)
+				{
+					var size = new lMNp.XMN2(b.Width, r.Height);
+					xAPw.dAPE loc;
+					if (style == Quaratia.Platform.DockStyle.Left)
+					{
+						loc = new xAPw.dAPE(r.X, r.Y);
+						// Left strips move the free area's left edge right by the item width.
+						r = new QA5e.pA5n(r.X + size.Width, r.Y, r.Width - size.Width, r.Height);
+					}
+					else
+					{
+						loc = new xAPw.dAPE(r.X + r.Width - size.Width, r.Y);
+						// Right strips only narrow the free area; its left edge stays put.
+						r = new QA5e.pA5n(r.X, r.Y, r.Width - size.Width, r.Height);
+					}
+
+					var bounds = new QA5e.pA5n(loc.X, loc.Y, size.Width, size.Height);
+					saveBounds(component, bounds);
+				}
+				else if (style == Quaratia.Platform.DockStyle.Top || style == Quaratia.Platform.DockStyle.Bottom)
+				{
+					// Top and bottom items keep their own height and span the remaining width.
+					var size = new lMNp.XMN2(r.Width, b.Height);
+					xAPw.dAPE loc;
+					if (style == Quaratia.Platform.DockStyle.Top)
+					{
+						loc = new xAPw.dAPE(r.X, r.Y);
+						r = new QA5e.pA5n(r.X, r.Y + size.Height, r.Width, r.Height - size.Height);
+					}
+					else
+					{
+						loc = new xAPw.dAPE(r.X, r.Y + r.Height - size.Height);
+						r = new QA5e.pA5n(r.X, r.Y, r.Width, r.Height - size.Height);
+					}
+
+					var bounds = new QA5e.pA5n(loc.X, loc.Y, size.Width, size.Height);
+					saveBounds(component, bounds);
+				}
+				else if (style == Quaratia.Platform.DockStyle.Fill)
+				{
+					// Fill takes whatever remains at this point, so items docked after it still
+					// shrink the area but overlap it; styles not listed are left untouched.
+					saveBounds(component, r);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,137 @@
+namespace RP.Text.Shapes
+{
+	using System;
+	using System.Collections.Generic;
+	using System.Linq;
+
+	public class ArcSegment : PathSegment
+	{
+		private lMNp.XMN2 radius;
+		private xAPw.dAPE end;
+		private readonly bool isLargeArc;
+		private readonly bool isSweep;
+		private readonly double rotation;
+
+		public ArcSegment(lMNp.XMN2 radiusVector, bool largeArc, bool sweep, xAPw.dAPE endPoint, double rotationOrAngle)
+		{
+			radius = radiusVector.gMcq();
+			isLargeArc = largeArc;
+			isSweep = sweep;
+			end = endPoint.RAP4();
+			rotation = tVuE.XVuG.mVuX(rotationOrAngle);
+		}
+
+		public override xAPw.dAPE ReflectedControlPoint() { return end; }
+
+		/// <summary>
+		/// Raises on a zero radius, coinciding end points, or a chord longer than twice the length
+		/// of the (width, height) vector.
+		/// </summary>
+		public void FindCenters(xAPw.dAPE ellipseStart, out xAPw.dAPE firstCenter, out xAPw.dAPE secondCenter)
+		{
+			if (radius.Width == 0)
+			{
+				throw new Exception("The arc radius width is zero.");
+			}
+			if (radius.Height == 0)
+			{
+				throw new Exception("The arc radius height is zero.");
+			}
+
+			var ellipseStart1 = ellipseStart;
+			var ellipseEnd1 = end;
+			if (ellipseStart1 == ellipseEnd1)
+			{
+				throw new Exception("The arc start and end points coincide.");
+			}
+			var deltaVector = ellipseEnd1 - ellipseStart1;
+			var deletaLength = deltaVector.yA5x();
+
+			var vector1 = new xAPw.dAPE(radius.Width, radius.Height);
+			if (deletaLength > 2 * vector1.yA5x())
+			{
+				throw new Exception("The arc radius is too small for its end points.");
+			}
+			var internalVector = (ellipseStart1 + ellipseEnd1) / 2;
+			// Both scales assume the half chord fits inside each radius; a chord wider than the
+			// smaller radius makes the square root NaN without tripping the check above.
+			var kScale = Math.Sqrt(radius.Width * radius.Width - deletaLength / 2 * (deletaLength / 2));
+			var lScale = Math.Sqrt(radius.Height * radius.Height - deletaLength / 2 * (deletaLength / 2));
+
+			firstCenter = new xAPw.dAPE(internalVector.X - lScale * deltaVector.Y / deletaLength, internalVector.Y + kScale * deltaVector.X / deletaLength);
+			secondCenter = new xAPw.dAPE(internalVector.X + lScale * deltaVector.Y / deletaLength, internalVector.Y - kScale * deltaVector.X / deletaLength);
+		}
+
+		public IEnumerable<CAed.aAet> ToCurves(ref xAPw.dAPE startPoint)
+		{
+			JVKG.kVK3 matrix;
+			// Unrotated case uses a pure scale; otherwise the matrix rotates by the angle and then
+			// scales, mapping the ellipse onto a unit circle.
+			if (tVuE.XVuG.cVuv(rotation, 1e-05))
+			{
+				matrix = new JVKG.kVK3();
+				matrix.lVKv(1.0 / radius.Width);
+				matrix.XVKK(1.0 / radius.Height);
+			}
+			else
+			{
+				var angleInRadians = tVuE.XVuG.wVuw(rotation);
+				var showAngle = Math.Sin(angleInRadians);
+				var cosAngle = Math.Cos(angleInRadians);
+				var i = new xAPw.dAPE(cosAngle, showAngle);
+				var j = new xAPw.dAPE(-showAngle, cosAngle);
+				matrix = xAPw.dAPE.pA5I(i, j, 1.0 / radius.Width, 1.0 / radius.Height);
+			}
+			var startPt1 = matrix * startPoint;
+			var endPt1 = matrix * end;
+			var center = (startPt1 + endPt1) * 0.5;
+			var diff = endPt1 - startPt1;
+			var dist = diff.GAPp();
+			// In unit-circle space dist is the squared chord length; hyp is negative when the
+			// chord exceeds the diameter of 2, e.g. dist 5 gives (1 - 1.25) / 5 = -0.05.
+			var hyp = (1 - dist / 4.0) / dist;
+			oAJZ.dAJX trueArc;
+			if (hyp < 0)
+			{
+				// Chord too long for the circle: the radius is stretched to half the chord and the
+				// midpoint becomes the center.
+				trueArc = new oAJZ.dAJX(startPt1, endPt1, center, Math.Sqrt(dist) * 0.5, !isSweep);
+			}
+			else
+			{
+				// The large-arc and sweep flags together pick which of the two possible centers is
+				// used.
+				var ccenter = center + diff.DAP2(isSweep ^ isLargeArc) * Math.Sqrt(hyp);
+				trueArc = new oAJZ.dAJX(startPt1, endPt1, ccenter, 1, !isSweep);
+			}
+			List<oAJZ.dAJX> allNeededArcs;
+			// Large arcs, or arcs whose ends lie on opposite sides of the center, are split into
+			// several pieces before conversion.
+			if (isLargeArc || (startPt1 - trueArc.XA2x) * (endPt1 - trueArc.XA2x) < 0)
+			{
+				allNeededArcs = trueArc.MAJ8().ToList();
+			}
+			else
+			{
+				allNeededArcs = new List<oAJZ.dAJX>() { trueArc };
+			}
+			//use inverted matrix to transform back
+			var inverted = matrix.bVKh();
+			// Set before the lazy query runs, so the caller sees the new point even if the curves
+			// are never enumerated.
+			startPoint = end;
+			return from a in allNeededArcs
+			       let arc = a.jA8C()
+			       select new CAed.aAet(inverted * arc.mAJg, inverted * arc.WA0E, inverted * arc.yA0G, inverted * arc.SAJr, arc.YAJV);
+		}
+
+		public override string Serialize()
+		{
+			var largeArc = isLargeArc ? 1 : 0;
+			var clockwise = isSweep ? 1 : 0;
+			// Fields are written in the order: radii, rotation, large-arc flag, sweep flag, end x,
+			// end y.
+			return string.Format("una {0} {1} {2} {3} {4} {5} {6}", radius.Width, radius.Height, rotation, largeArc, clockwise, end.X, end.Y);
+		}
+	}
+}

@@ -1,0 +1,68 @@
+using System;
+using Quaratia.Platform;
+using EditorPanel = H4h.k4c;
+using GridLayout = d01.H05;
+using LabelControl = V0H.H0d;
+using LayoutChild = GnV.JnP;
+using PanelSize = cxuS.UxuM;
+using TextField = P0y.H0b;
+using UnitSize = x0g.Y0U;
+
+namespace RP10.Core
+{
+    /// <summary>
+    /// Edits a TextProperty's text next to its label. Every keystroke writes straight into the
+    /// property; there is no separate commit step.
+    /// </summary>
+    public class TextPropertyEditor : EditorPanel
+    {
+        private TextField valueTextBox;
+        private readonly TextProperty property;
+
+        private void BuildLayout()
+        {
+            GridLayout grid = new GridLayout();
+            grid.Oshq(new UnitSize[] { UnitSize.Gst8, UnitSize.usto });
+            grid.nshJ(new UnitSize[] { UnitSize.Gst8 });
+            grid.eshP(5d);
+
+            LabelControl label = new LabelControl("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.Text = property.Label;
+
+            valueTextBox = new TextField();
+            valueTextBox.Width = 160d;
+            valueTextBox.Text = property.Text;
+            valueTextBox.qvzJ(new EventHandler(OnValueChanged));
+
+            grid.ks7M(new LayoutChild[] { label, valueTextBox });
+            Content = grid;
+        }
+
+        private void OnValueChanged(object sender, EventArgs e)
+        {
+            // Runs on every text change, so the property always matches the box, with no
+            // validation.
+            property.Text = valueTextBox.Text;
+        }
+
+        public TextPropertyEditor(TextProperty a) : base(a)
+        {
+            VxDz.txDm.oWct5B();
+            // The model from the base is cast, so a model that is not a TextProperty throws
+            // InvalidCastException here.
+            property = (TextProperty)qhp5();
+            qhp5().nhAs(false);
+            Fhpj(true);
+            // Must come after property is assigned, because BuildLayout reads property.Label and
+            // property.Text.
+            BuildLayout();
+            property.RhXe(new PanelSize(270d, 52d));
+            property.RhAH(new EventHandler(OnActivated));
+        }
+
+        private void OnActivated(object sender, EventArgs e)
+        {
+            valueTextBox.Focus();
+        }
+    }
+}

@@ -1,0 +1,28 @@
+namespace RepeaterPageActionViewModels
+{
+   /// <summary>
+   /// Each accessor reads or writes the action for the path returned by VylF.
+   /// </summary>
+   public class SetRepeaterToPageActionViewModel : YG1.kGg<Quaratia.DocumentModel.Interaction.IxSetRepeaterToPageAction>
+   {
+      /// <summary>
+      /// The page type is exposed as an index so a list control can bind to it;
+      /// SetPageTypeFunctions converts both ways.
+      /// </summary>
+      public int GetSetPageTypeIndex() => Quaratia.DocumentModel.Interaction.SetPageTypeFunctions.GetIndex(this.ntp7().GetSetPageType(this.VylF()));
+      public void SetSetPageTypeIndex(int a) => this.ntp7().SetSetPageType(this.VylF(), Quaratia.DocumentModel.Interaction.SetPageTypeFunctions.ToSetPageType(a));
+      public string GetPageValueText() => this.ntp7().GetPageValueText(this.VylF());
+      public lFX.aFp GetPageValueScope() => this.ntp7().GetPageValue(this.VylF()).Scope;
+      public void SetPageValue(string a, lFX.aFp b)
+      {
+	 this.ntp7().SetPageValue(this.VylF(), a, b);
+      }
+      public void SetPageValueDefault()
+      {
+	 this.ntp7().SetPageValueDefault(this.VylF());
+      }
+
+      public SetRepeaterToPageActionViewModel()
+    {VxDz.txDm.oWct5B();}
+   }
+}

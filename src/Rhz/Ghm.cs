@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using pxsC;
+using YJv;
+
+namespace Rhz
+{
+    public class Ghm : IEx.LEs
+    {
+        public Ghm(gxsT obj) : base(obj)
+        {
+        }
+
+        public override IEnumerable<gzw.qzn> EditedOuterObjects
+        {
+            get
+            {
+                // The edited object itself is reported as the only outer object, which requires
+                // Wvt9 to be a WY7.xYQ.
+                return new[] { (WY7.xYQ)Wvt9 };
+            }
+        }
+
+        public override IEnumerable<oJ2> GetObjectsToSelect(bool flag = false)
+        {
+            // Selection goes to the object that R0g6 returns, not to the edited object.
+            yield return ((WY7.xYQ)Wvt9).R0g6();
+        }
+    }
+}

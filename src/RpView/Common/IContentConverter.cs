@@ -1,0 +1,17 @@
+using System.Diagnostics.CodeAnalysis;
+using Quaratia.IO.Rplan;
+using Quaratia.Platform;
+using Utility;
+
+namespace RpView.Common
+{
+    /// <summary>
+    /// Applies text to content XML and parses content XML.
+    /// </summary>
+    public interface IContentConverter
+    {
+		string ApplyText(string xml, string text, wJR.FJY shape);
+
+		P5x.t5b Parse(string xml, double dim);
+    }
+}

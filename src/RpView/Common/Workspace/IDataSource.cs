@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics.CodeAnalysis;
+using System.ServiceModel;
+using System.Xml.Serialization;
+using Quaratia.Platform;
+using Quaratia.Platform.Extensibility.Core;
+using Quaratia.Win32Wrapper.User32;
+using Newtonsoft.Json;
+using SharpDX;
+using Utility;
+
+namespace RpView.Common.Workspace
+{
+	/// <summary>
+	/// Document data, with a dirty flag and events for edits and for wholesale replacement.
+	/// </summary>
+	public interface IDataSource
+	{
+		OR9.TRR Data { get; }
+
+		bool IsDirty { get; }
+
+		event EventHandler DataChanged;
+
+		event EventHandler DataReplaced;
+	}
+}

@@ -1,0 +1,12 @@
+using Vxq4;
+
+namespace S29
+{
+  public class PointEventArgs : System.EventArgs
+  {
+    /// <summary>
+    /// Starts as NaN, not the origin, so a point nobody set stays distinguishable.
+    /// </summary>
+    public Point Point { get; set; } = Point.NaN;
+  }
+}

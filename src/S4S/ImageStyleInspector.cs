@@ -1,0 +1,341 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Constants;
+using Quaratia.Platform;
+
+namespace S4S
+{
+    public class ImageStyleInspector : h4Q.M4A
+    {
+        #region Fields
+        private readonly double rowHeight;
+        private NHq.eH7 baseStyleSection;
+        private NHq.eH7 pageAlignmentSection;
+        private nfA.afH borderOptionsPopup;
+        private h4Q.M4A.gDp borderVisibilityItem;
+        private NHq.eH7 fillSection;
+        private CHz.iHm imageFillButton;
+        private readonly oP8.sPq<string, string>[] pageAlignmentOptions;
+        private readonly oP8.sPq<string, string>[] borderWidthOptions;
+        private readonly rVz.qVm baseStyleChangedHandlers;
+        #endregion
+
+        protected IEnumerable<GnV.JnP> CreateItems(params PName[] names)
+        {
+            // Every item made here is built with the second argument false, which differs from the
+            // sections below that all pass true.
+            return Wgh.zgc.Select(names, new YgM.igb<PName, h4Q.M4A.gDp>(CreateItem));
+        }
+
+        public void SetFillOnly(bool fillOnly)
+        {
+            foreach (GnV.JnP child in rs7e())
+            {
+                // The fill section stays visible in both modes and only its title changes. Every
+                // other child section is hidden while fill-only is on.
+                if (ReferenceEquals(child, fillSection))
+                {
+                    child.Text = fillOnly
+                        ? hVv.VV2.DT1g(wxDc.FxDB.bJku(139314))
+                        : hVv.VV2.DT1g(wxDc.FxDB.bJku(55038));
+                }
+                else
+                {
+                    child.Visible = !fillOnly;
+                }
+
+                // The fill section's first child holds the fill parts, and its third and fourth
+                // children swap visibility, so a fill-only view shows index 3 in place of index 2.
+                // Fewer than four parts there would throw here.
+                List<GnV.JnP> fillParts = Wgh.zgc.ITqD<GnV.JnP>(Wgh.zgc.First<GnV.JnP>(fillSection.GEZ().rs7e()).rs7e());
+                fillParts[2].Visible = !fillOnly;
+                fillParts[3].Visible = fillOnly;
+            }
+        }
+
+        public void SetPageAlignmentVisible(bool visible)
+        {
+            // The page alignment section may never have been built, so a call made before then
+            // does nothing.
+            if (pageAlignmentSection != null)
+                pageAlignmentSection.nEE().ts8x(visible);
+        }
+
+        public Qf6.QfZ BaseStyleControl => this.VhSS<Rxx1.cxx5>().TycZ;
+
+        public event EventHandler BaseStyleChanged
+        {
+            // Handlers go into a shared collection instead of a plain delegate field, and
+            // OnBaseStyleChanged forwards the item's change to all of them through it.
+            add { baseStyleChangedHandlers.Add(value, true); }
+            remove { baseStyleChangedHandlers.Remove(value); }
+        }
+
+        #region Base Style
+
+        /// <summary>
+        /// The extra control is stacked below the base style picker, 8 apart, inside a 230-wide
+        /// stack. The picker itself is 164 wide.
+        /// </summary>
+        private void AddBaseStyleSection(GnV.JnP extraControl)
+        {
+            Qf6.QfZ baseStyle = BaseStyleControl;
+            baseStyle.ksk8(ControlSize.Regular);
+            baseStyle.Width = 164d;
+
+            var stack = new VnM.jni(false, 0d, true, null);
+            stack.Width = 230d;
+            stack.XsoH(new QxQd.SxQx(15d, 0d, 0d, 16d));
+            stack.zsCZ(8d);
+            stack.ks7M(new GnV.JnP[] { baseStyle, extraControl });
+
+            var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(139330)), null, false, false, -1d, false);
+            var layout = new Tto.ftY(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(QxQd.SxQx));
+            layout.Content = stack;
+            section.PEC(layout);
+            section.kEc(true);
+            baseStyleSection = section;
+
+            Es7T(baseStyleSection, true);
+        }
+
+        #endregion
+
+        #region Page Alignment
+
+        private void AddPageAlignmentSection()
+        {
+            var layout = new Tto.ftY(LayoutAlignment.Near, LayoutAlignment.Center, default(QxQd.SxQx));
+            layout.Height = rowHeight;
+            layout.Width = wuW.NuD.WtIj();
+            layout.Es7T(OhSY(PName.PAGE_ALIGNMENT, true, -1d), true);
+
+            var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(139354)), wxDc.FxDB.bJku(139378), false, false, 38d, false);
+            section.nEI(layout);
+            section.kEc(true);
+            pageAlignmentSection = section;
+
+            Es7T(pageAlignmentSection, true);
+        }
+
+        #endregion
+
+        #region Color Style
+
+        private void AddColorStyleSection()
+        {
+            var layout = new Tto.ftY(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(QxQd.SxQx));
+            layout.Content = OhSY(PName.COLOR_STYLE, true, -1d);
+            layout.XsoH(new QxQd.SxQx(0d, 0d, 15d, 0d));
+
+            var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(139408)), wxDc.FxDB.bJku(139442), false, false, -1d, false);
+            section.PEC(layout);
+            section.kEc(true);
+            section.PEF(true);
+
+            Es7T(section, true);
+        }
+
+        #endregion
+
+        #region Border
+
+        /// <summary>
+        /// The expanded argument is never read in this method.
+        /// </summary>
+        private void AddBorderSection(bool expanded = true)
+        {
+            h4Q.M4A.gDp borderWidthItem = OhSY(PName.BORDER_WIDTH, true, 30d);
+            h4Q.M4A.gDp borderFillItem = OhSY(PName.BORDER_FILL, true, -1d);
+            borderVisibilityItem = OhSY(PName.BORDER_VISIBILITY, true, -1d);
+
+            var optionsButton = new Eff.wfO(uvO.Hv0.overflow_icon, cxuS.UxuM.gWu3, false, false, null);
+            optionsButton.esGr(false);
+            var buttonSize = new cxuS.UxuM(20d, 20d);
+            // The size is passed through oso8 before it is given to the button, so the button gets
+            // the value after that call.
+            oso8(buttonSize);
+            optionsButton.Size = buttonSize;
+            optionsButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(64072));
+            optionsButton.osDP(new EventHandler<C20.a2t>(OnBorderOptionsClick));
+
+            var popupLayout = new Tto.ftY(LayoutAlignment.Far, LayoutAlignment.Far, default(QxQd.SxQx));
+            popupLayout.HorizontalAlignment = LayoutAlignment.Fit;
+            popupLayout.VerticalAlignment = LayoutAlignment.Fit;
+
+            var popupContent = new d01.H05();
+            popupContent.Width = 120d;
+            popupContent.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            popupContent.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            popupContent.XsoH(new QxQd.SxQx(16d, 12d, 16d, 22d));
+            popupContent.NshR(16d);
+
+            var title = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(64114)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            var visibilityStack = new VnM.jni(true, 10d, true, null);
+            var visibilityLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(64146)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+            visibilityStack.ks7M(new GnV.JnP[] { visibilityLabel, borderVisibilityItem });
+            popupContent.ks7M(new GnV.JnP[] { title, visibilityStack });
+            popupLayout.Es7T(popupContent, true);
+
+            var popup = new nfA.afH(true);
+            popup.WsxL(true);
+            popup.qsxc(optionsButton);
+            // The popup is anchored to the options button and offset down by the button's height,
+            // so it opens just below the button.
+            popup.ssxQ(new Vxq4.vxqL(0d, optionsButton.Height));
+            popup.fsxn(popupLayout);
+            borderOptionsPopup = popup;
+
+            // Fill, width and the options button share one row. The visibility item is not placed
+            // in the row, because it lives in the popup.
+            GnV.JnP borderRow = wuW.NuD.TtIa(borderFillItem, borderWidthItem, optionsButton, null, null);
+            Es7T(borderRow, true);
+        }
+
+        private void OnBorderOptionsClick(object sender, EventArgs e)
+        {
+            // The popup is shown only when both guards pass, so a click while either is false does
+            // nothing.
+            if (os8R() && borderOptionsPopup.Isx0())
+                borderOptionsPopup.Show();
+        }
+
+        #endregion
+
+        #region Shadow
+
+        private void AddShadowSection(bool expanded = true)
+        {
+            NHq.eH7 section = wuW.NuD.VtIO(hVv.VV2.DT1g(wxDc.FxDB.bJku(63978)), wxDc.FxDB.bJku(37190), OhSY(PName.OUTER_SHADOW, true, -1d), null);
+            section.PEF(expanded);
+            Es7T(section, true);
+        }
+
+        #endregion
+
+        #region Fill
+
+        private void AddFillSection(bool expanded = true, bool separated = false, bool withHint = false)
+        {
+            // The image form can only be attached once the image fill button exists. AddItems
+            // creates that button, so it must run before this method, or the button gets no form.
+            if (imageFillButton != null)
+                imageFillButton.A7h().fsxn(CreateImageForm(imageFillButton.A7h()));
+
+            V0H.H0d hint = null;
+            if (withHint)
+            {
+                hint = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(139468)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+                hint.Width = 117d;
+                hint.Font = norratra.HtN.Current.ovNQ();
+            }
+
+            NHq.eH7 section = wuW.NuD.ptIB(hVv.VV2.DT1g(wxDc.FxDB.bJku(55038)), wxDc.FxDB.bJku(55050), OhSY(PName.FILL, true, -1d), imageFillButton, hint);
+            section.PEF(expanded);
+            section.kEc(separated);
+            Es7T(section, true);
+            // SetFillOnly compares sections against this reference, so it must point at the
+            // section that was actually added.
+            fillSection = section;
+        }
+
+        /// <summary>
+        /// The popup is created here empty. AddFillSection fills it with the image form later.
+        /// </summary>
+        private void CreateImageFillButton()
+        {
+            var popup = new nfA.afH(true);
+            popup.WsxL(true);
+            imageFillButton = new CHz.iHm(uvO.Hv0.image_fill, popup, ControlSize.RegularWide, ControlContext.Panel, "", false);
+        }
+
+        private VnM.jni CreateImageForm(nfA.afH popup = null)
+        {
+            // The cast assumes the IMAGE item was registered as an image item, as AddItems does.
+            // Any other item type would make this cast throw.
+            var imageItem = (h4Q.M4A.eWQ)OhSY(PName.IMAGE, true, -1d);
+            // The image item stores the popup so it can be reached from the item, and the same
+            // popup also hosts this form.
+            imageItem.Info = popup;
+            return wuW.NuD.AtIu(imageItem, OhSY(PName.IMAGE_ALIGNMENT, true, -1d), OhSY(PName.IMAGE_REPEAT, true, 144d));
+        }
+
+        #endregion
+
+        #region Items
+
+        private void AddItems(bool enabled, bool borderWidthDropdown)
+        {
+            var baseStyleItem = new h4Q.M4A.iDh<Rxx1.cxx5>(PName.BASE_STYLE, hVv.VV2.DT1g(wxDc.FxDB.bJku(139596)), h4Q.M4A.OhnW(null, 140d, true), enabled, LayoutAlignment.Near);
+            baseStyleItem.Lyc4(new EventHandler(OnBaseStyleChanged));
+            KhSU(baseStyleItem);
+
+            h4Q.M4A.wDn<LayoutAlignment> pageAlignmentItem = this.EhSz<LayoutAlignment>(PName.PAGE_ALIGNMENT, wxDc.FxDB.bJku(139620), pageAlignmentOptions);
+            pageAlignmentItem.Syc5.Rslt(ControlContext.AlignmentControl);
+            Wgh.zgc.IT4E<Eff.wfO>(pageAlignmentItem.Syc5.AsI5(), button => button.msQ7(ControlContext.AlignmentControl));
+            KhSU(pageAlignmentItem);
+
+            AddFillItem(PName.FILL, wxDc.FxDB.bJku(139644), wxDc.FxDB.bJku(138150));
+            // The button must exist before the IMAGE item below, which takes it as an argument.
+            CreateImageFillButton();
+            KhSU(new h4Q.M4A.eWQ(PName.IMAGE, hVv.VV2.DT1g(wxDc.FxDB.bJku(85148)), new cxuS.UxuM(190d, 108d), imageFillButton, true, true));
+
+            var imageOptions = new l4D.R4e();
+            KhSU(new h4Q.M4A.yDO(PName.IMAGE_ALIGNMENT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139658)), imageOptions.FhYh));
+            KhSU(new h4Q.M4A.bD9<ImageRepeat>(PName.IMAGE_REPEAT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139684)), imageOptions.shYw, imageOptions.JhYt, 72d, LayoutAlignment.Near));
+            KhSU(new h4Q.M4A.BDf(enabled));
+
+            Qf6.QfZ textControl = h4Q.M4A.nhnM(140d, h4Q.M4A.PhnZ(), ControlContext.Form, true, false);
+            KhSU(h4Q.M4A.whSp<string>(
+                PName.OPACITY,
+                wxDc.FxDB.bJku(56738),
+                textControl,
+                prop => prop.Indeterminate ? "" : pxAF.gxAJ.Em5H(prop.Value),
+                (prop, text) =>
+                {
+                    // Text that fails the check leaves the value unchanged. The setter still
+                    // returns true, so the entry is not treated as rejected.
+                    if (PUi.uUy.cTsN(text))
+                        prop.Value = pxAF.gxAJ.Jm5F(text);
+                    return true;
+                },
+                72d,
+                LayoutAlignment.Near));
+
+            // The border width is either a fixed list of options or a free numeric field of width
+            // 72. Only one item is registered under BORDER_WIDTH either way.
+            if (borderWidthDropdown)
+                KhSU(this.EhSz<double>(PName.BORDER_WIDTH, wxDc.FxDB.bJku(139700), borderWidthOptions));
+            else
+                KhSU(new h4Q.M4A.qD0(PName.BORDER_WIDTH, hVv.VV2.DT1g(wxDc.FxDB.bJku(139700)), false, 72d));
+
+            KhSU(this.yhSr<Position>(PName.BORDER_VISIBILITY, wxDc.FxDB.bJku(138714), wxDc.FxDB.bJku(139724), ControlSize.Regular));
+            KhSU(new h4Q.M4A.qD0(PName.CORNER_RADIUS, "", false, 72d));
+            KhSU(this.yhSr<Position>(PName.CORNER_VISIBILITY, wxDc.FxDB.bJku(138776), wxDc.FxDB.bJku(138814), ControlSize.Regular));
+            AddFillItem(PName.BORDER_FILL, wxDc.FxDB.bJku(37228), wxDc.FxDB.bJku(138276));
+            KhSU(new h4Q.M4A.JWx<Uxqk.uxqN>(PName.OUTER_SHADOW, hVv.VV2.DT1g(wxDc.FxDB.bJku(37162)), new cH0.yHt(PName.OUTER_SHADOW, true, null)));
+        }
+
+        private void AddFillItem(PName name, string label, string key)
+        {
+            KhSU(uhS6(name, label, key));
+        }
+
+        private void AddDropdownItem<T>(PName name, string label, fnH.qnx<Eff.wfO> options)
+        {
+            KhSU(new h4Q.M4A.wDn<T>(name, label, options));
+        }
+
+        private void OnBaseStyleChanged(object sender, EventArgs e)
+        {
+            baseStyleChangedHandlers.QTKX(sender, e);
+        }
+
+        private h4Q.M4A.gDp CreateItem(PName name)
+        {
+            return OhSY(name, false, -1d);
+        }
+
+        #endregion
+    }
+}

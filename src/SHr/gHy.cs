@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using jHN;
+using pUC;
+
+namespace SHr
+{
+	public class gHy : XUW.vU2
+	{
+		public gHy(gUO equation) : base(equation)
+		{
+			// Index 3 holds the cubic coefficient, down to index 0 for the constant.
+			this.a2Ip = equation.o2Ih()[3];
+			this.z2Iv = equation.o2Ih()[2];
+			this.t2IX = equation.o2Ih()[1];
+			this.g2IB = equation.o2Ih()[0];
+		}
+
+		public void b2EE()
+		{
+			bool unsolved = !this.a2I8;
+			if (unsolved)
+			{
+				// delta0 = b² − 3ac and delta1 = 2b³ − 9abc + 27a²d; for example, x³ − 1 gives
+				// delta0 = 0 and delta1 = 27.
+				double delta0 = gUO.f2Im(this.z2Iv) - 3.0 * this.a2Ip * this.t2IX;
+				double delta1 = 2.0 * gUO.e2IU(this.z2Iv) - 9.0 * this.a2Ip * this.z2Iv * this.t2IX + 27.0 * gUO.f2Im(this.a2Ip) * this.g2IB;
+				List<double> candidates = new List<double>();
+				double discriminant = gUO.f2Im(delta1) - 4.0 * gUO.e2IU(delta0);
+				// A zero discriminant means repeated roots; the branches below report them with
+				// multiplicities 3, or 2 and 1, and do no cube-root work.
+				bool isDiscriminantZero = oUF.KU1.h2c7(discriminant, 0.0, 1E-06);
+				if (isDiscriminantZero)
+				{
+					bool isDelta0Zero = oUF.KU1.h2c7(delta0, 0.0, 1E-06);
+					if (isDelta0Zero)
+					{
+						this.pF6E(-this.z2Iv / (3.0 * this.a2Ip), 3);
+					}
+					else
+					{
+						this.pF6E((9.0 * this.a2Ip * this.g2IB - this.z2Iv * this.t2IX) / (2.0 * delta0), 2);
+						this.pF6E((4.0 * this.a2Ip * this.z2Iv * this.t2IX - 9.0 * gUO.f2Im(this.a2Ip) * this.g2IB - gUO.e2IU(this.z2Iv)) / (this.a2Ip * delta0), 1);
+					}
+					this.a2I8 = true;
+					return;
+				}
+
+				List<jHe> firstRoots;
+				List<jHe> secondRoots;
+				if (discriminant < 0.0)
+				{
+					// When delta0 is near zero, delta1 / 2 is used as the imaginary part instead
+					// of the square root of the negated discriminant.
+					double imaginary = oUF.KU1.h2c7(delta0, 0.0, 1E-06) ? delta1 / 2.0 : Math.Sqrt(-discriminant) / 2.0;
+					firstRoots = new jHe(delta1 / 2.0, imaginary).P2EF();
+					secondRoots = new jHe(delta1 / 2.0, -imaginary).P2EF();
+				}
+				else
+				{
+					firstRoots = new jHe((delta1 + Math.Sqrt(discriminant)) / 2.0, 0.0).P2EF();
+					secondRoots = new jHe((delta1 - Math.Sqrt(discriminant)) / 2.0, 0.0).P2EF();
+				}
+
+				// Every pairing of the two sets of three cube roots is tried, so up to 27
+				// candidates can come out. Only combinations whose imaginary part is within 1E-06
+				// of zero give a real x, through x = −(b + value) / 3a.
+				foreach (jHe first in firstRoots)
+				{
+					foreach (jHe second in secondRoots)
+					{
+						jHe sum = second.Plus(first);
+						jHe rotated = first.P2ER(gHy.CubeRootOfUnity).Plus(gHy.CubeRootOfUnityConjugate.P2ER(second));
+						jHe counterRotated = first.P2ER(gHy.CubeRootOfUnityConjugate).Plus(gHy.CubeRootOfUnity.P2ER(second));
+						if (oUF.KU1.h2c7(sum.J2E5, 0.0, 1E-06))
+						{
+							candidates.Add((sum.a2ES + this.z2Iv) / (-3.0 * this.a2Ip));
+						}
+						if (oUF.KU1.h2c7(rotated.J2E5, 0.0, 1E-06))
+						{
+							candidates.Add((rotated.a2ES + this.z2Iv) / (-3.0 * this.a2Ip));
+						}
+						if (oUF.KU1.h2c7(counterRotated.J2E5, 0.0, 1E-06))
+						{
+							candidates.Add((counterRotated.a2ES + this.z2Iv) / (-3.0 * this.a2Ip));
+						}
+					}
+				}
+
+				// Candidates are grouped on T2cE(value, 6, AwayFromZero), so values that agree
+				// there are reported once, as the group key. That key is then checked with IsRoot,
+				// and each survivor is added with multiplicity 1.
+				IEnumerable<double> roots = candidates
+					.GroupBy(value => oUF.KU1.T2cE(value, 6, MidpointRounding.AwayFromZero))
+					.Select(group => group.Key)
+					.Where(this.IsRoot);
+				foreach (double root in roots)
+				{
+					this.pF6E(root, 1);
+				}
+				this.a2I8 = true;
+			}
+		}
+
+		private bool IsRoot(double value)
+		{
+			// The tolerance here is 0.01, much looser than the 1E-06 used to filter imaginary
+			// parts.
+			return oUF.KU1.h2c7(F2I0.M2Ik(value), 0.0, 0.01);
+		}
+
+		private static readonly double Sqrt3 = Math.Sqrt(3.0);
+
+		/// <summary>
+		/// The cube roots of unity are −1/2 ± (√3/2)i.
+		/// </summary>
+		private static readonly jHe CubeRootOfUnity = new jHe(-0.5, gHy.Sqrt3 / 2.0);
+
+		private static readonly jHe CubeRootOfUnityConjugate = new jHe(-0.5, -gHy.Sqrt3 / 2.0);
+	}
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+
+namespace ServerSelection
+{
+    public class ServerSelectionDialog : H4h.k4c
+    {
+        private Qf6.QfZ serverPicker;
+        private readonly AwX.Lwp serverValidator;
+        private int newServerIndex;
+        private int previousIndex;
+
+        private void OnClosing(object sender, h2J.C2k e)
+        {
+            // Only an OK close is checked; cancelling always closes without validation.
+            if (qhp5().uhja() != Quaratia.Platform.AxDialogResult.OK)
+            {
+                return;
+            }
+
+            // Closing is cancelled when the selection fails the first check, with no message
+            // shown.
+            if (!pdN.Yd3.Ns6(SelectedServer))
+            {
+                e.FvgM(true);
+                return;
+            }
+
+            if (serverValidator.FsN9(SelectedServer, out string message))
+            {
+                return;
+            }
+
+            // An empty or whitespace message from the validator is replaced by a fixed fallback so
+            // the user always sees some text.
+            if (PUi.uUy.hTsc(message) || PUi.uUy.MTs6(message))
+            {
+                message = wxDc.FxDB.bJku(161474);
+            }
+
+            nvU.jvX.Sv3w(message, null);
+            e.FvgM(true);
+        }
+
+        private void BuildContent(int selectedIndex)
+        {
+            var layout = new d01.H05();
+            layout.Oshq(new[] { x0g.Y0U.usto });
+            layout.nshJ(new[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            layout.XsoH(new QxQd.SxQx(10d, 0d, 10d, 5d));
+            layout.eshP(5d);
+
+            var label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            label.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(161668));
+
+            var picker = new Qf6.QfZ();
+            picker.zskA(false);
+            picker.ksk8(Quaratia.Platform.ControlSize.RegularTall);
+            picker.Ss3e(0d);
+            picker.Cs1s(true);
+            picker.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
+            serverPicker = picker;
+
+            serverPicker.Bs1I(new EventHandler<tvx.evs>(SelectionChanged));
+
+            // The picker must be assigned before this call, which fills it and sets its selection.
+            update(selectedIndex);
+
+            layout.ks7M(new GnV.JnP[] { label, serverPicker });
+            Content = layout;
+        }
+
+        public Hvl.kvr SelectedServer => ets.Rvz.wvF9(serverPicker.sskJ());
+
+        /// <summary>
+        /// A negative argument selects the stored default index; zero or more selects that index
+        /// directly.
+        /// </summary>
+        void update(int fordiff = -1)
+        {
+            var displayList = new List<string>();
+            var servers = Wgh.zgc.ITqD<Hvl.kvr>(ets.Rvz.Jv2h());
+
+            // Slot 0 always shows the current server, which is why the loop below starts at 1 and
+            // skips the first stored entry.
+            var current = plot(ets.Rvz.Tv2y());
+            displayList.Add(current);
+
+            // The add-new entry and newServerIndex are set only when multiple servers are allowed;
+            // otherwise newServerIndex keeps its old value.
+            if (Quaratia.Platform.Configuration.Configurations.Active.AllowMultipleServers)
+            {
+                for (var i = 1; i < servers.Count; i++)
+                {
+                    var s = plot(servers[i]);
+                    displayList.Add(s);
+                }
+
+                displayList.Add(wxDc.FxDB.bJku(161846));
+                newServerIndex = displayList.IndexOf(wxDc.FxDB.bJku(161846));
+            }
+
+            serverPicker.Ms3A(displayList);
+
+            serverPicker.Fsku(fordiff >= 0 ? fordiff : ets.Rvz.Rv2J());
+        }
+
+        static string plot(Hvl.kvr s)
+        {
+            var t = s.SvQT();
+
+            var result = t ? string.Concat(wxDc.FxDB.bJku(161880), s.Email) : string.Concat(s.Host, wxDc.FxDB.bJku(36058), s.Email);
+            return result;
+        }
+
+        private void SelectionChanged(object sender, tvx.evs e)
+        {
+            // Any other choice is remembered so a cancelled add can restore it.
+            if (serverPicker.sskJ() != newServerIndex)
+            {
+                previousIndex = serverPicker.sskJ();
+                return;
+            }
+
+            serverPicker.Ms7g();
+
+            // If the add dialog is not confirmed, the previous selection comes back; if it is, the
+            // list is rebuilt with the default selection.
+            if (new cjE.pjh().Khp2() != Quaratia.Platform.AxDialogResult.OK)
+            {
+                serverPicker.Fsku(previousIndex);
+                return;
+            }
+
+            update(-1);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+
+namespace StyleEditing
+{
+    public partial class StyleSelectorUpdater : hOM0.wOMe
+    {
+        public readonly oOIL.zOIq StyleLabel;
+
+        /// <summary>
+        /// Turns the select list and its label on or off together, so the two always agree;
+        /// enabling needs named-style capability and a non-null custom style.
+        /// </summary>
+        public void Update(tOxm.jOxd selectList, CO4U.gO41 customStyle, Quaratia.Platform.Controls.Capabilities capabilities, eVaz.FVat<List<tA1v.lA1f>> newProps)
+        {
+            bool enabled;
+            if (!SMtk.XMta.StyleName(capabilities) || customStyle == null)
+            {
+                enabled = false;
+            }
+            else if (CO4U.oOP2.wO5b(customStyle))
+            {
+                enabled = CO95();
+            }
+            else
+            {
+                // This branch also needs the props from newProps to pass the check.
+                enabled = CO95() && eVaz.mVap.yV7Q<tA1v.lA1f>(newProps.Invoke());
+            }
+
+            // The same value goes to both controls.
+            selectList.pOgE(enabled);
+            StyleLabel.nO94(enabled);
+        }
+    }
+}

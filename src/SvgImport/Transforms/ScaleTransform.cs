@@ -1,0 +1,43 @@
+using System.Globalization;
+using JVKG;
+using lLQ0;
+using lMNp;
+using xAPw;
+
+namespace SvgImport.Transforms
+{
+	public class ScaleTransform : SvgTransform
+	{
+		public XMN2 Factor;
+
+		public ScaleTransform(XMN2 factor, SvgTransform parent = null)
+			: base(parent)
+		{
+			Factor = factor;
+			// Only the two diagonal entries are set, so x and y scale independently with no shear
+			// or offset.
+			kVK3 matrix = default(kVK3);
+			matrix.lVKv(factor.Width);
+			matrix.XVKK(factor.Height);
+			Matrix = matrix;
+		}
+
+		protected override string Describe()
+		{
+			return string.Format(CultureInfo.InvariantCulture, ELQe.ULf1(522118), Factor.Width, Factor.Height);
+		}
+
+		/// <summary>
+		/// Scales each axis separately; a factor of 2 by 3 maps (1, 1) to (2, 3).
+		/// </summary>
+		public override dAPE TransformPoint(dAPE point)
+		{
+			return new dAPE(Factor.Width * point.X, Factor.Height * point.Y);
+		}
+
+		public override SvgTransform Clone()
+		{
+			return new ScaleTransform(Factor, CloneParent());
+		}
+	}
+}

@@ -1,0 +1,132 @@
+using System.Collections.Generic;
+using eVaz;
+using JVKG;
+using lLQ0;
+using oM1j;
+using xAPw;
+using zAia;
+
+namespace SvgImport.Transforms
+{
+	/// <summary>
+	/// A matrix.
+	/// </summary>
+	public abstract class SvgTransform
+	{
+		public kVK3 Matrix;
+
+		internal SvgTransform Parent;
+		private kVK3 combinedMatrix;
+
+		/// <summary>
+		/// The raw string representation of the matrix.
+		/// </summary>
+		protected abstract string Describe();
+
+		/// <summary>
+		/// Clone this matrix.
+		/// </summary>
+		public abstract SvgTransform Clone();
+
+		protected SvgTransform(SvgTransform parent = null)
+		{
+			Parent = parent;
+			// Starts as the marker value that GetCombinedMatrix tests before it rebuilds.
+			combinedMatrix = kVK3.qVKz;
+		}
+
+		public override string ToString()
+		{
+			string text = Describe();
+			if (Parent != null)
+			{
+				SvgTransform parent = Parent;
+				string parentText = parent?.ToString();
+				text = parentText + ELQe.ULf1(3272) + text;
+			}
+			return text;
+		}
+
+		/// <summary>
+		/// The product is cached after the first call, so later changes to Matrix or Parent are not
+		/// reflected in it.
+		/// </summary>
+		internal kVK3 GetCombinedMatrix()
+		{
+			if (!combinedMatrix.JVKE())
+			{
+				return combinedMatrix;
+			}
+			combinedMatrix = kVK3.BVK6();
+			// Walks from this transform to the root, multiplying each matrix on the left, so the
+			// root is applied last to a point.
+			for (SvgTransform transform = this; transform != null; transform = transform.Parent)
+			{
+				combinedMatrix = transform.Matrix * combinedMatrix;
+			}
+			return combinedMatrix;
+		}
+
+		/// <summary>
+		/// Applies only this transform's own matrix; parents are ignored, unlike TransformPolygons.
+		/// </summary>
+		public virtual dAPE TransformPoint(dAPE point)
+		{
+			return Matrix * point;
+		}
+
+		public List<HAil> TransformPolygons(IEnumerable<HAil> polygons)
+		{
+			return mVap.lVD1(mVap.Select<HAil, HAil>(polygons, TransformPolygon));
+		}
+
+		/// <summary>
+		/// Appends the parent after the deepest existing ancestor rather than replacing the current
+		/// Parent; a null parent does nothing.
+		/// </summary>
+		public void ChainTo(SvgTransform parent)
+		{
+			if (parent == null)
+			{
+				return;
+			}
+			SvgTransform last = this;
+			while (last.Parent != null)
+			{
+				last = last.Parent;
+			}
+			last.Parent = parent;
+		}
+
+		/// <summary>
+		/// Get a clone of the parent matrix.
+		/// </summary>
+		public SvgTransform CloneParent()
+		{
+			// The whole parent chain is copied, so the clone shares no transform objects with this
+			// one.
+			SvgTransform parent = Parent;
+			if (parent != null)
+			{
+				return parent.Clone();
+			}
+			return null;
+		}
+
+		internal static void WriteCoordinates(object target, dAPE point, object xKey, object yKey)
+		{
+			fM1T.FM1S(target, xKey, point.X);
+			fM1T.FM1S(target, yKey, point.Y);
+		}
+
+		private HAil TransformPolygon(HAil polygon)
+		{
+			return polygon.fAiR(ApplyCombinedMatrix);
+		}
+
+		private dAPE ApplyCombinedMatrix(dAPE point)
+		{
+			return GetCombinedMatrix() * point;
+		}
+	}
+}

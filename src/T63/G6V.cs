@@ -1,0 +1,303 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Constants;
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.Application.CommandsAndOps;
+using Quaratia.Application.DesktopLib;
+using Quaratia.Application.DataModels;
+using Quaratia.Application.DesktopViews;
+using Quaratia.Application.Models;
+using Quaratia.Application.Views;
+using Quaratia.Application.Actions;
+using Quaratia.Application.Resources;
+using Quaratia.Application.ModalDialogs.Shared;
+using Quaratia.Platform;
+using Quaratia.Platform.Common;
+using Quaratia.Platform.Common.Widgets;
+using Quaratia.Platform.Common.Icons;
+using Quaratia.Platform.Common.EventArguments;
+using Quaratia.Platform.Common.Fonts;
+using Quaratia.Platform.Common.Colors;
+using Quaratia.Application;
+
+namespace T63
+{
+    /// <summary>
+    /// Editor card listing a widget's interaction events: used ones with a remove button, unused
+    /// ones in a combo box for adding.
+    /// </summary>
+    public class G6V : jGp.oGD<PTR.lT6>
+    {
+        /// <summary>
+        /// One row of the event list: the event name plus a small centered remove button.
+        /// </summary>
+        private class EventItem : d01.H05
+        {
+            public EfK.efS RemoveButton;
+            /// <summary>
+            /// Set only for reference-diagram raised events; it stays Guid.Empty for ordinary event
+            /// types.
+            /// </summary>
+            public Guid RaisedEventId;
+            
+            public EventItem(string text, Guid raisedEventId = default)
+            {
+                VxDz.txDm.oWct5B();
+                Text = text;
+                RaisedEventId = raisedEventId;
+                nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+                Oshq(new x0g.Y0U[]
+                {
+                    x0g.Y0U.usto,
+                    x0g.Y0U.Gst8
+                });
+                cshi(18.0);
+                RemoveButton = new EfK.efS();
+                cxuS.UxuM size = new cxuS.UxuM(7.0, 7.0);
+                RemoveButton.oso8(size);
+                RemoveButton.Size = size;
+                Tto.ftY buttonCell = new Tto.ftY(LayoutAlignment.Center, LayoutAlignment.Center, default(QxQd.SxQx));
+                buttonCell.Content = RemoveButton;
+                ks7M(new GnV.JnP[]
+                {
+                    new V0H.H0d(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
+                    buttonCell
+                });
+            }
+        }
+        /// <summary>
+        /// These event types are never offered for adding and never listed.
+        /// </summary>
+        private static readonly IxEventType[] ExcludedEventTypes = new IxEventType[]
+        {
+            IxEventType.OnItemLoad,
+            IxEventType.OnItemResize
+        };
+        /// <summary>
+        /// Display name to event type, rebuilt on each refresh; the remove handler looks up the
+        /// row's text here, so names must be unique.
+        /// </summary>
+        private readonly Dictionary<string, IxEventType> eventTypesByName = new Dictionary<string, IxEventType>();
+        /// <summary>
+        /// This field is reassigned wholesale on each refresh for reference diagrams.
+        /// </summary>
+        private Dictionary<string, Guid> raisedEventIdsByName = new Dictionary<string, Guid>();
+        private xFg.gFU interactions;
+        
+        private V0H.H0d addEventLabel;
+        private Qf6.QfZ eventComboBox;
+        private VnM.jni eventList;
+        public G6V()
+        {
+            VxDz.txDm.oWct5B();
+            Content = JbL.sbj.IMGv(hVv.VV2.DT1g("MemberPickerCard.xml"), null, true);
+            eventList = new VnM.jni(true, 4.0, true, null);
+            V0H.H0d label = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            label.ts8x(false);
+            T2Q.M2A[] lines = new T2Q.M2A[1]
+            {
+                new T2Q.M2A(new x2q.j27[2]
+                {
+                    new x2q.j27("[Scripts]", null)
+                    {
+                        Typeface = nvU.jvX.kv34().BvNx().Pm5K()
+                            .Om5e(),
+                        Color = norratra.HtN.avcn().PrimaryUiAccentColor
+                    },
+                    new x2q.j27(hVv.VV2.DT1g("Local Variables"), null)
+                    {
+                        Typeface = nvU.jvX.kv34().BvNx().vm5G()
+                            .Om5e(),
+                        Color = norratra.HtN.avcn().PrimaryUiAccentColor
+                    }
+                }, default(AxStringAlignment), 0.0, default(gxdJ.Vxdk))
+            };
+            label.AttributedString = new Y2a.I2u(lines);
+            addEventLabel = label;
+            addEventLabel.osDP(OnAddEventLabelClicked);
+            Af4.IfL comboBox = new Af4.IfL();
+            comboBox.yskr(true);
+            comboBox.Xs3l(true);
+            comboBox.Cs1s(true);
+            comboBox.bskz(false);
+            comboBox.qs3b(50);
+            comboBox.GsPM(hVv.VV2.DT1g("Local Variables"));
+            comboBox.Visible = false;
+            eventComboBox = comboBox;
+            eventComboBox.Bs1I(OnEventSelected);
+            eventComboBox.Os1F(OnEventComboBoxClosed);
+            Content.ks7M(new GnV.JnP[3]
+            {
+                eventList,
+                addEventLabel,
+                eventComboBox
+            });
+        }
+
+        private xFg.gFU Interactions
+        {
+            get
+            {
+                return interactions;
+            }
+            set
+            {
+                interactions = value;
+                RefreshEvents();
+            }
+        }
+
+        /// <summary>
+        /// The first check short-circuits to false before DiagramObject is inspected.
+        /// </summary>
+        private bool IsReferenceDiagram
+        {
+            get
+            {
+                if (Itpl().VylF().Q0JD())
+                {
+                    return false;
+                }
+                return Itpl().DiagramObject is Quaratia.DocumentModel.Objects.ReferenceDiagramObject;
+            }
+        }
+        
+        private void OnAddEventLabelClicked(object sender, C20.a2t e)
+        {
+            // The click is ignored while the label is disabled, for example when no events are
+            // left to add.
+            if (!addEventLabel.os8R())
+            {
+                return;
+            }
+            addEventLabel.Visible = false;
+            eventComboBox.Visible = true;
+            eventComboBox.zsP1();
+        }
+
+        private void OnEventSelected(object sender, tvx.evs e)
+        {
+            eventComboBox.BsPj();
+            string name = eventComboBox.bskG();
+            // An empty selection, such as the one produced by the clearing call above, is a no-op.
+            if (PUi.uUy.hTsc(name))
+            {
+                return;
+            }
+            if (IsReferenceDiagram)
+            {
+                // The name must be present from the last RefreshEvents; an unknown name throws
+                // KeyNotFoundException.
+                Itpl().thsT(raisedEventIdsByName[name]);
+                Interactions.tCaO(true);
+            }
+            else
+            {
+                IxEventType eventType = eventTypesByName[name];
+                Itpl().Whs0(eventType);
+            }
+            RefreshEvents();
+            // Refresh runs first so the combo box already holds the updated unused list when this
+            // call runs.
+            eventComboBox.qsPC();
+        }
+
+        /// <summary>
+        /// Closing restores the add label whether or not an event was picked.
+        /// </summary>
+        private void OnEventComboBoxClosed(object sender, EventArgs e)
+        {
+            addEventLabel.Visible = true;
+            eventComboBox.Visible = false;
+        }
+
+        private void OnRemoveEventClicked(object sender, C20.a2t e)
+        {
+            // The sender's grandparent is the EventItem row, so the button must stay nested
+            // exactly two levels inside it.
+            GnV.JnP button = (GnV.JnP)sender;
+            if (IsReferenceDiagram)
+            {
+                Itpl().Thsv(((EventItem)(object)button.LsoI().LsoI()).RaisedEventId);
+                Interactions.tCaO(true);
+            }
+            else
+            {
+                string name = ((EventItem)(object)button.LsoI().LsoI()).Text;
+                Itpl().thss(eventTypesByName[name]);
+            }
+            RefreshEvents();
+        }
+        
+        /// <summary>
+        /// With nothing selected the add label is disabled and the event list is not refreshed.
+        /// </summary>
+        protected override void jC6O()
+        {
+            if (Itpl() != null)
+            {
+                Interactions = Itpl().zhsq();
+            }
+            else
+            {
+                addEventLabel.ts8x(false);
+            }
+        }
+
+        /// <summary>
+        /// Clears and rebuilds the list: used events become rows, unused ones go to the combo box,
+        /// and the add label is enabled only when at least one unused event remains.
+        /// </summary>
+        private void RefreshEvents()
+        {
+            eventList.pClk();
+            List<string> unusedEvents = new List<string>();
+            if (IsReferenceDiagram)
+            {
+                raisedEventIdsByName.Clear();
+                // A Dictionary is built keyed by Name, so raised events are expected to have
+                // distinct names.
+                raisedEventIdsByName = Wgh.zgc.mT4H<IxRaisedEventInfo, string, Guid>(Interactions.r0O0(), (IxRaisedEventInfo info) => new KeyValuePair<string, Guid>(info.Name, info.RaisedEventInfoId), false);
+                foreach (KeyValuePair<string, Guid> entry in raisedEventIdsByName)
+                {
+                    if (Itpl().ChsM(entry.Value))
+                    {
+                        EventItem item = new EventItem(entry.Key, entry.Value);
+                        item.RemoveButton.osDP(OnRemoveEventClicked);
+                        eventList.Es7T(item, true);
+                    }
+                    else
+                    {
+                        unusedEvents.Add(entry.Key);
+                    }
+                }
+            }
+            else
+            {
+                eventTypesByName.Clear();
+                bool flag = Itpl().VylF().Q0JD();
+                gzw.qzn context = Itpl().ntp7().Vmsi();
+                // The unchecked cast assumes the context has this type whenever the flag is set;
+                // otherwise it throws InvalidCastException.
+                IEnumerable<IxEventType> eventTypes = flag ? ((yFn.SFf)(object)context).u0ix() : Itpl().DiagramObject.SupportedIxEventTypes;
+                foreach (IxEventType eventType in Wgh.zgc.FTuY(eventTypes, ExcludedEventTypes))
+                {
+                    string text = IxEvent.GetEventTypeString(eventType, flag);
+                    // The indexer overwrites on a name clash, so two types with the same text map
+                    // to the last one seen.
+                    eventTypesByName[text] = eventType;
+                    if (!Itpl().fhsy(eventType))
+                    {
+                        unusedEvents.Add(text);
+                        continue;
+                    }
+                    EventItem item = new EventItem(text, default(Guid));
+                    item.RemoveButton.osDP(OnRemoveEventClicked);
+                    eventList.Es7T(item, true);
+                }
+            }
+            eventComboBox.Ms3A(unusedEvents);
+            addEventLabel.ts8x(Wgh.zgc.PTqx(unusedEvents));
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+
+namespace TUz
+{
+    public class cUl : XUW.vU2
+    {
+        public cUl(pUC.gUO equation) : base(equation)
+        {
+			// Coefficients are read from highest degree down: index 2 is the squared term, 1 the
+			// linear term, 0 the constant.
+			this.a2Ip = equation.o2Ih()[2];
+			this.z2Iv = equation.o2Ih()[1];
+			this.t2IX = equation.o2Ih()[0];
+		}
+
+		public void y2EI()
+		{
+			double discriminant;
+			double root;
+			double doubleRoot;
+			if (!this.a2I8)
+			{
+				// With a negligible leading coefficient, the equation is solved as bx + c = 0,
+				// avoiding a division by 2a near zero.
+				bool isLinear = oUF.KU1.g2cG(this.a2Ip, 1E-05) && !oUF.KU1.g2cG(this.z2Iv, 1E-05);
+				if (isLinear)
+				{
+					this.pF6E(-this.t2IX / this.z2Iv, 1);
+					this.a2I8 = true;
+					return;
+				}
+				else
+				{
+					discriminant = this.z2Iv * this.z2Iv - 4.0 * this.a2Ip * this.t2IX;
+					bool hasNoRealRoot = discriminant < 0.0;
+					if (hasNoRealRoot)
+					{
+						this.a2I8 = true;
+						return;
+					}
+					// A discriminant within 1E-06 of zero is treated as one root of multiplicity 2
+					// rather than two nearly equal roots.
+					bool isDoubleRoot = oUF.KU1.h2c7(discriminant, 0.0, 1E-06);
+					if (isDoubleRoot)
+					{
+						doubleRoot = -1.0 * this.z2Iv / (2.0 * this.a2Ip);
+						this.pF6E(doubleRoot, 2);
+						this.a2I8 = true;
+						return;
+					}
+					root = Math.Sqrt(discriminant);
+					this.pF6E((-1.0 * this.z2Iv - root) / (2.0 * this.a2Ip), 1);
+					this.pF6E((-1.0 * this.z2Iv + root) / (2.0 * this.a2Ip), 1);
+					this.a2I8 = true;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,40 @@
+namespace UiO {
+    using Quaratia.DocumentModel.Interaction;
+
+    public class Hi0 : hGS.LGi<pCM.WCi> {
+        private Sin.yif configuration;
+
+        public Hi0(pJE.tJh a, IxAction b, hdw.Xdn c)
+            : base(a, b, c) {
+            UMIZ(hVv.VV2.DT1g(wxDc.FxDB.bJku(185048)));
+        }
+
+        /// <summary>
+        /// Keeps the editor in a field, and fills it from the action's list with a false flag.
+        /// </summary>
+        protected override jGp.oGD<pCM.WCi> MC6H(hdw.Xdn a) {
+            Sin.yif dataSetConfiguration = new Sin.yif(a, PMIH.DataSet);
+            dataSetConfiguration.KtpZ((pCM.WCi)(object)uMIE().QFi());
+            configuration = dataSetConfiguration;
+            configuration.fMfx(uMIE().dyZk(), false);
+            return configuration;
+        }
+
+        protected override bool mCsk() {
+            return false;
+        }
+
+        /// <summary>
+        /// The item is refreshed before base editors run so they read its current state.
+        /// </summary>
+        protected override void UpdateEditors() {
+            pCM.WCi item = (object)uMIE().QFi() as pCM.WCi;
+
+            if (item != null) {
+                item.lhq6();
+            }
+
+            base.UpdateEditors();
+        }
+    }
+}

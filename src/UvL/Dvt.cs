@@ -1,0 +1,38 @@
+using System;
+using Quaratia.Platform;
+namespace UvL
+{
+  public partial class Dvt:mEc.hEL
+  {
+    private readonly string url;
+
+    public static void Y79G(object a){
+      new Dvt((string)a).J7Nn();
+    }
+
+    private string Url
+    {
+      get { return url; }
+    }
+
+    private void InitializeLayout(){
+      WCH.TCU panel=new WCH.TCU();
+      panel.PYL2(new NrVy.prKz(10d, 10d, 10d, 10d));
+      panel.qYrN(new HCJ.lCo[]{HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF});
+      panel.CYrC(new HCJ.lCo[]{HCJ.lCo.xYr3});
+      panel.eYjO(10d);
+
+      eCr.MCy titleLabel=new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(113320)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      eCr.MCy infoLabel=new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(113592)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+
+      sWC.MWO linkButton=new sWC.MWO();
+      linkButton.Text=DfF.nf1.i2JE(fraD.xraI.qESJ(113808));
+      linkButton.Link=true;
+      linkButton.bYLx(true);
+      linkButton.eYmH(new EventHandler<P57.H55>(U792));
+
+      panel.LYU6(new Qw3.kwG[]{titleLabel, linkButton, infoLabel});
+      lYUx(panel, true);
+    }
+  }
+}

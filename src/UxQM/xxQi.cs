@@ -1,0 +1,239 @@
+using System;
+
+namespace UxQM
+{
+    public partial class xxQi
+    {
+        public bool jmpn;
+        public nxqb.SxqR DmpU;
+        private qU0.pUt transform;
+        private readonly Vxq4.vxqL[] corners;
+
+        private Vxq4.vxqL GetFirstCorner()
+        {
+            if (jmpn)
+                return DmpU.wChI();
+            return corners[0];
+        }
+
+        private void SetFirstCorner(Vxq4.vxqL value)
+        {
+            corners[0] = value;
+        }
+
+        private Vxq4.vxqL GetSecondCorner()
+        {
+            if (jmpn)
+                return DmpU.dCh9();
+            return corners[1];
+        }
+
+        private void SetSecondCorner(Vxq4.vxqL value)
+        {
+            corners[1] = value;
+        }
+
+        public Vxq4.vxqL pmpf()
+        {
+            if (jmpn)
+                return DmpU.QChL();
+            return corners[2];
+        }
+
+        public void imp5(Vxq4.vxqL value)
+        {
+            corners[2] = value;
+        }
+
+        public Vxq4.vxqL zmpc()
+        {
+            if (jmpn)
+                return DmpU.LChf();
+            return corners[3];
+        }
+
+        public void hmpN(Vxq4.vxqL value)
+        {
+            corners[3] = value;
+        }
+
+        /// <summary>
+        /// Applies each linked step in turn, replacing this shape's state with the result, so the
+        /// final shape reflects the whole chain in order.
+        /// </summary>
+        internal xxQi(gxqi.Qxqy bounds, Kxaq.nxa7 steps)
+            : this((nxqb.SxqR)bounds)
+        {
+            while (steps != null)
+            {
+                xxQi xxQi = TmpD(steps);
+                CopyFrom(xxQi);
+                steps = steps.nWad;
+            }
+        }
+
+        /// <summary>
+        /// A box copies only the box and transform; the corners array is refilled only when the
+        /// source holds corners.
+        /// </summary>
+        private void CopyFrom(xxQi source)
+        {
+            jmpn = source.jmpn;
+            if (jmpn)
+            {
+                DmpU = source.DmpU;
+                transform = source.transform;
+                return;
+            }
+            for (int i = 0; i < source.corners.Length; i++)
+                corners[i] = source.corners[i];
+        }
+
+        private xxQi()
+        {
+            corners = new Vxq4.vxqL[4];
+        }
+
+        internal xxQi TmpD(Kxaq.nxa7 step)
+        {
+            if (!jmpn)
+            {
+                // With no box, each of the four corners is mapped through the step on its own, and
+                // the step's matrix is chained in front of the current one so overlap tests can
+                // map back later.
+                xxQi mapped = new xxQi(Wgh.zgc.vTqL<Vxq4.vxqL>(Wgh.zgc.Select<Vxq4.vxqL, Vxq4.vxqL>(corners, new YgM.igb<Vxq4.vxqL, Vxq4.vxqL>(step.XCh5))));
+                mapped.transform = step.TWa8 * transform;
+                return mapped;
+            }
+
+            // Translation and rotation keep a rotated box a box, so they are applied to the box
+            // directly rather than to corners.
+            bxaG.Qxa8 translation = step as bxaG.Qxa8;
+            if (translation != null)
+                return new xxQi(DmpU.Translate(translation.bWaV));
+
+            bxaL.Wxaj rotation = step as bxaL.Wxaj;
+            if (rotation != null)
+            {
+                Vxq4.vxqL rotatedCenter = rotation.TWa8 * DmpU.Center;
+                // The bounds are shifted by how far the center moved, so the box keeps its size
+                // and only its angle and position change.
+                gxqi.Qxqy rotatedBounds = DmpU.RCh7() + (rotatedCenter - DmpU.Center);
+                double angle = DmpU.Rotation + rotation.IWaf;
+                return new xxQi(SxqS.SxqM.YWyU(rotatedBounds, angle));
+            }
+
+            hxaC.uxaT scale = step as hxaC.uxaT;
+            // Scaling is handled here only when the box passes the check on it; otherwise it falls
+            // through to the general corner mapping below.
+            if (scale != null && DmpU.UCh0())
+            {
+                Vxq4.vxqL scaledCenter = new Vxq4.vxqL(DmpU.Center.X * scale.sWa2.Width, DmpU.Center.Y * scale.sWa2.Height);
+                bool upright = YUv.eU2.gTBv(DmpU.Rotation);
+                cxuS.UxuM size;
+                // When the box is turned by a quarter, its width lies along the step's vertical
+                // axis, so the scale factors are swapped.
+                if (upright || YUv.eU2.BTBs(DmpU.Rotation))
+                    size = new cxuS.UxuM(DmpU.Width * scale.sWa2.Width, DmpU.Height * scale.sWa2.Height);
+                else
+                    size = new cxuS.UxuM(DmpU.Width * scale.sWa2.Height, DmpU.Height * scale.sWa2.Width);
+
+                gxqi.Qxqy scaledBounds = new gxqi.Qxqy(scaledCenter - size.fWut() * 0.5, size);
+                if (upright)
+                    return new xxQi((nxqb.SxqR)scaledBounds);
+                return new xxQi((nxqb.SxqR)new SxqS.SxqM(scaledBounds, DmpU.aChq(), DmpU.kChT()));
+            }
+
+            Vxq4.vxqL first = step.XCh5(DmpU.wChI());
+            Vxq4.vxqL second = step.XCh5(DmpU.dCh9());
+            Vxq4.vxqL fourth = step.XCh5(DmpU.LChf());
+            Vxq4.vxqL firstEdge = second - first;
+            Vxq4.vxqL secondEdge = fourth - first;
+            // The mapped edges must be perpendicular within 1e-05, both nonzero, and keep a
+            // positive orientation; only then is the result still a box, rebuilt from its edge
+            // midpoints.
+            if (YUv.eU2.lTBJ(firstEdge * secondEdge, 1e-05)
+                && firstEdge != Vxq4.vxqL.LWMP
+                && secondEdge != Vxq4.vxqL.LWMP
+                && (firstEdge ^ secondEdge) > 0d)
+            {
+                return new xxQi((nxqb.SxqR)SxqS.SxqM.wWyY(exQj.dxQC.hmr4(second, fourth, 0.5), exQj.dxQC.hmr4(fourth, first, 0.5), secondEdge.SWMM() * 0.5));
+            }
+
+            // Any other result is kept as four free corners and the step's matrix is chained onto
+            // the transform.
+            xxQi xxQi = new xxQi();
+            xxQi.jmpn = false;
+            xxQi.SetFirstCorner(first);
+            xxQi.SetSecondCorner(second);
+            xxQi.imp5(step.XCh5(DmpU.QChL()));
+            xxQi.hmpN(fourth);
+            xxQi.transform = step.TWa8 * transform;
+            return xxQi;
+        }
+
+        public bool Rmp7(xxQi other)
+        {
+            // Two boxes that both pass the angle check are compared by their plain bounds,
+            // skipping the inverse transform.
+            if (jmpn && other.jmpn && YUv.eU2.gTBv(DmpU.Rotation) && YUv.eU2.gTBv(other.DmpU.Rotation))
+            {
+                gxqi.Qxqy bounds = DmpU.RCh7();
+                return bounds.MChw(other.DmpU.RCh7());
+            }
+
+            // A transform flagged by the NaN check cannot be inverted, so no overlap is reported.
+            if (transform.dTJs(double.NaN))
+                return false;
+            if (other.transform.dTJs(double.NaN))
+                return false;
+
+            // The other shape's corners are mapped into this shape's unit space; any corner
+            // inside, or any edge crossing the unit rectangle, counts as overlap.
+            qU0.pUt inverse = transform.zTJ0();
+            gxqi.Qxqy unit = gxqi.Qxqy.LWyF;
+            Vxq4.vxqL first = inverse * other.GetFirstCorner();
+            if (unit.Contains(first))
+                return true;
+            Vxq4.vxqL second = inverse * other.GetSecondCorner();
+            if (unit.Contains(second))
+                return true;
+            Vxq4.vxqL third = inverse * other.pmpf();
+            if (unit.Contains(third))
+                return true;
+            Vxq4.vxqL fourth = inverse * other.zmpc();
+            if (unit.Contains(fourth))
+                return true;
+            if (unit.sWMA(first, second))
+                return true;
+            if (unit.sWMA(second, third))
+                return true;
+            if (unit.sWMA(third, fourth))
+                return true;
+            return unit.sWMA(fourth, first);
+        }
+
+        public nxqb.SxqR Cmpo()
+        {
+            if (jmpn)
+                return DmpU;
+            Vxq4.vxqL firstCenter = (GetFirstCorner() + zmpc()) * 0.5;
+            Vxq4.vxqL secondCenter = (GetSecondCorner() + pmpf()) * 0.5;
+            // The cross product of the two edges from the first corner gives the area; its sign
+            // depends on winding, hence the absolute value.
+            double area = Math.Abs(zmpc() - GetFirstCorner() ^ GetSecondCorner() - GetFirstCorner());
+            return SxqS.SxqM.MWyp(firstCenter, secondCenter, area, 1, 0d, 0d, false);
+        }
+
+        internal gxqi.Qxqy mmp8()
+        {
+            if (jmpn)
+                return DmpU.BoundingRect;
+            return exQj.dxQC.Nm6A(corners);
+        }
+
+        public void Print()
+        {
+        }
+    }
+}

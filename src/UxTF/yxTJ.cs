@@ -1,0 +1,15 @@
+namespace UxTF
+{
+    public class yxTJ : HxTf.nxTO
+    {
+        /// <summary>
+        /// Argument commands add nothing over the base beyond fixing the command type.
+        /// </summary>
+        public yxTJ() 
+            :base(
+                Quaratia.Platform.Component.Commands.CommandType.Arg)
+        {
+            VxDz.txDm.oWct5B();
+        }
+    }
+}

@@ -1,0 +1,57 @@
+using AAl4;
+using KABK;
+using NA5v;
+using PAB3;
+using System.Collections.Generic;
+using uABq;
+using VABn;
+using xAPw;
+
+namespace VABn {
+    public class hABv : TABY {
+        public hABv() {
+        }
+        private void ComputeHandles(double alpha) {
+            dAPE m, a;
+            JVKG.kVK3 t, b;
+
+            tABf = new dAPE[2];
+            eAZd.PAZt.CAZe(zABE(), alpha, out m, out a);
+            t = zABE().VFcL();
+            // b is derived from the shape's transform, and the two handles found from the angle
+            // are multiplied by it.
+            b = t.bVKh();
+            tABf[0] = b * m;
+            tABf[1] = b * a;
+        }
+        public hABv(GA5f star, double alpha, params DAl5[] stops) {
+            kABm(stops);
+            IABw(star.KFcM(0));
+            ComputeHandles(alpha);
+        }
+        public hABv(GA5f star, IEnumerable<DAl5> stops, IEnumerable<dAPE> eps) {
+            kABm(stops);
+            IABw(star.KFcM(0));
+            // The handles come from eps as given; the angle is not used.
+            tABf = eVaz.mVap.eVCO<dAPE>(eps);
+        }
+
+        public override fABu Color {
+            get {
+                // Colour is taken from the first stop only. This needs at least one stop.
+                return eVaz.mVap.First<DAl5>(AABd()).Color;
+            }
+        }
+
+        protected override bABM fFgT(double saturation) {
+            hABv res = new hABv();
+            res.IABw(this.zABE());
+            // Each stop keeps its yAl2 value; only its colour changes, by tAYx(saturation).
+            res.kABm(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(this.AABd(), (DAl5 stop) => {
+                return new DAl5(stop.yAl2(), stop.Color.tAYx(saturation));
+            })));
+            res.tABf = eVaz.mVap.eVCO<dAPE>(tABf);
+            return res;
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Globalization;
+using oMML;
+using QA5e;
+using xAlO;
+using xAPw;
+using zAia;
+using lMNp;
+
+namespace VAlq
+{
+    public class LAlM : lAlU
+    {
+        public LAlM(pA5n bounds, double strokeWidth, kMMq stroke, double[] dashes, kMMq fill, Quaratia.Platform.Drawing.FillRuleSvg fillRule)
+            : base(bounds, strokeWidth, stroke, dashes, fill, fillRule)
+        {
+        }
+
+        public LAlM(dAPE location, XMN2 extent, double strokeWidth = double.NaN, kMMq stroke = null, double[] dashes = null, kMMq fill = null)
+            : base(location, extent, strokeWidth, stroke, dashes, fill, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
+        {
+        }
+
+        public LAlM(dAPE location, double value)
+            : base(location, value)
+        {
+        }
+
+        public LAlM(double value)
+            : base(value)
+        {
+        }
+
+        public override string ToString()
+        {
+            // Invariant culture keeps number formatting the same on every locale.
+            return string.Format(CultureInfo.InvariantCulture, "Rectangle normal to transform ({0})", this.wAux);
+        }
+
+        /// <summary>
+        /// A fixed unit outline is mapped through the bounds matrix, so it follows any transform
+        /// the bounds carry.
+        /// </summary>
+        protected override IEnumerable<HAil> jFNo(pA5n bounds)
+        {
+            JVKG.kVK3 matrix = bounds.VFcL();
+            return eVaz.mVap.Select<HAil, HAil>(HAil.IAi4(CAed.aAet.gA00), axBezierPoint => axBezierPoint.fAiR(point => matrix * point));
+        }
+    }
+}

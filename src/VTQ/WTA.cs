@@ -1,0 +1,25 @@
+using System;
+using tQX;
+
+namespace VTQ
+{
+    /// <summary>
+    /// Event data for an item click: the item plus whether an earlier handler already dealt with
+    /// it.
+    /// </summary>
+    public class WTA : EventArgs
+    {
+        readonly VQp item;
+        readonly bool handled;
+
+        public WTA(VQp item, bool handled)
+        {
+            this.item = item;
+            this.handled = handled;
+        }
+
+        public VQp GhT3() => item;
+
+        public bool ChTK() => handled;
+    }
+}

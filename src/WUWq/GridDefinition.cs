@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using iU02;
+using XOFN;
+
+namespace WUWq {
+    public class GridDefinition: LUWj.OUWH<YOFg> {
+        public GridDefinition() {}
+
+        /// <summary>
+        /// Columns are passed to bUWD before rows are passed to iUWR.
+        /// </summary>
+        public GridDefinition(IEnumerable<GridSize> columns, IEnumerable<GridSize> rows) {
+            bUWD(columns);
+            iUWR(rows);
+        }
+    }
+}

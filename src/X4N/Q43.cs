@@ -1,0 +1,222 @@
+using System;
+using Quaratia.Platform;
+using Quaratia.Platform.RichTextServices;
+using cxuS;
+using C20;
+using d01;
+using Eff;
+using GnV;
+using norratra;
+using nvU;
+using pxAF;
+using QxQd;
+using S2p;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using PxAo;
+using uvO;
+using V0H;
+using VnM;
+using wfu;
+using System.Diagnostics;
+using x0g;
+using tvx;
+using x0G;
+using ctw;
+using H4h;
+using t78;
+using hxuX;
+using GxQJ;
+using Gx7D;
+using Jx7p;
+using G0r;
+using P0y;
+
+namespace X4N
+{
+
+    #region Forms & Controls
+
+    public partial class Q43 : k4c
+    {
+        private H05 outputGrid;
+        private U7a itemList;
+        private ltn firstSourceButton;
+        private ltn secondSourceButton;
+        private g08 sourceSelector;
+    }
+
+    #endregion
+}
+
+namespace X4N
+{
+
+    #region Forms & Controls
+
+    public partial class Q43 : k4c
+    {
+        /// <summary>
+        /// Builds a two-column layout with the sidebar on the left and the output grid on the
+        /// right.
+        /// </summary>
+        private void ConstructContent()
+        {
+            H05 panel;
+
+            panel = new H05();
+            panel.XsoH(new SxQx(10d, 10d, 10d, 10d));
+            panel.eshP(10d);
+            panel.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto });
+            panel.nshJ(new Y0U[] { Y0U.usto });
+
+            var sidebar = new jni(true, 0d, true, null);
+
+            outputGrid = new H05();
+            outputGrid.nshJ(new Y0U[] { Y0U.usto, Y0U.usto });
+            outputGrid.Oshq(new Y0U[] { Y0U.usto });
+
+            firstSourceButton = new ltn("Option 1", ControlSize.Regular, true, true, false, true);
+            secondSourceButton = new ltn("Option 2", ControlSize.Regular, true, false, false, true);
+
+            var sourceButtons = new jni(true, 0d, true, null);
+            sourceButtons.ks7M(new JnP[] { firstSourceButton, secondSourceButton });
+
+            sourceSelector = new g08();
+            sourceSelector.Es7T(sourceButtons, true);
+            sourceSelector.cvXz(SourceSelector_SelectionChanged);
+            sidebar.Es7T(sourceSelector, true);
+
+            itemList = new U7a(new List<NxQk>(), new List<Dxup>(), new List<Ex7e>(), new List<xx7W>(), null, false);
+            itemList.xpI(false);
+            // The list starts filled from the same source as the first button, matching the button
+            // that is created pressed.
+            itemList.FpC(new Dxup(HtN.avcn().avG7()));
+            itemList.spA(ItemList_ItemViewed);
+            sidebar.Es7T(itemList, true);
+
+            var openTempButton = new wfO("Open Temp AppData Directory", ControlSize.Regular, false, true, ControlContext.Panel);
+            openTempButton.osDP(OpenTempButton_Pressed);
+            sidebar.Es7T(openTempButton, true);
+
+            var extractButton = new wfO("Extract image group", ControlSize.Regular, false, true, ControlContext.Panel);
+            extractButton.osDP(ExtractButton_Pressed);
+            sidebar.Es7T(extractButton, true);
+
+            panel.ks7M(new JnP[] { sidebar, outputGrid });
+
+            Es7T(panel, true);
+        }
+
+        #region events_handlers
+
+        private void SourceSelector_SelectionChanged(object sender, evs e)
+        {
+            // Compares by reference against the two buttons; any other selection leaves the
+            // current list unchanged.
+            if (sourceSelector.xvXp() == secondSourceButton)
+            {
+                itemList.FpC(new Dxup(HtN.avcn().gvGV()));
+            }
+            else if (sourceSelector.xvXp() == firstSourceButton)
+            {
+                itemList.FpC(new Dxup(HtN.avcn().avG7()));
+            }
+        }
+
+        private void ExtractButton_Pressed(object sender, a2t e)
+        {
+            // The output grid is emptied first so pressing the button again replaces the earlier
+            // results instead of appending a second copy.
+            outputGrid.pClk();
+
+            var grid = new H05();
+            grid.Oshq(new Y0U[] { Y0U.Gst8, Y0U.usto, Y0U.Gst8 });
+
+            var row = 0;
+            var sb = new StringBuilder();
+
+            // Only keys ending in ".png" are treated as sprite sets; each becomes one grid row, so
+            // row counts only those sets, not every entry in Hv0.All.
+            foreach (var kv in Hv0.All)
+            {
+                if (!kv.Key.EndsWith(".png"))
+                    continue;
+
+                var group = FxAY.Load(kv.Value);
+                group.FmeY(jvX.ev3i().QChJ(LineHeightOptions.Default), null);
+
+                // The row label is the key with ".png" removed, so "icons.png" shows as "icons";
+                // Replace removes every occurrence, not only the suffix.
+                var label = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = kv.Key.Replace(".png", "") };
+                var item = new wfO(group, UxuM.gWu3, false, true, null);
+                var stack = new jni(true, 0d, true, null);
+
+                // Each set adds one summary line, " - name:", followed by " - page" for each page,
+                // then a line break, e.g. " - icons: - a - b".
+                sb.Append(string.Format(" - {0}:", label.Text));
+
+                foreach (var page in group.rmch())
+                {
+                    var pageRow = new jni(false, 0d, true, null);
+
+                    var pageLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                    pageLabel.hs7F(BorderStyle.FixedSingle);
+                    pageLabel.XsoH(new SxQx(2d));
+                    pageLabel.Text = page.smow();
+
+                    pageRow.ks7M(new JnP[]
+                    {
+                        new JnP()
+                        {
+                            // This fixed 10 by 10 element sits before the page label so page names
+                            // appear indented under their set.
+                            Size = new UxuM(10d, 10d),
+                        }
+                        , pageLabel
+                    });
+
+                    sb.Append(" - " + page.smow());
+
+                    stack.Es7T(pageRow, true);
+                }
+
+                sb.AppendLine();
+
+                // Columns are label, preview and page stack; the column definitions make the
+                // middle column the differently sized one.
+                grid.Astz(row++, Y0U.Gst8, W0I.YstV, new JnP[] { label, item, stack });
+            }
+
+            var summary = new Ofq();
+            summary.MsgR(true);
+            var summaryText = new H0b();
+            summaryText.Font = new gxAJ("Segoe UI", 10d);
+            summaryText.Fvj7(true);
+            summaryText.Text = sb.ToString();
+            summary.Content = summaryText;
+            // The summary box is fixed at 80 units high, so a long summary does not push the
+            // sprite grid down.
+            summary.Height = 80d;
+            outputGrid.Es7T(summary, true);
+
+            var result = new Ofq();
+            result.MsgR(true);
+            result.Content = grid;
+            outputGrid.Es7T(result, true);
+        }
+
+        private void OpenTempButton_Pressed(object sender, a2t e)
+        {
+            // UseShellExecute is required on .NET 5 to open a folder path with the shell; the call
+            // throws if the folder cannot be opened.
+            Process.Start(new ProcessStartInfo(Path.Combine(jvX.zv3J().AppTemporaryPath, "TemplateGenerator", "web")) { UseShellExecute = true });
+        }
+
+        #endregion
+
+    }
+
+    #endregion
+}

@@ -1,0 +1,275 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using nH;
+using XjC;
+using FPRPC;
+using Eda;
+using P0y;
+using IvX;
+using QvZ;
+using ox7b;
+using Wbt;
+using Cvq;
+using zAn;
+using vuG;
+using rvy;
+using Quaratia.Utility;
+using cVW;
+using d01;
+using wxDc;
+using nvU;
+using Tto;
+using hVv;
+using V0H;
+using VnM;
+using vL0;
+using Waz;
+using g0M;
+using nOxF;
+using pxAF;
+using qso;
+using cxuS;
+using uxqq;
+using uvO;
+using MvS;
+using x0g;
+using Dvd;
+using norratra;
+using K4;
+using Quaratia.Platform;
+using Quaratia.Platform.ViewModel;
+using zfd;
+using qn;
+using Ewx;
+using hxuX;
+using QxQd;
+using wuK;
+using tfA;
+using Y2a;
+using yV0;
+using Lcz;
+using C20;
+using PxAo;
+
+namespace XjC
+{
+/// <summary>
+/// Base login dialog laying out the server, e-mail and password rows for the current server
+/// account, which may be null.
+/// </summary>
+public class BjT : H4h.k4c
+{
+protected readonly V0H.H0d Dhko;
+readonly V0H.H0d messageLabel;
+protected readonly VnM.jni Fhkd;
+
+
+Hvl.kvr serverInfo; protected Hvl.kvr lhkb() => serverInfo; protected void DhkD(Hvl.kvr value) { serverInfo = value; }
+
+
+protected P0y.H0b ahkH;
+protected V0H.H0d FhkF;
+protected P0y.H0b JhkV;
+protected V0H.H0d Khk2;
+protected zfd.ffx Dhkf;
+protected V0H.H0d zhk5;
+protected readonly Eff.wfO Ehke;
+protected readonly V0H.H0d zhkc;
+protected readonly Vxq4.vxqL ThkN;
+protected readonly QxQd.SxQx ChkS;
+protected readonly cxuS.UxuM Lhkn;
+protected g0M.r0i HhkU;
+protected string Title {
+set {
+Dhko.Text = value;
+}
+}
+protected string Message {
+set {
+messageLabel.Text = value;
+messageLabel.XsoH(new QxQd.SxQx(0d, 1d, 0d, 0d));
+}
+}
+
+
+/// <summary>
+/// Overridable platform test; true only when the reported OS is PC.
+/// </summary>
+protected virtual bool UC4S() => nvU.jvX.Information.wCns() == Quaratia.Platform.OS.PC;
+
+void PaintLogo(object sender, rvy.pvb e)
+        {
+var g = e.uvkq();
+var logo = (PxAo.FxAY)(object)uvO.Hv0.rp_logo;
+// Scales the drawing so the logo fills 75 by 75 units, whatever its native size.
+g.LCxJ(75 / logo.Width, 75 / logo.Height);
+g.yCxI(logo, e.HvkO().Location + new Vxq4.vxqL(35, 25));
+// Undoes the transform applied above, so later painting is not scaled.
+g.jCyk();
+}
+
+protected GnV.JnP Ehk1(double fontSize = 9.5)
+{
+// When there is no server account, the host field is still created, with empty text.
+ahkH = dhkK(lhkb()?.Host ?? "", fontSize);
+var server = lhkb();
+// Only sub-instance logins get the extra note column; every other case returns the bare host
+// field.
+if (server == null || server.NvK2() != Quaratia.Platform.LoginType.Subinstance)
+{
+return ahkH;
+}
+ahkH.XsoH(new QxQd.SxQx(0, 0, 0, 4));
+var subinstanceLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+Font = ahkH.Font,
+Text = Ewx.Rws.Cs5s(),
+};
+var subinstanceHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx))
+{
+VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far,
+HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
+Content = subinstanceLabel,
+};
+var row = new d01.H05();
+row.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+row.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+row.cshi(4);
+row.ks7M(new GnV.JnP[] { ahkH, subinstanceHost });
+return row;
+}
+
+/// <summary>
+/// Adds two columns when the server row is shown. The layout branches on whether there is an
+/// account and whether its check passes.
+/// </summary>
+protected d01.H05 BhkQ(int columns, bool showServer)
+        {
+if (showServer)
+{
+columns = columns + 2;
+}
+var grid = new d01.H05();
+grid.nshJ(Enumerable.Repeat(x0g.Y0U.Gst8, columns).ToArray());
+grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+grid.XsoH(ChkS);
+grid.NshR(5);
+var serverRow = Ehk1(11);
+JhkV = dhkK(lhkb() != null ? lhkb().Email : "", 11);
+Dhkf = new zfd.ffx(ControlSize.Small);
+Dhkf.asRW(ControlSize.RegularDoubleTall);
+// Runs both at creation and when the password field is left empty, so the two paths stay
+// consistent.
+if (lhkb() != null && lhkb().HvQv())
+{
+Dhkf.TsOL();
+}
+Dhkf.Ls9C(OnPasswordTextChanged);
+Dhkf.rs97(OnPasswordLeave);
+if (lhkb() == null || lhkb().rvQm())
+{
+grid.ks7M(new GnV.JnP[] {
+Phk3(hVv.VV2.DT1g(FxDB.bJku(99196)), out Khk2),
+JhkV,
+Phk3(hVv.VV2.DT1g(FxDB.bJku(99176)), out zhk5, new QxQd.SxQx(0, 5, 0, 0)),
+Dhkf,
+             });
+}
+else
+{
+if (showServer)
+{
+grid.ks7M(new GnV.JnP[] {
+Phk3(hVv.VV2.DT1g(FxDB.bJku(99148)), out FhkF),
+serverRow,
+             });
+}
+// In this branch the server row, when shown, comes before the e-mail and password rows.
+grid.ks7M(new GnV.JnP[] {
+Phk3(hVv.VV2.DT1g(FxDB.bJku(99164)), out Khk2, new QxQd.SxQx(0, 5, 0, 0)),
+JhkV,
+Phk3(hVv.VV2.DT1g(FxDB.bJku(99176)), out zhk5, new QxQd.SxQx(0, 5, 0, 0)),
+Dhkf,
+             });
+}
+grid.Size = Lhkn;
+return grid;
+}
+
+/// <summary>
+/// FhkF is set only on the server-row path, so it may still be null here.
+/// </summary>
+protected void Ahkk()
+        {
+zhkc.Text = "";
+Khk2.Text = "";
+zhk5.Text = "";
+if (FhkF != null)
+{
+FhkF.Text = "";
+}
+}
+
+protected void hhkI()
+{
+var c = lhkb();
+c.evKP(
+JhkV.Text,
+"",
+null,
+Guid.Empty,
+null,
+"",
+null,
+null
+);
+}
+
+protected void Nhkl(object sender, C20.a2t e)
+        {
+// Messages are cleared before the account update, so the new message shown below is the only one
+// visible.
+Ahkk();
+hhkI();
+zhkc.Text = Waz.Fam.Ot5g(JhkV.Text, lhkb().Host).Message;
+}
+
+protected static VnM.jni Phk3(object message, out V0H.H0d valueLabel, QxQd.SxQx margin = default)
+        {
+var row = new VnM.jni(false, 10d, true, (IEnumerable<GnV.JnP>)null);
+row.XsoH(margin);
+var textLabel = new V0H.H0d((string)message, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Font = nvU.jvX.kv34().yvN3().Pm5K() };
+textLabel.bClt(FxDB.bJku(32816));
+valueLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+valueLabel.bClt(FxDB.bJku(94314));
+row.ks7M(new GnV.JnP[] { textLabel, valueLabel });
+return row;
+}
+
+protected static P0y.H0b dhkK(string text = "", double fontSize = 10.5)
+        {
+var c = new P0y.H0b();
+c.BvL8(true);
+c.nvLH(ControlSize.RegularDoubleTallRegularFont);
+c.Text = text;
+c.Font = new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), fontSize);
+return c;
+}
+
+void OnPasswordLeave(object sender, EventArgs e)
+        {
+if (Dhkf.Password == "" && lhkb() != null && lhkb().HvQv())
+{
+Dhkf.TsOL();
+}
+}
+
+void OnPasswordTextChanged(object sender, EventArgs e)
+        {
+if (Dhkf.JsRw())
+{
+Dhkf.ksOz();
+}
+}
+}
+}

@@ -1,0 +1,43 @@
+namespace xjc
+{
+    public partial class UrlDialog : H4h.k4c
+    {
+        private readonly string url;
+
+        private string Url
+        {
+            get { return url; }
+        }
+
+        /// <summary>
+        /// The state argument must be a string or null, otherwise the cast throws.
+        /// </summary>
+        public static void ShowForUrl(object state) { new UrlDialog((string)state).Khp2(); }
+
+        private void BuildContent()
+        {
+            var layout = new d01.H05();
+            // Three column entries of one kind, matching the three controls added below.
+            layout.nshJ(new x0g.Y0U[3] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            layout.eshP(10);
+            // Ten units of padding on every side, and ten between cells.
+            layout.XsoH(new QxQd.SxQx(10, 10, 10, 10));
+
+            var firstButton = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(113670)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            var link = new Eff.wfO
+            {
+                Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(114158)),
+                Link = true
+            };
+            link.Qs8T(true);
+            var secondButton = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(113942)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+
+            layout.ks7M(new GnV.JnP[3] { firstButton, link, secondButton });
+            // QhZK is attached only to the link, so neither button gets a handler here.
+            link.osDP(QhZK);
+
+            Es7T(layout, true);
+        }
+    }
+}

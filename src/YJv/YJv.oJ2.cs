@@ -1,0 +1,345 @@
+using System.Linq;
+
+namespace YJv
+{
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+    {
+        private struct akj
+        {
+            public Qwt.awv info;
+            public oJ2 ihu;
+            public bool overridden;
+        }
+
+        private sealed class akm
+        {
+            public oJ2 iie;
+            public Jm8.Pma oldView;
+            public bool doUpdate;
+            public bool updateText;
+            public Quaratia.Platform.ObjectPersistanceContext.IxStyleState oldState;
+            public bool force;
+            public bool oldVisible;
+            public bool hasOverridenImage;
+            public BmV.RmP oldImage;
+            public bool oldBlockDrawingChain;
+            /// <summary>
+            /// Restores the saved view first, then re-renders only when doUpdate is set. The style,
+            /// visibility and image are restored after that update, so the re-render does not
+            /// overwrite them.
+            /// </summary>
+            internal void iif()
+            {
+                iie.B00k(oldView);
+                if (doUpdate)
+                {
+                    iie.Update(Qwt.awv.Normal(iie.CurrentAdaptiveView, false, false, updateText, true));
+                }
+                iie.SetStateStyle(oldState, true, force);
+                // Visibility is only ever set back to hidden here. A widget that was visible keeps
+                // whatever state the update gave it.
+                if (doUpdate && !oldVisible) iie.y0yn(false);
+                if (doUpdate && hasOverridenImage) iie.r00O().Image = oldImage;
+                // The drawing-chain flag is restored unconditionally, even when doUpdate is false.
+                iie.q0sS.G0BA = oldBlockDrawingChain;
+            }
+        }
+
+        private sealed class akn : System.Collections.Generic.IEnumerable<dxd7.YxdQ>,
+            System.Collections.IEnumerable,
+            System.Collections.Generic.IEnumerator<dxd7.YxdQ>,
+            System.Collections.IEnumerator,
+            System.IDisposable
+        {
+            private int state;
+
+            private dxd7.YxdQ current;
+
+            private int initialThreadId;
+
+            public YJv.oJ2 iij;
+
+            private HxxX.lxxp style;
+
+            public HxxX.lxxp iik;
+
+            private System.Collections.Generic.IEnumerator<dxd7.YxdQ> propertyEnumerator;
+
+            [System.Diagnostics.DebuggerHiddenAttribute]
+            public akn(int initialState)
+            {
+                state = initialState;
+                initialThreadId = System.Environment.CurrentManagedThreadId;
+            }
+
+            [System.Diagnostics.DebuggerHiddenAttribute]
+            void System.IDisposable.Dispose()
+            {
+                int currentState = state;
+                // Only the states that hold an open property enumerator need it disposed.
+                if (currentState == -3 || currentState == 1)
+                {
+                    DisposeEnumerator();
+                }
+            }
+
+            /// <summary>
+            /// Yields each style property whose value on the widget differs from the value the
+            /// stylesheet resolves for the given style, filtered by the widget's capabilities.
+            /// State 0 means not started, -3 and 1 mean the property enumerator is open, -1 means
+            /// finished.
+            /// </summary>
+            bool System.Collections.IEnumerator.MoveNext()
+            {
+                bool finished = false;
+                try
+                {
+                    YJv.oJ2 owner = iij;
+                    switch (state)
+                    {
+                        case 0:
+                            state = -1;
+                            propertyEnumerator = Xxsz.fxsm.kmWw(
+                                owner.StyleSheet.dm1t(style).Omxv(nxde.UxdK.Ym1E()),
+                                owner.Capabilities).GetEnumerator();
+                            // The state is set to -3 only after the enumerator exists, so Dispose
+                            // never touches a null enumerator from a half-finished start.
+                            state = -3;
+                            break;
+                        case 1:
+                            state = -3;
+                            break;
+                        default:
+                            finished = true;
+                            return false;
+                    }
+
+                    while (((System.Collections.IEnumerator) propertyEnumerator).MoveNext())
+                    {
+                        dxd7.YxdQ property = propertyEnumerator.Current;
+                        dxd7.YxdQ value = owner.r00O()[property.Name];
+                        if (!value.om3J(property))
+                        {
+                            current = value;
+                            state = 1;
+                            finished = true;
+                            return true;
+                        }
+                    }
+
+                    // After the last property, the enumerator is disposed and cleared, so a
+                    // further MoveNext falls into the default branch and returns false.
+                    DisposeEnumerator();
+                    propertyEnumerator = null;
+                    finished = true;
+                    return false;
+                }
+                finally
+                {
+                    // Any exception thrown while walking the properties leaves finished false, so
+                    // the open property enumerator is disposed before the exception propagates.
+                    if (!finished)
+                    {
+                        ((System.IDisposable) this).Dispose();
+                    }
+                }
+            }
+
+            private void DisposeEnumerator()
+            {
+                state = -1;
+                if ((object) propertyEnumerator != null)
+                {
+                    propertyEnumerator.Dispose();
+                }
+            }
+
+            dxd7.YxdQ System.Collections.Generic.IEnumerator<dxd7.YxdQ>.Current
+            {
+                [System.Diagnostics.DebuggerHiddenAttribute]
+                get { return current; }
+            }
+
+            [System.Diagnostics.DebuggerHiddenAttribute]
+            void System.Collections.IEnumerator.Reset()
+            {
+                throw new System.NotSupportedException();
+            }
+
+            object System.Collections.IEnumerator.Current
+            {
+                [System.Diagnostics.DebuggerHiddenAttribute]
+                get { return current; }
+            }
+
+            [System.Diagnostics.DebuggerHiddenAttribute]
+            System.Collections.Generic.IEnumerator<dxd7.YxdQ> System.Collections.Generic.IEnumerable<dxd7.YxdQ>.GetEnumerator()
+            {
+                YJv.oJ2.akn enumerator;
+                // The first enumeration on the creating thread reuses this object. Any other call
+                // gets a fresh copy starting at state 0, so that two loops never share a cursor.
+                if ((state == -2) && (initialThreadId == System.Environment.CurrentManagedThreadId))
+                {
+                    state = 0;
+                    enumerator = this;
+                }
+                else
+                {
+                    enumerator = new YJv.oJ2.akn(0);
+                    enumerator.iij = iij;
+                }
+
+                enumerator.style = iik;
+                return enumerator;
+            }
+
+            [System.Diagnostics.DebuggerHiddenAttribute]
+            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+            {
+                return ((System.Collections.Generic.IEnumerable<dxd7.YxdQ>) this).GetEnumerator();
+            }
+        }
+
+        private sealed class ako
+        {
+            public int repeaterLimit;
+            internal System.IDisposable iio(Quaratia.DocumentModel.Objects.Repeater repeater)
+            {
+                return repeater.TrapRenderLimit(repeaterLimit);
+            }
+        }
+
+        private sealed class akp
+        {
+            public YJv.oJ2 iiq;
+
+            public int rootKey;
+
+            /// <summary>
+            /// Disables overrides under rootKey with both flags set. Its counterpart in akq enables
+            /// them again with both flags cleared.
+            /// </summary>
+            internal void iir()
+            {
+                iiq.UpdateOverrides(
+                    new BUW.DUD(Quaratia.Utils.OverridableAction.Disable, rootKey, true, true));
+            }
+        }
+
+        private sealed class akq
+        {
+            public YJv.oJ2 iis;
+
+            public int rootKey;
+
+            internal void iit()
+            {
+                iis.UpdateOverrides(new BUW.DUD(Quaratia.Utils.OverridableAction.Enable, rootKey, false, false));
+            }
+        }
+
+        private sealed class akr
+        {
+            public System.Collections.Generic.List<Quaratia.Constants.IxEventType> currentTypes;
+
+            internal bool iiu((Quaratia.Constants.IxEventType type, string name) ix)
+            {
+                return (currentTypes.Contains(ix.type));
+            }
+        }
+    }
+}
+
+namespace rJw
+{
+    using YJv;
+
+    public static class PJn
+    {
+        /// <summary>
+        /// Climbs through JCa9 until it reaches a widget that CanBeSelected. When flag is set, that
+        /// widget must also pass b0hR. Returns null once the chain runs out.
+        /// </summary>
+        public static YJv.oJ2 Q0sL(this object item, bool flag = false)
+        {
+            // The cast throws on a non-null object that is not a gxsT. Null ends the search
+            // instead.
+            if ((((pxsC.gxsT) item) == null))
+            {
+                return (null);
+            }
+
+            if (!((YJv.oJ2) item).CanBeSelected)
+            {
+                return (Q0sL(((YJv.oJ2) item).JCa9(), flag));
+            }
+
+            if (!flag || ((YJv.oJ2) item).b0hR())
+            {
+                return ((YJv.oJ2) item);
+            }
+
+            return (Q0sL(((YJv.oJ2) item).JCa9(), flag));
+        }
+
+        /// <summary>
+        /// True when ancestor is item itself or appears anywhere up item's JCa9 chain, so every
+        /// item counts as its own ancestor.
+        /// </summary>
+        public static bool R0sz(this object item, object ancestor)
+        {
+            if ((((pxsC.gxsT) item) == null))
+            {
+                return (false);
+            }
+
+            if ((((pxsC.gxsT) item) == ((pxsC.gxsT) ancestor)))
+            {
+                return (true);
+            }
+
+            return (R0sz(((YJv.oJ2) item).JCa9(), ancestor));
+        }
+
+        /// <summary>
+        /// Same test with the arguments swapped, so an item also counts as its own descendant.
+        /// </summary>
+        public static bool n0mw(this object item, object descendant)
+        {
+            return (R0sz(descendant, item));
+        }
+
+        /// <summary>
+        /// Widgets report ActualTypeName. Any other item must be an MxdE, or the cast throws.
+        /// </summary>
+        public static string Q0mt(this object item)
+        {
+            YJv.oJ2 widget = item as YJv.oJ2;
+            if ((((pxsC.gxsT) widget) != null))
+            {
+                return (widget.ActualTypeName);
+            }
+
+            return (((Gxd9.MxdE) item).TypeName);
+        }
+
+        /// <summary>
+        /// Compares with the ordinal, case-sensitive string equality operator. A null typeName
+        /// matches only a null type name.
+        /// </summary>
+        public static bool I0mh(this object item, object typeName)
+        {
+            return ((string) Q0mt(item) == (string) typeName);
+        }
+
+        public static bool a0mM(this object item, object typeName)
+        {
+            return ((string) Q0mt(item) != (string) typeName);
+        }
+
+        public static bool x0my(this object item, params string[] typeNames)
+        {
+            return typeNames.Contains(Q0mt(item));
+        }
+    }
+}

@@ -1,0 +1,376 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Design.User.Helper;
+using Quaratia.Geometry;
+using Quaratia.Design.Pro;
+using Quaratia.Platform.CommonService;
+using Quaratia.Application.UI;
+using RP = Quaratia.RP;
+using Quaratia.Platform;
+using Quaratia.Design.UI;
+using Quaratia.Platform.Graphics;
+using Quaratia.Design.User.DOME;
+using Quaratia.RP;
+
+namespace YJv
+{
+    using Dm = Quaratia.DocumentModel.Objects;
+
+    public abstract partial class oJ2 : RP.Element, IElement, IPageElement, IStateContainerElement
+    {
+        #region 相对于编辑器图的偏移
+
+        /// <summary>
+        /// 目标相对与编辑器的偏移
+        /// </summary>
+        /// <param name="relativeContainer">额外指定容器，未指定时取默认容器</param>
+        public Vector OffsetToEditorDiagram(pJE.tJh relativeContainer = null)
+        {
+            // When no container is given, the offset is measured against the default container.
+            if (relativeContainer == null)
+                relativeContainer = uCEn().zm0D() as pJE.tJh;
+
+            var r = Vector.Zero;
+            var container = M0TD() as OYs.oFz;
+            // Walks outward through the containers, adding each parent's location, until it
+            // reaches the requested container or runs out of parents.
+            while (container != null && container != relativeContainer)
+            {
+                oJ2 parent = container.PCYZ();
+                if (parent == null)
+                    break;
+
+                // A state container that passes this check supplies its own offset, which ends the
+                // walk. Parents above it are not added.
+                if (container is yYd.cYx state && state.p0gZ())
+                {
+                    r += state.SCYu();
+                    break;
+                }
+
+                r += parent.LocationInDiagram;
+
+                // Repeaters add their padding on top of their location, so items inside them are
+                // shifted by both.
+                if (parent is Dm.Repeater repeater)
+                    r += repeater.PaddingLocation;//目标相对于母版的始终偏移
+
+                container = parent.M0TD() as OYs.oFz;
+            }
+
+            return r;
+        }
+
+        public Vector GetLocationInDocument()
+        {
+            var container = M0TD() as OYs.oFz;
+            if (container == null)
+                return LocationInDiagram;
+            return LocationInDiagram + container.PCYZ().GetLocationInDocument();
+        }
+
+        public Rect GetRectInOwner()
+        {
+            var owner = R0Tc() as pJE.tJh;
+            var rect = Rect;
+            if (owner != null)
+                return rect + owner.S0tN;
+            return Rect;
+        }
+
+        public Vector GetOwnerOffset()
+        {
+            var owner = R0Tc() as pJE.tJh;
+            if (owner != null)
+                return owner.S0tN;
+            return Vector.Zero;
+        }
+
+        public virtual SizeRect SizingRect => SxqS.SxqM.YWyU(Rect, Rotation);
+        public virtual SizeRect SizingRectInEditorDiagram => SxqS.SxqM.YWyU(Rect + OffsetToEditorDiagram(), Rotation);
+
+        #endregion
+        #region InvalidRect
+
+        public void InvalidateArea()
+        {
+            // The area accumulates by union until GetAndClearInvalidArea takes it.
+            l0si = exQj.dxQC.Em6r(l0si, InvalidRect(true), true);
+        }
+        public void InvalidateArea(Rect rect)
+        {
+            l0si = exQj.dxQC.Em6r(l0si, rect, true);
+        }
+
+        public Rect GetAndClearInvalidArea()
+        {
+            // The pending area is merged with the current invalid rect before it is cleared.
+            // Swapping these two steps would return only the current rect and lose what was
+            // accumulated.
+            var r = exQj.dxQC.Em6r(l0si, InvalidRect(true), true);
+            l0si = Rect.Empty;
+            return r;
+        }
+
+        public virtual Rect InvalidRect(bool includeState = true)
+        {
+            var r = GetBoundingRect(true, true, includeState, true, true) + OffsetToEditorDiagram();
+            return r;
+        }
+
+        public virtual Rect GetInvalidRect(mFb.bFR image) => InvalidRect(true);
+
+        public Rect InvalidRectInContainer()
+        {
+            if (JCa9() != null)
+                return InvalidRect(true) - JCa9().W0Tq();
+            // Without a parent, the rect is made relative by removing the editor offset instead of
+            // the parent's.
+            return InvalidRect(true) - OffsetToEditorDiagram();
+        }
+        /// <inheritdoc cref="InvalidRectInContainer"/>
+        public Rect GetInvalidRectInContainer(mFb.bFR image)
+        {
+            if (JCa9() != null)
+                return GetInvalidRect(image) - JCa9().W0Tq();
+            return GetInvalidRect(image) - OffsetToEditorDiagram();
+        }
+
+        public Rect BoundingRectInEditorDiagram() => BoundingRect + OffsetToEditorDiagram();
+
+        #endregion
+        #region BoundingRect
+
+        public Rect BoundingRect
+        {
+            get
+            {
+                return GetBoundingRect(false, false, false, true, true);
+            }
+        }
+
+        public Rect GetBoundingRect(bool includeChildren = true, bool includeOuterShadow = true, bool includeStates = true, bool includeHidden = true, bool includeEvents = true)
+        {
+            // The key covers every flag plus the override key and r0vu(), so overridden and normal
+            // results are cached separately.
+            var key = new BEm(includeChildren, includeOuterShadow, includeStates, includeHidden, includeEvents, GetOverrideKey(), r0vu());
+            if (!l0sg.TryGetValue(key, out var rect))
+            {
+                rect = exQj.dxQC.em6p(GetEnclosingRects(includeChildren, includeOuterShadow, includeStates, includeHidden, includeEvents));
+                l0sg[key] = rect;
+            }
+            return rect;
+        }
+
+        public IEnumerable<SizeRect> GetHitRects() => GetEnclosingRects(false, false, false, true, true).Select(n0yT);
+
+        public void ClearCaches(bool layout = true, bool states = true)
+        {
+            // Only this element drops its state caches. Ancestors drop layout caches only, because
+            // their bounds include this element's.
+            InternalClearCache(layout, states);
+            for (oJ2 parent = JCa9(); parent != null; parent = parent.JCa9())
+                parent.InternalClearCache(layout, false);
+
+            var layer = X0TH();
+            // The layer clears with both flags off, so only its cached rects are dropped.
+            if (layer != null)
+                layer.ClearCaches(false, false);
+
+            var container = M0TD() as yYd.cYx;
+            if (container != null && container.j0gK() != null)
+                container.j0gK().ClearCaches(false, true);
+        }
+
+        #endregion
+        #region 渲染缓存
+
+        internal virtual void InternalClearCache(bool layout = true, bool states = true)
+        {
+            // Only elements that are not contained reset the layout of their own state and of
+            // every state.
+            if (layout && !IsContained)
+            {
+                r00O().dmRX();
+                foreach (var state in h00J().qTWP())
+                    state.dmRX();
+            }
+            K0sm = default;
+            M0sP.Clear();
+            l0sg.Clear();
+            Q0sa.Clear();
+        }
+
+        public bool Overridden { get { return h00J().Overridden; } }
+
+        internal string GetOverrideKey()
+        {
+            if (h00J().Overridden)
+            {
+                return HUX.sUp.hTWO();
+            }
+            return null;
+        }
+
+        public IEnumerable<SizeRect> GetEnclosingRects(bool includeChildren, bool includeOuterShadow, bool includeStates, bool includeHidden, bool includeEvents)
+        {
+            var key = new BEm(includeChildren, includeOuterShadow, includeStates, includeHidden, includeEvents, GetOverrideKey(), r0vu());
+            // A cached list is returned as is, so callers see the same list until the caches are
+            // cleared.
+            if (M0sP.TryGetValue(key, out var rects)) return rects;
+            // With hidden elements excluded, an element failing either visibility check
+            // contributes no rects, and that empty result is cached too.
+            if (!includeHidden && (!Y0yS() || !h0yX()))
+                rects = new List<SizeRect>();
+            else
+                rects = EnclosingRectsInternal(includeChildren, includeOuterShadow, includeStates, includeHidden, includeEvents).ToList();
+            M0sP[key] = rects;
+            return rects;
+        }
+
+        public static Rect ExpandRect(Rect rect, object margin, double spread)
+        {
+            var extent = ((Uxqk.uxqN)margin).eW02(rect);
+            // An empty margin extent leaves the rect unchanged.
+            if (extent.IsEmpty(false))
+                return rect;
+            // Spread is added only when it is not within 1e-05 of zero. Otherwise the extent is
+            // used alone.
+            if (!YUv.eU2.lTBJ(spread, 1e-05))
+                return exQj.dxQC.Em6r(rect, extent + spread, true);
+            return exQj.dxQC.Em6r(rect, extent, true);
+        }
+
+        protected void PaintBoxModel(RP.Platform.Graphics.IPainter painter)
+        {
+            if (a3j.f3C.kTEF)
+            {
+                painter.JCyH(new TxA2.zxA9(nxAg.NxAU.ImHq(), 3d), BoundingRect);
+                foreach (var rect in GetEnclosingRects(true, true, true, true, true))
+                {
+                    painter.tCyd(new TxA2.zxA9(nxAg.NxAU.Emoi(), 2d), rxAc.FxAB.emcg(rect, 2d, Quaratia.Platform.BoxModel.BorderBox));
+                }
+            }
+        }
+
+        #endregion
+        #region 布局，重排，...
+
+        public virtual Vector FootnoteLocation => SizingRect.dCh9();
+
+        public Rect GetStatesAndEventsRect() => c0h5(new List<oP8.sPq<string, Rect>>(), true);
+
+        public bool IntersectsHitRects(Rect area)
+        {
+            return GetHitRects().Any(rect => rect.Intersect(area));
+        }
+        public bool IntersectsInvalidRect(Rect area) => InvalidRect(true).MChw(area);
+
+        public bool IntersectsInvalidRect(Rect area, mFb.bFR image) => GetInvalidRectInContainer(image).MChw(area);
+
+        public virtual bool IsAtPoint(Vector point, bool contained = false)
+        {
+            bool anyContains(IEnumerable<SizeRect> rects)
+            {
+                foreach (var rect in rects)
+                {
+                    if (rect.Contains(point.X, point.Y))
+                        return true;
+                }
+                return false;
+            }
+
+            if (anyContains(GetHitRects()))
+                return true;
+
+            if (contained)
+                return V0h4(point);
+            return false;
+        }
+
+        public bool IsStateVisible() => r00O().gmx7(false);
+
+        #endregion
+        #region 缓存与渲染
+
+        public void Paint(mFb.bFR image)
+        {
+            // A forced-visible element is rendered normally even when it would otherwise be
+            // hidden, but only for images that allow this.
+            if (IsForcedVisible(image) || W0TY().Y0yS())
+                RenderVisible(image);
+            else if (Q0Tn())
+                RenderInvisible(image);
+        }
+        protected bool IsForcedVisible(mFb.bFR image) => ForceVisible && image.v0up();
+
+        protected void RenderVisible(mFb.bFR image)
+        {
+            // Bitmap shadows are used only for uncontained elements while the shadow flag is set,
+            // and only when a shadow is turned on.
+            if (N0sZ && !IsContained && (OuterShadow.On || InnerShadow.On))
+                RenderWithShadow(image);
+            else
+                Render(image);
+        }
+
+        /// <summary>
+        /// The scope is given a setter for the flag along with its current value.
+        /// </summary>
+        public static IDisposable ShadowRenderingScope() => RUk.lUN.kTWc(new ugr.Og1<bool>(value => N0sZ = value), N0sZ);
+
+        protected void RenderWithShadow(mFb.bFR image)
+        {
+            var bounds = BoundingRect;
+            var shadowRect = image.z0uW().ACxj(Rect, OuterShadow);
+            // The offset and scale describe how the shadow rectangle differs from the element's
+            // own rectangle. They are applied both when rendering into the bitmap and when placing
+            // it.
+            var offset = shadowRect.Location - Location;
+            var scale = shadowRect.Size / Size;
+            // The bitmap is four times the bounds, times the shadow scale, so it matches the 4x
+            // scale applied below. For example, 100x50 bounds with scale 1 give a 400x200 bitmap.
+            var bitmapSize = bounds.Size * 4d * scale;
+
+            using (var bitmap = nvU.jvX.ev3i().iCx8(bitmapSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, true, true))
+            {
+                graphics.tCym((yxAb.GxAR)new Color(nxAg.NxAU.Lmoe()), 0d, 0d, bitmap.Width, bitmap.Height);
+                graphics.LCxJ(4d, 4d);
+                // Shifts drawing so the bounds origin, moved by the shadow offset, lands at the
+                // bitmap origin. The rendered content then fills the bitmap from its top-left
+                // corner.
+                graphics.BCxN(-bounds.Location - offset);
+
+                var fd = new mFb.bFR(graphics, false, false, null);
+                Render(fd);
+                // The drawing surface is released before the bitmap is drawn onto the image, while
+                // the bitmap itself is still alive inside the using block.
+                graphics.Dispose();
+                image.z0uW().yCxI(lvt.gvv.tvCF(bitmap), new Rect(Location + offset, shadowRect.Size));
+            }
+        }
+
+        public virtual void Render(mFb.bFR painter)
+        {
+            // Overlays are filled only for elements whose owner is a tJh, and only when the
+            // painter's checks allow it.
+            if (painter.I0uQ() && painter.l0uO() && R0Tc() is pJE.tJh)
+                FillOverlay(painter.U0uJ(), c0sG);
+
+            if (painter.R0uZ() && painter.l0uO() && R0Tc() is pJE.tJh)
+                FillOverlay(painter.U0uJ(), V0sE);
+        }
+        public virtual void RenderInvisible(mFb.bFR image)
+        {
+            // Hidden elements draw nothing unless the image asks for hidden objects to be masked.
+            if (!image.MaskHiddenObjects)
+                return;
+
+            FillOverlay(image.U0uJ(), J0s1);
+        }
+        protected void FillOverlay(RP.Platform.Graphics.IPainter render, Color color) => i0hX(render, color, Rect);
+
+        #endregion
+    }
+}

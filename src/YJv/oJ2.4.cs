@@ -1,0 +1,561 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+
+
+namespace YJv
+{
+	public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+	{
+		public void Q0vU(EventHandler handler)
+		{
+			if (v0sD == null)
+			{
+				v0sD = new rVz.qVm();
+			}
+			v0sD.Add(handler, true);
+		}
+
+		public void y0vY(EventHandler handler)
+		{
+			rVz.qVm handlers = v0sD;
+			if (handlers != null)
+			{
+				handlers.Remove(handler);
+			}
+		}
+
+		protected virtual void OnNameChanged(EventArgs e)
+		{
+			rVz.qVm handlers = v0sD;
+			if (handlers != null)
+			{
+				handlers.QTKX(this, e);
+			}
+		}
+
+		public string Name
+		{
+			get
+			{
+				return G0s7 ?? "";
+			}
+			set
+			{
+				// An unchanged name raises no event.
+				if (G0s7 == value)
+				{
+					return;
+				}
+				G0s7 = value;
+				OnNameChanged(EventArgs.Empty);
+			}
+		}
+
+		public string b0Tp()
+		{
+			return (rJw.PJn.Q0sL(this, false) ?? this).Name;
+		}
+
+		public virtual bool CanBeSelected
+		{
+			get
+			{
+				return !IsContained;
+			}
+		}
+
+		public bool K0TA()
+		{
+			return Q0Tn() && !IsContained;
+		}
+
+		public bool IsLocked
+		{
+			get
+			{
+				return Locked(true);
+			}
+			set
+			{
+				K0so = value;
+			}
+		}
+
+		/// <summary>
+		/// A background object is locked unless backgroundOverridesLayer is false. An object on a
+		/// layer other than the current one takes that layer's lock state. Otherwise the object's
+		/// own lock flag decides.
+		/// </summary>
+		public bool Locked(bool backgroundOverridesLayer = true)
+		{
+			if (backgroundOverridesLayer && IsBackground)
+			{
+				return true;
+			}
+			if (X0TH() != null && !X0TH().IsCurrentLayer)
+			{
+				return X0TH().IsLocked;
+			}
+			if (!K0so)
+			{
+				return IsBackground;
+			}
+			return true;
+		}
+
+		public virtual bool IsBackground
+		{
+			get
+			{
+				return false;
+			}
+			set
+			{
+				throw new NotImplementedException();
+			}
+		}
+
+		/// <summary>
+		/// Walks up past parents that cannot be selected, such as contained ones. Returns null when
+		/// no selectable parent exists.
+		/// </summary>
+		public virtual oJ2 GetNextParentForSelection
+		{
+			get
+			{
+				oJ2 parent = R0Tc() as oJ2;
+				if (parent == null)
+				{
+					return parent;
+				}
+				if (!parent.CanBeSelected)
+				{
+					return parent.GetNextParentForSelection;
+				}
+				return parent;
+			}
+		}
+
+		/// <summary>
+		/// Builds a readable path such as "Page &gt; Group &gt; Box" by walking up through
+		/// containers. A row or column ends the walk by taking its owner's full path. If the walk
+		/// throws, the partial text is returned between
+		/// "&gt;&gt;&gt;&gt;&gt;&gt;&gt;&gt;&gt;&gt;&gt;" markers. If the object's own name throws,
+		/// the type name and exception are returned.
+		/// </summary>
+		public string K00w()
+		{
+			string result;
+			try
+			{
+				string text = c0yE();
+				try
+				{
+					Quaratia.DocumentModel.Objects.IDiagramObjectContainer diagramObjectContainer = R0Tc();
+					while (diagramObjectContainer != null)
+					{
+						oJ2 parentObject = diagramObjectContainer as oJ2;
+						OYs.oFz rowOrColumn = diagramObjectContainer as OYs.oFz;
+						pJE.tJh fragment = diagramObjectContainer as pJE.tJh;
+						if (parentObject != null)
+						{
+							text = parentObject.c0yE() + " > " + text;
+							diagramObjectContainer = parentObject.R0Tc();
+						}
+						else if (rowOrColumn != null)
+						{
+							oJ2 owner = rowOrColumn.PCYZ();
+							text = rowOrColumn.Name + ((rowOrColumn is yYd.cYx) ? " Column " : " Row ") + " > " + text;
+							// Recursion on the owner gives its complete path, so the loop stops
+							// here.
+							text = owner.K00w() + " > " + text;
+							diagramObjectContainer = null;
+						}
+						else if (fragment != null)
+						{
+							yFn.SFf fragmentOwner = fragment.Vmsi() as yFn.SFf;
+							if (fragmentOwner != null)
+							{
+								text = fragmentOwner.Name + " (" + fragmentOwner.TypeName + ") > " + text;
+							}
+							diagramObjectContainer = null;
+						}
+						else
+						{
+							diagramObjectContainer = null;
+						}
+					}
+				}
+				catch
+				{
+					return " >>>>>>>>>>> " + text + " >>>>>>>>>>> ";
+				}
+				result = text;
+			}
+			catch (Exception ex)
+			{
+				result = string.Format("{0}: {1}", GetType().FullName, ex);
+			}
+			return result;
+		}
+
+		public virtual Y2a.I2u AttributedString
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+				throw new NotImplementedException("Cannot set AttributedString on a " + FriendlyTypeName + ".");
+			}
+		}
+
+		public virtual string Text
+		{
+			get
+			{
+				return null;
+			}
+			set
+			{
+				throw new NotImplementedException("Cannot set Text on a " + FriendlyTypeName + ".");
+			}
+		}
+
+		public void C0Ms(int start, int length, string text)
+		{
+			Y2a.I2u i2u = AttributedString.Ov43();
+			i2u.Iv4l(start, length, text);
+			AttributedString = i2u;
+		}
+
+		/// <summary>
+		/// Empty text gives an empty string. The text is wrapped in quotes without escaping inner
+		/// quotes.
+		/// </summary>
+		public virtual string GetCsv()
+		{
+			string text = Text;
+			if (PUi.uUy.cTsN(text))
+			{
+				return string.Format("\"{0}\"{1}", text, '\n');
+			}
+			return "";
+		}
+
+		public bool IsContained
+		{
+			get
+			{
+				return P0s8;
+			}
+			set
+			{
+				P0s8 = value;
+			}
+		}
+
+		/// <summary>
+		/// Collects the resolved styles of the default chain plus this object's style, then those
+		/// of every per-view style. Where a view style has overrides, the styles those override are
+		/// added too.
+		/// </summary>
+		public IEnumerable<HxxX.lxxp> p00y()
+		{
+			IEnumerable<HxxX.lxxp> enumerable = Wgh.zgc.STqI<HxxX.lxxp>(W00C(), new HxxX.lxxp[]
+			{
+				MyStyle
+			});
+			Jr9.brh<HxxX.lxxp> styles = new Jr9.brh<HxxX.lxxp>(Wgh.zgc.ATuf<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(enumerable, new YgM.igb<HxxX.lxxp, HxxX.lxxp>(x => x.gm4k()))));
+			foreach (HxxX.lxxp style in G0sF.Values)
+			{
+				HxxX.lxxp resolvedStyle = style.gm4k();
+				if (resolvedStyle != null)
+				{
+					styles.Add(resolvedStyle);
+				}
+				if (Jxxn.nxxf.Fm3h(style.FmuK()))
+				{
+					styles.Add(Wgh.zgc.ATuf<HxxX.lxxp>(Wgh.zgc.Select<HxxX.lxxp, HxxX.lxxp>(style.nm4T(), new YgM.igb<HxxX.lxxp, HxxX.lxxp>(x => x.Im4p()))));
+				}
+			}
+			return styles;
+		}
+
+		/// <summary>
+		/// Returns true only if applying the context changed the chain's identifier, compared
+		/// before and after.
+		/// </summary>
+		public bool I0Mm(Oxxk.dxxN context)
+		{
+			Guid value = r00O().tmx8().Value;
+			MyStyle.mCyL(context);
+			W00C().wszh(context);
+			foreach (HxxX.lxxp style in G0sF.Values)
+			{
+				style.mCyL(context);
+				QxdS.ExdM overrides = style.FmuK();
+				if (overrides != null)
+				{
+					overrides.Value.wszh(context);
+				}
+			}
+			return r00O().tmx8().Value != value;
+		}
+
+		public void c0MW()
+		{
+			MyStyle.NCyu();
+			foreach (HxxX.lxxp style in G0sF.Values)
+			{
+				style.NCyu();
+			}
+		}
+
+		public HxxX.lxxp O000()
+		{
+			// Returns the base of the first style in the chain whose own base is null. That base
+			// is always null, so this yields null or throws when no style matches.
+			return r00O().First((HxxX.lxxp x) => x.BaseStyle == null).BaseStyle;
+		}
+
+		public bool u0MB(IEnumerable<HxxX.lxxp> styles)
+		{
+			return Wgh.zgc.WTqi<HxxX.lxxp>(styles, new YgM.igb<HxxX.lxxp, bool>(r00O().zmRn));
+		}
+
+		protected nxde.UxdK StyleSheet
+		{
+			get
+			{
+				return uCEn().StyleSheet;
+			}
+		}
+
+		public HxxX.lxxp DefaultStyle
+		{
+			get
+			{
+				return StyleSheet.DefaultStyle;
+			}
+		}
+
+		protected Sxxh.ixxc i00W()
+		{
+			if (!IsContained)
+			{
+				return new Sxxh.ixxc(InternalDefaultChain());
+			}
+			return JCa9().i00W();
+		}
+
+		internal virtual IEnumerable<HxxX.lxxp> InternalDefaultChain()
+		{
+			yield return this.DefaultStyle;
+			yield break;
+		}
+
+		/// <summary>
+		/// resetFirst clears the property before the new value is set. raiseChanged false
+		/// suppresses the change notification, for example during batch updates.
+		/// </summary>
+		public void I0MJ(Quaratia.Constants.PName propertyName, object value, bool resetFirst = false, bool raiseChanged = true)
+		{
+			if (resetFirst)
+			{
+				T0Mk(new Quaratia.Constants.PName[]
+				{
+					propertyName
+				});
+			}
+			i00W().dmRp(propertyName, value);
+			r00O().HmRA(propertyName);
+			if (raiseChanged)
+			{
+				d0tL(new uv8.Tvu<Quaratia.Constants.PName>(propertyName), true);
+			}
+		}
+
+		public void N0Mu(Quaratia.Constants.PName propertyName, object value, Jm8.Pma view)
+		{
+			q0Ma(view).dmRp(propertyName, value);
+			u0hF(true, true);
+		}
+
+		/// <summary>
+		/// Copies only the properties that have a value into the chain for the given view. Null
+		/// values never clear existing ones.
+		/// </summary>
+		public void B0Mq(HxxX.lxxp style, Jm8.Pma view)
+		{
+			Sxxh.ixxc ixxc = q0Ma(view);
+			using (IEnumerator<dxd7.YxdQ> enumerator = style.Props.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					dxd7.YxdQ p = enumerator.Current;
+					if (p.xCyo() != null)
+					{
+						ixxc.dmRp(p.Name, p.xCyo());
+					}
+				}
+			}
+			u0hF(true, true);
+		}
+
+		protected eU5.MUU<Sxxh.ixxc> h00J()
+		{
+			if (q0sS.S0Bd() && q0sS.g0Bl() != null)
+			{
+				return q0sS.g0Bl();
+			}
+			return this.e0sd;
+		}
+
+		protected eU5.MUU<Sxxh.ixxc> e00q()
+		{
+			if (!IsContained)
+			{
+				return h00J();
+			}
+			return JCa9().e00q();
+		}
+
+		public Sxxh.ixxc r00O()
+		{
+			if (!IsContained)
+			{
+				return h00J().Value;
+			}
+			return JCa9().r00O();
+		}
+
+		protected void W00R(Sxxh.ixxc chain)
+		{
+			if (IsContained)
+			{
+				JCa9().W00R(chain);
+				return;
+			}
+			// An overridden chain is not replaced. It is rebuilt around a single style taken from
+			// the new chain, and change notification is not attached.
+			this.q0sS.N0BK(false);
+			if (this.e0sd.Overridden)
+			{
+				eU5.MUU<Sxxh.ixxc> muu = this.e0sd;
+				Sxxh.ixxc ixxc = new Sxxh.ixxc(new HxxX.lxxp[]
+				{
+					chain.Cmx0("Layer Unassigned")
+				});
+				ixxc.Qmxi(false);
+				muu.Value = ixxc;
+				return;
+			}
+			this.e0sd.Value = chain;
+			if (this.e0sd.Value == null)
+			{
+				return;
+			}
+			// Change handlers are attached only to a chain that is not overridden.
+			if (this.e0sd.Overridden)
+			{
+				return;
+			}
+			this.e0sd.Value.Mmx3(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(x0MK));
+		}
+
+		public HxxX.lxxp MyStyle
+		{
+			get
+			{
+				if (IsContained)
+				{
+					return JCa9().MyStyle;
+				}
+				return this.r0s9;
+			}
+			set
+			{
+				this.r0s9 = value;
+				W00R(M00E());
+				this.N0sV = WwO.Gw0.dsrL(CurrentAdaptiveView);
+			}
+		}
+
+		public virtual string StyleTypeName
+		{
+			get
+			{
+				return TypeName;
+			}
+		}
+
+		protected void d0M4(string baseStyleName = null)
+		{
+			if (IsContained)
+			{
+				return;
+			}
+			HxxX.lxxp myStyle = new HxxX.lxxp(Vmsi(), "", false)
+			{
+				Capabilities = Capabilities
+			};
+			// The "Diagram" base style also registers the new style with the style sheet.
+			if (PUi.uUy.cTsN(baseStyleName))
+			{
+				myStyle.BaseStyle = StyleSheet.mm1i(baseStyleName, true);
+				if (baseStyleName == "Diagram")
+				{
+					StyleSheet.jm1y(myStyle);
+				}
+			}
+			MyStyle = myStyle;
+		}
+
+		private bool EditAllAdaptive
+		{
+			get
+			{
+				return uCEn().EditAllAdaptive;
+			}
+		}
+
+		protected Jm8.Pma C00P()
+		{
+			return this.W0sH;
+		}
+
+		protected void B00k(Jm8.Pma view)
+		{
+			this.W0sH = view;
+		}
+
+		/// <summary>
+		/// An explicit default view maps to null. With no view set, the page fragment's view is
+		/// used, then the owner's.
+		/// </summary>
+		public Jm8.Pma CurrentAdaptiveView
+		{
+			get
+			{
+				if (this.C00P() != null)
+				{
+					if (this.C00P().Default)
+					{
+						return null;
+					}
+					return this.C00P();
+				}
+				if (this.M0TD() != null)
+				{
+					return this.M0TD().PageFragment.CurrentAdaptiveView;
+				}
+				return this.uCEn().CurrentAdaptiveView;
+			}
+		}
+	}
+}

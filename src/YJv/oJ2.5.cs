@@ -1,0 +1,393 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Platform;
+using Quaratia.Utils;
+
+#nullable disable
+
+namespace YJv
+{
+	public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+	{
+		/// <summary>
+		/// Unless forced, adaptive objects move through MoveAdaptive with an empty list of moved
+		/// objects.
+		/// </summary>
+		public virtual void SetLocationFromOffsetAdaptive(Vxq4.vxqL offset, bool force = false)
+		{
+			if (!force && AllowAdaptiveLocation)
+			{
+				MoveAdaptive(offset, new nF8.qFa(), false);
+				return;
+			}
+			q0h3(Location + offset, force, false);
+		}
+
+		/// <summary>
+		/// Adaptive moves shift the stored location and every style that holds its own location by
+		/// the same offset, so the per-style positions keep their distance from the base.
+		/// </summary>
+		public virtual void MoveAdaptive(Vxq4.vxqL offset, IEnumerable<oJ2> movedObjects, bool force = false)
+		{
+			if (force || !AllowAdaptiveLocation)
+			{
+				Move(offset, movedObjects, force, false, false);
+				return;
+			}
+			I0MJ(Quaratia.Constants.PName.LOCATION, i00W().Location + offset, false, true);
+			foreach (HxxX.lxxp style in G0sF.Values)
+			{
+				if (Jxxn.nxxf.Fm3h(style.LmJy()))
+				{
+					yxda.Cxdq<Vxq4.vxqL> location = style.LmJy();
+					location.Value = location.Value + offset;
+				}
+			}
+			OnLocationChanged(EventArgs.Empty);
+		}
+
+		public void ApplyCurrentTransform(Ix7j.jx7C transform)
+		{
+			IDiagramObjectContainer container = R0Tc();
+			if (container != null)
+			{
+				container.ApplyCurrentTransform(transform);
+			}
+			transform.BCxN(Location);
+		}
+
+		public bool S0v4()
+		{
+			if (IsContained)
+			{
+				return false;
+			}
+			return cxTT.QxTG.Selected(Capabilities)
+				|| cxTT.QxTG.Disabled(Capabilities)
+				|| cxTT.QxTG.Hint(Capabilities)
+				|| cxTT.QxTG.Error(Capabilities);
+		}
+
+		protected virtual bool DelayRender
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Draws this object and its children only when m0yf() holds; DelayRender decides whether
+		/// the object's own drawing comes before the children or after them.
+		/// </summary>
+		public void S0M2(mFb.bFR renderer, bool deep = false)
+		{
+			if (!m0yf())
+			{
+				return;
+			}
+			using (q0sS.Q0Bg(renderer))
+			{
+				if (!DelayRender)
+				{
+					k0hn(renderer);
+				}
+				IDiagramObjectContainer container = this as IDiagramObjectContainer;
+				IEnumerable<oJ2> children = container != null ? container.DiagramObjects : null;
+				Vxq4.vxqL origin = Vxq4.vxqL.LWMP;
+				Layer layer = this as Layer;
+				// A Layer that exposes no direct children draws its deep object list when deep is
+				// set; their positions are taken relative to the layer's Location, so the drawing
+				// offset becomes Location minus that origin.
+				if (children == null && deep && layer != null)
+				{
+					children = layer.ObjectsDeep(false);
+					origin = layer.Location;
+				}
+				if (children != null)
+				{
+					Ix7j.jx7C transform = renderer.z0uW();
+					using (exQj.dxQC.km68(transform, Location - origin, double.NaN, double.NaN))
+					{
+						foreach (oJ2 child in children)
+						{
+							gxqi.Qxqy clip = transform.dCyR();
+							// Children whose bounds fall outside the current clip are skipped;
+							// each child is drawn non-deep.
+							if (clip.MChw(child.X0TP()))
+							{
+								child.S0M2(renderer, false);
+							}
+						}
+					}
+				}
+				if (DelayRender)
+				{
+					k0hn(renderer);
+				}
+			}
+		}
+
+		/// <summary>
+		/// True when this object or the first owner up the chain that is reached has X0sU set.
+		/// </summary>
+		public bool z0vR()
+		{
+			if (X0sU)
+			{
+				return true;
+			}
+			oJ2 parent = R0Tc() as oJ2;
+			if (parent != null)
+			{
+				return parent.z0vR();
+			}
+			OYs.oFz owner = R0Tc() as OYs.oFz;
+			oJ2 ownerObject = owner != null ? owner.PCYZ() : null;
+			if (ownerObject != null)
+			{
+				return owner.PCYZ().z0vR();
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Returns null when V0sn is already set, so only the first caller gets a handle that runs
+		/// B0ym on dispose.
+		/// </summary>
+		public IDisposable L0Mf()
+		{
+			if (V0sn)
+			{
+				return null;
+			}
+			V0sn = true;
+			return new RUk.lUN(new Lg5.Ogg(B0ym), null);
+		}
+
+		/// <summary>
+		/// Forces preview styling and visibility; disposing the returned object undoes the
+		/// overrides and releases the nested traps.
+		/// </summary>
+		public IDisposable TrapPreviewStyle(int repeaterLimit = 10)
+		{
+			BUh.cUc traps = new BUh.cUc(Array.Empty<IDisposable>());
+			Layer layer = this as Layer;
+			if (layer != null)
+			{
+				traps.XTWY(Wgh.zgc.Select<oJ2, IDisposable>(layer.DiagramObjects, new YgM.igb<oJ2, IDisposable>(ifz)));
+			}
+			// Passing -1 skips trapping repeaters; any other value is handed to each repeater as
+			// its limit.
+			if (repeaterLimit != -1)
+			{
+				traps.XTWY(Wgh.zgc.Select<Repeater, IDisposable>(Wgh.zgc.ATu5<Repeater>(LJz.CJm.e0mn(this, false, true, true, false, null)), new YgM.igb<Repeater, IDisposable>(repeater => iio(repeater, repeaterLimit))));
+			}
+			IDisposable trap = TrapOverrides((IDisposable)traps);
+			HxxX.lxxp inheritedStyle = PlacedStyleToInherit;
+			if (inheritedStyle != null)
+			{
+				eU5.MUU<Sxxh.ixxc> styleOverride = h00J();
+				Sxxh.ixxc styles = new Sxxh.ixxc(new HxxX.lxxp[] { new HxxX.lxxp(Vmsi(), wxDc.FxDB.bJku(293982), false), inheritedStyle });
+				styles.Qmxi(false);
+				styleOverride.Value = styles;
+				TextRectObject textRect = this as TextRectObject;
+				if (textRect != null)
+				{
+					textRect.UpdateRect(false);
+				}
+				VectorShape vectorShape = this as VectorShape;
+				if (vectorShape != null)
+				{
+					vectorShape.InitializeNoDimension(false);
+				}
+			}
+			r00O().Placed = Quaratia.Constants.BoolOverride.TRUE;
+			y0yn(true);
+			VisibleFromSettings = true;
+			Visible = true;
+			// Setting Visible can still leave the object hidden when its parent is hidden, so the
+			// parent's preview trap is taken too and is combined with this one into a single
+			// disposable.
+			if (!Visible && R0Tc() is oJ2)
+			{
+				trap = new BUh.cUc(new IDisposable[] { ((oJ2)R0Tc()).TrapPreviewStyle(10), trap });
+			}
+			return trap;
+		}
+
+		/// <summary>
+		/// Applies key 666 only when the current override key is not already 666, so repeated calls
+		/// do not stack.
+		/// </summary>
+		public void t0M5()
+		{
+			if (h00J().LTW7() != 666)
+			{
+				UpdateOverrides(new BUW.DUD(OverridableAction.Override, 666, true, false));
+			}
+		}
+
+		public void U0Me()
+		{
+			UpdateOverrides(new BUW.DUD(OverridableAction.Disable, 666, true, true));
+		}
+
+		public IDisposable T0Mc()
+		{
+			return E0MN(666);
+		}
+
+		private IDisposable TrapOverrides(IDisposable extraTrap)
+		{
+			return TrapOverrides(HUX.sUp.UTWJ(), extraTrap);
+		}
+
+		/// <summary>
+		/// Applies the override under rootKey right away; disposing the result calls iir(rootKey)
+		/// and releases extraTrap.
+		/// </summary>
+		public IDisposable TrapOverrides(int rootKey, IDisposable extraTrap)
+		{
+			UpdateOverrides(new BUW.DUD(OverridableAction.Override, rootKey, true, false));
+			return new RUk.lUN(new Lg5.Ogg(() => iir(rootKey)), extraTrap);
+		}
+
+		/// <summary>
+		/// Disables the overrides under rootKey; disposing the result calls iit(rootKey).
+		/// </summary>
+		public IDisposable E0MN(int rootKey)
+		{
+			UpdateOverrides(new BUW.DUD(OverridableAction.Disable, rootKey, false, false));
+			return new RUk.lUN(new Lg5.Ogg(() => iit(rootKey)), null);
+		}
+
+		/// <summary>
+		/// Contained objects ignore override updates. The preview is refreshed only when the update
+		/// disables or enables.
+		/// </summary>
+		public virtual void UpdateOverrides(BUW.DUD update)
+		{
+			if (IsContained)
+			{
+				return;
+			}
+			q0sS.N0BK(false);
+			e0sd.fTWE(update, new YgM.igb<Sxxh.ixxc, Sxxh.ixxc>(X0yW));
+			if (update.Reset)
+			{
+				e0sd.dTWG(update.JTWm, new ugr.Og1<Sxxh.ixxc>(G0yB));
+			}
+			s0sJ.fTWE(update, null);
+			u0ss.fTWE(update, null);
+			S0sy.fTWE(update, null);
+			e0sT.fTWE(update, null);
+			n0se.fTWE(update, null);
+			if (update.Disable || update.Enable)
+			{
+				UpdateForPreview();
+			}
+			u0hF(true, true);
+		}
+
+		/// <summary>
+		/// Each part is built inside its own try, so one failing property still leaves a readable
+		/// string.
+		/// </summary>
+		public override string ToString()
+		{
+			string text;
+			try
+			{
+				Y2a.I2u attributedString = AttributedString;
+				string shortText = attributedString == null ? null : PUi.uUy.DTs5(attributedString.Text, 10, false);
+				text = shortText ?? "";
+			}
+			catch
+			{
+				text = wxDc.FxDB.bJku(294018);
+			}
+			string rect;
+			try
+			{
+				gxqi.Qxqy bounds = Rect;
+				rect = bounds.ToString();
+			}
+			catch
+			{
+				rect = wxDc.FxDB.bJku(294042);
+			}
+			return string.Format(wxDc.FxDB.bJku(294066), new object[] { c0yE(), text, rect, EmsJ() });
+		}
+
+		/// <summary>
+		/// Reports a change when the count of connection points differs, when a key is missing, or
+		/// when a point's unit-relative location differs.
+		/// </summary>
+		private bool M0MS()
+		{
+			if (N0sM == null)
+			{
+				return false;
+			}
+			Dictionary<Guid, ConnectorPoint> points = M0h0();
+			if (Wgh.zgc.Count<KeyValuePair<Guid, ConnectorPoint>>((ICollection<KeyValuePair<Guid, ConnectorPoint>>)N0sM) != Wgh.zgc.Count<KeyValuePair<Guid, ConnectorPoint>>((ICollection<KeyValuePair<Guid, ConnectorPoint>>)points))
+			{
+				return true;
+			}
+			foreach (Guid key in points.Keys)
+			{
+				if (!N0sM.ContainsKey(key))
+				{
+					return true;
+				}
+				if (!(N0sM[key].UnitRelativeLocation == points[key].UnitRelativeLocation))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public YJW.mJD K0va()
+		{
+			return a0sY;
+		}
+
+		private void e0vi(YJW.mJD value)
+		{
+			a0sY = value;
+		}
+
+		private void H0Mn()
+		{
+			if (!r00O().gmx7(true))
+			{
+				return;
+			}
+			BorderWidth = 1.0;
+			LinePattern = LineStyle.Solid;
+			BorderFill = new hxuX.Dxup(nxAg.NxAU.vm72(4286151033u));
+			Fill = new hxuX.Dxup(nxAg.NxAU.gmHA());
+		}
+
+		/// <summary>
+		/// Rounds only a location or size that the style sets itself, to whole units with banker's
+		/// rounding; for example 2.5 becomes 2 and 3.5 becomes 4.
+		/// </summary>
+		private void C0MU(HxxX.lxxp style)
+		{
+			if (Jxxn.nxxf.Fm3h(style.LmJy()))
+			{
+				Vxq4.vxqL location = style.Location;
+				style.Location = location.LWhD(0, MidpointRounding.ToEven);
+			}
+			if (Jxxn.nxxf.Fm3h(style.rmJ0()))
+			{
+				cxuS.UxuM size = style.Size;
+				style.Size = size.nWJX(0, MidpointRounding.ToEven);
+			}
+		}
+	}
+}

@@ -1,0 +1,802 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+
+namespace YJv
+{
+    [DebuggerDisplay("{ToString()}")]
+    /// <summary>
+    /// A base class for a particular instance of an Quaratia object.
+    /// </summary>
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+    {
+        private rVz.qVm connectorPointsChangedHandlers;
+
+        public event System.EventHandler ConnectorPointsChanged
+        {
+            add
+            {
+                if (connectorPointsChangedHandlers == null)
+                {
+                    connectorPointsChangedHandlers = new rVz.qVm();
+                }
+                connectorPointsChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                rVz.qVm handlers = connectorPointsChangedHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        private rVz.qVm rotationChangedHandlers;
+
+        private Jr9.brh<Quaratia.Constants.PName> pendingPropChanges;
+
+        private bool hasPendingPropChanges;
+
+        public void OnConnectorPointsChanged(System.EventArgs e)
+        {
+            rVz.qVm handlers = connectorPointsChangedHandlers;
+            if (handlers == null)
+            {
+                return;
+            }
+            handlers.QTKX(this, e);
+        }
+
+        public event System.EventHandler RotationChanged
+        {
+            add
+            {
+                if (rotationChangedHandlers == null)
+                {
+                    rotationChangedHandlers = new rVz.qVm();
+                }
+                rotationChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                rVz.qVm handlers = rotationChangedHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        /// <summary>
+        /// Opens a batch in which property changes are queued instead of applied. A contained
+        /// object hands the call to JCa9() and returns that batch. Nested calls on the same object
+        /// return null, so only the outermost caller owns the IDisposable that ends the batch.
+        /// </summary>
+        internal System.IDisposable BeginPropChangeBatch()
+        {
+            oJ2.ajv closure = new oJ2.ajv();
+            closure.ieb = this;
+            if (IsContained)
+            {
+                return JCa9().BeginPropChangeBatch();
+            }
+            // A queue that already exists means a batch is open. Returning null here keeps the
+            // outer batch as the only one that flushes.
+            if (pendingPropChanges != null)
+            {
+                return null;
+            }
+            // Resets the flag so that a batch in which nothing changed can be told apart from one
+            // that queued properties.
+            pendingPropChanges = new Jr9.brh<Quaratia.Constants.PName>();
+            hasPendingPropChanges = false;
+            System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.InlineLink> links = InlineLinks;
+            // The selector delegate is created once and stored in a static field, so later batches
+            // reuse it instead of allocating a new one.
+            YgM.igb<Quaratia.DocumentModel.Objects.InlineLink, System.IDisposable> trapLink = oJ2.ajx.iee;
+            if (trapLink == null)
+            {
+                trapLink = new YgM.igb<Quaratia.DocumentModel.Objects.InlineLink, System.IDisposable>(oJ2.ajx.ied.ifi);
+                oJ2.ajx.iee = trapLink;
+            }
+            // Each inline link is turned into an IDisposable, and the resulting list is held on
+            // the closure. The closure callback used below can reach these when the batch ends.
+            closure.linkTrappers = Wgh.zgc.ITqD<System.IDisposable>(Wgh.zgc.ATuf<System.IDisposable>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.InlineLink, System.IDisposable>(links, trapLink)));
+            // The returned object wraps the closure callback, so disposing it runs the
+            // end-of-batch work.
+            return new RUk.lUN(new Lg5.Ogg(closure.iec), null);
+        }
+
+        /// <summary>
+        /// While a batch is open, changes are only recorded and hasPendingPropChanges is set.
+        /// Outside a batch they are applied at once.
+        /// </summary>
+        private void QueuePropChanged(uv8.Tvu<Quaratia.Constants.PName> changedProps, bool raiseDataChanged = true)
+        {
+            if (pendingPropChanges != null)
+            {
+                hasPendingPropChanges = true;
+                pendingPropChanges.Add(changedProps.TvPH());
+                return;
+            }
+            ApplyPropChanged(changedProps, raiseDataChanged);
+        }
+
+        /// <summary>
+        /// Order matters here. Interaction styles and the style update run before
+        /// PropChangedInternal, so overrides and DataChanged handlers see refreshed styles.
+        /// </summary>
+        private void ApplyPropChanged(uv8.Tvu<Quaratia.Constants.PName> changedProps, bool raiseDataChanged = true)
+        {
+            // The argument passed to u0hF is true only when BASE_STYLE is among the changed
+            // properties.
+            if (changedProps.FvP9(Quaratia.Constants.PName.IX_STYLES))
+            {
+                InteractionStyles.N0BK(true);
+            }
+            u0hF(changedProps.FvP9(Quaratia.Constants.PName.BASE_STYLE), true);
+            PropChangedInternal(changedProps, raiseDataChanged);
+        }
+
+        /// <summary>
+        /// Overrides that still want DataChanged, RotationChanged and visibility notifications must
+        /// call this base method.
+        /// </summary>
+        protected virtual void PropChangedInternal(uv8.Tvu<Quaratia.Constants.PName> changedProps, bool raiseDataChanged = true)
+        {
+            if (raiseDataChanged)
+            {
+                S2p.i2D<object> change;
+                // An empty change set is sent as a null change. OnDataChanged then invalidates
+                // with an empty rectangle list.
+                if (!changedProps.IsEmpty())
+                {
+                    change = new S2p.i2D<object>(changedProps.TvPH());
+                }
+                else
+                {
+                    change = null;
+                }
+                NotifyDataChanged(false, change);
+            }
+            // RotationChanged is raised only when ROTATION is among the changed properties, and
+            // only if someone has subscribed.
+            if (changedProps.FvP9(Quaratia.Constants.PName.ROTATION))
+            {
+                rVz.qVm handlers = rotationChangedHandlers;
+                if (handlers != null)
+                {
+                    handlers.QTKX(this, System.EventArgs.Empty);
+                }
+            }
+            // A change to PLACED counts as a visibility change.
+            if (changedProps.FvP9(Quaratia.Constants.PName.PLACED))
+            {
+                OnVisibleChanged();
+            }
+        }
+
+        private M3A.G3d<S2p.i2D<object>> dataChangedHandlers;
+
+        public event System.EventHandler<S2p.i2D<object>> DataChanged
+        {
+            add
+            {
+                if (dataChangedHandlers == null)
+                {
+                    dataChangedHandlers = new M3A.G3d<S2p.i2D<object>>();
+                }
+                dataChangedHandlers.Add(value, true);
+            }
+            remove
+            {
+                M3A.G3d<S2p.i2D<object>> handlers = dataChangedHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        public virtual void UpdateForPreview()
+        {
+        }
+
+        /// <summary>
+        /// Wraps OnDataChanged with the parameter order swapped and defaults for both arguments.
+        /// </summary>
+        public void NotifyDataChanged(bool fullUpdate = false, S2p.i2D<object> change = null)
+        {
+            OnDataChanged(change, fullUpdate);
+        }
+
+        /// <summary>
+        /// OnDataChanged() raises the DataChanged event.  Something actually changed in the data model.
+        /// </summary>
+        public virtual void OnDataChanged(S2p.i2D<object> change, bool fullUpdate = false)
+        {
+            // A contained object reports its change to JCa9() instead of raising its own event.
+            // The fullUpdate flag is not passed on; false is always forwarded.
+            if (IsContained)
+            {
+                JCa9().OnDataChanged(change, false);
+                return;
+            }
+            u0hF(fullUpdate, true);
+            M3A.G3d<S2p.i2D<object>> handlers = dataChangedHandlers;
+            if (handlers != null)
+            {
+                handlers.QTKX(this, change);
+            }
+            // Redraw is requested only when a host exists and its E0th() returns false. With no
+            // host, handlers still run but nothing is invalidated.
+            pJE.tJh host = M0TD();
+            bool shouldInvalidate;
+            if (host is null)
+            {
+                shouldInvalidate = false;
+            }
+            else
+            {
+                shouldInvalidate = !host.E0th();
+            }
+            if (shouldInvalidate)
+            {
+                object value;
+                if (change is null)
+                {
+                    value = null;
+                }
+                else
+                {
+                    value = change.Value;
+                }
+                // The change value is used as dirty rectangles only when it is a List of Qxqy. Any
+                // other value, or none, gives an empty list.
+                System.Collections.Generic.List<gxqi.Qxqy> rects = value as System.Collections.Generic.List<gxqi.Qxqy>;
+                if (rects is null)
+                {
+                    rects = new System.Collections.Generic.List<gxqi.Qxqy>();
+                }
+                RaiseInvalidate(new uv8.Tvu<gxqi.Qxqy>((System.Collections.Generic.IEnumerable<gxqi.Qxqy>)rects));
+            }
+        }
+
+        /// <summary>
+        /// Invalidate the space occupied by the specified rectangles
+        /// </summary>
+        public void Invalidate(params gxqi.Qxqy[] rects)
+        {
+            RaiseInvalidate(new uv8.Tvu<gxqi.Qxqy>((System.Collections.Generic.IEnumerable<gxqi.Qxqy>)rects));
+        }
+
+        private M3A.G3d<uv8.Tvu<gxqi.Qxqy>> invalidateRequestedHandlers;
+
+        public event System.EventHandler<uv8.Tvu<gxqi.Qxqy>> InvalidateRequested
+        {
+            add
+            {
+                if (invalidateRequestedHandlers == null)
+                {
+                    invalidateRequestedHandlers = new M3A.G3d<uv8.Tvu<gxqi.Qxqy>>();
+                }
+                invalidateRequestedHandlers.Add(value, true);
+            }
+            remove
+            {
+                M3A.G3d<uv8.Tvu<gxqi.Qxqy>> handlers = invalidateRequestedHandlers;
+                if (handlers == null)
+                {
+                    return;
+                }
+                handlers.Remove(value);
+            }
+        }
+
+        /// <summary>
+        /// While this is set, invalidation requests are merged into collectedInvalidRect instead of
+        /// being raised.
+        /// </summary>
+        public bool CollectInvalidation;
+
+        private gxqi.Qxqy collectedInvalidRect;
+
+        private void RaiseInvalidate(uv8.Tvu<gxqi.Qxqy> rects)
+        {
+            if (CollectInvalidation)
+            {
+                // Folds the new rectangles into the running union. The rectangles are accumulated,
+                // not replaced, so collectedInvalidRect grows until it is read and cleared
+                // elsewhere.
+                collectedInvalidRect = exQj.dxQC.Em6r(collectedInvalidRect, exQj.dxQC.sm6X(rects.TvPH(), true), true);
+                return;
+            }
+            M3A.G3d<uv8.Tvu<gxqi.Qxqy>> handlers = invalidateRequestedHandlers;
+            if (handlers == null)
+            {
+                return;
+            }
+            handlers.QTKX(this, rects);
+        }
+
+        /// <summary>
+        /// Data set actions are updated only when R0Tc() returns an object. Interaction styles are
+        /// refreshed only when YmsR() is false.
+        /// </summary>
+        protected virtual void OnParentChanged()
+        {
+            if (R0Tc() != null)
+            {
+                UpdateDataSetActions();
+            }
+            if (!YmsR())
+            {
+                InteractionStyles.N0BK(true);
+            }
+        }
+
+        private System.Collections.Generic.Dictionary<System.Guid, gxqi.Qxqy> rectsById;
+
+        private readonly System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy> rectsByKey;
+
+        private readonly System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.SxqR>> sizingRectsByKey;
+
+        /// <summary>
+        /// The base returns a new empty list on every read. Subclasses that own links override
+        /// this, and both batching and LinksVisible depend on it.
+        /// </summary>
+        public virtual System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.InlineLink> InlineLinks
+        {
+            get
+            {
+                return new System.Collections.Generic.List<Quaratia.DocumentModel.Objects.InlineLink>();
+            }
+        }
+
+        /// <summary>
+        /// A contained object forwards the setting to JCa9(), so the links shown are those of that
+        /// object rather than this one.
+        /// </summary>
+        public virtual bool LinksVisible
+        {
+            set
+            {
+                if (IsContained)
+                {
+                    JCa9().LinksVisible = value;
+                    return;
+                }
+                foreach (Quaratia.DocumentModel.Objects.InlineLink link in InlineLinks)
+                {
+                    link.Visible = value;
+                }
+            }
+        }
+
+        protected double cachedMeasure;
+
+        private readonly eU5.MUU<bool> cachedFlagA;
+
+        private readonly eU5.MUU<bool> cachedFlagB;
+
+        private readonly eU5.MUU<bool> cachedFlagC;
+
+        private rVz.qVm eventHandlersA;
+
+        private readonly eU5.MUU<bool> cachedFlagD;
+
+        private System.Nullable<bool> cachedOptionalFlag;
+
+        private bool flagA;
+
+        private bool flagB;
+
+        private readonly eU5.MUU<bool> cachedFlagE;
+
+        private rVz.qVm eventHandlersB;
+
+        public bool MarkerFlag;
+
+        private readonly eU5.MUU<Vxq4.vxqL> cachedPoint;
+
+        private rVz.qVm eventHandlersC;
+
+        private rVz.qVm eventHandlersD;
+
+        private readonly eU5.MUU<cxuS.UxuM> cachedGeometry;
+
+        public static readonly cxuS.UxuM DefaultGeometry;
+
+        private static readonly nxAg.NxAU sharedSettings;
+
+        public static readonly bxAi.MxAy DescriptorA;
+
+        public static readonly TxA2.zxA9 AnchorDescriptor;
+
+        public static readonly bxAi.MxAy DescriptorB;
+
+        public static readonly bxAi.MxAy DescriptorC;
+
+        public static readonly bxAi.MxAy DescriptorD;
+
+        public static readonly bxAi.MxAy DescriptorE;
+
+        public static readonly bxAi.MxAy DescriptorF;
+
+        private Quaratia.DocumentModel.Objects.Layer layer;
+
+        private Quaratia.DocumentModel.Objects.IDiagramObjectContainer container;
+
+        private rVz.qVm eventHandlersE;
+
+        private string cachedText;
+
+        protected static bool sharedFlag;
+
+        private bool flagC;
+
+        private bool flagD;
+
+        private readonly eU5.MUU<Sxxh.ixxc> cachedRenderState;
+
+        private HxxX.lxxp renderingA;
+
+        private Jm8.Pma renderKey;
+
+        internal readonly System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp> renderingsById;
+
+        private System.Guid renderId;
+
+        private bool flagE;
+
+        private bool flagF;
+
+        protected readonly eU5.MUU<Quaratia.Platform.ObjectPersistanceContext.IxStyleState> styleState;
+
+        private HxxX.lxxp renderingB;
+
+        private HxxX.lxxp renderingC;
+
+        public readonly fFj.CFC InteractionStyles;
+
+        protected bool suppressFlag;
+
+        public bool ExtraFlag;
+
+        private YJW.mJD attachedHelper;
+
+        internal bBg.JBU serializedState;
+
+        private static readonly Quaratia.Constants.IxEventType[] eventTypesA;
+
+        private static readonly Quaratia.Constants.IxEventType[] eventTypesB;
+
+        private readonly Jr9.brh<Quaratia.Constants.IxEventType> eventTypes;
+
+        private IFe.lFK attachedService;
+
+        private rVz.qVm eventHandlersF;
+
+        protected oJ2(gzw.qzn document, System.Guid id) : base(document, id)
+        {
+            cachedFlagA = new eU5.MUU<bool>(false, false);
+            cachedFlagB = new eU5.MUU<bool>(false, false);
+            cachedFlagC = new eU5.MUU<bool>(false, false);
+            // The first constructor argument of these eU5.MUU wrappers differs: D and E start
+            // true, A to C false.
+            cachedFlagD = new eU5.MUU<bool>(true, true);
+            cachedFlagE = new eU5.MUU<bool>(true, true);
+            cachedPoint = new eU5.MUU<Vxq4.vxqL>(Vxq4.vxqL.LWMP, true);
+            cachedGeometry = new eU5.MUU<cxuS.UxuM>(cxuS.UxuM.gWu3, true);
+            cachedMeasure = -3.702276e+07;
+            rectsById = new System.Collections.Generic.Dictionary<System.Guid, gxqi.Qxqy>();
+            rectsByKey = new System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy>();
+            sizingRectsByKey = new System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.SxqR>>();
+            cachedRenderState = new eU5.MUU<Sxxh.ixxc>(null, true);
+            renderingsById = new System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp>();
+            renderId = Jm8.Pma.IsA0;
+            styleState = new eU5.MUU<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, false);
+            eventTypes = new Jr9.brh<Quaratia.Constants.IxEventType>();
+            InteractionStyles = new fFj.CFC(this);
+            // Sets cachedFlagE again after its construction above, through the Value setter.
+            cachedFlagE.Value = true;
+        }
+
+        public override void Dispose()
+        {
+            // Disposes the attached service, if any, before the base class is disposed.
+            if (jCaS() != null)
+            {
+                jCaS().Dispose();
+                attachedService = null;
+            }
+            base.Dispose();
+        }
+
+        /// <summary>
+        /// True is the default.
+        /// </summary>
+        public virtual bool SnapToThis
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// False unless this object says otherwise.
+        /// </summary>
+        public virtual bool CanAlwaysEdit
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public virtual Quaratia.Platform.MovementFreedom SizingFreedoms
+        {
+            get
+            {
+                return Quaratia.Platform.MovementFreedom.All;
+            }
+        }
+
+        public virtual bool CanAnnotate
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        public virtual Quaratia.Platform.FootnoteOrientation FootnoteOrientation
+        {
+            get
+            {
+                return Quaratia.Platform.FootnoteOrientation.OnCorner;
+            }
+        }
+
+        public virtual Quaratia.Platform.Controls.Capabilities Capabilities
+        {
+            get
+            {
+                return Quaratia.Platform.Controls.Capabilities.None;
+            }
+        }
+
+        private string selectedStyleGroup;
+
+        private CF6.oFZ submitButton;
+
+        public Quaratia.Platform.BoxModel BoxModel
+        {
+            get
+            {
+                return uCEn().BoxModel;
+            }
+        }
+
+        public string SelectedStyleGroup
+        {
+            get
+            {
+                return selectedStyleGroup;
+            }
+            set
+            {
+                selectedStyleGroup = value;
+            }
+        }
+
+        public CF6.oFZ SubmitButton
+        {
+            get
+            {
+                return submitButton;
+            }
+            set
+            {
+                submitButton = value;
+            }
+        }
+
+        public string ToolTip
+        {
+            get
+            {
+                return toolTip;
+            }
+            set
+            {
+                toolTip = value;
+            }
+        }
+
+        private string toolTip;
+
+        /// <summary>
+        /// Returns null when AllowConnectorPoints() is false, so callers must check for it.
+        /// Otherwise the four default points are created on first access.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> ConnectorPoints
+        {
+            get
+            {
+                if (!AllowConnectorPoints())
+                {
+                    return null;
+                }
+                if (connectorPoints == null)
+                {
+                    connectorPoints = CreateDefaultConnectorPoints();
+                }
+                return connectorPoints;
+            }
+        }
+
+        private System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> connectorPoints;
+
+        /// <summary>
+        /// Each ConnectorPoint is rebuilt from its unit-relative location, so changing the copy
+        /// does not change this object's points. ConnectorPoints must not be null here.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> CopyConnectorPoints()
+        {
+            System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> copy = new System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint>();
+            foreach (System.Guid id in ConnectorPoints.Keys)
+            {
+                copy.Add(id, new Quaratia.DocumentModel.Objects.ConnectorPoint(GetConnectorPoint(id).UnitRelativeLocation));
+            }
+            return copy;
+        }
+
+        public Quaratia.DocumentModel.Objects.ConnectorPoint GetConnectorPoint(System.Guid id)
+        {
+            System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> points = ConnectorPoints;
+            // An unknown id gives null instead of throwing.
+            if (points.ContainsKey(id))
+            {
+                return points[id];
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The given points replace the current set, and listeners are notified afterwards.
+        /// </summary>
+        public void SetConnectorPoints(System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint>> points)
+        {
+            connectorPoints = Wgh.zgc.HT4V<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint>(points, false);
+            OnConnectorPointsChanged(System.EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Override this to say if object has connector points that can be edited directly.
+        /// </summary>
+        /// <returns>True if the coordinates in the ConnectorPoints collection can be edited directly.</returns>
+        public virtual bool AllowConnectorPoints()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Locations are fractions of the sizing rectangle, from (0,0) at top-left to (1,1) at
+        /// bottom-right. For example, (0.5, 0) is the middle of the top edge.
+        /// </summary>
+        private System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> CreateDefaultConnectorPoints()
+        {
+            System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> points = new System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint>();
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.TOPGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Vxq4.vxqL(0.5, 0d)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.LEFTGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Vxq4.vxqL(0d, 0.5)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.RIGHTGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Vxq4.vxqL(1d, 0.5)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.BOTTOMGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Vxq4.vxqL(0.5, 1d)));
+            return points;
+        }
+
+        /// <summary>
+        /// Moves the given points by the offset that would bring the anchor point to target, in
+        /// absolute coordinates. An unknown anchorId throws.
+        /// </summary>
+        public void MoveConnectorPoints(System.Collections.Generic.IEnumerable<System.Guid> ids, Vxq4.vxqL target, System.Guid anchorId)
+        {
+            Quaratia.DocumentModel.Objects.ConnectorPoint anchor = ConnectorPoints[anchorId];
+            Vxq4.vxqL offset = target - ToAbsolute(anchor.UnitRelativeLocation);
+            OffsetConnectorPoints(ids, offset);
+            NotifyDataChanged(false, null);
+        }
+
+        public void OffsetConnectorPoints(System.Collections.Generic.IEnumerable<System.Guid> ids, Vxq4.vxqL offset)
+        {
+            nxqb.SxqR rect = SizingRect;
+            // Converts the absolute offset into unit-relative terms using the sizing rectangle.
+            Vxq4.vxqL unitOffset = rect.PChB(offset);
+            foreach (System.Guid id in ids)
+            {
+                Quaratia.DocumentModel.Objects.ConnectorPoint point = ConnectorPoints[id];
+                gxqi.Qxqy bounds;
+                // When the TvRF check on BoxModel passes, the result is clamped so it stays one
+                // unit inside the right and bottom edges. For a 100×50 rectangle that is at most
+                // 0.99 across and 0.98 down. Otherwise the default LWyF bounds are used.
+                if (!G2e.a2K.TvRF(BoxModel))
+                {
+                    bounds = gxqi.Qxqy.LWyF;
+                }
+                else
+                {
+                    bounds = new gxqi.Qxqy(0d, 0d, 1d - 1d / rect.Width, 1d - 1d / rect.Height);
+                }
+                Vxq4.vxqL moved = point.UnitRelativeLocation + unitOffset;
+                // Writes through connectorPoints. The field is already created by the
+                // ConnectorPoints read just above.
+                connectorPoints[id] = new Quaratia.DocumentModel.Objects.ConnectorPoint(moved.BWhF(bounds));
+            }
+            OnConnectorPointsChanged(System.EventArgs.Empty);
+        }
+
+        public void RemoveConnectorPoints(System.Collections.Generic.IEnumerable<System.Guid> ids)
+        {
+            foreach (System.Guid id in ids)
+            {
+                // Ids that are not present are skipped. The change event is raised even when
+                // nothing was removed.
+                if (ConnectorPoints.ContainsKey(id))
+                {
+                    connectorPoints.Remove(id);
+                }
+            }
+            OnConnectorPointsChanged(System.EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The location is absolute. It is shifted relative to the rectangle's wChI() point and
+        /// scaled to unit coordinates before being stored under a new Guid. ConnectorPoints must
+        /// not be null here.
+        /// </summary>
+        public void AddConnectorPoint(Vxq4.vxqL location, out System.Guid id)
+        {
+            id = System.Guid.NewGuid();
+            nxqb.SxqR rect = SizingRect;
+            Vxq4.vxqL unitLocation = rect.PChB(location - rect.wChI());
+            ConnectorPoints.Add(id, new Quaratia.DocumentModel.Objects.ConnectorPoint(unitLocation));
+            OnConnectorPointsChanged(System.EventArgs.Empty);
+        }
+
+        public Vxq4.vxqL ToAbsolute(Vxq4.vxqL unitLocation)
+        {
+            return ToAbsolute(unitLocation, SizingRect);
+        }
+
+        protected static Vxq4.vxqL ToAbsolute(Vxq4.vxqL unitLocation, object rect)
+        {
+            return exQj.dxQC.Jmrh(rect, unitLocation);
+        }
+
+        public Vxq4.vxqL GetConnectorLocation(System.Guid id)
+        {
+            return GetPointLocation(ConnectorPoints[id]);
+        }
+
+        public Vxq4.vxqL GetPointLocation(Quaratia.DocumentModel.Objects.ConnectorPoint point)
+        {
+            return ToAbsolute(point.UnitRelativeLocation);
+        }
+
+        /// <summary>
+        /// True when any connector point, mapped to absolute coordinates, satisfies the closure's
+        /// igk test against location.
+        /// </summary>
+        public bool HasConnectorPointAt(Vxq4.vxqL location)
+        {
+            oJ2.ajy closure = new oJ2.ajy();
+            closure.point = location;
+            return Wgh.zgc.WTqi<Vxq4.vxqL>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.ConnectorPoint, Vxq4.vxqL>(ConnectorPoints.Values, new YgM.igb<Quaratia.DocumentModel.Objects.ConnectorPoint, Vxq4.vxqL>(GetPointLocation)), new YgM.igb<Vxq4.vxqL, bool>(closure.igk));
+        }
+    }
+}

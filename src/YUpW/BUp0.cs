@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Platform;
+using B12G;
+using BAW8;
+using CU60;
+using dLvA;
+using eVaz;
+using h1Jz;
+using JU8a;
+using LVaf;
+using lIy9;
+using lMNp;
+using nUd5;
+using P14K;
+using qAoa;
+using XOFN;
+
+namespace YUpW
+{
+	public class BUp0 : sU8l
+	{
+		private GU6n<yUdP> itemList;
+		private readonly nAol itemFont;
+		private QIyF<I1Jp> itemSelectedHandlers;
+
+		public BUp0() : base(true)
+		{
+			DLvO.MTTr();
+			itemFont = C123.v128().iUY9();
+			base.RU8z(false);
+		}
+
+		public BUp0(YOFg a, IEnumerable<string> b = null, nAol c = null)
+			: this()
+		{
+			DLvO.MTTr();
+			mUJ6(a);
+			// A null font keeps the default set by the parameterless constructor.
+			if (c != null)
+			{
+				itemFont = c;
+			}
+			if (b != null)
+			{
+				SUJ4(CreateList(b.lVD1()));
+			}
+		}
+
+		private YOFg CreateList(IEnumerable<string> texts)
+		{
+			List<yUdP> items = texts.Select(new gVah<string, yUdP>(CreateItem)).lVD1();
+			bUpS(6);
+			itemList.GU6p(items);
+			// Adds 2 to each dimension of the content size.
+			itemList.Size = new XMN2(itemList.DU5J.AUC4() + 2d, itemList.QU5V() + 2d);
+			itemList.GU5W(new EventHandler<o14S<yUdP>>(OnItemClicked));
+			return itemList;
+		}
+
+		public void NUpZ(IEnumerable<string> a)
+		{
+			// The old content is disposed before a new list replaces it; a null argument leaves
+			// the popup empty.
+			YOFg content = vUJ5();
+			if (content != null)
+			{
+				content.Dispose();
+			}
+			if (a != null)
+			{
+				SUJ4(CreateList(a.lVD1()));
+			}
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void FUpR(EventHandler<I1Jp> a)
+		{
+			if (itemSelectedHandlers == null)
+			{
+				itemSelectedHandlers = new QIyF<I1Jp>();
+			}
+			itemSelectedHandlers.Add(a, true);
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		public void sUp6(EventHandler<I1Jp> a)
+		{
+			if (itemSelectedHandlers != null)
+			{
+				itemSelectedHandlers.Remove(a);
+			}
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		protected XMN2 hUpk()
+		{
+			return new XMN2(11d, 8d);
+		}
+
+		[System.Runtime.CompilerServices.SpecialName]
+		protected int iUpD()
+		{
+			return 0;
+		}
+
+		protected void bUpS(int a)
+		{
+			GU6n<yUdP> list = new GU6n<yUdP>(null);
+			list.EUPa(true);
+			list.pUP6(true);
+			list.aUP2(false);
+			list.TUPF(false);
+			list.tU5x(false);
+			XMN2 indent = hUpk();
+			// Left value is 11 plus iUpD(), so 11 by default; the top value is the given argument.
+			list.LUPt(new OAW4(indent.Width + iUpD(), (double)a));
+			list.KO99(new OAW4(0d, 7d));
+			itemList = list;
+		}
+
+		/// <summary>
+		/// Hides the popup before notifying, so a handler may show it again or rebuild the list
+		/// without it closing afterwards.
+		/// </summary>
+		private void OnItemClicked(object sender, o14S<yUdP> e)
+		{
+			Hide();
+			// Copied to a local so the null check and the call use the same collection.
+			QIyF<I1Jp> handlers = itemSelectedHandlers;
+			if (handlers == null)
+			{
+				return;
+			}
+			handlers.vIyi(sender, new I1Jp(e.o147().Text, itemList.eVRb(e.o147())));
+		}
+
+		public void uUpK(string a, string b)
+		{
+			yUdP found = null;
+			// Only the first entry with matching text is renamed; with no match nothing changes.
+			foreach (yUdP item in itemList.Items)
+			{
+				if (item.Text == a)
+				{
+					found = item;
+					break;
+				}
+			}
+			if (found != null)
+			{
+				// The index is taken before removal so the replacement goes back into the same
+				// position.
+				int index = itemList.eVRb(found);
+				itemList.RemoveItem(found);
+				itemList.InsertItem(index, new yUdP(b, C123.v128().iUY9(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true));
+				itemList.Size = new XMN2(itemList.DU5J.AUC4() + 2d, itemList.QU5V() + 2d);
+			}
+		}
+
+		public void nUpl(double a)
+		{
+			// The width never drops below the content width plus 2, e.g. a request of 50 with
+			// content 80 gives 82.
+			itemList.Width = Math.Max(a, itemList.DU5J.AUC4() + 2d);
+		}
+
+		private yUdP CreateItem(string text)
+		{
+			return new yUdP(text, itemFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+		}
+	}
+}

@@ -1,0 +1,374 @@
+using System;
+using THY;
+using R0q;
+using hxuX;
+using hVv;
+using S2p;
+using dxd7;
+using yxda;
+
+namespace cH0
+{
+    /// <summary>
+    /// Settings panel for a drop shadow: an on/off toggle, X and Y offset, blur, spread and a color
+    /// picker, arranged in one of several layouts.
+    /// </summary>
+    public class yHt : HHF
+    {
+        private Htz.utm enabledToggle;
+        private G07 offsetXBox;
+        private G07 offsetYBox;
+        private G07 blurBox;
+        private G07 spreadBox;
+        private Eff.wfO colorButton;
+        private bool colorPopupOpen;
+        private GxQJ.NxQk previewColor;
+        private Eff.wfO trailingControl;
+        private d01.H05 layoutGrid;
+        private cQt.sQv colorPicker;
+
+        public cQt.sQv JDD() => colorPicker;
+        void SetColorPicker(cQt.sQv a) { colorPicker = a; }
+        public Tto.ftY VD8() => ebo as Tto.ftY;
+        public void yDd(Tto.ftY a) {
+            ebo = a;
+        }
+        void Initialize(Eff.wfO a = null) {
+            yDd(new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit)
+            {
+                VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
+                HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit
+            });
+            pCME(new EventHandler(VbQ));
+            QsaZ(new EventHandler(HbG));
+            VD8().is9d(kbK);
+            fsxn(VD8());
+            trailingControl = a;
+            // The trailing control is optional; only BuildWideLayout places it in the grid.
+            if (trailingControl != null)
+            {
+                trailingControl.Ns84(true);
+            }
+            enabledToggle = new Htz.utm(VV2.DT1g(wxDc.FxDB.bJku(31826)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);
+            enabledToggle.Av6m(OnInputChanged);
+            offsetXBox = new G07(true)
+            {
+                Width = 28d
+            };
+            offsetXBox.hClx(false);
+            offsetXBox.pvXv(OnInputChanged);
+            offsetXBox.rs97(OnSpinnerCommitted);
+            offsetYBox = new G07(true)
+            {
+                Width = 28d
+            };
+            offsetYBox.hClx(false);
+            offsetYBox.pvXv(OnInputChanged);
+            offsetYBox.rs97(OnSpinnerCommitted);
+            {
+                var c = new cQt.sQv((GxQJ.NxQk)(new Dxup(nxAg.NxAU.Rm8y())), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
+                c.EUG(true);
+                c.dUP(Quaratia.Constants.PName.FILL);
+                SetColorPicker(c);
+            }
+            colorButton = JDD().YUB();
+            JDD().nU9(OnInputChanged);
+            // This picker event is subscribed to a handler that does nothing.
+            JDD().zUV(IgnoreEvent);
+            JDD().SU5(OnColorPreview);
+            JDD().iUr(OnColorPicked);
+            JDD().lUI().QsaZ(OnPopupVisibleChanged);
+            JDD().lUI().QsaD(OnPopupRequested);
+            blurBox = new G07(true)
+            {
+                Width = 28d
+            };
+            // Blur is limited to the range 0 to 200; the offsets and spread get no limits here.
+            blurBox.jvpI(0d);
+            blurBox.gvpC(200d);
+            blurBox.hClx(false);
+            blurBox.pvXv(OnInputChanged);
+            blurBox.rs97(OnSpinnerCommitted);
+            spreadBox = new G07(true)
+            {
+                Width = 28d
+            };
+            spreadBox.hClx(false);
+            spreadBox.pvXv(OnInputChanged);
+            spreadBox.rs97(OnSpinnerCommitted);
+        }
+        /// <summary>
+        /// Two-row grid with the color and offsets on top and spread and blur below; a sets whether
+        /// the spread cell is shown, while its slot in the grid is always taken.
+        /// </summary>
+        VnM.jni BuildLayout(bool a) {
+            var b = new VnM.jni(true, 17d, true);
+            var c = new nth.VtB<Htz.utm>(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+            {
+                Content = enabledToggle
+            };
+            layoutGrid = new d01.H05();
+            layoutGrid.ksoA(210d);
+            layoutGrid.Oshq(new x0g.Y0U[]
+            {
+                x0g.Y0U.usto,
+                x0g.Y0U.bstI(64d, double.MinValue),
+                x0g.Y0U.Gst8
+            });
+            layoutGrid.nshJ(new x0g.Y0U[]
+            {
+                x0g.Y0U.Gst8,
+                x0g.Y0U.Gst8
+            });
+            layoutGrid.cshi(10d);
+            layoutGrid.NshR(15d);
+            var d = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31842)), spreadBox, ControlSize: Quaratia.Platform.ControlSize.Micro);
+            layoutGrid.ks7M(new GnV.JnP[]{
+                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+                {
+                    Content = colorButton
+                },
+                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                {
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                },
+                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                {
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                },
+                new GnV.JnP(),
+                d,
+                Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+            });
+            // Only visibility changes, so the other cells keep their grid positions either way.
+            d.Visible = a;
+            b.ks7M(new GnV.JnP[]{
+                c,
+                layoutGrid
+            });
+            return b;
+        }
+        /// <summary>
+        /// Narrow variant: the toggle loses its label and sits beside the color button, and the
+        /// grid holds only offsets and blur, with no spread box.
+        /// </summary>
+        VnM.jni BuildCompactLayout() {
+            var a = new VnM.jni(true, 17d, true);
+            var b = new VnM.jni(false, 16d, true);
+            // The label text is cleared on the shared toggle, so any layout built from this
+            // instance afterwards also shows no label.
+            enabledToggle.Text = "";
+            var c = new nth.VtB<Htz.utm>(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+            {
+                Content = enabledToggle
+            };
+            c.ksoA(10d);
+            layoutGrid = new d01.H05();
+            layoutGrid.ksoA(140d);
+            layoutGrid.Oshq(new x0g.Y0U[]
+            {
+                x0g.Y0U.IstE(1d, double.MinValue, double.MaxValue),
+                x0g.Y0U.IstE(1d, double.MinValue, double.MaxValue)
+            });
+            layoutGrid.nshJ(new x0g.Y0U[]
+            {
+                x0g.Y0U.Gst8,
+                x0g.Y0U.Gst8
+            });
+            layoutGrid.cshi(10d);
+            layoutGrid.NshR(15d);
+            layoutGrid.ks7M(new GnV.JnP[]{
+                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+                {
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                },
+                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                {
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                },
+                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+                {
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                },
+                new GnV.JnP()
+            });
+            b.ks7M(new GnV.JnP[]{
+                c,
+                colorButton
+            });
+            a.ks7M(new GnV.JnP[]{
+                b,
+                layoutGrid
+            });
+            return a;
+        }
+        /// <summary>
+        /// Variant with the toggle's label given as a tooltip; blur moves to the second row, next
+        /// to the trailing control when there is one.
+        /// </summary>
+        VnM.jni BuildWideLayout() {
+            var a = new VnM.jni(true, 17d, true);
+            enabledToggle.ToolTip = VV2.DT1g(wxDc.FxDB.bJku(31882));
+            var c = new nth.VtB<Htz.utm>(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+            {
+                Content = enabledToggle
+            };
+            layoutGrid = new d01.H05();
+            layoutGrid.ksoA(230d);
+            layoutGrid.Oshq(new x0g.Y0U[]
+            {
+                x0g.Y0U.usto,
+                x0g.Y0U.bstI(64d, double.MinValue),
+                x0g.Y0U.bstI(64d, double.MinValue)
+            });
+            layoutGrid.nshJ(new x0g.Y0U[]
+            {
+                x0g.Y0U.Gst8,
+                x0g.Y0U.Gst8
+            });
+            layoutGrid.cshi(10d);
+            layoutGrid.NshR(15d);
+            layoutGrid.ks7M(new GnV.JnP[]{
+                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+                {
+                    Content = colorButton
+                },
+                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                {
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                },
+                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                {
+                    Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                },
+                new GnV.JnP()
+            });
+            if (trailingControl != null)
+            {
+                // Left inset of 38 sets the trailing control apart from the blur cell.
+                trailingControl.XsoH(new QxQd.SxQx(38d, 0d, 0d, 0d));
+                layoutGrid.ks7M(new GnV.JnP[]{
+                    new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                    {
+                        Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                    },
+                    trailingControl
+                });
+            }
+            else
+            {
+                // With no trailing control, an empty cell comes first so that blur still lands in
+                // the right-hand column.
+                layoutGrid.ks7M(new GnV.JnP[]{
+                    new GnV.JnP(),
+                    new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                    {
+                        Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
+                    }
+                });
+            }
+            a.ks7M(new GnV.JnP[]{
+                c,
+                layoutGrid
+            });
+            return a;
+        }
+        void OnColorPicked(object a, EventArgs b) {
+            previewColor = JDD().dUx();
+            Vbd.QTKX(this, EventArgs.Empty);
+        }
+        /// <summary>
+        /// Live preview: the hovered color is stored and a change is signalled; nCMH uses it only
+        /// while the popup is open.
+        /// </summary>
+        void OnColorPreview(object a, i2D<GxQJ.NxQk> b) {
+            previewColor = b.Value;
+            Vbd.QTKX(this, EventArgs.Empty);
+        }
+        void OnPopupVisibleChanged(object a, EventArgs b) {
+            // When the popup closes, focus returns to the host so keyboard input goes back to the
+            // panel and not to the closed popup.
+            colorPopupOpen = JDD().lUI().Visible;
+            if (!colorPopupOpen) { ebo.Focus(); }
+        }
+        void OnInputChanged(object a, EventArgs b) {
+            // Programmatic updates from pCMd are suppressed here; only user edits clear
+            // Indeterminate and notify.
+            if (vb8) { return; }
+            // The grid's state follows the toggle, so the offset, blur, spread and color controls
+            // track whether the shadow is on.
+            layoutGrid.ts8x(enabledToggle.Selected);
+            Indeterminate = false;
+            Vbd.QTKX(this, EventArgs.Empty);
+        }
+        void OnSpinnerCommitted(object a, EventArgs b) {
+            if (vb8) { return; }
+            var c = (G07)a;
+            // When gs8e() returns false, the value is assigned back to itself to re-apply it when
+            // the spinner is committed.
+            if (!c.gs8e()) {
+                c.Value = c.Value;
+            }
+        }
+        void IgnoreEvent(object a, EventArgs b) { }
+        void OnPopupRequested(object a, EventArgs b) => zsx4(JDD().lUI().lsxq());
+        public override void pCMd(YxdQ a) {
+            // While the color popup is open, incoming values are ignored so they cannot overwrite
+            // the preview the user is choosing from.
+            if (colorPopupOpen) { return; }
+            // vb8 stays set for the whole block, so the change handlers raised by assigning
+            // control values return early and do not echo the load back as a user edit.
+            using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), vb8))
+            {
+                Indeterminate = a.Indeterminate;
+                var b = ((Cxdq<Uxqk.uxqN>)a).Value;
+                enabledToggle.Selected = b.On;
+                layoutGrid.ts8x(b.On);
+                // A box for which gs8e() returns true keeps its current contents rather than
+                // taking the loaded value; the same applies to the Y, blur and spread boxes.
+                if (!offsetXBox.gs8e())
+                {
+                    offsetXBox.Value = b.OffsetX;
+                }
+                if (!offsetYBox.gs8e())
+                {
+                    offsetYBox.Value = b.OffsetY;
+                }
+                if (!blurBox.gs8e())
+                {
+                    blurBox.Value = b.BlurRadius;
+                }
+                JDD().WUa(new Dxup(b.Color));
+                if (!spreadBox.gs8e())
+                {
+                    spreadBox.Value = b.Spread;
+                }
+                // Raised once after every control is filled, rather than once for each control set
+                // while updating.
+                Vbd.QTKX(this, EventArgs.Empty);
+            }
+        }
+        /// <summary>
+        /// Builds the shadow value from the controls; the color is chosen from the picker or from
+        /// the live preview.
+        /// </summary>
+        public override object nCMH() {
+            GxQJ.NxQk a;
+            // The picker's committed color is used unless the popup is open with a live preview,
+            // so a hovered color shows up before it is picked; a uxQY.ExQF preview is never used
+            // and falls back to the committed color.
+            if (!colorPopupOpen || previewColor is uxQY.ExQF)
+            {
+                a = JDD().dUx();
+            }
+            else
+            {
+                a = previewColor;
+            }
+            return new Uxqk.uxqN(enabledToggle.Selected, offsetXBox.Value, offsetYBox.Value, blurBox.Value, spreadBox.Value, a.Color);
+        }
+        void SetUpdating(bool a) {
+            vb8 = a;
+        }
+    }
+}

@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel.Objects;
+using bMm;
+using C20;
+using cxuS;
+using d01;
+using Eff;
+using GnV;
+using gxqi;
+using KKt;
+using PM6;
+using QxQd;
+using S2p;
+using sSn;
+using TxA2;
+using uvO;
+using Vxq4;
+using VxDz;
+using Wgh;
+using wK2;
+using YJv;
+using yxAb;
+using YUv;
+using YvD;
+
+namespace cKE {
+  // cKE.rKh
+  public class rKh : H05 {
+    // Fields
+
+    internal readonly RSf HyGT;
+    private tMw.UW3 panelPicker;
+    private AKv stateList;
+    private readonly tMw editor;
+    private readonly RMZ editorRoot;
+    private wfO button;
+
+    /// <summary>
+    /// Floating bar over a selected dynamic panel, listing other panels' states and opening the
+    /// panel through its button.
+    /// </summary>
+    public rKh(
+      tMw editor,
+      RMZ editorRoot
+    ) {
+      txDm.oWct5B();
+      this.editor = editor;
+      this.editorRoot = editorRoot;
+      // Scrolling moves the target on screen, so the list and picker are told to update.
+      this.editorRoot.OMpT().Scrolled += new EventHandler<Ave>(OnScrolled);
+      HyGT = new OK9(editorRoot, this);
+      InitializeComponents();
+    }
+
+    private void OnScrolled(
+      object sender,
+      Ave e
+    ) {
+      stateList.SyGJ();
+      panelPicker.IyrT();
+    }
+
+    public DynamicPanel qyQz(
+    ) {
+      return panelPicker.Jyre();
+    }
+
+    public void PyGw(
+      DynamicPanel panel
+    ) {
+      // Unsubscribe from the old panel before swapping so events from a deselected panel no longer
+      // reposition the bar.
+      if (panelPicker.Jyre() != null) {
+        panelPicker.Jyre().h0v7(new EventHandler<i2D<object>>(this.OnPanelChanged));
+      }
+      panelPicker.lyrc(panel);
+      if (panelPicker.Jyre() != null) {
+        panelPicker.Jyre().B0vD(new EventHandler<i2D<object>>(this.OnPanelChanged));
+      }
+    }
+
+    private void OnPanelChanged(
+      object sender,
+      i2D<object> e
+    ) {
+      // Repositioning is skipped while hidden; OnVisibleChanged repositions once shown.
+      if (this.Visible) {
+        uyQA();
+      }
+    }
+
+    private void InitializeComponents(
+    ) {
+      nshJ(new x0g.Y0U[] {x0g.Y0U.usto});
+      Oshq(new x0g.Y0U[] {x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8});
+      tCsB(wxDc.FxDB.bJku(199580));
+      CornerRadius = 2.0;
+      this.stateList = new AKv(editorRoot);
+      this.stateList.XsoH(new SxQx(4.0, 0.0, 7.0, 0.0));
+      this.stateList.EyG4(new EventHandler<i2D<DynamicPanel>>(this.OnStateSelected));
+      this.panelPicker = new tMw.UW3(editorRoot, editorRoot.Client.DCA6(), editor);
+      this.panelPicker.XsoH(new SxQx(4.0, 0.0, 0.0, 0.0));
+      wfO stateButton = new wfO(Hv0.all_states, new UxuM(0.0, 1.0), false, false, (Func<GxAR, GxAR>)null);
+      stateButton.WsGT(Quaratia.Platform.ControlSize.Small);
+      stateButton.esGr(false);
+      stateButton.vsGA(false);
+      stateButton.YsQS(new Func<zxA9, zxA9>(this.GetButtonColor));
+      stateButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(199618));
+      LyGM(stateButton);
+      IyGh().osDP(new EventHandler<a2t>(this.OnButtonClicked));
+      ks7M(new JnP[] {this.stateList, this.panelPicker, IyGh()});
+    }
+
+    private void OnButtonClicked(
+      object sender,
+      a2t e
+    ) {
+      editorRoot.iMrO(qyQz());
+    }
+
+    private void OnStateSelected(
+      object sender,
+      i2D<DynamicPanel> e
+    ) {
+      editor.kyqb(e.Value.CurrentPanelDiagram);
+    }
+
+    public wfO IyGh(
+    ) {
+      return button;
+    }
+
+    public void LyGM(
+      wfO value
+    ) {
+      button = value;
+    }
+
+    private Qxqy GetViewBounds(
+      oJ2 handle
+    ) {
+      Qxqy bounds = handle.A0T3();
+      return new Qxqy(bounds.Location - editorRoot.WMjv(), bounds.Size) * editorRoot.BMAA();
+    }
+
+    public void gyQp(
+      DynamicPanel panel
+    ) {
+      FyQX(editorRoot.Client.nCA0().kCQR());
+      PyGw(panel);
+      if (qyQz() == null) {
+        return;
+      }
+      // Every dynamic panel of this type except the current one.
+      IEnumerable<DynamicPanel> otherPanels = zgc.OTqZ<DynamicPanel>(zgc.ATu5<DynamicPanel>(editorRoot.xM6T()), new DynamicPanel[] {qyQz()});
+      stateList.ayGq(otherPanels);
+      // The state list is inserted at the front only when there are other panels; otherwise it is
+      // removed.
+      if (zgc.PTqx<DynamicPanel>(otherPanels)) {
+        Fs70(0, stateList, true);
+      } else {
+        cC2p(stateList);
+      }
+      uyQA();
+      Ts74(false, false);
+    }
+
+    internal void FyQX(
+      bool enabled
+    ) {
+      this.panelPicker.HyrF(enabled);
+    }
+
+    internal void uyQA(
+    ) {
+      if (this.qyQz() == null) {
+        return;
+      }
+      // Panel bounds scaled by the editor factor give the bar's target rectangle.
+      Qxqy target = this.qyQz().A0T3() * this.editorRoot.BMAA();
+      // Bar width follows the panel width, limited to the 200 to 400 range.
+      double num = eU2.fTB9(target.Width, 200.0, 400.0);
+      vxqL location = target.Location;
+      vxqL targetLeftTopScreen;
+      // With under 26 units above the panel the 26-high bar would not fit, so it is placed below
+      // instead, unless the editor check says otherwise.
+      if (location.Y < 26.0 && !editorRoot.nMph()) {
+        targetLeftTopScreen = target.LChf();
+      } else {
+        // Otherwise the bar sits 26 units above the panel's top-left corner, e.g. top at 100 puts
+        // the bar at 74.
+        targetLeftTopScreen = target.Location - new vxqL(0.0, 26.0);
+      }
+      this.HyGT.iyPX(new Qxqy(targetLeftTopScreen, num, 26.0));
+      this.panelPicker.Jyri();
+    }
+
+    protected override void OnVisibleChanged(
+      EventArgs e
+    ) {
+      base.OnVisibleChanged(e);
+      this.uyQA();
+    }
+
+    internal void CyQj(
+    ) {
+      this.panelPicker.Tyrg();
+    }
+
+    private zxA9 GetButtonColor(
+      zxA9 color
+    ) {
+      if (IyGh().RsoB()) {
+        return norratra.HtN.avcn().GvEz().lm7n(1.0);
+      }
+      return color;
+    }
+  }
+}

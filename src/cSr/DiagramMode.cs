@@ -1,0 +1,330 @@
+using Quaratia.Constants;
+using Quaratia.Diagram;
+using Quaratia.Models.Diagram;
+using Quaratia.PmtGraph;
+using Quaratia.UI;
+using LSO;
+using MS3;
+using System;
+using System.Collections.Generic;
+namespace cSr
+{
+	/// <summary>
+	/// Base for an editor interaction mode. It owns the hot zones it registers, at most one pending
+	/// edit, and no-op defaults for clipboard, mouse, drag and key hooks that subclasses override.
+	/// </summary>
+	public abstract class DiagramMode
+	{
+		private readonly HotZoneCollection _zones;
+		private bool _canUndo;
+		private IDiagramEditor _editor;
+		/// <summary>
+		/// Pending edit; null means nothing is pending. CommitEdit and FlushEdit apply it and reset
+		/// it to null.
+		/// </summary>
+		internal Edit edit;
+		protected DiagramMode(IDiagramEditor editor, bool canUndo = true)
+		{
+			_zones = new HotZoneCollection();
+			CanUndo = canUndo;
+			Editor = editor;
+		}
+		public IEnumerable<HotZone> HotZones
+		{
+			get
+			{
+				return _zones;
+			}
+		}
+		internal void AddHotZones(params HotZone[] zones)
+		{
+			ExtensionMethods.ForEach(zones, new Action<HotZone>(AddHotZone));
+		}
+		internal void AddHotZone(HotZone zone)
+		{
+			_zones.Add(zone);
+			// Every zone is routed to HandleMouseOperation on activation; RemoveHotZone detaches
+			// the same handler so a removed zone stops driving this mode.
+			zone.AddActivatedHandler(new EventHandler(HandleMouseOperation));
+		}
+		internal void RemoveHotZone(HotZone zone)
+		{
+			_zones.Remove(zone);
+			zone.RemoveActivatedHandler(new EventHandler(HandleMouseOperation));
+		}
+		public bool CanUndo
+		{
+			get
+			{
+				return _canUndo;
+			}
+			set
+			{
+				_canUndo = value;
+			}
+		}
+		public virtual IDiagramEditor Editor
+		{
+			get
+			{
+				return _editor;
+			}
+			set
+			{
+				_editor = value;
+			}
+		}
+		internal PmtPoint Origin
+		{
+			get
+			{
+				return Editor.GetOrigin();
+			}
+		}
+		public virtual void Enter()
+		{
+		}
+		public virtual void Leave()
+		{
+		}
+		public Tool ActiveTool
+		{
+			get
+			{
+				return Editor.GetActiveTool();
+			}
+		}
+		public IDrawingMode DrawingMode
+		{
+			get
+			{
+				return Editor.GetDrawingMode();
+			}
+		}
+		public virtual void Refresh()
+		{
+		}
+		public virtual bool CapturesInput
+		{
+			get
+			{
+				return false;
+			}
+		}
+		public virtual bool IsBusy
+		{
+			get
+			{
+				return false;
+			}
+		}
+		public virtual bool Cut()
+		{
+			return false;
+		}
+		public virtual bool Copy()
+		{
+			return false;
+		}
+		public virtual bool Paste()
+		{
+			return false;
+		}
+		public virtual bool Delete()
+		{
+			return false;
+		}
+		/// <summary>
+		/// Input hooks return false by default, meaning the event was not handled by this mode.
+		/// </summary>
+		public virtual bool MouseDown(MouseInput input, IRenderer renderer)
+		{
+			return false;
+		}
+		public virtual bool MouseMove(MouseInput input, IRenderer renderer)
+		{
+			return false;
+		}
+		public virtual bool MouseUp(MouseInput input, IRenderer renderer)
+		{
+			return false;
+		}
+		public virtual bool DoubleClick(MouseInput input, IRenderer renderer)
+		{
+			return false;
+		}
+		public virtual void DragEnter(DragInput input)
+		{
+		}
+		public virtual void DragOver(DragInput input)
+		{
+		}
+		public virtual void DragDrop(DragInput input)
+		{
+		}
+		public virtual void DragLeave()
+		{
+		}
+		public virtual void MouseEnter()
+		{
+		}
+		public virtual void MouseLeave()
+		{
+		}
+		public virtual bool KeyDown(AxKeys key)
+		{
+			return false;
+		}
+		public virtual void ViewChanged(Pmt bounds)
+		{
+		}
+		internal IUserClient Client
+		{
+			get
+			{
+				return Editor.Client;
+			}
+		}
+		internal bool IsShared
+		{
+			get
+			{
+				return Client.IsShared();
+			}
+		}
+		internal DiagramModel Diagram
+		{
+			get
+			{
+				return Editor.Diagram;
+			}
+		}
+		internal PmtPoint CurrentPoint
+		{
+			get
+			{
+				return Editor.GetCurrentPoint();
+			}
+		}
+		internal PmtPoint StartPoint
+		{
+			get
+			{
+				return Editor.GetStartPoint();
+			}
+		}
+		internal PmtPoint LastPoint
+		{
+			get
+			{
+				return Editor.GetLastPoint();
+			}
+		}
+		internal ISelection Selection
+		{
+			get
+			{
+				return Editor.Selection;
+			}
+		}
+		internal bool HasPendingEdit
+		{
+			get
+			{
+				return edit != null;
+			}
+		}
+		internal void ApplyEdit(Edit edit, bool commit = true)
+		{
+			Editor.ApplyEdit(edit, commit);
+		}
+		/// <summary>
+		/// Applies the pending edit even when it is null, then clears it, unlike FlushEdit, which
+		/// does nothing when no edit is pending.
+		/// </summary>
+		internal virtual void CommitEdit(bool commit)
+		{
+			ApplyEdit(edit, commit);
+			edit = null;
+		}
+		/// <summary>
+		/// The edit is applied, always committed, only when the returned object is disposed, so a
+		/// using block can wrap the work it covers.
+		/// </summary>
+		internal IDisposable DeferEdit(Edit edit)
+		{
+			return new DisposableAction(new Proc(delegate
+			{
+				ApplyEdit(edit, true);
+			}), null);
+		}
+		internal void FlushEdit()
+		{
+			if (edit != null)
+			{
+				ApplyEdit(edit, true);
+				edit = null;
+			}
+		}
+		/// <summary>
+		/// Ignores activation with no editor, no diagram or a read-only client, so nothing is
+		/// committed or drawn in those cases.
+		/// </summary>
+		private void HandleMouseOperation(object sender, EventArgs args)
+		{
+			if (Editor == null)
+			{
+				return;
+			}
+			if (Diagram == null)
+			{
+				return;
+			}
+			if (Editor.Client.IsReadOnly())
+			{
+				return;
+			}
+			HotZone zone = (HotZone)sender;
+			// Drawing and inline-text zones commit any open inline edit before the guide handling
+			// below.
+			if (zone is DrawingHotZone || zone is InlineTextEditor.TextZone || zone is InlineTextEditor.CaretZone)
+			{
+				Editor.CommitInlineEdit();
+			}
+			// Guide, ruler-marker and corner zones draw guides inside one render session and
+			// return early; every other zone hides the drag guides instead.
+			if (zone is GuideLayer.GuideZone || zone is Ruler.MarkerZone || zone is RulerCorner.CornerZone)
+			{
+				using (IRenderer session = Editor.BeginRender(true))
+				{
+					// Offset of one screen resolution unit added to back-guide positions.
+					double num = 1.0 * Editor.GetScreenResolutionUnits();
+					Pmt anchor = zone.GetAnchor();
+					if (zone is RulerCorner.CornerZone)
+					{
+						Editor.ShowDragGuide(null);
+					}
+					else if (zone is GuideLayer.GuideZone && Editor.RenderGuidesInBack)
+					{
+						// An empty anchor gets no guide; the zone position is always shown.
+						if (!anchor.IsEmpty())
+						{
+							Editor.ShowBackGuide(anchor + num);
+						}
+						Editor.ShowBackGuide(zone.GetPosition() + num);
+					}
+					else
+					{
+						if (zone is Ruler.MarkerZone)
+						{
+							Editor.ShowRulerMarker(zone.GetPosition(), null);
+						}
+						Editor.ShowDragGuide(null);
+					}
+				}
+				return;
+			}
+			Editor.HideDragGuides();
+		}
+	}
+}

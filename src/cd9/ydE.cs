@@ -1,0 +1,779 @@
+namespace cd9
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
+    using System.Threading;
+    using Quaratia.Platform;
+
+    /// <summary>
+    /// Manages the toolbox panels: each toolbox lives in a layout entry in E4Y, docked in a left or
+    /// right column of the dock panel or floating in its own window. Layout saves are deferred
+    /// while suspended.
+    /// </summary>
+    public class ydE : dXZ.QX4
+    {
+        public event EventHandler<Cvq.gv7> CommandKeyPressed
+        {
+            add
+            {
+                this.commandKeyPressedHandlers.Add(value, true);
+            }
+            remove
+            {
+                this.commandKeyPressedHandlers.Remove(value);
+            }
+        }
+
+        /// <summary>
+        /// Toolboxes are created before the dock panel is built, because the column building below
+        /// reads the layout entries and places containers for them.
+        /// </summary>
+        public ydE(d01.H05 initMainForm, hdw.Xdn initClient)
+        {
+            this.toolboxes = new Dictionary<string, v7S.s7M>();
+            this.commandKeyPressedHandlers = new M3A.G3d<Cvq.gv7>();
+            this.Client = initClient;
+            iHx.QHs clientExtension = new iHx.QHs();
+            clientExtension.NgB(initClient);
+            this.Client.hCAt().Add(clientExtension);
+            this.E4Y = t7r.N7I.Gttf();
+            this.CreateToolboxes();
+            this.d4j = new sHK.YHS { Client = initClient };
+            P7k.o7N node = new P7k.o7N { Client = initClient };
+            this.dockPanel = new q71.J75();
+            // The dock panel stays in the PsDj(true) state until the finally block disposes the
+            // returned handle, so all columns are added in one pass.
+            IDisposable disposableCore = this.dockPanel.PsDj(true);
+            try
+            {
+                // Left columns come out of the sorted dictionary in ascending column order and are
+                // added before the client area. The client area is always the last left entry.
+                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, x0g.Y0U>> left in this.J4k(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Left && l.bthT())))
+                {
+                    this.dockPanel.g7j(left.Value.Item2, left.Value.Item1, DockStyle.Left);
+                }
+                // The client area is docked last on the left with a weight of 1.0, a minimum of
+                // 100 and no upper bound.
+                this.dockPanel.g7j(x0g.Y0U.IstE(1.0, 100.0, double.MaxValue), this.client.Ixc(), DockStyle.Left);
+                // Right columns go through JT4o before they are added, so their order differs from
+                // the ascending order used for the left side.
+                foreach (KeyValuePair<int, ValueTuple<w7g.t7U, x0g.Y0U>> right in Wgh.zgc.JT4o<KeyValuePair<int, ValueTuple<w7g.t7U, x0g.Y0U>>>(this.J4k(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Right && l.bthT()))))
+                {
+                    this.dockPanel.g7j(right.Value.Item2, right.Value.Item1, DockStyle.Right);
+                }
+            }
+            finally
+            {
+                if (!ReferenceEquals(disposableCore, null))
+                {
+                    disposableCore.Dispose();
+                }
+            }
+            // The d4j element, the node and the dock panel are handed to the main form in this
+            // order.
+            initMainForm.ks7M(new GnV.JnP[] { this.d4j, node, this.dockPanel });
+            ((EO3.kOV) this.Client.RCAD()).CommandKeyPressed += new EventHandler<Cvq.gv7>(this.OnCommandKeyPressed);
+            ((EO3.kOV) this.Client.RCAD()).BeforeClosed += new EventHandler(this.OnBeforeClosed);
+            this.Client.DCA6().ToggleLeftToolboxes.Info.uW9Q(new EventHandler(this.OnToggleLeftToolboxes));
+            this.Client.DCA6().ToggleRightToolboxes.Info.uW9Q(new EventHandler(this.OnToggleRightToolboxes));
+        }
+
+        private static object SyncRoot
+        {
+            get
+            {
+                return syncLock;
+            }
+        }
+
+        [SpecialName]
+        public bool m4F()
+        {
+            return this.suspended;
+        }
+
+        [SpecialName]
+        public void E4V(bool value)
+        {
+            if (this.suspended != value)
+            {
+                this.suspended = value;
+                if (!this.suspended && this.saveRequested)
+                {
+                    this.c4B();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns a handle that sets suspension through SetSuspended and is created with the
+        /// current state. Nesting it in a using or try/finally block keeps an inner scope from
+        /// ending an outer one early.
+        /// </summary>
+        public IDisposable A4W()
+        {
+            return RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetSuspended), this.m4F());
+        }
+
+        /// <summary>
+        /// When any right-side entry is open, closes them all. Otherwise it restores every
+        /// right-side entry. The whole toggle runs under one suspension, so at most one save
+        /// follows.
+        /// </summary>
+        private void OnToggleRightToolboxes(object sender, EventArgs e)
+        {
+            IDisposable disposableCore = this.A4W();
+            try
+            {
+                IEnumerable<t7r.N7I> openInfos = Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Right && l.bthT());
+                if (Wgh.zgc.PTqx<t7r.N7I>(openInfos))
+                {
+                    Wgh.zgc.IT4E<t7r.N7I>(openInfos, delegate (t7r.N7I l) {
+                        v7X.A7p container = l.tttj();
+                        if (container != null)
+                        {
+                            container.Close(true);
+                        }
+                    });
+                }
+                else
+                {
+                    Wgh.zgc.IT4E<t7r.N7I>(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Right), new Action<t7r.N7I>(this.RestoreRightToolboxes));
+                }
+            }
+            finally
+            {
+                if (!ReferenceEquals(disposableCore, null))
+                {
+                    disposableCore.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Mirrors OnToggleRightToolboxes for the left side: closes all open left entries, or
+        /// restores every left entry when none is open.
+        /// </summary>
+        private void OnToggleLeftToolboxes(object sender, EventArgs e)
+        {
+            IDisposable disposableCore = this.A4W();
+            try
+            {
+                IEnumerable<t7r.N7I> openInfos = Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Left && l.bthT());
+                if (Wgh.zgc.PTqx<t7r.N7I>(openInfos))
+                {
+                    Wgh.zgc.IT4E<t7r.N7I>(openInfos, delegate (t7r.N7I l) {
+                        v7X.A7p container = l.tttj();
+                        if (container != null)
+                        {
+                            container.Close(true);
+                        }
+                    });
+                }
+                else
+                {
+                    Wgh.zgc.IT4E<t7r.N7I>(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.uth4 == DockStyle.Left), new Action<t7r.N7I>(this.RestoreLeftToolboxes));
+                }
+            }
+            finally
+            {
+                if (!ReferenceEquals(disposableCore, null))
+                {
+                    disposableCore.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Saves the layout before the client closes. If saving is suspended at that moment, this
+        /// only marks a save as pending.
+        /// </summary>
+        private void OnBeforeClosed(object sender, EventArgs e)
+        {
+            this.c4B();
+        }
+
+        /// <summary>
+        /// Walks every tab of every layout entry, and the loop body is empty.
+        /// </summary>
+        public void U4x()
+        {
+            foreach (t7r.N7I info in this.E4Y)
+            {
+                foreach (t7r.N7I.eeP tab in info.xthx)
+                {
+                }
+            }
+        }
+
+        public void i4a()
+        {
+            foreach (v7S.s7M box in this.toolboxes.Values)
+            {
+                box.Ts74(true, false);
+            }
+        }
+
+        [SpecialName]
+        public H72.E79 I4f() => 
+            ((H72.E79) this.toolboxes["C5E883B26CB0F9FF423F"]);
+
+        /// <summary>
+        /// Each toolbox is registered under a fixed key, and its starting visibility comes from the
+        /// saved layout. A key with no layout entry starts hidden.
+        /// </summary>
+        private void CreateToolboxes()
+        {
+            this.toolboxes.Add("8F2142F4D0C6B46C3DA3", new M7E.J7h { Visible = this.p4q("8F2142F4D0C6B46C3DA3"), Client = this.client });
+            this.toolboxes.Add("C5E883B26CB0F9FF423F", new H72.E79 { Visible = this.p4q("C5E883B26CB0F9FF423F"), Client = this.client });
+            this.toolboxes.Add("1799D3AE65B0C0209B09", new C7o.i7Y { Visible = this.p4q("1799D3AE65B0C0209B09"), Client = this.client });
+            this.toolboxes.Add("C184693A409996B831C2", new A7P.H7l { Visible = this.p4q("C184693A409996B831C2"), Client = this.client });
+            this.toolboxes.Add("1BE1F412E29987A2780D", new y74.H7L { Visible = this.p4q("1BE1F412E29987A2780D"), Client = this.client });
+            this.toolboxes.Add("D0F818FB10A1732C4E6C", new d7b.s7R { Visible = this.p4q("D0F818FB10A1732C4E6C"), Client = this.client });
+            this.toolboxes.Add("790289B42AB9E711F687", new T7F.R7J { Visible = this.p4q("790289B42AB9E711F687"), Client = this.client });
+        }
+
+        /// <summary>
+        /// Throws KeyNotFoundException for a key that is not one of those registered in
+        /// CreateToolboxes.
+        /// </summary>
+        public v7S.s7M V4g(string boxKey) => 
+            this.toolboxes[boxKey];
+
+        /// <summary>
+        /// Returns false when no layout entry holds the key. Otherwise the entry decides through
+        /// attd.
+        /// </summary>
+        public bool p4q(string toolboxKey)
+        {
+            t7r.N7I info = Wgh.zgc.dTqq<t7r.N7I>(this.E4Y, l => l.uttH(toolboxKey));
+            if (info == null)
+            {
+                return false;
+            }
+            return info.attd(toolboxKey);
+        }
+
+        /// <summary>
+        /// Opens a floating window for each layout entry that passes HttX and bthT, placing it at
+        /// the entry's stored bounds with offset LWMP.
+        /// </summary>
+        public void A4P()
+        {
+            foreach (t7r.N7I info in Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.HttX() && l.bthT()))
+            {
+                v7X.A7p container = new v7X.A7p(this, info);
+                this.client.iCve(container, info.Gthm, false, Vxq4.vxqL.LWMP);
+            }
+        }
+
+        /// <summary>
+        /// Resets to the default layout. It closes every open container, replaces E4Y with the
+        /// result of att5, and then reopens the visible tabs of each open entry. The copy taken
+        /// with ITqD keeps the closing loop off the list that Close may change.
+        /// </summary>
+        public void PCv0()
+        {
+            IDisposable disposableCore = this.A4W();
+            try
+            {
+                if (!nvU.jvX.Tv3o())
+                {
+                    this.client.DCA6().pWFJ().Info.Value = true;
+                }
+                this.client.DCA6().oWFm().Info.Value = true;
+                uxCs.jxTz.CWFx().Info.Value = false;
+                Wgh.zgc.ITqD<t7r.N7I>(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.bthT())).ForEach(delegate (t7r.N7I info) {
+                    v7X.A7p container = info.tttj();
+                    if (container != null)
+                    {
+                        container.Close(false);
+                    }
+                });
+                this.E4Y = t7r.N7I.att5();
+                Wgh.zgc.IT4E<t7r.N7I>(Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.bthT()), new Action<t7r.N7I>(this.RestoreVisibleToolboxes));
+            }
+            finally
+            {
+                if (!ReferenceEquals(disposableCore, null))
+                {
+                    disposableCore.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Groups the entries by column into new tables. Within a table, each container is inserted
+        /// before the first child whose Row is larger. For example, with rows 0 and 2 already
+        /// present, row 1 goes between them, and a row that equals an existing one goes after it.
+        /// </summary>
+        public SortedDictionary<int, ValueTuple<w7g.t7U, x0g.Y0U>> J4k(IEnumerable<t7r.N7I> infos)
+        {
+            SortedDictionary<int, ValueTuple<w7g.t7U, x0g.Y0U>> columns = new SortedDictionary<int, ValueTuple<w7g.t7U, x0g.Y0U>>();
+            foreach (t7r.N7I info in infos)
+            {
+                int column = info.Column;
+                ValueTuple<w7g.t7U, x0g.Y0U> entry;
+                if (!columns.TryGetValue(column, out entry))
+                {
+                    // The first entry seen for a column sets that column's size.
+                    entry = new ValueTuple<w7g.t7U, x0g.Y0U>(new w7g.t7U(), x0g.Y0U.bstI(info.dttS(), norratra.HtN.Current.ovnO()));
+                    columns[column] = entry;
+                }
+                int row = info.Row;
+                int index = 1;
+                w7g.t7U table = entry.Item1;
+                foreach (GnV.JnP child in table.Vou())
+                {
+                    int childIndex = fnN.xn3.AsF1<int>(child, table.Nom());
+                    if (row < ((v7X.A7p) child).Ptwn().Row)
+                    {
+                        index = childIndex;
+                        break;
+                    }
+                    index = childIndex + 1;
+                }
+                v7X.A7p container = new v7X.A7p(this, info);
+                table.d7L(index, container.atwp(), container, DockStyle.None);
+            }
+            return columns;
+        }
+
+        /// <summary>
+        /// Returns false when there is no current drop target. Otherwise it closes the dragged
+        /// container's window before asking the target to take the container, then hides the
+        /// indicator and clears the target.
+        /// </summary>
+        public bool L43(v7X.A7p container)
+        {
+            if (this.DropTarget == null)
+            {
+                return false;
+            }
+            container.Utwc().CloseWindow();
+            bool docked = this.DropTarget.MCM6(container);
+            qq4.OqL indicator = dropIndicator;
+            if (indicator != null)
+            {
+                indicator.Hide();
+            }
+            this.DropTarget = null;
+            return docked;
+        }
+
+        private fHp.KHW DropTarget
+        {
+            get
+            {
+                return this.dropTarget;
+            }
+            // Before switching targets, calls GCMU(null) on the previous target. Assigning the
+            // same target again does nothing.
+            set
+            {
+                if (!ReferenceEquals(this.dropTarget, value))
+                {
+                    if (this.dropTarget != null)
+                    {
+                        this.dropTarget.GCMU(null);
+                    }
+                    this.dropTarget = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Called while a container is dragged. The window is shown at opacity 0.4 over a valid
+        /// drop target and at 0.8 otherwise.
+        /// </summary>
+        public void G41(v7X.A7p container, Vxq4.vxqL location)
+        {
+            this.DropTarget = this.V4K(container, location);
+            MHG.UH8 window = container.Utwc();
+            if (window != null)
+            {
+                window.SetOpacity(this.DropTarget != null ? 0.4 : 0.8);
+            }
+            if (this.DropTarget != null)
+            {
+                ValueTuple<gxqi.Qxqy, DockStyle> target = this.DropTarget.uCMs().OC2Z();
+                M4D(target.Item1, target.Item2);
+            }
+            else
+            {
+                qq4.OqL indicator = dropIndicator;
+                if (indicator != null)
+                {
+                    indicator.Hide();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Floating windows other than the one being dragged are checked first, and the first whose
+        /// rectangle contains the point wins. Only after that is the dock panel hit-tested in its
+        /// own coordinates. Returns null when nothing is hit.
+        /// </summary>
+        public fHp.KHW V4K(v7X.A7p currentContainer, Vxq4.vxqL location)
+        {
+            foreach (MHG.UH8 window in Wgh.zgc.bTuF<MHG.UH8>(this.client.sx1().oIr(), w => !ReferenceEquals(w, currentContainer.Utwc()) && w.CanDropAndSnap))
+            {
+                gxqi.Qxqy windowBounds = window.Rect;
+                if (windowBounds.Contains(location))
+                {
+                    return window.ToolboxContainer.FCM4(window.ToolboxContainer.tsD6(location));
+                }
+            }
+            Vxq4.vxqL panelLocation = this.dockPanel.tsD6(location);
+            gxqi.Qxqy panelBounds = this.dockPanel.asoC();
+            if (panelBounds.Contains(panelLocation))
+            {
+                return this.dockPanel.FCM4(panelLocation);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Marks the entry as floating with no dock side, and sets column and row to -1 before the
+        /// window is opened at the given location and size.
+        /// </summary>
+        public void G4Q(v7X.A7p container, Vxq4.vxqL location, Vxq4.vxqL offset, cxuS.UxuM size)
+        {
+            container.Ptwn().Dthq = ToolBoxLayoutState.FloatingWindow;
+            container.Ptwn().uth4 = DockStyle.None;
+            container.Ptwn().Column = -1;
+            container.Ptwn().Row = -1;
+            this.client.iCve(container, new gxqi.Qxqy(location, size), true, offset);
+        }
+
+        /// <summary>
+        /// Disposes each toolbox selected by Ls7z and then the client area.
+        /// </summary>
+        public void B4G()
+        {
+            using (IEnumerator<v7S.s7M> enumerator = Wgh.zgc.aTu2<v7S.s7M>(this.toolboxes.Values, box => box.Ls7z()).GetEnumerator())
+            {
+                while (true)
+                {
+                    if (!enumerator.MoveNext())
+                    {
+                        break;
+                    }
+                    enumerator.Current.Dispose();
+                }
+            }
+            this.client.Ixc().Dispose();
+        }
+
+        private void RaiseCommandKeyPressed(Cvq.gv7 e)
+        {
+            this.commandKeyPressedHandlers.QTKX(this, e);
+        }
+
+        /// <summary>
+        /// Every toolbox is reported as docked and expanded, whatever its actual state.
+        /// </summary>
+        public ToolBoxLayoutState yCvr(AXq.IX7 toolbox)
+        {
+            return ToolBoxLayoutState.DockedExpanded;
+        }
+
+        public void oCvv(AXq.IX7 toolbox, bool activate = false)
+        {
+            v7S.s7M box = (v7S.s7M) toolbox;
+            // The layout entry found here is not checked for null. ShowToolbox dereferences it
+            // straight away.
+            t7r.N7I info = Wgh.zgc.dTqq<t7r.N7I>(this.E4Y, l => l.uttH(box.UCMM()));
+            this.ShowToolbox(box, info, true);
+        }
+
+        public bool d4I(AXq.IX7 toolbox)
+        {
+            return this.D4l(toolbox.UCMM());
+        }
+
+        public bool D4l(string toolboxKey)
+        {
+            t7r.N7I info = Wgh.zgc.dTqq<t7r.N7I>(this.E4Y, l => l.uttH(toolboxKey));
+            if (info == null)
+            {
+                return false;
+            }
+            // True only when this key is the entry's wthw value, not merely one of its tabs.
+            return info.wthw() == toolboxKey;
+        }
+
+        /// <summary>
+        /// If the entry already has a container, the toolbox is added to it. Otherwise a new
+        /// container is floated or docked. A right entry goes to the last right table whose column
+        /// is at or beyond its own, and a left entry to the first such left table. It joins that
+        /// table when the column matches exactly, or a new column is inserted beside the table.
+        /// With no table found, the new column goes next to the client area.
+        /// </summary>
+        private void ShowToolbox(v7S.s7M toolbox, t7r.N7I info, bool select)
+        {
+            IDisposable disposableCore = this.A4W();
+            try
+            {
+                if (info.tttj() != null)
+                {
+                    info.tttj().wtw0(toolbox, select);
+                    return;
+                }
+                info.Btt8(toolbox, true);
+                v7X.A7p container = new v7X.A7p(this, info);
+                if (info.HttX())
+                {
+                    this.client.iCve(container, info.Gthm, false, Vxq4.vxqL.LWMP);
+                    return;
+                }
+                info.Dthq = ToolBoxLayoutState.DockedExpanded;
+                w7g.t7U table;
+                if (info.uth4 != DockStyle.Left)
+                {
+                    table = Wgh.zgc.STqQ<w7g.t7U>(Wgh.zgc.ATu5<w7g.t7U>(this.dockPanel.Vou()), t => t.Ptta() == DockStyle.Right && t.Tttq() >= info.Column);
+                }
+                else
+                {
+                    table = Wgh.zgc.dTqq<w7g.t7U>(Wgh.zgc.ATu5<w7g.t7U>(this.dockPanel.Vou()), t => t.Ptta() == DockStyle.Left && t.Tttq() >= info.Column);
+                }
+                if (table == null)
+                {
+                    this.dockPanel.yttK(container, this.client.Ixc(), info.uth4 == DockStyle.Left);
+                }
+                else if (table.Tttq() == info.Column)
+                {
+                    table.UttJ(container);
+                }
+                else
+                {
+                    this.dockPanel.yttK(container, table, info.uth4 == DockStyle.Right);
+                }
+            }
+            finally
+            {
+                if (!ReferenceEquals(disposableCore, null))
+                {
+                    disposableCore.Dispose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Assumes the toolbox has a layout entry, because the entry is used without a null check.
+        /// </summary>
+        public void JCvA(AXq.IX7 toolbox)
+        {
+            IDisposable disposableCore = this.A4W();
+            try
+            {
+                v7S.s7M box = (v7S.s7M) toolbox;
+                t7r.N7I info = Wgh.zgc.dTqq<t7r.N7I>(this.E4Y, l => l.uttH(box.UCMM()));
+                if (info.tttj() != null)
+                {
+                    info.tttj().VtwW(box, true, null);
+                }
+            }
+            finally
+            {
+                if (!ReferenceEquals(disposableCore, null))
+                {
+                    disposableCore.Dispose();
+                }
+            }
+        }
+
+        public Ppf.opO Client
+        {
+            get
+            {
+                return this.client;
+            }
+            set
+            {
+                this.client = (hdw.Xdn) value;
+            }
+        }
+
+        private void OnCommandKeyPressed(object sender, Cvq.gv7 e)
+        {
+            this.RaiseCommandKeyPressed(e);
+        }
+
+        public void oCvv(string boxKey)
+        {
+            this.oCvv((AXq.IX7) this.V4g(boxKey), false);
+        }
+
+        /// <summary>
+        /// Switches a container between expanded and collapsed. Collapsing is skipped when fewer
+        /// than two rows in the table pass XWjb.
+        /// </summary>
+        public void j4b(v7X.A7p container)
+        {
+            w7g.t7U table = (w7g.t7U) container.LsoI();
+            if (container.otw6())
+            {
+                container.Ptwn().Dthq = ToolBoxLayoutState.DockedExpanded;
+            }
+            else
+            {
+                if (Wgh.zgc.Count<e0V.k0l<GnV.JnP>.zxCr>(table.gshb, new Predicate<e0V.k0l<GnV.JnP>.zxCr>(r => r.XWjb())) < 2)
+                {
+                    return;
+                }
+                container.Ptwn().Dthq = ToolBoxLayoutState.DockedCollapsed;
+            }
+            table.Goy(container, container.atwp(), true);
+        }
+
+        /// <summary>
+        /// One indicator is shared by all instances. It is created on first use and redrawn only
+        /// when it is hidden or the bounds change.
+        /// </summary>
+        public static void M4D(gxqi.Qxqy bounds, DockStyle dock)
+        {
+            if (dropIndicator == null)
+            {
+                dropIndicator = new qq4.OqL();
+            }
+            if (dropIndicator.wtqC().Visible && bounds == dropIndicatorBounds)
+            {
+                return;
+            }
+            dropIndicator.Hide();
+            dropIndicator.Size = bounds.Size;
+            dropIndicator.Ktq7(dock);
+            dropIndicator.Visible = true;
+            dropIndicator.Show(bounds.Location);
+            dropIndicatorBounds = bounds;
+        }
+
+        /// <summary>
+        /// While suspended, this only records that a save is pending. Otherwise it copies the
+        /// layout under the lock and saves the copy outside the lock, so later changes to E4Y do
+        /// not touch the list being saved.
+        /// </summary>
+        public void c4B()
+        {
+            if (this.m4F())
+            {
+                this.saveRequested = true;
+            }
+            else
+            {
+                List<t7r.N7I> layout;
+                object lockObject = SyncRoot;
+                bool lockTaken = false;
+                try
+                {
+                    Monitor.Enter(lockObject, ref lockTaken);
+                    layout = Wgh.zgc.ITqD<t7r.N7I>(this.E4Y);
+                }
+                finally
+                {
+                    if (lockTaken)
+                    {
+                        Monitor.Exit(lockObject);
+                    }
+                }
+                pdN.Yd3.nmw(layout);
+            }
+        }
+
+        /// <summary>
+        /// Changes to E4Y go through syncLock so that c4B's copy never sees a half-finished update.
+        /// E4Y is public, and other writers can reach it without the lock.
+        /// </summary>
+        public void J4J(t7r.N7I info)
+        {
+            object lockObject = SyncRoot;
+            bool lockTaken = false;
+            try
+            {
+                Monitor.Enter(lockObject, ref lockTaken);
+                this.E4Y.Remove(info);
+            }
+            finally
+            {
+                if (lockTaken)
+                {
+                    Monitor.Exit(lockObject);
+                }
+            }
+        }
+
+        public void w4u(t7r.N7I info)
+        {
+            object lockObject = SyncRoot;
+            bool lockTaken = false;
+            try
+            {
+                Monitor.Enter(lockObject, ref lockTaken);
+                this.E4Y.Add(info);
+            }
+            finally
+            {
+                if (lockTaken)
+                {
+                    Monitor.Exit(lockObject);
+                }
+            }
+        }
+
+        private void SetSuspended(bool value)
+        {
+            this.E4V(value);
+        }
+
+        /// <summary>
+        /// Makes every tab visible and shows each one unselected, then calls xyoR on the
+        /// container's ttwb. That step assumes ShowToolbox has attached a container to the entry.
+        /// </summary>
+        private void RestoreRightToolboxes(t7r.N7I info)
+        {
+            foreach (t7r.N7I.eeP tab in info.xthx)
+            {
+                this.toolboxes[tab.Pyor()].Visible = true;
+                this.ShowToolbox(this.V4g(tab.Pyor()), info, false);
+            }
+            info.tttj().ttwb().xyoR();
+        }
+
+        private void RestoreLeftToolboxes(t7r.N7I info)
+        {
+            foreach (t7r.N7I.eeP tab in info.xthx)
+            {
+                this.toolboxes[tab.Pyor()].Visible = true;
+                this.ShowToolbox(this.V4g(tab.Pyor()), info, false);
+            }
+            info.tttj().ttwb().xyoR();
+        }
+
+        /// <summary>
+        /// Reopens only the tabs that are marked visible, unlike the side restores, which make
+        /// every tab visible.
+        /// </summary>
+        private void RestoreVisibleToolboxes(t7r.N7I info)
+        {
+            foreach (t7r.N7I.eeP tab in Wgh.zgc.bTuF<t7r.N7I.eeP>(info.xthx, ti => ti.Visible))
+            {
+                this.ShowToolbox(this.V4g(tab.Pyor()), info, false);
+            }
+        }
+
+        private static readonly object syncLock = new object();
+        private static qq4.OqL dropIndicator;
+        private static gxqi.Qxqy dropIndicatorBounds;
+        private readonly Dictionary<string, v7S.s7M> toolboxes;
+        public List<t7r.N7I> E4Y;
+        private bool suspended;
+        private bool saveRequested;
+        private readonly q71.J75 dockPanel;
+        private readonly M3A.G3d<Cvq.gv7> commandKeyPressedHandlers;
+        private hdw.Xdn client;
+        private fHp.KHW dropTarget;
+        public readonly sHK.YHS d4j;
+    }
+}

@@ -1,0 +1,16 @@
+using txn;
+using VJc;
+
+namespace cdC
+{
+	/// <summary>
+	/// Adds nothing to gxf; it only fixes the wrapped element type to FJB.
+	/// </summary>
+	internal class zdT : gxf
+	{
+		public zdT(FJB instance)
+			: base(instance)
+		{
+		}
+	}
+}

@@ -1,0 +1,58 @@
+namespace cf9
+{
+	public class OfE : d01.H05
+	{
+
+		private Eff.wfO settingsToggle;
+		private Y0n.Y0f lessSettingsImage;
+		private Y0n.Y0f moreSettingsImage;
+
+
+		public Eff.wfO HsQJ ()
+		{
+			return settingsToggle;
+		}
+
+		public void ksQu (Eff.wfO toggle)
+		{
+			settingsToggle = toggle;
+		}
+
+		public OfE ()
+		{
+VxDz.txDm.oWct5B();
+			nshJ (new x0g.Y0U[] {x0g.Y0U.Gst8});
+			Oshq (new x0g.Y0U[] {
+				x0g.Y0U.bstI(8, double.MinValue),
+				x0g.Y0U.usto,
+				x0g.Y0U.bstI(8, double.MinValue)
+			});
+
+
+			var toggle = new Eff.wfO();
+			toggle.Image = uvO.Hv0.gear_outline;
+			toggle.esGr (false);
+			toggle.msQ7 (Quaratia.Platform.ControlContext.PublishDialog);
+			ksQu (toggle);
+
+			// Subscribe after the toggle is stored, since the handler reads it back through the
+			// getter.
+			HsQJ ().fsEn(OnSettingsToggled);
+
+
+			lessSettingsImage = new Y0n.Y0f(uvO.Hv0.less_settings);
+			moreSettingsImage = new Y0n.Y0f(uvO.Hv0.more_settings);
+			// This starts in the 'more settings' state; OnSettingsToggled keeps exactly one of the
+			// two images visible.
+			lessSettingsImage.Visible = false;
+			ks7M(new GnV.JnP[] {lessSettingsImage, HsQJ(), moreSettingsImage});
+		}
+
+		private void OnSettingsToggled (object sender, System.EventArgs e)
+		{
+			lessSettingsImage.Visible = HsQJ ().VsE0();
+			moreSettingsImage.Visible = !HsQJ ().VsE0();
+		}
+
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Windows.Forms;
+namespace d0Q {
+	public sealed class UpperCaseTextControl : V0H.H0d {
+		public override string Text
+		{
+			get
+			{
+				return base.Text;
+			}
+			set
+			{
+				// Uppercases using the current culture; a null value throws here.
+				base.Text = value.ToUpper();
+			}
+		}
+	}
+}

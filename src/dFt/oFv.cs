@@ -1,0 +1,129 @@
+using System;
+using System.IO;
+using wxDc;
+using yFn;
+using Lcp;
+using CmB;
+using Hwj;
+using qoX;
+using Ww8;
+using vm4;
+using PVM;
+using GVD;
+using nvU;
+using ox7b;
+
+namespace dFt
+{
+    public class oFv : SFf
+    {
+        JcW inner = null;
+
+        public oFv(Guid siteMap, Guid package) : base(siteMap, package) { }
+
+        public override string TypeName
+        {
+            get { return $"{FxDB.bJku(13500)}"; }
+        }
+
+        public JcW SitemapInner
+        {
+            get { return inner; }
+            set { inner = value; }
+        }
+
+        static kmo GetFolderId(object mockup, Guid id)
+        {
+            kmo folderId = null;
+
+            // The stream may be null when the entry is absent; the method then returns null
+            // instead of throwing.
+            using (Stream xmlInfoStream
+                = rwa.Rs58(((Dop)mockup).g09R(), id, Guid.Empty, FxDB.bJku(42134)))
+            {
+                if (xmlInfoStream != null)
+                {
+                    // Loads at 96 as the second argument; GetDesignType uses the same value, so
+                    // both reads are read the same way.
+                    folderId = (kmo)cmL.Load(xmlInfoStream, 96d, false);
+                }
+            }
+
+            return folderId;
+        }
+
+        /// <summary>
+        /// Same entry and loading as GetFolderId, but read through the MVi interface instead of
+        /// rwa.Rs58.
+        /// </summary>
+        static kmo GetDesignType(object mockup, Guid id)
+        {
+            kmo designType = null;
+            using (Stream xmlInfoStream
+                = ((MVi)mockup).NC5e(EwC.Gsew(id, Guid.Empty, FxDB.bJku(42134))))
+            {
+                if (xmlInfoStream != null)
+                {
+                    designType = (kmo)cmL.Load(xmlInfoStream, 96d, false);
+                }
+            }
+
+            return designType;
+        }
+
+        public override void LoadObjectData()
+        {
+            // The inner sitemap has to be set before base.LoadObjectData runs, because the
+            // overrides below consult it.
+            SitemapInner = d0xR(GetDesignType(Lmsk().omwB().Lmyx(), PackageId), LmsG(), true);
+
+            base.LoadObjectData();
+        }
+
+        public static Jx7R LoadLibrarySitemap(object mockup, Guid id)
+        {
+            using (Stream libSiteMapStream = ((dVe)mockup).NC5e(new string[] { id.ToString(FxDB.bJku(50340)), FxDB.bJku(223802) }))
+            {
+                // Library and mockup sitemaps go through the same reader with the same flags; both
+                // return null when the stream is missing.
+                if (libSiteMapStream != null)
+                    return jvX.ev3i().rCxk(libSiteMapStream, false, true);
+            }
+            return null;
+        }
+
+        public static Jx7R LoadMockupSitemap(object mockup, Guid id)
+        {
+            using (Stream sitemapStream = rwa.Rs58(((Dop)mockup).g09R(), id, Guid.Empty, FxDB.bJku(223802)))
+            {
+                if (sitemapStream != null)
+                    return jvX.ev3i().rCxk(sitemapStream, false, true);
+            }
+            return null;
+        }
+
+        protected override void OnLoadComplete()
+        {
+            base.OnLoadComplete();
+        }
+
+        public override bool sCab()
+        {
+            // The inner sitemap flag alone can make this true; otherwise the base result decides.
+            if (SitemapInner != null && SitemapInner.u0z0())
+                return true;
+
+            return base.sCab();
+        }
+
+        public override void tCaO(bool value)
+        {
+            // The value is passed to the inner sitemap as well as to the base, so both stay in
+            // step.
+            if (SitemapInner != null)
+                SitemapInner.U0zv(value);
+
+            base.tCaO(value);
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using Quaratia.Platform;
+using GnV;
+using HAk;
+using pdN;
+using V0H;
+
+namespace eAF
+{
+	public abstract class LabeledToolbarItem : ToolbarItem
+	{
+		private readonly H0d label;
+
+		protected H0d GetLabel()
+		{
+			return label;
+		}
+
+		protected LabeledToolbarItem(string name, string displayName, bool isDefault = true, bool persistVisibility = false)
+			: base(name, displayName, isDefault, persistVisibility)
+		{
+			label = CreateLabel();
+		}
+
+		private H0d CreateLabel()
+		{
+			// The label starts out visible only when Yd3.iBO is set; UpdateAppearance also needs
+			// the item's own label flag to be on.
+			return new H0d(DisplayName, null, AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Micro, true)
+			{
+				Visible = Yd3.iBO
+			};
+		}
+
+		protected static VnM.jni CreateGroup(params JnP[] withControls)
+		{
+			return new VnM.jni(true, 3.0, false, withControls);
+		}
+
+		public override void UpdateAppearance()
+		{
+			// A label is shown only when both the item's label flag and the global Yd3.iBO flag
+			// are true.
+			GetLabel().Visible = (GetShowLabel() ? Yd3.iBO : false);
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using Ywq;
+
+namespace eVe
+{
+	public partial class DesignArea : WidgetLayoutManager
+	{
+		/// <summary>
+		/// Direction for moving selected nodes: Up and Down reorder among siblings, Indent and
+		/// Outdent change nesting depth.
+		/// </summary>
+		protected enum MoveNodesDirection
+		{
+			Up,
+			Down,
+			Indent,
+			Outdent,
+		}
+		protected enum SelectionType
+		{
+			Set,
+			Add,
+			Remove
+		}
+	}
+}

@@ -1,0 +1,346 @@
+using Quaratia.Platform;
+using G67;
+using GnV;
+using H4h;
+using Htz;
+using icZ;
+using P0y;
+using QxQd;
+using uQ8;
+using VnM;
+using VxDz;
+using wxDc;
+namespace eZn
+{
+    /// <summary>
+    /// Settings pane with four switchable sections and a footer option. Every handler writes its
+    /// control's value to bMm7 straight away, and the Configuration setter reads every value back.
+    /// </summary>
+    public class zZf : F6Q
+    {
+        private utm firstSectionCheckBox;
+        private utm firstOptionCheckBox;
+        private utm firstSubOptionCheckBox;
+        private YQa itemList;
+        private utm secondSectionCheckBox;
+        private H0b secondOptionTextBox;
+        private utm secondOptionCheckBox;
+        private utm secondSubOptionCheckBox;
+        private utm thirdSectionCheckBox;
+        private utm thirdOptionCheckBox;
+        private H0b thirdOptionTextBox;
+        private utm fourthSectionCheckBox;
+        private utm fourthOptionCheckBox;
+        private H0b fourthOptionTextBox;
+        private utm fifthOptionCheckBox;
+        private H0b fifthOptionTextBox;
+        private utm sixthOptionCheckBox;
+        private H0b sixthOptionTextBox;
+        private utm footerCheckBox;
+        private jni firstSectionPanel;
+        private jni secondSectionPanel;
+        private jni thirdSectionPanel;
+        private jni fourthSectionPanel;
+        internal static zZf xXN;
+        /// <summary>
+        /// Builds every control in a fixed order. Each handler is wired as soon as its control
+        /// exists, before the control is added to a panel.
+        /// </summary>
+        public zZf()
+        {
+            txDm.oWct5B();
+            var sections = new jni();
+            sections.zsCZ(k4c.thXy);
+
+            // The first section label gets no top margin. Only the labels after it get the
+            // k4c.lhXT gap, so there is no extra space above the first section.
+            var firstSectionLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(149384)), };
+            firstSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(134800)),
+            };
+            firstSectionCheckBox.Av6m(OnFirstSectionChanged);
+            firstSectionPanel = new jni();
+            firstSectionPanel.zsCZ(k4c.thXy);
+            firstOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152284)),
+            };
+            firstOptionCheckBox.Av6m(OnFirstOptionChanged);
+            firstSubOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152352)),
+            };
+            firstSubOptionCheckBox.Av6m(OnFirstSubOptionChanged);
+            var listLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152402)),
+            };
+            itemList = new YQa();
+            itemList.Gsoz(130d);
+            itemList.ksoA(250d);
+            itemList.Ws7G(true);
+            // The list goes inside a fitting host rather than straight into the panel, so the host
+            // handles its layout.
+            var listHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, Content = itemList, };
+            firstSectionPanel.ks7M(new JnP[] { firstOptionCheckBox, firstSubOptionCheckBox, listLabel, listHost, });
+
+            var secondSectionLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(152488)), };
+            // Adds a top gap that separates this section from the one above. The same margin is
+            // repeated on every later section label.
+            secondSectionLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            secondSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152526)),
+            };
+            secondSectionCheckBox.Av6m(OnSecondSectionChanged);
+            secondSectionPanel = new jni();
+            secondSectionPanel.zsCZ(k4c.thXy);
+            secondOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152580)),
+            };
+            secondOptionCheckBox.Av6m(OnSecondOptionChanged);
+            secondOptionTextBox = new H0b();
+            secondOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(152632)));
+            secondOptionTextBox.ksoA(120d);
+            secondOptionTextBox.qvzJ(OnSecondOptionTextChanged);
+            var secondOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            // A first component of 20 indents the text box under the checkbox it belongs to. All
+            // option text boxes use the same 20.
+            secondOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            secondOptionHost.Content = secondOptionTextBox;
+            secondSubOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152664)),
+            };
+            secondSubOptionCheckBox.Av6m(OnSecondSubOptionChanged);
+            secondSectionPanel.ks7M(new JnP[] { secondOptionCheckBox, secondOptionHost, secondSubOptionCheckBox, });
+
+            var thirdSectionLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(152714)), };
+            thirdSectionLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            thirdSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152748)),
+            };
+            thirdSectionCheckBox.Av6m(OnThirdSectionChanged);
+            thirdSectionPanel = new jni();
+            thirdSectionPanel.zsCZ(k4c.thXy);
+            thirdOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152632)),
+            };
+            thirdOptionCheckBox.Av6m(OnThirdOptionChanged);
+            thirdOptionTextBox = new H0b();
+            thirdOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(152850)));
+            thirdOptionTextBox.ksoA(120d);
+            thirdOptionTextBox.qvzJ(OnThirdOptionTextChanged);
+            var thirdOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            thirdOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            thirdOptionHost.Content = thirdOptionTextBox;
+            thirdSectionPanel.ks7M(new JnP[] { thirdOptionCheckBox, thirdOptionHost, });
+
+            var fourthSectionLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(65308)), };
+            fourthSectionLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            fourthSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152898)),
+            };
+            fourthSectionCheckBox.Av6m(OnFourthSectionChanged);
+            fourthSectionPanel = new jni();
+            fourthSectionPanel.zsCZ(k4c.thXy);
+            fourthOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(152632)),
+            };
+            fourthOptionCheckBox.Av6m(OnFourthOptionChanged);
+            fourthOptionTextBox = new H0b();
+            fourthOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(152998)));
+            fourthOptionTextBox.ksoA(120d);
+            fourthOptionTextBox.qvzJ(OnFourthOptionTextChanged);
+            var fourthOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            fourthOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            fourthOptionHost.Content = fourthOptionTextBox;
+            fifthOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(153046)),
+            };
+            fifthOptionCheckBox.Av6m(OnFifthOptionChanged);
+            fifthOptionTextBox = new H0b();
+            fifthOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(153074)));
+            fifthOptionTextBox.ksoA(120d);
+            fifthOptionTextBox.qvzJ(OnFifthOptionTextChanged);
+            var fifthOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            fifthOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            fifthOptionHost.Content = fifthOptionTextBox;
+            sixthOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
+            {
+                Text = hVv.VV2.DT1g(FxDB.bJku(153118)),
+            };
+            sixthOptionCheckBox.Av6m(OnSixthOptionChanged);
+            sixthOptionTextBox = new H0b();
+            sixthOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(153156)));
+            sixthOptionTextBox.ksoA(120d);
+            sixthOptionTextBox.qvzJ(OnSixthOptionTextChanged);
+            var sixthOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            sixthOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
+            sixthOptionHost.Content = sixthOptionTextBox;
+            fourthSectionPanel.ks7M(new JnP[] { fourthOptionCheckBox, fourthOptionHost, fifthOptionCheckBox, fifthOptionHost, sixthOptionCheckBox, sixthOptionHost, });
+
+            var footerLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(153210)), };
+            footerLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
+            // This box is built without an object initializer because its size is changed to Small
+            // before its text is set. Every other checkbox keeps ControlSize.Regular.
+            footerCheckBox = new utm("", ControlSize.Regular, true, false, false, true);
+            footerCheckBox.Uv6v(ControlSize.Small);
+            footerCheckBox.Text = hVv.VV2.DT1g(FxDB.bJku(153254));
+            footerCheckBox.Av6m(OnFooterOptionChanged);
+
+            sections.ks7M(new JnP[] { firstSectionLabel, firstSectionCheckBox, firstSectionPanel, secondSectionLabel, secondSectionCheckBox, secondSectionPanel, thirdSectionLabel, thirdSectionCheckBox, thirdSectionPanel, fourthSectionLabel, fourthSectionCheckBox, fourthSectionPanel, footerLabel, footerCheckBox, });
+            // Adds -5 to the first component of the standard k4c.ehXM padding. The pane is set to
+            // Fill horizontally and FitCenter vertically.
+            var result = new Tto.ftY() { VerticalAlignment = LayoutAlignment.FitCenter, HorizontalAlignment = LayoutAlignment.Fill, Padding = k4c.ehXM + new SxQx(-5d, 0d, 0d, 0d), };
+            result.Content = sections;
+            Content = result;
+        }
+        /// <summary>
+        /// Stores the section flag, then passes the same flag to the section panel with ts8x. Every
+        /// section handler follows this order.
+        /// </summary>
+        private void OnFirstSectionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.r0lM(firstSectionCheckBox.Selected);
+            firstSectionPanel.ts8x(firstSectionCheckBox.Selected);
+        }
+        /// <summary>
+        /// The sub-option depends on this option, so it gets ts8x with this option's state rather
+        /// than the section's.
+        /// </summary>
+        private void OnFirstOptionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.q0lJ(firstOptionCheckBox.Selected);
+            firstSubOptionCheckBox.ts8x(firstOptionCheckBox.Selected);
+        }
+        private void OnFirstSubOptionChanged(object sender, System.EventArgs e) { bMm7.U0l4(firstSubOptionCheckBox.Selected); }
+        private void OnSecondSectionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.p0l3(secondSectionCheckBox.Selected);
+            secondSectionPanel.ts8x(secondSectionCheckBox.Selected);
+        }
+        /// <summary>
+        /// Unlike the third to sixth options, this one controls two dependents: its text box and
+        /// the second sub-option checkbox.
+        /// </summary>
+        private void OnSecondOptionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.T0lx(secondOptionCheckBox.Selected);
+            secondOptionTextBox.ts8x(secondOptionCheckBox.Selected);
+            secondSubOptionCheckBox.ts8x(secondOptionCheckBox.Selected);
+        }
+        /// <summary>
+        /// The text is stored as it stands. No trimming or checking is done here, so an empty box
+        /// stores an empty string.
+        /// </summary>
+        private void OnSecondOptionTextChanged(object sender, System.EventArgs e) { bMm7.K0lQ(secondOptionTextBox.Text); }
+        private void OnSecondSubOptionChanged(object sender, System.EventArgs e) { bMm7.B0lg(secondSubOptionCheckBox.Selected); }
+        private void OnThirdSectionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.b0ZD(thirdSectionCheckBox.Selected);
+            thirdSectionPanel.ts8x(thirdSectionCheckBox.Selected);
+        }
+        private void OnThirdOptionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.c0ZH(thirdOptionCheckBox.Selected);
+            thirdOptionTextBox.ts8x(thirdOptionCheckBox.Selected);
+        }
+        private void OnThirdOptionTextChanged(object sender, System.EventArgs e) { bMm7.U0Z8(thirdOptionTextBox.Text); }
+        private void OnFourthSectionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.B0l0(fourthSectionCheckBox.Selected);
+            fourthSectionPanel.ts8x(fourthSectionCheckBox.Selected);
+        }
+        private void OnFourthOptionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.R0Cw(fourthOptionCheckBox.Selected);
+            fourthOptionTextBox.ts8x(fourthOptionCheckBox.Selected);
+        }
+        private void OnFourthOptionTextChanged(object sender, System.EventArgs e) { bMm7.N0ZY(fourthOptionTextBox.Text); }
+        private void OnFifthOptionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.z0CM(fifthOptionCheckBox.Selected);
+            fifthOptionTextBox.ts8x(fifthOptionCheckBox.Selected);
+        }
+        private void OnFifthOptionTextChanged(object sender, System.EventArgs e) { bMm7.p0Zp(fifthOptionTextBox.Text); }
+        private void OnSixthOptionChanged(object sender, System.EventArgs e)
+        {
+            bMm7.X0C0(sixthOptionCheckBox.Selected);
+            sixthOptionTextBox.ts8x(sixthOptionCheckBox.Selected);
+        }
+        private void OnSixthOptionTextChanged(object sender, System.EventArgs e) { bMm7.L0Zj(sixthOptionTextBox.Text); }
+        private void OnFooterOptionChanged(object sender, System.EventArgs e) { bMm7.p0ZZ(footerCheckBox.Selected); }
+        /// <summary>
+        /// Reloads every control from bMm7 whenever a new configuration is assigned. Only a setter
+        /// is overridden here.
+        /// </summary>
+        public override dc4 Configuration
+        {
+            set
+            {
+                // The base assignment comes first, so every read below happens after the new
+                // configuration is in place.
+                base.Configuration = value;
+                firstSectionCheckBox.Selected = bMm7.g0lh();
+                // Each panel's ts8x call reads the checkbox that was just assigned. Swapping these
+                // two lines would pass the previous configuration's state.
+                firstSectionPanel.ts8x(firstSectionCheckBox.Selected);
+                firstOptionCheckBox.Selected = bMm7.M0lB();
+                // The parent box must be assigned before this line, because ts8x reads
+                // firstOptionCheckBox.Selected. The sub-option's own value is loaded only
+                // afterwards.
+                firstSubOptionCheckBox.ts8x(firstOptionCheckBox.Selected);
+                firstSubOptionCheckBox.Selected = bMm7.I0lq();
+                // This is an explicit cast. If G0ls returns anything other than a List<Bxsc.sxsB>,
+                // it throws InvalidCastException. A null result passes through the cast as null.
+                itemList.Efu((System.Collections.Generic.List<Bxsc.sxsB>)bMm7.G0ls());
+                secondSectionCheckBox.Selected = bMm7.V0lk();
+                secondSectionPanel.ts8x(secondSectionCheckBox.Selected);
+                secondOptionCheckBox.Selected = bMm7.N0lR();
+                secondOptionTextBox.ts8x(secondOptionCheckBox.Selected);
+                // Both dependents of the second option follow its state, as in
+                // OnSecondOptionChanged. Loading one without the other would leave them out of
+                // step.
+                secondSubOptionCheckBox.ts8x(secondOptionCheckBox.Selected);
+                // The text is loaded after its box gets ts8x, which is the same order the third to
+                // sixth options use.
+                secondOptionTextBox.Text = bMm7.l0lK();
+                secondSubOptionCheckBox.Selected = bMm7.U0li();
+                thirdSectionCheckBox.Selected = bMm7.c0Zb();
+                thirdSectionPanel.ts8x(thirdSectionCheckBox.Selected);
+                thirdOptionCheckBox.Selected = bMm7.T0Z9();
+                thirdOptionTextBox.ts8x(thirdOptionCheckBox.Selected);
+                thirdOptionTextBox.Text = bMm7.D0Zo();
+                fourthSectionCheckBox.Selected = bMm7.w0lT();
+                fourthSectionPanel.ts8x(fourthSectionCheckBox.Selected);
+                fourthOptionCheckBox.Selected = bMm7.q0Zz();
+                fourthOptionTextBox.ts8x(fourthOptionCheckBox.Selected);
+                fourthOptionTextBox.Text = bMm7.B0ZU();
+                fifthOptionCheckBox.Selected = bMm7.K0Ch();
+                fifthOptionTextBox.ts8x(fifthOptionCheckBox.Selected);
+                fifthOptionTextBox.Text = bMm7.i0Zr();
+                sixthOptionCheckBox.Selected = bMm7.i0CT();
+                sixthOptionTextBox.ts8x(sixthOptionCheckBox.Selected);
+                sixthOptionTextBox.Text = bMm7.c0ZA();
+                // The footer has no dependent controls, so only its value is loaded.
+                footerCheckBox.Selected = bMm7.r0Zl();
+            }
+        }
+        /// <summary>
+        /// True while xXN holds no instance.
+        /// </summary>
+        internal static bool lXp() { return xXN == null; }
+        /// <summary>
+        /// Returns the stored instance, which may be null. Check lXp first.
+        /// </summary>
+        internal static zZf mXP() { return xXN; }
+    }
+}

@@ -1,0 +1,218 @@
+namespace ecI
+{
+	/// <summary>
+	/// Undoable ruler-guide edit; the constructor used decides which fields are set, so each edit
+	/// type must be built with its matching constructor.
+	/// </summary>
+	public class Hc9 : CL3.fLG
+	{
+		private readonly Quaratia.DocumentModel.Edit.RulerGuideEditType _editType;
+
+		private readonly FIZ.BIB _matchingTarget;
+
+		private readonly FIZ.BIB _otherTarget;
+
+		private readonly System.Collections.Generic.List<TIm.NIp> _matchingInfos;
+
+		private readonly System.Collections.Generic.List<TIm.NIp> _otherInfos;
+
+		private System.Collections.Generic.List<iIM.AIs> _createdMatching;
+
+		private System.Collections.Generic.List<iIM.AIs> _createdOther;
+
+		private System.Collections.Generic.List<iIM.AIs> _guides;
+
+		private readonly System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>> _originalValues;
+
+		private readonly System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>> _newValues;
+
+		private readonly System.Collections.Generic.List<Kdn.rdV<iIM.AIs, bool>> _originalLockStates;
+
+		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, System.Collections.Generic.IEnumerable<Kdn.rdV<iIM.AIs, int>> guides) : base(true)
+		{
+			_editType = crossingMode;
+			_newValues = new System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>>(guides);
+			_originalValues = new System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>>();
+			Guides = new System.Collections.Generic.List<iIM.AIs>();
+			foreach (Kdn.rdV<iIM.AIs, int> pair in guides)
+			{
+				OriginalValues.Add(new Kdn.rdV<iIM.AIs, int>(pair.First, pair.First.Value));
+				Guides.Add(pair.First);
+			}
+		}
+
+		/// <summary>
+		/// Add constructor: guide infos are split by pgy6() into the matching and other targets;
+		/// Guides stays null until the first Commit.
+		/// </summary>
+		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, FIZ.BIB matchingTarget, FIZ.BIB otherTarget, System.Collections.Generic.IEnumerable<TIm.NIp> guides) : base(true)
+		{
+			_editType = crossingMode;
+			_matchingTarget = matchingTarget;
+			_otherTarget = otherTarget;
+			_matchingInfos = new System.Collections.Generic.List<TIm.NIp>(FHt.jHD.G2Em<TIm.NIp>(guides, (TIm.NIp guideInfo) => guideInfo.pgy6()));
+			_otherInfos = new System.Collections.Generic.List<TIm.NIp>(FHt.jHD.G2Em<TIm.NIp>(guides, (TIm.NIp guideInfo) => !guideInfo.pgy6()));
+		}
+
+		/// <summary>
+		/// Lock/UnLock constructor: records each guide's Locked flag so rollback restores mixed
+		/// states, not a blanket opposite.
+		/// </summary>
+		public Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType crossingMode, System.Collections.Generic.IEnumerable<iIM.AIs> guideObjects) : base(true)
+		{
+			_editType = crossingMode;
+			Guides = new System.Collections.Generic.List<iIM.AIs>(guideObjects);
+			_originalLockStates = new System.Collections.Generic.List<Kdn.rdV<iIM.AIs, bool>>();
+			foreach (iIM.AIs lockData in guideObjects)
+			{
+				OriginalLockStates.Add(new Kdn.rdV<iIM.AIs, bool>(lockData, lockData.Locked));
+			}
+		}
+
+		private Quaratia.DocumentModel.Edit.RulerGuideEditType EditType => _editType;
+
+		private FIZ.BIB MatchingTarget => _matchingTarget;
+
+		private FIZ.BIB OtherTarget => _otherTarget;
+
+		private System.Collections.Generic.List<TIm.NIp> MatchingInfos => _matchingInfos;
+
+		private System.Collections.Generic.List<TIm.NIp> OtherInfos => _otherInfos;
+
+		private System.Collections.Generic.List<iIM.AIs> CreatedMatching
+		{
+			get => _createdMatching;
+			set => _createdMatching = value;
+		}
+
+		private System.Collections.Generic.List<iIM.AIs> CreatedOther
+		{
+			get => _createdOther;
+			set => _createdOther = value;
+		}
+
+		public System.Collections.Generic.List<iIM.AIs> Guides
+		{
+			get => _guides;
+			set => _guides = value;
+		}
+
+		private System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>> OriginalValues => _originalValues;
+
+		private System.Collections.Generic.List<Kdn.rdV<iIM.AIs, int>> NewValues => _newValues;
+
+		private System.Collections.Generic.List<Kdn.rdV<iIM.AIs, bool>> OriginalLockStates => _originalLockStates;
+
+		public override void Commit()
+		{
+			switch (EditType)
+			{
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Add:
+				// A null Guides marks the first commit, which creates the guides; a later commit
+				// (redo) re-adds the same guide objects instead of creating new ones.
+				if (Guides == null)
+				{
+					Guides = new System.Collections.Generic.List<iIM.AIs>();
+					// Both lists start empty so RollBack and redo can test Count even when one
+					// side had no infos.
+					CreatedMatching = new System.Collections.Generic.List<iIM.AIs>();
+					CreatedOther = new System.Collections.Generic.List<iIM.AIs>();
+					if (MatchingInfos.Count > 0)
+					{
+						System.Collections.Generic.List<iIM.AIs> created = new System.Collections.Generic.List<iIM.AIs>(MatchingTarget.YgyM(MatchingInfos));
+						CreatedMatching = created;
+						Guides.AddRange(created);
+					}
+					if (OtherInfos.Count > 0)
+					{
+						System.Collections.Generic.List<iIM.AIs> created = new System.Collections.Generic.List<iIM.AIs>(OtherTarget.YgyM(OtherInfos));
+						CreatedOther = created;
+						Guides.AddRange(created);
+					}
+				}
+				else
+				{
+					if (CreatedMatching.Count > 0)
+					{
+						MatchingTarget.sgyH(CreatedMatching);
+					}
+					if (CreatedOther.Count > 0)
+					{
+						OtherTarget.sgyH(CreatedOther);
+					}
+				}
+				break;
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Remove:
+				// Each guide is removed through its own owner, so guides from different owners can
+				// be removed in one edit.
+				foreach (iIM.AIs guide in Guides)
+				{
+					guide.xg5w().QgyD(guide);
+				}
+				break;
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Move:
+				foreach (Kdn.rdV<iIM.AIs, int> keyValuePair in NewValues)
+				{
+					// Only guides listed in NewValues change; with an empty list nothing moves.
+					keyValuePair.First.Value = keyValuePair.D2ld();
+				}
+				break;
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Lock:
+				foreach (iIM.AIs aiIs in Guides)
+				{
+					aiIs.Locked = true;
+				}
+				break;
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.UnLock:
+				foreach (iIM.AIs aiIs in Guides)
+				{
+					aiIs.Locked = false;
+				}
+				break;
+			}
+			base.Commit();
+		}
+
+		public override void RollBack()
+		{
+			switch (EditType)
+			{
+			// Undo of Add assumes Commit has run at least once, since the created lists are null
+			// before that.
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Add:
+				if (CreatedMatching.Count > 0)
+				{
+					MatchingTarget.LgyV(CreatedMatching);
+				}
+				if (CreatedOther.Count > 0)
+				{
+					OtherTarget.LgyV(CreatedOther);
+				}
+				break;
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Remove:
+				foreach (iIM.AIs aiIs in Guides)
+				{
+					// Remove is undone by handing each guide back to the owner that xg5w()
+					// returns.
+					aiIs.xg5w().hgya(aiIs);
+				}
+				break;
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Move:
+				foreach (Kdn.rdV<iIM.AIs, int> keyValuePair in OriginalValues)
+				{
+					keyValuePair.First.Value = keyValuePair.D2ld();
+				}
+				break;
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.Lock:
+			// Lock and UnLock share one undo: both restore the saved flags.
+			case Quaratia.DocumentModel.Edit.RulerGuideEditType.UnLock:
+				foreach (Kdn.rdV<iIM.AIs, bool> keyValuePair2 in OriginalLockStates)
+				{
+					keyValuePair2.First.Locked = keyValuePair2.D2ld();
+				}
+				break;
+			}
+			base.RollBack();
+		}
+	}
+}

@@ -1,0 +1,33 @@
+namespace fLwJ
+{
+	using System;
+	using System.Runtime.InteropServices;
+	
+	public partial class HLw8 : CriticalHandle
+	{
+		/// <summary>
+		/// A zero handle is invalid and is never released.
+		/// </summary>
+		public override bool IsInvalid
+		{
+			get
+			{
+				return handle == IntPtr.Zero;
+			}
+		}
+	
+		/// <summary>
+		/// The handle must come from AllocHGlobal since it is freed with FreeHGlobal.
+		/// </summary>
+		protected override bool ReleaseHandle()
+		{
+			Marshal.FreeHGlobal(handle);
+			return true;
+		}
+	
+		public nint GetPointer()
+		{
+			return handle;
+		}
+	}
+}

@@ -1,0 +1,478 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using tQX;
+using jeL=Jr9.brh<tQX.VQp>;
+using mvd=VTQ.WTA;
+using ggI=M3A.G3d<VTQ.WTA>;
+using tvl=Vxq4.vxqL;
+
+namespace fQd
+{
+    public partial class wQx : Gnl.Unr
+    {
+        /// <summary>
+        /// Collapses every node without per-node redraws, then redraws once with X96.
+        /// </summary>
+        public void BHW()
+        {
+            if (Wgh.zgc.IsEmpty(nFk())) return;
+            foreach (var node in Wgh.zgc.ITqD<tQX.VQp>(Wgh.zgc.JT4o<tQX.VQp>(KF1())))
+            {
+                Collapse(node, false, true);
+            }
+
+            X96(false);
+        }
+
+        /// <summary>
+        /// Expands all nodes with a single redraw at the end.
+        /// </summary>
+        public void qHB()
+        {
+            if (Wgh.zgc.IsEmpty(nFk())) return;
+            foreach (var node in Wgh.zgc.ITqD<tQX.VQp>(KF1()))
+            {
+                Expand(node, false, true, true);
+            }
+
+            X96(false);
+        }
+
+        /// <summary>
+        /// Collapses the given nodes without notifying the parent scroll view so that it will update.
+        /// Caller must notify the scroll view.
+        /// </summary>
+        /// <param name="nodes"></param>
+        private void Collapse(IEnumerable<tQX.VQp> nodes)
+        {
+            // Nodes are gathered and passed to hVH.FyD1 in one batch instead of one call per node.
+            var collapsedCollection = new jeL();
+            foreach (var n in nodes)
+            {
+                collapsedCollection.Add(hVH.ByDK(n));
+                n.kCPK(false);
+            }
+
+            hVH.FyD1(collapsedCollection);
+        }
+
+        /// <summary>
+        /// Collapses the subtree rooted at node
+        /// </summary>
+        /// <param name="node"></param>
+        /// <param name="updateNodesinScrollView"></param>
+        /// <param name="saveCollapsed"> </param>
+        public void Collapse(tQX.VQp node, bool updateNodesinScrollView = false, bool saveCollapsed = true)
+        {
+            // Returns early when the node is null or Eca is true.
+            if (node == null || node.Eca()) return;
+            // When zT4Q fails, the method returns before saveCollapsed is recorded, so nothing is
+            // remembered for a node that was not collapsed.
+            if (Wgh.zgc.zT4Q<tQX.VQp>(hVH, node))
+            {
+                hVH.FyD1(hVH.ByDK(node));
+                node.kCPK(false);
+            }
+            else
+            {
+                return;
+            }
+            if (saveCollapsed) TCRV(node);
+            if (!updateNodesinScrollView) return;
+            // zVo is set before X96 so the scroll view performs the update.
+            zVo = true;
+            X96(false);
+        }
+
+        public void Expand(tQX.VQp node, bool updateNodesInScrollView = false, bool saveExpanded = true, bool applyFilter = true)
+        {
+            if (node == null || node.Eca()) return;
+            //If this node is already expanded, then don't do anything
+            if (node.BCRt()) return;
+            if (Wgh.zgc.zT4Q<tQX.VQp>(hVH, node))
+            {
+                node.kCPK(true);
+                jeL nodesToInsertIntoFlowTree = hVH.ByDK(node);
+                foreach (var child in nodesToInsertIntoFlowTree) hVH.TyDG(child);
+                if (saveExpanded) xCRC(node);
+                if (applyFilter)
+                {
+                    // The filter is applied to the newly inserted children plus the node itself.
+                    UHi(Wgh.zgc.ITqD<tQX.VQp>(Wgh.zgc.STqI<tQX.VQp>(nodesToInsertIntoFlowTree, new tQX.VQp[] { node })));
+                }
+
+                if (!updateNodesInScrollView) return;
+                zVo = true;
+                X96(false);
+            }
+        }
+
+        public void YHJ()
+        {
+            if (Host != null)
+            {
+                Host.dsF5(this, false);
+                Host.qsFe(AC2b(), this);
+            }
+            // Nodes are disposed before hVH is cleared, while they are still enumerable.
+            foreach (tQX.VQp node in hVH.QyDo()) node.Dispose();
+            hVH.Clear();
+            GC2U(0);
+            using (G9n())
+            {
+                Height = 0d;
+                Width = VC2s();
+            }
+            AF5(System.Guid.Empty);
+            mFN(Guid.Empty);
+            X96(false);
+        }
+
+        public void oHu(tQX.VQp node, int index)
+        {
+            node.cNR(this);
+            hVH.Insert(index, node);
+        }
+
+        protected override void LCRI(System.EventArgs e)
+        {
+            foreach (nQS.jQM item in cVd) item.ts8x(os8R());
+            base.LCRI(e);
+        }
+
+        internal void pHq(tQX.VQp node)
+        {
+            XC2i(new Pee(node));
+            EHm(node, -1);
+        }
+
+        public void TH4(tQX.VQp node)
+        {
+            oHu(node, GH6());
+        }
+
+        public void tHO(Guid id)
+        {
+            hVH.ryD3(id);
+        }
+
+        public virtual yxTX.GxTp xCR9(tQX.VQp node)
+        {
+            return null;
+        }
+
+        public void SHR(Guid id)
+        {
+            // While the client is busy, the refresh is only recorded. The current view state and
+            // target id are kept so kHx can restore them and select the node afterwards.
+            if (EFj())
+            {
+                c2J = true;
+                P2u = Host.GCG9();
+                C2q = id;
+                return;
+            }
+            tvl state;
+            using (PsDj(true))
+            {
+                // The view state is captured before QCRL rebuilds the tree and reapplied after it,
+                // so the refresh does not lose the user's position.
+                state = Host.GCG9();
+                QCRL();
+                Host.NCGf(state);
+                TH0(y9g(id));
+            }
+        }
+
+        private bool EFj()
+        {
+            if (u2W != null) return u2W.cCQu();
+            return false;
+        }
+
+        public virtual hdw.Xdn Client
+        {
+            get { return u2W; }
+            set
+            {
+                // The handler is detached from the old client before replacing it, so a client
+                // never fires kHx after it is swapped out.
+                if (u2W != null)
+                {
+                    u2W.fCQN(new EventHandler(kHx));
+                }
+                u2W = value;
+                if (u2W != null)
+                {
+                    u2W.iCQJ(new EventHandler(kHx));
+                }
+            }
+        }
+
+        public virtual void BCRf()
+        {
+        }
+
+        /// <summary>
+        /// Runs when the client signals. The else-if chain replays at most one deferred action. A
+        /// pending full refresh outranks a pending redraw, which outranks queued filter work,
+        /// because each later one is covered by the earlier.
+        /// </summary>
+        private void kHx(object sender, System.EventArgs e)
+        {
+            if (P2B)
+            {
+                BCRf();
+            }
+            else if (c2J)
+            {
+                c2J = false;
+                V2w = false;
+                QCRL();
+            }
+            else if (V2w)
+            {
+                V2w = false;
+                X96(false);
+            }
+            else if (Wgh.zgc.PTqx<tQX.VQp>(A24))
+            {
+                UHi(Wgh.zgc.ITqD<tQX.VQp>(A24));
+                X96(false);
+            }
+            else if (Wgh.zgc.PTqx<tQX.VQp>(F2O))
+            {
+                qHs(F2O);
+            }
+
+            // The queues and flags are cleared even when a higher-priority branch made them
+            // redundant, so stale work is never replayed later.
+            P2B = false;
+            A24.Clear();
+            F2O.Clear();
+            // Restores the view state captured by SHR while the client was busy. lWM1 marks that
+            // no state was captured.
+            if (!P2u.vWMO())
+            {
+                Host.NCGf(P2u);
+            }
+            // The node selection requested during the busy period runs only after the refresh
+            // above, so it acts on the rebuilt tree.
+            if (C2q != System.Guid.Empty)
+            {
+                TH0(y9g(C2q));
+            }
+            P2u = tvl.lWM1;
+            C2q = System.Guid.Empty;
+        }
+
+        public virtual void QCRL()
+        {
+            // Only sets the pending flag. kHx performs the refresh once the client operation ends.
+            if (EFj())
+            {
+                c2J = true;
+                return;
+            }
+
+            // The flag is cleared first so nested calls made during the refresh are not treated as
+            // pending.
+            c2J = false;
+            OCRK();
+            UHi(Wgh.zgc.ITqD<tQX.VQp>(hVH));
+            X96(false);
+            tn0.Vnt host = Host;
+            if (host != null)
+            {
+                host.dsF5(this, false);
+            }
+            lHa();
+            if (!TV7) return;
+            KCRo(I2a);
+        }
+        /// <summary>
+        ///  This method is called before element is refreshed. Derived trees will override this method to perform specific pre tree refresh tasks.
+        /// </summary>
+        protected virtual void OCRK()
+        {
+        }
+
+        public void aVG(EventHandler handler) => x2R.Add(handler, true);
+
+        public void YVE(EventHandler handler) => x2R.Remove(handler);
+
+        public void lHa() => x2R.QTKX(this, System.EventArgs.Empty);
+
+        public void Search(Predicate<tQX.VQp> filter, string searchTerm = "", bool selectFirstFilteredNode = false)
+        {
+            s2x = filter;
+            I2a = searchTerm;
+            L2i = new jeL();
+
+            // A pending refresh will rebuild and refilter the tree, so node state is not touched
+            // here. The filter and term are still stored for that refresh.
+            if (Host != null && !c2J)
+            {
+                hVH.tyDQ();
+                foreach (var pvt in hVH)
+                {
+                    pvt.HcF(true);
+                    pvt.kCPK(true);
+                }
+                UHi(Wgh.zgc.ITqD<tQX.VQp>(hVH));
+                // The redraw and host update are skipped while the client is busy. kHx replays
+                // them.
+                if (!EFj())
+                {
+                    X96(false);
+                    zHT();
+                    Host.dsF5(this, false);
+                }
+
+                if (selectFirstFilteredNode)
+                {
+                    NFg(Wgh.zgc.dTqq<tQX.VQp>(hVH, new HgT.ag8<tQX.VQp>(eb.cuu.cvl)));
+                }
+            }
+
+            // KCRo receives the term even when filtering was skipped above.
+            if (TV7) KCRo(searchTerm);
+        }
+
+        protected virtual void KCRo(string searchTerm)
+        {
+        }
+
+        public virtual Jr9.brh<Guid> wCRj() => m2g;
+
+        public virtual void HCRp(IEnumerable<tQX.VQp> nodes)
+        {
+            // Applies the remembered collapsed ids, stored by TCRV and removed by xCRC, to the
+            // given nodes.
+            IEnumerable<tQX.VQp> a1 = Wgh.zgc.CTuX<tQX.VQp, Guid>(nodes, wCRj(), new YgM.igb<tQX.VQp, Guid>(eb.cuu.cvm));
+            Collapse(Wgh.zgc.bTuF<tQX.VQp>(a1, new YgM.igb<tQX.VQp, bool>(eb.cuu.cvn)));
+        }
+
+        public virtual void xCRC(tQX.VQp node) => m2g.Remove(node.kCP7());
+
+        public virtual void TCRV(tQX.VQp node) => m2g.Add(node.kCP7());
+
+        protected void UHi(List<tQX.VQp> nodes)
+        {
+            // During a client operation the nodes are queued in A24 and filtered later in one pass
+            // by kHx.
+            if (EFj())
+            {
+                A24.Add(nodes);
+            }
+            else
+            {
+                // An empty input returns without touching L2i or RVb.
+                if (Wgh.zgc.prs(nodes)) return;
+                if (PUi.uUy.hTsc(I2a))
+                {
+                    HCRp(nodes);
+                }
+
+                // Every ancestor of a visible node is collected, so a match deep in the tree stays
+                // reachable once its parents are shown.
+                jeL visible = Wgh.zgc.jTqX<tQX.VQp>(Wgh.zgc.bTuF<tQX.VQp>(nodes, new YgM.igb<tQX.VQp, bool>(bHc)));
+                jeL recentlyAddedVisibleAncestors = new jeL();
+                foreach (tQX.VQp node in visible)
+                {
+                    tQX.VQp parentFromNode = node.DCPw();
+                    while (parentFromNode != null)
+                    {
+                        recentlyAddedVisibleAncestors.Add(parentFromNode);
+                        parentFromNode = parentFromNode.DCPw();
+                    }
+                }
+
+                foreach (tQX.VQp node in Wgh.zgc.aTu2<tQX.VQp>(recentlyAddedVisibleAncestors, new YgM.igb<tQX.VQp, bool>(EHN)))
+                {
+                    node.HcF(false);
+                }
+
+                // L2i is the union of the input nodes, the visible ones and their ancestors. These
+                // are handed to hVH.FyD1 as one batch.
+                L2i = Wgh.zgc.jTqX<tQX.VQp>(Wgh.zgc.jTun<tQX.VQp>(Wgh.zgc.jTun<tQX.VQp>(nodes, visible), recentlyAddedVisibleAncestors));
+                hVH.FyD1(L2i);
+                RVb = -1;
+            }
+        }
+
+        public bool HFz() => g21;
+
+        public void gVw(bool value)
+        {
+            if (g21 == value) return;
+            g21 = value;
+        }
+
+        protected wQx()
+        {
+            VxDz.txDm.oWct5B();
+            HVl = new cxCd.qxCx();
+            DVZ = -1;
+            cVd = new List<nQS.jQM>();
+            V0H.H0d h0d = new("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            h0d.JvrU(Quaratia.Platform.ControlSize.Small);
+            h0d.Font = nvU.jvX.kv34().yvN3();
+            h0d.bClt(wxDc.FxDB.bJku(32816));
+            h0d.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
+            gV9 = h0d;
+            hVH = new SeK();
+            oVn = new List<Guid>();
+            XVU = new rVz.qVm();
+            YVY = new rVz.qVm();
+            wV6 = new M3A.G3d<Pee>();
+            yVr = new M3A.G3d<tvx.evs>();
+            UVp = new M3A.G3d<mvd>();
+            GVX = new M3A.G3d<tvx.evs>();
+            RVA = new rVz.qVm();
+            T2s = wxDc.FxDB.bJku(32850);
+            P2u = tvl.lWM1;
+            A24 = new jeL();
+            F2O = new jeL();
+            x2R = new rVz.qVm();
+            s2x = eb.cuu.cvo;
+            m2g = new Jr9.brh<Guid>();
+            XF0(true);
+            ReadOnly = true;
+            gVw(false);
+            dHj(10d);
+            UF4(Quaratia.Platform.TreeNodeFit.Scroll);
+        }
+
+        public override tn0.Vnt Host
+        {
+            get
+            {
+                return base.Host;
+            }
+            set
+            {
+                // Assigning the same host again does nothing, so E2k is not recreated. Setting
+                // null disposes E2k.
+                if (Object.ReferenceEquals(Host, value)) return;
+                if (value == null)
+                {
+                    E2k?.Dispose();
+                    E2k = null;
+                }
+                else
+                {
+                    o23 = nvU.jvX.Nv3v().tClf<tOu.COq>(false, null, false);
+                    E2k = new GOm.vOw();
+                    E2k.fsOD(o23);
+                    E2k.tCsB(wxDc.FxDB.bJku(31478));
+                    E2k.rs97(new EventHandler(vH3));
+                    E2k.is9d(new EventHandler<Cvq.gv7>(zHg));
+                }
+                base.Host = value;
+            }
+        }
+    }
+}

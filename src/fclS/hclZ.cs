@@ -1,0 +1,49 @@
+using ecly;
+using Lc1K;
+using QA5e;
+using XOFN;
+using xAkU;
+using xAPw;
+
+namespace fclS
+{
+    /// <summary>
+    /// Zone whose stored bounds are the screen rectangle divided by the editor scale, with an
+    /// outline drawn in screen units.
+    /// </summary>
+    public class hclZ : jclI
+    {
+        private readonly YOFg outline;
+        private bool active;
+
+        public void tclK(pA5n value)
+        {
+            // The outline is offset by the scaled editor origin, while the zone bounds are divided
+            // by the scale to give diagram units.
+            outline.JO9W(value - Mc1u.vcsg() * Editor.BcTy());
+            jclM(value / Editor.BcTy());
+        }
+        public override void KLZy(PAk1 context)
+        {
+        }
+        /// <summary>
+        /// Reports activity only through the flag set by vclu.
+        /// </summary>
+        public override bool JLkd()
+        {
+            return active;
+        }
+        public void vclu(bool value)
+        {
+            active = value;
+        }
+        public override bool FLae(dAPE point)
+        {
+            return true;
+        }
+        public override bool JLke()
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace fgYA
+{
+    /// <summary>
+    /// Edits the expand/collapse tree action; the single flag is read and written straight through
+    /// the underlying action.
+    /// </summary>
+    public class IxExpandCollapseTreeAction : Rgcl.lgcu<Quaratia.DocumentModel.Interaction.IxExpandCollapseTreeAction>
+    {
+        public bool ExpandFirstLevel { get { return Ggca().M1I0(OcJ9()); } set { Ggca().M1IW(OcJ9(), value); } }
+    }
+}

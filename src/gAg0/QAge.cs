@@ -1,0 +1,753 @@
+using System;
+using System.Collections.Generic;
+using dO8q;
+using fAUl;
+using eVaz;
+using KA2I;
+using Quaratia.Constants;
+using Quaratia.Platform;
+using hMdF;
+using gAlY;
+using tVuE;
+using pMd1;
+using DAAo;
+using xAPw;
+using lMNp;
+using iAr7;
+using SOWk;
+using XA19;
+using dLvA;
+using UO8i;
+using qAoa;
+using cAUL;
+using eAhI;
+using AAU0;
+using yAZN;
+using DOZ1;
+
+namespace gAg0
+{
+    /// <summary>
+    /// Style set for one element: each named setting is an entry looked up by PName, and typed
+    /// accessors cast that entry to the value type its name carries. A cast fails at runtime if an
+    /// entry of another type is stored under that name.
+    /// </summary>
+    public class QAge : mAra<zO8b>, qO8M
+    {
+        /// <summary>
+        /// Both constructors run the same static call after the base has stored the styles.
+        /// </summary>
+        public QAge(params zO8b[] styles) : base(styles)
+        {
+            DLvO.MTTr();
+        }
+
+        public QAge(IEnumerable<zO8b> a) : base(a)
+        {
+            DLvO.MTTr();
+        }
+
+        /// <summary>
+        /// Returns an empty set of this type, so base-class code that copies or builds sets keeps
+        /// the derived type.
+        /// </summary>
+        public override mAra<zO8b> Create() => new QAge();
+
+        /// <summary>
+        /// Returns the entry's value as an object, for callers that work with settings by name
+        /// instead of by type.
+        /// </summary>
+        public object ValueAsObject(PName a) => this[a].QFgN();
+
+        public WAUM<Guid> aAgl() => (WAUM<Guid>)this[PName.BASE_STYLE];
+
+        public nAol Font
+        {
+            get
+            {
+                // The font is built from the current name and size. The typeface is then swapped
+                // for the render typeface so bold and italic overrides reach the drawn text.
+                nAol nAol = new nAol(QAg7().Value, hANF().Value);
+                nAol.RAQU(TypefaceForRender);
+                // Underline counts only when it is overridden and true. A value that is not
+                // overridden is ignored even if it reads true.
+                nAol.Underline = nANb().Overridden && nANb().Value;
+                return nAol;
+            }
+        }
+
+        public WAUM<string> QAg7() => (WAUM<string>)this[PName.FONT_NAME];
+
+        public string FontName
+        {
+            get => QAg7().Value;
+            set
+            {
+                VArz(PName.FONT_NAME, value);
+            }
+        }
+
+        /// <summary>
+        /// True if any of the six settings that shape the typeface reports the flag checked here:
+        /// name, weight, style, stretch, bold or italic. Size is not part of the typeface and is
+        /// not checked.
+        /// </summary>
+        public bool MustGenerateTypeface
+        {
+            get
+            {
+                return QAg7().lA1H()
+                    || JANU().lA1H()
+                    || IANA().lA1H()
+                    || jANq().lA1H()
+                    || aAN9().lA1H()
+                    || hANT().lA1H();
+            }
+        }
+
+        public tAhV Typeface => new tAhV(QAg7(), JANU(), IANA(), jANq());
+
+        public tAhV TypefaceForRender
+        {
+            get
+            {
+                tAhV typeface = Typeface;
+                // Bold and italic are folded into the typeface only when one of them is set.
+                // Otherwise the plain typeface built from name, weight, style and stretch is
+                // returned unchanged.
+                if (aAN9().YA1b() || hANT().YA1b())
+                {
+                    // Both overrides are applied before the final call, so that call sees bold and
+                    // italic together.
+                    typeface.AAhO(aAN9());
+                    typeface.DAhM(hANT());
+                    typeface.mAhE();
+                }
+
+                return typeface;
+            }
+        }
+
+        /// <summary>
+        /// Reads underline and strikethrough together through a shared helper. The two flags are
+        /// returned through the out parameters.
+        /// </summary>
+        public bool hAgW(out bool a, out bool b) => zO8b.wO8t(this[PName.UNDERLINE], this[PName.STRIKETHROUGH], out a, out b);
+
+        public WAUM<dAPE> RAg6() => (WAUM<dAPE>)this[PName.LOCATION];
+
+        public WAUM<XMN2> eAg5() => (WAUM<XMN2>)this[PName.SIZE];
+
+        public WAUM<double> fAg8() => (WAUM<double>)this[PName.BUTTON_SIZE];
+
+        public WAUM<Position> IAg2() => (WAUM<Position>)this[PName.PIN_HORIZONTAL];
+
+        public WAUM<Position> QAgz() => (WAUM<Position>)this[PName.PIN_VERTICAL];
+
+        public WAUM<bool> AANr() => (WAUM<bool>)this[PName.FIXED_HEIGHT];
+
+        public WAUM<bool> DANN() => (WAUM<bool>)this[PName.FIXED_WIDTH];
+
+        public WAUM<bool> WANV() => (WAUM<bool>)this[PName.VISIBLE];
+
+        /// <summary>
+        /// Placed, bold, italic and the IX style setting have their own entry types instead of the
+        /// generic wrapper. Casting them to the wrapper would fail.
+        /// </summary>
+        public lAUe PANy() => (lAUe)this[PName.PLACED];
+
+        public WAUM<int> JANU() => (WAUM<int>)this[PName.FONT_WEIGHT];
+
+        public WAUM<AxFontStyle> IANA() => (WAUM<AxFontStyle>)this[PName.FONT_STYLE];
+
+        public WAUM<int> jANq() => (WAUM<int>)this[PName.FONT_STRETCH];
+
+        public WAUM<double> hANF() => (WAUM<double>)this[PName.FONT_SIZE];
+
+        public lAUe aAN9() => (lAUe)this[PName.BOLD];
+
+        public lAUe hANT() => (lAUe)this[PName.ITALIC];
+
+        public WAUM<bool> nANb() => (WAUM<bool>)this[PName.UNDERLINE];
+
+        public WAUM<qAlB> LANB() => (WAUM<qAlB>)this[PName.FORE_GROUND_FILL];
+
+        public WAUM<qAlB> HAN3() => (WAUM<qAlB>)this[PName.FILL];
+
+        public WAUM<qAlB> SANE() => (WAUM<qAlB>)this[PName.BORDER_FILL];
+
+        public WAUM<double> KANt() => (WAUM<double>)this[PName.OPACITY];
+
+        public WAUM<double> oANm() => (WAUM<double>)this[PName.CORNER_RADIUS];
+
+        public WAUM<AxStringAlignment> SANo() => (WAUM<AxStringAlignment>)this[PName.HORIZONTAL_ALIGNMENT];
+
+        public WAUM<AxStringAlignment> UANf() => (WAUM<AxStringAlignment>)this[PName.VERTICAL_ALIGNMENT];
+
+        public WAUM<double> rANn() => (WAUM<double>)this[PName.PADDING_LEFT];
+
+        public WAUM<double> EAN0() => (WAUM<double>)this[PName.PADDING_TOP];
+
+        public WAUM<double> iANX() => (WAUM<double>)this[PName.PADDING_RIGHT];
+
+        public WAUM<double> QANS() => (WAUM<double>)this[PName.PADDING_BOTTOM];
+
+        public WAUM<double> OANK() => (WAUM<double>)this[PName.BORDER_WIDTH];
+
+        public WAUM<LineStyle> qANa() => (WAUM<LineStyle>)this[PName.LINE_PATTERN];
+
+        public WAUM<IMdL> kAN7() => (WAUM<IMdL>)this[PName.LINE_ENDS];
+
+        public WAUM<double> uANC() => (WAUM<double>)this[PName.LINE_SPACING];
+
+        public WAUM<LAAh> YAN6() => (WAUM<LAAh>)this[PName.BULLETED_LIST];
+
+        public WAUM<FOWa> fAN5() => (WAUM<FOWa>)this[PName.IMAGE];
+
+        public WAUM<FOWa> iAN8() => (WAUM<FOWa>)this[PName.BACK_IMAGE];
+
+        public WAUM<TMdy> HAN2() => (WAUM<TMdy>)this[PName.IMAGE_ALIGNMENT];
+
+        public WAUM<ImageRepeat> GANz() => (WAUM<ImageRepeat>)this[PName.IMAGE_REPEAT];
+
+        public WAUM<mAZg> VAcr() => (WAUM<mAZg>)this[PName.IMAGE_FILTER];
+
+        public tAUK lAcN() => (tAUK)this[PName.IX_STYLES];
+
+        public WAUM<double> rAcV() => (WAUM<double>)this[PName.ROTATION];
+
+        public WAUM<bA2V> vAcy() => (WAUM<bA2V>)this[PName.OUTER_SHADOW];
+
+        public WAUM<bA2V> WAcU() => (WAUM<bA2V>)this[PName.INNER_SHADOW];
+
+        public WAUM<bA2V> mAcA() => (WAUM<bA2V>)this[PName.TEXT_SHADOW];
+
+        public WAUM<Position> iAcq() => (WAUM<Position>)this[PName.BORDER_VISIBILITY];
+
+        public WAUM<Position> mAcF() => (WAUM<Position>)this[PName.CORNER_VISIBILITY];
+
+        public WAUM<double> sAc9() => (WAUM<double>)this[PName.CHARACTER_SPACING];
+
+        public WAUM<Baseline> lAcT() => (WAUM<Baseline>)this[PName.TEXT_BASELINE];
+
+        public WAUM<LetterCasing> eAcb() => (WAUM<LetterCasing>)this[PName.LETTER_CASE];
+
+        public WAUM<bool> xAcB() => (WAUM<bool>)this[PName.STRIKETHROUGH];
+
+        public WAUM<Guid> qAc3() => (WAUM<Guid>)this[PName.MASTER_VIEW];
+
+        public dAPE Location
+        {
+            get => RAg6().Value;
+            set
+            {
+                VArz(PName.LOCATION, value);
+            }
+        }
+
+        public XMN2 Size
+        {
+            get => eAg5().Value;
+            set
+            {
+                VArz(PName.SIZE, value);
+            }
+        }
+
+        public Position FAcm() => IAg2().Value;
+
+        public void YAch(Position a)
+        {
+            VArz(PName.PIN_HORIZONTAL, a);
+        }
+
+        public Position VAcQ() => QAgz().Value;
+
+        public void AAcf(Position a)
+        {
+            VArz(PName.PIN_VERTICAL, a);
+        }
+
+        public bool oAcn() => AANr().Value;
+
+        public void lAce(bool a)
+        {
+            VArz(PName.FIXED_HEIGHT, a);
+        }
+
+        public bool DAcW() => DANN().Value;
+
+        public void LAcX(bool a)
+        {
+            VArz(PName.FIXED_WIDTH, a);
+        }
+
+        /// <summary>
+        /// Reads as positioned by constraints. This is true if height or width is fixed, or if
+        /// either pin is not 0. It is false only when neither dimension is fixed and both pins are
+        /// 0.
+        /// </summary>
+        public bool mAgX()
+        {
+            if (!oAcn())
+            {
+                if (!DAcW())
+                {
+                    if (FAcm() == 0)
+                    {
+                        return VAcQ() != 0;
+                    }
+                }
+            }
+
+            return true;
+        }
+
+        public bool Visible
+        {
+            get => WANV().Value;
+            set
+            {
+                VArz(PName.VISIBLE, value);
+            }
+        }
+
+        public BoolOverride Placed
+        {
+            get => PANy().Value;
+            set
+            {
+                VArz(PName.PLACED, value);
+            }
+        }
+
+        public int FontWeight
+        {
+            get => JANU().Value;
+            set
+            {
+                VArz(PName.FONT_WEIGHT, value);
+            }
+        }
+
+        public AxFontStyle FontStyle
+        {
+            get => IANA().Value;
+            set
+            {
+                VArz(PName.FONT_STYLE, value);
+            }
+        }
+
+        public int FontStretch
+        {
+            get => jANq().Value;
+            set
+            {
+                VArz(PName.FONT_STRETCH, value);
+            }
+        }
+
+        public double FontSize
+        {
+            get => hANF().Value;
+            set
+            {
+                VArz(PName.FONT_SIZE, value);
+            }
+        }
+
+        public BoolOverride Bold
+        {
+            get => aAN9().Value;
+            set
+            {
+                VArz(PName.BOLD, value);
+            }
+        }
+
+        public BoolOverride Italic
+        {
+            get => hANT().Value;
+            set
+            {
+                VArz(PName.ITALIC, value);
+            }
+        }
+
+        public bool Underline
+        {
+            get => nANb().Value;
+            set
+            {
+                VArz(PName.UNDERLINE, value);
+            }
+        }
+
+        public double CharacterSpacing
+        {
+            get => sAc9().Value;
+            set
+            {
+                VArz(PName.CHARACTER_SPACING, value);
+            }
+        }
+
+        public Baseline TextBaseline
+        {
+            get => lAcT().Value;
+            set
+            {
+                VArz(PName.TEXT_BASELINE, value);
+            }
+        }
+
+        public LetterCasing LetterCase
+        {
+            get => eAcb().Value;
+            set
+            {
+                VArz(PName.LETTER_CASE, value);
+            }
+        }
+
+        public bool Strikethrough
+        {
+            get => xAcB().Value;
+            set
+            {
+                VArz(PName.STRIKETHROUGH, value);
+            }
+        }
+
+        public Guid iAVy() => qAc3().Value;
+
+        public void yAV1(Guid a)
+        {
+            VArz(PName.MASTER_VIEW, a);
+        }
+
+        public qAlB ForeGroundFill
+        {
+            get => LANB().Value;
+            set
+            {
+                VArz(PName.FORE_GROUND_FILL, value);
+            }
+        }
+
+        public qAlB Fill
+        {
+            get => HAN3().Value;
+            set
+            {
+                VArz(PName.FILL, value);
+            }
+        }
+
+        public qAlB BorderFill
+        {
+            get => SANE().Value;
+            set
+            {
+                VArz(PName.BORDER_FILL, value);
+            }
+        }
+
+        public double Opacity
+        {
+            get => KANt().Value;
+            set
+            {
+                VArz(PName.OPACITY, value);
+            }
+        }
+
+        public double CornerRadius
+        {
+            get => oANm().Value;
+            set
+            {
+                VArz(PName.CORNER_RADIUS, value);
+            }
+        }
+
+        public AxStringAlignment HorizontalAlignment
+        {
+            get => SANo().Value;
+            set
+            {
+                VArz(PName.HORIZONTAL_ALIGNMENT, value);
+            }
+        }
+
+        public AxStringAlignment VerticalAlignment
+        {
+            get => UANf().Value;
+            set
+            {
+                VArz(PName.VERTICAL_ALIGNMENT, value);
+            }
+        }
+
+        public double PaddingLeft
+        {
+            get => rANn().Value;
+            set
+            {
+                VArz(PName.PADDING_LEFT, value);
+            }
+        }
+
+        public double PaddingTop
+        {
+            get => EAN0().Value;
+            set
+            {
+                VArz(PName.PADDING_TOP, value);
+            }
+        }
+
+        public double PaddingRight
+        {
+            get => iANX().Value;
+            set
+            {
+                VArz(PName.PADDING_RIGHT, value);
+            }
+        }
+
+        public double PaddingBottom
+        {
+            get => QANS().Value;
+            set
+            {
+                VArz(PName.PADDING_BOTTOM, value);
+            }
+        }
+
+        public double BorderWidth
+        {
+            get => OANK().Value;
+            set
+            {
+                VArz(PName.BORDER_WIDTH, value);
+            }
+        }
+
+        public LineStyle LinePattern
+        {
+            get => qANa().Value;
+            set
+            {
+                VArz(PName.LINE_PATTERN, value);
+            }
+        }
+
+        public IMdL LineEnds
+        {
+            get => kAN7().Value;
+            set
+            {
+                VArz(PName.LINE_ENDS, value);
+            }
+        }
+
+        public double LineSpacing
+        {
+            get => uANC().Value;
+            set
+            {
+                VArz(PName.LINE_SPACING, value);
+            }
+        }
+
+        public LAAh ListInfo
+        {
+            get => YAN6().Value;
+            set
+            {
+                VArz(PName.BULLETED_LIST, value);
+            }
+        }
+
+        public FOWa Image
+        {
+            get => fAN5().Value;
+            set
+            {
+                VArz(PName.IMAGE, value);
+            }
+        }
+
+        public FOWa BackImage
+        {
+            get => iAN8().Value;
+            set
+            {
+                VArz(PName.BACK_IMAGE, value);
+            }
+        }
+
+        public TMdy ImageAlignment
+        {
+            get => HAN2().Value;
+            set
+            {
+                VArz(PName.IMAGE_ALIGNMENT, value);
+            }
+        }
+
+        public ImageRepeat ImageRepeat
+        {
+            get => GANz().Value;
+            set
+            {
+                VArz(PName.IMAGE_REPEAT, value);
+            }
+        }
+
+        public mAZg ImageFilter
+        {
+            get => VAcr().Value;
+            set
+            {
+                VArz(PName.IMAGE_FILTER, value);
+            }
+        }
+
+        public SOZy OAVR() => lAcN().Value;
+
+        public void vAV6(SOZy a)
+        {
+            VArz(PName.IX_STYLES, a);
+        }
+
+        public double Rotation
+        {
+            get => rAcV().Value;
+            set
+            {
+                VArz(PName.ROTATION, value);
+            }
+        }
+
+        public bA2V OuterShadow
+        {
+            get => vAcy().Value;
+            set
+            {
+                VArz(PName.OUTER_SHADOW, value);
+            }
+        }
+
+        public bA2V InnerShadow
+        {
+            get => WAcU().Value;
+            set
+            {
+                VArz(PName.INNER_SHADOW, value);
+            }
+        }
+
+        public bA2V TextShadow
+        {
+            get => mAcA().Value;
+            set
+            {
+                VArz(PName.TEXT_SHADOW, value);
+            }
+        }
+
+        public Position BorderVisibility
+        {
+            get => iAcq().Value;
+            set
+            {
+                VArz(PName.BORDER_VISIBILITY, value);
+            }
+        }
+
+        public Position CornerVisibility
+        {
+            get => mAcF().Value;
+            set
+            {
+                VArz(PName.CORNER_VISIBILITY, value);
+            }
+        }
+
+        public double ButtonSize
+        {
+            get => fAg8().Value;
+            set
+            {
+                VArz(PName.BUTTON_SIZE, value);
+            }
+        }
+
+        /// <summary>
+        /// Puts the given styles in front of the current ones. The leading count grows by their
+        /// number, so a later removal takes all of them out.
+        /// </summary>
+        public void DAgZ(mAra<zO8b> a)
+        {
+            // Inserting at index 0 keeps the added entries ahead of the element's own, so they are
+            // met first in the list's order.
+            InsertRange(0, a);
+            // Example: with 2 leading entries and 3 inserted, the count becomes 5.
+            rAgH(SAg9() + a.Count);
+            tAgx();
+        }
+
+        /// <summary>
+        /// Undoes every leading insertion at once: the first SAg9() entries are dropped and the
+        /// count is reset to 0.
+        /// </summary>
+        public void hAgS()
+        {
+            // Removal must use the count before it is reset. Resetting first would remove nothing.
+            RemoveRange(0, SAg9());
+            rAgH(0);
+            tAgx();
+        }
+
+        /// <summary>
+        /// True when the border would not show. Any one of these makes it invisible: near-zero
+        /// opacity (unless the caller sets the flag to skip that test), a width of zero or less, no
+        /// line pattern, or a transparent border fill.
+        /// </summary>
+        public bool TAgu(bool a = false)
+        {
+            // Opacity is compared against 0.00001 rather than exactly 0, so a fully faded element
+            // still counts as invisible. Passing true skips this test, so only the border's own
+            // settings decide.
+            if (tVuE.XVuG.cVuv(Opacity, 0.00001) && !a)
+            {
+                return true;
+            }
+
+            // Negative widths are treated like zero, so a width of -1 also hides the border.
+            if (BorderWidth <= 0)
+            {
+                return true;
+            }
+
+            if (LinePattern == LineStyle.None)
+            {
+                return true;
+            }
+
+            return BorderFill.IsTransparent;
+        }
+
+        /// <summary>
+        /// True if any entry passes the first check and has the given id. The result is false when
+        /// the set is empty.
+        /// </summary>
+        public bool gAgK(Guid a)
+        {
+            return this.AV7e(s => s.cO8X().eA1T() && s.COzV() == a);
+        }
+    }
+}

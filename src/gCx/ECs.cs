@@ -1,0 +1,17 @@
+using Quaratia.DocumentModel.Interaction;
+using YG1;
+
+namespace gCx
+{
+    /// <summary>
+    /// Editing model holding one flag that selects expand or collapse.
+    /// </summary>
+    public class ECs : kGg<IxExpandCollapseTreeAction>
+    {
+        public bool Expand
+        {
+            get { return ntp7().GetExpand(VylF()); }
+            set { ntp7().SetExpand(VylF(), value); }
+        }
+    }
+}

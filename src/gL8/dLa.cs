@@ -1,0 +1,354 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Constants;
+using Quaratia.Platform;
+using Quaratia.Platform.Controls;
+using Quaratia.Platform.ObjectPersistanceContext;
+using GxQJ;
+using h4Q.M4A;
+using HxxX;
+using nxAg;
+using uv8;
+
+namespace gL8
+{
+    using T = dLa;
+
+    public partial class dLa : ELP.JLl
+    {
+        public V0H.H0d zh9j;
+
+        private readonly M3A.G3d<S2p.i2D<bool>> firstToggleHandlers;
+
+        private readonly M3A.G3d<S2p.i2D<bool>> secondToggleHandlers;
+				
+        public bool bhHw;
+
+        /// <summary>
+        /// Builds the panel for one interaction state. Every key in Ah5i gets its style slot filled
+        /// before nh50 applies the requested state, so nh50 never meets a key without a value.
+        /// </summary>
+        public dLa(PM6.RMZ model, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, System.Collections.Generic.IEnumerable<YJv.oJ2> sources = null)
+        :
+            base(model, sources)
+        {
+            firstToggleHandlers = new M3A.G3d<S2p.i2D<bool>>();
+            secondToggleHandlers = new M3A.G3d<S2p.i2D<bool>>();
+            InitializeLayout();
+            AhfX(lhfY());
+            foreach (var styleState in Ah5i.Keys) {
+                Sh5g[styleState] = Xxsz.fxsm.Qmmf<HxxX.lxxp>();
+            }
+            nh50(state);
+        }
+
+        private void InitializeLayout()
+        {
+            bhf5();
+            eshP(10);
+            Oshq(new [] { x0g.Y0U.usto });
+            nshJ(new [] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            var panel = new StylePropertyPanel(this, Gh5J.uCEn().Sm0E());
+            panel.Uhn7(Wgh.zgc.Count((object)jhfj()) * 5);
+            panel.lhnH(QxQd.SxQx.OmYO());
+            phfn(panel);
+            ehfe(dhfS());
+            // The height is recomputed each time the editor list resizes. It is the link's height
+            // plus the list's height plus a 10-pixel gap, so with a 20-pixel link and a 200-pixel
+            // list it is 230.
+            dhfS().Ms8p((sender, args) => Height = zh9j.Height + 10 + dhfS().Height);
+            var statesLink = new V0H.H0d(string.Concat(wxDc.FxDB.bJku(117736), hVv.VV2.DT1g("_HOVER_STATES_LINK_TITLE")), norratra.HtN.Current.yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            statesLink.bClt("States");
+            statesLink.tvpw(norratra.HtN.avcn().LinkMouseoverColor);
+            statesLink.Cursor = bxT8.rxTa.OWCp();
+            statesLink.rCEj(true);
+            zh9j = statesLink;
+            ks7M(new GnV.JnP[] {dhfS(), zh9j});
+            zh9j.osDP(OnStatesLinkClicked);
+            GCsJ();
+        }
+
+        /// <summary>
+        /// The Hint state takes precedence over the style mode. Any mode not listed falls through
+        /// to the four-property default.
+        /// </summary>
+        public Quaratia.Constants.PName[] xh97() => ih5T() == IxStyleState.Hint
+            ? new[] { PName.BASE_STYLE, PName.FORE_GROUND_FILL, PName.ITALIC }
+            : Ch5h() switch
+            {
+                StyleMode.light or StyleMode.neutral or StyleMode.medium or StyleMode.bold => new[] { PName.BASE_STYLE, PName.FILL, PName.FORE_GROUND_FILL },
+                StyleMode.dark => new[] { PName.BASE_STYLE, PName.OPACITY, PName.IMAGE, PName.IMAGE_FILTER },
+                _ => new[] { PName.BASE_STYLE, PName.FILL, PName.FORE_GROUND_FILL, PName.OPACITY }
+            };
+
+        private void OnEditCommitted(object sender, EventArgs e)
+        {
+            using (mh5W.iMnF())
+                mh5W.jMnc();
+        }
+
+        private void OnIndexChanged(object sender, S2p.i2D<int> e)
+        {
+            if (jSk.kSN.hygT(mh5W.cMjt()))
+                mh5W.xMjy().nyPJ.uyyn(e.Value);
+        }
+
+        private void OnValueChanged(object sender, S2p.i2D<GxQJ.NxQk> e)
+        {
+            var editor = (cQt.sQv) sender;
+            // mh5W.lyt6 holds the flag that SetModelFlag controls for the length of the edit. The
+            // scope writes the previous value back when it is disposed, even if WtPi throws.
+            using var flagScope = RUk.lUN.kTWc(SetModelFlag, mh5W.lyt6);
+            Jqt.Jqv.WtPi(mh5W, e.Value, editor.NUg());
+        }
+
+        private void OnStatesLinkClicked(object sender, C20.a2t e)
+        {
+            // Ah5w stays off while the state settings open. It is switched back on only when
+            // Ls7z() reports false afterwards.
+            if (zh9j.os8R())
+            {
+                Ah5w(false);
+                gL3.GLV.dh5k(mh5W, ih5T(), lhfY());
+                if (!Ls7z())
+                    Ah5w(true);
+            }
+        }
+
+        public void ph9Y(System.EventHandler<S2p.i2D<bool>> handler) => firstToggleHandlers.Add(handler, true);
+
+        public void yh96(System.EventHandler<S2p.i2D<bool>> handler) => firstToggleHandlers.Remove(handler);
+
+        public void kh9p(System.EventHandler<S2p.i2D<bool>> handler) => secondToggleHandlers.Add(handler, true);
+
+        public void ch9X(System.EventHandler<S2p.i2D<bool>> handler) => secondToggleHandlers.Remove(handler);
+        
+        protected override void qC4z(object sender, System.EventArgs e)
+        {
+            // bhHw is captured here and written back when the scope ends. A refresh nested inside
+            // another update therefore leaves the outer value in place when it finishes.
+            using var updatingScope = RUk.lUN.kTWc(RestoreUpdatingAfterRefresh, bhHw);
+            Qhfc();
+            Sh9V();
+            KhfF();
+        }
+
+        public void dh92()
+        {
+            using var updatingScope = RUk.lUN.kTWc(RestoreUpdatingAfterReset, bhHw);
+            // When LJz.CJm.j0mm rejects the current source and state, the panel only refreshes and
+            // keeps its current Style. The placeholder style is assigned only when the check
+            // passes.
+            if (!LJz.CJm.j0mm(Ehfp(), ih5T()))
+            {
+                Qhfc();
+                return;
+            }
+            // Overrides is false, so ApplyProperty shows editors only for properties that already
+            // have one. No new editor is created for a property that is not overridden.
+            Style = new HxxX.lxxp((gzw.qzn) default, "_RT_STRING_UNKNOWN", true)
+            {
+                Overrides = false
+            };
+            dhfS().phn2(true);
+            KhfF();
+        }
+        
+        public override void Dispose()
+        {
+            // The handlers are detached inside the scope, before base.Dispose runs. At that point
+            // dhfS() still returns the editors, so each one can still be reached and unhooked.
+            using (RUk.lUN.kTWc(RestoreUpdatingAfterDispose, bhHw))
+            {
+                Oh5O.Ht4x();
+                FhfV();
+                Style = null;
+                foreach (var editor in dhfS().UhUa()) {
+                    DetachEditor(editor);
+                }
+            }
+            base.Dispose();
+        }
+
+        private void AttachEditor(cQt.sQv editor)
+        {
+            editor.lUI().QsaZ(OnEditorVisibleChanged);
+            editor.SU5(OnValueChanged);
+            editor.jUN(OnIndexChanged);
+            editor.nU9(OnEditCommitted);
+            // DetachEditor reverses every subscription made here. The two methods must stay in
+            // step, or the disposed panel stays referenced through the editors' events.
+            editor.mnY(mh5W.xMjy().nyPJ);
+        }
+
+        private void OnEditorVisibleChanged(object sender, System.EventArgs e)
+        {
+            var control = (nfA.afH)sender;
+            // Focus moves to the panel only when an editor becomes visible. Hiding an editor
+            // leaves focus where it is.
+            if (!control.Visible) return;
+            Focus();
+        }
+
+        private void DetachEditor(cQt.sQv editor)
+        {
+            editor.lUI().SsaC(OnEditorVisibleChanged);
+            editor.YUe(OnValueChanged);
+            editor.eUS(OnIndexChanged);
+            editor.rUH(OnEditCommitted);
+            editor.nn6(mh5W.xMjy().nyPJ);
+        }
+
+        public override void GCsJ()
+        {
+            // When every editor ends up hidden, the defaults from xh97 are shown. The panel is
+            // never left with no visible editors.
+            var allHidden = true;
+            using (var editors = dhfS().thUs.GetEnumerator())
+            {
+                while (editors.MoveNext())
+                {
+                    var editor = editors.Current;
+                    editor.Visible = editor.LyeQ();
+                    if (editor.Visible)
+                        allHidden = false;
+                }
+            }
+            if (allHidden)
+                dhfS().tCsC(true, xh97());
+        }
+
+        protected override void eCsN(object sender, Tvu<PName> e)
+        {
+            using var updatingScope = RUk.lUN.kTWc(RestoreUpdatingAfterPropertiesChanged, bhHw);
+            FhfV();
+            Sh9V();
+            KhfF();
+        }
+
+        private void SetModelFlag(bool value)
+        {
+            mh5W.lyt6 = value;
+        }
+
+        private void RestoreUpdatingAfterRefresh(bool value) 
+        { 
+            bhHw = value; 
+        }
+
+        private void RestoreUpdatingAfterReset(bool value) 
+        { 
+            bhHw = value; 
+        }
+
+        private void RestoreUpdatingAfterDispose(bool value) 
+        { 
+            bhHw = value; 
+        }
+
+        private void RestoreUpdatingAfterPropertiesChanged(bool value) 
+        { 
+            bhHw = value;
+        }
+
+        private sealed class StylePropertyPanel : 
+            z4y.G4b
+        {
+            private readonly T owner;
+
+            public StylePropertyPanel(T owner, double columnWidth = 72)
+            : base(ControlSize.Regular, true, true, columnWidth, 120)
+            {
+                lhnH(QxQd.SxQx.OmYO());
+                this.owner = owner;
+                Es7T(nhUT, true);
+                AddProperties(PName.BASE_STYLE, PName.TYPEFACE);
+            }
+
+            private void AddProperties(params Quaratia.Constants.PName[] names)
+            {
+                Wgh.zgc.IT4E<Quaratia.Constants.PName>(names, AddProperty);
+            }
+
+            /// <summary>
+            /// A null result from the base is returned unchanged. None of the wiring below runs for
+            /// a property the base could not build.
+            /// </summary>
+            protected override h4Q.M4A.gDp kCsw(Quaratia.Constants.PName name)
+            {
+                var editor = base.kCsw(name);
+                if (editor == null) return editor;
+                if (Style != null)
+                    ApplyProperty(Style[name], Style.Capabilities);
+                if (Xxsz.fxsm.PmWE.Contains(name))
+                    editor.TyeI(owner.ahff);
+                if (editor is h4Q.M4A.uWs styledEditor)
+                    owner.AttachEditor(styledEditor.rycS);
+                return editor;
+            }
+
+            private h4Q.M4A.gDp GetOrAddEditor(Quaratia.Constants.PName name)
+            {
+                // An existing editor is reused, so each property name has at most one editor.
+                var existing = OhSY(name, false, -1);
+                if (existing != null) return existing;
+
+                var editor = kCsw(name);
+                if (editor == null) return null;
+
+                // The new editor is placed before the first existing editor that comes later in
+                // YhUg. When there is none, it goes at the end, so the display order follows YhUg.
+                int index = Wgh.zgc.GT4Z<Quaratia.Constants.PName>(YhUg, name);
+                var control = Wgh.zgc.dTqq<h4Q.M4A.gDp>(Wgh.zgc.ATu5<h4Q.M4A.gDp>(rs7e()), IsAfter);
+
+                Fs70(control == null ? Wgh.zgc.Count((object)rs7e()) : Wgh.zgc.GT4Z<GnV.JnP>(rs7e(), control), editor, true);
+                return editor;
+
+                bool IsAfter(h4Q.M4A.gDp other)
+                {
+                    return Wgh.zgc.GT4Z<Quaratia.Constants.PName>(YhUg, other.Uyeu()) > index;
+                }
+            }
+
+            public override void tCsC(bool visible, params Quaratia.Constants.PName[] names)
+            {
+                for (var i = 0; i < names.Length; i++) {
+                    var name = names[i];
+                    if (!visible)
+                    {
+                        // Hiding never creates an editor. A name with no editor is skipped.
+                        var shown = OhSY(name, false, -1);
+                        if (shown == null) continue;
+                        shown.Visible = false;
+                    }
+                    else
+                    {
+                        var editor = GetOrAddEditor(name);
+                        if (editor == null) continue;
+                        editor.Visible = true;
+                    }
+                }
+            }
+
+            protected override void JCsV(System.Collections.Generic.IEnumerable<dxd7.YxdQ> properties, Quaratia.Platform.Controls.Capabilities capabilities)
+            {
+                foreach (var property in properties)
+                    ApplyProperty(property, capabilities);
+            }
+
+            private void ApplyProperty(dxd7.YxdQ property, Capabilities capabilities)
+            {
+                // Properties whose name fails the capability check for this element are ignored
+                // entirely.
+                if (property == null || !cxTT.QxTG.aWbr(capabilities, property.Name, null)) return;
+                if (!property.Overridden && OhSY(property.Name, false, -1) == null) return;
+                GetOrAddEditor(property.Name)?.wCSb(property, capabilities);
+            }
+
+            private void AddProperty(Quaratia.Constants.PName name)
+            {
+                GetOrAddEditor(name);
+            }
+        }
+    }
+}

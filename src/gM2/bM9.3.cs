@@ -1,0 +1,311 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Platform;
+
+namespace gM2
+{
+    public abstract partial class bM9
+    {
+        public static void InsertColumnRight()
+        {
+            hF7.jFQ selection = Selection;
+            int columnStart; int rowStart; int columnEnd; int rowEnd;
+            // Only a selection whose first item is a table cell gives a cell range; any other
+            // selection leaves the table unchanged.
+            if (selection.Count != 0 &&
+                selection[0] is TableCell)
+            {
+                zyWQ(selection, out rowStart, out columnStart, out rowEnd, out columnEnd);
+                // The new columns go at columnEnd + 1, one per selected column; a selection
+                // spanning columns 2 to 4 inserts 3 columns at index 5.
+                hGr.jGI.OtXL(ryBp(), LyJd(), columnEnd + 1, columnEnd, columnEnd - columnStart + 1);
+            }
+        }
+
+        private static void DeleteColumnMenuExecute(object sender, object e)
+        {
+            DeleteColumn(null);
+        }
+
+        public static void DeleteColumn(MenuObject menu = null)
+        {
+            hGr.jGI.otAw(ryBp(), Selection.OfType<TableCell>(), menu);
+        }
+
+        private static void TableColumnMenuExecute(object sender, object e)
+        {
+            hGr.jGI.MtXe(ryBp(), LyJd(), Wyu6);
+        }
+
+        private static void InsertRowAboveMenuExecute(object sender, object e)
+        {
+            InsertRowAbove();
+        }
+
+        public static void InsertRowAbove()
+        {
+            hF7.jFQ selection = Selection;
+            int columnStart; int rowStart; int columnEnd; int rowEnd;
+            if (selection.Count != 0 &&
+                selection[0] is TableCell)
+            {
+                zyWQ(selection, out rowStart, out columnStart, out rowEnd, out columnEnd);
+                // Inserting at rowStart places the new rows above the selection, one per selected
+                // row; rows 1 to 2 selected inserts 2 rows at index 1.
+                hGr.jGI.btXU(ryBp(), LyJd(), rowStart, rowStart, rowEnd - rowStart + 1);
+            }
+        }
+
+        private static void InsertRowBelowMenuExecute(object sender, object e)
+        {
+            InsertRowBelow();
+        }
+
+        public static void InsertRowBelow()
+        {
+            hF7.jFQ selection = Selection;
+            int columnStart; int rowStart; int columnEnd; int rowEnd;
+            if (selection.Count != 0 &&
+                selection[0] is TableCell)
+            {
+                zyWQ(selection, out rowStart, out columnStart, out rowEnd, out columnEnd);
+                // Inserting at rowEnd + 1 places the new rows below the selection; rows 3 to 5
+                // selected inserts 3 rows at index 6.
+                hGr.jGI.btXU(ryBp(), LyJd(), rowEnd + 1, rowEnd, rowEnd - rowStart + 1);
+            }
+        }
+
+        private static void DeleteRowMenuExecute(object sender, object e)
+        {
+            DeleteRow(null);
+        }
+
+        public static void DeleteRow(MenuObject menu = null)
+        {
+            hGr.jGI.mtX6(ryBp(), Selection.OfType<TableCell>(), menu);
+        }
+
+        public static SxTg.ExTU TableMenuCommand
+        {
+            get { return Cyqh; }
+            private set { Cyqh = value; }
+        }
+
+        private static MenuObject TableCellMenu
+        {
+            get
+            {
+                // Throws on an empty selection, because First has no element to return.
+                var first = Selection.First();
+                if (first is MenuObject menu) return menu;
+                if (first is Table table) return table.JCa9() as MenuObject;
+                if (first is TableCell tableCell) return tableCell.ParentMenu;
+                // Any selection that is not a menu, table or table cell is rejected here, so the
+                // menu handlers below never act on an unknown object.
+                throw new Exception("Unknown selection type: " + Selection.First());
+            }
+        }
+
+        public static yxTX.GxTp GetTableCellContextMenu(object target)
+        {
+            var tableCell = target as TableCell;
+            if (tableCell == null) return null;
+
+            yyJD(tableCell);
+            foreach (var item in Wgh.zgc.ATuf<jxTc.fxTB>(Kyur.UWoc().Select<mxTP.VxTl, jxTc.fxTB>(vd.fks.fqi)))
+                item.eWdI(kyBj());
+
+            bool hasSubmenu = HyJb().HasSubmenu;
+            // The insert-submenu item and the remove-submenu item are mutually exclusive, so
+            // exactly one of them is shown for the clicked cell.
+            hyup.Visible = !hasSubmenu;
+            LyuX.Visible = hasSubmenu;
+            cyJo(GetIndexInDirection());
+            return Kyur;
+        }
+
+        private static int GetIndexInDirection()
+        {
+            int column, row;
+            var tableCellMenu = TableCellMenu;
+            tableCellMenu.ContainedTable.GetPosition(HyJb(), out column, out row);
+            // A vertical menu lays its items out in rows, so its position along the menu is the
+            // column index; a horizontal menu uses the row index.
+            return G2e.a2K.Vertical(tableCellMenu.Orientation) ? column : row;
+        }
+
+        private static void InsertColumnBeforeOrInsertRowAbove(object sender, object e)
+        {
+            // Menu items follow the menu's orientation: items of a vertical menu are rows, so
+            // "before" means a row above; otherwise it means a column to the left.
+            if (G2e.a2K.Vertical(TableCellMenu.Orientation)) InsertRowAbove(); else InsertColumnLeft();
+        }
+
+        private static void InsertColumnAfterOrInsertRowBelow(object sender, object e)
+        {
+            if (G2e.a2K.Vertical(TableCellMenu.Orientation)) InsertRowBelow(); else InsertColumnRight();
+        }
+
+        private static void DeleteColumnOrDeleteRow(object sender, object e)
+        {
+            var tableCellMenu = TableCellMenu!;
+            if (G2e.a2K.Vertical(tableCellMenu.Orientation)) DeleteRow(tableCellMenu); else DeleteColumn(tableCellMenu);
+        }
+
+        private static void InsertSubMenuExecute(object sender, object e)
+        {
+            hGr.jGI.otAt(ryBp(), HyJb());
+        }
+
+        private static void InsertSubMenuExecuteAction(object sender, object e)
+        {
+            hGr.jGI.ntAh(ryBp(), HyJb());
+        }
+
+        private static void EditTableMenuPopupExecute(object sender, object e)
+        {
+            EditTableMenuPopup(null);
+        }
+
+        private static void EditTableMenuPopupExecuteAction(object sender, object e)
+        {
+            EditTableMenuPopup(null);
+        }
+
+        public static void EditTableMenuPopup(ICollection<string> commands)
+        {
+            // The table cell menu is passed to ryBp().GMUr before the dialog opens, so the edit
+            // starts from that menu.
+            ryBp().GMUr(TableCellMenu, false, true);
+            List<MenuObject> menus = LJz.CJm.Y0m7<MenuObject>(uymy(true), commands).ToList();
+            // The dialog starts from a value derived from the selected menus, with 3 as the
+            // fallback.
+            var dialog = new AR6.FRZ(hGr.jGI.jtpL<double, MenuObject>(3d, menus, vd.fks.fqj), true);
+            if (dialog.Khp2() == AxDialogResult.OK)
+            {
+                // With the dialog option set, only the subset picked out of menus is changed;
+                // otherwise the new value goes to every collected menu.
+                IEnumerable<MenuObject> targets = dialog.vMa4()
+                    ? Wgh.zgc.vTqG<MenuObject>(menus, Wgh.zgc.ATqM<MenuObject, MenuObject>(menus, vd.fks.fqk, false))
+                    : menus;
+                oymv<double, MenuObject>(targets, dialog.aMaJ(), vd.fks.fql, vd.fks.fqm);
+            }
+        }
+
+        public static SxTg.ExTU TreeNodeMenuCommand
+        {
+            get { return Cyqq; }
+            private set { Cyqq = value; }
+        }
+
+        public static yxTX.GxTp GetNodeContextMenu(object target)
+        {
+            // Returns null so that no context menu opens for this target.
+            if (((YJv.oJ2)target).Q0Tn()) return null;
+
+            foreach (var item in Wgh.zgc.ATuf<jxTc.fxTB>(UyqM.UWoc().Select<mxTP.VxTl, jxTc.fxTB>(vd.fks.fqn)))
+                item.eWdI(kyBj());
+
+            var subItems = Wgh.zgc.ATqM<SxTg.ExTU, mxTP.VxTl>(UyqM.UWoc().OfType<SxTg.ExTU>(), vd.fks.fqo, false);
+            foreach (var item in Wgh.zgc.ATuf<jxTc.fxTB>(subItems.Select<mxTP.VxTl, jxTc.fxTB>(vd.fks.fqp)))
+                item.eWdI(kyBj());
+
+            return UyqM;
+        }
+
+        private static void InsertSiblingBeforeExecute(object sender, object e)
+        {
+            hGr.jGI.ptAG(ryBp(), Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertSiblingBefore);
+        }
+
+        private static void InsertSiblingAfterExecute(object sender, object e)
+        {
+            hGr.jGI.ptAG(ryBp(), Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertSiblingAfter);
+        }
+
+        private static void DeleteNodeMenuExecute(object sender, object e)
+        {
+            DeleteSelectedSiblings((TreeNodeObject)Selection.First());
+        }
+
+        public static bool DeleteSelectedSiblings(object selectedNode)
+        {
+            var parentNode = ((TreeNodeObject)selectedNode).ParentNode;
+            // A node without a parent cannot be deleted as a sibling; false tells the caller
+            // nothing was done.
+            if (parentNode == null) return false;
+
+            DeleteNodes(parentNode, Wgh.zgc.dTqw<TreeNodeObject>(Selection));
+            return true;
+        }
+
+        private static void DeleteNodes(object parent, IEnumerable<TreeNodeObject> selectedNodes)
+        {
+            List<TreeNodeObject> nodes = selectedNodes.ToList();
+            // An empty node list leaves the tree unchanged.
+            if (Wgh.zgc.prs(nodes)) return;
+
+            var parentNode = (TreeNodeObject)parent;
+            // Deleting every child of the tree root would force a new root, so that case is
+            // reported to the user and nothing is deleted.
+            if (parentNode.IsTreeRoot && nodes.Count == parentNode.NumberChildren)
+            {
+                nvU.jvX.dv3t(hVv.VV2.DT1g("Error_ReRootOperationIsForbidden"));
+                return;
+            }
+
+            TreeNodeObject first = parentNode;
+            // Selection after the delete prefers the sibling following the chosen node; if there
+            // is none, the nearest earlier sibling that is not itself being deleted is used, and
+            // the parent is the last fallback.
+            TreeNodeObject node = Wgh.zgc.qT4K<TreeNodeObject, int>(nodes, vd.fks.fqq);
+            TreeNodeObject next = node.SiblingAfter;
+            if (next != null)
+            {
+                first = next;
+            }
+            else
+            {
+                for (var before = node.SiblingBefore; before != null; before = before.SiblingBefore)
+                {
+                    // Earlier siblings that are also in the delete list are skipped, since they
+                    // will no longer exist once the edit commits.
+                    if (!nodes.Contains(before)) { first = before; break; }
+                }
+            }
+
+            var edit = new TreeNodeObjectEdit(nodes, TreeNodeObjectEditType.Delete);
+            // The selection target is set before the edit is submitted, so it is selected when the
+            // edit commits.
+            edit.SelectOnCommit = Wgh.zgc.WTqS<TreeNodeObject>(first);
+            ryms(edit);
+        }
+
+        private static void InsertChildExecute(object sender, object e)
+        {
+            hGr.jGI.ptAG(ryBp(), Selection.First() as TreeNodeObject, TreeNodeObjectEditType.InsertChild);
+        }
+
+        private static void LoadAllChildNodesMenuExecute(object sender, object e)
+        {
+            hGr.jGI.ztAK(ryBp(), Selection.OfType<TreeNodeObject>());
+        }
+
+        private static void LinkNodesMenuExecute(object sender, object e)
+        {
+            hGr.jGI.ntAk(ryBp(), Selection.OfType<TreeNodeObject>());
+        }
+
+        private static void ExpandNodesMenuExecute(object sender, object e)
+        {
+            hGr.jGI.dtAi(ryBp(), Selection.OfType<TreeNodeObject>());
+        }
+
+        private static void CollapseNodesMenuExecute(object sender, object e)
+        {
+            hGr.jGI.itAR(ryBp(), Selection.OfType<TreeNodeObject>());
+        }
+    }
+}

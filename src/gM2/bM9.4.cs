@@ -1,0 +1,381 @@
+namespace gM2
+{
+    using System;
+    using System.Collections.Generic;
+    using Quaratia.DocumentModel.Objects;
+    using Quaratia.Platform;
+
+    using hGr;
+
+    using hKg;
+
+    using Wgh;
+
+    using YJv;
+
+    /// <summary>
+    /// Edit items for vector shapes
+    /// </summary>
+    public abstract partial class bM9
+    {
+        private static void wyWL(Object sender, Object e)
+        {
+            jGI.JtA0(ryBp(), zgc.dTqw<TreeNodeObject>(Selection));
+        }
+
+        private static void JyWz(Object sender, Object e) => ByBw(null);
+
+
+        /// <summary>
+        /// Edits the root tree settings of every tree node in the selection through one dialog. A
+        /// non-null node must be an oJ2, or the cast throws.
+        /// </summary>
+        public static void ByBw(Object node)
+        {
+            gcD.wce edits;
+            VR2.KR9 dialog;
+
+            // With nothing selected there is no node to seed the dialog from, so nothing opens.
+            if (Selection.IsEmpty())
+            {
+                return;
+            }
+
+            // A node passed in that is outside the selection goes through GMUr first. The
+            // selection is only read after this step, so this order matters.
+            if (node != null && !Selection.j0Wm((oJ2)node))
+            {
+                ryBp().GMUr((oJ2)node, false, true);
+            }
+
+            // The dialog starts from the first selected item's values. If that item is not a
+            // TreeNodeObject, the command stops here, even when later items are tree nodes.
+            node = zgc.First<oJ2>((IEnumerable<oJ2>)Selection) as TreeNodeObject;
+            if (node == null)
+            {
+                return;
+            }
+
+            dialog = new VR2.KR9(((TreeNodeObject)node).RootPlusImage,
+                                 ((TreeNodeObject)node).RootMinusImage,
+                                 ((TreeNodeObject)node).RootShowPlusMinus,
+                                 ((TreeNodeObject)node).RootShowIcon);
+            // Any result other than OK leaves the document unchanged.
+            if (dialog.Khp2() != AxDialogResult.OK)
+            {
+                return;
+            }
+
+            // All edits are collected in one batch and handed to ryms together, not applied one by
+            // one.
+            edits = new gcD.wce(Array.Empty<acV.LcP>());
+            using (IEnumerator<oJ2> items = Selection.GetEnumerator())
+            {
+                acV.LcP                                               edit;
+
+                while (items.MoveNext())
+                {
+                    if (items.Current is TreeNodeObject treeNode)
+                    {
+                        // Every tree node in the selection gets the dialog's values, not just the
+                        // first one.
+                        edit = RootTreeNodeEdit.GetEdit(treeNode.RootNode, dialog.sM3j(), dialog.HM1w(), dialog.CollapsedImage, dialog.ExpandedImage);
+                        // A null edit is skipped, so the batch holds only real edits. It may end
+                        // up empty.
+                        if (edit != null)
+                        {
+                            edits.Add(edit);
+                        }
+                    }
+                }
+            }
+
+            ryms(edits);
+        }
+
+        public static SxTg.ExTU fyJN()
+        {
+            return yyqg;
+        }
+
+        private static void VyJS(Object value)
+        {
+            yyqg = (SxTg.ExTU)value;
+        }
+
+        private static void LyBh(Object sender, Object e)
+        {
+            JA1.aA5 window;
+
+            window = new JA1.aA5(Client, false, true);
+            window.qsxc(ryBp());
+            window.FsxI(StartupLocationMode.CursorPosition);
+            window.Show();
+        }
+
+        internal static void AyBM(Object source)
+        {
+            yxTX.GxTp list;
+
+            // The list always holds exactly three entries, in this order. The source must be a
+            // uxCs.jxTz, or the casts throw.
+            list = new yxTX.GxTp(hVv.VV2.DT1g(wxDc.FxDB.bJku(193698)));
+            list.aWoN(new mxTP.VxTl[]
+            {
+                new mxTP.VxTl(((uxCs.jxTz)source).BWNx(),
+                              hVv.VV2.DT1g(wxDc.FxDB.bJku(62804)),
+                              null),
+                new mxTP.VxTl(((uxCs.jxTz)source).kWNg(),
+                              hVv.VV2.DT1g(wxDc.FxDB.bJku(193754)),
+                              null),
+                new mxTP.VxTl(Iyqa,
+                              hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)),
+                              null)
+            });
+
+            ayqP = list;
+        }
+
+        private static void GyBy(Object sender, Object e)
+        {
+            syBT();
+        }
+
+        internal static void syBT()
+        {
+            jGI.ctXd(ryBp(), zgc.ATu5<VectorShape>(Selection));
+        }
+
+
+        private static void zyB0(Object sender, Object e)
+        {
+            List<acV.LcP> edits;
+
+            edits = new List<acV.LcP>();
+            // Each shape adds one edit. All of them are submitted as a single batch, so an empty
+            // selection submits an empty batch.
+            foreach (VectorShape shape in zgc.ATu5<VectorShape>(Selection))
+            {
+                Y2a.I2u result;
+
+                result = shape.FillWithLoremIpsum();
+                edits.Add(zKF.RKJ.oyQu(shape, result));
+            }
+
+            ryms(new gcD.wce(edits));
+        }
+
+        private static void AyBv(Object sender, Object e)
+        {
+            ryBp().UnionShapes();
+        }
+
+        private static void dyBs(Object sender, Object e)
+        {
+            ryBp().IntersectionShapes();
+        }
+
+        private static void NyBm(Object sender, Object e)
+        {
+            ryBp().DifferenceShapes();
+        }
+
+        private static void pyBW(Object sender, Object e)
+        {
+            ryBp().vMU8();
+        }
+
+        private static void xyBB(Object sender, Object e)
+        {
+            ryBp().CombineShapes();
+        }
+
+        private static void NyBJ(Object sender, Object e)
+        {
+            ryBp().wMUE();
+        }
+
+        private static void tyBu(Object sender, Object e)
+        {
+            OSi.xSy selection;
+
+            // When the current byil is an xSy, only qyxs(false) runs. The shape branch below is
+            // skipped even if vector shapes are selected.
+            selection = NyBz().byil() as OSi.xSy;
+            if (selection != null)
+            {
+                selection.qyxs(false);
+                return;
+            }
+
+            // The shape branch runs only when VTqO holds for the selection.
+            if (zgc.VTqO<VectorShape>(Selection))
+            {
+                ryBp().xMjy().ryPm.Tyxy(true, ryBp());
+            }
+        }
+
+        private static void JyBq(Object sender, Object e)
+        {
+            ryBp().KMUD(true);
+        }
+
+        private static void eyB4(Object sender, Object e)
+        {
+            ryBp().KMUD(false);
+        }
+
+        private static void DyBO(Object sender, Object e)
+        {
+            ryBp().hMUb();
+        }
+
+        /// <summary>
+        /// The sender's Value must be a boxed bool, or the cast throws. A null names is passed
+        /// through to the lookup.
+        /// </summary>
+        private static void WyBR(Object sender, Object e) =>
+            MyBx(null, (bool)((HxTf.nxTO)sender).Value);
+
+
+        /// <summary>
+        /// Sets AutoFitWidth on the matched vector shapes. The state is built over the same list
+        /// before any change, and each assignment happens inside its cvyZ scope within Bymm(state).
+        /// </summary>
+        public static void MyBx(ICollection<String> names, Boolean value)
+        {
+            List<VectorShape> shapes;
+            hhY.PhF state;
+
+            shapes = zgc.ITqD<VectorShape>(LJz.CJm.Y0m7<VectorShape>(uymy(true), names));
+            state = new hhY.PhF((IEnumerable<oJ2>)shapes);
+
+            using (Bymm(state))
+            {
+                foreach (VectorShape shape in shapes)
+                {
+                    using (state.cvyZ(shape, true))
+                    {
+                        shape.AutoFitWidth = value;
+                    }
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Same pattern as MyBx, but for SelectionButton width.
+        /// </summary>
+        public static void NyBa(ICollection<String> names, Boolean value)
+        {
+            List<SelectionButton> buttons;
+            hhY.PhF state;
+
+            buttons = zgc.ITqD<SelectionButton>(LJz.CJm.Y0m7<SelectionButton>(uymy(true), names));
+            state = new hhY.PhF((IEnumerable<oJ2>)buttons);
+
+            using (Bymm(state))
+            {
+                foreach (SelectionButton button in buttons)
+                {
+                    using (state.cvyZ(button, true))
+                    {
+                        button.AutoFitWidth = value;
+                    }
+                }
+            }
+        }
+
+
+        private static void CyBi(Object sender, Object e) =>
+            KyBg(null, (bool)((HxTf.nxTO)sender).Value);
+
+
+        /// <summary>
+        /// Same pattern as MyBx, but sets AutoFitHeight.
+        /// </summary>
+        public static void KyBg(ICollection<String> names, Boolean value)
+        {
+            List<VectorShape> shapes;
+            hhY.PhF state;
+
+            shapes = zgc.ITqD<VectorShape>(LJz.CJm.Y0m7<VectorShape>(uymy(true), names));
+            state = new hhY.PhF((IEnumerable<oJ2>)shapes);
+
+            using (Bymm(state))
+            {
+                foreach (VectorShape shape in shapes)
+                {
+                    using (state.cvyZ(shape, true))
+                    {
+                        shape.AutoFitHeight = value;
+                    }
+                }
+            }
+        }
+
+        private static void RyBP(Object sender, Object e)
+        {
+            eKU.yyK3(ryBp(), true);
+        }
+
+        private static void oyBk(Object sender, Object e)
+        {
+            NyBz().DysK(true);
+        }
+
+        private static void DyB3(Object sender, Object e)
+        {
+            OSb.VSR points;
+
+            // Points are rounded only when fygt accepts the current byil and dysf returns a
+            // non-null point set. Otherwise the command does nothing.
+            if (!jSk.kSN.fygt(NyBz().byil()))
+            {
+                return;
+            }
+
+            points = NyBz().dysf();
+            if (points == null)
+            {
+                return;
+            }
+
+            points.RoundSelectedPoints(true, 3);
+        }
+
+        private static void NyB1(Object sender, Object e)
+        {
+            OSb.VSR points;
+
+            // Sharpening uses the same two guards as rounding.
+            if (!jSk.kSN.fygt(NyBz().byil()))
+            {
+                return;
+            }
+
+            points = NyBz().dysf();
+            if (points == null)
+            {
+                return;
+            }
+
+            points.SharpenSelectedPoints(true);
+        }
+
+        private static void TyBK(Object sender, Object e)
+        {
+            ryBp().CMU7();
+        }
+
+        private static void ByBQ(Object sender, Object e)
+        {
+            ryBp().DMUo();
+        }
+
+        private static void QyBE(Object sender, Object e)
+        {
+            gL3.GLV.dh5k(ryBp(), ObjectPersistanceContext.IxStyleState.Normal, null);
+        }
+    }
+}

@@ -1,0 +1,530 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Platform.Drawing;
+using eAZd;
+using fAJO;
+using FMqW;
+using iA8Z;
+using IAJY;
+using JVKG;
+using oAJZ;
+using oAmG;
+using QA5e;
+using tVuE;
+using xAPw;
+
+namespace hAJm
+{
+    public partial class XAJd : cAJU
+    {
+        private dAPE cachedDirection;
+
+        public dAPE QAJe()
+        {
+            // The cached direction is reset to wA5i whenever either endpoint is set, so the EA5q
+            // check recomputes it lazily on the next read.
+            if (this.cachedDirection.EA5q())
+            {
+                // The direction is end minus start, not normalized, so a parameter of 1 along it
+                // lands exactly on the end point.
+                this.cachedDirection = this.SAJr - this.mAJg;
+            }
+
+            return this.cachedDirection;
+        }
+
+        internal override dAPE iFNH(double a)
+        {
+            return QAJe();
+        }
+
+        internal override dAPE BFNT(double a)
+        {
+            return iFNH(a);
+        }
+
+        internal override dAPE hFNj(double a)
+        {
+            dAPE direction = QAJe();
+            double x = direction.X * a + this.mAJg.X;
+            direction = QAJe();
+            double y = direction.Y * a + this.mAJg.Y;
+            return new dAPE(x, y);
+        }
+
+        public override nA8X SFNb()
+        {
+            return new XAJd(this.SAJr, this.mAJg) { YAJV = this.YAJV, XAJy = this.XAJy };
+        }
+
+        public override nA8X CFNi(Func<dAPE, dAPE> a)
+        {
+            return new XAJd(a(this.mAJg), a(this.SAJr)) { YAJV = this.YAJV };
+        }
+
+        public override cAJU rFcb(double a, bool b)
+        {
+            dAPE offset = XAJd.xAJh(QAJe(), a, b);
+            return new XAJd(this.mAJg + offset, this.SAJr + offset);
+        }
+
+        internal static dAPE xAJh(dAPE a, double b, bool c)
+        {
+            double length = a.yA5x();
+            return a.DAP2(c) * (b / length);
+        }
+
+        public override PathDataType OFcH()
+        {
+            return PathDataType.Line;
+        }
+
+        internal override void fFNB(dAPE a)
+        {
+            // Clearing the cache before the base call means any code the base runs that reads the
+            // direction sees the new endpoint.
+            this.SAJr = a;
+            this.cachedDirection = dAPE.wA5i;
+            base.fFNB(a);
+        }
+
+        internal override void PFNY(dAPE a)
+        {
+            this.mAJg = a;
+            this.cachedDirection = dAPE.wA5i;
+            base.PFNY(a);
+        }
+
+        internal override double SFci(dAPE a)
+        {
+            dAPE direction;
+            if (!this.mAJg.CAPR(this.SAJr))
+            {
+                double dx = a.X - this.mAJg.X;
+                direction = QAJe();
+                return dx / direction.X;
+            }
+
+            double dy = a.Y - this.mAJg.Y;
+            direction = QAJe();
+            return dy / direction.Y;
+        }
+
+        internal double sAJo(dAPE a)
+        {
+            dAPE segment = this.SAJr - this.mAJg;
+            dAPE toPoint = a - this.mAJg;
+            // This is the square root of the dot product over the squared length. For a segment
+            // (0,0)-(4,0) and the point (1,0), the result is sqrt(4/16) = 0.5, not the linear
+            // parameter 0.25. A point behind the start gives a negative ratio, and the root is
+            // NaN.
+            return Math.Sqrt(segment * toPoint / segment.GAPp());
+        }
+
+        /// <summary>
+        /// This solves a + c*t = b + d*s through the inverse of the matrix built from the two
+        /// directions. The parameter of the first line goes to e and the negated second component
+        /// goes to f. When g is false, parallel or singular directions fall back to a collinearity
+        /// test.
+        /// </summary>
+        public static dAPE zAJQ(dAPE a, dAPE b, dAPE c, dAPE d, out double e, out double f, bool g)
+        {
+            kVK3 matrix = default(kVK3);
+            matrix.lVKv(c.X);
+            matrix.OVK0(d.X);
+            matrix.jVKZ(c.Y);
+            matrix.XVKK(d.Y);
+            kVK3 inverse = matrix.bVKh();
+            bool singular = inverse.JVKE();
+
+            if (!g && (singular || c.QA5r(d, 0.0001)))
+            {
+                XAm3 line = new XAm3(a, a + c);
+                line.Point = b;
+                // If b lies on the line through a within 0.0001, it is returned as the hit. Its
+                // parameter along c comes from Y when c is vertical and from X otherwise, and f is
+                // fixed at 0.
+                if (XVuG.bVuf(line.uAme(), 0d, 0.0001))
+                {
+                    double parameter;
+                    if (XVuG.cVuv(c.X, 1e-05))
+                    {
+                        parameter = (b.Y - a.Y) / c.Y;
+                    }
+                    else
+                    {
+                        parameter = (b.X - a.X) / c.X;
+                    }
+
+                    e = parameter;
+                    f = 0d;
+                    return b;
+                }
+
+                // Parallel lines that are not collinear have no crossing, so every output is NaN.
+                // Callers test for this with NVua.
+                if (singular)
+                {
+                    e = double.NaN;
+                    f = double.NaN;
+                    return new dAPE(double.NaN, double.NaN);
+                }
+            }
+
+            dAPE offset = b - a;
+            dAPE parameters = inverse * offset;
+            e = parameters.X;
+            // The sign is flipped because the second column of the system holds d, while the
+            // second line's offset enters with the opposite sign.
+            f = -parameters.Y;
+            return a + c * parameters.X;
+        }
+
+        internal int nAJf(dAPE a)
+        {
+            int side;
+            // The sign of the cross product of the direction with the start-to-point vector gives
+            // the side: 1 for positive, -1 for negative and 0 within 1e-05.
+            double cross = QAJe() ^ a - this.mAJg;
+            if (XVuG.cVuv(cross, 1e-05))
+            {
+                side = 0;
+            }
+            else if (cross > 0d)
+            {
+                side = 1;
+            }
+            else
+            {
+                side = -1;
+            }
+
+            return side;
+        }
+
+        public override List<aAJB[]> rFcj(cAJU a, bool b, bool c, bool d = false)
+        {
+            var list = new List<aAJB[]>();
+            if (a.OFcH() == PathDataType.Line)
+            {
+                // A segment tested against itself reports no crossings; without this check every
+                // point would overlap.
+                if (ReferenceEquals(this, a))
+                {
+                    return list;
+                }
+
+                if (!c)
+                {
+                    // This is a cheap rejection when both endpoints of this segment lie strictly
+                    // left of both endpoints of the other. The next check does the same below on
+                    // Y. Only these two directions are tested.
+                    if (this.mAJg.X < a.mAJg.X && this.mAJg.X < a.SAJr.X && this.SAJr.X < a.mAJg.X && this.SAJr.X < a.SAJr.X)
+                    {
+                        return list;
+                    }
+
+                    if (this.mAJg.Y < a.mAJg.Y && this.mAJg.Y < a.SAJr.Y && this.SAJr.Y < a.mAJg.Y && this.SAJr.Y < a.SAJr.Y)
+                    {
+                        return list;
+                    }
+                }
+
+                double ownParameter, otherParameter;
+                dAPE intersection = zAJQ(this.mAJg, a.mAJg, this.QAJe(), ((XAJd)a).QAJe(), out ownParameter, out otherParameter, d);
+                if (!c)
+                {
+                    // NaN from parallel lines, or a parameter outside [0,1] on either segment,
+                    // means the crossing lies off one of the segments.
+                    if (XVuG.NVua(ownParameter) || XVuG.NVua(otherParameter) || ownParameter < 0d || ownParameter > 1d || otherParameter < 0d || otherParameter > 1d)
+                    {
+                        return list;
+                    }
+
+                    // If the hit is not at an endpoint, it must lie strictly between the endpoints
+                    // on each axis; otherwise it is discarded.
+                    if (!intersection.CAPR(this.mAJg) && !intersection.JAPP(this.mAJg) && !intersection.CAPR(this.SAJr) && !intersection.JAPP(this.SAJr))
+                    {
+                        if (!(intersection.X < this.mAJg.X) ^ (intersection.X < this.SAJr.X))
+                        {
+                            return list;
+                        }
+
+                        if (!(intersection.Y < this.mAJg.Y) ^ (intersection.Y < this.SAJr.Y))
+                        {
+                            return list;
+                        }
+                    }
+
+                    if (!intersection.CAPR(a.mAJg) && !intersection.JAPP(a.mAJg) && !intersection.CAPR(a.SAJr) && !intersection.JAPP(a.SAJr))
+                    {
+                        if (!(intersection.X < a.mAJg.X) ^ (intersection.X < a.SAJr.X))
+                        {
+                            return list;
+                        }
+
+                        if (!(intersection.Y < a.mAJg.Y) ^ (intersection.Y < a.SAJr.Y))
+                        {
+                            return list;
+                        }
+                    }
+                }
+
+                list.Add(new[]
+                {
+                    new aAJB(this, ownParameter, intersection),
+                    new aAJB(a, otherParameter, intersection)
+                });
+                return list;
+            }
+
+            if (a.GetType() == typeof(dAJX))
+            {
+                if (!c)
+                {
+                    pA5n bounds = IFNm();
+                    if (!bounds.gA5P(a.IFNm()))
+                    {
+                        return list;
+                    }
+                }
+
+                // Curve-versus-line crossings are computed by the curve, and each pair is swapped
+                // back so this segment's hit comes first.
+                List<aAJB[]> reversed = a.rFcj(this, b, c, false);
+                return reversed.Select(pair => new[] { pair[1], pair[0] }).ToList();
+            }
+
+            // Segment kinds other than lines and dAJX give null, not an empty list.
+            return null;
+        }
+
+        internal override aAJB[] tFNG(nA8X a, double b, ref bool c)
+        {
+            var hits = new List<aAJB[]>();
+            if (a.OFcH() != PathDataType.Line)
+            {
+                return new aAJB[0];
+            }
+
+            pA5n bounds = IFNm();
+            if (!bounds.gA5P(a.IFNm()))
+            {
+                return new aAJB[0];
+            }
+
+            XAJd other = (XAJd)a;
+            dAPE direction = QAJe();
+            // Overlap is only possible when the directions match within 0.0001. Opposite-facing
+            // collinear segments are rejected here.
+            if (!direction.QA5r(other.QAJe(), 0.0001))
+            {
+                return new aAJB[0];
+            }
+
+            bool startOnOther = false;
+            bool endOnOther = false;
+            bool otherStartOnThis = false;
+            bool otherEndOnThis = false;
+
+            aAJB[] hit = ProjectEndpoint(this, other, b, true, true, ref startOnOther, ref otherStartOnThis, ref otherEndOnThis);
+            if (hit != null)
+            {
+                hits.Add(hit);
+            }
+
+            hit = ProjectEndpoint(this, other, b, false, true, ref endOnOther, ref otherStartOnThis, ref otherEndOnThis);
+            if (hit != null)
+            {
+                hits.Add(hit);
+            }
+
+            // The other segment's endpoints are projected only if this segment's own endpoints
+            // gave fewer than two hits. The flags prevent an endpoint that already coincided from
+            // being counted twice.
+            if (hits.Count < 2)
+            {
+                if (!otherStartOnThis)
+                {
+                    hit = ProjectEndpoint(other, this, b, true, false, ref otherStartOnThis, ref startOnOther, ref endOnOther);
+                    if (hit != null)
+                    {
+                        hits.Add(hit);
+                    }
+                }
+
+                if (!otherEndOnThis)
+                {
+                    hit = ProjectEndpoint(other, this, b, false, false, ref otherEndOnThis, ref startOnOther, ref endOnOther);
+                    if (hit != null)
+                    {
+                        hits.Add(hit);
+                    }
+                }
+            }
+
+            if (nA8X.rA8u(startOnOther, endOnOther, otherStartOnThis, otherEndOnThis, hits) < 2)
+            {
+                return new aAJB[0];
+            }
+
+            if (hits.Count < 2)
+            {
+                return new aAJB[0];
+            }
+
+            nA8X.WA8K(hits, out aAJB first, out aAJB second, out aAJB third, out aAJB fourth, out bool firstFlag, out bool secondFlag);
+            // c reports whether the two flags from WA8K agree.
+            c = firstFlag == secondFlag;
+            return new[]
+            {
+                first, second, third, fourth
+            };
+        }
+
+        private static aAJB[] ProjectEndpoint(object a, object b, double c, bool d, bool e, ref bool f, ref bool g, ref bool i)
+        {
+            nA8X segment = (nA8X)a;
+            nA8X target = (nA8X)b;
+
+            dAPE point;
+            double ownParameter;
+            if (d)
+            {
+                point = segment.mAJg;
+                ownParameter = 0d;
+            }
+            else
+            {
+                point = segment.SAJr;
+                ownParameter = 1d;
+            }
+
+            XAm3 projection = new XAm3(target.mAJg, target.SAJr);
+            projection.Point = point;
+            // An endpoint farther than c from the target line gives no hit; only then is f set.
+            if (!(projection.uAme() < c))
+            {
+                return null;
+            }
+
+            f = true;
+            dAPE projected = projection.OAmw();
+            double targetParameter = ((cAJU)b).SFci(projected);
+
+            // In the reverse pass, the target entry comes first and its parameter is neither
+            // range-checked nor snapped, so each pair still lists this segment first.
+            if (!e)
+            {
+                return new[]
+                {
+                    new aAJB(target, targetParameter, projected), new aAJB(segment, ownParameter, point)
+                };
+            }
+
+            if (targetParameter < 0d)
+            {
+                return null;
+            }
+
+            if (targetParameter > 1d)
+            {
+                return null;
+            }
+
+            // Parameters within 0.01 of either end, or points within c of an endpoint, snap to
+            // exactly 0 or 1 and the endpoint itself. This keeps an overlap that meets at an
+            // endpoint from yielding a slightly different value.
+            if (targetParameter < 0.01 || PAZt.cAZP(point, target.mAJg, c))
+            {
+                g = true;
+                targetParameter = 0d;
+                projected = target.mAJg;
+            }
+
+            if (targetParameter > 0.99 || PAZt.cAZP(point, target.SAJr, c))
+            {
+                i = true;
+                targetParameter = 1d;
+                projected = target.SAJr;
+            }
+
+            return new[]
+            {
+                new aAJB(segment, ownParameter, point), new aAJB(target, targetParameter, projected)
+            };
+        }
+
+        internal override cAJU[] aFcT(double a)
+        {
+            cAJU left = this.rFcb(a, true);
+            cAJU right = this.rFcb(a, false);
+            // The two offset sides are joined by caps at the end and at the start, giving a closed
+            // outline of width a on each side.
+            return new cAJU[]
+            {
+                left, right, new XAJd(left.SAJr, right.SAJr), new XAJd(left.mAJg, right.mAJg)
+            };
+        }
+
+        internal override double Length()
+        {
+            dAPE direction = this.QAJe();
+            return direction.yA5x();
+        }
+
+        /// <summary>
+        /// This splits at a into two pieces that both keep the copied properties. a is assumed to
+        /// lie on the segment, as nothing here checks it.
+        /// </summary>
+        internal IEnumerable<cAJU> nAJn(dAPE a)
+        {
+            return new List<XAJd>()
+            {
+                new XAJd(this.mAJg, a)
+                {
+                    YAJV = this.YAJV,
+                    XAJy = this.XAJy,
+                    nAJb = this.nAJb,
+                    MAJi = this.MAJi,
+                    dAJ1 = this.dAJ1
+                },
+                new XAJd(a, this.SAJr)
+                {
+                    YAJV = this.YAJV,
+                    XAJy = this.XAJy,
+                    nAJb = this.nAJb,
+                    MAJi = this.MAJi,
+                    dAJ1 = this.dAJ1
+                }
+            };
+        }
+
+        internal override HMq0 RFNw(dAPE a)
+        {
+            return new HMq0(this.mAJg - a, this.SAJr - a, true, true);
+        }
+
+        public override AAfl.fAfK.iqrn cFNd()
+        {
+            return new AAfl.fAfK.wqga(this.mAJg, this.SAJr);
+        }
+
+        public override pA5n IFNm()
+        {
+            // The bounds are computed once from the two endpoints and cached until the MAJx state
+            // signals they are unset.
+            if (this.MAJx.PA4f())
+            {
+                dAPE[] points = new dAPE[]
+                {
+                    this.mAJg, this.SAJr
+                };
+                this.MAJx = PAZt.lAZC(points);
+            }
+
+            return this.MAJx;
+        }
+    }
+}

@@ -1,0 +1,145 @@
+namespace hAx
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
+
+    public abstract class QAs : Tto.ftY
+    {
+        protected readonly nfA.afH I7k;
+        protected string j73;
+        protected ox7b.Jx7R t71;
+        protected VnM.jni I7K;
+        protected VnM.jni J7Q;
+
+        [SpecialName]
+        protected abstract cxuS.UxuM jCMb();
+
+        [SpecialName]
+        protected abstract int mCM3();
+
+        [SpecialName]
+        protected abstract cxuS.UxuM TCMm();
+
+        [SpecialName]
+        protected abstract cxuS.UxuM NCM8();
+
+        [SpecialName]
+        protected virtual int wCMO()
+        {
+            return 4;
+        }
+
+        public VnM.jni r7a(string title, TtF.DtJ entry, int width, ox7b.Jx7R matcher = null)
+        {
+            VnM.jni row = new VnM.jni(false, 14.0, true, (IEnumerable<GnV.JnP>)null);
+            cxuS.UxuM iconSize = jCMb();
+            row.XsoH(new QxQd.SxQx(iconSize.Width, iconSize.Height));
+            row.ksCD(false);
+
+            VnM.jni textColumn = new VnM.jni(true, 2.0, true, (IEnumerable<GnV.JnP>)null);
+            if (PUi.uUy.cTsN(title))
+            {
+                V0H.H0d titleLabel = new V0H.H0d(title, nvU.jvX.kv34().yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                textColumn.Es7T(titleLabel, true);
+            }
+
+            // Width left for text after two icon widths, the badge width and the 14-unit row
+            // spacing; it can go negative for narrow rows, which then shortens every label.
+            double availableWidth = width - jCMb().Width * 2.0 - NCM8().Width - 14.0;
+
+            if (entry != null)
+            {
+                string name = entry.XvUk();
+                if (PUi.uUy.cTsN(name))
+                {
+                    V0H.H0d nameLabel = new V0H.H0d(name, nvU.jvX.kv34().yvN3().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                    if (nameLabel.Width > availableWidth)
+                    {
+                        // The full name stays reachable as a tooltip once the visible text is cut.
+                        nameLabel.ToolTip = name;
+                        double charWidth = nameLabel.Width / name.Length;
+                        // Shortens by the overflow width divided by the average character width;
+                        // e.g. 200 wide, 20 chars (10 each), 150 available gives 20 - ceil(5) = 15
+                        // chars if DTBK rounds up.
+                        int visibleLength = name.Length - (int)YUv.eU2.DTBK((nameLabel.Width - availableWidth) / charWidth);
+                        nameLabel.Text = PUi.uUy.DTs5(name, visibleLength, false);
+                    }
+
+                    textColumn.Es7T(nameLabel, true);
+                }
+
+                string description = entry.vvUD();
+                if (PUi.uUy.cTsN(description))
+                {
+                    V0H.H0d descriptionLabel = new V0H.H0d(description, nvU.jvX.kv34().yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                    if (descriptionLabel.Width > availableWidth)
+                    {
+                        descriptionLabel.ToolTip = description;
+                        double charWidth = descriptionLabel.Width / description.Length;
+                        // Three more characters are dropped than the overflow needs, leaving room
+                        // for the appended suffix; Math.Max keeps Substring from a negative length
+                        // when the label is very narrow.
+                        int visibleLength = description.Length - (int)YUv.eU2.DTBK((descriptionLabel.Width - availableWidth) / charWidth) - 3;
+                        descriptionLabel.Text = string.Concat(description.Substring(0, Math.Max(0, visibleLength)), wxDc.FxDB.bJku(32214));
+                    }
+
+                    textColumn.Es7T(descriptionLabel, true);
+                }
+            }
+
+            // The badge comes first, so the text column sits to the right of it.
+            row.ks7M(new GnV.JnP[]
+            {
+                new JAH.XAd(entry, matcher, NCM8()),
+                textColumn,
+            });
+            return row;
+        }
+
+        protected yO2.qOE<V0H.H0d> I7i(int height)
+        {
+            yO2.qOE<V0H.H0d> result = new yO2.qOE<V0H.H0d>(null);
+            result.PsqS(true);
+            result.Ssqp(true);
+            result.Ys4w(false);
+            result.isqa(false);
+            result.Xs4M(false);
+            cxuS.UxuM iconSize = jCMb();
+            // The list is as wide as one icon plus the wCMO margin (4 unless overridden), with the
+            // height the caller passes.
+            result.AsqZ(new QxQd.SxQx(iconSize.Width + wCMO(), (double)height));
+            result.XsoH(new QxQd.SxQx(0.0, 7.0));
+            return result;
+        }
+
+        public static g0M.r0i L7g()
+        {
+            g0M.r0i result = new g0M.r0i(false)
+            {
+                Height = 2.0,
+                Vertical = false,
+            };
+            result.Xsw0(wxDc.FxDB.bJku(32224));
+            result.XsoH(new QxQd.SxQx(0.0));
+            return result;
+        }
+
+        protected void b7P()
+        {
+            I7k.Hide();
+        }
+
+        /// <summary>
+        /// Escape is consumed only while I7k is showing, so other handlers still get it otherwise.
+        /// </summary>
+        protected internal override void JCQx(Cvq.gv7 keyEvent)
+        {
+            if (keyEvent.ivPu() == Quaratia.Constants.AxKeys.Escape && I7k.Visible)
+            {
+                I7k.Hide();
+                keyEvent.RvPa(true);
+            }
+        }
+    }
+}

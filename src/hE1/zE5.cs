@@ -1,0 +1,91 @@
+using System;
+using Quaratia.DocumentModel.Interaction;
+using acV;
+using Quaratia;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.DocumentModel;
+using Quaratia.Constants;
+
+namespace hE1
+{
+    public class zE5 : xEr.REI
+    {
+        public IxAction nvT6;
+        object previousObject;
+        public bool dvTp;
+        public object NewObject
+        {
+            get
+            {
+                // New data is read from a fixed key of the edit's value map.
+                return Fv00()[wxDc.FxDB.bJku(359722)];
+            }
+        }
+
+        public object xvTn()
+        {
+            return previousObject;
+        }
+        public void avTU(object value)
+        {
+            previousObject = value;
+        }
+        public override void Commit()
+        {
+            // Runs before the data is rebound.
+            DvI.Yv1.ov1C(false);
+            if (uCYv())
+            {
+                Fv00()[wxDc.FxDB.bJku(359722)] = ((pxsC.gxsT)Kv0s().J01S(EditNode)).XCaG();
+                IFe.lFK node = Kv0s() as IFe.lFK;
+                if (node != null)
+                {
+                    // A repeater is refreshed only when the action's event is its item load event.
+                    Repeater repeater = node.y047() as Repeater;
+                    if (repeater != null && node.G0qX(nvT6).EventType == IxEventType.OnItemLoad)
+                    {
+                        repeater.Refresh();
+                    }
+                }
+            }
+            else
+            {
+                // Otherwise the new object is bound to the edit node directly.
+                Kv0s().WCa1(EditNode, NewObject);
+                Kv0s().I01N();
+            }
+            base.Commit();
+        }
+        public override LcP Combine(LcP edit)
+        {
+            // Two consecutive flagged edits merge into this one: it commits again and absorbs the
+            // other.
+            if (!DvI.Yv1.Iv1Z() && dvTp)
+            {
+                zE5 other = edit as zE5;
+                if (other != null && other.dvTp)
+                {
+                    pvwo(false);
+                    Commit();
+                    return this;
+                }
+            }
+            // A failed merge clears the flag so later edits do not merge into this one.
+            dvTp = false;
+            return base.Combine(edit);
+        }
+
+        public override void RollBack()
+        {
+            dvTp = false;
+            // Undo rebinds the object stored through avTU.
+            Kv0s().WCa1(EditNode, this.xvTn());
+            if (zv0I())
+            {
+                Kv0s().n01c(EventArgs.Empty);
+            }
+            Kv0s().I01N();
+            base.RollBack();
+        }
+    }
+}

@@ -1,0 +1,293 @@
+using System;
+using System.Collections.Generic;
+using VnM;
+using GnV;
+using hGr;
+using Quaratia.Platform;
+using Quaratia.Platform.Controls;
+using YJv;
+using LJz;
+using mG9;
+using d01;
+using acV;
+using ngR;
+using PM6;
+using Eff;
+using ugr;
+using ix7i;
+using Vxq4;
+using NcI;
+using Vp0;
+using cEZ;
+using Hg3;
+using Htz;
+using YgM;
+using NHq;
+using hVv;
+using wxDc;
+
+namespace hGr
+{
+    public partial class jGI : H05, yx7y, Gpt
+    {
+        private void ctpY(HGE section)
+        {
+            // The section is tracked before its controls are built, so it is registered even if
+            // building fails partway.
+            qtjd.Add(section);
+            // Both handlers rebuild the section's panel; only Atp6 also passes the panel on to
+            // qtA6.
+            section.qtLZ(Atp6);
+            section.ztLE(xtpr);
+            foreach (var prop in section.Props)
+            {
+                // Each property gets one control, indexed by property in XtLo so the section can
+                // find it later.
+                JnP control = XtpA(prop, section.EtLt());
+                atjZ.csDE(control);
+                section.XtLo[prop] = control;
+            }
+            jni headerPanel = new jni(true, 0, true, null);
+            headerPanel.zsCZ(18f);
+            // Titles of 12 or more characters get a different suffix from shorter ones.
+            string title = section.YtLa().ToUpper() + ((section.YtLa().Length >= 12) ? VV2.DT1g(FxDB.bJku(85862)) : VV2.DT1g(FxDB.bJku(85878)));
+            eH7 header = new eH7(title, null, false, false, -1, false);
+            header.PEF(true);
+            header.aEr(0);
+            header.PEC(headerPanel);
+            header.kEc(true);
+            // The toggle is handed to the section together with its header, which binds the two.
+            wfO toggle = new wfO(VV2.DT1g(FxDB.bJku(35772)), ControlSize.Micro, true, true, ControlContext.Panel)
+            {
+                Toggle = true
+            };
+            header.nEI(toggle);
+            section.Ftj6(header, toggle);
+        }
+
+        private void Atp6(object sender, EventArgs e)
+        {
+            HGE section = (HGE)sender;
+            Ytpp(section);
+            qtA6().XsgM(section.EtLB());
+        }
+
+        private void xtpr(object sender, EventArgs e)
+        {
+            HGE section = (HGE)sender;
+            Ytpp(section);
+        }
+
+        /// <summary>
+        /// Clears the panel before refilling it, so a rebuild does not add a second set of
+        /// controls.
+        /// </summary>
+        private void Ytpp(HGE section)
+        {
+            jni panel = section.EtLB();
+            panel.pClk();
+            qtAf(section, ref panel);
+        }
+
+        private void RtpX(object sender, EventArgs e)
+        {
+        }
+
+        private GnV.JnP XtpA(WidgetSpecificProps prop, ICollection<string> types)
+        {
+            switch (prop)
+            {
+                case WidgetSpecificProps.Disable:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(85904)));
+                case WidgetSpecificProps.Selected:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(85924)));
+                case WidgetSpecificProps.ErrorStyle:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(13144)));
+                case WidgetSpecificProps.PreserveCorners:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(57902)));
+                case WidgetSpecificProps.FitToImage:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(57874)));
+                case WidgetSpecificProps.FitToContent:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(62854)));
+                case WidgetSpecificProps.FitToHtmlContent:
+                    // FitToHtmlContent reuses the FitToContent label.
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(62854)));
+                case WidgetSpecificProps.Propagate:
+                    // The Propagate label depends on the selected widget types; the first matching
+                    // type in this order wins, and the last label covers any other selection.
+                    return rtXT(types, prop, (types.Contains(FxDB.bJku(16426))) ? VV2.DT1g(FxDB.bJku(85944)) : ((types.Contains(FxDB.bJku(16486))) ? VV2.DT1g(FxDB.bJku(86062)) : ((types.Contains(FxDB.bJku(18186))) ? VV2.DT1g(FxDB.bJku(86164)) : VV2.DT1g(FxDB.bJku(86266)))));
+                case WidgetSpecificProps.IsPercentWidth:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(62886)));
+                case WidgetSpecificProps.Readonly:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(86320)));
+                case WidgetSpecificProps.ShowTreeNodeIcon:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(86342)));
+                case WidgetSpecificProps.IsolateRadioButtons:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(86386)));
+                case WidgetSpecificProps.IsolateSelectionButtons:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(86430)));
+                case WidgetSpecificProps.AutoFitWidth:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(86482)));
+                case WidgetSpecificProps.AutoFitHeight:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(86514)));
+                case WidgetSpecificProps.SelectionGroup:
+                    return vtXv(types, prop, VV2.DT1g(FxDB.bJku(86548)), VV2.DT1g(FxDB.bJku(86582)));
+                case WidgetSpecificProps.AssignRadio:
+                    return vtXv(types, prop, VV2.DT1g(FxDB.bJku(86606)), null);
+                case WidgetSpecificProps.InputType:
+                    return vtXv(types, prop, VV2.DT1g(FxDB.bJku(86648)), null);
+                case WidgetSpecificProps.Tooltip:
+                    return GtAd(types, prop, VV2.DT1g(FxDB.bJku(86672)), false, VV2.DT1g(FxDB.bJku(86690)));
+                case WidgetSpecificProps.MaxLength:
+                    return GtAd(types, prop, VV2.DT1g(FxDB.bJku(86700)), true, null);
+                case WidgetSpecificProps.Hint:
+                    return htA8(types, VV2.DT1g(FxDB.bJku(86724)));
+                case WidgetSpecificProps.PinToBrowser:
+                    return rtAl(types, prop, VV2.DT1g(FxDB.bJku(62938)));
+                case WidgetSpecificProps.ImportImage:
+                    return ktXJ(types, prop);
+                case WidgetSpecificProps.ExpandCollapse:
+                    return CtAM(types);
+                case WidgetSpecificProps.TreeNodeIcon:
+                    return NtAT(types);
+                case WidgetSpecificProps.TreeNodeGrid:
+                    return ttAv(types);
+                case WidgetSpecificProps.AssignSubmit:
+                    return StAD(types, VV2.DT1g(FxDB.bJku(86736)));
+                case WidgetSpecificProps.ListItems:
+                    return ktXI(types, VV2.DT1g(FxDB.bJku(86766)));
+                case WidgetSpecificProps.ShapeReferencePage:
+                    return jtXo(types, VV2.DT1g(FxDB.bJku(86790)));
+                case WidgetSpecificProps.AutoUpdate:
+                    return rtXT(types, prop, VV2.DT1g(FxDB.bJku(86822)));
+                case WidgetSpecificProps.SvgToShapes:
+                    return MtXO(types);
+                case WidgetSpecificProps.SliceCrop:
+                    return gtXu(types);
+                case WidgetSpecificProps.SelectShape:
+                    return utXC(types);
+                case WidgetSpecificProps.Flip:
+                    return VtXx(types);
+                case WidgetSpecificProps.VectorOps:
+                    return GtXg(types);
+                case WidgetSpecificProps.CellGrid:
+                    return XtX2(types);
+                case WidgetSpecificProps.HasIxStyle:
+                    return mtXV(types);
+            }
+            // Properties without a case get no control; callers receive null.
+            return null;
+        }
+        private IEnumerable<oJ2> dtpj(ICollection<string> types)
+        {
+            // When the types include this one, widgets are drawn from Ptj7 instead of Widgets.
+            return types.Contains(FxDB.bJku(18186)) ? CJm.E0mD(Ptj7, types) : CJm.E0mD(Widgets, types);
+        }
+        /// <summary>
+        /// Returns the value shared by every item, or fallback when the items disagree or there are
+        /// none. Example: selector values 3, 3, 3 give 3; 3, 3, 5 give fallback as soon as the 5 is
+        /// seen.
+        /// </summary>
+        public static TResult jtpL<TResult, TItem>(TResult fallback, IEnumerable<TItem> items, igb<TItem, TResult> selector)
+        {
+            TResult result = fallback;
+            bool first = true;
+            foreach (TItem item in items)
+            {
+                if (first)
+                {
+                    result = selector.Invoke(item);
+                    first = false;
+                }
+                else if (!object.Equals(result, selector.Invoke(item)))
+                {
+                    return fallback;
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The setter runs only when ytj0 allows it; otherwise the value is silently dropped.
+        /// </summary>
+        private void mtpz<TValue>(agl<ICollection<string>, TValue> setter, ICollection<string> types, TValue value)
+        {
+            if (ytj0())
+            {
+                setter.Invoke(types, value);
+            }
+        }
+
+        private void jtXw(Og1<ICollection<string>> action, ICollection<string> types)
+        {
+            if (ytj0())
+            {
+                action.Invoke(types);
+            }
+        }
+
+        /// <summary>
+        /// Builds one undoable command over all the widgets, taking the getter and setter so the
+        /// command can read and write each widget's value.
+        /// </summary>
+        private void rtXt<TValue, TWidget>(IEnumerable<TWidget> widgets, TValue value, igb<TWidget, TValue> getter, agl<TWidget, TValue> setter, bool apply = true) where TWidget : oJ2
+        {
+            if (!ytj0()) return;
+            // With apply false the command is still passed to the editor, with the flag, instead
+            // of being applied here.
+            ltXh(new TEj<TValue, TWidget>(widgets, value, getter, setter), apply);
+        }
+
+        private void ltXh(LcP command, bool apply = true)
+        {
+            // A command refused by this check is dropped before any host state is touched.
+            if (!NcI.Tc1.hvwK(command))
+            {
+                return;
+            }
+            // Rechecked here because ltXh is also reached directly, not only through the guarded
+            // wrappers.
+            if (!ytj0())
+            {
+                return;
+            }
+            // The host state is captured before the command runs and restored after it, so
+            // applying the command does not leave the host in a different state.
+            vxqL state = Host.GCG9();
+            ftXy(DiagramEditor, command, apply);
+            Host.NCGf(state);
+        }
+
+        /// <summary>
+        /// The factory is called only after the ytj0 check passes, so no command is built when
+        /// changes are not allowed.
+        /// </summary>
+        private void TtXM(YgZ<LcP> commandFactory)
+        {
+            if (ytj0())
+            {
+                ltXh(commandFactory.Invoke(), true);
+            }
+        }
+
+        /// <summary>
+        /// Takes plain objects and casts them; passing an editor that is not RMZ or a command that
+        /// is not LcP throws InvalidCastException.
+        /// </summary>
+        private static void ftXy(object editor, object command, bool apply = true)
+        {
+            ((RMZ)editor).mMUh((LcP)command, apply);
+        }
+
+        private GnV.JnP rtXT(ICollection<string> types, WidgetSpecificProps prop, string label)
+        {
+            utm control = new utm(label, Wtje, true, false, false, true);
+            // The control's widget types and property are stored in lookups keyed by the control,
+            // so the shared handler ytX0 can tell which property changed.
+            Etjc[control] = types;
+            dtjN[control] = prop;
+            control.Av6m(ytX0);
+            return control;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+namespace hNF
+{
+    public struct CompletionResult
+    {
+        private bool finished;
+        public vU6.cUZ Exception;
+
+        public bool IsFinished
+        {
+            readonly get
+            {
+                return finished;
+            }
+            private set
+            {
+                finished = value;
+            }
+        }
+
+        public static CompletionResult Cancel(vU6.cUZ exception = null)
+        {
+            // default leaves finished false, so Cancel and a plain default(CompletionResult) both
+            // read as not finished.
+            CompletionResult result = default(CompletionResult);
+            result.IsFinished = false;
+            result.Exception = exception;
+            return result;
+        }
+
+        /// <summary>
+        /// Finish can still carry an exception, so IsFinished alone does not mean success.
+        /// </summary>
+        public static CompletionResult Finish(vU6.cUZ exception = null)
+        {
+            CompletionResult result = default(CompletionResult);
+            result.IsFinished = true;
+            result.Exception = exception;
+            return result;
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using Quaratia.Platform.Controls;
+using Wgh;
+using Eff;
+using VnM;
+using Qf6;
+using ngR;
+using dxd7;
+using XxxR;
+using Xxsz;
+
+namespace hqn {
+    public partial class Iqf : jni {
+        public readonly wfO Ft3O;
+       
+    /// <summary>
+    /// Both the style picker list and the Ft3O control always receive the same enabled value, so
+    /// they switch on and off together.
+    /// </summary>
+    public void Update(QfZ selectList, jxx6 customStyle, Capabilities capabilities, YgZ<List<YxdQ>> newProps) {
+      bool enabled;
+      if (!cxTT.QxTG.StyleName(capabilities) || pxsC.gxsT.op_Equality(customStyle, null)) {
+        enabled = false;
+      } else if (fxsm.lmmY(customStyle)) {
+        enabled = os8R();
+      } else {
+        // newProps is invoked only on this branch, so its pending properties decide the outcome
+        // only when a style is chosen and fxsm.lmmY rejects it.
+        enabled = os8R() && zgc.PTqx<YxdQ>(newProps.Invoke());
+      }
+      selectList.as3s(enabled);
+      Ft3O.ts8x(enabled);
+    }
+  }
+}

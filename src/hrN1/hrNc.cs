@@ -1,0 +1,180 @@
+using FHt;
+using kHp;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace hrN1
+{
+    /// <summary>
+    /// Holds an ordered list of entries and raises events when its name or its contents change;
+    /// entries are dropped when the source reports their item deleted.
+    /// </summary>
+    public class hrNc : MryA.pryg, Glf.old
+    {
+        private readonly List<prNw.QrNW> items;
+
+        private string name;
+
+        private readonly dfj.Ffw itemsChanged;
+
+        private readonly dfj.Ffw nameChanged;
+
+        public hrNc(SzW.rz2 owner, string name, VrN2.OrNC source)
+            : base(owner)
+        {
+            this.items = new List<prNw.QrNW>();
+            this.nameChanged = new dfj.Ffw();
+            this.itemsChanged = new dfj.Ffw();
+            // Subscribing here is what removes an entry on its own when its item is deleted; the
+            // Guid constructor does not subscribe.
+            source.Kns7(new EventHandler<qrN5.ErNF>(this.Pn6F));
+            this.Name = name;
+        }
+
+        /// <summary>
+        /// No name is set and no source is subscribed, so the name stays null and deletions are not
+        /// followed.
+        /// </summary>
+        public hrNc(SzW.rz2 owner, Guid id)
+            : base(owner, id)
+        {
+            this.items = new List<prNw.QrNW>();
+            this.nameChanged = new dfj.Ffw();
+            this.itemsChanged = new dfj.Ffw();
+        }
+
+        public event EventHandler pn6z
+        {
+            add
+            {
+                this.nameChanged.Add(value, true);
+            }
+            remove
+            {
+                this.nameChanged.Remove(value);
+            }
+        }
+
+        private void OnNameChanged(EventArgs e)
+        {
+            this.nameChanged.C24H(this, e);
+        }
+
+        public event EventHandler hn6d
+        {
+            add
+            {
+                this.itemsChanged.Add(value, true);
+            }
+            remove
+            {
+                this.itemsChanged.Remove(value);
+            }
+        }
+
+        private void OnItemsChanged(EventArgs e)
+        {
+            this.itemsChanged.C24H(this, e);
+        }
+
+        public override string TypeName
+        {
+            get
+            {
+                return fraD.xraI.qESJ(299974);
+            }
+        }
+
+        public string Name
+        {
+            get
+            {
+                return this.name;
+            }
+            set
+            {
+                // The event fires on every assignment, even when the value is unchanged.
+                this.name = value;
+                this.OnNameChanged(EventArgs.Empty);
+            }
+        }
+
+        public IEnumerable<prNw.QrNW> mn6S()
+        {
+            return this.items;
+        }
+
+        public IEnumerable<orNl.qrNj> vn6y()
+        {
+            // Lazy: the projection reflects the list at the time it is enumerated, not when this
+            // is called.
+            return FHt.jHD.Select<prNw.QrNW, orNl.qrNj>(this.items, (prNw.QrNW item) => item.Cnsl());
+        }
+
+        public bool Ln6u(orNl.qrNj target)
+        {
+            return FHt.jHD.b2eI<prNw.QrNW>(this.items, (prNw.QrNW item) => item.Cnsl() == target);
+        }
+
+        public void Tn6l(prNw.QrNW item)
+        {
+            this.items.Add(item);
+            this.OnItemsChanged(EventArgs.Empty);
+        }
+
+        public void Gn6R()
+        {
+            this.items.Clear();
+            this.OnItemsChanged(EventArgs.Empty);
+        }
+
+        public void hn6i(prNw.QrNW item)
+        {
+            // Removing something absent raises no event; only the first matching entry is removed.
+            if (this.items.Contains(item))
+            {
+                this.items.Remove(item);
+                this.OnItemsChanged(EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Moves the entry by offset; false when it is absent or the target falls outside
+        /// 0..Count-1. Example: index 1, offset 2, Count 4 moves it to index 3.
+        /// </summary>
+        public bool Kn63(prNw.QrNW item, int offset)
+        {
+            bool result;
+            if (!this.items.Contains(item))
+            {
+                result = false;
+            }
+            else
+            {
+                int num = this.items.IndexOf(item);
+                if (oUF.KU1.a2cs(num + offset, 0, this.items.Count - 1, true))
+                {
+                    // Removing first shifts later entries down, so num + offset still lands at the
+                    // checked index.
+                    this.items.RemoveAt(num);
+                    this.items.Insert(num + offset, item);
+                    this.OnItemsChanged(EventArgs.Empty);
+                    result = true;
+                }
+                else
+                {
+                    result = false;
+                }
+            }
+            return result;
+        }
+
+        public void Pn6F(object sender, qrN5.ErNF e)
+        {
+            // Goes through the same removal path, so deleting an item not held here changes
+            // nothing.
+            this.hn6i(e.yn6m());
+        }
+    }
+}

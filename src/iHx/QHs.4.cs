@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace iHx {
+public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.WXA {
+
+    private void mge(bool isTree) {
+        this.Xgn(isTree);
+        // Every type group is hidden first, so an early return below leaves no stale widgets
+        // showing.
+        foreach (SxTg.ExTU group in this.J19.Values) {
+            mxTP.VxTl[] groupWidgets = group.UWoc();
+            for (int i = 0; i < groupWidgets.Length; ++i) {
+                groupWidgets[i].Visible = false;
+            }
+        }
+        if (!this.Editor.wMXR()) {
+            return;
+        }
+        if (this.B1m == null) {
+            return;
+        }
+        QHs.cj ccj = new QHs.cj();
+        ccj.typeName = this.B1m.ActualTypeName;
+        if (!this.J19.ContainsKey(ccj.typeName)) {
+            return;
+        }
+        // Type-specific widgets appear only when every selected item passes the cj check. A single
+        // item that fails leaves the whole group hidden.
+        if (!Wgh.zgc.All<YJv.oJ2>(this.Editor.Selection, new YgM.igb<YJv.oJ2, bool>(ccj.cnv))) {
+            return;
+        }
+        mxTP.VxTl[] widgets = this.J19[ccj.typeName].UWoc();
+        for (int i = 0; i < widgets.Length; ++i) {
+            widgets[i].Visible = true;
+        }
+        gM2.bM9.XyBI(this.Editor.Selection);
+    }
+
+    private void jgc() {
+        // All four lists must exist before bgS or egN run, since both index C1H directly.
+        this.C1H[QHs.ItemType.NonTree] = new List<mxTP.VxTl>();
+        this.C1H[QHs.ItemType.Multi] = new List<mxTP.VxTl>();
+        this.C1H[QHs.ItemType.Single] = new List<mxTP.VxTl>();
+        this.C1H[QHs.ItemType.SinglePanel] = new List<mxTP.VxTl>();
+    }
+
+    private List<mxTP.VxTl> egN(QHs.ItemType itemType) {
+        List<mxTP.VxTl> list;
+        switch (itemType) {
+            case QHs.ItemType.NonTree:
+                list = this.C1H[QHs.ItemType.NonTree];
+                break;
+            case QHs.ItemType.Multi:
+                list = this.C1H[QHs.ItemType.Multi];
+                break;
+            case QHs.ItemType.Single:
+                list = this.C1H[QHs.ItemType.Single];
+                break;
+            case QHs.ItemType.SinglePanel:
+                list = this.C1H[QHs.ItemType.SinglePanel];
+                break;
+            // A type that is none of the four single values returns null. Xgn passes only single
+            // values, and shown.Contains would fail on null.
+            default:
+                list = null;
+                break;
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// A widget can belong to several lists because itemTypes is tested as flags. It is always
+    /// added to R1F, so Xgn can hide it when it is not in the chosen list.
+    /// </summary>
+    private void bgS(mxTP.VxTl widget, QHs.ItemType itemTypes) {
+        if ((itemTypes & QHs.ItemType.NonTree) != 0) {
+            this.C1H[QHs.ItemType.NonTree].Add(widget);
+        }
+        if ((itemTypes & QHs.ItemType.Multi) != 0) {
+            this.C1H[QHs.ItemType.Multi].Add(widget);
+        }
+        if ((itemTypes & QHs.ItemType.Single) != 0) {
+            this.C1H[QHs.ItemType.Single].Add(widget);
+        }
+        if ((itemTypes & QHs.ItemType.SinglePanel) != 0) {
+            this.C1H[QHs.ItemType.SinglePanel].Add(widget);
+        }
+        this.R1F.Add(widget);
+    }
+
+    private void Xgn(bool isTree) {
+        QHs.ItemType itemType;
+        if (!isTree) {
+            itemType = QHs.ItemType.NonTree;
+        } else if (this.Editor.pMAw() > 1) {
+            itemType = QHs.ItemType.Multi;
+        } else if (this.Editor.pMAw() == 0) {
+            itemType = QHs.ItemType.Single;
+        } else if (rJw.PJn.a0mM(this.Editor.zMAh(), wxDc.FxDB.bJku(16486))) {
+            itemType = QHs.ItemType.Single;
+        } else {
+            itemType = QHs.ItemType.SinglePanel;
+        }
+        List<mxTP.VxTl> shown = this.egN(itemType);
+        // The hidden list is every registered widget minus those in the chosen list. The shown
+        // ones are turned on and all the rest are turned off.
+        List<mxTP.VxTl> hidden = Wgh.zgc.ITqD<mxTP.VxTl>(this.R1F);
+        hidden.RemoveAll(new Predicate<mxTP.VxTl>(shown.Contains));
+        foreach (mxTP.VxTl widget in shown) {
+            widget.Visible = true;
+        }
+        foreach (mxTP.VxTl widget in hidden) {
+            widget.Visible = false;
+        }
+        if (isTree) {
+            this.A1B.OWoi(wxDc.FxDB.bJku(15464)).Visible = true;
+        }
+    }
+
+    private void CgU() {
+        nxTk.KxTN resource = nxTk.KxTN.HW87(hVv.VV2.DT1g(wxDc.FxDB.bJku(18240)), this.w1a, 2, 2);
+        this.JCQv().oW7E(resource);
+    }
+
+    private void GgY() {
+    }
+
+    private void xg6(object sender, qoW.soD e) {
+        this.r3L.Ey0D(this.U1T);
+        this.W1t.syTF(this.U1T);
+        if (e.f08c(ipv.sp2.fTTA(this.Client))) {
+            this.ygr();
+            // The diagram is reloaded only when e.s08n is false, after the rights have been
+            // applied.
+            if (!e.s08n) {
+                this.vPw(this.Editor.Diagram, false);
+            }
+        }
+    }
+
+    private void ygr() {
+        Guid projectId = this.Client.ux6();
+        vB3.EBV teamState = this.Client.PCAU().Team.BvsA(projectId);
+        bool isOwner = teamState.v02W();
+        // l1w.Jy3g gets true only for a user who is not the owner and for whom f02h is false.
+        this.l1w.Jy3g(!isOwner && !teamState.f02h());
+        // l1w.Qyi1 gets true for the owner, or when f02h and Q02O are both true.
+        this.l1w.Qyi1(isOwner || (teamState.f02h() && teamState.Q02O()));
+        bool flag = teamState.Y02P();
+        this.Editor.lMXx(flag);
+        this.Editor.AMXJ(flag);
+        this.l3U(flag);
+        this.e3Y(flag);
+        this.Editor.GMSa();
+        this.SPt();
+    }
+
+    [SpecialName]
+    public IEnumerable<string> GCQ2() {
+        return new string[] {
+            wxDc.FxDB.bJku(13500), wxDc.FxDB.bJku(2338), wxDc.FxDB.bJku(18258), wxDc.FxDB.bJku(18288), wxDc.FxDB.bJku(18328), wxDc.FxDB.bJku(18378)
+        };
+    }
+
+    [SpecialName]
+    public bool kCQR() {
+        return this.Editor.wMXR();
+    }
+
+    public void egp() {
+        if (this.U1T == null) {
+            return;
+        }
+        Guid tabId = this.TabManager.Pt1B();
+        Kd0.Bdt tab = new Kd0.Bdt();
+        tab.COh(this.Client.ux6());
+        tab.BOT(this.Editor.tMLP());
+        tab.mOB(this.Editor.WMjv());
+        tab.xOq(this.Editor.DMrU());
+        tab.SOR(PM6.RMZ.GMrN());
+        tab.YOs(this.Editor.BMAA());
+        // The tab records the view's current adaptive view, so the saved state depends on U1T and
+        // not just on the editor.
+        tab.AdaptiveViewId = WwO.Gw0.dsrL(this.U1T.CurrentAdaptiveView);
+        hF7.jFQ selection = this.Editor.wMXp();
+        // Only the Guid of each selected item is stored, not the items themselves.
+        tab.AOP(new List<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(selection, new YgM.igb<YJv.oJ2, Guid>(QHs.ck.cnw.cog))));
+        odf.LdO.LOC(tabId, tab);
+        this.TabManager.kt3d();
+    }
+
+    private void LgX(object sender, EventArgs e) {
+        this.TabManager.kt3d();
+        this.egp();
+        this.Editor.YMUS(false, false);
+    }
+
+    private void PgA(object sender, EventArgs e) {
+        if (this.I1W) {
+            return;
+        }
+        YJv.oJ2 item = this.Client.lCAh() as YJv.oJ2;
+        if (item == null) {
+            return;
+        }
+        YJv.oJ2 parent = rJw.PJn.Q0sL(item, true);
+        if (parent != null) {
+            this.Editor.GMUr(parent, false, false);
+        }
+    }
+
+    private void sgj(object sender, EventArgs e) {
+        this.TabManager.st3H();
+        // Handlers are detached from the old view, its panel and its repeater before U1s is
+        // replaced. If this were skipped, the old objects would still call zgz and DgL after the
+        // switch.
+        if (this.U1s != null) {
+            this.E10.J0ig(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz));
+            this.E10.R0i3(new EventHandler<u2I.d25<int>>(this.DgL));
+            this.U1T.EmvR(new EventHandler<u2I.d25<int>>(this.DgL));
+            if (this.O1v != null) {
+                // The Resized handler is removed here because it was added with += below. The J0vf
+                // call undoes the t0v2 registration made alongside it.
+                this.O1v.Resized -= new EventHandler(this.zgz);
+                this.O1v.J0vf(new EventHandler(this.zgz));
+                this.O1v = null;
+            }
+            zYA.yYH oldRepeaterView = this.U1s as zYA.yYH;
+            if (oldRepeaterView != null) {
+                oldRepeaterView.Repeater.RepeaterStyleChanged -= new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz);
+            }
+        }
+        this.U1s = this.Client.cCAx();
+        this.U1T.Pm07(this.Client.cCAx());
+        // With no current view, E10 and the diagram are cleared, so handlers that read them must
+        // cope with null.
+        if (this.Client.cCAx() == null) {
+            this.E10 = null;
+            this.Editor.Diagram = null;
+            this.f33(true);
+            this.SPt();
+        } else {
+            this.f33(false);
+            this.E10 = this.Client.OxA();
+            this.E10.G0ik(new EventHandler<u2I.d25<int>>(this.DgL));
+            this.U1T.LmvO(new EventHandler<u2I.d25<int>>(this.DgL));
+            this.E10.Q0ii(new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz));
+            WY7.xYQ panelView = this.E10 as WY7.xYQ;
+            if (panelView != null) {
+                this.O1v = panelView.R0g6();
+                this.O1v.Resized += new EventHandler(this.zgz);
+                this.O1v.t0v2(new EventHandler(this.zgz));
+            }
+            zYA.yYH repeaterView = this.U1s as zYA.yYH;
+            if (repeaterView != null) {
+                repeaterView.Repeater.RepeaterStyleChanged += new EventHandler<uv8.Tvu<Quaratia.Constants.PName>>(this.zgz);
+            }
+            this.E10.a0aE();
+            this.vPw(this.Client.ICAd(), true);
+            // When the team state is available, ygr sets the rights. Otherwise l1w is set with
+            // Jy3g(true), unless Gy3i already reports it.
+            if (this.Client.PCAU().Team.FvBh()) {
+                this.ygr();
+            } else {
+                if (!this.l1w.Gy3i()) {
+                    this.l1w.Jy3g(true);
+                }
+                this.SPt();
+            }
+        }
+        this.qkr();
+        this.Editor.Focus();
+    }
+
+    private void DgL(object sender, u2I.d25<int> e) {
+        // This acts only when the count moves from above zero to zero or below, that is, when the
+        // last item goes. A change between two positive counts does nothing.
+        if (e.OviL() > 0 && e.YviA() <= 0) {
+            this.w3A.rib(false);
+        }
+    }
+
+    private void zgz(object sender, EventArgs e) {
+        this.r3L.XyTX();
+        this.Editor.UMUt(true);
+    }
+}
+}

@@ -1,0 +1,339 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+
+namespace iHx
+{
+    public partial class QHs
+    {
+        #region Attributes
+
+		private void vPw(pJE.tJh diagram, bool setDiagram = false)
+		{
+			cl closure = new cl();
+			closure.diagram = diagram;
+			closure.setDiagram = setDiagram;
+			closure.cos = this;
+			if (Client.cCAx() == null)
+			{
+				return;
+			}
+			if (!Wgh.zgc.zT4Q<string>(GCQ2(), Client.cCAx().TypeName))
+			{
+				return;
+			}
+			Kd0.Bdt state = odf.LdO.SOb(TabManager.Pt1B());
+			Kd0.Bdt current = state;
+			U1T.PmTX(RFO.SF0.AdaptiveViewSet(closure.diagram));
+			closure.updateDiagram = !closure.setDiagram;
+			if (U1T.bm09() != null)
+			{
+				U1T.om00((current == null) ? Jm8.Pma.IsA0 : current.AdaptiveViewId, new Lg5.Ogg(closure.cot));
+			}
+			else
+			{
+				U1T.vm0T(null, new Lg5.Ogg(closure.cou), false);
+			}
+			if (closure.setDiagram)
+			{
+				Editor.Diagram = closure.diagram;
+				Editor.lMXx(true);
+				Editor.AMXJ(true);
+			}
+			w3A.jie();
+			r3L.oyTz();
+			if (state != null)
+			{
+				Editor.RMAj(state.iOv());
+				if (!Editor.nMph() && state.POu())
+				{
+					PM6.RMZ.xMrS(state.nOO());
+					Editor.zMrY(state.POu());
+					Editor.MMnI();
+				}
+				Editor.cMjs(state.XOW());
+			}
+			else
+			{
+				Editor.cMjs(Client.cCAx() is xFg.gFU ? new Vxq4.vxqL(-15.0, -15.0) : Vxq4.vxqL.LWMP);
+				Editor.lMn3();
+			}
+			dPH();
+			List<YJv.oJ2> objects = new List<YJv.oJ2>();
+			if (state != null && Wgh.zgc.PTqx<Guid>(state.WOg()))
+			{
+				objects.AddRange(Wgh.zgc.ATuf<YJv.oJ2>(closure.diagram.DiagramObjects.k0WD(state.WOg(), true, true)));
+			}
+			if (Wgh.zgc.PTqx<YJv.oJ2>(objects))
+			{
+				Quaratia.DocumentModel.Objects.Layer layer = LJz.CJm.H0mf(objects);
+				Editor.eM6m(LJz.CJm.g0m5(objects), layer);
+			}
+			else if (state != null)
+			{
+				Client.IRx(state.xOy());
+			}
+			Editor.fMUp(objects, false, false);
+		}
+
+		private void SPt()
+		{
+			Client.DCA6().CreateGuides.eWdI(Editor.wMXR());
+			Client.DCA6().DeleteAllGuides.eWdI(Editor.wMXR());
+			Client.DCA6().SpellCheck.eWdI(Editor.wMXR());
+			JCQv().YW7K(wxDc.FxDB.bJku(15212)).eWdI(Editor.wMXR());
+			jxTc.fxTB raisedEventsDialog = Client.DCA6().RaisedEventsDialog;
+			bool enabled;
+			if (Editor.wMXR())
+			{
+				enabled = E10 is xFg.gFU;
+			}
+			else
+			{
+				enabled = false;
+			}
+			raisedEventsDialog.eWdI(enabled);
+		}
+
+		private void cPh(object sender, System.EventArgs e)
+		{
+			ILk.xLN.Ch5D(Client, null);
+		}
+
+		private void PPM(object sender, System.EventArgs e)
+		{
+			DLF.mLJ.Jh5f(Client, null);
+		}
+
+		private void VPy(object sender, System.EventArgs e)
+		{
+			new ejI.rj1(Client, false).Khp2();
+			Client.rCA5().DiagramObjectAnnotationFieldSet.ymIo(new ejI.rj1(Client, false).BhII().ImI7());
+			Client.UCAX();
+		}
+
+		private void EPT(object sender, System.EventArgs e)
+		{
+			new AjZ.cj4(Client).Khp2();
+		}
+
+		private void XP0(object sender, System.EventArgs e)
+		{
+			new ojl.Mjr(Client, Client.rCA5().GlobalVariableSet).Khp2();
+		}
+
+		private void WPv(object sender, System.EventArgs e)
+		{
+			xFg.gFU target = E10 as xFg.gFU;
+			if (target != null)
+			{
+				new g6k.N6N(Client, target).Khp2();
+			}
+		}
+
+		private void FPs(object sender, System.EventArgs e)
+		{
+			lcK.ScS item = lcK.ScS.I0Le(Editor.Diagram);
+			if (item != null)
+			{
+				RCQS(item);
+			}
+		}
+
+		private void kPm(object sender, System.EventArgs e)
+		{
+			Editor.UMUt(false);
+			Editor.Focus();
+		}
+
+		private void APW(object sender, System.EventArgs e)
+		{
+			gcD.wce dialog = gM2.bM9.uyWg(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(Editor.Diagram.DiagramObjects));
+			if (NcI.Tc1.hvwK(dialog))
+			{
+				dialog.hvwe(new System.EventHandler(kPm));
+				Client.BCQf(this, dialog);
+			}
+		}
+
+		private void UPB(object sender, System.EventArgs e)
+		{
+			Editor.ShowRulers = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void hPJ(object sender, System.EventArgs e)
+		{
+			Editor.ShowGrid = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void CPu(object sender, System.EventArgs e)
+		{
+			Editor.SnapToGrid = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void TPq(object sender, System.EventArgs e)
+		{
+			TdI.Xd1.esm().dCsD(mLS.RLM.lhVL);
+		}
+
+		private void bP4(object sender, System.EventArgs e)
+		{
+			Editor.ShowGlobalGuides = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void XPO(object sender, System.EventArgs e)
+		{
+			Editor.ShowPageGuides = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void vPR(object sender, System.EventArgs e)
+		{
+			Editor.ShowAdaptiveGuides = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void QPx(object sender, System.EventArgs e)
+		{
+			Editor.ShowPrintGuides = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void APa(object sender, System.EventArgs e)
+		{
+			Editor.LockGuides = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void EPi(object sender, System.EventArgs e)
+		{
+			Editor.SnapToGuides = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void MPg(object sender, System.EventArgs e)
+		{
+			Editor.RenderGuidesInBack = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void aPP(object sender, System.EventArgs e)
+		{
+			Editor.ShowGuideLocations = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void QPk(object sender, System.EventArgs e)
+		{
+			TdI.Xd1.esm().dCsD(mLS.RLM.whVz);
+		}
+
+		private void gP3(object sender, System.EventArgs e)
+		{
+			Editor.SnapToObjects = (bool)((HxTf.nxTO)sender).Value;
+		}
+
+		private void YP1(object sender, System.EventArgs e)
+		{
+			TdI.Xd1.esm().dCsD(mLS.RLM.oh2w);
+		}
+
+		private void ePK(object sender, System.EventArgs e)
+		{
+			KRc.pRB dialog = new KRc.pRB();
+			gmu.Cmq page = Client.rCA5().bm09();
+			Jm8.Pma currentAdaptiveView = Client.rCA5().CurrentAdaptiveView;
+			if (dialog.Khp2() != Quaratia.Platform.AxDialogResult.OK)
+			{
+				return;
+			}
+			bool global = dialog.sMPr();
+			List<rYS.aYM> guides = new List<rYS.aYM>();
+			int x = dialog.YMP9();
+			if (dialog.MMPl() > 0)
+			{
+				if (dialog.YMP9() > 0)
+				{
+					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
+				}
+				int column = 0;
+				while (column < dialog.MMPl())
+				{
+					if (column != 0)
+					{
+						x += dialog.YMPo();
+						guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
+					}
+					x += dialog.tMPb();
+					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
+					column++;
+				}
+				if (dialog.YMP9() > 0)
+				{
+					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x + dialog.YMP9(), false, global));
+				}
+			}
+			int y = dialog.PMPU();
+			if (dialog.iMPV() > 0)
+			{
+				if (dialog.PMPU() > 0)
+				{
+					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
+				}
+				int row = 0;
+				while (row < dialog.iMPV())
+				{
+					if (row != 0)
+					{
+						y += dialog.iMPN();
+						guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
+					}
+					y += dialog.pMP5();
+					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
+					row++;
+				}
+			}
+			if (guides.Count != 0)
+			{
+				Editor.eMUd(guides);
+			}
+		}
+
+		private void HPQ(object sender, System.EventArgs e)
+		{
+			List<TYi.YYy> guides = new List<TYi.YYy>();
+			if (Editor.ShowPageGuides && Editor.Diagram != null)
+			{
+				guides.AddRange(Wgh.zgc.bTuF<TYi.YYy>(Editor.Diagram.e0tu().X01O(), new YgM.igb<TYi.YYy, bool>(V3v)));
+			}
+			if (Editor.ShowGlobalGuides)
+			{
+				guides.AddRange(Wgh.zgc.bTuF<TYi.YYy>(U1T.BTzv().X01O(), new YgM.igb<TYi.YYy, bool>(C3s)));
+			}
+			if (guides.Count > 0)
+			{
+				Editor.cMUH(guides);
+			}
+		}
+
+		private void PrintSetup(object sender, System.EventArgs e)
+		{
+			C6r.y6I dialog = new C6r.y6I(Client);
+			if (dialog.Khp2() != Quaratia.Platform.AxDialogResult.OK)
+			{
+				return;
+			}
+			dialog.EMJ3();
+			r3L.jy0M();
+		}
+
+		private void TPG(object sender, System.EventArgs e)
+		{
+			Client.CommitOuterObject(true);
+			if (E10 != null)
+			{
+				new H6X.Y6p(Client, true).Khp2();
+			}
+			else
+			{
+				nvU.jvX.Nv3v().dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(18414)), hVv.VV2.DT1g(wxDc.FxDB.bJku(18488)), Quaratia.Platform.AxMessageBoxButtons.OK, Quaratia.Platform.AxMessageBoxIcon.Asterisk);
+			}
+		}
+        #endregion
+	}
+}

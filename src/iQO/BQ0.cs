@@ -1,0 +1,439 @@
+using System;
+using System.Collections.Generic;
+
+namespace iQO
+{
+	/// <summary>
+	/// Color picker made of a hue slider and a saturation/brightness gradient.
+	/// </summary>
+	public class BQ0 : VnM.jni, N77.t7Q
+	{
+		private readonly U7u.m7q host;
+
+		public readonly qQm.WQw vYK;
+
+		private readonly IQc.GQB hueSlider;
+
+		private bool updating;
+
+		private readonly rVz.qVm changedHandlers;
+
+		public BQ0(U7u.m7q a) : base(true, 0.0, true, (IEnumerable<GnV.JnP>)null)
+		{
+			VxDz.txDm.oWct5B();
+			changedHandlers = new rVz.qVm();
+			base.Vertical = false;
+			zsCZ(9.0);
+			Qs8T(true);
+			host = a;
+			hueSlider = new IQc.GQB();
+			vYK = new qQm.WQw(this, new cxuS.UxuM(178.0, 122.0));
+			ks7M(new GnV.JnP[] { vYK, hueSlider });
+			// The initial color is applied before the handlers are attached below, so construction
+			// never raises a change.
+			OCPa(nxAg.NxAU.gmHA());
+			hueSlider.LsZt(OnHueChanged);
+			vYK.BYj(OnGradientChanged);
+		}
+
+		/// <summary>
+		/// Only user edits are forwarded. While OCPa is pushing a color into both controls,
+		/// updating suppresses these notifications so listeners see no intermediate hue or
+		/// saturation states.
+		/// </summary>
+		private void OnGradientChanged(object sender, EventArgs args)
+		{
+			if (!updating)
+			{
+				OnChanged(args);
+			}
+		}
+
+		private void OnHueChanged(object sender, EventArgs args)
+		{
+			if (!updating)
+			{
+				OnChanged(args);
+			}
+		}
+
+		public double wYR()
+		{
+			return hueSlider.wnC();
+		}
+
+		public double GYa()
+		{
+			return vYK.XY6();
+		}
+
+		public double Value => vYK.Value;
+
+		public nxAg.NxAU tCPc()
+		{
+			// The alpha is always 1.0; the picker only produces opaque colors.
+			return nxAg.NxAU.Bmo4(wYR(), GYa(), Value, 1.0);
+		}
+
+		public void OCPa(nxAg.NxAU color)
+		{
+			// Both child controls are set inside this scope so OnHueChanged and OnGradientChanged
+			// skip OnChanged for the whole programmatic update.
+			using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), updating))
+			{
+				hueSlider.cnb(color.fmo8());
+				vYK.sYV(color);
+			}
+		}
+
+		public void LYP(EventHandler listener)
+		{
+			changedHandlers.Add(listener, true);
+		}
+
+		public void hYk(EventHandler listener)
+		{
+			changedHandlers.Remove(listener);
+		}
+
+		private void OnChanged(EventArgs args)
+		{
+			changedHandlers.QTKX(this, args);
+		}
+
+		public void aY4(Ix7j.jx7C g, gxqi.Qxqy bounds)
+		{
+			vYK.IYe(g, bounds);
+		}
+
+		private void SetUpdating(bool enabled)
+		{
+			updating = enabled;
+		}
+	}
+}
+namespace kQn
+{
+	/// <summary>
+	/// Split button showing the current color swatch and a swatch library icon.
+	/// </summary>
+	public class TQf : Gnl.Unr
+	{
+		private readonly rVz.qVm changedHandlers;
+
+		private bool selected;
+
+		private iQO.BQ0 picker;
+
+		public TQf(iQO.BQ0 owner)
+		{
+			VxDz.txDm.oWct5B();
+			changedHandlers = new rVz.qVm();
+			Width = 50.0;
+			Height = 22.0;
+			oso8(new cxuS.UxuM(Width, Height));
+			Qs8T(false);
+			picker = owner;
+		}
+
+		public override void OnPaint(rvy.pvb a)
+		{
+			gxqi.Qxqy swatchBox = new gxqi.Qxqy(0.0, 0.0, 16.0, 12.0);
+			gxqi.Qxqy iconBox = new gxqi.Qxqy(0.0, 0.0, 16.0, 16.0);
+			gxqi.Qxqy leftHalf = new gxqi.Qxqy(1.0, 1.0, 23.0, 20.0);
+			gxqi.Qxqy leftIcon = exQj.dxQC.Center(iconBox, leftHalf);
+			gxqi.Qxqy leftSwatch = exQj.dxQC.Center(swatchBox, leftHalf);
+			gxqi.Qxqy rightHalf = new gxqi.Qxqy(26.0, 1.0, 23.0, 20.0);
+			gxqi.Qxqy rightIcon = exQj.dxQC.Center(iconBox, rightHalf);
+			Ix7j.jx7C g = a.uvkq();
+			gxqi.Qxqy selection = oYl() ? leftIcon : rightIcon;
+			// The highlight is the selected icon box grown by 4 on every side, so a 16x16 box
+			// becomes 24x24.
+			g.JCyH(norratra.HtN.avcn().PrimaryUiAccentColor.lm7n(1.0), selection - new Vxq4.vxqL(4.0, 4.0) + new cxuS.UxuM(8.0, 8.0));
+			rxAc.FxAB shape = new rxAc.FxAB(1.0, Quaratia.Platform.BoxModel.BorderBox);
+			shape.Bmc6((nxqb.SxqR)leftSwatch, 2.0, Quaratia.Platform.Position.All);
+			// The swatch fill uses different alpha pairs depending on the current theme condition.
+			if (norratra.HtN.Current.OvcY())
+			{
+				g.gCy3(new gxAW.VxAD((nxqb.SxqR)swatchBox, nxAg.NxAU.mmF9().WithAlpha(250), nxAg.NxAU.AmF8().WithAlpha(200), 125.0), shape);
+			}
+			else
+			{
+				g.gCy3(new gxAW.VxAD((nxqb.SxqR)swatchBox, nxAg.NxAU.mmF9().WithAlpha(150), nxAg.NxAU.Black.WithAlpha(190), 125.0), shape);
+			}
+			g.yCxI(uvO.Hv0.swatches, rightIcon);
+		}
+
+		protected override void UCMD(C20.a2t e)
+		{
+			gxqi.Qxqy leftHalf = new gxqi.Qxqy(0.0, 0.0, 25.0, 22.0);
+			gxqi.Qxqy rightHalf = new gxqi.Qxqy(25.0, 0.0, 25.0, 22.0);
+			// The control is split into two 25-wide halves. A press outside both leaves the
+			// selection as it is.
+			if (leftHalf.Contains(e.yvgG()))
+			{
+				NYZ(value: true);
+			}
+			else if (rightHalf.Contains(e.yvgG()))
+			{
+				NYZ(value: false);
+			}
+		}
+
+		public bool oYl()
+		{
+			return selected;
+		}
+
+		public void NYZ(bool value)
+		{
+			// Listeners are notified only on an actual change, so repeated presses on the same
+			// half raise nothing.
+			if (selected != value)
+			{
+				selected = value;
+				OnSelectedChanged(EventArgs.Empty);
+			}
+		}
+
+		private void OnSelectedChanged(EventArgs a)
+		{
+			changedHandlers.QTKX(this, a);
+		}
+
+		public void VYb(EventHandler value)
+		{
+			changedHandlers.Add(value, true);
+		}
+
+		public void FYD(EventHandler value)
+		{
+			changedHandlers.Remove(value);
+		}
+	}
+}
+namespace qQm
+{
+	/// <summary>
+	/// Saturation/brightness gradient with a draggable marker.
+	/// </summary>
+	public class WQw : GnV.JnP
+	{
+		private readonly iQO.BQ0 picker;
+
+		public readonly K7s.rQz s6t;
+
+		private ox7b.Jx7R gradientImage;
+
+		private bool notifying;
+
+		private readonly rVz.qVm changedHandlers;
+
+		private ox7b.Jx7R GetGradientImage()
+		{
+			return gradientImage;
+		}
+
+		private void SetGradientImage(ox7b.Jx7R value)
+		{
+			// Assigning the same image again must not dispose it, because that image is the one
+			// being stored.
+			if (!ReferenceEquals(gradientImage, value))
+			{
+				ox7b.Jx7R previous = gradientImage;
+				if (previous != null)
+				{
+					previous.Dispose();
+				}
+				gradientImage = value;
+			}
+		}
+
+		private void OnThumbMoved(object a, EventArgs b)
+		{
+			if (!notifying)
+			{
+				// Thumb movement recomputes state unless a change notification from the thumb is
+				// in progress.
+				Ts74(true, false);
+			}
+		}
+
+		private void OnThumbChanged(object a, EventArgs b)
+		{
+			using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetNotifying), false))
+			{
+				OnChanged(b);
+			}
+		}
+
+		protected override void OnResize(Uvp.DvW a)
+		{
+			nxAg.NxAU color = KY2(s6t.T60());
+			s6t.P6v(KYf(color));
+			base.OnResize(a);
+			RenderGradient();
+		}
+
+		public override void lCMn(QvZ.Sv4 e)
+		{
+			base.lCMn(e);
+			if (!os8R())
+			{
+				return;
+			}
+			// Pressing on the field moves the marker to the press point and raises a change
+			// immediately.
+			Focus();
+			if (!s6t.RsoB())
+			{
+				s6t.P6v(e.Location);
+				Ts74(true, false);
+				s6t.Focus();
+			}
+		}
+
+		private void RenderGradient()
+		{
+			cxuS.UxuM size = Size;
+			// A zero size would make the divisions below by Width and Height meaningless and ask
+			// for an empty image, so the gradient is left unchanged.
+			if (size.Width == 0.0 || size.Height == 0.0)
+			{
+				return;
+			}
+			Ix7j.jx7C g;
+			SetGradientImage(nvU.jvX.ev3i().iCx8(Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out g, false, true));
+			for (int x = 0; x < Width; x++)
+			{
+				// This is a white overlay whose alpha fades from left to right. With Width 178, x
+				// = 0 gives 1.0 and x = 89 gives 0.5, which matches saturation = X / Width in XY6.
+				nxAg.NxAU color = nxAg.NxAU.Am7d(1.0 - x / Width, 255.0, 255.0, 255.0);
+				g.oCyy(new TxA2.zxA9(color), x, 0.0, x, Height);
+			}
+			for (int y = 0; y < Height; y++)
+			{
+				// This is a black overlay whose alpha grows from top to bottom. With Height 122, y
+				// = 61 gives 0.5, which matches Value = 1 - Y / Height.
+				nxAg.NxAU color2 = nxAg.NxAU.Am7d(y / Height, 0.0, 0.0, 0.0);
+				g.oCyy(new TxA2.zxA9(color2), 0.0, y, Width, y);
+			}
+			// The image keeps ownership of the rendered pixels. The drawing context is released
+			// here, and the image is released through SetGradientImage.
+			g.Dispose();
+		}
+
+		public void sYV(nxAg.NxAU color)
+		{
+			SetSaturation(color.Gmo9());
+			Value = color.Value;
+			Ts74(true, false);
+		}
+
+		private double GetHue()
+		{
+			return picker.wYR();
+		}
+
+		public double XY6()
+		{
+			Vxq4.vxqL position = s6t.T60();
+			return position.X / Width;
+		}
+
+		private void SetSaturation(double saturation)
+		{
+			K7s.rQz thumb = s6t;
+			Vxq4.vxqL position = s6t.T60();
+			thumb.P6v(new Vxq4.vxqL(saturation * Width, position.Y));
+		}
+
+		public double Value
+		{
+			get
+			{
+				double num = 1.0;
+				Vxq4.vxqL position = s6t.T60();
+				// The top edge (Y = 0) maps to 1.0 and the bottom edge to 0.0.
+				return num - position.Y / Height;
+			}
+			private set
+			{
+				K7s.rQz thumb = s6t;
+				Vxq4.vxqL position = s6t.T60();
+				// This is the inverse of the getter. With Height 122, value 0.25 puts the marker
+				// at Y = 91.5.
+				thumb.P6v(new Vxq4.vxqL(position.X, (1.0 - value) * Height));
+			}
+		}
+
+		/// <summary>
+		/// This is the inverse of KYf. The hue comes from the slider, not from the position.
+		/// </summary>
+		public nxAg.NxAU KY2(Vxq4.vxqL pos)
+		{
+			double saturation = pos.X / Width;
+			double value = 1.0 - pos.Y / Height;
+			return nxAg.NxAU.Bmo4(GetHue(), saturation, value, 1.0);
+		}
+
+		public Vxq4.vxqL KYf(nxAg.NxAU color)
+		{
+			double x = color.Gmo9() * Width;
+			double y = (1.0 - color.Value) * Height;
+			return new Vxq4.vxqL(x, y);
+		}
+
+		public void BYj(EventHandler listener)
+		{
+			changedHandlers.Add(listener, true);
+		}
+
+		public void iYL(EventHandler listener)
+		{
+			changedHandlers.Remove(listener);
+		}
+
+		private void OnChanged(EventArgs args)
+		{
+			changedHandlers.QTKX(this, args);
+		}
+
+		public override void OnPaint(rvy.pvb a)
+		{
+			Ix7j.jx7C g = a.uvkq();
+			rxAc.FxAB shape = new rxAc.FxAB(0.0, Quaratia.Platform.BoxModel.BorderBox);
+			shape.Bmc6((nxqb.SxqR)asoC(), 4.0, Quaratia.Platform.Position.All);
+			using (exQj.dxQC.km68(g, default(Vxq4.vxqL), double.NaN, double.NaN))
+			{
+				g.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
+				// The field is filled with the pure hue first, and the white and black gradient
+				// image is drawn over it.
+				g.tCym((yxAb.GxAR)new bxAi.MxAy(nxAg.NxAU.Bmo4(GetHue(), 1.0, 1.0, 1.0)), asoC());
+				g.yCxI(GetGradientImage(), asoC().Location);
+			}
+			base.OnPaint(a);
+		}
+
+		public void IYe(Ix7j.jx7C g, gxqi.Qxqy bounds)
+		{
+			rxAc.FxAB shape = new rxAc.FxAB(0.0, Quaratia.Platform.BoxModel.BorderBox);
+			shape.Bmc6((nxqb.SxqR)bounds, 4.0, Quaratia.Platform.Position.All);
+			g.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
+			g.tCym((yxAb.GxAR)new bxAi.MxAy(nxAg.NxAU.Bmo4(GetHue(), 1.0, 1.0, 1.0)), bounds);
+			g.yCxI(GetGradientImage(), bounds, new gxqi.Qxqy(Vxq4.vxqL.LWMP, GetGradientImage().Size * 0.6), (double[][])null);
+		}
+
+		public override void Dispose()
+		{
+			// Passing null releases the current gradient image.
+			SetGradientImage(null);
+			base.Dispose();
+		}
+
+		private void SetNotifying(bool enabled)
+		{
+			notifying = enabled;
+		}
+	}
+}

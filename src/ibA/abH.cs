@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+
+namespace ibA
+{
+	/// <summary>
+	/// Text panel: entries are written out one per line, and whatever the user leaves in the box
+	/// becomes the result.
+	/// </summary>
+	public class abH : H4h.k4c
+	{
+		//Instance fields
+		private d01.H05 layout;
+
+		private V0H.H0d captionLabel;
+
+		private W0C.d0T textBox;
+		private readonly List<object> entries;
+		private string resultText;
+
+		private void BuildLayout()
+		{
+			d01.H05 panel = new d01.H05();
+			panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			panel.eshP(5d);
+			layout = panel;
+
+			VnM.jni captionRow = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
+			captionRow.zsCZ(5d);
+
+			V0H.H0d label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			label.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(92294));
+			label.Qs8T(true);
+			captionLabel = label;
+
+			W0C.d0T box = new W0C.d0T();
+			box.SvAJ(false);
+			box.hs7F(Quaratia.Platform.BorderStyle.FixedSingle);
+			box.mvAK(true);
+			textBox = box;
+
+			captionRow.Es7T(captionLabel, true);
+			layout.ks7M(new GnV.JnP[]
+			{
+				captionRow,
+				textBox
+			});
+			Content = layout;
+		}
+
+		//EVENT HANDLERS
+		private void AMQT(object sender, EventArgs e)
+		{
+			StringBuilder stringBuilder = new StringBuilder();
+			foreach (object current in this.entries)
+			{
+				// Every entry, the last one included, gets the separator appended, so the text
+				// ends with it.
+				stringBuilder.Append(current + wxDc.FxDB.bJku(2700));
+			}
+			this.textBox.Text = stringBuilder.ToString();
+			this.textBox.Focus();
+			// Moves the caret to the end with an empty selection, so focus does not leave all the
+			// text highlighted.
+			this.textBox.Select(this.textBox.Text.Length, 0);
+		}
+
+		private void OnTextChanged(object sender, h2J.C2k e)
+		{
+			// The result tracks every edit, so zMQv returns the current text, not only the text
+			// first written in.
+			this.SetResultText(this.textBox.Text);
+		}
+
+		public override GnV.JnP XCQA()
+		{
+			return this.textBox.XCQA();
+		}
+
+		public string zMQv()
+		{
+			return this.resultText;
+		}
+
+		private void SetResultText(string text)
+		{
+			this.resultText = text;
+		}
+	}
+}

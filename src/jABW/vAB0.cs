@@ -1,0 +1,67 @@
+using AAl4;
+using PAB3;
+using System;
+using uABq;
+using xAPw;
+
+namespace jABW {
+    public class vAB0 : TABY {
+		public dAPE mABS;
+		protected override bABM fFgT(double saturation) {
+			vAB0 res = new vAB0();
+			res.IABw(zABE());
+			res.kABm(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(AABd(), (DAl5 stop) => {
+				return new DAl5(stop.yAl2(), stop.Color.tAYx(saturation));
+			})));
+			res.tABf = eVaz.mVap.eVCO<dAPE>(tABf);
+			// mABS is copied along with the handles, so the copy keeps the extra point.
+			res.mABS = mABS;
+			return res;
+		}
+
+        public static bool rABX(dAPE a, dAPE b, out dAPE c, out dAPE d)
+        {
+            c = a;
+            d = b;
+            // A vector shorter than 0.001 is replaced by dAPE.HA5T and returned at once; the other
+            // vector is kept as given.
+            if (a.rAPz() < 0.001)
+            {
+                c = dAPE.HA5T;
+                return true;
+            }
+            else if (b.rAPz() < 0.001)
+            {
+                d = dAPE.HA5T;
+                return true;
+            }
+            else if (tVuE.XVuG.cVuv(a * b, 0.00001))
+            {
+                return false;
+            }
+            else
+            {
+                JVKG.kVK3 m = default(JVKG.kVK3);
+                m.lVKv(a.X);
+                m.jVKZ(a.Y);
+                m.OVK0(b.X);
+                m.XVKK(b.Y);
+                JVKG.kVK3 M = m;
+                // Half the angle whose tangent is 2(a·b)/(a.GAPp() - b.GAPp()) rotates the two
+                // input vectors so their images become perpendicular. With a·b = 0 the angle is 0
+                // or π/2.
+                double ang = Math.Atan2(a * b * 2, a.GAPp() - b.GAPp()) * 0.5;
+                c = M * new dAPE(Math.Cos(ang), Math.Sin(ang));
+                d = M * new dAPE(Math.Sin(ang), -Math.Cos(ang));
+                return true;
+            }
+        }
+
+		public dAPE SABZ()
+		{
+            // The third handle is stored in local space and is mapped through the shape's
+            // transform. tABf needs at least three entries.
+            return zABE().VFcL() * tABf[2];
+		}
+	}
+}

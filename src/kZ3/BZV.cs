@@ -1,0 +1,403 @@
+using System;
+using System.Collections.Generic;
+
+namespace kZ3
+{
+	public class BZV : wfu.Ofq
+	{
+		private uQ8.YQa firstValueBox;
+
+		private uQ8.YQa secondValueBox;
+
+		private Htz.utm firstOptionCheckBox;
+
+		private Htz.utm secondOptionCheckBox;
+
+		private Htz.utm thirdOptionCheckBox;
+
+		private Htz.utm fourthOptionCheckBox;
+
+		private qca.fcu settings;
+
+		public qca.fcu aMyu()
+		{
+			return settings;
+		}
+
+		/// <summary>
+		/// The checkboxes and value boxes are refreshed from the new settings; the change handlers
+		/// write back into the same object, so a settings object must be assigned before any user
+		/// edit.
+		/// </summary>
+		public void jMyq(qca.fcu value)
+		{
+			settings = value;
+			firstOptionCheckBox.Selected = settings.U06t();
+			secondOptionCheckBox.Selected = settings.d06v();
+			thirdOptionCheckBox.Selected = settings.F0YU();
+			fourthOptionCheckBox.Selected = settings.Q0YA();
+			firstValueBox.Efu(settings.A0Yz());
+			secondValueBox.Efu(settings.F0Yr());
+		}
+
+		private void BuildLayout()
+		{
+			VnM.jni stack = new VnM.jni();
+			stack.zsCZ(H4h.k4c.thXy);
+
+			d0Q.a0A firstHeader = new d0Q.a0A("");
+			firstHeader.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149156));
+			stack.Es7T(firstHeader, true);
+
+			firstOptionCheckBox = new Htz.utm();
+			firstOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149184));
+			firstOptionCheckBox.Av6m(OnFirstOptionChanged);
+
+			secondOptionCheckBox = new Htz.utm();
+			secondOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149242));
+			secondOptionCheckBox.Av6m(OnSecondOptionChanged);
+
+			V0H.H0d firstValueLabel = new V0H.H0d();
+			firstValueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149308));
+			stack.ks7M(new GnV.JnP[] { firstOptionCheckBox, secondOptionCheckBox, firstValueLabel });
+
+			uQ8.YQa firstBox = new uQ8.YQa();
+			firstBox.Gsoz(130.0);
+			firstBox.ksoA(200.0);
+			// Both value boxes use the same size limits so the two fields line up.
+			firstBox.Ws7G(true);
+			firstBox.ifO(Quaratia.Platform.ControlSize.Small);
+			firstValueBox = firstBox;
+
+			Tto.ftY firstBoxHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+			firstBoxHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
+			firstBoxHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
+			firstBoxHolder.Content = firstValueBox;
+			stack.Es7T(firstBoxHolder, true);
+
+			d0Q.a0A secondHeader = new d0Q.a0A("");
+			secondHeader.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149384));
+			secondHeader.XsoH(new QxQd.SxQx(0.0, H4h.k4c.lhXT, 0.0, 0.0));
+
+			thirdOptionCheckBox = new Htz.utm();
+			thirdOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134800));
+			thirdOptionCheckBox.Av6m(OnThirdOptionChanged);
+
+			fourthOptionCheckBox = new Htz.utm();
+			fourthOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149408));
+			fourthOptionCheckBox.Av6m(OnFourthOptionChanged);
+			stack.ks7M(new GnV.JnP[] { secondHeader, thirdOptionCheckBox, fourthOptionCheckBox });
+
+			V0H.H0d secondValueLabel = new V0H.H0d();
+			secondValueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149454));
+
+			uQ8.YQa secondBox = new uQ8.YQa();
+			secondBox.Gsoz(130.0);
+			secondBox.ksoA(200.0);
+			secondBox.Ws7G(true);
+			secondBox.ifO(Quaratia.Platform.ControlSize.Small);
+			secondValueBox = secondBox;
+
+			Tto.ftY secondBoxHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+			secondBoxHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
+			secondBoxHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
+			secondBoxHolder.Content = secondValueBox;
+			stack.ks7M(new GnV.JnP[] { secondValueLabel, secondBoxHolder });
+
+			Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+			content.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
+			content.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
+			content.Padding = H4h.k4c.ehXM;
+			content.Content = stack;
+			Content = content;
+		}
+
+		private void OnThirdOptionChanged(object a, EventArgs b)
+		{
+			settings.s0YY(thirdOptionCheckBox.Selected);
+		}
+
+		private void OnFourthOptionChanged(object a, EventArgs b)
+		{
+			settings.j0Yj(fourthOptionCheckBox.Selected);
+		}
+
+		private void OnSecondOptionChanged(object a, EventArgs b)
+		{
+			settings.T06s(secondOptionCheckBox.Selected);
+		}
+
+		private void OnFirstOptionChanged(object a, EventArgs b)
+		{
+			settings.G06h(firstOptionCheckBox.Selected);
+		}
+	}
+}
+namespace oZk
+{
+	public class LZN : Tto.ftY
+	{
+		private QaQ.maA pageTree;
+
+		private Htz.utm includeAllCheckBox;
+
+		private qca.fcu settings;
+
+		public qca.fcu XMyG()
+		{
+			return settings;
+		}
+
+		public void HMyE(qca.fcu value)
+		{
+			settings = value;
+			// The tree is bound to the document before its sitemap is loaded; both casts require
+			// uCEn() to return a VJc.FJB.
+			pageTree.Rt8B((VJc.FJB)settings.uCEn());
+			pageTree.QCDk(((VJc.FJB)settings.uCEn()).Sitemap);
+			// The stored selection is restored after the sitemap is in place so its nodes exist.
+			pageTree.ot7t(settings.F0Yf());
+			// The tree is disabled while "include all" is set, since individual choices would then
+			// be ignored.
+			pageTree.ts8x(!settings.w0Y8());
+			includeAllCheckBox.Selected = settings.w0Y8();
+		}
+
+		private void BuildLayout()
+		{
+			includeAllCheckBox = new Htz.utm();
+			includeAllCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149526));
+			includeAllCheckBox.Av6m(OnIncludeAllChanged);
+
+			QaQ.maA tree = new QaQ.maA();
+			tree.XF0(false);
+			tree.iFm(true);
+			tree.bVT(false);
+			tree.Yt8s(false);
+			tree.kFw(false);
+			pageTree = tree;
+			pageTree.iVu(OnNodeChecked);
+
+			VQs.tAz toolbar = new VQs.tAz(pageTree, 10.0, 5.0);
+
+			wfu.Ofq treeHost = new wfu.Ofq();
+			treeHost.psgq(false);
+			treeHost.Content = pageTree;
+
+			d01.H05 treeStack = new d01.H05();
+			treeStack.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			treeStack.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			treeStack.ks7M(new GnV.JnP[] { toolbar, treeHost });
+
+			d01.H05 mainStack = new d01.H05();
+			mainStack.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			mainStack.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			mainStack.eshP(H4h.k4c.thXy);
+			mainStack.ks7M(new GnV.JnP[] { includeAllCheckBox, treeStack });
+
+			Padding = H4h.k4c.ehXM;
+			Content = mainStack;
+		}
+
+		private void OnIncludeAllChanged(object a, EventArgs b)
+		{
+			settings.i0Yd(includeAllCheckBox.Selected);
+			// Keeps the tree's enabled state the inverse of the checkbox, matching HMyE.
+			pageTree.ts8x(!includeAllCheckBox.Selected);
+		}
+
+		private void OnNodeChecked(object a, fQd.wQx.Pee b)
+		{
+			tQX.VQp node = b.ayD2();
+			if (node != null)
+			{
+				// A checked node makes its ancestors checked too; an unchecked node is handed to
+				// jC2G.
+				if (node.Ncp())
+				{
+					ExpandParent(node);
+				}
+				else
+				{
+					pageTree.jC2G(node);
+				}
+			}
+			// The selection is saved after every check event, including ones with no node.
+			StoreSelection();
+		}
+
+		private void ExpandParent(tQX.VQp node)
+		{
+			tQX.VQp parent = node.DCPw();
+			// Yut parents are skipped and the walk continues upward, so the nearest non-Yut
+			// ancestor is the one checked.
+			if (parent is Fu0.Yut)
+			{
+				ExpandParent(parent);
+				return;
+			}
+			// Only an unchecked parent is set, so no redundant check is raised for one already
+			// checked.
+			if (parent != null && !parent.Ncp())
+			{
+				parent.RcX(true);
+			}
+		}
+
+		private void StoreSelection()
+		{
+			XMyG().t0Y5(pageTree.Qt7w());
+		}
+	}
+}
+namespace bZF
+{
+	public class NZJ : d01.H05
+	{
+		private readonly Qf6.QfZ serverComboBox;
+
+		private readonly rVz.qVm changedHandlers;
+
+		private Hvl.kvr server;
+
+		private readonly Tto.ftY labelHolder;
+
+		private readonly Eff.wfO manageLink;
+
+		public event EventHandler VMy2
+		{
+			add
+			{
+				changedHandlers.Add(value, true);
+			}
+			remove
+			{
+				changedHandlers.Remove(value);
+			}
+		}
+
+		public Hvl.kvr XMyH()
+		{
+			return server;
+		}
+
+		public void EMyF(Hvl.kvr value)
+		{
+			server = value;
+			// A null server maps to index -1, so the combo box is cleared instead of pointing at a
+			// stale entry.
+			int index = server != null ? value.SvKd() : -1;
+			// The index is only pushed when it differs, so a selection-changed event raised by the
+			// combo box itself does not set the same index again.
+			if (serverComboBox.sskJ() != index)
+			{
+				serverComboBox.Fsku(index);
+			}
+			// Subscribers are notified on every call, even when the index was already correct.
+			changedHandlers.QTKX(this, EventArgs.Empty);
+		}
+
+		private void OnServerUpdated(object A_0, Qvm.Rvw A_1)
+		{
+			// A null argument is treated as a change to every server; otherwise only updates for
+			// the current server's id are forwarded. This dereferences XMyH(), so a non-null
+			// update with no current server assigned throws.
+			if (A_1 == null || A_1.cvFP() == XMyH().SvKd())
+			{
+				changedHandlers.QTKX(this, EventArgs.Empty);
+			}
+		}
+
+		public NZJ()
+		{
+			VxDz.txDm.oWct5B();
+			changedHandlers = new rVz.qVm();
+			eshP(5.0);
+			XsoH(new QxQd.SxQx(0.0, 10.0, 0.0, 0.0));
+			Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
+			nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+			V0H.H0d label = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(114678)));
+			labelHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+			labelHolder.ksoA(80.0);
+			labelHolder.Es7T(label, true);
+			Qf6.QfZ comboBox = new Qf6.QfZ();
+			comboBox.zskA(false);
+			comboBox.ys3i(true);
+			serverComboBox = comboBox;
+			serverComboBox.Bs1I(new EventHandler<tvx.evs>(OnServerSelectionChanged));
+			Eff.wfO link = new Eff.wfO
+			{
+				Link = true,
+				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(83952))
+			};
+			link.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+			manageLink = link;
+			manageLink.osDP(OnManageLinkClicked);
+			ks7M(new GnV.JnP[] { labelHolder, serverComboBox, manageLink });
+			ets.Rvz.rv2p(OnServerUpdated);
+			RefreshServerList();
+			// The picker stays built and subscribed even when hidden, so the server value and
+			// change events still work with a single server.
+			Visible = Quaratia.Platform.Configuration.Configurations.Active.AllowMultipleServers;
+		}
+
+		private void OnManageLinkClicked(object A_0, C20.a2t A_1)
+		{
+			UMy9();
+		}
+
+		private void OnServerSelectionChanged(object A_0, EventArgs A_1)
+		{
+			serverComboBox.sskJ();
+			EMyF(ets.Rvz.Tv2m());
+		}
+
+		private void RefreshServerList()
+		{
+			List<string> list = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<Hvl.kvr, string>(ets.Rvz.Jv2h(), new YgM.igb<Hvl.kvr, string>(FormatServerName)));
+			serverComboBox.Ms3A(list);
+			// The stored index is clamped into the list, e.g. a stored 5 with 3 entries selects 2,
+			// and a negative value selects 0. With an empty list the upper bound is -1, so the
+			// result is -1.
+			serverComboBox.Fsku(Math.Min(Math.Max(ets.Rvz.Rv2J(), 0), list.Count - 1));
+		}
+
+		private static string FormatServerName(object A_0)
+		{
+			Hvl.kvr entry = (Hvl.kvr)A_0;
+			// Entries for which SvQT() is true show a fixed text in place of the host.
+			string text = entry.SvQT() ? hVv.VV2.DT1g(wxDc.FxDB.bJku(149564)) : entry.Host;
+			// The email is appended only when it has visible characters; blank or whitespace
+			// emails leave the name unchanged.
+			if (!string.IsNullOrWhiteSpace(entry.Email))
+			{
+				text = string.Concat(text, wxDc.FxDB.bJku(22062), entry.Email, wxDc.FxDB.bJku(22070));
+			}
+			return text;
+		}
+
+		/// <summary>
+		/// Aligns this row with another stack: the label column takes the width of that stack's
+		/// first child and the link the width of its last. The stack needs at least one child.
+		/// </summary>
+		public void zMyD(d01.H05 A_0)
+		{
+			GnV.JnP first = A_0.Js7m(0);
+			GnV.JnP last = A_0.Js7m(A_0.vs7s() - 1);
+			labelHolder.ksoA(first.Width);
+			manageLink.ksoA(last.Width);
+		}
+
+		public void UMy9()
+		{
+			// Anything other than OK leaves the list and subscribers untouched.
+			if (new cjE.pjh().Khp2() != Quaratia.Platform.AxDialogResult.OK)
+			{
+				return;
+			}
+			// The list is reloaded before notifying, so handlers see the edited servers.
+			RefreshServerList();
+			changedHandlers.QTKX(this, EventArgs.Empty);
+		}
+	}
+}

@@ -1,0 +1,264 @@
+namespace kaM
+{
+    using System;
+    using Bay;
+    using Ppf;
+    using norratra;
+    using pxdB;
+    using dxdh;
+    using gxqi;
+    using Vxq4;
+    using y2G;
+    using daG;
+    using GxHH;
+    using baK;
+    using WY7;
+    using LaU;
+    using tQX;
+
+    using GlyphInfo = y2G.f28;
+
+    public class Kai : VQp
+    {
+        private Ppf.opO client;
+        private pxdB.Txdo diagramNode;
+        public Kai() { }
+
+        public yYd.cYx ztHX()
+        {
+            return this.XtHz() as yYd.cYx;
+        }
+
+        public WY7.xYQ gtHj()
+        {
+            return this.WtFM() as WY7.xYQ;
+        }
+
+        public dxdh.jxdc XtHz()
+        {
+            pxdB.Txdo node = this.diagramNode;
+            if (node == null)
+            {
+                return null;
+            }
+
+            return node.Diagram;
+        }
+
+        protected Bay.Uab utFt()
+        {
+            return (Bay.Uab)(this.RNO());
+        }
+
+        public override void yCPB()
+        {
+            this.utFt().Edit();
+        }
+
+        public pxdB.Txdo WtFM() => this.diagramNode;
+
+        /// <summary>
+        /// Detaches all four handlers from the previously linked diagram before the new node is
+        /// stored, so a node that is relinked or disposed stops receiving events from its old
+        /// diagram.
+        /// </summary>
+        public void atFy(pxdB.Txdo node)
+        {
+            yYd.cYx diagram = this.XtHz() as yYd.cYx;
+            if (!object.ReferenceEquals(diagram, null))
+            {
+                diagram.rCam(new EventHandler(this.OnDiagramChanged));
+                diagram.DiagramObjects.Y0WX(new EventHandler<mXE.dXc<YJv.oJ2>>(this.OnDiagramObjectChanged));
+                diagram.DiagramObjects.a0WL(new EventHandler<mXE.dXc<YJv.oJ2>>(this.OnDiagramObjectChanged));
+                diagram.DiagramObjects.h0Bt(new EventHandler<uv8.Tvu<YJv.oJ2>>(this.OnDiagramObjectsChanged));
+            }
+
+            this.diagramNode = node;
+
+            // Reads the diagram again, now from the new node; null here leaves the object
+            // subscribed to nothing.
+            diagram = this.ztHX();
+            if (diagram != null)
+            {
+                // When the linked diagram equals the client's own diagram, no handlers are
+                // attached, but the detach step above still runs for it on the next relink.
+                bool isClientDiagram = this.utFt().Client.cCAx().Equals(this.XtHz());
+                this.aCPC(diagram.TypeName);
+                if (!isClientDiagram)
+                {
+                    diagram.uCa3(new EventHandler(this.OnDiagramChanged));
+                    diagram.DiagramObjects.w0Wp(new EventHandler<mXE.dXc<YJv.oJ2>>(this.OnDiagramObjectChanged));
+                    diagram.DiagramObjects.m0Wj(new EventHandler<mXE.dXc<YJv.oJ2>>(this.OnDiagramObjectChanged));
+                    diagram.DiagramObjects.J0Bw(new EventHandler<uv8.Tvu<YJv.oJ2>>(this.OnDiagramObjectsChanged));
+                }
+            }
+        }
+
+        public override void Dispose()
+        {
+            // Passing null unhooks the handlers after base disposal, so the diagram no longer
+            // holds a reference to this object through its events.
+            base.Dispose();
+            this.atFy(null);
+        }
+
+        public override Guid kCP7()
+        {
+            pxdB.Txdo node = this.WtFM();
+            if (node == null)
+            {
+                return Guid.Empty;
+            }
+
+            return node.PackageId;
+        }
+
+        public Quaratia.DocumentModel.Objects.DynamicPanel ktF0()
+        {
+            return ((Quaratia.DocumentModel.Objects.DynamicPanel)(this.ptFs()));
+        }
+
+        public GxHH.HxHd ptFs()
+        {
+            return ((daG.la8)( this.DCPw())).Btdq();
+        }
+
+        public Ppf.opO Client
+        {
+            get => this.client;
+            set => this.client = value;
+        }
+
+        private void OnDiagramChanged(object sender, EventArgs e)
+        {
+            // A change to the diagram itself sets this flag on the node's object before the redraw
+            // request; changes to individual objects only request the redraw.
+            this.gtHj().h0gz = true;
+            this.RNO().QCRL();
+        }
+
+        private void OnDiagramObjectsChanged(object sender, uv8.Tvu<YJv.oJ2> e)
+        {
+            this.RNO().QCRL();
+        }
+
+        private void OnDiagramObjectChanged(object sender, mXE.dXc<YJv.oJ2> e)
+        {
+            this.RNO().QCRL();
+        }
+
+        /// <summary>
+        /// Leaves edit mode first, so an empty or whitespace-only entry ends the edit and shows a
+        /// message instead of applying the text.
+        /// </summary>
+        public override void kCPr(string text)
+        {
+            this.GCPW(false);
+            if (Wgh.zgc.IsEmpty(text.Trim()))
+            {
+                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(68358)));
+                return;
+            }
+
+            this.RNO().uCRT(this, text);
+        }
+
+        private bool IsFirstButton(int buttonIndex)
+        {
+            return buttonIndex == 0;
+        }
+
+        /// <summary>
+        /// Returns false for every button while disabled; otherwise the answer is the same for
+        /// every index.
+        /// </summary>
+        public override bool DCPf(int buttonIndex, bool enabled)
+        {
+            if (!enabled)
+            {
+                return false;
+            }
+
+            return this.RNO().OCUj();
+        }
+
+        /// <summary>
+        /// Index 0 is drawn with one glyph, offset two units down; every other index uses the
+        /// second glyph. Both use a 13 by 13 box.
+        /// </summary>
+        public override void ECPT(Ix7j.jx7C graphics, int minIndex, bool horizontal, int activeIndex)
+        {
+            if (!this.DCPf(minIndex, horizontal))
+            {
+                return;
+            }
+
+            if (this.IsFirstButton(minIndex))
+            {
+                HtN.Current.rvce(graphics, new Qxqy(0.0, 2.0, 13.0, 13.0), activeIndex == minIndex, new vxqL(2.0, 0.0), false, false);
+            }
+            else
+            {
+                HtN.Current.ovcc(graphics, new Qxqy(0.0, 0.0, 13.0, 13.0), activeIndex == minIndex, new vxqL(2.0, 1.0), false, false);
+            }
+        }
+
+        /// <summary>
+        /// Nothing happens in read-only mode. Button 0 sets the flag of the first action and any
+        /// other index sets the delete flag, each only when the matching check passes.
+        /// </summary>
+        public override void BCPq(int buttonIndex, Qxqy bounds)
+        {
+            Uab uab = this.utFt();
+            if (uab.ReadOnly)
+            {
+                return;
+            }
+
+            if (!uab.z9I(this.kCP7()))
+            {
+                uab.NFg(this);
+            }
+
+            if (this.IsFirstButton(buttonIndex))
+            {
+                if (this.RNO().HVl.lWr4().gWdE())
+                {
+                    this.RNO().HVl.lWr4().Info.Value = true;
+                }
+            }
+            else if (this.RNO().HVl.delete.gWdE())
+            {
+                this.RNO().HVl.delete.Info.Value = true;
+            }
+        }
+
+        /// <summary>
+        /// Returns an empty tooltip under the same condition that disables the buttons.
+        /// </summary>
+        public override string dCP2(int buttonIndex)
+        {
+            if (!this.RNO().OCUj())
+            {
+                return "";
+            }
+
+            if (this.IsFirstButton(buttonIndex))
+            {
+                return hVv.VV2.DT1g(wxDc.FxDB.bJku(68162));
+            }
+
+            return hVv.VV2.DT1g(wxDc.FxDB.bJku(68500));
+        }
+
+        public override GlyphInfo RenderString
+        {
+            get
+            {
+                GlyphInfo renderString = base.RenderString;
+                renderString.Color = HtN.avcn().PanelUIColor;
+                return renderString;
+            }
+        }
+    }
+}

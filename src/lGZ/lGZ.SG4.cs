@@ -1,0 +1,103 @@
+using System;
+
+namespace lGZ
+{
+	/// <summary>
+	/// Search pop-up over the project's links: typing filters the list, Enter or Escape closes it,
+	/// and choosing an entry closes it and raises OpenLinkEvent with that link.
+	/// </summary>
+	public class SG4 : nth.VtB<d01.H05>
+	{
+		public class Yew : EventArgs
+		{
+			private readonly string link;
+
+			public Yew(string link)
+			{
+				VxDz.txDm.oWct5B();
+				this.link = link;
+			}
+
+			public string xyF5()
+			{
+				return link;
+			}
+		}
+
+		private readonly nfA.afH popup;
+
+		private readonly TLr.jLI searchBox;
+
+		private readonly lGR.nG6 linkList;
+
+		private readonly M3A.G3d<Yew> openLinkHandlers;
+
+		public event EventHandler<Yew> OpenLinkEvent
+		{
+			add
+			{
+				openLinkHandlers.Add(value, true);
+			}
+			remove
+			{
+				openLinkHandlers.Remove(value);
+			}
+		}
+
+		private void RaiseOpenLink(Yew args)
+		{
+			openLinkHandlers.QTKX(this, args);
+		}
+
+		private void OnPopupChanged(object sender, EventArgs e)
+		{
+			// Runs on any pop-up change but acts only once it is hidden, so the list is handed
+			// null after every close.
+			if (!popup.Visible)
+			{
+				linkList.NFg(null);
+			}
+		}
+
+		private void OnSearchTextChanged(object sender, EventArgs e)
+		{
+			RunSearch();
+		}
+
+		private void RunSearch()
+		{
+			linkList.Search(searchBox.jhfy(null), "", false);
+		}
+
+		public void Nt6z()
+		{
+			popup.Show();
+			searchBox.mCDS();
+		}
+
+		protected internal override void JCQx(Cvq.gv7 a)
+		{
+			Quaratia.Constants.AxKeys aXKeys = a.ivPu();
+			if (aXKeys == Quaratia.Constants.AxKeys.Enter || aXKeys == Quaratia.Constants.AxKeys.Escape)
+			{
+				// Enter and Escape both just close the pop-up and mark the key handled before the
+				// base class sees it.
+				popup.Hide();
+				a.RvPa(true);
+			}
+			base.JCQx(a);
+		}
+
+		private void OnLinkChosen(object sender, lGR.nG6.dez e)
+		{
+			// Hide before raising, so handlers that open the link find the pop-up already closed.
+			popup.Hide();
+			RaiseOpenLink(new Yew(e.vyFN()));
+		}
+
+		public void jtrt(dml.smr source, lFX.aFp page, UJo.BJY first, UJo.BJY second, bool flag = false)
+		{
+			linkList.qtrW(source, page, first, second, flag);
+		}
+	}
+}

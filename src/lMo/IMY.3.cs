@@ -1,0 +1,447 @@
+using System;
+using Quaratia.Constants;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Platform;
+
+namespace lMo
+{
+    public partial class IMY : cSr.hSI
+    {
+        /// <summary>
+        /// Returns true only when the delete was fully handled here. A false result lets the caller
+        /// run its default delete. Only the first selected object decides which branch runs, so a
+        /// mixed selection is handled as the type of that first object.
+        /// </summary>
+        public override bool Delete()
+        {
+            var selection = Selection;
+
+            if (selection.IsEmpty())
+            {
+                return false;
+            }
+
+            var firstObj = Wgh.zgc.First<YJv.oJ2>(selection);
+
+            if (firstObj is InlineLink deleteLink)
+            {
+                // Every selected link is removed from one attributed string, the one owned by the
+                // first link's containing object, so all links in the selection are assumed to
+                // share that owner.
+                var owner = deleteLink.ContainingObject;
+                var links = owner.AttributedString.Ov43();
+                foreach (var obj in selection)
+                {
+                    links.dv4w(obj);
+                }
+                // The selection removal and the link change go into one compound edit, so a single
+                // undo restores both.
+                var edit = new gcD.wce(new acV.LcP[] { lcK.ScS.a0LV(Editor.Diagram, Selection), new zKF.RKJ(owner, links) });
+                // This runs before the edit is applied so that the client state is settled before
+                // the text changes.
+                Client.ECA2();
+                Lyia(edit, true);
+                return true;
+            }
+
+            if (firstObj is Table deleteTable)
+            {
+                // The result is inverted: when this call returns true, false is passed back so the
+                // default delete still runs.
+                return !deleteTable.Q0Tn();
+            }
+
+            if (firstObj is TableCell)
+            {
+                Editor.mMUh(Table.CellsTextEdit.GetDeleteEdit(Wgh.zgc.dTqw<TableCell>(Editor.Selection)), true);
+                return true;
+            }
+
+            if (firstObj is MenuObject deleteMenu)
+            {
+                return !deleteMenu.Q0Tn();
+            }
+
+            if (firstObj is TreeNodeObject deleteTreeNode)
+            {
+                return gM2.bM9.jyWY(deleteTreeNode);
+            }
+
+            return false;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public override bool zCUP()
+        {
+            return jSk.kSN.fygt(Editor.cMjt());
+        }
+
+        public override bool Cut()
+        {
+            ResetCurrentTool();
+            return false;
+        }
+
+        public override bool Copy()
+        {
+            ResetCurrentTool();
+            return false;
+        }
+
+        public override bool Paste()
+        {
+            ResetCurrentTool();
+            return false;
+        }
+
+        private void ResetCurrentTool()
+        {
+            if (Editor.cMjt() is OSi.xSy currentTool) currentTool.qyxs(false);
+        }
+
+        public override bool FCU2(AxKeys key)
+        {
+            var selection = Selection;
+
+            if (selection.IsEmpty())
+            {
+                return false;
+            }
+
+            var firstObj = Wgh.zgc.First<YJv.oJ2>(selection);
+
+            if (firstObj is Table table)
+            {
+                return xysR(table).vy4n(key);
+            }
+
+            if (firstObj is TableCell cell)
+            {
+                return xysR(cell.ContainingTable).vy4n(key);
+            }
+
+            // The tree root is excluded here, so a selected root falls through to the generic key
+            // handling below.
+            if (firstObj is TreeNodeObject t && !t.IsTreeRoot)
+            {
+                return Wysx(t).EyOy(key);
+            }
+
+            // Plain arrows nudge by the small step. Shift, Control or Command with an arrow passes
+            // true for the second argument, which selects the larger step.
+            switch (key)
+            {
+                case AxKeys.Back:
+                case AxKeys.Delete:
+                    return DeleteSelectedVectorPoints(false) ? true : base.FCU2(key);
+                case AxKeys.Tab:
+                case AxKeys.Shift | AxKeys.Tab:
+                    return bysI(DNa.wNu.aTbz(key)) ? true : base.FCU2(key);
+                case AxKeys.Enter:
+                    return mysE() ? true : base.FCU2(key);
+                // Escape, Enter and Tab act on the selection only while it is in point-editing
+                // mode; when a handler returns false the key falls through to the base handler so
+                // the normal tool behaviour still applies.
+                case AxKeys.Escape:
+                    return oysG() ? true : base.FCU2(key);
+                case AxKeys.Left:
+                    return MoveVectorPoints(Direction.Left, false) ? true : base.FCU2(key);
+                case AxKeys.Up:
+                    return MoveVectorPoints(Direction.Up, false) ? true : base.FCU2(key);
+                case AxKeys.Right:
+                    return MoveVectorPoints(Direction.Right, false) ? true : base.FCU2(key);
+                case AxKeys.Down:
+                    return MoveVectorPoints(Direction.Down, false) ? true : base.FCU2(key);
+                case AxKeys.Shift | AxKeys.Left:
+                case AxKeys.Control | AxKeys.Left:
+                case AxKeys.Command | AxKeys.Left:
+                    return MoveVectorPoints(Direction.Left, true) ? true : base.FCU2(key);
+                case AxKeys.Shift | AxKeys.Up:
+                case AxKeys.Control | AxKeys.Up:
+                case AxKeys.Command | AxKeys.Up:
+                    return MoveVectorPoints(Direction.Up, true) ? true : base.FCU2(key);
+                case AxKeys.Shift | AxKeys.Right:
+                case AxKeys.Control | AxKeys.Right:
+                case AxKeys.Command | AxKeys.Right:
+                    return MoveVectorPoints(Direction.Right, true) ? true : base.FCU2(key);
+                case AxKeys.Shift | AxKeys.Down:
+                case AxKeys.Control | AxKeys.Down:
+                case AxKeys.Command | AxKeys.Down:
+                    return MoveVectorPoints(Direction.Down, true) ? true : base.FCU2(key);
+                default:
+                    return base.FCU2(key);
+            }
+        }
+
+        internal bool DeleteSelectedVectorPoints(bool flag)
+        {
+            // In connector-point mode the connector handle takes the delete, but only when the
+            // sequence returned here has at least one element. Otherwise the check falls through
+            // to vector-point editing.
+            if (jSk.kSN.EditConnectorPoints(byil()) && Wgh.zgc.PTqx<Guid>(MysH()))
+            {
+                Wgh.zgc.First<IMY.PW1>(lyso()).ay6a();
+                return true;
+            }
+
+            if (!jSk.kSN.fygt(byil()))
+            {
+                return false;
+            }
+
+            // This branch and the one below each call a different point-editor operation. A null
+            // point editor is skipped, yet the key still counts as handled because point-editing
+            // mode is active.
+            if (jSk.kSN.bygh(byil()))
+            {
+                var pointEditor = dysf();
+                if (pointEditor != null)
+                {
+                    pointEditor.byRT();
+                }
+            }
+            else
+            {
+                var pointEditor = dysf();
+                if (pointEditor != null)
+                {
+                    pointEditor.DeleteSelectedPoints(flag);
+                }
+            }
+
+            // The key is reported as handled even when no point editor exists, so it never reaches
+            // the base handler while point editing is active.
+            return true;
+        }
+
+        private bool MoveVectorPoints(Direction direction, bool second)
+        {
+            if (jSk.kSN.EditConnectorPoints(byil()) && Wgh.zgc.PTqx<Guid>(MysH()))
+            {
+                Wgh.zgc.First<IMY.PW1>(lyso()).jy6x(direction, second);
+                return true;
+            }
+
+            if (!jSk.kSN.fygt(byil()))
+            {
+                return false;
+            }
+
+            var pointEditor = dysf();
+            if (pointEditor != null)
+            {
+                pointEditor.tyRW(direction, second);
+            }
+
+            // As with delete, the arrow key is consumed whenever point-editing mode is active,
+            // even with no point editor.
+            return true;
+        }
+
+        public bool oysG()
+        {
+            return jSk.kSN.fygt(byil()) &&
+                   byil().kCSZ(Editor);
+        }
+
+        public bool mysE()
+        {
+            return jSk.kSN.fygt(byil()) &&
+                   byil().DCSf(Editor);
+        }
+
+        public bool bysI(bool remove)
+        {
+            if (jSk.kSN.fygt(byil()))
+            {
+                var pointEditor = dysf();
+
+                pointEditor?.RyR4(remove);
+                return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// True when the static instance field has not been set.
+        /// </summary>
+        internal static bool lHR()
+        {
+            return bHA == null;
+        }
+
+        internal static IMY hH7()
+        {
+            return bHA;
+        }
+
+        public partial class PWD : tMk.YMN
+        {
+            private int ayYD;
+            private bool NyY7;
+            private static PWD uyd4;
+
+            /// <summary>
+            /// The hint object is created once and shared through a static slot, so later handles
+            /// reuse the first one. The handle starts hidden with horizontal freedom and an angle
+            /// of 180, and the layout step may change these later.
+            /// </summary>
+            public PWD(YJv.oJ2 widget, IMY tool) : base(widget, tool)
+            {
+                if (myvj.UysY == null)
+                {
+                    var hint = new IMY.eWW(Editor);
+                    myvj.UysY = hint;
+                    myvj.EyiR(hint);
+                }
+
+                aCS7(MovementFreedom.Horizontal);
+                ayYD = 180;
+
+                Visible = false;
+                Update();
+            }
+
+            [System.Runtime.CompilerServices.SpecialName]
+            protected override ScalingMode YCUX()
+            {
+                return ScalingMode.FixedSize | ScalingMode.FixedCenter;
+            }
+
+            [System.Runtime.CompilerServices.SpecialName]
+            public override bool SCUa()
+            {
+                if (base.SCUa() && SyvF().AllowCornerRadius)
+                {
+                    // The handle is hidden while either editor condition below holds, even for
+                    // shapes that allow a corner radius.
+                    if (!Editor.wMXR() || Editor.mMnO())
+                    {
+                        return false;
+                    }
+
+                    return jSk.kSN.Select(Editor.cMjt());
+                }
+                return false;
+            }
+
+            protected override void pCUc()
+            {
+                var bounds = VyvN();
+                var location = new gxqi.Qxqy(bounds.Location + yyYE(SyvF().CornerRadius, bounds), tMk.YMN.Xyvr);
+                ryP1(new SxqS.SxqM(location, bounds.Center,
+                    SyvF().Rotation));
+            }
+
+            /// <summary>
+            /// The handle position depends on the shape kind. The first value passed to STBC is the
+            /// radius and the second is half the height or width, and 3.5 is subtracted to center
+            /// the handle. The side branches place the handle above or below the bounds or to their
+            /// left or right, offset by 7 and by 5 screen pixels divided by the zoom factor. For
+            /// example, at a zoom of 2 the padding is 2.5 units. This method also sets the movement
+            /// axis and the drawn angle as side effects.
+            /// </summary>
+            private Vxq4.vxqL yyYE(double cornerRadius, gxqi.Qxqy bounds)
+            {
+                Quaratia.Platform.Shape shape;
+
+                if (SyvF() is Quaratia.DocumentModel.Objects.VectorShape vectorShape)
+                {
+                    shape = vectorShape.Shape;
+                }
+                else
+                {
+                    shape = Quaratia.Platform.Shape.Rectangle;
+                }
+
+                double padding = 5d / Editor.BMAA();
+
+                if (G2e.a2K.UvaU(shape))
+                {
+                    aCS7(MovementFreedom.Vertical);
+                    ayYD = 90;
+                    return new Vxq4.vxqL(-padding - 7d, YUv.eU2.STBC(cornerRadius, bounds.Height / 2d) - 3.5);
+                }
+
+                if (G2e.a2K.OvaY(shape))
+                {
+                    aCS7(MovementFreedom.Vertical);
+                    ayYD = -90;
+                    return new Vxq4.vxqL(bounds.Width + padding, YUv.eU2.STBC(cornerRadius, bounds.Height / 2d) - 3.5);
+                }
+
+                if (G2e.a2K.ova6(shape))
+                {
+                    aCS7(MovementFreedom.Horizontal);
+                    ayYD = 0;
+                    return new Vxq4.vxqL(YUv.eU2.STBC(cornerRadius, bounds.Width / 2d) - 3.5, bounds.Height + padding);
+                }
+
+                aCS7(MovementFreedom.Horizontal);
+                ayYD = 180;
+                return new Vxq4.vxqL(YUv.eU2.STBC(cornerRadius, bounds.Width / 2d) - 3.5, -padding - 7d);
+            }
+
+            [System.Runtime.CompilerServices.SpecialName]
+            public override bxT8.rxTa kCU0()
+            {
+                switch (G2e.a2K.Rotated(UCSV(), Rotation))
+                {
+                    case MovementFreedom.Horizontal:
+                        return bxT8.rxTa.gWbs();
+                    case MovementFreedom.Vertical:
+                        return bxT8.rxTa.DWb0();
+                    default:
+                        // Only horizontal and vertical freedom are expected once rotation is
+                        // applied; any other value throws.
+                        throw new ArgumentOutOfRangeException();
+                }
+            }
+
+            public override void Render(Ix7j.jx7C a)
+            {
+                exQj.dxQC.vmr1(a, GyPd(), ayYD, Editor.BMAA(), false);
+            }
+
+            public eh0.dht Edit => (eh0.dht)DyiS().DyiN;
+
+            public override acV.LcP fCUt()
+            {
+                // The edit covers only the selected widgets that allow a corner radius, so other
+                // objects in a mixed selection keep their radius.
+                return new eh0.dht(Wgh.zgc.bTuF<YJv.oJ2>(Editor.Selection,
+                    widget => widget.AllowCornerRadius), false, null);
+            }
+
+            public override void eCUB(double dx, double dy, Vxq4.vxqL point)
+            {
+                gyvd();
+                var num = eyYI(point);
+                // Each drag step writes the same computed radius to every widget in the edit.
+                foreach (var oj in Edit.evtn)
+                    oj.CornerRadius = num;
+
+                ryYl();
+
+                base.eCUB(dx, dy, point);
+            }
+
+            public override void Moved(double dx, double dy)
+            {
+                Quaratia.DocumentModel.Objects.VectorShape shape;
+
+                if ((shape = SyvF() as Quaratia.DocumentModel.Objects.VectorShape) != null)
+                {
+                    // For vector shapes this runs once the drag ends. Its argument is zero.
+                    shape.MultipleControlPoints(0d);
+                }
+
+                ECUl(true);
+                ryYl();
+
+                base.Moved(dx, dy);
+            }
+        }
+    }
+}

@@ -1,0 +1,128 @@
+namespace lit {
+    using Quaratia.DocumentModel.Interaction;
+    using Quaratia.Platform;
+    using System;
+
+    /// <summary>
+    /// Editor for a page type list and, for type 0 only, a text value with a label.
+    /// </summary>
+    public class Riv : jGp.oGD<kCR.GC6> {
+        private readonly hdw.Xdn target;
+        private lFX.aFp label;
+        private Qf6.QfZ typeList;
+
+        private d01.H05 textRow;
+        private P0y.H0b textBox;
+        private Kfp.bfW editButton;
+
+        public Riv(hdw.Xdn a) {
+            target = a;
+            BuildLayout();
+        }
+
+        private void BuildLayout() {
+            Content = JbL.sbj.IMGv(hVv.VV2.DT1g(wxDc.FxDB.bJku(36712)), null, true);
+
+            Qf6.QfZ list = new Qf6.QfZ();
+            list.zskA(false);
+            list.ys3i(true);
+            list.Ms3A(SetPageTypeFunctions.GetPageTypeDisplayStrings());
+            typeList = list;
+            typeList.Bs1I(new EventHandler<tvx.evs>(OnTypeChanged));
+
+            d01.H05 row = new d01.H05();
+            row.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            // Two rows with one column: caption, then editor.
+            row.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            row.eshP(5d);
+            textRow = row;
+
+            d01.H05 editor = JbL.sbj.bMGB("", out textBox, out editButton, double.MaxValue);
+            textBox.qvzJ(new EventHandler(OnTextChanged));
+            editButton.osDP(new EventHandler<C20.a2t>(OnEditClicked));
+
+            V0H.H0d caption = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            caption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(185032));
+
+            textRow.ks7M(new GnV.JnP[] { caption, editor });
+            Content.ks7M(new GnV.JnP[] { typeList, textRow });
+        }
+
+        protected override void jC6O() {
+            if (Itpl() == null) {
+                return;
+            }
+
+            typeList.Fsku(Itpl().xhql());
+
+            // Index 0 is the only type that uses the text value; other types hide the row.
+            if (typeList.sskJ() == 0) {
+                SetTextVisible(true);
+                label = Itpl().zhq7();
+                textBox.Text = Itpl().Nhqb();
+            }
+            else {
+                SetTextVisible(false);
+            }
+        }
+
+        private void SetTextVisible(bool a) {
+            textRow.Visible = a;
+        }
+
+		private void OnTypeChanged(object a, tvx.evs b)
+		{
+			// The change runs inside a scope that finally always disposes.
+			IDisposable disposable = GtpQ(default(bool?));
+
+			try
+			{
+				// The type is stored first, so the checks below read the new index.
+				Itpl().xhqZ(typeList.sskJ());
+
+				if (typeList.sskJ() == 0)
+				{
+					SetTextVisible(true);
+					// Switching to type 0 keeps the current text and label.
+					return;
+				}
+
+				SetTextVisible(false);
+
+				// Under btpb the item is not reset and the box and label are not reloaded.
+				if (!btpb)
+				{
+					Itpl().ohqI();
+					textBox.Text = Itpl().Nhqb();
+					label = Itpl().zhq7();
+				}
+			}
+			finally
+			{
+				if (disposable != null)
+				{
+					disposable.Dispose();
+				}
+			}
+		}
+
+		private void OnTextChanged(object a, EventArgs b) {
+			// Unlike the other editor this writes even under btpb.
+			Itpl().qhqE(textBox.Text, label);
+		}
+
+		private void OnEditClicked(object a, C20.a2t b) {
+			utpE(target, label, textBox.Text, false, new Action<lFX.aFp, string>(OnEdited));
+		}
+
+		/// <summary>
+		/// Callback from the edit dialog: label and text are stored together in one write.
+		/// </summary>
+		private void OnEdited(lFX.aFp a, string b) {
+			label = a;
+			textBox.Text = b;
+			Itpl().qhqE(textBox.Text, label);
+		}
+    }
+
+}

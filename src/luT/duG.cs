@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using Quaratia.Platform;
+using d01;
+using G0Z;
+using GnV;
+using J4E = Y2a.I2u;
+using KfW8Q = QxQd.SxQx;
+using LwL = Bu6.juZ;
+using MT6 = Quj.juC;
+using Q2b = rvy.pvb;
+using QnL = V0H.H0d;
+using QuA = wfu.Ofq;
+using QxQd;
+using R0Y = QuS.YuM;
+using Y2a;
+using YJW;
+
+namespace luT
+{
+    /// <summary>
+    /// Base for one labelled field row: a header holding the caption and the side area, then the
+    /// middle panel, then the editing control built by the subclass.
+    /// </summary>
+    [DebuggerDisplay("{Name} {GetType().Name} {Location}, {Size}")]
+    public abstract class duG : H05
+    {
+        public static readonly PxxW.gxxD FtQA;
+        public static readonly PxxW.gxxD gtQj;
+        private readonly QnL nameLabel;
+        private readonly JnP editorControl;
+        private readonly k04 textEditor;
+        private readonly H05 headerExtras;
+        private readonly H05 middlePanel;
+        private readonly rVz.qVm changedHandlers;
+
+        /// <summary>
+        /// Called from the base constructor before the subclass constructor body runs, so overrides
+        /// must not rely on subclass fields set there.
+        /// </summary>
+        protected abstract JnP qCDx();
+
+        public static duG XtQ7(object source)
+        {
+            duG result;
+
+            // Walks up through the owner chain of editor controls until a row is reached, so a
+            // handler whose sender is an inner control can find its row; a source that is neither
+            // a row nor an editor control throws an invalid cast.
+            result = source is duG ? source as duG : XtQ7(((JnP)source).LsoI());
+            return result;
+        }
+
+        public QnL qtQ8()
+        {
+            return nameLabel;
+        }
+
+        public JnP JtQ9()
+        {
+            return editorControl;
+        }
+
+        protected k04 ttQF()
+        {
+            return textEditor;
+        }
+
+        public H05 ytQ2()
+        {
+            return headerExtras;
+        }
+
+        public H05 ztQ5()
+        {
+            return middlePanel;
+        }
+
+        public override JnP XCQA()
+        {
+            return JtQ9().XCQA();
+        }
+
+        public virtual bool ECDE()
+        {
+            return false;
+        }
+
+        public virtual void MCDy(bool value)
+        {
+
+        }
+
+        /// <summary>
+        /// Reading returns a copy with one style applied and writing stores a copy with the other,
+        /// so callers never share the editor's own string.
+        /// </summary>
+        public J4E Value
+        {
+            get
+            {
+                // Returns null when the editing control is not a text editor or holds no text.
+                if (ttQF() == null)
+                    return null;
+                if (ttQF().AttributedString == null)
+                    return null;
+                J4E text = ttQF().AttributedString.Ov43();
+                text.fv4M(gtQj);
+                return text;
+            }
+            set
+            {
+                // A null value is stored as the default string, and the caption visibility is
+                // refreshed after every write.
+                J4E text = value ?? mJD.OTXF;
+                text = text.Ov43();
+                text.fv4M(FtQA);
+                ttQF().AttributedString = text;
+                ICDh();
+            }
+        }
+
+        public void Select(int start, int end)
+        {
+            ttQF().Select(start, end);
+        }
+
+        public void Replace(int start, int end, string text)
+        {
+            ttQF().Replace(start, end, text);
+        }
+
+        public override bool ReadOnly
+        {
+            get
+            {
+                return ttQF().ReadOnly;
+            }
+            set
+            {
+                ttQF().ReadOnly = value;
+            }
+        }
+
+        public void ptQS(EventHandler handler)
+        {
+            changedHandlers.Add(handler, true);
+        }
+
+        public void jtQn(EventHandler handler)
+        {
+            changedHandlers.Remove(handler);
+        }
+
+        protected void itQo(object sender, EventArgs e)
+        {
+            changedHandlers.QTKX(this, e);
+        }
+
+        /// <summary>
+        /// The field order matters: the editing control is created before the header, and the rows
+        /// are added in the order header, middle panel, editor.
+        /// </summary>
+        protected duG(string name)
+        {
+            VxDz.txDm.oWct5B();
+            this.changedHandlers = new rVz.qVm();
+            nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8});
+            Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
+            XsoH(new KfW8Q(0.0, 0.0, 0.0, 8.0));
+            Name = name;
+            this.editorControl = qCDx();
+            // Every subclass editor must implement k04, otherwise this cast throws while the row
+            // is being built.
+            this.textEditor = (k04) JtQ9();
+            H05 panel = new H05();
+            panel.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8});
+            panel.Oshq(new x0g.Y0U[]{x0g.Y0U.Gst8});
+            this.headerExtras = panel;
+            panel = new H05();
+            panel.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8});
+            panel.Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
+            this.middlePanel = panel;
+            H05 header = new H05();
+            header.Oshq(new x0g.Y0U[]{x0g.Y0U.usto, x0g.Y0U.Gst8});
+            // The header row has a minimum height of 26.
+            header.nshJ(new x0g.Y0U[]{x0g.Y0U.bstI(26.0, double.MinValue)});
+            header.eshP(10.0);
+            header.XsoH(new KfW8Q(0.0, 0.0, 0.0, norratra.HtN.Current.jvN9()));
+            QnL label = new QnL(name, norratra.HtN.Current.ovNQ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            label.XsoH(new KfW8Q(14, 0, 0, 0));
+            label.bClt(wxDc.FxDB.bJku(58024));
+            this.nameLabel = label;
+            header.ks7M(new JnP[]{qtQ8(), ytQ2()});
+            ks7M(new JnP[]{header, ztQ5(), JtQ9()});
+        }
+
+        /// <summary>
+        /// The caption stays visible when forced, for the read-only display row, or when gvu8 is
+        /// false for the current value.
+        /// </summary>
+        public virtual void ICDh(bool force = false)
+        {
+            qtQ8().Visible = force
+                || this is rui.Suy
+                || !T9Y.N9F.gvu8(Value);
+        }
+    }
+}

@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+
+namespace mZ4 {
+	/// <summary>
+	/// Panel that picks a saved configuration and the browser and viewer start-up choices used for
+	/// previewing. The option sets are read only when settings are applied.
+	/// </summary>
+	public class OZL : H4h.k4c {
+		readonly Dictionary<int, Guid> configIds;
+		readonly Ppf.opO client;
+		VnM.jni configStack;
+		Qf6.QfZ configSelector;
+		Eff.wfO manageLink;
+		R02.d09 optionsGroup;
+		ctw.ltn defaultBrowserOption;
+		ctw.ltn chromeOption;
+		ctw.ltn edgeOption;
+		ctw.ltn firefoxOption;
+		ctw.ltn internetExplorerOption;
+		ctw.ltn safariOption;
+		ctw.ltn defaultViewOption;
+		ctw.ltn pagesOpenViewOption;
+		ctw.ltn playerMinimizedViewOption;
+
+		void OnSettingsApplied( object sender, h2J.C2k e ) {
+			ApplySettings();
+		}
+
+		public Ppf.opO Client {
+			get {
+				return client;
+			}
+		}
+
+		public Guid ConfigId {
+			get {
+				// The selector's value is used as a key into configIds. If it has no entry, as
+				// when nothing is selected or the dictionary was not filled for it, the indexer
+				// throws KeyNotFoundException.
+				return configIds[configSelector.sskJ()];
+			}
+		}
+
+		void ApplySettings() {
+			// The document settings are reset before the two choices are stored. If ConfigId
+			// throws here, neither the browser nor the view choice is saved.
+			Client.PCAU().DocumentSettings.W075( ConfigId );
+
+			// Checked in a fixed order, so if more than one option reports Selected, the first
+			// match wins. If none is selected, the stored browser is left unchanged.
+			if ( defaultBrowserOption.Selected ) {
+				ets.Rvz.rvVj( Quaratia.Platform.Browser.Default );
+			} else if ( internetExplorerOption.Selected ) {
+				ets.Rvz.rvVj( Quaratia.Platform.Browser.InternetExplorer );
+			} else if ( firefoxOption.Selected ) {
+				ets.Rvz.rvVj( Quaratia.Platform.Browser.Firefox );
+			} else if ( safariOption.Selected ) {
+				ets.Rvz.rvVj( Quaratia.Platform.Browser.Safari );
+			} else if ( chromeOption.Selected ) {
+				ets.Rvz.rvVj( Quaratia.Platform.Browser.Chrome );
+			} else if ( edgeOption.Selected ) {
+				ets.Rvz.rvVj( Quaratia.Platform.Browser.Edge );
+			}
+
+			// The same rule applies to the view: the first selected option wins, and with none
+			// selected the stored view is unchanged.
+			if ( defaultViewOption.Selected ) {
+				ets.Rvz.uv2w( Quaratia.Platform.PrototypeViewOptions.Default );
+			} else if ( pagesOpenViewOption.Selected ) {
+				ets.Rvz.uv2w( Quaratia.Platform.PrototypeViewOptions.PagesOpen );
+			} else if ( playerMinimizedViewOption.Selected ) {
+				ets.Rvz.uv2w( Quaratia.Platform.PrototypeViewOptions.PlayerMinimized );
+			}
+		}
+
+		void OnManageLinkClicked( object sender, C20.a2t e ) {
+			Icq.Vc7 result;
+			// The result from the out parameter is discarded. ConfigId is read at click time, so
+			// the link acts on whatever configuration is currently selected.
+			DHZ.nH4.rl3( Client, ConfigId, out result, true, null );
+		}
+
+		void InitializeLayout() {
+			d01.H05 rootLayout = new d01.H05();
+			// Two rows, one for the configuration stack and one for the options group, matching
+			// the two children added to rootLayout at the end.
+			rootLayout.nshJ( new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 } );
+			rootLayout.Oshq( new x0g.Y0U[] { x0g.Y0U.usto } );
+			rootLayout.eshP( 2d );
+
+			configStack = new VnM.jni( true, 0d, true, (IEnumerable<GnV.JnP>) null );
+
+			V0H.H0d configLabel = new V0H.H0d( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
+			configLabel.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146084 ) );
+
+			d01.H05 configRow = new d01.H05();
+			configRow.XsoH( new QxQd.SxQx( 10d, 5d, 0d, 10d ) );
+			configRow.eshP( 10d );
+			// Two columns, one for the selector and one for the manage link, in the order they are
+			// added to configRow.
+			configRow.Oshq( new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 } );
+			configRow.nshJ( new x0g.Y0U[] { x0g.Y0U.Gst8 } );
+
+			configSelector = new Qf6.QfZ();
+			configSelector.zskA( false );
+			configSelector.ys3i( true );
+
+			manageLink = new Eff.wfO();
+			manageLink.Link = true;
+			manageLink.Qs8T( true );
+			manageLink.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146168 ) );
+			manageLink.XsoH( new QxQd.SxQx( 0d, 0d, 10d, 0d ) );
+			manageLink.osDP( new EventHandler<C20.a2t>( OnManageLinkClicked ) );
+
+			optionsGroup = new R02.d09();
+			optionsGroup.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146190 ) );
+			optionsGroup.Ns84( true );
+
+			d01.H05 optionsRow = new d01.H05();
+			optionsRow.nshJ( new x0g.Y0U[] { x0g.Y0U.Gst8 } );
+			// Two columns, one for the browser group and one for the view group.
+			optionsRow.Oshq( new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.usto } );
+			optionsRow.eshP( 10d );
+
+			x0G.g08 browserGroup = new x0G.g08();
+
+			VnM.jni browserStack = new VnM.jni( true, 0d, true, (IEnumerable<GnV.JnP>) null );
+			browserStack.zsCZ( 5d );
+
+			V0H.H0d browserLabel = new V0H.H0d( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
+			browserLabel.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146212 ) );
+
+			defaultBrowserOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
+			// Each option's caption comes from the same enum value it stores in ApplySettings.
+			// Keep the two lists in step when adding a browser.
+			defaultBrowserOption.Text = G2e.a2K.OvR2( Quaratia.Platform.Browser.Default );
+
+			chromeOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
+			chromeOption.Text = G2e.a2K.OvR2( Quaratia.Platform.Browser.Chrome );
+
+			edgeOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
+			edgeOption.Text = G2e.a2K.OvR2( Quaratia.Platform.Browser.Edge );
+
+			firefoxOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
+			firefoxOption.Text = G2e.a2K.OvR2( Quaratia.Platform.Browser.Firefox );
+
+			internetExplorerOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
+			internetExplorerOption.Text = G2e.a2K.OvR2( Quaratia.Platform.Browser.InternetExplorer );
+
+			safariOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
+			safariOption.Text = G2e.a2K.OvR2( Quaratia.Platform.Browser.Safari );
+
+			x0G.g08 viewGroup = new x0G.g08();
+
+			VnM.jni viewStack = new VnM.jni( true, 0d, true, (IEnumerable<GnV.JnP>) null );
+			viewStack.zsCZ( 5d );
+
+			V0H.H0d viewLabel = new V0H.H0d( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
+			viewLabel.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146230 ) );
+
+			defaultViewOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
+			// These captions likewise must match the values written to uv2w in ApplySettings.
+			defaultViewOption.Text = G2e.a2K.pvau( Quaratia.Platform.PrototypeViewOptions.Default );
+
+			pagesOpenViewOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
+			pagesOpenViewOption.Text = G2e.a2K.pvau( Quaratia.Platform.PrototypeViewOptions.PagesOpen );
+
+			playerMinimizedViewOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
+			playerMinimizedViewOption.Text = G2e.a2K.pvau( Quaratia.Platform.PrototypeViewOptions.PlayerMinimized );
+
+			// Each label is added first so it sits above its options in the stack.
+			viewStack.ks7M( new GnV.JnP[] { viewLabel, defaultViewOption, pagesOpenViewOption, playerMinimizedViewOption } );
+			viewGroup.Es7T( viewStack, true );
+
+			browserStack.ks7M( new GnV.JnP[] { browserLabel, defaultBrowserOption, chromeOption, edgeOption, firefoxOption, internetExplorerOption, safariOption } );
+			browserGroup.Es7T( browserStack, true );
+
+			optionsRow.ks7M( new GnV.JnP[] { browserGroup, viewGroup } );
+			optionsGroup.Es7T( optionsRow, true );
+
+			configRow.ks7M( new GnV.JnP[] { configSelector, manageLink } );
+			configStack.ks7M( new GnV.JnP[] { configLabel, configRow } );
+
+			// Setting Content last publishes the tree only after every child has been added.
+			rootLayout.ks7M( new GnV.JnP[] { configStack, optionsGroup } );
+			Content = rootLayout;
+		}
+	}
+}

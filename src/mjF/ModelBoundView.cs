@@ -1,0 +1,31 @@
+namespace mjF
+{
+    public abstract class ModelBoundView<TModel> : g0X.r0p
+       where TModel : H85.P8g
+    {
+        private TModel model;
+
+        public TModel Model
+        {
+            get { return model; }
+            set
+            {
+                if (model != null)
+                    OnModelDetaching();
+
+                // The detach hook runs while the old model is still assigned, and the attach hook
+                // runs after the new one is set. Null values skip their hook.
+                model = value;
+
+                if (model != null)
+                    OnModelAttached();
+            }
+        }
+
+        protected virtual void OnModelAttached()
+        { }
+
+        protected virtual void OnModelDetaching()
+        { }
+    }
+}

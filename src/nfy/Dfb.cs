@@ -1,0 +1,20 @@
+namespace nfy
+{
+	public class Dfb : Eff.wfO
+	{
+
+		public Dfb (string text)
+		{
+VxDz.txDm.oWct5B();
+			Link = true;
+			Text = text;
+			Qs8T (true);
+			xsGP (Quaratia.Platform.AxStringAlignment.Center);
+			double height = norratra.HtN.Current.bvNL ();
+			Gsoz (height);
+			Height = height;
+
+		}
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace ngR
+{
+    /// <summary>
+    /// Parameterless factory that returns a value.
+    /// </summary>
+    public delegate TResult Producer<out TResult>();
+}

@@ -1,0 +1,385 @@
+using Quaratia.Platform;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace np5
+{
+	public partial class Epg : mZd.YZx
+	{
+		private static readonly List<Y4O.K40> openDialogs;
+		private static readonly yPS.RPy<h49.O4E, Ppr.qpI> dialogForms;
+
+		private static TContent FindOpenDialogContent<TContent>() where TContent : H4h.k4c
+		{
+			h49.O4E dialog = Wgh.zgc.dTqq<Y4O.K40>(openDialogs, new HgT.ag8<Y4O.K40>(delegate (Y4O.K40 item)
+			{
+				return item is h49.O4E && ((h49.O4E)item).bhXr() is TContent;
+			})) as h49.O4E;
+			return (dialog == null ? null : dialog.bhXr()) as TContent;
+		}
+
+		public override bool YCsP()
+		{
+			nvU.jvX.NotImplemented(0);
+			return false;
+		}
+
+		public override void cCsA(Ppf.opO client)
+		{
+			double contentScale = ((EO3.kOV)client.RCAD()).ContentScale;
+			qjG.Oj8 dialog = new qjG.Oj8();
+			_ = dialog.zhkg.gsxS().Host;
+			gxqi.Qxqy parentRect = ((EO3.kOV)client.RCAD()).Rect;
+			// The screen under the parent's center is converted to content units, so the dialog is
+			// centered there. Multiplying by the scale turns the point back into screen pixels.
+			gxqi.Qxqy workingArea = mxjo.VxjY.yBsB(Screen.FromPoint(mxjo.VxjY.DBsw(parentRect.Center)).WorkingArea) / contentScale;
+			Vxq4.vxqL location = workingArea.Center + new Vxq4.vxqL(-dialog.Width / 2d, -dialog.Height / 2d);
+			dialog.Show(location * contentScale);
+		}
+
+		public override AxDialogResult ACs4(object dialogObject)
+		{
+			eZu.jZq progressDialog = dialogObject as eZu.jZq;
+			if (progressDialog != null)
+			{
+				return ShowProgressDialog(progressDialog);
+			}
+			BZA.WZH webPickerDialog = dialogObject as BZA.WZH;
+			if (webPickerDialog != null)
+			{
+				return ShowWebPickerDialog(webPickerDialog);
+			}
+			h49.O4E dialog = dialogObject as h49.O4E;
+			if (dialog != null)
+			{
+				return ATht(dialog);
+			}
+			return AxDialogResult.None;
+		}
+
+		/// <summary>
+		/// Swaps in the given modal and returns a handle that, on dispose, restores the previous
+		/// modal and refocuses its window, so nested modals unwind in order.
+		/// </summary>
+		private static IDisposable EnterModal(object modal)
+		{
+			object previousModal = nvU.jvX.Iv3H();
+			nvU.jvX.jv3F(modal);
+			return new RUk.lUN(new Lg5.Ogg(delegate
+			{
+				nvU.jvX.jv3F(previousModal);
+				FocusActiveWindow();
+			}), null);
+		}
+
+		private static void FocusActiveWindow()
+		{
+			// Prefers the restored modal form; falls back to the current main window when no modal
+			// is a Form.
+			Form form = nvU.jvX.Iv3H() as Form;
+			if ((object)form != null)
+			{
+				((Control)form).Focus();
+				return;
+			}
+			if ((object)xxLH.UxLd.Current.IBmD() != null)
+			{
+				((Control)xxLH.UxLd.Current.IBmD()).Focus();
+			}
+		}
+
+		private static void OnFormActivated(object sender, object e)
+		{
+			dialogForms.GetKeyFromValue((Ppr.qpI)sender).mhXi(EventArgs.Empty);
+		}
+
+		public override void GCss(h49.O4E dialog, Vxq4.vxqL location)
+		{
+			Ppr.qpI form = dialogForms[dialog];
+			if ((object)form != null)
+			{
+				hOP.fOl.GsuP(form, location);
+			}
+		}
+
+		public override Vxq4.vxqL hCsU(h49.O4E dialog)
+		{
+			Ppr.qpI form = dialogForms[dialog];
+			if ((object)form == null)
+			{
+				return Vxq4.vxqL.lWM1;
+			}
+			return mxjo.VxjY.HBsW(form.Location);
+		}
+
+		private static void OnDialogAccepted(object sender, object e)
+		{
+			dialogForms[(h49.O4E)sender].DialogResult = DialogResult.OK;
+		}
+
+		private static void OnDialogCancelled(object sender, object e)
+		{
+			Ppr.qpI form = dialogForms[(h49.O4E)sender];
+			form.DialogResult = DialogResult.Cancel;
+			// A modal form closes itself once DialogResult is set, so only non-modal forms need an
+			// explicit Close.
+			if (!form.Modal)
+			{
+				form.Close();
+			}
+		}
+
+		private static void OnFormDeactivated(object sender, object e)
+		{
+			dialogForms.GetKeyFromValue((Ppr.qpI)sender).BhXa(EventArgs.Empty);
+		}
+
+		private static void OnFormClosing(object sender, object e)
+		{
+			Ppr.qpI form = (Ppr.qpI)sender;
+			h49.O4E dialog = dialogForms.GetKeyFromValue(form);
+			// The bounds are stored in content units before any veto, so a cancelled close still
+			// records where the form was.
+			dialog.aCsv(form.Rect / form.ContentScale);
+			h2J.C2k closingArgs = (h2J.C2k)e;
+			// PackageEdit dialogs route the closing args through their content's handler instead
+			// of the dialog's own closing handler; both paths share the same args, so either can
+			// veto the close.
+			if (dialog.ohA3() == Quaratia.Client.Dialogs.DialogMode.PackageEdit)
+			{
+				((rQu.lQq)(object)dialog.bhXr()).tCRa().X2o(closingArgs);
+			}
+			else
+			{
+				dialog.nCsg(closingArgs);
+			}
+			// A vetoed close resets the dialog result to None and cancels the form close; the
+			// dialog stays in both openDialogs and dialogForms so its form can still be found.
+			if (closingArgs.Svgh())
+			{
+				dialog.ghji(AxDialogResult.None);
+				closingArgs.FvgM(true);
+				return;
+			}
+			// Only a close that went through is unregistered here, so later lookups of this dialog
+			// no longer find its form.
+			openDialogs.Remove((Y4O.K40)dialog);
+			dialogForms.Remove(dialog);
+		}
+
+		private static void OnFormClosed(object sender, object e)
+		{
+			// The pair is already removed in OnFormClosing, so the lookup can yield null here and
+			// must be checked.
+			h49.O4E dialog = dialogForms.GetKeyFromValue((Ppr.qpI)sender);
+			if (dialog != null)
+			{
+				dialog.nhXP((EventArgs)e);
+			}
+		}
+
+		/// <summary>
+		/// Adds a fixed 32 of height to the content size, plus 40 more with the extra bar; VThB
+		/// undoes exactly this. Example: 400x300 with the bar gives 400x372.
+		/// </summary>
+		public static cxuS.UxuM hThW(cxuS.UxuM size, bool hasExtraBar)
+		{
+			double width = size.Width + 0.0;
+			double height = size.Height + 32.0;
+			int extraHeight;
+			if (hasExtraBar)
+			{
+				extraHeight = 40;
+			}
+			else
+			{
+				extraHeight = 0;
+			}
+			return new cxuS.UxuM(width, height + (double)extraHeight);
+		}
+
+		/// <summary>
+		/// Inverse of hThW: 400x372 with the bar gives back 400x300. Keep both constants in step.
+		/// </summary>
+		public static cxuS.UxuM VThB(cxuS.UxuM size, bool hasExtraBar)
+		{
+			double width = size.Width - 0.0;
+			double height = size.Height - 32.0;
+			int extraHeight;
+			if (!hasExtraBar)
+			{
+				extraHeight = 0;
+			}
+			else
+			{
+				extraHeight = 40;
+			}
+			return new cxuS.UxuM(width, height - (double)extraHeight);
+		}
+
+		private static void ApplyStartupLocation(object formObject, StartupLocationMode startupLocationMode)
+		{
+			Form form = (Form)formObject;
+			switch (startupLocationMode)
+			{
+				case StartupLocationMode.Manual:
+					FormStartPosition formStartPosition;
+					// Keeps a stored position only if the desktop bounds pass this check;
+					// otherwise the form is centered on its parent.
+					if (nvU.jvX.Nv3v().KCl0(mxjo.VxjY.yBsB(form.DesktopBounds)))
+					{
+						formStartPosition = FormStartPosition.Manual;
+					}
+					else
+					{
+						formStartPosition = FormStartPosition.CenterParent;
+					}
+					form.StartPosition = formStartPosition;
+					break;
+				case StartupLocationMode.TopRightOwner:
+					form.StartPosition = FormStartPosition.Manual;
+					// Both owner-relative modes need form.Owner set before this is called.
+					System.Drawing.Point ownerTopLeft = ((Control)form.Owner).PointToScreen(mxjo.VxjY.DBsw(Vxq4.vxqL.LWMP));
+					// Places the form 100 pixels in from the owner's top-right corner.
+					form.Left = ownerTopLeft.X + ((Control)form.Owner).Width - form.Width - 100;
+					form.Top = ownerTopLeft.Y + 100;
+					break;
+				case StartupLocationMode.BottomRightOwner:
+					form.StartPosition = FormStartPosition.Manual;
+					System.Drawing.Point ownerBottomRight = ((Control)form.Owner).PointToScreen(mxjo.VxjY.DBsw(new Vxq4.vxqL(((Control)form.Owner).Width, ((Control)form.Owner).Height)));
+					// Places the form 20 pixels in from the owner's bottom-right corner.
+					form.Left = ownerBottomRight.X - form.Width - 20;
+					form.Top = ownerBottomRight.Y - form.Height - 20;
+					break;
+				default:
+					form.StartPosition = FormStartPosition.CenterParent;
+					break;
+			}
+		}
+
+		private static AxDialogResult ShowWebPickerDialog(object dialogObject)
+		{
+			BZA.WZH dialog = (BZA.WZH)dialogObject;
+			if ((object)dialog.Xhjk() != null)
+			{
+				aUS.hUM.FTmr(dialog.Xhjk(), null);
+			}
+			return new QpF.UpJ(dialog).ShowDialog();
+		}
+
+		private static AxDialogResult ShowProgressDialog(object dialogObject)
+		{
+			eZu.jZq progress = (eZu.jZq)dialogObject;
+			h49.O4E dialog = (h49.O4E)dialogObject;
+			if (progress.Chjr() is H85.P8g && !dialog.whXL())
+			{
+				throw new NotImplementedException();
+			}
+			rpP.spl progressForm = new rpP.spl();
+			progressForm.Owner = xxLH.UxLd.Current.IBmD();
+			progressForm.rTMa(false);
+			ProgressBarStyle style;
+			if (progress.PhjA())
+			{
+				style = ProgressBarStyle.Marquee;
+			}
+			else
+			{
+				style = ProgressBarStyle.Continuous;
+			}
+			progressForm.FTMZ(style);
+			progressForm.sTMI(progress.Chjr());
+			progressForm.jTM1(progress.phjN());
+			ApplyStartupLocation(progressForm, dialog.nhAQ());
+			// A non-modal progress form returns OK right away, before any work finishes.
+			if (!dialog.whXL())
+			{
+				((Control)progressForm).Show();
+				return AxDialogResult.OK;
+			}
+			using (EnterModal(progressForm))
+			{
+				progressForm.ShowDialog();
+			}
+			return AxDialogResult.OK;
+		}
+
+		public override void YCsM(Ppf.opO client, FindReplaceMode mode)
+		{
+			// Reuses an already open find/replace dialog, so only one exists at a time; only the
+			// mode is updated.
+			uLn.HLf findReplace = FindOpenDialogContent<uLn.HLf>();
+			if (findReplace == null)
+			{
+				h49.O4E dialog = new h49.O4E();
+				dialog.YhXz(false);
+				dialog.chAT(false);
+				findReplace = new uLn.HLf(dialog);
+				findReplace.Client = client;
+			}
+			findReplace.FhcX(mode);
+			findReplace.Khp2();
+		}
+
+		public override void bCs2(Ppf.opO client)
+		{
+			QLz.gLm content = FindOpenDialogContent<QLz.gLm>();
+			if (content == null)
+			{
+				content = new QLz.gLm(client);
+			}
+			content.Khp2();
+		}
+
+		public override void tCsR(Ppf.opO client)
+		{
+			new Q4Y.f4F(client).Khp2();
+		}
+
+		public override void dCsD(string text = "")
+		{
+			string value;
+			// When the given text fails this check, the dialog falls back to its default text.
+			if (PUi.uUy.hTsc(text))
+			{
+				value = mLS.RLM.ghVj;
+			}
+			else
+			{
+				value = text;
+			}
+			new mLS.RLM(value).Khp2();
+		}
+
+		public override void HCs6()
+		{
+			if (a3j.f3C.fTGa())
+			{
+				return;
+			}
+			if (ets.Rvz.HasShownSingleKeyPref)
+			{
+				return;
+			}
+			// The flag is set before the remaining checks, so this prompt is tried at most once
+			// even when those checks fail.
+			ets.Rvz.HasShownSingleKeyPref = true;
+			if (!ets.Rvz.mv2q())
+			{
+				return;
+			}
+			if (!ets.Rvz.fv2O())
+			{
+				return;
+			}
+			new G4x.o4s().Khp2();
+		}
+
+		static Epg()
+		{
+			openDialogs = new List<Y4O.K40>();
+			dialogForms = new yPS.RPy<h49.O4E, Ppr.qpI>();
+		}
+	}
+}

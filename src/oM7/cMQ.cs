@@ -1,0 +1,90 @@
+using System;
+using Quaratia.Platform;
+
+namespace oM7
+{
+    /// <summary>
+    /// The dialog used to search for an object inside the document.
+    /// </summary>
+    public class cMQ : H4h.k4c
+    {
+        private P0y.H0b searchBox;
+        private QaQ.maA objectList;
+
+        /// <summary>
+        /// Three stacked rows: preamble, search box, then the bordered object list.
+        /// </summary>
+        private void InitializeLayout()
+        {
+            d01.H05 panel = new d01.H05();
+            // One column only; the panel fills the dialog width.
+            panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            // The first two rows share one size setting and the list row uses another.
+            panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
+            panel.eshP(5d);
+
+            V0H.H0d preamble = new V0H.H0d("", null,
+                AxStringAlignment.Near,
+                AxStringAlignment.Center,
+                ControlSize.Regular,
+                true);
+            preamble.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(185684));
+
+            this.searchBox = new P0y.H0b();
+            this.searchBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(36116)));
+            this.searchBox.XsoH(new QxQd.SxQx(20d, 5d, 10d, 0d));
+            // Every edit to the search text refilters the list.
+            this.searchBox.qvzJ(new EventHandler(OnSearchTextChanged));
+
+            wfu.Ofq listBorder = new wfu.Ofq();
+            listBorder.psgq(false);
+            listBorder.hs7F(BorderStyle.FixedSingle);
+            listBorder.XsoH(new QxQd.SxQx(20d, 5d, 10d, 0d));
+            listBorder.tCsB(wxDc.FxDB.bJku(31478));
+
+            this.objectList = new QaQ.maA();
+            this.objectList.ts8x(false);
+            this.objectList.XF0(false);
+            this.objectList.TVP(new EventHandler<tvx.evs>(OnObjectListCellClick));
+
+            listBorder.Content = this.objectList;
+
+            panel.ks7M(new GnV.JnP[]
+            {
+                preamble,
+                this.searchBox,
+                listBorder
+            });
+
+            Content = panel;
+        }
+
+        private void OnSearchTextChanged(object sender, EventArgs e)
+        {
+            // Filtering is done by the predicate, so the empty string argument carries no search
+            // text.
+            this.objectList.Search(new Predicate<tQX.VQp>(Matches), "", false);
+        }
+
+        private void OnObjectListCellClick(object sender, tvx.evs e)
+        {
+            qhp5().BhXx();
+        }
+
+        private void SelectObject(Guid id)
+        {
+            this.objectList.kt8T(id);
+        }
+
+        /// <summary>
+        /// Case-insensitive substring match; an empty search box matches every node.
+        /// </summary>
+        private bool Matches(tQX.VQp node)
+        {
+            // Text is lowercased with the current culture on both sides before comparing.
+            return node.Text.ToLower().Contains(
+                this.searchBox.Text.ToLower()
+            );
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using StringTable = wxDc.FxDB;
+
+namespace p2S
+{
+    public abstract class o2M
+    {
+        public static bool KvRl(object value)
+        {
+            // Throws an InvalidCastException if value is neither null nor a string.
+            return (string) value == StringTable.bJku(7832) || (string) value == StringTable.bJku(7782) || (string) value == StringTable.bJku(7862);
+        }
+    }
+}

@@ -1,0 +1,168 @@
+namespace prTV
+{
+    using drv9;
+    using s7f;
+    using System.Drawing;
+    using System.Windows.Forms;
+    using XrKJ;
+
+    /// <summary>
+    /// Maps the active theme onto WinForms menu colours. Each getter reads the theme again, so a
+    /// theme change shows on the next repaint without rebuilding the table.
+    /// </summary>
+    public class ThemeColorTable : ProfessionalColorTable
+    {
+		private static D7d Theme()
+        {
+            return hOX.TOf.Uqam();
+        }
+
+        /// <summary>
+        /// Begin and end use the same colour, so the strip draws flat with no visible gradient.
+        /// </summary>
+        public override Color MenuStripGradientBegin
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().PrimaryBackgroundColor);
+            }
+        }
+
+        public override Color MenuStripGradientEnd
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().PrimaryBackgroundColor);
+            }
+        }
+
+        /// <summary>
+        /// All three image margin stops and the drop-down background share one theme colour. The
+        /// margin then blends into the drop-down.
+        /// </summary>
+        public override Color ImageMarginGradientBegin
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().eFks());
+            }
+        }
+
+        public override Color ImageMarginGradientMiddle
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().eFks());
+            }
+        }
+
+        public override Color ImageMarginGradientEnd
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().eFks());
+            }
+        }
+
+        public override Color ToolStripDropDownBackground
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().eFks());
+            }
+        }
+
+        /// <summary>
+        /// Every selected and pressed gradient stop uses HighlightColor, so hover and press look
+        /// the same and flat.
+        /// </summary>
+        public override Color MenuItemSelected
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().HighlightColor);
+            }
+        }
+
+        public override Color MenuItemPressedGradientBegin
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().HighlightColor);
+            }
+        }
+
+        public override Color MenuItemPressedGradientMiddle
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().HighlightColor);
+            }
+        }
+               
+
+        public override Color MenuItemBorder
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().PrimaryBorderColor);
+            }
+        }
+                
+        public override Color MenuItemPressedGradientEnd
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().HighlightColor);
+            }
+        }
+
+        public override Color MenuItemSelectedGradientBegin
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().HighlightColor);
+            }
+        }
+
+        public override Color MenuItemSelectedGradientEnd
+        {
+            get
+            {
+                return YrvR.jIg3(Theme().HighlightColor);
+            }
+        }
+
+        /// <summary>
+        /// Alpha 120 of 255 lets the item background show through the accent behind the check mark.
+        /// </summary>
+        public override Color CheckBackground
+        {
+            get
+            {
+                    WrKo color = Theme().PrimaryUiAccentColor;                    
+                    return YrvR.jIg3(color.WithAlpha(120));   
+            }
+        }
+
+        /// <summary>
+        /// Selected and pressed check backgrounds defer to CheckBackground, so the three states
+        /// always match.
+        /// </summary>
+        public override Color CheckSelectedBackground
+        {
+            get
+            {
+                return CheckBackground;
+            }
+        }
+
+        public override Color CheckPressedBackground
+        {
+            get
+            {
+                return CheckBackground;
+            }
+        }
+    }
+}

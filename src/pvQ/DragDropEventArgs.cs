@@ -1,0 +1,53 @@
+using System;
+using Quaratia.Platform;
+using I2Z;
+using RUk;
+using Vxq4;
+
+namespace pvQ
+{
+  public class DragDropEventArgs : EventArgs
+  {
+    public IDataObject Data { get; }
+
+    public Point Location { get; private set; }
+
+    public bool ShowIndicator { get; set; }
+
+    public AxDragDropEffects AllowedDropEffect { get; }
+
+    public AxDragDropEffects DropEffect { get; set; }
+
+
+
+    public DragDropEventArgs(IDataObject data, AxDragDropEffects allowedDropEffect, AxDragDropEffects dropEffect, Point location)
+    {
+      Data = data;
+      AllowedDropEffect = allowedDropEffect;
+      DropEffect = dropEffect;
+      // Rounds to whole units, midpoint away from zero, so 2.5 becomes 3; SetLocation stores its
+      // point unrounded.
+      Location = location.Round(0, MidpointRounding.AwayFromZero);
+    }
+
+    /// <summary>
+    /// Leaves Data null and both effects at their default value.
+    /// </summary>
+    public DragDropEventArgs()
+    {
+    }
+
+
+
+    /// <summary>
+    /// Disposing the result puts back the location held before this call, so nested moves must be
+    /// disposed in reverse order.
+    /// </summary>
+    public IDisposable SetLocation(Point location)
+    {
+      var oldLocation = Location;
+      Location = location;
+      return new Disposable(() => { Location = oldLocation; }, null);
+    }
+  }
+}

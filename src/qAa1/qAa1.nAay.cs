@@ -1,0 +1,633 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Quaratia.Platform;
+using bAaI;
+using dAS7;
+using lMNp;
+using QA5e;
+using xAkU;
+using YAuI;
+using sAKn;
+using oMML;
+using gAlY;
+using AAfl;
+using tVuE;
+using KAvz;
+using AAlH;
+using xAPw;
+using hAJm;
+using xAlO;
+using CAed;
+using zAia;
+using KAKc;
+using iA8Z;
+using QMVN;
+using BAW8;
+using aAlF;
+using oAmG;
+
+namespace qAa1
+{
+    public class nAay : rAaV
+    {
+        public readonly List<rASk> HAaE = new List<rASk>();
+        public XMN2 KAaw;
+        public pA5n dAat;
+        public string RAad = "";
+        public string VAam = "";
+
+        public override string ToString()
+        {
+            // An empty list is shown as text instead of a blank group list.
+            if (HAaE.Count == 0)
+                return "(!! empty)";
+            try
+            {
+                return
+                    "S[" +
+                    string.Join(", ",
+                        HAaE
+                        .GroupBy(node => node.GetType().Name)
+                        .Select(group => group.Count().ToString() + "x" + group.Key));
+            }
+            catch
+            {
+                return "(error)";
+            }
+        }
+
+        public nAay(XMN2 a, pA5n b)
+        {
+            KAaw = a;
+            dAat = b;
+        }
+
+
+        public void fAaU(PAk1 g)
+        {
+            var styleNodes = new List<rASk>();
+            CollectStyleNodes(this, ref styleNodes);
+            foreach (var group in GroupByStyle(styleNodes))
+            {
+                DrawGroup(g, group);
+            }
+        }
+
+        /// <summary>
+        /// The group is drawn with the first node's fill, stroke and width, since GroupByStyle made
+        /// all members match.
+        /// </summary>
+        static void DrawGroup(object g, List<rASk> nodes)
+        {
+            var first = nodes.First() as BAuV;
+            // dAKv nodes are filtered out while collecting, so reaching one here stops in the
+            // debugger.
+            if (first == null || first is dAKv)
+            {
+                System.Diagnostics.Debugger.Break();
+                return;
+            }
+
+            kMMq style = first.EAuF();
+
+            qAlB line = style?.wFct(first.wAux);
+            var lineWidth = first.GAu3;
+
+            kMMq fillStyle = first.Fill;
+
+            qAlB fill = fillStyle?.wFct(first.wAux);
+
+            var shadows = CreateShadows(nodes);
+            if (fill != null && !fill.IsTransparent)
+            {
+                var geo = fill.AFNe(first.wAux, true);
+                ((PAk1)g).YFga(geo, shadows);
+            }
+
+            // A stroke width of about zero or a NaN width draws no stroke, but the fill is still
+            // drawn.
+            if (XVuG.cVuv(lineWidth, 0.00001) || XVuG.NVua(lineWidth) || line == null
+                || line.IsTransparent)
+                return;
+
+            var pen = new MAvp(line.AFNe(first.wAux, false), lineWidth);
+
+            ((PAk1)g).CFgS(pen, shadows);
+        }
+
+        static List<fAfK> CreateShadows(List<rASk> nodes)
+        {
+            var result = new List<fAfK>();
+
+            foreach (var node in nodes)
+            {
+                if (node is jAl9 text)
+                {
+                    text.OAlT(out var textPath, out var textEnd);
+
+                    var spot = new XAJd(textPath, textEnd);
+                    result.Add(
+                        nAaq(new List<XAJd> { spot }, true, false)
+                        );
+                }
+                else if (node is lAlU group)
+                {
+                    var t = CreateCurves(group.MAlA(false).ToList());
+
+                    result.Add(nAaq(t, false, true));
+                }
+                else if (node is HAKN table)
+                {
+                    result.AddRange(table.iAKQ.Select(loop => nAaq(CreateCurves(loop), false, false)));
+                }
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Curves join each point to the next and the last to the first; HigherSegmentExists
+        /// decides whether the segment uses the points themselves or their zABy positions.
+        /// </summary>
+        static List<aAet> CreateCurves(List<HAil> seed)
+        {
+            var newCurves = new List<aAet>();
+            // Last throws when seed is empty.
+            var last = seed.Last();
+            foreach (var p in seed)
+            {
+                aAet curve;
+                if (last.HigherSegmentExists)
+                {
+                    curve = new aAet(last, p);
+                }
+                else
+                {
+                    curve = new aAet(last.zABy, p.zABy)
+                    {
+                        UA0e = false
+                    };
+                }
+                newCurves.Add(curve);
+                last = p;
+            }
+
+
+            // Linking starts from the last curve, so the loop of curves is closed.
+            var prev = newCurves.Last();
+            foreach (var curve in newCurves)
+            {
+                prev.Link(curve);
+                prev = curve;
+            }
+
+            // Only curves with UA0e set are returned, which drops the straight fallback segments.
+            return newCurves
+                    .Where(curve => curve.UA0e)
+                    .ToList();
+        }
+
+        public static fAfK nAaq<TCurve>(List<TCurve> curves, bool closed, bool fadeOut = true)
+            where TCurve : nA8X
+        {
+            // A null or empty list gives no shadow, and callers add that null to the result list.
+            if (curves == null)
+                return null;
+            if (curves.Count == 0)
+                return null;
+            var _curves = !closed
+                ? oMVg.WMVX(curves)
+                : (IEnumerable<nA8X>)curves.Select(curve => (nA8X)curve);
+            var result = new fAfK(null, BoxModel.BorderBox);
+            result.XAvW(new OAW4(1));
+
+            result.BoxModel = BoxModel.BorderBox;
+
+            result.wAvd(
+                _curves
+                .Select(curve => curve.cFNd())
+                .ToList()
+                , false
+                );
+
+            if (fadeOut)
+                result.sAvI();
+
+            return result;
+        }
+
+        /// <summary>
+        /// Neighbouring nodes join a group only while each matches the style of the node just
+        /// before it and does not share a BAS2 (by jAuW) with any member; order is kept, and a
+        /// non-vector node always starts a new group.
+        /// </summary>
+        static List<List<rASk>> GroupByStyle(List<rASk> nodes)
+        {
+            var groups = new List<List<rASk>>();
+            if (!nodes.Any())
+                return groups;
+            var first = nodes.First();
+
+            var group = new List<rASk> { first };
+            var matcher = first as BAuV;
+            var hasMatcher = matcher != null;
+            foreach (var node in nodes.Skip(1))
+            {
+                var vector = node as BAuV;
+                var hasVector = vector != null;
+                if (hasMatcher && hasVector && HaveSameStyle(matcher, vector)
+                    && !group.Where(other => vector.rASz.jAuW(other.rASz)).Any())
+                    group.Add(node);
+                else
+                {
+                    groups.Add(group);
+                    group = new List<rASk> { node };
+                }
+
+                // The matcher moves to the current node, so style is compared pairwise along the
+                // sequence, not against the group's first node.
+                matcher = vector;
+                hasMatcher = hasVector;
+            }
+
+            groups.Add(group);
+            return groups;
+        }
+
+        static bool HaveSameStyle(object aa, object bb)
+        {
+            var a = (BAuV)aa;
+            var b = (BAuV)bb;
+
+            return kMMq.KMMF(a.Fill, b.Fill)
+                && kMMq.KMMF(a.EAuF(), b.EAuF())
+                && XVuG.bVuf(a.GAu3, b.GAu3, 0.00001)
+                && XVuG.bVuf(a.SAuf, b.SAuf, 0.00001);
+        }
+
+        /// <summary>
+        /// Walks mAlL children after merging them and nAay children as they are; dAKv nodes are
+        /// left out.
+        /// </summary>
+        static void CollectStyleNodes(object node, ref List<rASk> styleNodes)
+        {
+            if (node is mAlL rect)
+            {
+                foreach (var s in xAaH(rect.XAls, false))
+                    CollectStyleNodes(s, ref styleNodes);
+            }
+            else if (node is nAay rules)
+            {
+                foreach (var s in rules.HAaE)
+                    CollectStyleNodes(s, ref styleNodes);
+            }
+            else if (node is rASk astNode)
+            {
+                if (!(astNode is dAKv))
+                {
+                    // eFNh(false) runs on every node that is kept, before grouping.
+                    astNode.eFNh(false);
+                    styleNodes.Add(astNode);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each run of adjacent vector nodes has its filters applied and its shapes merged; every
+        /// other node passes through unchanged and in order.
+        /// </summary>
+        public static IEnumerable<rASk> xAaH(IEnumerable<rASk> nodes, bool withoutDups = true)
+        {
+            var merged = new List<rASk>();
+
+            foreach (var group in SplitByVectors(nodes).ToList())
+            {
+                var vectors = group.OfType<BAuV>();
+                if (vectors.Any())
+                {
+                    var cloneGroup = ApplyFilters(vectors.ToList()).ToList();
+                    MergeShapes(cloneGroup, withoutDups);
+                    merged.AddRange(cloneGroup);
+                }
+                else
+                {
+                    merged.AddRange(group);
+                }
+            }
+            return merged;
+        }
+
+        /// <summary>
+        /// A run of consecutive BAuV nodes forms one list, while any other node gets a list of its
+        /// own.
+        /// </summary>
+        static IEnumerable<List<rASk>> SplitByVectors(IEnumerable<rASk> nodes)
+        {
+            var currentGroup = new List<rASk>();
+            var result = new List<List<rASk>>();
+            foreach (var node in nodes)
+            {
+                if (node is BAuV jab)
+                {
+                    currentGroup.Add(jab);
+                    continue;
+                }
+
+                if (currentGroup.Any())
+                {
+                    result.Add(currentGroup);
+                    currentGroup = new List<rASk>();
+                }
+
+                result.Add(new List<rASk>() { node });
+            }
+
+            if (currentGroup.Any())
+                result.Add(currentGroup);
+
+            return result;
+        }
+
+        static IEnumerable<BAuV> ApplyFilters(List<BAuV> group)
+        {
+            var handled = new List<BAuV>();
+
+            using (var withFilter = group.Where(x => x.Filter != null).GetEnumerator())
+                while (withFilter.MoveNext())
+                {
+                    // The backdrop fill is taken before any branch below can set Fill to null.
+                    var backdropShapeFill = withFilter.Current.Fill.DFch();
+
+                    if (withFilter.Current.Filter.eMMv(backdropShapeFill, out var filter))
+                    {
+                        // A shape without a filter but with an equal BAS2 takes the filter effect,
+                        // and the filtered shape is dropped from the group.
+                        var candidates = group.Where(
+                            x => x.Filter == null && x.BAS2 != null && x.BAS2.Equals(withFilter.Current.BAS2)).ToList();
+                        if (candidates.Any())
+                        {
+                            var first = candidates.First();
+                            handled.Add(withFilter.Current);
+                            first.eAut = filter;
+                        }
+                        else
+                        {
+                            // With no twin, the shape keeps only the effect and loses its fill, so
+                            // it still renders once.
+                            withFilter.Current.eAut = filter;
+                            withFilter.Current.Fill = null;
+                        }
+                    }
+                    else if (withFilter.Current.Filter.gMMW(backdropShapeFill, out filter))
+                    {
+                        var candidates = group.Where(
+                            x => x.Filter == null && x.BAS2 != null && x.BAS2.Equals(withFilter.Current.BAS2)).ToList();
+                        if (candidates.Any())
+                        {
+                            var first = candidates.First();
+                            handled.Add(withFilter.Current);
+                            first.eAud = filter;
+                        }
+                        else
+                        {
+                            withFilter.Current.eAud = filter;
+                            withFilter.Current.Fill = null;
+                        }
+                    }
+                }
+
+            foreach (var item in handled)
+                group.Remove(item);
+
+            return group;
+        }
+
+        static void MergeShapes(List<BAuV> nodes, bool needShapesDuplicates)
+        {
+            // Если количество фигур в стиле больше одной, то обрабатывать нужно по другому
+
+            var handled = new List<BAuV>();
+            var dontMerge = false;
+            var dontDeleteDups = false;
+            if (nodes.Count == 2)
+            {
+                // Only a two-shape group is checked for the stroke-and-fill pair; with any other
+                // count dontMerge stays false and only the clip merge below runs.
+                var bothLines = nodes[0] is KAKc.HAKN && nodes[1] is KAKc.HAKN;
+                bool bothArrows = nodes[0] is lAlU && nodes[1] is lAlU;
+                BAuV lineConnection = null;
+                BAuV mainEntity = null;
+
+                // Exactly one of the two shapes may lack a stroke style; if both lack one, the
+                // second pass clears the pair again, so neither shape is treated as the line.
+                for (var i = 0; i < 2; i++)
+                {
+                    if (nodes[i].EAuF() == null)
+                    {
+                        if (lineConnection != null)
+                        {
+                            mainEntity = null;
+                            lineConnection = null;
+                        }
+                        else
+                        {
+                            lineConnection = nodes[1 - i];
+                            mainEntity = nodes[i];
+                        }
+                    }
+                }
+                if (lineConnection != null)
+                {
+                    var onlyFillStyled = lineConnection.kAuQ == null;
+                    if (bothLines)
+                    {
+                        // Half the stroke width is the distance a stroke reaches past its path, so
+                        // the contour tests below compare against it.
+                        var lineCenter = lineConnection.EAuY * 0.5;
+                        var curves = KAKc.HAKN.wAKH((lineConnection as KAKc.HAKN).yAKo).ToList();
+                        var holes = KAKc.HAKN.wAKH((mainEntity as KAKc.HAKN).yAKo).SelectMany(c => c).ToList();
+                        oMVg.UMIg<aAet>(ref curves);
+                        // Every curve of the stroked shape must lie within half a stroke width of
+                        // the other shape's outline; then the stroke covers that outline and the
+                        // pair is not merged.
+                        dontMerge = IsContained(curves, holes, lineCenter);
+                        if (!dontMerge && onlyFillStyled)
+                            dontDeleteDups = IsContained(curves, holes, 0);
+                    }
+                    else if (bothArrows)
+                    {
+                        var lineCenter = lineConnection.EAuY * 0.5;
+
+                        var outer = lineConnection.wAux;
+                        var inner = mainEntity.wAux;
+
+                        // Identical bounds with a non-zero stroke mean the arrow shapes coincide,
+                        // so the stroke style can move onto the filled shape.
+                        dontDeleteDups = !XVuG.cVuv(lineCenter, 0.00001)
+                                    && outer == inner
+                                    && onlyFillStyled;
+                        // Each edge of the bounds must differ by half a stroke width; for example
+                        // a stroke of 4 with outer Left 10 and inner Left 12 gives 2 on every
+                        // side.
+                        dontMerge = !dontDeleteDups
+                            && XVuG.bVuf(Math.Abs(outer.Left - inner.Left), lineCenter, 0.001)
+                            && XVuG.bVuf(Math.Abs(outer.Right - inner.Right), lineCenter, 0.001)
+                            && XVuG.bVuf(Math.Abs(outer.Top - inner.Top), lineCenter, 0.001)
+                            && XVuG.bVuf(Math.Abs(outer.Bottom - inner.Bottom), lineCenter, 0.001);
+                    }
+
+                    if (dontMerge)
+                    {
+                        // Линия полностью покрыта
+                        if (needShapesDuplicates)
+                        {
+                            // The stroke goes outside when the stroked shape is wider than the
+                            // filled one, so doubling the width below keeps the visible band the
+                            // same.
+                            mainEntity.bAuo = lineConnection.wAux.Width > mainEntity.wAux.Width
+                                ? StrokeAlignment.Outside
+                                : StrokeAlignment.Inside;
+
+                            SetEffectStyle(handled, mainEntity, lineConnection);
+
+                            // x2
+                            mainEntity.EAuY = mainEntity.EAuY * 2;
+                        }
+                        else
+                        {
+                            SetLineStyle(handled, lineConnection, mainEntity);
+                        }
+                    }
+                    else if (dontDeleteDups)
+                    {
+                        // Линия частично выходит за пределы
+                        SetEffectStyle(handled, mainEntity, lineConnection);
+                        // Outlines that only partly match keep the stroke centred on the path.
+                        mainEntity.bAuo = StrokeAlignment.Centered;
+                    }
+                }
+            }
+
+            // Merging clipped shapes is skipped once the pair is known to be covered, so the
+            // stroke and fill found above stay apart.
+            if (!dontMerge)
+            {
+                // ToList takes a snapshot because the loop changes Fill and the effect properties
+                // on shapes from the same list.
+                foreach (var withClip in nodes.Where(x => x.kAuQ != null).ToList())
+                {
+                    withClip.dAu1();
+
+                    var candidates = nodes.Where(
+                        x => x.kAuQ == null && x.BAS2 != null && x.BAS2.Equals(withClip.BAS2)).ToList();
+
+                    if (candidates.Any())
+                    {
+                        var first = candidates.First();
+                        handled.Add(first);
+                        // Effects already set on the clipped shape win; only missing ones are
+                        // copied from the unclipped twin.
+                        if (first.eAut != null && withClip.eAut == null)
+                            withClip.eAut = first.eAut;
+                        if (first.eAud != null && withClip.eAud == null)
+                            withClip.eAud = first.eAud;
+                        withClip.Fill = first.Fill;
+                    }
+                }
+            }
+
+            // Removal waits until after both loops so the lists being scanned never change during
+            // the scan.
+            foreach (var item in handled)
+                nodes.Remove(item);
+        }
+
+        static void SetEffectStyle(List<BAuV> handled, BAuV filledNode, BAuV filter)
+        {
+            handled.Add(filter);
+            filledNode.EAuY = filter.EAuY;
+            filledNode.sAus(filter.EAuF());
+        }
+
+        static void SetLineStyle(List<BAuV> handled, object filledNode, object filter)
+        {
+            handled.Add((BAuV)filter);
+            (filledNode as BAuV).Fill = (filter as BAuV).Fill;
+        }
+
+        static bool IsContained(List<List<aAet>> outline, List<aAet> holes, double extraOffset)
+        {
+            var result = true;
+            foreach (var contour in outline)
+            {
+                if (contour.Any())
+                {
+                    if (!result)
+                        break;
+
+                    var safe = 0;
+
+                    result = HitsContour(holes, contour[0], extraOffset, ref safe);
+
+                    foreach (var loop in contour)
+                    {
+                        var r = HitsContour(holes, loop, extraOffset, ref safe);
+                        result &= r;
+                        if (!result)
+                            break;
+                    }
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Starting at safe, each hole curve is tried once around the ring, wrapping with DVKY and
+        /// OVKB, and the method stops at the first hit.
+        /// </summary>
+        static bool HitsContour(List<aAet> contour, object loop, double extraOffset, ref int safe)
+        {
+            var count = contour.Count;
+
+            // A single curve is tested directly, since the ring walk needs at least two.
+            if (count == 1)
+                return IsNearCurve(contour[0], (loop as nA8X).mAJg, extraOffset);
+
+            XVuG.DVKY(count, ref safe);
+            var to = safe;
+            XVuG.DVKY(count, ref to);
+
+            while (safe != to)
+            {
+                if (IsNearCurve(contour[safe], (loop as nA8X).mAJg, extraOffset))
+                    return true;
+                XVuG.OVKB(count, ref safe);
+            }
+            return false;
+        }
+
+        static bool IsNearCurve(object curve, dAPE p, double extraOffset)
+        {
+            // The bounds grow by the offset plus a tolerance of 0.001, which quickly rejects
+            // points that are far away.
+            var bounds = ((nA8X)curve).IFNm() + (extraOffset + 0.001);
+            if (!bounds.Contains(p))
+                return false;
+
+            if (((nA8X)curve).vAJI)
+            {
+                var segment = new XAm3(((nA8X)curve).mAJg, ((nA8X)curve).SAJr)
+                {
+                    Point = p
+                };
+                return XVuG.bVuf(segment.uAme(), extraOffset, 0.001);
+            }
+
+            ((aAet)curve).EA0i();
+            var distance = ((aAet)curve).oAeK(p, 1, 1, 0.001, 0, 1, out var _);
+            // oAeK is compared with the squared offset, so it gives a squared distance.
+            return XVuG.bVuf(distance, extraOffset * extraOffset, 0.001 * extraOffset);
+        }
+    }
+}

@@ -1,0 +1,78 @@
+using C20;
+using eAF;
+using ew8m;
+using ewsI;
+using GnV;
+using ikw;
+using Ix7j;
+using norratra;
+using PEo;
+using qdSP;
+using QxQd;
+using rxAc;
+using rvy;
+using System;
+using System.Linq;
+using xOj;
+using Yga;
+
+namespace qAc
+{
+    public class kAB : eAF.HAJ
+    {
+        private readonly jxTc.fxTB command;
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private jxTc.fxTB Command()
+        {
+            return command;
+        }
+
+        private readonly Eff.wfO button;
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private Eff.wfO Button()
+        {
+            return button;
+        }
+
+        private readonly Tto.ftY layout;
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private Tto.ftY Layout()
+        {
+            return layout;
+        }
+
+        private void OnInvalidated(object a, EventArgs b)
+        {
+            Ts74();
+        }
+        private void OnMouseDown(object a, a2t b)
+        {
+            // Only the left mouse button fires the command.
+            if (G2e.a2K.Left(b.lvgI()))
+            {
+                Command().Fire();
+            }
+        }
+
+        private void OnPaintBackground(object a, pvb b)
+        {
+            Ix7j.jx7C context = b.uvkq();
+            FxAB rect = new FxAB(null, Quaratia.Platform.BoxModel.BorderBox);
+            // The background shape always rounds all four corners with the button's radius, unlike
+            // the grouped buttons whose corners depend on position.
+            rect.Bmc6(new gxqi.Qxqy(Vxq4.vxqL.LWMP, (127d, 32d)), Button().CornerRadius, Quaratia.Platform.Position.All);
+            // A disabled command gets one colour, and an enabled one gets a pressed or a normal
+            // colour depending on the layout's state.
+            context.gCy3((!os8R() ? norratra.HtN.avcn().LvGH() : (Layout().RsoB() ? norratra.HtN.avcn().gvGV() : norratra.HtN.avcn().avG7())).Pm7S(), rect);
+        }
+
+        private void OnCommandChanged(object a, EventArgs b)
+        {
+            // The enabled state follows the command each time it reports a change.
+            ts8x(Command().gWdE());
+        }
+    }
+}

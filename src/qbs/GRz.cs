@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+
+namespace qbs
+{
+	/// <summary>
+	/// Checklist panel: rows carry a mark in column 0, and the checked ids are kept in a list that
+	/// is handed out only after acceptance.
+	/// </summary>
+	public class GRz : H4h.k4c
+	{
+		//Instance fields
+		private d01.H05 listLayout;
+
+		private k0J.s0k itemTable;
+		private static readonly string CheckedMark;
+		private static readonly string UncheckedMark;
+		private readonly sPO.LPv<GnV.JnP, Guid> itemIds;
+		private List<Guid> checkedIds;
+		/// <summary>
+		/// Stays at its prior value until an accept happens with at least one item checked.
+		/// </summary>
+		private List<Guid> acceptedIds;
+
+		private void BuildLayout()
+		{
+			d01.H05 outerLayout = new d01.H05();
+			outerLayout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			outerLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+			outerLayout.eshP(5d);
+
+			V0H.H0d captionLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			captionLabel.Qs8T(true);
+			captionLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(176320));
+
+			listLayout = new d01.H05();
+			listLayout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(180d, double.MinValue) });
+			listLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+			listLayout.eshP(5d);
+
+			itemTable = new k0J.s0k();
+			itemTable.Header = new string[]
+			{
+				hVv.VV2.DT1g(wxDc.FxDB.bJku(92752)),
+				hVv.VV2.DT1g(wxDc.FxDB.bJku(163326)),
+				hVv.VV2.DT1g(wxDc.FxDB.bJku(175154))
+			};
+
+			Tto.ftY buttonHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+			buttonHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near;
+
+			VnM.jni buttonRow = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
+			buttonRow.zsCZ(5d);
+
+			Eff.wfO checkButton = new Eff.wfO();
+			checkButton.Qs8T(true);
+			checkButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(177038));
+			checkButton.osDP(new EventHandler<C20.a2t>(OnCheckSelected));
+
+			Eff.wfO uncheckButton = new Eff.wfO();
+			uncheckButton.Qs8T(true);
+			uncheckButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(177072));
+			uncheckButton.osDP(new EventHandler<C20.a2t>(OnUncheckSelected));
+
+			Eff.wfO checkAllButton = new Eff.wfO();
+			checkAllButton.Qs8T(true);
+			checkAllButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(177106));
+			checkAllButton.osDP(new EventHandler<C20.a2t>(OnCheckAll));
+
+			Eff.wfO uncheckAllButton = new Eff.wfO();
+			uncheckAllButton.Qs8T(true);
+			uncheckAllButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(177150));
+			uncheckAllButton.osDP(new EventHandler<C20.a2t>(OnUncheckAll));
+
+			buttonRow.ks7M(new GnV.JnP[]
+			{
+				checkButton,
+				uncheckButton,
+				checkAllButton,
+				uncheckAllButton
+			});
+			buttonHost.Es7T(buttonRow, true);
+			listLayout.ks7M(new GnV.JnP[]
+			{
+				itemTable,
+				buttonHost
+			});
+			outerLayout.ks7M(new GnV.JnP[]
+			{
+				captionLabel,
+				listLayout
+			});
+			Content = outerLayout;
+		}
+
+		//EVENT HANDLERS
+		private void OnAccepted(object sender, h2J.C2k e)
+		{
+			// An accept with nothing checked leaves the earlier accepted list in place, so callers
+			// never get an empty list from this path.
+			if (checkedIds.Count != 0)
+			{
+				// Stores the same list instance, not a copy; later check or uncheck clicks change
+				// what yMK9 returns.
+				SetAcceptedIds(checkedIds);
+			}
+		}
+
+		public List<Guid> yMK9()
+		{
+			return acceptedIds;
+		}
+
+		private void SetAcceptedIds(List<Guid> ids)
+		{
+			acceptedIds = ids;
+		}
+
+		private void OnCheckSelected(object sender, C20.a2t e)
+		{
+			// Nothing selected means no row to mark, so the click is ignored.
+			VnM.jni row = itemTable.usTS();
+			if (row == null)
+			{
+				return;
+			}
+			((V0H.H0d)row.Js7m(0)).Text = CheckedMark;
+			// The guard keeps each id at most once, so checking a row twice leaves a single entry.
+			if (!checkedIds.Contains(itemIds[row]))
+			{
+				checkedIds.Add(itemIds[row]);
+			}
+		}
+
+		private void OnUncheckSelected(object sender, C20.a2t e)
+		{
+			VnM.jni row = itemTable.usTS();
+			if (row == null)
+			{
+				return;
+			}
+			((V0H.H0d)row.Js7m(0)).Text = UncheckedMark;
+			// Remove on an id that was never checked does nothing, so unchecking an unchecked row
+			// is harmless.
+			checkedIds.Remove(itemIds[row]);
+		}
+
+		private void OnCheckAll(object sender, C20.a2t e)
+		{
+			foreach (VnM.jni row in itemTable.Items)
+			{
+				((V0H.H0d)row.Js7m(0)).Text = CheckedMark;
+			}
+			// Replaces the list instead of adding to it, so no duplicates appear; a list accepted
+			// earlier keeps its old contents.
+			checkedIds = new List<Guid>(itemIds.Values);
+		}
+
+		private void OnUncheckAll(object sender, C20.a2t e)
+		{
+			// A fresh list is assigned, so an accepted list held elsewhere is not cleared.
+			checkedIds = new List<Guid>();
+			foreach (VnM.jni row in itemTable.Items)
+			{
+				((V0H.H0d)row.Js7m(0)).Text = UncheckedMark;
+			}
+		}
+	}
+}

@@ -1,0 +1,36 @@
+namespace qio {
+	using Quaratia.DocumentModel.Interaction;
+	using Quaratia.Platform;
+	using System;
+
+	public class ViY : YMd.CMx {
+		private readonly xic.OiB editor;
+
+		private void OnChanged(object a, EventArgs b) {
+		}
+
+		/// <summary>
+		/// Only a selected action is shown; any other state clears the editor.
+		/// </summary>
+		private void ShowAction(mCZ.fC4 a) {
+			if (a != null && a.wcY() != ButtonState.Selected) {
+				a = null;
+			}
+
+			editor.jM25(a);
+		}
+
+		/// <summary>
+		/// Builds the editor item from its context c, which must be both an Nbb.Nb6 of Wej.keC and
+		/// a kbm.bbw, or the casts throw.
+		/// </summary>
+		public static tQX.VQp hM29(object a, object b, object c) {
+			mCZ.fC4 p = new mCZ.fC4();
+			p.Hyl9(((Nbb.Nb6<Wej.keC>)c).iMGV().dyZk());
+			p.DiagramObject = (Gxd9.MxdE)a;
+			p.ehqg((IxSetRepeaterToDataSetAction)(object)((kbm.bbw)c).LMZo());
+			p.cNR(((Nbb.Nb6<Wej.keC>)c).iMGV());
+			return p;
+		}
+	}
+}

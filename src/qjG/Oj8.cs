@@ -1,0 +1,144 @@
+using System.Drawing;
+using System.Collections.Generic;
+using QvZ;
+using ox7b;
+using Wbt;
+using Cvq;
+using zAn;
+using vuG;
+using rvy;
+using Quaratia.Utility;
+using VxDz;
+using wxDc;
+using gxqi;
+using nvU;
+using V0H;
+using norratra;
+using K4;
+using Quaratia.Platform;
+using Quaratia.Platform.HyperlinkBehavior;
+using nfA;
+using GnV;
+using Vxq4;
+using qjG;
+using cZl;
+using AxQ;
+using hKg;
+using hxuX;
+using QxQd;
+using uvO;
+using VnM;
+using y0m;
+using cxuS;
+using pxAF;
+using PxxW;
+using nH;
+using Y2a;
+using yV0;
+
+namespace qjG {
+
+/// <summary>
+/// About panel drawn over a background image; the dialog content is built once in the constructor
+/// and shown on demand through Show.
+/// </summary>
+public class Oj8 : JnP
+{
+public readonly afH zhkg;
+
+public Oj8()
+{
+txDm.oWct5B();
+// The panel is hosted in its own container, which is shown, hidden and checked by Show and the two
+// handlers below.
+zhkg = new afH(true);
+zhkg.zsx4(true);
+
+Size = new UxuM(340, 340);
+
+var versionLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+Font = nvU.jvX.kv34().PvN4(), Text = hVt.hT1f,
+            };
+versionLabel.bClt(FxDB.bJku(14756));
+versionLabel.Location = new Vxq4.vxqL(30, 100);
+
+var editionLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+Font = nvU.jvX.kv34().PvN4(), Text = Quaratia.Platform.Configuration.Configurations.EditionName(),
+            };
+editionLabel.bClt(FxDB.bJku(14756));
+// Edition sits 18 units above the version label, so the version label must be positioned first.
+editionLabel.Location = new Vxq4.vxqL(30, versionLabel.Location.Y - 18);
+
+var descriptionLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+AttributedString = Y2a.I2u.gv4y(hVt.oT12,
+new gxxD(FxDB.bJku(98692), false) {
+FontSize = nvU.jvX.kv34().lvNM(),
+LineSpacing = 16,
+ForeGroundFill = new Dxup(norratra.HtN.avcn().DefaultTextColor)
+}),
+Location = new Vxq4.vxqL(30, 161),
+            };
+
+var noticeLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+AttributedString = Y2a.I2u.gv4y(FxDB.bJku(98706), new gxxD(FxDB.bJku(98692), false) {
+FontSize = nvU.jvX.kv34().GvNv(),
+LineSpacing = 10.5,
+ForeGroundFill = new Dxup(norratra.HtN.avcn().DefaultTextColor),
+}),
+Location = new vxqL(descriptionLabel.Left, descriptionLabel.Bottom) + new vxqL(0, 30),
+            };
+
+var footerRow = new jni(false, 3, true, (IEnumerable<JnP>)null);
+
+var footerLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+AttributedString = Y2a.I2u.gv4y(FxDB.bJku(98990), new gxxD(FxDB.bJku(99070), false) {
+FontSize = nvU.jvX.kv34().GvNv(),
+ForeGroundFill = new Dxup(HtN.avcn().DefaultTextColor),
+}),
+            };
+
+var footerIcon = new y0m.v0w();
+footerIcon.Csmq(new UxuM(16, 17));
+footerIcon.csmg(eKU.IyKk(Hv0.palm_tree, "", 0, true));
+footerIcon.zssn(false);
+footerIcon.Wsmt(false);
+footerIcon.XsoH(new QxQd.SxQx(0, 0, 0, 9));
+
+footerRow.ks7M(new JnP[] { footerLabel, footerIcon });
+// Placed 17 units below the notice label, so the notice text must already be set to get its real
+// height.
+footerRow.Location = new vxqL(noticeLabel.Left, noticeLabel.Bottom) + new vxqL(0, 17);
+footerRow.Height = 18;
+
+ks7M(new JnP[] { editionLabel, versionLabel, descriptionLabel, noticeLabel, footerRow });
+// Runs after every child is added, so the host receives the finished layout.
+zhkg.fsxn(this);
+}
+
+public override void lCMn(Sv4 evt)
+        { 
+zhkg.Hide();
+}
+
+protected internal override void iC4U(gv7 evt)
+        { 
+zhkg.Hide();
+}
+
+public override void OnPaint(pvb args)
+        {
+// The background image is drawn before the base paint, so the child labels appear on top of it.
+args.uvkq().yCxI(Hv0.quaratia9_beta_about, ms8t());
+base.OnPaint(args);
+}
+
+public void Show(vxqL location = default(vxqL))
+        {
+// The host is shown only when this check passes; otherwise the call does nothing.
+if (zhkg.Isx0())
+{
+nvU.jvX.Nv3v().xCti(zhkg, location, null);
+}
+}
+}
+}

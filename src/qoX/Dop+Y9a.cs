@@ -1,0 +1,576 @@
+#nullable disable
+
+using System;
+using System.Linq;
+using Quaratia.DocumentModel.Saving;
+using Quaratia.DocumentModel.Saving.Team;
+using Quaratia.Platform;
+using Quaratia.Platform.ViewModels;
+using Quaratia.Platform.ViewModels.Events;
+using Quaratia.Platform.ViewModels.Progress;
+using System.Threading.Tasks;
+using System.Collections.Generic;
+using Quaratia.Platform.Messaging;
+using Quaratia.AMQP.Messages;
+using Quaratia.Platform.Storage.RevisionTracking;
+using Quaratia.Platform.Storage.Modifiers;
+using Quaratia.Core.Communication;
+using QuaratiaApplicationServer.Common.Contracts.Exceptions;
+using System.Security.Authentication;
+using Quaratia.Core;
+
+namespace qoX
+{
+
+public partial class Dop
+{
+    public partial class Y9a
+    {
+        public event noS.AoM Message
+        {
+            add
+            {
+                hvBo.Add(value, true);
+            }
+            remove
+            {
+                hvBo.Remove(value);
+            }
+        }
+
+        public void Cvsf(Ooe.aoK message)
+        {
+            hvBo.QTKX(this, message);
+        }
+        protected void Vvs5(string message)
+        {
+        }
+        private void Ovse(object sender, IwS.MwM e)
+        {
+            Cvsf(new Ooe.aoK(e.Message.Xsnb()));
+        }
+        public void rvBm(EventHandler<EventArgs> handler)
+        {
+            GvB8.Add(handler, true);
+        }
+        public void yvBW(EventHandler<EventArgs> handler)
+        {
+            GvB8.Remove(handler);
+        }
+        private void mvsc(EventArgs args)
+        {
+            GvB8.QTKX(this, args);
+        }
+        public void GvBJ(EventHandler<qoW.soD> handler)
+        {
+            gvBd.Add(handler, true);
+        }
+        public void TvBu(EventHandler<qoW.soD> handler)
+        {
+            gvBd.Remove(handler);
+        }
+        /// <summary>
+        /// Nothing is raised when kvWp returns true. Otherwise the detailed event fires before the
+        /// general change event.
+        /// </summary>
+        protected void rvsN(qoW.soD args)
+        {
+            if (kvWp())
+            {
+                return;
+            }
+
+            gvBd.QTKX(this, args);
+            mvsc(EventArgs.Empty);
+        }
+        public void UvB4(EventHandler handler)
+        {
+            QvB9.Add(handler, true);
+        }
+        public void FvBO(EventHandler handler)
+        {
+            QvB9.Remove(handler);
+        }
+        public void NvsS()
+        {
+            QvB9.QTKX(this, EventArgs.Empty);
+        }
+        /// <summary>
+        /// Only a FileLoad action tears down the sync timers and marks the state; other actions are
+        /// ignored.
+        /// </summary>
+        private void cvsn(object sender, S2p.i2D<DocumentChangeAction> e)
+        {
+            if (e.Value == DocumentChangeAction.FileLoad)
+            {
+                kvWp();
+                ivBw(false);
+                Mvmw();
+            }
+        }
+        /// <summary>
+        /// Starts with an empty XvBG, which Hvmi fills. OvBE is seeded from it only when no earlier
+        /// snapshot exists, so existing history is kept.
+        /// </summary>
+        public void nvsU()
+        {
+            Vvs5(wxDc.FxDB.bJku(361596));
+            BvsF();
+            rvWX(true);
+            XvBG = new Dictionary<Guid, vB3.EBV>();
+            Hvmi(false, null);
+            if (OvBE.Count == 0)
+            {
+                OvBE = new Dictionary<Guid, vB3.EBV>(XvBG);
+            }
+            Wvmc(true);
+        }
+        /// <summary>
+        /// Failures from rvWX are swallowed, so vvsH still runs.
+        /// </summary>
+        public void hvsY()
+        {
+            try
+            {
+                rvWX(false);
+                UvB2 = true;
+            }
+            catch
+            {
+            }
+
+            vvsH();
+        }
+        public void ovs6(bool enabled)
+        {
+            Vvs5(wxDc.FxDB.bJku(361632) + enabled.ToString());
+
+            if (enabled)
+            {
+                bool reload = ovWy();
+                Hvmi(reload, reload);
+            }
+            else
+            {
+                Hvmi(false, null);
+            }
+
+            bool updateAll = pvBD.HsNr();
+
+            // Compares the previous snapshot (OvBE) with the fresh one (XvBG). A group missing
+            // from the new snapshot, or whose state differs, is reported as StatusChanged. The
+            // group returned by Q09P is always skipped.
+            foreach (vB3.EBV previous in OvBE.Values)
+            {
+                if (previous.PackageId == hvBP.Q09P().PackageId)
+                {
+                    continue;
+                }
+
+                if (!XvBG.TryGetValue(previous.PackageId, out vB3.EBV current))
+                {
+                    vvBI.Add(new oP8.sPq<Guid, TeamPackageAction>(previous.PackageId, TeamPackageAction.StatusChanged));
+
+                    if (updateAll)
+                    {
+                        HvBV[previous.PackageId] = ovsp(previous.PackageId, previous.c02l().vsUQ());
+                    }
+                    continue;
+                }
+
+                // Even with equal snapshots, when HsNr reports an update the group is still
+                // reported if its tracked state in HvBV differs from the previous one.
+                if (!previous.b0Vj(current))
+                {
+                    if (!updateAll)
+                    {
+                        continue;
+                    }
+
+                    if (!HvBV.TryGetValue(previous.PackageId, out vB3.EBV tracked) || !tracked.b0Vj(previous))
+                    {
+                        continue;
+                    }
+                }
+
+                vvBI.Add(new oP8.sPq<Guid, TeamPackageAction>(previous.PackageId, TeamPackageAction.StatusChanged));
+
+                if (updateAll)
+                {
+                    HvBV[previous.PackageId] = ovsp(previous.PackageId, previous.c02l().vsUQ());
+                }
+            }
+
+            // Groups that appear only in the new snapshot are new since the last pass and are
+            // always reported.
+            foreach (Guid packageId in Wgh.zgc.iTuS<Guid>(XvBG.Keys, OvBE.Keys))
+            {
+                vvBI.Add(new oP8.sPq<Guid, TeamPackageAction>(packageId, TeamPackageAction.StatusChanged));
+
+                if (updateAll)
+                {
+                    HvBV[packageId] = ovsp(packageId, mvmM(packageId).c02l().vsUQ());
+                }
+            }
+
+            rvWX(false);
+
+            if (Wgh.zgc.PTqx(vvBI))
+            {
+                rvsN(new qoW.soD(vvBI, false));
+            }
+
+            // OvBE becomes a copy of the new snapshot, so the next pass compares against it. XvBG
+            // is set to null so BvsA falls back to OvBE.
+            OvBE = new Dictionary<Guid, vB3.EBV>(XvBG);
+            vvBI.Clear();
+            XvBG = null;
+
+            vvsH();
+            Wvmc(true);
+        }
+        /// <summary>
+        /// Null changes means nothing to process, and UvB2 is left as it was. Otherwise UvB2 is
+        /// held true while the pass runs.
+        /// </summary>
+        private void lvsr(Dictionary<Guid, AwX.Lwp.ExCv> changes)
+        {
+            if (changes == null)
+            {
+                return;
+            }
+
+            UvB2 = true;
+            
+            var actions = new List<oP8.sPq<Guid, TeamPackageAction>>();
+
+            foreach (var entry in OvBE)
+            {
+                if (entry.Key == hvBP.Q09P().PackageId)
+                {
+                    continue;
+                }
+
+                vB3.EBV item = mvmM(entry.Key);
+
+                // A group not in changes and still Unlocked has nothing new and is skipped; only
+                // changed or locked groups are recomputed.
+                if (!changes.ContainsKey(entry.Key) && item.W02G() == TeamLockState.Unlocked)
+                {
+                    continue;
+                }
+
+                vB3.EBV state = ovsp(entry.Key, entry.Value.c02l().vsUQ());
+
+                HvBV.TryGetValue(entry.Key, out vB3.EBV tracked);
+
+                // A notification goes out only when no state is tracked yet or b0Vj reports a
+                // difference from the recomputed state. That keeps repeated polls from re-raising
+                // the same status.
+                if (tracked == null || tracked.b0Vj(state))
+                {
+                    HvBV[entry.Key] = state;
+                    actions.Add(new oP8.sPq<Guid, TeamPackageAction>(entry.Key, TeamPackageAction.StatusChanged));
+                }
+            }
+
+            if (actions.Count > 0)
+            {
+                // The event is raised through the AClZ callback instead of on this background
+                // task.
+                nvU.jvX.Nv3v().AClZ(new Lg5.Ogg((sender, args) =>
+                {
+                    rvsN(new qoW.soD(actions, false));
+                }), true);
+            }
+
+            UvB2 = false;
+        }
+        /// <summary>
+        /// Builds a group's state from the repository item state. It is marked Unsafe when another
+        /// party holds the lock, or when JsY4 holds together with wsYP or vsYa.
+        /// </summary>
+        private vB3.EBV ovsp(Guid packageId, string[] paths)
+        {
+            var lockedElsewhere = JvWY().r0Vk(packageId);
+            var itemState = cvWj().ssS1(packageId, paths, ivWS(), lockedElsewhere);
+            
+            var result = new vB3.EBV();
+            result.I02Z(itemState);
+
+            result.PackageId = packageId;
+
+            if (lockedElsewhere)
+            {
+                result.b02E(TeamLockType.Unsafe);
+            }
+            else if (itemState.esUd().JsY4() && (itemState.esUd().wsYP() || itemState.esUd().vsYa()))
+            {
+                result.b02E(TeamLockType.Unsafe);
+            }
+
+            return result;
+        }
+        public IEnumerable<vB3.EBV> NvsX()
+        {
+            return Wgh.zgc.Select(Wgh.zgc.Select(hvBP.Q09P().Dm0R(), new YgM.igb<vzf.wzO, ahd<vzf.wzO, vB3.EBV>>(VvWV)), new YgM.igb<ahd<vzf.wzO, vB3.EBV>, vB3.EBV>(pair => pair.q0VR));
+        }
+        /// <summary>
+        /// Reads from XvBG while a refresh snapshot is being built, otherwise from OvBE. An unknown
+        /// group gets a default state: New, with no lock.
+        /// </summary>
+        public vB3.EBV BvsA(Guid packageId)
+        {
+            vB3.EBV item = null;
+
+            if (XvBG == null)
+            {
+                OvBE.TryGetValue(packageId, out item);
+            }
+            else
+            {
+                XvBG.TryGetValue(packageId, out item);
+            }
+
+            if (item != null)
+            {
+                return item;
+            }
+
+            item = new vB3.EBV();
+            item.PackageId = packageId;
+
+            var itemState = new cw3.twV();
+            itemState.QsUP(RepositoryItemState.New);
+
+            var lockInfo = new xwk.AwN();
+            lockInfo.osYu(RepositoryLockType.None);
+            itemState.QsU9(lockInfo);
+
+            item.I02Z(itemState);
+
+            return item;
+        }
+        /// <summary>
+        /// Opens the project at path and starts background sync. Returns false with error set if
+        /// the file can't be opened, or if sync is enabled and the service yields null from psNE.
+        /// On success the local file is always saved before returning true.
+        /// </summary>
+        public bool qvsj(string path, out string error, bool upgrade = false)
+        {
+            cvWj()?.Reset();
+
+            using (RUk.lUN suspension = RUk.lUN.kTWc(new ugr.Og1<bool>(EvW2), NvBH))
+            {
+                mvsL();
+
+                using (hvBP.Y0ds())
+                {
+                    if (!GvmN(path, out error, true))
+                    {
+                        ivBw(false);
+                        return false;
+                    }
+
+                    Jvm9();
+
+                    // XvBG must exist while Hvmi fills it; the snapshot is then copied into OvBE
+                    // and XvBG is reset to null, which makes BvsA read from OvBE from here on.
+                    XvBG = new Dictionary<Guid, vB3.EBV>();
+                    vvBI.Clear();
+
+                    Hvmi(false, null);
+
+                    OvBE = new Dictionary<Guid, vB3.EBV>(XvBG);
+                    XvBG = null;
+
+                    // Tracked states from a previously opened project must not survive into this
+                    // one.
+                    HvBV.Clear();
+
+                    ivBw(true);
+
+                    hvBP.o0d9();
+                }
+            
+                hvBP.Q09P().Sitemap.v01p();
+                hvBP.Q09P().Sitemap.k01X();
+
+                hvBP.Q09P().wTz1().v01p();
+                hvBP.Q09P().wTz1().k01X();
+
+                // The upgrade block runs only when upgrade is requested and the stored value is
+                // below eTb9, so an already current project is opened without being rewritten.
+                if (upgrade && hvBP.Q09Q() < iNq.lN7.eTb9)
+                {
+                    hvBP.h0d5();
+                    hvBP.K0dU(true);
+                    hvBP.Q09P().CTzV = true;
+
+                    SaveDesignDocument();
+
+                    using (System.IO.Stream s = ivWS().NC5e(LvBK))
+                    {
+                        if (s != null)
+                        {
+                            VJc.FJB loaded = (VJc.FJB)vm4.cmL.Load(KVB.pVo.jT39(s), 96, false);
+                            VV5.HVg resource = LvBK;
+                            nvmF(loaded, resource.Path, ivWS());
+                        }
+                    }
+                }
+
+                vvsH();
+            
+                if (FvBh())
+                {
+                    var service = this.cvWj();
+
+                    if (service.psNE() == null)
+                    {
+                        error = hVv.VV2.DT1g(wxDc.FxDB.bJku(361666));
+                        return false;
+                    }
+            
+                    service.zsnh(nvsz);
+
+                    // One refresh is started immediately so state is current before the first
+                    // timer tick.
+                    System.Threading.Tasks.Task.Factory.StartNew(Nvmh);
+                    // LvBl polls at the interval the service reports, and nvsz restarts it
+                    // whenever that interval changes; xvBZ runs wvmq every 2000 ms.
+                    LvBl = nvU.jvX.nvkn(service.RsSX(), true, Nvmt, wxDc.FxDB.bJku(361778), true);
+                    xvBZ = nvU.jvX.nvkn(2000, true, wvmq, wxDc.FxDB.bJku(361814), true);
+                }
+
+                ivWS().Save();
+                return true;
+            }
+        }
+        public void mvsL()
+        {
+            if (ivWS() == null)
+            {
+                return;
+            }
+
+            ivWS().Close(false);
+
+            BvsF();
+
+            KvWn(null);
+
+            DvBg = null;
+        }
+        private void nvsz(object sender, S2p.i2D<int> e)
+        {
+            if (LvBl != null)
+            {
+                LvBl.Stop();
+                LvBl.hCG7(e.Value);
+                LvBl.Start();
+            }
+        }
+        /// <summary>
+        /// Unhooks nvsz only when the poll timer existed. Tracked states are cleared so they are
+        /// rebuilt after a restart.
+        /// </summary>
+        public void Mvmw()
+        {
+            if (LvBl != null)
+            {
+                LvBl.Dispose();
+                LvBl = null;
+
+                HvBV.Clear();
+                cvWj().jsnM(nvsz);
+            }
+
+            if (xvBZ != null)
+            {
+                xvBZ.Stop();
+                xvBZ.rCGX(wvmq);
+                xvBZ.Dispose();
+            }
+        }
+        public bool rvBy()
+        {
+            return CvBF;
+        }
+        public void GvBT(bool value)
+        {
+            CvBF = value;
+        }
+        /// <summary>
+        /// A tick is skipped when kvWp is true, when NvBH is set, or when rvBy is true.
+        /// </summary>
+        private void Nvmt(object sender, EventArgs e)
+        {
+            if (kvWp())
+            {
+                return;
+            }
+            if (NvBH)
+            {
+                return;
+            }
+            if (rvBy())
+            {
+                return;
+            }
+            System.Threading.Tasks.Task.Factory.StartNew(Nvmh);
+        }
+        /// <summary>
+        /// Runs on a thread-pool task. Any exception sets UvB2 so the next pass reprocesses
+        /// changes; nothing is rethrown.
+        /// </summary>
+        private void Nvmh()
+        {
+            try
+            {
+                if (UvB2)
+                {
+                    if (cvWj().HsNr())
+                    {
+                        HvBV.Clear();
+                        // HvBV is cleared first, so every changed group compares against a null
+                        // tracked state and is reported again.
+                        lvsr(cvWj().LsSL());
+                    }
+                }
+
+                var refresh = cvWj().LsN6();
+
+                if (refresh != null)
+                {
+                    // handle the results
+                    refresh.ContinueWith(fvWf);
+                }
+
+                ivWS().Save();
+            }
+            catch (Exception)
+            {
+                UvB2 = true;
+            }
+        }
+        /// <summary>
+        /// HvBV takes priority; otherwise BvsA supplies the snapshot state or a default.
+        /// </summary>
+        public vB3.EBV mvmM(Guid packageId)
+        {
+            if (!HvBV.TryGetValue(packageId, out vB3.EBV item))
+            {
+                return BvsA(packageId);
+            }
+
+            return item;
+        }
+
+        public IconModifierType Yvmy(System.Guid packageId)
+        {
+            return mvmM(packageId).P0VL();
+        }
+    }
+}
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using Quaratia.Platform.RichTextServices;
+
+namespace rxLf
+{
+    /// <summary>
+    /// Panel that renders its content and holds child panels and elements.
+    /// </summary>
+    public interface IPanelRenderer : LxL0.kxLt, System.IDisposable
+    {
+
+        uxLV.oxLP Root { get; }
+        IPanelRenderer GetParent();
+        Vxq4.vxqL GetOffset();
+        gxqi.Qxqy Rect { set;  get; }
+        bool Visible { set;  get; }
+        int GetDpi();
+        sxLD.CxLe GetContext();
+        nint GetHandle();
+        cxLw.cxLn Host { set;  get; }
+        ox4q.Mx47 GetDevice();
+        IEnumerable<ox4y.jx4b> Children { get; } 
+        void AddChild(ox4y.jx4b child);
+        void RemoveChild(ox4y.jx4b child);
+        nxAg.NxAU GetContent();
+        void SetContent(nxAg.NxAU content);
+        Ix7j.jx7C MeasureText(LineHeightOptions options);
+        /// <summary>
+        /// ClientToPage and PageToClient convert between the two coordinate spaces and are meant to
+        /// be inverses.
+        /// </summary>
+        Vxq4.vxqL ClientToPage(Vxq4.vxqL point);
+        Vxq4.vxqL PageToClient(Vxq4.vxqL point);
+        /// <summary>
+        /// With no rectangle given, the whole panel is invalidated.
+        /// </summary>
+        void Invalidate(gxqi.Qxqy? rect = default);
+        /// <summary>
+        /// Scrolls by the given offsets and redraws unless redraw is false.
+        /// </summary>
+        void Scroll(double dx, double dy, bool redraw = true);
+        void Update();
+        void Activate();
+        void Deactivate();
+        void Clear();
+        void AddElement(Px4a.Qx4u element);
+        void RemoveElement(Px4a.Qx4u element);
+        IEnumerable<hx4G.Vx48> GetElements();
+    }
+}

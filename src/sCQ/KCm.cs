@@ -1,0 +1,32 @@
+namespace sCQ
+{
+    public static class KCm
+    {
+        public static readonly QwD.Uw9<bool> MarkerProperty;
+
+        static KCm()
+        {
+            Lraj.eraw.uYtZJ6();
+            MarkerProperty = new QwD.Uw9<bool>(fraD.xraI.qESJ(392890), false);
+        }
+
+        public static bool HasMarker(this object target)
+        {
+            // Instances of tCM report the marker as on regardless of the stored property value.
+            if (target is GCp.tCM)
+            {
+                return true;
+            }
+            return fwf.Gwd.LYfp<bool>(target, MarkerProperty);
+        }
+
+        public static T WithMarker<T>(this T control) where T : Qw3.kwG
+        {
+            // Stores true on the control and then calls bYLx(false); the control itself is
+            // returned so calls can chain.
+            fwf.Gwd.DYfD<bool>((object)control, MarkerProperty, true);
+            control.bYLx(false);
+            return control;
+        }
+    }
+}

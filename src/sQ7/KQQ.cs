@@ -1,0 +1,271 @@
+using System;
+using System.Resources;
+using System.Linq;
+using System.Windows.Forms;
+using Quaratia;
+using Ppf;
+using Quaratia.Data;
+using Quaratia.Adaptive;
+using Quaratia.Cloud;
+using Quaratia.Commenting;
+using Quaratia.Core;
+using Quaratia.Coop;
+using Quaratia.Coop.ChangeTrackers;
+using Quaratia.Coop.Controls;
+using Quaratia.Coop.Cooperation;
+using Quaratia.Coop.Users;
+using Quaratia.Diffs;
+using Quaratia.DocGeneration;
+using Quaratia.Elements;
+using Quaratia.Logging;
+using Quaratia.Platform;
+using Quaratia.Renderer;
+using Quaratia.State;
+using Quaratia.Widgets.Chart;
+using Microsoft.Win32;
+using CeA;
+using nvU;
+using qoW;
+using UVw;
+using l5k;
+using vB3;
+using h49;
+using GnV;
+using h2J;
+using rQu;
+using qxaX;
+using sM0x;
+using r4ID;
+using MuS0;
+using fQb0;
+using wT6R;
+using vzf;
+using Ixm_;
+using IKM5;
+using VxD;
+using mufa;
+using hVv;
+using Y9Gh;
+using wYg6;
+namespace sQ7
+{
+	/// <summary>
+	/// Document pane with a team-status banner on top; the editable state of Content follows the
+	/// team status of the open item.
+	/// </summary>
+	public class KQQ : d01.H05
+	{
+		private readonly CeA.eeH banner;
+		private Ppf.opO client;
+		private GnV.JnP content;
+		private h49.O4E editor;
+		private bool suppressPrompt;
+
+		public KQQ() : base()
+		{
+			VxDz.txDm.oWct5B();
+			banner = new CeA.eeH();
+			banner.Gsoz(36.0);
+			SubscribeBannerEvents();
+			Oshq(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
+			nshJ(new x0g.Y0U[1] { x0g.Y0U.bstI(36.0, double.MinValue) });
+			Es7T(banner, true);
+		}
+
+		private void SubscribeBannerEvents()
+		{
+			banner.EyIR(new EventHandler<C2k>(OnBannerAction));
+			banner.dyIi(new EventHandler(OnBannerCheckOut));
+			banner.qyIk(new EventHandler(OnBannerGetChanges));
+			banner.ByIK(new EventHandler(OnBannerReload));
+		}
+
+		private void UnsubscribeBannerEvents()
+		{
+			banner.YyIx(new EventHandler<C2k>(OnBannerAction));
+			banner.DyIg(new EventHandler(OnBannerCheckOut));
+			banner.nyI3(new EventHandler(OnBannerGetChanges));
+			banner.AyIQ(new EventHandler(OnBannerReload));
+		}
+
+		/// <summary>
+		/// The Client setter runs before the banner handlers are removed, so the team status
+		/// handler is detached from the old client first.
+		/// </summary>
+		public override void Dispose()
+		{
+			base.Dispose();
+			Client = null;
+			f2d(null);
+			UnsubscribeBannerEvents();
+			UVw.iVn.lTKe(this);
+		}
+
+		public h49.O4E B28()
+		{
+			return editor;
+		}
+
+		public void f2d(h49.O4E a)
+		{
+			editor = a;
+		}
+
+		/// <summary>
+		/// The setter reads Client, so Client must be set before Content is assigned; value must
+		/// also be a JnP or the cast throws.
+		/// </summary>
+		public new rQu.lQq Content
+		{
+			get { return content; }
+			set
+			{
+				value.Client = Client;
+				content = (JnP)value;
+				value.yCRc(Client.PCAU().Team.FvBh());
+			}
+		}
+
+		public void w2l()
+		{
+			banner.gyIM(s2V());
+			Ts74(true, false);
+			Content.ACRS();
+			EBV team = Client.PCAU().Team.BvsA(s2V());
+			Content.yCRc(!team.Y02P());
+		}
+
+		public Guid s2V()
+		{
+			return Content.BCRU();
+		}
+
+		public Ppf.opO Client
+		{
+			get { return this.client; }
+			set
+			{
+				// Detach from the old client before swapping, or a replaced client would keep
+				// calling this pane.
+				if (this.client != null)
+					this.client.PCAU().Team.TvBu(new EventHandler<soD>(OnTeamStatusChanged));
+				this.client = value;
+				banner.Client = value;
+				if (this.client != null)
+					this.client.PCAU().Team.GvBJ(new EventHandler<soD>(OnTeamStatusChanged));
+			}
+		}
+
+		protected override void BC23(EventArgs a)
+		{
+			base.BC23(a);
+			if (Host == null)
+				return;
+			Guid guid = s2V();
+			_ = guid == Guid.Empty;
+			// Content starts read-only and becomes editable only when team mode is on and the
+			// item's status allows it.
+			Content.yCRc(false);
+			if (!Client.PCAU().Team.FvBh())
+			{
+				banner.Visible = false;
+				return;
+			}
+			banner.Visible = true;
+			banner.gyIM(s2V());
+			EBV team = Client.PCAU().Team.BvsA(s2V());
+			Content.yCRc(!team.Y02P());
+		}
+
+		private void OnTeamStatusChanged(object a, soD b)
+		{
+			// Ignore status changes for other items.
+			if (!b.Y08e(s2V()))
+				return;
+			// When the item no longer resolves, the banner is cleared and both the content and the
+			// editor are made read-only.
+			if (Client.rCA5().Wm04(s2V()) != null)
+			{
+				banner.gyIM(s2V());
+				EBV team = Client.PCAU().Team.BvsA(s2V());
+				rQu.lQq view = Content;
+				view.yCRc(!(team.q02J() || team.H02y()));
+			}
+			else
+			{
+				banner.fyI0();
+				JnP jnP = Content as JnP;
+				if (jnP != null)
+					jnP.ts8x(false);
+				B28().ghAO(false);
+			}
+		}
+
+		private void OnBannerAction(object a, C2k b)
+		{
+			// The content action runs unless the editor's prompt is cancelled.
+			if (B28().uhja() != AxDialogResult.Cancel)
+				Content.bCR5();
+		}
+
+		private void OnBannerReload(object a, EventArgs b)
+		{
+			Content.ACRS();
+		}
+
+		private void OnBannerGetChanges(object a, EventArgs b)
+		{
+			Content.ACRS();
+			EBV team = Client.PCAU().Team.BvsA(s2V());
+			Content.yCRc(!team.Y02P());
+		}
+
+		private void OnBannerCheckOut(object a, EventArgs b)
+		{
+			Content.ACRS();
+			EBV team = Client.PCAU().Team.BvsA(s2V());
+			Content.yCRc(!team.Y02P());
+		}
+
+		public bool M2e()
+		{
+			return suppressPrompt;
+		}
+
+		public void H2c(bool a)
+		{
+			this.suppressPrompt = a;
+		}
+
+		/// <summary>
+		/// Closing prompt: it stops when the close is already flagged by a.Svgh(), team mode is
+		/// off, the prompt is suppressed, the item has no pending status, or the item cannot be
+		/// found.
+		/// </summary>
+		public void X2o(C2k a)
+		{
+			B28().nCsg(a);
+			if (a.Svgh())
+				return;
+			if (!Client.PCAU().Team.FvBh())
+				return;
+			if (M2e())
+				return;
+			EBV team = Client.PCAU().Team.BvsA(s2V());
+			if (!team.Q02s() && !team.q02J() && !team.H02y())
+				return;
+			wzO item = Client.rCA5().Wm04(s2V());
+			if (item == null)
+				return;
+			string text = item.rmhH();
+			// The message suffix depends on which status holds; Q02s or q02J take precedence over
+			// H02y.
+			if (team.Q02s() || team.q02J())
+				text = string.Concat(text, hVv.VV2.DT1g(wxDc.FxDB.bJku(32930)));
+			else if (team.H02y())
+				text = string.Concat(text, hVv.VV2.DT1g(wxDc.FxDB.bJku(32966)));
+			if (nvU.jvX.jvkA(string.Concat(text, wxDc.FxDB.bJku(2700), hVv.VV2.DT1g(wxDc.FxDB.bJku(33020))), nvU.jvX.pv1h))
+				banner.FyIs();
+		}
+	}
+}

@@ -1,0 +1,347 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace sQP
+{
+    public partial class HQ4: WCH.TCU
+    {
+        public void XGpb()
+        {
+            UGVW();
+            List<Quaratia.DocumentModel.Objects.VectorShape> shapes=Selection.OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
+            // The command does nothing unless some selected shape has more than one sub-path,
+            // since splitting a single path would change nothing.
+            if (!shapes.Any(shape => shape.WorldPoints().Count() > 1))
+            {
+                return;
+            }
+            List<CL3.fLG> actions=new List<CL3.fLG>(shapes.SelectMany(BreakApartActions));
+            if (!actions.Any())
+            {
+                return;
+            }
+            // All per-shape actions are wrapped in one composite action, so the whole split is a
+            // single step.
+            SGpA(new yLB.RL0(actions), true);
+        }
+
+        /// <summary>
+        /// Turns one shape with several sub-paths into one shape per sub-path. The original shape
+        /// keeps the first sub-path, and each later sub-path becomes a new shape. Returns no
+        /// actions when the shape has no points.
+        /// </summary>
+        private IEnumerable<CL3.fLG> BreakApartActions(Quaratia.DocumentModel.Objects.VectorShape shape)
+        {
+            mRL.NRt owner=shape.EgOy();
+            List<List<prKE.frKT>> worldPoints=shape.WorldPoints().ToList();
+            if (!worldPoints.Any())
+            {
+                return new List<CL3.fLG>();
+            }
+            List<CL3.fLG> news = new List<CL3.fLG>();
+            List<Quaratia.DocumentModel.Objects.VectorShape> newShapes = new List<Quaratia.DocumentModel.Objects.VectorShape>();
+            // Non-vector shapes are converted to vector first, so the rewritten Bezier points
+            // apply to a vector outline.
+            if (!l50.i5Q.oqiA(shape.Shape))
+            {
+                news.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoShapeChange(shape, Quaratia.Platform.Shape.Vector, false));
+            }
+            shape.ggjS(0, 0);
+            // Points are read into worldPoints before this edit replaces the shape's paths with
+            // the first sub-path only. That snapshot keeps the later sub-paths available for the
+            // new shapes.
+            news.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoBezierPointsEdit(shape, new List<List<prKE.frKT>>{worldPoints[0]}));
+            foreach (List<prKE.frKT> points in worldPoints.Skip(1))
+            {
+                // A sub-path gets its own shape only if at least one of its points has FromModel
+                // equal to IXwg. Other sub-paths are dropped when the original is reduced to its
+                // first path.
+                if (points.Any(p=>p.FromModel==prKE.frKT.H4le.IXwg))
+                {
+                    Quaratia.DocumentModel.Objects.VectorShape newShape = new Quaratia.DocumentModel.Objects.VectorShape (shape.EgOy().TngZ(), Quaratia.Platform.Shape.Vector, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
+                    newShape.SetLocSizeAndControlPoints(new List<List<prKE.frKT>>{points }, false);
+                    // Copies the source shape's properties onto the new shape so the pieces keep
+                    // its look.
+                    newShape.yg7x(shape, false);
+                    newShapes.Add(newShape);
+                    newShape.ggjS(0, 0);
+                }
+            }
+            news.Add(iGvh(newShapes, shape.CgO6(), default(irxv.srxh), null, false));
+            // New shapes are inserted one above the original's stacking index. For example, a
+            // source at index 4 puts its pieces at 5, so they sit just above the shape they came
+            // from.
+            news.Add(c1G.D1q.gq2x(owner, newShapes, shape.wgOr() + 1));
+            return news;
+        }
+
+        /// <summary>
+        /// A null points list means delete mode. Attached shapes are skipped, and combinedShape is
+        /// removed as well. Otherwise the other shapes are removed and combinedShape gets the
+        /// merged points.
+        /// </summary>
+        private void SetScreenPointsAndUndoMethod1(IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> Shapes, List<List<prKE.frKT>> points, Quaratia.DocumentModel.Objects.VectorShape combinedShape)
+        {
+            bool deleting = points==null;
+            List<CL3.fLG> newActions=Shapes.Select<Quaratia.DocumentModel.Objects.VectorShape, CL3.fLG>(shape =>
+                                                    {
+                                                        if(deleting && !isNotAttached(shape))
+                                                        {
+                                                            return null;
+                                                        }
+                                                        // In merge mode every shape in Shapes is removed.
+                                                        // Its paths have already been copied into
+                                                        // combinedShape's points.
+                                                        return vGvQ(new[]{shape}, shape.CgO6(), Quaratia.DocumentModel.RetainAnn.None);
+                                                    }).Nonnull().ToList();
+            if(deleting)
+            {
+                newActions.Add(vGvQ(new[]{combinedShape}, combinedShape.CgO6(), Quaratia.DocumentModel.RetainAnn.None));
+            }
+            else
+            {
+                if (!l50.i5Q.oqiA(combinedShape.Shape))
+                {
+                    newActions.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoShapeChange(combinedShape, Quaratia.Platform.Shape.Vector, false));
+                }
+                newActions.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoBezierPointsEdit(combinedShape, points));
+            }
+            SGpA(new yLB.RL0(newActions), true);
+            DGv1(false, false);
+            // The merged shape is passed to qGvu only when it still exists, which is not the case
+            // in delete mode.
+            if(points!=null)
+            {
+                qGvu(combinedShape);
+            }
+        }
+
+        /// <summary>
+        /// Converts the selected shapes to vector shapes.
+        /// </summary>
+        public void SGpC()
+        {
+            UGVW();
+            List<Quaratia.DocumentModel.Objects.VectorShape> localShapes=Selection.OfType<Quaratia.DocumentModel.Objects.VectorShape>().Where(s=>s.S5Ix()).ToList();
+            if (localShapes.Any())
+            {
+                SGpA(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoShapeChange(localShapes, Quaratia.Platform.Shape.Vector, false), true);
+            }
+        }
+        /// <summary>
+        /// Applies func to every selected vector shape. Shapes that match S5Ix are converted to
+        /// vector first. The conversion and the per-shape edits go into one composite action, so
+        /// they are applied as one step.
+        /// </summary>
+        private void ProcessMultipleShapesMethod2(Func<Quaratia.DocumentModel.Objects.VectorShape, CL3.fLG> func)
+        {
+            UGVW();
+            List<Quaratia.DocumentModel.Objects.VectorShape> shapes=Selection.OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
+            if(shapes.Any())
+            {
+                yLB.RL0 actions = new yLB.RL0(Array.Empty<CL3.fLG>());
+                List<Quaratia.DocumentModel.Objects.VectorShape> nonshapeInstances=shapes.Where(s => s.S5Ix()).ToList();
+                if (nonshapeInstances.Any())
+                {
+                    actions.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoShapeChange(nonshapeInstances, Quaratia.Platform.Shape.Vector, false));
+                }
+                actions.Add(new yLB.RL0(shapes.Select(func)));
+                SGpA(actions, true);
+            }
+        }
+        public void qGpt()
+        {
+            UGVW();
+            List<Quaratia.DocumentModel.Objects.VectorShape> shapes=Selection.OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
+            if(!shapes.Any()){return;}
+            yLB.RL0 actions=new yLB.RL0(Array.Empty<CL3.fLG>());
+            // Shapes whose ygzu() is null produce no action. The command is submitted only if at
+            // least one shape produced an action.
+            actions.Add(new yLB.RL0(shapes.Select(shape=>shape.ygzu()==null ? null : Quaratia.DocumentModel.Objects.ObjectPropertiesEdit.DuUJ(shape,ecIy.OD8j.nCeG.Default)).Nonnull()));
+            if(actions.kg8Q().Any()){SGpA(actions, true);}
+        }
+        public void UGpz(bool isHorizontal)
+        {
+            ProcessMultipleShapesMethod2(shape => SetHorizontalFunc3(shape, isHorizontal));
+        }
+
+        public void OGvr()
+        {
+            ProcessMultipleShapesMethod2(shape => VFnN(shape, !shape.MirroredHorizontally));
+        }
+
+        public void OGvj()
+        {
+            // Toggles each shape's current CvxT value; it does not set a fixed value.
+            ProcessMultipleShapesMethod2(shape => SetVerticalFunc2(shape, !shape.CvxT));
+        }
+
+        /// <summary>
+        /// The first shape found keeps its identity and gathers every sub-path in selection order.
+        /// Fewer than two vector shapes leaves the document unchanged.
+        /// </summary>
+        public void CombineShapes()
+        {
+            UGVW();
+            List<Quaratia.DocumentModel.Objects.VectorShape> newShapes=CRj.LRw.jgYs(Selection, false).OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
+            if(newShapes.Count > 1)
+            {
+                List<Quaratia.DocumentModel.Objects.VectorShape> otherShapes=newShapes.Skip(1).ToList();
+                Quaratia.DocumentModel.Objects.VectorShape combinedShape=newShapes.First();
+                List<List<prKE.frKT>> points=combinedShape.WorldPoints().ToList();
+                foreach(Quaratia.DocumentModel.Objects.VectorShape shape in otherShapes)
+                {
+                    points.AddRange(shape.WorldPoints());
+                }
+                SetScreenPointsAndUndoMethod1(otherShapes, points, combinedShape);
+            }
+        }
+
+        public void PGvG(IEnumerable<TIm.NIp> guides)
+        {
+            SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Add, Client.MF3x().agK7().I28N(), Diagram.Xgrr(), guides), true);
+            // Adding a guide of a given kind turns on display of that kind, so the new guide is
+            // visible right away.
+            if (guides.Any(guide=> guide.UjDA==TIm.NIp.nwY.PageGuide)){Wrkl.irkj.ShowGlobalGuides.Info.Value=true;}
+            if (guides.Any(guide => guide.UjDA == TIm.NIp.nwY.PageSpecificGuide)) { Wrkl.irkj.ShowPageGuides.Info.Value = true; }
+        }
+
+        public void EGvO(System.Collections.Generic.IEnumerable<Kdn.rdV<iIM.AIs, int>> moves)
+        {
+            SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Move, moves), true);
+        }
+
+        public void MGv2(IEnumerable<iIM.AIs> guides)
+        {
+            SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Remove, guides), true);
+        }
+
+        public void JGvg(IEnumerable<iIM.AIs> guides)
+        {
+            SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.Lock, guides), true);
+        }
+
+        public void aGvq(IEnumerable<iIM.AIs> guides)
+        {
+            SGpA(new ecI.Hc9(Quaratia.DocumentModel.Edit.RulerGuideEditType.UnLock, guides), true);
+        }
+
+
+        #region RulerGuides
+
+        bool Portrait => Client.DocumentSettings.IsPrintPortrait;
+
+        /// <summary>
+        /// Returns the printable length in print units along the axis chosen by orientation, with
+        /// margins subtracted. For example, a width of 8.5, a margin total of 1 and a resolution of
+        /// 100 give 750.
+        /// </summary>
+        public double eGCV()
+        {
+            Gei.deX.KYw(Client.DocumentSettings);
+            FDk.BDA settings=Client.DocumentSettings;
+            // In portrait the page width is used, and in landscape the height is used, so the
+            // result follows the rotated page.
+            double length=Portrait ? settings.PrintSize.Width : settings.PrintSize.Height;
+            return (length - settings.PrintMargins.Width) * settings.PrintResolution;
+        }
+
+        public double sGCp()
+        {
+            Gei.deX.KYw(Client.DocumentSettings);
+            FDk.BDA settings=Client.DocumentSettings;
+            double length=Portrait ? settings.PrintSize.Height : settings.PrintSize.Width;
+            return (length - settings.PrintMargins.Height) * settings.PrintResolution;
+        }
+
+        BGc.IGt<int> AxisGuidesFromDocument(bool bXAxisGuide =false)
+        {
+            BGc.IGt<int> iementAndStrengths = new BGc.IGt<int>();
+            olb.ElV scaleTransform =HGNS();
+            dln.ulx rotationTransform =UGNy();
+
+            double origin;
+            if (!bXAxisGuide)
+            {
+                origin = Diagram.LFbL().Y;
+            }
+            else
+            {
+                origin = Diagram.LFbL().X;
+            }
+            // The diagram origin, rounded away from zero, is used as the strength for global,
+            // adaptive and print guides. For example, 2.5 becomes 3 and -2.5 becomes -3. Page
+            // guides always use strength 0.
+            int adaptiveAspectGuideStrength = (int)Math.Round(origin, 0, MidpointRounding.AwayFromZero);
+
+            if (ShowPageGuides)
+            {
+                // page guides
+                iementAndStrengths.Add(AIP.wI4.Lg5f(AIP.wI4.Wg5K(AIP.wI4.Vg5o(Diagram.Xgrr().vgyC(), scaleTransform, rotationTransform), bXAxisGuide), 0));
+            }
+
+            // global guides
+            List<iIM.AIs> globalGuides=AIP.wI4.Wg5K(AIP.wI4.Vg5o(Diagram.pFVH().I28N().vgyC(), scaleTransform, rotationTransform), bXAxisGuide).ToList();
+            if (ShowGlobalGuides)
+            {
+                iementAndStrengths.Add(AIP.wI4.Lg5f(AIP.wI4.Regular(globalGuides), adaptiveAspectGuideStrength));
+            }
+
+            if (ShowAdaptiveGuides)
+            {
+                // Adaptive guides pass false rather than bXAxisGuide, so they always use the same
+                // axis choice whichever axis is asked for.
+                iementAndStrengths.Add(AIP.wI4.Lg5f(AIP.wI4.Wg5K(AIP.wI4.Adaptive(globalGuides), false), adaptiveAspectGuideStrength));
+            }
+
+            if (ShowPrintGuides)
+            {
+                iementAndStrengths.Add(AIP.wI4.Lg5f(AIP.wI4.Print(globalGuides), adaptiveAspectGuideStrength));
+            }
+
+            return iementAndStrengths;
+        }
+
+        #endregion RulerGuides
+
+
+        public void BGvn(Quaratia.DocumentModel.Edit.ZOrderEditAction action)
+        {
+            mRL.NRt diagram=CRj.LRw.Diagram(Selection);
+            var actions=c1G.D1q.cq2m(action,diagram,Selection);
+            // A null result from cq2m means there is no stacking change, so nothing is submitted.
+            if(actions!=null)
+            {
+                UGVW();
+                SGpA(actions, true);
+            }
+        }
+
+        public void LockObjects()
+        {
+            // The scope records the selection's state before the lock flags change, so the change
+            // can be grouped for undo.
+            using (xGp6(new CcW.Vc2(Selection), true))
+            {
+                foreach (FRF.sR1 selectable in Selection)
+                {
+                    selectable.IsLocked = true;
+                }
+            }
+        }
+
+        public void UnlockObjects()
+        {
+            // When the selection cannot be resolved, a message is reported and nothing is changed.
+            if (!CRj.LRw.xgY3(Selection).ToList().Any()) { B7o.O78.bq5P("Failed to find selection!"); return; }
+            using (xGp6(new CcW.Vc2(Selection), true))
+            {
+                foreach (FRF.sR1 selectable in Selection)
+                {
+                    selectable.IsLocked = false;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,746 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Quaratia.Diagram.Converter;
+using Quaratia.Diagram.Element;
+using Quaratia.Diagram.Element.Annotation;
+using Quaratia.Diagram.Elements;
+using Quaratia.Diagram.Elements.action;
+using Quaratia.Diagram.Elements.UI;
+using Quaratia.Diagram.Filter.CommandFilter;
+using Quaratia.Diagram.Org;
+using Quaratia.Diagram.Org.Elements;
+using Quaratia.Diagram.Visitor;
+using Quaratia.Expression;
+using Quaratia.Features.UI.Builder;
+using Quaratia.Features.UI.Builder.Project;
+using Quaratia.Features.UI.Components;
+using Quaratia.Features.UI.Diagram;
+using Quaratia.Features.UI.Editors;
+using Quaratia.Features.UI.Libraries;
+using Quaratia.Platform;
+using Quaratia.SharpvectorAdaptor;
+using sjL.yPS;
+using Quaratia;
+using cbx;
+using d01;
+using fry;
+using gfv;
+using gmu;
+using hdw;
+using kwH;
+using MsP.zPK;
+using nvU;
+using o49;
+using O9u;
+using R0q;
+using VJc;
+using wxsG;
+using Ykz;
+using dFt;
+using Tto;
+using A90;
+using Ix8;
+using norratra;
+using Cmd;
+using Qwd;
+using eqU;
+using S0s;
+using gwn;
+using Wgh;
+using GCm;
+using wRn;
+using KxP;
+using hVv;
+using Jm8;
+using yFn;
+using wag;
+using QxQd;
+using x0g;
+using Ppf;
+using wxDc;
+using UxM;
+using Ems;
+using Pcy;
+using xbl;
+using WwO;
+using liT;
+using MfN;
+using CMI;
+using yO2;
+using gzw;
+using fwm;
+using V0H;
+using YhG;
+using P0y;
+using Eff;
+using cB1;
+using XPb;
+using m81;
+using NCa;
+using QBH;
+using h2J;
+using Kal;
+using Fiu;
+using mUR;
+using Ofm;
+using Ewj;
+using WbU;
+using aPD;
+using AWb;
+using LsR;
+using YgM;
+using XZl;
+using Wwq;
+using cto;
+using wGP;
+using Afx;
+using CJg;
+using Imn;
+using KRa;
+using VxY;
+using IJw;
+using UcM;
+using EaK;
+using nKF;
+using tvx;
+using xMz;
+using oNv;
+using hFs;
+using fIJ;
+using Wxt;
+using Yaa;
+using KFY;
+using gUg;
+using d4Q;
+using cWl;
+using J0Q;
+using WNF;
+using Caw;
+using Ykj;
+using fOZ;
+using bFI;
+using BZr;
+using Int;
+using Rkq;
+using Otb;
+using C20;
+using WYV;
+using WzQ;
+using xdp;
+using HOW;
+using woj;
+using Q2F;
+using HgT;
+using Zfn;
+using gKt;
+using Ekn;
+using pxsC;
+
+namespace sjL
+{
+    public partial class Djj : H4h.k4c
+    {
+        public static readonly yPS.RPy<string, KxP.KxI<double, double>> oh33;
+        private bool compactMode;
+        private readonly gmu.Cmq viewSet;
+        private d01.H05 toolbarPanel;
+        private yO2.qOE<Cmd.Pmx> viewList;
+        private readonly Jm8.Pma defaultView;
+        private System.Collections.Generic.List<Jm8.Pma> views;
+        private d01.H05 detailsPanel;
+        private Qf6.QfZ presetCombo;
+        private P0y.H0b nameBox;
+        private R0q.G07 widthBox;
+        private R0q.G07 heightBox;
+        private V0H.H0d baseLabel;
+        private Qf6.QfZ baseViewCombo;
+        private V0H.H0d hintLabel;
+        private Eff.wfO duplicateButton;
+        private Eff.wfO deleteButton;
+
+        /// <summary>
+        /// Fills the shared preset table once per process. Keys that carry the bJku(54606) marker
+        /// are group headers, and their negative pairs (-2, -3, -4) only keep them apart from real
+        /// sizes. Every other entry is a width and height in pixels, where a height of -1 means the
+        /// preset fixes only the width.
+        /// </summary>
+        static Djj()
+        {
+            VxDz.txDm.oWct5B();
+            oh33 = new yPS.RPy<string, KxP.KxI<double, double>>();
+            // A group header. CreatePresetItem strips the marker and renders this entry as a
+            // heading rather than a selectable size.
+            oh33[wxDc.FxDB.bJku(54606) + hVv.VV2.DT1g(wxDc.FxDB.bJku(99210))] = new KxP.KxI<double, double>(-2d, -2d);
+            // Width-only presets. A height of -1 is clamped to 0 in CreatePresetItem, and
+            // ShowDetails shows a 0 height as an empty box.
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(99220))] = new KxP.KxI<double, double>(1200d, -1d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(99250))] = new KxP.KxI<double, double>(1024d, -1d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(99286))] = new KxP.KxI<double, double>(768d, -1d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(99320))] = new KxP.KxI<double, double>(480d, -1d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(99354))] = new KxP.KxI<double, double>(320d, -1d);
+            // A second group header, followed by fixed width and height device sizes such as 375 x
+            // 667.
+            oh33[wxDc.FxDB.bJku(54606) + hVv.VV2.DT1g(wxDc.FxDB.bJku(53974))] = new KxP.KxI<double, double>(-3d, -3d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(53988))] = new KxP.KxI<double, double>(375d, 667d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54008))] = new KxP.KxI<double, double>(414d, 736d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54038))] = new KxP.KxI<double, double>(375d, 812d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54106))] = new KxP.KxI<double, double>(414d, 896d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54156))] = new KxP.KxI<double, double>(390d, 844d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54190))] = new KxP.KxI<double, double>(428d, 926d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54228))] = new KxP.KxI<double, double>(768d, 1024d);
+            // A third group header, followed by its own device sizes.
+            oh33[wxDc.FxDB.bJku(54606) + hVv.VV2.DT1g(wxDc.FxDB.bJku(54244))] = new KxP.KxI<double, double>(-4d, -4d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54262))] = new KxP.KxI<double, double>(360d, 740d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54284))] = new KxP.KxI<double, double>(360d, 760d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(99386))] = new KxP.KxI<double, double>(412d, 869d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54372))] = new KxP.KxI<double, double>(411d, 731d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54390))] = new KxP.KxI<double, double>(412d, 824d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54432))] = new KxP.KxI<double, double>(393d, 830d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54408))] = new KxP.KxI<double, double>(412d, 847d);
+            oh33[hVv.VV2.DT1g(wxDc.FxDB.bJku(54450))] = new KxP.KxI<double, double>(800d, 1280d);
+        }
+
+        private gmu.Cmq ViewSet
+        {
+            get { return viewSet; }
+        }
+
+        private wxsG.ixs8 Project
+        {
+            get { return ViewSet.uCEn(); }
+        }
+
+        private Eff.wfO DuplicateButton
+        {
+            get { return duplicateButton; }
+            set { duplicateButton = value; }
+        }
+
+        private Eff.wfO DeleteButton
+        {
+            get { return deleteButton; }
+            set { deleteButton = value; }
+        }
+
+        /// <summary>
+        /// Null when no list row is selected. Callers that write to it, such as the field change
+        /// handlers, assume a row is selected.
+        /// </summary>
+        private Jm8.Pma SelectedView
+        {
+            get
+            {
+                Cmd.Pmx item = viewList.JsqK();
+                if (item != null)
+                {
+                    return item.Wspg();
+                }
+
+                return null;
+            }
+            set
+            {
+                // List rows are offset by one because row 0 is the default view, which is not
+                // stored in views. An id that matches nothing gives IndexOf(null) = -1, so row 0,
+                // the default view, is selected.
+                System.Guid id = WwO.Gw0.dsrL(value);
+                viewList.MsqP(views.IndexOf(Wgh.zgc.dTqq<Jm8.Pma>(views, new HgT.ag8<Jm8.Pma>(view => view.Id == id))) + 1);
+            }
+        }
+
+        /// <summary>
+        /// Edits an existing view set. Changes stay on the dialog's own list until OK. Both
+        /// assignments then happen inside one OR8 scope so they form a single undoable edit.
+        /// </summary>
+        public static void XhkY(object editor, object targetViewSet, object initialView)
+        {
+            ((Ppf.opO)editor).CommitOuterObject(true);
+            Djj dialog = new Djj((gmu.Cmq)targetViewSet, (Jm8.Pma)initialView, false);
+            dialog.qhp5()[wxDc.FxDB.bJku(99516)] = editor;
+            if (dialog.Khp2() == Quaratia.Platform.AxDialogResult.OK)
+            {
+                using (((hdw.Xdn)editor).OR8(true, null))
+                {
+                    ((gmu.Cmq)targetViewSet).DefaultAdaptiveView = dialog.defaultView;
+                    ((gmu.Cmq)targetViewSet).AdaptiveViews = dialog.views;
+                }
+
+                // The open document is refreshed only when the edited set is its current one.
+                // Otherwise its displayed view is left alone.
+                gmu.Cmq current = ((Ppf.opO)editor).rCA5().bm09();
+                bool isCurrent;
+                if (pxsC.gxsT.op_Inequality(current, null))
+                {
+                    isCurrent = pxsC.gxsT.op_Equality(current, targetViewSet);
+                }
+                else
+                {
+                    isCurrent = false;
+                }
+
+                if (isCurrent)
+                {
+                    System.Guid currentViewId = ((Ppf.opO)editor).rCA5().CurrentAdaptiveView.Id;
+                    VJc.FJB document = ((Ppf.opO)editor).rCA5();
+                    // The view the document was showing may have been deleted in the dialog. In
+                    // that case the default view is shown instead.
+                    Jm8.Pma view = ((gmu.Cmq)targetViewSet).FspS(currentViewId, null) ?? ((gmu.Cmq)targetViewSet).DefaultAdaptiveView;
+                    document.vm0T(view, null, true);
+                    object shown = ((Ppf.opO)editor).cCAx();
+                    if (shown is gzw.qzn page)
+                    {
+                        page.tCaO(true);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Creates a new view set for the document. When a target is given, the default view starts
+        /// at the target's size, and the set is attached to the target in the same undoable edit. A
+        /// cancelled dialog leaves the document unchanged, because Bm0B is never reached.
+        /// </summary>
+        public static void lhk6(object editor, object target)
+        {
+            if (gzw.qzn.op_Inequality(target, null))
+            {
+                ((Ppf.opO)editor).CommitOuterObject(true);
+            }
+
+            VJc.FJB document = ((Ppf.opO)editor).rCA5();
+            gmu.Cmq newViewSet = new gmu.Cmq((gzw.qzn)document);
+            Jm8.Pma baseView = newViewSet.DefaultAdaptiveView;
+            if (gzw.qzn.op_Inequality(target, null))
+            {
+                baseView.Size = ((yFn.SFf)target).Size;
+            }
+
+            Djj dialog = new Djj(newViewSet, null, false);
+            dialog.qhp5()[wxDc.FxDB.bJku(99516)] = editor;
+            if (dialog.Khp2() != Quaratia.Platform.AxDialogResult.OK)
+            {
+                return;
+            }
+
+            using (((hdw.Xdn)editor).OR8(true, null))
+            {
+                newViewSet.DefaultAdaptiveView = dialog.defaultView;
+                newViewSet.AdaptiveViews = dialog.views;
+                document.Bm0B(newViewSet);
+                if (gzw.qzn.op_Inequality(target, null))
+                {
+                    ((hdw.Xdn)editor).Editor.mMUh(new Pcy.scb((dFt.oFv)target, newViewSet.Id), false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Edits the view set of a specific target. A new set is built from the target when none is
+        /// passed.
+        /// </summary>
+        public static void Shkr(object editor, object target, gmu.Cmq targetViewSet = null, Jm8.Pma initialView = null)
+        {
+            ((Ppf.opO)editor).CommitOuterObject(true);
+            if (pxsC.gxsT.op_Equality(targetViewSet, null))
+            {
+                targetViewSet = new gmu.Cmq((gzw.qzn)target);
+            }
+
+            Djj dialog = new Djj(targetViewSet, initialView, true);
+            dialog.qhp5()[wxDc.FxDB.bJku(99516)] = editor;
+            if (dialog.Khp2() == Quaratia.Platform.AxDialogResult.OK)
+            {
+                using (((hdw.Xdn)editor).OR8(true, null))
+                {
+                    targetViewSet.DefaultAdaptiveView = dialog.defaultView;
+                    targetViewSet.AdaptiveViews = dialog.views;
+                    ((hdw.Xdn)editor).Editor.mMUh(new UcM.vci((yFn.SFf)target, targetViewSet), false);
+                }
+
+                ((gzw.qzn)target).tCaO(true);
+            }
+        }
+
+        private void OnCommitting(object sender, h2J.C2k e)
+        {
+            Rs7R();
+            e.FvgM(viewList.mCRX());
+        }
+
+        /// <summary>
+        /// Two equal columns: the list with its toolbar on the left, the details on the right.
+        /// </summary>
+        private void BuildLayout()
+        {
+            d01.H05 root = new d01.H05();
+            root.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
+            root.Oshq(new x0g.Y0U[] { x0g.Y0U.IstE(0.5, double.MinValue, double.MaxValue), x0g.Y0U.IstE(0.5, double.MinValue, double.MaxValue) });
+            root.eshP(15d);
+            root.XsoH(new QxQd.SxQx(0d, 0d, 0d, 10d));
+
+            d01.H05 toolbar = new d01.H05();
+            toolbar.XsoH(norratra.HtN.Current.yvSU());
+            toolbar.cshi(10d);
+            toolbar.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            toolbar.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
+            toolbarPanel = toolbar;
+
+            gfv.Wf2 addButton = new gfv.Wf2(uvO.Hv0.add, hVv.VV2.DT1g(wxDc.FxDB.bJku(37884)), 5d);
+            addButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37884));
+            addButton.osDP(new System.EventHandler<C20.a2t>(OnAddClicked));
+
+            gfv.Wf2 duplicate = new gfv.Wf2(uvO.Hv0.duplicate, hVv.VV2.DT1g(wxDc.FxDB.bJku(99532)), 5d);
+            duplicate.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(99532));
+            DuplicateButton = duplicate;
+            DuplicateButton.osDP(new System.EventHandler<C20.a2t>(OnDuplicateClicked));
+
+            gfv.Wf2 delete = new gfv.Wf2(uvO.Hv0.delete, hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)), 5d);
+            delete.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37800));
+            // Delete starts disabled. OnViewListSelectionChanged enables it only for rows after
+            // the default view.
+            delete.ts8x(false);
+            DeleteButton = delete;
+
+            Tto.ftY deleteHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+            deleteHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
+            deleteHost.Content = DeleteButton;
+            DeleteButton.osDP(new System.EventHandler<C20.a2t>(OnDeleteClicked));
+            toolbarPanel.ks7M(new GnV.JnP[] { addButton, DuplicateButton, deleteHost });
+
+            d01.H05 listPanel = new d01.H05();
+            listPanel.XsoH(new QxQd.SxQx(0d, 1d, 0d, 0d));
+            listPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            listPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+
+            yO2.qOE<Cmd.Pmx> list = new yO2.qOE<Cmd.Pmx>(wxDc.FxDB.bJku(99554));
+            list.cClO(wxDc.FxDB.bJku(15078));
+            viewList = list;
+            viewList.es4b(new System.EventHandler(OnViewListSelectionChanged));
+            viewList.fs4U(new System.EventHandler(OnViewListStateChanged));
+            listPanel.ks7M(new GnV.JnP[] { toolbarPanel, viewList });
+
+            Qf6.QfZ presets = new Qf6.QfZ();
+            presets.Cs1s(true);
+            presets.ys3i(true);
+            presets.zskA(false);
+            presets.VCGd(new QxQd.SxQx(10d, 5d, 10d, 5d));
+            presets.Items = Wgh.zgc.Select<System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>>, V0H.H0d>(oh33, new YgM.igb<System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>>, V0H.H0d>(CreatePresetItem));
+            presets.XsoH(new QxQd.SxQx(0d, 0d, 0d, 5d));
+            presetCombo = presets;
+            presetCombo.Bs1I(new System.EventHandler<tvx.evs>(OnPresetSelected));
+
+            R0q.G07 width = new R0q.G07(true);
+            width.nvLH(Quaratia.Platform.ControlSize.Regular);
+            widthBox = width;
+            widthBox.pvXv(new System.EventHandler(OnWidthChanged));
+
+            R0q.G07 height = new R0q.G07(true);
+            height.nvLH(Quaratia.Platform.ControlSize.Regular);
+            heightBox = height;
+            heightBox.pvXv(new System.EventHandler(OnHeightChanged));
+
+            P0y.H0b name = new P0y.H0b();
+            name.nvLH(Quaratia.Platform.ControlSize.Regular);
+            nameBox = name;
+            nameBox.rs97(new System.EventHandler(OnNameChanged));
+
+            Qf6.QfZ baseViews = new Qf6.QfZ();
+            baseViews.Cs1s(true);
+            baseViews.ys3i(true);
+            baseViews.zskA(false);
+            baseViewCombo = baseViews;
+            baseViewCombo.Bs1I(new System.EventHandler<tvx.evs>(OnBaseViewSelected));
+
+            d01.H05 details = new d01.H05();
+            details.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            details.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+            // The top margin matches the list's top, so the fields line up with the first list
+            // row.
+            details.XsoH(new QxQd.SxQx(0d, viewList.Top, 0d, 0d));
+            details.NshR(10d);
+            detailsPanel = details;
+
+            baseLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99574)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+
+            d01.H05 fields = new d01.H05();
+            // Compact mode shows only the name and base view. The preset, width and height
+            // controls are created but never added to the layout.
+            if (compactMode)
+            {
+                fields.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+                fields.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(72d, double.MinValue), x0g.Y0U.usto });
+                fields.NshR(17d);
+                fields.ks7M(new GnV.JnP[] { new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(74476)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), nameBox, baseLabel, baseViewCombo });
+            }
+            else
+            {
+                fields.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+                fields.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(72d, double.MinValue), x0g.Y0U.usto });
+                fields.NshR(17d);
+                V0H.H0d presetLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99602)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                presetLabel.XsoH(new QxQd.SxQx(0d, 0d, 0d, 0d));
+                fields.ks7M(new GnV.JnP[]
+                {
+                    presetLabel,
+                    presetCombo,
+                    new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(74476)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
+                    nameBox,
+                    new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99620)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
+                    widthBox,
+                    new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99634)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
+                    heightBox,
+                    baseLabel,
+                    baseViewCombo
+                });
+            }
+
+            hintLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99650)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            hintLabel.Visible = false;
+            detailsPanel.ks7M(new GnV.JnP[] { fields, hintLabel });
+            root.ks7M(new GnV.JnP[] { listPanel, detailsPanel });
+            Es7T(root, true);
+        }
+
+        private void OnViewListStateChanged(object sender, System.EventArgs e)
+        {
+            // Both Duplicate and Delete follow whether a row exists. Selection changes then narrow
+            // Delete further.
+            bool hasSelection = viewList.Ds4a();
+            DuplicateButton.ts8x(hasSelection);
+            DeleteButton.ts8x(hasSelection);
+        }
+
+        private void OnPresetSelected(object sender, tvx.evs e)
+        {
+            object selected = e.nvgd();
+            if (selected == null)
+            {
+                return;
+            }
+
+            SelectedView.Apply(((Ems.cwz)selected).mspx());
+            RefreshViewList();
+        }
+
+        private void OnWidthChanged(object sender, System.EventArgs e)
+        {
+            SelectedView.Width = widthBox.Value;
+            RefreshViewList();
+        }
+
+        private void OnHeightChanged(object sender, System.EventArgs e)
+        {
+            SelectedView.Height = heightBox.Value;
+            RefreshViewList();
+        }
+
+        private void OnNameChanged(object sender, System.EventArgs e)
+        {
+            SelectedView.Name = nameBox.Text;
+            RefreshViewList();
+        }
+
+        private void OnBaseViewSelected(object sender, tvx.evs e)
+        {
+            object selected = e.nvgd();
+            SelectedView.tsXS(((Cmd.Pmx)selected).Wspg());
+            RefreshViewList();
+        }
+
+        /// <summary>
+        /// Row 0 is the default view. It cannot be deleted or given a base, so those controls are
+        /// disabled for it.
+        /// </summary>
+        private void OnViewListSelectionChanged(object sender, System.EventArgs e)
+        {
+            if (viewList.xsqg() != -1)
+            {
+                ShowDetails(SelectedView);
+            }
+
+            bool canChangeBase = viewList.xsqg() > 0;
+            DeleteButton.ts8x(canChangeBase);
+            baseViewCombo.ts8x(canChangeBase);
+            baseLabel.ts8x(canChangeBase);
+        }
+
+        /// <summary>
+        /// Rebuilds the list in tree order, and views is reordered to match. Any change to names,
+        /// sizes or bases can move rows. The selection is then restored by object identity rather
+        /// than by position.
+        /// </summary>
+        private void RefreshViewList(Jm8.Pma select = null)
+        {
+            if (pxsC.gxsT.op_Equality(select, null))
+            {
+                select = SelectedView;
+            }
+
+            int previousIndex = viewList.xsqg();
+            gwn.Awf tree = new gwn.Awf(defaultView, views);
+            views = Wgh.zgc.ITqD<Jm8.Pma>(tree.vspm());
+            // Row numbering assumes the default view sits at row 0 and views[i] at row i + 1, as
+            // SelectedView and the selection logic rely on.
+            viewList.Items = Wgh.zgc.vTql<Cmd.Pmx>(Wgh.zgc.Select<gwn.Awf.zxCf, Cmd.Pmx>(tree.gspv(), new YgM.igb<gwn.Awf.zxCf, Cmd.Pmx>(CreateListItem)), new Cmd.Pmx[] { new Cmd.Pmx(defaultView, 0, compactMode) });
+            // A view not in views, including the default view, gives 0. The previous row index is
+            // then kept instead of jumping to the default row.
+            int index = views.IndexOf(select) + 1;
+            viewList.MsqP(index != 0 ? index : previousIndex);
+            viewList.Dsu6(false, false);
+            ShowDetails(SelectedView);
+        }
+
+        /// <summary>
+        /// Null clears and disables the panel. A width or height of 0 is treated as unset and shown
+        /// as an empty box, not as "0".
+        /// </summary>
+        private void ShowDetails(Jm8.Pma view)
+        {
+            if (pxsC.gxsT.op_Equality(view, null))
+            {
+                detailsPanel.ts8x(false);
+                widthBox.Text = "";
+                heightBox.Text = "";
+                nameBox.Text = "";
+                baseViewCombo.Items = null;
+            }
+            else
+            {
+                detailsPanel.ts8x(true);
+                if (view.Width != 0d)
+                {
+                    widthBox.Value = view.Width;
+                }
+                else
+                {
+                    widthBox.Text = "";
+                }
+
+                if (view.Height != 0d)
+                {
+                    heightBox.Value = view.Height;
+                }
+                else
+                {
+                    heightBox.Text = "";
+                }
+
+                nameBox.Text = view.Name;
+                // The default view has no base, so the combo is emptied for it.
+                if (pxsC.gxsT.op_Inequality(SelectedView, defaultView))
+                {
+                    // Candidate bases come from the tree after osp0 is applied to the selected
+                    // view, together with the default view.
+                    gwn.Awf tree = new gwn.Awf(defaultView, views);
+                    tree.osp0(SelectedView);
+                    System.Collections.Generic.List<Cmd.Pmx> candidates = Wgh.zgc.ITqD<Cmd.Pmx>(Wgh.zgc.Select<Jm8.Pma, Cmd.Pmx>(Wgh.zgc.vTql<Jm8.Pma>(tree.vspm(), new Jm8.Pma[] { defaultView }), new YgM.igb<Jm8.Pma, Cmd.Pmx>(CreateBaseItem)));
+                    baseViewCombo.Items = candidates;
+                    // A missing or dangling BaseViewId falls back to the default view.
+                    Jm8.Pma baseView = Wgh.zgc.dTqq<Jm8.Pma>(views, new HgT.ag8<Jm8.Pma>(IsBaseOfSelected)) ?? defaultView;
+                    Cmd.Pmx baseItem = Wgh.zgc.dTqq<Cmd.Pmx>(candidates, new HgT.ag8<Cmd.Pmx>(item => pxsC.gxsT.op_Equality(item.Wspg(), baseView)));
+                    // If the resolved base is not among the candidates, the first candidate is
+                    // shown instead, so the combo never stays empty.
+                    if (baseItem == null)
+                    {
+                        baseItem = Wgh.zgc.First<Cmd.Pmx>(candidates);
+                    }
+
+                    baseViewCombo.UskO(baseItem);
+                }
+                else
+                {
+                    baseViewCombo.DsPf();
+                    baseViewCombo.Text = "";
+                }
+            }
+
+            // The preset combo is reset on every refresh. It never reflects the current view's
+            // size and acts only as a one-shot action.
+            presetCombo.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(99998));
+        }
+
+        private void OnAddClicked(object sender, C20.a2t e)
+        {
+            // A new view inherits from the selected view. Its name is made unique against the
+            // existing names before it is added.
+            Jm8.Pma view = new Jm8.Pma(ViewSet.Vmsi(), ViewSet);
+            view.Name = norratra.HtN.Dvey(hVv.VV2.DT1g(wxDc.FxDB.bJku(100032)), Wgh.zgc.Select<Jm8.Pma, string>(views, new YgM.igb<Jm8.Pma, string>(existing => existing.Name)), false, false);
+            view.tsXS(SelectedView);
+            views.Add(view);
+            RefreshViewList(view);
+            nameBox.Focus();
+            nameBox.SelectAll();
+        }
+
+        private void OnDuplicateClicked(object sender, C20.a2t e)
+        {
+            Jm8.Pma source = SelectedView;
+            // The copy gets a fresh id so it is not confused with its source. The source's base id
+            // is kept, so the copy is a sibling, not a child.
+            Jm8.Pma copy = (Jm8.Pma)source.Copy();
+            copy.Id = System.Guid.NewGuid();
+            copy.BaseViewId = source.BaseViewId;
+            // An unnamed source would give an unnamed copy, so the default new-view name is used
+            // instead.
+            if (string.IsNullOrEmpty(copy.Name))
+            {
+                copy.Name = hVv.VV2.DT1g(wxDc.FxDB.bJku(100032));
+            }
+
+            views.Add(copy);
+            RefreshViewList(copy);
+        }
+
+        private void OnDeleteClicked(object sender, C20.a2t e)
+        {
+            // Nothing changes if the confirmation is declined.
+            if (!nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(100052)), null))
+            {
+                return;
+            }
+
+            // Children of the deleted view are moved onto its own base before removal, so no view
+            // is left pointing at a removed id. SelectedView is still the doomed view inside the
+            // loop because removal comes after it.
+            System.Guid deletedId = SelectedView.Id;
+            foreach (Jm8.Pma child in Wgh.zgc.bTuF<Jm8.Pma>(views, new YgM.igb<Jm8.Pma, bool>(view => view.BaseViewId == deletedId)))
+            {
+                child.BaseViewId = SelectedView.BaseViewId;
+            }
+
+            views.Remove(SelectedView);
+            RefreshViewList();
+        }
+
+        private Cmd.Pmx CreateListItem(gwn.Awf.zxCf node)
+        {
+            return new Cmd.Pmx(node.View, node.QBtY(), compactMode);
+        }
+
+        private Cmd.Pmx CreateBaseItem(Jm8.Pma view)
+        {
+            return new Cmd.Pmx(view, 0, compactMode);
+        }
+
+        private bool IsBaseOfSelected(Jm8.Pma view)
+        {
+            return view.Id == SelectedView.BaseViewId;
+        }
+
+        /// <summary>
+        /// Marker keys become non-selectable headings. Every other key becomes a selectable size
+        /// item, with any negative height clamped to 0.
+        /// </summary>
+        private static V0H.H0d CreatePresetItem(System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>> preset)
+        {
+            if (!preset.Key.Contains(wxDc.FxDB.bJku(54606)))
+            {
+                return new Ems.cwz(new fwm.Aww(preset.Key, preset.Value.f0w, System.Math.Max(0d, preset.Value.a0t), Quaratia.Platform.LogicalComparison.LessThanEqualTo));
+            }
+
+            return Qf6.QfZ.VsPN(preset.Key.Replace(wxDc.FxDB.bJku(54606), ""));
+        }
+    }
+}

@@ -1,0 +1,185 @@
+namespace sye {
+	
+	/// <summary>
+	/// Property editor for a set-function action: a value editor fed by a target picker, with a
+	/// listener on list targets so option edits refresh the chosen value.
+	/// </summary>
+	public class lyK : ibo.GbY {
+
+		private readonly hdw.Xdn client;
+		public hdw.Xdn Client { get { return client; }}
+		
+		private readonly pJE.tJh editorContext;
+		private readonly aGz.cGm valueEditor;
+		private readonly EGw.qGn targetPicker;
+		
+		private bool updating = false;
+		private readonly System.Collections.Generic.Dictionary<CF6.oFZ, Quaratia.DocumentModel.Expressions.Expr> expressionCache = new System.Collections.Generic.Dictionary<CF6.oFZ, Quaratia.DocumentModel.Expressions.Expr>();
+
+		public override void Dispose() {
+			// Unsubscribe first so a value change raised while tearing down does not write back
+			// into the action.
+			valueEditor.yhhi(this.OnValueChanged);
+			if (null != targetPicker) {
+				targetPicker.Dispose();
+				// The picker is disposed before its target is read, so the list unsubscribe relies
+				// on the target still being readable afterwards.
+				Quaratia.DocumentModel.Objects.ListObject ob = targetPicker.OhwH() as Quaratia.DocumentModel.Objects.ListObject;
+				if(null != ob) {
+					ob.OptionsChanged -= this.OnListOptionsChanged;
+				}
+			}
+			expressionCache.Clear();
+			base.Dispose();
+		}
+
+		private void OnValueChanged(object a, System.EventArgs b) {
+			HTZ.wT4 setter = (HTZ.wT4) uMIE().QFi();
+			if (null == setter) {
+				return;
+			}
+			
+			// The setter always takes the edited call, even while loading; only the write into the
+			// document model is held back below.
+			setter.Expr = (Quaratia.DocumentModel.Expressions.FCall) valueEditor.Vhhv();
+			
+			// The updating flag stops loads and target changes from echoing their own edits back
+			// into the action as replacements.
+			if (null == editorContext || updating) {
+				return;
+			}
+			
+			DMDi().ReplaceSubExpression(YMIo(), setter.Expr);
+		}
+		
+		private void OnListOptionsChanged(object a, System.EventArgs b) {
+			// If the options are modified, then the selected value may change
+			valueEditor.VhtD(a as Quaratia.DocumentModel.Objects.ListObject);
+		}
+		
+		protected override void BC23(System.EventArgs e) {
+			// Host and context must be set on the picker before loading, since loading reads the
+			// picker's target.
+			targetPicker.Dhwn(Host);
+			targetPicker.lhwc(editorContext);
+			
+			LoadAction(uMIE().QFi());
+
+			base.BC23(e);
+		}
+
+		public static tQX.VQp QMDu(object a, object b, object c) {
+			kbm.bbw action = (kbm.bbw) c;
+			HTZ.wT4 control = new HTZ.wT4((Gxd9.MxdE) a, action);
+			control.Action = action.LMZo();
+			return control;
+		}
+		
+		public Quaratia.DocumentModel.Interaction.IxActionSetFunction DMDi() { return (Quaratia.DocumentModel.Interaction.IxActionSetFunction)  PMIH; }
+
+		private void ResetValueEditor() {
+			valueEditor.ahtR(Quaratia.Client.Interaction.ReadValueOperation.ValueOfVariable, null);
+			valueEditor.ts8x(false);
+		}
+		
+		private void LoadAction(tQX.VQp a) {
+			if (null == Host) {
+				return;
+			}
+			
+			HTZ.wT4 setter = a as HTZ.wT4;
+			// A non-setter action leaves the editor reset and disabled rather than showing stale
+			// values.
+			if (null == setter) {
+				ResetValueEditor();
+				return;
+			}
+			
+			HookListOptions();
+			
+			targetPicker.YhwF(DMDi().IxMap.y047());
+			
+			// Load the function
+			CF6.oFZ target = setter.VylF();
+			Quaratia.DocumentModel.Expressions.FCall cf = null;
+			if (!target.l0JB()) {
+				// A stored expression wins; otherwise the call is looked up from the action by
+				// target.
+				cf = setter.Expr == null ? this.FindFunctionCall(target) : setter.Expr;
+			}
+			
+			updating = true;
+			valueEditor.lhhs(cf);
+			updating = false;
+			
+			valueEditor.ts8x(true);
+		}
+
+		/// <summary>
+		/// A null target is ignored, so clearing the picker leaves the action unchanged.
+		/// </summary>
+		protected override void HCsz(CF6.oFZ a, bool b) {
+			
+			if (null != a) {
+				updating = true;
+				this.HookListOptions();
+				
+				targetPicker.YhwF(DMDi().IxMap.y047());
+				
+				this.ApplyTarget(a);
+				updating = false;
+
+				// Written once after the flag drops, so the target change lands as a single
+				// replacement.
+				DMDi().ReplaceSubExpression(YMIo(), (Quaratia.DocumentModel.Expressions.FCall)valueEditor.Vhhv());
+			}
+		}
+
+		/// <summary>
+		/// Unhook the old list before hooking the new one so a list never gets two handlers.
+		/// </summary>
+		private void HookListOptions() {
+			Quaratia.DocumentModel.Objects.ListObject ob = targetPicker.OhwH() as Quaratia.DocumentModel.Objects.ListObject;
+			Quaratia.DocumentModel.Objects.ListObject val = DMDi().IxMap.y047() as Quaratia.DocumentModel.Objects.ListObject;
+			
+			if (null != ob) {
+				ob.OptionsChanged -= this.OnListOptionsChanged;
+			}
+			
+			if (null != val) {
+				val.OptionsChanged += this.OnListOptionsChanged;
+			}
+		}
+
+		protected override void UpdateEditors() {
+			LoadAction(uMIE().QFi());
+			
+			base.UpdateEditors();
+		}
+		
+		private void ApplyTarget(CF6.oFZ a) {
+			Quaratia.Client.Interaction.ReadValueOperation da;
+			if(a.f0Jl()) {
+				da = Quaratia.Client.Interaction.ReadValueOperation.FocusedWidgetText;
+			} else {
+				da = aGz.cGm.Tht8(DMDi().SetFunction);
+			}
+			valueEditor.ahtR(da, a);
+			
+			string c = DMDi().SetFunction;
+			if (c == wxDc.FxDB.bJku(59824) || c == wxDc.FxDB.bJku(1534)) {
+				valueEditor.Ghtx(Quaratia.Client.Interaction.ReadValueOperation.BooleanLiteral, DMDi().DefaultLiteralValue);
+			}
+		}
+
+		private Quaratia.DocumentModel.Expressions.FCall FindFunctionCall(CF6.oFZ a) {
+			Quaratia.DocumentModel.Expressions.Expr eb = DMDi().GetExpr(a);
+			if (null == eb) {
+				// Falls back to a second key derived from the target when the direct lookup finds
+				// nothing.
+				eb = DMDi().GetExpr(aGz.cGm.ChtU(a));
+			}
+			return (Quaratia.DocumentModel.Expressions.FCall) eb;
+		}
+	}
+}

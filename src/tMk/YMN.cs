@@ -1,0 +1,137 @@
+using Quaratia.Platform;
+using ISP;
+using lMo;
+
+namespace tMk
+{
+	public abstract partial class YMN: nSl, Vp0.Gpt
+	{
+		YJv.oJ2 diagramObject;
+		public YJv.oJ2 SyvF() => diagramObject;
+		/// <summary>
+		/// Swapping the object moves the modified handler and the owner registration together;
+		/// assigning the same object does nothing.
+		/// </summary>
+		public void myvV(YJv.oJ2 value)
+		{
+			if (diagramObject!=value)
+			{
+				if (diagramObject!=null)
+				{
+					diagramObject.h0v7(OnObjectModified);
+					myvj.iyvz(this);
+				}
+
+				diagramObject=value;
+
+				if (diagramObject!=null)
+				{
+					diagramObject.B0vD(OnObjectModified);
+					myvj.hyvL(this);
+				}
+			}
+		}
+
+		protected static readonly cxuS.UxuM Xyvr;
+		protected static readonly cxuS.UxuM Lyvp;
+		protected static readonly Vxq4.vxqL VyvX;
+		protected abstract void pCUc();
+
+		internal readonly IMY myvj;
+
+		protected YMN(YJv.oJ2 obj, IMY owner): base(owner)
+		{
+			myvj=owner;
+			myvV(obj);
+		}
+
+		void OnObjectModified(object sender, S2p.i2D<object> e)=>Update();
+		/// <summary>
+		/// When iyiY holds the refresh is handed to Editor.QMnT instead of running immediately.
+		/// </summary>
+		public void Update()
+		{
+			if (!iyiY())
+				RefreshVisibility();
+			else
+				Editor.QMnT(this);
+		}
+		/// <summary>
+		/// pCUc runs only while visible, so hidden elements skip layout.
+		/// </summary>
+		void RefreshVisibility()
+		{
+			Visible=SCUa();
+
+			if (Visible)
+				pCUc();
+		}
+		public void Oyvo() => Editor.nMSv(SyvF(), null);
+
+		public void Tyv8(acV.LcP value)=>DyiS().Lyia(value, true);
+
+		public bool Uyvf() => DyiS().Eyi2();
+
+		/// <summary>
+		/// Returns false without touching DyiN when Uyvf already holds.
+		/// </summary>
+		internal bool gyvd()
+		{
+			if (Uyvf())
+				return false;
+
+			DyiS().DyiN=fCUt();
+
+			return true;
+		}
+
+		internal virtual void ECUl(bool getFocus=true)
+		{
+			DyiS().ECUl(getFocus);
+			Update();
+		}
+
+
+		/// <summary>
+		/// Calls gyvd, then hands back a disposable that wraps ECUl(getFocus) with the result of
+		/// Client.OR8(true).
+		/// </summary>
+		internal System.IDisposable Vyv9(bool getFocus = true)
+		{
+			gyvd();
+			return new RUk.lUN(new Lg5.Ogg(delegate { ECUl(getFocus); }), Client.OR8(true));
+		}
+
+		public virtual bool SCUa()
+		{
+			if (SyvF()!=null)
+				return Editor.JMnR(SyvF());
+
+			return false;
+		}
+		/// <summary>
+		/// Unregisters from the editor first, then detaches the handler and owner registration when
+		/// an object is set; the field itself is kept.
+		/// </summary>
+		public void Clear()
+		{
+			Editor.SMn0(this);
+
+			if (diagramObject!=null)
+			{
+				diagramObject.h0v7(OnObjectModified);
+				myvj.iyvz(this);
+			}
+		}
+
+		protected Vxq4.vxqL pyve() => DyiS().CyiQ();
+		protected gxqi.Qxqy VyvN()=>SyvF().Rect+pyve();
+		protected Vxq4.vxqL qyvn()=>SyvF().Location+pyve();
+		protected nxqb.SxqR kyvY()=>SyvF().SizingRect.Translate(pyve());
+		protected gxqi.Qxqy JyvH(Vxq4.vxqL point, double size) => (point+pyve()).gWhS(size, Position.Center);
+
+		public virtual bool gCU1() => false;
+
+		public void DCDF() => RefreshVisibility();
+	}
+}

@@ -1,0 +1,174 @@
+using ikw;
+using Ix7j;
+using norratra;
+using PEo;
+using rvy;
+using C20;
+using ewsI;
+using System;
+using System.Collections.Generic;
+using Wgh;
+using YgM;
+
+namespace uAE
+{
+    public partial class NAh : HAk.xAN
+    {
+        public readonly jxTc.fxTB Odt;
+
+        private cxuS.UxuM sdy;
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private cxuS.UxuM Y8U()
+        {
+            return sdy;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        private void Q8Y(cxuS.UxuM a)
+        {
+            sdy = a;
+        }
+
+        private string GdT;
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public string C8r()
+        {
+            return GdT;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void g8p(string a)
+        {
+            GdT = a;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public nxAg.NxAU z8A()
+        {
+            return norratra.HtN.avcn().CvQn(C8r());
+        }
+
+        protected readonly bool Jdh;
+        public readonly Eff.wfO NdM;
+
+        private void s8S(object a, pvb b)
+        {
+            if (this.Jdh) {
+                var logicalSize = NdM.Image.Size + NdM.esGv();
+                // The highlight spans the full control width but only the height of the image plus
+                // its padding, and is centred inside that box.
+                var overallBounds = new gxqi.Qxqy(Vxq4.vxqL.LWMP, (asoC().Width, logicalSize.Height));
+                var rect = Y8U().PWJY(overallBounds.Center);
+                norratra.HtN.qveI(b.uvkq(), rect, NdM.RsoB(), NdM.os8R(),
+                    tC27(), true, CornerVisibility, CornerRadius, z8A());
+            }
+        }
+
+        public override string ToolTip
+        {
+            get
+            {
+                // The tooltip is empty unless the tooltip flag is set, and clones made for
+                // overflow clear that flag.
+                if (!y8L()) return "";
+                return HAk.xAN.z8w(Odt);
+            }
+        }
+
+        private bool Pd0;
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public bool y8L()
+        {
+            return Pd0;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public void b8z(bool a)
+        {
+            Pd0 = a;
+        }
+
+        protected virtual void cC2g(object a, a2t b)
+        {
+            if (!G2e.a2K.Left(b.lvgI())) { return; }
+            // A command without Info is ignored; otherwise a left click on an enabled control sets
+            // its value to true.
+            if (Odt.Info == null) { return; }
+            if (!os8R()) { return; }
+            Odt.Info.Value = true;
+        }
+
+        private void s8n(object a, EventArgs b)
+        {
+            ts8x(Odt.gWdE());
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public virtual bool NC2r()
+        {
+            return false;
+        }
+
+        public virtual void lC2v()
+        {
+        }
+
+        public virtual void GC2A()
+        {
+        }
+
+        public override IEnumerable<NAh> RC2q()
+        {
+            NAh obj;
+            // An overflow clone is built over the same command but with its tooltip cleared and
+            // its checked state copied from this button, so it reflects the current state when
+            // shown in the menu.
+            obj = new NAh(Odt, false, false, false, null, 4d);
+            obj.Content.ToolTip = "";
+            obj.NdM.KsEv(NdM.VsE0());
+            obj.b8z(false);
+            HAk.xAN.D8t(obj, Odt);
+            yield return obj;
+        }
+
+        public sealed override void XC2T()
+        {
+            // When the third constructor flag is false, the text is always shown; when it is true,
+            // the text is shown only if both conditions hold, otherwise it is blanked.
+            NdM.Text = ((N8y() && pdN.Yd3.iBO) || !this.Jdh ? get_DisplayName() : "");
+        }
+
+        public override void vC20(jxTc.fxTB a)
+        {
+            // Only the button whose command is the same instance as the given one is marked
+            // checked; a different instance of an equal command is not.
+            NdM.KsEv(ReferenceEquals(a, Odt));
+        }
+
+        protected override void mC2Q(EventArgs a)
+        {
+            base.mC2Q(a);
+            // With the third constructor flag set, no repaint is requested here, since s8S paints
+            // the highlight instead.
+            if (this.Jdh) { return; }
+            Ts74();
+        }
+
+        public override void OnPaint(pvb a)
+        {
+            // The hover fill is inset by one pixel on each side, so a 40×24 control is filled over
+            // 38×22 starting at (1,1).
+            if (!this.Jdh && os8R())
+            {
+                if (RsoB())
+                {
+                    a.uvkq().tCym(norratra.HtN.avcn().HighlightColor.Pm7S(), new gxqi.Qxqy((1d, 1d), Size - (2d, 2d)));
+                }
+            }
+            base.OnPaint(a);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+
+namespace uMrN
+{
+	internal class aMrg : CA2X.YA2W
+	{
+		public aMrg()
+		{
+			dLvA.DLvO.MTTr();
+		}
+
+		/// <summary>
+		/// Property lists are replaced on every call, so entries from a previous setup never carry
+		/// over.
+		/// </summary>
+		public override void KFcY()
+		{
+			YAzB = new List<AAfl.fAfK.iqrn>();
+			yAz3 = new List<List<AAfl.fAfK.iqrn>>();
+			aAzE = new List<List<iA8Z.nA8X>>();
+			bool isVertical = Type == Quaratia.Platform.Shape.VerticalLine;
+			bool hasBorder;
+			// Without HMd9, the border is always off whatever BorderWidth holds.
+			if (AAzZ.HMd9())
+			{
+				hasBorder = !tVuE.XVuG.cVuv(BorderWidth, 1E-05);
+			}
+			else
+			{
+				hasBorder = false;
+			}
+			lApV(isVertical, hasBorder);
+		}
+	}
+}

@@ -1,0 +1,209 @@
+using Ahc;
+using AWp;
+using cwp;
+using eCr;
+using fraD;
+using fwf;
+using P57;
+using P7V;
+using qWs;
+using System;
+using mEc;
+using Qw3;
+using sO9;
+using sWC;
+using WCH;
+using NrVy;
+using LOj;
+using Quaratia.Client.Import;
+using JW3;
+using System.Collections.Generic;
+using pWq;
+using zCu;
+
+namespace uhi
+{
+  /// <summary>
+  /// Page that hosts the steps of an import, with title, description and navigation buttons
+  /// </summary>
+  public class dhX : hEL
+  {
+    private readonly string initialText;
+
+    private readonly ihC.rhO generator;
+
+    private kwG currentStep;
+
+    private TCU contentGrid;
+
+    private MCy titleLabel;
+
+    private MCy descriptionLabel;
+
+    private MWO backButton;
+
+    private XOw textBox;
+
+    private mWG skipButton;
+
+    private oWu nextButton;
+
+    private void BuildLayout()
+    {
+      TCU tCU = contentGrid = new TCU();
+      tCU.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.xYr3, HCJ.lCo.KYrF });
+      tCU.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
+      tCU.eYjO(15.0);
+      AwM headerPanel = new AwM(true, 0.0, true, (IEnumerable<kwG>)null);
+      headerPanel.NYxC(hEL.L7Nx);
+      titleLabel = new MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+      MCy mCy2 = descriptionLabel = new MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+      mCy2.fqBU(Quaratia.Platform.ControlSize.Small);
+      TCU bodyGrid = new TCU();
+      bodyGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+      bodyGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.xYr3 });
+      // Puts the body grid in the last row, below the header and below the row that the step
+      // takes.
+      Gwd.DYfD<int>(bodyGrid, CC6.kYr4, 2);
+      backButton = new WWM(DfF.nf1.i2JE(xraI.qESJ(93624)));
+      backButton.eYmH(OnBackClick);
+      XOw xOw = textBox = new XOw("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
+      xOw.Text = initialText;
+      xOw.eqvX(OnTextChanged);
+      mWG mWG = skipButton = new mWG();
+      mWG.Text = DfF.nf1.i2JE(xraI.qESJ(93650));
+      mWG.bY4K(true);
+      mWG.eYmH(OnSkipClick);
+      oWu oWu = nextButton = new oWu();
+      oWu.Text = DfF.nf1.i2JE(xraI.qESJ(93670));
+      oWu.bY4K(true);
+      oWu.eYmH(OnNextClick);
+      DWP dWP = new DWP(DfF.nf1.i2JE(xraI.qESJ(68598)));
+      dWP.eYmH(OnCancelClick);
+      sO9.ROR sOR = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(prKz));
+      sOR.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
+      sOR.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
+      NrVy.prKz padding = Padding;
+      NrVy.prKz padding2;
+      // With a right padding already set on the page, no extra padding is given to the button
+      // area; otherwise the page default is used.
+      if (padding.Right != 0.0)
+      {
+        padding2 = NrVy.prKz.Enpm();
+      }
+      else
+      {
+        padding2 = M7Nm;
+      }
+      sOR.PYL2(padding2);
+      TCU buttonGrid = new TCU();
+      buttonGrid.eYjO(10.0);
+      buttonGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.KYrF, HCJ.lCo.KYrF, HCJ.lCo.KYrF });
+      buttonGrid.qYrN(new HCJ.lCo[] { HCJ.lCo.KYrF });
+      buttonGrid.LYU6(new kwG[] { dWP, skipButton, nextButton });
+      sOR.lYUx(buttonGrid, true);
+      bodyGrid.LYU6(new kwG[] { backButton, textBox, sOR });
+      headerPanel.LYU6(new kwG[] { titleLabel, descriptionLabel });
+      contentGrid.LYU6(new kwG[] { headerPanel, bodyGrid });
+      Content = contentGrid;
+    }
+
+    private void OnStepChanged(object sender, EventArgs e)
+    {
+      ShowStep();
+    }
+
+    private void OnStateChanged(object sender, EventArgs e)
+    {
+      UpdateButtons();
+    }
+
+    private void OnCloseRequested(object sender, EventArgs e)
+    {
+      D7NI().V7Nw();
+    }
+
+    private void UpdateButtons()
+    {
+      pWq.oWu button = nextButton;
+      string text;
+      // The last button reads as finish only when the generator is at the Finish step.
+      if (generator.B7Fk() != ImportSteps.Finish)
+      {
+        text = DfF.nf1.i2JE(xraI.qESJ(93670));
+      }
+      else
+      {
+        text = DfF.nf1.i2JE(xraI.qESJ(93682));
+      }
+      button.Text = text;
+      nextButton.VYLW(generator.X7F9());
+      skipButton.Visible = generator.x7FU();
+    }
+
+    /// <summary>
+    /// The previous step is disposed and removed before the next is added, so the content grid only
+    /// ever holds the header, the body and a single step.
+    /// </summary>
+    private void ShowStep()
+    {
+      if (currentStep != null)
+      {
+        currentStep.Dispose();
+        contentGrid.nFrK(currentStep);
+      }
+      currentStep = generator.j73e();
+      // Puts the step in the middle row of the content grid, between the header and the body that
+      // holds the buttons.
+      Gwd.DYfD<int>(currentStep, CC6.kYr4, 1);
+      contentGrid.lYUx(currentStep, true);
+      backButton.Visible = generator.t7SG();
+      textBox.Visible = false;
+      // Every step is cast to IhL here, so each step the generator returns must implement it.
+      titleLabel.Text = ((IhL)currentStep).Title.ToUpper();
+      descriptionLabel.Text = ((IhL)currentStep).Description;
+    }
+
+    private void OnKeyDown(object sender, y7K e)
+    {
+      // Enter acts like the next button, and the key is marked handled so it is not processed
+      // further.
+      if (e.sqFb() == Quaratia.Constants.AxKeys.Enter)
+      {
+        OnNextClick(sender, null);
+        e.CqFz(true);
+      }
+    }
+
+    private void OnTextChanged(object sender, EventArgs e)
+    {
+    }
+
+    /// <summary>
+    /// Each navigation first passes the current step's choices to the generator, so nothing chosen
+    /// is lost when moving back, skipping or going on.
+    /// </summary>
+    private void OnBackClick(object sender, H55 e)
+    {
+      ((IhL)currentStep).CFwU();
+      generator.G73c();
+    }
+
+    private void OnSkipClick(object sender, H55 e)
+    {
+      ((IhL)currentStep).CFwU();
+      generator.Y73E();
+    }
+
+    private void OnNextClick(object sender, H55 e)
+    {
+      ((IhL)currentStep).CFwU();
+      generator.I73I();
+    }
+
+    private void OnCancelClick(object sender, H55 e)
+    {
+      D7NI().d7NW();
+    }
+  }
+}

@@ -1,0 +1,55 @@
+namespace uxTo
+{
+    public class NxTY : HxTf.nxTO
+    {
+        public NxTY(oxTm.SxTw
+                shortcut = null, oxTm.SxTw
+                secondShortcut = null, params oxTm.SxTw[] altShortcuts)
+            : base(
+                Quaratia.Platform.Component.Commands.CommandType.Button)
+        {
+            VxDz.txDm.oWct5B();
+            Shortcut = shortcut;
+            mW9B(secondShortcut);
+            // A null params array is skipped so the constructor never passes null to the helper
+            // calls.
+            if (altShortcuts != null)
+            {
+                if (Wgh.zgc.PTqx<oxTm.SxTw>(altShortcuts))
+                {
+                    Wgh.zgc.IT4E<oxTm.SxTw>(
+                        altShortcuts, AddAltShortcut);
+                }
+            }
+            // Assigned last so the value goes through the bool check and the command starts set.
+            Value = (object)
+                true;
+        }
+
+        public override object Value
+        {
+            set
+            {
+                // Only bool is accepted; any other value, including null, throws
+                // InvalidOperationException.
+                if (!(value is bool))
+                {
+                    throw new System.InvalidOperationException(
+                        wxDc.FxDB.bJku(
+                            545930));
+                }
+                // A false value is silently ignored, so once true the stored value never becomes
+                // false here.
+                if ((bool)value)
+                {
+                    base.Value = value;
+                }
+            }
+        }
+
+        private void AddAltShortcut(oxTm.SxTw shortcut)
+        {
+            rW9u().Add(shortcut);
+        }
+    }
+}

@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Quaratia.Platform;
+using OMAM;
+using qAoa;
+using QA5e;
+using sAKn;
+using Y1ko;
+
+namespace vAK8
+{
+    public class WAK4
+    {
+        /// <summary>
+        /// Run settings fall back to the owner's font, alignment and fill when absent.
+        /// </summary>
+        internal WAK4(dAKv owner, jMAA data = null)
+        {
+            this.owner = owner;
+            if (data != null)
+            {
+                double num = 0.0;
+                double num2 = double.NaN;
+                dAKv.xAKW(data, "X", ref num);
+                dAKv.xAKW(data, "Y", ref num2);
+                // The owner takes the run's X only while its own X is still NaN. That X may be 0
+                // when the run data has no "X".
+                if (tVuE.XVuG.NVua(this.owner.wAux.Location.X))
+                {
+                    this.owner.wAux.Location = new xAPw.dAPE(num, this.owner.wAux.Location.Y);
+                }
+                if (!tVuE.XVuG.NVua(num2) && tVuE.XVuG.NVua(this.owner.wAux.Location.Y))
+                {
+                    this.owner.wAux.Location = new xAPw.dAPE(this.owner.wAux.Location.X, num2);
+                }
+                oAlI = num;
+                pAly = num2;
+                nAol font = null;
+                AxStringAlignment alignment = this.owner.yAKl;
+                double extra = 0.0;
+                // Generate copies the owner's font, so changes made to a run's font never reach
+                // the shared owner font.
+                dAKv.zAK0(data, new Func<nAol>(Generate), ref font, ref YAlg, ref alignment, ref extra);
+                YAlV = alignment;
+                if (font != null)
+                {
+                    Font = font;
+                }
+                if (Font != null)
+                {
+                    string offset = data.YMAL("verticalTextOffset");
+                    if (!string.IsNullOrWhiteSpace(offset))
+                    {
+                        oAlI += NMOr.hMOx.QMOK(offset, NMOr.hMOx.Unit.pt, Font.PAQq());
+                    }
+                }
+                string text = data.YMAL("color");
+                KABK.fABu parsed;
+                if (text != null && NMAR.hMAC.VMA6(text, out parsed))
+                {
+                    fill = new gMMd.fMMt(parsed);
+                }
+            }
+            // This overwrites the oblique flag zAK0 just set, so a run always ends up with the
+            // owner's flag.
+            YAlg = this.owner.JAKK;
+        }
+
+        private nAol Generate()
+        {
+            return new nAol(owner.CAKu.Family, owner.CAKu.PAQq())
+            {
+                Bold = owner.CAKu.Bold,
+                Underline = owner.CAKu.Underline,
+                Italic = owner.CAKu.Italic,
+                Family = owner.CAKu.Family
+            };
+        }
+
+        public IEnumerable<g1kh> wAKJ(double magnification)
+        {
+            // Splits the text on literal "<br>" and drops empty pieces, so "a<br><br>b" yields two
+            // runs.
+            string[] array = Regex.Split(EVXj.NVXT.IVX3(TAlr), "<br>");
+            return eVaz.mVap.Select<string, g1kh>(eVaz.mVap.CVkx<string>(array, line => line.Length > 0), line => CreateRun(magnification, line));
+        }
+
+        private g1kh CreateRun(double magnification, string text)
+        {
+            g1kh run = new g1kh(text, null)
+            {
+                Color = this.Color,
+                Family = this.Font.Family,
+                Size = this.Font.oAQs() * magnification,
+                Typeface = this.Font.HAQ1(),
+                Underline = this.Font.Underline
+            };
+            if (YAlg)
+            {
+                run.Typeface.Style = AxFontStyle.Oblique;
+            }
+            return run;
+        }
+
+        public string TAlr;
+
+        public readonly bool YAlg;
+
+        private readonly gMMd.fMMt fill;
+
+        private nAol fontOverride;
+
+        public readonly AxStringAlignment YAlV;
+
+        public double oAlI;
+
+        public double pAly;
+
+        private readonly dAKv owner;
+
+        public nAol Font
+        {
+            get
+            {
+                if (this.fontOverride != null)
+                {
+                    return this.fontOverride;
+                }
+                return this.owner.CAKu;
+            }
+            set
+            {
+                this.fontOverride = value;
+            }
+        }
+
+        public KABK.fABu Color
+        {
+            get
+            {
+                if (this.fill != null)
+                {
+                    return this.fill.HMMm;
+                }
+                // Run colour comes first, then the owner's solid fill, then black.
+                if ((this.owner.Fill as gMMd.fMMt) != null)
+                {
+                    return (this.owner.Fill as gMMd.fMMt).HMMm;
+                }
+                return KABK.fABu.Black;
+            }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using eI6b;
+using QA5e;
+
+namespace wI0
+{
+	internal abstract class TextLayoutHelper
+	{
+		public static EAkj.xAkT LayoutText(object widget)
+		{
+			QA5e.pA5n bounds = ((eI6b.FI6j)widget).BoundingRect;
+			lMNp.XMN2 size = bounds.Size;
+			// Rounds half away from zero, then adds one. A width of 10.5 becomes 11 and then 12.
+			lMNp.XMN2 layoutSize = size.AMcV(0, MidpointRounding.AwayFromZero) + 1.0;
+			EAkj.xAkT layout = B12G.C123.D1px().QFND(layoutSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out xAkU.PAk1 geometry, false, true);
+			// Shifts the geometry by minus the widget's location, moving it into widget-local
+			// coordinates before it is applied.
+			geometry.jFgP(-((eI6b.FI6j)widget).Location.X, -((eI6b.FI6j)widget).Location.Y);
+			((eI6b.FI6j)widget).KLZy(new cyNs.qyNF(geometry, false, false, null));
+			// Disposed here, after the KLZy call has been given it.
+			geometry.Dispose();
+			return layout;
+		}
+
+		public static EAkj.xAkT GetTextLayout(object widget, System.Boolean option)
+		{
+			return ((eI6b.FI6j)widget).OI4z().CICw((eI6b.FI6j)widget, option);
+		}
+	}
+}

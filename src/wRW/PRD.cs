@@ -1,0 +1,181 @@
+using System;
+
+namespace wRW
+{
+	/// <summary>
+	/// Picker that shows one of two searchable trees, modules or nodes, and keeps the id chosen
+	/// when the dialog is accepted.
+	/// </summary>
+	public class PRD : H4h.k4c
+	{
+		private d01.H05 rootPanel;
+		private x0G.g08 modeSwitch;
+		private ctw.ltn moduleButton;
+		private ctw.ltn nodeButton;
+		private GL1.CL5 searchBox;
+		private wfu.Ofq moduleHost;
+		private QaQ.maA moduleTree;
+		private wfu.Ofq nodeHost;
+		private uuw.Oun nodeTree;
+		private Guid selectedId;
+		private readonly Guid preselectedId;
+
+		private void InitializeComponents()
+		{
+			rootPanel = new d01.H05();
+			rootPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
+			rootPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
+			{
+				Eff.wfO tempavLabel = new Eff.wfO();
+				tempavLabel.Link = true;
+				tempavLabel.Qs8T(true);
+				tempavLabel.Text = hVv.VV2.DT1g("Links");
+				tempavLabel.osDP(OnClearClicked);
+				modeSwitch = new x0G.g08();
+				modeSwitch.XsoH(new QxQd.SxQx(0.0, 10.0, 0.0, 0.0));
+				modeSwitch.cvXz(OnModeChanged);
+				VnM.jni tempPanel = new VnM.jni(true, 0.0, true, null);
+				tempPanel.Vertical = false;
+				tempPanel.zsCZ(10.0);
+				moduleButton = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
+				moduleButton.Text = hVv.VV2.DT1g("Module");
+				nodeButton = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
+				nodeButton.Text = hVv.VV2.DT1g("Node");
+				searchBox = new GL1.CL5(null, false, false, true, Quaratia.Platform.ControlSize.Small);
+				searchBox.XsoH(new QxQd.SxQx(0.0, 10.0, 0.0, 0.0));
+				searchBox.mhfi(OnSearchChanged);
+				moduleHost = new wfu.Ofq();
+				moduleHost.psgq(false);
+				moduleHost.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 0.0));
+				moduleTree = new QaQ.maA();
+				moduleTree.TVP(OnTreeSelectionChanged);
+				nodeHost = new wfu.Ofq();
+				nodeHost.psgq(false);
+				nodeTree = new uuw.Oun();
+				nodeTree.TVP(OnTreeSelectionChanged);
+				moduleHost.Content = moduleTree;
+				nodeHost.Content = nodeTree;
+				tempPanel.ks7M(new GnV.JnP[] { moduleButton, nodeButton });
+				modeSwitch.Es7T(tempPanel, true);
+				rootPanel.ks7M(new GnV.JnP[] { tempavLabel, modeSwitch, searchBox, moduleHost, nodeHost });
+			}
+			Content = rootPanel;
+		}
+		
+		private void OnAccepted(object a, h2J.C2k b)
+		{
+			// Reads from whichever tree is visible, so the stored id always matches the mode the
+			// user was in at acceptance.
+			SetSelectedId(nodeButton.Selected ? nodeTree.Ut8y() : moduleTree.Ut8y());
+		}
+		
+		public override void Dispose()
+		{
+			// Unhooks the focus handler before base disposal, while qhp5() is still reachable.
+			DetachFocusHandler();
+			base.Dispose();
+		}
+		
+		private void AttachFocusHandler()
+		{
+			qhp5().RhAH(OnFocusRequested);
+		}
+
+		private void DetachFocusHandler()
+		{
+			qhp5().ehAF(OnFocusRequested);
+		}
+
+		private void OnFocusRequested(object a, EventArgs b)
+		{
+			searchBox.Focus();
+		}
+		
+		private bool IsNodeMode
+		{
+			get { return nodeButton.Selected; }
+		}
+
+		private void OnModeChanged(object a, tvx.evs b)
+		{
+			// Only one host is in the panel at a time; the hidden tree is cleared to Guid.Empty so
+			// a stale selection there cannot be read later.
+			if (IsNodeMode)
+			{
+				rootPanel.cC2p(moduleHost);
+				rootPanel.Es7T(nodeHost, true);
+				moduleTree.kt8T(Guid.Empty);
+				// Each switch reapplies the preselected id, so toggling modes restores it rather
+				// than keeping what the user picked before.
+				nodeTree.kt8T(PreselectedId);
+			}
+			else
+			{
+				rootPanel.cC2p(nodeHost);
+				rootPanel.Es7T(moduleHost, true);
+				nodeTree.kt8T(Guid.Empty);
+				moduleTree.kt8T(PreselectedId);
+			}
+			// The filter is tied to one tree, so it is reapplied to the newly shown tree after a
+			// switch.
+			ApplySearch();
+		}
+
+        private void OnClearClicked(object a, C20.a2t b)
+        {
+            // Both trees are reset, not just the visible one, so switching mode afterwards shows
+            // nothing left over.
+            nodeTree.NFg(null);
+            moduleTree.NFg(null);
+        }
+
+        private void OnTreeSelectionChanged(object a, tvx.evs b)
+		{
+			tQX.VQp v = IsNodeMode
+				? nodeTree.QFi()
+				: moduleTree.QFi();
+
+			// A null result means nothing is selected, so qhp5().BhXx() is called only when a real
+			// item is chosen.
+			if (v != null)
+				qhp5().BhXx();
+		}
+
+		private void OnSearchChanged(object a, EventArgs b)
+		{
+			ApplySearch();
+		}
+
+		private void ApplySearch()
+		{
+			System.Predicate<tQX.VQp> filter = searchBox.jhfy(null);
+			if (IsNodeMode)
+			{
+				// The search box is pointed at the current tree before filtering, keeping box and
+				// tree in step.
+				searchBox.FhfJ(nodeTree);
+				nodeTree.Search(filter, "", false);
+			}
+			else
+			{
+				searchBox.FhfJ(moduleTree);
+				moduleTree.Search(filter, "", false);
+			}
+		}
+
+		public Guid gMif()
+		{
+			return selectedId;
+		}
+
+		private void SetSelectedId(Guid a)
+		{
+			selectedId = a;
+		}
+
+		private Guid PreselectedId
+		{
+			get { return preselectedId; }
+		}
+	}
+}

@@ -1,0 +1,599 @@
+using System;
+using Quaratia.DocumentModel.Interaction;
+
+namespace wTM;
+
+public class fTi : aT1.wTg<uTC.ETT>
+{
+    private JbL.sbj _editor;
+
+    private double _editorHeight;
+
+    private bool _showsDetails;
+
+    private lCp.WCW GetActionNode()
+    {
+        return (lCp.WCW)(object)Aes().DCPw();
+    }
+
+    public aTy.HTb shs2()
+    {
+        return (aTy.HTb)(object)Aes();
+    }
+
+    private IxAction GetAction()
+    {
+        return GetActionNode().Action;
+    }
+
+    protected override double wC4f()
+    {
+        // With details hidden the row reports zero here; otherwise the summary height plus the
+        // extra from ahs3 is floored at 23.
+        return this._showsDetails
+            ? YUv.eU2.CTBl(this.mhmC().Height + this.shs2().ahs3(), 23.0)
+            : 0.0;
+    }
+
+    private pJE.tJh Diagram => this.GetActionNode().Diagram;
+
+    public JbL.sbj JhsN()
+    {
+        return this._editor;
+    }
+
+    public void ahsS(JbL.sbj action)
+    {
+        // Detach the old panel's change and size handlers before disposing it, so a disposed panel
+        // can no longer call back into this row.
+        if (this._editor != null)
+        {
+            if (this.JhsN().nMGZ() != null)
+            {
+                this.JhsN().nMGZ().sEz(OnEditorChanged);
+            }
+
+            this._editor.Vs8X(OnEditorSizeChanged);
+            // Reset the cached height to -1 so a stale height from the old panel is never compared
+            // against the new one.
+            this._editorHeight = -1.0;
+            this._editor.Dispose();
+        }
+        // Passing null only tears down the current panel; the row is then left with no editor
+        // until ahso builds one.
+        this._editor = action;
+        if (this._editor == null)
+        {
+            return;
+        }
+
+        if (this.JhsN().nMGZ() != null)
+        {
+            this.JhsN().nMGZ().TEL(OnEditorChanged);
+        }
+
+        this._editor.Ms8p(OnEditorSizeChanged);
+        // Seed the cached height from the new panel so OnEditorSizeChanged reacts only to real
+        // changes after this point.
+        this._editorHeight = this._editor.Height;
+    }
+
+
+    public override bool LC4L(Vxq4.vxqL location)
+    {
+        return this.qC4o().Contains(location);
+    }
+
+    private void OnEditorActivated(object sender, QvZ.Sv4 e)
+    {
+        this.UhWH().NFg(this.Aes());
+    }
+
+    public override kGL.FGj jC4K()
+    {
+        return new OGC.HGT((QCU.JCX)(object)this.GetActionNode().DCPw());
+    }
+
+    protected override void mC2Q(EventArgs e)
+    {
+        base.mC2Q(e);
+        this.UhWH().EHm(this.Aes(), -1);
+    }
+
+    private void OnValidationWarning(object sender, rvy.pvb e)
+    {
+        hKg.eKU.IyKk(uvO.Hv0.warning, "", 0, true).OsLh(e.uvkq(), exQj.dxQC.Center(uvO.Hv0.warning.Size, this.Xhme.asoC()), 1.0, true);
+    }
+
+    public void jhsD()
+    {
+        this.ShWn(this.shs2().cC4u());
+    }
+
+    private void OnEditorChanged(object sender, EventArgs e)
+    {
+        this.UhWH().RC6d().Jhm6(this.shs2().JhsK(), !this._editor.nMGZ().oEX());
+    }
+
+    public override gxqi.Qxqy qC4o()
+    {
+        // The outline area leaves out the height of jhWd at the bottom, but it is never less than
+        // 23 high.
+        return new gxqi.Qxqy(0.0, 0.0, this.Width, YUv.eU2.CTBl(this.Height - this.jhWd().ShWQ(), 23.0));
+    }
+
+    public override void cC4j(Ix7j.jx7C outputContext)
+    {
+        if (this.mCRX())
+        {
+            return;
+        }
+
+        // The result of this call is unused; the guide lines below are placed from ms8t, not from
+        // this rectangle.
+        this.qC4o();
+        TxA2.zxA9 pen = new TxA2.zxA9(norratra.HtN.avcn().nCet(), 1.0, Quaratia.Platform.AxDashStyle.Solid);
+        // The first guide line sits at x = 4 and runs one pixel past the bottom so it joins the
+        // next row's line.
+        outputContext.oCyy(pen, new Vxq4.vxqL(4.0, this.ms8t().Y), new Vxq4.vxqL(4.0, this.ms8t().Bottom + 1.0));
+
+        // A second, colored guide line at x = 12 is drawn only when YhsE holds, using the action
+        // node's color.
+        if (this.shs2().YhsE())
+        {
+            pen.Color = this.GetActionNode().KhRW();
+            outputContext.oCyy(pen, new Vxq4.vxqL(12.0, this.ms8t().Y), new Vxq4.vxqL(12.0, this.ms8t().Bottom + 1.0));
+        }
+    }
+
+    protected override void FC4p(Ix7j.jx7C graphics, TxA2.zxA9 pen, HgT.ag8<gT3.VTP<uTC.ETT>> childPredicate)
+    {
+        // When jhWd is the child being tested, the full outline area is stroked, shifted to this
+        // row's location.
+        if (childPredicate(jhWd()))
+        {
+            gxqi.Qxqy qxqy = this.qC4o() + this.Location;
+            this.XhW7(graphics, pen, qxqy, true, true, true, true);
+            return;
+        }
+        gxqi.Qxqy qxqy2 = this.ms8t();
+        bool flag;
+        if (childPredicate(this.GetActionNode()))
+        {
+            flag = this.jhWd().eC4A();
+            // The outline is cut short by the height of jhWd only when jhWd is not collapsed
+            // (EhWq) and flag is set.
+            if (!this.jhWd().EhWq() && flag)
+            {
+                qxqy2.Height -= this.jhWd().ShWQ();
+            }
+        }
+        else if (!this.GetActionNode().LhRs().sCPS() && childPredicate(this.GetActionNode().LhRs()))
+        {
+            flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A());
+        }
+        else
+        {
+            // Here flag needs jhWd, the action node and its LhRs node all to agree; only then is
+            // phWa taken off the height.
+            flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A() && this.GetActionNode().LhRs().eC4A());
+            if (!this.jhWd().EhWq() && flag)
+            {
+                qxqy2.Height -= this.jhWd().phWa();
+            }
+        }
+
+        this.XhW7(graphics, pen, qxqy2, false, flag, true, true);
+    }
+
+    /// <summary>
+    /// This mirrors FC4p step for step but fills the area instead of stroking it. Any change to the
+    /// height rules in one method must be made in the other too.
+    /// </summary>
+    protected override void VC4C(Ix7j.jx7C gtor, HgT.ag8<gT3.VTP<uTC.ETT>> childPredicate)
+    {
+        if (childPredicate(this.jhWd()))
+        {
+            Ix7j.jx7C jx7C = gtor;
+            nxAg.NxAU nxAU = norratra.HtN.avcn().aCen();
+            jx7C.tCym(nxAU.Pm7S(), this.qC4o() + this.Location);
+        }
+        else
+        {
+            gxqi.Qxqy qxqy = this.ms8t();
+            bool flag;
+            if (childPredicate(this.GetActionNode()))
+            {
+                flag = this.jhWd().eC4A();
+                if (!this.jhWd().EhWq() && flag)
+                {
+                    qxqy.Height -= this.jhWd().ShWQ();
+                }
+            }
+            else if (!this.GetActionNode().LhRs().sCPS() && childPredicate(this.GetActionNode().LhRs()))
+            {
+                flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A());
+            }
+            else
+            {
+                flag = (this.jhWd().eC4A() && this.GetActionNode().eC4A() && this.GetActionNode().LhRs().eC4A());
+                if (!this.jhWd().EhWq() && flag)
+                {
+                    qxqy.Height -= this.jhWd().phWa();
+                }
+            }
+
+            Ix7j.jx7C jx7C2 = gtor;
+            nxAg.NxAU nxAU = norratra.HtN.avcn().aCen();
+            jx7C2.tCym(nxAU.Pm7S(), qxqy);
+        }
+    }
+
+    /// <summary>
+    /// When mCRX holds, the old panel is always dropped and a fresh one is built before Vhmi gets
+    /// its width. Otherwise Vhmi is cleared first and the panel is then disposed.
+    /// </summary>
+    public sealed override void QC4V()
+    {
+        if (this.mCRX())
+        {
+            this.ahsS(null);
+            this.ahso();
+            this.Vhmi(this.JhsN(), this.Hhml(), this.JhsN()?.wCsO() ?? 0.0);
+        }
+        else
+        {
+            this.Vhmi(null, false, 0.0);
+            this.ahsS(null);
+        }
+    }
+
+    public void ahso()
+    {
+        // At most one panel is built; if one already exists this call does nothing.
+        if (this.JhsN() != null)
+        {
+            return;
+        }
+
+        // The kTWc scope wraps the construction of the panel, which runs while the ehOX/XhOp
+        // setting is applied.
+        using (RUk.lUN.kTWc((bool val) => lCp.WCW.ehOX(val), lCp.WCW.XhOp()))
+        {
+            // Each action type name maps to exactly one panel class. A name with no match leaves
+            // the row with no panel, and the steps after this block are then skipped.
+            string typeName = this.GetAction().TypeName;
+            if (typeName == wxDc.FxDB.bJku(58406))
+            {
+                this.ahsS(new gyr.HyI((IxLinkWindowAction)this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(58756))
+            {
+                this.ahsS(new wyg.NyU());
+            }
+            else if (typeName == wxDc.FxDB.bJku(58830))
+            {
+                this.ahsS(new qyF.UyJ(this.Diagram, (IxLinkFrameAction)this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(59056))
+            {
+                this.ahsS(new Iis.uyz(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(4638))
+            {
+                this.ahsS(new Di8.Yia(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(4708))
+            {
+                // The event type comes from the event two parent levels above the action node. The
+                // cast assumes that node maps to an IxEvent.
+                Quaratia.Constants.IxEventType eventType = ((IxEvent)this.GetAction().IxMap.J01S(this.GetActionNode().ltDO().ParentNode.ParentNode)).EventType;
+                this.ahsS(new giT.YiG(this.Diagram, this.GetAction(), eventType, this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(4778))
+            {
+                this.ahsS(new ny6.HyZ(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(59536))
+            {
+                this.ahsS(new Xyn.wyf(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(4852))
+            {
+                this.ahsS(new iiA.niH(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(4928))
+            {
+                this.ahsS(new cb3.jbV(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(92768))
+            {
+                // Set-function actions get one of two panels, chosen by whether the action targets
+                // a variable.
+                if (((IxActionSetFunction)this.GetAction()).ForVariable)
+                {
+                    this.ahsS(new yyT.dyG(this.EhmQ(), this.Diagram, (IxActionSetFunction)this.GetAction()));
+                }
+                else
+                {
+                    this.ahsS(new sye.lyK(this.EhmQ(), this.Diagram, (IxActionSetFunction)this.GetAction()));
+                }
+            }
+            else if (typeName == wxDc.FxDB.bJku(59994))
+            {
+                this.ahsS(new iyW.TyD(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(60060))
+            {
+                this.ahsS(new yyi.uyy(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(60138))
+            {
+                this.ahsS(new Nyk.MyN((IxSetAdaptiveViewAction)this.GetAction(), this.EhmQ(), RFO.SF0.AdaptiveViewSet(this.GetActionNode().Diagram)));
+            }
+            else if (typeName == wxDc.FxDB.bJku(60206))
+            {
+                this.ahsS(new WyA.fyH(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(60450))
+            {
+                this.ahsS(new PyS.XyM(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(60532))
+            {
+                this.ahsS(new Nyu.cyq(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(91818))
+            {
+                this.ahsS(new GMs.Giz(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(60988))
+            {
+                this.ahsS(new ii2.Oi9(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61072))
+            {
+                this.ahsS(new aim.siw(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61166))
+            {
+                this.ahsS(new UiO.Hi0(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61264))
+            {
+                this.ahsS(new qio.ViY(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61354))
+            {
+                this.ahsS(new yii.niy(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61442))
+            {
+                this.ahsS(new Ci1.fi5(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61540))
+            {
+                this.ahsS(new iib.uiR(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61624))
+            {
+                this.ahsS(new DiP.pil(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61718))
+            {
+                this.ahsS(new kiE.wih(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61802))
+            {
+                this.ahsS(new mik.RiN(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61896))
+            {
+                this.ahsS(new Mig.RiU(this.Diagram, this.GetAction(), this.EhmQ()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(2280))
+            {
+                this.ahsS(new GbF.JbJ((IxWaitAction)this.GetAction()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(61976))
+            {
+                this.ahsS(new ebr.NbI((IxOtherAction)this.GetAction()));
+            }
+            else if (typeName == wxDc.FxDB.bJku(62108))
+            {
+                IxFireEventsAction ixFireEventsAction = (IxFireEventsAction)this.GetAction();
+                // Fire-events actions likewise choose their panel by the Raised flag.
+                if (ixFireEventsAction.Raised)
+                {
+                    this.ahsS(new DbP.fbl(this.EhmQ(), this.Diagram, ixFireEventsAction));
+                }
+                else
+                {
+                    this.ahsS(new RbX.Qbp(this.Diagram, ixFireEventsAction, this.EhmQ()));
+                }
+            }
+        }
+
+        if (this.JhsN() != null)
+        {
+            this.Ihs9();
+            if (this.JhsN().nMGZ() != null)
+            {
+                // The panel is enabled only when the action node is not collapsed and jhmX does
+                // not hold for this row's key.
+                this.JhsN().nMGZ().vEA(!this.GetActionNode().EhWq() && !this.UhWH().RC6d().jhmX(this.shs2().JhsK()));
+            }
+            if (this.UhWH().phvw() && this.JhsN() is ibo.GbY hbY)
+            {
+                hbY.kMId.iMGV().ByCs(false);
+            }
+        }
+    }
+
+    public override void Dispose()
+    {
+        base.Dispose();
+        // The panel is disposed here only if it has not been disposed already (Ls7z).
+        if (this.JhsN() != null && !this.JhsN().Ls7z())
+        {
+            this.JhsN().Dispose();
+        }
+    }
+
+    protected override void OnResize(Uvp.DvW e)
+    {
+        base.OnResize(e);
+    }
+
+    private void OnEditorSizeChanged(object sender, EventArgs e)
+    {
+        // Only a real change in the panel's height counts. It clears the cached vhsZ and records
+        // the new height before checking the early return, so the next change is still compared
+        // correctly.
+        if (this._editorHeight != this._editor.Height)
+        {
+            this.shs2().vhsZ = null;
+            this._editorHeight = this._editor.Height;
+            // The layout pass is skipped while the node is collapsed or the action's change
+            // notifications are suspended.
+            if (this.GetActionNode().EhWq() || this.GetAction().ActionChangedSuspended)
+            {
+                return;
+            }
+
+            this.UhWH().X96(false);
+        }
+    }
+
+    public override void KCRy(Vxq4.vxqL point)
+    {
+        this.Aes().RNO().NFg(this.Aes());
+        yxTX.GxTp gxTp = this.UhWH().xCR9(this.Aes());
+        if (gxTp == null)
+        {
+            return;
+        }
+        this.UhWH().rHQ(this.Aes(), point, gxTp);
+    }
+
+    /// <summary>
+    /// Order matters here: the width is set first, then the text is laid out from that width, and
+    /// the height is taken last, before the base layout runs.
+    /// </summary>
+    public sealed override void PCRH()
+    {
+        this.Width = YUv.eU2.CTBl(this.UhWH().Width, 0.0);
+        this.jhsD();
+        this.WhsH();
+        this.nhmJ();
+        this.Qhsd();
+        base.PCRH();
+    }
+
+    public void Qhsd()
+    {
+        this.shs2().vhsZ = null;
+        if (this.chmd())
+        {
+            this.Ihmx();
+        }
+
+        // The bottom child ShW6 is moved after the height is set so it stays at the row's new
+        // bottom edge.
+        this.Height = this.whm3();
+        if (this.LhWS())
+        {
+            this.ShW6.Location = new Vxq4.vxqL(0.0, this.Height - this.ShW6.Height);
+            this.ShW6.Width = this.Width;
+        }
+    }
+
+    public void Ihs9()
+    {
+        this._editor?.dCsb(this.shs2().JhsK());
+    }
+
+    public void WhsH()
+    {
+        System.ValueTuple<string, string, string> displayInfo = this.GetActionNode().Action.GetDisplayInfo(this.shs2().JhsK());
+        string item = displayInfo.Item1;
+        string item2 = displayInfo.Item2;
+        this.mhmC().Visible = true;
+        this._showsDetails = true;
+        // An empty summary shows either a short placeholder or, when not in mCRX mode, the warning
+        // icon followed by a label.
+        if (PUi.uUy.hTsc(item))
+        {
+            if (this.mCRX())
+            {
+                this.Xhme.Visible = false;
+                this.mhmC().Text = wxDc.FxDB.bJku(3272);
+                // With Hhml set and an empty summary, the text is hidden and wC4f then reports a
+                // height of zero.
+                if (this.Hhml())
+                {
+                    this.mhmC().Visible = false;
+                    this._showsDetails = false;
+                    return;
+                }
+                this.mhmC().X = 16.0;
+                this.mhmC().Y = this.shs2().Jhsi() + 1;
+            }
+            else
+            {
+                this.Xhme.Visible = true;
+                // The x offset is 27 plus 16 when the LhRs node is not sCPS, else plus 8, giving
+                // 43 or 35.
+                this.Xhme.Location = new Vxq4.vxqL(27 + ((!this.shs2().lhsR().LhRs().sCPS()) ? 16 : 8), 6.0);
+                this.mhmC().bClt(wxDc.FxDB.bJku(63758));
+                this.mhmC().Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(92838));
+                this.mhmC().X = this.Xhme.Right + 4.0;
+                this.mhmC().Y = this.shs2().Jhsi();
+            }
+        }
+        else
+        {
+            this.Xhme.Visible = false;
+            this.mhmC().AttributedString = Y2a.I2u.pv4q(string.Concat(item.Trim(), wxDc.FxDB.bJku(3272), item2).TrimEnd(), this.os8R());
+            this.mhmC().jvrC(this.mhmC().RsoB() && this.os8R() && !this.mCRX());
+            if (this.mCRX())
+            {
+                this.mhmC().bClt(wxDc.FxDB.bJku(92874));
+                this.mhmC().X = 16.0;
+                this.mhmC().Y = this.shs2().Jhsi() + 1;
+            }
+            else
+            {
+                this.mhmC().X = 27 + ((!this.shs2().lhsR().LhRs().sCPS()) ? 16 : 8);
+                this.mhmC().Y = this.shs2().Jhsi();
+            }
+        }
+
+        // The width is measured against at least 220. For example, with X = 43 and fC4W = 20 that
+        // leaves 157, and the text is then held to at least 50 wide.
+        double availableWidth = Math.Max(this.Width, 220.0) - this.mhmC().X - this.shs2().fC4W();
+        if (availableWidth > 0.0)
+        {
+            this.mhmC().Width = YUv.eU2.CTBl(YUv.eU2.STBC(this.mhmC().LvrX().Width, availableWidth), 50.0);
+            this.mhmC().Height = this.mhmC().lvrj().Height;
+        }
+    }
+
+    protected override void XC2O(EventArgs e)
+    {
+        // Unhooking from the host comes before the base handler runs; when reattaching, the panel
+        // is refreshed first so it is current when hooked back in.
+        this.Host?.Es2X(hhmu);
+        base.XC2O(e);
+    }
+
+    protected override void BC23(EventArgs e)
+    {
+        if (this.Host != null)
+        {
+            this._editor?.dCsb(this.shs2().JhsK());
+            this.Host.fs2p(hhmu);
+        }
+        base.BC23(e);
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using Quaratia.Client.Import;
+using Quaratia.Platform;
+using bC0;
+using d01;
+using eCh;
+using H4h;
+using Htz;
+using hVv;
+using QxQd;
+using uQ8;
+using V0H;
+using VxDz;
+using x0g;
+
+namespace wja
+{
+	public class Dju : H05, SCc
+	{
+		public Dju(jCt context)
+		{
+			txDm.oWct5B();
+			this.nshJ(new Y0U[]
+			{
+				Y0U.Gst8,
+				Y0U.usto
+			});
+			this.Oshq(new Y0U[]
+			{
+				Y0U.usto
+			});
+			this.eshP(k4c.thXy);
+			this.importContext = context;
+			// The fields must exist before SyncReplaceCheckBox reads replaceOption.
+			this.BuildLayout();
+			this.SyncReplaceCheckBox();
+			this.EC4R().ihiN(ImportSteps.ImportSummary);
+		}
+
+		private void BuildLayout()
+		{
+			this.replaceCheckBox = new utm(string.Empty, ControlSize.Regular, true, false, false, true);
+			this.replaceCheckBox.Text = VV2.DT1g("Replace package in Project after Import");
+			this.replaceOption = new YQa();
+			this.replaceOption.Efu(this.EC4R().ohig());
+			this.replaceOption.XsoH(new SxQx(1.0, 0.0, 1.0, 0.0));
+			this.replaceCheckBox.Av6m(new EventHandler(this.OnReplaceCheckBoxChanged));
+			this.replaceOption.rfP(new EventHandler(this.OnReplaceOptionChanged));
+			H05 h = new H05();
+			h.nshJ(new Y0U[]
+			{
+				Y0U.Gst8,
+				Y0U.usto
+			});
+			h.Oshq(new Y0U[]
+			{
+				Y0U.usto
+			});
+			h.cshi(10.0);
+			h.NshR(5.0);
+			h.XsoH(new SxQx(1.0, 0.0, 1.0, 0.0));
+			h.Es7T(new H0d(VV2.DT1g("Complete Import"), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
+			h.Es7T(this.replaceOption, true);
+			this.Es7T(this.replaceCheckBox, true);
+			this.Es7T(h, true);
+		}
+
+		private void OnReplaceCheckBoxChanged(object sender, EventArgs e)
+		{
+			// Skips the change raised by SyncReplaceCheckBox itself, so that mirroring the option
+			// into the checkbox does not loop back into Ofh() or TfM().
+			if (this.updating)
+			{
+				return;
+			}
+			if (this.replaceCheckBox.Selected)
+			{
+				this.replaceOption.Ofh();
+			}
+			else
+			{
+				this.replaceOption.TfM();
+			}
+		}
+
+		private void SyncReplaceCheckBox()
+		{
+			this.updating = true;
+			// The checkbox simply mirrors the single option's jfy() state.
+			this.replaceCheckBox.Selected = this.replaceOption.jfy();
+			this.updating = false;
+		}
+
+		private void OnReplaceOptionChanged(object sender, EventArgs e)
+		{
+			this.SyncReplaceCheckBox();
+		}
+
+		public jCt EC4R()
+		{
+			return this.importContext;
+		}
+
+		public string Title
+		{
+			get
+			{
+				return VV2.DT1g("Review Import Summary");
+			}
+		}
+
+		public string Description
+		{
+			get
+			{
+				return VV2.DT1g("If you wish to undo the");
+			}
+		}
+
+		public void GC46()
+		{
+		}
+
+		private utm replaceCheckBox;
+
+		private YQa replaceOption;
+
+		private readonly jCt importContext;
+
+		private bool updating;
+	}
+}

@@ -1,0 +1,120 @@
+#nullable enable
+using System;
+
+namespace wqi
+{
+    /// <summary>
+    /// Clickable text item whose width follows its label's measured text; an icon can be put in
+    /// front of the text and a user record can be attached.
+    /// </summary>
+    public class Wqy : d01.H05, Sq6.wqZ
+    {
+
+        public string ktqS;
+        public string Btqn;
+        public string RtqU;
+        public Quaratia.Platform.ShortcutFileType XtqY;
+        /// <summary>
+        /// Guid.Empty when no record is attached, so callers never get null.
+        /// </summary>
+        public Guid UserId
+        {
+            get
+            {
+
+                if (account != null)
+                {
+                    return account.UserId;
+                }
+                return Guid.Empty;
+            }
+        }
+
+        private Hvl.kvr account = null;
+
+        public Hvl.kvr MCDs()
+        {
+            return account;
+        }
+
+        public void utq2(Hvl.kvr value)
+        {
+            account = value;
+        }
+
+        private bool flagged = false;
+
+        public bool ntqf()
+        {
+            return flagged;
+        }
+
+        public void Jtq5(bool value)
+        {
+            flagged = value;
+        }
+
+        private bool disabled = false;
+
+        public bool Ktqp;
+
+        public bool Disabled
+        {
+            get
+            {
+                return disabled;
+            }
+            set
+            {
+                disabled = value;
+                // Restyles the label on every assignment, even when the value does not change.
+                this.label.bClt(disabled ? wxDc.FxDB.bJku(53554) : wxDc.FxDB.bJku(53518));
+            }
+        }
+
+        /// <summary>
+        /// Read-only here; the displayed text is fixed by the constructor.
+        /// </summary>
+        public override string Text
+        {
+            get
+            {
+                return label.Text;
+            }
+        }
+
+        private readonly V0H.H0d label;
+
+        public bool CtqL = false;
+
+        public string? etqj = null;
+
+        public Wqy(string _Text)
+        {
+            VxDz.txDm.oWct5B();
+            nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
+            Btqn = _Text;
+            label = new V0H.H0d(Btqn, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            // The 20-unit horizontal pad keeps the text off the edges.
+            oso8(label.LvrX() + new cxuS.UxuM(20d, 0d));
+            // Height is read back after sizing so it matches the width set just above.
+            Height = ssoL();
+            ks7M(new GnV.JnP[] { label });
+        }
+
+        public void gtqV(ox7b.Jx7R source)
+        {
+            y0m.v0w d = new y0m.v0w();
+            d.csmg(hKg.eKU.IyKk(source, "", 0, true));
+            d.zssn(false);
+            d.Wsmt(false);
+            // Each call adds 25 units of width for the icon, so calling twice widens the item
+            // twice.
+            ksoA(isoX() + 25d);
+            Tto.ftY imageElement = new Tto.ftY(Quaratia.Platform.LayoutAlignment.MinMin, Quaratia.Platform.LayoutAlignment.MaxMin, default(QxQd.SxQx));
+            imageElement.Content = d;
+            Es7T(imageElement, true);
+        }
+    }
+}

@@ -1,0 +1,124 @@
+namespace wqu
+{
+	using System;
+	using System.Linq;
+	using Quaratia;
+	public class Eqq : Ou9.euE
+	{
+		private YJW.mJD annotation;
+
+		private double height;
+		
+		public YJW.mJD Annotation
+		{
+			get
+			{
+				return annotation;
+			}
+			set
+			{
+				annotation = value;
+			}
+		}
+
+		public override void Dispose()
+		{
+			Annotation = null;
+			base.Dispose();
+			
+		}
+
+		public Eqq()
+		{
+			height = 150.0;
+
+			gcf(false);
+
+			qN0(false);
+
+			pNi(false);
+		}
+
+		public override nQS.jQM zCPs()
+		{
+			return new Kq8.Gqa(this);
+		}
+
+		public override double RCPU()
+		{
+			nQS.jQM jQM = RNO().q9i(this);
+			if (jQM != null)
+			{
+				// The last measured height is cached, so 150 (or the previous value) is returned
+				// while no graph node exists.
+				height = ((Kq8.Gqa)jQM).ntuK();
+			}
+			return height;
+			
+		}
+
+		public override int Indent
+		{
+			get
+			{
+				return base.Indent;
+			}
+			set
+			{
+				base.Indent = value;
+				bool flag = RNO() != null;
+				if (flag)
+				{
+					int parentIndent = Indent - 1;
+					// The parent becomes the first diagram node one indent level shallower. At
+					// indent 0 the parent is cleared.
+					CCPX(parentIndent == -1 ? null : Wgh.zgc.First<tQX.VQp>(Wgh.zgc.JT4o<tQX.VQp>(RNO().zHS()), parent => parent.Indent == parentIndent));
+					Kq8.Gqa gqa = (Kq8.Gqa)RNO().q9i(this);
+					bool flag2 = gqa != null;
+					if (flag2)
+					{
+						gqa.ztuk();
+					}
+				}
+			}
+		}
+
+        public override System.Guid kCP7()
+        {
+			// The tree node's id takes precedence. The annotation's id is used only before the
+			// node is attached, and Guid.Empty is returned when both are absent.
+			if (ltDO() != null)
+			{
+				return ltDO().EmsJ();
+			}
+			bool flag = Annotation != null;
+			if (flag)
+			{
+				return Annotation.EmsJ();
+			}
+			return System.Guid.Empty;
+			
+		}
+
+		public void gtum(YJv.oJ2 a)
+		{
+			Kq8.Gqa gqa = (Kq8.Gqa)RNO().q9i(this);
+			bool flag = gqa != null;
+			if (flag)
+			{
+				gqa.Wtua(a);
+			}
+		}
+
+		public luT.duG ttuW(TxAs.IxHz a)
+		{
+			Kq8.Gqa gqa = (Kq8.Gqa)RNO().q9i(this);
+			bool flag = gqa != null;
+			if (flag)
+			{
+				return gqa.rtul(a);
+			}
+			return null;
+		}
+	}
+}

@@ -1,0 +1,365 @@
+namespace wuW
+{
+
+    public partial class NuD : Jqt.Jqv
+    {
+        private NHq.eH7 ItI0()
+        {
+            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63788)), wxDc.FxDB.bJku(63810), false, false, -1.0, false);
+            VnM.jni row = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            row.Vertical = false;
+            row.Height = Jqt.Jqv.etk5;
+            row.zsCZ(11.0);
+            row.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 15.0));
+
+            Sns.mfz horizontalGroup = new Sns.mfz(true, System.Array.Empty<Eff.wfO>());
+            // Each group is registered with the base class before it gets its property key, so one
+            // alignment choice can be made inside a group.
+            Jqt.Jqv.xtkO(horizontalGroup);
+            // The group-to-property map ties each button group to the property it edits, without
+            // needing a separate handler.
+            bt3y[horizontalGroup] = Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT;
+
+            Sns.mfz verticalGroup = new Sns.mfz(true, System.Array.Empty<Eff.wfO>());
+            Jqt.Jqv.xtkO(verticalGroup);
+            bt3y[verticalGroup] = Quaratia.Constants.PName.VERTICAL_ALIGNMENT;
+
+            // The four horizontal buttons go in left, center, right, then align_center_12 order,
+            // which is the order they appear in.
+            horizontalGroup.UsI7(new Eff.wfO[4]
+            {
+                ztP9(uvO.Hv0.left_align, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(56788)),
+                ztP9(uvO.Hv0.center_align, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(56812)),
+                ztP9(uvO.Hv0.right_align, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(56840)),
+                ztP9(uvO.Hv0.align_center_12, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(37030))
+            });
+            verticalGroup.UsI7(new Eff.wfO[3]
+            {
+                ztP9(uvO.Hv0.top, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(37048)),
+                ztP9(uvO.Hv0.middle, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(37070)),
+                ztP9(uvO.Hv0.bottom, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(37098))
+            });
+
+            row.ks7M(new GnV.JnP[2]
+            {
+                horizontalGroup,
+                verticalGroup
+            });
+            section.nEI(row);
+            return section;
+        }
+
+        public static NHq.eH7 TtIv(object left, object top, object right, object bottom)
+        {
+            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63832)), wxDc.FxDB.bJku(63706), false, false, -1.0, false);
+
+            VnM.jni fieldsRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            fieldsRow.Vertical = false;
+            fieldsRow.zsCZ(22.0);
+            fieldsRow.XsoH(new QxQd.SxQx(0.0, 5.0, 15.0, 20.0));
+
+            d01.H05 leftField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63648), left, 2, Quaratia.Platform.ControlSize.Micro);
+            leftField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63084));
+            d01.H05 rightField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63656), right, 2, Quaratia.Platform.ControlSize.Micro);
+            rightField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63054));
+            d01.H05 topField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63664), top, 2, Quaratia.Platform.ControlSize.Micro);
+            topField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63672));
+            d01.H05 bottomField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63682), bottom, 2, Quaratia.Platform.ControlSize.Micro);
+            bottomField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63690));
+
+            // The fields are added left, top, right, bottom, which differs from the parameter
+            // order left, top, right, bottom... the order here puts top before right.
+            fieldsRow.ks7M(new GnV.JnP[4]
+            {
+                leftField,
+                topField,
+                rightField,
+                bottomField
+            });
+
+            VnM.jni container = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            container.Width = 260.0;
+            container.Es7T(fieldsRow, true);
+
+            Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            content.Content = container;
+            section.PEC(content);
+            return section;
+        }
+
+        private NHq.eH7 xtIs()
+        {
+            // The arguments have to follow TtIv's order of left, top, right, bottom; swapping two
+            // of them would bind a field to the wrong padding side.
+            return TtIv(
+                xtPF(0L, 10000L, 29.0, Quaratia.Constants.PName.PADDING_LEFT, null, Quaratia.Platform.ControlSize.Regular, false, null),
+                xtPF(0L, 10000L, 29.0, Quaratia.Constants.PName.PADDING_TOP, null, Quaratia.Platform.ControlSize.Regular, false, null),
+                xtPF(0L, 10000L, 29.0, Quaratia.Constants.PName.PADDING_RIGHT, null, Quaratia.Platform.ControlSize.Regular, false, null),
+                xtPF(0L, 10000L, 29.0, Quaratia.Constants.PName.PADDING_BOTTOM, null, Quaratia.Platform.ControlSize.Regular, false, null));
+        }
+
+        private V0H.H0d OtIm(string labelText, string toolTip, Quaratia.Constants.PName property, out R0q.G07 field)
+        {
+            V0H.H0d label = new V0H.H0d(hVv.VV2.DT1g(labelText), nvU.jvX.kv34().yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            label.XsoH(new QxQd.SxQx(0.0, 0.0, 4.0, 0.0));
+            // The field is passed out through field, and only the label is returned, so the caller
+            // has to place both.
+            field = xtPF(0L, 10000L, 24.0, property, hVv.VV2.DT1g(toolTip), Quaratia.Platform.ControlSize.Regular, false, null);
+            field.XsoH(new QxQd.SxQx(0.0, 0.0, 8.0, 0.0));
+            return label;
+        }
+
+        private NHq.eH7 itIW()
+        {
+            VnM.jni row = new VnM.jni(false, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            row.Width = 230.0;
+            row.XsoH(new QxQd.SxQx(15.0, 0.0, 0.0, 16.0));
+            row.zsCZ(8.0);
+
+            Qf6.QfZ styleBox = new Qf6.QfZ();
+            styleBox.Cs1s(true);
+            styleBox.Ms3A(new string[1]
+            {
+                hVv.VV2.DT1g(nxde.UxdK.em17)
+            });
+            styleBox.yskr(true);
+            styleBox.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63850));
+            styleBox.Width = 164.0;
+
+            kt3w[styleBox] = Quaratia.Constants.PName.BASE_STYLE;
+            // The three handlers are wired before the row is built, and Gtkd() supplies the
+            // control that sits next to the style box.
+            otk9(new hqn.Iqf(new System.EventHandler<C20.a2t>(ntPk), new System.EventHandler<C20.a2t>(mtP3), new System.EventHandler<C20.a2t>(XtP1), false, Quaratia.Platform.ControlSize.Regular));
+
+            row.ks7M(new GnV.JnP[2]
+            {
+                styleBox,
+                Gtkd()
+            });
+
+            NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63878)), null, false, false, -1.0, false);
+            Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            content.Content = row;
+            section.PEC(content);
+            return section;
+        }
+
+        public static QxQd.SxQx KtIX()
+        {
+            return new QxQd.SxQx(0.0, 13.0, 0.0, 10.0);
+        }
+
+        public static double WtIj()
+        {
+            return 145.0;
+        }
+
+        public static NHq.eH7 ptIB(object title, object key, object editor, GnV.JnP extra = null, V0H.H0d label = null)
+        {
+            NHq.eH7 section = new NHq.eH7((string)title, (string)key, false, false, -1.0, false);
+
+            d01.H05 grid = new d01.H05();
+            grid.Width = 230.0;
+            grid.nshJ(new x0g.Y0U[1]
+            {
+                x0g.Y0U.Gst8
+            });
+            // This sets four column definitions for the editor, the spacer, extra and label
+            // children added below; the first column is given 37.
+            grid.Oshq(new x0g.Y0U[4]
+            {
+                x0g.Y0U.bstI(37.0, double.MinValue),
+                x0g.Y0U.usto,
+                x0g.Y0U.Gst8,
+                x0g.Y0U.Gst8
+            });
+            grid.XsoH(new QxQd.SxQx(0.0, 0.0, 15.0, 14.0));
+
+            grid.Es7T((GnV.JnP)editor, true);
+            // An empty placeholder always fills the second column, so extra and label still land
+            // in the third and fourth columns.
+            grid.Es7T(new GnV.JnP(), true);
+            // When extra is null, nothing is added and the label shifts into the third column.
+            if (extra != null)
+            {
+                grid.Es7T(extra, true);
+            }
+            if (label != null)
+            {
+                // The negative top margin lifts the label by one unit so it lines up with the
+                // editor.
+                label.XsoH(new QxQd.SxQx(0.0, -1.0, 9.0, 8.0));
+                grid.Es7T(label, true);
+            }
+
+            Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            content.Content = grid;
+            section.PEC(content);
+            return section;
+        }
+
+        private GnV.JnP TtIJ()
+        {
+            return ptIB(hVv.VV2.DT1g(wxDc.FxDB.bJku(55038)), wxDc.FxDB.bJku(37150), htP4(uvO.Hv0.fill_color_12, nxAg.NxAU.Rm8y(), Quaratia.Constants.PName.FILL, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, ""), YtI4(), null);
+        }
+
+        public static VnM.jni AtIu(object header, object icon, object picker)
+        {
+            ((GnV.JnP)header).XsoH(new QxQd.SxQx(16.0, 13.0, 16.0, 0.0));
+
+            VnM.jni row = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            row.Vertical = false;
+            row.XsoH(new QxQd.SxQx(16.0, 16.0, 16.0, 19.0));
+            row.zsCZ(18.0);
+
+            cxuS.UxuM iconSize = new cxuS.UxuM(29.0, 29.0);
+            ((GnV.JnP)icon).Size = iconSize;
+            ((GnV.JnP)icon).oso8(iconSize);
+
+            Tto.ftY iconHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            iconHolder.Content = (GnV.JnP)icon;
+
+            // As with the bottom item in vtIq, the picker gets the same value through ksoA and
+            // Width, so it stays at 144 wide.
+            double pickerWidth = 144.0;
+            ((GnV.JnP)picker).ksoA(pickerWidth);
+            ((GnV.JnP)picker).Width = pickerWidth;
+
+            row.ks7M(new GnV.JnP[2]
+            {
+                (GnV.JnP)picker,
+                iconHolder
+            });
+
+            VnM.jni panel = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            panel.Vertical = true;
+            panel.ks7M(new GnV.JnP[2]
+            {
+                (GnV.JnP)header,
+                row
+            });
+            // The fixed 222 x 182 size has to hold the header and the row, so changing the margins
+            // or widths above may clip them.
+            panel.Size = new cxuS.UxuM(222.0, 182.0);
+            return panel;
+        }
+
+        public static VnM.jni vtIq(object header, object firstItem, object secondItem, object bottomItem)
+        {
+            ((GnV.JnP)header).XsoH(new QxQd.SxQx(13.0, 13.0, 0.0, 13.0));
+
+            VnM.jni firstRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            firstRow.Vertical = false;
+            ((GnV.JnP)firstItem).XsoH(new QxQd.SxQx(15.0, 13.0, 0.0, 0.0));
+            firstRow.Es7T((GnV.JnP)firstItem, true);
+
+            VnM.jni secondRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            secondRow.Vertical = false;
+            // The stored width is copied only when it is positive; zero or a negative value leaves
+            // Width unchanged.
+            if (((GnV.JnP)secondItem).isoX() > 0.0)
+            {
+                ((GnV.JnP)secondItem).Width = ((GnV.JnP)secondItem).isoX();
+            }
+            // This label key matches the subtitle key of the alignment section, so both show the
+            // same localized text.
+            VnM.jni labeledItem = Jqt.Jqv.jtkx(secondItem, hVv.VV2.DT1g(wxDc.FxDB.bJku(63810)));
+            labeledItem.XsoH(new QxQd.SxQx(15.0, 3.0, 0.0, 0.0));
+            secondRow.Es7T(labeledItem, true);
+
+            VnM.jni column = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            column.Vertical = true;
+
+            // ksoA and Width get the same value, which fixes the bottom item at 125.
+            double bottomWidth = 125.0;
+            ((GnV.JnP)bottomItem).ksoA(bottomWidth);
+            ((GnV.JnP)bottomItem).Width = bottomWidth;
+            ((GnV.JnP)bottomItem).XsoH(new QxQd.SxQx(15.0, 28.0, 13.0, 13.0));
+
+            column.ks7M(new GnV.JnP[3]
+            {
+                firstRow,
+                secondRow,
+                (GnV.JnP)bottomItem
+            });
+
+            VnM.jni panel = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            panel.Vertical = false;
+            panel.ks7M(new GnV.JnP[2]
+            {
+                (GnV.JnP)header,
+                column
+            });
+            // The fixed 292 x 131 size is sized to the header beside the column, so it must follow
+            // any change to the widths or margins above.
+            panel.Size = new cxuS.UxuM(292.0, 131.0);
+            return panel;
+        }
+
+        private Eff.wfO YtI4()
+        {
+            // The preview is kept in a field, and the popup is attached to it through Info a few
+            // lines below, so the preview's handlers can reach the popup they sit in.
+            rtkj = h4Q.M4A.mhna(new cxuS.UxuM(190.0, 108.0), true);
+            iOd.wOx preview = new iOd.wOx(rtkj);
+            rtkj.OsmU.osDP(new System.EventHandler<C20.a2t>(EtPL));
+            rtkj.Qsmn.lsmI(new System.EventHandler(ctPz));
+
+            l4D.R4e repeatPicker = new l4D.R4e();
+            // The picker control is keyed to IMAGE_REPEAT in the same map as the base-style box,
+            // so the popup's picker edits that property.
+            kt3w[repeatPicker.shYw] = Quaratia.Constants.PName.IMAGE_REPEAT;
+            // Each generated repeat control is mapped to its repeat mode, so choosing a control
+            // can be read back as an ImageRepeat value.
+            foreach (System.Collections.Generic.KeyValuePair<GnV.JnP, Quaratia.Platform.ImageRepeat> pair in repeatPicker.JhYt)
+            {
+                Nt30[pair.Key] = pair.Value;
+            }
+            // The icon comes from the picker and is stored in a field before AtIu is called, which
+            // places that same instance beside the picker.
+            ItkA = repeatPicker.FhYh;
+
+            VnM.jni popupContent = AtIu(preview, ItkA, repeatPicker.shYw);
+            nfA.afH popup = new nfA.afH(true);
+            popup.fsxn(popupContent);
+            popup.WsxL(true);
+            // The popup is stored on the preview only after its content is built, so Info never
+            // points at an empty popup.
+            rtkj.Info = popup;
+
+            // The image-fill button is kept in a field as well as returned, so code beyond this
+            // builder can reach the button that opens the popup.
+            btkL = new CHz.iHm(uvO.Hv0.image_fill, popup, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "", false);
+            return btkL;
+        }
+
+        public static NHq.eH7 VtIO(object title, object key, object editor, GnV.JnP extra = null)
+        {
+            NHq.eH7 section = new NHq.eH7((string)title, (string)key, false, false, -1.0, false);
+
+            VnM.jni row = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            row.Vertical = false;
+            row.ksCD(false);
+            row.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 14.0));
+            row.Es7T((GnV.JnP)editor, true);
+
+            VnM.jni container = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
+            container.Width = 230.0;
+            container.Es7T(row, true);
+
+            Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            content.Content = container;
+            section.PEC(content);
+            return section;
+        }
+
+        private void FtIR(object sender, System.EventArgs e)
+        {
+            // The check comes first so Show is called only when Isx0() returns true.
+            if (StlX.Isx0())
+            {
+                StlX.Show();
+            }
+        }
+    }
+}

@@ -1,0 +1,384 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Platform;
+using hGr;
+using hVv;
+using LJz;
+using Wgh;
+using wxDc;
+using YgM;
+using YJv;
+
+namespace wuW
+{
+    using H0d = V0H.H0d;
+
+    public partial class NuD : Jqt.Jqv
+    {
+        /// <summary>
+        /// Fills in the controls of the section that matches the selected widgets; only the first
+        /// matching flag in the chain is handled, apart from the connector flag below.
+        /// </summary>
+        private void Update(IEnumerable<oJ2> widgets)
+        {
+            if (ytlR)
+            {
+                List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
+                IEnumerable<DynamicPanel> panels = CJm.Y0m7<DynamicPanel>(widgets, panelTypes);
+                // The default given to jtpL (0 here, false or 1 elsewhere) is what the control
+                // shows when the selection gives no value of its own.
+                ktla.Fsku(jGI.jtpL<int, DynamicPanel>(0, panels, jn.dok ??= new igb<DynamicPanel, int>(jn.dnw.dqb)));
+                StEo(Rtlk, CJm.Y0m7<DynamicPanel>(TtlW, panelTypes));
+                gtli.Selected = jGI.jtpL<bool, DynamicPanel>(false, panels, jn.dol ??= new igb<DynamicPanel, bool>(jn.dnw.dqe));
+                mtlg.Selected = jGI.jtpL<bool, DynamicPanel>(false, panels, jn.dom ??= new igb<DynamicPanel, bool>(jn.dnw.dqf));
+            }
+            else if (Htl3)
+            {
+                List<string> repeaterTypes = zgc.WTqS<string>(FxDB.bJku(16426));
+                IEnumerable<Repeater> repeaters = CJm.Y0m7<Repeater>(widgets, repeaterTypes);
+                dtlK.Selected = jGI.jtpL<bool, Repeater>(false, repeaters, jn.doo ??= new igb<Repeater, bool>(jn.dnw.dqg));
+            }
+            else if (Gtl5)
+            {
+                IEnumerable<Screenshot> screenshots = CJm.Y0m7<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224)));
+                Guid packageId = jGI.jtpL<Guid, Screenshot>(Guid.Empty, screenshots, new igb<Screenshot, Guid>(jGI.dtAn));
+                btlr.pClk();
+                string packageName = null;
+                // An empty package id means the screenshots do not agree on one package, or none
+                // of them has a package; the check below picks which of the two cases applies.
+                if (packageId == Guid.Empty)
+                {
+                    if (zgc.WTqi<Screenshot>(screenshots, jn.doq ??= new igb<Screenshot, bool>(jn.dnw.dqh)))
+                    {
+                        packageName = jGI.MtjP;
+                        otlp.Visible = false;
+                        btlr.Visible = false;
+                    }
+                    else
+                    {
+                        otlp.Visible = true;
+                        btlr.Visible = false;
+                        otlp.ts8x(false);
+                    }
+                }
+                else
+                {
+                    Screenshot firstScreenshot = zgc.First<Screenshot>(screenshots);
+                    otlp.Visible = true;
+                    btlr.Visible = true;
+                    otlp.ts8x(true);
+                    vzf.wzO packageInfo = firstScreenshot.ReferredPackageInfo;
+                    // ReferredPackageInfo may be null even when a package id is set; the name then
+                    // stays null and the placeholder label is shown in place of the package name.
+                    if (packageInfo != null)
+                    {
+                        packageName = packageInfo.rmhH();
+                        ctIt(firstScreenshot);
+                    }
+                }
+                // A null name and a set name switch between the two labels, so exactly one of them
+                // is visible afterwards.
+                if (packageName == null)
+                {
+                    htlN.Visible = false;
+                    OtlS.Visible = true;
+                }
+                else
+                {
+                    OtlS.Visible = false;
+                    htlN.Text = packageName;
+                    htlN.Visible = true;
+                }
+                stlc.sy9u().Selected = jGI.jtpL<bool, Screenshot>(false, CJm.Y0m7<Screenshot>(widgets, zgc.WTqS<string>(FxDB.bJku(16224))), jn.dor ??= new igb<Screenshot, bool>(jn.dnw.dqi));
+                // The second control of the editor is enabled only while the first is cleared, so
+                // this must run after the line above has set Selected.
+                stlc.cy9B().ts8x(!stlc.sy9u().Selected);
+                stlc.PanX = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dos ??= new igb<Screenshot, double>(jn.dnw.dqj));
+                stlc.PanY = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dot ??= new igb<Screenshot, double>(jn.dnw.dqk));
+                // The stored zoom is a factor with 1 as the default, and the editor shows a
+                // percentage, so a factor of 1.5 appears as 150.
+                stlc.Zoom = jGI.jtpL<double, Screenshot>(1d, screenshots, jn.dou ??= new igb<Screenshot, double>(jn.dnw.dql)) * 100d;
+                // Only the first selected widget is passed here, and when it is not a Screenshot
+                // the call receives null.
+                stlc.Ry9t(zgc.First<oJ2>(widgets) as Screenshot);
+                Ptln.Value = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dov ??= new igb<Screenshot, double>(jn.dnw.dqm));
+                jtlY.Value = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dow ??= new igb<Screenshot, double>(jn.dnw.dqn));
+                WtlU.Value = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.dox ??= new igb<Screenshot, double>(jn.dnw.dqo));
+                Xtl6.Value = jGI.jtpL<double, Screenshot>(0d, screenshots, jn.doy ??= new igb<Screenshot, double>(jn.dnw.dqp));
+            }
+            else if (Ptl8)
+            {
+                IEnumerable<InlineFrame> frames = CJm.Y0m7<InlineFrame>(widgets, zgc.WTqS<string>(FxDB.bJku(16360)));
+                string target = jGI.mtAb(frames);
+                if (PUi.uUy.hTsc(target))
+                {
+                    FtlF.Visible = false;
+                    rtlV.Visible = true;
+                }
+                else
+                {
+                    rtlV.Visible = false;
+                    FtlF.Text = target;
+                    FtlF.Visible = true;
+                }
+                ztl9.Fsku(jGI.jtpL<int, InlineFrame>(0, frames, jn.doz ??= new igb<InlineFrame, int>(jn.dnw.dqq)));
+                LtlH.Selected = jGI.jtpL<bool, InlineFrame>(false, frames, jn.dpa ??= new igb<InlineFrame, bool>(jn.dnw.dqr));
+                FramePreview preview = jGI.jtpL<FramePreview, InlineFrame>(default(FramePreview), frames, jn.dpb ??= new igb<InlineFrame, FramePreview>(jn.dnw.dqs));
+                Mtl2.Fsku(InlineFrame.PreviewTypeToNameIndex(preview));
+                // The custom preview controls are visible only for the Custom preview, and the
+                // line below reads the custom value only in that case.
+                wtlf.Visible = preview == FramePreview.Custom;
+                if (preview == FramePreview.Custom)
+                {
+                    jGI.jtpL<BmV.RmP, InlineFrame>(BmV.RmP.isLd, frames, jn.dpc ??= new igb<InlineFrame, BmV.RmP>(jn.dnw.dqt));
+                }
+            }
+            else if (gtlQ)
+            {
+                stEQ(widgets);
+            }
+            else if (ctlD)
+            {
+                IEnumerable<MenuObject> menus = CJm.Y0m7<MenuObject>(widgets, zgc.WTqS<string>(FxDB.bJku(17962)));
+                // When no menu is selected directly, the parent of the first widget is used, so
+                // selecting a child of a menu still shows that menu's padding.
+                if (zgc.IsEmpty(menus))
+                {
+                    MenuObject parentMenu = zgc.First<oJ2>(widgets).W0TY() as MenuObject;
+                    if (parentMenu != null)
+                    {
+                        menus = zgc.WTqS<MenuObject>(parentMenu);
+                    }
+                }
+                // A padding of 3 is the value used when no menu supplies one.
+                double padding = jGI.jtpL<double, MenuObject>(3d, menus, jn.dpd ??= new igb<MenuObject, double>(jn.dnw.dqu));
+                Ytlo.Text = padding.ToString();
+            }
+            // This check stands apart from the chain above, so connector styles are refreshed
+            // together with whichever section was filled in.
+            if (XtlB)
+            {
+                RtEE(zgc.ITqD<Connector>(CJm.Y0m7<Connector>(widgets, zgc.WTqS<string>(FxDB.bJku(17778)))));
+            }
+            // Runs after every branch, whichever section matched.
+            KtE1();
+        }
+
+        /// <summary>
+        /// The state of the selection buttons is shown as a pair of mutually exclusive toggles, one
+        /// set and the other cleared.
+        /// </summary>
+        private void stEQ(IEnumerable<oJ2> widgets)
+        {
+            string[] buttonTypes = { FxDB.bJku(16738), FxDB.bJku(16672) };
+            IEnumerable<SelectionButton> buttons = CJm.Y0m7<SelectionButton>(widgets, buttonTypes);
+            bool selected = jGI.jtpL<bool, SelectionButton>(false, buttons, jn.dpe ??= new igb<SelectionButton, bool>(jn.dnw.dqv));
+            ktlE.KsEv(!selected);
+            ptlI.KsEv(selected);
+        }
+
+        /// <summary>
+        /// Each section is shown only when its flag is set; a section that has not been built yet
+        /// is null and is skipped.
+        /// </summary>
+        private void AtEG()
+        {
+            if (htlJ != null)
+            {
+                htlJ.Visible = XtlB;
+            }
+            if (Ntlx != null)
+            {
+                Ntlx.Visible = ytlR;
+            }
+            if (Dtl1 != null)
+            {
+                Dtl1.Visible = Htl3;
+            }
+            if (jtle != null)
+            {
+                jtle.Visible = Gtl5;
+            }
+            if (qtld != null)
+            {
+                qtld.Visible = Ptl8;
+            }
+            if (rtlG != null)
+            {
+                rtlG.Visible = gtlQ;
+            }
+            if (ptlZ != null)
+            {
+                ptlZ.Visible = utll;
+            }
+            if (mtl7 != null)
+            {
+                mtl7.Visible = ctlD;
+            }
+            if (ptlv != null)
+            {
+                ptlv.Visible = ctls;
+            }
+        }
+
+        /// <summary>
+        /// All four style toggles are cleared first, so a mixed selection leaves none of them set.
+        /// </summary>
+        private void RtEE(List<Connector> connectors)
+        {
+            Gtlu.KsEv(false);
+            Ttlq.KsEv(false);
+            Rtl4.KsEv(false);
+            UtlO.KsEv(false);
+            // First fails on an empty list, so this needs at least one connector.
+            ConnectorType type = zgc.First<Connector>(connectors).ConnType;
+            bool allSame = true;
+            for (int i = 1; i < connectors.Count; i++)
+            {
+                if (connectors[i].ConnType != type)
+                {
+                    allSame = false;
+                    break;
+                }
+            }
+            if (allSame)
+            {
+                // Each match returns at once, so at most one toggle is set.
+                if (type == ConnectorType.Arrow)
+                {
+                    Ttlq.KsEv(true);
+                    return;
+                }
+                if (type == ConnectorType.SharpTurn)
+                {
+                    Gtlu.KsEv(true);
+                    return;
+                }
+                if (type == ConnectorType.Line)
+                {
+                    Rtl4.KsEv(true);
+                    return;
+                }
+                if (type == ConnectorType.SimpleCurve)
+                {
+                    UtlO.KsEv(true);
+                }
+            }
+        }
+
+        private static void ctEl(object sender, object e)
+        {
+            gM2.bM9.ReflowConnectors();
+        }
+
+        /// <summary>
+        /// Ktlm being set means the controls are being filled in from the model, and a change made
+        /// then must not be written back.
+        /// </summary>
+        private void PtEZ(object sender, EventArgs e)
+        {
+            if (!Ktlm)
+            {
+                Eff.wfO button = (Eff.wfO)sender;
+                int connectorType;
+                if (button == UtlO)
+                {
+                    // These numbers are passed to dyWP and must stay in step with the button each
+                    // one is paired with; any other button, including the arrow button, gives 0.
+                    connectorType = 3;
+                }
+                else if (button == Gtlu)
+                {
+                    connectorType = 1;
+                }
+                else if (button == Rtl4)
+                {
+                    connectorType = 2;
+                }
+                else
+                {
+                    connectorType = 0;
+                }
+                gM2.bM9.dyWP(new string[] { FxDB.bJku(17778) }, connectorType);
+            }
+        }
+
+        /// <summary>
+        /// Builds the panel section: a scroll bar picker, two options, and a row holding a link
+        /// button with a states label.
+        /// </summary>
+        private GnV.JnP PtEC()
+        {
+            VnM.jni content = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
+            content.zsCZ(17d);
+            content.Width = 230d;
+            H0d scrollBarsLabel = new H0d(VV2.DT1g(FxDB.bJku(62834)).ToUpper(), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+            Qf6.QfZ scrollBars = new Qf6.QfZ();
+            scrollBars.ksk8(ControlSize.Small);
+            scrollBars.zskA(false);
+            scrollBars.ys3i(true);
+            scrollBars.Cs1s(true);
+            scrollBars.Ms3A(PanelFunctions.ScrollBarNames);
+            scrollBars.Width = 230d;
+            // The picker is stored before its change handler is attached, so the handler never
+            // sees an unset field.
+            ktla = scrollBars;
+            VnM.jni scrollBarsRow = new VnM.jni(true, 5d, true, (IEnumerable<GnV.JnP>)null);
+            scrollBarsRow.ks7M(new GnV.JnP[] { scrollBarsLabel, ktla });
+            ktla.Ns1g(new EventHandler(gtE8));
+            Htz.utm firstOption = new Htz.utm(VV2.DT1g(FxDB.bJku(62854)), ControlSize.Regular, true, false, false, true);
+            firstOption.Uv6v(ControlSize.Small);
+            gtli = firstOption;
+            gtli.Av6m(new EventHandler(qtED));
+            Htz.utm secondOption = new Htz.utm(VV2.DT1g(FxDB.bJku(62886)), ControlSize.Regular, true, false, false, true);
+            secondOption.Uv6v(ControlSize.Small);
+            mtlg = secondOption;
+            mtlg.Av6m(new EventHandler(etEb));
+            Eff.wfO linkButton = new Eff.wfO(VV2.DT1g(FxDB.bJku(62938)), ControlSize.Regular, false, true, ControlContext.Panel);
+            linkButton.WsGT(ControlSize.Small);
+            linkButton.Link = true;
+            linkButton.Qs8T(true);
+            ptlP = linkButton;
+            ptlP.osDP(new EventHandler<C20.a2t>(htE7));
+            H0d statesLabel = new H0d(wjlV.AAk2(FxDB.bJku(62970)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            statesLabel.JvrU(ControlSize.Small);
+            Rtlk = statesLabel;
+            d01.H05 linkRow = new d01.H05();
+            linkRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
+            linkRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
+            linkRow.eshP(5d);
+            linkRow.ks7M(new GnV.JnP[] { ptlP, Rtlk });
+            content.ks7M(new GnV.JnP[] { scrollBarsRow, gtli, mtlg, linkRow });
+            Tto.ftY container = new Tto.ftY(LayoutAlignment.Stretch, LayoutAlignment.Near, default(QxQd.SxQx));
+            container.XsoH(new QxQd.SxQx(0d, 0d, 15d, 15d));
+            container.Content = content;
+            NHq.eH7 section = new NHq.eH7(VV2.DT1g(FxDB.bJku(62970)), null, false, false, -1d, false);
+            section.PEC(container);
+            Ntlx = section;
+            return Ntlx;
+        }
+
+        private void etEb(object sender, EventArgs e)
+        {
+            if (!Ktlm)
+            {
+                List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
+                // The new value applies to the selected panels, and TtlW is filtered by the same
+                // type list.
+                gM2.bM9.GymI(panelTypes, mtlg.Selected, CJm.Y0m7<DynamicPanel>(TtlW, panelTypes));
+            }
+        }
+
+        private void qtED(object sender, EventArgs e)
+        {
+            if (!Ktlm)
+            {
+                List<string> panelTypes = zgc.WTqS<string>(FxDB.bJku(16486));
+                // Same as the handler above, for the first option; the type list is built a second
+                // time for the call and holds the same entries.
+                gM2.bM9.bymG(zgc.WTqS<string>(FxDB.bJku(16486)), gtli.Selected, CJm.Y0m7<DynamicPanel>(TtlW, panelTypes));
+            }
+        }
+    }
+}

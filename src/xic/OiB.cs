@@ -1,0 +1,107 @@
+namespace xic {
+    using Quaratia.Platform;
+    using System;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Editor for which column a repeater action targets, with a toggle meaning no column.
+    /// </summary>
+    public class OiB : Tto.ftY {
+        private Htz.utm toggleButton;
+        private d01.H05 columnRow;
+        private Qf6.QfZ columnList;
+        private readonly List<CF6.oFZ> columns;
+        private mCZ.fC4 action;
+
+        private void BuildLayout() {
+            VnM.jni layout = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
+            layout.XsoH(new QxQd.SxQx(10d, 0d, 10d, 0d));
+            layout.zsCZ(10d);
+
+            toggleButton = new Htz.utm("", ControlSize.Regular, true, false, false, true);
+            toggleButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(184780));
+
+            d01.H05 row = new d01.H05();
+            row.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
+            row.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(200d, double.MinValue) });
+            row.eshP(10d);
+            columnRow = row;
+
+            V0H.H0d caption = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            caption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(184834));
+
+            Qf6.QfZ list = new Qf6.QfZ();
+            list.VskV(200d);
+            list.zskA(false);
+            list.ys3i(true);
+            columnList = list;
+            columnList.Bs1I(new EventHandler<tvx.evs>(OnColumnSelected));
+
+            // Setting Selected before subscribing keeps loading from firing the toggle handler.
+            toggleButton.Selected = IsToggled;
+            // The column row is shown only while the toggle is off.
+            columnRow.ts8x(!toggleButton.Selected);
+            toggleButton.Av6m(new EventHandler(OnToggleClicked));
+
+            columnRow.ks7M(new GnV.JnP[] { caption, columnList });
+            layout.ks7M(new GnV.JnP[] { toggleButton, columnRow });
+            Content = layout;
+        }
+
+        private void OnToggleClicked(object a, EventArgs b) {
+            IsToggled = toggleButton.Selected;
+            columnRow.ts8x(!toggleButton.Selected);
+        }
+
+        public mCZ.fC4 SM2f() {
+            return action;
+        }
+
+        /// <summary>
+        /// A null action hides the whole editor and skips the column lookup.
+        /// </summary>
+        public void jM25(mCZ.fC4 a) {
+            action = a;
+
+            if (SM2f() == null) {
+                ts8x(false);
+                return;
+            }
+
+            ts8x(true);
+            toggleButton.Selected = IsToggled;
+
+            // An unknown or missing column falls back to index 0 rather than leaving the list
+            // unselected.
+            int index = columns.IndexOf(SM2f().whq1());
+            columnList.Fsku((index != -1) ? index : 0);
+        }
+
+        private bool IsToggled {
+            get {
+                if (SM2f() == null) {
+                    return false;
+                }
+
+                return SM2f().ohqk();
+            }
+            set {
+                // On sets the column to null; off picks the first column, so columns must not be
+                // empty.
+                SM2f().ShqK(value ? null : columns[0]);
+
+                if (!IsToggled) {
+                    // The list is moved to 0 to match the column just stored.
+                    columnList.Fsku(0);
+                }
+            }
+        }
+
+        private void OnColumnSelected(object a, tvx.evs b) {
+            Qf6.QfZ list = a as Qf6.QfZ;
+            // The list index maps straight to columns, so both must keep the same order.
+            SM2f().ShqK(columns[list.sskJ()]);
+        }
+    }
+
+}

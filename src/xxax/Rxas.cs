@@ -1,0 +1,158 @@
+using System.Collections.Generic;
+
+namespace xxax
+{
+	internal class Rxas : Qx74.Nx7L, ttR.Yt6
+	{
+		public Rxas()
+		{
+		}
+		internal static bool pd6i()
+		{
+			return ed6t == null;
+		}
+
+		internal static Rxas id6L()
+		{
+			return ed6t;
+		}
+
+		internal List<Uxu0.Cxut> lWxJ;
+		private static Rxas ed6t;
+        public object NativeObject
+        {
+            get
+            {
+                return this;
+            }
+        }
+
+        /// <summary>
+        /// Shallow copy: the list is new, but the step objects in it are shared with the original.
+        /// </summary>
+        internal Rxas Copy()
+        {
+            Rxas copy = new Rxas();
+            copy.lWxJ = new List<Uxu0.Cxut>(this.lWxJ);
+            return copy;
+        }
+
+		internal IEnumerable<vxQD.jxQe> hWxW()
+		{
+			// With no clip step at all there are no shapes to produce, so an empty list is
+			// returned.
+			if (!Wgh.zgc.PTqx<exuz.Yxum>(Wgh.zgc.ATu5<exuz.Yxum>(this.lWxJ)))
+			{
+				return new List<vxQD.jxQe>();
+			}
+			Kxaq.nxa7 transform = null;
+			List<vxQD.jxQe> shapes = new List<vxQD.jxQe>();
+			foreach (Uxu0.Cxut step in this.lWxJ)
+			{
+				Rxuf.WxuO transformStep = step as Rxuf.WxuO;
+				if (transformStep != null)
+				{
+					// Each later transform is cloned before combining, so the step's own transform
+					// is never mutated.
+					if (transform == null)
+					{
+						transform = transformStep.wWxy;
+					}
+					else
+					{
+						Kxaq.nxa7 combined = transformStep.wWxy.Clone();
+						combined.CWal(transform);
+						transform = combined;
+					}
+				}
+				else
+				{
+					exuz.Yxum clip = step as exuz.Yxum;
+					if (clip != null)
+					{
+						// This flag wins over the combine mode: the result becomes this one shape,
+						// and the transform is kept.
+						if (clip.KWxm)
+						{
+							vxQD.jxQe clipShape = clip.AWxs.Copy();
+							clipShape.Umr6(transform);
+							List<vxQD.jxQe> replaced = new List<vxQD.jxQe>();
+							replaced.Add(clipShape);
+							shapes = replaced;
+						}
+						else if (clip.VWxv == Quaratia.Platform.Drawing.CombineMode.Replace || !Wgh.zgc.PTqx<vxQD.jxQe>(shapes))
+						{
+							// Replace mode, or nothing to combine with, restarts from this clip
+							// alone and resets the accumulated transform to null.
+							shapes.Clear();
+							transform = null;
+							Rxas.sWxB(clip, transform, shapes);
+						}
+						else if (clip.VWxv == Quaratia.Platform.Drawing.CombineMode.Union)
+						{
+							Rxas.sWxB(clip, transform, shapes);
+						}
+						else
+						{
+							// Intersect path: the new clip and each existing shape are flattened
+							// into polygons before intersecting.
+							vxQD.jxQe clipShape2 = clip.AWxs.Copy();
+							clipShape2.Umr6(transform);
+							clipShape2.jmXm();
+							clipShape2.bmXB(true);
+							List<rxAc.FxAB> regions = new List<rxAc.FxAB>();
+							foreach (vxQD.jxQe existing in shapes)
+							{
+								// Existing shapes are only flattened once; a shape that already
+								// has a polygon is reused.
+								if (existing.BmXK == null)
+								{
+									existing.jmXm();
+									existing.bmXB(true);
+								}
+								foreach (List<CxA6.lxAZ> intersection in rx7U.Jx7X.Intersection(clipShape2.BmXK, existing.BmXK))
+								{
+									List<rxAc.FxAB.axj8> points = jxqo.yxqY.qWvG(intersection);
+									rxAc.FxAB region = new rxAc.FxAB(default(QxQd.SxQx?), Quaratia.Platform.BoxModel.BorderBox);
+									region.lmNM(points, true);
+									regions.Add(region);
+								}
+							}
+							vxQD.jxQe merged = new vxQD.jxQe(double.NaN, null, null, null, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified);
+							// An empty intersection leaves no clip shapes rather than keeping the
+							// earlier ones.
+							if (Wgh.zgc.PTqx<rxAc.FxAB>(regions))
+							{
+								merged.smXq(regions, qU0.pUt.oTJQ());
+								shapes = Wgh.zgc.WTqS<vxQD.jxQe>(merged);
+							}
+							else
+							{
+								shapes.Clear();
+							}
+						}
+					}
+				}
+			}
+			// The inverse of the final transform is applied to every shape; skipped when there is
+			// no transform or it is identity.
+			if (transform != null && !transform.TWa8.rTJh())
+			{
+				qU0.pUt matrix = transform.QWa7();
+				qU0.pUt inverse = matrix.zTJ0();
+				foreach (vxQD.jxQe shape in shapes)
+				{
+					shape.nmXk(new Txaa.Txau(inverse, null));
+				}
+			}
+			return shapes;
+		}
+
+		private static void sWxB(object clip, object transform, List<vxQD.jxQe> shapes)
+		{
+			vxQD.jxQe shape = ((exuz.Yxum)clip).AWxs.Copy();
+			shape.Umr6((Kxaq.nxa7)transform);
+			shapes.Add(shape);
+		}
+	}
+}

@@ -1,0 +1,210 @@
+namespace yAq
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.CompilerServices;
+
+    public abstract class DAA<TControl, TItem> : Tto.ftY
+      where TControl : GnV.JnP
+    {
+        private readonly HOe.OOS<TControl> itemStack;
+        protected readonly Dictionary<TControl, TItem> e7f;
+        private readonly double minimumHeight;
+        private List<TItem> items;
+        private TControl draggedControl;
+        private Vxq4.vxqL mouseLocation;
+
+        protected abstract TControl dCMk(TItem item);
+
+        [SpecialName]
+        public List<TItem> T7H()
+        {
+            return items;
+        }
+
+        [SpecialName]
+        public void v7F(List<TItem> value)
+        {
+            // Clearing first drops old controls and map entries, otherwise e7f.Add would throw on
+            // a control already present.
+            P7C();
+            items = value;
+            // The given list itself is kept and later reordered in place by drags, so the caller
+            // sees the new order.
+            foreach (TItem item in items)
+            {
+                TControl control = dCMk(item);
+                itemStack.DsWX(control);
+                e7f.Add(control, item);
+            }
+        }
+
+        public void P7C()
+        {
+            items = null;
+            e7f.Clear();
+            foreach (TControl control in itemStack.Items)
+            {
+                iCMz(control);
+            }
+
+            itemStack.pClk();
+        }
+
+        protected virtual void iCMz(TControl control)
+        {
+        }
+
+        public override void lCMn(QvZ.Sv4 mouseEvent)
+        {
+            // The control under the press is remembered at mouse-down and cleared again on
+            // mouse-up.
+            draggedControl = itemStack.vsBz();
+            base.lCMn(mouseEvent);
+        }
+
+        public override void qC2J(QvZ.Sv4 mouseEvent)
+        {
+            // Reordering needs at least two entries; the list and the stack are moved together so
+            // items and controls keep the same order.
+            if (csDK && itemStack.SsBM() > 1)
+            {
+                MoveDraggedControl(mouseEvent);
+                Ts74(true, false);
+            }
+
+            draggedControl = default(TControl);
+            base.qC2J(mouseEvent);
+        }
+
+        private void MoveDraggedControl(QvZ.Sv4 mouseEvent)
+        {
+            Vxq4.vxqL location = mouseEvent.Location;
+            int dropIndex = GetDropIndex(location);
+            // Nothing is moved when the drop index equals the current one, which avoids needless
+            // relayout.
+            if (itemStack.usBy(draggedControl) != dropIndex)
+            {
+                RemoveControl(draggedControl);
+                InsertControl(dropIndex, draggedControl);
+                itemStack.XsJw(draggedControl);
+            }
+        }
+
+        public override void QCMc(QvZ.Sv4 mouseEvent)
+        {
+            mouseLocation = mouseEvent.Location;
+            if (csDK && itemStack.SsBM() > 1)
+            {
+                Ts74(false, false);
+            }
+
+            base.QCMc(mouseEvent);
+        }
+
+        private wOM.BOy<TControl> FindControlAt(Vxq4.vxqL location)
+        {
+            IEnumerable<GnV.JnP> children = itemStack.rs7e();
+            wOM.BOy<TControl> result = (object)Wgh.zgc.dTqq<GnV.JnP>(children, control => control.RsoB()) as wOM.BOy<TControl>;
+            if (result == null)
+            {
+                // With no control under the pointer, a point above the stack targets one end entry
+                // and any other point targets the other end.
+                if (!(location.Y < itemStack.Top))
+                {
+                    return Wgh.zgc.cTq1<wOM.BOy<TControl>>(itemStack);
+                }
+
+                result = Wgh.zgc.RTqu<wOM.BOy<TControl>>(itemStack);
+            }
+
+            return result;
+        }
+
+        private int GetDropIndex(Vxq4.vxqL location)
+        {
+            int currentIndex = itemStack.usBy(draggedControl);
+            wOM.BOy<TControl> target = FindControlAt(location);
+            int targetIndex = Wgh.zgc.GT4Z<wOM.BOy<TControl>>(itemStack, target);
+
+            // Moving up, dropping below the target's centre lands after it; moving down, the
+            // dragged entry's removal shifts later indices down by one, hence targetIndex - 1
+            // above the centre.
+            if (targetIndex < currentIndex)
+            {
+                return IsBelowCenter(target, location) ? targetIndex + 1 : targetIndex;
+            }
+
+            // Reached only when the target is the dragged entry itself, so it stays in place.
+            if (targetIndex <= currentIndex)
+            {
+                return currentIndex;
+            }
+
+            return IsBelowCenter(target, location) ? targetIndex : targetIndex - 1;
+        }
+
+        private bool IsBelowCenter(GnV.JnP control, Vxq4.vxqL location)
+        {
+            Vxq4.vxqL center = control.ms8t().Center;
+            // Child centres are relative to the stack, so the stack's offset is added to compare
+            // with panel coordinates.
+            double centerY = center.Y + itemStack.ms8t().Y;
+            return location.Y > centerY;
+        }
+
+        private void RemoveControl(TControl control)
+        {
+            TItem item = e7f[control];
+            items.Remove(item);
+            itemStack.tsWL(control);
+        }
+
+        private void InsertControl(int index, TControl control)
+        {
+            TItem item = e7f[control];
+            items.Insert(index, item);
+            itemStack.qsWY(index, control);
+        }
+
+        private void OnStackResized(object sender, EventArgs e)
+        {
+            // The panel grows with the stack plus its top and bottom padding but never shrinks
+            // below minimumHeight.
+            double height = Math.Max(itemStack.Height + itemStack.pso9().Top + itemStack.pso9().Bottom, minimumHeight);
+            Gsoz(height);
+            Height = height;
+        }
+
+        public override void OnPaint(rvy.pvb paintEvent)
+        {
+            base.OnPaint(paintEvent);
+            Ix7j.jx7C graphics = paintEvent.uvkq();
+            graphics.JCyH(new TxA2.zxA9(nxAg.NxAU.vm72(4288124823u)), asoC());
+            wOM.BOy<TControl> target = FindControlAt(mouseLocation);
+            // The drop line is drawn only while dragging among two or more entries.
+            if (!csDK || itemStack.SsBM() <= 1)
+            {
+                return;
+            }
+
+            gxqi.Qxqy bounds = target.asoC();
+            Vxq4.vxqL lineStart;
+            Vxq4.vxqL lineEnd;
+            // The line goes on the target's bottom or top edge, matching the side GetDropIndex
+            // would pick for the same pointer position.
+            if (IsBelowCenter(target, mouseLocation))
+            {
+                lineStart = bounds.LChf();
+                lineEnd = bounds.QChL();
+            }
+            else
+            {
+                lineStart = bounds.wChI();
+                lineEnd = bounds.dCh9();
+            }
+
+            graphics.oCyy(new TxA2.zxA9(norratra.HtN.avcn().PrimaryUiAccentColor, 2.0), lineStart + target.Location, lineEnd + target.Location);
+        }
+    }
+}

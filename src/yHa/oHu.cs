@@ -1,0 +1,25 @@
+namespace yHa {
+    public class oHu : NHq.eH7 {
+        private static oHu instance;
+        public oHu(string a, string b = null, bool c = true, bool d = false) : base(a, b, d, false, 20d, false) {
+            VxDz.txDm.oWct5B();
+            PEF(c);
+            Indent = 0d;
+            aEr(0d);
+        }
+        [System.Runtime.CompilerServices.SpecialName]
+        protected override double TCQO() {
+            return 0d;
+        }
+        /// <summary>
+        /// Returns true only while no shared instance is stored, so a true result means it is
+        /// absent.
+        /// </summary>
+        internal static bool r7p() {
+            return instance == null;
+        }
+        internal static oHu u7P() {
+            return instance;
+        }
+    }
+}

@@ -1,0 +1,307 @@
+using System;
+using System.Collections.Generic;
+using Quaratia.Client.Interaction;
+using Quaratia.DocumentModel.Expressions;
+using Quaratia.DocumentModel.Interaction;
+using Quaratia.Platform;
+
+namespace yb2
+{
+	public class Gb9 : Tto.ftY
+	{
+		private void BuildLayout()
+		{
+			d01.H05 mainGrid = new d01.H05();
+			// One column; the second row, which holds the list, takes the usto sizing and the
+			// other rows take Gst8.
+			mainGrid.Oshq(new x0g.Y0U[]
+			{
+				x0g.Y0U.usto
+			});
+			mainGrid.nshJ(new x0g.Y0U[]
+			{
+				x0g.Y0U.Gst8,
+				x0g.Y0U.usto,
+				x0g.Y0U.Gst8,
+				x0g.Y0U.Gst8
+			});
+			mainGrid.XsoH(new QxQd.SxQx(5.0, 5.0, 5.0, 5.0));
+			mainGrid.eshP(5.0);
+			MMlc = mainGrid;
+			d01.H05 headerGrid = new d01.H05();
+			headerGrid.Oshq(new x0g.Y0U[]
+			{
+				x0g.Y0U.usto,
+				x0g.Y0U.usto
+			});
+			headerGrid.nshJ(new x0g.Y0U[]
+			{
+				x0g.Y0U.Gst8
+			});
+			headerGrid.eshP(5.0);
+			Tto.ftY labelPanel = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			{
+				HorizontalAlignment = LayoutAlignment.Near,
+				VerticalAlignment = LayoutAlignment.Fit
+			};
+			labelPanel.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 5.0));
+			V0H.H0d titleLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			titleLabel.Text = hVv.VV2.DT1g(180150);
+			titleLabel.Qs8T(true);
+			Tto.ftY linkPanel = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			{
+				HorizontalAlignment = LayoutAlignment.Far,
+				VerticalAlignment = LayoutAlignment.Fit
+			};
+			linkPanel.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 5.0));
+			Eff.wfO variablesLink = new Eff.wfO();
+			variablesLink.Text = hVv.VV2.DT1g(180208);
+			variablesLink.Link = true;
+			variablesLink.Qs8T(true);
+			variablesLink.osDP(new EventHandler<C20.a2t>(OnManageVariablesClicked));
+			listView = new wfu.Ofq();
+			listView.psgq(false);
+			V0H.H0d valueLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			valueLabel.Text = hVv.VV2.DT1g(180236);
+			valueLabel.Qs8T(true);
+			valuePanel = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx));
+			valuePanel.Gsoz(50.0);
+			linkPanel.Es7T(variablesLink, true);
+			labelPanel.Es7T(titleLabel, true);
+			headerGrid.ks7M(new GnV.JnP[]
+			{
+				labelPanel,
+				linkPanel
+			});
+			MMlc.ks7M(new GnV.JnP[]
+			{
+				headerGrid,
+				listView,
+				valueLabel,
+				valuePanel
+			});
+			Content = MMlc;
+		}
+
+		public override void Dispose()
+		{
+			valueEditor.yhhi(new EventHandler(OnValueEdited));
+			valueEditor.YhhE(new EventHandler(OnVariablesChanged));
+			base.Dispose();
+		}
+
+		private void OnValueEdited(object sender, EventArgs e)
+		{
+			Obt.fbv entry = (Obt.fbv)variableList.QFi();
+			if (entry != null)
+			{
+				entry.Expr = (FCall)valueEditor.Vhhv();
+				MMlV();
+			}
+		}
+
+		/// <summary>
+		/// The context gets the host and action first, so the item loaded next is edited against
+		/// them.
+		/// </summary>
+		protected override void BC23(EventArgs e)
+		{
+			editorContext.Dhwn(base.Host);
+			editorContext.lhwc(BMln);
+			LoadItem(variableList.QFi());
+			base.BC23(e);
+		}
+
+		protected d01.H05 MMlc;
+
+		private wfu.Ofq listView;
+
+		private Tto.ftY valuePanel;
+
+		internal readonly pJE.tJh BMln;
+
+		internal readonly IxActionSetFunction SMlU;
+
+		private readonly aGz.cGm valueEditor;
+
+		private readonly Gb9.vW8 variableList;
+
+		private readonly EGw.qGn editorContext;
+
+		private bool loadingValue;
+
+		private readonly hdw.Xdn client;
+
+		public hdw.Xdn Client
+		{
+			get
+			{
+				return client;
+			}
+		}
+
+		/// <summary>
+		/// A null item (no selection) clears the value editor and disables it; nothing else is
+		/// loaded.
+		/// </summary>
+		private void LoadItem(tQX.VQp item)
+		{
+			Obt.fbv entry = (Obt.fbv)item;
+			if (entry == null)
+			{
+				valueEditor.ahtR(ReadValueOperation.ValueOfVariable, null);
+				valueEditor.ts8x(false);
+				return;
+			}
+			editorContext.YhwF(SMlU.IxMap.y047());
+			FCall call = entry.Expr;
+			// An entry with no expression of its own falls back to any existing assignment for its
+			// variable in the action.
+			if (call == null)
+			{
+				call = FindAssignment(entry.LMlA());
+			}
+			if (call == null)
+			{
+				// The flag makes MMlV skip rebuilding the action if this reset raises an edit
+				// event, so loading never writes back.
+				loadingValue = true;
+				valueEditor.ahtR(ReadValueOperation.ValueOfVariable, entry.LMlA().RCFt());
+				loadingValue = false;
+			}
+			else
+			{
+				valueEditor.lhhs(call);
+			}
+			// The editor is enabled only as far as the entry allows.
+			valueEditor.ts8x(entry.Ncp());
+		}
+
+		/// <summary>
+		/// Every sub-expression is assumed to be an FCall whose first argument is a
+		/// GlobalVariableLiteral. Variables match by RCFt, not by reference. Returns the first
+		/// match, or null.
+		/// </summary>
+		private FCall FindAssignment(XmI.zm1 variable)
+		{
+			foreach (Expr expr in SMlU.Action.SubExpressions)
+			{
+				FCall call = (FCall)expr;
+				GlobalVariableLiteral literal = (GlobalVariableLiteral)call.GetArg(0);
+				if (literal.LiteralValue == null)
+				{
+					continue;
+				}
+				if (((XmI.zm1)literal.LiteralValue).RCFt() != variable.RCFt())
+				{
+					continue;
+				}
+				return call;
+			}
+			return null;
+		}
+
+		private void OnListSelectionChanged(object sender, EventArgs e)
+		{
+			LoadItem(variableList.QFi());
+		}
+
+		private void OnListItemsChanged(object sender, EventArgs e)
+		{
+			LoadItem(variableList.QFi());
+		}
+
+		/// <summary>
+		/// Rebuilds the whole action from the list in list order. Does nothing with no action, or
+		/// while a value is being loaded.
+		/// </summary>
+		public void MMlV()
+		{
+			if (BMln != null)
+			{
+				if (!loadingValue)
+				{
+					Block block = new Block(BMln.Vmsi());
+					foreach (tQX.VQp item in variableList.hFD())
+					{
+						Obt.fbv entry = (Obt.fbv)item;
+						// Each entry's Expr is added as it stands, so entries without an
+						// assignment add their current Expr too.
+						block.AddSubExpression(entry.Expr);
+					}
+					SMlU.Action = block;
+				}
+			}
+		}
+
+		private void OnVariablesChanged(object sender, EventArgs e)
+		{
+			ReloadVariables();
+		}
+
+		/// <summary>
+		/// The list reloads only when the dialog returns OK; a cancel leaves it unchanged.
+		/// </summary>
+		private void OnManageVariablesClicked(object sender, C20.a2t e)
+		{
+			if (new ojl.Mjr(Client, Client.rCA5().GlobalVariableSet).Khp2() == AxDialogResult.OK)
+			{
+				ReloadVariables();
+			}
+		}
+
+		/// <summary>
+		/// Clears the editor, refills the list from the global variable set, then rebuilds the
+		/// action so it matches the new list.
+		/// </summary>
+		private void ReloadVariables()
+		{
+			valueEditor.ihta();
+			variableList.vyNW(Client.rCA5().GlobalVariableSet.YsjD());
+			MMlV();
+		}
+
+		internal class vW8 : fQd.wQx
+		{
+			public vW8(Gb9 owner)
+			{
+				this.owner = owner;
+				iFm(true);
+				ReadOnly = true;
+			}
+
+			public IEnumerable<XmI.zm1> hyNm()
+			{
+				return variables;
+			}
+
+			public void vyNW(IEnumerable<XmI.zm1> value)
+			{
+				// Clear first so repeated calls never duplicate entries.
+				YHJ();
+				variables = value;
+				foreach (XmI.zm1 variable in hyNm())
+				{
+					TH4(new Obt.fbv(variable));
+				}
+				foreach (tQX.VQp item in zHS())
+				{
+					Obt.fbv entry = (Obt.fbv)item;
+					FCall call = owner.FindAssignment(entry.LMlA());
+					// Entries are marked by whether the action already assigns their variable;
+					// only those take over the existing call.
+					entry.RcX(call != null);
+					if (call != null)
+					{
+						entry.Expr = call;
+					}
+				}
+				X96(false);
+			}
+
+			private readonly Gb9 owner;
+
+			private IEnumerable<XmI.zm1> variables;
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using System.IO;
+
+namespace ytZ
+{
+    public abstract class TtB
+    {
+		public static ElI.Xl9 BgfT(JRX.DRf data)
+		{
+			ElI.Xl9 result = new ElI.Xl9();
+			// Empty data gives an empty object with no type key at all.
+			if (data.IsEmpty())
+			{
+				return result;
+			}
+			result.Add("type", (int)data.Type);
+			// Type and the bool value are always written; only Text, Reference and Html add a
+			// payload key.
+			result.Add("bool", data.t20a());
+			switch (data.Type)
+			{
+				case Quaratia.DocumentModel.DataType.Text:
+				{
+					result.Add("text", data.t20H());
+					break;
+				}
+				case Quaratia.DocumentModel.DataType.Reference:
+				{
+					result.Add("id", arNh.erNk.Pndl(data.u20V()));
+					break;
+				}
+				case Quaratia.DocumentModel.DataType.Html:
+				{
+					result.Add("html", new uzg.SzS((MryA.pryg)data.S20D()));
+					break;
+				}
+			}
+			return result;
+		}
+
+		public static MryA.pryg cgfW(object document, object path, object source)
+		{
+			byte[] bytes;
+			MemoryStream stream;
+			MryA.pryg image;
+			// Null or non-byte content yields no image instead of an error.
+			if ((bytes = B7o.O78.jq5V().LFRS().gFIG().OquX((string)path) as byte[]) == null)
+			{
+				image = null;
+			}
+			else
+			{
+				stream = new MemoryStream(bytes, false);
+				// The stream is read-only over the stored bytes; a null source also passes null as
+				// the last argument.
+				image = ((gD8.eDa)document).Ego3(stream, (SzW.rz2)source, true, (source == null) ? null : ((SzW.rz2)source).HF3S());
+			}
+			return image;
+		}
+    }
+}

@@ -1,0 +1,64 @@
+#pragma warning disable CS1591 // To disable missing xml comment warnings.
+
+namespace yxTX
+{
+  using M3A;
+  using mxTP;
+  using ox7b;
+  using SxTg;
+  using System;
+  using System.Collections.Generic;
+  using System.Linq;
+  using VxDz;
+  using jxTc;
+  public partial class GxTp : VxTl
+  {
+    private string name;
+
+    public string Name
+    {
+      get
+      {
+        return this.name;
+      }
+      set
+      {
+        this.name = value;
+      }
+    }
+
+    /// <summary>
+    /// Both menuName and entries are cast by the callee or here; a non-string menuName throws
+    /// InvalidCastException.
+    /// </summary>
+    public static GxTp HW7r(object menuName, object entries, Dictionary<string, fxTB> commands, object data, object extras)
+    {
+      VxTl[] references = VxTl.wWoK(entries, commands, data, extras);
+      GxTp gxTp = new GxTp((string) menuName);
+      gxTp.aWoN(references);
+      return gxTp;
+    }
+
+    /// <summary>
+    /// Builds the extras array with one null slot per entry, so entries must be an array.
+    /// </summary>
+    public static GxTp OW7p(object menuName, object entries, Dictionary<string, fxTB> commands, object data)
+    {
+      int length = ((Array) entries).Length;
+      Jx7R[] arrayGuard = new Jx7R[length];
+      for (int index = 0; index < length; ++index)
+        arrayGuard[index] = null;
+      return GxTp.HW7r(menuName, entries, commands, data, arrayGuard);
+    }
+
+    /// <summary>
+    /// The order argument is accepted but not stored on a named menu.
+    /// </summary>
+    public static GxTp cW7X(object menuName, List<fxTB> commandList, int order = 0)
+    {
+      GxTp gxTp = new GxTp((string) menuName);
+      gxTp.aWoN(VxTl.wWoQ(commandList).ToArray<VxTl>());
+      return gxTp;
+    }
+  }
+}

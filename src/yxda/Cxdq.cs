@@ -1,0 +1,148 @@
+using System.Diagnostics;
+using Quaratia.Constants;
+using Quaratia.Platform.Controls;
+using DalvoBex;
+using CmB;
+using fXY;
+using KNC;
+using PUi;
+using QxsL;
+using wxDc;
+using Wzu;
+
+namespace yxda
+{
+    /// <summary>
+    /// The debugger shows each instance through ToString, which lists name, value, overridden and
+    /// determinate flags.
+    /// </summary>
+    [DebuggerDisplay("{ToString()}")]
+    public class Cxdq<T> : dxd7.YxdQ
+    {
+        private T currentValue;
+
+        protected Cxdq()
+        {
+        }
+
+        internal Cxdq(T value, PName name, bool overridden = true)
+        {
+            this.Name = name;
+            this.Value = value;
+            this.Overridden = overridden;
+        }
+
+        public T Value
+        {
+            get => this.currentValue;
+            set
+            {
+                // Equal values are ignored so cm3W only runs when the stored value actually
+                // changes.
+                if (!object.Equals((object) this.currentValue, (object) value))
+                {
+                    this.currentValue = value;
+                    this.cm3W();
+                }
+            }
+        }
+
+        private void ApplyValue(T newValue)
+        {
+            // When um3F is false the incoming value is dropped; when it is true the value is
+            // stored without calling cm3W.
+            if (this.um3F)
+            {
+                if (!object.Equals((object) this.currentValue, (object) newValue))
+                    this.currentValue = newValue;
+            }
+        }
+
+        public override void dCyw(object value) => this.ApplyValue((T) value);
+
+        public override object LCyV() => (object) this.Value;
+
+        protected override void sCy7(object value) => this.Value = (T) value;
+
+        public void jm3n(T value)
+        {
+            // While Gm3f is set, an equal value is still written and cm3W still runs; the flag is
+            // cleared afterwards.
+            if (!this.Gm3f)
+            {
+                if (object.Equals((object) this.currentValue, (object) value))
+                    return;
+            }
+            this.Gm3f = false;
+            this.currentValue = value;
+            this.cm3W();
+        }
+
+        public void im3Y(T value)
+        {
+            // The equality shortcut applies only once am35 is set, so the first call always stores
+            // and calls cm3W.
+            if (this.am35 && object.Equals((object) this.currentValue, (object) value))
+                return;
+            this.am35 = true;
+            this.currentValue = value;
+            this.cm3W();
+        }
+
+        public override kmo sCyB(ezq context)
+        {
+            kmo kmo = new kmo();
+            // The header entry records the name, whether the value is determinate, and the
+            // overridden flag.
+            kmo.Add(FxDB.bJku(408606), (kxsj) iNT.iTDD(this.Name, !this.Indeterminate, this.Overridden));
+            kmo.Add(FxDB.bJku(90226), LxHj.BmQ5<T>(this.Value, context, this.Name));
+            return kmo;
+        }
+
+        public override void HCyT(kxsj data, SXF version) => this.Value = LxHj.DmQS<T>(data, version);
+
+        public static Cxdq<T> Load(PName name, kmo propDict, SXF version)
+        {
+            Cxdq<T> cxdq = new Cxdq<T>();
+            cxdq.cm3c(name, propDict, version);
+            return cxdq;
+        }
+
+        /// <summary>
+        /// A mixed value is reported as null rather than the last stored value.
+        /// </summary>
+        public override object xCyo() => this.Indeterminate ? (object) null : (object) this.Value;
+
+        public override void XCyj(object value)
+        {
+            // Any incoming value marks the setting overridden, null included, and null also marks
+            // it mixed.
+            this.Overridden = true;
+            if (value == null)
+            {
+                this.Indeterminate = true;
+            }
+            else
+                this.jm3n((T) value);
+        }
+
+        public override object MCyp() => this.Indeterminate ? (object) null : (object) this.Value;
+
+        public override void UCyC(object value)
+        {
+            // Unlike XCyj, this leaves the overridden flag untouched.
+            if (value == null)
+            {
+                this.Indeterminate = true;
+            }
+            else
+            {
+                this.jm3n((T) value);
+            }
+        }
+
+        public override bool NCyX(Capabilities capabilities) => cxTT.QxTG.aWbr(capabilities, this.Name, (object) this.Value);
+
+        public override string ToString() => string.Format(FxDB.bJku(408918), (object) this.Name, (object) this.Value, (object) uUy.TTm0(this.Overridden), (object) uUy.TTm0(!this.Indeterminate));
+    }
+}

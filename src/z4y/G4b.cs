@@ -1,0 +1,157 @@
+namespace z4y
+{
+    using GnV;
+    using h4Q;
+    using hVv;
+    using oP8;
+    using Qf6;
+    using Wgh;
+    using yPS;
+    using YgM;
+    using cQt;
+    using wxDc;
+
+    using Quaratia.Constants;
+    using System;
+    using Quaratia.Platform;
+    using System.Collections.Generic;
+
+    public class G4b : M4A
+    {
+        /// <summary>
+        /// Sets Visible on the item OhSY returns for each name in turn; an empty names array
+        /// changes nothing.
+        /// </summary>
+        public override void tCsC(bool a, params PName[] names) { for (int k = 0; k < names.Length; k++) { var name = names[k]; OhSY(name, false, -1d).Visible = a; } }
+
+        public readonly PName[] WidthAffectingPNames;
+
+        protected bool IsStretched => StretchField;
+
+        private readonly bool StretchField;
+
+        protected readonly double FontSize;
+        internal static readonly sPq<string, string> NormalStateMap = new sPq<string, string>(FxDB.bJku(139022), FxDB.bJku(56788));
+        internal static readonly sPq<string, string> HoverStateMap = new sPq<string, string>(FxDB.bJku(139046), FxDB.bJku(56812));
+
+        protected readonly sPq<string, string>[] ControlStateMaps = new sPq<string, string>[]
+        {
+            NormalStateMap,
+            HoverStateMap,
+            new sPq<string, string>(FxDB.bJku(138044), FxDB.bJku(56840)),
+            new sPq<string, string>(FxDB.bJku(138070), FxDB.bJku(138104))
+        };
+
+        protected readonly sPq<string, string>[] TextStateMaps = new sPq<string, string>[]
+        {
+            new sPq<string, string>(FxDB.bJku(80918), FxDB.bJku(37048)),
+            new sPq<string, string>(FxDB.bJku(138134), FxDB.bJku(37070)),
+            new sPq<string, string>(FxDB.bJku(80954), FxDB.bJku(37098))
+        };
+
+        protected G4b(ControlSize controlSize, bool variableWidth, bool stretch, double fontSize, double baseWidth)
+            : base(controlSize, baseWidth)
+        {
+            // Lists every style property whose change can alter the control's width, so callers
+            // can pick out the style groups that matter for sizing.
+            WidthAffectingPNames = new[]
+            {
+                PName.BASE_STYLE,
+                PName.FILL,
+                PName.FONT_NAME,
+                PName.TYPEFACE,
+                PName.FONT_SIZE,
+                PName.FORE_GROUND_FILL,
+                PName.OPACITY,
+                PName.BOLD,
+                PName.ITALIC,
+                PName.UNDERLINE,
+                PName.BORDER_FILL,
+                PName.BORDER_WIDTH,
+                PName.LINE_PATTERN,
+                PName.BORDER_VISIBILITY,
+                PName.CORNER_RADIUS,
+                PName.CORNER_VISIBILITY,
+                PName.OUTER_SHADOW,
+                PName.INNER_SHADOW,
+                PName.TEXT_SHADOW,
+                PName.HORIZONTAL_ALIGNMENT,
+                PName.VERTICAL_ALIGNMENT,
+                PName.PADDING_LEFT,
+                PName.PADDING_TOP,
+                PName.PADDING_RIGHT,
+                PName.PADDING_BOTTOM,
+                PName.LINE_SPACING,
+                PName.CHARACTER_SPACING,
+                PName.STRIKETHROUGH,
+                PName.TEXT_BASELINE,
+                PName.LETTER_CASE,
+                PName.IMAGE_FILTER,
+                PName.IMAGE,
+                PName.IX_STYLES
+            };
+
+            // StretchField is assigned here, after the base constructor has run, so base-class
+            // code that reads IsStretched during construction sees false.
+            ahnI(variableWidth);
+            StretchField = stretch;
+            zsCZ(10d);
+            FontSize = fontSize;
+        }
+
+        public G4b(double fontSize = 72d,
+                    ControlSize controlSize = ControlSize.Regular,
+                    bool variableWidth = true)
+            :
+                    this(controlSize, variableWidth, false, fontSize, 150d)
+        {
+            // The style groups are placed between two JnP instances, with nhUT added just before
+            // the groups.
+            Es7T(new JnP(), true);
+            Es7T(nhUT, true);
+            // Passes the whole width-affecting list, so the groups appear in the same order as
+            // WidthAffectingPNames.
+            js7y(SelectStyleGroups(WidthAffectingPNames));
+            Es7T(new JnP(), true);
+        }
+        private IEnumerable<gDp> SelectStyleGroups(params PName[] pNames)
+        {
+            // Maps each name to a gDp through kCsw, in the order given; an empty array yields an
+            // empty sequence.
+            return zgc.Select<PName, gDp>(pNames, new igb<PName, gDp>(kCsw));
+        }
+
+        /// <summary>
+        /// Passes this control's FontSize to the item, so items from a G4b built with the default
+        /// use 72.
+        /// </summary>
+        protected qD0 CreateScaledItem(PName a, string x, bool displayNoneAsDefault = false) => new qD0(a, VV2.DT1g(x), displayNoneAsDefault, FontSize);
+        protected wDo CreateMappedItem(PName a, string b, string c) => new wDo(a, b, c);
+        protected bDB CreateBoundItem(PName a, string b, string c) => new bDB(a, b, c);
+        public IEnumerable<sQv> GetStyleItems()
+        {
+            return zgc.Select<uWs, sQv>(zgc.ATu5<uWs>(thUs), new igb<uWs, sQv>(x => x.rycS));
+        }
+        protected bD9<T> CreateVisualItem<T>(PName a, string x, Func<RPy<JnP, T>, QfZ> b, bool fixedWidth)
+        {
+            var dict = new RPy<JnP, T>();
+            var visual = b(dict);
+            // A fixed-width visual gets 140 for both Width and the VskV call, so the two values
+            // stay equal.
+            if (fixedWidth)
+            {
+                visual.Width = 140d;
+                visual.VskV(140d);
+            }
+            // The item is always given 72 here, whatever FontSize this control was built with.
+            return new bD9<T>(
+                           a,
+                           VV2.DT1g(x),
+                           visual,
+                           dict,
+                           72d,
+                           IsStretched ? LayoutAlignment.Stretch : LayoutAlignment.Edge
+                       );
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System;
+using Quaratia;
+using Quaratia.Client.Import;
+using Quaratia.Platform;
+using C20;
+using Cvq;
+using eCh;
+using GnV;
+using H4h;
+using Htz;
+using VnM;
+using yfM;
+
+namespace zCN
+{
+	/// <summary>
+	/// Container for an import page's content and navigation bar.
+	/// </summary>
+	public class bC3 : k4c
+	{
+		private readonly string checkBoxText;
+		private readonly bC0.jCt importController;
+
+		private JnP currentPage;
+
+		private d01.H05 pageLayout;
+
+		private V0H.H0d titleLabel;
+
+		private V0H.H0d descriptionLabel;
+
+		private Eff.wfO backButton;
+
+		private utm optionCheckBox;
+
+		private afV.SfP skipButton;
+
+		private Gfl.ffr nextButton;
+
+		private void InitializeLayout()
+		{
+			d01.H05 h05 = new d01.H05();
+			h05.nshJ(x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8);
+			h05.Oshq(x0g.Y0U.usto);
+			h05.eshP(15.0);
+			pageLayout = h05;
+			jni headerRow = new jni(true, 0.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
+			headerRow.zsCZ(k4c.thXy);
+			titleLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.H0d description = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			description.JvrU(ControlSize.Small);
+			descriptionLabel = description;
+			d01.H05 navigationBar = new d01.H05();
+			navigationBar.nshJ(x0g.Y0U.Gst8);
+			navigationBar.Oshq(x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto);
+			fnN.xn3.TsF3<int>(navigationBar, G0r.W0I.YstV, 2);
+			backButton = new tfi(hVv.VV2.DT1g(wxDc.FxDB.bJku(93974)));
+			backButton.osDP(OnBackClicked);
+			utm checkBox = new utm("", ControlSize.Regular, true, false, false, true);
+			checkBox.Text = checkBoxText;
+			optionCheckBox = checkBox;
+			optionCheckBox.Av6m(OnCheckBoxChanged);
+			afV.SfP skip = new afV.SfP();
+			skip.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94000));
+			skip.GsKX(true);
+			skipButton = skip;
+			skipButton.osDP(OnSkipClicked);
+			Gfl.ffr next = new Gfl.ffr();
+			next.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94020));
+			next.GsKX(true);
+			nextButton = next;
+			nextButton.osDP(OnNextClicked);
+			nfy.Dfb dfb = new nfy.Dfb(hVv.VV2.DT1g(wxDc.FxDB.bJku(68986)));
+			dfb.osDP(OnCancelClicked);
+			Tto.ftY ftY = new Tto.ftY(LayoutAlignment.Far, LayoutAlignment.Far, default(QxQd.SxQx));
+			ftY.VerticalAlignment = LayoutAlignment.Fit;
+			ftY.HorizontalAlignment = LayoutAlignment.Far;
+			ftY.XsoH((Padding.Right != 0.0) ? QxQd.SxQx.OmYO() : chX0);
+			d01.H05 buttonGroup = new d01.H05();
+			buttonGroup.eshP(10.0);
+			buttonGroup.Oshq(x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8);
+			buttonGroup.nshJ(x0g.Y0U.Gst8);
+			buttonGroup.ks7M(dfb, skipButton, nextButton);
+			ftY.Es7T(buttonGroup, true);
+			navigationBar.ks7M(backButton, optionCheckBox, ftY);
+			headerRow.ks7M(titleLabel, descriptionLabel);
+			pageLayout.ks7M(headerRow, navigationBar);
+			Content = pageLayout;
+		}
+
+		private void OnPageChanged(object sender, EventArgs e)
+		{
+			ShowCurrentPage();
+		}
+
+		private void OnStateChanged(object sender, EventArgs e)
+		{
+			UpdateNavigation();
+		}
+
+		private void OnCloseRequested(object sender, EventArgs e)
+		{
+			qhp5().BhXx();
+		}
+
+		private void UpdateNavigation()
+		{
+			nextButton.ts8x(importController.bhiY());
+			string text = ((importController.zhic() != ImportSteps.Finish) ? hVv.VV2.DT1g(wxDc.FxDB.bJku(94020)) : hVv.VV2.DT1g(wxDc.FxDB.bJku(94032)));
+			nextButton.Text = text;
+			skipButton.Visible = importController.Yhir();
+		}
+
+		private void ShowCurrentPage()
+		{
+			if (currentPage != null)
+			{
+				currentPage.Dispose();
+				pageLayout.cC2p(currentPage);
+			}
+			currentPage = importController.Phab();
+			fnN.xn3.TsF3<int>(currentPage, G0r.W0I.YstV, 1);
+			pageLayout.Es7T(currentPage, true);
+			backButton.Visible = importController.Jhg3();
+			optionCheckBox.Visible = false;
+			SCc page = (SCc)currentPage;
+			string text = page.Title.ToUpper();
+			titleLabel.Text = text;
+			descriptionLabel.Text = page.Description;
+		}
+
+		private void OnKeyDown(object sender, Cvq.gv7 e)
+		{
+			if (e.ivPu() == Quaratia.Constants.AxKeys.Enter)
+			{
+				OnNextClicked(sender, null);
+				e.RvPa(true);
+			}
+		}
+
+		private void OnCheckBoxChanged(object sender, EventArgs e)
+		{
+		}
+
+		private void OnBackClicked(object sender, a2t e)
+		{
+			((SCc)currentPage).GC46();
+			importController.Ghal();
+		}
+
+		private void OnSkipClicked(object sender, a2t e)
+		{
+			((SCc)currentPage).GC46();
+			importController.whaC();
+		}
+
+		private void OnNextClicked(object sender, a2t e)
+		{
+			((SCc)currentPage).GC46();
+			importController.shaZ();
+		}
+
+		private void OnCancelClicked(object sender, a2t e)
+		{
+			qhp5().mhXR();
+		}
+	}
+}

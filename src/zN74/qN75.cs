@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+
+namespace zN74
+{
+    /// <summary>
+    /// Edits the wait time of a wait action through a numeric field followed by a unit label.
+    /// </summary>
+    public class qN75 : FNaU.aNa1
+    {
+        private readonly Quaratia.DocumentModel.Interaction.IxWaitAction waitAction;
+
+        private readonly mUmu.QUmS waitTimeField;
+
+        private static qN75 instance;
+
+        public qN75(Quaratia.DocumentModel.Interaction.IxWaitAction action)
+        {
+			dLvA.DLvO.MTTr();
+			// One row; the second column takes the remaining width after the field.
+			WUWq.fUWM batchField = new WUWq.fUWM((IEnumerable<iU02.OU0J>)new iU02.OU0J[1]
+			{
+				iU02.OU0J.VUWy
+			}, (IEnumerable<iU02.OU0J>)new iU02.OU0J[2]
+			{
+				iU02.OU0J.PUWI,
+				iU02.OU0J.VUWy
+			});
+			mUmu.QUmS maxField = new mUmu.QUmS(true);
+			maxField.VUvY(Quaratia.Platform.ControlSize.Regular);
+			waitTimeField = maxField;
+			nUd5.yUdP directionLabel = FNaU.aNa1.oNas(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182640)));
+			batchField.WOFX(new XOFN.YOFg[2]
+			{
+				waitTimeField,
+				directionLabel
+			});
+			Content = FNaU.aNa1.zNaO(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(183764)), batchField, true);
+			waitAction = action;
+			// The value is loaded before the handler is attached, so the initial assignment does
+			// not write to the action.
+			waitTimeField.Value = waitAction.WaitTime;
+			waitTimeField.vUhv(new EventHandler(OnWaitTimeChanged));
+		}
+
+		private void OnWaitTimeChanged(object sender, EventArgs e)
+		{
+			// The field value is rounded to a whole number with midpoints away from zero, e.g. 2.5
+			// becomes 3 and -2.5 becomes -3.
+			waitAction.WaitTime = (int)tVuE.XVuG.CVuK(waitTimeField.Value, 0, MidpointRounding.AwayFromZero);
+		}
+
+		internal static bool RF03()
+		{
+			return instance == null;
+		}
+
+		internal static qN75 YF0G()
+		{
+			return instance;
+		}
+    }
+}

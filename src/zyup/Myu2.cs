@@ -1,0 +1,286 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Quaratia.DocumentModel.Objects;
+using Quaratia.Platform.ObjectPersistanceContext;
+
+namespace zyup
+{
+    public static partial class Myu2
+    {
+
+        public static readonly string tylO;
+
+        public static readonly string xylA;
+
+        public static readonly string tylM;
+
+        public static readonly string tylq;
+
+        public static readonly string fylL;
+
+        public static readonly string pylF;
+
+        public static readonly IxStyleState[] vyls;
+
+        public static bool pyl9;
+
+        private static readonly Regex iylH;
+
+        private static bool eylT;
+
+        public static string Fyuz(object text)
+        {
+            return string.Concat((string)text, lLQ0.ELQe.ULf1(329748));
+        }
+
+        /// <summary>
+        /// Flags combine by OR, so any mix of selected, error and disabled is one state value; none
+        /// set gives Normal.
+        /// </summary>
+        public static IxStyleState SyKx(bool selected, bool error, bool disabled)
+        {
+            IxStyleState state = IxStyleState.Normal;
+            if (selected) state |= IxStyleState.Selected;
+            if (error) state |= IxStyleState.Error;
+            if (disabled) state |= IxStyleState.Disabled;
+            return state;
+        }
+
+        public static void eyKr(this object page, object context)
+        {
+            Myu2.apv closure = new Myu2.apv();
+            closure.hrc = (kyWe.nyWn)context;
+            closure.page = (qyUr.IyUx)page;
+            // The adaptive views are handed to yyUT only when the check on them passes; otherwise
+            // the page is not walked.
+            if (eVaz.mVap.yV7Q<COnD.eOn7>(lyUF.QyUL.AdaptiveViews(closure.page)))
+            {
+                lyUF.QyUL.yyUT(closure.page, new bVak.tVal<COnD.eOn7>(closure.jda), false, true);
+            }
+        }
+
+        public static void KyKg(this object diagram, object context)
+        {
+            foreach (eI6b.FI6j widget in ((SIDp.xID2)diagram).OICb())
+            {
+                vyKN(widget, context);
+            }
+        }
+
+        public static void vyKN(this object widget, object context)
+        {
+            string widgetId = ((kyWe.nyWn)context).HyWR((eI6b.FI6j)widget);
+            // Uncontained widgets also register QL6A() with the context.
+            if (!((eI6b.FI6j)widget).IsContained)
+            {
+                ((kyWe.nyWn)context).DyXF(((eI6b.FI6j)widget).QL6A());
+            }
+            // Plain text takes UyKA instead of nyKc; every other widget gets its box from nyKc
+            // before its type-specific pass.
+            PlainTextObject plainText = widget as PlainTextObject;
+            if (plainText != null)
+            {
+                UyKA(plainText, context);
+            }
+            else
+            {
+                nyKc(widget, context, widgetId);
+            }
+            SelectionButton selectionButton = widget as SelectionButton;
+            if (selectionButton != null)
+            {
+                UyKU(selectionButton, context);
+            }
+            TextRectObject textRect = widget as TextRectObject;
+            if (textRect != null)
+            {
+                uyKM(textRect, context);
+            }
+            Repeater repeater = widget as Repeater;
+            if (repeater != null)
+            {
+                YyK1(repeater, context);
+            }
+            DynamicPanel dynamicPanel = widget as DynamicPanel;
+            if (dynamicPanel != null)
+            {
+                FyKy(dynamicPanel, context);
+            }
+            // A screenshot is exported as a screenshot only; the reference branch runs just when
+            // the widget is not one.
+            Screenshot screenshot = widget as Screenshot;
+            ReferenceDiagramObject reference = widget as ReferenceDiagramObject;
+            if (screenshot != null)
+            {
+                HyKV(screenshot, context);
+            }
+            else if (reference != null)
+            {
+                iyKI(reference, context);
+            }
+            InlineFrame inlineFrame = widget as InlineFrame;
+            if (inlineFrame != null)
+            {
+                jyKO(inlineFrame, context);
+            }
+            Layer layer = widget as Layer;
+            if (layer != null)
+            {
+                pyKF(layer, context);
+            }
+            Connector connector = widget as Connector;
+            if (connector != null)
+            {
+                gyKs(connector, context);
+            }
+        }
+
+        private static void nyKc(object widget, object context, object widgetId)
+        {
+            string styleId = ((kyWe.nyWn)context).CyZi();
+            string elementId = string.Concat((string)widgetId, lLQ0.ELQe.ULf1(1512), styleId);
+            DynamicPanel dynamicPanel = widget as DynamicPanel;
+            if (dynamicPanel != null)
+            {
+                // A fixed panel takes a separate path; fit-to-content decides both flags passed
+                // here, so they are always opposite.
+                if (dynamicPanel.IsFixed)
+                {
+                    ((kyWe.nyWn)context).tyXX().xy0E(elementId, dynamicPanel, dynamicPanel.FitToContent, true, !dynamicPanel.FitToContent, 0d, null);
+                }
+                else if (dynamicPanel.FitToContent)
+                {
+                    QA5e.pA5n bounds = dynamicPanel.xI4u();
+                    ((kyWe.nyWn)context).tyXX().Uy03(elementId, bounds.Location, true, null);
+                }
+                else
+                {
+                    ((kyWe.nyWn)context).tyXX().ey0M(elementId, Sy0I.Fy0V.dy0o(dynamicPanel), 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+                }
+                // Panels return here because their states are registered later by FyKy with their
+                // own geometry.
+                return;
+            }
+            if (widget is Connector)
+            {
+                // Connectors use their bounds adjusted by KA5W rather than the raw rect.
+                QA5e.pA5n bounds = Sy0I.Fy0V.dy0o(widget);
+                ((kyWe.nyWn)context).tyXX().Cy0y((string)widgetId, bounds.KA5W(lMNp.XMN2.OMcQ), ((eI6b.FI6j)widget).Rotation, ((eI6b.FI6j)widget).Opacity, styleId, IxStyleState.Normal, null);
+                return;
+            }
+            // Layers and repeaters register no box here; repeaters are registered by YyK1 with
+            // their own styles.
+            if (widget is Layer || widget is Repeater)
+            {
+                return;
+            }
+            double opacity = ((eI6b.FI6j)widget).Opacity;
+            VectorShape vectorShape = widget as VectorShape;
+            if (vectorShape != null)
+            {
+                // Only when rypD(false) holds is the shape's opacity multiplied by the border
+                // fill's factor, e.g. 0.8 × 0.5 gives 0.4; otherwise the widget opacity stands.
+                if (vectorShape.rypD(false))
+                    opacity *= vectorShape.BorderFill.aFNZ(out gAlY.qAlB _);
+            }
+            ((kyWe.nyWn)context).tyXX().Cy0y((string)widgetId, Sy0I.Fy0V.dy0o(widget), ((eI6b.FI6j)widget).Rotation, opacity, styleId, IxStyleState.Normal, null);
+        }
+
+        private static void HyKV(this object screenshot, object context)
+        {
+            string widgetId = ((kyWe.nyWn)context).HyWR((eI6b.FI6j)screenshot);
+            QA5e.pA5n bounds = Sy0I.Fy0V.dy0o(screenshot);
+            string styleId = ((kyWe.nyWn)context).CyZi();
+            ((kyWe.nyWn)context).tyXX().ey0M(string.Concat(widgetId, lLQ0.ELQe.ULf1(1512), styleId), bounds, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+            eyK5(screenshot, context, widgetId);
+        }
+
+        public static void iyKI(this object reference, object context)
+        {
+            // The reference is pushed on OyXD() for the nested walk and popped at the end, even
+            // for a bad master, so push and pop always pair.
+            eVaz.mVap.WVDJ<ReferenceDiagramObject>(((kyWe.nyWn)context).OyXD(), (ReferenceDiagramObject)reference);
+            ((ReferenceDiagramObject)reference).Uy6k();
+            // A bad master registers nothing and its page is not walked.
+            if (!((ReferenceDiagramObject)reference).BadMaster)
+            {
+                ((kyWe.nyWn)context).DyXF(((ReferenceDiagramObject)reference).ReferredMaster.QL6A());
+                ((ReferenceDiagramObject)reference).vy6K();
+                KyKg(((ReferenceDiagramObject)reference).ReferredPage.Diagram, context);
+            }
+            eVaz.mVap.lVDz<ReferenceDiagramObject>(((kyWe.nyWn)context).OyXD());
+        }
+
+        public static void FyKy(this object panel, object context)
+        {
+            string panelId = ((kyWe.nyWn)context).HyWR((eI6b.FI6j)panel);
+            DynamicPanel dynamicPanel = (DynamicPanel)panel;
+            // Panel diagrams are walked before any state is registered, so nested widgets get
+            // their ids and styles first.
+            foreach (SyMy.ByMI panelDiagram in dynamicPanel.PanelDiagrams)
+            {
+                KyKg(panelDiagram, context);
+            }
+            int stateIndex = 0;
+            foreach (cyM2.syMJ panelState in dynamicPanel.PanelStates)
+            {
+                // State ids are the panel id, a separator and the zero-based position in
+                // PanelStates, so reordering states renames every state after the moved one.
+                string stateId = string.Concat(panelId, lLQ0.ELQe.ULf1(329764), stateIndex.ToString());
+                Dictionary<string, string> styles = new Dictionary<string, string>();
+                // The view suffix is added only inside an adaptive view; the base view keeps the
+                // bare state id.
+                string viewSuffix = ((kyWe.nyWn)context).CurrentAdaptiveView != null
+                    ? string.Concat(lLQ0.ELQe.ULf1(67674), ((kyWe.nyWn)context).CyZi())
+                    : "";
+                YyK7(context, panelState.nyOu(), true, string.Concat(stateId, viewSuffix), styles);
+                if (dynamicPanel.FitToContent)
+                {
+                    // Fit-to-content states get bounds measured from that state's own content plus
+                    // the panel padding, so each state can differ in size; only state 0 is flagged
+                    // as the initially shown one.
+                    lMNp.XMN2 stateBounds = dynamicPanel.by7R(stateIndex, true, false, false, false, false, false) + dynamicPanel.DYNAMIC_PANEL_PADDING;
+                    QA5e.pA5n stateRect = stateBounds.qMNz();
+                    ((kyWe.nyWn)context).tyXX().ky0G(string.Concat(stateId, lLQ0.ELQe.ULf1(1512), ((kyWe.nyWn)context).CyZi()), stateRect, stateIndex == 0, styles);
+                }
+                else
+                {
+                    // Without fit-to-content every state shares the panel's rect, padded the same
+                    // way, so switching states keeps the size fixed.
+                    QA5e.pA5n panelRect = ((eI6b.FI6j)panel).Rect;
+                    ((kyWe.nyWn)context).tyXX().Cy0y(stateId, panelRect.mA4m() + dynamicPanel.DYNAMIC_PANEL_PADDING, 0d, 1d, ((kyWe.nyWn)context).CyZi(), IxStyleState.Normal, styles);
+                }
+                string contentId = string.Concat(stateId, lLQ0.ELQe.ULf1(329780), ((kyWe.nyWn)context).CyZi());
+                ((kyWe.nyWn)context).tyXX().Ky0Y(contentId, panelState.nyOu());
+                stateIndex++;
+            }
+        }
+
+        public static void YyK1(this object repeater, object context)
+        {
+            // Inner repeaters are skipped here, so only outermost repeaters are registered and
+            // walked.
+            if (((Repeater)repeater).IsInnerRepeater)
+            {
+                return;
+            }
+            ((kyWe.nyWn)context).iyX9((Repeater)repeater);
+            Dictionary<string, string> styles = new Dictionary<string, string>();
+            // Later pairs overwrite earlier ones with the same key, so border styles win over back
+            // styles on clashes.
+            foreach (MV8j.aV89<string, string> backStyle in Sy0I.Fy0V.fy0b(((Repeater)repeater).RepeaterBackColor, VOPp.oOP2.ColorSaturation(((kyWe.nyWn)context).pyZL()), QA5e.pA5n.WA4l))
+            {
+                styles[backStyle.First] = backStyle.BV8v();
+            }
+            foreach (MV8j.aV89<string, string> borderStyle in Sy0I.Fy0V.ey0B(((Repeater)repeater).BorderWidth, ((Repeater)repeater).BorderStyle, ((Repeater)repeater).BorderColor, ((eI6b.FI6j)repeater).BorderVisibility, ((Repeater)repeater).CornerRadius, ((eI6b.FI6j)repeater).CornerVisibility, ((eI6b.FI6j)repeater).BoxModel, VOPp.oOP2.ColorSaturation(((kyWe.nyWn)context).pyZL())))
+            {
+                styles[borderStyle.First] = borderStyle.BV8v();
+            }
+            string repeaterId = ((kyWe.nyWn)context).HyWR((eI6b.FI6j)repeater);
+            ((kyWe.nyWn)context).tyXX().Cy0y(repeaterId, Sy0I.Fy0V.dy0o(repeater), 0d, ((eI6b.FI6j)repeater).Opacity, ((kyWe.nyWn)context).CyZi(), IxStyleState.Normal, styles);
+            ((kyWe.nyWn)context).tyXX().iyWg(true);
+            KyKg(((Repeater)repeater).BaseDiagram, context);
+            ((kyWe.nyWn)context).tyXX().iyWg(false);
+        }
+    }
+}
