@@ -1160,7 +1160,7 @@ this[PName.LINE_SPACING]
 public
 
 GreV<
-MreX
+TextIndent
 
 >
 
@@ -1173,7 +1173,7 @@ ListInfoEntry
 (
 
 GreV<
-MreX
+TextIndent
 
 >
 
@@ -1183,7 +1183,7 @@ this[PName.BULLETED_LIST]
 public
 
 GreV<
-BlG
+ImageAsset
 
 >
 
@@ -1196,7 +1196,7 @@ ImageEntry
 (
 
 GreV<
-BlG
+ImageAsset
 
 >
 
@@ -1206,7 +1206,7 @@ this[PName.IMAGE]
 public
 
 GreV<
-BlG
+ImageAsset
 
 >
 
@@ -1219,7 +1219,7 @@ BackImageEntry
 (
 
 GreV<
-BlG
+ImageAsset
 
 >
 
@@ -1229,7 +1229,7 @@ this[PName.BACK_IMAGE]
 public
 
 GreV<
-drkA
+AlignmentPair
 
 >
 
@@ -1242,7 +1242,7 @@ ImageAlignmentEntry
 (
 
 GreV<
-drkA
+AlignmentPair
 
 >
 
@@ -2816,7 +2816,7 @@ value
 public
 
 
-MreX
+TextIndent
 
 
 
@@ -2852,7 +2852,7 @@ value
 public
 
 
-BlG
+ImageAsset
 
 
 
@@ -2888,7 +2888,7 @@ value
 public
 
 
-BlG
+ImageAsset
 
 
 
@@ -2924,7 +2924,7 @@ value
 public
 
 
-drkA
+AlignmentPair
 
 
 
@@ -3031,7 +3031,7 @@ value
 }
 public
 
-zlY
+StateStyleCollection
 
 
 GetIxStyles
@@ -3055,7 +3055,7 @@ void
 
 
 SetIxStyles(
-zlY
+StateStyleCollection
 
 ixStyles)
 {znll(PName.IX_STYLES,

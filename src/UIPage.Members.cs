@@ -7,7 +7,7 @@ using Quaratia.Platform;
 
 public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 {
-		private void ShowExtraContextMenu(xAPw.dAPE at, cVMk element)
+		private void ShowExtraContextMenu(global::Quaratia.Geometry.Vector2D at, cVMk element)
 		{
 			if (YgRr == null)
 			{
@@ -26,7 +26,7 @@ public partial class UIPage : hUXG.TUXY<YUlT.KUlH>
 			element.MOF8(at, YgRr);
 		}
 
-		public override void ShowContextMenu(xAPw.dAPE at, XOFN.YOFg o)
+		public override void ShowContextMenu(global::Quaratia.Geometry.Vector2D at, XOFN.YOFg o)
 		{
 			// A null cell means no menu; OnNodeContextMenuQuery uses the same test, so the two
 			// agree on when a menu exists.

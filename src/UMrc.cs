@@ -1,21 +1,21 @@
-using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO;using hAJm;using QA5e;using xAPw;using zAia;namespace xMrV{
+using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO;using hAJm;using pA5n = global::Geometry.Rect;using dAPE = global::Quaratia.Geometry.Vector2D;using zAia;namespace xMrV{
 	internal class UMrc:CA2X.YA2W
 	{
 		/// <summary>
 		/// quadrantPoints walks the unit ellipse at 0, 90, 180, 270 and back to 0 degrees. The
 		/// repeated first entry lets quadrant 4 read index 4 as its end.
 		/// </summary>
-		private IEnumerable<dAPE>shapePoints;private List<HAil>wedgeCorners;private List<HAil>arcCorners;private bool borderCollapsed;private static readonly dAPE[]quadrantPoints=new dAPE[]{new dAPE(1,0.5),new dAPE(0.5,1),new dAPE(0,0.5),new dAPE(0.5,0),new dAPE(1,0.5),};protected override void Init(SVST.kVS9<gAg0.QAge> fragment,Shape shape,pA5n size,double borderWidth,
+		private IEnumerable<dAPE>shapePoints;private List<PathAdjuster>wedgeCorners;private List<PathAdjuster>arcCorners;private bool borderCollapsed;private static readonly dAPE[]quadrantPoints=new dAPE[]{new dAPE(1,0.5),new dAPE(0.5,1),new dAPE(0,0.5),new dAPE(0.5,0),new dAPE(1,0.5),};protected override void Init(SVST.kVS9<gAg0.QAge> fragment,Shape shape,pA5n size,double borderWidth,
 			BoxModel boxModel,double borderRadius,bool ignoreInteraction,NMgO.IMgU state)
 		{base.Init(fragment,shape,size,borderWidth,boxModel,borderRadius,ignoreInteraction,state);shapePoints=eMrM(XAzM());
-			var corners=eVaz.mVap.lVD1(HAil.IAi4(eVaz.mVap.Select(shapePoints,ScaleToSize)));bool foundOuterPoint=false,foundInnerPoint=false,upward=false,downward=false;
-			int index=0;wedgeCorners=new List<HAil>();arcCorners=new List<HAil>();
+			var corners=eVaz.mVap.lVD1(PathAdjuster.IAi4(eVaz.mVap.Select(shapePoints,ScaleToSize)));bool foundOuterPoint=false,foundInnerPoint=false,upward=false,downward=false;
+			int index=0;wedgeCorners=new List<PathAdjuster>();arcCorners=new List<PathAdjuster>();
 			// This walks the corners cyclically, wrapping the index, until both the arc run and
 			// the wedge run have been collected. It assumes the outline contains both kinds of
 			// transition, or it never ends.
 			while(!foundInnerPoint||!downward)
 			{
-				var p=corners[index];bool inner=p.PABU.YA5F(),outer=p.HAB1.YA5F();
+				var p=corners[index];bool inner=p.PABU.HasNaN,outer=p.HAB1.HasNaN;
 				bool hasFoundInnerPoint=!inner&&outer;var hasFoundOuterPoint=inner&&!outer;
 				if(hasFoundInnerPoint&&!foundInnerPoint)foundOuterPoint=true;
 				if(hasFoundOuterPoint&&!downward)upward=true;
@@ -64,7 +64,7 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			{borderCollapsed=arcCorners.Count>3^eAzo>0&&IsWedgeTooNarrow(eAzo);}
 		}
 		private IEnumerable<iA8Z.nA8X>BuildPath(double inset=0)
-		{if(tVuE.XVuG.cVuv(inset,0.00001))return pA27(eVaz.mVap.lVD1(HAil.IAi4(eVaz.mVap.Select(shapePoints,ApplyTransform))),false);return BuildInsetPath(inset);}
+		{if(tVuE.XVuG.cVuv(inset,0.00001))return pA27(eVaz.mVap.lVD1(PathAdjuster.IAi4(eVaz.mVap.Select(shapePoints,ApplyTransform))),false);return BuildInsetPath(inset);}
 		private IEnumerable<iA8Z.nA8X>BuildInsetPath(double displacement)
 		{var inwardDisplacement=displacement;var wedge=wedgeCorners;if(displacement>0&&IsWedgeTooNarrow(displacement))
 			{if(arcCorners.Count<=3)return GetWedgeTriangle();}
@@ -142,7 +142,7 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			// 36 < 64, which is too narrow.
 			dAPE l2_1=wedgeCorners[0].zABy-wedgeCorners[2].zABy;
 
-			return l2_1.GAPp()<(displacement*displacement*4);
+			return l2_1.LengthSquared()<(displacement*displacement*4);
 		}
 		private IEnumerable<iA8Z.nA8X>GetWedgeTriangle()
 		{
@@ -178,9 +178,9 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 					return;
 				}
 				var distToC=firstEdge.SAJr-secondEdge.mAJg;
-				double a1=distToC.GAPp();
+				double a1=distToC.LengthSquared();
 				distToC=secondEdge.SAJr-firstEdge.mAJg;
-				double a2=distToC.GAPp();
+				double a2=distToC.LengthSquared();
 				// This keeps the apex edge only when the offset edges end closer together at the
 				// apex than at their far ends.
 				if(a1<a2)
@@ -204,8 +204,8 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			dAPE startPoint=PointOnEllipse(startAngle),endPoint=PointOnEllipse(endAngle);
 			// The wA5i entries pad each straight edge to three points, matching the three points
 			// each Bezier arc segment contributes, so the list stays in whole corner triples.
-			dAPE[]startLine={startPoint,dAPE.wA5i,dAPE.wA5i},
-			centerLine={new dAPE(0.5,0.5),dAPE.wA5i,dAPE.wA5i};
+			dAPE[]startLine={startPoint,dAPE.NaN,dAPE.NaN},
+			centerLine={new dAPE(0.5,0.5),dAPE.NaN,dAPE.NaN};
 			// When the start angle exceeds the end angle the wedge wraps past 0 degrees, so
 			// emitting begins in the skipping state and arc output resumes only at the end
 			// quadrant.
@@ -250,7 +250,7 @@ using System;using System.Collections.Generic;using Quaratia.Platform;using fAJO
 			var radiusWidth=width;var radiusHeight=height;
 			// The x axis is divided by the width-to-height ratio so the ellipse becomes a circle
 			// of radius height, and the arc is built there and scaled back.
-			var scale=new lMNp.XMN2((radiusWidth)/radiusHeight,1);
+			var scale=new global::Geometry.Size2D((radiusWidth)/radiusHeight,1);
 			start=start/scale;end=end/scale;center=center/scale;
 			var arc=new oAJZ.dAJX(start,end,center,radiusHeight,false);
 			var bezier=arc.jA8C();foreach(var point in new[]{bezier.mAJg*scale,

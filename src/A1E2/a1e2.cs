@@ -75,16 +75,16 @@ namespace R1w1
         private bool flagged;
         
         private q1wx.C1Ez clientState;
-        private pIyO.UIyU stateChangedHandlers;
-        private pIyO.UIyU modifiedHandlers;
+        private pIyO.SimpleWeakEvent stateChangedHandlers;
+        private pIyO.SimpleWeakEvent modifiedHandlers;
         
-        private pIyO.UIyU committedHandlers;
-        private pIyO.UIyU externalCommitHandlers;
+        private pIyO.SimpleWeakEvent committedHandlers;
+        private pIyO.SimpleWeakEvent externalCommitHandlers;
         
-        private pIyO.UIyU undoneHandlers;
-        private pIyO.UIyU notifyHandlers;
+        private pIyO.SimpleWeakEvent undoneHandlers;
+        private pIyO.SimpleWeakEvent notifyHandlers;
         
-        private lIy9.QIyF<D1wy.m1lL> progressHandlers;
+        private lIy9.WeakEvent<D1wy.m1lL> progressHandlers;
         
         private bool committed;
         private bool undone;
@@ -166,13 +166,13 @@ namespace R1w1
         public void J1wB(System.EventHandler a)
         {
             if (this.stateChangedHandlers == null)
-                this.stateChangedHandlers = new pIyO.UIyU();
+                this.stateChangedHandlers = new pIyO.SimpleWeakEvent();
             this.stateChangedHandlers.Add(a, true);
         }
         
         public void y1wY(System.EventHandler a)
         {
-            pIyO.UIyU handlers = this.stateChangedHandlers;
+            pIyO.SimpleWeakEvent handlers = this.stateChangedHandlers;
             if (handlers == null)
                 return;
             handlers.Remove(a);
@@ -180,22 +180,22 @@ namespace R1w1
         
         private void RaiseStateChanged(System.EventArgs a)
         {
-            pIyO.UIyU handlers = this.stateChangedHandlers;
+            pIyO.SimpleWeakEvent handlers = this.stateChangedHandlers;
             if (handlers == null)
                 return;
-            handlers.vIyi(this, a);
+            handlers.Raise(this, a);
         }
         
         public void IL5Y(System.EventHandler a)
         {
             if (this.modifiedHandlers == null)
-                this.modifiedHandlers = new pIyO.UIyU();
+                this.modifiedHandlers = new pIyO.SimpleWeakEvent();
             this.modifiedHandlers.Add(a, true);
         }
         
         public void gL53(System.EventHandler a)
         {
-            pIyO.UIyU handlers = this.modifiedHandlers;
+            pIyO.SimpleWeakEvent handlers = this.modifiedHandlers;
             if (handlers == null)
                 return;
             handlers.Remove(a);
@@ -203,22 +203,22 @@ namespace R1w1
         
         public virtual bool kL5H()
         {
-            pIyO.UIyU handlers = this.modifiedHandlers;
+            pIyO.SimpleWeakEvent handlers = this.modifiedHandlers;
             if (handlers != null)
-                handlers.vIyi(this, System.EventArgs.Empty);
+                handlers.Raise(this, System.EventArgs.Empty);
             return true;
         }
         
         public void A1wG(System.EventHandler a)
         {
             if (this.committedHandlers == null)
-                this.committedHandlers = new pIyO.UIyU();
+                this.committedHandlers = new pIyO.SimpleWeakEvent();
             this.committedHandlers.Add(a, true);
         }
         
         public void k1wE(System.EventHandler a)
         {
-            pIyO.UIyU handlers = this.committedHandlers;
+            pIyO.SimpleWeakEvent handlers = this.committedHandlers;
             if (handlers == null)
                 return;
             handlers.Remove(a);
@@ -230,9 +230,9 @@ namespace R1w1
         /// </summary>
         public virtual void Commit()
         {
-            pIyO.UIyU handlers = this.committedHandlers;
+            pIyO.SimpleWeakEvent handlers = this.committedHandlers;
             if (handlers != null)
-                handlers.vIyi(this, System.EventArgs.Empty);
+                handlers.Raise(this, System.EventArgs.Empty);
             RaiseStateChanged(System.EventArgs.Empty);
             N1wq(true);
         }
@@ -240,13 +240,13 @@ namespace R1w1
         public void lL5G(System.EventHandler a)
         {
             if (this.externalCommitHandlers == null)
-                this.externalCommitHandlers = new pIyO.UIyU();
+                this.externalCommitHandlers = new pIyO.SimpleWeakEvent();
             this.externalCommitHandlers.Add(a, true);
         }
         
         public void AL5E(System.EventHandler a)
         {
-            pIyO.UIyU handlers = this.externalCommitHandlers;
+            pIyO.SimpleWeakEvent handlers = this.externalCommitHandlers;
             if (handlers == null)
                 return;
             handlers.Remove(a);
@@ -254,22 +254,22 @@ namespace R1w1
         
         public virtual bool CL6z()
         {
-            pIyO.UIyU handlers = this.externalCommitHandlers;
+            pIyO.SimpleWeakEvent handlers = this.externalCommitHandlers;
             if (handlers != null)
-                handlers.vIyi(this, System.EventArgs.Empty);
+                handlers.Raise(this, System.EventArgs.Empty);
             return true;
         }
         
         public void h1wt(System.EventHandler a)
         {
             if (this.undoneHandlers == null)
-                this.undoneHandlers = new pIyO.UIyU();
+                this.undoneHandlers = new pIyO.SimpleWeakEvent();
             this.undoneHandlers.Add(a, true);
         }
         
         public void s1wd(System.EventHandler a)
         {
-            pIyO.UIyU handlers = this.undoneHandlers;
+            pIyO.SimpleWeakEvent handlers = this.undoneHandlers;
             if (handlers == null)
                 return;
             handlers.Remove(a);
@@ -281,9 +281,9 @@ namespace R1w1
         /// </summary>
         public virtual void vLCy()
         {
-            pIyO.UIyU handlers = undoneHandlers;
+            pIyO.SimpleWeakEvent handlers = undoneHandlers;
             if (handlers != null)
-                handlers.vIyi(this, System.EventArgs.Empty);
+                handlers.Raise(this, System.EventArgs.Empty);
             SetUndone(true);
             RaiseStateChanged(System.EventArgs.Empty);
         }
@@ -291,13 +291,13 @@ namespace R1w1
         public void i1wh(System.EventHandler a)
         {
             if (this.notifyHandlers == null)
-                this.notifyHandlers = new pIyO.UIyU();
+                this.notifyHandlers = new pIyO.SimpleWeakEvent();
             this.notifyHandlers.Add(a, true);
         }
         
         public void C1wo(System.EventHandler a)
         {
-            pIyO.UIyU handlers = this.notifyHandlers;
+            pIyO.SimpleWeakEvent handlers = this.notifyHandlers;
             if (handlers == null)
                 return;
             handlers.Remove(a);
@@ -305,9 +305,9 @@ namespace R1w1
         
         public virtual void nL5j()
         {
-            pIyO.UIyU handlers = this.notifyHandlers;
+            pIyO.SimpleWeakEvent handlers = this.notifyHandlers;
             if (handlers != null)
-                handlers.vIyi(this, System.EventArgs.Empty);
+                handlers.Raise(this, System.EventArgs.Empty);
         }
         
         /// <summary>
@@ -316,13 +316,13 @@ namespace R1w1
         public void A1wf(System.EventHandler<D1wy.m1lL> a)
         {
             if (this.progressHandlers == null)
-                this.progressHandlers = new lIy9.QIyF<D1wy.m1lL>();
+                this.progressHandlers = new lIy9.WeakEvent<D1wy.m1lL>();
             this.progressHandlers.Add(a, true);
         }
         
         public void Y1wv(System.EventHandler<D1wy.m1lL> a)
         {
-            lIy9.QIyF<D1wy.m1lL> handlers = this.progressHandlers;
+            lIy9.WeakEvent<D1wy.m1lL> handlers = this.progressHandlers;
             if (handlers == null)
                 return;
             handlers.Remove(a);
@@ -334,9 +334,9 @@ namespace R1w1
         protected void M1wO(string a)
         {
             D1wy.m1lL args = new D1wy.m1lL(a);
-            lIy9.QIyF<D1wy.m1lL> handlers = this.progressHandlers;
+            lIy9.WeakEvent<D1wy.m1lL> handlers = this.progressHandlers;
             if (handlers != null)
-                handlers.vIyi(this, args);
+                handlers.Raise(this, args);
         }
         
         /// <summary>
@@ -362,12 +362,12 @@ namespace R1w1
                 return null;
             // If this edit is already a group, the later edit is appended to it, so repeated
             // merges grow one group instead of nesting groups.
-            v1Gq.v1GM group = this as v1Gq.v1GM;
+            v1Gq.CompositeEdit group = this as v1Gq.CompositeEdit;
             if (group == null)
             {
                 // A new group takes this edit first and the later edit second, so the group's
                 // order follows time.
-                group = new v1Gq.v1GM(new R1w1.D1wy[]{this, edit});
+                group = new v1Gq.CompositeEdit(new R1w1.D1wy[]{this, edit});
                 // The new group copies this edit's flag and client state, so callers see the same
                 // values on the group as on the first edit.
                 group.z1wT(W1wH());
@@ -437,7 +437,7 @@ namespace x1wR
     /// <summary>
     /// A command object for managing Masters
     /// </summary>
-    public class n1wC : v1Gq.v1GM
+    public class n1wC : v1Gq.CompositeEdit
     {
         /// <summary>
         /// The list is stored as the group's members, so the first member has to be the master

@@ -273,7 +273,7 @@ namespace A7P
         }
 
         void OnTreeSelectionChanged(
-            object sender, S2p.i2D<acV.LcP> e)
+            object sender, S2p.ValueEventArgs<acV.LcP> e)
         {
             // The selected value is pushed to the client before the context is recomputed, so the
             // context reflects the new selection.
@@ -410,7 +410,7 @@ namespace A7P
             }
             if(pxsC.gxsT.op_Inequality(diagram, null))
             {
-                foreach(YJv.oJ2 widget in LJz.CJm.l0mS(diagram.DiagramObjects, true, true,
+                foreach(YJv.oJ2 widget in LJz.DiagramObjectExtensions.FlattenObjects(diagram.DiagramObjects, true, true,
                 false, true, false, false, null))
                 {
                     if(widget.EmsJ() == id)

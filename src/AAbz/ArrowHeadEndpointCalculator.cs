@@ -43,9 +43,9 @@ namespace AAbz
 
             // If either point or direction is degenerate, nothing is added and the segments are
             // left untrimmed.
-            if (arrowPoint.YA5F() || direction.YA5F()) return;
+            if (arrowPoint.HasNaN || direction.HasNaN) return;
 
-            direction = direction / direction.yA5x();
+            direction = direction / direction.Length();
             var firstFigure = c1Rc.l1RN.l1RA(startArrow);
             // The start figure takes the reversed direction so it points away from the line,
             // toward the start point.
@@ -72,9 +72,9 @@ namespace AAbz
             {
                 var secondOffset = SAii(startArrow, RAiZ);
                 var secondPoint = SAi0(changedSegments, secondOffset, out var secondDirection, out fAJO.cAJU _);
-                if (!secondPoint.YA5F() && !secondDirection.YA5F())
+                if (!secondPoint.HasNaN && !secondDirection.HasNaN)
                 {
-                    CAiu.AddRange(PAiB(-secondDirection / secondDirection.yA5x(), secondPoint, secondFigure));
+                    CAiu.AddRange(PAiB(-secondDirection / secondDirection.Length(), secondPoint, secondFigure));
                 }
             }
 
@@ -108,9 +108,9 @@ namespace AAbz
                 direction = -direction;
             }
 
-            if (arrowPoint.YA5F() || direction.YA5F()) return;
+            if (arrowPoint.HasNaN || direction.HasNaN) return;
 
-            direction = direction / direction.yA5x();
+            direction = direction / direction.Length();
             var firstFigure = c1Rc.l1RN.l1RA(endArrow);
             CAiu.AddRange(PAiB(direction, arrowPoint, firstFigure));
 
@@ -131,9 +131,9 @@ namespace AAbz
             {
                 var secondOffset = SAii(endArrow, RAiZ);
                 var secondPoint = EAiX(changedSegments, secondOffset, out var secondDirection, out fAJO.cAJU _);
-                if (!secondPoint.YA5F() && !secondDirection.YA5F())
+                if (!secondPoint.HasNaN && !secondDirection.HasNaN)
                 {
-                    CAiu.AddRange(PAiB(-secondDirection / secondDirection.yA5x(), secondPoint, secondFigure));
+                    CAiu.AddRange(PAiB(-secondDirection / secondDirection.Length(), secondPoint, secondFigure));
                 }
             }
 
@@ -150,10 +150,10 @@ namespace AAbz
             // a zero second argument.
             if (arrow == None || path.yFNE(0.0001))
             {
-                return new EA4P(new QA5e.pA5n(arrowPoint, lMNp.XMN2.gMcf), 0d);
+                return new EA4P(new global::Geometry.Rect(arrowPoint, global::Geometry.Size2D.One), 0d);
             }
 
-            var points = new List<xAPw.dAPE>(2);
+            var points = new List<global::Quaratia.Geometry.Vector2D>(2);
             var arrowLength = vAib(arrow, lineWidth);
             if (arrowLength > 0.0001)
             {
@@ -162,7 +162,7 @@ namespace AAbz
                 direction = path.iFNH(position);
             }
 
-            var directionLength = direction.yA5x();
+            var directionLength = direction.Length();
             direction = direction / directionLength;
             var firstFigure = c1Rc.l1RN.l1RA(arrow);
             points.Add(direction * nAiT(firstFigure, lineWidth) + arrowPoint);
@@ -183,9 +183,9 @@ namespace AAbz
                 var secondDirection = path.iFNH(secondPosition);
                 // If this check fails, directionLength still holds the first direction's length.
                 // The second direction is then scaled by that value instead of its own length.
-                if (!secondPoint.EA5q())
+                if (!secondPoint.IsZero)
                 {
-                    directionLength = secondDirection.yA5x();
+                    directionLength = secondDirection.Length();
                 }
 
                 points.Add(secondDirection * (nAiT(secondFigure, lineWidth) / directionLength) + secondPoint);
@@ -194,7 +194,7 @@ namespace AAbz
             return UAiH(points, c1Rc.l1RN.t1Rq(arrow), lineWidth);
         }
 
-        public static QA5e.pA5n GetArrowHeadRectangle(xAPw.dAPE start, xAPw.dAPE end, ArrowStyle arrow, double lineWidth)
+        public static global::Geometry.Rect GetArrowHeadRectangle(global::Quaratia.Geometry.Vector2D start, global::Quaratia.Geometry.Vector2D end, ArrowStyle arrow, double lineWidth)
         {
             var padding = AAis(lineWidth, c1Rc.l1RN.t1Rq(arrow));
             var firstLength = vAib(arrow, lineWidth) + nAiT(c1Rc.l1RN.l1RA(arrow), lineWidth);
@@ -207,7 +207,7 @@ namespace AAbz
             // Extents are worked out along one axis only, and the other axis gets just padding
             // around start. For example, start.Y = 10, end.Y = 50, firstLength 4 and totalLength 9
             // give near = 14 and far = 19.
-            if (start.CAPR(end))
+            if (start.XEquals(end))
             {
                 left = tVuE.XVuG.XVu7(start.X) - padding;
                 right = tVuE.XVuG.AVuD(start.X) + padding;
@@ -258,7 +258,7 @@ namespace AAbz
                 right = tVuE.XVuG.AVuD(high) + padding;
             }
 
-            return new QA5e.pA5n(left, top, right - left, bottom - top);
+            return new global::Geometry.Rect(left, top, right - left, bottom - top);
         }
 
         private static List<fAJO.cAJU> TrimStart(List<fAJO.cAJU> segments, double length)
@@ -385,17 +385,17 @@ namespace AAbz
             }
         }
 
-        private AAfl.fAfK CreateShape(List<iA8Z.nA8X> segments)
+        private AAfl.ShapePath CreateShape(List<iA8Z.nA8X> segments)
         {
-            var shape = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
+            var shape = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
             shape.BoxModel = LAiK;
-            shape.aAvt(segments.Select<iA8Z.nA8X, AAfl.fAfK.iqrn>(segment => segment.cFNd()).ToList());
+            shape.aAvt(segments.Select<iA8Z.nA8X, AAfl.ShapePath.PathSegment>(segment => segment.cFNd()).ToList());
             shape.sAvI();
-            shape.XAvW(new BAW8.OAW4(RAiZ));
+            shape.XAvW(new BAW8.BoundingBox(RAiZ));
             return shape;
         }
 
-        private AAfl.fAfK CreateShapeForPath(List<fAJO.cAJU> path) =>
+        private AAfl.ShapePath CreateShapeForPath(List<fAJO.cAJU> path) =>
             CreateShape(path.Select<fAJO.cAJU, iA8Z.nA8X>(segment => segment).ToList());
     }
 }

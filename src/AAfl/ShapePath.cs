@@ -8,12 +8,12 @@ using IBox = NA5v.GA5f;
 using MathEx = tVuE.XVuG;
 using Matrix = VAvR.IAvC;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
-using PointD = xAPw.dAPE;
+using PointD = global::Quaratia.Geometry.Vector2D;
 using Position = Quaratia.Platform.Position;
-using RectD = QA5e.pA5n;
+using RectD = global::Geometry.Rect;
 using RotatedBox = FA45.EA4P;
-using SizeD = lMNp.XMN2;
-using StrokeThickness = BAW8.OAW4;
+using SizeD = global::Geometry.Size2D;
+using StrokeThickness = BAW8.BoundingBox;
 using TurnDirection = Quaratia.Platform.Drawing.TurnDirection;
 
 namespace AAfl
@@ -239,12 +239,12 @@ namespace AAfl
 			double offset = 0.5;
 			// For this case only Y is shifted, and the end keeps from.Y. Both points therefore end
 			// up on the same row even when the inputs differ slightly.
-			if (from.JAPP(to))
+			if (from.YEquals(to))
 			{
 				start = new PointD(from.X, from.Y + offset);
 				end = new PointD(to.X, from.Y + offset);
 			}
-			else if (from.CAPR(to))
+			else if (from.XEquals(to))
 			{
 				start = new PointD(from.X + offset, from.Y);
 				end = new PointD(to.X + offset, to.Y);
@@ -292,11 +292,11 @@ namespace AAfl
 				// asked.
 				if (i != points.Length - 1)
 				{
-					if (from.JAPP(to))
+					if (from.YEquals(to))
 					{
 						to = to + new PointD(offset, 0.0);
 					}
-					else if (from.CAPR(to))
+					else if (from.XEquals(to))
 					{
 						// Vertical steps are extended in their direction of travel, or always
 						// downward when the flag derived from borderWidth is set.
@@ -440,7 +440,7 @@ namespace AAfl
 				alignedOffset = 0.0;
 			}
 
-			SizeD alignedGrowth = evenStroke ? new SizeD(1.0, 1.0) : SizeD.OMcQ;
+			SizeD alignedGrowth = evenStroke ? new SizeD(1.0, 1.0) : SizeD.Zero;
 			double clockwiseShift = 0.0;
 			// A zero bottom thickness marks an outline with an open bottom edge. Growth moves to
 			// the axis that the sweep direction turns into that edge.
@@ -510,7 +510,7 @@ namespace AAfl
 			{
 				if (thickness <= 0.0)
 				{
-					logicalGrowth = SizeD.OMcQ;
+					logicalGrowth = SizeD.Zero;
 				}
 				// A negative width means a mirrored box, so horizontal insets are flipped and
 				// moved by one pixel.
@@ -821,7 +821,7 @@ namespace AAfl
 			}
 		}
 
-		public void AddCurvePath(IBox box, List<zAia.HAil> points, double rotation)
+		public void AddCurvePath(IBox box, List<zAia.PathAdjuster> points, double rotation)
 		{
 			RotatedBox rotatedBox = box as RotatedBox ?? new RotatedBox((RectD)box, 0.0);
 			AddBezierPath(segments, rotatedBox, points);
@@ -942,24 +942,24 @@ namespace AAfl
 			return paths;
 		}
 
-		private void AddBezierPath(List<PathSegment> target, RotatedBox box, List<zAia.HAil> points)
+		private void AddBezierPath(List<PathSegment> target, RotatedBox box, List<zAia.PathAdjuster> points)
 		{
 			// points must not be empty, because First throws on an empty list. The loop wraps to
 			// points[0] to handle the segment back to the start.
-			zAia.HAil.KABx(points);
-			zAia.HAil current = points.First();
+			zAia.PathAdjuster.KABx(points);
+			zAia.PathAdjuster current = points.First();
 			bool closed = true;
 			// The one pixel offset is applied only under the box model tested here.
 			double offset = c1Rc.l1RN.u1RL(BoxModel) ? 1.0 : 0.0;
 			for (int i = 1; i <= points.Count; i++)
 			{
-				zAia.HAil next = i >= points.Count ? points[0] : points[i];
-				if (!zAia.HAil.yAi5(current, next))
+				zAia.PathAdjuster next = i >= points.Count ? points[0] : points[i];
+				if (!zAia.PathAdjuster.yAi5(current, next))
 				{
 					PointD start = Geometry.HAZ8(box, current.zABy) + offset;
 					PointD end = Geometry.HAZ8(box, next.zABy) + offset;
-					PointD startControl = current.PABU.EA5q() ? start : Geometry.HAZ8(box, current.PABU) + offset;
-					PointD endControl = next.HAB1.EA5q() ? end : Geometry.HAZ8(box, next.HAB1) + offset;
+					PointD startControl = current.PABU.IsZero ? start : Geometry.HAZ8(box, current.PABU) + offset;
+					PointD endControl = next.HAB1.IsZero ? end : Geometry.HAZ8(box, next.HAB1) + offset;
 					// Runs of bezier segments are kept open with EndsRun false. A gap ends the run
 					// that came before and marks the whole path as not closed.
 					if (current.HigherSegmentExists)
@@ -1057,12 +1057,12 @@ namespace AAfl
 				// full length.
 				if (MathEx.zVuS(Thickness.Left))
 				{
-					if (start.CAPR(end))
+					if (start.XEquals(end))
 					{
 						start = start + new PointD(0.0, -0.5);
 						end = end + new PointD(0.0, 0.5);
 					}
-					else if (start.JAPP(end))
+					else if (start.YEquals(end))
 					{
 						start = start + new PointD(-0.5, 0.0);
 						end = end + new PointD(0.5, 0.0);

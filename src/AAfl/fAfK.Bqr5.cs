@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using MathEx = tVuE.XVuG;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
-using PointD = xAPw.dAPE;
-using SizeD = lMNp.XMN2;
+using PointD = global::Quaratia.Geometry.Vector2D;
+using SizeD = global::Geometry.Size2D;
 
 namespace AAfl
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
-using PointD = xAPw.dAPE;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AAfl
 {
@@ -35,7 +35,7 @@ namespace AAfl
                 {
                     string prefix = lLQ0.ELQe.ULf1(547130);
                     string separator = lLQ0.ELQe.ULf1(3172);
-                    return prefix + string.Join(separator, ControlPoints.Select(p => p.EAP8()));
+                    return prefix + string.Join(separator, ControlPoints.Select(p => p.Format()));
                 }
             }
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PointD = xAPw.dAPE;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AAfl
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
-using PointD = xAPw.dAPE;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AAfl
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Matrix = VAvR.IAvC;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
-using PointD = xAPw.dAPE;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AAfl
 {

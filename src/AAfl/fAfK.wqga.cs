@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
-using PointD = xAPw.dAPE;
+using PointD = global::Quaratia.Geometry.Vector2D;
 
 namespace AAfl
 {

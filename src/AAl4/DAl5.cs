@@ -1,7 +1,7 @@
 using System;
 using KABK;
 using tVuE;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace AAl4
 {

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Linq;
 using tVuE;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using YAuI;
 
 namespace AAlH
@@ -45,10 +45,10 @@ namespace AAlH
         {
             XElement element = new XElement(rASk.CAur + ELQe.ULf1(429322));
             Dictionary<string, string> attributes = pAuU(out secondary);
-            attributes[ELQe.ULf1(429334)] = NVXT.nVZr(vAlb.X);
-            attributes[ELQe.ULf1(429342)] = NVXT.nVZr(vAlb.Y);
-            attributes[ELQe.ULf1(429350)] = NVXT.nVZr(rAli.X);
-            attributes[ELQe.ULf1(429358)] = NVXT.nVZr(rAli.Y);
+            attributes[ELQe.ULf1(429334)] = StringExtensions.ToInvariantString(vAlb.X);
+            attributes[ELQe.ULf1(429342)] = StringExtensions.ToInvariantString(vAlb.Y);
+            attributes[ELQe.ULf1(429350)] = StringExtensions.ToInvariantString(rAli.X);
+            attributes[ELQe.ULf1(429358)] = StringExtensions.ToInvariantString(rAli.Y);
             // A value within 0.00001 of zero is treated as absent, so iAuq only runs when EAuY is
             // noticeably nonzero.
             if (!XVuG.cVuv(EAuY, 0.00001))

@@ -14,7 +14,7 @@ namespace AEU
         private int columns;
         private int rows;
 
-        public nEJ(KEF.nE1 content) : base(content)
+        public nEJ(KEF.BlazorUCDialog content) : base(content)
         {
             InitializeLayout();
             // Setting the inputs after they are built and wired to their change handlers lets Rows

@@ -25,7 +25,7 @@ namespace AH9
 			// Starts as All; the side flags stay false until a value is applied.
 			Value = Position.All;
 			kb5(pname);
-			cxuS.UxuM size = new cxuS.UxuM(86d, 86d);
+			global::Quaratia.SizeD size = new global::Quaratia.SizeD(86d, 86d);
 			oso8(size);
 			Size = size;
 			esGr(false);
@@ -122,23 +122,23 @@ namespace AH9
 			}
 		}
 
-		private Position HitTest(Vxq4.vxqL point)
+		private Position HitTest(global::Geometry.Vector2D point)
 		{
 			// Bands are tested top, bottom, left, right, so in the corner where the top and left
 			// bands overlap, a click counts as Top.
-			if (exQj.dxQC.WmrO(point, asoC().wChI(), new Vxq4.vxqL(asoC().fWyR(), 20d), asoC().dCh9()))
+			if (exQj.dxQC.WmrO(point, asoC().wChI(), new global::Geometry.Vector2D(asoC().fWyR(), 20d), asoC().dCh9()))
 			{
 				return Position.Top;
 			}
-			if (exQj.dxQC.WmrO(point, asoC().LChf(), new Vxq4.vxqL(asoC().fWyR(), asoC().Height - 20d), asoC().QChL()))
+			if (exQj.dxQC.WmrO(point, asoC().LChf(), new global::Geometry.Vector2D(asoC().fWyR(), asoC().Height - 20d), asoC().QChL()))
 			{
 				return Position.Bottom;
 			}
-			if (exQj.dxQC.WmrO(point, asoC().wChI(), asoC().eChK() + new Vxq4.vxqL(20d, 0d), asoC().LChf()))
+			if (exQj.dxQC.WmrO(point, asoC().wChI(), asoC().eChK() + new global::Geometry.Vector2D(20d, 0d), asoC().LChf()))
 			{
 				return Position.Left;
 			}
-			if (exQj.dxQC.WmrO(point, asoC().dCh9(), asoC().yChj() - new Vxq4.vxqL(20d, 0d), asoC().QChL()))
+			if (exQj.dxQC.WmrO(point, asoC().dCh9(), asoC().yChj() - new global::Geometry.Vector2D(20d, 0d), asoC().QChL()))
 			{
 				return Position.Right;
 			}
@@ -155,11 +155,11 @@ namespace AH9
 			Ts74(false, false);
 		}
 
-		public override void pCMd(dxd7.YxdQ a)
+		public override void pCMd(dxd7.PropertyValue a)
 		{
 			// TbS is set while the incoming value is applied so the click handler ignores input
 			// until the scope restores it.
-			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), TbS))
+			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), TbS))
 			{
 				Indeterminate = a.Indeterminate;
 				Position position = ((yxda.Cxdq<Position>)(object)a).Value;
@@ -176,7 +176,7 @@ namespace AH9
 			get
 			{
 				nxAg.NxAU color;
-				if (nvU.jvX.kv34().OvcY())
+				if (AppRuntime.AppHost.Assets.OvcY())
 				{
 					color = nxAg.NxAU.NmVi().WithAlpha(0.5);
 				}
@@ -205,10 +205,10 @@ namespace AH9
 			int margin = 3;
 			int inset = margin + 5;
 			Ix7j.jx7C graphics = a.uvkq();
-			graphics.tCym(GetEdgeColor(leftSelected, os8R(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(margin, margin), new cxuS.UxuM(5d, 80d)));
-			graphics.tCym(GetEdgeColor(rightSelected, os8R(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(asoC().dCh9() + new Vxq4.vxqL(-inset, margin), new cxuS.UxuM(5d, 80d)));
-			graphics.tCym(GetEdgeColor(topSelected, os8R(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(inset, margin), new cxuS.UxuM(70d, 5d)));
-			graphics.tCym(GetEdgeColor(bottomSelected, os8R(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(asoC().LChf() + new Vxq4.vxqL(inset, -inset), new cxuS.UxuM(70d, 5d)));
+			graphics.tCym(GetEdgeColor(leftSelected, os8R(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(margin, margin), new global::Quaratia.SizeD(5d, 80d)));
+			graphics.tCym(GetEdgeColor(rightSelected, os8R(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(asoC().dCh9() + new global::Geometry.Vector2D(-inset, margin), new global::Quaratia.SizeD(5d, 80d)));
+			graphics.tCym(GetEdgeColor(topSelected, os8R(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(inset, margin), new global::Quaratia.SizeD(70d, 5d)));
+			graphics.tCym(GetEdgeColor(bottomSelected, os8R(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(asoC().LChf() + new global::Geometry.Vector2D(inset, -inset), new global::Quaratia.SizeD(70d, 5d)));
 			// The hover band is painted over the bar, then the bar is drawn again so it stays
 			// visible on top.
 			if (os8R())
@@ -216,20 +216,20 @@ namespace AH9
 				switch (hoverPosition)
 				{
 				case Position.Left:
-					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().wChI(), new cxuS.UxuM(11d, Size.Height)));
-					graphics.tCym(GetEdgeColor(leftSelected, os8R(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(margin, margin), new cxuS.UxuM(5d, 80d)));
+					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().wChI(), new global::Quaratia.SizeD(11d, Size.Height)));
+					graphics.tCym(GetEdgeColor(leftSelected, os8R(), G2e.a2K.HvxU(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(margin, margin), new global::Quaratia.SizeD(5d, 80d)));
 					break;
 				case Position.Top:
-					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(inset, 0d), new cxuS.UxuM(70d, 11d)));
-					graphics.tCym(GetEdgeColor(topSelected, os8R(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new Vxq4.vxqL(inset, margin), new cxuS.UxuM(70d, 5d)));
+					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(inset, 0d), new global::Quaratia.SizeD(70d, 11d)));
+					graphics.tCym(GetEdgeColor(topSelected, os8R(), G2e.a2K.Rvx6(hoverPosition)), new gxqi.Qxqy(asoC().wChI() + new global::Geometry.Vector2D(inset, margin), new global::Quaratia.SizeD(70d, 5d)));
 					break;
 				case Position.Right:
-					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().dCh9() - new Vxq4.vxqL(11d, 0d), new cxuS.UxuM(11d, Size.Height)));
-					graphics.tCym(GetEdgeColor(rightSelected, os8R(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(asoC().dCh9() + new Vxq4.vxqL(-inset, margin), new cxuS.UxuM(5d, 80d)));
+					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().dCh9() - new global::Geometry.Vector2D(11d, 0d), new global::Quaratia.SizeD(11d, Size.Height)));
+					graphics.tCym(GetEdgeColor(rightSelected, os8R(), G2e.a2K.ivxp(hoverPosition)), new gxqi.Qxqy(asoC().dCh9() + new global::Geometry.Vector2D(-inset, margin), new global::Quaratia.SizeD(5d, 80d)));
 					break;
 				case Position.Bottom:
-					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().LChf() + new Vxq4.vxqL(inset, -11d), new cxuS.UxuM(70d, 11d)));
-					graphics.tCym(GetEdgeColor(bottomSelected, os8R(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(asoC().LChf() + new Vxq4.vxqL(inset, -inset), new cxuS.UxuM(70d, 5d)));
+					graphics.tCym(HoverColor, new gxqi.Qxqy(asoC().LChf() + new global::Geometry.Vector2D(inset, -11d), new global::Quaratia.SizeD(70d, 11d)));
+					graphics.tCym(GetEdgeColor(bottomSelected, os8R(), G2e.a2K.HvxA(hoverPosition)), new gxqi.Qxqy(asoC().LChf() + new global::Geometry.Vector2D(inset, -inset), new global::Quaratia.SizeD(70d, 5d)));
 					break;
 				}
 			}

@@ -5,18 +5,18 @@ namespace AHf
 {
 	public class THO : THY.HHF
 	{
-		private readonly UA3.MAV saturationSlider;
+		private readonly UA3.LabeledSliderNumberBox saturationSlider;
 
-		private readonly UA3.MAV brightnessSlider;
+		private readonly UA3.LabeledSliderNumberBox brightnessSlider;
 
-		private readonly UA3.MAV contrastSlider;
+		private readonly UA3.LabeledSliderNumberBox contrastSlider;
 
-		private readonly UA3.MAV hueSlider;
+		private readonly UA3.LabeledSliderNumberBox hueSlider;
 
 		private readonly Htz.utm enabledSwitch;
 
 		private readonly Eff.wfO resetLink;
-		public Dictionary<Quaratia.Constants.PName, UA3.MAV> r7w;
+		public Dictionary<Quaratia.Constants.PName, UA3.LabeledSliderNumberBox> r7w;
 
 		public THO(Quaratia.Constants.PName name)
 		: base(name)
@@ -50,20 +50,20 @@ namespace AHf
 				x0g.Y0U.Gst8
 			});
 			header.nshJ(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
-			header.XsoH(new QxQd.SxQx(15.0, 15.0, 15.0, 5.0));
+			header.XsoH(new global::Quaratia.RectD(15.0, 15.0, 15.0, 5.0));
 			header.ks7M(new GnV.JnP[3] { enabledSwitch, new GnV.JnP(), resetLink });
 			resetLink.osDP(OnResetClicked);
 
 			// Arguments follow the order label, unit, minimum, maximum, then step values and
 			// default; hue defaults to 0 with whole-degree steps.
-			hueSlider = new UA3.MAV(wxDc.FxDB.bJku(31966), "", -180.0, 180.0, 90.0, 0.0, 1.0);
-			hueSlider.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 0.0));
-			saturationSlider = new UA3.MAV(wxDc.FxDB.bJku(31978), "", 0.0, 2.0, 1.0, 1.0, 0.01);
-			saturationSlider.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 0.0));
-			brightnessSlider = new UA3.MAV(wxDc.FxDB.bJku(32004), "", -1.0, 1.0, 1.0, 0.0, 0.01);
-			brightnessSlider.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 0.0));
-			contrastSlider = new UA3.MAV(wxDc.FxDB.bJku(32030), "", 0.0, 4.0, 1.0, 1.0, 0.01);
-			contrastSlider.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 15.0));
+			hueSlider = new UA3.LabeledSliderNumberBox(wxDc.FxDB.bJku(31966), "", -180.0, 180.0, 90.0, 0.0, 1.0);
+			hueSlider.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
+			saturationSlider = new UA3.LabeledSliderNumberBox(wxDc.FxDB.bJku(31978), "", 0.0, 2.0, 1.0, 1.0, 0.01);
+			saturationSlider.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
+			brightnessSlider = new UA3.LabeledSliderNumberBox(wxDc.FxDB.bJku(32004), "", -1.0, 1.0, 1.0, 0.0, 0.01);
+			brightnessSlider.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
+			contrastSlider = new UA3.LabeledSliderNumberBox(wxDc.FxDB.bJku(32030), "", 0.0, 4.0, 1.0, 1.0, 0.01);
+			contrastSlider.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 15.0));
 
 			// Set before the change handlers are attached below, so the initial value raises no
 			// change notification.
@@ -84,11 +84,11 @@ namespace AHf
 			gsxS().Ts74(false, false);
 		}
 
-		public override void pCMd(dxd7.YxdQ a)
+		public override void pCMd(dxd7.PropertyValue a)
 		{
 			// While the guard is alive vb8 stays set, so slider and switch change events raised by
 			// loading the value below return early instead of echoing back as user edits.
-			RUk.lUN guard = RUk.lUN.kTWc(new ugr.Og1<bool>(SetSuppressed), vb8);
+			RUk.lUN guard = RUk.lUN.kTWc(new ugr.Callback<bool>(SetSuppressed), vb8);
 			try
 			{
 				Indeterminate = a.Indeterminate;

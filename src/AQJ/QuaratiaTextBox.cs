@@ -7,13 +7,13 @@ namespace AQJ
     /// Base editor holding a value that may be mixed across a selection (Indeterminate), with
     /// ValueChanged, TextChanged and Hidden raised through separate handler lists.
     /// </summary>
-    public abstract class QuaratiaTextBox : JU8a.sU8l, SQ4.qQ5
+    public abstract class QuaratiaTextBox : JU8a.Popup, SQ4.qQ5
     {
-        protected readonly pIyO.UIyU eventHandlerList;
+        protected readonly pIyO.SimpleWeakEvent eventHandlerList;
 
-        protected readonly pIyO.UIyU textChangedPopulator;
+        protected readonly pIyO.SimpleWeakEvent textChangedPopulator;
 
-        protected readonly pIyO.UIyU hiddenPopulator;
+        protected readonly pIyO.SimpleWeakEvent hiddenPopulator;
 
         protected bool background;
 
@@ -29,9 +29,9 @@ namespace AQJ
         {
             dLvA.DLvO.MTTr();
 
-            eventHandlerList = new pIyO.UIyU();
-            textChangedPopulator = new pIyO.UIyU();
-            hiddenPopulator = new pIyO.UIyU();
+            eventHandlerList = new pIyO.SimpleWeakEvent();
+            textChangedPopulator = new pIyO.SimpleWeakEvent();
+            hiddenPopulator = new pIyO.SimpleWeakEvent();
 
             Name = name;
             // Runs after Name is assigned, so Name is already set for anything this call reaches.
@@ -82,7 +82,7 @@ namespace AQJ
 
         public void RaiseTextChanged(EventArgs e)
         {
-            textChangedPopulator.vIyi(this, e);
+            textChangedPopulator.Raise(this, e);
         }
 
         public event EventHandler Hidden
@@ -130,7 +130,7 @@ namespace AQJ
         {
             if (!Visible)
             {
-                hiddenPopulator.vIyi(this, EventArgs.Empty);
+                hiddenPopulator.Raise(this, EventArgs.Empty);
             }
         }
 

@@ -226,7 +226,7 @@ namespace AZb {
                 Text = text;
                 return;
             }
-            AttributedString = P5x.t5b.iqea(new zFC.RFO[] { jVJ.OVo.fH7(text, TreeTextRunStyle.Regular), jVJ.OVo.fH7(action ?? "", TreeTextRunStyle.Action) });
+            AttributedString = P5x.t5b.iqea(new zFC.InlineElement[] { jVJ.OVo.fH7(text, TreeTextRunStyle.Regular), jVJ.OVo.fH7(action ?? "", TreeTextRunStyle.Action) });
         }
 
         /// <summary>

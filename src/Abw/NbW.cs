@@ -34,7 +34,7 @@ namespace Abw
 		public static readonly string HjY0;
 		public static readonly List<string> vjYC;
 		private static readonly string defaultNamePattern;
-		private readonly dXe.GXy<wb2.JbC> libraryLoaded;
+		private readonly dXe.GXy<wb2.ItemEventArgs> libraryLoaded;
 		private readonly dXe.GXy<EventArgs> loadCompleted;
 		private readonly Dictionary<string, OAr.PAy> fileWatchers;
 		private readonly dXe.GXy<EventArgs> librariesChanged;
@@ -77,12 +77,12 @@ namespace Abw
 			return FHt.jHD.G2Em<FAn>(loaded, x => x != null);
 		}
 
-		public void kjYU(PHd.dHq<object, wb2.JbC> handler)
+		public void kjYU(PHd.dHq<object, wb2.ItemEventArgs> handler)
 		{
 			libraryLoaded.Add(handler, true);
 		}
 
-		public void DjYQ(PHd.dHq<object, wb2.JbC> handler)
+		public void DjYQ(PHd.dHq<object, wb2.ItemEventArgs> handler)
 		{
 			libraryLoaded.Remove(handler);
 		}
@@ -92,7 +92,7 @@ namespace Abw
 			libraryList = new Nnt.PnD();
 			libraries = new ConcurrentDictionary<string, (CZ3, FAn)>();
 			pendingNames = new ConcurrentDictionary<string, object>();
-			libraryLoaded = new dXe.GXy<wb2.JbC>();
+			libraryLoaded = new dXe.GXy<wb2.ItemEventArgs>();
 			loadCompleted = new dXe.GXy<EventArgs>();
 			fileWatchers = new Dictionary<string, OAr.PAy>();
 			librariesChanged = new dXe.GXy<EventArgs>();
@@ -479,12 +479,12 @@ namespace Abw
 			try
 			{
 				files = Directory.Exists(B76.u7H.DefaultLibraryPath)
-					? FHt.jHD.c2ed<string>(Gfg.ffS.F2Rw(B76.u7H.DefaultLibraryPath, fraD.xraI.qESJ(10384), false))
+					? FHt.jHD.c2ed<string>(Gfg.FileHelper.F2Rw(B76.u7H.DefaultLibraryPath, fraD.xraI.qESJ(10384), false))
 					: new List<string>();
 			}
 			catch (UnauthorizedAccessException ex)
 			{
-				Rf4.hfE.e23g(ex);
+				Rf4.Logger.e23g(ex);
 			}
 			foreach (string file in files)
 			{
@@ -512,12 +512,12 @@ namespace Abw
 				}
 				catch (Exception ex)
 				{
-					Rf4.hfE.e23g(ex);
+					Rf4.Logger.e23g(ex);
 				}
 			}
 			if (Directory.Exists(kjYv))
 			{
-				foreach (string file in FHt.jHD.c2ed<string>(Gfg.ffS.F2Rw(kjYv, fraD.xraI.qESJ(10384), false)))
+				foreach (string file in FHt.jHD.c2ed<string>(Gfg.FileHelper.F2Rw(kjYv, fraD.xraI.qESJ(10384), false)))
 				{
 					string infoPath = file + fraD.xraI.qESJ(3522);
 					// A pending file without its info cannot be attributed to a source, so it is
@@ -584,7 +584,7 @@ namespace Abw
 
 		public void rjqw(string lprPath = null)
 		{
-			foreach (string file in FHt.jHD.c2ed<string>(Gfg.ffS.F2Rw(B7o.O78.Dq5B().YFsW(), fraD.xraI.qESJ(10384), false)))
+			foreach (string file in FHt.jHD.c2ed<string>(Gfg.FileHelper.F2Rw(B7o.O78.Dq5B().YFsW(), fraD.xraI.qESJ(10384), false)))
 			{
 				libraries.TryAdd(file, (null, null));
 			}
@@ -1022,7 +1022,7 @@ namespace Abw
 			{
 				J73.F7G uri = new J73.F7G(url);
 				string host = uri.Uqd3() + fraD.xraI.qESJ(50512) + uri.Host;
-				string downloadPath = Path.Combine(kjYv, string.Format(fraD.xraI.qESJ(50786), Gfg.ffS.U2Ro(url, false), DateTime.Now.Ticks, fraD.xraI.qESJ(10384)));
+				string downloadPath = Path.Combine(kjYv, string.Format(fraD.xraI.qESJ(50786), Gfg.FileHelper.U2Ro(url, false), DateTime.Now.Ticks, fraD.xraI.qESJ(10384)));
 				if (type != ShortcutFileType.Lib && type != ShortcutFileType.TeamLib)
 				{
 					error = DfF.nf1.i2JE(fraD.xraI.qESJ(50970));
@@ -1067,8 +1067,8 @@ namespace Abw
 				}
 				catch (WebException ex)
 				{
-					Rf4.hfE.c23G(fraD.xraI.qESJ(50906));
-					Rf4.hfE.e23g(ex);
+					Rf4.Logger.c23G(fraD.xraI.qESJ(50906));
+					Rf4.Logger.e23g(ex);
 					error = DfF.nf1.i2JE(fraD.xraI.qESJ(50810));
 					onCompleted?.Invoke();
 					return false;
@@ -1086,7 +1086,7 @@ namespace Abw
 				// apart from failure by the return value alone.
 				return false;
 			}
-			if (Gfg.ffS.K2RJ(url))
+			if (Gfg.FileHelper.K2RJ(url))
 			{
 				onCompleted?.Invoke();
 				error = DfF.nf1.i2JE(fraD.xraI.qESJ(51036));
@@ -1158,7 +1158,7 @@ namespace Abw
 			pendingNames.TryRemove(library.Name, out object _);
 			// Listeners run on the UI thread, because this is called from the load task's worker
 			// thread.
-			B7o.O78.jq5V().MF7g(new gHU.FHJ(() => libraryLoaded.C24H(this, new wb2.JbC(library))), false);
+			B7o.O78.jq5V().MF7g(new gHU.FHJ(() => libraryLoaded.C24H(this, new wb2.ItemEventArgs(library))), false);
 		}
 
 		private void StartCacheWatcher()
@@ -1216,7 +1216,7 @@ namespace Abw
 					}
 					string toLoad = cache.IOh7 ? cache.qOhj : cachePath;
 					LoadAndRegister(toLoad, cache);
-					B7o.O78.jq5V().MF7g(new gHU.FHJ(() => libraryLoaded.C24H(this, new wb2.JbC(fjqU(toLoad, out bool _)))), true);
+					B7o.O78.jq5V().MF7g(new gHU.FHJ(() => libraryLoaded.C24H(this, new wb2.ItemEventArgs(fjqU(toLoad, out bool _)))), true);
 				}), 3, 1000);
 			}
 			catch (Exception ex)
@@ -1330,7 +1330,7 @@ namespace Abw
 			}
 		}
 
-		public void FjYl(CRD.DRI cacheDoc)
+		public void FjYl(CRD.DesignDocument cacheDoc)
 		{
 			lock (this)
 			{
@@ -1396,7 +1396,7 @@ namespace Abw
 
 			protected override void bFIV()
 			{
-				List<string> libraryFiles = FHt.jHD.c2ed<string>(Gfg.ffS.F2Rw(B7o.O78.Dq5B().YFsW(), fraD.xraI.qESJ(10384), false));
+				List<string> libraryFiles = FHt.jHD.c2ed<string>(Gfg.FileHelper.F2Rw(B7o.O78.Dq5B().YFsW(), fraD.xraI.qESJ(10384), false));
 				List<(string, CZ3)> cached = CjqP(false, out bool needsConversion);
 				foreach ((string, CZ3) item in cached)
 				{

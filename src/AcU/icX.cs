@@ -10,12 +10,12 @@ public class icX : LcP
 {
     private readonly Lcp.JcW m_link;
     private readonly bool m_oldCustom;
-    private readonly RmP m_oldAllowableDragOperations;
-    private readonly RmP m_oldDropEffect;
+    private readonly ImageAsset m_oldAllowableDragOperations;
+    private readonly ImageAsset m_oldDropEffect;
     private readonly string m_oldLinkText;
     private readonly bool m_newCustom;
-    private readonly RmP m_newAllowableDragOperations;
-    private readonly RmP m_newDropEffect;
+    private readonly ImageAsset m_newAllowableDragOperations;
+    private readonly ImageAsset m_newDropEffect;
     private readonly string m_newLinkText;
 
     private Lcp.JcW Link => m_link;
@@ -24,7 +24,7 @@ public class icX : LcP
     /// The old values are taken from the link when the command is built, so it must be built before
     /// the link is changed.
     /// </summary>
-    public icX(Lcp.JcW link, bool custom, RmP allowableDragOperations, RmP dropEffect, string linkText) : base(true)
+    public icX(Lcp.JcW link, bool custom, ImageAsset allowableDragOperations, ImageAsset dropEffect, string linkText) : base(true)
     {
         m_link = link;
         m_oldCustom = link.Custom;

@@ -85,7 +85,7 @@ namespace Accounts {
             var gatewayResult = (G7q.N7u.ErhZ)logInResult;
             ((G7q.N7u)quaratiaService).mq47((string)email, dUb.sUV.J2qq(credential), gatewayResult.Token, gatewayResult.UserId, false, string.Empty, null, null);
             // Runs after mq47 has stored the e-mail, token and user id from the gateway result.
-            YOU.KOJ.wqW1(rememberMe, onlyIfRememberMe);
+            YOU.PingPayload.SendSignInPing(rememberMe, onlyIfRememberMe);
             arKb.wrKV.ynx5(true, false);
         }
     }

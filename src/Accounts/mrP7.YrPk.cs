@@ -12,7 +12,7 @@ namespace Accounts
 
             object code;
             string message;
-            if (EVXj.NVXT.gVXf(email))
+            if (EVXj.StringExtensions.IsNullOrEmpty(email))
             {
                 return new Results.OperationResult(false, SIc5.eIcP.AIc8(Quaratia.International.ValderoErrorType.AccountNotFound, "", ""));
             }
@@ -33,7 +33,7 @@ namespace Accounts
             // The message under the looked-up key is preferred; "message" is the fallback when
             // that one is empty.
             message = (string)response[lLQ0.ELQe.ULf1(68114)];
-            if (EVXj.NVXT.gVXf(message))
+            if (EVXj.StringExtensions.IsNullOrEmpty(message))
             {
                 message = (string)response["message"];
             }

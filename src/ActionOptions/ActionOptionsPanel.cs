@@ -17,7 +17,7 @@ namespace ActionOptions
             hOM0.wOMe layout = new hOM0.wOMe(true, 0d, true, null);
             layout.IOM4(CNUY.lNUB.pNU6);
 
-            vUmW.mUm0 firstHeading = new vUmW.mUm0("");
+            vUmW.UppercaseButton firstHeading = new vUmW.UppercaseButton("");
             firstHeading.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(147216));
             layout.vOFS(firstHeading, true);
 
@@ -44,11 +44,11 @@ namespace ActionOptions
             firstDropDown.Taj(Quaratia.Platform.ControlSize.Small);
             layout.vOFS(new vUEa.oUEl { VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit, HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit, Content = firstDropDown }, true);
 
-            vUmW.mUm0 secondHeading = new vUmW.mUm0("");
+            vUmW.UppercaseButton secondHeading = new vUmW.UppercaseButton("");
             secondHeading.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(147444));
             // The second heading gets a top margin to separate the second group of options from
             // the first.
-            secondHeading.KO99(new BAW8.OAW4(0d, CNUY.lNUB.YNUP, 0d, 0d));
+            secondHeading.KO99(new BAW8.BoundingBox(0d, CNUY.lNUB.YNUP, 0d, 0d));
 
             thirdOptionCheckBox = new HUwh.IUwm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             thirdOptionCheckBox.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(133556));

@@ -14,11 +14,11 @@ namespace AdaptiveViewLists
     /// </summary>
     public class AdaptiveViewList : hU6Y<AdaptiveViewItem>
     {
-        private readonly UIyU selectionChanged;
+        private readonly SimpleWeakEvent selectionChanged;
 
         public AdaptiveViewList()
         {
-            this.selectionChanged = new UIyU();
+            this.selectionChanged = new SimpleWeakEvent();
             // Every item change is forwarded as a selection change, so listeners are notified of
             // additions as well as selection toggles.
             base.TU6o(new EventHandler<o14S<AdaptiveViewItem>>(this.OnItemsChanged));
@@ -26,7 +26,7 @@ namespace AdaptiveViewLists
 
         private void OnItemsChanged(object sender, o14S<AdaptiveViewItem> e)
         {
-            this.selectionChanged.vIyi(this, EventArgs.Empty);
+            this.selectionChanged.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>

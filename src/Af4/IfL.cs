@@ -73,12 +73,12 @@ namespace Af4
         protected override void wCG1()
         {
             zsKT = new MOb.tO6<GnV.JnP>(wxDc.FxDB.bJku(393780));
-            zsKT.hsgv(new QxQd.SxQx(1d));
+            zsKT.hsgv(new global::Quaratia.RectD(1d));
             editor = new VOZ.xOL<GnV.JnP>(zsKT, true);
             csDE(editor);
         }
 
-        private void OnEditorTextChanged(object sender, S2p.i2D<int> e)
+        private void OnEditorTextChanged(object sender, S2p.ValueEventArgs<int> e)
         {
             if (autoCompleting)
             {
@@ -86,7 +86,7 @@ namespace Af4
             }
             // The guard flag is set for the scope and restored on dispose, so the text edits
             // below, which raise this handler again, return early instead of recursing.
-            RUk.lUN lUN = RUk.lUN.kTWc(new ugr.Og1<bool>(SetAutoCompleting), autoCompleting);
+            RUk.lUN lUN = RUk.lUN.kTWc(new ugr.Callback<bool>(SetAutoCompleting), autoCompleting);
             try
             {
                 hCGx();
@@ -150,7 +150,7 @@ namespace Af4
             {
                 item.Visible = true;
             }
-            AskD().ssxQ(new Vxq4.vxqL(0d, 0d));
+            AskD().ssxQ(new global::Geometry.Vector2D(0d, 0d));
             // Unless the restore is turned off, the stored text is shown again once the list
             // opens.
             if (!YsPv() && PUi.uUy.cTsN(Ds1j))
@@ -159,7 +159,7 @@ namespace Af4
             }
         }
 
-        protected override cxuS.UxuM hCGx()
+        protected override global::Quaratia.SizeD hCGx()
         {
             double num = xskC().gsJ3();
             if (ps37() > 0.0)
@@ -169,8 +169,8 @@ namespace Af4
             // The list is never narrower than the control. When a maximum is set, it caps the
             // content width first.
             double width = Math.Max(num, Width);
-            QxQd.SxQx sxQx = zsKT.Lsg0();
-            cxuS.UxuM result = new cxuS.UxuM(width, Math.Ceiling(xskC().Height) + sxQx.Height + zsKT.Top);
+            global::Quaratia.RectD sxQx = zsKT.Lsg0();
+            global::Quaratia.SizeD result = new global::Quaratia.SizeD(width, Math.Ceiling(xskC().Height) + sxQx.Height + zsKT.Top);
             // When more rows exist than the limit, the height is cut at the bottom of the last
             // allowed row.
             if (Es3C() > 0 && xskC().SsBM() > Es3C())
@@ -226,7 +226,7 @@ namespace Af4
             TsPA();
             // Focusing the edit box raises focus again; the flag makes that nested call return
             // before it snapshots the text a second time.
-            RUk.lUN lUN = RUk.lUN.kTWc(new ugr.Og1<bool>(SetFocusing), focusing);
+            RUk.lUN lUN = RUk.lUN.kTWc(new ugr.Callback<bool>(SetFocusing), focusing);
             try
             {
                 EditBox().Focus();

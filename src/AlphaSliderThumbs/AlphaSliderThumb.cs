@@ -6,7 +6,7 @@ using f1JK;
 using JOAu;
 using KABK;
 using KAvz;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace AlphaSliderThumbs {
 	internal class AlphaSliderThumb : PlatformComponentElement {

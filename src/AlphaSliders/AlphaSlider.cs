@@ -5,7 +5,7 @@ using fOO0;
 using KABK;
 using pU1q;
 using VABn;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace AlphaSliders {
 	public class AlphaSlider : Slider {

@@ -59,26 +59,26 @@ using FadeActionCommands;
 using Quaratia.DocumentModel;
 
 namespace AnchoredActionCommands {
-    public class AnchoredActionCommand : qgcH.dgcs<JgGU.zgG1> {
+    public class AnchoredActionCommand : qgcH.dgcs<JgGU.IxSetWidgetSizeAction> {
         public AnchoredActionCommand(SIDp.xID2 sig, Quaratia.DocumentModel.Interaction.IxAction action, qsM.MsA deps) : base(sig, action, deps) {
             QNDV(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(186878)));
         }
-        protected override kgcm.lgct<JgGU.zgG1> BLK1(qsM.MsA deps) {
+        protected override kgcm.lgct<JgGU.IxSetWidgetSizeAction> BLK1(qsM.MsA deps) {
             var x = new AnchoredActionEditors.AnchoredActionEditor(deps);
             // The editor is bound to this command's action before it is returned, so tLKO has an
             // action to read from.
-            x.Rgc0((JgGU.zgG1)(object)fNDg().Sus());
+            x.Rgc0((JgGU.IxSetWidgetSizeAction)(object)fNDg().Sus());
             x.EO9n(115.0);
             return x;
         }
     }
 }
 namespace AnchorGrids {
-    public class AnchorGrid : LUWj.OUWH<AnchorGrids.AnchorGrid.AnchorCell> {
+    public class AnchorGrid : LUWj.GridLayoutPanel<AnchorGrids.AnchorGrid.AnchorCell> {
         public static readonly string[] AnchorNames;
         private AnchorCell selectedCell;
         private (int, int) focusPosition;
-        private readonly lIy9.QIyF<EventArgs> selectionChanged;
+        private readonly lIy9.WeakEvent<EventArgs> selectionChanged;
         /// <summary>
         /// This returns an empty string when no cell is selected; otherwise it uses the name at the
         /// cell's index in AnchorNames.
@@ -101,7 +101,7 @@ namespace AnchorGrids {
         public (int, int) GetSelectedPosition() {
             // Each coordinate is -1 when nothing is selected, matching the "no focus" value used
             // for focusPosition.
-            return (selectedCell == null ? -1 : ROir.COix.tOiI<int>(selectedCell, eUWF.gUWL.bUW9), selectedCell == null ? -1 : ROir.COix.tOiI<int>(selectedCell, eUWF.gUWL.gUWs));
+            return (selectedCell == null ? -1 : ROir.COix.tOiI<int>(selectedCell, eUWF.ConnectionSettings.bUW9), selectedCell == null ? -1 : ROir.COix.tOiI<int>(selectedCell, eUWF.ConnectionSettings.gUWs));
         }
         /// <summary>
         /// A position with no matching cell, such as (-1, -1), is ignored and leaves the current
@@ -117,7 +117,7 @@ namespace AnchorGrids {
         }
         private AnchorGrids.AnchorGrid.AnchorCell FindCell((int, int) position) {
             foreach (AnchorCell next in eVaz.mVap.qVk1<AnchorCell>(mOsB())) {
-                if (ROir.COix.tOiI<int>(next, eUWF.gUWL.bUW9) == position.Item1 && ROir.COix.tOiI<int>(next, eUWF.gUWL.gUWs) == position.Item2) {
+                if (ROir.COix.tOiI<int>(next, eUWF.ConnectionSettings.bUW9) == position.Item1 && ROir.COix.tOiI<int>(next, eUWF.ConnectionSettings.gUWs) == position.Item2) {
                     AnchorCell val = next;
                     return val;
                 }
@@ -146,18 +146,18 @@ namespace AnchorGrids {
             // (-1, -1) means no cell has focus yet, so FindCell returns null and no focus frame is
             // painted until rLSC runs.
             focusPosition = (-1, -1);
-            selectionChanged = new lIy9.QIyF<EventArgs>();
+            selectionChanged = new lIy9.WeakEvent<EventArgs>();
             // Three column definitions and three row definitions, sized the same, lay out the nine
             // cells.
-            bUWD(new iU02.OU0J[3] {
-                iU02.OU0J.PUWI,
-                iU02.OU0J.PUWI,
-                iU02.OU0J.PUWI
+            bUWD(new iU02.GridSize[3] {
+                iU02.GridSize.PUWI,
+                iU02.GridSize.PUWI,
+                iU02.GridSize.PUWI
             });
-            iUWR(new iU02.OU0J[3] {
-                iU02.OU0J.PUWI,
-                iU02.OU0J.PUWI,
-                iU02.OU0J.PUWI
+            iUWR(new iU02.GridSize[3] {
+                iU02.GridSize.PUWI,
+                iU02.GridSize.PUWI,
+                iU02.GridSize.PUWI
             });
             string[] heading = AnchorGrid.AnchorNames;
             // One cell is added per entry in AnchorNames, so the nine names fill the
@@ -250,7 +250,7 @@ namespace AnchorGrids {
                 }
                 selectedCell = val2;
                 selectedCell.SetSelected(true);
-                selectionChanged.vIyi(this, EventArgs.Empty);
+                selectionChanged.Raise(this, EventArgs.Empty);
             }
         }
         public void AddSelectionChanged(EventHandler<EventArgs> handler) {
@@ -298,22 +298,22 @@ namespace AnchorGrids {
                 // A selected cell shows an accent border only while CO95() is true. Otherwise it
                 // is filled with a soft or alternate colour depending on CO95().
                 if (IsSelected() && CO95()) {
-                    AAfl.fAfK val2 = AAfl.fAfK.JAf7(wO9U(), 1.0, new BAW8.OAW4(0.0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
-                    oABs.RABF pen = new oABs.RABF(val3.PrimaryUiAccentColor);
+                    AAfl.ShapePath val2 = AAfl.ShapePath.JAf7(wO9U(), 1.0, new BAW8.BoundingBox(0.0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                    oABs.ColorBrush pen = new oABs.ColorBrush(val3.PrimaryUiAccentColor);
                     e.QFgk(pen, val2);
                 } else {
-                    AAfl.fAfK val4 = AAfl.fAfK.JAf7(wO9U(), 1.0, new BAW8.OAW4(0.5), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                    AAfl.ShapePath val4 = AAfl.ShapePath.JAf7(wO9U(), 1.0, new BAW8.BoundingBox(0.5), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
                     e.nFgu(new KAvz.MAvp(CO95() ? val3.SoftContrastUiColor : val3.VUgg()), val4);
                 }
             }
             public void RaiseClick() {
-                GL0S(new b14t.c14w(xAPw.dAPE.HA5T, xAPw.dAPE.HA5T, Quaratia.Platform.AxMouseButtons.Left));
+                GL0S(new b14t.c14w(global::Quaratia.Geometry.Vector2D.Zero, global::Quaratia.Geometry.Vector2D.Zero, Quaratia.Platform.AxMouseButtons.Left));
             }
         }
     }
 }
 namespace AnchoredActionEditors {
-    public partial class AnchoredActionEditor : kgcm.lgct<JgGU.zgG1> {
+    public partial class AnchoredActionEditor : kgcm.lgct<JgGU.IxSetWidgetSizeAction> {
         private readonly qsM.MsA deps;
         private lyIT.IyIH firstValueLocals;
         private lyIT.IyIH secondValueLocals;
@@ -323,17 +323,17 @@ namespace AnchoredActionEditors {
         private EOVT.MOVH secondValueButton;
         private AnchorGrids.AnchorGrid anchorGrid;
         private tOxm.jOxd easingList;
-        private mUmu.QUmS durationBox;
+        private mUmu.NumericTextBox durationBox;
         private void BuildContent() {
             Content = new hOM0.wOMe(true, 0.0, true, null);
             Content.IOM4(14.0);
-            WUWq.fUWM a = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(187014)), out firstValueBox, out firstValueButton, 54.0);
+            WUWq.GridDefinition a = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(187014)), out firstValueBox, out firstValueButton, 54.0);
             firstValueBox.FUv8(OnFirstValueChanged);
             firstValueButton.GOLJ(OnFirstValueButtonClicked);
-            WUWq.fUWM val = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(187020)), out secondValueBox, out secondValueButton, 54.0);
+            WUWq.GridDefinition val = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(187020)), out secondValueBox, out secondValueButton, 54.0);
             secondValueBox.FUv8(OnSecondValueChanged);
             secondValueButton.GOLJ(OnSecondValueButtonClicked);
-            WUWq.fUWM a2 = FNaU.aNa1.INam(a, val, out anchorGrid);
+            WUWq.GridDefinition a2 = FNaU.aNa1.INam(a, val, out anchorGrid);
             anchorGrid.AddSelectionChanged(OnAnchorChanged);
             Content.vOFS(FNaU.aNa1.zNaO(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(187026)), a2, true), true);
             hOM0.wOMe animationRow = FNaU.aNa1.WNaT(out easingList, out durationBox, null, 18.0);
@@ -358,7 +358,7 @@ namespace AnchoredActionEditors {
             AnchorGrids.AnchorGrid grid = anchorGrid;
             // When the action has no anchor stored, the grid falls back to the same name as the
             // first AnchorNames entry, so a cell is always selected after loading.
-            grid.SetSelectedAnchor(EVXj.NVXT.gVXf(Wgce().Anchor) ? lLQ0.ELQe.ULf1(57022) : Wgce().Anchor);
+            grid.SetSelectedAnchor(EVXj.StringExtensions.IsNullOrEmpty(Wgce().Anchor) ? lLQ0.ELQe.ULf1(57022) : Wgce().Anchor);
             // The easing enum value is used directly as the list index, so the list order must
             // match the enum order.
             easingList.MOrh((int)Wgce().Easing);
@@ -401,11 +401,11 @@ namespace AnchoredActionEditors {
     }
 }
 namespace FadeActionCommands {
-    internal partial class FadeActionCommand : qgcH.dgcs<TgYH.ogY9> {
-        protected override kgcm.lgct<TgYH.ogY9> BLK1(qsM.MsA deps) {
+    internal partial class FadeActionCommand : qgcH.dgcs<TgYH.IxFadeWidgetAction> {
+        protected override kgcm.lgct<TgYH.IxFadeWidgetAction> BLK1(qsM.MsA deps) {
             this.pNav(FNaU.aNa1.rNaG());
             var x = new xN21.rN2y(deps, SNaf());
-            x.Rgc0((TgYH.ogY9)(object)fNDg().Sus());
+            x.Rgc0((TgYH.IxFadeWidgetAction)(object)fNDg().Sus());
             if (x.Wgce() != null) {
                 // The fade action's current value is stored as the default for later fade actions,
                 // but only when the editor has an action bound.

@@ -16,7 +16,7 @@ namespace AnnotationFilterMenus
     /// </summary>
     public class AnnotationFieldFilterMenu : FilterMenuBase
     {
-        BV8Z<b6Q, AnnotationFieldFilter> annotationTypeMapper;
+        BV8Z<FilterMenuItem, AnnotationFieldFilter> annotationTypeMapper;
 
         public AnnotationFieldFilter Filter { get; private set; }
 
@@ -24,7 +24,7 @@ namespace AnnotationFilterMenus
         {
             Filter = filter;
 
-            this.annotationTypeMapper = new BV8Z<b6Q, AnnotationFieldFilter>()
+            this.annotationTypeMapper = new BV8Z<FilterMenuItem, AnnotationFieldFilter>()
             {
                 [CreateItem(UIVh(ELQe.ULf1(32298)), l1RN.Text(filter), SelectedType.AltText, UIVh(ELQe.ULf1(32340)))]
                     = AnnotationFieldFilter.Text,
@@ -51,7 +51,7 @@ namespace AnnotationFilterMenus
         }
         protected override void OnItemClicked(object sender, c14w e)
         {
-            var op = sender as b6Q;
+            var op = sender as FilterMenuItem;
             var val = annotationTypeMapper[op];
             // XOR flips only the clicked flag, so a second click on the same option undoes the
             // first.

@@ -83,7 +83,7 @@ namespace bp5
 				button.Link = true;
 				button.BYkK(true);
 				button.pYkr(Quaratia.Platform.AxStringAlignment.Center);
-				sO9.ROR row = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz))
+				sO9.UIBase row = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz))
 				{
 					Content = button,
 					Padding = new NrVy.prKz(15.0, 0.0)

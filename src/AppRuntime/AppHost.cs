@@ -59,7 +59,7 @@ namespace AppRuntime
 
         public static void SetInformation(object a)
         {
-            Information = a;
+            Options = (Jtq.xt7)a;
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace AppRuntime
             Services = (PtI.Ft1)a;
             Storage = ((PtI.Ft1)a).eCt4();
             Assets = ((PtI.Ft1)a).UCtF();
-            Help = ((PtI.Ft1)a).Help;
+            Workspace = ((PtI.Ft1)a).Help;
             // If the current culture's OEM code page has no encoding, zip entry names fall back to
             // code page 850 so the zip library can still read and write archives.
             try
@@ -157,7 +157,7 @@ namespace AppRuntime
         /// Measures plain text as black, near-aligned, wrapping text with no trimming; d is passed
         /// on to the layout call, defaulting to 10000.
         /// </summary>
-        public static cxuS.UxuM MeasureString(object a, object b, Quaratia.Platform.RichTextServices.LineHeightOptions c, double d = 10000.0, bool e = true)
+        public static global::Quaratia.SizeD MeasureString(object a, object b, Quaratia.Platform.RichTextServices.LineHeightOptions c, double d = 10000.0, bool e = true)
         {
             return RichTextMeasureString(new y2G.f28((string)a, (pxAF.gxAJ)b, nxAg.NxAU.Black, AxStringAlignment.Near, AxWordWrapping.Wrap, AxStringTrimming.None), c).ECSA(d, e).Size;
         }
@@ -242,7 +242,7 @@ namespace AppRuntime
 
         public static string[] CommandLineArgs { get; set; }
 
-        public static void Execute(object a, Vxq4.vxqL b)
+        public static void Execute(object a, global::Geometry.Vector2D b)
         {
             Services.xCti((nfA.afH)a, b, null);
         }
@@ -252,7 +252,7 @@ namespace AppRuntime
             get
             {
                 // Needs SetInformation to have been called; Initialize does not set Information.
-                return Information.wCns();
+                return Options.wCns();
             }
         }
 
@@ -260,7 +260,7 @@ namespace AppRuntime
         {
             get
             {
-                return G2e.a2K.OvxN(Information.wCns());
+                return G2e.a2K.OvxN(Options.wCns());
             }
         }
 
@@ -268,7 +268,7 @@ namespace AppRuntime
         {
             get
             {
-                return G2e.a2K.zvxc(Information.wCns());
+                return G2e.a2K.zvxc(Options.wCns());
             }
         }
 

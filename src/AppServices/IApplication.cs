@@ -29,9 +29,9 @@ namespace AppServices {
         /// <summary>
         /// When host is null the menu is shown without a specific control host.
         /// </summary>
-        void ShowMenu(JU8a.sU8l menu, xAPw.dAPE location, NOih.xOim host = null);
+        void ShowMenu(JU8a.Popup menu, global::Quaratia.Geometry.Vector2D location, NOih.xOim host = null);
         void CloseMenu(NOih.xOim host);
-        xAPw.dAPE GetMenuLocation(JU8a.sU8l menu);
+        global::Quaratia.Geometry.Vector2D GetMenuLocation(JU8a.Popup menu);
         /// <summary>
         /// Uses a composite format string, so args must match its placeholders.
         /// </summary>
@@ -40,7 +40,7 @@ namespace AppServices {
         /// Writes out buffered log entries; call before reading the log stream or exiting.
         /// </summary>
         void FlushLog();
-        GOf1.VOfy CreateTextLayout(T1Db.L1Dj style, LineHeightOptions lineHeight);
+        GOf1.VOfy CreateTextLayout(T1Db.CompositeTextSpan style, LineHeightOptions lineHeight);
         bool IsKeyDown(Quaratia.Constants.AxKeys key);
         [System.Runtime.CompilerServices.SpecialName] Quaratia.Constants.AxKeys GetModifierKeys();
         [System.Runtime.CompilerServices.SpecialName] bool GetIsBusy();
@@ -85,10 +85,10 @@ namespace AppServices {
         T GetComponent<T>(bool create = false, string key = null, bool shared = false) where T : class, XUkp.FUk2;
         IControlHost CreateControlHost(IAppWindow owner = null);
         TUTK.GUTu GetClipboard();
-        KABK.fABu HitTest(xAPw.dAPE point);
+        KABK.fABu HitTest(global::Quaratia.Geometry.Vector2D point);
         aUTS.KUTZ GetLicense(bool refresh = false);
         EAkj.xAkT Transform(EAkj.xAkT value);
-        SOWk.FOWa OptimizeImage(SOWk.FOWa image);
+        SOWk.CacheableImageSource OptimizeImage(SOWk.CacheableImageSource image);
         void Exit();
         [System.Runtime.CompilerServices.SpecialName] string GetVersion();
         void SetStatusText(string text);
@@ -101,13 +101,13 @@ namespace AppServices {
         bool IsFileLocked(FileInfo file);
         Stream GetLogStream();
         Dictionary<Browser, string> GetInstalledBrowsers();
-        bool IsOnScreen(QA5e.pA5n rect);
-        QA5e.pA5n GetScreenBounds(xAPw.dAPE point);
+        bool IsOnScreen(global::Geometry.Rect rect);
+        global::Geometry.Rect GetScreenBounds(global::Quaratia.Geometry.Vector2D point);
         /// <summary>
         /// Gives the scale that applies at a screen point, which can differ between monitors with
         /// different DPI.
         /// </summary>
-        double GetScaleAt(xAPw.dAPE point, double scale, NOih.xOim host);
+        double GetScaleAt(global::Quaratia.Geometry.Vector2D point, double scale, NOih.xOim host);
         double GetHostScale(NOih.xOim host);
         Exception WrapException(Exception exception);
         /// <summary>
@@ -124,7 +124,7 @@ namespace AppServices {
         /// <summary>
         /// Converts image data between formats, resizing it to size.
         /// </summary>
-        Stream ConvertImage(Stream source, AxImageFormat sourceFormat, lMNp.XMN2 size, AxImageFormat targetFormat);
+        Stream ConvertImage(Stream source, AxImageFormat sourceFormat, global::Geometry.Size2D size, AxImageFormat targetFormat);
         void CheckForUpdates();
         qAoa.nAol CreateFont(string family, double size);
         void ReloadFonts();

@@ -29,7 +29,7 @@ namespace AppUI {
         double ContentScale { get; }
         AxFormWindowState AxWindowState { get; set; }
         void BringToFront();
-        QA5e.pA5n Rect { get; set; }
+        global::Geometry.Rect Rect { get; set; }
         string Text { get; set; }
         void Close();
         /// <summary>

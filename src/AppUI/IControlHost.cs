@@ -7,18 +7,18 @@ namespace AppUI {
     public interface IControlHost : XUkp.FUk2, IDisposable
     {
         NOih.xOim WindowlessControlHost { get; }
-        [System.Runtime.CompilerServices.SpecialName] lMNp.XMN2 GetContentSize();
+        [System.Runtime.CompilerServices.SpecialName] global::Geometry.Size2D GetContentSize();
         /// <summary>
         /// Viewport is the visible area; when content is larger, ScrollLocation selects the shown
         /// part.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName] lMNp.XMN2 GetViewportSize();
-        [System.Runtime.CompilerServices.SpecialName] lMNp.XMN2 GetMinimumSize();
-        [System.Runtime.CompilerServices.SpecialName] void SetMinimumSize(lMNp.XMN2 value);
+        [System.Runtime.CompilerServices.SpecialName] global::Geometry.Size2D GetViewportSize();
+        [System.Runtime.CompilerServices.SpecialName] global::Geometry.Size2D GetMinimumSize();
+        [System.Runtime.CompilerServices.SpecialName] void SetMinimumSize(global::Geometry.Size2D value);
         /// <summary>
         /// Offset of the visible area within the content.
         /// </summary>
-        xAPw.dAPE ScrollLocation { get; set; }
+        global::Quaratia.Geometry.Vector2D ScrollLocation { get; set; }
         [System.Runtime.CompilerServices.SpecialName] bool GetAutoScroll();
         [System.Runtime.CompilerServices.SpecialName] void SetAutoScroll(bool value);
         [System.Runtime.CompilerServices.SpecialName] bool GetIsEnabled();

@@ -5,7 +5,7 @@ namespace AppUI {
         /// Identity is optional; when it is omitted the host is created without one, visible and
         /// non-modal by default.
         /// </summary>
-        NOih.xOim CreateControlHost(lMNp.XMN2 size, Quaratia.Platform.DockStyle dock, System.Nullable<KABK.fABu> identity = null, bool visible = true, bool modal = false, IAppWindow owner = null);
+        NOih.xOim CreateControlHost(global::Geometry.Size2D size, Quaratia.Platform.DockStyle dock, System.Nullable<KABK.fABu> identity = null, bool visible = true, bool modal = false, IAppWindow owner = null);
         [System.Runtime.CompilerServices.SpecialName] DUR8.YUR4 GetLayout();
         [System.Runtime.CompilerServices.SpecialName] void SetLayout(DUR8.YUR4 value);
         /// <summary>

@@ -20,6 +20,6 @@ namespace AppUI
         /// <summary>
         /// Size of the panel's content, which can differ from its visible area.
         /// </summary>
-        lMNp.XMN2 GetContentSize();
+        global::Geometry.Size2D GetContentSize();
     }
 }

@@ -37,7 +37,7 @@ namespace AppUI {
         [System.Runtime.CompilerServices.SpecialName] void SetSelectedAttributedString(c17M.P17A value);
         [System.Runtime.CompilerServices.SpecialName] string GetSelectedText();
         [System.Runtime.CompilerServices.SpecialName] void SetSelectedText(string value);
-        [System.Runtime.CompilerServices.SpecialName] QA5e.pA5n GetCaretBounds();
+        [System.Runtime.CompilerServices.SpecialName] global::Geometry.Rect GetCaretBounds();
         Capabilities Capabilities { get; set; }
         [System.Runtime.CompilerServices.SpecialName] bool GetWordWrap();
         [System.Runtime.CompilerServices.SpecialName] void SetWordWrap(bool value);

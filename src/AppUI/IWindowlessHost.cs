@@ -18,8 +18,8 @@ namespace AppUI {
         /// <summary>
         /// Location relative to the parent host.
         /// </summary>
-        [System.Runtime.CompilerServices.SpecialName] xAPw.dAPE GetLocation();
-        QA5e.pA5n Rect { get; set; }
+        [System.Runtime.CompilerServices.SpecialName] global::Quaratia.Geometry.Vector2D GetLocation();
+        global::Geometry.Rect Rect { get; set; }
         bool Visible { get; set; }
         [System.Runtime.CompilerServices.SpecialName] int GetZIndex();
         [System.Runtime.CompilerServices.SpecialName] uqAJ.IqA8 GetCursor();
@@ -39,12 +39,12 @@ namespace AppUI {
         /// Converts between this host's client coordinates and screen coordinates; the two methods
         /// are inverses.
         /// </summary>
-        xAPw.dAPE PointToScreen(xAPw.dAPE point);
-        xAPw.dAPE PointToClient(xAPw.dAPE point);
+        global::Quaratia.Geometry.Vector2D PointToScreen(global::Quaratia.Geometry.Vector2D point);
+        global::Quaratia.Geometry.Vector2D PointToClient(global::Quaratia.Geometry.Vector2D point);
         /// <summary>
         /// A null rect invalidates the whole host.
         /// </summary>
-        void Invalidate(QA5e.pA5n? rect = null);
+        void Invalidate(global::Geometry.Rect? rect = null);
         /// <summary>
         /// When update is false the scroll is applied without an immediate repaint.
         /// </summary>

@@ -28,10 +28,10 @@ namespace AqS
             this.qs3b(15);
             this.xs3o(400.0);
             this.Ys1d(new EventHandler<tvx.evs>(this.LibrariesView_RowInvalidated));
-            ets.Rvz.rv2p(new svn.Ovf(this.LibrariesView_LoginsChanged));
+            ets.AppSettings.rv2p(new svn.ActionEventHandler(this.LibrariesView_LoginsChanged));
             this.GsPM(hVv.VV2.DT1g(wxDc.FxDB.bJku(53592)));
             this.ksk8(ControlSize.Regular);
-            this.AskD().isiv = new Vxq4.vxqL(0.0, 0.0);
+            this.AskD().isiv = new global::Geometry.Vector2D(0.0, 0.0);
         }
 
         private void LibrariesView_LoginsChanged(object sender, Qvm.Rvw e)
@@ -41,7 +41,7 @@ namespace AqS
             int? logout = e.cvFP();
             if (logout.HasValue)
             {
-                Hvl.kvr loggedOut = ets.Rvz.wvF9(logout.Value);
+                Hvl.kvr loggedOut = ets.AppSettings.wvF9(logout.Value);
                 if (this._libraries.TryRemove(loggedOut.UserId, out _))
                 {
                     this.jt4m(loggedOut.UserId);
@@ -52,7 +52,7 @@ namespace AqS
             // A copy of the keys is iterated because entries are removed inside the loop.
             foreach (Guid userId in Wgh.zgc.ITqD<Guid>(this._libraries.Keys))
             {
-                Hvl.kvr login = ets.Rvz.BvFC(userId);
+                Hvl.kvr login = ets.AppSettings.BvFC(userId);
                 if (login != null && login.HvQv())
                 {
                     continue;
@@ -66,7 +66,7 @@ namespace AqS
 
         private void LibrariesView_RowInvalidated(object sender, tvx.evs e)
         {
-            foreach (Hvl.kvr login in ets.Rvz.Jv2h())
+            foreach (Hvl.kvr login in ets.AppSettings.Jv2h())
             {
                 if (login.HvQv())
                 {
@@ -132,7 +132,7 @@ namespace AqS
                             // List rows are changed only inside the delegate passed to AClZ, and
                             // the changes are wrapped in PsDj, not made directly from the worker
                             // thread.
-                            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(delegate
+                            AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(delegate
                             {
                                 using (this.PsDj(true))
                                 {
@@ -149,7 +149,7 @@ namespace AqS
                         // On failure the cached entry is dropped and the user's rows are removed,
                         // so nothing from an earlier successful read stays shown.
                         this._libraries.TryRemove(login.UserId, out _);
-                        nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(delegate
+                        AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(delegate
                         {
                             using (this.PsDj(true))
                             {
@@ -175,9 +175,9 @@ namespace AqS
                             this._cantGetLastUpdateViaPersist[pair.Key] = pair.Value;
                         }
                         this._tryingToGetLastUpdateViaPersist.Clear();
-                        nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(delegate
+                        AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(delegate
                         {
-                            Vxq4.vxqL location = this.vsDY(new Vxq4.vxqL(this.Width, this.Top));
+                            global::Geometry.Vector2D location = this.vsDY(new global::Geometry.Vector2D(this.Width, this.Top));
                             g0X.r0p popup = new g0X.r0p(hVv.VV2.DT1g(wxDc.FxDB.bJku(203148)), errors.ToString(), 300.0, PopupShape.Normal);
                             popup.NswY(true);
                             popup.osw5(true);
@@ -293,7 +293,7 @@ namespace AqS
             {
                 return;
             }
-            Hvl.kvr login = ets.Rvz.BvFC(userId);
+            Hvl.kvr login = ets.AppSettings.BvFC(userId);
             if (login == null || !login.HvQv())
             {
                 return;
@@ -393,7 +393,7 @@ namespace AqS
             this.hCGx();
         }
 
-        private Xjt.gjv.fDK ParseLibraryNode(sPO.LPv<string, object> ioDataAccess, tQX.VQp actualLibrary, out object childrenDataAccess)
+        private Xjt.gjv.fDK ParseLibraryNode(sPO.LPv<string, object> ioDataAccess, tQX.ElementBase actualLibrary, out object childrenDataAccess)
         {
             bool flag = ioDataAccess.TryGetValue(wxDc.FxDB.bJku(53642), out childrenDataAccess);
             string host = ioDataAccess[wxDc.FxDB.bJku(53662)] as string;

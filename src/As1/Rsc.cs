@@ -14,7 +14,7 @@ namespace As1
         private LOj.XOw snapToGridCheckBox;
         private wWE.mWT gridSizeCombo;
         private wOW.HO2 gridLinesRadio;
-        private sO9.ROR gridColorHost;
+        private sO9.UIBase gridColorHost;
 
         private LOj.XOw showGlobalGuidesCheckBox;
         private LOj.XOw showPageGuidesCheckBox;
@@ -24,17 +24,17 @@ namespace As1
         private LOj.XOw lockGuidesCheckBox;
         private LOj.XOw renderGuidesInBackCheckBox;
         private LOj.XOw showGuideLocationsCheckBox;
-        private sO9.ROR globalGuideColorHost;
-        private sO9.ROR pageGuideColorHost;
-        private sO9.ROR adaptiveGuideColorHost;
-        private sO9.ROR printGuideColorHost;
+        private sO9.UIBase globalGuideColorHost;
+        private sO9.UIBase pageGuideColorHost;
+        private sO9.UIBase adaptiveGuideColorHost;
+        private sO9.UIBase printGuideColorHost;
         private LOj.XOw snapToObjectsCheckBox;
         private WCH.TCU objectSnapPanel;
         private LOj.XOw snapLinesCheckBox;
         private WCH.TCU snapDistancePanel;
         private dCV.WCK snapDistanceNumeric;
         private dCV.WCK snapMarginNumeric;
-        private sO9.ROR snapLineColorHost;
+        private sO9.UIBase snapLineColorHost;
         /// <summary>
         /// Tab titles. They are used in this order and must match the order in which the pages are
         /// added to the pages list.
@@ -112,7 +112,7 @@ namespace As1
 		    };
 		    var gridOptionsPanel = new cwp.AwM(true, 0d, true, (System.Collections.Generic.IEnumerable<Qw3.kwG>)null);
 		    gridOptionsPanel.NYxC(5d);
-		    var gridStyleFrame = new lCS.nCn();
+		    var gridStyleFrame = new lCS.RadioButtonSet();
 		    var gridStyleRow = new cwp.AwM(true, 0d, true, (System.Collections.Generic.IEnumerable<Qw3.kwG>)null);
 		    gridStyleRow.NYxC(5d);
 		    gridLinesRadio = new wOW.HO2("", Quaratia.Platform.ControlSize.Regular, true, false, false, true)
@@ -134,7 +134,7 @@ namespace As1
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(130888))
 		    };
-		    gridColorHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
+		    gridColorHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
 		    {
 			    HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
 			    VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit
@@ -189,7 +189,7 @@ namespace As1
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(131048))
 		    };
-		    globalGuideColorHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
+		    globalGuideColorHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
 		    {
 			    HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
 			    VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit
@@ -198,7 +198,7 @@ namespace As1
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(131092))
 		    };
-		    pageGuideColorHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
+		    pageGuideColorHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
 		    {
 			    HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
 			    VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit
@@ -207,7 +207,7 @@ namespace As1
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(172720))
 		    };
-		    adaptiveGuideColorHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
+		    adaptiveGuideColorHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
 		    {
 			    HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
 			    VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit
@@ -216,7 +216,7 @@ namespace As1
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(131194))
 		    };
-		    printGuideColorHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
+		    printGuideColorHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
 		    {
 			    HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
 			    VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit
@@ -280,7 +280,7 @@ namespace As1
 		    {
 			    Text = DfF.nf1.i2JE(fraD.xraI.qESJ(131302))
 		    };
-		    snapLineColorHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
+		    snapLineColorHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz))
 		    {
 			    HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
 			    VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit

@@ -262,7 +262,7 @@ namespace AwX
                     // entry still has its Url cleared below.
                     if (currentRepoInfo != null)
                     {
-                        using (nvU.jvX.Time(wxDc.FxDB.bJku(557992), true, Array.Empty<object>()))
+                        using (AppRuntime.AppHost.Time(wxDc.FxDB.bJku(557992), true, Array.Empty<object>()))
                         using (Stream source = archive.NC5e(VV5.HVg.ETkm(info.Key, '/')))
                         {
                             using (Stream target = store.sC5h(firstKey, writeTime))

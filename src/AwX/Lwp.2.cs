@@ -407,7 +407,7 @@ namespace AwX
 
         private static string GetPackageHash(IEnumerable<XVU.lVX> packageInfos, GVD.dVe store)
         {
-            using (nvU.jvX.Time(wxDc.FxDB.bJku(401340), true))
+            using (AppRuntime.AppHost.Time(wxDc.FxDB.bJku(401340), true))
             {
                 List<byte> allChecksumList = new List<byte>();
                 // Entries are sorted by key so the combined hash does not depend on the order they

@@ -257,7 +257,7 @@ namespace AwX
             }
             else
             {
-                version = gwg.gwU.Version(versionText);
+                version = gwg.VersionExtensions.Version(versionText);
             }
             // A null or unparsable version compares as not >= 9.0.1, so older or unversioned
             // manifests download every key on its own. Newer ones group keys by their leading file
@@ -299,11 +299,11 @@ namespace AwX
                     // are bracketed by cv3y/jv30 calls.
                     if (dictionary.Count > 0)
                     {
-                        nvU.jvX.cv3y();
+                        AppRuntime.AppHost.BeginPerformanceCheck();
                         ParallelOptions fileOptions = new ParallelOptions();
                         fileOptions.MaxDegreeOfParallelism = 20;
                         Parallel.ForEach(dictionary, fileOptions, new Action<KeyValuePair<Guid, List<Lwp.cxC9>>>(closure.mtr));
-                        nvU.jvX.jv30();
+                        AppRuntime.AppHost.EndPerformanceCheck();
                     }
                 }
                 catch (AggregateException ex)
@@ -335,7 +335,7 @@ namespace AwX
             VV5.HVg localPath = new VV5.HVg(vsNN(info.Path));
             VV5.HVg basePath = new VV5.HVg(rsNe(info.Path));
             VV5.HVg remotePath = new VV5.HVg(MsNc(info.Path));
-            using (Stream download = nvU.jvX.Nv3v().WClT())
+            using (Stream download = AppRuntime.AppHost.Services.WClT())
             {
                 // The download is attempted up to 5 times with a 200 argument between tries, and
                 // failure is reported as an InvalidFormat error.
@@ -415,7 +415,7 @@ namespace AwX
                 parameters.Add(typeKey, typeValue);
                 string downloadUrl = Ewx.Rws.qs5w<string>(url, parameters, this.psNE(), wxDc.FxDB.bJku(395946), true, true, false, null, false, null).Payload;
                 closure.destStream = new MemoryStream();
-                mw7.XwQ.ps5I(downloadUrl, new Action<HttpWebRequest>(closure.mtt), true);
+                mw7.WebRequestHelper.Send(downloadUrl, new Action<HttpWebRequest>(closure.mtt), true);
                 this.jsN7();
                 return closure.destStream;
             }

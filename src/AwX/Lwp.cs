@@ -19,7 +19,7 @@ namespace AwX
     private Task<bool> pendingTask;
     private static readonly object CacheLock;
     private static Task<bool> UpdateTask;
-    private readonly M3A.G3d<S2p.i2D<int>> intervalChangedHandlers;
+    private readonly M3A.G3d<S2p.ValueEventArgs<int>> intervalChangedHandlers;
     private int updateInterval;
     private bool? fullSyncRequested;
     private static readonly sPO.LPv<string, oP8.sPq<byte[], DateTime>?> DownloadCache;
@@ -30,7 +30,7 @@ namespace AwX
     {
       VxDz.txDm.oWct5B();
       this.messageHandlers = new M3A.G3d<IwS.MwM>();
-      this.intervalChangedHandlers = new M3A.G3d<S2p.i2D<int>>();
+      this.intervalChangedHandlers = new M3A.G3d<S2p.ValueEventArgs<int>>();
       this.updateInterval = 30000;
     }
 
@@ -40,7 +40,7 @@ namespace AwX
       set => this.currentAccount = value;
     }
 
-    public Mwc.qwB GreetingResponse
+    public Mwc.ProjectPublishSettings GreetingResponse
     {
       get
       {
@@ -66,7 +66,7 @@ namespace AwX
       Hvl.kvr account = this.OverrideAccount;
       if (account != null)
         return account;
-      Mwc.qwB response = this.GreetingResponse;
+      Mwc.ProjectPublishSettings response = this.GreetingResponse;
       return response == null ? null : response.xsYz();
     }
 
@@ -101,9 +101,9 @@ namespace AwX
       this.messageHandlers.QTKX(this, message);
     }
 
-    public RUk.lUN CreateProgressTask() => RUk.lUN.kTWc(new ugr.Og1<bool>(this.esSH), this.suppressMessages);
+    public RUk.lUN CreateProgressTask() => RUk.lUN.kTWc(new ugr.Callback<bool>(this.esSH), this.suppressMessages);
 
-    private void ReportProgress() => this.OnMessage(new IwS.MwM(new Dwr.lwI(Quaratia.Platform.Storage.RevisionTracking.ProviderMessageType.ProgressMessage, "")));
+    private void ReportProgress() => this.OnMessage(new IwS.MwM(new Dwr.ProviderMessage(Quaratia.Platform.Storage.RevisionTracking.ProviderMessageType.ProgressMessage, "")));
 
     private static string CombineGuids(Guid a, Guid b)
     {
@@ -362,13 +362,13 @@ namespace AwX
 
     private bool IsIdle => !this.isSyncing && this.pendingTask == null;
 
-    public event EventHandler<S2p.i2D<int>> UpdateIntervalChanged
+    public event EventHandler<S2p.ValueEventArgs<int>> UpdateIntervalChanged
     {
       add => this.intervalChangedHandlers.Add(value, true);
       remove => this.intervalChangedHandlers.Remove(value);
     }
 
-    private void OnUpdateIntervalChanged(S2p.i2D<int> a) => this.intervalChangedHandlers.QTKX(this, a);
+    private void OnUpdateIntervalChanged(S2p.ValueEventArgs<int> a) => this.intervalChangedHandlers.QTKX(this, a);
 
     public int UpdateInterval
     {
@@ -379,7 +379,7 @@ namespace AwX
         if (this.updateInterval == value)
           return;
         this.updateInterval = value;
-        this.OnUpdateIntervalChanged(new S2p.i2D<int>(this.updateInterval));
+        this.OnUpdateIntervalChanged(new S2p.ValueEventArgs<int>(this.updateInterval));
       }
     }
 

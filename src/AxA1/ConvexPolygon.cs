@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using VxDz;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using hxAP;
 using bxAr;
 namespace AxA1 {
@@ -20,7 +20,7 @@ namespace AxA1 {
             txDm.oWct5B();
             // Drops points for which vWMO is true and keeps one copy of each duplicate, so the
             // walk never measures a zero vector to a copy of the current point.
-            vxqL[] distinctPoints = points.Where(x => !x.vWMO()).GroupBy(z => z).Select(y => y.Key).ToArray();
+            vxqL[] distinctPoints = points.Where(x => !x.IsNaN()).GroupBy(z => z).Select(y => y.Key).ToArray();
             // Three or fewer points are taken as they are, in input order, without wrapping; an
             // empty result makes the closing edge index out of range.
             if (distinctPoints.Length <= 3) {

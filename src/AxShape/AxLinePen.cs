@@ -18,7 +18,7 @@ namespace AxShape
         /// oABs.RABF copies its Color here.
         /// </summary>
         KABK.fABu color;
-        uABq.bABM brush;
+        uABq.BrushBase brush;
         AxDashStyle dashStyle;
         AxDashCap dashCap;
         Quaratia.Platform.Drawing.LineJoin lineJoin;
@@ -26,7 +26,7 @@ namespace AxShape
         static Dictionary<Quaratia.Platform.LineStyle, Tuple<double, double, double, double>> styleStatistics = null;
         public double DashOffset;
 
-        public uABq.bABM Brush()
+        public uABq.BrushBase Brush()
         {
             return brush;
         }
@@ -34,10 +34,10 @@ namespace AxShape
         /// <summary>
         /// Brushes of any other type leave the previous color in place.
         /// </summary>
-        void SetBrush(uABq.bABM a)
+        void SetBrush(uABq.BrushBase a)
         {
             brush = a;
-            var b = a as oABs.RABF;
+            var b = a as oABs.ColorBrush;
             if (b != null)
             {
                 color = b.Color;
@@ -54,7 +54,7 @@ namespace AxShape
             set
             {
                 color = value;
-                brush = new oABs.RABF(value);
+                brush = new oABs.ColorBrush(value);
             }
         }
 
@@ -127,7 +127,7 @@ namespace AxShape
             Color = a;
         }
 
-        public AxLinePen(uABq.bABM a)
+        public AxLinePen(uABq.BrushBase a)
         {
             MiterLimit = 16;
             Width = 1;
@@ -137,11 +137,11 @@ namespace AxShape
         /// <summary>
         /// Width is set after the brush, so the given width is what remains.
         /// </summary>
-        public AxLinePen(uABq.bABM a, double b)
+        public AxLinePen(uABq.BrushBase a, double b)
         {
             MiterLimit = 16;
             SetBrush(a);
-            var c = a as oABs.RABF;
+            var c = a as oABs.ColorBrush;
             if (c != null)
             {
                 Color = c.Color;
@@ -491,7 +491,7 @@ namespace AxShape
                 return true;
             }
 
-            var a = Brush() as oABs.RABF;
+            var a = Brush() as oABs.ColorBrush;
             if (a != null)
             {
                 KABK.fABu c = a.Color;

@@ -82,7 +82,7 @@ namespace AxfCommonLib
                 {
                     // A cloud library needs a shortcut id and a Lib or TeamLib type. Any other
                     // type with an id is local.
-                    if (!EVXj.NVXT.WVXv(ShortcutId))
+                    if (!EVXj.StringExtensions.IsNotNullOrEmpty(ShortcutId))
                         return false;
                     if (FileType == ShortcutFileType.Lib)
                         return true;
@@ -90,7 +90,7 @@ namespace AxfCommonLib
                 }
             }
 
-            public bool IsCloudUser => yrjO.lrjU.wrjA(UserId);
+            public bool IsCloudUser => yrjO.CloudLibsPool.IsHostLib(UserId);
 
             private bool IsBuiltInPath => IsBuiltInLibraryPath(SourcePath);
 
@@ -201,7 +201,7 @@ namespace AxfCommonLib
 
         private static string RefreshKey => lLQ0.ELQe.ULf1(3354);
 
-        private readonly GrXf.orXQ libraryGroup;
+        private readonly GrXf.WidgetSearch libraryGroup;
 
         private LibraryLoadWorker loadWorker;
 
@@ -242,18 +242,18 @@ namespace AxfCommonLib
 
         private static readonly string builtInLibraryPattern;
 
-        private readonly lIy9.QIyF<hrA2.frAJ> libraryLocatedHandlers;
+        private readonly lIy9.WeakEvent<hrA2.frAJ> libraryLocatedHandlers;
 
-        private readonly lIy9.QIyF<EventArgs> librariesLoadedHandlers;
+        private readonly lIy9.WeakEvent<EventArgs> librariesLoadedHandlers;
 
         /// <summary>
         /// 文档加载监控.
         /// </summary>
         private readonly Dictionary<string, egxJ.pgx8> fileWatchers;
 
-        private readonly lIy9.QIyF<EventArgs> libraryRemovedHandlers;
+        private readonly lIy9.WeakEvent<EventArgs> libraryRemovedHandlers;
 
-        public GrXf.orXQ LibraryGroup => libraryGroup;
+        public GrXf.WidgetSearch LibraryGroup => libraryGroup;
 
         public static bool GlobalFlag { get; private set; }
 
@@ -330,13 +330,13 @@ namespace AxfCommonLib
         /// </summary>
         public LibraryManager()
         {
-            libraryGroup = new GrXf.orXQ();
+            libraryGroup = new GrXf.WidgetSearch();
             cachedLibraries = new ConcurrentDictionary<string, (LibraryCacheInfo, ugrv.zgrf)>();
             loadingLibraries = new ConcurrentDictionary<string, object>();
-            libraryLocatedHandlers = new lIy9.QIyF<hrA2.frAJ>();
-            librariesLoadedHandlers = new lIy9.QIyF<EventArgs>();
+            libraryLocatedHandlers = new lIy9.WeakEvent<hrA2.frAJ>();
+            librariesLoadedHandlers = new lIy9.WeakEvent<EventArgs>();
             fileWatchers = new Dictionary<string, egxJ.pgx8>();
-            libraryRemovedHandlers = new lIy9.QIyF<EventArgs>();
+            libraryRemovedHandlers = new lIy9.WeakEvent<EventArgs>();
             if (!Directory.Exists(CacheFolder)) Directory.CreateDirectory(CacheFolder);
             if (!Directory.Exists(Y1pD.T1p7.DefaultLibraryPath)) Directory.CreateDirectory(Y1pD.T1p7.DefaultLibraryPath);
         }
@@ -831,7 +831,7 @@ namespace AxfCommonLib
                         }
                         catch (Exception ex)
                         {
-                            WriteLog(nIy6.XIyR.HIyP(ex));
+                            WriteLog(nIy6.ExceptionExtensions.ToDetailedString(ex));
                         }
 
                         continue;
@@ -864,7 +864,7 @@ namespace AxfCommonLib
                         }
                         catch (Exception ex)
                         {
-                            WriteLog(nIy6.XIyR.HIyP(ex));
+                            WriteLog(nIy6.ExceptionExtensions.ToDetailedString(ex));
                         }
                     }
 
@@ -934,7 +934,7 @@ namespace AxfCommonLib
         {
             // Clearing the worker here lets IsIdle become true before the loaded event fires.
             loadWorker = null;
-            librariesLoadedHandlers.vIyi(this, EventArgs.Empty);
+            librariesLoadedHandlers.Raise(this, EventArgs.Empty);
         }
 
         private static void LogException(Exception exception)
@@ -1085,7 +1085,7 @@ namespace AxfCommonLib
 
             // A missing name falls back to one derived from the URI, and read-only names are then
             // passed through the localisation lookup.
-            library.Name = EVXj.NVXT.WVXv(name) ? name : ugrv.zgrf.Vgr0(uri);
+            library.Name = EVXj.StringExtensions.IsNotNullOrEmpty(name) ? name : ugrv.zgrf.Vgr0(uri);
             library.pggj = fileType;
             library.lggb = shortcutId;
 
@@ -1116,7 +1116,7 @@ namespace AxfCommonLib
             }
 
             var name = cache.Name;
-            if (EVXj.NVXT.gVXf(name))
+            if (EVXj.StringExtensions.IsNullOrEmpty(name))
             {
                 name = Path.GetFileName(cache.SourcePath).Replace(LibraryExtension, "");
             }
@@ -1361,7 +1361,7 @@ namespace AxfCommonLib
         {
             // An empty or non-cloud user id goes to the team endpoint. A cloud user goes to the
             // cloud endpoint.
-            var rsp = !yrjO.lrjU.wrjA(userId)
+            var rsp = !yrjO.CloudLibsPool.IsHostLib(userId)
                 ? RequestTeamLibrarySource(path, userId, shortcutId, prototypeId, projectType)
                 : RequestCloudLibrarySource(shortcutId, prototypeId, projectType);
 
@@ -1563,7 +1563,7 @@ namespace AxfCommonLib
                 // A failed load still clears the loading mark so that the name can be requested
                 // again.
                 var name = cache?.Name ?? Path.GetFileNameWithoutExtension(path);
-                if (EVXj.NVXT.WVXv(name))
+                if (EVXj.StringExtensions.IsNotNullOrEmpty(name))
                 {
                     loadingLibraries.TryRemove(name, out _);
                 }
@@ -1734,7 +1734,7 @@ namespace AxfCommonLib
 
         private void NotifyLibraryRemoved()
         {
-            libraryRemovedHandlers.vIyi(this, EventArgs.Empty);
+            libraryRemovedHandlers.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -1766,7 +1766,7 @@ namespace AxfCommonLib
         /// <summary>
         /// 设置库所属的文档.
         /// </summary>
-        public void SetDesignDocument(dIDy.IIDI document)
+        public void SetDesignDocument(dIDy.DesignDocument document)
         {
             // The lock covers only this loop. Other writers to the dictionary do not take it.
             lock (this)

@@ -14,7 +14,7 @@ namespace AyE
 
 		private readonly hdw.Xdn client;
 
-		private readonly UJo.BJY data;
+		private readonly UJo.SearchResultEventArgs data;
 
 		private Fy2.cy9 targetSelector;
 
@@ -22,11 +22,11 @@ namespace AyE
 
 		private Quaratia.DocumentModel.Interaction.IxTarget target;
 
-		private uJ0.bJt context;
+		private uJ0.ILifeCycleItem context;
 
 		public hdw.Xdn Client => client;
 
-		public UJo.BJY Data => data;
+		public UJo.SearchResultEventArgs Data => data;
 
 		private QaQ.maA GetPageTree()
 		{
@@ -43,7 +43,7 @@ namespace AyE
 			targetSelector.lM8v(targetType);
 		}
 
-		public Myh(hdw.Xdn client, Quaratia.DocumentModel.Interaction.IxTarget target, bool allowPageActions, UJo.BJY data, uJ0.bJt context)
+		public Myh(hdw.Xdn client, Quaratia.DocumentModel.Interaction.IxTarget target, bool allowPageActions, UJo.SearchResultEventArgs data, uJ0.ILifeCycleItem context)
 			: base(true, 0d, true, null)
 		{
 			this.client = client;
@@ -104,7 +104,7 @@ namespace AyE
 			linkTextBox.qvzJ(new System.EventHandler(OnLinkTextChanged));
 			linkTextBox.rs97(new System.EventHandler(OnLinkTextCommitted));
 			linkTextBox.Ls9C(new System.EventHandler(OnLinkTextEntered));
-			Tto.ftY configureButtonView = JbL.sbj.uMGJ(out configureButton);
+			Tto.JnPProvider configureButtonView = JbL.sbj.uMGJ(out configureButton);
 			configureButton.osDP(new System.EventHandler<C20.a2t>(OnConfigureClicked));
 			d01.H05 urlRow = new d01.H05(new x0g.Y0U[1] { x0g.Y0U.Gst8 }, new x0g.Y0U[2]
 			{
@@ -128,11 +128,11 @@ namespace AyE
 		{
 			h49.O4E dialog = new h49.O4E();
 			dialog.Title = hVv.VV2.DT1g("Link Configuration");
-			dialog.khX8(new cxuS.UxuM(700.0, 350.0));
-			dialog.yhXZ(new cxuS.UxuM(700.0, 300.0));
+			dialog.khX8(new global::Quaratia.SizeD(700.0, 350.0));
+			dialog.yhXZ(new global::Quaratia.SizeD(700.0, 300.0));
 			yFn.SFf owner = (yFn.SFf)Target.qCEh();
 			w8h.B8c editor = new w8h.B8c(dialog, Client, owner.Diagram, Literal.Scope, linkTextBox.Text, context, null);
-			editor.KtnH((VJc.FJB)owner.uCEn());
+			editor.KtnH((VJc.ProjectDocument)owner.uCEn());
 			dialog.bCs0(false);
 			// Scope and text are written back only on OK; the editor is released either way.
 			if (dialog.TCsW() == Quaratia.Platform.AxDialogResult.OK)
@@ -208,8 +208,8 @@ namespace AyE
 				// it.
 				if (GetPageTree().yt8W() == null)
 				{
-					GetPageTree().Rt8B((VJc.FJB)Target.uCEn());
-					GetPageTree().QCDk(((VJc.FJB)Target.uCEn()).Sitemap);
+					GetPageTree().Rt8B((VJc.ProjectDocument)Target.uCEn());
+					GetPageTree().QCDk(((VJc.ProjectDocument)Target.uCEn()).Sitemap);
 				}
 				SetSelectedTargetType(Target.TargetType);
 				if (Target.TargetType == Quaratia.DocumentModel.Interaction.IxTargetType.Page)

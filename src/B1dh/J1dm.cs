@@ -11,7 +11,7 @@ namespace B1dh
     public class J1dm : t1dH.n1d9
     {
         private Dictionary<(int, int), SIaJ> previousValues;
-        private readonly xAPw.dAPE scrollLocation;
+        private readonly global::Quaratia.Geometry.Vector2D scrollLocation;
         private readonly TUXY<KUlH>.KMJB selection;
 
         public Dictionary<(int, int), SIaJ> M1df()
@@ -24,7 +24,7 @@ namespace B1dh
             previousValues = values;
         }
 
-        public xAPw.dAPE ScrollLocation
+        public global::Quaratia.Geometry.Vector2D ScrollLocation
         {
             get
             {

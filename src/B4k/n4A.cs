@@ -37,7 +37,7 @@ public class n4A : hEL
     private uWV scrollView;
     private AwM contentPanel;
     private AwM itemsPanel;
-    private ROR emptyState;
+    private UIBase emptyState;
     private MWO addButton;
     private MCy titleLabel;
     private readonly eLb model;
@@ -55,7 +55,7 @@ public class n4A : hEL
         itemsPanel = new AwM(true, 0.0, true, null);
         itemsPanel.GYxz(true);
 
-        titleLabel = new ACe("");
+        titleLabel = new UppercaseTextControl("");
         titleLabel.Text = nf1.i2JE(xraI.qESJ(145306));
 
         scrollView = new uWV();
@@ -130,7 +130,7 @@ public class n4A : hEL
         panel.LYU6(new Qw3.kwG[3] { label, bars, bar });
 
         // Placeholder sits centred horizontally and at the far vertical edge, 40 from the top.
-        emptyState = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(prKz))
+        emptyState = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(prKz))
         {
             HorizontalAlignment = LayoutAlignment.Center,
             VerticalAlignment = LayoutAlignment.Far
@@ -146,7 +146,7 @@ public class n4A : hEL
         row = new B4v.v4h(entry);
         row.W7tc(OnItemRemoved);
 
-        itemsPanel.lYUx(new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(prKz))
+        itemsPanel.lYUx(new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(prKz))
         {
             HorizontalAlignment = LayoutAlignment.Fill,
             VerticalAlignment = LayoutAlignment.Fit,

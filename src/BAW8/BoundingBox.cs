@@ -1,5 +1,5 @@
 using dLvA;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using System.Diagnostics;
 using tVuE;
 
@@ -37,6 +37,18 @@ namespace BAW8
             DLvO.MTTr();
             Right = (Left = n);
             Top = (Bottom = m);
+        }
+
+        /// <summary>
+        /// Each edge on its own, in the order of the debugger display: left, top, right, bottom.
+        /// </summary>
+        public BoundingBox(double left, double top, double right, double bottom)
+        {
+            DLvO.MTTr();
+            Left = left;
+            Top = top;
+            Right = right;
+            Bottom = bottom;
         }
 
         public double Left { readonly get; set; }

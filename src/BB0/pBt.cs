@@ -34,7 +34,7 @@ namespace BB0
 
         private readonly MasterOverrides overrides;
 
-        protected pBt(ixxc context, ExxJ<cxx5> otherProps, MasterOverrides masterOverrides)
+        protected pBt(ixxc context, StyleStack<cxx5> otherProps, MasterOverrides masterOverrides)
         {
             // Must be set before the next line, because VCYB reads it while the render values are
             // being collected.
@@ -51,7 +51,7 @@ namespace BB0
         /// </summary>
         protected abstract IEnumerable<PName> HCYX();
 
-        public virtual object VCYB(YxdQ a)
+        public virtual object VCYB(PropertyValue a)
         {
             if (a.Name == PName.IMAGE)
             {
@@ -62,7 +62,7 @@ namespace BB0
             return a.xCyo();
         }
 
-        public static pBt n0Nz(object source, ExxJ<cxx5> otherProps, object masterOverrides)
+        public static pBt n0Nz(object source, StyleStack<cxx5> otherProps, object masterOverrides)
         {
             switch (source)
             {

@@ -18,10 +18,10 @@ public partial class ServerFetchDialog : mEc.hEL
     private eCr.MCy mainTextLabel; // The main text of the dialog.
     private eCr.MCy subTextLabel; // The sub text below the main text.
     private eCr.MCy progressLabel; // Label that displays what is currently being fetched.
-    private sO9.ROR checkedOutIcon; // The icon indicating the checked-out state.
+    private sO9.UIBase checkedOutIcon; // The icon indicating the checked-out state.
     private JW3.mWG actionButton; // The main action button of the dialog.
     private pWq.oWu retryButton; // The retry button.
-    private nCx.GCb progressBar; // The progress bar.
+    private nCx.RangeSlider progressBar; // The progress bar.
     private VgR.ngY throbber; // The throbber that reports the progress of the fetch.
     private static ServerFetchDialog lastInstance; // The last instance of ServerFetchDialog.
     private doC.coO client; // The client of the dialog.
@@ -173,7 +173,7 @@ public partial class ServerFetchDialog : mEc.hEL
         progressLabel.PYL2(new NrVy.prKz(0d, 15d, 0d, 0d));
 
         // The progress bar.
-        progressBar = new nCx.GCb();
+        progressBar = new nCx.RangeSlider();
         progressBar.LYL7(new xrnm.wrnp(200d, hOX.TOf.Current.XqVc()));
         progressBar.Size = new xrnm.wrnp(200d, hOX.TOf.Current.XqVc());
         progressBar.PYL2(new NrVy.prKz(0d, 5d, 0d, 0d));
@@ -360,7 +360,7 @@ public partial class ServerFetchDialog : mEc.hEL
         retryButton.Visible = false;
         // The action button's extra call happens only when this platform check holds; otherwise
         // the success view is left as is.
-        if (!OXk.DXA.I2kc())
+        if (!OXk.DebugSettings.I2kc())
         {
             return;
         }

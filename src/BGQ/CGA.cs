@@ -15,12 +15,12 @@ namespace BGQ
 			Yt6G(b);
 		}
 
-		public override ox7b.Jx7R dC6l(Guid a, bool b = false)
+		public override ox7b.IImage dC6l(Guid a, bool b = false)
 		{
 			return dFt.oFv.F0xx(document, a, this, false);
 		}
 
-		public ox7b.Jx7R GetHiDpiImage(string a, int b = 2)
+		public ox7b.IImage GetHiDpiImage(string a, int b = 2)
 		{
 			return dFt.oFv.i0xg(document, new Guid(a), false);
 		}
@@ -68,7 +68,7 @@ namespace BGQ
 			return true;
 		}
 
-		private void AddSitemapNode(iFk.KFN a, string b, string c, Guid d)
+		private void AddSitemapNode(iFk.TreeMapNode a, string b, string c, Guid d)
 		{
 			if (d == Guid.Empty)
 			{
@@ -113,7 +113,7 @@ namespace BGQ
 			// nodes.
 			if (a.ParentNode.t0OU() > a.IndexInParent + 1)
 			{
-				iFk.KFN t = a.ParentNode.Children[a.IndexInParent + 1];
+				iFk.TreeMapNode t = a.ParentNode.Children[a.IndexInParent + 1];
 				AddSitemapNode(t, b, c, d);
 			}
 		}

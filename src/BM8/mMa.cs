@@ -7,7 +7,7 @@ using h2J;
 using ass;
 using C20;
 using Hvl;
-using nvU;
+using AppRuntime;
 using r18;
 using rvy;
 using System;
@@ -30,14 +30,14 @@ namespace BM8
         private GnV.JnP actionLink;
         private GnV.JnP secondaryLink;
         private GnV.JnP tertiaryLink;
-        private V0H.H0d subtitleLabel;
-        private V0H.H0d descriptionLabel;
-        private V0H.H0d emailBorder;
-        private V0H.H0d emailErrorLabel;
-        private V0H.H0d passwordBorder;
-        private V0H.H0d passwordErrorLabel;
-        private V0H.H0d generalErrorLabel;
-        private V0H.H0d switchModeLabel;
+        private V0H.TextLabel subtitleLabel;
+        private V0H.TextLabel descriptionLabel;
+        private V0H.TextLabel emailBorder;
+        private V0H.TextLabel emailErrorLabel;
+        private V0H.TextLabel passwordBorder;
+        private V0H.TextLabel passwordErrorLabel;
+        private V0H.TextLabel generalErrorLabel;
+        private V0H.TextLabel switchModeLabel;
         private P0y.H0b emailBox;
         private zfd.ffx passwordBox;
         private Eff.wfO emailLinkButton;
@@ -59,11 +59,11 @@ namespace BM8
         {
             get
             {
-                if (ets.Rvz.Tv2y().HvQv())
+                if (ets.AppSettings.Tv2y().HvQv())
                     return false;
                 if (hasInitializedEmail)
                     return false;
-                return ets.Rvz.fv2O();
+                return ets.AppSettings.fv2O();
             }
         }
 
@@ -75,7 +75,7 @@ namespace BM8
         {
             get
             {
-                if (nvU.jvX.Information.wCns() != Quaratia.Platform.OS.PC)
+                if (AppRuntime.AppHost.Options.wCns() != Quaratia.Platform.OS.PC)
                     return false;
                 return !IsStoredLoginPending;
             }
@@ -113,13 +113,13 @@ namespace BM8
         }
         private void OnPaintEmailIcon(object sender, rvy.pvb e)
         {
-            ox7b.Jx7R icon = uvO.Hv0.email_icon_2x;
+            ox7b.IImage icon = uvO.Hv0.email_icon_2x;
             // The icon is drawn at half its bitmap size because the image is a 2x asset.
             e.uvkq().yCxI(icon, new gxqi.Qxqy(378d, 12d, icon.Width / 2, icon.Height / 2));
         }
         private void OnHelpLinkClicked(object sender, C20.a2t e)
         {
-            nvU.jvX.Nv3v().dClV(wxDc.FxDB.bJku(114972));
+            AppRuntime.AppHost.Services.dClV(wxDc.FxDB.bJku(114972));
         }
         private void OnToggleModeClicked(object sender, C20.a2t e)
         {
@@ -129,14 +129,14 @@ namespace BM8
         private void OnPaintLogo(object sender, rvy.pvb e)
         {
             var g = e.uvkq();var z = (norratra.HtN.Current.OvcY() ? uvO.Hv0.quaratia_dark_mode:uvO.Hv0.quaratia);
-            g.yCxI(z, Vxq4.vxqL.LWMP);
+            g.yCxI(z, global::Geometry.Vector2D.Zero);
         }
         private void OnPaintBanner(object sender, rvy.pvb e)
         {
             Ix7j.jx7C g = e.uvkq();
-            ox7b.Jx7R r =(isCreateMode
+            ox7b.IImage r =(isCreateMode
              ? uvO.Hv0.create_left_banner_2x : uvO.Hv0.login_left_banner_2x);
-            Vxq4.vxqL alignment= Vxq4.vxqL.LWMP;
+            global::Geometry.Vector2D alignment= global::Geometry.Vector2D.Zero;
             // The banner is drawn 256 units wide at the dialog's full current height, so it is
             // redrawn at the new height after a resize.
             double bannerWidth= 256.0;
@@ -148,7 +148,7 @@ namespace BM8
         /// Closing with any result other than OK returns early, so cancelling never submits or
         /// validates.
         /// </summary>
-        private void OnDialogClosing(object sender, h2J.C2k e)
+        private void OnDialogClosing(object sender, h2J.VariableEventArgs e)
         {
             if (qhp5().uhja() != Quaratia.Platform.AxDialogResult.OK)
             {
@@ -158,7 +158,7 @@ namespace BM8
             // true to FvgM and a successful one false, so the handler keeps the dialog open
             // exactly when SubmitAccount returns false.
             bool accepted = qhp5().EhA4() ? !SubmitAccount() : true;
-            e.FvgM(accepted);
+            e.Value = accepted;
         }
         /// <summary>
         /// Returns true only when the service reports success. On failure, sign-in errors always go

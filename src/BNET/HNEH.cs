@@ -57,7 +57,7 @@ namespace BNET
             var treeHost = new vUEa.oUEl();
             treeHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             treeHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
-            treeHost.Padding = new OAW4(10, 0, 0, 0);
+            treeHost.Padding = new BoundingBox(10, 0, 0, 0);
             treeHost.Content = treeScroller;
             var firstOptionCheckBox = new IUwm("");
             firstOptionCheckBox.Text = sIVi.UIVh(ELQe.ULf1(149882));
@@ -72,7 +72,7 @@ namespace BNET
             var container = new vUEa.oUEl();
             container.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
             container.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
-            container.Padding = lNUB.hNUR + new OAW4(-5, 0, 0, 0);
+            container.Padding = lNUB.hNUR + new BoundingBox(-5, 0, 0, 0);
             container.Content = rows;
             Content = container;
         }
@@ -159,8 +159,8 @@ namespace BNET
                 _secondOptionCheckBox.Selected = !value.K1LD();
                 // The tree is filled from the settings source before the stored selection and
                 // other state are applied to it.
-                _itemTree.vrKX((IIDI) value.rFrX());
-                _itemTree.lLuq(((IIDI) value.rFrX()).cIDe());
+                _itemTree.vrKX((DesignDocument) value.rFrX());
+                _itemTree.lLuq(((DesignDocument) value.rFrX()).cIDe());
                 _itemTree.nrSb(value.V1Lu());
                 // The tree is usable only when the panel itself is enabled and the all-items
                 // switch is off.

@@ -7,7 +7,7 @@ using TNOc;
 
 namespace BNME
 {
-    public partial class ErrorReportDialog : KNON
+    public partial class ErrorReportDialog : DialogControl
     {
         private Exception error;
         private string details;

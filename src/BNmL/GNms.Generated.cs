@@ -28,7 +28,7 @@ namespace BNmL
             }
             // An empty or missing message falls back to a resource text, so the error box is never
             // blank.
-            if (EVXj.NVXT.gVXf(message) || EVXj.NVXT.zVXX(message))
+            if (EVXj.StringExtensions.IsNullOrEmpty(message) || EVXj.StringExtensions.zVXX(message))
             {
                message = lLQ0.ELQe.ULf1(158532);
             }
@@ -40,13 +40,13 @@ namespace BNmL
       
       private void  BuildContent(int  selectedIndex)
       {
-         WUWq.fUWM  grid;
+         WUWq.GridDefinition  grid;
          nUd5.yUdP  label;
          tOxm.jOxd  list;
-         grid = new WUWq.fUWM();
-         grid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-         grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-         grid.KO99(new BAW8.OAW4(10d, 0d, 10d, 5d));
+         grid = new WUWq.GridDefinition();
+         grid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+         grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+         grid.KO99(new BAW8.BoundingBox(10d, 0d, 10d, 5d));
          grid.pUWp(5d);
          label = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
          label.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(158726));

@@ -237,32 +237,32 @@ namespace BNr
             // and L4s. They must grow together so each index still lines up: labels, keys and five
             // empty slots. The membership check on j46 stops a repeated call from appending them
             // twice.
-            if (OXk.DXA.RunDebug && !FHt.jHD.D21i<string>(j46, fraD.xraI.qESJ(15586)))
+            if (OXk.DebugSettings.RunDebug && !FHt.jHD.D21i<string>(j46, fraD.xraI.qESJ(15586)))
             {
                 q4A = FHt.jHD.T2ep<string>(FHt.jHD.J2e5<string>(q4A, new string[] { DfF.nf1.i2JE(fraD.xraI.qESJ(16858)), DfF.nf1.i2JE(fraD.xraI.qESJ(16922)), DfF.nf1.i2JE(fraD.xraI.qESJ(16980)), DfF.nf1.i2JE(fraD.xraI.qESJ(17026)), DfF.nf1.i2JE(fraD.xraI.qESJ(17074)) }));
                 j46 = FHt.jHD.T2ep<string>(FHt.jHD.J2e5<string>(j46, new string[] { fraD.xraI.qESJ(15556), fraD.xraI.qESJ(15586), fraD.xraI.qESJ(16004), fraD.xraI.qESJ(16062), fraD.xraI.qESJ(16090) }));
                 L4s = FHt.jHD.T2ep<BrbP.Jrb4>(FHt.jHD.J2e5<BrbP.Jrb4>(L4s, new BrbP.Jrb4[5]));
             }
 
-            erkJ.Frko arrangeMenu = erkJ.Frko.DcQe(DfF.nf1.i2JE(fraD.xraI.qESJ(17126)), R4F, 0);
+            erkJ.MenuItem arrangeMenu = erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(17126)), R4F, 0);
             arrangeMenu.pcQu(false);
 
-            erkJ.Frko alignMenu = erkJ.Frko.DcQe(DfF.nf1.i2JE(fraD.xraI.qESJ(17142)), g45, 0);
+            erkJ.MenuItem alignMenu = erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(17142)), g45, 0);
             EFY6().VcUT(alignMenu);
             alignMenu.pcQu(false);
 
-            erkJ.Frko distributeMenu = erkJ.Frko.DcQe(DfF.nf1.i2JE(fraD.xraI.qESJ(17158)), i4y, 0);
+            erkJ.MenuItem distributeMenu = erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(17158)), i4y, 0);
             EFY6().VcUT(distributeMenu);
             distributeMenu.pcQu(false);
 
             // ecQE takes the labels, keys and extra data as parallel arrays, so q4A, j46 and L4s
             // must have the same length. The same holds for j4x/s49/V4m here and for D4U/a4Q/t4L
             // and j4h/s4o/O4K below.
-            erkJ.Frko extendedMenu = erkJ.Frko.ecQE(DfF.nf1.i2JE(fraD.xraI.qESJ(17184)), q4A, EFY6().jcUw(), j46, L4s, 0);
+            erkJ.MenuItem extendedMenu = erkJ.MenuItem.Create(DfF.nf1.i2JE(fraD.xraI.qESJ(17184)), q4A, EFY6().jcUw(), j46, L4s, 0);
             EFY6().VcUT(extendedMenu);
             extendedMenu.pcQu(false);
 
-            erkJ.Frko secondaryMenu = erkJ.Frko.ecQE(DfF.nf1.i2JE(fraD.xraI.qESJ(17204)), j4x, EFY6().jcUw(), s49, V4m, 0);
+            erkJ.MenuItem secondaryMenu = erkJ.MenuItem.Create(DfF.nf1.i2JE(fraD.xraI.qESJ(17204)), j4x, EFY6().jcUw(), s49, V4m, 0);
             EFY6().VcUT(secondaryMenu);
             // When annotations are not allowed in the active configuration, the item is hidden but
             // stays registered, so its command still exists.
@@ -274,14 +274,14 @@ namespace BNr
 
             // objectMenu is registered as built, without the pcQu(false) call the other submenus
             // receive before being placed.
-            erkJ.Frko objectMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(17234)), 5);
+            erkJ.MenuItem objectMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(17234)), 5);
             objectMenu.ecQL(urkG.hrkq.dcQf(b4S));
             objectMenu.lcQQ(urkG.hrkq.ycLs);
             objectMenu.ecQL(urkG.hrkq.dcQf(R4F));
             objectMenu.lcQQ(urkG.hrkq.ycLs);
             objectMenu.lcQQ(alignMenu);
             objectMenu.lcQQ(distributeMenu);
-            objectMenu.lcQQ(erkJ.Frko.DcQe(DfF.nf1.i2JE(fraD.xraI.qESJ(17254)), H4J, 0));
+            objectMenu.lcQQ(erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(17254)), H4J, 0));
             objectMenu.lcQQ(urkG.hrkq.ycLs);
             objectMenu.ecQL(urkG.hrkq.EcQK(q4A, EFY6().jcUw(), j46, L4s));
             objectMenu.lcQQ(urkG.hrkq.ycLs);
@@ -291,7 +291,7 @@ namespace BNr
             objectMenu.lcQQ(new urkG.hrkq(Client.KF3R().RaisedEventsDialog, DfF.nf1.i2JE(fraD.xraI.qESJ(17372)), null));
             EFY6().VcUT(objectMenu);
 
-            erkJ.Frko noteMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(17460)), 0);
+            erkJ.MenuItem noteMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(17460)), 0);
             noteMenu.dcLr(new urkG.hrkq[] { new urkG.hrkq(EFY6().bcUK(fraD.xraI.qESJ(16138)), DfF.nf1.i2JE(fraD.xraI.qESJ(17490)), null) });
             EFY6().VcUT(noteMenu);
             noteMenu.pcQu(false);
@@ -321,13 +321,13 @@ namespace BNr
             // so those items are added to a menu that is already registered.
             EFY6().scUP(F4I);
             F4I.ecQL(urkG.hrkq.dcQf(b4S));
-            F4I.lcQQ(erkJ.Frko.DcQe(DfF.nf1.i2JE(fraD.xraI.qESJ(17254)), H4J, 0));
+            F4I.lcQQ(erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(17254)), H4J, 0));
 
-            erkJ.Frko alignOptionsMenu = erkJ.Frko.DcQe(DfF.nf1.i2JE(fraD.xraI.qESJ(17600)), g45, 0);
+            erkJ.MenuItem alignOptionsMenu = erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(17600)), g45, 0);
             alignOptionsMenu.ScQN(Client.KF3R().AlignWidgetsOption);
             F4I.lcQQ(alignOptionsMenu);
 
-            erkJ.Frko distributeOptionsMenu = erkJ.Frko.DcQe(DfF.nf1.i2JE(fraD.xraI.qESJ(17614)), i4y, 0);
+            erkJ.MenuItem distributeOptionsMenu = erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(17614)), i4y, 0);
             distributeOptionsMenu.ScQN(Client.KF3R().DistributeWidgetsOption);
             F4I.lcQQ(distributeOptionsMenu);
             F4I.lcQQ(urkG.hrkq.ycLs);

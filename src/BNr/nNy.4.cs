@@ -32,7 +32,7 @@ namespace BNr
             j4f[fraD.xraI.qESJ(18186)] = LQ5.rQF.aOIR();
             j4f[fraD.xraI.qESJ(16224)] = LQ5.rQF.eOIW();
 
-            foreach (erkJ.Frko group in j4f.Values)
+            foreach (erkJ.MenuItem group in j4f.Values)
             {
                 container.ecQL(group.WcQz());
             }
@@ -48,7 +48,7 @@ namespace BNr
 
             // Every type group is hidden first, so a group shown for an earlier selection never
             // stays visible when the selection changes.
-            foreach (erkJ.Frko group in j4f.Values)
+            foreach (erkJ.MenuItem group in j4f.Values)
             {
                 urkG.hrkq[] groupItems = group.WcQz();
                 for (int index = 0; index < groupItems.Length; index++)
@@ -215,7 +215,7 @@ namespace BNr
 
             // Team state is refreshed only when the event concerns this client's document. F5r is
             // called again only when the event's Qghx flag is false.
-            if (e.qghA(SoF.Yo1.l2OV(Client)))
+            if (e.qghA(SoF.ClientModelExtensions.l2OV(Client)))
             {
                 UpdateTeamState();
                 if (!e.Qghx)

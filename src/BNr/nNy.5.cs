@@ -84,8 +84,8 @@ namespace BNr
 			}
 			if (FHt.jHD.F2en<FRF.sR1>(selection))
 			{
-				Quaratia.DocumentModel.Objects.Layer layer = CRj.LRw.zgYm(selection);
-				Editor.jGXQ(CRj.LRw.AgYU(selection), layer);
+				Quaratia.DocumentModel.Objects.Layer layer = CRj.LogicExtensions.zgYm(selection);
+				Editor.jGXQ(CRj.LogicExtensions.AgYU(selection), layer);
 			}
 			else if (viewState != null)
 			{
@@ -163,8 +163,8 @@ namespace BNr
 
 		private void E5c(object sender, EventArgs e)
 		{
-			yLB.RL0 dialog = LQ5.rQF.oOnh(FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Connector>(Editor.Diagram.DiagramObjects));
-			if (!ML6.iLH.kgzg(dialog))
+			yLB.CompositeEdit dialog = LQ5.rQF.oOnh(FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Connector>(Editor.Diagram.DiagramObjects));
+			if (!ML6.EditExtensions.IsValidEdit(dialog))
 			{
 				return;
 			}

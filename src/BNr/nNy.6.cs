@@ -24,15 +24,15 @@ namespace BNr
 		{
 			// The format follows the path checks in order; any path not matching the first three
 			// is saved as BMP.
-			if (Gfg.ffS.r2Rx(path))
+			if (Gfg.FileHelper.r2Rx(path))
 			{
 				U75.t7F.gq9A(image, path, AxImageFormat.Jpg);
 			}
-			else if (Gfg.ffS.C2Rs(path))
+			else if (Gfg.FileHelper.C2Rs(path))
 			{
 				U75.t7F.gq9A(image, path, AxImageFormat.Gif);
 			}
-			else if (Gfg.ffS.W2R6(path))
+			else if (Gfg.FileHelper.W2R6(path))
 			{
 				U75.t7F.gq9A(image, path, AxImageFormat.Png);
 			}
@@ -244,7 +244,7 @@ namespace BNr
 		private void PopulateLayerList()
 		{
 			Wrhg.urhS layerList = (Wrhg.urhS)EFY6().bcUK(fraD.xraI.qESJ(16138)).Info;
-			IEnumerable<FRF.sR1> items = FHt.jHD.G2Em<FRF.sR1>(CRj.LRw.xgYE(Editor.SGNI(), null), new kHp.VHP<FRF.sR1, bool>(iJn));
+			IEnumerable<FRF.sR1> items = FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.xgYE(Editor.SGNI(), null), new kHp.VHP<FRF.sR1, bool>(iJn));
 			List<KeyValuePair<object, string>> entries = new List<KeyValuePair<object, string>>();
 			List<Quaratia.DocumentModel.Objects.Layer> layerStack = new List<Quaratia.DocumentModel.Objects.Layer>();
 			foreach (FRF.sR1 item in items)

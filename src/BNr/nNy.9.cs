@@ -264,19 +264,19 @@ public partial class nNy : WCH.TCU, BJx.qJb, yoj.Kow, RJr.VJy, urkE.KrkT, pJN.kJ
 		return nRt.DiagramObjects.pgnS(a, true, false, false);
 	}
 
-	private void OnObjectPlaced(object a, UJo.vJ8 b)
+	private void OnObjectPlaced(object a, UJo.SearchResultEventArgs b)
 	{
-		gJQ.OJm item = b.P22P().X22Q();
+		gJQ.SearchMatch item = b.GetResult().X22Q();
 		// The handler returns early when W22I is false. It also does nothing when F22u yields
 		// null.
-		if (!item.W22I())
+		if (!item.IsTextObject())
 		{
 			return;
 		}
-		FRF.sR1 sR = (FRF.sR1)item.F22u();
+		FRF.sR1 sR = (FRF.sR1)item.GetTarget();
 		if (sR != null)
 		{
-			Editor.YGX1(sR, item.C22S(), item.Q22y(), b.P22P().o22h());
+			Editor.YGX1(sR, item.GetStart(), item.GetLength(), b.GetResult().o22h());
 		}
 	}
 

@@ -16,7 +16,7 @@ namespace BNr
 		private r0e.Q0r S47;
 		private PQD.GQI n4G;
 		private M0v.L0h j4O;
-		private CRD.DRI X42;
+		private CRD.DesignDocument X42;
 		private E92.f9C U4g;
 		private Quaratia.DocumentModel.Objects.DynamicPanel Y4q;
 		private MryA.pryg v4Y;
@@ -51,7 +51,7 @@ namespace BNr
 		private static readonly string[] j4h;
 		private static readonly string[] s4o;
 		private static readonly BrbP.Jrb4[] O4K;
-		private readonly Dictionary<string, erkJ.Frko> j4f;
+		private readonly Dictionary<string, erkJ.MenuItem> j4f;
 		private readonly Dictionary<ItemType, List<urkG.hrkq>> n4T;
 		private readonly List<urkG.hrkq> D4Z;
 		private EventHandler b4P;
@@ -148,7 +148,7 @@ namespace BNr
 			Lraj.eraw.uYtZJ6();
 			// The collections are created before iYQ1 runs, so anything it does can already use
 			// them.
-			j4f = new Dictionary<string, erkJ.Frko>();
+			j4f = new Dictionary<string, erkJ.MenuItem>();
 			n4T = new Dictionary<ItemType, List<urkG.hrkq>>();
 			D4Z = new List<urkG.hrkq>();
 			jJ0 = new SrkZ.prkB();
@@ -253,7 +253,7 @@ namespace BNr
 			uJC.uYL4(26d);
 			uJC.Height = 26d;
 			uJC.tYo2(new EventHandler<K7T.C7v>(OnNavigationRequested));
-			sO9.ROR rOR = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz));
+			sO9.UIBase rOR = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz));
 			rOR.xFEv(fraD.xraI.qESJ(15078));
 			h4l = new eCr.MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
 			{

@@ -193,15 +193,15 @@ namespace BNr
                 Err8.rrra inherited = current.PlacedStyleToInherit;
                 if (inherited != null && current is Layer layer)
                 {
-                    hyA(transaction, CRj.LRw.Igqz(layer.DiagramObjects));
+                    hyA(transaction, CRj.LogicExtensions.Igqz(layer.DiagramObjects));
                 }
 
-                List<qreK.OreN> style =
+                List<qreK.PropertyValue> style =
                     current.GetEdit(
                         inherited ?? new Err8.rrra(null, fraD.xraI.qESJ(19220), false) {Placed = BoolOverride.TRUE}, false);
                 // The object is recorded in the transaction before its style changes, so undo can
                 // restore the prior state.
-                if (FHt.jHD.L2ec<qreK.OreN>(style))
+                if (FHt.jHD.L2ec<qreK.PropertyValue>(style))
                 {
                     ((jLj.XLw) transaction).wqrJ(current);
                     current.SetStyle(style, false);
@@ -242,9 +242,9 @@ namespace BNr
             BGc.IGt<Table> tables = new BGc.IGt<Table>();
             foreach (FRF.sR1 current in objects)
             {
-                List<qreK.OreN> edits = current.GetEdit(style, includeInherited);
+                List<qreK.PropertyValue> edits = current.GetEdit(style, includeInherited);
                 // Objects whose style yields no edits are skipped and never enter the transaction.
-                if (FHt.jHD.L2ec<qreK.OreN>(edits))
+                if (FHt.jHD.L2ec<qreK.PropertyValue>(edits))
                 {
                     mc.wqrJ(current);
                     // A styled cell or child resolves to its owning table through igOL; the set
@@ -300,7 +300,7 @@ namespace BNr
 
         public Err8.rrra HFYA()
         {
-            return CRj.LRw.Ugq0(Editor.Selection, fraD.xraI.qESJ(19242), null);
+            return CRj.LogicExtensions.Ugq0(Editor.Selection, fraD.xraI.qESJ(19242), null);
         }
 
         /// <summary>
@@ -438,7 +438,7 @@ namespace BNr
                 // With editing off every capability is withdrawn, leaving no command enabled.
                 if (Editor.SGNW())
                 {
-                    capabilities = CRj.LRw.Capabilities(Editor.Selection);
+                    capabilities = CRj.LogicExtensions.Capabilities(Editor.Selection);
                 }
                 else
                 {
@@ -446,7 +446,7 @@ namespace BNr
                 }
 
                 Capabilities = capabilities;
-                Controller.ccmh(CRj.LRw.Ugq0(Editor.Selection, fraD.xraI.qESJ(19242), null).YnnL());
+                Controller.ccmh(CRj.LogicExtensions.Ugq0(Editor.Selection, fraD.xraI.qESJ(19242), null).YnnL());
             }
         }
 
@@ -472,7 +472,7 @@ namespace BNr
 
             using (OUX.PUf.Q2nK(new sHu.JHH<bool>(mJI), g4W))
             {
-                Controller.ccmh(CRj.LRw.Ugq0(Editor.Selection, fraD.xraI.qESJ(19242), names).YnnL());
+                Controller.ccmh(CRj.LogicExtensions.Ugq0(Editor.Selection, fraD.xraI.qESJ(19242), names).YnnL());
             }
         }
 
@@ -481,7 +481,7 @@ namespace BNr
             Capabilities = Editor.Capabilities;
         }
 
-        public void WFYV(CL3.fLG action)
+        public void WFYV(CL3.EditBase action)
         {
             using (Editor.WGps())
             {
@@ -489,7 +489,7 @@ namespace BNr
             }
         }
 
-        public void oFY5(CL3.fLG transaction, bool flag = false)
+        public void oFY5(CL3.EditBase transaction, bool flag = false)
         {
             Editor.SGpA(transaction, flag);
         }

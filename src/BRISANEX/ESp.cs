@@ -8,7 +8,7 @@ namespace BRISANEX {
     /// Canvas mode for editing a chosen list of image boxes; while active it forwards pointer input
     /// to a helper and reports every event as handled.
     /// </summary>
-    public class ESp : uSF.mSJ {
+    public class ESp : uSF.InteractionState {
         private readonly jSW.ISD handler;
         private System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> imageBoxes;
         private bool handlerFlag;
@@ -33,9 +33,9 @@ namespace BRISANEX {
         public override bool fCUM() {
             return true;
         }
-        public override void vCUk(uSF.mSJ a) {
+        public override void vCUk(uSF.InteractionState a) {
             // Only defers to the base when the static check rejects the incoming mode.
-            if (!jSk.kSN.fygt(a)) {
+            if (!jSk.DiagramModeExtMethods.fygt(a)) {
                 base.vCUk(a);
             }
         }
@@ -72,7 +72,7 @@ namespace BRISANEX {
 
             return true;
         }
-        public override void xCUR(PM6.RMZ a, uSF.mSJ b) {
+        public override void xCUR(PM6.RMZ a, uSF.InteractionState b) {
             // Exit undoes entry in reverse: the helper is detached and cleared before the editor
             // flags are restored.
             handler.Kyxp();

@@ -103,7 +103,7 @@ namespace BTm
 		}
 
 		[SpecialName]
-		public DRI G7ZR()
+		public DesignDocument G7ZR()
 		{
 			return this.Client.bF35();
 		}
@@ -173,7 +173,7 @@ namespace BTm
 			this.deleteButton.ToolTip = nf1.i2JE(fraD.xraI.qESJ(37436));
 			// The delete button sits in a stretched holder aligned far, so it stays at the end of
 			// the toolbar apart from the other buttons.
-			ROR deleteHolder = new ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz))
+			UIBase deleteHolder = new UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz))
 			{
 				HorizontalAlignment = LayoutAlignment.Far
 			};

@@ -18,7 +18,7 @@ namespace BUaS
 				this.highlighted = value;
 				// Padding for the highlight is added only when highlighting turns on and no fixed
 				// size is set, since a fixed size already sets the minimum.
-				if (this.eUal() && this.fixedSize == lMNp.XMN2.OMcQ)
+				if (this.eUal() && this.fixedSize == global::Geometry.Size2D.Zero)
 				{
 					this.QL79();
 				}
@@ -64,12 +64,12 @@ namespace BUaS
 			this.clearButtonSize = value;
 		}
 
-		public QA5e.pA5n UUa5()
+		public global::Geometry.Rect UUa5()
 		{
 			return this.clearGlyphBounds;
 		}
 
-		public void kUa4(QA5e.pA5n value)
+		public void kUa4(global::Geometry.Rect value)
 		{
 			this.clearGlyphBounds = value;
 		}
@@ -111,13 +111,13 @@ namespace BUaS
 			this.fitTextToContent = value;
 		}
 
-		public void uUky(lMNp.XMN2 value)
+		public void uUky(global::Geometry.Size2D value)
 		{
 			if (this.fixedSize != value)
 			{
 				this.fixedSize = value;
 				// A fixed size raises the minimum width and height but never lowers them.
-				if (this.fixedSize != lMNp.XMN2.OMcQ)
+				if (this.fixedSize != global::Geometry.Size2D.Zero)
 				{
 					if (this.fixedSize.Width > this.AO9o())
 					{
@@ -131,12 +131,12 @@ namespace BUaS
 			}
 		}
 
-		public lMNp.XMN2 XUkU()
+		public global::Geometry.Size2D XUkU()
 		{
 			return this.contentSize;
 		}
 
-		public void MUkO(lMNp.XMN2 value)
+		public void MUkO(global::Geometry.Size2D value)
 		{
 			if (this.contentSize != value)
 			{
@@ -144,7 +144,7 @@ namespace BUaS
 				// With no content size the control fills its slot; with one, it is centred and its
 				// minimum grows to fit the content, plus padding when highlighted without a fixed
 				// size.
-				if (this.contentSize == lMNp.XMN2.OMcQ)
+				if (this.contentSize == global::Geometry.Size2D.Zero)
 				{
 					this.VerticalAlignment = LayoutAlignment.Fill;
 					this.HorizontalAlignment = LayoutAlignment.Fill;
@@ -154,7 +154,7 @@ namespace BUaS
 					this.VerticalAlignment = LayoutAlignment.Center;
 					this.HorizontalAlignment = LayoutAlignment.Center;
 					this.Content.Size = this.contentSize;
-					if (this.eUal() && this.fixedSize == lMNp.XMN2.OMcQ)
+					if (this.eUal() && this.fixedSize == global::Geometry.Size2D.Zero)
 					{
 						double num = gUig.yUir.Current.NU3t() * 2.0;
 						double width = this.Content.Width + num;
@@ -212,7 +212,7 @@ namespace BUaS
 
 		private void OnValueChanged(EventArgs e)
 		{
-			this.valueChangedHandlers.vIyi(this, e);
+			this.valueChangedHandlers.Raise(this, e);
 		}
 
 		public void sUkG(EventHandler handler)
@@ -225,12 +225,12 @@ namespace BUaS
 			this.clearClickedHandlers.Remove(handler);
 		}
 
-		public SOWk.FOWa jUks()
+		public SOWk.CacheableImageSource jUks()
 		{
 			return this.currentValue;
 		}
 
-		public void aUk9(SOWk.FOWa value)
+		public void aUk9(SOWk.CacheableImageSource value)
 		{
 			// Setting an equal value raises no event and does no refit.
 			if (this.currentValue != value)
@@ -254,7 +254,7 @@ namespace BUaS
 				// instead of fitting the value into a box.
 				if (this.contentSize.IsEmpty())
 				{
-					lMNp.XMN2 size = this.currentValue.SOWz();
+					global::Geometry.Size2D size = this.currentValue.SOWz();
 					this.BO9L(size);
 					this.Size = size;
 				}
@@ -266,7 +266,7 @@ namespace BUaS
 					// Results are cached per pair of value hash and content size, so the same
 					// value fitted to two different sizes is laid out twice and stored under two
 					// keys.
-					SOWk.FOWa cached = PUaZ.layoutCache[key];
+					SOWk.CacheableImageSource cached = PUaZ.layoutCache[key];
 					if (cached.IsEmpty())
 					{
 						// The layout is built only when a fitted result is missing; it is disposed
@@ -304,12 +304,12 @@ namespace BUaS
 				num = 0.2;
 			}
 			double opacity = num;
-			using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), opacity, double.NaN))
+			using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), opacity, double.NaN))
 			{
 				double? cornerRadius = this.CornerRadius;
 				if (cornerRadius.HasValue)
 				{
-					AAfl.fAfK clip = new AAfl.fAfK(default(BAW8.OAW4?), BoxModel.BorderBox);
+					AAfl.ShapePath clip = new AAfl.ShapePath(default(BAW8.BoundingBox?), BoxModel.BorderBox);
 					clip.rAvT((NA5v.GA5f)this.GO90(), this.CornerRadius.Value, Position.All);
 					e.a1Jl().YFNV(clip, CombineMode.Replace);
 					// When highlighted, the outline is drawn by OnPaint around the inner bounds,
@@ -323,27 +323,27 @@ namespace BUaS
 				{
 					this.displayValue.COXy(e.a1Jl(), this.Content.wO9U(), 1.0, false);
 				}
-				else if (EVXj.NVXT.WVXv(this.Text))
+				else if (EVXj.StringExtensions.IsNotNullOrEmpty(this.Text))
 				{
-					e.a1Jl().PFgp(FUkl.dUkK.HUkC, B12G.C123.v128().TUYB(), new oABs.RABF(gUig.yUir.zUBD().TextBoxHintColor), this.GO90(), EAnD.cAn7.IAn4());
+					e.a1Jl().PFgp(FUkl.dUkK.HUkC, B12G.C123.v128().TUYB(), new oABs.ColorBrush(gUig.yUir.zUBD().TextBoxHintColor), this.GO90(), EAnD.cAn7.IAn4());
 				}
 			}
 		}
 
-		private QA5e.pA5n GetInnerBounds()
+		private global::Geometry.Rect GetInnerBounds()
 		{
 			// A fixed size takes priority over the content size when choosing the highlighted
 			// area.
-			if (this.fixedSize != lMNp.XMN2.OMcQ)
+			if (this.fixedSize != global::Geometry.Size2D.Zero)
 			{
 				return eAZd.PAZt.Center(this.fixedSize, this.wO9U());
 			}
-			if (this.contentSize != lMNp.XMN2.OMcQ)
+			if (this.contentSize != global::Geometry.Size2D.Zero)
 			{
-				lMNp.XMN2 size = this.Size;
+				global::Geometry.Size2D size = this.Size;
 				// The area is the content size plus padding on both sides, clamped to the current
 				// size, then centred.
-				QA5e.pA5n result = eAZd.PAZt.Center(size.EMcN(this.contentSize + gUig.yUir.Current.NU3t() * 2.0), this.wO9U());
+				global::Geometry.Rect result = eAZd.PAZt.Center(size.EMcN(this.contentSize + gUig.yUir.Current.NU3t() * 2.0), this.wO9U());
 				return result.lA5l(0);
 			}
 			return this.wO9U();
@@ -355,7 +355,7 @@ namespace BUaS
 			// The background is painted before base.OnPaint so the content is drawn on top of it.
 			if (this.eUal())
 			{
-				AAfl.fAfK clip = new AAfl.fAfK(this.GetInnerBounds(), new BAW8.OAW4(0.0), BoxModel.BorderBox, 0.0);
+				AAfl.ShapePath clip = new AAfl.ShapePath(this.GetInnerBounds(), new BAW8.BoundingBox(0.0), BoxModel.BorderBox, 0.0);
 				graphics.QFgk((this.CO95() ? gUig.yUir.zUBD().PrimaryBackgroundColor : gUig.yUir.zUBD().PrimaryBackgroundColor.WithAlpha(51.0)).pABp(), clip);
 				if (this.AUaJ())
 				{
@@ -374,28 +374,28 @@ namespace BUaS
 				{
 					opacity = 0.6;
 				}
-				QA5e.pA5n rect = default;
+				global::Geometry.Rect rect = default;
 				using (eAZd.PAZt.iAZm(graphics, default, opacity, double.NaN))
 				{
-					graphics.aFg7(new oABs.RABF(gUig.yUir.zUBD().YUVc()), this.GetClearButtonBounds());
+					graphics.aFg7(new oABs.ColorBrush(gUig.yUir.zUBD().YUVc()), this.GetClearButtonBounds());
 					KAvz.MAvp pen = new KAvz.MAvp(KABK.fABu.jAt1());
 					// The glyph bounds are offset from the button's top left corner, and the two
 					// lines drawn inside them form a cross.
-					rect = new QA5e.pA5n(this.GetClearButtonBounds().Location + this.UUa5().Location, this.UUa5().Size);
+					rect = new global::Geometry.Rect(this.GetClearButtonBounds().Location + this.UUa5().Location, this.UUa5().Size);
 					graphics.GFgX(pen, rect.X, rect.Y, rect.Right, rect.Bottom);
 					graphics.GFgX(pen, rect.Right, rect.Y, rect.X, rect.Bottom);
 				}
 			}
 		}
 
-		private QA5e.pA5n GetClearButtonBounds()
+		private global::Geometry.Rect GetClearButtonBounds()
 		{
-			QA5e.pA5n result = this.GetInnerBounds();
+			global::Geometry.Rect result = this.GetInnerBounds();
 			// The clear button is a square of the given size placed at the top right corner of the
 			// inner bounds.
 			double x = result.Right - this.dUaR();
 			result = this.GetInnerBounds();
-			return new QA5e.pA5n(new xAPw.dAPE(x, result.Y), new lMNp.XMN2(this.dUaR(), this.dUaR()));
+			return new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(x, result.Y), new global::Geometry.Size2D(this.dUaR(), this.dUaR()));
 		}
 
 		protected override void GL0S(b14t.c14w e)
@@ -404,7 +404,7 @@ namespace BUaS
 			// passing it on to the base.
 			if (this.CO95() && this.GetClearButtonBounds().Contains(e.g14h()))
 			{
-				this.clearClickedHandlers.vIyi(this, EventArgs.Empty);
+				this.clearClickedHandlers.Raise(this, EventArgs.Empty);
 				e.U14n(true);
 			}
 			base.GL0S(e);
@@ -416,7 +416,7 @@ namespace BUaS
 
 		private double clearButtonSize;
 
-		private QA5e.pA5n clearGlyphBounds;
+		private global::Geometry.Rect clearGlyphBounds;
 
 		private bool drawOutline;
 
@@ -424,23 +424,23 @@ namespace BUaS
 
 		private bool fitTextToContent;
 
-		private lMNp.XMN2 fixedSize;
+		private global::Geometry.Size2D fixedSize;
 
-		private lMNp.XMN2 contentSize;
+		private global::Geometry.Size2D contentSize;
 
 		private double? cornerRadius;
 
 		private readonly bool wrapText;
 
-		private readonly pIyO.UIyU valueChangedHandlers = new pIyO.UIyU();
+		private readonly pIyO.SimpleWeakEvent valueChangedHandlers = new pIyO.SimpleWeakEvent();
 
-		private readonly pIyO.UIyU clearClickedHandlers = new pIyO.UIyU();
+		private readonly pIyO.SimpleWeakEvent clearClickedHandlers = new pIyO.SimpleWeakEvent();
 
-		private static readonly IV4S.RV4W<PUaZ.LayoutCacheKey, SOWk.FOWa> layoutCache = new IV4S.RV4W<PUaZ.LayoutCacheKey, SOWk.FOWa>(50, null, false);
+		private static readonly IV4S.RV4W<PUaZ.LayoutCacheKey, SOWk.CacheableImageSource> layoutCache = new IV4S.RV4W<PUaZ.LayoutCacheKey, SOWk.CacheableImageSource>(50, null, false);
 
-		private SOWk.FOWa currentValue = SOWk.FOWa.wOXh;
+		private SOWk.CacheableImageSource currentValue = SOWk.CacheableImageSource.wOXh;
 
-		private SOWk.FOWa displayValue = SOWk.FOWa.wOXh;
+		private SOWk.CacheableImageSource displayValue = SOWk.CacheableImageSource.wOXh;
 
 		private struct LayoutCacheKey
 		{
@@ -456,7 +456,7 @@ namespace BUaS
 				}
 			}
 
-			public lMNp.XMN2 Size
+			public global::Geometry.Size2D Size
 			{
 				get
 				{
@@ -470,7 +470,7 @@ namespace BUaS
 
 			private string hash;
 
-			private lMNp.XMN2 size;
+			private global::Geometry.Size2D size;
 		}
 	}
 }
@@ -479,7 +479,7 @@ namespace FUkl
 {
 	public class dUkK
 	{
-		public JU8a.sU8l Info
+		public JU8a.Popup Info
 		{
 			get
 			{
@@ -497,6 +497,6 @@ namespace FUkl
 
 		public static readonly string HUkC;
 
-		private JU8a.sU8l info;
+		private JU8a.Popup info;
 	}
 }

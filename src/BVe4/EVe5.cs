@@ -17,11 +17,11 @@ namespace BVe4
 
 		private readonly HVnP.cVn6 matcher = new HVnP.cVn6();
 
-		private readonly lIy9.QIyF<LVeS.LVeZ> listChangingHandlers = new lIy9.QIyF<LVeS.LVeZ>();
+		private readonly lIy9.WeakEvent<LVeS.LVeZ> listChangingHandlers = new lIy9.WeakEvent<LVeS.LVeZ>();
 
-		private readonly lIy9.QIyF<nVea.CVel> domainNameListChangingHandlers = new lIy9.QIyF<nVea.CVel>();
+		private readonly lIy9.WeakEvent<nVea.CVel> domainNameListChangingHandlers = new lIy9.WeakEvent<nVea.CVel>();
 
-		private readonly pIyO.UIyU finishSearchHandlers = new pIyO.UIyU();
+		private readonly pIyO.SimpleWeakEvent finishSearchHandlers = new pIyO.SimpleWeakEvent();
 
 		private WVeU.VVe1 currentResult;
 
@@ -69,17 +69,17 @@ namespace BVe4
 
 		private void OnListChanging(LVeS.LVeZ x)
 		{
-			this.listChangingHandlers.vIyi(this, x);
+			this.listChangingHandlers.Raise(this, x);
 		}
 
 		private void OnDomainNameListChanging(nVea.CVel x)
 		{
-			this.domainNameListChangingHandlers.vIyi(this, x);
+			this.domainNameListChangingHandlers.Raise(this, x);
 		}
 
 		public void SVe2(EventArgs x)
 		{
-			this.finishSearchHandlers.vIyi(this, x);
+			this.finishSearchHandlers.Raise(this, x);
 		}
 
 		/// <summary>
@@ -129,7 +129,7 @@ namespace BVe4
 			}
 			this.SortByLocation(list);
 			// The top-left selected object is the one the search starts from.
-			return qIpQ.bIpo.SIpf(list[0], false);
+			return qIpQ.WidgetTreeExtensions.SIpf(list[0], false);
 		}
 
 		/// <summary>
@@ -367,7 +367,7 @@ namespace BVe4
 				IDiagramObjectContainer container = obj as IDiagramObjectContainer;
 				if (container != null)
 				{
-					foreach (WVeU.VVe1 item in this.SearchObjects(eIpl.GIpK.OIzY<InlineLink>(container.DiagramObjects), null, options))
+					foreach (WVeU.VVe1 item in this.SearchObjects(eIpl.DiagramObjectExtensions.OIzY<InlineLink>(container.DiagramObjects), null, options))
 					{
 						yield return item;
 					}
@@ -384,9 +384,9 @@ namespace BVe4
 
 		public IEnumerable<WVeU.VVe1> eV0s(IIX4.cIX5 options, Jymw.IymE file)
 		{
-			foreach (Tuple<Guid, Guid, OOa2.FOaJ> package in this.GV0H(options, file))
+			foreach (Tuple<Guid, Guid, OOa2.PackageContext> package in this.GV0H(options, file))
 			{
-				OOa2.FOaJ packageContext = package.Item3;
+				OOa2.PackageContext packageContext = package.Item3;
 				if (packageContext == null)
 				{
 					continue;
@@ -421,7 +421,7 @@ namespace BVe4
 		/// skipping any whose context is null. The file scope stays open until enumeration finishes
 		/// or is disposed.
 		/// </summary>
-		public IEnumerable<Tuple<Guid, Guid, OOa2.FOaJ>> GV0H(IIX4.cIX5 options, Jymw.IymE file)
+		public IEnumerable<Tuple<Guid, Guid, OOa2.PackageContext>> GV0H(IIX4.cIX5 options, Jymw.IymE file)
 		{
 			using (file.tyhq(true))
 			{
@@ -433,12 +433,12 @@ namespace BVe4
 					ids.AddRange(file.GyhJ().JOEh(pageId));
 					foreach (Guid id in ids)
 					{
-						OOa2.FOaJ packageContext = file.cyhl(pageId, id);
+						OOa2.PackageContext packageContext = file.cyhl(pageId, id);
 						if (packageContext == null)
 						{
 							continue;
 						}
-						yield return new Tuple<Guid, Guid, OOa2.FOaJ>(pageId, id, packageContext);
+						yield return new Tuple<Guid, Guid, OOa2.PackageContext>(pageId, id, packageContext);
 					}
 				}
 			}

@@ -24,16 +24,16 @@ namespace BYW {
 
         public bool IsFlow { get; set; }
 
-		private readonly List<TYi.YYy> _RulerGuides = new List<TYi.YYy>();
+		private readonly List<TYi.RulerGuide> _RulerGuides = new List<TYi.RulerGuide>();
 
-		private readonly List<TYi.YYy> _JustAddedGuides = new List<TYi.YYy>();
+		private readonly List<TYi.RulerGuide> _JustAddedGuides = new List<TYi.RulerGuide>();
 
-		private M3A.G3d<kYe.BYK> _rulerGuidesAddedHandlers;
+		private M3A.G3d<kYe.RulerGuidesEventArgs> _rulerGuidesAddedHandlers;
 
-		private M3A.G3d<kYe.BYK> _rulerGuidesRemovedHandlers;
+		private M3A.G3d<kYe.RulerGuidesEventArgs> _rulerGuidesRemovedHandlers;
 
 
-		public IEnumerable<TYi.YYy> RulerGuides {
+		public IEnumerable<TYi.RulerGuide> RulerGuides {
 			get {
 				return _RulerGuides;
 			}
@@ -44,7 +44,7 @@ namespace BYW {
 		/// equal values keep insertion order. For values [10, 20, 20, 30] and r.Value 20, it
 		/// inserts at index 3.
 		/// </summary>
-		private void AddGuideSorted(TYi.YYy r) {
+		private void AddGuideSorted(TYi.RulerGuide r) {
 			var lo = 0;
 			var hi = _RulerGuides.Count;
 
@@ -62,36 +62,36 @@ namespace BYW {
 			r.H03y(this);
 		}
 
-        public event EventHandler<kYe.BYK> RulerGuidesAdded {
+        public event EventHandler<kYe.RulerGuidesEventArgs> RulerGuidesAdded {
             add {
                 if (_rulerGuidesAddedHandlers == null)
-                    _rulerGuidesAddedHandlers = new M3A.G3d<kYe.BYK>();
+                    _rulerGuidesAddedHandlers = new M3A.G3d<kYe.RulerGuidesEventArgs>();
                 _rulerGuidesAddedHandlers.Add(value, true);
             }
             remove {
                 _rulerGuidesAddedHandlers?.Remove(value);
             }
         }
-        protected void OnRulerGuidesAdded(kYe.BYK e) {
+        protected void OnRulerGuidesAdded(kYe.RulerGuidesEventArgs e) {
             _rulerGuidesAddedHandlers?.QTKX(this, e);
         }
 
-        public event EventHandler<kYe.BYK> RulerGuidesRemoved {
+        public event EventHandler<kYe.RulerGuidesEventArgs> RulerGuidesRemoved {
             add {
                 if (_rulerGuidesRemovedHandlers == null)
-                    _rulerGuidesRemovedHandlers = new M3A.G3d<kYe.BYK>();
+                    _rulerGuidesRemovedHandlers = new M3A.G3d<kYe.RulerGuidesEventArgs>();
                 _rulerGuidesRemovedHandlers.Add(value, true);
             }
             remove {
                 _rulerGuidesRemovedHandlers?.Remove(value);
             }
         }
-        protected void OnRulerGuidesRemoved(kYe.BYK e) {
+        protected void OnRulerGuidesRemoved(kYe.RulerGuidesEventArgs e) {
             _rulerGuidesRemovedHandlers?.QTKX(this, e);
         }
 
 
-        public bool IsJustAdded(TYi.YYy guide) {
+        public bool IsJustAdded(TYi.RulerGuide guide) {
             return _JustAddedGuides.Contains(guide);
         }
 
@@ -99,7 +99,7 @@ namespace BYW {
         /// Add a collection of RulerGuides.
         /// </summary>
         /// <param name="rulerGuides"></param>
-        public void AddRulerGuides(IEnumerable<TYi.YYy> rulerGuides) {
+        public void AddRulerGuides(IEnumerable<TYi.RulerGuide> rulerGuides) {
             // The input is materialized once so that the list stored as just-added and the list
             // inserted hold the same guide instances, even if the caller passed a lazy query.
             rulerGuides = rulerGuides.ToList();
@@ -120,7 +120,7 @@ namespace BYW {
             _JustAddedGuides.Clear();
         }
 
-        public IEnumerable<TYi.YYy> CreateAndAddRulerGuides(IEnumerable<rYS.aYM> rulerGuides) {
+        public IEnumerable<TYi.RulerGuide> CreateAndAddRulerGuides(IEnumerable<rYS.RulerGuideInfo> rulerGuides) {
 
             var convertedRulerGuides = rulerGuides.Select(CreateRulerGuide).ToList();
 
@@ -133,7 +133,7 @@ namespace BYW {
         /// Add the specified RulerGuide.
         /// </summary>
         /// <param name="rulerGuide"></param>
-        public void AddRulerGuide(TYi.YYy rulerGuide) {
+        public void AddRulerGuide(TYi.RulerGuide rulerGuide) {
             InsertRulerGuides(new[] { rulerGuide });
         }
 
@@ -141,7 +141,7 @@ namespace BYW {
 		/// Every guide is inserted before the single added notification fires, so handlers see the
 		/// list already sorted and complete.
 		/// </summary>
-		public void InsertRulerGuides(IEnumerable<TYi.YYy> rulerGuides) {
+		public void InsertRulerGuides(IEnumerable<TYi.RulerGuide> rulerGuides) {
 			// This materializes the input, because the same sequence is enumerated again for the
 			// event arguments.
 			rulerGuides = rulerGuides.ToList();
@@ -149,14 +149,14 @@ namespace BYW {
 			foreach (var rulerGuide in rulerGuides) {
 				AddGuideSorted(rulerGuide);
 			}
-			OnRulerGuidesAdded(new kYe.BYK(rulerGuides));
+			OnRulerGuidesAdded(new kYe.RulerGuidesEventArgs(rulerGuides));
 		}
 
         /// <summary>
         /// Remove the specified RulerGuides.
         /// </summary>
         /// <param name="rulerGuides"></param>
-        public void RemoveRulerGuides(IEnumerable<TYi.YYy> rulerGuides) {
+        public void RemoveRulerGuides(IEnumerable<TYi.RulerGuide> rulerGuides) {
             // A copy is needed here: RemoveAllRulerGuides passes the live list, and removing from
             // it while enumerating it would throw.
             rulerGuides = rulerGuides.ToList();
@@ -166,14 +166,14 @@ namespace BYW {
             foreach (var rulerGuide in rulerGuides)
                 _RulerGuides.Remove(rulerGuide);
 
-            OnRulerGuidesRemoved(new kYe.BYK(rulerGuides));
+            OnRulerGuidesRemoved(new kYe.RulerGuidesEventArgs(rulerGuides));
         }
 
         /// <summary>
         /// Remove the specified RulerGuide.
         /// </summary>
         /// <param name="rulerGuide"></param>
-        public void RemoveRulerGuide(TYi.YYy rulerGuide) {
+        public void RemoveRulerGuide(TYi.RulerGuide rulerGuide) {
             RemoveRulerGuides(new[] { rulerGuide });
         }
 
@@ -188,7 +188,7 @@ namespace BYW {
             return RulerGuides.Any(guide => guide.RulerGuideId == id);
         }
 
-        public TYi.YYy GetRulerGuideById(Guid id) {
+        public TYi.RulerGuide GetRulerGuideById(Guid id) {
 
             return RulerGuides.FirstOrDefault(guide => guide.RulerGuideId == id);
         }
@@ -196,7 +196,7 @@ namespace BYW {
         protected override void OnLoadComplete() {
 
 			// Remove duplicate guides, keeping the first one of each.
-			var uniqueRulerGuides = new List<TYi.YYy>();
+			var uniqueRulerGuides = new List<TYi.RulerGuide>();
 
 			// This enumerates a snapshot, because duplicates are removed from the live list inside
 			// the loop. The check is quadratic in the number of guides.
@@ -208,16 +208,16 @@ namespace BYW {
             }
 
 			//set the type based on the guide type preference
-			foreach (TYi.YYy guide in uniqueRulerGuides)
+			foreach (TYi.RulerGuide guide in uniqueRulerGuides)
 				guide.Type = IsFlow ? Quaratia.DocumentModel.GuideType.FlowFixedGuide : Quaratia.DocumentModel.GuideType.GenericGuide;
 
 			// The base completion runs only after the duplicates are gone and the types are set.
 			base.OnLoadComplete();
 		}
 
-        private TYi.YYy CreateRulerGuide(rYS.aYM rulerGuide) {
+        private TYi.RulerGuide CreateRulerGuide(rYS.RulerGuideInfo rulerGuide) {
             // The new guide takes this spec's IsFlow value at creation time.
-            return new TYi.YYy(Vmsi(), rulerGuide, IsFlow);
+            return new TYi.RulerGuide(Vmsi(), rulerGuide, IsFlow);
         }
 	}
 }

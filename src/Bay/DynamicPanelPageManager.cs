@@ -14,7 +14,7 @@ namespace Bay
 	{
         private bool stateFlag;
         private pJE.tJh diagram;
-        private readonly sPO.LPv<Guid, Vxq4.vxqL>
+        private readonly sPO.LPv<Guid, global::Geometry.Vector2D>
             cachedSizes;
 
         private Guid packageGuid;
@@ -49,17 +49,17 @@ namespace Bay
 		private haR.za6 trackedObject
             = null;
 
-		private List<tQX.VQp>
+		private List<tQX.ElementBase>
             objectList
-                = new List<tQX.VQp>();
+                = new List<tQX.ElementBase>();
 
-        private HashSet<tQX.VQp>
+        private HashSet<tQX.ElementBase>
             highlightedObjects
-                = new HashSet<tQX.VQp>();
+                = new HashSet<tQX.ElementBase>();
 
-        private HashSet<tQX.VQp>
+        private HashSet<tQX.ElementBase>
             highlightedGroups
-                = new HashSet<tQX.VQp>();
+                = new HashSet<tQX.ElementBase>();
 
 		private bool
             commandsInitialized
@@ -160,7 +160,7 @@ namespace Bay
             // control.
             if(this.Client != null)
             {
-                this.Client.PCAU().V092(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
+                this.Client.PCAU().V092(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
                 this.Client.mCvd(new EventHandler(this.yt9P));
                 this.Client.PCAU().Team.TvBu(new EventHandler<qoW.soD>(this.OnTeamChanged));
                 this.DiagramEditor.DMz5(new EventHandler(this.mt9k));
@@ -174,7 +174,7 @@ namespace Bay
             // list above one for one. Any handler added to one list must be added to the other.
             if(this.Client != null)
             {
-                this.Client.PCAU().X09V(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
+                this.Client.PCAU().X09V(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
                 this.Client.yCvh(new EventHandler(this.yt9P));
                 this.Client.PCAU().Team.GvBJ(new EventHandler<qoW.soD>(this.OnTeamChanged));
                 this.DiagramEditor.hMzf(new EventHandler(this.mt9k));
@@ -202,7 +202,7 @@ namespace Bay
 
 		// =====
 		private void
-			OnDocumentChanged( object sender, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>
+			OnDocumentChanged( object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>
                 e)
 		{
             // Any document change clears every cached size, so sizes are recomputed on the next
@@ -254,7 +254,7 @@ namespace Bay
 	{
 		// The size cache is created before Client is assigned, because the Client setter
 		// subscribes OnDocumentChanged, which clears this cache.
-		this.cachedSizes = new sPO.LPv<Guid, Vxq4.vxqL>();
+		this.cachedSizes = new sPO.LPv<Guid, global::Geometry.Vector2D>();
 
 		// The context is cast through object, so a context that is not an hdw.Xdn throws here
 		// rather than failing to compile.
@@ -553,14 +553,14 @@ namespace Bay
 				}
 
 				var paint
-					= new rxAc.FxAB
+					= new rxAc.PathData
 					(
-							default(QxQd.SxQx?),
+							default(global::Quaratia.RectD?),
 							Quaratia.Platform.BoxModel.BorderBox
 					);
 
-				paint.VmNu(new QxQd.SxQx(0d));
-				paint.Amce((nxqb.SxqR) item.ms8t());
+				paint.VmNu(new global::Quaratia.RectD(0d));
+				paint.Amce((nxqb.IPointQuad) item.ms8t());
 
 				graphics.uvkq().gCy3
 				(
@@ -602,7 +602,7 @@ namespace Bay
 	// ===============
 	
 	// =====
-	protected override GnV.JnP xCR0( tQX.VQp diagramObject )
+	protected override GnV.JnP xCR0( tQX.ElementBase diagramObject )
 	{
 		var dynPanel 
             = diagramObject as kaa.Pau;
@@ -708,7 +708,7 @@ namespace Bay
     }
 
 	// =====
-    public override yxTX.GxTp xCR9( tQX.VQp diagramObject )
+    public override yxTX.GxTp xCR9( tQX.ElementBase diagramObject )
     {
         // The order matters. An empty selection and handler objects get the default toolbar, and
         // hotspots get the hotspot toolbar, before the WTqi test sends matching selections to the
@@ -730,7 +730,7 @@ namespace Bay
                 HotspotToolbar;
 
         if
-            ( Wgh.zgc.WTqi<tQX.VQp>
+            ( Wgh.zgc.WTqi<tQX.ElementBase>
                 (
                     nFk(),
                     ( g ) => g is not kaM.Kai
@@ -830,7 +830,7 @@ namespace Bay
         // The previous set is copied before Clear, so groups that are no longer selected can still
         // be found and unmarked.
         var previous =
-            new HashSet<tQX.VQp>(
+            new HashSet<tQX.ElementBase>(
 				highlightedGroups
 			);
 
@@ -840,7 +840,7 @@ namespace Bay
 
 		foreach( Guid id in xFQ() )
 		{
-			tQX.VQp item
+			tQX.ElementBase item
 				= y9g( id );
 
 			// Each selected item's ancestor chain is walked to its root, so every enclosing la8
@@ -854,7 +854,7 @@ namespace Bay
 				}
 
 				item
-					= item.DCPw();
+					= item.GetParent();
 			}
 		}
 
@@ -866,7 +866,7 @@ namespace Bay
 			);
 
 		foreach(
-			tQX.VQp item
+			tQX.ElementBase item
 				in previous
 		)
 		{

@@ -28,7 +28,7 @@ using NJe;
 using oP8;
 using pxdB;
 using QvZ;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using WY7;
 using Wgh;
 using hdw;
@@ -81,7 +81,7 @@ namespace Bay
             I9d();
         }
 
-        private DynamicPanelStateOrderEdit rt9B(List<tQX.VQp> nodes, int index)
+        private DynamicPanelStateOrderEdit rt9B(List<tQX.ElementBase> nodes, int index)
         {
             // All nodes are assumed to be states of one panel. The panel is taken from the first
             // node, so an empty list would throw here.
@@ -102,7 +102,7 @@ namespace Bay
 
         public bool Edit()
         {
-            List<tQX.VQp> list = Wgh.zgc.ITqD<tQX.VQp>(nFk());
+            List<tQX.ElementBase> list = Wgh.zgc.ITqD<tQX.ElementBase>(nFk());
             if (Wgh.zgc.prs((object)list))
             {
                 return false;
@@ -210,27 +210,27 @@ namespace Bay
             }
         }
 
-        private void Ct9u(tQX.VQp node)
+        private void Ct9u(tQX.ElementBase node)
         {
             if (node is Kai)
             {
                 TH0(node);
                 // A synthetic left click with no modifiers selects the copy as if the user had
                 // clicked it.
-                qHh(node, new Sv4(AxMouseButtons.Left, 0L, vxqL.LWMP, 0.0, 0.0, 0.0, 0.0, false), true);
+                qHh(node, new Sv4(AxMouseButtons.Left, 0L, vxqL.Zero, 0.0, 0.0, 0.0, 0.0, false), true);
                 AHP(node);
             }
         }
 
         protected override void SelectAll()
         {
-            if (Wgh.zgc.PTqx<tQX.VQp>(nFk()) && QFi().DCPw() != null)
+            if (Wgh.zgc.PTqx<tQX.ElementBase>(nFk()) && QFi().DCPw() != null)
             {
-                bC25(Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.VQp, Guid>(QFi().DCPw().DNJ(), (tQX.VQp node) => node.RmsZ())));
+                bC25(Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(QFi().DCPw().DNJ(), (tQX.ElementBase node) => node.RmsZ())));
             }
         }
 
-        public override void uCRT(tQX.VQp node, string name)
+        public override void uCRT(tQX.ElementBase node, string name)
         {
             List<Guid> list2 = Wgh.zgc.ITqD<Guid>(xFQ());
             if (node is la8 la8)
@@ -277,7 +277,7 @@ namespace Bay
             }
             else if (node is Pau)
             {
-                oJ2 oJ2 = Wgh.zgc.RTqu<oJ2>(st9M(Client, new tQX.VQp[] { node }));
+                oJ2 oJ2 = Wgh.zgc.RTqu<oJ2>(st9M(Client, new tQX.ElementBase[] { node }));
                 if (oJ2.Name == name)
                 {
                     return;
@@ -328,16 +328,16 @@ namespace Bay
             if (OtHs())
             {
                 DynamicPanelStatesEdit e2 = DynamicPanelStatesEdit.DeleteStates(deletedStates);
-                List<tQX.VQp> nodes = Wgh.zgc.ITqD<tQX.VQp>(zHS());
+                List<tQX.ElementBase> nodes = Wgh.zgc.ITqD<tQX.ElementBase>(zHS());
                 // The next selection is picked before the delete edit runs, while the deleted
                 // states still sit in PanelStates, so IndexOf still gives their old positions. The
                 // first later state of the same panel wins.
-                tQX.VQp nextNode = Wgh.zgc.dTqq<tQX.VQp>(nodes, (tQX.VQp node) => node is Kai state && state.gtHj().R0g6() == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) > index);
+                tQX.ElementBase nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(nodes, (tQX.ElementBase node) => node is Kai state && state.gtHj().R0g6() == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) > index);
                 // With no later state, the node list is reversed so the nearest earlier state is
                 // chosen instead.
                 if (nextNode == null)
                 {
-                    nextNode = Wgh.zgc.dTqq<tQX.VQp>(Wgh.zgc.eT4D<tQX.VQp>(nodes), (tQX.VQp node) => node is Kai state && state.gtHj().R0g6() == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) < index);
+                    nextNode = Wgh.zgc.dTqq<tQX.ElementBase>(Wgh.zgc.eT4D<tQX.ElementBase>(nodes), (tQX.ElementBase node) => node is Kai state && state.gtHj().R0g6() == dynPanel && dynPanel.PanelStates.IndexOf(state.gtHj()) < index);
                 }
                 // The selection moves first, so the outline never points at a state node the edit
                 // is about to remove.
@@ -347,8 +347,8 @@ namespace Bay
             }
             // In this branch the successor is taken only from the children of this panel's node.
             // If no panel node is found, Guid.Empty is passed for the lookup.
-            tQX.VQp panelNode = Wgh.zgc.dTqq<tQX.VQp>(zHS(), (tQX.VQp node) => node is la8 panel && panel.VtdJ() == dynPanel);
-            Guid panelNodeId = panelNode != null ? panelNode.kCP7() : Guid.Empty;
+            tQX.ElementBase panelNode = Wgh.zgc.dTqq<tQX.ElementBase>(zHS(), (tQX.ElementBase node) => node is la8 panel && panel.VtdJ() == dynPanel);
+            Guid panelNodeId = panelNode != null ? panelNode.GetId() : Guid.Empty;
             DynamicPanelStatesEdit e = DynamicPanelStatesEdit.DeleteStates(deletedStates);
             List<Kai> states = Wgh.zgc.ITqD<Kai>(Wgh.zgc.dTqw<Kai>(y9g(panelNodeId).DNJ()));
             Kai nextState = Wgh.zgc.dTqq<Kai>(states, (Kai state) => dynPanel.PanelStates.IndexOf(state.gtHj()) > index);
@@ -368,7 +368,7 @@ namespace Bay
 
         private void vt9R()
         {
-            List<Txdo> list = Wgh.zgc.ITqD<Txdo>(Wgh.zgc.Select<Kai, Txdo>(Wgh.zgc.dTqw<Kai>(nFk()), (Kai state) => state.ztHX()));
+            List<IPackage> list = Wgh.zgc.ITqD<IPackage>(Wgh.zgc.Select<Kai, IPackage>(Wgh.zgc.dTqw<Kai>(nFk()), (Kai state) => state.ztHX()));
             DiagramEditor.oMYA(true);
             // A single state opens in the current editor. Several states open one after another,
             // and then the first is opened again so it ends up active.
@@ -377,22 +377,22 @@ namespace Bay
                 DiagramEditor.eM6m(Wgh.zgc.First<Kai>(Wgh.zgc.dTqw<Kai>(nFk())).ztHX(), null);
                 return;
             }
-            foreach (Txdo item in list)
+            foreach (IPackage item in list)
             {
-                Client.DCAH(item.WCEd(), item.PackageId, false);
+                Client.DCAH(item.GetId(), item.PackageId, false);
             }
-            Client.DCAH(list[0].WCEd(), list[0].PackageId, false);
+            Client.DCAH(list[0].GetId(), list[0].PackageId, false);
         }
 
         private void DuplicateState(object sender, EventArgs e)
         {
             // The duplicate is made before the clone lookup below, which depends on the node list
             // refreshed by that edit.
-            if (Wgh.zgc.First<tQX.VQp>(nFk()) is Kai)
+            if (Wgh.zgc.First<tQX.ElementBase>(nFk()) is Kai)
             {
                 rt9x(true);
             }
-            Kai kai = Wgh.zgc.First<tQX.VQp>(nFk()) as Kai;
+            Kai kai = Wgh.zgc.First<tQX.ElementBase>(nFk()) as Kai;
             if (kai != null)
             {
                 Kai kai2 = kai.cNZ() as Kai;

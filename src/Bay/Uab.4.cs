@@ -13,13 +13,13 @@ namespace Bay
         /// </summary>
         private void Yt9K(bool activateState = false)
         {
-            bool stateSelected = Wgh.zgc.PTqx<tQX.VQp>(nFk()) && Wgh.zgc.First<tQX.VQp>(nFk()) is kaM.Kai;
+            bool stateSelected = Wgh.zgc.PTqx<tQX.ElementBase>(nFk()) && Wgh.zgc.First<tQX.ElementBase>(nFk()) is kaM.Kai;
             if (stateSelected && activateState)
             {
                 WtdU();
                 return;
             }
-            hF7.jFQ selection = DiagramEditor.Selection;
+            hF7.SameContainerObjectList selection = DiagramEditor.Selection;
             Quaratia.DocumentModel.Objects.DynamicPanel selectedPanel;
             if (Wgh.zgc.rTqR<Quaratia.DocumentModel.Objects.DynamicPanel>(selection, out selectedPanel))
             {
@@ -232,7 +232,7 @@ namespace Bay
 
             base.QCRL();
             Et91();
-            Host.rsFz(new Vxq4.vxqL(0d, scrollPosition.Y));
+            Host.rsFz(new global::Geometry.Vector2D(0d, scrollPosition.Y));
             TH0(QFi());
             WtdU();
             Host.HsVB();
@@ -241,19 +241,19 @@ namespace Bay
         }
         public override Jr9.brh<Guid> wCRj()
         {
-            return Wgh.zgc.jTqX<Guid>(Wgh.zgc.iTuS<Guid>(DocumentSettings.T07P(otHx()), Wgh.zgc.Select<tQX.VQp, Guid>(MtHD, ko.dus ?? (ko.dus = ko.duf.dvf))));
+            return Wgh.zgc.jTqX<Guid>(Wgh.zgc.iTuS<Guid>(DocumentSettings.T07P(otHx()), Wgh.zgc.Select<tQX.ElementBase, Guid>(MtHD, ko.dus ?? (ko.dus = ko.duf.dvf))));
         }
         /// <summary>
         /// Settings entries are keyed by otHx(), a pair of Bt9Y() and an empty Guid, so entries
         /// belong to that key and not to the tree.
         /// </summary>
-        public override void xCRC(tQX.VQp node)
+        public override void xCRC(tQX.ElementBase node)
         {
-            DocumentSettings.q07K(otHx(), node.kCP7());
+            DocumentSettings.q07K(otHx(), node.GetId());
         }
-        public override void TCRV(tQX.VQp node)
+        public override void TCRV(tQX.ElementBase node)
         {
-            DocumentSettings.w071(otHx(), node.kCP7());
+            DocumentSettings.w071(otHx(), node.GetId());
         }
         /// <summary>
         /// Only layers, dynamic panels and reference objects can return true, and only while
@@ -293,7 +293,7 @@ namespace Bay
         /// In single-panel mode the panel gets no node of its own, and its states become root nodes
         /// with a null parent.
         /// </summary>
-        private void Qt9D(YJv.oJ2 item, tQX.VQp parent)
+        private void Qt9D(YJv.oJ2 item, tQX.ElementBase parent)
         {
             if (OtHs())
             {
@@ -308,7 +308,7 @@ namespace Bay
         /// Only panels, repeaters and layers, matched by type name, have children. Any other item
         /// ends the recursion.
         /// </summary>
-        private void Bt97(YJv.oJ2 item, tQX.VQp parent)
+        private void Bt97(YJv.oJ2 item, tQX.ElementBase parent)
         {
             string typeName = item.ActualTypeName;
             if (typeName == wxDc.FxDB.bJku(16486))
@@ -348,7 +348,7 @@ namespace Bay
             {
                 // Repeater and layer children are attached to the container's own node, one level
                 // deeper.
-                foreach (var child in LJz.CJm.o0m2(((Quaratia.DocumentModel.Objects.Repeater) item).BaseDiagram.DiagramObjects, null, Ht9Z()))
+                foreach (var child in LJz.DiagramObjectExtensions.o0m2(((Quaratia.DocumentModel.Objects.Repeater) item).BaseDiagram.DiagramObjects, null, Ht9Z()))
                 {
                     var childNode = It9o(child, parent);
                     TH4(childNode);
@@ -379,7 +379,7 @@ namespace Bay
             }
             return document.Diagram;
         }
-        private kaa.Pau It9o(YJv.oJ2 item, tQX.VQp parent)
+        private kaa.Pau It9o(YJv.oJ2 item, tQX.ElementBase parent)
         {
             kaa.Pau node = qt98(item);
             Yt9d(node, item, parent);
@@ -393,7 +393,7 @@ namespace Bay
             if (rJw.PJn.I0mh(item, wxDc.FxDB.bJku(18186))) return new WaZ.aa4();
             return new kaa.Pau();
         }
-        private void Yt9d(kaa.Pau node, YJv.oJ2 item, tQX.VQp parent)
+        private void Yt9d(kaa.Pau node, YJv.oJ2 item, tQX.ElementBase parent)
         {
             node.wC6C(item);
             node.Client = Client;
@@ -408,7 +408,7 @@ namespace Bay
         /// Only nodes[0] decides the kind of drag, and an empty list throws. In single-panel mode
         /// nodes may only be dropped at the root.
         /// </summary>
-        public override bool BCR6(List<tQX.VQp> nodes, tQX.VQp target)
+        public override bool BCR6(List<tQX.ElementBase> nodes, tQX.ElementBase target)
         {
             var first = nodes[0];
             if (OtHs()) return target == null;
@@ -418,9 +418,9 @@ namespace Bay
             // never moved to another panel.
             if (first is kaM.Kai)
             {
-                return target == first.DCPw();
+                return target == first.GetParent();
             }
-            tQX.VQp container = target;
+            tQX.ElementBase container = target;
             // Nested layers are climbed until a non-layer node is reached. That node must be the
             // document root, a state or a repeater.
             while (container is WaZ.aa4 layerNode)
@@ -448,9 +448,9 @@ namespace Bay
         /// Returns null when none of the nodes holds an item. Otherwise the first item decides the
         /// result.
         /// </summary>
-        private static pJE.tJh Vt9V(IEnumerable<tQX.VQp> nodes)
+        private static pJE.tJh Vt9V(IEnumerable<tQX.ElementBase> nodes)
         {
-            var firstItem = Wgh.zgc.RTqu<YJv.oJ2>(Wgh.zgc.ATuf<YJv.oJ2>(Wgh.zgc.Select<tQX.VQp, YJv.oJ2>(nodes, ot9F)));
+            var firstItem = Wgh.zgc.RTqu<YJv.oJ2>(Wgh.zgc.ATuf<YJv.oJ2>(Wgh.zgc.Select<tQX.ElementBase, YJv.oJ2>(nodes, ot9F)));
             if (firstItem == null) return null;
             return firstItem.M0TD();
         }
@@ -459,7 +459,7 @@ namespace Bay
         /// recurses into its first child under FrontToBack and its last child otherwise. A node
         /// with no children gives -1.
         /// </summary>
-        private int Ct92(tQX.VQp node)
+        private int Ct92(tQX.ElementBase node)
         {
             YJv.oJ2 item = ot9F(node);
             if (item != null)
@@ -468,7 +468,7 @@ namespace Bay
                 return lastLayer.U0TJ();
             }
             if (node.fN7() <= 0) return -1;
-            tQX.VQp child = Ht9Z() ? Wgh.zgc.First<tQX.VQp>(node.DNJ()) : Wgh.zgc.Last<tQX.VQp>(node.DNJ());
+            tQX.ElementBase child = Ht9Z() ? Wgh.zgc.First<tQX.ElementBase>(node.GetChildren()) : Wgh.zgc.Last<tQX.ElementBase>(node.GetChildren());
             var index = Ct92(child);
             return index;
         }

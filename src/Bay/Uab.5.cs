@@ -6,7 +6,7 @@ namespace Bay
 {
     public partial class Uab : fQd.wQx
     {
-        protected override acV.LcP GCRQ(List<tQX.VQp> a, tQX.VQp b, int c)
+        protected override acV.LcP GCRQ(List<tQX.ElementBase> a, tQX.ElementBase b, int c)
         {
             // In this mode the paste position is just the insertion index c, clamped to zero, with
             // no target or cycle checks.
@@ -23,12 +23,12 @@ namespace Bay
             {
                 return null;
             }
-            tQX.VQp first = a[0];
+            tQX.ElementBase first = a[0];
             // Items of kind kaM.Kai can only be pasted back under their own parent. A paste
             // elsewhere is refused.
             if (first is kaM.Kai)
             {
-                if (!ReferenceEquals(first.DCPw(), b))
+                if (!ReferenceEquals(first.GetParent(), b))
                 {
                     return null;
                 }
@@ -37,7 +37,7 @@ namespace Bay
                 {
                     // When pasting after sibling c-1, the new position follows that sibling. For
                     // example, a sibling at position 3 puts the paste at 4.
-                    position = ((kaM.Kai)b.Hcq(c - 1)).gtHj().y0gj() + 1;
+                    position = ((kaM.Kai)b.GetChild(c - 1)).gtHj().y0gj() + 1;
                 }
                 else
                 {
@@ -47,7 +47,7 @@ namespace Bay
             }
             if (BCR6(a, b))
             {
-                List<YJv.oJ2> objects = Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.ATuf<YJv.oJ2>(Wgh.zgc.Select<tQX.VQp, YJv.oJ2>(a, ot9F)));
+                List<YJv.oJ2> objects = Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.ATuf<YJv.oJ2>(Wgh.zgc.Select<tQX.ElementBase, YJv.oJ2>(a, ot9F)));
                 // Cycle checks and index work happen only when at least one pasted item maps to a
                 // diagram object.
                 if (Wgh.zgc.PTqx<YJv.oJ2>(objects))
@@ -63,11 +63,11 @@ namespace Bay
                     {
                         if (!Ht9Z())
                         {
-                            index = Ct92(b.Hcq(c - 1)) + 1;
+                            index = Ct92(b.GetChild(c - 1)) + 1;
                         }
                         else
                         {
-                            index = ot9F(b.Hcq(c - 1)).U0TJ();
+                            index = ot9F(b.GetChild(c - 1)).U0TJ();
                         }
                     }
                     else if (Ht9Z())
@@ -119,7 +119,7 @@ namespace Bay
                     // destination.
                     if (destDiagram == sourceDiagram)
                     {
-                        return new nE3.eEV(sourceDiagram, objects, index, !ReferenceEquals(first.DCPw(), b), layer);
+                        return new nE3.eEV(sourceDiagram, objects, index, !ReferenceEquals(first.GetParent(), b), layer);
                     }
                     return DiagramEditor.mMc5(objects, destDiagram, layer, index);
                 }
@@ -127,7 +127,7 @@ namespace Bay
             return null;
         }
 
-        private bool at9f(List<tQX.VQp> a, tQX.VQp b)
+        private bool at9f(List<tQX.ElementBase> a, tQX.ElementBase b)
         {
             ks closure = new ks();
             if (b == null)
@@ -135,7 +135,7 @@ namespace Bay
                 return false;
             }
             closure.srcDiagram = Vt9V(a);
-            nF8.qFa references = LJz.CJm.r0m6(Wgh.zgc.Select<tQX.VQp, YJv.oJ2>(a, ot9F));
+            nF8.qFa references = LJz.DiagramObjectExtensions.r0m6(Wgh.zgc.Select<tQX.ElementBase, YJv.oJ2>(a, ot9F));
             dxdh.jxdc destDiagram;
             if (b is kaM.Kai kai)
             {
@@ -175,7 +175,7 @@ namespace Bay
             // repeaters. Only the first offending object is reported, and its check stops the
             // paste.
             closure.badRdo = Wgh.zgc.dTqq<ReferenceDiagramObject>(
-                Wgh.zgc.ATu5<ReferenceDiagramObject>(LJz.CJm.l0mS(references, false, true, false, true, false, false, null)),
+                Wgh.zgc.ATu5<ReferenceDiagramObject>(LJz.DiagramObjectExtensions.FlattenObjects(references, false, true, false, true, false, false, null)),
                 closure.dvt);
             if (closure.badRdo != null)
             {
@@ -186,30 +186,30 @@ namespace Bay
                     // The warning is placed 10 units to the right of the offending object,
                     // converted to editor coordinates.
                     g0X.r0p.VswQ(MV9.OVE.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)),
-                        DiagramEditor.vsDY(closure.badRdo.Location + new Vxq4.vxqL(10d, 0d)), true);
+                        DiagramEditor.vsDY(closure.badRdo.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 }
                 else
                 {
                     g0X.r0p.VswQ(MV9.OVE.OT36,
                         MV9.OVE.dT3e(Wgh.zgc.Select<Guid, string>(closure.badRdo.CircularChainIds, closure.dvu), false),
-                        DiagramEditor.vsDY(closure.badRdo.Location + new Vxq4.vxqL(10d, 0d)), true);
+                        DiagramEditor.vsDY(closure.badRdo.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 }
                 return true;
             }
 
             closure.badScreenshot = Wgh.zgc.dTqq<Screenshot>(
-                Wgh.zgc.ATu5<Screenshot>(LJz.CJm.l0mS(references, false, true, false, true, false, false, null)),
+                Wgh.zgc.ATu5<Screenshot>(LJz.DiagramObjectExtensions.FlattenObjects(references, false, true, false, true, false, false, null)),
                 closure.dvv);
             if (closure.badScreenshot != null)
             {
                 g0X.r0p.VswQ(MV9.OVE.CT3r,
                     MV9.OVE.dT3e(Wgh.zgc.Select<Guid, string>(closure.badScreenshot.CircularChainIds, closure.dvw), true),
-                    DiagramEditor.vsDY(closure.badScreenshot.Location + new Vxq4.vxqL(10d, 0d)), true);
+                    DiagramEditor.vsDY(closure.badScreenshot.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 return true;
             }
 
             Repeater badRepeater = Wgh.zgc.dTqq<Repeater>(
-                Wgh.zgc.ATu5<Repeater>(LJz.CJm.l0mS(references, false, true, true, false, true, false, null)),
+                Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.FlattenObjects(references, false, true, true, false, true, false, null)),
                 closure.dvx);
             if (badRepeater != null)
             {
@@ -217,14 +217,14 @@ namespace Bay
                 // so the repeater reflects the loop as well.
                 badRepeater.EnsureBadReferenceCheck();
                 g0X.r0p.VswQ(MV9.OVE.QT3p, hVv.VV2.DT1g(wxDc.FxDB.bJku(68268)),
-                    DiagramEditor.vsDY(badRepeater.Location + new Vxq4.vxqL(10d, 0d)), true);
+                    DiagramEditor.vsDY(badRepeater.Location + new global::Geometry.Vector2D(10d, 0d)), true);
                 return true;
             }
 
             return false;
         }
 
-        private pJE.tJh ft95(tQX.VQp a)
+        private pJE.tJh ft95(tQX.ElementBase a)
         {
             YJv.oJ2 item = null;
             if (a is WaZ.aa4 widget)
@@ -256,7 +256,7 @@ namespace Bay
             RCQS(a);
         }
 
-        public override void WCRW(tQX.VQp a)
+        public override void WCRW(tQX.ElementBase a)
         {
             if (OtHs() || WtHO() == null)
             {
@@ -297,13 +297,13 @@ namespace Bay
             base.WCRW(a);
         }
 
-        internal static Vxq4.vxqL Tt9e(object a)
+        internal static global::Geometry.Vector2D Tt9e(object a)
         {
             GnV.JnP element = (GnV.JnP)a;
-            Vxq4.vxqL location = element.vsDY(element.Location);
-            cxuS.UxuM size = element.Size;
+            global::Geometry.Vector2D location = element.vsDY(element.Location);
+            global::Quaratia.SizeD size = element.Size;
             // Returns the element's centre in editor coordinates: its location plus half its size.
-            return location + size.fWut() * 0.5;
+            return location + size.ToPoint() * 0.5;
         }
 
         private void zt9c(bool a)
@@ -381,7 +381,7 @@ namespace Bay
             protected static IDisposable My98(IEnumerable<Repeater> a)
             {
                 List<RUk.lUN> traps = Wgh.zgc.ITqD<RUk.lUN>(Wgh.zgc.Select<Repeater, RUk.lUN>(a, repeater =>
-                    RUk.lUN.kTWc(new ugr.Og1<bool>(value => repeater.ShouldCache = value), repeater.ShouldCache)));
+                    RUk.lUN.kTWc(new ugr.Callback<bool>(value => repeater.ShouldCache = value), repeater.ShouldCache)));
                 return new RUk.lUN(new Lg5.Ogg(() =>
                 {
                     foreach (RUk.lUN trap in Wgh.zgc.ATuf<RUk.lUN>(traps))
@@ -395,8 +395,8 @@ namespace Bay
             {
                 Ix7j.jx7C graphics = a.uvkq();
                 gxqi.Qxqy content = Content.asoC();
-                rxAc.FxAB frame = rxAc.FxAB.cmci(exQj.dxQC.Center(content.Size, asoC()),
-                    new QxQd.SxQx(0d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+                rxAc.PathData frame = rxAc.PathData.cmci(exQj.dxQC.Center(content.Size, asoC()),
+                    new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, 0d);
                 nxAg.NxAU background;
                 // Disabled thumbnails draw the background at alpha 51, so they look faded.
                 if (!os8R())

@@ -10,11 +10,11 @@ namespace Bay
         {
             // Snapshot of the previous auto-selection; whatever is not re-added below is
             // deselected at the end, so nodes selected both times are never toggled off and on.
-            var toBeDeselected = new HashSet<tQX.VQp>(dtH7);
+            var toBeDeselected = new HashSet<tQX.ElementBase>(dtH7);
             dtH7.Clear();
             foreach (Guid id in xFQ())
             {
-                tQX.VQp node = y9g(id);
+                tQX.ElementBase node = y9g(id);
                 // The node equal to UHp() is skipped, so it never gets its children selected or
                 // its parent added.
                 if (node == null || ReferenceEquals(node, UHp())) continue;
@@ -29,9 +29,9 @@ namespace Bay
                 if (!(node is kaa.Pau)) continue;
                 // A container whose parent is UHp() adds nothing; otherwise the parent and its
                 // non-current children join the selection.
-                if (!ReferenceEquals(node.DCPw(), UHp()))
+                if (!ReferenceEquals(node.GetParent(), UHp()))
                 {
-                    tQX.VQp parent = node.DCPw();
+                    tQX.ElementBase parent = node.GetParent();
                     parent.hcI(true);
                     dtH7.Add(parent);
                     Ctdc(parent);
@@ -47,9 +47,9 @@ namespace Bay
             }
         }
 
-        private void Ctdc(tQX.VQp node)
+        private void Ctdc(tQX.ElementBase node)
         {
-            foreach (tQX.VQp child in node.INq())
+            foreach (tQX.ElementBase child in node.INq())
             {
                 // The current child is left out, so only the other children are marked selected.
                 if (child.Current) continue;
@@ -70,7 +70,7 @@ namespace Bay
             }
             // The scope ties ptHk to zt9c, so selection changes made inside it come back through
             // the early return above instead of recursing.
-            using (RUk.lUN.kTWc(new ugr.Og1<bool>(zt9c), ptHk))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(zt9c), ptHk))
             {
                 Et91();
                 if (QFi() != null && !mHv(QFi()))
@@ -141,10 +141,10 @@ namespace Bay
             }
         }
 
-        private List<YJv.oJ2> ftdn(IEnumerable<tQX.VQp> roots, bool inDiagram)
+        private List<YJv.oJ2> ftdn(IEnumerable<tQX.ElementBase> roots, bool inDiagram)
         {
-            IEnumerable<tQX.VQp> matching = Wgh.zgc.bTuF<tQX.VQp>(roots, root => inDiagram == (root.Diagram == DiagramEditor.Diagram));
-            IEnumerable<YJv.oJ2> converted = Wgh.zgc.Select<tQX.VQp, YJv.oJ2>(matching, root => root as YJv.oJ2);
+            IEnumerable<tQX.ElementBase> matching = Wgh.zgc.bTuF<tQX.ElementBase>(roots, root => inDiagram == (root.Diagram == DiagramEditor.Diagram));
+            IEnumerable<YJv.oJ2> converted = Wgh.zgc.Select<tQX.ElementBase, YJv.oJ2>(matching, root => root as YJv.oJ2);
             return Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(converted, root => root != null));
         }
 
@@ -172,14 +172,14 @@ namespace Bay
             // Nothing is updated while c2J is set.
             if (c2J) return;
 
-            List<tQX.VQp> nodes = Wgh.zgc.ITqD<tQX.VQp>(nFk());
-            tQX.VQp node = Wgh.zgc.RTqu<tQX.VQp>(nodes);
+            List<tQX.ElementBase> nodes = Wgh.zgc.ITqD<tQX.ElementBase>(nFk());
+            tQX.ElementBase node = Wgh.zgc.RTqu<tQX.ElementBase>(nodes);
             bool single = Wgh.zgc.Count(nFk()) == 1;
 
             HVl.RWrs().eWdI(mC2E(fQd.wQx.MoveNodesDirection.Up, false));
             HVl.pWrW().eWdI(mC2E(fQd.wQx.MoveNodesDirection.Down, false));
 
-            tQX.VQp parent = node == null ? null : node.DCPw();
+            tQX.ElementBase parent = node == null ? null : node.GetParent();
             // Without a parent and with OtHs() false, every state and edit action is disabled and
             // the final OCUj() check is skipped.
             if (parent == null && !OtHs())
@@ -310,7 +310,7 @@ namespace Bay
         private void EditContainer(object sender, EventArgs e)
         {
             // The cast throws when the first selected node is not a kaa.Pau.
-            kaa.Pau container = (kaa.Pau)Wgh.zgc.First<tQX.VQp>(nFk());
+            kaa.Pau container = (kaa.Pau)Wgh.zgc.First<tQX.ElementBase>(nFk());
             ptdL(container);
         }
 
@@ -350,18 +350,18 @@ namespace Bay
             return Ut9y(Client, nFk());
         }
 
-        public static List<YJv.oJ2> st9M(object a, params tQX.VQp[] nodes)
+        public static List<YJv.oJ2> st9M(object a, params tQX.ElementBase[] nodes)
         {
             return Ut9y(a, nodes);
         }
 
-        public static List<YJv.oJ2> Ut9y(object a, IEnumerable<tQX.VQp> nodes)
+        public static List<YJv.oJ2> Ut9y(object a, IEnumerable<tQX.ElementBase> nodes)
         {
             // Only the first node is tested; a later non-container node makes the cast below
             // throw.
-            if (!(Wgh.zgc.RTqu<tQX.VQp>(nodes) is kaa.Pau))
+            if (!(Wgh.zgc.RTqu<tQX.ElementBase>(nodes) is kaa.Pau))
                 return null;
-            return Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.Select<tQX.VQp, YJv.oJ2>(nodes, n => ((kaa.Pau)n).nC6p()));
+            return Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.Select<tQX.ElementBase, YJv.oJ2>(nodes, n => ((kaa.Pau)n).nC6p()));
         }
 
         private void Ct9T()
@@ -390,7 +390,7 @@ namespace Bay
 
         private bool DeleteNode(bool allAdaptiveViews = false)
         {
-            List<tQX.VQp> nodes = Wgh.zgc.ITqD<tQX.VQp>(nFk());
+            List<tQX.ElementBase> nodes = Wgh.zgc.ITqD<tQX.ElementBase>(nFk());
             // Returns false at once when the nodes pass prs.
             if (Wgh.zgc.prs(nodes))
                 return false;

@@ -31,7 +31,7 @@ namespace Bay {
                     return RepeaterFunctions.GuardShouldCache(reference.Diagram);
                 TableCell cell = target as TableCell;
                 if (cell != null)
-                    return RUk.lUN.kTWc(new ugr.Og1<bool>(value => cell.SoloDraw = value), cell.SoloDraw);
+                    return RUk.lUN.kTWc(new ugr.Callback<bool>(value => cell.SoloDraw = value), cell.SoloDraw);
                 // Only dynamic panels, repeaters, page references and table cells get a guard; any
                 // other object gets null, which the using statement accepts and skips on disposal.
                 return null;

@@ -79,7 +79,7 @@ namespace Bcc7
             string rowName = addRowList.gOra();
             // An empty selection or a negative index means nothing was picked, so no row is
             // restored.
-            if (EVXj.NVXT.gVXf(rowName))
+            if (EVXj.StringExtensions.IsNullOrEmpty(rowName))
                 return;
 
             int selectedIndex = addRowList.cOrm();
@@ -245,10 +245,10 @@ namespace Bcc7
             }
         }
 
-        private class RowEditor : WUWq.fUWM
+        private class RowEditor : WUWq.GridDefinition
         {
-            readonly WUWq.fUWM valueArea;
-            WUWq.fUWM literalEditor;
+            readonly WUWq.GridDefinition valueArea;
+            WUWq.GridDefinition literalEditor;
             KUQl.PUQK literalTextBox;
             EOVT.MOVH literalEditButton;
             hOM0.wOMe imageEditor;
@@ -258,8 +258,8 @@ namespace Bcc7
             CIa2.SIaJ imageValue;
             CIa2.SIaJ currentValue;
             uOlo.mOlh selectedPage;
-            readonly pIyO.UIyU valueChangedHandlers;
-            readonly pIyO.UIyU removeClickedHandlers;
+            readonly pIyO.SimpleWeakEvent valueChangedHandlers;
+            readonly pIyO.SimpleWeakEvent removeClickedHandlers;
             public readonly string RowName;
             /// <summary>
             /// Type list position: 0 means text, 1 means image, 2 means page link. The switches
@@ -328,7 +328,7 @@ namespace Bcc7
                 private set
                 {
                     currentValue = value;
-                    valueChangedHandlers.vIyi(this, EventArgs.Empty);
+                    valueChangedHandlers.Raise(this, EventArgs.Empty);
                 }
             }
 
@@ -346,34 +346,34 @@ namespace Bcc7
 
             public RowEditor(UpdateItemsInDataSetActionEditor owner, CIa2.SIaJ value, string rowName)
             {
-                valueChangedHandlers = new pIyO.UIyU();
-                removeClickedHandlers = new pIyO.UIyU();
+                valueChangedHandlers = new pIyO.SimpleWeakEvent();
+                removeClickedHandlers = new pIyO.SimpleWeakEvent();
                 this.owner = owner;
                 currentValue = value;
 
-                bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-                iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+                bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+                iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
                 EUW5(4);
                 PUWJ(18);
 
-                WUWq.fUWM header = new WUWq.fUWM(new iU02.OU0J[] { iU02.OU0J.VUWy }, new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+                WUWq.GridDefinition header = new WUWq.GridDefinition(new iU02.GridSize[] { iU02.GridSize.VUWy }, new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy });
                 RowName = rowName;
 
                 var label = new nUd5.yUdP(rowName, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                     Quaratia.Platform.ControlSize.Regular, true);
 
                 oOIL.zOIq removeButton = new POVA.mOVO();
-                lMNp.XMN2 removeButtonSize = new lMNp.XMN2(7, 7);
+                global::Geometry.Size2D removeButtonSize = new global::Geometry.Size2D(7, 7);
                 removeButton.BO9L(removeButtonSize);
                 removeButton.Size = removeButtonSize;
 
-                var removeButtonHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+                var removeButtonHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
                 removeButtonHost.Content = removeButton;
-                removeButtonHost.KO99(new BAW8.OAW4(0, 0, 0, 3));
+                removeButtonHost.KO99(new BAW8.BoundingBox(0, 0, 0, 3));
 
                 header.WOFX(new XOFN.YOFg[] { label, removeButtonHost });
 
-                valueArea = new WUWq.fUWM(new iU02.OU0J[] { iU02.OU0J.VUWy }, new iU02.OU0J[] { iU02.OU0J.dU0z(60, double.MinValue), iU02.OU0J.PUWI });
+                valueArea = new WUWq.GridDefinition(new iU02.GridSize[] { iU02.GridSize.VUWy }, new iU02.GridSize[] { iU02.GridSize.Fixed(60, double.MinValue), iU02.GridSize.PUWI });
                 valueArea.pUWp(18);
 
                 tOxm.jOxd typeList = new tOxm.jOxd();
@@ -387,7 +387,7 @@ namespace Bcc7
                     AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35566))
                 });
 
-                var typeListHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+                var typeListHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
                 typeListHost.Content = typeList;
                 valueArea.vOFS(typeListHost, true);
 
@@ -432,7 +432,7 @@ namespace Bcc7
 
             void RemoveButton_Clicked(object sender, b14t.c14w e)
             {
-                removeClickedHandlers.vIyi(this, EventArgs.Empty);
+                removeClickedHandlers.Raise(this, EventArgs.Empty);
             }
 
             public override void Dispose()
@@ -532,10 +532,10 @@ namespace Bcc7
 
             void LiteralEditButton_Clicked(object sender, EventArgs e)
             {
-                TNOc.KNON dialog = new TNOc.KNON();
+                TNOc.DialogControl dialog = new TNOc.DialogControl();
                 dialog.Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84148));
-                dialog.SNOt(new lMNp.XMN2(700, 350));
-                dialog.wNOB(new lMNp.XMN2(700, 300));
+                dialog.SNOt(new global::Geometry.Size2D(700, 350));
+                dialog.wNOB(new global::Geometry.Size2D(700, 300));
                 dialog.qNOh(this);
 
                 oyUQ.gyUo document = (oyUQ.gyUo)(object)Document;
@@ -546,7 +546,7 @@ namespace Bcc7
                     literal = new Quaratia.DocumentModel.Expressions.StringLiteral((cOam.GOad)document, "", null, ScopeTable, TargetRepeaterTable);
 
                 orpe.lrpn contentEditor = new orpe.lrpn(dialog, Project, document.Diagram, literal.Scope, literal.LiteralTextValue, ThisObject, DiagramObject);
-                contentEditor.drpJ((dIDy.IIDI)(object)document.rFrX());
+                contentEditor.drpJ((dIDy.DesignDocument)(object)document.rFrX());
                 contentEditor.erp5(true);
 
                 dialog.xLlv(false);
@@ -573,8 +573,8 @@ namespace Bcc7
                 FUkl.dUkK imageSelector = new FUkl.dUkK(false);
                 imagePicker = imageSelector.PUk7;
                 imagePicker.Text = "";
-                imagePicker.uUky(new lMNp.XMN2(28, 28));
-                imagePicker.MUkO(new lMNp.XMN2(28, 28));
+                imagePicker.uUky(new global::Geometry.Size2D(28, 28));
+                imagePicker.MUkO(new global::Geometry.Size2D(28, 28));
 
                 imageEditor = bNgR.TNgC.CNNe(imageSelector);
 
@@ -585,7 +585,7 @@ namespace Bcc7
                     imageValue = Value;
                 }
                 else
-                    imageValue = RIkh.WIkm.zI7q(SOWk.FOWa.oOXu, "");
+                    imageValue = RIkh.WIkm.zI7q(SOWk.CacheableImageSource.oOXu, "");
 
                 imagePicker.sUkG(new EventHandler(ImagePicker_Cleared));
                 imageSelector.xUkD.GOLJ(new EventHandler<b14t.c14w>(ImportImage_Clicked));
@@ -599,7 +599,7 @@ namespace Bcc7
                 if (path == null)
                     return;
 
-                SOWk.FOWa? image = FcC7.kcCk.tcRy(path, true, false, 0, true);
+                SOWk.CacheableImageSource? image = FcC7.kcCk.tcRy(path, true, false, 0, true);
                 if (!image.HasValue)
                     return;
 
@@ -612,11 +612,11 @@ namespace Bcc7
             void ImagePicker_Cleared(object sender, EventArgs e)
             {
                 // Clearing an already-empty picker does not raise ValueChanged again.
-                if (imagePicker.jUks() == SOWk.FOWa.oOXu)
+                if (imagePicker.jUks() == SOWk.CacheableImageSource.oOXu)
                     return;
 
-                imagePicker.aUk9(SOWk.FOWa.oOXu);
-                imageValue = RIkh.WIkm.zI7q(SOWk.FOWa.oOXu, "");
+                imagePicker.aUk9(SOWk.CacheableImageSource.oOXu);
+                imageValue = RIkh.WIkm.zI7q(SOWk.CacheableImageSource.oOXu, "");
                 Value = imageValue;
             }
 
@@ -663,7 +663,7 @@ namespace Bcc7
                     string pageName = selectedPage?.SOlJ() ?? "";
                     // The link text is updated only when WVXv accepts the name. Otherwise it keeps
                     // its earlier text.
-                    if (!EVXj.NVXT.WVXv(pageName))
+                    if (!EVXj.StringExtensions.IsNotNullOrEmpty(pageName))
                         return;
 
                     if (pageLinkEditor != null)

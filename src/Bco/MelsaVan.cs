@@ -90,7 +90,7 @@ namespace Mc3
     /// Groups grid edits; selection and data are taken from the first edit added, so the group must
     /// not be empty when these members are used.
     /// </summary>
-    public class scG : yLB.RL0, ycS.Vcn
+    public class scG : yLB.CompositeEdit, ycS.Vcn
     {
         private bool resetItemLoad;
         [System.Runtime.CompilerServices.SpecialName]
@@ -105,17 +105,17 @@ namespace Mc3
         }
         public override System.Collections.Generic.IEnumerable<FRF.sR1> GetObjectsToSelect(bool option = false)
         {
-            return FHt.jHD.First<CL3.fLG>(kg8Q()).GetObjectsToSelect(option);
+            return FHt.jHD.First<CL3.EditBase>(kg8Q()).GetObjectsToSelect(option);
         }
         public override System.Collections.Generic.IEnumerable<FRF.sR1> JFsE()
         {
-            return FHt.jHD.First<CL3.fLG>(kg8Q()).JFsE();
+            return FHt.jHD.First<CL3.EditBase>(kg8Q()).JFsE();
         }
-        public void Add(CL3.fLG edit)
+        public void Add(CL3.EditBase edit)
         {
             base.Add(edit);
         }
-        public void Add(CL3.fLG[] edits)
+        public void Add(CL3.EditBase[] edits)
         {
             base.Add(edits);
         }
@@ -146,7 +146,7 @@ namespace Mc3
         {
             get
             {
-                return ((object)FHt.jHD.First<CL3.fLG>(kg8Q()) as OcA.Scg).Data;
+                return ((object)FHt.jHD.First<CL3.EditBase>(kg8Q()) as OcA.Scg).Data;
             }
         }
     }
@@ -155,7 +155,7 @@ namespace pcf
 {
     public class Wcd : OcA.Scg
     {
-        public readonly System.Collections.Generic.Dictionary<int, JRX.DRf> sq7Y;
+        public readonly System.Collections.Generic.Dictionary<int, JRX.CellData> sq7Y;
         public readonly int Iq7n;
         public readonly int Iq7c;
         public readonly bool iq7I;
@@ -165,10 +165,10 @@ namespace pcf
         private readonly int firstColumn;
         private readonly int rowCount;
         private readonly int columnCount;
-        public Wcd(OR9.TRR data, JRX.DRf[][] cells, int startColumn, int startRow, bool addColumns) : base(data, false)
+        public Wcd(OR9.TRR data, JRX.CellData[][] cells, int startColumn, int startRow, bool addColumns) : base(data, false)
         {
             Lraj.eraw.uYtZJ6();
-            sq7Y = new System.Collections.Generic.Dictionary<int, JRX.DRf>();
+            sq7Y = new System.Collections.Generic.Dictionary<int, JRX.CellData>();
             firstColumn = startColumn;
             firstRow = startRow;
             // Rows of the pasted block that already exist below the start row; anything past them
@@ -197,7 +197,7 @@ namespace pcf
             iq7I = startRow == -1;
             if (iq7I)
             {
-                JRX.DRf[] header = cells[0];
+                JRX.CellData[] header = cells[0];
                 System.Collections.Generic.List<string> remainingNames = new System.Collections.Generic.List<string>(data.q28R());
                 // The names of the columns the header will overwrite are removed, so a pasted name
                 // may reuse the name of the column it replaces.
@@ -211,7 +211,7 @@ namespace pcf
                 System.Collections.Generic.List<string> duplicates = new System.Collections.Generic.List<string>();
                 for (int o = 0; o < header.Length; ++o)
                 {
-                    JRX.DRf cell = header[o];
+                    JRX.CellData cell = header[o];
                     string name = cell.t20a();
                     string error;
                     // ColumnName may rewrite the name through ref; the first failure shows the
@@ -273,17 +273,17 @@ namespace pcf
                     allNames.Add(name);
                     // Renames are keyed by column index; a later duplicate at the same index
                     // replaces the earlier entry.
-                    sq7Y[index] = new JRX.DRf(name);
+                    sq7Y[index] = new JRX.CellData(name);
                 }
             }
             if (trimCount > 0)
             {
                 for (int t = 0; t < cells.Length; ++t)
                 {
-                    JRX.DRf[] rowCells = cells[t];
+                    JRX.CellData[] rowCells = cells[t];
                     // Only the leading columns are kept; the trimmed tail is the part that would
                     // fall past the last column.
-                    JRX.DRf[] trimmed = new JRX.DRf[rowCells.Length - trimCount];
+                    JRX.CellData[] trimmed = new JRX.CellData[rowCells.Length - trimCount];
                     for (int n = 0; n < trimmed.Length; ++n)
                     {
                         trimmed[n] = rowCells[n];
@@ -484,7 +484,7 @@ namespace FcR
             // The objects are materialised once because they are enumerated twice and may be null
             // when the default is used.
             objects = FHt.jHD.c2ed<FRF.sR1>(objects);
-            NqGJ = FHt.jHD.I2eH<Quaratia.DocumentModel.Objects.Connector>(FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Connector>(CRj.LRw.Diagram(objects).DiagramObjects));
+            NqGJ = FHt.jHD.I2eH<Quaratia.DocumentModel.Objects.Connector>(FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Connector>(CRj.LogicExtensions.Diagram(objects).DiagramObjects));
             using (System.Collections.Generic.IEnumerator<FRF.sR1> enumerator = objects.GetEnumerator())
             {
                 while (enumerator.MoveNext())

@@ -1,6 +1,6 @@
 using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using gxqi;
 using hVv;
 using Ix7j;
@@ -34,7 +34,7 @@ namespace BmV
 
 			private readonly hxuE document;
 
-			private readonly bl0<UxuM, Jx7R> renderedImages;
+			private readonly bl0<UxuM, IImage> renderedImages;
 
 			private static readonly UxuM maxRenderSize;
 
@@ -54,14 +54,14 @@ namespace BmV
 			public SvgImage(ImageAsset a)
 			{
 				VxDz.txDm.oWct5B();
-				renderedImages = new bl0<UxuM, Jx7R>(5, null, false);
+				renderedImages = new bl0<UxuM, IImage>(5, null, false);
 				hash = a.GetHash();
 				document = hxuE.eWOW(a.GetStream(), out XmlReader reader);
 				Qxqy? bounds = GetDocument().fWOg();
 				UxuM originalSize;
 				if (bounds.HasValue)
 				{
-					originalSize = UxuM.tWuQ;
+					originalSize = UxuM.Undefined;
 				}
 				else
 				{
@@ -77,24 +77,24 @@ namespace BmV
 				SvgStream = stream;
 			}
 
-			internal Jx7R GetImage(UxuM a, bool allowImageZoomToNative = false)
+			internal IImage GetImage(UxuM a, bool allowImageZoomToNative = false)
 			{
-				UxuM resizedSize = a.qWJr(maxRenderSize);
+				UxuM resizedSize = a.Min(maxRenderSize);
 				if (!GetDocument().cWOK())
 				{
-					resizedSize = UxuM.gWu3;
+					resizedSize = UxuM.Zero;
 				}
 				else if (GetDocument().CWO3())
 				{
 					// The native size is fitted into the request and rounded to whole units, so
 					// the render matches the area it is drawn into.
 					UxuM nativeSize = GetDocument().bWOv();
-					Qxqy fitted = nativeSize.FWuy(resizedSize, Position.TopLeft);
-					resizedSize = fitted.Size.nWJX(0, MidpointRounding.AwayFromZero);
+					Qxqy fitted = nativeSize.FitTo(resizedSize, Position.TopLeft);
+					resizedSize = fitted.Size.Round(0, MidpointRounding.AwayFromZero);
 				}
 				// The cache key is the adjusted size, so requests that resolve to the same size
 				// share one render.
-				Jx7R resizedImage = renderedImages[resizedSize];
+				IImage resizedImage = renderedImages[resizedSize];
 				if (resizedImage != null)
 				{
 					return resizedImage;
@@ -103,10 +103,10 @@ namespace BmV
 				// rendering a new size.
 				if (allowImageZoomToNative && renderedImages.Count > 0)
 				{
-					return zgc.qT4K<Jx7R, double>(renderedImages.cTRa(), cachedImage => cachedImage.Size.LWuJ());
+					return zgc.qT4K<IImage, double>(renderedImages.cTRa(), cachedImage => cachedImage.Size.Area);
 				}
-				Stream pngStream = nvU.jvX.Nv3v().RCtD(SvgStream, AxImageFormat.Svg, resizedSize, AxImageFormat.Png);
-				resizedImage = nvU.jvX.ev3i().rCxk(pngStream, true, true);
+				Stream pngStream = AppRuntime.AppHost.Services.RCtD(SvgStream, AxImageFormat.Svg, resizedSize, AxImageFormat.Png);
+				resizedImage = AppRuntime.AppHost.ev3i().rCxk(pngStream, true, true);
 				renderedImages[resizedSize] = resizedImage;
 				pngStream.Close();
 				return resizedImage;
@@ -114,7 +114,7 @@ namespace BmV
 
 			public void ReleaseImages()
 			{
-				foreach (Jx7R v in renderedImages.cTRa())
+				foreach (IImage v in renderedImages.cTRa())
 				{
 					v.Dispose();
 				}
@@ -127,11 +127,11 @@ namespace BmV
 
 		private Boolean isResized;
 
-		private static readonly bl0<String, Jx7R> smallImageCache;
+		private static readonly bl0<String, IImage> smallImageCache;
 
-		private static readonly bl0<String, Jx7R> mediumImageCache;
+		private static readonly bl0<String, IImage> mediumImageCache;
 
-		private static readonly bl0<String, Jx7R> largeImageCache;
+		private static readonly bl0<String, IImage> largeImageCache;
 
 		private readonly Stream backingStream;
 
@@ -167,7 +167,7 @@ namespace BmV
 			return Empty;
 		}
 
-		private static void DisposeCachedImage(Object obj, glY<String, Jx7R> kvp)
+		private static void DisposeCachedImage(Object obj, glY<String, IImage> kvp)
 		{
 			kvp.Value.Dispose();
 		}
@@ -184,10 +184,10 @@ namespace BmV
 			largeImageCache.Clear();
 			smallSvgCache.Clear();
 			largeSvgCache.Clear();
-			nvU.jvX.ev3i().ICxs();
+			AppRuntime.AppHost.ev3i().ICxs();
 		}
 
-		public Jx7R GetImage()
+		public IImage GetImage()
 		{
 			if (GetStream() == null)
 			{
@@ -206,16 +206,16 @@ namespace BmV
 			// hash.
 			if (!IsSilhouette)
 			{
-				return nvU.jvX.ev3i().rCxk(GetStream(), false, true);
+				return AppRuntime.AppHost.ev3i().rCxk(GetStream(), false, true);
 			}
 			// The bucket depends on the decoded size, which is not known until decoding, so all
 			// three caches are searched.
-			Jx7R result = smallImageCache[GetHash()] ?? mediumImageCache[GetHash()] ?? largeImageCache[GetHash()];
+			IImage result = smallImageCache[GetHash()] ?? mediumImageCache[GetHash()] ?? largeImageCache[GetHash()];
 			if (result == null)
 			{
 				try
 				{
-					result = nvU.jvX.ev3i().rCxk(GetStream(), false, true);
+					result = AppRuntime.AppHost.ev3i().rCxk(GetStream(), false, true);
 				}
 				catch (Exception ex)
 				{
@@ -223,7 +223,7 @@ namespace BmV
 					// is cached under the hash, so the same stream is not decoded again until the
 					// caches are cleared.
 					EV6.RTi4(ex);
-					result = nvU.jvX.ev3i().iCx8(UxuM.LWu1, LineHeightOptions.Browser, out jx7C graphics, false, true);
+					result = AppRuntime.AppHost.ev3i().iCx8(UxuM.One, LineHeightOptions.Browser, out jx7C graphics, false, true);
 					graphics.Clear(NxAU.Lmoe());
 					graphics.Dispose();
 				}
@@ -248,7 +248,7 @@ namespace BmV
 			// runs on, not in copies.
 			if (!imageFormat.HasValue)
 			{
-				imageFormat = result.rCxX();
+				imageFormat = result.GetFormat();
 			}
 			if (!cachedSize.HasValue)
 			{
@@ -257,7 +257,7 @@ namespace BmV
 			return result;
 		}
 
-		private Jx7R LoadVectorImage()
+		private IImage LoadVectorImage()
 		{
 			if (GetExtension() != FxDB.bJku(2618))
 			{
@@ -268,7 +268,7 @@ namespace BmV
 				return FxAY.Load(GetStream());
 			}
 			// Vector silhouettes always go to the small cache, whatever their size.
-			Jx7R cached = smallImageCache[GetHash()];
+			IImage cached = smallImageCache[GetHash()];
 			if (cached != null)
 			{
 				return cached;
@@ -310,7 +310,7 @@ namespace BmV
 
 		public Stream ToStream(AxImageFormat format)
 		{
-			Stream stream = nvU.jvX.Nv3v().WClT();
+			Stream stream = AppRuntime.AppHost.Services.WClT();
 			// Unlike SaveToFile, the stream copy is written without alpha.
 			WriteTo(stream, format, writeAlpha: false);
 			return stream;
@@ -331,7 +331,7 @@ namespace BmV
 			}
 			else
 			{
-				GetImage().pCxr(stream, format, writeAlpha);
+				GetImage().Save(stream, format, writeAlpha);
 			}
 		}
 
@@ -371,7 +371,7 @@ namespace BmV
 			{
 				// GetImage returns null for SVG, placeholder and stream-less assets, so their
 				// format falls back to Bmp.
-				imageFormat = GetImage()?.rCxX() ?? AxImageFormat.Bmp;
+				imageFormat = GetImage()?.GetFormat() ?? AxImageFormat.Bmp;
 			}
 			return imageFormat.Value;
 		}
@@ -399,6 +399,14 @@ namespace BmV
 		public void SetResolution(Double value)
 		{
 			resolution = value;
+		}
+
+		/// <summary>
+		/// An asset read from a stream as it is (not resized); a null hash is computed from the stream.
+		/// </summary>
+		public ImageAsset(Stream rawStream, String extension, String hash, Boolean isSilhouette)
+			: this(rawStream, extension, hash, isSilhouette, false)
+		{
 		}
 
 		private ImageAsset(Stream rawStream, String extension, String hash, Boolean isSilhouette, Boolean isResized)
@@ -451,7 +459,7 @@ namespace BmV
 
 		public Tuple<String, String> GetSvgWarning()
 		{
-			if (nvU.jvX.Tv3o() && IsSvg() && GetSvgImage().HasWarnings)
+			if (AppRuntime.AppHost.Tv3o() && IsSvg() && GetSvgImage().HasWarnings)
 			{
 				return new Tuple<String, String>(VV2.DT1g(FxDB.bJku(405506)), VV2.DT1g(FxDB.bJku(405600)));
 			}
@@ -510,7 +518,7 @@ namespace BmV
 				// For SVG the memory size is the source length, since no bitmap is decoded.
 				return GetStream().Length;
 			}
-			return GetImage().oCxW();
+			return GetImage().GetDataLength();
 		}
 
 		public Int64 Length => GetStream().Length;
@@ -583,7 +591,7 @@ namespace BmV
 			return hashCode;
 		}
 
-		public Jx7R GetNativeImage()
+		public IImage GetNativeImage()
 		{
 			SvgImage svgImage = GetSvgImage();
 			if (svgImage != null)
@@ -593,7 +601,7 @@ namespace BmV
 			return GetImage();
 		}
 
-		public Jx7R GetImageForSize(UxuM a, Boolean allowImageZoomToNative = false)
+		public IImage GetImageForSize(UxuM a, Boolean allowImageZoomToNative = false)
 		{
 			SvgImage svgImage = GetSvgImage();
 			if (svgImage != null)
@@ -609,13 +617,13 @@ namespace BmV
 			{
 				return;
 			}
-			Jx7R image = GetImageForSize(b.Size, d);
+			IImage image = GetImageForSize(b.Size, d);
 			if (KeepsAspectRatio())
 			{
 				UxuM size = Size;
 				// The fitted rectangle is relative to the target, so the target's location is
 				// added back.
-				b = size.FWuy(b.Size, GetAlignment()) + b.Location;
+				b = size.FitTo(b.Size, GetAlignment()) + b.Location;
 			}
 			// An opacity of exactly 1.0 uses the overload without an opacity argument.
 			if (c == 1.0)

@@ -11,10 +11,10 @@ using eI3b;
 using qsM;
 using dVzA;
 using B12G;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using cOam;
 using KABK;
-using gMc8;
+using QMc4 = global::QuaratiaRP.QMc4;
 using eI6b;
 using Jymw;
 using WVZH;
@@ -337,15 +337,15 @@ namespace Br86
 					{
 						Quaratia.DocumentModel.Objects.VectorShape vectorShape = new Quaratia.DocumentModel.Objects.VectorShape(diagramEditor.Diagram.FORD(), Quaratia.Platform.Shape.Rectangle, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
 						dAPE location = new dAPE(column * spacingX, row * spacingY);
-						lMNp.XMN2 size = new lMNp.XMN2(90.0, 90.0);
-						vectorShape.xI6J(new QA5e.pA5n(location, size), true);
+						global::Geometry.Size2D size = new global::Geometry.Size2D(90.0, 90.0);
+						vectorShape.xI6J(new global::Geometry.Rect(location, size), true);
 						vectorShape.Shape = shape;
 						// Hue steps through 30 values, so colours repeat every 30 shapes.
 						fABu color = fABu.fAYG(created % 30 / 30.0, 1.0, 1.0, 1.0);
 						vectorShape.Fill = new QMc4(color);
 						List<FI6j> objects = new List<FI6j>();
 						objects.Add((FI6j)vectorShape);
-						s1G4.S1G5 command = s1G4.S1G5.t1Gp(objects, diagramEditor.Diagram, diagramEditor.Jcj6(), default(dAPE), null);
+						s1G4.ObjectsEditAction command = s1G4.ObjectsEditAction.CreateAddAction(objects, diagramEditor.Diagram, diagramEditor.Jcj6(), default(dAPE), null);
 						diagramEditor.ycM1(command, true);
 						// Shapes are laid out ten per row at 100-unit spacing; shape 23 sits at
 						// column 3, row 2, i.e. (300, 200).

@@ -208,14 +208,14 @@ namespace Brrl
 		public override void FL0X()
 		{
 			base.FL0X();
-			List<OU0J> list2 = new List<OU0J>();
-			list2.Add(OU0J.PUWI);
+			List<GridSize> list2 = new List<GridSize>();
+			list2.Add(GridSize.PUWI);
 			iUWR(list2);
-			List<OU0J> list = new List<OU0J>();
-			list.Add(OU0J.VUWy);
+			List<GridSize> list = new List<GridSize>();
+			list.Add(GridSize.VUWy);
 			// The second entry uses weight 1.0 and the lowest double as its other bound.
-			list.Add(OU0J.dU0z(1.0, -1.7976931348623157E+308));
-			list.Add(OU0J.PUWI);
+			list.Add(GridSize.Fixed(1.0, -1.7976931348623157E+308));
+			list.Add(GridSize.PUWI);
 			bUWD(list);
 		}
 
@@ -243,7 +243,7 @@ namespace Brrl
 			JUpJ jUpJ = new JUpJ(ELQe.ULf1(34660), true);
 			jUpJ.Content = GetWidgetEditorStack();
 			jUpJ.eOsH(BorderStyle.None);
-			jUpJ.SUzs(new OAW4(0.0));
+			jUpJ.SUzs(new BoundingBox(0.0));
 			jUpJ.MUzj(true);
 			jUpJ.eUzG(true);
 			jUpJ.RO9Q(260.0);
@@ -256,7 +256,7 @@ namespace Brrl
 			JUpJ jUpJ2 = new JUpJ(ELQe.ULf1(34694), true);
 			jUpJ2.Content = pageEditorStack;
 			jUpJ2.eOsH(BorderStyle.None);
-			jUpJ2.SUzs(new OAW4(0.0));
+			jUpJ2.SUzs(new BoundingBox(0.0));
 			jUpJ2.MUzj(true);
 			jUpJ2.eUzG(true);
 			jUpJ2.RO9Q(260.0);

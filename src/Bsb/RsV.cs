@@ -35,7 +35,7 @@ public abstract class RsV : mEc.hEL
     /// <summary>
     /// 显示内容的容器。
     /// </summary>
-    private sO9.ROR _contentHost;
+    private sO9.UIBase _contentHost;
 
     /// <summary>
     /// 团体按钮。

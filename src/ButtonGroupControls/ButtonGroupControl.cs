@@ -9,9 +9,9 @@ namespace ButtonGroupControls
     /// </summary>
     public class ButtonGroupControl<TButton> : OUIl.hUIK where TButton: oOIL.zOIq
     {
-        private readonly KOUv.WOUQ<TButton> buttonGroup;
+        private readonly KOUv.ButtonGroup<TButton> buttonGroup;
 
-        public ButtonGroupControl(KOUv.WOUQ<TButton> buttonGroup)
+        public ButtonGroupControl(KOUv.ButtonGroup<TButton> buttonGroup)
         {
             // Fields are set in order because GetState and the per-button getters read the stored
             // buttonGroup, which must be assigned first.
@@ -42,7 +42,7 @@ namespace ButtonGroupControls
             }
         }
 
-        private KOUv.WOUQ<TButton> ButtonGroup
+        private KOUv.ButtonGroup<TButton> ButtonGroup
         {
             get { return this.buttonGroup; }
         }
@@ -109,7 +109,7 @@ namespace ButtonGroupControls
             }
         }
 
-        private IEnumerable<uABq.bABM> GetButtonInsets()
+        private IEnumerable<uABq.BrushBase> GetButtonInsets()
         {
             return from button in this.VisibleButtons
                 select button.GetInsets();

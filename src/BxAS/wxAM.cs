@@ -15,10 +15,10 @@ namespace BxAS
         ///<summary>
         ///Image box of this Bitmap.
         ///</summary>
-        private readonly Jx7R imageBox;
+        private readonly IImage imageBox;
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Jx7R Ym7a()
+        public IImage Ym7a()
         {
             return imageBox;
         }

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Text;
 
 namespace BxQA {
-    public partial class CxQH : Ix7j.jx7C, ttR.Yt6, System.IDisposable {
+    public partial class CxQH : Ix7j.jx7C, ttR.INativeWrapper, System.IDisposable {
         private readonly StringBuilder _script;
-        private rxAc.FxAB _currentPath;
+        private rxAc.PathData _currentPath;
         private readonly double _width;
         private readonly double _height;
         private bool _firstOption;
@@ -53,11 +53,11 @@ namespace BxQA {
             _script.Append(wxDc.FxDB.bJku(441604));
         }
 
-        public void oCyy(TxA2.zxA9 pen, Vxq4.vxqL start, Vxq4.vxqL end) {
+        public void oCyy(TxA2.zxA9 pen, global::Geometry.Vector2D start, global::Geometry.Vector2D end) {
             oCyy(pen, start.X, start.Y, end.X, end.Y);
         }
 
-        public void ICyx(TxA2.zxA9 pen, Vxq4.vxqL[] points) {
+        public void ICyx(TxA2.zxA9 pen, global::Geometry.Vector2D[] points) {
             _script.Append(wxDc.FxDB.bJku(441548));
             AppendStroke(pen);
             _script.Append(wxDc.FxDB.bJku(441560));
@@ -72,7 +72,7 @@ namespace BxQA {
             _script.Append(wxDc.FxDB.bJku(441604));
         }
 
-        public void tCyd(TxA2.zxA9 pen, rxAc.FxAB path) {
+        public void tCyd(TxA2.zxA9 pen, rxAc.PathData path) {
             _script.Append(wxDc.FxDB.bJku(441548));
             AppendStroke(pen);
             // Path data is written only when this path differs from the last one drawn. Filling
@@ -86,7 +86,7 @@ namespace BxQA {
             _script.Append(wxDc.FxDB.bJku(441604));
         }
 
-        public void hCyh(TxA2.zxA9 pen, List<rxAc.FxAB> paths) { }
+        public void hCyh(TxA2.zxA9 pen, List<rxAc.PathData> paths) { }
 
         public void JCyH(TxA2.zxA9 pen, int x, int y, int width, int height) {
             JCyH(pen, (double)x, (double)y, (double)width, (double)height);
@@ -131,7 +131,7 @@ namespace BxQA {
 
         public void bCy1(BxQ8.axQa value) { _context = value; }
 
-        public void gCy3(yxAb.GxAR fill, rxAc.FxAB path) {
+        public void gCy3(yxAb.GxAR fill, rxAc.PathData path) {
             _script.Append(wxDc.FxDB.bJku(441548));
             AppendFill(fill);
             if (!IsCurrentPath(path)) {
@@ -142,7 +142,7 @@ namespace BxQA {
             _script.Append(wxDc.FxDB.bJku(441604));
         }
 
-        public void tCyO(yxAb.GxAR fill, List<rxAc.FxAB> paths) { }
+        public void tCyO(yxAb.GxAR fill, List<rxAc.PathData> paths) { }
         public void tCym(yxAb.GxAR fill, int x, int y, int width, int height) {
             tCym(fill, (double)x, (double)y, (double)width, (double)height);
         }
@@ -178,14 +178,14 @@ namespace BxQA {
         public void MCyz(double degrees) { _script.Append(wxDc.FxDB.bJku(441794) + (3.141592653589793 * degrees / 180d).ToString() + wxDc.FxDB.bJku(22070)); }
         public Qx74.Nx7L Save() { _script.Append(wxDc.FxDB.bJku(441548)); return null; }
         public void LCxJ(double scaleX, double scaleY) { _script.Append(wxDc.FxDB.bJku(441642) + scaleX.ToString() + wxDc.FxDB.bJku(3172) + scaleY.ToString() + wxDc.FxDB.bJku(22070)); }
-        public void BCxN(Vxq4.vxqL offset) { _script.Append(wxDc.FxDB.bJku(441804)); }
+        public void BCxN(global::Geometry.Vector2D offset) { _script.Append(wxDc.FxDB.bJku(441804)); }
         public void BCxN(double offsetX, double offsetY) { _script.Append(wxDc.FxDB.bJku(441804)); }
 
         /// <summary>
         /// The null check comes first, so no earlier path means the data is always written.
         /// Matching depends on the path's own Equals.
         /// </summary>
-        private bool IsCurrentPath(rxAc.FxAB path) { return _currentPath != null && path.Equals(_currentPath); }
+        private bool IsCurrentPath(rxAc.PathData path) { return _currentPath != null && path.Equals(_currentPath); }
 
         private void AppendStroke(TxA2.zxA9 pen) {
             // Colour channels are written as 0–255, but alpha is scaled to 0–1. For example, 128
@@ -229,14 +229,14 @@ namespace BxQA {
             return result;
         }
 
-        private void AppendPathData(IEnumerable<rxAc.FxAB.axj8> segments) {
+        private void AppendPathData(IEnumerable<rxAc.PathData.axj8> segments) {
             _script.Append(wxDc.FxDB.bJku(441560));
             bool isFirst = true;
             using (var enumerator = segments.GetEnumerator()) {
                 while (enumerator.MoveNext()) {
                     switch (enumerator.Current.PathType) {
                         case Quaratia.Platform.Drawing.PathDataType.Arc:
-                            var arc = enumerator.Current as rxAc.FxAB.MxjG;
+                            var arc = enumerator.Current as rxAc.PathData.MxjG;
                             // The end angle is the start angle plus the arc's sweep, both in
                             // degrees.
                             AppendArc(arc.X, arc.Y, arc.Width, arc.Height, arc.yByC(), arc.yByC() + arc.hByD(), isFirst);
@@ -245,7 +245,7 @@ namespace BxQA {
                             _script.Append(wxDc.FxDB.bJku(442056));
                             break;
                         case Quaratia.Platform.Drawing.PathDataType.Ellipse:
-                            var oval = enumerator.Current as rxAc.FxAB.axjj;
+                            var oval = enumerator.Current as rxAc.PathData.axjj;
                             _script.Append(wxDc.FxDB.bJku(441548));
                             // This uses the same centre and radius arithmetic as the ellipse fill,
                             // but it is written inline among the path commands.
@@ -255,7 +255,7 @@ namespace BxQA {
                             _script.Append(wxDc.FxDB.bJku(441604));
                             break;
                         case Quaratia.Platform.Drawing.PathDataType.Line:
-                            var line = enumerator.Current as rxAc.FxAB.fxjL;
+                            var line = enumerator.Current as rxAc.PathData.fxjL;
                             // Only the first segment writes its start point. Later lines continue
                             // from the previous end point.
                             if (isFirst)

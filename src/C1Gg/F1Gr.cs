@@ -45,7 +45,7 @@ namespace C1Gg
         /// Lazy iterator: nothing is created until the sequence is enumerated, and the same
         /// oldState is passed by ref to every fragment.
         /// </summary>
-        public static IEnumerable<F1Gr> r1Gc(object diagram, IEnumerable<GIKe> frags)
+        public static IEnumerable<F1Gr> r1Gc(object diagram, IEnumerable<AnnotationCollection> frags)
         {
             var oldState = ((xID2)diagram).tLCX();
 
@@ -65,18 +65,18 @@ namespace C1Gg
 
             // The copy gives fresh ids, so the fragment's Root is moved to its copied id when the
             // map has it; otherwise it is left as is.
-            if (idMap.ContainsKey(((GIKe) fragment).Root))
-                ((GIKe) fragment).Root = idMap[((GIKe) fragment).Root];
+            if (idMap.ContainsKey(((AnnotationCollection) fragment).Root))
+                ((AnnotationCollection) fragment).Root = idMap[((AnnotationCollection) fragment).Root];
 
             if (objectsToRemove != null)
             {
                 foreach (var objToRemove in objectsToRemove)
-                    newState.yIl7((GIKe) fragment, objToRemove.bORZ());
+                    newState.yIl7((AnnotationCollection) fragment, objToRemove.bORZ());
             }
             else
             {
                 // With no objects to remove, yIl7 gets null as its second argument.
-                newState.yIl7((GIKe) fragment, null);
+                newState.yIl7((AnnotationCollection) fragment, null);
             }
 
             return new F1Gr((xID2)diagram, newState, oldState);

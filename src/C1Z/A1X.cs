@@ -7,18 +7,18 @@ namespace C1Z
 {
     public class A1X : iUc.KUN
     {
-        internal A1X(kOSb.uOSj context) : base(context)
+        internal A1X(kOSb.MasterBlobLink context) : base(context)
 		{
 		}
 
 		public bool N1u()
 		{
-			return f1D<kOSb.uOSj>().WOSB();
+			return f1D<kOSb.MasterBlobLink>().WOSB();
 		}
 
 		public RPMasterMode m1l()
 		{
-			return this.ToMasterMode(f1D<kOSb.uOSj>().LOSY());
+			return this.ToMasterMode(f1D<kOSb.MasterBlobLink>().LOSY());
 		}
 
 		/// <summary>

@@ -13,8 +13,8 @@ using HgT;
 using bgW;
 using T6e;
 using oP8;
-using cxuS;
-using QxQd;
+using UxuM = global::Quaratia.SizeD;
+using SxQx = global::Quaratia.RectD;
 using YUv;
 using Tto;
 using GnV;
@@ -55,8 +55,8 @@ public class y6I : k4c {
         private G07 printCenterWidthTextBox;
         private G07 printCenterHeightTextBox;
 
-        private static H0d CreateLabel(string text) {
-            H0d label = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+        private static TextLabel CreateLabel(string text) {
+            TextLabel label = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.Text = text;
             return label;
         }
@@ -75,8 +75,8 @@ public class y6I : k4c {
             };
         }
 
-        private static ftY CreateCell() {
-            return new ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
+        private static JnPProvider CreateCell() {
+            return new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
         }
 
         private static QfZ CreateComboBox() {
@@ -105,12 +105,12 @@ public class y6I : k4c {
             sizer.XsoH(ChXh);
 
             {
-                H0d label = CreateLabel(VV2.DT1g(FxDB.bJku(158876)));
+                TextLabel label = CreateLabel(VV2.DT1g(FxDB.bJku(158876)));
 
                 paperSizeComboBox = CreateComboBox();
                 paperSizeComboBox.Bs1I(new EventHandler<evs>(DoPaperSizeChanged));
 
-                ftY layout = CreateCell();
+                JnPProvider layout = CreateCell();
                 layout.VerticalAlignment = LayoutAlignment.FitCenter;
                 layout.HorizontalAlignment = LayoutAlignment.Near;
                 layout.Content = paperSizeComboBox;
@@ -118,13 +118,13 @@ public class y6I : k4c {
             }
 
             {
-                H0d label = CreateLabel(VV2.DT1g(FxDB.bJku(158902)));
+                TextLabel label = CreateLabel(VV2.DT1g(FxDB.bJku(158902)));
 
                 units = CreateComboBox();
                 units.Ms3A(new string[] {VV2.DT1g(FxDB.bJku(158918)), VV2.DT1g(FxDB.bJku(158926))});
                 units.Bs1I(new EventHandler<evs>(units_SelectedIndexChanged));
 
-                ftY layout = CreateCell();
+                JnPProvider layout = CreateCell();
                 layout.VerticalAlignment = LayoutAlignment.FitCenter;
                 layout.HorizontalAlignment = LayoutAlignment.Near;
                 layout.Content = units;
@@ -132,7 +132,7 @@ public class y6I : k4c {
             }
 
             {
-                H0d label = CreateLabel(VV2.DT1g(FxDB.bJku(158934)));
+                TextLabel label = CreateLabel(VV2.DT1g(FxDB.bJku(158934)));
 
                 orientationGroup = new g08();
                 orientationGroup.cvXz(new EventHandler<evs>(orientation_SelectionChanged));
@@ -151,18 +151,18 @@ public class y6I : k4c {
             }
 
             {
-                H0d label = CreateLabel(VV2.DT1g(FxDB.bJku(159004)));
+                TextLabel label = CreateLabel(VV2.DT1g(FxDB.bJku(159004)));
 
                 jni slicer = CreateRow();
                 slicer.zsCZ(8d);
 
-                H0d widthLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99620)));
+                TextLabel widthLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99620)));
                 widthTextBox = new G07(true);
                 widthTextBox.hvp5(false);
                 widthTextBox.ksoA(50d);
                 widthTextBox.rs97(new EventHandler(widthTextBox_Validating));
 
-                H0d heightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99634)));
+                TextLabel heightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99634)));
                 heightLabel.XsoH(new SxQx(13d, 0d, 0d, 0d));
                 heightTextBox = new G07(true);
                 heightTextBox.hvp5(false);
@@ -174,16 +174,16 @@ public class y6I : k4c {
             }
 
             {
-                H0d label = CreateLabel(VV2.DT1g(FxDB.bJku(159030)));
+                TextLabel label = CreateLabel(VV2.DT1g(FxDB.bJku(159030)));
 
                 jni slicer = CreateRow();
                 slicer.zsCZ(8d);
 
-                H0d widthLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99620)));
+                TextLabel widthLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99620)));
                 printCenterWidthTextBox = CreateNumberBox(50d);
                 printCenterWidthTextBox.rs97(new EventHandler(printCenterWidthTextBox_Validating));
 
-                H0d heightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99634)));
+                TextLabel heightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(99634)));
                 heightLabel.XsoH(new SxQx(13d, 0d, 0d, 0d));
                 printCenterHeightTextBox = CreateNumberBox(50d);
                 printCenterHeightTextBox.rs97(new EventHandler(printCenterHeight_Validating));
@@ -193,31 +193,31 @@ public class y6I : k4c {
             }
 
             {
-                H0d label = CreateLabel(VV2.DT1g(FxDB.bJku(159068)));
+                TextLabel label = CreateLabel(VV2.DT1g(FxDB.bJku(159068)));
 
                 jni slicer = CreateRow();
                 slicer.zsCZ(6d);
 
                 jni topRow = CreateRow();
-                H0d topLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159088)));
+                TextLabel topLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159088)));
                 topLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
                 topTextBox = CreateNumberBox(35d);
                 topTextBox.rs97(new EventHandler(topTextBox_Validating));
 
                 jni bottomRow = CreateRow();
-                H0d bottomLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159094)));
+                TextLabel bottomLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159094)));
                 bottomLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
                 bottomTextBox = CreateNumberBox(35d);
                 bottomTextBox.rs97(new EventHandler(bottomTextBox_Validating));
 
                 jni leftRow = CreateRow();
-                H0d leftLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159100)));
+                TextLabel leftLabel = CreateLabel(VV2.DT1g(FxDB.bJku(159100)));
                 leftLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
                 leftTextBox = CreateNumberBox(35d);
                 leftTextBox.rs97(new EventHandler(leftTextBox_Validating));
 
                 jni rightRow = CreateRow();
-                H0d rightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(57716)));
+                TextLabel rightLabel = CreateLabel(VV2.DT1g(FxDB.bJku(57716)));
                 rightLabel.XsoH(new SxQx(0d, 0d, 5d, 0d));
                 rightTextBox = CreateNumberBox(35d);
                 rightTextBox.rs97(new EventHandler(rightTextBox_Validating));
@@ -239,12 +239,12 @@ public class y6I : k4c {
                 Dfb saveDefaultsButton = new Dfb(VV2.DT1g(FxDB.bJku(159106)));
                 saveDefaultsButton.osDP(new EventHandler<a2t>(SaveSizes));
 
-                ftY saveDefaultsCell = CreateCell();
+                JnPProvider saveDefaultsCell = CreateCell();
                 saveDefaultsCell.HorizontalAlignment = LayoutAlignment.FitCenter;
                 saveDefaultsCell.VerticalAlignment = LayoutAlignment.FitCenter;
                 saveDefaultsCell.Content = saveDefaultsButton;
 
-                ftY dialogButtonsCell = CreateCell();
+                JnPProvider dialogButtonsCell = CreateCell();
                 dialogButtonsCell.HorizontalAlignment = LayoutAlignment.Far;
                 dialogButtonsCell.VerticalAlignment = LayoutAlignment.FitCenter;
 

@@ -64,7 +64,7 @@ namespace C7o
                 hdw.Xdn client = Client;
                 if (client != null)
                 {
-                    VJc.FJB document = client.rCA5();
+                    VJc.ProjectDocument document = client.rCA5();
                     if ((object)document != null)
                     {
                         // The count is taken over the Guid collection returned by the document's

@@ -4,13 +4,13 @@ namespace C9f
     /// Base for text runs. Once CCiX is called, the text is locked: any later set of Text throws,
     /// and nothing shown unlocks it.
     /// </summary>
-    public abstract class z9O : x9B.Q9o, N90.Q9t, System.ICloneable
+    public abstract class z9O : x9B.IExpressionSource, N90.Q9t, System.ICloneable
     {
         private n9w.N9n parent;
         private string text;
         private bool isReadOnly;
 
-        public abstract void uCQU(txxe.hxxK p0);
+        public abstract void uCQU(txxe.IMaster p0);
 
         public abstract bool Equals(z9O p0, bool p1 = false);
 

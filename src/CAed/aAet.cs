@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform.Drawing;
-using dAPE = xAPw.dAPE;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using nA8X = iA8Z.nA8X;
 using PVlx = zVlr.PVlx;
 using UVlR = jVl6.UVlR;
@@ -121,14 +121,14 @@ namespace CAed
 
 			EnsurePolynomials();
 			dAPE result = new dAPE(xA0d.fVlg(param), GA0m.fVlg(param));
-			if (result == dAPE.HA5T)
+			if (result == dAPE.Zero)
 			{
 				return BFNT(param);
 			}
 
-			double length = result.rAPz();
+			double length = result.ManhattanLength();
 			dAPE chord = SAJr - mAJg;
-			if (length / chord.rAPz() < 0.01)
+			if (length / chord.ManhattanLength() < 0.01)
 			{
 				return BFNT(param);
 			}
@@ -143,7 +143,7 @@ namespace CAed
 		internal dAPE WAeo(double param)
 		{
 			dAPE firstDerivative = new dAPE(xA0d.fVlg(param), GA0m.fVlg(param));
-			if (!firstDerivative.QA5A())
+			if (!firstDerivative.IsNaN)
 			{
 				return firstDerivative;
 			}
@@ -204,8 +204,8 @@ namespace CAed
 				dAPE tangent = iFNH(param);
 				// Normalises the tangent to the offset length, then turns it to the normal, so the
 				// point moves sideways by exactly offset.
-				dAPE scaled = tangent * (offset / tangent.yA5x());
-				dAPE normal = scaled.DAP2(true);
+				dAPE scaled = tangent * (offset / tangent.Length());
+				dAPE normal = scaled.Perpendicular(true);
 				x = x + normal.X;
 				y = y + normal.Y;
 			}
@@ -275,10 +275,10 @@ namespace CAed
 		{
 			KA0n = true;
 			UA0e = true;
-			vAJI = control1.EA5q() && control2.EA5q();
+			vAJI = control1.IsZero && control2.IsZero;
 			SAJr = end;
-			yA0G = ((!control2.EA5q()) ? control2 : end);
-			WA0E = ((!control1.EA5q()) ? control1 : start);
+			yA0G = ((!control2.IsZero) ? control2 : end);
+			WA0E = ((!control1.IsZero) ? control1 : start);
 			mAJg = start;
 			LA0w = null;
 			WA0t = null;
@@ -358,8 +358,8 @@ namespace CAed
 		public override nA8X CFNi(Func<dAPE, dAPE> offset)
 		{
 			dAPE start = offset(mAJg);
-			dAPE control1 = ((!WA0E.EA5q()) ? offset(WA0E) : dAPE.wA5i);
-			dAPE control2 = ((!yA0G.EA5q()) ? offset(yA0G) : dAPE.wA5i);
+			dAPE control1 = ((!WA0E.IsZero) ? offset(WA0E) : dAPE.NaN);
+			dAPE control2 = ((!yA0G.IsZero) ? offset(yA0G) : dAPE.NaN);
 			dAPE end = offset(SAJr);
 			return new aAet(start, control1, control2, end, YAJV);
 		}
@@ -476,9 +476,9 @@ namespace CAed
 			}
 
 			dAPE offset = closest - skewedStart;
-			double length = offset.rAPz();
+			double length = offset.ManhattanLength();
 			offset = skewedEnd - skewedStart;
-			double suggestedParam = length / offset.rAPz();
+			double suggestedParam = length / offset.ManhattanLength();
 			double param = eAeC(point, suggestedParam, 0.01);
 			return new IAJY.aAJB(this, param, point);
 		}
@@ -659,11 +659,11 @@ namespace CAed
 			{
 				dAPE chord = SAJr - mAJg;
 				dAPE offset = p - mAJg;
-				double projection = chord * offset / chord.GAPp();
+				double projection = chord * offset / chord.LengthSquared();
 				return eAeC(p, projection, 0.5);
 			}
 
-			if (!hint.QA5A())
+			if (!hint.IsNaN)
 			{
 				UVlR xRoots = new UVlR(xA0d);
 				xRoots.tVlP();
@@ -689,7 +689,7 @@ namespace CAed
 				foreach (double candidate in sharedRoots)
 				{
 					double param = eAeC(p, candidate, 0.5);
-					double distance = (hFNj(param) - p).rAPz();
+					double distance = (hFNj(param) - p).ManhattanLength();
 					if (tVuE.XVuG.NVua(result) || distance < bestDistance)
 					{
 						result = param;
@@ -705,7 +705,7 @@ namespace CAed
 				foreach (double candidate in xRoots.zVlY())
 				{
 					double param = eAeC(p, candidate, 0.5);
-					double distance = (hFNj(param) - p).rAPz();
+					double distance = (hFNj(param) - p).ManhattanLength();
 					if (tVuE.XVuG.NVua(result) || distance < bestDistance)
 					{
 						result = param;
@@ -716,7 +716,7 @@ namespace CAed
 				foreach (double candidate in yRoots.zVlY())
 				{
 					double param = eAeC(p, candidate, 0.5);
-					double distance = (hFNj(param) - p).rAPz();
+					double distance = (hFNj(param) - p).ManhattanLength();
 					if (tVuE.XVuG.NVua(result) || distance < bestDistance)
 					{
 						result = param;
@@ -810,7 +810,7 @@ namespace CAed
 			bool flatY = false;
 			if (vAJI)
 			{
-				QA5e.pA5n bounds = IFNm();
+				global::Geometry.Rect bounds = IFNm();
 				flatX = tVuE.XVuG.bVuf(bounds.Width, 0.0, 1e-05);
 				bounds = IFNm();
 				flatY = tVuE.XVuG.bVuf(bounds.Height, 0.0, 1e-05);
@@ -864,7 +864,7 @@ namespace CAed
 				gVl.jVl8();
 				foreach (double current in gVl.BVlG())
 				{
-					if (XVl9.nVls.XVlH(p.fVlg(current), 0.0, num))
+					if (XVl9.AxisTicks.IsInRange(p.fVlg(current), 0.0, num))
 					{
 						list.Add(current);
 					}
@@ -878,7 +878,7 @@ namespace CAed
 				gVl2.jVl8();
 				foreach (double current2 in gVl2.BVlG())
 				{
-					if (XVl9.nVls.XVlH(p3.fVlg(current2), 0.0, num2))
+					if (XVl9.AxisTicks.IsInRange(p3.fVlg(current2), 0.0, num2))
 					{
 						list.Add(current2);
 					}
@@ -918,9 +918,9 @@ namespace CAed
 			dAPE otherEndTangent = other.iFNH(1.0);
 			dAPE span = SAJr - mAJg;
 			// Tolerance is 1% of the chord length, clamped to the range [0.0001, 0.01].
-			double selfTolerance = Math.Max(Math.Min(span.rAPz() / 100.0, 0.01), 0.0001);
+			double selfTolerance = Math.Max(Math.Min(span.ManhattanLength() / 100.0, 0.01), 0.0001);
 			span = other.SAJr - other.mAJg;
-			double otherTolerance = Math.Max(Math.Min(span.rAPz() / 100.0, 0.01), 0.0001);
+			double otherTolerance = Math.Max(Math.Min(span.ManhattanLength() / 100.0, 0.01), 0.0001);
 
 			IAJY.aAJB[] hit = FindEndpointContact(this, otherCurve, otherTolerance, D, threshold, selfStartTangent, true, true, ref selfStartHit, ref otherStartHit, ref otherEndHit);
 			if (hit != null)
@@ -968,8 +968,8 @@ namespace CAed
 			nA8X.WA8K(hits, out IAJY.aAJB selfFirst, out IAJY.aAJB selfSecond, out IAJY.aAJB otherFirst, out IAJY.aAJB otherSecond, out bool selfFlag, out bool otherFlag);
 			IEnumerable<nA8X> selfPieces = RA8R(new List<dAPE> { selfFirst.GAJt, selfSecond.GAJt }, new List<double> { selfFirst.AAJw, selfSecond.AAJw }, 0.5);
 			IEnumerable<nA8X> otherPieces = other.RA8R(new List<dAPE> { otherFirst.GAJt, otherSecond.GAJt }, new List<double> { otherFirst.AAJw, otherSecond.AAJw }, 0.5);
-			QA5e.pA5n selfBounds = eVaz.mVap.lVD1<nA8X>(selfPieces)[1].IFNm();
-			QA5e.pA5n otherBounds = eVaz.mVap.lVD1<nA8X>(otherPieces)[1].IFNm();
+			global::Geometry.Rect selfBounds = eVaz.mVap.lVD1<nA8X>(selfPieces)[1].IFNm();
+			global::Geometry.Rect otherBounds = eVaz.mVap.lVD1<nA8X>(otherPieces)[1].IFNm();
 			if (!eAZd.PAZt.cAZP(selfBounds.rFN8(), otherBounds.rFN8(), D))
 			{
 				return new IAJY.aAJB[0];
@@ -1014,7 +1014,7 @@ namespace CAed
 			double bestAlignment = 2.0;
 			foreach (vAW9 candidate in candidates)
 			{
-				double alignment = Math.Abs(direction.pA5g(second.iFNH(candidate.UAWa)));
+				double alignment = Math.Abs(direction.ParallelDeviation(second.iFNH(candidate.UAWa)));
 				if (alignment < bestAlignment)
 				{
 					bestAlignment = alignment;
@@ -1058,8 +1058,8 @@ namespace CAed
 		public List<IAJY.aAJB[]> qAeJ(aAet other, bool includeEndpointCollisions)
 		{
 			List<IAJY.aAJB[]> list = new List<IAJY.aAJB[]>();
-			QA5e.pA5n bounds = IFNm();
-			QA5e.pA5n otherBounds = other.IFNm();
+			global::Geometry.Rect bounds = IFNm();
+			global::Geometry.Rect otherBounds = other.IFNm();
 			if (!bounds.gA5P(otherBounds))
 			{
 				return list;
@@ -1187,7 +1187,7 @@ namespace CAed
 			}
 
 			dAPE center = sA0g(radius);
-			if (center.EA5q())
+			if (center.IsZero)
 			{
 				return new hAJm.XAJd(mAJg, SAJr);
 			}
@@ -1203,13 +1203,13 @@ namespace CAed
 			dAPE middle = hFNj(0.5);
 			dAPE chordMiddle = eAZd.PAZt.jAS1(mAJg, SAJr, 0.5);
 			dAPE chord = SAJr - mAJg;
-			dAPE normal = chord.DAP2(true);
+			dAPE normal = chord.Perpendicular(true);
 			double side = (middle - chordMiddle) * normal;
 			// The distance from the chord midpoint to the centre follows from the radius and half
 			// the chord: h² = r² − (c/2)². For r = 5 and c = 8 this gives h² = 25 − 16 = 9, so h =
 			// 3.
-			double heightSquared = radius * radius - chord.GAPp() / 4.0;
-			double normalSquared = normal.GAPp();
+			double heightSquared = radius * radius - chord.LengthSquared() / 4.0;
+			double normalSquared = normal.LengthSquared();
 			double scale = Math.Sqrt(heightSquared / normalSquared);
 			// The centre goes on the side of the chord opposite the curve midpoint, so the arc
 			// bulges the same way as the curve.
@@ -1253,9 +1253,9 @@ namespace CAed
 			oAJZ.dAJX arc = (oAJZ.dAJX)approximation;
 			IAJY.aAJB[] extremes = dAek(arc.XA2x, 0.0001);
 			dAPE offset = extremes[0].GAJt - arc.XA2x;
-			double nearest = offset.yA5x();
+			double nearest = offset.Length();
 			offset = extremes[1].GAJt - arc.XA2x;
-			double farthest = offset.yA5x();
+			double farthest = offset.Length();
 			// The deviation is the larger of how far the curve dips inside the arc radius and how
 			// far it reaches outside it.
 			double inner = arc.xA2r - nearest;
@@ -1287,7 +1287,7 @@ namespace CAed
 		private List<double> ChordLengths()
 		{
 			IEnumerable<dAPE> chords = eVaz.mVap.Select<vAW9, dAPE>(xAeZ(), interval => interval.tAWu - interval.dAWS);
-			return eVaz.mVap.lVD1<double>(eVaz.mVap.Select<dAPE, double>(chords, segment => segment.yA5x()));
+			return eVaz.mVap.lVD1<double>(eVaz.mVap.Select<dAPE, double>(chords, segment => segment.Length()));
 		}
 
 		/// <summary>
@@ -1307,37 +1307,37 @@ namespace CAed
 		{
 			if (yFNE(0.0001))
 			{
-				return new FA45.EA4P(QA5e.pA5n.WA4l, 0.0);
+				return new FA45.EA4P(global::Geometry.Rect.Unit, 0.0);
 			}
 
 			dAPE chord = SAJr - mAJg;
 			dAPE center = (mAJg + SAJr) * 0.5;
-			double length = chord.yA5x();
+			double length = chord.Length();
 			double sine = -chord.Y / length;
 			double cosine = chord.X / length;
-			JVKG.kVK3 rotation = dAPE.FA5V(center, sine, cosine);
+			JVKG.kVK3 rotation = dAPE.CreateRotation(center, sine, cosine);
 			dAPE rotatedStart = rotation * mAJg;
 			dAPE rotatedEnd = rotation * SAJr;
 			if (vAJI)
 			{
-				QA5e.pA5n lineBounds = new QA5e.pA5n(rotatedStart, rotatedEnd.X - rotatedStart.X, 0.0);
+				global::Geometry.Rect lineBounds = new global::Geometry.Rect(rotatedStart, rotatedEnd.X - rotatedStart.X, 0.0);
 				return new FA45.EA4P(lineBounds.WA5K(true), cosine, -sine);
 			}
 
 			aAet rotated = new aAet(rotatedStart, rotation * WA0E, rotation * yA0G, rotatedEnd, 0);
-			QA5e.pA5n rotatedBounds;
+			global::Geometry.Rect rotatedBounds;
 			if (!tVuE.XVuG.cVuv(sine, 1e-05) && !tVuE.XVuG.cVuv(cosine, 1e-05))
 			{
 				rotatedBounds = rotated.IFNm();
 			}
 			else
 			{
-				QA5e.pA5n rawBounds = rotated.IFNm();
+				global::Geometry.Rect rawBounds = rotated.IFNm();
 				rotatedBounds = rawBounds.WA5K(true);
 			}
 
-			QA5e.pA5n bounds = IFNm();
-			QA5e.pA5n axisBounds = bounds.WA5K(true);
+			global::Geometry.Rect bounds = IFNm();
+			global::Geometry.Rect axisBounds = bounds.WA5K(true);
 			if (axisBounds.IA4t() < rotatedBounds.IA4t() || tVuE.XVuG.cVuv(length, 1e-05))
 			{
 				return new FA45.EA4P(axisBounds, 0.0);
@@ -1352,11 +1352,11 @@ namespace CAed
 			dAPE midToEnd = end - mid;
 			dAPE startToMid = mid - start;
 			dAPE startToEnd = end - start;
-			double firstSquared = startToMid.GAPp();
-			double ratio = Math.Sqrt(startToEnd.GAPp() / firstSquared);
+			double firstSquared = startToMid.LengthSquared();
+			double ratio = Math.Sqrt(startToEnd.LengthSquared() / firstSquared);
 			dAPE direction = midToEnd / (ratio + 1.0) + mid - start;
-			dAPE tangent = direction.DAP2(true);
-			double tangentSquared = tangent.GAPp();
+			dAPE tangent = direction.Perpendicular(true);
+			double tangentSquared = tangent.LengthSquared();
 			// Below a squared tangent of 10, fixed thirds of the edges are used instead.
 			if (tangentSquared < 10.0)
 			{
@@ -1372,19 +1372,19 @@ namespace CAed
 
 		public bool YA01()
 		{
-			if (!mAJg.JAPP(SAJr))
+			if (!mAJg.YEquals(SAJr))
 			{
 				return false;
 			}
 
-			if (!WA0E.EA5q() && !mAJg.JAPP(WA0E))
+			if (!WA0E.IsZero && !mAJg.YEquals(WA0E))
 			{
 				return false;
 			}
 
-			if (!yA0G.EA5q())
+			if (!yA0G.IsZero)
 			{
-				return mAJg.JAPP(yA0G);
+				return mAJg.YEquals(yA0G);
 			}
 
 			return true;
@@ -1392,19 +1392,19 @@ namespace CAed
 
 		public bool aA0U()
 		{
-			if (!mAJg.CAPR(SAJr))
+			if (!mAJg.XEquals(SAJr))
 			{
 				return false;
 			}
 
-			if (!WA0E.EA5q() && !mAJg.CAPR(WA0E))
+			if (!WA0E.IsZero && !mAJg.XEquals(WA0E))
 			{
 				return false;
 			}
 
-			if (!yA0G.EA5q())
+			if (!yA0G.IsZero)
 			{
-				return mAJg.CAPR(yA0G);
+				return mAJg.XEquals(yA0G);
 			}
 
 			return true;
@@ -1449,7 +1449,7 @@ namespace CAed
 				param = lAe6(breakPoint);
 			}
 
-			aAet[] source = eVaz.mVap.eVCO<aAet>(bA0q(param, dAPE.wA5i, 0.5));
+			aAet[] source = eVaz.mVap.eVCO<aAet>(bA0q(param, dAPE.NaN, 0.5));
 			IEnumerable<nA8X> collection = source[0].sA0O(breakList2, breakParams2, 0.5);
 			IEnumerable<nA8X> collection2 = source[1].sA0O(breakList3, breakParams3, 0.5);
 			return eVaz.mVap.IV74<nA8X>(collection, collection2);
@@ -1507,7 +1507,7 @@ namespace CAed
 		/// </summary>
 		public IEnumerable<aAet> bA0q(double t, dAPE extremum, double epsilon = 0.5)
 		{
-			if (!(extremum.EA5q()))
+			if (!(extremum.IsZero))
 			{
 				t = eAeC(extremum, t, epsilon);
 			}
@@ -1556,7 +1556,7 @@ namespace CAed
 				return list;
 			}
 
-			List<aAet> halves = eVaz.mVap.lVD1<aAet>(bA0q(0.5, dAPE.wA5i, 0.5));
+			List<aAet> halves = eVaz.mVap.lVD1<aAet>(bA0q(0.5, dAPE.NaN, 0.5));
 			IEnumerable<fAJO.cAJU> first = eVaz.mVap.First<aAet>(halves).XA0L(lineLength);
 			IEnumerable<fAJO.cAJU> second = eVaz.mVap.Last<aAet>(halves).XA0L(lineLength);
 			return eVaz.mVap.IV74<fAJO.cAJU>(first, second);
@@ -1573,7 +1573,7 @@ namespace CAed
 				return list;
 			}
 
-			List<aAet> halves = eVaz.mVap.lVD1<aAet>(bA0q(0.5, dAPE.wA5i, 0.5));
+			List<aAet> halves = eVaz.mVap.lVD1<aAet>(bA0q(0.5, dAPE.NaN, 0.5));
 			IEnumerable<MV8j.aV89<fAJO.cAJU, dAPE>> first = eVaz.mVap.First<aAet>(halves).nA0F(lineLength);
 			IEnumerable<MV8j.aV89<fAJO.cAJU, dAPE>> second = eVaz.mVap.Last<aAet>(halves).nA0F(lineLength);
 			return eVaz.mVap.IV74<MV8j.aV89<fAJO.cAJU, dAPE>>(first, second);
@@ -1593,7 +1593,7 @@ namespace CAed
 			{
 				double remainingSquared = remaining * remaining;
 				dAPE chord = segment.tAWu - segment.dAWS;
-				double chordSquared = chord.GAPp();
+				double chordSquared = chord.LengthSquared();
 				if (chordSquared < remainingSquared)
 				{
 					remaining = remaining - Math.Sqrt(chordSquared);
@@ -1625,7 +1625,7 @@ namespace CAed
 				double remainingSquared = remaining * remaining;
 				vAW9 segment = list[i];
 				dAPE chord = segment.tAWu - segment.dAWS;
-				double chordSquared = chord.GAPp();
+				double chordSquared = chord.LengthSquared();
 				if (chordSquared < remainingSquared)
 				{
 					remaining = remaining - Math.Sqrt(chordSquared);
@@ -1726,14 +1726,14 @@ namespace CAed
 			far = farArea;
 		}
 
-		public override AAfl.fAfK.iqrn cFNd()
+		public override AAfl.ShapePath.PathSegment cFNd()
 		{
 			if (vAJI)
 			{
-				return new AAfl.fAfK.wqga(mAJg, SAJr);
+				return new AAfl.ShapePath.LineSegment(mAJg, SAJr);
 			}
 
-			AAfl.fAfK.Qqg4 curve = new AAfl.fAfK.Qqg4
+			AAfl.ShapePath.BezierSegment curve = new AAfl.ShapePath.BezierSegment
 			{
 				ControlPoints = new dAPE[] {
 					mAJg,
@@ -1750,16 +1750,16 @@ namespace CAed
 		/// Bounds are cached in MAJx. The extremes come from the x and y derivative roots plus both
 		/// end points.
 		/// </summary>
-		public override QA5e.pA5n IFNm()
+		public override global::Geometry.Rect IFNm()
 		{
 			if (!MAJx.PA4f())
 			{
 				return MAJx;
 			}
 
-			if (WA0E.EA5q() && yA0G.EA5q())
+			if (WA0E.IsZero && yA0G.IsZero)
 			{
-				return SAJr.WAPl(mAJg);
+				return SAJr.RectTo(mAJg);
 			}
 
 			dAPE min = default(dAPE);
@@ -1774,7 +1774,7 @@ namespace CAed
 			ys.Add(mAJg.Y);
 			min.Y = eVaz.mVap.gVCS(ys);
 			max.Y = eVaz.mVap.rVCP(ys);
-			MAJx = new QA5e.pA5n(min, max.X - min.X, max.Y - min.Y);
+			MAJx = new global::Geometry.Rect(min, max.X - min.X, max.Y - min.Y);
 			return MAJx;
 		}
 

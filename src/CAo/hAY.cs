@@ -11,12 +11,12 @@ using YgM;
 
 namespace CAo
 {
-    public partial class hAY : eAF.HAJ
+    public partial class hAY : eAF.LabeledToolbarItem
     {
-        private readonly List<HAk.xAN> buttons;
+        private readonly List<HAk.ToolbarItem> buttons;
 
         [System.Runtime.CompilerServices.SpecialName]
-        public List<HAk.xAN> Q8l()
+        public List<HAk.ToolbarItem> Q8l()
         {
             return buttons;
         }
@@ -29,13 +29,13 @@ namespace CAo
             return buttonPanel;
         }
 
-        public hAY(string a, List<HAk.xAN> b) : base(a, a, false, false)
+        public hAY(string a, List<HAk.ToolbarItem> b) : base(a, a, false, false)
         {
             this.buttons = b;
             bool visible = false;
             // Each button has its own visibility and corner state set here, before the group reads
             // that state, and the group subscribes to later visibility changes.
-            Q8l().ForEach((HAk.xAN button) => {
+            Q8l().ForEach((HAk.ToolbarItem button) => {
                 button.X8T(false);
                 button.sC2w(false);
                 button.XC2T();
@@ -49,7 +49,7 @@ namespace CAo
             // so corner shapes are only assigned when something is visible.
             UpdateCornerVisibility();
             this.buttonPanel = new jey(Q8l());
-            base.Content = eAF.HAJ.W81(new GnV.JnP[] { new Tto.ftY(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center)
+            base.Content = eAF.LabeledToolbarItem.CreateGroup(new GnV.JnP[] { new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center)
             {
                 Content = ButtonPanel()
             }, A8K() });
@@ -58,7 +58,7 @@ namespace CAo
         {
             // Recomputed from all buttons on each change, so hiding the last visible button hides
             // the whole group.
-            Visible = Q8l().Any((HAk.xAN button) => button.ks8m());
+            Visible = Q8l().Any((HAk.ToolbarItem button) => button.ks8m());
             this.UpdateCornerVisibility();
         }
         private void UpdateCornerVisibility()
@@ -69,7 +69,7 @@ namespace CAo
             {
                 return;
             }
-            HAk.xAN[] visibleButtons = Q8l().Where((HAk.xAN button) => button.ks8m()).ToArray();
+            HAk.ToolbarItem[] visibleButtons = Q8l().Where((HAk.ToolbarItem button) => button.ks8m()).ToArray();
             int last = visibleButtons.Length - 1;
             // A single visible button keeps every corner rounded; with three visible buttons the
             // first gets BottomLeft, the last TopRight and the middle one none.
@@ -89,7 +89,7 @@ namespace CAo
         {
             // The overflow entries are the concatenation of each button's own overflow clones, in
             // button order.
-            return Q8l().SelectMany((HAk.xAN button) => button.RC2q());
+            return Q8l().SelectMany((HAk.ToolbarItem button) => button.RC2q());
         }
 
         private partial class jey : VnM.jni
@@ -103,7 +103,7 @@ namespace CAo
                 norratra.HtN.zveG(a.uvkq(), asoC(), visibleItems, os8R());
             }
 
-            private void Eybj(HAk.xAN button)
+            private void Eybj(HAk.ToolbarItem button)
             {
                 button.vsdj(this.QybA);
             }

@@ -7,15 +7,15 @@ namespace CBv
 {
 	public class JBh : E0G.Q0q, No7.co5, IDisposable
 	{
-		private readonly kBP.zB4 panelStatesZone;
+		private readonly kBP.ExitAllStatesButton panelStatesZone;
 
-		private readonly mBM.MBs changeSizeZone;
+		private readonly mBM.AddStateButton changeSizeZone;
 
-		private readonly WBm.kBp statesListZone;
+		private readonly WBm.ConditionLabel statesListZone;
 
-		private readonly xB0.vBQ duplicateZone;
+		private readonly xB0.DuplicateStateButton duplicateZone;
 
-		private readonly uBZ.xBB deleteZone;
+		private readonly uBZ.DeleteStateButton deleteZone;
 
 		private I2H.M2U fitTimer;
 
@@ -25,18 +25,18 @@ namespace CBv
 
 		private bool disposed;
 
-		internal xB0.vBQ Duplicate { get { return duplicateZone; } }
+		internal xB0.DuplicateStateButton Duplicate { get { return duplicateZone; } }
 
-		internal uBZ.xBB Delete { get { return deleteZone; } }
+		internal uBZ.DeleteStateButton Delete { get { return deleteZone; } }
 
 		public JBh(sQP.HQ4 editor) : base(editor, true)
 		{
 			savedScrollPosition = irxv.srxh.TcjZ;
-			panelStatesZone = new kBP.zB4(this);
-			changeSizeZone = new mBM.MBs(this);
-			statesListZone = new WBm.kBp(this);
-			duplicateZone = new xB0.vBQ(this);
-			deleteZone = new uBZ.xBB(this);
+			panelStatesZone = new kBP.ExitAllStatesButton(this);
+			changeSizeZone = new mBM.AddStateButton(this);
+			statesListZone = new WBm.ConditionLabel(this);
+			duplicateZone = new xB0.DuplicateStateButton(this);
+			deleteZone = new uBZ.DeleteStateButton(this);
 			cO39(new s02.u0C[] { panelStatesZone, changeSizeZone, statesListZone, Duplicate, Delete });
 			FHt.jHD.y21F<s02.u0C>(HotZones, zone => zone.Visible = false);
 			fitTimer = B7o.O78.pq5x(hOX.TOf.jqVd(), false, new EventHandler(OnFitTimerTick), "build fit to content", false);
@@ -73,7 +73,7 @@ namespace CBv
 			panelStatesZone.OOJT();
 			changeSizeZone.jOJW();
 			statesListZone.jOJM();
-			FHt.jHD.y21F<KB8.JBa>(StateZones(), zone => zone.cOJX());
+			FHt.jHD.y21F<KB8.StateNameLabel>(StateZones(), zone => zone.cOJX());
 		}
 		internal DynamicPanel xOJe()
 		{
@@ -218,7 +218,7 @@ namespace CBv
 			}
 			// Zones are rebuilt when their diagrams no longer match the panel's diagrams, so a
 			// state added or removed also triggers the refresh below.
-			bool zonesChanged = !FHt.jHD.y2e4<EIy.G9z>(FHt.jHD.Select<KB8.JBa, EIy.G9z>(StateZones(), zone => zone.YOJb()), xOJe().PanelDiagrams, false);
+			bool zonesChanged = !FHt.jHD.y2e4<EIy.G9z>(FHt.jHD.Select<KB8.StateNameLabel, EIy.G9z>(StateZones(), zone => zone.YOJb()), xOJe().PanelDiagrams, false);
 			if (!moved && !zonesChanged)
 			{
 				return;
@@ -234,26 +234,26 @@ namespace CBv
 				RemoveStateZones();
 				AddStateZones();
 			}
-			FHt.jHD.y21F<KB8.JBa>(StateZones(), zone => zone.cOJX());
+			FHt.jHD.y21F<KB8.StateNameLabel>(StateZones(), zone => zone.cOJX());
 			Editor.CGbp().KOqi(this, EventArgs.Empty);
 			Editor.WGbh().mO5m();
 			Editor.aGXF();
 		}
-		private IEnumerable<KB8.JBa> StateZones()
+		private IEnumerable<KB8.StateNameLabel> StateZones()
 		{
-			return FHt.jHD.S2Eh<KB8.JBa>(HotZones);
+			return FHt.jHD.S2Eh<KB8.StateNameLabel>(HotZones);
 		}
 		private void AddStateZones()
 		{
 			foreach (EIy.G9z diagram in xOJe().PanelDiagrams)
 			{
-				KB8.JBa item = new KB8.JBa(this, diagram);
+				KB8.StateNameLabel item = new KB8.StateNameLabel(this, diagram);
 				dO3m(item);
 			}
 		}
 		private void RemoveStateZones()
 		{
-			foreach (KB8.JBa item in FHt.jHD.c2ed<KB8.JBa>(StateZones()))
+			foreach (KB8.StateNameLabel item in FHt.jHD.c2ed<KB8.StateNameLabel>(StateZones()))
 			{
 				item.VOJN(null);
 				MO3U(item);
@@ -261,7 +261,7 @@ namespace CBv
 		}
 		public void HOy8(EIy.G9z diagram)
 		{
-			KB8.JBa zone = FHt.jHD.i2e2<KB8.JBa>(StateZones(), new rHg.wHn<KB8.JBa>(z => z.YOJb() == diagram));
+			KB8.StateNameLabel zone = FHt.jHD.i2e2<KB8.StateNameLabel>(StateZones(), new rHg.wHn<KB8.StateNameLabel>(z => z.YOJb() == diagram));
 			if (zone != null)
 			{
 				zone.Visible = false;
@@ -270,7 +270,7 @@ namespace CBv
 		public void jOyt()
 		{
 			// Only hidden zones are shown and refreshed again.
-			foreach (KB8.JBa item in FHt.jHD.n2EQ<KB8.JBa>(StateZones(), (KB8.JBa a) => a.Visible))
+			foreach (KB8.StateNameLabel item in FHt.jHD.n2EQ<KB8.StateNameLabel>(StateZones(), (KB8.StateNameLabel a) => a.Visible))
 			{
 				item.Visible = true;
 				item.cOJX();
@@ -304,7 +304,7 @@ namespace CBv
 		}
 		private void OnZonesInvalidated(object sender, EventArgs e)
 		{
-			foreach (KB8.JBa item in StateZones())
+			foreach (KB8.StateNameLabel item in StateZones())
 			{
 				item.cOJX();
 			}

@@ -5,22 +5,22 @@ namespace CHz
 {
 	public class iHm : AHw.nHn
 	{
-		private readonly ox7b.Jx7R baseImage;
+		private readonly ox7b.IImage baseImage;
 		/// <summary>
 		/// Shared by every swatch: rendered previews keyed by source hash and size, with a capacity
 		/// of 50.
 		/// </summary>
-		private static Rln.bl0<ImageKey, ox7b.Jx7R> renderCache;
-		private BmV.RmP source;
+		private static Rln.bl0<ImageKey, ox7b.IImage> renderCache;
+		private BmV.ImageAsset source;
 		private bool showLabel;
 
 		[SpecialName]
-		private ox7b.Jx7R BaseImage()
+		private ox7b.IImage BaseImage()
 		{
 			return baseImage;
 		}
 
-		public iHm(ox7b.Jx7R image, nfA.afH binding, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string text = "", bool flag = false)
+		public iHm(ox7b.IImage image, nfA.afH binding, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string text = "", bool flag = false)
 		: base(image, binding, size, context, text, flag)
 		{
 			VxDz.txDm.oWct5B();
@@ -28,13 +28,13 @@ namespace CHz
 		}
 
 		[SpecialName]
-		public BmV.RmP r7m()
+		public BmV.ImageAsset r7m()
 		{
 			return source;
 		}
 
 		[SpecialName]
-		public void N7W(BmV.RmP value)
+		public void N7W(BmV.ImageAsset value)
 		{
 			source = value;
 			j70();
@@ -64,7 +64,7 @@ namespace CHz
 		{
 			if (active)
 			{
-				BmV.RmP state = r7m();
+				BmV.ImageAsset state = r7m();
 				if (state.ysLT() == null && f7J())
 				{
 					Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(32052));
@@ -76,35 +76,35 @@ namespace CHz
 					CornerRadius = 2.0;
 					ksoA(90.0);
 					Width = 90.0;
-					esQd(new Vxq4.vxqL(20.0, 0.0));
-					dsGB(new cxuS.UxuM(15.0, 0.0));
+					esQd(new global::Geometry.Vector2D(20.0, 0.0));
+					dsGB(new global::Quaratia.SizeD(15.0, 0.0));
 					UsGZ(25.0);
-					RsQr(new System.Nullable<cxuS.UxuM>(new cxuS.UxuM(10.0, 10.0)));
+					RsQr(new System.Nullable<global::Quaratia.SizeD>(new global::Quaratia.SizeD(10.0, 10.0)));
 					return;
 				}
 			}
 
 			Text = "";
-			BmV.RmP current = r7m();
+			BmV.ImageAsset current = r7m();
 			bool hasImage = current.ysLT() != null;
 			esGr(!hasImage);
 			WsGT(hasImage ? Quaratia.Platform.ControlSize.Micro : default(Quaratia.Platform.ControlSize));
 			// Image previews use a tighter radius of 2 against 4 for the empty swatch.
 			CornerRadius = hasImage ? 2 : 4;
-			esQd(new Vxq4.vxqL(0.0, 0.0));
+			esQd(new global::Geometry.Vector2D(0.0, 0.0));
 			ysEI("");
 			ysEI("");
-			System.Nullable<cxuS.UxuM> padding;
+			System.Nullable<global::Quaratia.SizeD> padding;
 			if (!hasImage)
 			{
-				padding = new System.Nullable<cxuS.UxuM>(new cxuS.UxuM(14.0, 14.0));
+				padding = new System.Nullable<global::Quaratia.SizeD>(new global::Quaratia.SizeD(14.0, 14.0));
 			}
 			else
 			{
-				padding = default(System.Nullable<cxuS.UxuM>);
+				padding = default(System.Nullable<global::Quaratia.SizeD>);
 			}
 			RsQr(padding);
-			Size = hasImage ? nsQ1() : new cxuS.UxuM(24.0, 24.0);
+			Size = hasImage ? nsQ1() : new global::Quaratia.SizeD(24.0, 24.0);
 		}
 
 		public void j70()
@@ -114,16 +114,16 @@ namespace CHz
 			CornerRadius = hasImage ? 2 : 4;
 			ToolTip = hasImage ? hVv.VV2.DT1g(wxDc.FxDB.bJku(32190)) : hVv.VV2.DT1g(wxDc.FxDB.bJku(32168));
 			// Without a source image the swatch falls back to the size of the base image.
-			cxuS.UxuM size = hasImage ? nsQ1() : BaseImage().Size;
+			global::Quaratia.SizeD size = hasImage ? nsQ1() : BaseImage().Size;
 			ImageKey key = default(ImageKey);
 			key.Hash = r7m().fsLx();
 			key.Size = size;
 			// A hit skips re-rendering; different sizes of the same source hash are cached
 			// separately.
-			ox7b.Jx7R image = renderCache[key];
+			ox7b.IImage image = renderCache[key];
 			if (image == null)
 			{
-				ox7b.Jx7R surface = nvU.jvX.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out Ix7j.jx7C graphics, false, true);
+				ox7b.IImage surface = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out Ix7j.jx7C graphics, false, true);
 				try
 				{
 					esGr(!hasImage);
@@ -132,17 +132,17 @@ namespace CHz
 					// surface.
 					if (!hasImage)
 					{
-						Size = new cxuS.UxuM(24.0, 24.0);
+						Size = new global::Quaratia.SizeD(24.0, 24.0);
 						Image = BaseImage();
 						graphics.Dispose();
 						N7T(f7J());
 						Ts74(false, false);
-						RsQr(new System.Nullable<cxuS.UxuM>(new cxuS.UxuM(14.0, 14.0)));
+						RsQr(new System.Nullable<global::Quaratia.SizeD>(new global::Quaratia.SizeD(14.0, 14.0)));
 						return;
 					}
 					gxqi.Qxqy bounds = new gxqi.Qxqy(0.0, 0.0, size);
-					rxAc.FxAB shape = rxAc.FxAB.ymcP(bounds, CornerRadius, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
-					using (exQj.dxQC.km68(graphics, default(Vxq4.vxqL), double.NaN, double.NaN))
+					rxAc.PathData shape = rxAc.PathData.ymcP(bounds, CornerRadius, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+					using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN))
 					{
 						// Clipping to the rounded shape before drawing gives the preview its
 						// rounded corners.
@@ -174,14 +174,14 @@ namespace CHz
 		static iHm()
 		{
 			VxDz.txDm.oWct5B();
-			renderCache = new Rln.bl0<ImageKey, ox7b.Jx7R>(50, null, false);
+			renderCache = new Rln.bl0<ImageKey, ox7b.IImage>(50, null, false);
 		}
 
 		private struct ImageKey
 		{
 			public string Hash { get; set; }
 
-			public cxuS.UxuM Size { get; set; }
+			public global::Quaratia.SizeD Size { get; set; }
 		}
 	}
 }

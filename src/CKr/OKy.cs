@@ -17,7 +17,7 @@ using zOY;
 
 namespace CKr
 {
-	public abstract class OKy : ROR
+	public abstract class OKy : UIBase
 	{
 		protected readonly TWr gLc;
 
@@ -49,7 +49,7 @@ namespace CKr
 			return 4;
 		}
 
-		public AwM BLg(string text, COi relation, int width, Jrb4 image = null)
+		public AwM BLg(string text, UserLoginInfo relation, int width, Jrb4 image = null)
 		{
 			AwM container = new AwM(false, 14.0, true, (IEnumerable<kwG>)null);
 			wrnp iconSize = oFrL();
@@ -67,7 +67,7 @@ namespace CKr
 			double availableWidth = width - oFrL().Width * 2.0 - CFru().Width - 14.0;
 			if (relation != null)
 			{
-				string name = relation.Xqp2();
+				string name = relation.userName;
 				if (hUM.aUs.Y2qf(name))
 				{
 					eCr.MCy nameLabel = new eCr.MCy(name, B7o.O78.cq50().EqHg().UnWP(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -83,7 +83,7 @@ namespace CKr
 					}
 					labels.lYUx(nameLabel, true);
 				}
-				string detail = relation.WqpR();
+				string detail = relation.email;
 				if (hUM.aUs.Y2qf(detail))
 				{
 					eCr.MCy detailLabel = new eCr.MCy(detail, B7o.O78.cq50().EqHg(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -102,9 +102,9 @@ namespace CKr
 			return container;
 		}
 
-		protected o2L<eCr.MCy> zLq(int verticalPosition)
+		protected ListWidget<eCr.MCy> zLq(int verticalPosition)
 		{
-			o2L<eCr.MCy> panel = new o2L<eCr.MCy>(null);
+			ListWidget<eCr.MCy> panel = new ListWidget<eCr.MCy>(null);
 			panel.iYe9(value: true);
 			panel.dYeo(value: true);
 			panel.VYeW(value: false);

@@ -17,7 +17,7 @@ namespace CKx
     /// Base class for a list whose entries are reordered by dragging. Each item gets one key, which
     /// is kept both in the position-ordered collection and in the key-to-item map.
     /// </summary>
-    public abstract class ReorderableList<TKeyType, TItemType> : ROR where TKeyType : kwG
+    public abstract class ReorderableList<TKeyType, TItemType> : UIBase where TKeyType : kwG
     {
         private readonly X2m<TKeyType> _keysSortedByPosition;
         protected readonly Dictionary<TKeyType, TItemType> _items = new();

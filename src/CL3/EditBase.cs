@@ -314,7 +314,7 @@ namespace CL3
 			{
 				return null;
 			}
-			RL0 combined = this as RL0;
+			CompositeEdit combined = this as CompositeEdit;
 			if (combined != null)
 			{
 				combined.Add(edit);
@@ -323,7 +323,7 @@ namespace CL3
 			{
 				// Otherwise wraps both in a new compound carrying this edit's undo flag and client
 				// state.
-				RL0 created = new RL0(new EditBase[2] { this, edit });
+				CompositeEdit created = new CompositeEdit(new EditBase[2] { this, edit });
 				created.SaveForUndoAndError = SaveForUndoAndError;
 				created.ClientState = ClientState;
 				combined = created;

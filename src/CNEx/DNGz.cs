@@ -36,12 +36,12 @@ namespace CNEx
         /// <summary>
         /// Holds subscribers added and removed through MNE1 and CNEU.
         /// </summary>
-        private readonly UIyU _changedHandlers;
+        private readonly SimpleWeakEvent _changedHandlers;
 
         public DNGz()
         {
             DLvO.MTTr();
-            _changedHandlers = new UIyU();
+            _changedHandlers = new SimpleWeakEvent();
 
             var rows = new wOMe(true, 0, true, null);
             rows.IOM4(lNUB.pNU6);
@@ -71,7 +71,7 @@ namespace CNEx
 
             var secondReportCheckBox = new IUwm("");
             secondReportCheckBox.Text = sIVi.UIVh(ELQe.ULf1(155896));
-            secondReportCheckBox.KO99(new OAW4(0, lNUB.YNUP, 0, 0));
+            secondReportCheckBox.KO99(new BoundingBox(0, lNUB.YNUP, 0, 0));
             _secondReportCheckBox = secondReportCheckBox;
             _secondReportCheckBox.uUtw(OnSecondReportToggled);
 
@@ -97,7 +97,7 @@ namespace CNEx
             var container = new vUEa.oUEl();
             container.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
             container.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
-            container.Padding = lNUB.hNUR + new OAW4(-5, 0, 0, 0);
+            container.Padding = lNUB.hNUR + new BoundingBox(-5, 0, 0, 0);
             container.Content = rows;
             Content = container;
         }
@@ -192,7 +192,7 @@ namespace CNEx
 
                 // An empty stored path falls back to a file under the default report folder, named
                 // from a format string filled with the n1FD value, so the box never starts blank.
-                var firstPath = NVXT.gVXf(Configuration.U1Lh()) ?
+                var firstPath = StringExtensions.IsNullOrEmpty(Configuration.U1Lh()) ?
                     Path.Combine(T1p7.DefaultReportPath, sIVi.CIVm(ELQe.ULf1(155964), Configuration.n1FD())) :
                     Configuration.U1Lh();
 
@@ -200,7 +200,7 @@ namespace CNEx
 
                 // Same fallback as the first report, with its own name format and the same n1FD
                 // value, so the two default files differ only by format.
-                var secondPath = NVXT.gVXf(Configuration.Y1FU()) ?
+                var secondPath = StringExtensions.IsNullOrEmpty(Configuration.Y1FU()) ?
                     Path.Combine(T1p7.DefaultReportPath, sIVi.CIVm(ELQe.ULf1(156020), Configuration.n1FD())) :
                     Configuration.Y1FU();
 

@@ -14,7 +14,7 @@ namespace CNFY
     using iU02;
     using KUQl;
     using l1FS;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using mlw;
     using O155;
     using oOIL;
@@ -25,33 +25,33 @@ namespace CNFY
     using vUEa;
     using VVJB;
     using WUWq;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
     using XOFN;
 
 	public abstract class vNFB : lNUB, pl4.pl5
 	{
 
-		public static readonly XMN2 PNsr;
+		public static readonly Size2D PNsr;
 
 		private readonly double panelLength;
 
 		private aVnH client;
 		private readonly bool collapsible;
 
-		private fUWM rootGrid;
-		private fUWM sidePanel;
+		private GridDefinition rootGrid;
+		private GridDefinition sidePanel;
 		private oUEl contentHost;
 		private YOFg currentContent;
-		private fUWM headerGrid;
-		private fUWM mainGrid;
-		private fUWM selectorGrid;
+		private GridDefinition headerGrid;
+		private GridDefinition mainGrid;
+		private GridDefinition selectorGrid;
 		private wOMe newConfigPanel;
 		private PUQK nameTextBox;
 		private zOIq createButton;
 		private jOxd configDropDown;
 		private zOIq expandToggle;
 		private YOqs pageTabs;
-		private XMN2 expandedSize;
+		private Size2D expandedSize;
 
 		private readonly cVJj<int, Guid> configIdsByIndex = new cVJj<int, Guid>();
 
@@ -62,7 +62,7 @@ namespace CNFY
 		private R1FZ configuration;
 		private bool isHandlingSelection;
 		private int lastSelectedIndex;
-		private readonly UIyU contentChangedHandlers = new UIyU();
+		private readonly SimpleWeakEvent contentChangedHandlers = new SimpleWeakEvent();
 		private bool pagesDisabled;
 
 		private static vNFB sharedInstance;
@@ -119,33 +119,33 @@ namespace CNFY
 		/// </summary>
 		private void BuildLayout()
 		{
-			List<OU0J> columns = new List<OU0J>
+			List<GridSize> columns = new List<GridSize>
 			{
-				OU0J.VUWy
+				GridSize.VUWy
 			};
 			if (collapsible)
 			{
-				columns.AddRange(new OU0J[]
+				columns.AddRange(new GridSize[]
 				{
-					OU0J.dU0z(1.0, double.MinValue),
-					OU0J.PUWI
+					GridSize.Fixed(1.0, double.MinValue),
+					GridSize.PUWI
 				});
 			}
-			fUWM grid = new fUWM();
-			grid.bUWD(new OU0J[]
+			GridDefinition grid = new GridDefinition();
+			grid.bUWD(new GridSize[]
 			{
-				OU0J.PUWI
+				GridSize.PUWI
 			});
 			grid.iUWR(columns);
 			rootGrid = grid;
-			List<OU0J> rows = new List<OU0J>
+			List<GridSize> rows = new List<GridSize>
 			{
-				OU0J.VUWy,
-				OU0J.PUWI
+				GridSize.VUWy,
+				GridSize.PUWI
 			};
 			if (!collapsible)
 			{
-				rows.Add(OU0J.VUWy);
+				rows.Add(GridSize.VUWy);
 			}
 			BuildNewConfigPanel();
 			BuildSidePanel();
@@ -164,18 +164,18 @@ namespace CNFY
 			}
 			else
 			{
-				mainGrid.vOFS(new oOL0.rOLe(new OAW4(0.0, 0.0)), true);
+				mainGrid.vOFS(new oOL0.rOLe(new BoundingBox(0.0, 0.0)), true);
 			}
 			rootGrid.vOFS(mainGrid, true);
 			Content = rootGrid;
 		}
 
-		private void BuildMainGrid(List<OU0J> rows)
+		private void BuildMainGrid(List<GridSize> rows)
 		{
-			fUWM grid = new fUWM();
-			grid.iUWR(new OU0J[]
+			GridDefinition grid = new GridDefinition();
+			grid.iUWR(new GridSize[]
 			{
-				collapsible ? OU0J.PUWI : OU0J.dU0z(panelLength, double.MinValue)
+				collapsible ? GridSize.PUWI : GridSize.Fixed(panelLength, double.MinValue)
 			});
 			grid.bUWD(rows);
 			mainGrid = grid;
@@ -186,19 +186,19 @@ namespace CNFY
 			dropDown.OOrb(Quaratia.Platform.ControlContext.PublishDialog);
 			dropDown.DOr8(Quaratia.Platform.ControlSize.RegularDoubleTall);
 			dropDown.MOrh(0);
-			dropDown.KO99(new OAW4(5.0, 5.0, 0.0, 5.0));
+			dropDown.KO99(new BoundingBox(5.0, 5.0, 0.0, 5.0));
 			dropDown.Trimming = AxStringTrimming.EllipsisCharacter;
 			configDropDown = dropDown;
 			configDropDown.nON7(new EventHandler<r144>(OnConfigSelectionChanged));
-			grid = new fUWM();
-			grid.bUWD(new OU0J[]
+			grid = new GridDefinition();
+			grid.bUWD(new GridSize[]
 			{
-				OU0J.dU0z(B12G.C123.v128().QUY2() + 10.0, double.MinValue)
+				GridSize.Fixed(B12G.C123.v128().QUY2() + 10.0, double.MinValue)
 			});
-			grid.iUWR(new OU0J[]
+			grid.iUWR(new GridSize[]
 			{
-				OU0J.VUWy,
-				OU0J.PUWI
+				GridSize.VUWy,
+				GridSize.PUWI
 			});
 			selectorGrid = grid;
 			selectorGrid.vOFS(configDropDown, true);
@@ -215,37 +215,37 @@ namespace CNFY
 
 		private void BuildSidePanel()
 		{
-			fUWM grid = new fUWM();
+			GridDefinition grid = new GridDefinition();
 			grid.RO9Q(260.0);
 			grid.EO9n(370.0);
-			grid.iUWR(new OU0J[]
+			grid.iUWR(new GridSize[]
 			{
-				OU0J.dU0z(260.0, double.MinValue)
+				GridSize.Fixed(260.0, double.MinValue)
 			});
-			grid.bUWD(new OU0J[]
+			grid.bUWD(new GridSize[]
 			{
-				OU0J.VUWy,
-				OU0J.VUWy,
-				OU0J.PUWI,
-				OU0J.VUWy
+				GridSize.VUWy,
+				GridSize.VUWy,
+				GridSize.PUWI,
+				GridSize.VUWy
 			});
 			sidePanel = grid;
-			grid = new fUWM();
-			grid.iUWR(new OU0J[]
+			grid = new GridDefinition();
+			grid.iUWR(new GridSize[]
 			{
-				OU0J.PUWI,
-				OU0J.VUWy
+				GridSize.PUWI,
+				GridSize.VUWy
 			});
-			grid.bUWD(new OU0J[]
+			grid.bUWD(new GridSize[]
 			{
-				OU0J.dU0z(B12G.C123.v128().QUY2() + 10.0, double.MinValue)
+				GridSize.Fixed(B12G.C123.v128().QUY2() + 10.0, double.MinValue)
 			});
 			headerGrid = grid;
 			JOVz.ROVp toggle = new JOVz.ROVp
 			{
 				ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(144972))
 			};
-			toggle.KO99(new OAW4(10.0, 5.0, 10.0, 5.0));
+			toggle.KO99(new BoundingBox(10.0, 5.0, 10.0, 5.0));
 			expandToggle = toggle.mOIr();
 			expandToggle.GOLJ(new EventHandler<c14w>(OnExpandToggleClick));
 			headerGrid.WOFX(new YOFg[]
@@ -253,11 +253,11 @@ namespace CNFY
 				new YOFg(),
 				toggle
 			});
-			oUEl host = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4))
+			oUEl host = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BoundingBox))
 			{
 				VerticalAlignment = LayoutAlignment.Fit,
 				HorizontalAlignment = LayoutAlignment.Center,
-				Padding = new OAW4(0.0, 0.0, 0.0, 18.0)
+				Padding = new BoundingBox(0.0, 0.0, 0.0, 18.0)
 			};
 			contentHost = host;
 			SetCurrentContent(new YOFg());
@@ -276,12 +276,12 @@ namespace CNFY
 			wOMe panel = new wOMe(true, 0.0, true, null);
 			panel.Vertical = false;
 			panel.IOM4(10.0);
-			panel.KO99(new OAW4(15.0, 5.0, 0.0, 5.0));
+			panel.KO99(new BoundingBox(15.0, 5.0, 0.0, 5.0));
 			newConfigPanel = panel;
 			PUQK textBox = new PUQK();
 			textBox.RO9Q(170.0);
 			textBox.xUfe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(145036)));
-			textBox.KO99(new OAW4(0.0, 0.0, 10.0, 0.0));
+			textBox.KO99(new BoundingBox(0.0, 0.0, 10.0, 0.0));
 			nameTextBox = textBox;
 			nameTextBox.FUv8(new EventHandler(OnNameTextChanged));
 			nameTextBox.yOjF(new EventHandler<p18b>(OnNameKeyDown));
@@ -293,7 +293,7 @@ namespace CNFY
 				CornerRadius = 2.0
 			};
 			button.JOyk(true);
-			button.BO9L(new XMN2(60.0, 16.0));
+			button.BO9L(new Size2D(60.0, 16.0));
 			button.nO94(false);
 			createButton = button;
 			createButton.GOLJ(new EventHandler<c14w>(OnCreateClick));
@@ -367,7 +367,7 @@ namespace CNFY
 			double x = location.X + 130.0;
 			location = TNUd().Location;
 			double y = location.Y;
-			TNUd().XNOH(expandedSize.IsEmpty() ? new XMN2(665.0, 370.0) : expandedSize, false);
+			TNUd().XNOH(expandedSize.IsEmpty() ? new Size2D(665.0, 370.0) : expandedSize, false);
 			mainGrid.Visible = true;
 			expandToggle.NO1x(true);
 			if (center)
@@ -449,12 +449,12 @@ namespace CNFY
 		public void zLX5(OlE a)
 		{
 			accessory = a;
-			oUEl host = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4))
+			oUEl host = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BoundingBox))
 			{
 				HorizontalAlignment = LayoutAlignment.Far,
 				VerticalAlignment = LayoutAlignment.Center
 			};
-			host.KO99(new OAW4(10.0, 0.0, 0.0, 0.0));
+			host.KO99(new BoundingBox(10.0, 0.0, 0.0, 0.0));
 			host.BO9L(mVap.First<YOFg>(a.mOsB()).Size);
 			host.Content = a;
 			selectorGrid.vOFS(host, true);
@@ -597,7 +597,7 @@ namespace CNFY
 		/// </summary>
 		private void OnNameTextChanged(object sender, EventArgs e)
 		{
-			createButton.nO94(EVXj.NVXT.WVXv(nameTextBox.Text));
+			createButton.nO94(EVXj.StringExtensions.IsNotNullOrEmpty(nameTextBox.Text));
 		}
 
 		private void OnCancelClick(object sender, EventArgs e)
@@ -663,7 +663,7 @@ namespace CNFY
 			}
 			SetCurrentContent(content);
 			sidePanel.jOFu(2, ENFZ(), true);
-			contentChangedHandlers.vIyi(this, EventArgs.Empty);
+			contentChangedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		protected virtual void xLl8(object sender, EventArgs e)
@@ -742,7 +742,7 @@ namespace CNFY
 		static vNFB()
 		{
 			dLvA.DLvO.MTTr();
-			PNsr = new XMN2(250.0, 180.0);
+			PNsr = new Size2D(250.0, 180.0);
 		}
 
 		internal static bool mFQB()

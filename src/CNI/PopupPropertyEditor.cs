@@ -20,7 +20,7 @@ namespace CNI
 		#region Instance Members
 		PName editorName;
 
-		public abstract void sFr9(qreK.OreN a);
+		public abstract void sFr9(qreK.PropertyValue a);
 
 		public Qw3.kwG ContentGroup;
 		protected bool isUpdating;

@@ -44,7 +44,7 @@ namespace CNPj
             return variable;
         }
 
-        public override T1Db.L1Dj RenderString
+        public override T1Db.CompositeTextSpan RenderString
         {
             get
             {

@@ -7,12 +7,12 @@ namespace CNUY
 {
     public class lNUB : vUEa.oUEl
     {
-        public readonly BAW8.OAW4 tNUC;
-        public static BAW8.OAW4 hNUR;
+        public readonly BAW8.BoundingBox tNUC;
+        public static BAW8.BoundingBox hNUR;
         public static double pNU6;
         public static double YNUP;
-        public readonly BAW8.OAW4 iNU5;
-        private TNOc.KNON confirmModel;
+        public readonly BAW8.BoundingBox iNU5;
+        private TNOc.DialogControl confirmModel;
         private NOVQ.nOVo okButton;
         private oOIL.zOIq cancelButton;
         private XOFN.YOFg leadingContent;
@@ -22,12 +22,12 @@ namespace CNUY
         private string separatorColorKey;
         private Quaratia.Client.Dialogs.CancelButtonStyle cancelButtonStyle;
         [System.Runtime.CompilerServices.SpecialName]
-        public TNOc.KNON TNUd()
+        public TNOc.DialogControl TNUd()
         {
             return confirmModel;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public void wNUm(TNOc.KNON value)
+        public void wNUm(TNOc.DialogControl value)
         {
             confirmModel = value;
         }
@@ -145,22 +145,22 @@ namespace CNUY
             cNUo().Text = TNUd().BNOW();
             QNUv().Text = TNUd().rNOS();
 
-            WUWq.fUWM layout = new WUWq.fUWM();
+            WUWq.GridDefinition layout = new WUWq.GridDefinition();
             layout.pUWp(15d);
-            layout.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-            layout.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+            layout.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+            layout.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy });
 
-            WUWq.fUWM buttonRow = new WUWq.fUWM();
+            WUWq.GridDefinition buttonRow = new WUWq.GridDefinition();
             buttonRow.pUWp(10d);
-            buttonRow.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            buttonRow.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            BAW8.OAW4 padding = Padding;
-            BAW8.OAW4 rowPadding;
+            buttonRow.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            buttonRow.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            BAW8.BoundingBox padding = Padding;
+            BAW8.BoundingBox rowPadding;
             // When the dialog already has right padding, the button row gets the value from bAW2
             // instead of iNU5, so its edge is not padded twice.
             if (padding.Right != 0d)
             {
-                rowPadding = BAW8.OAW4.bAW2();
+                rowPadding = BAW8.BoundingBox.Zero;
             }
             else
             {
@@ -192,7 +192,7 @@ namespace CNUY
             if (!YNUZ())
             {
                 separator = new XOFN.YOFg();
-                layout.bUWn(1, iU02.OU0J.dU0z(1d, double.MinValue), eUWF.gUWL.gUWs, new XOFN.YOFg[] { separator });
+                layout.bUWn(1, iU02.GridSize.Fixed(1d, double.MinValue), eUWF.ConnectionSettings.gUWs, new XOFN.YOFg[] { separator });
             }
             Content = layout;
         }
@@ -206,12 +206,12 @@ namespace CNUY
             if (separator != null)
             {
                 double width = Width;
-                xAPw.dAPE bounds = separator.uO9r();
+                global::Quaratia.Geometry.Vector2D bounds = separator.uO9r();
                 double y = bounds.Y;
                 KABK.fABu color;
                 // When gVXf reports the colour key, the theme's primary border colour is used;
                 // otherwise the key is looked up in the theme.
-                if (EVXj.NVXT.gVXf(dNUK()))
+                if (EVXj.StringExtensions.IsNullOrEmpty(dNUK()))
                 {
                     color = gUig.yUir.zUBD().PrimaryBorderColor;
                 }
@@ -267,7 +267,7 @@ namespace CNUY
         {
             dLvA.DLvO.MTTr();
             // hNUR reads as left, top, right and bottom: 15, 20, 15 and 10.
-            hNUR = new BAW8.OAW4(15d, 20d, 15d, 10d);
+            hNUR = new BAW8.BoundingBox(15d, 20d, 15d, 10d);
             pNU6 = 10d;
             YNUP = 10d;
         }

@@ -21,12 +21,12 @@ using eAhI;
 using eVaz;
 using fO8A;
 using gAlY;
-using gMc8;
+using QMc4 = global::QuaratiaRP.QMc4;
 using hMdF;
 using iAr7;
 using lIy9;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using pMd1;
 using qAkw;
 using qOZB;
@@ -38,7 +38,7 @@ using VOPp;
 using vVa2;
 using wORE;
 using XA19;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using zVPW;
 
 [DebuggerDisplay("{ToString()} -ID:{Id}")]
@@ -50,8 +50,8 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     /// </summary>
     public static readonly Dictionary<PName, object> mO8r = new()
         {
-            { PName.LOCATION, dAPE.HA5T },
-            { PName.SIZE, XMN2.OMcQ },
+            { PName.LOCATION, dAPE.Zero },
+            { PName.SIZE, Size2D.Zero },
             { PName.PIN_HORIZONTAL, Position.None },
             { PName.PIN_VERTICAL, Position.None },
             { PName.FIXED_HEIGHT, false },
@@ -85,8 +85,8 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
             { PName.BULLETED_LIST, LAAh.HAAk },
             { PName.BULLETED_LIST_LEGACY, false },
             { PName.NUMBERED_LIST, false },
-            { PName.IMAGE, FOWa.oOXu },
-            { PName.BACK_IMAGE, FOWa.oOXu },
+            { PName.IMAGE, CacheableImageSource.oOXu },
+            { PName.BACK_IMAGE, CacheableImageSource.oOXu },
             { PName.IX_STYLES, new SOZy() },
             { PName.ROTATION, 0.0 },
             { PName.TEXT_ROTATION, 0.0 },
@@ -105,7 +105,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
             { PName.PAGE_ALIGNMENT, LayoutAlignment.Center },
             { PName.IMAGE_ALIGNMENT, new TMdy(LayoutAlignment.Near, LayoutAlignment.Near) },
             { PName.IMAGE_REPEAT, ImageRepeat.None },
-            { PName.FAVICON, FOWa.oOXu },
+            { PName.FAVICON, CacheableImageSource.oOXu },
             { PName.SKETCH_FACTOR, 0.0 },
             { PName.COLOR_STYLE, ColorStyle.AppliedColor },
             { PName.WRAP, -1 },
@@ -126,8 +126,8 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     private Guid id;
     private Capabilities capabilities;
     protected IDictionary<PName, tA1v.lA1f> lO8I;
-    private QIyF<C18p.L18J<PName>>? changedHandlers;
-    private QIyF<N15m<tA1v.lA1f>>? propChangedHandlers;
+    private WeakEvent<C18p.L18J<PName>>? changedHandlers;
+    private WeakEvent<N15m<tA1v.lA1f>>? propChangedHandlers;
     private PVPe<PName>? pendingChanges;
 
     public abstract override string TypeName
@@ -176,9 +176,9 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
         {
             result = new UO8i.zO8b(null, (string)a);
         }
-        else if (type == typeof(iO8F.LO8L))
+        else if (type == typeof(iO8F.FilledTextStyle))
         {
-            result = new iO8F.LO8L((string)a);
+            result = new iO8F.FilledTextStyle((string)a);
         }
         else if (type == typeof(OOzw.gOzE))
         {
@@ -454,7 +454,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
 
     protected void aO4Y(C18p.L18J<PName> a)
     {
-        changedHandlers?.vIyi(this, a);
+        changedHandlers?.Raise(this, a);
     }
 
     [SpecialName]
@@ -471,7 +471,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     }
     private void OnPropChanged(object? a, N15m<tA1v.lA1f> b)
     {
-        propChangedHandlers?.vIyi(this, b);
+        propChangedHandlers?.Raise(this, b);
     }
     #endregion
 
@@ -722,7 +722,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
     /// </summary>
     private void ApplySizeToFills()
     {
-        XMN2 size = ((WAUM<XMN2>)this.lO8I[PName.SIZE]).Value;
+        Size2D size = ((WAUM<Size2D>)this.lO8I[PName.SIZE]).Value;
         if (size.YMcw())
             return;
 
@@ -732,7 +732,7 @@ public abstract partial class gO41 : RORG, cO8O, qVaJ
         return;
     }
 
-    private void ApplySizeToFill(XMN2 a, PName b)
+    private void ApplySizeToFill(Size2D a, PName b)
     {
         if (this.lO8I.ContainsKey(b))
             if (((WAUM<qAlB>)this.lO8I[b]).Value is xAkE fill)

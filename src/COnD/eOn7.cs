@@ -7,7 +7,7 @@ using eVaz;
 using EVXj;
 using iOnT;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using LVaf;
 using nOvn;
 using pIyO;
@@ -23,11 +23,11 @@ namespace COnD
 	{
 		private List<eOn7> ownViews;
 
-		private UOnH parentAdaptiveViewSet;
+		private AdaptiveViewSet parentAdaptiveViewSet;
 
 		private Guid id;
 
-		private readonly UIyU changeHandlers;
+		private readonly SimpleWeakEvent changeHandlers;
 
 		private string name;
 
@@ -43,7 +43,7 @@ namespace COnD
 
 		public static readonly string BOeK;
 
-		private XMN2 size;
+		private Size2D size;
 
 		public bool Auto => Id == eOev;
 
@@ -92,7 +92,7 @@ namespace COnD
 			}
 		}
 
-		public UOnH ParentAdaptiveViewSet
+		public AdaptiveViewSet ParentAdaptiveViewSet
 		{
 			get
 			{
@@ -104,11 +104,11 @@ namespace COnD
 			}
 		}
 
-		public eOn7(GOad document, UOnH parentSet)
+		public eOn7(GOad document, AdaptiveViewSet parentSet)
 			: base(document)
 		{
 			DLvO.MTTr();
-			changeHandlers = new UIyU();
+			changeHandlers = new SimpleWeakEvent();
 			ParentAdaptiveViewSet = parentSet;
 			Id = Guid.NewGuid();
 			BaseViewId = bOeu;
@@ -122,7 +122,7 @@ namespace COnD
 			: base(document, viewId)
 		{
 			DLvO.MTTr();
-			changeHandlers = new UIyU();
+			changeHandlers = new SimpleWeakEvent();
 		}
 
 		public Guid Id
@@ -147,7 +147,7 @@ namespace COnD
 			changeHandlers.Remove(handler);
 		}
 
-		public XMN2 Size
+		public Size2D Size
 		{
 			get
 			{
@@ -158,7 +158,7 @@ namespace COnD
 			set
 			{
 				size = value;
-				changeHandlers.vIyi(this, EventArgs.Empty);
+				changeHandlers.Raise(this, EventArgs.Empty);
 			}
 		}
 
@@ -172,18 +172,18 @@ namespace COnD
 			{
 				eOn7 eOn = this;
 				double width = value;
-				XMN2 size = Size;
-				eOn.Size = new XMN2(width, size.Height);
+				Size2D size = Size;
+				eOn.Size = new Size2D(width, size.Height);
 			}
 		}
 
 		public string iOeA()
 		{
-			XMN2 size = Size;
+			Size2D size = Size;
 			return gOn8(size.Width);
 		}
 
-		public string aOeq() => NVXT.pVXe(Name, BOeK);
+		public string aOeq() => StringExtensions.IfEmpty(Name, BOeK);
 
 		public double Height
 		{
@@ -194,14 +194,14 @@ namespace COnD
 			set
 			{
 				eOn7 eOn = this;
-				XMN2 size = Size;
-				eOn.Size = new XMN2(size.Width, value);
+				Size2D size = Size;
+				eOn.Size = new Size2D(size.Width, value);
 			}
 		}
 
 		public string rOe9()
 		{
-			XMN2 b = Size;
+			Size2D b = Size;
 			return gOn8(b.Height);
 		}
 
@@ -221,7 +221,7 @@ namespace COnD
 		{
 			if (!Default)
 			{
-				if (NVXT.gVXf(Name))
+				if (StringExtensions.IsNullOrEmpty(Name))
 				{
 					return iOeA() + ELQe.ULf1(415164) + rOe9();
 				}
@@ -348,7 +348,7 @@ namespace COnD
 			string text = ((FORD() != null && FORD().TypeName == ELQe.ULf1(2338)) ? "" : (ELQe.ULf1(52480) + iOeA() + ELQe.ULf1(415164) + rOe9() + ELQe.ULf1(21124)));
 			string title = (Default ? aOeq() : Name);
 			// With an empty title, only the size text is returned.
-			return NVXT.WVXv(title) ? (title + ELQe.ULf1(3272) + text) : text;
+			return StringExtensions.IsNotNullOrEmpty(title) ? (title + ELQe.ULf1(3272) + text) : text;
 		}
 
 		/// <summary>
@@ -416,7 +416,7 @@ namespace COnD
 			eOev = new Guid("ccb723b7-cb86-43f3-847a-bce15b005e10");
 			// The shared fOen view has no document and no view set, so AdaptiveViews yields
 			// nothing for it and HOe3 returns no base.
-			eOn7 eOn7 = new eOn7((GOad)null, (UOnH)null);
+			eOn7 eOn7 = new eOn7((GOad)null, (AdaptiveViewSet)null);
 			eOn7.Id = eOev;
 			eOn7.Name = sIVi.UIVh("auto");
 			fOen = eOn7;

@@ -39,7 +39,7 @@ namespace COxV
 			this.fOg0(true);
 			this.InnerTextBox().Text = "";
 			this.sOrR().uURY.RU2N(true);
-			this.sOrR().uURY.JUJD(BAW8.OAW4.bAW2());
+			this.sOrR().uURY.JUJD(BAW8.BoundingBox.Zero);
 			this.sOrR().uURY.SUJ4(textBox);
 			textBox.yOjF(new EventHandler<S18i.p18b>(this.ForwardTextBoxEvent));
 			this.InnerTextBox().JOjU(new EventHandler(this.OnTextBoxGotFocus));
@@ -49,7 +49,7 @@ namespace COxV
 		protected override void aFxK()
 		{
 			VOcY = new PU7X.TU70<XOFN.YOFg>(lLQ0.ELQe.ULf1(404802));
-			VOcY.SUzs(new BAW8.OAW4(1.0));
+			VOcY.SUzs(new BAW8.BoundingBox(1.0));
 			this.textBox = new dU7A.CU7U<XOFN.YOFg>(this.VOcY, true);
 			this.pOFV(this.textBox);
 		}
@@ -64,7 +64,7 @@ namespace COxV
 			using (YVS5.dVSP.QVS4((bool updating) => this.isUpdatingSelection = updating, this.isUpdatingSelection))
 			{
 				this.BFx7();
-				if (!this.QONI() && this.JOgA() && this.rOrK() != null && EVXj.NVXT.WVXv(this.COxF()) && this.rOrK().Text.StartsWith(this.COxF()))
+				if (!this.QONI() && this.JOgA() && this.rOrK() != null && EVXj.StringExtensions.IsNotNullOrEmpty(this.COxF()) && this.rOrK().Text.StartsWith(this.COxF()))
 				{
 					int value = e.Value;
 					this.yOxQ(true);
@@ -89,13 +89,13 @@ namespace COxV
 			{
 				current.Visible = true;
 			}
-			this.uOrP().XUJh(new xAPw.dAPE(0.0, 0.0));
-			if (!this.HOxB() && EVXj.NVXT.WVXv(this.VOcs))
+			this.uOrP().XUJh(new global::Quaratia.Geometry.Vector2D(0.0, 0.0));
+			if (!this.HOxB() && EVXj.StringExtensions.IsNotNullOrEmpty(this.VOcs))
 			{
 				this.eOxC(this.VOcs, true, false);
 			}
 		}
-		protected override lMNp.XMN2 BFx7()
+		protected override global::Geometry.Size2D BFx7()
 		{
 			double val = this.sOrR().AUC4();
 			if (this.YOg5() > 0.0)
@@ -104,7 +104,7 @@ namespace COxV
 			}
 			// The width is never narrower than the control, and the height is the list height
 			// rounded up plus the text box height and top offset.
-			lMNp.XMN2 size = new lMNp.XMN2(Math.Max(val, this.Width), Math.Ceiling(this.sOrR().Height) + this.VOcY.SUzF().Height + this.VOcY.Top);
+			global::Geometry.Size2D size = new global::Geometry.Size2D(Math.Max(val, this.Width), Math.Ceiling(this.sOrR().Height) + this.VOcY.SUzF().Height + this.VOcY.Top);
 			if (this.uOgR() > 0 && this.sOrR().UUDQ() > this.uOgR())
 			{
 				// With more rows than uOgR, the height stops at the bottom edge of the last
@@ -125,7 +125,7 @@ namespace COxV
 		{
 			// The typed text is kept only if an item matches it exactly; otherwise the previous
 			// committed value VOcs is restored.
-			if (EVXj.NVXT.WVXv(this.gOra()) && this.VOcs != this.gOra())
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(this.gOra()) && this.VOcs != this.gOra())
 			{
 				int num = eVaz.mVap.BV7w<XOFN.YOFg>(this.Items, this.MatchesEditedText);
 				if (num < 0)

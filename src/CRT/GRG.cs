@@ -11,7 +11,7 @@ namespace CRT
 	{
 
 		// user interface
-		private V0H.H0d _text;
+		private V0H.TextLabel _text;
 		private P0y.H0b userName;
 		private zfd.ffx userPassword;
 		private Htz.utm _checkbox;
@@ -26,16 +26,16 @@ namespace CRT
 			stack.eshP(5);
 
 			// heading
-			var titleLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			var titleLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166142)),
 			};
 
 			// text
-			_text = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			_text = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 
 			// labels
-			var userNameLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			var userNameLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166158)),
 			};
@@ -44,7 +44,7 @@ namespace CRT
 			userName = new P0y.H0b();
 
 			// labels
-			var userPasswordLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			var userPasswordLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166180)),
 			};
@@ -107,7 +107,7 @@ namespace CRT
 		/// <summary>
 		/// Copies the field values so they remain readable after the controls are gone.
 		/// </summary>
-		private void OnAccept(object sender, h2J.C2k e)
+		private void OnAccept(object sender, h2J.VariableEventArgs e)
 		{
 			Password = userPassword.Password;
 			SetCorrectedPageName(userName.Text);

@@ -183,7 +183,7 @@ namespace CTn
 		private bool ValidateLocation()
 		{
 			string error;
-			System.ValueTuple<string, Quaratia.Platform.ShortcutFileType> result = MwC.FwO.BYPH(X7Kw(), locationTextBox.Text, out error);
+			System.ValueTuple<string, Quaratia.Platform.ShortcutFileType> result = MwC.ShortcutDownloader.LookupShortcutExchange(X7Kw(), locationTextBox.Text, out error);
 			z7Kp = result.Item1;
 			SetFileType(result.Item2);
 			if (hUM.aUs.Y2qf(error))

@@ -15,15 +15,15 @@ namespace CbH
       // The new pane goes just above the first pane whose row is greater, so it lands in row
       // order.
       rbJ.jbo nextContainer = FHt.jHD.i2e2<rbJ.jbo>(FHt.jHD.S2Eh<rbJ.jbo>(nhr()), (rbJ.jbo tbc) => tbc.qjro().Row > container.qjro().Row);
-      UK4.VKE splitter;
+      UK4.DockMarker splitter;
       if (nextContainer != null) {
         // Index of the next pane minus one is the child just before it, which is cast to a
         // splitter.
-        splitter = (UK4.VKE)FHt.jHD.S21S<Qw3.kwG>(FYQI(), fwf.Gwd.LYfp<int>(nextContainer, TLC()) - 1);
+        splitter = (UK4.DockMarker)FHt.jHD.S21S<Qw3.kwG>(FYQI(), fwf.Gwd.LYfp<int>(nextContainer, TLC()) - 1);
       }
       else {
         // With no later row, the pane is placed at the last child, which is cast to a splitter.
-        splitter = (UK4.VKE)FHt.jHD.Last<Qw3.kwG>(FYQI());
+        splitter = (UK4.DockMarker)FHt.jHD.Last<Qw3.kwG>(FYQI());
       } // if
       int insertIndex = fwf.Gwd.LYfp<int>(splitter, TLC());
       gLa(insertIndex, container.hjrP(), container, DockStyle.None);
@@ -182,7 +182,7 @@ namespace CbH
       } // for
       for (int i = 0; i < SYUU(); i += 1)
       {
-        UK4.VKE splitter = YYUQ(i) as UK4.VKE;
+        UK4.DockMarker splitter = YYUQ(i) as UK4.DockMarker;
         if (splitter == null) {
           continue;
         } // if

@@ -4,13 +4,13 @@ namespace CeA {
 	partial class eeH {
 
 		// Notify before an action is performed; a handler may cancel it
-		public void EyIR(EventHandler<h2J.C2k> a) {
+		public void EyIR(EventHandler<h2J.VariableEventArgs> a) {
 			// Adding a handler lets it flag the request as cancelled before anything is sent to
 			// the team service.
 			this.actionRequestedHandlers.Add(a, true);
 		}
 
-		public void YyIx(EventHandler<h2J.C2k> a) {
+		public void YyIx(EventHandler<h2J.VariableEventArgs> a) {
 			this.actionRequestedHandlers.Remove(a);
 		}
 
@@ -41,7 +41,7 @@ namespace CeA {
 			this.changesReceivedHandlers.Remove(a);
 		}
 
-		private void RaiseActionRequested(h2J.C2k e) {
+		private void RaiseActionRequested(h2J.VariableEventArgs e) {
 			// Raised before any team call so that every listener gets a chance to cancel the
 			// action.
 			this.actionRequestedHandlers.QTKX(this, e);

@@ -10,10 +10,10 @@ namespace CeA {
 		private readonly eeH.TeamMenu menu;
 		private Guid itemId;
 		private readonly eeH.ActionButton actionButton;
-		private V0H.H0d changedByLabel;
+		private V0H.TextLabel changedByLabel;
 		private Ppf.opO client;
 		private readonly bool showBorder;
-		private readonly M3A.G3d<h2J.C2k> actionRequestedHandlers;
+		private readonly M3A.G3d<h2J.VariableEventArgs> actionRequestedHandlers;
 		private readonly rVz.qVm releasedHandlers;
 		private readonly rVz.qVm checkedOutHandlers;
 		private readonly rVz.qVm changesReceivedHandlers;
@@ -24,21 +24,21 @@ namespace CeA {
 
 		public eeH() {
 			VxDz.txDm.oWct5B();
-			this.actionRequestedHandlers = new M3A.G3d<h2J.C2k>();
+			this.actionRequestedHandlers = new M3A.G3d<h2J.VariableEventArgs>();
 			this.releasedHandlers = new rVz.qVm();
 			this.checkedOutHandlers = new rVz.qVm();
 			this.changesReceivedHandlers = new rVz.qVm();
 			this.showBorder = false;
 			eeH.ActionButton button = new eeH.ActionButton();
 			button.Width = 100.0;
-			button.XsoH(new QxQd.SxQx(0.0, 7.0, 10.0, 7.0));
+			button.XsoH(new global::Quaratia.RectD(0.0, 7.0, 10.0, 7.0));
 			button.Action = Quaratia.Client.Common.Team.CheckInAction.CheckIn;
 			button.Owner = this;
 			this.actionButton = button;
 			this.menu = new eeH.TeamMenu(this);
 			this.menu.AddVisibleChangedHandler(new EventHandler(this.OnMenuVisibleChanged));
 			this.tCsB(wxDc.FxDB.bJku(31478));
-			this.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 5.0));
+			this.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
 			this.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(34.0, double.MinValue) });
 			// The second column is as wide as the action button; the first column's width is read
 			// back in OnResize.
@@ -60,13 +60,13 @@ namespace CeA {
 			set {
 				if (this.client != null) {
 					this.client.Components.Remove(this.menu);
-					this.client.PCAU().V092(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
+					this.client.PCAU().V092(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
 					this.client.PCAU().Team.TvBu(new EventHandler<qoW.soD>(this.OnLoginChanged));
 				}
 				this.client = value;
 				if (this.client != null) {
 					this.client.Components.Add(this.menu);
-					this.client.PCAU().X09V(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
+					this.client.PCAU().X09V(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
 					this.client.PCAU().Team.GvBJ(new EventHandler<qoW.soD>(this.OnLoginChanged));
 				}
 			}
@@ -92,7 +92,7 @@ namespace CeA {
 			UVw.iVn.lTKe(this);
 		}
 
-		private void OnDocumentChanged(object sender, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> e) {
+		private void OnDocumentChanged(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e) {
 			if (this.Client.PCAU().Team.FvBh() && this.itemId != Guid.Empty) {
 				this.gyIM(this.itemId);
 			}
@@ -136,25 +136,25 @@ namespace CeA {
 				changedBy = changedBy.Substring(0, parenIndex);
 			}
 
-			V0H.H0d spacerLabel = new V0H.H0d(hVv.VV2.DT1g(""), nvU.jvX.kv34().BvNx().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			spacerLabel.XsoH(new QxQd.SxQx(10.0, 0.0, 7.0, 0.0));
+			V0H.TextLabel spacerLabel = new V0H.TextLabel(hVv.VV2.DT1g(""), AppRuntime.AppHost.Assets.BvNx().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			spacerLabel.XsoH(new global::Quaratia.RectD(10.0, 0.0, 7.0, 0.0));
 
 			y0m.v0w generationIcon = new y0m.v0w();
-			generationIcon.Csmq(new cxuS.UxuM(10.0, 13.0));
+			generationIcon.Csmq(new global::Quaratia.SizeD(10.0, 13.0));
 			generationIcon.csmg(hKg.eKU.IyKk(uvO.Hv0.generation, "", 0, true));
 			generationIcon.zssn(false);
 			generationIcon.Wsmt(false);
 
 			string changedByShortname = item.rmhH();
-			this.changedByLabel = new V0H.H0d(changedByShortname, nvU.jvX.kv34().BvNx(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
+			this.changedByLabel = new V0H.TextLabel(changedByShortname, AppRuntime.AppHost.Assets.BvNx(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
 			{
 				Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter
 			};
 			// This panel is built but not added to the strip.
 			new VnM.jni(false, 5.0, false, new GnV.JnP[] { generationIcon, this.changedByLabel });
 
-			V0H.H0d titleLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(199804)), nvU.jvX.kv34().BvNx().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			titleLabel.XsoH(new QxQd.SxQx(0.0, 0.0, 4.0, 0.0));
+			V0H.TextLabel titleLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(199804)), AppRuntime.AppHost.Assets.BvNx().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			titleLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
 
 			y0m.v0w statusIcon = new y0m.v0w();
 			statusIcon.zssn(false);
@@ -174,9 +174,9 @@ namespace CeA {
 				statusText = hVv.VV2.IT1i(wxDc.FxDB.bJku(199908), new object[] { changedByShortname });
 			}
 
-			V0H.H0d statusLabel = new V0H.H0d(statusText, nvU.jvX.kv34().BvNx(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel statusLabel = new V0H.TextLabel(statusText, AppRuntime.AppHost.Assets.BvNx(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			VnM.jni statusPanel = new VnM.jni(false, 3.0, false, new GnV.JnP[] { statusIcon, statusLabel });
-			statusPanel.XsoH(new QxQd.SxQx(0.0, 0.0, 15.0, 0.0));
+			statusPanel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 0.0));
 			this.ks7M(new GnV.JnP[] { statusPanel, this.actionButton });
 		}
 
@@ -200,7 +200,7 @@ namespace CeA {
 			// item.
 			this.itemId = Guid.Empty;
 			this.pClk();
-			this.Es7T(new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(199932)), nvU.jvX.kv34().OvNJ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
+			this.Es7T(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(199932)), AppRuntime.AppHost.Assets.OvNJ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
 		}
 
 		public override void OnPaint(rvy.pvb a) {
@@ -235,10 +235,10 @@ namespace CeA {
 			}
 			List<Guid> ids = new List<Guid>();
 			ids.Add(this.itemId);
-			h2J.C2k args = new h2J.C2k(false);
+			h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
 			this.RaiseActionRequested(args);
 			// A cancelled request stops here, before any team call.
-			if (args.Svgh()) {
+			if (args.Value) {
 				return;
 			}
 			switch (action) {

@@ -28,7 +28,7 @@ namespace CeA {
 
 			public override string Text {
 				get {
-					return Bed.Iex.XyEz(this.Action);
+					return Bed.CheckInActionMethods.ToText(this.Action);
 				}
 			}
 
@@ -53,7 +53,7 @@ namespace CeA {
 			/// </summary>
 			protected override void UCMD(C20.a2t a) {
 				base.UCMD(a);
-				Vxq4.vxqL location = a.yvgG();
+				global::Geometry.Vector2D location = a.yvgG();
 				// The split line is at Width - 20 plus the width of pso9(). A one-unit band on
 				// each side does nothing, so a click on the divider triggers neither part.
 				if (location.X < this.Width - 20.0 + this.pso9().Width - 1.0) {
@@ -84,11 +84,11 @@ namespace CeA {
 				if (!this.os8R()) {
 					state = state | Quaratia.Platform.ButtonRenderState.Disabled;
 				}
-				theme.MveC(graphics, state, true, null, Vxq4.vxqL.LWMP, this.asoC(), Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, theme.tvSP(), this.MenuOpen, false);
+				theme.MveC(graphics, state, true, null, global::Geometry.Vector2D.Zero, this.asoC(), Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, theme.tvSP(), this.MenuOpen, false);
 				// The width leaves room on the right for the drop-down arrow. For example, a
 				// 100-wide button gives 100 - 14 - 4 = 82 for the text.
 				gxqi.Qxqy textBounds = new gxqi.Qxqy(3.0, 2.0, this.Width - 14.0 - 4.0, this.Height - 4.0);
-				pxAF.gxAJ font = nvU.jvX.kv34().yvN3();
+				pxAF.gxAJ font = AppRuntime.AppHost.Assets.yvN3();
 				bxAi.MxAy textBrush;
 				if (this.os8R()) {
 					textBrush = new bxAi.MxAy(norratra.HtN.avcn().PrimaryTextColor);

@@ -12,8 +12,8 @@ using lU6r;
 using Lc1K;
 using BNM3;
 using WcVB;
-using xAPw;
-using QA5e;
+using dAPE = global::Quaratia.Geometry.Vector2D;
+using pA5n = global::Geometry.Rect;
 
 namespace ClientApp
 {
@@ -23,7 +23,7 @@ namespace ClientApp
 
         private static void OnStartupCommand()
         {
-            hOS0.oOSe.fOSu(new UyyK.Pyyu());
+            hOS0.ProjectObjectReference.fOSu(new UyyK.Pyyu());
         }
         public static void Initialize()
         {

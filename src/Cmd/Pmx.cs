@@ -12,7 +12,7 @@ namespace Cmd
     /// <summary>
     /// Page列表中右键菜单数据。
     /// </summary>
-    public class Pmx : V0H.H0d
+    public class Pmx : V0H.TextLabel
     {
         private readonly Pma view;
         private readonly int level;
@@ -46,7 +46,7 @@ namespace Cmd
             using var ctx = nsD2();
             // Row height comes from measuring fixed sample text in the menu font with a very wide
             // limit, so it does not depend on the page name.
-            Height = ctx.XCxp("测试X", nvU.jvX.kv34().BvNx(), 65000d, true).Height;
+            Height = ctx.XCxp("测试X", AppRuntime.AppHost.Assets.BvNx(), 65000d, true).Height;
         }
     }
 }

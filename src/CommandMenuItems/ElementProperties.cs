@@ -150,7 +150,7 @@ namespace CommandModel {
 
 		public string GetIconLabel() {
 			// An empty or null own label falls back to the localized label given at construction.
-			return EVXj.NVXT.gVXf(iconLabel) ? GetLocIconLabel() : iconLabel;
+			return EVXj.StringExtensions.IsNullOrEmpty(iconLabel) ? GetLocIconLabel() : iconLabel;
 		}
 
 		public void SetIconLabel(string value) { iconLabel=value; }
@@ -167,16 +167,16 @@ namespace CommandModel {
 		public bool Visible {
 			get=>visible;
 			// Assigning an equal value raises nothing. Handlers run only on a real change.
-			set { if(visible==value) return; visible=value; visibleChanged?.vIyi(this,EventArgs.Empty); }
+			set { if(visible==value) return; visible=value; visibleChanged?.Raise(this,EventArgs.Empty); }
 		}
 
-		pIyO.UIyU visibleChanged;
+		pIyO.SimpleWeakEvent visibleChanged;
 
 		/// <summary>
 		/// The handler list is created only when the first handler is added. Raising the event with
 		/// no handlers is a no-op.
 		/// </summary>
-		public void AddVisibleChanged(EventHandler handler) { if(visibleChanged==null) visibleChanged=new pIyO.UIyU(); visibleChanged.Add(handler,true); }
+		public void AddVisibleChanged(EventHandler handler) { if(visibleChanged==null) visibleChanged=new pIyO.SimpleWeakEvent(); visibleChanged.Add(handler,true); }
 		public void RemoveVisibleChanged(EventHandler handler) { visibleChanged?.Remove(handler); }
 
 		bool enabled;
@@ -184,11 +184,11 @@ namespace CommandModel {
 		/// <summary>
 		/// Same rule as Visible: no event unless the value actually changes.
 		/// </summary>
-		public void SetEnabled(bool value) { if(enabled==value) return; enabled=value; enabledChanged?.vIyi(this,EventArgs.Empty); }
+		public void SetEnabled(bool value) { if(enabled==value) return; enabled=value; enabledChanged?.Raise(this,EventArgs.Empty); }
 
-		pIyO.UIyU enabledChanged;
+		pIyO.SimpleWeakEvent enabledChanged;
 
-		public void AddEnabledChanged(EventHandler handler) { if(enabledChanged==null) enabledChanged=new pIyO.UIyU(); enabledChanged.Add(handler,true); }
+		public void AddEnabledChanged(EventHandler handler) { if(enabledChanged==null) enabledChanged=new pIyO.SimpleWeakEvent(); enabledChanged.Add(handler,true); }
 		public void RemoveEnabledChanged(EventHandler handler) { enabledChanged?.Remove(handler); }
 
 		/// <summary>

@@ -139,10 +139,10 @@ namespace CommandModel
             }
         }
 
-        pIyO.UIyU fired;
+        pIyO.SimpleWeakEvent fired;
         internal void Fire()
         {
-            fired?.vIyi(this, EventArgs.Empty);
+            fired?.Raise(this, EventArgs.Empty);
         }
         public event EventHandler OnFire
         {
@@ -151,7 +151,7 @@ namespace CommandModel
                 // Handler lists are created on first subscription, so Fire with no subscribers
                 // does nothing.
                 if (fired == null)
-                    fired = new pIyO.UIyU();
+                    fired = new pIyO.SimpleWeakEvent();
                 fired.Add(value, true);
             }
             remove
@@ -160,13 +160,13 @@ namespace CommandModel
             }
         }
 
-        pIyO.UIyU changed;
+        pIyO.SimpleWeakEvent changed;
         public event EventHandler OnChange
         {
             add
             {
                 if (changed == null)
-                    changed = new pIyO.UIyU();
+                    changed = new pIyO.SimpleWeakEvent();
                changed.Add(value, true);
             }
             remove
@@ -179,7 +179,7 @@ namespace CommandModel
         {
             if (changed == null)
                 return;
-            changed.vIyi(this, e);
+            changed.Raise(this, e);
         }
 
         public string Description

@@ -1,5 +1,5 @@
 using NMoE;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using fMol;
 
 namespace Contracts

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Quaratia.Constants;
 using HAA8;
-using lMNp;
-using xAPw;
+using Size2D = global::Geometry.Size2D;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace Contracts
 {
@@ -45,7 +45,7 @@ namespace Contracts
 
 		XAA4 GetDiagram();
 
-		XMN2 Size
+		Size2D Size
 		{
 			get;
 		}

@@ -2,9 +2,9 @@ using System;
 using System.Runtime.CompilerServices;
 using KABK;
 using MU4H;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using q1JU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace Contracts
 {
@@ -32,9 +32,9 @@ namespace Contracts
 
 		void SetLocation(dAPE value);
 
-		XMN2 GetSize();
+		Size2D GetSize();
 
-		void SetSize(XMN2 value);
+		void SetSize(Size2D value);
 
 		bool GetVisible();
 

@@ -18,7 +18,7 @@ namespace ControlImplementation
         /// Maps each open popup to its implementation; a popup has at most one entry, and an
         /// existing one is closed before a new one is stored.
         /// </summary>
-        private readonly xV8K.BV8Z<JU8a.sU8l, GUT5.uUTP> popupImplementations;
+        private readonly xV8K.BV8Z<JU8a.Popup, GUT5.uUTP> popupImplementations;
         /// <summary>
         /// Maps a host to the implementation opened for it; entries are removed by implementation
         /// value when that implementation closes.
@@ -28,15 +28,15 @@ namespace ControlImplementation
         /// Holds the mouse-down point of a drag; reset to the sentinel whenever the left button is
         /// not held.
         /// </summary>
-        private xAPw.dAPE dragStartLocation;
+        private global::Quaratia.Geometry.Vector2D dragStartLocation;
         protected bool isContentApplied;
 
-        protected abstract GUT5.uUTP CreateImplementation(JU8a.sU8l popup, xAPw.dAPE location);
+        protected abstract GUT5.uUTP CreateImplementation(JU8a.Popup popup, global::Quaratia.Geometry.Vector2D location);
         protected abstract void OnOpened(GUT5.uUTP implementation);
         protected abstract void RefreshImplementation(GUT5.uUTP implementation);
         protected abstract void RefreshImplementationExtra(GUT5.uUTP implementation);
         abstract public void ApplyContent(BMwZ.mMwX content);
-        public abstract Stream ConvertImage(Stream stream, Quaratia.Platform.AxImageFormat sourceFormat, lMNp.XMN2 size, Quaratia.Platform.AxImageFormat targetFormat);
+        public abstract Stream ConvertImage(Stream stream, Quaratia.Platform.AxImageFormat sourceFormat, global::Geometry.Size2D size, Quaratia.Platform.AxImageFormat targetFormat);
 
         public XOFN.YOFg GetOwner(NOih.xOim host)
         {
@@ -47,7 +47,7 @@ namespace ControlImplementation
             return popupImplementations.GetKeyFromValue(hostImplementations[host]).zUJR();
         }
 
-        public void Open(JU8a.sU8l popup, xAPw.dAPE location, NOih.xOim host = null)
+        public void Open(JU8a.Popup popup, global::Quaratia.Geometry.Vector2D location, NOih.xOim host = null)
         {
             // Indexing returns null for an absent popup, so this lookup doubles as the
             // duplicate-open check.
@@ -139,12 +139,12 @@ namespace ControlImplementation
         {
             // Releasing the left button cancels any pending drag.
             if (!c1Rc.l1RN.Left(args.J1JM())) {
-                dragStartLocation = xAPw.dAPE.wA5i;
+                dragStartLocation = global::Quaratia.Geometry.Vector2D.NaN;
                 return;
             }
 
             // No recorded mouse-down point means no drag has started.
-            if (dragStartLocation.EA5q()) {
+            if (dragStartLocation.IsZero) {
                 return;
             }
 
@@ -154,7 +154,7 @@ namespace ControlImplementation
                 return;
             }
 
-            var popup = (JU8a.sU8l)sender;
+            var popup = (JU8a.Popup)sender;
             // The popup may have closed between events, so a missing entry is skipped.
             var implementation = popupImplementations.ContainsKey(popup) ? popupImplementations[popup] : null;
 
@@ -163,13 +163,13 @@ namespace ControlImplementation
             }
         }
 
-        public xAPw.dAPE GetLocation(JU8a.sU8l popup)
+        public global::Quaratia.Geometry.Vector2D GetLocation(JU8a.Popup popup)
         {
             var implementation = popupImplementations[popup];
 
             if (implementation == null) {
                 // An unopened popup reports this fixed location instead of throwing.
-                return xAPw.dAPE.HA5T;
+                return global::Quaratia.Geometry.Vector2D.Zero;
             }
 
             return implementation.AxLocation;
@@ -177,7 +177,7 @@ namespace ControlImplementation
 
         private void OnPopupLocationChanged(object sender, EventArgs args)
         {
-            var popup = (JU8a.sU8l)sender;
+            var popup = (JU8a.Popup)sender;
             var implementation = popupImplementations.ContainsKey(popup) ? popupImplementations[popup] : null;
 
             if (implementation != null) {
@@ -217,7 +217,7 @@ namespace ControlImplementation
 
         private void OnPopupChanged(object sender, EventArgs args)
         {
-            var popup = (JU8a.sU8l)sender;
+            var popup = (JU8a.Popup)sender;
 
             // Assumes the popup is still registered; an absent entry passes null to the refresh.
             RefreshImplementation(popupImplementations[popup]);
@@ -229,7 +229,7 @@ namespace ControlImplementation
 
         private void OnPopupClosing(object sender, EventArgs args)
         {
-            var popup = (JU8a.sU8l)sender;
+            var popup = (JU8a.Popup)sender;
 
             if (popupImplementations.ContainsKey(popup)) {
                 CloseImplementation(popupImplementations[popup]);
@@ -248,13 +248,13 @@ namespace ControlImplementation
 
         private void OnCloseOnOuterClickChanged(object sender, EventArgs args)
         {
-            var popup = (JU8a.sU8l)sender;
+            var popup = (JU8a.Popup)sender;
             popupImplementations[popup].CloseOnOuterMouseClick = popup.gUJT();
         }
 
         private void OnPopupWindowAdded(object sender, B148.r144 args)
         {
-            popupImplementations[(JU8a.sU8l)sender].AddWindow(args.o147());
+            popupImplementations[(JU8a.Popup)sender].AddWindow(args.o147());
         }
 
         public virtual void OpenUrl(string url, Quaratia.Platform.Browser browser)
@@ -288,7 +288,7 @@ namespace ControlImplementation
         /// </summary>
         /// <param name="originalImageRef">original image reference</param>
         /// <returns>optimized image reference</returns>
-        protected SOWk.FOWa OptimizePng(SOWk.FOWa originalImageRef)
+        protected SOWk.CacheableImageSource OptimizePng(SOWk.CacheableImageSource originalImageRef)
         {
             // Timing and image info are gathered only when the check below is on, and logged later
             // through LogTiming.
@@ -318,7 +318,7 @@ namespace ControlImplementation
 
                 image.Save(output, encoder);
 
-                state.optimizedImageRef = new SOWk.FOWa(output, lLQ0.ELQe.ULf1(2594), null, true);
+                state.optimizedImageRef = new SOWk.CacheableImageSource(output, lLQ0.ELQe.ULf1(2594), null, true);
 
                 if (PIyp.KIy2.kIUJ()) {
                     state.sw.Stop();
@@ -334,7 +334,7 @@ namespace ControlImplementation
                 // returned rather than the larger result; equal sizes count as not smaller.
                 return state.optimizedImageRef.Length < state.originalImageRef.Length
                     ? state.optimizedImageRef
-                    : SOWk.FOWa.oOXu;
+                    : SOWk.CacheableImageSource.oOXu;
             }
         }
 
@@ -366,17 +366,17 @@ namespace ControlImplementation
 
         protected ImplBase()
         {
-            popupImplementations = new xV8K.BV8Z<JU8a.sU8l, GUT5.uUTP>();
+            popupImplementations = new xV8K.BV8Z<JU8a.Popup, GUT5.uUTP>();
             hostImplementations = new xV8K.BV8Z<NOih.xOim, GUT5.uUTP>();
-            dragStartLocation = xAPw.dAPE.wA5i;
+            dragStartLocation = global::Quaratia.Geometry.Vector2D.NaN;
         }
 
         private sealed class OptimizationInfo
         {
             public Stopwatch sw;
 
-            public SOWk.FOWa originalImageRef;
-            public SOWk.FOWa optimizedImageRef;
+            public SOWk.CacheableImageSource originalImageRef;
+            public SOWk.CacheableImageSource optimizedImageRef;
             public IImageInfo info;
 
             internal void LogTiming()

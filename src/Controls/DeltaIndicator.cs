@@ -27,7 +27,7 @@ namespace Controls
             // selected form when that row is the selected one.
             if (index != 0) return;
 
-            gUig.yUir.Current.pUBX(graphics, new QA5e.pA5n(0d, 0d, 13d, 13d), selectedIndex == index);
+            gUig.yUir.Current.pUBX(graphics, new global::Geometry.Rect(0d, 0d, 13d, 13d), selectedIndex == index);
         }
     }
 }

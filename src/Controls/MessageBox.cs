@@ -7,13 +7,13 @@ namespace Controls {
 		private readonly string _message;
 		private readonly string _extraButtonText;
 		private oOIL.zOIq _okButton;
-		private readonly pIyO.UIyU _extraButtonClickedHandlers;
+		private readonly pIyO.SimpleWeakEvent _extraButtonClickedHandlers;
 
 		/// <summary>
 		/// Arguments arrive as object and are cast to string, so a non-string value throws
 		/// InvalidCastException; the extra button text is always empty here.
 		/// </summary>
-		public static AxDialogResult ShowMessage(object title, object message, object okButton, object cancelButton, lMNp.XMN2 size = default(lMNp.XMN2)) =>
+		public static AxDialogResult ShowMessage(object title, object message, object okButton, object cancelButton, global::Geometry.Size2D size = default(global::Geometry.Size2D)) =>
 			new MessageBox((string)title, (string)message, (string)okButton, (string)cancelButton, "", size).cNUw();
 
 		private string Message => _message;
@@ -41,12 +41,12 @@ namespace Controls {
 		private void BuildLayout() {
 			// Branch taken depending on the extra button text; this path adds only the message
 			// panel and returns, never assigning OkButton or subscribing Dialog_Shown.
-			if (EVXj.NVXT.gVXf(ExtraButtonText)) {
-				var messagePanel = new WUWq.fUWM();
+			if (EVXj.StringExtensions.IsNullOrEmpty(ExtraButtonText)) {
+				var messagePanel = new WUWq.GridDefinition();
 
-				messagePanel.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI });
+				messagePanel.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
-				messagePanel.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+				messagePanel.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
 				messagePanel.pUWp(10.0);
 
@@ -61,21 +61,21 @@ namespace Controls {
 			// button.
 			TNUd().wNOJ(false);
 
-			var contentPanel = new WUWq.fUWM();
+			var contentPanel = new WUWq.GridDefinition();
 
-			contentPanel.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+			contentPanel.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy });
 
-			contentPanel.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+			contentPanel.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
 			contentPanel.pUWp(10.0);
 
-			var buttonRow = new WUWq.fUWM();
+			var buttonRow = new WUWq.GridDefinition();
 
-			buttonRow.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+			buttonRow.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 
-			buttonRow.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+			buttonRow.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
 
-			buttonRow.KO99(new BAW8.OAW4(0.0, 5.0, 0.0, 0.0));
+			buttonRow.KO99(new BAW8.BoundingBox(0.0, 5.0, 0.0, 0.0));
 
 			var extraButton = new oOIL.zOIq();
 
@@ -85,25 +85,25 @@ namespace Controls {
 
 			extraButton.GOLJ(new EventHandler<b14t.c14w>(ExtraButton_Click));
 
-			var rightAlignment = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.OAW4));
+			var rightAlignment = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.BoundingBox));
 
 			rightAlignment.HorizontalAlignment = LayoutAlignment.Far;
 
 			rightAlignment.VerticalAlignment = LayoutAlignment.Fit;
 
-			rightAlignment.Padding = new BAW8.OAW4(0.0, 0.0, 0.0, 1.0);
+			rightAlignment.Padding = new BAW8.BoundingBox(0.0, 0.0, 0.0, 1.0);
 
 			var dialogButtons = new hOM0.wOMe(true, 0.0, true, null);
 
 			dialogButtons.Vertical = false;
 
-			dialogButtons.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 0.0));
+			dialogButtons.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 0.0));
 
 			var cancelButton = new oOIL.zOIq();
 
 			cancelButton.UO9S(true);
 
-			cancelButton.KO99(new BAW8.OAW4(0.0, 0.0, 5.0, 0.0));
+			cancelButton.KO99(new BAW8.BoundingBox(0.0, 0.0, 5.0, 0.0));
 
 			// Button captions come from TNUd() rather than from the caller's okButton and
 			// cancelButton strings.
@@ -168,7 +168,7 @@ namespace Controls {
 
 		private void ExtraButton_Click(object sender, b14t.c14w e) {
 			// Subscribers receive the dialog as sender and empty event arguments.
-			_extraButtonClickedHandlers.vIyi(this, EventArgs.Empty);
+			_extraButtonClickedHandlers.Raise(this, EventArgs.Empty);
 		}
 	}
 }

@@ -4,10 +4,10 @@ using Quaratia.Client.ToolBoxes.Components;
 
 namespace Controls
 {
-    public class NumericField : WUWq.fUWM
+    public class NumericField : WUWq.GridDefinition
     {
-        private readonly pIyO.UIyU valueChanged;
-        private readonly mUmu.QUmS textBox;
+        private readonly pIyO.SimpleWeakEvent valueChanged;
+        private readonly mUmu.NumericTextBox textBox;
         private readonly nUd5.yUdP label;
         public XOFN.YOFg Accessory;
         private bool isUpdating;
@@ -20,7 +20,7 @@ namespace Controls
             remove => valueChanged.Remove(value);
         }
 
-        public mUmu.QUmS TextBox => textBox;
+        public mUmu.NumericTextBox TextBox => textBox;
 
         public override string Text { set => Label.Text = value; }
 
@@ -29,20 +29,20 @@ namespace Controls
         public NumericField(GeometryEditorMode mode, double minimum = -1.7976931348623157E+308, double maximum = 1.7976931348623157E+308,
                     string hint = "", bool stacked = false, string toolTip = "", EAkj.xAkT fill = null, double spacing = 0)
         {
-            valueChanged = new pIyO.UIyU();
+            valueChanged = new pIyO.SimpleWeakEvent();
             nUd5.yUdP labelElement = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near,
                 Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             labelElement.Font = new qAoa.nAol(B12G.C123.v128().XUBP(), 6.5);
             labelElement.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             labelElement.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             label = labelElement;
-            mUmu.QUmS iEditor = new mUmu.QUmS(true);
+            mUmu.NumericTextBox iEditor = new mUmu.NumericTextBox(true);
             iEditor.JUhq(false);
             iEditor.PUfd(false);
             iEditor.TUfs(false);
             textBox = iEditor;
 
-            if (EVXj.NVXT.WVXv(hint))
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(hint))
             {
                 TextBox.sUf2(hint);
             }
@@ -53,18 +53,18 @@ namespace Controls
             switch (mode)
             {
                 case GeometryEditorMode.Toolbar:
-                    bUWD(new iU02.OU0J[]
+                    bUWD(new iU02.GridSize[]
                     {
-                        iU02.OU0J.VUWy
+                        iU02.GridSize.VUWy
                     });
                     PUWJ(spacing);
-                    iUWR(new iU02.OU0J[]
+                    iUWR(new iU02.GridSize[]
                     {
-                        iU02.OU0J.dU0z(10d, Double.MinValue),
-                        iU02.OU0J.dU0z(42d, Double.MinValue)
+                        iU02.GridSize.Fixed(10d, Double.MinValue),
+                        iU02.GridSize.Fixed(42d, Double.MinValue)
                     });
                     Label.tO96(true);
-                    Label.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
+                    Label.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
                     TextBox.VUvY(Quaratia.Platform.ControlSize.Small);
                     WOFX(new XOFN.YOFg[]
                     {
@@ -78,28 +78,28 @@ namespace Controls
                     if (stacked)
                     {
                         EUW5(2d);
-                        bUWD(new iU02.OU0J[]
+                        bUWD(new iU02.GridSize[]
                         {
-                            iU02.OU0J.VUWy,
-                            iU02.OU0J.VUWy
+                            iU02.GridSize.VUWy,
+                            iU02.GridSize.VUWy
                         });
-                        iUWR(new iU02.OU0J[]
+                        iUWR(new iU02.GridSize[]
                         {
-                            iU02.OU0J.PUWI
+                            iU02.GridSize.PUWI
                         });
                     }
                     else
                     {
-                        bUWD(new iU02.OU0J[]
+                        bUWD(new iU02.GridSize[]
                         {
-                            iU02.OU0J.VUWy
+                            iU02.GridSize.VUWy
                         });
-                        iUWR(new iU02.OU0J[]
+                        iUWR(new iU02.GridSize[]
                         {
-                            iU02.OU0J.dU0z(12d, Double.MinValue), iU02.OU0J.PUWI
+                            iU02.GridSize.Fixed(12d, Double.MinValue), iU02.GridSize.PUWI
                         });
                         PUWJ(spacing);
-                        Label.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
+                        Label.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
                     }
 
                     Label.tO96(false);
@@ -108,8 +108,8 @@ namespace Controls
 
                     if (fill != null)
                     {
-                        oOIL.zOIq fillColorEditor = new oOIL.zOIq(fill, lMNp.XMN2.OMcQ, false, false,
-                            default(Func<uABq.bABM, uABq.bABM>));
+                        oOIL.zOIq fillColorEditor = new oOIL.zOIq(fill, global::Geometry.Size2D.Zero, false, false,
+                            default(Func<uABq.BrushBase, uABq.BrushBase>));
                         fillColorEditor.JOyk(false);
                         fillColorEditor.rOyC(false);
                         oOIL.zOIq iBgEditor = fillColorEditor;
@@ -155,14 +155,14 @@ namespace Controls
                     // text box's two limit getters before it is shown or stored.
                     value = tVuE.XVuG.lVKg(value, TextBox.KUmJ(), TextBox.mUmz());
                 }
-                TextBox.Text = EVXj.NVXT.nVZr(value);
+                TextBox.Text = EVXj.StringExtensions.ToInvariantString(value);
                 // Comparison is against lastValue, not Value, so a value set through ClearValue
                 // always counts as changed on the next commit.
                 if (tVuE.XVuG.bVuf(lastValue, value, 1e-05) == false)
                 {
                     TextBox.kUmP(value);
                     lastValue = value;
-                    valueChanged.vIyi(this, EventArgs.Empty);
+                    valueChanged.Raise(this, EventArgs.Empty);
                 }
             }
         }
@@ -243,8 +243,8 @@ namespace Controls
         {
             if (isUpdating) return;
             // Empty text is ignored unless EmptyMeansZero is set; in that case it commits as 0.
-            if (EmptyMeansZero == false && EVXj.NVXT.WVXv(TextBox.Text) == false) return;
-            if (EVXj.NVXT.WVXv(TextBox.Text))
+            if (EmptyMeansZero == false && EVXj.StringExtensions.IsNotNullOrEmpty(TextBox.Text) == false) return;
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(TextBox.Text))
             {
                 TextBox.lUmC();
                 // Parses with the current culture; non-numeric text that reaches here throws

@@ -6,12 +6,12 @@ namespace Controls
     /// Hosts windowless child elements and forwards most of its calls to the host created in the
     /// constructor.
     /// </summary>
-    public class WindowlessHostControl : Mx4x.mx4s, nOj.pOC, VOA.JOH, IDisposable
+    public class WindowlessHostControl : Mx4x.mx4s, nOj.IWindowlessControlHost, VOA.JOH, IDisposable
     {
         /// <summary>
         /// Gets a reference to the host control.
         /// </summary>
-        tn0.Vnt nOj.pOC.WindowlessControlHost
+        tn0.Vnt nOj.IWindowlessControlHost.WindowlessControlHost
         {
             get
             {
@@ -27,12 +27,12 @@ namespace Controls
             }
         }
 
-        public cxuS.UxuM rCGN()
+        public global::Quaratia.SizeD rCGN()
         {
             return this.WindowlessHost.rCGN();
         }
 
-        public cxuS.UxuM SCGZ()
+        public global::Quaratia.SizeD SCGZ()
         {
             return this.WindowlessHost.SCGZ();
         }
@@ -52,22 +52,22 @@ namespace Controls
             GBiy(this.Host.wBah());
         }
 
-        public cxuS.UxuM VCGu()
+        public global::Quaratia.SizeD VCGu()
         {
             return this.WindowlessHost.As2O();
         }
 
-        public void fCGI(cxuS.UxuM graphics)
+        public void fCGI(global::Quaratia.SizeD graphics)
         {
             this.WindowlessHost.Ms2R(graphics);
         }
 
-        public Vxq4.vxqL GCG9()
+        public global::Geometry.Vector2D GCG9()
         {
             return this.WindowlessHost.GCG9();
         }
 
-        public void NCGf(Vxq4.vxqL filter)
+        public void NCGf(global::Geometry.Vector2D filter)
         {
             this.WindowlessHost.NCGf(filter);
         }

@@ -3,7 +3,7 @@ namespace CopyKeys
     public class CopyKey
     {
         public readonly string Name;
-        public readonly SOWk.FOWa Kind;
+        public readonly SOWk.CacheableImageSource Kind;
 
         /// <summary>
         /// A name-only key always gets the default kind oOXu.
@@ -11,14 +11,14 @@ namespace CopyKeys
         public CopyKey(string a)
         {
             Name=a;
-            Kind=SOWk.FOWa.oOXu;
+            Kind=SOWk.CacheableImageSource.oOXu;
         }
 
         /// <summary>
         /// Here the name comes from the kind itself, so two keys built from the same kind carry the
         /// same name.
         /// </summary>
-        public CopyKey(SOWk.FOWa a)
+        public CopyKey(SOWk.CacheableImageSource a)
         {
             Name=a.nOXB();
             Kind=a;

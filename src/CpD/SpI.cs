@@ -41,9 +41,9 @@ namespace CpD
 	public class SpI : uMv
 	{
 		protected TCU mainLayout;
-		private nCn targetOptions;
+		private RadioButtonSet targetOptions;
 		protected TCU optionsLayout;
-		private ROR optionalLinkPanel;
+		private UIBase optionalLinkPanel;
 		protected TCU linkLayout;
 		private HO2 pageRadio;
 		private QTU searchBox;
@@ -85,7 +85,7 @@ namespace CpD
 			mainLayout.qYrN(new lCo[] { lCo.KYrF, lCo.xYr3 });
 			mainLayout.eYjO(5);
 
-			targetOptions = new nCn();
+			targetOptions = new RadioButtonSet();
 			Gwd.DYfD<int>(targetOptions, CC6.kYr4, 1);
 			targetOptions.aqNP(OnTargetOptionChanged);
 
@@ -94,7 +94,7 @@ namespace CpD
 			optionsLayout.qYrN(new lCo[] { lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.xYr3, lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.KYrF, lCo.KYrF });
 			optionsLayout.eYjO(2);
 
-			optionalLinkPanel = new ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(prKz));
+			optionalLinkPanel = new UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(prKz));
 			optionalLinkPanel.Visible = false;
 			optionalLinkPanel.HorizontalAlignment = LayoutAlignment.Far;
 			optionalLinkPanel.VerticalAlignment = LayoutAlignment.Fit;
@@ -351,11 +351,11 @@ namespace CpD
 
 		private void OnEditValueClick(object sender, H55 e)
 		{
-			nE1 dialog = new nE1();
+			BlazorUCDialog dialog = new BlazorUCDialog();
 			dialog.Title = nf1.i2JE(xraI.qESJ(84676));
 			f9C owner = (f9C)Target.FFVG();
 			cgL editor = new cgL(dialog, Client, owner.Diagram, Literal.Scope, urlTextBox.Text, pageData, null);
-			editor.hjpF((DRI)owner.pFVH());
+			editor.hjpF((DesignDocument)owner.pFVH());
 			dialog.qFEm(false);
 			if (dialog.mFEN() == AxDialogResult.OK)
 			{
@@ -388,8 +388,8 @@ namespace CpD
 				targetOptions.VYLW(true);
 				if (pageTree.Wjhp() == null)
 				{
-					pageTree.Jjhv((DRI)Target.pFVH());
-					pageTree.dFIp(((DRI)Target.pFVH()).Sitemap);
+					pageTree.Jjhv((DesignDocument)Target.pFVH());
+					pageTree.dFIp(((DesignDocument)Target.pFVH()).Sitemap);
 				}
 				switch (Target.TargetType)
 				{

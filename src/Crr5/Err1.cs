@@ -35,19 +35,19 @@ namespace Crr5
 
     public GreV<LayoutAlignment> dnSp()=>(GreV<LayoutAlignment>)this[PName.PAGE_ALIGNMENT];
         public GreV<drVX> JnSX()=>(GreV<drVX>)this[PName.FILL];
-        public GreV<BlG> qnSb()=>(GreV<BlG>)this[PName.IMAGE];
+        public GreV<ImageAsset> qnSb()=>(GreV<ImageAsset>)this[PName.IMAGE];
 
     /// <summary>
     /// Image has no setter here, so it can only be changed through the underlying property.
     /// </summary>
-    public BlG Image{get=>qnSb().Value;}
+    public ImageAsset Image{get=>qnSb().Value;}
 
-    public GreV<drkA> VnS0()=>(GreV<drkA>)this[PName.IMAGE_ALIGNMENT];
+    public GreV<AlignmentPair> VnS0()=>(GreV<AlignmentPair>)this[PName.IMAGE_ALIGNMENT];
 
-    public drkA ImageAlignment{get=>VnS0().Value;set{znll(PName.IMAGE_ALIGNMENT,value);}}
+    public AlignmentPair ImageAlignment{get=>VnS0().Value;set{znll(PName.IMAGE_ALIGNMENT,value);}}
 
         public GreV<ImageRepeat> CnS8()=>(GreV<ImageRepeat>)this[PName.IMAGE_REPEAT];
-        public GreV<BlG> dnSz()=>(GreV<BlG>)this[PName.FAVICON];
+        public GreV<ImageAsset> dnSz()=>(GreV<ImageAsset>)this[PName.FAVICON];
         public GreV<double> En5j()=>(GreV<double>)this[PName.SKETCH_FACTOR];
         public GreV<ColorStyle> cn5G()=>(GreV<ColorStyle>)this[PName.COLOR_STYLE];
         public GreV<String> Pn52()=>(GreV<String>)this[PName.FONT_NAME];

@@ -50,7 +50,7 @@ namespace Crv2
       this.inputProvider = new KrvD.IrvI();
       this.imageProcessor = new erTf.NrTd();
       this.resourceProvider = new PrvO.crv7();
-      this.fontProvider = new crTN.ErTe();
+      this.fontProvider = new crTN.WindowsClipboard();
       this.help = new OOd.TO3();
       this.fileHandles = new hdO.ydF<string, IntPtr>();
       this.LoadCursors();
@@ -272,7 +272,7 @@ namespace Crv2
       AxMessageBoxButtons buttons,
       AxMessageBoxIcon icon)
     {
-      if (OXk.DXA.I2kc())
+      if (OXk.DebugSettings.I2kc())
         RUm.PUp.T2YM(null, fraD.xraI.qESJ(559884) + caption + fraD.xraI.qESJ(40826) + message);
       // SaveDiscardCancel has no Windows Forms equivalent, so it is shown as Yes/No/Cancel; the
       // casts below assume the Ax enums share numeric values with the Windows Forms enums.
@@ -280,7 +280,7 @@ namespace Crv2
       MessageBoxButtons msgBoxButtons = (MessageBoxButtons) axMessageBoxButtons;
       // Prefers the active form as owner, then the main window, then the current context's form.
       // With none, the box goes to the default desktop.
-      Form formToShow = Form.ActiveForm ?? (B7o.O78.BqyS() as Form) ?? arTr.yrTy.Current.LIqH();
+      Form formToShow = Form.ActiveForm ?? (B7o.O78.BqyS() as Form) ?? arTr.FormRunner.Current.getCurrentForm();
       if (formToShow != null)
         return (AxDialogResult) MessageBox.Show(formToShow, message, caption, msgBoxButtons, (MessageBoxIcon) icon);
       return (AxDialogResult) MessageBox.Show(message, caption, msgBoxButtons, (MessageBoxIcon) icon, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
@@ -344,7 +344,7 @@ namespace Crv2
     public AxDialogResult oFRz(RrhP.Nrh4 fileDialog)
     {
       // Captured before any dialog opens so focus returns to that form even if the dialog throws.
-      Form form = arTr.yrTy.Current.LIqH();
+      Form form = arTr.FormRunner.Current.getCurrentForm();
       AxDialogResult axDialogResult;
       try
       {
@@ -367,7 +367,7 @@ namespace Crv2
 
     public bool gFR4(AxKeys keyData)
     {
-      return Dix.Cib.N2ma(this.TFR2(), keyData);
+      return Dix.KeyExtensions.HasKeys(this.TFR2(), keyData);
     }
 
     public AxKeys TFR2()
@@ -427,12 +427,12 @@ namespace Crv2
     {
       // Skipped silently when the main form has no window handle yet, since Invoke and BeginInvoke
       // need one.
-      if (!arTr.yrTy.Current.LIqH().IsHandleCreated)
+      if (!arTr.FormRunner.Current.getCurrentForm().IsHandleCreated)
         return;
       if (synchronous)
-        arTr.yrTy.Current.LIqH().Invoke(action);
+        arTr.FormRunner.Current.getCurrentForm().Invoke(action);
       else
-        arTr.yrTy.Current.LIqH().BeginInvoke(action);
+        arTr.FormRunner.Current.getCurrentForm().BeginInvoke(action);
     }
 
     public string CF7M(string directory)
@@ -541,14 +541,14 @@ namespace Crv2
       }
     }
 
-    public Yl3.BlG OptimizeImage(Yl3.BlG image)
+    public Yl3.ImageAsset OptimizeImage(Yl3.ImageAsset image)
     {
       if (image.VYCL() != AxImageFormat.Png)
         return this.CompressImage(image);
       return this.OptimizePng(image);
     }
 
-    private Yl3.BlG CompressImage(Yl3.BlG image)
+    private Yl3.ImageAsset CompressImage(Yl3.ImageAsset image)
     {
       xrnm.wrnp originalSize = image.Size;
       xrnm.wrnp size = image.Size;
@@ -592,8 +592,8 @@ namespace Crv2
       // The compressed copy is kept only when it is smaller than the source; otherwise the shared
       // YYCz value is returned.
       if (stream.Length < image.Length)
-        return new Yl3.BlG(stream, fraD.xraI.qESJ(72222), (string) null, true);
-      return Yl3.BlG.YYCz;
+        return new Yl3.ImageAsset(stream, fraD.xraI.qESJ(72222), (string) null, true);
+      return Yl3.ImageAsset.YYCz;
     }
 
     public void Exit()
@@ -919,7 +919,7 @@ namespace Crv2
 
     public char rF7s(AxKeys key)
     {
-      int virtualKey = Dix.Cib.H2UI(key);
+      int virtualKey = Dix.KeyExtensions.H2UI(key);
       char ch = ' ';
       byte[] keyState = new byte[256];
       UrvC.qIql(keyState);

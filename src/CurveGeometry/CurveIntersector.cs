@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using eVaz;
 using hAJm;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using tVuE;
 
 namespace CurveGeometry
@@ -14,7 +14,7 @@ namespace CurveGeometry
     internal class CurveIntersector
     {
         internal CAed.aAet FirstCurve, SecondCurve;
-        xAPw.dAPE firstStart, firstEnd, secondStart, secondEnd;
+        global::Quaratia.Geometry.Vector2D firstStart, firstEnd, secondStart, secondEnd;
         zVlr.PVlx firstDerivative, secondDerivative;
         internal double FirstParameter, SecondParameter;
 
@@ -24,7 +24,7 @@ namespace CurveGeometry
         /// Gap between the two curve points at parameters m.X and m.Y. It is zero where the curves
         /// cross.
         /// </summary>
-        internal xAPw.dAPE Difference(xAPw.dAPE m)
+        internal global::Quaratia.Geometry.Vector2D Difference(global::Quaratia.Geometry.Vector2D m)
         {
             return FirstCurve.HAef(m.X, FirstParameter) - SecondCurve.HAef(m.Y, SecondParameter);
         }
@@ -41,9 +41,9 @@ namespace CurveGeometry
             return retVal;
         }
 
-        internal List<xAPw.dAPE> FindIntersections(double nEXT_STEP, bool dbRecursive)
+        internal List<global::Quaratia.Geometry.Vector2D> FindIntersections(double nEXT_STEP, bool dbRecursive)
         {
-            var retVal = new List<xAPw.dAPE>();
+            var retVal = new List<global::Quaratia.Geometry.Vector2D>();
             // When both curves pass the vAJI check, the search is replaced by one
             // segment-to-segment test between the range endpoints, and at most one result is
             // returned.
@@ -56,13 +56,13 @@ namespace CurveGeometry
                 {
                     var firstValue = FirstCurve.eAeC(crosses[0][0].GAJt, crosses[0][0].AAJw);
                     var secondValue = SecondCurve.eAeC(crosses[0][1].GAJt, crosses[0][1].AAJw);
-                    return new List<xAPw.dAPE> { new xAPw.dAPE(firstValue, secondValue) };
+                    return new List<global::Quaratia.Geometry.Vector2D> { new global::Quaratia.Geometry.Vector2D(firstValue, secondValue) };
                 }
                 return retVal;
             }
             // Recursion runs only after a hit. A miss returns an empty list and ends that branch.
             var returni = FindIntersection(nEXT_STEP);
-            if (!returni.YA5F())
+            if (!returni.HasNaN)
             {
                 retVal.Add(returni);
                 if (dbRecursive)
@@ -113,7 +113,7 @@ namespace CurveGeometry
             return retVal;
         }
 
-        internal xAPw.dAPE FindIntersection(double nEXT_STEP)
+        internal global::Quaratia.Geometry.Vector2D FindIntersection(double nEXT_STEP)
         {
             firstStart = FirstCurve.HAef(FirstRange.First, FirstParameter);
             firstEnd = FirstCurve.HAef(FirstRange.BV8v(), FirstParameter);
@@ -128,14 +128,14 @@ namespace CurveGeometry
             // If the endpoint extents do not overlap on either axis, no crossing is reported. The
             // test uses chord endpoints only, so a curve that bulges outside its chord's box can
             // be missed.
-            if (!pA5n.GA58(till_x_first, from_x_first, till_x_second, from_x_second)) return xAPw.dAPE.wA5i;
-            if (!pA5n.GA58(till_y_first, from_y_first, till_y_second, from_y_second)) return xAPw.dAPE.wA5i;
+            if (!pA5n.RangesIntersect(till_x_first, from_x_first, till_x_second, from_x_second)) return global::Quaratia.Geometry.Vector2D.NaN;
+            if (!pA5n.RangesIntersect(till_y_first, from_y_first, till_y_second, from_y_second)) return global::Quaratia.Geometry.Vector2D.NaN;
 
             // Shared endpoints are returned as exact range ends, with no iteration.
-            if (firstStart == secondStart) return new xAPw.dAPE(FirstRange.First, SecondRange.First);
-            if (firstStart == secondEnd) return new xAPw.dAPE(FirstRange.First, SecondRange.BV8v());
-            if (firstEnd == secondStart) return new xAPw.dAPE(FirstRange.BV8v(), SecondRange.First);
-            if (firstEnd == secondEnd) return new xAPw.dAPE(FirstRange.BV8v(), SecondRange.BV8v());
+            if (firstStart == secondStart) return new global::Quaratia.Geometry.Vector2D(FirstRange.First, SecondRange.First);
+            if (firstStart == secondEnd) return new global::Quaratia.Geometry.Vector2D(FirstRange.First, SecondRange.BV8v());
+            if (firstEnd == secondStart) return new global::Quaratia.Geometry.Vector2D(FirstRange.BV8v(), SecondRange.First);
+            if (firstEnd == secondEnd) return new global::Quaratia.Geometry.Vector2D(FirstRange.BV8v(), SecondRange.BV8v());
 
             firstDerivative = FirstCurve.YAeD();
             secondDerivative = SecondCurve.YAeD();
@@ -148,15 +148,15 @@ namespace CurveGeometry
             // Distances of 1e6 or more never beat the start value, so best_x stays -1 and the
             // index on the following line fails.
             var best_length = 1e6;
-            var best_distance = xAPw.dAPE.wA5i;
+            var best_distance = global::Quaratia.Geometry.Vector2D.NaN;
             var best_x = -1;
             var best_y = -1;
-            var distances = new xAPw.dAPE[3, 3];
+            var distances = new global::Quaratia.Geometry.Vector2D[3, 3];
             for (var it_x_c = 0; it_x_c < 3; it_x_c++)
                 for (var it_y_c = 0; it_y_c < 3; it_y_c++)
                 {
-                    distances[it_x_c, it_y_c] = Difference(new xAPw.dAPE(list_x[it_x_c], list_y[it_y_c]));
-                    var computed_length = distances[it_x_c, it_y_c].rAPz();
+                    distances[it_x_c, it_y_c] = Difference(new global::Quaratia.Geometry.Vector2D(list_x[it_x_c], list_y[it_y_c]));
+                    var computed_length = distances[it_x_c, it_y_c].ManhattanLength();
                     if (computed_length < best_length)
                     {
                         best_length = computed_length;
@@ -166,7 +166,7 @@ namespace CurveGeometry
                     }
                 }
 
-            var start = new xAPw.dAPE(list_x[best_x], list_y[best_y]);
+            var start = new global::Quaratia.Geometry.Vector2D(list_x[best_x], list_y[best_y]);
             // A close seed is accepted without refinement only when both of its coordinates pass
             // the 1e-05 checks.
             if (best_length < 0.01
@@ -178,24 +178,24 @@ namespace CurveGeometry
             var true_RESULT = Refine(start, best_distance, nEXT_STEP);
             // If the best seed diverges or leaves the ranges, the other eight seeds are tried in
             // grid order.
-            if (IsInRange(true_RESULT) && !true_RESULT.EA5q()) return true_RESULT;
+            if (IsInRange(true_RESULT) && !true_RESULT.IsZero) return true_RESULT;
 
             for (var it_x_c = 0; it_x_c < 3; it_x_c++)
                 for (var it_y_c = 0; it_y_c < 3; it_y_c++)
                 {
                     if (it_x_c == best_x && it_y_c == best_y) continue;
-                    true_RESULT = Refine(new xAPw.dAPE(list_x[it_x_c], list_y[it_y_c]), distances[it_x_c, it_y_c], nEXT_STEP);
-                    if (IsInRange(true_RESULT) && !true_RESULT.EA5q()) return true_RESULT;
+                    true_RESULT = Refine(new global::Quaratia.Geometry.Vector2D(list_x[it_x_c], list_y[it_y_c]), distances[it_x_c, it_y_c], nEXT_STEP);
+                    if (IsInRange(true_RESULT) && !true_RESULT.IsZero) return true_RESULT;
                 }
 
-            return xAPw.dAPE.wA5i;
+            return global::Quaratia.Geometry.Vector2D.NaN;
         }
 
         /// <summary>
         /// Accepts points up to 1e-05 outside either range, so values at a range end that are
         /// slightly off after iteration still count.
         /// </summary>
-        bool IsInRange(xAPw.dAPE p)
+        bool IsInRange(global::Quaratia.Geometry.Vector2D p)
         {
             var inside_x = (p.X >= FirstRange.First && p.X <= FirstRange.BV8v())
                 || XVuG.bVuf(p.X, FirstRange.First, 1e-05)
@@ -211,7 +211,7 @@ namespace CurveGeometry
         /// Newton iteration on Difference = 0. The Jacobian columns are the first curve's tangent
         /// and the negated second tangent.
         /// </summary>
-        private xAPw.dAPE Refine(xAPw.dAPE p, xAPw.dAPE step, double nEXT_STEP)
+        private global::Quaratia.Geometry.Vector2D Refine(global::Quaratia.Geometry.Vector2D p, global::Quaratia.Geometry.Vector2D step, double nEXT_STEP)
         {
             var retVal = p;
             var iteration = 0;
@@ -236,13 +236,13 @@ namespace CurveGeometry
                 true_s = Math.Min(true_s, s2);
                 var diff = direction * true_s;
                 retVal = retVal - diff;
-                if (retVal.EA5q()) return retVal;
+                if (retVal.IsZero) return retVal;
 
                 // Gives up after 101 updates and returns the same marker as for no result.
-                if (iteration > 100) return xAPw.dAPE.wA5i;
+                if (iteration > 100) return global::Quaratia.Geometry.Vector2D.NaN;
                 // Converges only when the step is below nEXT_STEP and the gap from the previous
                 // iterate is below 1.0.
-                if (diff.rAPz() < nEXT_STEP && step.rAPz() < 1.0) return retVal;
+                if (diff.ManhattanLength() < nEXT_STEP && step.ManhattanLength() < 1.0) return retVal;
 
                 step = Difference(retVal);
                 iteration++;

@@ -113,11 +113,11 @@ namespace CurveIntervals {
 
             if (!tVuE.XVuG.cVuv(margin, 1E-05)) {
                 if (!startFixed) {
-                    start = System.Math.Max(0.0, start - (margin / Curve.iFNH(start).rAPz()));
+                    start = System.Math.Max(0.0, start - (margin / Curve.iFNH(start).ManhattanLength()));
                 }
 
                 if (!endFixed) {
-                    end = System.Math.Min(1.0, end + (margin / Curve.iFNH(end).rAPz()));
+                    end = System.Math.Min(1.0, end + (margin / Curve.iFNH(end).ManhattanLength()));
                 }
             }
 

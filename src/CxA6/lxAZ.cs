@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using YgM;
 using YUv;
 using Wgh;
@@ -17,7 +17,7 @@ namespace CxA6
 
 		private bool Xm7q;
 
-		public static readonly lxAZ Im74 = new lxAZ(vxqL.lWM1, vxqL.lWM1, vxqL.lWM1, higherSegmentExists: false);
+		public static readonly lxAZ Im74 = new lxAZ(vxqL.NaN, vxqL.NaN, vxqL.NaN, higherSegmentExists: false);
 
 		public bool HigherSegmentExists
 		{
@@ -33,19 +33,19 @@ namespace CxA6
 
 		public bool vm7v()
 		{
-			return Mm7B.vWMO();
+			return Mm7B.IsNaN();
 		}
 
 		public bool Rm7m()
 		{
-			return !ym7J.vWMO() && !Gm7u.vWMO();
+			return !ym7J.IsNaN() && !Gm7u.IsNaN();
 		}
 
 		public lxAZ(vxqL point, bool higherSegmentExists)
 		{
 			Mm7B = point;
-			ym7J = vxqL.lWM1;
-			Gm7u = vxqL.lWM1;
+			ym7J = vxqL.NaN;
+			Gm7u = vxqL.NaN;
 			Xm7q = higherSegmentExists;
 		}
 
@@ -62,7 +62,7 @@ namespace CxA6
 
 		public static bool operator ==(lxAZ left, lxAZ right)
 		{
-			return left.Mm7B == right.Mm7B && left.ym7J.SWh6(right.ym7J) && left.Gm7u.SWh6(right.Gm7u) && left.HigherSegmentExists == right.HigherSegmentExists;
+			return left.Mm7B == right.Mm7B && left.ym7J.EqualsOrBothNaN(right.ym7J) && left.Gm7u.EqualsOrBothNaN(right.Gm7u) && left.HigherSegmentExists == right.HigherSegmentExists;
 		}
 
 		public static bool operator !=(lxAZ left, lxAZ right)
@@ -146,14 +146,14 @@ namespace CxA6
 		{
 			vxqL point = map.Invoke(Mm7B);
 			// Handles for which vWMO() holds are not mapped and become lWM1.
-			vxqL inHandle = ((!ym7J.vWMO()) ? map.Invoke(ym7J) : vxqL.lWM1);
-			vxqL outHandle = ((!Gm7u.vWMO()) ? map.Invoke(Gm7u) : vxqL.lWM1);
+			vxqL inHandle = ((!ym7J.IsNaN()) ? map.Invoke(ym7J) : vxqL.NaN);
+			vxqL outHandle = ((!Gm7u.IsNaN()) ? map.Invoke(Gm7u) : vxqL.NaN);
 			return new lxAZ(point, inHandle, outHandle, HigherSegmentExists);
 		}
 
 		public bool vmDX()
 		{
-			if (Gm7u.vWMO())
+			if (Gm7u.IsNaN())
 			{
 				return true;
 			}
@@ -162,7 +162,7 @@ namespace CxA6
 
 		public bool dmDA()
 		{
-			if (!ym7J.vWMO())
+			if (!ym7J.IsNaN())
 			{
 				return ym7J == Mm7B;
 			}
@@ -186,7 +186,7 @@ namespace CxA6
 			enumerator.MoveNext();
 			vxqL firstOutHandle = enumerator.Current;
 			List<lxAZ> nodes = new List<lxAZ>();
-			nodes.Add(new lxAZ(firstPoint, vxqL.lWM1, firstOutHandle, higherSegmentExists: true));
+			nodes.Add(new lxAZ(firstPoint, vxqL.NaN, firstOutHandle, higherSegmentExists: true));
 			vxqL inHandle;
 			while (true)
 			{
@@ -215,7 +215,7 @@ namespace CxA6
 			enumerator.MoveNext();
 			vxqL firstOutHandle = enumerator.Current;
 			List<lxAZ> nodes = new List<lxAZ>();
-			nodes.Add(new lxAZ(firstPoint, vxqL.lWM1, firstOutHandle, higherSegmentExists: true));
+			nodes.Add(new lxAZ(firstPoint, vxqL.NaN, firstOutHandle, higherSegmentExists: true));
 			while (true)
 			{
 				enumerator.MoveNext();
@@ -226,7 +226,7 @@ namespace CxA6
 				// handle and no following segment. Four points give two nodes.
 				if (!enumerator.MoveNext())
 				{
-					nodes.Add(new lxAZ(point, inHandle, vxqL.lWM1, higherSegmentExists: false));
+					nodes.Add(new lxAZ(point, inHandle, vxqL.NaN, higherSegmentExists: false));
 					break;
 				}
 				nodes.Add(new lxAZ(point, inHandle, enumerator.Current, higherSegmentExists: true));
@@ -249,11 +249,11 @@ namespace CxA6
 				{
 					if (point == inHandle)
 					{
-						inHandle = vxqL.lWM1;
+						inHandle = vxqL.NaN;
 					}
 					if (point == outHandle)
 					{
-						outHandle = vxqL.lWM1;
+						outHandle = vxqL.NaN;
 					}
 				}
 				nodes.Add(new lxAZ(point, inHandle, outHandle, item.LmUt));

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using QxQ9;
 using nxAg;
 using Wgh;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using SxqS;
 using YUv;
 
@@ -57,7 +57,7 @@ namespace CxAe
         /// <summary>
         /// The borders 
         /// </summary>
-        public Vxq4.vxqL[] jm7l;
+        public global::Geometry.Vector2D[] jm7l;
 
         #endregion
 
@@ -132,7 +132,7 @@ namespace CxAe
         {
             int hash = 0;
             if (jm7l != null)
-                hash = Wgh.zgc.OT4v<Vxq4.vxqL, int>(jm7l, hash, (hash2, stop) => (hash2 * 397) ^ stop.GetHashCode());
+                hash = Wgh.zgc.OT4v<global::Geometry.Vector2D, int>(jm7l, hash, (hash2, stop) => (hash2 * 397) ^ stop.GetHashCode());
             if (cm7K() != null)
                 hash = Wgh.zgc.OT4v<QxQ9.WxQE, int>(cm7K(), hash, (hash2, stop) => (hash2 * 397) ^ stop.GetHashCode());
             // The size hash is exact while Equals allows a 1e-05 difference, so equal shapes can

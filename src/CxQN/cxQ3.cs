@@ -4,7 +4,7 @@ using System.Xml.Linq;
 using Quaratia.Platform.Drawing;
 using FxQy;
 using SxaK;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace CxQN
 {
@@ -12,7 +12,7 @@ namespace CxQN
     /// Linear gradient paint defined by a start and end point; the stops, opacity and gradient data
     /// are kept by the base.
     /// </summary>
-    public class cxQ3 : lxQb
+    public class cxQ3 : CPathDataCommon
     {
         public cxQ3(vxqL start, vxqL end, double opacity, txaS grad, double[] offsets)
             : base(opacity, grad, offsets, null, FillRuleSvg.Unspecified)
@@ -43,7 +43,7 @@ namespace CxQN
 
         public XElement ToSvgElement(out XElement definitions)
         {
-            XElement element = new XElement(sxQR.fxQ6.Rmpt + "linearGradient");
+            XElement element = new XElement(sxQR.CWidgetBase.Rmpt + "linearGradient");
             // Attributes from the base are filled first so the point attributes below overwrite
             // any same-named keys.
             Dictionary<string, string> attributes = this.Ompv(out definitions);
@@ -61,7 +61,7 @@ namespace CxQN
             }
 
             this.impm(attributes);
-            lxQb.dmpW(attributes, element);
+            CPathDataCommon.dmpW(attributes, element);
             return element;
         }
 

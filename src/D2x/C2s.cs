@@ -22,7 +22,7 @@ namespace D2x
 
 
 
-		public C2s(IEnumerable<z9O> inlines, object host, hxxK options = null) : base(inlines, options)
+		public C2s(IEnumerable<z9O> inlines, object host, IMaster options = null) : base(inlines, options)
 		{
 			// A link without a host is rejected at construction, so NvuA() never returns null.
 			this.host = host ?? throw new NullReferenceException();
@@ -30,7 +30,7 @@ namespace D2x
 
 		public object NvuA() => host;
 
-		public override void uCQU(hxxK options)
+		public override void uCQU(IMaster options)
 		{
 			base.uCQU(options);
 			_ = Paragraph;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 namespace DAAo {
     public struct LAAh {
         public static readonly string[] UAAa;
@@ -37,7 +37,7 @@ namespace DAAo {
             if (IndentLevel != 0) {
                 return (pA5n)new System.ValueTuple<double, double, double, double>(-40, top, 40 + (float)XAAS() - tVuE.XVuG.CVuK(offset / 2d, 0, MidpointRounding.AwayFromZero), height);
             }
-            return pA5n.RA4K;
+            return pA5n.Empty;
         }
         public string DAAX() {
             // Levels of zero or less, and list types other than Bullet, have no bullet text.

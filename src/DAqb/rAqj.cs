@@ -66,11 +66,11 @@ namespace DAqb
 			{
 				return rAqj.WALV(effect);
 			}
-			if (value is xAPw.dAPE point)
+			if (value is global::Quaratia.Geometry.Vector2D point)
 			{
 				return rAqj.eAqD(point);
 			}
-			if (value is lMNp.XMN2 size)
+			if (value is global::Geometry.Size2D size)
 			{
 				return rAqj.QAqR(size);
 			}
@@ -82,11 +82,11 @@ namespace DAqb
 			{
 				return rAqj.tAqn(textAlignment);
 			}
-			if (value is BAW8.OAW4 margins)
+			if (value is BAW8.BoundingBox margins)
 			{
 				return rAqj.IAqW(margins);
 			}
-			if (value is SOWk.FOWa text)
+			if (value is SOWk.CacheableImageSource text)
 			{
 				return rAqj.OAqZ(text);
 			}
@@ -127,7 +127,7 @@ namespace DAqb
 
 		private static bool IAqo(object options)
 		{
-			return options != null && ((hOS0.oOSe)options).ROSl();
+			return options != null && ((hOS0.ProjectObjectReference)options).ROSl();
 		}
 
 		/// <summary>
@@ -162,11 +162,11 @@ namespace DAqb
 			{
 				return (T)(object)rAqj.IALI((qOZB.iOZi)value, version);
 			}
-			if (typeFromHandle == typeof(xAPw.dAPE))
+			if (typeFromHandle == typeof(global::Quaratia.Geometry.Vector2D))
 			{
 				return (T)(object)rAqj.IAqC(value);
 			}
-			if (typeFromHandle == typeof(lMNp.XMN2))
+			if (typeFromHandle == typeof(global::Geometry.Size2D))
 			{
 				return (T)(object)rAqj.TAq6(value);
 			}
@@ -178,11 +178,11 @@ namespace DAqb
 			{
 				return (T)(object)rAqj.sAq0((qOZB.iOZi)value);
 			}
-			if (typeFromHandle == typeof(BAW8.OAW4))
+			if (typeFromHandle == typeof(BAW8.BoundingBox))
 			{
 				return (T)(object)rAqj.gAqX((qOZB.iOZi)value);
 			}
-			if (typeFromHandle == typeof(SOWk.FOWa))
+			if (typeFromHandle == typeof(SOWk.CacheableImageSource))
 			{
 				return (T)(object)rAqj.XAqS(value, true);
 			}
@@ -216,7 +216,7 @@ namespace DAqb
 			return iOZi;
 		}
 
-		private static qOZB.iOZi IAqW(BAW8.OAW4 margins)
+		private static qOZB.iOZi IAqW(BAW8.BoundingBox margins)
 		{
 			return new qOZB.iOZi
 			{
@@ -243,7 +243,7 @@ namespace DAqb
 		/// An empty text stores only one entry; the reader has to cope with the other two keys
 		/// being absent.
 		/// </summary>
-		public static qOZB.iOZi OAqZ(this SOWk.FOWa text)
+		public static qOZB.iOZi OAqZ(this SOWk.CacheableImageSource text)
 		{
 			if (text.IsEmpty())
 			{
@@ -272,7 +272,7 @@ namespace DAqb
 			};
 		}
 
-		public static qOZB.iOZi eAqD(this xAPw.dAPE point)
+		public static qOZB.iOZi eAqD(this global::Quaratia.Geometry.Vector2D point)
 		{
 			return new qOZB.iOZi
 			{
@@ -330,7 +330,7 @@ namespace DAqb
 			};
 		}
 
-		public static qOZB.iOZi MAqk(this QA5e.pA5n rect)
+		public static qOZB.iOZi MAqk(this global::Geometry.Rect rect)
 		{
 			return new qOZB.iOZi
 			{
@@ -353,7 +353,7 @@ namespace DAqb
 			};
 		}
 
-		public static qOZB.iOZi QAqR(this lMNp.XMN2 size)
+		public static qOZB.iOZi QAqR(this global::Geometry.Size2D size)
 		{
 			return new qOZB.iOZi
 			{
@@ -368,7 +368,7 @@ namespace DAqb
 			};
 		}
 
-		public static qOZB.iOZi RAqP(this BAW8.OAW4 margins)
+		public static qOZB.iOZi RAqP(this BAW8.BoundingBox margins)
 		{
 			return new qOZB.iOZi
 			{
@@ -440,19 +440,19 @@ namespace DAqb
 		}
 
 		/// <summary>
-		/// With no context given, QA5e.pA5n.WA4l is used. Only the two type names tested here are
+		/// With no context given, global::Geometry.Rect.Unit is used. Only the two type names tested here are
 		/// supported; any other stored brush gives null, not an exception.
 		/// </summary>
 		public static gAlY.qAlB LALg(object value, NA5v.GA5f context = null)
 		{
 			if (context == null)
 			{
-				context = (NA5v.GA5f)QA5e.pA5n.WA4l;
+				context = (NA5v.GA5f)global::Geometry.Rect.Unit;
 			}
 			string text = ((wORE.RORG)value).TypeName;
 			if (text == lLQ0.ELQe.ULf1(308620))
 			{
-				return new gMc8.QMc4(((xAsb.uAsj)value).Color);
+				return new global::QuaratiaRP.QMc4(((xAsb.uAsj)value).Color);
 			}
 			if (text == lLQ0.ELQe.ULf1(308726))
 			{
@@ -502,7 +502,7 @@ namespace DAqb
 		/// The options choose which version header is written, hIFR or rIFl, so readers can pick
 		/// the matching format.
 		/// </summary>
-		public static qOZB.iOZi UALU(this object text, hOS0.oOSe options = null)
+		public static qOZB.iOZi UALU(this object text, hOS0.ProjectObjectReference options = null)
 		{
 			qOZB.iOZi iOZi = new qOZB.iOZi();
 			qOZB.iOZi iOZi2 = iOZi;
@@ -563,7 +563,7 @@ namespace DAqb
 			bool valid;
 			if (rAqj.WALY())
 			{
-				valid = span.U1kN() is QOuy.rOuI;
+				valid = span.U1kN() is QOuy.InternalObjectReference;
 			}
 			else
 			{
@@ -577,16 +577,16 @@ namespace DAqb
 			iOZi.Add(lLQ0.ELQe.ULf1(95358), (jO6I.xO6V)(object)lLQ0.ELQe.ULf1(424164));
 			qOZB.iOZi iOZi2 = iOZi;
 			string key = lLQ0.ELQe.ULf1(108920);
-			QOuy.rOuI link;
+			QOuy.InternalObjectReference link;
 			if (!rAqj.WALY())
 			{
 				// When the mode is off, the stored object is wrapped so the same link type is
 				// always written.
-				link = new QOuy.rOuI((wORE.RORG)span.U1kN());
+				link = new QOuy.InternalObjectReference((wORE.RORG)span.U1kN());
 			}
 			else
 			{
-				link = (QOuy.rOuI)span.U1kN();
+				link = (QOuy.InternalObjectReference)span.U1kN();
 			}
 			iOZi2.Add(key, (jO6I.xO6V)link);
 			iOZi.Add(lLQ0.ELQe.ULf1(375452), (jO6I.xO6V)new gOKV.POKc((IEnumerable<jO6I.xO6V>)eVaz.mVap.Select<J1aX.q1aW, qOZB.iOZi>((IEnumerable<J1aX.q1aW>)((J1aX.q1aW)value).Inlines, new LVaf.gVah<J1aX.q1aW, qOZB.iOZi>(rAqj.FALA))));
@@ -672,7 +672,7 @@ namespace DAqb
 			}
 			UO8i.zO8b linkStyle = new UO8i.zO8b((cOam.GOad)null, lLQ0.ELQe.ULf1(424510), false);
 			linkStyle.Underline = true;
-			linkStyle.ForeGroundFill = new gMc8.QMc4(KABK.fABu.KA3L());
+			linkStyle.ForeGroundFill = new global::QuaratiaRP.QMc4(KABK.fABu.KA3L());
 			linkStyle.LOp6(new DOZ1.SOZy());
 			rAqj.LALm = linkStyle;
 			return linkStyle;

@@ -13,7 +13,7 @@ using y90;
 
 namespace DLi
 {
-    public class ELX : fLG
+    public class ELX : EditBase
     {
         private readonly h9Q newPreviewMap;
         private readonly h9Q oldPreviewMap;

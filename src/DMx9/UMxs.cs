@@ -14,31 +14,31 @@ internal class UMxs : CA2X.YA2W {
     /// Unit-box triangle with its apex at top centre, used as-is when the inset is zero. It is
     /// shared static data, so callers must not modify the returned list.
     /// </summary>
-    internal static readonly List<xAPw.dAPE> GMxo = new List<xAPw.dAPE>() {
-        new xAPw.dAPE(0.5, 0),
-        new xAPw.dAPE(1, 1),
-        new xAPw.dAPE(0, 1),
+    internal static readonly List<global::Quaratia.Geometry.Vector2D> GMxo = new List<global::Quaratia.Geometry.Vector2D>() {
+        new global::Quaratia.Geometry.Vector2D(0.5, 0),
+        new global::Quaratia.Geometry.Vector2D(1, 1),
+        new global::Quaratia.Geometry.Vector2D(0, 1),
     };
 
     /// <summary>
     /// Unit-box right triangle (bottom-left, top-right, bottom-right), returned as-is when the
     /// inset is zero. It is shared and must not be modified.
     /// </summary>
-    internal static readonly List<xAPw.dAPE> eMxQ = new List<xAPw.dAPE>() {
-        new xAPw.dAPE(0, 1),
-        new xAPw.dAPE(1, 0),
-        new xAPw.dAPE(1, 1),
+    internal static readonly List<global::Quaratia.Geometry.Vector2D> eMxQ = new List<global::Quaratia.Geometry.Vector2D>() {
+        new global::Quaratia.Geometry.Vector2D(0, 1),
+        new global::Quaratia.Geometry.Vector2D(1, 0),
+        new global::Quaratia.Geometry.Vector2D(1, 1),
     };
 
     /// <summary>
     /// Unit-box diamond touching the middle of each bounds edge, returned as-is when the inset is
     /// zero. It is shared and must not be modified.
     /// </summary>
-    internal static readonly List<xAPw.dAPE> VMxf = new List<xAPw.dAPE>() {
-        new xAPw.dAPE(0, 0.5),
-        new xAPw.dAPE(0.5, 0),
-        new xAPw.dAPE(1, 0.5),
-        new xAPw.dAPE(0.5, 1),
+    internal static readonly List<global::Quaratia.Geometry.Vector2D> VMxf = new List<global::Quaratia.Geometry.Vector2D>() {
+        new global::Quaratia.Geometry.Vector2D(0, 0.5),
+        new global::Quaratia.Geometry.Vector2D(0.5, 0),
+        new global::Quaratia.Geometry.Vector2D(1, 0.5),
+        new global::Quaratia.Geometry.Vector2D(0.5, 1),
     };
 
     private static UMxs sharedInstance;
@@ -61,10 +61,10 @@ internal class UMxs : CA2X.YA2W {
 
         // Converts every stroke run now in aAzE, including any added earlier, into rendered
         // segment lists.
-        this.yAz3.AddRange(eVaz.mVap.Select<List<iA8Z.nA8X>, List<AAfl.fAfK.iqrn>>(
+        this.yAz3.AddRange(eVaz.mVap.Select<List<iA8Z.nA8X>, List<AAfl.ShapePath.PathSegment>>(
             (IEnumerable<List<iA8Z.nA8X>>)this.aAzE,
             (List<iA8Z.nA8X> strokeRun) => {
-                return eVaz.mVap.lVD1<AAfl.fAfK.iqrn>(eVaz.mVap.Select<iA8Z.nA8X, AAfl.fAfK.iqrn>(
+                return eVaz.mVap.lVD1<AAfl.ShapePath.PathSegment>(eVaz.mVap.Select<iA8Z.nA8X, AAfl.ShapePath.PathSegment>(
                     (IEnumerable<iA8Z.nA8X>)strokeRun,
                     (iA8Z.nA8X segment) => { return segment.cFNd(); }
                 ));
@@ -78,7 +78,7 @@ internal class UMxs : CA2X.YA2W {
 
             _reversedSegments = this.GetInsetSegments(this.eAzo, true);
 
-            this.yAz3.Add(eVaz.mVap.lVD1<AAfl.fAfK.iqrn>(eVaz.mVap.Select<iA8Z.nA8X, AAfl.fAfK.iqrn>(
+            this.yAz3.Add(eVaz.mVap.lVD1<AAfl.ShapePath.PathSegment>(eVaz.mVap.Select<iA8Z.nA8X, AAfl.ShapePath.PathSegment>(
                 _reversedSegments,
                 (iA8Z.nA8X segment) => { return segment.cFNd(); }
             )));
@@ -95,7 +95,7 @@ internal class UMxs : CA2X.YA2W {
     // UMxs.GetInsetSegments
     //------------------------------------------------------------------------------
     private IEnumerable<iA8Z.nA8X> GetInsetSegments(double inset, bool reverse) {
-        QA5e.pA5n _bounds;
+        global::Geometry.Rect _bounds;
 
         _bounds = this.yAzV();
 
@@ -104,7 +104,7 @@ internal class UMxs : CA2X.YA2W {
         double _insetX = inset / _bounds.Width;
         double _insetY = inset / _bounds.Height;
 
-        IEnumerable<xAPw.dAPE> _points;
+        IEnumerable<global::Quaratia.Geometry.Vector2D> _points;
 
         _points = null;
 
@@ -154,25 +154,25 @@ internal class UMxs : CA2X.YA2W {
                 // Left and right triangles are built from the upward triangle with swapped axes,
                 // then rotated by FApQ or cApf. Swapping makes the inset use the dimension that
                 // becomes the base after rotation.
-                _points = eVaz.mVap.Select<xAPw.dAPE, xAPw.dAPE>(
+                _points = eVaz.mVap.Select<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(
                     GetTrianglePoints(_bounds, inset, true),
-                    (xAPw.dAPE pn) => { return CA2X.YA2W.FApQ(pn); }
+                    (global::Quaratia.Geometry.Vector2D pn) => { return CA2X.YA2W.FApQ(pn); }
                 );
                 break;
 
             case  Quaratia.Platform.Shape.TriangleDown:
                 // The downward triangle is the upward one, built with unswapped axes and then
                 // mapped by wApm.
-                _points = eVaz.mVap.Select<xAPw.dAPE, xAPw.dAPE>(
+                _points = eVaz.mVap.Select<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(
                     GetTrianglePoints(_bounds, inset, false),
-                    (xAPw.dAPE pn) => { return CA2X.YA2W.wApm(pn); }
+                    (global::Quaratia.Geometry.Vector2D pn) => { return CA2X.YA2W.wApm(pn); }
                 );
                 break;
 
             case  Quaratia.Platform.Shape.TriangleLeft:
-                _points = eVaz.mVap.Select<xAPw.dAPE, xAPw.dAPE>(
+                _points = eVaz.mVap.Select<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(
                     GetTrianglePoints(_bounds, inset, true),
-                    (xAPw.dAPE pn) => { return CA2X.YA2W.cApf(pn); }
+                    (global::Quaratia.Geometry.Vector2D pn) => { return CA2X.YA2W.cApf(pn); }
                 );
                 break;
 
@@ -193,22 +193,22 @@ internal class UMxs : CA2X.YA2W {
                 // together with the centre offset (half the size). The result is then converted
                 // back to a fraction. For example, a width of 100 gives 37, which is 0.37 again if
                 // DAvQ leaves it unchanged.
-                QA5e.pA5n _current = this.yAzV();
+                global::Geometry.Rect _current = this.yAzV();
 
                 // Without YFcA, the cross falls back to the default 0.37 arms.
                 if (_current.YFcA() == true) {
                     _current = this.yAzV();
-                    xAPw.dAPE _center = _current.Center;
+                    global::Quaratia.Geometry.Vector2D _center = _current.Center;
                     _current = this.yAzV();
-                    xAPw.dAPE _offset = _center - _current.Location;
+                    global::Quaratia.Geometry.Vector2D _offset = _center - _current.Location;
                     double _armRatioX = 0.37;
                     _current = this.yAzV();
-                    double _armWidth = AAfl.fAfK.DAvQ(_armRatioX * _current.Width, _offset.X, 0, true);
+                    double _armWidth = AAfl.ShapePath.DAvQ(_armRatioX * _current.Width, _offset.X, 0, true);
                     _current = this.yAzV();
                     double _armX = _armWidth / _current.Width;
                     double _armRatioY = 0.37;
                     _current = this.yAzV();
-                    double _armHeight = AAfl.fAfK.DAvQ(_armRatioY * _current.Height, _offset.Y, 0, true);
+                    double _armHeight = AAfl.ShapePath.DAvQ(_armRatioY * _current.Height, _offset.Y, 0, true);
                     _current = this.yAzV();
                     double _armY = _armHeight / _current.Height;
                     _points = BMxi((NA5v.GA5f)_bounds, inset, _armX, _armY);
@@ -220,15 +220,15 @@ internal class UMxs : CA2X.YA2W {
                 break;
         }
 
-        List<xAPw.dAPE> _pointList;
-        List<xAPw.dAPE> _reversed;
+        List<global::Quaratia.Geometry.Vector2D> _pointList;
+        List<global::Quaratia.Geometry.Vector2D> _reversed;
 
-        _pointList = eVaz.mVap.lVD1<xAPw.dAPE>(_points);
+        _pointList = eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(_points);
 
         // Builds a separate reversed list instead of reversing in place. The points may be one of
         // the shared static templates, which must stay unchanged.
         if (reverse) {
-            _reversed = new List<xAPw.dAPE>(_pointList.Count);
+            _reversed = new List<global::Quaratia.Geometry.Vector2D>(_pointList.Count);
             for (int i = _pointList.Count - 1; i >= 0; i--) {
                 _reversed.Add(_pointList[i]);
             }
@@ -239,7 +239,7 @@ internal class UMxs : CA2X.YA2W {
         // box padded by one inset on each side means the inward offset overshot, for example on a
         // shape too small for the inset. In that case no segments are drawn.
         if (tVuE.XVuG.cVuv(inset, 0.00001) == false && inset > 0) {
-            foreach (xAPw.dAPE _point in _pointList) {
+            foreach (global::Quaratia.Geometry.Vector2D _point in _pointList) {
                 if (_point.X < (-_insetX) || 1 + _insetX < _point.X || _point.Y < (-_insetY) || 1 + _insetY < _point.Y) {
                     return new List<iA8Z.nA8X>();
                 }
@@ -252,7 +252,7 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.GetTrianglePoints
     //------------------------------------------------------------------------------
-    private static IEnumerable<xAPw.dAPE> GetTrianglePoints(object bounds, double inset, bool swapAxes) {
+    private static IEnumerable<global::Quaratia.Geometry.Vector2D> GetTrianglePoints(object bounds, double inset, bool swapAxes) {
         // With a near-zero inset, the static template is returned without any arithmetic.
         if (tVuE.XVuG.cVuv(inset, 0.00001)) {
             return GMxo;
@@ -275,12 +275,12 @@ internal class UMxs : CA2X.YA2W {
         double _baseInset = inset / _baseSize;
         double _baseY = 1 - _baseInset;
 
-        xAPw.dAPE _lineStart;
-        xAPw.dAPE _lineEnd;
+        global::Quaratia.Geometry.Vector2D _lineStart;
+        global::Quaratia.Geometry.Vector2D _lineEnd;
 
         // Offsets the right sloped edge, from (0.5,0) to (1,1), inward. The base inset is applied
         // along y.
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(0.5, 0), new xAPw.dAPE(1, 1)), inset / _sideSize, _baseInset, out _lineStart, out _lineEnd, true);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0.5, 0), new global::Quaratia.Geometry.Vector2D(1, 1)), inset / _sideSize, _baseInset, out _lineStart, out _lineEnd, true);
 
         // Where the offset edge meets the inset base line gives the base corner. 1 minus that
         // value is the mirrored left corner, because the triangle is symmetric about x = 0.5.
@@ -289,11 +289,11 @@ internal class UMxs : CA2X.YA2W {
         // original apex at 0.
         double _apexY = CA2X.YA2W.mAp9(_lineStart, _lineEnd, 0.5);
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(0.5, _apexY));
-        _result.Add(new xAPw.dAPE(1 - _baseX, _baseY));
-        _result.Add(new xAPw.dAPE(_baseX, _baseY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(0.5, _apexY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(1 - _baseX, _baseY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_baseX, _baseY));
 
         return _result;
     }
@@ -301,7 +301,7 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.OMxj
     //------------------------------------------------------------------------------
-    internal static IEnumerable<xAPw.dAPE> OMxj(int pointCount) {
+    internal static IEnumerable<global::Quaratia.Geometry.Vector2D> OMxj(int pointCount) {
         // With pointCount = 5: skip = 2, step = 72°, angleA = 54°, angleB = −18° and angleC =
         // −162°. The chord from the top to A and the chord from B to C cross at an inner vertex of
         // the star.
@@ -311,27 +311,27 @@ internal class UMxs : CA2X.YA2W {
         double _angleB = -System.Math.PI / 2 + _step * 1;
         double _angleC = _angleB - (_step * _skip);
 
-        xAPw.dAPE _top = new xAPw.dAPE(
+        global::Quaratia.Geometry.Vector2D _top = new global::Quaratia.Geometry.Vector2D(
             System.Math.Cos(-System.Math.PI / 2),
             System.Math.Sin(-System.Math.PI / 2)
         );
 
-        xAPw.dAPE _pointA = new xAPw.dAPE(
+        global::Quaratia.Geometry.Vector2D _pointA = new global::Quaratia.Geometry.Vector2D(
             System.Math.Cos(_angleA),
             System.Math.Sin(_angleA)
         );
 
-        xAPw.dAPE _pointB = new xAPw.dAPE(
+        global::Quaratia.Geometry.Vector2D _pointB = new global::Quaratia.Geometry.Vector2D(
             System.Math.Cos(_angleB),
             System.Math.Sin(_angleB)
         );
 
-        xAPw.dAPE _pointC = new xAPw.dAPE(
+        global::Quaratia.Geometry.Vector2D _pointC = new global::Quaratia.Geometry.Vector2D(
             System.Math.Cos(_angleC),
             System.Math.Sin(_angleC)
         );
 
-        xAPw.dAPE _intersection = eAZd.PAZt.YAZS(
+        global::Quaratia.Geometry.Vector2D _intersection = eAZd.PAZt.YAZS(
             _top, _pointA, _pointB, _pointC
         );
 
@@ -339,7 +339,7 @@ internal class UMxs : CA2X.YA2W {
         // The outer radius is 1.
         double _innerRadius = System.Math.Sqrt(_intersection.X * _intersection.X + _intersection.Y * _intersection.Y);
 
-        xAPw.dAPE[] _result = new xAPw.dAPE[2 * pointCount];
+        global::Quaratia.Geometry.Vector2D[] _result = new global::Quaratia.Geometry.Vector2D[2 * pointCount];
 
         double _angle = -System.Math.PI / 2;
         double _halfStep = System.Math.PI / pointCount;
@@ -347,7 +347,7 @@ internal class UMxs : CA2X.YA2W {
         for (int i = 0; i < pointCount; i++) {
             // The circle is mapped to the unit box with 0.5 + 0.5·cos/sin, so outer points touch
             // the bounds edges.
-            _result[2 * i] = new xAPw.dAPE(
+            _result[2 * i] = new global::Quaratia.Geometry.Vector2D(
                 0.5 + 0.5 * System.Math.Cos(_angle),
                 0.5 + 0.5 * System.Math.Sin(_angle)
             );
@@ -356,7 +356,7 @@ internal class UMxs : CA2X.YA2W {
 
             // Inner points sit half a step past each outer point and are scaled by the inner
             // radius.
-            _result[2 * i + 1] = new xAPw.dAPE(
+            _result[2 * i + 1] = new global::Quaratia.Geometry.Vector2D(
                 0.5 + 0.5 * System.Math.Cos(_angle) * _innerRadius,
                 0.5 + 0.5 * System.Math.Sin(_angle) * _innerRadius
             );
@@ -370,8 +370,8 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.GetStarPoints
     //------------------------------------------------------------------------------
-    private static IEnumerable<xAPw.dAPE> GetStarPoints(object bounds, double inset) {
-        IEnumerable<xAPw.dAPE> _starPoints;
+    private static IEnumerable<global::Quaratia.Geometry.Vector2D> GetStarPoints(object bounds, double inset) {
+        IEnumerable<global::Quaratia.Geometry.Vector2D> _starPoints;
 
         _starPoints = OMxj(5);
 
@@ -381,9 +381,9 @@ internal class UMxs : CA2X.YA2W {
 
         // Inset stars are offset by YApF, which works on the whole polygon. The final true
         // argument differs from the cross, which passes false.
-        IAJY.aAJB[] _junctions = CA2X.YA2W.YApF(eVaz.mVap.lVD1<xAPw.dAPE>(_starPoints), bounds, inset, true);
+        IAJY.aAJB[] _junctions = CA2X.YA2W.YApF(eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(_starPoints), bounds, inset, true);
 
-        return eVaz.mVap.Select<IAJY.aAJB, xAPw.dAPE>(
+        return eVaz.mVap.Select<IAJY.aAJB, global::Quaratia.Geometry.Vector2D>(
             (IEnumerable<IAJY.aAJB>)_junctions,
             (IAJY.aAJB junction) => { return junction.GAJt; }
         );
@@ -392,7 +392,7 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.BMxi
     //------------------------------------------------------------------------------
-    internal static IEnumerable<xAPw.dAPE> BMxi(NA5v.GA5f bounds = null, double inset = 0, double armX = 0.37, double armY = 0.37) {
+    internal static IEnumerable<global::Quaratia.Geometry.Vector2D> BMxi(NA5v.GA5f bounds = null, double inset = 0, double armX = 0.37, double armY = 0.37) {
         double _left = 0.37;
         double _right = 0.63;
         double _top = 0.37;
@@ -410,22 +410,22 @@ internal class UMxs : CA2X.YA2W {
             _bottom = 1 - armY;
         }
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(_left, 0));
-        _result.Add(new xAPw.dAPE(_left, _top));
-        _result.Add(new xAPw.dAPE(0, _top));
-        _result.Add(new xAPw.dAPE(0, _bottom));
-        _result.Add(new xAPw.dAPE(_left, _bottom));
-        _result.Add(new xAPw.dAPE(_left, 1));
-        _result.Add(new xAPw.dAPE(_right, 1));
-        _result.Add(new xAPw.dAPE(_right, _bottom));
-        _result.Add(new xAPw.dAPE(1, _bottom));
-        _result.Add(new xAPw.dAPE(1, _top));
-        _result.Add(new xAPw.dAPE(_right, _top));
-        _result.Add(new xAPw.dAPE(_right, 0));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_left, 0));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_left, _top));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(0, _top));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(0, _bottom));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_left, _bottom));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_left, 1));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_right, 1));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_right, _bottom));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(1, _bottom));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(1, _top));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_right, _top));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_right, 0));
 
-        List<xAPw.dAPE> _crossPoints = _result;
+        List<global::Quaratia.Geometry.Vector2D> _crossPoints = _result;
 
         if (tVuE.XVuG.cVuv(inset, 0.00001)) {
             return _crossPoints;
@@ -433,9 +433,9 @@ internal class UMxs : CA2X.YA2W {
 
         // The cross is inset by YApF with the bounds. A null bounds argument only reaches this
         // point if the inset is non-zero.
-        IAJY.aAJB[] _junctions = CA2X.YA2W.YApF(eVaz.mVap.lVD1<xAPw.dAPE>(_crossPoints), bounds, inset, false);
+        IAJY.aAJB[] _junctions = CA2X.YA2W.YApF(eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(_crossPoints), bounds, inset, false);
 
-        return eVaz.mVap.Select<IAJY.aAJB, xAPw.dAPE>(
+        return eVaz.mVap.Select<IAJY.aAJB, global::Quaratia.Geometry.Vector2D>(
             (IEnumerable<IAJY.aAJB>)_junctions,
             (IAJY.aAJB junction) => { return junction.GAJt; }
         );
@@ -444,33 +444,33 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.hMxB
     //------------------------------------------------------------------------------
-    internal static IEnumerable<xAPw.dAPE> hMxB(object shape, double insetX = 0, double insetY = 0) {
+    internal static IEnumerable<global::Quaratia.Geometry.Vector2D> hMxB(object shape, double insetX = 0, double insetY = 0) {
         double _arrowX = 0.3;
         double _stemY = 0.27;
 
         if (shape != null) {
-            xAPw.dAPE _handle = ((NMgO.IMgU)shape).hMgY[SmartPoint.RightArrow];
+            global::Quaratia.Geometry.Vector2D _handle = ((NMgO.IMgU)shape).hMgY[SmartPoint.RightArrow];
             _stemY = _handle.Y;
             // The handle X is measured from the left, so the head depth from the mirrored side is
             // 1 − X.
             _arrowX = 1 - _handle.X;
         }
 
-        return eVaz.mVap.Select<xAPw.dAPE, xAPw.dAPE>(
+        return eVaz.mVap.Select<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(
             UMxs.GetLeftArrowPoints(_arrowX, _stemY, insetX, insetY),
-            (xAPw.dAPE pn) => { return CA2X.YA2W.QAph(pn); }
+            (global::Quaratia.Geometry.Vector2D pn) => { return CA2X.YA2W.QAph(pn); }
         );
     }
 
     //------------------------------------------------------------------------------
     // UMxs.EMxY
     //------------------------------------------------------------------------------
-    internal static IEnumerable<xAPw.dAPE> EMxY(object shape, double insetX = 0, double insetY = 0) {
+    internal static IEnumerable<global::Quaratia.Geometry.Vector2D> EMxY(object shape, double insetX = 0, double insetY = 0) {
         double _arrowX = 0.3;
         double _stemY = 0.27;
 
         if (shape != null) {
-            xAPw.dAPE _handle = ((NMgO.IMgU)shape).hMgY[SmartPoint.LeftArrow];
+            global::Quaratia.Geometry.Vector2D _handle = ((NMgO.IMgU)shape).hMgY[SmartPoint.LeftArrow];
             _stemY = _handle.Y;
             _arrowX = _handle.X;
         }
@@ -481,20 +481,20 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.GetLeftArrowPoints
     //------------------------------------------------------------------------------
-    private static IEnumerable<xAPw.dAPE> GetLeftArrowPoints(double arrowX, double stemY, double insetX = 0.0, double insetY = 0.0) {
+    private static IEnumerable<global::Quaratia.Geometry.Vector2D> GetLeftArrowPoints(double arrowX, double stemY, double insetX = 0.0, double insetY = 0.0) {
         // Only insetX is tested for zero. insetY is then assumed to be zero as well.
         if (tVuE.XVuG.cVuv(insetX, 0.00001)) {
             double _stemBottom = 1 - stemY;
 
-            List<xAPw.dAPE> _outline = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
 
-            _outline.Add(new xAPw.dAPE(0.0, 0.5));
-            _outline.Add(new xAPw.dAPE(arrowX, 0.0));
-            _outline.Add(new xAPw.dAPE(arrowX, stemY));
-            _outline.Add(new xAPw.dAPE(1, stemY));
-            _outline.Add(new xAPw.dAPE(1, _stemBottom));
-            _outline.Add(new xAPw.dAPE(arrowX, _stemBottom));
-            _outline.Add(new xAPw.dAPE(arrowX, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(0.0, 0.5));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(arrowX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(arrowX, stemY));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1, stemY));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1, _stemBottom));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(arrowX, _stemBottom));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(arrowX, 1));
 
             return _outline;
         }
@@ -503,11 +503,11 @@ internal class UMxs : CA2X.YA2W {
         double _top = System.Math.Min(stemY + insetY, 0.5);
         double _bottom = 1 - _top;
 
-        xAPw.dAPE _lineStart;
-        xAPw.dAPE _lineEnd;
+        global::Quaratia.Geometry.Vector2D _lineStart;
+        global::Quaratia.Geometry.Vector2D _lineEnd;
 
         // Offsets the upper head edge, from the tip (0,0.5) to (arrowX,0), inward.
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(0, 0.5), new xAPw.dAPE(arrowX, 0)), insetX, insetY, out _lineStart, out _lineEnd, true);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0, 0.5), new global::Quaratia.Geometry.Vector2D(arrowX, 0)), insetX, insetY, out _lineStart, out _lineEnd, true);
 
         double _tipX = CA2X.YA2W.HApH(_lineStart, _lineEnd, 0.5);
 
@@ -521,25 +521,25 @@ internal class UMxs : CA2X.YA2W {
         // If the inset tip passes the head-stem line, the head has vanished and only the inset
         // stem rectangle is returned.
         if (_tipX > _headX) {
-            List<xAPw.dAPE> _stemOnly = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> _stemOnly = new List<global::Quaratia.Geometry.Vector2D>();
 
-            _stemOnly.Add(new xAPw.dAPE(_rightX, _top));
-            _stemOnly.Add(new xAPw.dAPE(_rightX, _bottom));
-            _stemOnly.Add(new xAPw.dAPE(insetX, _bottom));
-            _stemOnly.Add(new xAPw.dAPE(insetX, _top));
+            _stemOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _top));
+            _stemOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _bottom));
+            _stemOnly.Add(new global::Quaratia.Geometry.Vector2D(insetX, _bottom));
+            _stemOnly.Add(new global::Quaratia.Geometry.Vector2D(insetX, _top));
 
             return _stemOnly;
         }
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(_tipX, 0.5));
-        _result.Add(new xAPw.dAPE(_headX, _headY));
-        _result.Add(new xAPw.dAPE(_headX, _top));
-        _result.Add(new xAPw.dAPE(_rightX, _top));
-        _result.Add(new xAPw.dAPE(_rightX, _bottom));
-        _result.Add(new xAPw.dAPE(_headX, _bottom));
-        _result.Add(new xAPw.dAPE(_headX, 1 - _headY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_tipX, 0.5));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_headX, _headY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_headX, _top));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _top));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _bottom));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_headX, _bottom));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_headX, 1 - _headY));
 
         return _result;
     }
@@ -547,15 +547,15 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.EMxG
     //------------------------------------------------------------------------------
-    internal static IEnumerable<xAPw.dAPE> EMxG(object shape, double insetX = 0, double insetY = 0) {
+    internal static IEnumerable<global::Quaratia.Geometry.Vector2D> EMxG(object shape, double insetX = 0, double insetY = 0) {
         double _leftArrowX = 0.3;
         double _rightArrowX = 0.7;
         double _stemY = 0.27;
 
         if (shape != null) {
-            Dictionary<SmartPoint, xAPw.dAPE> _handles = ((NMgO.IMgU)shape).hMgY;
-            xAPw.dAPE _leftHandle = _handles[SmartPoint.LeftDoubleArrow];
-            xAPw.dAPE _rightHandle = _handles[SmartPoint.RightDoubleArrow];
+            Dictionary<SmartPoint, global::Quaratia.Geometry.Vector2D> _handles = ((NMgO.IMgU)shape).hMgY;
+            global::Quaratia.Geometry.Vector2D _leftHandle = _handles[SmartPoint.LeftDoubleArrow];
+            global::Quaratia.Geometry.Vector2D _rightHandle = _handles[SmartPoint.RightDoubleArrow];
             _leftArrowX = _leftHandle.X;
             _rightArrowX = _rightHandle.X;
             _stemY = _leftHandle.Y;
@@ -565,18 +565,18 @@ internal class UMxs : CA2X.YA2W {
         if (tVuE.XVuG.cVuv(insetX, 0.00001)) {
             double _stemBottom = 1 - _stemY;
 
-            List<xAPw.dAPE> _outline = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
 
-            _outline.Add(new xAPw.dAPE(0.0, 0.5));
-            _outline.Add(new xAPw.dAPE(_leftArrowX, 0.0));
-            _outline.Add(new xAPw.dAPE(_leftArrowX, _stemY));
-            _outline.Add(new xAPw.dAPE(_rightArrowX, _stemY));
-            _outline.Add(new xAPw.dAPE(_rightArrowX, 0.0));
-            _outline.Add(new xAPw.dAPE(1, 0.5));
-            _outline.Add(new xAPw.dAPE(_rightArrowX, 1));
-            _outline.Add(new xAPw.dAPE(_rightArrowX, _stemBottom));
-            _outline.Add(new xAPw.dAPE(_leftArrowX, _stemBottom));
-            _outline.Add(new xAPw.dAPE(_leftArrowX, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(0.0, 0.5));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_leftArrowX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_leftArrowX, _stemY));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_rightArrowX, _stemY));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_rightArrowX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1, 0.5));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_rightArrowX, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_rightArrowX, _stemBottom));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_leftArrowX, _stemBottom));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_leftArrowX, 1));
 
             return _outline;
         }
@@ -584,10 +584,10 @@ internal class UMxs : CA2X.YA2W {
         double _top = System.Math.Min(_stemY + insetY, 0.5);
         double _bottom = 1 - _top;
 
-        xAPw.dAPE _leftStart;
-        xAPw.dAPE _leftEnd;
+        global::Quaratia.Geometry.Vector2D _leftStart;
+        global::Quaratia.Geometry.Vector2D _leftEnd;
 
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(0, 0.5), new xAPw.dAPE(_leftArrowX, 0)), insetX, insetY, out _leftStart, out _leftEnd, true);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0, 0.5), new global::Quaratia.Geometry.Vector2D(_leftArrowX, 0)), insetX, insetY, out _leftStart, out _leftEnd, true);
 
         double _leftTipX = CA2X.YA2W.HApH(_leftStart, _leftEnd, 0.5);
 
@@ -597,7 +597,7 @@ internal class UMxs : CA2X.YA2W {
 
         // The right head is offset the same way. The false flag offsets to the other side, because
         // this edge runs in the mirrored direction.
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(1, 0.5), new xAPw.dAPE(_rightArrowX, 0)), insetX, insetY, out xAPw.dAPE _rightStart, out xAPw.dAPE _rightEnd, false);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(1, 0.5), new global::Quaratia.Geometry.Vector2D(_rightArrowX, 0)), insetX, insetY, out global::Quaratia.Geometry.Vector2D _rightStart, out global::Quaratia.Geometry.Vector2D _rightEnd, false);
 
         double _rightTipX = CA2X.YA2W.HApH(_rightStart, _rightEnd, 0.5);
 
@@ -616,56 +616,56 @@ internal class UMxs : CA2X.YA2W {
             if (_rightCollapsed) {
                 double _rightX = 1 - insetX;
 
-                List<xAPw.dAPE> _stemOnly = new List<xAPw.dAPE>();
+                List<global::Quaratia.Geometry.Vector2D> _stemOnly = new List<global::Quaratia.Geometry.Vector2D>();
 
-                _stemOnly.Add(new xAPw.dAPE(_rightX, _top));
-                _stemOnly.Add(new xAPw.dAPE(_rightX, _bottom));
-                _stemOnly.Add(new xAPw.dAPE(insetX, _bottom));
-                _stemOnly.Add(new xAPw.dAPE(insetX, _top));
+                _stemOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _top));
+                _stemOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _bottom));
+                _stemOnly.Add(new global::Quaratia.Geometry.Vector2D(insetX, _bottom));
+                _stemOnly.Add(new global::Quaratia.Geometry.Vector2D(insetX, _top));
 
                 return _stemOnly;
             }
 
-            List<xAPw.dAPE> _rightHeadOnly = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> _rightHeadOnly = new List<global::Quaratia.Geometry.Vector2D>();
 
-            _rightHeadOnly.Add(new xAPw.dAPE(insetX, _top));
-            _rightHeadOnly.Add(new xAPw.dAPE(_rightHeadX, _top));
-            _rightHeadOnly.Add(new xAPw.dAPE(_rightHeadX, _rightHeadY));
-            _rightHeadOnly.Add(new xAPw.dAPE(_rightTipX, 0.5));
-            _rightHeadOnly.Add(new xAPw.dAPE(_rightHeadX, 1 - _rightHeadY));
-            _rightHeadOnly.Add(new xAPw.dAPE(_rightHeadX, _bottom));
-            _rightHeadOnly.Add(new xAPw.dAPE(insetX, _bottom));
+            _rightHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(insetX, _top));
+            _rightHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightHeadX, _top));
+            _rightHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightHeadX, _rightHeadY));
+            _rightHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightTipX, 0.5));
+            _rightHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightHeadX, 1 - _rightHeadY));
+            _rightHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightHeadX, _bottom));
+            _rightHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(insetX, _bottom));
 
             return _rightHeadOnly;
         }
         else if (_rightCollapsed) {
             double _rightX = 1 - insetX;
 
-            List<xAPw.dAPE> _leftHeadOnly = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> _leftHeadOnly = new List<global::Quaratia.Geometry.Vector2D>();
 
-            _leftHeadOnly.Add(new xAPw.dAPE(_leftTipX, 0.5));
-            _leftHeadOnly.Add(new xAPw.dAPE(_leftHeadX, _leftHeadY));
-            _leftHeadOnly.Add(new xAPw.dAPE(_leftHeadX, _top));
-            _leftHeadOnly.Add(new xAPw.dAPE(_rightX, _top));
-            _leftHeadOnly.Add(new xAPw.dAPE(_rightX, _bottom));
-            _leftHeadOnly.Add(new xAPw.dAPE(_leftHeadX, _bottom));
-            _leftHeadOnly.Add(new xAPw.dAPE(_leftHeadX, 1 - _leftHeadY));
+            _leftHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_leftTipX, 0.5));
+            _leftHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_leftHeadX, _leftHeadY));
+            _leftHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_leftHeadX, _top));
+            _leftHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _top));
+            _leftHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _bottom));
+            _leftHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_leftHeadX, _bottom));
+            _leftHeadOnly.Add(new global::Quaratia.Geometry.Vector2D(_leftHeadX, 1 - _leftHeadY));
 
             return _leftHeadOnly;
         }
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(_leftTipX, 0.5));
-        _result.Add(new xAPw.dAPE(_leftHeadX, _leftHeadY));
-        _result.Add(new xAPw.dAPE(_leftHeadX, _top));
-        _result.Add(new xAPw.dAPE(_rightHeadX, _top));
-        _result.Add(new xAPw.dAPE(_rightHeadX, _rightHeadY));
-        _result.Add(new xAPw.dAPE(_rightTipX, 0.5));
-        _result.Add(new xAPw.dAPE(_rightHeadX, 1 - _rightHeadY));
-        _result.Add(new xAPw.dAPE(_rightHeadX, _bottom));
-        _result.Add(new xAPw.dAPE(_leftHeadX, _bottom));
-        _result.Add(new xAPw.dAPE(_leftHeadX, 1 - _leftHeadY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_leftTipX, 0.5));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_leftHeadX, _leftHeadY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_leftHeadX, _top));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_rightHeadX, _top));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_rightHeadX, _rightHeadY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_rightTipX, 0.5));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_rightHeadX, 1 - _rightHeadY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_rightHeadX, _bottom));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_leftHeadX, _bottom));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_leftHeadX, 1 - _leftHeadY));
 
         return _result;
     }
@@ -673,7 +673,7 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.GetRightTrianglePoints
     //------------------------------------------------------------------------------
-    private static IEnumerable<xAPw.dAPE> GetRightTrianglePoints(object bounds, double inset = 0) {
+    private static IEnumerable<global::Quaratia.Geometry.Vector2D> GetRightTrianglePoints(object bounds, double inset = 0) {
         if (tVuE.XVuG.cVuv(inset, 0.00001)) {
             return eMxQ;
         }
@@ -683,23 +683,23 @@ internal class UMxs : CA2X.YA2W {
 
         double _baseY = 1 - _insetY;
 
-        xAPw.dAPE _lineStart;
-        xAPw.dAPE _lineEnd;
+        global::Quaratia.Geometry.Vector2D _lineStart;
+        global::Quaratia.Geometry.Vector2D _lineEnd;
 
         // Offsets the hypotenuse toward the inside. The triangle lies on its lower-left side,
         // hence the false flag.
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(1, 1), new xAPw.dAPE(0, 0)), _insetX, _insetY, out _lineStart, out _lineEnd, false);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(1, 1), new global::Quaratia.Geometry.Vector2D(0, 0)), _insetX, _insetY, out _lineStart, out _lineEnd, false);
 
         // The corners lie where the offset hypotenuse meets the inset base (y = 1 − insetY) and
         // the inset left side (x = insetX).
         double _baseX = CA2X.YA2W.HApH(_lineStart, _lineEnd, _baseY);
         double _topY = CA2X.YA2W.mAp9(_lineStart, _lineEnd, _insetX);
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(_insetX, _topY));
-        _result.Add(new xAPw.dAPE(_insetX, _baseY));
-        _result.Add(new xAPw.dAPE(_baseX, _baseY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_insetX, _topY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_insetX, _baseY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_baseX, _baseY));
 
         return _result;
     }
@@ -707,7 +707,7 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.TMxw
     //------------------------------------------------------------------------------
-    internal static IEnumerable<xAPw.dAPE> TMxw(object bounds, double ratio, double inset = 0) {
+    internal static IEnumerable<global::Quaratia.Geometry.Vector2D> TMxw(object bounds, double ratio, double inset = 0) {
         double _cornerX = CA2X.YA2W.EApG(((NA5v.GA5f)bounds).mFcV(), ratio);
         double _cornerY = CA2X.YA2W.cApE(((NA5v.GA5f)bounds).mFcV(), ratio);
 
@@ -715,16 +715,16 @@ internal class UMxs : CA2X.YA2W {
             double _farX = 1 - _cornerX;
             double _farY = 1 - _cornerY;
 
-            List<xAPw.dAPE> _outline = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
 
-            _outline.Add(new xAPw.dAPE(_cornerX, 0.0));
-            _outline.Add(new xAPw.dAPE(_farX, 0.0));
-            _outline.Add(new xAPw.dAPE(1, _cornerY));
-            _outline.Add(new xAPw.dAPE(1, _farY));
-            _outline.Add(new xAPw.dAPE(_farX, 1));
-            _outline.Add(new xAPw.dAPE(_cornerX, 1));
-            _outline.Add(new xAPw.dAPE(0.0, _farY));
-            _outline.Add(new xAPw.dAPE(0.0, _cornerY));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_farX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1, _cornerY));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1, _farY));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_farX, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_cornerX, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(0.0, _farY));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(0.0, _cornerY));
 
             return _outline;
         }
@@ -732,12 +732,12 @@ internal class UMxs : CA2X.YA2W {
         double _insetX = inset / ((NA5v.GA5f)bounds).Width;
         double _insetY = inset / ((NA5v.GA5f)bounds).Height;
 
-        xAPw.dAPE _lineStart;
-        xAPw.dAPE _lineEnd;
+        global::Quaratia.Geometry.Vector2D _lineStart;
+        global::Quaratia.Geometry.Vector2D _lineEnd;
 
         // Only the top-left diagonal is offset. The other three corners are mirrored from it,
         // because the octagon is symmetric on both axes.
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(0, _cornerY), new xAPw.dAPE(_cornerX, 0)), _insetX, _insetY, out _lineStart, out _lineEnd, true);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0, _cornerY), new global::Quaratia.Geometry.Vector2D(_cornerX, 0)), _insetX, _insetY, out _lineStart, out _lineEnd, true);
 
         // The edge point on the inset top line (y = insetY) and on the inset left line (x =
         // insetX).
@@ -750,16 +750,16 @@ internal class UMxs : CA2X.YA2W {
         double _rightX = 1 - _insetX;
         double _bottomY = 1 - _insetY;
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(_edgeX, _insetY));
-        _result.Add(new xAPw.dAPE(_farEdgeX, _insetY));
-        _result.Add(new xAPw.dAPE(_rightX, _edgeY));
-        _result.Add(new xAPw.dAPE(_rightX, _farEdgeY));
-        _result.Add(new xAPw.dAPE(_farEdgeX, _bottomY));
-        _result.Add(new xAPw.dAPE(_edgeX, _bottomY));
-        _result.Add(new xAPw.dAPE(_insetX, _farEdgeY));
-        _result.Add(new xAPw.dAPE(_insetX, _edgeY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_edgeX, _insetY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_farEdgeX, _insetY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _edgeY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_rightX, _farEdgeY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_farEdgeX, _bottomY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_edgeX, _bottomY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_insetX, _farEdgeY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_insetX, _edgeY));
 
         return _result;
     }
@@ -767,7 +767,7 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.GetDiamondPoints
     //------------------------------------------------------------------------------
-    private static IEnumerable<xAPw.dAPE> GetDiamondPoints(object bounds, double inset = 0) {
+    private static IEnumerable<global::Quaratia.Geometry.Vector2D> GetDiamondPoints(object bounds, double inset = 0) {
         if (tVuE.XVuG.cVuv(inset, 0.00001)) {
             return VMxf;
         }
@@ -775,22 +775,22 @@ internal class UMxs : CA2X.YA2W {
         double _insetX = inset / ((NA5v.GA5f)bounds).Width;
         double _insetY = inset / ((NA5v.GA5f)bounds).Height;
 
-        xAPw.dAPE _lineStart;
-        xAPw.dAPE _lineEnd;
+        global::Quaratia.Geometry.Vector2D _lineStart;
+        global::Quaratia.Geometry.Vector2D _lineEnd;
 
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(0, 0.5), new xAPw.dAPE(0.5, 0)), _insetX, _insetY, out _lineStart, out _lineEnd, true);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0, 0.5), new global::Quaratia.Geometry.Vector2D(0.5, 0)), _insetX, _insetY, out _lineStart, out _lineEnd, true);
 
         // The offset edge meets y = 0.5 at the inset left vertex and x = 0.5 at the inset top
         // vertex.
         double _sideX = CA2X.YA2W.HApH(_lineStart, _lineEnd, 0.5);
         double _topY = CA2X.YA2W.mAp9(_lineStart, _lineEnd, 0.5);
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(_sideX, 0.5));
-        _result.Add(new xAPw.dAPE(0.5, _topY));
-        _result.Add(new xAPw.dAPE(1 - _sideX, 0.5));
-        _result.Add(new xAPw.dAPE(0.5, 1 - _topY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_sideX, 0.5));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(0.5, _topY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(1 - _sideX, 0.5));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(0.5, 1 - _topY));
 
         return _result;
     }
@@ -798,16 +798,16 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.eMxd
     //------------------------------------------------------------------------------
-    internal static IEnumerable<xAPw.dAPE> eMxd(object bounds, double ratio, double inset = 0) {
+    internal static IEnumerable<global::Quaratia.Geometry.Vector2D> eMxd(object bounds, double ratio, double inset = 0) {
         double _cornerX = CA2X.YA2W.EApG(((NA5v.GA5f)bounds).mFcV(), ratio);
 
         if (tVuE.XVuG.cVuv(inset, 0.00001)) {
-            List<xAPw.dAPE> _outline = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
 
-            _outline.Add(new xAPw.dAPE(_cornerX, 0.0));
-            _outline.Add(new xAPw.dAPE(1 - _cornerX, 0.0));
-            _outline.Add(new xAPw.dAPE(1, 1));
-            _outline.Add(new xAPw.dAPE(0.0, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1 - _cornerX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(0.0, 1));
 
             return _outline;
         }
@@ -815,22 +815,22 @@ internal class UMxs : CA2X.YA2W {
         double _insetY = inset / ((NA5v.GA5f)bounds).Height;
         double _bottomY = 1 - _insetY;
 
-        xAPw.dAPE _lineStart;
-        xAPw.dAPE _lineEnd;
+        global::Quaratia.Geometry.Vector2D _lineStart;
+        global::Quaratia.Geometry.Vector2D _lineEnd;
 
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(0.0, 1), new xAPw.dAPE(_cornerX, 0.0)), inset / ((NA5v.GA5f)bounds).Width, _insetY, out _lineStart, out _lineEnd, true);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0.0, 1), new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0)), inset / ((NA5v.GA5f)bounds).Width, _insetY, out _lineStart, out _lineEnd, true);
 
         // The slanted edge is cut by both inset horizontal lines to give the top and bottom
         // corners.
         double _topX = CA2X.YA2W.HApH(_lineStart, _lineEnd, _insetY);
         double _bottomX = CA2X.YA2W.HApH(_lineStart, _lineEnd, _bottomY);
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(_topX, _insetY));
-        _result.Add(new xAPw.dAPE(1 - _topX, _insetY));
-        _result.Add(new xAPw.dAPE(1 - _bottomX, _bottomY));
-        _result.Add(new xAPw.dAPE(_bottomX, _bottomY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_topX, _insetY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(1 - _topX, _insetY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(1 - _bottomX, _bottomY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_bottomX, _bottomY));
 
         return _result;
     }
@@ -838,28 +838,28 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.jMxm
     //------------------------------------------------------------------------------
-    internal static IEnumerable<xAPw.dAPE> jMxm(object bounds, double ratio, double inset = 0) {
+    internal static IEnumerable<global::Quaratia.Geometry.Vector2D> jMxm(object bounds, double ratio, double inset = 0) {
         double _cornerX = CA2X.YA2W.EApG(((NA5v.GA5f)bounds).mFcV(), ratio);
 
         if (tVuE.XVuG.cVuv(inset, 0.00001)) {
-            List<xAPw.dAPE> _outline = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
 
-            _outline.Add(new xAPw.dAPE(_cornerX, 0.0));
-            _outline.Add(new xAPw.dAPE(1 - _cornerX, 0.0));
-            _outline.Add(new xAPw.dAPE(1, 0.5));
-            _outline.Add(new xAPw.dAPE(1 - _cornerX, 1));
-            _outline.Add(new xAPw.dAPE(_cornerX, 1));
-            _outline.Add(new xAPw.dAPE(0.0, 0.5));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1 - _cornerX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1, 0.5));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1 - _cornerX, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_cornerX, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(0.0, 0.5));
 
             return _outline;
         }
 
         double _insetY = inset / ((NA5v.GA5f)bounds).Height;
 
-        xAPw.dAPE _lineStart;
-        xAPw.dAPE _lineEnd;
+        global::Quaratia.Geometry.Vector2D _lineStart;
+        global::Quaratia.Geometry.Vector2D _lineEnd;
 
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(0.0, 0.5), new xAPw.dAPE(_cornerX, 0.0)), inset / ((NA5v.GA5f)bounds).Width, _insetY, out _lineStart, out _lineEnd, true);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0.0, 0.5), new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0)), inset / ((NA5v.GA5f)bounds).Width, _insetY, out _lineStart, out _lineEnd, true);
 
         double _topX = CA2X.YA2W.HApH(_lineStart, _lineEnd, _insetY);
         // The offset edge at y = 0.5 gives the inset side vertex.
@@ -868,14 +868,14 @@ internal class UMxs : CA2X.YA2W {
         double _farTopX = 1 - _topX;
         double _bottomY = 1 - _insetY;
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(_topX, _insetY));
-        _result.Add(new xAPw.dAPE(_farTopX, _insetY));
-        _result.Add(new xAPw.dAPE(1 - _middleX, 0.5));
-        _result.Add(new xAPw.dAPE(_farTopX, _bottomY));
-        _result.Add(new xAPw.dAPE(_topX, _bottomY));
-        _result.Add(new xAPw.dAPE(_middleX, 0.5));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_topX, _insetY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_farTopX, _insetY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(1 - _middleX, 0.5));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_farTopX, _bottomY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_topX, _bottomY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_middleX, 0.5));
 
         return _result;
     }
@@ -883,16 +883,16 @@ internal class UMxs : CA2X.YA2W {
     //------------------------------------------------------------------------------
     // UMxs.kMxh
     //------------------------------------------------------------------------------
-    internal static IEnumerable<xAPw.dAPE> kMxh(object bounds, double ratio, double inset = 0) {
+    internal static IEnumerable<global::Quaratia.Geometry.Vector2D> kMxh(object bounds, double ratio, double inset = 0) {
         double _cornerX = CA2X.YA2W.EApG(((NA5v.GA5f)bounds).mFcV(), ratio);
 
         if (tVuE.XVuG.cVuv(inset, 0.00001)) {
-            List<xAPw.dAPE> _outline = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> _outline = new List<global::Quaratia.Geometry.Vector2D>();
 
-            _outline.Add(new xAPw.dAPE(_cornerX, 0.0));
-            _outline.Add(new xAPw.dAPE(1, 0.0));
-            _outline.Add(new xAPw.dAPE(1 - _cornerX, 1));
-            _outline.Add(new xAPw.dAPE(0.0, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1, 0.0));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(1 - _cornerX, 1));
+            _outline.Add(new global::Quaratia.Geometry.Vector2D(0.0, 1));
 
             return _outline;
         }
@@ -900,22 +900,22 @@ internal class UMxs : CA2X.YA2W {
         double _insetY = inset / ((NA5v.GA5f)bounds).Height;
         double _bottomY = 1 - _insetY;
 
-        xAPw.dAPE _lineStart;
-        xAPw.dAPE _lineEnd;
+        global::Quaratia.Geometry.Vector2D _lineStart;
+        global::Quaratia.Geometry.Vector2D _lineEnd;
 
-        CA2X.YA2W.PAps(new hAJm.XAJd(new xAPw.dAPE(0.0, 1), new xAPw.dAPE(_cornerX, 0.0)), inset / ((NA5v.GA5f)bounds).Width, _insetY, out _lineStart, out _lineEnd, true);
+        CA2X.YA2W.PAps(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0.0, 1), new global::Quaratia.Geometry.Vector2D(_cornerX, 0.0)), inset / ((NA5v.GA5f)bounds).Width, _insetY, out _lineStart, out _lineEnd, true);
 
         double _topX = CA2X.YA2W.HApH(_lineStart, _lineEnd, _insetY);
         double _bottomX = CA2X.YA2W.HApH(_lineStart, _lineEnd, _bottomY);
 
-        List<xAPw.dAPE> _result = new List<xAPw.dAPE>();
+        List<global::Quaratia.Geometry.Vector2D> _result = new List<global::Quaratia.Geometry.Vector2D>();
 
-        _result.Add(new xAPw.dAPE(_topX, _insetY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_topX, _insetY));
         // The top-right corner is 1 − bottomX, which is the point reflection of the bottom-left
         // corner through the centre.
-        _result.Add(new xAPw.dAPE(1 - _bottomX, _insetY));
-        _result.Add(new xAPw.dAPE(1 - _topX, _bottomY));
-        _result.Add(new xAPw.dAPE(_bottomX, _bottomY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(1 - _bottomX, _insetY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(1 - _topX, _bottomY));
+        _result.Add(new global::Quaratia.Geometry.Vector2D(_bottomX, _bottomY));
 
         return _result;
     }

@@ -7,7 +7,7 @@ namespace DNmE
     {
         private readonly vUEa.oUEl contentHost;
         private readonly jUo0.bUoe detailsBox;
-        private readonly WUWq.fUWM detailsPanel;
+        private readonly WUWq.GridDefinition detailsPanel;
         private readonly nUd5.yUdP titleLabel;
         private readonly nUd5.yUdP footerLabel;
         private UpgradeStates upgradeState;
@@ -280,19 +280,19 @@ namespace DNmE
         /// </summary>
         private XOFN.YOFg CreateProgressContent(string message)
         {
-            WUWq.fUWM panel = new WUWq.fUWM();
-            panel.iUWR(new iU02.OU0J[1] { iU02.OU0J.PUWI });
-            panel.bUWD(new iU02.OU0J[2]
+            WUWq.GridDefinition panel = new WUWq.GridDefinition();
+            panel.iUWR(new iU02.GridSize[1] { iU02.GridSize.PUWI });
+            panel.bUWD(new iU02.GridSize[2]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy
             });
             panel.EUW5(35.0);
-            panel.KO99(new BAW8.OAW4(0.0, 70.0, 0.0, 0.0));
+            panel.KO99(new BAW8.BoundingBox(0.0, 70.0, 0.0, 0.0));
             jUoV.gUoc bar = new jUoV.gUoc();
-            bar.BO9L(new lMNp.XMN2(200.0, gUig.yUir.Current.iU3E()));
-            bar.Size = new lMNp.XMN2(200.0, gUig.yUir.Current.iU3E());
-            bar.KO99(new BAW8.OAW4(0.0, 5.0, 0.0, 0.0));
+            bar.BO9L(new global::Geometry.Size2D(200.0, gUig.yUir.Current.iU3E()));
+            bar.Size = new global::Geometry.Size2D(200.0, gUig.yUir.Current.iU3E());
+            bar.KO99(new BAW8.BoundingBox(0.0, 5.0, 0.0, 0.0));
             bar.zUoA(true);
             progressBar = bar;
             panel.WOFX(new XOFN.YOFg[2]
@@ -510,7 +510,7 @@ namespace DNmE
                 var (text, item, _) = Team.p101();
                 // The second value is logged when WVXv accepts it; otherwise the first value is
                 // used.
-                string msg = (EVXj.NVXT.WVXv(item) ? item : text);
+                string msg = (EVXj.StringExtensions.IsNotNullOrEmpty(item) ? item : text);
                 Lc8A.ic8O.lc8l(ex, msg, true);
                 sVXr.wVXx serverError = ex as sVXr.wVXx;
                 // Only a ServerNoResponse server error leads to the connection retry page. Every

@@ -40,7 +40,7 @@ namespace DNr4
 
         private readonly List<FI6j> removedObjects;
 
-        private readonly Dictionary<syMJ, KIK0.GIKe> duplicatedStates;
+        private readonly Dictionary<syMJ, KIK0.AnnotationCollection> duplicatedStates;
 
         public bool IsEditable
         {
@@ -80,21 +80,21 @@ namespace DNr4
             get { return removedObjects; }
         }
 
-        public Dictionary<syMJ, KIK0.GIKe> DuplicatedStates
+        public Dictionary<syMJ, KIK0.AnnotationCollection> DuplicatedStates
         {
             get { return duplicatedStates; }
         }
 
         private void BuildLayout()
         {
-            WUWq.fUWM root = new WUWq.fUWM();
-            root.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            root.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            WUWq.GridDefinition root = new WUWq.GridDefinition();
+            root.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            root.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             root.pUWp(10.0);
 
-            WUWq.fUWM nameRow = new WUWq.fUWM();
-            nameRow.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            nameRow.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+            WUWq.GridDefinition nameRow = new WUWq.GridDefinition();
+            nameRow.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            nameRow.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
             nameRow.pUWp(5.0);
 
             nUd5.yUdP nameLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -107,23 +107,23 @@ namespace DNr4
             statesLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(135616)).ToUpper();
             statesLabel.jLZp(lLQ0.ELQe.ULf1(31572));
 
-            WUWq.fUWM statesGrid = new WUWq.fUWM();
-            statesGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            statesGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            WUWq.GridDefinition statesGrid = new WUWq.GridDefinition();
+            statesGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            statesGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
-            WUWq.fUWM toolbar = new WUWq.fUWM();
+            WUWq.GridDefinition toolbar = new WUWq.GridDefinition();
             toolbar.KO99(gUig.yUir.Current.mU3C());
             toolbar.PUWJ(10.0);
-            toolbar.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            toolbar.iUWR(new iU02.OU0J[]
+            toolbar.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            toolbar.iUWR(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
 
             iOII.mOIV add = new iOII.mOIV(pU1q.HU1M.@add, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738)), 5.0);
@@ -153,16 +153,16 @@ namespace DNr4
 
             iOII.mOIV editAllButton = new iOII.mOIV(pU1q.HU1M.multi, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(135666)), 5.0);
             editAllButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(135666));
-            xAPw.dAPE size = editAllButton.AOIm();
+            global::Quaratia.Geometry.Vector2D size = editAllButton.AOIm();
             // Keeps the measured width and sets the second size component to 0.5.
-            editAllButton.mOIh(new xAPw.dAPE(size.X, 0.5));
+            editAllButton.mOIh(new global::Quaratia.Geometry.Vector2D(size.X, 0.5));
             editAllButton.GOLJ(new EventHandler<c14w>(OnEditAllStatesClick));
 
             iOII.mOIV delete = new iOII.mOIV(pU1q.HU1M.delete, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36654)), 5.0);
             delete.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36654));
             deleteButton = delete;
 
-            vUEa.oUEl deleteHost = new vUEa.oUEl(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(BAW8.OAW4));
+            vUEa.oUEl deleteHost = new vUEa.oUEl(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(BAW8.BoundingBox));
             deleteHost.HorizontalAlignment = LayoutAlignment.Far;
             deleteHost.Content = deleteButton;
 
@@ -267,7 +267,7 @@ namespace DNr4
             // no guard for that case.
             MV8j.aV89<string, syMJ> source = States[index - 1];
             syMJ sourceState = source.BV8v();
-            KIK0.GIKe pending = null;
+            KIK0.AnnotationCollection pending = null;
             syMJ copy;
             if (sourceState != null)
             {
@@ -280,7 +280,7 @@ namespace DNr4
             if (copy != null)
             {
                 copy.pyqx(sourceState.pyMz());
-                if (pending != null && pending.CIKP())
+                if (pending != null && pending.HasRoot())
                 {
                     // Records the pending result under the source state only when it reports
                     // CIKP() true; a later duplicate of the same source overwrites the earlier

@@ -48,7 +48,7 @@ namespace DVE
 				// StringSplitOptions.None keeps empty entries, so a leading space gives an empty
 				// bold first word. Text must not be null here, because this getter has no fallback
 				// like the one in OnPaint.
-				var words = Text.Split(" ", StringSplitOptions.None);
+				var words = Text.Split(new[] { " " }, StringSplitOptions.None);
 				var firstAttribs = new TextRun(ArrayHelper.First<string>(words), null) {
 					Typeface = Theme.Current.Font.Bold.Typeface,
 					Size = Theme.Current.FontSize,

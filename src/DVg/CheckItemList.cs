@@ -18,7 +18,7 @@ namespace DVg
 	/// </summary>
 	public class CheckItemList : T2R
 	{
-		private List<VryI> entries;
+		private List<SelectableObject> entries;
 
 		private readonly Ffw selectionChangedHandlers;
 
@@ -103,7 +103,7 @@ namespace DVg
 			}
 		}
 
-		public List<VryI> Entries
+		public List<SelectableObject> Entries
 		{
 			get
 			{
@@ -129,14 +129,14 @@ namespace DVg
 					bool flag3 = this.Checkable;
 					if (flag3)
 					{
-						foreach (VryI item2 in value)
+						foreach (SelectableObject item2 in value)
 						{
 							this.qY1P.rYnK(this.CreateItem(item2));
 						}
 					}
 					else
 					{
-						foreach (VryI item3 in value)
+						foreach (SelectableObject item3 in value)
 						{
 							// In non-checkable mode items are plain labels with no
 							// selected-changed hook, so checked state lives only on the entries
@@ -150,7 +150,7 @@ namespace DVg
 				{
 					// A null value becomes an empty list, so later index lookups and the loops
 					// over entries never see null.
-					this.entries = new List<VryI>();
+					this.entries = new List<SelectableObject>();
 				}
 				// A new entry set may arrive with several entries already checked; with single
 				// selection only the first checked item is kept.
@@ -171,7 +171,7 @@ namespace DVg
 			}
 		}
 
-		private XOw CreateItem(VryI a)
+		private XOw CreateItem(SelectableObject a)
 		{
 			XOw xOw = new XOw(a);
 			xOw.fqvU(AxStringTrimming.EllipsisCharacter);
@@ -210,7 +210,7 @@ namespace DVg
 			}
 		}
 
-		public VryI SelectedEntry
+		public SelectableObject SelectedEntry
 		{
 			get
 			{
@@ -240,14 +240,14 @@ namespace DVg
 			this.OnSelectionChanged(EventArgs.Empty);
 		}
 
-		public void AddEntry(VryI a)
+		public void AddEntry(SelectableObject a)
 		{
 			// Appending inserts at the current item count, so the new item and entry land at the
 			// same index.
 			this.InsertEntry(this.qY1P.CYna(), a);
 		}
 
-		public void InsertEntry(int a, VryI b)
+		public void InsertEntry(int a, SelectableObject b)
 		{
 			XOw xOw = this.CreateItem(b);
 			this.qY1P.UYnQ(a, xOw);
@@ -282,7 +282,7 @@ namespace DVg
 					base.RemoveItem(item);
 					this.qY1P.UYnQ(num2, item);
 					this.qY1P.CYcX(num2);
-					VryI item2 = this.entries[num];
+					SelectableObject item2 = this.entries[num];
 					this.entries.RemoveAt(num);
 					this.entries.Insert(num2, item2);
 				}
@@ -305,12 +305,12 @@ namespace DVg
 					// For example, moving indices 1 and 3 to target 5 inserts at 5 - 2 = 3.
 					int num = targetIndex - FHt.jHD.Count<int>(list, index => index < targetIndex);
 					List<kwG> list2 = FHt.jHD.c2ed<kwG>(FHt.jHD.Select<int, kwG>(list, i => this.qY1P.kYnw(i)));
-					List<VryI> list3 = FHt.jHD.c2ed<VryI>(FHt.jHD.Select<int, VryI>(list, i => this.entries[i]));
+					List<SelectableObject> list3 = FHt.jHD.c2ed<SelectableObject>(FHt.jHD.Select<int, SelectableObject>(list, i => this.entries[i]));
 					foreach (kwG b in list2)
 					{
 						this.qY1P.gYnZ(b);
 					}
-					foreach (VryI a2 in list3)
+					foreach (SelectableObject a2 in list3)
 					{
 						this.entries.Remove(a2);
 					}
@@ -318,7 +318,7 @@ namespace DVg
 					{
 						this.qY1P.UYnQ(num, b2);
 					}
-					foreach (VryI a3 in list3)
+					foreach (SelectableObject a3 in list3)
 					{
 						this.entries.Insert(num, a3);
 					}
@@ -337,7 +337,7 @@ namespace DVg
 				bool flag2 = num >= 0 && num < this.entries.Count;
 				if (flag2)
 				{
-					VryI vryI = this.entries[num];
+					SelectableObject vryI = this.entries[num];
 					vryI.Selected = !vryI.Selected;
 				}
 			}
@@ -372,7 +372,7 @@ namespace DVg
 
 		public bool AreAllSelected()
 		{
-			foreach (VryI vryI in this.entries)
+			foreach (SelectableObject vryI in this.entries)
 			{
 				bool flag = !vryI.Selected;
 				if (flag)
@@ -383,11 +383,11 @@ namespace DVg
 			return true;
 		}
 
-		public IEnumerable<VryI> SelectedEntries
+		public IEnumerable<SelectableObject> SelectedEntries
 		{
 			get
 			{
-				foreach (VryI vryI in this.entries)
+				foreach (SelectableObject vryI in this.entries)
 				{
 					if (vryI.Selected)
 					{
@@ -397,7 +397,7 @@ namespace DVg
 			}
 		}
 
-		public void SetEntryText(VryI a, string b)
+		public void SetEntryText(SelectableObject a, string b)
 		{
 			int num = this.entries.IndexOf(a);
 			// An entry not in the list gives index -1, which is passed on unchecked.

@@ -14,7 +14,7 @@ public partial class NXF : M08.w04
     private                  HMfC.RMfD?                         currentCommand;
     private                  qsM.MsA                            client;
     private readonly         bool                               persistSelection;
-    private                  JU8a.sU8l?                         popup;
+    private                  JU8a.Popup?                         popup;
 
     /// <inheritdoc/>
     public override bool nLWG() => ComboButton.IsEnabled;
@@ -214,7 +214,7 @@ public partial class NXF : M08.w04
         // existing popup fails.
         if (popup is null)
         {
-            popup = new JU8a.sU8l(false);
+            popup = new JU8a.Popup(false);
             popup.RU8z(true);
             popup.XU2m(OnPopupClosed);
         }
@@ -228,7 +228,7 @@ public partial class NXF : M08.w04
         popup.SUJ4(new xmp.xm2.uczd(popup, CreateButtons(true)));
         // The popup is placed at a fixed offset from the control, shifted by its own vertical
         // position.
-        var point = uOFt((xAPw.dAPE)(-14d, 60d - uO9r().Y));
+        var point = uOFt((global::Quaratia.Geometry.Vector2D)(-14d, 60d - uO9r().Y));
         B12G.C123.O127().dL2S(popup, point, null);
     }
 

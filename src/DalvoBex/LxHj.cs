@@ -82,11 +82,11 @@ namespace DalvoBex
             {
                 return DalvoBex.LxHj.TmGi(e);
             }
-            if (v is Vxq4.vxqL p1)
+            if (v is global::Geometry.Vector2D p1)
             {
                 return DalvoBex.LxHj.JmGM(p1);
             }
-            if (v is cxuS.UxuM s)
+            if (v is global::Quaratia.SizeD s)
             {
                 return DalvoBex.LxHj.BmGT(s);
             }
@@ -98,11 +98,11 @@ namespace DalvoBex
             {
                 return DalvoBex.LxHj.AlignmentToValue(mnb);
             }
-            if (v is QxQd.SxQx mnc)
+            if (v is global::Quaratia.RectD mnc)
             {
                 return DalvoBex.LxHj.EdgesToDictionary(mnc);
             }
-            if (v is BmV.RmP td)
+            if (v is BmV.ImageAsset td)
             {
                 return DalvoBex.LxHj.emQX(td);
             }
@@ -189,11 +189,11 @@ namespace DalvoBex
             {
                 return (T)(object)DalvoBex.LxHj.vmGg((CmB.kmo)a, b);
             }
-            if (t == typeof(Vxq4.vxqL))
+            if (t == typeof(global::Geometry.Vector2D))
             {
                 return (T)(object)DalvoBex.LxHj.GmGy(a);
             }
-            if (t == typeof(cxuS.UxuM))
+            if (t == typeof(global::Quaratia.SizeD))
             {
                 return (T)(object)DalvoBex.LxHj.gmG0(a);
             }
@@ -207,11 +207,11 @@ namespace DalvoBex
                 // return something convertible to T.
                 return (T)DalvoBex.LxHj.nmQ6((CmB.kmo)a);
             }
-            if (t == typeof(QxQd.SxQx))
+            if (t == typeof(global::Quaratia.RectD))
             {
                 return (T)(object)DalvoBex.LxHj.dmQp((CmB.kmo)a);
             }
-            if (t == typeof(BmV.RmP))
+            if (t == typeof(BmV.ImageAsset))
             {
                 return (T)(object)DalvoBex.LxHj.vmQA(a, true);
             }
@@ -238,7 +238,7 @@ namespace DalvoBex
             return mna;
         }
 
-        private static CmB.kmo EdgesToDictionary(QxQd.SxQx a)
+        private static CmB.kmo EdgesToDictionary(global::Quaratia.RectD a)
         {
             var mna = new CmB.kmo();
             mna.Add(wxDc.FxDB.bJku(63084), (QxsL.kxsj)a.Left.emQ2());
@@ -252,7 +252,7 @@ namespace DalvoBex
         /// An empty value writes only the single key shared by both branches. Readers must
         /// therefore treat the other two keys as optional.
         /// </summary>
-        public static CmB.kmo emQX(this BmV.RmP a)
+        public static CmB.kmo emQX(this BmV.ImageAsset a)
         {
             if (a.IsEmpty())
             {
@@ -299,7 +299,7 @@ namespace DalvoBex
             return mna;
         }
 
-        public static CmB.kmo JmGM(this Vxq4.vxqL a)
+        public static CmB.kmo JmGM(this global::Geometry.Vector2D a)
         {
             var mna = new CmB.kmo();
             mna.Add(wxDc.FxDB.bJku(31858), (QxsL.kxsj)a.X.emQ2());
@@ -307,7 +307,7 @@ namespace DalvoBex
             return mna;
         }
 
-        public static CmB.kmo BmGT(this cxuS.UxuM a)
+        public static CmB.kmo BmGT(this global::Quaratia.SizeD a)
         {
             var mna = new CmB.kmo();
             mna.Add(wxDc.FxDB.bJku(99620), (QxsL.kxsj)a.Width.emQ2());
@@ -315,7 +315,7 @@ namespace DalvoBex
             return mna;
         }
 
-        public static CmB.kmo ImGv(this QxQd.SxQx a)
+        public static CmB.kmo ImGv(this global::Quaratia.RectD a)
         {
             var mna = new CmB.kmo();
             mna.Add(wxDc.FxDB.bJku(63084), (QxsL.kxsj)a.Left.emQ2());
@@ -366,11 +366,11 @@ namespace DalvoBex
         /// When no b is given, the default from Qxqy.LWyF is used. Only two type names are
         /// recognised, and any other yields null.
         /// </summary>
-        public static GxQJ.NxQk cmGR(object a, nxqb.SxqR b = null)
+        public static GxQJ.NxQk cmGR(object a, nxqb.IPointQuad b = null)
         {
             if (b == null)
             {
-                b = (nxqb.SxqR)gxqi.Qxqy.LWyF;
+                b = (nxqb.IPointQuad)gxqi.Qxqy.LWyF;
             }
 
             var typeName = ((pxsC.gxsT)a).TypeName;
@@ -381,7 +381,7 @@ namespace DalvoBex
 
             if (typeName == wxDc.FxDB.bJku(300994))
             {
-                var mna = new Gx7D.Ex7e();
+                var mna = new Gx7D.LinearGradient();
                 var source = (WxHF.DxHJ)a;
                 // xmEr is called before UmIm and OmEp are read. Keep this order when changing the
                 // reads.
@@ -513,7 +513,7 @@ namespace DalvoBex
                 return null;
             }
             // The value 96 is the same figure that ReadAttributedString passes to Load.
-            return nvU.jvX.Nv3v().GCtU().oCtj(keyy, 96d);
+            return AppRuntime.AppHost.Services.GCtU().oCtj(keyy, 96d);
         }
 
         private static Y2a.I2u ReadAttributedString(object a, object b)

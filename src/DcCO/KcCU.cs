@@ -6,7 +6,7 @@ namespace DcCO
 	/// Measured once in the static constructor from the delete icon, so the icon is centered in the
 	/// button bounds.
 	/// </summary>
-	public static readonly lMNp.XMN2 EcCA;
+	public static readonly global::Geometry.Size2D EcCA;
 	protected override Quaratia.Platform.ScalingMode gLav()
 	{
 	    return Quaratia.Platform.ScalingMode.FixedSize 
@@ -35,7 +35,7 @@ namespace DcCO
 
 	public override void KLZy(xAkU.PAk1 canvas)
 	{
-	    QA5e.pA5n bounds = CclF(canvas);
+	    global::Geometry.Rect bounds = CclF(canvas);
 	    Quaratia.Platform.ButtonRenderState renderState = JcD0();
 	    using (Editor.vcOf(canvas, false))
 	    {
@@ -45,15 +45,15 @@ namespace DcCO
 		    	.Center(
 		    	    EcCA
 		    	    , bounds) 
-			- new xAPw.dAPE(0d, 2d)
+			- new global::Quaratia.Geometry.Vector2D(0d, 2d)
 		    , c1Rc.l1RN.MouseOver(renderState)
-		    , xAPw.dAPE.HA5T
+		    , global::Quaratia.Geometry.Vector2D.Zero
 		    , c1Rc.l1RN.Disabled(renderState)
 		    , true);
 	    }
 	}
 
-	public override bool FLae(xAPw.dAPE point)
+	public override bool FLae(global::Quaratia.Geometry.Vector2D point)
 	{
 	    if (!ALkC())
 	    {

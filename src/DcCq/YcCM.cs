@@ -5,7 +5,7 @@ namespace DcCq
 	/// <summary>
 	/// Size of the edit-state icon, read once so drawing can center it in the button bounds.
 	/// </summary>
-	public static readonly lMNp.XMN2 LcCL;
+	public static readonly global::Geometry.Size2D LcCL;
 	protected override Quaratia.Platform.ScalingMode gLav()
 	{
 	    return Quaratia.Platform.ScalingMode.FixedSize 
@@ -20,7 +20,7 @@ namespace DcCq
 
 	public override void KLZy(xAkU.PAk1 canvas)
 	{
-	    QA5e.pA5n bounds = CclF(canvas);
+	    global::Geometry.Rect bounds = CclF(canvas);
 	    Quaratia.Platform.ButtonRenderState renderState = JcD0();
 	    using (Editor.vcOf(canvas, false))
 	    {
@@ -29,9 +29,9 @@ namespace DcCq
 			.Center(
 			    LcCL
 			    , bounds) 
-				- new xAPw.dAPE(0d, 1d)
+				- new global::Quaratia.Geometry.Vector2D(0d, 1d)
 			, c1Rc.l1RN.MouseOver(renderState)
-			, xAPw.dAPE.HA5T
+			, global::Quaratia.Geometry.Vector2D.Zero
 			, c1Rc.l1RN.Disabled(renderState)
 			, true);
 	    }
@@ -41,7 +41,7 @@ namespace DcCq
 	/// Ends the current editor interaction before opening an inline name editor built from the
 	/// state-name button.
 	/// </summary>
-	public override bool FLae(xAPw.dAPE point)
+	public override bool FLae(global::Quaratia.Geometry.Vector2D point)
 	{
 	    if (!ALkC())
 	    {

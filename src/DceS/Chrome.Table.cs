@@ -520,12 +520,12 @@ namespace DceS
 				return Editor.rcAT(true).Any(IsOutsideOwner);
 			}
 
-			protected QA5e.pA5n GetTableBounds()
+			protected global::Geometry.Rect GetTableBounds()
 			{
-				return new QA5e.pA5n(GetTableLocation(), SVYy.Size);
+				return new global::Geometry.Rect(GetTableLocation(), SVYy.Size);
 			}
 
-			protected xAPw.dAPE GetTableLocation()
+			protected global::Quaratia.Geometry.Vector2D GetTableLocation()
 			{
 				return SVYy.LocationInDiagram + Ncdj();
 			}
@@ -552,12 +552,12 @@ namespace DceS
 
 			bool IsInOwner(eI6b.FI6j item)
 			{
-				return qIpQ.bIpo.NIpn(uVBJ(), item);
+				return qIpQ.WidgetTreeExtensions.NIpn(uVBJ(), item);
 			}
 
 			bool IsOutsideOwner(eI6b.FI6j item)
 			{
-				return !qIpQ.bIpo.NIpn(uVBJ(), item);
+				return !qIpQ.WidgetTreeExtensions.NIpn(uVBJ(), item);
 			}
 		}
 
@@ -604,7 +604,7 @@ namespace DceS
 
 					// The hit area is 6 units high and centred on the row's bottom edge, spanning
 					// the full table width.
-					jclM(new QA5e.pA5n(location.X, bottom - 3, SVYy.Width, 6));
+					jclM(new global::Geometry.Rect(location.X, bottom - 3, SVYy.Width, 6));
 				}
 				else
 				{
@@ -616,7 +616,7 @@ namespace DceS
 
 					// The hit area is 6 units wide and centred on the column's right edge,
 					// spanning the full table height.
-					jclM(new QA5e.pA5n(right - 3, location.Y, 6, SVYy.Height));
+					jclM(new global::Geometry.Rect(right - 3, location.Y, 6, SVYy.Height));
 				}
 			}
 
@@ -625,7 +625,7 @@ namespace DceS
 				return new Table.ResizeCellsEdit(SVYy, null);
 			}
 
-			public override void VLan(double dx, double dy, xAPw.dAPE point)
+			public override void VLan(double dx, double dy, global::Quaratia.Geometry.Vector2D point)
 			{
 				wcdA();
 
@@ -677,7 +677,7 @@ namespace DceS
 			/// (-10, -10) lies outside any table, so a drag before any mouse-down selects from
 			/// there.
 			/// </summary>
-			xAPw.dAPE mouseDownPoint = new xAPw.dAPE(-10, -10);
+			global::Quaratia.Geometry.Vector2D mouseDownPoint = new global::Quaratia.Geometry.Vector2D(-10, -10);
 
 			public BodyNode(rceZ owner, Table table, mcdv.hcdf host)
 				: base(table, host)
@@ -699,19 +699,19 @@ namespace DceS
 				jclM(GetTableBounds());
 			}
 
-			public override bool FLae(xAPw.dAPE point)
+			public override bool FLae(global::Quaratia.Geometry.Vector2D point)
 			{
 				mouseDownPoint = point;
 				ycus().rcS5().tcK7.WLkB(AxMouseButtons.Left, false, false, false);
 				return base.FLae(point);
 			}
 
-			public override void VLan(double dx, double dy, xAPw.dAPE point)
+			public override void VLan(double dx, double dy, global::Quaratia.Geometry.Vector2D point)
 			{
-				var rect = mouseDownPoint.WAPl(point);
+				var rect = mouseDownPoint.RectTo(point);
 				// The rectangle is clamped with GMcg against gMcf so that a drag of zero size
 				// still intersects the cell under the pointer.
-				rect.Size = rect.Size.GMcg(lMNp.XMN2.gMcf);
+				rect.Size = rect.Size.GMcg(global::Geometry.Size2D.One);
 				Editor.ncMp(SVYy.AllTableCells.Where(cell => cell.zIPM(rect)), false, false);
 				base.VLan(dx, dy, point);
 			}
@@ -741,11 +741,11 @@ namespace DceS
 
 			protected override void oLa2()
 			{
-				var size = Editor.YcMg(new QA5e.pA5n(0, 0, 34, 34));
-				jclM(GetTableLocation().JAPa(size.Width, Position.BottomRight));
+				var size = Editor.YcMg(new global::Geometry.Rect(0, 0, 34, 34));
+				jclM(GetTableLocation().SquareAt(size.Width, Position.BottomRight));
 			}
 
-			public override void VLan(double dx, double dy, xAPw.dAPE point)
+			public override void VLan(double dx, double dy, global::Quaratia.Geometry.Vector2D point)
 			{
 				if (!SVYy.IsLocked)
 					Editor.CcLh(SVYy);
@@ -768,15 +768,15 @@ namespace DceS
 			public override void KLZy(xAkU.PAk1 canvas)
 			{
 				KABK.fABu color = gUig.yUir.zUBD().SoftContrastUiColor;
-				uABq.bABM brush = color.pABp();
+				uABq.BrushBase brush = color.pABp();
 
-				var area = Editor.YcMg(new QA5e.pA5n(0, 0, 10, 10));
-				lMNp.XMN2 inset = area.Size;
+				var area = Editor.YcMg(new global::Geometry.Rect(0, 0, 10, 10));
+				global::Geometry.Size2D inset = area.Size;
 
-				area = Editor.YcMg(new QA5e.pA5n(0, 0, 3, 3));
+				area = Editor.YcMg(new global::Geometry.Rect(0, 0, 3, 3));
 				double strokeWidth = area.Width;
 
-				AAfl.fAfK shape = AAfl.fAfK.JAf7(ccl3().UA8i() - inset, strokeWidth, new BAW8.OAW4(0), BoxModel.BorderBox, Position.All);
+				AAfl.ShapePath shape = AAfl.ShapePath.JAf7(ccl3().UA8i() - inset, strokeWidth, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All);
 				canvas.QFgk(brush, shape);
 			}
 		}
@@ -785,7 +785,7 @@ namespace DceS
 		{
 			Orientation orientation;
 
-			xAPw.dAPE mouseDownPoint = new xAPw.dAPE(-10, -10);
+			global::Quaratia.Geometry.Vector2D mouseDownPoint = new global::Quaratia.Geometry.Vector2D(-10, -10);
 
 			Table.RowColumnEdit pendingEdit;
 
@@ -819,9 +819,9 @@ namespace DceS
 				return GetIndexAt(mouseDownPoint);
 			}
 
-			int GetIndexAt(xAPw.dAPE point)
+			int GetIndexAt(global::Quaratia.Geometry.Vector2D point)
 			{
-				var rect = new QA5e.pA5n(point, new lMNp.XMN2(1, 1));
+				var rect = new global::Geometry.Rect(point, new global::Geometry.Size2D(1, 1));
 				if (orientation == Orientation.Horizontal)
 				{
 					// The hit rectangle reaches 50 units past the table width, so a point in the
@@ -843,13 +843,13 @@ namespace DceS
 
 			protected override void oLa2()
 			{
-				QA5e.pA5n bounds = GetTableBounds();
-				QA5e.pA5n size = Editor.YcMg(new QA5e.pA5n(0, 0, 28, 28));
+				global::Geometry.Rect bounds = GetTableBounds();
+				global::Geometry.Rect size = Editor.YcMg(new global::Geometry.Rect(0, 0, 28, 28));
 				double thickness = size.Width;
 
 				jclM(c1Rc.l1RN.Horizontal(orientation)
-					? new QA5e.pA5n(bounds.X - thickness, bounds.Y, thickness, bounds.Height)
-					: new QA5e.pA5n(bounds.X, bounds.Y - thickness, bounds.Width, thickness));
+					? new global::Geometry.Rect(bounds.X - thickness, bounds.Y, thickness, bounds.Height)
+					: new global::Geometry.Rect(bounds.X, bounds.Y - thickness, bounds.Width, thickness));
 			}
 
 			void SetOrientation(Orientation value)
@@ -941,7 +941,7 @@ namespace DceS
 				return true;
 			}
 
-			public override bool FLae(xAPw.dAPE point)
+			public override bool FLae(global::Quaratia.Geometry.Vector2D point)
 			{
 				mouseDownPoint = point;
 				wasSelectedOnMouseDown = false;
@@ -965,7 +965,7 @@ namespace DceS
 				return true;
 			}
 
-			public override bool ILa0(xAPw.dAPE point)
+			public override bool ILa0(global::Quaratia.Geometry.Vector2D point)
 			{
 				mouseDownPoint = point;
 				return base.ILa0(point);
@@ -973,7 +973,7 @@ namespace DceS
 
 			bool IsSelectionMovable()
 			{
-				xAPw.dAPE mousePoint = Editor.fcbH();
+				global::Quaratia.Geometry.Vector2D mousePoint = Editor.fcbH();
 
 				int index = GetIndexAt(mousePoint);
 				if (index == -1)
@@ -1018,14 +1018,14 @@ namespace DceS
 				return true;
 			}
 
-			public override void VLan(double dx, double dy, xAPw.dAPE point)
+			public override void VLan(double dx, double dy, global::Quaratia.Geometry.Vector2D point)
 			{
 				// A drag that started on an unselected header only extends a rubber-band selection
 				// across the strip; it never moves anything.
 				if (!wasSelectedOnMouseDown)
 				{
-					var rect = mouseDownPoint.WAPl(point);
-					rect.Size = rect.Size.GMcg(lMNp.XMN2.gMcf);
+					var rect = mouseDownPoint.RectTo(point);
+					rect.Size = rect.Size.GMcg(global::Geometry.Size2D.One);
 
 					if (orientation == Orientation.Horizontal)
 						rect.Width = SVYy.Width + 50;
@@ -1113,7 +1113,7 @@ namespace DceS
 				base.Moved(dx, dy);
 			}
 
-			int GetInsertIndex(xAPw.dAPE point)
+			int GetInsertIndex(global::Quaratia.Geometry.Vector2D point)
 			{
 				double offset;
 
@@ -1188,19 +1188,19 @@ namespace DceS
 			public override void KLZy(xAkU.PAk1 canvas)
 			{
 				var bounds = ccl3().UA8i();
-				QA5e.pA5n area = Editor.YcMg(new QA5e.pA5n(0, 0, 10, 10));
+				global::Geometry.Rect area = Editor.YcMg(new global::Geometry.Rect(0, 0, 10, 10));
 				double thickness = area.Width;
 
 				if (c1Rc.l1RN.Horizontal(orientation))
-					bounds = bounds - new lMNp.XMN2(thickness, 0);
+					bounds = bounds - new global::Geometry.Size2D(thickness, 0);
 				else
-					bounds = bounds - new lMNp.XMN2(0, thickness);
+					bounds = bounds - new global::Geometry.Size2D(0, thickness);
 
 				KABK.fABu color = gUig.yUir.zUBD().SoftContrastUiColor;
-				uABq.bABM normalBrush = color.pABp();
-				uABq.bABM selectedBrush = new oABs.RABF(gUig.yUir.zUBD().PUNe());
+				uABq.BrushBase normalBrush = color.pABp();
+				uABq.BrushBase selectedBrush = new oABs.ColorBrush(gUig.yUir.zUBD().PUNe());
 
-				area = Editor.YcMg(new QA5e.pA5n(0, 0, 1, 1));
+				area = Editor.YcMg(new global::Geometry.Rect(0, 0, 1, 1));
 				double pixel = area.Width;
 				double strokeWidth = 3 * pixel;
 
@@ -1217,10 +1217,10 @@ namespace DceS
 						// Inner bands are inset by one pixel at the top and shortened by one pixel
 						// so neighbouring strokes do not overlap. The first and last bands keep
 						// their full height.
-						AAfl.fAfK shape = AAfl.fAfK.JAf7(
-							new QA5e.pA5n(bounds.X, top + (row == 0 ? 0 : pixel), bounds.Width,
+						AAfl.ShapePath shape = AAfl.ShapePath.JAf7(
+							new global::Geometry.Rect(bounds.X, top + (row == 0 ? 0 : pixel), bounds.Width,
 								height - (row == 0 || row == SVYy.Rows - 1 ? 0 : pixel)),
-							strokeWidth, new BAW8.OAW4(0), BoxModel.BorderBox, Position.All);
+							strokeWidth, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All);
 						canvas.QFgk(selectedRows.Contains(row) ? selectedBrush : normalBrush, shape);
 						top += height;
 					}
@@ -1235,10 +1235,10 @@ namespace DceS
 					{
 						double width = widths[column];
 
-						AAfl.fAfK shape = AAfl.fAfK.JAf7(
-							new QA5e.pA5n(left + (column != 0 ? pixel : 0), bounds.Y,
+						AAfl.ShapePath shape = AAfl.ShapePath.JAf7(
+							new global::Geometry.Rect(left + (column != 0 ? pixel : 0), bounds.Y,
 								width - (column == 0 || column == SVYy.Columns - 1 ? 0 : pixel), bounds.Height),
-							strokeWidth, new BAW8.OAW4(0), BoxModel.BorderBox, Position.All);
+							strokeWidth, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All);
 						canvas.QFgk(selectedColumns.Contains(column) ? selectedBrush : normalBrush, shape);
 						left += width;
 					}

@@ -1,13 +1,13 @@
 using System;
 using wxDc;
 using hVv;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using d01;
 using GnV;
 using y0m;
 using Tto;
 using lvt;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using x0g;
@@ -15,7 +15,7 @@ using uvO;
 using PM6;
 using QKn;
 using nqo;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using gxqi;
 using norratra;
 using Xo4;
@@ -34,9 +34,9 @@ namespace Des
         /// <summary>
         /// 折叠时展示的Label.
         /// </summary>
-        private readonly H0d collapsedLabel;
+        private readonly TextLabel collapsedLabel;
 
-        private readonly H0d caption;
+        private readonly TextLabel caption;
 
         public new tqY Editor
         {
@@ -50,7 +50,7 @@ namespace Des
             }
         }
 
-        private H0d CollapsedLabel
+        private TextLabel CollapsedLabel
         {
             get
             {
@@ -62,7 +62,7 @@ namespace Des
             }
         }
 
-        private H0d Caption
+        private TextLabel Caption
         {
             get
             {
@@ -98,10 +98,10 @@ namespace Des
             // The editor must exist before the header is built, because the base class receives it
             // and the size overrides read it.
             Editor = new tqY(model.Client);
-            H0d h0d = new H0d(VV2.DT1g(FxDB.bJku(199730)), HtN.Current.PvN4(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            TextLabel h0d = new TextLabel(VV2.DT1g(FxDB.bJku(199730)), HtN.Current.PvN4(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             h0d.XsoH(new SxQx(9.0, 0.0, 0.0, 0.0));
             Caption = h0d;
-            CollapsedLabel = new H0d(string.Empty, HtN.Current.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
+            CollapsedLabel = new TextLabel(string.Empty, HtN.Current.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
             H05 h052 = new H05();
             h052.nshJ(new Y0U[] { Y0U.usto });
             // Margins use the same spacing kind on every side except the third, which differs from
@@ -119,11 +119,11 @@ namespace Des
             h2.ks7M(new JnP[]
             {
                 icon,
-                new ftY(LayoutAlignment.Near, LayoutAlignment.Center, default(SxQx))
+                new JnPProvider(LayoutAlignment.Near, LayoutAlignment.Center, default(SxQx))
                 {
                     Content = Caption
                 },
-                new ftY(LayoutAlignment.Center, LayoutAlignment.Center, default(SxQx))
+                new JnPProvider(LayoutAlignment.Center, LayoutAlignment.Center, default(SxQx))
                 {
                     Content = CollapsedLabel
                 }

@@ -7,7 +7,7 @@ using Quaratia.Platform;
 
 namespace Dg9N
 {
-    public class Dg9g : orZX.mrZW, ng9r.Gg9x
+    public class Dg9g : orZX.OutlineTreeControl, ng9r.Gg9x
     {
         public class KVOo : COxV.cOxc
         {
@@ -113,16 +113,16 @@ namespace Dg9N
                 this.PONF(eVaz.mVap.gVkc<string>(LVOk, s => s == IxConstants.F1BD(lLQ0.ELQe.ULf1(61054))));
                 this.pOxY(true);
                 this.LOxb(true);
-                vUEa.oUEl host = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.OAW4))
+                vUEa.oUEl host = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.BoundingBox))
                 {
                     VerticalAlignment = LayoutAlignment.Fit,
                     HorizontalAlignment = LayoutAlignment.Far,
                     Content = this.addConditionsButton,
                     Visible = false
                 };
-                host.KO99(new BAW8.OAW4(0.0, 0.0, 5.0, 0.0));
+                host.KO99(new BAW8.BoundingBox(0.0, 0.0, 5.0, 0.0));
                 this.buttonHost = host;
-                new kUe9.QUes(this.addConditionsButton, kUe9.QUes.CalloutId.AddConditions, new xAPw.dAPE(-25.0, 0.0), new xAPw.dAPE(-kUe9.QUes.AUev, 10.0), tAU.EA1.HAL());
+                new kUe9.QUes(this.addConditionsButton, kUe9.QUes.CalloutId.AddConditions, new global::Quaratia.Geometry.Vector2D(-25.0, 0.0), new global::Quaratia.Geometry.Vector2D(-kUe9.QUes.AUev, 10.0), tAU.EA1.HAL());
                 ROir.COix.oOiN<bool>(this.buttonHost, tOxm.jOxd.yOcg, false);
                 this.sOrR().aUD9(0, this.buttonHost);
                 this.addConditionsButton.GOLJ(new EventHandler<b14t.c14w>(this.OnAddConditionsClicked));
@@ -195,7 +195,7 @@ namespace Dg9N
             }
         }
 
-        private readonly pIyO.UIyU changeHandlers;
+        private readonly pIyO.SimpleWeakEvent changeHandlers;
 
         private SIDp.xID2 diagram;
 
@@ -205,7 +205,7 @@ namespace Dg9N
 
         internal readonly string wgHw;
 
-        internal readonly lMNp.XMN2 MgHt;
+        internal readonly global::Geometry.Size2D MgHt;
 
         private lMoT.MMoH eventMenu;
 
@@ -284,7 +284,7 @@ namespace Dg9N
         public Dg9g()
         {
             dLvA.DLvO.MTTr();
-            this.changeHandlers = new pIyO.UIyU();
+            this.changeHandlers = new pIyO.SimpleWeakEvent();
             this.wgHw = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(91510));
             this.nodeGroups = new DgjC.FgjD();
             this.HookCommands();
@@ -795,7 +795,7 @@ namespace Dg9N
 
                 if (owner == null)
                 {
-                    v1Gq.v1GM group = a as v1Gq.v1GM;
+                    v1Gq.CompositeEdit group = a as v1Gq.CompositeEdit;
                     if (group != null)
                     {
                         E1fo.d1fh first = eVaz.mVap.WV7Y<E1fo.d1fh>(eVaz.mVap.qVk1<E1fo.d1fh>(group));
@@ -818,7 +818,7 @@ namespace Dg9N
         private void RestoreView(List<Guid> expanded, double scrollY, Guid selectedId, Guid focusedId)
         {
             this.xLW7(expanded);
-            this.Host.GOi6(new xAPw.dAPE(this.Host.ScrollLocation.X, scrollY));
+            this.Host.GOi6(new global::Quaratia.Geometry.Vector2D(this.Host.ScrollLocation.X, scrollY));
             this.xuZ(selectedId);
             this.zuK(focusedId);
         }
@@ -1124,9 +1124,9 @@ namespace Dg9N
         /// </summary>
         private void ShowCaseEditor(IxCase ixCase, TycJ.pyc8 copy, bool editExisting)
         {
-            TNOc.KNON bounds = new TNOc.KNON();
-            bounds.SNOt(new lMNp.XMN2(790.0, 400.0));
-            bounds.wNOB(new lMNp.XMN2(700.0, 250.0));
+            TNOc.DialogControl bounds = new TNOc.DialogControl();
+            bounds.SNOt(new global::Geometry.Size2D(790.0, 400.0));
+            bounds.wNOB(new global::Geometry.Size2D(700.0, 250.0));
 
             SIDp.xID2 targetDiagram = this.xg97();
             if (targetDiagram == null)
@@ -1241,7 +1241,7 @@ namespace Dg9N
         {
             List<fD0.rDe> selected;
             this.GZe(this.FuT(), out selected);
-            List<byyy.NyyI> nodes = orZX.mrZW.OrZp(selected);
+            List<byyy.NyyI> nodes = orZX.OutlineTreeControl.OrZp(selected);
             Dictionary<Guid, Guid> ids;
             TycJ.pyc8 copy = this.yLKM(out ids);
             List<Q1wJ.C1w8> changes = new List<Q1wJ.C1w8>();
@@ -1700,7 +1700,7 @@ namespace Dg9N
             this.Gg9X(row.MLKV());
         }
 
-        public void Gg9W(xAPw.dAPE location, fD0.rDe node)
+        public void Gg9W(global::Quaratia.Geometry.Vector2D location, fD0.rDe node)
         {
             this.NgHn.fVOa = Dg9g.KVOo.jVt9.TVtH(this.JZH(node), false);
             this.Gg9X(location);
@@ -1710,7 +1710,7 @@ namespace Dg9N
         /// The picker takes the panel width. The add-conditions button stays visible only when QVOQ
         /// set bVOZ beforehand.
         /// </summary>
-        public void Gg9X(xAPw.dAPE location)
+        public void Gg9X(global::Quaratia.Geometry.Vector2D location)
         {
             this.NgHn.Width = this.Width;
             this.NgHn.Visible = true;
@@ -1878,7 +1878,7 @@ namespace Dg9N
             fgtU.jgt1 caseNode = node as fgtU.jgt1;
             if (caseNode != null && !caseNode.XLZD())
             {
-                this.GZp(caseNode, new q1JU.P1J1(AxMouseButtons.Left, 0L, xAPw.dAPE.HA5T, 0.0, 0.0, 0.0, 0.0, false), true);
+                this.GZp(caseNode, new q1JU.P1J1(AxMouseButtons.Left, 0L, global::Quaratia.Geometry.Vector2D.Zero, 0.0, 0.0, 0.0, 0.0, false), true);
                 this.tSH(caseNode);
                 return;
             }

@@ -33,9 +33,9 @@ namespace DgZg
 
         private void InitializeComponent()
         {
-            fUWM layout = new fUWM();
-            layout.bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy });
-            layout.iUWR(new OU0J[] { OU0J.PUWI });
+            GridDefinition layout = new GridDefinition();
+            layout.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy });
+            layout.iUWR(new GridSize[] { GridSize.PUWI });
             layout.EUW5(10.0);
 
             yUdP title = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

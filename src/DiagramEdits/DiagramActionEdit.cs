@@ -18,7 +18,7 @@ namespace DiagramEdits
 	public class DiagramActionEdit : wce
 	{
 		private tJh diagram;
-		private Og1<Pma> action;
+		private Callback<Pma> action;
 		protected tJh Diagram
 		{
 			get
@@ -30,7 +30,7 @@ namespace DiagramEdits
 				diagram = value;
 			}
 		}
-		private Og1<Pma> Action
+		private Callback<Pma> Action
 		{
 			get
 			{
@@ -41,13 +41,13 @@ namespace DiagramEdits
 				action = value;
 			}
 		}
-		public DiagramActionEdit(tJh diagram, Og1<Pma> action, IEnumerable<LcP> edits)
+		public DiagramActionEdit(tJh diagram, Callback<Pma> action, IEnumerable<LcP> edits)
 			: base(edits)
 		{
 			Diagram = diagram;
 			Action = action;
 		}
-		public DiagramActionEdit(tJh diagram, Og1<Pma> action, params LcP[] edits)
+		public DiagramActionEdit(tJh diagram, Callback<Pma> action, params LcP[] edits)
 			: this(diagram, action, (IEnumerable<LcP>)edits)
 		{
 		}

@@ -89,14 +89,14 @@ namespace DiagramObjectEdits
                 return null;
             }
 
-            QA5e.pA5n bounds = eIpl.GIpK.BIp8(groups.First());
+            global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.BIp8(groups.First());
             bool moved = false;
             foreach (List<eI6b.FI6j> group in groups)
             {
-                xAPw.dAPE offset = GetAlignOffset(eIpl.GIpK.BIp8(group), bounds, vertical, horizontal);
+                global::Quaratia.Geometry.Vector2D offset = GetAlignOffset(eIpl.DiagramObjectExtensions.BIp8(group), bounds, vertical, horizontal);
                 // Groups whose offset is zero are not moved, so when nothing moves the result is
                 // null rather than an empty undo step.
-                if (!offset.QA5A())
+                if (!offset.IsNaN)
                 {
                     moved = true;
                     foreach (eI6b.FI6j diagramObject in group)
@@ -119,9 +119,9 @@ namespace DiagramObjectEdits
         /// leave that axis at the zero offset HA5T. Example: a target Top of 10 with bounds Top of
         /// 30 gives Y = -20.
         /// </summary>
-        private static xAPw.dAPE GetAlignOffset(QA5e.pA5n bounds, QA5e.pA5n target, Alignment vertical, Alignment horizontal)
+        private static global::Quaratia.Geometry.Vector2D GetAlignOffset(global::Geometry.Rect bounds, global::Geometry.Rect target, Alignment vertical, Alignment horizontal)
         {
-            var result = xAPw.dAPE.HA5T;
+            var result = global::Quaratia.Geometry.Vector2D.Zero;
             switch (vertical)
             {
                 case Alignment.Top:
@@ -159,8 +159,8 @@ namespace DiagramObjectEdits
                 SortByCenter((diagram as SIDp.xID2).wIRg(diagramObjects), orientation);
             // The first and last groups stay fixed and the ones in between are spaced evenly; this
             // indexes groups[0], so an empty selection throws.
-            QA5e.pA5n firstBounds = eIpl.GIpK.BIp8(groups[0]);
-            QA5e.pA5n lastBounds = eIpl.GIpK.BIp8(groups[groups.Count - 1]);
+            global::Geometry.Rect firstBounds = eIpl.DiagramObjectExtensions.BIp8(groups[0]);
+            global::Geometry.Rect lastBounds = eIpl.DiagramObjectExtensions.BIp8(groups[groups.Count - 1]);
             // Free space starts as the gap between the outer groups and then loses the size of
             // each inner group. Example: outer edges at 100 and 400 with inner sizes 50 and 70
             // leave 180; with 4 groups the gap is 180 / 3 = 60.
@@ -169,7 +169,7 @@ namespace DiagramObjectEdits
                 : lastBounds.Left - firstBounds.Right;
             for (int i = 1; i <= groups.Count - 2; i += 1)
             {
-                QA5e.pA5n bounds = eIpl.GIpK.BIp8(groups[i]);
+                global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.BIp8(groups[i]);
                 double remaining = !c1Rc.l1RN.Horizontal(orientation) ? space - bounds.Height : space - bounds.Width;
                 space = remaining;
             }
@@ -181,8 +181,8 @@ namespace DiagramObjectEdits
             bool moved = false;
             foreach (List<eI6b.FI6j> group in groups)
             {
-                QA5e.pA5n groupBounds = eIpl.GIpK.BIp8(group);
-                xAPw.dAPE offset;
+                global::Geometry.Rect groupBounds = eIpl.DiagramObjectExtensions.BIp8(group);
+                global::Quaratia.Geometry.Vector2D offset;
                 if (c1Rc.l1RN.Horizontal(orientation))
                 {
                     // A position of 0.0 marks the first group: it stays put and its far edge
@@ -191,28 +191,28 @@ namespace DiagramObjectEdits
                     if (position == 0.0)
                     {
                         position = groupBounds.Right;
-                        offset = xAPw.dAPE.HA5T;
+                        offset = global::Quaratia.Geometry.Vector2D.Zero;
                     }
                     else
                     {
                         double left = position + gap;
-                        offset = new xAPw.dAPE(left - groupBounds.X, 0.0);
+                        offset = new global::Quaratia.Geometry.Vector2D(left - groupBounds.X, 0.0);
                         position = left + groupBounds.Width;
                     }
                 }
                 else if (position == 0.0)
                 {
                     position = groupBounds.Bottom;
-                    offset = xAPw.dAPE.HA5T;
+                    offset = global::Quaratia.Geometry.Vector2D.Zero;
                 }
                 else
                 {
                     double top = position + gap;
-                    offset = new xAPw.dAPE(0.0, top - groupBounds.Y);
+                    offset = new global::Quaratia.Geometry.Vector2D(0.0, top - groupBounds.Y);
                     position = top + groupBounds.Height;
                 }
 
-                if (!offset.QA5A())
+                if (!offset.IsNaN)
                 {
                     moved = true;
                     foreach (eI6b.FI6j diagramObject in group)
@@ -239,10 +239,10 @@ namespace DiagramObjectEdits
             var list = new List<List<eI6b.FI6j>>();
             foreach (List<eI6b.FI6j> group in groups)
             {
-                xAPw.dAPE center = eIpl.GIpK.BIp8(group).Center;
+                global::Quaratia.Geometry.Vector2D center = eIpl.DiagramObjectExtensions.BIp8(group).Center;
                 foreach (List<eI6b.FI6j> sorted in list)
                 {
-                    xAPw.dAPE sortedCenter = eIpl.GIpK.BIp8(sorted).Center;
+                    global::Quaratia.Geometry.Vector2D sortedCenter = eIpl.DiagramObjectExtensions.BIp8(sorted).Center;
                     if (!c1Rc.l1RN.Horizontal(orientation))
                     {
                         if (center.Y >= sortedCenter.Y)

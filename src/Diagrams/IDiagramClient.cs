@@ -42,7 +42,7 @@ namespace Diagrams {
         [System.Runtime.CompilerServices.SpecialName] eOKA.DOKO GetLibrary();
         [System.Runtime.CompilerServices.SpecialName] Jymw.IymE GetView();
         cywb.aywj DocumentSettings { get; }
-        [System.Runtime.CompilerServices.SpecialName] dIDy.IIDI GetStyleManager();
+        [System.Runtime.CompilerServices.SpecialName] dIDy.DesignDocument GetStyleManager();
         /// <summary>
         /// Base DPI of the document, used with the display scale to convert document units to
         /// pixels.
@@ -91,7 +91,7 @@ namespace Diagrams {
         /// </summary>
         void NavigateTo(Guid pageId, Guid objectId = default, bool select = false);
         void SetCurrentState(wORE.RORG state);
-        void ShowContextMenu(fMol.FMoK menu, xAPw.dAPE location);
+        void ShowContextMenu(fMol.FMoK menu, global::Quaratia.Geometry.Vector2D location);
         q1wx.C1Ez CreateSnapshot();
         void AttachAnnotation(aVnB.TVni component, R1w1.D1wy annotation);
         void ScrollIntoView(aVnB.TVni component);
@@ -126,7 +126,7 @@ namespace Diagrams {
         /// When clearAllEditors is true, all open editors are cleared after the commit.
         /// </summary>
         void CommitOuterObject(bool clearAllEditors = true);
-        [System.Runtime.CompilerServices.SpecialName] QA5e.pA5n GetVisibleBounds();
+        [System.Runtime.CompilerServices.SpecialName] global::Geometry.Rect GetVisibleBounds();
         /// <summary>
         /// Viewport of the current page.
         /// </summary>

@@ -5,7 +5,7 @@ namespace Diagrams {
     public struct ImageFill
     {
         public pMd1.TMdy Image;
-        public lMNp.XMN2? Size;
+        public global::Geometry.Size2D? Size;
         public Quaratia.Platform.ImageRepeat Repeat;
     }
 }

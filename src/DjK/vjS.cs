@@ -16,9 +16,9 @@ namespace DjK
 
         private d01.H05 _layout;
 
-        private V0H.H0d _titleLabel;
+        private V0H.TextLabel _titleLabel;
 
-        private V0H.H0d _descriptionLabel;
+        private V0H.TextLabel _descriptionLabel;
 
         private Eff.wfO _optionButton;
 
@@ -133,17 +133,17 @@ namespace DjK
             });
             _layout.Oshq(new x0g.Y0U[1] { x0g.Y0U.usto });
             _layout.eshP(15.0);
-            Tto.ftY header = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+            Tto.JnPProvider header = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
             {
                 VerticalAlignment = LayoutAlignment.Near
             };
             VnM.jni headerText = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             headerText.zsCZ(5.0);
-            _titleLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _titleLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Font = norratra.HtN.Current.PvN4()
             };
-            _descriptionLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            _descriptionLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             d01.H05 body = new d01.H05();
             body.nshJ(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
             body.Oshq(new x0g.Y0U[3] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
@@ -157,23 +157,23 @@ namespace DjK
                 Text = thQV
             };
             _optionCheck.Av6m(OnOptionChanged);
-            Tto.ftY buttonArea = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+            Tto.JnPProvider buttonArea = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
             {
                 HorizontalAlignment = LayoutAlignment.Far,
                 VerticalAlignment = LayoutAlignment.Fit,
-                Padding = new QxQd.SxQx(0.0, 0.0, 0.0, 1.0)
+                Padding = new global::Quaratia.RectD(0.0, 0.0, 0.0, 1.0)
             };
             VnM.jni buttonRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null)
             {
                 Vertical = false
             };
-            buttonRow.XsoH(new QxQd.SxQx(0.0, 0.0, 6.0, 0.0));
+            buttonRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 6.0, 0.0));
             _backButton = new Eff.wfO
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94000))
             };
             _backButton.ksoA(80.0);
-            _backButton.XsoH(new QxQd.SxQx(0.0, 0.0, 5.0, 0.0));
+            _backButton.XsoH(new global::Quaratia.RectD(0.0, 0.0, 5.0, 0.0));
             _backButton.osDP(OnBackClick);
             _nextButton = new Eff.wfO
             {
@@ -181,14 +181,14 @@ namespace DjK
                 Default = true
             };
             _nextButton.ksoA(80.0);
-            _nextButton.XsoH(new QxQd.SxQx(0.0, 0.0, 5.0, 0.0));
+            _nextButton.XsoH(new global::Quaratia.RectD(0.0, 0.0, 5.0, 0.0));
             _nextButton.osDP(OnNextClick);
             Eff.wfO dismissButton = new Eff.wfO
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68986))
             };
             dismissButton.ksoA(80.0);
-            dismissButton.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+            dismissButton.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
             dismissButton.osDP(OnDismissClick);
             // Back and Next have a right margin of 5 and Dismiss has none, so the three 80-wide
             // buttons stay spaced and end flush with the right side.

@@ -16,7 +16,7 @@ namespace Dni
         private    wWE.mWT                                 _viewSelector;
         private    cwp.AwM                                 _viewStrip;
 
-        public     Exb.LxV                                 SjmQ;
+        public     Exb.AnnotationFieldPanel                                 SjmQ;
         public     hxk.bxA                                 LjmL;
         private    VrN2.OrNC                               _pageFieldsSubscription,      _widgetFieldsSubscription;
         private readonly dfj.Ffw                           _changedHandlers;
@@ -114,7 +114,7 @@ namespace Dni
 
         void BuildLayout()
         {
-            SjmQ = new Exb.LxV(this.Client, fraD.xraI.qESJ(35156), this.Client.SFY9()?.BaseDiagram);
+            SjmQ = new Exb.AnnotationFieldPanel(this.Client, fraD.xraI.qESJ(35156), this.Client.SFY9()?.BaseDiagram);
             SjmQ.JjI8(OnEditorContentChanged);
 
             this._editorPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
@@ -159,7 +159,7 @@ namespace Dni
         }
 
         void OnEditorContentChanged(object sender, EventArgs e) { RaiseChanged(EventArgs.Empty); }
-        void OnSearchResultActivated(object sender, C5a.j5B<CL3.fLG> e) { Client.jF3w().oFY5(e.Value, false); }
+        void OnSearchResultActivated(object sender, C5a.j5B<CL3.EditBase> e) { Client.jF3w().oFY5(e.Value, false); }
 
         void OnEditRequested(object sender, K7T.C7v e)
         {
@@ -458,7 +458,7 @@ namespace Dni
 
         private Mnk.SnA FindFieldEditor(orNl.qrNj field)
         {
-            Exb.LxV editor = this.SjmQ;
+            Exb.AnnotationFieldPanel editor = this.SjmQ;
             if (editor == null) return null;
             return editor.Ejcw(field);
         }

@@ -7,8 +7,8 @@ namespace DocumentModel
     /// </summary>
     public class Table : Block
     {
-        private List<tIY0.NIYe> rows;
-        public IEnumerable<tIY0.NIYe> Rows
+        private List<TableRow> rows;
+        public IEnumerable<TableRow> Rows
         {
             get
             {
@@ -16,7 +16,7 @@ namespace DocumentModel
             }
             set
             {
-                rows = new List<tIY0.NIYe>(value);
+                rows = new List<TableRow>(value);
             }
         }
         public int GetRowCount()
@@ -27,28 +27,28 @@ namespace DocumentModel
 
         public Table()
         {
-            rows = new List<tIY0.NIYe>();
+            rows = new List<TableRow>();
             columnWidths = new List<int>();
         }
-        public Table(IEnumerable<tIY0.NIYe> value)
+        public Table(IEnumerable<TableRow> value)
         {
             // Starts from empty lists, then replaces rows with a copy of the given rows.
-            rows = new List<tIY0.NIYe>();
+            rows = new List<TableRow>();
             columnWidths = new List<int>();
-            rows = new List<tIY0.NIYe>(value);
+            rows = new List<TableRow>(value);
         }
-        public void AddRow(tIY0.NIYe row)
+        public void AddRow(TableRow row)
         {
             rows.Add(row);
         }
-        public void AddRows(IEnumerable<tIY0.NIYe> value)
+        public void AddRows(IEnumerable<TableRow> value)
         {
             rows.AddRange(value);
         }
         /// <summary>
         /// An index outside 0 to GetRowCount()-1 throws ArgumentOutOfRangeException.
         /// </summary>
-        public tIY0.NIYe GetRow(int index)
+        public TableRow GetRow(int index)
         {
             return rows[index];
         }

@@ -7,7 +7,7 @@ namespace DqMf
     /// </summary>
     public class jqMQ : xLVQ.tLVo, wqMo.tqMh, BLVh.pLVm
     {
-        public virtual bool OFVQ(xAkU.PAk1 element, List<QA5e.pA5n> items)
+        public virtual bool OFVQ(xAkU.PAk1 element, List<global::Geometry.Rect> items)
         {
             return false;
         }

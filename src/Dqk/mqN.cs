@@ -8,8 +8,8 @@ namespace Dqk
 	/// </summary>
 	public class mqN : VnM.jni
 	{
-		public readonly S4S.S4M StyleEditor;
-		private readonly V0H.H0d titleLabel;
+		public readonly S4S.ImageStyleInspector StyleEditor;
+		private readonly V0H.TextLabel titleLabel;
 		private Rhz.Ghm shortcuts;
 		/// <summary>
 		/// Set while this panel pushes or pulls values, so the change events it triggers are
@@ -22,15 +22,15 @@ namespace Dqk
 			: base(true, 0d, true, (IEnumerable<GnV.JnP>)null)
 		{
 			Client = owner;
-			titleLabel = new V0H.H0d(Strings.NotesLabel, norratra.HtN.Current.OvNJ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			titleLabel.XsoH(new QxQd.SxQx(15, 0, 0, 0));
-			var header = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, new QxQd.SxQx());
+			titleLabel = new V0H.TextLabel(Strings.NotesLabel, norratra.HtN.Current.OvNJ(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			titleLabel.XsoH(new global::Quaratia.RectD(15, 0, 0, 0));
+			var header = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, new global::Quaratia.RectD());
 			double height = norratra.HtN.Current.EvNp();
 			Gsoz(height);
 			header.Height = height;
 			header.Content = titleLabel;
 			header.esd4(OnPaintHeader);
-			StyleEditor = new S4S.S4M(true, null) { Style = new mxxg.PxxU((gzw.qzn)null, Strings.StyleEditor_NotesCategory, true) };
+			StyleEditor = new S4S.ImageStyleInspector(true, null) { Style = new mxxg.PxxU((gzw.qzn)null, Strings.StyleEditor_NotesCategory, true) };
 			Style.smBx(OnStylePropertyChanged);
 			Style.BmBg(OnStyleValueChanged);
 			ks7M(new GnV.JnP[] { header, StyleEditor });
@@ -64,7 +64,7 @@ namespace Dqk
 				ReleaseShortcuts();
 		}
 
-		private void OnStyleValueChanged(object sender, S2p.i2D<dxd7.YxdQ> e)
+		private void OnStyleValueChanged(object sender, S2p.ValueEventArgs<dxd7.PropertyValue> e)
 		{
 			ApplyChange(() => PageState.f0aU().dmRp(e.Value.Name, e.Value.LCyV()), false);
 		}
@@ -148,7 +148,7 @@ namespace Dqk
 			Rs7R();
 		}
 
-		private void OnDocumentChanged(object sender, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
+		private void OnDocumentChanged(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
 		{
 			StyleEditor.dhSN<Rxx1.cxx5>(client.rCA5().PageStyleSheet);
 		}

@@ -128,11 +128,11 @@ namespace Dr4r
             {
                 // The suffix depends on whether the query is empty, as reported by gVXf, since a
                 // query may already be present.
-                url = string.Concat(url, EVXj.NVXT.gVXf(query) ? lLQ0.ELQe.ULf1(70184) : lLQ0.ELQe.ULf1(70196));
+                url = string.Concat(url, EVXj.StringExtensions.IsNullOrEmpty(query) ? lLQ0.ELQe.ULf1(70184) : lLQ0.ELQe.ULf1(70196));
             }
             else if (viewOption == Quaratia.Platform.PrototypeViewOptions.PlayerMinimized)
             {
-                url = string.Concat(url, EVXj.NVXT.gVXf(query) ? lLQ0.ELQe.ULf1(70160) : lLQ0.ELQe.ULf1(70172));
+                url = string.Concat(url, EVXj.StringExtensions.IsNullOrEmpty(query) ? lLQ0.ELQe.ULf1(70160) : lLQ0.ELQe.ULf1(70172));
             }
 
             string address = string.Concat(lLQ0.ELQe.ULf1(70208), Xr5J.ToString(), lLQ0.ELQe.ULf1(28644), url);
@@ -317,7 +317,7 @@ namespace Dr4r
 
         public override void xLu7(cr5T.vr5H a)
         {
-            if (a.Dr5l.Length >= 9 && EVXj.NVXT.First(a.Dr5l, 9) == lLQ0.ELQe.ULf1(70552))
+            if (a.Dr5l.Length >= 9 && EVXj.StringExtensions.First(a.Dr5l, 9) == lLQ0.ELQe.ULf1(70552))
             {
                 B12G.C123.O127().gLpN(() =>
                 {
@@ -327,7 +327,7 @@ namespace Dr4r
                 return;
             }
 
-            if (a.Dr5l.Length >= 10 && EVXj.NVXT.First(a.Dr5l, 10) == lLQ0.ELQe.ULf1(70574))
+            if (a.Dr5l.Length >= 10 && EVXj.StringExtensions.First(a.Dr5l, 10) == lLQ0.ELQe.ULf1(70574))
             {
                 a.Gr5d(lLQ0.ELQe.ULf1(70598), -1L, false, true);
                 return;

@@ -21,7 +21,7 @@ using WUWq;
 using XOFN;
 namespace DrNV
 {
-	public abstract class VrNc : WUWq.fUWM, HVnm.dVnd, aVnB.TVni, fVnE.sVnG, System.IDisposable, oVnt.uVnw
+	public abstract class VrNc : WUWq.GridDefinition, HVnm.dVnd, aVnB.TVni, fVnE.sVnG, System.IDisposable, oVnt.uVnw
 	{
 		private qsM.MsA client;
 		
@@ -121,19 +121,19 @@ namespace DrNV
 		
 		protected void qrN1(System.EventArgs e)
 		{
-			handlers.vIyi(this, e);
+			handlers.Raise(this, e);
 		}
 		
-		private readonly pIyO.UIyU handlers;
+		private readonly pIyO.SimpleWeakEvent handlers;
 		
-		private ErVo.erVh state;
+		private ErVo.DataDocker state;
 		
-		public virtual ErVo.erVh iLSF()
+		public virtual ErVo.DataDocker iLSF()
 		{
 			return state;
 		}
 
-		public virtual void gLSs(ErVo.erVh value)
+		public virtual void gLSs(ErVo.DataDocker value)
 		{
 			state = value;
 		}
@@ -191,7 +191,7 @@ namespace DrNV
 		
 		public string nrN3()
 		{
-			if (EVXj.NVXT.WVXv(lLST()))
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(lLST()))
 			{
 				return lLST();
 			}
@@ -203,7 +203,7 @@ namespace DrNV
 		
 		public string irNE()
 		{
-			if (EVXj.NVXT.WVXv(rLSb()))
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(rLSb()))
 			{
 				return rLSb();
 			}
@@ -257,8 +257,8 @@ namespace DrNV
 			base()
 		{
 			dLvA.DLvO.MTTr();
-			handlers = new pIyO.UIyU();
-			state = new ErVo.erVh();
+			handlers = new pIyO.SimpleWeakEvent();
+			state = new ErVo.DataDocker();
 			title = "";
 			data = new qMh0.vMhe();
 			irNl = new System.Collections.Generic.List<XOFN.YOFg>();
@@ -266,15 +266,15 @@ namespace DrNV
 			OOsG(true);
 		}
 		
-		public static readonly BAW8.OAW4 orNh = new BAW8.OAW4(0, 0, 0, 0);
+		public static readonly BAW8.BoundingBox orNh = new BAW8.BoundingBox(0, 0, 0, 0);
 		
-		public static readonly BAW8.OAW4 ErNo = new BAW8.OAW4(12, 0, 14, 0);
+		public static readonly BAW8.BoundingBox ErNo = new BAW8.BoundingBox(12, 0, 14, 0);
 		
-		public static readonly BAW8.OAW4 wrNQ = new BAW8.OAW4(10, 26, 10, 3);
+		public static readonly BAW8.BoundingBox wrNQ = new BAW8.BoundingBox(10, 26, 10, 3);
 		
-		public static readonly BAW8.OAW4 frNf = new BAW8.OAW4(0, 5, 0, 0);
+		public static readonly BAW8.BoundingBox frNf = new BAW8.BoundingBox(0, 5, 0, 0);
 		
-		public static readonly BAW8.OAW4 MrNv = new BAW8.OAW4(15, 4, 15, 7);
+		public static readonly BAW8.BoundingBox MrNv = new BAW8.BoundingBox(15, 4, 15, 7);
 		
 		public QMvW.jMv0 VrNn;
 		
@@ -459,13 +459,13 @@ namespace DrNV
 			OMn7.VMnk.AMlf = OLSY();
 		}
 		
-		public static WUWq.fUWM prNF(object header, params XOFN.YOFg[] buttons)
+		public static WUWq.GridDefinition prNF(object header, params XOFN.YOFg[] buttons)
 		{
-			WUWq.fUWM row = new WUWq.fUWM();
+			WUWq.GridDefinition row = new WUWq.GridDefinition();
 			// The row gets a height of 32. The double.MinValue argument is passed exactly as
 			// written.
-			row.bUWD(iU02.OU0J.dU0z(32, double.MinValue));
-			row.iUWR(iU02.OU0J.PUWI, iU02.OU0J.VUWy);
+			row.bUWD(iU02.GridSize.Fixed(32, double.MinValue));
+			row.iUWR(iU02.GridSize.PUWI, iU02.GridSize.VUWy);
 			row.PUWJ(15);
 			row.KO99(ErNo);
 			hOM0.wOMe buttonStrip = new hOM0.wOMe(false, 7, false, (System.Collections.Generic.IEnumerable<XOFN.YOFg>)null);
@@ -524,7 +524,7 @@ namespace DrNV
 			return OFH8;
 		}
 		
-		public class QVgL : WUWq.fUWM
+		public class QVgL : WUWq.GridDefinition
 		{
 			public readonly oOIL.zOIq HVgs;
 			
@@ -535,15 +535,15 @@ namespace DrNV
 			public QVgL(XOFN.YOFg content, HMfC.RMfD source)
 			{
 				dLvA.DLvO.MTTr();
-				bUWD(iU02.OU0J.PUWI);
-				iUWR(iU02.OU0J.VUWy, iU02.OU0J.PUWI);
+				bUWD(iU02.GridSize.PUWI);
+				iUWR(iU02.GridSize.VUWy, iU02.GridSize.PUWI);
 				PUWJ(2);
 				HVgs = new brN5.mrNP(source);
 				HVgs.MouseDown += OnHeaderMouseDown;
 				GVg9 = content;
 				vUEa.oUEl layout;
-				BAW8.OAW4 margin;
-				margin = default(BAW8.OAW4);
+				BAW8.BoundingBox margin;
+				margin = default(BAW8.BoundingBox);
 				layout = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, margin);
 				layout.vOFS(GVg9, true);
 				WOFX(HVgs, layout);

@@ -21,7 +21,7 @@ namespace Dra3
             protected override void FL7s(object sender, f1JK.i1Ju e)
             {
                 xAkU.PAk1 t = VMcZ.XMcX.zMcS(e.a1Jl(), VL7L(), VOPp.oOP2.TO5C(VL7L()));
-                QA5e.pA5n bounds = Bounds;
+                global::Geometry.Rect bounds = Bounds;
                 // Scale maps the item's own bounds onto the preview content size, so a 200x100
                 // item in a 100x50 box is drawn at 0.5 on both axes.
                 t.DFg6(Content.Width / bounds.Width, Content.Height / bounds.Height);
@@ -72,8 +72,8 @@ namespace Dra3
             public override void OnPaint(f1JK.i1Ju e)
             {
                 xAkU.PAk1 gs = e.a1Jl();
-                QA5e.pA5n bounds1 = Content.wO9U();
-                AAfl.fAfK shape = AAfl.fAfK.OAfa(eAZd.PAZt.Center(bounds1.Size, this.wO9U()), new BAW8.OAW4?(new BAW8.OAW4(0.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
+                global::Geometry.Rect bounds1 = Content.wO9U();
+                AAfl.ShapePath shape = AAfl.ShapePath.OAfa(eAZd.PAZt.Center(bounds1.Size, this.wO9U()), new BAW8.BoundingBox?(new BAW8.BoundingBox(0.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
                 KABK.fABu backgroundColor;
                 // The full background colour is used only when CO95 holds; otherwise the same
                 // colour gets alpha 51 to stay translucent.
@@ -103,7 +103,7 @@ namespace Dra3
                 this.JVVp();
             }
 
-            public override QA5e.pA5n Bounds => this.RVIg.IICi(false);
+            public override global::Geometry.Rect Bounds => this.RVIg.IICi(false);
 
             public override iA1F.HA1L VL7L()
             {
@@ -115,7 +115,7 @@ namespace Dra3
                 using (VUyP.qUy6.fU1V())
                 {
                     this.RVIg.DICf(graphics, this.Bounds, true);
-                    cyNs.qyNF gs = new cyNs.qyNF(graphics, false, false, null);
+                    cyNs.RenderContext gs = new cyNs.RenderContext(graphics, false, false, null);
                     gs.jycI(true);
                     using (this.TrapRepeaters())
                         this.RVIg.iICe(gs, false);
@@ -134,7 +134,7 @@ namespace Dra3
             {
             }
 
-            public override QA5e.pA5n Bounds
+            public override global::Geometry.Rect Bounds
             {
                 get
                 {
@@ -143,8 +143,8 @@ namespace Dra3
                     // relative to it.
                     if (this.GetDynamicPanel().FitToContent)
                         return this.RVIg.IICi(false).HA5D();
-                    QA5e.pA5n bounds2 = this.RVIg.Bounds;
-                    QA5e.pA5n rect2 = this.GetDynamicPanel().Rect + this.GetDynamicPanel().FLRY(null);
+                    global::Geometry.Rect bounds2 = this.RVIg.Bounds;
+                    global::Geometry.Rect rect2 = this.GetDynamicPanel().Rect + this.GetDynamicPanel().FLRY(null);
                     return eAZd.PAZt.zAZk(bounds2, rect2, true) - rect2.Location;
                 }
             }
@@ -161,7 +161,7 @@ namespace Dra3
                 this.JVVp();
             }
 
-            public override QA5e.pA5n Bounds
+            public override global::Geometry.Rect Bounds
             {
                 get
                 {
@@ -177,9 +177,9 @@ namespace Dra3
                 return lyUF.QyUL.jyU9(this.documentObject).nyOu();
             }
 
-            protected virtual cyNs.qyNF ML7H(xAkU.PAk1 graphics)
+            protected virtual cyNs.RenderContext ML7H(xAkU.PAk1 graphics)
             {
-                cyNs.qyNF gs = new cyNs.qyNF(graphics, false, false, null);
+                cyNs.RenderContext gs = new cyNs.RenderContext(graphics, false, false, null);
                 gs.jycI(true);
                 return gs;
             }
@@ -223,9 +223,9 @@ namespace Dra3
             {
             }
 
-            protected override cyNs.qyNF ML7H(xAkU.PAk1 graphics)
+            protected override cyNs.RenderContext ML7H(xAkU.PAk1 graphics)
             {
-                cyNs.qyNF gs = base.ML7H(graphics);
+                cyNs.RenderContext gs = base.ML7H(graphics);
                 // This variant differs from its base only by masking image maps while drawing.
                 gs.MaskImageMaps = true;
                 return gs;

@@ -19,7 +19,7 @@ namespace DvI
         /// </summary>
         public static IDisposable Yv1T()
         {
-            return RUk.lUN.kTWc(new ugr.Og1<bool>(value => rememberStyles = value), rememberStyles);
+            return RUk.lUN.kTWc(new ugr.Callback<bool>(value => rememberStyles = value), rememberStyles);
         }
         
 		private static HxxX.lxxp style1; public static HxxX.lxxp xv1a() { return style1; } public static void kv1i(object value) { style1 = (HxxX.lxxp)value; }
@@ -43,28 +43,28 @@ namespace DvI
 		/// Does nothing while style remembering is switched off, or when no remembered style exists
 		/// for this kind, so new shapes keep their defaults.
 		/// </summary>
-		public static void Uv1m(object source, object style) { if (!rememberStyles) { return; } if (style == null) { return; } ((XxxR.jxx6)style).smWr(((nxxY.ExxJ<HxxX.lxxp>)source).Omxv(vv1j), true, true); }
-		public static IEnumerable<dxd7.YxdQ> zv1W(nxde.UxdK lookup = null) { return CollectStyleEntries(ConnectorStyle, lookup); } public static IEnumerable<dxd7.YxdQ> tv1B(RememberedStyle kind, nxde.UxdK lookup = null) { return CollectStyleEntries(GetRememberedStyle(kind), lookup); }
+		public static void Uv1m(object source, object style) { if (!rememberStyles) { return; } if (style == null) { return; } ((XxxR.jxx6)style).smWr(((nxxY.StyleStack<HxxX.lxxp>)source).Omxv(vv1j), true, true); }
+		public static IEnumerable<dxd7.PropertyValue> zv1W(nxde.UxdK lookup = null) { return CollectStyleEntries(ConnectorStyle, lookup); } public static IEnumerable<dxd7.PropertyValue> tv1B(RememberedStyle kind, nxde.UxdK lookup = null) { return CollectStyleEntries(GetRememberedStyle(kind), lookup); }
 		/// <summary>
 		/// A null style gives an empty list rather than null, so callers can always enumerate the
 		/// result.
 		/// </summary>
-		private static IEnumerable<dxd7.YxdQ> CollectStyleEntries(object style, object lookup) { if (style == null) { return new List<dxd7.YxdQ>(); } var entries = Wgh.zgc.ITqD<dxd7.YxdQ>(((XxxR.jxx6)style).SmBq()); var key = Xxsz.fxsm.omWs(entries); if (Jxxn.nxxf.Fm3h(key)) { if (lookup == null || ((txdp.QxdD<HxxX.lxxp>)lookup).em1A(key.Value, true) == null) { entries.Remove((dxd7.YxdQ)key); } } return entries; }
-		public static bool CvK0; public static IDisposable Nv1u() { return RUk.lUN.kTWc(new ugr.Og1<bool>(value => CvK0 = value), CvK0); }
+		private static IEnumerable<dxd7.PropertyValue> CollectStyleEntries(object style, object lookup) { if (style == null) { return new List<dxd7.PropertyValue>(); } var entries = Wgh.zgc.ITqD<dxd7.PropertyValue>(((XxxR.jxx6)style).SmBq()); var key = Xxsz.fxsm.omWs(entries); if (Jxxn.nxxf.Fm3h(key)) { if (lookup == null || ((txdp.QxdD<HxxX.lxxp>)lookup).em1A(key.Value, true) == null) { entries.Remove((dxd7.PropertyValue)key); } } return entries; }
+		public static bool CvK0; public static IDisposable Nv1u() { return RUk.lUN.kTWc(new ugr.Callback<bool>(value => CvK0 = value), CvK0); }
 		public static bool zvKs;
 		private static bool flag; public static bool Iv1Z() { return flag; } public static void ov1C(bool value) { flag = value; }
 		/// <summary>
 		/// Setting the same value again returns early, so Ds57 is cleared only when the proxy
 		/// setting really changes.
 		/// </summary>
-		private static bool proxyEnabled; public static bool ProxyEnabled { get { return proxyEnabled; } set { if (proxyEnabled == value) { return; } proxyEnabled = value; mw7.XwQ.Ds57 = false; } }
+		private static bool proxyEnabled; public static bool ProxyEnabled { get { return proxyEnabled; } set { if (proxyEnabled == value) { return; } proxyEnabled = value; mw7.WebRequestHelper.ProxyLoginCancelled = false; } }
 		/// <summary>
 		/// As with ProxyEnabled, Ds57 is cleared only when the text differs; the other text setters
 		/// store without that side effect.
 		/// </summary>
-		private static string text1; public static string gv1o() { return text1; } public static void Yv18(object value) { if (text1 != (string)value) { text1 = (string)value; mw7.XwQ.Ds57 = false;
+		private static string text1; public static string gv1o() { return text1; } public static void Yv18(object value) { if (text1 != (string)value) { text1 = (string)value; mw7.WebRequestHelper.ProxyLoginCancelled = false;
 }  }
-		private static string text2; public static string av1d() { return text2; } public static void Av19(object value) { if (text2 != (string)value) { text2 = (string)value; mw7.XwQ.Ds57 = false;
+		private static string text2; public static string av1d() { return text2; } public static void Av19(object value) { if (text2 != (string)value) { text2 = (string)value; mw7.WebRequestHelper.ProxyLoginCancelled = false;
 } }
 		private static string text3; public static string Kv1H() { return text3; } public static void Dv1F(object value) { text3 = (string)value; }
 		private static string text4; public static string Mv1V() { return text4; } public static void dv12(object value) { text4 = (string)value; }
@@ -75,17 +75,17 @@ namespace DvI
 		private static string text9; public static string qv16() { return text9; } public static void Yv1r(object value) { text9 = (string)value; }
 		public class LxCD : EventArgs
 		{
-			public Guid FWA7; public LxCD(Guid pageId, TtF.DtJ page) { FWA7 = pageId; fWAo = page; } public readonly TtF.DtJ fWAo;
+			public Guid FWA7; public LxCD(Guid pageId, TtF.CommunityLoginForQuaratia page) { FWA7 = pageId; fWAo = page; } public readonly TtF.CommunityLoginForQuaratia fWAo;
 		}
 		/// <summary>
 		/// Storing replaces any page already cached under the same id, and listeners are notified
 		/// on every store, replacements included.
 		/// </summary>
-		public static readonly ConcurrentDictionary<Guid, TtF.DtJ> YvKa = new ConcurrentDictionary<Guid, TtF.DtJ>(); public static void Jv1q(Guid pageId, object page) { YvKa[pageId] = (TtF.DtJ)page; RaisePageCached(new LxCD(pageId, (TtF.DtJ)page)); } public static TtF.DtJ Xv14(Guid pageId)
+		public static readonly ConcurrentDictionary<Guid, TtF.CommunityLoginForQuaratia> YvKa = new ConcurrentDictionary<Guid, TtF.CommunityLoginForQuaratia>(); public static void Jv1q(Guid pageId, object page) { YvKa[pageId] = (TtF.CommunityLoginForQuaratia)page; RaisePageCached(new LxCD(pageId, (TtF.CommunityLoginForQuaratia)page)); } public static TtF.CommunityLoginForQuaratia Xv14(Guid pageId)
 			{
 				// A cache hit stamps the page with the current UTC time; a miss returns null and
 				// changes nothing.
-				TtF.DtJ page; if (YvKa.TryGetValue(pageId, out page))
+				TtF.CommunityLoginForQuaratia page; if (YvKa.TryGetValue(pageId, out page))
 				{
 					page.UvUQ(DateTime.UtcNow);
 				} return page;

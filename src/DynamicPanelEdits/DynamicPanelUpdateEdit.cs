@@ -16,7 +16,7 @@ namespace DynamicPanelEdits
 	public class DynamicPanelUpdateEdit : DiagramActionEdit
 	{
 		private readonly List<DynamicPanel> dynamicPanels;
-		public DynamicPanelUpdateEdit(IEnumerable<DynamicPanel> panels, tJh diagram, Og1<Pma> action, params LcP[] edits)
+		public DynamicPanelUpdateEdit(IEnumerable<DynamicPanel> panels, tJh diagram, Callback<Pma> action, params LcP[] edits)
 			: base(diagram, action, edits)
 		{
 			// The panels are stored when the edit is created, so panels added later are not

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using Ix7j;
 using QvZ;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using WvJ;
 using bxT8;
 using norratra;

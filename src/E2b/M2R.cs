@@ -1,7 +1,7 @@
-using StringTable = wxDc.FxDB;
 
 namespace E2b
 {
+    using StringTable = wxDc.FxDB;
     public static class M2R
     {
         /// <summary>

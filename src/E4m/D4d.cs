@@ -3,7 +3,7 @@ namespace E4m
     using mUmu;
     using q1JU;
     
-    public class D4d : QUmS
+    public class D4d : NumericTextBox
     {
         private string temporaryText;
         

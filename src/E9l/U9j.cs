@@ -288,7 +288,7 @@ namespace E9l
 
             foreach (DynamicPanel dynamicPanel in 
                      FHt.jHD.S2Eh<DynamicPanel>(
-                         CRj.LRw.wgYo(DiagramObjects, false, true, false, true, false, false, null)))
+                         CRj.LogicExtensions.Flattened(DiagramObjects, false, true, false, true, false, false, null)))
             {
                 dynamicPanel.BaseDiagramSet();
             }

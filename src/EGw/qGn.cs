@@ -8,7 +8,7 @@ using Gxd9;
 using pJE;
 using M3A;
 using PGv;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using CF6;
 using Cvq;
 
@@ -18,7 +18,7 @@ namespace EGw
     {
         private readonly Xdn context;
         private readonly System.Collections.Generic.Dictionary<Quaratia.Client.Interaction.ReadValueOperation, iGt> widgetsByOperation;
-        private bJt ownerSetting;
+        private ILifeCycleItem ownerSetting;
         private MxdE currentObject;
         private tJh displayOptions;
         private tn0.Vnt popup;
@@ -52,12 +52,12 @@ namespace EGw
 
         #region Public properties
 
-        public bJt OhwH()
+        public ILifeCycleItem OhwH()
         {
             return ownerSetting;
         }
 
-        public void YhwF(bJt value)
+        public void YhwF(ILifeCycleItem value)
         {
             ownerSetting = value;
         }
@@ -111,14 +111,14 @@ namespace EGw
         /// owner setting and current object are pushed again because they may have changed since
         /// the widget was cached.
         /// </summary>
-        public void Ehwl(iGt iWidget, Vxq4.vxqL iSearchResults)
+        public void Ehwl(iGt iWidget, global::Geometry.Vector2D iSearchResults)
         {
             iWidget.ptzO(OhwH());
             iWidget.Qtzx(Yhw2());
 
-            var tbVQp = new KLX.nLp(new System.EventHandler<S2p.i2D<bool>>(iWidget.TtLL), true, true, true, Quaratia.Platform.ControlSize.RegularTall, false);
+            var tbVQp = new KLX.nLp(new System.EventHandler<S2p.ValueEventArgs<bool>>(iWidget.TtLL), true, true, true, Quaratia.Platform.ControlSize.RegularTall, false);
             tbVQp.mhfb = true;
-            tbVQp.vhf4(new YgM.igb<tQX.VQp, string>(Wej.keC.uyZt));
+            tbVQp.vhf4(new YgM.igb<tQX.ElementBase, string>(Wej.keC.uyZt));
             KLX.nLp tbLa = tbVQp;
             tbLa.nhfK.hs7F(Quaratia.Platform.BorderStyle.None);
             iWidget.Search = tbLa;
@@ -126,7 +126,7 @@ namespace EGw
             var searchPanel = new d01.H05();
             searchPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(1, double.MinValue), x0g.Y0U.Gst8 });
             searchPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            searchPanel.XsoH(new QxQd.SxQx(1));
+            searchPanel.XsoH(new global::Quaratia.RectD(1));
 
             // Records the widget's current size before it is placed in the panel; the outer panel
             // below is sized from the widget's width and height.
@@ -136,11 +136,11 @@ namespace EGw
             separator.Xsw0(wxDc.FxDB.bJku(88494));
             searchPanel.ks7M(new GnV.JnP[] { tbLa, separator, iWidget });
 
-            var searchPanel3V = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            var searchPanel3V = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             searchPanel3V.tCsB("Quaratia.Community.Search.Panel3V");
             // The outer panel is the widget plus the search box height, with 2 and 3 pixels extra,
             // e.g. a 300x200 widget under a 24-pixel box gives 302x227.
-            searchPanel3V.Size = new cxuS.UxuM(iWidget.Width + 2, iWidget.Height + tbLa.Height + 3);
+            searchPanel3V.Size = new global::Quaratia.SizeD(iWidget.Width + 2, iWidget.Height + tbLa.Height + 3);
             searchPanel3V.is9d(new System.EventHandler<Cvq.gv7>(this.OnSearchKeyDown));
             searchPanel3V.Es7T(searchPanel, true);
 

@@ -194,7 +194,7 @@ namespace EIy
 			} else
 			{
 				prxs editorRect = qgFG();
-				prxs contentRect = CRj.LRw.tgYr(i2z8());
+				prxs contentRect = CRj.LogicExtensions.tgYr(i2z8());
 				bool left = contentRect.Left < editorRect.Left;
 				bool top = contentRect.Top < editorRect.Top;
 				bool right = !PgFn().FitToContent && contentRect.Right > editorRect.Right;
@@ -402,7 +402,7 @@ namespace EIy
 		/// </summary>
 		public System.Collections.Generic.IEnumerable<Erx4> BgF2(bool shadow, bool border, bool footnote, bool option4, bool option5)
 		{
-			prxs contentRect = CRj.LRw.ogYj(i2z8(), shadow, border, false, false, false);
+			prxs contentRect = CRj.LogicExtensions.ogYj(i2z8(), shadow, border, false, false, false);
 			prxs offsetRect = contentRect.Gc7G() + LocationInDiagram;
 			VrxX.brxf shadowStyle = mgFe().Pn5R().Value;
 			bool hasObjects = jHD.F2en<FRF.sR1>(i2z8());
@@ -545,7 +545,7 @@ namespace EIy
 				} else
 				{
 					Orr7 style = IFbu();
-					BlG image = style.qnSb().Value;
+					ImageAsset image = style.qnSb().Value;
 					bool flag2 = image.PYCR();
 					if (flag2)
 					{

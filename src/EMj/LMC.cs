@@ -5,10 +5,10 @@ namespace EMj
     using Quaratia.Platform;
     using Quaratia.Platform.WindowlessControls;
     using AccountChangedEventArgs = DvI.Yv1.LxCD;
-    using AccountInfo = TtF.DtJ;
+    using AccountInfo = TtF.CommunityLoginForQuaratia;
     using AccountStore = DvI.Yv1;
     using AppCursors = bxT8.rxTa;
-    using AppServices = nvU.jvX;
+    using AppServices = AppRuntime.AppHost;
     using ClickEventArgs = C20.a2t;
     using Element = GnV.JnP;
     using FontPack = pxAF.gxAJ;
@@ -27,14 +27,14 @@ namespace EMj
     using Sequence = Wgh.zgc;
     using StackPanel = VnM.jni;
     using StringTable = wxDc.FxDB;
-    using TextLabel = V0H.H0d;
+    using TextLabel = V0H.TextLabel;
     using TextUtil = PUi.uUy;
-    using Thickness = QxQd.SxQx;
+    using Thickness = global::Quaratia.RectD;
     using UiAction = Lg5.Ogg;
-    using UiSize = cxuS.UxuM;
+    using UiSize = global::Quaratia.SizeD;
     using UserAvatar = JAH.XAd;
     using UserLogin = Hvl.kvr;
-    using UserLogins = ets.Rvz;
+    using UserLogins = ets.AppSettings;
     using UserPanelMap = yPS.RPy<System.Guid, VnM.jni>;
     using WebLinks = yV0.hVt;
 
@@ -60,7 +60,7 @@ namespace EMj
         protected sealed override UiSize NCM8() => new UiSize(48, 48);
         public LMC(PopupManager manager) : base(manager) {
             //Fonts.
-            boldFont = AppServices.kv34().yvN3(); nameFont = AppServices.kv34().PvN4(); currentUserFont = AppServices.kv34().BvNx();
+            boldFont = AppServices.Assets.yvN3(); nameFont = AppServices.Assets.PvN4(); currentUserFont = AppServices.Assets.BvNx();
 
             //AssembleUserData.
             logins = new List<UserLogin>(); logins.AddRange(UserLogins.Jv2h());
@@ -118,7 +118,7 @@ namespace EMj
             foreach (UserLogin login in logins) {
                 if (TextUtil.hTsc(login.Email)) continue;
                 AccountInfo account = AccountStore.Xv14(login.UserId);
-                AccountInfo.gvUa(login, false, account?.rvUE(), default(Guid), null);
+                AccountInfo.GetLoginDetails(login, false, account?.rvUE(), default(Guid), null);
             }
             logInButton.osDP(new EventHandler<ClickEventArgs>(OnLogInClick));
         }
@@ -287,7 +287,7 @@ namespace EMj
             if (!Visible || e.FWA7.Equals(Guid.Empty) || J7Q == null) return;
             // The rebuild is queued as a UI action rather than run directly, because the change
             // event may come from outside the UI thread.
-            AppServices.Nv3v().AClZ(new UiAction(() => RefreshUserControls(e)), true);
+            AppServices.Services.AClZ(new UiAction(() => RefreshUserControls(e)), true);
         }
 
         private void RefreshUserControls(AccountChangedEventArgs e) {
@@ -329,7 +329,7 @@ namespace EMj
             if (user != null) LoginController.kMfY(user, false, false, false);
         }
         //Open web connection.
-        private void OnLicenseClick(object a, ClickEventArgs b) { I7k.Hide(); AppServices.Nv3v().dClV(WebLinks.jTKy); }
+        private void OnLicenseClick(object a, ClickEventArgs b) { I7k.Hide(); AppServices.Services.dClV(WebLinks.jTKy); }
 
         private void OnHostClick(object a, ClickEventArgs b) {
             string url = WebLinks.pTKT;
@@ -338,7 +338,7 @@ namespace EMj
             // default.
             if (hostLabelLogins.ContainsKey(a)) url = hostLabelLogins[a].Host;
             I7k.Hide();
-            AppServices.Nv3v().dClV(url);
+            AppServices.Services.dClV(url);
         }
 
         private void OnLogInClick(object a, ClickEventArgs b) {

@@ -4,9 +4,9 @@ using O_Uh = POUh;
 
 namespace EN6S
 {
-    public class FN6Z : kgcm.lgct<fgYA.egYO>
+    public class FN6Z : kgcm.lgct<fgYA.IxExpandCollapseTreeAction>
     {
-        readonly O_Uh.aOUm optionGroup;
+        readonly O_Uh.SimpleButtonGroup optionGroup;
 
         readonly O_IL.zOIq expandOption;
         readonly O_IL.zOIq collapseOption;

@@ -9,7 +9,7 @@ namespace ENds
 {
 	public class lNdF : kgcm.lgct<rgHl.ngHK>
 	{
-		private class EventRow : WUWq.fUWM
+		private class EventRow : WUWq.GridDefinition
 		{
 			public POVA.mOVO RemoveButton;
 
@@ -19,25 +19,25 @@ namespace ENds
 			{
 				Text = name;
 				EventId = eventId;
-				bUWD(new iU02.OU0J[1]
+				bUWD(new iU02.GridSize[1]
 				{
-					iU02.OU0J.VUWy
+					iU02.GridSize.VUWy
 				});
-				iUWR(new iU02.OU0J[2]
+				iUWR(new iU02.GridSize[2]
 				{
-					iU02.OU0J.PUWI,
-					iU02.OU0J.VUWy
+					iU02.GridSize.PUWI,
+					iU02.GridSize.VUWy
 				});
 				PUWJ(18.0);
-				lMNp.XMN2 size = default(lMNp.XMN2);
+				global::Geometry.Size2D size = default(global::Geometry.Size2D);
 				RemoveButton = new POVA.mOVO();
-				size = new lMNp.XMN2(7.0, 7.0);
+				size = new global::Geometry.Size2D(7.0, 7.0);
 				RemoveButton.BO9L(size);
 				RemoveButton.Size = size;
 				XOFN.YOFg[] items = new XOFN.YOFg[2]
 				{
 					new nUd5.yUdP(name, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
-					new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Minimum, default(BAW8.OAW4))
+					new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Minimum, default(BAW8.BoundingBox))
 					{
 						Content = RemoveButton
 					}
@@ -124,7 +124,7 @@ namespace ENds
 		{
 			eventComboBox.XOrs();
 			string text = eventComboBox.gOra();
-			if (EVXj.NVXT.gVXf(text))
+			if (EVXj.StringExtensions.IsNullOrEmpty(text))
 			{
 				return;
 			}

@@ -9,7 +9,7 @@ namespace ENi
 		/// The final true is the base skipInvoke flag, so clicks do not invoke the command
 		/// directly.
 		/// </summary>
-		public tNX(BrbP.Jrb4 shape, CNI.bN9 command, ControlSize size = ControlSize.Regular, ControlContext context = ControlContext.Panel, string toolTip = "", bool flag = false)
+		public tNX(BrbP.Jrb4 shape, CNI.PopupPropertyEditor command, ControlSize size = ControlSize.Regular, ControlContext context = ControlContext.Panel, string toolTip = "", bool flag = false)
 			: base(shape, command, size, context, toolTip, flag, true)
 		{
 			Lraj.eraw.uYtZJ6();
@@ -18,7 +18,7 @@ namespace ENi
 			command.tFvq(new EventHandler(OnCommandChanged));
 		}
 
-		public void DUi(qreK.OreN value)
+		public void DUi(qreK.PropertyValue value)
 		{
 			RUc().sFr9(value);
 		}

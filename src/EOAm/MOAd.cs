@@ -3,7 +3,7 @@ namespace EOAm
     using System;
     using YOL6;
     using fOO0;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
     using q1JU;
 
     public abstract class MOAd : TOLR

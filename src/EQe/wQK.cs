@@ -5,7 +5,7 @@ using Quaratia;
 using Quaratia.Platform;
 using nQS;
 using gxqi;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using QvZ;
 using Cvq;
 using VTQ;
@@ -42,7 +42,7 @@ namespace EQe
 
 		private bool wasOverLabel;
 
-		public wQK(VQp a)
+		public wQK(ElementBase a)
 			: base(a)
 		{
 			VxDz.txDm.oWct5B();
@@ -135,7 +135,7 @@ namespace EQe
 			if (!HitsEnabledButton(a))
 			{
 				bool wasCurrent = Current;
-				IEnumerable<VQp> selection = cex().nFk();
+				IEnumerable<ElementBase> selection = cex().nFk();
 				if (Wgh.zgc.Count(selection) <= 1)
 				{
 					// A single-item click suppresses the rename when this row only just became
@@ -147,7 +147,7 @@ namespace EQe
 				else
 				{
 					SetEditSuppressed(true);
-					if (!Wgh.zgc.zT4Q<VQp>(selection, Aes()))
+					if (!Wgh.zgc.zT4Q<ElementBase>(selection, Aes()))
 					{
 						cex().NFg(Aes());
 					}
@@ -215,10 +215,10 @@ namespace EQe
 			}
 			if (!handled)
 			{
-				IEnumerable<VQp> selection = cex().nFk();
+				IEnumerable<ElementBase> selection = cex().nFk();
 				// Releasing on a member of a multi-selection with nothing else handled collapses
 				// the selection to this row, completing the deferral made on press.
-				if (Wgh.zgc.Count(selection) > 1 && Wgh.zgc.zT4Q<VQp>(selection, Aes()))
+				if (Wgh.zgc.Count(selection) > 1 && Wgh.zgc.zT4Q<ElementBase>(selection, Aes()))
 				{
 					cex().NFg(Aes());
 				}

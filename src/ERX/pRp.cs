@@ -6,7 +6,7 @@ namespace ERX
     public class pRp : H4h.k4c
 	{
 		private d01.H05 rootPanel;
-		private V0H.H0d messageLabel;
+		private V0H.TextLabel messageLabel;
 
 		private void InitializeComponents()
 		{
@@ -15,7 +15,7 @@ namespace ERX
 			rootPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			{
 				VnM.jni tempPanel = new VnM.jni(true, 0.0, true, null);
-				messageLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+				messageLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 				messageLabel.Text = hVv.VV2.DT1g("");
 				// The label text is set from an empty key here; the visible text comes from the
 				// Message property.

@@ -60,7 +60,7 @@ namespace ES6
     public override void Clear()
     {
       base.Clear();
-      foreach (hS0 hs0 in zgc.ITqD<hS0>(this.Wyv3().HotZones))
+      foreach (Zone hs0 in zgc.ITqD<Zone>(this.Wyv3().HotZones))
         this.Wyv3().yyix(hs0);
       // The unsubscribe step must match the subscribe step in the constructor, so that a cleared
       // instance stops reacting to document events.

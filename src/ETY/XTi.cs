@@ -91,7 +91,7 @@ namespace ETY
         /// </summary>
         protected override void KFEe()
         {
-            int count = FHt.jHD.Count<sR1>(CRj.LRw.wgYo(this.affectedObjects, false, true, true, true, false, false, null),
+            int count = FHt.jHD.Count<sR1>(CRj.LogicExtensions.Flattened(this.affectedObjects, false, true, true, true, false, false, null),
                 new Predicate<sR1>(this.UsesSelectedStyle));
             this.canUpdateLive = (count <= 25);
             this.v7MM().B7pj(count * 5);
@@ -235,12 +235,12 @@ namespace ETY
             {
                 return;
             }
-            var mergedStyle = CRj.LRw.Ugq0(objects, fraD.xraI.qESJ(133206), null);
+            var mergedStyle = CRj.LogicExtensions.Ugq0(objects, fraD.xraI.qESJ(133206), null);
             mergedStyle.Overrides = false;
             foreach (rrra style in FHt.jHD.b2ev<rrra>(FHt.jHD.T21d<rrra>(this.GetSelectedStyleChain()), 2))
             {
                 rrra baseStyle = (rrra) style.BaseStyle;
-                foreach (OreN pname in Gryj.sryw.lnYR(mergedStyle.Props, zreQ.ynyD()))
+                foreach (PropertyValue pname in Gryj.sryw.lnYR(mergedStyle.Props, zreQ.ynyD()))
                 {
                     var overridden = pname.Overridden;
                     bool flag;
@@ -268,7 +268,7 @@ namespace ETY
                 mergedStyle.NncM().Overridden = true;
                 mergedStyle.hncH().Overridden = true;
             }
-            foreach (OreN qreN in Gryj.sryw.Indeterminate(mergedStyle.Props))
+            foreach (PropertyValue qreN in Gryj.sryw.Indeterminate(mergedStyle.Props))
             {
                 qreN.Indeterminate = false;
                 qreN.Overridden = false;

@@ -2,18 +2,18 @@ using Quaratia.Client.Interaction;
 using Quaratia.Platform;
 using System;
 using System.Collections.Generic;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Eff;
 using GnV;
 using hVv;
 using nfA;
 using Qf6;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using rVz;
 using Tto;
 using V0H;
 using VnM;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using W0C;
 using wxDc;
 
@@ -91,7 +91,7 @@ namespace ETa
                 editLink
             });
             editLink.Visible = false;
-            ftY layout = new ftY(LayoutAlignment.Center, LayoutAlignment.Center, default(SxQx));
+            JnPProvider layout = new JnPProvider(LayoutAlignment.Center, LayoutAlignment.Center, default(SxQx));
             layout.Size = new UxuM(210, 180);
             jni panel = new jni(true, 0, true, null);
             d0T textBox = new d0T();
@@ -99,7 +99,7 @@ namespace ETa
             textBox.XsoH(new SxQx(5, 5, 5, 5));
             textBox.SvAJ(false);
             listTextBox = textBox;
-            H0d label = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            TextLabel label = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.Text = VV2.DT1g(FxDB.bJku(92294));
             label.XsoH(new SxQx(5, 5, 5, 0));
             panel.ks7M(new JnP[]

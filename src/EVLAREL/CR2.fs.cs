@@ -52,7 +52,7 @@ namespace EvlaRel
         /// The filter menu and its items each keep their own handler list rather than a plain
         /// delegate field.
         /// </summary>
-        private readonly pIyO.UIyU filterChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent filterChangedHandlers;
 
         /// <summary>
         /// Builds every section in display order: kinds, the two checkboxes, visibility, order,
@@ -63,7 +63,7 @@ namespace EvlaRel
             : base()
         {
             dLvA.DLvO.MTTr();
-            this.filterChangedHandlers = new pIyO.UIyU();
+            this.filterChangedHandlers = new pIyO.SimpleWeakEvent();
             this.Widget = widget;
             this.Visibility = visibility;
             this.FirstOptionChecked = firstOptionChecked;
@@ -138,7 +138,7 @@ namespace EvlaRel
             : base()
         {
             dLvA.DLvO.MTTr();
-            this.filterChangedHandlers = new pIyO.UIyU();
+            this.filterChangedHandlers = new pIyO.SimpleWeakEvent();
             this.Widget = widget;
             this.Visibility = visibility;
             this.FirstOptionChecked = firstOptionChecked;
@@ -363,7 +363,7 @@ namespace EvlaRel
 
         private void OnFilterChanged()
         {
-            this.filterChangedHandlers.vIyi(this, EventArgs.Empty);
+            this.filterChangedHandlers.Raise(this, EventArgs.Empty);
         }
     }
 }

@@ -9,21 +9,21 @@ namespace Ebc
     public partial class hbB : H4h.k4c
     {
         private VnM.jni _descriptionStack;
-        private V0H.H0d _descriptionLabel;
+        private V0H.TextLabel _descriptionLabel;
         private P0y.H0b _descriptionBox;
         private Eff.wfO _conditionToggle;
         private Eff.wfO _clearConditionToggle;
         private d01.H05 _actionPickerPanel;
-        private V0H.H0d _actionPickerLabel;
+        private V0H.TextLabel _actionPickerLabel;
         private wfu.Ofq _actionPickerScroll;
         private NTq.VT7 _actionPicker;
-        private V0H.H0d _actionTreeLabel;
+        private V0H.TextLabel _actionTreeLabel;
         private wfu.Ofq _actionTreeScroll;
         private uTC.ETT _actionTree;
-        private V0H.H0d _editorLabel;
-        private Tto.ftY _editorHost;
-        private Tto.ftY _emptyEditorHost;
-        private V0H.H0d _emptyEditorLabel;
+        private V0H.TextLabel _editorLabel;
+        private Tto.JnPProvider _editorHost;
+        private Tto.JnPProvider _emptyEditorHost;
+        private V0H.TextLabel _emptyEditorLabel;
         private readonly IxEventType _eventType;
         private IxAction _selectedAction;
         private readonly Guid? _initialNodeId;
@@ -49,13 +49,13 @@ namespace Ebc
 
             VnM.jni descriptionStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
             descriptionStack.Vertical = false;
-            descriptionStack.XsoH(new QxQd.SxQx(10d, 10d, 10d, 5d));
+            descriptionStack.XsoH(new global::Quaratia.RectD(10d, 10d, 10d, 5d));
             descriptionStack.zsCZ(5d);
             _descriptionStack = descriptionStack;
 
-            V0H.H0d descriptionLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel descriptionLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             descriptionLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179676));
-            descriptionLabel.XsoH(new QxQd.SxQx(0d, 3d, 0d, 0d));
+            descriptionLabel.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 0d));
             descriptionLabel.Qs8T(true);
             _descriptionLabel = descriptionLabel;
 
@@ -66,14 +66,14 @@ namespace Ebc
 
             Eff.wfO conditionToggle = new Eff.wfO();
             conditionToggle.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(93202));
-            conditionToggle.XsoH(new QxQd.SxQx(10d, 0d, 0d, 0d));
+            conditionToggle.XsoH(new global::Quaratia.RectD(10d, 0d, 0d, 0d));
             conditionToggle.Qs8T(true);
             _conditionToggle = conditionToggle;
             _conditionToggle.osDP(new EventHandler<C20.a2t>(OnConditionToggled));
 
             Eff.wfO clearConditionToggle = new Eff.wfO();
             clearConditionToggle.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179698));
-            clearConditionToggle.XsoH(new QxQd.SxQx(5d, 0d, 0d, 0d));
+            clearConditionToggle.XsoH(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
             clearConditionToggle.Qs8T(true);
             _clearConditionToggle = clearConditionToggle;
             _clearConditionToggle.osDP(new EventHandler<C20.a2t>(OnClearConditionToggled));
@@ -81,7 +81,7 @@ namespace Ebc
             panel = new d01.H05();
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.IstE(4d, double.MinValue, double.MaxValue), x0g.Y0U.IstE(5d, double.MinValue, double.MaxValue) });
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
-            panel.XsoH(new QxQd.SxQx(10d, 0d, 10d, 5d));
+            panel.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 5d));
             panel.eshP(10d);
             bodyPanel = panel;
 
@@ -91,9 +91,9 @@ namespace Ebc
             panel.eshP(5d);
             _actionPickerPanel = panel;
 
-            V0H.H0d actionPickerLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel actionPickerLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             actionPickerLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179732));
-            actionPickerLabel.XsoH(new QxQd.SxQx(0d, 3d, 0d, 3d));
+            actionPickerLabel.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 3d));
             _actionPickerLabel = actionPickerLabel;
 
             wfu.Ofq actionPickerScroll = new wfu.Ofq();
@@ -110,16 +110,16 @@ namespace Ebc
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             panel.eshP(5d);
-            panel.XsoH(new QxQd.SxQx(0d, 0d, 0d, 0d));
+            panel.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
             treePanel = panel;
 
-            V0H.H0d actionTreeLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel actionTreeLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             actionTreeLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179776));
-            actionTreeLabel.XsoH(new QxQd.SxQx(0d, 3d, 0d, 3d));
+            actionTreeLabel.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 3d));
             _actionTreeLabel = actionTreeLabel;
 
             wfu.Ofq actionTreeScroll = new wfu.Ofq();
-            actionTreeScroll.XsoH(new QxQd.SxQx(0d));
+            actionTreeScroll.XsoH(new global::Quaratia.RectD(0d));
             actionTreeScroll.psgq(false);
             actionTreeScroll.MsgR(true);
             _actionTreeScroll = actionTreeScroll;
@@ -131,31 +131,31 @@ namespace Ebc
             _actionTree = actionTree;
             _actionTree.nVv(new EventHandler(OnSelectedActionChanged));
             _actionTree.Hhvl(new EventHandler(OnTreeItemsChanged));
-            _actionTree.Et7q(new EventHandler<S2p.i2D<acV.LcP>>(OnTreeEditCommitted));
+            _actionTree.Et7q(new EventHandler<S2p.ValueEventArgs<acV.LcP>>(OnTreeEditCommitted));
 
             panel = new d01.H05();
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             panel.eshP(5d);
-            panel.XsoH(new QxQd.SxQx(0d, 0d, 0d, 0d));
+            panel.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
             editorPanel = panel;
 
-            V0H.H0d editorLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel editorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             editorLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(179812));
-            editorLabel.XsoH(new QxQd.SxQx(0d, 3d, 0d, 3d));
+            editorLabel.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 3d));
             _editorLabel = editorLabel;
 
-            Tto.ftY editorHost = new Tto.ftY(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(QxQd.SxQx));
+            Tto.JnPProvider editorHost = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             editorHost.hs7F(BorderStyle.FixedSingle);
             editorHost.tCsB(wxDc.FxDB.bJku(31478));
             _editorHost = editorHost;
 
-            Tto.ftY emptyEditorHost = new Tto.ftY(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(QxQd.SxQx));
+            Tto.JnPProvider emptyEditorHost = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             emptyEditorHost.VerticalAlignment = LayoutAlignment.Near;
-            emptyEditorHost.Padding = new QxQd.SxQx(5d);
+            emptyEditorHost.Padding = new global::Quaratia.RectD(5d);
             _emptyEditorHost = emptyEditorHost;
 
-            V0H.H0d emptyEditorLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel emptyEditorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             emptyEditorLabel.Text = hVv.VV2.DT1g("OK");
             _emptyEditorLabel = emptyEditorLabel;
 
@@ -191,7 +191,7 @@ namespace Ebc
             }
         }
 
-        private void ClearTreeSelection(object sender, h2J.C2k e)
+        private void ClearTreeSelection(object sender, h2J.VariableEventArgs e)
         {
             _actionTree.QCDk(null);
         }
@@ -216,7 +216,7 @@ namespace Ebc
             // no longer calls back into a disposed panel.
             _actionTree.SVs(new EventHandler(OnSelectedActionChanged));
             _actionTree.yhvZ(new EventHandler(OnTreeItemsChanged));
-            _actionTree.rt74(new EventHandler<S2p.i2D<acV.LcP>>(OnTreeEditCommitted));
+            _actionTree.rt74(new EventHandler<S2p.ValueEventArgs<acV.LcP>>(OnTreeEditCommitted));
             base.Dispose();
         }
 
@@ -379,15 +379,15 @@ namespace Ebc
             // The new action is placed after the selected tree node; with nothing selected, the
             // node is taken from the tree's own children through Wgh.zgc.RTqu, so the insertion
             // point always comes from a node in the tree.
-            tQX.VQp selectedNode = _actionTree.QFi();
+            tQX.ElementBase selectedNode = _actionTree.QFi();
             if (selectedNode == null)
             {
-                selectedNode = Wgh.zgc.RTqu<tQX.VQp>(_actionTree.Children);
+                selectedNode = Wgh.zgc.RTqu<tQX.ElementBase>(_actionTree.Children);
             }
-            iFk.KFN parent = CaseModel.H01Y(IxCase);
+            iFk.TreeMapNode parent = CaseModel.H01Y(IxCase);
             // By default the index is one past the selected node's pNI(), so the new action lands
             // right after it.
-            int index = selectedNode.pNI() + 1;
+            int index = selectedNode.GetIndex() + 1;
             // When the selected node's ltDO() is the case node itself, the index is replaced by
             // parent.t0OU() instead of pNI() + 1.
             if (((Ou9.euE)selectedNode).ltDO() == parent)
@@ -396,7 +396,7 @@ namespace Ebc
             }
             // The node returned by A01L is used for both tree calls below, so the new action is
             // the node the user sees and works with next.
-            iFk.KFN added = CaseModel.A01L(null, parent, index, action);
+            iFk.TreeMapNode added = CaseModel.A01L(null, parent, index, action);
             _actionTree.SHR(added.EmsJ());
             _actionTree.fFE(added.EmsJ());
             _actionTree.Focus();
@@ -408,7 +408,7 @@ namespace Ebc
             // selection, including on the early return below.
             _editorHost.Content.Dispose();
 
-            iFk.KFN selectedNode = _actionTree.JtDS();
+            iFk.TreeMapNode selectedNode = _actionTree.JtDS();
             // A selected node whose model object is not an IxAction is handled the same as no
             // selection: the placeholder label is shown.
             _selectedAction = (selectedNode != null) ? CaseModel.J01S(selectedNode) as IxAction : null;
@@ -423,7 +423,7 @@ namespace Ebc
             // The placeholder label shows the action's type name before the editor is chosen; if
             // no editor is found, the throw below leaves it showing.
             _emptyEditorLabel.Text = _selectedAction.TypeName;
-            Tto.ftY editor = null;
+            Tto.JnPProvider editor = null;
             string actionType = _selectedAction.TypeName;
 
             // Editors are picked by the action's TypeName, which uses its own keys, not the picker
@@ -461,7 +461,7 @@ namespace Ebc
             else if (actionType == wxDc.FxDB.bJku(61354))
                 editor = new yii.niy(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(61802))
-                editor = new mik.RiN(Diagram, _selectedAction, Client);
+                editor = new mik.ActionEditorHost(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(4638))
                 editor = new Di8.Yia(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(61540))
@@ -471,7 +471,7 @@ namespace Ebc
             else if (actionType == wxDc.FxDB.bJku(59056))
                 editor = new Iis.uyz(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(61896))
-                editor = new Mig.RiU(Diagram, _selectedAction, Client);
+                editor = new Mig.PlainActionEditor(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(4778))
                 editor = new ny6.HyZ(Diagram, _selectedAction, Client);
             else if (actionType == wxDc.FxDB.bJku(92768))
@@ -513,7 +513,7 @@ namespace Ebc
             // leaving the host empty, since the previous editor was already disposed.
             if (editor == null)
             {
-                uJ0.bJt target = _selectedAction.IxMap.y047();
+                uJ0.ILifeCycleItem target = _selectedAction.IxMap.y047();
                 string targetType = target.TypeName;
                 YJv.oJ2 typedTarget = target as YJv.oJ2;
                 if (typedTarget != null)
@@ -528,7 +528,7 @@ namespace Ebc
             _editorHost.Content = editor;
         }
 
-        private void OnTreeEditCommitted(object sender, S2p.i2D<acV.LcP> e)
+        private void OnTreeEditCommitted(object sender, S2p.ValueEventArgs<acV.LcP> e)
         {
             // Edits made in the tree are committed as soon as they are reported.
             e.Value.Commit();

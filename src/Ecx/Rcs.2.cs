@@ -132,7 +132,7 @@ namespace Ecx
             // check and have a rotation the check on rotval accepts.
             var hackCompoundRotation = vecShape != null && G2e.a2K.IvaA(vecShape.Shape) && !YUv.eU2.gTBv(rotval);
 
-            qU0.pUt rotationData = qU0.pUt.oTJQ();
+            global::Geometry.AffineTransform rotationData = global::Geometry.AffineTransform.Identity();
             List<SxqS.SxqM> allRects = new List<SxqS.SxqM>();
             var scaling = 1.0;
 
@@ -324,7 +324,7 @@ namespace Ecx
 
             // Rectangles of 1 or less in width or height are skipped, and the index counts only
             // the rectangles that are kept.
-            foreach (var name in conn.GeneratorRectangles().Where(r => r.Bounds.Width > 1 && r.Bounds.Height > 1).Select(nxqb.SxqR.b0Ba)) 
+            foreach (var name in conn.GeneratorRectangles().Where(r => r.Bounds.Width > 1 && r.Bounds.Height > 1).Select(nxqb.IPointQuad.b0Ba)) 
             {
                 hrc.F05d(conn, name, index[0], null, null);
                 index[0]++;

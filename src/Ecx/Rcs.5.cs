@@ -26,7 +26,7 @@ namespace Ecx
 			shape.Disabled = false;
 			var vectorShape = shape as VectorShape;
 			var rotation = shape.Rotation;
-			var rotationMatrix = qU0.pUt.oTJQ();
+			var rotationMatrix = global::Geometry.AffineTransform.Identity();
 			// Compound rendering is used only when the shape asks for it and has no text of its
 			// own.
 			var useCompound = vectorShape != null && vectorShape.GenerateCompoundForStyle(!((cBB.QBo)context).W0cw()) && string.IsNullOrEmpty(vectorShape.Text);
@@ -294,10 +294,10 @@ namespace Ecx
 		/// angle. For example, with angle 30 a piece at rotation 45 ends at 15. The matrix is
 		/// returned through ref for the caller.
 		/// </summary>
-		private static void UnrotateCompoundRectangles(double angle, gxqi.Qxqy bounds, ref qU0.pUt matrix, ref List<SxqS.SxqM> rectangles)
+		private static void UnrotateCompoundRectangles(double angle, gxqi.Qxqy bounds, ref global::Geometry.AffineTransform matrix, ref List<SxqS.SxqM> rectangles)
 		{
 			var radians = YUv.eU2.yTBy(angle);
-			matrix = Vxq4.vxqL.HWMs(bounds.Center, -Math.Sin(radians), Math.Cos(radians));
+			matrix = global::Geometry.Vector2D.CreateRotation(bounds.Center, -Math.Sin(radians), Math.Cos(radians));
 			var sa = new List<SxqS.SxqM>(rectangles);
 			rectangles = new List<SxqS.SxqM>();
 			foreach (var sakr in sa)
@@ -339,16 +339,16 @@ namespace Ecx
 		/// Maps a point into the piece's unit frame by turning it into the piece's axes and
 		/// dividing by its size. The piece center maps to 0,0.
 		/// </summary>
-		private static Vxq4.vxqL ToCompoundLocal(Vxq4.vxqL point, object rectangle)
+		private static global::Geometry.Vector2D ToCompoundLocal(global::Geometry.Vector2D point, object rectangle)
 		{
 			var va2a = point - ((SxqS.SxqM)rectangle).Center;
-			var va2r = default(qU0.pUt);
-			va2r.vTJa(((SxqS.SxqM)rectangle).aChq());
-			va2r.CTJO(-((SxqS.SxqM)rectangle).kChT());
-			va2r.XTJW(((SxqS.SxqM)rectangle).aChq());
-			va2r.nTJu(((SxqS.SxqM)rectangle).kChT());
+			var va2r = default(global::Geometry.AffineTransform);
+			va2r.SetM22(((SxqS.SxqM)rectangle).aChq());
+			va2r.SetM21(-((SxqS.SxqM)rectangle).kChT());
+			va2r.SetM11(((SxqS.SxqM)rectangle).aChq());
+			va2r.SetM12(((SxqS.SxqM)rectangle).kChT());
 			var va2 = va2r * va2a;
-			return new Vxq4.vxqL(va2.X / ((SxqS.SxqM)rectangle).Size.Width, va2.Y / ((SxqS.SxqM)rectangle).Size.Height);
+			return new global::Geometry.Vector2D(va2.X / ((SxqS.SxqM)rectangle).Size.Width, va2.Y / ((SxqS.SxqM)rectangle).Size.Height);
 		}
 	}
 }

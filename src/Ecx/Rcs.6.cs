@@ -82,7 +82,7 @@ namespace Ecx{
                     // The origin is the shape's center relative to the panel's location, so the
                     // text turns about the shape center, not the panel corner. For example, a
                     // center at (50, 30) with the panel at (10, 10) gives an origin of 20 and 20.
-                    Vxq4.vxqL offset = bounds.Center - ((Quaratia.DocumentModel.Objects.TextPanel)panel).Location;
+                    global::Geometry.Vector2D offset = bounds.Center - ((Quaratia.DocumentModel.Objects.TextPanel)panel).Location;
                     // The same origin string is written under four property names, one per name
                     // the output may read.
                     string origin = PUi.uUy.QTmx(offset.X) + wxDc.FxDB.bJku(3272) + PUi.uUy.QTmx(offset.Y);

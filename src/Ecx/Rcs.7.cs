@@ -50,11 +50,11 @@ namespace Ecx
             w0SU(scope.layer);
             // When wvRH holds for the layer's box model, the bounds grow by 1 in each dimension;
             // otherwise gWu3 is added.
-            cxuS.UxuM borderPadding = G2e.a2K.wvRH(scope.layer.uCEn().BoxModel) ? new cxuS.UxuM(1d, 1d) : cxuS.UxuM.gWu3;
+            global::Quaratia.SizeD borderPadding = G2e.a2K.wvRH(scope.layer.uCEn().BoxModel) ? new global::Quaratia.SizeD(1d, 1d) : global::Quaratia.SizeD.Zero;
             gxqi.Qxqy bounds = gxqi.Qxqy.rWyH;
             // The bounds are computed inside this scope so GetFitBounds runs with the layer's j0yY
             // state applied through scope.jlu.
-            using (RUk.lUN.HTWS<bool>(new ugr.Og1<bool>(scope.jlu), scope.layer.j0yY(), true))
+            using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(scope.jlu), scope.layer.j0yY(), true))
             {
                 bounds = scope.layer.GetFitBounds() + borderPadding + scope.layer.Q0Ti();
             }
@@ -71,7 +71,7 @@ namespace Ecx
             bool selected = writer.k0es().E0fQ() && scope.layer.Selected;
             writer.k0eT().p0cz(id, writer.L05h(scope.layer, false, selected, false, Array.Empty<string>()), scope.layer.Name, scope.layer.ToolTip, S0n3(scope.layer), w0S2(context, scope.layer.SelectedStyleGroup), false, layerStyle);
             writer.k0es().N02F(id, gxqi.Qxqy.rWyH, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
-            using (RUk.lUN.HTWS<bool>(new ugr.Og1<bool>(scope.jlv), scope.layer.j0yY(), true))
+            using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(scope.jlv), scope.layer.j0yY(), true))
             {
                 foreach (var child in scope.layer.DiagramObjects)
                 {
@@ -177,8 +177,8 @@ namespace Ecx
                         {
                             // The fit size for this state index is grown by the panel padding
                             // before it becomes the state's bounds.
-                            cxuS.UxuM fitSize = panel.GetFitSize(stateIndex, true, false, false, false, false, false) + panel.DYNAMIC_PANEL_PADDING;
-                            stateBounds = fitSize.lWJn();
+                            global::Quaratia.SizeD fitSize = panel.GetFitSize(stateIndex, true, false, false, false, false, false) + panel.DYNAMIC_PANEL_PADDING;
+                            stateBounds = fitSize.ToRect();
                             Dictionary<string, string> fitStyle = new Dictionary<string, string>();
                             E0nh(context, state.f0aU(), false, stateId, fitStyle);
                             if (panel.ShouldClipToRect(state))
@@ -221,7 +221,7 @@ namespace Ecx
                         }
                         // The real size is passed on only when E0fQ holds; otherwise tWuQ goes to
                         // l0nt.
-                        cxuS.UxuM stateSize = writer.k0es().E0fQ() ? stateBounds.Size : cxuS.UxuM.tWuQ;
+                        global::Quaratia.SizeD stateSize = writer.k0es().E0fQ() ? stateBounds.Size : global::Quaratia.SizeD.Undefined;
                         Dictionary<string, string> stateAttributes = l0nt(stateIndex, stateSize);
                         writer.k0eT().p0cz(stateId, stateClass, state.Name, null, true, null, false, stateAttributes);
 
@@ -255,7 +255,7 @@ namespace Ecx
         /// Builds the style attribute of a state element. For state 0 with a size for which cWux
         /// holds, the style is the empty string, and the style key is always added.
         /// </summary>
-        private static Dictionary<string, string> l0nt(int stateIndex, cxuS.UxuM size)
+        private static Dictionary<string, string> l0nt(int stateIndex, global::Quaratia.SizeD size)
         {
             string style = "";
             if (stateIndex != 0)
@@ -263,7 +263,7 @@ namespace Ecx
                 // Every state except the first gets this extra style fragment.
                 style = style + wxDc.FxDB.bJku(323662);
             }
-            if (!size.cWux())
+            if (!size.HasUndefined)
             {
                 // Width and height are formatted into the style only when cWux is false for the
                 // size.
@@ -300,9 +300,9 @@ namespace Ecx
         /// Returns the total border thickness a repeater adds along each axis. It is zero when the
         /// box model is non-default, the border style is None or the border color is transparent.
         /// </summary>
-        private static cxuS.UxuM r0nM(object repeaterObject)
+        private static global::Quaratia.SizeD r0nM(object repeaterObject)
         {
-            cxuS.UxuM borderSize = cxuS.UxuM.gWu3;
+            global::Quaratia.SizeD borderSize = global::Quaratia.SizeD.Zero;
             if (((pxsC.gxsT)repeaterObject).uCEn().BoxModel != default)
             {
                 return borderSize;

@@ -11,7 +11,7 @@ using YJW;
 using YUv;
 using ugr;
 using Quaratia.Platform;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.DocumentModel.Interaction;
@@ -26,7 +26,7 @@ using gxqi;
 using oP8;
 using RUk;
 using xHCE;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Xxsz;
 using G2e;
 using Quaratia.Imaging.Settings;
@@ -71,7 +71,7 @@ namespace Ecx
                 {
                     bool unknown = repeater.CachedUnknown;
                     List<List<Qxqy>> itemRects = repeater.GetItemRects(!unknown, null, false);
-                    vxqL offset = vxqL.LWMP;
+                    vxqL offset = vxqL.Zero;
                     // Item rectangles are shifted back by the border width only when the repeater
                     // has the default box model and a visible, non-transparent border. Otherwise
                     // the border would push each item off its place. For example, a 2 pixel border
@@ -186,7 +186,7 @@ namespace Ecx
             string imagePath;
             // The screenshot image is rendered inside this scope, which is disposed before the
             // image element is placed.
-            using (lUN.kTWc(aqo.jkw ?? (aqo.jkw = new Og1<bool>(aqo.jkm.jlh)), false))
+            using (lUN.kTWc(aqo.jkw ?? (aqo.jkw = new Callback<bool>(aqo.jkm.jlh)), false))
             {
                 imagePath = RenderScreenshotImage(obj, ctx, id);
             }
@@ -278,14 +278,14 @@ namespace Ecx
             state.hrc = (QBo)ctx;
             state.id = state.hrc.a054(state.con);
             state.hrc.k0eT().p0cz(state.id, state.hrc.L05h(state.con, false, false, false, Array.Empty<string>()), state.con.Name, state.con.ToolTip, S0n3(state.con), null, false, null);
-            Qxqy bounds = HBN.y0ft(state.con).mWMo(UxuM.gWu3);
+            Qxqy bounds = HBN.y0ft(state.con).mWMo(UxuM.Zero);
             state.hrc.k0es().N02F(state.id, bounds, 0d, 1d, state.con, null, null, false, default(FrameScrollBars), false, false);
             // A one-element array is used so the counter can be shared with the state object and
             // its delegates. Each generated image is registered with a running index starting at
             // 0.
             state.index = new int[1];
-            IEnumerable<SxqR> rects = zgc.bTuF<SxqR>(state.con.GeneratorRectangles(), new igb<SxqR, bool>(aqo.jkm.jli));
-            foreach (string imagePath in zgc.Select<SxqR, string>(rects, new igb<SxqR, string>(state.jlx)))
+            IEnumerable<IPointQuad> rects = zgc.bTuF<IPointQuad>(state.con.GeneratorRectangles(), new igb<IPointQuad, bool>(aqo.jkm.jli));
+            foreach (string imagePath in zgc.Select<IPointQuad, string>(rects, new igb<IPointQuad, string>(state.jlx)))
             {
                 state.hrc.F05d(state.con, imagePath, state.index[0], null, null);
                 state.index[0]++;

@@ -28,7 +28,7 @@ namespace Ecx
             // Pages without adaptive views are skipped entirely, so nothing is written for them
             // here.
             if (Wgh.zgc.PTqx<Jm8.Pma>(RFO.SF0.AdaptiveViews(page)))
-                RFO.SF0.V0xE(page, new ugr.Og1<Jm8.Pma>(view => ProcessObjects(page.Diagram, context)), false, true);
+                RFO.SF0.V0xE(page, new ugr.Callback<Jm8.Pma>(view => ProcessObjects(page.Diagram, context)), false, true);
         }
 
         public static void ProcessObjects(this object a, object b)
@@ -109,7 +109,7 @@ namespace Ecx
 
             if (a is Connector)
             {
-                b2.k0es().M02o((string)c, OBk.HBN.y0ft(a).mWMo(cxuS.UxuM.gWu3), a2.Rotation, a2.Opacity, l, IxStyleState.Normal, null);
+                b2.k0es().M02o((string)c, OBk.HBN.y0ft(a).mWMo(global::Quaratia.SizeD.Zero), a2.Rotation, a2.Opacity, l, IxStyleState.Normal, null);
                 return;
             }
 
@@ -193,7 +193,7 @@ namespace Ecx
                     // size. The panel padding is added to that size.
                     var c = a2.GetFitSize(i, true, false, false, false, false, false) + a2.DYNAMIC_PANEL_PADDING;
 
-                    var location = c.lWJn();
+                    var location = c.ToRect();
                     b2.k0es().N02p(panelId + wxDc.FxDB.bJku(1512) + b2.r0en(), location, i == 0, styleChanges);
                 }
                 else

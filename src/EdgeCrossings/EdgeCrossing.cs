@@ -22,7 +22,7 @@ namespace EdgeCrossings {
         internal Quaratia.Platform.Drawing.Elbow GetElbow(nA0X.BA0W edge, nA0X.BA0W crossEdge) {
             var crossDirection = crossEdge.WAeo(crossEdge.cAWM);
             var direction = edge.WAeo(edge.tAWq);
-            var parallel = direction.QA5r(crossDirection, 0.0005);
+            var parallel = direction.IsParallel(crossDirection, 0.0005);
             if (parallel && direction * crossDirection > 0.0) {
                 return Quaratia.Platform.Drawing.Elbow.Straight;
             }

@@ -9,7 +9,7 @@ namespace EdgeOverlaps {
     internal class EdgeOverlap {
         internal CAed.aAet Curve;
         internal CAed.aAet OtherCurve;
-        internal xAPw.dAPE Point;
+        internal global::Quaratia.Geometry.Vector2D Point;
 
         internal double Parameter;
         internal double OtherParameter;
@@ -154,7 +154,7 @@ namespace EdgeOverlaps {
             }
 
             while (overlaps.Any((EdgeOverlap x) => !x.Visited)) {
-                var points = new List<xAPw.dAPE>();
+                var points = new List<global::Quaratia.Geometry.Vector2D>();
                 var first = overlaps.First((EdgeOverlap x) => !x.Visited);
                 var curve = first.Curve;
                 var current = first;

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Editor
 {
-    public partial class IMY : cSr.hSI
+    public partial class IMY : cSr.DiagramMode
     {
         private partial class dWp
         {
@@ -40,7 +40,7 @@ namespace Editor
                     // in image space, where the preserved-corners rect is held as fractions of the
                     // image size.
                     var mapping = new ConversionRatio(new Rect(Vector.LWMP, imageSize), sizingRect.aChq(), sizingRect.kChT()).RChr();
-                    var imageDrag = mapping.zTJ0() * drag;
+                    var imageDrag = mapping.Invert() * drag;
 
                     if (G2e.a2K.Vertical(orientation))
                     {
@@ -169,7 +169,7 @@ namespace Editor
 
             protected override void pCUc()
             {
-                NyPK(Lyvp.OWJU(dynamicPanel.LocationInDiagram));
+                NyPK(Lyvp.ToRect(dynamicPanel.LocationInDiagram));
             }
 
             /// <summary>

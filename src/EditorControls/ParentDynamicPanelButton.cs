@@ -31,7 +31,7 @@ namespace EditorControls
             VxDz.txDm.oWct5B();
             context = pivotsContext;
             // The button is a fixed 20 by 20 square.
-            cxuS.UxuM size = new cxuS.UxuM(20d, 20d);
+            global::Quaratia.SizeD size = new global::Quaratia.SizeD(20d, 20d);
             oso8(size);
             Size = size;
             DynamicPanelTabStrip strip = new DynamicPanelTabStrip();
@@ -53,7 +53,7 @@ namespace EditorControls
         /// Handlers are forwarded to the tab strip, so the order of notification is the strip's,
         /// not this button's.
         /// </summary>
-        public event EventHandler<S2p.i2D<DynamicPanel>> ClickedDynamicPanel
+        public event EventHandler<S2p.ValueEventArgs<DynamicPanel>> ClickedDynamicPanel
         {
             add
             {
@@ -70,7 +70,7 @@ namespace EditorControls
             popup.Hide();
         }
 
-        private void OnClickedDynamicPanel(object sender, S2p.i2D<DynamicPanel> e)
+        private void OnClickedDynamicPanel(object sender, S2p.ValueEventArgs<DynamicPanel> e)
         {
             popup.Hide();
         }
@@ -88,7 +88,7 @@ namespace EditorControls
             if (popup.Isx0())
             {
                 double left = Width - popup.isxD().Width;
-                popup.ssxQ(new Vxq4.vxqL(left, -popup.isxD().Height));
+                popup.ssxQ(new global::Geometry.Vector2D(left, -popup.isxD().Height));
                 popup.Show();
             }
         }
@@ -104,8 +104,8 @@ namespace EditorControls
             PxAo.FxAY turnUpIcon = (PxAo.FxAY)(object)uvO.Hv0.turn_up;
             Func<yxAb.GxAR, yxAb.GxAR> turnUpFilter = turnUpIcon.kmeA();
             turnUpIcon.tmej(new Func<yxAb.GxAR, yxAb.GxAR>(_ => iconColor.Pm7S()));
-            gxqi.Qxqy turnUpBounds = new gxqi.Qxqy(bounds.Location + new Vxq4.vxqL(0d, 6d), uvO.Hv0.turn_up.Size);
-            graphics.yCxI((ox7b.Jx7R)turnUpIcon, turnUpBounds);
+            gxqi.Qxqy turnUpBounds = new gxqi.Qxqy(bounds.Location + new global::Geometry.Vector2D(0d, 6d), uvO.Hv0.turn_up.Size);
+            graphics.yCxI((ox7b.IImage)turnUpIcon, turnUpBounds);
             turnUpIcon.tmej(turnUpFilter);
 
             PxAo.FxAY panelIcon = (PxAo.FxAY)(object)uvO.Hv0.dynamic_panel_icon;
@@ -119,7 +119,7 @@ namespace EditorControls
             nxAg.NxAU arrowColor = norratra.HtN.avcn().evEr();
             // A 4 by 4 glyph is drawn, centred in an 11-pixel-wide strip just to the right of the
             // panel icon.
-            graphics.uCyb(arrowColor.Pm7S(), exQj.dxQC.Center(new cxuS.UxuM(4d, 4d), new gxqi.Qxqy(panelBounds.Right + 1d, bounds.Y - 1d, 11d, bounds.Height)));
+            graphics.uCyb(arrowColor.Pm7S(), exQj.dxQC.Center(new global::Quaratia.SizeD(4d, 4d), new gxqi.Qxqy(panelBounds.Right + 1d, bounds.Y - 1d, 11d, bounds.Height)));
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Linq;
 namespace EditorHandles
 {
-    public class PivotHandle : sSn.RSf
+    public class PivotHandle : sSn.EmbeddedZone
     {
         private readonly cKE.rKh target;
 
@@ -13,7 +13,7 @@ namespace EditorHandles
             aCS7(Quaratia.Platform.MovementFreedom.All);
         }
 
-        public override void eCUB(double x, double y, Vxq4.vxqL offset)
+        public override void eCUB(double x, double y, global::Geometry.Vector2D offset)
         {
             // Before the base move handling runs, this opens the target of the handle.
             Editor.fM6k(target.qyQz());

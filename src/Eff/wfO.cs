@@ -25,21 +25,21 @@ using Quaratia.Platform.WindowlessControls;
         // Fields
         private bool menuOpen;
         private ControlContext context;
-        private Vxq4.vxqL placement;
+        private global::Geometry.Vector2D placement;
         private bool drawOverlay;
         private Func<yxAb.GxAR, yxAb.GxAR> colorMapping;
         private Func<TxA2.zxA9, TxA2.zxA9> effectMapping;
         private M3A.G3d<QvZ.Sv4> splitClickHandlers;
-        private ox7b.Jx7R image;
-        private cxuS.UxuM? imageSize;
-        private ox7b.Jx7R selectedImage;
+        private ox7b.IImage image;
+        private global::Quaratia.SizeD? imageSize;
+        private ox7b.IImage selectedImage;
         private CustomDrawType customDrawType;
         private int customDrawIndex = 1;
         private ControlSize controlSize;
         public static readonly pxAF.gxAJ dsI0;
-        private cxuS.UxuM imagePadding;
-        private cxuS.UxuM textPadding;
-        public cxuS.UxuM OsIm = new cxuS.UxuM(0d, 0d);
+        private global::Quaratia.SizeD imagePadding;
+        private global::Quaratia.SizeD textPadding;
+        public global::Quaratia.SizeD OsIm = new global::Quaratia.SizeD(0d, 0d);
         private string text = "";
         private ButtonMode mode;
         private LinkUnderlineMode linkUnderline;
@@ -76,12 +76,12 @@ using Quaratia.Platform.WindowlessControls;
             context = value;
         }
 
-        public Vxq4.vxqL osQ8()
+        public global::Geometry.Vector2D osQ8()
         {
             return placement;
         }
 
-        public void esQd(Vxq4.vxqL value)
+        public void esQd(global::Geometry.Vector2D value)
         {
             placement = value;
         }
@@ -103,7 +103,7 @@ using Quaratia.Platform.WindowlessControls;
             esGr(true);
             vsGA(true);
             msQ7(ControlContext.Panel);
-            dsGB(nvU.jvX.kv34().gvSK());
+            dsGB(AppRuntime.AppHost.Assets.gvSK());
             CornerRadius = 2d;
             // This call is needed because WsGT ignores a value equal to the current one, so a
             // fresh Regular button would otherwise never get its font and height applied.
@@ -123,7 +123,7 @@ using Quaratia.Platform.WindowlessControls;
             esGr(makeThin);
         }
 
-        public wfO(ox7b.Jx7R image, cxuS.UxuM size, bool useThinBorder = false, bool showBorder = false, Func<yxAb.GxAR, yxAb.GxAR> colorMapping = null)
+        public wfO(ox7b.IImage image, global::Quaratia.SizeD size, bool useThinBorder = false, bool showBorder = false, Func<yxAb.GxAR, yxAb.GxAR> colorMapping = null)
             : this()
         {
             // The Image setter switches the button into Picture mode, so the padding and border
@@ -135,7 +135,7 @@ using Quaratia.Platform.WindowlessControls;
             Qs8T(showBorder);
         }
 
-        public wfO(ox7b.Jx7R image, string text, Position position, int spacing, ControlSize size = ControlSize.Regular)
+        public wfO(ox7b.IImage image, string text, Position position, int spacing, ControlSize size = ControlSize.Regular)
             : this()
         {
             JsGE(position);
@@ -145,7 +145,7 @@ using Quaratia.Platform.WindowlessControls;
             WsGT(size);
             // Text padding is zeroed here because usQG adds it to the combined text-and-image
             // size, and the defaults would enlarge that size.
-            dsGB(new cxuS.UxuM(0d, 0d));
+            dsGB(new global::Quaratia.SizeD(0d, 0d));
             Qs8T(true);
         }
 
@@ -236,7 +236,7 @@ using Quaratia.Platform.WindowlessControls;
             base.LCRI(e);
         }
 
-        public ox7b.Jx7R Image
+        public ox7b.IImage Image
         {
             get
             {
@@ -253,22 +253,22 @@ using Quaratia.Platform.WindowlessControls;
             }
         }
 
-        public cxuS.UxuM? BsQ6()
+        public global::Quaratia.SizeD? BsQ6()
         {
             return imageSize;
         }
 
-        public void RsQr(cxuS.UxuM? value)
+        public void RsQr(global::Quaratia.SizeD? value)
         {
             imageSize = value;
         }
 
-        public ox7b.Jx7R asQX()
+        public ox7b.IImage asQX()
         {
             return selectedImage;
         }
 
-        public void QsQA(ox7b.Jx7R value)
+        public void QsQA(ox7b.IImage value)
         {
             selectedImage = value;
         }
@@ -335,9 +335,9 @@ using Quaratia.Platform.WindowlessControls;
             if (HsQD() != ControlContext.Tab)
             {
                 // Tab buttons take their height from vveS, and every other context uses xveN.
-                return nvU.jvX.kv34().xveN(size);
+                return AppRuntime.AppHost.Assets.xveN(size);
             }
-            return nvU.jvX.kv34().vveS(size);
+            return AppRuntime.AppHost.Assets.vveS(size);
         }
 
         private void ApplyControlSize()
@@ -350,16 +350,16 @@ using Quaratia.Platform.WindowlessControls;
                 case ControlSize.Mini:
                     // Each Font assignment goes through the Font setter, which already
                     // recalculates the text size under vs8y().
-                    Font = nvU.jvX.kv34().yvN3();
+                    Font = AppRuntime.AppHost.Assets.yvN3();
                     break;
                 case ControlSize.Large:
-                    Font = nvU.jvX.kv34().ovNQ();
+                    Font = AppRuntime.AppHost.Assets.ovNQ();
                     break;
                 case ControlSize.Medium:
-                    Font = nvU.jvX.kv34().BvNx();
+                    Font = AppRuntime.AppHost.Assets.BvNx();
                     break;
                 case ControlSize.ExtraLarge:
-                    Font = nvU.jvX.kv34().OvNJ();
+                    Font = AppRuntime.AppHost.Assets.OvNJ();
                     break;
                 default:
                     Font = dsI0;
@@ -383,12 +383,12 @@ using Quaratia.Platform.WindowlessControls;
             }
         }
 
-        public cxuS.UxuM esGv()
+        public global::Quaratia.SizeD esGv()
         {
             return imagePadding;
         }
 
-        public void bsGs(cxuS.UxuM value)
+        public void bsGs(global::Quaratia.SizeD value)
         {
             // Assigning the same padding does not trigger a resize; dsGB below has no such check
             // and always recalculates.
@@ -399,12 +399,12 @@ using Quaratia.Platform.WindowlessControls;
             }
         }
 
-        public cxuS.UxuM UsGW()
+        public global::Quaratia.SizeD UsGW()
         {
             return textPadding;
         }
 
-        public void dsGB(cxuS.UxuM value)
+        public void dsGB(global::Quaratia.SizeD value)
         {
             textPadding = value;
             RecalculateTextSize();
@@ -458,7 +458,7 @@ using Quaratia.Platform.WindowlessControls;
                 return;
             }
 
-            cxuS.UxuM size = nsQ1();
+            global::Quaratia.SizeD size = nsQ1();
             oso8(size);
             // oso8 and Size get the same value; this method writes oso8 first, while usQG writes
             // it after Size.
@@ -466,7 +466,7 @@ using Quaratia.Platform.WindowlessControls;
             UpdateCornerRadius();
         }
 
-        public cxuS.UxuM nsQ1()
+        public global::Quaratia.SizeD nsQ1()
         {
             if (RsG3() && vs8y() && Image != null)
             {
@@ -475,7 +475,7 @@ using Quaratia.Platform.WindowlessControls;
                 // comes from Fver for the size class.
                 return Image.Size + esGv();
             }
-            return nvU.jvX.kv34().Fver(gsGy()) + esGv();
+            return AppRuntime.AppHost.Assets.Fver(gsGy()) + esGv();
         }
 
         private void UpdateCornerRadius()
@@ -506,18 +506,18 @@ using Quaratia.Platform.WindowlessControls;
 
             // The text is measured with a 10000 width limit, which in practice means it is
             // measured on a single unwrapped line.
-            cxuS.UxuM textSize = GnV.JnP.AsDf(Text, Font, 10000d, true);
+            global::Quaratia.SizeD textSize = GnV.JnP.AsDf(Text, Font, 10000d, true);
             if (Link && Image != null)
             {
                 // A link with an image gets the text width plus a fixed extra width from OvNS, and
                 // the measured text height.
-                cxuS.UxuM linkSize = new cxuS.UxuM(textSize.Width + norratra.HtN.Current.OvNS(), textSize.Height);
+                global::Quaratia.SizeD linkSize = new global::Quaratia.SizeD(textSize.Width + norratra.HtN.Current.OvNS(), textSize.Height);
                 Size = linkSize;
                 oso8(linkSize);
                 return;
             }
 
-            cxuS.UxuM newSize;
+            global::Quaratia.SizeD newSize;
             if (Link)
             {
                 // A plain link takes exactly the text size, with no padding and no size-class
@@ -526,10 +526,10 @@ using Quaratia.Platform.WindowlessControls;
             }
             else
             {
-                cxuS.UxuM padded = textSize + UsGW();
+                global::Quaratia.SizeD padded = textSize + UsGW();
                 // Non-link buttons take their width from the padded text and their height from the
                 // size class. The padded text height is not used.
-                newSize = new cxuS.UxuM(padded.Width, CsQP(gsGy()));
+                newSize = new global::Quaratia.SizeD(padded.Width, CsQP(gsGy()));
             }
             Size = newSize;
             oso8(newSize);
@@ -539,8 +539,8 @@ using Quaratia.Platform.WindowlessControls;
         {
             // When cTsN reports no usable text, the text contributes gWu3 in place of a measured
             // size. This method reads Image.Size, so it runs only with Image assigned.
-            cxuS.UxuM textSize = PUi.uUy.cTsN(Text) ? GnV.JnP.AsDf(Text, Font, 10000d, true) : cxuS.UxuM.gWu3;
-            cxuS.UxuM pictureSize = Image.Size;
+            global::Quaratia.SizeD textSize = PUi.uUy.cTsN(Text) ? GnV.JnP.AsDf(Text, Font, 10000d, true) : global::Quaratia.SizeD.Zero;
+            global::Quaratia.SizeD pictureSize = Image.Size;
             double height = 0d;
             double width = 0d;
 
@@ -552,7 +552,7 @@ using Quaratia.Platform.WindowlessControls;
                     // image padding 4 + image 16 + spacing 4 gives 72, while the height comes from
                     // the size class.
                     width = textSize.Width + UsGW().Width + esGv().Width + pictureSize.Width + esGl();
-                    height = nvU.jvX.kv34().xveN(gsGy());
+                    height = AppRuntime.AppHost.Assets.xveN(gsGy());
                     break;
                 case Position.Top:
                 case Position.Bottom:
@@ -563,7 +563,7 @@ using Quaratia.Platform.WindowlessControls;
                     break;
             }
 
-            cxuS.UxuM newSize = new cxuS.UxuM(width, height);
+            global::Quaratia.SizeD newSize = new global::Quaratia.SizeD(width, height);
             oso8(newSize);
             Size = newSize;
         }
@@ -802,7 +802,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 double previous = extraWidth;
                 extraWidth = value;
-                cxuS.UxuM newSize = new cxuS.UxuM(Size.Width + extraWidth - previous, Size.Height);
+                global::Quaratia.SizeD newSize = new global::Quaratia.SizeD(Size.Width + extraWidth - previous, Size.Height);
                 Size = newSize;
                 oso8(newSize);
             }
@@ -978,7 +978,7 @@ using Quaratia.Platform.WindowlessControls;
                 {
                     // The key presses synthesize a single left click at LWMP, so handlers see the
                     // same kind of event as from the mouse.
-                    MCMt(new QvZ.Sv4(AxMouseButtons.Left, 1L, Vxq4.vxqL.LWMP, 0d, 0d, 0d, 0d, false));
+                    MCMt(new QvZ.Sv4(AxMouseButtons.Left, 1L, global::Geometry.Vector2D.Zero, 0d, 0d, 0d, 0d, false));
                     a.RvPa(true);
                 }
             }
@@ -986,7 +986,7 @@ using Quaratia.Platform.WindowlessControls;
             {
                 if (AsEq())
                 {
-                    MCMt(new QvZ.Sv4(AxMouseButtons.Left, 1L, Vxq4.vxqL.LWMP, 0d, 0d, 0d, 0d, false));
+                    MCMt(new QvZ.Sv4(AxMouseButtons.Left, 1L, global::Geometry.Vector2D.Zero, 0d, 0d, 0d, 0d, false));
                     a.RvPa(true);
                 }
             }
@@ -1155,7 +1155,7 @@ using Quaratia.Platform.WindowlessControls;
                 // The selected image replaces the normal image only in the Selected state here.
                 // The picture-only branch below also uses it in the Disabled state.
                 bool useSelectedImage = asQX() != null && G2e.a2K.Selected(state);
-                ox7b.Jx7R picture = useSelectedImage ? asQX() : Image;
+                ox7b.IImage picture = useSelectedImage ? asQX() : Image;
                 nxAg.NxAU textColor = VsE0() ? VsE3() : ds8I();
                 renderer.wvez(graphics, state, Text, Link, Font, picture, esGv(), DsGG(), esGl(), osQ8(), asoC(), gsGy(), HsQD(), KsG6(), jsGX(), textColor, CornerRadius, BackgroundColor, BorderColor(), HoverColor(), PressedColor(), useSelectedImage, OsQ5(), xsQN(), BsQ6());
             }
@@ -1165,7 +1165,7 @@ using Quaratia.Platform.WindowlessControls;
             }
             else if (RsG3())
             {
-                ox7b.Jx7R picture = asQX() != null && (G2e.a2K.Selected(state) || G2e.a2K.Disabled(state)) ? asQX() : Image;
+                ox7b.IImage picture = asQX() != null && (G2e.a2K.Selected(state) || G2e.a2K.Disabled(state)) ? asQX() : Image;
                 PxAo.FxAY bitmap = picture as PxAo.FxAY;
                 // The mapped draw applies only when the picture is an FxAY bitmap and a color or
                 // effect mapping is set. Other pictures are drawn with the mappings passed as
@@ -1204,7 +1204,7 @@ using Quaratia.Platform.WindowlessControls;
                     {
                         gxqi.Qxqy textBounds = asoC();
                         // The text is shifted upward by WveA for the size class before drawing.
-                        textBounds.Y = textBounds.Y - nvU.jvX.kv34().WveA(gsGy());
+                        textBounds.Y = textBounds.Y - AppRuntime.AppHost.Assets.WveA(gsGy());
                         nxAg.NxAU normalColor = ds8I();
                         nxAg.NxAU checkedColor = VsE3();
                         if (HsQD() == ControlContext.AdaptiveBar)
@@ -1241,7 +1241,7 @@ using Quaratia.Platform.WindowlessControls;
                 gxqi.Qxqy glyphBounds = new gxqi.Qxqy(8d, 17d, 11d, 3d);
                 nxAg.NxAU shadowColor = nxAg.NxAU.mmF9();
                 graphics.tCym(shadowColor.Pm7S(), glyphBounds);
-                graphics.tCym(MsEK().MCx1((nxqb.SxqR)glyphBounds, true), glyphBounds);
+                graphics.tCym(MsEK().MCx1((nxqb.IPointQuad)glyphBounds, true), glyphBounds);
             }
         }
 
@@ -1282,7 +1282,7 @@ using Quaratia.Platform.WindowlessControls;
         {
             // The default font is read once, when the type initializes, and is then reused for
             // every button whose size class has no entry in ApplyControlSize.
-            dsI0 = nvU.jvX.kv34().BvNx();
+            dsI0 = AppRuntime.AppHost.Assets.BvNx();
         }
     }
 }

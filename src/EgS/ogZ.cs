@@ -96,19 +96,19 @@ namespace EgS
             }
             else if (dobj is Quaratia.DocumentModel.Objects.TableCell)
             {
-                child = new bIc.NIN(dobj as Quaratia.DocumentModel.Objects.TableCell);
+                child = new bIc.TableCellWidget(dobj as Quaratia.DocumentModel.Objects.TableCell);
             }
             else if (dobj is TextArea)
             {
-                child = new OIq.zIM(dobj as TextArea);
+                child = new OIq.TextAreaWidget(dobj as TextArea);
             }
             else if (dobj is TextBox)
             {
-                child = new bI9.VIs(dobj as TextBox);
+                child = new bI9.TextBoxWidget(dobj as TextBox);
             }
             else if (dobj is TreeNodeObject)
             {
-                child = new WIw.jIE(dobj as TreeNodeObject);
+                child = new WIw.TreeNodeWidget(dobj as TreeNodeObject);
             }
             else if (dobj is Repeater)
             {
@@ -242,9 +242,9 @@ namespace EgS
         /// <summary>
         /// Returns the absolute page coordinates of the widget.
         /// </summary>
-        public xAPw.dAPE Dgk(ogZ root)
+        public global::Quaratia.Geometry.Vector2D Dgk(ogZ root)
         {
-            xAPw.dAPE p = xAPw.dAPE.HA5T;
+            global::Quaratia.Geometry.Vector2D p = global::Quaratia.Geometry.Vector2D.Zero;
             var w = this;
             // Walks up the parent chain, adding each widget's own location, so the result is
             // relative to root. Root must be an ancestor of this widget or null; otherwise the
@@ -326,7 +326,7 @@ namespace EgS
             {
                 // The rendered image is disposed after the callback runs, so the callback must
                 // finish writing before it returns.
-                using (var x = wI0.GIe.vIX(d, annotations))
+                using (var x = wI0.TextLayoutHelper.GetTextLayout(d, annotations))
                 {
                     a(x);
                 }
@@ -346,8 +346,8 @@ namespace EgS
             // First throw.
             if ((cw = fill as qAkw.xAkE) != null)
                 return b1O.G1U.X1A(cw.lAlK().First().Color);
-            gMc8.QMc4 solid;
-            if ((solid = fill as gMc8.QMc4) != null)
+            global::QuaratiaRP.QMc4 solid;
+            if ((solid = fill as global::QuaratiaRP.QMc4) != null)
                 return b1O.G1U.X1A(solid.Color);
             // Any other fill kind, including null, falls back to a default colour.
             return b1O.G1U.X1A(KABK.fABu.jAt1());
@@ -459,11 +459,11 @@ namespace EgS
         /// <summary>
         /// Where the footnote is located
         /// </summary>
-        public xAPw.dAPE lNS() { return DiagramObject.FootnoteLocation; }
+        public global::Quaratia.Geometry.Vector2D lNS() { return DiagramObject.FootnoteLocation; }
         /// <summary>
         /// Where the widget is located
         /// </summary>
-        public xAPw.dAPE Location { get => DiagramObject.Location; }
+        public global::Quaratia.Geometry.Vector2D Location { get => DiagramObject.Location; }
 
         private Uy2.iyJ CreateAnnotation(mIKp.QIK2 a)
         {

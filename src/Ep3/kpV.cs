@@ -1,5 +1,5 @@
 using Quaratia.Win32Wrapper.User32;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Cvq;
 using norratra;
 using MHG;
@@ -14,7 +14,7 @@ using bpp;
 using opD;
 using xxDG;
 using Px4R;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using v7X;
 using vHC;
 using System.Windows.Forms;
@@ -251,7 +251,7 @@ public partial class kpV : dxL6, UH8
 	{
 		// Converts pixels back to content units by dividing by the content scale, the inverse of
 		// the scaling used when sizing the window.
-		UxuM a = VxjY.SBsJ(base.ClientSize)/(double)Tx46.Scale(Content);
+		UxuM a = VxjY.SBsJ(base.ClientSize)/(double)ControlScaleExtensions.Scale(Content);
 		if (Host != null && System.Linq.Enumerable.Any<JnP>(Host.Hs2M()))
 		{
 			System.Linq.Enumerable.First<JnP>(Host.Hs2M()).Size = a;
@@ -262,7 +262,7 @@ public partial class kpV : dxL6, UH8
 			ToolboxContainer.Ptwn().Gthm.Size = ToolboxContainer.Size;
 		}
 	}
-	Vxq4.vxqL MHG.UH8.Location {
+	global::Geometry.Vector2D MHG.UH8.Location {
 		get {
 			return VxjY.HBsW(base.Location);
 		}

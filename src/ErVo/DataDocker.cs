@@ -8,7 +8,7 @@ using eVaz;
 using EVXj;
 using grNJ;
 using lLQ0;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using Srgv;
 
 namespace ErVo
@@ -33,7 +33,7 @@ namespace ErVo
 
 		public Quaratia.Platform.DockStyle DockSide;
 
-		private KrN8 selected;
+		private ToolBoxPanel selected;
 
 		private string selectedTabKey;
 
@@ -109,7 +109,7 @@ namespace ErVo
 			}
 		}
 
-		public KrN8 Selected
+		public ToolBoxPanel Selected
 		{
 			get
 			{
@@ -125,7 +125,7 @@ namespace ErVo
 		{
 			get
 			{
-				KrN8 selected = this.Selected;
+				ToolBoxPanel selected = this.Selected;
 				string result = null;
 				if (selected != null)
 				{
@@ -174,7 +174,7 @@ namespace ErVo
 		{
 			// With no usable key after which to insert, the tab goes to the front of the list.
 			int num = 0;
-			if (NVXT.WVXv(afterTabKey))
+			if (StringExtensions.IsNotNullOrEmpty(afterTabKey))
 			{
 				num = this.TabIndex(afterTabKey) + 1;
 			}

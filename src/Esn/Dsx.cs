@@ -17,7 +17,7 @@ namespace Esn
             teamIndicator = new pOC.COO{Radius = 9};
             // The indicator sits in a fitted container with 9 points of right padding, matching
             // the indicator radius.
-            sO9.ROR tScy = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+            sO9.UIBase tScy = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
             tScy.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
             tScy.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             tScy.Padding = new NrVy.prKz(0, 0, 9, 0);

@@ -48,7 +48,7 @@ namespace Esw
             multiListView = new rCi.QCX();
             multiListView.Header = new string[] { DfF.nf1.i2JE(fraD.xraI.qESJ(92402)), DfF.nf1.i2JE(fraD.xraI.qESJ(162976)) };
 
-            sO9.ROR buttonPanel = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
+            sO9.UIBase buttonPanel = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
             buttonPanel.VerticalAlignment = LayoutAlignment.Near;
 
             cwp.AwM buttonStack = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);

@@ -57,7 +57,7 @@ namespace Ev1
 			btnDelete.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(112656));
 			BtnDelete = btnDelete;
 			
-			var deleteHolder = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
+			var deleteHolder = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
 			deleteHolder.HorizontalAlignment = LayoutAlignment.Far;
 			deleteHolder.Content = BtnDelete;
 			BtnDelete.eYmH(new EventHandler<P57.H55>(BtnDelete_Click));

@@ -58,7 +58,7 @@ namespace Ev3 {
             _moveDownButton.eYmH(new EventHandler<P57.H55>(OnMoveDown));
 
             _deleteButton = new aWF.aW1(t7O.c77.delete, StringsResource.Delete, 5d);
-            sO9.ROR deleteAlignment = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
+            sO9.UIBase deleteAlignment = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
             deleteAlignment.HorizontalAlignment = LayoutAlignment.Far;
             deleteAlignment.Content = _deleteButton;
             _deleteButton.eYmH(new EventHandler<P57.H55>(OnDeletePage));

@@ -48,7 +48,7 @@ namespace Ewx
         {
             VxDz.txDm.oWct5B();
 
-            currentLogin = ets.Rvz.Tv2y();
+            currentLogin = ets.AppSettings.Tv2y();
 
             connectTimeout = (a3j.f3C.ATGN() ?? 15) * 1000;
 
@@ -83,7 +83,7 @@ namespace Ewx
             // which would add a round trip to every upload.
             ServicePointManager.Expect100Continue = false;
 
-            if (nvU.jvX.Information.DotNetRelease >= 378389)
+            if (AppRuntime.AppHost.Options.DotNetRelease >= 378389)
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12 | SecurityProtocolType.Tls;
 
             new[] { IdeUrl, ShareUrl }
@@ -296,7 +296,7 @@ namespace Ewx
                 fields.Add(wxDc.FxDB.bJku(395852), wxDc.FxDB.bJku(395862));
                 fields.Add(wxDc.FxDB.bJku(395884), CultureInfo.CurrentUICulture.Name);
 
-                mw7.XwQ.ps5I(url, request => retVal = SendForm(request, fields, files, update, cookie), true);
+                mw7.WebRequestHelper.Send(url, request => retVal = SendForm(request, fields, files, update, cookie), true);
             }
             catch (Exception ex)
             {
@@ -773,7 +773,7 @@ namespace Ewx
                 fields[wxDc.FxDB.bJku(395852)] = wxDc.FxDB.bJku(395862);
                 fields[wxDc.FxDB.bJku(395884)] = CultureInfo.CurrentUICulture.Name;
                 a3j.f3C.CTGz();
-                mw7.XwQ.ps5I(url, request => retVal = SendAndParse<T>(request, fields, files, update, null, logPost, fileStore), allowReauth);
+                mw7.WebRequestHelper.Send(url, request => retVal = SendAndParse<T>(request, fields, files, update, null, logPost, fileStore), allowReauth);
                 a3j.f3C.CTGz();
             }
             catch (Exception ex)
@@ -829,7 +829,7 @@ namespace Ewx
             try
             {
                 a3j.f3C.CTGz();
-                mw7.XwQ.ps5I(url, request =>
+                mw7.WebRequestHelper.Send(url, request =>
                 {
                     request.ReadWriteTimeout = transferTimeout;
                     if (cookie != null)
@@ -957,7 +957,7 @@ namespace Ewx
                 try
                 {
                     a3j.f3C.CTGz();
-                    mw7.XwQ.ps5I(url, request =>
+                    mw7.WebRequestHelper.Send(url, request =>
                     {
                         if (login != null)
                         {
@@ -1055,7 +1055,7 @@ namespace Ewx
                         if (responseStream == null)
                             throw new Exception(string.Concat(request.RequestUri?.ToString(), wxDc.FxDB.bJku(398306)));
 
-                        Stream storeStream = state.Stream ?? nvU.jvX.Nv3v().WClT();
+                        Stream storeStream = state.Stream ?? AppRuntime.AppHost.Services.WClT();
                         try
                         {
                             bool copied;

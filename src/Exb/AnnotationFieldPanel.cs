@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Exb
 {
-    public class AnnotationFieldPanel : sO9.ROR
+    public class AnnotationFieldPanel : sO9.UIBase
     {
         private readonly iej.eew client;
         private readonly brkM.Lrks controller;
@@ -475,7 +475,7 @@ namespace Exb
                         return;
                     }
 
-                    CL3.fLG edit = QRP.DR4.GetEdit(Target, Diagram, fieldId, value, Indent);
+                    CL3.EditBase edit = QRP.DR4.GetEdit(Target, Diagram, fieldId, value, Indent);
                     Client.jF3w().oFY5(edit, false);
                     OnFieldsChanged(EventArgs.Empty);
                     return;

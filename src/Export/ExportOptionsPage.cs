@@ -451,7 +451,7 @@ namespace Export
 			if(!IsValidZoom()) return;
 		}
 
-		private void CalculateScaleRatioPrint(lMNp.XMN2 pageSize)
+		private void CalculateScaleRatioPrint(global::Geometry.Size2D pageSize)
 		{
 			_ratio = 1;
 			if(customScaleButton.Checked)
@@ -486,17 +486,17 @@ namespace Export
 			}
 		}
 
-		private void GetPageBounds(QA5e.pA5n bounds, out QA5e.pA5n measureRect, out QA5e.pA5n destRect)
+		private void GetPageBounds(global::Geometry.Rect bounds, out global::Geometry.Rect measureRect, out global::Geometry.Rect destRect)
 		{
 			// The source rectangle starts at the current page origin in document units. Its size
 			// is the printable bounds divided by the ratio, cut short at the document edge.
-			QA5e.pA5n rect = new QA5e.pA5n(new xAPw.dAPE(pageX, pageY), lMNp.XMN2.OMcQ);
+			global::Geometry.Rect rect = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(pageX, pageY), global::Geometry.Size2D.Zero);
 			rect.Width = (documentWidth - pageX < bounds.Width / _ratio) ? (documentWidth - pageX) : (bounds.Width / _ratio);
 			rect.Height = (documentHeight - pageY < bounds.Height / _ratio) ? (documentHeight - pageY) : (bounds.Height / _ratio);
 			measureRect = rect;
 			// The destination keeps the bounds origin and scales the measured size back up by the
 			// ratio. Example: ratio 0.5 and a 400-wide measured rect gives a 200-wide destination.
-			destRect = new QA5e.pA5n(bounds.Location, new lMNp.XMN2(measureRect.Width * _ratio, measureRect.Height * _ratio));
+			destRect = new global::Geometry.Rect(bounds.Location, new global::Geometry.Size2D(measureRect.Width * _ratio, measureRect.Height * _ratio));
 		}
 
 		private void PrintButton_Click(object sender, System.EventArgs e)

@@ -202,7 +202,7 @@ namespace ExportFootnote
                     // masters get a type here; the cast to uOSj depends on that check.
                     if (info.fOl5() == lLQ0.ELQe.ULf1(2338))
                     {
-                        kOSb.uOSj master = (kOSb.uOSj) info;
+                        kOSb.MasterBlobLink master = (kOSb.MasterBlobLink) info;
                         switch (master.LOSY())
                         {
                             case Quaratia.Platform.ObjectPersistanceContext.MasterMode.Normal:
@@ -560,7 +560,7 @@ namespace ExportFootnote
             foreach (Guid masterId in result)
             {
                 // The cast assumes that every id in the result is a master package.
-                if (((kOSb.uOSj)file.gyor().gODS(masterId)).LOSY() != Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
+                if (((kOSb.MasterBlobLink)file.gyor().gODS(masterId)).LOSY() != Quaratia.Platform.ObjectPersistanceContext.MasterMode.CustomWidget)
                 {
                     filtered.Add(masterId);
                 }
@@ -598,7 +598,7 @@ namespace ExportFootnote
             // The flag starts true and is shared by every entry of this page or master, so a
             // single cell that fails the gVXf check is enough to write all of the rows collected
             // here.
-            allNulls &= EVXj.NVXT.gVXf(s);
+            allNulls &= EVXj.StringExtensions.IsNullOrEmpty(s);
             // Null becomes empty here, because EscapeCsv calls methods on its argument.
             data += this.EscapeCsv(s ?? "");
         }
@@ -690,7 +690,7 @@ namespace ExportFootnote
 
             private string GetPanelName(Quaratia.DocumentModel.Objects.DynamicPanel panel)
             {
-                if (EVXj.NVXT.WVXv(panel.Name))
+                if (EVXj.StringExtensions.IsNotNullOrEmpty(panel.Name))
                 {
                     return panel.Name;
                 }

@@ -25,22 +25,22 @@ namespace F1G3
 			}
 		}
 
-		public FOWa d1Gw()
+		public CacheableImageSource d1Gw()
 		{
 			return this.firstValue;
 		}
 
-		public void N1Gt(FOWa value)
+		public void N1Gt(CacheableImageSource value)
 		{
 			this.firstValue = value;
 		}
 
-		public FOWa p1Gm()
+		public CacheableImageSource p1Gm()
 		{
 			return this.secondValue;
 		}
 
-		public void z1Gh(FOWa value)
+		public void z1Gh(CacheableImageSource value)
 		{
 			this.secondValue = value;
 		}
@@ -60,9 +60,9 @@ namespace F1G3
 
 		private bool custom;
 
-		private FOWa firstValue;
+		private CacheableImageSource firstValue;
 
-		private FOWa secondValue;
+		private CacheableImageSource secondValue;
 
 		public string s1GW;
 

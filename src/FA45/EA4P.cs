@@ -11,20 +11,20 @@ namespace FA45 {
 		#region Constructors
 
 		/// Creates an unrotated transform of the default rectangle.
-		public static EA4P dA8q() => new EA4P(QA5e.pA5n.RA4K, 0d);
+		public static EA4P dA8q() => new EA4P(global::Geometry.Rect.Empty, 0d);
 
 		#endregion
 
 		#region Corners and Edges
 
-		private xAPw.dAPE originPoint;
-		private xAPw.dAPE xPoint;
-		private xAPw.dAPE yPoint;
-		private xAPw.dAPE oppositePoint;
-		private xAPw.dAPE pivotPoint;
+		private global::Quaratia.Geometry.Vector2D originPoint;
+		private global::Quaratia.Geometry.Vector2D xPoint;
+		private global::Quaratia.Geometry.Vector2D yPoint;
+		private global::Quaratia.Geometry.Vector2D oppositePoint;
+		private global::Quaratia.Geometry.Vector2D pivotPoint;
 
 		/// Gets the corner, edge midpoint or center named by the position.
-		public xAPw.dAPE this[Quaratia.Platform.Position position] {
+		public global::Quaratia.Geometry.Vector2D this[Quaratia.Platform.Position position] {
 			get {
 				switch (position) {
 					case Quaratia.Platform.Position.Left: return NFNz();
@@ -36,7 +36,7 @@ namespace FA45 {
 					case Quaratia.Platform.Position.BottomLeft: return SFN2();
 					case Quaratia.Platform.Position.BottomRight: return WFNp();
 					case Quaratia.Platform.Position.Center: return Center;
-					default: return xAPw.dAPE.wA5i;
+					default: return global::Quaratia.Geometry.Vector2D.NaN;
 				}
 			}
 		}
@@ -44,60 +44,60 @@ namespace FA45 {
 		public bool LA44() => flag;
 
 		/// Gets the origin.
-		public xAPw.dAPE rFN8() {
+		public global::Quaratia.Geometry.Vector2D rFN8() {
 			return originPoint;
 		}
-		private void SetOrigin(xAPw.dAPE a) {
+		private void SetOrigin(global::Quaratia.Geometry.Vector2D a) {
 			originPoint = a;
 		}
 
 		/// Gets the destination of the unit x-vector.
-		public xAPw.dAPE lFNJ() {
+		public global::Quaratia.Geometry.Vector2D lFNJ() {
 			return xPoint;
 		}
-		private void SetXCorner(xAPw.dAPE a) {
+		private void SetXCorner(global::Quaratia.Geometry.Vector2D a) {
 			xPoint = a;
 		}
 
 		/// Gets the destination of the unit y-vector.
-		public xAPw.dAPE SFN2() {
+		public global::Quaratia.Geometry.Vector2D SFN2() {
 			return yPoint;
 		}
-		private void SetYCorner(xAPw.dAPE a) {
+		private void SetYCorner(global::Quaratia.Geometry.Vector2D a) {
 			yPoint = a;
 		}
 
 		/// Gets the opposite point.
-		public xAPw.dAPE WFNp() {
+		public global::Quaratia.Geometry.Vector2D WFNp() {
 			return oppositePoint;
 		}
-		private void SetOppositeCorner(xAPw.dAPE a) {
+		private void SetOppositeCorner(global::Quaratia.Geometry.Vector2D a) {
 			oppositePoint = a;
 		}
 
 		/// Gets the midpoint between the origin and the destination of the x-vector.
-		public xAPw.dAPE AFcx() {
+		public global::Quaratia.Geometry.Vector2D AFcx() {
 			return eAZd.PAZt.jAS1(rFN8(), lFNJ(), 0.5);
 		}
 
 		/// Gets the midpoint between the destination of the y-vector and the opposite point.
-		public xAPw.dAPE wFcg() {
+		public global::Quaratia.Geometry.Vector2D wFcg() {
 			return eAZd.PAZt.jAS1(SFN2(), WFNp(), 0.5);
 		}
 
 		/// Gets the midpoint between the origin and the destination of the y-vector.
-		public xAPw.dAPE NFNz() {
+		public global::Quaratia.Geometry.Vector2D NFNz() {
 			return eAZd.PAZt.jAS1(rFN8(), SFN2(), 0.5);
 		}
 
 		/// Gets the midpoint between the destination of the x-vector and the opposite point.
-		public xAPw.dAPE aFcr() {
+		public global::Quaratia.Geometry.Vector2D aFcr() {
 			return eAZd.PAZt.jAS1(lFNJ(), WFNp(), 0.5);
 		}
 
 		/// Gets the pivot of the rotation.
-		public xAPw.dAPE PFcc() => pivotPoint;
-		private void SetPivot(xAPw.dAPE a) {
+		public global::Quaratia.Geometry.Vector2D PFcc() => pivotPoint;
+		private void SetPivot(global::Quaratia.Geometry.Vector2D a) {
 			pivotPoint = a;
 		}
 		#endregion
@@ -105,14 +105,14 @@ namespace FA45 {
 		#region bounding rect
 
 		/// Gets the location of the unrotated rectangle.
-		public xAPw.dAPE Location {
+		public global::Quaratia.Geometry.Vector2D Location {
 			get {
 				return UA8i().Location;
 			}
 		}
 
 		/// Gets the size of the unrotated rectangle.
-		public lMNp.XMN2 Size {
+		public global::Geometry.Size2D Size {
 			get {
 				return UA8i().Size;
 			}
@@ -133,7 +133,7 @@ namespace FA45 {
 		}
 
 		/// Gets the center.
-		public xAPw.dAPE Center {
+		public global::Quaratia.Geometry.Vector2D Center {
 			get {
 				return eAZd.PAZt.jAS1(rFN8(), WFNp(), 0.5);
 			}
@@ -168,18 +168,18 @@ namespace FA45 {
 
 		#region bounding rect
 
-		private QA5e.pA5n unrotatedRect;
+		private global::Geometry.Rect unrotatedRect;
 
 		/// Gets the unrotated rectangle.
-		public QA5e.pA5n UA8i() {
+		public global::Geometry.Rect UA8i() {
 			return unrotatedRect;
 		}
-		private void SetRect(QA5e.pA5n a) {
+		private void SetRect(global::Geometry.Rect a) {
 			unrotatedRect = a;
 		}
 
 		/// Gets the unrotated rectangle.
-		public QA5e.pA5n mFcV() => UA8i();
+		public global::Geometry.Rect mFcV() => UA8i();
 
 		#endregion
 
@@ -200,9 +200,9 @@ namespace FA45 {
 			} else if (tVuE.XVuG.fVuo(Rotation)) {
 				SetCornersThreeQuarterTurn();
 			} else {
-				xAPw.dAPE w;
+				global::Quaratia.Geometry.Vector2D w;
 				double o;
-				QA5e.pA5n r;
+				global::Geometry.Rect r;
 				JVKG.kVK3 m;
 
 				w = PFcc();
@@ -210,7 +210,7 @@ namespace FA45 {
 				SetSine(Math.Sin(o));
 				SetCosine(Math.Cos(o));
 
-				m = xAPw.dAPE.FA5V(w, DFcU(), jFcO());
+				m = global::Quaratia.Geometry.Vector2D.CreateRotation(w, DFcU(), jFcO());
 				r = UA8i();
 				SetOrigin(m * r.rFN8());
 				SetXCorner(m * r.lFNJ());
@@ -224,7 +224,7 @@ namespace FA45 {
 		}
 
 		private void SetCornersUnrotated() {
-			QA5e.pA5n ba;
+			global::Geometry.Rect ba;
 			SetSine(0);
 			SetCosine(1);
 			SetOrigin((ba = UA8i()).rFN8());
@@ -235,9 +235,9 @@ namespace FA45 {
 
 		private void SetCornersQuarterTurn() {
 			double halfWidth, halfHeight;
-			xAPw.dAPE offset, c;
+			global::Quaratia.Geometry.Vector2D offset, c;
 			double px, py;
-			QA5e.pA5n r;
+			global::Geometry.Rect r;
 
 			SetSine(1);
 			SetCosine(0);
@@ -247,23 +247,23 @@ namespace FA45 {
 			// Offset is how far the rectangle center moves when its vector from the pivot is
 			// turned by DAP2; it is added to every corner.
 			c = r.Center - PFcc();
-			offset = c.DAP2(true) - c;
+			offset = c.Perpendicular(true) - c;
 			px = r.Center.X;
 			py = r.Center.Y;
-			SetOrigin(new xAPw.dAPE(px + halfHeight, py - halfWidth) + offset);
-			SetXCorner(new xAPw.dAPE(px + halfHeight, py + halfWidth) + offset);
-			SetYCorner(new xAPw.dAPE(px - halfHeight, py - halfWidth) + offset);
-			SetOppositeCorner(new xAPw.dAPE(px - halfHeight, py + halfWidth) + offset);
+			SetOrigin(new global::Quaratia.Geometry.Vector2D(px + halfHeight, py - halfWidth) + offset);
+			SetXCorner(new global::Quaratia.Geometry.Vector2D(px + halfHeight, py + halfWidth) + offset);
+			SetYCorner(new global::Quaratia.Geometry.Vector2D(px - halfHeight, py - halfWidth) + offset);
+			SetOppositeCorner(new global::Quaratia.Geometry.Vector2D(px - halfHeight, py + halfWidth) + offset);
 		}
 
 		private void SetCornersHalfTurn() {
 			SetSine(0);
 			SetCosine(-1);
-			QA5e.pA5n ba = UA8i();
+			global::Geometry.Rect ba = UA8i();
 			// A half turn about pivot p sends each point k to 2p - k. The opposite corner equals
 			// 2·center - k, so each corner maps to its opposite corner plus 2(p - center). For
 			// example, with center (5,5) and pivot (6,5), the translation is (2,0).
-			xAPw.dAPE translation = (PFcc() - ba.Center) * 2;
+			global::Quaratia.Geometry.Vector2D translation = (PFcc() - ba.Center) * 2;
 
 			// The corner roles swap under the half turn: origin with opposite, and x-corner with
 			// y-corner.
@@ -274,10 +274,10 @@ namespace FA45 {
 		}
 
 		private void SetCornersThreeQuarterTurn() {
-			xAPw.dAPE offset, c;
+			global::Quaratia.Geometry.Vector2D offset, c;
 			double px, py;
 			double halfWidth, halfHeight;
-			QA5e.pA5n r;
+			global::Geometry.Rect r;
 
 			SetSine(-1);
 			SetCosine(0);
@@ -285,13 +285,13 @@ namespace FA45 {
 			halfHeight = Height / 2;
 			r = UA8i();
 			c = r.Center - PFcc();
-			offset = c.DAP2(false) - c;
+			offset = c.Perpendicular(false) - c;
 			px = r.Center.X;
 			py = r.Center.Y;
-			SetOrigin(new xAPw.dAPE(px - halfHeight, py + halfWidth) + offset);
-			SetXCorner(new xAPw.dAPE(px - halfHeight, py - halfWidth) + offset);
-			SetYCorner(new xAPw.dAPE(px + halfHeight, py + halfWidth) + offset);
-			SetOppositeCorner(new xAPw.dAPE(px + halfHeight, py - halfWidth) + offset);
+			SetOrigin(new global::Quaratia.Geometry.Vector2D(px - halfHeight, py + halfWidth) + offset);
+			SetXCorner(new global::Quaratia.Geometry.Vector2D(px - halfHeight, py - halfWidth) + offset);
+			SetYCorner(new global::Quaratia.Geometry.Vector2D(px + halfHeight, py + halfWidth) + offset);
+			SetOppositeCorner(new global::Quaratia.Geometry.Vector2D(px + halfHeight, py - halfWidth) + offset);
 		}
 
 		#endregion
@@ -299,7 +299,7 @@ namespace FA45 {
 		#region Constructors
 
 		/// Constructs a transform that rotates the rectangle about the pivot by the angle given by its cosine and sine.
-		public EA4P(QA5e.pA5n rect, double cos, double sin, xAPw.dAPE pivot) {
+		public EA4P(global::Geometry.Rect rect, double cos, double sin, global::Quaratia.Geometry.Vector2D pivot) {
 			dLvA.DLvO.MTTr();
 
 			matrix = JVKG.kVK3.qVKz;
@@ -351,7 +351,7 @@ namespace FA45 {
 			Rotation = (tVuE.XVuG.fVut(Math.Atan2(sin, cos)));
 
 			JVKG.kVK3 zup;
-			zup = xAPw.dAPE.FA5V(pivot, DFcU(), jFcO());
+			zup = global::Quaratia.Geometry.Vector2D.CreateRotation(pivot, DFcU(), jFcO());
 
 			SetOrigin(zup * UA8i().rFN8());
 			SetXCorner(zup * UA8i().lFNJ());
@@ -377,7 +377,7 @@ namespace FA45 {
 		}
 
 		/// Returns the rectangle itself when the rotation is zero, otherwise a transform of it with that rotation.
-		public static NA5v.GA5f JA8x(QA5e.pA5n box, double rotation) {
+		public static NA5v.GA5f JA8x(global::Geometry.Rect box, double rotation) {
 			// An unrotated request returns the plain rectangle, not a transform.
 			if (tVuE.XVuG.cVuv(rotation, 1e-05))
 				return box;
@@ -386,24 +386,24 @@ namespace FA45 {
 
 		#endregion Constructors
 		/// Returns a transform of the rectangle around point @code[a] that is oriented along the difference of @code[a] and @code[b].
-		public static EA4P QA8r(xAPw.dAPE a, xAPw.dAPE b, double c) {
-			xAPw.dAPE t;
+		public static EA4P QA8r(global::Quaratia.Geometry.Vector2D a, global::Quaratia.Geometry.Vector2D b, double c) {
+			global::Quaratia.Geometry.Vector2D t;
 			t = a - b;
 			double offset;
-			offset = t.yA5x();
+			offset = t.Length();
 			EA4P ret;
-			ret = new EA4P(new QA5e.pA5n(
+			ret = new EA4P(new global::Geometry.Rect(
 				a.X - offset, a.Y - c, offset * 2, c * 2), t.X, t.Y);
 			return ret;
 		}
 
 		#region Set Bounding Box
 
-		private void Reset(QA5e.pA5n rect, xAPw.dAPE pivot, double rotation) {
+		private void Reset(global::Geometry.Rect rect, global::Quaratia.Geometry.Vector2D pivot, double rotation) {
 			SetRect(rect);
 			Rotation = rotation;
 			// An empty pivot defaults to the rectangle center.
-			if (pivot.EA5q()) {
+			if (pivot.IsZero) {
 				SetPivot(rect.Center);
 			} else {
 				SetPivot(pivot);
@@ -417,12 +417,12 @@ namespace FA45 {
 		#region Containment
 
 		/// Returns whether the point @code[p] is contained within the unrotated bounding box.
-		public bool Contains(xAPw.dAPE a) {
+		public bool Contains(global::Quaratia.Geometry.Vector2D a) {
 			// Tests against the unrotated rectangle by turning the point back by -Rotation about
 			// the pivot.
-			QA5e.pA5n r;
+			global::Geometry.Rect r;
 			r = UA8i();
-			xAPw.dAPE point;
+			global::Quaratia.Geometry.Vector2D point;
 			if (tVuE.XVuG.cVuv(Rotation, 1e-05)) {
 				return r.Contains(a);
 			}
@@ -431,7 +431,7 @@ namespace FA45 {
 		}
 
 		/// Returns whether the rectilinear bounding box passed is a subset of the domain rectangle.
-		public bool HFcI(QA5e.pA5n a) {
+		public bool HFcI(global::Geometry.Rect a) {
 			if (tVuE.XVuG.cVuv(Rotation, 1e-05)) {
 				return UA8i().HFcI(a);
 			}
@@ -444,49 +444,49 @@ namespace FA45 {
 		}
 
 		/// Returns whether every rectilinear bounding box passed is a subset of the domain rectangle.
-		public bool mA8N(IEnumerable<QA5e.pA5n> a) => eVaz.mVap.AV7e<QA5e.pA5n>(a, HFcI);
+		public bool mA8N(IEnumerable<global::Geometry.Rect> a) => eVaz.mVap.AV7e<global::Geometry.Rect>(a, HFcI);
 
 		#endregion
 
 		#region Rig
 
 		
-		public NA5v.GA5f RFcy(lMNp.XMN2 a, Quaratia.Platform.Position b) => QA8V(a, b, default);
+		public NA5v.GA5f RFcy(global::Geometry.Size2D a, Quaratia.Platform.Position b) => QA8V(a, b, default);
 
 		
 		public static EA4P xA8c(
-			xAPw.dAPE start, xAPw.dAPE end,
+			global::Quaratia.Geometry.Vector2D start, global::Quaratia.Geometry.Vector2D end,
 			double thickness, int mode, double startExtension = 0d, double endExtension = 0d,
 			bool vertical = false)
 		{
-			xAPw.dAPE difference;
+			global::Quaratia.Geometry.Vector2D difference;
 			difference = end - start;
 			double lengthSquared;
-			lengthSquared = difference.GAPp();
-			QA5e.pA5n movedbounding;
+			lengthSquared = difference.LengthSquared();
+			global::Geometry.Rect movedbounding;
 			// A near-zero segment yields an empty-size rectangle placed at start.
 			if (tVuE.XVuG.cVuv(lengthSquared, 1e-05)) {
-				movedbounding = new QA5e.pA5n(start, lMNp.XMN2.OMcQ);
+				movedbounding = new global::Geometry.Rect(start, global::Geometry.Size2D.Zero);
 			} else {
-				xAPw.dAPE middle;
+				global::Quaratia.Geometry.Vector2D middle;
 				middle = (start + end) * 0.5;
 				double length;
 				length = Math.Sqrt(lengthSquared);
 				if (vertical) {
-					xAPw.dAPE shift;
+					global::Quaratia.Geometry.Vector2D shift;
 					// The extensions shift the rectangle along the DAP2-turned difference. The
 					// flag passed to DAP2 depends on the sign of the difference, so the shift side
 					// does not depend on the direction in which the segment is drawn.
-					shift = difference.DAP2(difference.X < 0) * ((startExtension + endExtension) / (lengthSquared * 2));
-					xAPw.dAPE corner;
-					corner = new xAPw.dAPE(middle.X - thickness / (length * 2), middle.Y - length / 2);
-					movedbounding = new QA5e.pA5n(corner + shift, thickness / length, length);
+					shift = difference.Perpendicular(difference.X < 0) * ((startExtension + endExtension) / (lengthSquared * 2));
+					global::Quaratia.Geometry.Vector2D corner;
+					corner = new global::Quaratia.Geometry.Vector2D(middle.X - thickness / (length * 2), middle.Y - length / 2);
+					movedbounding = new global::Geometry.Rect(corner + shift, thickness / length, length);
 				} else {
-					xAPw.dAPE shift;
-					shift = difference.DAP2(difference.Y < 0) * ((startExtension + endExtension) / (lengthSquared * 2));
-					xAPw.dAPE corner;
-					corner = new xAPw.dAPE(middle.X - length / 2, middle.Y - thickness / (length * 2));
-					movedbounding = new QA5e.pA5n(corner + shift, length, thickness / length);
+					global::Quaratia.Geometry.Vector2D shift;
+					shift = difference.Perpendicular(difference.Y < 0) * ((startExtension + endExtension) / (lengthSquared * 2));
+					global::Quaratia.Geometry.Vector2D corner;
+					corner = new global::Quaratia.Geometry.Vector2D(middle.X - length / 2, middle.Y - thickness / (length * 2));
+					movedbounding = new global::Geometry.Rect(corner + shift, length, thickness / length);
 				}
 			}
 			// Mode 1 and mode 2 pass WA5K false and true. Any other mode leaves the rectangle as
@@ -506,13 +506,13 @@ namespace FA45 {
 		}
 
 		/// Returns a copy whose rectangle is grown by @code[a] and clamped by @code[c], keeping the point at position @code[b] in place.
-		public EA4P QA8V(lMNp.XMN2 a, Quaratia.Platform.Position b, lMNp.XMN2 c = default) {
+		public EA4P QA8V(global::Geometry.Size2D a, Quaratia.Platform.Position b, global::Geometry.Size2D c = default) {
 			EA4P transform;
 
 			transform = new EA4P(this);
 			// The rectangle is grown by a, then clamped by c with rA5S.
-			QA5e.pA5n r = UA8i() + a;
-			QA5e.pA5n r1 = r.rA5S(c);
+			global::Geometry.Rect r = UA8i() + a;
+			global::Geometry.Rect r1 = r.rA5S(c);
 			transform.SetRect(r1);
 			// The pivot keeps the same offset from the new rectangle center that it had from the
 			// old center.
@@ -529,7 +529,7 @@ namespace FA45 {
 		/// The rectangle, all four corners and the pivot move together so the rotated geometry
 		/// stays consistent without recomputing corners.
 		/// </summary>
-		private void Translate(xAPw.dAPE a) {
+		private void Translate(global::Quaratia.Geometry.Vector2D a) {
 			SetRect(UA8i() + a);
 			SetOrigin(rFN8() + a);
 			SetXCorner(lFNJ() + a);
@@ -539,19 +539,19 @@ namespace FA45 {
 		}
 
 		
-		public static EA4P op_Addition(object a, xAPw.dAPE b) {
+		public static EA4P op_Addition(object a, global::Quaratia.Geometry.Vector2D b) {
 			// Works on a copy, so the operand is never changed.
 			EA4P copy = new EA4P((EA4P)a);
 			copy.Translate(b);
 			return copy;
 		}
 
-		public NA5v.GA5f HLRc(xAPw.dAPE b) => op_Addition(this, b);
+		public NA5v.GA5f HLRc(global::Quaratia.Geometry.Vector2D b) => op_Addition(this, b);
 
 		public NA5v.GA5f tFcs() => HLRc(-Location);
 
 		
-		public QA5e.pA5n BoundingRect {
+		public global::Geometry.Rect BoundingRect {
 			get {
 				double[] resultX, resultY;
 				double minY, minX;
@@ -573,7 +573,7 @@ namespace FA45 {
 				};
 				minX = eVaz.mVap.gVCS(resultX);
 				minY = eVaz.mVap.gVCS(resultY);
-				return new QA5e.pA5n(
+				return new global::Geometry.Rect(
 						minX,
 						minY,
 						eVaz.mVap.rVCP(resultX) - minX,
@@ -622,7 +622,7 @@ namespace FA45 {
 		/// the current center.
 		/// </summary>
 		public void FlipHorizontal() {
-			Reset(new QA5e.pA5n(UA8i().Right, UA8i().Top, -Width, Height), Center, Rotation
+			Reset(new global::Geometry.Rect(UA8i().Right, UA8i().Top, -Width, Height), Center, Rotation
 				);
 		}
 
@@ -638,11 +638,11 @@ namespace FA45 {
 		/// t and s are the moves of b's origin and opposite corner relative to a's, expressed in
 		/// a's own basis through tFc1.
 		/// </summary>
-		public static void EA81(object a, object b, out xAPw.dAPE t, out xAPw.dAPE s) {
-			xAPw.dAPE offset;
+		public static void EA81(object a, object b, out global::Quaratia.Geometry.Vector2D t, out global::Quaratia.Geometry.Vector2D s) {
+			global::Quaratia.Geometry.Vector2D offset;
 			offset = ((NA5v.GA5f)b).rFN8() - ((NA5v.GA5f)a).rFN8();
 
-			xAPw.dAPE point;
+			global::Quaratia.Geometry.Vector2D point;
 			point = ((NA5v.GA5f)b).WFNp() - ((NA5v.GA5f)a).WFNp();
 
 			t = ((NA5v.GA5f)a).tFc1(offset);
@@ -650,25 +650,25 @@ namespace FA45 {
 		}
 
 		#region Matrix
-		public xAPw.dAPE tFc1(xAPw.dAPE a) => xFcq() * a;
+		public global::Quaratia.Geometry.Vector2D tFc1(global::Quaratia.Geometry.Vector2D a) => xFcq() * a;
 
-		public static xAPw.dAPE uA8U(
-			xAPw.dAPE point,
-			xAPw.dAPE basisX0,
-			xAPw.dAPE basisY0,
-			xAPw.dAPE origin) {
+		public static global::Quaratia.Geometry.Vector2D uA8U(
+			global::Quaratia.Geometry.Vector2D point,
+			global::Quaratia.Geometry.Vector2D basisX0,
+			global::Quaratia.Geometry.Vector2D basisY0,
+			global::Quaratia.Geometry.Vector2D origin) {
 			// With a zero x-basis, the point is placed by its parameter along the y-basis segment,
 			// with x fixed at 0.5. The next branch does the same for a zero y-basis. Both cases
 			// avoid inverting a singular matrix.
-			if (basisX0 == xAPw.dAPE.HA5T) {
+			if (basisX0 == global::Quaratia.Geometry.Vector2D.Zero) {
 				oAmG.XAm3 segment = new oAmG.XAm3(origin, origin + basisY0);
 				segment.Point = point;
-				return new xAPw.dAPE(0.5, segment.IAmt());
+				return new global::Quaratia.Geometry.Vector2D(0.5, segment.IAmt());
 			}
-			if (basisY0 == xAPw.dAPE.HA5T) {
+			if (basisY0 == global::Quaratia.Geometry.Vector2D.Zero) {
 				oAmG.XAm3 segment = new oAmG.XAm3(origin, origin + basisX0);
 				segment.Point = point;
-				return new xAPw.dAPE(segment.IAmt(), 0.5);
+				return new global::Quaratia.Geometry.Vector2D(segment.IAmt(), 0.5);
 			}
 			JVKG.kVK3 basis;
 			basis = default(JVKG.kVK3);
@@ -681,7 +681,7 @@ namespace FA45 {
 			return basis.bVKh() * (point - origin);
 		}
 
-		private QA5e.pA5n inverseRect;
+		private global::Geometry.Rect inverseRect;
 		private double inverseRotation;
 		private JVKG.kVK3 inverseMatrix;
 
@@ -702,7 +702,7 @@ namespace FA45 {
 		/// unit coordinates (1,0) and (0,1) land on those corners.
 		/// </summary>
 		private JVKG.kVK3 CreateBasisMatrix() {
-			xAPw.dAPE x, y;
+			global::Quaratia.Geometry.Vector2D x, y;
 			x = lFNJ() - rFN8();
 			y = SFN2() - rFN8();
 			JVKG.kVK3 order3;
@@ -745,10 +745,10 @@ namespace FA45 {
 		
 		public bool YFcA() => yA8A(Rotation);
 		
-		public QA5e.pA5n VFcF(xAPw.dAPE a, xAPw.dAPE b) {
-			xAPw.dAPE x0x, floor, ceiling;
+		public global::Geometry.Rect VFcF(global::Quaratia.Geometry.Vector2D a, global::Quaratia.Geometry.Vector2D b) {
+			global::Quaratia.Geometry.Vector2D x0x, floor, ceiling;
 			x0x = lFNJ() - rFN8();
-			xAPw.dAPE y0y;
+			global::Quaratia.Geometry.Vector2D y0y;
 			y0y = SFN2() - rFN8();
 			// a is an offset from the origin and b an offset from the opposite corner, both
 			// measured in units of the edge vectors.
@@ -758,25 +758,25 @@ namespace FA45 {
 			JVKG.kVK3 ceiltex;
 			// The two points are turned back about their midpoint by the inverse rotation, giving
 			// the unrotated rectangle between them.
-			ceiltex = xAPw.dAPE.FA5V((floor + ceiling) * 0.5, -DFcU(), jFcO());
-			xAPw.dAPE ceilpt;
+			ceiltex = global::Quaratia.Geometry.Vector2D.CreateRotation((floor + ceiling) * 0.5, -DFcU(), jFcO());
+			global::Quaratia.Geometry.Vector2D ceilpt;
 			ceilpt = ceiltex * floor;
-			xAPw.dAPE cpfiber;
+			global::Quaratia.Geometry.Vector2D cpfiber;
 			cpfiber = ceiltex * ceiling;
 
-			return new QA5e.pA5n(
+			return new global::Geometry.Rect(
 				ceilpt, cpfiber.X - ceilpt.X, cpfiber.Y - ceilpt.Y);
 		}
 
-		public static QA5e.pA5n XA8M(
-			QA5e.pA5n sketch,
-			QA5e.pA5n bounds,
+		public static global::Geometry.Rect XA8M(
+			global::Geometry.Rect sketch,
+			global::Geometry.Rect bounds,
 			double rotation
 			) {
 			EA4P sketchTransform, boundsTransform;
 			sketchTransform = new EA4P(sketch, rotation);
 			boundsTransform = new EA4P(bounds, rotation);
-			xAPw.dAPE t, s;
+			global::Quaratia.Geometry.Vector2D t, s;
 			EA81(sketchTransform, boundsTransform, out t, out s);
 			double e, f;
 			// Each bound takes in the sketch's unit frame, 0 to 1, together with the bounds'
@@ -785,7 +785,7 @@ namespace FA45 {
 			double ex = Math.Max(Math.Max(0, t.X - 1), s.X);
 			f = Math.Min(Math.Min(0, t.Y), 1 + s.Y);
 			double fy = Math.Max(Math.Max(0, t.Y - 1), s.Y);
-			return sketchTransform.VFcF(new xAPw.dAPE(e, f), new xAPw.dAPE(ex, fy));
+			return sketchTransform.VFcF(new global::Quaratia.Geometry.Vector2D(e, f), new global::Quaratia.Geometry.Vector2D(ex, fy));
 		}
 		#endregion
 	} // class EA4P

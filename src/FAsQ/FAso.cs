@@ -17,8 +17,8 @@ namespace FAsQ {
 
     private tA9Q dictionary;
 
-    private readonly UIyU dictionaryChanged = new UIyU();
-    private readonly UIyU viewsChanged = new UIyU();
+    private readonly SimpleWeakEvent dictionaryChanged = new SimpleWeakEvent();
+    private readonly SimpleWeakEvent viewsChanged = new SimpleWeakEvent();
 
     public FAso(DOD9 parent)
       : base((GOad)parent)
@@ -73,7 +73,7 @@ namespace FAsQ {
     }
     void OnDictionaryChanged(EventArgs args)
     {
-      dictionaryChanged.vIyi(this, args);
+      dictionaryChanged.Raise(this, args);
     }
 
     public void vAsp(EventHandler value)
@@ -87,7 +87,7 @@ namespace FAsQ {
 
     protected void vAsv(EventArgs args)
     {
-      viewsChanged.vIyi(this, args);
+      viewsChanged.Raise(this, args);
     }
 
     /// <summary>

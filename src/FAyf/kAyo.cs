@@ -9,7 +9,7 @@ namespace FAyf
     using gAlY;
     using iAr7;
     using KA2I;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using OOzw;
     using pMd1;
     using SOWk;
@@ -39,12 +39,12 @@ namespace FAyf
             return (WAUM<Guid>)this[PName.BASE_STYLE];
         }
 
-        public WAUM<XMN2> iAy0()
+        public WAUM<Size2D> iAy0()
         {
-            return (WAUM<XMN2>)this[PName.SIZE];
+            return (WAUM<Size2D>)this[PName.SIZE];
         }
 
-        public XMN2 Size
+        public Size2D Size
         {
             get => this.iAy0().Value;
             set => this.VArz(PName.SIZE, (object)value);
@@ -60,9 +60,9 @@ namespace FAyf
             return (WAUM<qAlB>)this[PName.FILL];
         }
 
-        public WAUM<FOWa> rAya()
+        public WAUM<CacheableImageSource> rAya()
         {
-            return (WAUM<FOWa>)this[PName.IMAGE];
+            return (WAUM<CacheableImageSource>)this[PName.IMAGE];
         }
 
         public WAUM<TMdy> wAy7()
@@ -75,9 +75,9 @@ namespace FAyf
             return (WAUM<ImageRepeat>)this[PName.IMAGE_REPEAT];
         }
 
-        public WAUM<FOWa> YAy6()
+        public WAUM<CacheableImageSource> YAy6()
         {
-            return (WAUM<FOWa>)this[PName.FAVICON];
+            return (WAUM<CacheableImageSource>)this[PName.FAVICON];
         }
 
         public WAUM<double> VAy5()
@@ -128,7 +128,7 @@ namespace FAyf
         /// <summary>
         /// Read-only here; the image is changed only through the underlying property.
         /// </summary>
-        public FOWa Image => this.rAya().Value;
+        public CacheableImageSource Image => this.rAya().Value;
 
         public TMdy ImageAlignment
         {

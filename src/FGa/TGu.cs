@@ -16,7 +16,7 @@ namespace FGa
 
         private readonly List<oGq.PG7> items = new List<oGq.PG7>();
 
-        private VJc.FJB designDocument;
+        private VJc.ProjectDocument designDocument;
 
         private string name;
 
@@ -34,7 +34,7 @@ namespace FGa
 
         public abstract pJE.tJh jC6t(oGq.PG7 item);
 
-        public abstract ox7b.Jx7R dC6l(Guid id, bool flag = false);
+        public abstract ox7b.IImage dC6l(Guid id, bool flag = false);
 
         public abstract bool qC61(zuJ.Duk key);
 
@@ -167,7 +167,7 @@ namespace FGa
             return false;
         }
 
-        public VJc.FJB DesignDocument
+        public VJc.ProjectDocument DesignDocument
         {
             get
             {

@@ -7,7 +7,7 @@ namespace FLp
 	/// <summary>
 	/// Undo switching between responsive states.
 	/// </summary>
-	public class rLM : fLG
+	public class rLM : EditBase
 	{
 		private readonly f9C diagram;
 		private readonly ElV oldAdaptiveViewSet;

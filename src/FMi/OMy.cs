@@ -1,16 +1,16 @@
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using gxqi;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using eMb;
 using ISP;
 using QxQ9;
-using qU0;
+using pUt = global::Geometry.AffineTransform;
 using SxqS;
 using rxAc;
 using TxA2;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Ix7j;
 using bxT8;
 using nxAg;
@@ -21,7 +21,7 @@ namespace FMi
     /// Base for the point and rotation handles; each keeps the gradient fill it edits in xyy3 and a
     /// transform snapshot taken at construction.
     /// </summary>
-    public abstract class OMy : nSl
+    public abstract class OMy : ModeHotZone
     {
         public WxQE xyy3;
         internal pUt Ayy1;

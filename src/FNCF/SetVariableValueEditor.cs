@@ -27,7 +27,7 @@ namespace FNCF
     /// </summary>
     public class SetVariableValueEditor : oUEl
     {
-        protected fUWM rootGrid;
+        protected GridDefinition rootGrid;
         private JUpJ variableListHost;
         private oUEl valuePanel;
         internal readonly SIDp.xID2 Owner;
@@ -42,31 +42,31 @@ namespace FNCF
 
         private void InitializeLayout()
         {
-            this.rootGrid = new fUWM();
-            this.rootGrid.iUWR(new OU0J[] { OU0J.PUWI });
-            this.rootGrid.bUWD(new OU0J[] { OU0J.VUWy, OU0J.PUWI, OU0J.VUWy, OU0J.VUWy });
-            this.rootGrid.KO99(new OAW4(5d, 5d, 5d, 5d));
+            this.rootGrid = new GridDefinition();
+            this.rootGrid.iUWR(new GridSize[] { GridSize.PUWI });
+            this.rootGrid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.PUWI, GridSize.VUWy, GridSize.VUWy });
+            this.rootGrid.KO99(new BoundingBox(5d, 5d, 5d, 5d));
             this.rootGrid.pUWp(5d);
 
-            fUWM headerGrid = new fUWM();
-            headerGrid.iUWR(new OU0J[] { OU0J.PUWI, OU0J.PUWI });
-            headerGrid.bUWD(new OU0J[] { OU0J.VUWy });
+            GridDefinition headerGrid = new GridDefinition();
+            headerGrid.iUWR(new GridSize[] { GridSize.PUWI, GridSize.PUWI });
+            headerGrid.bUWD(new GridSize[] { GridSize.VUWy });
             headerGrid.pUWp(5d);
 
-            oUEl labelPanel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4));
+            oUEl labelPanel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BoundingBox));
             labelPanel.HorizontalAlignment = LayoutAlignment.Near;
             labelPanel.VerticalAlignment = LayoutAlignment.Fit;
-            labelPanel.KO99(new OAW4(0d, 5d, 0d, 5d));
+            labelPanel.KO99(new BoundingBox(0d, 5d, 0d, 5d));
 
             // # Variables label
             yUdP variablesLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             variablesLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184258));
             variablesLabel.UO9S(true);
 
-            oUEl linkPanel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4));
+            oUEl linkPanel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BoundingBox));
             linkPanel.HorizontalAlignment = LayoutAlignment.Far;
             linkPanel.VerticalAlignment = LayoutAlignment.Fit;
-            linkPanel.KO99(new OAW4(0d, 5d, 0d, 5d));
+            linkPanel.KO99(new BoundingBox(0d, 5d, 0d, 5d));
 
             // # Manage variables link
             zOIq manageLink = new zOIq();
@@ -84,7 +84,7 @@ namespace FNCF
             valueLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184344));
             valueLabel.UO9S(true);
 
-            oUEl panel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4));
+            oUEl panel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BoundingBox));
             panel.EO9n(50d);
             this.valuePanel = panel;
 

@@ -70,16 +70,16 @@ namespace FNaU
         /// Builds a three-column row of caption, numeric input and unit label, in that order. The
         /// input is also returned through c so the caller can read and bind it.
         /// </summary>
-        public static WUWq.fUWM ENaq(object a, object b, out mUmu.QUmS c)
+        public static WUWq.GridDefinition ENaq(object a, object b, out mUmu.NumericTextBox c)
         {
-            WUWq.fUWM grid = new WUWq.fUWM(new iU02.OU0J[1]
+            WUWq.GridDefinition grid = new WUWq.GridDefinition(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy
-            }, new iU02.OU0J[3]
+                iU02.GridSize.VUWy
+            }, new iU02.GridSize[3]
             {
-                iU02.OU0J.dU0z(35.0, double.MinValue),
-                iU02.OU0J.GU0p(35.0, 35.0, 150.0),
-                iU02.OU0J.VUWy
+                iU02.GridSize.Fixed(35.0, double.MinValue),
+                iU02.GridSize.Proportional(35.0, 35.0, 150.0),
+                iU02.GridSize.VUWy
             });
             nUd5.yUdP label = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.Text = (string)a;
@@ -88,7 +88,7 @@ namespace FNaU
             label.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Far;
             label.Font = aNa1.mNaW;
             nUd5.yUdP valueLabel = aNa1.oNas(b);
-            mUmu.QUmS input = new mUmu.QUmS(true);
+            mUmu.NumericTextBox input = new mUmu.NumericTextBox(true);
             // The input starts at 0, so a caller that never sets a value shows zero rather than an
             // empty field.
             input.Value = 0.0;
@@ -107,12 +107,12 @@ namespace FNaU
         /// d bounds the checkbox column and defaults to double.MaxValue. Callers pass a smaller d
         /// only to cap that width.
         /// </summary>
-        public static WUWq.fUWM jNaL(object a, out KUQl.PUQK b, out EOVT.MOVH c, double d = 1.7976931348623157E+308)
+        public static WUWq.GridDefinition jNaL(object a, out KUQl.PUQK b, out EOVT.MOVH c, double d = 1.7976931348623157E+308)
         {
-            WUWq.fUWM grid = new WUWq.fUWM();
-            grid.bUWD(new iU02.OU0J[1]
+            WUWq.GridDefinition grid = new WUWq.GridDefinition();
+            grid.bUWD(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
             b = aNa1.kNa9();
             // c is assigned inside bNaF, so it is already non-null when the next line calls wOVj
@@ -121,13 +121,13 @@ namespace FNaU
             c.wOVj(false);
             // The caption column exists only when WVXv(a) is true. Otherwise the grid has two
             // columns, checkbox and host, and a is not shown.
-            if (EVXj.NVXT.WVXv(a))
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(a))
             {
-                grid.iUWR(new iU02.OU0J[3]
+                grid.iUWR(new iU02.GridSize[3]
                 {
-                    iU02.OU0J.GU0p(1.0, 20.0, d),
-                    iU02.OU0J.VUWy,
-                    iU02.OU0J.VUWy
+                    iU02.GridSize.Proportional(1.0, 20.0, d),
+                    iU02.GridSize.VUWy,
+                    iU02.GridSize.VUWy
                 });
                 grid.WOFX(new XOFN.YOFg[3]
                 {
@@ -138,10 +138,10 @@ namespace FNaU
             }
             else
             {
-                grid.iUWR(new iU02.OU0J[2]
+                grid.iUWR(new iU02.GridSize[2]
                 {
-                    iU02.OU0J.GU0p(1.0, 20.0, d),
-                    iU02.OU0J.VUWy
+                    iU02.GridSize.Proportional(1.0, 20.0, d),
+                    iU02.GridSize.VUWy
                 });
                 grid.WOFX(new XOFN.YOFg[2]
                 {
@@ -158,7 +158,7 @@ namespace FNaU
         public static vUEa.oUEl bNaF(out EOVT.MOVH a)
         {
             a = new EOVT.MOVH();
-            vUEa.oUEl host = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Near, default(BAW8.OAW4));
+            vUEa.oUEl host = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Near, default(BAW8.BoundingBox));
             host.Content = a;
             return host;
         }
@@ -170,7 +170,7 @@ namespace FNaU
         {
             nUd5.yUdP label = new nUd5.yUdP((string)a, aNa1.YNaX, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.jLZp(lLQ0.ELQe.ULf1(31572));
-            label.KO99(new BAW8.OAW4(2.0, 0.0, 0.0, 0.0));
+            label.KO99(new BAW8.BoundingBox(2.0, 0.0, 0.0, 0.0));
             return label;
         }
         public static KUQl.PUQK kNa9()
@@ -195,40 +195,40 @@ namespace FNaU
         /// <summary>
         /// d is forwarded to sNaj as its spacing; 18 matches the value VNaB passes explicitly.
         /// </summary>
-        public static hOM0.wOMe WNaT(out tOxm.jOxd a, out mUmu.QUmS b, string c = null, double d = 18.0)
+        public static hOM0.wOMe WNaT(out tOxm.jOxd a, out mUmu.NumericTextBox b, string c = null, double d = 18.0)
         {
-            WUWq.fUWM grid = aNa1.sNaj(out a, out b, d);
+            WUWq.GridDefinition grid = aNa1.sNaj(out a, out b, d);
             // A null c falls back to the localized default caption. An empty string is not null,
             // so it is used as given.
             return aNa1.zNaO(c ?? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182622)), grid);
         }
-        public static WUWq.fUWM sNaj(out tOxm.jOxd a, out mUmu.QUmS b, double c)
+        public static WUWq.GridDefinition sNaj(out tOxm.jOxd a, out mUmu.NumericTextBox b, double c)
         {
-            WUWq.fUWM grid = new WUWq.fUWM();
-            grid.iUWR(new iU02.OU0J[2]
+            WUWq.GridDefinition grid = new WUWq.GridDefinition();
+            grid.iUWR(new iU02.GridSize[2]
             {
-                iU02.OU0J.dU0z(120.0, double.MinValue),
-                iU02.OU0J.PUWI
+                iU02.GridSize.Fixed(120.0, double.MinValue),
+                iU02.GridSize.PUWI
             });
-            grid.bUWD(new iU02.OU0J[1]
+            grid.bUWD(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
             // c is the spacing passed in, for example 18 from WNaT and VNaB.
             grid.pUWp(c);
             a = aNa1.zNaH();
-            mUmu.QUmS input = new mUmu.QUmS(true);
+            mUmu.NumericTextBox input = new mUmu.NumericTextBox(true);
             input.VUvY(Quaratia.Platform.ControlSize.Regular);
             input.nO94(false);
             b = input;
             nUd5.yUdP label = aNa1.oNas(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182640)));
-            WUWq.fUWM inputRow = new WUWq.fUWM(new iU02.OU0J[1]
+            WUWq.GridDefinition inputRow = new WUWq.GridDefinition(new iU02.GridSize[1]
             {
-                iU02.OU0J.PUWI
-            }, new iU02.OU0J[2]
+                iU02.GridSize.PUWI
+            }, new iU02.GridSize[2]
             {
-                iU02.OU0J.PUWI,
-                iU02.OU0J.VUWy
+                iU02.GridSize.PUWI,
+                iU02.GridSize.VUWy
             });
             inputRow.WOFX(new XOFN.YOFg[2]
             {
@@ -246,12 +246,12 @@ namespace FNaU
         /// Adds a second list b below the first group. Both lists and the input come back through
         /// out parameters.
         /// </summary>
-        public static hOM0.wOMe TNab(out tOxm.jOxd a, out tOxm.jOxd b, out mUmu.QUmS c, string d = null)
+        public static hOM0.wOMe TNab(out tOxm.jOxd a, out tOxm.jOxd b, out mUmu.NumericTextBox c, string d = null)
         {
             hOM0.wOMe stack = aNa1.WNaT(out a, out c, d);
             b = aNa1.zNaH();
             // The 10-unit value is the second of four margin values.
-            b.KO99(new BAW8.OAW4(0.0, 10.0, 0.0, 0.0));
+            b.KO99(new BAW8.BoundingBox(0.0, 10.0, 0.0, 0.0));
             // b starts hidden; the caller must set Visible when it should appear.
             b.Visible = false;
             stack.vOFS(b, true);
@@ -260,16 +260,16 @@ namespace FNaU
         public static hOM0.wOMe XNai(out tOxm.jOxd a)
         {
             a = aNa1.zNaH();
-            a.OFxC(new BAW8.OAW4(10.0, 5.0, 10.0, 5.0));
+            a.OFxC(new BAW8.BoundingBox(10.0, 5.0, 10.0, 5.0));
             a.xOgN(0);
             return aNa1.zNaO(lLQ0.ELQe.ULf1(182648), a);
         }
-        public static hOM0.wOMe VNaB(out tOxm.jOxd a, out mUmu.QUmS b)
+        public static hOM0.wOMe VNaB(out tOxm.jOxd a, out mUmu.NumericTextBox b)
         {
             // The outer stack has spacing 4 and holds one group, so it adds only a wrapper around
             // that group.
             hOM0.wOMe outer = new hOM0.wOMe(true, 4.0, true, (IEnumerable<XOFN.YOFg>)null);
-            WUWq.fUWM grid = aNa1.sNaj(out a, out b, 18.0);
+            WUWq.GridDefinition grid = aNa1.sNaj(out a, out b, 18.0);
             hOM0.wOMe group = aNa1.zNaO(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182684)), grid);
             outer.vOFS(group, true);
             return outer;
@@ -316,7 +316,7 @@ namespace FNaU
             // theme change afterwards does not update it.
             expander.atB(gUig.yUir.zUBD().PrimaryTextColor.pABp());
             hOM0.wOMe content = new hOM0.wOMe(true, 14.0, true, (IEnumerable<XOFN.YOFg>)null);
-            content.KO99(new BAW8.OAW4(0.0, 14.0, 0.0, 0.0));
+            content.KO99(new BAW8.BoundingBox(0.0, 14.0, 0.0, 0.0));
             expander.Xtt(content);
             return expander;
         }
@@ -326,23 +326,23 @@ namespace FNaU
             // setting is the one that remains.
             oOIL.zOIq button = new oOIL.zOIq((string)a, Quaratia.Platform.ControlSize.Mini, false, false, Quaratia.Platform.ControlContext.Panel);
             button.TOIt(Quaratia.Platform.ControlContext.Tab);
-            button.KO99(new BAW8.OAW4(0.0, 3.0));
+            button.KO99(new BAW8.BoundingBox(0.0, 3.0));
             return button;
         }
         public static oOIL.zOIq tNaw(object a, object b)
         {
             oOIL.zOIq button = new oOIL.zOIq((EAkj.xAkT)a, (string)b, Quaratia.Platform.Position.Top, 0, Quaratia.Platform.ControlSize.Micro);
             button.TOIt(Quaratia.Platform.ControlContext.Tab);
-            button.zOyr(new lMNp.XMN2(0.0, 5.0));
-            button.KO99(new BAW8.OAW4(0.0, 3.0));
+            button.zOyr(new global::Geometry.Size2D(0.0, 5.0));
+            button.KO99(new BAW8.BoundingBox(0.0, 3.0));
             return button;
         }
         /// <summary>
         /// buttons may be empty; the array is passed to the group as given.
         /// </summary>
-        public static POUh.aOUm CNat(params oOIL.zOIq[] buttons)
+        public static POUh.SimpleButtonGroup CNat(params oOIL.zOIq[] buttons)
         {
-            POUh.aOUm group = new POUh.aOUm(Quaratia.Platform.ControlSize.Micro, false, buttons);
+            POUh.SimpleButtonGroup group = new POUh.SimpleButtonGroup(Quaratia.Platform.ControlSize.Micro, false, buttons);
             group.dOOE = true;
             group.ROOM(lLQ0.ELQe.ULf1(62358));
             group.aOOO(true);
@@ -351,17 +351,17 @@ namespace FNaU
         /// <summary>
         /// Each pair becomes one tab button, in the same order as the pairs.
         /// </summary>
-        public static POUh.aOUm YNad(params (EAkj.xAkT Icon, string Text)[] iconAndTextPairs) => CNat((from it in iconAndTextPairs
+        public static POUh.SimpleButtonGroup YNad(params (EAkj.xAkT Icon, string Text)[] iconAndTextPairs) => CNat((from it in iconAndTextPairs
                                                                                                        select aNa1.tNaw(it.Icon, it.Text)).ToArray());
-        public static WUWq.fUWM INam(object a, object b, out kcxB.Rcxi c)
+        public static WUWq.GridDefinition INam(object a, object b, out kcxB.Rcxi c)
         {
-            WUWq.fUWM row = new WUWq.fUWM(new iU02.OU0J[2]
+            WUWq.GridDefinition row = new WUWq.GridDefinition(new iU02.GridSize[2]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy
-            }, new iU02.OU0J[1]
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy
+            }, new iU02.GridSize[1]
             {
-                iU02.OU0J.PUWI
+                iU02.GridSize.PUWI
             });
             row.pUWp(4.0);
             row.WOFX(new XOFN.YOFg[2]
@@ -369,23 +369,23 @@ namespace FNaU
                 (XOFN.YOFg)a,
                 (XOFN.YOFg)b
             });
-            WUWq.fUWM grid = new WUWq.fUWM(new iU02.OU0J[1]
+            WUWq.GridDefinition grid = new WUWq.GridDefinition(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy
-            }, new iU02.OU0J[2]
+                iU02.GridSize.VUWy
+            }, new iU02.GridSize[2]
             {
-                iU02.OU0J.PUWI,
-                iU02.OU0J.VUWy
+                iU02.GridSize.PUWI,
+                iU02.GridSize.VUWy
             });
             grid.pUWp(18.0);
             grid.WOFX(new XOFN.YOFg[2]
             {
                 row,
-                new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Center, new BAW8.OAW4(0.0, 6.0, 0.0, 0.0))
+                new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Center, new BAW8.BoundingBox(0.0, 6.0, 0.0, 0.0))
                 {
                     Content = (c = new kcxB.Rcxi(2.95)
                     {
-                        Size = new lMNp.XMN2(29.0, 29.0)
+                        Size = new global::Geometry.Size2D(29.0, 29.0)
                     })
                 }
             });
@@ -394,41 +394,41 @@ namespace FNaU
         /// <summary>
         /// The whole block starts hidden; the caller must set Visible on the returned grid.
         /// </summary>
-        public static WUWq.fUWM pNah(out KUQl.PUQK a, out EOVT.MOVH b)
+        public static WUWq.GridDefinition pNah(out KUQl.PUQK a, out EOVT.MOVH b)
         {
-            WUWq.fUWM outer = new WUWq.fUWM();
-            outer.bUWD(new iU02.OU0J[2]
+            WUWq.GridDefinition outer = new WUWq.GridDefinition();
+            outer.bUWD(new iU02.GridSize[2]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy
             });
-            outer.iUWR(new iU02.OU0J[1]
+            outer.iUWR(new iU02.GridSize[1]
             {
-                iU02.OU0J.PUWI
+                iU02.GridSize.PUWI
             });
             outer.Visible = false;
-            WUWq.fUWM content = new WUWq.fUWM();
-            content.bUWD(new iU02.OU0J[1]
+            WUWq.GridDefinition content = new WUWq.GridDefinition();
+            content.bUWD(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
-            content.iUWR(new iU02.OU0J[2]
+            content.iUWR(new iU02.GridSize[2]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
             content.PUWJ(5.0);
             nUd5.yUdP caption = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             caption.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182886));
-            WUWq.fUWM inputRow = new WUWq.fUWM();
-            inputRow.bUWD(new iU02.OU0J[1]
+            WUWq.GridDefinition inputRow = new WUWq.GridDefinition();
+            inputRow.bUWD(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
-            inputRow.iUWR(new iU02.OU0J[2]
+            inputRow.iUWR(new iU02.GridSize[2]
             {
-                iU02.OU0J.PUWI,
-                iU02.OU0J.VUWy
+                iU02.GridSize.PUWI,
+                iU02.GridSize.VUWy
             });
             inputRow.pUWp(0.0);
             a = aNa1.kNa9();
@@ -436,7 +436,7 @@ namespace FNaU
             nUd5.yUdP note = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             note.BUmq(Quaratia.Platform.ControlSize.Small);
             // The note text is read once here and does not change afterwards.
-            note.Text = GIVS.fIVZ.nIV6;
+            note.Text = GIVS.SharedStrings.nIV6;
             inputRow.WOFX(new XOFN.YOFg[2]
             {
                 a,

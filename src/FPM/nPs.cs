@@ -15,7 +15,7 @@ namespace FPM
 	/// </summary>
 	public class nPs : APh
 	{
-		private cVS listView;
+		private CheckItemList listView;
 
 		private static nPs instance;
 
@@ -26,18 +26,18 @@ namespace FPM
 			panel.NYxC(mEc.hEL.L7Nx);
 			MCy label = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			label.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(157676));
-			cVS list = new cVS();
+			CheckItemList list = new CheckItemList();
 			list.eYL5(250d);
 			list.uYL4(163d);
 			list.iYUB(true);
 			list.dwG(ControlSize.Small);
 			listView = list;
-			ROR listHolder = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			UIBase listHolder = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			listHolder.VerticalAlignment = LayoutAlignment.Fit;
 			listHolder.HorizontalAlignment = LayoutAlignment.Fit;
 			listHolder.Content = listView;
 			panel.LYU6(new kwG[] { label, listHolder });
-			ROR outer = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			UIBase outer = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			outer.VerticalAlignment = LayoutAlignment.FitCenter;
 			outer.HorizontalAlignment = LayoutAlignment.Fill;
 			outer.Padding = mEc.hEL.s7Ns + new NrVy.prKz(-5d, 0d, 0d, 0d);

@@ -347,7 +347,7 @@ public class vP7 : Bsb.RsV
                 File.Delete(_exportedFile);
             }
 
-            Gfg.ffS.I2RH(_tempFolder);
+            Gfg.FileHelper.I2RH(_tempFolder);
         }
         catch (Exception)
         {

@@ -332,7 +332,7 @@ namespace FRF
         {
             // The debug outlines are drawn only while DXA.c2As is set: the bounding rect with a
             // width of 3 and each enclosing rect with a width of 2.
-            if (!DXA.c2As)
+            if (!DebugSettings.c2As)
             {
                 return;
             }

@@ -236,7 +236,7 @@ namespace FRF
             return false;
         }
 
-        public void eg7g(orrE baseStyle)
+        public void eg7g(GroupElement baseStyle)
         {
             // Elements whose capabilities exclude a style name ignore a base style change.
             if (!Jrkg.lrkS.StyleName(Capabilities))
@@ -386,9 +386,9 @@ namespace FRF
             }
             else
             {
-                var list = jHD.c2ed<OreN>(vgqs[toId].YnnL());
+                var list = jHD.c2ed<PropertyValue>(vgqs[toId].YnnL());
                 vgqs[toId] = AdaptiveStyle(fromId);
-                foreach (OreN item in list)
+                foreach (PropertyValue item in list)
                 {
                     vgqs[toId][item.Name] = item;
                 }
@@ -457,7 +457,7 @@ namespace FRF
                 // if any of them is listed in viewIds and has properties in its adaptive style.
                 while (fj7.iYB3(current) == false)
                 {
-                    if (viewIds != null && jHD.D21i<Guid>(viewIds, current.Id) && jHD.F2en<OreN>(vgqs[current.Id].YnnL()))
+                    if (viewIds != null && jHD.D21i<Guid>(viewIds, current.Id) && jHD.F2en<PropertyValue>(vgqs[current.Id].YnnL()))
                     {
                         parentPlacesIt = true;
                         break;

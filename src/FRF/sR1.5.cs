@@ -38,7 +38,7 @@ public abstract partial class sR1 : MryA.pryg, gR7.TR5, uRC.iRO, Nrec.ereL
 			foreach (dln.ulx item in N9O.N97.ogRF(this))
 			{
 				Lrrt.srrD properties = ag7q(item);
-				foreach (qreK.OreN property in properties.Inl6(Xre0.zreQ.ynyD()))
+				foreach (qreK.PropertyValue property in properties.Inl6(Xre0.zreQ.ynyD()))
 				{
 					Quaratia.Constants.PName name = property.Name;
 					// Only properties still holding the default style's own instance, by

@@ -365,7 +365,7 @@ namespace FRF
 
 			public static VHP<Err8.rrra, bool> idt;
 
-			public static VHP<OreN, PName> idv;
+			public static VHP<PropertyValue, PName> idv;
 
 			public static VHP<SrVL, bool> idw;
 
@@ -465,7 +465,7 @@ namespace FRF
 				return wrrC.Overridden(style.nncl());
 			}
 
-			internal PName iez(OreN prop)
+			internal PName iez(PropertyValue prop)
 			{
 				return prop.Name;
 			}
@@ -534,7 +534,7 @@ namespace FRF
 
 			internal bool ifl(IxEvent e)
 			{
-				return PiS.Sin.x2UF(e.EventType);
+				return PiS.EventTypeExtensions.x2UF(e.EventType);
 			}
 		}
 

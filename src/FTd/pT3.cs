@@ -99,7 +99,7 @@ namespace FTd
                     // its event value.
                     if (this.H7ww)
                     {
-                        this.z7wg(CRj.LRw.pgY1(G7wS(), I7wJ()).ToList<sR1>());
+                        this.z7wg(CRj.LogicExtensions.pgY1(G7wS(), I7wJ()).ToList<sR1>());
                         return;
                     }
                 }
@@ -149,7 +149,7 @@ namespace FTd
             // K7we.
             if (Gryj.sryw.DnYg(this.G7wH[this.styleState]))
             {
-                if (CRj.LRw.Ygq8(this.G7wS(), this.styleState))
+                if (CRj.LogicExtensions.Ygq8(this.G7wS(), this.styleState))
                 {
                     // Placeholder style with Overrides off, so it applies no changes; the editor
                     // is switched on by F7pn(true) for this case only.
@@ -227,20 +227,20 @@ namespace FTd
                 if (this.Style != null)
                 {
                     this.Style.TnnT(new EventHandler<R7b<PName>>(this.OFEC));
-                    this.Style.GnnW(new EventHandler<j5B<OreN>>(this.OnStylePreview));
+                    this.Style.GnnW(new EventHandler<j5B<PropertyValue>>(this.OnStylePreview));
                 }
                 this.Y7wu().Style = value;
                 if (this.Style != null)
                 {
                     this.Style.tnnf(new EventHandler<R7b<PName>>(this.OFEC));
-                    this.Style.EnnP(new EventHandler<j5B<OreN>>(this.OnStylePreview));
+                    this.Style.EnnP(new EventHandler<j5B<PropertyValue>>(this.OnStylePreview));
                 }
                 // hFEu runs on every assignment, including assignment of null.
                 this.hFEu();
             }
         }
 
-        private void OnStylePreview(object a, j5B<OreN> b)
+        private void OnStylePreview(object a, j5B<PropertyValue> b)
         {
             this.w7wP.Preview(b.Value.Name, b.Value.fF50(), this.n7wK, true);
         }
@@ -251,7 +251,7 @@ namespace FTd
             // case the existing preview is cleared. H7ww is stored either way.
             if (c7wd() && b.Value)
             {
-                z7wg(CRj.LRw.pgY1(G7wS(), I7wJ()).ToList<sR1>());
+                z7wg(CRj.LogicExtensions.pgY1(G7wS(), I7wJ()).ToList<sR1>());
             }
             else
             {
@@ -337,8 +337,8 @@ namespace FTd
         /// </summary>
         public static rrra i7w1(IEnumerable<sR1> a, IxStyleState b)
         {
-            rrra style = CRj.LRw.kgqC(a, xraI.qESJ(133062), b);
-            zreQ.VnyZ(style, CRj.LRw.Ugq0(a, xraI.qESJ(133106), null));
+            rrra style = CRj.LogicExtensions.kgqC(a, xraI.qESJ(133062), b);
+            zreQ.VnyZ(style, CRj.LogicExtensions.Ugq0(a, xraI.qESJ(133106), null));
             return style;
         }
 
@@ -347,13 +347,13 @@ namespace FTd
             // The Normal state has no entry in this table; only the seven interaction states do.
             ods<IxStyleState, string> names = new ods<IxStyleState, string>
             {
-                { IxStyleState.MouseOver, zli.blX.GY8i(IxStyleState.MouseOver) },
-                { IxStyleState.MouseDown, zli.blX.GY8i(IxStyleState.MouseDown) },
-                { IxStyleState.Selected, zli.blX.GY8i(IxStyleState.Selected) },
-                { IxStyleState.Disabled, zli.blX.GY8i(IxStyleState.Disabled) },
-                { IxStyleState.Hint, zli.blX.GY8i(IxStyleState.Hint) },
-                { IxStyleState.Focused, zli.blX.GY8i(IxStyleState.Focused) },
-                { IxStyleState.Error, zli.blX.GY8i(IxStyleState.Error) }
+                { IxStyleState.MouseOver, zli.StyleStateExtensions.LocalizedName(IxStyleState.MouseOver) },
+                { IxStyleState.MouseDown, zli.StyleStateExtensions.LocalizedName(IxStyleState.MouseDown) },
+                { IxStyleState.Selected, zli.StyleStateExtensions.LocalizedName(IxStyleState.Selected) },
+                { IxStyleState.Disabled, zli.StyleStateExtensions.LocalizedName(IxStyleState.Disabled) },
+                { IxStyleState.Hint, zli.StyleStateExtensions.LocalizedName(IxStyleState.Hint) },
+                { IxStyleState.Focused, zli.StyleStateExtensions.LocalizedName(IxStyleState.Focused) },
+                { IxStyleState.Error, zli.StyleStateExtensions.LocalizedName(IxStyleState.Error) }
             };
             pT3.m7wa = names;
         }

@@ -10,7 +10,7 @@ namespace FUoH
 {
 	public class WUo9 : vUEa.oUEl, IEnumerable<kUwt>, IEnumerable
 	{
-		private readonly QIyF<r144> selectionChangedHandlers;
+		private readonly WeakEvent<r144> selectionChangedHandlers;
 
 		private kUwt selectedButton;
 
@@ -28,7 +28,7 @@ namespace FUoH
 
 		private void OnSelectionChanged(r144 e)
 		{
-			selectionChangedHandlers.vIyi(this, e);
+			selectionChangedHandlers.Raise(this, e);
 		}
 
 		public kUwt JUoE()

@@ -19,7 +19,7 @@ namespace FZj
             VxDz.txDm.oWct5B();
             this.removeRequestedHandlers = new rVz.qVm();
             this.Mapping = mapping;
-            this.XsoH(new QxQd.SxQx(0.0, 10.0, 0.0, 15.0));
+            this.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 15.0));
             this.NshR(10.0);
             this.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
             this.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
@@ -46,10 +46,10 @@ namespace FZj
 
             UfD.ife removeButton = new UfD.ife();
             removeButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(145904));
-            removeButton.XsoH(new QxQd.SxQx(7.0, 0.0, 0.0, 0.0));
+            removeButton.XsoH(new global::Quaratia.RectD(7.0, 0.0, 0.0, 0.0));
             removeButton.osDP(new EventHandler<C20.a2t>(this.OnRemoveButtonClick));
 
-            Tto.ftY removeButtonHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+            Tto.JnPProvider removeButtonHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
             removeButtonHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near;
             removeButtonHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
             removeButtonHost.Content = removeButton;
@@ -58,7 +58,7 @@ namespace FZj
             familyTextBox.ksoA(190.0);
             familyTextBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(145936)));
             familyTextBox.Text = this.Mapping.FontFamily;
-            familyTextBox.XsoH(new QxQd.SxQx(0.0, 0.0, 10.0, 0.0));
+            familyTextBox.XsoH(new global::Quaratia.RectD(0.0, 0.0, 10.0, 0.0));
             familyTextBox.qvzJ(new EventHandler(this.OnFamilyChanged));
 
             P0y.H0b weightBox = new P0y.H0b();
@@ -119,8 +119,8 @@ namespace FZj
             comboBox.Xs3l(true);
             comboBox.qs3b(50);
             comboBox.Cs1s(true);
-            comboBox.XsoH(new QxQd.SxQx(0.0, 0.0, 10.0, 0.0));
-            comboBox.esk3(new Nullable<QxQd.SxQx>(QxQd.SxQx.OmYO()));
+            comboBox.XsoH(new global::Quaratia.RectD(0.0, 0.0, 10.0, 0.0));
+            comboBox.esk3(new Nullable<global::Quaratia.RectD>(global::Quaratia.RectD.Zero));
             h4Q.M4A.phny(comboBox);
             h4Q.M4A.GhnT(comboBox);
             // Start with the same default font that new mappings use, so a fresh row and its
@@ -146,7 +146,7 @@ namespace FZj
         private IEnumerable<GnV.JnP> GetTypefaceItems(string font)
         {
             List<GnV.JnP> items = Wgh.zgc.ITqD<GnV.JnP>(Wgh.zgc.dTqw<GnV.JnP>(HxA3.AxAV.qm2o(font)));
-            V0H.H0d noTypefaceItem = new V0H.H0d(wxDc.FxDB.bJku(146026), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, false);
+            V0H.TextLabel noTypefaceItem = new V0H.TextLabel(wxDc.FxDB.bJku(146026), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, false);
             fnN.xn3.TsF3<double>(noTypefaceItem, Qf6.QfZ.rs1N, 10.0);
             // Index 0 is always the "no typeface" entry. OnTypefaceChanged treats selection 0 as
             // clearing the typeface.

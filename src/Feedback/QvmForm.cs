@@ -320,7 +320,7 @@ public class ImportWizardDialog : mEc.hEL
 		m_layoutGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
 		m_layoutGrid.eYjO(15d);
 
-		sO9.ROR headerPanel = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+		sO9.UIBase headerPanel = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
 		headerPanel.VerticalAlignment = LayoutAlignment.Near;
 
 		cwp.AwM headerStack = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
@@ -345,7 +345,7 @@ public class ImportWizardDialog : mEc.hEL
 		m_optionCheck.Text = OptionText;
 		m_optionCheck.eqvX(new EventHandler(OnOptionCheckChanged));
 
-		sO9.ROR buttonAlign = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+		sO9.UIBase buttonAlign = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
 		buttonAlign.HorizontalAlignment = LayoutAlignment.Far;
 		buttonAlign.VerticalAlignment = LayoutAlignment.Fit;
 		buttonAlign.Padding = new NrVy.prKz(0d, 0d, 0d, 1d);

@@ -47,7 +47,7 @@ namespace Fg6v
 
 		private readonly aVnH fileProvider;
 
-		private VNjv.QNjf accountPanel;
+		private VNjv.LinkBarView accountPanel;
 
 		private ShortcutFileType fileType;
 
@@ -140,7 +140,7 @@ namespace Fg6v
 					checkProvider.File = fileProvider.QLna();
 					checkProvider.frJQ(3.0);
 					checkProvider.ArJS(new EventHandler(OnProviderChecked));
-					mNMR.DNMC progressForm = new mNMR.DNMC(null, false);
+					mNMR.LoginDialog progressForm = new mNMR.LoginDialog(null, false);
 					progressForm.BNM4(false);
 					progressForm.mNqN(checkProvider);
 					progressForm.NNM2(false);
@@ -165,7 +165,7 @@ namespace Fg6v
 			sg6z(!ValidatePath());
 			// The URL is only built when validation passed and a resolved value was stored in
 			// mgPg.
-			if (!bg6p() && !EVXj.NVXT.gVXf(mgPg))
+			if (!bg6p() && !EVXj.StringExtensions.IsNullOrEmpty(mgPg))
 			{
 				SetLibraryUrl(Wg6J().Host + ELQe.ULf1(28644) + ag65());
 			}
@@ -178,7 +178,7 @@ namespace Fg6v
 			// reflect the last check.
 			mgPg = tuple.Item1;
 			SetFileType(tuple.Item2);
-			if (EVXj.NVXT.WVXv(error))
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(error))
 			{
 				messageLabel.Text = error;
 				return false;
@@ -222,7 +222,7 @@ namespace Fg6v
 			messageLabel.Text = "";
 			// The dialog's state follows whether the path box is empty. The closing check handles
 			// everything else.
-			TNUd().mNAy(EVXj.NVXT.WVXv(pathTextBox.Text));
+			TNUd().mNAy(EVXj.StringExtensions.IsNotNullOrEmpty(pathTextBox.Text));
 		}
 
 		private void OnSignInClicked(object sender, c14w e)
@@ -246,28 +246,28 @@ namespace Fg6v
 
 		private void InitializeLayout()
 		{
-			WUWq.fUWM rootGrid = new WUWq.fUWM();
-			rootGrid.iUWR(new OU0J[] { OU0J.PUWI });
-			rootGrid.bUWD(new OU0J[] { OU0J.VUWy, OU0J.PUWI });
+			WUWq.GridDefinition rootGrid = new WUWq.GridDefinition();
+			rootGrid.iUWR(new GridSize[] { GridSize.PUWI });
+			rootGrid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
 			rootGrid.pUWp(10.0);
-			accountPanel = new VNjv.QNjf();
-			accountPanel.KO99(new OAW4(5.0, 0.0, 5.0, 0.0));
+			accountPanel = new VNjv.LinkBarView();
+			accountPanel.KO99(new BoundingBox(5.0, 0.0, 5.0, 0.0));
 			accountPanel.ANje().GOLJ(new EventHandler<c14w>(OnAccountClicked));
 			accountPanel.zNjX().GOLJ(new EventHandler<c14w>(OnSignInClicked));
 			hUl8.cUl4 groupBox = new hUl8.cUl4();
 			groupBox.Text = sIVi.UIVh(ELQe.ULf1(117644));
-			WUWq.fUWM formGrid = new WUWq.fUWM();
-			formGrid.iUWR(new OU0J[] { OU0J.PUWI });
-			formGrid.bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy, OU0J.VUWy });
+			WUWq.GridDefinition formGrid = new WUWq.GridDefinition();
+			formGrid.iUWR(new GridSize[] { GridSize.PUWI });
+			formGrid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
 			formGrid.pUWp(5.0);
 			serverSelector = new jNjF();
-			serverSelector.KO99(new OAW4(5.0, 5.0, 5.0, 0.0));
-			WUWq.fUWM pathGrid = new WUWq.fUWM();
-			pathGrid.iUWR(new OU0J[] { OU0J.PUWI, OU0J.VUWy });
-			pathGrid.bUWD(new OU0J[] { OU0J.VUWy });
-			pathGrid.KO99(new OAW4(5.0, 0.0, 5.0, 0.0));
+			serverSelector.KO99(new BoundingBox(5.0, 5.0, 5.0, 0.0));
+			WUWq.GridDefinition pathGrid = new WUWq.GridDefinition();
+			pathGrid.iUWR(new GridSize[] { GridSize.PUWI, GridSize.VUWy });
+			pathGrid.bUWD(new GridSize[] { GridSize.VUWy });
+			pathGrid.KO99(new BoundingBox(5.0, 0.0, 5.0, 0.0));
 			pathTextBox = new PUQK();
-			pathTextBox.KO99(new OAW4(0.0, 0.0, 5.0, 0.0));
+			pathTextBox.KO99(new BoundingBox(0.0, 0.0, 5.0, 0.0));
 			pathTextBox.FUv8(new EventHandler(OnPathChanged));
 			browseLink = new LOVi();
 			browseLink.GOLJ(new EventHandler<c14w>(OnBrowseClicked));
@@ -275,7 +275,7 @@ namespace Fg6v
 			{
 				VerticalAlignment = AxStringAlignment.Near
 			};
-			OAW4 margin = new OAW4(0.0, 10.0, 0.0, 0.0);
+			BoundingBox margin = new BoundingBox(0.0, 10.0, 0.0, 0.0);
 			obj.KO99(margin);
 			obj.Text = sIVi.UIVh("");
 			obj.jLZp(ELQe.ULf1(93398));

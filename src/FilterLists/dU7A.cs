@@ -14,12 +14,12 @@ using lLQ0;
 using lU6r;
 using MUnC;
 using NU76;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using S18i;
 using V15o;
 using WUWq;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YUp2;
 using YVS5;
@@ -35,7 +35,7 @@ namespace FilterLists
     /// Search box stacked above a scrolling list; typing filters the list, and optional key
     /// handling moves the selection, chooses with Enter and clears with Escape.
     /// </summary>
-    public class FilterableListBox<TItem> : fUWM where TItem : YOFg
+    public class FilterableListBox<TItem> : GridDefinition where TItem : YOFg
     {
         private readonly ListScrollPanel<TItem> listPanel;
 
@@ -44,7 +44,7 @@ namespace FilterLists
         /// <summary>
         /// Created lazily on the first subscription, so raising and removal must tolerate null.
         /// </summary>
-        private QIyF<N15m<int>> filterChanged;
+        private WeakEvent<N15m<int>> filterChanged;
 
         private string filterText;
 
@@ -54,7 +54,7 @@ namespace FilterLists
 
         public bool KeyboardNavigation;
 
-        public rU7C<TItem> GetList() {
+        public ItemList<TItem> GetList() {
             return listPanel.ItemList;
         }
 
@@ -71,8 +71,8 @@ namespace FilterLists
         public FilterableListBox(ListScrollPanel<TItem> panel, bool framed = true) : base()
         {
             DLvO.MTTr();
-            bUWD(new OU0J[] { OU0J.VUWy, OU0J.dU0z(1d, double.MinValue), OU0J.PUWI });
-            iUWR(new OU0J[] { OU0J.PUWI });
+            bUWD(new GridSize[] { GridSize.VUWy, GridSize.Fixed(1d, double.MinValue), GridSize.PUWI });
+            iUWR(new GridSize[] { GridSize.PUWI });
             listPanel = panel;
             listPanel.ItemList.SUCu(true);
             DUQe d = new DUQe(true, false);
@@ -82,7 +82,7 @@ namespace FilterLists
             if (framed) {
                 // Framed mode draws the box border on top and sides only, leaving the bottom edge
                 // open where the list begins.
-                FilterBox.KO99(new OAW4(1d, 1d, 1d, 0d));
+                FilterBox.KO99(new BoundingBox(1d, 1d, 1d, 0d));
             }
             gUnD label = new gUnD(false);
             label.VUn6(ELQe.ULf1(87578));
@@ -96,17 +96,17 @@ namespace FilterLists
             SetShowBorder(true);
         }
 
-        public OAW4 GetListPadding() {
+        public BoundingBox GetListPadding() {
             return GetList().nUDC();
         }
 
-        public void SetListPadding(OAW4 a) {
+        public void SetListPadding(BoundingBox a) {
             GetList().zUDR(a);
         }
 
         public void AddFilterChanged(EventHandler<N15m<int>> a) {
             if (filterChanged == null) {
-                filterChanged = new QIyF<N15m<int>>();
+                filterChanged = new WeakEvent<N15m<int>>();
             }
             filterChanged.Add(a, true);
         }
@@ -140,7 +140,7 @@ namespace FilterLists
                 int c = FilterBox.Text.Length;
                 SetFilterText(FilterBox.Text);
                 GetList().bU7z(GetFilterText(), true);
-                filterChanged?.vIyi(this, new N15m<int>(c));
+                filterChanged?.Raise(this, new N15m<int>(c));
             }
         }
 
@@ -165,7 +165,7 @@ namespace FilterLists
                 MAvp A = new MAvp(yUir.zUBD().PopupBorderColor, yUir.Current.gUYf());
                 pA5n B = listPanel.GO90();
                 // The border is a closed polygon through the four corners of the list's bounds.
-                fAfK k = new fAfK(new dAPE[] {
+                ShapePath k = new ShapePath(new dAPE[] {
                     B.rFN8(),
                     B.SFN2(),
                     B.WFNp(),
@@ -248,12 +248,12 @@ namespace ListPanels
 {
     public class ListScrollPanel<TItem> : JUpJ where TItem : YOFg
     {
-        public readonly rU7C<TItem> ItemList;
+        public readonly ItemList<TItem> ItemList;
 
         public ListScrollPanel(string a) : base(a, false, false, default(wU6x))
         {
             DLvO.MTTr();
-            rU7C<TItem> b = new rU7C<TItem>(true);
+            ItemList<TItem> b = new ItemList<TItem>(true);
             b.TUCs(true);
             b.wUCT(false);
             b.RURK = false;
@@ -262,7 +262,7 @@ namespace ListPanels
             Content = ItemList;
             eUzG(true);
             eOsH(Quaratia.Platform.BorderStyle.None);
-            SUzs(new OAW4(0.0));
+            SUzs(new BoundingBox(0.0));
             RO9Q(Width);
             // Assigning Width to itself re-applies the width after the preceding setup calls.
             Width = Width;
@@ -293,7 +293,7 @@ namespace ListItems
         }
 
         public double MeasureWidth() {
-            OAW4 a = Padding;
+            BoundingBox a = Padding;
             // The measured width is the horizontal padding plus the width reported by the first
             // child.
             return a.Width + mOFa(0).AO9o();

@@ -18,12 +18,12 @@ namespace FilterMenus
         /// clears the list, so items added later need another LayoutItems call.
         /// </summary>
         private readonly List<YOFg> items;
-        private readonly UIyU changedHandlers;
+        private readonly SimpleWeakEvent changedHandlers;
 
         protected FilterMenuBase() : base(true, 0d, true, (IEnumerable<YOFg>)null)
         {
             items = new List<YOFg>();
-            changedHandlers = new UIyU();
+            changedHandlers = new SimpleWeakEvent();
         }
 
         public event EventHandler FilterChanged
@@ -48,9 +48,9 @@ namespace FilterMenus
             items.Clear();
         }
 
-        protected b6Q CreateItem(string text, bool selected, SelectedType type = SelectedType.CheckBox, string toolTip = null)
+        protected FilterMenuItem CreateItem(string text, bool selected, SelectedType type = SelectedType.CheckBox, string toolTip = null)
         {
-            var item = new b6Q(text, selected, C123.v128().iUY9(), type, toolTip);
+            var item = new FilterMenuItem(text, selected, C123.v128().iUY9(), type, toolTip);
             // Every item shares the one click handler, and the subclass tells the items apart by
             // the sender.
             item.GOLJ(new EventHandler<c14w>(OnItemClicked));
@@ -60,7 +60,7 @@ namespace FilterMenus
 
         protected void RaiseFilterChanged()
         {
-            changedHandlers.vIyi(this, EventArgs.Empty);
+            changedHandlers.Raise(this, EventArgs.Empty);
         }
     }
 }

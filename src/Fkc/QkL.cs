@@ -81,7 +81,7 @@ namespace Fkc
           return 0d;
         }
 
-        public override bV0.AVQ RFmR()
+        public override bV0.OwnedItem RFmR()
         {
           return new QkL.zaE(this);
         }
@@ -124,7 +124,7 @@ namespace Fkc
 
         private bool IsOutsideWidgets(Quaratia.Platform.ObjectPersistanceContext.IxStyleState a)
         {
-          return !CRj.LRw.Ygq8(this.Widgets, a);
+          return !CRj.LogicExtensions.Ygq8(this.Widgets, a);
         }
 
         private ValueTuple<Quaratia.Platform.ObjectPersistanceContext.IxStyleState, Err8.rrra> WithPosition(Quaratia.Platform.ObjectPersistanceContext.IxStyleState a)

@@ -17,7 +17,7 @@ namespace Folders
         {
             // The handler list is created lazily on first subscription, so folders nobody listens
             // to carry no list.
-            do { if (nameChangedHandlers == null) { nameChangedHandlers = new pIyO.UIyU(); } } while (false); do { nameChangedHandlers.Add(handler, true); } while (false);
+            do { if (nameChangedHandlers == null) { nameChangedHandlers = new pIyO.SimpleWeakEvent(); } } while (false); do { nameChangedHandlers.Add(handler, true); } while (false);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -26,7 +26,7 @@ namespace Folders
             {
                 // Reads the field once into a local so the null check and the call use the same
                 // list.
-                pIyO.UIyU handlers = nameChangedHandlers;if (handlers != null)
+                pIyO.SimpleWeakEvent handlers = nameChangedHandlers;if (handlers != null)
                 {
                     handlers.Remove(handler);
                 }
@@ -40,16 +40,16 @@ namespace Folders
             {
                 // With no subscribers ever added the list is null and the event is silently
                 // skipped.
-                pIyO.UIyU handlers = nameChangedHandlers;if (handlers != null)
+                pIyO.SimpleWeakEvent handlers = nameChangedHandlers;if (handlers != null)
                 {
-                    handlers.vIyi(this, e);
+                    handlers.Raise(this, e);
                 }
 
                 return;
             }
         }
 
-        private pIyO.UIyU nameChangedHandlers = null;
+        private pIyO.SimpleWeakEvent nameChangedHandlers = null;
         public Folder(cOam.GOad document, System.Guid id) : base(document, id)
         {
         }
@@ -88,7 +88,7 @@ namespace MasterEdits
             // without touching any master.
             if (this.editType == Quaratia.DocumentModel.MasterTreeMapEditType.Normal)
             {
-                foreach (kOSb.uOSj master in this.masters)
+                foreach (kOSb.MasterBlobLink master in this.masters)
                 {
                     // Applies the same single mode to every resolved master; modes captured
                     // beforehand are kept for rollback.
@@ -103,7 +103,7 @@ namespace MasterEdits
         {
             if (this.editType == Quaratia.DocumentModel.MasterTreeMapEditType.Normal)
             {
-                foreach (kOSb.uOSj master in this.masters)
+                foreach (kOSb.MasterBlobLink master in this.masters)
                 {
                     // Restores the mode captured for this master when the edit was built; every
                     // entry in masters has one, since both are filled together in the constructor.
@@ -125,7 +125,7 @@ namespace MasterEdits
                 // value, including null, is ignored.
                 global::System.Object value = globalVariables.dy9E(item);if (value is System.Guid)
                 {
-                    kOSb.uOSj master = (kOSb.uOSj)globalVariables.rFrX().gODS((System.Guid)value);if (master == null)
+                    kOSb.MasterBlobLink master = (kOSb.MasterBlobLink)globalVariables.rFrX().gODS((System.Guid)value);if (master == null)
                     {
                         hasMissingMasters = true;
                     }

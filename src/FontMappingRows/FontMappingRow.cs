@@ -1,20 +1,20 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
-using ArrangementInfo = iU02.OU0J;
+using ArrangementInfo = iU02.GridSize;
 using StackLayout = hOM0.wOMe;
-using GridLayout = WUWq.fUWM;
+using GridLayout = WUWq.GridDefinition;
 using AlignLayout = vUEa.oUEl;
 using Element = XOFN.YOFg;
 using Label = nUd5.yUdP;
 using ComboBox = tOxm.jOxd;
 using TextBox = KUQl.PUQK;
 using RemoveButton = XOVF.gOVL;
-using Thickness = BAW8.OAW4;
+using Thickness = BAW8.BoundingBox;
 using FontMapping = pyHf.hyHQ;
 using ClickEventArgs = b14t.c14w;
 using SelectionEventArgs = B148.r144;
-using HandlerList = pIyO.UIyU;
+using HandlerList = pIyO.SimpleWeakEvent;
 using Sequences = eVaz.mVap;
 using Strings = lLQ0.ELQe;
 using Localizer = AIVB.sIVi;
@@ -145,7 +145,7 @@ namespace FontMappingRows
 			comboBox.mOg6(50);
 			comboBox.HONE(true);
 			comboBox.KO99(new Thickness(0.0, 0.0, 10.0, 0.0));
-			comboBox.SOrS(new Thickness?(Thickness.bAW2()));
+			comboBox.SOrS(new Thickness?(Thickness.Zero));
 
 			bNgR.TNgC.NNNT(comboBox);
 			bNgR.TNgC.hNNj(comboBox);
@@ -228,7 +228,7 @@ namespace FontMappingRows
 
 		private void OnRemoveButtonClick(object sender, ClickEventArgs e)
 		{
-			removeClickedHandlers.vIyi(this, e);
+			removeClickedHandlers.Raise(this, e);
 		}
 	}
 }

@@ -2,18 +2,18 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using FontMappingRows;
-using ArrangementInfo = iU02.OU0J;
+using ArrangementInfo = iU02.GridSize;
 using StackLayout = hOM0.wOMe;
-using GridLayout = WUWq.fUWM;
+using GridLayout = WUWq.GridDefinition;
 using AlignLayout = vUEa.oUEl;
 using ScrollView = YUp2.JUpJ;
 using Element = XOFN.YOFg;
 using Label = nUd5.yUdP;
-using TitleLabel = vUmW.mUm0;
+using TitleLabel = vUmW.UppercaseButton;
 using Button = oOIL.zOIq;
 using IconButton = iOII.mOIV;
-using Thickness = BAW8.OAW4;
-using LayoutSize = lMNp.XMN2;
+using Thickness = BAW8.BoundingBox;
+using LayoutSize = global::Geometry.Size2D;
 using FontMapping = pyHf.hyHQ;
 using FontSettings = D1Fz.b1Fp;
 using ClickEventArgs = b14t.c14w;
@@ -39,7 +39,7 @@ namespace FontMappings
 			var grid = new GridLayout();
 			ArrangementInfo[] widthComponents = new ArrangementInfo[1];
 			// One column as wide as the available width less the horizontal padding.
-			widthComponents[0] = ArrangementInfo.dU0z(TNUd().pNOn().Width - hNUR.Width, double.MinValue);
+			widthComponents[0] = ArrangementInfo.Fixed(TNUd().pNOn().Width - hNUR.Width, double.MinValue);
 			grid.iUWR(widthComponents);
 			grid.bUWD(new ArrangementInfo[]
 			{

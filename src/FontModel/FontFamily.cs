@@ -245,7 +245,7 @@ namespace FontModel
             {
                 // Only installed fonts that are also in the Google list and not built in; the
                 // result is cached in _axGoogleFonts after the first call and never rebuilt.
-                result = GetValdeRodFonts(false).Intersect(GoogleFonts).Except(BuiltInFonts).Order().ToList();
+                result = GetValdeRodFonts(false).Intersect(GoogleFonts).Except(BuiltInFonts).OrderBy(name => name).ToList();
                 _axGoogleFonts = result;
             }
             return result;

@@ -11,7 +11,7 @@ using eAhI;
 using eVaz;
 using GOf1;
 using gUig;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using tVuE;
 using xAlv;
 using xIFu;
@@ -419,7 +419,7 @@ namespace FontServices
 			familiesWithStandard = installedFamilies.IV74(StandardFamilies).VVCV()
 				.hVCN();
 			familiesWithStandard.Sort();
-			new XMN2(-1.0, -1.0);
+			new Size2D(-1.0, -1.0);
 			if (!CheckFamiliesOnLoad)
 			{
 				return;

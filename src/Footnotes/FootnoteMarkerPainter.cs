@@ -1,4 +1,4 @@
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using gxqi;
 using hVv;
 using nxAg;
@@ -40,17 +40,17 @@ namespace Footnotes {
             // The measured text gets a 2-unit margin, and the marker is then sized from it
             // together with the 18×18 base scaled by Scale.
             UxuM textSize = graphics.XCxp(text, font, 65000.0, true) + 2.0;
-            UxuM size = textSize.xWJ6(MarkerSize * scale);
+            UxuM size = textSize.Max(MarkerSize * scale);
             // Corner placement lifts the marker 5 units so it sits above the anchor point.
             Qxqy frame = placement == FootnotePlacement.AtCorner
                 ? new Qxqy(x, y - 5.0, size.Width, size.Height)
                 : new Qxqy(x, y, size.Width, size.Height);
             // Each further index shifts the marker left by its width plus 2 units, so index 2 of a
             // 20-wide marker moves 44 left.
-            frame = frame - new Vxq4.vxqL((size.Width + spacing) * index, 0.0);
+            frame = frame - new global::Geometry.Vector2D((size.Width + spacing) * index, 0.0);
             frame = frame.UWMd(offset);
             frame = frame.MWMV(0);
-            rxAc.FxAB background = rxAc.FxAB.emcg(frame, 1.0, Quaratia.Platform.BoxModel.BorderBox);
+            rxAc.PathData background = rxAc.PathData.emcg(frame, 1.0, Quaratia.Platform.BoxModel.BorderBox);
             graphics.gCy3(norratra.HtN.avcn().NvIz().Pm7S(), background);
             graphics.tCyd(new TxA2.zxA9(NxAU.smFS()), background);
             bxAt.VxAv format = new bxAt.VxAv(AxStringAlignment.Near, AxStringAlignment.Near,

@@ -25,7 +25,7 @@ namespace FormatPanels
     using wWE;
     using xrnm;
 
-    public abstract class FormatPanel : ROR
+    public abstract class FormatPanel : UIBase
     {
         private readonly double minimumHeight;
         private oNb textFormat;
@@ -145,7 +145,7 @@ namespace FormatPanels
                 lCo.KYrF
             });
             checkBox = CreateCheckBox();
-            ROR textBoxPanel = CreateTextBoxPanel(out textBox);
+            UIBase textBoxPanel = CreateTextBoxPanel(out textBox);
             // The text box is configured right after it is created and before it is placed in a
             // row, so both row layouts get the same setting.
             textBox.eY4Q(false);
@@ -182,11 +182,11 @@ namespace FormatPanels
             return row;
         }
 
-        public static ROR CreateTextBoxPanel(out DWZ textBox)
+        public static UIBase CreateTextBoxPanel(out DWZ textBox)
         {
             DWZ dwZ = new DWZ();
             textBox = dwZ;
-            return new ROR(LayoutAlignment.Fit, LayoutAlignment.Near, default(NrVy.prKz))
+            return new UIBase(LayoutAlignment.Fit, LayoutAlignment.Near, default(NrVy.prKz))
             {
                 Content = dwZ
             };
@@ -445,7 +445,7 @@ namespace FormatPanels
             {
                 Size = new wrnp(29.0, 29.0)
             };
-            ROR spinnerPanel = new ROR(LayoutAlignment.Fit, LayoutAlignment.Center, new NrVy.prKz(0.0, 6.0, 0.0, 0.0))
+            UIBase spinnerPanel = new UIBase(LayoutAlignment.Fit, LayoutAlignment.Center, new NrVy.prKz(0.0, 6.0, 0.0, 0.0))
             {
                 Content = spinner
             };

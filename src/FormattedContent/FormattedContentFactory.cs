@@ -3,7 +3,7 @@ using Ak6;
 using Quaratia.Generators.FormattedDocument;
 using bk4;
 using bk7;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using dNm;
 using Jkb;
 using jNc;

@@ -1268,7 +1268,7 @@ namespace FrTc
 			layer.Dispose();
 		}
 
-		public void VFQh(Yl3.BlG shape, DrxM.prxs outline_bounds, bool filled)
+		public void VFQh(Yl3.ImageAsset shape, DrxM.prxs outline_bounds, bool filled)
 		{
 			shape.KYCJ(this, outline_bounds, 1.0, filled);
 		}

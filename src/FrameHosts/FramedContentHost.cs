@@ -1,11 +1,11 @@
 using BUaS;
 using dLvA;
 using FUkl;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using oOIL;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using SOWk;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using Quaratia.Platform;
 using System;
@@ -44,7 +44,7 @@ namespace FrameHosts
 
         private void OnFrameClicked(object sender, EventArgs e)
         {
-            FOWa state = FramePanel.jUks();
+            CacheableImageSource state = FramePanel.jUks();
             if (state.COXx())
             {
                 FramePanel.oUkx(AxDashStyle.Solid);
@@ -59,7 +59,7 @@ namespace FrameHosts
             }
             // Repaints the clicked panel's area grown by one unit on each side: origin moved by
             // (-1,-1), size enlarged by 2, so the outline edges are included.
-            uOFP(((PUaZ)sender).wO9U() - new dAPE(1, 1) + new XMN2(2, 2));
+            uOFP(((PUaZ)sender).wO9U() - new dAPE(1, 1) + new Size2D(2, 2));
         }
     }
 }

@@ -4,15 +4,15 @@ using rxAc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace FramedShapes
 {
     internal class FramedShape : jxqo.yxqY
     {
         protected double cornerSize;
-        protected nxqb.SxqR outerBounds;
-        protected nxqb.SxqR innerBounds;
+        protected nxqb.IPointQuad outerBounds;
+        protected nxqb.IPointQuad innerBounds;
         protected List<CxA6.lxAZ> hitSegments;
         protected List<CxA6.lxAZ> outlineSegments;
         protected IEnumerable<CxA6.lxAZ> innerSegments;
@@ -31,11 +31,11 @@ namespace FramedShapes
             if (G2e.a2K.TvRF(boxModel) | isUnitHeight)
             {
                 this.outerBounds = this.UWsD().qChQ(this.HWmw);
-                this.innerBounds = isUnitHeight ? ((nxqb.SxqR)this.UWsD()) : this.UWsD().qChQ(this.rWmt);
+                this.innerBounds = isUnitHeight ? ((nxqb.IPointQuad)this.UWsD()) : this.UWsD().qChQ(this.rWmt);
             }
             else if (G2e.a2K.evRV(boxModel))
             {
-                this.outerBounds = (nxqb.SxqR)this.UWsD();
+                this.outerBounds = (nxqb.IPointQuad)this.UWsD();
                 // Here the bounds grow by half the border width so the stroke straddles the
                 // original edge.
                 this.GWs7(this.UWsD() + BorderWidth * 0.5);
@@ -63,7 +63,7 @@ namespace FramedShapes
         internal static double GetCornerSize(object bounds)
         {
             // Corner is 10% of the shorter side, capped at 5; for a 30 x 80 shape it is 3.
-            double num2 = Math.Min(((nxqb.SxqR)bounds).Width, ((nxqb.SxqR)bounds).Height);
+            double num2 = Math.Min(((nxqb.IPointQuad)bounds).Width, ((nxqb.IPointQuad)bounds).Height);
             return Math.Min(5.0, num2 * 0.1);
         }
 

@@ -163,7 +163,7 @@ namespace Fvs {
             this.itemTree.uTC(true);
             // The document result goes through an object cast before the CRD.DRI cast, so a type
             // mismatch surfaces at runtime as an InvalidCastException, not at compile time.
-            this.itemTree.Jjhv(((CRD.DRI)(((object)(this.GetDocument().pFVH())))));
+            this.itemTree.Jjhv(((CRD.DesignDocument)(((object)(this.GetDocument().pFVH())))));
             this.itemTree.PPr(new System.EventHandler<eVe.AVr.NZ0>(this.OnTreeNodeChanged));
             this.itemTree.NZN(new System.EventHandler(this.OnTreeChanged));
             WCH.TCU buttonGrid = new WCH.TCU();
@@ -195,7 +195,7 @@ namespace Fvs {
             placementGroup.PYL2(new NrVy.prKz(0, mEc.hEL.j7N9, 0, 0));
             cwp.AwM placementStack = new cwp.AwM(true, 0, true, null);
             placementStack.NYxC(mEc.hEL.L7Nx);
-            lCS.nCn placementOptions = new lCS.nCn();
+            lCS.RadioButtonSet placementOptions = new lCS.RadioButtonSet();
             cwp.AwM checkBoxStack = new cwp.AwM(true, 0, true, null);
             checkBoxStack.NYxC(mEc.hEL.L7Nx);
             this.placeInBackgroundCheckBox = new wOW.HO2("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -233,7 +233,7 @@ namespace Fvs {
             extraGroup.PYL2(new NrVy.prKz(0, mEc.hEL.j7N9, 0, 0));
             this.extraOptionCheckBox = new LOj.XOw("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             this.extraOptionCheckBox.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(100376));
-            sO9.ROR footer = new sO9.ROR(
+            sO9.UIBase footer = new sO9.UIBase(
                         Quaratia.Platform.LayoutAlignment.Fit,
                         Quaratia.Platform.LayoutAlignment.Fit,
                         default(NrVy.prKz));

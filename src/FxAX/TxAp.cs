@@ -8,7 +8,7 @@ namespace FxAX
 {
   public class TxAp : CxAe.sxAK
   {
-    public Vxq4.vxqL Im7D;
+    public global::Geometry.Vector2D Im7D;
 
     protected override yxAb.GxAR bCy2(double saturation)
     {
@@ -28,27 +28,27 @@ namespace FxAX
       return result;
     }
 
-    public static bool jm7C(Vxq4.vxqL _o, Vxq4.vxqL _d, out Vxq4.vxqL p1, out Vxq4.vxqL p2)
+    public static bool jm7C(global::Geometry.Vector2D _o, global::Geometry.Vector2D _d, out global::Geometry.Vector2D p1, out global::Geometry.Vector2D p2)
     {
       p1 = _o;
       p2 = _d;
 
       {
-        if (_o.IWMh() < 0.001)
+        if (_o.Length() < 0.001)
         {
-          p1 = Vxq4.vxqL.LWMP;
+          p1 = global::Geometry.Vector2D.Zero;
           return true;
         }
-        if (_d.IWMh() < 0.001)
+        if (_d.Length() < 0.001)
         {
-          p2 = Vxq4.vxqL.LWMP;
+          p2 = global::Geometry.Vector2D.Zero;
           return true;
         }
 
         // Half of atan2(2ac, a²-c²), taken from the dot product and the two GWMt values, gives the
         // angle that makes the axes orthogonal. For example, with a dot product of 0 and a
         // positive difference the angle is 0.
-        var ac_2 = System.Math.Atan2(_o * _d * 2.0, _o.GWMt() - _d.GWMt()) * 0.5; //atan(2ac/(a² - c²))
+        var ac_2 = System.Math.Atan2(_o * _d * 2.0, _o.LengthSquared() - _d.LengthSquared()) * 0.5; //atan(2ac/(a² - c²))
         if (YUv.eU2.lTBJ(_o * _d, 0.00001))
         {
           return false;
@@ -56,20 +56,20 @@ namespace FxAX
 
         // The pivot matrix holds _o and _d as its columns, so the unit rotation vectors are mapped
         // back into the ellipse's frame.
-        qU0.pUt pivot = default(qU0.pUt);
-        pivot.XTJW(_o.X);
-        pivot.CTJO(_o.Y);
-        pivot.nTJu(_d.X);
-        pivot.vTJa(_d.Y);
+        global::Geometry.AffineTransform pivot = default(global::Geometry.AffineTransform);
+        pivot.SetM11(_o.X);
+        pivot.SetM21(_o.Y);
+        pivot.SetM12(_d.X);
+        pivot.SetM22(_d.Y);
 
-        p1 = pivot * new Vxq4.vxqL(System.Math.Cos(ac_2), System.Math.Sin(ac_2)); //the simple rotation
-        p2 = pivot * new Vxq4.vxqL(System.Math.Sin(ac_2), -System.Math.Cos(ac_2));  //the simple rotation
+        p1 = pivot * new global::Geometry.Vector2D(System.Math.Cos(ac_2), System.Math.Sin(ac_2)); //the simple rotation
+        p2 = pivot * new global::Geometry.Vector2D(System.Math.Sin(ac_2), -System.Math.Cos(ac_2));  //the simple rotation
       }
 
       return true;
     }
 
-    public Vxq4.vxqL vm7b()
+    public global::Geometry.Vector2D vm7b()
     {
       return this.km7k().RChr() * this.jm7l[2];
     }

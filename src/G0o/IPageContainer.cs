@@ -308,7 +308,7 @@ namespace G0o
             GsvM = hVv.VV2.DT1g(wxDc.FxDB.bJku(393294));
             rsvy = hVv.VV2.DT1g(wxDc.FxDB.bJku(88622));
             // Fixed pair of values 10 and 6 shared by all instances of this closed type.
-            nsvT = new QxQd.SxQx(10d, 6d);
+            nsvT = new global::Quaratia.RectD(10d, 6d);
         }
 
         private void SetShownEventEnabled(bool enabled)

@@ -22,9 +22,9 @@ namespace G0o
 				GnV.JnP cell = rsTK();
 				bool editing = mCRX();
 				bool moved = false;
-				// Cells other than V0H.H0d commit the typed text and stop without moving to
+				// Cells other than V0H.TextLabel commit the typed text and stop without moving to
 				// another cell.
-				if (editing && !(cell is V0H.H0d))
+				if (editing && !(cell is V0H.TextLabel))
 				{
 					fnN.xn3.TsF3<string>(rsTK(), GnV.JnP.ksFi, GsTE());
 					usyT();
@@ -33,7 +33,7 @@ namespace G0o
 				{
 					if (editing)
 					{
-						tOu.COq editor = (tOu.COq)((GOm.vOw)cell.Js7m(cell.vs7s() - 1)).FsOb();
+						tOu.ICachedVectorSource editor = (tOu.ICachedVectorSource)((GOm.vOw)cell.Js7m(cell.vs7s() - 1)).FsOb();
 						// Unchanged text calls PsT4(true) before the validator runs.
 						if (((JOT.cOG)editor).Text == fnN.xn3.AsF1<string>(cell, GnV.JnP.ksFi))
 						{
@@ -122,7 +122,7 @@ namespace G0o
 			{
 				return;
 			}
-			bool cellMode = Jsy8() && DNa.wNu.aTbz(nvU.jvX.Nv3v().yCtE());
+			bool cellMode = Jsy8() && DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE());
 			oP8.sPq<int, int> selection = default(oP8.sPq<int, int>);
 			if (cellMode)
 			{
@@ -260,7 +260,7 @@ namespace G0o
 			{
 				return;
 			}
-			tOu.COq editor = csMs(rsTK());
+			tOu.ICachedVectorSource editor = csMs(rsTK());
 			if (editor != null)
 			{
 				((JOT.cOG)editor).Text = a.Text;
@@ -272,16 +272,16 @@ namespace G0o
 		/// <summary>
 		/// Depth-first search for the first GOm.vOw node whose content is a tOu.COq; null if none.
 		/// </summary>
-		private tOu.COq csMs(GnV.JnP a)
+		private tOu.ICachedVectorSource csMs(GnV.JnP a)
 		{
 			GOm.vOw node = a as GOm.vOw;
 			if (node != null)
 			{
-				return node.FsOb() as tOu.COq;
+				return node.FsOb() as tOu.ICachedVectorSource;
 			}
 			foreach (GnV.JnP child in a.rs7e())
 			{
-				tOu.COq found = csMs(child);
+				tOu.ICachedVectorSource found = csMs(child);
 				if (found != null)
 				{
 					return found;
@@ -324,7 +324,7 @@ namespace G0o
 			Hsyk().RemoveItem(row);
 			// Shrinks the stored height by the removed row, less the remaining content height.
 			double value = ssoL() - row.ssoL();
-			QxQd.SxQx size = Hsyk().Rsql();
+			global::Quaratia.RectD size = Hsyk().Rsql();
 			Gsoz(value - size.Height);
 			row.Dispose();
 			// Removes and disposes the last item of ls0A after it is detached, if ls0A has items.

@@ -1,9 +1,9 @@
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using d01;
 using fnN;
 using GnV;
 using GOm;
-using nvU;
+using AppRuntime;
 using oP8;
 using Quaratia.Constants;
 using G0o;
@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using System;
 using Wgh;
 using wxDc;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Gnl;
 using Q0N;
 
@@ -29,7 +29,7 @@ namespace G0o
 			{
 				m_btn.JC1s(new System.EventHandler(psMG));
 			}
-			if (nvU.jvX.Tv3o())
+			if (AppRuntime.AppHost.Tv3o())
 			{
 				editor.Js95(new System.EventHandler<UvM.vvi>(psMQ));
 			}
@@ -50,7 +50,7 @@ namespace G0o
 
 			GOm.vOw editor = (GOm.vOw)sender;
 			GnV.JnP greatestAncestor = editor.LsoI();
-			tOu.COq m_item = (tOu.COq)(object)editor.FsOb();
+			tOu.ICachedVectorSource m_item = (tOu.ICachedVectorSource)(object)editor.FsOb();
 			if (greatestAncestor == null || m_item == null)
 			{
 				throw new System.NullReferenceException(string.Format(FxDB.bJku(393082), greatestAncestor == null, m_item == null));
@@ -75,9 +75,9 @@ namespace G0o
 			if (e.ivPu() == Quaratia.Constants.AxKeys.Escape)
 			{
 				PsT4(true);
-				// For a V0H.H0d ancestor, the stored value is read one level higher. The
+				// For a V0H.TextLabel ancestor, the stored value is read one level higher. The
 				// comparison after the commit also uses that level.
-				if (greatestAncestor is V0H.H0d)
+				if (greatestAncestor is V0H.TextLabel)
 				{
 					greatestAncestor = greatestAncestor.LsoI();
 				}
@@ -276,14 +276,14 @@ namespace G0o
 			{
 				return;
 			}
-			Vxq4.vxqL location = item.Qso1();
+			global::Geometry.Vector2D location = item.Qso1();
 			if (YsTi() == -1 && resetRow)
 			{
 				location.Y = 0d;
 				location.X += Hsyk().esqO().GCG9().X;
 			}
 			// Scrolls to the item's far edge plus a 10 unit margin.
-			Hsyk().esqO().hsFj(item.Size.OWJU(location) + 10.0, true);
+			Hsyk().esqO().hsFj(item.Size.ToRect(location) + 10.0, true);
 		}
 		protected void AsM7(int row, int column)
 		{
@@ -371,7 +371,7 @@ namespace G0o
 			}
 			if (item != null)
 			{
-				if ((item is V0H.H0d) && FsyE())
+				if ((item is V0H.TextLabel) && FsyE())
 				{
 					item = item.LsoI();
 				}

@@ -96,10 +96,10 @@ namespace G0o
         protected GnV.JnP msMR(string text, double height, int column, bool useAltFont)
         {
             var header = ssyN()[column];
-            var label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            var label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.Qs8T(false);
             label.Text = text;
-            label.oso8(new cxuS.UxuM(header.Width, height));
+            label.oso8(new global::Quaratia.SizeD(header.Width, height));
             label.Font = useAltFont ? Wsye().gm5Q() : Wsye();
             label.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
 
@@ -112,17 +112,17 @@ namespace G0o
 
             // Only the first column gets a left margin of 10, and only outside FsyE mode.
             if (column == 0)
-                label.XsoH(new QxQd.SxQx(10d, 0d, 0d, 0d));
+                label.XsoH(new global::Quaratia.RectD(10d, 0d, 0d, 0d));
 
             return label;
         }
 
-        private Tto.ftY lsMx(V0H.H0d label)
+        private Tto.JnPProvider lsMx(V0H.TextLabel label)
         {
             // The label is shrunk by the padding size so that label plus padding fits the cell.
             label.oso8(label.qsoo() - nsvT.Size);
 
-            var cell = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx));
+            var cell = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
             // The cell is at least as tall as the label's own height and the value from ssoL.
             cell.Height = Math.Max(label.Height, label.ssoL());
             cell.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
@@ -251,7 +251,7 @@ namespace G0o
 
             if (Jsy8())
             {
-                if (DNa.wNu.aTbz(nvU.jvX.Nv3v().yCtE()) && rsTK() != null)
+                if (DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE()) && rsTK() != null)
                 {
                     isTo(mb);
                     return;
@@ -266,7 +266,7 @@ namespace G0o
 
                 using (Ji ? lsM9() : null)
                 {
-                    FsMC(mb, !DNa.wNu.eTDt(nvU.jvX.Nv3v().yCtE()));
+                    FsMC(mb, !DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()));
                     if (Ji)
                         NsM8(new oP8.sPq<int, int>(qsTJ(), csTk()));
                     FsTv(true);
@@ -363,7 +363,7 @@ namespace G0o
                     // The attached text value is filled from the label text only when it is not
                     // set yet, so a value set earlier is kept.
                     if (fnN.xn3.AsF1<string>(cell, GnV.JnP.ksFi) == null)
-                        fnN.xn3.TsF3<string>(cell, GnV.JnP.ksFi, ((V0H.H0d)cell).Text);
+                        fnN.xn3.TsF3<string>(cell, GnV.JnP.ksFi, ((V0H.TextLabel)cell).Text);
                 }
 
                 row.tsDz();
@@ -390,10 +390,10 @@ namespace G0o
             pxAF.gxAJ previousFont = null;
             CsTx(false);
 
-            var label = element as V0H.H0d;
+            var label = element as V0H.TextLabel;
             if (label == null)
             {
-                label = Wgh.zgc.PTqx<GnV.JnP>(element.rs7e()) ? element.Js7m(0) as V0H.H0d : null;
+                label = Wgh.zgc.PTqx<GnV.JnP>(element.rs7e()) ? element.Js7m(0) as V0H.TextLabel : null;
                 if (label != null)
                     element = label;
             }
@@ -432,7 +432,7 @@ namespace G0o
                 cC1A.YC14(new EventHandler(psMG));
             }
 
-            if (nvU.jvX.Tv3o())
+            if (AppRuntime.AppHost.Tv3o())
                 qC1O.zs9f(new EventHandler<UvM.vvi>(psMQ));
         }
 

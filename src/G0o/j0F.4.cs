@@ -218,8 +218,8 @@ namespace G0o
 				return ((JnP)textCell).Text;
 			}
 			// Non-text cells hold the text box either directly as first child or inside a stack.
-			Tto.ftY container = (Tto.ftY)(object)jnP;
-			V0H.H0d textBox = container.Js7m(0) as V0H.H0d;
+			Tto.JnPProvider container = (Tto.JnPProvider)(object)jnP;
+			V0H.TextLabel textBox = container.Js7m(0) as V0H.TextLabel;
 			if (textBox == null)
 			{
 				VnM.jni stack = container.Js7m(0) as VnM.jni;
@@ -227,7 +227,7 @@ namespace G0o
 				{
 					return "";
 				}
-				textBox = stack.Js7m(0) as V0H.H0d;
+				textBox = stack.Js7m(0) as V0H.TextLabel;
 				if (textBox == null)
 				{
 					return "";
@@ -253,16 +253,16 @@ namespace G0o
 				((JnP)textCell).Text = value;
 				return;
 			}
-			Tto.ftY container = (Tto.ftY)(object)jnP;
+			Tto.JnPProvider container = (Tto.JnPProvider)(object)jnP;
 			// A leading GOm.vOw child shifts the text box to position 1.
 			int position = (container.Js7m(0) is GOm.vOw) ? 1 : 0;
-			V0H.H0d textBox = container.Js7m(position) as V0H.H0d;
+			V0H.TextLabel textBox = container.Js7m(position) as V0H.TextLabel;
 			if (textBox == null)
 			{
 				VnM.jni stack = container.Js7m(position) as VnM.jni;
 				if (stack != null)
 				{
-					textBox = stack.Js7m(0) as V0H.H0d;
+					textBox = stack.Js7m(0) as V0H.TextLabel;
 				}
 			}
 			if (textBox != null)
@@ -400,7 +400,7 @@ namespace G0o
 			remove { asvE.Remove(value); }
 		}
 
-		public event EventHandler<k2n.s2O<JnP>> js0C
+		public event EventHandler<k2n.VariableEventArgs<JnP>> js0C
 		{
 			add { osvI.Add(value, true); }
 			remove { osvI.Remove(value); }
@@ -411,7 +411,7 @@ namespace G0o
 			asvE.QTKX(this, args);
 		}
 
-		private void wsMp(k2n.s2O<JnP> args)
+		private void wsMp(k2n.VariableEventArgs<JnP> args)
 		{
 			osvI.QTKX(this, args);
 		}
@@ -429,7 +429,7 @@ namespace G0o
 			}
 		}
 
-		private void nsMj(object sender, k2n.s2O<JnP> e)
+		private void nsMj(object sender, k2n.VariableEventArgs<JnP> e)
 		{
 			wsMp(e);
 		}

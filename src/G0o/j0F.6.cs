@@ -134,8 +134,8 @@ namespace G0o
 			/// </summary>
 			internal int mig(object first, object second)
 			{
-				H0d left = first as H0d;
-				H0d right = second as H0d;
+				TextLabel left = first as TextLabel;
+				TextLabel right = second as TextLabel;
 				if (left != null && right != null)
 				{
 					return string.Compare(left.Text, right.Text, StringComparison.Ordinal);
@@ -148,8 +148,8 @@ namespace G0o
 				int result;
 				try
 				{
-					H0d left = first as H0d;
-					H0d right = second as H0d;
+					TextLabel left = first as TextLabel;
+					TextLabel right = second as TextLabel;
 					if (left != null && right != null)
 					{
 						// DateTime.Parse uses the current culture here, so a date text that parses
@@ -170,8 +170,8 @@ namespace G0o
 
 			internal int mii(object first, object second)
 			{
-				H0d left = first as H0d;
-				H0d right = second as H0d;
+				TextLabel left = first as TextLabel;
+				TextLabel right = second as TextLabel;
 				if (left != null && right != null)
 				{
 					// Both sides are parsed with the current culture, the left one implicitly.

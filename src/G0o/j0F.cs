@@ -65,7 +65,7 @@ namespace G0o
         /// </summary>
         private void eshX(object sender, EventArgs e)
         {
-            Vxq4.vxqL offset = this.Hsyk().Isg3();
+            global::Geometry.Vector2D offset = this.Hsyk().Isg3();
             double x = -offset.X;
             offset = this.Hsyk().Isg3();
             double y = -offset.Y;
@@ -104,11 +104,11 @@ namespace G0o
             GnV.JnP lastItem = Wgh.zgc.RTqu<GnV.JnP>(Hsyk().Items);
             // Uses the last item's height, or a default height when the list is empty.
             double itemHeight = (lastItem == null) ? zC4t() : lastItem.LsoI().Height;
-            var bounds = new gxqi.Qxqy(Vxq4.vxqL.LWMP, Hsyk().Tsgl());
-            nvU.jvX.kv34().mvcy(point, bounds, itemHeight, TC4d());
+            var bounds = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, Hsyk().Tsgl());
+            AppRuntime.AppHost.Assets.mvcy(point, bounds, itemHeight, TC4d());
             if (this.XC4G() > 0.0)
             {
-                nvU.jvX.kv34().tvcT(point, bounds, this.zsy6(), this.XC4G());
+                AppRuntime.AppHost.Assets.tvcT(point, bounds, this.zsy6(), this.XC4G());
             }
         }
 
@@ -119,7 +119,7 @@ namespace G0o
                 return;
             }
 
-            nvU.jvX.kv34().tvcT(e.uvkq(), (sender as GnV.JnP).asoC(), zsy6(), XC4G());
+            AppRuntime.AppHost.Assets.tvcT(e.uvkq(), (sender as GnV.JnP).asoC(), zsy6(), XC4G());
         }
 
 
@@ -183,7 +183,7 @@ namespace G0o
                 Gs0U = new VnM.jni(true, 0d, true, null);
                 Gs0U.Vertical = false;
                 Gs0U.Height = GC4l();
-                Vxq4.vxqL offset = Hsyk().Isg3();
+                global::Geometry.Vector2D offset = Hsyk().Isg3();
                 // Starts at the content's current scroll offset, so a header built while the
                 // content is scrolled is already aligned.
                 Gs0U.X = -offset.X;
@@ -258,7 +258,7 @@ namespace G0o
             Bs0Y = new VnM.jni(true, 0d, true, null);
             Bs0Y.Vertical = false;
             Bs0Y.Height = GC4l();
-            Vxq4.vxqL offset = Hsyk().Isg3();
+            global::Geometry.Vector2D offset = Hsyk().Isg3();
             Bs0Y.X = -offset.X;
 			Bs0Y.zsCZ(this.XC4G());
             if (XC4G() > 0.0)

@@ -4,10 +4,10 @@ using Quaratia.Platform;
 using NxAU = nxAg.NxAU;
 using j27 = x2q.j27;
 using gxAJ = pxAF.gxAJ;
-using StringTable = wxDc.FxDB;
 
 namespace G2L
 {
+    using StringTable = wxDc.FxDB;
     public partial class B2j:l92,N90.Q9t
     {
         private readonly string text;

@@ -15,7 +15,7 @@ namespace GAS
 
         public readonly pG2.JGO<AnR.MnY> sjBE = new pG2.JGO<AnR.MnY>();
 
-        CRD.DRI designDocument;
+        CRD.DesignDocument designDocument;
 
         string name;
 
@@ -32,7 +32,7 @@ namespace GAS
         [System.Runtime.CompilerServices.SpecialName]
         public IEnumerable<GAx.QAb> gjXv() => children;
 
-        public CRD.DRI DesignDocument
+        public CRD.DesignDocument DesignDocument
         {
             get => designDocument;
             set
@@ -106,7 +106,7 @@ namespace GAS
         /// </summary>
         public static string JjXf(object path) => gjXZ(PjXT(path));
 
-        public static string PjXT(object path) => Gfg.ffS.U2Ro(((string)path).Replace('\\', '/'), false);
+        public static string PjXT(object path) => Gfg.FileHelper.U2Ro(((string)path).Replace('\\', '/'), false);
 
         private static string gjXZ(object text) => ((string)text).Replace(fraD.xraI.qESJ(32078), fraD.xraI.qESJ(79840));
 

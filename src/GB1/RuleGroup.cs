@@ -8,11 +8,11 @@ namespace GB1
     /// </summary>
     public class RuleGroup
     {
-        private readonly RmP firstRule;
-        private readonly RmP secondRule;
-        private readonly RmP thirdRule;
-        private readonly RmP fourthRule;
-        private readonly RmP fifthRule;
+        private readonly ImageAsset firstRule;
+        private readonly ImageAsset secondRule;
+        private readonly ImageAsset thirdRule;
+        private readonly ImageAsset fourthRule;
+        private readonly ImageAsset fifthRule;
         private readonly Qxqy settings;
     }
 }

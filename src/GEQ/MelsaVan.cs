@@ -219,7 +219,7 @@ namespace PEa
 			return true;
 		}
 
-		public vEu(Rxx1.cxx5 style, IEnumerable<dxd7.YxdQ> objects, yFn.SFf page) : base(true)
+		public vEu(Rxx1.cxx5 style, IEnumerable<dxd7.PropertyValue> objects, yFn.SFf page) : base(true)
 		{
 			this._style = style;
 			// The revert copy is taken at construction, so rollback restores the style as it was
@@ -242,7 +242,7 @@ namespace PEa
 		{
 			CurrentStyle().AmWY(RevertStyle(), false, false);
 			// Rollback restores the saved selection, while commit only refreshes the current one.
-			Page.p0am(Wgh.zgc.ITqD<dxd7.YxdQ>(PreviousSelection().Props), false);
+			Page.p0am(Wgh.zgc.ITqD<dxd7.PropertyValue>(PreviousSelection().Props), false);
 			Page.uCEn().PageStyleSheet.kmKw(EventArgs.Empty);
 			base.RollBack();
 		}

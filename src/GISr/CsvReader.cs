@@ -312,7 +312,7 @@ namespace GISr
                     {
                         // An image cell that has no remaining bytes falls back to this default
                         // image instead of failing.
-                        var image = SOWk.FOWa.oOXu;
+                        var image = SOWk.CacheableImageSource.oOXu;
                         if (imageIndex < imageCount)
                         {
                             var stream = new VVJv.HVJf();
@@ -320,7 +320,7 @@ namespace GISr
                             stream.Write(bytes, 0, bytes.Length);
                             // The value supplies both the file extension for the image and the
                             // text stored with the cell.
-                            image = new SOWk.FOWa(stream, zV2Y.bV2B.Extension(value), null, true);
+                            image = new SOWk.CacheableImageSource(stream, zV2Y.bV2B.Extension(value), null, true);
                         }
                         return new CIa2.SIaJ(image, value);
                     }
@@ -350,7 +350,7 @@ namespace GISr
                         typedValues = typedValues + string.Format("TypeArg", yIam.VIad.jIah(cell.Type), cell.xIk1()) + "Literal";
                         if (cell.Type == DataType.Image)
                         {
-                            images.Add(lIcW.VIc0.kIcZ(cell.AIkI().SOXM()));
+                            images.Add(lIcW.StreamExtensions.kIcZ(cell.AIkI().SOXM()));
                             if (!hasFirstImage)
                             {
                                 firstImage = cell.AIkI().SOXM();

@@ -308,7 +308,7 @@ namespace GLh
 
 		private void EnsureDirectoryExists(string path)
 		{
-			string folder = ffS.Folder(path);
+			string folder = FileHelper.Folder(path);
 			if (!Directory.Exists(folder))
 			{
 				Directory.CreateDirectory(folder);

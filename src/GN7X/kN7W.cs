@@ -15,7 +15,7 @@ namespace GN7X
 
 		private tOxm.jOxd optionDropdown;
 
-		private mUmu.QUmS valueField;
+		private mUmu.NumericTextBox valueField;
 
 		internal static kN7W NF0b;
 
@@ -34,7 +34,7 @@ namespace GN7X
 			hOM0.wOMe content = new hOM0.wOMe(true, 0.0, true, (IEnumerable<XOFN.YOFg>)null);
 			content.IOM4(14.0);
 			Content = content;
-			WUWq.fUWM batchField = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(18342)), out targetTextBox, out targetPickerButton, double.MaxValue);
+			WUWq.GridDefinition batchField = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(18342)), out targetTextBox, out targetPickerButton, double.MaxValue);
 			targetTextBox.FUv8(new EventHandler(OnTargetTextChanged));
 			targetPickerButton.GOLJ(new EventHandler<b14t.c14w>(OnTargetPickerClicked));
 			hOM0.wOMe label = FNaU.aNa1.zNaO(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55604)), batchField, true);

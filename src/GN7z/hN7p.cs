@@ -12,7 +12,7 @@ namespace GN7z
 
 		public NNRb.uNRj fNDM;
 
-		protected WUWq.fUWM NNDq;
+		protected WUWq.GridDefinition NNDq;
 
 		public readonly Quaratia.DocumentModel.Interaction.IxAction JNDL;
 
@@ -85,15 +85,15 @@ namespace GN7z
 		{
 			HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
 			VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
-			WUWq.fUWM grid = new WUWq.fUWM();
-			grid.iUWR(new iU02.OU0J[1]
+			WUWq.GridDefinition grid = new WUWq.GridDefinition();
+			grid.iUWR(new iU02.GridSize[1]
 			{
-				iU02.OU0J.PUWI
+				iU02.GridSize.PUWI
 			});
-			grid.bUWD(new iU02.OU0J[2]
+			grid.bUWD(new iU02.GridSize[2]
 			{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy
 			});
 			grid.pUWp(14.0);
 			NNDq = grid;

@@ -17,7 +17,7 @@ namespace GNG2
             eOsH(Quaratia.Platform.BorderStyle.None);
             eUzG(true);
             // A 5-unit left inset, which JNGj offsets with a -5 padding.
-            SUzs(new BAW8.OAW4(5.0, 0.0, 0.0, 0.0));
+            SUzs(new BAW8.BoundingBox(5.0, 0.0, 0.0, 0.0));
         }
 
         /// <summary>

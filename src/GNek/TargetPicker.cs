@@ -21,11 +21,11 @@ namespace GNek
 
 		private void InitializeLayout()
 		{
-			this.layoutGrid = new WUWq.fUWM();
-			this.layoutGrid.iUWR(new OU0J[] { OU0J.PUWI });
+			this.layoutGrid = new WUWq.GridDefinition();
+			this.layoutGrid.iUWR(new GridSize[] { GridSize.PUWI });
 			// Four rows: three sized rows for the clear link, the options and the search box, then
 			// one filling row shared by whichever tree scroller is shown.
-			this.layoutGrid.bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.PUWI });
+			this.layoutGrid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.PUWI });
 
 			oOIL.zOIq clearLink = new oOIL.zOIq();
 			clearLink.Link = true;
@@ -34,7 +34,7 @@ namespace GNek
 			clearLink.GOLJ(new EventHandler<b14t.c14w>(this.OnClearClicked));
 
 			this.optionPanel = new FUoH.WUo9();
-			this.optionPanel.KO99(new OAW4(0.0, 10.0, 0.0, 0.0));
+			this.optionPanel.KO99(new BoundingBox(0.0, 10.0, 0.0, 0.0));
 			this.optionPanel.IUoh(new EventHandler<B148.r144>(this.OnOptionChanged));
 
 			hOM0.wOMe optionStack = new hOM0.wOMe(true, 0.0, true, null);
@@ -48,12 +48,12 @@ namespace GNek
 			this.secondOption.Text = sIVi.UIVh(ELQe.ULf1(35544));
 
 			this.searchBox = new sgJE.UgJG(null, false, false, true, ControlSize.Small);
-			this.searchBox.KO99(new OAW4(0.0, 10.0, 0.0, 0.0));
+			this.searchBox.KO99(new BoundingBox(0.0, 10.0, 0.0, 0.0));
 			this.searchBox.sgJP(new EventHandler<N15m<bool>>(this.OnSearchTextChanged));
 
 			this.firstScroller = new YUp2.JUpJ();
 			this.firstScroller.NUzB(false);
-			this.firstScroller.KO99(new OAW4(0.0, 5.0, 0.0, 0.0));
+			this.firstScroller.KO99(new BoundingBox(0.0, 5.0, 0.0, 0.0));
 
 			this.firstTree = new urKz.OrKp();
 			this.firstTree.LKH(new EventHandler<B148.r144>(this.OnTreeActivated));
@@ -127,7 +127,7 @@ namespace GNek
 
 		#endregion
 
-		private WUWq.fUWM layoutGrid;
+		private WUWq.GridDefinition layoutGrid;
 		private FUoH.WUo9 optionPanel;
 		private AUwd.kUwt firstOption;
 		private AUwd.kUwt secondOption;

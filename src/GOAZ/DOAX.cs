@@ -2,7 +2,7 @@ namespace GOAZ
 {
     using System;
     using EOAm;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
 
     public abstract class DOAX : MOAd
     {

@@ -1,6 +1,6 @@
 using System;
 using Quaratia.Constants;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using GnV;
 using h2J;
 using M3A;
@@ -9,7 +9,7 @@ using rvy;
 using ugr;
 using Uvp;
 using UvM;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using YvD;
 
 namespace GOm
@@ -20,9 +20,9 @@ namespace GOm
 
 		private bool isAttached;
 
-		private M3A.G3d<h2J.C2k> firstHandlers;
+		private M3A.G3d<h2J.VariableEventArgs> firstHandlers;
 
-		private M3A.G3d<h2J.C2k> secondHandlers;
+		private M3A.G3d<h2J.VariableEventArgs> secondHandlers;
 
 		private bool suppressEvents;
 
@@ -109,18 +109,18 @@ namespace GOm
 			}
 		}
 
-		public void FsOV(EventHandler<C2k> a)
+		public void FsOV(EventHandler<VariableEventArgs> a)
 		{
 			if (this.firstHandlers == null)
 			{
-				this.firstHandlers = new G3d<C2k>();
+				this.firstHandlers = new G3d<VariableEventArgs>();
 			}
 			this.firstHandlers.Add(a, true);
 		}
 
-		public void bsO2(EventHandler<C2k> a)
+		public void bsO2(EventHandler<VariableEventArgs> a)
 		{
-			G3d<C2k> g3d = this.firstHandlers;
+			G3d<VariableEventArgs> g3d = this.firstHandlers;
 			if (g3d == null)
 			{
 				return;
@@ -128,11 +128,11 @@ namespace GOm
 			g3d.Remove(a);
 		}
 
-		public void VsOP(C2k a)
+		public void VsOP(VariableEventArgs a)
 		{
 			if (this.CanRaiseEvents())
 			{
-				G3d<C2k> g3d = this.firstHandlers;
+				G3d<VariableEventArgs> g3d = this.firstHandlers;
 				if (g3d == null)
 				{
 					return;
@@ -141,18 +141,18 @@ namespace GOm
 			}
 		}
 
-		public void gsO5(EventHandler<C2k> a)
+		public void gsO5(EventHandler<VariableEventArgs> a)
 		{
 			if (this.secondHandlers == null)
 			{
-				this.secondHandlers = new G3d<C2k>();
+				this.secondHandlers = new G3d<VariableEventArgs>();
 			}
 			this.secondHandlers.Add(a, true);
 		}
 
-		public void DsOe(EventHandler<C2k> a)
+		public void DsOe(EventHandler<VariableEventArgs> a)
 		{
-			G3d<C2k> g3d = this.secondHandlers;
+			G3d<VariableEventArgs> g3d = this.secondHandlers;
 			if (g3d == null)
 			{
 				return;
@@ -160,11 +160,11 @@ namespace GOm
 			g3d.Remove(a);
 		}
 
-		public void dsOk(C2k a)
+		public void dsOk(VariableEventArgs a)
 		{
 			if (this.CanRaiseEvents())
 			{
-				G3d<C2k> g3d = this.secondHandlers;
+				G3d<VariableEventArgs> g3d = this.secondHandlers;
 				if (g3d == null)
 				{
 					return;
@@ -182,9 +182,9 @@ namespace GOm
 		public void zsO1()
 		{
 			AxKeys a = AxKeys.None;
-			a = DNa.wNu.NTDP(a, AxKeys.Control, DNa.wNu.eTDt(nvU.jvX.Nv3v().yCtE()));
-			a = DNa.wNu.NTDP(a, AxKeys.Alt, DNa.wNu.HTDM(nvU.jvX.Nv3v().yCtE()));
-			a = DNa.wNu.NTDP(a, AxKeys.Shift, DNa.wNu.aTbz(nvU.jvX.Nv3v().yCtE()));
+			a = DNa.wNu.NTDP(a, AxKeys.Control, DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()));
+			a = DNa.wNu.NTDP(a, AxKeys.Alt, DNa.wNu.HTDM(AppRuntime.AppHost.Services.yCtE()));
+			a = DNa.wNu.NTDP(a, AxKeys.Shift, DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE()));
 			this.Host.AsVd(new Cvq.gv7(a, '\0'), this);
 		}
 
@@ -277,7 +277,7 @@ namespace GOm
 			// The scope object is built from the suppress setter and the current flag, and is
 			// disposed in the finally block, so it is released even when fsVG throws; isAttached
 			// stays false in that case.
-			RUk.lUN a = RUk.lUN.kTWc(new Og1<bool>(this.SetSuppressEvents), this.suppressEvents);
+			RUk.lUN a = RUk.lUN.kTWc(new Callback<bool>(this.SetSuppressEvents), this.suppressEvents);
 			try
 			{
 				this.Host.fsVG(this);
@@ -294,7 +294,7 @@ namespace GOm
 
 		public override void OnPaint(pvb a)
 		{
-			a.uvkq().tCym(this.Ts8D().MCx1((SxqR)asoC(), false), asoC());
+			a.uvkq().tCym(this.Ts8D().MCx1((IPointQuad)asoC(), false), asoC());
 			base.OnPaint(a);
 		}
 

@@ -467,7 +467,7 @@ namespace GQk
 				var popupContent = new cwp.AwM(true, 20d, true, new Qw3.kwG[] { messageLabel, popupButton });
 				popupContent.PYL2(new NrVy.prKz(15d));
 
-				var popupFrame = new sO9.ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+				var popupFrame = new sO9.UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 				popupFrame.iYQg(BorderStyle.FixedSingle);
 				popupFrame.VerticalAlignment = LayoutAlignment.Fit;
 				popupFrame.HorizontalAlignment = LayoutAlignment.Fill;
@@ -653,7 +653,7 @@ namespace GQk
 			// overlapping polls.
 			using (OUX.PUf.Q2nK(new sHu.JHH<bool>(SetRequestInProgress), requestInProgress))
 			{
-				sjK.ljN.uYWv(string.Format(fraD.xraI.qESJ(186992), account.Host, loginSessionId), new Action<HttpWebRequest>(HandlePollRequest), true);
+				sjK.WebRequests.Request(string.Format(fraD.xraI.qESJ(186992), account.Host, loginSessionId), new Action<HttpWebRequest>(HandlePollRequest), true);
 			}
 		}
 
@@ -674,7 +674,7 @@ namespace GQk
 					if (ssoResponse == null || !ssoResponse.success)
 						return;
 
-					Task.Factory.StartNew(() => zOY.COi.dqp7(ssoResponse));
+					Task.Factory.StartNew(() => zOY.UserLoginInfo.UpdateUserLoginInfo(ssoResponse));
 
 					// The timer is stopped before the credentials are stored, so a later tick
 					// cannot process the same session twice.
@@ -689,7 +689,7 @@ namespace GQk
 
 					pollingActive = false;
 
-					YOU.KOJ.wqW1(rememberSetting, false);
+					YOU.PingPayload.SendSignInPing(rememberSetting, false);
 
 					arKb.wrKV.ynx5(true, false);
 
@@ -704,11 +704,11 @@ namespace GQk
 				}
 			}
 			catch (Exception ex) {
-				Rf4.hfE.c23G(string.Concat(fraD.xraI.qESJ(132986), ex.Message));
+				Rf4.Logger.c23G(string.Concat(fraD.xraI.qESJ(132986), ex.Message));
 
 				// Every failure is logged. Only exceptions that sjK.ljN.RYWb accepts are rethrown;
 				// all others are swallowed, and the timer keeps polling.
-				if (sjK.ljN.RYWb(ex))
+				if (sjK.WebRequests.IsProxyAuthorizationException(ex))
 					throw;
 			}
 		}

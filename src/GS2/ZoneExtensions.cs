@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using cSr;
 using LSO;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace GS2
 {
@@ -31,7 +31,7 @@ namespace GS2
             return passToZones.Values.SelectMany(zones => zones).Visible();
         }
 
-        public static IEnumerable<hSI> Enabled(this IEnumerable<hSI> extensions)
+        public static IEnumerable<DiagramMode> Enabled(this IEnumerable<DiagramMode> extensions)
         {
             return extensions.Where(ext => ext.wyi3());
         }

@@ -9,7 +9,7 @@ using NJk;
 using nF8;
 using PM6;
 using UJo;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using YJv;
 using ySu;
 
@@ -35,7 +35,7 @@ namespace GS7
 				else
 				{
 					vxqL location = repeater.Location;
-					if (location.dWMx())
+					if (location.HasNaN())
 					{
 						repeater.q0h3(bounds.Location, false, true);
 					}
@@ -122,7 +122,7 @@ namespace GS7
 		}
 		private static void FillSampleCells(object repeater)
 		{
-			BJY data = ((oJ2)repeater).Data;
+			SearchResultEventArgs data = ((oJ2)repeater).Data;
 			int rowCount = data.lTjr();
 			int columnCount = data.dTj8();
 			for (int column = 0; column < columnCount; column++)
@@ -168,7 +168,7 @@ namespace GS7
 		protected override oJ2 jCUh()
 		{
 			// Built at the origin with a default size and unbound, matching the drag-preview path.
-			return kSQ.CreateRepeater(this.GetDiagramOwner(), new Qxqy(vxqL.lWM1, cxuS.UxuM.gWu3), false);
+			return kSQ.CreateRepeater(this.GetDiagramOwner(), new Qxqy(vxqL.NaN, global::Quaratia.SizeD.Zero), false);
 		}
 		protected override oJ2 wCUH(RMZ owner, vxqL location)
 		{

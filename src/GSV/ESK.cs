@@ -19,9 +19,9 @@ namespace GSV
 
 		private urkG.hrkq singleSelectionItem;
 
-		private erkJ.Frko pageOptionsMenu;
+		private erkJ.MenuItem pageOptionsMenu;
 
-		private erkJ.Frko diagramTypeMenu;
+		private erkJ.MenuItem diagramTypeMenu;
 
 		private urkG.hrkq createFlowItem;
 
@@ -80,10 +80,10 @@ namespace GSV
 			};
 			Quaratia.Platform.AxStringAlignment alignment = Quaratia.Platform.AxStringAlignment.Near;
 			double scale = 0.0;
-			zalrevo.MreX variables = default(zalrevo.MreX);
+			zalrevo.TextIndent variables = default(zalrevo.TextIndent);
 			label.AttributedString = new P5x.t5b(new H5N.B5e[1]
 			{
-				new H5N.B5e((IEnumerable<zFC.RFO>)components, alignment, scale, variables)
+				new H5N.B5e((IEnumerable<zFC.InlineElement>)components, alignment, scale, variables)
 			});
 			lPk.Width = Width;
 			lYUx(lPk, true);
@@ -123,7 +123,7 @@ namespace GSV
 		{
 			// The package is created before the resource so the resource can carry its PackageId.
 			K95.f9F package = new K95.f9F((mryS.bryn)Wjhp(), Client.HF3S());
-			CRD.DRI document = Wjhp();
+			CRD.DesignDocument document = Wjhp();
 			MzC.xzO resource = new MzC.xzO((mryS.bryn)Wjhp());
 			resource.PackageId = package.PackageId;
 			resource.fnrz(fraD.xraI.qESJ(13500));
@@ -170,7 +170,7 @@ namespace GSV
 			}
 			iI8.YIa cmd = new iI8.YIa((KIJ.gIo)(object)SFIc(), list, Quaratia.DocumentModel.SiteTreeMapEditType.SetDiagramType);
 			cmd.XgJE(Quaratia.Platform.DiagramType.Wireframe);
-			KFN6(new C5a.j5B<CL3.fLG>(cmd));
+			KFN6(new C5a.j5B<CL3.EditBase>(cmd));
 		}
 
 		private void SetPageAsFlow()
@@ -182,7 +182,7 @@ namespace GSV
 			}
 			iI8.YIa cmd = new iI8.YIa((KIJ.gIo)(object)SFIc(), list, Quaratia.DocumentModel.SiteTreeMapEditType.SetDiagramType);
 			cmd.XgJE(Quaratia.Platform.DiagramType.Flow);
-			KFN6(new C5a.j5B<CL3.fLG>(cmd));
+			KFN6(new C5a.j5B<CL3.EditBase>(cmd));
 		}
 
 		private void CreateFlowFromPageBranch()
@@ -238,7 +238,7 @@ namespace GSV
 
 			// The menu items share command objects with the registered handlers, so a diagram-type
 			// item fires SetPageAsWireframe or SetPageAsFlow.
-			erkJ.Frko addMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(64968)), 0);
+			erkJ.MenuItem addMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(64968)), 0);
 			addMenu.dcLr(new urkG.hrkq[4]
 			{
 				new urkG.hrkq(cPi.Hcvx(), DfF.nf1.i2JE(fraD.xraI.qESJ(64980)), t7O.c77.add_folder),
@@ -250,7 +250,7 @@ namespace GSV
 			indentItem = new urkG.hrkq(cPi.acv2(), DfF.nf1.i2JE(fraD.xraI.qESJ(65166)), t7O.c77.indent_16);
 			outdentItem = new urkG.hrkq(cPi.ecvq(), DfF.nf1.i2JE(fraD.xraI.qESJ(65184)), t7O.c77.outdent_16);
 
-			erkJ.Frko moveMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(65108)), 0);
+			erkJ.MenuItem moveMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(65108)), 0);
 			moveMenu.dcLr(new urkG.hrkq[4]
 			{
 				new urkG.hrkq(cPi.Scvj(), DfF.nf1.i2JE(fraD.xraI.qESJ(65122)), t7O.c77.move_dynamic_panel_state_up),
@@ -261,14 +261,14 @@ namespace GSV
 
 			pageOptionsToggleItem = new urkG.hrkq(cPi.Dcvm(), DfF.nf1.i2JE(fraD.xraI.qESJ(66930)), null);
 
-			pageOptionsMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(65228)), 0);
+			pageOptionsMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(65228)), 0);
 			pageOptionsMenu.dcLr(new urkG.hrkq[2]
 			{
 				pageOptionsToggleItem,
 				new urkG.hrkq(cPi.ycvQ(), DfF.nf1.i2JE(fraD.xraI.qESJ(65252)), null)
 			});
 
-			diagramTypeMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(66944)), 0);
+			diagramTypeMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(66944)), 0);
 			diagramTypeMenu.dcLr(new urkG.hrkq[2]
 			{
 				new urkG.hrkq(cPi.ycXe(), DfF.nf1.i2JE(fraD.xraI.qESJ(66930)), null),

@@ -43,8 +43,8 @@ namespace GcCf
 	/// </summary>
 	internal override void bLk6()
 	{
-	    QA5e.pA5n buttonBounds = stateButton.wclE();
-	    QA5e.pA5n editorBounds = new QA5e.pA5n(buttonBounds.X, buttonBounds.Y,
+	    global::Geometry.Rect buttonBounds = stateButton.wclE();
+	    global::Geometry.Rect editorBounds = new global::Geometry.Rect(buttonBounds.X, buttonBounds.Y,
 		    stateButton.McCT());
 	    double zoom = DiagramEditor.BcTy();
 	    editorBounds = editorBounds * zoom;

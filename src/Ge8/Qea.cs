@@ -17,7 +17,7 @@ namespace Ge8
 {
     public class Qea : Ceq
     {
-        private readonly Txdo source;
+        private readonly IPackage source;
 
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Ge8
 
         public cYx dylp()
         {
-            Txdo item = source;
+            IPackage item = source;
             jxdc val;
             if (item == null)
             {
@@ -55,7 +55,7 @@ namespace Ge8
 
         public override string ICPp()
         {
-            Txdo item = source;
+            IPackage item = source;
             jxdc val;
             if (item == null)
             {
@@ -84,7 +84,7 @@ namespace Ge8
         }
 
 
-        public Qea(Txdo item)
+        public Qea(IPackage item)
         {
             source = item;
         }

@@ -14,10 +14,10 @@ namespace Geometry
 	    
 	    internal int QuadrantDelta;
 	    
-	    xAPw.dAPE startPoint;
-	    xAPw.dAPE endPoint;
+	    global::Quaratia.Geometry.Vector2D startPoint;
+	    global::Quaratia.Geometry.Vector2D endPoint;
 	    
-	    internal QuadrantSweep(xAPw.dAPE a, xAPw.dAPE b, bool c, bool d = true)
+	    internal QuadrantSweep(global::Quaratia.Geometry.Vector2D a, global::Quaratia.Geometry.Vector2D b, bool c, bool d = true)
 	    {
 		    Turns = 0;
 		    startQuadrant = GetQuadrant(a);
@@ -57,7 +57,7 @@ namespace Geometry
 	    /// Points on the positive X axis fall in quadrant 3. Points on the Y axis and the origin
 	    /// fall in quadrant 1 or 2.
 	    /// </summary>
-	    internal static int GetQuadrant(xAPw.dAPE a){
+	    internal static int GetQuadrant(global::Quaratia.Geometry.Vector2D a){
 		    if (a.Y > 0)
 		    {
 			    if (a.X > 0)
@@ -145,13 +145,13 @@ namespace Geometry
             };
         }
         
-        internal static bool ContainsPoint<TSegment>(xAPw.dAPE a, IEnumerable<List<TSegment>> b) where TSegment : iA8Z.nA8X
+        internal static bool ContainsPoint<TSegment>(global::Quaratia.Geometry.Vector2D a, IEnumerable<List<TSegment>> b) where TSegment : iA8Z.nA8X
         {
 	        // A point is inside when the winding counts summed over all paths are not zero.
 	        return b.Sum(path => QuadrantSweep.GetTurns(a, path)) != 0;
 	    }
 
-		internal static int GetTurns<TSegment>(xAPw.dAPE a, List<TSegment> b) where TSegment : iA8Z.nA8X
+		internal static int GetTurns<TSegment>(global::Quaratia.Geometry.Vector2D a, List<TSegment> b) where TSegment : iA8Z.nA8X
 		{
 			QuadrantSweep c = null;
 			foreach (TSegment segment in b)

@@ -17,7 +17,7 @@ namespace Geometry
         /// Position is a flag set, so corners are asked for by combining an edge with Top or
         /// Bottom. Any other combination, including None, falls through to the default point.
         /// </summary>
-        public xAPw.dAPE this[Position position]
+        public global::Quaratia.Geometry.Vector2D this[Position position]
         {
             get
             {
@@ -42,7 +42,7 @@ namespace Geometry
                     case Position.Center:
                         return Center;
                     default:
-                        return xAPw.dAPE.wA5i;
+                        return global::Quaratia.Geometry.Vector2D.NaN;
                 }
             }
         }
@@ -136,53 +136,53 @@ namespace Geometry
                 return Y + Height - 1d;
             }
         }
-        public xAPw.dAPE TopLeft
+        public global::Quaratia.Geometry.Vector2D TopLeft
         {
             get
             {
-                return new xAPw.dAPE(Left, Top);
+                return new global::Quaratia.Geometry.Vector2D(Left, Top);
             }
         }
-        public xAPw.dAPE TopRight
+        public global::Quaratia.Geometry.Vector2D TopRight
         {
             get
             {
-                return new xAPw.dAPE(Right, Top);
+                return new global::Quaratia.Geometry.Vector2D(Right, Top);
             }
         }
-        public xAPw.dAPE InnerTopRight
+        public global::Quaratia.Geometry.Vector2D InnerTopRight
         {
             get
             {
-                return new xAPw.dAPE(InnerRight, Top);
+                return new global::Quaratia.Geometry.Vector2D(InnerRight, Top);
             }
         }
-        public xAPw.dAPE BottomLeft
+        public global::Quaratia.Geometry.Vector2D BottomLeft
         {
             get
             {
-                return new xAPw.dAPE(Left, Bottom);
+                return new global::Quaratia.Geometry.Vector2D(Left, Bottom);
             }
         }
-        public xAPw.dAPE BottomRight
+        public global::Quaratia.Geometry.Vector2D BottomRight
         {
             get
             {
-                return new xAPw.dAPE(Right, Bottom);
+                return new global::Quaratia.Geometry.Vector2D(Right, Bottom);
             }
         }
-        public xAPw.dAPE InnerBottomLeft
+        public global::Quaratia.Geometry.Vector2D InnerBottomLeft
         {
             get
             {
-                return new xAPw.dAPE(Left, InnerBottom);
+                return new global::Quaratia.Geometry.Vector2D(Left, InnerBottom);
             }
         }
-        public xAPw.dAPE InnerBottomRight
+        public global::Quaratia.Geometry.Vector2D InnerBottomRight
         {
             get
             {
-                return new xAPw.dAPE(InnerRight, InnerBottom);
+                return new global::Quaratia.Geometry.Vector2D(InnerRight, InnerBottom);
             }
         }
         public double CenterX
@@ -199,53 +199,53 @@ namespace Geometry
                 return Y + Height / 2d;
             }
         }
-        public xAPw.dAPE MiddleLeft
+        public global::Quaratia.Geometry.Vector2D MiddleLeft
         {
             get
             {
-                return new xAPw.dAPE(Left, Top + Height / 2d);
+                return new global::Quaratia.Geometry.Vector2D(Left, Top + Height / 2d);
             }
         }
-        public xAPw.dAPE TopCenter
+        public global::Quaratia.Geometry.Vector2D TopCenter
         {
             get
             {
-                return new xAPw.dAPE(Left + Width / 2d, Top);
+                return new global::Quaratia.Geometry.Vector2D(Left + Width / 2d, Top);
             }
         }
-        public xAPw.dAPE MiddleRight
+        public global::Quaratia.Geometry.Vector2D MiddleRight
         {
             get
             {
-                return new xAPw.dAPE(Right, Top + Height / 2d);
+                return new global::Quaratia.Geometry.Vector2D(Right, Top + Height / 2d);
             }
         }
-        public xAPw.dAPE InnerMiddleRight
+        public global::Quaratia.Geometry.Vector2D InnerMiddleRight
         {
             get
             {
-                return new xAPw.dAPE(InnerRight, Top + Height / 2d);
+                return new global::Quaratia.Geometry.Vector2D(InnerRight, Top + Height / 2d);
             }
         }
-        public xAPw.dAPE BottomCenter
+        public global::Quaratia.Geometry.Vector2D BottomCenter
         {
             get
             {
-                return new xAPw.dAPE(Left + Width / 2d, Bottom);
+                return new global::Quaratia.Geometry.Vector2D(Left + Width / 2d, Bottom);
             }
         }
-        public xAPw.dAPE Center
+        public global::Quaratia.Geometry.Vector2D Center
         {
             get
             {
-                return new xAPw.dAPE(Left + Width / 2d, Top + Height / 2d);
+                return new global::Quaratia.Geometry.Vector2D(Left + Width / 2d, Top + Height / 2d);
             }
         }
-        public xAPw.dAPE Location
+        public global::Quaratia.Geometry.Vector2D Location
         {
             get
             {
-                return new xAPw.dAPE(X, Y);
+                return new global::Quaratia.Geometry.Vector2D(X, Y);
             }
             set
             {
@@ -253,11 +253,11 @@ namespace Geometry
                 Y = value.Y;
             }
         }
-        public lMNp.XMN2 Size
+        public global::Geometry.Size2D Size
         {
             get
             {
-                return new lMNp.XMN2(Width, Height);
+                return new global::Geometry.Size2D(Width, Height);
             }
             // The height and width are set independently, so the order they are assigned in does
             // not matter.
@@ -278,21 +278,21 @@ namespace Geometry
         {
             get
             {
-                return new Rect(xAPw.dAPE.HA5T, Size);
+                return new Rect(global::Quaratia.Geometry.Vector2D.Zero, Size);
             }
         }
         public NA5v.GA5f ShapeAtOrigin
         {
             get
             {
-                return new Rect(xAPw.dAPE.HA5T, Size);
+                return new Rect(global::Quaratia.Geometry.Vector2D.Zero, Size);
             }
         }
-        public Rect WithLocation(xAPw.dAPE location)
+        public Rect WithLocation(global::Quaratia.Geometry.Vector2D location)
         {
             return new Rect(location, Size);
         }
-        public Rect WithSize(lMNp.XMN2 size)
+        public Rect WithSize(global::Geometry.Size2D size)
         {
             return new Rect(Location, size);
         }
@@ -378,7 +378,7 @@ namespace Geometry
         {
             return new Rect(a.Item1, a.Item2, a.Item3, a.Item4);
         }
-        public static implicit operator Rect((xAPw.dAPE Item1, lMNp.XMN2 Item2) a)
+        public static implicit operator Rect((global::Quaratia.Geometry.Vector2D Item1, global::Geometry.Size2D Item2) a)
         {
             return new Rect(a.Item1, a.Item2);
         }
@@ -397,19 +397,19 @@ namespace Geometry
         {
             return new Rect(a.Location - b.Location, a.Size - b.Size);
         }
-        public static Rect operator +(Rect a, xAPw.dAPE b)
+        public static Rect operator +(Rect a, global::Quaratia.Geometry.Vector2D b)
         {
             return new Rect(a.Location + b, a.Size);
         }
-        public static Rect operator -(Rect a, xAPw.dAPE b)
+        public static Rect operator -(Rect a, global::Quaratia.Geometry.Vector2D b)
         {
             return new Rect(a.Location - b, a.Size);
         }
-        public static Rect operator +(Rect a, lMNp.XMN2 b)
+        public static Rect operator +(Rect a, global::Geometry.Size2D b)
         {
             return new Rect(a.Location, a.Size + b);
         }
-        public static Rect operator -(Rect a, lMNp.XMN2 b)
+        public static Rect operator -(Rect a, global::Geometry.Size2D b)
         {
             return new Rect(a.Location, a.Size - b);
         }
@@ -417,11 +417,11 @@ namespace Geometry
         /// This moves the location back by b.Left and b.Top, and grows the size by b.Width and
         /// b.Height. The subtraction operator below reverses it exactly.
         /// </summary>
-        public static Rect operator +(Rect a, BAW8.OAW4 b)
+        public static Rect operator +(Rect a, BAW8.BoundingBox b)
         {
             return new Rect(a.Left - b.Left, a.Top - b.Top, a.Width + b.Width, a.Height + b.Height);
         }
-        public static Rect operator -(Rect a, BAW8.OAW4 b)
+        public static Rect operator -(Rect a, BAW8.BoundingBox b)
         {
             return new Rect(a.Left + b.Left, a.Top + b.Top, a.Width - b.Width, a.Height - b.Height);
         }
@@ -497,16 +497,16 @@ namespace Geometry
             }
             return new Rect(left, top, Width, Height);
         }
-        public Rect WithSizeMin(lMNp.XMN2 size)
+        public Rect WithSizeMin(global::Geometry.Size2D size)
         {
-            xAPw.dAPE location = Location;
-            lMNp.XMN2 current = Size;
+            global::Quaratia.Geometry.Vector2D location = Location;
+            global::Geometry.Size2D current = Size;
             return new Rect(location, current.GMcg(size));
         }
-        public Rect WithSizeMax(lMNp.XMN2 size)
+        public Rect WithSizeMax(global::Geometry.Size2D size)
         {
-            xAPw.dAPE location = Location;
-            lMNp.XMN2 current = Size;
+            global::Quaratia.Geometry.Vector2D location = Location;
+            global::Geometry.Size2D current = Size;
             return new Rect(location, current.EMcN(size));
         }
         /// <summary>
@@ -555,15 +555,15 @@ namespace Geometry
         {
             return new Rect(tVuE.XVuG.XVu7(X), tVuE.XVuG.XVu7(Y), tVuE.XVuG.XVu7(Width), tVuE.XVuG.XVu7(Height));
         }
-        public NA5v.GA5f Offset(xAPw.dAPE offset)
+        public NA5v.GA5f Offset(global::Quaratia.Geometry.Vector2D offset)
         {
             return this + offset;
         }
-        public NA5v.GA5f ResizeShape(lMNp.XMN2 delta, Position anchor)
+        public NA5v.GA5f ResizeShape(global::Geometry.Size2D delta, Position anchor)
         {
             return Resize(delta, anchor);
         }
-        public Rect Resize(lMNp.XMN2 delta, Position anchor)
+        public Rect Resize(global::Geometry.Size2D delta, Position anchor)
         {
             // The anchor point stays fixed while the size changes. The rect grows or shrinks by
             // delta, then shifts back by how far the anchor moved. For example, (0,0,10,10) with
@@ -578,11 +578,11 @@ namespace Geometry
         }
         public Rect ExtendToOrigin()
         {
-            xAPw.dAPE location = Location;
+            global::Quaratia.Geometry.Vector2D location = Location;
             // The location is passed through RAPK and then used as a resize delta with BottomRight
             // anchored. The bottom-right corner therefore stays where it is while the size changes
             // by that amount.
-            return Resize(location.RAPK(), Position.BottomRight);
+            return Resize(location.ToSize(), Position.BottomRight);
         }
         public static bool operator ==(Rect a, Rect b)
         {
@@ -643,12 +643,12 @@ namespace Geometry
         {
             return string.Format(lLQ0.ELQe.ULf1(514456), new object[]{X, Y, Width, Height});
         }
-        public bool Contains(xAPw.dAPE point)
+        public bool Contains(global::Quaratia.Geometry.Vector2D point)
         {
             // The trailing true is passed for both axes, so X and Y follow the same boundary rule.
             return tVuE.XVuG.WVKx(point.X, Left, Right, true) && tVuE.XVuG.WVKx(point.Y, Top, Bottom, true);
         }
-        public xAPw.dAPE ToUnit(xAPw.dAPE point)
+        public global::Quaratia.Geometry.Vector2D ToUnit(global::Quaratia.Geometry.Vector2D point)
         {
             // Each coordinate is divided by the size only and the location is not subtracted, so
             // the point must already be relative to this rect.
@@ -675,7 +675,7 @@ namespace Geometry
                 return 0d;
             }
         }
-        public xAPw.dAPE Pivot
+        public global::Quaratia.Geometry.Vector2D Pivot
         {
             get
             {
@@ -798,7 +798,7 @@ namespace Geometry
             }
             return Contains(other.BottomRight);
         }
-        public bool IntersectsSegment(xAPw.dAPE start, xAPw.dAPE end)
+        public bool IntersectsSegment(global::Quaratia.Geometry.Vector2D start, global::Quaratia.Geometry.Vector2D end)
         {
             bool startLeft = start.X <= Left;
             bool endLeft = end.X <= Left;
@@ -849,7 +849,7 @@ namespace Geometry
             double dy = end.Y - start.Y;
             double y1;
             double y2;
-            if (start.JAPP(end))
+            if (start.YEquals(end))
             {
                 if (startAbove | startBelow)
                 {
@@ -867,12 +867,12 @@ namespace Geometry
             tVuE.XVuG.wVKj(x1, x2, out double xMin, out double xMax);
             return RangesOverlap(yMax, yMin, xMax, xMin);
         }
-        public Rect MapUnitRect(xAPw.dAPE origin, xAPw.dAPE extent)
+        public Rect MapUnitRect(global::Quaratia.Geometry.Vector2D origin, global::Quaratia.Geometry.Vector2D extent)
         {
             JVKG.kVK3 transform = Transform;
-            xAPw.dAPE start = transform * origin;
-            xAPw.dAPE end = transform * (xAPw.dAPE.EA5j + extent);
-            return new Rect(start, new lMNp.XMN2(end.X - start.X, end.Y - start.Y));
+            global::Quaratia.Geometry.Vector2D start = transform * origin;
+            global::Quaratia.Geometry.Vector2D end = transform * (global::Quaratia.Geometry.Vector2D.One + extent);
+            return new Rect(start, new global::Geometry.Size2D(end.X - start.X, end.Y - start.Y));
         }
         /// <summary>
         /// More than one flag can be set. A rect equal to other within the tolerance returns all

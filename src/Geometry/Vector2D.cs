@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Quaratia.Platform;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using G2e;
 using gxqi;
 using PUi;
@@ -33,6 +33,12 @@ namespace Geometry
 		private double x;
 
 		private double y;
+
+		public Vector2D(double x, double y)
+		{
+			this.x = x;
+			this.y = y;
+		}
 
 		public double X
 		{
@@ -525,11 +531,19 @@ namespace Geometry
 			return left.X * right.Y - left.Y * right.X;
 		}
 
-		public static Vector2D operator *(qU0.pUt matrix, Vector2D vector)
+		/// <summary>
+		/// The 2D cross product, as the ^ operator gives it: near-zero operands give exactly 0.
+		/// </summary>
+		public double Cross(Vector2D other)
+		{
+			return this ^ other;
+		}
+
+		public static Vector2D operator *(global::Geometry.AffineTransform matrix, Vector2D vector)
 		{
 			// The third term in each component does not depend on the vector, so it acts as a
 			// translation.
-			return new Vector2D(vector.X * matrix.LTJm() + vector.Y * matrix.FTJJ() + matrix.yTJg(), vector.X * matrix.WTJ4() + vector.Y * matrix.tTJx() + matrix.oTJ3());
+			return new Vector2D(vector.X * matrix.M11() + vector.Y * matrix.M12() + matrix.OffsetX(), vector.X * matrix.M21() + vector.Y * matrix.M22() + matrix.OffsetY());
 		}
 
 		/// <summary>
@@ -557,42 +571,42 @@ namespace Geometry
 			return num * num / (LengthSquared() * other.LengthSquared());
 		}
 
-		public static qU0.pUt CreateRotation(Vector2D center, double sin, double cos)
+		public static global::Geometry.AffineTransform CreateRotation(Vector2D center, double sin, double cos)
 		{
 			// The rotation carries a +center offset and the translation carries -center, so the
 			// turn happens about center rather than the origin.
-			qU0.pUt rotation = default(qU0.pUt);
-			rotation.XTJW(cos);
-			rotation.vTJa(cos);
-			rotation.nTJu(0.0 - sin);
-			rotation.CTJO(sin);
-			rotation.QTJP(center.X);
-			rotation.yTJ1(center.Y);
-			qU0.pUt translation = default(qU0.pUt);
-			translation.XTJW(1.0);
-			translation.nTJu(0.0);
-			translation.CTJO(0.0);
-			translation.vTJa(1.0);
-			translation.QTJP(0.0 - center.X);
-			translation.yTJ1(0.0 - center.Y);
-			return rotation.XTJT(translation);
+			global::Geometry.AffineTransform rotation = default(global::Geometry.AffineTransform);
+			rotation.SetM11(cos);
+			rotation.SetM22(cos);
+			rotation.SetM12(0.0 - sin);
+			rotation.SetM21(sin);
+			rotation.SetOffsetX(center.X);
+			rotation.SetOffsetY(center.Y);
+			global::Geometry.AffineTransform translation = default(global::Geometry.AffineTransform);
+			translation.SetM11(1.0);
+			translation.SetM12(0.0);
+			translation.SetM21(0.0);
+			translation.SetM22(1.0);
+			translation.SetOffsetX(0.0 - center.X);
+			translation.SetOffsetY(0.0 - center.Y);
+			return rotation.Multiply(translation);
 		}
 
-		public static qU0.pUt CreateAxisScale(Vector2D axisX, Vector2D axisY, double scaleX, double scaleY)
+		public static global::Geometry.AffineTransform CreateAxisScale(Vector2D axisX, Vector2D axisY, double scaleX, double scaleY)
 		{
-			qU0.pUt basis = default(qU0.pUt);
-			basis.XTJW(axisX.X);
-			basis.nTJu(axisY.X);
-			basis.CTJO(axisX.Y);
-			basis.vTJa(axisY.Y);
-			qU0.pUt inverse = basis.zTJ0();
-			qU0.pUt scale = default(qU0.pUt);
-			scale.XTJW(scaleX);
-			scale.nTJu(0.0);
-			scale.CTJO(0.0);
-			scale.vTJa(scaleY);
-			qU0.pUt result = basis.XTJT(scale);
-			return result.XTJT(inverse);
+			global::Geometry.AffineTransform basis = default(global::Geometry.AffineTransform);
+			basis.SetM11(axisX.X);
+			basis.SetM12(axisY.X);
+			basis.SetM21(axisX.Y);
+			basis.SetM22(axisY.Y);
+			global::Geometry.AffineTransform inverse = basis.Invert();
+			global::Geometry.AffineTransform scale = default(global::Geometry.AffineTransform);
+			scale.SetM11(scaleX);
+			scale.SetM12(0.0);
+			scale.SetM21(0.0);
+			scale.SetM22(scaleY);
+			global::Geometry.AffineTransform result = basis.Multiply(scale);
+			return result.Multiply(inverse);
 		}
 	}
 }

@@ -9,9 +9,9 @@ namespace GfF
     /// </summary>
     public abstract class QuaratiaValueControl : oOIL.zOIq, SQ4.qQ5
     {
-        protected readonly pIyO.UIyU eventHandlerList;
+        protected readonly pIyO.SimpleWeakEvent eventHandlerList;
 
-        protected readonly pIyO.UIyU textChangedPopulator;
+        protected readonly pIyO.SimpleWeakEvent textChangedPopulator;
 
         protected bool background;
 
@@ -26,8 +26,8 @@ namespace GfF
             // Runs before any field is initialised, as in the text-box editor.
             dLvA.DLvO.MTTr();
 
-            eventHandlerList = new pIyO.UIyU();
-            textChangedPopulator = new pIyO.UIyU();
+            eventHandlerList = new pIyO.SimpleWeakEvent();
+            textChangedPopulator = new pIyO.SimpleWeakEvent();
 
             Name = name;
         }
@@ -79,7 +79,7 @@ namespace GfF
         /// </summary>
         public void RaiseTextChanged(EventArgs e)
         {
-            textChangedPopulator.vIyi(this, e);
+            textChangedPopulator.Raise(this, e);
         }
 
         public abstract object GetValue();

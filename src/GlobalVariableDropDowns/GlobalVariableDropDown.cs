@@ -41,7 +41,7 @@ namespace GlobalVariableDropDowns
 			Eff.wfO editLink = new Eff.wfO(hVv.VV2.DT1g("log.cs.console.clear"), ControlSize.Small, false, true, ControlContext.Panel);
 			editLink.Link = true;
 			editLink.msQ7(ControlContext.PanelExt);
-			editLink.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 6.0));
+			editLink.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 6.0));
 			editLink.osDP(new EventHandler<C20.a2t>(this.OnEditVariablesClicked));
 
 			wfu.Ofq scrollViewer = new wfu.Ofq();
@@ -53,7 +53,7 @@ namespace GlobalVariableDropDowns
 			spacer.Gsoz(1.0);
 			spacer.Height = 1.0;
 			spacer.tCsB("row");
-			Tto.ftY linkHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Baseline, default(QxQd.SxQx));
+			Tto.JnPProvider linkHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Baseline, default(global::Quaratia.RectD));
 			linkHost.Content = editLink;
 			footer.ks7M(new GnV.JnP[]
 			{
@@ -90,7 +90,7 @@ namespace GlobalVariableDropDowns
 			{
 				return;
 			}
-			this.cMGL.Content.Size = new cxuS.UxuM(300.0, 400.0);
+			this.cMGL.Content.Size = new global::Quaratia.SizeD(300.0, 400.0);
 			int extraHeight = 110;
 			// Height is the list height plus 110 for the footer, capped at 400; a 350 list gives
 			// min(460, 400) = 400.
@@ -101,7 +101,7 @@ namespace GlobalVariableDropDowns
 			double width = preferredWidth.HasValue
 				? preferredWidth.GetValueOrDefault()
 				: Math.Max(this.GMGc().gsxe().Width, 210.0);
-			content.Size = new cxuS.UxuM(width, height);
+			content.Size = new global::Quaratia.SizeD(width, height);
 			this.GMGc().Show();
 			this.iMGV().mCDS();
 		}

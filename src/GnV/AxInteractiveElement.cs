@@ -34,7 +34,7 @@ namespace GnV
 					return null;
 				}
 
-				return this.BackgroundDrawingColor.MCx1((nxqb.SxqR)this.asoC(), false);
+				return this.BackgroundDrawingColor.MCx1((nxqb.IPointQuad)this.asoC(), false);
 			}
 		}
 
@@ -77,16 +77,16 @@ namespace GnV
 				Ix7j.jx7C graphics = e.uvkq();
 				yxAb.GxAR brush = this.Background;
 
-				rxAc.FxAB rect;
+				rxAc.PathData rect;
 				if (this.is7H() == Quaratia.Platform.BorderStyle.FixedSingle)
 				{
 					// Fill and border share one rectangle so the border follows the same rounded
 					// outline as the fill.
-					rect = rxAc.FxAB.cmci(this.asoC(), new QxQd.SxQx(1d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
+					rect = rxAc.PathData.cmci(this.asoC(), new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
 				}
 				else
 				{
-					rect = rxAc.FxAB.cmci(this.asoC(), new QxQd.SxQx(0d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
+					rect = rxAc.PathData.cmci(this.asoC(), new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, this.CornerRadius);
 				}
 
 				// Background is null for a transparent color, and the fill is then skipped.
@@ -330,7 +330,7 @@ namespace GnV
 					// the field changes.
 					if (this.Hsoq())
 					{
-						nvU.jvX.Nv3v().VCtP(QsF4);
+						AppRuntime.AppHost.Services.VCtP(QsF4);
 					}
 				}
 			}
@@ -471,7 +471,7 @@ namespace GnV
 			this.Host.vsF2(item);
 		}
 
-		public void ShowPopupAt(Vxq4.vxqL location, yxTX.GxTp popup)
+		public void ShowPopupAt(global::Geometry.Vector2D location, yxTX.GxTp popup)
 		{
 			this.Host.BsFp(this, location, popup);
 		}

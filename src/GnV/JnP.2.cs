@@ -118,7 +118,7 @@ namespace GnV
 			var location = xsHq.dsDU(vsHu);
 			// The hint is placed at the item's point for vsHu, shifted by the offset from
 			// nvU.jvX.kv34().
-			host.HCEr(xsHq, location + nvU.jvX.kv34().yvNc(), xsHq.ToolTip);
+			host.HCEr(xsHq, location + AppRuntime.AppHost.Assets.yvNc(), xsHq.ToolTip);
 
 			// The shown flag is set before the timer is rearmed so the next tick is taken as the
 			// auto-pop timeout.

@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using nvU;
+using AppRuntime;
 using QvZ;
 using rVz;
 using System.Collections.Generic;
@@ -274,10 +274,10 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to add to the event, or method to be added</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void zs9w(EventHandler<pvQ.PvA> handler)
+		public void zs9w(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.psHV == null) {
-				this.psHV = new M3A.G3d<pvQ.PvA>();
+				this.psHV = new M3A.G3d<pvQ.DragDropEventArgs>();
 			}
 			this.psHV.Add(handler, true);
 		}
@@ -287,9 +287,9 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to remove from the event</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Ws9t(EventHandler<pvQ.PvA> handler)
+		public void Ws9t(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.psHV;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.psHV;
 			if (handlers == null) {
 				return;
 			}
@@ -301,10 +301,10 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to add to the event, or method to be added</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Qs9M(EventHandler<pvQ.PvA> handler)
+		public void Qs9M(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.YsH2 == null) {
-				this.YsH2 = new M3A.G3d<pvQ.PvA>();
+				this.YsH2 = new M3A.G3d<pvQ.DragDropEventArgs>();
 			}
 			this.YsH2.Add(handler, true);
 		}
@@ -314,9 +314,9 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to remove from the event</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Ws9y(EventHandler<pvQ.PvA> handler)
+		public void Ws9y(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.YsH2;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.YsH2;
 			if (handlers == null) {
 				return;
 			}
@@ -328,10 +328,10 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to add to the event, or method to be added</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Bs90(EventHandler<pvQ.PvA> handler)
+		public void Bs90(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.vsHf == null) {
-				this.vsHf = new M3A.G3d<pvQ.PvA>();
+				this.vsHf = new M3A.G3d<pvQ.DragDropEventArgs>();
 			}
 			this.vsHf.Add(handler, true);
 		}
@@ -341,9 +341,9 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to remove from the event</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Ws9v(EventHandler<pvQ.PvA> handler)
+		public void Ws9v(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.vsHf;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.vsHf;
 			if (handlers == null) {
 				return;
 			}
@@ -382,10 +382,10 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to add to the event, or method to be added</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Os9J(EventHandler<pvQ.PvA> handler)
+		public void Os9J(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.ssHe == null) {
-				this.ssHe = new M3A.G3d<pvQ.PvA>();
+				this.ssHe = new M3A.G3d<pvQ.DragDropEventArgs>();
 			}
 			this.ssHe.Add(handler, true);
 		}
@@ -395,9 +395,9 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to remove from the event</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void gs9u(EventHandler<pvQ.PvA> handler)
+		public void gs9u(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.ssHe;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.ssHe;
 			if (handlers == null) {
 				return;
 			}
@@ -409,10 +409,10 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to add to the event, or method to be added</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Ks94(EventHandler<pvQ.PvA> handler)
+		public void Ks94(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.SsHc == null) {
-				this.SsHc = new M3A.G3d<pvQ.PvA>();
+				this.SsHc = new M3A.G3d<pvQ.DragDropEventArgs>();
 			}
 			this.SsHc.Add(handler, true);
 		}
@@ -422,9 +422,9 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to remove from the event</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void es9O(EventHandler<pvQ.PvA> handler)
+		public void es9O(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.SsHc;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.SsHc;
 			if (handlers == null) {
 				return;
 			}
@@ -436,10 +436,10 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to add to the event, or method to be added</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void As9x(EventHandler<pvQ.PvA> handler)
+		public void As9x(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.dsHN == null) {
-				this.dsHN = new M3A.G3d<pvQ.PvA>();
+				this.dsHN = new M3A.G3d<pvQ.DragDropEventArgs>();
 			}
 			this.dsHN.Add(handler, true);
 		}
@@ -449,9 +449,9 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to remove from the event</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Os9a(EventHandler<pvQ.PvA> handler)
+		public void Os9a(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.dsHN;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.dsHN;
 			if (handlers == null) {
 				return;
 			}
@@ -463,10 +463,10 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to add to the event, or method to be added</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Ts9g(EventHandler<pvQ.PvA> handler)
+		public void Ts9g(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
 			if (this.rsHS == null) {
-				this.rsHS = new M3A.G3d<pvQ.PvA>();
+				this.rsHS = new M3A.G3d<pvQ.DragDropEventArgs>();
 			}
 			this.rsHS.Add(handler, true);
 		}
@@ -476,9 +476,9 @@ namespace GnV
 		/// </summary>
 		/// <param name="handler">Handler to remove from the event</param>
 		[System.Runtime.CompilerServices.SpecialName]
-		public void Vs9P(EventHandler<pvQ.PvA> handler)
+		public void Vs9P(EventHandler<pvQ.DragDropEventArgs> handler)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.rsHS;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.rsHS;
 			if (handlers == null) {
 				return;
 			}
@@ -488,9 +488,9 @@ namespace GnV
 		/// <summary>
 		/// Raises the CustomAction event
 		/// </summary>
-		protected internal virtual void mCR4(pvQ.PvA e)
+		protected internal virtual void mCR4(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.rsHS;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.rsHS;
 			if (handlers == null) {
 				return;
 			}
@@ -500,7 +500,7 @@ namespace GnV
 		/// <summary>
 		/// Raises the GotFocus event
 		/// </summary>
-		protected internal void IsD9(pvQ.PvA e)
+		protected internal void IsD9(pvQ.DragDropEventArgs e)
 		{
 			// The GotFocus list is a qVm that stores plain EventHandler delegates, unlike the
 			// other focus lists, yet it is raised here with a pvQ.PvA argument.
@@ -514,9 +514,9 @@ namespace GnV
 		/// <summary>
 		/// Raises the ChangeBounds event
 		/// </summary>
-		protected internal virtual void yCRA(pvQ.PvA e)
+		protected internal virtual void yCRA(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.dsHN;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.dsHN;
 			if (handlers == null) {
 				return;
 			}
@@ -526,9 +526,9 @@ namespace GnV
 		/// <summary>
 		/// Raises the GainFocus event
 		/// </summary>
-		protected internal void tsDH(pvQ.PvA e)
+		protected internal void tsDH(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.vsHf;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.vsHf;
 			if (handlers == null) {
 				return;
 			}
@@ -538,9 +538,9 @@ namespace GnV
 		/// <summary>
 		/// Raises the ChangeText event
 		/// </summary>
-		protected internal virtual void VCRD(pvQ.PvA e)
+		protected internal virtual void VCRD(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.ssHe;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.ssHe;
 			if (handlers == null) {
 				return;
 			}
@@ -550,9 +550,9 @@ namespace GnV
 		/// <summary>
 		/// Raises the LostFocus event
 		/// </summary>
-		protected internal void zsDF(pvQ.PvA e)
+		protected internal void zsDF(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.YsH2;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.YsH2;
 			if (handlers == null) {
 				return;
 			}
@@ -562,9 +562,9 @@ namespace GnV
 		/// <summary>
 		/// Raises the LoseFocus event
 		/// </summary>
-		protected internal void EsDV(pvQ.PvA e)
+		protected internal void EsDV(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.psHV;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.psHV;
 			if (handlers == null) {
 				return;
 			}
@@ -574,9 +574,9 @@ namespace GnV
 		/// <summary>
 		/// Raises the ChangeColor event
 		/// </summary>
-		protected internal virtual void NCRP(pvQ.PvA e)
+		protected internal virtual void NCRP(pvQ.DragDropEventArgs e)
 		{
-			M3A.G3d<pvQ.PvA> handlers = this.SsHc;
+			M3A.G3d<pvQ.DragDropEventArgs> handlers = this.SsHc;
 			if (handlers == null) {
 				return;
 			}
@@ -637,14 +637,14 @@ namespace GnV
 			if (this.Host != null) {
 				return this.Host.ACE4(LineHeightOptions.Default);
 			}
-			return jvX.ev3i().QChJ(LineHeightOptions.Default);
+			return AppHost.ev3i().QChJ(LineHeightOptions.Default);
 		}
 
 		/// <summary>
 		/// The 10000 default width works as an effectively unbounded box for single-line
 		/// measurement.
 		/// </summary>
-		public static cxuS.UxuM AsDf(object text, object font, double maxWidth = 10000d, bool wrap = true)
+		public static global::Quaratia.SizeD AsDf(object text, object font, double maxWidth = 10000d, bool wrap = true)
 		{
 			return YwE.hwh.Ps6A(text, font, LineHeightOptions.Default, maxWidth, wrap);
 		}

@@ -50,8 +50,8 @@ namespace GnV
         {
             get
             {
-                cxuS.UxuM size = Size;
-                return size.OWJU(AbsoluteLocation);
+                global::Quaratia.SizeD size = Size;
+                return size.ToRect(AbsoluteLocation);
             }
         }
 
@@ -59,12 +59,12 @@ namespace GnV
         {
             get
             {
-                cxuS.UxuM size = Size;
-                return size.OWJU(PointToHost(Vxq4.vxqL.LWMP, true));
+                global::Quaratia.SizeD size = Size;
+                return size.ToRect(PointToHost(global::Geometry.Vector2D.Zero, true));
             }
         }
 
-        public Vxq4.vxqL AbsoluteLocation
+        public global::Geometry.Vector2D AbsoluteLocation
         {
             get
             {
@@ -79,7 +79,7 @@ namespace GnV
             }
         }
 
-        public Vxq4.vxqL PointToHost(Vxq4.vxqL point, bool applyHostOffset = true)
+        public global::Geometry.Vector2D PointToHost(global::Geometry.Vector2D point, bool applyHostOffset = true)
         {
             if (applyHostOffset && Host != null)
             {
@@ -90,7 +90,7 @@ namespace GnV
             return point + AbsoluteLocation;
         }
 
-        public Vxq4.vxqL PointToRoot(Vxq4.vxqL point, bool applyHostOffset = true)
+        public global::Geometry.Vector2D PointToRoot(global::Geometry.Vector2D point, bool applyHostOffset = true)
         {
             tn0.Vnt host = Host;
             if (host != null)
@@ -107,7 +107,7 @@ namespace GnV
             return PointToHost(point, applyHostOffset);
         }
 
-        public Vxq4.vxqL PointFromHost(Vxq4.vxqL point, bool applyHostOffset = true)
+        public global::Geometry.Vector2D PointFromHost(global::Geometry.Vector2D point, bool applyHostOffset = true)
         {
             if (applyHostOffset && Host != null)
             {
@@ -116,7 +116,7 @@ namespace GnV
             return point - AbsoluteLocation;
         }
 
-        public Vxq4.vxqL PointFromRoot(Vxq4.vxqL point)
+        public global::Geometry.Vector2D PointFromRoot(global::Geometry.Vector2D point)
         {
             tn0.Vnt host = Host;
             if (host != null)
@@ -132,14 +132,14 @@ namespace GnV
             return PointFromHost(point, true);
         }
 
-        public Vxq4.vxqL PointToScreen(Vxq4.vxqL point)
+        public global::Geometry.Vector2D PointToScreen(global::Geometry.Vector2D point)
         {
             // Host is dereferenced without a check, so this and PointFromScreen need the element
             // to be attached to a host.
             return Host.lCEW(PointToHost(point, true));
         }
 
-        public Vxq4.vxqL PointFromScreen(Vxq4.vxqL point)
+        public global::Geometry.Vector2D PointFromScreen(global::Geometry.Vector2D point)
         {
             return PointFromHost(Host.XCEg(point), true);
         }
@@ -197,11 +197,11 @@ namespace GnV
         {
             get
             {
-                return new gxqi.Qxqy(Vxq4.vxqL.LWMP, usH6);
+                return new gxqi.Qxqy(global::Geometry.Vector2D.Zero, usH6);
             }
         }
 
-        public cxuS.UxuM Size
+        public global::Quaratia.SizeD Size
         {
             get
             {
@@ -209,10 +209,10 @@ namespace GnV
             }
             set
             {
-                cxuS.UxuM oldSize = Size;
-                // The stored size is combined with cxuS.UxuM.gWu3 before the equality check, so a
+                global::Quaratia.SizeD oldSize = Size;
+                // The stored size is combined with global::Quaratia.SizeD.Zero before the equality check, so a
                 // request that ends up equal to the current size raises no resize and no repaint.
-                usH6 = value.xWJ6(cxuS.UxuM.gWu3);
+                usH6 = value.Max(global::Quaratia.SizeD.Zero);
                 if (usH6 == oldSize)
                 {
                     return;
@@ -231,12 +231,12 @@ namespace GnV
                 {
                     // The repaint area is taken from the old size combined with the new one, so
                     // after a shrink the area the element used to cover is redrawn as well.
-                    cs7O(new gxqi.Qxqy(Vxq4.vxqL.LWMP, oldSize.xWJ6(usH6)));
+                    cs7O(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, oldSize.Max(usH6)));
                 }
             }
         }
 
-        public cxuS.UxuM MinimumSize
+        public global::Quaratia.SizeD MinimumSize
         {
             get
             {
@@ -252,7 +252,7 @@ namespace GnV
             }
         }
 
-        public QxQd.SxQx Anchor
+        public global::Quaratia.RectD Anchor
         {
             get
             {
@@ -264,14 +264,14 @@ namespace GnV
                 {
                     // The old size is captured so that resize handlers get a change event even
                     // though the size itself does not change when only the anchor does.
-                    cxuS.UxuM oldSize = Size;
+                    global::Quaratia.SizeD oldSize = Size;
                     isHp = value;
                     OnResize(new Uvp.DvW(oldSize, Size));
                 }
             }
         }
 
-        public Vxq4.vxqL Location
+        public global::Geometry.Vector2D Location
         {
             get
             {
@@ -318,7 +318,7 @@ namespace GnV
             }
             set
             {
-                Location = new Vxq4.vxqL(value, Y);
+                Location = new global::Geometry.Vector2D(value, Y);
             }
         }
 
@@ -330,7 +330,7 @@ namespace GnV
             }
             set
             {
-                Location = new Vxq4.vxqL(X, value);
+                Location = new global::Geometry.Vector2D(X, value);
             }
         }
 
@@ -378,7 +378,7 @@ namespace GnV
                 // setter.
                 if (usH6.Width != value)
                 {
-                    Size = new cxuS.UxuM(value, Size.Height);
+                    Size = new global::Quaratia.SizeD(value, Size.Height);
                 }
             }
         }
@@ -393,7 +393,7 @@ namespace GnV
             {
                 if (usH6.Height != value)
                 {
-                    Size = new cxuS.UxuM(Size.Width, value);
+                    Size = new global::Quaratia.SizeD(Size.Width, value);
                 }
             }
         }
@@ -408,7 +408,7 @@ namespace GnV
             {
                 if (EsHr.Width != value)
                 {
-                    MinimumSize = new cxuS.UxuM(value, MinimumSize.Height);
+                    MinimumSize = new global::Quaratia.SizeD(value, MinimumSize.Height);
                 }
             }
         }
@@ -423,7 +423,7 @@ namespace GnV
             {
                 if (EsHr.Height != value)
                 {
-                    MinimumSize = new cxuS.UxuM(MinimumSize.Width, value);
+                    MinimumSize = new global::Quaratia.SizeD(MinimumSize.Width, value);
                 }
             }
         }

@@ -269,10 +269,10 @@ namespace GnV
 			// shrinks here.
 			if (vs8y())
 			{
-				cxuS.UxuM size = Size;
+				global::Quaratia.SizeD size = Size;
 				gxqi.Qxqy bounds = control.ms8t();
-				Vxq4.vxqL location = bounds.QChL();
-				cxuS.UxuM grownSize = size.xWJ6(location.YWhc());
+				global::Geometry.Vector2D location = bounds.QChL();
+				global::Quaratia.SizeD grownSize = size.Max(location.ToSize());
 				if (Size != grownSize)
 				{
 					Size = grownSize;
@@ -376,7 +376,7 @@ namespace GnV
 		public void PaintTo(jx7C graphics)
 		{
 			// Paint is clipped to a 32767 by 32767 area from the origin.
-			DoPaint(new rvy.pvb(graphics, new gxqi.Qxqy(Vxq4.vxqL.LWMP, 32767.0, 32767.0)));
+			DoPaint(new rvy.pvb(graphics, new gxqi.Qxqy(global::Geometry.Vector2D.Zero, 32767.0, 32767.0)));
 		}
 
 		internal void DoPaint(rvy.pvb args)

@@ -14,7 +14,7 @@ namespace GnV
         /// </summary>
         public virtual void zC19(JnP control, String text)
         {
-            var editor = nvU.jvX.Nv3v().tClf<tOu.COq>(false, null, false);
+            var editor = AppRuntime.AppHost.Services.tClf<tOu.ICachedVectorSource>(false, null, false);
             editor.kC1x(false, true, false, true);
             editor.Text = text;
             editor.wC1b(control.ds8I());
@@ -23,8 +23,8 @@ namespace GnV
             if (gridView != null) editor.Font = gridView.Font;
 
             // The popup is placed at the control's position plus two offsets added in turn.
-            gxqi.Qxqy location = control.asoC() + new cxuS.UxuM(EC4Y(), kC4a());
-            location = location + new Vxq4.vxqL(FC4i(), mC4e());
+            gxqi.Qxqy location = control.asoC() + new global::Quaratia.SizeD(EC4Y(), kC4a());
+            location = location + new global::Geometry.Vector2D(FC4i(), mC4e());
 
             var dialog = new GOm.vOw();
             dialog.fsOD(editor);
@@ -79,10 +79,10 @@ namespace GnV
 
         #region Events ...............................................................................................................................
 
-        protected virtual void vCET(Object sender, h2J.C2k e)
+        protected virtual void vCET(Object sender, h2J.VariableEventArgs e)
         {
             var dialog = (GOm.vOw)sender;
-            var editor = (tOu.COq)dialog.FsOb();
+            var editor = (tOu.ICachedVectorSource)dialog.FsOb();
             var control = dialog.LsoI();
             String originalText;
 
@@ -99,7 +99,7 @@ namespace GnV
             if (validator.HvgH()) return;
 
             fnN.xn3.TsF3<String>(control, ksFi, originalText);
-            e.FvgM(true);
+            e.Value = true;
         }
 
         private void OnEditDialogDone(Object sender, EventArgs e)
@@ -148,7 +148,7 @@ namespace GnV
             return false;
         }
 
-        public virtual JnP OCGe(ref Vxq4.vxqL a)
+        public virtual JnP OCGe(ref global::Geometry.Vector2D a)
         {
             return fnN.xn3.hsFK(QsHh, a);
         }

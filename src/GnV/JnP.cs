@@ -4,7 +4,7 @@ using System.Diagnostics;
 
 using Quaratia.Platform;
 
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 
 using M3A;
 
@@ -243,14 +243,14 @@ namespace GnV
         }
 
         /// <summary>
-        /// The same size, or UxuM.KWuK when none is given, goes to both oso8 and the Size setter.
+        /// The same size, or UxuM.Ten when none is given, goes to both oso8 and the Size setter.
         /// pageData is not used here.
         /// </summary>
         public static JnP CsDl(nxAg.NxAU? pageData = null, UxuM? size = null)
         {
             JnP to_return = new JnP();
-            to_return.oso8(size ?? UxuM.KWuK);
-            to_return.Size = size ?? UxuM.KWuK;
+            to_return.oso8(size ?? UxuM.Ten);
+            to_return.Size = size ?? UxuM.Ten;
 
             return to_return;
         }
@@ -277,12 +277,12 @@ namespace GnV
             EsHr = new UxuM(-1.0, -1.0);
             psHz = true;
             esFh = true;
-            FsFs = nvU.jvX.kv34().BvNx();
+            FsFs = AppRuntime.AppHost.Assets.BvNx();
             CsFm = wxDc.FxDB.bJku(53518);
             XsFB = wxDc.FxDB.bJku(32224);
             DsFk = new LPv<object, object>();
-            hsoM(nvU.jvX.kv34().rvN2());
-            sso0(nvU.jvX.kv34().hvN5());
+            hsoM(AppRuntime.AppHost.Assets.rvN2());
+            sso0(AppRuntime.AppHost.Assets.hvN5());
             Anchor = Quaratia.Platform.Position.TopLeft;
             hs7F(Quaratia.Platform.BorderStyle.None);
             rCEj(false);
@@ -445,7 +445,7 @@ namespace GnV
 
         private double RsHJ;
 
-        public static Vxq4.vxqL vsHu;
+        public static global::Geometry.Vector2D vsHu;
 
         private static JnP xsHq;
 
@@ -505,21 +505,21 @@ namespace GnV
 
         private rVz.qVm msHF;
 
-        private G3d<pvQ.PvA> psHV;
+        private G3d<pvQ.DragDropEventArgs> psHV;
 
-        private G3d<pvQ.PvA> YsH2;
+        private G3d<pvQ.DragDropEventArgs> YsH2;
 
-        private G3d<pvQ.PvA> vsHf;
+        private G3d<pvQ.DragDropEventArgs> vsHf;
 
         private rVz.qVm BsH5;
 
-        private G3d<pvQ.PvA> ssHe;
+        private G3d<pvQ.DragDropEventArgs> ssHe;
 
-        private G3d<pvQ.PvA> SsHc;
+        private G3d<pvQ.DragDropEventArgs> SsHc;
 
-        private G3d<pvQ.PvA> dsHN;
+        private G3d<pvQ.DragDropEventArgs> dsHN;
 
-        private G3d<pvQ.PvA> rsHS;
+        private G3d<pvQ.DragDropEventArgs> rsHS;
 
         protected Vnt TsHn;
 
@@ -531,9 +531,9 @@ namespace GnV
 
         private UxuM EsHr;
 
-        private QxQd.SxQx isHp;
+        private global::Quaratia.RectD isHp;
 
-        private Vxq4.vxqL QsHX;
+        private global::Geometry.Vector2D QsHX;
 
         private bool osHA;
 

@@ -7,7 +7,7 @@ using GnV;
 using I2Z;
 using M3A;
 using QvZ;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using wxDc;
 
 namespace Gnl
@@ -22,7 +22,7 @@ namespace Gnl
 
 		public Unr()
 		{
-			mouseDownLocation = vxqL.LWMP;
+			mouseDownLocation = vxqL.Zero;
 		}
 
 		public event EventHandler<a2t> Click
@@ -56,7 +56,7 @@ namespace Gnl
 
 		public void PerformClick()
 		{
-			OnClick(new a2t(vxqL.LWMP, vxqL.LWMP, AxMouseButtons.Left));
+			OnClick(new a2t(vxqL.Zero, vxqL.Zero, AxMouseButtons.Left));
 		}
 
 		public override void jCMY(EventArgs e)
@@ -150,7 +150,7 @@ namespace Gnl
 
 		internal void ResetPress()
 		{
-			mouseDownLocation = vxqL.LWMP;
+			mouseDownLocation = vxqL.Zero;
 			pressed = false;
 		}
 	}

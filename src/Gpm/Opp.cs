@@ -130,7 +130,7 @@ namespace Gpm
 
         protected override void UpdateEditors()
         {
-            AZb.eZV widget = (AZb.eZV)gG6N().fZq();
+            AZb.TargetNode widget = (AZb.TargetNode)gG6N().fZq();
             // The selected widget becomes the scroll target, and an empty selection clears it,
             // which disables the options through UpdateDirection().
             this.ScrollAction.TargetWidgetPath = (widget != null) ? widget.aOsL() : null;

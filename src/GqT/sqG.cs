@@ -9,7 +9,7 @@ public class sqG : Ruv.du2
     private yxTX.GxTp contextMenu;
     private bool stateFlag;
 
-    private bool CanHandleNode(tQX.VQp node)
+    private bool CanHandleNode(tQX.ElementBase node)
     {
         return true;
     }
@@ -43,7 +43,7 @@ public override Quaratia.Platform.CommandContext wCDK() {
         SetContextMenu(menu);
     }
 
-    public override yxTX.GxTp xCR9(tQX.VQp node)
+    public override yxTX.GxTp xCR9(tQX.ElementBase node)
     {
         var focused = QFi() as wqu.Eqq;
         // No menu is offered while the focused entry reports KtDu true.
@@ -71,7 +71,7 @@ public override Quaratia.Platform.CommandContext wCDK() {
         return GetContextMenu();
     }
 
-    protected internal override Ou9.euE dCDA(iFk.KFN source, fQd.wQx parent)
+    protected internal override Ou9.euE dCDA(iFk.TreeMapNode source, fQd.wQx parent)
     {
         var value = CCD8().J01S(source);
         var node = new wqu.Eqq();
@@ -95,17 +95,17 @@ public VJX.JJp GtuX() {
         return new Jr9.brh<Guid>();
     }
 
-    public override void xCRC(tQX.VQp node)
+    public override void xCRC(tQX.ElementBase node)
     {
-        DocumentSettings.V07Q(node.kCP7());
+        DocumentSettings.V07Q(node.GetId());
     }
 
-    public override void TCRV(tQX.VQp node)
+    public override void TCRV(tQX.ElementBase node)
     {
-        DocumentSettings.K07G(node.kCP7());
+        DocumentSettings.K07G(node.GetId());
     }
 
-    public override void JCDQ(S2p.i2D<acV.LcP> changes)
+    public override void JCDQ(S2p.ValueEventArgs<acV.LcP> changes)
     {
         base.JCDQ(changes);
     }
@@ -120,7 +120,7 @@ public VJX.JJp GtuX() {
         // The selection is restored before focus and anchor are set.
         bC25(selectedIds);
         // Only the vertical scroll is restored; the current horizontal offset from GCG9 is kept.
-        Host.rsFz(new Vxq4.vxqL(Host.GCG9().X, scrollY));
+        Host.rsFz(new global::Geometry.Vector2D(Host.GCG9().X, scrollY));
         AF5(focusedId);
         mFN(anchorId);
     }
@@ -227,7 +227,7 @@ public override bool tC26() {
         }
     }
 
-    public override List<tQX.VQp> XCDP()
+    public override List<tQX.ElementBase> XCDP()
     {
         EtDE();
         // With no owner of type YJv.oJ2, the starter annotation gets Guid.Empty as its owner.
@@ -244,7 +244,7 @@ public override bool tC26() {
         TH4(node);
         node.Indent = zt7K;
         // The starter entry always comes first, ahead of every entry the base class returns.
-        return new List<tQX.VQp> { node }.Concat(base.XCDP()).ToList();
+        return new List<tQX.ElementBase> { node }.Concat(base.XCDP()).ToList();
     }
 
     public void otun(YJv.oJ2 owner)
@@ -252,9 +252,9 @@ public override bool tC26() {
         foreach (var node in zHS().Cast<wqu.Eqq>()) node.gtum(owner);
     }
 
-    public tQX.VQp StuU()
+    public tQX.ElementBase StuU()
     {
-        tQX.VQp last;
+        tQX.ElementBase last;
         // Throws on an empty hVH, since Last has no element to return.
         hVH.Remove(last = hVH.Last());
         return last;
@@ -266,10 +266,10 @@ public override bool tC26() {
         {
             // Only controls whose Aes().Current is true get a frame.
             if (!control.Aes().Current) continue;
-            new rxAc.FxAB(2, Quaratia.Platform.BoxModel.BorderBox).Amce((nxqb.SxqR)control.ms8t());
+            new rxAc.PathData(2, Quaratia.Platform.BoxModel.BorderBox).Amce((nxqb.IPointQuad)control.ms8t());
             var brush = norratra.HtN.avcn().VvI6();
             // The frame is drawn 4 units higher than the control's ms8t value, with a width of 2.
-            canvas.JCyH(brush.lm7n(2), control.ms8t() - new cxuS.UxuM(0, 4));
+            canvas.JCyH(brush.lm7n(2), control.ms8t() - new global::Quaratia.SizeD(0, 4));
         }
     }
 
@@ -280,7 +280,7 @@ public override bool tC26() {
         base.DCDD(e);
     }
 
-    internal tQX.VQp dtuY(Guid annotationId)
+    internal tQX.ElementBase dtuY(Guid annotationId)
     {
         // Throws when no entry has this annotation id; every entry in hVH must be a wqu.Eqq.
         return hVH.First(n => ((wqu.Eqq)n).Annotation.EmsJ() == annotationId);

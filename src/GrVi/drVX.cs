@@ -111,7 +111,7 @@ namespace GrVi
             drVX.unNF = new JGO<Xrna>(100);
             drVX.DnN3 = new U3X<drVX>(18, null);
             drVX.RnNS = new JGO<lrb0>(100);
-            drVX.VnN5 = new JGO<FrbZ>(100);
+            drVX.VnN5 = new JGO<RadialGradient>(100);
         }
 
         public static U3X<drVX> xnNi;
@@ -122,6 +122,6 @@ namespace GrVi
 
         public static JGO<lrb0> RnNS;
 
-        public static JGO<FrbZ> VnN5;
+        public static JGO<RadialGradient> VnN5;
     }
 }

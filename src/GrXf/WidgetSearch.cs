@@ -104,7 +104,7 @@ namespace GrXf
 				CategoryResult categoryResult;
 				// The first widget seen for a category creates its group, so groups come out in
 				// first-seen order, not sorted.
-				if ((categoryResult = categoryDict.GetValueOrDefault(widget.GetCategory())) == null)
+				if ((categoryResult = (categoryDict.TryGetValue(widget.GetCategory(), out var found107) ? found107 : default)) == null)
 				{
 					Dictionary<Category, CategoryResult> dictionary = categoryDict;
 					Category category = widget.GetCategory();

@@ -14,9 +14,9 @@ namespace GradientEditing {
         private static readonly bxT8.rxTa RemoveCursor = bxT8.rxTa.Remove;
         private Gnl.Unr gradientBar;
         private Eff.wfO rotateButton;
-        internal nxqb.SxqR TargetBounds;
+        internal nxqb.IPointQuad TargetBounds;
         private readonly t78.U7a owner;
-        private Vxq4.vxqL[] points;
+        private global::Geometry.Vector2D[] points;
         private double radiusRatio = double.NaN;
 
         public GradientEditor(t78.U7a owner) {
@@ -26,28 +26,28 @@ namespace GradientEditing {
         }
 
         private void InitializeLayout() {
-            Size = new cxuS.UxuM(199d, 14d);
+            Size = new global::Quaratia.SizeD(199d, 14d);
             nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
             cshi(6d);
             gradientBar = new Gnl.Unr();
             Eff.wfO button = new Eff.wfO();
             button.Image = uvO.Hv0.rotate;
-            cxuS.UxuM buttonSize = new cxuS.UxuM(14d, 14d);
+            global::Quaratia.SizeD buttonSize = new global::Quaratia.SizeD(14d, 14d);
             Size = buttonSize;
             button.oso8(buttonSize);
             button.esGr(false);
             button.vsGA(false);
-            button.XsoH(new QxQd.SxQx(0d, 0d, 4d, 0d));
+            button.XsoH(new global::Quaratia.RectD(0d, 0d, 4d, 0d));
             rotateButton = button;
             rotateButton.osDP(new EventHandler<C20.a2t>(RotateButton_Click));
             ks7M(new GnV.JnP[] { gradientBar, rotateButton });
         }
 
         private void RotateButton_Click(object sender, C20.a2t e) {
-            Vxq4.vxqL center = (points[0] + points[1]) * 0.5;
-            Vxq4.vxqL halfAxis = center - points[0];
-            Vxq4.vxqL rotated = halfAxis.PWMw(true);
+            global::Geometry.Vector2D center = (points[0] + points[1]) * 0.5;
+            global::Geometry.Vector2D halfAxis = center - points[0];
+            global::Geometry.Vector2D rotated = halfAxis.Perpendicular(true);
             points[0] = center - rotated;
             points[1] = center + rotated;
             owner.tpT(LinearGradient);
@@ -126,12 +126,12 @@ namespace GradientEditing {
             rotateButton.ts8x(!hidden);
         }
 
-        public Vxq4.vxqL[] Points {
+        public global::Geometry.Vector2D[] Points {
             get {
                 return points;
             }
             set {
-                points = Wgh.zgc.vTqL<Vxq4.vxqL>(value);
+                points = Wgh.zgc.vTqL<global::Geometry.Vector2D>(value);
             }
         }
 
@@ -201,12 +201,12 @@ namespace GradientEditing {
             // the TargetBounds space and does not move any point; it reads points[2], so points
             // must already hold three points.
             if (measureRatio) {
-                qU0.pUt matrix = TargetBounds.RChr();
-                Vxq4.vxqL[] transformed = Wgh.zgc.vTqL<Vxq4.vxqL>(Wgh.zgc.Select<Vxq4.vxqL, Vxq4.vxqL>((IEnumerable<Vxq4.vxqL>)points, point => matrix * point));
-                Vxq4.vxqL radius = transformed[2] - transformed[0];
-                double radiusLength = radius.SWMM();
-                Vxq4.vxqL axis = transformed[1] - transformed[0];
-                radiusRatio = radiusLength / axis.SWMM();
+                global::Geometry.AffineTransform matrix = TargetBounds.RChr();
+                global::Geometry.Vector2D[] transformed = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>((IEnumerable<global::Geometry.Vector2D>)points, point => matrix * point));
+                global::Geometry.Vector2D radius = transformed[2] - transformed[0];
+                double radiusLength = radius.Length();
+                global::Geometry.Vector2D axis = transformed[1] - transformed[0];
+                radiusRatio = radiusLength / axis.Length();
                 return;
             }
             if (points == null || points.Length < 2) {
@@ -217,42 +217,42 @@ namespace GradientEditing {
             if (YUv.eU2.YTBk(radiusRatio) || YUv.eU2.lTBJ(radiusRatio, 1e-05)) {
                 radiusRatio = 1d;
             }
-            qU0.pUt transform = TargetBounds.RChr();
-            Vxq4.vxqL[] mapped = Wgh.zgc.vTqL<Vxq4.vxqL>(Wgh.zgc.Select<Vxq4.vxqL, Vxq4.vxqL>((IEnumerable<Vxq4.vxqL>)points, point => transform * point));
-            Vxq4.vxqL mappedAxis = mapped[1] - mapped[0];
+            global::Geometry.AffineTransform transform = TargetBounds.RChr();
+            global::Geometry.Vector2D[] mapped = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>((IEnumerable<global::Geometry.Vector2D>)points, point => transform * point));
+            global::Geometry.Vector2D mappedAxis = mapped[1] - mapped[0];
             // The focus lies on the perpendicular to the axis, measured from points[0] and scaled
             // by radiusRatio; with an axis of length 10 and a ratio of 0.5 it sits 5 units from
             // points[0].
-            Vxq4.vxqL offsetVector = mappedAxis.PWMw(true) * radiusRatio;
+            global::Geometry.Vector2D offsetVector = mappedAxis.Perpendicular(true) * radiusRatio;
             // The offset is built in the transformed space and mapped back through zTJ0 so the
             // ratio applies to on-screen distances rather than raw coordinates.
-            Vxq4.vxqL focus = transform.zTJ0() * (mapped[0] + offsetVector);
-            points = new Vxq4.vxqL[] { points[0], points[1], focus };
+            global::Geometry.Vector2D focus = transform.Invert() * (mapped[0] + offsetVector);
+            points = new global::Geometry.Vector2D[] { points[0], points[1], focus };
         }
 
-        public Gx7D.Ex7e LinearGradient {
+        public Gx7D.LinearGradient LinearGradient {
             get {
                 // Two or three points are accepted; a radial set of three still gives a linear
                 // axis from its first two.
                 if (points == null
-                    || (Wgh.zgc.Count<Vxq4.vxqL>((ICollection<Vxq4.vxqL>)points) != 2
-                        && Wgh.zgc.Count<Vxq4.vxqL>((ICollection<Vxq4.vxqL>)points) != 3)) {
-                    points = Wgh.zgc.vTqL<Vxq4.vxqL>(Gx7D.Ex7e.kmjE);
+                    || (Wgh.zgc.Count<global::Geometry.Vector2D>((ICollection<global::Geometry.Vector2D>)points) != 2
+                        && Wgh.zgc.Count<global::Geometry.Vector2D>((ICollection<global::Geometry.Vector2D>)points) != 3)) {
+                    points = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Gx7D.LinearGradient.kmjE);
                 }
-                Gx7D.Ex7e gradient = new Gx7D.Ex7e(new Vxq4.vxqL[] { points[0], points[1] });
+                Gx7D.LinearGradient gradient = new Gx7D.LinearGradient(new global::Geometry.Vector2D[] { points[0], points[1] });
                 gradient.cmAO(new List<QxQ9.WxQE>(Stops));
                 return gradient;
             }
         }
 
-        public Jx7p.xx7W RadialGradient {
+        public Jx7p.ThreePointGradient RadialGradient {
             get {
                 // Radial needs exactly three points (both axis ends and the focus), otherwise a
                 // default set replaces them.
-                if (points == null || Wgh.zgc.Count<Vxq4.vxqL>((ICollection<Vxq4.vxqL>)points) != 3) {
-                    points = Wgh.zgc.vTqL<Vxq4.vxqL>(Jx7p.xx7W.Rmj8);
+                if (points == null || Wgh.zgc.Count<global::Geometry.Vector2D>((ICollection<global::Geometry.Vector2D>)points) != 3) {
+                    points = Wgh.zgc.vTqL<global::Geometry.Vector2D>(Jx7p.ThreePointGradient.Rmj8);
                 }
-                Jx7p.xx7W gradient = new Jx7p.xx7W(points);
+                Jx7p.ThreePointGradient gradient = new Jx7p.ThreePointGradient(points);
                 gradient.cmAO(new List<QxQ9.WxQE>(Stops));
                 return gradient;
             }
@@ -365,7 +365,7 @@ namespace GradientEditing {
             if (e.lvgI() != Quaratia.Platform.AxMouseButtons.Left) {
                 return;
             }
-            Vxq4.vxqL location = e.yvgG();
+            global::Geometry.Vector2D location = e.yvgG();
             // The click position is converted with the same 11-pixel inset and 15-pixel margin the
             // handles use, and clamped to [0, 1].
             double offset = YUv.eU2.fTB9(StopHandle.OffsetFromPosition(location.X, gradientBar.Width), 0d, 1d);
@@ -423,11 +423,11 @@ namespace GradientEditing {
         private void GradientBar_Paint(object sender, rvy.pvb e) {
             Ix7j.jx7C graphics = e.uvkq();
             gxqi.Qxqy bounds = gradientBar.asoC();
-            rxAc.FxAB border = new rxAc.FxAB(1d, Quaratia.Platform.BoxModel.BorderBox);
-            border.Bmc6((nxqb.SxqR)bounds, 2d, Quaratia.Platform.Position.All);
+            rxAc.PathData border = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
+            border.Bmc6((nxqb.IPointQuad)bounds, 2d, Quaratia.Platform.Position.All);
             nxAg.NxAU background = nxAg.NxAU.kmFW();
             yxAb.GxAR backgroundBrush = background.Pm7S();
-            gxAW.VxAD gradientBrush = new gxAW.VxAD((nxqb.SxqR)bounds, 0d, Wgh.zgc.vTqL<QxQ9.WxQE>(Stops));
+            gxAW.VxAD gradientBrush = new gxAW.VxAD((nxqb.IPointQuad)bounds, 0d, Wgh.zgc.vTqL<QxQ9.WxQE>(Stops));
             graphics.gCy3(backgroundBrush, border);
             graphics.gCy3(gradientBrush, border);
         }
@@ -473,7 +473,7 @@ namespace GradientEditing {
                 double barWidth = editor.gradientBar.Width;
                 // 15 matches the margin in OffsetFromPosition, so an offset of 1 places the handle
                 // at the far right without overflowing the bar.
-                Location = new Vxq4.vxqL((barWidth - 15d) * Stop.umAQ(), 0d);
+                Location = new global::Geometry.Vector2D((barWidth - 15d) * Stop.umAQ(), 0d);
             }
 
             public override void lCMn(QvZ.Sv4 e) {
@@ -509,19 +509,19 @@ namespace GradientEditing {
                     draggedOut = false;
                     return;
                 }
-                Vxq4.vxqL screenPoint = vsDY(e.Location);
+                global::Geometry.Vector2D screenPoint = vsDY(e.Location);
                 Gnl.Unr bar = editor.gradientBar;
-                Vxq4.vxqL barPoint = bar.tsD6(screenPoint);
+                global::Geometry.Vector2D barPoint = bar.tsD6(screenPoint);
                 // Positions past the right limit are ignored rather than clamped, while the left
                 // side is clamped to 11, the offset-zero position.
                 if (barPoint.X <= bar.Width - 11d) {
                     barPoint.X = Math.Max(barPoint.X, 11d);
                     Stop.QmAG(OffsetFromPosition(barPoint.X, bar.Width));
                     screenPoint = bar.vsDY(barPoint);
-                    Vxq4.vxqL parentPoint = LsoI().tsD6(screenPoint);
+                    global::Geometry.Vector2D parentPoint = LsoI().tsD6(screenPoint);
                     // 11 is the same inset OffsetFromPosition subtracts, so the handle is drawn
                     // where its offset maps.
-                    Location = new Vxq4.vxqL(parentPoint.X - 11d, Location.Y);
+                    Location = new global::Geometry.Vector2D(parentPoint.X - 11d, Location.Y);
                     editor.SortStops();
                     editor.Ts74(false, false);
                     editor.InvalidateBar();
@@ -585,10 +585,10 @@ namespace GradientEditing {
                 } else {
                     bounds = asoC() - 2d;
                 }
-                bounds = bounds - new Vxq4.vxqL(0d, 1d);
-                rxAc.FxAB border = new rxAc.FxAB(0d, Quaratia.Platform.BoxModel.BorderBox);
-                border.AmcZ((nxqb.SxqR)bounds);
-                using (exQj.dxQC.km68(graphics, default(Vxq4.vxqL), double.NaN, double.NaN)) {
+                bounds = bounds - new global::Geometry.Vector2D(0d, 1d);
+                rxAc.PathData border = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
+                border.AmcZ((nxqb.IPointQuad)bounds);
+                using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN)) {
                     graphics.HCxV(0d, 0d, 4d, nxAg.NxAU.Black, true);
                     graphics.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA(), Selected ? 2.9 : 2.5), border);
                 }

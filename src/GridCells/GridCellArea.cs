@@ -9,7 +9,7 @@ namespace GridCells
         /// <summary>
         /// These are static descriptors shared by every instance, not per-cell values.
         /// </summary>
-        public static readonly Uw9<int> Row;
-        public static readonly Uw9<int> Column;
+        public static readonly Pair<int> Row;
+        public static readonly Pair<int> Column;
     }
 }

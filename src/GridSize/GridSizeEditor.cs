@@ -47,7 +47,7 @@ namespace GridSize
             row.zsCZ(5d);
 
             var layout = row;
-            layout.Es7T(new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(140070)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
+            layout.Es7T(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(140070)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
 
             var rowsBox = new R0q.G07(true);
             rowsBox.Width = 30d;
@@ -59,9 +59,9 @@ namespace GridSize
             rowsInput.pvXv(new System.EventHandler(OnRowsChanged));
             layout.Es7T(rowsInput, true);
 
-            var separator = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(140084)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            var separator = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(140084)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             // Left padding of five keeps the separator from touching the rows box.
-            separator.XsoH(new QxQd.SxQx(5d, 0d, 0d, 0d));
+            separator.XsoH(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
             layout.Es7T(separator, true);
 
             var columnsBox = new R0q.G07(true);

@@ -1,9 +1,9 @@
 using Quaratia.DocumentModel.Objects;
 using EAkj;
-using lMNp;
-using QA5e;
+using Size2D = global::Geometry.Size2D;
+using pA5n = global::Geometry.Rect;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using ELQe = lLQ0.ELQe;
 namespace Grlw
 {
@@ -32,7 +32,7 @@ grlm(DiagramObject, graphics, bounds, dLZ3());
 /// instead. The cast assumes the caller passes a TextRectObject.
 /// </summary>
 private static void DrawImage(object graphics, pA5n bounds, object widget) {
-SOWk.FOWa image = ((TextRectObject)widget).Image;
+SOWk.CacheableImageSource image = ((TextRectObject)widget).Image;
 if (image.COXx() && !image.WOXZ()) {
   // When the flag from qOXm is set the image fills the whole bounds, otherwise it is fitted and
   // centred.
@@ -81,7 +81,7 @@ if (vs != null)
       xAkT image_icon = pU1q.HU1M.horizontal_line_icon;
       // The icon box is narrowed by 7 in width before centring. For an icon 16 wide, a box 9 wide
       // is centred.
-      pA5n p4 = eAZd.PAZt.Center(new pA5n(bounds.Location, image_icon.Size - new XMN2(7.0, 0.0)), bounds);
+      pA5n p4 = eAZd.PAZt.Center(new pA5n(bounds.Location, image_icon.Size - new Size2D(7.0, 0.0)), bounds);
       gUig.yUir.MUiv(graphics, image_icon, p4, Quaratia.Platform.ButtonRenderState.Default);
       return;
     }
@@ -89,7 +89,7 @@ if (vs != null)
     {
       xAkT image_icon = pU1q.HU1M.vertical_line_icon;
       // Same as the horizontal line, but 7 is taken off the height.
-      pA5n p4 = eAZd.PAZt.Center(new pA5n(bounds.Location, image_icon.Size - new XMN2(0.0, 7.0)), bounds);
+      pA5n p4 = eAZd.PAZt.Center(new pA5n(bounds.Location, image_icon.Size - new Size2D(0.0, 7.0)), bounds);
       gUig.yUir.MUiv(graphics, image_icon, p4, Quaratia.Platform.ButtonRenderState.Default);
       return;
     }
@@ -101,7 +101,7 @@ if (vs != null)
   KABK.fABu theme = gUig.yUir.zUBD().BUgJ();
   CA2X.YA2W outline = CA2X.YA2W.YA2Z(null, vs.Shape, fitted, theme.VABz(1.0).Width, Quaratia.Platform.BoxModel.BorderBox, null, 0.0, false);
   outline.KFcY();
-  outline.xAp0(new rA2Q.vA2o((PAk1)graphics), gUig.yUir.zUBD().BUgJ().VABz(1.0), SOWk.FOWa.oOXu, null, false, false);
+  outline.xAp0(new rA2Q.vA2o((PAk1)graphics), gUig.yUir.zUBD().BUgJ().VABz(1.0), SOWk.CacheableImageSource.oOXu, null, false, false);
   return;
 }
 
@@ -146,7 +146,7 @@ if (widget is TextBox || widget is TextArea || widget is InlineFrame) {
 
 if (widget is vrN6.qrNR) {
   // Outline shifted down by 3 and shortened by 6 in height, so it keeps a 3 margin top and bottom.
-  AAfl.fAfK cs = AAfl.fAfK.JAf7(bounds + new dAPE(0.0, 3.0) - new XMN2(0.0, 6.0), 2.0, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+  AAfl.ShapePath cs = AAfl.ShapePath.JAf7(bounds + new dAPE(0.0, 3.0) - new Size2D(0.0, 6.0), 2.0, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
   ((PAk1)graphics).nFgu(gUig.yUir.zUBD().BUgJ().VABz(1.0), cs);
   return;
 }
@@ -155,8 +155,8 @@ if (widget is Screenshot) {
   ((PAk1)graphics).tFgK(gUig.yUir.zUBD().BUgJ().VABz(1.0), bounds);
   // Inset by 4 horizontally and 3 vertically on each side. A 20 by 16 cell gives a 12 by 10 inner
   // box.
-  pA5n inner = bounds + new dAPE(4.0, 3.0) - new XMN2(8.0, 6.0);
-  AAfl.fAfK ae = new AAfl.fAfK(1.0, Quaratia.Platform.BoxModel.BorderBox);
+  pA5n inner = bounds + new dAPE(4.0, 3.0) - new Size2D(8.0, 6.0);
+  AAfl.ShapePath ae = new AAfl.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
   ae.PAv9((NA5v.GA5f)inner, 2.0);
   ((PAk1)graphics).nFgu(gUig.yUir.zUBD().BUgJ().VABz(1.0), ae);
   return;
@@ -203,8 +203,8 @@ if (widget is Connector) {
   PAk1 g = (PAk1)graphics;
   // Two 9 by 4 boxes, top-left and offset by (7, 11), joined by a three-segment elbow from (4, 5)
   // down to (4, 8), across to (11, 8) and down to (11, 11).
-  g.tFgK(gUig.yUir.zUBD().BUgJ().VABz(1.0), new pA5n(bounds.Location + new dAPE(0.0, 1.0), new XMN2(9.0, 4.0)));
-  g.tFgK(gUig.yUir.zUBD().BUgJ().VABz(1.0), new pA5n(bounds.Location + new dAPE(7.0, 11.0), new XMN2(9.0, 4.0)));
+  g.tFgK(gUig.yUir.zUBD().BUgJ().VABz(1.0), new pA5n(bounds.Location + new dAPE(0.0, 1.0), new Size2D(9.0, 4.0)));
+  g.tFgK(gUig.yUir.zUBD().BUgJ().VABz(1.0), new pA5n(bounds.Location + new dAPE(7.0, 11.0), new Size2D(9.0, 4.0)));
   g.GFgX(gUig.yUir.zUBD().BUgJ().VABz(1.0), bounds.Location + new dAPE(4.0, 5.0), bounds.Location + new dAPE(4.0, 8.0));
   g.GFgX(gUig.yUir.zUBD().BUgJ().VABz(1.0), bounds.Location + new dAPE(4.0, 8.0), bounds.Location + new dAPE(11.0, 8.0));
   g.GFgX(gUig.yUir.zUBD().BUgJ().VABz(1.0), bounds.Location + new dAPE(11.0, 8.0), bounds.Location + new dAPE(11.0, 11.0));
@@ -222,7 +222,7 @@ if (dr == null) {
   B12G.C123.v128().fUiS((PAk1)graphics, bounds, (string)label);
   return;
 }
-kOSb.uOSj page = (kOSb.uOSj)dr.ReferredPage.rFrX().gODS(dr.ReferredPage.PackageId);
+kOSb.MasterBlobLink page = (kOSb.MasterBlobLink)dr.ReferredPage.rFrX().gODS(dr.ReferredPage.PackageId);
 // A page that cannot be resolved gets a fixed placeholder name rather than failing.
 string str = page == null ? ELQe.ULf1(66838) : page.nOSE();
 B12G.C123.v128().fUiS((PAk1)graphics, bounds, str);

@@ -33,7 +33,7 @@ namespace Grre
         /// Returns null when the active view is not an mj5 or has no editor, so callers must accept
         /// a null result.
         /// </summary>
-        protected HIz6.uIzR DrrS()
+        protected HIz6.TopLevelObjectList DrrS()
         {
             mj5 view = Client.OLnh() as mj5;
             if (view == null)

@@ -11,7 +11,7 @@ namespace GsO
 		private wOW.HO2      rbSelectedWidgets;
 		private wOW.HO2      rbSiblings;
 		private wOW.HO2      rbSiblingsAndDescendants;
-		private Yl3.BlG      _image;
+		private Yl3.ImageAsset      _image;
 		private bool         _automatic;
 		private IEnumerable<FRF.sR1> _selectedWidgets;
 		private IEnumerable<FRF.sR1> _affectedWidgets;
@@ -35,7 +35,7 @@ namespace GsO
 			previewImage.VYqC(new xrnm.wrnp(16d, 16d));
 			previewImage.EYqm(true);
 
-			var buttonsPanel = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
+			var buttonsPanel = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
 			buttonsPanel.VerticalAlignment = LayoutAlignment.Center;
 			buttonsPanel.eYL5(300d);
 
@@ -56,7 +56,7 @@ namespace GsO
 			var applyToGroup = new hC1.YCc();
 			applyToGroup.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(166436));
 
-			var applyToContainer = new lCS.nCn();
+			var applyToContainer = new lCS.RadioButtonSet();
 
 			var optionsLayout = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
 			optionsLayout.NYxC(5d);
@@ -119,7 +119,7 @@ namespace GsO
 
 		private void btnChoose_Click(object sender, P57.H55 e)
 		{
-			Yl3.BlG? chosen = uBJ.YBo.IO4d(false);
+			Yl3.ImageAsset? chosen = uBJ.YBo.IO4d(false);
 			if (!chosen.HasValue) return;
 			// Automatic is set only when the chosen value differs from the current one; cancelling
 			// or re-picking the same value leaves it untouched.
@@ -133,12 +133,12 @@ namespace GsO
 		private void btnReset_Click(object sender, P57.H55 e)
 		{
 			// Resetting to the value already shown is a no-op and does not set Automatic.
-			if (previewImage.oYY7() == Yl3.BlG.YYCz) return;
-			previewImage.dYYG(Yl3.BlG.YYCz);
+			if (previewImage.oYY7() == Yl3.ImageAsset.YYCz) return;
+			previewImage.dYYG(Yl3.ImageAsset.YYCz);
 			Automatic = true;
 		}
 
-		public Yl3.BlG Image
+		public Yl3.ImageAsset Image
 		{
 			get { return _image; }
 			set { _image = value; }

@@ -12,31 +12,31 @@ namespace Guides
 	/// </summary>
 	public static class GuideExtensions
 	{
-		public static IEnumerable<YYy> ForView(this IEnumerable<YYy> guides, object viewSetObject, object viewObject)
+		public static IEnumerable<RulerGuide> ForView(this IEnumerable<RulerGuide> guides, object viewSetObject, object viewObject)
 		{
 			var viewSet = (Cmq)viewSetObject;
 			var view = (Pma)viewObject;
 			return guides.Where((guide) => guide.n0kz(viewSet, view));
 		}
 
-		public static IEnumerable<YYy> ByOrientation(this IEnumerable<YYy> guides, bool vertical)
+		public static IEnumerable<RulerGuide> ByOrientation(this IEnumerable<RulerGuide> guides, bool vertical)
 		{
 			// The orientation is tested by a2K, so a guide that fails both tests is dropped under
 			// either flag.
 			return vertical ? guides.Where((guide) => a2K.Vertical(guide.Orientation)) : guides.Where((guide) => a2K.Horizontal(guide.Orientation));
 		}
 
-		public static IEnumerable<YYy> Regular(this IEnumerable<YYy> guides)
+		public static IEnumerable<RulerGuide> Regular(this IEnumerable<RulerGuide> guides)
 		{
 			return guides.Where((guide) => !guide.R03J());
 		}
 
-		public static IEnumerable<YYy> Adaptive(this IEnumerable<YYy> guides)
+		public static IEnumerable<RulerGuide> Adaptive(this IEnumerable<RulerGuide> guides)
 		{
 			return guides.Where((guide) => guide.V03O());
 		}
 
-		public static IEnumerable<YYy> Print(this IEnumerable<YYy> guides)
+		public static IEnumerable<RulerGuide> Print(this IEnumerable<RulerGuide> guides)
 		{
 			// Keeps only guides for which x03q() is true.
 			return guides.Where((guide) => guide.x03q());
@@ -46,7 +46,7 @@ namespace Guides
 		/// Gives positions relative to offset, for example a Value of 120 with an offset of 20
 		/// gives 100.
 		/// </summary>
-		public static IEnumerable<int> Values(this IEnumerable<YYy> guides, int offset = 0)
+		public static IEnumerable<int> Values(this IEnumerable<RulerGuide> guides, int offset = 0)
 		{
 			return guides.Select((guide) => guide.Value - offset);
 		}

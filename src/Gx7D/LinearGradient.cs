@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using QxQ9;
 using LxQh;
 using exQj;
@@ -18,7 +18,7 @@ namespace Gx7D
     public partial class LinearGradient : LxQh.JxQc
     {
         /// <summary>Ramp reference points. First is the center, second is the end point.</summary>
-        public static Vxq4.vxqL[] DefaultPoints = new[] { new vxqL(0.5, 0.0), new vxqL(0.5, 1.0) };
+        public static global::Geometry.Vector2D[] DefaultPoints = new[] { new vxqL(0.5, 0.0), new vxqL(0.5, 1.0) };
 
         /// <summary>
         /// Backing field for Length. ApplyLength resets it to NaN once the length has been turned
@@ -33,7 +33,7 @@ namespace Gx7D
             set { length = value; }
         }
 
-        public cxuS.UxuM ReferenceSize;
+        public global::Quaratia.SizeD ReferenceSize;
 
         public LinearGradient(params WxQE[] stops) : this()
         {
@@ -44,16 +44,16 @@ namespace Gx7D
         /// Only forwards to the base. The linear ramp keeps no extra point, unlike the three-point
         /// gradient.
         /// </summary>
-        public override void pCxd(Vxq4.vxqL[] points)
+        public override void pCxd(global::Geometry.Vector2D[] points)
         {
             base.pCxd(points);
         }
 
-        public override yxAb.GxAR MCx1(nxqb.SxqR frame, bool raw = false)
+        public override yxAb.GxAR MCx1(nxqb.IPointQuad frame, bool raw = false)
         {
             // Unless raw is set, the frame is passed through eChA before it becomes the shader's
             // bounds.
-            SxqR bounds = raw ? frame : frame.eChA();
+            IPointQuad bounds = raw ? frame : frame.eChA();
 
             return new VxAD(bounds, DmA4(), SmA3);
         }
@@ -112,14 +112,14 @@ namespace Gx7D
             return base.ToString() + DmA4().OT4v("", (current, stop) => current + Environment.NewLine + stop.ToString());
         }
 
-        public List<WxQE> ProjectStops(SxqR frame, out double angle)
+        public List<WxQE> ProjectStops(IPointQuad frame, out double angle)
         {
             vxqL center = frame.RChr() * Center;
             vxqL end = frame.RChr() * ImAi();
             return ProjectOnAxis(frame, center, end, DmA4(), out angle);
         }
 
-        public void ApplyLength(SxqR frame)
+        public void ApplyLength(IPointQuad frame)
         {
             if (YUv.eU2.YTBk(Length))
                 return;
@@ -128,8 +128,8 @@ namespace Gx7D
             // mapped back through the inverse frame transform.
             vxqL center, end;
             dxQC.tm6f(frame, Length, out center, out end);
-            qU0.pUt transform = frame.RChr();
-            qU0.pUt inverse = transform.zTJ0();
+            global::Geometry.AffineTransform transform = frame.RChr();
+            global::Geometry.AffineTransform inverse = transform.Invert();
             Center = inverse * center;
             GmAg(inverse * end);
             // Reset after use so the same length is not applied twice.
@@ -141,12 +141,12 @@ namespace Gx7D
             Qxqy bounds;
             // Projects onto ReferenceSize at the origin, or onto the default bounds when cWux
             // reports true.
-            if (!ReferenceSize.cWux())
-                bounds = new Qxqy(vxqL.LWMP, ReferenceSize);
+            if (!ReferenceSize.HasUndefined)
+                bounds = new Qxqy(vxqL.Zero, ReferenceSize);
             else
                 bounds = Qxqy.LWyF;
 
-            qU0.pUt transform = bounds.RChr();
+            global::Geometry.AffineTransform transform = bounds.RChr();
 
             var stops = ProjectOnAxis(bounds, transform * Center, transform * ImAi(), DmA4(), out angle);
             // The result is a copy whose stops are replaced. This gradient is left unchanged.
@@ -162,12 +162,12 @@ namespace Gx7D
             out double angle)
         {
             vxqL axis = end - start;
-            double axisLength = axis.GWMt();
+            double axisLength = axis.LengthSquared();
             // Dot products with the unnormalized axis measure the start and both corners along the
             // axis, relative to the frame center.
-            double startOffset = (start - ((nxqb.SxqR)frame).Center) * axis;
-            double firstCorner = (((nxqb.SxqR)frame).wChI() - ((nxqb.SxqR)frame).Center) * axis;
-            double secondCorner = (((nxqb.SxqR)frame).dCh9() - ((nxqb.SxqR)frame).Center) * axis;
+            double startOffset = (start - ((nxqb.IPointQuad)frame).Center) * axis;
+            double firstCorner = (((nxqb.IPointQuad)frame).wChI() - ((nxqb.IPointQuad)frame).Center) * axis;
+            double secondCorner = (((nxqb.IPointQuad)frame).dCh9() - ((nxqb.IPointQuad)frame).Center) * axis;
             // Half-width of the frame along the axis. If both corners project to zero, the
             // division below gives non-finite positions.
             double extent = Math.Max(Math.Abs(firstCorner), Math.Abs(secondCorner));

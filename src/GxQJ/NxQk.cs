@@ -6,7 +6,7 @@ using Gx7D;
 using Jx7p;
 using NxAU = nxAg.NxAU;
 using GxAR = yxAb.GxAR;
-using SxqR = nxqb.SxqR;
+using SxqR = nxqb.IPointQuad;
 using Qxqy = gxqi.Qxqy;
 
 namespace GxQJ
@@ -23,9 +23,9 @@ namespace GxQJ
 
         public static frO<Dxup> FirstPartCache;
 
-        public static frO<Ex7e> SecondPartCache;
+        public static frO<LinearGradient> SecondPartCache;
 
-        public static frO<xx7W> ThirdPartCache;
+        public static frO<ThreePointGradient> ThirdPartCache;
 
         /// <summary>
         /// The caches are created once per process and are shared by every paint instance.
@@ -35,8 +35,8 @@ namespace GxQJ
             NxQk.FillCache = new Rlk<NxQk>(20, null);
             NxQk.AlternateFillCache = new Rlk<NxQk>(18, null);
             NxQk.FirstPartCache = new frO<Dxup>(100);
-            NxQk.SecondPartCache = new frO<Ex7e>(100);
-            NxQk.ThirdPartCache = new frO<xx7W>(100);
+            NxQk.SecondPartCache = new frO<LinearGradient>(100);
+            NxQk.ThirdPartCache = new frO<ThreePointGradient>(100);
         }
 
         protected NxQk()

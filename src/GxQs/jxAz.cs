@@ -7,7 +7,7 @@ namespace GxQs
     using oP8;
     using System;
     using System.Collections.Generic;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
     using Wgh;
     using YUv;
 
@@ -203,7 +203,7 @@ namespace GxQs
                 FmSr = new sPq<double, double>((b as jxAz).AmY0, (b as jxAz).EmYv)
             };
             var pos = _trg.SmS9(c);
-            if (pos.vWMO())
+            if (pos.IsNaN())
             {
                 return new jxAz[] { };
             }
@@ -467,7 +467,7 @@ namespace GxQs
             var span = new vxqL(maxSpanX * xMag, maxSpanY * yMag);
             // Once the widest child span, scaled, is below the tolerance, further subdivision
             // cannot improve the answer and the best child here is returned.
-            if (toleranceSquare > span.GWMt())
+            if (toleranceSquare > span.LengthSquared())
             {
                 return nearest;
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using lxqe;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using YUv;
 using System.Linq;
 

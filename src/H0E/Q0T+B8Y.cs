@@ -680,7 +680,7 @@ namespace H0E
                 this.LOSZ(new DrxM.prxs(origin.X, y - 3d, this.fObQ.Width, 6d));
             }
 
-            public override CL3.fLG aFjX()
+            public override CL3.EditBase aFjX()
             {
                 return new Quaratia.DocumentModel.Objects.Table.ResizeCellsEdit(this.fObQ, null);
             }

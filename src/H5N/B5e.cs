@@ -8,9 +8,9 @@ using fraD;
 
 namespace H5N
 {
-    public class B5e : wFW.UF2, YFc.zFL, yF7.kF5
+    public class B5e : wFW.UF2, YFc.ITextBlock, yF7.kF5
     {
-        public B5e(System.Collections.Generic.IEnumerable<zFC.RFO> a, qrr0.BrrQ b = null)
+        public B5e(System.Collections.Generic.IEnumerable<zFC.InlineElement> a, qrr0.BrrQ b = null)
           : base(a, b)
         {
         }
@@ -19,10 +19,10 @@ namespace H5N
         /// Passes no style to the base; the given values are set afterwards.
         /// </summary>
         public B5e(
-          System.Collections.Generic.IEnumerable<zFC.RFO> a,
+          System.Collections.Generic.IEnumerable<zFC.InlineElement> a,
           AxStringAlignment b,
           double c = 0.0,
-          zalrevo.MreX d = null)
+          zalrevo.TextIndent d = null)
           : base(a, (qrr0.BrrQ) null)
         {
             this.HorizontalAlignment = b;
@@ -36,7 +36,7 @@ namespace H5N
         
         public double LineSpacing { get; set; }
 
-        public zalrevo.MreX ListInfo { get; set; }
+        public zalrevo.TextIndent ListInfo { get; set; }
 
         /// <summary>
         /// Only values present in the style are applied; absent ones keep the current settings.
@@ -51,13 +51,13 @@ namespace H5N
                 this.LineSpacing = (double) nvalue2;
             object svalue = a.ValueAsObject(PName.BULLETED_LIST);
             if (svalue != null)
-                this.ListInfo = (zalrevo.MreX) svalue;
+                this.ListInfo = (zalrevo.TextIndent) svalue;
             base.OFYx(a);
         }
 
         System.Collections.Generic.IEnumerable<yF7.kF5> yF7.kF5.Inlines => this.Inlines;
 
-        QFF.yF1 YFc.zFL.SFk9() => this.SFk9();
+        QFF.yF1 YFc.ITextBlock.SFk9() => this.SFk9();
 
         public System.Collections.Generic.IEnumerable<QFz.WFl> CqEN() => FHt.jHD.S2Eh<QFz.WFl>(this.Inlines);
 
@@ -83,17 +83,17 @@ namespace H5N
         /// </summary>
         public bool nqED(object a)
         {
-            foreach (zFC.RFO inline1 in this.Inlines)
+            foreach (zFC.InlineElement inline1 in this.Inlines)
             {
                 if (inline1 is QFz.WFl inline2)
                 {
                     if (inline2.WqEo().Equals(a))
                     {
-                        int index = FHt.jHD.K21J<zFC.RFO>(this.Inlines, inline1);
+                        int index = FHt.jHD.K21J<zFC.InlineElement>(this.Inlines, inline1);
                         this.Inlines.RemoveAt(index);
                         // Returning right after the edit keeps the altered Inlines list from being
                         // enumerated again.
-                        this.Inlines.InsertRange(index, (System.Collections.Generic.IEnumerable<zFC.RFO>) inline2.Inlines);
+                        this.Inlines.InsertRange(index, (System.Collections.Generic.IEnumerable<zFC.InlineElement>) inline2.Inlines);
                         return true;
                     }
                 }
@@ -113,7 +113,7 @@ namespace H5N
 
         public override bool Equals(object a) => this.SqEp(a as B5e);
 
-        public override bool Equals(zFC.RFO a, bool b = false) => this.SqEp(a as B5e, b);
+        public override bool Equals(zFC.InlineElement a, bool b = false) => this.SqEp(a as B5e, b);
 
         public bool SqEp(B5e a, bool b = false)
         {
@@ -138,7 +138,7 @@ namespace H5N
             };
         }
 
-        internal override zFC.RFO UFkY(bool a) => new B5e(this.oqEm(a), (qrr0.BrrQ) null) {
+        internal override zFC.InlineElement UFkY(bool a) => new B5e(this.oqEm(a), (qrr0.BrrQ) null) {
             HorizontalAlignment = this.HorizontalAlignment,
             LineSpacing = this.LineSpacing,
             ListInfo = this.ListInfo
@@ -150,7 +150,7 @@ namespace H5N
         /// </summary>
         public void YqEv()
         {
-            var rfo = FHt.jHD.Last<zFC.RFO>(this.Inlines);
+            var rfo = FHt.jHD.Last<zFC.InlineElement>(this.Inlines);
             if (rfo is QFz.WFl)
             {
                 var inline = new U5V.I5K(" ", this.sFkB());
@@ -169,7 +169,7 @@ namespace H5N
             if (!FHt.jHD.pqo(this.Inlines))
                 return;
 
-            this.Inlines.Add((zFC.RFO) new U5V.I5K("", null));
+            this.Inlines.Add((zFC.InlineElement) new U5V.I5K("", null));
         }
 
         public override string ToString() => base.ToString() + "\nContent: " + this.Text + "\nHorizontalAlignment: " + this.HorizontalAlignment.ToString() + "\nLineSpacing: " + this.LineSpacing.ToString();

@@ -4,7 +4,7 @@ namespace H6X
     using System.Collections.Generic;
     using System.Linq;
 
-    public class PrintDialog : H4h.k4c, rQu.lQq
+    public class PrintDialog : H4h.k4c, rQu.ILayoutNode
     {
         private y6P.P6l _scalingPage;
         private B6W.t6D _pagesTab;
@@ -42,7 +42,7 @@ namespace H6X
 
             var buttonRow = new d01.H05();
             buttonRow.cshi(10d);
-            buttonRow.XsoH(new QxQd.SxQx(15d));
+            buttonRow.XsoH(new global::Quaratia.RectD(15d));
             buttonRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             buttonRow.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
 
@@ -59,15 +59,15 @@ namespace H6X
             var exportLink = new nfy.Dfb(hVv.VV2.DT1g(wxDc.FxDB.bJku(133496)));
             exportLink.osDP(new EventHandler<C20.a2t>(OnExportClicked));
 
-            var exportPanel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+            var exportPanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
             exportPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
             exportPanel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
-            exportPanel.Padding = new QxQd.SxQx(0d, 0d, 0d, 0d);
+            exportPanel.Padding = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
             exportPanel.Content = exportLink;
 
             // On PC the export link is shown, followed by Print then Cancel; on other platforms a
             // blank spacer replaces it, with Cancel placed before Print.
-            if (nvU.jvX.Information.wCns() == Quaratia.Platform.OS.PC)
+            if (AppRuntime.AppHost.Options.wCns() == Quaratia.Platform.OS.PC)
             {
                 buttonRow.ks7M(new GnV.JnP[] { exportPanel, _printButton, cancelButton });
             }
@@ -76,7 +76,7 @@ namespace H6X
                 buttonRow.ks7M(new GnV.JnP[] { new GnV.JnP(), cancelButton, _printButton });
             }
 
-            layout.ks7M(new GnV.JnP[] { content, new VnI.zn1(new QxQd.SxQx(0d, 0d)), buttonRow });
+            layout.ks7M(new GnV.JnP[] { content, new VnI.zn1(new global::Quaratia.RectD(0d, 0d)), buttonRow });
             Content = layout;
         }
 
@@ -96,7 +96,7 @@ namespace H6X
         {
             _scalingPage = new y6P.P6l(Client);
             _scalingPage.PrintScalingConfig = pdN.Yd3.DefaultPrintScaling;
-            _scalingPage.oso8(new cxuS.UxuM(378d, 335d));
+            _scalingPage.oso8(new global::Quaratia.SizeD(378d, 335d));
             return _scalingPage;
         }
 
@@ -110,12 +110,12 @@ namespace H6X
             _newConfigurationRow = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
             _newConfigurationRow.Vertical = false;
             _newConfigurationRow.zsCZ(10d);
-            _newConfigurationRow.XsoH(new QxQd.SxQx(0d, 6d, 0d, 6d));
+            _newConfigurationRow.XsoH(new global::Quaratia.RectD(0d, 6d, 0d, 6d));
 
             _newConfigurationName = new P0y.H0b();
             _newConfigurationName.ksoA(170d);
             _newConfigurationName.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(146976)));
-            _newConfigurationName.XsoH(new QxQd.SxQx(0d, 0d, 10d, 0d));
+            _newConfigurationName.XsoH(new global::Quaratia.RectD(0d, 0d, 10d, 0d));
             _newConfigurationName.qvzJ(new EventHandler(OnNameTextChanged));
             _newConfigurationName.is9d(new EventHandler<Cvq.gv7>(OnNameKeyDown));
 
@@ -126,7 +126,7 @@ namespace H6X
             _addConfigurationButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(20960));
             _addConfigurationButton.CornerRadius = 2d;
             _addConfigurationButton.esGr(true);
-            _addConfigurationButton.oso8(new cxuS.UxuM(60d, 16d));
+            _addConfigurationButton.oso8(new global::Quaratia.SizeD(60d, 16d));
             _addConfigurationButton.ts8x(false);
             _addConfigurationButton.osDP(new EventHandler<C20.a2t>(OnAddConfigurationClicked));
 
@@ -141,10 +141,10 @@ namespace H6X
             _configurationDropdown.ksk8(Quaratia.Platform.ControlSize.RegularDoubleTall);
             _configurationDropdown.Fsku(0);
             _configurationDropdown.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
-            _configurationDropdown.XsoH(new QxQd.SxQx(0d, 5d, 0d, 5d));
+            _configurationDropdown.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 5d));
 
             _configurationPanel = new d01.H05();
-            _configurationPanel.XsoH(new QxQd.SxQx(5d, 0d, 0d, 0d));
+            _configurationPanel.XsoH(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
             // The row height follows the current scale value plus 10 units of spacing.
             _configurationPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(norratra.HtN.Current.bvNL() + 10d, double.MinValue) });
             _configurationPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
@@ -179,7 +179,7 @@ namespace H6X
             get { return Client.PCAU(); }
         }
 
-        private VJc.FJB Project
+        private VJc.ProjectDocument Project
         {
             get { return File.Q09P(); }
         }
@@ -196,7 +196,7 @@ namespace H6X
 
             if (T6e.e6K.yMBg(scaling))
             {
-                TdI.Xd1.Ts0().Print.uCvq(Client, printables, scaling, File.DocumentSettings, qhp5());
+                TdI.AppEngine.Ts0().Print.uCvq(Client, printables, scaling, File.DocumentSettings, qhp5());
             }
         }
 
@@ -229,7 +229,7 @@ namespace H6X
             // unchanged.
             if (printables.Count == 0)
             {
-                nvU.jvX.Nv3v().dCth(
+                AppRuntime.AppHost.Services.dCth(
                     hVv.VV2.DT1g(wxDc.FxDB.bJku(158662)),
                     hVv.VV2.DT1g(wxDc.FxDB.bJku(158746)),
                     Quaratia.Platform.AxMessageBoxButtons.OK,
@@ -239,7 +239,7 @@ namespace H6X
 
             if (T6e.e6K.yMBg(scaling))
             {
-                TdI.Xd1.Ts0().Print.WCvT(Client, printables, scaling, File.DocumentSettings, qhp5());
+                TdI.AppEngine.Ts0().Print.WCvT(Client, printables, scaling, File.DocumentSettings, qhp5());
             }
         }
 
@@ -487,7 +487,7 @@ namespace H6X
         {
             // Creates the package, names it, stores the configuration in the file, then marks it
             // as the default before the project is updated and the list is rebuilt.
-            Icq.Vc7 configuration = DHZ.nH4.Plk(wxDc.FxDB.bJku(29644), Client.rCA5());
+            Icq.SpecSettings configuration = DHZ.nH4.Plk(wxDc.FxDB.bJku(29644), Client.rCA5());
             Guid packageId = configuration.PackageId;
             Client.rCA5().Am0W(packageId, configuration.TypeName, name);
             Client.PCAU().b0da(configuration, null);
@@ -560,10 +560,10 @@ namespace H6X
             {
                 _accessoryControl = value;
 
-                var panel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+                var panel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
                 panel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
                 panel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
-                panel.XsoH(new QxQd.SxQx(10d, 0d, 0d, 0d));
+                panel.XsoH(new global::Quaratia.RectD(10d, 0d, 0d, 0d));
                 // The panel is sized from the first child of the accessory control, so the value
                 // must not be null and must have at least one child.
                 panel.oso8(value.rs7e().First().Size);
@@ -609,7 +609,7 @@ namespace H6X
             get { return Client.PCAU().Team.FvBh(); }
         }
 
-        private void OnSaving(object sender, h2J.C2k e)
+        private void OnSaving(object sender, h2J.VariableEventArgs e)
         {
             SaveConfiguration();
         }

@@ -40,12 +40,12 @@ namespace H85
         {
             // The base notification is marshalled through the dispatcher, so listeners run there
             // and not on the worker thread.
-            nvU.jvX.Nv3v().AClZ(() => this.CallBaseVC6S(a), true);
+            AppRuntime.AppHost.Services.AClZ(() => this.CallBaseVC6S(a), true);
         }
 
         protected override void rC65(EventArgs a)
         {
-            nvU.jvX.Nv3v().AClZ(() => this.CallBaseRC65(a), true);
+            AppRuntime.AppHost.Services.AClZ(() => this.CallBaseRC65(a), true);
         }
 
         private void RunWork(object a)

@@ -26,9 +26,9 @@ namespace HAiF
         /// Square around the point, grown on every side by the AAis margin, then passed through
         /// WA5K(false).
         /// </summary>
-        public static QA5e.pA5n eAi9(xAPw.dAPE point, double lineWidth, bool inner)
+        public static global::Geometry.Rect eAi9(global::Quaratia.Geometry.Vector2D point, double lineWidth, bool inner)
         {
-            return (new QA5e.pA5n(point, lMNp.XMN2.OMcQ) + AAis(lineWidth, inner)).WA5K(false);
+            return (new global::Geometry.Rect(point, global::Geometry.Size2D.Zero) + AAis(lineWidth, inner)).WA5K(false);
         }
 
         /// <summary>
@@ -49,30 +49,30 @@ namespace HAiF
         /// Bounds for one or two points, padded by the AAis margin. Any other count returns null,
         /// so callers must handle that.
         /// </summary>
-        protected static FA45.EA4P UAiH(System.Collections.Generic.List<xAPw.dAPE> points, bool inner, double lineWidth)
+        protected static FA45.EA4P UAiH(System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> points, bool inner, double lineWidth)
         {
             double margin = AAis(lineWidth, inner);
             int count = points.Count;
             if (count == 1)
             {
                 // only one point
-                xAPw.dAPE point = points[0];
+                global::Quaratia.Geometry.Vector2D point = points[0];
                 // Flooring snaps the box to whole units before the margin is subtracted. Width and
                 // height are both 2 * margin.
                 double left = System.Math.Floor(point.X) - margin;
                 point = points[0];
 
-                return new FA45.EA4P(new QA5e.pA5n(left, System.Math.Floor(point.Y) - margin, margin * 2, margin * 2), 0.0);
+                return new FA45.EA4P(new global::Geometry.Rect(left, System.Math.Floor(point.Y) - margin, margin * 2, margin * 2), 0.0);
             }
 
             if (count == 2)
             {
                 // two points
-                xAPw.dAPE delta = points[1] - points[0];
-                double length = delta.rAPz();
-                xAPw.dAPE center = (points[1] + points[0]) * 0.5;
+                global::Quaratia.Geometry.Vector2D delta = points[1] - points[0];
+                double length = delta.ManhattanLength();
+                global::Quaratia.Geometry.Vector2D center = (points[1] + points[0]) * 0.5;
                 double size = margin * 2;
-                return new FA45.EA4P(new QA5e.pA5n(center.X - length / 2 - margin, center.Y - margin, length + size, size),
+                return new FA45.EA4P(new global::Geometry.Rect(center.X - length / 2 - margin, center.Y - margin, length + size, size),
                     delta.X, delta.Y);
             }
 
@@ -228,10 +228,10 @@ namespace HAiF
         /// offset. None, and any style not handled, yields an empty list rather than null.
         /// </summary>
         protected System.Collections.Generic.IEnumerable<System.Collections.Generic.List<fAJO.cAJU>> PAiB(
-            xAPw.dAPE vFrom, xAPw.dAPE vTo, Quaratia.Platform.ArrowStyle arrowStyle)
+            global::Quaratia.Geometry.Vector2D vFrom, global::Quaratia.Geometry.Vector2D vTo, Quaratia.Platform.ArrowStyle arrowStyle)
         {
             // Sideways axis used for marker width. All left and right points are offsets along it.
-            xAPw.dAPE vVertex = vFrom.DAP2(true);
+            global::Quaratia.Geometry.Vector2D vVertex = vFrom.Perpendicular(true);
             switch (arrowStyle)
             {
                 case Quaratia.Platform.ArrowStyle.None:
@@ -240,9 +240,9 @@ namespace HAiF
                 {
                     // Both barbs sit 5 + 0.7 * RAiZ behind the tip and 5 to either side. The apex
                     // mp is pulled back by 0.7 * RAiZ so the stroked miter does not overshoot vTo.
-                    xAPw.dAPE lp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) - vVertex * 5.0;
-                    xAPw.dAPE rp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) + vVertex * 5.0;
-                    xAPw.dAPE mp = vFrom * this.RAiZ * -0.7 + vTo;
+                    global::Quaratia.Geometry.Vector2D lp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) - vVertex * 5.0;
+                    global::Quaratia.Geometry.Vector2D rp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) + vVertex * 5.0;
+                    global::Quaratia.Geometry.Vector2D mp = vFrom * this.RAiZ * -0.7 + vTo;
                     List<CAed.aAet> curves = new List<CAed.aAet>();
                     curves.Add(new CAed.aAet(lp, mp, -1));
                     curves.Add(new CAed.aAet(mp, rp, -1));
@@ -255,11 +255,11 @@ namespace HAiF
                 {
                     // Stealth shape: the tip at vTo, two barbs further back, and a notch between
                     // them that is less far back. The notch is what gives the concave back edge.
-                    xAPw.dAPE basePoint = vTo - vFrom * (4.0 + this.RAiZ * 2.7);
-                    xAPw.dAPE side = vVertex * (4.0 + this.RAiZ * 2.0);
-                    xAPw.dAPE left = basePoint + side;
-                    xAPw.dAPE right = basePoint - side;
-                    xAPw.dAPE notch = vTo - vFrom * (3.0 + this.RAiZ * 1.4);
+                    global::Quaratia.Geometry.Vector2D basePoint = vTo - vFrom * (4.0 + this.RAiZ * 2.7);
+                    global::Quaratia.Geometry.Vector2D side = vVertex * (4.0 + this.RAiZ * 2.0);
+                    global::Quaratia.Geometry.Vector2D left = basePoint + side;
+                    global::Quaratia.Geometry.Vector2D right = basePoint - side;
+                    global::Quaratia.Geometry.Vector2D notch = vTo - vFrom * (3.0 + this.RAiZ * 1.4);
                     List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
                     segments.Add(new hAJm.XAJd(left, vTo));
                     segments.Add(new hAJm.XAJd(vTo, right));
@@ -274,15 +274,15 @@ namespace HAiF
                 {
                     // Floor of a negative half width is more negative, so front lands ahead of
                     // vTo. For RAiZ 3, back is 1 behind and front is 2 ahead.
-                    xAPw.dAPE back = vTo - vFrom * System.Math.Floor(this.RAiZ * 0.5);
-                    xAPw.dAPE front = vTo - vFrom * System.Math.Floor(-this.RAiZ * 0.5);
+                    global::Quaratia.Geometry.Vector2D back = vTo - vFrom * System.Math.Floor(this.RAiZ * 0.5);
+                    global::Quaratia.Geometry.Vector2D front = vTo - vFrom * System.Math.Floor(-this.RAiZ * 0.5);
                     // The half height of the bar depends on the RVuZ test of the line width: 5 or
                     // 5.5.
-                    xAPw.dAPE side = tVuE.XVuG.RVuZ(this.RAiZ) ? vVertex * 5.0 : vVertex * 5.5;
-                    xAPw.dAPE p1 = back - side;
-                    xAPw.dAPE p2 = back + side;
-                    xAPw.dAPE p3 = front + side;
-                    xAPw.dAPE p4 = front - side;
+                    global::Quaratia.Geometry.Vector2D side = tVuE.XVuG.RVuZ(this.RAiZ) ? vVertex * 5.0 : vVertex * 5.5;
+                    global::Quaratia.Geometry.Vector2D p1 = back - side;
+                    global::Quaratia.Geometry.Vector2D p2 = back + side;
+                    global::Quaratia.Geometry.Vector2D p3 = front + side;
+                    global::Quaratia.Geometry.Vector2D p4 = front - side;
                     List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
                     segments.Add(new hAJm.XAJd(p1, p2));
                     segments.Add(new hAJm.XAJd(p2, p3));
@@ -294,8 +294,8 @@ namespace HAiF
                 case Quaratia.Platform.ArrowStyle.HalfArrow:
                 {
                     // A single barb on one side only, from near the tip back to the left rear.
-                    xAPw.dAPE start = vTo - vFrom * (0.35 * this.RAiZ) + vVertex * (0.15 * this.RAiZ);
-                    xAPw.dAPE end = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) - vVertex * 5.0;
+                    global::Quaratia.Geometry.Vector2D start = vTo - vFrom * (0.35 * this.RAiZ) + vVertex * (0.15 * this.RAiZ);
+                    global::Quaratia.Geometry.Vector2D end = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) - vVertex * 5.0;
                     List<CAed.aAet> curves = new List<CAed.aAet>();
                     curves.Add(new CAed.aAet(start, end, -1));
                     List<fAJO.cAJU> outline = this.KAiv(curves);
@@ -303,7 +303,7 @@ namespace HAiF
                     // input. Segment 3 is split at a tip point offset sideways, so the stroked
                     // outline gets a point on that side.
                     fAJO.cAJU segment = outline[3];
-                    xAPw.dAPE tip = vTo + vVertex * (this.RAiZ * 0.5);
+                    global::Quaratia.Geometry.Vector2D tip = vTo + vVertex * (this.RAiZ * 0.5);
                     outline[3] = new hAJm.XAJd(segment.mAJg, tip);
                     outline.Add(new hAJm.XAJd(tip, segment.SAJr));
 
@@ -311,15 +311,15 @@ namespace HAiF
                 }
                 case Quaratia.Platform.ArrowStyle.BowArrow:
                 {
-                    xAPw.dAPE lp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) - vVertex * 5.0;
-                    xAPw.dAPE rp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) + vVertex * 5.0;
-                    xAPw.dAPE mp = vFrom * (this.RAiZ * -0.7) + vTo;
+                    global::Quaratia.Geometry.Vector2D lp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) - vVertex * 5.0;
+                    global::Quaratia.Geometry.Vector2D rp = vTo - vFrom * (5.0 + 0.7 * this.RAiZ) + vVertex * 5.0;
+                    global::Quaratia.Geometry.Vector2D mp = vFrom * (this.RAiZ * -0.7) + vTo;
                     // Both halves are Bezier curves pulled toward dp, which lies 3 units behind
                     // the apex. That is what gives the bow its bend.
-                    xAPw.dAPE dp = vTo - vFrom * (this.RAiZ * 0.7 + 3.0);
+                    global::Quaratia.Geometry.Vector2D dp = vTo - vFrom * (this.RAiZ * 0.7 + 3.0);
                     List<CAed.aAet> curves = new List<CAed.aAet>();
-                    curves.Add(new CAed.aAet(lp, xAPw.dAPE.wA5i, dp, mp, -1));
-                    curves.Add(new CAed.aAet(mp, dp, xAPw.dAPE.wA5i, rp, -1));
+                    curves.Add(new CAed.aAet(lp, global::Quaratia.Geometry.Vector2D.NaN, dp, mp, -1));
+                    curves.Add(new CAed.aAet(mp, dp, global::Quaratia.Geometry.Vector2D.NaN, rp, -1));
 
                     return new List<List<fAJO.cAJU>> {KAiv(curves)};
                 }
@@ -327,10 +327,10 @@ namespace HAiF
                 {
                     // The arrow points back along the line. Its tip is 5 further from vTo than the
                     // barb centre, which is 0.3 * RAiZ behind vTo.
-                    xAPw.dAPE center = vTo - vFrom * this.RAiZ * 0.3;
-                    xAPw.dAPE left = center - vVertex * 5.0;
-                    xAPw.dAPE right = center + vVertex * 5.0;
-                    xAPw.dAPE tip = center - vFrom * 5.0;
+                    global::Quaratia.Geometry.Vector2D center = vTo - vFrom * this.RAiZ * 0.3;
+                    global::Quaratia.Geometry.Vector2D left = center - vVertex * 5.0;
+                    global::Quaratia.Geometry.Vector2D right = center + vVertex * 5.0;
+                    global::Quaratia.Geometry.Vector2D tip = center - vFrom * 5.0;
                     List<CAed.aAet> curves = new List<CAed.aAet>();
                     curves.Add(new CAed.aAet(left, tip, -1));
                     curves.Add(new CAed.aAet(tip, right, -1));
@@ -350,15 +350,15 @@ namespace HAiF
                 {
                     // p1 and p2 lie ahead of vTo and p3 and p4 behind it. The signed offsets mix
                     // in 0.7 * RAiZ, so the bar is slanted rather than square to the line.
-                    xAPw.dAPE p1 = vTo - vFrom * (-5.0 + this.RAiZ * 0.7);
-                    xAPw.dAPE p2 = vTo + vFrom * (5.0 + this.RAiZ * 0.7);
-                    xAPw.dAPE p3 = vTo - vFrom * (5.0 + this.RAiZ * 0.7);
-                    xAPw.dAPE p4 = vTo - vFrom * (5.0 - this.RAiZ * 0.7);
-                    xAPw.dAPE side = tVuE.XVuG.RVuZ(this.RAiZ) ? vVertex * 5.0 : vVertex * 5.5;
-                    xAPw.dAPE a1 = p1 + side;
-                    xAPw.dAPE a2 = p2 + side;
-                    xAPw.dAPE a3 = p4 - side;
-                    xAPw.dAPE a4 = p3 - side;
+                    global::Quaratia.Geometry.Vector2D p1 = vTo - vFrom * (-5.0 + this.RAiZ * 0.7);
+                    global::Quaratia.Geometry.Vector2D p2 = vTo + vFrom * (5.0 + this.RAiZ * 0.7);
+                    global::Quaratia.Geometry.Vector2D p3 = vTo - vFrom * (5.0 + this.RAiZ * 0.7);
+                    global::Quaratia.Geometry.Vector2D p4 = vTo - vFrom * (5.0 - this.RAiZ * 0.7);
+                    global::Quaratia.Geometry.Vector2D side = tVuE.XVuG.RVuZ(this.RAiZ) ? vVertex * 5.0 : vVertex * 5.5;
+                    global::Quaratia.Geometry.Vector2D a1 = p1 + side;
+                    global::Quaratia.Geometry.Vector2D a2 = p2 + side;
+                    global::Quaratia.Geometry.Vector2D a3 = p4 - side;
+                    global::Quaratia.Geometry.Vector2D a4 = p3 - side;
                     List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
                     segments.Add(new hAJm.XAJd(a1, a2));
                     segments.Add(new hAJm.XAJd(a2, a3));
@@ -419,15 +419,15 @@ namespace HAiF
         /// Inner diamond, smaller than CreateDiamond's (offsets 8 + 1.1 * RAiZ and 5.5 + 0.7 *
         /// RAiZ). Its points run right, front, left, back, the other way round from the outer one.
         /// </summary>
-        private void AddInnerDiamond(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal,
+        private void AddInnerDiamond(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
             List<List<fAJO.cAJU>> paths)
         {
-            xAPw.dAPE offset = direction * (8.0 + this.RAiZ * 1.1);
-            xAPw.dAPE front = endPoint + offset;
-            xAPw.dAPE back = endPoint - offset;
-            xAPw.dAPE side = normal * (5.5 + this.RAiZ * 0.7);
-            xAPw.dAPE right = endPoint - side;
-            xAPw.dAPE left = endPoint + side;
+            global::Quaratia.Geometry.Vector2D offset = direction * (8.0 + this.RAiZ * 1.1);
+            global::Quaratia.Geometry.Vector2D front = endPoint + offset;
+            global::Quaratia.Geometry.Vector2D back = endPoint - offset;
+            global::Quaratia.Geometry.Vector2D side = normal * (5.5 + this.RAiZ * 0.7);
+            global::Quaratia.Geometry.Vector2D right = endPoint - side;
+            global::Quaratia.Geometry.Vector2D left = endPoint + side;
             List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
             segments.Add(new hAJm.XAJd(right, front));
             segments.Add(new hAJm.XAJd(front, left));
@@ -440,14 +440,14 @@ namespace HAiF
         /// Diamond centred on endPoint, reaching 8 + 2.6 * RAiZ ahead and behind. The same term
         /// appears in vAib for the diamond styles.
         /// </summary>
-        private List<List<fAJO.cAJU>> CreateDiamond(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal)
+        private List<List<fAJO.cAJU>> CreateDiamond(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
-            xAPw.dAPE offset = direction * (8.0 + this.RAiZ * 2.6);
-            xAPw.dAPE front = endPoint + offset;
-            xAPw.dAPE back = endPoint - offset;
-            xAPw.dAPE side = normal * (5.5 + this.RAiZ * 2.0);
-            xAPw.dAPE left = endPoint + side;
-            xAPw.dAPE right = endPoint - side;
+            global::Quaratia.Geometry.Vector2D offset = direction * (8.0 + this.RAiZ * 2.6);
+            global::Quaratia.Geometry.Vector2D front = endPoint + offset;
+            global::Quaratia.Geometry.Vector2D back = endPoint - offset;
+            global::Quaratia.Geometry.Vector2D side = normal * (5.5 + this.RAiZ * 2.0);
+            global::Quaratia.Geometry.Vector2D left = endPoint + side;
+            global::Quaratia.Geometry.Vector2D right = endPoint - side;
             List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
             segments.Add(new hAJm.XAJd(left, front));
             segments.Add(new hAJm.XAJd(front, right));
@@ -464,14 +464,14 @@ namespace HAiF
         /// Inner triangle, inset from CreateTriangle's. Its vertices run left, right, tip, the
         /// other way round from the outer left, tip, right.
         /// </summary>
-        private void AddInnerTriangle(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal,
+        private void AddInnerTriangle(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
             List<List<fAJO.cAJU>> paths)
         {
-            xAPw.dAPE tip = endPoint - direction * (0.5 + this.RAiZ * 1.3);
-            xAPw.dAPE basePoint = endPoint - direction * (8.0 + System.Math.Ceiling(this.RAiZ * 1.6));
-            xAPw.dAPE side = normal * (5.5 + this.RAiZ * 0.2);
-            xAPw.dAPE left = basePoint + side;
-            xAPw.dAPE right = basePoint - side;
+            global::Quaratia.Geometry.Vector2D tip = endPoint - direction * (0.5 + this.RAiZ * 1.3);
+            global::Quaratia.Geometry.Vector2D basePoint = endPoint - direction * (8.0 + System.Math.Ceiling(this.RAiZ * 1.6));
+            global::Quaratia.Geometry.Vector2D side = normal * (5.5 + this.RAiZ * 0.2);
+            global::Quaratia.Geometry.Vector2D left = basePoint + side;
+            global::Quaratia.Geometry.Vector2D right = basePoint - side;
             List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
             segments.Add(new hAJm.XAJd(left, right));
             segments.Add(new hAJm.XAJd(right, tip));
@@ -480,14 +480,14 @@ namespace HAiF
             paths.Add(segments);
         }
 
-        private List<List<fAJO.cAJU>> CreateTriangle(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal)
+        private List<List<fAJO.cAJU>> CreateTriangle(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
             // Ceiling keeps the base distance a whole number of units beyond 8. For RAiZ 2,
             // ceil(5.2) = 6 gives a base 14 behind the tip.
-            xAPw.dAPE basePoint = endPoint - direction * (8.0 + System.Math.Ceiling(this.RAiZ * 2.6));
-            xAPw.dAPE side = normal * (5.5 + this.RAiZ * 2.0);
-            xAPw.dAPE left = basePoint + side;
-            xAPw.dAPE right = basePoint - side;
+            global::Quaratia.Geometry.Vector2D basePoint = endPoint - direction * (8.0 + System.Math.Ceiling(this.RAiZ * 2.6));
+            global::Quaratia.Geometry.Vector2D side = normal * (5.5 + this.RAiZ * 2.0);
+            global::Quaratia.Geometry.Vector2D left = basePoint + side;
+            global::Quaratia.Geometry.Vector2D right = basePoint - side;
             var segments = new List<fAJO.cAJU>();
             segments.Add(new hAJm.XAJd(left, endPoint));
             segments.Add(new hAJm.XAJd(endPoint, right));
@@ -503,17 +503,17 @@ namespace HAiF
         /// the line thickens. Its order, right, tip, left, back, runs the other way round from the
         /// outer kite.
         /// </summary>
-        private void AddInnerKite(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal,
+        private void AddInnerKite(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
             List<List<fAJO.cAJU>> paths)
         {
             if (this.RAiZ < 4.5)
             {
-                xAPw.dAPE tip = endPoint + direction * (this.RAiZ * -0.6);
-                xAPw.dAPE wingBase = endPoint - direction * (3.0 + 0.1 * this.RAiZ);
-                xAPw.dAPE side = normal * (3.0 - this.RAiZ * 0.7);
-                xAPw.dAPE right = wingBase - side;
-                xAPw.dAPE left = wingBase + side;
-                xAPw.dAPE back = endPoint - direction * (6.0 - this.RAiZ * 0.5);
+                global::Quaratia.Geometry.Vector2D tip = endPoint + direction * (this.RAiZ * -0.6);
+                global::Quaratia.Geometry.Vector2D wingBase = endPoint - direction * (3.0 + 0.1 * this.RAiZ);
+                global::Quaratia.Geometry.Vector2D side = normal * (3.0 - this.RAiZ * 0.7);
+                global::Quaratia.Geometry.Vector2D right = wingBase - side;
+                global::Quaratia.Geometry.Vector2D left = wingBase + side;
+                global::Quaratia.Geometry.Vector2D back = endPoint - direction * (6.0 - this.RAiZ * 0.5);
                 List<fAJO.cAJU> segments = new List<fAJO.cAJU>();
                 segments.Add(new hAJm.XAJd(right, tip));
                 segments.Add(new hAJm.XAJd(tip, left));
@@ -524,16 +524,16 @@ namespace HAiF
             }
         }
 
-        private List<List<fAJO.cAJU>> CreateKite(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal)
+        private List<List<fAJO.cAJU>> CreateKite(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
             // The kite tip lies 0.8 * RAiZ ahead of endPoint. vAib gives the same 0.8 * d for the
             // kite styles.
-            xAPw.dAPE tip = direction * this.RAiZ * 0.8 + endPoint;
-            xAPw.dAPE wingBase = endPoint - direction * (3.0 + 0.1 * this.RAiZ);
-            xAPw.dAPE side = normal * (3.0 + this.RAiZ * 0.7);
-            xAPw.dAPE left = wingBase + side;
-            xAPw.dAPE right = wingBase - side;
-            xAPw.dAPE back = endPoint - direction * (this.RAiZ * 0.9 + 6.0);
+            global::Quaratia.Geometry.Vector2D tip = direction * this.RAiZ * 0.8 + endPoint;
+            global::Quaratia.Geometry.Vector2D wingBase = endPoint - direction * (3.0 + 0.1 * this.RAiZ);
+            global::Quaratia.Geometry.Vector2D side = normal * (3.0 + this.RAiZ * 0.7);
+            global::Quaratia.Geometry.Vector2D left = wingBase + side;
+            global::Quaratia.Geometry.Vector2D right = wingBase - side;
+            global::Quaratia.Geometry.Vector2D back = endPoint - direction * (this.RAiZ * 0.9 + 6.0);
             var segments = new List<fAJO.cAJU>();
             segments.Add(new hAJm.XAJd(left, tip));
             segments.Add(new hAJm.XAJd(tip, right));
@@ -550,16 +550,16 @@ namespace HAiF
         /// Over that range its half width of 5 - 1.1 * RAiZ stays above 1. Its vertices run
         /// opposite to CreateSolidArrow's.
         /// </summary>
-        private void AddInnerArrow(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal,
+        private void AddInnerArrow(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
             List<List<fAJO.cAJU>> paths)
         {
             if (this.RAiZ * 1.1 < 4.0)
             {
-                xAPw.dAPE tip = endPoint - direction * this.RAiZ * 1.5;
-                xAPw.dAPE basePoint = endPoint - direction * (4.0 + System.Math.Ceiling(this.RAiZ * 0.5));
-                xAPw.dAPE side = normal * (5.0 - this.RAiZ * 1.1);
-                xAPw.dAPE left = basePoint + side;
-                xAPw.dAPE right = basePoint - side;
+                global::Quaratia.Geometry.Vector2D tip = endPoint - direction * this.RAiZ * 1.5;
+                global::Quaratia.Geometry.Vector2D basePoint = endPoint - direction * (4.0 + System.Math.Ceiling(this.RAiZ * 0.5));
+                global::Quaratia.Geometry.Vector2D side = normal * (5.0 - this.RAiZ * 1.1);
+                global::Quaratia.Geometry.Vector2D left = basePoint + side;
+                global::Quaratia.Geometry.Vector2D right = basePoint - side;
                 var segments = new List<fAJO.cAJU>();
                 segments.Add(new hAJm.XAJd(left, right));
                 segments.Add(new hAJm.XAJd(right, tip));
@@ -569,14 +569,14 @@ namespace HAiF
             }
         }
 
-        private List<List<fAJO.cAJU>> CreateSolidArrow(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal)
+        private List<List<fAJO.cAJU>> CreateSolidArrow(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
             // For RAiZ 2 the base is 4 + ceil(3) = 7 behind the tip and the half width is 5 + 2.6
             // = 7.6.
-            xAPw.dAPE basePoint = endPoint - direction * (4.0 + System.Math.Ceiling(this.RAiZ * 1.5));
-            xAPw.dAPE side = normal * (5.0 + this.RAiZ * 1.3);
-            xAPw.dAPE left = basePoint + side;
-            xAPw.dAPE right = basePoint - side;
+            global::Quaratia.Geometry.Vector2D basePoint = endPoint - direction * (4.0 + System.Math.Ceiling(this.RAiZ * 1.5));
+            global::Quaratia.Geometry.Vector2D side = normal * (5.0 + this.RAiZ * 1.3);
+            global::Quaratia.Geometry.Vector2D left = basePoint + side;
+            global::Quaratia.Geometry.Vector2D right = basePoint - side;
             var segments = new List<fAJO.cAJU>();
             segments.Add(new hAJm.XAJd(left, endPoint));
             segments.Add(new hAJm.XAJd(endPoint, right));
@@ -587,7 +587,7 @@ namespace HAiF
             return paths;
         }
 
-        private void AddInnerSquare(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal,
+        private void AddInnerSquare(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal,
             List<List<fAJO.cAJU>> paths)
         {
             // The inner half side shrinks as the outer one grows (outer is 2 + RAiZ / 2). For RAiZ
@@ -596,8 +596,8 @@ namespace HAiF
             double half = 2.0 - this.RAiZ / 2.0;
             if (half > 0.0001)
             {
-                xAPw.dAPE along = direction * half;
-                xAPw.dAPE across = normal * half;
+                global::Quaratia.Geometry.Vector2D along = direction * half;
+                global::Quaratia.Geometry.Vector2D across = normal * half;
                 var segments = new List<fAJO.cAJU>();
                 segments.Add(new hAJm.XAJd(endPoint - along - across, endPoint + along - across));
                 segments.Add(new hAJm.XAJd(endPoint + along - across, endPoint + along + across));
@@ -607,11 +607,11 @@ namespace HAiF
             }
         }
 
-        private List<List<fAJO.cAJU>> CreateSquare(xAPw.dAPE endPoint, xAPw.dAPE direction, xAPw.dAPE normal)
+        private List<List<fAJO.cAJU>> CreateSquare(global::Quaratia.Geometry.Vector2D endPoint, global::Quaratia.Geometry.Vector2D direction, global::Quaratia.Geometry.Vector2D normal)
         {
             double half = 2.0 + this.RAiZ / 2.0;
-            xAPw.dAPE along = direction * half;
-            xAPw.dAPE across = normal * half;
+            global::Quaratia.Geometry.Vector2D along = direction * half;
+            global::Quaratia.Geometry.Vector2D across = normal * half;
             var segments = new List<fAJO.cAJU>();
             segments.Add(new hAJm.XAJd(endPoint - along - across, endPoint - along + across));
             segments.Add(new hAJm.XAJd(endPoint - along + across, endPoint + along + across));
@@ -623,7 +623,7 @@ namespace HAiF
             return paths;
         }
 
-        private void AddInnerCircle(xAPw.dAPE point, List<List<fAJO.cAJU>> paths)
+        private void AddInnerCircle(global::Quaratia.Geometry.Vector2D point, List<List<fAJO.cAJU>> paths)
         {
             // Inner radius 2.5 - RAiZ / 2, against outer 2.5 + RAiZ / 2. For RAiZ 5 or more it is
             // not positive and no inner circle is added. The last PAJz argument differs from
@@ -635,7 +635,7 @@ namespace HAiF
             }
         }
 
-        private List<List<fAJO.cAJU>> CreateCircle(xAPw.dAPE point)
+        private List<List<fAJO.cAJU>> CreateCircle(global::Quaratia.Geometry.Vector2D point)
         {
             double radius = 2.5 + this.RAiZ / 2.0;
             List<fAJO.cAJU> circle = oAJZ.dAJX.PAJz(point, radius, true);
@@ -654,8 +654,8 @@ namespace HAiF
         protected System.Collections.Generic.List<fAJO.cAJU> KAiv(System.Collections.Generic.List<CAed.aAet> path)
         {
             List<nA0X.BA0W> strokeSegments = path.Select(x => new nA0X.BA0W(x)).ToList();
-            xAPw.dAPE lastPoint = path.Last().SAJr;
-            xAPw.dAPE firstPoint = path.First().mAJg;
+            global::Quaratia.Geometry.Vector2D lastPoint = path.Last().SAJr;
+            global::Quaratia.Geometry.Vector2D firstPoint = path.First().mAJg;
             nA0X.BA0W closing = new nA0X.BA0W(new CAed.aAet(lastPoint, firstPoint, 0));
             closing.UA0e = false;
             List<nA0X.BA0W> closedSegments = new List<nA0X.BA0W>(strokeSegments);
@@ -679,14 +679,14 @@ namespace HAiF
         /// <summary>
         /// Point at lengthW along the segments from cA0u(0), with vec scaled to unit length.
         /// </summary>
-        protected static xAPw.dAPE CAin(
-            object arrow, double lengthW, out xAPw.dAPE vec)
+        protected static global::Quaratia.Geometry.Vector2D CAin(
+            object arrow, double lengthW, out global::Quaratia.Geometry.Vector2D vec)
         {
-            xAPw.dAPE point = SAi0(
+            global::Quaratia.Geometry.Vector2D point = SAi0(
                 ((nA0X.BA0W)arrow).cA0u(0).Select<CARt.FARw, fAJO.cAJU>(x => x.jA6x),
                 lengthW, out vec, out fAJO.cAJU segment);
 
-            double len = vec.yA5x();
+            double len = vec.Length();
             vec = vec / len;
 
             return point;
@@ -722,9 +722,9 @@ namespace HAiF
         /// are wA5i and lastPath_ stays null. A lengthW of 0 lands on the first segment at
         /// parameter 0.
         /// </summary>
-        protected static xAPw.dAPE SAi0(System.Collections.Generic.IEnumerable<fAJO.cAJU> list,
+        protected static global::Quaratia.Geometry.Vector2D SAi0(System.Collections.Generic.IEnumerable<fAJO.cAJU> list,
             double lengthW,
-            out xAPw.dAPE vec,
+            out global::Quaratia.Geometry.Vector2D vec,
             out fAJO.cAJU lastPath_)
         {
             lastPath_ = null;
@@ -749,20 +749,20 @@ namespace HAiF
                 }
             }
 
-            vec = xAPw.dAPE.wA5i;
-            return xAPw.dAPE.wA5i;
+            vec = global::Quaratia.Geometry.Vector2D.NaN;
+            return global::Quaratia.Geometry.Vector2D.NaN;
         }
 
         /// <summary>
         /// Like CAin but over VA0S(0). The direction is negated as well as normalised.
         /// </summary>
-        protected static xAPw.dAPE vAiW(object pnt_, double val_, out xAPw.dAPE pnt2_)
+        protected static global::Quaratia.Geometry.Vector2D vAiW(object pnt_, double val_, out global::Quaratia.Geometry.Vector2D pnt2_)
         {
-            xAPw.dAPE point = SAi0(
+            global::Quaratia.Geometry.Vector2D point = SAi0(
                 ((nA0X.BA0W)pnt_).VA0S(0).Select<CARt.FARw, fAJO.cAJU>(x => x.jA6x),
                 val_, out pnt2_, out fAJO.cAJU segment);
 
-            pnt2_ = -pnt2_ / pnt2_.yA5x();
+            pnt2_ = -pnt2_ / pnt2_.Length();
 
             return point;
         }
@@ -773,7 +773,7 @@ namespace HAiF
         /// backward and is not normalised. If the list runs out, wA5i is returned and path_ stays
         /// null.
         /// </summary>
-        protected static xAPw.dAPE EAiX(List<fAJO.cAJU> list_, double d_, out xAPw.dAPE pnt3_, out fAJO.cAJU path_)
+        protected static global::Quaratia.Geometry.Vector2D EAiX(List<fAJO.cAJU> list_, double d_, out global::Quaratia.Geometry.Vector2D pnt3_, out fAJO.cAJU path_)
         {
             path_ = null;
 
@@ -798,8 +798,8 @@ namespace HAiF
                     break;
                 }
             }
-            pnt3_ = xAPw.dAPE.wA5i;
-            return xAPw.dAPE.wA5i;
+            pnt3_ = global::Quaratia.Geometry.Vector2D.NaN;
+            return global::Quaratia.Geometry.Vector2D.NaN;
         }
     }
 }

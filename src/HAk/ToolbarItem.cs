@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Eff;
 using GnV;
 using jxTc;
 using mxTP;
-using nvU;
+using AppRuntime;
 using oxTm;
 using pdN;
 using Tto;
@@ -15,7 +15,7 @@ using wxDc;
 
 namespace HAk
 {
-	public abstract partial class ToolbarItem : ftY
+	public abstract partial class ToolbarItem : JnPProvider
 	{
 		private readonly string name;
 
@@ -218,7 +218,7 @@ namespace HAk
 			}
 			NAh shortcutLabel = (NAh)label;
 			shortcutLabel.NdM.Text = VxTl.DWoR(shortcutLabel.NdM.Text, shortcut, false);
-			((JnP)label).Font = jvX.kv34().yvN3();
+			((JnP)label).Font = AppHost.Assets.yvN3();
 			((JnP)label).Visible = true;
 		}
 

@@ -9,6 +9,10 @@ namespace HCN
 		/// </summary>
 		internal static UppercaseTextControl Instance;
 
+		public UppercaseTextControl(string text) : base(text)
+		{
+		}
+
 		public override string Text
 		{
 			get

@@ -18,14 +18,14 @@ namespace HIz6
         /// <summary>
         /// Created on the first subscription, so a list nobody listens to carries no handler store.
         /// </summary>
-        private QIyF<L18J<FI6j>> clearedHandlers;
+        private WeakEvent<L18J<FI6j>> clearedHandlers;
 
         public event EventHandler<L18J<FI6j>> Cleared
         {
             add
             {
                 if (clearedHandlers == null)
-                    clearedHandlers = new QIyF<L18J<FI6j>>();
+                    clearedHandlers = new WeakEvent<L18J<FI6j>>();
 
                 // The true flag is passed through as given; its meaning is defined by QIyF.
                 clearedHandlers.Add(value, true);
@@ -71,7 +71,7 @@ namespace HIz6
             // both of them.
             if (first.OI4z() != obj.OI4z())
             {
-                if (!qIpQ.bIpo.HIpS(first) || !qIpQ.bIpo.HIpS(obj))
+                if (!qIpQ.WidgetTreeExtensions.HIpS(first) || !qIpQ.WidgetTreeExtensions.HIpS(obj))
                     return false;
             }
 
@@ -159,7 +159,7 @@ namespace HIz6
         {
             if (clearedHandlers == null) return;
 
-            clearedHandlers.vIyi(this, args);
+            clearedHandlers.Raise(this, args);
         }
         #endregion events
 

@@ -45,7 +45,7 @@ namespace HJC
 		/// The delimiters stay in effect until the next call; a null field or row delimiter falls
 		/// back to the default pattern.
 		/// </summary>
-		public static MJq<string> ParseMatrix(object text, object fieldDelimiter, Regex rowDelimiter = null)
+		public static Grid<string> ParseMatrix(object text, object fieldDelimiter, Regex rowDelimiter = null)
 		{
 			object field = fieldDelimiter;
 			if (fieldDelimiter == null)
@@ -62,12 +62,12 @@ namespace HJC
 			List<Token> tokens = new List<Token>(Tokenize(((string)text).ToCharArray()));
 			int rows, columns;
 			CountDimensions(tokens, out rows, out columns);
-			MJq<string> matrix = new MJq<string>(rows, columns);
+			Grid<string> matrix = new Grid<string>(rows, columns);
 			FillMatrix(matrix, tokens);
 			return matrix;
 		}
 
-		private static void FillMatrix(MJq<string> matrix, IEnumerable<Token> tokens)
+		private static void FillMatrix(Grid<string> matrix, IEnumerable<Token> tokens)
 		{
 			for (int row = 0; row < matrix.Rows; row = row + 1)
 			{
@@ -224,14 +224,14 @@ namespace HJC
 
 		public static BJN[][] CSVParse(object text, bool typed, List<byte[]> images = null)
 		{
-			MJq<string> matrix = ParseMatrix(text, new Regex(wxDc.FxDB.bJku(208626)), null);
+			Grid<string> matrix = ParseMatrix(text, new Regex(wxDc.FxDB.bJku(208626)), null);
 			int imageIndex = 0;
 			int imageCount = images == null ? 0 : images.Count;
 			BJN[][] result = new BJN[matrix.Rows][];
 			for (int row = 0; row < matrix.Rows; row = row + 1)
 			{
 				result[row] = new BJN[matrix.Columns];
-				IEnumerable<string> cells = matrix.lT6R(row);
+				IEnumerable<string> cells = matrix.GetRow(row);
 				int column = 0;
 				foreach (string cell in cells)
 				{
@@ -261,7 +261,7 @@ namespace HJC
 				}
 				case DataType.Image:
 				{
-					RmP image = RmP.isLd;
+					ImageAsset image = ImageAsset.isLd;
 					// Image cells take the supplied byte arrays in order; once they run out, the
 					// remaining image cells get the default image.
 					if (imageIndex < imageCount)
@@ -269,7 +269,7 @@ namespace HJC
 						kVQ stream = new kVQ();
 						byte[] bytes = images[imageIndex++];
 						stream.Write(bytes, 0, bytes.Length);
-						image = new RmP((Stream)stream, HVG.Extension(value), (string)null, true);
+						image = new ImageAsset((Stream)stream, HVG.Extension(value), (string)null, true);
 					}
 					return new BJN(image, value);
 				}

@@ -6,21 +6,21 @@ namespace HMNi
 {
     public class RenderStyle : kMg5.VMgP
     {
-		private QA5e.pA5n firstOption;
-		private QA5e.pA5n secondOption;
+		private global::Geometry.Rect firstOption;
+		private global::Geometry.Rect secondOption;
 		private ColorStyle colorStyle;
 		private double scale;
 		private gAlY.qAlB borderFill;
 		private LineStyle linePattern;
 		private yAZN.mAZg imageFilter;
 
-        public QA5e.pA5n FirstOption
+        public global::Geometry.Rect FirstOption
         {
             private get { return firstOption; }
 			set { firstOption = value; }
         }
 
-        public QA5e.pA5n SecondOption
+        public global::Geometry.Rect SecondOption
         {
             private get { return secondOption; }
 			set { secondOption = value; }

@@ -82,7 +82,7 @@ namespace HO7S
             // that does nothing.
             if (this.nameChanged == null)
             {
-                this.nameChanged = new pIyO.UIyU();
+                this.nameChanged = new pIyO.SimpleWeakEvent();
             }
             this.nameChanged.Add(value, true);
         }
@@ -93,7 +93,7 @@ namespace HO7S
         /// <param name="value">The method to removed from the list of registered callbacks.</param>
         public void FL6Q(EventHandler value)
         {
-            pIyO.UIyU eventHandler = this.nameChanged;
+            pIyO.SimpleWeakEvent eventHandler = this.nameChanged;
             if (eventHandler == null)
             {
                 return;
@@ -109,19 +109,19 @@ namespace HO7S
         /// <param name="e">The event arguments to pass with the event.</param>
         private void OnNameChanged(EventArgs e)
         {
-            pIyO.UIyU eventHandler = this.nameChanged;
+            pIyO.SimpleWeakEvent eventHandler = this.nameChanged;
             if (eventHandler == null)
             {
                 return;
             }
-            eventHandler.vIyi(this, e);
+            eventHandler.Raise(this, e);
         }
 
 
         /// <summary>
         /// Event handler for the On name changed event.
         /// </summary>
-        private pIyO.UIyU nameChanged;
+        private pIyO.SimpleWeakEvent nameChanged;
         private string name;
 
         /// <summary>

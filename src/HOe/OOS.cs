@@ -4,8 +4,8 @@ namespace HOe {
     {
 public readonly bool ksJY;
 public nfA.afH usJ6;
-private QxQd.SxQx itemPadding = OOS<TItem>.DefaultItemPadding;
-private static readonly QxQd.SxQx DefaultItemPadding = new QxQd.SxQx((double)2, (double)3, (double)2, (double)3);
+private global::Quaratia.RectD itemPadding = OOS<TItem>.DefaultItemPadding;
+private static readonly global::Quaratia.RectD DefaultItemPadding = new global::Quaratia.RectD((double)2, (double)3, (double)2, (double)3);
 private bool wideIndent = false;
 private bool textAsTag = false;
 private bool wrapAround = false;
@@ -28,11 +28,11 @@ public bool psuu;
 private M3A.G3d<QvZ.Sv4> clickHandlers;
 protected internal bool Asu4 = false;
 protected internal bool xsuO = false;
-private M3A.G3d<k2n.s2O<TItem>> commitHandlers;
-private M3A.G3d<S2p.i2D<wOM.BOy<TItem>>> itemAddedHandlers;
-private M3A.G3d<S2p.i2D<wOM.BOy<TItem>>> itemRemovedHandlers;
+private M3A.G3d<k2n.VariableEventArgs<TItem>> commitHandlers;
+private M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>> itemAddedHandlers;
+private M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>> itemRemovedHandlers;
 private double Usui = ((double)1);
-private System.Nullable<QxQd.SxQx> separatorPadding = null;
+private System.Nullable<global::Quaratia.RectD> separatorPadding = null;
 private yO2.qOE<TItem> GetHost ()
 {
 return xsoQ() as yO2.qOE<TItem>;
@@ -54,11 +54,11 @@ WsWI();
 }
 }
 
-public QxQd.SxQx csBi ()
+public global::Quaratia.RectD csBi ()
 {
 return itemPadding;
 }
-public void NsBg (QxQd.SxQx value)
+public void NsBg (global::Quaratia.RectD value)
 {
 itemPadding = value;
 }
@@ -70,7 +70,7 @@ return wideIndent;
 public void EsB3 (bool value)
 {
 wideIndent = value;
-NsBg(wideIndent ? new QxQd.SxQx((double)15, csBi().Top, (double)15, csBi().Bottom) : OOS<TItem>.DefaultItemPadding);
+NsBg(wideIndent ? new global::Quaratia.RectD((double)15, csBi().Top, (double)15, csBi().Bottom) : OOS<TItem>.DefaultItemPadding);
 }
 
 public bool dsBK ()
@@ -367,7 +367,7 @@ string text = current.Text;
 // nothing equals s.
 if (text.Equals(s))
   return num1;
-if (!exact && num2 < 0 && (justContains ? text.Contains(s, System.StringComparison.CurrentCultureIgnoreCase) : text.StartsWith(s, true, (System.Globalization.CultureInfo) null)))
+if (!exact && num2 < 0 && (justContains ? text.IndexOf(s, System.StringComparison.CurrentCultureIgnoreCase) >= 0 : text.StartsWith(s, true, (System.Globalization.CultureInfo) null)))
   num2 = num1;
 }
 ++num1;
@@ -479,7 +479,7 @@ if (this.os8R() && !this.mCRX())
   // re-selects it. Shift selects the range from the primary selection to the clicked row.
   if (this.psuu && Wgh.zgc.PTqx<int>(this.Msum))
   {
-    if (nvU.jvX.Jv33())
+    if (AppRuntime.AppHost.IsControlKeyDown)
     {
       if (!this.Msum.Contains(index))
         this.AddToSelection(index);
@@ -488,7 +488,7 @@ if (this.os8R() && !this.mCRX())
       else
         this.SelectOnly(index);
     }
-    else if (nvU.jvX.sv3K())
+    else if (AppRuntime.AppHost.IsShiftKeyDown)
       this.gsWD(this.LsJs(), index);
     else if (this.Msum.Contains(index))
       this.SetClickHandled(false);
@@ -516,7 +516,7 @@ private void OnItemMouseUp (object sender, C20.a2t e)
   if (!this.os8R() || this.mCRX())
     return;
   // A plain click inside a multiple selection collapses it here on release rather than on press.
-  if (this.psuu && this.Msum.Count > 1 && !nvU.jvX.Jv33() && !nvU.jvX.sv3K())
+  if (this.psuu && this.Msum.Count > 1 && !AppRuntime.AppHost.IsControlKeyDown && !AppRuntime.AppHost.IsShiftKeyDown)
   {
     int index = this.usBy(((nth.VtB<TItem>) sender).Content);
     if (this.Msum.Contains(index))
@@ -606,25 +606,25 @@ if (row.RsoB() && OOS<TItem>.IsSelectable(row))
   this.nsJm(this.Ns7v(row));
 }
 
-public void HsJ2 (System.EventHandler<k2n.s2O<TItem>> handler)
+public void HsJ2 (System.EventHandler<k2n.VariableEventArgs<TItem>> handler)
 {
 if (commitHandlers == null) {
-commitHandlers = new M3A.G3d<k2n.s2O<TItem>>();
+commitHandlers = new M3A.G3d<k2n.VariableEventArgs<TItem>>();
 }
 commitHandlers.Add(handler, true);
 }
-public void lsJf (System.EventHandler<k2n.s2O<TItem>> handler)
+public void lsJf (System.EventHandler<k2n.VariableEventArgs<TItem>> handler)
 {
-M3A.G3d<k2n.s2O<TItem>> handlers = commitHandlers;
+M3A.G3d<k2n.VariableEventArgs<TItem>> handlers = commitHandlers;
 if (handlers == null) {
 return;
 }
 handlers.Remove(handler);
 }
 
-internal void usWS (k2n.s2O<TItem> args)
+internal void usWS (k2n.VariableEventArgs<TItem> args)
 {
-M3A.G3d<k2n.s2O<TItem>> handlers = commitHandlers;
+M3A.G3d<k2n.VariableEventArgs<TItem>> handlers = commitHandlers;
 handlers?.QTKX(this, args);
 // The selection is cleared only after every commit handler has run, so handlers still see the
 // committed item.
@@ -637,39 +637,39 @@ public bool TsWn ()
 TItem selected = this.vsBz();
   if (selected == null)
     return false;
-  k2n.s2O<TItem> args = new k2n.s2O<TItem>(selected);
+  k2n.VariableEventArgs<TItem> args = new k2n.VariableEventArgs<TItem>(selected);
   this.usWS(args);
   // The return value comes from the args after the handlers run. A null selection commits nothing
   // and returns false.
   return args.HvgH();
 }
 
-public void OsJe (System.EventHandler<S2p.i2D<wOM.BOy<TItem>>> handler)
+public void OsJe (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
 {
 if (itemAddedHandlers == null) {
-itemAddedHandlers = new M3A.G3d<S2p.i2D<wOM.BOy<TItem>>>();
+itemAddedHandlers = new M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>>();
 }
 itemAddedHandlers.Add(handler, true);
 }
-public void nsJc (System.EventHandler<S2p.i2D<wOM.BOy<TItem>>> handler)
+public void nsJc (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
 {
-M3A.G3d<S2p.i2D<wOM.BOy<TItem>>> handlers = itemAddedHandlers;
+M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>> handlers = itemAddedHandlers;
 if (handlers == null) {
 return;
 }
 handlers.Remove(handler);
 }
 
-public void msJS (System.EventHandler<S2p.i2D<wOM.BOy<TItem>>> handler)
+public void msJS (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
 {
 if (itemRemovedHandlers == null) {
-itemRemovedHandlers = new M3A.G3d<S2p.i2D<wOM.BOy<TItem>>>();
+itemRemovedHandlers = new M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>>();
 }
 itemRemovedHandlers.Add(handler, true);
 }
-public void WsJn (System.EventHandler<S2p.i2D<wOM.BOy<TItem>>> handler)
+public void WsJn (System.EventHandler<S2p.ValueEventArgs<wOM.BOy<TItem>>> handler)
 {
-M3A.G3d<S2p.i2D<wOM.BOy<TItem>>> handlers = itemRemovedHandlers;
+M3A.G3d<S2p.ValueEventArgs<wOM.BOy<TItem>>> handlers = itemRemovedHandlers;
 if (handlers == null) {
 return;
 }
@@ -690,28 +690,28 @@ internal void SsJ1 (double value)
 Usui = value;
 }
 
-public System.Nullable<QxQd.SxQx> rsJQ ()
+public System.Nullable<global::Quaratia.RectD> rsJQ ()
 {
 return separatorPadding;
 }
-public void SsJG (System.Nullable<QxQd.SxQx> value)
+public void SsJG (System.Nullable<global::Quaratia.RectD> value)
 {
 separatorPadding = value;
 }
 
-public QxQd.SxQx isJI ()
+public global::Quaratia.RectD isJI ()
 {
-System.Nullable<QxQd.SxQx> padding = rsJQ();
+System.Nullable<global::Quaratia.RectD> padding = rsJQ();
 if (padding.HasValue)
   return padding.GetValueOrDefault();
 // Separator padding defaults to no side padding and 2 more than the item top. With the default
 // item padding, a top of 3 becomes 5.
-return new QxQd.SxQx((double)0, csBi().Top + 2, (double)0, csBi().Bottom);
+return new global::Quaratia.RectD((double)0, csBi().Top + 2, (double)0, csBi().Bottom);
 }
 
 public void qsWY (int index, TItem item)
 {
-QxQd.SxQx padding = csBi();
+global::Quaratia.RectD padding = csBi();
 if (x0K.P0S.xswg((object) item))
 {
 // Separators are made non-selectable and stretched to the list width.
@@ -725,7 +725,7 @@ else
 // values.
 double indent = fnN.xn3.AsF1<double>((object) item, Qf6.QfZ.rs1N);
 if (indent > (double)(0)) {
-padding = new QxQd.SxQx(indent, csBi().Top, indent, csBi().Bottom);
+padding = new global::Quaratia.RectD(indent, csBi().Top, indent, csBi().Bottom);
 }
 }
 wOM.BOy<TItem> BOy = new wOM.BOy<TItem>()
@@ -747,7 +747,7 @@ item.Qs8T(false);
 // gets an empty string. Mouse up relies on this tag to pick the control it passes on.
 if (this.dsBK())
 {
-V0H.H0d label = (object) item as V0H.H0d;
+V0H.TextLabel label = (object) item as V0H.TextLabel;
 if (label != null)
 {
 fnN.xn3.TsF3<string>((object) label, GnV.JnP.ksFi, label.Text);
@@ -758,7 +758,7 @@ Htz.utm wrapper = (object) item as Htz.utm;
 if (wrapper != null)
 {
 GnV.JnP content = wrapper.Content;
-V0H.H0d innerLabel = (object) content as V0H.H0d;
+V0H.TextLabel innerLabel = (object) content as V0H.TextLabel;
 fnN.xn3.TsF3<string>((object) content, GnV.JnP.ksFi, innerLabel == null ? "" : innerLabel.Text);
 }
 else
@@ -767,7 +767,7 @@ fnN.xn3.TsF3<string>((object) item, GnV.JnP.ksFi, "");
 }
 }
 }
-this.itemAddedHandlers?.QTKX((object) this, new S2p.i2D<wOM.BOy<TItem>>(BOy));
+this.itemAddedHandlers?.QTKX((object) this, new S2p.ValueEventArgs<wOM.BOy<TItem>>(BOy));
 }
 
 private void OnItemSizeChanged (object sender, System.EventArgs e)
@@ -778,7 +778,7 @@ if (x0K.P0S.xswg((object) control))
 {
   control.Width = row.Width;
 }
-else if (control is V0H.H0d)
+else if (control is V0H.TextLabel)
 {
   double indent = fnN.xn3.AsF1<double>(control, Qf6.QfZ.rs1N);
   // Labels are narrowed by the indent on both sides. A 200-wide row with indent 15 gives 170.
@@ -798,7 +798,7 @@ NsWj(SsBM(), text);
 }
 public void NsWj (int index, string text)
 {
-V0H.H0d label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+V0H.TextLabel label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 label.Text = text;
 label.Qs8T(false);
 qsWY(index, (TItem) (object) label);
@@ -818,7 +818,7 @@ foreach (wOM.BOy<TItem> row in Wgh.zgc.ATu5<wOM.BOy<TItem>>(rs7e()))
 SsJ1(System.Math.Max(gsJ3(), row.PsWQ()));
 }
 }
-this.itemRemovedHandlers?.QTKX((object) this, new S2p.i2D<wOM.BOy<TItem>>(BOy));
+this.itemRemovedHandlers?.QTKX((object) this, new S2p.ValueEventArgs<wOM.BOy<TItem>>(BOy));
 }
 
 public void DsWz (System.Collections.Generic.IEnumerable<TItem> items)
@@ -965,7 +965,7 @@ if (this.vsBz() != null)
 public void ysBm (int index)
 {
 // With Ctrl or Shift held, a move extends the selection instead of replacing it.
-if (nvU.jvX.Jv33() || nvU.jvX.sv3K())
+if (AppRuntime.AppHost.IsControlKeyDown || AppRuntime.AppHost.IsShiftKeyDown)
   this.AddToSelection(index);
 else
   this.nsJm(index);
@@ -973,7 +973,7 @@ else
 
 public void usBW (int from, int to)
 {
-  if (nvU.jvX.Jv33() || nvU.jvX.sv3K())
+  if (AppRuntime.AppHost.IsControlKeyDown || AppRuntime.AppHost.IsShiftKeyDown)
   {
     foreach (int index in YUv.eU2.dTBo(from, to))
       this.AddToSelection(index);
@@ -1097,7 +1097,7 @@ public void ysBR ()
     // The border is drawn only under these conditions and only for the FixedSingle style.
     if (!this.sCUf() || !this.gs8e() || this.is7H() != Quaratia.Platform.BorderStyle.FixedSingle)
       return;
-    graphics.tCyd(norratra.HtN.avcn().PrimaryBorderColor.lm7n((double) 1), rxAc.FxAB.cmci((object) this.asoC(), new System.Nullable<QxQd.SxQx>(new QxQd.SxQx((double)1)), Quaratia.Platform.BoxModel.BorderBox, (double)0));
+    graphics.tCyd(norratra.HtN.avcn().PrimaryBorderColor.lm7n((double) 1), rxAc.PathData.cmci((object) this.asoC(), new System.Nullable<global::Quaratia.RectD>(new global::Quaratia.RectD((double)1)), Quaratia.Platform.BoxModel.BorderBox, (double)0));
     }
 
     /// <summary>Returns a string that represents the current object.</summary>

@@ -12,7 +12,7 @@ namespace HSE
         public readonly XKs.eSz FourthTool;
         public readonly BRISANEX.ESp FifthTool;
         public readonly gMX.BMp SixthTool;
-        public readonly WSo.lSY SeventhTool;
+        public readonly WSo.DragConnectState SeventhTool;
         public readonly XSA.tSH RectangleTool;
         public readonly MST.iSG EighthTool;
         public readonly XSA.tSH EllipseTool;
@@ -25,7 +25,7 @@ namespace HSE
             FourthTool = new XKs.eSz(editor);
             FifthTool = new BRISANEX.ESp(editor);
             SixthTool = new gMX.BMp(editor);
-            SeventhTool = new WSo.lSY(editor);
+            SeventhTool = new WSo.DragConnectState(editor);
             // Rectangle and ellipse tools share one type and differ only in the shape handed to
             // the factory.
             RectangleTool = XSA.tSH.Fyqe(editor, Quaratia.Platform.Shape.Rectangle);

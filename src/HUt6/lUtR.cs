@@ -10,7 +10,7 @@ namespace HUt6
     public class lUtR : XOFN.YOFg, EUQn.kUQv
     {
         private readonly YOL6.TOLR textHost;
-        private QA5e.pA5n textBounds;
+        private global::Geometry.Rect textBounds;
         private lUam.JUad calendar;
         private readonly ControlContext controlContext;
         private string storedText;
@@ -19,12 +19,12 @@ namespace HUt6
         private double lineHeight;
         private readonly XOFN.YOFg container;
         private readonly XOFN.YOFg dropDownButton;
-        private readonly JU8a.sU8l popup;
+        private readonly JU8a.Popup popup;
         private ControlSize controlSize;
         private readonly KUQl.PUQK textBox;
         private bool highlighted;
         private double bottomPadding;
-        private readonly lIy9.QIyF<B148.r144> dropDownOpening;
+        private readonly lIy9.WeakEvent<B148.r144> dropDownOpening;
 
         public ControlContext WUdT()
         {
@@ -118,7 +118,7 @@ namespace HUt6
                 this.lineHeight = XOFN.YOFg.bOFb("Tp", this.Font ?? B12G.C123.v128().iUY9(), 10000.0, true).Height + 1.0;
             }
         }
-        public JU8a.sU8l fUdB()
+        public JU8a.Popup fUdB()
         {
             return this.popup;
         }
@@ -196,7 +196,7 @@ namespace HUt6
         public lUtR()
         {
             dLvA.DLvO.MTTr();
-            this.dropDownOpening = new lIy9.QIyF<B148.r144>();
+            this.dropDownOpening = new lIy9.WeakEvent<B148.r144>();
             this.yOsO(true);
             this.jFry(true);
             this.controlContext = ControlContext.Panel;
@@ -205,7 +205,7 @@ namespace HUt6
             XOFN.YOFg button = new XOFN.YOFg();
             // buttonWidth is still zero here because ApplyControlSize runs at the end of the
             // constructor; OnResize later sets the real width.
-            button.Size = new lMNp.XMN2(this.buttonWidth, this.Height);
+            button.Size = new global::Geometry.Size2D(this.buttonWidth, this.Height);
             this.dropDownButton = button;
             this.dropDownButton.MouseDown += new EventHandler<q1JU.P1J1>(this.OnDropDownButtonMouseDown);
             this.dropDownButton.jOTf(new EventHandler(this.OnDropDownButtonChanged));
@@ -217,7 +217,7 @@ namespace HUt6
             this.container.vOFS(this.textHost, true);
             this.container.vOFS(this.dropDownButton, true);
             this.vOFS(this.container, true);
-            JU8a.sU8l calendarPopup = new JU8a.sU8l(false);
+            JU8a.Popup calendarPopup = new JU8a.Popup(false);
             calendarPopup.mUJ6(this);
             this.popup = calendarPopup;
             this.fUdB().HU2n(new EventHandler(this.OnPopupVisibleChanged));
@@ -326,10 +326,10 @@ namespace HUt6
             // Text sits at the bottom of the host: for a host 22 high, line height 15 and bottom
             // padding 3, the top is 22 - 15 - 3 = 4.
             this.textTop = this.textHost.Height - num - this.bottomPadding;
-            this.textBounds.Size = new lMNp.XMN2(this.textHost.Width - 2.0 * this.hUdm(), num);
+            this.textBounds.Size = new global::Geometry.Size2D(this.textHost.Width - 2.0 * this.hUdm(), num);
             // The horizontal inset from hUdm is used on both sides, so the width shrinks by twice
             // that value; the extra 2 moves the text down.
-            this.textBounds.Location = new xAPw.dAPE(this.hUdm(), this.textTop + 2.0);
+            this.textBounds.Location = new global::Quaratia.Geometry.Vector2D(this.hUdm(), this.textTop + 2.0);
         }
 
         protected internal override void OL0r(S18i.p18b e)
@@ -523,8 +523,8 @@ namespace HUt6
             }
             double height = this.Height;
             // Places the popup directly under the control, offset by its full height.
-            this.fUdB().XUJh(new xAPw.dAPE(0.0, height));
-            this.fUdB().wUJe(default(lMNp.XMN2?));
+            this.fUdB().XUJh(new global::Quaratia.Geometry.Vector2D(0.0, height));
+            this.fUdB().wUJe(default(global::Geometry.Size2D?));
             this.fUdB().SUJ4(this.CreateCalendarView());
             this.XOF4(this.fUdB());
             // Subscribers to the drop-down opening event are notified only after the popup has
@@ -575,7 +575,7 @@ namespace HUt6
         }
         private void OnDropDownOpening(B148.r144 e)
         {
-            this.dropDownOpening.vIyi(this, e);
+            this.dropDownOpening.Raise(this, e);
         }
         private void ClosePopup()
         {
@@ -608,10 +608,10 @@ namespace HUt6
         {
             // The button is placed at the right edge of the text host, and its width stays fixed
             // while the text host takes the rest of the width.
-            this.container.Size = new lMNp.XMN2(this.Size.Width, this.Size.Height);
-            this.textHost.Size = new lMNp.XMN2(this.container.Size.Width - this.buttonWidth, this.container.Size.Height);
+            this.container.Size = new global::Geometry.Size2D(this.Size.Width, this.Size.Height);
+            this.textHost.Size = new global::Geometry.Size2D(this.container.Size.Width - this.buttonWidth, this.container.Size.Height);
             this.dropDownButton.X = this.textHost.Right;
-            this.dropDownButton.Size = new lMNp.XMN2(this.buttonWidth, this.Size.Height);
+            this.dropDownButton.Size = new global::Geometry.Size2D(this.buttonWidth, this.Size.Height);
             this.LayoutText();
             // The text box is given the bounds LayoutText just worked out, so it must come after
             // that call.

@@ -14,12 +14,12 @@ namespace HUwh
         private readonly YOL6.TOLR             textControl;
         private readonly bool                  textClickToggles;
         private readonly bool                  spaceToggles;
-        private readonly pIyO.UIyU             stateChanged = new pIyO.UIyU();
+        private readonly pIyO.SimpleWeakEvent             stateChanged = new pIyO.SimpleWeakEvent();
 
         private nUd5.yUdP textOwner;
         private XOFN.YOFg content;
         private ButtonState buttonState = ButtonState.Unselected;
-        private QA5e.pA5n indicatorBounds;
+        private global::Geometry.Rect indicatorBounds;
         private bool allowIndeterminate;
         private bool center;
         public  int  fUte = 5;
@@ -27,7 +27,7 @@ namespace HUwh
         private bool alignTextLeft;
         private bool clickAnywhere;
         private ControlContext controlContext;
-        private lMNp.XMN2      checkSize = new lMNp.XMN2(15, 15);
+        private global::Geometry.Size2D      checkSize = new global::Geometry.Size2D(15, 15);
         private bool           indicatorHovered;
         private ControlSize    textSize = ControlSize.Regular;
         private ControlSize    controlSize = ControlSize.Regular;
@@ -179,7 +179,7 @@ namespace HUwh
                     }
                 }
 
-                stateChanged.vIyi(this, EventArgs.Empty);
+                stateChanged.Raise(this, EventArgs.Empty);
                 COF6(false, false);
             }
         }
@@ -291,14 +291,14 @@ namespace HUwh
 
             // The text height is the content height, but never less than the control height capped
             // at 16. For example, with Height 20 and content height 12 the result is 16.
-            textControl.Size = new lMNp.XMN2(Content.Width, Math.Max(Math.Min(Height, 16), Content.Height));
-            textControl.BO9L(new lMNp.XMN2(Content.AO9o(), Math.Max(Math.Min(Height, 16), Content.yO9v())));
+            textControl.Size = new global::Geometry.Size2D(Content.Width, Math.Max(Math.Min(Height, 16), Content.Height));
+            textControl.BO9L(new global::Geometry.Size2D(Content.AO9o(), Math.Max(Math.Min(Height, 16), Content.yO9v())));
 
             double left = textControl.Left;
             // The whole control is sized to end where the text control ends, using the text
             // control's left offset plus its width.
-            Size = new lMNp.XMN2(left + textControl.Width, textControl.Height);
-            BO9L(new lMNp.XMN2(left + textControl.AO9o(), textControl.yO9v()));
+            Size = new global::Geometry.Size2D(left + textControl.Width, textControl.Height);
+            BO9L(new global::Geometry.Size2D(left + textControl.AO9o(), textControl.yO9v()));
         }
 
         void OnContentChanged(object sender, EventArgs e)
@@ -325,12 +325,12 @@ namespace HUwh
                 return 3;
         }
 
-        public lMNp.XMN2 FUtq()
+        public global::Geometry.Size2D FUtq()
         {
             return checkSize;
         }
 
-        public void RUtL(lMNp.XMN2 value)
+        public void RUtL(global::Geometry.Size2D value)
         {
             checkSize = value;
         }
@@ -338,25 +338,25 @@ namespace HUwh
         protected void ResetState()
         {
             int spacing = tUtA();
-            lMNp.XMN2 indicatorSize = FUtq();
+            global::Geometry.Size2D indicatorSize = FUtq();
 
             if (VUw5() == Alignment.Right)
             {
-                textControl.Location = new xAPw.dAPE(0, textControl.Top);
-                textControl.Size = new lMNp.XMN2(Width - indicatorSize.Width - 1 - spacing, Height);
+                textControl.Location = new global::Quaratia.Geometry.Vector2D(0, textControl.Top);
+                textControl.Size = new global::Geometry.Size2D(Width - indicatorSize.Width - 1 - spacing, Height);
                 // Right alignment puts the text at x = 0 and the indicator just after it plus the
                 // spacing. With Width 100, a 15-wide indicator and spacing 6, the text is 78 wide
                 // and the indicator starts at 84. The vertical centering reads the previous
                 // indicatorBounds height before the new bounds are assigned.
-                indicatorBounds = new QA5e.pA5n(textControl.Right + spacing, Center ? Math.Max((Height - indicatorBounds.Height) / 2, 0) + fUte : fUte, FUtq());
+                indicatorBounds = new global::Geometry.Rect(textControl.Right + spacing, Center ? Math.Max((Height - indicatorBounds.Height) / 2, 0) + fUte : fUte, FUtq());
             }
             else
             {
                 // Left alignment puts the indicator at x = 0. When OUwK() is true the text starts
                 // at the indicator's left edge instead of after it, so the two overlap.
-                indicatorBounds = new QA5e.pA5n(0, Center ? Math.Max((Height - indicatorBounds.Height) / 2, 0) + fUte : fUte, FUtq());
-                textControl.Location = new xAPw.dAPE(OUwK() ? indicatorBounds.Left : (indicatorBounds.Right + spacing), textControl.Top);
-                textControl.Size = new lMNp.XMN2(Width - textControl.Left, Height);
+                indicatorBounds = new global::Geometry.Rect(0, Center ? Math.Max((Height - indicatorBounds.Height) / 2, 0) + fUte : fUte, FUtq());
+                textControl.Location = new global::Quaratia.Geometry.Vector2D(OUwK() ? indicatorBounds.Left : (indicatorBounds.Right + spacing), textControl.Top);
+                textControl.Size = new global::Geometry.Size2D(Width - textControl.Left, Height);
 
                 // Only this branch pushes the new text size into Content. The right-aligned branch
                 // leaves the content at its earlier size.
@@ -518,12 +518,12 @@ namespace HUwh
             return ControlType.Checkbox;
         }
 
-        public BAW8.OAW4 dUtT()
+        public BAW8.BoundingBox dUtT()
         {
             return textOwner.WO9s();
         }
 
-        public void qUtj(BAW8.OAW4 value)
+        public void qUtj(BAW8.BoundingBox value)
         {
             textOwner.KO99(value);
         }
@@ -567,7 +567,7 @@ namespace HUwh
             // width of 10000. It never shrinks here.
             if (OUti())
             {
-                lMNp.XMN2 preferredContentSize = XOFN.YOFg.bOFb(Text, Font, 10000, true);
+                global::Geometry.Size2D preferredContentSize = XOFN.YOFg.bOFb(Text, Font, 10000, true);
                 Height = Math.Max(Height, preferredContentSize.Height);
             }
         }

@@ -50,7 +50,7 @@ namespace HV8
 			Lraj.eraw.uYtZJ6();
 			// The measured height of this string becomes the shared Maz value, computed once per
 			// type.
-			xrnm.wrnp size = P5x.t5b.oqeM(fraD.xraI.qESJ(33154), uVm.uVp.GMb).Oq1F(LineHeightOptions.Default);
+			xrnm.wrnp size = P5x.t5b.oqeM(fraD.xraI.qESJ(33154), uVm.TreeTextRunStyleExtensions.DefaultStyle).Oq1F(LineHeightOptions.Default);
 			Maz = (int)size.Height;
 		}
 

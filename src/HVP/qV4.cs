@@ -235,7 +235,7 @@ namespace HVP
                     {
                         popupWidth = 300;
                     }
-                    var border = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(NrVy.prKz));
+                    var border = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(NrVy.prKz));
                     border.iYQg(Quaratia.Platform.BorderStyle.FixedSingle);
                     border.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                     border.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;

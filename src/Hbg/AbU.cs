@@ -7,7 +7,7 @@ using Quaratia.DocumentModel.Interaction;
 using Quaratia.DocumentModel.Objects;
 using acV;
 using aTy;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using d01;
 using Eff;
 using exQj;
@@ -28,7 +28,7 @@ using ox7b;
 using Pb1;
 using pxAF;
 using Qf6;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using rvy;
 using rxAc;
 using S2p;
@@ -39,7 +39,7 @@ using uTC.ETT;
 using uvO;
 using V0H;
 using VOZ;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using wfu;
 using Wgh;
 using wTM;
@@ -59,9 +59,9 @@ namespace Hbg {
 
 		private xOL<seo> eventList;
 
-		private xOL<H0d> actionList;
+		private xOL<TextLabel> actionList;
 
-		private ftY propertiesPanel;
+		private JnPProvider propertiesPanel;
 
 		private Ofq propertiesScroller;
 
@@ -71,7 +71,7 @@ namespace Hbg {
 
 		private readonly Guid focusTargetId;
 
-		private Jx7R emptyIndicator;
+		private IImage emptyIndicator;
 
 		private static readonly GxAR placeholderBrush;
 
@@ -79,7 +79,7 @@ namespace Hbg {
 
 		private Guid FocusTargetId => focusTargetId;
 
-		private static gxAJ DefaultFont => nvU.jvX.kv34().yvN3();
+		private static gxAJ DefaultFont => AppRuntime.AppHost.Assets.yvN3();
 
 		private void Build(lFK target)
 		{
@@ -151,7 +151,7 @@ namespace Hbg {
 			eventList.Bsmz().esBS(true);
 			eventList.Bsmz().isBY(true);
 
-			xOL<H0d> actions = new xOL<H0d>(FxDB.bJku(179040), false);
+			xOL<TextLabel> actions = new xOL<TextLabel>(FxDB.bJku(179040), false);
 			actions.SsWJ(Quaratia.Platform.ControlSize.Small);
 			tabSize = addTabs.esbZ();
 			actions.psWM(new SxQx(tabSize.Width / 2.0, 5.0));
@@ -171,7 +171,7 @@ namespace Hbg {
 			{
 				actionNames = ID4.iy2L.aTu2(new igb<string, bool>(s => s == IxConstants.ToIxDisplayName("ResolveSelected")));
 			}
-			actionList.Bsmz().DsWz(actionNames.Select(new igb<string, H0d>(CreateActionItem)));
+			actionList.Bsmz().DsWz(actionNames.Select(new igb<string, TextLabel>(CreateActionItem)));
 			actionList.Bsmz().HsJ2(OnActionPicked);
 
 			addTabs.Pages = new JnP[2] { eventList, actionList };
@@ -188,7 +188,7 @@ namespace Hbg {
 			gxAJ headerFont = new gxAJ(norratra.HtN.Current.cvNI().Family, norratra.HtN.Current.GvNv());
 			headerFont.Om5e().CharacterSpacing = 1.0;
 
-			H0d treeHeader = new H0d(VV2.DT1g(FxDB.bJku(179124)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
+			TextLabel treeHeader = new TextLabel(VV2.DT1g(FxDB.bJku(179124)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
 			treeHeader.Font = headerFont;
 			SxQx scrollerPadding = treeScroller.pso9();
 			// The left margin adds the scroller's padding so the header lines up with the tree
@@ -197,7 +197,7 @@ namespace Hbg {
 			treeHeader.bClt(FxDB.bJku(32816));
 			headerGrid.ks7M(new JnP[2] { treeHeader, treeScroller });
 
-			ftY panel = new ftY(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Center, default(SxQx));
+			JnPProvider panel = new JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Center, default(SxQx));
 			panel.Padding = new SxQx(16.0, 0.0);
 			propertiesPanel = panel;
 
@@ -210,7 +210,7 @@ namespace Hbg {
 
 			H05 propertiesGrid = new H05(new Y0U[2] { Y0U.Gst8, Y0U.usto }, new Y0U[1] { Y0U.usto });
 			propertiesGrid.NshR(15.0);
-			H0d propertiesHeader = new H0d(VV2.DT1g(FxDB.bJku(179206)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
+			TextLabel propertiesHeader = new TextLabel(VV2.DT1g(FxDB.bJku(179206)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true);
 			propertiesHeader.Font = headerFont;
 			propertiesHeader.XsoH(new SxQx(16.0, 10.0, 16.0, 0.0));
 			propertiesHeader.bClt(FxDB.bJku(32816));
@@ -249,7 +249,7 @@ namespace Hbg {
 			}
 		}
 
-		private void AddEventSection(string title, IEnumerable<IxEventType> events, bJt target)
+		private void AddEventSection(string title, IEnumerable<IxEventType> events, ILifeCycleItem target)
 		{
 			// The events are materialised once so the emptiness check and the loop don't enumerate
 			// the source twice.
@@ -279,7 +279,7 @@ namespace Hbg {
 			}
 		}
 
-		private void OnEventPicked(object sender, s2O<seo> e)
+		private void OnEventPicked(object sender, k2n.VariableEventArgs<seo> e)
 		{
 			seo seo = e.nvgd();
 			// Items where hydD is false take the else branch: a new entry is created from CydH and
@@ -297,7 +297,7 @@ namespace Hbg {
 			}
 			else
 			{
-				KFN d = Target.g0qU(seo.CydH);
+				TreeMapNode d = Target.g0qU(seo.CydH);
 				interactionTree.KtDn(d);
 				interactionTree.zHT();
 			}
@@ -341,7 +341,7 @@ namespace Hbg {
 			}
 		}
 
-		private void OnActionPicked(object sender, s2O<H0d> e)
+		private void OnActionPicked(object sender, k2n.VariableEventArgs<TextLabel> e)
 		{
 			// With nothing selected in the tree, picked actions are ignored and the pick is not
 			// marked handled.
@@ -350,14 +350,14 @@ namespace Hbg {
 				return;
 			}
 			string ixTypeByDisplayName = IxConstants.GetIxTypeByDisplayName(e.nvgd().Text);
-			VQp vQp = interactionTree.QFi();
+			ElementBase vQp = interactionTree.QFi();
 			// Edit mode is derived from the currently selected node.
 			ID4.jpC editMode = ID4.jpC.fyLr(interactionTree.m9P(vQp), true);
 			interactionTree.kh0Y(ixTypeByDisplayName, editMode);
 			e.IvgF(true);
 		}
 
-		private void OnClosing(object sender, C2k e)
+		private void OnClosing(object sender, VariableEventArgs e)
 		{
 			// The tree's target is cleared inside the fh0P scope before the tree is disposed, so
 			// clearing it and disposing it stay two separate steps.
@@ -384,7 +384,7 @@ namespace Hbg {
 			interactionTree.Focus();
 		}
 
-		private void OnEditCommitted(object sender, i2D<LcP> e)
+		private void OnEditCommitted(object sender, ValueEventArgs<LcP> e)
 		{
 			// The edit value can be null; the item states and the title are still refreshed.
 			e.Value?.Commit();
@@ -445,10 +445,10 @@ namespace Hbg {
 			// The arrow is 7×5 at (16, 32). The caption starts at 16 + 7 + 5 = 28 and spans 20
 			// high, so the first placeholder block begins at 58.
 			Qxqy qxqy = new Qxqy(16.0, 32.0, 7.0, 5.0);
-			FxAB arrow = FxAB.omck(qxqy, -90.0, null);
+			PathData arrow = PathData.omck(qxqy, -90.0, null);
 			e.uvkq().gCy3(norratra.HtN.avcn().PrimaryTextColor.Pm7S(), arrow);
 			Qxqy qxqy2 = new Qxqy(qxqy.Right + 5.0, 28.0, interactionTree.Width, 20.0);
-			e.uvkq().fCxL(VV2.DT1g(FxDB.bJku(179244)), nvU.jvX.kv34().yvN3(), norratra.HtN.avcn().PrimaryTextColor.Pm7S(), qxqy2);
+			e.uvkq().fCxL(VV2.DT1g(FxDB.bJku(179244)), AppRuntime.AppHost.Assets.yvN3(), norratra.HtN.avcn().PrimaryTextColor.Pm7S(), qxqy2);
 			double y = DrawPlaceholderRows(e.uvkq(), qxqy2.Bottom + 10.0);
 			// A 24 gap separates the two placeholder blocks.
 			DrawPlaceholderRows(e.uvkq(), y + 24.0);
@@ -481,11 +481,11 @@ namespace Hbg {
 			Guid referredPackageId = referenceDiagramObject.ReferredPackageId;
 			string displayName = referenceDiagramObject.DisplayName;
 			seo seo2 = new seo(info.Name, displayName, referredPackageId, info.RaisedEventInfoId, false);
-			seo2.Font = nvU.jvX.kv34().yvN3();
+			seo2.Font = AppRuntime.AppHost.Assets.yvN3();
 			return seo2;
 		}
 
-		private static H0d CreateActionItem(string action)
+		private static TextLabel CreateActionItem(string action)
 		{
 			// Items with the "Value:" prefix are built by QfZ.VsPN without it. Replace removes
 			// every occurrence of the prefix, not only the leading one.
@@ -493,7 +493,7 @@ namespace Hbg {
 			{
 				return QfZ.VsPN(action.Replace("Value:", ""));
 			}
-			return new H0d(action, DefaultFont, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			return new TextLabel(action, DefaultFont, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 		}
 
 		/// <summary>

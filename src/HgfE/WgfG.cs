@@ -9,7 +9,7 @@ namespace HgfE {
     /// Read-only report step listing what an import did, one titled section per kind of item;
     /// sections with nothing to show are left out.
     /// </summary>
-    public class WgfG : WUWq.fUWM, Igmq.WgmM {
+    public class WgfG : WUWq.GridDefinition, Igmq.WgmM {
         
         private readonly TgmW.ygm0 importContext;
         

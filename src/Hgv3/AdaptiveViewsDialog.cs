@@ -13,9 +13,9 @@ namespace Hgv3 {
         
         private bool pageMode;
         
-        private readonly iOnT.UOnH viewSet;
+        private readonly iOnT.AdaptiveViewSet viewSet;
         
-        private WUWq.fUWM toolbarPanel;
+        private WUWq.GridDefinition toolbarPanel;
         
         private CU60.GU6n<NOvD.wOv7> viewList;
         
@@ -23,15 +23,15 @@ namespace Hgv3 {
         
         private global::System.Collections.Generic.List<COnD.eOn7> views;
         
-        private WUWq.fUWM detailsPanel;
+        private WUWq.GridDefinition detailsPanel;
         
         private tOxm.jOxd presetComboBox;
         
         private KUQl.PUQK nameTextBox;
         
-        private mUmu.QUmS widthBox;
+        private mUmu.NumericTextBox widthBox;
         
-        private mUmu.QUmS heightBox;
+        private mUmu.NumericTextBox heightBox;
         
         private nUd5.yUdP baseViewLabel;
         
@@ -98,7 +98,7 @@ namespace Hgv3 {
             DevicePresets[AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(53468))] = new Qy7.Uyl<double, double>(800, 1280);
         }
         
-        private iOnT.UOnH ViewSet {
+        private iOnT.AdaptiveViewSet ViewSet {
             get {
                 return this.viewSet;
             }
@@ -153,15 +153,15 @@ namespace Hgv3 {
         /// </summary>
         public static void EditViewSet(object editor, object viewSet, object selectedView) {
             ((rVnT.aVnH)(editor)).CommitOuterObject(true);
-            AdaptiveViewsDialog dialog = new AdaptiveViewsDialog(((iOnT.UOnH)(viewSet)), ((COnD.eOn7)(selectedView)), false);
+            AdaptiveViewsDialog dialog = new AdaptiveViewsDialog(((iOnT.AdaptiveViewSet)(viewSet)), ((COnD.eOn7)(selectedView)), false);
             dialog.TNUd()[lLQ0.ELQe.ULf1(98600)] = editor;
             if ((dialog.cNUw() == Quaratia.Platform.AxDialogResult.OK)) {
                 // Disposing the transaction in the finally block closes the undoable step even if
                 // an assignment throws.
                 global::System.IDisposable transaction = ((qsM.MsA)(editor)).n9F(true, null);
                 try {
-                    ((iOnT.UOnH)(viewSet)).DefaultAdaptiveView = dialog.defaultView;
-                    ((iOnT.UOnH)(viewSet)).AdaptiveViews = dialog.views;
+                    ((iOnT.AdaptiveViewSet)(viewSet)).DefaultAdaptiveView = dialog.defaultView;
+                    ((iOnT.AdaptiveViewSet)(viewSet)).AdaptiveViews = dialog.views;
                 }
                 finally {
                     if ((transaction != null)) {
@@ -170,10 +170,10 @@ namespace Hgv3 {
                 }
                 // The rest of this method runs only when the edited set is the document's current
                 // set. Otherwise there is no displayed view to refresh.
-                iOnT.UOnH currentSet = ((rVnT.aVnH)(editor)).hLn7().JOCI();
+                iOnT.AdaptiveViewSet currentSet = ((rVnT.aVnH)(editor)).hLn7().JOCI();
                 bool isCurrentSet = false;
                 if ((currentSet != null)) {
-                    isCurrentSet = (currentSet == ((iOnT.UOnH)(viewSet)));
+                    isCurrentSet = (currentSet == ((iOnT.AdaptiveViewSet)(viewSet)));
                 }
                 if (!isCurrentSet) {
                     return;
@@ -181,10 +181,10 @@ namespace Hgv3 {
                 // The current view may have been deleted in the dialog. It is looked up again by
                 // id and falls back to the default view when it no longer exists.
                 global::System.Guid currentViewId = ((rVnT.aVnH)(editor)).hLn7().CurrentAdaptiveView.Id;
-                dIDy.IIDI document = ((rVnT.aVnH)(editor)).hLn7();
-                COnD.eOn7 view = ((iOnT.UOnH)(viewSet)).oOnY(currentViewId, null);
+                dIDy.DesignDocument document = ((rVnT.aVnH)(editor)).hLn7();
+                COnD.eOn7 view = ((iOnT.AdaptiveViewSet)(viewSet)).oOnY(currentViewId, null);
                 if ((view == null)) {
-                    view = ((iOnT.UOnH)(viewSet)).DefaultAdaptiveView;
+                    view = ((iOnT.AdaptiveViewSet)(viewSet)).DefaultAdaptiveView;
                 }
                 document.RODo(view, null, true);
                 cOam.GOad page = (((rVnT.aVnH)(editor)).fLer() as cOam.GOad);
@@ -203,8 +203,8 @@ namespace Hgv3 {
             if ((page != null)) {
                 ((rVnT.aVnH)(editor)).CommitOuterObject(true);
             }
-            dIDy.IIDI document = ((rVnT.aVnH)(editor)).hLn7();
-            iOnT.UOnH viewSet = new iOnT.UOnH(((cOam.GOad)(document)));
+            dIDy.DesignDocument document = ((rVnT.aVnH)(editor)).hLn7();
+            iOnT.AdaptiveViewSet viewSet = new iOnT.AdaptiveViewSet(((cOam.GOad)(document)));
             COnD.eOn7 defaultView = viewSet.DefaultAdaptiveView;
             if ((page != null)) {
                 defaultView.Size = ((oyUQ.gyUo)(page)).Size;
@@ -235,10 +235,10 @@ namespace Hgv3 {
         /// Page mode: the dialog hides the preset, width and height fields. A new set is built from
         /// the page when none is passed in.
         /// </summary>
-        public static void EditPageViews(object editor, object page, iOnT.UOnH viewSet = null, COnD.eOn7 selectedView = null) {
+        public static void EditPageViews(object editor, object page, iOnT.AdaptiveViewSet viewSet = null, COnD.eOn7 selectedView = null) {
             ((rVnT.aVnH)(editor)).CommitOuterObject(true);
             if ((viewSet == null)) {
-                viewSet = new iOnT.UOnH(((cOam.GOad)(page)));
+                viewSet = new iOnT.AdaptiveViewSet(((cOam.GOad)(page)));
             }
             AdaptiveViewsDialog dialog = new AdaptiveViewsDialog(viewSet, selectedView, true);
             dialog.TNUd()[lLQ0.ELQe.ULf1(98600)] = editor;
@@ -268,23 +268,23 @@ namespace Hgv3 {
         }
         
         private void BuildLayout() {
-            WUWq.fUWM root = new WUWq.fUWM();
-            root.bUWD(new iU02.OU0J[] {
-                        iU02.OU0J.PUWI});
-            root.iUWR(new iU02.OU0J[] {
-                        iU02.OU0J.GU0p(0.5, double.MinValue, double.MaxValue),
-                        iU02.OU0J.GU0p(0.5, double.MinValue, double.MaxValue)});
+            WUWq.GridDefinition root = new WUWq.GridDefinition();
+            root.bUWD(new iU02.GridSize[] {
+                        iU02.GridSize.PUWI});
+            root.iUWR(new iU02.GridSize[] {
+                        iU02.GridSize.Proportional(0.5, double.MinValue, double.MaxValue),
+                        iU02.GridSize.Proportional(0.5, double.MinValue, double.MaxValue)});
             root.pUWp(15);
-            root.KO99(new BAW8.OAW4(0, 0, 0, 10));
-            WUWq.fUWM toolbar = new WUWq.fUWM();
+            root.KO99(new BAW8.BoundingBox(0, 0, 0, 10));
+            WUWq.GridDefinition toolbar = new WUWq.GridDefinition();
             toolbar.KO99(gUig.yUir.Current.mU3C());
             toolbar.PUWJ(10);
-            toolbar.bUWD(new iU02.OU0J[] {
-                        iU02.OU0J.VUWy});
-            toolbar.iUWR(new iU02.OU0J[] {
-                        iU02.OU0J.VUWy,
-                        iU02.OU0J.VUWy,
-                        iU02.OU0J.PUWI});
+            toolbar.bUWD(new iU02.GridSize[] {
+                        iU02.GridSize.VUWy});
+            toolbar.iUWR(new iU02.GridSize[] {
+                        iU02.GridSize.VUWy,
+                        iU02.GridSize.VUWy,
+                        iU02.GridSize.PUWI});
             this.toolbarPanel = toolbar;
             iOII.mOIV addButton = new iOII.mOIV(pU1q.HU1M.add, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738)), 5);
             addButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738));
@@ -299,7 +299,7 @@ namespace Hgv3 {
             // which can never be deleted.
             removeButton.nO94(false);
             this.DeleteButton = removeButton;
-            vUEa.oUEl deleteHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+            vUEa.oUEl deleteHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
             deleteHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             deleteHolder.Content = this.DeleteButton;
             this.DeleteButton.GOLJ(new global::System.EventHandler<b14t.c14w>(this.OnDeleteClicked));
@@ -307,13 +307,13 @@ namespace Hgv3 {
                         addButton,
                         this.DuplicateButton,
                         deleteHolder});
-            WUWq.fUWM listPanel = new WUWq.fUWM();
-            listPanel.KO99(new BAW8.OAW4(0, 1, 0, 0));
-            listPanel.bUWD(new iU02.OU0J[] {
-                        iU02.OU0J.VUWy,
-                        iU02.OU0J.PUWI});
-            listPanel.iUWR(new iU02.OU0J[] {
-                        iU02.OU0J.PUWI});
+            WUWq.GridDefinition listPanel = new WUWq.GridDefinition();
+            listPanel.KO99(new BAW8.BoundingBox(0, 1, 0, 0));
+            listPanel.bUWD(new iU02.GridSize[] {
+                        iU02.GridSize.VUWy,
+                        iU02.GridSize.PUWI});
+            listPanel.iUWR(new iU02.GridSize[] {
+                        iU02.GridSize.PUWI});
             this.viewList = new CU60.GU6n<NOvD.wOv7>(lLQ0.ELQe.ULf1(98638));
             this.viewList.gLp4(lLQ0.ELQe.ULf1(14132));
             this.viewList.PU5m(new global::System.EventHandler(this.OnSelectedViewChanged));
@@ -325,14 +325,14 @@ namespace Hgv3 {
             this.presetComboBox.HONE(true);
             this.presetComboBox.fOg0(true);
             this.presetComboBox.gOgF(false);
-            this.presetComboBox.OFxC(new BAW8.OAW4(10, 5, 10, 5));
+            this.presetComboBox.OFxC(new BAW8.BoundingBox(10, 5, 10, 5));
             this.presetComboBox.Items = eVaz.mVap.Select<global::System.Collections.Generic.KeyValuePair<string, Qy7.Uyl<double, double>>, nUd5.yUdP>(DevicePresets, new LVaf.gVah<global::System.Collections.Generic.KeyValuePair<string, Qy7.Uyl<double, double>>, nUd5.yUdP>(CreatePresetItem));
-            this.presetComboBox.KO99(new BAW8.OAW4(0, 0, 0, 5));
+            this.presetComboBox.KO99(new BAW8.BoundingBox(0, 0, 0, 5));
             this.presetComboBox.nON7(new global::System.EventHandler<B148.r144>(this.OnPresetSelected));
-            this.widthBox = new mUmu.QUmS(true);
+            this.widthBox = new mUmu.NumericTextBox(true);
             this.widthBox.VUvY(Quaratia.Platform.ControlSize.Regular);
             this.widthBox.vUhv(new global::System.EventHandler(this.OnWidthChanged));
-            this.heightBox = new mUmu.QUmS(true);
+            this.heightBox = new mUmu.NumericTextBox(true);
             this.heightBox.VUvY(Quaratia.Platform.ControlSize.Regular);
             this.heightBox.vUhv(new global::System.EventHandler(this.OnHeightChanged));
             this.nameTextBox = new KUQl.PUQK();
@@ -343,28 +343,28 @@ namespace Hgv3 {
             this.baseViewComboBox.fOg0(true);
             this.baseViewComboBox.gOgF(false);
             this.baseViewComboBox.nON7(new global::System.EventHandler<B148.r144>(this.OnBaseViewSelected));
-            WUWq.fUWM details = new WUWq.fUWM();
-            details.bUWD(new iU02.OU0J[] {
-                        iU02.OU0J.VUWy,
-                        iU02.OU0J.VUWy});
-            details.iUWR(new iU02.OU0J[] {
-                        iU02.OU0J.PUWI});
+            WUWq.GridDefinition details = new WUWq.GridDefinition();
+            details.bUWD(new iU02.GridSize[] {
+                        iU02.GridSize.VUWy,
+                        iU02.GridSize.VUWy});
+            details.iUWR(new iU02.GridSize[] {
+                        iU02.GridSize.PUWI});
             // The top margin matches the list's top so the details panel lines up with the list
             // rows.
-            details.KO99(new BAW8.OAW4(0, this.viewList.Top, 0, 0));
+            details.KO99(new BAW8.BoundingBox(0, this.viewList.Top, 0, 0));
             details.EUW5(10);
             this.detailsPanel = details;
             this.baseViewLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98658)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            WUWq.fUWM fields = new WUWq.fUWM();
+            WUWq.GridDefinition fields = new WUWq.GridDefinition();
             // In page mode only the name and base view fields are shown, with no preset, width or
             // height fields.
             if (this.pageMode) {
-                fields.bUWD(new iU02.OU0J[] {
-                            iU02.OU0J.VUWy,
-                            iU02.OU0J.VUWy});
-                fields.iUWR(new iU02.OU0J[] {
-                            iU02.OU0J.dU0z(72, double.MinValue),
-                            iU02.OU0J.PUWI});
+                fields.bUWD(new iU02.GridSize[] {
+                            iU02.GridSize.VUWy,
+                            iU02.GridSize.VUWy});
+                fields.iUWR(new iU02.GridSize[] {
+                            iU02.GridSize.Fixed(72, double.MinValue),
+                            iU02.GridSize.PUWI});
                 fields.EUW5(17);
                 fields.WOFX(new XOFN.YOFg[] {
                             new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(73560)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
@@ -373,18 +373,18 @@ namespace Hgv3 {
                             this.baseViewComboBox});
             }
             else {
-                fields.bUWD(new iU02.OU0J[] {
-                            iU02.OU0J.VUWy,
-                            iU02.OU0J.VUWy,
-                            iU02.OU0J.VUWy,
-                            iU02.OU0J.VUWy,
-                            iU02.OU0J.VUWy});
-                fields.iUWR(new iU02.OU0J[] {
-                            iU02.OU0J.dU0z(72, double.MinValue),
-                            iU02.OU0J.PUWI});
+                fields.bUWD(new iU02.GridSize[] {
+                            iU02.GridSize.VUWy,
+                            iU02.GridSize.VUWy,
+                            iU02.GridSize.VUWy,
+                            iU02.GridSize.VUWy,
+                            iU02.GridSize.VUWy});
+                fields.iUWR(new iU02.GridSize[] {
+                            iU02.GridSize.Fixed(72, double.MinValue),
+                            iU02.GridSize.PUWI});
                 fields.EUW5(17);
                 nUd5.yUdP presetLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98686)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-                presetLabel.KO99(new BAW8.OAW4(0, 0, 0, 0));
+                presetLabel.KO99(new BAW8.BoundingBox(0, 0, 0, 0));
                 fields.WOFX(new XOFN.YOFg[] {
                             presetLabel,
                             this.presetComboBox,

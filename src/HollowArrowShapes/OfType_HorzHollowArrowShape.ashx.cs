@@ -2,7 +2,7 @@ using lxqe;
 using NxqP;
 using rxAc;
 using System.Collections.Generic;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace HollowArrowShapes
 {

@@ -84,50 +84,50 @@ namespace HqmH
         /// Each accessor below returns null when its attribute is not flagged, so null means "not
         /// set by this change", not an empty or default value.
         /// </summary>
-        public string FontFamilyName => Aqdy.qqdU(Mask) ? Format.qqdQ() : null;
+        public string FontFamilyName => DxTextPropsExtensions.HasFontFamilyName(Mask) ? Format.qqdQ() : null;
 
-        public double? FontSize => Aqdy.FontSize(Mask) ? Format.FontSize : (double?)null;
+        public double? FontSize => DxTextPropsExtensions.FontSize(Mask) ? Format.FontSize : (double?)null;
 
-        public FontWeight? FontWeight => Aqdy.FontWeight(Mask) ? Format.FontWeight : (FontWeight?)null;
+        public FontWeight? FontWeight => DxTextPropsExtensions.FontWeight(Mask) ? Format.FontWeight : (FontWeight?)null;
         /// <summary>
         /// Numeric form of the weight, for callers that need the raw enum value.
         /// </summary>
-        public int? FontWeightValue => Aqdy.FontWeight(Mask) ? (int?)Format.FontWeight : null;
+        public int? FontWeightValue => DxTextPropsExtensions.FontWeight(Mask) ? (int?)Format.FontWeight : null;
 
-        public FontStretch? FontStretch => Aqdy.FontStretch(Mask) ? Format.FontStretch : (FontStretch?)null;
-        public int? FontStretchValue => Aqdy.FontStretch(Mask) ? (int?)Format.FontStretch : null;
+        public FontStretch? FontStretch => DxTextPropsExtensions.FontStretch(Mask) ? Format.FontStretch : (FontStretch?)null;
+        public int? FontStretchValue => DxTextPropsExtensions.FontStretch(Mask) ? (int?)Format.FontStretch : null;
 
-        public FontStyle? FontStyle => Aqdy.FontStyle(Mask) ? Format.FontStyle : (FontStyle?)null;
+        public FontStyle? FontStyle => DxTextPropsExtensions.FontStyle(Mask) ? Format.FontStyle : (FontStyle?)null;
         /// <summary>
         /// Same style converted to the platform enum through aqsB.
         /// </summary>
-        public AxFontStyle? PlatformFontStyle => Aqdy.FontStyle(Mask) ? (AxFontStyle?)aqsB.Iq9i(Format.FontStyle) : null;
+        public AxFontStyle? PlatformFontStyle => DxTextPropsExtensions.FontStyle(Mask) ? (AxFontStyle?)aqsB.Iq9i(Format.FontStyle) : null;
 
-        public fABu? Color => Aqdy.Color(Mask) ? Format.Color : (fABu?)null;
+        public fABu? Color => DxTextPropsExtensions.Color(Mask) ? Format.Color : (fABu?)null;
         /// <summary>
         /// Fill is derived from Color and is null exactly when Color is.
         /// </summary>
-        public qAlB Fill => Aqdy.Color(Mask) ? Format.Color.PAB2() : null;
+        public qAlB Fill => DxTextPropsExtensions.Color(Mask) ? Format.Color.PAB2() : null;
 
-        public object Hyperlink => Aqdy.Hyperlink(Mask) ? Format.Hyperlink : (object)null;
+        public object Hyperlink => DxTextPropsExtensions.Hyperlink(Mask) ? Format.Hyperlink : (object)null;
 
-        public bool? IsUnderlined => Aqdy.vqdO(Mask) ? Format.Wqd7() : (bool?)null;
+        public bool? IsUnderlined => DxTextPropsExtensions.HasUnderline(Mask) ? Format.Wqd7() : (bool?)null;
 
-        public bool? IsStrikethrough => Aqdy.AqdA(Mask) ? Format.fqdR() : (bool?)null;
+        public bool? IsStrikethrough => DxTextPropsExtensions.HasStrikethrough(Mask) ? Format.fqdR() : (bool?)null;
 
-        public double? CharacterSpacing => Aqdy.CharacterSpacing(Mask) ? Format.CharacterSpacing : (double?)null;
+        public double? CharacterSpacing => DxTextPropsExtensions.CharacterSpacing(Mask) ? Format.CharacterSpacing : (double?)null;
 
-        public TextAlignment? HorizontalAlignment => Aqdy.HorizontalAlignment(Mask) ? Format.HorizontalAlignment : (TextAlignment?)null;
+        public TextAlignment? HorizontalAlignment => DxTextPropsExtensions.HorizontalAlignment(Mask) ? Format.HorizontalAlignment : (TextAlignment?)null;
         /// <summary>
         /// Same alignment converted to the platform enum through aqsB.
         /// </summary>
-        public AxStringAlignment? PlatformHorizontalAlignment => Aqdy.HorizontalAlignment(Mask) ? (AxStringAlignment?)aqsB.Aq93(Format.HorizontalAlignment) : null;
+        public AxStringAlignment? PlatformHorizontalAlignment => DxTextPropsExtensions.HorizontalAlignment(Mask) ? (AxStringAlignment?)aqsB.Aq93(Format.HorizontalAlignment) : null;
 
-        public double? LineSpacing => Aqdy.LineSpacing(Mask) ? Format.LineSpacing : (double?)null;
+        public double? LineSpacing => DxTextPropsExtensions.LineSpacing(Mask) ? Format.LineSpacing : (double?)null;
 
-        public LAAh? ListInfo => Aqdy.ListInfo(Mask) ? Format.ListInfo : (LAAh?)null;
+        public LAAh? ListInfo => DxTextPropsExtensions.ListInfo(Mask) ? Format.ListInfo : (LAAh?)null;
 
-        public Baseline? TextBaseline => Aqdy.TextBaseline(Mask) ? Format.TextBaseline : (Baseline?)null;
+        public Baseline? TextBaseline => DxTextPropsExtensions.TextBaseline(Mask) ? Format.TextBaseline : (Baseline?)null;
 
 
         /// <summary>
@@ -136,72 +136,72 @@ namespace HqmH
         /// </summary>
         public void ApplyTo(Dqdd target)
         {
-            if (Aqdy.qqdU(Mask))
+            if (DxTextPropsExtensions.HasFontFamilyName(Mask))
             {
                 target.vqdf(Format.qqdQ());
             }
 
-            if (Aqdy.FontSize(Mask))
+            if (DxTextPropsExtensions.FontSize(Mask))
             {
                 target.FontSize = Format.FontSize;
             }
 
-            if (Aqdy.FontWeight(Mask))
+            if (DxTextPropsExtensions.FontWeight(Mask))
             {
                 target.FontWeight = Format.FontWeight;
             }
 
-            if (Aqdy.FontStretch(Mask))
+            if (DxTextPropsExtensions.FontStretch(Mask))
             {
                 target.FontStretch = Format.FontStretch;
             }
 
-            if (Aqdy.FontStyle(Mask))
+            if (DxTextPropsExtensions.FontStyle(Mask))
             {
                 target.FontStyle = Format.FontStyle;
             }
 
-            if (Aqdy.Color(Mask))
+            if (DxTextPropsExtensions.Color(Mask))
             {
                 target.Color = Format.Color;
             }
 
-            if (Aqdy.Hyperlink(Mask))
+            if (DxTextPropsExtensions.Hyperlink(Mask))
             {
                 target.Hyperlink = Format.Hyperlink;
             }
 
-            if (Aqdy.vqdO(Mask))
+            if (DxTextPropsExtensions.HasUnderline(Mask))
             {
                 target.RqdD(Format.Wqd7());
             }
 
-            if (Aqdy.AqdA(Mask))
+            if (DxTextPropsExtensions.HasStrikethrough(Mask))
             {
                 target.Eqd6(Format.fqdR());
             }
 
-            if (Aqdy.CharacterSpacing(Mask))
+            if (DxTextPropsExtensions.CharacterSpacing(Mask))
             {
                 target.CharacterSpacing = Format.CharacterSpacing;
             }
 
-            if (Aqdy.HorizontalAlignment(Mask))
+            if (DxTextPropsExtensions.HorizontalAlignment(Mask))
             {
                 target.HorizontalAlignment = Format.HorizontalAlignment;
             }
 
-            if (Aqdy.LineSpacing(Mask))
+            if (DxTextPropsExtensions.LineSpacing(Mask))
             {
                 target.LineSpacing = Format.LineSpacing;
             }
 
-            if (Aqdy.ListInfo(Mask))
+            if (DxTextPropsExtensions.ListInfo(Mask))
             {
                 target.ListInfo = Format.ListInfo;
             }
 
-            if (Aqdy.TextBaseline(Mask))
+            if (DxTextPropsExtensions.TextBaseline(Mask))
             {
                 target.TextBaseline = Format.TextBaseline;
             }
@@ -216,72 +216,72 @@ namespace HqmH
         /// </summary>
         public bool Matches(Dqdd format)
         {
-            if (Aqdy.qqdU(Mask) && Format.qqdQ() != format.qqdQ())
+            if (DxTextPropsExtensions.HasFontFamilyName(Mask) && Format.qqdQ() != format.qqdQ())
             {
                 return false;
             }
 
-            if (Aqdy.FontSize(Mask) && !tVuE.XVuG.bVuf(Format.FontSize, format.FontSize, 1e-05))
+            if (DxTextPropsExtensions.FontSize(Mask) && !tVuE.XVuG.bVuf(Format.FontSize, format.FontSize, 1e-05))
             {
                 return false;
             }
 
-            if (Aqdy.FontWeight(Mask) && Format.FontWeight != format.FontWeight)
+            if (DxTextPropsExtensions.FontWeight(Mask) && Format.FontWeight != format.FontWeight)
             {
                 return false;
             }
 
-            if (Aqdy.FontStretch(Mask) && Format.FontStretch != format.FontStretch)
+            if (DxTextPropsExtensions.FontStretch(Mask) && Format.FontStretch != format.FontStretch)
             {
                 return false;
             }
 
-            if (Aqdy.FontStyle(Mask) && Format.FontStyle != format.FontStyle)
+            if (DxTextPropsExtensions.FontStyle(Mask) && Format.FontStyle != format.FontStyle)
             {
                 return false;
             }
 
-            if (Aqdy.Color(Mask) && Format.Color != format.Color)
+            if (DxTextPropsExtensions.Color(Mask) && Format.Color != format.Color)
             {
                 return false;
             }
 
-            if (Aqdy.Hyperlink(Mask) && Format.Hyperlink != format.Hyperlink)
+            if (DxTextPropsExtensions.Hyperlink(Mask) && Format.Hyperlink != format.Hyperlink)
             {
                 return false;
             }
 
-            if (Aqdy.vqdO(Mask) && Format.Wqd7() != format.Wqd7())
+            if (DxTextPropsExtensions.HasUnderline(Mask) && Format.Wqd7() != format.Wqd7())
             {
                 return false;
             }
 
-            if (Aqdy.AqdA(Mask) && Format.fqdR() != format.fqdR())
+            if (DxTextPropsExtensions.HasStrikethrough(Mask) && Format.fqdR() != format.fqdR())
             {
                 return false;
             }
 
-            if (Aqdy.CharacterSpacing(Mask) && !tVuE.XVuG.bVuf(Format.CharacterSpacing, format.CharacterSpacing, 1e-05))
+            if (DxTextPropsExtensions.CharacterSpacing(Mask) && !tVuE.XVuG.bVuf(Format.CharacterSpacing, format.CharacterSpacing, 1e-05))
             {
                 return false;
             }
 
-            if (Aqdy.HorizontalAlignment(Mask) && Format.HorizontalAlignment != format.HorizontalAlignment)
+            if (DxTextPropsExtensions.HorizontalAlignment(Mask) && Format.HorizontalAlignment != format.HorizontalAlignment)
             {
                 return false;
             }
 
-            if (Aqdy.LineSpacing(Mask) && !tVuE.XVuG.bVuf(Format.LineSpacing, format.LineSpacing, 1e-05))
+            if (DxTextPropsExtensions.LineSpacing(Mask) && !tVuE.XVuG.bVuf(Format.LineSpacing, format.LineSpacing, 1e-05))
             {
                 return false;
             }
 
-            if (Aqdy.ListInfo(Mask) && Format.ListInfo != format.ListInfo)
+            if (DxTextPropsExtensions.ListInfo(Mask) && Format.ListInfo != format.ListInfo)
             {
                 return false;
             }
 
-            if (Aqdy.TextBaseline(Mask) && Format.TextBaseline != format.TextBaseline)
+            if (DxTextPropsExtensions.TextBaseline(Mask) && Format.TextBaseline != format.TextBaseline)
             {
                 return false;
             }
@@ -299,74 +299,74 @@ namespace HqmH
         {
             // The value test runs before the flag test, yet either one alone is enough, so the
             // order of the two only affects which call is evaluated first, not the result.
-            if (Aqdy.qqdU(other.Mask) && (Format.qqdQ() != other.Format.qqdQ() || !Aqdy.qqdU(Mask)))
+            if (DxTextPropsExtensions.HasFontFamilyName(other.Mask) && (Format.qqdQ() != other.Format.qqdQ() || !DxTextPropsExtensions.HasFontFamilyName(Mask)))
             {
                 return true;
             }
 
             // Sizes within 1e-05 of each other count as the same, matching the tolerance used in
             // Matches.
-            if (Aqdy.FontSize(other.Mask) && (!tVuE.XVuG.bVuf(Format.FontSize, other.Format.FontSize, 1e-05) || !Aqdy.FontSize(Mask)))
+            if (DxTextPropsExtensions.FontSize(other.Mask) && (!tVuE.XVuG.bVuf(Format.FontSize, other.Format.FontSize, 1e-05) || !DxTextPropsExtensions.FontSize(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.FontWeight(other.Mask) && (Format.FontWeight != other.Format.FontWeight || !Aqdy.FontWeight(Mask)))
+            if (DxTextPropsExtensions.FontWeight(other.Mask) && (Format.FontWeight != other.Format.FontWeight || !DxTextPropsExtensions.FontWeight(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.FontStretch(other.Mask) && (Format.FontStretch != other.Format.FontStretch || !Aqdy.FontStretch(Mask)))
+            if (DxTextPropsExtensions.FontStretch(other.Mask) && (Format.FontStretch != other.Format.FontStretch || !DxTextPropsExtensions.FontStretch(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.FontStyle(other.Mask) && (Format.FontStyle != other.Format.FontStyle || !Aqdy.FontStyle(Mask)))
+            if (DxTextPropsExtensions.FontStyle(other.Mask) && (Format.FontStyle != other.Format.FontStyle || !DxTextPropsExtensions.FontStyle(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.Color(other.Mask) && (Format.Color != other.Format.Color || !Aqdy.Color(Mask)))
+            if (DxTextPropsExtensions.Color(other.Mask) && (Format.Color != other.Format.Color || !DxTextPropsExtensions.Color(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.Hyperlink(other.Mask) && (Format.Hyperlink != other.Format.Hyperlink || !Aqdy.Hyperlink(Mask)))
+            if (DxTextPropsExtensions.Hyperlink(other.Mask) && (Format.Hyperlink != other.Format.Hyperlink || !DxTextPropsExtensions.Hyperlink(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.vqdO(other.Mask) && (Format.Wqd7() != other.Format.Wqd7() || !Aqdy.vqdO(Mask)))
+            if (DxTextPropsExtensions.HasUnderline(other.Mask) && (Format.Wqd7() != other.Format.Wqd7() || !DxTextPropsExtensions.HasUnderline(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.AqdA(other.Mask) && (Format.fqdR() != other.Format.fqdR() || !Aqdy.AqdA(Mask)))
+            if (DxTextPropsExtensions.HasStrikethrough(other.Mask) && (Format.fqdR() != other.Format.fqdR() || !DxTextPropsExtensions.HasStrikethrough(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.CharacterSpacing(other.Mask) && (!tVuE.XVuG.bVuf(Format.CharacterSpacing, other.Format.CharacterSpacing, 1e-05) || !Aqdy.CharacterSpacing(Mask)))
+            if (DxTextPropsExtensions.CharacterSpacing(other.Mask) && (!tVuE.XVuG.bVuf(Format.CharacterSpacing, other.Format.CharacterSpacing, 1e-05) || !DxTextPropsExtensions.CharacterSpacing(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.HorizontalAlignment(other.Mask) && (Format.HorizontalAlignment != other.Format.HorizontalAlignment || !Aqdy.HorizontalAlignment(Mask)))
+            if (DxTextPropsExtensions.HorizontalAlignment(other.Mask) && (Format.HorizontalAlignment != other.Format.HorizontalAlignment || !DxTextPropsExtensions.HorizontalAlignment(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.LineSpacing(other.Mask) && (!tVuE.XVuG.bVuf(Format.LineSpacing, other.Format.LineSpacing, 1e-05) || !Aqdy.LineSpacing(Mask)))
+            if (DxTextPropsExtensions.LineSpacing(other.Mask) && (!tVuE.XVuG.bVuf(Format.LineSpacing, other.Format.LineSpacing, 1e-05) || !DxTextPropsExtensions.LineSpacing(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.ListInfo(other.Mask) && (Format.ListInfo != other.Format.ListInfo || !Aqdy.ListInfo(Mask)))
+            if (DxTextPropsExtensions.ListInfo(other.Mask) && (Format.ListInfo != other.Format.ListInfo || !DxTextPropsExtensions.ListInfo(Mask)))
             {
                 return true;
             }
 
-            if (Aqdy.TextBaseline(other.Mask) && (Format.TextBaseline != other.Format.TextBaseline || !Aqdy.TextBaseline(Mask)))
+            if (DxTextPropsExtensions.TextBaseline(other.Mask) && (Format.TextBaseline != other.Format.TextBaseline || !DxTextPropsExtensions.TextBaseline(Mask)))
             {
                 return true;
             }

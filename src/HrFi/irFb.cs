@@ -18,7 +18,7 @@ namespace HrFi
         private Ar9R.Br9C widgetStyle;
         public static readonly string xr9T;
         private hOM0.wOMe rootPanel;
-        private WUWq.fUWM headerGrid;
+        private WUWq.GridDefinition headerGrid;
         private VOVl.rOVK footnoteBox;
         private XOFN.YOFg headerSpacer;
         private oOIL.zOIq overflowButton;
@@ -29,7 +29,7 @@ namespace HrFi
         private SIDp.xID2 diagram;
         private readonly Jymw.IymE context;
         private string annotationKind;
-        private readonly pIyO.UIyU fieldFocusedHandlers;
+        private readonly pIyO.SimpleWeakEvent fieldFocusedHandlers;
         private bool focusLocked;
         private LMdi.jMdb activeEditor;
         private XOFN.YOFg focusedControl;
@@ -38,16 +38,16 @@ namespace HrFi
         private bool isUpdating;
         private bool resetSuspended;
         private TycJ.pyc8 linkedStatus;
-        private readonly lIy9.QIyF<j1J6.r1JR> footnoteChangedHandlers;
-        private readonly pIyO.UIyU valueUnchangedHandlers;
-        private readonly pIyO.UIyU valueChangedHandlers;
-        private readonly pIyO.UIyU layoutChangingHandlers;
-        private readonly pIyO.UIyU annotationAttachedHandlers;
+        private readonly lIy9.WeakEvent<j1J6.r1JR> footnoteChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent valueUnchangedHandlers;
+        private readonly pIyO.SimpleWeakEvent valueChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent layoutChangingHandlers;
+        private readonly pIyO.SimpleWeakEvent annotationAttachedHandlers;
         private static readonly string[] excludedPropertyNames;
         private eI6b.FI6j ownerWidget;
-        private JU8a.sU8l staticFieldsPopup;
+        private JU8a.Popup staticFieldsPopup;
         private PRl.lRK staticFieldsEditor;
-        private readonly pIyO.UIyU fieldValueChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent fieldValueChangedHandlers;
 
         private qsM.MsA Client
         {
@@ -86,13 +86,13 @@ namespace HrFi
             root.IOM4(0);
             rootPanel = root;
 
-            WUWq.fUWM grid = new WUWq.fUWM();
+            WUWq.GridDefinition grid = new WUWq.GridDefinition();
             // Three header columns: the footnote box and the overflow button sit in the outer
             // columns, and the middle column is the spacer.
-            grid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
-            grid.bUWD(new iU02.OU0J[] { iU02.OU0J.dU0z(24, double.MinValue) });
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.Fixed(24, double.MinValue) });
             grid.pUWp(10);
-            grid.KO99(new BAW8.OAW4(14, 13, 14, 0));
+            grid.KO99(new BAW8.BoundingBox(14, 13, 14, 0));
             headerGrid = grid;
 
             VOVl.rOVK box = new VOVl.rOVK();
@@ -100,7 +100,7 @@ namespace HrFi
             box.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(51672));
             box.jLZp(lLQ0.ELQe.ULf1(51694));
             box.NUvX(true);
-            box.KO99(new BAW8.OAW4(0, 3, 0, 1));
+            box.KO99(new BAW8.BoundingBox(0, 3, 0, 1));
             footnoteBox = box;
             footnoteBox.AUvp(new System.EventHandler<O155.J15P>(OnFootnoteCommitted));
             footnoteBox.OOjM(new System.EventHandler(OnFootnoteLostFocus));
@@ -127,8 +127,8 @@ namespace HrFi
 
         public override void OnPaint(f1JK.i1Ju e)
         {
-            AAfl.fAfK painter = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
-            QA5e.pA5n bounds = wO9U();
+            AAfl.ShapePath painter = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
+            global::Geometry.Rect bounds = wO9U();
             // The rounded background is inset by 9 on each side, so the width shrinks by 18. It is
             // also extended 5 below the control so that it joins the panel beneath.
             int inset = 9;
@@ -351,7 +351,7 @@ namespace HrFi
             {
                 // Indent is the number of dots in the footnote text. For example, "2.1.3" splits
                 // into 3 parts, giving an indent of 2. Text with no dot gives 0.
-                return footnoteBox.Text.Split('.', System.StringSplitOptions.None).Length - 1;
+                return footnoteBox.Text.Split(new[] { '.' }, System.StringSplitOptions.None).Length - 1;
             }
         }
 
@@ -440,7 +440,7 @@ namespace HrFi
 
         private void RaiseFieldFocused(System.EventArgs e)
         {
-            fieldFocusedHandlers.vIyi(this, e);
+            fieldFocusedHandlers.Raise(this, e);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -463,7 +463,7 @@ namespace HrFi
             // Only editable rich-text fields that have an inner editor, and are not of the
             // excluded QUmS type, take part in formatting. For these the editor is registered with
             // the controller and a 26-high spacer is inserted under the field for the toolbar.
-            if (richText != null && richText.yUfS() && !(richText is mUmu.QUmS) && richText.YUv5() != null)
+            if (richText != null && richText.yUfS() && !(richText is mUmu.NumericTextBox) && richText.YUv5() != null)
             {
                 richText.AUfa(true);
                 focusedField = field;
@@ -554,7 +554,7 @@ namespace HrFi
                     // The layout-changing event is raised both before and after the insertion.
                     RaiseLayoutChanging(System.EventArgs.Empty);
                     srsH().TIlg(srsH().fIl3().cA9k(fieldId).Name, value);
-                    KIK0.GIKe insertion = new KIK0.GIKe(new mIKp.QIK2[]
+                    KIK0.AnnotationCollection insertion = new KIK0.AnnotationCollection(new mIKp.QIK2[]
                     {
                         srsH()
                     });
@@ -620,7 +620,7 @@ namespace HrFi
             if (textEditor == null)
             {
                 CrWg.orWr.JVVK editor = new CrWg.orWr.JVVK(Client, Controller, Quaratia.Platform.Controls.Capabilities.All);
-                editor.KO99(new BAW8.OAW4(0, 1, 0, 0));
+                editor.KO99(new BAW8.BoundingBox(0, 1, 0, 0));
                 editor.EVV6(lLQ0.ELQe.ULf1(51864));
                 textEditor = editor;
                 editorPanel.vOFS(textEditor, true);
@@ -808,20 +808,20 @@ namespace HrFi
             field.cLen().JOjU(new System.EventHandler(OnFieldGotFocus));
             field.cLen().OOjM(new System.EventHandler(OnFieldLostFocus));
             field.cLen().yOjF(new System.EventHandler<S18i.p18b>(OnFieldKeyDown));
-            BAW8.OAW4 margin;
+            BAW8.BoundingBox margin;
             // Every field after the first gets a top margin of 6. The first field gets 3 only for
             // diagram-object annotations, and 0 otherwise.
             if (fieldsPanel.SOFl() != 0)
             {
-                margin = new BAW8.OAW4(0, 6, 0, 0);
+                margin = new BAW8.BoundingBox(0, 6, 0, 0);
             }
             else if (IsDiagramObject())
             {
-                margin = new BAW8.OAW4(0, 3, 0, 0);
+                margin = new BAW8.BoundingBox(0, 3, 0, 0);
             }
             else
             {
-                margin = new BAW8.OAW4(0, 0, 0, 0);
+                margin = new BAW8.BoundingBox(0, 0, 0, 0);
             }
             field.KO99(margin);
             fieldsPanel.vOFS(field, true);
@@ -977,7 +977,7 @@ namespace HrFi
 
         private void RaiseFootnoteChanged(j1J6.r1JR e)
         {
-            footnoteChangedHandlers.vIyi(this, e);
+            footnoteChangedHandlers.Raise(this, e);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -994,7 +994,7 @@ namespace HrFi
 
         private void RaiseValueUnchanged(System.EventArgs e)
         {
-            valueUnchangedHandlers.vIyi(this, e);
+            valueUnchangedHandlers.Raise(this, e);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -1011,7 +1011,7 @@ namespace HrFi
 
         private void RaiseValueChanged(System.EventArgs e)
         {
-            valueChangedHandlers.vIyi(this, e);
+            valueChangedHandlers.Raise(this, e);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -1028,7 +1028,7 @@ namespace HrFi
 
         private void RaiseLayoutChanging(System.EventArgs e)
         {
-            layoutChangingHandlers.vIyi(this, e);
+            layoutChangingHandlers.Raise(this, e);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -1045,7 +1045,7 @@ namespace HrFi
 
         private void RaiseAnnotationAttached(System.EventArgs e)
         {
-            annotationAttachedHandlers.vIyi(this, e);
+            annotationAttachedHandlers.Raise(this, e);
         }
 
         /// <summary>
@@ -1170,7 +1170,7 @@ namespace HrFi
 
         private void OnOwnerSelectorVisibleChanged(object sender, System.EventArgs e)
         {
-            if (((JU8a.sU8l)sender).Visible)
+            if (((JU8a.Popup)sender).Visible)
             {
                 ownerSelector.XNRu(null, Diagram);
                 ownerSelector.mNRe(GetOwnerReference());
@@ -1184,13 +1184,13 @@ namespace HrFi
             {
                 staticFieldsEditor = new PRl.lRK(srsH().StaticFields);
                 staticFieldsEditor.hRW(new System.EventHandler(OnStaticFieldsApplied));
-                JU8a.sU8l popup = new JU8a.sU8l(true);
+                JU8a.Popup popup = new JU8a.Popup(true);
                 popup.mUJ6(overflowButton);
                 popup.SUJ4(staticFieldsEditor);
                 staticFieldsPopup = popup;
             }
             staticFieldsEditor.CRa();
-            staticFieldsPopup.XUJh(new xAPw.dAPE(0, overflowButton.Height));
+            staticFieldsPopup.XUJh(new global::Quaratia.Geometry.Vector2D(0, overflowButton.Height));
             overflowButton.Host.DOiv(staticFieldsPopup);
         }
 
@@ -1210,7 +1210,7 @@ namespace HrFi
                 srsH().StaticFields = staticFieldsEditor.ORk();
                 Rebuild();
                 RaiseLayoutChanging(System.EventArgs.Empty);
-                KIK0.GIKe insertion = new KIK0.GIKe(new mIKp.QIK2[]
+                KIK0.AnnotationCollection insertion = new KIK0.AnnotationCollection(new mIKp.QIK2[]
                 {
                     srsH()
                 });
@@ -1236,7 +1236,7 @@ namespace HrFi
 
         private void RaiseFieldValueChanged(System.EventArgs e)
         {
-            fieldValueChangedHandlers.vIyi(this, e);
+            fieldValueChangedHandlers.Raise(this, e);
         }
 
         [System.Runtime.CompilerServices.SpecialName]

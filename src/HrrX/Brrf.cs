@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using dryh = dryh.Vryk;
 using Err8 = Err8.rrra;
 using lzJ = LzU.lzJ;
-using Xl9 = ElI.Xl9;
+using Xl9 = ElI.PersistMap;
 
 using prop = Quaratia.Constants.PName;
 
@@ -23,12 +23,12 @@ namespace HrrX
 {
 	public class Brrf : Grrq
 	{
-		private readonly Dictionary<Guid, List<OreN>> props;
+		private readonly Dictionary<Guid, List<PropertyValue>> props;
 		private readonly Dictionary<Guid, wry2> infos;
 
 		private Dictionary<CrKf, String> typefaceToFullName;
 
-		public Dictionary<Guid, List<OreN>> Props { get { return this.props; } }
+		public Dictionary<Guid, List<PropertyValue>> Props { get { return this.props; } }
 		private Dictionary<Guid, wry2> Infos { get { return this.infos; } }
 		private Dictionary<CrKf, String> TypefaceToFullName { get { return this.typefaceToFullName; } set { this.typefaceToFullName = value; } }
 
@@ -40,7 +40,7 @@ namespace HrrX
 
 		public Brrf(bool a = false) 
 		{
-			this.props = new Dictionary<Guid, List<OreN>>();
+			this.props = new Dictionary<Guid, List<PropertyValue>>();
 			this.infos = new Dictionary<Guid, wry2>();
 			this.TypefaceToFullName = new Dictionary<CrKf, string>();
 			this.TypefaceToCssName = new Dictionary<CrKf, string>();
@@ -59,14 +59,14 @@ namespace HrrX
 					// The snyN entry holds the default style's saved properties. It is compared
 					// with the current default and the flag is OR-ed in, so a difference found
 					// earlier is not lost.
-					this.WnuV(this.AnuH() | !FHt.jHD.y2e4<OreN>(Gryj.sryw.Overridden(entry.Value), a.DefaultStyle.YnnL(), false));
+					this.WnuV(this.AnuH() | !FHt.jHD.y2e4<PropertyValue>(Gryj.sryw.Overridden(entry.Value), a.DefaultStyle.YnnL(), false));
 					continue;
 				}
 
 				var style = a.XnJR(entry.Key, true);
 				// A style that has been removed from the sheet, or whose overridden properties
 				// differ, is recorded as changed.
-				if (style == null || !FHt.jHD.y2e4<OreN>(Gryj.sryw.Overridden(entry.Value), style.YnnL(), false))
+				if (style == null || !FHt.jHD.y2e4<PropertyValue>(Gryj.sryw.Overridden(entry.Value), style.YnnL(), false))
 					this.jnup().Add(entry.Key);
 			}
 
@@ -84,7 +84,7 @@ namespace HrrX
 
 			foreach (var set in a)
 			{
-				this.Props[set.Id] = FHt.jHD.c2ed<OreN>(FHt.jHD.Select<OreN, OreN>(set.YnnL(), prop => OreN.Create(prop.Name, prop.uF5J(), fraD.xraI.qESJ(302726))));
+				this.Props[set.Id] = FHt.jHD.c2ed<PropertyValue>(FHt.jHD.Select<PropertyValue, PropertyValue>(set.YnnL(), prop => PropertyValue.Create(prop.Name, prop.uF5J(), fraD.xraI.qESJ(302726))));
 				this.Infos[set.Id] = new wry2(set, null);
 			}
 		}
@@ -118,13 +118,13 @@ namespace HrrX
 			return !this.Props.ContainsKey(key.Value);
 		}
 
-		private static Xl9 Nnut(IEnumerable<OreN> a, Object b, Object c)
+		private static Xl9 Nnut(IEnumerable<PropertyValue> a, Object b, Object c)
 		{
 			var ctx = (TzV)c;
 
 			var d = new Xl9();
 			d.Add(fraD.xraI.qESJ(408424), (dryh)b);
-			d.Add(fraD.xraI.qESJ(408436), new lzJ(FHt.jHD.Select<OreN, Xl9>(a, prop => prop.FF5Y(ctx))));
+			d.Add(fraD.xraI.qESJ(408436), new lzJ(FHt.jHD.Select<PropertyValue, Xl9>(a, prop => prop.FF5Y(ctx))));
 
 			return d;
 		}

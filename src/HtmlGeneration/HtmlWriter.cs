@@ -93,22 +93,22 @@ namespace HtmlGeneration
             OpenTag(ELQe.ULf1(326726));
             WriteAttribute(ELQe.ULf1(52506), ScopedId(id));
             WriteAttribute(ELQe.ULf1(220278), type);
-            WriteAttribute(ELQe.ULf1(88836), fyuM.uyuA.Qyus(value, true));
+            WriteAttribute(ELQe.ULf1(88836), fyuM.TextMarkup.Qyus(value, true));
             if (!string.IsNullOrEmpty(cssClass))
             {
                 WriteAttribute(ELQe.ULf1(228322), cssClass);
             }
             if (!string.IsNullOrEmpty(label))
             {
-                WriteAttribute(ELQe.ULf1(326740), fyuM.uyuA.Qyus(label, true));
+                WriteAttribute(ELQe.ULf1(326740), fyuM.TextMarkup.Qyus(label, true));
             }
             if (!string.IsNullOrEmpty(name))
             {
-                WriteAttribute(ELQe.ULf1(52514), fyuM.uyuA.Qyus(name, true));
+                WriteAttribute(ELQe.ULf1(52514), fyuM.TextMarkup.Qyus(name, true));
             }
             if (!string.IsNullOrEmpty(title))
             {
-                WriteAttribute(ELQe.ULf1(326764), fyuM.uyuA.Qyus(title, true));
+                WriteAttribute(ELQe.ULf1(326764), fyuM.TextMarkup.Qyus(title, true));
             }
             if (disabled)
             {
@@ -140,7 +140,7 @@ namespace HtmlGeneration
             }
             if (!string.IsNullOrEmpty(label))
             {
-                WriteAttribute(ELQe.ULf1(326740), fyuM.uyuA.Qyus(label, true));
+                WriteAttribute(ELQe.ULf1(326740), fyuM.TextMarkup.Qyus(label, true));
             }
             if (disabled)
             {
@@ -156,12 +156,12 @@ namespace HtmlGeneration
             }
             if (!string.IsNullOrEmpty(title))
             {
-                WriteAttribute(ELQe.ULf1(326764), fyuM.uyuA.Qyus(title, true));
+                WriteAttribute(ELQe.ULf1(326764), fyuM.TextMarkup.Qyus(title, true));
             }
             EndOpenTag(true);
             // Text is encoded first, and then ELQe.ULf1(326858) in the encoded result is replaced
             // with ELQe.ULf1(2700).
-            Builder.Append(fyuM.uyuA.Qyus(text, true).Replace(ELQe.ULf1(326858), ELQe.ULf1(2700)));
+            Builder.Append(fyuM.TextMarkup.Qyus(text, true).Replace(ELQe.ULf1(326858), ELQe.ULf1(2700)));
             CloseTag(ELQe.ULf1(326838), true);
         }
 
@@ -184,7 +184,7 @@ namespace HtmlGeneration
             }
             if (!string.IsNullOrEmpty(label))
             {
-                WriteAttribute(ELQe.ULf1(326740), fyuM.uyuA.Qyus(label, true));
+                WriteAttribute(ELQe.ULf1(326740), fyuM.TextMarkup.Qyus(label, true));
             }
             if (disabled)
             {
@@ -196,7 +196,7 @@ namespace HtmlGeneration
             }
             if (!string.IsNullOrEmpty(title))
             {
-                WriteAttribute(ELQe.ULf1(326764), fyuM.uyuA.Qyus(title, true));
+                WriteAttribute(ELQe.ULf1(326764), fyuM.TextMarkup.Qyus(title, true));
             }
             EndOpenTag(false);
 
@@ -219,9 +219,9 @@ namespace HtmlGeneration
             {
                 WriteFlag(ELQe.ULf1(289674));
             }
-            WriteAttribute(ELQe.ULf1(88836), fyuM.uyuA.xyuF(text));
+            WriteAttribute(ELQe.ULf1(88836), fyuM.TextMarkup.xyuF(text));
             EndOpenTag(true);
-            Builder.Append(fyuM.uyuA.Qyus(text, true));
+            Builder.Append(fyuM.TextMarkup.Qyus(text, true));
             CloseTag(ELQe.ULf1(88850), true);
         }
 
@@ -235,7 +235,7 @@ namespace HtmlGeneration
             }
             if (!string.IsNullOrEmpty(label))
             {
-                WriteAttribute(ELQe.ULf1(326740), fyuM.uyuA.Qyus(label, true));
+                WriteAttribute(ELQe.ULf1(326740), fyuM.TextMarkup.Qyus(label, true));
             }
             // Any other enum value writes no scrolling attribute.
             switch (scrollBars)
@@ -268,7 +268,7 @@ namespace HtmlGeneration
             WriteAttribute(ELQe.ULf1(228322), cssClass);
             if (!string.IsNullOrEmpty(label))
             {
-                WriteAttribute(ELQe.ULf1(326740), fyuM.uyuA.Qyus(label, true));
+                WriteAttribute(ELQe.ULf1(326740), fyuM.TextMarkup.Qyus(label, true));
             }
             if (!visible)
             {
@@ -286,16 +286,16 @@ namespace HtmlGeneration
             WriteAttribute(ELQe.ULf1(228322), cssClass);
             if (!string.IsNullOrEmpty(label))
             {
-                WriteAttribute(ELQe.ULf1(326740), fyuM.uyuA.Qyus(label, true));
+                WriteAttribute(ELQe.ULf1(326740), fyuM.TextMarkup.Qyus(label, true));
             }
             if (!string.IsNullOrEmpty(title))
             {
-                WriteAttribute(ELQe.ULf1(326764), fyuM.uyuA.Qyus(title, true));
+                WriteAttribute(ELQe.ULf1(326764), fyuM.TextMarkup.Qyus(title, true));
             }
 
             if (!string.IsNullOrEmpty(linkTarget))
             {
-                WriteAttribute(ELQe.ULf1(327172), fyuM.uyuA.Qyus(linkTarget, true));
+                WriteAttribute(ELQe.ULf1(327172), fyuM.TextMarkup.Qyus(linkTarget, true));
             }
 
             if (!visible)
@@ -371,11 +371,11 @@ namespace HtmlGeneration
             WriteAttribute(ELQe.ULf1(228322), cssClass);
             if (!string.IsNullOrEmpty(label))
             {
-                WriteAttribute(ELQe.ULf1(326740), fyuM.uyuA.Qyus(label, true));
+                WriteAttribute(ELQe.ULf1(326740), fyuM.TextMarkup.Qyus(label, true));
             }
             if (!string.IsNullOrEmpty(title))
             {
-                WriteAttribute(ELQe.ULf1(326764), fyuM.uyuA.Qyus(title, true));
+                WriteAttribute(ELQe.ULf1(326764), fyuM.TextMarkup.Qyus(title, true));
             }
             if (!string.IsNullOrEmpty(style))
             {
@@ -417,11 +417,11 @@ namespace HtmlGeneration
             WriteAttribute(ELQe.ULf1(220278), type);
             if (!string.IsNullOrEmpty(label))
             {
-                WriteAttribute(ELQe.ULf1(326740), fyuM.uyuA.Qyus(label, true));
+                WriteAttribute(ELQe.ULf1(326740), fyuM.TextMarkup.Qyus(label, true));
             }
             if (!string.IsNullOrEmpty(title))
             {
-                WriteAttribute(ELQe.ULf1(326764), fyuM.uyuA.Qyus(title, true));
+                WriteAttribute(ELQe.ULf1(326764), fyuM.TextMarkup.Qyus(title, true));
             }
             EndOpenTag(false);
         }
@@ -574,10 +574,10 @@ namespace HtmlGeneration
                 }
             }
             // If the widget or its annotation is null, the text stays null, and ELQe.ULf1(293688)
-            // is written only when EVXj.NVXT.WVXv accepts it.
-            if (EVXj.NVXT.WVXv(text))
+            // is written only when EVXj.StringExtensions.IsNotNullOrEmpty accepts it.
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(text))
             {
-                WriteMeta(fyuM.uyuA.Qyus(text, true), ELQe.ULf1(293688), null);
+                WriteMeta(fyuM.TextMarkup.Qyus(text, true), ELQe.ULf1(293688), null);
             }
         }
 
@@ -745,7 +745,7 @@ namespace HtmlGeneration
             }
             // The expanded block replaces the marker in the finished markup. Only text already in
             // the builder is affected, so call this after all writing is done.
-            return EVXj.NVXT.SVXl(builder.ToString(), marker, expanded.ToString(), 0);
+            return EVXj.StringExtensions.SVXl(builder.ToString(), marker, expanded.ToString(), 0);
         }
 
         public static string IndexSuffix(int index)

@@ -6,7 +6,7 @@ using GOAZ;
 using HueSliders;
 using KABK;
 using KAvz;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace HueSliderThumbs {
 	internal class HueSliderThumb : Thumb {

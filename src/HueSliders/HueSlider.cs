@@ -4,7 +4,7 @@ using f1JK;
 using fOO0;
 using KABK;
 using KAvz;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace HueSliders {
 	public class HueSlider : Slider {

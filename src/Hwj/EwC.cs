@@ -41,7 +41,7 @@ namespace Hwj
 		{
 			pathsById = new Dictionary<Guid, string>();
 			accessMode = mode;
-			ProjectDirectory = nvU.jvX.Rvkr(null);
+			ProjectDirectory = AppRuntime.AppHost.CreateTemporaryDirectoryForCurrentExecutable(null);
 			string projDir = ProjectDirectory;
 			Guid id = Guid.NewGuid();
 			YseY(Path.Combine(projDir, id.ToString(wxDc.FxDB.bJku(50340)) + wxDc.FxDB.bJku(8480)));
@@ -184,15 +184,15 @@ namespace Hwj
 
 		public Stream Create(gzw.qzn pkg)
 		{
-			return Create(ewT.HwG.Gs5e(pkg));
+			return Create(ewT.ItemReference.FromItem(pkg));
 		}
 
 		public Stream Create(Guid pkgId = default(Guid), Guid subPkgId = default(Guid), string tag = null)
 		{
-			return Create(ewT.HwG.cs55(pkgId, subPkgId, tag));
+			return Create(ewT.ItemReference.Create(pkgId, subPkgId, tag));
 		}
 
-		public Stream Create(ewT.HwG key)
+		public Stream Create(ewT.ItemReference key)
 		{
 			if (vse2())
 				return folderPartWriter.PmEy(key.js5Y(), null);
@@ -214,7 +214,7 @@ namespace Hwj
 			bser().Delete(path, true);
 		}
 
-		public void Delete(ewT.HwG key)
+		public void Delete(ewT.ItemReference key)
 		{
 			bser().Delete(key.Cs5c().Path, false);
 		}
@@ -240,7 +240,7 @@ namespace Hwj
 		public bool Fs5L(Guid packageId, Guid subPackageId = default(Guid))
 		{
 			return bser().BTgb(
-				ewT.HwG.cs55(
+				ewT.ItemReference.Create(
 					packageId,
 					subPackageId,
 					wxDc.FxDB.bJku(215234))
@@ -249,7 +249,7 @@ namespace Hwj
 
 		public static VV5.HVg Hs5z(object key)
 		{
-			return ((ewT.HwG)key).Cs5c();
+			return ((ewT.ItemReference)key).Cs5c();
 		}
 
 		public static VV5.HVg Gsew(
@@ -257,25 +257,25 @@ namespace Hwj
 			Guid subPackageId = default(Guid),
 			string tag = null)
 		{
-			return Hs5z(ewT.HwG.cs55(packageId, subPackageId, tag));
+			return Hs5z(ewT.ItemReference.Create(packageId, subPackageId, tag));
 		}
 
-		public Stream Dset(ewT.HwG key)
+		public Stream Dset(ewT.ItemReference key)
 		{
 			return cseL().NC5e(Hs5z(key));
 		}
 
-		public IEnumerable<ewT.HwG> Kseh(Guid packageId)
+		public IEnumerable<ewT.ItemReference> Kseh(Guid packageId)
 		{
-			return Wgh.zgc.Select<VV5.HVg, ewT.HwG>(cseL().HC5n(packageId), x => (ewT.HwG)x);
+			return Wgh.zgc.Select<VV5.HVg, ewT.ItemReference>(cseL().HC5n(packageId), x => (ewT.ItemReference)x);
 		}
 
-		public IEnumerable<ewT.HwG> RseM()
+		public IEnumerable<ewT.ItemReference> RseM()
 		{
-			IEnumerable<ewT.HwG> keys = Wgh.zgc.Select<VV5.HVg, ewT.HwG>(bser().pTgX(), x => (ewT.HwG)x);
-			IEnumerable<ewT.HwG> selected = Wgh.zgc.bTuF<ewT.HwG>(keys,
+			IEnumerable<ewT.ItemReference> keys = Wgh.zgc.Select<VV5.HVg, ewT.ItemReference>(bser().pTgX(), x => (ewT.ItemReference)x);
+			IEnumerable<ewT.ItemReference> selected = Wgh.zgc.bTuF<ewT.ItemReference>(keys,
 				key => Wgh.zgc.zT4Q<string>(reservedPartNames, key.js5Y()) || key.js5Y().EndsWith(wxDc.FxDB.bJku(202394)));
-			foreach (ewT.HwG key in selected)
+			foreach (ewT.ItemReference key in selected)
 				yield return key;
 		}
 
@@ -292,7 +292,7 @@ namespace Hwj
 			}
 		}
 
-		public IEnumerable<ewT.HwG> FseT(
+		public IEnumerable<ewT.ItemReference> FseT(
 			Guid pkgId = default(Guid),
 			Guid subPkgId = default(Guid),
 			string tag = null)
@@ -306,7 +306,7 @@ namespace Hwj
 				if (pkgId != Guid.Empty)
 					if (a.Path[0] == pkgId_str)
 					{
-						yield return (ewT.HwG)a.Path;
+						yield return (ewT.ItemReference)a.Path;
 						continue;
 					}
 
@@ -314,14 +314,14 @@ namespace Hwj
 					if (a.Path.Length > 1)
 						if (a.Path[1] == subPkgId_str)
 						{
-							yield return (ewT.HwG)a.Path;
+							yield return (ewT.ItemReference)a.Path;
 							continue;
 						}
 
 				if (tag != null)
 					if (a.Path[a.Path.Length - 1] == tag)
 					{
-						yield return (ewT.HwG)a.Path;
+						yield return (ewT.ItemReference)a.Path;
 						continue;
 					}
 			}
@@ -362,9 +362,9 @@ namespace Hwj
 			return EnumerateEntries();
 		}
 
-		public IEnumerable<ewT.HwG> wses()
+		public IEnumerable<ewT.ItemReference> wses()
 		{
-			return Wgh.zgc.Select<VV5.HVg, ewT.HwG>(csev(), x => (ewT.HwG)x);
+			return Wgh.zgc.Select<VV5.HVg, ewT.ItemReference>(csev(), x => (ewT.ItemReference)x);
 		}
 
 		public IEnumerable<string> Fsem()
@@ -457,7 +457,7 @@ namespace Hwj
 			// A file directly inside a package folder is keyed by that folder as its package. A
 			// file one level deeper uses the parent folder as the package and its own folder as
 			// the sub-package.
-			ewT.HwG key = ewT.HwG.cs55(
+			ewT.ItemReference key = ewT.ItemReference.Create(
 				parentId == Guid.Empty ? folderId : parentId,
 				parentId == Guid.Empty ? Guid.Empty : folderId,
 				file.Name);
@@ -597,7 +597,7 @@ namespace Hwj
 			bool oldFolderMode = vse2();
 			string oldProjDir = ProjectDirectory;
 			SetFolderMode(true);
-			ProjectDirectory = nvU.jvX.Rvkr(null);
+			ProjectDirectory = AppRuntime.AppHost.CreateTemporaryDirectoryForCurrentExecutable(null);
 			// Disposing the returned scope restores the earlier project directory and folder mode.
 			// The directory created in between is not removed here.
 			return new RUk.lUN(new Lg5.Ogg(() =>
@@ -632,7 +632,7 @@ namespace Hwj
 		{
 			KxHX.MxHp oldStore = folderPartWriter;
 			string partName = partId.ToString(wxDc.FxDB.bJku(50340));
-			Stream temp = nvU.jvX.Nv3v().WClT();
+			Stream temp = AppRuntime.AppHost.Services.WClT();
 			folderPartWriter = new KxHX.MxHp(temp, AccessMode.Write);
 
 			// On dispose the temporary writer is closed before its stream is copied, the previous
@@ -664,7 +664,7 @@ namespace Hwj
 
 			try
 			{
-				return nvU.jvX.Nv3v().mCt3(Location);
+				return AppRuntime.AppHost.Services.mCt3(Location);
 			}
 			catch
 			{
@@ -675,7 +675,7 @@ namespace Hwj
 		protected void ReleaseLock()
 		{
 			if (Location != null)
-				nvU.jvX.Nv3v().gCtm(Location);
+				AppRuntime.AppHost.Services.gCtm(Location);
 		}
 
 		private fXY.SXF LoadFromFile(string path, out string error)
@@ -685,12 +685,12 @@ namespace Hwj
 			{
 				if (!AcquireLock())
 				{
-					error = nvU.jvX.tv3A;
+					error = AppRuntime.AppHost.tv3A;
 					return null;
 				}
 			}
 
-			string newProjDir = nvU.jvX.Rvkr(null);
+			string newProjDir = AppRuntime.AppHost.CreateTemporaryDirectoryForCurrentExecutable(null);
 			string oldProjDir = ProjectDirectory;
 			string storePath = Path.Combine(oldProjDir, Guid.NewGuid().ToString(wxDc.FxDB.bJku(50340)) + wxDc.FxDB.bJku(8480));
 
@@ -803,7 +803,7 @@ namespace Hwj
 					{
 						if (part_path_str.Contains(wxDc.FxDB.bJku(202394)))
 						{
-							ewT.HwG tempKey = new ewT.HwG();
+							ewT.ItemReference tempKey = new ewT.ItemReference();
 							tempKey.as56(part_path_str);
 							using (var toStream = KVB.pVo.pT3d(target.sC5h(tempKey.Cs5c(), null)))
 								stream.CopyTo(toStream);
@@ -812,7 +812,7 @@ namespace Hwj
 
 						if (part_path_str == wxDc.FxDB.bJku(399644))
 						{
-							ewT.HwG tempKey = new ewT.HwG();
+							ewT.ItemReference tempKey = new ewT.ItemReference();
 							tempKey.as56(wxDc.FxDB.bJku(223856));
 							using (var toStream = KVB.pVo.pT3d(target.sC5h(tempKey.Cs5c(), null)))
 								stream.CopyTo(toStream);
@@ -873,7 +873,7 @@ namespace Hwj
 				{
 					using (pxHW.oxHD fr = reader.CmET(partName))
 					{
-						var key = new ewT.HwG();
+						var key = new ewT.ItemReference();
 
 						key.PackageId = pkg_id;
 						key.SubPackageId = subPkgId;
@@ -1061,7 +1061,7 @@ namespace Hwj
 
 			// The scope sets isUpgrading while the upgrade runs and restores it afterwards, so
 			// nested calls return early at the check above.
-			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpgrading), isUpgrading))
+			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpgrading), isUpgrading))
 			{
 				if (version < iNq.lN7.LTbc)
 					UpgradeLegacy(ref version, ref message);

@@ -7,7 +7,7 @@ using xxAk;
 
 namespace HxA3
 {
-    public partial class AxAV: H0d, IComparable
+    public partial class AxAV: TextLabel, IComparable
     {
         private readonly string name;
 
@@ -59,7 +59,7 @@ namespace HxA3
 
         public static IEnumerable<AxAV> qm2o(object source)
         {
-            IEnumerable<dxAN> faces = nvU.jvX.Information.PCnY((string)source);
+            IEnumerable<dxAN> faces = AppRuntime.AppHost.Options.PCnY((string)source);
             return Wgh.zgc.OTqo<AxAV>(Wgh.zgc.KTqA<AxAV>(Wgh.zgc.Select<dxAN, AxAV>(faces, props => new AxAV(props))));
         }
 

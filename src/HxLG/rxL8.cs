@@ -761,13 +761,13 @@ namespace HxLG
             Keys key = (Keys)(DNa.wNu.UTD3(shortcut.Key) | (int)combKey);
 
             formsItem.ShortcutKeys = key;
-            formsItem.ShortcutKeyDisplayString = nvU.jvX.Ev3P().nCn0(shortcut);
+            formsItem.ShortcutKeyDisplayString = AppRuntime.AppHost.SitePageFileLookup.nCn0(shortcut);
         }
 
         private static void applyShortcutDisplay(object shortcutSetting, ToolStripMenuItem formsItem)
         {
             formsItem.ShortcutKeys = Keys.None;
-            formsItem.ShortcutKeyDisplayString = nvU.jvX.Ev3P().nCn0((oxTm.SxTw)shortcutSetting);
+            formsItem.ShortcutKeyDisplayString = AppRuntime.AppHost.SitePageFileLookup.nCn0((oxTm.SxTw)shortcutSetting);
         }
 
         private void attachViewItem(mxTP.VxTl model)

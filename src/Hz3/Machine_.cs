@@ -17,6 +17,11 @@ namespace Hz3 {
             get { return this.value; }
         }
 
+        public Machine_(Guid key, Guid value) {
+            this.key = key;
+            this.value = value;
+        }
+
         /// <summary>
         /// Tests two pairs for equality (for two pairs to test equal, their <c>Key</c> and <c>Value</c> properties must be equal).
         /// </summary>

@@ -20,19 +20,19 @@ namespace I2T
 		private static readonly string solidLabel;
 		private static readonly string linearLabel;
 		private static readonly string radialLabel;
-		private readonly pIyO.UIyU editorChangedHandlers;
-		private lIy9.QIyF<b14t.c14w> closeHandlers;
+		private readonly pIyO.SimpleWeakEvent editorChangedHandlers;
+		private lIy9.WeakEvent<b14t.c14w> closeHandlers;
 		private bool isSelected, allowGradients;
 		public bool QzN;
-		private BAW8.OAW4 swatchPadding;
+		private BAW8.BoundingBox swatchPadding;
 		private bool suppressUpdates;
 		private gAlY.qAlB lastValue;
-		private readonly lIy9.QIyF<V15o.N15m<gAlY.qAlB>> valueChangedHandlers;
-		private readonly lIy9.QIyF<V15o.N15m<int>> selectedStopHandlers;
+		private readonly lIy9.WeakEvent<V15o.N15m<gAlY.qAlB>> valueChangedHandlers;
+		private readonly lIy9.WeakEvent<V15o.N15m<int>> selectedStopHandlers;
 		private bool isSolid, isLinear, isRadial, isGradient;
-		private readonly pIyO.UIyU fillModeChangedHandlers;
+		private readonly pIyO.SimpleWeakEvent fillModeChangedHandlers;
 		internal readonly Lc1K.Mc1u NzL;
-		public QA5e.pA5n[] EzF;
+		public global::Geometry.Rect[] EzF;
 		internal static D2H TFHo;
 
 		public XOFN.YOFg H2P()
@@ -70,7 +70,7 @@ namespace I2T
 			// The close list is created only on first subscribe; raising and removing check for
 			// null.
 			if (closeHandlers == null)
-				closeHandlers = new lIy9.QIyF<b14t.c14w>();
+				closeHandlers = new lIy9.WeakEvent<b14t.c14w>();
 			closeHandlers.Add(handler, true);
 		}
 
@@ -91,16 +91,16 @@ namespace I2T
 			radialLabel = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(33168));
 		}
 
-		public D2H(IEnumerable<gAlY.qAlB> documentColors, IEnumerable<gMc8.QMc4> solidFills, IEnumerable<qAkw.xAkE> linearFills, IEnumerable<iAkX.lAkW> radialFills, Lc1K.Mc1u diagramEditor, bool embedded = false) : base(true, 0, true, (IEnumerable<XOFN.YOFg>)null)
+		public D2H(IEnumerable<gAlY.qAlB> documentColors, IEnumerable<global::QuaratiaRP.QMc4> solidFills, IEnumerable<qAkw.xAkE> linearFills, IEnumerable<iAkX.lAkW> radialFills, Lc1K.Mc1u diagramEditor, bool embedded = false) : base(true, 0, true, (IEnumerable<XOFN.YOFg>)null)
 		{
 			dLvA.DLvO.MTTr();
-			editorChangedHandlers = new pIyO.UIyU();
+			editorChangedHandlers = new pIyO.SimpleWeakEvent();
 			// Shared by the saved and document swatch lists, giving 5 pixels above and below.
-			swatchPadding = new BAW8.OAW4(0, 5, 0, 5);
-			valueChangedHandlers = new lIy9.QIyF<V15o.N15m<gAlY.qAlB>>();
-			selectedStopHandlers = new lIy9.QIyF<V15o.N15m<int>>();
-			fillModeChangedHandlers = new pIyO.UIyU();
-			EzF = new QA5e.pA5n[0];
+			swatchPadding = new BAW8.BoundingBox(0, 5, 0, 5);
+			valueChangedHandlers = new lIy9.WeakEvent<V15o.N15m<gAlY.qAlB>>();
+			selectedStopHandlers = new lIy9.WeakEvent<V15o.N15m<int>>();
+			fillModeChangedHandlers = new pIyO.SimpleWeakEvent();
+			EzF = new global::Geometry.Rect[0];
 			NzL = diagramEditor;
 			isEmbedded = embedded;
 			BuildLayout(documentColors, solidFills, linearFills, radialFills);
@@ -118,14 +118,14 @@ namespace I2T
 
 		private void RaiseEditorChanged(EventArgs e)
 		{
-			editorChangedHandlers.vIyi(this, e);
+			editorChangedHandlers.Raise(this, e);
 		}
 
 		private void OnCloseClicked(object sender, b14t.c14w e)
 		{
 			var handlers = closeHandlers;
 			if (handlers == null) return;
-			handlers.vIyi(this, e);
+			handlers.Raise(this, e);
 		}
 
 		public bool qpx()
@@ -188,7 +188,7 @@ namespace I2T
 			{
 				// Both solid kinds go through the colour editor with mode index 0; only gradient
 				// values reach ApplyGradient, and a value of neither kind still gets committed.
-				if (value is gMc8.QMc4 || value is vAlm.FAld)
+				if (value is global::QuaratiaRP.QMc4 || value is vAlm.FAld)
 				{
 					fillModeSelector.MOrh(0);
 					colorEditor.H2N(value.Color);
@@ -250,16 +250,16 @@ namespace I2T
 			Y2X(false);
 		}
 
-		private void BuildLayout(IEnumerable<gAlY.qAlB> documentColors, IEnumerable<gMc8.QMc4> solidFills, IEnumerable<qAkw.xAkE> linearFills, IEnumerable<iAkX.lAkW> radialFills)
+		private void BuildLayout(IEnumerable<gAlY.qAlB> documentColors, IEnumerable<global::QuaratiaRP.QMc4> solidFills, IEnumerable<qAkw.xAkE> linearFills, IEnumerable<iAkX.lAkW> radialFills)
 		{
 			Width = 236;
-			var headerPanel = new WUWq.fUWM();
+			var headerPanel = new WUWq.GridDefinition();
 			headerPanel.Width = 236;
 			headerPanel.Height = 46;
-			headerPanel.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI });
-			headerPanel.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+			headerPanel.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			headerPanel.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 			headerPanel.pUWp(8);
-			headerPanel.KO99(new BAW8.OAW4(16, 6, 11, 0));
+			headerPanel.KO99(new BAW8.BoundingBox(16, 6, 11, 0));
 			headerPanel.eOsH(Quaratia.Platform.BorderStyle.None);
 			headerPanel.gLp4(lLQ0.ELQe.ULf1(30990));
 			SetHeader(headerPanel);
@@ -279,11 +279,11 @@ namespace I2T
 			fillModeSelector.PONF(new string[] { solidLabel, linearLabel, radialLabel });
 
 			colorEditor = new uJX.MJW(this);
-			colorEditor.KO99(new BAW8.OAW4(16, 11, 16, 0));
+			colorEditor.KO99(new BAW8.BoundingBox(16, 11, 16, 0));
 			colorEditor.z2V(new EventHandler(OnColorEditorChanged));
 
 			gradientEditor = new Jz9.azs(this);
-			gradientEditor.KO99(new BAW8.OAW4(0, 0, 0, 5));
+			gradientEditor.KO99(new BAW8.BoundingBox(0, 0, 0, 5));
 			// The gradient editor is placed inside the colour editor at slot 1, so it appears
 			// between its parts rather than as a separate row.
 			colorEditor.jOFu(1, gradientEditor, true);
@@ -302,32 +302,32 @@ namespace I2T
 			documentSection.Xtt(documentSwatches);
 
 			recentSwatches = new a87.y8k.SVrp(this, 8, 1);
-			recentSwatches.KO99(new BAW8.OAW4(0, 5, 0, 0));
+			recentSwatches.KO99(new BAW8.BoundingBox(0, 5, 0, 0));
 			recentSwatches.PJs(new EventHandler(OnSwatchPicked));
 			var recentSection = new Bdb.Bdj(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(33410)).ToUpper(), lLQ0.ELQe.ULf1(33432), false, false);
 			recentSection.Xtt(recentSwatches);
 
 			var swatchPanel = new hOM0.wOMe(true, 0, true, (IEnumerable<XOFN.YOFg>)null);
-			swatchPanel.KO99(new BAW8.OAW4(16, 5, 16, 27));
+			swatchPanel.KO99(new BAW8.BoundingBox(16, 5, 16, 27));
 
 			fillModeLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(33464)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			fillModeLabel.Width = 112;
 
 			vOFS(H2P(), true);
 			var headerCells = new XOFN.YOFg[4];
-			var editorCell = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+			var editorCell = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
 			editorCell.Content = colorEditor.d2U.Arxa;
 			headerCells[0] = editorCell;
-			var selectorCell = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+			var selectorCell = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
 			selectorCell.Content = fillModeSelector;
 			headerCells[1] = selectorCell;
-			var labelCell = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+			var labelCell = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
 			labelCell.Content = fillModeLabel;
 			headerCells[2] = labelCell;
 			XOFN.YOFg closeCell;
 			if (!isEmbedded)
 			{
-				var cell = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+				var cell = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
 				cell.Content = closeButton;
 				closeCell = cell;
 			}
@@ -357,14 +357,14 @@ namespace I2T
 			// Three 6x6 dots 10 apart span 26 pixels, so starting 13 left of centre centres them;
 			// on a width of 236 they sit at x 105, 115 and 125.
 			var left = bounds.Width / 2 - 13;
-			var dot = new QA5e.pA5n(left, 3, 6, 6);
-			var step = new xAPw.dAPE(10, 0);
-			graphics.LFgl(new oABs.RABF(KABK.fABu.YAdx()), dot);
-			graphics.LFgl(new oABs.RABF(KABK.fABu.YAdx()), dot + step);
-			graphics.LFgl(new oABs.RABF(KABK.fABu.YAdx()), dot + step * 2);
+			var dot = new global::Geometry.Rect(left, 3, 6, 6);
+			var step = new global::Quaratia.Geometry.Vector2D(10, 0);
+			graphics.LFgl(new oABs.ColorBrush(KABK.fABu.YAdx()), dot);
+			graphics.LFgl(new oABs.ColorBrush(KABK.fABu.YAdx()), dot + step);
+			graphics.LFgl(new oABs.ColorBrush(KABK.fABu.YAdx()), dot + step * 2);
 		}
 
-		private void BuildSwatchLists(IEnumerable<gMc8.QMc4> solidFills, IEnumerable<qAkw.xAkE> linearFills, IEnumerable<iAkX.lAkW> radialFills)
+		private void BuildSwatchLists(IEnumerable<global::QuaratiaRP.QMc4> solidFills, IEnumerable<qAkw.xAkE> linearFills, IEnumerable<iAkX.lAkW> radialFills)
 		{
 			var solidList = new a87.y8k.NVrK(this, 8, 0);
 			solidList.KO99(swatchPadding);
@@ -398,7 +398,7 @@ namespace I2T
 			// The cast assumes the current value is solid, which holds while the solid list is
 			// shown. The shared list is copied before display, so the view never aliases the
 			// collection being edited.
-			gAlY.qAlB.rAlE.Add((gMc8.QMc4)hpU());
+			gAlY.qAlB.rAlE.Add((global::QuaratiaRP.QMc4)hpU());
 			list.DVrD(eVaz.mVap.qVkl<gAlY.qAlB>(gAlY.qAlB.rAlE));
 		}
 
@@ -421,7 +421,7 @@ namespace I2T
 			var list = (a87.y8k.NVrK)sender;
 			// After a removal the shared collection itself is passed in, unlike add and move,
 			// which pass a copy.
-			gAlY.qAlB.rAlE.Remove((gMc8.QMc4)e.Value);
+			gAlY.qAlB.rAlE.Remove((global::QuaratiaRP.QMc4)e.Value);
 			list.DVrD(gAlY.qAlB.rAlE);
 		}
 
@@ -509,7 +509,7 @@ namespace I2T
 		{
 			// Picking a solid swatch while a gradient is shown only recolours the current stop;
 			// any other swatch replaces the fill.
-			if (ApG() && value is gMc8.QMc4)
+			if (ApG() && value is global::QuaratiaRP.QMc4)
 			{
 				ApplyEditedColor(value.Color);
 				return;
@@ -555,7 +555,7 @@ namespace I2T
 
 		internal void f2Z()
 		{
-			selectedStopHandlers.vIyi(this, new V15o.N15m<int>(lpM()));
+			selectedStopHandlers.Raise(this, new V15o.N15m<int>(lpM()));
 		}
 
 		internal void e2S(bool commit)
@@ -616,7 +616,7 @@ namespace I2T
 
 		internal void o2l(gAlY.qAlB value)
 		{
-			valueChangedHandlers.vIyi(this, new V15o.N15m<gAlY.qAlB>(value));
+			valueChangedHandlers.Raise(this, new V15o.N15m<gAlY.qAlB>(value));
 		}
 
 		internal void j2a(gAlY.qAlB value)
@@ -684,7 +684,7 @@ namespace I2T
 			// Close sends null event args, unlike the button path, so handlers must accept that.
 			var handlers = closeHandlers;
 			if (handlers == null) return;
-			handlers.vIyi(this, null);
+			handlers.Raise(this, null);
 		}
 
 		private void OnFillModeChanged(object sender, EventArgs e)
@@ -693,7 +693,7 @@ namespace I2T
 			// value would be reported.
 			UpdateModeFlags();
 			var value = hpU();
-			fillModeChangedHandlers.vIyi(this, new V15o.N15m<gAlY.qAlB>(value));
+			fillModeChangedHandlers.Raise(this, new V15o.N15m<gAlY.qAlB>(value));
 			b2u(value);
 			cOFv(true);
 			// The gradient editor is shown only in linear or radial mode; switching back to solid

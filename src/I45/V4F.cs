@@ -23,9 +23,9 @@ namespace I45 {
 		private PublishType initialPublishType;
 		private g4m.S4p newPrototypePanel;
 		private f4J.l4o updatePanel;
-		private P4Z.j4B overwritePanel;
+		private P4Z.OverwritePublishPanel overwritePanel;
 		private k40.m4Q localPanel;
-		private N4H.a4U teamSharedPanel;
+		private N4H.UpdateProjectDescriptionSharedPanel teamSharedPanel;
 		private W4g.z4S teamUserPanel;
 		private wWE.mWT serverDropDown;
 		private wWE.mWT secondaryDropDown;
@@ -92,7 +92,7 @@ namespace I45 {
 				if (teamWorkspace != null)
 				{
 					var (_, autoGenUrl, isUserOnly) = Client.MF3x().Team.xqqy();
-					ApplyTeamWorkspace(new WjH.XjU {
+					ApplyTeamWorkspace(new WjH.WorkspaceInformation {
 						AutoGenUrl = autoGenUrl,
 						IsUserOnly = new bool?(isUserOnly)
 					});
@@ -530,7 +530,7 @@ namespace I45 {
 				// The continuation runs off the UI thread. Results are marshalled back through
 				// MF7g, and faulted tasks and synchronous exceptions are dropped, so a failed
 				// refresh leaves the panels unchanged.
-				System.Threading.Tasks.Task<WjH.XjU> task = teamWorkspace.aYat();
+				System.Threading.Tasks.Task<WjH.WorkspaceInformation> task = teamWorkspace.aYat();
 				if (task == null) return;
 				task.ContinueWith(t =>
 				{
@@ -550,17 +550,17 @@ namespace I45 {
 		/// Each field is applied only when present, so a partial result keeps earlier values.
 		/// IsUserOnly true means a user workspace, so the shared state is its negation.
 		/// </summary>
-		private void ApplyTeamWorkspace(WjH.XjU workspace)
+		private void ApplyTeamWorkspace(WjH.WorkspaceInformation workspace)
 		{
 			if (workspace.AutoGenUrl != null)
 			{
 				teamSharedPanel.WG7f(workspace.AutoGenUrl);
 			}
-			if (workspace.CYVW() != null)
+			if (workspace.GetWorkspaceId() != null)
 			{
-				teamSharedPanel.wG7x(workspace.CYVW(), workspace.WorkspaceName);
-				teamUserPanel.h78T(workspace.CYVW(), workspace.WorkspaceName);
-				Client.MF3x().Team.Dqnm().egZq(workspace.CYVW());
+				teamSharedPanel.wG7x(workspace.GetWorkspaceId(), workspace.WorkspaceName);
+				teamUserPanel.h78T(workspace.GetWorkspaceId(), workspace.WorkspaceName);
+				Client.MF3x().Team.Dqnm().egZq(workspace.GetWorkspaceId());
 			}
 			if (workspace.WorkspaceName != null)
 			{
@@ -618,14 +618,14 @@ namespace I45 {
 			localPanel = new k40.m4Q(h7z8());
 			updatePanel = new f4J.l4o(Client.MF3x().DocumentSettings.PrototypeName ?? Client.MF3x().DocumentSettings.PrototypeId ?? "", Client.MF3x().DocumentSettings.WorkspaceName ?? "");
 			updatePanel.kG75(Client.MF3x().DocumentSettings.LastUsedPublishAddress);
-			overwritePanel = new P4Z.j4B();
+			overwritePanel = new P4Z.OverwritePublishPanel();
 			overwritePanel.pGjC(OnOverwriteShortcut);
 			overwritePanel.cGjb(OnPrototypeUrlChanged);
 			RYmB(new IDisposable[] {newPrototypePanel, updatePanel, overwritePanel, localPanel});
 			if (h7z8())
 			{
 				teamUserPanel = new W4g.z4S(Client.MF3x().Team.Dqnm().YgZg(), Client.MF3x().Team.Dqnm().WorkspaceName ?? "");
-				teamSharedPanel = new N4H.a4U(Client.MF3x().Team.Dqnm().YgZg(), Client.MF3x().Team.Dqnm().WorkspaceName ?? "");
+				teamSharedPanel = new N4H.UpdateProjectDescriptionSharedPanel(Client.MF3x().Team.Dqnm().YgZg(), Client.MF3x().Team.Dqnm().WorkspaceName ?? "");
 				RefreshTeamWorkspace(Client.MF3x().Team.HqnK());
 				RYmB(new IDisposable[] {teamUserPanel, teamSharedPanel});
 			}
@@ -1071,7 +1071,7 @@ namespace I45 {
 		private void ShowNotification(string message, bool isShortcutError = false)
 		{
 			string text = (isShortcutError ? fraD.xraI.qESJ(150436) : fraD.xraI.qESJ(150388));
-			var notification = new P48.Q4a(text, message, false);
+			var notification = new P48.ConnectorKeyboardService(text, message, false);
 			var editor = ((sQP.HQ4) Client.DiagramEditor);
 			var  position    = editor.yYQp();
 			double num = position.X + editor.xYLk().Width - ((s2d.o23)Client.CF3A()).Rect.Width;
@@ -1137,12 +1137,12 @@ namespace I45 {
 			try
 			{
 				var url = string.Concat(XG2O().Host, fraD.xraI.qESJ(150524), prototypeId);
-				sjK.ljN.uYWv(url, request => projectUrl = ReadPrototypeUrl(request), false);
+				sjK.WebRequests.Request(url, request => projectUrl = ReadPrototypeUrl(request), false);
 				if (hUM.aUs.Y2qf(projectUrl)) return projectUrl;
 			}
 			catch (Exception e)
 			{
-				Rf4.hfE.c23G(string.Concat(fraD.xraI.qESJ(150584), prototypeId, fraD.xraI.qESJ(150676), e.Message));
+				Rf4.Logger.c23G(string.Concat(fraD.xraI.qESJ(150584), prototypeId, fraD.xraI.qESJ(150676), e.Message));
 			}
 			return string.Concat(XG2O().Host, fraD.xraI.qESJ(29808), prototypeId);
 		}

@@ -36,11 +36,11 @@ namespace I68
                 // order: header, file actions, settings, buttons.
                 VnM.jni mainStack = new VnM.jni(true, 0, true, null);
                 mainStack.zsCZ(H4h.k4c.thXy);
-                V0H.H0d headerLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel headerLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 headerLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156218));
                 headerLabel.Qs8T(true);
                 VnM.jni fileActions = new VnM.jni(false, 10, true, null);
-                V0H.H0d fileLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel fileLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 fileLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156496));
                 Eff.wfO openLink = new Eff.wfO();
                 openLink.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(83952));
@@ -63,9 +63,9 @@ namespace I68
                             importLink,
                             templateLink});
                 VnM.jni settingsStack = new VnM.jni(true, 5, true, null);
-                d0Q.a0A descriptionText = new d0Q.a0A("");
+                d0Q.UpperCaseTextControl descriptionText = new d0Q.UpperCaseTextControl("");
                 descriptionText.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156570));
-                descriptionText.XsoH(new QxQd.SxQx(0, H4h.k4c.lhXT, 0, 0));
+                descriptionText.XsoH(new global::Quaratia.RectD(0, H4h.k4c.lhXT, 0, 0));
                 d01.H05 settingsGrid = new d01.H05();
                 // The grid has two columns, a label and a text box, and nine rows, one for each
                 // setting. Each ks7M call below adds one label and box pair in that order.
@@ -87,49 +87,49 @@ namespace I68
                 settingsStack.ks7M(new GnV.JnP[] {
                             descriptionText,
                             settingsGrid});
-                V0H.H0d firstLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel firstLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 firstLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156612));
                 firstTextBox = CreateTextBox();
                 firstTextBox.qvzJ(new System.EventHandler(OnFirstTextChanged));
                 settingsGrid.ks7M(new GnV.JnP[] {
                             firstLabel,
                             firstTextBox});
-                V0H.H0d secondLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel secondLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 secondLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156634));
                 secondTextBox = CreateTextBox();
                 secondTextBox.qvzJ(new System.EventHandler(OnSecondTextChanged));
                 settingsGrid.ks7M(new GnV.JnP[] {
                             secondLabel,
                             secondTextBox});
-                V0H.H0d thirdLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel thirdLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 thirdLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156656));
                 thirdTextBox = CreateTextBox();
                 thirdTextBox.qvzJ(new System.EventHandler(OnThirdTextChanged));
                 settingsGrid.ks7M(new GnV.JnP[] {
                             thirdLabel,
                             thirdTextBox});
-                V0H.H0d fourthLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel fourthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 fourthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156678));
                 fourthTextBox = CreateTextBox();
                 fourthTextBox.qvzJ(new System.EventHandler(OnFourthTextChanged));
                 settingsGrid.ks7M(new GnV.JnP[] {
                             fourthLabel,
                             fourthTextBox});
-                V0H.H0d fifthLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel fifthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 fifthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156700));
                 fifthTextBox = CreateTextBox();
                 fifthTextBox.qvzJ(new System.EventHandler(OnFifthTextChanged));
                 settingsGrid.ks7M(new GnV.JnP[] {
                             fifthLabel,
                             fifthTextBox});
-                V0H.H0d sixthLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel sixthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 sixthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156730));
                 sixthTextBox = CreateTextBox();
                 sixthTextBox.qvzJ(new System.EventHandler(OnSixthTextChanged));
                 settingsGrid.ks7M(new GnV.JnP[] {
                             sixthLabel,
                             sixthTextBox});
-                V0H.H0d seventhLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel seventhLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 seventhLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156744));
                 // No change handler is attached to this box, so edits to it are not written to
                 // settings by this panel.
@@ -137,14 +137,14 @@ namespace I68
                 settingsGrid.ks7M(new GnV.JnP[] {
                             seventhLabel,
                             seventhTextBox});
-                V0H.H0d eighthLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel eighthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 eighthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(156772));
                 eighthTextBox = CreateTextBox();
                 eighthTextBox.qvzJ(new System.EventHandler(OnEighthTextChanged));
                 settingsGrid.ks7M(new GnV.JnP[] {
                             eighthLabel,
                             eighthTextBox});
-                V0H.H0d ninthLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel ninthLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 ninthLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(137856));
                 ninthTextBox = CreateTextBox();
                 ninthTextBox.qvzJ(new System.EventHandler(OnNinthTextChanged));
@@ -166,7 +166,7 @@ namespace I68
                             alternateButton});
                 // The button row sits at the near side and is fitted and centred vertically,
                 // instead of stretching across the panel.
-                Tto.ftY buttonHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+                Tto.JnPProvider buttonHolder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
                 buttonHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
                 buttonHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
                 buttonHolder.Content = buttonRow;
@@ -175,12 +175,12 @@ namespace I68
                             fileActions,
                             settingsStack,
                             buttonHolder});
-                Tto.ftY rootHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+                Tto.JnPProvider rootHolder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
                 rootHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
                 rootHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
                 // The padding is ehXM with -5 added to the first component of SxQx, so the root
                 // content shifts on that side only.
-                rootHolder.Padding = H4h.k4c.ehXM + new QxQd.SxQx(-5, 0, 0, 0);
+                rootHolder.Padding = H4h.k4c.ehXM + new global::Quaratia.RectD(-5, 0, 0, 0);
                 rootHolder.Content = mainStack;
                 this.Content = rootHolder;
         }
@@ -196,9 +196,9 @@ namespace I68
         /// </summary>
         private void OpenFile() {
             try {
-                nvU.jvX.Nv3v().dClV(Configuration.x0Lh().P0bX());
+                AppRuntime.AppHost.Services.dClV(Configuration.x0Lh().P0bX());
             } catch {
-                nvU.jvX.Sv3w(hVv.VV2.DT1g(wxDc.FxDB.bJku(156894)), null);
+                AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(156894)), null);
             }
         }
         
@@ -245,7 +245,7 @@ namespace I68
             if (!ConfirmOverwrite()) {
                 return;
             }
-            string text = System.IO.Path.Combine(nvU.jvX.zv3J().bCY4(), hVv.VV2.DT1g(wxDc.FxDB.bJku(157004)));
+            string text = System.IO.Path.Combine(AppRuntime.AppHost.Storage.bCY4(), hVv.VV2.DT1g(wxDc.FxDB.bJku(157004)));
             text = System.IO.Path.Combine(text, dialog.XMPs());
             // When the template file is missing, nothing is copied and nothing is opened, but J0EA
             // below still runs with the dialog's result.
@@ -264,18 +264,18 @@ namespace I68
         /// missing-file message and stop.
         /// </summary>
         private bool IsFileAvailable() {
-            return nvU.jvX.Nv3v().iCt8(Configuration.x0Lh().P0bX());
+            return AppRuntime.AppHost.Services.iCt8(Configuration.x0Lh().P0bX());
         }
         
         /// <summary>
         /// A false result means the user declined, and the caller returns without copying anything.
         /// </summary>
         private bool ConfirmOverwrite() {
-            return nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(157034)), null);
+            return AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(157034)), null);
         }
         
         private void ShowMissingFileMessage() {
-            nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(157310)));
+            AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(157310)));
         }
         
         private void OnFirstTextChanged(object a, System.EventArgs b) {

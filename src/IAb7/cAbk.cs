@@ -6,7 +6,7 @@ using fAJO;
 using HAiF;
 using nA0X;
 using oA6g;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace IAb7 {
     /// <summary>
@@ -40,12 +40,12 @@ namespace IAb7 {
                 }
                 else
                 {
-                    double directionLength = startDirection.yA5x();
+                    double directionLength = startDirection.Length();
                     startDirection = startDirection / directionLength;
                 }
 
                 // Nothing is drawn or trimmed when EA5q holds for the located point.
-                if (!startPoint.EA5q())
+                if (!startPoint.IsZero)
                 {
                     ArrowStyle startHead = c1Rc.l1RN.l1RA(rAiS.rMdT);
                     // The start direction is negated so the head faces away from the line. The end
@@ -82,7 +82,7 @@ namespace IAb7 {
                     double startExtraOffset = SAii(rAiS.rMdT, RAiZ);
                     dAPE startExtraDirection;
                     dAPE startExtraPoint = CAin(XAbJ, startExtraOffset, out startExtraDirection);
-                    if (!startExtraPoint.EA5q())
+                    if (!startExtraPoint.IsZero)
                     {
                         CAiu.AddRange(PAiB(-startExtraDirection, startExtraPoint, startExtra));
                     }
@@ -103,11 +103,11 @@ namespace IAb7 {
             }
             else
             {
-                double directionLength = endDirection.yA5x();
+                double directionLength = endDirection.Length();
                 endDirection = endDirection / directionLength;
             }
 
-            if (!endPoint.EA5q())
+            if (!endPoint.IsZero)
             {
                 ArrowStyle endHead = c1Rc.l1RN.l1RA(rAiS.nMdj);
                 CAiu.AddRange(PAiB(endDirection, endPoint, endHead));
@@ -137,7 +137,7 @@ namespace IAb7 {
             double endExtraOffset = SAii(rAiS.nMdj, RAiZ);
             dAPE endExtraDirection;
             dAPE endExtraPoint = vAiW(uAb2, endExtraOffset, out endExtraDirection);
-            if (endExtraPoint.EA5q())
+            if (endExtraPoint.IsZero)
             {
                 return;
             }
@@ -208,7 +208,7 @@ namespace IAb7 {
             // The forward pass cuts at the found point. If no point lies within the given length,
             // every segment in that set is cleared.
             dAPE point = findPointFromStart(length, ref curve, ref segment, ref forwardSegments);
-            if (!point.EA5q())
+            if (!point.IsZero)
             {
                 QMVN.oMVg.OMV2(forwardSegments, 0, segment, point, curve);
             }
@@ -219,7 +219,7 @@ namespace IAb7 {
 
             List<FARw> backwardSegments = path.cA0u(0).ToList<FARw>();
             point = findPointFromEnd(length, ref curve, ref segment, ref backwardSegments);
-            if (point.EA5q())
+            if (point.IsZero)
             {
                 ptsToNull(backwardSegments);
                 return;
@@ -237,7 +237,7 @@ namespace IAb7 {
 
             IEnumerable<FARw> forwardSegments = path.cA0u(0);
             dAPE point = findPointFromStart(length, ref curve, ref segment, ref forwardSegments);
-            if (!point.EA5q())
+            if (!point.IsZero)
             {
                 QMVN.oMVg.OMV2(forwardSegments, 0, segment, point, curve);
             }
@@ -248,7 +248,7 @@ namespace IAb7 {
 
             List<FARw> backwardSegments = path.VA0S(0).ToList<FARw>();
             point = findPointFromEnd(length, ref curve, ref segment, ref backwardSegments);
-            if (point.EA5q())
+            if (point.IsZero)
             {
                 ptsToNull(backwardSegments);
                 return;
@@ -265,7 +265,7 @@ namespace IAb7 {
             {
                 fARw.dAR5[0] = null;
                 fARw.tEVLAREL[0] = null;
-                fARw.gAR4[0] = dAPE.wA5i;
+                fARw.gAR4[0] = dAPE.NaN;
             }
         }
 
@@ -276,7 +276,7 @@ namespace IAb7 {
         /// </summary>
         private static dAPE findPointFromStart(double d, ref cAJU curve, ref FARw segment, ref IEnumerable<FARw> segments)
         {
-            dAPE spt = dAPE.wA5i;
+            dAPE spt = dAPE.NaN;
             foreach (FARw fARw in segments)
             {
                 double length;
@@ -322,7 +322,7 @@ namespace IAb7 {
         /// </summary>
         private static dAPE findPointFromEnd(double d, ref cAJU curve, ref FARw segment, ref List<FARw> segments)
         {
-            dAPE spttt = dAPE.wA5i;
+            dAPE spttt = dAPE.NaN;
 
             for (int index = segments.Count - 1; index >= 0; index--)
             {

@@ -29,11 +29,11 @@ namespace ICl
 			SyncToggle();
 			
 			Es7T(toggleButton, true);
-			Es7T(new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(93506)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
+			Es7T(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(93506)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
 			Es7T(picker, true);
 		}
 
-        void OnPickerChanged(object a, k2n.s2O<VHR.GH6> b)
+        void OnPickerChanged(object a, k2n.VariableEventArgs<VHR.GH6> b)
         {
 			// Ignores picker changes made by the toggle handler itself.
 			if (applying) return;

@@ -7,26 +7,26 @@ namespace IFe
     //############################################################
     public class lFK : wYP.wYl
     {
-        M3A.G3d<S2p.i2D<uJ0.bJt>> referenceChangedHandlers     = null;
-        uJ0.bJt                   memberDiagramObjectReference = null;
+        M3A.G3d<S2p.ValueEventArgs<uJ0.ILifeCycleItem>> referenceChangedHandlers     = null;
+        uJ0.ILifeCycleItem                   memberDiagramObjectReference = null;
         bool                      packageMode                  = false;
         readonly Quaratia.Constants.IxEventType[] packageModeEventTypes = { Quaratia.Constants.IxEventType.OnLoad };
         bool loadCompleted;
         //########################################################
-        public lFK(gzw.qzn p, uJ0.bJt rd) : 
+        public lFK(gzw.qzn p, uJ0.ILifeCycleItem rd) : 
               base(p)
         { N04o(rd); }
         //########################################################
         public lFK(gzw.qzn p, System.Guid recycleText) :
               base(p, recycleText) {}
         //########################################################
-        public event EventHandler<S2p.i2D<uJ0.bJt>> MemberDiagramObjectReferenceChanged
+        public event EventHandler<S2p.ValueEventArgs<uJ0.ILifeCycleItem>> MemberDiagramObjectReferenceChanged
         {
           add
           {
             // The handler list is created lazily on the first subscription. Until then the field
             // stays null, which N04o and remove both check for.
-            if ( referenceChangedHandlers == null ) { referenceChangedHandlers = new M3A.G3d<S2p.i2D<uJ0.bJt>>(); }
+            if ( referenceChangedHandlers == null ) { referenceChangedHandlers = new M3A.G3d<S2p.ValueEventArgs<uJ0.ILifeCycleItem>>(); }
             referenceChangedHandlers.Add(value, true);
           }
           remove
@@ -37,9 +37,9 @@ namespace IFe
           }
         }
         //########################################################
-        public uJ0.bJt MemberDiagramObjectReference { get { return memberDiagramObjectReference; } set { N04o(value); } }
+        public uJ0.ILifeCycleItem MemberDiagramObjectReference { get { return memberDiagramObjectReference; } set { N04o(value); } }
         //########################################################
-        public void N04o(uJ0.bJt n) 
+        public void N04o(uJ0.ILifeCycleItem n) 
         {
           // Reference equality, not Equals. Assigning the same object again fires no change event
           // and skips the case refresh.
@@ -51,7 +51,7 @@ namespace IFe
 
           var handlers = referenceChangedHandlers;
           if ( handlers != null ) {
-              handlers.QTKX(this, new S2p.i2D<uJ0.bJt>(MemberDiagramObjectReference));
+              handlers.QTKX(this, new S2p.ValueEventArgs<uJ0.ILifeCycleItem>(MemberDiagramObjectReference));
           }
 
           // This runs after notification. Before OnLoadComplete has set loadCompleted it does
@@ -111,7 +111,7 @@ namespace IFe
         //########################################################
         public override string TypeName { get { return "InteractionMap"; } }
         //########################################################
-        public override void WCa1(iFk.KFN t, object v)
+        public override void WCa1(iFk.TreeMapNode t, object v)
         {
           // After the base stores the value, the value is pointed back at this map, so events,
           // cases and actions always know the map that holds them.
@@ -180,11 +180,11 @@ namespace IFe
         //################################################################
         //#   Finders
         //################################################################
-        public System.Collections.Generic.Dictionary<Quaratia.Constants.IxEventType, iFk.KFN> G0qH()
+        public System.Collections.Generic.Dictionary<Quaratia.Constants.IxEventType, iFk.TreeMapNode> G0qH()
         {
           // The map is keyed by event type. If two events share a type, as raised events from
           // different masters can, the later child overwrites the earlier one.
-          System.Collections.Generic.Dictionary<Quaratia.Constants.IxEventType, iFk.KFN> result = new ();
+          System.Collections.Generic.Dictionary<Quaratia.Constants.IxEventType, iFk.TreeMapNode> result = new ();
           
           if ( Tree.v0Of() ) { return result; }
           
@@ -236,7 +236,7 @@ namespace IFe
           return null;
         }
         //################################################################
-        public bool P0q2(iFk.KFN n)
+        public bool P0q2(iFk.TreeMapNode n)
         {
           var data = J01S(n);
 
@@ -263,7 +263,7 @@ namespace IFe
         }
         //################################################################
         private IEnumerable<Quaratia.DocumentModel.Interaction.IxCase> CasesOfNode(
-                                                                        iFk.KFN n
+                                                                        iFk.TreeMapNode n
                                                                         )
         {
           // A null node and a node without children both give an empty sequence, never null.
@@ -306,7 +306,7 @@ namespace IFe
                 }
         }
         //################################################################
-        public iFk.KFN g0qU(Quaratia.Constants.IxEventType eventType)
+        public iFk.TreeMapNode g0qU(Quaratia.Constants.IxEventType eventType)
         {
           if ( Tree.v0Of() ) { return null; }
 
@@ -315,16 +315,16 @@ namespace IFe
           return Tree.Children.FirstOrDefault(node => ((Quaratia.DocumentModel.Interaction.IxEvent)J01S(node)).EventType == eventType); // Returns null when none found
         }
         //################################################################
-        public iFk.KFN X0qY(Quaratia.Constants.IxEventType t)
+        public iFk.TreeMapNode X0qY(Quaratia.Constants.IxEventType t)
         {
-          iFk.KFN e = g0qU(t);
+          iFk.TreeMapNode e = g0qU(t);
           if ( e != null ) { return e; }
           // An existing event of this type is reused. Otherwise a new event is appended as the
           // last root child.
           return A01L(null, Tree, Tree.t0OU(), new Quaratia.DocumentModel.Interaction.IxEvent(Vmsi(), t));
         }
         //################################################################
-        public iFk.KFN e0q6(System.Guid masterContainingRaisedEventId, System.Guid raisedEventInfoId)
+        public iFk.TreeMapNode e0q6(System.Guid masterContainingRaisedEventId, System.Guid raisedEventInfoId)
         {
           var ev_node = x0qr(masterContainingRaisedEventId, raisedEventInfoId);
           if ( ev_node != null) return ev_node;
@@ -341,7 +341,7 @@ namespace IFe
           }
         }
         //################################################################
-        public iFk.KFN x0qr(System.Guid masterContainingRaisedEventId, System.Guid raisedEventInfoId)
+        public iFk.TreeMapNode x0qr(System.Guid masterContainingRaisedEventId, System.Guid raisedEventInfoId)
         {
           if (Tree.v0Of()) { return null; }
 
@@ -361,26 +361,26 @@ namespace IFe
         {
           // A case node's parent is its event node. An action is two levels below its event, and
           // one level below its case.
-          iFk.KFN p = H01Y(c).ParentNode;
+          iFk.TreeMapNode p = H01Y(c).ParentNode;
           return (Quaratia.DocumentModel.Interaction.IxEvent)J01S(p);
         }
         //################################################################
         public Quaratia.DocumentModel.Interaction.IxEvent G0qX(Quaratia.DocumentModel.Interaction.IxAction a)
         {
-          iFk.KFN p = H01Y(a).ParentNode.ParentNode;
+          iFk.TreeMapNode p = H01Y(a).ParentNode.ParentNode;
           return (Quaratia.DocumentModel.Interaction.IxEvent)J01S(p);
         }
         //################################################################
         public Quaratia.DocumentModel.Interaction.IxCase L0qA(Quaratia.DocumentModel.Interaction.IxAction a)
         {
-          iFk.KFN p = H01Y(a).ParentNode;
+          iFk.TreeMapNode p = H01Y(a).ParentNode;
           return (Quaratia.DocumentModel.Interaction.IxCase)J01S(p);
         }
         //################################################################
         //#   Text
         //################################################################
         public override void QCFF(
-                                 iFk.KFN n,
+                                 iFk.TreeMapNode n,
                                  System.String text
                                 ) 
         {
@@ -392,7 +392,7 @@ namespace IFe
           if ( o is Quaratia.DocumentModel.Interaction.IxCase kase ) { kase.Description = text; } // write
         }
         //################################################################
-        public override string lCFc(iFk.KFN n)
+        public override string lCFc(iFk.TreeMapNode n)
         {
           object o = J01S(n);
 
@@ -408,7 +408,7 @@ namespace IFe
           return "";
         }
         //################################################################
-        public override string xCFa(iFk.KFN n)
+        public override string xCFa(iFk.TreeMapNode n)
         {
           object o = J01S(n);
 
@@ -425,7 +425,7 @@ namespace IFe
           return "";
         }
         //################################################################
-        public Jr9.brh<System.String> k0qj(iFk.KFN n)
+        public Jr9.brh<System.String> k0qj(iFk.TreeMapNode n)
         {
           Jr9.brh<System.String> cells = new ();
 
@@ -456,7 +456,7 @@ namespace IFe
           return false;
         }
         //################################################################
-        public bool L04w(iFk.KFN node, out IEnumerable<Quaratia.DocumentModel.Interaction.IxCase> r)
+        public bool L04w(iFk.TreeMapNode node, out IEnumerable<Quaratia.DocumentModel.Interaction.IxCase> r)
         {
           // r is set even when the result is false, so callers can still inspect the cases. The
           // result is true only when there is exactly one case and that case IsEmpty.
@@ -465,7 +465,7 @@ namespace IFe
           return false;
         }
         //################################################################
-        public bool J04t(iFk.KFN n)
+        public bool J04t(iFk.TreeMapNode n)
         {
           // invalid or empty are effectively equivalent
           if ( n == null ) {  return true; }
@@ -590,7 +590,7 @@ namespace IFe
         }
         //################################################################
         protected override string DCaE(
-                                       iFk.KFN n,
+                                       iFk.TreeMapNode n,
                                        object v,
                                        Jr9.brh<string> c, 
                                        System.String forThisPath = null)
@@ -611,11 +611,11 @@ namespace IFe
           return base.DCaE(n, v, c, forThisPath);
         }
         //################################################################
-        public override System.Guid SCay(iFk.KFN n) { return ((pxsC.gxsT)J01S(n)).EmsJ(); }
+        public override System.Guid SCay(iFk.TreeMapNode n) { return ((pxsC.gxsT)J01S(n)).EmsJ(); }
         //################################################################
         public override bool BCR6(
                                  System.Collections.ArrayList f,
-                                 iFk.KFN d)
+                                 iFk.TreeMapNode d)
         {
           // A null drop target means the root. Its id stays empty, so the self-drop check below
           // cannot match at the root.
@@ -628,7 +628,7 @@ namespace IFe
           var isDataSetCase  = dataSet is Quaratia.DocumentModel.Interaction.IxCase;
           var isDataSetEvent = dataSet is Quaratia.DocumentModel.Interaction.IxEvent;
 
-          foreach(iFk.KFN node in f)
+          foreach(iFk.TreeMapNode node in f)
           {
             var nodeId = SCay(node);
             var p = J01S(node);
@@ -677,7 +677,7 @@ namespace IFe
         //################################################################
         public acV.LcP S04v(
                           qoX.Dop doc, 
-                          iFk.KFN n, 
+                          iFk.TreeMapNode n, 
                           System.Collections.Generic.Dictionary<System.String, System.Double> durations, 
                           System.Boolean  asSingleAction   = false, 
                           System.Boolean  isAction         = false, 
@@ -829,7 +829,7 @@ namespace IFe
           PasteCases(c, g, n, r);
         }
         //################################################################
-        void PasteCasesAt(IEnumerable<Quaratia.DocumentModel.Interaction.IxCase> a, iFk.KFN n, lFK p, lFK x, System.Collections.Generic.Dictionary<System.String, System.Double> y)
+        void PasteCasesAt(IEnumerable<Quaratia.DocumentModel.Interaction.IxCase> a, iFk.TreeMapNode n, lFK p, lFK x, System.Collections.Generic.Dictionary<System.String, System.Double> y)
         {
           if (!a.Any()) { return; }
           Quaratia.DocumentModel.Interaction.IxEvent e;
@@ -867,7 +867,7 @@ namespace IFe
           PasteCasesIntoEvent(a, e, r, p, x, y, true);
         }
         //################################################################
-        void PasteActions(IEnumerable<Quaratia.DocumentModel.Interaction.IxAction> a, iFk.KFN n, lFK x, System.Collections.Generic.IDictionary<System.Guid, System.Guid> oldIdsToNewIds,  System.Collections.Generic.Dictionary<System.String, System.Double> durations)
+        void PasteActions(IEnumerable<Quaratia.DocumentModel.Interaction.IxAction> a, iFk.TreeMapNode n, lFK x, System.Collections.Generic.IDictionary<System.Guid, System.Guid> oldIdsToNewIds,  System.Collections.Generic.Dictionary<System.String, System.Double> durations)
         {
           // Actions that cannot be pasted here are filtered out first. If none are left, nothing
           // changes.
@@ -951,7 +951,7 @@ namespace IFe
 
           Quaratia.DocumentModel.Interaction.IxCase kase;
           var i = 0;
-          iFk.KFN emptyEvent = g.H01Y(e);
+          iFk.TreeMapNode emptyEvent = g.H01Y(e);
           if (g.L04w(emptyEvent, out var cases))
           {
             kase = cases.First();
@@ -1076,7 +1076,7 @@ namespace IFe
         //################################################################
         //#    Copy
         //################################################################
-        public void y04g(iFk.KFN n, IEnumerable<iFk.KFN> f)
+        public void y04g(iFk.TreeMapNode n, IEnumerable<iFk.TreeMapNode> f)
         {
           var name = J01S(n);
           switch(name)
@@ -1300,7 +1300,7 @@ namespace IFe
           if (LmsG() < iNq.lN7.LTbc && !Tree.v0Of())
           {
             // F0K9 is set through SetBaseFlag for the span of the cleanup.
-            using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetBaseFlag), F0K9))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetBaseFlag), F0K9))
             {
               // ToList takes a snapshot, because event nodes are removed inside the loop.
               foreach (var eventNode in Tree.Children.Where(node => node.t0OU() <= 1).ToList())
@@ -1326,11 +1326,11 @@ namespace IFe
         //################################################################
         //#    Helpers
         //################################################################
-        Quaratia.DocumentModel.Interaction.IxEvent EventOf(iFk.KFN n) { return (Quaratia.DocumentModel.Interaction.IxEvent)J01S(n); }
+        Quaratia.DocumentModel.Interaction.IxEvent EventOf(iFk.TreeMapNode n) { return (Quaratia.DocumentModel.Interaction.IxEvent)J01S(n); }
         //################################################################
-        Quaratia.DocumentModel.Interaction.IxCase  CaseOf(iFk.KFN n) { return (Quaratia.DocumentModel.Interaction.IxCase)J01S(n); }
+        Quaratia.DocumentModel.Interaction.IxCase  CaseOf(iFk.TreeMapNode n) { return (Quaratia.DocumentModel.Interaction.IxCase)J01S(n); }
         //################################################################
-        Quaratia.DocumentModel.Interaction.IxAction ActionOf(iFk.KFN n) { return (Quaratia.DocumentModel.Interaction.IxAction)J01S(n); }
+        Quaratia.DocumentModel.Interaction.IxAction ActionOf(iFk.TreeMapNode n) { return (Quaratia.DocumentModel.Interaction.IxAction)J01S(n); }
         //################################################################
         System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Interaction.IxCase> CasesForEvent(Quaratia.DocumentModel.Interaction.IxEvent e) { return X0qf(e.EventType); }
         /// <summary>

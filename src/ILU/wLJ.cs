@@ -5,7 +5,7 @@ namespace ILU
 	/// redraw regions and bounds before and after; RollBack restores the prior state using what
 	/// Commit stored in the state table.
 	/// </summary>
-	public class wLJ : CL3.fLG
+	public class wLJ : CL3.EditBase
 	{
 		private System.Collections.Generic.List<System.Guid> viewIds;
 
@@ -186,7 +186,7 @@ namespace ILU
 			wgtH().Clear();
 			// Bounds are captured before the edit; the edited repeater's own rect is included so a
 			// change in its size is redrawn too.
-			SetBoundsBefore(FHt.jHD.c2ed<DrxM.prxs>(CRj.LRw.hgYQ(Objects)));
+			SetBoundsBefore(FHt.jHD.c2ed<DrxM.prxs>(CRj.LogicExtensions.hgYQ(Objects)));
 			Quaratia.DocumentModel.Objects.Repeater repeater;
 			if (TryGetEditedRepeater(out repeater))
 			{
@@ -207,7 +207,7 @@ namespace ILU
 			// Regions after the edit are taken once the objects are in or out, so redraw covers
 			// both the old and the new placement.
 			agt2();
-			SetBoundsAfter(FHt.jHD.c2ed<DrxM.prxs>(CRj.LRw.hgYQ(Objects)));
+			SetBoundsAfter(FHt.jHD.c2ed<DrxM.prxs>(CRj.LogicExtensions.hgYQ(Objects)));
 			if (repeater != null)
 			{
 				wgtH().Add(repeater.Rect);
@@ -319,7 +319,7 @@ namespace ILU
 				BGc.IGt<Quaratia.DocumentModel.Objects.Connector> igt2 = FHt.jHD.I2eH(FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Connector>(Diagram.DiagramObjects));
 				foreach (FRF.sR1 item2 in Objects)
 				{
-					TrackConnectors(FHt.jHD.I2eH(CRj.LRw.pgYl(Quaratia.DocumentModel.Objects.ConnEdit.GetConnsForObj(igt2, item2), igt)));
+					TrackConnectors(FHt.jHD.I2eH(CRj.LogicExtensions.pgYl(Quaratia.DocumentModel.Objects.ConnEdit.GetConnsForObj(igt2, item2), igt)));
 				}
 				InitializeSegments(affectedConnectors);
 			}
@@ -337,7 +337,7 @@ namespace ILU
 			if (Mgts() != null)
 			{
 				// Only objects that are actually members of the target layer are taken out of it.
-				foreach (FRF.sR1 obj in CRj.LRw.pgY1(Objects, FHt.jHD.I2eH(Mgts().DiagramObjects)))
+				foreach (FRF.sR1 obj in CRj.LogicExtensions.pgY1(Objects, FHt.jHD.I2eH(Mgts().DiagramObjects)))
 				{
 					Mgts().Remove(obj);
 				}
@@ -356,9 +356,9 @@ namespace ILU
 		/// otherwise the annotation edit and one delete per diagram are grouped. No objects gives
 		/// null.
 		/// </summary>
-		public static CL3.fLG PgtI(System.Collections.Generic.IEnumerable<FRF.sR1> a, object b, object c, Quaratia.DocumentModel.RetainAnn d)
+		public static CL3.EditBase PgtI(System.Collections.Generic.IEnumerable<FRF.sR1> a, object b, object c, Quaratia.DocumentModel.RetainAnn d)
 		{
-			System.Collections.Generic.Dictionary<mRL.NRt, System.Collections.Generic.List<FRF.sR1>> objectsByDiagram = CRj.LRw.PgYP(a, b);
+			System.Collections.Generic.Dictionary<mRL.NRt, System.Collections.Generic.List<FRF.sR1>> objectsByDiagram = CRj.LogicExtensions.PgYP(a, b);
 			TLQ.aLm annotationEdit;
 			// Unless all annotations are kept, an annotation edit is made, either for the objects
 			// as given or for the set the helper expands them to.
@@ -368,7 +368,7 @@ namespace ILU
 				System.Collections.Generic.IEnumerable<FRF.sR1> n;
 				if (d != Quaratia.DocumentModel.RetainAnn.Children)
 				{
-					n = CRj.LRw.wgYo(a, true, true, false, true, false, false, null);
+					n = CRj.LogicExtensions.Flattened(a, true, true, false, true, false, false, null);
 				}
 				else
 				{
@@ -389,15 +389,15 @@ namespace ILU
 			}
 			if (objectsByDiagram.Count > 0)
 			{
-				yLB.RL0 group = new yLB.RL0(System.Array.Empty<CL3.fLG>());
+				yLB.CompositeEdit group = new yLB.CompositeEdit(System.Array.Empty<CL3.EditBase>());
 				// The annotation edit goes first in the group, ahead of the per-diagram deletes.
-				group.Add((CL3.fLG)annotationEdit);
+				group.Add((CL3.EditBase)annotationEdit);
 				foreach (mRL.NRt key in objectsByDiagram.Keys)
 				{
 					System.Collections.Generic.List<FRF.sR1> item = objectsByDiagram[key];
 					wLJ edit = new wLJ(Quaratia.DocumentModel.Edit.DiagramEditAction.Delete, key, item);
 					edit.qgtx((Quaratia.DocumentModel.Objects.Layer)c);
-					group.Add((CL3.fLG)edit);
+					group.Add((CL3.EditBase)edit);
 				}
 				return group;
 			}
@@ -482,7 +482,7 @@ namespace ILU
 
 		private void StoreMasterPackages()
 		{
-			jgtK()[fraD.xraI.qESJ(359216)] = FHt.jHD.c2ed<MzC.xzO>(FHt.jHD.Select<MzC.xzO, MzC.xzO>(FHt.jHD.O2EL<MzC.xzO>(FHt.jHD.Select<Quaratia.DocumentModel.Objects.ReferenceDiagramObject, MzC.xzO>(CRj.LRw.VgYh(Objects), new kHp.VHP<Quaratia.DocumentModel.Objects.ReferenceDiagramObject, MzC.xzO>(GetMasterPackage))), new kHp.VHP<MzC.xzO, MzC.xzO>(CopyPackage)));
+			jgtK()[fraD.xraI.qESJ(359216)] = FHt.jHD.c2ed<MzC.xzO>(FHt.jHD.Select<MzC.xzO, MzC.xzO>(FHt.jHD.O2EL<MzC.xzO>(FHt.jHD.Select<Quaratia.DocumentModel.Objects.ReferenceDiagramObject, MzC.xzO>(CRj.LogicExtensions.VgYh(Objects), new kHp.VHP<Quaratia.DocumentModel.Objects.ReferenceDiagramObject, MzC.xzO>(GetMasterPackage))), new kHp.VHP<MzC.xzO, MzC.xzO>(CopyPackage)));
 		}
 
 		private void RefreshRepeaterData()
@@ -534,9 +534,9 @@ namespace ILU
 
 		private void RestoreMasterPackages()
 		{
-			CRD.DRI dRI = (CRD.DRI)(object)Diagram.pFVH();
+			CRD.DesignDocument dRI = (CRD.DesignDocument)(object)Diagram.pFVH();
 			System.Collections.Generic.List<MzC.xzO> list = (System.Collections.Generic.List<MzC.xzO>)jgtK()[fraD.xraI.qESJ(359216)];
-			foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference in CRj.LRw.VgYh(Objects))
+			foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference in CRj.LogicExtensions.VgYh(Objects))
 			{
 				P9J.f9o master = reference.ReferredMaster;
 				// Masters with no package, or whose package is already present, need nothing.
@@ -574,7 +574,7 @@ namespace ILU
 		{
 			// Only connectors not already tracked are snapshotted, so the first, pre-edit state is
 			// kept when a connector is touched more than once.
-			foreach (Quaratia.DocumentModel.Objects.Connector connector in CRj.LRw.pgYl<Quaratia.DocumentModel.Objects.Connector>(connectors, affectedConnectors))
+			foreach (Quaratia.DocumentModel.Objects.Connector connector in CRj.LogicExtensions.pgYl<Quaratia.DocumentModel.Objects.Connector>(connectors, affectedConnectors))
 			{
 				affectedConnectors.Add(connector);
 				connectorStatesBefore.Add(new Quaratia.DocumentModel.Objects.ConnEdit.ConnState(connector));

@@ -4,23 +4,23 @@ namespace ILo
     /// Undoable edit that swaps four settings values between a snapshot taken at construction and
     /// the requested new values.
     /// </summary>
-    public class LL8 : CL3.fLG
+    public class LL8 : CL3.EditBase
     {
         private readonly QLa.QLZ target;
 
         private readonly bool oldCustom;
 
-        private readonly Yl3.BlG oldPrimary;
+        private readonly Yl3.ImageAsset oldPrimary;
 
-        private readonly Yl3.BlG oldSecondary;
+        private readonly Yl3.ImageAsset oldSecondary;
 
         private readonly string oldText;
 
         private readonly bool newCustom;
 
-        private readonly Yl3.BlG newPrimary;
+        private readonly Yl3.ImageAsset newPrimary;
 
-        private readonly Yl3.BlG newSecondary;
+        private readonly Yl3.ImageAsset newSecondary;
 
         private readonly string newText;
 
@@ -30,7 +30,7 @@ namespace ILo
             return target;
         }
 
-        public LL8(QLa.QLZ settings, bool custom, Yl3.BlG primary, Yl3.BlG secondary, string text)
+        public LL8(QLa.QLZ settings, bool custom, Yl3.ImageAsset primary, Yl3.ImageAsset secondary, string text)
           : base(true)
         {
             Lraj.eraw.uYtZJ6();

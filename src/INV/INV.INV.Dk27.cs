@@ -4,7 +4,7 @@ using System.IO;
 
 namespace INV
 {
-	public partial class hNK : Doc.WoL, EJA.iJg
+	public partial class hNK : Doc.DocumentPanelBase, EJA.iJg
 	{
 		/// <summary>
 		/// Background job that writes one timed autosave copy of the document. It runs through the
@@ -346,7 +346,7 @@ namespace INV
 			textBox.ShowBorder = true;
 			DrkD.irkI command = new DrkD.irkI(fraD.xraI.qESJ(21912), textBox, null, null, null, null);
 			EFY6().mcUQ(command);
-			zrkd.Srk3 item = zrkd.Srk3.XcLT(fraD.xraI.qESJ(21912), command, 1);
+			zrkd.Separator item = zrkd.Separator.Create(fraD.xraI.qESJ(21912), command, 1);
 			EFY6().gcUW(item);
 		}
 
@@ -512,12 +512,12 @@ namespace INV
 			DrkD.irkI checkInOuterObject = Client.KF3R().CheckInOuterObject;
 			DrkD.irkI checkOutOuterObject = Client.KF3R().CheckOutOuterObject;
 			DrkD.irkI undoCheckOutOuterObject = Client.KF3R().UndoCheckOutOuterObject;
-			E92.f9C page = SoF.Yo1.l2OV(Client);
+			E92.f9C page = SoF.ClientModelExtensions.l2OV(Client);
 			// All five commands are cleared unless the document is a team project and both a
 			// selection and a page exist.
 			if (Client.MF3x().Team.NqnW() && !MryA.pryg.op_Equality((object)Client.sFYo(), (object)null) && !SzW.rz2.op_Equality((object)page, (object)null))
 			{
-				erkJ.Frko teamMenu = EFY6().UcUV()[4];
+				erkJ.MenuItem teamMenu = EFY6().UcUV()[4];
 				otd.Pt3 status = Client.MF3x().Team.pqqo(page.PFVq());
 				// The page name is shortened to 13 characters before it goes into the captions.
 				string text = hUM.aUs.e2qh(Client.bF35().UnOh(page.PFVq()).jnjj(), 13, false);
@@ -626,7 +626,7 @@ namespace INV
 			IEnumerable<string> items;
 			recentFiles.Clear();
 			n7l.f7j.fqTA(recentFiles, 10);
-			if (OXk.DXA.N2dB())
+			if (OXk.DebugSettings.N2dB())
 			{
 				items = n7l.f7j.wqTk(10);
 			}
@@ -1084,15 +1084,15 @@ namespace INV
 				dialog.gcbb(new string[10]
 				{
 					DfF.nf1.i2JE(fraD.xraI.qESJ(23112)),
-					Gfg.ffS.y2Rb,
+					Gfg.FileHelper.y2Rb,
 					DfF.nf1.i2JE(fraD.xraI.qESJ(9026)),
-					Gfg.ffS.J2RN,
+					Gfg.FileHelper.J2RN,
 					DfF.nf1.i2JE(fraD.xraI.qESJ(23152)),
-					Gfg.ffS.p2RC,
+					Gfg.FileHelper.p2RC,
 					DfF.nf1.i2JE(fraD.xraI.qESJ(23192)),
-					Gfg.ffS.L2R8,
+					Gfg.FileHelper.L2R8,
 					DfF.nf1.i2JE(fraD.xraI.qESJ(23240)),
-					Gfg.ffS.N2Rt
+					Gfg.FileHelper.N2Rt
 				});
 			}
 			else
@@ -1100,13 +1100,13 @@ namespace INV
 				dialog.gcbb(new string[8]
 				{
 					DfF.nf1.i2JE(fraD.xraI.qESJ(23112)),
-					Gfg.ffS.O2RB,
+					Gfg.FileHelper.O2RB,
 					DfF.nf1.i2JE(fraD.xraI.qESJ(9026)),
-					Gfg.ffS.J2RN,
+					Gfg.FileHelper.J2RN,
 					DfF.nf1.i2JE(fraD.xraI.qESJ(23152)),
-					Gfg.ffS.J2R0,
+					Gfg.FileHelper.J2R0,
 					DfF.nf1.i2JE(fraD.xraI.qESJ(23240)),
-					Gfg.ffS.N2Rt
+					Gfg.FileHelper.N2Rt
 				});
 			}
 			if (B7o.O78.jq5V().oFRz(dialog) == Quaratia.Platform.AxDialogResult.OK)
@@ -1156,7 +1156,7 @@ namespace INV
 			Client.CommitOuterObject(true);
 			FileInfo file = new FileInfo(Client.MF3x().FileName);
 			// Names that h2Rk rejects are refused for in-place save.
-			if (Gfg.ffS.h2Rk(file.Name))
+			if (Gfg.FileHelper.h2Rk(file.Name))
 			{
 				B7o.O78.bq5P(DfF.nf1.i2JE(fraD.xraI.qESJ(23586)));
 				return SaveDocumentAs(true);
@@ -1246,7 +1246,7 @@ namespace INV
 				return false;
 			}
 			// The chosen folder is remembered per document type as the next default.
-			Gei.deX.bYa(Client.bF35().anOM(), Gfg.ffS.Folder(dialog.FileName));
+			Gei.deX.bYa(Client.bF35().anOM(), Gfg.FileHelper.Folder(dialog.FileName));
 			Client.CommitOuterObject(true);
 			// Timers stop and the autosave list is cleared before writing, so old rotation copies
 			// are not tied to the new file name. The timers resume whether or not the write
@@ -1291,13 +1291,13 @@ namespace INV
 			dialog.gcbb(new string[8]
 			{
 				DfF.nf1.i2JE(fraD.xraI.qESJ(23112)),
-				Gfg.ffS.y2Rb,
+				Gfg.FileHelper.y2Rb,
 				DfF.nf1.i2JE(fraD.xraI.qESJ(9026)),
-				Gfg.ffS.J2RN,
+				Gfg.FileHelper.J2RN,
 				DfF.nf1.i2JE(fraD.xraI.qESJ(23152)),
-				Gfg.ffS.p2RC,
+				Gfg.FileHelper.p2RC,
 				DfF.nf1.i2JE(fraD.xraI.qESJ(23192)),
-				Gfg.ffS.L2R8
+				Gfg.FileHelper.L2R8
 			});
 			if (dialog.ucbC() != Quaratia.Platform.AxDialogResult.OK)
 			{
@@ -1326,7 +1326,7 @@ namespace INV
 				other = new gD8.eDa();
 				other.cgKI(false);
 				string error;
-				if (Gfg.ffS.K2RJ(dialog.FileName))
+				if (Gfg.FileHelper.K2RJ(dialog.FileName))
 				{
 					other.Team.sqY6(dialog.FileName, out error, false);
 				}
@@ -1765,7 +1765,7 @@ namespace INV
 
 		private void OnCheckForUpdate(object sender, EventArgs e)
 		{
-			TeR.UeY.c1D(true);
+			TeR.ScriptDataUpdater.c1D(true);
 		}
 
 		private void OnAddTeamProject(object sender, EventArgs e)
@@ -1891,12 +1891,12 @@ namespace INV
 		/// </summary>
 		private void CreateMenus()
 		{
-			erkJ.Frko fileMenu = new erkJ.Frko(fileMenuName, 0);
+			erkJ.MenuItem fileMenu = new erkJ.MenuItem(fileMenuName, 0);
 			urkG.hrkq[] fileItems = new urkG.hrkq[27];
 			fileItems[0] = new urkG.hrkq(Client.KF3R().FileNew, DfF.nf1.i2JE(fraD.xraI.qESJ(25566)), t7O.c77.new_16);
 			fileItems[1] = new urkG.hrkq(Client.KF3R().FileNewWidgetLibrary, DfF.nf1.i2JE(fraD.xraI.qESJ(25578)), t7O.c77.new_16);
 			fileItems[2] = new urkG.hrkq(Client.KF3R().FileOpen, DfF.nf1.i2JE(fraD.xraI.qESJ(25606)), t7O.c77.open_16);
-			erkJ.Frko recentMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(25626)), 0);
+			erkJ.MenuItem recentMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(25626)), 0);
 			recentMenu.dcLr(new urkG.hrkq[3]
 			{
 				new urkG.hrkq(Client.KF3R().FileRecent, DfF.nf1.i2JE(fraD.xraI.qESJ(25654)), null),
@@ -1943,13 +1943,13 @@ namespace INV
 				fileMenu.DcQm(fraD.xraI.qESJ(26254)).Visible = false;
 			}
 			EFY6().VcUT(fileMenu);
-			if (OXk.DXA.RunDebug)
+			if (OXk.DebugSettings.RunDebug)
 			{
-				erkJ.Frko menu = EFY6().IcUx(fileMenuName);
+				erkJ.MenuItem menu = EFY6().IcUx(fileMenuName);
 				// In debug runs, Convert to Current Version is inserted directly after Save As.
 				menu.wcQh(FHt.jHD.l2eg<urkG.hrkq>(menu.WcQz(), new rHg.wHn<urkG.hrkq>(IsSaveAsItem)) + 1, new urkG.hrkq(Client.KF3R().FileConvertToCurrentVersion, DfF.nf1.i2JE(fraD.xraI.qESJ(26280)), null));
 			}
-			erkJ.Frko editMenu = new erkJ.Frko(editMenuName, 0);
+			erkJ.MenuItem editMenu = new erkJ.MenuItem(editMenuName, 0);
 			editMenu.dcLr(new urkG.hrkq[13]
 			{
 				new urkG.hrkq(Client.KF3R().Undo, DfF.nf1.i2JE(fraD.xraI.qESJ(26368)), t7O.c77.undo_16),
@@ -1975,7 +1975,7 @@ namespace INV
 				editMenu.lcQQ(new urkG.hrkq(Client.KF3R().SpellCheck, DfF.nf1.i2JE(fraD.xraI.qESJ(26488)), null));
 			}
 			EFY6().VcUT(editMenu);
-			erkJ.Frko styleMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(26522)), 4);
+			erkJ.MenuItem styleMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(26522)), 4);
 			styleMenu.ucQU(Client.KF3R().WidgetStyleDialog, DfF.nf1.i2JE(fraD.xraI.qESJ(26542)), null);
 			styleMenu.ucQU(Client.KF3R().PageStyleDialog, DfF.nf1.i2JE(fraD.xraI.qESJ(26594)), null);
 			styleMenu.lcQQ(urkG.hrkq.ycLs);
@@ -1998,10 +1998,10 @@ namespace INV
 			accountCommands.Add(Client.KF3R().SignInValdeRo);
 			accountCommands.Add(Wrkl.irkj.SignOutValdeRo);
 			Vrk8.mrka.BcQY(DfF.nf1.i2JE(fraD.xraI.qESJ(26886)), accountCommands, 0);
-			EFY6().VcUT(erkJ.Frko.DcQe(DfF.nf1.i2JE(fraD.xraI.qESJ(26916)), designCommands, 7));
+			EFY6().VcUT(erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(26916)), designCommands, 7));
 			// The team, extra and help menus take consecutive positions starting at 9.
 			int menuIndex = 9;
-			erkJ.Frko teamMenu = new erkJ.Frko(teamMenuName, 0);
+			erkJ.MenuItem teamMenu = new erkJ.MenuItem(teamMenuName, 0);
 			teamMenu.dcLr(new urkG.hrkq[18]
 			{
 				new urkG.hrkq(Client.KF3R().AddTeamProject, DfF.nf1.i2JE(fraD.xraI.qESJ(26936)), null),
@@ -2025,9 +2025,9 @@ namespace INV
 			});
 			teamMenu.OcQi(menuIndex++);
 			EFY6().VcUT(teamMenu);
-			EFY6().VcUT(erkJ.Frko.DcQe(DfF.nf1.i2JE(fraD.xraI.qESJ(27736)), extraMenuCommands, menuIndex++));
+			EFY6().VcUT(erkJ.MenuItem.FromCommands(DfF.nf1.i2JE(fraD.xraI.qESJ(27736)), extraMenuCommands, menuIndex++));
 			aboutMenuItem = new urkG.hrkq(Client.KF3R().AboutUbiquity, Sf7.Kf5.m2J4(Quaratia.Platform.Configuration.Configurations.ProductName(false, false)), null);
-			erkJ.Frko helpMenu = new erkJ.Frko(helpMenuName, 0);
+			erkJ.MenuItem helpMenu = new erkJ.MenuItem(helpMenuName, 0);
 			helpMenu.dcLr(new urkG.hrkq[13]
 			{
 				new urkG.hrkq(Client.KF3R().Help, DfF.nf1.i2JE(fraD.xraI.qESJ(27756)), null),
@@ -2066,7 +2066,7 @@ namespace INV
 		private void UpdateTeamMenuVisibility()
 		{
 			bool allowTeamProjects = Quaratia.Platform.Configuration.Configurations.AllowTeamProjects;
-			erkJ.Frko teamMenu = EFY6().IcUx(teamMenuName);
+			erkJ.MenuItem teamMenu = EFY6().IcUx(teamMenuName);
 			Client.KF3R().FileExportTeamProject.Visible = allowTeamProjects;
 			Client.KF3R().FileGetTeamProject.Visible = allowTeamProjects;
 			Client.KF3R().FileGetTeamProject.fchP(allowTeamProjects);
@@ -2094,7 +2094,7 @@ namespace INV
 		private void OnActivityTimer(object sender, EventArgs e)
 		{
 			G7q.N7u user = n7l.f7j.QqZB();
-			zOY.COi account = B76.u7H.tqy0(n7l.f7j.QqZB().UserId);
+			zOY.UserLoginInfo account = B76.u7H.tqy0(n7l.f7j.QqZB().UserId);
 			DateTime? lastActivity;
 			if (account == null)
 			{
@@ -2104,7 +2104,7 @@ namespace INV
 			{
 				lastActivity = account.PqpI();
 			}
-			zOY.COi.Yqpj(user, false, lastActivity, default(Guid), null);
+			zOY.UserLoginInfo.SwitchTeammateAsync(user, false, lastActivity, default(Guid), null);
 		}
 
 		/// <summary>
@@ -2144,7 +2144,7 @@ namespace INV
 			// starts the copy in the background.
 			Client.CommitOuterObject(false);
 			Client.MF3x().yghC();
-			Rf4.hfE.e233(Client.MF3x().FileName);
+			Rf4.Logger.e233(Client.MF3x().FileName);
 			autoSaveTask = new AutoSaveTask(CurrentFile, this);
 			autoSaveTask.uFI7();
 			((iej.eew)(object)Client).siP().UuI();
@@ -2156,14 +2156,14 @@ namespace INV
 		/// </summary>
 		public void bk0()
 		{
-			if (!OXk.DXA.RunDebug)
+			if (!OXk.DebugSettings.RunDebug)
 			{
 				return;
 			}
 			ShowStatus(DfF.nf1.i2JE(fraD.xraI.qESJ(28230)));
 			Client.CommitOuterObject(false);
 			Client.MF3x().yghC();
-			Rf4.hfE.e233(Client.MF3x().FileName);
+			Rf4.Logger.e233(Client.MF3x().FileName);
 			autoSaveTask = new AutoSaveTask(CurrentFile, this);
 			autoSaveTask.uFI7();
 			((iej.eew)(object)Client).siP().UuI();
@@ -2210,7 +2210,7 @@ namespace INV
 			}
 			FileInfo file = new FileInfo(Client.MF3x().FileName);
 			string prefix = DfF.nf1.i2JE(fraD.xraI.qESJ(8460));
-			if (Gfg.ffS.K2RJ(file.Name))
+			if (Gfg.FileHelper.K2RJ(file.Name))
 			{
 				return;
 			}

@@ -8,16 +8,16 @@ using Label = nUd5.yUdP;
 using PopupButton = hUl8.cUl4;
 using GroupFrame = FUoH.WUo9;
 using StackPanel = hOM0.wOMe;
-using GridPanel = WUWq.fUWM;
-using GridLength = iU02.OU0J;
+using GridPanel = WUWq.GridDefinition;
+using GridLength = iU02.GridSize;
 using ColorHost = vUEa.oUEl;
-using NumberBox = mUmu.QUmS;
+using NumberBox = mUmu.NumericTextBox;
 using UiElement = XOFN.YOFg;
-using Thickness = BAW8.OAW4;
-using SizeValue = lMNp.XMN2;
+using Thickness = BAW8.BoundingBox;
+using SizeValue = global::Geometry.Size2D;
 using ColorValue = KABK.fABu;
-using ColorModel = UPw.jPE;
-using ColorFill = gMc8.QMc4;
+using ColorModel = UPw.ColorFillSelector;
+using ColorFill = global::QuaratiaRP.QMc4;
 using PreferencesPanelBase = CNUY.lNUB;
 
 namespace INXR {
@@ -143,7 +143,7 @@ namespace INXR {
             snapPaddingCheckBox = new CheckBox("", ControlSize.Regular, true, false, false, true) { Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(130384)) };
             snapPaddingGrid = new GridPanel();
             snapPaddingGrid.bUWD(new GridLength[]{ GridLength.VUWy, GridLength.VUWy });
-            snapPaddingGrid.iUWR(new GridLength[]{ GridLength.VUWy, GridLength.dU0z(30d, double.MinValue), GridLength.VUWy });
+            snapPaddingGrid.iUWR(new GridLength[]{ GridLength.VUWy, GridLength.Fixed(30d, double.MinValue), GridLength.VUWy });
             snapPaddingGrid.KO99(new Thickness(13d, 0d, 0d, 0d));
             snapPaddingGrid.pUWp(10d);
             var verticalPaddingLabel = new Label("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54134)) };

@@ -41,7 +41,7 @@ namespace IOo
             dOB.tO0 container = popupsByInfo[a];
             if (container != null)
             {
-                Rf4.hfE.c23G(
+                Rf4.Logger.c23G(
                     "FIXING DOUBLE FreeFormContainer ==>>>  "
                     + a.RYlf()
                     + "  "
@@ -221,7 +221,7 @@ namespace IOo
         /// a holds one palette index per pixel, row after row, with c bytes per row. For example,
         /// with c = 100, row 3 is read from offset 300 to 399.
         /// </summary>
-        protected Yl3.BlG TqWj(byte[] a, brhH b, int c, int d)
+        protected Yl3.ImageAsset TqWj(byte[] a, brhH b, int c, int d)
         {
             var stream = new MemoryStream();
             // These are 8-bit indexed images, so the palette can hold at most 256 entries.
@@ -257,7 +257,7 @@ namespace IOo
             }
 
             writer.End();
-            return new Yl3.BlG(stream, "image/png", null, true);
+            return new Yl3.ImageAsset(stream, "image/png", null, true);
         }
 
         /// <summary>

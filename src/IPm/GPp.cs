@@ -46,7 +46,7 @@ namespace IPm
 			uWV scroller = new uWV();
 			scroller.Content = pageTree;
 			scroller.LYL7(v4s.iGrq);
-			ROR treeHolder = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			UIBase treeHolder = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			treeHolder.VerticalAlignment = LayoutAlignment.Fit;
 			treeHolder.HorizontalAlignment = LayoutAlignment.Fit;
 			treeHolder.Padding = new NrVy.prKz(10d, 5d, 0d, 10d);
@@ -54,7 +54,7 @@ namespace IPm
 			AwM panel = new AwM(true, 0d, true, (IEnumerable<kwG>)null);
 			panel.NYxC(mEc.hEL.L7Nx);
 			panel.LYU6(new kwG[] { allPagesCheckBox, treeHolder });
-			ROR outer = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			UIBase outer = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			outer.VerticalAlignment = LayoutAlignment.FitCenter;
 			outer.HorizontalAlignment = LayoutAlignment.Fill;
 			outer.Padding = mEc.hEL.s7Ns + new NrVy.prKz(-5d, 0d, 0d, 0d);
@@ -99,7 +99,7 @@ namespace IPm
 		private void UpdateParent(OVo node)
 		{
 			OVo parent = node.OFmY();
-			if (parent is lnO)
+			if (parent is NamedItemNode)
 			{
 				UpdateParent(parent);
 				return;
@@ -129,8 +129,8 @@ namespace IPm
 			set
 			{
 				base.Configuration = value;
-				pageTree.Jjhv((DRI)value.pFVH());
-				pageTree.dFIp(((DRI)value.pFVH()).Sitemap);
+				pageTree.Jjhv((DesignDocument)value.pFVH());
+				pageTree.dFIp(((DesignDocument)value.pFVH()).Sitemap);
 				pageTree.jjQZ(value.LgD9());
 				bool enabled;
 				if (yYLP())

@@ -13,7 +13,7 @@ namespace IRS
         private Htz.utm useProxyCheckBox;
         private d01.H05 proxyServerRow;
         private P0y.H0b proxyServerTextBox;
-        private Tto.ftY detectContainer;
+        private Tto.JnPProvider detectContainer;
         private Eff.wfO detectLink;
         private Htz.utm secondaryCheckBox;
         private d01.H05 secondaryRow;
@@ -35,11 +35,11 @@ namespace IRS
             proxyServerRow.nshJ(x0g.Y0U.Gst8);
             proxyServerRow.eshP(5);
 
-            var proxyServerLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167366)) };
+            var proxyServerLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167366)) };
 
             proxyServerTextBox = new P0y.H0b(); proxyServerTextBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(167394)));
 
-            detectContainer = new Tto.ftY { HorizontalAlignment = LayoutAlignment.Near, VerticalAlignment = LayoutAlignment.Fit };
+            detectContainer = new Tto.JnPProvider { HorizontalAlignment = LayoutAlignment.Near, VerticalAlignment = LayoutAlignment.Fit };
 
             detectLink = new Eff.wfO { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167456)), Link = true };
             detectLink.Qs8T(true);
@@ -51,9 +51,9 @@ namespace IRS
             secondaryRow.Oshq(x0g.Y0U.Gst8, x0g.Y0U.usto);
             secondaryRow.nshJ(x0g.Y0U.Gst8);
             secondaryRow.eshP(5);
-            secondaryRow.XsoH(new QxQd.SxQx(25d, 0d, 0d, 0d));
+            secondaryRow.XsoH(new global::Quaratia.RectD(25d, 0d, 0d, 0d));
 
-            var secondaryLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167562)) };
+            var secondaryLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167562)) };
 
             secondaryTextBox = new P0y.H0b(); secondaryTextBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(167572)));
 
@@ -89,7 +89,7 @@ namespace IRS
             secondaryRow.ts8x(secondaryCheckBox.Selected);
         }
 
-        private void OnClosing(object sender, h2J.C2k e)
+        private void OnClosing(object sender, h2J.VariableEventArgs e)
         {
             // Validation and saving only happen when the dialog closes with OK; any other result
             // discards the edits.
@@ -99,8 +99,8 @@ namespace IRS
             // open, so no empty server is ever saved while enabled.
             if (useProxyCheckBox.Selected && String.IsNullOrEmpty(proxyServerTextBox.Text))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(167660)));
-                e.FvgM(true);
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(167660)));
+                e.Value = true;
                 return;
             }
 
@@ -120,7 +120,7 @@ namespace IRS
             // so the user is told and the text box is left as it was.
             if (proxy.IsBypassed(uriObject))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(167724)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(167724)));
                 return;
             }
 

@@ -9,6 +9,10 @@ namespace ISP
 	public abstract partial class ModeHotZone : HotZone
 	{
 		private readonly DiagramMode _mode;
+		protected ModeHotZone(DiagramMode mode)
+		{
+			_mode = mode;
+		}
 		protected DiagramMode Mode
 		{
 			get

@@ -14,8 +14,8 @@ namespace IcPJ
         private RydY.WydB layout;
 
         protected abstract double bL7r();
-        public abstract lMNp.XMN2 sL7g();
-        public abstract lMNp.XMN2 qL7N();
+        public abstract global::Geometry.Size2D sL7g();
+        public abstract global::Geometry.Size2D qL7N();
         public abstract System.Guid DL7c();
         protected abstract RydY.WydB WL7V();
 
@@ -203,17 +203,17 @@ namespace IcPJ
         {
         }
 
-        public lMNp.XMN2 cc5M()
+        public global::Geometry.Size2D cc5M()
         {
             return this.Layout.zydt();
         }
 
-        public void Ic5q(lMNp.XMN2 size)
+        public void Ic5q(global::Geometry.Size2D size)
         {
             this.Layout.lydd(size);
         }
 
-        public xAPw.dAPE Location
+        public global::Quaratia.Geometry.Vector2D Location
         {
             get
             {
@@ -228,12 +228,12 @@ namespace IcPJ
             }
         }
 
-        public lMNp.XMN2 Ic59()
+        public global::Geometry.Size2D Ic59()
         {
-            return new lMNp.XMN2(this.bL7r(), this.fc5U().Height);
+            return new global::Geometry.Size2D(this.bL7r(), this.fc5U().Height);
         }
 
-        public lMNp.XMN2 Size
+        public global::Geometry.Size2D Size
         {
             get
             {
@@ -256,9 +256,9 @@ namespace IcPJ
             }
         }
 
-        public QA5e.pA5n Tc5b()
+        public global::Geometry.Rect Tc5b()
         {
-            return new QA5e.pA5n(this.Location, this.Size);
+            return new global::Geometry.Rect(this.Location, this.Size);
         }
 
         public bool Pc5B()

@@ -33,7 +33,7 @@ public class SpecSettings : gzw.qzn {
             if (package != null) {
                 package.Mmhd(this.TypeName); } } }
 
-    public void UpdateFieldColumns(List<Bxsc.sxsB> columns, AxHn.RxHf fieldSet, IEnumerable<AnnotationTableSpecialField> leadingFields, IEnumerable<AnnotationTableSpecialField> trailingFields) {
+    public void UpdateFieldColumns(List<Bxsc.sxsB> columns, AxHn.NamespaceManager fieldSet, IEnumerable<AnnotationTableSpecialField> leadingFields, IEnumerable<AnnotationTableSpecialField> trailingFields) {
         UpdateFieldColumns(columns, fieldSet, leadingFields, trailingFields, Vmsi()); }
 
     /// <summary>
@@ -49,7 +49,7 @@ public class SpecSettings : gzw.qzn {
             trailingNames = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<AnnotationTableSpecialField, string>(trailingFields, new YgM.igb<AnnotationTableSpecialField, string>(voA.BoH.B0Ei))); }
         else {
             trailingNames = new List<string>(); }
-        AxHn.RxHf fields = (AxHn.RxHf)fieldSet;
+        AxHn.NamespaceManager fields = (AxHn.NamespaceManager)fieldSet;
         List<string> allNames = new List<string>();
         allNames.AddRange(leadingNames);
         allNames.AddRange(fields.umlo());
@@ -150,7 +150,7 @@ public class SpecSettings : gzw.qzn {
     /// saved name. If neither matches, the entry is dropped without notice, so the restored list
     /// can be shorter than the saved one.
     /// </summary>
-    public void RestoreFieldColumns(List<Bxsc.sxsB> columns, yz5.Azg saved, AxHn.RxHf fieldSet, SortedList fieldNames) {
+    public void RestoreFieldColumns(List<Bxsc.sxsB> columns, yz5.Azg saved, AxHn.NamespaceManager fieldSet, SortedList fieldNames) {
         foreach (QxsL.kxsj token in saved) {
             CmB.kmo entry = (CmB.kmo)token;
             bool selected = (bool)entry.Vszu(wxDc.FxDB.bJku(283804));

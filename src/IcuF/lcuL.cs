@@ -57,7 +57,7 @@ namespace IcuF
         /// <summary>
         /// Returns the selected objects.
         /// </summary>
-        public uIzR Selection
+        public TopLevelObjectList Selection
         {
             get
             {

@@ -30,14 +30,14 @@ using kUe9;
 using kyfa;
 using l7E;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using lMoT;
 using m12L;
 using Ngb0;
 using NOih;
 using OMvo;
 using pU1q;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using QgPL;
 using R1w1;
 using S18i;
@@ -48,13 +48,13 @@ using UO8i;
 using v1Gq;
 using VOPp;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YOL6;
 using YUpW;
 using zVPW;
 using WidgetObject = eI6b.FI6j;
-using BrushGroup = RgiN.Agig;
+using BrushGroup = RgiN.IxStyleCollectionNode;
 using InteractiveBrushGroup = hgii.tgib;
 
 namespace IgNh
@@ -238,7 +238,7 @@ namespace IgNh
 			ReadOnly = false;
 			SS5(0.0);
 			BrushButton = new mOIV(HU1M.@add, sIVi.UIVh(ELQe.ULf1(82824)), 5.0);
-			XMN2 xMN = VOfy.IOfM(BrushButton.Text, C123.v128().YU3z(), LineHeightOptions.Default, 10000.0, true);
+			Size2D xMN = VOfy.IOfM(BrushButton.Text, C123.v128().YU3z(), LineHeightOptions.Default, 10000.0, true);
 			// The text is measured with 10000 as the width limit, so it does not wrap. Padding of
 			// 10 is added, so text 60 wide gives 70.
 			double num = xMN.Width + 10.0;
@@ -282,7 +282,7 @@ namespace IgNh
 			// The label changes when ySD() is zero or less.
 			string text = ((ySD() <= 0) ? sIVi.UIVh(ELQe.ULf1(82860)) : sIVi.UIVh(ELQe.ULf1(82824)));
 			graphics.PFgp(text, C123.v128().TUYB().iAoC(), textColor.pABp(), iconBounds + new pA5n(17.0, -3.0, 200.0, 10.0));
-			yUir.xUiZ(graphics, iconBounds, iconColor.VABz(1.0), OAW4.bAW2());
+			yUir.xUiZ(graphics, iconBounds, iconColor.VABz(1.0), BoundingBox.Zero);
 		}
 
 		public IEnumerable<WidgetObject> GetObjectList()
@@ -615,7 +615,7 @@ namespace IgNh
 			{
 				return false;
 			}
-			v1GM changes = new v1GM(Array.Empty<D1wy>());
+			CompositeEdit changes = new CompositeEdit(Array.Empty<D1wy>());
 			foreach (InteractiveBrushGroup group in mVap.qVk1<InteractiveBrushGroup>(FuT()))
 			{
 				// Each selected group removes all of its child state nodes from its widgets.
@@ -650,7 +650,7 @@ namespace IgNh
 			// Entries rejected by either oOP2 test are not counted and not pasted.
 			IEnumerable<zO8b> source = mVap.CVkx<zO8b>(value, (zO8b s) => !oOP2.LO5T(s) && !oOP2.bO5r(s));
 			int num = mVap.Count((object)source);
-			v1GM v1GM = new v1GM(Array.Empty<D1wy>());
+			CompositeEdit v1GM = new CompositeEdit(Array.Empty<D1wy>());
 			// A single entry is applied to every widget under each selected state node, and only
 			// when all selected nodes are state nodes. A single entry with any group node selected
 			// changes nothing.

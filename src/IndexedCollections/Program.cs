@@ -12,8 +12,8 @@ namespace IndexedCollections {
     {
         private List<T> items;
         private Dictionary<T, int> indexes; 
-        private QIyF<GVWy<T>> addHandlers;
-        private QIyF<GVWy<T>> removeHandlers;
+        private WeakEvent<GVWy<T>> addHandlers;
+        private WeakEvent<GVWy<T>> removeHandlers;
         public IndexedList()
         {
             items = new List<T>();
@@ -36,7 +36,7 @@ namespace IndexedCollections {
             add
             {
                 if (addHandlers == null)
-                    addHandlers = new QIyF<GVWy<T>>();
+                    addHandlers = new WeakEvent<GVWy<T>>();
                 addHandlers.Add(value, true);
             }
             remove
@@ -50,7 +50,7 @@ namespace IndexedCollections {
             add
             {
                 if (removeHandlers == null)
-                    removeHandlers = new QIyF<GVWy<T>>();
+                    removeHandlers = new WeakEvent<GVWy<T>>();
                 removeHandlers.Add(value, true);
             }
             remove
@@ -62,12 +62,12 @@ namespace IndexedCollections {
 
         private void OnItemAdded(int index, T value)
         {
-            addHandlers?.vIyi(this, new GVWy<T>(index, value));
+            addHandlers?.Raise(this, new GVWy<T>(index, value));
         }
 
         private void OnItemRemoved(int index, T value)
         {
-            removeHandlers?.vIyi(this, new GVWy<T>(index, value));
+            removeHandlers?.Raise(this, new GVWy<T>(index, value));
         }
 
         public virtual void Dispose()

@@ -9,6 +9,6 @@ namespace Interactions
     /// </summary>
     class AbstractInteractionWrapper : i1k
     {
-        public AbstractInteractionWrapper(IIDI source) : base(source) { }
+        public AbstractInteractionWrapper(DesignDocument source) : base(source) { }
     }
 }

@@ -22,7 +22,7 @@ namespace Ipy
 			{
 				return false;
 			}
-			eZV bfa = nGAY().fZq() as eZV;
+			TargetNode bfa = nGAY().fZq() as TargetNode;
 			// An empty selection or one without a diagram object is rejected.
 			if (bfa == null || bfa.DiagramObject == null)
 			{

@@ -59,7 +59,7 @@ namespace Ir4d
                 return text;
             // Line breaks are removed first so the markers below are matched on the flattened
             // text.
-            text = text.Replace("\r\n", string.Empty, System.StringComparison.OrdinalIgnoreCase);
+            text = text.Replace("\r\n", string.Empty);
             int index = text.IndexOf("var json =", System.StringComparison.OrdinalIgnoreCase);
             int indexJsonEnd = text.IndexOf("\";", System.StringComparison.OrdinalIgnoreCase);
             // The opening quote is searched only between the declaration and the first closing

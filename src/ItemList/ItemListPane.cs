@@ -11,7 +11,7 @@ namespace ItemList {
             VnM.jni layout = new VnM.jni(true, 0d, true, null);
             layout.zsCZ(H4h.k4c.thXy);
 
-            V0H.H0d caption = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel caption = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             caption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(158026));
 
             itemList = new uQ8.YQa();
@@ -19,7 +19,7 @@ namespace ItemList {
             itemList.Gsoz(163d);
             itemList.Ws7G(true);
             itemList.ifO(Quaratia.Platform.ControlSize.Small);
-            var listHost = new Tto.ftY {
+            var listHost = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 Content = itemList,
@@ -27,10 +27,10 @@ namespace ItemList {
 
             layout.ks7M(new GnV.JnP[] { caption, listHost });
 
-            Content = new Tto.ftY {
+            Content = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill,
-                Padding = H4h.k4c.ehXM + new QxQd.SxQx(-5d, 0d, 0d, 0d),
+                Padding = H4h.k4c.ehXM + new global::Quaratia.RectD(-5d, 0d, 0d, 0d),
                 Content = layout,
             };
         }

@@ -86,7 +86,7 @@ return uri.A2s0();
 }
 
 public static string[] Cqdn(object path) {
-string[] parts=((string)path).Split('\\', StringSplitOptions.None);
+string[] parts=((string)path).Split(new[] { '\\' }, StringSplitOptions.None);
 List<string> segments=new List<string>() {"file:///"};
 for(int i=3; i<parts.Length; i++)
 {
@@ -101,7 +101,7 @@ if(isLocal)
 {
 // Index 3 needs at least three backslashes in the path, otherwise this throws
 // IndexOutOfRangeException.
-return localPath.Split('\\', StringSplitOptions.None)[3];
+return localPath.Split(new[] { '\\' }, StringSplitOptions.None)[3];
 }
 return uri.Host;
 }

@@ -2,11 +2,11 @@ namespace JAH
 {
     using System;
 
-    public class XAd : Tto.ftY
+    public class XAd : Tto.JnPProvider
     {
         private readonly string text;
         private readonly double fontSize;
-        private readonly cxuS.UxuM size;
+        private readonly global::Quaratia.SizeD size;
         private static readonly nxAg.NxAU[] backgroundBrushes;
 
         private void PaintInitial(object sender, rvy.pvb e)
@@ -14,7 +14,7 @@ namespace JAH
             Ix7j.jx7C graphics = e.uvkq();
             // Disabled badges are drawn at 20% opacity; the scope is disposed after both fill and
             // text, so both are faded.
-            using (IDisposable opacity = exQj.dxQC.km68(graphics, default(Vxq4.vxqL), os8R() ? 1.0 : 0.2, double.NaN))
+            using (IDisposable opacity = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), os8R() ? 1.0 : 0.2, double.NaN))
             {
                 // The badge colour comes from the initial's character code modulo the palette
                 // size, so the same initial always gets the same colour; Convert.ToChar throws
@@ -23,7 +23,7 @@ namespace JAH
                 gxqi.Qxqy bounds = new gxqi.Qxqy(0.0, 0.0, size);
                 graphics.uCyb(background, bounds);
 
-                pxAF.gxAJ font = new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), fontSize)
+                pxAF.gxAJ font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), fontSize)
                 {
                     Bold = true,
                 };

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Quaratia.Platform; using AAfl.fAfK; using nA8X = iA8Z.nA8X; using fAJO; using XAJd = hAJm.XAJd; using dAPE = xAPw.dAPE; using oAJZ; using CA2X; using SVST; using gAg0; using QA5e; using NMgO; using NA5v;
+using Quaratia.Platform; using AAfl.ShapePath; using nA8X = iA8Z.nA8X; using fAJO; using XAJd = hAJm.XAJd; using dAPE = global::Quaratia.Geometry.Vector2D; using oAJZ; using CA2X; using SVST; using gAg0; using pA5n = global::Geometry.Rect; using NMgO; using NA5v;
 
 namespace JAzC
 {
@@ -231,7 +231,7 @@ namespace JAzC
 		private IEnumerable<nA8X> BuildSegments(double inset, IList<bool> corners, bool includeHiddenSides)
 		{
 			var arcs = new dAJX[4];
-			var points = new[] { dAPE.wA5i, dAPE.wA5i, dAPE.wA5i, dAPE.wA5i };
+			var points = new[] { dAPE.NaN, dAPE.NaN, dAPE.NaN, dAPE.NaN };
 
 			// Hidden sides take no inset, so the fill reaches the shape's edge there.
 			var topInset = !sideVisible[0] ? 0.0 : inset;
@@ -282,8 +282,8 @@ namespace JAzC
 
 			var previous = 3;
 			var segments = new List<cAJU>();
-			var starts = new[] { dAPE.wA5i, dAPE.wA5i, dAPE.wA5i, dAPE.wA5i };
-			var ends = new[] { dAPE.wA5i, dAPE.wA5i, dAPE.wA5i, dAPE.wA5i };
+			var starts = new[] { dAPE.NaN, dAPE.NaN, dAPE.NaN, dAPE.NaN };
+			var ends = new[] { dAPE.NaN, dAPE.NaN, dAPE.NaN, dAPE.NaN };
 
 			// The start of corner q's arc closes the side before it, which is why index 3 precedes
 			// index 0.

@@ -80,7 +80,7 @@ public class uB7 : H29.T2R
         HYEM(b);
         // The list is kept between 190 and 270 wide. With 3 panels it is 3 * 28 = 84 high; with 15
         // panels it is 10 * 28 = 280.
-        double listWidth = Math.Clamp(HOk5(), 190.0, 270.0);
+        double listWidth = Math.Min(Math.Max(HOk5(), 190.0), 270.0);
         Size = new xrnm.wrnp(listWidth, Math.Min(FHt.jHD.Count(panels), 10) * 28);
         // The inner content holds every row, so 15 panels give 15 * 28 = 420 in height, against
         // 280 visible.
@@ -140,7 +140,7 @@ public class uB7 : H29.T2R
         NrVy.prKz margin = ItemMargin;
         // Content width only grows, so after the loop it is the width of the widest item.
         SetContentWidth(Math.Max(currentWidth, itemWidth + margin.Width));
-        sO9.ROR item = new sO9.ROR(
+        sO9.UIBase item = new sO9.UIBase(
             Quaratia.Platform.LayoutAlignment.Left,
             Quaratia.Platform.LayoutAlignment.Center,
             default(NrVy.prKz));

@@ -15,12 +15,12 @@ namespace JGG
         /// <summary>
         /// Without a rule, falls back to the default point instead of the row position.
         /// </summary>
-        public override Vxq4.vxqL oC6x()
+        public override global::Geometry.Vector2D oC6x()
         {
             YCI.PC1 current = rule;
             if (current == null)
             {
-                return Vxq4.vxqL.LWMP;
+                return global::Geometry.Vector2D.Zero;
             }
             return current.shWm();
         }
@@ -51,28 +51,28 @@ namespace JGG
             gxqi.Qxqy area = new gxqi.Qxqy(16.0, 10.0, Width - 32, 58.0);
             nxAg.NxAU background = norratra.HtN.avcn().YCi5();
             graphics.tCym(background.Pm7S(), area);
-            gxqi.Qxqy titleRect = new gxqi.Qxqy(area.Location + new Vxq4.vxqL(0.0, 10.0), area.Width, 20.0);
-            graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(80236)), nvU.jvX.kv34().yvN3(), norratra.HtN.avcn().MediumTextColor.Pm7S(), titleRect, bxAt.VxAv.cmSk());
+            gxqi.Qxqy titleRect = new gxqi.Qxqy(area.Location + new global::Geometry.Vector2D(0.0, 10.0), area.Width, 20.0);
+            graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(80236)), AppRuntime.AppHost.Assets.yvN3(), norratra.HtN.avcn().MediumTextColor.Pm7S(), titleRect, bxAt.VxAv.cmSk());
             // Hint starts 75 px left of the area centre, which leaves room for the icon and link
             // that follow it.
             gxqi.Qxqy hintArea = new gxqi.Qxqy(area.X + (area.Width - 150.0) / 2.0, titleRect.Bottom, 96.0, 20.0);
             gxqi.Qxqy hintRect = hintArea.mWMf();
-            graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(80292)), nvU.jvX.kv34().yvN3(), norratra.HtN.avcn().MediumTextColor.Pm7S(), hintRect, bxAt.VxAv.DmSg());
-            cxuS.UxuM size = new cxuS.UxuM(9.0, 9.0);
+            graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(80292)), AppRuntime.AppHost.Assets.yvN3(), norratra.HtN.avcn().MediumTextColor.Pm7S(), hintRect, bxAt.VxAv.DmSg());
+            global::Quaratia.SizeD size = new global::Quaratia.SizeD(9.0, 9.0);
             // The 9x9 icon is centred in an 11 px cell right after the hint. The link starts 2 px
             // past that cell.
             gxqi.Qxqy iconCell = new gxqi.Qxqy(hintRect.Right, hintRect.Y, 11.0, 20.0);
             gxqi.Qxqy iconRect = exQj.dxQC.Center(size, iconCell);
-            Et6H(graphics, iconRect.mWMf(), norratra.HtN.avcn().MediumTextColor, new QxQd.SxQx(2.0), 1);
+            Et6H(graphics, iconRect.mWMf(), norratra.HtN.avcn().MediumTextColor, new global::Quaratia.RectD(2.0), 1);
             gxqi.Qxqy linkRect = new gxqi.Qxqy(iconCell.Right + 2.0, iconCell.Y, 60.0, 20.0);
-            graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(80330)), nvU.jvX.kv34().yvN3().vm5G(), norratra.HtN.avcn().MediumTextColor.Pm7S(), linkRect, bxAt.VxAv.DmSg());
+            graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(80330)), AppRuntime.AppHost.Assets.yvN3().vm5G(), norratra.HtN.avcn().MediumTextColor.Pm7S(), linkRect, bxAt.VxAv.DmSg());
         }
 
         /// <summary>
         /// Fills the square, then draws a horizontal and a vertical line through its centre, each
         /// trimmed by the padding, which forms a plus.
         /// </summary>
-        public static void Et6H(object g, gxqi.Qxqy rectangle, nxAg.NxAU color, QxQd.SxQx padding, int lineHeight = 1)
+        public static void Et6H(object g, gxqi.Qxqy rectangle, nxAg.NxAU color, global::Quaratia.RectD padding, int lineHeight = 1)
         {
             TxA2.zxA9 blackPen = new TxA2.zxA9(norratra.HtN.avcn().StrongContrastTextColor, 1.0);
             ((Ix7j.jx7C)g).uCyb(new bxAi.MxAy(color), rectangle);

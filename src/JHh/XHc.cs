@@ -86,7 +86,7 @@ namespace JHh
             return CustomDrawType.NoArrow;
         }
 
-        public override void pCMd(dxd7.YxdQ a)
+        public override void pCMd(dxd7.PropertyValue a)
         {
             // Suspended while the incoming value is shown, so marking items does not write back a
             // new selection.

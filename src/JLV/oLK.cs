@@ -31,7 +31,7 @@ namespace JLV
 				}
 			}
 		}
-		public void rgpL(List<jryD.VryI> annotationSelectFieldsList, VrN2.OrNC collection, IEnumerable<AnnotationTableSpecialField> specialFieldsList, IEnumerable<AnnotationTableSpecialField> tailSpecialFieldsList)
+		public void rgpL(List<jryD.SelectableObject> annotationSelectFieldsList, VrN2.OrNC collection, IEnumerable<AnnotationTableSpecialField> specialFieldsList, IEnumerable<AnnotationTableSpecialField> tailSpecialFieldsList)
 		{
 			ugph(annotationSelectFieldsList, collection, specialFieldsList, tailSpecialFieldsList, TngZ());
 		}
@@ -39,7 +39,7 @@ namespace JLV
 		/// Brings the selection list in line with the current fields: leading special fields, then
 		/// the collection's fields, then tail special fields. A null tail list counts as empty.
 		/// </summary>
-		public static void ugph(List<jryD.VryI> annotationSelectFieldsList, object fieldSet, IEnumerable<AnnotationTableSpecialField> specialFieldsList, IEnumerable<AnnotationTableSpecialField> tailSpecialFieldsList, object section)
+		public static void ugph(List<jryD.SelectableObject> annotationSelectFieldsList, object fieldSet, IEnumerable<AnnotationTableSpecialField> specialFieldsList, IEnumerable<AnnotationTableSpecialField> tailSpecialFieldsList, object section)
 		{
 			VrN2.OrNC collection = (VrN2.OrNC)fieldSet;
 			List<string> specialFields = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(specialFieldsList, (AnnotationTableSpecialField f) => ODe.hDr.CgAr(f)));
@@ -50,30 +50,30 @@ namespace JLV
 			fields.AddRange(tailSpecialFieldsList2);
 			// Duplicate entries are dropped first, so each field name is matched at most once in
 			// the steps below.
-			FHt.jHD.p2eK<jryD.VryI>(annotationSelectFieldsList, object.Equals);
+			FHt.jHD.p2eK<jryD.SelectableObject>(annotationSelectFieldsList, object.Equals);
 			// Entries whose field no longer exists in the special, collection or tail list are
 			// removed, so selections follow the current field set.
-			annotationSelectFieldsList.RemoveAll((jryD.VryI select) => !fields.Contains(select.PnqN()));
+			annotationSelectFieldsList.RemoveAll((jryD.SelectableObject select) => !fields.Contains(select.PnqN()));
 			// Counts the tail-special entries already present; new collection fields are inserted
 			// before them so tail entries stay last.
-			int num = annotationSelectFieldsList.Count((jryD.VryI select) => tailSpecialFieldsList2.Contains(select.PnqN()));
+			int num = annotationSelectFieldsList.Count((jryD.SelectableObject select) => tailSpecialFieldsList2.Contains(select.PnqN()));
 			for (int i = 0; i < fields.Count; i++)
 			{
 				string keyName = fields[i];
-				if (!FHt.jHD.b2eI<jryD.VryI>(annotationSelectFieldsList, (jryD.VryI select) => select.PnqN() == keyName))
+				if (!FHt.jHD.b2eI<jryD.SelectableObject>(annotationSelectFieldsList, (jryD.SelectableObject select) => select.PnqN() == keyName))
 				{
 					if (FHt.jHD.D21i<string>(collection.un6C(), keyName))
 					{
 						// A missing collection field goes just before the tail block and starts
 						// selected. With 5 entries of which 2 are tail, it lands at index 3.
-						annotationSelectFieldsList.Insert(annotationSelectFieldsList.Count - num, new jryD.VryI((SzW.rz2)section, collection.Dn6W(keyName), true));
+						annotationSelectFieldsList.Insert(annotationSelectFieldsList.Count - num, new jryD.SelectableObject((SzW.rz2)section, collection.Dn6W(keyName), true));
 					}
 					else
 					{
 						// A missing special or tail field is inserted at its own position in the
 						// combined order; it starts selected only when it is a leading special
 						// field.
-						annotationSelectFieldsList.Insert(i, new jryD.VryI((SzW.rz2)section, keyName, specialFields.Contains(keyName)));
+						annotationSelectFieldsList.Insert(i, new jryD.SelectableObject((SzW.rz2)section, keyName, specialFields.Contains(keyName)));
 					}
 				}
 			}
@@ -82,45 +82,45 @@ namespace JLV
 		/// Writes both selection lists, then id-to-name tables for both field sets. Collection
 		/// fields are stored by id, other entries by name, each with its selected flag.
 		/// </summary>
-		public void Ogpo(IEnumerable<jryD.VryI> annotationSelectFieldsList, IEnumerable<jryD.VryI> pageFragmentAnnotationSelectFieldsList)
+		public void Ogpo(IEnumerable<jryD.SelectableObject> annotationSelectFieldsList, IEnumerable<jryD.SelectableObject> pageFragmentAnnotationSelectFieldsList)
 		{
 			LzU.lzJ lzJ = new LzU.lzJ();
 			base.Fngw().IY8m(fraD.xraI.qESJ(351692), lzJ);
-			foreach (jryD.VryI annotationSelectField in annotationSelectFieldsList)
+			foreach (jryD.SelectableObject annotationSelectField in annotationSelectFieldsList)
 			{
-				ElI.Xl9 xl = new ElI.Xl9();
+				ElI.PersistMap xl = new ElI.PersistMap();
 				lzJ.PYzA(xl);
 				orNl.qrNj qrNj2 = annotationSelectField.ynqp() as orNl.qrNj;
 				if (qrNj2 != null)
 				{
-					xl.IY8m(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(305182));
-					xl.IY8m(fraD.xraI.qESJ(305214), qrNj2.PropertyNameId.ToString());
+					xl.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(305182));
+					xl.SetValue(fraD.xraI.qESJ(305214), qrNj2.PropertyNameId.ToString());
 				}
 				else
 				{
-					xl.IY8m(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(80100));
-					xl.IY8m(fraD.xraI.qESJ(305250), ODe.hDr.egA7(ODe.hDr.egkz((string)annotationSelectField.ynqp())));
+					xl.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(80100));
+					xl.SetValue(fraD.xraI.qESJ(305250), ODe.hDr.egA7(ODe.hDr.egkz((string)annotationSelectField.ynqp())));
 				}
-				xl.IY8m(fraD.xraI.qESJ(283454), annotationSelectField.Selected.ToString());
+				xl.SetValue(fraD.xraI.qESJ(283454), annotationSelectField.Selected.ToString());
 			}
 			LzU.lzJ lzJ2 = new LzU.lzJ();
 			base.Fngw().IY8m(fraD.xraI.qESJ(351746), lzJ2);
-			foreach (jryD.VryI pageFragmentAnnotationSelectField in pageFragmentAnnotationSelectFieldsList)
+			foreach (jryD.SelectableObject pageFragmentAnnotationSelectField in pageFragmentAnnotationSelectFieldsList)
 			{
-				ElI.Xl9 xl2 = new ElI.Xl9();
+				ElI.PersistMap xl2 = new ElI.PersistMap();
 				lzJ2.PYzA(xl2);
 				orNl.qrNj qrNj3 = pageFragmentAnnotationSelectField.ynqp() as orNl.qrNj;
 				if (qrNj3 != null)
 				{
-					xl2.IY8m(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(305182));
-					xl2.IY8m(fraD.xraI.qESJ(305214), qrNj3.PropertyNameId.ToString());
+					xl2.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(305182));
+					xl2.SetValue(fraD.xraI.qESJ(305214), qrNj3.PropertyNameId.ToString());
 				}
 				else
 				{
-					xl2.IY8m(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(80100));
-					xl2.IY8m(fraD.xraI.qESJ(305250), ODe.hDr.egA7(ODe.hDr.egkz((string)pageFragmentAnnotationSelectField.ynqp())));
+					xl2.SetValue(fraD.xraI.qESJ(305154), fraD.xraI.qESJ(80100));
+					xl2.SetValue(fraD.xraI.qESJ(305250), ODe.hDr.egA7(ODe.hDr.egkz((string)pageFragmentAnnotationSelectField.ynqp())));
 				}
-				xl2.IY8m(fraD.xraI.qESJ(283454), pageFragmentAnnotationSelectField.Selected.ToString());
+				xl2.SetValue(fraD.xraI.qESJ(283454), pageFragmentAnnotationSelectField.Selected.ToString());
 			}
 			// Names are keyed by field id so a field can be found again by name when its id no
 			// longer resolves.
@@ -130,21 +130,21 @@ namespace JLV
 			{
 				annotationFieldNames[item.PropertyNameId] = item.Name;
 			}
-			ElI.Xl9 xl3 = new ElI.Xl9();
+			ElI.PersistMap xl3 = new ElI.PersistMap();
 			base.Fngw().IY8m(fraD.xraI.qESJ(310486), xl3);
 			foreach (Guid id in annotationFieldNames.Keys)
 			{
-				xl3.IY8m(id.ToString(), annotationFieldNames[id].ToString());
+				xl3.SetValue(id.ToString(), annotationFieldNames[id].ToString());
 			}
 			foreach (orNl.qrNj item2 in pFVH().PageFragmentAnnotationFieldSet.Dn6r().bn6t())
 			{
 				pageFragmentAnnotationFieldNames[item2.PropertyNameId] = item2.Name;
 			}
-			xl3 = new ElI.Xl9();
+			xl3 = new ElI.PersistMap();
 			base.Fngw().IY8m(fraD.xraI.qESJ(310570), xl3);
 			foreach (Guid id2 in pageFragmentAnnotationFieldNames.Keys)
 			{
-				xl3.IY8m(id2.ToString(), pageFragmentAnnotationFieldNames[id2].ToString());
+				xl3.SetValue(id2.ToString(), pageFragmentAnnotationFieldNames[id2].ToString());
 			}
 		}
 		/// <summary>
@@ -153,37 +153,37 @@ namespace JLV
 		/// </summary>
 		public void ogpK()
 		{
-			ElI.Xl9 conf_Record = (ElI.Xl9)base.Fngw().EY8Q(fraD.xraI.qESJ(310486));
+			ElI.PersistMap conf_Record = (ElI.PersistMap)base.Fngw().EY8Q(fraD.xraI.qESJ(310486));
 			savedAnnotationSelectFields = (LzU.lzJ)base.Fngw().EY8Q(fraD.xraI.qESJ(351692));
 			savedPageFragmentAnnotationSelectFields = (LzU.lzJ)base.Fngw().EY8Q(fraD.xraI.qESJ(351746));
 			annotationFieldNames = new SortedList();
-			foreach (Yry4.WryE key in conf_Record.iY8t())
+			foreach (Yry4.WryE key in conf_Record.GetKeys())
 			{
-				annotationFieldNames[(Guid)key] = (string)conf_Record.QY8U(key);
+				annotationFieldNames[(Guid)key] = (string)conf_Record.GetValue(key);
 			}
-			ElI.Xl9 xl = (ElI.Xl9)base.Fngw().EY8Q(fraD.xraI.qESJ(310570));
+			ElI.PersistMap xl = (ElI.PersistMap)base.Fngw().EY8Q(fraD.xraI.qESJ(310570));
 			pageFragmentAnnotationFieldNames = new SortedList();
-			foreach (Yry4.WryE key2 in xl.iY8t())
+			foreach (Yry4.WryE key2 in xl.GetKeys())
 			{
-				pageFragmentAnnotationFieldNames[(Guid)key2] = (string)xl.QY8U(key2);
+				pageFragmentAnnotationFieldNames[(Guid)key2] = (string)xl.GetValue(key2);
 			}
 		}
 		/// <summary>
 		/// Appends the saved selections to the list in saved order. A field saved by id is looked
 		/// up by id first, then by its recorded name; it is skipped when neither resolves.
 		/// </summary>
-		public void egpf(List<jryD.VryI> annotationSelectFieldsList, LzU.lzJ savedAnnotationSelectFieldsList, VrN2.OrNC collection, SortedList annotationFieldNames)
+		public void egpf(List<jryD.SelectableObject> annotationSelectFieldsList, LzU.lzJ savedAnnotationSelectFieldsList, VrN2.OrNC collection, SortedList annotationFieldNames)
 		{
-			foreach (ElI.Xl9 item in (IEnumerable<dryh.Vryk>)savedAnnotationSelectFieldsList)
+			foreach (ElI.PersistMap item in (IEnumerable<dryh.Vryk>)savedAnnotationSelectFieldsList)
 			{
-				bool selected = (bool)item.EY8Q(fraD.xraI.qESJ(283454));
-				if (((string)item.EY8Q(fraD.xraI.qESJ(305154))).Equals(fraD.xraI.qESJ(305182)))
+				bool selected = (bool)item.GetValue(fraD.xraI.qESJ(283454));
+				if (((string)item.GetValue(fraD.xraI.qESJ(305154))).Equals(fraD.xraI.qESJ(305182)))
 				{
-					Guid guid = (Guid)item.EY8Q(fraD.xraI.qESJ(305214));
+					Guid guid = (Guid)item.GetValue(fraD.xraI.qESJ(305214));
 					orNl.qrNj qrNj2 = collection.An6H(guid);
 					if (qrNj2 != null)
 					{
-						jryD.VryI item2 = new jryD.VryI(TngZ(), qrNj2, selected);
+						jryD.SelectableObject item2 = new jryD.SelectableObject(TngZ(), qrNj2, selected);
 						annotationSelectFieldsList.Add(item2);
 					}
 					else if (annotationFieldNames.ContainsKey(guid))
@@ -192,7 +192,7 @@ namespace JLV
 						if (collection.yn6T(text))
 						{
 							qrNj2 = collection.Dn6W(text);
-							jryD.VryI item3 = new jryD.VryI(TngZ(), qrNj2, selected);
+							jryD.SelectableObject item3 = new jryD.SelectableObject(TngZ(), qrNj2, selected);
 							annotationSelectFieldsList.Add(item3);
 						}
 					}
@@ -201,12 +201,12 @@ namespace JLV
 				{
 					// Entries not saved by id are restored by name, with no check against the
 					// collection.
-					string keyName = ODe.hDr.CgAr(ODe.hDr.kgAj((string)item.EY8Q(fraD.xraI.qESJ(305250))));
-					annotationSelectFieldsList.Add(new jryD.VryI(TngZ(), keyName, selected));
+					string keyName = ODe.hDr.CgAr(ODe.hDr.kgAj((string)item.GetValue(fraD.xraI.qESJ(305250))));
+					annotationSelectFieldsList.Add(new jryD.SelectableObject(TngZ(), keyName, selected));
 				}
 			}
 		}
-		public void tgpT(List<jryD.VryI> annotationSelectFieldsList, List<jryD.VryI> pageFragmentAnnotationSelectFieldsList)
+		public void tgpT(List<jryD.SelectableObject> annotationSelectFieldsList, List<jryD.SelectableObject> pageFragmentAnnotationSelectFieldsList)
 		{
 			egpf(annotationSelectFieldsList, savedAnnotationSelectFields, pFVH().DiagramObjectAnnotationFieldSet.Dn6r(), annotationFieldNames);
 			egpf(pageFragmentAnnotationSelectFieldsList, savedPageFragmentAnnotationSelectFields, pFVH().PageFragmentAnnotationFieldSet.Dn6r(), pageFragmentAnnotationFieldNames);

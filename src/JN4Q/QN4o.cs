@@ -39,14 +39,14 @@ namespace JN4Q
 	
 		private void BuildLayout()
 		{
-			WUWq.fUWM grid = new WUWq.fUWM(new iU02.OU0J[]
+			WUWq.GridDefinition grid = new WUWq.GridDefinition(new iU02.GridSize[]
 			{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy
-			}, new iU02.OU0J[]
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy
+			}, new iU02.GridSize[]
 			{
-				iU02.OU0J.PUWI,
-				iU02.OU0J.PUWI
+				iU02.GridSize.PUWI,
+				iU02.GridSize.PUWI
 			});
 			grid.EUW5(4.0);
 			grid.PUWJ(18.0);
@@ -140,13 +140,13 @@ namespace JN4Q
 
 		private HUwh.IUwm centerWindowCheckBox;
 
-		private mUmu.QUmS leftBox;
+		private mUmu.NumericTextBox leftBox;
 
-		private mUmu.QUmS topBox;
+		private mUmu.NumericTextBox topBox;
 
-		private mUmu.QUmS widthBox;
+		private mUmu.NumericTextBox widthBox;
 
-		private mUmu.QUmS heightBox;
+		private mUmu.NumericTextBox heightBox;
 
 		private readonly Quaratia.DocumentModel.Interaction.IxLinkWindowAction action;
 

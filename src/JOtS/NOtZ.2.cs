@@ -71,7 +71,7 @@ namespace JOtS
 			if(latest!=null){return latest;}return tV0a.TV0l.AV0J();}
 			var response=sO3u.SO3S.qOGy<string>(lLQ0.ELQe.ULf1(413574),new VVJB.cVJj<string,string>{{lLQ0.ELQe.ULf1(50270),rOmr().yOh1().Shortcut},{lLQ0.ELQe.ULf1(50256),account.Token},{lLQ0.ELQe.ULf1(411208),lLQ0.ELQe.ULf1(411228)}},account,lLQ0.ELQe.ULf1(407040),true,true,false,null,false,null);
 			// An empty payload yields the default value, not a parse of the text.
-			if(!response.success || response.Payload==null){throw new sVXr.wVXx(response.ErrorType, response.message,response.ExceptionId,response.XMmk);}if(EVXj.NVXT.gVXf(response.Payload)){return tV0a.TV0l.AV0J();}return new tV0a.TV0l(response.Payload);
+			if(!response.success || response.Payload==null){throw new sVXr.wVXx(response.ErrorType, response.message,response.ExceptionId,response.XMmk);}if(EVXj.StringExtensions.IsNullOrEmpty(response.Payload)){return tV0a.TV0l.AV0J();}return new tV0a.TV0l(response.Payload);
 		}
 		private tV0a.TV0l KOdv(System.Collections.Generic.IEnumerable<string[]> path)
 		{

@@ -270,7 +270,7 @@ namespace JOtS
 					{
 						string text = rpResponseObject.Payload[ELQe.ULf1(411154)];
 						// An empty manifest text in the payload keeps the current manifest.
-						rOmr().TOhA(NVXT.WVXv(text) ? JsonConvert.DeserializeObject<Manifest>(text) : manifest);
+						rOmr().TOhA(StringExtensions.IsNotNullOrEmpty(text) ? JsonConvert.DeserializeObject<Manifest>(text) : manifest);
 						rOmr().nOhL(JsonConvert.DeserializeObject<Dictionary<Guid, LockInfo>>(rpResponseObject.Payload[ELQe.ULf1(411576)]));
 						if (DateTime.TryParse(rpResponseObject.Payload[ELQe.ULf1(411598)], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out var result2))
 						{
@@ -513,7 +513,7 @@ namespace JOtS
 		{
 			RORG document;
 			using (Stream stream = store.gLD9(path))
-			using (Stream stream2 = VIc0.iIcK(stream))
+			using (Stream stream2 = StreamExtensions.iIcK(stream))
 			{
 				document = RORG.IORQ(stream2);
 			}
@@ -578,7 +578,7 @@ namespace JOtS
 			{
 				return false;
 			}
-			return !EVXj.NVXT.gVXf(login.Token);
+			return !EVXj.StringExtensions.IsNullOrEmpty(login.Token);
 		}
 
 		private string uOdY(string name)
@@ -589,7 +589,7 @@ namespace JOtS
 		private static string qOd3(string text)
 		{
 			// Null or blank input gives an empty string rather than null.
-			if (EVXj.NVXT.gVXf(text))
+			if (EVXj.StringExtensions.IsNullOrEmpty(text))
 			{
 				return "";
 			}

@@ -106,7 +106,7 @@ namespace JRX
         /// </summary>
         /// <param name="imageFile">Reference to image</param>
         /// <param name="displayString">Text string to display</param>
-        public CellData(Yl3.BlG imageFile, string displayString)
+        public CellData(Yl3.ImageAsset imageFile, string displayString)
             : this()
         {
             this.SetImage(imageFile, displayString);
@@ -159,9 +159,9 @@ namespace JRX
                 return;
             }
 
-            if (data is Kdn.rdV<Yl3.BlG, string>)
+            if (data is Kdn.rdV<Yl3.ImageAsset, string>)
             {
-                var tuple2 = (Kdn.rdV<Yl3.BlG, string>)data;
+                var tuple2 = (Kdn.rdV<Yl3.ImageAsset, string>)data;
                 SetImage(tuple2.First, tuple2.D2ld());
                 return;
             }
@@ -206,10 +206,10 @@ namespace JRX
         /// </summary>
         /// <param name="imageFile">Reference to image</param>
         /// <param name="displayString">Text string to display</param>
-        public void SetImage(Yl3.BlG imageFile, string displayString)
+        public void SetImage(Yl3.ImageAsset imageFile, string displayString)
         {
             Type = DataType.Image;
-            Value = new Kdn.rdV<Yl3.BlG, string>(imageFile, displayString);
+            Value = new Kdn.rdV<Yl3.ImageAsset, string>(imageFile, displayString);
         }
 
 
@@ -241,7 +241,7 @@ namespace JRX
             else if (Type == DataType.Image)
             {
                 // This cast assumes an Image cell always holds the pair written by SetImage.
-                Kdn.rdV<Yl3.BlG, string> imageData = (Kdn.rdV<Yl3.BlG, string>)Value;
+                Kdn.rdV<Yl3.ImageAsset, string> imageData = (Kdn.rdV<Yl3.ImageAsset, string>)Value;
                 return imageData.D2ld();
             }
             else if (Type == DataType.Literal)
@@ -284,16 +284,16 @@ namespace JRX
         /// </summary>
         /// <returns>Image structure providing data about the specified image, or the empty image
         /// if this Data is not an image</returns>
-        public Yl3.BlG GetImage()
+        public Yl3.ImageAsset GetImage()
         {
-            // Cells that are not images return Yl3.BlG.YYCz instead of null.
+            // Cells that are not images return Yl3.ImageAsset.YYCz instead of null.
             if (Type == DataType.Image)
             {
-                var tuple = (Kdn.rdV<Yl3.BlG, string>)Value;
+                var tuple = (Kdn.rdV<Yl3.ImageAsset, string>)Value;
                 return tuple.First;
             }
 
-            return Yl3.BlG.YYCz;
+            return Yl3.ImageAsset.YYCz;
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace JRX
 
             if (Type == DataType.Image)
             {
-                var tuple = (Kdn.rdV<Yl3.BlG, string>)Value;
+                var tuple = (Kdn.rdV<Yl3.ImageAsset, string>)Value;
                 return tuple.D2ld();
             }
 

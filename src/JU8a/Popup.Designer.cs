@@ -13,16 +13,16 @@ namespace JU8a
     using eVaz;
     using gUig;
     using lLQ0;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using lIy9;
     using m12L;
     using NOih;
     using pIyO;
-    using QA5e;
+    using pA5n = global::Geometry.Rect;
     using q1JU;
     using ROir;
     using tVuE;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
     using XOFN;
     using zUR5;
 
@@ -35,28 +35,28 @@ namespace JU8a
         private DateTime shownTime;
         private readonly double hideGuardInterval;
         private readonly double showGuardInterval;
-        private UIyU openedHandlers;
-        private UIyU closedHandlers;
-        private QIyF<r144> committedHandlers;
-        private UIyU visibleChangedHandlers;
+        private SimpleWeakEvent openedHandlers;
+        private SimpleWeakEvent closedHandlers;
+        private WeakEvent<r144> committedHandlers;
+        private SimpleWeakEvent visibleChangedHandlers;
         private bool visible;
-        private UIyU isEnabledChangedHandlers;
+        private SimpleWeakEvent isEnabledChangedHandlers;
         private bool isEnabled;
         private bool useHostHitTest;
         private bool closeOnDeactivate;
         private bool allowFocus = true;
         private dAPE position;
         private StartupLocationMode startupLocation;
-        public dAPE Anchor = dAPE.HA5T;
-        private XMN2? size;
+        public dAPE Anchor = dAPE.Zero;
+        private Size2D? size;
         private bool isTopMost = true;
-        private OAW4 opacity = new OAW4(1d);
+        private BoundingBox opacity = new BoundingBox(1d);
         private YOFg host;
         private YOFg content;
-        private UIyU positionChangedHandlers;
-        private UIyU contentChangedHandlers;
-        private UIyU contentMouseUpHandlers;
-        private UIyU contentLeftMouseDownHandlers;
+        private SimpleWeakEvent positionChangedHandlers;
+        private SimpleWeakEvent contentChangedHandlers;
+        private SimpleWeakEvent contentMouseUpHandlers;
+        private SimpleWeakEvent contentLeftMouseDownHandlers;
         private bool isSticky;
         private YOFg owner;
         private bool closeOnClickOutside;
@@ -122,13 +122,13 @@ namespace JU8a
             {
                 if (openedHandlers == null)
                 {
-                    openedHandlers = new UIyU();
+                    openedHandlers = new SimpleWeakEvent();
                 }
                 openedHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = openedHandlers;
+                SimpleWeakEvent handlers = openedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -138,10 +138,10 @@ namespace JU8a
 
         public void OnOpened(EventArgs e)
         {
-            UIyU handlers = openedHandlers;
+            SimpleWeakEvent handlers = openedHandlers;
             if (handlers != null)
             {
-                handlers.vIyi(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -151,13 +151,13 @@ namespace JU8a
             {
                 if (closedHandlers == null)
                 {
-                    closedHandlers = new UIyU();
+                    closedHandlers = new SimpleWeakEvent();
                 }
                 closedHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = closedHandlers;
+                SimpleWeakEvent handlers = closedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -167,10 +167,10 @@ namespace JU8a
 
         public void OnClosed(EventArgs e)
         {
-            UIyU handlers = closedHandlers;
+            SimpleWeakEvent handlers = closedHandlers;
             if (handlers != null)
             {
-                handlers.vIyi(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -180,13 +180,13 @@ namespace JU8a
             {
                 if (committedHandlers == null)
                 {
-                    committedHandlers = new QIyF<r144>();
+                    committedHandlers = new WeakEvent<r144>();
                 }
                 committedHandlers.Add(value, true);
             }
             remove
             {
-                QIyF<r144> handlers = committedHandlers;
+                WeakEvent<r144> handlers = committedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -197,10 +197,10 @@ namespace JU8a
 
         public void OnCommitted(r144 e)
         {
-            QIyF<r144> handlers = committedHandlers;
+            WeakEvent<r144> handlers = committedHandlers;
             if (handlers != null)
             {
-                handlers.vIyi(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -243,13 +243,13 @@ namespace JU8a
             {
                 if (visibleChangedHandlers == null)
                 {
-                    visibleChangedHandlers = new UIyU();
+                    visibleChangedHandlers = new SimpleWeakEvent();
                 }
                 visibleChangedHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = visibleChangedHandlers;
+                SimpleWeakEvent handlers = visibleChangedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -278,10 +278,10 @@ namespace JU8a
                     hiddenTime = DateTime.Now;
                 }
                 visible = value;
-                UIyU handlers = visibleChangedHandlers;
+                SimpleWeakEvent handlers = visibleChangedHandlers;
                 if (handlers != null)
                 {
-                    handlers.vIyi(this, EventArgs.Empty);
+                    handlers.Raise(this, EventArgs.Empty);
                 }
             }
         }
@@ -292,13 +292,13 @@ namespace JU8a
             {
                 if (isEnabledChangedHandlers == null)
                 {
-                    isEnabledChangedHandlers = new UIyU();
+                    isEnabledChangedHandlers = new SimpleWeakEvent();
                 }
                 isEnabledChangedHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = isEnabledChangedHandlers;
+                SimpleWeakEvent handlers = isEnabledChangedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -308,10 +308,10 @@ namespace JU8a
 
         protected void OnIsEnabledChanged(EventArgs e)
         {
-            UIyU handlers = isEnabledChangedHandlers;
+            SimpleWeakEvent handlers = isEnabledChangedHandlers;
             if (handlers != null)
             {
-                handlers.vIyi(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -361,10 +361,10 @@ namespace JU8a
                 if (position != value)
                 {
                     position = value;
-                    UIyU handlers = positionChangedHandlers;
+                    SimpleWeakEvent handlers = positionChangedHandlers;
                     if (handlers != null)
                     {
-                        handlers.vIyi(this, EventArgs.Empty);
+                        handlers.Raise(this, EventArgs.Empty);
                     }
                 }
             }
@@ -376,17 +376,17 @@ namespace JU8a
             set { startupLocation = value; }
         }
 
-        public XMN2? Size
+        public Size2D? Size
         {
             get { return size; }
             set { size = value; }
         }
 
-        public XMN2 ActualSize
+        public Size2D ActualSize
         {
             get
             {
-                XMN2? explicitSize = Size;
+                Size2D? explicitSize = Size;
                 if (explicitSize.HasValue)
                 {
                     return explicitSize.GetValueOrDefault();
@@ -411,7 +411,7 @@ namespace JU8a
             set { isTopMost = value; }
         }
 
-        public OAW4 Opacity
+        public BoundingBox Opacity
         {
             get { return opacity; }
             set { opacity = value; }
@@ -485,13 +485,13 @@ namespace JU8a
             {
                 if (positionChangedHandlers == null)
                 {
-                    positionChangedHandlers = new UIyU();
+                    positionChangedHandlers = new SimpleWeakEvent();
                 }
                 positionChangedHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = positionChangedHandlers;
+                SimpleWeakEvent handlers = positionChangedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -505,13 +505,13 @@ namespace JU8a
             {
                 if (contentChangedHandlers == null)
                 {
-                    contentChangedHandlers = new UIyU();
+                    contentChangedHandlers = new SimpleWeakEvent();
                 }
                 contentChangedHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = contentChangedHandlers;
+                SimpleWeakEvent handlers = contentChangedHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -521,10 +521,10 @@ namespace JU8a
 
         private void OnContentChanged(object sender, EventArgs e)
         {
-            UIyU handlers = contentChangedHandlers;
+            SimpleWeakEvent handlers = contentChangedHandlers;
             if (handlers != null)
             {
-                handlers.vIyi(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -534,13 +534,13 @@ namespace JU8a
             {
                 if (contentMouseUpHandlers == null)
                 {
-                    contentMouseUpHandlers = new UIyU();
+                    contentMouseUpHandlers = new SimpleWeakEvent();
                 }
                 contentMouseUpHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = contentMouseUpHandlers;
+                SimpleWeakEvent handlers = contentMouseUpHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -551,10 +551,10 @@ namespace JU8a
 
         private void OnContentMouseUp(object sender, P1J1 e)
         {
-            UIyU handlers = contentMouseUpHandlers;
+            SimpleWeakEvent handlers = contentMouseUpHandlers;
             if (handlers != null)
             {
-                handlers.vIyi(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -564,13 +564,13 @@ namespace JU8a
             {
                 if (contentLeftMouseDownHandlers == null)
                 {
-                    contentLeftMouseDownHandlers = new UIyU();
+                    contentLeftMouseDownHandlers = new SimpleWeakEvent();
                 }
                 contentLeftMouseDownHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = contentLeftMouseDownHandlers;
+                SimpleWeakEvent handlers = contentLeftMouseDownHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -585,10 +585,10 @@ namespace JU8a
             {
                 return;
             }
-            UIyU handlers = contentLeftMouseDownHandlers;
+            SimpleWeakEvent handlers = contentLeftMouseDownHandlers;
             if (handlers != null)
             {
-                handlers.vIyi(this, e);
+                handlers.Raise(this, e);
             }
         }
 

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using Quaratia.Platform;
 using H4h;
 using PUi;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using tvx;
 
 namespace JZb;
 
-public abstract class cZR : k4c, rQu.lQq
+public abstract class cZR : k4c, rQu.ILayoutNode
 {
-	public static readonly cxuS.UxuM YMwF = new cxuS.UxuM(250d, 180d);
+	public static readonly global::Quaratia.SizeD YMwF = new global::Quaratia.SizeD(250d, 180d);
 
 	private readonly double panelWidth;
 	private readonly bool collapsible;
@@ -20,7 +20,7 @@ public abstract class cZR : k4c, rQu.lQq
 	private Ppf.opO client;
 	private d01.H05 rootLayout;
 	private d01.H05 toggleLayout;
-	private Tto.ftY footerContainer;
+	private Tto.JnPProvider footerContainer;
 	private GnV.JnP sideContent;
 	private d01.H05 toggleRow;
 	private d01.H05 settingsLayout;
@@ -31,12 +31,12 @@ public abstract class cZR : k4c, rQu.lQq
 	private Qf6.QfZ configurationSelector;
 	private Eff.wfO expandToggle;
 	private inW.lnD pageTabs;
-	private cxuS.UxuM expandedSize;
+	private global::Quaratia.SizeD expandedSize;
 	private int newItemIndex;
 	private int manageItemIndex;
 	private Guid selectedConfigurationId;
 	private sQ7.KQQ headerPanel;
-	private Icq.Vc7 configuration;
+	private Icq.SpecSettings configuration;
 	private bool isSelecting;
 	private int lastSelectedIndex;
 	private bool readOnly;
@@ -145,7 +145,7 @@ public abstract class cZR : k4c, rQu.lQq
 		configurationSelector.Bs1I(new EventHandler<evs>(OnConfigurationSelected));
 
 		selectorRow = new d01.H05();
-		selectorRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(nvU.jvX.kv34().bvNL() + 10d, double.MinValue) });
+		selectorRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(AppRuntime.AppHost.Assets.bvNL() + 10d, double.MinValue) });
 		selectorRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 		selectorRow.Es7T(configurationSelector, true);
 		settingsLayout.Es7T(selectorRow, true);
@@ -170,7 +170,7 @@ public abstract class cZR : k4c, rQu.lQq
 
 		toggleRow = new d01.H05();
 		toggleRow.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(46d, double.MinValue) });
-		toggleRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(nvU.jvX.kv34().bvNL() + 10d, double.MinValue) });
+		toggleRow.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(AppRuntime.AppHost.Assets.bvNL() + 10d, double.MinValue) });
 
 		cf9.OfE toggleButton = new cf9.OfE
 		{
@@ -182,7 +182,7 @@ public abstract class cZR : k4c, rQu.lQq
 		expandToggle.osDP(new EventHandler<C20.a2t>(OnExpandToggled));
 		toggleRow.ks7M(new GnV.JnP[] { new GnV.JnP(), toggleButton });
 
-		footerContainer = new Tto.ftY(LayoutAlignment.Far, LayoutAlignment.Far, default(SxQx))
+		footerContainer = new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Far, default(SxQx))
 		{
 			VerticalAlignment = LayoutAlignment.Fit,
 			HorizontalAlignment = LayoutAlignment.Center,
@@ -218,7 +218,7 @@ public abstract class cZR : k4c, rQu.lQq
 			CornerRadius = 2d
 		};
 		createButton.esGr(true);
-		createButton.oso8(new cxuS.UxuM(60d, 16d));
+		createButton.oso8(new global::Quaratia.SizeD(60d, 16d));
 		createButton.ts8x(false);
 		createButton.osDP(new EventHandler<C20.a2t>(OnCreateConfigurationClick));
 
@@ -277,19 +277,19 @@ public abstract class cZR : k4c, rQu.lQq
 		{
 			return;
 		}
-		Vxq4.vxqL location = qhp5().Location;
+		global::Geometry.Vector2D location = qhp5().Location;
 		// Computes 130 right of the window's left edge; with center set the window moves to that
 		// minus 332, about half the 665 default width.
 		double left = location.X + 130d;
 		location = qhp5().Location;
 		double top = location.Y;
 		// Uses 665 x 370 when no expanded size has been stored.
-		qhp5().ThXQ(expandedSize.IsEmpty() ? new cxuS.UxuM(665d, 370d) : expandedSize, false);
+		qhp5().ThXQ(expandedSize.IsEmpty() ? new global::Quaratia.SizeD(665d, 370d) : expandedSize, false);
 		settingsLayout.Visible = true;
 		expandToggle.KsEv(true);
 		if (center)
 		{
-			qhp5().Location = new Vxq4.vxqL(left - 332d, top);
+			qhp5().Location = new global::Geometry.Vector2D(left - 332d, top);
 		}
 	}
 
@@ -365,7 +365,7 @@ public abstract class cZR : k4c, rQu.lQq
 	public void YCRY(sQ7.KQQ a)
 	{
 		headerPanel = a;
-		Tto.ftY container = new Tto.ftY(LayoutAlignment.Far, LayoutAlignment.Far, default(SxQx))
+		Tto.JnPProvider container = new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Far, default(SxQx))
 		{
 			HorizontalAlignment = LayoutAlignment.Far,
 			VerticalAlignment = LayoutAlignment.Center
@@ -384,7 +384,7 @@ public abstract class cZR : k4c, rQu.lQq
 		return Configuration.PackageId;
 	}
 
-	public Icq.Vc7 Configuration
+	public Icq.SpecSettings Configuration
 	{
 		get
 		{
@@ -415,7 +415,7 @@ public abstract class cZR : k4c, rQu.lQq
 		}
 	}
 
-	protected virtual void uCsc(Icq.Vc7 a)
+	protected virtual void uCsc(Icq.SpecSettings a)
 	{
 	}
 
@@ -534,7 +534,7 @@ public abstract class cZR : k4c, rQu.lQq
 	/// </summary>
 	private void CreateConfiguration(string A_0)
 	{
-		Icq.Vc7 created = DHZ.nH4.Plk(OC44(), Client.rCA5());
+		Icq.SpecSettings created = DHZ.nH4.Plk(OC44(), Client.rCA5());
 		Guid packageId = created.PackageId;
 
 		Client.rCA5().Am0W(packageId, created.TypeName, A_0);
@@ -596,7 +596,7 @@ public abstract class cZR : k4c, rQu.lQq
 	/// <summary>
 	/// Saves the configuration and then closes; Dispose unsubscribes this same handler.
 	/// </summary>
-	public virtual void ECsi(object A_0, h2J.C2k A_1)
+	public virtual void ECsi(object A_0, h2J.VariableEventArgs A_1)
 	{
 		bCR5();
 		Rs7R();
@@ -640,7 +640,7 @@ public abstract class cZR : k4c, rQu.lQq
 
 	public override void Dispose()
 	{
-		qhp5().vhAd(new EventHandler<h2J.C2k>(ECsi));
+		qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(ECsi));
 		base.Dispose();
 	}
 }

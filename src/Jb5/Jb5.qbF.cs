@@ -13,7 +13,7 @@ namespace Jb5
 
 		public kWb.uWV MjgS;
 
-		private sO9.ROR libraryContainer;
+		private sO9.UIBase libraryContainer;
 
 		private eCr.MCy libraryNameLabel;
 
@@ -210,7 +210,7 @@ namespace Jb5
 			// null.
 			Ejg4.AttributedString = new P5x.t5b((IEnumerable<H5N.B5e>)new H5N.B5e[1]
 			{
-				new H5N.B5e((IEnumerable<zFC.RFO>)new U5V.I5K[3]
+				new H5N.B5e((IEnumerable<zFC.InlineElement>)new U5V.I5K[3]
 				{
 					new U5V.I5K(DfF.nf1.i2JE(fraD.xraI.qESJ(37852) + libraryText + fraD.xraI.qESJ(37884)), null)
 					{
@@ -227,7 +227,7 @@ namespace Jb5
 						Typeface = Ejg4.Font.Dnw7(),
 						Color = hOX.TOf.Uqam().MediumTextColor
 					}
-				}, Quaratia.Platform.AxStringAlignment.Center, 0.0, default(zalrevo.MreX))
+				}, Quaratia.Platform.AxStringAlignment.Center, 0.0, default(zalrevo.TextIndent))
 			});
 			Ejg4.Visible = true;
 		}
@@ -367,7 +367,7 @@ namespace Jb5
 				return;
 			}
 			// With the checked modifier state active, keys are left alone so shortcuts still work.
-			if (Dix.Cib.d2mD(B7o.O78.jq5V().TFR2()) || Dix.Cib.l2mv(B7o.O78.jq5V().TFR2()))
+			if (Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.l2mv(B7o.O78.jq5V().TFR2()))
 			{
 				return;
 			}
@@ -410,7 +410,7 @@ namespace Jb5
 				string text = libraryDropDown.Text;
 				libraryDropDown.EYSk();
 				libraryDropDown.DYSt(null);
-				libraryDropDown.cYS6(FHt.jHD.Select<string, Kxm.Oxp>(Abw.NbW.vjYC, name => new Kxm.Oxp(name)));
+				libraryDropDown.cYS6(FHt.jHD.Select<string, Kxm.ShortcutItem>(Abw.NbW.vjYC, name => new Kxm.ShortcutItem(name)));
 				List<string> usedNames = new List<string>(Abw.NbW.vjYC);
 				foreach ((string, string) item in list)
 				{
@@ -485,7 +485,7 @@ namespace Jb5
 			libraryOptionsMenu.lcQQ(new urkG.hrkq(libraryCommand1, DfF.nf1.i2JE(fraD.xraI.qESJ(38160)), null));
 			libraryOptionsMenu.lcQQ(urkG.hrkq.ycLs);
 			libraryOptionsMenu.lcQQ(new urkG.hrkq(libraryCommand3, DfF.nf1.i2JE(fraD.xraI.qESJ(38190)), null));
-			if (OXk.DXA.RunDebug)
+			if (OXk.DebugSettings.RunDebug)
 			{
 				libraryOptionsMenu.lcQQ(new urkG.hrkq(debugCommand, fraD.xraI.qESJ(38224), null));
 				urkG.hrkq debugMenu = new urkG.hrkq(null, fraD.xraI.qESJ(38286), null);
@@ -627,7 +627,7 @@ namespace Jb5
 			IDisposable disposable = SuppressSelectionHandling();
 			try
 			{
-				if (!(e.GqF3() is Kxm.Oxp item))
+				if (!(e.GqF3() is Kxm.ShortcutItem item))
 				{
 					return;
 				}
@@ -635,20 +635,20 @@ namespace Jb5
 				{
 					return;
 				}
-				if (!item.lj1J())
+				if (!item.GetIsActive())
 				{
 					// An ordinary item is selected directly. The update check is skipped when
 					// either of the item's two flags is set.
-					SelectLibrary(item.bj1s, !item.Fj1Q && !item.hj1K);
+					SelectLibrary(item.Caption, !item.Fj1Q && !item.hj1K);
 					return;
 				}
-				G7q.N7u nN = item.SFNR();
+				G7q.N7u nN = item.GetUser();
 				// The shortcut type is resolved once and cached on the item. Only library and
 				// team-library targets are accepted; anything else reports an error and selects
 				// nothing.
-				if (item.Jj19 == Quaratia.Platform.ShortcutFileType.Unknown)
+				if (item.FileType == Quaratia.Platform.ShortcutFileType.Unknown)
 				{
-					(string, Quaratia.Platform.ShortcutFileType) tuple = MwC.FwO.BYPH(nN, item.Hj1x, out string error);
+					(string, Quaratia.Platform.ShortcutFileType) tuple = MwC.ShortcutDownloader.LookupShortcutExchange(nN, item.Hj1x, out string error);
 					string item2 = tuple.Item1;
 					Quaratia.Platform.ShortcutFileType item3 = tuple.Item2;
 					if (hUM.aUs.Y2qf(error))
@@ -661,15 +661,15 @@ namespace Jb5
 						B7o.O78.bq5P(rfc.RfL.C2yT(item.Hj1x));
 						return;
 					}
-					item.Jj19 = item3;
+					item.FileType = item3;
 					item.Kj16 = item2;
 				}
 				// The library is registered first, then the list is rebuilt, and only then is it
 				// selected. Selecting before the refresh would look up a name that is not yet in
 				// libraryIdsByName.
-				LibraryManager.HjYj(nN.Host + fraD.xraI.qESJ(29808) + item.Hj1x, item.bj1s, item.Jj19, item.Hj1x, item.UserId, false, false, false);
+				LibraryManager.HjYj(nN.Host + fraD.xraI.qESJ(29808) + item.Hj1x, item.Caption, item.FileType, item.Hj1x, item.UserId, false, false, false);
 				RefreshLibraryList();
-				SelectLibrary(item.bj1s);
+				SelectLibrary(item.Caption);
 			}
 			finally
 			{
@@ -849,13 +849,13 @@ namespace Jb5
 			RefreshLibraryList();
 		}
 
-		private void OnLibraryLoaded(object sender, wb2.JbC e)
+		private void OnLibraryLoaded(object sender, wb2.ItemEventArgs e)
 		{
 			if (Client.IsClosed)
 			{
 				return;
 			}
-			GAS.FAn library = e.wjqk();
+			GAS.FAn library = e.Item;
 			// A pending named library is completed here. A library already listed is loaded only
 			// if it is the one currently selected; an unknown one triggers a list refresh.
 			if (!string.IsNullOrEmpty(pendingLibraryName) && library.Name == pendingLibraryName)
@@ -950,8 +950,8 @@ namespace Jb5
 		private void BuildRichTextTestLibrary(object sender, EventArgs e)
 		{
 			gD8.eDa document = new gD8.eDa();
-			CRD.DRI.S28w(document, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, null);
-			CRD.DRI data = document.agK7();
+			CRD.DesignDocument.CreateNew(document, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, null);
+			CRD.DesignDocument data = document.agK7();
 			foreach (MzC.xzO item in FHt.jHD.c2ed<MzC.xzO>(data.qnOK()))
 			{
 				if (item.fnrt() == fraD.xraI.qESJ(13500))
@@ -1056,8 +1056,8 @@ namespace Jb5
 		public static gD8.eDa nj2y(object name)
 		{
 			gD8.eDa document = new gD8.eDa();
-			CRD.DRI.S28w(document, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, (string)name);
-			CRD.DRI data = document.agK7();
+			CRD.DesignDocument.CreateNew(document, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, (string)name);
+			CRD.DesignDocument data = document.agK7();
 			s9X.g9f lastNode = FHt.jHD.Q2eO<s9X.g9f>(data.Sitemap.Tree.Children);
 			Guid keptPackageId = (lastNode == null) ? Guid.Empty : data.Sitemap.bFit(lastNode);
 			foreach (MzC.xzO item in FHt.jHD.c2ed<MzC.xzO>(data.qnOK()))
@@ -1123,7 +1123,7 @@ namespace Jb5
 			brhp.gcbb(new string[]
 			{
 				DfF.nf1.i2JE(fraD.xraI.qESJ(23112)),
-				Gfg.ffS.y2Rb
+				Gfg.FileHelper.y2Rb
 			});
 			if (l50.i5Q.OK(brhp.ucbC()))
 			{
@@ -1178,7 +1178,7 @@ namespace Jb5
 
 		private void OnRunTestingSuiteFromFolder(object sender, EventArgs e)
 		{
-			string text = OXk.DXA.s2ke();
+			string text = OXk.DebugSettings.s2ke();
 			if (hUM.aUs.D2qK(text))
 			{
 				Wrhm.Brhp brhp = new Wrhm.Brhp();
@@ -1186,11 +1186,11 @@ namespace Jb5
 				brhp.gcbb(new string[]
 				{
 					DfF.nf1.i2JE(fraD.xraI.qESJ(23112)),
-					Gfg.ffS.y2Rb
+					Gfg.FileHelper.y2Rb
 				});
 				if (l50.i5Q.OK(brhp.ucbC()))
 				{
-					text = Gfg.ffS.Folder(brhp.FileName);
+					text = Gfg.FileHelper.Folder(brhp.FileName);
 				}
 			}
 			if (!hUM.aUs.D2qK(text))
@@ -1268,14 +1268,14 @@ namespace Jb5
 			E92.f9C page = (E92.f9C)(object)diagramPage;
 			if (diagramPage != null)
 			{
-				List<FRF.sR1> objects = FHt.jHD.c2ed<FRF.sR1>(CRj.LRw.wgYo(page.Diagram.DiagramObjects, false, true, true, true, false, false, null));
+				List<FRF.sR1> objects = FHt.jHD.c2ed<FRF.sR1>(CRj.LogicExtensions.Flattened(page.Diagram.DiagramObjects, false, true, true, true, false, false, null));
 				List<InlineLink> inlineLinks = FHt.jHD.c2ed<InlineLink>(FHt.jHD.D2EN<FRF.sR1, InlineLink>(objects, obj => obj.InlineLinks, false));
 				List<DynamicPanel> panels = FHt.jHD.c2ed<DynamicPanel>(FHt.jHD.S2Eh<DynamicPanel>(objects));
 				List<jIK.zIN> panelStates = FHt.jHD.c2ed<jIK.zIN>(FHt.jHD.D2EN<DynamicPanel, jIK.zIN>(panels, panel => panel.PanelStates, false));
 				List<ReferenceDiagramObject> references = FHt.jHD.c2ed<ReferenceDiagramObject>(FHt.jHD.S2Eh<ReferenceDiagramObject>(objects));
-				List<FRF.sR1> referencedObjects = FHt.jHD.c2ed<FRF.sR1>(FHt.jHD.D2EN<ReferenceDiagramObject, FRF.sR1>(references, rdo => CRj.LRw.wgYo(rdo.DiagramObjects, false, true, false, true, false, false, null), false));
+				List<FRF.sR1> referencedObjects = FHt.jHD.c2ed<FRF.sR1>(FHt.jHD.D2EN<ReferenceDiagramObject, FRF.sR1>(references, rdo => CRj.LogicExtensions.Flattened(rdo.DiagramObjects, false, true, false, true, false, false, null), false));
 				List<Layer> layers = FHt.jHD.c2ed<Layer>(FHt.jHD.S2Eh<Layer>(objects));
-				IEnumerable<FRF.sR1> layerMembers = CRj.LRw.jgYs(layers, true);
+				IEnumerable<FRF.sR1> layerMembers = CRj.LogicExtensions.jgYs(layers, true);
 				List<ImageBox> imageBoxes = FHt.jHD.c2ed<ImageBox>(FHt.jHD.S2Eh<ImageBox>(objects));
 				// Image bytes count only boxes whose image passes the check. The total also adds
 				// inline-frame custom images and repeater images.
@@ -1288,7 +1288,7 @@ namespace Jb5
 				List<Repeater> repeaters = FHt.jHD.c2ed<Repeater>(FHt.jHD.S2Eh<Repeater>(objects));
 				foreach (OR9.TRR data in FHt.jHD.Select<Repeater, OR9.TRR>(repeaters, rep => rep.Data))
 				{
-					repeaterImageBytes += FHt.jHD.M21O<Yl3.BlG>(FHt.jHD.G2Em<Yl3.BlG>(data.i2Cc(), imgRef => imgRef.PYCR()), imgRef => imgRef.DYCB());
+					repeaterImageBytes += FHt.jHD.M21O<Yl3.ImageAsset>(FHt.jHD.G2Em<Yl3.ImageAsset>(data.i2Cc(), imgRef => imgRef.PYCR()), imgRef => imgRef.DYCB());
 					repeaterRowTotal += data.K2C4();
 					repeaterColumnTotal += data.I2CZ();
 				}
@@ -1349,12 +1349,12 @@ namespace Jb5
 
 		private void OnViewDebugCommand3Toggled(object sender, EventArgs e)
 		{
-			OXk.DXA.J2kY((bool)viewDebugCommand3.Info.Value);
+			OXk.DebugSettings.J2kY((bool)viewDebugCommand3.Info.Value);
 		}
 
 		private void OnViewDebugCommand4Toggled(object sender, EventArgs e)
 		{
-			OXk.DXA.L2AQ = (bool)viewDebugCommand4.Info.Value;
+			OXk.DebugSettings.L2AQ = (bool)viewDebugCommand4.Info.Value;
 		}
 
 		private void OnMemoryReport(object sender, EventArgs e)
@@ -1363,7 +1363,7 @@ namespace Jb5
 			{
 				B7o.O78.jq5V().tF7k();
 			}
-			B7o.O78.oq5W(Rf4.hfE.A231(true), fraD.xraI.qESJ(44364));
+			B7o.O78.oq5W(Rf4.Logger.A231(true), fraD.xraI.qESJ(44364));
 		}
 
 		private static void ShowDebugWindow(object sender, object e)
@@ -1377,17 +1377,17 @@ namespace Jb5
 		/// </summary>
 		private static void ShowProfilingResults(object sender, object e)
 		{
-			OXk.DXA.N2AA = false;
+			OXk.DebugSettings.N2AA = false;
 			new a4b.g4V(string.Format(fraD.xraI.qESJ(44392), new object[]
 			{
-				qreK.OreN.wn5C,
-				qreK.OreN.pn5b,
-				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.OreN.gn58))),
-				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.OreN.On5t))),
-				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.OreN.Sn5N))),
-				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.OreN.Hn50)))
+				qreK.PropertyValue.wn5C,
+				qreK.PropertyValue.pn5b,
+				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.gn58))),
+				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.On5t))),
+				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.Sn5N))),
+				FHt.jHD.i21N(FHt.jHD.B21A(FHt.jHD.M2e9(qreK.PropertyValue.Hn50)))
 			}), fraD.xraI.qESJ(44758)).J7Nn();
-			OXk.DXA.N2AA = true;
+			OXk.DebugSettings.N2AA = true;
 		}
 
 		/// <summary>
@@ -1395,12 +1395,12 @@ namespace Jb5
 		/// </summary>
 		private static void ResetProfilingResults(object sender, object e)
 		{
-			qreK.OreN.wn5C = 0L;
-			qreK.OreN.pn5b = 0L;
-			qreK.OreN.gn58.Clear();
-			qreK.OreN.On5t.Clear();
-			qreK.OreN.Sn5N.Clear();
-			qreK.OreN.Hn50.Clear();
+			qreK.PropertyValue.wn5C = 0L;
+			qreK.PropertyValue.pn5b = 0L;
+			qreK.PropertyValue.gn58.Clear();
+			qreK.PropertyValue.On5t.Clear();
+			qreK.PropertyValue.Sn5N.Clear();
+			qreK.PropertyValue.Hn50.Clear();
 		}
 
 		private void OnTimedPageLookup(object sender, EventArgs e)
@@ -1423,17 +1423,17 @@ namespace Jb5
 
 		private void OnViewDebugCommand10Toggled(object sender, EventArgs e)
 		{
-			OXk.DXA.O2A6 = (bool)viewDebugCommand10.Info.Value;
+			OXk.DebugSettings.O2A6 = (bool)viewDebugCommand10.Info.Value;
 		}
 
 		private void OnViewDebugCommand11Toggled(object sender, EventArgs e)
 		{
-			OXk.DXA.c2As = (bool)viewDebugCommand11.Info.Value;
+			OXk.DebugSettings.c2As = (bool)viewDebugCommand11.Info.Value;
 		}
 
 		private void OnViewDebugCommand12Toggled(object sender, EventArgs e)
 		{
-			OXk.DXA.S2Ax = (bool)viewDebugCommand12.Info.Value;
+			OXk.DebugSettings.S2Ax = (bool)viewDebugCommand12.Info.Value;
 		}
 
 		private void OnRunDiagnostics(object sender, EventArgs e)
@@ -1499,7 +1499,7 @@ namespace Jb5
 
 		private void OnDebugMenuCommand12Toggled(object sender, EventArgs e)
 		{
-			OXk.DXA.l2Ar((bool)debugMenuCommand12.Info.Value);
+			OXk.DebugSettings.l2Ar((bool)debugMenuCommand12.Info.Value);
 		}
 
 		private void OnAddLibrary(object sender, EventArgs e)
@@ -1521,7 +1521,7 @@ namespace Jb5
 		{
 			// When no row matches, the current selection stays, and row 0 is selected only if
 			// nothing is selected.
-			int index = FHt.jHD.l2eg<Kxm.Oxp>(libraryDropDown.Hj1w(), item => item.bj1s == displayName);
+			int index = FHt.jHD.l2eg<Kxm.ShortcutItem>(libraryDropDown.Hj1w(), item => item.Caption == displayName);
 			if (index < 0)
 			{
 				if (libraryDropDown.sYSN() < 0)
@@ -1534,7 +1534,7 @@ namespace Jb5
 			// handle is disposed.
 			IDisposable disposable = OUX.PUf.Q2nK(value =>
 			{
-				((Kxm.Oxp)FHt.jHD.S21S<Qw3.kwG>(libraryDropDown.Items, index)).hj1K = value;
+				((Kxm.ShortcutItem)FHt.jHD.S21S<Qw3.kwG>(libraryDropDown.Items, index)).hj1K = value;
 			}, false);
 			try
 			{
@@ -1571,7 +1571,7 @@ namespace Jb5
 			brhp.gcbb(new string[2]
 			{
 				DfF.nf1.i2JE(fraD.xraI.qESJ(23152)),
-				Gfg.ffS.J2R0
+				Gfg.FileHelper.J2R0
 			});
 			if (B7o.O78.jq5V().oFRz(brhp) == Quaratia.Platform.AxDialogResult.OK)
 			{
@@ -1631,7 +1631,7 @@ namespace Jb5
 			string text5 = text4.Substring(text4.IndexOf(fraD.xraI.qESJ(45554)));
 			string text6 = text5.Substring(text5.IndexOf(fraD.xraI.qESJ(45554)));
 			string text7 = "";
-			string[] array = text6.Split('\n', StringSplitOptions.None);
+			string[] array = text6.Split(new[] { '\n' }, StringSplitOptions.None);
 			for (int i = 0; i < array.Length; i++)
 			{
 				string text8 = array[i];
@@ -1780,58 +1780,58 @@ namespace Jb5
 			resultsLabel.Visible = false;
 			Ejg4 = resultsLabel;
 			libraryIdsByName = new sdY.xdf<string, string>();
-			libraryCommand1 = new DrkD.irkI(fraD.xraI.qESJ(47654), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			libraryCommand2 = new DrkD.irkI(fraD.xraI.qESJ(47680), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			libraryCommand3 = new DrkD.irkI(fraD.xraI.qESJ(47706), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugCommand = new DrkD.irkI(fraD.xraI.qESJ(47736), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			toolsDebugCommand1 = new DrkD.irkI(fraD.xraI.qESJ(47786), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			toolsDebugCommand2 = new DrkD.irkI(fraD.xraI.qESJ(47844), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			toolsDebugCommand3 = new DrkD.irkI(fraD.xraI.qESJ(47844), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			toolsDebugCommand4 = new DrkD.irkI(fraD.xraI.qESJ(47886), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			toolsDebugCommand5 = new DrkD.irkI(fraD.xraI.qESJ(47938), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			toolsDebugCommand6 = new DrkD.irkI(fraD.xraI.qESJ(48008), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			viewDebugCommand1 = new DrkD.irkI(fraD.xraI.qESJ(48044), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			viewDebugCommand2 = new DrkD.irkI(fraD.xraI.qESJ(48080), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			libraryCommand1 = new DrkD.irkI(fraD.xraI.qESJ(47654), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			libraryCommand2 = new DrkD.irkI(fraD.xraI.qESJ(47680), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			libraryCommand3 = new DrkD.irkI(fraD.xraI.qESJ(47706), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugCommand = new DrkD.irkI(fraD.xraI.qESJ(47736), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			toolsDebugCommand1 = new DrkD.irkI(fraD.xraI.qESJ(47786), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			toolsDebugCommand2 = new DrkD.irkI(fraD.xraI.qESJ(47844), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			toolsDebugCommand3 = new DrkD.irkI(fraD.xraI.qESJ(47844), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			toolsDebugCommand4 = new DrkD.irkI(fraD.xraI.qESJ(47886), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			toolsDebugCommand5 = new DrkD.irkI(fraD.xraI.qESJ(47938), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			toolsDebugCommand6 = new DrkD.irkI(fraD.xraI.qESJ(48008), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			viewDebugCommand1 = new DrkD.irkI(fraD.xraI.qESJ(48044), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			viewDebugCommand2 = new DrkD.irkI(fraD.xraI.qESJ(48080), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			// Commands built with the boolean info type are toggles read through Info.Value. The
 			// others are plain actions.
 			viewDebugCommand3 = new DrkD.irkI(fraD.xraI.qESJ(48122), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			viewDebugCommand4 = new DrkD.irkI(fraD.xraI.qESJ(48122), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			viewDebugCommand5 = new DrkD.irkI(fraD.xraI.qESJ(48158), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			viewDebugCommand6 = new DrkD.irkI(fraD.xraI.qESJ(48194), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			viewDebugCommand7 = new DrkD.irkI(fraD.xraI.qESJ(48230), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			viewDebugCommand8 = new DrkD.irkI(fraD.xraI.qESJ(48264), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			viewDebugCommand9 = new DrkD.irkI(fraD.xraI.qESJ(48308), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			viewDebugCommand5 = new DrkD.irkI(fraD.xraI.qESJ(48158), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			viewDebugCommand6 = new DrkD.irkI(fraD.xraI.qESJ(48194), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			viewDebugCommand7 = new DrkD.irkI(fraD.xraI.qESJ(48230), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			viewDebugCommand8 = new DrkD.irkI(fraD.xraI.qESJ(48264), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			viewDebugCommand9 = new DrkD.irkI(fraD.xraI.qESJ(48308), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			viewDebugCommand10 = new DrkD.irkI(fraD.xraI.qESJ(48350), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			viewDebugCommand11 = new DrkD.irkI(fraD.xraI.qESJ(48350), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			viewDebugCommand12 = new DrkD.irkI(fraD.xraI.qESJ(48412), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand4 = new DrkD.irkI(fraD.xraI.qESJ(48456), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand1 = new DrkD.irkI(fraD.xraI.qESJ(48488), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand2 = new DrkD.irkI(fraD.xraI.qESJ(48532), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand3 = new DrkD.irkI(fraD.xraI.qESJ(48572), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand5 = new DrkD.irkI(fraD.xraI.qESJ(48626), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand6 = new DrkD.irkI(fraD.xraI.qESJ(48670), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand4 = new DrkD.irkI(fraD.xraI.qESJ(48456), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand1 = new DrkD.irkI(fraD.xraI.qESJ(48488), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand2 = new DrkD.irkI(fraD.xraI.qESJ(48532), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand3 = new DrkD.irkI(fraD.xraI.qESJ(48572), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand5 = new DrkD.irkI(fraD.xraI.qESJ(48626), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand6 = new DrkD.irkI(fraD.xraI.qESJ(48670), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			// This toggle starts from the global flag it controls, so the menu matches the current
 			// state.
 			debugMenuCommand11 = new DrkD.irkI(fraD.xraI.qESJ(48694), new Prk1.Srkc(Ni9.ViR.q2oM, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			debugMenuCommand12 = new DrkD.irkI(fraD.xraI.qESJ(48732), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand8 = new DrkD.irkI(fraD.xraI.qESJ(48776), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand9 = new DrkD.irkI(fraD.xraI.qESJ(48810), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand10 = new DrkD.irkI(fraD.xraI.qESJ(48852), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand7 = new DrkD.irkI(fraD.xraI.qESJ(48888), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand13 = new DrkD.irkI(fraD.xraI.qESJ(48936), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand14 = new DrkD.irkI(fraD.xraI.qESJ(48978), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand8 = new DrkD.irkI(fraD.xraI.qESJ(48776), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand9 = new DrkD.irkI(fraD.xraI.qESJ(48810), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand10 = new DrkD.irkI(fraD.xraI.qESJ(48852), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand7 = new DrkD.irkI(fraD.xraI.qESJ(48888), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand13 = new DrkD.irkI(fraD.xraI.qESJ(48936), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand14 = new DrkD.irkI(fraD.xraI.qESJ(48978), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			helpCommand1 = new DrkD.irkI(fraD.xraI.qESJ(49022), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			helpCommand2 = new DrkD.irkI(fraD.xraI.qESJ(49064), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			helpCommand3 = new DrkD.irkI(fraD.xraI.qESJ(49102), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand15 = new DrkD.irkI(fraD.xraI.qESJ(49148), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			debugMenuCommand16 = new DrkD.irkI(fraD.xraI.qESJ(49168), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			libraryCommand4 = new DrkD.irkI(fraD.xraI.qESJ(49208), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			libraryCommand6 = new DrkD.irkI(fraD.xraI.qESJ(49234), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			libraryCommand7 = new DrkD.irkI(fraD.xraI.qESJ(49278), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand15 = new DrkD.irkI(fraD.xraI.qESJ(49148), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			debugMenuCommand16 = new DrkD.irkI(fraD.xraI.qESJ(49168), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			libraryCommand4 = new DrkD.irkI(fraD.xraI.qESJ(49208), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			libraryCommand6 = new DrkD.irkI(fraD.xraI.qESJ(49234), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			libraryCommand7 = new DrkD.irkI(fraD.xraI.qESJ(49278), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			librarySelectorCommand = new DrkD.irkI(fraD.xraI.qESJ(49304), new Vrhe.srhr(), null, null, null, null);
 			libraryOptionsCommand = new DrkD.irkI(fraD.xraI.qESJ(49334), new Vrhe.srhr(), null, null, null, null);
 			searchCommand = new DrkD.irkI(fraD.xraI.qESJ(49366), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
-			libraryCommand5 = new DrkD.irkI(fraD.xraI.qESJ(49396), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			libraryCommand5 = new DrkD.irkI(fraD.xraI.qESJ(49396), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			savedSearchText = "";
 			fakeErrorCountdown = 25;
 		}

@@ -55,7 +55,7 @@ namespace Jfw
             {
                 Indeterminate = false;
 
-                eventHandlerList.vIyi(this, EventArgs.Empty);
+                eventHandlerList.Raise(this, EventArgs.Empty);
             }
         }
 
@@ -82,7 +82,7 @@ namespace Jfw
 
             Indeterminate = false;
 
-            eventHandlerList.vIyi(this, EventArgs.Empty);
+            eventHandlerList.Raise(this, EventArgs.Empty);
         }
 
         private static CustomDrawType getCustomDrawType(ArrowStyle arrowStyle, bool pressed = false)
@@ -117,7 +117,7 @@ namespace Jfw
 
                 // Raised even though background is set, so listeners always learn of the applied
                 // state.
-                eventHandlerList.vIyi(this, EventArgs.Empty);
+                eventHandlerList.Raise(this, EventArgs.Empty);
             }
         }
 

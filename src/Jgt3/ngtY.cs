@@ -4,7 +4,7 @@ using Dg9N;
 using nUd5;
 using Quaratia.Platform;
 using A1Bk;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using b14t;
 using m12L;
 using iggh;
@@ -75,9 +75,9 @@ namespace Jgt3
 			return (fgtU.jgt1)(object)this.h7t();
 		}
 
-		public override QA5e.pA5n dLZ1()
+		public override global::Geometry.Rect dLZ1()
 		{
-			return new QA5e.pA5n(this.activeTitleLabel.X, this.activeTitleLabel.Y, this.bgtQ().ygtH(), this.activeTitleLabel.Height);
+			return new global::Geometry.Rect(this.activeTitleLabel.X, this.activeTitleLabel.Y, this.bgtQ().ygtH(), this.activeTitleLabel.Height);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -97,7 +97,7 @@ namespace Jgt3
 			return gUig.yUir.Current.iUY9();
 		}
 
-		protected override bool LLZM(xAPw.dAPE a)
+		protected override bool LLZM(global::Quaratia.Geometry.Vector2D a)
 		{
 			// Only the visible toggle button counts as a hit here; any other point returns false.
 			if (this.toggleButton.Visible)
@@ -112,7 +112,7 @@ namespace Jgt3
 			base.XLKS();
 			// The edit button shows only when the condition text is empty, tLZQ is false and i7m
 			// holds.
-			this.Hgtu.Visible = EVXj.NVXT.gVXf(this.conditionLabel.Text) && (this.bgtQ().tLZQ() == false) && this.i7m();
+			this.Hgtu.Visible = EVXj.StringExtensions.IsNullOrEmpty(this.conditionLabel.Text) && (this.bgtQ().tLZQ() == false) && this.i7m();
 		}
 
 		protected override void FLKu()
@@ -138,7 +138,7 @@ namespace Jgt3
 			{
 				this.c7X().Cu9(this.h7t());
 			}
-			((orZX.mrZW)(object)this.c7X()).EditNode();
+			((orZX.OutlineTreeControl)(object)this.c7X()).EditNode();
 		}
 
 		private void OnConditionClick(object a, MouseEvent b)
@@ -179,12 +179,12 @@ namespace Jgt3
 			this.Width = this.c7X().Width - this.bgtQ().DgbQ();
 			this.LayoutTitle();
 			double toggleSize = 20;
-			this.toggleButton.JO9W(new QA5e.pA5n(8d, this.fgbK().Lgbw() + 2, toggleSize, toggleSize));
+			this.toggleButton.JO9W(new global::Geometry.Rect(8d, this.fgbK().Lgbw() + 2, toggleSize, toggleSize));
 			// The edit button is placed at the right edge only when condition text exists;
 			// otherwise it stays hidden.
-			if (!EVXj.NVXT.WVXv(this.conditionLabel.Text))
+			if (!EVXj.StringExtensions.IsNotNullOrEmpty(this.conditionLabel.Text))
 			{
-				this.Hgtu.Location = new xAPw.dAPE(this.c7X().Width - this.Hgtu.Width - this.bgtQ().qLKn(), this.IgbS(this.Hgtu.Height));
+				this.Hgtu.Location = new global::Quaratia.Geometry.Vector2D(this.c7X().Width - this.Hgtu.Width - this.bgtQ().qLKn(), this.IgbS(this.Hgtu.Height));
 			}
 			else
 			{
@@ -199,7 +199,7 @@ namespace Jgt3
 			this.Ygb8(this.bgtQ().LLKT());
 			// The condition label is placed below whichever title is active, so LayoutTitle must
 			// have run before this block.
-			if (EVXj.NVXT.WVXv(this.conditionLabel.Text))
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(this.conditionLabel.Text))
 			{
 				this.Pgto();
 				this.conditionLabel.X = this.activeTitleLabel.X;
@@ -210,7 +210,7 @@ namespace Jgt3
 			this.Height = this.Igtm();
 			if (this.fgbp != null)
 			{
-				this.fgbp.Location = new xAPw.dAPE(0d, this.Height - this.fgbp.Height);
+				this.fgbp.Location = new global::Quaratia.Geometry.Vector2D(0d, this.Height - this.fgbp.Height);
 				this.fgbp.Width = this.c7X().Width;
 			}
 		}
@@ -219,7 +219,7 @@ namespace Jgt3
 		{
 			// The placeholder stands in only when both the name and the condition are empty; a
 			// condition alone keeps the real title visible.
-			if (EVXj.NVXT.gVXf(this.egtW.Text) && EVXj.NVXT.gVXf(this.conditionLabel.Text))
+			if (EVXj.StringExtensions.IsNullOrEmpty(this.egtW.Text) && EVXj.StringExtensions.IsNullOrEmpty(this.conditionLabel.Text))
 			{
 				this.placeholderLabel.Visible = true;
 				this.egtW.Visible = false;
@@ -244,9 +244,9 @@ namespace Jgt3
 			return (23 + this.bgtQ().agbh() + (this.conditionLabel.lO9a() ? (this.conditionLabel.Height + 2) : 0));
 		}
 
-		public override QA5e.pA5n pLK3()
+		public override global::Geometry.Rect pLK3()
 		{
-			return new QA5e.pA5n(0, this.bgtQ().Lgbw(), this.Width, this.Height - this.bgtQ().agbh());
+			return new global::Geometry.Rect(0, this.bgtQ().Lgbw(), this.Width, this.Height - this.bgtQ().agbh());
 		}
 
 		public void Qgth()
@@ -295,12 +295,12 @@ namespace Jgt3
 		{
 			this.pLK3();
 			KAvz.MAvp pen = new KAvz.MAvp(gUig.yUir.zUBD().TL8S(), 1.0, AxDashStyle.Solid);
-			a.GFgX(pen, new xAPw.dAPE(4.0, this.GO90().Y), new xAPw.dAPE(4, this.GO90().Bottom));
+			a.GFgX(pen, new global::Quaratia.Geometry.Vector2D(4.0, this.GO90().Y), new global::Quaratia.Geometry.Vector2D(4, this.GO90().Bottom));
 			// The second guide line starts 15 below the top and is drawn only when i7m holds.
 			if (this.i7m())
 			{
 				pen.Color = this.bgtQ().ngtL();
-				a.GFgX(pen, new xAPw.dAPE(12, this.GO90().Y + 15), new xAPw.dAPE(12, this.GO90().Bottom));
+				a.GFgX(pen, new global::Quaratia.Geometry.Vector2D(12, this.GO90().Y + 15), new global::Quaratia.Geometry.Vector2D(12, this.GO90().Bottom));
 			}
 		}
 

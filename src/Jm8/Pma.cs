@@ -3,7 +3,7 @@ using System.Globalization;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Quaratia.Platform;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using fwm;
 using gmu;
 using gzw;

@@ -89,12 +89,12 @@ namespace Jne
                     offset = current.Bottom + current.pso9().Bottom + this.asCl();
                     width = System.Math.Max(width, current.isoX() + current.pso9().Width);
                 }
-                RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetLayingOutVertical), false);
+                RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetLayingOutVertical), false);
                 try {
                     // With no visible child, bottom plus margin stays null and the height falls
                     // back to the spacing value.
                     double? bottom = (lastVisible == null) ? default(double?) : new double?(lastVisible.Bottom);
-                    QxQd.SxQx margin = default(QxQd.SxQx);
+                    global::Quaratia.RectD margin = default(global::Quaratia.RectD);
                     double? marginBottom;
                     if (lastVisible == null) {
                         marginBottom = default(double?);
@@ -108,7 +108,7 @@ namespace Jne
                     // If the cross size is not positive, only the main-axis length is applied and
                     // the width is left alone.
                     if (width > 0.0) {
-                        this.oso8(new cxuS.UxuM(width, height));
+                        this.oso8(new global::Quaratia.SizeD(width, height));
                     }
                     else {
                         this.Gsoz(height);
@@ -117,7 +117,7 @@ namespace Jne
                     // resizingSelf is set, so OnResize does not re-align children for a size
                     // change the layout made.
                     if (!(this.LsoI() is VnM.jni)) {
-                        RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetResizingOwnHeight), false);
+                        RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetResizingOwnHeight), false);
                         try {
                             this.Height = this.ssoL();
                         } finally {
@@ -149,13 +149,13 @@ namespace Jne
                     offset = current.Right + current.pso9().Right + this.asCl();
                     height = System.Math.Max(height, current.ssoL() + current.pso9().Height);
                 }
-                RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetLayingOutHorizontal), false);
+                RUk.lUN layoutScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetLayingOutHorizontal), false);
                 try {
                     // Horizontal mirror of the vertical pass: X advances by right margins plus
                     // spacing, and height takes the largest child height plus its vertical
                     // margins.
                     double? right = (lastVisible == null) ? default(double?) : new double?(lastVisible.Right);
-                    QxQd.SxQx margin = default(QxQd.SxQx);
+                    global::Quaratia.RectD margin = default(global::Quaratia.RectD);
                     double? marginRight;
                     if (lastVisible == null) {
                         marginRight = default(double?);
@@ -167,7 +167,7 @@ namespace Jne
                     double? total = (right + marginRight);
                     double width = ((total != null) ? total : new double?(this.asCl())).GetValueOrDefault();
                     if (width > 0.0) {
-                        this.oso8(new cxuS.UxuM(width, height));
+                        this.oso8(new global::Quaratia.SizeD(width, height));
                     }
                     else {
                         // This branch runs only when width is not positive, because the spacing
@@ -175,7 +175,7 @@ namespace Jne
                         this.ksoA(width);
                     }
                     if (!(this.LsoI() is VnM.jni)) {
-                        RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetResizingOwnWidth), false);
+                        RUk.lUN resizeScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetResizingOwnWidth), false);
                         try {
                             this.Width = this.isoX();
                         } finally {
@@ -201,15 +201,15 @@ namespace Jne
             // The new child is placed right after its predecessor in the child order, not at the
             // end of the stack.
             GnV.JnP previous = (index > 0) ? this.Js7m(index - 1) : null;
-            QxQd.SxQx margin = control.pso9();
+            global::Quaratia.RectD margin = control.pso9();
             if (this.Vertical) {
-                control.Location = ((previous == null) ? new Vxq4.vxqL(margin.Left, margin.Top) : new Vxq4.vxqL(margin.Left, previous.Bottom + previous.pso9().Bottom + margin.Top));
+                control.Location = ((previous == null) ? new global::Geometry.Vector2D(margin.Left, margin.Top) : new global::Geometry.Vector2D(margin.Left, previous.Bottom + previous.pso9().Bottom + margin.Top));
                 this.AlignChild(control);
             }
             else {
                 // The horizontal placement leaves out spacing and the child's own left margin. The
                 // full layout triggered just below repositions the child anyway.
-                control.Location = ((previous == null) ? new Vxq4.vxqL(margin.Left, margin.Top) : new Vxq4.vxqL(previous.Right + previous.pso9().Right, margin.Top));
+                control.Location = ((previous == null) ? new global::Geometry.Vector2D(margin.Left, margin.Top) : new global::Geometry.Vector2D(previous.Right + previous.pso9().Right, margin.Top));
                 this.AlignChild(control);
             }
             this.ys7h();
@@ -250,7 +250,7 @@ namespace Jne
             if (this.aligningChildren) {
                 return;
             }
-            RUk.lUN alignScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetAligningOnChildResize), false);
+            RUk.lUN alignScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetAligningOnChildResize), false);
             try {
                 this.AlignChild((GnV.JnP)control);
                 this.ys7h();
@@ -277,7 +277,7 @@ namespace Jne
             // A resize made by layout re-aligns children only when usCF() is on. Any other resize
             // always re-aligns them.
             if (!this.resizingSelf || this.usCF()) {
-                RUk.lUN alignScope = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetAligningOnResize), false);
+                RUk.lUN alignScope = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetAligningOnResize), false);
                 try {
                     // PsDj(true) wraps the whole batch, presumably to defer repeated layout while
                     // each child is aligned.

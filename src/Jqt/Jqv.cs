@@ -8,8 +8,8 @@ namespace Jqt
 
     public abstract partial class Jqv : VnM.jni
     {
-        public static readonly cxuS.UxuM norratra2;
-        public static readonly cxuS.UxuM htkf;
+        public static readonly global::Quaratia.SizeD norratra2;
+        public static readonly global::Quaratia.SizeD htkf;
         public static readonly double etk5;
         private readonly jqe.zqK stylePreview;
         /// <summary>
@@ -236,7 +236,7 @@ namespace Jqt
 
         private gMX.BMp GetTextEditor()
         {
-            return DiagramEditor.xMjy().nyPJ;
+            return DiagramEditor.xMjy().SixthTool;
         }
 
         private void OnEditorChanged(object sender, EventArgs e)
@@ -283,7 +283,7 @@ namespace Jqt
             RefreshBaseStyles();
         }
 
-        private void OnDocumentChanged(object sender, S2p.i2D<DocumentChangeAction> e)
+        private void OnDocumentChanged(object sender, S2p.ValueEventArgs<DocumentChangeAction> e)
         {
             // These subscriptions are made again on every document change, and the base-style list
             // is reloaded from the new style sheet.
@@ -349,7 +349,7 @@ namespace Jqt
             return control;
         }
 
-        protected Eff.wfO ktPt(ox7b.Jx7R image, PName property, Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string label = "", string tooltip = "", bool optVisibility = true)
+        protected Eff.wfO ktPt(ox7b.IImage image, PName property, Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string label = "", string tooltip = "", bool optVisibility = true)
         {
             THY.HHF popup = null;
             if (property == PName.LINE_ENDS)
@@ -424,7 +424,7 @@ namespace Jqt
             // Because this is an iterator, the selection is read again on every enumeration. The
             // callback built in CreateChangeScope enumerates it when the scope is disposed, after
             // the value has been written.
-            foreach (YJv.oJ2 obj in LJz.CJm.F0m0(LJz.CJm.d0mF(GetSelectedObjects(), false), property))
+            foreach (YJv.oJ2 obj in LJz.DiagramObjectExtensions.F0m0(LJz.DiagramObjectExtensions.d0mF(GetSelectedObjects(), false), property))
             {
                 // A tree root yields its descendants and skips itself because of the continue. A
                 // table or a menu yields its cells or children first and then itself.
@@ -643,7 +643,7 @@ namespace Jqt
             }
         }
 
-        protected Eff.wfO htP4(ox7b.Jx7R image, nxAg.NxAU color, PName property, Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string label = "")
+        protected Eff.wfO htP4(ox7b.IImage image, nxAg.NxAU color, PName property, Quaratia.Platform.ControlSize controlSize = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string label = "")
         {
             cQt.sQv picker = cQt.sQv.Mn9(image, color, property, controlSize, context, label);
             // The picker is stored by property and its button is stored in FtkX. UpdateControl and
@@ -668,7 +668,7 @@ namespace Jqt
             picker.VnN((yxda.Cxdq<GxQJ.NxQk>)Controller.Style[picker.NUg()]);
         }
 
-        private void OnColorChanged(object sender, S2p.i2D<GxQJ.NxQk> e)
+        private void OnColorChanged(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e)
         {
             cQt.sQv picker = (cQt.sQv)sender;
             // While HCD7() holds, the color goes straight to the editor even when indeterminate.
@@ -686,9 +686,9 @@ namespace Jqt
             }
         }
 
-        private void OnColorPickerTabChanged(object sender, S2p.i2D<int> e)
+        private void OnColorPickerTabChanged(object sender, S2p.ValueEventArgs<int> e)
         {
-            if (jSk.kSN.hygT(DiagramEditor.cMjt()) && HCD7())
+            if (jSk.DiagramModeExtMethods.hygT(DiagramEditor.cMjt()) && HCD7())
             {
                 GetTextEditor().uyyn(e.Value);
             }
@@ -729,7 +729,7 @@ namespace Jqt
         {
             get
             {
-                VJc.FJB data = Client.rCA5();
+                VJc.ProjectDocument data = Client.rCA5();
                 return data?.StyleSheet;
             }
         }
@@ -740,14 +740,14 @@ namespace Jqt
             return styleSheet?.em1A(Controller.cWD2(), true);
         }
 
-        private List<dxd7.YxdQ> GetStyleOverrides()
+        private List<dxd7.PropertyValue> GetStyleOverrides()
         {
-            List<dxd7.YxdQ> overrides = new List<dxd7.YxdQ>();
+            List<dxd7.PropertyValue> overrides = new List<dxd7.PropertyValue>();
             // An override is a value on the controller that is set and differs from the base
             // style's value for the same name.
-            foreach (dxd7.YxdQ styleValue in Xxsz.fxsm.kmWw(StyleSheet.dm1t(GetCurrentStyle()).Omxv(nxde.UxdK.Ym1E()), Capabilities))
+            foreach (dxd7.PropertyValue styleValue in Xxsz.fxsm.kmWw(StyleSheet.dm1t(GetCurrentStyle()).Omxv(nxde.UxdK.Ym1E()), Capabilities))
             {
-                dxd7.YxdQ current = Controller.fWDG(styleValue.Name);
+                dxd7.PropertyValue current = Controller.fWDG(styleValue.Name);
                 if (Jxxn.nxxf.Fm3h(current) && !current.Gm3u(styleValue))
                 {
                     overrides.Add(current);
@@ -755,16 +755,16 @@ namespace Jqt
             }
             // When some overrides match omWK and amWm finds none among them, the font name is
             // added if it is set. If it is mixed, those matching overrides are removed instead.
-            if (Wgh.zgc.PTqx<dxd7.YxdQ>(Xxsz.fxsm.immX(overrides, Xxsz.fxsm.omWK)) && Xxsz.fxsm.amWm(overrides) == null)
+            if (Wgh.zgc.PTqx<dxd7.PropertyValue>(Xxsz.fxsm.immX(overrides, Xxsz.fxsm.omWK)) && Xxsz.fxsm.amWm(overrides) == null)
             {
-                dxd7.YxdQ fontName = Controller.fWDG(PName.FONT_NAME);
+                dxd7.PropertyValue fontName = Controller.fWDG(PName.FONT_NAME);
                 if (!fontName.Indeterminate)
                 {
                     overrides.Add(fontName);
                 }
                 else
                 {
-                    overrides = Wgh.zgc.ITqD<dxd7.YxdQ>(Xxsz.fxsm.TmmA(overrides, Xxsz.fxsm.omWK));
+                    overrides = Wgh.zgc.ITqD<dxd7.PropertyValue>(Xxsz.fxsm.TmmA(overrides, Xxsz.fxsm.omWK));
                 }
             }
             return overrides;
@@ -772,9 +772,9 @@ namespace Jqt
 
         protected void ntPk(object a, C20.a2t b)
         {
-            List<dxd7.YxdQ> overrides = GetStyleOverrides();
+            List<dxd7.PropertyValue> overrides = GetStyleOverrides();
             // The command is issued only when at least one override exists.
-            if (Wgh.zgc.PTqx<dxd7.YxdQ>(overrides))
+            if (Wgh.zgc.PTqx<dxd7.PropertyValue>(overrides))
             {
                 PM6.RMZ editor = DiagramEditor;
                 editor.mMUh(new wEq.BE7(GetCurrentStyle(), overrides, editor.hMp6(), editor.WMn4(true)), true);
@@ -844,7 +844,7 @@ namespace Jqt
             hqn.Iqf view = Gtkd();
             if (view != null)
             {
-                view.Update(GetBaseStyleCombo(), GetCurrentStyle(), Capabilities, new ngR.YgZ<List<dxd7.YxdQ>>(GetStyleOverrides));
+                view.Update(GetBaseStyleCombo(), GetCurrentStyle(), Capabilities, new ngR.Producer<List<dxd7.PropertyValue>>(GetStyleOverrides));
             }
         }
 
@@ -911,11 +911,11 @@ namespace Jqt
             // An extra item is placed first in every combo and mapped to the given value.
             // selectedIndex counts it, so index 0 is that item and the first real item is at index
             // 1.
-            V0H.H0d mixedItem = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
+            V0H.TextLabel mixedItem = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
             {
                 Text = wxDc.FxDB.bJku(32520),
                 HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
-                Font = nvU.jvX.kv34().BvNx()
+                Font = AppRuntime.AppHost.Assets.BvNx()
             };
             Nt30[mixedItem] = value;
             List<GnV.JnP> allItems = Wgh.zgc.ITqD<GnV.JnP>(items);
@@ -951,11 +951,11 @@ namespace Jqt
             icon.esGr(false);
             icon.WsGT(controlSize);
             icon.KsQe(AdjustIconForTheme);
-            V0H.H0d mixedItem = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
+            V0H.TextLabel mixedItem = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
             {
                 Text = wxDc.FxDB.bJku(32520),
                 HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center,
-                Font = nvU.jvX.kv34().BvNx()
+                Font = AppRuntime.AppHost.Assets.BvNx()
             };
             Nt30[mixedItem] = value;
             List<GnV.JnP> allItems = Wgh.zgc.ITqD<GnV.JnP>(items);
@@ -967,7 +967,7 @@ namespace Jqt
             combo.Fs3K(true);
             combo.ksk8(controlSize);
             combo.Mskh(context);
-            cxuS.UxuM size = nvU.jvX.kv34().Fver(controlSize);
+            global::Quaratia.SizeD size = AppRuntime.AppHost.Assets.Fver(controlSize);
             combo.Width = size.Width;
             combo.Items = allItems;
             combo.ys3i(true);
@@ -992,7 +992,7 @@ namespace Jqt
             return image;
         }
 
-        protected Eff.wfO ktPb(object pairKey, ox7b.Jx7R pairValue)
+        protected Eff.wfO ktPb(object pairKey, ox7b.IImage pairValue)
         {
             return h4Q.M4A.YhSj<object>(pairKey, pairValue, Nt30, AdjustIconForTheme);
         }
@@ -1004,14 +1004,14 @@ namespace Jqt
             combo.UskO(Nt30.GetKeyFromValue(Controller.fWDG(kt3w[combo]).LCyV()));
         }
 
-        protected Qf6.QfZ UtP7(GnV.JnP container, Vxq4.vxqL location, string labelText, double labelWidth, IEnumerable<GnV.JnP> items, string toolTip = null)
+        protected Qf6.QfZ UtP7(GnV.JnP container, global::Geometry.Vector2D location, string labelText, double labelWidth, IEnumerable<GnV.JnP> items, string toolTip = null)
         {
-            V0H.H0d label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.Qs8T(false);
-            label.Font = nvU.jvX.kv34().yvN3();
+            label.Font = AppRuntime.AppHost.Assets.yvN3();
             label.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             label.Text = labelText;
-            label.Size = new cxuS.UxuM(labelWidth, etk5);
+            label.Size = new global::Quaratia.SizeD(labelWidth, etk5);
             label.Location = location;
             Qf6.QfZ combo = new Qf6.QfZ();
             combo.PskH(norratra.HtN.Current.tvSP());
@@ -1021,7 +1021,7 @@ namespace Jqt
             combo.Size = htkf;
             // The combo sits directly to the right of its label, at the label's x plus the label's
             // width.
-            combo.Location = new Vxq4.vxqL(location.X + label.Width, location.Y);
+            combo.Location = new global::Geometry.Vector2D(location.X + label.Width, location.Y);
             combo.Items = items;
             combo.ToolTip = toolTip;
             combo.Bs1I(OnComboItemSelected);
@@ -1043,7 +1043,7 @@ namespace Jqt
             return button;
         }
 
-        protected Eff.wfO StPd(PName property, ox7b.Jx7R image, bool optHasWell = false, bool optToggle = false, Vxq4.vxqL loc = default(Vxq4.vxqL), string tooltip = null)
+        protected Eff.wfO StPd(PName property, ox7b.IImage image, bool optHasWell = false, bool optToggle = false, global::Geometry.Vector2D loc = default(global::Geometry.Vector2D), string tooltip = null)
         {
             Eff.wfO button = ztP9(image, optHasWell, optToggle, loc, tooltip);
             FtkX.Add(button, property);
@@ -1084,9 +1084,9 @@ namespace Jqt
             return box;
         }
 
-        protected OAP.OAl rtP2(string label, double double_0, double double_1, double double_2, PName property)
+        protected OAP.SliderNumberBox rtP2(string label, double double_0, double double_1, double double_2, PName property)
         {
-            OAP.OAl control = new OAP.OAl(label, double_0, double_1, double_2, true, 43.0, 1.0, true, 177.0);
+            OAP.SliderNumberBox control = new OAP.SliderNumberBox(label, double_0, double_1, double_2, true, 43.0, 1.0, true, 177.0);
             control.XoY.hvp5(true);
             control.po6.qslj(double_2);
             hnq.Gn7 slider = control.po6;
@@ -1277,10 +1277,10 @@ namespace Jqt
             SchedulePreview(property, GetSliderValue(property, slider), false);
         }
 
-        private void OnComboKeyDown(object sender, h2J.C2k e)
+        private void OnComboKeyDown(object sender, h2J.VariableEventArgs e)
         {
             ((Qf6.QfZ)sender).Rs7R();
-            e.FvgM(true);
+            e.Value = true;
             CommitChanges();
         }
 
@@ -1347,7 +1347,7 @@ namespace Jqt
             {
                 rtkj.Info.zsx4(false);
             }
-            BmV.RmP? image = hKg.eKU.OyKP(true);
+            BmV.ImageAsset? image = hKg.eKU.OyKP(true);
             if (rtkj.Info != null)
             {
                 rtkj.Info.zsx4(true);
@@ -1361,7 +1361,7 @@ namespace Jqt
 
         protected void ctPz(object a, EventArgs b)
         {
-            Controller[PName.IMAGE] = BmV.RmP.isLd;
+            Controller[PName.IMAGE] = BmV.ImageAsset.isLd;
         }
 
         private void ApplyComboValue(Qf6.QfZ combo)
@@ -1481,7 +1481,7 @@ namespace Jqt
             // The scope gets SetSuppressCommit and the current flag, so CommitChanges can be held
             // back while the controls follow the model. Refreshing a control from the model does
             // not then write its value back.
-            using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetSuppressCommit), suppressCommit))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetSuppressCommit), suppressCommit))
             {
                 List<PName> changed = Wgh.zgc.ITqD<PName>(e.TvPH());
                 if (changed.Contains(PName.FONT_NAME))
@@ -1721,7 +1721,7 @@ namespace Jqt
             }
             if (property == PName.IMAGE && rtkj != null && Controller[PName.IMAGE] != null)
             {
-                rtkj.Qsmn.csmg((BmV.RmP)Controller[PName.IMAGE]);
+                rtkj.Qsmn.csmg((BmV.ImageAsset)Controller[PName.IMAGE]);
                 if (btkL != null)
                 {
                     btkL.N7W(rtkj.Qsmn.tsmi());
@@ -1935,10 +1935,10 @@ namespace Jqt
             R0q.G07 fontSizeBox = xtPF((long)norratra.HtN.mvnU, (long)norratra.HtN.CvnY, 48.0, PName.FONT_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null);
             fontSizeBox.rs97(OnFontSizeCommitted);
             fontSizeBox.hvp5(false);
-            fontSizeBox.XsoH(new QxQd.SxQx(19.0, 0.0, 0.0, 0.0));
+            fontSizeBox.XsoH(new global::Quaratia.RectD(19.0, 0.0, 0.0, 0.0));
             Eff.wfO fontColorButton = htP4(uvO.Hv0.font_color_12, norratra.HtN.avcn().PrimaryTextColor, PName.FORE_GROUND_FILL, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "");
             VnM.jni fontColorRow = new VnM.jni(true, 0.0, true, new GnV.JnP[] { fontColorButton });
-            fontColorRow.XsoH(new QxQd.SxQx(0.0, 0.0, 75.0, 0.0));
+            fontColorRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 75.0, 0.0));
             VnM.jni typefaceRow = new VnM.jni(true, 0.0, true, null);
             typefaceRow.Vertical = false;
             typefaceRow.ks7M(new GnV.JnP[] { typefaceCombo, fontSizeBox });
@@ -1952,26 +1952,26 @@ namespace Jqt
             VnM.jni spacingRow = new VnM.jni(true, 0.0, true, null);
             spacingRow.Vertical = false;
             spacingRow.zsCZ(8.0);
-            spacingRow.XsoH(new QxQd.SxQx(0.0, 7.0, 0.0, 0.0));
+            spacingRow.XsoH(new global::Quaratia.RectD(0.0, 7.0, 0.0, 0.0));
             spacingRow.ks7M(new GnV.JnP[] { fontColorRow, characterSpacingLayout, lineSpacingLayout });
             NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(56714)), fromOkDialog ? "" : wxDc.FxDB.bJku(56738), false, false, -1.0, false);
             VnM.jni moreOptionsRow = new VnM.jni(false, 3.0, true, null);
             ftkz = CreateMoreTextOptions(fromOkDialog);
-            ftkz.XsoH(new QxQd.SxQx(5.0, 0.0, 0.0, 0.0));
+            ftkz.XsoH(new global::Quaratia.RectD(5.0, 0.0, 0.0, 0.0));
             ftkz.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(56750));
             moreOptionsRow.Es7T(ftkz, true);
             VnM.jni alignmentRow = new VnM.jni(true, 0.0, true, null);
             alignmentRow.Vertical = false;
-            alignmentRow.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 0.0));
+            alignmentRow.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0));
             Sns.mfz horizontalAlignment = new Sns.mfz(true, Array.Empty<Eff.wfO>());
             xtkO(horizontalAlignment);
             bt3y[horizontalAlignment] = PName.HORIZONTAL_ALIGNMENT;
             horizontalAlignment.UsI7(new Eff.wfO[]
             {
-                ztP9(uvO.Hv0.left_align, false, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(56788))),
-                ztP9(uvO.Hv0.center_align, false, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(56812))),
-                ztP9(uvO.Hv0.right_align, false, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(56840))),
-                ztP9(uvO.Hv0.justified_align, false, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(37030)))
+                ztP9(uvO.Hv0.left_align, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56788))),
+                ztP9(uvO.Hv0.center_align, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56812))),
+                ztP9(uvO.Hv0.right_align, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56840))),
+                ztP9(uvO.Hv0.justified_align, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37030)))
             });
             alignmentRow.Es7T(horizontalAlignment, true);
             // The OK-dialog form leaves out vertical alignment.
@@ -1982,9 +1982,9 @@ namespace Jqt
                 bt3y[verticalAlignment] = PName.VERTICAL_ALIGNMENT;
                 verticalAlignment.UsI7(new Eff.wfO[]
                 {
-                    ztP9(uvO.Hv0.top, false, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(37048))),
-                    ztP9(uvO.Hv0.middle, false, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(37070))),
-                    ztP9(uvO.Hv0.bottom, false, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(37098)))
+                    ztP9(uvO.Hv0.top, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37048))),
+                    ztP9(uvO.Hv0.middle, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37070))),
+                    ztP9(uvO.Hv0.bottom, false, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37098)))
                 });
                 alignmentRow.Es7T(verticalAlignment, true);
             }
@@ -1993,11 +1993,11 @@ namespace Jqt
             content.zsCZ(11.0);
             content.Width = 230.0;
             content.ks7M(new GnV.JnP[] { fontNameRow, typefaceRow, spacingRow, alignmentRow });
-            Tto.ftY contentHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+            Tto.JnPProvider contentHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             contentHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             // The content host fills the panel width minus the part HE6() reports for the section.
-            contentHost.Size = new cxuS.UxuM(Width - section.HE6(), 150.0);
-            contentHost.XsoH(new QxQd.SxQx(0.0, 0.0, 15.0, 10.0));
+            contentHost.Size = new global::Quaratia.SizeD(Width - section.HE6(), 150.0);
+            contentHost.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 10.0));
             contentHost.Content = content;
             section.PEC(contentHost);
             return section;
@@ -2029,20 +2029,20 @@ namespace Jqt
         public static VnM.jni jtkx(object control, object text)
         {
             double controlWidth = ((GnV.JnP)control).Width;
-            cxuS.UxuM textSize = GnV.JnP.AsDf(text, nvU.jvX.kv34().yvN3(), 10000.0, true);
+            global::Quaratia.SizeD textSize = GnV.JnP.AsDf(text, AppRuntime.AppHost.Assets.yvN3(), 10000.0, true);
             double textWidth = textSize.Width;
             GnV.JnP content = (GnV.JnP)control;
             // Text wider than the control puts the control, centered, in a wrapper as wide as the
             // text. A 40-wide control with 62-wide text gives a 62-wide wrapper and panel.
             if (textWidth > controlWidth)
             {
-                Tto.ftY wrapper = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
-                wrapper.Size = new cxuS.UxuM(textWidth, ((GnV.JnP)control).Height);
+                Tto.JnPProvider wrapper = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
+                wrapper.Size = new global::Quaratia.SizeD(textWidth, ((GnV.JnP)control).Height);
                 wrapper.Content = (GnV.JnP)control;
                 content = wrapper;
             }
             VnM.jni panel = new VnM.jni(true, 3.0, true, null);
-            V0H.H0d label = new V0H.H0d((string)text, null, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
+            V0H.TextLabel label = new V0H.TextLabel((string)text, null, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
             panel.ks7M(new GnV.JnP[] { content, label });
             panel.Width = Math.Max(textWidth, controlWidth);
             return panel;
@@ -2055,7 +2055,7 @@ namespace Jqt
             // The second column is as wide as the control.
             layout.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.bstI(((GnV.JnP)control).Width, double.MinValue) });
             layout.cshi(spacing);
-            V0H.H0d labelControl = new V0H.H0d((string)label, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, controlSize, true);
+            V0H.TextLabel labelControl = new V0H.TextLabel((string)label, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, controlSize, true);
             layout.ks7M(new GnV.JnP[] { labelControl, (GnV.JnP)control });
             return layout;
         }
@@ -2066,7 +2066,7 @@ namespace Jqt
             layout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             layout.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(iconWidth, double.MinValue), x0g.Y0U.bstI(controlWidth, double.MinValue) });
             layout.cshi(spacing);
-            Y0n.Y0f iconControl = new Y0n.Y0f((ox7b.Jx7R)icon)
+            Y0n.Y0f iconControl = new Y0n.Y0f((ox7b.IImage)icon)
             {
                 ToolTip = text
             };
@@ -2077,33 +2077,33 @@ namespace Jqt
         private AHw.nHn CreateMoreTextOptions(bool fromOkDialog)
         {
             int padding = 15;
-            V0H.H0d textStyleLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(56866)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel textStyleLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56866)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             textStyleLabel.bClt(wxDc.FxDB.bJku(32304));
-            textStyleLabel.XsoH(new QxQd.SxQx(padding, 10.0, padding, 0.0));
+            textStyleLabel.XsoH(new global::Quaratia.RectD(padding, 10.0, padding, 0.0));
             VnM.jni styleButtons = new VnM.jni(true, 0.0, true, null);
             styleButtons.Vertical = false;
             styleButtons.zsCZ(3.0);
             styleButtons.ks7M(new GnV.JnP[]
             {
-                StPd(PName.BULLETED_LIST, uvO.Hv0.bullets, true, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(36886))),
-                StPd(PName.BOLD, uvO.Hv0.bold, true, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(45850))),
-                StPd(PName.ITALIC, uvO.Hv0.italic, true, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(56900))),
-                StPd(PName.UNDERLINE, uvO.Hv0.underline, true, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(56916))),
-                StPd(PName.STRIKETHROUGH, uvO.Hv0.strikethrough, true, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(56390)))
+                StPd(PName.BULLETED_LIST, uvO.Hv0.bullets, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(36886))),
+                StPd(PName.BOLD, uvO.Hv0.bold, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(45850))),
+                StPd(PName.ITALIC, uvO.Hv0.italic, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56900))),
+                StPd(PName.UNDERLINE, uvO.Hv0.underline, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56916))),
+                StPd(PName.STRIKETHROUGH, uvO.Hv0.strikethrough, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(56390)))
             });
-            styleButtons.XsoH(new QxQd.SxQx(padding, 0.0, padding, 0.0));
+            styleButtons.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 0.0));
             Qf6.QfZ baselineCombo = h4Q.M4A.yhns(new yPS.RPy<GnV.JnP, Quaratia.Platform.Baseline>());
-            V0H.H0d baselineLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(56938)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel baselineLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56938)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             baselineLabel.bClt(wxDc.FxDB.bJku(32304));
             VnM.jni baselinePanel = new VnM.jni(true, 0.0, true, null);
             baselinePanel.zsCZ(10.0);
             baselinePanel.ks7M(new GnV.JnP[] { baselineLabel, baselineCombo });
-            baselinePanel.XsoH(new QxQd.SxQx(padding, 0.0, padding, 15.0));
+            baselinePanel.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 15.0));
             kt3w[baselineCombo] = PName.TEXT_BASELINE;
             Qf6.QfZ letterCaseCombo = h4Q.M4A.zhnm(new yPS.RPy<GnV.JnP, Quaratia.Platform.LetterCasing>());
-            V0H.H0d letterCaseLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(56958)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel letterCaseLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56958)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             letterCaseLabel.bClt(wxDc.FxDB.bJku(32304));
-            letterCaseLabel.XsoH(new QxQd.SxQx(0.0, 6.0, 0.0, 0.0));
+            letterCaseLabel.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 0.0));
             // The letter-case combo is registered even in the OK-dialog form, where it is not
             // shown.
             kt3w[letterCaseCombo] = PName.LETTER_CASE;
@@ -2117,12 +2117,12 @@ namespace Jqt
             }
             else
             {
-                V0H.H0d shadowLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(56984)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel shadowLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(56984)).ToUpper(), norratra.HtN.Current.xvNC(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 shadowLabel.bClt(wxDc.FxDB.bJku(32304));
-                shadowLabel.XsoH(new QxQd.SxQx(padding, 0.0, padding, 0.0));
+                shadowLabel.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 0.0));
                 GnV.JnP shadowControl = StPw(PName.TEXT_SHADOW, true, null).ebo;
-                shadowControl.XsoH(new QxQd.SxQx(padding, 0.0, padding, 10.0));
-                baselinePanel.XsoH(new QxQd.SxQx(padding, 0.0, padding, 0.0));
+                shadowControl.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 10.0));
+                baselinePanel.XsoH(new global::Quaratia.RectD(padding, 0.0, padding, 0.0));
                 baselinePanel.ks7M(new GnV.JnP[] { letterCaseLabel, letterCaseCombo });
                 content.ks7M(new GnV.JnP[] { textStyleLabel, styleButtons, new vQk.WQN(), baselinePanel });
                 content.Es7T(new vQk.WQN(), true);

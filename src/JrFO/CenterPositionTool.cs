@@ -32,7 +32,7 @@ namespace JrFO
       }
     }
 
-    private bool HitsHorizontalHotspot(xAPw.dAPE a)
+    private bool HitsHorizontalHotspot(global::Quaratia.Geometry.Vector2D a)
     {
       // The point is tested against two shapes that share wO9U().Center; a hit on either counts.
       return eAZd.PAZt.UASU(a, wO9U().rFN8(), wO9U().Center, wO9U().SFN2())
@@ -145,15 +145,15 @@ namespace JrFO
         {
           a.a1Jl().GFgX(
                          HighlightPen,
-            wO9U().NFNz().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(2d, 0d),
-            wO9U().aFcr().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(2d, 0d));
+            wO9U().NFNz().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(2d, 0d),
+            wO9U().aFcr().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(2d, 0d));
         }
         else if (isOverVerticalHotspot)
         {
           a.a1Jl().GFgX(
                          HighlightPen,
-            wO9U().AFcx().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(0d, 2d),
-            wO9U().wFcg().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(0d, 2d));
+            wO9U().AFcx().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(0d, 2d),
+            wO9U().wFcg().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(0d, 2d));
         }
       }
 
@@ -163,23 +163,23 @@ namespace JrFO
       {
         a.a1Jl().GFgX(
                        CreatePen(IsVerticalPlacement(Position), CO95()),
-          wO9U().AFcx().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(0d, 3d),
-          wO9U().wFcg().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(0d, 3d));
+          wO9U().AFcx().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(0d, 3d),
+          wO9U().wFcg().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(0d, 3d));
         a.a1Jl().GFgX(
                        CreatePen(IsHorizontalPlacement(Position), CO95()),
-          wO9U().NFNz().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(3d, 0d),
-          wO9U().aFcr().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(3d, 0d));
+          wO9U().NFNz().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(3d, 0d),
+          wO9U().aFcr().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(3d, 0d));
       }
       else
       {
         a.a1Jl().GFgX(
                        CreatePen(IsHorizontalPlacement(Position), CO95()),
-          wO9U().NFNz().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(3d, 0d),
-          wO9U().aFcr().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(3d, 0d));
+          wO9U().NFNz().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(3d, 0d),
+          wO9U().aFcr().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(3d, 0d));
         a.a1Jl().GFgX(
                        CreatePen(IsVerticalPlacement(Position), CO95()),
-          wO9U().AFcx().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(0d, 3d),
-          wO9U().wFcg().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(0d, 3d));
+          wO9U().AFcx().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(0d, 3d),
+          wO9U().wFcg().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(0d, 3d));
       }
     }
   }

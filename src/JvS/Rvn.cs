@@ -5,7 +5,7 @@ namespace JvS
     public class Rvn : WCH.TCU, Ahc.IhL
     {
         private LOj.XOw copySummaryToClipboard;
-        private DVg.cVS contentControl;
+        private DVg.CheckItemList contentControl;
         private readonly ihC.rhO step;
         private bool updatingFromModel;
 
@@ -29,7 +29,7 @@ namespace JvS
             copySummaryToClipboard = new LOj.XOw("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             copySummaryToClipboard.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(98086));
 
-            contentControl = new DVg.cVS();
+            contentControl = new DVg.CheckItemList();
             contentControl.wwr(fFwi().i7Fr());
             contentControl.PYL2(new NrVy.prKz(1d, 0d, 1d, 0d));
 

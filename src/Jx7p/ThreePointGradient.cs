@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using QxQ9;
 using LxQh;
 using Gx7D;
@@ -19,14 +19,14 @@ namespace Jx7p
     /// </summary>
     public class ThreePointGradient : LxQh.JxQc
     {
-        public static Vxq4.vxqL[] DefaultPoints = new[] {
-            new Vxq4.vxqL(0.5, 0.5),
-            new Vxq4.vxqL(0.0, 0.5), new Vxq4.vxqL(0.5, 0.0) };
+        public static global::Geometry.Vector2D[] DefaultPoints = new[] {
+            new global::Geometry.Vector2D(0.5, 0.5),
+            new global::Geometry.Vector2D(0.0, 0.5), new global::Geometry.Vector2D(0.5, 0.0) };
 
         /// <summary>
         /// Points must hold at least three entries, because pCxd reads index 2.
         /// </summary>
-        public ThreePointGradient(params Vxq4.vxqL[] points)
+        public ThreePointGradient(params global::Geometry.Vector2D[] points)
         {
             pCxd(points);
         }
@@ -36,7 +36,7 @@ namespace Jx7p
             return 3;
         }
 
-        public override void pCxd(Vxq4.vxqL[] points)
+        public override void pCxd(global::Geometry.Vector2D[] points)
         {
             base.pCxd(points);
 
@@ -44,12 +44,12 @@ namespace Jx7p
             ThirdPoint = points[2];
         }
 
-        public override yxAb.GxAR MCx1(nxqb.SxqR frame, bool raw = false)
+        public override yxAb.GxAR MCx1(nxqb.IPointQuad frame, bool raw = false)
         {
             // Unlike aCxG, which passes zero, this keeps the frame's rotation in the transform.
             Qxqy bounds = raw ? frame.RCh7() : frame.RCh7().WWyQ();
 
-            return CreateTransformed(new SxqM(bounds, frame.Rotation), DmA4().ITqD(), (Vxq4.vxqL[])SmA3);
+            return CreateTransformed(new SxqM(bounds, frame.Rotation), DmA4().ITqD(), (global::Geometry.Vector2D[])SmA3);
         }
 
         public override GxAR aCxG(Qxqy bounds)
@@ -68,7 +68,7 @@ namespace Jx7p
         private static FxAX.TxAp CreateTransformed(object transform, IEnumerable<WxQE> stops, object points)
         {
             var shader = new TxAp();
-            shader.jm7l = (Vxq4.vxqL[])points;
+            shader.jm7l = (global::Geometry.Vector2D[])points;
             shader.om7Q(stops);
             shader.Vm73((SxqM)transform);
             return shader;
@@ -91,13 +91,13 @@ namespace Jx7p
         public LinearGradient ToLinear()
         {
             // Only the first two control points carry over. The third point is dropped.
-            var linear = new LinearGradient(new Vxq4.vxqL[] { SmA3[0], SmA3[1] });
+            var linear = new LinearGradient(new global::Geometry.Vector2D[] { SmA3[0], SmA3[1] });
             linear.cmAO(DmA4());
             return linear;
         }
 
         /// <summary>Third control point.</summary>
-        public Vxq4.vxqL ThirdPoint
+        public global::Geometry.Vector2D ThirdPoint
         {
             get { return SmA3[2]; }
             set { SmA3[2] = value; }
@@ -109,7 +109,7 @@ namespace Jx7p
 
             if (other == null)
                 return false;
-            if (!SmA3.LTqb<Vxq4.vxqL>(other.SmA3, true))
+            if (!SmA3.LTqb<global::Geometry.Vector2D>(other.SmA3, true))
                 return false;
             return DmA4().LTqb(other.DmA4(), true);
         }
@@ -132,13 +132,13 @@ namespace Jx7p
                 return;
             }
             vxqL delta = end - center;
-            double newLength = delta.GWMt();
+            double newLength = delta.LengthSquared();
             // The old extent is measured from the current Center before Center is overwritten
             // below.
             delta = ImAi() - Center;
             // Scale is the square root of the ratio between the new and old GWMt values. For
             // example, a ratio of 4 gives a scale of 2. An old value of zero divides by zero.
-            double scale = Math.Sqrt(newLength / delta.GWMt());
+            double scale = Math.Sqrt(newLength / delta.LengthSquared());
             // The offset is taken relative to the old center so that the third point can follow
             // the moved center.
             var offset = (ThirdPoint - Center) * scale;

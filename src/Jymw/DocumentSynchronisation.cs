@@ -247,9 +247,9 @@ namespace Jymw
    
    using (var docStoreFile = new WIxj.HIxT(System.IO.File.Create((System.String)filePath), Quaratia.IO.AccessMode.ReadWrite, true))
    {
-    using (Stream stream = lIcW.VIc0.MIcu(docStoreFile.nIxn(x1Z3, default(System.Nullable<System.DateTime>))))
+    using (Stream stream = lIcW.StreamExtensions.MIcu(docStoreFile.nIxn(x1Z3, default(System.Nullable<System.DateTime>))))
     {
-     var header = new OOa2.FOaJ(settings, null);
+     var header = new OOa2.PackageContext(settings, null);
      header.lOke(false);
      header.pOkf(docStoreFile);
      header.QOkN();

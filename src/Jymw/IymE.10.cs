@@ -18,7 +18,7 @@ namespace Jymw
     {
         public partial class n10V
         {
-            private void MergeAnnotations(IIDI remote, IIDI local, IIDI original)
+            private void MergeAnnotations(DesignDocument remote, DesignDocument local, DesignDocument original)
             {
                 var seen = new HashSet<string>();
 
@@ -49,7 +49,7 @@ namespace Jymw
                 local.DiagramObjectAnnotationFieldSet.LAsD(userAnnotations.CVkx(x => seen.Add(x.RepositoryId.ToString())).lVD1());
             }
 
-            private void MergeGlobalVariables(IIDI remote, IIDI local, IIDI original)
+            private void MergeGlobalVariables(DesignDocument remote, DesignDocument local, DesignDocument original)
             {
                 var variableSet = local.GlobalVariableSet;
                 var remoteVariables = remote.GlobalVariableSet.mOWe().lVD1();

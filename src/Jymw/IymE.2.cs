@@ -48,7 +48,7 @@ namespace Jymw
 
 		private void MymR(Guid id)
 		{
-			using (Stream stream = VIc0.MIcu(GyhJ().Create(id, default(Guid), "_Root/Page.xml")))
+			using (Stream stream = StreamExtensions.MIcu(GyhJ().Create(id, default(Guid), "_Root/Page.xml")))
 			{
 				// A single zero byte, so the page entry exists in storage.
 				stream.WriteByte(0);
@@ -108,7 +108,7 @@ namespace Jymw
 		{
 			// An empty name or a directory path comes back as it is, because there is no file
 			// extension to strip.
-			if (NVXT.gVXf(fileName) || Directory.Exists((string)fileName))
+			if (StringExtensions.IsNullOrEmpty(fileName) || Directory.Exists((string)fileName))
 			{
 				return (string)fileName;
 			}
@@ -260,7 +260,7 @@ namespace Jymw
 			{
 				Monitor.Enter(obj, ref flag);
 				items = mVap.lVD1<GOad>(items);
-				Dictionary<eOlN, object> dictionary;
+				Dictionary<Dependency, object> dictionary;
 				this.wyhn(items, out dictionary, stream);
 			}
 			finally
@@ -525,7 +525,7 @@ namespace Jymw
 				this.Eyh1(DocumentChangeAction.FileLoad, false, false);
 				// Success means no error message came back. The version returned by the read is
 				// not used here.
-				result = NVXT.gVXf(errorMessage);
+				result = StringExtensions.IsNullOrEmpty(errorMessage);
 			}
 			finally
 			{
@@ -621,10 +621,10 @@ namespace Jymw
 			try
 			{
 				Monitor.Enter(obj, ref flag);
-				FOaJ props = new FOaJ(this.DocumentSettings, null);
+				PackageContext props = new PackageContext(this.DocumentSettings, null);
 				props.lOke(false);
 				props.QOkN();
-				using (Stream stream = VIc0.MIcu(this.GyhJ().Create(default(Guid), default(Guid), "_Root/DocumentProps.xml")))
+				using (Stream stream = StreamExtensions.MIcu(this.GyhJ().Create(default(Guid), default(Guid), "_Root/DocumentProps.xml")))
 				{
 					YO0r.Save(props, stream);
 				}
@@ -664,13 +664,13 @@ namespace Jymw
 				this.DocumentSettings = new aywj(this.gyor());
 				return;
 			}
-			FOaJ props;
-			using (Stream stream = VIc0.iIcK(source))
+			PackageContext props;
+			using (Stream stream = StreamExtensions.iIcK(source))
 			{
-				props = (FOaJ)YO0r.Load(stream, 96.0, false);
+				props = (PackageContext)YO0r.Load(stream, 96.0, false);
 			}
 			props.GOkA(this.gyor());
-			FOaJ.DOkL(props, false);
+			PackageContext.DOkL(props, false);
 			props.xOkM();
 			props.kOkq();
 			this.DocumentSettings = (aywj)props.jOk6();

@@ -244,12 +244,12 @@ public void jyhb(IymE source, ICollection packages, IDictionary<Guid, Guid> idMa
 						// deserialized, re-keyed if its own id is mapped, and written back;
 						// otherwise the raw bytes are copied unchanged.
 						if(entry.eOEF() == lLQ0.ELQe.ULf1(220468) && FymZ(input)) {
-							using(Stream reader = lIcW.VIc0.iIcK(input))
-							using(Stream writer = lIcW.VIc0.MIcu(GyhJ().Create(target)))
+							using(Stream reader = lIcW.StreamExtensions.iIcK(input))
+							using(Stream writer = lIcW.StreamExtensions.MIcu(GyhJ().Create(target)))
 							{
-								OOa2.FOaJ document;
+								OOa2.PackageContext document;
 								try {
-									document = (OOa2.FOaJ)fO0g.YO0r.Load(reader, 96d, false);
+									document = (OOa2.PackageContext)fO0g.YO0r.Load(reader, 96d, false);
 								} catch(GVXO ex) {
 									ex.PackageId = package.PackageId;
 									ex.MVXq(package.SOlJ());
@@ -266,7 +266,7 @@ public void jyhb(IymE source, ICollection packages, IDictionary<Guid, Guid> idMa
 								// idMap; subIdMap alone never triggers a rewrite.
 								if(idMap.ContainsKey(document.dOku())) {
 									document.YOkK(idMap[document.dOku()]);
-									OOa2.FOaJ.HOkB(document, subIdMap);
+									OOa2.PackageContext.HOkB(document, subIdMap);
 								}
 								fO0g.YO0r.Save(document, writer);
 							}
@@ -397,10 +397,10 @@ private void Nyhh() {
 	lock(gyoK)
 	{
 		Hashtable visited = new Hashtable();
-		jyhv(gyor(), out Dictionary<yOlc.eOlN, object> items);
+		jyhv(gyor(), out Dictionary<yOlc.Dependency, object> items);
 		visited.Add(gyor(), new object());
 		if(Team.O1XW()) {
-			System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<yOlc.eOlN, object>> filtered = eVaz.mVap.Select(eVaz.mVap.CVkx(eVaz.mVap.Select(items, new LVaf.gVah<System.Collections.Generic.KeyValuePair<yOlc.eOlN, object>, agr<System.Collections.Generic.KeyValuePair<yOlc.eOlN, object>, CyeG.Rye3>>(wyh6)), apb.iyr ?? (apb.iyr = new LVaf.gVah<agr<System.Collections.Generic.KeyValuePair<yOlc.eOlN, object>, CyeG.Rye3>, bool>(apb.iyn.izb))), apb.iys ?? (apb.iys = new LVaf.gVah<agr<System.Collections.Generic.KeyValuePair<yOlc.eOlN, object>, CyeG.Rye3>, System.Collections.Generic.KeyValuePair<yOlc.eOlN, object>>(apb.iyn.izc)));
+			System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>> filtered = eVaz.mVap.Select(eVaz.mVap.CVkx(eVaz.mVap.Select(items, new LVaf.gVah<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, agr<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>>(wyh6)), apb.iyr ?? (apb.iyr = new LVaf.gVah<agr<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>, bool>(apb.iyn.izb))), apb.iys ?? (apb.iys = new LVaf.gVah<agr<System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>, System.Collections.Generic.KeyValuePair<yOlc.Dependency, object>>(apb.iyn.izc)));
 			pyhS(filtered, visited);
 		} else {
 			pyhS(items, visited);
@@ -415,7 +415,7 @@ private bool tyho(string value) {
 	return value == lLQ0.ELQe.ULf1(2338);
 }
 
-public void iyhQ(OOa2.FOaJ document, Stream stream) {
+public void iyhQ(OOa2.PackageContext document, Stream stream) {
 	lock(gyoK)
 	{
 		fO0g.YO0r.Save(document, stream);
@@ -437,7 +437,7 @@ public bool dyhf(cOam.GOad package) {
 	}
 }
 
-private void jyhv(cOam.GOad package, out Dictionary<yOlc.eOlN, object> items, Stream stream = null) {
+private void jyhv(cOam.GOad package, out Dictionary<yOlc.Dependency, object> items, Stream stream = null) {
 	wyhn(new cOam.GOad[]{package}, out items, stream);
 }
 }

@@ -7,14 +7,14 @@ namespace Jymw
 {
     public partial class IymE : BODs.jODF, IDisposable
     {
-        private void SavePackages(IEnumerable<cOam.GOad> packages, out Dictionary<yOlc.eOlN, object> references, Stream extraContent = null)
+        private void SavePackages(IEnumerable<cOam.GOad> packages, out Dictionary<yOlc.Dependency, object> references, Stream extraContent = null)
         {
             zVPW.PVPe<cOam.GOad> packageList = eVaz.mVap.hVCN<cOam.GOad>(packages);
             // Root and its info are taken from the first package only; the sequence must not be
             // empty or indexing throws.
             cOam.GOad root = packageList[0].PFrl();
             uOlo.mOlh rootInfo = root.zOal();
-            references = new Dictionary<yOlc.eOlN, object>();
+            references = new Dictionary<yOlc.Dependency, object>();
 
             // Writing, sub-package removal and the saved-id record all happen under gyoK so a
             // concurrent save or load cannot interleave with them.
@@ -47,12 +47,12 @@ namespace Jymw
                         using (OpenSubPackageScope(package))
                         {
                             tV0a.TV0l context = QOEi.NOEb.HOw1() ? xIFu.xIFS.hIFR() : null;
-                            OOa2.FOaJ writer = new OOa2.FOaJ(package, context);
+                            OOa2.PackageContext writer = new OOa2.PackageContext(package, context);
                             writer.pOkf(GyhJ().WOwY());
-                            writer.TOkr(out Dictionary<yOlc.eOlN, object> packageReferences);
+                            writer.TOkr(out Dictionary<yOlc.Dependency, object> packageReferences);
                             // References from every package are merged into one dictionary
                             // returned to the caller.
-                            eVaz.mVap.QV6r<yOlc.eOlN, object>(references, packageReferences);
+                            eVaz.mVap.QV6r<yOlc.Dependency, object>(references, packageReferences);
                             OnPackageWriting(writer, package);
 
                             // In team mode the raw store stream is written; otherwise output is
@@ -182,21 +182,21 @@ namespace Jymw
         /// returns its references, but before recursing, so cycles end; the value stored is just a
         /// marker.
         /// </summary>
-        private void CollectReferencedPackages(IEnumerable<KeyValuePair<yOlc.eOlN, object>> references, Hashtable visited)
+        private void CollectReferencedPackages(IEnumerable<KeyValuePair<yOlc.Dependency, object>> references, Hashtable visited)
         {
-            IEnumerable<KeyValuePair<yOlc.eOlN, object>> packageReferences = eVaz.mVap.CVkx<KeyValuePair<yOlc.eOlN, object>>(
+            IEnumerable<KeyValuePair<yOlc.Dependency, object>> packageReferences = eVaz.mVap.CVkx<KeyValuePair<yOlc.Dependency, object>>(
                 references,
-                new LVaf.gVah<KeyValuePair<yOlc.eOlN, object>, bool>(reference => reference.Value is cOam.GOad));
+                new LVaf.gVah<KeyValuePair<yOlc.Dependency, object>, bool>(reference => reference.Value is cOam.GOad));
 
-            IEnumerable<cOam.GOad> referencedPackages = eVaz.mVap.Select<KeyValuePair<yOlc.eOlN, object>, cOam.GOad>(
+            IEnumerable<cOam.GOad> referencedPackages = eVaz.mVap.Select<KeyValuePair<yOlc.Dependency, object>, cOam.GOad>(
                 packageReferences,
-                new LVaf.gVah<KeyValuePair<yOlc.eOlN, object>, cOam.GOad>(reference => (cOam.GOad)reference.Value));
+                new LVaf.gVah<KeyValuePair<yOlc.Dependency, object>, cOam.GOad>(reference => (cOam.GOad)reference.Value));
 
             foreach (cOam.GOad referenced in referencedPackages)
             {
                 if (!visited.ContainsKey(referenced))
                 {
-                    jyhv(referenced, out Dictionary<yOlc.eOlN, object> childReferences, null);
+                    jyhv(referenced, out Dictionary<yOlc.Dependency, object> childReferences, null);
                     visited.Add(referenced, new object());
                     CollectReferencedPackages(childReferences, visited);
                 }
@@ -207,7 +207,7 @@ namespace Jymw
         {
             // The stream is closed as soon as the document is parsed, before any null check or
             // further processing.
-            OOa2.FOaJ document = (OOa2.FOaJ)fO0g.YO0r.Load(stream, gyor().sOD2(), false);
+            OOa2.PackageContext document = (OOa2.PackageContext)fO0g.YO0r.Load(stream, gyor().sOD2(), false);
             stream.Close();
 
             if (document == null)
@@ -242,7 +242,7 @@ namespace Jymw
                 package.SOa6 = parent;
             }
 
-            OOa2.FOaJ.DOkL(document, keepState);
+            OOa2.PackageContext.DOkL(document, keepState);
 
             if (document.jOk6() is cOam.GOad loaded)
             {
@@ -288,11 +288,11 @@ namespace Jymw
             }
         }
 
-        public OOa2.FOaJ cyhl(Guid packageId, Guid revisionId = default)
+        public OOa2.PackageContext cyhl(Guid packageId, Guid revisionId = default)
         {
             lock (gyoK)
             {
-                OOa2.FOaJ document = null;
+                OOa2.PackageContext document = null;
 
                 using (Stream stream = fymX(packageId, revisionId))
                 {
@@ -303,7 +303,7 @@ namespace Jymw
 
                     try
                     {
-                        document = (OOa2.FOaJ)fO0g.YO0r.Load(stream, gyor().sOD2(), false);
+                        document = (OOa2.PackageContext)fO0g.YO0r.Load(stream, gyor().sOD2(), false);
                     }
                     catch (wVXA.GVXO ex)
                     {
@@ -329,10 +329,10 @@ namespace Jymw
             }
         }
 
-        private static OOa2.FOaJ LoadDocument(object source, bool keepState, object owner, Guid pageFragmentId = default)
+        private static OOa2.PackageContext LoadDocument(object source, bool keepState, object owner, Guid pageFragmentId = default)
         {
             // Loads at a fixed 96 for the value gyor().sOD2() supplies elsewhere.
-            OOa2.FOaJ document = (OOa2.FOaJ)fO0g.YO0r.Load(source, 96d, false);
+            OOa2.PackageContext document = (OOa2.PackageContext)fO0g.YO0r.Load(source, 96d, false);
 
             if (document.NOkW() == lLQ0.ELQe.ULf1(299776))
             {
@@ -343,13 +343,13 @@ namespace Jymw
                 document.GOkA((cOam.GOad)owner);
             }
 
-            OOa2.FOaJ.DOkL(document, keepState);
+            OOa2.PackageContext.DOkL(document, keepState);
             Guid id = document.dOku();
             string typeName = document.NOkW();
 
             if (typeName == lLQ0.ELQe.ULf1(299776))
             {
-                OOa2.FOaJ.cOk9(document);
+                OOa2.PackageContext.cOk9(document);
             }
             else if (typeName == lLQ0.ELQe.ULf1(304926))
             {
@@ -395,7 +395,7 @@ namespace Jymw
             return document;
         }
 
-        private void OnPackageWriting(OOa2.FOaJ writer, cOam.GOad package)
+        private void OnPackageWriting(OOa2.PackageContext writer, cOam.GOad package)
         {
         }
 
@@ -418,9 +418,9 @@ namespace Jymw
             xyQV = null;
         }
 
-        private agr<KeyValuePair<yOlc.eOlN, object>, CyeG.Rye3> GetReferenceStatus(KeyValuePair<yOlc.eOlN, object> reference)
+        private agr<KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3> GetReferenceStatus(KeyValuePair<yOlc.Dependency, object> reference)
         {
-            return new agr<KeyValuePair<yOlc.eOlN, object>, CyeG.Rye3>(reference, Team.J10B(reference.Key.eOlL()));
+            return new agr<KeyValuePair<yOlc.Dependency, object>, CyeG.Rye3>(reference, Team.J10B(reference.Key.eOlL()));
         }
 
         public partial class n10V
@@ -444,10 +444,10 @@ namespace Jymw
             private bool firstState;
             private JOtS.NOtZ session;
             private bool secondState;
-            private readonly lIy9.QIyF<kym9.zyms> firstEvent;
-            private readonly lIy9.QIyF<EventArgs> changedEvent;
-            private readonly lIy9.QIyF<uymb.jymj> thirdEvent;
-            private readonly pIyO.UIyU synchronizer;
+            private readonly lIy9.WeakEvent<kym9.zyms> firstEvent;
+            private readonly lIy9.WeakEvent<EventArgs> changedEvent;
+            private readonly lIy9.WeakEvent<uymb.jymj> thirdEvent;
+            private readonly pIyO.SimpleWeakEvent synchronizer;
             private bool thirdState;
             private bool fourthState;
             private readonly Dictionary<Guid, CyeG.Rye3> cachedStatuses;

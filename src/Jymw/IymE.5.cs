@@ -14,7 +14,7 @@ namespace Jymw
 
             private void u10y()
             {
-                if (!EVXj.NVXT.gVXf(this.w1X2))
+                if (!EVXj.StringExtensions.IsNullOrEmpty(this.w1X2))
                 {
                     B12G.C123.O127().CL22(this.w1X2);
                 }
@@ -39,10 +39,10 @@ namespace Jymw
                 dLvA.DLvO.MTTr();
                 this.A1ZV = new Dictionary<System.Guid, CyeG.Rye3>();
                 this.v1ZI = new List<MV8j.aV89<System.Guid, Quaratia.DocumentModel.Saving.TeamPackageAction>>();
-                this.Q1Zq = new lIy9.QIyF<kym9.zyms>();
-                this.i1ZL = new lIy9.QIyF<System.EventArgs>();
-                this.S1ZF = new lIy9.QIyF<uymb.jymj>();
-                this.L1Zs = new pIyO.UIyU();
+                this.Q1Zq = new lIy9.WeakEvent<kym9.zyms>();
+                this.i1ZL = new lIy9.WeakEvent<System.EventArgs>();
+                this.S1ZF = new lIy9.WeakEvent<uymb.jymj>();
+                this.L1Zs = new pIyO.SimpleWeakEvent();
                 this.T1ZT = new Dictionary<System.Guid, CyeG.Rye3>();
                 this.q1ZE = true;
                 this.i1Xp = project;

@@ -17,7 +17,7 @@ namespace Jymw {
       /// Both loaded documents are handed to the caller in the result tuple and are not disposed
       /// here.
       /// </summary>
-      private (IEnumerable<System.Guid> updatedFromUnknownTeamPackages, IEnumerable<uOlo.mOlh> onlineWidgets, IEnumerable<uOlo.mOlh> onlineWidgetsFromDefinitions, IIDI currentWidgetDoc, IIDI oldWidgetDoc) g10K() {
+      private (IEnumerable<System.Guid> updatedFromUnknownTeamPackages, IEnumerable<uOlo.mOlh> onlineWidgets, IEnumerable<uOlo.mOlh> onlineWidgetsFromDefinitions, DesignDocument currentWidgetDoc, DesignDocument oldWidgetDoc) g10K() {
         A10A(lLQ0.ELQe.ULf1(370330));
         IEnumerable<System.Guid> enumerable = null;
         if (J10B(i1Xp.gyor().PackageId).Syev()) {
@@ -35,8 +35,8 @@ namespace Jymw {
         // document is newer than the reference copy; otherwise both document slots come back null
         // with empty widget arrays.
         if (enumerable != null || c.LastWriteTime > d.LastWriteTime) {
-          IIDI dDocNew = LoadDesignDocFromPath(m1ZN.Path, M1XG());
-          IIDI dDocRef = LoadDesignDocFromPath(m1Zg.Path, M1XG());
+          DesignDocument dDocNew = LoadDesignDocFromPath(m1ZN.Path, M1XG());
+          DesignDocument dDocRef = LoadDesignDocFromPath(m1Zg.Path, M1XG());
 
           // Widgets present in the new document but absent from the reference are the online ones;
           // the next line takes the reverse difference, widgets present only in the reference.
@@ -191,8 +191,8 @@ namespace Jymw {
         }
 
         L1Xf().xOdo(m1ZN.Path, M1XG());
-        IIDI dDoc = LoadDesignDocFromPath(m1ZN.Path, M1XG());
-        IIDI dDoc2 = i1Xp.gyor();
+        DesignDocument dDoc = LoadDesignDocFromPath(m1ZN.Path, M1XG());
+        DesignDocument dDoc2 = i1Xp.gyor();
         F1W4(packageIds, dDoc, dDoc2, dDoc2);
 
         SaveDesignDocument();
@@ -224,8 +224,8 @@ namespace Jymw {
         }
 
         L1Xf().xOdo(m1ZN.Path, M1XG());
-        IIDI dDocRef = LoadDesignDocFromPath(m1ZN.Path, M1XG());
-        IIDI dDoc = i1Xp.gyor();
+        DesignDocument dDocRef = LoadDesignDocFromPath(m1ZN.Path, M1XG());
+        DesignDocument dDoc = i1Xp.gyor();
         F1W4(packageIds, dDocRef, dDoc, dDoc);
 
         SaveDesignDocument();

@@ -83,9 +83,9 @@ namespace Jymw
 
             private void X1Wy(GOad document, string[] path, HIxT package)
             {
-                using (Stream stream = lIcW.VIc0.MIcu(package.nIxn(path, null)))
+                using (Stream stream = lIcW.StreamExtensions.MIcu(package.nIxn(path, null)))
                 {
-                    FOaJ writer = new FOaJ(document, null);
+                    PackageContext writer = new PackageContext(document, null);
                     writer.pOkf(package);
                     writer.lOke(true);
                     writer.QOkN();
@@ -166,9 +166,9 @@ namespace Jymw
 
                 // Settings are written before the package's own Save so they end up in the saved
                 // package.
-                using (Stream stream = lIcW.VIc0.MIcu(this.M1XG().nIxn(x1Z3, null)))
+                using (Stream stream = lIcW.StreamExtensions.MIcu(this.M1XG().nIxn(x1Z3, null)))
                 {
-                    OOa2.FOaJ foaJ = new OOa2.FOaJ(this.e1Xt(), null);
+                    OOa2.PackageContext foaJ = new OOa2.PackageContext(this.e1Xt(), null);
                     foaJ.lOke(false);
                     foaJ.pOkf(this.M1XG());
                     foaJ.QOkN();
@@ -227,11 +227,11 @@ namespace Jymw
                     case TeamLoadType.Open:
                         this.i1Xp.QyhT();
                         this.i1Xp.zyoT(false);
-                        using (Stream stream3 = lIcW.VIc0.iIcK(package.gLD9(x1Z3)))
+                        using (Stream stream3 = lIcW.StreamExtensions.iIcK(package.gLD9(x1Z3)))
                         {
-                            FOaJ foaJ = (FOaJ)YO0r.Load(stream3, 72.0, false);
+                            PackageContext foaJ = (PackageContext)YO0r.Load(stream3, 72.0, false);
                             foaJ.GOkA(this.i1Xp.gyor());
-                            FOaJ.DOkL(foaJ, false);
+                            PackageContext.DOkL(foaJ, false);
                             foaJ.xOkM();
                             foaJ.kOkq();
                             this.y1Xd(foaJ.jOk6());
@@ -245,11 +245,11 @@ namespace Jymw
                         break;
                     case TeamLoadType.Upgrade:
                         this.i1Xp.Eyh1(DocumentChangeAction.FileLoad, true, false);
-                        using (Stream stream4 = lIcW.VIc0.iIcK(package.gLD9(x1Z3)))
+                        using (Stream stream4 = lIcW.StreamExtensions.iIcK(package.gLD9(x1Z3)))
                         {
-                            FOaJ foaJ2 = (FOaJ)YO0r.Load(stream4, 72.0, false);
+                            PackageContext foaJ2 = (PackageContext)YO0r.Load(stream4, 72.0, false);
                             foaJ2.GOkA(this.i1Xp.gyor());
-                            FOaJ.DOkL(foaJ2, false);
+                            PackageContext.DOkL(foaJ2, false);
                             foaJ2.xOkM();
                             foaJ2.kOkq();
                             this.y1Xd(foaJ2.jOk6());
@@ -311,7 +311,7 @@ namespace Jymw
                 // one read from the stream.
                 version = TV0l.NV0k(mVap.Last<string>((IList<string>)key.Path));
                 bool flag;
-                using (Stream stream = lIcW.VIc0.iIcK(((HIxT)package).gLD9(entry.Key)))
+                using (Stream stream = lIcW.StreamExtensions.iIcK(((HIxT)package).gLD9(entry.Key)))
                 {
                     // The returned flag and the message come only from YOGz; the version may still
                     // be set when the flag is false.
@@ -350,7 +350,7 @@ namespace Jymw
                 return newest;
             }
 
-            public string[] m1WH(IEnumerable<Guid> ids, IIDI document)
+            public string[] m1WH(IEnumerable<Guid> ids, DesignDocument document)
             {
                 List<string> list = new List<string>();
                 foreach (Guid guid in ids)
@@ -384,7 +384,7 @@ namespace Jymw
                 IEnumerable<mOlh> addedItems = changes.kyno();
                 StringBuilder builder = new StringBuilder();
                 string modifiedLabel = sIVi.UIVh(lLQ0.ELQe.ULf1(371476));
-                if (NVXT.WVXv(comment))
+                if (StringExtensions.IsNotNullOrEmpty(comment))
                 {
                     builder.Append(comment);
                     builder.Append(lLQ0.ELQe.ULf1(102070));

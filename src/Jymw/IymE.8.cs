@@ -34,7 +34,7 @@ namespace Jymw
                     {
                         hIg9.EIgs packageFolderEntry = enumerator.Current;
                         string name = string.Concat(lLQ0.ELQe.ULf1(372490), eVaz.mVap.Last<string>((IList<string>)packageFolderEntry.Key.Path));
-                        if (!eVaz.mVap.IVRU<string>(OOa2.FOaJ.xO79, name) && !eVaz.mVap.Last<string>((IList<string>)packageFolderEntry.Key.Path).EndsWith(lLQ0.ELQe.ULf1(207240)))
+                        if (!eVaz.mVap.IVRU<string>(OOa2.PackageContext.xO79, name) && !eVaz.mVap.Last<string>((IList<string>)packageFolderEntry.Key.Path).EndsWith(lLQ0.ELQe.ULf1(207240)))
                         {
                             Guid key = new Guid(JOtS.NOtZ.DOdO(packageFolderEntry.Key.Path));
                             if (i1Xp.gyor().gODS(key) == null)
@@ -167,12 +167,12 @@ namespace Jymw
             /// edits. A change is taken from `working` only where the local side still matches the
             /// base.
             /// </summary>
-            private void SyncDesignDocument(zVPW.PVPe<Guid> checkedOutPagesMasters, IEnumerable<Guid> updatedPackages, dIDy.IIDI workingDoc = null, dIDy.IIDI refDoc = null)
+            private void SyncDesignDocument(zVPW.PVPe<Guid> checkedOutPagesMasters, IEnumerable<Guid> updatedPackages, dIDy.DesignDocument workingDoc = null, dIDy.DesignDocument refDoc = null)
             {
                 IymE.n10V.aos closure = new IymE.n10V.aos();
                 closure.checkedOutPagesMasters = checkedOutPagesMasters;
                 A10A(lLQ0.ELQe.ULf1(372506));
-                dIDy.IIDI currentDoc = i1Xp.gyor();
+                dIDy.DesignDocument currentDoc = i1Xp.gyor();
                 // Snapshots are taken before any merge step runs, so move and remove detection
                 // compares against the local tree as it was, not as it becomes partway through the
                 // merge.
@@ -180,8 +180,8 @@ namespace Jymw
                 IyyN.Byyg mastersCopy = (IyyN.Byyg)currentDoc.cIDe().Copy();
                 // Documents passed in by the caller are disposed at the end exactly like loaded
                 // ones, so a caller must not use them after this call.
-                dIDy.IIDI working = workingDoc ?? LoadDesignDocFromPath(m1ZN.Path, M1XG());
-                dIDy.IIDI reference = refDoc ?? LoadDesignDocFromPath(m1Zg.Path, M1XG());
+                dIDy.DesignDocument working = workingDoc ?? LoadDesignDocFromPath(m1ZN.Path, M1XG());
+                dIDy.DesignDocument reference = refDoc ?? LoadDesignDocFromPath(m1Zg.Path, M1XG());
 
                 // Page and master differences are all computed before the notifications and edits
                 // below, so each list reflects the pre-merge state.
@@ -317,7 +317,7 @@ namespace Jymw
             /// <summary>
             /// Three-way merge of ruler guides into `targetDoc`, matched by RulerGuideId.
             /// </summary>
-            private void SyncRulerGuides(dIDy.IIDI sourceDoc, dIDy.IIDI targetDoc, dIDy.IIDI referenceDoc)
+            private void SyncRulerGuides(dIDy.DesignDocument sourceDoc, dIDy.DesignDocument targetDoc, dIDy.DesignDocument referenceDoc)
             {
                 IysG.pys3 sourceGuides = sourceDoc.sIDj();
                 IysG.pys3 targetGuides = targetDoc.sIDj();
@@ -334,7 +334,7 @@ namespace Jymw
                     }
                     // View set and view are resolved in the target document so the new guide
                     // refers to target objects, not source ones.
-                    iOnT.UOnH viewSet = targetDoc.FODE(guide.AdaptiveViewSetId);
+                    iOnT.AdaptiveViewSet viewSet = targetDoc.FODE(guide.AdaptiveViewSetId);
                     COnD.eOn7 view = targetDoc.sODd(guide.AdaptiveViewSetId, guide.ViewId, null);
                     addedGuides.Add(new VysV.Fysc(guide.RulerGuideId, viewSet, view, guide.Orientation, guide.Value, guide.Locked, true));
                 }
@@ -382,7 +382,7 @@ namespace Jymw
             /// Replaces target packages with copies from `dDocSrc`. Returns the source packages
             /// that passed the filter, not the copies inserted into the target.
             /// </summary>
-            private IEnumerable<uOlo.mOlh> CopyUpdatedPackages(IEnumerable<Guid> packageIds, dIDy.IIDI dDocSrc, dIDy.IIDI dDocTarget, dIDy.IIDI referenceDoc)
+            private IEnumerable<uOlo.mOlh> CopyUpdatedPackages(IEnumerable<Guid> packageIds, dIDy.DesignDocument dDocSrc, dIDy.DesignDocument dDocTarget, dIDy.DesignDocument referenceDoc)
             {
                 IymE.n10V.aot closure = new IymE.n10V.aot();
                 closure.dDocSrc = dDocSrc;
@@ -429,7 +429,7 @@ namespace Jymw
             /// Collects ids from the sitemap, masters and fIDh whose status reports iyeZ or LyeQ.
             /// The set keeps one entry for an id that appears in more than one source.
             /// </summary>
-            private zVPW.PVPe<Guid> GetFlaggedPackageIds(dIDy.IIDI designDoc)
+            private zVPW.PVPe<Guid> GetFlaggedPackageIds(dIDy.DesignDocument designDoc)
             {
                 zVPW.PVPe<Guid> packageIds = new zVPW.PVPe<Guid>();
                 foreach (Guid id in designDoc.Sitemap.ly1J())
@@ -463,20 +463,20 @@ namespace Jymw
             /// Returns null when the loaded document is not a dIDy.IIDI. The inner stream is
             /// disposed before the package stream, and the whole load is timed.
             /// </summary>
-            private dIDy.IIDI LoadDesignDocFromPath(string[] curPkgPath, WIxj.HIxT store)
+            private dIDy.DesignDocument LoadDesignDocFromPath(string[] curPkgPath, WIxj.HIxT store)
             {
                 wORE.RORG document;
                 using (BIAq.tIAM.Time(lLQ0.ELQe.ULf1(372642), Array.Empty<object>()))
                 {
                     using (Stream packageStream = store.gLD9(curPkgPath))
                     {
-                        using (Stream stream = lIcW.VIc0.iIcK(packageStream))
+                        using (Stream stream = lIcW.StreamExtensions.iIcK(packageStream))
                         {
                             document = i1Xp.kyhH(stream, null, false, null);
                         }
                     }
                 }
-                return document as dIDy.IIDI;
+                return document as dIDy.DesignDocument;
             }
 
             private static List<Guid> GetAddedPackages(object source, object target, object reference)
@@ -502,8 +502,8 @@ namespace Jymw
                     // A node at index 0 is placed through OyyA(0) on the target parent, so it
                     // keeps the first position; any other node goes through JyyO.
                     byyy.NyyI targetNode = sourceNode.IndexInParent != 0 ? targetParent.JyyO() : targetParent.OyyA(0);
-                    dIDy.IIDI targetDoc = (dIDy.IIDI)((wORE.RORG)target).rFrX();
-                    dIDy.IIDI sourceDoc = (dIDy.IIDI)((wORE.RORG)source).rFrX();
+                    dIDy.DesignDocument targetDoc = (dIDy.DesignDocument)((wORE.RORG)target).rFrX();
+                    dIDy.DesignDocument sourceDoc = (dIDy.DesignDocument)((wORE.RORG)source).rFrX();
                     // Folders are recreated with the same id and name but no content copy. Other
                     // nodes are inserted by id and their package is copied into the target
                     // document.

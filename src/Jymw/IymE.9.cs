@@ -16,8 +16,8 @@ namespace Jymw
             /// </summary>
             private void CopyAdaptiveViewSetsIfModified(Fyv4.byv5 changes, uODH.DOD9 source, uODH.DOD9 original, uODH.DOD9 target)
             {
-                changes.Gynr(IsModified<iOnT.UOnH>(eVaz.mVap.lVD1<iOnT.UOnH>(source.AdaptiveViewSets), eVaz.mVap.lVD1<iOnT.UOnH>(original.AdaptiveViewSets), new QVaW.VVav<iOnT.UOnH, iOnT.UOnH, bool
-                >(iOnT.UOnH.bOnE)));
+                changes.Gynr(IsModified<iOnT.AdaptiveViewSet>(eVaz.mVap.lVD1<iOnT.AdaptiveViewSet>(source.AdaptiveViewSets), eVaz.mVap.lVD1<iOnT.AdaptiveViewSet>(original.AdaptiveViewSets), new QVaW.VVav<iOnT.AdaptiveViewSet, iOnT.AdaptiveViewSet, bool
+                >(iOnT.AdaptiveViewSet.bOnE)));
                 // The target is left untouched when the source's adaptive view sets match the
                 // original.
                 if(!changes.fynx())
@@ -26,7 +26,7 @@ namespace Jymw
                 }
                 aou closure = new aou();
                 closure.dDocTemp = target;
-                closure.dDocTemp.AdaptiveViewSets = eVaz.mVap.Select<iOnT.UOnH, iOnT.UOnH>(source.AdaptiveViewSets, new LVaf.gVah<iOnT.UOnH, iOnT.UOnH>(closure.ixq
+                closure.dDocTemp.AdaptiveViewSets = eVaz.mVap.Select<iOnT.AdaptiveViewSet, iOnT.AdaptiveViewSet>(source.AdaptiveViewSets, new LVaf.gVah<iOnT.AdaptiveViewSet, iOnT.AdaptiveViewSet>(closure.ixq
                 ));
             }
 
@@ -35,10 +35,10 @@ namespace Jymw
             /// </summary>
             private void MergeAdaptiveViewSets(uODH.DOD9 source, uODH.DOD9 target, uODH.DOD9 original)
             {
-                target.AdaptiveViewSets = y1Xs<iOnT.UOnH, Guid
-                >(eVaz.mVap.lVD1<iOnT.UOnH>(source.AdaptiveViewSets), eVaz.mVap.lVD1<iOnT.UOnH>(target.AdaptiveViewSets), eVaz.mVap.lVD1<iOnT.UOnH>(original.AdaptiveViewSets), target, 
-                    new LVaf.gVah<iOnT.UOnH, Guid>(aod.isd.ivg), new QVaW.VVav<iOnT.UOnH, iOnT.UOnH, bool
-                >(iOnT.UOnH.bOnE));
+                target.AdaptiveViewSets = y1Xs<iOnT.AdaptiveViewSet, Guid
+                >(eVaz.mVap.lVD1<iOnT.AdaptiveViewSet>(source.AdaptiveViewSets), eVaz.mVap.lVD1<iOnT.AdaptiveViewSet>(target.AdaptiveViewSets), eVaz.mVap.lVD1<iOnT.AdaptiveViewSet>(original.AdaptiveViewSets), target, 
+                    new LVaf.gVah<iOnT.AdaptiveViewSet, Guid>(aod.isd.ivg), new QVaW.VVav<iOnT.AdaptiveViewSet, iOnT.AdaptiveViewSet, bool
+                >(iOnT.AdaptiveViewSet.bOnE));
             }
 
             private void CopyStyleSheetsIfModified(Fyv4.byv5 changes, uODH.DOD9 source, uODH.DOD9 original, uODH.DOD9 target)
@@ -95,7 +95,7 @@ namespace Jymw
             /// Three-way merge of widget and page style sheets: a default style is taken from the
             /// source only if it differs from the original, while WAAM and rAAq are merged by Guid.
             /// </summary>
-            private void MergeStyleSheets(dIDy.IIDI source, dIDy.IIDI target, dIDy.IIDI original)
+            private void MergeStyleSheets(dIDy.DesignDocument source, dIDy.DesignDocument target, dIDy.DesignDocument original)
             {
                 if (!UO8i.zO8b.PO83(source.StyleSheet.DefaultStyle, original.StyleSheet.DefaultStyle)) {
                     target.StyleSheet.DefaultStyle = (UO8i.zO8b)source.StyleSheet.DefaultStyle.uORh(target, false);
@@ -187,9 +187,9 @@ namespace Jymw
             /// </summary>
             private static void MergeRulerGuides(object changes, object target, object reference, object source)
             {
-                IysG.pys3 referenceGuides = ((dIDy.IIDI)reference).sIDj();
-                IysG.pys3 sourceGuides = ((dIDy.IIDI)source).sIDj();
-                IysG.pys3 targetGuides = ((dIDy.IIDI)target).sIDj();
+                IysG.pys3 referenceGuides = ((dIDy.DesignDocument)reference).sIDj();
+                IysG.pys3 sourceGuides = ((dIDy.DesignDocument)source).sIDj();
+                IysG.pys3 targetGuides = ((dIDy.DesignDocument)target).sIDj();
                 List<VysV.Fysc> addedGuides = new List<VysV.Fysc>();
                 foreach (zyFb.CyFj guide in oyFs.kyFF.Regular(sourceGuides.RysK()))
                 {
@@ -212,7 +212,7 @@ namespace Jymw
                     }
                     else
                     {
-                        iOnT.UOnH viewSet = ((uODH.DOD9)source).FODE(guide.AdaptiveViewSetId);
+                        iOnT.AdaptiveViewSet viewSet = ((uODH.DOD9)source).FODE(guide.AdaptiveViewSetId);
                         COnD.eOn7 view = ((uODH.DOD9)target).sODd(guide.AdaptiveViewSetId, guide.ViewId, null);
                         // A guide missing from the target but present in the reference with the
                         // same value is taken to have been deleted in the target, so it is not

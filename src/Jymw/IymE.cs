@@ -39,15 +39,15 @@ namespace Jymw
         private string Byoa;
         private readonly PVPe<Guid> Hyok;
         private QOEi.NOEb Kyo7;
-        private readonly QIyF<N15m<DocumentChangeAction>> UyoD;
-        private readonly QIyF<N15m<DocumentChangeAction>> VyoC;
-        private readonly UIyU CyoR;
-        private readonly QIyF<MymN> tyo6;
-        private readonly UIyU CyoP;
-        private readonly UIyU fyo5;
-        private readonly UIyU Oyo4;
+        private readonly WeakEvent<N15m<DocumentChangeAction>> UyoD;
+        private readonly WeakEvent<N15m<DocumentChangeAction>> VyoC;
+        private readonly SimpleWeakEvent CyoR;
+        private readonly WeakEvent<MymN> tyo6;
+        private readonly SimpleWeakEvent CyoP;
+        private readonly SimpleWeakEvent fyo5;
+        private readonly SimpleWeakEvent Oyo4;
         private aywj ayo8;
-        private IIDI GyoJ;
+        private DesignDocument GyoJ;
         private DocumentChangeAction Lyo2;
         private bool zyop;
         private bool Oyoz;
@@ -69,15 +69,15 @@ namespace Jymw
 
             Hyok = new PVPe<Guid>();
 
-            UyoD = new QIyF<N15m<DocumentChangeAction>>();
-            VyoC = new QIyF<N15m<DocumentChangeAction>>();
+            UyoD = new WeakEvent<N15m<DocumentChangeAction>>();
+            VyoC = new WeakEvent<N15m<DocumentChangeAction>>();
 
-            CyoR = new UIyU();
-            tyo6 = new QIyF<MymN>();
+            CyoR = new SimpleWeakEvent();
+            tyo6 = new WeakEvent<MymN>();
 
-            CyoP = new UIyU();
-            fyo5 = new UIyU();
-            Oyo4 = new UIyU();
+            CyoP = new SimpleWeakEvent();
+            fyo5 = new SimpleWeakEvent();
+            Oyo4 = new SimpleWeakEvent();
 
             this.syQr = true;
 
@@ -138,7 +138,7 @@ namespace Jymw
 
             if (this.FymZ(stream))
             {
-                return VIc0.iIcK(stream);
+                return StreamExtensions.iIcK(stream);
             }
 
             stream.Close();
@@ -228,7 +228,7 @@ namespace Jymw
                         var fileInfo = new FileInfo(i);
                         using (var outputStream = this.GyhJ()
                             .Create(fileInfo.Name.Replace(ULf1(321362), "")
-                                .Split('~', StringSplitOptions.None)))
+                                .Split(new[] { '~' }, StringSplitOptions.None)))
                         {
                             fileStream.CopyTo(outputStream);
                         }
@@ -238,13 +238,13 @@ namespace Jymw
         }
 
         [SpecialName]
-        public IIDI gyor()
+        public DesignDocument gyor()
         {
             return this.GyoJ;
         }
 
         [SpecialName]
-        private void fyog(IIDI page)
+        private void fyog(DesignDocument page)
         {
             this.GyoJ = page;
         }
@@ -263,7 +263,7 @@ namespace Jymw
             return this.Lyo2 == DocumentChangeAction.Refresh;
         }
 
-        public void xyml(IIDI page, DocumentChangeAction changeAction, bool isFirstPageLoad, bool fromExternalFile = false)
+        public void xyml(DesignDocument page, DocumentChangeAction changeAction, bool isFirstPageLoad, bool fromExternalFile = false)
         {
             lock (this.gyoK)
             {
@@ -284,7 +284,7 @@ namespace Jymw
                     {
                         // The "changing" event fires before the page is swapped, and the "changed"
                         // event fires in oymQ after; listeners depend on this order.
-                        this.VyoC.vIyi(this, new N15m<DocumentChangeAction>(changeAction));
+                        this.VyoC.Raise(this, new N15m<DocumentChangeAction>(changeAction));
                     }
 
                     this.fyog(page);
@@ -328,7 +328,7 @@ namespace Jymw
                 {
                     using (this.VymK(DocumentChangeAction.Refresh))
                     {
-                        this.VyoC.vIyi(this, new N15m<DocumentChangeAction>(DocumentChangeAction.Refresh));
+                        this.VyoC.Raise(this, new N15m<DocumentChangeAction>(DocumentChangeAction.Refresh));
                         this.oymQ(DocumentChangeAction.Refresh);
                         this.Oyoz = false;
                     }
@@ -388,7 +388,7 @@ namespace Jymw
 
         public void oymQ(DocumentChangeAction changeAction)
         {
-            this.UyoD.vIyi(this, new N15m<DocumentChangeAction>(changeAction));
+            this.UyoD.Raise(this, new N15m<DocumentChangeAction>(changeAction));
         }
 
         [SpecialName]
@@ -417,7 +417,7 @@ namespace Jymw
 
         private void rymf(EventArgs e)
         {
-            this.CyoR.vIyi(this, e);
+            this.CyoR.Raise(this, e);
         }
 
         [SpecialName]
@@ -434,7 +434,7 @@ namespace Jymw
 
         public void Gymv(MymN myn)
         {
-            this.tyo6.vIyi(this, myn);
+            this.tyo6.Raise(this, myn);
         }
 
         [SpecialName]
@@ -451,7 +451,7 @@ namespace Jymw
 
         public void Lymn()
         {
-            this.CyoP.vIyi(this, EventArgs.Empty);
+            this.CyoP.Raise(this, EventArgs.Empty);
         }
 
         [SpecialName]
@@ -468,7 +468,7 @@ namespace Jymw
 
         private void Byme(EventArgs e)
         {
-            this.fyo5.vIyi(this, e);
+            this.fyo5.Raise(this, e);
         }
 
         [SpecialName]
@@ -485,7 +485,7 @@ namespace Jymw
 
         private void tym0(EventArgs e)
         {
-            this.Oyo4.vIyi(this, e);
+            this.Oyo4.Raise(this, e);
         }
 
         [SpecialName]

@@ -285,7 +285,7 @@ namespace Jymw
 						// document. Folders only lose their tree node.
 						if (RORG.op_Equality(((uy9j)secondTree).oy9h(current2) as tyIX, null))
 						{
-							((IIDI)(object)((RORG)secondTree).FORD()).WODl(current2);
+							((DesignDocument)(object)((RORG)secondTree).FORD()).WODl(current2);
 						}
 						((uy9j)secondTree).dy90(nyyI);
 						list4.Add(current2);
@@ -349,9 +349,9 @@ namespace Jymw
 			{
 				Dictionary<NyyI, Guid> dictionary = uy9j.vy9a(targetTree);
 				List<Guid> list = new List<Guid>();
-				IIDI sourceDoc = (IIDI)(object)sourceTree.rFrX();
-				IIDI targetDoc = (IIDI)(object)targetTree.rFrX();
-				IIDI referenceDoc = (IIDI)(object)referenceTree.rFrX();
+				DesignDocument sourceDoc = (DesignDocument)(object)sourceTree.rFrX();
+				DesignDocument targetDoc = (DesignDocument)(object)targetTree.rFrX();
+				DesignDocument referenceDoc = (DesignDocument)(object)referenceTree.rFrX();
 				foreach (Guid key in dictionary.Values)
 				{
 					object item = targetTree.oy9h(key);
@@ -440,9 +440,9 @@ namespace Jymw
 				string[] path = obj.Path;
 				obj = m1Zg;
 				string[] path2 = obj.Path;
-				IIDI val2 = i1Xp.gyor();
-				IIDI val3 = LoadDesignDocFromPath(path2, M1XG());
-				IIDI val4 = LoadDesignDocFromPath(path, M1XG());
+				DesignDocument val2 = i1Xp.gyor();
+				DesignDocument val3 = LoadDesignDocFromPath(path2, M1XG());
+				DesignDocument val4 = LoadDesignDocFromPath(path, M1XG());
 				val.oynQ(U1Wi(val3, val2, val4));
 				// One filtered selection list feeds both the sitemap pass and the masters pass.
 				IEnumerable<Guid> enumerable = new List<Guid>(d10f(new List<Guid>(selectedIds)));

@@ -30,7 +30,7 @@ namespace K4u
 	/// <summary>
 	/// A single item of the note legend.
 	/// </summary>
-	internal partial class A46 : ROR
+	internal partial class A46 : UIBase
 	{
 		/// <summary>
 		/// The pageNote this legend item is for.
@@ -142,7 +142,7 @@ namespace y4G
 	/// <summary>
 	/// Lists the legend items of the notes and lets the user add and remove them.
 	/// </summary>
-	public class M4q : ROR
+	public class M4q : UIBase
 	{
 		/// <summary>
 		/// Scrolls the legend items.
@@ -157,7 +157,7 @@ namespace y4G
 		/// <summary>
 		/// Shown instead of the items when there are none.
 		/// </summary>
-		private ROR emptyPlaceholder;
+		private UIBase emptyPlaceholder;
 
 		private MWO addButton;
 
@@ -197,13 +197,13 @@ namespace y4G
 			barRow.LYU6(new kwG[] { firstBar, secondBar, CreatePlaceholderBar(35.0) });
 			kwG lastBar = CreatePlaceholderBar(200.0);
 			placeholderStack.LYU6(new kwG[] { caption, barRow, lastBar });
-			ROR centered = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(prKz));
+			UIBase centered = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(prKz));
 			centered.HorizontalAlignment = LayoutAlignment.Center;
 			centered.VerticalAlignment = LayoutAlignment.Near;
 			centered.PYL2(new prKz(0.0, 40.0, 0.0, 0.0));
 			centered.Content = placeholderStack;
 			centered.LYL7(new xrnm.wrnp(205.0, 70.0));
-			ROR placeholder = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(prKz));
+			UIBase placeholder = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(prKz));
 			placeholder.HorizontalAlignment = LayoutAlignment.Fill;
 			placeholder.VerticalAlignment = LayoutAlignment.Fill;
 			placeholder.Content = centered;
@@ -332,7 +332,7 @@ namespace r4d
 	/// </summary>
 	public class E43 : AwM
 	{
-		private nCn linkStyleGroup;
+		private RadioButtonSet linkStyleGroup;
 
 		/// <summary>
 		/// The 'Always Display Targets' option.
@@ -369,9 +369,9 @@ namespace r4d
 
 		private void BuildLayout()
 		{
-			ACe linkStyleLabel = new ACe("");
+			UppercaseTextControl linkStyleLabel = new UppercaseTextControl("");
 			linkStyleLabel.Text = nf1.i2JE(fraD.xraI.qESJ(148292));
-			linkStyleGroup = new nCn();
+			linkStyleGroup = new RadioButtonSet();
 			linkStyleGroup.aqNP(OnLinkStyleChanged);
 			alwaysDisplayTargetsOption = new HO2("", ControlSize.Regular, true, false, false, true);
 			alwaysDisplayTargetsOption.Text = nf1.i2JE(fraD.xraI.qESJ(148322));
@@ -384,7 +384,7 @@ namespace r4d
 			optionsPanel.LYU6(new kwG[] { alwaysDisplayTargetsOption, multipleTargetsOnlyOption, neverDisplayTargetsOption });
 			linkStyleGroup.lYUx(optionsPanel, true);
 			LYU6(new kwG[] { linkStyleLabel, linkStyleGroup });
-			ACe optionsLabel = new ACe("");
+			UppercaseTextControl optionsLabel = new UppercaseTextControl("");
 			optionsLabel.Text = nf1.i2JE(fraD.xraI.qESJ(148500));
 			optionsLabel.PYL2(new prKz(0.0, 18.0, 0.0, 0.0));
 			AwM checkBoxPanel = new AwM(true, 0.0, true, (IEnumerable<kwG>)null);

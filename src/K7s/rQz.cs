@@ -5,7 +5,7 @@ using QvZ;
 using rvy;
 using rxAc;
 using TxA2;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace K7s
 {
@@ -122,7 +122,7 @@ namespace K7s
         {
             base.OnPaint(e);
             Ix7j.jx7C canvas = e.uvkq();
-            FxAB fxAB = new FxAB(0.0, Quaratia.Platform.BoxModel.BorderBox);
+            PathData fxAB = new PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
             fxAB.AmcZ(asoC());
             using (exQj.dxQC.km68(canvas, default(vxqL), double.NaN, double.NaN))
             {

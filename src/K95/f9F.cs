@@ -46,18 +46,18 @@ namespace K95
 			this.adaptiveView = a;
 		}
 
-		private static Xl9 LoadFromSharedData(object a, Guid b)
+		private static PersistMap LoadFromSharedData(object a, Guid b)
 		{
 			Stream stream = Ljx.SYWt(((eDa)a).Sgo8(), b, Guid.Empty, fraD.xraI.qESJ(41770));
-			Xl9 result;
+			PersistMap result;
 			try
 			{
-				Xl9 xl;
+				PersistMap xl;
 				// A missing stream is not an error: the load returns null, and the finally block
 				// still disposes any stream that was opened.
 				if (stream != null)
 				{
-					xl = (Xl9)vlv.Wlh.Load(stream, 96.0, false);
+					xl = (PersistMap)vlv.Wlh.Load(stream, 96.0, false);
 				}
 				else
 				{
@@ -72,16 +72,16 @@ namespace K95
 			return result;
 		}
 
-		private static Xl9 LoadFromPackage(object a, Guid b)
+		private static PersistMap LoadFromPackage(object a, Guid b)
 		{
 			Stream stream = ((BfM)a).BF6H(RjA.FYw5(b, Guid.Empty, fraD.xraI.qESJ(41770)));
-			Xl9 result;
+			PersistMap result;
 			try
 			{
-				Xl9 xl;
+				PersistMap xl;
 				if (stream != null)
 				{
-					xl = (Xl9)vlv.Wlh.Load(stream, 96.0, false);
+					xl = (PersistMap)vlv.Wlh.Load(stream, 96.0, false);
 				}
 				else
 				{

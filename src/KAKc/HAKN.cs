@@ -12,7 +12,7 @@ namespace KAKc
     {
         public readonly List<mAao.DAah> yAKo;
 
-        public List<List<zAia.HAil>> iAKQ;
+        public List<List<zAia.PathAdjuster>> iAKQ;
 
         private List<List<CAed.aAet>> curveLoops;
 
@@ -42,7 +42,7 @@ namespace KAKc
             yAKo.Add(op);
         }
 
-        public void MAKV(xAPw.dAPE point)
+        public void MAKV(global::Quaratia.Geometry.Vector2D point)
         {
             this.Add(new LAaf.iAaQ(point));
         }
@@ -52,7 +52,7 @@ namespace KAKc
             this.Add(new LAaf.iAaQ(x, y));
         }
 
-        public void eAKy(xAPw.dAPE point)
+        public void eAKy(global::Quaratia.Geometry.Vector2D point)
         {
             this.Add(new pAae.FAan(point));
         }
@@ -62,28 +62,28 @@ namespace KAKc
             this.Add(new pAae.FAan(x, y));
         }
 
-        public void OAKU(lMNp.XMN2 radii, bool largeArc, bool sweep, xAPw.dAPE end, double rotation)
+        public void OAKU(global::Geometry.Size2D radii, bool largeArc, bool sweep, global::Quaratia.Geometry.Vector2D end, double rotation)
         {
             this.Add(new XAaZ.aAaX(radii, largeArc, sweep, end, rotation));
         }
 
-        public void oAKO(xAPw.dAPE control1, xAPw.dAPE control2, xAPw.dAPE end)
+        public void oAKO(global::Quaratia.Geometry.Vector2D control1, global::Quaratia.Geometry.Vector2D control2, global::Quaratia.Geometry.Vector2D end)
         {
             this.Add(new fAaC.fAaD(control1, control2, end));
         }
 
         public void rAKA(double x1, double y1, double x2, double y2, double x, double y)
         {
-            this.oAKO(new xAPw.dAPE(x1, y1), new xAPw.dAPE(x2, y2), new xAPw.dAPE(x, y));
+            this.oAKO(new global::Quaratia.Geometry.Vector2D(x1, y1), new global::Quaratia.Geometry.Vector2D(x2, y2), new global::Quaratia.Geometry.Vector2D(x, y));
         }
 
         /// <summary>
         /// The first control point is the end point of the last op, so at least one op must already
         /// exist.
         /// </summary>
-        public void HAKM(xAPw.dAPE control2, xAPw.dAPE end)
+        public void HAKM(global::Quaratia.Geometry.Vector2D control2, global::Quaratia.Geometry.Vector2D end)
         {
-            xAPw.dAPE start;
+            global::Quaratia.Geometry.Vector2D start;
             if (this.yAKo.Count == 0)
             {
                 throw new InvalidOperationException("Invalid starting point");
@@ -94,10 +94,10 @@ namespace KAKc
 
         public void TAKq(double x2, double y2, double x, double y)
         {
-            this.HAKM(new xAPw.dAPE(x2, y2), new xAPw.dAPE(x, y));
+            this.HAKM(new global::Quaratia.Geometry.Vector2D(x2, y2), new global::Quaratia.Geometry.Vector2D(x, y));
         }
 
-        public void MAKL(xAPw.dAPE control, xAPw.dAPE end)
+        public void MAKL(global::Quaratia.Geometry.Vector2D control, global::Quaratia.Geometry.Vector2D end)
         {
             this.Add(new mAa8.VAa4(control, end));
         }
@@ -106,9 +106,9 @@ namespace KAKc
         /// The control point is the end point of the last op. With no ops yet, this throws
         /// InvalidOperationException.
         /// </summary>
-        public void hAKF(xAPw.dAPE end)
+        public void hAKF(global::Quaratia.Geometry.Vector2D end)
         {
-            xAPw.dAPE control;
+            global::Quaratia.Geometry.Vector2D control;
             if (this.yAKo.Count == 0)
             {
                 throw new InvalidOperationException("Invalid starting point");
@@ -127,9 +127,9 @@ namespace KAKc
         /// Every move and line end becomes one vertex of a single polygon, so several subpaths are
         /// tested as one joined outline.
         /// </summary>
-        public bool mAKs(xAPw.dAPE point)
+        public bool mAKs(global::Quaratia.Geometry.Vector2D point)
         {
-            List<xAPw.dAPE> vertices = new List<xAPw.dAPE>();
+            List<global::Quaratia.Geometry.Vector2D> vertices = new List<global::Quaratia.Geometry.Vector2D>();
             foreach (mAao.DAah op in this.yAKo)
             {
                 LAaf.iAaQ move = op as LAaf.iAaQ;
@@ -191,7 +191,7 @@ namespace KAKc
             {
                 curveLoops = fAkD.HAk7.HA7H<CAed.aAet>(curveLoops);
             }
-            this.wAux = eAZd.PAZt.BAZD(eVaz.mVap.Select<List<CAed.aAet>, QA5e.pA5n>(curveLoops, (List<CAed.aAet> pathLoop) => eAZd.PAZt.BAZD(eVaz.mVap.Select<CAed.aAet, QA5e.pA5n>(pathLoop, (CAed.aAet curve) => curve.IFNm()), false)), false);
+            this.wAux = eAZd.PAZt.BAZD(eVaz.mVap.Select<List<CAed.aAet>, global::Geometry.Rect>(curveLoops, (List<CAed.aAet> pathLoop) => eAZd.PAZt.BAZD(eVaz.mVap.Select<CAed.aAet, global::Geometry.Rect>(pathLoop, (CAed.aAet curve) => curve.IFNm()), false)), false);
         }
 
         /// <summary>
@@ -202,7 +202,7 @@ namespace KAKc
         {
             List<CAed.aAet> loop = new List<CAed.aAet>();
             List<List<CAed.aAet>> loops = new List<List<CAed.aAet>>();
-            xAPw.dAPE position = xAPw.dAPE.HA5T;
+            global::Quaratia.Geometry.Vector2D position = global::Quaratia.Geometry.Vector2D.Zero;
             foreach (mAao.DAah op in ops)
             {
                 LAaf.iAaQ move = op as LAaf.iAaQ;
@@ -215,7 +215,7 @@ namespace KAKc
                         loop = new List<CAed.aAet>();
                     }
                     // A move only sets the current point; it adds no curve.
-                    position = new xAPw.dAPE(move.mAav.X, move.mAav.Y);
+                    position = new global::Quaratia.Geometry.Vector2D(move.mAav.X, move.mAav.Y);
                 }
                 else
                 {
@@ -280,7 +280,7 @@ namespace KAKc
                     && this.bAuo != StrokeAlignment.Inwards
                     && !tVuE.XVuG.cVuv(this.EAuY, 1e-05))
             {
-                lMNp.XMN2 size = this.wAux.Size;
+                global::Geometry.Size2D size = this.wAux.Size;
                 // An outline whose overall size fails this check is left as it is; the loops are
                 // not offset.
                 if (!size.XMcY())
@@ -304,7 +304,7 @@ namespace KAKc
                         List<List<CAed.aAet>> offsetLoops = new List<List<CAed.aAet>>();
                         foreach (List<CAed.aAet> loop in this.curveLoops)
                         {
-                            QA5e.pA5n bounds = eAZd.PAZt.BAZD(eVaz.mVap.Select<CAed.aAet, QA5e.pA5n>(loop, (CAed.aAet curve) => curve.IFNm()), false);
+                            global::Geometry.Rect bounds = eAZd.PAZt.BAZD(eVaz.mVap.Select<CAed.aAet, global::Geometry.Rect>(loop, (CAed.aAet curve) => curve.IFNm()), false);
                             if (bounds.Size.XMcY())
                             {
                                 offsetLoops.Add(loop);
@@ -320,13 +320,13 @@ namespace KAKc
                 }
             }
 
-            IEnumerable<List<zAia.HAil>> pointLoops = eVaz.mVap.Select<List<CAed.aAet>, List<zAia.HAil>>(this.curveLoops, QMVN.oMVg.UMIq<CAed.aAet>);
+            IEnumerable<List<zAia.PathAdjuster>> pointLoops = eVaz.mVap.Select<List<CAed.aAet>, List<zAia.PathAdjuster>>(this.curveLoops, QMVN.oMVg.UMIq<CAed.aAet>);
             this.iAKQ = (this.DAS6() == null
-                    ? eVaz.mVap.lVD1<List<zAia.HAil>>(pointLoops)
-                    : eVaz.mVap.lVD1<List<zAia.HAil>>(eVaz.mVap.Select<List<zAia.HAil>, List<zAia.HAil>>(pointLoops, this.TransformPoints)));
+                    ? eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(pointLoops)
+                    : eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(eVaz.mVap.Select<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(pointLoops, this.TransformPoints)));
         }
 
-        private IEnumerable<CAed.aAet> OffsetLoop(List<CAed.aAet> pathLoop, xAPw.dAPE center, double displaced)
+        private IEnumerable<CAed.aAet> OffsetLoop(List<CAed.aAet> pathLoop, global::Quaratia.Geometry.Vector2D center, double displaced)
         {
             // A loop that contains an explicit closing curve is returned without an offset.
             if (!eVaz.mVap.AV7e<CAed.aAet>(pathLoop, (CAed.aAet curve) => !curve.UA0e))
@@ -342,8 +342,8 @@ namespace KAKc
         /// </summary>
         private static void CloseLoop(List<CAed.aAet> loop, bool closedExplicitly)
         {
-            xAPw.dAPE start = eVaz.mVap.First<CAed.aAet>(loop).mAJg;
-            xAPw.dAPE end = eVaz.mVap.Last<CAed.aAet>(loop).SAJr;
+            global::Quaratia.Geometry.Vector2D start = eVaz.mVap.First<CAed.aAet>(loop).mAJg;
+            global::Quaratia.Geometry.Vector2D end = eVaz.mVap.Last<CAed.aAet>(loop).SAJr;
             if (start != end)
             {
                 CAed.aAet closingCurve = new hAJm.XAJd(end, start).jA8C();
@@ -352,9 +352,9 @@ namespace KAKc
             }
         }
 
-        public void SAKi(IEnumerable<AAfl.fAfK> paths, JVKG.kVK3 transform)
+        public void SAKi(IEnumerable<AAfl.ShapePath> paths, JVKG.kVK3 transform)
         {
-            foreach (AAfl.fAfK path in paths)
+            foreach (AAfl.ShapePath path in paths)
             {
                 this.AddPathData(path.tAvu());
             }
@@ -491,12 +491,12 @@ namespace KAKc
             }
         }
 
-        private void AddPathData(IEnumerable<AAfl.fAfK.iqrn> pathData)
+        private void AddPathData(IEnumerable<AAfl.ShapePath.PathSegment> pathData)
         {
             // Only the first drawable element adds a move. Later elements continue from the
             // current point, so gaps between elements get no new move.
             bool started = false;
-            foreach (AAfl.fAfK.iqrn current in pathData)
+            foreach (AAfl.ShapePath.PathSegment current in pathData)
             {
                 double rotation = 0;
                 PathDataType pathType = current.PathType;
@@ -504,20 +504,20 @@ namespace KAKc
                 {
                     case PathDataType.Arc:
                         {
-                            AAfl.fAfK.uqre arc = (AAfl.fAfK.uqre)current;
-                            lMNp.XMN2 size = new lMNp.XMN2(arc.Width, arc.Height);
-                            QA5e.pA5n bounds = new QA5e.pA5n(arc.X, arc.Y, size);
+                            AAfl.ShapePath.ArcSegment arc = (AAfl.ShapePath.ArcSegment)current;
+                            global::Geometry.Size2D size = new global::Geometry.Size2D(arc.Width, arc.Height);
+                            global::Geometry.Rect bounds = new global::Geometry.Rect(arc.X, arc.Y, size);
                             JVKG.kVK3 boundsTransform = bounds.VFcL();
                             if (!started)
                             {
                                 MAKV(PointOnEllipse(arc.fqrK(), boundsTransform));
                                 started = true;
                             }
-                            xAPw.dAPE end = PointOnEllipse(arc.fqrK() + arc.cqra(), boundsTransform);
+                            global::Quaratia.Geometry.Vector2D end = PointOnEllipse(arc.fqrK() + arc.cqra(), boundsTransform);
                             // Radii are half the bounding box, and any sweep beyond ±180 degrees
                             // needs the large-arc flag. A sweep of 270 gives largeArc true and
                             // sweep true.
-                            lMNp.XMN2 radii = size * 0.5;
+                            global::Geometry.Size2D radii = size * 0.5;
                             bool largeArc = arc.cqra() > 180 || arc.cqra() < -180;
                             bool sweep = arc.cqra() > 0;
                             OAKU(radii, largeArc, sweep, end, rotation);
@@ -537,7 +537,7 @@ namespace KAKc
                         }
                     case PathDataType.Line:
                         {
-                            AAfl.fAfK.wqga line = (AAfl.fAfK.wqga)current;
+                            AAfl.ShapePath.LineSegment line = (AAfl.ShapePath.LineSegment)current;
                             if (!started)
                             {
                                 MAKV(line.Start);
@@ -548,7 +548,7 @@ namespace KAKc
                         }
                     case PathDataType.Bezier:
                         {
-                            xAPw.dAPE[] controlPoints = ((AAfl.fAfK.Qqg4)current).ControlPoints;
+                            global::Quaratia.Geometry.Vector2D[] controlPoints = ((AAfl.ShapePath.BezierSegment)current).ControlPoints;
                             if (!started)
                             {
                                 MAKV(controlPoints[0]);
@@ -559,10 +559,10 @@ namespace KAKc
                         }
                     case PathDataType.TrueArc:
                         {
-                            AAfl.fAfK.Bqr5 trueArc = (AAfl.fAfK.Bqr5)current;
+                            AAfl.ShapePath.EllipticalArcSegment trueArc = (AAfl.ShapePath.EllipticalArcSegment)current;
                             if (!started)
                             {
-                                var pos = new xAPw.dAPE(trueArc.uqrJ(), trueArc.uqrp());
+                                var pos = new global::Quaratia.Geometry.Vector2D(trueArc.uqrJ(), trueArc.uqrp());
                                 MAKV(pos);
                                 started = true;
                             }
@@ -570,14 +570,14 @@ namespace KAKc
                             // with the negated direction flag. The same negated flag is passed as
                             // the sweep.
                             bool largeArc = oAJZ.dAJX.wAJ5(trueArc.EqgM() - trueArc.RqgU()) > 0 ^ !trueArc.uqgI();
-                            lMNp.XMN2 radii = new lMNp.XMN2(trueArc.Width, trueArc.Height);
-                            xAPw.dAPE end = new xAPw.dAPE(trueArc.lqgx(), trueArc.xqgg());
+                            global::Geometry.Size2D radii = new global::Geometry.Size2D(trueArc.Width, trueArc.Height);
+                            global::Quaratia.Geometry.Vector2D end = new global::Quaratia.Geometry.Vector2D(trueArc.lqgx(), trueArc.xqgg());
                             OAKU(radii, largeArc, !trueArc.uqgI(), end, trueArc.Rotation + rotation);
                             break;
                         }
                     case PathDataType.PolyBezier:
                         {
-                            xAPw.dAPE[] controlPoints = ((AAfl.fAfK.Qqg4)current).ControlPoints;
+                            global::Quaratia.Geometry.Vector2D[] controlPoints = ((AAfl.ShapePath.BezierSegment)current).ControlPoints;
                             if (!started)
                             {
                                 MAKV(controlPoints[0]);
@@ -601,18 +601,18 @@ namespace KAKc
         /// Maps an angle in degrees onto the unit square from 0 to 1, then into the arc's bounds.
         /// An angle of 0 gives (1, 0.5), the right middle of the box.
         /// </summary>
-        private static xAPw.dAPE PointOnEllipse(double angle, JVKG.kVK3 boundsTransform)
+        private static global::Quaratia.Geometry.Vector2D PointOnEllipse(double angle, JVKG.kVK3 boundsTransform)
         {
-            xAPw.dAPE pos;
+            global::Quaratia.Geometry.Vector2D pos;
             double radians = tVuE.XVuG.wVuw(angle);
-            pos = new xAPw.dAPE(0.5 * (1 + Math.Cos(radians)), 0.5 * (1 + Math.Sin(radians)));
+            pos = new global::Quaratia.Geometry.Vector2D(0.5 * (1 + Math.Cos(radians)), 0.5 * (1 + Math.Sin(radians)));
             return boundsTransform * pos;
         }
 
         /// <summary>
         /// Needs loops and bounds rebuilt before the bounds are read, so vAK9 runs first.
         /// </summary>
-        internal QA5e.pA5n PAKd()
+        internal global::Geometry.Rect PAKd()
         {
             this.vAK9();
             this.eFNh(true);
@@ -638,7 +638,7 @@ namespace KAKc
             this.DASP(transform);
         }
 
-        private List<zAia.HAil> TransformPoints(List<zAia.HAil> points)
+        private List<zAia.PathAdjuster> TransformPoints(List<zAia.PathAdjuster> points)
         {
             return this.DAS6().VMAB(points);
         }

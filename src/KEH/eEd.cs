@@ -12,37 +12,37 @@ namespace KEH
         /// <summary>
         /// 提交时应用的图元属性列表。
         /// </summary>
-        private IDictionary<SFf, cxuS.UxuM> commitProps;
+        private IDictionary<SFf, global::Quaratia.SizeD> commitProps;
 
         /// <summary>
         /// 获取提交时应用的图元属性列表。
         /// </summary>
         /// <returns>提交时应用的图元属性。</returns>
-        internal IDictionary<SFf, cxuS.UxuM> FvyY() {return commitProps;}
+        internal IDictionary<SFf, global::Quaratia.SizeD> FvyY() {return commitProps;}
 
         /// <summary>
         /// 设置提交时应用的图元属性列表。
         /// </summary>
         /// <param name="value">要设置的属性列表。</param>
-        internal void Avy6(IDictionary<SFf, cxuS.UxuM> value) {commitProps = value;}
+        internal void Avy6(IDictionary<SFf, global::Quaratia.SizeD> value) {commitProps = value;}
 
 
         /// <summary>
         /// 回滚时恢复的图元属性列表。
         /// </summary>
-        private readonly Dictionary<SFf, List<dxd7.YxdQ>> rollbackProps;
+        private readonly Dictionary<SFf, List<dxd7.PropertyValue>> rollbackProps;
 
         /// <summary>
         /// 获取回滚时恢复的图元属性列表。
         /// </summary>
         /// <returns>回滚时恢复的图元属性。</returns>
-        private Dictionary<SFf, List<dxd7.YxdQ>> GetRollbackProps() {return rollbackProps;}
+        private Dictionary<SFf, List<dxd7.PropertyValue>> GetRollbackProps() {return rollbackProps;}
 
 
-        public eEd(IDictionary<SFf, cxuS.UxuM> props) : base(true)
+        public eEd(IDictionary<SFf, global::Quaratia.SizeD> props) : base(true)
         {
             Avy6(props);
-            rollbackProps = new Dictionary<SFf, List<dxd7.YxdQ>>();
+            rollbackProps = new Dictionary<SFf, List<dxd7.PropertyValue>>();
             foreach (SFf obj in FvyY().Keys)
             {
                 // Rollback values are copied into a list at construction, so later property

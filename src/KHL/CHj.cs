@@ -51,14 +51,14 @@ namespace KHL
 			showHeaderCheckBox.Uv6v(Quaratia.Platform.ControlSize.Small);
 			showHeaderCheckBox.Av6m(new EventHandler(OnShowHeaderChanged));
 
-			Tto.ftY showHeaderHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx));
+			Tto.JnPProvider showHeaderHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
 			showHeaderHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			showHeaderHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
 			showHeaderHost.Content = showHeaderCheckBox;
 
 			headerGrid.ks7M(new GnV.JnP[] { showHeaderHost, BlR });
 
-			V0H.H0d columnsLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(28418)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel columnsLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(28418)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
 			uQ8.YQa columnList = new uQ8.YQa();
 			columnList.ksoA(250d);
@@ -68,7 +68,7 @@ namespace KHL
 			columnList.Efu(settings.Columns);
 			ColumnList = columnList;
 
-			Tto.ftY columnListHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx));
+			Tto.JnPProvider columnListHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
 			columnListHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			columnListHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			columnListHost.Content = ColumnList;
@@ -76,9 +76,9 @@ namespace KHL
 			VnM.jni optionsPanel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			optionsPanel.zsCZ(H4h.k4c.thXy);
 
-			d0Q.a0A optionsLabel = new d0Q.a0A("");
+			d0Q.UpperCaseTextControl optionsLabel = new d0Q.UpperCaseTextControl("");
 			optionsLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(28496));
-			optionsLabel.XsoH(new QxQd.SxQx(0d, H4h.k4c.lhXT, 0d, 0d));
+			optionsLabel.XsoH(new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d));
 
 			Htz.utm footnotesCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			footnotesCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(28522));
@@ -148,16 +148,16 @@ namespace KHL
 			filterValueTextBox.ksoA(120d);
 			filterValueTextBox.qvzJ(new EventHandler(OnFilterValueChanged));
 
-			Tto.ftY filterValueHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx));
+			Tto.JnPProvider filterValueHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
 			filterValueHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
 			filterValueHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 			filterValueHost.Content = filterValueTextBox;
 
 			filterGrid.ks7M(new GnV.JnP[] { filterEnabledCheckBox, filterColumnComboBox, comparatorComboBox, filterValueHost });
 
-			d0Q.a0A filterLabel = new d0Q.a0A("");
+			d0Q.UpperCaseTextControl filterLabel = new d0Q.UpperCaseTextControl("");
 			filterLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(28700));
-			filterLabel.XsoH(new QxQd.SxQx(0d, H4h.k4c.lhXT, 0d, 0d));
+			filterLabel.XsoH(new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d));
 
 			Htz.utm lastOptionCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			lastOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(28732));

@@ -12,7 +12,7 @@ using zYA;
 
 namespace KKc {
   // KKc.DKB
-  public class DKB : hSI {
+  public class DKB : DiagramMode {
     // Fields
 
     private VKz model;

@@ -4,7 +4,7 @@ using System.Linq;
 
 using Quaratia.Platform;
 
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using E0c;
 using G0o;
 using G2e;
@@ -16,7 +16,7 @@ using QvZ;
 using rvy;
 using rxAc;
 using UJo;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace KLs
 {
@@ -107,12 +107,12 @@ namespace KLs
                 case Direction.Right:
                 {
                     vxqL corner = bounds.dCh9();
-                    return new Qxqy(corner.hWhZ(-4.0, 0.0), (UxuM)new ValueTuple<double, double>(4.0, bounds.Height));
+                    return new Qxqy(corner.Offset(-4.0, 0.0), (UxuM)new ValueTuple<double, double>(4.0, bounds.Height));
                 }
                 case Direction.Down:
                 {
                     vxqL corner = bounds.LChf();
-                    return new Qxqy(corner.hWhZ(0.0, -4.0), (UxuM)new ValueTuple<double, double>(bounds.Width, 4.0));
+                    return new Qxqy(corner.Offset(0.0, -4.0), (UxuM)new ValueTuple<double, double>(bounds.Width, 4.0));
                 }
                 default:
                     throw new ArgumentException();
@@ -139,7 +139,7 @@ namespace KLs
         private static void WhbS(object graphics, Qxqy bounds, Direction direction)
         {
             Qxqy shadow = Ojz.uhbc(direction, bounds);
-            ((jx7C)graphics).gCy3(new VxAD((SxqR)shadow, norratra.HtN.avcn().PCei(), norratra.HtN.avcn().hCee(), Ojz.vhbN(direction)), FxAB.emcg((object)shadow, 0.0, BoxModel.BorderBox));
+            ((jx7C)graphics).gCy3(new VxAD((IPointQuad)shadow, norratra.HtN.avcn().PCei(), norratra.HtN.avcn().hCee(), Ojz.vhbN(direction)), PathData.emcg((object)shadow, 0.0, BoxModel.BorderBox));
         }
 
         private void Yhbn(jx7C graphics, Qxqy bounds)
@@ -306,8 +306,8 @@ namespace KLs
 
         public void VhbA(int a) => this.fh8T.Add(a);
 
-        private BJY Jhbj(int a) => !this.fh8T.Contains(a) ? (BJY)null : this.Vhoh();
+        private SearchResultEventArgs Jhbj(int a) => !this.fh8T.Contains(a) ? (SearchResultEventArgs)null : this.Vhoh();
 
-        private BJY jhbL(int a) => !this.fh8T.Contains(a) ? (BJY)null : this.Jh7z();
+        private SearchResultEventArgs jhbL(int a) => !this.fh8T.Contains(a) ? (SearchResultEventArgs)null : this.Jh7z();
     }
 }

@@ -9,7 +9,7 @@ namespace KLs
             if (YsTi() != -1)
                 return true;
             string message;
-            return UJo.BJY.ColumnName(ref columnName, System.Array.Empty<string>(), out message);
+            return UJo.SearchResultEventArgs.ColumnName(ref columnName, System.Array.Empty<string>(), out message);
         }
 
         public void ahDw() {
@@ -32,20 +32,20 @@ namespace KLs
                         if (cell.Type == Quaratia.DocumentModel.DataType.Image)
                         {
                             // 画像である場合、Cellの値を更新
-                            cell = UJo.BJY.KTLh(cell.aTjw(), cell.PTAL());
+                            cell = UJo.SearchResultEventArgs.KTLh(cell.aTjw(), cell.PTAL());
                         }
                         cells[i][j] = cell;
                     }
                     else
                     {
                         // 空で埋める
-                        cells[i][j] = UJo.BJY.uTL2;
+                        cells[i][j] = UJo.SearchResultEventArgs.uTL2;
                     }
                 }
             }
             // Copy and paste use the same key, so ohDh finds only what this method stored.
             data.gvR4(wxDc.FxDB.bJku(116922), cells);
-            nvU.jvX.Nv3v().qCt5().mCnH(data);
+            AppRuntime.AppHost.Services.qCt5().mCnH(data);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace KLs
         public void ohDh() {
             if (rsTK() == null)
                 return;
-            var rows = nvU.jvX.Nv3v().qCt5().fC6y().BvRB(wxDc.FxDB.bJku(116922)) as NJk.BJN[][];
+            var rows = AppRuntime.AppHost.Services.qCt5().fC6y().BvRB(wxDc.FxDB.bJku(116922)) as NJk.BJN[][];
             if (rows == null || rows.Length == 0)
                 return;
             int columnStart = csTk();
@@ -208,7 +208,7 @@ namespace KLs
         /// <summary>
         /// A header menu is shown only when oh8d is set and the header has a cell in column 0.
         /// </summary>
-        private void phDW(Vxq4.vxqL location, Ojz.nDD header) {
+        private void phDW(global::Geometry.Vector2D location, Ojz.nDD header) {
             if (this.oh8d == null)
                 return;
             GnV.JnP cell = this.msMf(header.Sy5Y(), 0);
@@ -219,7 +219,7 @@ namespace KLs
             header.Hs7a(location, this.oh8d);
         }
 
-        public override void ShowContextMenu(Vxq4.vxqL location, GnV.JnP cell) {
+        public override void ShowContextMenu(global::Geometry.Vector2D location, GnV.JnP cell) {
             // A null position means this cell gets no context menu.
             System.Nullable<oP8.sPq<int, int>> nullable = this.ehDu(cell);
             if (!nullable.HasValue)

@@ -152,7 +152,7 @@ namespace KLs
                     // Only the last path segment is kept as the stored image name.
                     var name = System.Linq.Enumerable.Last(path.Split(Path.DirectorySeparatorChar));
                     var stored = qhoT().VTj3(format.Value, name);
-                    var action = ah7V(UJo.BJY.KTLh(stored.First, stored.OTRD()), row, column, false, false, true);
+                    var action = ah7V(UJo.SearchResultEventArgs.KTLh(stored.First, stored.OTRD()), row, column, false, false, true);
                     dhb1(action);
                 }
             }
@@ -262,8 +262,8 @@ namespace KLs
             NJk.BJN previous = change.jTjJ();
             vzf.wzO page = Client.rCA5().Wm04(value.cTAz());
             bool isPage = value.Type == DataType.Page && page != null;
-            BmV.RmP format = value.aTjw();
-            bool isImage = value.Type == DataType.Image && format != BmV.RmP.isLd;
+            BmV.ImageAsset format = value.aTjw();
+            bool isImage = value.Type == DataType.Image && format != BmV.ImageAsset.isLd;
             StringLiteral literal = value.gTjt();
             bool isLiteral = value.Type == DataType.Literal && literal != null;
             // When the cell stops being a valid page, image or literal, the editor handlers

@@ -46,7 +46,7 @@ namespace KLs
                 editorText = new Quaratia.DocumentModel.Expressions.StringLiteral(dataDocument, string.Empty, default(lFX.aFp), Vhoh(), Jh7z());
             }
             w8h.B8c editor = new w8h.B8c(dialog, Client, dataDocument.Diagram, editorText.Scope, editorText.LiteralTextValue, Wh7r(), fh7A());
-            editor.KtnH((VJc.FJB)dataDocument.uCEn());
+            editor.KtnH((VJc.ProjectDocument)dataDocument.uCEn());
             editor.Ptn8(vhoU());
             dialog.bCs0(false);
             if (dialog.TCsW() == Quaratia.Platform.AxDialogResult.OK)
@@ -88,13 +88,13 @@ namespace KLs
         {
             oP8.sPq<int, int> pair = jh7R(control);
             NJk.BJN cell = qhoT().eTLs(pair.First, pair.OTRD());
-            BmV.RmP type = cell.aTjw();
+            BmV.ImageAsset type = cell.aTjw();
             // Only Image cells get a preview, and an image equal to the isLd value gets no popup.
             if (cell.Type != Quaratia.DocumentModel.DataType.Image)
             {
                 return;
             }
-            if (type == BmV.RmP.isLd)
+            if (type == BmV.ImageAsset.isLd)
             {
                 return;
             }
@@ -102,17 +102,17 @@ namespace KLs
             viewer.Bsmm(blockInvalidated: false);
             viewer.zssn(enabled: true);
             viewer.Wsmt(blockInvalidated: false);
-            cxuS.UxuM displaySize = type.Vsjp();
+            global::Quaratia.SizeD displaySize = type.Vsjp();
             // Previews larger than 256 in either direction are shown in a fixed 256 by 256 box,
             // with the viewer's block-invalidated flag set for that case only.
-            if (displaySize.UWJz(256.0))
+            if (displaySize.AnyAbove(256.0))
             {
-                viewer.Csmq(new cxuS.UxuM(256.0, 256.0));
+                viewer.Csmq(new global::Quaratia.SizeD(256.0, 256.0));
                 viewer.Bsmm(blockInvalidated: true);
             }
             viewer.csmg(type);
-            Tto.ftY image = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
-            image.Padding = new QxQd.SxQx(0.0, 0.0, 1.0, 1.0);
+            Tto.JnPProvider image = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
+            image.Padding = new global::Quaratia.RectD(0.0, 0.0, 1.0, 1.0);
             image.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             image.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             image.Content = viewer;
@@ -121,7 +121,7 @@ namespace KLs
             popup.fsxn(image);
             // The popup's vertical offset is the negative of the image height minus 2, so it opens
             // above the control rather than over it, flush with the control's right edge.
-            popup.ssxQ(new Vxq4.vxqL(control.Width, new double?(0.0 - image.Height - 2.0)));
+            popup.ssxQ(new global::Geometry.Vector2D(control.Width, new double?(0.0 - image.Height - 2.0)));
             popup.dsRp(requestFocus: true);
             host.is7x(popup);
             // Records that a preview popup is open; the hover, leave and refresh handlers below
@@ -175,7 +175,7 @@ namespace KLs
         private void Rh7a(int row, int column)
         {
             Eff.wfO pageButton = new Eff.wfO();
-            pageButton.Size = new cxuS.UxuM(-6.0, 0.0);
+            pageButton.Size = new global::Quaratia.SizeD(-6.0, 0.0);
             pageButton.EsQz(Quaratia.Platform.WindowlessControls.CustomDrawType.Page);
             pageButton.vsGA(withTextShadow: false);
             pageButton.BsG8(readOnly: false);
@@ -193,9 +193,9 @@ namespace KLs
             colorButton.LsdM(Gh7O);
         }
 
-        private Eff.wfO Ah7g(int row, int column, ox7b.Jx7R kind)
+        private Eff.wfO Ah7g(int row, int column, ox7b.IImage kind)
         {
-            Eff.wfO button = new Eff.wfO(kind, new cxuS.UxuM(-6.0, 0.0), false, false, null);
+            Eff.wfO button = new Eff.wfO(kind, new global::Quaratia.SizeD(-6.0, 0.0), false, false, null);
             button.vsGA(withTextShadow: false);
             button.BsG8(readOnly: false);
             UsMc(row, column, button);
@@ -363,7 +363,7 @@ namespace KLs
                 // of plain text.
                 if (fh8T.Contains(i))
                 {
-                    qhoT().yTLW(target.Row, i, UJo.BJY.OTLM(new Quaratia.DocumentModel.Expressions.StringLiteral(qhoT().Vmsi(), string.Empty, default(lFX.aFp), Vhoh(), Jh7z())), notify, saveUndo);
+                    qhoT().yTLW(target.Row, i, UJo.SearchResultEventArgs.OTLM(new Quaratia.DocumentModel.Expressions.StringLiteral(qhoT().Vmsi(), string.Empty, default(lFX.aFp), Vhoh(), Jh7z())), notify, saveUndo);
                     Oh7x(target.Row, i);
                 }
             }

@@ -233,7 +233,7 @@ namespace KLs
 		{
 			if (!this.fh8T.Contains(column))
 			{
-				return this.ah7V(UJo.BJY.mTLw(text), row, column, false, false, true);
+				return this.ah7V(UJo.SearchResultEventArgs.mTLw(text), row, column, false, false, true);
 			}
 			NJk.BJN current = this.Vhoh().eTLs(row, column);
 			Quaratia.DocumentModel.Expressions.StringLiteral stringLiteral = current.gTjt();
@@ -246,17 +246,17 @@ namespace KLs
 			{
 				scope = stringLiteral.Scope;
 			}
-			return this.ah7V(UJo.BJY.OTLM(new Quaratia.DocumentModel.Expressions.StringLiteral(this.Vhoh().Vmsi(), text, scope, this.Vhoh(), this.Jh7z())), row, column, false, false, true);
+			return this.ah7V(UJo.SearchResultEventArgs.OTLM(new Quaratia.DocumentModel.Expressions.StringLiteral(this.Vhoh().Vmsi(), text, scope, this.Vhoh(), this.Jh7z())), row, column, false, false, true);
 		}
 
 		private gcD.wce Oh7H(Guid pageId, int row, int column)
 		{
-			return this.ah7V(UJo.BJY.uTLt(pageId), row, column, false, false, true);
+			return this.ah7V(UJo.SearchResultEventArgs.uTLt(pageId), row, column, false, false, true);
 		}
 
 		private gcD.wce rh7F(Quaratia.DocumentModel.Expressions.StringLiteral literal, int row, int column)
 		{
-			return this.ah7V(UJo.BJY.OTLM(literal), row, column, false, false, true);
+			return this.ah7V(UJo.SearchResultEventArgs.OTLM(literal), row, column, false, false, true);
 		}
 
 		/// <summary>
@@ -319,9 +319,9 @@ namespace KLs
 					string message;
 					// The name is passed by ref and may come back adjusted; the adjusted text is
 					// what gets stored.
-					if (!UJo.BJY.ColumnName(ref text, names, out message))
+					if (!UJo.SearchResultEventArgs.ColumnName(ref text, names, out message))
 					{
-						if (nvU.jvX.uvkz(message))
+						if (AppRuntime.AppHost.WarnResourceMissingQuestion(message))
 						{
 							this.CsTx(true);
 						}
@@ -377,7 +377,7 @@ namespace KLs
 				{
 					return null;
 				}
-				BmV.RmP image = this.qhoT().qTjQ(imageName);
+				BmV.ImageAsset image = this.qhoT().qTjQ(imageName);
 				// An unknown image name leaves the value as plain text rather than an empty image.
 				if (!image.IsEmpty())
 				{
@@ -420,7 +420,7 @@ namespace KLs
 			options.MvZB(false);
 			options.State = state;
 			options.Text = "";
-			norratra.HtN.PvcR(graphics, options, this.Font, false, false, default(QxQd.SxQx));
+			norratra.HtN.PvcR(graphics, options, this.Font, false, false, default(global::Quaratia.RectD));
 		}
 
 		protected override GnV.JnP cC4O(double size, int index)
@@ -594,7 +594,7 @@ namespace KLs
 			private EventHandler handler;
 		}
 
-		public partial class nDD : V0H.H0d
+		public partial class nDD : V0H.TextLabel
 		{
 			private Ojz my5n()
 			{

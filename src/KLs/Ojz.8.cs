@@ -4,7 +4,7 @@ namespace KLs
 {
 	public partial class Ojz : G0o.j0F<E0c.G0B>
 	{
-		public partial class nDD : V0H.H0d
+		public partial class nDD : V0H.TextLabel
 		{
 			public override void QCMc(QvZ.Sv4 a)
 			{

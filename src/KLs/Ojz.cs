@@ -2,10 +2,10 @@ using System;
 using System.Linq;
 using Quaratia.Platform;
 using Panel = pjm.ajw;
-using Host = nvU.jvX;
+using Host = AppRuntime.AppHost;
 using Properties = wxDc.FxDB;
 using Linq = System.Linq.Enumerable;
-using Vector = Vxq4.vxqL;
+using Vector = global::Geometry.Vector2D;
 using Rect = gxqi.Qxqy;
 
 namespace KLs {
@@ -22,7 +22,7 @@ namespace KLs {
             Hsyk().qsgy();
 
             if (nh84 == null) {
-                nh84 = Host.nvkn(100d, true, OnAutoScrollTick, Properties.bJku(116876), false);
+                nh84 = Host.TimeoutInvoke(100d, true, OnAutoScrollTick, Properties.bJku(116876), false);
             }
 
             nh84.Start();

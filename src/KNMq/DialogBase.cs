@@ -1,6 +1,6 @@
 using Quaratia.Platform;
 using KOa;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 
 namespace KNMq
 {
@@ -27,7 +27,7 @@ namespace KNMq
         /// </summary>
         public virtual pA5n GetKind()
         {
-            return pA5n.RA4K;
+            return pA5n.Empty;
         }
 
         public virtual void SetKind(pA5n value)

@@ -15,7 +15,7 @@ namespace KNk
     {
         private jcQ.vcA csvConfig;
 
-        public bool Generate(Icq.Vc7 config, qoX.Dop file)
+        public bool Generate(Icq.SpecSettings config, qoX.Dop file)
         {
             csvConfig = config as jcQ.vcA;
             if (csvConfig == null)
@@ -35,7 +35,7 @@ namespace KNk
                 }
                 catch 
                 {
-                    nvU.jvX.Sv3w(hVv.VV2.IT1i(wxDc.FxDB.bJku(261914), csvConfig.m0n5()), null);
+                    AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(261914), csvConfig.m0n5()), null);
                     return false;
                 }
             }
@@ -50,7 +50,7 @@ namespace KNk
                 }
                 catch
                 {
-                    nvU.jvX.Sv3w(hVv.VV2.IT1i(wxDc.FxDB.bJku(261914), csvConfig.a0Uk()), null);
+                    AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(261914), csvConfig.a0Uk()), null);
                     return false;
                 }
             }
@@ -71,17 +71,17 @@ namespace KNk
             }
             catch
             {
-                nvU.jvX.Nv3v().dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(262150)), hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Error);
+                AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(262150)), hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Error);
             }
             try
             {
                 if (csvConfig.X0nV())
                 {
-                    nvU.jvX.Nv3v().dClV(csvConfig.m0n5());
+                    AppRuntime.AppHost.Services.dClV(csvConfig.m0n5());
                 }
                 if (csvConfig.l0Ui())
                 {
-                    nvU.jvX.Nv3v().dClV(csvConfig.a0Uk());
+                    AppRuntime.AppHost.Services.dClV(csvConfig.a0Uk());
                 }
             }
             catch {}
@@ -108,7 +108,7 @@ namespace KNk
             {
                 // Each item is loaded in its own scope and its loaded object is released before
                 // the next, so a large document is never held in memory all at once.
-                using (nvU.jvX.Nv3v().pClX(GCLevel.Normal))
+                using (AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
                 {
                     var package = csvConfig.uCEn().Wm04(item.PackageId);
                     // An item whose content cannot be loaded still gets a row, with its content
@@ -134,7 +134,7 @@ namespace KNk
             rowNumber = 1;
             foreach (oBS.QBM item in masters)
             {
-                using (nvU.jvX.Nv3v().pClX(GCLevel.Normal))
+                using (AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
                 {
                     var package = csvConfig.uCEn().Wm04(item.PackageId);
                     if (item.D0Hr() == null)
@@ -270,7 +270,7 @@ namespace KNk
 
             foreach (oBS.QBM pageItem in new SBe.qBK(file, pageIds))
             {
-                using (nvU.jvX.Nv3v().pClX(GCLevel.Normal))
+                using (AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
                 {
                     if (pageItem.D0Hr() != null)
                     {
@@ -283,7 +283,7 @@ namespace KNk
             }
             foreach (oBS.QBM masterItem in new SBe.qBK(file, masterIds))
             {
-                using (nvU.jvX.Nv3v().pClX(GCLevel.Normal))
+                using (AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
                 {
                     if (masterItem.D0Hr() != null)
                     {

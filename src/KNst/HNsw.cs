@@ -29,7 +29,7 @@ using System.Collections.Generic;
 
 namespace KNst
 {
-    public class HNsw : fUWM, ONjl, WNjk
+    public class HNsw : GridDefinition, ONjl, WNjk
     {
         PUQK nameTextBox;
         yUdP locationLabel;
@@ -37,12 +37,12 @@ namespace KNst
         zOIq noteToggle;
         bUoe noteTextBox;
         string workspaceName;
-        readonly UIyU locationClickHandlers;
+        readonly SimpleWeakEvent locationClickHandlers;
 
         public HNsw()
         {
             dLvA.DLvO.MTTr();
-            locationClickHandlers = new UIyU();
+            locationClickHandlers = new SimpleWeakEvent();
 
             KO99(CNUY.lNUB.hNUR);
 
@@ -60,8 +60,8 @@ namespace KNst
         void BuildLayout()
         {
             // One entry per row: the fourth row has a different sizing mode from the others.
-            bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.PUWI, OU0J.VUWy });
-            iUWR(new OU0J[] { OU0J.PUWI });
+            bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.PUWI, GridSize.VUWy });
+            iUWR(new GridSize[] { GridSize.PUWI });
 
             var nameSection = new wOMe(true, 6.0, true, default(IEnumerable<YOFg>));
 
@@ -112,7 +112,7 @@ namespace KNst
             var passwordSection = new wOMe(true, 0.0, true, default(IEnumerable<YOFg>));
             {
                 passwordSection.IOM4(5.0);
-                passwordSection.KO99(new OAW4(0.0, 15.0, 0.0, 0.0));
+                passwordSection.KO99(new BoundingBox(0.0, 15.0, 0.0, 0.0));
             }
 
             var text3 = new yUdP("",
@@ -142,7 +142,7 @@ namespace KNst
                 true);
             {
                 text4.Text = sIVi.UIVh(ELQe.ULf1(145330));
-                text4.KO99(new OAW4(0.0, 15.0, 0.0, 0.0));
+                text4.KO99(new BoundingBox(0.0, 15.0, 0.0, 0.0));
             }
 
             var noteLabel = text4;
@@ -153,7 +153,7 @@ namespace KNst
                 content3.Font = yUir.Current.TUYB();
                 content3.EO9n(80.0);
                 content3.eOsH(Quaratia.Platform.BorderStyle.FixedSingle);
-                content3.KO99(new OAW4(0.0, 5.0, 0.0, 0.0));
+                content3.KO99(new BoundingBox(0.0, 5.0, 0.0, 0.0));
             }
 
             noteTextBox = content3;
@@ -172,7 +172,7 @@ namespace KNst
             noteToggle.GOLJ(OnNoteToggled);
 
             var realinspector = new oUEl(LayoutAlignment.Fit,
-                       LayoutAlignment.Fit, default(OAW4))
+                       LayoutAlignment.Fit, default(BoundingBox))
             {
                 VerticalAlignment = LayoutAlignment.Fit,
                 HorizontalAlignment = LayoutAlignment.Near,
@@ -180,7 +180,7 @@ namespace KNst
             };
 
             {
-                realinspector.KO99(new OAW4(0.0, 10.0, 0.0, 0.0));
+                realinspector.KO99(new BoundingBox(0.0, 10.0, 0.0, 0.0));
             }
 
             vOFS(realinspector, true);
@@ -190,7 +190,7 @@ namespace KNst
         {
             // Click handlers are kept in a separate list so outside callers can subscribe and
             // unsubscribe through bNsD and hNsC without reaching the label itself.
-            locationClickHandlers.vIyi(sender, e);
+            locationClickHandlers.Raise(sender, e);
         }
 
         void UpdateLocationToolTip(object sender, EventArgs e)
@@ -259,7 +259,7 @@ namespace KNst
                     return;
                 }
 
-                text = text.Substring(NVXT.OVXC(text, ELQe.ULf1(28650), 0, StringComparison.Ordinal));
+                text = text.Substring(StringExtensions.OVXC(text, ELQe.ULf1(28650), 0, StringComparison.Ordinal));
 
                 // The width is measured with the prefix included, because that is the string that
                 // will actually be shown.
@@ -308,7 +308,7 @@ namespace KNst
         /// state a brush from the current theme takes its place. SelectNoteFill does the same for
         /// the fill.
         /// </summary>
-        private bABM SelectNoteBrush(bABM brush)
+        private BrushBase SelectNoteBrush(BrushBase brush)
         {
             return noteToggle.dOyz() ? brush : gUig.yUir.zUBD().qL4B().pABp();
         }

@@ -17,12 +17,12 @@ namespace KOUv
     /// Row of toggle buttons with shared size, optional one-at-a-time selection, and arrow and
     /// Space keyboard handling.
     /// </summary>
-    public class ButtonGroup<TButton> : OUWH<TButton> where TButton : zOIq
+    public class ButtonGroup<TButton> : GridLayoutPanel<TButton> where TButton : zOIq
     {
         private readonly bool autoSizeButtons;
         private readonly double minButtonWidth;
         private List<TButton> buttons;
-        private readonly UIyU selectionChanged;
+        private readonly SimpleWeakEvent selectionChanged;
         public bool ExclusiveSelection;
         private zOIq selectedButton;
         private int focusedIndex;
@@ -41,12 +41,12 @@ namespace KOUv
         public ButtonGroup(IEnumerable<TButton> buttons, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular,  bool exclusiveSelection = false, bool autoSizeButtons = true, double minButtonWidth = double.MinValue, double spacing = 0) : base()
         {
             this.buttons = new List<TButton>();
-            this.selectionChanged = new UIyU();
+            this.selectionChanged = new SimpleWeakEvent();
             this.styleKey = lLQ0.ELQe.ULf1(404984);
             this.minButtonWidth = minButtonWidth;
             this.autoSizeButtons = autoSizeButtons;
             // Sets an initial size entry for the panel before any buttons are added.
-            this.bUWD(new OU0J[]{OU0J.VUWy});
+            this.bUWD(new GridSize[]{GridSize.VUWy});
             this.PUWJ(spacing);
             // The context and size must be set before Buttons, because the ButtonSize setter walks
             // the current button list, which is still empty at this point.
@@ -94,12 +94,12 @@ namespace KOUv
                         return;
                     }
                     List<TButton> list = eVaz.mVap.lVD1<TButton>(value);
-                    List<OU0J> sizes = new List<OU0J>();
+                    List<GridSize> sizes = new List<GridSize>();
                     for (int i = 0; i < eVaz.mVap.Count<TButton>(list); i++)
                     {
                         // Every button gets one size entry. The entry is automatic sizing, or a
                         // fixed range from MinButtonWidth up to double.MaxValue.
-                        sizes.Add(this.autoSizeButtons ? OU0J.VUWy : OU0J.GU0p(1, this.MinButtonWidth, double.MaxValue));
+                        sizes.Add(this.autoSizeButtons ? GridSize.VUWy : GridSize.Proportional(1, this.MinButtonWidth, double.MaxValue));
                     }
                     this.iUWR(sizes);
                     this.jOFZ(list);
@@ -148,7 +148,7 @@ namespace KOUv
 
         private void OnSelectionChanged(System.EventArgs e)
         {
-            this.selectionChanged.vIyi(this, e);
+            this.selectionChanged.Raise(this, e);
         }
 
         /// <summary>

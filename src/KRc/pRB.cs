@@ -43,9 +43,9 @@ namespace KRc
       // All visible text goes through this lookup by numeric key.
       string Localized(int key) => hVv.VV2.DT1g(wxDc.FxDB.bJku(key));
 
-      V0H.H0d CreateLabel(int key)
+      V0H.TextLabel CreateLabel(int key)
       {
-        V0H.H0d label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+        V0H.TextLabel label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
         label.Text = Localized(key);
         return label;
       }
@@ -54,7 +54,7 @@ namespace KRc
       {
         R02.d09 header = new R02.d09();
         header.Text = Localized(key);
-        header.SssB(new QxQd.SxQx(0d, 10d, 0d, 0d));
+        header.SssB(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
         return header;
       }
 
@@ -76,7 +76,7 @@ namespace KRc
       presetRow.Vertical = false;
       presetRow.zsCZ(5d);
 
-      V0H.H0d presetLabel = CreateLabel(172390);
+      V0H.TextLabel presetLabel = CreateLabel(172390);
 
       presetSelector = new Qf6.QfZ();
       presetSelector.ksoA(170d);
@@ -99,27 +99,27 @@ namespace KRc
       R02.d09 firstHeader = CreateHeader(151092);
       d01.H05 firstGrid = CreateGrid();
 
-      V0H.H0d firstLabel1 = CreateLabel(172582);
+      V0H.TextLabel firstLabel1 = CreateLabel(172582);
       firstInput1 = new R0q.G07(true);
-      V0H.H0d firstLabel2 = CreateLabel(172612);
+      V0H.TextLabel firstLabel2 = CreateLabel(172612);
       firstInput2 = new R0q.G07(true);
-      V0H.H0d firstLabel3 = CreateLabel(172642);
+      V0H.TextLabel firstLabel3 = CreateLabel(172642);
       firstInput3 = new R0q.G07(true);
-      V0H.H0d firstLabel4 = CreateLabel(172672);
+      V0H.TextLabel firstLabel4 = CreateLabel(172672);
       firstInput4 = new R0q.G07(true);
 
       R02.d09 secondHeader = CreateHeader(172690);
       d01.H05 secondGrid = CreateGrid();
 
-      V0H.H0d secondLabel1 = CreateLabel(172702);
+      V0H.TextLabel secondLabel1 = CreateLabel(172702);
       secondInput1 = new R0q.G07(true);
-      V0H.H0d secondLabel2 = CreateLabel(172726);
+      V0H.TextLabel secondLabel2 = CreateLabel(172726);
       secondInput2 = new R0q.G07(true);
-      V0H.H0d secondLabel3 = CreateLabel(172752);
+      V0H.TextLabel secondLabel3 = CreateLabel(172752);
       secondInput3 = new R0q.G07(true);
       // The fourth label of the second group reuses the text key of the fourth label in the first
       // group.
-      V0H.H0d secondLabel4 = CreateLabel(172672);
+      V0H.TextLabel secondLabel4 = CreateLabel(172672);
       secondInput4 = new R0q.G07(true);
 
       optionSwitch = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);

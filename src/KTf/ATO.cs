@@ -22,12 +22,12 @@ namespace KTf
             }
         }
 
-        public void UpdateDataSet(BJY val)
+        public void UpdateDataSet(SearchResultEventArgs val)
         {
             ntp7().UpdateDataSet(VylF(), val);
         }
 
-        public BJY GetDataSet()
+        public SearchResultEventArgs GetDataSet()
         {
             return ntp7().GetDataSet(VylF());
         }

@@ -17,7 +17,7 @@ public class wtO : JnP
     /// The step must divide 360 exactly so angle returns to 0, which drives the phase and colour
     /// changes.
     /// </summary>
-    private static readonly double StepDegrees = nvU.jvX.Tv3o() ? 10.0 : 5.0;
+    private static readonly double StepDegrees = AppRuntime.AppHost.Tv3o() ? 10.0 : 5.0;
 
     private static readonly List<NxAU> Colors = new()
     {
@@ -30,13 +30,13 @@ public class wtO : JnP
     /// Ticks every 5 units, and the arc is painted only once spinning.
     /// </summary>
     public wtO() => timer =
-        nvU.jvX.nvkn(5.0, true, OnTick, wxDc.FxDB.bJku(392626), false);
+        AppRuntime.AppHost.TimeoutInvoke(5.0, true, OnTick, wxDc.FxDB.bJku(392626), false);
 
     public double Radius
     {
         // One pixel is kept clear of the edge; radius 9 sets a 20 by 20 size.
         get => Height / 2.0 - 1.0;
-        set => Size = new cxuS.UxuM((value + 1.0) * 2.0, (value + 1.0) * 2.0);
+        set => Size = new global::Quaratia.SizeD((value + 1.0) * 2.0, (value + 1.0) * 2.0);
     }
 
     public void pvYt()
@@ -83,7 +83,7 @@ public class wtO : JnP
         if (secondPhase && angle == 0.0)
             end = PointOnCircle(center, Radius, angle + 269.0);
 
-        var path = new rxAc.FxAB(2.0, BoxModel.BorderBox);
+        var path = new rxAc.PathData(2.0, BoxModel.BorderBox);
         path.xmcI(new Kxq3.kxqV(start, end, center, Radius, !secondPhase));
         // At the other boundary the arc has zero length, so nothing is drawn.
         if (!secondPhase && angle == 0.0)
@@ -92,12 +92,12 @@ public class wtO : JnP
         a.tCyd(new TxA2.zxA9(Colors[colorIndex], 2.0), path);
     }
 
-    private static Vxq4.vxqL PointOnCircle(Vxq4.vxqL a, double b, double c)
+    private static global::Geometry.Vector2D PointOnCircle(global::Geometry.Vector2D a, double b, double c)
     {
         var num1 = c * (Math.PI / 180.0);
         var num2 = a.X + b * Math.Cos(num1);
         var num3 = a.Y + b * Math.Sin(num1);
-        return (Vxq4.vxqL)(num2, num3);
+        return (global::Geometry.Vector2D)(num2, num3);
     }
 
     public override void Dispose()

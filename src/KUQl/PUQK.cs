@@ -53,9 +53,9 @@ namespace KUQl
 
         private string suffix;
 
-        private pIyO.UIyU textChangedHandlers;
+        private pIyO.SimpleWeakEvent textChangedHandlers;
 
-        private lIy9.QIyF<O155.J15P> commitHandlers;
+        private lIy9.WeakEvent<O155.J15P> commitHandlers;
 
         private bool numericOnly;
 
@@ -95,7 +95,7 @@ namespace KUQl
 
         private string textColorKey = lLQ0.ELQe.ULf1(401288);
 
-        private pIyO.UIyU focusHandlers;
+        private pIyO.SimpleWeakEvent focusHandlers;
 
         public bool Error
         {
@@ -481,7 +481,7 @@ namespace KUQl
                 // Checks the whole text as it would look after typing: the part before the
                 // selection, the typed input, then the part after the selection. The pattern must
                 // therefore match full values, including partial ones in the middle of typing.
-                return pUfR().IsMatch(EVXj.NVXT.hVXD(Text, 0L, UUvg()) + a + EVXj.NVXT.oVX7(Text, System.Math.Min(UUvg() + dUvc(), Text.Length)));
+                return pUfR().IsMatch(EVXj.StringExtensions.hVXD(Text, 0L, UUvg()) + a + EVXj.StringExtensions.oVX7(Text, System.Math.Min(UUvg() + dUvc(), Text.Length)));
             }
             return true;
         }
@@ -505,11 +505,11 @@ namespace KUQl
             {
                 // For example, with text "abcdef", a=4 and the caret at 2, two characters after
                 // the caret go and the result is "abef".
-                Text = EVXj.NVXT.hVXD(text, 0L, num) + EVXj.NVXT.oVX7(text, num + num2);
+                Text = EVXj.StringExtensions.hVXD(text, 0L, num) + EVXj.StringExtensions.oVX7(text, num + num2);
             }
             else
             {
-                Text = EVXj.NVXT.hVXD(text, num - a, a);
+                Text = EVXj.StringExtensions.hVXD(text, num - a, a);
                 num = a;
             }
             Select(num);
@@ -539,7 +539,7 @@ namespace KUQl
         {
             if (textChangedHandlers == null)
             {
-                textChangedHandlers = new pIyO.UIyU();
+                textChangedHandlers = new pIyO.SimpleWeakEvent();
             }
             textChangedHandlers.Add(a, true);
         }
@@ -556,12 +556,12 @@ namespace KUQl
             {
                 using (Y1pD.T1p7.k1p2())
                 {
-                    textChangedHandlers?.vIyi(this, a);
+                    textChangedHandlers?.Raise(this, a);
                 }
             }
             else
             {
-                textChangedHandlers?.vIyi(this, a);
+                textChangedHandlers?.Raise(this, a);
             }
             COF6(false, false);
         }
@@ -633,7 +633,7 @@ namespace KUQl
         {
             if (commitHandlers == null)
             {
-                commitHandlers = new lIy9.QIyF<O155.J15P>();
+                commitHandlers = new lIy9.WeakEvent<O155.J15P>();
             }
             commitHandlers.Add(a, true);
         }
@@ -651,7 +651,7 @@ namespace KUQl
         {
             O155.J15P j15P = new O155.J15P(false);
 
-            commitHandlers?.vIyi(this, j15P);
+            commitHandlers?.Raise(this, j15P);
             if (!j15P.q154() && vUfz())
             {
                 j15P.d158(NormalizeNumber());
@@ -711,7 +711,7 @@ namespace KUQl
                 base.Font = value;
                 // GUn0 is the height of two measured lines plus one. It is used as the default
                 // text height when not fitting to content.
-                lMNp.XMN2 textSize = XOFN.YOFg.bOFb("X\nX", Font ?? B12G.C123.v128().iUY9(), 10000d, true);
+                global::Geometry.Size2D textSize = XOFN.YOFg.bOFb("X\nX", Font ?? B12G.C123.v128().iUY9(), 10000d, true);
                 GUn0 = textSize.Height + 1d;
             }
         }
@@ -887,7 +887,7 @@ namespace KUQl
             }
             if (!string.IsNullOrEmpty(lUfn()) && AttributedString.IsEmpty())
             {
-                gMc8.QMc4 qMc = gUig.yUir.zUBD().TextBoxHintColor.PAB2();
+                global::QuaratiaRP.QMc4 qMc = gUig.yUir.zUBD().TextBoxHintColor.PAB2();
                 string text = lUfn();
                 qAoa.nAol font = Font;
                 Quaratia.Platform.AxStringAlignment horizontalAlignment = HorizontalAlignment;
@@ -899,7 +899,7 @@ namespace KUQl
             }
             if (!editing)
             {
-                using (eAZd.PAZt.iAZm(a, default(xAPw.dAPE), tUvL(), double.NaN))
+                using (eAZd.PAZt.iAZm(a, default(global::Quaratia.Geometry.Vector2D), tUvL(), double.NaN))
                 {
                     B12G.C123.g12o(richText, Quaratia.Platform.RichTextServices.LineHeightOptions.Default).BLk5(a, cUnc.GO90(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
                 }
@@ -924,7 +924,7 @@ namespace KUQl
                     // near an edge still lands on a position inside the text.
                     double maxX = Width - EUvG() - qLKn() - 1d;
                     double maxY = Height - top - gUvt() - 2d;
-                    xAPw.dAPE location = a.Location;
+                    global::Quaratia.Geometry.Vector2D location = a.Location;
                     // Shifts the click point into the inner editor's coordinates, measured from
                     // its left padding and top offset.
                     location.X -= EUvG();
@@ -1075,10 +1075,10 @@ namespace KUQl
             // eUne is also read when a click is mapped to a caret position, so this step must run
             // before that mapping.
             eUne = Height - a - gUvt();
-            xAPw.dAPE location = new xAPw.dAPE(EUvG(), eUne);
+            global::Quaratia.Geometry.Vector2D location = new global::Quaratia.Geometry.Vector2D(EUvG(), eUne);
             if (AutoFitHeight && (location.Y < 0.0 || location.Y > gUvt() + 5.0))
             {
-                location = new xAPw.dAPE(location.X, gUvt());
+                location = new global::Quaratia.Geometry.Vector2D(location.X, gUvt());
             }
             cUnc.Location = location;
             JUfx(a);
@@ -1090,17 +1090,17 @@ namespace KUQl
         /// </summary>
         public void JUfx(double a)
         {
-            lMNp.XMN2 size;
+            global::Geometry.Size2D size;
             if (pUfW() != null)
             {
-                size = new lMNp.XMN2(Width - EUvG() - qLKn() - pUfW().Width - 2d, a);
+                size = new global::Geometry.Size2D(Width - EUvG() - qLKn() - pUfW().Width - 2d, a);
                 cUnc.BO9L(size);
                 cUnc.Size = size;
-                pUfW().Location = new xAPw.dAPE(Width - pUfW().Width - 2d, pUfW().Location.Y);
+                pUfW().Location = new global::Quaratia.Geometry.Vector2D(Width - pUfW().Width - 2d, pUfW().Location.Y);
             }
             else
             {
-                size = new lMNp.XMN2(Width - EUvG() - qLKn(), a);
+                size = new global::Geometry.Size2D(Width - EUvG() - qLKn(), a);
                 cUnc.BO9L(size);
                 cUnc.Size = size;
             }
@@ -1108,7 +1108,7 @@ namespace KUQl
 
         public void NUfr(string a)
         {
-            lMNp.XMN2 size = XOFN.YOFg.bOFb(a, Font, 10000d, true);
+            global::Geometry.Size2D size = XOFN.YOFg.bOFb(a, Font, 10000d, true);
             RO9Q(size.Width + EUvG() + qLKn());
         }
 
@@ -1133,12 +1133,12 @@ namespace KUQl
                 }
                 // The last argument is true only when not editing, so the measuring differs
                 // between display and the live editor.
-                lMNp.XMN2 size = XOFN.YOFg.bOFb(Text, Font, cUnc.Width, !editing);
+                global::Geometry.Size2D size = XOFN.YOFg.bOFb(Text, Font, cUnc.Width, !editing);
                 ApplyHeight(size.Height + 1d);
                 PositionInner(size.Height + 1d);
                 return;
             }
-            lMNp.XMN2 textSize;
+            global::Geometry.Size2D textSize;
             // When the test on the information object passes and the rich text is empty, a fixed
             // 16-unit line height is used instead of measuring. Subtracting one cancels the +1
             // added below, so the applied text height comes out as 16.
@@ -1148,7 +1148,7 @@ namespace KUQl
             }
             else
             {
-                textSize = new lMNp.XMN2(0d, 16d) - 1d;
+                textSize = new global::Geometry.Size2D(0d, 16d) - 1d;
             }
             // A positive minimum text height is a floor, and zero or less turns it off. The
             // constructor sets -1, so there is no floor by default.
@@ -1317,7 +1317,7 @@ namespace KUQl
         {
             if (focusHandlers == null)
             {
-                focusHandlers = new pIyO.UIyU();
+                focusHandlers = new pIyO.SimpleWeakEvent();
             }
             focusHandlers.Add(a, true);
         }
@@ -1330,10 +1330,10 @@ namespace KUQl
         private void OnEditorFocus(object a, System.EventArgs b)
         {
             COF6(false, false);
-            focusHandlers?.vIyi(this, System.EventArgs.Empty);
+            focusHandlers?.Raise(this, System.EventArgs.Empty);
         }
 
-        public QA5e.pA5n DUv6()
+        public global::Geometry.Rect DUv6()
         {
             return ((oU7I.AU7V)kUnV).iLzK();
         }

@@ -9,7 +9,7 @@ namespace Kb7
 	public class ebQ : H4h.k4c
 	{
 		//Instance fields
-		private V0H.H0d captionLabel;
+		private V0H.TextLabel captionLabel;
 
 		private Htz.utm optionCheckBox;
 
@@ -18,7 +18,7 @@ namespace Kb7
 			VnM.jni row = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			row.zsCZ(20d);
 
-			this.captionLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			this.captionLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
 			Htz.utm checkBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			checkBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(177384));
@@ -48,12 +48,12 @@ namespace Kb7
 		/// </summary>
 		public bool XMQR()
 		{
-			return !ets.Rvz.UvFS();
+			return !ets.AppSettings.UvFS();
 		}
 
 		public void hMQx(bool value)
 		{
-			ets.Rvz.xvFn(!value);
+			ets.AppSettings.xvFn(!value);
 		}
 	}
 }

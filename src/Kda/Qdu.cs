@@ -1,4 +1,4 @@
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 
 namespace Kda
 {
@@ -39,12 +39,12 @@ namespace Kda
 			}
 		}
 
-		public bool IsEmpty => _value.XWuq();
+		public bool IsEmpty => _value.IsEmpty();
 
 		/// <summary>
 		/// Built anew on each access from the underlying empty size.
 		/// </summary>
-		public static Qdu Empty => FromValue(UxuM.gWu3);
+		public static Qdu Empty => FromValue(UxuM.Zero);
 
 		public override string ToString()
 		{

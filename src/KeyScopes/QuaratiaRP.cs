@@ -259,7 +259,7 @@ namespace Overrides
         /// <summary>
         /// overrideId is not used; the current layer's map is always the one visited.
         /// </summary>
-        public void ForEachValue(int overrideId, ugr.Og1<T> action)
+        public void ForEachValue(int overrideId, ugr.Callback<T> action)
         {
             if (!Overridden)
             {
@@ -319,7 +319,7 @@ namespace Disposables
             this.inner = inner;
         }
 
-        public static DisposableAction Guard(ugr.Og1<bool> guard, bool skip = false)
+        public static DisposableAction Guard(ugr.Callback<bool> guard, bool skip = false)
         {
             if (skip)
             {
@@ -332,7 +332,7 @@ namespace Disposables
         /// <summary>
         /// The inverse of Guard: block(false) now, block(true) on dispose.
         /// </summary>
-        public static DisposableAction Block(ugr.Og1<bool> block, bool condition)
+        public static DisposableAction Block(ugr.Callback<bool> block, bool condition)
         {
             if (!condition)
             {
@@ -346,7 +346,7 @@ namespace Disposables
         /// Returns null and calls set zero times when the values are the same reference or equal by
         /// Equals. A null old value with a non-null new one still swaps.
         /// </summary>
-        public static DisposableAction Swap<T>(ugr.Og1<T> set, T oldValue, T newValue)
+        public static DisposableAction Swap<T>(ugr.Callback<T> set, T oldValue, T newValue)
         {
             if ((object)oldValue == (object)newValue)
             {

@@ -20,7 +20,7 @@ namespace Km9
 
 		private Q9a reference;
 
-		private nCn panel;
+		private RadioButtonSet panel;
 
 		private HO2 presetOption;
 
@@ -40,7 +40,7 @@ namespace Km9
 
 		private void InitializeControls()
 		{
-			panel = new nCn();
+			panel = new RadioButtonSet();
 			presetOption = new HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(184384)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			valueEditor = rMT.uMv.pGko("", out valueTextBox, out valuePopup, double.MaxValue);
 			valueTextBox.uq8N(new EventHandler(OnValueTextChanged));

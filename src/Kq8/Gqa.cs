@@ -11,7 +11,7 @@ namespace Kq8
 
 		private yq7.sqQ editControl;
 
-		private tQX.VQp selectedNode;
+		private tQX.ElementBase selectedNode;
 
 		private wqu.Eqq GetNodeModel()
 		{
@@ -36,7 +36,7 @@ namespace Kq8
 			return GetDiagram().GtuX();
 		}
 		
-		public Gqa(tQX.VQp a)
+		public Gqa(tQX.ElementBase a)
 		    : base(a)
 		{
 			wqu.Eqq annotationDiagramNodeModel = (wqu.Eqq)a;
@@ -66,7 +66,7 @@ namespace Kq8
 		private void OnPositionTextEntered(object a, UvM.vvi b)
 		{
 			string text = b.Text;
-			iFk.KFN parentNode = null;
+			iFk.TreeMapNode parentNode = null;
 			int position = 0;
 			// The last backtick splits the parent label from the number, so a parent label that
 			// contains backticks still resolves. Text with no backtick is a plain position under
@@ -100,7 +100,7 @@ namespace Kq8
 					return;
 				}
 			}
-			iFk.KFN nodeParts = GetNodeModel().ltDO();
+			iFk.TreeMapNode nodeParts = GetNodeModel().ltDO();
 			bool flag4 = parentNode == null;
 			if (flag4)
 			{
@@ -126,9 +126,9 @@ namespace Kq8
 			{
 				position += 1;
 			}
-			xEr.REI treeEditArgs = GetDiagram().ctD5(TreeEditType.MoveNode, GetNodeModel().ltDO());
-			treeEditArgs.Ev0P(parentNode);
-			treeEditArgs.Cv0G(position);
+			xEr.TreeEdit treeEditArgs = GetDiagram().ctD5(TreeEditType.MoveNode, GetNodeModel().ltDO());
+			treeEditArgs.TargetParent = parentNode;
+			treeEditArgs.InsertIndex = position;
 			GetDiagram().BCRM(treeEditArgs);
 		}
 
@@ -186,7 +186,7 @@ namespace Kq8
 				selectedNode = GetDiagram().XCDP()[0];
 				GetDiagram().X96(false);
 				double width = Host.SCGZ().Width > Width ? Host.SCGZ().Width : Width;
-				Vxq4.vxqL location = Qso1();
+				global::Geometry.Vector2D location = Qso1();
 				double y = location.Y;
 				// Scrolls to a band from the control's top that is 150 units taller than the
 				// control, and as wide as the wider of host and control.
@@ -222,7 +222,7 @@ namespace Kq8
 		{
 			// The 1-based rank of this entry among the uncommitted entries is added to the
 			// existing child count. Two new entries under a parent with 3 children read #4 and #5.
-			int num = Wgh.zgc.GT4Z<tQX.VQp>(Wgh.zgc.bTuF<tQX.VQp>(GetDiagram().dHU(), node => ((Ou9.euE)node).KtDu()), Aes()) + 1;
+			int num = Wgh.zgc.GT4Z<tQX.ElementBase>(Wgh.zgc.bTuF<tQX.ElementBase>(GetDiagram().dHU(), node => ((Ou9.euE)node).KtDu()), Aes()) + 1;
 			bool flag = GetNodeModel().DCPw() != null;
 			if (flag)
 			{
@@ -307,7 +307,7 @@ namespace Kq8
 			return editControl?.ctBy(a);
 		}
 
-		internal override void VCRx(Vxq4.vxqL a)
+		internal override void VCRx(global::Geometry.Vector2D a)
 		{
 			fQd.wQx.u9z();
 			GetDiagram().NFg(Aes());
@@ -324,7 +324,7 @@ namespace Kq8
 			return GetDiagram().xCR9(Aes());
 		}
 
-		public override void KCRy(Vxq4.vxqL a)
+		public override void KCRy(global::Geometry.Vector2D a)
 		{
 			GetDiagram().NFg(Aes());
 			bool flag = GetDiagram().XHz();

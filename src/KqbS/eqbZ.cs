@@ -1,12 +1,12 @@
 namespace KqbS
 {
     using hqiW;
-    using QA5e;
+    using pA5n = global::Geometry.Rect;
     using dLvA;
     using gUig;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using pIyO;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
     using YqMn;
     using System;
     using tVuE;
@@ -34,7 +34,7 @@ namespace KqbS
 
         private double currentValue;
 
-        private readonly UIyU valueChangedHandlers;
+        private readonly SimpleWeakEvent valueChangedHandlers;
 
         private bool isDragging;
 
@@ -47,7 +47,7 @@ namespace KqbS
         public eqbZ(yqi0 target)
         {
             DLvO.MTTr();
-            this.valueChangedHandlers = new UIyU();
+            this.valueChangedHandlers = new SimpleWeakEvent();
             
             Target = target;
         }
@@ -176,7 +176,7 @@ namespace KqbS
         
         private void OnValueChanged(EventArgs e)
         {
-            this.valueChangedHandlers.vIyi(this, e);
+            this.valueChangedHandlers.Raise(this, e);
         }
         
         private pA5n GetThumbBounds()
@@ -205,9 +205,9 @@ namespace KqbS
             return new dAPE(this.trackBounds.X, this.trackBounds.Y + offset);
         }
         
-        private XMN2 GetThumbSize()
+        private Size2D GetThumbSize()
         {
-            XMN2 size = this.trackBounds.Size;
+            Size2D size = this.trackBounds.Size;
             
             double length;
             
@@ -233,10 +233,10 @@ namespace KqbS
             
             if (IsHorizontal())
             {
-                return new XMN2(thumbLength, size.Height);
+                return new Size2D(thumbLength, size.Height);
             }
             
-            return new XMN2(size.Width, thumbLength);
+            return new Size2D(size.Width, thumbLength);
         }
         
         private dAPE ToLocal(dAPE point)
@@ -361,17 +361,17 @@ namespace KqbS
                 shift = new dAPE(0.0, growth);
             }
             
-            XMN2 size = bounds.Size;
+            Size2D size = bounds.Size;
             
-            XMN2 extra;
+            Size2D extra;
             
             if (!IsHorizontal())
             {
-                extra = new XMN2(growth, 0.0);
+                extra = new Size2D(growth, 0.0);
             }
             else
             {
-                extra = new XMN2(0.0, growth);
+                extra = new Size2D(0.0, growth);
             }
             
             return new pA5n(location - shift, size + extra);

@@ -40,9 +40,9 @@ namespace KrTS
 			MainForm = mainForm;
 			MainMenu = new MenuStrip();
 			MainForm.MainMenuStrip = MainMenu;
-			MainMenu.Renderer = new rrTx.srTb(this);
+			MainMenu.Renderer = new rrTx.ThemeMenuRenderer(this);
 			ContextMenu = new ContextMenuStrip();
-			ContextMenu.Renderer = new rrTx.srTb(this);
+			ContextMenu.Renderer = new rrTx.ThemeMenuRenderer(this);
 			MainForm.ContextMenuStrip = ContextMenu;
 			ContextMenu.Closed += OnContextMenuClosed;
 			ContextMenu.Opened += OnContextMenuOpened;
@@ -62,7 +62,7 @@ namespace KrTS
 		}
 
 		// Add a top level menu and its children to the main menu
-		public void BFHD(erkJ.Frko menu)
+		public void BFHD(erkJ.MenuItem menu)
 		{
 			// Menus for which UcQ1 is false are never added, and no handlers are attached to them.
 			if (!menu.UcQ1())
@@ -184,7 +184,7 @@ namespace KrTS
 			// order 3 goes after both 3s.
 			for (int index = 0; index < MainMenu.Items.Count; index++)
 			{
-				if (((erkJ.Frko)MainMenu.Items[index].Tag).YcQR() > order)
+				if (((erkJ.MenuItem)MainMenu.Items[index].Tag).YcQR() > order)
 				{
 					MainMenu.Items.Insert(index, formsItem);
 					return;
@@ -444,7 +444,7 @@ namespace KrTS
 				return;
 			}
 			Hrkw.crkW shortcut = (Hrkw.crkW)s;
-			Keys keys2 = (Keys)Dix.Cib.H2UI(shortcut.Key);
+			Keys keys2 = (Keys)Dix.KeyExtensions.H2UI(shortcut.Key);
 			Keys keys = (keys2 | shortcut.Bco0());
 			((ToolStripMenuItem)t).ShortcutKeys = keys;
 			((ToolStripMenuItem)t).ShortcutKeyDisplayString = B7o.O78.tqy7().CFAm(shortcut);
@@ -636,9 +636,9 @@ namespace KrTS
 			return itemStore.acQb().Visible;
 		}
 
-		private void OnMenuTypeChanged(object sender, Trku.Urk6 e)
+		private void OnMenuTypeChanged(object sender, Trku.MenuItemClickedEventArgs e)
 		{
-			MergeItemTypeRecursive((urkG.hrkq)sender, e.tcQ5());
+			MergeItemTypeRecursive((urkG.hrkq)sender, e.MenuItem());
 		}
 
 		// Remove the merged item's FormsItems from the source's drop downs
@@ -677,10 +677,10 @@ namespace KrTS
 			formsItem.ToolTipText = itemStore.Hint;
 		}
 
-		private void OnMenuItemsChanged(object sender, Trku.Urk6 e)
+		private void OnMenuItemsChanged(object sender, Trku.MenuItemClickedEventArgs e)
 		{
 			// The new child is added under the last item registered for the sender.
-			AddChildMenuItems(new urkG.hrkq[] { e.tcQ5() }, FHt.jHD.Q2eO<ToolStripMenuItem>(sectionMenuItem[(urkG.hrkq)sender]));
+			AddChildMenuItems(new urkG.hrkq[] { e.MenuItem() }, FHt.jHD.Q2eO<ToolStripMenuItem>(sectionMenuItem[(urkG.hrkq)sender]));
 		}
 
 		// A menu model belongs to a context menu when its root is one

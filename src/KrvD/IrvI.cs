@@ -193,19 +193,19 @@ namespace KrvD
             }
             string text = "";
             AxKeys key = mc.XcKr();
-            if (Cib.d2mD(key))
+            if (KeyExtensions.d2mD(key))
             {
                 text = text + xraI.qESJ(559010);
             }
-            if (Cib.a2mH(key))
+            if (KeyExtensions.a2mH(key))
             {
                 text = text + xraI.qESJ(559024);
             }
-            if (Cib.l2mv(key))
+            if (KeyExtensions.l2mv(key))
             {
                 text = text + xraI.qESJ(559040);
             }
-            return text + aUs.Description(Cib.b2Ug(key));
+            return text + aUs.Description(KeyExtensions.b2Ug(key));
         }
 
         public string ConditionKey

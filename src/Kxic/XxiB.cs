@@ -59,14 +59,14 @@ public partial class XxiB : Wxio.qxiY
     return string.Empty;
   }
 
-  public bool YBL5(QxD5.NxDg size)
+  public bool YBL5(QxD5.Size2 size)
   {
     return UBLe(ref size);
   }
 
-  public bool UBLe(ref QxD5.NxDg size)
+  public bool UBLe(ref QxD5.Size2 size)
   {
-    return ABLc(size.OJPw, size.eJPt);
+    return ABLc(size.Width, size.Height);
   }
 
   public bool ABLc(int width, int height)
@@ -162,25 +162,25 @@ public partial class XxiB : Wxio.qxiY
     return rect;
   }
 
-  public QxD5.NxDg eBzw()
+  public QxD5.Size2 eBzw()
   {
     NxDD.OxDe rect;
-    QxD5.NxDg size;
+    QxD5.Size2 size;
     RBLL(out rect);
-    size = default(QxD5.NxDg);
-    size.OJPw = rect.Width;
-    size.eJPt = rect.Height;
+    size = default(QxD5.Size2);
+    size.Width = rect.Width;
+    size.Height = rect.Height;
     return size;
   }
 
-  public QxD5.NxDg DBzt()
+  public QxD5.Size2 DBzt()
   {
     NxDD.OxDe rect;
-    QxD5.NxDg size;
+    QxD5.Size2 size;
     OBLA(out rect);
-    size = default(QxD5.NxDg);
-    size.OJPw = rect.Width;
-    size.eJPt = rect.Height;
+    size = default(QxD5.Size2);
+    size.Width = rect.Width;
+    size.Height = rect.Height;
     return size;
   }
 
@@ -325,7 +325,7 @@ public partial class XxiB : Wxio.qxiY
     KxKv.MxK2 monitorInfo;
     int centerX;
     int centerY;
-    QxD5.NxDg size;
+    QxD5.Size2 size;
 
     bxSh.JxSc.IJso(
       oxKq.CxK7.AJmN(VBzK(),
@@ -343,7 +343,7 @@ public partial class XxiB : Wxio.qxiY
     centerX = area.VJgy + area.Width / 2;
     centerY = area.sJgT + area.Height / 2;
     size = DBzt();
-    FBLN(centerX - size.OJPw / 2, centerY - size.eJPt / 2);
+    FBLN(centerX - size.Width / 2, centerY - size.Height / 2);
   }
 
   public bool jBz1()

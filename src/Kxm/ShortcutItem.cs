@@ -127,7 +127,7 @@ namespace Kxm
             // Every call adds 25 to this value, so calling AddLink twice grows it by 50 and adds
             // two link rows.
             this.eYL5((this.OYLS() + 25));
-            sO9.ROR cell = new sO9.ROR(LayoutAlignment.Fill, LayoutAlignment.Center, default(NrVy.prKz));
+            sO9.UIBase cell = new sO9.UIBase(LayoutAlignment.Fill, LayoutAlignment.Center, default(NrVy.prKz));
             cell.Content = link;
             this.lYUx(cell, true);
         }

@@ -4,7 +4,7 @@ using Oxq5;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using gxqi;
 using YUv;
 using lxqe;
@@ -116,9 +116,9 @@ namespace Kxq3 {
         /// </summary>
         private void UpdateCenter() {
             var startVec = (VWT5 - kWTe);
-            var chordLength = startVec.GWMt();
+            var chordLength = startVec.LengthSquared();
 
-            var perp = startVec.PWMw(yW09);
+            var perp = startVec.Perpendicular(yW09);
 
             var halfWay = dxQC.hmr4(kWTe, VWT5, 0.5);
 
@@ -275,7 +275,7 @@ namespace Kxq3 {
         /// </summary>
         private static vxqL[] CircleIntersections(vxqL center1, vxqL center2, double r1, double r2, out double[] a1, out double[] a2) {
             var shift = center2 - center1;
-            var d = Math.Sqrt(shift.GWMt());
+            var d = Math.Sqrt(shift.LengthSquared());
             // Only circles too far apart are rejected here. When one circle lies inside the other,
             // or the centers coincide, Acos gets an out-of-range argument or a division by zero,
             // and the result is NaN.
@@ -325,21 +325,21 @@ namespace Kxq3 {
                 }
             }
 
-            var lineToCenter = new hxAP.yxAl(l.kWTe, l.VWT5) {
+            var lineToCenter = new hxAP.LineSegment(l.kWTe, l.VWT5) {
                 Point = IW07
             };
-            var distToCenter = lineToCenter.gm2k();
+            var distToCenter = lineToCenter.DistanceToLine;
             if (distToCenter > sW0o) {
                 return interPoints;
             }
             var lineVec = l.xW0q();
-            var lenSqr2 = lineVec.GWMt();
+            var lenSqr2 = lineVec.LengthSquared();
 
             // The value is divided by the squared length of the line vector, so that multiplying
             // by the unnormalized line vector gives the real distance from the foot of the
             // perpendicular.
             var distToIntersection = Math.Sqrt((sW0o * sW0o - distToCenter * distToCenter) / lenSqr2);
-            var distToIntersection2 = lineToCenter.Om2B();
+            var distToIntersection2 = lineToCenter.GetProjectedPoint();
             var offset = l.xW0q() * distToIntersection;
             var intersect1 = distToIntersection2 + offset;
             var centerToIntersect1 = intersect1 - IW07;
@@ -353,7 +353,7 @@ namespace Kxq3 {
                 var intersectToP1 = intersect1 - l.kWTe;
                 // The line parameter is signed along the line direction, so points behind the
                 // line's start get negative values.
-                var intersectDist = Math.Sqrt(intersectToP1.GWMt() / lenSqr2) * Math.Sign(intersectToP1 * l.xW0q());
+                var intersectDist = Math.Sqrt(intersectToP1.LengthSquared() / lenSqr2) * Math.Sign(intersectToP1 * l.xW0q());
                 interPoints.Add(new AxqI[] { new AxqI(this, AngleToProgress(angle1), intersect1), new AxqI(l, intersectDist, intersect1) });
             }
 
@@ -364,7 +364,7 @@ namespace Kxq3 {
                 gxqi.Qxqy.zWM6(intersect2.Y, intersect2.Y, box.Bottom, box.Top) &&
                 ContainsAngle(angle2)) {
                 var intersectToP1 = intersect2 - l.kWTe;
-                var intersectDist = Math.Sqrt(intersectToP1.GWMt() / lenSqr2) * Math.Sign(intersectToP1 * l.xW0q());
+                var intersectDist = Math.Sqrt(intersectToP1.LengthSquared() / lenSqr2) * Math.Sign(intersectToP1 * l.xW0q());
                 interPoints.Add(new AxqI[] { new AxqI(this, AngleToProgress(angle2), intersect2), new AxqI(l, intersectDist, intersect2) });
             }
             return interPoints;
@@ -491,14 +491,14 @@ namespace Kxq3 {
             }
 
             var fromCenter = end - ((kxqV)b).IW07;
-            if (!(Math.Abs(fromCenter.SWMM() - ((kxqV)b).sW0o) < count)) {
+            if (!(Math.Abs(fromCenter.Length() - ((kxqV)b).sW0o) < count)) {
                 return null;
             }
             var progress = ((Axqg)b).KChD(end);
             var otherTangent = ((mxqK)b).xCxM(progress);
             bool sameDirection;
             if (progress > 0 && progress < 1) {
-                sameDirection = tangent.sWMy(otherTangent, 0.0001);
+                sameDirection = tangent.IsParallelTo(otherTangent, 0.0001);
             } else {
                 sameDirection = false;
             }
@@ -553,7 +553,7 @@ namespace Kxq3 {
         /// </summary>
         internal int hW0K(vxqL p) {
             var op = p - IW07;
-            var l = op.GWMt();
+            var l = op.LengthSquared();
             var r = sW0o * sW0o;
             if (eU2.MTBB(r, l, 1e-05)) {
                 var value = KChD(p);
@@ -673,7 +673,7 @@ namespace Kxq3 {
         /// </summary>
         internal override TxaE SCx5(vxqL l) {
             var vec = l - IW07;
-            if (this.sW0o * this.sW0o > vec.GWMt()) {
+            if (this.sW0o * this.sW0o > vec.LengthSquared()) {
                 return new TxaE(kWTe - l, VWT5 - l, false, !yW09);
             }
             return new TxaE(kWTe - l, VWT5 - l, true, true);
@@ -776,7 +776,7 @@ namespace Kxq3 {
         /// the signed sweep, using eU2.yTBT on both values. The sweep is negative for clockwise
         /// arcs.
         /// </summary>
-        public override rxAc.FxAB.axj8 HCxc() {
+        public override rxAc.PathData.axj8 HCxc() {
             var x = IW07.X - sW0o;
             var y = IW07.Y - sW0o;
             var w = sW0o * 2;
@@ -790,7 +790,7 @@ namespace Kxq3 {
                 endRad = theta2;
             }
 
-            return new rxAc.FxAB.MxjG(x, y, w, h, theta, endRad);
+            return new rxAc.PathData.MxjG(x, y, w, h, theta, endRad);
         }
         /// <summary>
         /// Signed sweep from the start angle to the end angle. The start is lowered by whole turns

@@ -261,9 +261,9 @@ namespace L1LY
 			widgetColumns = value;
 		}
 
-		public dIDy.IIDI GetSpecDocument()
+		public dIDy.DesignDocument GetSpecDocument()
 		{
-			return (dIDy.IIDI)rFrX();
+			return (dIDy.DesignDocument)rFrX();
 		}
 
 		private void UpdatePageColumns()

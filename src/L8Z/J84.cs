@@ -2,7 +2,7 @@ using System.Threading;
 
 namespace L8Z
 {
-    public class J84 : o8I.K81
+    public class J84 : o8I.SynchronousOperation
     {
         private int stepDelay;
         private readonly rVz.qVm startHandlers;
@@ -37,7 +37,7 @@ namespace L8Z
                 WtSo(step);
                 // Called on each step between reporting progress and sleeping, so the steps stay
                 // in order with it.
-                nvU.jvX.UvkS();
+                AppRuntime.AppHost.UvkS();
                 // Total run time is about 100 times stepDelay, which is 10 seconds with the
                 // default of 100 ms.
                 Thread.Sleep(stepDelay);

@@ -14,13 +14,13 @@ namespace LNY8
         private KUQl.PUQK templatePathTextBox;
         private VOVB.LOVi browseTemplateButton;
         private hOM0.wOMe templatePanel;
-        private readonly pIyO.UIyU changedHandlers;
+        private readonly pIyO.SimpleWeakEvent changedHandlers;
         private readonly List<XOFN.YOFg> lockableControls;
         private bool locked;
 
         public SpecificationSettingsDialog(bool showTemplateOptions)
         {
-            changedHandlers = new pIyO.UIyU();
+            changedHandlers = new pIyO.SimpleWeakEvent();
             lockableControls = new List<XOFN.YOFg>();
             this.showTemplateOptions = showTemplateOptions;
             InitializeLayout();
@@ -60,10 +60,10 @@ namespace LNY8
             if (showTemplateOptions)
                 content.vOFS(CreateTemplateSection(), true);
 
-            vUEa.oUEl host = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.OAW4));
+            vUEa.oUEl host = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.BoundingBox));
             host.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
             host.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
-            host.Padding = CNUY.lNUB.hNUR + new BAW8.OAW4(-5d, 0d, 0d, 0d);
+            host.Padding = CNUY.lNUB.hNUR + new BAW8.BoundingBox(-5d, 0d, 0d, 0d);
             host.Content = content;
             Content = host;
         }
@@ -78,7 +78,7 @@ namespace LNY8
         private XOFN.YOFg CreateTemplateSection()
         {
             hOM0.wOMe section = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
-            section.KO99(new BAW8.OAW4(0d, CNUY.lNUB.YNUP, 0d, 0d));
+            section.KO99(new BAW8.BoundingBox(0d, CNUY.lNUB.YNUP, 0d, 0d));
 
             nUd5.yUdP titleLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(152718));
@@ -86,7 +86,7 @@ namespace LNY8
             hOM0.wOMe panel = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
             panel.IOM4(8d);
             panel.Vertical = false;
-            panel.KO99(new BAW8.OAW4(0d, 10d, 0d, 0d));
+            panel.KO99(new BAW8.BoundingBox(0d, 10d, 0d, 0d));
             // The template path row starts disabled; OnUseTemplateChanged enables it when the
             // checkbox is selected.
             panel.nO94(false);
@@ -102,7 +102,7 @@ namespace LNY8
 
             HUwh.IUwm checkBox = new HUwh.IUwm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             checkBox.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(152770));
-            checkBox.KO99(new BAW8.OAW4(0d, 10d, 0d, 0d));
+            checkBox.KO99(new BAW8.BoundingBox(0d, 10d, 0d, 0d));
             useTemplateCheckBox = checkBox;
             useTemplateCheckBox.uUtw(new EventHandler(OnUseTemplateChanged));
 
@@ -162,7 +162,7 @@ namespace LNY8
 
         private void OnChanged(object sender, b14t.c14w e)
         {
-            changedHandlers.vIyi(this, EventArgs.Empty);
+            changedHandlers.Raise(this, EventArgs.Empty);
         }
 
         private void OnBrowseOutputClick(object sender, b14t.c14w e)
@@ -227,7 +227,7 @@ namespace LNY8
                 // A stored output path that the check on line 207 rejects is replaced by the
                 // computed default, which in turn fires OnOutputPathChanged and writes the default
                 // back into the settings.
-                outputPathTextBox.Text = !EVXj.NVXT.gVXf(vN3u.E1BN()) ? vN3u.E1BN() : DefaultOutputPath;
+                outputPathTextBox.Text = !EVXj.StringExtensions.IsNullOrEmpty(vN3u.E1BN()) ? vN3u.E1BN() : DefaultOutputPath;
 
                 if (showTemplateOptions)
                 {

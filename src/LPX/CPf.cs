@@ -65,7 +65,7 @@ namespace LPX
                     },
                     Quaratia.Platform.AxStringAlignment.Near,
                     0d,
-                    default(zalrevo.MreX)
+                    default(zalrevo.TextIndent)
                 )
             });
             _eventLabel = label;
@@ -314,7 +314,7 @@ namespace LPX
                 LinkIndicator.LYL7(indicatorSize);
                 LinkIndicator.Size = indicatorSize;
 
-                var indicatorContainer = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz))
+                var indicatorContainer = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz))
                 {
                     Content = LinkIndicator
                 };

@@ -16,7 +16,7 @@ namespace LQ5
         private static readonly DrkD.irkI command2;
         private static readonly DrkD.irkI command3;
         private static readonly DrkD.irkI command4;
-        public static erkJ.Frko CommandFactory1;
+        public static erkJ.MenuItem CommandFactory1;
         private static readonly DrkD.irkI command5;
         private static readonly DrkD.irkI command6;
         private static readonly DrkD.irkI command7;
@@ -31,32 +31,32 @@ namespace LQ5
         private static readonly string text3;
         private static readonly string text4;
         private static readonly string text5;
-        public static erkJ.Frko CommandFactory2;
-        public static erkJ.Frko CommandFactory3;
-        private static erkJ.Frko currentCommandFactory;
-        private static erkJ.Frko commandFactory4;
-        private static erkJ.Frko commandFactory5;
-        private static erkJ.Frko commandFactory6;
-        private static erkJ.Frko commandFactory7;
-        private static erkJ.Frko commandFactory8;
-        private static erkJ.Frko commandFactory9;
+        public static erkJ.MenuItem CommandFactory2;
+        public static erkJ.MenuItem CommandFactory3;
+        private static erkJ.MenuItem currentCommandFactory;
+        private static erkJ.MenuItem commandFactory4;
+        private static erkJ.MenuItem commandFactory5;
+        private static erkJ.MenuItem commandFactory6;
+        private static erkJ.MenuItem commandFactory7;
+        private static erkJ.MenuItem commandFactory8;
+        private static erkJ.MenuItem commandFactory9;
         private static DrkD.irkI command14;
-        private static erkJ.Frko commandFactory10;
+        private static erkJ.MenuItem commandFactory10;
         private static readonly DrkD.irkI command15;
         private static readonly DrkD.irkI command16;
         private static readonly DrkD.irkI command17;
         private static readonly DrkD.irkI command18;
         private static readonly DrkD.irkI command19;
         private static DrkD.irkI command20;
-        private static erkJ.Frko commandFactory11;
-        private static erkJ.Frko commandFactory12;
+        private static erkJ.MenuItem commandFactory11;
+        private static erkJ.MenuItem commandFactory12;
         private static DrkD.irkI command21;
         private static DrkD.irkI command22;
         private static readonly DrkD.irkI command23;
-        public static erkJ.Frko CommandFactory13;
-        public static erkJ.Frko CommandFactory14;
+        public static erkJ.MenuItem CommandFactory13;
+        public static erkJ.MenuItem CommandFactory14;
         private static readonly DrkD.irkI command24;
-        private static erkJ.Frko commandFactory15;
+        private static erkJ.MenuItem commandFactory15;
         internal static Vrk8.mrka handler1;
         private static readonly DrkD.irkI command25;
         private static readonly DrkD.irkI command26;
@@ -86,7 +86,7 @@ namespace LQ5
         private static readonly DrkD.irkI command38;
         internal static Vrk8.mrka handler5;
         private static readonly DrkD.irkI command39;
-        private static erkJ.Frko commandFactory16;
+        private static erkJ.MenuItem commandFactory16;
         private static Vrk8.mrka handler6;
         private static readonly DrkD.irkI command40;
         private static readonly DrkD.irkI command41;
@@ -98,14 +98,14 @@ namespace LQ5
         private static readonly DrkD.irkI command47;
         private static readonly DrkD.irkI command48;
         private static readonly DrkD.irkI command49;
-        private static erkJ.Frko commandFactory17;
+        private static erkJ.MenuItem commandFactory17;
         private static readonly DrkD.irkI command50;
         private static readonly DrkD.irkI command51;
         private static readonly DrkD.irkI command52;
         private static readonly DrkD.irkI command53;
         private static readonly DrkD.irkI command54;
         private static readonly DrkD.irkI command55;
-        private static erkJ.Frko commandFactory18;
+        private static erkJ.MenuItem commandFactory18;
         internal static Vrk8.mrka handler7;
         internal static Vrk8.mrka handler8;
         private static CommandHandlerPackage instance;
@@ -134,7 +134,7 @@ namespace LQ5
         /// </summary>
         private static IEnumerable<sR1> GetByIdsOrSelection(ICollection<string> ids)
         {
-            return ids != null && !ids.Contains(fraD.xraI.qESJ(18186)) ? LRw.NgYy(GetWidgets(), ids) : LRw.NgYy(Selection, ids);
+            return ids != null && !ids.Contains(fraD.xraI.qESJ(18186)) ? LogicExtensions.NgYy(GetWidgets(), ids) : LogicExtensions.NgYy(Selection, ids);
         }
 
         /// <summary>
@@ -172,7 +172,7 @@ namespace LQ5
 
         private static void Do(object edit)
         {
-            Editor.SGpA((CL3.fLG)edit, true);
+            Editor.SGpA((CL3.EditBase)edit, true);
         }
 
         /// <summary>
@@ -182,7 +182,7 @@ namespace LQ5
         /// </summary>
         private static IDisposable BeginEdit(object edit)
         {
-            var pendingEdit = (CL3.fLG)edit;
+            var pendingEdit = (CL3.EditBase)edit;
             // Do runs through the callback passed to Client.LRK rather than immediately, so
             // assignments made inside the scope land in the recorded edit.
             return Client.LRK(new gHU.FHJ(() => Do(pendingEdit)));
@@ -270,13 +270,13 @@ namespace LQ5
             // Collects every ImageBox among all widgets that matches the ids; unlike the panel and
             // style setters there is no fallback, so an empty match still issues an empty
             // composite edit.
-            List<ImageBox> boxes = jHD.c2ed<ImageBox>(LRw.igYJ<ImageBox>(GetWidgets(), ids));
+            List<ImageBox> boxes = jHD.c2ed<ImageBox>(LogicExtensions.igYJ<ImageBox>(GetWidgets(), ids));
             // Null entries are dropped before edits are built, because CreatePreserveCornersEdit
             // casts and reads each box.
             var targets = jHD.G2Em<ImageBox>(boxes, new VHP<ImageBox, bool>(box => box != null));
             var edits = jHD.Select<ImageBox, PreserveCornersEdit>(targets, new VHP<ImageBox, PreserveCornersEdit>(box => CreatePreserveCornersEdit(box, value)));
             // All per-box edits go into one composite, so the whole change undoes as one step.
-            Do(new yLB.RL0((IEnumerable<CL3.fLG>)edits));
+            Do(new yLB.CompositeEdit((IEnumerable<CL3.EditBase>)edits));
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace LQ5
 
         public static void SetFitToImage(ICollection<string> ids, bool value)
         {
-            List<ImageBox> boxes = jHD.c2ed<ImageBox>(LRw.igYJ<ImageBox>(GetWidgets(), ids));
+            List<ImageBox> boxes = jHD.c2ed<ImageBox>(LogicExtensions.igYJ<ImageBox>(GetWidgets(), ids));
             // Boxes are materialized into a list first, so the edit and the loop see the same set
             // even if the diagram changes during enumeration.
             using (BeginEdit(new FcR.acY((IEnumerable<sR1>)boxes)))
@@ -344,7 +344,7 @@ namespace LQ5
         /// </summary>
         public static void AutosizeFitChildren(ICollection<string> ids, bool val, IEnumerable<DynamicPanel> panels = null)
         {
-            var targets = panels ?? LRw.igYJ<DynamicPanel>(GetWidgets(), ids);
+            var targets = panels ?? LogicExtensions.igYJ<DynamicPanel>(GetWidgets(), ids);
             // Property changes must stay inside this using block; a FitToContent assignment
             // outside it would not be part of the undoable edit.
             using (BeginEdit(new FcR.acY((IEnumerable<sR1>)targets)))
@@ -363,7 +363,7 @@ namespace LQ5
 
         public static void AutosizeFitToParent(ICollection<string> ids, bool val, IEnumerable<DynamicPanel> panels = null)
         {
-            var targets = panels ?? LRw.igYJ<DynamicPanel>(GetWidgets(), ids);
+            var targets = panels ?? LogicExtensions.igYJ<DynamicPanel>(GetWidgets(), ids);
             // With no matching panels, the command applies to the panel or repeater open in the
             // editor instead, so it still works when nothing is selected.
             if (!jHD.F2en<DynamicPanel>(targets))
@@ -406,7 +406,7 @@ namespace LQ5
         public static void SetScrollbars(ICollection<string> ids, PanelScrollbars val, IEnumerable<DynamicPanel> panels = null)
         {
             // Materialized so the emptiness test and the edit enumerate the same list once.
-            var targets = panels ?? jHD.c2ed<DynamicPanel>(LRw.igYJ<DynamicPanel>(GetWidgets(), ids));
+            var targets = panels ?? jHD.c2ed<DynamicPanel>(LogicExtensions.igYJ<DynamicPanel>(GetWidgets(), ids));
             if (!jHD.F2en<DynamicPanel>(targets))
             {
                 // Same open-container fallback as AutosizeFitToParent, narrowed to DynamicPanel.
@@ -450,7 +450,7 @@ namespace LQ5
 
         public static void StyleEdits(ICollection<string> ids, bool b, IEnumerable<sR1> widgets = null)
         {
-            var targets = widgets ?? jHD.c2ed<sR1>(LRw.NgYy(GetWidgets(), ids));
+            var targets = widgets ?? jHD.c2ed<sR1>(LogicExtensions.NgYy(GetWidgets(), ids));
             if (!jHD.F2en<sR1>(targets))
             {
                 // Null entries are dropped from the container result before the edit reads
@@ -462,7 +462,7 @@ namespace LQ5
 
         public static void AutoSizeEdits(ICollection<string> ids, bool b, IEnumerable<sR1> widgets = null)
         {
-            var targets = widgets ?? jHD.c2ed<sR1>(LRw.NgYy(GetWidgets(), ids));
+            var targets = widgets ?? jHD.c2ed<sR1>(LogicExtensions.NgYy(GetWidgets(), ids));
             if (!jHD.F2en<sR1>(targets))
             {
                 // Same fallback and null filter as StyleEdits, applied to AutoSize.
@@ -471,7 +471,7 @@ namespace LQ5
             ApplyValueEdits<bool, sR1>(targets, b, widget => widget.AutoSize, (widget, value) => widget.AutoSize = value);
         }
 
-        public static erkJ.Frko CurrentCommandFactory
+        public static erkJ.MenuItem CurrentCommandFactory
         {
             get { return currentCommandFactory; }
             private set { currentCommandFactory = value; }

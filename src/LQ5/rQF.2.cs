@@ -2,29 +2,29 @@ namespace LQ5 {
 
   public abstract partial class rQF {
 
-    public static void SOny(System.Collections.Generic.ICollection<string> ids, Yl3.BlG image) {
+    public static void SOny(System.Collections.Generic.ICollection<string> ids, Yl3.ImageAsset image) {
       vj state;
       state = new vj();
       state.imageRef = image;
       System.Collections.Generic.List<Quaratia.DocumentModel.Objects.InlineFrame> frames =
-          FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.InlineFrame>(CRj.LRw.igYJ<Quaratia.DocumentModel.Objects.InlineFrame>(rOYF(true), ids));
+          FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.InlineFrame>(CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.InlineFrame>(rOYF(true), ids));
       // When all frames already satisfy the state test on this image, nothing is applied, which
       // avoids an edit that would change nothing.
       if (FHt.jHD.All<Quaratia.DocumentModel.Objects.InlineFrame>(frames, new kHp.VHP<Quaratia.DocumentModel.Objects.InlineFrame, bool>(state.fsf))) {
         return;
       }
-      fOYy<Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.BlG>, Quaratia.DocumentModel.Objects.InlineFrame>(frames, new Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.BlG>(
+      fOYy<Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>, Quaratia.DocumentModel.Objects.InlineFrame>(frames, new Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>(
         Quaratia.DocumentModel.Objects.FramePreview.Custom, state.imageRef), vg.fjq.fox, vg.fjq.foy);
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static erkJ.Frko eOIW() {
+    public static erkJ.MenuItem eOIW() {
       return jOEP;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     private static void uOIw(object value) {
-      jOEP = (erkJ.Frko)value;
+      jOEP = (erkJ.MenuItem)value;
     }
 
     private static void lOn4(object sender, object e) {
@@ -55,7 +55,7 @@ namespace LQ5 {
     /// </summary>
     public static void KOn9(System.Collections.Generic.ICollection<string> ids, bool value) {
       System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.SelectionButton> buttons =
-          CRj.LRw.igYJ<Quaratia.DocumentModel.Objects.SelectionButton>(rOYF(true), ids);
+          CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.SelectionButton>(rOYF(true), ids);
       bool newValue = value;
       fOYy<bool, Quaratia.DocumentModel.Objects.SelectionButton>(buttons, newValue, vg.fjq.foz, vg.fjq.fpa);
     }
@@ -80,7 +80,7 @@ namespace LQ5 {
       state = new vk();
       state.groupName = (string)groupName;
       System.Collections.Generic.List<Quaratia.DocumentModel.Objects.RadioButton> buttons =
-          FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.RadioButton>(CRj.LRw.igYJ<Quaratia.DocumentModel.Objects.RadioButton>(rOYF(true), ids));
+          FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.RadioButton>(CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.RadioButton>(rOYF(true), ids));
       // The group is applied only when at least one button fails the state test for the new name.
       if (FHt.jHD.b2eI<Quaratia.DocumentModel.Objects.RadioButton>(buttons, new kHp.VHP<Quaratia.DocumentModel.Objects.RadioButton, bool>(state.fsg))) {
         fOYy<string, Quaratia.DocumentModel.Objects.RadioButton>(buttons, state.groupName, vg.fjq.fpc, vg.fjq.fpd);
@@ -88,13 +88,13 @@ namespace LQ5 {
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public static erkJ.Frko TOIa() {
+    public static erkJ.MenuItem TOIa() {
       return cOED;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
     private static void sOIH(object value) {
-      cOED = (erkJ.Frko)value;
+      cOED = (erkJ.MenuItem)value;
     }
 
     private static void YOnL(object sender, object e) {
@@ -105,11 +105,11 @@ namespace LQ5 {
       fOYJ(oOnh(FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Connector>(Selection)));
     }
 
-    public static yLB.RL0 oOnh(System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.Connector> connectors) {
+    public static yLB.CompositeEdit oOnh(System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.Connector> connectors) {
       System.Collections.Generic.List<Quaratia.DocumentModel.Objects.Connector> selected;
-      yLB.RL0 edits;
+      yLB.CompositeEdit edits;
       selected = FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.Connector>(FHt.jHD.G2Em<Quaratia.DocumentModel.Objects.Connector>(connectors, vg.fjq.fpe));
-      edits = new yLB.RL0(new CL3.fLG[] { });
+      edits = new yLB.CompositeEdit(new CL3.EditBase[] { });
       foreach (Quaratia.DocumentModel.Objects.Connector connector in selected) {
         // An edit is recorded for each connector before its flag changes, so the list returned
         // covers every connector that was touched.
@@ -131,10 +131,10 @@ namespace LQ5 {
       // checked against the type table.
       if (typeIndex >= 0) {
         Quaratia.Platform.ConnectorType type;
-        yLB.RL0 edits;
+        yLB.CompositeEdit edits;
         type = l50.i5Q.sq3Q[typeIndex];
-        edits = new yLB.RL0(new CL3.fLG[] { });
-        foreach (Quaratia.DocumentModel.Objects.Connector connector in FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.Connector>(CRj.LRw.igYJ<Quaratia.DocumentModel.Objects.Connector>(rOYF(true), ids))) {
+        edits = new yLB.CompositeEdit(new CL3.EditBase[] { });
+        foreach (Quaratia.DocumentModel.Objects.Connector connector in FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.Connector>(CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.Connector>(rOYF(true), ids))) {
           edits.Add(new Quaratia.DocumentModel.Objects.ConnEdit(connector, type));
         }
         fOYJ(edits);

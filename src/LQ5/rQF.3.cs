@@ -27,10 +27,10 @@ namespace LQ5
 			{
 				// The dialog starts with the first node's values only. Other selected nodes may
 				// differ, and they get the dialog's result rather than keeping their own values.
-				hs5.psF dialog = new hs5.psF(((TreeNodeObject)target).RootPlusImage, ((TreeNodeObject)target).RootMinusImage, ((TreeNodeObject)target).RootShowPlusMinus, ((TreeNodeObject)target).RootShowIcon);
+				hs5.TreeControlPrefs dialog = new hs5.TreeControlPrefs(((TreeNodeObject)target).RootPlusImage, ((TreeNodeObject)target).RootMinusImage, ((TreeNodeObject)target).RootShowPlusMinus, ((TreeNodeObject)target).RootShowIcon);
 				if (dialog.J7Nn() == AxDialogResult.OK)
 				{
-					yLB.RL0 edits = new yLB.RL0(Array.Empty<CL3.fLG>());
+					yLB.CompositeEdit edits = new yLB.CompositeEdit(Array.Empty<CL3.EditBase>());
 					// Items that are not tree nodes are skipped, and null edits are dropped. A
 					// mixed selection therefore changes only its tree nodes.
 					foreach (FRF.sR1 selected_item_flcg in Selection)
@@ -38,7 +38,7 @@ namespace LQ5
 						TreeNodeObject selected_node_tno = (object)selected_item_flcg as TreeNodeObject;
 						if (selected_node_tno == null)
 							continue;
-						CL3.fLG edit = RootTreeNodeEdit.GetEdit(selected_node_tno.RootNode, dialog.GGJJ(), dialog.qGJk(), dialog.CollapsedImage, dialog.ExpandedImage);
+						CL3.EditBase edit = RootTreeNodeEdit.GetEdit(selected_node_tno.RootNode, dialog.GGJJ(), dialog.qGJk(), dialog.CollapsedImage, dialog.ExpandedImage);
 						if (edit != null)
 							edits.Add(edit);
 					}
@@ -48,14 +48,14 @@ namespace LQ5
 			}
 		}
 
-		public static erkJ.Frko AOEG()
+		public static erkJ.MenuItem AOEG()
 		{
 			return vOeh;
 		}
 
 		private static void SetCurrent(object value)
 		{
-			vOeh = (erkJ.Frko)value;
+			vOeh = (erkJ.MenuItem)value;
 		}
 
 		private static void OnShowWindow(object sender, object args)
@@ -90,7 +90,7 @@ namespace LQ5
 
 		private static void OnFillWithLoremIpsum(object sender, object args)
 		{
-			List<CL3.fLG> edits = new List<CL3.fLG>();
+			List<CL3.EditBase> edits = new List<CL3.EditBase>();
 			foreach (VectorShape shape in FHt.jHD.S2Eh<VectorShape>(Selection))
 			{
 				P5x.t5b text = shape.FillWithLoremIpsum();
@@ -98,7 +98,7 @@ namespace LQ5
 			}
 			// All shapes' text edits go in one batch. With no vector shapes selected, an empty
 			// batch is still passed on.
-			fOYJ(new yLB.RL0((IEnumerable<CL3.fLG>)edits));
+			fOYJ(new yLB.CompositeEdit((IEnumerable<CL3.EditBase>)edits));
 		}
 
 		private static void OnUnion(object sender, object args)
@@ -169,7 +169,7 @@ namespace LQ5
 
 		public static void XOcU(ICollection<string> names, bool value)
 		{
-			List<VectorShape> shapes = FHt.jHD.c2ed<VectorShape>(CRj.LRw.igYJ<VectorShape>(rOYF(true), names));
+			List<VectorShape> shapes = FHt.jHD.c2ed<VectorShape>(CRj.LogicExtensions.igYJ<VectorShape>(rOYF(true), names));
 			FcR.acY edit = new FcR.acY((IEnumerable<FRF.sR1>)shapes);
 			// Every shape change runs inside the edit scope, and each is wrapped by QqGE. The
 			// whole loop then forms one grouped edit.
@@ -187,7 +187,7 @@ namespace LQ5
 
 		public static void ROcQ(ICollection<string> names, bool value)
 		{
-			List<SelectionButton> buttons = FHt.jHD.c2ed<SelectionButton>(CRj.LRw.igYJ<SelectionButton>(rOYF(true), names));
+			List<SelectionButton> buttons = FHt.jHD.c2ed<SelectionButton>(CRj.LogicExtensions.igYJ<SelectionButton>(rOYF(true), names));
 			FcR.acY edit = new FcR.acY((IEnumerable<FRF.sR1>)buttons);
 			using (oOY4(edit))
 			{
@@ -208,7 +208,7 @@ namespace LQ5
 
 		public static void wOch(ICollection<string> names, bool value)
 		{
-			List<VectorShape> shapes = FHt.jHD.c2ed<VectorShape>(CRj.LRw.igYJ<VectorShape>(rOYF(true), names));
+			List<VectorShape> shapes = FHt.jHD.c2ed<VectorShape>(CRj.LogicExtensions.igYJ<VectorShape>(rOYF(true), names));
 			FcR.acY edit = new FcR.acY((IEnumerable<FRF.sR1>)shapes);
 			using (oOY4(edit))
 			{

@@ -140,7 +140,7 @@ namespace LQ5
 		{
 			// wgYo expands the given objects with fixed flags; recursion into references is done
 			// here rather than by that call.
-			foreach (sR1 dObj in CRj.LRw.wgYo(objects, false, true, false, true, false, false, null))
+			foreach (sR1 dObj in CRj.LogicExtensions.Flattened(objects, false, true, false, true, false, false, null))
 			{
 				allLayers.Add(getLayerName.Invoke(dObj));
 
@@ -242,7 +242,7 @@ namespace LQ5
 
 		private sealed class ve
 		{
-			public CL3.fLG edit;
+			public CL3.EditBase edit;
 			private static rQF.ve ttMb;
 			public ve()
 			{
@@ -313,8 +313,8 @@ namespace LQ5
 			public static PHd.dHq<Quaratia.DocumentModel.Objects.InlineFrame, Quaratia.DocumentModel.Objects.FrameScrollBars> fkq;
 			public static kHp.VHP<Quaratia.DocumentModel.Objects.InlineFrame, Quaratia.DocumentModel.Objects.FramePreview> fkr;
 			public static PHd.dHq<Quaratia.DocumentModel.Objects.InlineFrame, Quaratia.DocumentModel.Objects.FramePreview> fks;
-			public static kHp.VHP<Quaratia.DocumentModel.Objects.InlineFrame, Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.BlG>> fkt;
-			public static PHd.dHq<Quaratia.DocumentModel.Objects.InlineFrame, Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.BlG>> fku;
+			public static kHp.VHP<Quaratia.DocumentModel.Objects.InlineFrame, Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>> fkt;
+			public static PHd.dHq<Quaratia.DocumentModel.Objects.InlineFrame, Kdn.rdV<Quaratia.DocumentModel.Objects.FramePreview, Yl3.ImageAsset>> fku;
 			public static kHp.VHP<Quaratia.DocumentModel.Objects.SelectionButton, bool> fkv;
 			public static PHd.dHq<Quaratia.DocumentModel.Objects.SelectionButton, bool> fkw;
 			public static kHp.VHP<Quaratia.DocumentModel.Objects.RadioButton, string> fkx;
@@ -331,7 +331,7 @@ namespace LQ5
 			public static kHp.VHP<Quaratia.DocumentModel.Objects.MenuObject, double> fli;
 			public static PHd.dHq<Quaratia.DocumentModel.Objects.MenuObject, double> flj;
 			public static kHp.VHP<urkG.hrkq, DrkD.irkI> flk;
-			public static kHp.VHP<erkJ.Frko, IEnumerable<urkG.hrkq>> fll;
+			public static kHp.VHP<erkJ.MenuItem, IEnumerable<urkG.hrkq>> fll;
 			public static kHp.VHP<urkG.hrkq, DrkD.irkI> flm;
 			public static kHp.VHP<Quaratia.DocumentModel.Objects.TreeNodeObject, int> fln;
 			public static kHp.VHP<sR1, bool> flo;

@@ -107,15 +107,15 @@ namespace LQ5
             /// Bundles the preview mode with the custom image so both are read and applied as a
             /// single value.
             /// </summary>
-            public Kdn.rdV<FramePreview, BlG> fox(InlineFrame obj)
+            public Kdn.rdV<FramePreview, ImageAsset> fox(InlineFrame obj)
             {
-                return new Kdn.rdV<FramePreview, BlG>(obj.Preview, obj.CustomImage);
+                return new Kdn.rdV<FramePreview, ImageAsset>(obj.Preview, obj.CustomImage);
             }
             /// <summary>
             /// Preview is set before CustomImage; both come from the same pair, so after this call
             /// the two fields match that pair.
             /// </summary>
-            public void foy(InlineFrame obj, Kdn.rdV<FramePreview, BlG> val)
+            public void foy(InlineFrame obj, Kdn.rdV<FramePreview, ImageAsset> val)
             {
                 obj.Preview = val.First;
                 obj.CustomImage = val.D2ld();
@@ -187,7 +187,7 @@ namespace LQ5
             {
                 return menuItem.acQb();
             }
-            public System.Collections.Generic.IEnumerable<urkG.hrkq> fpp(erkJ.Frko menuItem)
+            public System.Collections.Generic.IEnumerable<urkG.hrkq> fpp(erkJ.MenuItem menuItem)
             {
                 return menuItem.WcQz();
             }
@@ -306,7 +306,7 @@ namespace LQ5
             /// </summary>
             public bool fqr(ImageBox imageBox)
             {
-                BlG img;
+                ImageAsset img;
                 if (!imageBox.IsBaseImageVector)
                 {
                     return false;
@@ -512,7 +512,7 @@ namespace LQ5
         /// </summary>
         private sealed class vj
         {
-            public BlG imageRef;
+            public ImageAsset imageRef;
             public static vj ItMF;
             public bool fsf(InlineFrame obj)
             {

@@ -11,7 +11,7 @@ namespace LQ5
 	{
 		public static void BuildPrimaryMenu(object parameter)
 		{
-			oOIi(new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(190526)), 0));
+			oOIi(new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(190526)), 0));
 			// Separators come before and after the command items, setting them apart from
 			// neighbouring menu entries.
 			aOIR().lcQQ(urkG.hrkq.ycLs);
@@ -24,7 +24,7 @@ namespace LQ5
 			aOIR().lcQQ(urkG.hrkq.ycLs);
 		}
 
-		public static erkJ.Frko CompactMenu
+		public static erkJ.MenuItem CompactMenu
 		{
 			get
 			{
@@ -39,7 +39,7 @@ namespace LQ5
 		public static void BuildCompactMenu(object parameter)
 		{
 			// The menu is created without a header, and the text is set afterwards.
-			erkJ.Frko menu = new erkJ.Frko(null, 0);
+			erkJ.MenuItem menu = new erkJ.MenuItem(null, 0);
 			menu.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(190550));
 			// Each Build call replaces the stored menu with a new instance, so earlier references
 			// keep the old items.
@@ -49,7 +49,7 @@ namespace LQ5
 			CompactMenu.lcQQ(uOYk(parameter));
 		}
 
-		public static erkJ.Frko CommandMenu
+		public static erkJ.MenuItem CommandMenu
 		{
 			get
 			{
@@ -63,7 +63,7 @@ namespace LQ5
 
 		public static void BuildCommandMenu(object parameter)
 		{
-			CommandMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(112944)), 0);
+			CommandMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(112944)), 0);
 			CommandMenu.lcQQ(new urkG.hrkq(((Wrkl.irkj)parameter).CcwX(), DfF.nf1.i2JE(fraD.xraI.qESJ(190576)), null));
 			CommandMenu.lcQQ(new urkG.hrkq(((Wrkl.irkj)parameter).ERROR, DfF.nf1.i2JE(fraD.xraI.qESJ(13144)), null));
 			CommandMenu.lcQQ(new urkG.hrkq(((Wrkl.irkj)parameter).WcMj(), DfF.nf1.i2JE(fraD.xraI.qESJ(85516)), null));
@@ -72,7 +72,7 @@ namespace LQ5
 			CommandMenu.lcQQ(uOYk(parameter));
 		}
 
-		public static erkJ.Frko SingleItemMenu
+		public static erkJ.MenuItem SingleItemMenu
 		{
 			get
 			{
@@ -86,11 +86,11 @@ namespace LQ5
 
 		public static void BuildSingleItemMenu(object parameter)
 		{
-			SingleItemMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(190616)), 0);
+			SingleItemMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(190616)), 0);
 			SingleItemMenu.lcQQ(uOYk(parameter));
 		}
 
-		public static erkJ.Frko SeparatedCommandMenu
+		public static erkJ.MenuItem SeparatedCommandMenu
 		{
 			get
 			{
@@ -104,7 +104,7 @@ namespace LQ5
 
 		public static void BuildSeparatedCommandMenu(object parameter)
 		{
-			SeparatedCommandMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(112914)), 0);
+			SeparatedCommandMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(112914)), 0);
 			SeparatedCommandMenu.lcQQ(new urkG.hrkq(((Wrkl.irkj)parameter).CcwX(), DfF.nf1.i2JE(fraD.xraI.qESJ(190576)), null));
 			// This differs from BuildCommandMenu only by this separator after the first item.
 			SeparatedCommandMenu.lcQQ(urkG.hrkq.ycLs);
@@ -115,7 +115,7 @@ namespace LQ5
 			SeparatedCommandMenu.lcQQ(uOYk(parameter));
 		}
 
-		public static erkJ.Frko FullCommandMenu
+		public static erkJ.MenuItem FullCommandMenu
 		{
 			get
 			{
@@ -129,7 +129,7 @@ namespace LQ5
 
 		public static void BuildFullCommandMenu(object parameter)
 		{
-			FullCommandMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(190648)), 0);
+			FullCommandMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(190648)), 0);
 			FullCommandMenu.lcQQ(new urkG.hrkq(((Wrkl.irkj)parameter).Hcwa(), DfF.nf1.i2JE(fraD.xraI.qESJ(90198)), null));
 			FullCommandMenu.lcQQ(new urkG.hrkq(((Wrkl.irkj)parameter).lcMn(), DfF.nf1.i2JE(fraD.xraI.qESJ(85932)), null));
 			FullCommandMenu.lcQQ(new urkG.hrkq(((Wrkl.irkj)parameter).ERROR, DfF.nf1.i2JE(fraD.xraI.qESJ(13144)), null));
@@ -139,7 +139,7 @@ namespace LQ5
 			FullCommandMenu.lcQQ(uOYk(parameter));
 		}
 
-		public static erkJ.Frko ReservedMenu
+		public static erkJ.MenuItem ReservedMenu
 		{
 			get
 			{
@@ -167,7 +167,7 @@ namespace LQ5
 
 		public static void UpdateMaxLength(ICollection<string> names, int length)
 		{
-			var textBoxes = CRj.LRw.igYJ<TextBox>(rOYF(true), names).ToList();
+			var textBoxes = CRj.LogicExtensions.igYJ<TextBox>(rOYF(true), names).ToList();
 			// Writes only when at least one text box differs from the new length, so an unchanged
 			// value records no edit.
 			if (textBoxes.Any(p => p.MaxLength != length))
@@ -179,7 +179,7 @@ namespace LQ5
 		public static void UpdateHint(ICollection<string> names, object value)
 		{
 			string hint = (string)value;
-			var textBoxes = CRj.LRw.igYJ<PlainTextObject>(rOYF(true), names).ToList();
+			var textBoxes = CRj.LogicExtensions.igYJ<PlainTextObject>(rOYF(true), names).ToList();
 			// Same guard as for max length: a hint equal on every box makes no change.
 			if (textBoxes.Any(p => p.Hint != hint))
 			{
@@ -196,12 +196,12 @@ namespace LQ5
 
 		public static void UpdateInputType(ICollection<string> names, InputType value)
 		{
-			var textBoxes = CRj.LRw.igYJ<TextBox>(rOYF(true), names);
+			var textBoxes = CRj.LogicExtensions.igYJ<TextBox>(rOYF(true), names);
 			var inputType = value;
 			fOYy(textBoxes, inputType, tb => tb.InputType, (tb, newType) => tb.InputType = newType);
 		}
 
-		public static erkJ.Frko OptionMenu
+		public static erkJ.MenuItem OptionMenu
 		{
 			get
 			{
@@ -215,11 +215,11 @@ namespace LQ5
 
 		public static void BuildOptionMenu(object parameter)
 		{
-			OptionMenu = new erkJ.Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(190754)), 0);
+			OptionMenu = new erkJ.MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(190754)), 0);
 			OptionMenu.lcQQ(new urkG.hrkq(((Wrkl.irkj)parameter).ocwC(), DfF.nf1.i2JE(fraD.xraI.qESJ(190050)), null));
 		}
 
-		public static erkJ.Frko ExtraMenu
+		public static erkJ.MenuItem ExtraMenu
 		{
 			get
 			{
@@ -274,7 +274,7 @@ namespace LQ5
 			}
 			if (new ApL.Fpt((iej.eew)client, ixTarget, false, repeaterData, inlineFrames[0], false).J7Nn() == AxDialogResult.OK)
 			{
-				yLB.RL0 edits = new yLB.RL0(Array.Empty<CL3.fLG>());
+				yLB.CompositeEdit edits = new yLB.CompositeEdit(Array.Empty<CL3.EditBase>());
 				// Each edit keeps the frame's own border and scrollbar settings. Only the target
 				// changes, and it is the same target for every frame.
 				foreach (InlineFrame item in inlineFrames)
@@ -322,7 +322,7 @@ namespace LQ5
 
 		public static void UpdateScrollbars(ICollection<string> names, FrameScrollBars type)
 		{
-			var frames = CRj.LRw.igYJ<InlineFrame>(rOYF(true), names);
+			var frames = CRj.LogicExtensions.igYJ<InlineFrame>(rOYF(true), names);
 			var scrollbars = type;
 			fOYy(frames, scrollbars, frame => frame.Scrollbars, (frame, value) => frame.Scrollbars = value);
 		}
@@ -342,7 +342,7 @@ namespace LQ5
 				break;
 			case 3:
 				{
-					Yl3.BlG? image = uBJ.YBo.IO4d(false);
+					Yl3.ImageAsset? image = uBJ.YBo.IO4d(false);
 					// Cancelling the image picker returns before anything is written, so the
 					// current preview stays as it is.
 					if (!image.HasValue)
@@ -360,7 +360,7 @@ namespace LQ5
 
 		public static void UpdatePreview(ICollection<string> names, FramePreview value)
 		{
-			var frames = CRj.LRw.igYJ<InlineFrame>(rOYF(true), names);
+			var frames = CRj.LogicExtensions.igYJ<InlineFrame>(rOYF(true), names);
 			var framePreview = value;
 			fOYy(frames, framePreview, frame => frame.PreviewType, (frame, preview) => frame.PreviewType = preview);
 		}

@@ -100,12 +100,12 @@ public static void DeleteRow(MenuObject menu = null) {
 fAG.eAq.ij0m(POIc(), FHt.jHD.S2Eh<TableCell>(Selection), menu);
 }
 [System.Runtime.CompilerServices.SpecialName]
-public static erkJ.Frko sOI0() {
+public static erkJ.MenuItem sOI0() {
 return XOei;
 }
 [System.Runtime.CompilerServices.SpecialName]
 static void SetMenuContext(object context) {
-XOei = (erkJ.Frko)context;
+XOei = (erkJ.MenuItem)context;
 }
 [System.Runtime.CompilerServices.SpecialName]
 static MenuObject GetSelectedMenu() {
@@ -195,7 +195,7 @@ NOcj(null);
 }
 public static void NOcj(ICollection<string> names) {
 POIc().PGv3(GetSelectedMenu(), false, true);
-List<MenuObject> menus = FHt.jHD.c2ed<MenuObject>(CRj.LRw.igYJ<MenuObject>(rOYF(true), names));
+List<MenuObject> menus = FHt.jHD.c2ed<MenuObject>(CRj.LogicExtensions.igYJ<MenuObject>(rOYF(true), names));
 // This value is passed to the dialog together with each menu's current value.
 double defaultValue = 3d;
 kHp.VHP<MenuObject, double> currentValue = rQF.vg.flg ?? (rQF.vg.flg = new kHp.VHP<MenuObject, double>(rQF.vg.fjq.fpk));
@@ -221,12 +221,12 @@ PHd.dHq<MenuObject, double> setter = rQF.vg.flj ?? (rQF.vg.flj = new PHd.dHq<Men
 fOYy<double, MenuObject>(targets, value, getter, setter);
 }
 [System.Runtime.CompilerServices.SpecialName]
-public static erkJ.Frko HOEr() {
+public static erkJ.MenuItem HOEr() {
 return VOes;
 }
 [System.Runtime.CompilerServices.SpecialName]
 static void SetTreeContext(object context) {
-VOes = (erkJ.Frko)context;
+VOes = (erkJ.MenuItem)context;
 }
 public static Vrk8.mrka GOcG(object selected) {
 // Objects that fail this check get no tree menu.
@@ -238,9 +238,9 @@ foreach (DrkD.irkI item in FHt.jHD.O2EL<DrkD.irkI>(FHt.jHD.Select<urkG.hrkq, Drk
 item.fchP(MOIe());
 }
 // Child items of grouped entries are refreshed too, not only the top-level items.
-IEnumerable<erkJ.Frko> groups = FHt.jHD.S2Eh<erkJ.Frko>(uOe3.WcQz());
-kHp.VHP<erkJ.Frko, IEnumerable<urkG.hrkq>> toChildren = rQF.vg.fll ?? (rQF.vg.fll = new kHp.VHP<erkJ.Frko, IEnumerable<urkG.hrkq>>(rQF.vg.fjq.fpp));
-IEnumerable<urkG.hrkq> children = FHt.jHD.D2EN<erkJ.Frko, urkG.hrkq>(groups, toChildren, false);
+IEnumerable<erkJ.MenuItem> groups = FHt.jHD.S2Eh<erkJ.MenuItem>(uOe3.WcQz());
+kHp.VHP<erkJ.MenuItem, IEnumerable<urkG.hrkq>> toChildren = rQF.vg.fll ?? (rQF.vg.fll = new kHp.VHP<erkJ.MenuItem, IEnumerable<urkG.hrkq>>(rQF.vg.fjq.fpp));
+IEnumerable<urkG.hrkq> children = FHt.jHD.D2EN<erkJ.MenuItem, urkG.hrkq>(groups, toChildren, false);
 kHp.VHP<urkG.hrkq, DrkD.irkI> toChildItem = rQF.vg.flm ?? (rQF.vg.flm = new kHp.VHP<urkG.hrkq, DrkD.irkI>(rQF.vg.fjq.fpq));
 foreach (DrkD.irkI item in FHt.jHD.O2EL<DrkD.irkI>(FHt.jHD.Select<urkG.hrkq, DrkD.irkI>(children, toChildItem))) {
 item.fchP(MOIe());

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
 using QvZ;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using bxT8;
 using gxqi;
 using nxqb;
@@ -43,7 +43,7 @@ namespace LSO
             SetStyle(rxTa.sWCc());
         }
         protected internal RMZ Editor => editor;
-        protected mSJ GetContext() => Editor.cMjt();
+        protected InteractionState GetContext() => Editor.cMjt();
         public bool IsActive() => isActive;
         protected void SetActive(bool active)
         {
@@ -177,7 +177,7 @@ namespace LSO
             // The rectangle is wrapped with a rotation or angle argument of 0.
             SetBounds(new SxqM(rectangle, 0.0));
         }
-        public void SetGeometry(SxqR geometry)
+        public void SetGeometry(IPointQuad geometry)
         {
             if (geometry is Qxqy rectangle)
             {

@@ -30,11 +30,11 @@ namespace LTY
 
             if (_model.peW())
             {
-                a.uvkq().oCyy(nxAg.NxAU.gmHA().lm7n(1), new Vxq4.vxqL(rect.X + 3, rect.Y + 5), new Vxq4.vxqL(rect.Right - 3, rect.Y + 5));
+                a.uvkq().oCyy(nxAg.NxAU.gmHA().lm7n(1), new global::Geometry.Vector2D(rect.X + 3, rect.Y + 5), new global::Geometry.Vector2D(rect.Right - 3, rect.Y + 5));
             }
             else
             {
-                norratra.HtN.CveV(a.uvkq(), rect + new gxqi.Qxqy(3, 3, -6, -6), nxAg.NxAU.gmHA().lm7n(1), QxQd.SxQx.OmYO());
+                norratra.HtN.CveV(a.uvkq(), rect + new gxqi.Qxqy(3, 3, -6, -6), nxAg.NxAU.gmHA().lm7n(1), global::Quaratia.RectD.Zero);
             }
 
             base.OnPaint(a);

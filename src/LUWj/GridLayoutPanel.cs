@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using ROir;
-using xAPw;
-using lMNp;
+using dAPE = global::Quaratia.Geometry.Vector2D;
+using Size2D = global::Geometry.Size2D;
 using XOFN;
 using eUWF;
 using tVuE;
@@ -16,7 +16,7 @@ using pIyO;
 
 namespace LUWj
 {
-	public class GridLayoutPanel<TControl> : gUWL, IEnumerable<TControl>
+	public class GridLayoutPanel<TControl> : ConnectionSettings, IEnumerable<TControl>
 		where TControl : YOFg
 	{
 		[DebuggerDisplay("{_Row ? \"Row\" : \"Col\"}: Visible:{Visible} -- {GridSize}: {_Size}")]
@@ -30,15 +30,15 @@ namespace LUWj
 
 			private bool visible;
 
-			private readonly UIyU visibleChanged;
+			private readonly SimpleWeakEvent visibleChanged;
 
 			private readonly bool _Row;
 
-			private OU0J gridSize;
+			private GridSize gridSize;
 
 			private double position;
 
-			private readonly UIyU sizeChanged;
+			private readonly SimpleWeakEvent sizeChanged;
 
 			private double _Size;
 
@@ -61,7 +61,7 @@ namespace LUWj
 					if (visible != value)
 					{
 						visible = value;
-						visibleChanged.vIyi(this, EventArgs.Empty);
+						visibleChanged.Raise(this, EventArgs.Empty);
 					}
 				}
 			}
@@ -77,7 +77,7 @@ namespace LUWj
 				get { return _Row; }
 			}
 
-			public OU0J GridSize
+			public GridSize GridSize
 			{
 				get
 				{
@@ -174,7 +174,7 @@ namespace LUWj
 
 					// The event fires before the controls are resized, so handlers see the new
 					// band size and the old control sizes.
-					sizeChanged.vIyi(this, EventArgs.Empty);
+					sizeChanged.Raise(this, EventArgs.Empty);
 
 					if (IsRow)
 					{
@@ -215,9 +215,9 @@ namespace LUWj
 				// after any with an equal index, so ties keep insertion order.
 				if (IsRow)
 				{
-					var columnIndex = COix.tOiI<int>(control, gUWL.bUW9);
+					var columnIndex = COix.tOiI<int>(control, ConnectionSettings.bUW9);
 					var index = 0;
-					while (index < Controls.Count && COix.tOiI<int>(Controls[index], gUWL.bUW9) <= columnIndex)
+					while (index < Controls.Count && COix.tOiI<int>(Controls[index], ConnectionSettings.bUW9) <= columnIndex)
 						index++;
 
 					Controls.Insert(index, control);
@@ -234,9 +234,9 @@ namespace LUWj
 				}
 				else
 				{
-					var rowIndex = COix.tOiI<int>(control, gUWL.gUWs);
+					var rowIndex = COix.tOiI<int>(control, ConnectionSettings.gUWs);
 					var index = 0;
-					while (index < Controls.Count && COix.tOiI<int>(Controls[index], gUWL.gUWs) <= rowIndex)
+					while (index < Controls.Count && COix.tOiI<int>(Controls[index], ConnectionSettings.gUWs) <= rowIndex)
 						index++;
 
 					Controls.Insert(index, control);
@@ -261,11 +261,11 @@ namespace LUWj
 			/// GridSize is assigned before _Row is set; at that point IsRow is still false, so any
 			/// Size set made by the GridSize setter sees a column.
 			/// </summary>
-			public Band(OU0J gridSize, bool row)
+			public Band(GridSize gridSize, bool row)
 			{
 				visible = true;
-				visibleChanged = new UIyU();
-				sizeChanged = new UIyU();
+				visibleChanged = new SimpleWeakEvent();
+				sizeChanged = new SimpleWeakEvent();
 				Controls = new List<YOFg>();
 				GridSize = gridSize;
 				_Row = row;
@@ -317,13 +317,13 @@ namespace LUWj
 
 		public Band GetRow(YOFg control)
 		{
-			var index = COix.tOiI<int>(control, gUWL.gUWs);
+			var index = COix.tOiI<int>(control, ConnectionSettings.gUWs);
 			return XVuG.TVKr(index, 0, mVap.CV6u(Rows), true) ? Rows[index] : null;
 		}
 
 		public Band GetColumn(YOFg control)
 		{
-			var index = COix.tOiI<int>(control, gUWL.bUW9);
+			var index = COix.tOiI<int>(control, ConnectionSettings.bUW9);
 			return XVuG.TVKr(index, 0, mVap.CV6u(Columns), true) ? Columns[index] : null;
 		}
 
@@ -354,7 +354,7 @@ namespace LUWj
 			return column != null && column.Visible;
 		}
 
-		public IEnumerable<OU0J> RowSizes
+		public IEnumerable<GridSize> RowSizes
 		{
 			set
 			{
@@ -366,7 +366,7 @@ namespace LUWj
 			}
 		}
 
-		public IEnumerable<OU0J> ColumnSizes
+		public IEnumerable<GridSize> ColumnSizes
 		{
 			set
 			{
@@ -378,19 +378,19 @@ namespace LUWj
 			}
 		}
 
-		protected void AddRows(OU0J size, double count)
+		protected void AddRows(GridSize size, double count)
 		{
 			for (int index = 0; index < count; index++)
 				AddRow(size);
 		}
 
-		protected void AddColumns(OU0J size, double count)
+		protected void AddColumns(GridSize size, double count)
 		{
 			for (int index = 0; index < count; index++)
 				AddColumn(size);
 		}
 
-		protected void AddRow(OU0J size)
+		protected void AddRow(GridSize size)
 		{
 			var row = new Band(size, true);
 
@@ -403,7 +403,7 @@ namespace LUWj
 			row.VisibleChanged += OnBandVisibleChanged;
 		}
 
-		protected void AddColumn(OU0J size)
+		protected void AddColumn(GridSize size)
 		{
 			var column = new Band(size, false);
 
@@ -622,8 +622,8 @@ namespace LUWj
 		{
 			var control = args.o147();
 
-			var rowIndex = COix.tOiI<int>(control, gUWL.gUWs);
-			var columnIndex = COix.tOiI<int>(control, gUWL.bUW9);
+			var rowIndex = COix.tOiI<int>(control, ConnectionSettings.gUWs);
+			var columnIndex = COix.tOiI<int>(control, ConnectionSettings.bUW9);
 			var lastColumn = Columns.Count - 1;
 			var lastRow = Rows.Count - 1;
 
@@ -638,9 +638,9 @@ namespace LUWj
 				column = Columns[NextColumn];
 
 				rowIndex = NextRow;
-				COix.oOiN<int>(control, gUWL.gUWs, rowIndex);
+				COix.oOiN<int>(control, ConnectionSettings.gUWs, rowIndex);
 				columnIndex = NextColumn;
-				COix.oOiN<int>(control, gUWL.bUW9, columnIndex);
+				COix.oOiN<int>(control, ConnectionSettings.bUW9, columnIndex);
 
 				row.NextIndex = NextColumn;
 				column.NextIndex = Math.Min(NextRow, lastRow);
@@ -651,7 +651,7 @@ namespace LUWj
 				rowIndex = column.NextIndex;
 				row = Rows[rowIndex];
 
-				COix.oOiN<int>(control, gUWL.gUWs, rowIndex);
+				COix.oOiN<int>(control, ConnectionSettings.gUWs, rowIndex);
 				column.NextIndex = Math.Min(rowIndex + 1, lastRow);
 			}
 			else if (columnIndex < 0)
@@ -660,7 +660,7 @@ namespace LUWj
 				columnIndex = row.NextIndex;
 				column = Columns[columnIndex];
 
-				COix.oOiN<int>(control, gUWL.bUW9, columnIndex);
+				COix.oOiN<int>(control, ConnectionSettings.bUW9, columnIndex);
 				row.NextIndex = Math.Min(columnIndex + 1, lastColumn);
 			}
 			else
@@ -687,7 +687,7 @@ namespace LUWj
 			// A cell holds one control, so any control already in the target cell is removed
 			// first.
 			foreach (var existing in mVap.lVD1<YOFg>(row.Controls))
-				if (COix.tOiI<int>(existing, gUWL.bUW9) == columnIndex)
+				if (COix.tOiI<int>(existing, ConnectionSettings.bUW9) == columnIndex)
 					ALWB(existing);
 
 			row.Add(control);
@@ -732,8 +732,8 @@ namespace LUWj
 
 			DetachControl(control);
 
-			var rowIndex = COix.tOiI<int>(control, gUWL.gUWs);
-			var columnIndex = COix.tOiI<int>(control, gUWL.bUW9);
+			var rowIndex = COix.tOiI<int>(control, ConnectionSettings.gUWs);
+			var columnIndex = COix.tOiI<int>(control, ConnectionSettings.bUW9);
 
 			var row = Rows[rowIndex];
 			var column = Columns[columnIndex];
@@ -816,7 +816,7 @@ namespace LUWj
 			var margin = control.WO9s();
 			// Any resize from outside is undone: the control is sized back to its cell minus its
 			// margin.
-			control.Size = new XMN2(GetColumn(control).Size - margin.Width, GetRow(control).Size - margin.Height);
+			control.Size = new Size2D(GetColumn(control).Size - margin.Width, GetRow(control).Size - margin.Height);
 		}
 
 		public bool IgnoreControlMoves

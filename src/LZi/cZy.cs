@@ -12,7 +12,7 @@ namespace LZi
   public class cZy : d01.H05, QZc.OZB, QZE.XZh
   {
     private P0y.H0b userNameTextBox;
-    private V0H.H0d locationLabel;
+    private V0H.TextLabel locationLabel;
     private P0y.H0b passwordTextBox;
     private Eff.wfO publishOptionToggle;
     private W0C.d0T publishNoteTextBox;
@@ -31,8 +31,8 @@ namespace LZi
 
     private void InitializeLayout() {
       VnM.jni userRow, userLabelColumn, passwordRow;
-      V0H.H0d userLabel, passwordLabel, noteLabel;
-      Tto.ftY toggleHost;
+      V0H.TextLabel userLabel, passwordLabel, noteLabel;
+      Tto.JnPProvider toggleHost;
       nshJ(new x0g.Y0U[] {
         x0g.Y0U.Gst8,
         x0g.Y0U.Gst8,
@@ -42,7 +42,7 @@ namespace LZi
       });
       Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
       userRow = new VnM.jni(true, 6d, true);
-      userLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      userLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       userLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147074));
       userNameTextBox = new P0y.H0b();
       // The panel and the text box both get the width 223. Changing only one of them misaligns the
@@ -51,7 +51,7 @@ namespace LZi
       userNameTextBox.Width = 223d;
       userNameTextBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(147104)));
       userNameTextBox.Jvje(false);
-      locationLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      locationLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       locationLabel.Font = norratra.HtN.Current.BvNx().vm5G();
       locationLabel.Trimming = AxStringTrimming.EllipsisCharacter;
       locationLabel.Vvrr(150d);
@@ -66,8 +66,8 @@ namespace LZi
       Es7T(userRow, true);
       passwordRow = new VnM.jni(true, 0d, true);
       passwordRow.zsCZ(5d);
-      passwordRow.XsoH(new QxQd.SxQx(0, 15, 0, 0));
-      passwordLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      passwordRow.XsoH(new global::Quaratia.RectD(0, 15, 0, 0));
+      passwordLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       passwordLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147174));
       passwordTextBox = new P0y.H0b();
       passwordTextBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(147232)));
@@ -77,15 +77,15 @@ namespace LZi
       passwordTextBox.Jvje(false);
       passwordRow.ks7M(new GnV.JnP[] { passwordLabel, passwordTextBox });
       Es7T(passwordRow, true);
-      noteLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      noteLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       noteLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147270));
-      noteLabel.XsoH(new QxQd.SxQx(0, 15, 0, 0));
+      noteLabel.XsoH(new global::Quaratia.RectD(0, 15, 0, 0));
       publishNoteTextBox = new W0C.d0T();
       publishNoteTextBox.SvAJ(false);
       publishNoteTextBox.Font = norratra.HtN.Current.yvN3();
       publishNoteTextBox.Gsoz(80d);
       publishNoteTextBox.hs7F(BorderStyle.FixedSingle);
-      publishNoteTextBox.XsoH(new QxQd.SxQx(0, 5, 0, 0));
+      publishNoteTextBox.XsoH(new global::Quaratia.RectD(0, 5, 0, 0));
       ks7M(new GnV.JnP[] { noteLabel, publishNoteTextBox });
       // The starting caption is the same text the toggle handler uses for the "on" state, so it
       // has to match the toggle's initial value.
@@ -95,15 +95,15 @@ namespace LZi
       toggle.YsQS(new Func<TxA2.zxA9, TxA2.zxA9>(ResolvePen));
       publishOptionToggle = toggle;
       publishOptionToggle.osDP(new EventHandler<C20.a2t>(OnPublishOptionToggled));
-      toggleHost = new Tto.ftY(
+      toggleHost = new Tto.JnPProvider(
         LayoutAlignment.Fit,
         LayoutAlignment.Fit,
-        default(QxQd.SxQx)) {
+        default(global::Quaratia.RectD)) {
         VerticalAlignment = LayoutAlignment.Fit,
         HorizontalAlignment = LayoutAlignment.Near,
         Content = publishOptionToggle
       };
-      toggleHost.XsoH(new QxQd.SxQx(0, 10, 0, 0));
+      toggleHost.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
       Es7T(toggleHost, true);
     }
 

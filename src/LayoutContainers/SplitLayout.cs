@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace LayoutContainers
 {
-    public abstract class SplitLayout<TSplitter> : WUWq.fUWM where TSplitter : zeL.Neq
+    public abstract class SplitLayout<TSplitter> : WUWq.GridDefinition where TSplitter : zeL.Neq
     {
         private readonly bool vertical;
 
@@ -16,9 +16,9 @@ namespace LayoutContainers
             return axis;
         }
 
-        private readonly List<LUWj.OUWH<XOFN.YOFg>.AM4k> tracks;
+        private readonly List<LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k> tracks;
 
-        protected List<LUWj.OUWH<XOFN.YOFg>.AM4k> Tracks()
+        protected List<LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k> Tracks()
         {
             return tracks;
         }
@@ -37,14 +37,14 @@ namespace LayoutContainers
             this.vertical = vertical;
             if (Vertical)
             {
-                iUWR(new List<iU02.OU0J> { iU02.OU0J.PUWI });
-                axis = eUWF.gUWL.gUWs;
+                iUWR(new List<iU02.GridSize> { iU02.GridSize.PUWI });
+                axis = eUWF.ConnectionSettings.gUWs;
                 tracks = yUXO;
             }
             else
             {
-                bUWD(new List<iU02.OU0J> { iU02.OU0J.PUWI });
-                axis = eUWF.gUWL.bUW9;
+                bUWD(new List<iU02.GridSize> { iU02.GridSize.PUWI });
+                axis = eUWF.ConnectionSettings.bUW9;
                 tracks = Columns;
             }
             ApplyLayout();
@@ -56,16 +56,16 @@ namespace LayoutContainers
             var second = SecondPane();
             if (Vertical)
             {
-                bUWD(new List<iU02.OU0J> { first.GridSize, second.GridSize });
+                bUWD(new List<iU02.GridSize> { first.GridSize, second.GridSize });
             }
             else
             {
-                iUWR(new List<iU02.OU0J> { first.GridSize, second.GridSize });
+                iUWR(new List<iU02.GridSize> { first.GridSize, second.GridSize });
             }
             WOFX(new XOFN.YOFg[] { first.ALWi(), second.ALWi() });
         }
 
-        public void SetTrackSize(XOFN.YOFg item, iU02.OU0J size, bool refresh = true)
+        public void SetTrackSize(XOFN.YOFg item, iU02.GridSize size, bool refresh = true)
         {
             using (VOFf(refresh))
             {
@@ -79,7 +79,7 @@ namespace LayoutContainers
         {
             // After swapping tracks, the items in both affected tracks get their axis position
             // rewritten so positions match list order again.
-            eVaz.mVap.uVD0<LUWj.OUWH<XOFN.YOFg>.AM4k>(Tracks(), from, to);
+            eVaz.mVap.uVD0<LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k>(Tracks(), from, to);
             foreach (var item in Tracks()[to].JM8t)
             {
                 ROir.COix.oOiN<int>(item, Axis(), to);
@@ -97,18 +97,18 @@ namespace LayoutContainers
             }
         }
 
-        protected void InsertPane(XOFN.YOFg item, TSplitter splitter, bool refresh = true, iU02.OU0J size = null)
+        protected void InsertPane(XOFN.YOFg item, TSplitter splitter, bool refresh = true, iU02.GridSize size = null)
         {
             var count = eVaz.mVap.Count(mOsB());
             var trackSize = size;
             if (size == null)
             {
-                trackSize = iU02.OU0J.VUWy;
+                trackSize = iU02.GridSize.VUWy;
             }
             InsertPaneAt(count, trackSize, item, splitter, refresh);
         }
 
-        protected void InsertPaneAt(int index, iU02.OU0J size, XOFN.YOFg item, TSplitter splitter, bool refresh = true)
+        protected void InsertPaneAt(int index, iU02.GridSize size, XOFN.YOFg item, TSplitter splitter, bool refresh = true)
         {
             using (VOFf(refresh))
             {

@@ -9,8 +9,8 @@ namespace LayoutPanes
     public abstract class LayoutPane : XOFN.YOFg, zeL.Neq
     {
         private bool isFixed;
-        public abstract iU02.OU0J GridSize { get; }
-        public abstract System.ValueTuple<QA5e.pA5n, Quaratia.Platform.DockStyle> BLWL();
+        public abstract iU02.GridSize GridSize { get; }
+        public abstract System.ValueTuple<global::Geometry.Rect, Quaratia.Platform.DockStyle> BLWL();
 
         /// <summary>
         /// Fixed panes are not removed as splitters when a neighbouring pane is taken out.

@@ -2,7 +2,7 @@ using System;
 
 namespace LayoutWindows
 {
-    public class HostedPaneWindow : JU8a.sU8l
+    public class HostedPaneWindow : JU8a.Popup
     {
         private ReK.Reu content;
 

@@ -8,7 +8,7 @@ using eVaz;
 
 namespace Lc1K
 {
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
         /// <summary>
         /// Adds the default image only when the diagram has no image box yet. It returns false, and
@@ -23,14 +23,14 @@ namespace Lc1K
 
             selectedObject = new ImageBox(Diagram.FORD())
             {
-                Image = SOWk.FOWa.wOXK,
+                Image = SOWk.CacheableImageSource.wOXK,
                 Text = AIVB.sIVi.UIVh("")
             };
 
             selectedObject.tyJS();
 
-            selectedObject.jI6P(new lMNp.XMN2(140, 140), true, true);
-            selectedObject.BI6D(new xAPw.dAPE(200, 250), true, true);
+            selectedObject.jI6P(new global::Geometry.Size2D(140, 140), true, true);
+            selectedObject.BI6D(new global::Quaratia.Geometry.Vector2D(200, 250), true, true);
 
             selectedObject.DI4F(false);
 
@@ -56,7 +56,7 @@ namespace Lc1K
             var newSelection = qcMz(existing, trackHistory, layerSelect: true).lVD1();
 
             if (focusProperties && newSelection.yV7Q())
-                dcq4(eIpl.GIpK.BIp8(newSelection));
+                dcq4(eIpl.DiagramObjectExtensions.BIp8(newSelection));
 
             Selection.dyxU(newSelection);
 
@@ -66,7 +66,7 @@ namespace Lc1K
 
         private IEnumerable<FI6j> qcMz(IEnumerable<FI6j> list, bool trackHistory = true, bool layerSelect = true, bool makeExistingSelectionGroupSafe = true)
         {
-            var newSelection = makeExistingSelectionGroupSafe ? new HIz6.uIzR(Selection) : new HIz6.uIzR();
+            var newSelection = makeExistingSelectionGroupSafe ? new HIz6.TopLevelObjectList(Selection) : new HIz6.TopLevelObjectList();
             foreach (var item in
                 list
                 .CVkx(fal)
@@ -83,7 +83,7 @@ namespace Lc1K
                 (newSelection.EV7h<DynamicPanel>(out var panel) && panel.InAllStatesMode)) return newSelection;
 
             var layer = layerSelect ? Jcj6() : 
-                eIpl.GIpK.PIzo(newSelection);
+                eIpl.DiagramObjectExtensions.PIzo(newSelection);
 
             var href = newSelection.Select(ffx).DVkI().VVCV().lVD1();
 
@@ -106,7 +106,7 @@ namespace Lc1K
 
             if (Selection.WV7Y() is InlineLink) HcM2(Selection.First().iI83(), false, true);
 
-            var toMove = eIpl.GIpK.OIzd(Selection, false).lVD1();
+            var toMove = eIpl.DiagramObjectExtensions.OIzd(Selection, false).lVD1();
 
             // Moves are swallowed while any element sits in a dynamic panel in all-states mode.
             // Returning true still marks the key as handled.
@@ -115,10 +115,10 @@ namespace Lc1K
 
             // In this case the view scrolls by 10 units, or 100 with the fast-move key, instead of
             // moving the elements.
-            if (eIpl.GIpK.cIzT(toMove, true))
+            if (eIpl.DiagramObjectExtensions.cIzT(toMove, true))
             {
                 double moveDistance = fastMove ? 100.0 : 10.0;
-                var offset = xAPw.dAPE.WA5B[direction] * moveDistance;
+                var offset = global::Quaratia.Geometry.Vector2D.DirectionVectors[direction] * moveDistance;
 
                 ScrollLocation += offset;
                 return true;
@@ -129,11 +129,11 @@ namespace Lc1K
             // A fast move computes its step from the neighbouring targets. A normal move steps one
             // unit in the given direction.
             var unit = fastMove ?
-                ucqV(eIpl.GIpK.BIp8(toMove), direction, original) :
-                xAPw.dAPE.WA5B[direction];
+                ucqV(eIpl.DiagramObjectExtensions.BIp8(toMove), direction, original) :
+                global::Quaratia.Geometry.Vector2D.DirectionVectors[direction];
             using (Y1pD.T1p7.k1p2())
             {
-                jcLQ(eIpl.GIpK.iIzH(toMove, true).hVCN(), unit, true, true);
+                jcLQ(eIpl.DiagramObjectExtensions.iIzH(toMove, true).hVCN(), unit, true, true);
             }
 
             // we use this timer to track if more moves happen, so that
@@ -146,7 +146,7 @@ namespace Lc1K
             VcYy.Start();
 
             gcqo(skipUndo: true);
-            ycqO(eIpl.GIpK.BIp8(toMove), Position.None, original, true, true);
+            ycqO(eIpl.DiagramObjectExtensions.BIp8(toMove), Position.None, original, true, true);
             kcL2();
 
             return true;
@@ -170,7 +170,7 @@ namespace Lc1K
             if (Diagram == null) return true;
 
             WcLV(true);
-            var parentContainer = eIpl.GIpK.KIzD(eIpl.GIpK.IIpR(Ic9s()));
+            var parentContainer = eIpl.DiagramObjectExtensions.KIzD(eIpl.DiagramObjectExtensions.IIpR(Ic9s()));
 
             if (parentContainer.IsEmpty())
                 return true;
@@ -230,9 +230,9 @@ namespace Lc1K
         /// first candidate within the zoom-dependent distance wins. Later sources only run while
         /// that axis is still unsnapped.
         /// </summary>
-        public xAPw.dAPE ocqc(xAPw.dAPE delta, xAkU.PAk1 size)
+        public global::Quaratia.Geometry.Vector2D ocqc(global::Quaratia.Geometry.Vector2D delta, xAkU.PAk1 size)
         {
-            var result = xAPw.dAPE.HA5T;
+            var result = global::Quaratia.Geometry.Vector2D.Zero;
 
             // A single selected element rotated by anything other than a multiple of 90 degrees
             // gets no snapping, so the zero correction is returned as it is.
@@ -242,7 +242,7 @@ namespace Lc1K
             var activeReference = dcjU() as mcdv.hcdf.UViU;
 
             // Don't do snapping unless the delta is small for the current zoom
-            double distance = eAZd.PAZt.EASg(new lMNp.XMN2(LcTc(), 0), size).Width;
+            double distance = eAZd.PAZt.EASg(new global::Geometry.Size2D(LcTc(), 0), size).Width;
 
             bool seenSnapX = false;
             bool seenSnapY = false;
@@ -353,7 +353,7 @@ namespace Lc1K
             return result;
         }
 
-        private xAPw.dAPE ucqV(QA5e.pA5n targetCopies, Direction primaryDirection, xAkU.PAk1 distanceMode)
+        private global::Quaratia.Geometry.Vector2D ucqV(global::Geometry.Rect targetCopies, Direction primaryDirection, xAkU.PAk1 distanceMode)
         {
             return ocqI(targetCopies, primaryDirection, out var _);
         }

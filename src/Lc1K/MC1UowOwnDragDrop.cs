@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 
 namespace Lc1K
 {
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
         private bool DcqE()
         {
@@ -30,8 +30,8 @@ namespace Lc1K
                 bool enteredPanel = false;
                 if (this.BcbM() && !this.CcTe())
                 {
-                    DynamicPanel targetPanel = eIpl.GIpK.DIzV(
-                        eIpl.GIpK.cIzF<eI6b.FI6j>(this.acsz(),
+                    DynamicPanel targetPanel = eIpl.DiagramObjectExtensions.DIzV(
+                        eIpl.DiagramObjectExtensions.cIzF<eI6b.FI6j>(this.acsz(),
                             eVaz.mVap.hVCN<eI6b.FI6j>(eVaz.mVap.IV74<eI6b.FI6j>(this.Selection, this.ScY5))),
                         this.wcYq,
                         this.Jcj6()) as DynamicPanel;
@@ -87,7 +87,7 @@ namespace Lc1K
             {
                 // KcYY is built lazily from the selection once and kept until the drop clears it.
                 if (this.KcYY == null)
-                    this.KcYY = B12G.C123.O127().oLpM(this.AcBj.UICt(false, this.ScY5, new QA5e.pA5n?()));
+                    this.KcYY = B12G.C123.O127().oLpM(this.AcBj.UICt(false, this.ScY5, new global::Geometry.Rect?()));
                 eVaz.mVap.OVRL<eI6b.FI6j>(
                     eVaz.mVap.gVkc<eI6b.FI6j>(this.Selection, new LVaf.gVah<eI6b.FI6j, bool>(fdb)),
                     new Action<eI6b.FI6j>(fdc));
@@ -102,8 +102,8 @@ namespace Lc1K
             // A null state skips the selection refresh and the UcOI call.
             if (state == null)
                 return;
-            if (eVaz.mVap.AV7e<SIDp.xID2>(eIpl.GIpK.IIzZ(this.Selection), new LVaf.gVah<SIDp.xID2, bool>(fdf)))
-                this.McOx(eIpl.GIpK.BIp8(this.Selection));
+            if (eVaz.mVap.AV7e<SIDp.xID2>(eIpl.DiagramObjectExtensions.IIzZ(this.Selection), new LVaf.gVah<SIDp.xID2, bool>(fdf)))
+                this.McOx(eIpl.DiagramObjectExtensions.BIp8(this.Selection));
             this.UcOI(this.ScY5, state);
         }
 
@@ -137,7 +137,7 @@ namespace Lc1K
                 {
                     this.KcYY = (EAkj.xAkT) e.Data.H1Cf(lLQ0.ELQe.ULf1(79214));
                     this.mcY3 = (string) e.Data.H1Cf(lLQ0.ELQe.ULf1(79278));
-                    QA5e.pA5n imageBounds = new QA5e.pA5n(xAPw.dAPE.HA5T, this.KcYY.Size);
+                    global::Geometry.Rect imageBounds = new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, this.KcYY.Size);
                     this.EcYG = imageBounds;
                     this.AcYE = imageBounds;
                     this.xcs5(!this.lcsk());
@@ -211,7 +211,7 @@ namespace Lc1K
 
                 // A fit-to-content panel adds a fixed-size rect at its origin as a guide.
                 if (activePanel != null && activePanel.FitToContent)
-                    this.IcTi().Add(new QA5e.pA5n(activePanel.nI4W(), lMNp.XMN2.OMcQ), false);
+                    this.IcTi().Add(new global::Geometry.Rect(activePanel.nI4W(), global::Geometry.Size2D.Zero), false);
                 if (this.TcbS() && !this.zcbQ().FitToContent)
                     this.IcTi().Add(this.rcbX().lyML(), false);
             }
@@ -267,7 +267,7 @@ namespace Lc1K
                 // wrapped into a list so both path forms go through XVHH.
                 if (droppedImage != null)
                 {
-                    this.Eci5.NVHs(droppedImage, new xAPw.dAPE?(e.Location / this.BcTy()), 1d);
+                    this.Eci5.NVHs(droppedImage, new global::Quaratia.Geometry.Vector2D?(e.Location / this.BcTy()), 1d);
                     e.P18L(AxDragDropEffects.Copy);
                 }
 
@@ -275,7 +275,7 @@ namespace Lc1K
                     droppedPaths = new List<string> { droppedPath };
                 if (droppedPaths != null)
                 {
-                    this.Eci5.XVHH(droppedPaths, new xAPw.dAPE?(e.Location / this.BcTy()), false);
+                    this.Eci5.XVHH(droppedPaths, new global::Quaratia.Geometry.Vector2D?(e.Location / this.BcTy()), false);
                     e.P18L(AxDragDropEffects.Copy);
                 }
 
@@ -288,10 +288,10 @@ namespace Lc1K
                 this.ScYO = false;
                 // The image drop prefers the file path over the bitmap, so the source file is
                 // imported when one is known.
-                if (EVXj.NVXT.WVXv(this.mcY3))
-                    this.Eci5.XVHH(new List<string> { this.mcY3 }, new xAPw.dAPE?(e.Location / this.BcTy()), false);
+                if (EVXj.StringExtensions.IsNotNullOrEmpty(this.mcY3))
+                    this.Eci5.XVHH(new List<string> { this.mcY3 }, new global::Quaratia.Geometry.Vector2D?(e.Location / this.BcTy()), false);
                 else if (this.KcYY != null)
-                    this.Eci5.NVHs(this.KcYY, new xAPw.dAPE?(e.Location / this.BcTy()), 1d);
+                    this.Eci5.NVHs(this.KcYY, new global::Quaratia.Geometry.Vector2D?(e.Location / this.BcTy()), 1d);
                 e.P18L(AxDragDropEffects.Copy);
                 this.mcY3 = null;
                 this.KcYY = null;
@@ -375,20 +375,20 @@ namespace Lc1K
         }
 
         [SpecialName]
-        public QA5e.pA5n PcTR()
+        public global::Geometry.Rect PcTR()
         {
             // Size unchanged; EcYG moved by the drag offset JcYL.
             return this.EcYG + this.JcYL;
         }
 
         [SpecialName]
-        public QA5e.pA5n PcTP()
+        public global::Geometry.Rect PcTP()
         {
             return this.AcYE + this.JcYL;
         }
 
         [SpecialName]
-        public QA5e.pA5n JcT4()
+        public global::Geometry.Rect JcT4()
         {
             return this.AcYE + this.wcYq;
         }

@@ -3,9 +3,9 @@ using Quaratia.Client;
 
 namespace Lc1K
 {
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
-        public lMNp.XMN2 GridSize
+        public global::Geometry.Size2D GridSize
         {
             get
             {

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 
-using RectD = QA5e.pA5n;
-using PointD = xAPw.dAPE;
-using SizeD = lMNp.XMN2;
+using RectD = global::Geometry.Rect;
+using PointD = global::Quaratia.Geometry.Vector2D;
+using SizeD = global::Geometry.Size2D;
 using ModelObject = eI6b.FI6j;
 using PageEditor = BcuX.BcuW;
 using EditorSet = WcKk.RcKa;
@@ -45,7 +45,7 @@ namespace Lc1K
                 RectD viewBounds = viewSize.qMNz();
                 // When fitting the page, merge the content bounds with the page or adaptive-view
                 // rectangle, so the page frame is always in view even if it is empty.
-                bounds = eAZd.PAZt.zAZk(bounds, viewBounds.rA5S(SizeD.gMcf), true);
+                bounds = eAZd.PAZt.zAZk(bounds, viewBounds.rA5S(SizeD.One), true);
             }
             // Shrink the client area by a 15-unit margin on every side (offset 15, size minus 30),
             // so fitted content never touches the edge.
@@ -213,7 +213,7 @@ namespace Lc1K
         public void ResetScroll()
         {
             PointD origin = bcjC();
-            if (origin.QA5A())
+            if (origin.IsNaN)
             {
                 ScrollLocation = PointD.HA5T;
                 return;
@@ -290,7 +290,7 @@ namespace Lc1K
                 return jcUZ(panel, false);
             if (jcjX() != null)
                 return hcUX(false);
-            return RectD.MA4k;
+            return RectD.NaN;
         }
 
         private void ResetRenderCaches()
@@ -338,7 +338,7 @@ namespace Lc1K
 
         internal void OnEditorChanged()
         {
-            dcBz.vIyi(this, EventArgs.Empty);
+            dcBz.Raise(this, EventArgs.Empty);
         }
 
         public PageEditor CurrentEditor
@@ -496,7 +496,7 @@ namespace Lc1K
 
         public bool EditImages(IEnumerable<ModelObject> source, bool isBackground = false)
         {
-            List<Quaratia.DocumentModel.Objects.ImageBox> images = Sequence.lVD1<Quaratia.DocumentModel.Objects.ImageBox>(Sequence.qVk1<Quaratia.DocumentModel.Objects.ImageBox>(eIpl.GIpK.OIzd(source, true)));
+            List<Quaratia.DocumentModel.Objects.ImageBox> images = Sequence.lVD1<Quaratia.DocumentModel.Objects.ImageBox>(Sequence.qVk1<Quaratia.DocumentModel.Objects.ImageBox>(eIpl.DiagramObjectExtensions.OIzd(source, true)));
             if (!Sequence.yV7Q<Quaratia.DocumentModel.Objects.ImageBox>(images))
                 return false;
             // Background and foreground image editing are each gated by their own check; when it

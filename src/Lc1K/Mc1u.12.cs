@@ -5,8 +5,8 @@ using Quaratia.DocumentModel.Objects;
 using eI6b;
 
 namespace Lc1K {
-    public partial class Mc1u : WUWq.fUWM {
-        public void XcA8(QA5e.pA5n region, bool copyOnly = false, bool keepOriginal = false)
+    public partial class Mc1u : WUWq.GridDefinition {
+        public void XcA8(global::Geometry.Rect region, bool copyOnly = false, bool keepOriginal = false)
         {
             var state = new sx();
             var result = new List<R1w1.D1wy>();
@@ -14,7 +14,7 @@ namespace Lc1K {
             var replacements = new Dictionary<FI6j, FI6j>();
             state.viewToStyles = new Dictionary<COnD.eOn7, IDictionary<FI6j, UO8i.zO8b>>();
             var placedObjects = new List<FI6j>();
-            var t = eIpl.GIpK.fIzu(vcTF().UcK6.KcZW());
+            var t = eIpl.DiagramObjectExtensions.fIzu(vcTF().UcK6.KcZW());
             // The region is normalised first and then moved into the container's local
             // coordinates, because image bounds are relative to the common parent found above.
             region = region.nA5a(0);
@@ -33,7 +33,7 @@ namespace Lc1K {
                     continue;
                 // The duplicate is cut to the intersection, so an image only partly inside the
                 // region keeps just the overlapping piece.
-                var duplicate = image.XyC9(default(QA5e.pA5n));
+                var duplicate = image.XyC9(default(global::Geometry.Rect));
                 duplicate.xI6J(intersection, true);
                 FcC7.kcCk.DcRm(duplicate, bounds, region);
                 duplicates[image] = duplicate;
@@ -70,7 +70,7 @@ namespace Lc1K {
                 // Per image the order is: remove the source, add the placed object, repoint its
                 // graphic link lines, then insert at the source's index so stacking order is kept.
                 result.Add(tcMM(image, Quaratia.DocumentModel.RetainAnn.All));
-                result.Add((R1w1.D1wy) EcqF(placed, image.yI8y(), default(xAPw.dAPE), null));
+                result.Add((R1w1.D1wy) EcqF(placed, image.yI8y(), default(global::Quaratia.Geometry.Vector2D), null));
                 foreach (var graphicLinkLine in image.SIJz())
                     result.Add((R1w1.D1wy) new YIKG.FIK3(graphicLinkLine, t.BaseDiagram, placed));
                 result.Add((R1w1.D1wy) I1vw.K1vE.c1vt(t, placed, t.DiagramObjects.dyxF(image)));
@@ -113,7 +113,7 @@ namespace Lc1K {
             var result = new List<R1w1.D1wy>();
             var didCrop = new Dictionary<FI6j, vyxV.tyxc>();
             state.viewToStyles = new Dictionary<COnD.eOn7, IDictionary<FI6j, UO8i.zO8b>>();
-            var t = eIpl.GIpK.fIzu(vcTF().UcK6.KcZW());
+            var t = eIpl.DiagramObjectExtensions.fIzu(vcTF().UcK6.KcZW());
             // The pointer is moved into the container's local coordinates so it can be compared
             // with each image's Rect.
             if (t is SyMy.ByMI container)
@@ -131,7 +131,7 @@ namespace Lc1K {
             }
             foreach (var source in vcTF().UcK6.KcZW())
             {
-                var original = source.XyC9(default(QA5e.pA5n));
+                var original = source.XyC9(default(global::Geometry.Rect));
                 var rect = original.Rect;
                 var imageBoxList = new List<ImageBox>();
                 // The split offset is clamped at zero from below; WVKx then decides whether it
@@ -143,7 +143,7 @@ namespace Lc1K {
                     if (tVuE.XVuG.WVKx(left, 0.0, rect.Width, false))
                     {
                         var leftPart = (ImageBox)original.Copy(original.FORD());
-                        leftPart.jI6P(new lMNp.XMN2(left, leftPart.Size.Height), true, true);
+                        leftPart.jI6P(new global::Geometry.Size2D(left, leftPart.Size.Height), true, true);
                         foreach (var view in lyUF.QyUL.WyUi(t))
                         {
                             var ibSize = original.zI68(view);
@@ -151,30 +151,30 @@ namespace Lc1K {
                             // each view, e.g. a view width of 300 for a model width of 150 gives
                             // 2, so a split at 40 becomes 80 in that view.
                             var num = ibSize.Width / rect.Width;
-                            pcA2(BcMr(state.viewToStyles, view), leftPart, new lMNp.XMN2(left * num, ibSize.Height));
+                            pcA2(BcMr(state.viewToStyles, view), leftPart, new global::Geometry.Size2D(left * num, ibSize.Height));
                             var location = original.dI66(view);
                             IcAp(BcMr(state.viewToStyles, view), leftPart, location);
                         }
                         FcC7.kcCk.ocRo(leftPart, rect, left, CropDirection.Left);
-                        leftPart.PreserveCornersRect = QA5e.pA5n.RA4K;
+                        leftPart.PreserveCornersRect = global::Geometry.Rect.Empty;
                         leftPart.Text = "";
                         imageBoxList.Add(leftPart);
                         var rightPart = (ImageBox)original.Copy(original.FORD());
-                        rightPart.jI6P(new lMNp.XMN2(rect.Width - left, rightPart.Size.Height), true, true);
-                        rightPart.BI6D(new xAPw.dAPE(leftPart.Location.X + leftPart.Size.Width, leftPart.Location.Y), true, true);
+                        rightPart.jI6P(new global::Geometry.Size2D(rect.Width - left, rightPart.Size.Height), true, true);
+                        rightPart.BI6D(new global::Quaratia.Geometry.Vector2D(leftPart.Location.X + leftPart.Size.Width, leftPart.Location.Y), true, true);
                         foreach (var view in lyUF.QyUL.WyUi(t))
                         {
                             var ibSize = original.zI68(view);
                             var num = ibSize.Width / rect.Width;
-                            pcA2(BcMr(state.viewToStyles, view), rightPart, new lMNp.XMN2((rect.Width - left) * num, ibSize.Height));
+                            pcA2(BcMr(state.viewToStyles, view), rightPart, new global::Geometry.Size2D((rect.Width - left) * num, ibSize.Height));
                             var location = original.dI66(view);
                             // The right piece starts where the left piece ends in this view, which
                             // is why the left piece's style must already be stored.
                             var width = state.viewToStyles[view][leftPart].Size.Width;
-                            IcAp(BcMr(state.viewToStyles, view), rightPart, new xAPw.dAPE(location.X + width, location.Y));
+                            IcAp(BcMr(state.viewToStyles, view), rightPart, new global::Quaratia.Geometry.Vector2D(location.X + width, location.Y));
                         }
                         FcC7.kcCk.ocRo(rightPart, rect, left, CropDirection.Right);
-                        rightPart.PreserveCornersRect = QA5e.pA5n.RA4K;
+                        rightPart.PreserveCornersRect = global::Geometry.Rect.Empty;
                         rightPart.Text = "";
                         imageBoxList.Add(rightPart);
                     }
@@ -203,36 +203,36 @@ namespace Lc1K {
                         // original's view size, which assumes pieces share the original's height.
                         rect = im.Rect;
                         var topPart = (ImageBox)im.Copy(im.FORD());
-                        topPart.jI6P(new lMNp.XMN2(topPart.Width, top), true, true);
+                        topPart.jI6P(new global::Geometry.Size2D(topPart.Width, top), true, true);
                         foreach (var view in lyUF.QyUL.WyUi(t))
                         {
                             var ibSize = original.zI68(view);
                             var num = ibSize.Height / rect.Height;
                             var width = state.viewToStyles[view][im].Size.Width;
-                            pcA2(BcMr(state.viewToStyles, view), topPart, new lMNp.XMN2(width, top * num));
+                            pcA2(BcMr(state.viewToStyles, view), topPart, new global::Geometry.Size2D(width, top * num));
                             var location = state.viewToStyles[view][im].Location;
                             IcAp(BcMr(state.viewToStyles, view), topPart, location);
                         }
                         FcC7.kcCk.ocRo(topPart, rect, top, CropDirection.Top);
-                        topPart.PreserveCornersRect = QA5e.pA5n.RA4K;
+                        topPart.PreserveCornersRect = global::Geometry.Rect.Empty;
                         topPart.Text = "";
                         parts.Add(topPart);
                         var bottomPart = (ImageBox)im.Copy(im.FORD());
-                        bottomPart.jI6P(new lMNp.XMN2(bottomPart.Size.Width, rect.Height - top), true, true);
-                        bottomPart.BI6D(new xAPw.dAPE(topPart.Location.X, topPart.Location.Y + topPart.Size.Height), true, true);
+                        bottomPart.jI6P(new global::Geometry.Size2D(bottomPart.Size.Width, rect.Height - top), true, true);
+                        bottomPart.BI6D(new global::Quaratia.Geometry.Vector2D(topPart.Location.X, topPart.Location.Y + topPart.Size.Height), true, true);
                         foreach (var view in lyUF.QyUL.WyUi(t))
                         {
                             var ibSize = original.zI68(view);
                             var num = ibSize.Height / rect.Height;
                             var width = state.viewToStyles[view][im].Size.Width;
-                            pcA2(BcMr(state.viewToStyles, view), bottomPart, new lMNp.XMN2(width, (rect.Height - top) * num));
+                            pcA2(BcMr(state.viewToStyles, view), bottomPart, new global::Geometry.Size2D(width, (rect.Height - top) * num));
                             var originalLocation = original.dI66(view);
                             var height = state.viewToStyles[view][topPart].Size.Height;
                             var locationX = state.viewToStyles[view][im].Location.X;
-                            IcAp(BcMr(state.viewToStyles, view), bottomPart, new xAPw.dAPE(locationX, originalLocation.Y + height));
+                            IcAp(BcMr(state.viewToStyles, view), bottomPart, new global::Quaratia.Geometry.Vector2D(locationX, originalLocation.Y + height));
                         }
                         FcC7.kcCk.ocRo(bottomPart, rect, top, CropDirection.Bottom);
-                        bottomPart.PreserveCornersRect = QA5e.pA5n.RA4K;
+                        bottomPart.PreserveCornersRect = global::Geometry.Rect.Empty;
                         bottomPart.Text = "";
                         parts.Add(bottomPart);
                     }
@@ -247,7 +247,7 @@ namespace Lc1K {
                 var firstPart = eVaz.mVap.mVRV<FI6j, double>(parts, sh.ezk ?? (sh.ezk = new LVaf.gVah<FI6j, double>(sh.eyr.fbt)));
                 firstPart.AttributedString = source.AttributedString;
                 didCrop[source] = parts;
-                result.Add((R1w1.D1wy) Qcqs(parts, source.yI8y(), default(xAPw.dAPE), null));
+                result.Add((R1w1.D1wy) Qcqs(parts, source.yI8y(), default(global::Quaratia.Geometry.Vector2D), null));
                 foreach (var graphicLinkLine in source.SIJz())
                     result.Add((R1w1.D1wy) new YIKG.FIK3(graphicLinkLine, t.BaseDiagram, firstPart));
                 result.Add((R1w1.D1wy) I1vw.K1vE.T1vm(t, parts, source));
@@ -270,14 +270,14 @@ namespace Lc1K {
             this.ncMp(eVaz.mVap.FVkD<FI6j>(didCrop.Values), false, true);
         }
 
-        private static void pcA2(IDictionary<FI6j, UO8i.zO8b> styles, object item, lMNp.XMN2 size)
+        private static void pcA2(IDictionary<FI6j, UO8i.zO8b> styles, object item, global::Geometry.Size2D size)
         {
             // Sizes are passed through GMcg with XMN2.gMcf before being stored, so every size
             // written to a style goes through that conversion.
-            CcMx(styles, item).Size = size.GMcg(lMNp.XMN2.gMcf);
+            CcMx(styles, item).Size = size.GMcg(global::Geometry.Size2D.One);
         }
 
-        private static void IcAp(IDictionary<FI6j, UO8i.zO8b> styles, object item, xAPw.dAPE location)
+        private static void IcAp(IDictionary<FI6j, UO8i.zO8b> styles, object item, global::Quaratia.Geometry.Vector2D location)
         {
             CcMx(styles, item).Location = location;
         }
@@ -328,7 +328,7 @@ namespace Lc1K {
             Eci5.XVHH(paths, null, false);
         }
 
-        public xAPw.dAPE ScrollLocation
+        public global::Quaratia.Geometry.Vector2D ScrollLocation
         {
             get
             {
@@ -343,7 +343,7 @@ namespace Lc1K {
             }
         }
 
-        public xAPw.dAPE ScrollOrigin
+        public global::Quaratia.Geometry.Vector2D ScrollOrigin
         {
             get
             {
@@ -366,25 +366,25 @@ namespace Lc1K {
             this.qcYV = value;
         }
 
-        public QA5e.pA5n YcMg(QA5e.pA5n rect)
+        public global::Geometry.Rect YcMg(global::Geometry.Rect rect)
         {
             using (var mg = JcOo(true))
                 return eAZd.PAZt.cAZp(rect, mg);
         }
 
-        public QA5e.pA5n bcMN(QA5e.pA5n rect)
+        public global::Geometry.Rect bcMN(global::Geometry.Rect rect)
         {
             using (var mg = JcOo(true))
                 return eAZd.PAZt.WAZz(rect, mg);
         }
 
-        public QA5e.pA5n ycT3()
+        public global::Geometry.Rect ycT3()
         {
             // The same rectangle as ncTE, but divided by BcTy to give unscaled coordinates.
             return Hcsj().uOY1() / BcTy();
         }
 
-        public QA5e.pA5n ncTE()
+        public global::Geometry.Rect ncTE()
         {
             return Hcsj().uOY1();
         }

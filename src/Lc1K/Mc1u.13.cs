@@ -4,7 +4,7 @@ using Quaratia.DocumentModel;
 
 namespace Lc1K
 {
-	public partial class Mc1u : WUWq.fUWM
+	public partial class Mc1u : WUWq.GridDefinition
 	{
 		/// <summary>
 		/// The returned scope runs the announcement only when it is disposed, so the changes made
@@ -84,17 +84,17 @@ namespace Lc1K
 
 			// When either check holds for the objects, WcM4 is called instead of filtering out
 			// locked items, so objects stays unfiltered.
-			if (eIpl.GIpK.cIzT(objects, false) || eIpl.GIpK.RIzj(objects, false))
+			if (eIpl.DiagramObjectExtensions.cIzT(objects, false) || eIpl.DiagramObjectExtensions.RIzj(objects, false))
 			{
 				WcM4(false, true);
 			}
 			else
 			{
 				// Check that selection doesn't contain any locked items and announce if any are found.
-				this.ncMp(eIpl.GIpK.Locked(objects, false), false, true);
+				this.ncMp(eIpl.DiagramObjectExtensions.Locked(objects, false), false, true);
 				// Remove the locked items from the selection before performing the main Action.
 				// Otherwise undo will break ReferenceDiagramObjects.
-				objects = eIpl.GIpK.iIzH(objects, false);
+				objects = eIpl.DiagramObjectExtensions.iIzH(objects, false);
 			}
 
 			if (this.Client.hLn7().EditAllAdaptive || allAdaptiveViews)
@@ -114,7 +114,7 @@ namespace Lc1K
 					// If we are deleting objects that are in adaptive views we need to explicitly remove these adaptive views from the model
 					this.ycM1(this.hcMq(list, true, RetainAnn.None), true);
 					using (R1w1.D1wy.o1wA())	// Hide annotations, otherwise adding an annotation and deleting it (e.g. via function node) could crash.
-						Client.PHG().KBA(eIpl.GIpK.CIzA<eI6b.FI6j>(objects, list));
+						Client.PHG().KBA(eIpl.DiagramObjectExtensions.CIzA<eI6b.FI6j>(objects, list));
 				}
 				else
 					Client.PHG().KBA(objects);
@@ -142,14 +142,14 @@ namespace Lc1K
 
 			// This follows the same locked-item handling as Delete, so undo sees the same filtered
 			// set.
-			if (eIpl.GIpK.cIzT(list, false) || eIpl.GIpK.RIzj(list, false))
+			if (eIpl.DiagramObjectExtensions.cIzT(list, false) || eIpl.DiagramObjectExtensions.RIzj(list, false))
 			{
 				this.WcM4(false, true);
 			}
 			else
 			{
-				this.ncMp(eIpl.GIpK.Locked(list, false), false, true);
-				list = eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.GIpK.iIzH(list, false));
+				this.ncMp(eIpl.DiagramObjectExtensions.Locked(list, false), false, true);
+				list = eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.iIzH(list, false));
 			}
 
 			((Aj4.mj5)this.Client.OLnh()).KBA(list);
@@ -174,9 +174,9 @@ namespace Lc1K
 			{
 				// Only when b is true do the objects go through OIzd before the action is built;
 				// with false they are used as given.
-				d = eIpl.GIpK.OIzd(a, true);
+				d = eIpl.DiagramObjectExtensions.OIzd(a, true);
 			}
-			return s1G4.S1G5.Q1Er(d, c);
+			return s1G4.ObjectsEditAction.CreateDeleteAction(d, c);
 		}
 
 		public bool SelectSimilar()
@@ -202,7 +202,7 @@ namespace Lc1K
 
 		public void ucMF()
 		{
-			cyNs.qyNF image = Quaratia.DocumentModel.Objects.ImageBox.ryCw();
+			cyNs.RenderContext image = Quaratia.DocumentModel.Objects.ImageBox.ryCw();
 			((oM1j.fM1T)image.VyNY()).cM1Q((NA5v.GA5f)this.Diagram.Bounds);
 
 			// Assigning the diagram bounds first sets the area that pcUx draws into while the
@@ -216,22 +216,22 @@ namespace Lc1K
 
 		public void CombineToImage(bool svg)
 		{
-			HIz6.uIzR selection = this.Selection;
+			HIz6.TopLevelObjectList selection = this.Selection;
 			// Collect the objects before the image is built, because that builder also returns the
 			// container actions that have to be undone.
-			List<eI6b.FI6j> objects = eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.GIpK.JIzl(selection, true, true, true, true, false, false, null));
-			SIDp.xID2 diagram = eIpl.GIpK.IIzv(selection);
+			List<eI6b.FI6j> objects = eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.Descendants(selection, true, true, true, true, false, false, null));
+			SIDp.xID2 diagram = eIpl.DiagramObjectExtensions.IIzv(selection);
 			// Create the actual compound image
 			Quaratia.DocumentModel.Objects.ImageBox image = Quaratia.DocumentModel.Objects.ImageBox.JyCB(diagram, objects, selection, svg, out List<R1w1.D1wy> compoundContainerPanelActions);
 			List<R1w1.D1wy> actions = new List<R1w1.D1wy>();
 			// The order of actions is: remove the selection (keeping all annotations), add the
 			// image, place it, then apply the container-panel actions.
 			actions.Add(this.hcMq(selection, true, RetainAnn.All));
-			actions.Add(EcqF(image, diagram.TIRu(), xAPw.dAPE.HA5T, null));
+			actions.Add(EcqF(image, diagram.TIRu(), global::Quaratia.Geometry.Vector2D.Zero, null));
 			actions.Add(I1vw.K1vE.c1vt(diagram, image, eVaz.mVap.First<eI6b.FI6j>(Selection).eI4e()));
 			actions.AddRange(compoundContainerPanelActions);
 
-			ycM1(new v1Gq.v1GM(actions), true);
+			ycM1(new v1Gq.CompositeEdit(actions), true);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -287,8 +287,8 @@ namespace Lc1K
 			// Record the deep selection and the per-view styles before anything moves, so fey can
 			// restore them when the compound action is undone or redone.
 			state.selectionDeep = rcAT(true);
-			SIDp.xID2 oldDiagram = eIpl.GIpK.fIzu(Selection);
-			Quaratia.DocumentModel.Objects.Layer oldDefaultLayer = eIpl.GIpK.PIzo(Selection);
+			SIDp.xID2 oldDiagram = eIpl.DiagramObjectExtensions.fIzu(Selection);
+			Quaratia.DocumentModel.Objects.Layer oldDefaultLayer = eIpl.DiagramObjectExtensions.PIzo(Selection);
 			state.viewToObjectsToStyles = new Dictionary<COnD.eOn7, IDictionary<eI6b.FI6j, UO8i.zO8b>>();
 			lyUF.QyUL.yyUT(oldDiagram, new bVak.tVal<COnD.eOn7>(state.fex), true, false);
 			state.newLayer = new Quaratia.DocumentModel.Objects.Layer(oldDiagram.FORD());
@@ -296,11 +296,11 @@ namespace Lc1K
 			List<R1w1.D1wy> actions = new List<R1w1.D1wy>();
 			// The new layer is added before any moves, so every move action has a target that
 			// already exists.
-			actions.Add(EcqF(state.newLayer, oldDefaultLayer, default(xAPw.dAPE), null));
+			actions.Add(EcqF(state.newLayer, oldDefaultLayer, default(global::Quaratia.Geometry.Vector2D), null));
 
 			// Objects are moved one source layer at a time, so each move records the layer it came
 			// from.
-			foreach (sVPy.lVPc<Quaratia.DocumentModel.Objects.Layer, eI6b.FI6j> layerGroup in eIpl.GIpK.CIzW(list))
+			foreach (sVPy.lVPc<Quaratia.DocumentModel.Objects.Layer, eI6b.FI6j> layerGroup in eIpl.DiagramObjectExtensions.CIzW(list))
 			{
 				Quaratia.DocumentModel.Objects.Layer layer = layerGroup.Key;
 				IEnumerable<eI6b.FI6j> members = layerGroup.Group;
@@ -321,7 +321,7 @@ namespace Lc1K
 			// lcOT runs first, then each selected layer is turned into one move action and all of
 			// them go in as a single undoable step.
 			lcOT();
-			ycM1(new v1Gq.v1GM(eVaz.mVap.Select<Quaratia.DocumentModel.Objects.Layer, R1nc.A1nN>(eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.Layer>(Selection), new LVaf.gVah<Quaratia.DocumentModel.Objects.Layer, R1nc.A1nN>(ucFS))), true);
+			ycM1(new v1Gq.CompositeEdit(eVaz.mVap.Select<Quaratia.DocumentModel.Objects.Layer, R1nc.A1nN>(eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.Layer>(Selection), new LVaf.gVah<Quaratia.DocumentModel.Objects.Layer, R1nc.A1nN>(ucFS))), true);
 		}
 
 		/// <summary>
@@ -342,7 +342,7 @@ namespace Lc1K
 					r.IsBackground = true;
 					// Locked references are also made background objects, which blocks any
 					// interaction with them.
-					r.BI6D(xAPw.dAPE.HA5T, true, true);
+					r.BI6D(global::Quaratia.Geometry.Vector2D.Zero, true, true);
 				}
 			}
 		}
@@ -386,7 +386,7 @@ namespace Lc1K
 			// An empty selection returns false and never runs a.
 			bool result = eVaz.mVap.yV7Q<eI6b.FI6j>(Selection);
 			if (!b && result)
-				result = !eIpl.GIpK.pIzf(Selection);
+				result = !eIpl.DiagramObjectExtensions.pIzf(Selection);
 
 			if (result)
 				a();

@@ -29,7 +29,7 @@ namespace Lc1K
   using O1GB;
   using orZX;
   using oyUQ;
-  using QA5e;
+  using pA5n = global::Geometry.Rect;
   using R1w1;
   using rNf6;
   using SIDp;
@@ -42,22 +42,22 @@ namespace Lc1K
   using uyMC;
   using w1dO;
   using wORE;
-  using xAPw;
+  using dAPE = global::Quaratia.Geometry.Vector2D;
   using YIKG;
   
   
-  public partial class Mc1u : WUWq.fUWM
+  public partial class Mc1u : WUWq.GridDefinition
   {
     
     private void ecMb()
     {
       Mc1u.te state = new Mc1u.te();
       state.fez = this;
-      uIzR selection = Selection;
-      Layer layer = GIpK.PIzo(selection);
+      TopLevelObjectList selection = Selection;
+      Layer layer = DiagramObjectExtensions.PIzo(selection);
       int index = selection[0].eI4e();
       state.selectionDeep = mVap.lVD1<FI6j>(rcAT(true));
-      xID2 page = GIpK.IIzv(selection);
+      xID2 page = DiagramObjectExtensions.IIzv(selection);
       string defaultName = Client.hLn7().cIDe().Vy15();
       string name = defaultName;
       // The user is asked for a name only when auto-naming is off; cancelling the dialog aborts
@@ -71,23 +71,23 @@ namespace Lc1K
         }
         // The typed name is used only when the check on it passes; otherwise the default name is
         // kept.
-        if (mrZW.irSN(dialog.fgZy()))
+        if (OutlineTreeControl.irSN(dialog.fgZy()))
         {
           name = dialog.fgZy();
         }
       }
-      state.boundingRect = GIpK.BIp8(selection);
+      state.boundingRect = DiagramObjectExtensions.BIp8(selection);
       Guid masterId = Guid.NewGuid();
       mOlh masterNode = page.rFrX().pODe(masterId, ELQe.ULf1(2338), name);
       state.newMaster = new fyIY(page.rFrX(), page.FORD().GLnl());
       state.newMaster.sOan(masterId);
       state.masterMode = ObjectPersistanceContext.MasterMode.Normal;
-      ((kOSb.uOSj)(object)masterNode).ROS3(state.masterMode);
+      ((kOSb.MasterBlobLink)(object)masterNode).ROS3(state.masterMode);
       bool isBackground = state.masterMode == ObjectPersistanceContext.MasterMode.Background;
       iyqy copySource = KcO5(page, selection, false, out Guid[] ids, true, true);
       // The copy goes into the master's diagram with no offset; the mapping from originals to
       // copies is kept for laying out each view.
-      state.oldToNew = ycMd(copySource, dAPE.HA5T, state.newMaster.Diagram, false);
+      state.oldToNew = ycMd(copySource, dAPE.Zero, state.newMaster.Diagram, false);
       this.Eci5.DVHd(mVap.yVDZ<mOlh>(masterNode));
       state.viewToObjectsToStyles = new Dictionary<eOn7, IDictionary<FI6j, zO8b>>();
       state.viewToOffset = new Dictionary<eOn7, dAPE>();
@@ -96,7 +96,7 @@ namespace Lc1K
       if (QyUL.AdaptiveViewSet(page) != null)
       {
         Dictionary<Guid, Guid> viewIds;
-        UOnH viewSet = gyUo.JyOL(QyUL.AdaptiveViewSet(page), state.newMaster, out viewIds);
+        AdaptiveViewSet viewSet = gyUo.JyOL(QyUL.AdaptiveViewSet(page), state.newMaster, out viewIds);
         state.newMaster.AyOg(viewSet);
         foreach (Guid viewId in viewIds.Keys)
         {
@@ -159,14 +159,14 @@ namespace Lc1K
         }
         dAPE offset;
         // A zero offset is not applied, so the reference keeps its location in that view.
-        if (viewToOffset.TryGetValue(sourceView, out offset) && !offset.QA5A())
+        if (viewToOffset.TryGetValue(sourceView, out offset) && !offset.IsNaN)
         {
           ((FI6j)referenceObject).cI6R(offset, sourceView);
         }
       }
       // The master's copies are laid out with a zero offset, because the reference already carries
       // the per-view offset.
-      HcMB(new Func<FI6j, FI6j>(state.ffd), dictionary, masterView, dAPE.HA5T);
+      HcMB(new Func<FI6j, FI6j>(state.ffd), dictionary, masterView, dAPE.Zero);
     }
     
     private static void HcMB(Func<FI6j, FI6j> getCopy, IDictionary<FI6j, zO8b> styles, object view, dAPE offset)
@@ -247,11 +247,11 @@ namespace Lc1K
     
     private void CreateDynamicPanelFromSelection()
     {
-      uIzR selection = Selection;
-      Layer layer = GIpK.PIzo(selection);
+      TopLevelObjectList selection = Selection;
+      Layer layer = DiagramObjectExtensions.PIzo(selection);
       int index = selection[0].eI4e();
       List<FI6j> objects = mVap.lVD1<FI6j>(this.rcAT(true));
-      xID2 page = GIpK.IIzv(selection);
+      xID2 page = DiagramObjectExtensions.IIzv(selection);
       pA5n bounds = selection.yyxD();
       dAPE location = bounds.Location;
       DynamicPanel dynamicPanel = new DynamicPanel(page.FORD())
@@ -313,18 +313,18 @@ namespace Lc1K
     
     private void CreateRepeaterFromSelection()
     {
-      uIzR selection = this.Selection;
+      TopLevelObjectList selection = this.Selection;
       List<FI6j> list = mVap.lVD1<FI6j>(this.rcAT(true));
       // Nesting is refused when a repeater already sits among the selected objects; the user is
       // shown a message and nothing changes.
-      if (mVap.yV7Q<Repeater>(mVap.qVk1<Repeater>(GIpK.JIzl(list, false, true, true, false, true, false, null))))
+      if (mVap.yV7Q<Repeater>(mVap.qVk1<Repeater>(DiagramObjectExtensions.Descendants(list, false, true, true, false, true, false, null))))
       {
         C123.X12Z(sIVi.UIVh(ELQe.ULf1(195124)), sIVi.UIVh(ELQe.ULf1(168084)));
         return;
       }
-      Layer layer = GIpK.PIzo(selection);
+      Layer layer = DiagramObjectExtensions.PIzo(selection);
       int index = selection[0].eI4e();
-      xID2 page = GIpK.IIzv(selection);
+      xID2 page = DiagramObjectExtensions.IIzv(selection);
       pA5n bounds = selection.yyxD();
       dAPE location = bounds.Location;
       Repeater repeater = new Repeater(page.FORD());
@@ -367,12 +367,12 @@ namespace Lc1K
         this.AcAC();
       }
       this.lcOT();
-      uIzR selection = this.fcHN();
+      TopLevelObjectList selection = this.fcHN();
       List<D1wy> t = new List<D1wy>();
       t.Add(this.hcMq(selection, true, RetainAnn.All));
       List<D1wy> list = t;
       // Edits are grouped per page, so each page gets its own edit with per-view state.
-      foreach (lVPc<xID2, FI6j> current in GIpK.HIz0(selection))
+      foreach (lVPc<xID2, FI6j> current in DiagramObjectExtensions.HIz0(selection))
       {
         Mc1u.tk tk = new Mc1u.tk();
         List<D1wy> list2 = new List<D1wy>();
@@ -417,7 +417,7 @@ namespace Lc1K
         list.Add(new R1tp(xid, new tVal<eOn7>(tk.ffj), list2));
       }
       // All page edits and the initial removal are combined into one undoable step.
-      this.ycM1(o1Gi.Combine(list), true);
+      this.ycM1(CompositeEditExtensions.Combine(list), true);
     }
     
     private static Dictionary<FI6j, FI6j> ycMd(object source, dAPE offset, object target, bool internalCopy = false)
@@ -425,7 +425,7 @@ namespace Lc1K
       Dictionary<FI6j, FI6j> dictionary = new Dictionary<FI6j, FI6j>();
       List<FI6j> list = mVap.lVD1<FI6j>(((iyqy)source).Diagram.DiagramObjects.dyxi(((RORG)target).FORD(), dictionary, internalCopy));
       // The move pass is skipped when the offset is zero.
-      if (!offset.QA5A())
+      if (!offset.IsNaN)
       {
         using (List<FI6j>.Enumerator enumerator = list.GetEnumerator())
         {

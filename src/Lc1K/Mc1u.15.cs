@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Lc1K {
 
-public partial class Mc1u : WUWq.fUWM {
+public partial class Mc1u : WUWq.GridDefinition {
 /// <summary>
 /// Converts each selected (or given) master instance into ordinary widgets, carrying over the
 /// instance's text and image overrides. With applyEdit false the combined edit is only built and
@@ -42,7 +42,7 @@ System.Collections.Generic.Dictionary<eI6b.FI6j, eI6b.FI6j> oldToNew = new Syste
 // created; oldToNew is filled with each master object and its pasted copy.
 System.Collections.Generic.List<eI6b.FI6j> pasted = eVaz.mVap.lVD1<eI6b.FI6j> (copy.Diagram.DiagramObjects.dyxi (parent.FORD (), oldToNew, false));
 // A deep mapping is built so overrides addressed to nested objects can still find their copies.
-state.oldToNewDeep = KIK0.GIKe.RIKl (oldToNew);
+state.oldToNewDeep = KIK0.AnnotationCollection.MapObjects (oldToNew);
 oyUQ.gyUo currentPage = ((oyUQ.gyUo) (Client.fLer ().PFrl ()));
 state.parentToMasterView = new System.Collections.Generic.Dictionary<COnD.eOn7, COnD.eOn7> ();
 // Each view of the current page is mapped to the master view this instance uses in it, so per-view
@@ -50,8 +50,8 @@ state.parentToMasterView = new System.Collections.Generic.Dictionary<COnD.eOn7, 
 foreach (COnD.eOn7 view in lyUF.QyUL.WyUi (currentPage)) {
 state.parentToMasterView[view] = state.rdo.qy6u (view);
 }
-KIK0.GIKe annotations = copy.AnnTreeFrag.Copy (oldToNew, parent.FORD ());
-xAPw.dAPE location = state.rdo.nI4W ();
+KIK0.AnnotationCollection annotations = copy.AnnTreeFrag.Copy (oldToNew, parent.FORD ());
+global::Quaratia.Geometry.Vector2D location = state.rdo.nI4W ();
 // Each override entry is keyed by a sub path; the filter selects the originals that path
 // addresses.
 foreach (System.Collections.Generic.KeyValuePair<iygO.AygU, Quaratia.DocumentModel.Objects.MasterOverrides> entry in state.rdo.VyP9) {
@@ -67,10 +67,10 @@ foreach (eI6b.FI6j original in eVaz.mVap.CVkx<eI6b.FI6j> (state.oldToNewDeep.Key
 eI6b.FI6j target = state.oldToNewDeep[original];
 // Text is copied only when the override holds text; an absent override leaves the master text in
 // place.
-if (!EVXj.NVXT.gVXf (overrides.Text)) {
+if (!EVXj.StringExtensions.IsNullOrEmpty (overrides.Text)) {
 target.Text = overrides.Text;
 }
-SOWk.FOWa image = overrides.Image;
+SOWk.CacheableImageSource image = overrides.Image;
 if (!image.IsEmpty ()) {
 // Image overrides apply only to image boxes and text rectangles, and only in views whose captured
 // styles contain that original; other targets keep the master image.
@@ -94,7 +94,7 @@ masterPage.wyUK ();
 }
 }
 // All instances become one combined edit so the whole conversion undoes in one step.
-R1w1.D1wy edit = O1GB.o1Gi.Combine (steps);
+R1w1.D1wy edit = O1GB.CompositeEditExtensions.Combine (steps);
 if (applyEdit) {
 this.ycM1 (edit, true);
 }
@@ -138,7 +138,7 @@ text.hLPr (true);
 }
 }
 if (parentToMasterView == null) {
-HcMB (new System.Func<eI6b.FI6j, eI6b.FI6j> (state.ffo), stylesByView[masterView], view, xAPw.dAPE.HA5T);
+HcMB (new System.Func<eI6b.FI6j, eI6b.FI6j> (state.ffo), stylesByView[masterView], view, global::Quaratia.Geometry.Vector2D.Zero);
 }
 }
 /// <summary>
@@ -150,7 +150,7 @@ System.Collections.Generic.List<Quaratia.DocumentModel.Objects.DynamicPanel> pan
 System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> references = eVaz.mVap.lVD1<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> (eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> (Selection));
 R1w1.D1wy panelEdit = this.BreakAwayState (panels, false);
 R1w1.D1wy referenceEdit = this.scMm (references, false);
-this.ycM1 (new v1Gq.v1GM (new R1w1.D1wy[]{panelEdit, referenceEdit}), true);
+this.ycM1 (new v1Gq.CompositeEdit (new R1w1.D1wy[]{panelEdit, referenceEdit}), true);
 if (A1E2.e1EJ.s1Ep (panelEdit)) {
 Scsf ().dcEp ();
 }
@@ -210,7 +210,7 @@ steps.Add (new U1dy.r1dI (eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.DynamicP
 steps.Add (new U1dy.r1dI (eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.DynamicPanel> (pasted), parent, new bVak.tVal<COnD.eOn7> (state.fft), new R1w1.D1wy[]{panelEdit, this.Pcq9 (pasted, parent, state.ffq.panel.yI8y (), state.ffq.panel.nI4W (), null), I1vw.K1vE.f1vd (parent, pasted, insertIndex)}));
 }
 }
-R1w1.D1wy edit = O1GB.o1Gi.Combine (steps);
+R1w1.D1wy edit = O1GB.CompositeEditExtensions.Combine (steps);
 if (applyEdit) {
 this.ycM1 (edit, true);
 this.Scsf ().dcEp ();
@@ -221,9 +221,9 @@ return edit;
 /// Combines the selected vector shapes pairwise with the given path operation, in the order set by
 /// the sort key, into the first shape; the others are deleted.
 /// </summary>
-private void vcMQ(System.Func<System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>>, System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>>, System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>>> combine) {
+private void vcMQ(System.Func<System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>, System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>, System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>> combine) {
 lcOT ();
-System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> selected = eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.VectorShape> (eIpl.GIpK.OIzd (Selection, false));
+System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> selected = eVaz.mVap.qVk1<Quaratia.DocumentModel.Objects.VectorShape> (eIpl.DiagramObjectExtensions.OIzd (Selection, false));
 LVaf.gVah<Quaratia.DocumentModel.Objects.VectorShape, System.Int32> orderKey = Mc1u.sh.ezw;
 if (orderKey == null) {
 orderKey = new LVaf.gVah<Quaratia.DocumentModel.Objects.VectorShape, System.Int32> (Mc1u.sh.eyr.fcf);
@@ -235,24 +235,24 @@ if (!eVaz.mVap.yV7Q<Quaratia.DocumentModel.Objects.VectorShape> (shapes)) {
 return;
 }
 System.Collections.Generic.List<Quaratia.DocumentModel.Objects.VectorShape> others = eVaz.mVap.lVD1<Quaratia.DocumentModel.Objects.VectorShape> (eVaz.mVap.qVCM<Quaratia.DocumentModel.Objects.VectorShape> (shapes, 1));
-LVaf.gVah<Quaratia.DocumentModel.Objects.VectorShape, System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>>> pathSelector = Mc1u.sh.ezx;
+LVaf.gVah<Quaratia.DocumentModel.Objects.VectorShape, System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>> pathSelector = Mc1u.sh.ezx;
 if (pathSelector == null) {
-pathSelector = new LVaf.gVah<Quaratia.DocumentModel.Objects.VectorShape, System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>>> (Mc1u.sh.eyr.fcg);
+pathSelector = new LVaf.gVah<Quaratia.DocumentModel.Objects.VectorShape, System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>> (Mc1u.sh.eyr.fcg);
 Mc1u.sh.ezx = pathSelector;
 }
-System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>>> otherPaths = eVaz.mVap.lVD1<System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>>> (eVaz.mVap.Select<Quaratia.DocumentModel.Objects.VectorShape, System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>>> (((System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.VectorShape>) (others)), pathSelector));
+System.Collections.Generic.List<System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>> otherPaths = eVaz.mVap.lVD1<System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>> (eVaz.mVap.Select<Quaratia.DocumentModel.Objects.VectorShape, System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>>> (((System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.VectorShape>) (others)), pathSelector));
 Quaratia.DocumentModel.Objects.VectorShape first = eVaz.mVap.First<Quaratia.DocumentModel.Objects.VectorShape> (((System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.VectorShape>) (shapes)));
 System.Int32[] originalCounts = new System.Int32[]{};
 // With a single shape that fails the check, the sorted per-path point counts are recorded to
 // detect an operation that changes nothing.
 if (!eVaz.mVap.yV7Q<Quaratia.DocumentModel.Objects.VectorShape> (others) && !first.pyp2 ()) {
-System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>> firstPaths = first.UypO (0d);
-LVaf.gVah<System.Collections.Generic.List<zAia.HAil>, System.Int32> countSelector = Mc1u.sh.ezy;
+System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> firstPaths = first.UypO (0d);
+LVaf.gVah<System.Collections.Generic.List<zAia.PathAdjuster>, System.Int32> countSelector = Mc1u.sh.ezy;
 if (countSelector == null) {
-countSelector = new LVaf.gVah<System.Collections.Generic.List<zAia.HAil>, System.Int32> (Mc1u.sh.eyr.fch);
+countSelector = new LVaf.gVah<System.Collections.Generic.List<zAia.PathAdjuster>, System.Int32> (Mc1u.sh.eyr.fch);
 Mc1u.sh.ezy = countSelector;
 }
-System.Collections.Generic.IEnumerable<System.Int32> counts = eVaz.mVap.Select<System.Collections.Generic.List<zAia.HAil>, System.Int32> (((System.Collections.Generic.IEnumerable<System.Collections.Generic.List<zAia.HAil>>) (firstPaths)), countSelector);
+System.Collections.Generic.IEnumerable<System.Int32> counts = eVaz.mVap.Select<System.Collections.Generic.List<zAia.PathAdjuster>, System.Int32> (((System.Collections.Generic.IEnumerable<System.Collections.Generic.List<zAia.PathAdjuster>>) (firstPaths)), countSelector);
 LVaf.gVah<System.Int32, System.Int32> countKey = Mc1u.sh.ezz;
 if (countKey == null) {
 countKey = new LVaf.gVah<System.Int32, System.Int32> (Mc1u.sh.eyr.fci);
@@ -260,13 +260,13 @@ Mc1u.sh.ezz = countKey;
 }
 originalCounts = eVaz.mVap.eVCO<System.Int32> (eVaz.mVap.vV7r<System.Int32, System.Int32> (counts, countKey));
 }
-System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>> result = fAkD.HAk7.hA7w (first.cyz1 (0d, false, false));
-System.Boolean empty = !eVaz.mVap.yV7Q<System.Collections.Generic.List<zAia.HAil>> (result);
-foreach (System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>> paths in otherPaths) {
+System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> result = fAkD.HAk7.hA7w (first.cyz1 (0d, false, false));
+System.Boolean empty = !eVaz.mVap.yV7Q<System.Collections.Generic.List<zAia.PathAdjuster>> (result);
+foreach (System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> paths in otherPaths) {
 result = combine (result, paths);
 // Once the result has no paths, further operations cannot restore it, so the loop stops and the
 // first shape is removed instead.
-if (!eVaz.mVap.jV7v<System.Collections.Generic.List<zAia.HAil>> (result)) {
+if (!eVaz.mVap.jV7v<System.Collections.Generic.List<zAia.PathAdjuster>> (result)) {
 empty = true;
 break;
 }
@@ -276,12 +276,12 @@ result = null;
 }
 System.Boolean changed = true;
 if (!eVaz.mVap.yV7Q<Quaratia.DocumentModel.Objects.VectorShape> (others) && first.Shape == Quaratia.Platform.Shape.Vector) {
-LVaf.gVah<System.Collections.Generic.List<zAia.HAil>, System.Int32> resultCountSelector = Mc1u.sh.faa;
+LVaf.gVah<System.Collections.Generic.List<zAia.PathAdjuster>, System.Int32> resultCountSelector = Mc1u.sh.faa;
 if (resultCountSelector == null) {
-resultCountSelector = new LVaf.gVah<System.Collections.Generic.List<zAia.HAil>, System.Int32> (Mc1u.sh.eyr.fcj);
+resultCountSelector = new LVaf.gVah<System.Collections.Generic.List<zAia.PathAdjuster>, System.Int32> (Mc1u.sh.eyr.fcj);
 Mc1u.sh.faa = resultCountSelector;
 }
-System.Collections.Generic.IEnumerable<System.Int32> resultCounts = eVaz.mVap.Select<System.Collections.Generic.List<zAia.HAil>, System.Int32> (((System.Collections.Generic.IEnumerable<System.Collections.Generic.List<zAia.HAil>>) (result)), resultCountSelector);
+System.Collections.Generic.IEnumerable<System.Int32> resultCounts = eVaz.mVap.Select<System.Collections.Generic.List<zAia.PathAdjuster>, System.Int32> (((System.Collections.Generic.IEnumerable<System.Collections.Generic.List<zAia.PathAdjuster>>) (result)), resultCountSelector);
 LVaf.gVah<System.Int32, System.Int32> resultCountKey = Mc1u.sh.fab;
 if (resultCountKey == null) {
 resultCountKey = new LVaf.gVah<System.Int32, System.Int32> (Mc1u.sh.eyr.fck);
@@ -319,7 +319,7 @@ System.Collections.Generic.List<R1w1.D1wy> edits = new System.Collections.Generi
 if (!eVaz.mVap.yV7Q<R1w1.D1wy> (edits)) {
 return;
 }
-ycM1 (new v1Gq.v1GM (((System.Collections.Generic.IEnumerable<R1w1.D1wy>) (edits))), true);
+ycM1 (new v1Gq.CompositeEdit (((System.Collections.Generic.IEnumerable<R1w1.D1wy>) (edits))), true);
 }
 /// <summary>
 /// Splits a shape's paths: the first path stays in the shape, and each later path that passes the
@@ -327,9 +327,9 @@ ycM1 (new v1Gq.v1GM (((System.Collections.Generic.IEnumerable<R1w1.D1wy>) (edits
 /// </summary>
 private System.Collections.Generic.IEnumerable<R1w1.D1wy> FcMv(Quaratia.DocumentModel.Objects.VectorShape shape) {
 SIDp.xID2 parent = shape.OI4z ();
-System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>> paths = eVaz.mVap.lVD1<System.Collections.Generic.List<zAia.HAil>> (shape.CypE ());
+System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> paths = eVaz.mVap.lVD1<System.Collections.Generic.List<zAia.PathAdjuster>> (shape.CypE ());
 // A shape with no paths yields no edits.
-if (!eVaz.mVap.yV7Q<System.Collections.Generic.List<zAia.HAil>> (paths)) {
+if (!eVaz.mVap.yV7Q<System.Collections.Generic.List<zAia.PathAdjuster>> (paths)) {
 return new System.Collections.Generic.List<R1w1.D1wy> ();
 }
 System.Collections.Generic.List<R1w1.D1wy> edits = new System.Collections.Generic.List<R1w1.D1wy> ();
@@ -338,18 +338,18 @@ if (!c1Rc.l1RN.d1PB (shape.Shape)) {
 edits.Add (Quaratia.DocumentModel.Objects.VectorShapeEdit.hypV (shape, Quaratia.Platform.Shape.Vector, false));
 }
 shape.hI6p (0d, 0d);
-System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>> firstPath = new System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>> ();
+System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> firstPath = new System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> ();
 firstPath.Add (paths[0]);
 edits.Add (Quaratia.DocumentModel.Objects.VectorShapeEdit.ryp1 (shape, firstPath));
-foreach (System.Collections.Generic.List<zAia.HAil> path in eVaz.mVap.qVCM<System.Collections.Generic.List<zAia.HAil>> (paths, 1)) {
-LVaf.gVah<zAia.HAil, System.Boolean> pointFilter = Mc1u.sh.fad;
+foreach (System.Collections.Generic.List<zAia.PathAdjuster> path in eVaz.mVap.qVCM<System.Collections.Generic.List<zAia.PathAdjuster>> (paths, 1)) {
+LVaf.gVah<zAia.PathAdjuster, System.Boolean> pointFilter = Mc1u.sh.fad;
 if (pointFilter == null) {
-pointFilter = new LVaf.gVah<zAia.HAil, System.Boolean> (Mc1u.sh.eyr.fcm);
+pointFilter = new LVaf.gVah<zAia.PathAdjuster, System.Boolean> (Mc1u.sh.eyr.fcm);
 Mc1u.sh.fad = pointFilter;
 }
-if (eVaz.mVap.AV7e<zAia.HAil> (path, pointFilter)) {
+if (eVaz.mVap.AV7e<zAia.PathAdjuster> (path, pointFilter)) {
 Quaratia.DocumentModel.Objects.VectorShape piece = new Quaratia.DocumentModel.Objects.VectorShape (shape.OI4z ().FORD (), Quaratia.Platform.Shape.Vector, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
-System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>> piecePaths = new System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>> ();
+System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> piecePaths = new System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> ();
 piecePaths.Add (path);
 piece.Vyps (piecePaths, false);
 piece.aI5y (shape, false);
@@ -358,12 +358,12 @@ piece.hI6p (0d, 0d);
 }
 }
 Quaratia.DocumentModel.Objects.Layer layer = shape.yI8y ();
-xAPw.dAPE location = default(xAPw.dAPE);
+global::Quaratia.Geometry.Vector2D location = default(global::Quaratia.Geometry.Vector2D);
 edits.Add (this.Pcq9 (pieces, parent, layer, location, null));
 edits.Add (I1vw.K1vE.f1vd (parent, pieces, shape.eI4e () + 1));
 return edits;
 }
-private void hcMn(System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> others, System.Collections.Generic.List<System.Collections.Generic.List<zAia.HAil>> paths, Quaratia.DocumentModel.Objects.VectorShape target) {
+private void hcMn(System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> others, System.Collections.Generic.List<System.Collections.Generic.List<zAia.PathAdjuster>> paths, Quaratia.DocumentModel.Objects.VectorShape target) {
 // A null path list means the operation left nothing, so the target is deleted along with the
 // others.
 System.Boolean removeTarget = paths == null;
@@ -382,7 +382,7 @@ edits.Add (Quaratia.DocumentModel.Objects.VectorShapeEdit.hypV (target, Quaratia
 }
 edits.Add (Quaratia.DocumentModel.Objects.VectorShapeEdit.ryp1 (target, paths));
 }
-this.ycM1 (new v1Gq.v1GM (((System.Collections.Generic.IEnumerable<R1w1.D1wy>) (edits))), true);
+this.ycM1 (new v1Gq.CompositeEdit (((System.Collections.Generic.IEnumerable<R1w1.D1wy>) (edits))), true);
 // Resets the selection; the target is reselected only when it survives.
 WcM4 (false, false);
 if (paths != null) {

@@ -15,7 +15,7 @@ using iOnT;
 using K1oZ;
 using lLQ0;
 using LVaf;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using MV8j;
 using OMn7;
 using oyFs;
@@ -28,14 +28,14 @@ using V1oR;
 using VysV;
 using vyxV;
 using WUWq;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using zAia;
 using zVPW;
 using zyFb;
 
 namespace Lc1K
 {
-	public partial class Mc1u : fUWM
+	public partial class Mc1u : GridDefinition
 	{
 		private void fcM0(gVah<VectorShape, D1wy> createEdit)
 		{
@@ -43,7 +43,7 @@ namespace Lc1K
 			List<VectorShape> vectorShapes = mVap.lVD1<VectorShape>(mVap.qVk1<VectorShape>(this.Selection));
 			if (mVap.yV7Q<VectorShape>(vectorShapes))
 			{
-				v1GM edit = new v1GM(Array.Empty<D1wy>());
+				CompositeEdit edit = new CompositeEdit(Array.Empty<D1wy>());
 				List<VectorShape> source = vectorShapes;
 				// The delegate is created on first use and cached in a static field, so later
 				// calls reuse it.
@@ -77,7 +77,7 @@ namespace Lc1K
 			bool flag = mVap.yV7Q<VectorShape>(vectorShapes);
 			if (flag)
 			{
-				v1GM edit = new v1GM(Array.Empty<D1wy>());
+				CompositeEdit edit = new CompositeEdit(Array.Empty<D1wy>());
 				edit.Add(mVap.DVkI<D1wy>(mVap.Select<VectorShape, D1wy>(vectorShapes, Mc1u.sh.fag ?? (Mc1u.sh.fag = new gVah<VectorShape, D1wy>(Mc1u.sh.eyr.fcp)))));
 				// Nothing is recorded when no shape produced an edit.
 				bool flag2 = mVap.yV7Q<D1wy>(edit.c1G9());
@@ -110,16 +110,16 @@ namespace Lc1K
 			this.lcOT();
 			// At least two vector shapes are needed. The first shape keeps the combined paths, and
 			// the others are passed on along with it.
-			List<VectorShape> shapes = mVap.lVD1<VectorShape>(mVap.qVk1<VectorShape>(GIpK.OIzd(this.Selection, false)));
+			List<VectorShape> shapes = mVap.lVD1<VectorShape>(mVap.qVk1<VectorShape>(DiagramObjectExtensions.OIzd(this.Selection, false)));
 			bool flag = mVap.Count<VectorShape>(shapes) > 1;
 			if (flag)
 			{
 				List<VectorShape> others = mVap.lVD1<VectorShape>(mVap.qVCM<VectorShape>(shapes, 1));
 				VectorShape first = mVap.First<VectorShape>(shapes);
-				List<List<HAil>> paths = mVap.lVD1<List<HAil>>(first.CypE());
+				List<List<PathAdjuster>> paths = mVap.lVD1<List<PathAdjuster>>(first.CypE());
 				foreach (VectorShape current in others)
 				{
-					paths.AddRange(mVap.lVD1<List<HAil>>(current.CypE()));
+					paths.AddRange(mVap.lVD1<List<PathAdjuster>>(current.CypE()));
 				}
 				this.hcMn(others, paths, first);
 			}
@@ -178,12 +178,12 @@ namespace Lc1K
 			aywj documentSettings = Client.DocumentSettings;
 			// Both branches of the conditional read the same PrintSize, so orientation only
 			// decides which side is used on the next line.
-			XMN2 size = this.Portrait ? documentSettings.PrintSize : documentSettings.PrintSize;
+			Size2D size = this.Portrait ? documentSettings.PrintSize : documentSettings.PrintSize;
 			// In portrait the width is the printable extent, in landscape the height. For example,
 			// a width of 8.5, a margin width of 1 and a resolution of 100 give (8.5 - 1) * 100 =
 			// 750.
 			double num = this.Portrait ? size.Width : size.Height;
-			OAW4 printMargins = documentSettings.PrintMargins;
+			BoundingBox printMargins = documentSettings.PrintMargins;
 			return (num - (double)printMargins.Width) * (double)documentSettings.PrintResolution;
 		}
 
@@ -191,18 +191,18 @@ namespace Lc1K
 		{
 			Quaratia.Client.ClientSettings.MAS(Client.DocumentSettings);
 			aywj documentSettings = Client.DocumentSettings;
-			XMN2 size = this.Portrait ? documentSettings.PrintSize : documentSettings.PrintSize;
+			Size2D size = this.Portrait ? documentSettings.PrintSize : documentSettings.PrintSize;
 			// This mirrors the width calculation, reading the height in portrait and the width in
 			// landscape.
 			double num = this.Portrait ? size.Height : size.Width;
-			OAW4 printMargins = documentSettings.PrintMargins;
+			BoundingBox printMargins = documentSettings.PrintMargins;
 			return (num - (double)printMargins.Height) * (double)documentSettings.PrintResolution;
 		}
 
 		private PVPe<int> ccMD(bool vertical = false)
 		{
 			PVPe<int> guides = new PVPe<int>();
-			UOnH viewState = this.xc9y();
+			AdaptiveViewSet viewState = this.xc9y();
 			eOn7 viewport = this.pc9U();
 			double num;
 			dAPE origin;
@@ -229,7 +229,7 @@ namespace Lc1K
 			}
 			// The global guides are always collected, because the regular, adaptive and print sets
 			// are all derived from them.
-			globalGuides = mVap.lVD1<CyFj>(kyFF.wyFH(kyFF.byF9(((IIDI)this.Diagram.rFrX()).sIDj().RysK(), viewState, viewport), vertical));
+			globalGuides = mVap.lVD1<CyFj>(kyFF.wyFH(kyFF.byF9(((DesignDocument)this.Diagram.rFrX()).sIDj().RysK(), viewState, viewport), vertical));
 			bool showGlobalGuides = this.ShowGlobalGuides;
 			if (showGlobalGuides)
 			{
@@ -254,13 +254,13 @@ namespace Lc1K
 			// One z-order edit is built for each layer within each diagram of the selection, so
 			// reordering stays inside its own layer.
 			List<K1vE> list = new List<K1vE>();
-			using (IEnumerator<lVPc<xID2, FI6j>> enumerator = GIpK.HIz0(this.fcHN()).GetEnumerator())
+			using (IEnumerator<lVPc<xID2, FI6j>> enumerator = DiagramObjectExtensions.HIz0(this.fcHN()).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
 					lVPc<xID2, FI6j> diagramGroup = enumerator.Current;
 					xID2 key = diagramGroup.Key;
-					using (IEnumerator<lVPc<Layer, FI6j>> enumerator2 = GIpK.CIzW(diagramGroup.Group).GetEnumerator())
+					using (IEnumerator<lVPc<Layer, FI6j>> enumerator2 = DiagramObjectExtensions.CIzW(diagramGroup.Group).GetEnumerator())
 					{
 						while (enumerator2.MoveNext())
 						{
@@ -285,7 +285,7 @@ namespace Lc1K
 				// A single edit is applied directly, and several edits are wrapped in a v1GM so
 				// they are recorded as one step. The emptiness check above keeps list[0] from
 				// being read on an empty list.
-				D1wy zOrderEdit = (list.Count > 1) ? new v1GM(list) : (D1wy)list[0];
+				D1wy zOrderEdit = (list.Count > 1) ? new CompositeEdit(list) : (D1wy)list[0];
 				editor.ycM1(zOrderEdit, true);
 			}
 		}
@@ -315,7 +315,7 @@ namespace Lc1K
 		{
 			// If no selected object passes GIpK.eIz9, a message is shown and nothing is changed or
 			// recorded.
-			bool flag = !mVap.yV7Q<FI6j>(mVap.lVD1<FI6j>(GIpK.eIz9(this.Selection)));
+			bool flag = !mVap.yV7Q<FI6j>(mVap.lVD1<FI6j>(DiagramObjectExtensions.eIz9(this.Selection)));
 			if (flag)
 			{
 				C123.u12S(AIVB.sIVi.UIVh(ELQe.ULf1(195322)));
@@ -344,7 +344,7 @@ namespace Lc1K
 			bool flag = this.Selection.Count == 0;
 			if (!flag)
 			{
-				c1oX edit = c1oX.K1ol(this.Selection, GIpK.fIzu(this.Selection), orientation);
+				c1oX edit = c1oX.K1ol(this.Selection, DiagramObjectExtensions.fIzu(this.Selection), orientation);
 				bool flag2 = edit != null;
 				if (flag2)
 				{
@@ -358,7 +358,7 @@ namespace Lc1K
 			bool flag = this.Selection.Count == 0;
 			if (!flag)
 			{
-				c1oX edit = c1oX.x1ou(this.Selection, GIpK.fIzu(this.Selection), horizontal, vertical);
+				c1oX edit = c1oX.x1ou(this.Selection, DiagramObjectExtensions.fIzu(this.Selection), horizontal, vertical);
 				bool flag2 = edit != null;
 				if (flag2)
 				{
@@ -369,14 +369,14 @@ namespace Lc1K
 
 		public void scMP(FI6j item, bool filter = false)
 		{
-			this.fcM5(GIpK.vIzk(new tyxc(item)), filter);
+			this.fcM5(DiagramObjectExtensions.vIzk(new tyxc(item)), filter);
 		}
 
 		public void fcM5(IEnumerable<FI6j> items, bool filter = false)
 		{
 			// When filter is set, the items are first passed through GIpK.wIzh with Jcj6 before
 			// they replace the selection.
-			List<FI6j> procesed = filter ? mVap.lVD1<FI6j>(GIpK.wIzh(items, this.Jcj6(), false)) : mVap.lVD1<FI6j>(items);
+			List<FI6j> procesed = filter ? mVap.lVD1<FI6j>(DiagramObjectExtensions.wIzh(items, this.Jcj6(), false)) : mVap.lVD1<FI6j>(items);
 			this.Selection.wyx1(procesed);
 			this.WcU2();
 			this.TcOp(EventArgs.Empty);
@@ -428,7 +428,7 @@ namespace Lc1K
 				vectorShape = new VectorShape(this.Diagram.FORD(), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
 				vectorShape.Text = AIVB.sIVi.UIVh(ELQe.ULf1(195530));
 				vectorShape.tyJS();
-				vectorShape.jI6P(new XMN2(140.0, 40.0), true, true);
+				vectorShape.jI6P(new Size2D(140.0, 40.0), true, true);
 				vectorShape.BI6D(new dAPE(200.0, 200.0), true, true);
 				vectorShape.CornerRadius = 5.0;
 				this.mcqA(vectorShape, true);

@@ -3,14 +3,14 @@ namespace Lc1K
     using System;
     using System.Collections.Generic;
 
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
         /// <summary>
         /// Return the offset that moves the bounds to the next stop in the given direction.
         /// </summary>
         /// <param name="snappedToGuide">True if the stop is a guide.</param>
         /// <returns></returns>
-        public xAPw.dAPE ocqI(QA5e.pA5n bounds, Quaratia.Platform.Direction dir, out bool snappedToGuide)
+        public global::Quaratia.Geometry.Vector2D ocqI(global::Geometry.Rect bounds, Quaratia.Platform.Direction dir, out bool snappedToGuide)
         {
             var horizontalGuides = ccMD(false);
             var verticalGuides = ccMD(true);
@@ -18,7 +18,7 @@ namespace Lc1K
 
             // Axes not named by dir keep their initial component from HA5T. A direction that
             // matches both a vertical and a horizontal test sets both X and Y.
-            var p = xAPw.dAPE.HA5T;
+            var p = global::Quaratia.Geometry.Vector2D.Zero;
             double pageHeight = VcTv();
             double pageWidth = pcTQ();
 
@@ -204,7 +204,7 @@ namespace Lc1K
         private void OnVisibleChanged(object sender, EventArgs e)
         {
             // Hiding the sender clears ScY1. Showing it again leaves ScY1 as it is.
-            if (!((JU8a.sU8l)sender).Visible)
+            if (!((JU8a.Popup)sender).Visible)
             {
                 ScY1 = null;
             }
@@ -258,7 +258,7 @@ namespace Lc1K
             return near;
         }
 
-        private QA5e.pA5n GetResizedBounds(xAPw.dAPE point)
+        private global::Geometry.Rect GetResizedBounds(global::Quaratia.Geometry.Vector2D point)
         {
             var newBounds = Selection.yyxD();
             // Height over width. A zero width makes this infinite or NaN in double arithmetic.
@@ -281,13 +281,13 @@ namespace Lc1K
                 // 100.
                 if (newWidth * aspectRatio > newHeight)
                 {
-                    point = new xAPw.dAPE(point.X, c1Rc.l1RN.A16E(handle)
+                    point = new global::Quaratia.Geometry.Vector2D(point.X, c1Rc.l1RN.A16E(handle)
                         ? newBounds.Y + newWidth * aspectRatio
                         : newBounds.Bottom - newWidth * aspectRatio);
                 }
                 else if (newHeight > newWidth * aspectRatio)
                 {
-                    point = new xAPw.dAPE(c1Rc.l1RN.M163(handle)
+                    point = new global::Quaratia.Geometry.Vector2D(c1Rc.l1RN.M163(handle)
                         ? newBounds.X + newHeight / aspectRatio
                         : newBounds.Right - newHeight / aspectRatio, point.Y);
                 }
@@ -305,11 +305,11 @@ namespace Lc1K
                         return wyy6.eyyR.cy1n;
                     }
                     widthCollapsed = true;
-                    newBounds = new QA5e.pA5n(newBounds.Left, newBounds.Y, 0d, newBounds.Height);
+                    newBounds = new global::Geometry.Rect(newBounds.Left, newBounds.Y, 0d, newBounds.Height);
                 }
                 else
                 {
-                    newBounds = new QA5e.pA5n(newBounds.X, newBounds.Y, point.X - newBounds.X, newBounds.Height);
+                    newBounds = new global::Geometry.Rect(newBounds.X, newBounds.Y, point.X - newBounds.X, newBounds.Height);
                 }
             }
             else if (c1Rc.l1RN.w16t(handle))
@@ -323,11 +323,11 @@ namespace Lc1K
                         return wyy6.eyyR.cy1n;
                     }
                     widthCollapsed = true;
-                    newBounds = new QA5e.pA5n(newBounds.Right, newBounds.Y, 0d, newBounds.Height);
+                    newBounds = new global::Geometry.Rect(newBounds.Right, newBounds.Y, 0d, newBounds.Height);
                 }
                 else
                 {
-                    newBounds = new QA5e.pA5n(point.X, newBounds.Y, newBounds.Right - point.X, newBounds.Height);
+                    newBounds = new global::Geometry.Rect(point.X, newBounds.Y, newBounds.Right - point.X, newBounds.Height);
                 }
             }
 
@@ -341,9 +341,9 @@ namespace Lc1K
                     {
                         return wyy6.eyyR.cy1n;
                     }
-                    return new QA5e.pA5n(newBounds.X, newBounds.Y, newBounds.Width, 0d);
+                    return new global::Geometry.Rect(newBounds.X, newBounds.Y, newBounds.Width, 0d);
                 }
-                return new QA5e.pA5n(newBounds.X, newBounds.Y, newBounds.Width, point.Y - newBounds.Y);
+                return new global::Geometry.Rect(newBounds.X, newBounds.Y, newBounds.Width, point.Y - newBounds.Y);
             }
 
             if (c1Rc.l1RN.K16m(handle))
@@ -356,9 +356,9 @@ namespace Lc1K
                     }
                     // A collapsed top edge keeps the old bottom as Y, so the zero-height bounds
                     // stay anchored there.
-                    return new QA5e.pA5n(newBounds.X, newBounds.Bottom, newBounds.Width, 0d);
+                    return new global::Geometry.Rect(newBounds.X, newBounds.Bottom, newBounds.Width, 0d);
                 }
-                return new QA5e.pA5n(newBounds.X, point.Y, newBounds.Width, newBounds.Bottom - point.Y);
+                return new global::Geometry.Rect(newBounds.X, point.Y, newBounds.Width, newBounds.Bottom - point.Y);
             }
 
             // Reached when only a left or right handle is dragged, so the height is unchanged.

@@ -3,15 +3,15 @@ using System.Collections.Generic;
 
 namespace Lc1K
 {
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
-        internal xAPw.dAPE ycqO(QA5e.pA5n bounds, Quaratia.Platform.Position handle, xAkU.PAk1 scale, bool snapY = true, bool snapX = true)
+        internal global::Quaratia.Geometry.Vector2D ycqO(global::Geometry.Rect bounds, Quaratia.Platform.Position handle, xAkU.PAk1 scale, bool snapY = true, bool snapX = true)
         {
             // The snap distance from LcTc() is run through the scale so tolerance is measured in
             // the same units as bounds; only the width component is used.
-            lMNp.XMN2 toleranceSize = eAZd.PAZt.EASg(new lMNp.XMN2(LcTc(), 0d), scale);
+            global::Geometry.Size2D toleranceSize = eAZd.PAZt.EASg(new global::Geometry.Size2D(LcTc(), 0d), scale);
             double tolerance = toleranceSize.Width;
-            xAPw.dAPE offset = xAPw.dAPE.HA5T;
+            global::Quaratia.Geometry.Vector2D offset = global::Quaratia.Geometry.Vector2D.Zero;
             // The line lists are replaced on every call, so lines from an earlier drag never
             // persist.
             Qc3L = new List<wyy6.eyyR.h1n8>();
@@ -183,7 +183,7 @@ namespace Lc1K
             }
 
             // Line length is fixed at 10 units before scaling, independent of the tolerance.
-            lMNp.XMN2 lineSize = eAZd.PAZt.EASg(new lMNp.XMN2(10d, 0d), scale);
+            global::Geometry.Size2D lineSize = eAZd.PAZt.EASg(new global::Geometry.Size2D(10d, 0d), scale);
             double lineLength = lineSize.Width;
             double lineShift = 0d;
             // With this box model setting, lines at the End location are shifted by half of
@@ -213,7 +213,7 @@ namespace Lc1K
                     {
                         end += offset.X;
                     }
-                    QA5e.pA5n lineRect = new QA5e.pA5n(start, line.J1nJ, end - start, 0d);
+                    global::Geometry.Rect lineRect = new global::Geometry.Rect(start, line.J1nJ, end - start, 0d);
                     Qc3L.Add(new wyy6.eyyR.h1n8(lineRect.Y, lineRect.X, lineRect.Right, lineLength, line.M1ex));
                 }
                 if (horizontalLines.ContainsKey(wyy6.eyyR.SnappingLocation.Center))
@@ -229,7 +229,7 @@ namespace Lc1K
                     {
                         end += offset.X;
                     }
-                    QA5e.pA5n lineRect = new QA5e.pA5n(start, line.J1nJ, end - start, 0d);
+                    global::Geometry.Rect lineRect = new global::Geometry.Rect(start, line.J1nJ, end - start, 0d);
                     Qc3L.Add(new wyy6.eyyR.h1n8(lineRect.Y, lineRect.X, lineRect.Right, lineLength, line.M1ex));
                 }
                 if (horizontalLines.ContainsKey(wyy6.eyyR.SnappingLocation.End))
@@ -245,7 +245,7 @@ namespace Lc1K
                     {
                         end += offset.X;
                     }
-                    QA5e.pA5n lineRect = new QA5e.pA5n(start, line.J1nJ, end - start, 0d);
+                    global::Geometry.Rect lineRect = new global::Geometry.Rect(start, line.J1nJ, end - start, 0d);
                     // Only the End line gets lineShift, matching the shift applied to vertical End
                     // lines.
                     Qc3L.Add(new wyy6.eyyR.h1n8(lineRect.Y + lineShift, lineRect.X, lineRect.Right, lineLength, line.M1ex));
@@ -274,7 +274,7 @@ namespace Lc1K
                 {
                     bottom += offset.Y;
                 }
-                QA5e.pA5n lineRect = new QA5e.pA5n(line.H1eg, top, 0d, bottom - top);
+                global::Geometry.Rect lineRect = new global::Geometry.Rect(line.H1eg, top, 0d, bottom - top);
                 Lc3q.Add(new wyy6.eyyR.f1er(lineRect.X, lineRect.Y, lineRect.Bottom, lineLength, line.o1eI));
             }
             if (verticalLines.ContainsKey(wyy6.eyyR.SnappingLocation.Center))
@@ -290,7 +290,7 @@ namespace Lc1K
                 {
                     bottom += offset.Y;
                 }
-                QA5e.pA5n lineRect = new QA5e.pA5n(line.H1eg, top, 0d, bottom - top);
+                global::Geometry.Rect lineRect = new global::Geometry.Rect(line.H1eg, top, 0d, bottom - top);
                 Lc3q.Add(new wyy6.eyyR.f1er(lineRect.X, lineRect.Y, lineRect.Bottom, lineLength, line.o1eI));
             }
             if (verticalLines.ContainsKey(wyy6.eyyR.SnappingLocation.End))
@@ -306,7 +306,7 @@ namespace Lc1K
                 {
                     bottom += offset.Y;
                 }
-                QA5e.pA5n lineRect = new QA5e.pA5n(line.H1eg, top, 0d, bottom - top);
+                global::Geometry.Rect lineRect = new global::Geometry.Rect(line.H1eg, top, 0d, bottom - top);
                 // Only the End line is offset by lineShift, mirroring the horizontal End case.
                 Lc3q.Add(new wyy6.eyyR.f1er(lineRect.X + lineShift, lineRect.Y, lineRect.Bottom, lineLength, line.o1eI));
             }

@@ -46,22 +46,22 @@ namespace Lc1K
                 KcYY = B12G.C123.O127().oLpM(sourceDiagram.nICm(false, isItemSource));
                 // Objects dragged from an item source use a converted form of the bounds; whole
                 // diagrams use their bounds directly.
-                QA5e.pA5n bounds = isItemSource
-                    ? sourceDiagram.Bounds.WFNp().RAPK().qMNz()
+                global::Geometry.Rect bounds = isItemSource
+                    ? sourceDiagram.Bounds.WFNp().ToSize().qMNz()
                     : sourceDiagram.Bounds.mA4m();
                 EcYG = bounds;
                 AcYE = bounds;
             }
         }
 
-        private QA5e.pA5n Mcqn()
+        private global::Geometry.Rect Mcqn()
         {
             // Without DcYT every placed object counts; with it, the objects selected by fdg are
             // left out.
-            if (!DcYT) return eIpl.GIpK.BIp8(eIpl.GIpK.Placed(ScY5));
+            if (!DcYT) return eIpl.DiagramObjectExtensions.BIp8(eIpl.DiagramObjectExtensions.Placed(ScY5));
 
-            var placed = eIpl.GIpK.Placed(ScY5);
-            return eIpl.GIpK.BIp8(eVaz.mVap.IV74<eI6b.FI6j>(placed, eVaz.mVap.CVkx<eI6b.FI6j>(ScY5, sh.eyr.fdg)));
+            var placed = eIpl.DiagramObjectExtensions.Placed(ScY5);
+            return eIpl.DiagramObjectExtensions.BIp8(eVaz.mVap.IV74<eI6b.FI6j>(placed, eVaz.mVap.CVkx<eI6b.FI6j>(ScY5, sh.eyr.fdg)));
         }
 
         private void Jcqe(bool value)
@@ -81,7 +81,7 @@ namespace Lc1K
         private IDisposable mcq0(SIDp.xID2 sourceDiagram)
         {
             var state = new ub();
-            var objects = eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.GIpK.JIzl(sourceDiagram.DiagramObjects, true, true, true, true, false, false, null));
+            var objects = eVaz.mVap.lVD1<eI6b.FI6j>(eIpl.DiagramObjectExtensions.Descendants(sourceDiagram.DiagramObjects, true, true, true, true, false, false, null));
             state.repeaters = eVaz.mVap.qVk1<Repeater>(objects);
             state.sourceSheet = sourceDiagram.rFrX().StyleSheet;
             state.targetSheet = Diagram.rFrX().StyleSheet;
@@ -96,7 +96,7 @@ namespace Lc1K
 
             // Objects with a style id get it recorded in dict and then cleared, so the id is held
             // in state while the style sheet is swapped.
-            foreach (var item in eIpl.GIpK.sIzG(objects))
+            foreach (var item in eIpl.DiagramObjectExtensions.sIzG(objects))
             {
                 var styleId = item.MyStyle.cO8X();
                 if (XA19.eA1s.eA1T(styleId))
@@ -111,7 +111,7 @@ namespace Lc1K
             // change notification has gone out.
             if (sourceDiagram.rFrX().kOCv())
             {
-                foreach (var item in eIpl.GIpK.sIzG(objects))
+                foreach (var item in eIpl.DiagramObjectExtensions.sIzG(objects))
                 {
                     item.HLRc();
                 }
@@ -120,7 +120,7 @@ namespace Lc1K
             return new YVS5.dVSP(new rVaK.dVau(state.fgm), null);
         }
 
-        private xAPw.dAPE KcqW(xAPw.dAPE point)
+        private global::Quaratia.Geometry.Vector2D KcqW(global::Quaratia.Geometry.Vector2D point)
         {
             return pcqX(point, out _);
         }
@@ -129,7 +129,7 @@ namespace Lc1K
         /// Locks to the axis with the smaller mouse travel since the drag start: if horizontal
         /// travel is below vertical, X is held and only Y follows the point; a tie holds Y.
         /// </summary>
-        private xAPw.dAPE pcqX(xAPw.dAPE point, out bool lockX)
+        private global::Quaratia.Geometry.Vector2D pcqX(global::Quaratia.Geometry.Vector2D point, out bool lockX)
         {
             // ScjF is read again before the Y comparison; both deltas are measured from the same
             // start point wcYq.
@@ -139,29 +139,29 @@ namespace Lc1K
             if (deltaX < Math.Abs(current.Y - wcYq.Y))
             {
                 lockX = true;
-                return new xAPw.dAPE(ccjH().X, point.Y);
+                return new global::Quaratia.Geometry.Vector2D(ccjH().X, point.Y);
             }
 
             lockX = false;
-            return new xAPw.dAPE(point.X, ccjH().Y);
+            return new global::Quaratia.Geometry.Vector2D(point.X, ccjH().Y);
         }
 
-        internal xAPw.dAPE FcTJ()
+        internal global::Quaratia.Geometry.Vector2D FcTJ()
         {
             return DcYM;
         }
 
-        internal xAPw.dAPE BcTp()
+        internal global::Quaratia.Geometry.Vector2D BcTp()
         {
             return wcYq;
         }
 
-        internal xAPw.dAPE ocjx()
+        internal global::Quaratia.Geometry.Vector2D ocjx()
         {
             return VcYt;
         }
 
-        private void acjr(xAPw.dAPE value)
+        private void acjr(global::Quaratia.Geometry.Vector2D value)
         {
             VcYt = value;
         }
@@ -197,14 +197,14 @@ namespace Lc1K
                 // axes are snapped. The result is rounded to whole units, halves away from zero,
                 // so 2.5 becomes 3 and -2.5 becomes -3.
                 JcYL = (wcYq + ycqO(bounds, position, dataObject, !lockAxis || lockX, !lockAxis || !lockX))
-                    .gAPh(0, MidpointRounding.AwayFromZero);
+                    .Round(0, MidpointRounding.AwayFromZero);
                 // Locking is applied again after snapping because a snap offset could move the
                 // point off the held axis.
                 if (lockAxis) JcYL = KcqW(JcYL);
             }
             else
             {
-                JcYL = wcYq.gAPh(0, MidpointRounding.AwayFromZero);
+                JcYL = wcYq.Round(0, MidpointRounding.AwayFromZero);
                 if (lockAxis) JcYL = KcqW(JcYL);
                 // Without snapping the snap feedback is cleared so lines from an earlier snapped
                 // move do not linger.
@@ -219,7 +219,7 @@ namespace Lc1K
                 McYF = location;
             }
 
-            ucOd(new V15o.N15m<(QA5e.pA5n, GeometryEditType)>((PcTP() + bcjC(), editType)));
+            ucOd(new V15o.N15m<(global::Geometry.Rect, GeometryEditType)>((PcTP() + bcjC(), editType)));
         }
 
         public void TcqS()
@@ -334,12 +334,12 @@ namespace Lc1K
             // When WcL1 reports it, the change of hovered widget is logged before it is replaced.
             if (WcL1(null))
             {
-                dVzA.TVzO.zVzF(string.Format(lLQ0.ELQe.ULf1(195636), dcjU(), EVXj.NVXT.LVX6(value)));
+                dVzA.TVzO.zVzF(string.Format(lLQ0.ELQe.ULf1(195636), dcjU(), EVXj.StringExtensions.LVX6(value)));
             }
             pcYn = value;
         }
 
-        public void Rcq7(xAPw.dAPE point)
+        public void Rcq7(global::Quaratia.Geometry.Vector2D point)
         {
             var state = new uc();
             state.atMouseDownWorldPoint = point;

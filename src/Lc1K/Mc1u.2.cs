@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Lc1K
 {
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
         private void qc14(xAkU.PAk1 graphics, Quaratia.DocumentModel.Objects.Layer layer, bool emphasized = false)
         {
@@ -12,11 +12,11 @@ namespace Lc1K
             // clip stays null when the layer is not inside a dynamic panel; using(null) then
             // disposes nothing. Otherwise drawing is clipped to the panel's bounds by
             // intersection.
-            System.IDisposable clip = !qIpQ.bIpo.EIpZ(layer, out panel) ? null :
-                eAZd.PAZt.bAZo(graphics, panel.OI4D(), Quaratia.Platform.Drawing.CombineMode.Intersect, default(xAPw.dAPE));
+            System.IDisposable clip = !qIpQ.WidgetTreeExtensions.EIpZ(layer, out panel) ? null :
+                eAZd.PAZt.bAZo(graphics, panel.OI4D(), Quaratia.Platform.Drawing.CombineMode.Intersect, default(global::Quaratia.Geometry.Vector2D));
             using (clip)
             {
-                QA5e.pA5n bounds = layer.OI4D();
+                global::Geometry.Rect bounds = layer.OI4D();
                 // Colour priority: a hidden layer shown only through ForceVisible gets the faded
                 // colour (blended 0.25) even when locked; locked comes next, then the default
                 // outline.
@@ -37,9 +37,9 @@ namespace Lc1K
             // below runs. This branch draws only placed connectors.
             if (state.preview && scFC() != null)
             {
-                foreach (eI6b.FI6j connector in eIpl.GIpK.OIzY<Quaratia.DocumentModel.Objects.Connector>(eIpl.GIpK.Placed(eIpl.GIpK.OIzd(objects, false))))
+                foreach (eI6b.FI6j connector in eIpl.DiagramObjectExtensions.OIzY<Quaratia.DocumentModel.Objects.Connector>(eIpl.DiagramObjectExtensions.Placed(eIpl.DiagramObjectExtensions.OIzd(objects, false))))
                 {
-                    xAPw.dAPE offset = xAPw.dAPE.HA5T;
+                    global::Quaratia.Geometry.Vector2D offset = global::Quaratia.Geometry.Vector2D.Zero;
                     if (Dcit != null && eVaz.mVap.yV7Q<Guid>(Dcit))
                     {
                         SIDp.xID2 diagram = Diagram;
@@ -86,7 +86,7 @@ namespace Lc1K
             }
         }
 
-        private QA5e.pA5n Dc1J(eI6b.FI6j item, xAPw.dAPE offset)
+        private global::Geometry.Rect Dc1J(eI6b.FI6j item, global::Quaratia.Geometry.Vector2D offset)
         {
             Quaratia.DocumentModel.Objects.DynamicPanel panel;
             // A dynamic panel in all-states mode with an override uses the override rectangle, and
@@ -97,19 +97,19 @@ namespace Lc1K
             item.sLRb() + item.FLRY(null) + offset;
         }
 
-        private void Ac12(xAkU.PAk1 graphics, eI6b.FI6j item, bool preview, zVPW.PVPe<eI6b.FI6j> selection = null, xAPw.dAPE offset = default(xAPw.dAPE))
+        private void Ac12(xAkU.PAk1 graphics, eI6b.FI6j item, bool preview, zVPW.PVPe<eI6b.FI6j> selection = null, global::Quaratia.Geometry.Vector2D offset = default(global::Quaratia.Geometry.Vector2D))
         {
-            QA5e.pA5n bounds = Dc1J(item, offset);
+            global::Geometry.Rect bounds = Dc1J(item, offset);
             NA5v.GA5f shape = (NA5v.GA5f)bounds.lA5l(0);
             // A rotation within 1e-5 counts as zero, so the outline stays an axis-aligned
             // rectangle.
             if (!tVuE.XVuG.cVuv(item.Rotation, 1e-5))
             {
-                shape = new FA45.EA4P((QA5e.pA5n)shape, item.Rotation);
+                shape = new FA45.EA4P((global::Geometry.Rect)shape, item.Rotation);
             }
             Quaratia.DocumentModel.Objects.DynamicPanel panel;
-            using (System.IDisposable clip = !qIpQ.bIpo.EIpZ(item, out panel) ? null :
-                eAZd.PAZt.bAZo(graphics, panel.OI4D(), Quaratia.Platform.Drawing.CombineMode.Intersect, default(xAPw.dAPE)))
+            using (System.IDisposable clip = !qIpQ.WidgetTreeExtensions.EIpZ(item, out panel) ? null :
+                eAZd.PAZt.bAZo(graphics, panel.OI4D(), Quaratia.Platform.Drawing.CombineMode.Intersect, default(global::Quaratia.Geometry.Vector2D)))
             {
                 // The lock check is told whether the item is in the given selection; a null
                 // selection counts as not selected.
@@ -132,7 +132,7 @@ namespace Lc1K
         private void Cc1z(object sender, f1JK.i1Ju e)
         {
             xAkU.PAk1 graphics = e.a1Jl();
-            QA5e.pA5n area = QA5e.pA5n.MA4k;
+            global::Geometry.Rect area = global::Geometry.Rect.NaN;
             // Only one mode sets area. When area stays empty, kcO0 is skipped.
             if ((lcsk() || rcsP()) && OcYm)
             {
@@ -145,7 +145,7 @@ namespace Lc1K
             else if (dcsK())
             {
                 acOS(graphics);
-                area = eIpl.GIpK.jIpz(Wcs3().QcaY).BoundingRect;
+                area = eIpl.DiagramObjectExtensions.jIpz(Wcs3().QcaY).BoundingRect;
             }
             else if (GcYI)
             {
@@ -197,7 +197,7 @@ namespace Lc1K
             {
                 return;
             }
-            SOWk.FOWa image = style.Image;
+            SOWk.CacheableImageSource image = style.Image;
             using (vcOf(graphics, true))
             {
                 if (!c1Rc.l1RN.G16g(style.EAyC().Value))
@@ -213,10 +213,10 @@ namespace Lc1K
                         // before the background is laid out.
                         graphics.jFgP(-transformed.pL6W().eI4Z());
                     }
-                    QA5e.pA5n bounds = graphics.dFgj();
-                    lMNp.XMN2 size = Icid.RAPK();
-                    QA5e.pA5n scaledBounds = bounds / BcTy() - size;
-                    QA5e.pA5n offsetBounds = bounds - size / BcTy();
+                    global::Geometry.Rect bounds = graphics.dFgj();
+                    global::Geometry.Size2D size = Icid.ToSize();
+                    global::Geometry.Rect scaledBounds = bounds / BcTy() - size;
+                    global::Geometry.Rect offsetBounds = bounds - size / BcTy();
                     // Icid is stored in scaled units by ocUN, so it is divided by BcTy() to match
                     // this unscaled drawing.
                     graphics.jFgP(Icid / BcTy());
@@ -229,17 +229,17 @@ namespace Lc1K
                 }
                 else
                 {
-                    QA5e.pA5n area = eAZd.PAZt.WASG<OOzw.gOzE>(wcUr(style),
+                    global::Geometry.Rect area = eAZd.PAZt.WASG<OOzw.gOzE>(wcUr(style),
                         style, image.Size);
                     image.COXy(ucU9(graphics), area, 1d, false);
                 }
             }
         }
 
-        private QA5e.pA5n wcUr(iA1F.HA1L style)
+        private global::Geometry.Rect wcUr(iA1F.HA1L style)
         {
-            QA5e.pA5n bounds = Hcsj().uOY1() / BcTy();
-            lMNp.XMN2 size = hcUA();
+            global::Geometry.Rect bounds = Hcsj().uOY1() / BcTy();
+            global::Geometry.Size2D size = hcUA();
             // With a positive height, the background takes that size and its top is clamped to at
             // least 0.
             if (size.Height > 0d)
@@ -263,7 +263,7 @@ namespace Lc1K
             double up = Math.Min(bounds.Y, 0d);
             // For bounds at X -20 and Y -10 (not centred), left is -20 and up is -10, so (20, 10,
             // -20, -10) is added.
-            return bounds + new QA5e.pA5n(-left, -up, left, up);
+            return bounds + new global::Geometry.Rect(-left, -up, left, up);
         }
 
         private void ycUg()
@@ -278,7 +278,7 @@ namespace Lc1K
 
         private void ocUN()
         {
-            lMNp.XMN2 frame = HciR.Host.BFxx();
+            global::Geometry.Size2D frame = HciR.Host.BFxx();
             if (frame.IsEmpty() || !ShowBackgroundStyles || Diagram == null || jc9j())
             {
                 return;
@@ -288,7 +288,7 @@ namespace Lc1K
             {
                 return;
             }
-            SOWk.FOWa image = style.Image;
+            SOWk.CacheableImageSource image = style.Image;
             if (image.IsEmpty())
             {
                 return;
@@ -296,19 +296,19 @@ namespace Lc1K
             // In this mode no origin is kept: Icid and Gcih are reset and kcOr(null) is called.
             if (c1Rc.l1RN.G16g(style.EAyC().Value))
             {
-                Icid = xAPw.dAPE.HA5T;
-                Gcih = xAPw.dAPE.HA5T;
+                Icid = global::Quaratia.Geometry.Vector2D.Zero;
+                Gcih = global::Quaratia.Geometry.Vector2D.Zero;
                 kcOr(null);
                 return;
             }
-            QA5e.pA5n bounds = wcUr(style);
+            global::Geometry.Rect bounds = wcUr(style);
             // When UMdM is at its default, both X and Y are clamped to at most 0.
             if (style.wAy7().Value.UMdM == default)
             {
                 bounds.X = Math.Min(bounds.X, 0d);
                 bounds.Y = Math.Min(bounds.Y, 0d);
             }
-            xAPw.dAPE origin = eAZd.PAZt.MASQ<OOzw.gOzE>(style, bounds * BcTy(), true, BcTy(), out xAPw.dAPE extent);
+            global::Quaratia.Geometry.Vector2D origin = eAZd.PAZt.MASQ<OOzw.gOzE>(style, bounds * BcTy(), true, BcTy(), out global::Quaratia.Geometry.Vector2D extent);
             Icid = origin;
             // Gcih is the far corner: the extent added to the origin.
             Gcih = extent + origin;
@@ -332,8 +332,8 @@ namespace Lc1K
                 return;
             }
             iA1F.HA1L style = master.hyME();
-            gMc8.QMc4 fill = style.sAyK().Value as gMc8.QMc4;
-            SOWk.FOWa image = style.rAya().Value;
+            global::QuaratiaRP.QMc4 fill = style.sAyK().Value as global::QuaratiaRP.QMc4;
+            SOWk.CacheableImageSource image = style.rAya().Value;
             // Skip when there is neither a visible fill nor an image.
             if ((fill == null || fill.IsTransparent) && image.IsEmpty())
             {
@@ -345,7 +345,7 @@ namespace Lc1K
             {
                 // FitToContent uses the visible area in unscaled units; otherwise the
                 // placeholder's own rectangle is used.
-                QA5e.pA5n bounds = placeholder.FitToContent ?
+                global::Geometry.Rect bounds = placeholder.FitToContent ?
                     Hcsj().uOY1() / BcTy() : placeholder.Rect.mA4m();
                 placeholder.HyDN(target, bounds, master);
             }
@@ -363,7 +363,7 @@ namespace Lc1K
                 return;
             }
             iA1F.HA1L style = master.hyME();
-            SOWk.FOWa image = style.rAya().Value;
+            SOWk.CacheableImageSource image = style.rAya().Value;
             if (image.IsEmpty())
             {
                 return;
@@ -376,12 +376,12 @@ namespace Lc1K
 
         private void RcUy()
         {
-            lMNp.XMN2 frame = HciR.Host.BFxx();
+            global::Geometry.Size2D frame = HciR.Host.BFxx();
             if (frame.IsEmpty() || !ShowBackgroundStyles || Diagram == null || jc9j())
             {
                 return;
             }
-            SOWk.FOWa image = Diagram.VIRW().rAya().Value;
+            SOWk.CacheableImageSource image = Diagram.VIRW().rAya().Value;
             if (!image.COXx())
             {
                 // When the page image fails COXx, only a master diagram falls back to its TLCn()

@@ -4,7 +4,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace Lc1K
 {
-	public partial class Mc1u : WUWq.fUWM
+	public partial class Mc1u : WUWq.GridDefinition
 	{
 		private bool dcqR(q1JU.P1J1 a, xAkU.PAk1 b)
 		{
@@ -22,7 +22,7 @@ namespace Lc1K
 			return false;
 		}
 
-		private eI6b.FI6j ccq6(xAPw.dAPE a)
+		private eI6b.FI6j ccq6(global::Quaratia.Geometry.Vector2D a)
 		{
 			if (hcTO())
 			{
@@ -46,7 +46,7 @@ namespace Lc1K
 				{
 					// A locked widget that is not already selected is skipped, and the widget
 					// under it is looked up instead, so a click passes through locked objects.
-					resolved = eIpl.GIpK.MIzc(eIpl.GIpK.iIzH(acsz(), true), a, ocj8());
+					resolved = eIpl.DiagramObjectExtensions.MIzc(eIpl.DiagramObjectExtensions.iIzH(acsz(), true), a, ocj8());
 				}
 				else
 				{
@@ -65,7 +65,7 @@ namespace Lc1K
 			}
 			if (!Selection.Yyxq(instance))
 			{
-				return eIpl.GIpK.DIzV(Selection, a, ocj8());
+				return eIpl.DiagramObjectExtensions.DIzV(Selection, a, ocj8());
 			}
 			return instance;
 		}
@@ -97,21 +97,21 @@ namespace Lc1K
 		}
 
 		[SpecialName]
-		public xAPw.dAPE ScjF()
+		public global::Quaratia.Geometry.Vector2D ScjF()
 		{
 			return gcYS;
 		}
 
 		[SpecialName]
-		private void dcjs(xAPw.dAPE a)
+		private void dcjs(global::Quaratia.Geometry.Vector2D a)
 		{
 			gcYS = a;
 		}
 
 		[SpecialName]
-		public xAPw.dAPE ccjH()
+		public global::Quaratia.Geometry.Vector2D ccjH()
 		{
-			return ScjF().gAPh(0, MidpointRounding.AwayFromZero);
+			return ScjF().Round(0, MidpointRounding.AwayFromZero);
 		}
 
 		private void qcq5(object a, q1JU.P1J1 b)
@@ -128,9 +128,9 @@ namespace Lc1K
 			// width of it.
 			if (!McjN() && c1Rc.l1RN.Left(b.J1JM()) && b.T1JY() - bcYu < B12G.C123.Information.lLJm())
 			{
-				xAPw.dAPE location = b.Location;
-				xAPw.dAPE lastLocation = pcYQ;
-				lMNp.XMN2 tolerance = B12G.C123.Information.FLJG();
+				global::Quaratia.Geometry.Vector2D location = b.Location;
+				global::Quaratia.Geometry.Vector2D lastLocation = pcYQ;
+				global::Geometry.Size2D tolerance = B12G.C123.Information.FLJG();
 				isDoubleClick = eAZd.PAZt.cAZP(location, lastLocation, tolerance.Width / 2d) && !zcjI();
 			}
 			qcjc(isDoubleClick);
@@ -218,7 +218,7 @@ namespace Lc1K
 			}
 		}
 
-		public void dcq4(QA5e.pA5n a)
+		public void dcq4(global::Geometry.Rect a)
 		{
 			// Example: with a = 2 and a factor of 1.5 the value passed is 2 * 1.5 + 10 = 13.
 			Hcsj().iOiC(a * BcTy() + 10d, true);
@@ -226,7 +226,7 @@ namespace Lc1K
 
 		public void Ccq8(eI6b.FI6j a, int b, int c)
 		{
-			HcM2(qIpQ.bIpo.SIpf(a, false), false, false);
+			HcM2(qIpQ.WidgetTreeExtensions.SIpf(a, false), false, false);
 			Tcqp(true, true);
 			oU7I.AU7V editor = OcjB();
 			if (editor != null)
@@ -465,7 +465,7 @@ namespace Lc1K
 		{
 			// The edit target is selected first if needed, so the editor opens on a selected
 			// widget.
-			eI6b.FI6j target = qIpQ.bIpo.SIpf(a.XcR4(), false);
+			eI6b.FI6j target = qIpQ.WidgetTreeExtensions.SIpf(a.XcR4(), false);
 			if (!Selection.Yyxq(target))
 			{
 				HcM2(target, false, true);

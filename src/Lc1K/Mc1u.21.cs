@@ -13,11 +13,11 @@ using SyMy;
 using uyMC;
 using WUWq;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace Lc1K
 {
-	public partial class Mc1u : fUWM
+	public partial class Mc1u : GridDefinition
 	{
 		private void CcLF()
 		{
@@ -175,7 +175,7 @@ namespace Lc1K
 			this.EMu4().Update(oOfP.Normal(pc9U(), false, false, false, true));
 			HcM2(null, false, true);
 			
-			QA5e.pA5n? q = default;
+			global::Geometry.Rect? q = default;
 			ucAS(q);
 
 			// Display state is restored only when the current container is not jcjX().
@@ -239,7 +239,7 @@ namespace Lc1K
 
 		private void LcLT(EventArgs a)
 		{
-			dcY7.vIyi(this, a);
+			dcY7.Raise(this, a);
 		}
 
 		private bool qcj2()
@@ -267,7 +267,7 @@ namespace Lc1K
 
 		private void CcLj(xID2 a, Layer b)
 		{
-			hcYk = xAPw.dAPE.wA5i;
+			hcYk = global::Quaratia.Geometry.Vector2D.NaN;
 			Jcbf(null);
 			ccsm().Hide();
 
@@ -372,7 +372,7 @@ namespace Lc1K
 			}
 		}
 
-		public void JcLY(JU8a.sU8l a, dAPE b)
+		public void JcLY(JU8a.Popup a, dAPE b)
 		{
 			// Converts the point from canvas space to client space: the offset vcsg is subtracted
 			// first, then the result is scaled by BcTy.
@@ -393,7 +393,7 @@ namespace Lc1K
 		public dAPE acbN()
 		{
 			// Midpoints round away from zero, so 2.5 becomes 3 and -2.5 becomes -3.
-			dAPE rounded = tcYC.gAPh(0, MidpointRounding.AwayFromZero);
+			dAPE rounded = tcYC.Round(0, MidpointRounding.AwayFromZero);
 			return rounded;
 		}
 
@@ -477,8 +477,8 @@ namespace Lc1K
 
 		public void WcLE(IEnumerable<FI6j> a, GeometryEditType b)
 		{
-			QA5e.pA5n bounds = eIpl.GIpK.hIpp(a).mFcV();
-			this.ucOd(new V15o.N15m<(QA5e.pA5n, GeometryEditType)>((bounds.WA5K(false), b)));
+			global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.hIpp(a).mFcV();
+			this.ucOd(new V15o.N15m<(global::Geometry.Rect, GeometryEditType)>((bounds.WA5K(false), b)));
 		}
 
 		internal jclI FcbV()

@@ -6,7 +6,7 @@ using WUWq;
 
 namespace Lc1K
 {
-	public partial class Mc1u : fUWM
+	public partial class Mc1u : GridDefinition
 	{
 		private void PcbI(ecly.jclI holder)
 		{
@@ -80,7 +80,7 @@ namespace Lc1K
 					}
 					// The holder receives the offset from ccYe to the snapped point, not the raw
 					// mouse position.
-					xAPw.dAPE dAPE2 = CcY0 - ccYe;
+					global::Quaratia.Geometry.Vector2D dAPE2 = CcY0 - ccYe;
 					dcjU().VLan(dAPE2.X, dAPE2.Y, fcbH(), args);
 					return true;
 				}
@@ -179,13 +179,13 @@ namespace Lc1K
 			}
 			else if (!Selection.Yyxq(a))
 			{
-				eI6b.FI6j fI6j = eIpl.GIpK.MIzc(Selection, ScjF(), null);
+				eI6b.FI6j fI6j = eIpl.DiagramObjectExtensions.MIzc(Selection, ScjF(), null);
 				if (fI6j == null || fI6j.IsLocked || eVaz.mVap.gVkL(eVaz.mVap.First<eI6b.FI6j>(Selection).wI8j()))
 				{
 					HcM2(a, false, true);
 				}
 			}
-			ScY5 = eVaz.mVap.hVCN(eIpl.GIpK.GIz1(eIpl.GIpK.iIzH(eIpl.GIpK.OIzd(eVaz.mVap.gVkc(Selection, (eI6b.FI6j fI6j2) => fI6j2.SI6V("complex")), false), true), DiagramObjects));
+			ScY5 = eVaz.mVap.hVCN(eIpl.DiagramObjectExtensions.GIz1(eIpl.DiagramObjectExtensions.iIzH(eIpl.DiagramObjectExtensions.OIzd(eVaz.mVap.gVkc(Selection, (eI6b.FI6j fI6j2) => fI6j2.SI6V("complex")), false), true), DiagramObjects));
 			if (eVaz.mVap.yV7Q(ScY5))
 			{
 				KcYP = new F1oj.o1oT(ScY5);
@@ -251,7 +251,7 @@ namespace Lc1K
 					// is synced so the offset is never applied twice.
 					if (mcY4 != JcYL)
 					{
-						xAPw.dAPE offset = JcYL - mcY4;
+						global::Quaratia.Geometry.Vector2D offset = JcYL - mcY4;
 						jcLQ(ScY5, offset, false, false);
 						mcY4 = JcYL;
 					}
@@ -260,7 +260,7 @@ namespace Lc1K
 			}
 		}
 
-		public void jcLQ(zVPW.PVPe<eI6b.FI6j> objects, xAPw.dAPE offset, bool startEdit = true, bool notifyMove = false)
+		public void jcLQ(zVPW.PVPe<eI6b.FI6j> objects, global::Quaratia.Geometry.Vector2D offset, bool startEdit = true, bool notifyMove = false)
 		{
 			bool flag = false;
 			using (Client.n9F(true, null))
@@ -283,7 +283,7 @@ namespace Lc1K
 			// existing edit.
 			if (!flag)
 			{
-				Client.l9T(eIpl.GIpK.IIzZ(objects));
+				Client.l9T(eIpl.DiagramObjectExtensions.IIzZ(objects));
 				if (notifyMove)
 				{
 					WcLE(KcYP.x1t7, GeometryEditType.Move);
@@ -305,7 +305,7 @@ namespace Lc1K
 			{
 				Guid[] selectedPageOrMasterIds;
 				ayq1.iyqy diagram = KcO5(Diagram, Selection, false, out selectedPageOrMasterIds, false, false);
-				xAPw.dAPE b = JcYL - ccjH();
+				global::Quaratia.Geometry.Vector2D b = JcYL - ccjH();
 				bool edit = Diagram.rFrX().EditAllAdaptive;
 				foreach (eI6b.FI6j item in diagram.Diagram.DiagramObjects)
 				{
@@ -313,7 +313,7 @@ namespace Lc1K
 				}
 				if (zcbO())
 				{
-					Eci5.dVHG(diagram, false, default(xAPw.dAPE), false, false);
+					Eci5.dVHG(diagram, false, default(global::Quaratia.Geometry.Vector2D), false, false);
 				}
 				else
 				{
@@ -335,7 +335,7 @@ namespace Lc1K
 
 		private void pcLv(ayq1.iyqy diagram)
 		{
-			R1w1.D1wy edit = hcMq(eIpl.GIpK.iIzH(Selection, true), true, RetainAnn.All);
+			R1w1.D1wy edit = hcMq(eIpl.DiagramObjectExtensions.iIzH(Selection, true), true, RetainAnn.All);
 			ycM1(edit, true);
 			if (DcTu() != null)
 			{
@@ -343,7 +343,7 @@ namespace Lc1K
 			}
 			using (R1w1.D1wy.o1wA())
 			{
-				Eci5.dVHG(diagram, false, default(xAPw.dAPE), false, false);
+				Eci5.dVHG(diagram, false, default(global::Quaratia.Geometry.Vector2D), false, false);
 			}
 		}
 

@@ -2,7 +2,7 @@ using System;
 
 namespace Lc1K {
 
-  public partial class Mc1u : WUWq.fUWM {
+  public partial class Mc1u : WUWq.GridDefinition {
 
     public void CcL0(BMwZ.mMwX newCursor) {
       Hcsj().lOiX(newCursor, false);
@@ -60,16 +60,16 @@ namespace Lc1K {
       McTM().eLao(this, e, context);
     }
 
-    public xAPw.dAPE fcbH() {
+    public global::Quaratia.Geometry.Vector2D fcbH() {
       return ecYJ;
     }
 
-    void DcbT(xAPw.dAPE location) {
+    void DcbT(global::Quaratia.Geometry.Vector2D location) {
       ecYJ = location;
     }
 
-    public xAPw.dAPE gcbb() {
-      return fcbH().gAPh(0, MidpointRounding.AwayFromZero);
+    public global::Quaratia.Geometry.Vector2D gcbb() {
+      return fcbH().Round(0, MidpointRounding.AwayFromZero);
     }
 
     void rcLu(object sender, q1JU.P1J1 e) {
@@ -146,11 +146,11 @@ namespace Lc1K {
       var width = McLa(VcYz, Xc3g);
       var height = McLa(jc3x, uc3c);
 
-      ScrollLocation = ScrollLocation + new xAPw.dAPE(width, height);
+      ScrollLocation = ScrollLocation + new global::Quaratia.Geometry.Vector2D(width, height);
       WcU2();
       // The pointer location is shifted by the same amount as the view, so content dragged under a
       // stationary pointer stays aligned with it.
-      DcbT(fcbH() + new xAPw.dAPE(width, height));
+      DcbT(fcbH() + new global::Quaratia.Geometry.Vector2D(width, height));
     }
 
     /// <summary>
@@ -352,7 +352,7 @@ namespace Lc1K {
 
       // Dividing by BcTy() turns the wheel delta into view units, so the scroll distance on screen
       // does not depend on zoom.
-      ScrollLocation = ScrollLocation - new xAPw.dAPE(scrollLocationXChange, scrollLocationYChange) / BcTy();
+      ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(scrollLocationXChange, scrollLocationYChange) / BcTy();
 
       e.b1Jm(true);
     }
@@ -363,7 +363,7 @@ namespace Lc1K {
 
       // Scrolls one work-area height minus an overlap of a tenth of it, held within 20..150. For
       // example, a height of 800 keeps 80 and moves 720.
-      ScrollLocation = ScrollLocation - new xAPw.dAPE(0d, heightChange - tVuE.XVuG.lVKg(heightChange / 10d, 20d, 150d));
+      ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(0d, heightChange - tVuE.XVuG.lVKg(heightChange / 10d, 20d, 150d));
       return true;
     }
 
@@ -371,7 +371,7 @@ namespace Lc1K {
       var WorkArea = Hcsj().BFxx();
       double heightChange = WorkArea.Height;
 
-      ScrollLocation = ScrollLocation + new xAPw.dAPE(0d, heightChange - tVuE.XVuG.lVKg(heightChange / 10d, 20d, 150d));
+      ScrollLocation = ScrollLocation + new global::Quaratia.Geometry.Vector2D(0d, heightChange - tVuE.XVuG.lVKg(heightChange / 10d, 20d, 150d));
       return true;
     }
 
@@ -379,7 +379,7 @@ namespace Lc1K {
       var WorkArea = Hcsj().BFxx();
       double widthChange = WorkArea.Width;
 
-      ScrollLocation = ScrollLocation - new xAPw.dAPE(widthChange - tVuE.XVuG.lVKg(widthChange / 10d, 20d, 150d), 0d);
+      ScrollLocation = ScrollLocation - new global::Quaratia.Geometry.Vector2D(widthChange - tVuE.XVuG.lVKg(widthChange / 10d, 20d, 150d), 0d);
       return true;
     }
 
@@ -387,7 +387,7 @@ namespace Lc1K {
       var WorkArea = Hcsj().BFxx();
       double widthChange = WorkArea.Width;
 
-      ScrollLocation = ScrollLocation + new xAPw.dAPE(widthChange - tVuE.XVuG.lVKg(widthChange / 10d, 20d, 150d), 0d);
+      ScrollLocation = ScrollLocation + new global::Quaratia.Geometry.Vector2D(widthChange - tVuE.XVuG.lVKg(widthChange / 10d, 20d, 150d), 0d);
       return true;
     }
 

@@ -3,13 +3,13 @@ using Quaratia.Constants;
 
 namespace Lc1K
 {
-	public partial class Mc1u : WUWq.fUWM
+	public partial class Mc1u : WUWq.GridDefinition
 	{
 		/// <summary>
 		/// Zooms by a relative delta around an anchor point, clamped to 0.1..10; animated unless
 		/// immediate, in which case the new zoom and scroll are applied at once.
 		/// </summary>
-		private void dcLz(double delta, xAPw.dAPE anchor = default(xAPw.dAPE), bool immediate = false, bool continuous = false)
+		private void dcLz(double delta, global::Quaratia.Geometry.Vector2D anchor = default(global::Quaratia.Geometry.Vector2D), bool immediate = false, bool continuous = false)
 		{
 			bool startedAtUnity = false;
 			if (!YcbB())
@@ -65,17 +65,17 @@ namespace Lc1K
 			}
 
 			double scale = Dc31 / BcTy();
-			xAPw.dAPE size = vcsg() * Dc31;
-			lMNp.XMN2 bounds = lciS * Dc31 - HciR.Host.BFxx();
-			xAPw.dAPE limit = bounds.hMcA();
+			global::Quaratia.Geometry.Vector2D size = vcsg() * Dc31;
+			global::Geometry.Size2D bounds = lciS * Dc31 - HciR.Host.BFxx();
+			global::Quaratia.Geometry.Vector2D limit = bounds.hMcA();
 			// Shifts the scroll so the anchor stays under the same screen point: the anchor scaled
 			// by the ratio minus its old position.
-			xAPw.dAPE location = anchor * scale - anchor + HciR.Host.ScrollLocation;
-			xAPw.dAPE rounded = location.gAPh(0, MidpointRounding.AwayFromZero);
+			global::Quaratia.Geometry.Vector2D location = anchor * scale - anchor + HciR.Host.ScrollLocation;
+			global::Quaratia.Geometry.Vector2D rounded = location.Round(0, MidpointRounding.AwayFromZero);
 			// The rounded location is limited by the content bounds at the new zoom, then by the
 			// scaled size.
-			location = rounded.cAPe(limit);
-			rounded = location.jAPn(size);
+			location = rounded.Min(limit);
+			rounded = location.Max(size);
 			Nc3O = rounded;
 
 			if (immediate)
@@ -118,7 +118,7 @@ namespace Lc1K
 				double current = BcTy();
 				zc3U = current;
 				Dc31 = current;
-				aciY.Zoom(1d, Nc3O, xAPw.dAPE.HA5T, true);
+				aciY.Zoom(1d, Nc3O, global::Quaratia.Geometry.Vector2D.Zero, true);
 			}
 			ycAK();
 		}

@@ -15,7 +15,7 @@ using xcSS;
 
 namespace Lc1K
 {
-    public partial class Mc1u : fUWM
+    public partial class Mc1u : GridDefinition
     {
         /// <summary>
         /// Routes one canvas key press to at most one editing command; the event is marked handled
@@ -333,7 +333,7 @@ namespace Lc1K
         /// </summary>
         private void ucFH(D1wy item)
         {
-            zc39.vIyi(this, new V15o.N15m<D1wy>(item));
+            zc39.Raise(this, new V15o.N15m<D1wy>(item));
         }
         private void hcFT(object sender, EventArgs e)
         {

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace Lc1K
 {
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
         /// <summary>
         /// Connectors are added to the moved set before the move, so each object is moved with the
@@ -32,11 +32,11 @@ namespace Lc1K
         internal partial class TVHc : Mc1u.NVHa
         {
             private Guid repeatPasteSourceId = Guid.Empty;
-            private xAPw.dAPE repeatPasteOffset = xAPw.dAPE.HA5T;
+            private global::Quaratia.Geometry.Vector2D repeatPasteOffset = global::Quaratia.Geometry.Vector2D.Zero;
             private Guid lastCopiedDiagramId = Guid.Empty;
             private Guid lastPastedDiagramId = Guid.Empty;
             private static readonly Quaratia.Constants.PName[] pasteProperties;
-            private xAPw.dAPE lastPasteLocation;
+            private global::Quaratia.Geometry.Vector2D lastPasteLocation;
             private bool pasteInProgress;
             private static Mc1u.TVHc current;
 
@@ -48,7 +48,7 @@ namespace Lc1K
                 get { return B12G.C123.G1pF() == Quaratia.Platform.OS.Mac ? 2 : 1; }
             }
 
-            private QA5e.pA5n VisibleArea
+            private global::Geometry.Rect VisibleArea
             {
                 get { return Editor.ycT3(); }
             }
@@ -65,7 +65,7 @@ namespace Lc1K
             /// </summary>
             public void ResetPasteOffset()
             {
-                repeatPasteOffset = xAPw.dAPE.HA5T;
+                repeatPasteOffset = global::Quaratia.Geometry.Vector2D.Zero;
                 repeatPasteSourceId = Guid.Empty;
             }
 
@@ -94,18 +94,18 @@ namespace Lc1K
                 // The bundle is saved with its sub-packages stored internally, so the clipboard
                 // data does not depend on files outside it.
                 Stream stream = B12G.C123.O127().fLpT();
-                OOa2.FOaJ wrapper = new OOa2.FOaJ(bundle, null);
+                OOa2.PackageContext wrapper = new OOa2.PackageContext(bundle, null);
                 wrapper.eO7x(Quaratia.Platform.ObjectPersistanceContext.SubPackageHandling.SaveAllInternally);
                 wrapper.QOkN();
                 fO0g.YO0r.Save(wrapper, stream);
 
                 G1Ch.m1Cm transferObject = new G1Ch.m1Cm(true);
-                transferObject.Q1CZ(I1Cp.F1C2.Q1Cz, lIcW.VIc0.kIcZ(stream));
+                transferObject.Q1CZ(I1Cp.F1C2.Q1Cz, lIcW.StreamExtensions.kIcZ(stream));
                 transferObject.Q1CZ(lLQ0.ELQe.ULf1(213128), referenceIds);
 
                 // Text formats are added only when the bundle produced plain text; when the bundle
                 // came from the specialised path, the text comes from that path instead.
-                if (EVXj.NVXT.WVXv(plainText))
+                if (EVXj.StringExtensions.IsNotNullOrEmpty(plainText))
                 {
                     // As a plain text string
                     MemoryStream textStream = new MemoryStream();
@@ -171,7 +171,7 @@ namespace Lc1K
                 }
 
                 xV8K.BV8Z<eI6b.FI6j, eI6b.FI6j> cloneMap = new xV8K.BV8Z<eI6b.FI6j, eI6b.FI6j>();
-                vyxV.tyxc objects = eIpl.GIpK.KIzD(eIpl.GIpK.OIzd(eVaz.mVap.CVkx<eI6b.FI6j>(eIpl.GIpK.JIzl(((SIDp.xID2)diagram).DiagramObjects, false, true, false, true, false, false, null), new LVaf.gVah<eI6b.FI6j, bool>(filter.exu)), true));
+                vyxV.tyxc objects = eIpl.DiagramObjectExtensions.KIzD(eIpl.DiagramObjectExtensions.OIzd(eVaz.mVap.CVkx<eI6b.FI6j>(eIpl.DiagramObjectExtensions.Descendants(((SIDp.xID2)diagram).DiagramObjects, false, true, false, true, false, false, null), new LVaf.gVah<eI6b.FI6j, bool>(filter.exu)), true));
                 if (objects.IsEmpty())
                 {
                     return bundle;
@@ -183,7 +183,7 @@ namespace Lc1K
                 bundle.nyqQ(topmost != null ? topmost.eI4e() : int.MaxValue);
                 bundle.StyleProps = ((qsM.MsA)client).Controller.Style.Props;
 
-                Dictionary<eI6b.FI6j, xAPw.dAPE> locations = new Dictionary<eI6b.FI6j, xAPw.dAPE>();
+                Dictionary<eI6b.FI6j, global::Quaratia.Geometry.Vector2D> locations = new Dictionary<eI6b.FI6j, global::Quaratia.Geometry.Vector2D>();
                 foreach (eI6b.FI6j obj in objects)
                 {
                     // Only objects inside a nested container need their location saved. Top-level
@@ -193,7 +193,7 @@ namespace Lc1K
                         if (obj.OI4z() is SyMy.ByMI || obj.OI4z() is uyMC.ayMD)
                         {
                             SyMy.ByMI frame = ((qsM.MsA)client).Editor.TcbS() ? Mc1u.wcFd(obj) : null;
-                            xAPw.dAPE location = obj.FLRY((SIDp.xID2)diagram);
+                            global::Quaratia.Geometry.Vector2D location = obj.FLRY((SIDp.xID2)diagram);
                             locations[obj] = location;
                             if (frame != null)
                             {
@@ -270,12 +270,12 @@ namespace Lc1K
                 ((qsM.MsA)client).QLna().yymS((ICollection)references);
             }
 
-            private static KIK0.GIKe CreateAnnotationFragment(IDictionary<eI6b.FI6j, eI6b.FI6j> cloneMap, object diagram)
+            private static KIK0.AnnotationCollection CreateAnnotationFragment(IDictionary<eI6b.FI6j, eI6b.FI6j> cloneMap, object diagram)
             {
                 return ((SIDp.xID2)diagram).bIC6(cloneMap, null);
             }
 
-            public bool Paste(xAPw.dAPE? location = null)
+            public bool Paste(global::Quaratia.Geometry.Vector2D? location = null)
             {
                 Mc1u.TVHc.rz scope = new Mc1u.TVHc.rz();
                 scope.eyc = this;
@@ -418,7 +418,7 @@ namespace Lc1K
             {
                 MemoryStream stream = new MemoryStream(data, false);
                 UO8i.zO8b style = (UO8i.zO8b)Editor.Client.QLna().kyhH(stream, Diagram.FORD(), true, Client.GLnl());
-                IgNh.fgNm.agNa(style);
+                IgNh.InteractiveBrushTextBox.agNa(style);
                 // The selection is recorded before the edits so the style-edit trigger afterwards
                 // receives the state from before the change.
                 K1oZ.c1oX selectionState = new K1oZ.c1oX(Selection, false);
@@ -434,12 +434,12 @@ namespace Lc1K
                 ((OMvo.SMvh)Client.qLnu().TriggerIxStyleEdit.Info).zMvQ(selectionState, true);
             }
 
-            public void PasteSvg(string svg, xAPw.dAPE? location)
+            public void PasteSvg(string svg, global::Quaratia.Geometry.Vector2D? location)
             {
                 ayq1.iyqy bundle = new ayq1.iyqy(Diagram.FORD(), Client.DLe9());
                 Quaratia.Axvg.Exports.mInA(svg, bundle.Diagram, Diagram.FORD().GLnl());
-                Dictionary<eI6b.FI6j, SOWk.FOWa> images = FcC7.kcCk.IcRE(bundle.Diagram);
-                Dictionary<eI6b.FI6j, SOWk.FOWa> loadedImages = null;
+                Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> images = FcC7.kcCk.IcRE(bundle.Diagram);
+                Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> loadedImages = null;
                 if (images.Count > 0)
                 {
                     kgWp.XgW2 loader = new kgWp.XgW2(Client);
@@ -454,9 +454,9 @@ namespace Lc1K
                     loadedImages = loader.AgX1();
                 }
 
-                if (eVaz.mVap.jV7v<KeyValuePair<eI6b.FI6j, SOWk.FOWa>>(loadedImages))
+                if (eVaz.mVap.jV7v<KeyValuePair<eI6b.FI6j, SOWk.CacheableImageSource>>(loadedImages))
                 {
-                    foreach (KeyValuePair<eI6b.FI6j, SOWk.FOWa> pair in loadedImages)
+                    foreach (KeyValuePair<eI6b.FI6j, SOWk.CacheableImageSource> pair in loadedImages)
                     {
                         Quaratia.DocumentModel.Objects.VectorShape vectorShape = pair.Key as Quaratia.DocumentModel.Objects.VectorShape;
                         if (vectorShape != null)
@@ -474,7 +474,7 @@ namespace Lc1K
                     }
                 }
 
-                QA5e.pA5n bounds = bundle.Diagram.Bounds;
+                global::Geometry.Rect bounds = bundle.Diagram.Bounds;
                 if (location.HasValue)
                 {
                     // The bundle's own origin is subtracted so its top-left corner lands at the
@@ -484,9 +484,9 @@ namespace Lc1K
                 else
                 {
                     // Without a location, the SVG content is centred in the visible area.
-                    QA5e.pA5n visible = eAZd.PAZt.Center(bounds, VisibleArea);
-                    xAPw.dAPE center = visible.Location;
-                    location = center.jAPn(xAPw.dAPE.HA5T) - bounds.Location;
+                    global::Geometry.Rect visible = eAZd.PAZt.Center(bounds, VisibleArea);
+                    global::Quaratia.Geometry.Vector2D center = visible.Location;
+                    location = center.Max(global::Quaratia.Geometry.Vector2D.Zero) - bounds.Location;
                 }
                 dVHG(bundle, false, location.Value, true, false);
             }
@@ -505,7 +505,7 @@ namespace Lc1K
                 }
             }
 
-            public void PasteAsPlainText(xAPw.dAPE? location)
+            public void PasteAsPlainText(global::Quaratia.Geometry.Vector2D? location)
             {
                 // The editing state of the parent is switched off before text is inserted.
                 vcX9.pcXs parent = Editor.McTM() as vcX9.pcXs;
@@ -533,7 +533,7 @@ namespace Lc1K
                 }
             }
 
-            public void PasteAsImage(xAPw.dAPE? location)
+            public void PasteAsImage(global::Quaratia.Geometry.Vector2D? location)
             {
                 EAkj.xAkT image = B12G.C123.O127().uL2e().wLKc().g1CQ(typeof(EAkj.xAkT)) as EAkj.xAkT;
                 if (image != null)
@@ -547,7 +547,7 @@ namespace Lc1K
                 }
             }
 
-            public void PasteIncludingLocked(xAPw.dAPE? location)
+            public void PasteIncludingLocked(global::Quaratia.Geometry.Vector2D? location)
             {
                 G1Ch.m1Cm transferObject = B12G.C123.O127().uL2e().wLKc();
                 byte[] byteArray = transferObject.H1Cf(I1Cp.F1C2.Q1Cz) as byte[];
@@ -569,7 +569,7 @@ namespace Lc1K
 
                 MemoryStream memoryStream = new MemoryStream(byteArray, false);
                 ayq1.iyqy bundle = (ayq1.iyqy)Client.QLna().kyhH(memoryStream, Diagram.FORD(), true, Client.GLnl());
-                HIz6.uIzR selection = Selection;
+                HIz6.TopLevelObjectList selection = Selection;
                 List<eI6b.FI6j> targets = eVaz.mVap.lVD1<eI6b.FI6j>(eVaz.mVap.CVkx<eI6b.FI6j>(selection, new LVaf.gVah<eI6b.FI6j, bool>(Mc1u.TVHc.ry.exv.eya)));
                 // Annotations are applied only when matching targets are selected and the bundle
                 // carries an annotation fragment.

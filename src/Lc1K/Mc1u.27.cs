@@ -10,7 +10,7 @@ using LVaf;
 using LVWU;
 using mMMH;
 using PABA;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using SIDp;
 using SyMy;
 using TcP2;
@@ -32,7 +32,7 @@ using xvny;
 
 namespace Lc1K
 {
-	public partial class Mc1u : fUWM
+	public partial class Mc1u : GridDefinition
 	{
 		private partial class kVHJ : NVHa
 		{

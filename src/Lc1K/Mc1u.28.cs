@@ -1,6 +1,6 @@
 namespace Lc1K
 {
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
         public partial record qVTE
         {

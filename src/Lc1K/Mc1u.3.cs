@@ -13,11 +13,11 @@ using gAlY;
 using gUig;
 using HyA8;
 using KABK;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using lyUF;
 using pAZ3;
 using pMd1;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qyUr;
 using tVuE;
 using uABq;
@@ -27,11 +27,11 @@ using VUyP;
 using WUWq;
 using xAkA;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace Lc1K;
 
-public partial class Mc1u : fUWM
+public partial class Mc1u : GridDefinition
 {
 	private bool ncF4()
 	{
@@ -78,11 +78,11 @@ public partial class Mc1u : fUWM
 		}
 		using (vcOf(graphics, setMatrix: true))
 		{
-			XMN2 viewSize = hcUA();
+			Size2D viewSize = hcUA();
 			double viewWidth = viewSize.Width;
 			bool hasHeight = viewSize.Height > 0.0;
 			fABu shade = ((!(VcUu() > 0.8)) ? fABu.wAB5(704643071) : fABu.wAB5(419430400));
-			bABM brush = shade.pABp();
+			BrushBase brush = shade.pABp();
 			pA5n visible = ycT3();
 			tAkO state = null;
 			// Under YcbB() the transform is rescaled by Dc31 / BcTy() and shifted, so the visible
@@ -131,14 +131,14 @@ public partial class Mc1u : fUWM
 		}
 	}
 
-	public XMN2 hcUA()
+	public Size2D hcUA()
 	{
 		if (!(Client.fLer() is IyUx))
 		{
 			// Returns XMN2.OMcQ when the client's value is not an IyUx.
-			return XMN2.OMcQ;
+			return Size2D.Zero;
 		}
-		XMN2 size = ((Diagram != null) ? QyUL.jyU9(Diagram).Size : XMN2.OMcQ);
+		Size2D size = ((Diagram != null) ? QyUL.jyU9(Diagram).Size : Size2D.Zero);
 		eOn7 currentAdaptiveView = Client.hLn7().CurrentAdaptiveView;
 		// The current adaptive view's size replaces the diagram size only when
 		// jyU9(Diagram).syAx() holds.
@@ -212,7 +212,7 @@ public partial class Mc1u : fUWM
 		fullArea = nc9D();
 		pA5n rightArea = new pA5n(bounds.Right, topArea.Bottom, Math.Max(0.0, fullArea.Right - bounds.Right), bounds.Height);
 		fABu shade = ((!(VcUu() > 0.8)) ? fABu.xAd7() : fABu.LAda());
-		bABM brush = shade.pABp();
+		BrushBase brush = shade.pABp();
 		graphics.aFg7(brush, topArea);
 		graphics.aFg7(brush, bottomArea);
 		graphics.aFg7(brush, leftArea);
@@ -245,7 +245,7 @@ public partial class Mc1u : fUWM
 		{
 			return;
 		}
-		XMN2 gridSize = GridSize;
+		Size2D gridSize = GridSize;
 		if (!gridSize.IsEmpty())
 		{
 			ycUT(graphics, BciQ);
@@ -282,14 +282,14 @@ public partial class Mc1u : fUWM
 		int repeats = 10;
 		int subdivision = 1;
 		// With repeats 10 and subdivision 1, a tile is 10 by 10 units.
-		XMN2 tile = new XMN2(repeats * subdivision, repeats * subdivision);
+		Size2D tile = new Size2D(repeats * subdivision, repeats * subdivision);
 		pA5n extents = Host.uOY1();
-		XMN2 size = extents.Size / (2.0 * BcTy());
+		Size2D size = extents.Size / (2.0 * BcTy());
 		size = size.HMcy(tile);
-		XMN2 snapped = size.GMcg(tile);
+		Size2D snapped = size.GMcg(tile);
 		// The side length is capped at 700 units.
 		double side = XVuG.jVu5(XVuG.vVu8(snapped.Width, snapped.Height), 700.0);
-		XMN2 imageSize = new XMN2(side, side);
+		Size2D imageSize = new Size2D(side, side);
 		xAkT image = C123.D1px().QFND(imageSize * BcTy(), LineHeightOptions.Browser, out PAk1 imageGraphics, false, true);
 		using (image)
 		{
@@ -337,9 +337,9 @@ public partial class Mc1u : fUWM
 	private void gcUB()
 	{
 		pA5n extents = Host.uOY1();
-		XMN2 size = extents.Size / (2.0 * BcTy());
+		Size2D size = extents.Size / (2.0 * BcTy());
 		size = size.HMcy(GridSize);
-		XMN2 tileSize = size.GMcg(GridSize);
+		Size2D tileSize = size.GMcg(GridSize);
 		xAkT image = C123.D1px().QFND(tileSize * BcTy(), LineHeightOptions.Browser, out PAk1 imageGraphics, false, true);
 		using (image)
 		{

@@ -1,9 +1,9 @@
 namespace Lc1K {
 
-    public partial class Mc1u : WUWq.fUWM {
+    public partial class Mc1u : WUWq.GridDefinition {
 
         // draws the grid
-        private void NcUY(xAkU.PAk1 graphics, QA5e.pA5n bounds) {
+        private void NcUY(xAkU.PAk1 graphics, global::Geometry.Rect bounds) {
             Mc1u.sj dots = new Mc1u.sj();
             dots.gfx = graphics;
             // An empty GridSize returns before the zero width or height can reach the divisions
@@ -20,13 +20,13 @@ namespace Lc1K {
             double startY = (((int)((bounds.Y / height)))*height);
             Quaratia.Platform.GridStyle style = GridStyle;
             if (style == Quaratia.Platform.GridStyle.Dots) {
-                System.Collections.Generic.List<xAPw.dAPE> points = new System.Collections.Generic.List<xAPw.dAPE>();
+                System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> points = new System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D>();
                 for (double x = startX; x <= bounds.Right; x += width) {
                     for (double y = startY; y <= bounds.Bottom; y += height) {
-                        points.Add(new xAPw.dAPE(x, y));
+                        points.Add(new global::Quaratia.Geometry.Vector2D(x, y));
                     }
                 }
-                xAPw.dAPE[] pointArray = points.ToArray();
+                global::Quaratia.Geometry.Vector2D[] pointArray = points.ToArray();
                 // Points are built in page units and converted to world space in place, so
                 // pointArray must not be reused as page coordinates afterwards.
                 dots.gfx.nFg4(Quaratia.Platform.Drawing.AxCoordinateSpace.Page, Quaratia.Platform.Drawing.AxCoordinateSpace.World, pointArray);
@@ -37,10 +37,10 @@ namespace Lc1K {
                     // restored even if drawing a dot throws.
                     scope = vcOf(dots.gfx, false);
                     try {
-                        dots.brush = new oABs.RABF(GridDotColor);
+                        dots.brush = new oABs.ColorBrush(GridDotColor);
                         // Each dot is drawn through dots.fdj, which reads gfx and brush from the
                         // shared sj instance, so brush must be set before this call.
-                        eVaz.mVap.OVRL<xAPw.dAPE>(pointArray, new System.Action<xAPw.dAPE>(dots.fdj));
+                        eVaz.mVap.OVRL<global::Quaratia.Geometry.Vector2D>(pointArray, new System.Action<global::Quaratia.Geometry.Vector2D>(dots.fdj));
                     }
                     finally {
                         if ((scope!=null))
@@ -53,9 +53,9 @@ namespace Lc1K {
         }
 
         // draws the grid
-        private void kcU3(xAkU.PAk1 graphics, QA5e.pA5n bounds, double stepX, double stepY, KABK.fABu color, bool skipOrigin = false) {
-            System.Collections.Generic.List<xAPw.dAPE> points = new System.Collections.Generic.List<xAPw.dAPE>();
-            xAPw.dAPE[] pointArray;
+        private void kcU3(xAkU.PAk1 graphics, global::Geometry.Rect bounds, double stepX, double stepY, KABK.fABu color, bool skipOrigin = false) {
+            System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> points = new System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D>();
+            global::Quaratia.Geometry.Vector2D[] pointArray;
             {
                 double left;
 
@@ -65,8 +65,8 @@ namespace Lc1K {
                     if (tVuE.XVuG.cVuv(left, 1E-05) && skipOrigin)
                         continue;
         
-                    points.Add(new xAPw.dAPE(left, bounds.Top));
-                    points.Add(new xAPw.dAPE(left, bounds.Bottom));
+                    points.Add(new global::Quaratia.Geometry.Vector2D(left, bounds.Top));
+                    points.Add(new global::Quaratia.Geometry.Vector2D(left, bounds.Bottom));
                 }
     
                 double top;
@@ -74,8 +74,8 @@ namespace Lc1K {
                     if (tVuE.XVuG.cVuv(top, 1E-05) && skipOrigin)
                         continue;
         
-                    points.Add(new xAPw.dAPE(bounds.Left, top));
-                    points.Add(new xAPw.dAPE(bounds.Right, top));
+                    points.Add(new global::Quaratia.Geometry.Vector2D(bounds.Left, top));
+                    points.Add(new global::Quaratia.Geometry.Vector2D(bounds.Right, top));
                 }
     
                 pointArray = points.ToArray();
@@ -90,8 +90,8 @@ namespace Lc1K {
                     // count would read past the end, which the paired Adds rule out.
                     for(int index = 0; index < pointArray.Length; index += 2) {
                         KAvz.MAvp pen = new KAvz.MAvp(color, 1);
-                        xAPw.dAPE start = pointArray[index + 0];
-                        xAPw.dAPE end = pointArray[index + 1];
+                        global::Quaratia.Geometry.Vector2D start = pointArray[index + 0];
+                        global::Quaratia.Geometry.Vector2D end = pointArray[index + 1];
                         // Endpoints are rounded to whole units, halves away from zero, so each
                         // 1-wide line lands on one pixel column or row rather than blurring across
                         // two.
@@ -124,9 +124,9 @@ namespace Lc1K {
             // With no scFC, the objects first pass through qcMz, honouring whether the user is
             // adding to the selection; otherwise they are matched against Selection directly.
             if(scFC() == null)
-                selected = eIpl.GIpK.IIzq<eI6b.FI6j>(qcMz(objectSet, false, false, ecbG().AddToSelection), Selection);
+                selected = eIpl.DiagramObjectExtensions.IIzq<eI6b.FI6j>(qcMz(objectSet, false, false, ecbG().AddToSelection), Selection);
             else
-                selected = eIpl.GIpK.IIzq<eI6b.FI6j>(objectSet, Selection);
+                selected = eIpl.DiagramObjectExtensions.IIzq<eI6b.FI6j>(objectSet, Selection);
 
             // Selected layers get their own highlight through qc14; everything else selected goes
             // to Cc18 below.
@@ -146,7 +146,7 @@ namespace Lc1K {
         /// overlap between the two rectangles, or on the centre of bounds when they do not overlap
         /// on that axis.
         /// </summary>
-        private void ycUw(xAkU.PAk1 graphics, QA5e.pA5n other, QA5e.pA5n bounds, bool showVertical = true, bool showHorizontal = true) {
+        private void ycUw(xAkU.PAk1 graphics, global::Geometry.Rect other, global::Geometry.Rect bounds, bool showVertical = true, bool showHorizontal = true) {
             double overlapLeft = System.Math.Max(bounds.Left, other.Left);
             double overlapRight = System.Math.Min(bounds.Right, other.Right);
             double centerX;
@@ -226,19 +226,19 @@ namespace Lc1K {
             return new KAvz.MAvp(Quaratia.Client.ClientSettings.ObjectSnapLineColor);
         }
         [System.Runtime.CompilerServices.SpecialName]
-        private uABq.bABM LcFp() {
-            return new oABs.RABF(Quaratia.Client.ClientSettings.ObjectSnapLineColor);
+        private uABq.BrushBase LcFp() {
+            return new oABs.ColorBrush(Quaratia.Client.ClientSettings.ObjectSnapLineColor);
         }
         private void YcUt(xAkU.PAk1 graphics, double x, double y, double distance) {
-            xAPw.dAPE end;
-            xAPw.dAPE start = eAZd.PAZt.RASI(new xAPw.dAPE(x, y), graphics);
+            global::Quaratia.Geometry.Vector2D end;
+            global::Quaratia.Geometry.Vector2D start = eAZd.PAZt.RASI(new global::Quaratia.Geometry.Vector2D(x, y), graphics);
             // The end point is distance - 1 from the start so the guide covers exactly distance
             // pixels inclusively, e.g. x 10 and distance 5 ends at 14.
-            end = eAZd.PAZt.RASI(new xAPw.dAPE((x+(distance-1)), y), graphics);
+            end = eAZd.PAZt.RASI(new global::Quaratia.Geometry.Vector2D((x+(distance-1)), y), graphics);
             {
                 System.IDisposable scope = default;
                 double lineY;
-                QA5e.pA5n labelBounds;
+                global::Geometry.Rect labelBounds;
 
                 scope = vcOf(graphics, false);
                 try {
@@ -258,7 +258,7 @@ namespace Lc1K {
                     // draw the connection line
                     graphics.GFgX(mcFJ(), start.X, lineY, end.X, lineY);
                     // draw the label
-                    labelBounds = new QA5e.pA5n(((start.X+end.X)/2.0d)-10, lineY-20, 1000, 30);
+                    labelBounds = new global::Geometry.Rect(((start.X+end.X)/2.0d)-10, lineY-20, 1000, 30);
                     // InvariantCulture keeps the number format the same whatever the user's
                     // locale, e.g. a decimal point rather than a comma.
                     graphics.PFgp(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", distance), B12G.C123.v128().iUY9(), LcFp(), labelBounds);
@@ -270,14 +270,14 @@ namespace Lc1K {
             }
         }
         private void WcUd(xAkU.PAk1 graphics, double x, double y, double distance) {
-            xAPw.dAPE end;
+            global::Quaratia.Geometry.Vector2D end;
             double lineX;
-            QA5e.pA5n labelBounds;
+            global::Geometry.Rect labelBounds;
 
-            xAPw.dAPE start = eAZd.PAZt.RASI(new xAPw.dAPE(x, y), graphics);
+            global::Quaratia.Geometry.Vector2D start = eAZd.PAZt.RASI(new global::Quaratia.Geometry.Vector2D(x, y), graphics);
             // The vertical counterpart of YcUt: the end point is distance - 1 below the start, and
             // the label sits 10 to the right of the line.
-            end = eAZd.PAZt.RASI(new xAPw.dAPE(x, ((y+distance)-1)), graphics);
+            end = eAZd.PAZt.RASI(new global::Quaratia.Geometry.Vector2D(x, ((y+distance)-1)), graphics);
             {
                 System.IDisposable scope = default;
 
@@ -294,7 +294,7 @@ namespace Lc1K {
                     // draw the connection line
                     graphics.GFgX(mcFJ(), lineX, start.Y, lineX, end.Y);
                     // draw the label
-                    labelBounds = new QA5e.pA5n(lineX+10, ((start.Y+end.Y)/2.0d)-6, 1000, 30);
+                    labelBounds = new global::Geometry.Rect(lineX+10, ((start.Y+end.Y)/2.0d)-6, 1000, 30);
                     graphics.PFgp(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", distance), B12G.C123.v128().iUY9(), LcFp(), labelBounds);
                 }
                 finally {
@@ -315,14 +315,14 @@ namespace Lc1K {
             if((diagram==null || diagram.dyMB().FitToContent))
                 return;
 
-            QA5e.pA5n size = diagram.dyMB().Size.qMNz();
-            graphics.nFgu(KAvz.MAvp.sAnr(KABK.fABu.KA3L(), 1), AAfl.fAfK.mAfk(size.WA5K(false), 1, Diagram.rFrX().BoxModel));
+            global::Geometry.Rect size = diagram.dyMB().Size.qMNz();
+            graphics.nFgu(KAvz.MAvp.sAnr(KABK.fABu.KA3L(), 1), AAfl.ShapePath.mAfk(size.WA5K(false), 1, Diagram.rFrX().BoxModel));
         }
 
-        private void DcUh(cyNs.qyNF context, System.Collections.Generic.ICollection<eI6b.FI6j> extraObjects, bool option) {
+        private void DcUh(cyNs.RenderContext context, System.Collections.Generic.ICollection<eI6b.FI6j> extraObjects, bool option) {
             xAkU.PAk1 graphics = context.VyNY().pFgw();
             System.Collections.Generic.List<Quaratia.DocumentModel.Objects.IEditContainer> containers = xcLL();
-            zVPW.PVPe<QA5e.pA5n> regions = eVaz.mVap.hVCN<QA5e.pA5n>(graphics.KFgb());
+            zVPW.PVPe<global::Geometry.Rect> regions = eVaz.mVap.hVCN<global::Geometry.Rect>(graphics.KFgb());
             // In this branch panel diagrams are rendered first and the main diagram last, so the
             // main content is painted on top of them.
             if(TcbS() && (jcjX() == zcbQ() || !vcHk())) {
@@ -361,10 +361,10 @@ namespace Lc1K {
             return (Ucjn() != null);
         }
 
-        private void RcUQ(cyNs.qyNF context, System.Collections.Generic.IEnumerable<eI6b.FI6j> objects, zVPW.PVPe<QA5e.pA5n> regions, System.Collections.Generic.List<Quaratia.DocumentModel.Objects.IEditContainer> containers, System.Collections.Generic.ICollection<eI6b.FI6j> extraObjects) {
+        private void RcUQ(cyNs.RenderContext context, System.Collections.Generic.IEnumerable<eI6b.FI6j> objects, zVPW.PVPe<global::Geometry.Rect> regions, System.Collections.Generic.List<Quaratia.DocumentModel.Objects.IEditContainer> containers, System.Collections.Generic.ICollection<eI6b.FI6j> extraObjects) {
             // Only objects that intersect the invalidated regions are kept; extraObjects are then
             // added to them unfiltered.
-            System.Collections.Generic.IEnumerable<eI6b.FI6j> visible = eIpl.GIpK.WIzg(objects, regions, containers, null);
+            System.Collections.Generic.IEnumerable<eI6b.FI6j> visible = eIpl.DiagramObjectExtensions.WIzg(objects, regions, containers, null);
             zVPW.PVPe<eI6b.FI6j> toRender = eVaz.mVap.hVCN<eI6b.FI6j>(visible);
             if((extraObjects!=null))
                 toRender.Add(extraObjects);
@@ -378,7 +378,7 @@ namespace Lc1K {
                         // A container is drawn as being edited only when it is in the list of
                         // containers under edit; other objects skip this and are simply rendered.
                         if((container!=null && containers.Contains(container))) {
-                            QA5e.pA5n containerBounds = container.mL6S();
+                            global::Geometry.Rect containerBounds = container.mL6S();
                             if(Acsx()) {
                                 // For dynamic panels and diagrams, the bounds are adjusted with
                                 // PcTR before drawing when Acsx holds.
@@ -399,8 +399,8 @@ namespace Lc1K {
         private static void xcUf(object item, object context) {
             // The scope from iAZm wraps the render call and is disposed when it returns, even if
             // rendering throws.
-            using (eAZd.PAZt.iAZm(((cyNs.qyNF)context).EyNG(), ((eI6b.FI6j)item).FLRY(null), double.NaN, double.NaN))
-                ((eI6b.FI6j)item).uI51(((cyNs.qyNF)context), false);
+            using (eAZd.PAZt.iAZm(((cyNs.RenderContext)context).EyNG(), ((eI6b.FI6j)item).FLRY(null), double.NaN, double.NaN))
+                ((eI6b.FI6j)item).uI51(((cyNs.RenderContext)context), false);
         }
         private void ocUv(xAkU.PAk1 graphics) {
             System.Collections.Generic.SortedDictionary<int, System.Collections.Generic.List<ecly.jclI>> layers = new System.Collections.Generic.SortedDictionary<int, System.Collections.Generic.List<ecly.jclI>>();

@@ -4,7 +4,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace Lc1K
 {
-	public partial class Mc1u : WUWq.fUWM
+	public partial class Mc1u : WUWq.GridDefinition
 	{
 		private void EcUS(xAkU.PAk1 args)
 		{
@@ -37,7 +37,7 @@ namespace Lc1K
 			{
 				IEnumerable<DynamicPanel> panels = eVaz.mVap.EVCj<DynamicPanel>(this.UcLM(), candidate => candidate.CurrentPanelDiagram != null);
 				bool includeBounds = this.Acsx();
-				QA5e.pA5n bounds = QA5e.pA5n.RA4K;
+				global::Geometry.Rect bounds = global::Geometry.Rect.Empty;
 				foreach (DynamicPanel panel in panels)
 				{
 					bool isEditedPanel = panel == this.Ucjn();
@@ -81,8 +81,8 @@ namespace Lc1K
 					{
 						bounds = eAZd.PAZt.zAZk(bounds, this.rcbX().mL6S(), true);
 					}
-					List<QA5e.pA5n> regions = eVaz.mVap.lVD1<QA5e.pA5n>(this.McFQ(bounds, this.PcTR()));
-					if (eVaz.mVap.yV7Q<QA5e.pA5n>(regions))
+					List<global::Geometry.Rect> regions = eVaz.mVap.lVD1<global::Geometry.Rect>(this.McFQ(bounds, this.PcTR()));
+					if (eVaz.mVap.yV7Q<global::Geometry.Rect>(regions))
 					{
 						this.PcOO(regions, null);
 					}
@@ -149,7 +149,7 @@ namespace Lc1K
 
 		private void tcU7(xAkU.PAk1 args, IDictionary<int, List<ecly.jclI>> zones)
 		{
-			foreach (acE5.pcEP item in eVaz.mVap.qVk1<acE5.pcEP>(QcKz.KcKp.Tclr(this.Eci8)))
+			foreach (acE5.MasterOverlayManager item in eVaz.mVap.qVk1<acE5.MasterOverlayManager>(QcKz.KcKp.Tclr(this.Eci8)))
 			{
 				wcUC(zones, item, args);
 			}
@@ -256,17 +256,17 @@ namespace Lc1K
 			return eVaz.mVap.NVCd<KABK.fABu, KABK.fABu>(eVaz.mVap.qVCM<KABK.fABu>(colors, 1), eVaz.mVap.First<KABK.fABu>(colors), (under, over) => under.Mkhp(over));
 		}
 
-		private void McUP(WAPr.LAPx node, QA5e.pA5n? centerPoint = default(QA5e.pA5n?))
+		private void McUP(WAPr.LAPx node, global::Geometry.Rect? centerPoint = default(global::Geometry.Rect?))
 		{
 			var host = HciR.Host;
 			host?.MLkv(node, centerPoint);
 		}
 
-		public void IcU5(WAPr.LAPx fromNode, IReadOnlyCollection<QA5e.pA5n> pointsOnCanvas)
+		public void IcU5(WAPr.LAPx fromNode, IReadOnlyCollection<global::Geometry.Rect> pointsOnCanvas)
 		{
-			eVaz.mVap.OVRL<QA5e.pA5n>(pointsOnCanvas, delegate(QA5e.pA5n canvasLocation)
+			eVaz.mVap.OVRL<global::Geometry.Rect>(pointsOnCanvas, delegate(global::Geometry.Rect canvasLocation)
 			{
-				this.McUP(fromNode, new QA5e.pA5n?(canvasLocation));
+				this.McUP(fromNode, new global::Geometry.Rect?(canvasLocation));
 			});
 		}
 
@@ -280,14 +280,14 @@ namespace Lc1K
 			this.UcUp(true);
 		}
 
-		public void WcUJ(QA5e.pA5n? focusOn = default(QA5e.pA5n?))
+		public void WcUJ(global::Geometry.Rect? focusOn = default(global::Geometry.Rect?))
 		{
 			this.WcU2();
 		}
 
 		public void WcU2()
 		{
-			this.McUP(this.cci3, default(QA5e.pA5n?));
+			this.McUP(this.cci3, default(global::Geometry.Rect?));
 		}
 
 		public void UcUp(bool reloadAndRelayout = false)
@@ -300,10 +300,10 @@ namespace Lc1K
 				this.Vci0 = (this.Vci0 || reloadAndRelayout);
 				return;
 			}
-			this.kcOr(default(QA5e.pA5n?));
+			this.kcOr(default(global::Geometry.Rect?));
 			if (reloadAndRelayout)
 			{
-				this.wcON(default(QA5e.pA5n?));
+				this.wcON(default(global::Geometry.Rect?));
 			}
 			if (!this.YcbB())
 			{
@@ -334,12 +334,12 @@ namespace Lc1K
 					this.UcUp(true);
 					return;
 				}
-				this.wcON(default(QA5e.pA5n?));
+				this.wcON(default(global::Geometry.Rect?));
 				this.kcL2();
 			}), null);
 		}
 
-		private void McOx(QA5e.pA5n point)
+		private void McOx(global::Geometry.Rect point)
 		{
 			if (this.Client.nLeF())
 			{
@@ -348,15 +348,15 @@ namespace Lc1K
 				this.PciX.Add(point);
 				return;
 			}
-			this.wcON(new QA5e.pA5n?(point));
+			this.wcON(new global::Geometry.Rect?(point));
 		}
 
-		internal void kcOr(QA5e.pA5n? centerPoint = default(QA5e.pA5n?))
+		internal void kcOr(global::Geometry.Rect? centerPoint = default(global::Geometry.Rect?))
 		{
-			this.McUP(this.iciB, new QA5e.pA5n?(centerPoint ?? this.Hcsj().uOY1()));
+			this.McUP(this.iciB, new global::Geometry.Rect?(centerPoint ?? this.Hcsj().uOY1()));
 		}
 
-		public void qcOg(QA5e.pA5n? centerPoint = default(QA5e.pA5n?))
+		public void qcOg(global::Geometry.Rect? centerPoint = default(global::Geometry.Rect?))
 		{
 			if (this.Client.nLeF())
 			{

@@ -14,14 +14,14 @@ using JcwA;
 using k18N;
 using KABK;
 using LcnL;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using LVaf;
 using Mcac;
 using mcdv;
 using NOih;
 using o12O;
 using q1JU;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qcku;
 using rce0;
 using s1G4;
@@ -32,13 +32,13 @@ using VVJB;
 using WUWq;
 using wyy6;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YUp2;
 
 namespace Lc1K
 {
-	public partial class Mc1u : fUWM
+	public partial class Mc1u : GridDefinition
 	{
 		/// <summary>
 		/// Redraws the regions covered by every container except layers. When no region is given,
@@ -103,7 +103,7 @@ namespace Lc1K
 		/// Objects in change.Objects have their bounds redrawn and their rendering reset. Objects
 		/// from E1EX only have their rendering reset.
 		/// </summary>
-		private void ApplyChangeSet(S1G5 change)
+		private void ApplyChangeSet(ObjectsEditAction change)
 		{
 			foreach (FI6j obj in change.Objects)
 			{
@@ -193,7 +193,7 @@ namespace Lc1K
 
 		public void InvalidateCombinedBounds(IEnumerable<FI6j> objects, PAk1 scope = null)
 		{
-			InvalidateRegions(mVap.lVD1<pA5n>(GIpK.wIzn(objects)), scope);
+			InvalidateRegions(mVap.lVD1<pA5n>(DiagramObjectExtensions.wIzn(objects)), scope);
 		}
 
 		public void InvalidateRegions(IReadOnlyCollection<pA5n> regions, PAk1 scope = null)
@@ -306,7 +306,7 @@ namespace Lc1K
 		{
 			dAPE canvasPoint = HciR.UOFd(screenPoint) + CanvasOrigin * BcTy();
 			// The point is rounded to whole units, away from zero, so it maps to one pixel.
-			dAPE point = canvasPoint.gAPh(0, MidpointRounding.AwayFromZero);
+			dAPE point = canvasPoint.Round(0, MidpointRounding.AwayFromZero);
 			pA5n visible = ncTE();
 			if (!visible.Contains(point))
 			{
@@ -316,7 +316,7 @@ namespace Lc1K
 			{
 				pA5n bounds = new pA5n(PAZt.cASV(point, scope), 1d, 1d);
 				List<FI6j> objects = new List<FI6j>();
-				GIpK.tIzN(objects, Qc9M(), new gVah<FI6j, bool>(a => InteractionMap.nWkm(a) || a.lWk0.TWki().wWkU(bounds)), xcLL(), null);
+				DiagramObjectExtensions.tIzN(objects, Qc9M(), new gVah<FI6j, bool>(a => InteractionMap.nWkm(a) || a.lWk0.TWki().wWkU(bounds)), xcLL(), null);
 				using (xAkT surface = Diagram.lICd(false, ShowBackgroundStyles, false, Ic9R(), bounds, objects))
 				{
 					return surface.gFN9(new dAPE(0d, 0d));
@@ -335,7 +335,7 @@ namespace Lc1K
 			set
 			{
 				vciu = value;
-				OriginOffset = value.RAPK();
+				OriginOffset = value.ToSize();
 				CanvasExtent = lciS - OriginOffset;
 			}
 		}
@@ -364,7 +364,7 @@ namespace Lc1K
 			}
 		}
 
-		public static XMN2 OriginOffset
+		public static Size2D OriginOffset
 		{
 			get
 			{
@@ -376,7 +376,7 @@ namespace Lc1K
 			}
 		}
 
-		public static XMN2 CanvasExtent
+		public static Size2D CanvasExtent
 		{
 			get
 			{
@@ -550,11 +550,11 @@ namespace Lc1K
 			}
 		}
 
-		private pcEP ObjectLayer
+		private MasterOverlayManager ObjectLayer
 		{
 			get
 			{
-				return mVap.First<pcEP>(mVap.qVk1<pcEP>(Eci8));
+				return mVap.First<MasterOverlayManager>(mVap.qVk1<MasterOverlayManager>(Eci8));
 			}
 		}
 
@@ -610,7 +610,7 @@ namespace Lc1K
 		static Mc1u()
 		{
 			DLvO.MTTr();
-			lciS = new XMN2(20000d, 20000d);
+			lciS = new Size2D(20000d, 20000d);
 			GcYp = new double[] { 0d, 2d, 5d, 10d, 25d, 50d, 100d, 100d, 100d, 100d, 100d, 150d };
 			dAPE origin;
 			if (Quaratia.Client.ClientSettings.ShowNegativeCanvas)

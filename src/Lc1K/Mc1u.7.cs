@@ -11,11 +11,11 @@ namespace Lc1K
     using HMfC;
     using iU02;
     using lLQ0;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using Mcac;
     using MU4H;
     using oM1j;
-    using QA5e;
+    using pA5n = global::Geometry.Rect;
     using qsM;
     using System;
     using System.Collections.Generic;
@@ -25,11 +25,11 @@ namespace Lc1K
     using WcKk;
     using WUWq;
     using xAkU;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
     using XOFN;
     using YUp2;
 
-    public partial class Mc1u : fUWM
+    public partial class Mc1u : GridDefinition
     {
         public Mc1u(MsA client)
         {
@@ -69,7 +69,7 @@ namespace Lc1K
             IckA button = new IckA();
             // The 18-unit button size matches the thickness given to both rulers below, so the
             // corner lines up.
-            button.BO9L(new XMN2(18d, 18d));
+            button.BO9L(new Size2D(18d, 18d));
             button.ToolTip = FMoK.MMoR(moveToOrigin.fMvx(), moveToOrigin.Info.Shortcut, false);
             ici7 = button;
             ici7.GOLJ(XcOY);
@@ -85,8 +85,8 @@ namespace Lc1K
             Hcsj().Scrolled += ocOH;
             Hcsj().kOYh(ucO9);
             // The same two options are passed to both calls.
-            bUWD(new List<OU0J> { OU0J.VUWy, OU0J.PUWI });
-            iUWR(new List<OU0J> { OU0J.VUWy, OU0J.PUWI });
+            bUWD(new List<GridSize> { GridSize.VUWy, GridSize.PUWI });
+            iUWR(new List<GridSize> { GridSize.VUWy, GridSize.PUWI });
             // Order of this array is the order the button, both rulers and the last element are
             // handed over.
             WOFX(new YOFg[] { ici7, RciD, fciC, Kcsi() });
@@ -119,17 +119,17 @@ namespace Lc1K
 
         private void VcOG(ycSv e)
         {
-            tci2.vIyi(this, e);
+            tci2.Raise(this, e);
         }
 
         private void EcOE(EventArgs e)
         {
-            dcip.vIyi(this, e);
+            dcip.Raise(this, e);
         }
 
         public void rcOw(ReferenceDiagramObject referenceObject)
         {
-            Iciz.vIyi(this, new N15m<ReferenceDiagramObject>(referenceObject));
+            Iciz.Raise(this, new N15m<ReferenceDiagramObject>(referenceObject));
         }
 
         public void YcOt(Repeater repeater)
@@ -144,7 +144,7 @@ namespace Lc1K
 
         private void ucOd(N15m<(pA5n, GeometryEditType)> e)
         {
-            wcBg.vIyi(this, e);
+            wcBg.Raise(this, e);
         }
 
         private void LcOm(EventArgs e)
@@ -152,14 +152,14 @@ namespace Lc1K
             // The shared refresh step runs before subscribers are told, so handlers see the
             // updated state.
             wcOl(true);
-            ocBN.vIyi(this, e);
+            ocBN.Raise(this, e);
         }
 
         private void acOh(EventArgs e)
         {
             // Same order as the handler above: refresh first, then notify.
             wcOl(true);
-            QcBc.vIyi(this, e);
+            QcBc.Raise(this, e);
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace Lc1K
             pA5n bounds = Diagram.Bounds;
             double offsetX = 0.0;
             double offsetY = 0.0;
-            XMN2 size = PAZt.EASg(Hcsj().BFxx(), layout);
+            Size2D size = PAZt.EASg(Hcsj().BFxx(), layout);
             // Only a page narrower than the measured layout moves it: offset is half the spare
             // width, e.g. layout 800 wide on a 600 page shifts by (800-600)/2 = 100; a wider page
             // leaves 0.

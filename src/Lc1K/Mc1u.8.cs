@@ -4,7 +4,7 @@ namespace Lc1K
     using System.Collections.Generic;
     using System.Linq;
     using AAfl;
-    using acE5.pcEP;
+    using acE5.MasterOverlayManager;
     using Quaratia.Client;
     using Quaratia.Platform;
     using B12G;
@@ -19,7 +19,7 @@ namespace Lc1K
     using hAJm;
     using JcwA.mcwO;
     using KAvz;
-    using QA5e;
+    using pA5n = global::Geometry.Rect;
     using qIpQ;
     using QcKz;
     using tVuE;
@@ -27,11 +27,11 @@ namespace Lc1K
     using WUWq;
     using wyy6.eyyR;
     using xAkU;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
     using xcSS;
     using zVPW;
 
-    public partial class Mc1u : fUWM
+    public partial class Mc1u : GridDefinition
     {
         private void ycOe(PAk1 graphics)
         {
@@ -72,7 +72,7 @@ namespace Lc1K
                 if (rcsP() || zcbO() || AcsC() || CcTX())
                 {
                     MAvp outlinePen = MAvp.sAnr(yUir.zUBD().PUNe(), 1.0);
-                    fAfK outline = fAfK.mAfk(selectionBounds.lA5l(0), 1.0, BoxModel.BorderBox);
+                    ShapePath outline = ShapePath.mAfk(selectionBounds.lA5l(0), 1.0, BoxModel.BorderBox);
                     graphics.nFgu(outlinePen, outline);
                 }
 
@@ -132,7 +132,7 @@ namespace Lc1K
         private pA5n jcOX(pA5n bounds)
         {
             pA5n source = new pA5n(0.0, bounds.Y, bounds.Width, bounds.Height);
-            pA5n nearest = pA5n.MA4k;
+            pA5n nearest = pA5n.NaN;
             // Starting at 10000 means a candidate further away than that is never chosen, and with
             // no match the empty value MA4k is returned.
             double minDistance = 10000.0;
@@ -172,7 +172,7 @@ namespace Lc1K
         private pA5n ccOZ(pA5n bounds)
         {
             pA5n source = new pA5n(bounds.X, 0.0, bounds.Width, bounds.Height);
-            pA5n nearest = pA5n.MA4k;
+            pA5n nearest = pA5n.NaN;
             double minDistance = 10000.0;
             foreach (h1n8 guide in Qc3L)
             {
@@ -270,7 +270,7 @@ namespace Lc1K
                 }
 
                 FI6j target = tcOa(point, false) as FI6j;
-                if (bIpo.NIpn(shape.HcdF(), target))
+                if (WidgetTreeExtensions.NIpn(shape.HcdF(), target))
                 {
                     return shape;
                 }
@@ -311,7 +311,7 @@ namespace Lc1K
                 // left out.
                 double C5Y1 = this.ycT3() + 10.0;
                 this.qcBO = eVaz.mVap.hVCN(
-                    eVaz.mVap.CVkx(eIpl.GIpK.IIpR(this.DiagramObjects), fi6j => !fi6j.IAD0 && fi6j.DAiC.WAr1(C5Y1)));
+                    eVaz.mVap.CVkx(eIpl.DiagramObjectExtensions.IIpR(this.DiagramObjects), fi6j => !fi6j.IAD0 && fi6j.DAiC.WAr1(C5Y1)));
             }
 
             return this.qcBO;

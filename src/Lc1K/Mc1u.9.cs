@@ -4,14 +4,14 @@ using Quaratia.DocumentModel.Objects;
 
 namespace Lc1K
 {
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
         /// <summary>
         /// Returns the innermost object for an identifier. Without includeGroups the answer is
         /// cached per identifier, including a null result; with includeGroups the lookup always
         /// rescans and writes nothing to this cache.
         /// </summary>
-        private object tcOa(xAPw.dAPE id, bool includeGroups = false)
+        private object tcOa(global::Quaratia.Geometry.Vector2D id, bool includeGroups = false)
         {
             if (!includeGroups)
             {
@@ -41,7 +41,7 @@ namespace Lc1K
                     DiagramObjectContainer container = result as DiagramObjectContainer;
                     while (container != null)
                     {
-                        eI6b.FI6j diagramObject = eIpl.GIpK.MIzc(container.DiagramObjects, id, ocj8());
+                        eI6b.FI6j diagramObject = eIpl.DiagramObjectExtensions.MIzc(container.DiagramObjects, id, ocj8());
                         if (diagramObject == null)
                             break;
 
@@ -80,7 +80,7 @@ namespace Lc1K
         /// Cached separately from tcOa's own cache because these results come from the
         /// includeGroups lookup; a null result is cached too.
         /// </summary>
-        eI6b.FI6j McOD(xAPw.dAPE id)
+        eI6b.FI6j McOD(global::Quaratia.Geometry.Vector2D id)
         {
             if (!ecBq.bV4P(id))
                 return ecBq[id] = tcOa(id, true) as eI6b.FI6j;
@@ -88,7 +88,7 @@ namespace Lc1K
             return ecBq[id];
         }
 
-        internal eI6b.FI6j dcOC(xAPw.dAPE id)
+        internal eI6b.FI6j dcOC(global::Quaratia.Geometry.Vector2D id)
         {
             return RcsS().Kcuu(id);
         }
@@ -235,7 +235,7 @@ namespace Lc1K
                 return true;
             }
 
-            v1Gq.v1GM commands = new v1Gq.v1GM(Array.Empty<R1w1.D1wy>());
+            v1Gq.CompositeEdit commands = new v1Gq.CompositeEdit(Array.Empty<R1w1.D1wy>());
             foreach (IHasText ihasText in eVaz.mVap.qVk1<IHasText>(ccHV()))
             {
                 c17M.P17A tempAnnotation2 = ihasText.AttributedString;

@@ -57,7 +57,7 @@ namespace Lc1K
 
             private static JIZK.jIZS<string> ParseTable(object source, bool useSeparatorPattern = true)
             {
-                var result = GISr.sISx.KISg(source, useSeparatorPattern ? new System.Text.RegularExpressions.Regex(lLQ0.ELQe.ULf1(213468)) : null, null);
+                var result = GISr.CsvReader.Read(source, useSeparatorPattern ? new System.Text.RegularExpressions.Regex(lLQ0.ELQe.ULf1(213468)) : null, null);
                 RemoveEmptyLastRow(result);
                 return result;
             }
@@ -75,7 +75,7 @@ namespace Lc1K
                 if (cells.Rows > 0 && cells.Columns > 0)
                 {
                     var table = new Quaratia.DocumentModel.Objects.Table(Diagram.FORD());
-                    table.jI6P(new lMNp.XMN2(100, 20), true, true);
+                    table.jI6P(new global::Geometry.Size2D(100, 20), true, true);
                     table.Rows = cells.Rows;
                     table.Columns = cells.Columns;
                     table.ny8l();
@@ -97,7 +97,7 @@ namespace Lc1K
                 }
             }
 
-            public void PasteImage(EAkj.xAkT image, System.Nullable<xAPw.dAPE> location = null, double scale = 1)
+            public void PasteImage(EAkj.xAkT image, System.Nullable<global::Quaratia.Geometry.Vector2D> location = null, double scale = 1)
             {
                 // The size is divided by scale, so a 400 by 300 image pasted at scale 2 is placed
                 // at 200 by 150.
@@ -106,7 +106,7 @@ namespace Lc1K
                 var imageData = FcC7.kcCk.acRq(image, fileName, 0, true);
                 var imageBox = new Quaratia.DocumentModel.Objects.ImageBox(Diagram.FORD());
                 // With no location given, the image is centred in the current view.
-                imageBox.xI6J(location.HasValue ? new QA5e.pA5n(location.Value, originalSize) : eAZd.PAZt.Center(originalSize, sVHe()), true);
+                imageBox.xI6J(location.HasValue ? new global::Geometry.Rect(location.Value, originalSize) : eAZd.PAZt.Center(originalSize, sVHe()), true);
                 var task = FcC7.kcCk.hcRH<Quaratia.DocumentModel.Objects.ImageBox>(imageBox, imageData);
                 task.Commit();
                 task.nL5j();
@@ -139,11 +139,11 @@ namespace Lc1K
                 return fileName;
             }
 
-            public bool PasteImageFiles(System.Collections.Generic.List<string> files, System.Nullable<xAPw.dAPE> location = null, bool option = false)
+            public bool PasteImageFiles(System.Collections.Generic.List<string> files, System.Nullable<global::Quaratia.Geometry.Vector2D> location = null, bool option = false)
             {
                 var placement = new sa { location = location, eyd = this, offset = 0 };
-                var images = new System.Collections.Generic.Dictionary<eI6b.FI6j, SOWk.FOWa>();
-                System.Tuple<string, string, xAPw.dAPE> locationWarning = null;
+                var images = new System.Collections.Generic.Dictionary<eI6b.FI6j, SOWk.CacheableImageSource>();
+                System.Tuple<string, string, global::Quaratia.Geometry.Vector2D> locationWarning = null;
                 foreach (var file in files)
                 {
                     // Any file that cannot be read makes the whole call return false before any
@@ -154,7 +154,7 @@ namespace Lc1K
 
                     var source = info.Value.VOXO();
                     // Files with no source image get a placeholder size of 200 by 200.
-                    var size = new sb { size = source == null ? new lMNp.XMN2(200, 200) : VUyP.qUy6.IU11(source) };
+                    var size = new sb { size = source == null ? new global::Geometry.Size2D(200, 200) : VUyP.qUy6.IU11(source) };
                     var bounds = fVHf(ref placement, ref size);
                     if (info.Value.qOXN())
                     {
@@ -168,14 +168,14 @@ namespace Lc1K
                             if (locationWarning is null)
                             {
                                 if (info.Value.oOWp() is { } warning)
-                                    locationWarning = new(warning.Item1, warning.Item2, Editor.uOFt(bounds.Location + xAPw.dAPE.GA5b));
+                                    locationWarning = new(warning.Item1, warning.Item2, Editor.uOFt(bounds.Location + global::Quaratia.Geometry.Vector2D.Ten));
                             }
                         }
                         catch (System.Exception ex)
                         {
                             // A failed size read records a warning, replacing any earlier one, and
                             // skips this file.
-                            locationWarning = new(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(203660)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(203740) + ex.Message), Editor.uOFt(bounds.Location + xAPw.dAPE.GA5b));
+                            locationWarning = new(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(203660)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(203740) + ex.Message), Editor.uOFt(bounds.Location + global::Quaratia.Geometry.Vector2D.Ten));
                             continue;
                         }
                     }
@@ -189,8 +189,8 @@ namespace Lc1K
                 }
 
                 var imported = FcC7.kcCk.CcRw(images);
-                System.Collections.Generic.Dictionary<eI6b.FI6j, SOWk.FOWa> updated = null;
-                if (eVaz.mVap.Count<System.Collections.Generic.KeyValuePair<eI6b.FI6j, SOWk.FOWa>>(imported) > 0)
+                System.Collections.Generic.Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> updated = null;
+                if (eVaz.mVap.Count<System.Collections.Generic.KeyValuePair<eI6b.FI6j, SOWk.CacheableImageSource>>(imported) > 0)
                 {
                     var cmd = new kgWp.XgW2(Client);
                     cmd.TgXI(imported);
@@ -203,7 +203,7 @@ namespace Lc1K
 
                 // Replace entries with the data the import command returned, so the boxes use the
                 // updated image data.
-                if (eVaz.mVap.jV7v<System.Collections.Generic.KeyValuePair<eI6b.FI6j, SOWk.FOWa>>(updated))
+                if (eVaz.mVap.jV7v<System.Collections.Generic.KeyValuePair<eI6b.FI6j, SOWk.CacheableImageSource>>(updated))
                 {
                     foreach (var pair in updated)
                         images[pair.Key] = pair.Value;
@@ -218,7 +218,7 @@ namespace Lc1K
                 return true;
             }
 
-            private void AddImages(System.Collections.Generic.Dictionary<eI6b.FI6j, SOWk.FOWa> images)
+            private void AddImages(System.Collections.Generic.Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> images)
             {
                 foreach (var pair in images)
                 {
@@ -232,11 +232,11 @@ namespace Lc1K
                     }
                 }
 
-                Editor.DcqM(images.Keys, default(xAPw.dAPE), null, null, null, default(int?), true);
+                Editor.DcqM(images.Keys, default(global::Quaratia.Geometry.Vector2D), null, null, null, default(int?), true);
                 Editor.ncMp(images.Keys, false, true);
             }
 
-            private void PasteText(string text, c17M.P17A attributedText, System.Nullable<xAPw.dAPE> location)
+            private void PasteText(string text, c17M.P17A attributedText, System.Nullable<global::Quaratia.Geometry.Vector2D> location)
             {
                 // An active text editor takes the paste first; if it accepts, no shape is created.
                 if (Editor.ics0().Paste(text, attributedText))
@@ -251,7 +251,7 @@ namespace Lc1K
                     bool useTarget = false;
                     if (target is Quaratia.DocumentModel.Objects.VectorShape shape && shape.UI8W()?.Name == bOe7.NOek.fOeR(lLQ0.ELQe.ULf1(213488)))
                     {
-                        useTarget = attributedText != null ? attributedText.R17n(shape.AttributedString, true) : shape.Text == EVXj.NVXT.IVX3(text);
+                        useTarget = attributedText != null ? attributedText.R17n(shape.AttributedString, true) : shape.Text == EVXj.StringExtensions.IVX3(text);
                     }
                     else if (target is Quaratia.DocumentModel.Objects.InlineLink link && attributedText != null)
                     {
@@ -275,15 +275,15 @@ namespace Lc1K
 
                     // Text longer than 25 characters, or containing the given substring, gets a
                     // fixed 300 width and wraps. Shorter text grows to fit on one line.
-                    if (eVaz.mVap.Count((object)text) > 25 || EVXj.NVXT.IVX3(text).Contains(lLQ0.ELQe.ULf1(2700)))
-                        vector.jI6P(new lMNp.XMN2(300, 10), true, true);
+                    if (eVaz.mVap.Count((object)text) > 25 || EVXj.StringExtensions.IVX3(text).Contains(lLQ0.ELQe.ULf1(2700)))
+                        vector.jI6P(new global::Geometry.Size2D(300, 10), true, true);
                     else
                         vector.AutoFitWidth = true;
 
                     if (attributedText != null)
                         vector.AttributedString = attributedText;
                     else
-                        vector.Text = EVXj.NVXT.DVXE(text);
+                        vector.Text = EVXj.StringExtensions.DVXE(text);
 
                     vector.tyJS();
                     // A null Text hashes as -1, so every paste of null text shares one id.
@@ -347,7 +347,7 @@ namespace Lc1K
             /// </summary>
             /// <param name="dataArray">Data read from the clipboard</param>
             /// <param name="keepSameCoordinates">True to keep them at the same place they were copied from, set to false to use the view location</param>
-            private void PasteWidgets(byte[] dataArray, System.Collections.ICollection destination, bool keepSameCoordinates, bool keepLocked, System.Nullable<xAPw.dAPE> location)
+            private void PasteWidgets(byte[] dataArray, System.Collections.ICollection destination, bool keepSameCoordinates, bool keepLocked, System.Nullable<global::Quaratia.Geometry.Vector2D> location)
             {
                 QVHt(destination);
                 var paste = (ayq1.iyqy)Client.QLna().kyhH(new System.IO.MemoryStream(dataArray, false), Diagram.FORD(), false, Client.GLnl());
@@ -384,7 +384,7 @@ namespace Lc1K
                 }
                 // Without a target location the delta is HA5T, so the objects keep the coordinates
                 // they were copied with.
-                var pasteDelta = location.HasValue ? location.Value - bounds.Location : xAPw.dAPE.HA5T;
+                var pasteDelta = location.HasValue ? location.Value - bounds.Location : global::Quaratia.Geometry.Vector2D.Zero;
                 dVHG(paste, keepSameCoordinates && !location.HasValue, pasteDelta, true, false);
 
                 // The paste was loaded into its own diagram. Dispose it once its objects have been
@@ -392,7 +392,7 @@ namespace Lc1K
                 paste.Diagram.Dispose();
             }
 
-            public bool PreparePaste(SIDp.xID2 absoluteParent, ayq1.iyqy paste, out vyxV.tyxc relevantDiagramObjects, out System.Collections.Generic.List<eI6b.FI6j> finalObjectsToPaste, out System.Collections.Generic.Dictionary<eI6b.FI6j, eI6b.FI6j> newMap, xAPw.dAPE offset = default)
+            public bool PreparePaste(SIDp.xID2 absoluteParent, ayq1.iyqy paste, out vyxV.tyxc relevantDiagramObjects, out System.Collections.Generic.List<eI6b.FI6j> finalObjectsToPaste, out System.Collections.Generic.Dictionary<eI6b.FI6j, eI6b.FI6j> newMap, global::Quaratia.Geometry.Vector2D offset = default)
             {
                 var data = new sc();
                 data.intoDiagram = absoluteParent;
@@ -408,9 +408,9 @@ namespace Lc1K
                 if (data.badRdo != null)
                 {
                     if (data.badRdo.ContainsInnerRepeater)
-                        KUeR.rUeC.RUe4(SIc5.eIcP.lIVN, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67292)), Editor.uOFt(data.badRdo.Location + offset + new xAPw.dAPE(10, 0)), true);
+                        KUeR.rUeC.RUe4(SIc5.eIcP.lIVN, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67292)), Editor.uOFt(data.badRdo.Location + offset + new global::Quaratia.Geometry.Vector2D(10, 0)), true);
                     else
-                        KUeR.rUeC.RUe4(SIc5.eIcP.GIVr, SIc5.eIcP.AIc4(eVaz.mVap.Select<System.Guid, string>(data.badRdo.ByPV, data.eyg), false), Editor.uOFt(data.badRdo.Location + offset + new xAPw.dAPE(10, 0)), true);
+                        KUeR.rUeC.RUe4(SIc5.eIcP.GIVr, SIc5.eIcP.AIc4(eVaz.mVap.Select<System.Guid, string>(data.badRdo.ByPV, data.eyg), false), Editor.uOFt(data.badRdo.Location + offset + new global::Quaratia.Geometry.Vector2D(10, 0)), true);
 
                     return false;
                 }
@@ -418,14 +418,14 @@ namespace Lc1K
                 data.badScreenshot = eVaz.mVap.vV7G<Quaratia.DocumentModel.Objects.Screenshot>(paste.Diagram.XICY<Quaratia.DocumentModel.Objects.Screenshot>(true, false, true), data.eyh);
                 if (data.badScreenshot != null)
                 {
-                    KUeR.rUeC.RUe4(SIc5.eIcP.eIVg, SIc5.eIcP.AIc4(eVaz.mVap.Select<System.Guid, string>(data.badScreenshot.Qy8A, data.eyi), true), Editor.uOFt(data.badScreenshot.Location + offset + new xAPw.dAPE(10, 0)), true);
+                    KUeR.rUeC.RUe4(SIc5.eIcP.eIVg, SIc5.eIcP.AIc4(eVaz.mVap.Select<System.Guid, string>(data.badScreenshot.Qy8A, data.eyi), true), Editor.uOFt(data.badScreenshot.Location + offset + new global::Quaratia.Geometry.Vector2D(10, 0)), true);
                     return false;
                 }
 
                 var badRepeater = eVaz.mVap.vV7G<Quaratia.DocumentModel.Objects.Repeater>(paste.Diagram.XICY<Quaratia.DocumentModel.Objects.Repeater>(true, false, false), data.eyj);
                 if (badRepeater != null)
                 {
-                    KUeR.rUeC.RUe4(SIc5.eIcP.lIVN, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67292)), Editor.uOFt(badRepeater.Location + offset + new xAPw.dAPE(10, 0)), true);
+                    KUeR.rUeC.RUe4(SIc5.eIcP.lIVN, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67292)), Editor.uOFt(badRepeater.Location + offset + new global::Quaratia.Geometry.Vector2D(10, 0)), true);
                     return false;
                 }
 

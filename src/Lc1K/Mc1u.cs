@@ -6,34 +6,34 @@ using Quaratia.Platform;
 
 namespace Lc1K
 {
-    public partial class Mc1u : WUWq.fUWM
+    public partial class Mc1u : WUWq.GridDefinition
     {
         private gVTb iciB;
         private gVTb aciY;
         private gVTb cci3;
         private bool uciG;
-        private QA5e.pA5n TciE;
+        private global::Geometry.Rect TciE;
         private eI6b.FI6j Uciw;
         public List<Guid> Dcit;
-        private xAPw.dAPE Icid;
+        private global::Quaratia.Geometry.Vector2D Icid;
         private EAkj.xAkT fcim;
-        private xAPw.dAPE Gcih;
+        private global::Quaratia.Geometry.Vector2D Gcih;
         private bool Vcio;
         private EAkj.xAkT BciQ;
         private EAkj.xAkT jcif;
         private bool Aciv;
-        private readonly List<QA5e.pA5n> icin;
+        private readonly List<global::Geometry.Rect> icin;
         private bool Ycie;
         private bool Vci0;
         private static bool xciW;
-        private readonly List<QA5e.pA5n> PciX;
+        private readonly List<global::Geometry.Rect> PciX;
         private bool jciZ;
-        public static readonly lMNp.XMN2 lciS;
-        private static xAPw.dAPE vciu;
+        public static readonly global::Geometry.Size2D lciS;
+        private static global::Quaratia.Geometry.Vector2D vciu;
         private bool NciK;
         private bool Xcil;
-        private static lMNp.XMN2 Vcia;
-        private static lMNp.XMN2 zcik;
+        private static global::Geometry.Size2D Vcia;
+        private static global::Geometry.Size2D zcik;
         internal uckM.IckA ici7;
         internal readonly EclD.pcl7 RciD;
         internal readonly Mcke.fckn fciC;
@@ -44,26 +44,26 @@ namespace Lc1K
         public readonly MU4H.IU49 qci4;
         internal readonly List<xcSS.tcSZ> Eci8;
         private ecly.jclI xciJ;
-        private readonly lIy9.QIyF<UcSn.ycSv> tci2;
-        private readonly pIyO.UIyU dcip;
-        private readonly lIy9.QIyF<V15o.N15m<ReferenceDiagramObject>> Iciz;
-        private readonly lIy9.QIyF<V15o.N15m<Repeater>> xcBx;
-        private readonly pIyO.UIyU UcBr;
-        private readonly lIy9.QIyF<V15o.N15m<ValueTuple<QA5e.pA5n, GeometryEditType>>> wcBg;
-        private readonly pIyO.UIyU ocBN;
-        private readonly pIyO.UIyU QcBc;
+        private readonly lIy9.WeakEvent<UcSn.ycSv> tci2;
+        private readonly pIyO.SimpleWeakEvent dcip;
+        private readonly lIy9.WeakEvent<V15o.N15m<ReferenceDiagramObject>> Iciz;
+        private readonly lIy9.WeakEvent<V15o.N15m<Repeater>> xcBx;
+        private readonly pIyO.SimpleWeakEvent UcBr;
+        private readonly lIy9.WeakEvent<V15o.N15m<ValueTuple<global::Geometry.Rect, GeometryEditType>>> wcBg;
+        private readonly pIyO.SimpleWeakEvent ocBN;
+        private readonly pIyO.SimpleWeakEvent QcBc;
         private bool ecBV;
         private bool xcBI;
         private bool ocBy;
         private bool GcB1;
         private bool AcBU;
         private zVPW.PVPe<eI6b.FI6j> qcBO;
-        private readonly IV4S.RV4W<xAPw.dAPE, object> scBA;
-        private readonly IV4S.RV4W<xAPw.dAPE, eI6b.FI6j> BcBM;
-        private readonly IV4S.RV4W<xAPw.dAPE, eI6b.FI6j> ecBq;
+        private readonly IV4S.RV4W<global::Quaratia.Geometry.Vector2D, object> scBA;
+        private readonly IV4S.RV4W<global::Quaratia.Geometry.Vector2D, eI6b.FI6j> BcBM;
+        private readonly IV4S.RV4W<global::Quaratia.Geometry.Vector2D, eI6b.FI6j> ecBq;
         private qsM.MsA icBL;
         private readonly zVPW.PVPe<eI6b.FI6j> ycBF;
-        private readonly List<QA5e.pA5n> AcBs;
+        private readonly List<global::Geometry.Rect> AcBs;
         private bool WcB9;
         private bool BcBH;
         private bool YcBT;
@@ -83,13 +83,13 @@ namespace Lc1K
         private bool ucBo;
         private bool FcBQ;
         private bool EcBf;
-        private readonly HIz6.uIzR FcBv;
+        private readonly HIz6.TopLevelObjectList FcBv;
         private bool lcBn;
         private bool ycBe;
         private KABK.fABu kcB0;
         private KABK.fABu vcBW;
         private GridStyle zcBX;
-        private lMNp.XMN2 dcBZ;
+        private global::Geometry.Size2D dcBZ;
         private bool NcBS;
         private KABK.fABu gcBu;
         private bool McBK;
@@ -104,11 +104,11 @@ namespace Lc1K
         private KABK.fABu zcBP;
         private double UcB5;
         private bool ocB4;
-        public QA5e.pA5n KcB8;
+        public global::Geometry.Rect KcB8;
         private static double qcBJ;
         private bool rcB2;
         private bool xcBp;
-        private readonly pIyO.UIyU dcBz;
+        private readonly pIyO.SimpleWeakEvent dcBz;
         private BcuX.BcuW EcYx;
         private bool TcYr;
         private bool scYg;
@@ -121,10 +121,10 @@ namespace Lc1K
         private bool bcYU;
         private bool ScYO;
         private bool hcYA;
-        private xAPw.dAPE DcYM;
-        private xAPw.dAPE wcYq;
-        private xAPw.dAPE JcYL;
-        private xAPw.dAPE McYF;
+        private global::Quaratia.Geometry.Vector2D DcYM;
+        private global::Quaratia.Geometry.Vector2D wcYq;
+        private global::Quaratia.Geometry.Vector2D JcYL;
+        private global::Quaratia.Geometry.Vector2D McYF;
         private bool BcYs;
         private bool ScY9;
         private SIDp.xID2 UcYH;
@@ -132,42 +132,42 @@ namespace Lc1K
         private zyFb.CyFj zcYj;
         private bool YcYb;
         private bool vcYi;
-        private QA5e.pA5n hcYB;
+        private global::Geometry.Rect hcYB;
         private EAkj.xAkT KcYY;
         private string mcY3;
-        private QA5e.pA5n EcYG;
-        private QA5e.pA5n AcYE;
+        private global::Geometry.Rect EcYG;
+        private global::Geometry.Rect AcYE;
         private G1Ch.m1Cm jcYw;
-        private xAPw.dAPE VcYt;
+        private global::Quaratia.Geometry.Vector2D VcYt;
         internal bool icYd;
         private bool OcYm;
         private bool ScYh;
         private bool tcYo;
-        internal xAPw.dAPE pcYQ;
-        internal xAPw.dAPE dcYf;
-        private xAPw.dAPE GcYv;
+        internal global::Quaratia.Geometry.Vector2D pcYQ;
+        internal global::Quaratia.Geometry.Vector2D dcYf;
+        private global::Quaratia.Geometry.Vector2D GcYv;
         private ecly.jclI pcYn;
-        private xAPw.dAPE ccYe;
-        private xAPw.dAPE CcY0;
+        private global::Quaratia.Geometry.Vector2D ccYe;
+        private global::Quaratia.Geometry.Vector2D CcY0;
         private ecly.jclI IcYW;
         private eI6b.FI6j mcYX;
         private bool WcYZ;
-        private xAPw.dAPE gcYS;
+        private global::Quaratia.Geometry.Vector2D gcYS;
         private double bcYu;
         private bool QcYK;
         private XOFN.YOFg LcYl;
         private SIDp.xID2 FcYa;
-        private xAPw.dAPE hcYk;
-        private pIyO.UIyU dcY7;
+        private global::Quaratia.Geometry.Vector2D hcYk;
+        private pIyO.SimpleWeakEvent dcY7;
         private bool OcYD;
-        private xAPw.dAPE tcYC;
+        private global::Quaratia.Geometry.Vector2D tcYC;
         private ecly.jclI XcYR;
-        private xAPw.dAPE XcY6;
+        private global::Quaratia.Geometry.Vector2D XcY6;
         private F1oj.o1oT KcYP;
         private zVPW.PVPe<eI6b.FI6j> ScY5;
-        private xAPw.dAPE mcY4;
+        private global::Quaratia.Geometry.Vector2D mcY4;
         private bool lcY8;
-        private xAPw.dAPE ecYJ;
+        private global::Quaratia.Geometry.Vector2D ecYJ;
         private readonly zUR5.xURP dcY2;
         private static readonly double[] GcYp;
         private int VcYz;
@@ -181,15 +181,15 @@ namespace Lc1K
         private bool Rc3y;
         private double Dc31;
         private double zc3U;
-        private xAPw.dAPE Nc3O;
+        private global::Quaratia.Geometry.Vector2D Nc3O;
         private bool pc3A;
         private readonly double[] hc3M;
         private List<wyy6.eyyR.f1er> Lc3q;
         private List<wyy6.eyyR.h1n8> Qc3L;
         private qVTE Gc3F;
         private bool xc3s;
-        private readonly lIy9.QIyF<V15o.N15m<R1w1.D1wy>> zc39;
-        private pIyO.UIyU cc3H;
+        private readonly lIy9.WeakEvent<V15o.N15m<R1w1.D1wy>> zc39;
+        private pIyO.SimpleWeakEvent cc3H;
         private DynamicPanel bc3T;
         internal static Mc1u pFSi;
 
@@ -203,11 +203,11 @@ namespace Lc1K
         /// keeping each one at the same place on screen. The source diagram is taken from the first
         /// object, so objects must be non-empty.
         /// </summary>
-        public v1Gq.v1GM Qc1a(IEnumerable<eI6b.FI6j> objects, SIDp.xID2 targetDiagram, Layer layer = null, int index = -1, IEnumerable<eI6b.FI6j> extraObjects = null)
+        public v1Gq.CompositeEdit Qc1a(IEnumerable<eI6b.FI6j> objects, SIDp.xID2 targetDiagram, Layer layer = null, int index = -1, IEnumerable<eI6b.FI6j> extraObjects = null)
         {
             se state = default;
             state.targetDiagram = targetDiagram;
-            v1Gq.v1GM commands = new v1Gq.v1GM(Array.Empty<R1w1.D1wy>());
+            v1Gq.CompositeEdit commands = new v1Gq.CompositeEdit(Array.Empty<R1w1.D1wy>());
             // Materialises the sequence once, so the copy, the grouping and the removal below all
             // see the same objects in the same order.
             objects = eVaz.mVap.lVD1(objects);
@@ -221,7 +221,7 @@ namespace Lc1K
             IEnumerable<eI6b.FI6j> newObjects = copy.Diagram.DiagramObjects.dyxi(state.targetDiagram.FORD(), state.oldToNew, true);
             if (extraObjects != null)
             {
-                newObjects = eIpl.GIpK.GIz1(newObjects, extraObjects);
+                newObjects = eIpl.DiagramObjectExtensions.GIz1(newObjects, extraObjects);
             }
             state.newObjects = eVaz.mVap.hVCN(newObjects);
             HyA8.lyA4 targetShape = state.targetDiagram as HyA8.lyA4;
@@ -229,11 +229,11 @@ namespace Lc1K
             // When the target is a shape, its absolute offset is its own location plus its offset
             // relative to the source diagram; for a plain diagram the offset stays at the default
             // value.
-            xAPw.dAPE targetOffset = targetIsShape ? targetShape.CyMx() + targetShape.FLRY(sourceDiagram) : xAPw.dAPE.HA5T;
+            global::Quaratia.Geometry.Vector2D targetOffset = targetIsShape ? targetShape.CyMx() + targetShape.FLRY(sourceDiagram) : global::Quaratia.Geometry.Vector2D.Zero;
             state.stayInSamePlaceInEditor = null;
             // Objects are grouped by the diagram that holds them, because each group needs its own
             // offset to keep its on-screen position.
-            foreach (sVPy.lVPc<SIDp.xID2, eI6b.FI6j> group in eIpl.GIpK.HIz0(objects))
+            foreach (sVPy.lVPc<SIDp.xID2, eI6b.FI6j> group in eIpl.DiagramObjectExtensions.HIz0(objects))
             {
                 SIDp.xID2 groupDiagram = group.Key;
                 // Objects already in the target diagram keep their coordinates, so they get no
@@ -245,8 +245,8 @@ namespace Lc1K
                 IEnumerable<eI6b.FI6j> groupObjects = group.Group;
                 HyA8.lyA4 sourceShape = groupDiagram as HyA8.lyA4;
                 bool sourceIsShape = sourceShape != null;
-                xAPw.dAPE sourceOffset = sourceIsShape ? sourceShape.CyMx() + sourceShape.FLRY(sourceDiagram) : xAPw.dAPE.HA5T;
-                xAPw.dAPE correction = xAPw.dAPE.HA5T;
+                global::Quaratia.Geometry.Vector2D sourceOffset = sourceIsShape ? sourceShape.CyMx() + sourceShape.FLRY(sourceDiagram) : global::Quaratia.Geometry.Vector2D.Zero;
+                global::Quaratia.Geometry.Vector2D correction = global::Quaratia.Geometry.Vector2D.Zero;
                 // In this mode both offsets are measured from the root of each shape chain. When
                 // the roots differ, the edited object's location plus the source root position is
                 // added to the correction so both sides use the same frame.
@@ -295,7 +295,7 @@ namespace Lc1K
             commands.Add(new R1w1.D1wy[]
             {
                 hcMq(objects, true, RetainAnn.All),
-                s1G4.S1G5.t1Gp(state.newObjects, state.targetDiagram, layer, default(xAPw.dAPE), null)
+                s1G4.ObjectsEditAction.CreateAddAction(state.newObjects, state.targetDiagram, layer, default(global::Quaratia.Geometry.Vector2D), null)
             });
             // -1 means no ordering; any other index places the new objects at that position in the
             // target.
@@ -332,9 +332,9 @@ namespace Lc1K
         /// preference applies only when the caller asks for it, so other callers are not affected
         /// by it.
         /// </summary>
-        internal cyNs.qyNF uc1D(xAkU.PAk1 graphics, bool applyPreference = false)
+        internal cyNs.RenderContext uc1D(xAkU.PAk1 graphics, bool applyPreference = false)
         {
-            cyNs.qyNF options = new cyNs.qyNF(graphics, false, false, null);
+            cyNs.RenderContext options = new cyNs.RenderContext(graphics, false, false, null);
             options.MaskHiddenObjects = MaskHiddenObjects;
             options.tyNm(MaskMasters);
             options.MaskDynamicPanels = MaskDynamicPanels;
@@ -380,7 +380,7 @@ namespace Lc1K
                 {
                     foreach (eI6b.FI6j item in Selection)
                     {
-                        acE5.pcEP.eVTf adorner = Scsf().ycwg(item);
+                        acE5.MasterOverlayManager.eVTf adorner = Scsf().ycwg(item);
                         if (adorner != null)
                         {
                             adorner.KLZy(graphics);
@@ -392,11 +392,11 @@ namespace Lc1K
 
         private void Mc1R(xAkU.PAk1 graphics)
         {
-            QA5e.pA5n viewport = Hcsj().uOY1();
+            global::Geometry.Rect viewport = Hcsj().uOY1();
             // A 3x3 marker at the diagram origin is mapped to screen space; only its position is
             // used to place the two guide lines.
-            QA5e.pA5n marker = new QA5e.pA5n(0d, 0d, 3d, 3d);
-            QA5e.pA5n origin = eAZd.PAZt.JASx(marker.mFcV(), graphics);
+            global::Geometry.Rect marker = new global::Geometry.Rect(0d, 0d, 3d, 3d);
+            global::Geometry.Rect origin = eAZd.PAZt.JASx(marker.mFcV(), graphics);
             // The graphics state is saved before the transform is reset, so the dashed guides are
             // drawn in screen space and the caller's transform comes back afterwards.
             xAkA.tAkO savedState = graphics.Save();
@@ -418,7 +418,7 @@ namespace Lc1K
             }
             using (IDisposable scope = vcOf(args.a1Jl(), true))
             {
-                cyNs.qyNF options = uc1D(ucU9(args.a1Jl()), true);
+                cyNs.RenderContext options = uc1D(ucU9(args.a1Jl()), true);
                 List<eI6b.FI6j> objects;
                 // With the masking state active and a non-empty list from this source, only those
                 // objects are drawn; null means the whole diagram is drawn.
@@ -491,7 +491,7 @@ namespace Lc1K
                         hover.topObject = JcFP();
                         if (wORE.RORG.op_Inequality(hover.topObject, null)
                             && !pcAb(hover.topObject, false, false)
-                            && !qIpQ.bIpo.LIpu(hover.topObject))
+                            && !qIpQ.WidgetTreeExtensions.LIpu(hover.topObject))
                         {
                             if (HciR.YOs7() || wORE.RORG.op_Inequality(scFC(), null))
                             {
@@ -504,7 +504,7 @@ namespace Lc1K
                                 List<eI6b.FI6j> selected = eVaz.mVap.lVD1(eVaz.mVap.CVkx(Selection, new LVaf.gVah<eI6b.FI6j, bool>(hover.eyl)));
                                 if (selected.Count > 0)
                                 {
-                                    ycUw(graphics, eIpl.GIpK.BIp8(selected), hover.topObject.BoundingRect + zcj5(), true, true);
+                                    ycUw(graphics, eIpl.DiagramObjectExtensions.BIp8(selected), hover.topObject.BoundingRect + zcj5(), true, true);
                                 }
                             }
                         }
@@ -582,7 +582,7 @@ namespace Lc1K
 
         private void fc15(xAkU.PAk1 graphics)
         {
-            List<eI6b.FI6j> placed = eVaz.mVap.lVD1(eIpl.GIpK.Placed(Selection));
+            List<eI6b.FI6j> placed = eVaz.mVap.lVD1(eIpl.DiagramObjectExtensions.Placed(Selection));
             foreach (Layer layer in eVaz.mVap.qVk1<Layer>(placed))
             {
                 qc14(graphics, layer, false);

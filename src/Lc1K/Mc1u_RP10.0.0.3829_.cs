@@ -9,7 +9,7 @@ namespace Lc1K
 	/// <summary>
 	/// Lc1K.Mc1u
 	/// </summary>
-	public partial class Mc1u : WUWq.fUWM
+	public partial class Mc1u : WUWq.GridDefinition
 	{
 		// ------------------------------------------------------------------------------
 		internal abstract class NVHa
@@ -63,7 +63,7 @@ namespace Lc1K
 				}
 			}
 
-			protected HIz6.uIzR Selection
+			protected HIz6.TopLevelObjectList Selection
 			{
 				get
 				{
@@ -91,7 +91,7 @@ namespace Lc1K
 
 			public void dVHG(
 				ayq1.iyqy material, bool setModified,
-				xAPw.dAPE location = default, bool placed = false, bool sizeValid = false)
+				global::Quaratia.Geometry.Vector2D location = default, bool placed = false, bool sizeValid = false)
 			{
 				vyxV.tyxc visibleDefaultsByWidgetType;
 				List<eI6b.FI6j> topLevelPasteObjects;
@@ -110,7 +110,7 @@ namespace Lc1K
 						// A paste with no explicit location always enters the selected panel's
 						// current state; a positioned paste enters it only when
 						// ShouldMoveIntoPanel agrees.
-						if ((!location.QA5A()) || (ShouldMoveIntoPanel(dParentDynPanel, topLevelPasteObjects, material)))
+						if ((!location.IsNaN) || (ShouldMoveIntoPanel(dParentDynPanel, topLevelPasteObjects, material)))
 						{
 							Editor.RcLH(dParentDynPanel.CurrentPanelDiagram, null);
 						}
@@ -137,7 +137,7 @@ namespace Lc1K
 						// are not updated, corrected, cascaded or linked.
 						if ((DeeperFullyInvisibleObjects.Count > 0) &&
 							(Xg5Y.og5B.ShowMessage(
-								AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(213550)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(213582)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(213842)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20048)), new lMNp.XMN2(400d, 110d)) ==
+								AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(213550)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(213582)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(213842)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20048)), new global::Geometry.Size2D(400d, 110d)) ==
 									Quaratia.Platform.AxDialogResult.OK))
 						{
 							Editor.vcO4(DeeperFullyInvisibleObjects);
@@ -153,7 +153,7 @@ namespace Lc1K
 				}
 
 				// Position Correction
-				if ((location.QA5A()) && (eVaz.mVap.jV7v<KeyValuePair<Guid, xAPw.dAPE>>(material.ObjectIdToEditorOffset)))
+				if ((location.IsNaN) && (eVaz.mVap.jV7v<KeyValuePair<Guid, global::Quaratia.Geometry.Vector2D>>(material.ObjectIdToEditorOffset)))
 				{
 					foreach (KeyValuePair<eI6b.FI6j, eI6b.FI6j> entry in pasteMap)
 					{
@@ -161,7 +161,7 @@ namespace Lc1K
 						if (!material.ObjectIdToEditorOffset.TryGetValue(entry.Key.bORZ(), out var recovery)) continue;
 
 						eI6b.FI6j objectToCorrect = entry.Value;
-						xAPw.dAPE ptL = objectToCorrect.nI4W();
+						global::Quaratia.Geometry.Vector2D ptL = objectToCorrect.nI4W();
 						if (material.xyqk())
 						{
 							if (Editor.TcbS()) ptL = Editor.rcbX().jL6X() + recovery;
@@ -174,8 +174,8 @@ namespace Lc1K
 						}
 						// The move is a delta from the current position, so a zero delta skips the
 						// move call.
-						xAPw.dAPE ptD = ptL - objectToCorrect.nI4W();
-						if (!ptD.QA5A())
+						global::Quaratia.Geometry.Vector2D ptD = ptL - objectToCorrect.nI4W();
+						if (!ptD.IsNaN)
 						{
 							objectToCorrect.lL6g(ptD, eVaz.mVap.yVDZ<eI6b.FI6j>(objectToCorrect), true);
 						}
@@ -192,7 +192,7 @@ namespace Lc1K
 						material.xyqL()
 					);
 				}
-				foreach (eI6b.FI6j pasteDataObject in eIpl.GIpK.sIzG(eIpl.GIpK.JIzl(topLevelPasteObjects, true, true, true, true, false, false, null)))
+				foreach (eI6b.FI6j pasteDataObject in eIpl.DiagramObjectExtensions.sIzG(eIpl.DiagramObjectExtensions.Descendants(topLevelPasteObjects, true, true, true, true, false, false, null)))
 				{
 					if (pasteDataObject.UIPf(material.StyleCache))
 					{
@@ -201,7 +201,7 @@ namespace Lc1K
 				}
 				// The bounds of the top-level objects are shifted by the paste location before
 				// being handed on.
-				Editor.dcq4(eIpl.GIpK.BIp8(topLevelPasteObjects) + location);
+				Editor.dcq4(eIpl.DiagramObjectExtensions.BIp8(topLevelPasteObjects) + location);
 
 				// Link
 				Editor.DcqM(topLevelPasteObjects, location, material.ByqD(), material.AnnTreeFrag, pasteMap,
@@ -252,11 +252,11 @@ namespace Lc1K
 
 			public void DVHd(IEnumerable<uOlo.mOlh> widgetNotes)
 			{
-				dIDy.IIDI widgetNoteServer = Client.hLn7();
+				dIDy.DesignDocument widgetNoteServer = Client.hLn7();
 				bool modified = false;
 				foreach (uOlo.mOlh widgetNote in widgetNotes)
 				{
-					kOSb.uOSj widgetNote2 = (kOSb.uOSj)widgetNote;
+					kOSb.MasterBlobLink widgetNote2 = (kOSb.MasterBlobLink)widgetNote;
 					uOlo.mOlh dup = widgetNoteServer.gODS(widgetNote2.PackageId);
 					if ((dup == null) || (!widgetNoteServer.nIDF(dup.PackageId)))
 					{ // new or inconsistent?
@@ -281,7 +281,7 @@ namespace Lc1K
 
 			public static void mVHm(object diagram, object annotationTree, Dictionary<eI6b.FI6j, eI6b.FI6j> pasteMap)
 			{
-				((SIDp.xID2)diagram).DLCK(((KIK0.GIKe)annotationTree).Copy(pasteMap, ((wORE.RORG)diagram).FORD()));
+				((SIDp.xID2)diagram).DLCK(((KIK0.AnnotationCollection)annotationTree).Copy(pasteMap, ((wORE.RORG)diagram).FORD()));
 			}
 
 			/// <summary>
@@ -302,7 +302,7 @@ namespace Lc1K
 
 					if (pVHW != localSelection)
 					{
-						WVHX = xAPw.dAPE.HA5T;
+						WVHX = global::Quaratia.Geometry.Vector2D.Zero;
 						WVHS = Guid.Empty;
 					}
 					else forceRipple = true;
@@ -330,7 +330,7 @@ namespace Lc1K
 				double pasteOffset = maxOffset / 4d;
 				if (WVHX.Y - pasteOffset > 200d)
 				{
-					WVHX = new xAPw.dAPE(maxOffset + pasteOffset, pasteOffset);
+					WVHX = new global::Quaratia.Geometry.Vector2D(maxOffset + pasteOffset, pasteOffset);
 				}
 			}
 		}

@@ -1,17 +1,17 @@
 namespace Lc1K {
-    public partial class MoreVisualDecorators : WUWq.fUWM
+    public partial class MoreVisualDecorators : WUWq.GridDefinition
     {
         private void DrawBorderWithPosition(xAkU.PAk1 output, NA5v.GA5f boundingRect, KAvz.MAvp pen, double lineWidthAdjustment, Quaratia.Platform.Position position = Quaratia.Platform.Position.All)
         {
-            lMNp.XMN2 size = boundingRect.Size;
+            global::Geometry.Size2D size = boundingRect.Size;
             if (size.IsEmpty())
             {
                 // An empty size is replaced by a 100 by 100 box at the same location, so an
                 // element with no extent still gets a visible outline.
-                boundingRect = (NA5v.GA5f)new QA5e.pA5n(boundingRect.Location, new lMNp.XMN2(100d, 100d));
+                boundingRect = (NA5v.GA5f)new global::Geometry.Rect(boundingRect.Location, new global::Geometry.Size2D(100d, 100d));
             }
 
-            QA5e.pA5n localRect = eAZd.PAZt.WAZz(boundingRect.mFcV(), output);
+            global::Geometry.Rect localRect = eAZd.PAZt.WAZz(boundingRect.mFcV(), output);
             // The rectangle is shrunk by lineWidthAdjustment. DrawOuterBorder passes -0.5, which
             // grows it by half a pixel, and the dashed indicators pass 0.5.
             NA5v.GA5f rectangle = (NA5v.GA5f)(localRect.WA5K(false) - lineWidthAdjustment);
@@ -22,17 +22,17 @@ namespace Lc1K {
                 // corner.
                 if (position == Quaratia.Platform.Position.FillHorizontal)
                 {
-                    output.nFgu(pen, new AAfl.fAfK(new xAPw.dAPE[] { rectangle.rFN8(), rectangle.SFN2() }));
-                    output.nFgu(pen, new AAfl.fAfK(new xAPw.dAPE[] { rectangle.lFNJ(), rectangle.WFNp() }));
+                    output.nFgu(pen, new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[] { rectangle.rFN8(), rectangle.SFN2() }));
+                    output.nFgu(pen, new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[] { rectangle.lFNJ(), rectangle.WFNp() }));
                 }
                 else if (position == Quaratia.Platform.Position.FillVertical)
                 {
-                    output.nFgu(pen, new AAfl.fAfK(new xAPw.dAPE[] { rectangle.rFN8(), rectangle.lFNJ() }));
-                    output.nFgu(pen, new AAfl.fAfK(new xAPw.dAPE[] { rectangle.SFN2(), rectangle.WFNp() }));
+                    output.nFgu(pen, new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[] { rectangle.rFN8(), rectangle.lFNJ() }));
+                    output.nFgu(pen, new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[] { rectangle.SFN2(), rectangle.WFNp() }));
                 }
                 else if (!c1Rc.l1RN.M163(position))
                 {
-                    var path = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
+                    var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                     if (c1Rc.l1RN.A16E(position))
                         path.CAfz(rectangle.rFN8(), rectangle.lFNJ());
 
@@ -45,7 +45,7 @@ namespace Lc1K {
                 }
                 else if (!c1Rc.l1RN.A16E(position))
                 {
-                    var path = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
+                    var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                     if (c1Rc.l1RN.w16t(position))
                         path.CAfz(rectangle.lFNJ(), rectangle.WFNp());
 
@@ -58,7 +58,7 @@ namespace Lc1K {
                 }
                 else if (!c1Rc.l1RN.w16t(position))
                 {
-                    var path = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
+                    var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                     if (c1Rc.l1RN.K16m(position))
                         path.CAfz(rectangle.WFNp(), rectangle.SFN2());
 
@@ -71,7 +71,7 @@ namespace Lc1K {
                 }
                 else if (!c1Rc.l1RN.K16m(position))
                 {
-                    var path = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
+                    var path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
                     if (c1Rc.l1RN.M163(position))
                         path.CAfz(rectangle.SFN2(), rectangle.rFN8());
 
@@ -87,7 +87,7 @@ namespace Lc1K {
                     // Reached only when all four edge checks pass. The closed five-point path
                     // returns to its start, so the corner where the path begins is joined like the
                     // others.
-                    var path = new AAfl.fAfK(new xAPw.dAPE[] { rectangle.rFN8(), rectangle.lFNJ(), rectangle.WFNp(), rectangle.SFN2(), rectangle.rFN8() });
+                    var path = new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[] { rectangle.rFN8(), rectangle.lFNJ(), rectangle.WFNp(), rectangle.SFN2(), rectangle.rFN8() });
                     path.sAvI();
                     output.nFgu(pen, path);
                 }
@@ -103,9 +103,9 @@ namespace Lc1K {
         {
             // The visible area is used only when GcB1 is set. Otherwise it stays RA4K, which the
             // IsEmpty check below treats as having no clipping test.
-            QA5e.pA5n visibleRect = GcB1 ? PcTR() * BcTy() : QA5e.pA5n.RA4K;
-            QA5e.pA5n itemsRect = eIpl.GIpK.DIpJ(repeater.PlacedObjects, false, false, false, false, true);
-            QA5e.pA5n repeaterRect = repeater.EyPp(false, true);
+            global::Geometry.Rect visibleRect = GcB1 ? PcTR() * BcTy() : global::Geometry.Rect.Empty;
+            global::Geometry.Rect itemsRect = eIpl.DiagramObjectExtensions.DIpJ(repeater.PlacedObjects, false, false, false, false, true);
+            global::Geometry.Rect repeaterRect = repeater.EyPp(false, true);
 
             // A negative origin means content or the repeater sits left of or above the origin, so
             // that edge overflows. Right and bottom compare the repeater's extent with the items'
@@ -117,7 +117,7 @@ namespace Lc1K {
             bool overflows = showLeft || showTop || showRight || showBottom;
 
             bool clipped = false;
-            QA5e.pA5n boundingRect = QA5e.pA5n.RA4K;
+            global::Geometry.Rect boundingRect = global::Geometry.Rect.Empty;
             if (!visibleRect.IsEmpty(false))
             {
                 boundingRect = GetBoundingRectNotNegative(repeater, false);
@@ -132,7 +132,7 @@ namespace Lc1K {
 
             // Reuses the rectangle that was already computed when a visible area existed, and
             // computes it otherwise.
-            QA5e.pA5n borderRect = !boundingRect.IsEmpty(false) ? boundingRect : GetBoundingRectNotNegative(repeater, false);
+            global::Geometry.Rect borderRect = !boundingRect.IsEmpty(false) ? boundingRect : GetBoundingRectNotNegative(repeater, false);
             var dash = new KAvz.MAvp(gUig.yUir.zUBD().HUcs(), 1d, Quaratia.Platform.AxDashStyle.Custom);
             // A custom dash of 2 on and 5 off, offset by 0.5, so dashes start partway into the
             // pattern.
@@ -163,9 +163,9 @@ namespace Lc1K {
         {
             // The visible area applies only when this widget is the current one (Ccjf) and GcB1 or
             // AcsC is set.
-            QA5e.pA5n visibleRect = Ccjf() == currentWidget && (GcB1 || AcsC())
+            global::Geometry.Rect visibleRect = Ccjf() == currentWidget && (GcB1 || AcsC())
                 ? PcTR() * BcTy()
-                : QA5e.pA5n.RA4K;
+                : global::Geometry.Rect.Empty;
 
             // The solid outline is drawn here, before the early return below. So even a widget
             // with no overflow still gets it, clipped to the visible area by zAZk.
@@ -178,7 +178,7 @@ namespace Lc1K {
 
             var (left, top, right, bottom) = currentWidget.hyMO();
             bool clipped = false;
-            QA5e.pA5n boundingRect = QA5e.pA5n.RA4K;
+            global::Geometry.Rect boundingRect = global::Geometry.Rect.Empty;
             if (!visibleRect.IsEmpty(false))
             {
                 boundingRect = GetBoundingRectNotNegative(currentWidget, false);
@@ -189,7 +189,7 @@ namespace Lc1K {
             if (!(left || top || right || bottom || clipped))
                 return;
 
-            QA5e.pA5n selectionRect = !boundingRect.IsEmpty(false) ? boundingRect : GetBoundingRectNotNegative(currentWidget, false);
+            global::Geometry.Rect selectionRect = !boundingRect.IsEmpty(false) ? boundingRect : GetBoundingRectNotNegative(currentWidget, false);
             var dash = new KAvz.MAvp(OUrW.oUr0.GUNC(), 1d, Quaratia.Platform.AxDashStyle.Custom);
             dash.iAnQ(new double[] { 2d, 5d });
             dash.AAnk = 0.5;
@@ -216,7 +216,7 @@ namespace Lc1K {
             DrawBorderWithPosition(output, (NA5v.GA5f)selectionRect, dash, 0.5, position);
         }
 
-        public QA5e.pA5n GetEditingBoundingRect(bool useContentBounds = false)
+        public global::Geometry.Rect GetEditingBoundingRect(bool useContentBounds = false)
         {
             Quaratia.DocumentModel.Objects.IEditContainer editContainer;
             // When the current panel diagram's owner (Ucjn) is the active object (zcbQ), the
@@ -233,9 +233,9 @@ namespace Lc1K {
             return GetBoundingRectNotNegative(editContainer, useContentBounds);
         }
 
-        private QA5e.pA5n GetBoundingRectNotNegative(Quaratia.DocumentModel.Objects.IEditContainer editContainer, bool useContentBounds = false)
+        private global::Geometry.Rect GetBoundingRectNotNegative(Quaratia.DocumentModel.Objects.IEditContainer editContainer, bool useContentBounds = false)
         {
-            QA5e.pA5n rect = QA5e.pA5n.RA4K;
+            global::Geometry.Rect rect = global::Geometry.Rect.Empty;
             // A Layer ignores useContentBounds. An unrecognised container keeps RA4K and is only
             // offset and scaled.
             if (editContainer is Quaratia.DocumentModel.Objects.Repeater repeater)

@@ -1,6 +1,6 @@
 using AIVB;
 using BAW8;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using iU02;
 using JcXk;
 using KABK;
@@ -8,12 +8,12 @@ using lLQ0;
 using oOIL;
 using nUd5;
 using Lc1K;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using WUWq;
 using gUig;
 using dLvA;
 using pU1q;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using fclS;
 using f1JK;
 using XOFN;
@@ -42,12 +42,12 @@ namespace LcXC
 
     internal readonly zOIq TcXz;
 
-    private fUWM layout;
+    private GridDefinition layout;
 
     private SliceType sliceType;
-    public static readonly XMN2 EcZg = new XMN2(18, 18);
+    public static readonly Size2D EcZg = new Size2D(18, 18);
 
-    private static readonly XMN2 WideButtonSize = new XMN2(55, 18);
+    private static readonly Size2D WideButtonSize = new Size2D(55, 18);
 
     public GcXD(Mc1u host) : base()
     {
@@ -61,7 +61,7 @@ namespace LcXC
       this.ocX5.JOyk(false);
       this.ocX5.NOyQ(true);
       this.ocX5.rOyC(true);
-      this.ocX5.KO99(new OAW4(0, 0, 5, 0));
+      this.ocX5.KO99(new BoundingBox(0, 0, 5, 0));
       this.ocX5.ToolTip = this.GetToolTip(ELQe.ULf1(202910), SliceType.BothSlices);
       this.wcX4 = new zOIq();
       this.wcX4.nOIp(ControlSize.Micro);
@@ -70,7 +70,7 @@ namespace LcXC
       this.wcX4.JOyk(false);
       this.wcX4.NOyQ(true);
       this.wcX4.rOyC(true);
-      this.wcX4.KO99(new OAW4(0, 0, 5, 0));
+      this.wcX4.KO99(new BoundingBox(0, 0, 5, 0));
       this.wcX4.ToolTip = this.GetToolTip(ELQe.ULf1(202972), SliceType.Horizontal);
       this.YcX8 = new zOIq();
       this.YcX8.nOIp(ControlSize.Micro);
@@ -81,22 +81,22 @@ namespace LcXC
       this.YcX8.rOyC(true);
       // The wider right margin of 10 on the last button in each group sets it apart from the next
       // group or the close button.
-      this.YcX8.KO99(new OAW4(0, 0, 10, 0));
+      this.YcX8.KO99(new BoundingBox(0, 0, 10, 0));
       this.YcX8.ToolTip = this.GetToolTip(ELQe.ULf1(203008), SliceType.Vertical);
       this.ycXJ = new zOIq(sIVi.UIVh(ELQe.ULf1(203040)), ControlSize.Regular, false, true, ControlContext.Panel);
       this.ycXJ.nOIp(ControlSize.Small);
       this.ycXJ.JOyk(true);
-      this.ycXJ.KO99(new OAW4(0, 0, 5, 0));
+      this.ycXJ.KO99(new BoundingBox(0, 0, 5, 0));
       this.ycXJ.TOIt(ControlContext.PanelExt);
       this.icX2 = new zOIq(sIVi.UIVh(ELQe.ULf1(20036)), ControlSize.Regular, false, true, ControlContext.Panel);
       this.icX2.nOIp(ControlSize.Small);
       this.icX2.JOyk(true);
-      this.icX2.KO99(new OAW4(0, 0, 5, 0));
+      this.icX2.KO99(new BoundingBox(0, 0, 5, 0));
       this.icX2.TOIt(ControlContext.PanelExt);
       this.McXp = new zOIq(sIVi.UIVh(ELQe.ULf1(20026)), ControlSize.Regular, false, true, ControlContext.Panel);
       this.McXp.nOIp(ControlSize.Small);
       this.McXp.JOyk(true);
-      this.McXp.KO99(new OAW4(0, 0, 10, 0));
+      this.McXp.KO99(new BoundingBox(0, 0, 10, 0));
       this.McXp.TOIt(ControlContext.PanelExt);
       this.TcXz = new zOIq(sIVi.UIVh(ELQe.ULf1(56218)), ControlSize.Regular, false, true, ControlContext.Panel);
       this.TcXz.nOIp(ControlSize.Small);
@@ -105,17 +105,17 @@ namespace LcXC
       this.TcXz.rOyi(Position.Right);
       this.TcXz.mOIh(new dAPE(-7, 0));
       this.TcXz.XOy3(15);
-      this.TcXz.gOyc(new XMN2(7, 0));
+      this.TcXz.gOyc(new Size2D(7, 0));
       this.TcXz.TOIt(ControlContext.PanelExt);
       this.McXP = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
-      this.McXP.KO99(new OAW4(5, 0, 0, 0));
+      this.McXP.KO99(new BoundingBox(5, 0, 0, 0));
       this.McXP.jLZp(ELQe.ULf1(203052));
       this.McXP.Font = yUir.Current.TUYB();
-      this.layout = new fUWM();
-      this.layout.bUWD(new OU0J[] { OU0J.dU0z(20, double.MinValue) });
+      this.layout = new GridDefinition();
+      this.layout.bUWD(new GridSize[] { GridSize.Fixed(20, double.MinValue) });
       // Column order must match the children array below: the second column is the stretching one,
       // so the blank spacer pushes every button to the right after the caption.
-      this.layout.iUWR(new OU0J[] { OU0J.VUWy, OU0J.PUWI, OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.VUWy });
+      this.layout.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
       // The unnamed YOFg is only a spacer filling the stretching column.
       this.layout.WOFX(new YOFg[] { this.McXP, new YOFg(), this.ocX5, this.wcX4, this.YcX8, this.ycXJ, this.icX2, this.McXp, this.TcXz });
       this.vOFS(this.layout, true);
@@ -137,7 +137,7 @@ namespace LcXC
       }
       // The bar spans the full scroll view width at a fixed height of 24, anchored at the scroll
       // view's top-left corner.
-      var size = new XMN2(scrollViewRect.Width, 24);
+      var size = new Size2D(scrollViewRect.Width, 24);
       this.ScX6.tclK(new pA5n(scrollViewRect.Location, size));
       var isSliced = pcXa.Slice(this.sliceType);
       // The three slice-mode buttons and the three other action buttons are mutually exclusive:

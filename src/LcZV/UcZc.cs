@@ -11,9 +11,9 @@ namespace LcZV
         readonly pV37 horizontalSliceLine;
 
         readonly LcXC.GcXD toolbar;
-        readonly ocnt.Lcnw leftBorder;
-        readonly ocnt.Lcnw rightBorder;
-        readonly ocnt.Lcnw bottomBorder;
+        readonly ocnt.NamePage leftBorder;
+        readonly ocnt.NamePage rightBorder;
+        readonly ocnt.NamePage bottomBorder;
 
         readonly Mcac.YcaN.yVEl sizeLabel;
 
@@ -47,9 +47,9 @@ namespace LcZV
             fcSK(horizontalLine);
 
             var format = "Helper Shape";
-            this.leftBorder = new ocnt.Lcnw(this, format);
-            this.rightBorder = new ocnt.Lcnw(this, format);
-            this.bottomBorder = new ocnt.Lcnw(this, format);
+            this.leftBorder = new ocnt.NamePage(this, format);
+            this.rightBorder = new ocnt.NamePage(this, format);
+            this.bottomBorder = new ocnt.NamePage(this, format);
             this.fcSK(this.leftBorder);
             this.fcSK(this.rightBorder);
             this.fcSK(this.bottomBorder);
@@ -228,9 +228,9 @@ namespace LcZV
         private void UpdateBorders()
         {
             var bounds = this.Editor.ncTE();
-            this.leftBorder.jclM(new QA5e.pA5n(bounds.Location, new lMNp.XMN2(3.0, bounds.Height)) / this.Editor.BcTy());
-            this.rightBorder.jclM(new QA5e.pA5n(bounds.lFNJ() - new xAPw.dAPE(3.0, 0.0), new lMNp.XMN2(3.0, bounds.Height)) / this.Editor.BcTy());
-            this.bottomBorder.jclM(new QA5e.pA5n(bounds.SFN2() - new xAPw.dAPE(0.0, 3.0), new lMNp.XMN2(bounds.Width, 3.0)) / this.Editor.BcTy());
+            this.leftBorder.jclM(new global::Geometry.Rect(bounds.Location, new global::Geometry.Size2D(3.0, bounds.Height)) / this.Editor.BcTy());
+            this.rightBorder.jclM(new global::Geometry.Rect(bounds.lFNJ() - new global::Quaratia.Geometry.Vector2D(3.0, 0.0), new global::Geometry.Size2D(3.0, bounds.Height)) / this.Editor.BcTy());
+            this.bottomBorder.jclM(new global::Geometry.Rect(bounds.SFN2() - new global::Quaratia.Geometry.Vector2D(0.0, 3.0), new global::Geometry.Size2D(bounds.Width, 3.0)) / this.Editor.BcTy());
             this.toolbar.Update(this.sliceType, bounds);
         }
 
@@ -443,7 +443,7 @@ namespace LcZV
                 dashedPen.iAnQ(DashPattern);
                 dashedPen.qAnw(Quaratia.Platform.AxDashStyle.Custom);
 
-                using (eAZd.PAZt.MAZh(context, default(xAPw.dAPE)))
+                using (eAZd.PAZt.MAZh(context, default(global::Quaratia.Geometry.Vector2D)))
                 {
                     if (c1Rc.l1RN.Vertical(this.Orientation))
                     {
@@ -464,14 +464,14 @@ namespace LcZV
             /// </summary>
             public void qV3D()
             {
-                QA5e.pA5n line;
+                global::Geometry.Rect line;
                 if (!c1Rc.l1RN.Vertical(this.Orientation))
                 {
-                    line = new QA5e.pA5n(Lc1K.Mc1u.vcsg().X, this.owner.Editor.gcbb().Y, Lc1K.Mc1u.dcsL().Width, 1.0);
+                    line = new global::Geometry.Rect(Lc1K.Mc1u.vcsg().X, this.owner.Editor.gcbb().Y, Lc1K.Mc1u.dcsL().Width, 1.0);
                 }
                 else
                 {
-                    line = new QA5e.pA5n(this.owner.Editor.gcbb().X, Lc1K.Mc1u.vcsg().Y, 1.0, Lc1K.Mc1u.dcsL().Height);
+                    line = new global::Geometry.Rect(this.owner.Editor.gcbb().X, Lc1K.Mc1u.vcsg().Y, 1.0, Lc1K.Mc1u.dcsL().Height);
                 }
 
                 this.jclM(line);
@@ -482,7 +482,7 @@ namespace LcZV
         {
             readonly UcZc owner;
             Quaratia.Platform.Position dragHandle;
-            xAPw.dAPE dragStart;
+            global::Quaratia.Geometry.Vector2D dragStart;
             bool moving;
             bool resizing;
             bool hovered;
@@ -546,13 +546,13 @@ namespace LcZV
                 return c1Rc.l1RN.Cursor(this.xVGq());
             }
 
-            public void sV35(xAPw.dAPE point)
+            public void sV35(global::Quaratia.Geometry.Vector2D point)
             {
                 this.dragStart = point;
                 this.SetMoving(true);
             }
 
-            public QA5e.pA5n IVGy()
+            public global::Geometry.Rect IVGy()
             {
                 // The crop area is the frame's stored bounds shrunk by 10 on each side; SetBounds
                 // adds the same 10 back, so the two must stay paired or the frame drifts on every
@@ -560,7 +560,7 @@ namespace LcZV
                 return this.ccl3().UA8i() - 10d;
             }
 
-            private void SetBounds(QA5e.pA5n bounds)
+            private void SetBounds(global::Geometry.Rect bounds)
             {
                 // Inverse of IVGy: the stored frame is 10 larger all round than the crop area it
                 // represents.
@@ -571,7 +571,7 @@ namespace LcZV
             /// Moves by the pointer delta since the last event and then resets the origin, so each
             /// call applies only the new increment.
             /// </summary>
-            public void Move(xAPw.dAPE point)
+            public void Move(global::Quaratia.Geometry.Vector2D point)
             {
                 var bounds = this.IVGy() + point - this.dragStart;
                 this.SetBounds(bounds);
@@ -583,7 +583,7 @@ namespace LcZV
             /// <summary>
             /// Ends a move with one final delta from the last recorded origin.
             /// </summary>
-            public void UV34(xAPw.dAPE point)
+            public void UV34(global::Quaratia.Geometry.Vector2D point)
             {
                 this.SetMoving(false);
                 this.SetBounds(this.IVGy() + point - this.dragStart);
@@ -594,7 +594,7 @@ namespace LcZV
             /// Only records the handle and start point; the frame changes on later pointer moves
             /// through mV3J.
             /// </summary>
-            public void oV38(Quaratia.Platform.Position handle, xAPw.dAPE point)
+            public void oV38(Quaratia.Platform.Position handle, global::Quaratia.Geometry.Vector2D point)
             {
                 this.dragStart = point;
                 this.SetResizing(true);
@@ -605,7 +605,7 @@ namespace LcZV
             /// Advances the drag origin by the delta that was applied, not by the raw pointer
             /// position, so a clamped drag resumes correctly once the pointer comes back.
             /// </summary>
-            public void mV3J(xAPw.dAPE point)
+            public void mV3J(global::Quaratia.Geometry.Vector2D point)
             {
                 var delta = this.ResizeTo(point);
                 // ResizeTo returned the delta in growth terms; flipping it back restores
@@ -631,7 +631,7 @@ namespace LcZV
             /// Applies the drag to the frame and returns the delta actually used, so a drag clamped
             /// at the minimum size does not keep accumulating past it.
             /// </summary>
-            private xAPw.dAPE ResizeTo(xAPw.dAPE point)
+            private global::Quaratia.Geometry.Vector2D ResizeTo(global::Quaratia.Geometry.Vector2D point)
             {
                 // Dragging a top or left handle outward moves the pointer in the negative
                 // direction while the frame grows, so those axes are flipped to read as growth.
@@ -659,7 +659,7 @@ namespace LcZV
                 }
 
                 var bounds = this.IVGy();
-                var resized = bounds.iA57(new lMNp.XMN2(delta.X, delta.Y), c1Rc.l1RN.m160(this.dragHandle));
+                var resized = bounds.iA57(new global::Geometry.Size2D(delta.X, delta.Y), c1Rc.l1RN.m160(this.dragHandle));
                 // The crop area never drops below 1 unit wide or high; the delta is reduced so
                 // that the result is exactly 1, e.g. width 40 dragged by -60 gives delta -39.
                 if (resized.Width < 1d)
@@ -673,7 +673,7 @@ namespace LcZV
                 }
 
                 // Recomputed with the clamped delta so the frame and the returned delta agree.
-                var result = bounds.iA57(new lMNp.XMN2(delta.X, delta.Y), c1Rc.l1RN.m160(this.dragHandle));
+                var result = bounds.iA57(new global::Geometry.Size2D(delta.X, delta.Y), c1Rc.l1RN.m160(this.dragHandle));
                 this.SetBounds(result.lA5l(0));
                 return delta;
             }
@@ -682,7 +682,7 @@ namespace LcZV
             /// Finishes a resize by applying the last pointer position and clearing the resizing
             /// state first, so later moves stop resizing.
             /// </summary>
-            public void QV3p(xAPw.dAPE point)
+            public void QV3p(global::Quaratia.Geometry.Vector2D point)
             {
                 this.SetResizing(false);
                 this.ResizeTo(point);
@@ -766,10 +766,10 @@ namespace LcZV
             public override void KLZy(xAkU.PAk1 context)
             {
                 var bounds = eAZd.PAZt.WAZz(this.IVGy(), context);
-                var padding = default(System.Nullable<BAW8.OAW4>);
+                var padding = default(System.Nullable<BAW8.BoundingBox>);
 
-                var box = new AAfl.fAfK(padding, Quaratia.Platform.BoxModel.BorderBox);
-                box.XAvW(new BAW8.OAW4(2d));
+                var box = new AAfl.ShapePath(padding, Quaratia.Platform.BoxModel.BorderBox);
+                box.XAvW(new BAW8.BoundingBox(2d));
 
                 var solidPen = new KAvz.MAvp(KABK.fABu.jAt1(), 2d);
                 solidPen.qAnw(Quaratia.Platform.AxDashStyle.Solid);
@@ -780,7 +780,7 @@ namespace LcZV
 
                 box.qAvM((NA5v.GA5f)bounds.lA5l(0));
 
-                using (eAZd.PAZt.MAZh(context, default(xAPw.dAPE)))
+                using (eAZd.PAZt.MAZh(context, default(global::Quaratia.Geometry.Vector2D)))
                 {
                     context.nFgu(solidPen, box);
                     context.nFgu(dashedPen, box);

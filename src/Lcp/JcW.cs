@@ -8,8 +8,8 @@ namespace Lcp;
 public class JcW
 {
     private bool m_custom;
-    private RmP m_allowableDragOperations;
-    private RmP m_dropEffect;
+    private ImageAsset m_allowableDragOperations;
+    private ImageAsset m_dropEffect;
     public string LinkText;
     private bool m_isStart;
 
@@ -22,7 +22,7 @@ public class JcW
         }
     }
 
-    public RmP AllowableDragOperations
+    public ImageAsset AllowableDragOperations
     {
         get => m_allowableDragOperations;
         set
@@ -31,7 +31,7 @@ public class JcW
         }
     }
 
-    public RmP DropEffect
+    public ImageAsset DropEffect
     {
         get => m_dropEffect;
         set

@@ -1,13 +1,13 @@
 using Quaratia.Constants;
 using Quaratia.Platform;
 using GfF;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using lLQ0;
 using XOFN;
 using Quaratia.Platform.WindowlessControls;
 using System;
 using b14t;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 #nullable enable
 
@@ -15,7 +15,7 @@ namespace Lf5 {
 /// <summary>
 /// Four corner toggles in a 2x2 grid, whose value is the combined flags of the pressed corners.
 /// </summary>
-public class dfP : rfL {
+public class dfP : QuaratiaValueControl {
     readonly oOIL.zOIq topLeft, bottomLeft, topRight, bottomRight;
     /// <summary>
     /// Each corner is 13 units square, so four of them fill the 26 by 26 control exactly. Changing
@@ -31,7 +31,7 @@ public class dfP : rfL {
         // setup defaults
         Ifj(name);
         JOyk(false);
-        var control_size = new lMNp.XMN2(26d, 26d);
+        var control_size = new global::Geometry.Size2D(26d, 26d);
         BO9L(control_size);
         Size = control_size;
 
@@ -41,8 +41,8 @@ public class dfP : rfL {
         a.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopLeft);
         a.JOyk(false);
         a.Toggle = true;
-        a.Size = new lMNp.XMN2(cornerSize, cornerSize);
-        a.Location = new xAPw.dAPE(0d, 0d);
+        a.Size = new global::Geometry.Size2D(cornerSize, cornerSize);
+        a.Location = new global::Quaratia.Geometry.Vector2D(0d, 0d);
         topLeft = a;
         // All four corners share this handler, since the value is always rebuilt from every
         // corner's state.
@@ -53,8 +53,8 @@ public class dfP : rfL {
         b.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomLeft);
         b.JOyk(false);
         b.Toggle = true;
-        b.Size = new lMNp.XMN2(cornerSize, cornerSize);
-        b.Location = new xAPw.dAPE(0d, cornerSize);
+        b.Size = new global::Geometry.Size2D(cornerSize, cornerSize);
+        b.Location = new global::Quaratia.Geometry.Vector2D(0d, cornerSize);
         bottomLeft = b;
         bottomLeft.GOLJ(new EventHandler<b14t.c14w>(OnCornerClicked));
 
@@ -63,8 +63,8 @@ public class dfP : rfL {
         c.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopRight);
         c.JOyk(false);
         c.Toggle = true;
-        c.Size = new lMNp.XMN2(cornerSize, cornerSize);
-        c.Location = new xAPw.dAPE(cornerSize, 0d);
+        c.Size = new global::Geometry.Size2D(cornerSize, cornerSize);
+        c.Location = new global::Quaratia.Geometry.Vector2D(cornerSize, 0d);
         topRight = c;
         topRight.GOLJ(new EventHandler<b14t.c14w>(OnCornerClicked));
 
@@ -73,8 +73,8 @@ public class dfP : rfL {
         d.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomRight);
         d.JOyk(false);
         d.Toggle = true;
-        d.Size = new lMNp.XMN2(cornerSize, cornerSize);
-        d.Location = new xAPw.dAPE(cornerSize, cornerSize);
+        d.Size = new global::Geometry.Size2D(cornerSize, cornerSize);
+        d.Location = new global::Quaratia.Geometry.Vector2D(cornerSize, cornerSize);
         bottomRight = d;
         bottomRight.GOLJ(new EventHandler<b14t.c14w>(OnCornerClicked));
 

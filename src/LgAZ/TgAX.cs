@@ -6,7 +6,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace LgAZ
 {
-	public class TgAX : WUWq.fUWM
+	public class TgAX : WUWq.GridDefinition
 	{
 		private static readonly string[] AllOperators = new string[]
 		{
@@ -113,13 +113,13 @@ namespace LgAZ
 
 		private ggqZ.mgqX rightEditor;
 
-		private readonly pIyO.UIyU selectionChangedHandlers;
+		private readonly pIyO.SimpleWeakEvent selectionChangedHandlers;
 
-		private readonly pIyO.UIyU addClickedHandlers;
+		private readonly pIyO.SimpleWeakEvent addClickedHandlers;
 
-		private readonly pIyO.UIyU deleteClickedHandlers;
+		private readonly pIyO.SimpleWeakEvent deleteClickedHandlers;
 
-		private readonly pIyO.UIyU editorActivatedHandlers;
+		private readonly pIyO.SimpleWeakEvent editorActivatedHandlers;
 
 		private RIkh.WIkm data;
 
@@ -201,30 +201,30 @@ namespace LgAZ
 
 		private void OnSelectionChanged()
 		{
-			selectionChangedHandlers.vIyi(this, EventArgs.Empty);
+			selectionChangedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		private void OnDeleteClicked()
 		{
-			deleteClickedHandlers.vIyi(this, EventArgs.Empty);
+			deleteClickedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		private void OnAddClicked()
 		{
-			addClickedHandlers.vIyi(this, EventArgs.Empty);
+			addClickedHandlers.Raise(this, EventArgs.Empty);
 		}
 
 		protected void wgAl(EventArgs e)
 		{
-			editorActivatedHandlers.vIyi(this, e);
+			editorActivatedHandlers.Raise(this, e);
 		}
 
 		public TgAX(oyUQ.gyUo importer, qsM.MsA client, bool showEvents = true, bool showExpressionOptions = false, bool showPrimaryFunctions = false, IEnumerable<ReadValueOperation> allowedReadValues = null)
 		{
-			selectionChangedHandlers = new pIyO.UIyU();
-			addClickedHandlers = new pIyO.UIyU();
-			deleteClickedHandlers = new pIyO.UIyU();
-			editorActivatedHandlers = new pIyO.UIyU();
+			selectionChangedHandlers = new pIyO.SimpleWeakEvent();
+			addClickedHandlers = new pIyO.SimpleWeakEvent();
+			deleteClickedHandlers = new pIyO.SimpleWeakEvent();
+			editorActivatedHandlers = new pIyO.SimpleWeakEvent();
 			WUX9 = true;
 			Client = client;
 			scope = importer;
@@ -237,45 +237,45 @@ namespace LgAZ
 			// out side by side in columns.
 			if (this.showExpressionOptions)
 			{
-				iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-				iU02.OU0J[] rows;
+				iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+				iU02.GridSize[] rows;
 				if (this.showEvents)
 				{
-					rows = new iU02.OU0J[]
+					rows = new iU02.GridSize[]
 					{
-						iU02.OU0J.PUWI,
-						iU02.OU0J.dU0z(130d, double.MinValue),
-						iU02.OU0J.PUWI,
-						iU02.OU0J.dU0z(50d, double.MinValue)
+						iU02.GridSize.PUWI,
+						iU02.GridSize.Fixed(130d, double.MinValue),
+						iU02.GridSize.PUWI,
+						iU02.GridSize.Fixed(50d, double.MinValue)
 					};
 				}
 				else if (this.showPrimaryFunctions)
 				{
-					rows = new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy };
+					rows = new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy };
 				}
 				else
 				{
-					rows = new iU02.OU0J[] { iU02.OU0J.VUWy };
+					rows = new iU02.GridSize[] { iU02.GridSize.VUWy };
 				}
 				bUWD(rows);
 			}
 			else
 			{
-				bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-				iU02.OU0J[] columns;
+				bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+				iU02.GridSize[] columns;
 				if (this.showEvents)
 				{
-					columns = new iU02.OU0J[]
+					columns = new iU02.GridSize[]
 					{
-						iU02.OU0J.PUWI,
-						iU02.OU0J.dU0z(130d, double.MinValue),
-						iU02.OU0J.PUWI,
-						iU02.OU0J.dU0z(76d, double.MinValue)
+						iU02.GridSize.PUWI,
+						iU02.GridSize.Fixed(130d, double.MinValue),
+						iU02.GridSize.PUWI,
+						iU02.GridSize.Fixed(76d, double.MinValue)
 					};
 				}
 				else
 				{
-					columns = new iU02.OU0J[] { iU02.OU0J.PUWI };
+					columns = new iU02.GridSize[] { iU02.GridSize.PUWI };
 				}
 				iUWR(columns);
 			}
@@ -459,19 +459,19 @@ namespace LgAZ
 				tabs.RO9Q(150d);
 				// Operator tabs get bottom padding when stacked in rows and right padding when
 				// placed in columns.
-				tabs.KO99(showExpressionOptions ? new BAW8.OAW4(0d, 0d, 0d, 18d) : new BAW8.OAW4(0d, 0d, 18d, 0d));
+				tabs.KO99(showExpressionOptions ? new BAW8.BoundingBox(0d, 0d, 0d, 18d) : new BAW8.BoundingBox(0d, 0d, 18d, 0d));
 				operatorTabs = tabs;
 				operatorTabs.nON7(new EventHandler<B148.r144>(OperatorTabs_SelectedChanged));
-				ROir.COix.oOiN<int>(operatorTabs, eUWF.gUWL.gUWs, 0);
-				ROir.COix.oOiN<int>(operatorTabs, eUWF.gUWL.bUW9, showExpressionOptions ? 0 : 1);
+				ROir.COix.oOiN<int>(operatorTabs, eUWF.ConnectionSettings.gUWs, 0);
+				ROir.COix.oOiN<int>(operatorTabs, eUWF.ConnectionSettings.bUW9, showExpressionOptions ? 0 : 1);
 				pOFV(operatorTabs);
 				nUd5.yUdP label = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 				label.UO9S(false);
 				label.RO9Q(40d);
 				label.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(87686));
 				titleLabel = label;
-				ROir.COix.oOiN<int>(titleLabel, eUWF.gUWL.gUWs, 0);
-				ROir.COix.oOiN<int>(titleLabel, eUWF.gUWL.bUW9, showExpressionOptions ? 0 : 1);
+				ROir.COix.oOiN<int>(titleLabel, eUWF.ConnectionSettings.gUWs, 0);
+				ROir.COix.oOiN<int>(titleLabel, eUWF.ConnectionSettings.bUW9, showExpressionOptions ? 0 : 1);
 				pOFV(titleLabel);
 				ggqZ.mgqX editor = new ggqZ.mgqX(showExpressionOptions, !showPrimaryFunctions);
 				editor.Data = Data;
@@ -505,17 +505,17 @@ namespace LgAZ
 			panel.IOM4(8d);
 			panel.BOM2(false);
 			buttonPanel = panel;
-			oOIL.zOIq addButton = new oOIL.zOIq(pU1q.HU1M.@add, lMNp.XMN2.OMcQ, false, false, (Func<uABq.bABM, uABq.bABM>)null);
+			oOIL.zOIq addButton = new oOIL.zOIq(pU1q.HU1M.@add, global::Geometry.Size2D.Zero, false, false, (Func<uABq.BrushBase, uABq.BrushBase>)null);
 			addButton.rOyC(true);
 			addButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(87706));
-			addButton.Size = new lMNp.XMN2(26d, 26d);
+			addButton.Size = new global::Geometry.Size2D(26d, 26d);
 			addButton.GOLJ(new EventHandler<b14t.c14w>(AddButton_Click));
-			addButton.BO9L(new lMNp.XMN2(26d, 26d));
-			oOIL.zOIq deleteButton = new oOIL.zOIq(pU1q.HU1M.delete, lMNp.XMN2.OMcQ, false, false, (Func<uABq.bABM, uABq.bABM>)null);
+			addButton.BO9L(new global::Geometry.Size2D(26d, 26d));
+			oOIL.zOIq deleteButton = new oOIL.zOIq(pU1q.HU1M.delete, global::Geometry.Size2D.Zero, false, false, (Func<uABq.BrushBase, uABq.BrushBase>)null);
 			deleteButton.JOyk(false);
 			deleteButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(86402));
 			deleteButton.GOLJ(new EventHandler<b14t.c14w>(DeleteButton_Click));
-			lMNp.XMN2 size = new lMNp.XMN2(26d, 26d);
+			global::Geometry.Size2D size = new global::Geometry.Size2D(26d, 26d);
 			deleteButton.BO9L(size);
 			deleteButton.Size = size;
 			buttonPanel.WOFX(new XOFN.YOFg[] { addButton, deleteButton });
@@ -776,7 +776,7 @@ namespace LgAZ
 			string text = rightEditor.egL4() as string;
 			// The check reads "not WVXv(text) or equal", so the result is true whenever WVXv
 			// rejects the text.
-			rightValueMatchesWidget = !EVXj.NVXT.WVXv(text) || text == hasText.Text;
+			rightValueMatchesWidget = !EVXj.StringExtensions.IsNotNullOrEmpty(text) || text == hasText.Text;
 		}
 
 		public bool ngMk()
@@ -1661,7 +1661,7 @@ namespace LgAZ
 			{
 				return path;
 			}
-			eI6b.FI6j master = qIpQ.bIpo.SIpf(widget, false);
+			eI6b.FI6j master = qIpQ.WidgetTreeExtensions.SIpf(widget, false);
 			if (master == null || !(master != widget))
 			{
 				return path;

@@ -1645,7 +1645,7 @@ namespace LibrariesUi
                 string body = index.Substring(index.IndexOf(StringTable.Get(44670)));
                 string content = body.Substring(body.IndexOf(StringTable.Get(44670)));
                 string current = "";
-                string[] lines = content.Split('\n', StringSplitOptions.None);
+                string[] lines = content.Split(new[] { '\n' }, StringSplitOptions.None);
                 for (int k = 0; k < lines.Length; k++)
                 {
                     string line = lines[k];
@@ -1796,7 +1796,7 @@ namespace LibrariesUi
             string name = !StringHelpers.IsBlank(value) ? value : fallback;
             // Several source names collapse onto one shared alias. Names without an alias are used
             // unchanged.
-            string alias = NameAliases.GetValueOrDefault(name, null) ?? name;
+            string alias = (NameAliases.TryGetValue(name, out var found1799) ? found1799 : null) ?? name;
             string replacement = StringTable.Get(46738) + ResourceBaseUrl + StringTable.Get(28644) + alias + StringTable.Get(46752);
             // Every ReplaceRegex match in the page HTML is replaced by the same resource URL built
             // from the alias.

@@ -5,8 +5,8 @@ namespace LinkEditing
 {
     public class LinkTargetPanel : hOM0.wOMe
     {
-        protected WUWq.fUWM topRow;
-        protected WUWq.fUWM bottomRow;
+        protected WUWq.GridDefinition topRow;
+        protected WUWq.GridDefinition bottomRow;
         protected hOM0.wOMe contentPanel;
         private KUQl.PUQK urlTextBox;
         private EOVT.MOVH scopeButton;
@@ -61,10 +61,10 @@ namespace LinkEditing
             this.urlTextBox.JOjU(this.OnUrlTextBoxEnter);
             vUEa.oUEl scopeButtonHost = FNaU.aNa1.bNaF(out this.scopeButton);
             this.scopeButton.GOLJ(this.OnScopeButtonClicked);
-            this.urlRow = new WUWq.fUWM((IEnumerable<iU02.OU0J>)new[] { iU02.OU0J.VUWy }, (IEnumerable<iU02.OU0J>)new[]
+            this.urlRow = new WUWq.GridDefinition((IEnumerable<iU02.GridSize>)new[] { iU02.GridSize.VUWy }, (IEnumerable<iU02.GridSize>)new[]
             {
-                iU02.OU0J.PUWI,
-                iU02.OU0J.VUWy
+                iU02.GridSize.PUWI,
+                iU02.GridSize.VUWy
             });
             this.urlRow.WOFX(new XOFN.YOFg[]
             {
@@ -81,15 +81,15 @@ namespace LinkEditing
         public void ActivateTargetSelector() => this.targetSelector.ENJz.POLP();
         private void OnScopeButtonClicked(object sender, b14t.c14w e)
         {
-            TNOc.KNON dialog = new TNOc.KNON()
+            TNOc.DialogControl dialog = new TNOc.DialogControl()
             {
                 Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84148))
             };
-            dialog.SNOt(new lMNp.XMN2(700.0, 350.0));
-            dialog.wNOB(new lMNp.XMN2(700.0, 300.0));
+            dialog.SNOt(new global::Geometry.Size2D(700.0, 350.0));
+            dialog.wNOB(new global::Geometry.Size2D(700.0, 300.0));
             oyUQ.gyUo widget = (oyUQ.gyUo)this.Target.PFrl();
             orpe.lrpn editor = new orpe.lrpn(dialog, this.Client, widget.Diagram, this.Literal.Scope, this.urlTextBox.Text, this.scopeContext, null);
-            editor.drpJ((dIDy.IIDI)widget.rFrX());
+            editor.drpJ((dIDy.DesignDocument)widget.rFrX());
             dialog.xLlv(false);
             // Scope changes apply only on OK. They are written inside one v1qX scope so the four
             // link fields change together.
@@ -152,8 +152,8 @@ namespace LinkEditing
                     // Later targets reuse that binding.
                     if (this.PagePicker.qrKW() == null)
                     {
-                        this.PagePicker.vrKX((dIDy.IIDI)this.Target.rFrX());
-                        this.PagePicker.lLuq(((dIDy.IIDI)this.Target.rFrX()).Sitemap);
+                        this.PagePicker.vrKX((dIDy.DesignDocument)this.Target.rFrX());
+                        this.PagePicker.lLuq(((dIDy.DesignDocument)this.Target.rFrX()).Sitemap);
                     }
                     // The type is set before the page id, because only Page targets carry a page
                     // to preselect.
@@ -203,7 +203,7 @@ namespace LinkEditing
             {
                 // An empty web address is seeded with the default text and fully selected, so
                 // typing replaces it.
-                if (EVXj.NVXT.gVXf(this.urlTextBox.Text))
+                if (EVXj.StringExtensions.IsNullOrEmpty(this.urlTextBox.Text))
                     this.urlTextBox.Text = lLQ0.ELQe.ULf1(73848);
                 this.urlTextBox.Focus();
                 this.urlTextBox.SelectAll();

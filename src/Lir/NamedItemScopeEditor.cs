@@ -6,7 +6,7 @@ namespace Lir
   /// <summary>
   /// Scope editor: the action applies to the default target or to one picked by name from the list.
   /// </summary>
-  public class NamedItemScopeEditor : Tto.ftY
+  public class NamedItemScopeEditor : Tto.JnPProvider
   {
     private x0G.g08 scopeGroup;
     private ctw.ltn defaultScope;

@@ -55,13 +55,13 @@ namespace Logging {
             return ((UInt16)code, color);
         }
         public static void BeginSignpost(object key, SignPostColor color = SignPostColor.NameBased) {
-            if (OXk.DXA.o2k4()) {
+            if (OXk.DebugSettings.o2k4()) {
                 var signpost = GetSignpost(key, color);
                 SignpostStart((UInt16)signpost.Item1, 0, 0, 0, signpost.Item2);
             }
         }
         public static void EndSignpost(object key, SignPostColor color = SignPostColor.NameBased) {
-            if (OXk.DXA.o2k4()) {
+            if (OXk.DebugSettings.o2k4()) {
                 var signpost = GetSignpost(key, color);
                 SignpostEnd((UInt16)signpost.Item1, 0, 0, 0, signpost.Item2);
             }
@@ -81,12 +81,12 @@ namespace Logging {
         }
         static string GetRunnerName() => $"RPRUNNER{DateTime.UtcNow}";
         static void Log(object format, params object[] args) {
-            if (!OXk.DXA.I2kc())
+            if (!OXk.DebugSettings.I2kc())
                 return;
             Console.Out.WriteLine("[{0}] {1}", FormatTime(DateTime.Now), string.Format((string)format, args));
         }
         static void LogRaw(object format, params object[] args) {
-            if (!OXk.DXA.I2kc())
+            if (!OXk.DebugSettings.I2kc())
                 return;
             Console.Out.WriteLine("{0}", string.Format((string)format, args));
         }
@@ -210,7 +210,7 @@ namespace Logging {
         }
         public static void Quit(Exception ex = null, string message = null) {
             // When I2kc is false, Quit logs nothing and does not end the process.
-            if (!OXk.DXA.I2kc())
+            if (!OXk.DebugSettings.I2kc())
                 return;
             if (currentPage != null) {
                 Message("INPAGE:" + currentPage);

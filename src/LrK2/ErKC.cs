@@ -52,23 +52,23 @@ namespace LrK2
 
 		public srxh QnDq;
 
-		public gUO fnDY;
+		public Polynomial fnDY;
 
-		public gUO FnDn;
+		public Polynomial FnDn;
 
-		protected gUO SnDc;
+		protected Polynomial SnDc;
 
-		protected gUO dnDI;
+		protected Polynomial dnDI;
 
-		protected gUO tnDE;
+		protected Polynomial tnDE;
 
-		protected gUO NnDe;
+		protected Polynomial NnDe;
 
 		private cUl xExtremaRoots;
 
 		private cUl yExtremaRoots;
 
-		private List<CrKj> intervals;
+		private List<LineInterval> intervals;
 
 		public cUl WnD7()
 		{
@@ -95,7 +95,7 @@ namespace LrK2
 			}
 			// Coefficients of c0 + c1 t + c2 t^2 + c3 t^3 built from the four control points in
 			// start, control1, control2, end order.
-			FnDn = new gUO(PowerCoefficients(ucO7.Y, QnDq.Y, AnDg.Y, UcOj.Y));
+			FnDn = new Polynomial(PowerCoefficients(ucO7.Y, QnDq.Y, AnDg.Y, UcOj.Y));
 			dnDI = FnDn.R2IA();
 			NnDe = dnDI.R2IA();
 			yExtremaRoots = new cUl(dnDI);
@@ -103,7 +103,7 @@ namespace LrK2
 			// would add bounds for points the segment never reaches.
 			yExtremaRoots.C2IZ(0.0, 1.0);
 			yExtremaRoots.y2EI();
-			fnDY = new gUO(PowerCoefficients(ucO7.X, QnDq.X, AnDg.X, UcOj.X));
+			fnDY = new Polynomial(PowerCoefficients(ucO7.X, QnDq.X, AnDg.X, UcOj.X));
 			SnDc = fnDY.R2IA();
 			tnDE = SnDc.R2IA();
 			xExtremaRoots = new cUl(SnDc);
@@ -117,9 +117,9 @@ namespace LrK2
 		/// </summary>
 		internal void xnVE()
 		{
-			FnDn = new gUO(new double[] { ucO7.Y, UcOj.Y - ucO7.Y });
+			FnDn = new Polynomial(new double[] { ucO7.Y, UcOj.Y - ucO7.Y });
 			dnDI = FnDn.R2IA();
-			fnDY = new gUO(new double[] { ucO7.X, UcOj.X - ucO7.X });
+			fnDY = new Polynomial(new double[] { ucO7.X, UcOj.X - ucO7.X });
 			SnDc = fnDY.R2IA();
 		}
 
@@ -209,7 +209,7 @@ namespace LrK2
 		/// signed by the side given by direction. For r = 10 and offset 2 this is 1.2. An infinite
 		/// radius (straight stretch) gives 1.
 		/// </summary>
-		internal double InVS(double offset, double t, gUO direction)
+		internal double InVS(double offset, double t, Polynomial direction)
 		{
 			double radius = ((direction.M2Ik(t) > 0.0) ? (-BnVw(t)) : BnVw(t));
 			if (double.IsInfinity(radius))
@@ -223,15 +223,15 @@ namespace LrK2
 		/// Splits the curve at its x and y extrema, so each interval is monotone in both axes. The
 		/// list is cached until AFQU runs.
 		/// </summary>
-		internal List<CrKj> wnV5()
+		internal List<LineInterval> wnV5()
 		{
 			if (intervals == null)
 			{
 				double[] array = rnVy();
-				intervals = new List<CrKj>();
+				intervals = new List<LineInterval>();
 				for (int i = 0; i < array.Length - 1; i++)
 				{
-					intervals.Add(new CrKj(this, array[i], array[i + 1]));
+					intervals.Add(new LineInterval(this, array[i], array[i + 1]));
 				}
 			}
 			return intervals;
@@ -296,7 +296,7 @@ namespace LrK2
 			return second;
 		}
 
-		internal srxh VnV1(double t, double offset, gUO direction)
+		internal srxh VnV1(double t, double offset, Polynomial direction)
 		{
 			srxh tangent = mnVe(t);
 			if (oUF.KU1.g2cG(offset, 1E-05))
@@ -455,9 +455,9 @@ namespace LrK2
 		/// </summary>
 		public double GnV4(srxh point, double xScale, double yScale, double granularity, double minParam, double maxParam, out double param)
 		{
-			gUO dy = FnDn.w2Is(point.Y).r2I9(yScale);
-			gUO dx = fnDY.w2Is(point.X).r2I9(xScale);
-			gUO distanceSquared = dy.J2I6(dy).Plus(dx.J2I6(dx));
+			Polynomial dy = FnDn.w2Is(point.Y).r2I9(yScale);
+			Polynomial dx = fnDY.w2Is(point.X).r2I9(xScale);
+			Polynomial distanceSquared = dy.J2I6(dy).Plus(dx.J2I6(dx));
 			BUw solver = new BUw(distanceSquared.R2IA(), granularity / Math.Max(xScale, yScale));
 			solver.C2IZ(minParam, maxParam);
 			solver.t2Iz();
@@ -483,20 +483,20 @@ namespace LrK2
 			return best;
 		}
 
-		private IEnumerable<CrKj> ProjectIntervals(srxh mousePoint, double xMag, double yMag, double granularity = 0.1)
+		private IEnumerable<LineInterval> ProjectIntervals(srxh mousePoint, double xMag, double yMag, double granularity = 0.1)
 		{
-			return jHD.c2ed<CrKj>(jHD.Select<CrKj, CrKj>(wnV5(), (CrKj x) => x.Tnpu(mousePoint, xMag, yMag, granularity)));
+			return jHD.c2ed<LineInterval>(jHD.Select<LineInterval, LineInterval>(wnV5(), (LineInterval x) => x.Tnpu(mousePoint, xMag, yMag, granularity)));
 		}
 
 		/// <summary>
 		/// 4e8 is the starting limit; an interval whose squared distance is at or above it is never
 		/// chosen, and the method then returns null.
 		/// </summary>
-		private CrKj NearestInterval(srxh point, double xMag, double yMag, double granularity = 0.1)
+		private LineInterval NearestInterval(srxh point, double xMag, double yMag, double granularity = 0.1)
 		{
-			CrKj nearest = null;
+			LineInterval nearest = null;
 			double num = 4E+08;
-			foreach (CrKj crKj in ProjectIntervals(point, xMag, yMag, granularity))
+			foreach (LineInterval crKj in ProjectIntervals(point, xMag, yMag, granularity))
 			{
 				if (num > crKj.PnpS)
 				{
@@ -513,9 +513,9 @@ namespace LrK2
 		/// </summary>
 		internal Trxu.xrx6[] anVA(srxh point, double granularity = 0.1)
 		{
-			gUO dy = FnDn.w2Is(point.Y);
-			gUO dx = fnDY.w2Is(point.X);
-			gUO grdGX = dy.J2I6(dy).Plus(dx.J2I6(dx));
+			Polynomial dy = FnDn.w2Is(point.Y);
+			Polynomial dx = fnDY.w2Is(point.X);
+			Polynomial grdGX = dy.J2I6(dy).Plus(dx.J2I6(dx));
 			BUw solver = new BUw(grdGX.R2IA(), granularity);
 			solver.C2IZ(0.0, 1.0);
 			solver.t2Iz();
@@ -557,23 +557,23 @@ namespace LrK2
 		/// Squared offset times curvature squared, as a polynomial ratio: offset^2 (x'y''-y'x'')^2
 		/// / (x'^2+y'^2)^3.
 		/// </summary>
-		internal gUO pnV6(double offset, out gUO curvatureNumerator)
+		internal Polynomial pnV6(double offset, out Polynomial curvatureNumerator)
 		{
 			EnsureCoefficients();
 			curvatureNumerator = HnVs();
-			gUO numeratorSquared = curvatureNumerator.J2I6(curvatureNumerator);
-			gUO speedSquared = SnDc.J2I6(SnDc).Plus(dnDI.J2I6(dnDI));
-			gUO speedCubed = speedSquared.J2I6(speedSquared.J2I6(speedSquared));
+			Polynomial numeratorSquared = curvatureNumerator.J2I6(curvatureNumerator);
+			Polynomial speedSquared = SnDc.J2I6(SnDc).Plus(dnDI.J2I6(dnDI));
+			Polynomial speedCubed = speedSquared.J2I6(speedSquared.J2I6(speedSquared));
 			return numeratorSquared.r2I9(offset * offset).y2Ix(speedCubed);
 		}
 
 		/// <summary>
 		/// Numerator of signed curvature, x'y'' - y'x''.
 		/// </summary>
-		internal gUO HnVs()
+		internal Polynomial HnVs()
 		{
-			gUO yAcceleration = dnDI.R2IA();
-			gUO xAcceleration = SnDc.R2IA();
+			Polynomial yAcceleration = dnDI.R2IA();
+			Polynomial xAcceleration = SnDc.R2IA();
 			return SnDc.J2I6(yAcceleration).y2Ix(dnDI.J2I6(xAcceleration));
 		}
 
@@ -594,7 +594,7 @@ namespace LrK2
 			{
 				return 1.0;
 			}
-			List<rdV<double, double>> projections = jHD.c2ed<rdV<double, double>>(jHD.Select<CrKj, rdV<double, double>>(wnV5(), (CrKj x) => x.xnpl(point, 1.0, 1.0, 1E-05)));
+			List<rdV<double, double>> projections = jHD.c2ed<rdV<double, double>>(jHD.Select<LineInterval, rdV<double, double>>(wnV5(), (LineInterval x) => x.xnpl(point, 1.0, 1.0, 1E-05)));
 			rdV<double, double> best = projections[0];
 			double bestGap = 2.0;
 			foreach (rdV<double, double> projection in projections)
@@ -799,26 +799,26 @@ namespace LrK2
 			}
 			if (!oUF.KU1.g2cG(dx, 1E-05))
 			{
-				gUO xOffset = fnDY.w2Is(start.X);
+				Polynomial xOffset = fnDY.w2Is(start.X);
 				SHr.gHy solver = new SHr.gHy(FnDn.w2Is(start.Y).y2Ix(xOffset.r2I9(dy / dx)));
 				solver.C2IZ(0.0, 1.0);
 				solver.b2EE();
 				foreach (double param in solver.Y2IV())
 				{
-					if (XUW.vU2.T2IT(xOffset.M2Ik(param), 0.0, dx))
+					if (XUW.PolynomialRootSolver.IsBetween(xOffset.M2Ik(param), 0.0, dx))
 					{
 						result.Add(param);
 					}
 				}
 				return result;
 			}
-			gUO yOffset = FnDn.w2Is(start.Y);
+			Polynomial yOffset = FnDn.w2Is(start.Y);
 			SHr.gHy ySolver = new SHr.gHy(fnDY.w2Is(start.X).y2Ix(yOffset.r2I9(dx / dy)));
 			ySolver.C2IZ(0.0, 1.0);
 			ySolver.b2EE();
 			foreach (double param in ySolver.Y2IV())
 			{
-				if (XUW.vU2.T2IT(yOffset.M2Ik(param), 0.0, dy))
+				if (XUW.PolynomialRootSolver.IsBetween(yOffset.M2Ik(param), 0.0, dy))
 				{
 					result.Add(param);
 				}
@@ -828,7 +828,7 @@ namespace LrK2
 
 		public bool FnVL(srxh point, double xMag, double yMag, double threshold)
 		{
-			return jHD.b2eI<CrKj>(wnV5(), (CrKj x) => x.Anpe(point, xMag, yMag, threshold));
+			return jHD.b2eI<LineInterval>(wnV5(), (LineInterval x) => x.Anpe(point, xMag, yMag, threshold));
 		}
 
 		/// <summary>
@@ -934,14 +934,14 @@ namespace LrK2
 				point = firstCurve.UcOj;
 				firstParam = 1.0;
 			}
-			List<CrKj> candidates = jHD.c2ed<CrKj>(jHD.G2Em<CrKj>(secondCurve.ProjectIntervals(point, 1.0, 1.0, granularity), (CrKj x) => x.PnpS < maxDistance));
-			if (!jHD.F2en<CrKj>(candidates))
+			List<LineInterval> candidates = jHD.c2ed<LineInterval>(jHD.G2Em<LineInterval>(secondCurve.ProjectIntervals(point, 1.0, 1.0, granularity), (LineInterval x) => x.PnpS < maxDistance));
+			if (!jHD.F2en<LineInterval>(candidates))
 			{
 				return null;
 			}
-			CrKj best = candidates[0];
+			LineInterval best = candidates[0];
 			double bestCross = 2.0;
-			foreach (CrKj candidate in candidates)
+			foreach (LineInterval candidate in candidates)
 			{
 				double cross = Math.Abs(tangent.Ucj5(secondCurve.WFQ8(candidate.xnpy)));
 				if (cross < bestCross)
@@ -995,8 +995,8 @@ namespace LrK2
 			ErKC eRKC = A_0;
 			double A_2 = (A_1 ? 1E-06 : 0.001);
 			bool flag = this == eRKC;
-			CrKj[] array = wnV5().ToArray();
-			CrKj[] array2 = eRKC.wnV5().ToArray();
+			LineInterval[] array = wnV5().ToArray();
+			LineInterval[] array2 = eRKC.wnV5().ToArray();
 			for (int i = 0; i < array.Length; i++)
 			{
 				for (int j = 0; j < array2.Length; j++)
@@ -1005,7 +1005,7 @@ namespace LrK2
 					{
 						continue;
 					}
-					foreach (CrKj[] item in CrKj.cnDt(array[i], array2[j], A_2))
+					foreach (LineInterval[] item in LineInterval.cnDt(array[i], array2[j], A_2))
 					{
 						double num = item[0].xnpy - item[1].xnpy;
 						if (num > 0.1 || num < -0.1 || !flag)
@@ -1024,13 +1024,13 @@ namespace LrK2
 
 		internal double YnVK(double x, double granularity, double minParam = 0.0, double maxParam = 1.0)
 		{
-			gUO offset = fnDY.w2Is(x);
+			Polynomial offset = fnDY.w2Is(x);
 			return SolveParameter(granularity, minParam, maxParam, offset);
 		}
 
 		internal double vnVf(double y, double granularity, double minParam = 0.0, double maxParam = 1.0)
 		{
-			gUO offset = FnDn.w2Is(y);
+			Polynomial offset = FnDn.w2Is(y);
 			return SolveParameter(granularity, minParam, maxParam, offset);
 		}
 
@@ -1040,7 +1040,7 @@ namespace LrK2
 		/// </summary>
 		private static double SolveParameter(double granularity, double minParam, double maxParam, object polynomial)
 		{
-			gUO function = (gUO)polynomial;
+			Polynomial function = (Polynomial)polynomial;
 			BUw solver = new BUw(function, granularity);
 			solver.C2IZ(minParam, maxParam);
 			solver.t2Iz();
@@ -1141,8 +1141,8 @@ namespace LrK2
 		internal double BnVw(double A_0)
 		{
 			EnsureCoefficients();
-			gUO grdGX = dnDI.R2IA();
-			gUO grdGX2 = SnDc.R2IA();
+			Polynomial grdGX = dnDI.R2IA();
+			Polynomial grdGX2 = SnDc.R2IA();
 			double xVelocity = SnDc.M2Ik(A_0);
 			double yVelocity = dnDI.M2Ik(A_0);
 			double xAcceleration = grdGX2.M2Ik(A_0);
@@ -1195,7 +1195,7 @@ namespace LrK2
 
 		private List<double> IntervalLengths()
 		{
-			IEnumerable<srxh> chords = jHD.Select<CrKj, srxh>(wnV5(), (CrKj interval) => interval.RnpF - interval.wnp3);
+			IEnumerable<srxh> chords = jHD.Select<LineInterval, srxh>(wnV5(), (LineInterval interval) => interval.RnpF - interval.wnp3);
 			return jHD.c2ed<double>(jHD.Select<srxh, double>(chords, (srxh segment) => segment.VcjF()));
 		}
 
@@ -1462,7 +1462,7 @@ namespace LrK2
 		{
 			double remaining = distance;
 			travelled = double.NaN;
-			foreach (CrKj interval in wnV5())
+			foreach (LineInterval interval in wnV5())
 			{
 				double remainingSquared = remaining * remaining;
 				srxh chord = interval.RnpF - interval.wnp3;
@@ -1472,8 +1472,8 @@ namespace LrK2
 					remaining -= Math.Sqrt(chordSquared);
 					continue;
 				}
-				gUO dy = FnDn.w2Is(interval.wnp3.Y);
-				gUO dx = fnDY.w2Is(interval.wnp3.X);
+				Polynomial dy = FnDn.w2Is(interval.wnp3.Y);
+				Polynomial dx = fnDY.w2Is(interval.wnp3.X);
 				BUw solver = new BUw(dx.J2I6(dx).Plus(dy.J2I6(dy)).w2Is(remainingSquared), 1E-05);
 				solver.C2IZ(interval.xnpy, interval.CnpJ);
 				solver.t2Iz();
@@ -1490,11 +1490,11 @@ namespace LrK2
 		{
 			double remaining = distance;
 			travelled = double.NaN;
-			List<CrKj> list = wnV5();
+			List<LineInterval> list = wnV5();
 			for (int index = list.Count - 1; index >= 0; index--)
 			{
 				double remainingSquared = remaining * remaining;
-				CrKj interval = list[index];
+				LineInterval interval = list[index];
 				srxh chord = interval.RnpF - interval.wnp3;
 				double chordSquared = chord.Vcji();
 				if (chordSquared < remainingSquared)
@@ -1502,8 +1502,8 @@ namespace LrK2
 					remaining -= Math.Sqrt(chordSquared);
 					continue;
 				}
-				gUO dy = FnDn.w2Is(interval.RnpF.Y);
-				gUO dx = fnDY.w2Is(interval.RnpF.X);
+				Polynomial dy = FnDn.w2Is(interval.RnpF.Y);
+				Polynomial dx = fnDY.w2Is(interval.RnpF.X);
 				BUw solver = new BUw(dx.J2I6(dx).Plus(dy.J2I6(dy)).w2Is(remainingSquared), 1E-05);
 				solver.C2IZ(interval.xnpy, interval.CnpJ);
 				solver.t2Iz();
@@ -1516,7 +1516,7 @@ namespace LrK2
 		internal override FrSL MFQ7(srxh origin)
 		{
 			FrSL result = null;
-			foreach (CrKj interval in wnV5())
+			foreach (LineInterval interval in wnV5())
 			{
 				result = ((result == null) ? interval.MnD0(origin) : result.Add(interval.MnD0(origin)));
 			}
@@ -1531,7 +1531,7 @@ namespace LrK2
 		{
 			FrSL plain = null;
 			FrSL marked = null;
-			List<CrKj> list = wnV5();
+			List<LineInterval> list = wnV5();
 			int index = -1;
 			for (int j = 0; j < list.Count - 1; j++)
 			{
@@ -1543,11 +1543,11 @@ namespace LrK2
 			}
 			if (index >= 0)
 			{
-				CrKj merged = new CrKj(this, list[index].xnpy, list[index + 1].CnpJ);
+				LineInterval merged = new LineInterval(this, list[index].xnpy, list[index + 1].CnpJ);
 				list.RemoveRange(index, 2);
 				list.Insert(index, merged);
 			}
-			foreach (CrKj interval in list)
+			foreach (LineInterval interval in list)
 			{
 				bool spans = (interval.xnpy <= param && interval.CnpJ > param) || (interval.CnpJ == 1.0 && param == 1.0);
 				if (spans)

@@ -23,8 +23,8 @@ namespace LrKO
         private irxv.srxh secondCurveStart;
         private irxv.srxh secondCurveEnd;
 
-        private pUC.gUO firstDerivative;
-        private pUC.gUO secondDerivative;
+        private pUC.Polynomial firstDerivative;
+        private pUC.Polynomial secondDerivative;
 
         internal double znVq;
         internal double EnVY;

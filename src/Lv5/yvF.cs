@@ -283,7 +283,7 @@ namespace Lv5
 
         private void UpdateOkButton()
         {
-            KEF.nE1 dialog = D7NI();
+            KEF.BlazorUCDialog dialog = D7NI();
             bool enabled;
             // OK is enabled only with an email entered, the terms accepted when signing up, and a
             // server URL that passed its last check.

@@ -5,7 +5,7 @@ using System.Linq;
 using Quaratia.Platform.RichTextServices;
 using Quaratia.Platform.Win32.Direct2d.Text;
 using Cx4B;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using gx4U;
 using Ix4V;
 using Lx4h;
@@ -181,7 +181,7 @@ namespace Lx4f
             // effectively unbounded.
             return Create(new I2u(new M2A[]
             {
-                new M2A("", (hxxK)null)
+                new M2A("", (IMaster)null)
             }), 500.0, null, lineHeightOptions, 3.4028234663852886E+38);
         }
 

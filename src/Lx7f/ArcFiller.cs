@@ -9,19 +9,19 @@ namespace Lx7f
         private readonly List<Cx7w.xx7n> intersections;
         private readonly List<ixqs.dx7z> extensions;
         private readonly List<wxqd.exqx> arcIntervals;
-        private readonly YxaO.Mxat<XxAm.rxAw> arcIndex;
+        private readonly YxaO.Manifold<XxAm.OffsetCurve> arcIndex;
         private readonly double halfLineWidth;
-        private readonly List<XxAm.rxAw> arc;
+        private readonly List<XxAm.OffsetCurve> arc;
 
         private List<List<wxqd.exqx>> intervalLists;
         private List<oP8.sPq<double, double>>[] strips;
-        private List<GxqA.kxqH> joints;
+        private List<GxqA.SegmentJoint> joints;
         private List<GxQs.jxAz>[] pieces;
 
-        internal ArcFiller(List<List<XxAm.rxAw>> arcs, int arcIndex_, double halfLineWidth)
+        internal ArcFiller(List<List<XxAm.OffsetCurve>> arcs, int arcIndex_, double halfLineWidth)
         {
             arc = arcs[arcIndex_];
-            this.arcIndex = new YxaO.Mxat<XxAm.rxAw>(arcs, 0.5);
+            this.arcIndex = new YxaO.Manifold<XxAm.OffsetCurve>(arcs, 0.5);
             intersections = new List<Cx7w.xx7n>();
             // The stored half width takes its sign from arc[0].umU1, and that sign picks the side
             // every offset is taken on. Code that needs a distance uses Math.Abs of it instead.
@@ -37,7 +37,7 @@ namespace Lx7f
             if (!arc.Any()) return;
             // Starting from the last curve makes the first Link join the last curve to the first,
             // so the links close into a ring.
-            XxAm.rxAw previousCurve = arc.Last();
+            XxAm.OffsetCurve previousCurve = arc.Last();
             foreach (var item in arc)
             {
                 item.XCxR(0d);
@@ -68,7 +68,7 @@ namespace Lx7f
             // those joints afterwards.
             for (int j = 0; j < arc.Count; j++)
             {
-                XxAm.rxAw current = arc[j];
+                XxAm.OffsetCurve current = arc[j];
                 for (int k = 0; k < j; k++)
                 {
                     intersections.AddRange(CreateIntersection(current, arc[k]));
@@ -85,7 +85,7 @@ namespace Lx7f
                 {
                     byIndex[extensionCurve.wWTS] = extensionCurve;
                 }
-                foreach (oP8.sPq<int, int> pair in YxaO.Mxat<LxAn.xxAf>.pWgg(byIndex))
+                foreach (oP8.sPq<int, int> pair in YxaO.Manifold<LxAn.xxAf>.pWgg(byIndex))
                 {
                     LxAn.xxAf lower = byIndex[pair.First];
                     LxAn.xxAf upper = byIndex[pair.OTRD()];
@@ -113,13 +113,13 @@ namespace Lx7f
             // inner ones with no crossing.
             foreach (var curve in arc)
             {
-                var incoming = joints.Where(joint => (object)joint.NWw9 == curve).ToList();
-                if (!incoming.Any() || incoming.First().sWwF == Quaratia.Platform.Drawing.Elbow.Straight)
+                var incoming = joints.Where(joint => (object)joint.Next == curve).ToList();
+                if (!incoming.Any() || incoming.First().Kind == Quaratia.Platform.Drawing.Elbow.Straight)
                 {
                     intersections.Add(new Cx7w.xx7n()
                     {
                         qWws = curve,
-                        JWwm = (XxAm.rxAw)curve.LWTd(),
+                        JWwm = (XxAm.OffsetCurve)curve.LWTd(),
                         oWwW = curve.FmSL(0d, halfLineWidth),
                         EWwB = 0d,
                         NWwJ = 1d,
@@ -182,11 +182,11 @@ namespace Lx7f
             intervalLists = GetInterval();
         }
 
-        private List<GxqA.kxqH> MakeCriticalPoints()
+        private List<GxqA.SegmentJoint> MakeCriticalPoints()
         {
-            var criticalPointList = new List<XxAm.rxAw>();
-            XxAm.rxAw firstCurve = arc.First();
-            XxAm.rxAw previous = null;
+            var criticalPointList = new List<XxAm.OffsetCurve>();
+            XxAm.OffsetCurve firstCurve = arc.First();
+            XxAm.OffsetCurve previous = null;
             // This walks the ring once from the first curve. A curve is left out only when its
             // strip is one range that starts below 0 and ends above 1. AddStrip writes such a
             // range, -0.1 to 1.1, for a curve whose SmUD is past its UmU7.
@@ -206,17 +206,17 @@ namespace Lx7f
                 {
                     criticalPointList.Add(previous);
                 }
-                previous = (XxAm.rxAw)previous.nWTF();
+                previous = (XxAm.OffsetCurve)previous.nWTF();
             }
 
-            var result = new List<GxqA.kxqH>();
+            var result = new List<GxqA.SegmentJoint>();
             // current starts at the last critical curve, so the last and first critical curves
             // also form a joint. A joint is made only when both curves have LmUt set.
-            XxAm.rxAw current = criticalPointList.Last();
-            foreach (XxAm.rxAw j in criticalPointList)
+            XxAm.OffsetCurve current = criticalPointList.Last();
+            foreach (XxAm.OffsetCurve j in criticalPointList)
             {
                 if (current.LmUt && j.LmUt)
-                    result.Add(new GxqA.kxqH(current, j));
+                    result.Add(new GxqA.SegmentJoint(current, j));
                 current = j;
             }
             return result;
@@ -240,7 +240,7 @@ namespace Lx7f
             return false;
         }
 
-        private void AddStrip(XxAm.rxAw s, List<Cx7w.xx7n> intersections)
+        private void AddStrip(XxAm.OffsetCurve s, List<Cx7w.xx7n> intersections)
         {
             if (s.SmUD > s.UmU7)
             {
@@ -325,17 +325,17 @@ namespace Lx7f
 
         private void CreateExtension(int index)
         {
-            foreach (GxqA.kxqH joint in joints)
+            foreach (GxqA.SegmentJoint joint in joints)
             {
                 // Only Outer joints are extended. px is the offset at the start of the later curve
                 // and py the offset at the end of the earlier one.
-                if (joint.sWwF != Quaratia.Platform.Drawing.Elbow.Outer) continue;
-                XxAm.rxAw x = joint.NWw9;
-                Vxq4.vxqL px = x.FmSL(x.SmUD, halfLineWidth);
-                Vxq4.vxqL p = x.xCxM(x.SmUD);
-                XxAm.rxAw xBeforeT = joint.AWwH;
-                Vxq4.vxqL py = xBeforeT.FmSL(xBeforeT.UmU7, halfLineWidth);
-                Vxq4.vxqL pb = xBeforeT.xCxM(xBeforeT.UmU7);
+                if (joint.Kind != Quaratia.Platform.Drawing.Elbow.Outer) continue;
+                XxAm.OffsetCurve x = joint.Next;
+                global::Geometry.Vector2D px = x.FmSL(x.SmUD, halfLineWidth);
+                global::Geometry.Vector2D p = x.xCxM(x.SmUD);
+                XxAm.OffsetCurve xBeforeT = joint.Previous;
+                global::Geometry.Vector2D py = xBeforeT.FmSL(xBeforeT.UmU7, halfLineWidth);
+                global::Geometry.Vector2D pb = xBeforeT.xCxM(xBeforeT.UmU7);
                 var firstlegZ = new NxqP.txql(px, px - p);
                 var firstlegA = new NxqP.txql(py, py + pb);
                 List<Bxqr.AxqI[]> bot1 = firstlegZ.zChR(firstlegA, false, true, false);
@@ -348,7 +348,7 @@ namespace Lx7f
                     if (crossing[0].BW00 > 0d && crossing[1].BW00 > 0d)
                     {
                         extended = true;
-                        Vxq4.vxqL corner = crossing[1].cW0v;
+                        global::Geometry.Vector2D corner = crossing[1].cW0v;
                         // index is a local copy. Counting up from maxIndex gives each new
                         // extension curve a wWTS past every arc curve.
                         index += 1;
@@ -405,7 +405,7 @@ namespace Lx7f
                 }
                 if (!extended)
                 {
-                    joint.sWwF = Quaratia.Platform.Drawing.Elbow.Straight;
+                    joint.Kind = Quaratia.Platform.Drawing.Elbow.Straight;
                 }
             }
         }
@@ -426,7 +426,7 @@ namespace Lx7f
                 if ((object)interval.lWwG == interval.xWwo.lWwG) continue;
                 wxqd.exqx next = interval.rWw7;
                 while (next.kWwC) next = next.rWw7;
-                var points = new List<Vxq4.vxqL>
+                var points = new List<global::Geometry.Vector2D>
                 {
                     interval.xWwo.lWwG.kWTe,
                     interval.lWwG.kWTe,
@@ -436,12 +436,12 @@ namespace Lx7f
                 corners.Add(Oxq5.Axqg.UWTX(points));
             }
 
-            YxaO.Mxat<Oxq5.Axqg> cornerIndex = null;
+            YxaO.Manifold<Oxq5.Axqg> cornerIndex = null;
             if (corners.Any())
             {
                 qxug.jxuU.fWqH<Oxq5.Axqg>(ref corners);
                 qxug.jxuU.BWqV<Oxq5.Axqg>(corners);
-                cornerIndex = new YxaO.Mxat<Oxq5.Axqg>(corners, 0.5);
+                cornerIndex = new YxaO.Manifold<Oxq5.Axqg>(corners, 0.5);
             }
 
             double squaredWidth = halfLineWidth * halfLineWidth;
@@ -451,7 +451,7 @@ namespace Lx7f
                 // kWwC intervals are sampled with zero offset. Other intervals are sampled at the
                 // stroke offset.
                 double offset = interval.kWwC ? 0d : halfLineWidth;
-                Vxq4.vxqL point = interval.lWwG.FmSL(middle, offset);
+                global::Geometry.Vector2D point = interval.lWwG.FmSL(middle, offset);
                 if (inside ^ arcIndex.oWgl(point))
                 {
                     interval.dWwb = Quaratia.Platform.Drawing.CurveIntervalStatus.OutsideLoop;
@@ -459,7 +459,7 @@ namespace Lx7f
                 else
                 {
                     double distance;
-                    foreach (XxAm.rxAw curve in arc)
+                    foreach (XxAm.OffsetCurve curve in arc)
                     {
                         bool near = false;
                         if ((object)curve == interval.lWwG)
@@ -550,7 +550,7 @@ namespace Lx7f
         {
             var nodes = new Dictionary<LxAn.xxAf, List<Cx7w.xx7n>>();
             var curveExtensions = new Dictionary<LxAn.xxAf, ixqs.dx7z[]>();
-            foreach (XxAm.rxAw curve in arc)
+            foreach (XxAm.OffsetCurve curve in arc)
             {
                 nodes[curve] = new List<Cx7w.xx7n>();
                 curveExtensions[curve] = new ixqs.dx7z[2];
@@ -575,7 +575,7 @@ namespace Lx7f
                 nodes[node.qWws].Add(node);
             }
 
-            foreach (XxAm.rxAw curve in arc)
+            foreach (XxAm.OffsetCurve curve in arc)
             {
                 ixqs.dx7z before = curveExtensions[curve][0];
                 if (before != null) AddExtensionIntervals(before, nodes);
@@ -717,13 +717,13 @@ namespace Lx7f
         private void MakePieces(int maxIndex)
         {
             pieces = new List<GxQs.jxAz>[maxIndex + 1];
-            foreach (XxAm.rxAw curve in arc)
+            foreach (XxAm.OffsetCurve curve in arc)
             {
                 pieces[curve.wWTS] = SplitIntoPieces(curve).ToList();
             }
         }
 
-        private IEnumerable<GxQs.jxAz> SplitIntoPieces(XxAm.rxAw curve)
+        private IEnumerable<GxQs.jxAz> SplitIntoPieces(XxAm.OffsetCurve curve)
         {
             List<oP8.sPq<double, double>> strip = strips[curve.wWTS];
             double[] splits = curve.hmn0();
@@ -768,10 +768,10 @@ namespace Lx7f
             return oP8.sPq<double, double>.New(interval.First, covered.First);
         }
 
-        internal List<Cx7w.xx7n> CreateIntersection(XxAm.rxAw thisCurve, XxAm.rxAw other)
+        internal List<Cx7w.xx7n> CreateIntersection(XxAm.OffsetCurve thisCurve, XxAm.OffsetCurve other)
         {
-            GxqA.kxqH thisJoint = joints.FirstOrDefault(_ => (object)_.AWwH == thisCurve && (object)_.NWw9 == other);
-            GxqA.kxqH otherJoint = joints.FirstOrDefault(_ => (object)_.AWwH == other && (object)_.NWw9 == thisCurve);
+            GxqA.SegmentJoint thisJoint = joints.FirstOrDefault(_ => (object)_.Previous == thisCurve && (object)_.Next == other);
+            GxqA.SegmentJoint otherJoint = joints.FirstOrDefault(_ => (object)_.Previous == other && (object)_.Next == thisCurve);
             var result = new List<Cx7w.xx7n>();
             // Pieces whose boxes are further apart than a full width plus 0.5 cannot meet.
             // Example: a half width of 3 gives a margin of 6.5.
@@ -787,12 +787,12 @@ namespace Lx7f
             // At a Straight joint the offsets of the touching pieces meet at the join itself, so
             // that pair of pieces is skipped. If both joints are Straight, the second assignment
             // wins.
-            if (thisJoint != null && thisJoint.sWwF == Quaratia.Platform.Drawing.Elbow.Straight)
+            if (thisJoint != null && thisJoint.Kind == Quaratia.Platform.Drawing.Elbow.Straight)
             {
                 skipIndex1 = list1.Count - 1;
                 skipIndex2 = 0;
             }
-            if (otherJoint != null && otherJoint.sWwF == Quaratia.Platform.Drawing.Elbow.Straight)
+            if (otherJoint != null && otherJoint.Kind == Quaratia.Platform.Drawing.Elbow.Straight)
             {
                 skipIndex1 = 0;
                 skipIndex2 = list2.Count - 1;
@@ -813,9 +813,9 @@ namespace Lx7f
                     solver.FmSr = new oP8.sPq<double, double>(curve2.AmY0, curve2.EmYv);
                     solver.imSU = halfLineWidth;
                     solver.SmSY = halfLineWidth;
-                    foreach (Vxq4.vxqL t in solver.OmSd(0.0001, curve1.XmU2(curve2)))
+                    foreach (global::Geometry.Vector2D t in solver.OmSd(0.0001, curve1.XmU2(curve2)))
                     {
-                        Vxq4.vxqL endPoint = thisCurve.FmSL(t.X, halfLineWidth);
+                        global::Geometry.Vector2D endPoint = thisCurve.FmSL(t.X, halfLineWidth);
                         // A solution is kept only if its point lies inside arcIndex and both
                         // parameters lie within their curve's SmUD to UmU7 range.
                         if (!arcIndex.oWgl(endPoint)) continue;
@@ -841,8 +841,8 @@ namespace Lx7f
             {
                 // An Inner joint with no crossing is set to Straight. FillGap then adds a plain
                 // Straight node for it.
-                if (thisJoint != null && thisJoint.sWwF == Quaratia.Platform.Drawing.Elbow.Inner) thisJoint.sWwF = Quaratia.Platform.Drawing.Elbow.Straight;
-                if (otherJoint != null && otherJoint.sWwF == Quaratia.Platform.Drawing.Elbow.Inner) otherJoint.sWwF = Quaratia.Platform.Drawing.Elbow.Straight;
+                if (thisJoint != null && thisJoint.Kind == Quaratia.Platform.Drawing.Elbow.Inner) thisJoint.Kind = Quaratia.Platform.Drawing.Elbow.Straight;
+                if (otherJoint != null && otherJoint.Kind == Quaratia.Platform.Drawing.Elbow.Inner) otherJoint.Kind = Quaratia.Platform.Drawing.Elbow.Straight;
             }
             else if (result.Count > 1)
             {
@@ -869,7 +869,7 @@ namespace Lx7f
             return result;
         }
 
-        internal List<Cx7w.xx7n> intersectsWithExtensions(XxAm.rxAw item)
+        internal List<Cx7w.xx7n> intersectsWithExtensions(XxAm.OffsetCurve item)
         {
             var result = new List<Cx7w.xx7n>();
             var piece = pieces[item.wWTS];
@@ -894,7 +894,7 @@ namespace Lx7f
                     objectX.FmSr = new oP8.sPq<double, double>(0, 1.0);
                     objectX.imSU = halfLineWidth;
                     objectX.SmSY = 0.0;
-                    foreach (Vxq4.vxqL ipoint in objectX.OmSd(0.0001, pieceT.lmUf(curveG)))
+                    foreach (global::Geometry.Vector2D ipoint in objectX.OmSd(0.0001, pieceT.lmUf(curveG)))
                     {
                         var tempVar99 = new Cx7w.xx7n();
                         tempVar99.qWws = item;
@@ -918,7 +918,7 @@ namespace Lx7f
             var topmosts = new List<wxqd.exqx>();
             foreach (wxqd.exqx interval in arcIntervals)
             {
-                var curve = interval.lWwG as XxAm.rxAw;
+                var curve = interval.lWwG as XxAm.OffsetCurve;
                 if (curve != null)
                 {
                     // Intervals lying wholly before SmUD or after UmU7, bounded by a node with
@@ -1059,7 +1059,7 @@ namespace Lx7f
                         }
                         runs.Add(run);
                         var first = list.First();
-                        var lastPoint = Vxq4.vxqL.lWM1;
+                        var lastPoint = global::Geometry.Vector2D.NaN;
                         if (first.kWwC && first.aWwk())
                         {
                             li.Add(new NxqP.txql(first.xWwo.lWwG.VWT5, first.UWwl.oWwW));
@@ -1073,7 +1073,7 @@ namespace Lx7f
                                 wxqd.exqx al = null;
                                 foreach (var interval in bi)
                                 {
-                                    if (!lastPoint.dWMx() && (object)al != interval.xWwo)
+                                    if (!lastPoint.HasNaN() && (object)al != interval.xWwo)
                                     {
                                         li.Add(new NxqP.txql(lastPoint, interval.UWwl.oWwW));
                                     }
@@ -1089,7 +1089,7 @@ namespace Lx7f
                                     var interval = bi[j];
                                     var start_ = interval.UWwl != null ? interval.UWwl.oWwW : interval.lWwG.kWTe;
                                     var end_ = interval.vWwZ != null ? interval.vWwZ.oWwW : interval.lWwG.VWT5;
-                                    if (!lastPoint.dWMx())
+                                    if (!lastPoint.HasNaN())
                                     {
                                         li.Add(new NxqP.txql(lastPoint, end_));
                                     }
@@ -1125,18 +1125,18 @@ namespace Lx7f
             if (insideStrips.Any())
             {
                 var key = new List<Oxq5.Axqg>();
-                Vxq4.vxqL previousEnd = Vxq4.vxqL.lWM1;
-                Vxq4.vxqL firstPoint = Vxq4.vxqL.lWM1;
+                global::Geometry.Vector2D previousEnd = global::Geometry.Vector2D.NaN;
+                global::Geometry.Vector2D firstPoint = global::Geometry.Vector2D.NaN;
                 foreach (var item in insideStrips)
                 {
                     var stripBegin = item.lWwG.XCxR(item.EWwE);
                     var stripEnd = item.lWwG.XCxR(item.VWwI);
-                    Vxq4.vxqL startNode = item.UWwl == null ? Vxq4.vxqL.lWM1 : item.UWwl.oWwW;
-                    Vxq4.vxqL endNode = item.vWwZ == null ? Vxq4.vxqL.lWM1 : item.vWwZ.oWwW;
+                    global::Geometry.Vector2D startNode = item.UWwl == null ? global::Geometry.Vector2D.NaN : item.UWwl.oWwW;
+                    global::Geometry.Vector2D endNode = item.vWwZ == null ? global::Geometry.Vector2D.NaN : item.vWwZ.oWwW;
                     // A node point is used only when it lies inside arcIndex. Otherwise the strip
                     // starts at the curve's own point.
-                    Vxq4.vxqL begin = !startNode.dWMx() && arcIndex.oWgl(startNode) ? startNode : stripBegin;
-                    if (previousEnd.dWMx())
+                    global::Geometry.Vector2D begin = !startNode.HasNaN() && arcIndex.oWgl(startNode) ? startNode : stripBegin;
+                    if (previousEnd.HasNaN())
                     {
                         firstPoint = begin;
                     }
@@ -1151,13 +1151,13 @@ namespace Lx7f
                     LxAn.xxAf centerCurve = item.RWw1(0d);
                     key.AddRange(centerCurve.Kmnd(0.1));
                     previousEnd = stripEnd;
-                    if (!endNode.dWMx() && endNode != stripEnd && arcIndex.oWgl(endNode))
+                    if (!endNode.HasNaN() && endNode != stripEnd && arcIndex.oWgl(endNode))
                     {
                         key.Add(new NxqP.txql(stripEnd, endNode));
                         previousEnd = endNode;
                     }
                 }
-                if (!firstPoint.dWMx() && previousEnd != firstPoint)
+                if (!firstPoint.HasNaN() && previousEnd != firstPoint)
                 {
                     key.Add(new NxqP.txql(previousEnd, firstPoint));
                 }
@@ -1175,13 +1175,13 @@ namespace Lx7f
                 if (vs.Any(_ => _.dWwb == Quaratia.Platform.Drawing.CurveIntervalStatus.Materialize && !_.kWwC))
                 {
                     var outline = new List<Oxq5.Axqg>();
-                    Vxq4.vxqL previous = Vxq4.vxqL.lWM1;
+                    global::Geometry.Vector2D previous = global::Geometry.Vector2D.NaN;
                     foreach (var interval in intervalList)
                     {
                         if (interval.dWwb == Quaratia.Platform.Drawing.CurveIntervalStatus.Materialize)
                         {
-                            Vxq4.vxqL start;
-                            Vxq4.vxqL end;
+                            global::Geometry.Vector2D start;
+                            global::Geometry.Vector2D end;
                             Cx7w.xx7n d = interval.UWwl;
                             {
                                 if (d == null)
@@ -1208,7 +1208,7 @@ namespace Lx7f
                             }
                             // Consecutive Materialize intervals are joined by a straight segment,
                             // and the last end is joined back to the first start.
-                            if (!previous.dWMx()) outline.Add(new NxqP.txql(previous, start));
+                            if (!previous.HasNaN()) outline.Add(new NxqP.txql(previous, start));
                             if (interval.kWwC)
                             {
                                 outline.Add(new NxqP.txql(start, end));

@@ -14,8 +14,8 @@ namespace LxAn
 {
 	public partial class xxAf : lxqe.mxqK
 	{
-		public Vxq4.vxqL Imnn;
-		public Vxq4.vxqL GmnU;
+		public global::Geometry.Vector2D Imnn;
+		public global::Geometry.Vector2D GmnU;
 		public jUf.nUO ymnY;
 		public jUf.nUO emn6;
 		protected jUf.nUO rmnr;
@@ -36,20 +36,20 @@ namespace LxAn
 		/// Twelve points on the unit square: each side's midpoint, plus points at 0.22 and 0.78
 		/// along the sides next to each corner.
 		/// </summary>
-		public static readonly List<Vxq4.vxqL> ImUh = new List<Vxq4.vxqL>
+		public static readonly List<global::Geometry.Vector2D> ImUh = new List<global::Geometry.Vector2D>
 		{
-			new Vxq4.vxqL(0.5, 0.0),
-			new Vxq4.vxqL(0.78, 0.0),
-			new Vxq4.vxqL(1.0, 0.21999999999999997),
-			new Vxq4.vxqL(1.0, 0.5),
-			new Vxq4.vxqL(1.0, 0.78),
-			new Vxq4.vxqL(0.78, 1.0),
-			new Vxq4.vxqL(0.5, 1.0),
-			new Vxq4.vxqL(0.21999999999999997, 1.0),
-			new Vxq4.vxqL(0.0, 0.78),
-			new Vxq4.vxqL(0.0, 0.5),
-			new Vxq4.vxqL(0.0, 0.21999999999999997),
-			new Vxq4.vxqL(0.21999999999999997, 0.0)
+			new global::Geometry.Vector2D(0.5, 0.0),
+			new global::Geometry.Vector2D(0.78, 0.0),
+			new global::Geometry.Vector2D(1.0, 0.21999999999999997),
+			new global::Geometry.Vector2D(1.0, 0.5),
+			new global::Geometry.Vector2D(1.0, 0.78),
+			new global::Geometry.Vector2D(0.78, 1.0),
+			new global::Geometry.Vector2D(0.5, 1.0),
+			new global::Geometry.Vector2D(0.21999999999999997, 1.0),
+			new global::Geometry.Vector2D(0.0, 0.78),
+			new global::Geometry.Vector2D(0.0, 0.5),
+			new global::Geometry.Vector2D(0.0, 0.21999999999999997),
+			new global::Geometry.Vector2D(0.21999999999999997, 0.0)
 		};
 
 		public Sgx.Hgs tmne()
@@ -107,21 +107,21 @@ namespace LxAn
 		/// those cases it falls back to the finite difference in wCx2, so callers still get a
 		/// usable direction at a collapsed handle.
 		/// </summary>
-		internal override Vxq4.vxqL xCxM(double t)
+		internal override global::Geometry.Vector2D xCxM(double t)
 		{
 			if (kWTn)
 			{
 				return VWT5 - kWTe;
 			}
 			EnsurePolynomials();
-			Vxq4.vxqL derivative = new Vxq4.vxqL(rmnr.YTJ7(t), dmnp.YTJ7(t));
-			if (derivative == Vxq4.vxqL.LWMP)
+			global::Geometry.Vector2D derivative = new global::Geometry.Vector2D(rmnr.YTJ7(t), dmnp.YTJ7(t));
+			if (derivative == global::Geometry.Vector2D.Zero)
 			{
 				return wCx2(t);
 			}
-			double length = derivative.IWMh();
-			Vxq4.vxqL chord = VWT5 - kWTe;
-			if (length / chord.IWMh() < 0.01)
+			double length = derivative.Length();
+			global::Geometry.Vector2D chord = VWT5 - kWTe;
+			if (length / chord.Length() < 0.01)
 			{
 				return wCx2(t);
 			}
@@ -132,14 +132,14 @@ namespace LxAn
 		/// When WWMq holds for the first derivative, the second derivative stands in for it. It is
 		/// negated past the midpoint so that near t = 1 it points back along the curve's approach.
 		/// </summary>
-		internal Vxq4.vxqL zmSA(double t)
+		internal global::Geometry.Vector2D zmSA(double t)
 		{
-			Vxq4.vxqL tangent = new Vxq4.vxqL(rmnr.YTJ7(t), dmnp.YTJ7(t));
-			if (!tangent.WWMq())
+			global::Geometry.Vector2D tangent = new global::Geometry.Vector2D(rmnr.YTJ7(t), dmnp.YTJ7(t));
+			if (!tangent.IsZero())
 			{
 				return tangent;
 			}
-			Vxq4.vxqL secondDerivative = new Vxq4.vxqL(HmnX.YTJ7(t), GmnA.YTJ7(t));
+			global::Geometry.Vector2D secondDerivative = new global::Geometry.Vector2D(HmnX.YTJ7(t), GmnA.YTJ7(t));
 			// At t = 1 the second derivative of a collapsed handle points back toward the curve's
 			// interior, so it is negated there.
 			if (t > 0.5)
@@ -149,9 +149,9 @@ namespace LxAn
 			return secondDerivative;
 		}
 
-		internal Vxq4.vxqL NmSj(double t, double offset, jUf.nUO polynomial)
+		internal global::Geometry.Vector2D NmSj(double t, double offset, jUf.nUO polynomial)
 		{
-			Vxq4.vxqL tangent = zmSA(t);
+			global::Geometry.Vector2D tangent = zmSA(t);
 			// A zero offset leaves the tangent unscaled, which skips the radius evaluation in
 			// Hmny.
 			if (!YUv.eU2.lTBJ(offset, 1E-05))
@@ -161,7 +161,7 @@ namespace LxAn
 			return tangent;
 		}
 
-		internal override Vxq4.vxqL wCx2(double t)
+		internal override global::Geometry.Vector2D wCx2(double t)
 		{
 			if (kWTn)
 			{
@@ -177,13 +177,13 @@ namespace LxAn
 			return XCxR(t + 0.1) - XCxR(t);
 		}
 
-		internal override Vxq4.vxqL XCxR(double t)
+		internal override global::Geometry.Vector2D XCxR(double t)
 		{
 			EnsurePolynomials();
-			return new Vxq4.vxqL(ymnY.YTJ7(t), emn6.YTJ7(t));
+			return new global::Geometry.Vector2D(ymnY.YTJ7(t), emn6.YTJ7(t));
 		}
 
-		internal Vxq4.vxqL FmSL(double t, double offset)
+		internal global::Geometry.Vector2D FmSL(double t, double offset)
 		{
 			EnsurePolynomials();
 			double x = ymnY.YTJ7(t);
@@ -192,13 +192,13 @@ namespace LxAn
 			// sign of offset changes the side.
 			if (!YUv.eU2.lTBJ(offset, 1E-05))
 			{
-				Vxq4.vxqL tangent = xCxM(t);
-				Vxq4.vxqL scaled = tangent * (offset / tangent.SWMM());
-				Vxq4.vxqL normal = scaled.PWMw(true);
+				global::Geometry.Vector2D tangent = xCxM(t);
+				global::Geometry.Vector2D scaled = tangent * (offset / tangent.Length());
+				global::Geometry.Vector2D normal = scaled.Perpendicular(true);
 				x += normal.X;
 				y += normal.Y;
 			}
-			return new Vxq4.vxqL(x, y);
+			return new global::Geometry.Vector2D(x, y);
 		}
 
 		/// <summary>
@@ -251,17 +251,17 @@ namespace LxAn
 			return result;
 		}
 
-		public xxAf(Vxq4.vxqL P0, Vxq4.vxqL P1, Vxq4.vxqL P2, Vxq4.vxqL P3, int parentIndex)
+		public xxAf(global::Geometry.Vector2D P0, global::Geometry.Vector2D P1, global::Geometry.Vector2D P2, global::Geometry.Vector2D P3, int parentIndex)
 		{
 			kWTe = P0;
 			// A handle for which vWMO holds is replaced by its adjacent endpoint. The curve stays
 			// cubic, and the derivative at that end becomes zero.
-			GmnU = (P1.vWMO() ? P0 : P1);
-			Imnn = (P2.vWMO() ? P3 : P2);
+			GmnU = (P1.IsNaN() ? P0 : P1);
+			Imnn = (P2.IsNaN() ? P3 : P2);
 			VWT5 = P3;
 			// kWTn is set only when both handles match vWMO. Many members then treat the segment
 			// as the straight chord.
-			kWTn = (P1.vWMO() && P2.vWMO());
+			kWTn = (P1.IsNaN() && P2.IsNaN());
 			wWTS = parentIndex;
 			ymnY = (emn6 = null);
 			intervals = null;
@@ -292,9 +292,9 @@ namespace LxAn
 			return copy;
 		}
 
-		public static xxAf zmnh(Vxq4.vxqL start, Vxq4.vxqL control, Vxq4.vxqL end)
+		public static xxAf zmnh(global::Geometry.Vector2D start, global::Geometry.Vector2D control, global::Geometry.Vector2D end)
 		{
-			mmnM(start, control, end, out Vxq4.vxqL control1, out Vxq4.vxqL control2);
+			mmnM(start, control, end, out global::Geometry.Vector2D control1, out global::Geometry.Vector2D control2);
 			return new xxAf(start, control1, control2, end, 0);
 		}
 
@@ -303,7 +303,7 @@ namespace LxAn
 		/// its endpoint toward the quadratic control. For start 0, control 3 and end 6, the handles
 		/// are 2 and 4.
 		/// </summary>
-		public static void mmnM(Vxq4.vxqL start, Vxq4.vxqL control, Vxq4.vxqL end, out Vxq4.vxqL control1, out Vxq4.vxqL control2)
+		public static void mmnM(global::Geometry.Vector2D start, global::Geometry.Vector2D control, global::Geometry.Vector2D end, out global::Geometry.Vector2D control1, out global::Geometry.Vector2D control2)
 		{
 			control1 = start * 0.3333333333333333 + control * 0.6666666666666667;
 			control2 = control * 0.6666666666666667 + end * 0.3333333333333333;
@@ -332,28 +332,28 @@ namespace LxAn
 			};
 		}
 
-		public override lxqe.mxqK NCxD(Func<Vxq4.vxqL, Vxq4.vxqL> transform)
+		public override lxqe.mxqK NCxD(Func<global::Geometry.Vector2D, global::Geometry.Vector2D> transform)
 		{
 			// Handles for which vWMO holds are passed through as lWM1 rather than transformed. The
 			// constructor then checks them again.
-			return new xxAf(transform(kWTe), GmnU.vWMO() ? Vxq4.vxqL.lWM1 : transform(GmnU), Imnn.vWMO() ? Vxq4.vxqL.lWM1 : transform(Imnn), transform(VWT5), wWTS);
+			return new xxAf(transform(kWTe), GmnU.IsNaN() ? global::Geometry.Vector2D.NaN : transform(GmnU), Imnn.IsNaN() ? global::Geometry.Vector2D.NaN : transform(Imnn), transform(VWT5), wWTS);
 		}
 
 		/// <summary>
 		/// The end handle moves by the same delta as the endpoint, which keeps the tangent
 		/// direction at that end.
 		/// </summary>
-		internal override void PCx6(Vxq4.vxqL P)
+		internal override void PCx6(global::Geometry.Vector2D P)
 		{
-			Vxq4.vxqL delta = P - VWT5;
+			global::Geometry.Vector2D delta = P - VWT5;
 			Imnn += delta;
 			VWT5 = P;
 			base.PCx6(P);
 		}
 
-		internal override void LCx4(Vxq4.vxqL P)
+		internal override void LCx4(global::Geometry.Vector2D P)
 		{
-			Vxq4.vxqL delta = P - kWTe;
+			global::Geometry.Vector2D delta = P - kWTe;
 			GmnU += delta;
 			kWTe = P;
 			base.LCx4(P);
@@ -438,7 +438,7 @@ namespace LxAn
 		/// it projects onto the scaled chord. A projection outside [t0, t1] is returned as is;
 		/// otherwise the chord fraction is refined to a curve parameter with smnq.
 		/// </summary>
-		public Bxqr.AxqI Qmnv(Vxq4.vxqL point, double xScale, double yScale, out double distanceSquared, double granularity = 0.1, double t0 = 0.0, double t1 = 1.0)
+		public Bxqr.AxqI Qmnv(global::Geometry.Vector2D point, double xScale, double yScale, out double distanceSquared, double granularity = 0.1, double t0 = 0.0, double t1 = 1.0)
 		{
 			if (!kWTn)
 			{
@@ -446,24 +446,24 @@ namespace LxAn
 				distanceSquared = Xmns(point, xScale, yScale, granularity, t0, t1, out bestParameter);
 				return new Bxqr.AxqI(this, bestParameter, XCxR(bestParameter));
 			}
-			Vxq4.vxqL scaledPoint = new Vxq4.vxqL(xScale * point.X, yScale * point.Y);
-			Vxq4.vxqL scaledStart = new Vxq4.vxqL(xScale * kWTe.X, yScale * kWTe.Y);
-			Vxq4.vxqL scaledEnd = new Vxq4.vxqL(xScale * VWT5.X, yScale * VWT5.Y);
-			hxAP.yxAl segment = new hxAP.yxAl(scaledStart, scaledEnd);
+			global::Geometry.Vector2D scaledPoint = new global::Geometry.Vector2D(xScale * point.X, yScale * point.Y);
+			global::Geometry.Vector2D scaledStart = new global::Geometry.Vector2D(xScale * kWTe.X, yScale * kWTe.Y);
+			global::Geometry.Vector2D scaledEnd = new global::Geometry.Vector2D(xScale * VWT5.X, yScale * VWT5.Y);
+			hxAP.LineSegment segment = new hxAP.LineSegment(scaledStart, scaledEnd);
 			segment.Point = scaledPoint;
-			double distance = segment.km2g();
+			double distance = segment.DistanceToSegment;
 			distanceSquared = distance * distance;
-			double parameter = segment.Om2J();
-			Vxq4.vxqL projected = segment.Om2B();
-			Vxq4.vxqL closest = new Vxq4.vxqL(projected.X / xScale, projected.Y / yScale);
+			double parameter = segment.GetProjectionParameter();
+			global::Geometry.Vector2D projected = segment.GetProjectedPoint();
+			global::Geometry.Vector2D closest = new global::Geometry.Vector2D(projected.X / xScale, projected.Y / yScale);
 			if (parameter < t0 || parameter > t1)
 			{
 				return new Bxqr.AxqI(this, parameter, closest);
 			}
-			Vxq4.vxqL offset = projected - scaledStart;
-			double along = offset.IWMh();
+			global::Geometry.Vector2D offset = projected - scaledStart;
+			double along = offset.Length();
 			offset = scaledEnd - scaledStart;
-			double estimate = along / offset.IWMh();
+			double estimate = along / offset.Length();
 			double refined = smnq(closest, estimate, 0.01);
 			return new Bxqr.AxqI(this, refined, closest);
 		}
@@ -473,7 +473,7 @@ namespace LxAn
 		/// points of the distance polynomial and t1. The finder's granularity is divided by the
 		/// larger scale, so it stays fixed in scaled units.
 		/// </summary>
-		public double Xmns(Vxq4.vxqL point, double xScale, double yScale, double granularity, double t0, double t1, out double parameter)
+		public double Xmns(global::Geometry.Vector2D point, double xScale, double yScale, double granularity, double t0, double t1, out double parameter)
 		{
 			jUf.nUO yOffset = emn6.ITJd(point.Y).zTJH(yScale);
 			jUf.nUO xOffset = ymnY.ITJd(point.X).zTJH(xScale);
@@ -503,12 +503,12 @@ namespace LxAn
 			return best;
 		}
 
-		private IEnumerable<GxQs.jxAz> ProjectIntervals(Vxq4.vxqL point, double xScale, double yScale, double granularity = 0.1)
+		private IEnumerable<GxQs.jxAz> ProjectIntervals(global::Geometry.Vector2D point, double xScale, double yScale, double granularity = 0.1)
 		{
 			return TmnT().Select(x => x.nmUL(point, xScale, yScale, granularity)).ToList();
 		}
 
-		private GxQs.jxAz ClosestInterval(Vxq4.vxqL point, double xScale, double yScale, double granularity = 0.1)
+		private GxQs.jxAz ClosestInterval(global::Geometry.Vector2D point, double xScale, double yScale, double granularity = 0.1)
 		{
 			double closestDistance = 4E+08;
 			GxQs.jxAz closest = null;
@@ -527,7 +527,7 @@ namespace LxAn
 		/// Element 0 is the nearest point to the given point and element 1 is the farthest, both
 		/// measured over [0, 1] with t = 0 as the starting guess.
 		/// </summary>
-		internal Bxqr.AxqI[] WmnB(Vxq4.vxqL point, double granularity = 0.1)
+		internal Bxqr.AxqI[] WmnB(global::Geometry.Vector2D point, double granularity = 0.1)
 		{
 			Bxqr.AxqI[] result = new Bxqr.AxqI[2];
 			jUf.nUO yOffset = emn6.ITJd(point.Y);
@@ -597,7 +597,7 @@ namespace LxAn
 		/// among the per-interval projections with OTRD below tolerance, it picks the one whose
 		/// parameter is closest to the hint.
 		/// </summary>
-		internal double smnq(Vxq4.vxqL point, double hint, double tolerance = 0.5)
+		internal double smnq(global::Geometry.Vector2D point, double hint, double tolerance = 0.5)
 		{
 			if (YUv.eU2.lTBJ(hint, 1E-05) && point == kWTe)
 			{
@@ -636,16 +636,16 @@ namespace LxAn
 		/// other, and then each one alone. Each is refined through smnq and the one nearest the
 		/// point is kept.
 		/// </summary>
-		internal double nmn4(Vxq4.vxqL point, Vxq4.vxqL hint)
+		internal double nmn4(global::Geometry.Vector2D point, global::Geometry.Vector2D hint)
 		{
 			if (kWTn)
 			{
-				Vxq4.vxqL chord = VWT5 - kWTe;
-				Vxq4.vxqL offset = point - kWTe;
-				double projection = chord * offset / chord.GWMt();
+				global::Geometry.Vector2D chord = VWT5 - kWTe;
+				global::Geometry.Vector2D offset = point - kWTe;
+				double projection = chord * offset / chord.LengthSquared();
 				return smnq(point, projection, 0.5);
 			}
-			if (!hint.WWMq())
+			if (!hint.IsZero())
 			{
 				Sgx.Hgs xFinder = new Sgx.Hgs(rmnr);
 				xFinder.XTui();
@@ -670,12 +670,12 @@ namespace LxAn
 					if (YUv.eU2.YTBk(best))
 					{
 						best = smnq(point, parameter, 0.5);
-						bestDistance = (XCxR(best) - point).IWMh();
+						bestDistance = (XCxR(best) - point).Length();
 					}
 					else
 					{
 						double candidate = smnq(point, parameter, 0.5);
-						double distance = (XCxR(candidate) - point).IWMh();
+						double distance = (XCxR(candidate) - point).Length();
 						if (distance < bestDistance)
 						{
 							best = candidate;
@@ -749,8 +749,8 @@ namespace LxAn
 			// needs at least two roots.
 			double first = smnq(point, candidates[0], 0.5);
 			double second = smnq(point, candidates[1], 0.5);
-			Vxq4.vxqL firstPoint = XCxR(first);
-			Vxq4.vxqL secondPoint = XCxR(second);
+			global::Geometry.Vector2D firstPoint = XCxR(first);
+			global::Geometry.Vector2D secondPoint = XCxR(second);
 			if (!exQj.dxQC.Qmrw(firstPoint - point, secondPoint - point))
 			{
 				return second;
@@ -758,7 +758,7 @@ namespace LxAn
 			return first;
 		}
 
-		internal double AmnO(Vxq4.vxqL point)
+		internal double AmnO(global::Geometry.Vector2D point)
 		{
 			return ClosestInterval(point, 1.0, 1.0, 1E-05).AmY0;
 		}
@@ -769,7 +769,7 @@ namespace LxAn
 		/// height skip the degenerate axis. Failing all that, the closest interval's parameter is
 		/// used.
 		/// </summary>
-		internal double YmnR(Vxq4.vxqL point)
+		internal double YmnR(global::Geometry.Vector2D point)
 		{
 			bool zeroWidth = false;
 			bool zeroHeight = false;
@@ -820,7 +820,7 @@ namespace LxAn
 		/// the larger usable delta. For example, start (0, 0) to end (10, 5) solves y − 0.5·x = 0
 		/// and keeps roots whose x offset lies between 0 and 10.
 		/// </summary>
-		public List<double> Emnx(Vxq4.vxqL start, Vxq4.vxqL end)
+		public List<double> Emnx(global::Geometry.Vector2D start, global::Geometry.Vector2D end)
 		{
 			double dx = end.X - start.X;
 			double dy = end.Y - start.Y;
@@ -860,7 +860,7 @@ namespace LxAn
 			return result;
 		}
 
-		public bool kmna(Vxq4.vxqL point, double xScale, double yScale, double threshold)
+		public bool kmna(global::Geometry.Vector2D point, double xScale, double yScale, double threshold)
 		{
 			return TmnT().Any(x => x.amUA(point, xScale, yScale, threshold));
 		}
@@ -883,16 +883,16 @@ namespace LxAn
 			bool endOnOther = false;
 			bool otherStartOnThis = false;
 			bool otherEndOnThis = false;
-			Vxq4.vxqL startTangent = xCxM(0.0);
-			Vxq4.vxqL endTangent = xCxM(1.0);
-			Vxq4.vxqL otherStartTangent = other.xCxM(0.0);
-			Vxq4.vxqL otherEndTangent = other.xCxM(1.0);
-			Vxq4.vxqL chord = VWT5 - kWTe;
+			global::Geometry.Vector2D startTangent = xCxM(0.0);
+			global::Geometry.Vector2D endTangent = xCxM(1.0);
+			global::Geometry.Vector2D otherStartTangent = other.xCxM(0.0);
+			global::Geometry.Vector2D otherEndTangent = other.xCxM(1.0);
+			global::Geometry.Vector2D chord = VWT5 - kWTe;
 			// The endpoint snap tolerance is 1% of the chord, clamped to [0.0001, 0.01]. A chord
 			// of 50 gives 0.01, and a chord of 0.5 gives 0.005.
-			double ownTolerance = Math.Max(Math.Min(chord.IWMh() / 100.0, 0.01), 0.0001);
+			double ownTolerance = Math.Max(Math.Min(chord.Length() / 100.0, 0.01), 0.0001);
 			chord = other.VWT5 - other.kWTe;
-			double otherTolerance = Math.Max(Math.Min(chord.IWMh() / 100.0, 0.01), 0.0001);
+			double otherTolerance = Math.Max(Math.Min(chord.Length() / 100.0, 0.01), 0.0001);
 			Bxqr.AxqI[] overlap = MatchEndpoint(this, otherCurve, otherTolerance, tolerance, toleranceSquared, startTangent, true, true, ref startOnOther, ref otherStartOnThis, ref otherEndOnThis);
 			if (overlap != null)
 			{
@@ -933,8 +933,8 @@ namespace LxAn
 				return new Bxqr.AxqI[0];
 			}
 			lxqe.mxqK.LWTC(overlaps, out Bxqr.AxqI thisFirst, out Bxqr.AxqI thisSecond, out Bxqr.AxqI otherFirst, out Bxqr.AxqI otherSecond, out bool thisForward, out bool otherForward);
-			IEnumerable<lxqe.mxqK> thisPieces = SWT7(new List<Vxq4.vxqL> { thisFirst.cW0v, thisSecond.cW0v }, new List<double> { thisFirst.BW00, thisSecond.BW00 }, 0.5);
-			IEnumerable<lxqe.mxqK> otherPieces = other.SWT7(new List<Vxq4.vxqL> { otherFirst.cW0v, otherSecond.cW0v }, new List<double> { otherFirst.BW00, otherSecond.BW00 }, 0.5);
+			IEnumerable<lxqe.mxqK> thisPieces = SWT7(new List<global::Geometry.Vector2D> { thisFirst.cW0v, thisSecond.cW0v }, new List<double> { thisFirst.BW00, thisSecond.BW00 }, 0.5);
+			IEnumerable<lxqe.mxqK> otherPieces = other.SWT7(new List<global::Geometry.Vector2D> { otherFirst.cW0v, otherSecond.cW0v }, new List<double> { otherFirst.BW00, otherSecond.BW00 }, 0.5);
 			gxqi.Qxqy thisBounds = thisPieces.ToList()[1].VCxa();
 			gxqi.Qxqy otherBounds = otherPieces.ToList()[1].VCxa();
 			if (!exQj.dxQC.Im6z(thisBounds.wChI(), otherBounds.wChI(), tolerance))
@@ -954,9 +954,9 @@ namespace LxAn
 		/// most nearly parallel. The result lies near the other curve's ends, it snaps to them. The
 		/// pair is ordered this-then-other, whichever curve is passed first.
 		/// </summary>
-		private static Bxqr.AxqI[] MatchEndpoint(xxAf curve, xxAf other, double endpointTolerance, double granularity, double distanceThreshold, Vxq4.vxqL tangent, bool atStart, bool curveFirst, ref bool found, ref bool otherStartMatched, ref bool otherEndMatched)
+		private static Bxqr.AxqI[] MatchEndpoint(xxAf curve, xxAf other, double endpointTolerance, double granularity, double distanceThreshold, global::Geometry.Vector2D tangent, bool atStart, bool curveFirst, ref bool found, ref bool otherStartMatched, ref bool otherEndMatched)
 		{
-			Vxq4.vxqL endpoint;
+			global::Geometry.Vector2D endpoint;
 			double endpointParameter;
 			if (atStart)
 			{
@@ -977,7 +977,7 @@ namespace LxAn
 			double bestCross = 2.0;
 			foreach (GxQs.jxAz interval in near)
 			{
-				double cross = Math.Abs(tangent.aWMT(other.xCxM(interval.AmY0)));
+				double cross = Math.Abs(tangent.Cross(other.xCxM(interval.AmY0)));
 				if (cross < bestCross)
 				{
 					bestCross = cross;
@@ -985,7 +985,7 @@ namespace LxAn
 				}
 			}
 			found = true;
-			Vxq4.vxqL otherPoint = best.NmYh;
+			global::Geometry.Vector2D otherPoint = best.NmYh;
 			double otherParameter = best.AmY0;
 			if (curveFirst)
 			{
@@ -1133,8 +1133,8 @@ namespace LxAn
 			{
 				return new NxqP.txql(kWTe, VWT5);
 			}
-			Vxq4.vxqL center = CmnQ(radius);
-			if (center.vWMO())
+			global::Geometry.Vector2D center = CmnQ(radius);
+			if (center.IsNaN())
 			{
 				return new NxqP.txql(kWTe, VWT5);
 			}
@@ -1149,21 +1149,21 @@ namespace LxAn
 		/// opposite the curve's midpoint. For example, chord 6 and r = 5 give a squared distance of
 		/// 16 before dividing by the normal's squared length.
 		/// </summary>
-		protected Vxq4.vxqL CmnQ(double radius)
+		protected global::Geometry.Vector2D CmnQ(double radius)
 		{
-			Vxq4.vxqL midCurve = XCxR(0.5);
-			Vxq4.vxqL midChord = exQj.dxQC.hmr4(kWTe, VWT5, 0.5);
-			Vxq4.vxqL chord = VWT5 - kWTe;
-			Vxq4.vxqL normal = chord.PWMw(true);
+			global::Geometry.Vector2D midCurve = XCxR(0.5);
+			global::Geometry.Vector2D midChord = exQj.dxQC.hmr4(kWTe, VWT5, 0.5);
+			global::Geometry.Vector2D chord = VWT5 - kWTe;
+			global::Geometry.Vector2D normal = chord.Perpendicular(true);
 			double side = (midCurve - midChord) * normal;
-			double heightSquared = radius * radius - chord.GWMt() / 4.0;
-			double normalSquared = normal.GWMt();
+			double heightSquared = radius * radius - chord.LengthSquared() / 4.0;
+			double normalSquared = normal.LengthSquared();
 			double scale = Math.Sqrt(heightSquared / normalSquared);
 			if (side > 0.0)
 			{
-				return new Vxq4.vxqL(midChord.X - scale * normal.X, midChord.Y - scale * normal.Y);
+				return new global::Geometry.Vector2D(midChord.X - scale * normal.X, midChord.Y - scale * normal.Y);
 			}
-			return new Vxq4.vxqL(midChord.X + scale * normal.X, midChord.Y + scale * normal.Y);
+			return new global::Geometry.Vector2D(midChord.X + scale * normal.X, midChord.Y + scale * normal.Y);
 		}
 
 		/// <summary>
@@ -1196,10 +1196,10 @@ namespace LxAn
 			}
 			Kxq3.kxqV arc = (Kxq3.kxqV)approximation;
 			Bxqr.AxqI[] extremes = WmnB(arc.IW07, 0.0001);
-			Vxq4.vxqL offset = extremes[0].cW0v - arc.IW07;
-			double nearest = offset.SWMM();
+			global::Geometry.Vector2D offset = extremes[0].cW0v - arc.IW07;
+			double nearest = offset.Length();
 			offset = extremes[1].cW0v - arc.IW07;
-			double farthest = offset.SWMM();
+			double farthest = offset.Length();
 			double inside = arc.sW0o - nearest;
 			double outside = farthest - arc.sW0o;
 			double error = outside > inside ? outside : inside;
@@ -1235,7 +1235,7 @@ namespace LxAn
 		{
 			return TmnT()
 				.Select(interval => interval.qmYM - interval.NmYh)
-				.Select(segment => segment.SWMM())
+				.Select(segment => segment.Length())
 				.ToList();
 		}
 
@@ -1254,14 +1254,14 @@ namespace LxAn
 			{
 				return new SxqS.SxqM(gxqi.Qxqy.LWyF, 0.0);
 			}
-			Vxq4.vxqL chord = VWT5 - kWTe;
-			Vxq4.vxqL middle = (kWTe + VWT5) * 0.5;
-			double length = chord.SWMM();
+			global::Geometry.Vector2D chord = VWT5 - kWTe;
+			global::Geometry.Vector2D middle = (kWTe + VWT5) * 0.5;
+			double length = chord.Length();
 			double sine = -chord.Y / length;
 			double cosine = chord.X / length;
-			qU0.pUt rotation = Vxq4.vxqL.HWMs(middle, sine, cosine);
-			Vxq4.vxqL rotatedStart = rotation * kWTe;
-			Vxq4.vxqL rotatedEnd = rotation * VWT5;
+			global::Geometry.AffineTransform rotation = global::Geometry.Vector2D.CreateRotation(middle, sine, cosine);
+			global::Geometry.Vector2D rotatedStart = rotation * kWTe;
+			global::Geometry.Vector2D rotatedEnd = rotation * VWT5;
 			if (kWTn)
 			{
 				gxqi.Qxqy flat = new gxqi.Qxqy(rotatedStart, rotatedEnd.X - rotatedStart.X, 0.0);
@@ -1274,7 +1274,7 @@ namespace LxAn
 			{
 				return new SxqS.SxqM(bounds, 0.0);
 			}
-			Vxq4.vxqL center = exQj.dxQC.umr9(rotatedBounds.Center, middle, -sine, cosine);
+			global::Geometry.Vector2D center = exQj.dxQC.umr9(rotatedBounds.Center, middle, -sine, cosine);
 			return new SxqS.SxqM(rotatedBounds + (center - rotatedBounds.Center), chord.X, chord.Y);
 		}
 
@@ -1282,59 +1282,59 @@ namespace LxAn
 		/// Computes the handles from the through point's position relative to the chord. A normal
 		/// whose squared length is under 10 falls back to thirds of the sides.
 		/// </summary>
-		public static void GmnZ(Vxq4.vxqL start, Vxq4.vxqL through, Vxq4.vxqL end, out Vxq4.vxqL control1, out Vxq4.vxqL control2)
+		public static void GmnZ(global::Geometry.Vector2D start, global::Geometry.Vector2D through, global::Geometry.Vector2D end, out global::Geometry.Vector2D control1, out global::Geometry.Vector2D control2)
 		{
-			Vxq4.vxqL second = end - through;
-			Vxq4.vxqL first = through - start;
-			Vxq4.vxqL whole = end - start;
-			double firstLengthSquared = first.GWMt();
-			double ratio = Math.Sqrt(whole.GWMt() / firstLengthSquared);
-			Vxq4.vxqL offset = second / (ratio + 1.0) + through - start;
-			Vxq4.vxqL normal = offset.PWMw(true);
-			double normalLengthSquared = normal.GWMt();
+			global::Geometry.Vector2D second = end - through;
+			global::Geometry.Vector2D first = through - start;
+			global::Geometry.Vector2D whole = end - start;
+			double firstLengthSquared = first.LengthSquared();
+			double ratio = Math.Sqrt(whole.LengthSquared() / firstLengthSquared);
+			global::Geometry.Vector2D offset = second / (ratio + 1.0) + through - start;
+			global::Geometry.Vector2D normal = offset.Perpendicular(true);
+			double normalLengthSquared = normal.LengthSquared();
 			if (normalLengthSquared < 10.0)
 			{
 				control1 = first / 3.0;
 				control2 = whole / 3.0;
 				return;
 			}
-			Vxq4.vxqL scale = normal * (0.56 / normalLengthSquared);
+			global::Geometry.Vector2D scale = normal * (0.56 / normalLengthSquared);
 			control1 = scale * (normal * first);
 			control2 = scale * (normal * whole);
 		}
 
 		public bool kmnC()
 		{
-			if (!kWTe.kWhX(VWT5))
+			if (!kWTe.YEquals(VWT5))
 			{
 				return false;
 			}
-			if (!GmnU.vWMO() && !kWTe.kWhX(GmnU))
+			if (!GmnU.IsNaN() && !kWTe.YEquals(GmnU))
 			{
 				return false;
 			}
-			if (Imnn.vWMO())
+			if (Imnn.IsNaN())
 			{
 				return true;
 			}
-			return kWTe.kWhX(Imnn);
+			return kWTe.YEquals(Imnn);
 		}
 
 		public bool Smnb()
 		{
-			if (!kWTe.xWhr(VWT5))
+			if (!kWTe.XEquals(VWT5))
 			{
 				return false;
 			}
-			if (!GmnU.vWMO() && !kWTe.xWhr(GmnU))
+			if (!GmnU.IsNaN() && !kWTe.XEquals(GmnU))
 			{
 				return false;
 			}
-			if (Imnn.vWMO())
+			if (Imnn.IsNaN())
 			{
 				return true;
 			}
-			return kWTe.xWhr(Imnn);
+			return kWTe.XEquals(Imnn);
 		}
 
 		/// <summary>
@@ -1342,7 +1342,7 @@ namespace LxAn
 		/// to Jmn8. Parameters, when given, are remapped into each half's own [0, 1] around the
 		/// break.
 		/// </summary>
-		internal IEnumerable<lxqe.mxqK> BmnD(List<Vxq4.vxqL> points, List<double> parameters = null, double tolerance = 0.5)
+		internal IEnumerable<lxqe.mxqK> BmnD(List<global::Geometry.Vector2D> points, List<double> parameters = null, double tolerance = 0.5)
 		{
 			int count = points.Count;
 			if (count == 1)
@@ -1355,11 +1355,11 @@ namespace LxAn
 			}
 			int middle = (int)Math.Ceiling(count / 2.0);
 			// The point at middle − 1 is the break itself and is left out of both halves.
-			List<Vxq4.vxqL> leftPoints = points.GetRange(0, middle - 1);
-			List<Vxq4.vxqL> rightPoints = points.GetRange(middle, count - middle);
+			List<global::Geometry.Vector2D> leftPoints = points.GetRange(0, middle - 1);
+			List<global::Geometry.Vector2D> rightPoints = points.GetRange(middle, count - middle);
 			List<double> leftParameters = null;
 			List<double> rightParameters = null;
-			Vxq4.vxqL breakPoint = points[middle - 1];
+			global::Geometry.Vector2D breakPoint = points[middle - 1];
 			double breakParameter;
 			if (parameters != null)
 			{
@@ -1372,7 +1372,7 @@ namespace LxAn
 			{
 				breakParameter = AmnO(breakPoint);
 			}
-			xxAf[] halves = Jmn8(breakParameter, Vxq4.vxqL.lWM1, 0.5).ToArray();
+			xxAf[] halves = Jmn8(breakParameter, global::Geometry.Vector2D.NaN, 0.5).ToArray();
 			IEnumerable<lxqe.mxqK> left = halves[0].BmnD(leftPoints, leftParameters, 0.5);
 			IEnumerable<lxqe.mxqK> right = halves[1].BmnD(rightPoints, rightParameters, 0.5);
 			return left.Concat(right);
@@ -1398,7 +1398,7 @@ namespace LxAn
 			{
 				return Jmn8(from, XCxR(from), 0.5).Last();
 			}
-			List<Vxq4.vxqL> points = new List<Vxq4.vxqL> { XCxR(from), XCxR(to) };
+			List<global::Geometry.Vector2D> points = new List<global::Geometry.Vector2D> { XCxR(from), XCxR(to) };
 			List<double> parameters = new List<double> { from, to };
 			return (xxAf)BmnD(points, parameters, 0.5).ToList()[1];
 		}
@@ -1421,18 +1421,18 @@ namespace LxAn
 		/// point. For example, t = 0.5 puts the split point at the curve's midpoint, with a1, a2
 		/// and b2, c1 as the new handles.
 		/// </summary>
-		public IEnumerable<xxAf> Jmn8(double t, Vxq4.vxqL point, double tolerance = 0.5)
+		public IEnumerable<xxAf> Jmn8(double t, global::Geometry.Vector2D point, double tolerance = 0.5)
 		{
-			if (!point.vWMO())
+			if (!point.IsNaN())
 			{
 				t = smnq(point, t, tolerance);
 			}
-			Vxq4.vxqL a1 = kWTe + (GmnU - kWTe) * t;
-			Vxq4.vxqL b1 = GmnU + (Imnn - GmnU) * t;
-			Vxq4.vxqL c1 = Imnn + (VWT5 - Imnn) * t;
-			Vxq4.vxqL a2 = a1 + (b1 - a1) * t;
-			Vxq4.vxqL b2 = b1 + (c1 - b1) * t;
-			Vxq4.vxqL split = a2 + (b2 - a2) * t;
+			global::Geometry.Vector2D a1 = kWTe + (GmnU - kWTe) * t;
+			global::Geometry.Vector2D b1 = GmnU + (Imnn - GmnU) * t;
+			global::Geometry.Vector2D c1 = Imnn + (VWT5 - Imnn) * t;
+			global::Geometry.Vector2D a2 = a1 + (b1 - a1) * t;
+			global::Geometry.Vector2D b2 = b1 + (c1 - b1) * t;
+			global::Geometry.Vector2D split = a2 + (b2 - a2) * t;
 			if (kWTn)
 			{
 				// For a straight segment, both halves are built with the two-point constructor,
@@ -1458,26 +1458,26 @@ namespace LxAn
 			{
 				return new List<Oxq5.Axqg> { approximation };
 			}
-			List<xxAf> halves = Jmn8(0.5, Vxq4.vxqL.lWM1, 0.5).ToList();
+			List<xxAf> halves = Jmn8(0.5, global::Geometry.Vector2D.NaN, 0.5).ToList();
 			IEnumerable<Oxq5.Axqg> first = halves.First().Kmnd(tolerance);
 			IEnumerable<Oxq5.Axqg> second = halves.Last().Kmnd(tolerance);
 			return first.Concat(second);
 		}
 
-		internal IEnumerable<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>> Umn9(double tolerance)
+		internal IEnumerable<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>> Umn9(double tolerance)
 		{
 			Oxq5.Axqg approximation = PmnK();
 			if (ApproximationError(approximation) < tolerance * tolerance)
 			{
 				EnsurePolynomials();
-				return new List<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>>
+				return new List<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>>
 				{
-					new oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>(approximation, zmSA(0.0))
+					new oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>(approximation, zmSA(0.0))
 				};
 			}
-			List<xxAf> halves = Jmn8(0.5, Vxq4.vxqL.lWM1, 0.5).ToList();
-			IEnumerable<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>> first = halves.First().Umn9(tolerance);
-			IEnumerable<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>> second = halves.Last().Umn9(tolerance);
+			List<xxAf> halves = Jmn8(0.5, global::Geometry.Vector2D.NaN, 0.5).ToList();
+			IEnumerable<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>> first = halves.First().Umn9(tolerance);
+			IEnumerable<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>> second = halves.Last().Umn9(tolerance);
 			return first.Concat(second);
 		}
 
@@ -1494,8 +1494,8 @@ namespace LxAn
 			foreach (GxQs.jxAz interval in TmnT())
 			{
 				double leftSquared = left * left;
-				Vxq4.vxqL chord = interval.qmYM - interval.NmYh;
-				double chordSquared = chord.GWMt();
+				global::Geometry.Vector2D chord = interval.qmYM - interval.NmYh;
+				double chordSquared = chord.LengthSquared();
 				if (chordSquared < leftSquared)
 				{
 					left -= Math.Sqrt(chordSquared);
@@ -1524,8 +1524,8 @@ namespace LxAn
 			{
 				double leftSquared = left * left;
 				GxQs.jxAz interval = all[index];
-				Vxq4.vxqL chord = interval.qmYM - interval.NmYh;
-				double chordSquared = chord.GWMt();
+				global::Geometry.Vector2D chord = interval.qmYM - interval.NmYh;
+				double chordSquared = chord.LengthSquared();
 				if (!(chordSquared < leftSquared))
 				{
 					jUf.nUO yOffset = emn6.ITJd(interval.qmYM.Y);
@@ -1541,7 +1541,7 @@ namespace LxAn
 			return double.NaN;
 		}
 
-		internal override Gxa9.TxaE SCx5(Vxq4.vxqL origin)
+		internal override Gxa9.TxaE SCx5(global::Geometry.Vector2D origin)
 		{
 			Gxa9.TxaE shape = null;
 			foreach (GxQs.jxAz interval in TmnT())
@@ -1556,7 +1556,7 @@ namespace LxAn
 		/// shape covers the interval that contains the parameter. That changes the cached list
 		/// itself.
 		/// </summary>
-		internal override void mCxF(Vxq4.vxqL origin, double parameter, out Gxa9.TxaE before, out Gxa9.TxaE after)
+		internal override void mCxF(global::Geometry.Vector2D origin, double parameter, out Gxa9.TxaE before, out Gxa9.TxaE after)
 		{
 			Gxa9.TxaE first = null;
 			Gxa9.TxaE second = null;
@@ -1582,8 +1582,8 @@ namespace LxAn
 				// half-open test would miss it.
 				if ((interval.AmY0 <= parameter && interval.EmYv > parameter) || (interval.EmYv == 1.0 && parameter == 1.0))
 				{
-					Vxq4.vxqL start = interval.NmYh - origin;
-					Vxq4.vxqL end = interval.qmYM - origin;
+					global::Geometry.Vector2D start = interval.NmYh - origin;
+					global::Geometry.Vector2D end = interval.qmYM - origin;
 					Gxa9.TxaE plain = new Gxa9.TxaE(start, end, false, false);
 					Gxa9.TxaE marked = new Gxa9.TxaE(start, end, false, true);
 					if (first == null)
@@ -1616,14 +1616,14 @@ namespace LxAn
 			after = second;
 		}
 
-		public override rxAc.FxAB.axj8 HCxc()
+		public override rxAc.PathData.axj8 HCxc()
 		{
 			if (kWTn)
 			{
-				return new rxAc.FxAB.fxjL(kWTe, VWT5);
+				return new rxAc.PathData.fxjL(kWTe, VWT5);
 			}
-			rxAc.FxAB.BxjZ bezier = new rxAc.FxAB.BxjZ();
-			bezier.ControlPoints = new Vxq4.vxqL[] { kWTe, GmnU, Imnn, VWT5 };
+			rxAc.PathData.BxjZ bezier = new rxAc.PathData.BxjZ();
+			bezier.ControlPoints = new global::Geometry.Vector2D[] { kWTe, GmnU, Imnn, VWT5 };
 			bezier.XBT2 = MmUw;
 			return bezier;
 		}
@@ -1638,12 +1638,12 @@ namespace LxAn
 			{
 				return uWTf;
 			}
-			if (GmnU.vWMO() && Imnn.vWMO())
+			if (GmnU.IsNaN() && Imnn.IsNaN())
 			{
-				return VWT5.eWhN(kWTe);
+				return VWT5.RectTo(kWTe);
 			}
-			Vxq4.vxqL min = default(Vxq4.vxqL);
-			Vxq4.vxqL max = default(Vxq4.vxqL);
+			global::Geometry.Vector2D min = default(global::Geometry.Vector2D);
+			global::Geometry.Vector2D max = default(global::Geometry.Vector2D);
 			List<double> xs = tmne().pTJp().Select(p => XAt(p)).ToList();
 			xs.Add(VWT5.X);
 			xs.Add(kWTe.X);

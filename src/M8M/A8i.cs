@@ -1,6 +1,6 @@
 namespace M8M
 {
-    public class A8i : o8I.K81
+    public class A8i : o8I.SynchronousOperation
     {
         private readonly fQj.rQC view;
         private double progressStep;
@@ -20,12 +20,12 @@ namespace M8M
             {
                 // One scope covers each round of 300 events, so the scope's cleanup runs once per
                 // round rather than once per event.
-                using (var gcScope = nvU.jvX.Nv3v().pClX(Quaratia.GarbageCollection.GCLevel.Normal))
+                using (var gcScope = AppRuntime.AppHost.Services.pClX(Quaratia.GarbageCollection.GCLevel.Normal))
                     for (int step = 0; step < 300; step++)
                     {
                         AdvanceProgress();
                         ftS8($"{round}:{step}");
-                        nvU.jvX.Nv3v().VC6Y();
+                        AppRuntime.AppHost.Services.VC6Y();
 
                         int delta = random.Next(1000);
 
@@ -34,7 +34,7 @@ namespace M8M
                         if (round % 2 == 1)
                             delta = -delta;
 
-                        var mouseArgs = new QvZ.Sv4(Quaratia.Platform.AxMouseButtons.None, 0, Vxq4.vxqL.LWMP, 0, delta, 0, 0, false);
+                        var mouseArgs = new QvZ.Sv4(Quaratia.Platform.AxMouseButtons.None, 0, global::Geometry.Vector2D.Zero, 0, delta, 0, 0, false);
 
                         view.pCGH(mouseArgs);
                     }

@@ -74,13 +74,13 @@ namespace MAOu {
         public TStyle BAOJ(string name) => eVaz.mVap.vV7G<TStyle>(WAAM, style => style.Name == name);
 
         // this is the list of style changed listeners
-        readonly pIyO.UIyU styleChangedHandlers = new pIyO.UIyU();
+        readonly pIyO.SimpleWeakEvent styleChangedHandlers = new pIyO.SimpleWeakEvent();
         public event System.EventHandler StyleChanged { add {styleChangedHandlers.Add(value, true);} remove {styleChangedHandlers.Remove(value);} }
         /// <summary>
         /// The caches are cleared before the listeners run, so handlers that look up styles see
         /// current data.
         /// </summary>
-        public void YAOz(System.EventArgs args){KAOP(); styleChangedHandlers.vIyi(this, args);}
+        public void YAOz(System.EventArgs args){KAOP(); styleChangedHandlers.Raise(this, args);}
         string styleLabel = "";
 
         protected pAOZ(cOam.GOad owner) : base(owner){}

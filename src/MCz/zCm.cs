@@ -5,7 +5,7 @@ using dax;
 using eCh;
 using hVv;
 using QaQ;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using uuw;
 using VQs;
 using VxDz;

@@ -42,7 +42,7 @@ namespace MF2
             // Children of type KFV are skipped, so they add no id to the result.
             foreach (var child in Tree.A0O6())
             {
-                if (child is KFV) continue;
+                if (child is TreeMap) continue;
 
                 object o = J01S(child);
                 if (o is MF5)
@@ -70,7 +70,7 @@ namespace MF2
         {
             var keywords = new brh<string>();
 
-            foreach (KFN child in Tree.Children)
+            foreach (TreeMapNode child in Tree.Children)
             {
                 keywords.Add(xCFa(child));
             }
@@ -78,7 +78,7 @@ namespace MF2
             return D0KM(GetBaseHref(), keywords);
         }
 
-        protected override string DCaE(KFN child, object o, brh<string> keywords, string customHref = null)
+        protected override string DCaE(TreeMapNode child, object o, brh<string> keywords, string customHref = null)
         {
             // Check if we have a custom keyword
             string customKeyword = lCFc(child);
@@ -104,7 +104,7 @@ namespace MF2
             return "";
         }
 
-        public override void QCFF(KFN node, string name)
+        public override void QCFF(TreeMapNode node, string name)
         {
             object item = J01S(node);
             // For a page, the label lives in a keyword record; one is created with
@@ -132,7 +132,7 @@ namespace MF2
             }
         }
 
-        public override string lCFc(KFN node)
+        public override string lCFc(TreeMapNode node)
         {
             object item = J01S(node);
 
@@ -153,7 +153,7 @@ namespace MF2
             return "";
         }
 
-        public override string xCFa(KFN node)
+        public override string xCFa(TreeMapNode node)
         {
             return lCFc(node);
         }
@@ -211,13 +211,13 @@ namespace MF2
 
         protected DesignDocumentType GetDesignDocumentType() { return Vmsi().sm03(); }
 
-        public override bool BCR6(ArrayList dfOffLimits, KFN n)
+        public override bool BCR6(ArrayList dfOffLimits, TreeMapNode n)
         {
             // A null target counts as allowed.
             if (n == null) return true;
             Guid folderGuid = SCay(n);
 
-            foreach (KFN a in dfOffLimits)
+            foreach (TreeMapNode a in dfOffLimits)
             {
                 Guid aFolderGuid = SCay(a);
 
@@ -230,7 +230,7 @@ namespace MF2
             return true;
         }
 
-        public override Guid SCay(KFN n)
+        public override Guid SCay(TreeMapNode n)
         {
             object o = J01S(n);
             MF5 folder = o as MF5;
@@ -241,14 +241,14 @@ namespace MF2
             return (Guid) o;
         }
 
-        public string GetFolderPath(KFN a)
+        public string GetFolderPath(TreeMapNode a)
         {
             ArrayList paths = new ArrayList();
             // collect folders' names
             MF5 abMyFolder = null;
             // Starts at the parent, so the node's own name never appears in its path; page nodes
             // in between add nothing.
-            KFN transformer = a.ParentNode;
+            TreeMapNode transformer = a.ParentNode;
             while (!transformer.f0OV())
             {
                 if ((abMyFolder = J01S(transformer) as MF5) != null)
@@ -275,9 +275,9 @@ namespace MF2
             return stb_filePath.ToString();
         }
 
-        public KFN FindFolderNode(string path, bool isFolder = false, KFN root = null) // path['/'separated]
+        public TreeMapNode FindFolderNode(string path, bool isFolder = false, TreeMapNode root = null) // path['/'separated]
         {
-            KFN transformer = Tree;
+            TreeMapNode transformer = Tree;
             if (root != null)
             {
                 transformer = root;
@@ -293,8 +293,8 @@ namespace MF2
             while (i<pathnames.Length)
             {
                 string name = pathnames[i];
-                KFN targetNode = null;
-                foreach (KFN child in transformer.Children)
+                TreeMapNode targetNode = null;
+                foreach (TreeMapNode child in transformer.Children)
                 {
                     MF5 f = J01S(child) as MF5;
                     // Matching is case-insensitive and takes the first folder with that name; page

@@ -19,15 +19,15 @@ namespace MHD
 
 		private Eff.wfO overflowButton;
 
-		private readonly List<HAk.xAN> modeButtons;
+		private readonly List<HAk.ToolbarItem> modeButtons;
 
-		private readonly List<List<HAk.xAN>> leftGroups;
+		private readonly List<List<HAk.ToolbarItem>> leftGroups;
 
-		private readonly List<List<HAk.xAN>> rightGroups;
+		private readonly List<List<HAk.ToolbarItem>> rightGroups;
 
-		public List<HAk.xAN> RightButtons;
+		public List<HAk.ToolbarItem> RightButtons;
 
-		private readonly Dictionary<string, List<HAk.xAN>> groupsByName;
+		private readonly Dictionary<string, List<HAk.ToolbarItem>> groupsByName;
 
 		private nfA.afH overflowPopup;
 
@@ -61,7 +61,7 @@ namespace MHD
 				BuildGroups();
 				Commands.pWFJ().Info.oW9I(new EventHandler(OnAccountSettingChanged));
 				DiagramEditor.rMzL(new EventHandler(OnEditorToolChanged));
-				ets.Rvz.rv2p(new svn.Ovf(OnUserChanged));
+				ets.AppSettings.rv2p(new svn.ActionEventHandler(OnUserChanged));
 				host.Closed += new EventHandler(OnHostClosed);
 				DvI.Yv1.Vv1p(new EventHandler<DvI.Yv1.LxCD>(OnUserUpdated));
 			}
@@ -90,41 +90,41 @@ namespace MHD
 		/// <summary>
 		/// Order is left groups, then the clipboard buttons, then the right groups.
 		/// </summary>
-		public List<List<HAk.xAN>> AllGroups
+		public List<List<HAk.ToolbarItem>> AllGroups
 		{
 			get
 			{
-				List<HAk.xAN>[] clipboardGroup = new List<HAk.xAN>[1];
-				clipboardGroup[0] = new List<HAk.xAN> { ClipboardButtons };
-				return Wgh.zgc.ITqD<List<HAk.xAN>>(Wgh.zgc.vTqG<List<HAk.xAN>>(Wgh.zgc.vTql<List<HAk.xAN>>(leftGroups, clipboardGroup), rightGroups));
+				List<HAk.ToolbarItem>[] clipboardGroup = new List<HAk.ToolbarItem>[1];
+				clipboardGroup[0] = new List<HAk.ToolbarItem> { ClipboardButtons };
+				return Wgh.zgc.ITqD<List<HAk.ToolbarItem>>(Wgh.zgc.vTqG<List<HAk.ToolbarItem>>(Wgh.zgc.vTql<List<HAk.ToolbarItem>>(leftGroups, clipboardGroup), rightGroups));
 			}
 		}
 
 		public bAO.nA0 ClipboardButtons { get; private set; }
 
-		public List<HAk.xAN> SelectionGroup { get; private set; }
+		public List<HAk.ToolbarItem> SelectionGroup { get; private set; }
 
-		public List<HAk.xAN> ZoomGroup { get; private set; }
+		public List<HAk.ToolbarItem> ZoomGroup { get; private set; }
 
-		public List<HAk.xAN> DrawGroup { get; private set; }
+		public List<HAk.ToolbarItem> DrawGroup { get; private set; }
 
-		public List<HAk.xAN> ArrangeGroup { get; private set; }
+		public List<HAk.ToolbarItem> ArrangeGroup { get; private set; }
 
-		public List<HAk.xAN> AlignGroup { get; private set; }
+		public List<HAk.ToolbarItem> AlignGroup { get; private set; }
 
-		public List<HAk.xAN> HorizontalAlignGroup { get; private set; }
+		public List<HAk.ToolbarItem> HorizontalAlignGroup { get; private set; }
 
-		public List<HAk.xAN> VerticalAlignGroup { get; private set; }
+		public List<HAk.ToolbarItem> VerticalAlignGroup { get; private set; }
 
-		public List<HAk.xAN> DistributeGroup { get; private set; }
+		public List<HAk.ToolbarItem> DistributeGroup { get; private set; }
 
-		public List<HAk.xAN> DistributeButtonsGroup { get; private set; }
+		public List<HAk.ToolbarItem> DistributeButtonsGroup { get; private set; }
 
-		public List<HAk.xAN> LockGroup { get; private set; }
+		public List<HAk.ToolbarItem> LockGroup { get; private set; }
 
-		public List<HAk.xAN> ViewGroup { get; private set; }
+		public List<HAk.ToolbarItem> ViewGroup { get; private set; }
 
-		public List<HAk.xAN> GroupingGroup { get; private set; }
+		public List<HAk.ToolbarItem> GroupingGroup { get; private set; }
 
 		public CAo.hAY InsertGroup { get; private set; }
 
@@ -176,20 +176,20 @@ namespace MHD
 		/// </summary>
 		private void OnUserUpdated(object a, DvI.Yv1.LxCD b)
 		{
-			Hvl.kvr user = ets.Rvz.Tv2m();
+			Hvl.kvr user = ets.AppSettings.Tv2m();
 			if (user != null && b.FWA7 == user.UserId && user.HvQv())
 			{
-				nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(RefreshAccountLocked), true);
+				AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(RefreshAccountLocked), true);
 			}
 		}
 
 		/// <summary>
-		/// Detaches the handlers registered on static sources (ets.Rvz, DvI.Yv1 and the CWFx
+		/// Detaches the handlers registered on static sources (ets.AppSettings, DvI.Yv1 and the CWFx
 		/// option), which outlive the host.
 		/// </summary>
 		private void OnHostClosed(object a, EventArgs b)
 		{
-			ets.Rvz.Av2X(new svn.Ovf(OnUserChanged));
+			ets.AppSettings.Av2X(new svn.ActionEventHandler(OnUserChanged));
 			DvI.Yv1.fv1X(new EventHandler<DvI.Yv1.LxCD>(OnUserUpdated));
 			uxCs.jxTz.CWFx().Info.yW9G(new EventHandler(OnDisplayOptionChanged));
 		}
@@ -210,7 +210,7 @@ namespace MHD
 				Commands.oWFm().Info.Value = true;
 			}
 			tjO.dj0 dialog = new tjO.dj0(this);
-			dialog.Show(vsDY(new Vxq4.vxqL(Location.X + Width / 2d - 400d, Location.Y + Height)));
+			dialog.Show(vsDY(new global::Geometry.Vector2D(Location.X + Width / 2d - 400d, Location.Y + Height)));
 		}
 
 		private void OnDisplayOptionChanged(object a, EventArgs b)
@@ -228,8 +228,8 @@ namespace MHD
 			pdN.Yd3.iBO = enabled;
 			using (PsDj(true))
 			{
-				IEnumerable<HAk.xAN> buttons = Wgh.zgc.VTqh<HAk.xAN>(AllGroups);
-				foreach (HAk.xAN button in Wgh.zgc.bTuF<HAk.xAN>(buttons, item => item.Visible))
+				IEnumerable<HAk.ToolbarItem> buttons = Wgh.zgc.VTqh<HAk.ToolbarItem>(AllGroups);
+				foreach (HAk.ToolbarItem button in Wgh.zgc.bTuF<HAk.ToolbarItem>(buttons, item => item.Visible))
 				{
 					button.XC2T();
 				}
@@ -239,18 +239,18 @@ namespace MHD
 
 		private void BuildLayout()
 		{
-			overflowButton = new Eff.wfO(uvO.Hv0.more, cxuS.UxuM.gWu3, false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
-			overflowButton.XsoH(new QxQd.SxQx(14d, 6d, 0d, 6d));
+			overflowButton = new Eff.wfO(uvO.Hv0.more, global::Quaratia.SizeD.Zero, false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
+			overflowButton.XsoH(new global::Quaratia.RectD(14d, 6d, 0d, 6d));
 			overflowButton.Visible = false;
-			overflowButton.Size = new cxuS.UxuM(25d, 35d);
+			overflowButton.Size = new global::Quaratia.SizeD(25d, 35d);
 			overflowButton.esGr(false);
 			overflowButton.osDP(new EventHandler<C20.a2t>(OnOverflowClicked));
 
 			rightToolbar = new VnM.jni(false, 14d, true, (IEnumerable<GnV.JnP>)null);
-			rightToolbar.XsoH(new QxQd.SxQx(0d, 0d, 14d, 0d));
+			rightToolbar.XsoH(new global::Quaratia.RectD(0d, 0d, 14d, 0d));
 			for (int groupIndex = 0; groupIndex < rightGroups.Count; groupIndex++)
 			{
-				foreach (HAk.xAN button in rightGroups[groupIndex])
+				foreach (HAk.ToolbarItem button in rightGroups[groupIndex])
 				{
 					rightToolbar.Es7T(button, true);
 				}
@@ -261,10 +261,10 @@ namespace MHD
 			}
 
 			leftToolbar = new VnM.jni(false, 14d, true, (IEnumerable<GnV.JnP>)null);
-			leftToolbar.XsoH(new QxQd.SxQx(14d, 0d, 0d, 0d));
+			leftToolbar.XsoH(new global::Quaratia.RectD(14d, 0d, 0d, 0d));
 			for (int groupIndex = 0; groupIndex < leftGroups.Count; groupIndex++)
 			{
-				foreach (HAk.xAN button in leftGroups[groupIndex])
+				foreach (HAk.ToolbarItem button in leftGroups[groupIndex])
 				{
 					leftToolbar.Es7T(button, true);
 				}
@@ -275,10 +275,10 @@ namespace MHD
 			}
 
 			zoomToolbar = new VnM.jni(false, 14d, true, (IEnumerable<GnV.JnP>)null);
-			zoomToolbar.XsoH(new QxQd.SxQx(44d, 0d));
-			ZoomGroup.ForEach(new Action<HAk.xAN>(AddToZoomToolbar));
+			zoomToolbar.XsoH(new global::Quaratia.RectD(44d, 0d));
+			ZoomGroup.ForEach(new Action<HAk.ToolbarItem>(AddToZoomToolbar));
 
-			Tto.ftY zoomContainer = new Tto.ftY(LayoutAlignment.Center, LayoutAlignment.Stretch, default(QxQd.SxQx));
+			Tto.JnPProvider zoomContainer = new Tto.JnPProvider(LayoutAlignment.Center, LayoutAlignment.Stretch, default(global::Quaratia.RectD));
 			zoomContainer.Content = zoomToolbar;
 
 			// Child order is clipboard, left, overflow, zoom, right; the overflow button sits
@@ -318,12 +318,12 @@ namespace MHD
 			leftGroups.Add(SelectionGroup);
 
 			InsertGroup = CreateInsertGroup();
-			leftGroups.Add(new List<HAk.xAN> { InsertGroup });
+			leftGroups.Add(new List<HAk.ToolbarItem> { InsertGroup });
 
 			DrawGroup = CreateDrawGroup();
 			leftGroups.Add(DrawGroup);
 
-			ArrangeGroup = new List<HAk.xAN>
+			ArrangeGroup = new List<HAk.ToolbarItem>
 			{
 				new uAE.NAh(Commands.BringToFront, true, true, true, null, 4d),
 				new uAE.NAh(Commands.BringForward, false, true, true, null, 4d),
@@ -332,7 +332,7 @@ namespace MHD
 			};
 			leftGroups.Add(ArrangeGroup);
 
-			GroupingGroup = new List<HAk.xAN>
+			GroupingGroup = new List<HAk.ToolbarItem>
 			{
 				new uAE.NAh(Commands.Group, true, true, true, null, 4d),
 				new uAE.NAh(Commands.Ungroup, true, true, true, null, 4d)
@@ -348,10 +348,10 @@ namespace MHD
 				Commands.AlignWidgetsVertMiddle,
 				Commands.CWFr()
 			}, Commands.AlignWidgetsOption.Name, Commands.AlignWidgetsOption.qWdg(), true, true, true, "");
-			AlignGroup = new List<HAk.xAN> { alignButton };
+			AlignGroup = new List<HAk.ToolbarItem> { alignButton };
 			leftGroups.Add(AlignGroup);
 
-			HorizontalAlignGroup = new List<HAk.xAN>
+			HorizontalAlignGroup = new List<HAk.ToolbarItem>
 			{
 				CreateHintedButton(Commands.sWFH()),
 				CreateHintedButton(Commands.tWF2()),
@@ -359,7 +359,7 @@ namespace MHD
 			};
 			leftGroups.Add(HorizontalAlignGroup);
 
-			VerticalAlignGroup = new List<HAk.xAN>
+			VerticalAlignGroup = new List<HAk.ToolbarItem>
 			{
 				CreateHintedButton(Commands.DWFS()),
 				CreateHintedButton(Commands.AlignWidgetsVertMiddle),
@@ -369,26 +369,26 @@ namespace MHD
 
 			// Maps the combined align button's p8h to the separate horizontal and vertical align
 			// buttons, so the overflow menu lists those instead.
-			groupsByName.Add(alignButton.p8h(), Wgh.zgc.ITqD<HAk.xAN>(Wgh.zgc.vTqG<HAk.xAN>(HorizontalAlignGroup, VerticalAlignGroup)));
+			groupsByName.Add(alignButton.p8h(), Wgh.zgc.ITqD<HAk.ToolbarItem>(Wgh.zgc.vTqG<HAk.ToolbarItem>(HorizontalAlignGroup, VerticalAlignGroup)));
 
 			tAn.VAf distributeButton = new tAn.VAf(host, new jxTc.fxTB[]
 			{
 				Commands.WWFL(),
 				Commands.VWVt()
 			}, Commands.DistributeWidgetsOption.Name, Commands.DistributeWidgetsOption.qWdg(), true, true, true, "");
-			DistributeGroup = new List<HAk.xAN> { distributeButton };
+			DistributeGroup = new List<HAk.ToolbarItem> { distributeButton };
 			leftGroups.Add(DistributeGroup);
 
-			DistributeButtonsGroup = new List<HAk.xAN>
+			DistributeButtonsGroup = new List<HAk.ToolbarItem>
 			{
 				CreateHintedButton(Commands.WWFL()),
 				CreateHintedButton(Commands.VWVt())
 			};
 			leftGroups.Add(DistributeButtonsGroup);
 
-			groupsByName.Add(distributeButton.p8h(), Wgh.zgc.ITqD<HAk.xAN>(Wgh.zgc.fTqz<HAk.xAN>(DistributeButtonsGroup, 1)));
+			groupsByName.Add(distributeButton.p8h(), Wgh.zgc.ITqD<HAk.ToolbarItem>(Wgh.zgc.fTqz<HAk.ToolbarItem>(DistributeButtonsGroup, 1)));
 
-			LockGroup = new List<HAk.xAN>
+			LockGroup = new List<HAk.ToolbarItem>
 			{
 				new uAE.NAh(Commands.LockObjects, false, true, true, null, 4d),
 				new uAE.NAh(Commands.UnlockObjects, false, true, true, null, 4d)
@@ -400,7 +400,7 @@ namespace MHD
 				Commands.ToggleLeftToolboxes,
 				Commands.ToggleRightToolboxes
 			}, Commands.ViewOptions.Name, Commands.ViewOptions.qWdg(), true, false, true, "");
-			ViewGroup = new List<HAk.xAN>
+			ViewGroup = new List<HAk.ToolbarItem>
 			{
 				viewButton,
 				new uAE.NAh(Commands.ToggleLeftToolboxes, false, true, true, null, 4d),
@@ -410,15 +410,15 @@ namespace MHD
 
 			// Skips the first element, the combined view button itself, leaving the two toggle
 			// buttons.
-			groupsByName.Add(viewButton.p8h(), Wgh.zgc.ITqD<HAk.xAN>(Wgh.zgc.fTqz<HAk.xAN>(ViewGroup, 1)));
+			groupsByName.Add(viewButton.p8h(), Wgh.zgc.ITqD<HAk.ToolbarItem>(Wgh.zgc.fTqz<HAk.ToolbarItem>(ViewGroup, 1)));
 
-			ZoomGroup = new List<HAk.xAN>
+			ZoomGroup = new List<HAk.ToolbarItem>
 			{
 				new RAm.gAw(host, Commands.ZoomList, wxDc.FxDB.bJku(31074), true)
 			};
 			leftGroups.Add(ZoomGroup);
 
-			uAE.NAh previewButton = new uAE.NAh(Commands.PreviewPrototype, true, true, true, (cxuS.UxuM)(42d, 32d), 9d);
+			uAE.NAh previewButton = new uAE.NAh(Commands.PreviewPrototype, true, true, true, (global::Quaratia.SizeD)(42d, 32d), 9d);
 			previewButton.g8p(wxDc.FxDB.bJku(31086));
 			PreviewButton = previewButton;
 			PreviewButton.NdM.KsQe(brush => brush);
@@ -428,7 +428,7 @@ namespace MHD
 
 			uAE.NAh specificationButton = new uAE.NAh(Commands.Specification, false, true, true, null, 4d);
 			specificationButton.j8s(hVv.VV2.DT1g(wxDc.FxDB.bJku(31156)));
-			RightButtons = new List<HAk.xAN>
+			RightButtons = new List<HAk.ToolbarItem>
 			{
 				PreviewButton,
 				ShareButton,
@@ -458,16 +458,16 @@ namespace MHD
 			}
 			overflowPopup.qsxc(overflowButton);
 
-			IEnumerable<HAk.xAN> allButtons = Wgh.zgc.ATqM<List<HAk.xAN>, HAk.xAN>(leftGroups, group => group, false);
-			IEnumerable<HAk.xAN> hiddenButtons = Wgh.zgc.bTuF<HAk.xAN>(allButtons, button => button.v8W());
+			IEnumerable<HAk.ToolbarItem> allButtons = Wgh.zgc.ATqM<List<HAk.ToolbarItem>, HAk.ToolbarItem>(leftGroups, group => group, false);
+			IEnumerable<HAk.ToolbarItem> hiddenButtons = Wgh.zgc.bTuF<HAk.ToolbarItem>(allButtons, button => button.v8W());
 			List<uAE.NAh> menuButtons = new List<uAE.NAh>();
-			foreach (HAk.xAN button in hiddenButtons)
+			foreach (HAk.ToolbarItem button in hiddenButtons)
 			{
 				// A hidden button that has an entry in groupsByName is replaced by the f8u members
 				// of its mapped list rather than shown itself.
 				if (groupsByName.ContainsKey(button.p8h()))
 				{
-					foreach (HAk.xAN member in Wgh.zgc.aTu2<HAk.xAN>(groupsByName[button.p8h()], item => item.f8u()))
+					foreach (HAk.ToolbarItem member in Wgh.zgc.aTu2<HAk.ToolbarItem>(groupsByName[button.p8h()], item => item.f8u()))
 					{
 						menuButtons.AddRange(member.RC2q());
 					}
@@ -481,12 +481,12 @@ namespace MHD
 			}
 			overflowPopup.fsxn(new OverflowPanel(overflowPopup, menuButtons));
 
-			PtI.Ft1 desktop = nvU.jvX.Nv3v();
+			PtI.Ft1 desktop = AppRuntime.AppHost.Services;
 			// Right-aligns the popup with the overflow button and places it just below this
 			// toolbar.
 			double x = overflowButton.Width - overflowPopup.gsxS().Width - overflowButton.pso9().Right;
 			double y = overflowButton.Height + pso9().Bottom - overflowButton.pso9().Bottom;
-			desktop.xCti(overflowPopup, vsDY(overflowButton.Location + new Vxq4.vxqL(x, y)), null);
+			desktop.xCti(overflowPopup, vsDY(overflowButton.Location + new global::Geometry.Vector2D(x, y)), null);
 		}
 
 		private void OnPopupVisibilityChanged(object a, EventArgs b)
@@ -527,21 +527,21 @@ namespace MHD
 		/// </summary>
 		public void UpdateAccountButton()
 		{
-			Hvl.kvr user = ets.Rvz.Tv2m();
+			Hvl.kvr user = ets.AppSettings.Tv2m();
 			if (user == null || PUi.uUy.hTsc(user.Email))
 			{
-				if (Wgh.zgc.Count((object)ets.Rvz.Jv2h()) > 1)
+				if (Wgh.zgc.Count((object)ets.AppSettings.Jv2h()) > 1)
 				{
-					ets.Rvz.ov2W(Wgh.zgc.uT4I<Hvl.kvr>(ets.Rvz.Jv2h(), 1));
-					user = ets.Rvz.Tv2m();
+					ets.AppSettings.ov2W(Wgh.zgc.uT4I<Hvl.kvr>(ets.AppSettings.Jv2h(), 1));
+					user = ets.AppSettings.Tv2m();
 				}
 			}
 
 			string text = hVv.VV2.DT1g(wxDc.FxDB.bJku(31248));
 			jxTc.fxTB command = host.DCA6().SignInValdeRo;
 			CustomDrawType drawType = CustomDrawType.Login;
-			TtF.DtJ userInfo = null;
-			if (user != null && (user.HvQv() || Wgh.zgc.Count((object)ets.Rvz.Jv2h()) != 1))
+			TtF.CommunityLoginForQuaratia userInfo = null;
+			if (user != null && (user.HvQv() || Wgh.zgc.Count((object)ets.AppSettings.Jv2h()) != 1))
 			{
 				text = hVv.VV2.DT1g(wxDc.FxDB.bJku(31266));
 				command = host.DCA6().SignInQuaratiaOptions;
@@ -559,9 +559,9 @@ namespace MHD
 			AccountButton = new wAt.XAv(text, command, drawType, ControlContext.MainToolbar, true, userInfo);
 		}
 
-		private List<HAk.xAN> CreateDrawGroup()
+		private List<HAk.ToolbarItem> CreateDrawGroup()
 		{
-			List<HAk.xAN> buttons = new List<HAk.xAN>
+			List<HAk.ToolbarItem> buttons = new List<HAk.ToolbarItem>
 			{
 				new uAE.NAh(Commands.mWNI(), false, true, true, null, 4d),
 				new uAE.NAh(Commands.vWNC(), false, true, true, null, 4d),
@@ -571,7 +571,7 @@ namespace MHD
 			return buttons;
 		}
 
-		private List<HAk.xAN> CreateSelectionGroup()
+		private List<HAk.ToolbarItem> CreateSelectionGroup()
 		{
 			string key = wxDc.FxDB.bJku(31284);
 			string title = hVv.VV2.DT1g(key);
@@ -584,7 +584,7 @@ namespace MHD
 			modeButtons.Add(selectionButton);
 			modeButtons.Add(connectorButton);
 			HighlightCommand(selectionButton.OdH());
-			return new List<HAk.xAN> { selectionButton, connectorButton };
+			return new List<HAk.ToolbarItem> { selectionButton, connectorButton };
 		}
 
 		private CAo.hAY CreateInsertGroup()
@@ -625,7 +625,7 @@ namespace MHD
 			}, containersKey, containersTitle, true, true, true, "");
 			uAE.NAh vectorButton = new uAE.NAh(Commands.VectorMode, true, true, true, null, 4d);
 
-			List<HAk.xAN> content = new List<HAk.xAN> { shapesButton, textButton, formsButton, containersButton, vectorButton };
+			List<HAk.ToolbarItem> content = new List<HAk.ToolbarItem> { shapesButton, textButton, formsButton, containersButton, vectorButton };
 			modeButtons.AddRange(content);
 			return new CAo.hAY(hVv.VV2.DT1g(wxDc.FxDB.bJku(31418)), content);
 		}
@@ -637,89 +637,89 @@ namespace MHD
 		/// </summary>
 		private void OnEditorToolChanged(object a, EventArgs b)
 		{
-			uSF.mSJ tool = DiagramEditor.cMjt();
+			uSF.InteractionState tool = DiagramEditor.cMjt();
 			jxTc.fxTB command = null;
-			if (jSk.kSN.Select(tool))
+			if (jSk.DiagramModeExtMethods.Select(tool))
 			{
 				command = ((iSc.ySB)tool).Intersect ? Commands.PointerIntersectMode : Commands.PointerContainsMode;
 			}
-			else if (jSk.kSN.Connector(tool))
+			else if (jSk.DiagramModeExtMethods.Connector(tool))
 			{
 				command = Commands.ConnectorMode;
 			}
-			else if (jSk.kSN.fygt(tool))
+			else if (jSk.DiagramModeExtMethods.fygt(tool))
 			{
 				command = ((OSi.xSy)tool).Eyxa() ? Commands.VectorEditMode : Commands.VectorMode;
 			}
-			else if (jSk.kSN.Rectangle(tool))
+			else if (jSk.DiagramModeExtMethods.Rectangle(tool))
 			{
 				command = Commands.RectangleMode;
 			}
-			else if (jSk.kSN.Oval(tool))
+			else if (jSk.DiagramModeExtMethods.Oval(tool))
 			{
 				command = Commands.OvalMode;
 			}
-			else if (jSk.kSN.Paragraph(tool))
+			else if (jSk.DiagramModeExtMethods.Paragraph(tool))
 			{
 				command = Commands.BWfM();
 			}
-			else if (jSk.kSN.Line(tool))
+			else if (jSk.DiagramModeExtMethods.Line(tool))
 			{
 				command = Commands.LineMode;
 			}
-			else if (jSk.kSN.pygw(tool))
+			else if (jSk.DiagramModeExtMethods.pygw(tool))
 			{
 				command = ((BRISANEX.ESp)tool).Cyag() ? Commands.vWNC() : Commands.mWNI();
 			}
-			else if (jSk.kSN.EditConnectorPoints(tool))
+			else if (jSk.DiagramModeExtMethods.EditConnectorPoints(tool))
 			{
 				command = Commands.FWN3();
 			}
-			else if (jSk.kSN.Repeater(tool))
+			else if (jSk.DiagramModeExtMethods.Repeater(tool))
 			{
 				command = Commands.RepeaterMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16166)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16166)))
 			{
 				command = Commands.TextFieldMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16798)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16798)))
 			{
 				command = Commands.TextAreaMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16612)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16612)))
 			{
 				command = Commands.DroplistMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16554)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16554)))
 			{
 				command = Commands.ListBoxMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16672)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16672)))
 			{
 				command = Commands.RadioButtonMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16738)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16738)))
 			{
 				command = Commands.CheckboxMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16486)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16486)))
 			{
 				command = Commands.DynamicPanelMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16360)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16360)))
 			{
 				command = Commands.InlineFrameMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16288)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16288)))
 			{
 				command = Commands.ImageMapMode;
 			}
-			else if (jSk.kSN.pygv(tool, wxDc.FxDB.bJku(16224)))
+			else if (jSk.DiagramModeExtMethods.IsOwnedBy(tool, wxDc.FxDB.bJku(16224)))
 			{
 				command = Commands.ScreenshotMode;
 			}
-			else if (jSk.kSN.Shape(tool))
+			else if (jSk.DiagramModeExtMethods.Shape(tool))
 			{
 				command = Commands.dWf0();
 			}
@@ -740,11 +740,11 @@ namespace MHD
 		public override void OnPaint(rvy.pvb context)
 		{
 			base.OnPaint(context);
-			if (nvU.jvX.dv3d())
+			if (AppRuntime.AppHost.dv3d())
 			{
 				context.uvkq().oCyy(ls8d().lm7n(1d), ms8t().wChI(), ms8t().dCh9());
 			}
-			context.uvkq().oCyy(ls8d().lm7n(1d), ms8t().LChf() - new Vxq4.vxqL(0d, 1d), ms8t().QChL() - new Vxq4.vxqL(0d, 1d));
+			context.uvkq().oCyy(ls8d().lm7n(1d), ms8t().LChf() - new global::Geometry.Vector2D(0d, 1d), ms8t().QChL() - new global::Geometry.Vector2D(0d, 1d));
 		}
 
 		public void UpdateLayout()
@@ -774,7 +774,7 @@ namespace MHD
 				{
 					return true;
 				}
-				HAk.xAN hiddenButton = control as HAk.xAN;
+				HAk.ToolbarItem hiddenButton = control as HAk.ToolbarItem;
 				if (hiddenButton != null && hiddenButton.v8W())
 				{
 					hiddenButton.koj(true, false);
@@ -782,7 +782,7 @@ namespace MHD
 				}
 				return false;
 			}));
-			zoomToolbar.Visible = Wgh.zgc.WTqi<HAk.xAN>(ZoomGroup, button => button.ks8m());
+			zoomToolbar.Visible = Wgh.zgc.WTqi<HAk.ToolbarItem>(ZoomGroup, button => button.ks8m());
 			overflowButton.Visible = false;
 			// With zero or one candidate there is nothing worth moving to overflow, and the
 			// overflow button stays hidden.
@@ -822,7 +822,7 @@ namespace MHD
 			for (; index < controls.Count; index++)
 			{
 				GnV.JnP control = controls[index];
-				HAk.xAN button = control as HAk.xAN;
+				HAk.ToolbarItem button = control as HAk.ToolbarItem;
 				if (button != null)
 				{
 					button.koj(false, true);
@@ -842,7 +842,7 @@ namespace MHD
 		/// with none after the last group. For groups of sizes 2, 1 and 3, the separators sit at
 		/// indexes 2 and 4.
 		/// </summary>
-		private static void UpdateSeparators(IList<GnV.JnP> controls, IList<List<HAk.xAN>> groups)
+		private static void UpdateSeparators(IList<GnV.JnP> controls, IList<List<HAk.ToolbarItem>> groups)
 		{
 			int count = groups.Count;
 			if (count == 0 || count == 1)
@@ -853,9 +853,9 @@ namespace MHD
 			int lastVisibleSeparator = -1;
 			for (int index = 0; index < count - 1; index++)
 			{
-				List<HAk.xAN> group = groups[index];
+				List<HAk.ToolbarItem> group = groups[index];
 				// A separator is shown only when the group before it has at least one f8u button.
-				bool visible = Wgh.zgc.WTqi<HAk.xAN>(group, button => button.f8u());
+				bool visible = Wgh.zgc.WTqi<HAk.ToolbarItem>(group, button => button.f8u());
 				position += group.Count + 1;
 				controls[position].Visible = visible;
 				if (visible)
@@ -867,8 +867,8 @@ namespace MHD
 			// nothing after it, so it is hidden too.
 			if (lastVisibleSeparator > 0)
 			{
-				List<HAk.xAN> lastGroup = Wgh.zgc.Last<List<HAk.xAN>>(groups);
-				if (Wgh.zgc.All<HAk.xAN>(lastGroup, button => !button.f8u()))
+				List<HAk.ToolbarItem> lastGroup = Wgh.zgc.Last<List<HAk.ToolbarItem>>(groups);
+				if (Wgh.zgc.All<HAk.ToolbarItem>(lastGroup, button => !button.f8u()))
 				{
 					controls[lastVisibleSeparator].Visible = false;
 				}
@@ -883,7 +883,7 @@ namespace MHD
 			}
 		}
 
-		private void AddToZoomToolbar(HAk.xAN button)
+		private void AddToZoomToolbar(HAk.ToolbarItem button)
 		{
 			zoomToolbar.Es7T(button, true);
 		}
@@ -932,7 +932,7 @@ namespace MHD
 						bool last = index++ == take - 1;
 						// The outer edges of a column get 14 padding and inner edges 7, so
 						// adjacent buttons are spaced 14 apart.
-						button.Padding = new QxQd.SxQx(14d, first ? 14 : 7, 14d, last ? 14 : 7);
+						button.Padding = new global::Quaratia.RectD(14d, first ? 14 : 7, 14d, last ? 14 : 7);
 						double buttonWidth = button.pso9().Width + button.Content.isoX() + button.Content.pso9().Width + button.Padding.Width;
 						columnWidth = YUv.eU2.CTBl(columnWidth, buttonWidth);
 						column.Es7T(button, true);
@@ -966,7 +966,7 @@ namespace MHD
 					divider.Width = 2d;
 					divider.Vertical = true;
 					divider.Xsw0(wxDc.FxDB.bJku(32304));
-					divider.XsoH(new QxQd.SxQx(0d, 28d, 0d, 28d));
+					divider.XsoH(new global::Quaratia.RectD(0d, 28d, 0d, 28d));
 					Es7T(divider, true);
 				}
 			}

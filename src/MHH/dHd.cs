@@ -66,7 +66,7 @@ namespace MHH
             mxTP.VxTl shortcutItem = new mxTP.VxTl(o1L, hVv.VV2.DT1g(wxDc.FxDB.bJku(20342)), null);
             // The item is shown only when the check is true at build time; the visibility is not
             // re-evaluated later.
-            shortcutItem.Visible = nvU.jvX.Ev3P().NCnL();
+            shortcutItem.Visible = AppRuntime.AppHost.SitePageFileLookup.NCnL();
             shortcutItem.HWoI(false);
             obj[3] = shortcutItem;
             obj[4] = mxTP.VxTl.PW8R;
@@ -111,7 +111,7 @@ namespace MHH
             base.tCQl(e);
         }
 
-        private void OnDocumentChanged(object sender, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
+        private void OnDocumentChanged(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
         {
         }
 

@@ -2,14 +2,14 @@ using System;
 using Quaratia.Platform;
 using bxT8;
 using C20;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using d01;
 using GnV;
 using Ix7j;
 using ox7b;
 using PxAo;
 using QvZ;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using rvy;
 using Tto;
 using TxA2;
@@ -24,11 +24,11 @@ public abstract class oHX : H05
 {
 	protected JnP ECp;
 
-	private readonly ftY buttonHost;
+	private readonly JnPProvider buttonHost;
 
 	private readonly JnP buttonLayout;
 
-	private readonly Jx7R button;
+	private readonly IImage button;
 
 	private Func<zxA9, zxA9> primaryHoverTransform;
 
@@ -36,7 +36,7 @@ public abstract class oHX : H05
 
 	protected abstract void zCMS();
 
-	protected oHX(Jx7R button, JnP content, double spacing)
+	protected oHX(IImage button, JnP content, double spacing)
 	{
 		txDm.oWct5B();
 		ECp = content;
@@ -45,7 +45,7 @@ public abstract class oHX : H05
 		layout.oso8(button.Size);
 		buttonLayout = layout;
 		buttonLayout.esd4(new EventHandler<pvb>(OnButtonPaint));
-		ftY host = new ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(SxQx));
+		JnPProvider host = new JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(SxQx));
 		host.VerticalAlignment = LayoutAlignment.Center;
 		host.HorizontalAlignment = LayoutAlignment.Fit;
 		host.Content = buttonLayout;

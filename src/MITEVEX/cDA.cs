@@ -18,7 +18,7 @@ namespace MITEVEX
 
         public static readonly int HDn;
 
-        public override QA5e.pA5n dLZ1()
+        public override global::Geometry.Rect dLZ1()
         {
             var x = Q74();
 
@@ -30,7 +30,7 @@ namespace MITEVEX
                 Host.BFxx().Width -
                 (left - Host.ScrollLocation.X + h7t().HLZK());
 
-            return new QA5e.pA5n(
+            return new global::Geometry.Rect(
                 left,
                 x.Y,
                 width,
@@ -77,7 +77,7 @@ namespace MITEVEX
             return h7t().tLZQ();
         }
 
-        private T1Db.L1Dj RenderString =>
+        private T1Db.CompositeTextSpan RenderString =>
             h7t().RenderString;
 
         public override void KLZy(xAkU.PAk1 a)
@@ -99,14 +99,14 @@ namespace MITEVEX
             // Save the graphics state so the clip set below can be undone before the buttons are
             // drawn.
             xAkA.tAkO ctx = a.Save();
-            QA5e.pA5n? v = S7W();
+            global::Geometry.Rect? v = S7W();
 
-            QA5e.pA5n selection = v.HasValue ? v.GetValueOrDefault() : QA5e.pA5n.RA4K;
+            global::Geometry.Rect selection = v.HasValue ? v.GetValueOrDefault() : global::Geometry.Rect.Empty;
 
             // Clip everything up to 3 units left of the selection area, or to the full width when
             // the selection starts at 0, so the node content stays out of it.
             a.YFNV(
-                new QA5e.pA5n(
+                new global::Geometry.Rect(
                     0,
                     0,
                     selection.Left == 0 ? GO90().Width : selection.Left - 3,
@@ -186,7 +186,7 @@ namespace MITEVEX
             }
         }
 
-        protected virtual QA5e.pA5n oLZq(int a)
+        protected virtual global::Geometry.Rect oLZq(int a)
         {
             var c = gUig.yUir.Current.OUGn();
 
@@ -198,7 +198,7 @@ namespace MITEVEX
 
             return eAZd.PAZt.Center(
                 c,
-                new QA5e.pA5n(left, 0, c.Width, 26));
+                new global::Geometry.Rect(left, 0, c.Width, 26));
         }
 
         public override void QLZI()
@@ -224,16 +224,16 @@ namespace MITEVEX
 
         void LayoutCheckbox(ref LayoutState a)
         {
-            lMNp.XMN2 rectangle2D = gUig.yUir.Current.KUG0();
+            global::Geometry.Size2D rectangle2D = gUig.yUir.Current.KUG0();
             // A present checkbox sits at x 10 and is centred vertically. An absent one is
             // zero-width at x 0, so later steps treat its Right as 0.
             pDr = c7X().Puc()
-                ? new QA5e.pA5n(
+                ? new global::Geometry.Rect(
                     10,
                     tVuE.XVuG.XVu7((a.nodeHeight - rectangle2D.Height) / 2),
                     rectangle2D.Width,
                     rectangle2D.Height)
-                : new QA5e.pA5n(0, 0, 0, a.nodeHeight);
+                : new global::Geometry.Rect(0, 0, 0, a.nodeHeight);
         }
 
         void LayoutExpander(ref LayoutState a)
@@ -243,7 +243,7 @@ namespace MITEVEX
                 ? oLZq(
                     num
                 )
-                : new QA5e.pA5n(num, 0, 0, a.nodeHeight);
+                : new global::Geometry.Rect(num, 0, 0, a.nodeHeight);
         }
 
         void LayoutIcon(ref LayoutState a)
@@ -252,12 +252,12 @@ namespace MITEVEX
             {
                 // RA4K marks "no icon". LayoutText then sees the zero width and falls back to the
                 // expander.
-                bDI = QA5e.pA5n.RA4K;
+                bDI = global::Geometry.Rect.Empty;
                 return;
             }
 
-            lMNp.XMN2 rectangle2D = h7t().PCY();
-            bDI = new QA5e.pA5n(
+            global::Geometry.Size2D rectangle2D = h7t().PCY();
+            bDI = new global::Geometry.Rect(
                 jDx.Right + 2, 
                 (a.nodeHeight - rectangle2D.Height) / 2,
                 rectangle2D);
@@ -291,7 +291,7 @@ namespace MITEVEX
             // gives a height of 20 starting at y 3.
             var height = a.nodeHeight - h7t().oLZl() * 2;
 
-            K78(new QA5e.pA5n(v, h7t().oLZl(), rectangle2D.Width, height));
+            K78(new global::Geometry.Rect(v, h7t().oLZl(), rectangle2D.Width, height));
         }
 
         private int IndentOffset()
@@ -313,7 +313,7 @@ namespace MITEVEX
         protected virtual void YLZL()
         {
             double right = qLZF();
-            pDc = new List<QA5e.pA5n>();
+            pDc = new List<global::Geometry.Rect>();
 
             // Buttons are placed counting down from ButtonCount, so pDc's first entry is built for
             // num equal to ButtonCount.
@@ -324,7 +324,7 @@ namespace MITEVEX
                 // Buttons are laid out leftward from the right edge, less eLZs, and hidden ones
                 // take up no width or spacing. For example, with right 500, eLZs 4, num 3, none
                 // hidden, width 13 and spacing 6, x is 500 - 4 - 39 - 12 = 445.
-                var rectangle2D2 = new QA5e.pA5n(
+                var rectangle2D2 = new global::Geometry.Rect(
                     right - eLZs() - (num - CountHidden(num)) * rectangle2D.Width -
                     (num - CountHidden(num) - 1) * iLZ9(),
                     yLZT(num),
@@ -364,9 +364,9 @@ namespace MITEVEX
             return 6;
         }
 
-        protected virtual lMNp.XMN2 KLZH(int a)
+        protected virtual global::Geometry.Size2D KLZH(int a)
         {
-            return new lMNp.XMN2(13, 13);
+            return new global::Geometry.Size2D(13, 13);
         }
 
         protected virtual int yLZT(int a)

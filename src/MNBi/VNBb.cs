@@ -3,13 +3,13 @@ using System;
 using ConfigurationData = Q1iz.O1ip;
 using OptionPanel = hOM0.wOMe;
 
-using TextLabel = vUmW.mUm0;
+using TextLabel = vUmW.UppercaseButton;
 using ContentHost = vUEa.oUEl;
 using OptionCheckBox = HUwh.IUwm;
 using InputTextBox = KUQl.PUQK;
 using ItemListControl = hlJ.Xl8;
 using CaptionLabel = nUd5.yUdP;
-using Thickness = BAW8.OAW4;
+using Thickness = BAW8.BoundingBox;
 using UiElement = XOFN.YOFg;
 namespace MNBi
 {

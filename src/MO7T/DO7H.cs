@@ -3,7 +3,7 @@ using Quaratia.Platform;
 
 namespace MO7T
 {
-    public class DO7H : zOuB.zOui
+    public class DO7H : zOuB.ObjectReference
     {
         private readonly Guid key;
 

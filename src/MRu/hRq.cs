@@ -22,7 +22,7 @@ namespace MRu
 			var indicator = new ktf.wtO { Radius = 9 };
 			_indicator = indicator;
 
-			var indicatorBorder = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default)
+			var indicatorBorder = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default)
 			{
 				VerticalAlignment = LayoutAlignment.Center,
 				HorizontalAlignment = LayoutAlignment.Fit,

@@ -7,7 +7,7 @@ namespace MST
     using PM6;
     using qSj;
     using SxqS;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
     using XSA;
     using YJv;
     using YUv;
@@ -26,7 +26,7 @@ namespace MST
             return true;
         }
 
-        protected override ESV pCU8()
+        protected override DrawingHotZone pCU8()
         {
             return KygN.aMpK().Cy4D;
         }

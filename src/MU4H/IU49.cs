@@ -8,14 +8,14 @@ using f1JK;
 using j1J6;
 using lIy9;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using m12L;
 using NA5v;
 using NOih;
 using O155;
 using o12O;
 using S18i;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YVS5;
 
@@ -31,9 +31,9 @@ namespace MU4H
 
         private bool isRegistered;
 
-        private QIyF<J15P> primaryHandlers;
+        private WeakEvent<J15P> primaryHandlers;
 
-        private QIyF<J15P> secondaryHandlers;
+        private WeakEvent<J15P> secondaryHandlers;
 
         private bool suppressEvents;
 
@@ -137,7 +137,7 @@ namespace MU4H
         {
             if (this.primaryHandlers == null)
             {
-                this.primaryHandlers = new QIyF<J15P>();
+                this.primaryHandlers = new WeakEvent<J15P>();
             }
             // Handler lists are created on first subscribe; unsubscribing before any subscribe
             // does nothing.
@@ -147,7 +147,7 @@ namespace MU4H
         [SpecialName]
         public void jU4S(EventHandler<J15P> a)
         {
-            QIyF<J15P> handlers = this.primaryHandlers;
+            WeakEvent<J15P> handlers = this.primaryHandlers;
             if (handlers == null)
             {
                 return;
@@ -161,10 +161,10 @@ namespace MU4H
             {
                 return;
             }
-            QIyF<J15P> handlers = this.primaryHandlers;
+            WeakEvent<J15P> handlers = this.primaryHandlers;
             if (handlers != null)
             {
-                handlers.vIyi(this, a);
+                handlers.Raise(this, a);
             }
         }
 
@@ -173,7 +173,7 @@ namespace MU4H
         {
             if (this.secondaryHandlers == null)
             {
-                this.secondaryHandlers = new QIyF<J15P>();
+                this.secondaryHandlers = new WeakEvent<J15P>();
             }
             this.secondaryHandlers.Add(a, true);
         }
@@ -181,7 +181,7 @@ namespace MU4H
         [SpecialName]
         public void yU4l(EventHandler<J15P> a)
         {
-            QIyF<J15P> handlers = this.secondaryHandlers;
+            WeakEvent<J15P> handlers = this.secondaryHandlers;
             if (handlers == null)
             {
                 return;
@@ -195,10 +195,10 @@ namespace MU4H
             {
                 return;
             }
-            QIyF<J15P> handlers = this.secondaryHandlers;
+            WeakEvent<J15P> handlers = this.secondaryHandlers;
             if (handlers != null)
             {
-                handlers.vIyi(this, a);
+                handlers.Raise(this, a);
             }
         }
 
@@ -251,7 +251,7 @@ namespace MU4H
         }
 
         [SpecialName]
-        public XMN2 IU4W()
+        public Size2D IU4W()
         {
             return this.vU4o().gLzB();
         }

@@ -4,18 +4,18 @@ using Quaratia.Client.Operations;
 using Quaratia.Platform;
 
 namespace MZ6 {
-	public partial class oZZ : mjF.Hjk<z8L.n8j> {
+	public partial class oZZ : mjF.ModelBoundView<z8L.n8j> {
 
-		public static readonly cxuS.UxuM thz5;
+		public static readonly global::Quaratia.SizeD thz5;
 
 		Ppf.opO editor;
 		Y0n.Y0f statusImage;
-		V0H.H0d titleLabel;
-		V0H.H0d messageLabel;
-		V0H.H0d prototypeCaption;
-		V0H.H0d prototypeLink;
-		V0H.H0d urlCaption;
-		V0H.H0d urlLink;
+		V0H.TextLabel titleLabel;
+		V0H.TextLabel messageLabel;
+		V0H.TextLabel prototypeCaption;
+		V0H.TextLabel prototypeLink;
+		V0H.TextLabel urlCaption;
+		V0H.TextLabel urlLink;
 		Eff.wfO actionButton;
 		EfK.efS closeButton;
 		VnM.jni textPanel;
@@ -25,7 +25,7 @@ namespace MZ6 {
 		string buttonText;
 		ValdeRoPublishState lastState;
 		readonly List<nLe.SLK> childDialogs;
-		Vxq4.vxqL shownLocation;
+		global::Geometry.Vector2D shownLocation;
 		readonly LO1.jO5 autoHideTimer;
 
 		public oZZ(Ppf.opO editor) {
@@ -35,7 +35,7 @@ namespace MZ6 {
 			oso8(thz5);
 			IstK.rsxX(this);
 			kswS(false);
-			var isPC= nvU.jvX.Information.wCns()== OS.PC;
+			var isPC= AppRuntime.AppHost.Options.wCns()== OS.PC;
 			CornerRadius= isPC ? 0 : 3;
 			IstK.osx6(true);
 			IstK.rsaJ(true);
@@ -51,40 +51,40 @@ namespace MZ6 {
 			// Only when no start position has been set yet: x becomes the diagram's right edge
 			// minus the editor width, plus 16 on PC, and the panel sits 10 left of that and 10
 			// above.
-			if (IstK.isiv== Vxq4.vxqL.LWMP) {
+			if (IstK.isiv== global::Geometry.Vector2D.Zero) {
 				var diagram= (PM6.RMZ)editor.DiagramEditor;
 				var x= diagram.Qso1().X+ diagram.ms8t().Width- ((EO3.kOV)editor.RCAD()).Rect.Width;
-				if (nvU.jvX.Information.wCns()== OS.PC) {
+				if (AppRuntime.AppHost.Options.wCns()== OS.PC) {
 					x += 16d;
 				}
-				IstK.isiv= new Vxq4.vxqL(x- 10d, -10d);
+				IstK.isiv= new global::Geometry.Vector2D(x- 10d, -10d);
 			}
 			// The timer for auto-hide repeats every 10000 ms; ShowCanceled later shortens the
 			// delay.
-			autoHideTimer= nvU.jvX.nvkn(10000d, true, new EventHandler(OnAutoHideTick), wxDc.FxDB.bJku(146246), false);
+			autoHideTimer= AppRuntime.AppHost.TimeoutInvoke(10000d, true, new EventHandler(OnAutoHideTick), wxDc.FxDB.bJku(146246), false);
 			// The copy-feedback timer fires once, 2000 ms after it starts, and restores the saved
 			// button text.
-			copyFeedbackTimer= nvU.jvX.nvkn(2000d, false, new EventHandler(OnCopyFeedbackTick), wxDc.FxDB.bJku(146296), false);
+			copyFeedbackTimer= AppRuntime.AppHost.TimeoutInvoke(2000d, false, new EventHandler(OnCopyFeedbackTick), wxDc.FxDB.bJku(146296), false);
 			BuildLayout();
 		}
 
 		static oZZ() {
-			thz5= new cxuS.UxuM(360d, 65d);
+			thz5= new global::Quaratia.SizeD(360d, 65d);
 		}
 
 		void BuildLayout() {
-			Padding= new QxQd.SxQx(10d, 7d, 5d, 0d);
+			Padding= new global::Quaratia.RectD(10d, 7d, 5d, 0d);
 			HorizontalAlignment= LayoutAlignment.Fill;
 
 			var grid= new d01.H05();
 			grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			grid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
 			grid.cshi(10d);
-			grid.XsoH(new QxQd.SxQx(0d, 0d, 0d, 9d));
+			grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 9d));
 			var layout= grid;
 
 			statusImage= new Y0n.Y0f(uvO.Hv0.valdero_upload);
-			var imageHolder= new Tto.ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(QxQd.SxQx));
+			var imageHolder= new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(global::Quaratia.RectD));
 			imageHolder.VerticalAlignment= LayoutAlignment.Near;
 			imageHolder.HorizontalAlignment= LayoutAlignment.Fit;
 			imageHolder.Content= statusImage;
@@ -92,39 +92,39 @@ namespace MZ6 {
 			var iconPanel= new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			iconPanel.Es7T(imageHolder, true);
 			var spacer= new GnV.JnP();
-			spacer.oso8(new cxuS.UxuM(1d, 45d));
+			spacer.oso8(new global::Quaratia.SizeD(1d, 45d));
 			iconPanel.Es7T(spacer, true);
 
 			textPanel= new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 
-			titleLabel= new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			titleLabel= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			titleLabel.Font= norratra.HtN.Current.AvNg();
 
-			messageLabel= new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			messageLabel.XsoH(new QxQd.SxQx(0d, 10d, 0d, 0d));
+			messageLabel= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			messageLabel.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
 
-			prototypeCaption= new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			prototypeCaption= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			prototypeCaption.Font= norratra.HtN.Current.AvNg();
-			prototypeCaption.XsoH(new QxQd.SxQx(0d, 10d, 0d, 0d));
+			prototypeCaption.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
 			prototypeCaption.Visible= false;
 			prototypeCaption.Text= hVv.VV2.DT1g(wxDc.FxDB.bJku(146372));
 			prototypeCaption.Font= prototypeCaption.Font.Pm5K();
 
-			prototypeLink= new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			prototypeLink= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			prototypeLink.JvrU(ControlSize.Small);
 			prototypeLink.Visible= false;
 			prototypeLink.Cursor= bxT8.rxTa.OWCp();
 			prototypeLink.vsdj(new EventHandler(OnLinkMouseChanged));
 			prototypeLink.osDP(new EventHandler<C20.a2t>(OnPrototypeLinkClick));
 
-			urlCaption= new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			urlCaption= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			urlCaption.Font= norratra.HtN.Current.AvNg();
-			urlCaption.XsoH(new QxQd.SxQx(0d, 10d, 0d, 0d));
+			urlCaption.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
 			urlCaption.Visible= false;
 			urlCaption.Text= hVv.VV2.DT1g(wxDc.FxDB.bJku(146404));
 			urlCaption.Font= urlCaption.Font.Pm5K();
 
-			urlLink= new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			urlLink= new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			urlLink.JvrU(ControlSize.Small);
 			urlLink.bClt(wxDc.FxDB.bJku(137302));
 			urlLink.Visible= false;
@@ -137,24 +137,24 @@ namespace MZ6 {
 			grid= new d01.H05();
 			grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
 			grid.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(85d, double.MinValue) });
-			grid.XsoH(new QxQd.SxQx(0d, 0d, 0d, 0d));
+			grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
 			var buttonGrid= grid;
 
 			closeButton= new EfK.efS();
-			closeButton.oso8(new cxuS.UxuM(20d, 20d));
-			closeButton.esQd(new Vxq4.vxqL(0d, -3d));
+			closeButton.oso8(new global::Quaratia.SizeD(20d, 20d));
+			closeButton.esQd(new global::Geometry.Vector2D(0d, -3d));
 			closeButton.Qs8T(false);
 			closeButton.Visible= false;
 			closeButton.osDP(new EventHandler<C20.a2t>(OnCloseClick));
 
-			var closeHolder= new Tto.ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(QxQd.SxQx));
+			var closeHolder= new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(global::Quaratia.RectD));
 			closeHolder.VerticalAlignment= LayoutAlignment.Fit;
 			closeHolder.HorizontalAlignment= LayoutAlignment.Far;
 			closeHolder.Content= closeButton;
 
 			var button= new Gfl.ffr();
-			button.oso8(new cxuS.UxuM(85d, 26d));
-			button.XsoH(new QxQd.SxQx(0d, 0d, 5d, 0d));
+			button.oso8(new global::Quaratia.SizeD(85d, 26d));
+			button.XsoH(new global::Quaratia.RectD(0d, 0d, 5d, 0d));
 			actionButton= button;
 			actionButton.osDP(new EventHandler<C20.a2t>(ihzR));
 
@@ -167,7 +167,7 @@ namespace MZ6 {
 			// Link fonts change on mouse movement only in the Generating and Success states, which
 			// are the states where the links are shown.
 			if (FhZi().ktca()!= ValdeRoPublishState.Generating && FhZi().ktca()!= ValdeRoPublishState.Success) return;
-			var link= (V0H.H0d)sender;
+			var link= (V0H.TextLabel)sender;
 			// One font is used while RsoB() is true and the other when it is false.
 			link.Font= link.RsoB() ? link.Font.vm5G() : link.Font.Hm51();
 		}
@@ -175,13 +175,13 @@ namespace MZ6 {
 		void OnPrototypeLinkClick(object sender, C20.a2t e) {
 			// An empty or blank URL is not opened.
 			if (!PUi.uUy.hTsc(ProjectUrl)) {
-				nvU.jvX.Nv3v().dClV(ProjectUrl);
+				AppRuntime.AppHost.Services.dClV(ProjectUrl);
 			}
 		}
 
 		void OnUrlLinkClick(object sender, C20.a2t e) {
 			if (!PUi.uUy.hTsc(PrototypeUrl)) {
-				nvU.jvX.Nv3v().dClV(PrototypeUrl);
+				AppRuntime.AppHost.Services.dClV(PrototypeUrl);
 			}
 		}
 
@@ -323,7 +323,7 @@ namespace MZ6 {
 				// Shifts the panel by the height it gained so it grows away from the screen edge
 				// instead of spilling off it; the PC branch moves it up, the other moves it down,
 				// since the vertical axis runs the opposite way there.
-				var shift= nvU.jvX.Information.wCns()== OS.PC ? new Vxq4.vxqL(0d, grown) : new Vxq4.vxqL(0d, -grown);
+				var shift= AppRuntime.AppHost.Options.wCns()== OS.PC ? new global::Geometry.Vector2D(0d, grown) : new global::Geometry.Vector2D(0d, -grown);
 				IstK.ssxQ(location- shift);
 			}
 		}
@@ -334,9 +334,9 @@ namespace MZ6 {
 			// The title depends on whether the failure came after the upload phase or during it.
 			titleLabel.Text= lastState!= ValdeRoPublishState.Uploading ? wxDc.FxDB.bJku(146676) : wxDc.FxDB.bJku(146724);
 			var format= new PxxW.gxxD(wxDc.FxDB.bJku(146770), false);
-			format.FontSize= nvU.jvX.kv34().lvNM();
+			format.FontSize= AppRuntime.AppHost.Assets.lvNM();
 			format.LineSpacing= 12d;
-			format.Typeface= nvU.jvX.kv34().yvN3().Om5e();
+			format.Typeface= AppRuntime.AppHost.Assets.yvN3().Om5e();
 			format.ForeGroundFill= norratra.HtN.avcn().PrimaryTextColor.Cm7N();
 			messageLabel.AttributedString= Y2a.I2u.gv4y(FhZi().OtSn(), format);
 			closeButton.ToolTip= hVv.VV2.DT1g(wxDc.FxDB.bJku(57200));
@@ -362,11 +362,11 @@ namespace MZ6 {
 			actionButton.Visible= false;
 		}
 
-		public void ahzG(Vxq4.vxqL offset) {
+		public void ahzG(global::Geometry.Vector2D offset) {
 			// The stored start position takes the offset unchanged, and only afterwards is the
 			// offset flipped on Mac for the on-screen move.
 			IstK.isiv= IstK.isiv- offset;
-			if (nvU.jvX.Qv3D()== OS.Mac) {
+			if (AppRuntime.AppHost.OperatingSystem== OS.Mac) {
 				offset= -offset;
 			}
 			var location= IstK.Csxo()- offset;
@@ -376,18 +376,18 @@ namespace MZ6 {
 			IstK.ssxQ(location);
 		}
 
-		void MoveChildDialogs(Vxq4.vxqL offset) {
+		void MoveChildDialogs(global::Geometry.Vector2D offset) {
 			foreach (var child in childDialogs) {
 				var location= child.IstK.Csxo();
 				child.IstK.ssxQ(location- offset);
 			}
 		}
 
-		public Vxq4.vxqL nhzV() {
+		public global::Geometry.Vector2D nhzV() {
 			return shownLocation;
 		}
 
-		void SetShownLocation(Vxq4.vxqL location) {
+		void SetShownLocation(global::Geometry.Vector2D location) {
 			shownLocation= location;
 		}
 
@@ -426,7 +426,7 @@ namespace MZ6 {
 
 		public void Show() {
 			// The position the panel first shows at is stored, and nhzV returns it.
-			base.Show(Vxq4.vxqL.LWMP);
+			base.Show(global::Geometry.Vector2D.Zero);
 			SetShownLocation(IstK.Csxo());
 		}
 
@@ -437,7 +437,7 @@ namespace MZ6 {
 		public bool xhzl(oZZ other) {
 			var bounds= IstK.Tsxd();
 			var otherBounds= other.IstK.Tsxd();
-			if (nvU.jvX.dv3d()) {
+			if (AppRuntime.AppHost.dv3d()) {
 				return bounds.dCh9().X >= otherBounds.LChf().X && bounds.wChI().X <= otherBounds.QChL().X && bounds.Top <= otherBounds.Bottom;
 			}
 			return bounds.QChL().X >= otherBounds.wChI().X && bounds.LChf().X <= otherBounds.dCh9().X && otherBounds.Top <= bounds.Bottom;
@@ -446,7 +446,7 @@ namespace MZ6 {
 		public bool VhzZ(oZZ other) {
 			var bounds= IstK.Tsxd();
 			var otherBounds= other.IstK.Tsxd();
-			if (!nvU.jvX.dv3d()) {
+			if (!AppRuntime.AppHost.dv3d()) {
 				return bounds.dCh9().X >= otherBounds.LChf().X && bounds.wChI().X <= otherBounds.QChL().X && bounds.Top <= otherBounds.Bottom;
 			}
 			return bounds.QChL().X >= otherBounds.wChI().X && bounds.LChf().X <= otherBounds.dCh9().X && otherBounds.Top <= bounds.Bottom;

@@ -6,7 +6,7 @@ using oyUQ;
 using cOam;
 using cOf5;
 using COnD;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace MasterEvents
 {
@@ -64,7 +64,7 @@ namespace MasterEvents
       }
     }
 
-    public kOSb.uOSj GetMaster() => this.zOal() as kOSb.uOSj;
+    public kOSb.MasterBlobLink GetMaster() => this.zOal() as kOSb.MasterBlobLink;
 
     protected override void yLCi()
     {
@@ -89,7 +89,7 @@ namespace MasterEvents
       // The offset is recorded before the early return, so it is kept even when nothing is moved.
       this.DiagramOffsets[editArgs.aOeq()] = location;
       // Background masters and contents already at the origin are left where they are.
-      if (location.QA5A() || this.GetMaster().LOSY() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background)
+      if (location.IsNaN || this.GetMaster().LOSY() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background)
         return;
       vyxV.tyxc diagramObjects = this.Diagram.DiagramObjects;
       foreach (FI6j diagramObject in diagramObjects)

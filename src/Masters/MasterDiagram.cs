@@ -4,7 +4,7 @@ using System.Linq;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Interaction;
 using RFO;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using czA;
 using iNq;
 using ugr;
@@ -102,7 +102,7 @@ namespace Masters
             {
                 if (GetOwnerMaster() != null)
                 {
-                    SF0.C0xI(Diagram, new Og1<Pma>(o => UpdateObjectLocation(o)), true);
+                    SF0.C0xI(Diagram, new Callback<Pma>(o => UpdateObjectLocation(o)), true);
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace Masters
             Qxqy bounds = Diagram.Bounds;
             vxqL location = bounds.Location;
             ObjectLocations[o.lsXo()] = location;
-            if (!location.WWMq())
+            if (!location.IsZero())
             {
                 // In background master mode the location is still recorded but nothing is moved.
                 if (GetOwnerMaster().qszY() != Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background)

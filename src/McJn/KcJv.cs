@@ -29,7 +29,7 @@ namespace McJn
                 disabled = value;
             }
         }
-        public override T1Db.L1Dj RenderString
+        public override T1Db.CompositeTextSpan RenderString
         {
             get
             {

@@ -53,23 +53,23 @@ namespace MelsaVan
         {
             zTO(Guid.Empty);
             Focus();
-            JjLG.C24H(this, new C5a.j5B<CL3.fLG>(null));
+            JjLG.C24H(this, new C5a.j5B<CL3.EditBase>(null));
         }
 
         /// <summary>
         /// A null change is allowed and skips the commit, but selection, focus and the notification
         /// still happen.
         /// </summary>
-        public override void KFN6(C5a.j5B<CL3.fLG> args)
+        public override void KFN6(C5a.j5B<CL3.EditBase> args)
         {
-            CL3.fLG change = args.Value;
+            CL3.EditBase change = args.Value;
             if (change != null)
             {
                 change.Commit();
             }
             zTO(Guid.Empty);
             Focus();
-            JjLG.C24H(this, new C5a.j5B<CL3.fLG>(null));
+            JjLG.C24H(this, new C5a.j5B<CL3.EditBase>(null));
         }
 
         public override bool qFNi()

@@ -39,27 +39,27 @@ namespace MelsaVan
 
         private void InitControls()
         {
-            WUWq.fUWM root = new WUWq.fUWM();
-            root.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-            root.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            WUWq.GridDefinition root = new WUWq.GridDefinition();
+            root.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+            root.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
             root.pUWp(5d);
 
-            WUWq.fUWM content = new WUWq.fUWM();
-            content.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            content.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-            content.KO99(new BAW8.OAW4(0d, 5d, 0d, 0d));
+            WUWq.GridDefinition content = new WUWq.GridDefinition();
+            content.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            content.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+            content.KO99(new BAW8.BoundingBox(0d, 5d, 0d, 0d));
 
-            WUWq.fUWM toolbar = new WUWq.fUWM();
+            WUWq.GridDefinition toolbar = new WUWq.GridDefinition();
             toolbar.KO99(gUig.yUir.Current.mU3C());
             toolbar.PUWJ(10d);
-            toolbar.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            toolbar.iUWR(new iU02.OU0J[]
+            toolbar.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            toolbar.iUWR(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
 
             iOII.mOIV addButton = new iOII.mOIV(pU1q.HU1M.@add, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738)), 5d);
@@ -80,7 +80,7 @@ namespace MelsaVan
             deleteButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36654));
             mDeleteButton = deleteButton;
 
-            vUEa.oUEl deleteHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+            vUEa.oUEl deleteHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
             deleteHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             deleteHolder.Content = mDeleteButton;
             mDeleteButton.GOLJ(OnDeleteClick);
@@ -156,7 +156,7 @@ namespace MelsaVan
                 mList.EUX5(0);
             }
 
-            foreach (iOnT.UOnH view in mViewModel.AdaptiveViewSets)
+            foreach (iOnT.AdaptiveViewSet view in mViewModel.AdaptiveViewSets)
             {
                 mList.CUXJ(new string[] { view.KOnd() });
             }
@@ -164,7 +164,7 @@ namespace MelsaVan
 
         private void OnAddClick(object sender, b14t.c14w e)
         {
-            Hgv3.FgvY.HgvE(Client, null);
+            Hgv3.AdaptiveViewsDialog.CreateViewSet(Client, null);
             RefreshList();
             mList.BUZ7();
         }
@@ -219,7 +219,7 @@ namespace MelsaVan
         /// </summary>
         private void EditView(int index)
         {
-            Hgv3.FgvY.zgvG(Client, eVaz.mVap.yVRs<iOnT.UOnH>(mViewModel.AdaptiveViewSets, index), null);
+            Hgv3.AdaptiveViewsDialog.EditViewSet(Client, eVaz.mVap.yVRs<iOnT.AdaptiveViewSet>(mViewModel.AdaptiveViewSets, index), null);
         }
 
         private void OnItemActivated(object sender, P14K.o14S<XOFN.YOFg> e)

@@ -101,7 +101,7 @@ namespace MelsaVan {
                 column.Name = columnNames[columnIndex % 3] + (group > 0 ? group.ToString() : string.Empty);
                 for (int row = 0; row < rowCount; row++) {
                     // The row values repeat every three rows.
-                    data.f2Ct(row, column, new JRX.DRf(sampleValues[row % 3][columnIndex % 3]), false, false);
+                    data.f2Ct(row, column, new JRX.CellData(sampleValues[row % 3][columnIndex % 3]), false, false);
                 }
             }
             ((Repeater)repeater).ResetOnBeforeItemLoad();

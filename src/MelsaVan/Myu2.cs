@@ -14,7 +14,7 @@ namespace MelsaVan
         }
 
         private static string tyKz(this eI6b.FI6j element, kyWe.nyWn writer, string baseName,
-            Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, QA5e.pA5n bounds)
+            Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, global::Geometry.Rect bounds)
         {
             string path;
             // Empty bounds or an unplaced element get the fylL path and draw nothing. The path is
@@ -48,7 +48,7 @@ namespace MelsaVan
             return baseName + viewSuffix + stateSuffix;
         }
 
-        private static string Aylr(this eI6b.FI6j element, kyWe.nyWn writer, QA5e.pA5n bounds, string name,
+        private static string Aylr(this eI6b.FI6j element, kyWe.nyWn writer, global::Geometry.Rect bounds, string name,
             double adjustment = double.NaN)
         {
             string path;
@@ -66,7 +66,7 @@ namespace MelsaVan
             return path;
         }
 
-        private static iyuh.Dyum Kylg(this eI6b.FI6j element, kyWe.nyWn writer, QA5e.pA5n bounds, string name,
+        private static iyuh.Dyum Kylg(this eI6b.FI6j element, kyWe.nyWn writer, global::Geometry.Rect bounds, string name,
             double adjustment = double.NaN)
         {
             var imageBox = element as Quaratia.DocumentModel.Objects.ImageBox;
@@ -89,7 +89,7 @@ namespace MelsaVan
             if (cacheKey != null && writer.jyS9.ContainsKey(cacheKey))
                 return new iyuh.Dyum(writer.jyS9[cacheKey]);
 
-            SOWk.FOWa image;
+            SOWk.CacheableImageSource image;
             if (imageBox != null)
             {
                 // The vector base image is reused only if SOXM() has content; otherwise the image
@@ -108,7 +108,7 @@ namespace MelsaVan
                 // The drawing is disposed before the GC scope ends, since using blocks unwind in
                 // reverse order.
                 using (B12G.C123.O127().kLp9(Quaratia.GarbageCollection.GCLevel.Normal))
-                using (var drawing = element.NIPi(bounds, writer.pyZL(), default(QA5e.pA5n), adjustment, default(lMNp.XMN2), false))
+                using (var drawing = element.NIPi(bounds, writer.pyZL(), default(global::Geometry.Rect), adjustment, default(global::Geometry.Size2D), false))
                 {
                     image = VUyP.qUy6.YUyJ(drawing);
                 }
@@ -124,7 +124,7 @@ namespace MelsaVan
         /// </summary>
         public static void GylN() => eylT = !eylT;
 
-        public static string Sylc(this SOWk.FOWa source, object fileName, object htmlWriter)
+        public static string Sylc(this SOWk.CacheableImageSource source, object fileName, object htmlWriter)
         {
             var writer = (kyWe.nyWn)htmlWriter;
             var name = (string)fileName;
@@ -140,10 +140,10 @@ namespace MelsaVan
             xAkU.PAk1 context;
             using (EAkj.xAkT text = B12G.C123.D1px().QFND(source.SOWz(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out context, false, true))
             {
-                context.aFg7((uABq.bABM)new oABs.RABF(KABK.fABu.QAY8()), 0d, 0d, text.Width, text.Height);
+                context.aFg7((uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.QAY8()), 0d, 0d, text.Width, text.Height);
                 using (var renderer = VMcZ.XMcX.zMcS(context, writer.pyZL(), true))
                 {
-                    renderer.bFg8(source.iOXV(), xAPw.dAPE.HA5T);
+                    renderer.bFg8(source.iOXV(), global::Quaratia.Geometry.Vector2D.Zero);
                 }
                 // The drawing context is disposed here, before the text is turned into an image.
                 context.Dispose();
@@ -171,7 +171,7 @@ namespace MelsaVan
 
             var source = image.IyuQ;
             // A null or oOXu source yields fylL and is not recorded in QySs.
-            if (source == SOWk.FOWa.oOXu || source == default(SOWk.FOWa))
+            if (source == SOWk.CacheableImageSource.oOXu || source == default(SOWk.CacheableImageSource))
                 return fylL;
 
             var extension = source.WOX9();
@@ -205,7 +205,7 @@ namespace MelsaVan
                         {
                             if (!string.IsNullOrEmpty(extension))
                             {
-                                fileName = EVXj.NVXT.BVXa(fileName, extension, lLQ0.ELQe.ULf1(2594));
+                                fileName = EVXj.StringExtensions.BVXa(fileName, extension, lLQ0.ELQe.ULf1(2594));
                                 source.BOW5(resolvePath(fileName), Quaratia.Platform.AxImageFormat.Png);
                             }
                         }
@@ -244,7 +244,7 @@ namespace MelsaVan
                 attributes[lLQ0.ELQe.ULf1(272372)] = lLQ0.ELQe.ULf1(331954);
             writer.QyXe().nySm(id, lLQ0.ELQe.ULf1(332026), null, null, true, null, true, attributes);
             // A 1x1 rect at the element's WFNp() position shifted back by (8, 10).
-            writer.tyXX().ey0M(id, new QA5e.pA5n(element.SizingRect.WFNp() - new lMNp.XMN2(8d, 10d), new lMNp.XMN2(1d, 1d)), 0d, 1d, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
+            writer.tyXX().ey0M(id, new global::Geometry.Rect(element.SizingRect.WFNp() - new global::Geometry.Size2D(8d, 10d), new global::Geometry.Size2D(1d, 1d)), 0d, 1d, null, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
         }
 
         private static void ryl1(this eI6b.FI6j element, kyWe.nyWn writer, string cssClass = null)
@@ -285,7 +285,7 @@ namespace MelsaVan
                 {
                     var text = notes.GIlc(lLQ0.ELQe.ULf1(372752));
                     if (!string.IsNullOrEmpty(text))
-                        tooltip = fyuM.uyuA.Qyus(text, true);
+                        tooltip = fyuM.TextMarkup.Qyus(text, true);
                 }
 
                 var output = this.writer.QyXe().fyuI();

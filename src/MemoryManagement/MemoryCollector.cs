@@ -67,7 +67,7 @@ namespace MemoryManagement
                 return;
             }
             bool due = oUF.KU1.i2cf(lastCollect, 60d);
-            if (OXk.DXA.RunDebug)
+            if (OXk.DebugSettings.RunDebug)
             {
                 string arg = string.Format(Encoding.UTF8.GetString(Convert.FromBase64String("7Jy8IOygleumrCigwLCB7MH0gS0IpIOyDne2ZnOutvOydtCDso7zquLDsoIHsnLzroZwg6rCQ7IaM65CY7JeI7Iq164uI64ukLiDshJzrooXslYjsiqTtgazroaTrpbwg7Iuc7J6R7ZWp64uI64ukOiB7MH0sIHsxfSBNQikg66K87IKs7JqVIOygnOqxsCANCg==")), PendingCount, hUM.aUs.T2qt(PendingBytes, false));
                 string text = Encoding.UTF8.GetString(Convert.FromBase64String("6rCA7IWcIOqwkuyeheqykCAnMH0nIOyymOumrCDsoJzqsbAgKHsyfSkg"));
@@ -81,7 +81,7 @@ namespace MemoryManagement
                 {
                     text2 = Encoding.UTF8.GetString(Convert.FromBase64String("7J2462CYIOqwkuyeheqykSA="));
                 }
-                OXk.DXA.j2dk(arg + string.Format(text, obj, text2), true);
+                OXk.DebugSettings.j2dk(arg + string.Format(text, obj, text2), true);
             }
             // A collection runs only when due. The counters and timestamp below are reset either
             // way, so a skipped collection still starts a fresh tally.

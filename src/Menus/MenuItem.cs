@@ -9,10 +9,10 @@ namespace Menus
 [DebuggerDisplay("{ToString()}")]
 public class MenuItem
 {
-    lIy9.QIyF<rMoX.EMoW> itemAddedHandlers;
-    lIy9.QIyF<rMoX.EMoW> itemRemovedHandlers;
-    pIyO.UIyU mOnVisibleChanged;
-    pIyO.UIyU mOnTextChanged;
+    lIy9.WeakEvent<rMoX.EMoW> itemAddedHandlers;
+    lIy9.WeakEvent<rMoX.EMoW> itemRemovedHandlers;
+    pIyO.SimpleWeakEvent mOnVisibleChanged;
+    pIyO.SimpleWeakEvent mOnTextChanged;
 
     public override string ToString()
     {
@@ -31,7 +31,7 @@ public class MenuItem
         add
         {
             if (itemAddedHandlers == null)
-                itemAddedHandlers = new lIy9.QIyF<rMoX.EMoW>();
+                itemAddedHandlers = new lIy9.WeakEvent<rMoX.EMoW>();
             itemAddedHandlers.Add(value, true);
         }
         remove
@@ -45,7 +45,7 @@ public class MenuItem
         add
         {
             if (itemRemovedHandlers == null)
-                itemRemovedHandlers = new lIy9.QIyF<rMoX.EMoW>();
+                itemRemovedHandlers = new lIy9.WeakEvent<rMoX.EMoW>();
             itemRemovedHandlers.Add(value, true);
         }
         remove
@@ -60,7 +60,7 @@ public class MenuItem
         add
         {
             if (mOnVisibleChanged == null)
-                mOnVisibleChanged = new pIyO.UIyU();
+                mOnVisibleChanged = new pIyO.SimpleWeakEvent();
             mOnVisibleChanged.Add(value, true);
         }
         remove
@@ -74,7 +74,7 @@ public class MenuItem
         add
         {
             if (mOnTextChanged == null)
-                mOnTextChanged = new pIyO.UIyU();
+                mOnTextChanged = new pIyO.SimpleWeakEvent();
             mOnTextChanged.Add(value, true);
         }
         remove
@@ -87,25 +87,25 @@ public class MenuItem
     #region ItemAdded Event
     private void OnItemAdded(rMoX.EMoW eventArgs)
     {
-        itemAddedHandlers?.vIyi(this, eventArgs);
+        itemAddedHandlers?.Raise(this, eventArgs);
     }
     #endregion
 
     #region ItemRemoved Event
     private void OnItemRemoved(rMoX.EMoW eventArgs)
     {
-        itemRemovedHandlers?.vIyi(this, eventArgs);
+        itemRemovedHandlers?.Raise(this, eventArgs);
     }
     #endregion
 
     protected void OnVisibleChanged(EventArgs e)
     {
-        mOnVisibleChanged?.vIyi(this, e);
+        mOnVisibleChanged?.Raise(this, e);
     }
 
     protected void OnTextChanged(EventArgs e)
     {
-        mOnTextChanged?.vIyi(this, e);
+        mOnTextChanged?.Raise(this, e);
     }
 
     #region Constructors
@@ -482,8 +482,8 @@ public class MenuItem
             else
             {
                 controls[i] = new MenuItem(
-                    commandNameMap.GetValueOrDefault(
-                        (string)((object[])commands)[i]),
+                    (commandNameMap.TryGetValue(
+                        (string)((object[])commands)[i], out var found486) ? found486 : default),
                     (string)((object[])menuItems)[i]);
             }
         }

@@ -7,7 +7,7 @@ namespace Menus
     /// A menu entry that opens a side popup holding its own items, drawn with an arrow at the right
     /// edge.
     /// </summary>
-    public class SubmenuItem : V0H.H0d
+    public class SubmenuItem : V0H.TextLabel
     {
         private readonly nfA.afH submenu;
         private readonly nfA.afH parentMenu;
@@ -66,13 +66,13 @@ namespace Menus
             base.OnPaint(a);
 
             // Arrow box is 10 wide and 5 tall, inset 10 from the right and vertically centred.
-            var arrowSize = new cxuS.UxuM(10d, 5d);
-            var arrowRect = new gxqi.Qxqy(new Vxq4.vxqL(
+            var arrowSize = new global::Quaratia.SizeD(10d, 5d);
+            var arrowRect = new gxqi.Qxqy(new global::Geometry.Vector2D(
                 Right - arrowSize.Width - 10d,
                 Height / 2d - arrowSize.Height / 2d
             ), arrowSize);
 
-            var arrow = new rxAc.FxAB(0d, Quaratia.Platform.BoxModel.BorderBox);
+            var arrow = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
             // Rotating by 90 degrees turns the shape to point sideways toward the submenu.
             arrow.Emcc(new SxqS.SxqM(arrowRect, 90d), 0d, Quaratia.Platform.Drawing.TurnDirection.None);
             arrow.gmcH();
@@ -119,9 +119,9 @@ namespace Menus
 
             // Opens beside the item's right edge, raised by a third of the submenu height; a
             // 90-high submenu starts 30 above the item's top.
-            nvU.jvX.Nv3v().xCti(
+            AppRuntime.AppHost.Services.xCti(
                 submenu,
-                vsDY(new Vxq4.vxqL(Right, Top - submenu.gsxS().Height / 3d)),
+                vsDY(new global::Geometry.Vector2D(Right, Top - submenu.gsxS().Height / 3d)),
                 null
             );
         }

@@ -7,13 +7,13 @@ namespace Messaging
     /// </summary>
     public class MessageEventArgs : EventArgs
     {
-		private readonly Dwr.lwI message;
-		public MessageEventArgs(Dwr.lwI message)
+		private readonly Dwr.ProviderMessage message;
+		public MessageEventArgs(Dwr.ProviderMessage message)
 		{
 			this.message = message;
 		}
 
-		public Dwr.lwI Message
+		public Dwr.ProviderMessage Message
 		{
 			get
 			{

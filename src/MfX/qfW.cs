@@ -1,15 +1,15 @@
 using Quaratia.Constants;
 using Quaratia.Platform;
 using GfF;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using KABK;
 using AIVB;
 using XOFN;
 using Quaratia.Platform.WindowlessControls;
 using System;
 using b14t;
-using xAPw;
-using QA5e;
+using dAPE = global::Quaratia.Geometry.Vector2D;
+using pA5n = global::Geometry.Rect;
 
 #nullable enable
 
@@ -18,7 +18,7 @@ namespace MfX {
 /// Toggle for the four sides of a square. Each side keeps its own on/off flag, and the flags are
 /// combined into one Position value when read.
 /// </summary>
-public class qfW : rfL {
+public class qfW : QuaratiaValueControl {
     bool topOn;
     bool leftOn;
     bool rightOn;
@@ -32,7 +32,7 @@ public class qfW : rfL {
 
         // setup defaults
         Ifj(name);
-        var diam = new XMN2(86d, 86d);
+        var diam = new Size2D(86d, 86d);
         BO9L(diam);
         Size = diam;
         JOyk(false);
@@ -135,14 +135,14 @@ public class qfW : rfL {
     /// right. Where two bands meet at a corner, top or bottom wins. For example, a point 5 units
     /// from both the top and the left edge counts as Top.
     /// </summary>
-    Quaratia.Platform.Position PositionAt(xAPw.dAPE a) {
-        if (eAZd.PAZt.UASU(a, wO9U().rFN8(), new xAPw.dAPE(wO9U().bA4b(), 20d), wO9U().lFNJ())) {
+    Quaratia.Platform.Position PositionAt(global::Quaratia.Geometry.Vector2D a) {
+        if (eAZd.PAZt.UASU(a, wO9U().rFN8(), new global::Quaratia.Geometry.Vector2D(wO9U().bA4b(), 20d), wO9U().lFNJ())) {
             return Quaratia.Platform.Position.Top;
-        } else if (eAZd.PAZt.UASU(a, wO9U().SFN2(), new xAPw.dAPE(wO9U().bA4b(), wO9U().Height - 20d), wO9U().WFNp())) {
+        } else if (eAZd.PAZt.UASU(a, wO9U().SFN2(), new global::Quaratia.Geometry.Vector2D(wO9U().bA4b(), wO9U().Height - 20d), wO9U().WFNp())) {
             return Quaratia.Platform.Position.Bottom;
-        } else if (eAZd.PAZt.UASU(a, wO9U().rFN8(), wO9U().NFNz() + new xAPw.dAPE(20d, 0d), wO9U().SFN2())) {
+        } else if (eAZd.PAZt.UASU(a, wO9U().rFN8(), wO9U().NFNz() + new global::Quaratia.Geometry.Vector2D(20d, 0d), wO9U().SFN2())) {
             return Quaratia.Platform.Position.Left;
-        } else if (eAZd.PAZt.UASU(a, wO9U().lFNJ(), wO9U().aFcr() - new xAPw.dAPE(20d, 0d), wO9U().WFNp())) {
+        } else if (eAZd.PAZt.UASU(a, wO9U().lFNJ(), wO9U().aFcr() - new global::Quaratia.Geometry.Vector2D(20d, 0d), wO9U().WFNp())) {
             return Quaratia.Platform.Position.Right;
         } else {
             return Quaratia.Platform.Position.None;
@@ -178,7 +178,7 @@ public class qfW : rfL {
         }
     }
 
-    protected uABq.bABM YfK() {
+    protected uABq.BrushBase YfK() {
         var c = B12G.C123.v128().vUBR() ? KABK.fABu.dMitevex().WithAlpha(0.5) : gUig.yUir.zUBD().HighlightColor;
         return c.pABp();
     }
@@ -188,7 +188,7 @@ public class qfW : rfL {
     /// A disabled side always uses the backing colour at alpha 100, whatever isOn is. hovered does
     /// not change the colour.
     /// </summary>
-    protected static uABq.bABM gfS(bool isOn, bool enabled, bool hovered) {
+    protected static uABq.BrushBase gfS(bool isOn, bool enabled, bool hovered) {
         KABK.fABu backing = gUig.yUir.zUBD().VUNN();
         KABK.fABu c = backing.WithAlpha(100);
         if (enabled) {
@@ -207,10 +207,10 @@ public class qfW : rfL {
         // they stay clear of the 5-wide side bars, which start 3 in.
         var inset = stroke + ext;
 
-        var leftEdge = new QA5e.pA5n(wO9U().rFN8() + new xAPw.dAPE(stroke, stroke), new lMNp.XMN2(ext, 80));
-        var rightEdge = new QA5e.pA5n(wO9U().lFNJ() + new xAPw.dAPE(-inset, stroke), new lMNp.XMN2(ext, 80));
-        var topEdge = new QA5e.pA5n(wO9U().rFN8() + new xAPw.dAPE(inset, stroke), new lMNp.XMN2(70, ext));
-        var bottomEdge = new QA5e.pA5n(wO9U().SFN2() + new xAPw.dAPE(inset, -inset), new lMNp.XMN2(70, ext));
+        var leftEdge = new global::Geometry.Rect(wO9U().rFN8() + new global::Quaratia.Geometry.Vector2D(stroke, stroke), new global::Geometry.Size2D(ext, 80));
+        var rightEdge = new global::Geometry.Rect(wO9U().lFNJ() + new global::Quaratia.Geometry.Vector2D(-inset, stroke), new global::Geometry.Size2D(ext, 80));
+        var topEdge = new global::Geometry.Rect(wO9U().rFN8() + new global::Quaratia.Geometry.Vector2D(inset, stroke), new global::Geometry.Size2D(70, ext));
+        var bottomEdge = new global::Geometry.Rect(wO9U().SFN2() + new global::Quaratia.Geometry.Vector2D(inset, -inset), new global::Geometry.Size2D(70, ext));
 
         // edges
         g.aFg7(gfS(leftOn, CO95(), c1Rc.l1RN.M163(hoverPosition)), leftEdge);
@@ -222,22 +222,22 @@ public class qfW : rfL {
         if (CO95()) {
             switch (hoverPosition) {
                 case Quaratia.Platform.Position.Left: {
-                    g.aFg7(YfK(), new QA5e.pA5n(wO9U().rFN8(), new lMNp.XMN2(11, Size.Height)));
+                    g.aFg7(YfK(), new global::Geometry.Rect(wO9U().rFN8(), new global::Geometry.Size2D(11, Size.Height)));
                     g.aFg7(gfS(leftOn, CO95(), c1Rc.l1RN.M163(hoverPosition)), leftEdge);
                     break;
                 }
                 case Quaratia.Platform.Position.Top: {
-                    g.aFg7(YfK(), new QA5e.pA5n(wO9U().rFN8() + new xAPw.dAPE(inset, 0), new lMNp.XMN2(70, 11)));
+                    g.aFg7(YfK(), new global::Geometry.Rect(wO9U().rFN8() + new global::Quaratia.Geometry.Vector2D(inset, 0), new global::Geometry.Size2D(70, 11)));
                     g.aFg7(gfS(topOn, CO95(), c1Rc.l1RN.A16E(hoverPosition)), topEdge);
                     break;
                 }
                 case Quaratia.Platform.Position.Right: {
-                    g.aFg7(YfK(), new QA5e.pA5n(wO9U().lFNJ() - new xAPw.dAPE(11, 0), new lMNp.XMN2(11, Size.Height)));
+                    g.aFg7(YfK(), new global::Geometry.Rect(wO9U().lFNJ() - new global::Quaratia.Geometry.Vector2D(11, 0), new global::Geometry.Size2D(11, Size.Height)));
                     g.aFg7(gfS(rightOn, CO95(), c1Rc.l1RN.w16t(hoverPosition)), rightEdge);
                     break;
                 }
                 case Quaratia.Platform.Position.Bottom: {
-                    g.aFg7(YfK(), new QA5e.pA5n(wO9U().SFN2() + new xAPw.dAPE(inset, -11), new lMNp.XMN2(70, 11)));
+                    g.aFg7(YfK(), new global::Geometry.Rect(wO9U().SFN2() + new global::Quaratia.Geometry.Vector2D(inset, -11), new global::Geometry.Size2D(70, 11)));
                     g.aFg7(gfS(bottomOn, CO95(), c1Rc.l1RN.K16m(hoverPosition)), bottomEdge);
                     break;
                 }
@@ -247,7 +247,7 @@ public class qfW : rfL {
         // draw text:
         g.PFgp(AIVB.sIVi.UIVh(""), gUig.yUir.Current.HUYG(),
             CO95() ? KABK.fABu.IAdg().pABp() : gUig.yUir.zUBD().DisabledTextColor.pABp(),
-            new QA5e.pA5n(11, inset, 80 - 2 * inset, 69),
+            new global::Geometry.Rect(11, inset, 80 - 2 * inset, 69),
             EAnD.cAn7.IAn4());
     }
 

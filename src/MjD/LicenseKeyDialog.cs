@@ -8,9 +8,9 @@ namespace MjD
         private d01.H05 rootPanel;
         private d01.H05 contentPanel;
         private P0y.H0b licenseeBox;
-        private V0H.H0d licenseeErrorLabel;
+        private V0H.TextLabel licenseeErrorLabel;
         private P0y.H0b keyBox;
-        private V0H.H0d keyLabel;
+        private V0H.TextLabel keyLabel;
         private bool challengeMode;
         private readonly LO1.jO5 validationTimer;
 
@@ -40,18 +40,18 @@ namespace MjD
             d01.H05 panel = new d01.H05();
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             panel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            panel.XsoH(new QxQd.SxQx(0d, 60d, 0d, 0d));
+            panel.XsoH(new global::Quaratia.RectD(0d, 60d, 0d, 0d));
             panel.NshR(0d);
             this.contentPanel = panel;
             oP8.sPq<string, string> stored = dxAu.IxAq.umbK();
             this.licenseeBox = XjC.BjT.dhkK(stored.First, 10.5);
             this.keyBox = XjC.BjT.dhkK(stored.OTRD(), 10.5);
-            VnM.jni licenseeRow = XjC.BjT.Phk3(hVv.VV2.DT1g(wxDc.FxDB.bJku(105860)), out this.licenseeErrorLabel, default(QxQd.SxQx));
+            VnM.jni licenseeRow = XjC.BjT.Phk3(hVv.VV2.DT1g(wxDc.FxDB.bJku(105860)), out this.licenseeErrorLabel, default(global::Quaratia.RectD));
             this.contentPanel.ks7M(new GnV.JnP[]
             {
                 licenseeRow,
                 this.licenseeBox,
-                XjC.BjT.Phk3(hVv.VV2.DT1g((!this.challengeMode) ? wxDc.FxDB.bJku(105880) : wxDc.FxDB.bJku(105890)), out this.keyLabel, new QxQd.SxQx(0d, 30d, 0d, 0d)),
+                XjC.BjT.Phk3(hVv.VV2.DT1g((!this.challengeMode) ? wxDc.FxDB.bJku(105880) : wxDc.FxDB.bJku(105890)), out this.keyLabel, new global::Quaratia.RectD(0d, 30d, 0d, 0d)),
                 this.keyBox
             });
             // In challenge mode the licensee is preset to the special value and hidden, so only
@@ -77,10 +77,10 @@ namespace MjD
 
         private void OnHelpRequested(object sender, C20.a2t e)
         {
-            nvU.jvX.Nv3v().dClV(yV0.hVt.eT1U + wxDc.FxDB.bJku(105936));
+            AppRuntime.AppHost.Services.dClV(yV0.hVt.eT1U + wxDc.FxDB.bJku(105936));
         }
 
-        private void OnClosing(object sender, h2J.C2k e)
+        private void OnClosing(object sender, h2J.VariableEventArgs e)
         {
             // Only an OK result is validated; cancelling or closing the dialog any other way never
             // blocks the close.
@@ -91,7 +91,7 @@ namespace MjD
             this.ValidateBeforeClose(e);
         }
 
-        private void ValidateBeforeClose(h2J.C2k e)
+        private void ValidateBeforeClose(h2J.VariableEventArgs e)
         {
             oP8.sPq<string, string> stored = dxAu.IxAq.umbK();
             // If nothing changed from the stored licence, closing goes ahead without revalidating.
@@ -107,7 +107,7 @@ namespace MjD
             // dialog stays open with the error shown.
             if (!this.ValidateLicense(out _, true, true))
             {
-                e.FvgM(true);
+                e.Value = true;
             }
         }
 
@@ -148,8 +148,8 @@ namespace MjD
                         {
                             string text = (string)licensee + wxDc.FxDB.bJku(105956) + (string)key;
                             // The stored entry is cleared before the new text is written.
-                            ets.Rvz.VvV3(false);
-                            ets.Rvz.QvVm(text);
+                            ets.AppSettings.VvV3(false);
+                            ets.AppSettings.QvVm(text);
                         }
                         dxAu.IxAq.JmCt(true, true);
                     }

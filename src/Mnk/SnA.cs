@@ -122,7 +122,7 @@ namespace Mnk
 		public virtual void CFNz(bool force=false){
 			// The name label is shown when force is set, for nnm.inp, or when OqEi(Value) is
 			// false.
-			ujkR().Visible=(force||(this is nnm.inp)||!aFR.wFY.OqEi(Value));
+			ujkR().Visible=(force||(this is nnm.inp)||!aFR.InlineExtensions.IsBlank(Value));
 		}
 		internal static bool HasNoCurrent()=>s_current==null;
 		internal static SnA GetCurrent()=>s_current;

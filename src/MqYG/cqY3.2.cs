@@ -71,7 +71,7 @@ namespace MqYG
 				return;
 			RenderTarget renderTarget = bqGx().tFVn().zqMU();
 			CompatibleRenderTargetOptions compatibleRenderTargetOptions = CompatibleRenderTargetOptions.None;
-			QA5e.pA5n bounds = CqGT();
+			global::Geometry.Rect bounds = CqGT();
 			// The bitmap size is the visible bounds rounded away from zero, so a fractional width
 			// still gets a covering pixel.
 			SharpDX.Direct2D1.BitmapRenderTarget bitmapRenderTarget = new SharpDX.Direct2D1.BitmapRenderTarget(renderTarget, compatibleRenderTargetOptions, wqsY.aqsB.PqsQ(bounds.Size.AMcV(0, MidpointRounding.AwayFromZero)));
@@ -144,22 +144,22 @@ namespace MqYG
 		{
 			// Only the caret rectangle is invalidated, not the whole element.
 			DqwJ = !DqwJ;
-			QA5e.pA5n insertionPointRect = Dq3m();
+			global::Geometry.Rect insertionPointRect = Dq3m();
 			bqGx()?.Root?.MLkv(insertionPointRect);
 		}
 
 		private IDisposable RqYv(xAkU.PAk1 graphics)
 		{
-			QA5e.pA5n? clip = qqG1();
+			global::Geometry.Rect? clip = qqG1();
 			if (!clip.HasValue)
 				return null;
 			// Repeats the query, so the clip value must not change between calls.
 			clip = qqG1();
-			QA5e.pA5n clipRect = clip.Value;
+			global::Geometry.Rect clipRect = clip.Value;
 			// When the clip already contains the element, no clip region is pushed.
 			if (clipRect.WA52(rqG9()))
 				return null;
-			return eAZd.PAZt.bAZo(graphics, clipRect, Quaratia.Platform.Drawing.CombineMode.Intersect, default(xAPw.dAPE));
+			return eAZd.PAZt.bAZo(graphics, clipRect, Quaratia.Platform.Drawing.CombineMode.Intersect, default(global::Quaratia.Geometry.Vector2D));
 		}
 
 		private KABK.fABu wqGP()
@@ -172,45 +172,45 @@ namespace MqYG
 			return OUrW.oUr0.oUra(BackgroundColor, cqE4());
 		}
 
-		public override bool OFVQ(xAkU.PAk1 graphics, List<QA5e.pA5n> invalidRects)
+		public override bool OFVQ(xAkU.PAk1 graphics, List<global::Geometry.Rect> invalidRects)
 		{
 			// The bitmap is rebuilt lazily without invalidating, since a paint is already in
 			// progress.
 			if (!Lqtq)
 				gqYe(false);
 			double scale = Scale;
-			xAPw.dAPE origin = NqGA();
-			QA5e.pA5n bounds = CqGT();
+			global::Quaratia.Geometry.Vector2D origin = NqGA();
+			global::Geometry.Rect bounds = CqGT();
 			if (bounds.IsEmpty(false))
 				return true;
 			IDisposable clip = RqYv(graphics);
 			try
 			{
-				foreach (QA5e.pA5n selectionRect in WqGJ())
+				foreach (global::Geometry.Rect selectionRect in WqGJ())
 				{
-					QA5e.pA5n rect = selectionRect + origin;
+					global::Geometry.Rect rect = selectionRect + origin;
 					// Highlights are in layout space; the horizontal scroll offset is removed
 					// before clipping to bounds.
-					rect -= new xAPw.dAPE(qqw2 * scale, 0.0);
+					rect -= new global::Quaratia.Geometry.Vector2D(qqw2 * scale, 0.0);
 					rect = rect.Intersection(bounds);
 					graphics.aFg7(DqG4().pABp(), rect);
 				}
 				if (dqtZ != null)
 				{
-					foreach (QA5e.pA5n strikethroughRect in dqtZ)
+					foreach (global::Geometry.Rect strikethroughRect in dqtZ)
 					{
-						QA5e.pA5n p = strikethroughRect + origin;
-						p -= new xAPw.dAPE(qqw2 * scale, 0.0);
+						global::Geometry.Rect p = strikethroughRect + origin;
+						p -= new global::Quaratia.Geometry.Vector2D(qqw2 * scale, 0.0);
 						p = p.Intersection(bounds);
 						graphics.GFgX(new KAvz.MAvp(wqGP().WithAlpha(204), 2.0), p.Left + 1.0, p.Bottom, p.Right - 1.0, p.Bottom);
 					}
 				}
 				if (NqtS != null)
 				{
-					foreach (QA5e.pA5n uderlineRect in NqtS)
+					foreach (global::Geometry.Rect uderlineRect in NqtS)
 					{
-						QA5e.pA5n selectionRect2 = uderlineRect + origin;
-						selectionRect2 -= new xAPw.dAPE(qqw2 * scale, 0.0);
+						global::Geometry.Rect selectionRect2 = uderlineRect + origin;
+						selectionRect2 -= new global::Quaratia.Geometry.Vector2D(qqw2 * scale, 0.0);
 						selectionRect2 = selectionRect2.Intersection(bounds);
 						graphics.GFgX(new KAvz.MAvp(wqGP().WithAlpha(204), 1.0), selectionRect2.Left + 1.0, selectionRect2.Bottom - 1.0, selectionRect2.Right - 1.0, selectionRect2.Bottom - 1.0);
 					}
@@ -223,7 +223,7 @@ namespace MqYG
 				if (drawCaret && hqEx())
 				{
 					drawCaret = false;
-					QA5e.pA5n insertionPointRectNoSelection = Dq3m();
+					global::Geometry.Rect insertionPointRectNoSelection = Dq3m();
 					insertionPointRectNoSelection.X -= qqw2 * scale;
 					graphics.aFg7(gUig.yUir.zUBD().GL42().pABp(), insertionPointRectNoSelection);
 				}
@@ -231,12 +231,12 @@ namespace MqYG
 				if (renderObject != null)
 				{
 					var deviceContext = renderObject.zqMU();
-					xAPw.dAPE location = bounds.Location;
-					deviceContext.DrawImage(tqGo(), wqsY.aqsB.TqsD(location.qAPQ()), InterpolationMode.Linear, CompositeMode.SourceOver);
+					global::Quaratia.Geometry.Vector2D location = bounds.Location;
+					deviceContext.DrawImage(tqGo(), wqsY.aqsB.TqsD(location.Truncate()), InterpolationMode.Linear, CompositeMode.SourceOver);
 				}
 				if (drawCaret)
 				{
-					QA5e.pA5n insertionPointRect = Dq3m();
+					global::Geometry.Rect insertionPointRect = Dq3m();
 					insertionPointRect.X -= qqw2 * scale;
 					graphics.aFg7(wqGP().pABp(), insertionPointRect);
 				}
@@ -249,13 +249,13 @@ namespace MqYG
 			return true;
 		}
 
-		private List<QA5e.pA5n> WqGJ()
+		private List<global::Geometry.Rect> WqGJ()
 		{
 			// The rectangles are cached until the next bitmap rebuild clears the cache.
 			if (Cq34() != null)
 				return Cq34();
 			bool hasSelection = OqE9();
-			Gq38(new List<QA5e.pA5n>());
+			Gq38(new List<global::Geometry.Rect>());
 			if (hasSelection)
 			{
 				foreach (var (paragraphIndex, range) in Pq3q())
@@ -266,9 +266,9 @@ namespace MqYG
 			return Cq34();
 		}
 
-		private List<QA5e.pA5n> wqYn(dqhE.oqhG paragraph, nIFf.KIFQ range)
+		private List<global::Geometry.Rect> wqYn(dqhE.oqhG paragraph, nIFf.KIFQ range)
 		{
-			List<QA5e.pA5n> rects = new List<QA5e.pA5n>();
+			List<global::Geometry.Rect> rects = new List<global::Geometry.Rect>();
 			double scale = Scale;
 			DAAo.LAAh listInfo = paragraph.ListInfo;
 			double indent = listInfo.XAAS() * scale;
@@ -296,8 +296,8 @@ namespace MqYG
 					// A metric beyond the last line gets the default line and so no offset.
 					VqBX.TqBW line = browserLineHeight && lineIndex < lines.Length ? lines[lineIndex] : default(VqBX.TqBW);
 					float lineOffset = browserLineHeight ? line.bqBk() : 0f;
-					QA5e.pA5n rect = wqsY.aqsB.iqsS(metric) * scale;
-					rect.Location = (xAPw.dAPE)(rect.X + indent, rect.Y + lineOffset + paragraph.BFIB() * scale);
+					global::Geometry.Rect rect = wqsY.aqsB.iqsS(metric) * scale;
+					rect.Location = (global::Quaratia.Geometry.Vector2D)(rect.X + indent, rect.Y + lineOffset + paragraph.BFIB() * scale);
 					rects.Add(rect);
 					if (browserLineHeight)
 					{
@@ -315,7 +315,7 @@ namespace MqYG
 				return;
 			// The cached selection rectangles go stale once layout or scale changes.
 			Gq38(null);
-			oqwz = QA5e.pA5n.RA4K;
+			oqwz = global::Geometry.Rect.Empty;
 			if (FqGd() == null)
 				return;
 			using (wqsY.aqsB.Mq9h(FqGd()))
@@ -326,9 +326,9 @@ namespace MqYG
 				// Sub-pixel part of the origin, in unscaled units, so text drawn into the bitmap
 				// lines up with the fractional position it is later blitted at. For an origin of
 				// 10.4 at scale 2, this is 0.2.
-				xAPw.dAPE snapOffset = (NqGA() - NqGA().qAPQ()) / (double)scale;
-				QA5e.pA5n bounds = CqGT();
-				xAPw.dAPE boundsOffset = (bounds.Location - NqGA()) / (double)scale;
+				global::Quaratia.Geometry.Vector2D snapOffset = (NqGA() - NqGA().Truncate()) / (double)scale;
+				global::Geometry.Rect bounds = CqGT();
+				global::Quaratia.Geometry.Vector2D boundsOffset = (bounds.Location - NqGA()) / (double)scale;
 				transform = SharpDX.Matrix3x2.Scaling(scale) * (SharpDX.Matrix3x2)transform;
 				// Order matters: the scale is applied first, then the translation in unscaled
 				// units, so text shifts left by the horizontal scroll offset and by the gap
@@ -336,7 +336,7 @@ namespace MqYG
 				transform = SharpDX.Matrix3x2.Translation((float)(-qqw2) + (float)snapOffset.X - (float)boundsOffset.X, (float)snapOffset.Y - (float)boundsOffset.Y) * (SharpDX.Matrix3x2)transform;
 				((RenderTarget)FqGd()).Transform = transform;
 				((RenderTarget)FqGd()).Clear(null);
-				QqB5.gqBP.yqYr(FqGd(), Data, rqG9().Size.qMNz(), Quaratia.Platform.AxStringAlignment.Near, false, new QA5e.pA5n(boundsOffset, bounds.Size / Scale));
+				QqB5.gqBP.yqYr(FqGd(), Data, rqG9().Size.qMNz(), Quaratia.Platform.AxStringAlignment.Near, false, new global::Geometry.Rect(boundsOffset, bounds.Size / Scale));
 			}
 			Lqtq = true;
 			if (invalidate)
@@ -391,7 +391,7 @@ namespace MqYG
 				KqnU edit = Dqtt[Dqtt.Count - 1];
 				Data.Paragraphs.Dqnk();
 				Data.Paragraphs.pqn7(edit.Xqnq());
-				edit.CqnT().Oqhh(edit.lqni(), default(lMNp.XMN2));
+				edit.CqnT().Oqhh(edit.lqni(), default(global::Geometry.Size2D));
 				// Redo does not repeat this relayout step.
 				QqB5.gqBP.uqBJ(edit.CqnT(), (float)Data.Width);
 				Data.Fqot(edit.Nqnw().Item1.KqYM());
@@ -425,7 +425,7 @@ namespace MqYG
 				KqnU edit = rqtd[rqtd.Count - 1];
 				Data.Paragraphs.Dqnk();
 				Data.Paragraphs.pqn7(edit.Uqns());
-				edit.CqnT().Oqhh(edit.aqn3(), default(lMNp.XMN2));
+				edit.CqnT().Oqhh(edit.aqn3(), default(global::Geometry.Size2D));
 				Data.Fqot(edit.Lqnm().Item1.KqYM());
 				Data.IqoQ();
 				bqt6 = edit.Lqnm().Item1;

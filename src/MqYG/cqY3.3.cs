@@ -49,7 +49,7 @@ namespace MqYG
 					first.Nqhe(firstRange);
 					M1kH.V1k9 merged = first.Mqhd(null, true, null, false);
 					merged.Inlines.AddRange(tail.Inlines);
-					first.Oqhh(merged, default(lMNp.XMN2));
+					first.Oqhh(merged, default(global::Geometry.Size2D));
 					// Removes every paragraph after the first one touched, the last one included;
 					// its surviving text already lives on in the merged first paragraph.
 					Data.Qqo3(ranges[1].Item1, ranges.Count - 1);
@@ -135,12 +135,12 @@ namespace MqYG
 						if (text != null)
 						{
 							RqYZ();
-							string content = EVXj.NVXT.DVXE(text);
+							string content = EVXj.StringExtensions.DVXE(text);
 							if (!OqwV())
 							{
 								// Line breaks are collapsed when OqwV is false, so pasted text
 								// stays on one line.
-								content = EVXj.NVXT.cVXG(content, "\n");
+								content = EVXj.StringExtensions.cVXG(content, "\n");
 							}
 							UqYu(content);
 						}
@@ -167,7 +167,7 @@ namespace MqYG
 			else
 			{
 				// When gqwA holds, all the text is flattened into one paragraph.
-				lines = new string[1] { EVXj.NVXT.cVXG(text, "\n") };
+				lines = new string[1] { EVXj.StringExtensions.cVXG(text, "\n") };
 			}
 			var style = GetSelectionStyle();
 			c17M.P17A fragment = new c17M.P17A(eVaz.mVap.lVD1(lines.Select((string line) => new M1kH.V1k9(line, style))));
@@ -217,7 +217,7 @@ namespace MqYG
 						head.Inlines.AddRange(tail.Inlines);
 					}
 					oqYw();
-					paragraph.Oqhh(head, default(lMNp.XMN2));
+					paragraph.Oqhh(head, default(global::Geometry.Size2D));
 					if (inserted.Count > 0)
 					{
 						Data.nqoE(paragraphIndex + 1, inserted);
@@ -278,7 +278,7 @@ namespace MqYG
 				return result;
 			}
 			S18i.p18b keyArgs = wqsY.aqsB.eq9D(keyEvent, false);
-			eqtm.vIyi(this, keyArgs);
+			eqtm.Raise(this, keyArgs);
 			if (Qqth)
 			{
 				return true;
@@ -421,7 +421,7 @@ namespace MqYG
 			{
 				fqtQ = value;
 				// Only an actual change to the mode updates oqwz.
-				oqwz = QA5e.pA5n.RA4K;
+				oqwz = global::Geometry.Rect.Empty;
 			}
 		}
 	}

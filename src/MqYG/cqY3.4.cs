@@ -85,7 +85,7 @@ namespace MqYG
 						format = yq3u().Rqdh();
 						format.Hyperlink = null;
 					}
-					content = rqd1.Aqdy.Pqdw(format);
+					content = rqd1.DxTextPropsExtensions.ToParagraph(format);
 				}
 				else
 				{
@@ -94,7 +94,7 @@ namespace MqYG
 				// The tail is removed only after it has been copied into content, so the text
 				// moves rather than being lost.
 				paragraph.Nqhe(range);
-				Data.dqoG(start.KqYM() + 1, content, default(lMNp.XMN2));
+				Data.dqoG(start.KqYM() + 1, content, default(global::Geometry.Size2D));
 				oqYw();
 				// The caret goes to the start of the newly inserted paragraph.
 				mq3T(SetSelectionMode.Point, false, (XqYU.MqY1)(start.KqYM() + 1, 0), null, true, false, false);
@@ -244,7 +244,7 @@ namespace MqYG
 				M1kH.V1k9 appended = next.Mqhd(null, true, null, false);
 				merged.Inlines.AddRange(appended.Inlines);
 				Data.Qqo3(index, 1);
-				previous.Oqhh(merged, default(lMNp.XMN2));
+				previous.Oqhh(merged, default(global::Geometry.Size2D));
 				oqYw();
 			}
 			gqYe(true);
@@ -413,17 +413,17 @@ namespace MqYG
 			OqtD = value;
 		}
 
-		public bool sqYz(xAPw.dAPE point, out xAPw.dAPE local)
+		public bool sqYz(global::Quaratia.Geometry.Vector2D point, out global::Quaratia.Geometry.Vector2D local)
 		{
-			QA5e.pA5n origin = rqG9();
+			global::Geometry.Rect origin = rqG9();
 			local = (point - origin.Location) / Scale;
-			QA5e.pA5n bounds = CqGT();
+			global::Geometry.Rect bounds = CqGT();
 			// The hit test uses the unscaled point against the element bounds, while local is in
 			// content coordinates.
 			return bounds.Contains(point);
 		}
 
-		public void Rq3x(xAPw.dAPE point, AxMouseButtons button = AxMouseButtons.Left)
+		public void Rq3x(global::Quaratia.Geometry.Vector2D point, AxMouseButtons button = AxMouseButtons.Left)
 		{
 			sqYz(point, out var _);
 			bqGx().Root.Eqqr(this);

@@ -18,13 +18,13 @@ using nIFf;
 using NqHr;
 using oqob;
 using pLcp;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using SharpDX;
 using SharpDX.DirectWrite;
 using SharpDX.Mathematics.Interop;
 using VqBX;
 using wqsY;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XLUl;
 using XqYU;
 

@@ -17,7 +17,7 @@ using nIFf;
 using Newtonsoft.Json;
 using AMKM;
 using DqMf;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using HqmH;
 using lqHN;
 using YqMn;
@@ -74,7 +74,7 @@ namespace MqYG
         {
             Tq3p((Yqm9)new ValueTuple<Dqdd, DxTextProps>(null, DxTextProps.None));
             Gq38(null);
-            oqwz = pA5n.RA4K;
+            oqwz = pA5n.Empty;
 
             if (!b)
             {
@@ -629,9 +629,9 @@ namespace MqYG
 
         private pA5n Snap_Point()
         {
-            // The caret point is computed lazily and cached. SetMouseRange resets it to pA5n.RA4K,
+            // The caret point is computed lazily and cached. SetMouseRange resets it to pA5n.Empty,
             // so it is recomputed once after each move.
-            if (oqwz == pA5n.RA4K)
+            if (oqwz == pA5n.Empty)
             {
                 oqwz = Point_From_Text_Location(RqG0(), uqGX());
             }

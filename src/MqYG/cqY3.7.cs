@@ -12,7 +12,7 @@ using XqYU;
 using lIy9;
 using kqYY;
 using dqhE;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using v14U;
 using HqmH;
 using nIFf;
@@ -90,8 +90,8 @@ namespace MqYG
 			{
 				num = num + (float)RqG0();
 			}
-			QA5e.pA5n viewport = rqG9();
-			lMNp.XMN2 size = viewport.Size / Scale;
+			global::Geometry.Rect viewport = rqG9();
+			global::Geometry.Size2D size = viewport.Size / Scale;
 			// If the caret lies left of the visible area, scroll left to it. The offset never goes
 			// below 0.
 			if (num < qqw2 + 0.0)
@@ -213,7 +213,7 @@ namespace MqYG
 		{
 			set
 			{
-				Rq3X(Aqdy.NqdG(value));
+				Rq3X(DxTextPropsExtensions.FromFont(value));
 			}
 		}
 
@@ -471,13 +471,13 @@ namespace MqYG
 			gqYe(a: true);
 		}
 
-		public LO8L GetSelectionStyle()
+		public FilledTextStyle GetSelectionStyle()
 		{
 			// Each field of the returned style is filled from the formatting shared by the whole
 			// selection.
 			List<ValueTuple<int, KIFQ>> ranges = Pq3q();
 			Yqm9 sel = Data.Aqod(ranges);
-			LO8L lO8L = new LO8L(ELQe.ULf1(552066), true);
+			FilledTextStyle lO8L = new FilledTextStyle(ELQe.ULf1(552066), true);
 			lO8L.tO8u().wFgc(sel.vqmt());
 			lO8L.iOJq().wFgc((object)XVuG.dVKH(sel.FontSize));
 			lO8L.YOJy().wFgc((object)sel.bqmo());
@@ -509,7 +509,7 @@ namespace MqYG
 			{
 				return;
 			}
-			Rq3X(Aqdy.SqdE(textStyle));
+			Rq3X(DxTextPropsExtensions.FromStyle(textStyle));
 		}
 
 		public void Rq3X(Yqm9 sel, IEnumerable<ValueTuple<int, KIFQ>> applyToFormatMap = null)

@@ -6,7 +6,7 @@ using dqhE;
 using eVaz;
 using fVnE;
 using GVn3;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using M1kH;
 using NqHr;
 using O155;
@@ -37,14 +37,14 @@ namespace MqYG
 			bqGx().Root.MLkv(Dq3m());
 
 			var args = new J15P(false);
-			AqtJ.vIyi(this, args);
+			AqtJ.Raise(this, args);
 			// A canceled open still keeps the drawing refresh done above; only yqt2 is not raised.
 			if (args.q154())
 			{
 				return;
 			}
 
-			yqt2.vIyi(this, EventArgs.Empty);
+			yqt2.Raise(this, EventArgs.Empty);
 		}
 
 		public bool CFV2()
@@ -69,12 +69,12 @@ namespace MqYG
 			}, false))
 			{
 				var args = new J15P(false);
-				kqtz.vIyi(this, args);
+				kqtz.Raise(this, args);
 				// If a handler cancels, the session stays open, bqw8 (when present) is started and
 				// false is returned.
 				if (!args.q154())
 				{
-					yqtp.vIyi(this, EventArgs.Empty);
+					yqtp.Raise(this, EventArgs.Empty);
 					return true;
 				}
 				bqw8?.Start();
@@ -85,13 +85,13 @@ namespace MqYG
 		private struct iqvJ
 		{
 			private V1k9 axPar;
-			private XMN2 layout;
+			private Size2D layout;
 			private oqhG par;
 
 			public readonly V1k9 Yqv2() => axPar;
 			public void Qqvp(V1k9 a) => axPar = a;
-			public readonly XMN2 Dqnx() => layout;
-			public void qqnr(XMN2 a) => layout = a;
+			public readonly Size2D Dqnx() => layout;
+			public void qqnr(Size2D a) => layout = a;
 			public readonly oqhG JqnN() => par;
 			public void Vqnc(oqhG a) => par = a;
 		}

@@ -14,16 +14,16 @@ namespace MqYG
         public zUR5.xURP bqw8;
         public bool DqwJ;
         private double qqw2;
-        private List<QA5e.pA5n> fqwp;
-        private QA5e.pA5n oqwz;
+        private List<global::Geometry.Rect> fqwp;
+        private global::Geometry.Rect oqwz;
         private HqmH.Yqm9 Aqtx;
         private lqHN.yqHg rqtr;
         private KABK.fABu hqtg;
         private cOam.GOad wqtN;
-        private QA5e.pA5n? Fqtc;
-        private xAPw.dAPE kqtV;
-        private lMNp.XMN2? FqtI;
-        private xAPw.dAPE zqty;
+        private global::Geometry.Rect? Fqtc;
+        private global::Quaratia.Geometry.Vector2D kqtV;
+        private global::Geometry.Size2D? FqtI;
+        private global::Quaratia.Geometry.Vector2D zqty;
         private float lqt1;
         private bool TqtU;
         private bool VqtO;
@@ -33,21 +33,21 @@ namespace MqYG
         private double iqtL;
         private KqnU zqtF;
         private bool wqts;
-        private readonly lIy9.QIyF<O155.J15P> Tqt9;
-        private readonly lIy9.QIyF<j1J6.r1JR> SqtH;
-        private readonly pIyO.UIyU CqtT;
-        private readonly pIyO.UIyU Cqtj;
+        private readonly lIy9.WeakEvent<O155.J15P> Tqt9;
+        private readonly lIy9.WeakEvent<j1J6.r1JR> SqtH;
+        private readonly pIyO.SimpleWeakEvent CqtT;
+        private readonly pIyO.SimpleWeakEvent Cqtj;
         private bool zqtb;
         private bool Uqti;
-        private readonly pIyO.UIyU kqtB;
-        private readonly pIyO.UIyU xqtY;
-        private readonly lIy9.QIyF<S18i.p18b> rqt3;
+        private readonly pIyO.SimpleWeakEvent kqtB;
+        private readonly pIyO.SimpleWeakEvent xqtY;
+        private readonly lIy9.WeakEvent<S18i.p18b> rqt3;
         private readonly int iqtG;
         private bool rqtE;
         private bool Pqtw;
         private List<KqnU> Dqtt;
         private List<KqnU> rqtd;
-        private readonly lIy9.QIyF<S18i.p18b> eqtm;
+        private readonly lIy9.WeakEvent<S18i.p18b> eqtm;
         private bool Qqth;
         public static readonly Quaratia.Constants.AxKeys[] Dqto;
         private bool fqtQ;
@@ -58,12 +58,12 @@ namespace MqYG
         private nint Hqt0;
         private bool kqtW;
         private bool dqtX;
-        private List<QA5e.pA5n> dqtZ;
-        private List<QA5e.pA5n> NqtS;
+        private List<global::Geometry.Rect> dqtZ;
+        private List<global::Geometry.Rect> NqtS;
         private bool aqtu;
         private nint JqtK;
         private nint Mqtl;
-        private xAPw.dAPE gqta;
+        private global::Quaratia.Geometry.Vector2D gqta;
         private bool kqtk;
         private bool Sqt7;
         private bool OqtD;
@@ -74,10 +74,10 @@ namespace MqYG
         private XqYU.MqY1 Eqt5;
         private int Wqt4;
         private float? Rqt8;
-        private readonly lIy9.QIyF<O155.J15P> AqtJ;
-        private readonly lIy9.QIyF<EventArgs> yqt2;
-        private readonly lIy9.QIyF<EventArgs> yqtp;
-        private readonly lIy9.QIyF<O155.J15P> kqtz;
+        private readonly lIy9.WeakEvent<O155.J15P> AqtJ;
+        private readonly lIy9.WeakEvent<EventArgs> yqt2;
+        private readonly lIy9.WeakEvent<EventArgs> yqtp;
+        private readonly lIy9.WeakEvent<O155.J15P> kqtz;
         private bool eqdx;
         private Quaratia.Platform.Controls.Capabilities rqdr;
         private bool Pqdg;
@@ -136,12 +136,12 @@ namespace MqYG
 
         public bool IsEmpty => bqw4.IsEmpty;
 
-        private List<QA5e.pA5n> Cq34()
+        private List<global::Geometry.Rect> Cq34()
         {
             return fqwp;
         }
 
-        private void Gq38(List<QA5e.pA5n> value)
+        private void Gq38(List<global::Geometry.Rect> value)
         {
             fqwp = value;
         }
@@ -194,28 +194,28 @@ namespace MqYG
             wqtN = value;
         }
 
-        public QA5e.pA5n? qqG1()
+        public global::Geometry.Rect? qqG1()
         {
             return Fqtc;
         }
 
-        public void cqGU(QA5e.pA5n? value)
+        public void cqGU(global::Geometry.Rect? value)
         {
             Fqtc = value;
         }
 
-        public xAPw.dAPE NqGA()
+        public global::Quaratia.Geometry.Vector2D NqGA()
         {
             return kqtV;
         }
 
-        public void sqGM(xAPw.dAPE value)
+        public void sqGM(global::Quaratia.Geometry.Vector2D value)
         {
             kqtV = value;
             gqYe(true);
         }
 
-        public lMNp.XMN2? rqGL()
+        public global::Geometry.Size2D? rqGL()
         {
             return FqtI;
         }
@@ -224,7 +224,7 @@ namespace MqYG
         /// A new explicit size affects both layout and drawing, so it runs iqYh and then
         /// gqYe(true).
         /// </summary>
-        public void qqGF(lMNp.XMN2? value)
+        public void qqGF(global::Geometry.Size2D? value)
         {
             FqtI = value;
             iqYh();
@@ -235,11 +235,11 @@ namespace MqYG
         /// Builds the rectangle from the stored location and size. With no explicit size it takes
         /// the host's size, and with no host it uses lMNp.XMN2.OMcQ.
         /// </summary>
-        public QA5e.pA5n rqG9()
+        public global::Geometry.Rect rqG9()
         {
-            xAPw.dAPE location = NqGA();
-            lMNp.XMN2? explicitSize = rqGL();
-            lMNp.XMN2 size;
+            global::Quaratia.Geometry.Vector2D location = NqGA();
+            global::Geometry.Size2D? explicitSize = rqGL();
+            global::Geometry.Size2D size;
             if (explicitSize.HasValue)
             {
                 size = explicitSize.GetValueOrDefault();
@@ -249,23 +249,23 @@ namespace MqYG
                 lqHN.yqHg host = bqGx();
                 if (host == null)
                 {
-                    size = lMNp.XMN2.OMcQ;
+                    size = global::Geometry.Size2D.Zero;
                 }
                 else
                 {
-                    QA5e.pA5n hostRect = host.Rect;
+                    global::Geometry.Rect hostRect = host.Rect;
                     size = hostRect.Size;
                 }
             }
 
-            return (QA5e.pA5n)new ValueTuple<xAPw.dAPE, lMNp.XMN2>(location, size);
+            return (global::Geometry.Rect)new ValueTuple<global::Quaratia.Geometry.Vector2D, global::Geometry.Size2D>(location, size);
         }
 
         /// <summary>
         /// Clips the rectangle from rqG9 to the host's area, but only when a host with a root
         /// exists; otherwise the unclipped rectangle is returned.
         /// </summary>
-        public QA5e.pA5n CqGT()
+        public global::Geometry.Rect CqGT()
         {
             lqHN.yqHg host = bqGx();
 
@@ -287,12 +287,12 @@ namespace MqYG
             return rqG9().Intersection(Fqiv.nqif.Dqie(bqGx()));
         }
 
-        public xAPw.dAPE bqGb()
+        public global::Quaratia.Geometry.Vector2D bqGb()
         {
             return zqty;
         }
 
-        public void GqGi(xAPw.dAPE value)
+        public void GqGi(global::Quaratia.Geometry.Vector2D value)
         {
             zqty = value;
         }
@@ -335,7 +335,7 @@ namespace MqYG
         /// host root. Both a host and a root must be present here, because neither is checked for
         /// null.
         /// </summary>
-        public xAPw.dAPE mqYE(xAPw.dAPE point)
+        public global::Quaratia.Geometry.Vector2D mqYE(global::Quaratia.Geometry.Vector2D point)
         {
             return bqGx().Root.jFVa(point * Scale + NqGA());
         }
@@ -398,7 +398,7 @@ namespace MqYG
         /// </summary>
         public virtual void wFIy(O155.J15P e)
         {
-            Tqt9.vIyi(this, e);
+            Tqt9.Raise(this, e);
             if (kqtW)
             {
                 pqYp();
@@ -417,7 +417,7 @@ namespace MqYG
 
         public virtual void GLaE(j1J6.r1JR e)
         {
-            SqtH.vIyi(this, e);
+            SqtH.Raise(this, e);
         }
 
         public void wqwB(EventHandler handler)
@@ -432,7 +432,7 @@ namespace MqYG
 
         public virtual void qLp7(EventArgs e)
         {
-            CqtT.vIyi(this, e);
+            CqtT.Raise(this, e);
         }
 
         public void fqwG(EventHandler handler)
@@ -447,7 +447,7 @@ namespace MqYG
 
         public virtual void ILW6(EventArgs e)
         {
-            Cqtj.vIyi(this, e);
+            Cqtj.Raise(this, e);
         }
 
         /// <summary>
@@ -489,7 +489,7 @@ namespace MqYG
 
         public virtual void PFI1(EventArgs e)
         {
-            kqtB.vIyi(this, e);
+            kqtB.Raise(this, e);
         }
 
         public void tqwh(EventHandler<v14U.I141> handler)
@@ -504,7 +504,7 @@ namespace MqYG
 
         public virtual void MFIU(v14U.I141 e)
         {
-            xqtY.vIyi(this, e);
+            xqtY.Raise(this, e);
         }
 
         /// <summary>
@@ -554,7 +554,7 @@ namespace MqYG
         public virtual void OL0r(S18i.p18b e)
         {
             e.H183(true);
-            rqt3.vIyi(this, e);
+            rqt3.Raise(this, e);
         }
 
         /// <summary>

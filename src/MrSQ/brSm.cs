@@ -25,9 +25,9 @@ namespace MrSQ
         protected static WrKo kci5(double factor, WrKo color) { return color.WithAlpha((int) (color.A * factor)); }
         internal static brSm iciy(object source)
         {
-            FrK8.VrKa candidate = source as FrK8.VrKa;
+            FrK8.RadialGradient candidate = source as FrK8.RadialGradient;
             if (candidate != null) { return erSs.MrSP.nciI(candidate); }
-            crKZ.VrKB alternative = source as crKZ.VrKB;
+            crKZ.LinearGradient alternative = source as crKZ.LinearGradient;
             if (alternative != null) { return OrSp.lrSM.MciR(alternative); }
             // Any source that is neither type is cast directly, so an unrelated type throws.
             return new ArSa.PrSZ(((PrKP.xrK4) source).Color);

@@ -138,11 +138,11 @@ namespace MrnF {
 			}
 		}
 
-		public Yl3.BlG bcu7()
+		public Yl3.ImageAsset bcu7()
 		{
 			MemoryStream stream = new MemoryStream();
 			dcuY().Save(stream);
-			return new Yl3.BlG(stream, xraI.qESJ(2606), (string)null, true);
+			return new Yl3.ImageAsset(stream, xraI.qESJ(2606), (string)null, true);
 		}
 
 		private static string GetUrlReference(XElement element)
@@ -473,7 +473,7 @@ namespace MrnF {
 			}
 			string mimePrefix = isPng ? xraI.qESJ(530234) : xraI.qESJ(530186);
 			Stream stream = image.IFQN(isPng ? AxImageFormat.Png : AxImageFormat.Jpg, false);
-			string hash = Yl3.BlG.YYC1(stream);
+			string hash = Yl3.ImageAsset.YYC1(stream);
 			stream.Position = 0L;
 			XElement element;
 			// Stretchy mode embeds each image inline; other modes keep one definition per distinct
@@ -525,7 +525,7 @@ namespace MrnF {
 
 		private void ApplyEffect(XElement element)
 		{
-			XElement filter = NrSo.vrS8.Wciw(kF5y().WnvU()).kcia();
+			XElement filter = NrSo.FilterDefinition.Wciw(kF5y().WnvU()).kcia();
 			definitions.Add(filter);
 			LcuJ(element, xraI.qESJ(287336), GetUrlReference(filter));
 		}
@@ -534,7 +534,7 @@ namespace MrnF {
 		/// Nested definitions are hoisted into this document's shared list; the rest is grouped,
 		/// placed at the rect through the view box fit, and clipped to the fitted box.
 		/// </summary>
-		public void VFQh(Yl3.BlG svg, DrxM.prxs rect, bool option)
+		public void VFQh(Yl3.ImageAsset svg, DrxM.prxs rect, bool option)
 		{
 			Stream stream = svg.pYC6();
 			stream.Position = 0L;
@@ -575,7 +575,7 @@ namespace MrnF {
 		public void YFQM(BrbP.Jrb4 image, DrxM.prxs rect, double[][] colorMatrix)
 		{
 			XElement element = CreateImageElement(image, rect.X, rect.Y, rect.Width, rect.Height);
-			XElement filter = NrSo.vrS8.Wciw(colorMatrix).kcia();
+			XElement filter = NrSo.FilterDefinition.Wciw(colorMatrix).kcia();
 			definitions.Add(filter);
 			LcuJ(element, xraI.qESJ(287336), GetUrlReference(filter));
 			AddElement(element);
@@ -860,7 +860,7 @@ namespace MrnF {
 		/// </summary>
 		public void nFQ0()
 		{
-			NrSo.vrS8 filterBuilder = NrSo.vrS8.DciZ(shadow);
+			NrSo.FilterDefinition filterBuilder = NrSo.FilterDefinition.DciZ(shadow);
 			filterBuilder.JciP(shadowBounds);
 			XElement filter = filterBuilder.kcia();
 			if (!definitions.Contains(filter))
@@ -934,7 +934,7 @@ namespace MrnF {
 		/// </summary>
 		public void KFQF(DrxM.prxs rect, List<urKD.rrKI> figures, double width, VrxX.brxf glow)
 		{
-			XElement filter = NrSo.vrS8.dciW(glow).kcia();
+			XElement filter = NrSo.FilterDefinition.dciW(glow).kcia();
 			NU7.LU5 transform = acuf();
 			prVB.NrV0 clipPath = new prVB.NrV0(double.NaN, (MrSQ.brSm)null, (double[])null, (MrSQ.brSm)null, FillRuleSvg.Unspecified);
 			clipPath.Enbx(figures, transform);

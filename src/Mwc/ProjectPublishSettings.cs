@@ -205,7 +205,7 @@ namespace Mwc
 			if (Configurations.Active.AllowMultipleServers)
 			{
 				string email = (this.ValdeRoLoginEmail ?? "").ToLower().Trim();
-				IEnumerable<kvr> hosts = ets.Rvz.Jv2h();
+				IEnumerable<kvr> hosts = ets.AppSettings.Jv2h();
 				// The host test runs both ways, so an empty server matches every host, since every
 				// string contains "".
 				kvr host = Wgh.zgc.dTqq<kvr>(hosts, (kvr x) => x.Email.ToLower().Trim() == email && (x.Host.ToLower().Contains(server) || server.Contains(x.Host.ToLower())));
@@ -215,7 +215,7 @@ namespace Mwc
 				}
 				if (host == null)
 				{
-					host = ets.Rvz.vvFo();
+					host = ets.AppSettings.vvFo();
 					host.Host = server;
 					host.Email = email;
 				}
@@ -224,10 +224,10 @@ namespace Mwc
 			}
 			// With one server only, the default host is used when it matches the server. Otherwise
 			// null is returned and nothing is cached, so the next call tries again.
-			string defaultHost = ets.Rvz.Tv2y().Host.ToLower();
+			string defaultHost = ets.AppSettings.Tv2y().Host.ToLower();
 			if (defaultHost.Contains(server) || server.Contains(defaultHost))
 			{
-				this.PublishHost = ets.Rvz.Tv2y();
+				this.PublishHost = ets.AppSettings.Tv2y();
 				return this.PublishHost;
 			}
 			return null;

@@ -2,7 +2,7 @@ using System;
 using gxqi;
 using norratra;
 using ox4y;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxDz;
 using Ix7j;
 using Px4R;
@@ -110,7 +110,7 @@ namespace Mx4Z
 				bounds = value;
 				// Only the hit area is widened to the scaled thickness; thumb layout keeps using
 				// the raw bounds.
-				expandedBounds = ExpandThickness(bounds, nvU.jvX.kv34().mClF() * ControlScaleExtensions.Scale(Target));
+				expandedBounds = ExpandThickness(bounds, AppRuntime.AppHost.Assets.mClF() * ControlScaleExtensions.Scale(Target));
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace Mx4Z
 		{
 			get
 			{
-				cxuS.UxuM thumbSize;
+				global::Quaratia.SizeD thumbSize;
 				if (IsHorizontal)
 				{
 					double width = bounds.Width;
@@ -194,7 +194,7 @@ namespace Mx4Z
 				{
 					return thumb;
 				}
-				return ExpandThickness(thumb, nvU.jvX.kv34().tCl5() * ControlScaleExtensions.Scale(Target));
+				return ExpandThickness(thumb, AppRuntime.AppHost.Assets.tCl5() * ControlScaleExtensions.Scale(Target));
 			}
 		}
 
@@ -213,11 +213,11 @@ namespace Mx4Z
 			}
 		}
 
-		private cxuS.UxuM ThumbSize
+		private global::Quaratia.SizeD ThumbSize
 		{
 			get
 			{
-				cxuS.UxuM size = bounds.Size;
+				global::Quaratia.SizeD size = bounds.Size;
 				double length = IsHorizontal ? size.Width : size.Height;
 				// ThumbRatio above 1 is capped, so the thumb never exceeds the bar length.
 				double thumbLength = Math.Min(ThumbRatio, 1.0) * length;
@@ -226,9 +226,9 @@ namespace Mx4Z
 				double result = length <= 80.0 ? thumbLength : Math.Max(thumbLength, 80.0);
 				if (IsHorizontal)
 				{
-					return new cxuS.UxuM(result, size.Height);
+					return new global::Quaratia.SizeD(result, size.Height);
 				}
-				return new cxuS.UxuM(size.Width, result);
+				return new global::Quaratia.SizeD(size.Width, result);
 			}
 		}
 
@@ -294,7 +294,7 @@ namespace Mx4Z
 			// Keeps drawing mid-drag even if the bar became inactive or hidden.
 			if ((IsActive && Visible) || isDragging)
 			{
-				HtN.Current.mvcG(context, ThumbBounds, isHovered ? nvU.jvX.kv34().xClc() : 0.0, false);
+				HtN.Current.mvcG(context, ThumbBounds, isHovered ? AppRuntime.AppHost.Assets.xClc() : 0.0, false);
 			}
 		}
 
@@ -306,7 +306,7 @@ namespace Mx4Z
 			vxqL offset = IsHorizontal ? new vxqL(0.0, growth) : new vxqL(growth, 0.0);
 			// Shifted back by the growth so the far edge stays put and the bar widens inward.
 			vxqL location = rect.Location - offset;
-			cxuS.UxuM sizeGrowth = IsHorizontal ? new cxuS.UxuM(0.0, growth) : new cxuS.UxuM(growth, 0.0);
+			global::Quaratia.SizeD sizeGrowth = IsHorizontal ? new global::Quaratia.SizeD(0.0, growth) : new global::Quaratia.SizeD(growth, 0.0);
 			return new Qxqy(location, rect.Size + sizeGrowth);
 		}
 
@@ -314,7 +314,7 @@ namespace Mx4Z
 		{
 			get
 			{
-				return ExpandThickness(new Qxqy(ThumbLocation, ThumbSize), nvU.jvX.kv34().mClF() * ControlScaleExtensions.Scale(Target));
+				return ExpandThickness(new Qxqy(ThumbLocation, ThumbSize), AppRuntime.AppHost.Assets.mClF() * ControlScaleExtensions.Scale(Target));
 			}
 		}
 

@@ -89,7 +89,7 @@ namespace N4H
             urlRow.NYxC(10.0);
             urlRow.LYU6(new kwG[] { this._urlLabel, copyButton });
 
-            ROR urlContainer = new ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
+            UIBase urlContainer = new UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
             urlContainer.VerticalAlignment = LayoutAlignment.Fit;
             urlContainer.HorizontalAlignment = LayoutAlignment.Center;
             urlContainer.Content = urlRow;

@@ -240,7 +240,7 @@ namespace N8U
 
         protected virtual void DoEvents()
         {
-            nvU.jvX.UvkS();
+            AppRuntime.AppHost.UvkS();
         }
 
         private void OnTeamMessage(object _, aoK __)

@@ -48,7 +48,7 @@ namespace NAW {
 			set { _conditionEditor.Expression = value; }
 		}
 
-		public InteractionCaseEditor2(KEF.nE1 context, IxCase ixCase, mRL.NRt diagram, iej.eew client, bool addEmptyRow) : base(context)
+		public InteractionCaseEditor2(KEF.BlazorUCDialog context, IxCase ixCase, mRL.NRt diagram, iej.eew client, bool addEmptyRow) : base(context)
 		{
 			Lraj.eraw.uYtZJ6();
 			_exprDialogMode = ExprDialogMode.Condition;
@@ -140,7 +140,7 @@ namespace NAW {
 			hintTitle.PYL2(new NrVy.prKz(0d, 20d));
 
 			cwp.AwM hintContent = new cwp.AwM(false, 10d, true, (IEnumerable<Qw3.kwG>)null);
-			uC2.oCC hintArt = new uC2.oCC(t7O.c77.condition_case_art);
+			uC2.ImagePanel hintArt = new uC2.ImagePanel(t7O.c77.condition_case_art);
 			eCr.MCy hintText = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(87716)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			hintContent.LYU6(new Qw3.kwG[] { hintArt, hintText });
 			_hintSection.LYU6(new Qw3.kwG[] { hintTitle, hintContent });
@@ -169,7 +169,7 @@ namespace NAW {
 			DrxM.prxs artRect = lrVk.hrVA.Center(t7O.c77.condition_case_logic.Size, control.CYQ8());
 			lrbk.FrbA graphics = e.OqSN();
 
-			Yl3.BlG art = uBJ.YBo.qO4k(t7O.c77.condition_case_logic, "", 0, true);
+			Yl3.ImageAsset art = uBJ.YBo.qO4k(t7O.c77.condition_case_logic, "", 0, true);
 			art.KYCJ(graphics, artRect, 1d, true);
 
 			// The label offsets are measured from the art's top-left corner, so they stay aligned
@@ -357,7 +357,7 @@ namespace NAW {
 
 			public readonly nCs.HCP CaseNameInput;
 
-			private readonly sO9.ROR _caseNameRow;
+			private readonly sO9.UIBase _caseNameRow;
 
 			internal List<ConditionRow> Rows;
 
@@ -496,7 +496,7 @@ namespace NAW {
 
 				int remainder = buttons.Count % buttonsPerRow;
 				HCJ.lCo[] columns = new HCJ.lCo[buttons.Count / buttonsPerRow + remainder > 0 ? 1 : 0];
-				Array.Fill<HCJ.lCo>(columns, HCJ.lCo.KYrF);
+				for (int i = 0; i < columns.Length; i++) columns[i] = HCJ.lCo.KYrF;
 				_quickConditionsTable.qYrN(columns);
 				_quickConditionsTable.jYUs(buttons);
 
@@ -539,7 +539,7 @@ namespace NAW {
 					// The list's first option serves as the sample value. A list with no options
 					// compares against an empty string instead.
 					if (listObject.Options.Count != 0) {
-						jryD.VryI firstOption = FHt.jHD.Q2eO<jryD.VryI>(listObject.Options);
+						jryD.SelectableObject firstOption = FHt.jHD.Q2eO<jryD.SelectableObject>(listObject.Options);
 						conditions.Add(DfF.nf1.i2JE(fraD.xraI.qESJ(204374)), CreateComparison(diagram, fraD.xraI.qESJ(1772), target, LogicalComparison.Equals, new OptionLiteral((SzW.rz2)diagram, firstOption)));
 						conditions.Add(DfF.nf1.i2JE(fraD.xraI.qESJ(204474)), CreateComparison(diagram, fraD.xraI.qESJ(1772), target, LogicalComparison.NotEquals, new OptionLiteral((SzW.rz2)diagram, firstOption)));
 					} else {
@@ -558,7 +558,7 @@ namespace NAW {
 						DiagramObjectPathLiteral optionPath = new DiagramObjectPathLiteral((SzW.rz2)diagram, optionTarget);
 						Quaratia.DocumentModel.Objects.ListObject optionList = (object)optionTarget.vgct(null) as Quaratia.DocumentModel.Objects.ListObject;
 						if (optionList != null && optionList.Options.Count != 0) {
-							jryD.VryI firstOption = FHt.jHD.Q2eO<jryD.VryI>(optionList.Options);
+							jryD.SelectableObject firstOption = FHt.jHD.Q2eO<jryD.SelectableObject>(optionList.Options);
 							conditions.Add(DfF.nf1.i2JE(fraD.xraI.qESJ(204634)), CreateComparison(diagram, fraD.xraI.qESJ(1772), optionPath, LogicalComparison.Equals, new OptionLiteral((SzW.rz2)diagram, firstOption)));
 						} else {
 							conditions.Add(DfF.nf1.i2JE(fraD.xraI.qESJ(204634)), CreateComparison(diagram, fraD.xraI.qESJ(1772), optionPath, LogicalComparison.Equals, Text(string.Empty)));
@@ -852,14 +852,14 @@ namespace NAW {
 			{
 				private readonly aAz.rAl _editor;
 
-				private readonly uC2.oCC _moveHandle;
+				private readonly uC2.ImagePanel _moveHandle;
 
 				public aAz.rAl Editor
 				{
 					get { return _editor; }
 				}
 
-				private uC2.oCC MoveHandle
+				private uC2.ImagePanel MoveHandle
 				{
 					get { return _moveHandle; }
 				}
@@ -872,10 +872,10 @@ namespace NAW {
 					qYrN(new HCJ.lCo[] { HCJ.lCo.tYrE(46d, double.MinValue) });
 					CYrC(new HCJ.lCo[] { HCJ.lCo.tYrE(25d, double.MinValue), HCJ.lCo.xYr3 });
 					_editor = editor;
-					uC2.oCC moveHandle = new uC2.oCC(t7O.c77.move_handler);
+					uC2.ImagePanel moveHandle = new uC2.ImagePanel(t7O.c77.move_handler);
 					moveHandle.Visible = false;
 					_moveHandle = moveHandle;
-					sO9.ROR editorCell = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Center, default(NrVy.prKz));
+					sO9.UIBase editorCell = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Center, default(NrVy.prKz));
 					editorCell.Content = Editor;
 					LYU6(new Qw3.kwG[] { MoveHandle, editorCell });
 				}

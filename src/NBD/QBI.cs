@@ -15,7 +15,7 @@ namespace NBD;
 public class QBI : E0G.Q0q
 {
     SBj panel;
-    XBw.fBW window;
+    XBw.FloatingEditorFrame window;
     bool suspended;
 
     SBj GetPanel()
@@ -28,12 +28,12 @@ public class QBI : E0G.Q0q
         this.panel = value;
     }
 
-    XBw.fBW GetWindow()
+    XBw.FloatingEditorFrame GetWindow()
     {
         return this.window;
     }
 
-    void SetWindow(XBw.fBW value)
+    void SetWindow(XBw.FloatingEditorFrame value)
     {
         this.window = value;
     }
@@ -132,7 +132,7 @@ public class QBI : E0G.Q0q
         if (this.QOdU())
         {
             this.SetPanel(new SBj(this.Editor));
-            this.SetWindow(new XBw.fBW(this.GetPanel()));
+            this.SetWindow(new XBw.FloatingEditorFrame(this.GetPanel()));
         }
 
         if (this.GetWindow().VOAx())

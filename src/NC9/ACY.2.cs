@@ -83,12 +83,12 @@ namespace NC9
         /// <summary>
         /// Wraps a cell in a padded frame.
         /// </summary>
-        private ROR oY7r(MCy cell)
+        private UIBase oY7r(MCy cell)
         {
             // The cell shrinks by the padding size so that the frame keeps the original outer
             // size.
             cell.LYL7(cell.tYLj() - uY2V.Size);
-            var frame = new ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(prKz))
+            var frame = new UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(prKz))
             {
                 Height = Math.Max(cell.Height, cell.fYLJ()),
                 VerticalAlignment = LayoutAlignment.Fit,
@@ -281,7 +281,7 @@ namespace NC9
             LYGB(true);
             // When mYGF() holds, the modifier test on the current keys passes and a row is already
             // selected, the click goes straight to CYO3 instead of changing the selection.
-            if (mYGF() && Cib.a2mH(O78.jq5V().TFR2()) && YYOY() != null)
+            if (mYGF() && KeyExtensions.a2mH(O78.jq5V().TFR2()) && YYOY() != null)
             {
                 CYO3(cell);
                 return;
@@ -299,7 +299,7 @@ namespace NC9
             using (isRow ? tY75() : null)
             {
                 // The second argument is true unless the modifier test on the current keys passes.
-                oY7u(cell, !Cib.d2mD(O78.jq5V().TFR2()));
+                oY7u(cell, !KeyExtensions.d2mD(O78.jq5V().TFR2()));
                 if (isRow)
                 {
                     HY7F(new Kdn.rdV<int, int>(EYGN(), JYO2()));

@@ -364,7 +364,7 @@ namespace NC9
                 }
                 // A non-SCR item is cast to ROR without a check. Its text comes from a label at
                 // index 0, either directly or as the first child of an AwM stack.
-                ROR container = (ROR)item;
+                UIBase container = (UIBase)item;
                 MCy label = container.YYUQ(0) as MCy;
                 if (label == null)
                 {
@@ -401,7 +401,7 @@ namespace NC9
                 ((kwG)cell).Text = text;
                 return;
             }
-            ROR container = (ROR)item;
+            UIBase container = (UIBase)item;
             // A leading T2W child moves the label to index 1.
             int index = (container.YYUQ(0) is T2W) ? 1 : 0;
             label = container.YYUQ(index) as MCy;

@@ -47,7 +47,7 @@ namespace NJk
 			empty.Value = null;
 			CTjm = empty;
 
-			UJo.BJY.uTL2 = new BJN("");
+			UJo.SearchResultEventArgs.uTL2 = new BJN("");
 		}
 
 		public BJN(string text)
@@ -73,7 +73,7 @@ namespace NJk
 			nTAX(pageId, name);
 		}
 
-		public BJN(RmP image, string name)
+		public BJN(ImageAsset image, string name)
 		{
 			VxDz.txDm.oWct5B();
 			this = default;
@@ -97,7 +97,7 @@ namespace NJk
 			{
 				if (!(item is StringLiteral literal))
 				{
-					if (item is sPq<RmP, string> imagePair)
+					if (item is sPq<ImageAsset, string> imagePair)
 					{
 						NTAA(imagePair.First, imagePair.OTRD());
 					}
@@ -139,10 +139,10 @@ namespace NJk
 			Value = new sPq<Guid, string>(pageId, name);
 		}
 
-		public void NTAA(RmP image, string name)
+		public void NTAA(ImageAsset image, string name)
 		{
 			Type = DataType.Image;
-			Value = new sPq<RmP, string>(image, name);
+			Value = new sPq<ImageAsset, string>(image, name);
 		}
 
 		public void rTAj(StringLiteral literal)
@@ -174,7 +174,7 @@ namespace NJk
 			}
 			// Each cast assumes Value matches Type, which holds as long as it is set only through
 			// these setters.
-			if (Type == DataType.Image) return ((sPq<RmP, string>)Value).OTRD();
+			if (Type == DataType.Image) return ((sPq<ImageAsset, string>)Value).OTRD();
 			return "";
 		}
 
@@ -196,7 +196,7 @@ namespace NJk
 			return result;
 		}
 
-		public RmP aTjw() => Type == DataType.Image ? ((sPq<RmP, string>)Value).First : RmP.isLd;
+		public ImageAsset aTjw() => Type == DataType.Image ? ((sPq<ImageAsset, string>)Value).First : ImageAsset.isLd;
 
 		public StringLiteral gTjt() => Type == DataType.Literal ? (StringLiteral)Value : null;
 
@@ -214,7 +214,7 @@ namespace NJk
 				else result = Value;
 			}
 			else if (Type == DataType.Image)
-				result = ((sPq<RmP, string>)Value).OTRD();
+				result = ((sPq<ImageAsset, string>)Value).OTRD();
 			else result = Value;
 			return result;
 		}

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using c1Rc;
 using NA5v;
 using qOZB;
@@ -180,7 +180,7 @@ namespace NMgO
                 case SmartPoint.Angle2:
                     return new dAPE(0.25, 0.5 - angleHandleOffset / 4.0);
                 default:
-                    return dAPE.HA5T;
+                    return dAPE.Zero;
             }
         }
 
@@ -372,7 +372,7 @@ namespace NMgO
         private static double iMgb(dAPE a, dAPE b, double c, bool d, bool e)
         {
             dAPE difference = a - b;
-            double lengthSquared = difference.GAPp();
+            double lengthSquared = difference.LengthSquared();
             // Fraction of the squared distance left after removing the squared radius c; a point
             // nearer the notch than c gives a negative ratio and Sqrt returns NaN.
             double ratio = (lengthSquared - c * c) / lengthSquared;

@@ -8,14 +8,14 @@ namespace NNI1
 {
     public class VNIy : nUd5.yUdP
     {
-        private readonly JU8a.sU8l popup;
-        private readonly JU8a.sU8l companionPopup;
+        private readonly JU8a.Popup popup;
+        private readonly JU8a.Popup companionPopup;
 
-        public VNIy(string text, double width, XOFN.YOFg content, qAoa.nAol font = null, JU8a.sU8l companion = null) : base(text, font, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+        public VNIy(string text, double width, XOFN.YOFg content, qAoa.nAol font = null, JU8a.Popup companion = null) : base(text, font, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
         {
             dLvA.DLvO.MTTr();
             Width = width;
-            JU8a.sU8l newPopup = new JU8a.sU8l(false);
+            JU8a.Popup newPopup = new JU8a.Popup(false);
             newPopup.RU8z(false);
             newPopup.mUJ6(this);
             newPopup.SUJ4(content);
@@ -49,20 +49,20 @@ namespace NNI1
         public override void OnPaint(f1JK.i1Ju context)
         {
             base.OnPaint(context);
-            lMNp.XMN2 arrowSize = new lMNp.XMN2(10.0, 5.0);
+            global::Geometry.Size2D arrowSize = new global::Geometry.Size2D(10.0, 5.0);
             // The arrow is 10 wide and 5 high, placed 10 to the left of the right edge and centred
             // vertically; for a height of 30 its top sits at 12.5.
             double left = this.Right - arrowSize.Width - 10.0;
             double Height = this.Height;
-            QA5e.pA5n arrowBounds = new QA5e.pA5n(new xAPw.dAPE(left, Height / 2.0 - arrowSize.Height / 2.0), arrowSize);
-            AAfl.fAfK arrow = new AAfl.fAfK(0.0, BoxModel.BorderBox);
+            global::Geometry.Rect arrowBounds = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(left, Height / 2.0 - arrowSize.Height / 2.0), arrowSize);
+            AAfl.ShapePath arrow = new AAfl.ShapePath(0.0, BoxModel.BorderBox);
             // The 90 degree rotation turns the arrow shape to point sideways toward the popup.
             arrow.TAvq(new FA45.EA4P(arrowBounds, 90.0), 0.0, TurnDirection.None);
             arrow.sAvI();
             xAkU.PAk1 graphics = context.a1Jl();
             // Text colour switches to the strong contrast colour when TOsR reports true, so the
             // arrow matches the label text.
-            graphics.QFgk(new oABs.RABF(!base.TOsR() ? gUig.yUir.zUBD().PrimaryTextColor : gUig.yUir.zUBD().StrongContrastTextColor), arrow);
+            graphics.QFgk(new oABs.ColorBrush(!base.TOsR() ? gUig.yUir.zUBD().PrimaryTextColor : gUig.yUir.zUBD().StrongContrastTextColor), arrow);
         }
 
         protected override void GL0S(b14t.c14w e)
@@ -93,7 +93,7 @@ namespace NNI1
             {
                 // The popup opens at the label's right edge, raised by a third of its own height,
                 // converted to the coordinates expected by the show call.
-                xAPw.dAPE location = this.uOFt(new xAPw.dAPE(this.Right, this.Top - this.popup.vUJ5().Height / 3.0));
+                global::Quaratia.Geometry.Vector2D location = this.uOFt(new global::Quaratia.Geometry.Vector2D(this.Right, this.Top - this.popup.vUJ5().Height / 3.0));
                 B12G.C123.O127().dL2S(this.popup, location, null);
             }
         }

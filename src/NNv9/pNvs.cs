@@ -35,7 +35,7 @@ namespace NNv9
         {
             if (eVaz.mVap.yV7Q<XOFN.YOFg>(this.mOsB()))
             {
-                this.TNUd().rNOe(new lMNp.XMN2(this.Width, eVaz.mVap.First<XOFN.YOFg>(this.mOsB()).yO9v() + this.Padding.Height + 10d));
+                this.TNUd().rNOe(new global::Geometry.Size2D(this.Width, eVaz.mVap.First<XOFN.YOFg>(this.mOsB()).yO9v() + this.Padding.Height + 10d));
             }
         }
 
@@ -51,7 +51,7 @@ namespace NNv9
             }
             if (TNUd().TNML() == Quaratia.Platform.AxDialogResult.OK)
             {
-                KOa.jOl.YO4().qLl7(new BNME.BNMG(this.Error));
+                KOa.jOl.YO4().qLl7(new BNME.ErrorReportDialog(this.Error));
             }
             else
             {
@@ -114,7 +114,7 @@ namespace NNv9
             // listed one per line.
             if (packageNames.Count > 7)
             {
-                detailBuilder.Append(EVXj.NVXT.dVXp(packageNames, lLQ0.ELQe.ULf1(12766))).Append('.');
+                detailBuilder.Append(EVXj.StringExtensions.dVXp(packageNames, lLQ0.ELQe.ULf1(12766))).Append('.');
             }
             else
             {

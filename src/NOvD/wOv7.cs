@@ -18,7 +18,7 @@ namespace NOvD {
             get {
                 // The prefix is a string repeated once per indent level; an indent of 0 gives no
                 // prefix.
-                var baseString = EVXj.NVXT.Times(lLQ0.ELQe.ULf1(181482), this.GetIndent());
+                var baseString = EVXj.StringExtensions.Times(lLQ0.ELQe.ULf1(181482), this.GetIndent());
                 var viewToString = this.detailed ? this.lOvC().aOeq() : this.lOvC().ToString();
                 return baseString + viewToString;
             }

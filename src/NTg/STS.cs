@@ -202,7 +202,7 @@ namespace NTg
             try
             {
                 // When Ygq8 rejects the state, only K7we runs and the style is left as it is.
-                if (!CRj.LRw.Ygq8(G7wS(), e7w9()))
+                if (!CRj.LogicExtensions.Ygq8(G7wS(), e7w9()))
                 {
                     K7we();
                     return;
@@ -448,15 +448,15 @@ namespace NTg
                 }
             }
 
-            protected override void cFEB(IEnumerable<OreN> properties, Capabilities capabilities)
+            protected override void cFEB(IEnumerable<PropertyValue> properties, Capabilities capabilities)
             {
-                foreach (OreN property in properties)
+                foreach (PropertyValue property in properties)
                 {
                     ApplyProperty(property, capabilities);
                 }
             }
 
-            private void ApplyProperty(OreN property, Capabilities capabilities)
+            private void ApplyProperty(PropertyValue property, Capabilities capabilities)
             {
                 // Properties the current capabilities do not support are skipped, even when an
                 // editor for them exists.

@@ -33,7 +33,7 @@ namespace NTq
         /// Base for every row in this tree; Key is what gets stored when a row is collapsed, so it
         /// must stay stable across rebuilds.
         /// </summary>
-        public abstract class pDC : VQp
+        public abstract class pDC : ElementBase
         {
             public virtual string Key => Text;
         }
@@ -159,7 +159,7 @@ namespace NTq
         /// Rows are re-collapsed without raising events, so restoring state does not write the same
         /// keys back to the store.
         /// </summary>
-        public override void HCRp(IEnumerable<VQp> items)
+        public override void HCRp(IEnumerable<ElementBase> items)
         {
             List<string> list = GetCollapsedKeys();
             // Every item here is cast to pDC; a row of another type would throw.
@@ -176,12 +176,12 @@ namespace NTq
         /// Collapse and expand both write straight to the shared store, so the setting applies to
         /// every instance of this panel.
         /// </summary>
-        public override void xCRC(VQp item)
+        public override void xCRC(ElementBase item)
         {
             pdN.Yd3.KsH(((pDC)item).Key);
         }
 
-        public override void TCRV(VQp item)
+        public override void TCRV(ElementBase item)
         {
             pdN.Yd3.TsF(((pDC)item).Key);
         }
@@ -259,7 +259,7 @@ namespace NTq
         /// <summary>
         /// Adds rows depth first, directly after their parent, with indent level+1.
         /// </summary>
-        void AddChildren(IEnumerable<string> names, int level, VQp parent)
+        void AddChildren(IEnumerable<string> names, int level, ElementBase parent)
         {
             foreach (string item in names)
             {

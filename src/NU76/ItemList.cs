@@ -3,9 +3,9 @@ namespace NU76
     public partial class ItemList<TItem> : uOMZ.jOMW<gU7K.WU7S<TItem>> where TItem: XOFN.YOFg
     {
         public readonly bool SuppressScrollOnMouseSelect;
-        public JU8a.sU8l Popup;
-        private BAW8.OAW4 itemPadding;
-        private static readonly BAW8.OAW4 DefaultItemPadding = new BAW8.OAW4(2d, 3d, 2d, 3d);
+        public JU8a.Popup Popup;
+        private BAW8.BoundingBox itemPadding;
+        private static readonly BAW8.BoundingBox DefaultItemPadding = new BAW8.BoundingBox(2d, 3d, 2d, 3d);
         private bool largeIndent;
         private bool assignAccessibleNames;
         private bool wrapNavigation;
@@ -19,20 +19,20 @@ namespace NU76
         private bool clearSelectionAfterActivate;
         private bool clickHandled;
         private bool exposeSelectionWhenDisabled;
-        private pIyO.UIyU selectionChanged;
+        private pIyO.SimpleWeakEvent selectionChanged;
         public readonly zVPW.PVPe<int> SelectedIndices;
         private bool skipUnselectableAtEnd;
         public int AnchorIndex;
         public bool SelectionEnabled;
         public bool MultiSelect;
-        private lIy9.QIyF<q1JU.P1J1> itemClick;
+        private lIy9.WeakEvent<q1JU.P1J1> itemClick;
         protected internal bool MouseSelecting;
         protected internal bool SuppressMouseDownSelection;
-        private lIy9.QIyF<P14K.o14S<TItem>> itemActivated;
-        private lIy9.QIyF<V15o.N15m<gU7K.WU7S<TItem>>> itemAdded;
-        private lIy9.QIyF<V15o.N15m<gU7K.WU7S<TItem>>> itemRemoved;
+        private lIy9.WeakEvent<P14K.o14S<TItem>> itemActivated;
+        private lIy9.WeakEvent<V15o.N15m<gU7K.WU7S<TItem>>> itemAdded;
+        private lIy9.WeakEvent<V15o.N15m<gU7K.WU7S<TItem>>> itemRemoved;
         private double maxItemWidth;
-        private System.Nullable<BAW8.OAW4> separatorPadding;
+        private System.Nullable<BAW8.BoundingBox> separatorPadding;
 
         [System.Runtime.CompilerServices.SpecialName]
         private CU60.GU6n<TItem> GetItemsPresenter()
@@ -62,12 +62,12 @@ namespace NU76
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public BAW8.OAW4 GetItemPadding()
+        public BAW8.BoundingBox GetItemPadding()
         {
             return this.itemPadding;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public void SetItemPadding(BAW8.OAW4 a)
+        public void SetItemPadding(BAW8.BoundingBox a)
         {
             this.itemPadding = a;
         }
@@ -83,7 +83,7 @@ namespace NU76
             // Large indent replaces left and right padding with 15 and keeps the current top and
             // bottom; turning it off restores the full default padding, discarding any custom
             // values.
-            this.SetItemPadding((this.largeIndent? new BAW8.OAW4(15d, this.GetItemPadding().Top, 15d, this.GetItemPadding().Bottom) : ItemList<TItem>.DefaultItemPadding));
+            this.SetItemPadding((this.largeIndent? new BAW8.BoundingBox(15d, this.GetItemPadding().Top, 15d, this.GetItemPadding().Bottom) : ItemList<TItem>.DefaultItemPadding));
         }
         [System.Runtime.CompilerServices.SpecialName]
         public bool GetAssignAccessibleNames()
@@ -210,7 +210,7 @@ namespace NU76
         {
             if(this.selectionChanged == null)
             {
-                this.selectionChanged = new pIyO.UIyU();
+                this.selectionChanged = new pIyO.SimpleWeakEvent();
             }
             this.selectionChanged.Add(a, true);
         }
@@ -239,7 +239,7 @@ namespace NU76
             var handlers = this.selectionChanged;
             if(handlers != null)
             {
-                handlers.vIyi(this, System.EventArgs.Empty);
+                handlers.Raise(this, System.EventArgs.Empty);
             }
         }
 
@@ -417,7 +417,7 @@ namespace NU76
                     if(ROir.COix.tOiI<bool>((object)item, tOxm.jOxd.yOcg))
                     {
                         string itemText = ((XOFN.YOFg)item).Text;
-                        ((XOFN.YOFg)item).vO9I().Visible = (EVXj.NVXT.gVXf(a) || ((itemText != null) && (itemText.IndexOf(a, System.StringComparison.OrdinalIgnoreCase) >= 0)));
+                        ((XOFN.YOFg)item).vO9I().Visible = (EVXj.StringExtensions.IsNullOrEmpty(a) || ((itemText != null) && (itemText.IndexOf(a, System.StringComparison.OrdinalIgnoreCase) >= 0)));
                     }
                 }
                 // A separator stays visible only when the next visible item after it exists and is
@@ -472,7 +472,7 @@ namespace NU76
                     if(!b && (match < 0))
                     {
                         bool found = c
-                            ? itemText.Contains(a, System.StringComparison.CurrentCultureIgnoreCase)
+                            ? itemText.IndexOf(a, System.StringComparison.CurrentCultureIgnoreCase) >= 0
                             : itemText.StartsWith(a, true, null);
                         if(found)
                         {
@@ -596,7 +596,7 @@ namespace NU76
         {
             if(this.itemClick == null)
             {
-                this.itemClick = new lIy9.QIyF<q1JU.P1J1>();
+                this.itemClick = new lIy9.WeakEvent<q1JU.P1J1>();
             }
             this.itemClick.Add(a, true);
         }
@@ -676,7 +676,7 @@ namespace NU76
             var handlers = this.itemClick;
             if(handlers != null)
             {
-                handlers.vIyi(a, b);
+                handlers.Raise(a, b);
             }
         }
         private void SelectSingle(int a)
@@ -836,7 +836,7 @@ namespace NU76
         {
             if(this.itemActivated == null)
             {
-                this.itemActivated = new lIy9.QIyF<P14K.o14S<TItem>>();
+                this.itemActivated = new lIy9.WeakEvent<P14K.o14S<TItem>>();
             }
             this.itemActivated.Add(a, true);
         }
@@ -859,7 +859,7 @@ namespace NU76
             var gh = this.itemActivated;
             if(!(gh == null))
             {
-                gh.vIyi(this, a);
+                gh.Raise(this, a);
             }
             if(this.GetClearSelectionAfterActivate())
             {
@@ -887,7 +887,7 @@ namespace NU76
         {
             if(this.itemAdded == null)
             {
-                this.itemAdded = new lIy9.QIyF<V15o.N15m<gU7K.WU7S<TItem>>>();
+                this.itemAdded = new lIy9.WeakEvent<V15o.N15m<gU7K.WU7S<TItem>>>();
             }
             this.itemAdded.Add(a, true);
         }
@@ -906,7 +906,7 @@ namespace NU76
         {
             if(this.itemRemoved == null)
             {
-                this.itemRemoved = new lIy9.QIyF<V15o.N15m<gU7K.WU7S<TItem>>>();
+                this.itemRemoved = new lIy9.WeakEvent<V15o.N15m<gU7K.WU7S<TItem>>>();
             }
             this.itemRemoved.Add(a, true);
         }
@@ -936,23 +936,23 @@ namespace NU76
             this.maxItemWidth = a;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public System.Nullable<BAW8.OAW4> GetSeparatorPadding()
+        public System.Nullable<BAW8.BoundingBox> GetSeparatorPadding()
         {
             return this.separatorPadding;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public void SetSeparatorPadding(System.Nullable<BAW8.OAW4> a)
+        public void SetSeparatorPadding(System.Nullable<BAW8.BoundingBox> a)
         {
             this.separatorPadding = a;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public BAW8.OAW4 GetEffectiveSeparatorPadding()
+        public BAW8.BoundingBox GetEffectiveSeparatorPadding()
         {
             // Without an explicit value, separator padding has no horizontal inset and two extra
             // units above the item top padding. Example: default padding with top 3 gives
             // separator top 5.
             return !this.GetSeparatorPadding().HasValue
-                ? new BAW8.OAW4(0d, this.GetItemPadding().Top + 2d, 0d, this.GetItemPadding().Bottom)
+                ? new BAW8.BoundingBox(0d, this.GetItemPadding().Top + 2d, 0d, this.GetItemPadding().Bottom)
                 : this.GetSeparatorPadding().GetValueOrDefault();
         }
 
@@ -976,7 +976,7 @@ namespace NU76
                 var rS = ROir.COix.tOiI<double>((object)item, tOxm.jOxd.nOcI);
                 if(rS > 0d)
                 {
-                    rQ = new BAW8.OAW4(rS, this.GetItemPadding().Top, rS, this.GetItemPadding().Bottom);
+                    rQ = new BAW8.BoundingBox(rS, this.GetItemPadding().Top, rS, this.GetItemPadding().Bottom);
                 }
             }
             var v = new gU7K.WU7S<TItem>();
@@ -1023,7 +1023,7 @@ namespace NU76
             var gt = this.itemAdded;
             if(!(gt == null))
             {
-                gt.vIyi(this, new V15o.N15m<gU7K.WU7S<TItem>>(rQ2));
+                gt.Raise(this, new V15o.N15m<gU7K.WU7S<TItem>>(rQ2));
             }
         }
         private void HandleItemSizeChanged(object a, System.EventArgs b)
@@ -1083,7 +1083,7 @@ namespace NU76
             var iu = this.itemRemoved;
             if(!(iu == null))
             {
-                iu.vIyi(this, new V15o.N15m<gU7K.WU7S<TItem>>(a));
+                iu.Raise(this, new V15o.N15m<gU7K.WU7S<TItem>>(a));
             }
         }
         public void RemoveAt(int a)
@@ -1394,7 +1394,7 @@ namespace NU76
             base.OnPaint(a);
             if(this.ALai() && this.tOHB() && (this.IOs9() == Quaratia.Platform.BorderStyle.FixedSingle))
             {
-                fu.nFgu(gUig.yUir.zUBD().PrimaryBorderColor.VABz(1d), AAfl.fAfK.OAfa((System.Object)this.wO9U(), (BAW8.OAW4?)new BAW8.OAW4(1d), Quaratia.Platform.BoxModel.BorderBox, 0d));
+                fu.nFgu(gUig.yUir.zUBD().PrimaryBorderColor.VABz(1d), AAfl.ShapePath.OAfa((System.Object)this.wO9U(), (BAW8.BoundingBox?)new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, 0d));
             }
         }
         public override string ToString()

@@ -1,14 +1,14 @@
 namespace NZr
 {
     using Quaratia.Platform;
-    using cxuS;
+    using UxuM = global::Quaratia.SizeD;
     using d01;
     using GnV;
     using hVv;
     using iY3;
     using kZ1;
     using qca;
-    using QxQd;
+    using SxQx = global::Quaratia.RectD;
     using System;
     using System.Collections.Generic;
     using Tto;
@@ -23,14 +23,14 @@ namespace NZr
     /// Lists the configuration's web fonts as rows, switching the content host between the
     /// scrolling list and a placeholder when there are none.
     /// </summary>
-    public class WebFontsPanel : ftY
+    public class WebFontsPanel : JnPProvider
     {
         private readonly Ofq scrollViewer;
         private jni rowsPanel;
-        private ftY placeholder;
+        private JnPProvider placeholder;
         private Eff.wfO addButton;
         private Eff.wfO dialogButton;
-        private H0d titleLabel;
+        private TextLabel titleLabel;
         private H05 contentHost;
         private fcu configuration;
 
@@ -42,7 +42,7 @@ namespace NZr
         {
             jni content = new jni(true, 0.0, true, (IEnumerable<JnP>) null);
 
-            H0d message = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            TextLabel message = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             message.Text = VV2.DT1g(FxDB.bJku(148512));
             message.HorizontalAlignment = AxStringAlignment.Center;
             message.bClt(FxDB.bJku(32816));
@@ -71,14 +71,14 @@ namespace NZr
 
             content.ks7M(new JnP[] { message, shortBars, longBar });
 
-            ftY frame = new ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
+            JnPProvider frame = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             frame.HorizontalAlignment = LayoutAlignment.Center;
             frame.VerticalAlignment = LayoutAlignment.Near;
             frame.XsoH(new SxQx(0.0, 40.0, 0.0, 0.0));
             frame.Content = content;
             frame.oso8(new UxuM(205.0, 70.0));
 
-            ftY host = new ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
+            JnPProvider host = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             host.HorizontalAlignment = LayoutAlignment.Fill;
             host.VerticalAlignment = LayoutAlignment.Fill;
             host.Content = frame;

@@ -55,13 +55,13 @@ namespace Nbb
 			// through HMGn.
 			_text = KMG5().Text;
 
-			cMGL = new nth.VtB<d01.H05>(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx)) { HorizontalAlignment = LayoutAlignment.Fit, VerticalAlignment = LayoutAlignment.Fit };
+			cMGL = new nth.VtB<d01.H05>(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD)) { HorizontalAlignment = LayoutAlignment.Fit, VerticalAlignment = LayoutAlignment.Fit };
 
 			_host = new nfA.afH(true);
 			_host.WsxL(true);
 			_host.qsxc(KMG5());
 			// The host starts at width 0 and the owner's height at construction time.
-			_host.ssxQ(new Vxq4.vxqL(0, KMG5().Height));
+			_host.ssxQ(new global::Geometry.Vector2D(0, KMG5().Height));
 			_host.fsxn(cMGL);
 			_host.Dsag(true);
 			// The host is already in _host; this runs it through the protected setter as well.

@@ -53,14 +53,14 @@ namespace Nd3
             return this.windows;
         }
 
-        private IEnumerable<FdY.Edge> GetEdges(QA5e.pA5n rect)
+        private IEnumerable<FdY.Edge> GetEdges(global::Geometry.Rect rect)
         {
             this.BuildEdges(rect, out var left, out var right, out var top, out var bottom);
             return new[] { left, right, top, bottom };
         }
 
         private void BuildEdges(
-          QA5e.pA5n rect,
+          global::Geometry.Rect rect,
           out FdY.Edge left,
           out FdY.Edge right,
           out FdY.Edge top,
@@ -69,26 +69,26 @@ namespace Nd3
             left = new FdY.Edge
             {
                 Border = Quaratia.Client.Interface.ToolWindowBorders.Left,
-                Start = new xAPw.dAPE(rect.Left, rect.Top),
-                End = new xAPw.dAPE(rect.Left, rect.Bottom)
+                Start = new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
+                End = new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom)
             };
             right = new FdY.Edge
             {
                 Border = Quaratia.Client.Interface.ToolWindowBorders.Right,
-                Start = new xAPw.dAPE(rect.Right, rect.Top),
-                End = new xAPw.dAPE(rect.Right, rect.Bottom)
+                Start = new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Top),
+                End = new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Bottom)
             };
             top = new FdY.Edge
             {
                 Border = Quaratia.Client.Interface.ToolWindowBorders.Top,
-                Start = new xAPw.dAPE(rect.Left, rect.Top),
-                End = new xAPw.dAPE(rect.Right, rect.Top)
+                Start = new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
+                End = new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Top)
             };
             bottom = new FdY.Edge
             {
                 Border = Quaratia.Client.Interface.ToolWindowBorders.Bottom,
-                Start = new xAPw.dAPE(rect.Left, rect.Bottom),
-                End = new xAPw.dAPE(rect.Right, rect.Bottom)
+                Start = new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom),
+                End = new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Bottom)
             };
             // When RL0v reports an upward Y axis, rect.Top holds the smaller Y, which is the
             // visually lower side, so the Top and Bottom edges are swapped to keep the names
@@ -104,21 +104,21 @@ namespace Nd3
 
         public bool Od6() => moveAttachedWindows;
 
-        public xAPw.dAPE Bdh(TdB.Ddi window)
+        public global::Quaratia.Geometry.Vector2D Bdh(TdB.Ddi window)
         {
-            xAPw.dAPE location = window.Location;
-            xAPw.dAPE offset;
+            global::Quaratia.Geometry.Vector2D location = window.Location;
+            global::Quaratia.Geometry.Vector2D offset;
             if (this.RL0v())
             {
-                lMNp.XMN2 size = window.Size;
-                offset = new xAPw.dAPE(0.0, size.Height);
+                global::Geometry.Size2D size = window.Size;
+                offset = new global::Quaratia.Geometry.Vector2D(0.0, size.Height);
             }
             else
-                offset = xAPw.dAPE.HA5T;
+                offset = global::Quaratia.Geometry.Vector2D.Zero;
             return location + offset;
         }
 
-        private IEnumerable<FdY.Edge> GetAllEdges(IEnumerable<QA5e.pA5n> rects)
+        private IEnumerable<FdY.Edge> GetAllEdges(IEnumerable<global::Geometry.Rect> rects)
         {
             return from rect in rects from edge in this.GetEdges(rect) select edge;
         }
@@ -160,8 +160,8 @@ namespace Nd3
         }
 
         private FdY.Edge FindHorizontalSnap(
-          QA5e.pA5n rect,
-          IEnumerable<QA5e.pA5n> others,
+          global::Geometry.Rect rect,
+          IEnumerable<global::Geometry.Rect> others,
           Quaratia.Client.Interface.ToolWindowBorders borders,
           out double distance,
           out Quaratia.Client.Interface.ToolWindowBorders snappedBorder)
@@ -169,7 +169,7 @@ namespace Nd3
             // The rectangle is grown by 8 on every side before its edges are built, so distances
             // are measured from a frame 8 units outside the window; a gap of about 8 between
             // windows therefore scores near zero and wins the snap.
-            QA5e.pA5n expanded = new QA5e.pA5n(rect.X - 8.0, rect.Y - 8.0, rect.Width + 16.0, rect.Height + 16.0);
+            global::Geometry.Rect expanded = new global::Geometry.Rect(rect.X - 8.0, rect.Y - 8.0, rect.Width + 16.0, rect.Height + 16.0);
             this.BuildEdges(expanded, out var left, out var right, out _, out _);
             List<FdY.Edge> otherEdges = this.GetAllEdges(others).ToList();
 
@@ -218,13 +218,13 @@ namespace Nd3
         }
 
         private FdY.Edge FindVerticalSnap(
-          QA5e.pA5n rect,
-          IEnumerable<QA5e.pA5n> others,
+          global::Geometry.Rect rect,
+          IEnumerable<global::Geometry.Rect> others,
           Quaratia.Client.Interface.ToolWindowBorders borders,
           out double distance,
           out Quaratia.Client.Interface.ToolWindowBorders snappedBorder)
         {
-            QA5e.pA5n expanded = new QA5e.pA5n(rect.X - 8.0, rect.Y - 8.0, rect.Width + 16.0, rect.Height + 16.0);
+            global::Geometry.Rect expanded = new global::Geometry.Rect(rect.X - 8.0, rect.Y - 8.0, rect.Width + 16.0, rect.Height + 16.0);
             this.BuildEdges(expanded, out _, out _, out var top, out var bottom);
             List<FdY.Edge> otherEdges = this.GetAllEdges(others).ToList();
 
@@ -271,11 +271,11 @@ namespace Nd3
             return bottomSnap.edge;
         }
 
-        private QA5e.pA5n SnapMove(QA5e.pA5n rect, IEnumerable<QA5e.pA5n> others)
+        private global::Geometry.Rect SnapMove(global::Geometry.Rect rect, IEnumerable<global::Geometry.Rect> others)
         {
             FdY.Edge horizontalEdge = this.FindHorizontalSnap(rect, others, Quaratia.Client.Interface.ToolWindowBorders.All, out _, out var horizontalBorder);
             FdY.Edge verticalEdge = this.FindVerticalSnap(rect, others, Quaratia.Client.Interface.ToolWindowBorders.All, out _, out var verticalBorder);
-            QA5e.pA5n result = rect;
+            global::Geometry.Rect result = rect;
             if (horizontalEdge != null)
             {
                 if (horizontalBorder == Quaratia.Client.Interface.ToolWindowBorders.Left)
@@ -320,20 +320,20 @@ namespace Nd3
             return result;
         }
 
-        protected virtual QA5e.pA5n yL0n(
+        protected virtual global::Geometry.Rect yL0n(
           TdB.Ddi window,
-          xAPw.dAPE dragStart,
-          xAPw.dAPE origin,
-          QA5e.pA5n rect)
+          global::Quaratia.Geometry.Vector2D dragStart,
+          global::Quaratia.Geometry.Vector2D origin,
+          global::Geometry.Rect rect)
         {
             return rect;
         }
 
         public void gde(
           TdB.Ddi window,
-          xAPw.dAPE dragStart,
-          xAPw.dAPE origin,
-          xAPw.dAPE offset,
+          global::Quaratia.Geometry.Vector2D dragStart,
+          global::Quaratia.Geometry.Vector2D origin,
+          global::Quaratia.Geometry.Vector2D offset,
           IEnumerable<TdB.Ddi> attached)
         {
             var attachedWindows = new zVPW.PVPe<TdB.Ddi>(attached);
@@ -347,12 +347,12 @@ namespace Nd3
 
             // Snapping runs on the proposed position origin+offset, not the current one, so the
             // snap follows the cursor instead of piling up on earlier snaps.
-            var snapped = this.SnapMove(new QA5e.pA5n(origin + offset, window.Size), otherRects);
+            var snapped = this.SnapMove(new global::Geometry.Rect(origin + offset, window.Size), otherRects);
             snapped = this.yL0n(window, dragStart, origin, snapped);
 
             // The delta is measured after yL0n has had its chance to adjust the rectangle, so
             // attached windows follow the final position.
-            lMNp.XMN2 delta = (snapped.Location - window.Location).RAPK();
+            global::Geometry.Size2D delta = (snapped.Location - window.Location).ToSize();
             // MoveWindows flips the sign of Height again when RL0v is true, so this flip makes
             // attached windows move by the raw Y difference.
             if (this.RL0v())
@@ -365,14 +365,14 @@ namespace Nd3
             this.MoveWindows(attachedWindows, delta);
         }
 
-        private QA5e.pA5n SnapResize(
-          QA5e.pA5n rect,
-          IEnumerable<QA5e.pA5n> others,
+        private global::Geometry.Rect SnapResize(
+          global::Geometry.Rect rect,
+          IEnumerable<global::Geometry.Rect> others,
           Quaratia.Client.Interface.ToolWindowBorders borders)
         {
             FdY.Edge horizontalEdge = this.FindHorizontalSnap(rect, others, borders, out _, out var horizontalBorder);
             FdY.Edge verticalEdge = this.FindVerticalSnap(rect, others, borders, out _, out var verticalBorder);
-            QA5e.pA5n result = rect;
+            global::Geometry.Rect result = rect;
             if (horizontalEdge != null)
             {
                 if (horizontalBorder == Quaratia.Client.Interface.ToolWindowBorders.Left)
@@ -460,47 +460,47 @@ namespace Nd3
             }
         }
 
-        private MV8j.aV89<xAPw.dAPE, xAPw.dAPE> GetBorderLine(
-          QA5e.pA5n rect,
+        private MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> GetBorderLine(
+          global::Geometry.Rect rect,
           Quaratia.Client.Interface.ToolWindowBorders border)
         {
             switch (border)
             {
                 case Quaratia.Client.Interface.ToolWindowBorders.Right:
-                    return new MV8j.aV89<xAPw.dAPE, xAPw.dAPE>(new xAPw.dAPE(rect.Right, rect.Top),
-                        new xAPw.dAPE(rect.Right, rect.Bottom));
+                    return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Top),
+                        new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Bottom));
                 case Quaratia.Client.Interface.ToolWindowBorders.Left:
-                    return new MV8j.aV89<xAPw.dAPE, xAPw.dAPE>(new xAPw.dAPE(rect.Left, rect.Top),
-                        new xAPw.dAPE(rect.Left, rect.Bottom));
+                    return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
+                        new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom));
                 case Quaratia.Client.Interface.ToolWindowBorders.Bottom:
                     // The Top and Bottom lines are swapped under an upward Y axis, in the same way
                     // as BuildEdges.
                     if (!RL0v())
-                        return new MV8j.aV89<xAPw.dAPE, xAPw.dAPE>(new xAPw.dAPE(rect.Left, rect.Bottom),
-                            new xAPw.dAPE(rect.Right, rect.Bottom));
-                    return new MV8j.aV89<xAPw.dAPE, xAPw.dAPE>(new xAPw.dAPE(rect.Left, rect.Top),
-                        new xAPw.dAPE(rect.Right, rect.Top));
+                        return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom),
+                            new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Bottom));
+                    return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
+                        new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Top));
                 case Quaratia.Client.Interface.ToolWindowBorders.Top:
                     if (!RL0v())
-                        return new MV8j.aV89<xAPw.dAPE, xAPw.dAPE>(new xAPw.dAPE(rect.Left, rect.Top),
-                            new xAPw.dAPE(rect.Right, rect.Top));
-                    return new MV8j.aV89<xAPw.dAPE, xAPw.dAPE>(new xAPw.dAPE(rect.Left, rect.Bottom),
-                        new xAPw.dAPE(rect.Right, rect.Bottom));
+                        return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Top),
+                            new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Top));
+                    return new MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(new global::Quaratia.Geometry.Vector2D(rect.Left, rect.Bottom),
+                        new global::Quaratia.Geometry.Vector2D(rect.Right, rect.Bottom));
             }
 
             throw new Exception("Unknown border: " + border);
         }
 
         private double GetOverlap(
-          MV8j.aV89<xAPw.dAPE, xAPw.dAPE> first,
-          MV8j.aV89<xAPw.dAPE, xAPw.dAPE> second)
+          MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> first,
+          MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> second)
         {
-            var firstMin = new xAPw.dAPE(Math.Min(first.First.X, first.BV8v().X), Math.Min(first.First.Y, first.BV8v().Y));
-            var firstMax = new xAPw.dAPE(Math.Max(first.First.X, first.BV8v().X), Math.Max(first.First.Y, first.BV8v().Y));
-            var secondMin = new xAPw.dAPE(Math.Min(second.First.X, second.BV8v().X), Math.Min(second.First.Y, second.BV8v().Y));
-            var secondMax = new xAPw.dAPE(Math.Max(second.First.X, second.BV8v().X), Math.Max(second.First.Y, second.BV8v().Y));
-            var overlapStart = new xAPw.dAPE(Math.Max(firstMin.X, secondMin.X), Math.Max(firstMin.Y, secondMin.Y));
-            var overlapEnd = new xAPw.dAPE(Math.Min(firstMax.X, secondMax.X), Math.Min(firstMax.Y, secondMax.Y));
+            var firstMin = new global::Quaratia.Geometry.Vector2D(Math.Min(first.First.X, first.BV8v().X), Math.Min(first.First.Y, first.BV8v().Y));
+            var firstMax = new global::Quaratia.Geometry.Vector2D(Math.Max(first.First.X, first.BV8v().X), Math.Max(first.First.Y, first.BV8v().Y));
+            var secondMin = new global::Quaratia.Geometry.Vector2D(Math.Min(second.First.X, second.BV8v().X), Math.Min(second.First.Y, second.BV8v().Y));
+            var secondMax = new global::Quaratia.Geometry.Vector2D(Math.Max(second.First.X, second.BV8v().X), Math.Max(second.First.Y, second.BV8v().Y));
+            var overlapStart = new global::Quaratia.Geometry.Vector2D(Math.Max(firstMin.X, secondMin.X), Math.Max(firstMin.Y, secondMin.Y));
+            var overlapEnd = new global::Quaratia.Geometry.Vector2D(Math.Min(firstMax.X, secondMax.X), Math.Min(firstMax.Y, secondMax.Y));
             double width = overlapEnd.X - overlapStart.X;
             var height = overlapEnd.Y - overlapStart.Y;
             // For two horizontal lines the Y overlap is 0 and the X overlap is returned; for
@@ -512,14 +512,14 @@ namespace Nd3
 
         private bool IsAttached(
           TdB.Ddi window,
-          QA5e.pA5n rect,
+          global::Geometry.Rect rect,
           Quaratia.Client.Interface.ToolWindowBorders border)
         {
             // A window is attached on the given border of rect when its opposite border lies
             // exactly on that line and shares a positive length with it. The exact == compare
             // means even a tiny gap breaks attachment.
-            MV8j.aV89<xAPw.dAPE, xAPw.dAPE> windowLine = this.GetBorderLine(window.Rect, this.GetOpposite(border));
-            MV8j.aV89<xAPw.dAPE, xAPw.dAPE> rectLine = this.GetBorderLine(rect, border);
+            MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> windowLine = this.GetBorderLine(window.Rect, this.GetOpposite(border));
+            MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> rectLine = this.GetBorderLine(rect, border);
             if (border == Quaratia.Client.Interface.ToolWindowBorders.Top || border == Quaratia.Client.Interface.ToolWindowBorders.Bottom)
             {
                 if (windowLine.First.Y != rectLine.BV8v().Y)
@@ -533,7 +533,7 @@ namespace Nd3
         }
 
         private void CollectAttached(
-          QA5e.pA5n winRect,
+          global::Geometry.Rect winRect,
           Quaratia.Client.Interface.ToolWindowBorders borders,
           zVPW.PVPe<TdB.Ddi> alreadyFound)
         {
@@ -571,9 +571,9 @@ namespace Nd3
 
         public void edk(
           TdB.Ddi window,
-          QA5e.pA5n rect,
+          global::Geometry.Rect rect,
           Quaratia.Client.Interface.ToolWindowBorders borders,
-          xAPw.dAPE delta,
+          global::Quaratia.Geometry.Vector2D delta,
           IEnumerable<TdB.Ddi> verticalWindows,
           IEnumerable<TdB.Ddi> horizontalWindows)
         {
@@ -620,22 +620,22 @@ namespace Nd3
             var attachedWindows = new zVPW.PVPe<TdB.Ddi>(verticalWindows.Concat(horizontalWindows));
             var otherRects = this.windows
                 .Where(w => w != window && !attachedWindows.Contains(w))
-                .Select(w => new QA5e.pA5n(w.Location, w.Size));
+                .Select(w => new global::Geometry.Rect(w.Location, w.Size));
             otherRects = otherRects.Concat(new[] { ((lU6r.wU6x) this.Client.KLnS()).Rect });
 
             var snapped = this.SnapResize(newRect, otherRects, borders);
             var oldRect = window.Rect;
-            lMNp.XMN2 change;
+            global::Geometry.Size2D change;
             if (!this.RL0v())
             {
-                change = new lMNp.XMN2(snapped.Right - oldRect.Right, snapped.Bottom - oldRect.Bottom);
+                change = new global::Geometry.Size2D(snapped.Right - oldRect.Right, snapped.Bottom - oldRect.Bottom);
             }
             else
             {
                 // Under an upward axis, vertical growth is measured at the visual top (Top), and
                 // the sign is flipped so that MoveWindows' second flip moves stacked windows the
                 // right way.
-                change = new lMNp.XMN2(snapped.Right - oldRect.Right, oldRect.Top - snapped.Top);
+                change = new global::Geometry.Size2D(snapped.Right - oldRect.Right, oldRect.Top - snapped.Top);
             }
 
             window.SetRectangle(snapped);
@@ -643,11 +643,11 @@ namespace Nd3
                 return;
             // Horizontal followers move only in X by the change in the right edge, and vertical
             // followers move only in Y.
-            this.MoveWindows(horizontalWindows, new lMNp.XMN2(change.Width, 0.0));
-            this.MoveWindows(verticalWindows, new lMNp.XMN2(0.0, change.Height));
+            this.MoveWindows(horizontalWindows, new global::Geometry.Size2D(change.Width, 0.0));
+            this.MoveWindows(verticalWindows, new global::Geometry.Size2D(0.0, change.Height));
         }
 
-        private void MoveWindows(IEnumerable<TdB.Ddi> windowsToMove, lMNp.XMN2 delta)
+        private void MoveWindows(IEnumerable<TdB.Ddi> windowsToMove, global::Geometry.Size2D delta)
         {
             foreach (var window in windowsToMove)
             {
@@ -685,10 +685,10 @@ namespace Nd3
                     y -= amount;
             }
 
-            window.SetRectangle(new QA5e.pA5n(location.X, y, window.Size.Width, height));
+            window.SetRectangle(new global::Geometry.Rect(location.X, y, window.Size.Width, height));
         }
 
-        public void HdC(TdB.Ddi window, lMNp.XMN2 size)
+        public void HdC(TdB.Ddi window, global::Geometry.Size2D size)
         {
             var location = window.Location;
             if (this.RL0v())
@@ -698,7 +698,7 @@ namespace Nd3
                 location.Y = location.Y - (size.Height - window.Size.Height);
             }
 
-            window.SetRectangle(new QA5e.pA5n(location, size));
+            window.SetRectangle(new global::Geometry.Rect(location, size));
         }
 
         public void edR(TdB.Ddi window)
@@ -709,7 +709,7 @@ namespace Nd3
             if (B12G.C123.O127().OLpb(rect))
                 return;
 
-            xAPw.dAPE location = rect.Location;
+            global::Quaratia.Geometry.Vector2D location = rect.Location;
             if (this.RL0v())
             {
                 // Under an upward axis the visual top corner is at Y+Height, so that point is what
@@ -725,9 +725,9 @@ namespace Nd3
         {
             public Quaratia.Client.Interface.ToolWindowBorders Border { get; set; }
 
-            public xAPw.dAPE Start { get; set; }
+            public global::Quaratia.Geometry.Vector2D Start { get; set; }
 
-            public xAPw.dAPE End { get; set; }
+            public global::Quaratia.Geometry.Vector2D End { get; set; }
         }
     }
 }

@@ -82,7 +82,7 @@ namespace Networking
 			}
 			// Changing to a different configured user drops the stored password so the old one is
 			// never sent for the new name.
-			if (EVXj.NVXT.WVXv(proxyUser) && (string)proxyUser != proxyCredential.UserName)
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(proxyUser) && (string)proxyUser != proxyCredential.UserName)
 			{
 				proxyCredential.UserName = (string)proxyUser;
 				proxyCredential.Password = null;
@@ -143,7 +143,7 @@ namespace Networking
 
 		private static string GetDefaultRealm()
 		{
-			if (EVXj.NVXT.WVXv(Y1pD.T1p7.ProxyServer))
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(Y1pD.T1p7.ProxyServer))
 			{
 				return AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(410076), new object[] { Y1pD.T1p7.ProxyServer });
 			}
@@ -196,7 +196,7 @@ namespace Networking
 			HttpRequestException httpRequestException = exception as HttpRequestException;
 			if (httpRequestException != null)
 			{
-				return httpRequestException.StatusCode == HttpStatusCode.ProxyAuthenticationRequired;
+				return httpRequestException.Message.Contains(((int)HttpStatusCode.ProxyAuthenticationRequired).ToString());
 			}
 			WebException webException = exception as WebException;
 			if (webException == null)

@@ -1192,7 +1192,7 @@ namespace Nk3
             attachment.Path = NextFileName(".png");
             var cFilepath = Path.Combine(Path.Combine(ITcy(), eTcv()), attachment.Path);
 
-            ox7b.Jx7R rendered = (ox7b.Jx7R) image.TT9D();
+            ox7b.IImage rendered = (ox7b.IImage) image.TT9D();
             lvt.gvv.MvC5(rendered, cFilepath, AxImageFormat.Png);
 
             cTcw().ET2b(true);

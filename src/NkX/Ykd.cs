@@ -217,7 +217,7 @@ namespace NkX
 		public srxh d7nD()
 		{
 			double result = 0.0;
-			AVQ bounds = ((AVr)T7np()).ufq(this);
+			OwnedItem bounds = ((AVr)T7np()).ufq(this);
 			if (bounds is null)
 			{
 				return new srxh(0.0, result);

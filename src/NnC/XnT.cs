@@ -1,6 +1,6 @@
 using System;
 using GnG;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace NnC
 {

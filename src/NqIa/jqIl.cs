@@ -32,7 +32,7 @@ using GUT5;
 using JU8a;
 using KABK;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using lU6r;
 using lUam;
 using lUbR;
@@ -49,7 +49,7 @@ using oU7I;
 using oUT7;
 using PIsS;
 using PIyp;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using QqHV;
 using QUb8;
 using RM5T;
@@ -68,7 +68,7 @@ using wqsY;
 using wV0u;
 using WVZH;
 using XOFN;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using xqFU;
 using xU7g;
 using xUTo;
@@ -130,7 +130,7 @@ namespace NqIa
       environmentProvider = new iqIv.mqIf();
       settingsProvider = new UqIg.AqIr();
       imageProcessor = new SqLT.tqLH();
-      colorProvider = new QqIe.jqIn();
+      colorProvider = new QqIe.CacheRegistryHive();
       measureProvider = new yqy0.Sqye();
       helpProvider = new QUb8.RUb4();
       fileHandles = new VVJB.cVJj<string, nint>();
@@ -188,7 +188,7 @@ namespace NqIa
       }
     }
 
-    public VOfy hL2k(L1Dj text, LineHeightOptions lineHeight)
+    public VOfy hL2k(CompositeTextSpan text, LineHeightOptions lineHeight)
     {
       return new QqB5.gqBP(text, lineHeight);
     }
@@ -251,7 +251,7 @@ namespace NqIa
       }
     }
 
-    protected override uUTP GL2G(sU8l info, dAPE location)
+    protected override uUTP GL2G(Popup info, dAPE location)
     {
       RqUB window = RqUB.Create(info, location);
       // The size is read only for the getter's side effect; it has to run before the location is
@@ -279,7 +279,7 @@ namespace NqIa
       RqUB window = (RqUB)container;
       // Content size is in logical units; multiplying by the window's content scale gives the host
       // and window size.
-      XMN2 size = container.ContainerInfo.vUJ5().Size * window.ContentScale;
+      Size2D size = container.ContainerInfo.vUJ5().Size * window.ContentScale;
       window.WindowlessControlHost.LOYA(size);
       window.Size = KqVK.cqVk(size);
     }
@@ -294,7 +294,7 @@ namespace NqIa
 
     private dAPE CalculateLocation(RqUB window, dAPE location)
     {
-      sU8l info = window.ContainerInfo;
+      Popup info = window.ContainerInfo;
       Size size = window.Size;
       // Owner-relative modes apply only when an owner exists. Manual and CenterScreen, and any
       // mode without an owner, fall through to the branches below.
@@ -564,7 +564,7 @@ namespace NqIa
         Mqj5 singleLineBox = new Mqj5(new cqY3(lineHeight));
         singleLineBox.cLze(enabled);
         singleLineBox.GLzi(new dAPE(0, 0));
-        singleLineBox.LLzY(new XMN2(0, 0));
+        singleLineBox.LLzY(new Size2D(0, 0));
         return (T)(object)singleLineBox;
       }
       Mqjk textBox;
@@ -573,7 +573,7 @@ namespace NqIa
         Mqjk newTextBox = new Mqjk(new cqY3(lineHeight));
         newTextBox.cLze(enabled);
         newTextBox.GLzi(new dAPE(0, 0));
-        newTextBox.LLzY(new XMN2(0, 0));
+        newTextBox.LLzY(new Size2D(0, 0));
         textBox = newTextBox;
         if (typeof(T) == typeof(LU7N))
         {
@@ -587,7 +587,7 @@ namespace NqIa
         Mqjk passwordBox = new Mqjk(new cqY3(lineHeight));
         passwordBox.mqjC(true);
         passwordBox.GLzi(new dAPE(0, 0));
-        passwordBox.LLzY(new XMN2(0, 0));
+        passwordBox.LLzY(new Size2D(0, 0));
         return (T)(object)passwordBox;
       }
       if (typeof(T) == typeof(gU7y))
@@ -644,28 +644,28 @@ namespace NqIa
       }
     }
 
-    public SOWk.FOWa OptimizeImage(SOWk.FOWa image)
+    public SOWk.CacheableImageSource OptimizeImage(SOWk.CacheableImageSource image)
     {
       if (image.cOXT() != AxImageFormat.Png)
         return OptimizeAsJpeg(image);
       return OptimizePng(image);
     }
 
-    private SOWk.FOWa OptimizeAsJpeg(SOWk.FOWa image)
+    private SOWk.CacheableImageSource OptimizeAsJpeg(SOWk.CacheableImageSource image)
     {
-      XMN2 originalSize = image.Size;
-      XMN2 targetSize = image.Size;
+      Size2D originalSize = image.Size;
+      Size2D targetSize = image.Size;
       // Width is capped at 2048 with the aspect ratio kept. Example: 4096x3000 becomes 2048x1500.
       if (targetSize.Width > 2048)
       {
-        XMN2 scaledSize = originalSize * (2048.0 / originalSize.Width);
+        Size2D scaledSize = originalSize * (2048.0 / originalSize.Width);
         targetSize = scaledSize.GMcI();
       }
       // Then height is capped at 4096 on the already scaled size. Example: 1000x8000 becomes
       // 512x4096.
       if (targetSize.Height > 4096)
       {
-        XMN2 scaledSize = targetSize * (4096.0 / targetSize.Height);
+        Size2D scaledSize = targetSize * (4096.0 / targetSize.Height);
         targetSize = scaledSize.GMcI();
       }
       Stream jpegStream;
@@ -685,8 +685,8 @@ namespace NqIa
       // Returns the oOXu sentinel when the JPEG is no smaller than the original, so the caller
       // keeps the source.
       if (jpegStream.Length >= image.Length)
-        return SOWk.FOWa.oOXu;
-      return new SOWk.FOWa(jpegStream, ELQe.ULf1(71526), null, true);
+        return SOWk.CacheableImageSource.oOXu;
+      return new SOWk.CacheableImageSource(jpegStream, ELQe.ULf1(71526), null, true);
     }
 
     public void Exit()
@@ -747,7 +747,7 @@ namespace NqIa
       {
         // The argument form is used only when WVXv accepts the path; otherwise the process starts
         // without arguments.
-        if (EVXj.NVXT.WVXv(path))
+        if (EVXj.StringExtensions.IsNotNullOrEmpty(path))
           System.Diagnostics.Process.Start(ELQe.ULf1(548542), ELQe.ULf1(548570) + path + ELQe.ULf1(37130));
         else
           System.Diagnostics.Process.Start(ELQe.ULf1(548542));
@@ -770,7 +770,7 @@ namespace NqIa
 
     public YVS5.dVSP kLp9(GCLevel level)
     {
-      return new YVS5.dVSP(new dVau(() => CIyx.VIyV(level)), null);
+      return new YVS5.dVSP(new dVau(() => MemoryCollector.VIyV(level)), null);
     }
 
     public bool YLpH(FileInfo file)
@@ -855,27 +855,27 @@ namespace NqIa
 
     public string ILpG(string path = "")
     {
-      return fIVZ.DIIZ + (!string.IsNullOrEmpty(path) ? ELQe.ULf1(21990) + path : "");
+      return SharedStrings.DIIZ + (!string.IsNullOrEmpty(path) ? ELQe.ULf1(21990) + path : "");
     }
 
     public string ALpE()
     {
-      return fIVZ.lIIU;
+      return SharedStrings.lIIU;
     }
 
     public string sLpw()
     {
-      return fIVZ.NIIO;
+      return SharedStrings.NIIO;
     }
 
     public string VLpt()
     {
-      return fIVZ.uIIr;
+      return SharedStrings.uIIr;
     }
 
     public string PLpd()
     {
-      return fIVZ.OIIA;
+      return SharedStrings.OIIA;
     }
     public Dictionary<Browser, string> vLpj()
     {
@@ -913,7 +913,7 @@ namespace NqIa
               string command = (string)null;
               if (commandKey != null)
                 command = (string)commandKey.GetValue((string)null);
-              if (EVXj.NVXT.WVXv(command))
+              if (EVXj.StringExtensions.IsNotNullOrEmpty(command))
                 browsers[browser] = command;
             }
           }
@@ -1063,7 +1063,7 @@ namespace NqIa
       return result;
     }
     /// Expl:将svg转为Png。
-    public override Stream eL2h(Stream source, AxImageFormat sourceFormat, XMN2 size, AxImageFormat targetFormat)
+    public override Stream eL2h(Stream source, AxImageFormat sourceFormat, Size2D size, AxImageFormat targetFormat)
     {
       if (sourceFormat != AxImageFormat.Svg || targetFormat != AxImageFormat.Png)
         throw new NotSupportedException(String.Format(ELQe.ULf1(549354), sourceFormat, targetFormat));
@@ -1136,7 +1136,7 @@ namespace NqIa
       return hUjx(view);
     }
 
-    void LUbC.dL2S(sU8l info, dAPE location, xOim view)
+    void LUbC.dL2S(Popup info, dAPE location, xOim view)
     {
       nUjr(info, location, view);
     }
@@ -1146,7 +1146,7 @@ namespace NqIa
       NUjI(view);
     }
 
-    dAPE LUbC.SL2K(sU8l info)
+    dAPE LUbC.SL2K(Popup info)
     {
       return oUjc(info);
     }

@@ -375,7 +375,7 @@ namespace NrCD
 
 		private void OnReplaceTextChanged(object sender, EventArgs e)
 		{
-			bool hasReplacement = EVXj.NVXT.WVXv(incorrectSpellingReplaceTextBox.Text);
+			bool hasReplacement = EVXj.StringExtensions.IsNotNullOrEmpty(incorrectSpellingReplaceTextBox.Text);
 			incorrectSpellingChangeButton.nO94(hasReplacement);
 			incorrectSpellingChangeAllButton.nO94(hasReplacement);
 		}
@@ -507,7 +507,7 @@ namespace NrCD
 			incorrectSpellingIgnoreButton.GOLJ(new EventHandler<b14t.c14w>(OnIgnoreClick));
 
 			incorrectSpellingChangeButton = new oOIL.zOIq();
-			incorrectSpellingChangeButton.nO94(EVXj.NVXT.WVXv(incorrectSpellingReplaceTextBox.Text));
+			incorrectSpellingChangeButton.nO94(EVXj.StringExtensions.IsNotNullOrEmpty(incorrectSpellingReplaceTextBox.Text));
 			incorrectSpellingChangeButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26998));
 			incorrectSpellingChangeButton.GOLJ(new EventHandler<b14t.c14w>(OnChangeClick));
 			incorrectSpellingChangeButton.nO94(true);
@@ -536,37 +536,37 @@ namespace NrCD
 			incorrectSpellingAddButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738));
 			incorrectSpellingAddButton.GOLJ(new EventHandler<b14t.c14w>(OnAddClick));
 
-			TNUd().rNOe(new lMNp.XMN2(450d, 363d));
+			TNUd().rNOe(new global::Geometry.Size2D(450d, 363d));
 
-			WUWq.fUWM rootGrid = new WUWq.fUWM();
-			rootGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI });
-			rootGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+			WUWq.GridDefinition rootGrid = new WUWq.GridDefinition();
+			rootGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			rootGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy });
 			rootGrid.PUWJ(15d);
 
-			WUWq.fUWM contentGrid = new WUWq.fUWM();
-			contentGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-			contentGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-			contentGrid.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
+			WUWq.GridDefinition contentGrid = new WUWq.GridDefinition();
+			contentGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+			contentGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			contentGrid.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
 			contentGrid.EUW5(CNUY.lNUB.pNU6);
 
-			WUWq.fUWM wordGrid = new WUWq.fUWM();
-			wordGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-			wordGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+			WUWq.GridDefinition wordGrid = new WUWq.GridDefinition();
+			wordGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+			wordGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 			wordGrid.pUWp(CNUY.lNUB.pNU6);
 
-			WUWq.fUWM buttonGrid = new WUWq.fUWM();
-			buttonGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
-			buttonGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy });
+			WUWq.GridDefinition buttonGrid = new WUWq.GridDefinition();
+			buttonGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+			buttonGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy });
 			buttonGrid.pUWp(CNUY.lNUB.pNU6);
-			buttonGrid.KO99(new BAW8.OAW4(0d, 25d, 0d, 0d));
+			buttonGrid.KO99(new BAW8.BoundingBox(0d, 25d, 0d, 0d));
 
 			hOM0.wOMe replacePanel = new hOM0.wOMe(true, 0d, true, default(IEnumerable<XOFN.YOFg>));
 			replacePanel.Vertical = true;
 			replacePanel.IOM4(CNUY.lNUB.pNU6);
 
-			WUWq.fUWM suggestionsGrid = new WUWq.fUWM();
-			suggestionsGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-			suggestionsGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+			WUWq.GridDefinition suggestionsGrid = new WUWq.GridDefinition();
+			suggestionsGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+			suggestionsGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 			suggestionsGrid.pUWp(CNUY.lNUB.pNU6);
 
 			wordGrid.WOFX(new XOFN.YOFg[] { incorrectSpellingWordDescriptionLabel, incorrectSpellingContextTextBox });
@@ -593,9 +593,9 @@ namespace NrCD
 			// An empty word cannot be highlighted, so the text is appended instead.
 			if (word.Length > 0)
 			{
-				iO8F.LO8L mistakeStyle = new iO8F.LO8L(lLQ0.ELQe.ULf1(67986), false);
+				iO8F.FilledTextStyle mistakeStyle = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(67986), false);
 				mistakeStyle.ForeGroundFill = KABK.fABu.nAwY().PAB2();
-				iO8F.LO8L textStyle = new iO8F.LO8L(lLQ0.ELQe.ULf1(68006), false);
+				iO8F.FilledTextStyle textStyle = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(68006), false);
 				textStyle.ForeGroundFill = gUig.yUir.zUBD().PrimaryTextColor.PAB2();
 				c17M.P17A attributedText = new c17M.P17A(new M1kH.V1k9[]
 				{

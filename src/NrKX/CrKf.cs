@@ -447,7 +447,7 @@ namespace NrKX
 		public CrKf(GreV<string> overrideFamily, GreV<int> overrideWeight, GreV<AxFontStyle> overrideStyle, GreV<int> overrideStretch)
 		{
 			Lraj.eraw.uYtZJ6();
-			if (!OreN.op_Inequality(overrideFamily, null))
+			if (!PropertyValue.op_Inequality(overrideFamily, null))
 			{
 				familyOverridden = false;
 			}
@@ -457,7 +457,7 @@ namespace NrKX
 				familyOverridden = overrideFamily.Overridden;
 				familyIndeterminate = overrideFamily.Indeterminate;
 			}
-			if (!OreN.op_Inequality(overrideWeight, null))
+			if (!PropertyValue.op_Inequality(overrideWeight, null))
 			{
 				SetWeightOverridden(false);
 			}
@@ -467,7 +467,7 @@ namespace NrKX
 				SetWeightOverridden(overrideWeight.Overridden);
 				SetWeightIndeterminate(overrideWeight.Indeterminate);
 			}
-			if (!OreN.op_Inequality(overrideStyle, null))
+			if (!PropertyValue.op_Inequality(overrideStyle, null))
 			{
 				styleOverridden = false;
 			}
@@ -477,7 +477,7 @@ namespace NrKX
 				styleOverridden = overrideStyle.Overridden;
 				styleIndeterminate = overrideStyle.Indeterminate;
 			}
-			if (OreN.op_Inequality(overrideStretch, null))
+			if (PropertyValue.op_Inequality(overrideStretch, null))
 			{
 				Stretch = overrideStretch.Value;
 				stretchOverridden = overrideStretch.Overridden;
@@ -751,7 +751,7 @@ namespace NrKX
 		{
 			if (((string)fontName).Contains(xraI.qESJ(3172)))
 			{
-				return jHD.V2e0<string>(((string)fontName).Split(',', StringSplitOptions.None), new VHP<string, string>(family => aUs.p2YG(xraI.qESJ(558786), new object[] { family.Trim(' ', '\t', '\'') }))).TrimEnd(',', ' ');
+				return jHD.V2e0<string>(((string)fontName).Split(new[] { ',' }, StringSplitOptions.None), new VHP<string, string>(family => aUs.p2YG(xraI.qESJ(558786), new object[] { family.Trim(' ', '\t', '\'') }))).TrimEnd(',', ' ');
 			}
 			return aUs.p2YG(xraI.qESJ(317346), new object[] { ((string)fontName).Trim(' ', '\t', '\'') });
 		}

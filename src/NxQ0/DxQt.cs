@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using Quaratia.Platform;
 using CxA6;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using DrW;
 using FxQy;
 using gxqi;
@@ -18,7 +18,7 @@ using nxAg;
 using nxqb;
 using NxqP;
 using PxQv;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using qxug;
 using rxAc;
 using sxQR;
@@ -26,7 +26,7 @@ using TxA2;
 using Uxqk;
 using UxQp;
 using vxQD;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using wxDc;
 using yxAb;
@@ -37,7 +37,7 @@ namespace NxQ0;
 
 public class DxQt : NxQ2
 {
-	public readonly List<fxQ6> OmAU = new List<fxQ6>();
+	public readonly List<CWidgetBase> OmAU = new List<CWidgetBase>();
 
 	public UxuM NmAY;
 
@@ -56,7 +56,7 @@ public class DxQt : NxQ2
 				return FxDB.bJku(526148);
 			}
 			// Lists counts per shape type, such as counts joined with type names.
-			IEnumerable<string> value = zgc.Select(zgc.STqm(OmAU, (fxQ6 x) => ((object)x).GetType().Name), (grK<string, fxQ6> x) => zgc.Count(x) + FxDB.bJku(3272) + x.Key);
+			IEnumerable<string> value = zgc.Select(zgc.STqm(OmAU, (CWidgetBase x) => ((object)x).GetType().Name), (grK<string, CWidgetBase> x) => zgc.Count(x) + FxDB.bJku(3272) + x.Key);
 			return FxDB.bJku(526166) + string.Join(FxDB.bJku(13712), value);
 		}
 		catch
@@ -74,26 +74,26 @@ public class DxQt : NxQ2
 
 	public void PmAD(jx7C graphics)
 	{
-		List<fxQ6> sameStyleGroups = new List<fxQ6>();
+		List<CWidgetBase> sameStyleGroups = new List<CWidgetBase>();
 		CollectShapes(this, ref sameStyleGroups);
-		zgc.IT4E(GroupBySameStyle(sameStyleGroups), delegate(List<fxQ6> sameStyleGroup)
+		zgc.IT4E(GroupBySameStyle(sameStyleGroups), delegate(List<CWidgetBase> sameStyleGroup)
 		{
 			DrawGroup(graphics, sameStyleGroup);
 		});
 	}
 
-	private static void DrawGroup(object graphics, List<fxQ6> group)
+	private static void DrawGroup(object graphics, List<CWidgetBase> group)
 	{
 		// The first shape gives the style for the whole batch, since batching only groups matching
 		// styles.
-		lxQb shape = zgc.First(group) as lxQb;
+		CPathDataCommon shape = zgc.First(group) as CPathDataCommon;
 		if (shape != null && !(shape is AxQW))
 		{
 			SxaK.txaS stroke = shape.ampu();
 			NxQk lineSeg = stroke?.YChF(shape.rmpw);
 			double radius = shape.Cmpk;
 			NxQk fillBrush = shape.Fill?.YChF(shape.rmpw);
-			List<FxAB> outlineShapes = BuildOutlineShapes(group);
+			List<PathData> outlineShapes = BuildOutlineShapes(group);
 			// Fill is drawn before the outline so the outline stays on top.
 			if (fillBrush != null && !fillBrush.IsTransparent)
 			{
@@ -113,10 +113,10 @@ public class DxQt : NxQ2
 		}
 	}
 
-	private static List<FxAB> BuildOutlineShapes(List<fxQ6> list)
+	private static List<PathData> BuildOutlineShapes(List<CWidgetBase> list)
 	{
-		List<FxAB> outlines = new List<FxAB>();
-		foreach (fxQ6 item in list)
+		List<PathData> outlines = new List<PathData>();
+		foreach (CWidgetBase item in list)
 		{
 			if (item is CxQN.cxQ3 segmentShape)
 			{
@@ -130,7 +130,7 @@ public class DxQt : NxQ2
 				List<xxAf> loopCurve_Shapes = BuildLoopCurves(zgc.ITqD(vertexShape.tmXX(false)));
 				outlines.Add(tmAd(loopCurve_Shapes, reptation: false, tryToMergeSubshapes: true));
 			}
-			else if (item is jxQe pathShape)
+			else if (item is Path pathShape)
 			{
 				outlines.AddRange(zgc.Select(pathShape.BmXK, (List<lxAZ> loop) => tmAd(BuildLoopCurves(loop), reptation: false, tryToMergeSubshapes: false)));
 			}
@@ -174,7 +174,7 @@ public class DxQt : NxQ2
 		return zgc.ITqD(zgc.bTuF(list, (xxAf curve) => curve.LmUt));
 	}
 
-	public static FxAB tmAd<TSegment>(List<TSegment> lineSegs, bool reptation, bool tryToMergeSubshapes = true) where TSegment : mxqK
+	public static PathData tmAd<TSegment>(List<TSegment> lineSegs, bool reptation, bool tryToMergeSubshapes = true) where TSegment : mxqK
 	{
 		if ((object)lineSegs == null)
 		{
@@ -187,7 +187,7 @@ public class DxQt : NxQ2
 		// With reptation the segments are used as they are; otherwise they pass through kWqi
 		// first.
 		IEnumerable<mxqK> subshapeSources = (reptation ? zgc.Select<TSegment, mxqK>(lineSegs, (TSegment x) => x) : qxug.jxuU.kWqi(lineSegs));
-		FxAB shape = new FxAB(default(SxQx?), BoxModel.BorderBox);
+		PathData shape = new PathData(default(SxQx?), BoxModel.BorderBox);
 		shape.VmNu(new SxQx(1.0));
 		shape.BoxModel = BoxModel.BorderBox;
 		shape.lmNM(zgc.ITqD(zgc.Select(subshapeSources, (mxqK x) => x.HCxc())), false);
@@ -198,30 +198,30 @@ public class DxQt : NxQ2
 		return shape;
 	}
 
-	private static IEnumerable<List<fxQ6>> GroupBySameStyle(List<fxQ6> shapes)
+	private static IEnumerable<List<CWidgetBase>> GroupBySameStyle(List<CWidgetBase> shapes)
 	{
-		List<List<fxQ6>> groups = new List<List<fxQ6>>();
+		List<List<CWidgetBase>> groups = new List<List<CWidgetBase>>();
 		if (!zgc.PTqx(shapes))
 		{
 			return groups;
 		}
-		fxQ6 first = zgc.First(shapes);
-		List<fxQ6> currentGroup = new List<fxQ6> { first };
-		lxQb previous = first as lxQb;
+		CWidgetBase first = zgc.First(shapes);
+		List<CWidgetBase> currentGroup = new List<CWidgetBase> { first };
+		CPathDataCommon previous = first as CPathDataCommon;
 		bool previousIsVector = previous != null;
 		// The first shape starts the first batch; an empty input gives no batches.
-		foreach (fxQ6 item in zgc.fTqz(shapes, 1))
+		foreach (CWidgetBase item in zgc.fTqz(shapes, 1))
 		{
-			lxQb vectorish = item as lxQb;
+			CPathDataCommon vectorish = item as CPathDataCommon;
 			bool isVector = vectorish != null;
-			if (previousIsVector && isVector && HaveSameStyle(previous, vectorish) && !zgc.WTqi(currentGroup, (fxQ6 other) => vectorish.Vmrz.Rmp7(other.Vmrz)))
+			if (previousIsVector && isVector && HaveSameStyle(previous, vectorish) && !zgc.WTqi(currentGroup, (CWidgetBase other) => vectorish.Vmrz.Rmp7(other.Vmrz)))
 			{
 				currentGroup.Add(item);
 			}
 			else
 			{
 				groups.Add(currentGroup);
-				currentGroup = new List<fxQ6> { item };
+				currentGroup = new List<CWidgetBase> { item };
 			}
 			previous = vectorish;
 			previousIsVector = isVector;
@@ -232,20 +232,20 @@ public class DxQt : NxQ2
 
 	private static bool HaveSameStyle(object first, object second)
 	{
-		if (SxaK.txaS.uWiy(((lxQb)first).Fill, ((lxQb)second).Fill) && SxaK.txaS.uWiy(((lxQb)first).ampu(), ((lxQb)second).ampu()) && eU2.MTBB(((lxQb)first).Cmpk, ((lxQb)second).Cmpk, 1E-05))
+		if (SxaK.txaS.uWiy(((CPathDataCommon)first).Fill, ((CPathDataCommon)second).Fill) && SxaK.txaS.uWiy(((CPathDataCommon)first).ampu(), ((CPathDataCommon)second).ampu()) && eU2.MTBB(((CPathDataCommon)first).Cmpk, ((CPathDataCommon)second).Cmpk, 1E-05))
 		{
-			return eU2.MTBB(((lxQb)first).ImpC, ((lxQb)second).ImpC, 1E-05);
+			return eU2.MTBB(((CPathDataCommon)first).ImpC, ((CPathDataCommon)second).ImpC, 1E-05);
 		}
 		return false;
 	}
 
-	private static void CollectShapes(object node, ref List<fxQ6> shapes)
+	private static void CollectShapes(object node, ref List<CWidgetBase> shapes)
 	{
 		// Containers are expanded through FmAV without stroke combining, so stroke and fill pairs
 		// are merged but strokes are not widened.
 		if (node is bxQP container)
 		{
-			foreach (fxQ6 child in FmAV(container.KmXA, false))
+			foreach (CWidgetBase child in FmAV(container.KmXA, false))
 			{
 				CollectShapes(child, ref shapes);
 			}
@@ -253,29 +253,29 @@ public class DxQt : NxQ2
 		}
 		if (node is DxQt group)
 		{
-			foreach (fxQ6 child in group.OmAU)
+			foreach (CWidgetBase child in group.OmAU)
 			{
 				CollectShapes(child, ref shapes);
 			}
 		}
-		else if (node is fxQ6 shape && !(shape is AxQW))
+		else if (node is CWidgetBase shape && !(shape is AxQW))
 		{
 			shape.GCxY(false);
 			shapes.Add(shape);
 		}
 	}
 
-	public static IEnumerable<fxQ6> FmAV(IEnumerable<fxQ6> shapes, bool combineStrokes = true)
+	public static IEnumerable<CWidgetBase> FmAV(IEnumerable<CWidgetBase> shapes, bool combineStrokes = true)
 	{
-		List<fxQ6> quickShapesOutput = new List<fxQ6>();
+		List<CWidgetBase> quickShapesOutput = new List<CWidgetBase>();
 		// Only runs of consecutive lxQb shapes are filtered and merged; any other shape passes
 		// through as a run of its own, so draw order is kept.
-		foreach (List<fxQ6> item in zgc.ITqD(SplitIntoRuns(shapes)))
+		foreach (List<CWidgetBase> item in zgc.ITqD(SplitIntoRuns(shapes)))
 		{
-			IEnumerable<lxQb> source = zgc.ATu5<lxQb>(item);
+			IEnumerable<CPathDataCommon> source = zgc.ATu5<CPathDataCommon>(item);
 			if (zgc.PTqx(source))
 			{
-				List<lxQb> list = zgc.ITqD(ApplyFilters(zgc.ITqD(source)));
+				List<CPathDataCommon> list = zgc.ITqD(ApplyFilters(zgc.ITqD(source)));
 				// Merging edits shapes in place and removes the absorbed ones from the list.
 				MergeStrokeAndFill(list, combineStrokes);
 				quickShapesOutput.AddRange(list);
@@ -288,16 +288,16 @@ public class DxQt : NxQ2
 		return quickShapesOutput;
 	}
 
-	private static IEnumerable<List<fxQ6>> SplitIntoRuns(IEnumerable<fxQ6> shapes)
+	private static IEnumerable<List<CWidgetBase>> SplitIntoRuns(IEnumerable<CWidgetBase> shapes)
 	{
-		List<fxQ6> list = new List<fxQ6>();
-		List<List<fxQ6>> list2 = new List<List<fxQ6>>();
-		using (IEnumerator<fxQ6> enumerator = shapes.GetEnumerator())
+		List<CWidgetBase> list = new List<CWidgetBase>();
+		List<List<CWidgetBase>> list2 = new List<List<CWidgetBase>>();
+		using (IEnumerator<CWidgetBase> enumerator = shapes.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				fxQ6 current = enumerator.Current;
-				if (current is lxQb)
+				CWidgetBase current = enumerator.Current;
+				if (current is CPathDataCommon)
 				{
 					list.Add(current);
 					continue;
@@ -305,7 +305,7 @@ public class DxQt : NxQ2
 				if (zgc.PTqx(list))
 				{
 					list2.Add(list);
-					list = new List<fxQ6>();
+					list = new List<CWidgetBase>();
 				}
 				list2.Add(zgc.WTqS(current));
 			}
@@ -317,10 +317,10 @@ public class DxQt : NxQ2
 		return list2;
 	}
 
-	private static IEnumerable<lxQb> ApplyFilters(List<lxQb> shapes)
+	private static IEnumerable<CPathDataCommon> ApplyFilters(List<CPathDataCommon> shapes)
 	{
-		List<lxQb> merged = new List<lxQb>();
-		foreach (lxQb withFilter in zgc.bTuF(shapes, (lxQb x) => x.Filter != null))
+		List<CPathDataCommon> merged = new List<CPathDataCommon>();
+		foreach (CPathDataCommon withFilter in zgc.bTuF(shapes, (CPathDataCommon x) => x.Filter != null))
 		{
 			NxAU fillColor = withFilter.Fill.OChY();
 			uxqN filteredFill;
@@ -328,10 +328,10 @@ public class DxQt : NxQ2
 			{
 				// A filtered shape is folded into the first unfiltered shape sharing its Pmrj key;
 				// without one it keeps the filtered fill itself and drops its plain fill.
-				List<lxQb> list2 = zgc.ITqD(zgc.bTuF(shapes, (lxQb x) => x.Filter == null && x.Pmrj != null && x.Pmrj.Equals(withFilter.Pmrj)));
+				List<CPathDataCommon> list2 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.Filter == null && x.Pmrj != null && x.Pmrj.Equals(withFilter.Pmrj)));
 				if (zgc.PTqx(list2))
 				{
-					lxQb target = zgc.First(list2);
+					CPathDataCommon target = zgc.First(list2);
 					merged.Add(withFilter);
 					target.VmpQ = filteredFill;
 				}
@@ -343,10 +343,10 @@ public class DxQt : NxQ2
 			}
 			else if (withFilter.Filter.jWik(fillColor, out filteredFill))
 			{
-				List<lxQb> list3 = zgc.ITqD(zgc.bTuF(shapes, (lxQb x) => x.Filter == null && x.Pmrj != null && x.Pmrj.Equals(withFilter.Pmrj)));
+				List<CPathDataCommon> list3 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.Filter == null && x.Pmrj != null && x.Pmrj.Equals(withFilter.Pmrj)));
 				if (zgc.PTqx(list3))
 				{
-					lxQb target = zgc.First(list3);
+					CPathDataCommon target = zgc.First(list3);
 					merged.Add(withFilter);
 					target.bmpG = filteredFill;
 				}
@@ -358,24 +358,24 @@ public class DxQt : NxQ2
 			}
 		}
 		// Removal happens after the loop so the list is not changed while it is being filtered.
-		foreach (lxQb item in merged)
+		foreach (CPathDataCommon item in merged)
 		{
 			shapes.Remove(item);
 		}
 		return shapes;
 	}
 
-	private static void MergeStrokeAndFill(List<lxQb> shapes, bool combineStrokes)
+	private static void MergeStrokeAndFill(List<CPathDataCommon> shapes, bool combineStrokes)
 	{
-		List<lxQb> list = new List<lxQb>();
+		List<CPathDataCommon> list = new List<CPathDataCommon>();
 		bool mergedFill = false;
 		bool mergedStroke = false;
 		if (shapes.Count == 2)
 		{
-			bool bothPaths = shapes[0] is jxQe && shapes[1] is jxQe;
+			bool bothPaths = shapes[0] is Path && shapes[1] is Path;
 			bool bothRects = shapes[0] is VxQ1 && shapes[1] is VxQ1;
-			lxQb stroked = null;
-			lxQb unstroked = null;
+			CPathDataCommon stroked = null;
+			CPathDataCommon unstroked = null;
 			// Exactly one of the two shapes must lack a stroke; if both lack one, the pair is
 			// cleared and no merge happens.
 			for (int i = 0; i < 2; i++)
@@ -398,10 +398,10 @@ public class DxQt : NxQ2
 			{
 				if (bothPaths)
 				{
-					jxQe strokedPath = stroked as jxQe;
-					jxQe unstrokedPath = unstroked as jxQe;
-					List<List<xxAf>> source = zgc.ITqD(jxQe.qmXW(strokedPath.tmX1));
-					List<xxAf> list2 = zgc.ITqD(zgc.VTqh(jxQe.qmXW(unstrokedPath.tmX1)));
+					Path strokedPath = stroked as Path;
+					Path unstrokedPath = unstroked as Path;
+					List<List<xxAf>> source = zgc.ITqD(Path.qmXW(strokedPath.tmX1));
+					List<xxAf> list2 = zgc.ITqD(zgc.VTqh(Path.qmXW(unstrokedPath.tmX1)));
 					// The fill may sit anywhere inside the stroke band, so points of the stroked
 					// outline count as lying on the fill outline within half the stroke width,
 					// e.g. a stroke width of 4 allows a distance of 2.
@@ -456,13 +456,13 @@ public class DxQt : NxQ2
 		// Clip folding is skipped once a fill merge has already removed one of the pair.
 		if (!mergedFill)
 		{
-			foreach (lxQb withClip in zgc.bTuF(shapes, (lxQb x) => x.MmpZ != null))
+			foreach (CPathDataCommon withClip in zgc.bTuF(shapes, (CPathDataCommon x) => x.MmpZ != null))
 			{
 				withClip.tmp0();
-				List<lxQb> list3 = zgc.ITqD(zgc.bTuF(shapes, (lxQb x) => x.MmpZ == null && x.Pmrj != null && x.Pmrj.Equals(withClip.Pmrj)));
+				List<CPathDataCommon> list3 = zgc.ITqD(zgc.bTuF(shapes, (CPathDataCommon x) => x.MmpZ == null && x.Pmrj != null && x.Pmrj.Equals(withClip.Pmrj)));
 				if (zgc.PTqx(list3))
 				{
-					lxQb unclipped = zgc.First(list3);
+					CPathDataCommon unclipped = zgc.First(list3);
 					list.Add(unclipped);
 					if (unclipped.VmpQ != null && withClip.VmpQ == null)
 					{
@@ -478,23 +478,23 @@ public class DxQt : NxQ2
 				}
 			}
 		}
-		foreach (lxQb item in list)
+		foreach (CPathDataCommon item in list)
 		{
 			shapes.Remove(item);
 		}
 	}
 
-	private static void TakeStroke(List<lxQb> list, object shape, object newCurve)
+	private static void TakeStroke(List<CPathDataCommon> list, object shape, object newCurve)
 	{
-		list.Add((lxQb)newCurve);
-		((lxQb)shape).WmpP = ((lxQb)newCurve).WmpP;
-		((lxQb)shape).wmpq(((lxQb)newCurve).ampu());
+		list.Add((CPathDataCommon)newCurve);
+		((CPathDataCommon)shape).WmpP = ((CPathDataCommon)newCurve).WmpP;
+		((CPathDataCommon)shape).wmpq(((CPathDataCommon)newCurve).ampu());
 	}
 
-	private static void TakeFill(List<lxQb> list, object shape, object newCurve)
+	private static void TakeFill(List<CPathDataCommon> list, object shape, object newCurve)
 	{
-		list.Add((lxQb)newCurve);
-		((lxQb)shape).Fill = ((lxQb)newCurve).Fill;
+		list.Add((CPathDataCommon)newCurve);
+		((CPathDataCommon)shape).Fill = ((CPathDataCommon)newCurve).Fill;
 	}
 
 	private static bool CurvesLieOnCurves(List<List<xxAf>> curveLists, List<xxAf> checkedCurveList, double radius = 0.0)
@@ -563,9 +563,9 @@ public class DxQt : NxQ2
 		}
 		if (((mxqK)curve).kWTn)
 		{
-			hxAP.yxAl line = new hxAP.yxAl(((mxqK)curve).kWTe, ((mxqK)curve).VWT5);
+			hxAP.LineSegment line = new hxAP.LineSegment(((mxqK)curve).kWTe, ((mxqK)curve).VWT5);
 			line.Point = point;
-			return eU2.MTBB(line.km2g(), radius, 0.001);
+			return eU2.MTBB(line.DistanceToSegment, radius, 0.001);
 		}
 		((xxAf)curve).tmne();
 		double distanceSquared = ((xxAf)curve).Xmns(point, 1.0, 1.0, 0.001, 0.0, 1.0, out double _);

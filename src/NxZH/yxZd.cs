@@ -1,6 +1,6 @@
 namespace NxZH
 {
-    public abstract partial class yxZd : UtL.Wtj, ttR.Yt6
+    public abstract partial class yxZd : UtL.Wtj, ttR.INativeWrapper
     {
         /// <summary>
         /// Property store that all keyed reads and writes go through; the facade adds derived keys
@@ -9,7 +9,7 @@ namespace NxZH
         private readonly NxZx.FxZs values;
         public abstract object NativeObject { get; }
         protected abstract object UCdc(object source, bool asStream);
-        protected abstract void GCdF(string key, ox7b.Jx7R texture);
+        protected abstract void GCdF(string key, ox7b.IImage texture);
         protected abstract object aCd5();
 
         protected yxZd(NxZx.FxZs values)
@@ -63,7 +63,7 @@ namespace NxZH
                 source = fallback;
             // The name, or the fallback when the name is null, becomes the source; the flag is
             // true only when a non-empty string name was given.
-            return HJC.oJT.hT6D(fallback = source, !string.IsNullOrEmpty((string)name), mips);
+            return HJC.CsvHelper.CSVParse(fallback = source, !string.IsNullOrEmpty((string)name), mips);
         }
 
         private void StoreImage(NJk.BJN[][] layers)
@@ -71,7 +71,7 @@ namespace NxZH
             string str;
             System.Collections.Generic.List<byte[]> mips;
             string extension;
-            HJC.oJT.nT6o(layers, out str, out extension, out mips, out System.IO.Stream stream);
+            HJC.CsvHelper.CSVSerialize(layers, out str, out extension, out mips, out System.IO.Stream stream);
             this.values.GCn3(wxDc.FxDB.bJku(114204), str);
             this.values.GCn3(wxDc.FxDB.bJku(563964), extension);
             // Mip data is stored only when the helper approves the list, so the mips key may be
@@ -95,12 +95,12 @@ namespace NxZH
                 if (asStream) {
                     // The copy is returned after the file stream is disposed, so the caller gets
                     // data that outlives the file handle.
-                    System.IO.Stream copy = nvU.jvX.Nv3v().WClT();
+                    System.IO.Stream copy = AppRuntime.AppHost.Services.WClT();
                     KVB.pVo.dT37(stream, copy);
                     return copy;
                 }
                 try {
-                    ox7b.Jx7R texture = nvU.jvX.ev3i().rCxk(stream, false, true);
+                    ox7b.IImage texture = AppRuntime.AppHost.ev3i().rCxk(stream, false, true);
                     texture.Name = fileName;
                     return texture;
                 } catch (System.ArgumentException) {
@@ -156,11 +156,11 @@ namespace NxZH
         /// </summary>
         public void GCn3(string key, object value)
         {
-            ox7b.Jx7R texture;
+            ox7b.IImage texture;
             if (value == null)
                 return;
             // Textures are handed to the subclass and never reach the value store.
-            if ((texture = value as ox7b.Jx7R) != null) {
+            if ((texture = value as ox7b.IImage) != null) {
                 this.GCdF(key, texture);
                 return;
             }

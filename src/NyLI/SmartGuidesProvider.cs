@@ -7,11 +7,11 @@ using eI6b;
 using JVKG;
 using KABK;
 using KAvz;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using MV8j;
 using NA5v;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace NyLI
 {
@@ -221,14 +221,14 @@ namespace NyLI
 			bounds = shape.SizingRect;
 		}
 
-		public XMN2 Snap(dAPE offset, dAPE origin, PAk1 canvas, bool ignoreEdges = false)
+		public Size2D Snap(dAPE offset, dAPE origin, PAk1 canvas, bool ignoreEdges = false)
 		{
 			// The snap distance is 5 units converted through the canvas; only its Width is used as
 			// the threshold.
-			XMN2 tolerance = PAZt.EASg(new XMN2(5.0, 0.0), canvas);
+			Size2D tolerance = PAZt.EASg(new Size2D(5.0, 0.0), canvas);
 			double threshold = tolerance.Width;
-			XMN2 result = new XMN2(0.0, 0.0);
-			XMN2 edgeSnap = XMN2.OMcQ;
+			Size2D result = new Size2D(0.0, 0.0);
+			Size2D edgeSnap = Size2D.Zero;
 			double edgeScore;
 			if (ignoreEdges)
 			{
@@ -308,7 +308,7 @@ namespace NyLI
 		/// stationary point is skipped on rotated shapes, where the has*Point flags are set.
 		/// Returns the offset, the snapped edges and the best score (0 when none).
 		/// </summary>
-		public XMN2 SnapToEdges(dAPE offset, double threshold, out Position edges, out double score)
+		public Size2D SnapToEdges(dAPE offset, double threshold, out Position edges, out double score)
 		{
 			GA5f rect = bounds;
 			double bestVerticalScore = 0.0;
@@ -375,7 +375,7 @@ namespace NyLI
 				}
 			}
 			score = 0.0;
-			dAPE snapOffset = dAPE.HA5T;
+			dAPE snapOffset = dAPE.Zero;
 			if (bestVerticalScore > 0.0)
 			{
 				edges |= alignedBottom ? Position.South : Position.North;
@@ -393,7 +393,7 @@ namespace NyLI
 					score = bestHorizontalScore;
 				}
 			}
-			return new XMN2(snapOffset.X, snapOffset.Y);
+			return new Size2D(snapOffset.X, snapOffset.Y);
 		}
 
 		/// <summary>
@@ -500,13 +500,13 @@ namespace NyLI
 			dAPE edgeOffset;
 			if (relativeToRect)
 			{
-				guideOffset = dAPE.HA5T;
-				edgeOffset = sizingRect != null ? sizingRect.Location : dAPE.HA5T;
+				guideOffset = dAPE.Zero;
+				edgeOffset = sizingRect != null ? sizingRect.Location : dAPE.Zero;
 			}
 			else
 			{
-				guideOffset = sizingRect != null ? sizingRect.Location : dAPE.HA5T;
-				edgeOffset = dAPE.HA5T;
+				guideOffset = sizingRect != null ? sizingRect.Location : dAPE.Zero;
+				edgeOffset = dAPE.Zero;
 			}
 			Position position = Position.None;
 			if (sizingRect != null)

@@ -8,7 +8,7 @@ using f5i;
 
 namespace O4K;
 
-public partial class f4N : nE1
+public partial class f4N : BlazorUCDialog
 {
     private Exception exception;
     private String name;
@@ -40,7 +40,7 @@ public partial class f4N : nE1
         // A failure in e23g is swallowed so that building the dialog never throws from the
         // constructor.
         try {
-            hfE.e23g(exception);
+            Logger.e23g(exception);
         } catch (Exception) {
             // Ignore errors
         }

@@ -239,7 +239,7 @@ namespace O9k
             {
                 IxStyleState? state = GetCurrentState();
                 // A missing state is treated as changed, so a refresh is forced.
-                changed = state == null || !blX.Normal(state.Value);
+                changed = state == null || !StyleStateExtensions.Normal(state.Value);
             }
             if (changed)
             {

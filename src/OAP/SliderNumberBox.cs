@@ -3,7 +3,7 @@ using GnV;
 using hnq;
 using hVv;
 using Ina;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using R0q;
 using wxDc;
 

@@ -579,7 +579,7 @@ namespace OBh
             OpenTag("stateContent");
             if (withFocusableItem)
             {
-                WriteAttribute("FirstFocusableItemScriptID", sxQR.fxQ6.impM.ToString());
+                WriteAttribute("FirstFocusableItemScriptID", sxQR.CWidgetBase.impM.ToString());
             }
             CloseStartTag();
             OpenTag("stateslist");

@@ -8,7 +8,7 @@ using BmV;
 using bgW;
 using cBB;
 using cxTT;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using dFt;
 using G2e;
 using gxqi;
@@ -25,9 +25,9 @@ using nxqb;
 using oP8;
 using QJL;
 using QxQ9;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using Rxx1;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using YJv;
 
 namespace OBk
@@ -400,12 +400,12 @@ namespace OBk
             VectorShape vectorShape = element as VectorShape;
             if (vectorShape != null)
             {
-                RmP image = vectorShape.Image;
+                ImageAsset image = vectorShape.Image;
                 if (!image.IsEmpty())
                 {
                     // Sources for which rsjL holds are first processed with the shape's repeat
                     // mode, so the exported file already carries that transformation.
-                    RmP source = image.rsjL() ? image.qsjY(vectorShape.r00O().ImageRepeat, true) : image;
+                    ImageAsset source = image.rsjL() ? image.qsjY(vectorShape.r00O().ImageRepeat, true) : image;
                     string imagePath = Ecx.Rcs.r0na(source, selector, n0f1());
                     list.AddRange(GetImageDeclarations(selector, bounds, vectorShape, imagePath));
                 }
@@ -494,7 +494,7 @@ namespace OBk
             formatter.saturation = saturation;
             List<sPq<string, string>> list = new List<sPq<string, string>>();
             Dxup solidFill = fill as Dxup;
-            Ex7e gradientFill = fill as Ex7e;
+            LinearGradient gradientFill = fill as LinearGradient;
 
             if (solidFill != null)
             {
@@ -504,7 +504,7 @@ namespace OBk
             else if (gradientFill != null)
             {
                 double angle;
-                List<WxQE> stops = gradientFill.ymjP((SxqR)bounds, out angle);
+                List<WxQE> stops = gradientFill.ymjP((IPointQuad)bounds, out angle);
                 // The gradient angle is shifted by 90 degrees, for example 30 becomes 120 and 300
                 // becomes 30. The prefixed forms instead use 360 minus the angle, for example 30
                 // becomes 330.
@@ -949,7 +949,7 @@ namespace OBk
             hxx0 group = page.f0aU();
             Dictionary<string, string> declarations = new Dictionary<string, string>();
             string imagePath;
-            RmP image = P0fs<cxx5>(context, group, view != null, true, false, wxDc.FxDB.bJku(317694) + viewName, declarations, out imagePath);
+            ImageAsset image = P0fs<cxx5>(context, group, view != null, true, false, wxDc.FxDB.bJku(317694) + viewName, declarations, out imagePath);
             WriteDeclarations(declarations);
             if (!image.IsEmpty())
             {
@@ -1024,7 +1024,7 @@ namespace OBk
         /// the empty image when there is none. Saturation is applied to the fill itself before
         /// reading its colour.
         /// </summary>
-        public RmP P0fs<wBJ>(QBo context, cxx2<wBJ> style, bool forceColor, bool anchorImage, bool includeWhite, string imageKey, Dictionary<string, string> declarations, out string imagePath) where wBJ : cxx5
+        public ImageAsset P0fs<wBJ>(QBo context, cxx2<wBJ> style, bool forceColor, bool anchorImage, bool includeWhite, string imageKey, Dictionary<string, string> declarations, out string imagePath) where wBJ : cxx5
         {
             imagePath = "";
             Dxup fill = style.omkZ().Value as Dxup;
@@ -1044,9 +1044,9 @@ namespace OBk
             if (style.Rmkb().Value.IsEmpty())
             {
                 declarations[wxDc.FxDB.bJku(316634)] = wxDc.FxDB.bJku(271380);
-                return RmP.isLd;
+                return ImageAsset.isLd;
             }
-            RmP image = style.Rmkb().Value;
+            ImageAsset image = style.Rmkb().Value;
             imagePath = Ecx.Rcs.r0na(image, imageKey, context);
             declarations[wxDc.FxDB.bJku(316634)] = PUi.uUy.TTmJ(wxDc.FxDB.bJku(316670), imagePath);
             declarations[wxDc.FxDB.bJku(316942)] = PUi.uUy.TTmJ(wxDc.FxDB.bJku(141674), NBF.u0fn(style.umk7().Value.wWDB), NBF.V0fU(style.umk7().Value.eWDJ));

@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using C7v = K7T.C7v;
-using Cib = Dix.Cib;
+using Cib = Dix.KeyExtensions;
 using FrbA = lrbk.FrbA;
 using frkx = srkn.frkx;
 using HQ4 = sQP.HQ4;

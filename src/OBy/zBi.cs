@@ -25,7 +25,7 @@ namespace oBY
 		/// <summary>
 		/// Returns null when the text is unchanged, so no undo step is recorded.
 		/// </summary>
-		public static CL3.fLG hOdR(object a, object b)
+		public static CL3.EditBase hOdR(object a, object b)
 		{
 			((sR1) a).RgjJ();
 			RichTextObject richTextObject;
@@ -49,7 +49,7 @@ namespace oBY
 					string.Format(fraD.xraI.qESJ(199020), ((sR1) a).YgOD(), b,
 						hUM.aUs.l2q0(((t5b) b).Pq15().Where(link => link.UqEh())))); 
 			}
-			CL3.fLG edit;
+			CL3.EditBase edit;
 			// Text in a table cell goes through the table's paste edit so the change is applied to
 			// the cells FHt.jHD.B2eT returns for the object.
 			if ((object)((sR1) a).zFih() is Quaratia.DocumentModel.Objects.Table table)
@@ -71,7 +71,7 @@ namespace oBY
 				aLm unlinkEdit = aLm.sg8y(((sR1) a).EgOy(), removed);
 				if (unlinkEdit != null)
 				{
-					edit = new yLB.RL0(new CL3.fLG[] { edit, unlinkEdit });
+					edit = new yLB.CompositeEdit(new CL3.EditBase[] { edit, unlinkEdit });
 				}
 			}
 			return edit;

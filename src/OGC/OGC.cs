@@ -14,7 +14,7 @@ namespace OGC
 
         private readonly bool grouped;
 
-        public static readonly cxuS.UxuM Vt6U;
+        public static readonly global::Quaratia.SizeD Vt6U;
 
         public nxAg.NxAU Color => itemOption.xhR1();
 
@@ -71,13 +71,13 @@ namespace OGC
             // to 60 x 13 and lifted 5 px.
             if (RsoB() && os8R())
             {
-                graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(80428)), nvU.jvX.kv34().yvN3().Pm5K(), textColor.Pm7S(), marker + new gxqi.Qxqy(0.0, -5.0, 60.0, 13.0));
+                graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(80428)), AppRuntime.AppHost.Assets.yvN3().Pm5K(), textColor.Pm7S(), marker + new gxqi.Qxqy(0.0, -5.0, 60.0, 13.0));
             }
             else
             {
                 nxAg.NxAU borderColor = nxAg.NxAU.vm72(4289769648u);
                 TxA2.zxA9 pen = borderColor.lm7n(1.0);
-                norratra.HtN.CveV(graphics, marker, pen, QxQd.SxQx.OmYO());
+                norratra.HtN.CveV(graphics, marker, pen, global::Quaratia.RectD.Zero);
             }
         }
 
@@ -114,13 +114,13 @@ namespace kGL
         /// Parent-relative location. With no parent the sum is null and falls back to the default
         /// point, then moves up 2 px.
         /// </summary>
-        public virtual Vxq4.vxqL oC6x()
+        public virtual global::Geometry.Vector2D oC6x()
         {
-            Vxq4.vxqL location = Location;
+            global::Geometry.Vector2D location = Location;
             GnV.JnP parent = LsoI();
-            Vxq4.vxqL? parentLocation = parent?.Location;
-            Vxq4.vxqL? absolute = location + parentLocation;
-            return (absolute ?? Vxq4.vxqL.LWMP) + new Vxq4.vxqL(0.0, -2.0);
+            global::Geometry.Vector2D? parentLocation = parent?.Location;
+            global::Geometry.Vector2D? absolute = location + parentLocation;
+            return (absolute ?? global::Geometry.Vector2D.Zero) + new global::Geometry.Vector2D(0.0, -2.0);
         }
 
         protected virtual string EC6h()

@@ -4,11 +4,11 @@ namespace ON3
 {
 	public partial class wNG : sWC.MWO
 	{
-		private readonly CNI.bN9 command;
+		private readonly CNI.PopupPropertyEditor command;
 
 		private readonly bool skipInvoke;
 
-		public CNI.bN9 RUc()
+		public CNI.PopupPropertyEditor RUc()
 		{
 			return command;
 		}

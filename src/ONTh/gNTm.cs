@@ -37,7 +37,7 @@ namespace ONTh
         /// </summary>
         private void BuildLayout()
         {
-            var label = new mUm0("");
+            var label = new UppercaseButton("");
             label.Text = sIVi.UIVh(ELQe.ULf1(146702));
             linkStyleGroup = new WUo9();
             linkStyleGroup.IUoh(new EventHandler<r144>(OnLinkStyleChanged));
@@ -52,9 +52,9 @@ namespace ONTh
             stackPanel.WOFX(new YOFg[] { urlLinkStyleRadioButton, urlLinkStyleMultipleRadioButton, urlLinkStyleNeverRadioButton });
             linkStyleGroup.vOFS(stackPanel, true);
             WOFX(new YOFg[] { label, linkStyleGroup });
-            var label0 = new mUm0("");
+            var label0 = new UppercaseButton("");
             label0.Text = sIVi.UIVh(ELQe.ULf1(146910));
-            label0.KO99(new OAW4(0, 18, 0, 0));
+            label0.KO99(new BoundingBox(0, 18, 0, 0));
             var stackPanel0 = new wOMe(true, 0, true, (IEnumerable<YOFg>)null);
             stackPanel0.IOM4(lNUB.pNU6);
             firstOptionCheckbox = new IUwm("", ControlSize.Regular, true, false, false, true);

@@ -12,18 +12,18 @@ public static readonly string[] SecondaryTypeNames = new string[] { lLQ0.ELQe.UL
 public static readonly string[] AdditionalTypeNames = new string[] { lLQ0.ELQe.ULf1(299776), lLQ0.ELQe.ULf1(304748) };
 private readonly Hashtable packagesByObject = new Hashtable();
 private List<EO07.QO0k> externalReferences = new List<EO07.QO0k>(0);
-private readonly VVJB.cVJj<hOS0.oOSe, wORE.RORG> objectsByPackage = new VVJB.cVJj<hOS0.oOSe, wORE.RORG>();
-private hOS0.oOSe rootPackage;
+private readonly VVJB.cVJj<hOS0.ProjectObjectReference, wORE.RORG> objectsByPackage = new VVJB.cVJj<hOS0.ProjectObjectReference, wORE.RORG>();
+private hOS0.ProjectObjectReference rootPackage;
 private eOKA.DOKO settings;
 private RIxs.VIxF owner;
 private bool isIsolated = false;
 private readonly tV0a.TV0l services;
 private Guid ownerPackageId = Guid.Empty;
 private Guid rootObjectPackageId = Guid.Empty;
-private IEnumerable<hOS0.oOSe> packages = new hOS0.oOSe[0];
+private IEnumerable<hOS0.ProjectObjectReference> packages = new hOS0.ProjectObjectReference[0];
 private wORE.RORG rootObject;
 private Quaratia.Platform.ObjectPersistanceContext.SubPackageHandling subPackageHandling;
-private IEnumerable<hOS0.oOSe> OtherPackages => eVaz.mVap.CVkx<hOS0.oOSe>(Packages, x => !ReferenceEquals(x, rootPackage));
+private IEnumerable<hOS0.ProjectObjectReference> OtherPackages => eVaz.mVap.CVkx<hOS0.ProjectObjectReference>(Packages, x => !ReferenceEquals(x, rootPackage));
 /// <summary>
 /// A context made here starts isolated, so loading it never pulls in external objects as packages.
 /// </summary>
@@ -43,7 +43,7 @@ public string RootObjectTypeName => rootPackage.rOS8();
 public tV0a.TV0l Services => services;
 public Guid OwnerPackageId { get => ownerPackageId; set => ownerPackageId = value; }
 public Guid RootObjectPackageId { get => rootObjectPackageId; set => rootObjectPackageId = value; }
-public IEnumerable<hOS0.oOSe> Packages { get => packages; private set => packages = value; }
+public IEnumerable<hOS0.ProjectObjectReference> Packages { get => packages; private set => packages = value; }
 public wORE.RORG RootObject { get => rootObject; private set => rootObject = value; }
 /// <summary>
 /// Assigning this property copies the sequence, so the caller's collection is never changed when
@@ -62,8 +62,8 @@ return result; }
 private void CollectNamedReferences(jO6I.xO6V node, NamedReferenceList result) {
 // Leaf node types that hold no named reference. Anything not listed here and not a list or map
 // throws below.
-if (node is YOPF.mOPL || node is vOe8.LOe4 || node is UO6F.pO6L || node is fOuV.zOuc || node is nOuU.nOu1 || node is DO63.TO6Y) return;
-if (node is QOuy.rOuI) return;
+if (node is YOPF.mOPL || node is vOe8.LOe4 || node is UO6F.pO6L || node is fOuV.WeakObjectReference || node is nOuU.ShapeReference || node is DO63.TO6Y) return;
+if (node is QOuy.InternalObjectReference) return;
 { var reference = node as MO7T.DO7H; if (reference != null) { result.Add(new NamedReference(null, reference)); return; } }
 { var list = node as gOKV.POKc;
 if (list != null) { foreach (var item in list) CollectNamedReferences(item, result); return; } }
@@ -72,18 +72,18 @@ if (list != null) { foreach (var item in list) CollectNamedReferences(item, resu
 // like any other node.
 if (map != null) { foreach (var entry in map) { var key = entry.Key; CollectNamedReferences(key, result); var name = key as YOPF.mOPL; var value = entry.Value; if (name != null && name.Type == YOPF.mOPL.fOPH.name && value is MO7T.DO7H) { result.Add(new NamedReference((string)name, (MO7T.DO7H)value)); } else { CollectNamedReferences(entry.Value, result); } } return; } }
 throw new Exception(lLQ0.ELQe.ULf1(417278)); }
-public void CollectDependencies(out Dictionary<yOlc.eOlN, object> dependencies) => CollectDependencies(null, out dependencies);
-public void CollectDependencies(yOlc.eOlN parent, out Dictionary<yOlc.eOlN, object> dependencies) { BuildDependencies(parent, out dependencies); Packages = eVaz.mVap.lVD1<hOS0.oOSe>(objectsByPackage.Keys); }
-public void Reload() { Dictionary<yOlc.eOlN, object> dependencies; CollectDependencies(out dependencies); }
+public void CollectDependencies(out Dictionary<yOlc.Dependency, object> dependencies) => CollectDependencies(null, out dependencies);
+public void CollectDependencies(yOlc.Dependency parent, out Dictionary<yOlc.Dependency, object> dependencies) { BuildDependencies(parent, out dependencies); Packages = eVaz.mVap.lVD1<hOS0.ProjectObjectReference>(objectsByPackage.Keys); }
+public void Reload() { Dictionary<yOlc.Dependency, object> dependencies; CollectDependencies(out dependencies); }
 /// <summary>
 /// Builds the package set afresh from RootObject. The root package is registered before the walk,
 /// so a sub-package that points back to the root is recognised as already loaded. The maps are not
 /// cleared first, so a second call adds the same root object again and Hashtable.Add throws on the
 /// duplicate key.
 /// </summary>
-private void BuildDependencies(yOlc.eOlN parent, out Dictionary<yOlc.eOlN, object> dependencies) {
-Dictionary<Guid, cOam.GOad> documents; Dictionary<Guid, yOlc.eOlN> dependencyMap; Dictionary<Guid, EO07.QO0k> externals;
-rootPackage = new hOS0.oOSe(this);
+private void BuildDependencies(yOlc.Dependency parent, out Dictionary<yOlc.Dependency, object> dependencies) {
+Dictionary<Guid, cOam.GOad> documents; Dictionary<Guid, yOlc.Dependency> dependencyMap; Dictionary<Guid, EO07.QO0k> externals;
+rootPackage = new hOS0.ProjectObjectReference(this);
 rootPackage.COSZ(RootObject);
 RootObject.OORn(rootPackage);
 RootObject.TLCO();
@@ -91,14 +91,14 @@ RootObject.VORe();
 objectsByPackage.Add(rootPackage, RootObject);
 packagesByObject.Add(RootObject, rootPackage);
 documents = new Dictionary<Guid, cOam.GOad>();
-dependencyMap = new Dictionary<Guid, yOlc.eOlN>();
+dependencyMap = new Dictionary<Guid, yOlc.Dependency>();
 CollectPackageDependencies(rootPackage, parent, documents, dependencyMap);
 // Maps every collected dependency to a payload: weak ones get a placeholder object, strong ones
 // the document gathered during the walk, external ones the matching external reference. A strong
 // or external id missing from its lookup throws KeyNotFoundException.
 externals = new Dictionary<Guid, EO07.QO0k>();
 foreach (var external in externalReferences) externals.Add(external.RO04(), external);
-dependencies = new Dictionary<yOlc.eOlN, object>();
+dependencies = new Dictionary<yOlc.Dependency, object>();
 foreach (var entry in dependencyMap) {
 var dependency = entry.Value; switch (dependency.gOl1()) {
 case Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.WeakPackage: dependencies[dependency] = new object(); break;
@@ -110,8 +110,8 @@ default: throw new Exception(lLQ0.ELQe.ULf1(417336)); } }
 /// Only one root package is allowed. Asking for a second throws, while packages that are not root
 /// are returned without being registered.
 /// </summary>
-public hOS0.oOSe CreatePackage(Guid id, string name, bool isRoot) {
-var package = new hOS0.oOSe(this, id, name);
+public hOS0.ProjectObjectReference CreatePackage(Guid id, string name, bool isRoot) {
+var package = new hOS0.ProjectObjectReference(this, id, name);
 if (isRoot) {
 if (rootPackage != null) throw new Exception(lLQ0.ELQe.ULf1(417396));
 rootPackage = package;
@@ -121,22 +121,22 @@ return package; }
 /// Unless keepAsIs is set, the sequence is copied so that later changes to the caller's sequence do
 /// not show through Packages.
 /// </summary>
-public void SetPackages(IEnumerable<hOS0.oOSe> packages, bool keepAsIs = false) { Packages = keepAsIs ? packages : eVaz.mVap.lVD1<hOS0.oOSe>(packages); }
-private void CollectPackageDependencies(jO6I.xO6V node, yOlc.eOlN parent, Dictionary<Guid, cOam.GOad> documents, Dictionary<Guid, yOlc.eOlN> dependencies) {
+public void SetPackages(IEnumerable<hOS0.ProjectObjectReference> packages, bool keepAsIs = false) { Packages = keepAsIs ? packages : eVaz.mVap.lVD1<hOS0.ProjectObjectReference>(packages); }
+private void CollectPackageDependencies(jO6I.xO6V node, yOlc.Dependency parent, Dictionary<Guid, cOam.GOad> documents, Dictionary<Guid, yOlc.Dependency> dependencies) {
 // Every visit clears the parent's flag, so a parent set to true when it was created ends up false
 // as soon as anything beneath it is walked.
 if (parent != null) parent.MOlH(false);
-if (node is YOPF.mOPL || node is vOe8.LOe4 || node is fOuV.zOuc || node is DO63.TO6Y) return;
-{ var external = node as nOuU.nOu1; if (external != null) {
+if (node is YOPF.mOPL || node is vOe8.LOe4 || node is fOuV.WeakObjectReference || node is DO63.TO6Y) return;
+{ var external = node as nOuU.ShapeReference; if (external != null) {
 externalReferences.Add(external.mOus());
-yOlc.eOlN dependency = new yOlc.eOlN(external.MOuq(), Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.ExternalObject);
+yOlc.Dependency dependency = new yOlc.Dependency(external.MOuq(), Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.ExternalObject);
 dependency.MOlH(true);
 dependencies[external.MOuq()] = dependency;
 // In isolated mode, or when the external object's key differs from the root object's key, only the
 // dependency is recorded and the target is not loaded as a package.
 if (IsIsolated || !(external.mOus().NOWr().FORD() == RootObject.FORD())) return;
 else if (packagesByObject.Contains(external.mOus().NOWr())) return;
-hOS0.oOSe package = new hOS0.oOSe(this);
+hOS0.ProjectObjectReference package = new hOS0.ProjectObjectReference(this);
 package.COSZ(external.mOus().NOWr());
 external.mOus().NOWr().OORn(package);
 external.mOus().NOWr().TLCO();
@@ -148,14 +148,14 @@ packagesByObject.Add(external.mOus().NOWr(), package);
 dependency.MOlH(false);
 CollectPackageDependencies(package, dependency, documents, dependencies); return; } }
 { var weak = node as UO6F.pO6L; if (weak != null) { if (!(weak.Value != Guid.Empty) || dependencies.ContainsKey(weak.Value)) return;
-yOlc.eOlN dependency = new yOlc.eOlN(weak.Value, Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.WeakPackage);
+yOlc.Dependency dependency = new yOlc.Dependency(weak.Value, Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.WeakPackage);
 dependencies.Add(weak.Value, dependency);
 return; } }
-{ var subPackage = node as QOuy.rOuI; if (subPackage != null) {
+{ var subPackage = node as QOuy.InternalObjectReference; if (subPackage != null) {
 // Already-registered sub-package objects are skipped, which stops the walk from looping on cycles
 // and from registering an object twice.
 if (subPackage.FFrK() || packagesByObject.Contains(subPackage.rFru())) return;
-hOS0.oOSe package = new hOS0.oOSe(this);
+hOS0.ProjectObjectReference package = new hOS0.ProjectObjectReference(this);
 package.COSZ(subPackage.rFru());
 subPackage.rFru().OORn(package);
 subPackage.rFru().TLCO();
@@ -163,18 +163,18 @@ subPackage.rFru().VORe();
 objectsByPackage.Add(package, subPackage.rFru());
 packagesByObject.Add(subPackage.rFru(), package);
 CollectPackageDependencies(package, parent, documents, dependencies); return; } }
-{ var strong = node as MO7T.DO7H; if (strong != null) { if (strong.FFrK()) return; yOlc.eOlN existing = dependencies.ContainsKey(strong.hO73()) ? dependencies[strong.hO73()] : null;
+{ var strong = node as MO7T.DO7H; if (strong != null) { if (strong.FFrK()) return; yOlc.Dependency existing = dependencies.ContainsKey(strong.hO73()) ? dependencies[strong.hO73()] : null;
 if (existing != null && existing.GOlM()) return;
-else { dependencies[strong.hO73()] = new yOlc.eOlN(strong.hO73(), Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage); documents[strong.hO73()] = strong.rO7i(); return; } } }
+else { dependencies[strong.hO73()] = new yOlc.Dependency(strong.hO73(), Quaratia.Platform.ObjectPersistanceContext.ObjectDependencyType.StrongPackage); documents[strong.hO73()] = strong.rO7i(); return; } } }
 { var list = node as gOKV.POKc; if (list != null) { foreach (var item in list) CollectPackageDependencies(item, parent, documents, dependencies); return; } }
 { var map = node as qOZB.iOZi; if (map != null) { foreach (var item in map.VOZX()) CollectPackageDependencies(item, parent, documents, dependencies); return; } }
 throw new Exception(string.Format(lLQ0.ELQe.ULf1(417474), node)); }
 private void CollectStrongReferences(jO6I.xO6V node, ArrayList result) {
 if (node is YOPF.mOPL || node is vOe8.LOe4) return;
-if (node is QOuy.rOuI) return;
-if (node is nOuU.nOu1) return;
+if (node is QOuy.InternalObjectReference) return;
+if (node is nOuU.ShapeReference) return;
 if (node is UO6F.pO6L) return;
-if (node is fOuV.zOuc) return;
+if (node is fOuV.WeakObjectReference) return;
 if (node is DO63.TO6Y) return;
 var reference = node as MO7T.DO7H; if (reference != null) { if (reference.FFrK() || result.Contains(reference)) return; result.Add(reference); return; }
 var list = node as gOKV.POKc; if (list != null) { foreach (var item in list) CollectStrongReferences(item, result); return; }
@@ -267,10 +267,10 @@ BindStrongReference(package, documents);
 private static void BindStrongReference(object node, object documents) {
 if (node is YOPF.mOPL) return;
 if (node is vOe8.LOe4) return;
-if (node is QOuy.rOuI) return;
+if (node is QOuy.InternalObjectReference) return;
 if (node is UO6F.pO6L) return;
-if (node is fOuV.zOuc) return;
-if (node is nOuU.nOu1) return;
+if (node is fOuV.WeakObjectReference) return;
+if (node is nOuU.ShapeReference) return;
 if (node is DO63.TO6Y) return;
 { var reference = node as MO7T.DO7H; if (reference != null) { reference.NO7b((cOam.GOad)((Hashtable)documents)[reference.hO73()]); return; } }
 { var map = node as qOZB.iOZi;
@@ -284,11 +284,11 @@ if (node is vOe8.LOe4) return;
 if (node is MO7T.DO7H) return;
 if (node is UO6F.pO6L) return;
 if (node is DO63.TO6Y) return;
-if (node is fOuV.zOuc && !includeExternals) return;
+if (node is fOuV.WeakObjectReference && !includeExternals) return;
 // Only sub-package and reference nodes are pointed at live objects. Other leaf types are skipped,
 // and any unknown node type throws.
-if (node is QOuy.rOuI || node is fOuV.zOuc) {
-var reference = (zOuB.zOui)node;
+if (node is QOuy.InternalObjectReference || node is fOuV.WeakObjectReference) {
+var reference = (zOuB.ObjectReference)node;
 reference.lOu3(objectsById[reference.oOud()]); return; }
 { var map = node as qOZB.iOZi; if (map != null) { foreach (var item in map.VOZX()) ResolvePackageReference(item, objectsById); return; } }
 { var list = node as gOKV.POKc; if (list != null) { foreach (var item in list) ResolvePackageReference(item, objectsById); return; } }
@@ -296,19 +296,19 @@ throw new Exception(string.Format(lLQ0.ELQe.ULf1(417474), node)); }
 public IEnumerable<wORE.RORG> GetReferencedObjects(jO6I.xO6V node) {
 // Packages are keyed by their object's id rather than the package id, so this lookup relies on the
 // two matching, as ResolveReferences sets up when ids are renewed.
-var packagesById = eVaz.mVap.QVRl<hOS0.oOSe, Guid, hOS0.oOSe>(Packages, x => new KeyValuePair<Guid, hOS0.oOSe>(x.hOSP().bORZ(), x), false);
-var found = new zVPW.PVPe<hOS0.oOSe>();
+var packagesById = eVaz.mVap.QVRl<hOS0.ProjectObjectReference, Guid, hOS0.ProjectObjectReference>(Packages, x => new KeyValuePair<Guid, hOS0.ProjectObjectReference>(x.hOSP().bORZ(), x), false);
+var found = new zVPW.PVPe<hOS0.ProjectObjectReference>();
 CollectReferencedPackages(node, packagesById, found, true);
-return eVaz.mVap.Select<hOS0.oOSe, wORE.RORG>(found, x => x.hOSP()); }
-private void CollectReferencedPackages(jO6I.xO6V node, Dictionary<Guid, hOS0.oOSe> packagesById, zVPW.PVPe<hOS0.oOSe> found, bool followSpecial) {
-if (node is QOuy.rOuI) {
-var subPackage = (QOuy.rOuI)node;
+return eVaz.mVap.Select<hOS0.ProjectObjectReference, wORE.RORG>(found, x => x.hOSP()); }
+private void CollectReferencedPackages(jO6I.xO6V node, Dictionary<Guid, hOS0.ProjectObjectReference> packagesById, zVPW.PVPe<hOS0.ProjectObjectReference> found, bool followSpecial) {
+if (node is QOuy.InternalObjectReference) {
+var subPackage = (QOuy.InternalObjectReference)node;
 // A special sub-package is added itself, but its own content is walked with followSpecial turned
 // off. Any further special sub-packages found below it are then not added, so the search reaches
 // at most one special level.
 var isSpecial = subPackage.rFru()?.TypeName == lLQ0.ELQe.ULf1(17342);
 if (!followSpecial && isSpecial) return;
-var package = eVaz.mVap.bV6M<Guid, hOS0.oOSe>(packagesById, subPackage.oOud(), null);
+var package = eVaz.mVap.bV6M<Guid, hOS0.ProjectObjectReference>(packagesById, subPackage.oOud(), null);
 // The found set stops revisiting packages, so cyclic sub-package references end. Ids not present
 // in packagesById are ignored.
 if (package != null && !found.Contains(package)) {
@@ -334,13 +334,13 @@ return;
 }
 private static void RemapReference(object node, Dictionary<Guid, Guid> idMap) {
 if (node is YOPF.mOPL || node is vOe8.LOe4 || node is MO7T.DO7H || node is UO6F.pO6L) return;
-if (node is QOuy.rOuI || node is fOuV.zOuc) {
-var reference = (zOuB.zOui)node;
+if (node is QOuy.InternalObjectReference || node is fOuV.WeakObjectReference) {
+var reference = (zOuB.ObjectReference)node;
 // A reference whose target is not among the renewed packages is cleared to null, because a copy
 // must not point at the source package.
 if (reference.FFrK()) return;
 else if (!idMap.ContainsKey(reference.oOud())) { reference.lOu3(null); return; } reference.qOuY(idMap[reference.oOud()]); return; }
-{ var external = node as nOuU.nOu1; if (external != null) { if (!idMap.ContainsKey(external.MOuq())) return;
+{ var external = node as nOuU.ShapeReference; if (external != null) { if (!idMap.ContainsKey(external.MOuq())) return;
 external.oOuO(idMap[external.MOuq()]); return; } }
 { var target = node as DO63.TO6Y; if (target != null) { if (!idMap.ContainsKey(target.Value)) return;
 target.MO6G(idMap[target.Value]); return; } }
@@ -354,8 +354,8 @@ foreach (var package in ((PackageContext)context).Packages) RemapStrongReference
 private static void RemapStrongReference(object node, Dictionary<Guid, Guid> idMap) {
 if (node is YOPF.mOPL) return;
 if (node is vOe8.LOe4) return;
-if (node is QOuy.rOuI) return;
-if (node is fOuV.zOuc) return;
+if (node is QOuy.InternalObjectReference) return;
+if (node is fOuV.WeakObjectReference) return;
 if (node is DO63.TO6Y) return;
 var strong = node as MO7T.DO7H; if (strong != null) { if (!idMap.ContainsKey(strong.hO73())) return; strong.uO7j(idMap[strong.hO73()]); return; }
 var weak = node as UO6F.pO6L; if (weak != null) { if (!idMap.ContainsKey(weak.Value)) return; weak.QO6s(idMap[weak.Value]); return; }

@@ -24,7 +24,7 @@ namespace OPD
 			// it is.
 			if (FHt.jHD.F2en<Qw3.kwG>(this.FYQI()))
 			{
-				KEF.nE1 dialog = this.D7NI();
+				KEF.BlazorUCDialog dialog = this.D7NI();
 				double width = this.Width;
 				double contentHeight = FHt.jHD.First<Qw3.kwG>(this.FYQI()).fYLJ();
 				NrVy.prKz padding = this.Padding;
@@ -45,7 +45,7 @@ namespace OPD
 			// Any result other than OK passes the error on; only OK reports it.
 			if (this.D7NI().m7CM() != AxDialogResult.OK)
 			{
-				Rf4.hfE.e23g(this.Error);
+				Rf4.Logger.e23g(this.Error);
 			}
 			else
 			{
@@ -63,7 +63,7 @@ namespace OPD
 
 		private static void ShowExceptionDialog(object title, object message, object error)
 		{
-			if (OXk.DXA.I2kc())
+			if (OXk.DebugSettings.I2kc())
 			{
 				RUm.PUp.T2YM((Exception)error, (string)message);
 			}
@@ -78,7 +78,7 @@ namespace OPD
 
         public static void TGet(object exception, object pageName)
 		{
-			if (OXk.DXA.I2kc())
+			if (OXk.DebugSettings.I2kc())
 			{
 				RUm.PUp.A2YZ(fraD.xraI.qESJ(13158) + (string)pageName);
 				// The page name is recorded before the error is logged with no exception and no
@@ -151,7 +151,7 @@ namespace OPD
 						Typeface = B7o.O78.cq50().uqHr().Dnw7(),
 						Color = hOX.TOf.Uqam().PrimaryTextColor
 					}
-				}, AxStringAlignment.Near, 0.0, default(zalrevo.MreX))
+				}, AxStringAlignment.Near, 0.0, default(zalrevo.TextIndent))
 			});
 			return mCy;
 		}

@@ -10,18 +10,18 @@ namespace OR9
     /// </summary>
     public class TRR : MryA.pryg, ArM4.XrME
     {
-        public static JRX.DRf f28x;
+        public static JRX.CellData f28x;
         private readonly System.Collections.Generic.Dictionary<string, string> nameByImageKey;
-        private readonly System.Collections.Generic.Dictionary<string, Yl3.BlG> imageByName;
+        private readonly System.Collections.Generic.Dictionary<string, Yl3.ImageAsset> imageByName;
         private readonly System.Collections.Generic.Dictionary<string, int> referenceCounts;
         private FRF.sR1 owner;
         private TRR sourceTable;
         private readonly System.Collections.Generic.Dictionary<Guid, System.Collections.Generic.List<Guid>> copiedIds;
-        private readonly dXe.GXy<aRY.ERi> cellChangingHandlers;
-        private readonly dXe.GXy<aRY.ERi> cellChangedHandlers;
+        private readonly dXe.GXy<aRY.CellChangedEventArgs> cellChangingHandlers;
+        private readonly dXe.GXy<aRY.CellChangedEventArgs> cellChangedHandlers;
         private readonly dfj.Ffw changingHandlers;
         private readonly yUU.DUo<System.Collections.Generic.List<pRH.CRU>> columnList;
-        private readonly yUU.DUo<System.Collections.Generic.List<ERd.JR3>> rowList;
+        private readonly yUU.DUo<System.Collections.Generic.List<ERd.ColumnCollection>> rowList;
         private readonly dfj.Ffw updatedHandlers;
 
         public System.Collections.Generic.IEnumerable<string> w2Cn()
@@ -29,7 +29,7 @@ namespace OR9
             return this.nameByImageKey.Keys;
         }
 
-        public System.Collections.Generic.IEnumerable<Yl3.BlG> i2Cc()
+        public System.Collections.Generic.IEnumerable<Yl3.ImageAsset> i2Cc()
         {
             return this.imageByName.Values;
         }
@@ -49,7 +49,7 @@ namespace OR9
         /// An image whose key is already known reuses its existing entry and name, so the caller
         /// must use the returned pair rather than its own arguments.
         /// </summary>
-        public Kdn.rdV<Yl3.BlG, string> M2CI(Yl3.BlG a, string b)
+        public Kdn.rdV<Yl3.ImageAsset, string> M2CI(Yl3.ImageAsset a, string b)
         {
             if (this.nameByImageKey.ContainsKey(a.UYCf()))
             {
@@ -84,7 +84,7 @@ namespace OR9
                 // again.
                 this.referenceCounts[b] = 0;
             }
-            return new Kdn.rdV<Yl3.BlG, string>(a, b);
+            return new Kdn.rdV<Yl3.ImageAsset, string>(a, b);
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace OR9
             }
             foreach (string name in unused)
             {
-                Yl3.BlG image = this.imageByName[name];
+                Yl3.ImageAsset image = this.imageByName[name];
                 string imageKey = image.UYCf();
                 this.nameByImageKey.Remove(imageKey);
                 this.imageByName.Remove(name);
@@ -112,19 +112,19 @@ namespace OR9
             }
         }
 
-        public Yl3.BlG c2Ce(string a)
+        public Yl3.ImageAsset c2Ce(string a)
         {
             // Throws if the key was never registered; only the name lookup below falls back to the
             // empty image.
             return this.z2C1(this.nameByImageKey[a]);
         }
 
-        public Yl3.BlG z2C1(string a)
+        public Yl3.ImageAsset z2C1(string a)
         {
-            return this.imageByName.ContainsKey(a) ? this.imageByName[a] : Yl3.BlG.YYCz;
+            return this.imageByName.ContainsKey(a) ? this.imageByName[a] : Yl3.ImageAsset.YYCz;
         }
 
-        public void V2Cu(Yl3.BlG a)
+        public void V2Cu(Yl3.ImageAsset a)
         {
             // The image must have been registered first, or the key lookup throws. The count is
             // only changed here, never checked for range.
@@ -133,7 +133,7 @@ namespace OR9
             this.referenceCounts[key] = count + 1;
         }
 
-        public void L2Cl(Yl3.BlG a)
+        public void L2Cl(Yl3.ImageAsset a)
         {
             // Nothing stops the count going below zero; a negative count is never removed by the
             // purge, which only matches zero.
@@ -233,32 +233,32 @@ namespace OR9
             this.u28n()[a].Add(b);
         }
 
-        public void i283(System.EventHandler<aRY.ERi> a)
+        public void i283(System.EventHandler<aRY.CellChangedEventArgs> a)
         {
             this.cellChangingHandlers.Add(a, true);
         }
 
-        public void l28F(System.EventHandler<aRY.ERi> a)
+        public void l28F(System.EventHandler<aRY.CellChangedEventArgs> a)
         {
             this.cellChangingHandlers.Remove(a);
         }
 
-        private void OnCellChanging(aRY.ERi a)
+        private void OnCellChanging(aRY.CellChangedEventArgs a)
         {
             this.cellChangingHandlers.C24H(this, a);
         }
 
-        public void j285(System.EventHandler<aRY.ERi> a)
+        public void j285(System.EventHandler<aRY.CellChangedEventArgs> a)
         {
             this.cellChangedHandlers.Add(a, true);
         }
 
-        public void A28y(System.EventHandler<aRY.ERi> a)
+        public void A28y(System.EventHandler<aRY.CellChangedEventArgs> a)
         {
             this.cellChangedHandlers.Remove(a);
         }
 
-        private void OnCellChanged(aRY.ERi a)
+        private void OnCellChanged(aRY.CellChangedEventArgs a)
         {
             this.cellChangedHandlers.C24H(this, a);
         }
@@ -285,14 +285,14 @@ namespace OR9
         public TRR(SzW.rz2 a, Guid b) : base(a, b)
         {
             this.nameByImageKey = new System.Collections.Generic.Dictionary<string, string>();
-            this.imageByName = new System.Collections.Generic.Dictionary<string, Yl3.BlG>();
+            this.imageByName = new System.Collections.Generic.Dictionary<string, Yl3.ImageAsset>();
             this.referenceCounts = new System.Collections.Generic.Dictionary<string, int>();
             this.copiedIds = new System.Collections.Generic.Dictionary<Guid, System.Collections.Generic.List<Guid>>();
-            this.cellChangingHandlers = new dXe.GXy<aRY.ERi>();
-            this.cellChangedHandlers = new dXe.GXy<aRY.ERi>();
+            this.cellChangingHandlers = new dXe.GXy<aRY.CellChangedEventArgs>();
+            this.cellChangedHandlers = new dXe.GXy<aRY.CellChangedEventArgs>();
             this.changingHandlers = new dfj.Ffw();
             this.columnList = new yUU.DUo<System.Collections.Generic.List<pRH.CRU>>(null, true);
-            this.rowList = new yUU.DUo<System.Collections.Generic.List<ERd.JR3>>(null, true);
+            this.rowList = new yUU.DUo<System.Collections.Generic.List<ERd.ColumnCollection>>(null, true);
             this.updatedHandlers = new dfj.Ffw();
             this.Reset();
             this.w2C9();
@@ -313,18 +313,18 @@ namespace OR9
             this.columnList.e2nF(a, list => list.Select(column => (pRH.CRU) column.Copy()).ToList());
             if (a.Override || a.Enable)
             {
-                foreach (ERd.JR3 row in this.Rows)
+                foreach (ERd.ColumnCollection row in this.Rows)
                 {
-                    row.w20L(a);
+                    row.Flush(a);
                 }
-                this.rowList.e2nF(a, list => new System.Collections.Generic.List<ERd.JR3>(list));
+                this.rowList.e2nF(a, list => new System.Collections.Generic.List<ERd.ColumnCollection>(list));
             }
             else
             {
                 this.rowList.e2nF(a, null);
-                foreach (ERd.JR3 row in this.Rows)
+                foreach (ERd.ColumnCollection row in this.Rows)
                 {
-                    row.w20L(a);
+                    row.Flush(a);
                 }
             }
         }
@@ -332,7 +332,7 @@ namespace OR9
         private void Reset()
         {
             this.Columns = new System.Collections.Generic.List<pRH.CRU>();
-            this.Rows = new System.Collections.Generic.List<ERd.JR3>();
+            this.Rows = new System.Collections.Generic.List<ERd.ColumnCollection>();
         }
 
         /// <summary>
@@ -346,7 +346,7 @@ namespace OR9
             {
                 for (int column = 0; column < this.K2C4(); column++)
                 {
-                    JRX.DRf value = this.h2C0(row, column);
+                    JRX.CellData value = this.h2C0(row, column);
                     if (value.Type == Quaratia.DocumentModel.DataType.Page)
                     {
                         MzC.xzO widget = this.TngZ().pFVH().UnOh(value.t20H());
@@ -354,7 +354,7 @@ namespace OR9
                         {
                             return;
                         }
-                        this.L2C8(row, column, new JRX.DRf(value.t20H(), widget.jnjj()), true, true);
+                        this.L2C8(row, column, new JRX.CellData(value.t20H(), widget.jnjj()), true, true);
                     }
                 }
             }
@@ -475,9 +475,9 @@ namespace OR9
             }
             pRH.CRU column = new pRH.CRU(this.TngZ(), (c == null) ? this.NewColumnName() : c);
             this.Columns.Insert(a, column);
-            foreach (ERd.JR3 row in this.Rows)
+            foreach (ERd.ColumnCollection row in this.Rows)
             {
-                row.Add(new oRG.eRq(column.KFZy(), "", this.TngZ()));
+                row.Add(new oRG.Column(column.KFZy(), "", this.TngZ()));
             }
         }
 
@@ -519,7 +519,7 @@ namespace OR9
             // Each row's cell for the column is removed too, keeping rows and columns in step.
             pRH.CRU column = this.Columns[index];
             this.Columns.RemoveAt(index);
-            foreach (ERd.JR3 row in this.Rows)
+            foreach (ERd.ColumnCollection row in this.Rows)
             {
                 row.Remove(column);
             }
@@ -613,7 +613,7 @@ namespace OR9
             return null;
         }
 
-        public System.Collections.Generic.List<ERd.JR3> Rows
+        public System.Collections.Generic.List<ERd.ColumnCollection> Rows
         {
             get
             {
@@ -640,7 +640,7 @@ namespace OR9
         /// </summary>
         public int N2CW(Guid a)
         {
-            return this.Rows.IndexOf(System.Linq.Enumerable.First<ERd.JR3>(this.Rows, row => row.vngU() == a));
+            return this.Rows.IndexOf(System.Linq.Enumerable.First<ERd.ColumnCollection>(this.Rows, row => row.vngU() == a));
         }
 
         public void X2Cw(bool a = true)
@@ -657,8 +657,8 @@ namespace OR9
             {
                 this.OnChanging();
             }
-            ERd.JR3 row = new ERd.JR3(this.TngZ());
-            foreach (oRG.eRq cell in from column in this.Columns select new oRG.eRq(column.KFZy(), "", this.TngZ()))
+            ERd.ColumnCollection row = new ERd.ColumnCollection(this.TngZ());
+            foreach (oRG.Column cell in from column in this.Columns select new oRG.Column(column.KFZy(), "", this.TngZ()))
             {
                 row.Add(cell);
             }
@@ -680,7 +680,7 @@ namespace OR9
             {
                 this.OnChanging();
             }
-            ERd.JR3 item = this.Rows[a];
+            ERd.ColumnCollection item = this.Rows[a];
             this.Rows.RemoveAt(a);
             this.Rows.Insert(b, item);
         }
@@ -688,29 +688,29 @@ namespace OR9
         /// <summary>
         /// Sorting raises no change event.
         /// </summary>
-        public void x2CH(System.Comparison<ERd.JR3> a)
+        public void x2CH(System.Comparison<ERd.ColumnCollection> a)
         {
             this.Rows.Sort(a);
         }
 
-        public static JRX.DRf J2CV(object a)
+        public static JRX.CellData J2CV(object a)
         {
-            return new JRX.DRf((string) a);
+            return new JRX.CellData((string) a);
         }
 
-        public static JRX.DRf t2CD(Guid a)
+        public static JRX.CellData t2CD(Guid a)
         {
-            return new JRX.DRf(a);
+            return new JRX.CellData(a);
         }
 
-        public static JRX.DRf O2Cp(Yl3.BlG a, object b)
+        public static JRX.CellData O2Cp(Yl3.ImageAsset a, object b)
         {
-            return new JRX.DRf(a, (string) b);
+            return new JRX.CellData(a, (string) b);
         }
 
-        public static JRX.DRf i2Cv(object a)
+        public static JRX.CellData i2Cv(object a)
         {
-            return new JRX.DRf((Quaratia.DocumentModel.Expressions.StringLiteral) a);
+            return new JRX.CellData((Quaratia.DocumentModel.Expressions.StringLiteral) a);
         }
 
         /// <summary>
@@ -718,26 +718,26 @@ namespace OR9
         /// if its image is empty; any other widget must be castable to the text-bearing type, and
         /// blank text also gives the empty value.
         /// </summary>
-        public static JRX.DRf e2CX(object a)
+        public static JRX.CellData e2CX(object a)
         {
             Quaratia.DocumentModel.Objects.ImageBox box = a as Quaratia.DocumentModel.Objects.ImageBox;
             if (box != null)
             {
-                Yl3.BlG image = box.Image;
+                Yl3.ImageAsset image = box.Image;
                 if (image.IsEmpty())
                 {
-                    return JRX.DRf.J20C;
+                    return JRX.CellData.J20C;
                 }
                 return O2Cp(box.Image, DfF.nf1.i2JE("Image data would need to be fetched remotely"));
             }
             if (hUM.aUs.D2qK(((FRF.sR1) a).Text))
             {
-                return JRX.DRf.J20C;
+                return JRX.CellData.J20C;
             }
             return J2CV(((FRF.sR1) a).Text);
         }
 
-        public oRG.eRq S2CB(int a, int b)
+        public oRG.Column S2CB(int a, int b)
         {
             if (b < this.Columns.Count)
             {
@@ -746,23 +746,23 @@ namespace OR9
             return null;
         }
 
-        private oRG.eRq GetCell(int a, pRH.CRU b)
+        private oRG.Column GetCell(int a, pRH.CRU b)
         {
             if ((a >= 0) && (a < this.Rows.Count) && (b != null))
             {
-                return this.Rows[a].C20Q(b.KFZy());
+                return this.Rows[a].GetColumn(b.KFZy());
             }
             return null;
         }
 
-        private System.Collections.Generic.IEnumerable<oRG.eRq> EnumerateCells()
+        private System.Collections.Generic.IEnumerable<oRG.Column> EnumerateCells()
         {
             for (int rowIndex = 0; rowIndex < this.I2CZ(); rowIndex++)
             {
-                ERd.JR3 row = this.Rows[rowIndex];
+                ERd.ColumnCollection row = this.Rows[rowIndex];
                 for (int columnIndex = 0; columnIndex < this.K2C4(); columnIndex++)
                 {
-                    yield return row.N20U(this.s2Ck(columnIndex));
+                    yield return row.GetColumn(this.s2Ck(columnIndex));
                 }
             }
         }
@@ -771,23 +771,23 @@ namespace OR9
         /// Row -1 stands for the header: it returns the column name. A missing column or cell gives
         /// the empty value rather than null.
         /// </summary>
-        public JRX.DRf h2C0(int a, int b)
+        public JRX.CellData h2C0(int a, int b)
         {
             if (a == -1)
             {
                 pRH.CRU column = this.s2Ck(b);
                 if (column == null)
                 {
-                    return JRX.DRf.J20C;
+                    return JRX.CellData.J20C;
                 }
-                return new JRX.DRf(column.Name);
+                return new JRX.CellData(column.Name);
             }
-            oRG.eRq cell = this.S2CB(a, b);
+            oRG.Column cell = this.S2CB(a, b);
             if (cell == null)
             {
-                return JRX.DRf.J20C;
+                return JRX.CellData.J20C;
             }
-            return cell.A20d();
+            return cell.GetData();
         }
 
         /// <summary>
@@ -797,7 +797,7 @@ namespace OR9
         public void N2CC(int a, string b, bool c = true)
         {
             pRH.CRU column = this.s2Ck(a);
-            aRY.ERi args = new aRY.ERi(new JRX.DRf(column.Name), new JRX.DRf(b), -1, a);
+            aRY.CellChangedEventArgs args = new aRY.CellChangedEventArgs(new JRX.CellData(column.Name), new JRX.CellData(b), -1, a);
             if (c)
             {
                 this.OnCellChanging(args);
@@ -809,7 +809,7 @@ namespace OR9
             }
         }
 
-        public void L2C8(int a, int b, JRX.DRf c, bool d = true, bool e = true)
+        public void L2C8(int a, int b, JRX.CellData c, bool d = true, bool e = true)
         {
             this.f2Ct(a, this.Columns[b], c, d, e);
         }
@@ -818,7 +818,7 @@ namespace OR9
         /// An out-of-range row or a null column does nothing. Only the cell's value is copied from
         /// c. Both events carry the old and new values with the row and column index.
         /// </summary>
-        public void f2Ct(int a, pRH.CRU b, JRX.DRf c, bool d = true, bool e = true)
+        public void f2Ct(int a, pRH.CRU b, JRX.CellData c, bool d = true, bool e = true)
         {
             if ((a >= 0) && (a < this.Rows.Count))
             {
@@ -830,8 +830,8 @@ namespace OR9
                 {
                     this.OnChanging();
                 }
-                oRG.eRq cell = this.Rows[a].C20Q(b.KFZy());
-                aRY.ERi args = new aRY.ERi(cell.A20d(), c, a, this.Columns.IndexOf(b));
+                oRG.Column cell = this.Rows[a].GetColumn(b.KFZy());
+                aRY.CellChangedEventArgs args = new aRY.CellChangedEventArgs(cell.GetData(), c, a, this.Columns.IndexOf(b));
                 if (e)
                 {
                     this.OnCellChanging(args);
@@ -854,7 +854,7 @@ namespace OR9
             int column = this.z2Cx(a);
             for (int i = 0; i < this.I2CZ(); i++)
             {
-                if (this.Rows[i].C20Q(a).vngU() == b)
+                if (this.Rows[i].GetColumn(a).vngU() == b)
                 {
                     return new Kdn.rdV<int, int>(i, column);
                 }
@@ -901,11 +901,11 @@ namespace OR9
         /// </summary>
         protected override void OnLoadComplete()
         {
-            foreach (oRG.eRq cell in this.EnumerateCells())
+            foreach (oRG.Column cell in this.EnumerateCells())
             {
-                JRX.DRf value = cell.A20d();
-                Yl3.BlG image = value.u20V();
-                if ((value.Type == Quaratia.DocumentModel.DataType.Image) && (image != Yl3.BlG.YYCz))
+                JRX.CellData value = cell.GetData();
+                Yl3.ImageAsset image = value.u20V();
+                if ((value.Type == Quaratia.DocumentModel.DataType.Image) && (image != Yl3.ImageAsset.YYCz))
                 {
                     this.M2CI(image, value.t20a());
                     this.V2Cu(image);

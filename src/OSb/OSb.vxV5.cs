@@ -42,7 +42,7 @@ namespace OSb
             }
         }
 
-        internal void MoveHandle(VSR.cWv handle, Vxq4.vxqL location, bool shift, bool control, bool alt)
+        internal void MoveHandle(VSR.cWv handle, global::Geometry.Vector2D location, bool shift, bool control, bool alt)
         {
             CxA6.lxAZ point = Quaratia.DocumentModel.Objects.VectorShape.MoveHandle(location, shift, control, alt, handle.pyXS);
             handle.kyXo(point.ym7J, point.Gm7u);
@@ -90,7 +90,7 @@ namespace OSb
                 {
                     return false;
                 }
-                return !jSk.kSN.fygt(JyPl());
+                return !jSk.DiagramModeExtMethods.fygt(JyPl());
             }
 
             /// <summary>
@@ -100,8 +100,8 @@ namespace OSb
             protected override void pCUc()
             {
                 gxqi.Qxqy bounds = VyvN();
-                Vxq4.vxqL corner = bounds.dCh9();
-                gxqi.Qxqy rect = corner.MWhn(8d, tMk.YMN.VyvX, Quaratia.Platform.Position.BottomRight);
+                global::Geometry.Vector2D corner = bounds.dCh9();
+                gxqi.Qxqy rect = corner.SquareAt(8d, tMk.YMN.VyvX, Quaratia.Platform.Position.BottomRight);
                 SxqS.SxqM placement = GyPd();
                 bounds = VyvN();
                 ryP1(new SxqS.SxqM(rect, bounds.Center, placement.Rotation));
@@ -110,7 +110,7 @@ namespace OSb
             /// <summary>
             /// The whole button area counts as a hit.
             /// </summary>
-            public override bool xCUT(Vxq4.vxqL location)
+            public override bool xCUT(global::Geometry.Vector2D location)
             {
                 return true;
             }
@@ -133,7 +133,7 @@ namespace OSb
             {
                 gxqi.Qxqy bounds = base.GyPd().BoundingRect;
                 // Opens the popup 3 units below the button's bounding rect.
-                base.Editor.VM64(popup, bounds.LChf() + new Vxq4.vxqL(0d, 3d));
+                base.Editor.VM64(popup, bounds.LChf() + new global::Geometry.Vector2D(0d, 3d));
                 return true;
             }
 
@@ -141,7 +141,7 @@ namespace OSb
             {
                 SxqS.SxqM placement = GyPd();
                 gxqi.Qxqy rect = placement.pWTJ();
-                rxAc.FxAB box = rxAc.FxAB.hmc1((object)new gxqi.Qxqy(new SxqS.SxqM(rect, placement.pChV(), placement.Rotation).Center -
+                rxAc.PathData box = rxAc.PathData.hmc1((object)new gxqi.Qxqy(new SxqS.SxqM(rect, placement.pChV(), placement.Rotation).Center -
                                                                      rect.Size / 2d, rect.Size), 1d,
                     Quaratia.Platform.BoxModel.BorderBox);
                 nxAg.NxAU fill;
@@ -171,9 +171,9 @@ namespace OSb
 
             private Quaratia.Platform.Direction anchorSide;
 
-            private Vxq4.vxqL anchor1Location;
+            private global::Geometry.Vector2D anchor1Location;
 
-            private Vxq4.vxqL anchor2Location;
+            private global::Geometry.Vector2D anchor2Location;
 
             private qxu8.vxua Info
             {
@@ -197,7 +197,7 @@ namespace OSb
                 {
                     return false;
                 }
-                if (!jSk.kSN.Select(Editor.cMjt()))
+                if (!jSk.DiagramModeExtMethods.Select(Editor.cMjt()))
                 {
                     return false;
                 }
@@ -214,8 +214,8 @@ namespace OSb
             /// </summary>
             protected override void pCUc()
             {
-                Vxq4.vxqL relative = Info.JWBG[oyXq];
-                Vxq4.vxqL location = exQj.dxQC.Jmrh(kyvY(), relative);
+                global::Geometry.Vector2D relative = Info.JWBG[oyXq];
+                global::Geometry.Vector2D location = exQj.dxQC.Jmrh(kyvY(), relative);
                 double offset;
                 if (oyXq == Quaratia.Platform.Drawing.SmartPoint.SpeechNotchPoint)
                 {
@@ -294,7 +294,7 @@ namespace OSb
             /// holds) is reused on every later call so the constraint area does not shift during
             /// the drag.
             /// </summary>
-            public override void eCUB(double dx, double dy, Vxq4.vxqL location)
+            public override void eCUB(double dx, double dy, global::Geometry.Vector2D location)
             {
                 if (gyvd())
                 {
@@ -303,7 +303,7 @@ namespace OSb
                     // keeps them fixed in place even if the sizing rect changes.
                     if (oyXq == Quaratia.Platform.Drawing.SmartPoint.SpeechNotchPoint)
                     {
-                        qU0.pUt toAbsolute = shape.SizingRect.RChr();
+                        global::Geometry.AffineTransform toAbsolute = shape.SizingRect.RChr();
                         anchor1Location = toAbsolute * Info.JWBG[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1];
                         anchor2Location = toAbsolute * Info.JWBG[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2];
                     }
@@ -328,8 +328,8 @@ namespace OSb
                     anchorBounds = Info.lWB3(oyXq, anchorSide,
                         shape.Rect,
                         shape.CornerRadius);
-                    qU0.pUt transform = shape.SizingRect.RChr();
-                    qU0.pUt toRelative = transform.zTJ0();
+                    global::Geometry.AffineTransform transform = shape.SizingRect.RChr();
+                    global::Geometry.AffineTransform toRelative = transform.Invert();
                     Info.JWBG[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1] = toRelative * anchor1Location;
                     Info.JWBG[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2] = toRelative * anchor2Location;
                 }
@@ -354,13 +354,13 @@ namespace OSb
             /// returns it as a fraction of the shape size (0..1 per axis). An unhandled point type
             /// throws instead of passing through unconstrained.
             /// </summary>
-            private Vxq4.vxqL ConstrainPoint(Vxq4.vxqL location)
+            private global::Geometry.Vector2D ConstrainPoint(global::Geometry.Vector2D location)
             {
                 gxqi.Qxqy rect = SyvF().Rect;
                 rect = rect.WWyQ();
                 // Rotates by the negative rotation about the rect center so the checks below work
                 // on axis-aligned bounds whatever the shape's rotation.
-                Vxq4.vxqL point = exQj.dxQC.CmrH(location, rect.Center,
+                global::Geometry.Vector2D point = exQj.dxQC.CmrH(location, rect.Center,
                     -SyvF().Rotation);
                 switch (oyXq)
                 {
@@ -368,7 +368,7 @@ namespace OSb
                     case Quaratia.Platform.Drawing.SmartPoint.LeftArrow:
                     case Quaratia.Platform.Drawing.SmartPoint.LeftDoubleArrow:
                     case Quaratia.Platform.Drawing.SmartPoint.RightDoubleArrow:
-                        point = point.BWhF(anchorBounds);
+                        point = point.Clamp(anchorBounds);
                         break;
                     case Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1:
                     case Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2:
@@ -408,9 +408,9 @@ namespace OSb
                     case Quaratia.Platform.Drawing.SmartPoint.Angle2:
                     {
                         point = point / shape.Size;
-                        Vxq4.vxqL center = new Vxq4.vxqL(0.5, 0.5);
-                        Vxq4.vxqL offset = point - center;
-                        double length = offset.SWMM();
+                        global::Geometry.Vector2D center = new global::Geometry.Vector2D(0.5, 0.5);
+                        global::Geometry.Vector2D offset = point - center;
+                        double length = offset.Length();
                         point = center + offset * (0.5 / length);
                         point = point * shape.Size;
                         break;
@@ -426,7 +426,7 @@ namespace OSb
             /// or Y is made before clamping, using distances scaled by shape width and height so
             /// both axes are compared in the same units.
             /// </summary>
-            private Vxq4.vxqL SnapAnchorToEdge(Vxq4.vxqL point)
+            private global::Geometry.Vector2D SnapAnchorToEdge(global::Geometry.Vector2D point)
             {
                 bool snapX = G2e.a2K.dvxw(anchorSide) || G2e.a2K.Bvxh(anchorSide);
                 double edgeX = G2e.a2K.dvxw(anchorSide) ? anchorBounds.Left : anchorBounds.Right;
@@ -441,7 +441,7 @@ namespace OSb
                 }
                 // Clamping to the bounds happens for both axes, and then one coordinate is pinned
                 // to the chosen edge.
-                point = point.BWhF(anchorBounds);
+                point = point.Clamp(anchorBounds);
                 if (snapX)
                 {
                     if (G2e.a2K.dvxw(anchorSide))

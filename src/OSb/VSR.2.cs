@@ -11,11 +11,11 @@ using hxuX;
 using Ix7j;
 using OSi;
 using Qc5;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using rxAc;
 using SxqS;
 using TxA2;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YJv;
 
@@ -38,7 +38,7 @@ namespace OSb
 				// Scales the 15-unit marker and 2-unit stroke by the inverse of BMAA() so they
 				// keep a fixed screen size.
 				double num = 1.0 / Editor.BMAA();
-				FxAB box = FxAB.cmci(WyRX.Mm7B.gWhS(15.0 * num, Position.Center), default(SxQx?), BoxModel.BorderBox, 0.0);
+				PathData box = PathData.cmci(WyRX.Mm7B.SquareAt(15.0 * num, Position.Center), default(SxQx?), BoxModel.BorderBox, 0.0);
 				context.tCyd(new zxA9(nxAg.NxAU.ImHq(), 2.0 * num), box);
 			}
 		}
@@ -83,7 +83,7 @@ namespace OSb
 				byOR();
 				// Single-point paths take the flag path too, ending the edit at this segment's
 				// location.
-				Wyv3().dyiE().ryPm.CyxT();
+				Wyv3().dyiE().ThirdTool.CyxT();
 				nyOi(segment.Location);
 			}
 		}
@@ -125,7 +125,7 @@ namespace OSb
 		private void SyOb(vxqL point)
 		{
 			WyRX = lxAZ.Im74;
-			vxqL previous = vxqL.lWM1;
+			vxqL previous = vxqL.NaN;
 			foreach (cWv item in dyRb())
 			{
 				if (item.IyXY != PyR2())
@@ -150,7 +150,7 @@ namespace OSb
 			ryR1(new lxAZ(point, false));
 			// JyRr is set only when a previous point exists and differs from the new one, so a
 			// repeated click does not set it.
-			if (!previous.dWMx() && previous != point)
+			if (!previous.HasNaN() && previous != point)
 			{
 				JyRr = true;
 			}
@@ -159,7 +159,7 @@ namespace OSb
 		internal void CyOD(vxqL point, vxqL origin, jx7C context)
 		{
 			point -= Wyv3().CyiQ();
-			if (!FyRY.dWMx())
+			if (!FyRY.HasNaN())
 			{
 				origin = FyRY;
 			}
@@ -167,13 +167,13 @@ namespace OSb
 			{
 				kyOk(ref point, origin, context);
 			}
-			qyRF().ryX7(point, !nvU.jvX.Gv3G());
+			qyRF().ryX7(point, !AppRuntime.AppHost.IsAltKeyDown);
 			fyRR(false);
 		}
 
 		internal static bool dyRE()
 		{
-			return nvU.jvX.sv3K();
+			return AppRuntime.AppHost.IsShiftKeyDown;
 		}
 
 		/// <summary>
@@ -352,7 +352,7 @@ namespace OSb
 			// flat single path.
 			if (kyR5.R0Tc() != null && !GyO8() && kyR5.AllAreSingleFlat() && G2e.a2K.Svac(kyR5.Shape) && HyRS)
 			{
-				PhF shapes = new PhF((IEnumerable<oJ2>)zgc.WTqS<VectorShape>(kyR5));
+				AutoFitEdit shapes = new AutoFitEdit((IEnumerable<oJ2>)zgc.WTqS<VectorShape>(kyR5));
 				SxqM lineRectangle = kyR5.LineRectangle();
 				kyR5.j0hZ(lineRectangle.RCh7(), true);
 				kyR5.A0hb(lineRectangle.Rotation, lineRectangle.Rotation);

@@ -13,15 +13,15 @@ namespace OSb
 		public void YyOc(bool sizing = false)
 		{
 			this.eyRn = this.kyR5.SizingRect;
-			if (!sizing && jSk.kSN.bygh(Editor.cMjt()))
+			if (!sizing && jSk.DiagramModeExtMethods.bygh(Editor.cMjt()))
 			{
 				return;
 			}
-			if (!jSk.kSN.fygt(Editor.cMjt()))
+			if (!jSk.DiagramModeExtMethods.fygt(Editor.cMjt()))
 			{
 				return;
 			}
-			qU0.pUt sizingRect = this.kyR5.SizingRect.RChr();
+			global::Geometry.AffineTransform sizingRect = this.kyR5.SizingRect.RChr();
 			int loop = 0;
 			int num = 0;
 			// Points are indexed globally: loop k's points start at the sum of the point counts of
@@ -56,7 +56,7 @@ namespace OSb
 			return cWv;
 		}
 
-		private void eyOS(Vxq4.vxqL[] points, oP8.sPq<int, int> position)
+		private void eyOS(global::Geometry.Vector2D[] points, oP8.sPq<int, int> position)
 		{
 			CxA6.lxAZ segment = new CxA6.lxAZ(points[2], points[1], points[3], true);
 			// The new point takes the first index after all visible points, so a hidden leftover
@@ -72,7 +72,7 @@ namespace OSb
 			this.syxt.Insert(index, cWv);
 			// The outer entries of points are applied to the previous and next points in the loop
 			// only when points[0] passes the dWMx check.
-			if (!points[0].dWMx())
+			if (!points[0].HasNaN())
 			{
 				List<VSR.cWv> list = this.QyOn(cWv.IyXY);
 				VSR.MyOL(cWv, list).LyXd(points[0]);
@@ -464,12 +464,12 @@ namespace OSb
 			}
 			// The default offset comes from the per-direction table; on the first nudge it is
 			// replaced by the offset the editor computes from the bounds of the selected points.
-			Vxq4.vxqL offset = Vxq4.vxqL.bWMK[direction];
+			global::Geometry.Vector2D offset = global::Geometry.Vector2D.DirectionVectors[direction];
 			if (first)
 			{
 				bool flag;
 				gxqi.Qxqy bounds = exQj.dxQC.Nm6A((from kae in list
-												   select kae.tyX9()).ToList<Vxq4.vxqL>());
+												   select kae.tyX9()).ToList<global::Geometry.Vector2D>());
 				offset = Editor.XMYh(bounds, direction, out flag);
 			}
 			// The edit object is created only once per nudge series and stored for iyRO to commit;
@@ -492,7 +492,7 @@ namespace OSb
 			}
 		}
 
-		private void EyRJ(double coord, List<VSR.cWv> list, Func<double, VSR.cWv, Vxq4.vxqL> point, bool undoable)
+		private void EyRJ(double coord, List<VSR.cWv> list, Func<double, VSR.cWv, global::Geometry.Vector2D> point, bool undoable)
 		{
 			foreach (VSR.cWv cwv in list)
 			{
@@ -501,18 +501,18 @@ namespace OSb
 			this.fyRR(undoable);
 		}
 
-		private static Vxq4.vxqL ryRu(double vcnx, object proper)
+		private static global::Geometry.Vector2D ryRu(double vcnx, object proper)
 		{
 			// The offset sets the point's X to vcnx and leaves Y alone; a point at X 12 with vcnx
 			// 20 moves by (8, 0).
-			Vxq4.vxqL location = ((VSR.cWv)proper).tyX9();
-			return new Vxq4.vxqL(vcnx - location.X, 0.0);
+			global::Geometry.Vector2D location = ((VSR.cWv)proper).tyX9();
+			return new global::Geometry.Vector2D(vcnx - location.X, 0.0);
 		}
 
-		private static Vxq4.vxqL ayRq(double vcnx, object proper)
+		private static global::Geometry.Vector2D ayRq(double vcnx, object proper)
 		{
-			Vxq4.vxqL location = ((VSR.cWv)proper).tyX9();
-			return new Vxq4.vxqL(0.0, vcnx - location.Y);
+			global::Geometry.Vector2D location = ((VSR.cWv)proper).tyX9();
+			return new global::Geometry.Vector2D(0.0, vcnx - location.Y);
 		}
 
 		internal void RyR4(bool onlyCurve)

@@ -4,7 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using Ix7j;
 using CxA6;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using mMF;
 using oP8;
 
@@ -142,11 +142,11 @@ namespace OSb
 				if (!Shape.IsLabel())
 				{
 					vxqL closest = Shape.ClosestPath(a - pyve(), Editor.BMAA());
-					bool canInsertPoints = closest.vWMO();
+					bool canInsertPoints = closest.IsNaN();
 					bxT8.rxTa cursor;
 					// Which cursor appears depends on the JyPl test and on whether points can be
 					// inserted at the closest spot on the path. Labels leave the cursor unchanged.
-					if (jSk.kSN.fygt(JyPl()))
+					if (jSk.DiagramModeExtMethods.fygt(JyPl()))
 						cursor = !canInsertPoints ? OSi.xSy.fyxm() : SyXi().wyRl() ? OSi.xSy.PyxB() : OSi.xSy.fyxm();
 					else
 						cursor = canInsertPoints ? null : OSi.xSy.lyx4();
@@ -204,7 +204,7 @@ namespace OSb
 			{
 				if (kCU0() != OSi.xSy.lyx4())
 					return false;
-				DyiS().dyiE().ryPm.Tyxy(true, Editor);
+				DyiS().dyiE().ThirdTool.Tyxy(true, Editor);
 				return true;
 			}
 
@@ -220,7 +220,7 @@ namespace OSb
 
 			public override void eCUB(double a, double b, vxqL c)
 			{
-				if (!jSk.kSN.fygt(JyPl()) && !Shape.IsLocked)
+				if (!jSk.DiagramModeExtMethods.fygt(JyPl()) && !Shape.IsLocked)
 					Editor.fM6k(Shape);
 				base.eCUB(a, b, c);
 			}
@@ -289,14 +289,14 @@ namespace OSb
 		        if (!base.SCUa())
 		            return false;
 
-		        if (!jSk.kSN.fygt(JyPl()))
+		        if (!jSk.DiagramModeExtMethods.fygt(JyPl()))
 		            return false;
 		        return !Hidden;
 		    }
 
 		    protected override void pCUc() {
 		        vxqL m = Location;
-				NyPK(m.gWhS(8, Position.Center));
+				NyPK(m.SquareAt(8, Position.Center));
 				DyXn.Update();
 				uyXU.Update();
 				// Neighbouring vertices also refresh their facing handles, because those handles'
@@ -305,7 +305,7 @@ namespace OSb
 				SyXi().syOX(this).uyXU.Update();
 				if (pyXS.HigherSegmentExists)
 				{
-					HyXX = vxqL.lWM1;
+					HyXX = vxqL.NaN;
 				}
 			}
 
@@ -342,12 +342,12 @@ namespace OSb
 				CxA6.lxAZ segment = pyXS;
 				if (outSelected)
 				{
-					segment.ym7J = vxqL.lWM1;
+					segment.ym7J = vxqL.NaN;
 					uyXU.Selected = false;
 				}
 				if (inSelected)
 				{
-					segment.Gm7u = vxqL.lWM1;
+					segment.Gm7u = vxqL.NaN;
 					DyXn.Selected = false;
 				}
 				// The changed segment is written back through ayX1 so the handle refreshes.
@@ -384,7 +384,7 @@ namespace OSb
 		    {
 				// With no stored start position the drag cannot apply, so the vertex is only
 				// deselected.
-				if (NyXr.dWMx())
+				if (NyXr.HasNaN())
 				{
 					Selected = false;
 					return;

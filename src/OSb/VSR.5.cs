@@ -8,7 +8,7 @@ namespace OSb
     {
         public partial class cWv : SW9
         {
-            public override void eCUB(double x, double y, Vxq4.vxqL point, Ix7j.jx7C view)
+            public override void eCUB(double x, double y, global::Geometry.Vector2D point, Ix7j.jx7C view)
             {
                 bool pathSelected = SyXi().byOR();
                 // Selection and the drag setup run once, when the drag starts or when the path was
@@ -26,8 +26,8 @@ namespace OSb
                     }
                     LyXp = true;
                 }
-                Vxq4.vxqL f = new Vxq4.vxqL(x, y);
-                cxuS.UxuM offset = SyXi().oyO3(view, f);
+                global::Geometry.Vector2D f = new global::Geometry.Vector2D(x, y);
+                global::Quaratia.SizeD offset = SyXi().oyO3(view, f);
                 foreach (cWv item2 in SyXi().uyR8())
                 {
                     item2.zyXG(f + offset);
@@ -49,7 +49,7 @@ namespace OSb
                     SyXi().RyRy(this, false);
                     return;
                 }
-                if (nvU.jvX.sv3K())
+                if (AppRuntime.AppHost.IsShiftKeyDown)
                 {
                     SyXi().RyRy(this, true);
                 }
@@ -61,7 +61,7 @@ namespace OSb
                 foreach (cWv item in SyXi().uyR8())
                 {
                     // Clears the drag origins once the move finishes.
-                    item.NyXr = Vxq4.vxqL.lWM1;
+                    item.NyXr = global::Geometry.Vector2D.NaN;
                 }
                 ECUl(true);
                 base.Moved(dx, dy);
@@ -89,7 +89,7 @@ namespace OSb
                 return true;
             }
 
-            public override bool fCUq(Vxq4.vxqL point)
+            public override bool fCUq(global::Geometry.Vector2D point)
             {
                 SyXi().eyxh = this;
                 SyXi().yyRc.bCUY(OSi.xSy.PyxB());
@@ -106,7 +106,7 @@ namespace OSb
             {
                 // Without the modifier a click replaces the selection. With it, an unselected
                 // point is added and a selected one is removed.
-                if (!nvU.jvX.sv3K())
+                if (!AppRuntime.AppHost.IsShiftKeyDown)
                 {
                     SyXi().RyRy(this, false);
                     return;
@@ -147,7 +147,7 @@ namespace OSb
             internal bool TyXZ()
             {
                 // Both handles set to the empty vector, which removes the curve at this point.
-                kyXo(Vxq4.vxqL.lWM1, Vxq4.vxqL.lWM1);
+                kyXo(global::Geometry.Vector2D.NaN, global::Geometry.Vector2D.NaN);
                 return true;
             }
 
@@ -160,7 +160,7 @@ namespace OSb
                 // builder is used and the segment flag is copied back onto the result.
                 if (Wgh.zgc.Count(SyXi().dyRb()) > 2)
                 {
-                    Vxq4.vxqL vxqL = SyXi().syOX(this).tyX9();
+                    global::Geometry.Vector2D vxqL = SyXi().syOX(this).tyX9();
                     lxAZ3 = vyXb(pyXS, lxAZ4.Mm7B, vxqL, pointType, out changed);
                 }
                 else if (Wgh.zgc.Count(SyXi().dyRb()) == 2)
@@ -178,10 +178,10 @@ namespace OSb
                 return changed;
             }
 
-            private static CxA6.lxAZ vyXb(CxA6.lxAZ point, Vxq4.vxqL previous, Vxq4.vxqL next, int pointType, out bool changed)
+            private static CxA6.lxAZ vyXb(CxA6.lxAZ point, global::Geometry.Vector2D previous, global::Geometry.Vector2D next, int pointType, out bool changed)
             {
-                bool firstMissing = point.ym7J.dWMx();
-                bool secondMissing = point.Gm7u.dWMx();
+                bool firstMissing = point.ym7J.HasNaN();
+                bool secondMissing = point.Gm7u.HasNaN();
                 if (firstMissing && !secondMissing)
                 {
                     // Only one handle set: mirror it through the anchor, e.g. anchor (10,0) with
@@ -198,8 +198,8 @@ namespace OSb
                     changed = true;
                     return point;
                 }
-                Vxq4.vxqL first;
-                Vxq4.vxqL second;
+                global::Geometry.Vector2D first;
+                global::Geometry.Vector2D second;
                 if (pointType == 1)
                 {
                     // The sign of the 2D cross product of the two neighbour directions tells which
@@ -211,8 +211,8 @@ namespace OSb
                 }
                 else
                 {
-                    Vxq4.vxqL toFirst;
-                    Vxq4.vxqL toSecond;
+                    global::Geometry.Vector2D toFirst;
+                    global::Geometry.Vector2D toSecond;
                     LxAn.xxAf.GmnZ(point.Mm7B, previous, next, out toFirst, out toSecond);
                     if (pointType == 3)
                     {
@@ -225,8 +225,8 @@ namespace OSb
                         // lengths are pulled to their mean, e.g. 4 and 16 give 10, so the scales
                         // are sqrt(10/4) and sqrt(10/16) and both handles end up with squared
                         // length 10.
-                        double n = toFirst.GWMt();
-                        double num = toSecond.GWMt();
+                        double n = toFirst.LengthSquared();
+                        double num = toSecond.LengthSquared();
                         double num2 = 0.5 * (n + num);
                         double num3 = Math.Sqrt(num2 / n);
                         double num4 = Math.Sqrt(num2 / num);
@@ -240,22 +240,22 @@ namespace OSb
                 return new CxA6.lxAZ(point.Mm7B, first, second, point.HigherSegmentExists);
             }
 
-            private static Vxq4.vxqL VyXD(CxA6.lxAZ point, Vxq4.vxqL target, bool flip)
+            private static global::Geometry.Vector2D VyXD(CxA6.lxAZ point, global::Geometry.Vector2D target, bool flip)
             {
                 // Rotates the anchor-to-target half-segment about its midpoint, then takes 0.56 of
                 // the way from the anchor towards that rotated point.
-                Vxq4.vxqL vxqL = (point.Mm7B + target) * 0.5;
-                Vxq4.vxqL vxqL2 = target - vxqL;
-                Vxq4.vxqL e = vxqL2.PWMw(!flip) + vxqL;
+                global::Geometry.Vector2D vxqL = (point.Mm7B + target) * 0.5;
+                global::Geometry.Vector2D vxqL2 = target - vxqL;
+                global::Geometry.Vector2D e = vxqL2.Perpendicular(!flip) + vxqL;
                 return exQj.dxQC.hmr4(point.Mm7B, e, 0.56);
             }
 
-            internal void ryX7(Vxq4.vxqL handle, bool mirror)
+            internal void ryX7(global::Geometry.Vector2D handle, bool mirror)
             {
-                Vxq4.vxqL vxqL = handle - tyX9();
+                global::Geometry.Vector2D vxqL = handle - tyX9();
                 // A drag within 10 units of the anchor collapses both handles instead of leaving a
                 // tiny handle.
-                if (!(vxqL.IWMh() > 10.0))
+                if (!(vxqL.Length() > 10.0))
                 {
                     TyXZ();
                     return;
@@ -270,13 +270,13 @@ namespace OSb
                 HyXX = handle;
             }
 
-            internal void kyXo(Vxq4.vxqL firstHandle, Vxq4.vxqL secondHandle)
+            internal void kyXo(global::Geometry.Vector2D firstHandle, global::Geometry.Vector2D secondHandle)
             {
                 wyX8(firstHandle);
                 LyXd(secondHandle);
             }
 
-            internal void wyX8(Vxq4.vxqL handle)
+            internal void wyX8(global::Geometry.Vector2D handle)
             {
                 // Only assigns and refreshes the marker when the value differs, so repeated
                 // identical sets cost nothing.
@@ -287,7 +287,7 @@ namespace OSb
                 }
             }
 
-            internal void LyXd(Vxq4.vxqL handle)
+            internal void LyXd(global::Geometry.Vector2D handle)
             {
                 if (handle != pyXS.Gm7u)
                 {
@@ -300,7 +300,7 @@ namespace OSb
             {
                 // With no handle drag pending, draw the point marker. Otherwise draw a line from
                 // the point to the pending handle position.
-                if (HyXX.dWMx())
+                if (HyXX.HasNaN())
                 {
                     exQj.dxQC.hmrE(view, XyPE(view), false, Selected);
                     return;
@@ -326,7 +326,7 @@ namespace OSb
                 return WyA0.pyXS;
             }
 
-            public Vxq4.vxqL Location
+            public global::Geometry.Vector2D Location
             { 
                 get
                 {
@@ -376,7 +376,7 @@ namespace OSb
                 {
                     return false;
                 }
-                if (!jSk.kSN.fygt(JyPl()))
+                if (!jSk.DiagramModeExtMethods.fygt(JyPl()))
                 {
                     return false;
                 }

@@ -14,7 +14,7 @@ using Wfnd;
 using YgM;
 using OSb;
 using KSC;
-using nvU;
+using AppRuntime;
 using UYE;
 using YJv;
 using Ix7j;
@@ -22,7 +22,7 @@ using xD9g;
 using TxA2;
 using P1lo;
 using fM3;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using oP8;
 using gxqi;
 using EPg8;
@@ -81,12 +81,12 @@ namespace OSb
 
 			protected override void pCUc()
 			{
-				Vxq4.vxqL vxqL = Location;
-				if (!vxqL.dWMx())
+				global::Geometry.Vector2D vxqL = Location;
+				if (!vxqL.HasNaN())
 				{
 					// The invalidated area is grown by 3.0 so that the handle outline is
 					// repainted.
-					NyPK(new Qxqy(Location, cxuS.UxuM.gWu3) + 3.0);
+					NyPK(new Qxqy(Location, global::Quaratia.SizeD.Zero) + 3.0);
 				}
 			}
 
@@ -108,9 +108,9 @@ namespace OSb
 			/// is true or multi-select is active. The offset may be adjusted before xyRa receives
 			/// it, and snapping is on when either key check passes on the current modifier state.
 			/// </summary>
-			public override void eCUB(double x, double y, Vxq4.vxqL point, Ix7j.jx7C context)
+			public override void eCUB(double x, double y, global::Geometry.Vector2D point, Ix7j.jx7C context)
 			{
-				Vxq4.vxqL offset = point - pyve();
+				global::Geometry.Vector2D offset = point - pyve();
 				bool multiSelect = SyXi().byOR();
 				if (gyvd() || multiSelect)
 				{
@@ -123,10 +123,10 @@ namespace OSb
 				}
 				VSR owner = SyXi();
 				cWv zone = WyA0;
-				Vxq4.vxqL circleCenter = offset;
+				global::Geometry.Vector2D circleCenter = offset;
 				bool a_ = VyAt();
-				bool snapping = DNa.wNu.eTDt(nvU.jvX.Nv3v().yCtE()) || DNa.wNu.iTDu(nvU.jvX.Nv3v().yCtE());
-				owner.xyRa(zone, circleCenter, a_, snapping, nvU.jvX.Gv3G());
+				bool snapping = DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()) || DNa.wNu.iTDu(AppRuntime.AppHost.Services.yCtE());
+				owner.xyRa(zone, circleCenter, a_, snapping, AppRuntime.AppHost.IsAltKeyDown);
 				// The edit scope is disposed as soon as fyRR(false) returns, and base.eCUB runs
 				// after that.
 				using (lUN edit = Edit.cvyZ(SyvF(), true))
@@ -136,7 +136,7 @@ namespace OSb
 				base.eCUB(x, y, point);
 			}
 
-			public override bool xCUT(Vxq4.vxqL point)
+			public override bool xCUT(global::Geometry.Vector2D point)
 			{
 				// Only visible handles accept a press. The press is recorded in SyAm until the
 				// release arrives.
@@ -170,9 +170,9 @@ namespace OSb
 
 			public override void Render(Ix7j.jx7C context)
 			{
-				Vxq4.vxqL vxqL = Location;
+				global::Geometry.Vector2D vxqL = Location;
 				// Handles whose location fails dWMx() are neither drawn nor invalidated.
-				if (vxqL.dWMx())
+				if (vxqL.HasNaN())
 				{
 					return;
 				}
@@ -183,9 +183,9 @@ namespace OSb
 				dxQC.hmrG(context, bounds, false, Selected, false);
 			}
 
-			internal static void uyXj(object context, Vxq4.vxqL start, Vxq4.vxqL end)
+			internal static void uyXj(object context, global::Geometry.Vector2D start, global::Geometry.Vector2D end)
 			{
-				using (IDisposable state = dxQC.fm6d(context, default(Vxq4.vxqL)))
+				using (IDisposable state = dxQC.fm6d(context, default(global::Geometry.Vector2D)))
 				{
 					((Ix7j.jx7C)context).oCyy(new zxA9(nxAg.NxAU.smdh(), 1.0), start, end);
 				}
@@ -366,7 +366,7 @@ namespace OSb
 
 			public static Func<cWv, bool> fuo;
 
-			public static igb<cWv, Vxq4.vxqL> fup;
+			public static igb<cWv, global::Geometry.Vector2D> fup;
 
 			static vt()
 			{
@@ -443,7 +443,7 @@ namespace OSb
 				return true;
 			}
 
-			internal Vxq4.vxqL fvc(cWv zone)
+			internal global::Geometry.Vector2D fvc(cWv zone)
 			{
 				return zone.tyX9();
 			}
@@ -493,9 +493,9 @@ namespace OSb
 
 		private sealed class vy
 		{
-			public Vxq4.vxqL offset;
+			public global::Geometry.Vector2D offset;
 
-			internal Vxq4.vxqL fvi(double ordinate, cWv zone)
+			internal global::Geometry.Vector2D fvi(double ordinate, cWv zone)
 			{
 				return offset;
 			}

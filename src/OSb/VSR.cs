@@ -5,7 +5,7 @@ using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform.Drawing;
 using CxA6;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using EY8;
 using exQj;
 using fM3;
@@ -21,7 +21,7 @@ using pdN;
 using Qc5;
 using S2p;
 using tMk;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YUv;
 
@@ -40,7 +40,7 @@ namespace OSb
 
         private bool HyRS;
 
-        private SxqR eyRn;
+        private IPointQuad eyRn;
 
         internal uYa ryRU;
 
@@ -141,9 +141,9 @@ namespace OSb
 
         public void UyOW()
         {
-            if (kSN.fygt(Editor.cMjt()))
+            if (DiagramModeExtMethods.fygt(Editor.cMjt()))
             {
-                jFQ selection = Editor.Selection;
+                SameContainerObjectList selection = Editor.Selection;
                 if (selection.Count == 1 && selection.j0Wm(kyR5))
                 {
                     return;
@@ -176,7 +176,7 @@ namespace OSb
         /// </summary>
         private bool EyOJ(object sender)
         {
-            if (!kSN.fygt(Editor.cMjt()))
+            if (!DiagramModeExtMethods.fygt(Editor.cMjt()))
             {
                 return true;
             }
@@ -242,7 +242,7 @@ namespace OSb
             {
                 return;
             }
-            i2D<object> args = e as i2D<object>;
+            ValueEventArgs<object> args = e as ValueEventArgs<object>;
             if (args != null)
             {
                 if (!wyRl())
@@ -367,7 +367,7 @@ namespace OSb
         {
             List<vxqL> loc = AyOg(out List<int> selectedLocIndices);
             ryRU = new uYa(kyR5.SizingRect, loc, selectedLocIndices);
-            ryRU.C0PA(vxqL.LWMP, kyR5.Location, context, false);
+            ryRU.C0PA(vxqL.Zero, kyR5.Location, context, false);
         }
 
         /// <summary>
@@ -409,7 +409,7 @@ namespace OSb
         internal void cyOP()
         {
             ryRU = null;
-            FyRY = vxqL.lWM1;
+            FyRY = vxqL.NaN;
         }
 
         /// <summary>
@@ -481,7 +481,7 @@ namespace OSb
             {
                 return false;
             }
-            return value - ryRp < nvU.jvX.Information.RCnD();
+            return value - ryRp < AppRuntime.AppHost.Options.RCnD();
         }
 
         /// <summary>

@@ -382,7 +382,7 @@ namespace OXk
 
             if (hUM.aUs.Y2qf(secondaryFile))
             {
-                if (Gfg.ffS.f2RS(secondaryFile) && File.Exists(secondaryFile))
+                if (Gfg.FileHelper.f2RS(secondaryFile) && File.Exists(secondaryFile))
                 {
                     str = secondaryFile;
                 }
@@ -399,7 +399,7 @@ namespace OXk
 
             string path1;
 
-            if (Gfg.ffS.f2RS(primaryFile) && File.Exists(primaryFile))
+            if (Gfg.FileHelper.f2RS(primaryFile) && File.Exists(primaryFile))
             {
                 path1 = primaryFile;
             }
@@ -506,7 +506,7 @@ namespace OXk
 
             if (isFile)
             {
-                if (Gfg.ffS.K2RJ(name))
+                if (Gfg.FileHelper.K2RJ(name))
                 {
                     // Uses the name without its last extension as the folder. For example, "a.b.c"
                     // is looked up as packageDirectory/a.b/a.b.c.

@@ -5,13 +5,13 @@ namespace OYr {
     /// These event arguments carry one sitemap node, which is fixed at construction.
     /// </summary>
     public class SiteTreeMapEventArgs : EventArgs {
-        private readonly iFk.KFN _node;
+        private readonly iFk.TreeMapNode _node;
 
-        public SiteTreeMapEventArgs(iFk.KFN n) {
+        public SiteTreeMapEventArgs(iFk.TreeMapNode n) {
             _node = n;
         }
 
-        public iFk.KFN Node
+        public iFk.TreeMapNode Node
         {
             get {
                 return _node;

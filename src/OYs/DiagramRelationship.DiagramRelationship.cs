@@ -27,7 +27,7 @@ using rVz;
 
 using VJX;
 
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 using Wgh;
 

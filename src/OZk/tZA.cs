@@ -164,7 +164,7 @@ namespace OZk
 
 		public static string OOs0(object item)
 		{
-			AZb.eZV eZV = (AZb.eZV)item;
+			AZb.TargetNode eZV = (AZb.TargetNode)item;
 			string result;
 			// The label is LF8S, unless AgIm holds on the node's id, in which case it is tOsY.
 			if (!eZV.aOsL().AgIm())
@@ -180,12 +180,12 @@ namespace OZk
 
 		protected override Qw3.kwG XFdm(jVJ.OVo node)
 		{
-			AZb.eZV eZV = node as AZb.eZV;
+			AZb.TargetNode eZV = node as AZb.TargetNode;
 			if (eZV == null)
 			{
 				return null;
 			}
-			BZn.dZx dZx = eZV as BZn.dZx;
+			BZn.DiagramTargetNode dZx = eZV as BZn.DiagramTargetNode;
 			if (dZx != null)
 			{
 				return new tSp.FSM.EZF(dZx.xOsD());
@@ -251,7 +251,7 @@ namespace OZk
 			}
 			if (this.gO9j())
 			{
-				AZb.eZV eZV = node as AZb.eZV;
+				AZb.TargetNode eZV = node as AZb.TargetNode;
 				// A missing node, a node failing bOsx, or the focused-item entry clears the editor
 				// selection instead of selecting a widget.
 				if (eZV == null || !eZV.bOsx() || eZV.DiagramObject == this.focusedItem)
@@ -261,7 +261,7 @@ namespace OZk
 				else
 				{
 					FRF.sR1 selected;
-					BZn.dZx dZx = eZV as BZn.dZx;
+					BZn.DiagramTargetNode dZx = eZV as BZn.DiagramTargetNode;
 					if (dZx != null)
 					{
 						// For a panel state the owning panel is selected. If that panel is already
@@ -275,7 +275,7 @@ namespace OZk
 					}
 					else
 					{
-						tkB.Ek0 ek = eZV as tkB.Ek0;
+						tkB.ActionPathNode ek = eZV as tkB.ActionPathNode;
 						Quaratia.DocumentModel.Objects.DynamicPanel dynamicPanel = eZV.DiagramObject as Quaratia.DocumentModel.Objects.DynamicPanel;
 						// When M7YU holds on the node, selection is cleared. The same happens for
 						// a dynamic panel the editor already reports, so the panel is not selected
@@ -545,7 +545,7 @@ namespace OZk
 				bool flag5 = this.uO91();
 				if (flag5)
 				{
-					AZb.eZV eZV = (AZb.eZV)this.DOx0()(this.OO9s(), null);
+					AZb.TargetNode eZV = (AZb.TargetNode)this.DOx0()(this.OO9s(), null);
 					eZV.UHo(this.VT0());
 					eZV.pOsu(true);
 					this.lT7(eZV);
@@ -553,7 +553,7 @@ namespace OZk
 				bool flag6 = this.rO9l();
 				if (flag6)
 				{
-					AZb.eZV eZV2 = (AZb.eZV)this.DOx0()(this.lO99(), null);
+					AZb.TargetNode eZV2 = (AZb.TargetNode)this.DOx0()(this.lO99(), null);
 					eZV2.UHo(this.VT0());
 					eZV2.KOsi(true);
 					this.lT7(eZV2);
@@ -561,7 +561,7 @@ namespace OZk
 				bool flag7 = this.AO95();
 				if (flag7)
 				{
-					AZb.eZV eZV3 = this.CreateSideNode(false);
+					AZb.TargetNode eZV3 = this.CreateSideNode(false);
 					// The below entry only gets true here when no right entry follows it, so it is
 					// the one that gets true when it is the last of the pair.
 					eZV3.PHQ(!this.KO9J());
@@ -570,14 +570,14 @@ namespace OZk
 				bool flag8 = this.KO9J();
 				if (flag8)
 				{
-					AZb.eZV eZV4 = this.CreateSideNode(true);
+					AZb.TargetNode eZV4 = this.CreateSideNode(true);
 					eZV4.PHQ(true);
 					this.lT7(eZV4);
 				}
 				bool flag9 = this.jO9i();
 				if (flag9)
 				{
-					AZb.eZV eZV5 = (AZb.eZV)this.DOx0()(this.TO9U(), null);
+					AZb.TargetNode eZV5 = (AZb.TargetNode)this.DOx0()(this.TO9U(), null);
 					eZV5.UHo(this.VT0());
 					eZV5.oOsS(true);
 					this.lT7(eZV5);
@@ -585,7 +585,7 @@ namespace OZk
 				bool flag10 = this.PO9F();
 				if (flag10)
 				{
-					this.SetExtraNode(new CZg.DZS());
+					this.SetExtraNode(new CZg.PlaceholderTargetNode());
 					this.lT7(this.oO9W());
 				}
 				// In front-to-back mode the top-level list is passed through B21A before nodes are
@@ -607,9 +607,9 @@ namespace OZk
 			}
 		}
 
-		private AZb.eZV CreateSideNode(bool right)
+		private AZb.TargetNode CreateSideNode(bool right)
 		{
-			AZb.eZV eZV = (AZb.eZV)this.DOx0()(right ? this.WidgetsRight : this.WidgetsBelow, null);
+			AZb.TargetNode eZV = (AZb.TargetNode)this.DOx0()(right ? this.WidgetsRight : this.WidgetsBelow, null);
 			eZV.UHo(this.VT0());
 			eZV.EOsJ(!right);
 			eZV.xOsk(right);
@@ -652,7 +652,7 @@ namespace OZk
 				{
 					foreach (jIK.zIN zIN in ((Quaratia.DocumentModel.Objects.DynamicPanel)diagramObject).PanelStates)
 					{
-						BZn.dZx dZx = new BZn.dZx(zIN);
+						BZn.DiagramTargetNode dZx = new BZn.DiagramTargetNode(zIN);
 						dZx.rVO(this);
 						dZx.Text = zIN.Name ?? "";
 						dZx.sFmv(parentNode);
@@ -841,7 +841,7 @@ namespace OZk
 		private jVJ.OVo CreateThisNode()
 		{
 			jVJ.OVo ovo = this.JOxc(this.This, null);
-			AZb.eZV eZV = ovo as AZb.eZV;
+			AZb.TargetNode eZV = ovo as AZb.TargetNode;
 			bool flag = eZV != null;
 			if (flag)
 			{
@@ -862,7 +862,7 @@ namespace OZk
 			{
 				result = null;
 			}
-			AZb.eZV eZV = result as AZb.eZV;
+			AZb.TargetNode eZV = result as AZb.TargetNode;
 			bool flag2 = eZV != null;
 			if (flag2)
 			{
@@ -914,7 +914,7 @@ namespace OZk
 			// factory, the factory gets the parent as well.
 			if (this.DOx0() == null)
 			{
-				AZb.eZV eZV = new AZb.eZV();
+				AZb.TargetNode eZV = new AZb.TargetNode();
 				eZV.qOsU(this.KOxR());
 				((ySx.KSb)eZV).DiagramObject = diagramObject;
 				eZV.rVO(this);
@@ -947,7 +947,7 @@ namespace OZk
 		{
 			// The selected node decides this. When GF8x holds on it, the result is true without
 			// checking its kind.
-			AZb.eZV eZV = (AZb.eZV)this.fZq();
+			AZb.TargetNode eZV = (AZb.TargetNode)this.fZq();
 			if (eZV != null && eZV.GF8x())
 			{
 				return true;
@@ -982,12 +982,12 @@ namespace OZk
 			return true;
 		}
 
-		public AZb.eZV SOxE(J9E.k9T id)
+		public AZb.TargetNode SOxE(J9E.k9T id)
 		{
 			// Returns the first node whose id matches, or null when none does.
 			foreach (jVJ.OVo ovo in this.YTh())
 			{
-				AZb.eZV eZV = (AZb.eZV)ovo;
+				AZb.TargetNode eZV = (AZb.TargetNode)ovo;
 				bool flag = l9v.B9h.PgcH(eZV.aOsL(), id);
 				if (flag)
 				{
@@ -1001,7 +1001,7 @@ namespace OZk
 		{
 			foreach (jVJ.OVo ovo in this.YTh())
 			{
-				yield return ((AZb.eZV)ovo).aOsL();
+				yield return ((AZb.TargetNode)ovo).aOsL();
 			}
 		}
 
@@ -1020,7 +1020,7 @@ namespace OZk
 			List<J9E.k9T> list = this.collapsedIds;
 			foreach (jVJ.OVo element in nodes)
 			{
-				AZb.eZV eZV = (AZb.eZV)element;
+				AZb.TargetNode eZV = (AZb.TargetNode)element;
 				bool flag = list.Contains(eZV.aOsL());
 				if (flag)
 				{
@@ -1032,13 +1032,13 @@ namespace OZk
 		public override void cFdJ(jVJ.OVo node)
 		{
 			// Expanding a node forgets its id. If the id was never stored, nothing changes.
-			this.collapsedIds.Remove(((AZb.eZV)node).aOsL());
+			this.collapsedIds.Remove(((AZb.TargetNode)node).aOsL());
 		}
 
 		public override void hFdB(jVJ.OVo node)
 		{
 			// A copy of the id is stored, so the list keeps its own value.
-			this.collapsedIds.Add((J9E.k9T)((AZb.eZV)node).aOsL().Copy());
+			this.collapsedIds.Add((J9E.k9T)((AZb.TargetNode)node).aOsL().Copy());
 		}
 
 		internal static irxv.srxh mOxu(object control)

@@ -12,13 +12,13 @@ namespace ObjectModel
 		public double Scale { get; set; }
 
 		/// <summary>
-		/// Vxq4.vxqL also types Size.
+		/// global::Geometry.Vector2D also types Size.
 		/// </summary>
-		public Vxq4.vxqL Location { get; set; }
+		public global::Geometry.Vector2D Location { get; set; }
 
 		public bool IsVisible { get; set; }
 
-		public Vxq4.vxqL Size { get; set; }
+		public global::Geometry.Vector2D Size { get; set; }
 
         public Guid AdaptiveViewId { get; set; }
 

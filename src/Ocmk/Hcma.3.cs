@@ -142,16 +142,16 @@ namespace Ocmk
             /// Captures the preview mode and the custom image together so both can be restored as
             /// one value by foo.
             /// </summary>
-            internal aV89<FramePreview, FOWa> fon(InlineFrame obj)
+            internal aV89<FramePreview, CacheableImageSource> fon(InlineFrame obj)
             {
-                return new aV89<FramePreview, FOWa>(obj.Preview, obj.CustomImage);
+                return new aV89<FramePreview, CacheableImageSource>(obj.Preview, obj.CustomImage);
             }
 
             /// <summary>
             /// Writes both halves of a pair taken from fon. The image comes back through BV8v
             /// rather than a plain field.
             /// </summary>
-            internal void foo(InlineFrame obj, aV89<FramePreview, FOWa> val)
+            internal void foo(InlineFrame obj, aV89<FramePreview, CacheableImageSource> val)
             {
                 obj.Preview = val.First;
                 obj.CustomImage = val.BV8v();
@@ -563,7 +563,7 @@ namespace Ocmk
         /// </summary>
         private sealed class vc
         {
-            public FOWa imageRef;
+            public CacheableImageSource imageRef;
             internal bool frs(InlineFrame obj)
             {
                 // Frames with any other preview mode never match, even if their stored CustomImage

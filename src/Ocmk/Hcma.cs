@@ -21,7 +21,7 @@ using LVaf;
 using mcdv;
 using NMoE;
 using OMn7;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qsM;
 using R1w1;
 using rVaK;
@@ -244,7 +244,7 @@ namespace Ocmk
             return (Mc1u)Hcma.Client.DiagramEditor;
         }
 
-        private static uIzR Selection
+        private static TopLevelObjectList Selection
         {
             get
             {
@@ -265,9 +265,9 @@ namespace Ocmk
         {
             if (ids != null && !ids.Contains(ELQe.ULf1(17240)))
             {
-                return GIpK.DIzb(Hcma.Ecm7(true), ids);
+                return DiagramObjectExtensions.DIzb(Hcma.Ecm7(true), ids);
             }
-            return GIpK.DIzb(Hcma.Selection, ids);
+            return DiagramObjectExtensions.DIzb(Hcma.Selection, ids);
         }
 
         /// <summary>
@@ -419,12 +419,12 @@ namespace Ocmk
         {
             Hcma.uy closure = new Hcma.uy();
             closure.value = enable;
-            List<ImageBox> images = mVap.lVD1<ImageBox>(GIpK.IIzi<ImageBox>(Hcma.Ecm7(true), ids));
-            Hcma.xcm8(new v1GM(mVap.Select<ImageBox, PreserveCornersEdit>(mVap.CVkx<ImageBox>(images, new gVah<ImageBox, bool>(Hcma.uz.fjm.fno)), new gVah<ImageBox, PreserveCornersEdit>(closure.fjl))));
+            List<ImageBox> images = mVap.lVD1<ImageBox>(DiagramObjectExtensions.IIzi<ImageBox>(Hcma.Ecm7(true), ids));
+            Hcma.xcm8(new CompositeEdit(mVap.Select<ImageBox, PreserveCornersEdit>(mVap.CVkx<ImageBox>(images, new gVah<ImageBox, bool>(Hcma.uz.fjm.fno)), new gVah<ImageBox, PreserveCornersEdit>(closure.fjl))));
         }
 
         /// <summary>
-        /// Turning corners off stores pA5n.RA4K. Turning them on keeps a rect that is already
+        /// Turning corners off stores pA5n.Empty. Turning them on keeps a rect that is already
         /// enabled, so the user's region is not reset, and uses 0.25, 0.25, 0.5, 0.5 only when none
         /// was set.
         /// </summary>
@@ -433,7 +433,7 @@ namespace Ocmk
             pA5n newValue;
             if (!enable)
             {
-                newValue = pA5n.RA4K;
+                newValue = pA5n.Empty;
             }
             else if (((ImageBox)image).PreserveCornersEnabled)
             {
@@ -468,7 +468,7 @@ namespace Ocmk
         /// </summary>
         public static void QchA(ICollection<string> ids, bool fit)
         {
-            List<ImageBox> list = mVap.lVD1<ImageBox>(GIpK.IIzi<ImageBox>(Hcma.Ecm7(true), ids));
+            List<ImageBox> list = mVap.lVD1<ImageBox>(DiagramObjectExtensions.IIzi<ImageBox>(Hcma.Ecm7(true), ids));
             using (Hcma.TcmJ(new Y1h3(list)))
             {
                 foreach (ImageBox image in list)
@@ -499,7 +499,7 @@ namespace Ocmk
         /// </summary>
         public static void dchF(ICollection<string> ids, bool fit, IEnumerable<DynamicPanel> panels = null)
         {
-            IEnumerable<DynamicPanel> enumerable = panels ?? GIpK.IIzi<DynamicPanel>(Hcma.Ecm7(true), ids);
+            IEnumerable<DynamicPanel> enumerable = panels ?? DiagramObjectExtensions.IIzi<DynamicPanel>(Hcma.Ecm7(true), ids);
             using (Hcma.TcmJ(new Y1h3(enumerable)))
             {
                 foreach (DynamicPanel panel in enumerable)
@@ -521,7 +521,7 @@ namespace Ocmk
         /// </summary>
         public static void Dch9(ICollection<string> ids, bool value, IEnumerable<DynamicPanel> panels = null)
         {
-            IEnumerable<DynamicPanel> enumerable = panels ?? GIpK.IIzi<DynamicPanel>(Hcma.Ecm7(true), ids);
+            IEnumerable<DynamicPanel> enumerable = panels ?? DiagramObjectExtensions.IIzi<DynamicPanel>(Hcma.Ecm7(true), ids);
             if (!mVap.yV7Q<DynamicPanel>(enumerable))
             {
                 enumerable = mVap.qVk1<DynamicPanel>(Hcma.VcmC());
@@ -569,7 +569,7 @@ namespace Ocmk
         /// </summary>
         public static void MchY(ICollection<string> ids, PanelScrollbars scrollbars, IEnumerable<DynamicPanel> panels = null)
         {
-            IEnumerable<DynamicPanel> enumerable = panels ?? mVap.lVD1<DynamicPanel>(GIpK.IIzi<DynamicPanel>(Hcma.Ecm7(true), ids));
+            IEnumerable<DynamicPanel> enumerable = panels ?? mVap.lVD1<DynamicPanel>(DiagramObjectExtensions.IIzi<DynamicPanel>(Hcma.Ecm7(true), ids));
             if (!mVap.yV7Q<DynamicPanel>(enumerable))
             {
                 enumerable = mVap.lVD1<DynamicPanel>(mVap.qVk1<DynamicPanel>(Hcma.VcmC()));
@@ -621,7 +621,7 @@ namespace Ocmk
         /// </summary>
         public static void Gchd(ICollection<string> ids, bool value, IEnumerable<FI6j> items = null)
         {
-            IEnumerable<FI6j> enumerable = items ?? mVap.lVD1<FI6j>(GIpK.DIzb(Hcma.Ecm7(true), ids));
+            IEnumerable<FI6j> enumerable = items ?? mVap.lVD1<FI6j>(DiagramObjectExtensions.DIzb(Hcma.Ecm7(true), ids));
             if (!mVap.yV7Q<FI6j>(enumerable))
             {
                 IEnumerable<FI6j> diagramItems = Hcma.VcmC();
@@ -636,7 +636,7 @@ namespace Ocmk
         /// </summary>
         public static void Vchm(ICollection<string> ids, bool value, IEnumerable<FI6j> items = null)
         {
-            IEnumerable<FI6j> enumerable = items ?? mVap.lVD1<FI6j>(GIpK.DIzb(Hcma.Ecm7(true), ids));
+            IEnumerable<FI6j> enumerable = items ?? mVap.lVD1<FI6j>(DiagramObjectExtensions.DIzb(Hcma.Ecm7(true), ids));
             if (!mVap.yV7Q<FI6j>(enumerable))
             {
                 IEnumerable<FI6j> diagramItems = Hcma.VcmC();

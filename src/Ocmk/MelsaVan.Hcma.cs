@@ -133,7 +133,7 @@ namespace Ocmk
 		private static void ecQe(PVPe<string> names, IEnumerable<FI6j> objects, LVaf.gVah<FI6j, string> selector, LVaf.gVah<IIsolates, bool> isolates)
 		{
 			// Walks the enumeration from JIzl, not the raw objects list.
-			using (IEnumerator<FI6j> enumerator = GIpK.JIzl(objects, false, true, false, true, false, false, null).GetEnumerator())
+			using (IEnumerator<FI6j> enumerator = DiagramObjectExtensions.Descendants(objects, false, true, false, true, false, false, null).GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{

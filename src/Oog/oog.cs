@@ -17,7 +17,7 @@ using Lg5;
 using lzI;
 using Nlc;
 using NJk;
-using nvU;
+using AppRuntime;
 using oBS;
 using ooP;
 using pxdB;
@@ -114,9 +114,9 @@ namespace Oog
             }
             return result;
         }
-        public Txdo DCYw(Guid key, Guid subKey = default(Guid))
+        public IPackage DCYw(Guid key, Guid subKey = default(Guid))
         {
-            return (Txdo)this[key, subKey];
+            return (IPackage)this[key, subKey];
         }
         public void Clear()
         {
@@ -461,7 +461,7 @@ namespace SBe
                     }
                     // The package load runs inside a Normal-level scope obtained from jvX,
                     // released once the QBM is built.
-                    using (jvX.Nv3v().pClX(GCLevel.Normal))
+                    using (AppHost.Services.pClX(GCLevel.Normal))
                     {
                         // Each read of Current loads the package again; nothing is cached between
                         // reads.
@@ -523,7 +523,7 @@ namespace eBW
         /// </summary>
         public static gxsT j0Fh(object file, object key, object root)
         {
-            byte[] data = jvX.Nv3v().qCt5().fC6y().BvRB((string)key) as byte[];
+            byte[] data = AppHost.Services.qCt5().fC6y().BvRB((string)key) as byte[];
             if (data == null)
             {
                 return null;

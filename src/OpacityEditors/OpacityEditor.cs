@@ -7,7 +7,7 @@ using f8u;
 using hOM0;
 using KABK;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using mUmu;
 using oJ0;
 using pIyO;

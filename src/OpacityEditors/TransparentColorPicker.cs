@@ -33,7 +33,7 @@ namespace OpacityEditors
 
 			P7d.b7x swatchControl = new P7d.b7x();
 			swatchControl.Color = nxAg.NxAU.Lmoe();
-			swatchControl.Size = new cxuS.UxuM(14d, 14d);
+			swatchControl.Size = new global::Quaratia.SizeD(14d, 14d);
 			swatch = swatchControl;
 			swatch.osDP(new EventHandler<C20.a2t>(OnSwatchActivated));
 
@@ -58,8 +58,8 @@ namespace OpacityEditors
 
 			ks7M(new GnV.JnP[]
 			{
-				new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = swatch },
-				new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = opacitySlider },
+				new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = swatch },
+				new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = opacitySlider },
 				percentEdit
 			});
 		}
@@ -79,7 +79,7 @@ namespace OpacityEditors
 			{
 				// Sets the updating flag for the duration of the set; OnPercentChanged and
 				// OnSliderChanged skip their work while it is set.
-				RUk.lUN session = RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), updating);
+				RUk.lUN session = RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), updating);
 
 				try
 				{
@@ -167,11 +167,11 @@ namespace OpacitySliders
 		{
 			Ix7j.jx7C graphics = args.uvkq();
 
-			rxAc.FxAB clipPath = new rxAc.FxAB(0d, Quaratia.Platform.BoxModel.BorderBox);
+			rxAc.PathData clipPath = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
 
-			clipPath.Bmc6((nxqb.SxqR)asoC(), 3.0, Quaratia.Platform.Position.All);
+			clipPath.Bmc6((nxqb.IPointQuad)asoC(), 3.0, Quaratia.Platform.Position.All);
 
-			IDisposable state = exQj.dxQC.km68(graphics, default(Vxq4.vxqL), double.NaN, double.NaN);
+			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 
 			try
 			{
@@ -179,7 +179,7 @@ namespace OpacitySliders
 				// restored in finally.
 				graphics.UCx7(clipPath, Quaratia.Platform.Drawing.CombineMode.Replace);
 
-				nxqb.SxqR bounds = (nxqb.SxqR)asoC();
+				nxqb.IPointQuad bounds = (nxqb.IPointQuad)asoC();
 
 				gxAW.VxAD gradient = new gxAW.VxAD(bounds, BaseColor.WithAlpha(255), nxAg.NxAU.mmF9().WithAlpha(120), 180d);
 
@@ -220,10 +220,10 @@ namespace HueSliders
 		{
 			Ix7j.jx7C graphics = args.uvkq();
 
-			rxAc.FxAB clipPath = new rxAc.FxAB((QxQd.SxQx?)null, Quaratia.Platform.BoxModel.BorderBox);
-			clipPath.Bmc6((nxqb.SxqR)asoC(), 3, Quaratia.Platform.Position.All);
+			rxAc.PathData clipPath = new rxAc.PathData((global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox);
+			clipPath.Bmc6((nxqb.IPointQuad)asoC(), 3, Quaratia.Platform.Position.All);
 
-			IDisposable state = exQj.dxQC.km68(graphics, default(Vxq4.vxqL), double.NaN, double.NaN);
+			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 
 			try
 			{
@@ -232,7 +232,7 @@ namespace HueSliders
 				for (int i = 0; i < Height; i++)
 				{
 					// i / Height goes from 0 toward 1, and the top row starts at hue 0.
-					graphics.oCyy(new TxA2.zxA9(nxAg.NxAU.Bmo4(i / Height, 1d, 1d, 1d)), new Vxq4.vxqL(asoC().Right, i), new Vxq4.vxqL(asoC().Left, i));
+					graphics.oCyy(new TxA2.zxA9(nxAg.NxAU.Bmo4(i / Height, 1d, 1d, 1d)), new global::Geometry.Vector2D(asoC().Right, i), new global::Geometry.Vector2D(asoC().Left, i));
 				}
 			}
 			finally
@@ -271,11 +271,11 @@ namespace OpacityThumbs
 
 			Ix7j.jx7C graphics = args.uvkq();
 
-			rxAc.FxAB outline = new rxAc.FxAB(0d, Quaratia.Platform.BoxModel.BorderBox);
+			rxAc.PathData outline = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
 			gxqi.Qxqy bounds = asoC();
-			outline.AmcZ((nxqb.SxqR)bounds);
+			outline.AmcZ((nxqb.IPointQuad)bounds);
 
-			IDisposable state = exQj.dxQC.km68(graphics, default(Vxq4.vxqL), double.NaN, double.NaN);
+			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 
 			try
 			{
@@ -321,13 +321,13 @@ namespace HueThumbs
 
 			Ix7j.jx7C graphics = args.uvkq();
 
-			rxAc.FxAB outline = new rxAc.FxAB(0d, Quaratia.Platform.BoxModel.BorderBox);
+			rxAc.PathData outline = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
 			gxqi.Qxqy bounds = asoC();
 			// Moves the outline 1.5 right.
 			bounds.X = bounds.X + 1.5;
-			outline.AmcZ((nxqb.SxqR)bounds);
+			outline.AmcZ((nxqb.IPointQuad)bounds);
 
-			IDisposable state = exQj.dxQC.km68(graphics, default(Vxq4.vxqL), double.NaN, double.NaN);
+			IDisposable state = exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), double.NaN, double.NaN);
 			try
 			{
 				graphics.HCxV(0d, 0d, 4d, nxAg.NxAU.Black, true);

@@ -13,9 +13,9 @@ namespace OqTb
 	{
 		private lqHN.yqHg view;
 
-		private xAPw.dAPE offset;
+		private global::Quaratia.Geometry.Vector2D offset;
 
-		private lMNp.XMN2 content;
+		private global::Geometry.Size2D content;
 
 		private QqHV.BqHc host;
 
@@ -91,13 +91,13 @@ namespace OqTb
 		}
 
 		[CompilerGenerated]
-		public xAPw.dAPE TLzb()
+		public global::Quaratia.Geometry.Vector2D TLzb()
 		{
 			return offset;
 		}
 
 		[CompilerGenerated]
-		public void GLzi(xAPw.dAPE a)
+		public void GLzi(global::Quaratia.Geometry.Vector2D a)
 		{
 			// Changing the offset or the content notifies the listener, if one is set.
 			offset = a;
@@ -105,13 +105,13 @@ namespace OqTb
 		}
 
 		[CompilerGenerated]
-		public virtual lMNp.XMN2 gLzB()
+		public virtual global::Geometry.Size2D gLzB()
 		{
 			return content;
 		}
 
 		[CompilerGenerated]
-		public virtual void LLzY(lMNp.XMN2 a)
+		public virtual void LLzY(global::Geometry.Size2D a)
 		{
 			content = a;
 			KqTi();
@@ -142,7 +142,7 @@ namespace OqTb
 		public void PLzj(q1JU.P1J1 args)
 		{
 			// The touch point is converted through the host before the left-button press is sent.
-			xAPw.dAPE point = Host.pFrH(args.Location);
+			global::Quaratia.Geometry.Vector2D point = Host.pFrH(args.Location);
 			ALHB.aLHi inputData = default(ALHB.aLHi);
 			ALHB.aLHi.oLHt(out inputData, (int)point.X, (int)point.Y, Quaratia.Win32Wrapper.User32.MouseInputFlags.MOUSEEVENTF_LEFTDOWN, 0u, 0u);
 			hLHR.dLHC.ALT1(1u, new ALHB.aLHi[1] { inputData }, Marshal.SizeOf(typeof(ALHB.aLHi)));

@@ -15,7 +15,7 @@ using FcC7;
 using FUkl;
 using FUoH;
 using KUQl;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using oOIL;
 using oyUQ;
 using qyUr;
@@ -74,22 +74,22 @@ namespace OrH6
         /// Image used when the normal icon is reset: a 28 by 28 render of the current library, or
         /// the empty image when there is no client or the document is not a library.
         /// </summary>
-        private SOWk.FOWa Preview
+        private SOWk.CacheableImageSource Preview
         {
             get
             {
                 if (client == null)
                 {
-                    return SOWk.FOWa.oOXu;
+                    return SOWk.CacheableImageSource.oOXu;
                 }
                 gyUo library = client.fLer() as gyUo;
                 if (library == null)
                 {
-                    return SOWk.FOWa.oOXu;
+                    return SOWk.CacheableImageSource.oOXu;
                 }
                 // The rendered image is disposed after conversion, so only the converted value
                 // leaves this block.
-                using (xAkT image = library.zyU0(new XMN2(28.0, 28.0), true))
+                using (xAkT image = library.zyU0(new Size2D(28.0, 28.0), true))
                 {
                     return qUy6.YUyp(image, "", -1.0, true);
                 }
@@ -114,7 +114,7 @@ namespace OrH6
             BuildIconSection();
             BuildTextSection();
             YOFg separator = new YOFg();
-            separator.KO99(new OAW4(0.0, 10.0, 0.0, 0.0));
+            separator.KO99(new BoundingBox(0.0, 10.0, 0.0, 0.0));
             double spacing = 3.0;
             EO9n(spacing);
             separator.Height = spacing;
@@ -125,10 +125,10 @@ namespace OrH6
         private void BuildTextSection()
         {
             mtr.Jtx section = new mtr.Jtx(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52094)), null, false, false, -1.0, false);
-            section.KO99(new OAW4(0.0, 0.0, 0.0, 0.0));
+            section.KO99(new BoundingBox(0.0, 0.0, 0.0, 0.0));
             section.gtu(value: true);
             hOM0.wOMe content = new hOM0.wOMe(true, 0.0, true, (IEnumerable<YOFg>)null);
-            content.KO99(new OAW4(0.0, 0.0, 14.0, 15.0));
+            content.KO99(new BoundingBox(0.0, 0.0, 14.0, 15.0));
             PUQK pUQK = new PUQK();
             pUQK.UUfT(value: true);
             pUQK.iUfY(value: true);
@@ -149,15 +149,15 @@ namespace OrH6
             panelItems[0] = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52160)), null, AxStringAlignment.Near, AxStringAlignment.Center, DefaultSize, true);
             panelItems[1] = normalPicker;
             nUd5.yUdP retinaLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52174)), null, AxStringAlignment.Near, AxStringAlignment.Center, DefaultSize, true);
-            retinaLabel.KO99(new OAW4(0.0, 5.0, 0.0, 0.0));
+            retinaLabel.KO99(new BoundingBox(0.0, 5.0, 0.0, 0.0));
             panelItems[2] = retinaLabel;
             panelItems[3] = retinaPicker;
             hOM0.wOMe panel = new hOM0.wOMe(true, 7.0, true, panelItems);
-            panel.KO99(new OAW4(0.0, 0.0));
+            panel.KO99(new BoundingBox(0.0, 0.0));
             customPanel = panel;
 
             mtr.Jtx section = new mtr.Jtx(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52254)), null, false, false, -1.0, false);
-            section.KO99(new OAW4(0.0, 0.0, 0.0, 0.0));
+            section.KO99(new BoundingBox(0.0, 0.0, 0.0, 0.0));
             section.ite(value: false);
             section.gtu(value: true);
 
@@ -169,7 +169,7 @@ namespace OrH6
             container.HorizontalAlignment = LayoutAlignment.Fit;
             container.VerticalAlignment = LayoutAlignment.Fit;
             container.Content = new hOM0.wOMe(true, 10.0, true, new YOFg[] { radioRow, customPanel });
-            container.KO99(new OAW4(0.0, 0.0, 10.0, 15.0));
+            container.KO99(new BoundingBox(0.0, 0.0, 10.0, 15.0));
             container.IUoh(new EventHandler<r144>(OnCustomChanged));
             section.Xtt(container);
             vOFS(section, true);
@@ -178,13 +178,13 @@ namespace OrH6
         private hOM0.wOMe CreateImagePicker(out PUaZ button, EventHandler<c14w> ev, EventHandler evrst)
         {
             dUkK picker = new dUkK(false);
-            picker.PUk7.uUky(new XMN2(36.0, 36.0));
-            picker.PUk7.MUkO(new XMN2(28.0, 28.0));
+            picker.PUk7.uUky(new Size2D(36.0, 36.0));
+            picker.PUk7.MUkO(new Size2D(28.0, 28.0));
             picker.xUkD.TOIt(ControlContext.ImageControl);
             button = picker.PUk7;
             zOIq importButton = picker.xUkD;
             importButton.GOLJ(ev);
-            oUEl holder = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4));
+            oUEl holder = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BoundingBox));
             holder.Width = importButton.Width;
             holder.Content = importButton;
             holder.VerticalAlignment = LayoutAlignment.Far;
@@ -266,13 +266,13 @@ namespace OrH6
 
         private void ImportImage(double dim, bool retina)
         {
-            SOWk.FOWa? picked = kcCk.tcRy(null, false, false, 0, true);
+            SOWk.CacheableImageSource? picked = kcCk.tcRy(null, false, false, 0, true);
             // A cancelled file dialog leaves the settings untouched.
             if (!picked.HasValue)
             {
                 return;
             }
-            using (xAkT image = PAZt.kASq(picked.Value.VOXO(), new XMN2(dim, dim), true))
+            using (xAkT image = PAZt.kASq(picked.Value.VOXO(), new Size2D(dim, dim), true))
             {
                 ApplyCommand(new d1GZ(settings, qUy6.YUyp(image, "", -1.0, true), retina));
             }
@@ -289,7 +289,7 @@ namespace OrH6
 
         private void OnResetRetina(object a, EventArgs b)
         {
-            ApplyCommand(new d1GZ(settings, SOWk.FOWa.oOXu, true));
+            ApplyCommand(new d1GZ(settings, SOWk.CacheableImageSource.oOXu, true));
         }
 
         /// <summary>
@@ -327,8 +327,8 @@ namespace OrH6
                 }
                 // Icons are only shown in custom mode; in default mode both buttons show the empty
                 // image whatever the settings hold.
-                normalImageButton.aUk9(custom ? settings.d1Gw() : SOWk.FOWa.oOXu);
-                retinaImageButton.aUk9(custom ? settings.p1Gm() : SOWk.FOWa.oOXu);
+                normalImageButton.aUk9(custom ? settings.d1Gw() : SOWk.CacheableImageSource.oOXu);
+                retinaImageButton.aUk9(custom ? settings.p1Gm() : SOWk.CacheableImageSource.oOXu);
                 textBox.Text = settings.s1GW;
                 // Keeps lastText equal to the stored text so the next edit is compared against the
                 // saved value.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using eI6b;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
 using dLvA;

@@ -15,11 +15,11 @@ namespace Orl8
             {
                 base.CLuE(definition);
 
-                hrax(WLuG() == null ? null : (kOSb.uOSj)Hrl2().ReferredPage.rFrX().gODS(Hrl2().ReferredPage.PackageId));
+                hrax(WLuG() == null ? null : (kOSb.MasterBlobLink)Hrl2().ReferredPage.rFrX().gODS(Hrl2().ReferredPage.PackageId));
                 urlv();
             }
 
-            kOSb.uOSj referredDiagram;
+            kOSb.MasterBlobLink referredDiagram;
 
             void OnReferredDiagramChanged(object sender, EventArgs e)
             {
@@ -40,7 +40,7 @@ namespace Orl8
                 hrax(null);
             }
 
-            public kOSb.uOSj Brlz()
+            public kOSb.MasterBlobLink Brlz()
             {
                 return referredDiagram;
             }
@@ -48,7 +48,7 @@ namespace Orl8
             /// Unsubscribes from the old page before storing the new one, so a node never stays
             /// hooked to two pages. Passing null only detaches.
             /// </summary>
-            public void hrax(kOSb.uOSj value)
+            public void hrax(kOSb.MasterBlobLink value)
             {
                 if (referredDiagram != null)
                     referredDiagram.HOaL(OnReferredDiagramChanged);

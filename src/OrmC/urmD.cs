@@ -27,20 +27,20 @@ using JVaR;
 using kroW;
 using Lc1K;
 using lMdG;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using LVaf;
 using MrZr;
 using nUd5;
 using oOIL;
 using OMn7;
 using pU1q;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qsM;
 using SMtk;
 using tVuE;
 using vUEa;
 using WUWq;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using Y1pD;
 using yrEC;
@@ -50,13 +50,13 @@ namespace OrmC
 {
     public abstract partial class urmD : oUEl
     {
-        public fUWM Yrox;
+        public GridDefinition Yrox;
 
         protected zOIq tror;
 
         private wOMe sizingOptionsPanel;
 
-        private fUWM fitRow;
+        private GridDefinition fitRow;
 
         private wOMe secondaryRow;
 
@@ -115,7 +115,7 @@ namespace OrmC
 
         private rrZx rotationField;
 
-        private fUWM radiusEditor;
+        private GridDefinition radiusEditor;
 
         private YOFg radiusAccessory;
 
@@ -191,7 +191,7 @@ namespace OrmC
         public void Erht(string text)
         {
             titleLabel.Text = text;
-            titleLabel.Visible = !NVXT.gVXf(text);
+            titleLabel.Visible = !StringExtensions.IsNullOrEmpty(text);
         }
 
         public List<FI6j> Objects
@@ -214,7 +214,7 @@ namespace OrmC
         [SpecialName]
         protected IEnumerable<FI6j> Vrho()
         {
-            return GIpK.eIz9(Objects);
+            return DiagramObjectExtensions.eIz9(Objects);
         }
 
         protected MsA Client
@@ -436,12 +436,12 @@ namespace OrmC
             }
             // Connectors are left out of geometry edits. If nothing else is selected, no change is
             // made.
-            List<FI6j> list = eVaz.mVap.lVD1(GIpK.OIzY<Connector>(Vrho()));
+            List<FI6j> list = eVaz.mVap.lVD1(DiagramObjectExtensions.OIzY<Connector>(Vrho()));
             if (list.Count != 0 && !ApplyGeometry(list, getRectangle, false, false))
             {
                 // Reuse path: the client receives the edited items, the editor is told of the move
                 // when notifyEditor is true, and LOCATION is reported as changed.
-                Client.l9T(GIpK.IIzZ(list));
+                Client.l9T(DiagramObjectExtensions.IIzZ(list));
                 if (notifyEditor)
                 {
                     Editor.WcLE(list, GeometryEditType.Move);
@@ -456,10 +456,10 @@ namespace OrmC
             {
                 return;
             }
-            List<FI6j> list = eVaz.mVap.lVD1(GIpK.OIzY<Connector>(Vrho()));
+            List<FI6j> list = eVaz.mVap.lVD1(DiagramObjectExtensions.OIzY<Connector>(Vrho()));
             if (list.Count != 0 && !ApplyGeometry(list, getRectangle, killAutoWidth, killAutoHeight))
             {
-                Client.l9T(GIpK.IIzZ(list));
+                Client.l9T(DiagramObjectExtensions.IIzZ(list));
                 Editor.WcLE(list, GeometryEditType.Resize);
                 Controller.SMdf(new L18J<PName>(new PName[] { PName.SIZE }));
             }
@@ -483,7 +483,7 @@ namespace OrmC
                     T1p7.e1z9(false);
                     if (this is nro0)
                     {
-                        yroQ = new Y1h3(GIpK.OIzd(objects, false));
+                        yroQ = new Y1h3(DiagramObjectExtensions.OIzd(objects, false));
                     }
                     else
                     {
@@ -626,7 +626,7 @@ namespace OrmC
                 // it is added to the size.
                 if (OLS4())
                 {
-                    delta.AAPX(rect, MovementFreedom.Horizontal, Orientation.None);
+                    delta.ConstrainProportions(rect, MovementFreedom.Horizontal, Orientation.None);
                 }
             }
             else
@@ -634,10 +634,10 @@ namespace OrmC
                 delta = new dAPE(0.0, erhD().Value - rect.Height);
                 if (OLS4())
                 {
-                    delta.AAPX(rect, MovementFreedom.Vertical, Orientation.None);
+                    delta.ConstrainProportions(rect, MovementFreedom.Vertical, Orientation.None);
                 }
             }
-            return new pA5n(item.Location, rect.Size + delta.RAPK());
+            return new pA5n(item.Location, rect.Size + delta.ToSize());
         }
 
         private void BuildLayout(GeometryEditorMode mode, string title = "", YOFg extraContent = null)
@@ -671,11 +671,11 @@ namespace OrmC
                 // exist here.
                 tror = CreateKeepRatioButton(mode, ControlContext.Toolbar);
                 tror.RO9Q(14.0);
-                arhX().KO99(new OAW4(0.0, 0.0, 11.0, 0.0));
-                prhu().KO99(new OAW4(0.0, 0.0, 11.0, 0.0));
-                tror.KO99(new OAW4(5.0, 0.0, 5.0, 0.0));
+                arhX().KO99(new BoundingBox(0.0, 0.0, 11.0, 0.0));
+                prhu().KO99(new BoundingBox(0.0, 0.0, 11.0, 0.0));
+                tror.KO99(new BoundingBox(5.0, 0.0, 5.0, 0.0));
                 wOMe toolbarPanel = new wOMe(false, 0.0, true, new YOFg[] { arhX(), prhu(), srha(), tror, erhD() });
-                XMN2 size = toolbarPanel.PO9q();
+                Size2D size = toolbarPanel.PO9q();
                 toolbarPanel.Size = size;
                 Size = size;
                 vOFS(toolbarPanel, true);
@@ -695,27 +695,27 @@ namespace OrmC
                 wOMe mainPanel = new wOMe(true, 0.0, true, null);
                 mainPanel.IOM4(10.0);
 
-                fUWM geometryGrid = new fUWM();
-                geometryGrid.bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy });
+                GridDefinition geometryGrid = new GridDefinition();
+                geometryGrid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy });
                 geometryGrid.EUW5(11.0);
                 geometryGrid.PUWJ(10.0);
-                geometryGrid.iUWR(new OU0J[] { OU0J.VUWy, OU0J.PUWI });
+                geometryGrid.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
 
-                fUWM rotationGrid = new fUWM();
-                rotationGrid.bUWD(new OU0J[] { OU0J.VUWy });
-                rotationGrid.iUWR(new OU0J[] { OU0J.PUWI, OU0J.dU0z(55.0, double.MinValue) });
+                GridDefinition rotationGrid = new GridDefinition();
+                rotationGrid.bUWD(new GridSize[] { GridSize.VUWy });
+                rotationGrid.iUWR(new GridSize[] { GridSize.PUWI, GridSize.Fixed(55.0, double.MinValue) });
                 Yrox = rotationGrid;
                 Yrox.WOFX(new YOFg[] { new YOFg(), Hrh6() });
 
-                fUWM positionGrid = CreatePositionGrid(arhX(), prhu());
+                GridDefinition positionGrid = CreatePositionGrid(arhX(), prhu());
 
-                fUWM sizeGrid = new fUWM();
-                sizeGrid.bUWD(new OU0J[] { OU0J.VUWy });
+                GridDefinition sizeGrid = new GridDefinition();
+                sizeGrid.bUWD(new GridSize[] { GridSize.VUWy });
                 sizeGrid.PUWJ(23.0);
-                sizeGrid.iUWR(new OU0J[]
+                sizeGrid.iUWR(new GridSize[]
                 {
-                    OU0J.dU0z(61.0, double.MinValue),
-                    OU0J.dU0z(61.0, double.MinValue)
+                    GridSize.Fixed(61.0, double.MinValue),
+                    GridSize.Fixed(61.0, double.MinValue)
                 });
                 sizeGrid.WOFX(new YOFg[] { srha(), erhD() });
 
@@ -731,7 +731,7 @@ namespace OrmC
                 wOMe radiusPanel = new wOMe(false, 0.0, true, null);
                 radiusPanel.IOM4(9.0);
                 radiusEditor = nrED.irtB(HU1M.radius, 12.0, grh4(), 29.0, 3.0, sIVi.UIVh(lLQ0.ELQe.ULf1(56608)));
-                sideContainer = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Center, default(OAW4))
+                sideContainer = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Center, default(BoundingBox))
                 {
                     Content = Srh2()
                 };
@@ -797,12 +797,12 @@ namespace OrmC
             fitHeightButton.Toggle = true;
             fitHeightButton.ToolTip = sIVi.UIVh(lLQ0.ELQe.ULf1(56778));
             fitHeightButton.GOLJ(YrhN);
-            fitRow = new fUWM
+            fitRow = new GridDefinition
             {
                 Width = 230.0
             };
-            fitRow.bUWD(new OU0J[] { OU0J.VUWy });
-            fitRow.iUWR(new OU0J[] { OU0J.VUWy, OU0J.VUWy, OU0J.PUWI });
+            fitRow.bUWD(new GridSize[] { GridSize.VUWy });
+            fitRow.iUWR(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.PUWI });
             fitRow.pUWp(6.0);
             fitRow.Height = nrED.brtD;
             booleanOpsPanel = BuildBooleanOpsPanel();
@@ -810,7 +810,7 @@ namespace OrmC
             {
                 fitWidthButton,
                 fitHeightButton,
-                new oUEl(LayoutAlignment.End, LayoutAlignment.Fit, default(OAW4))
+                new oUEl(LayoutAlignment.End, LayoutAlignment.Fit, default(BoundingBox))
                 {
                     Content = booleanOpsPanel
                 }
@@ -842,7 +842,7 @@ namespace OrmC
             };
             fitContentRow.IOM4(2.0);
             fitContentRow.Height = nrED.brtD;
-            fitContentRow.KO99(new OAW4(0.0, 0.0, 0.0, 0.0));
+            fitContentRow.KO99(new BoundingBox(0.0, 0.0, 0.0, 0.0));
             fitContentRow.vOFS(fitContentButton, true);
         }
 
@@ -923,7 +923,7 @@ namespace OrmC
 
         private void OnRepeaterFitToggled(object sender, EventArgs e)
         {
-            IEnumerable<Repeater> repeaters = GIpK.IIzi<Repeater>(Objects, eVaz.mVap.yVDZ(lLQ0.ELQe.ULf1(15480)));
+            IEnumerable<Repeater> repeaters = DiagramObjectExtensions.IIzi<Repeater>(Objects, eVaz.mVap.yVDZ(lLQ0.ELQe.ULf1(15480)));
             // sender must be a zOIq. Its toggle state becomes the value applied to every matching
             // Repeater in one change.
             bool fitToContent = ((zOIq)sender).dOyz();
@@ -958,15 +958,15 @@ namespace OrmC
             return button;
         }
 
-        private static fUWM CreatePositionGrid(object first, YOFg second = null)
+        private static GridDefinition CreatePositionGrid(object first, YOFg second = null)
         {
-            fUWM grid = new fUWM();
-            grid.bUWD(new OU0J[] { OU0J.VUWy });
+            GridDefinition grid = new GridDefinition();
+            grid.bUWD(new GridSize[] { GridSize.VUWy });
             grid.PUWJ(23.0);
-            grid.iUWR(new OU0J[]
+            grid.iUWR(new GridSize[]
             {
-                OU0J.dU0z(61.0, double.MinValue),
-                OU0J.dU0z(61.0, double.MinValue)
+                GridSize.Fixed(61.0, double.MinValue),
+                GridSize.Fixed(61.0, double.MinValue)
             });
             grid.WOFX(new YOFg[] { (YOFg)first, second ?? new YOFg() });
             return grid;
@@ -998,11 +998,11 @@ namespace OrmC
             Sroi = true;
             rect = rect.lA5l(0);
             // X and Y are rewritten only when NVXT.gVXf is false for the field's current text.
-            if (!NVXT.gVXf(arhX().grZA().Text))
+            if (!StringExtensions.IsNullOrEmpty(arhX().grZA().Text))
             {
                 arhX().MrZg(rect.X, false);
             }
-            if (!NVXT.gVXf(prhu().grZA().Text))
+            if (!StringExtensions.IsNullOrEmpty(prhu().grZA().Text))
             {
                 prhu().MrZg(rect.Y, false);
             }

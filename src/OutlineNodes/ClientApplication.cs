@@ -17,14 +17,14 @@ using HAA8;
 using lLQ0;
 using LVWU;
 using nAMi;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using rVnT;
 using SIc5;
 using srlD;
 using SyMy;
 using T1Db;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace OutlineNodes
 {
@@ -288,11 +288,11 @@ namespace OutlineNodes
 			}
 		}
 
-		public override L1Dj RenderString
+		public override CompositeTextSpan RenderString
 		{
 			get
 			{
-				L1Dj renderString = base.RenderString;
+				CompositeTextSpan renderString = base.RenderString;
 				renderString.Color = yUir.zUBD().PanelUIColor;
 				return renderString;
 			}

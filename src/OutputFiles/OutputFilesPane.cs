@@ -7,8 +7,8 @@ namespace OutputFiles {
         private P0y.H0b primaryPathBox;
         private Htz.utm primaryCheck;
         private Htz.utm secondaryCheck;
-        private Tto.ftY secondaryBrowseHost;
-        private Tto.ftY primaryBrowseHost;
+        private Tto.JnPProvider secondaryBrowseHost;
+        private Tto.JnPProvider primaryBrowseHost;
         private P0y.H0b secondaryPathBox;
         private readonly rVz.qVm changedHandlers;
 
@@ -29,7 +29,7 @@ namespace OutputFiles {
             };
             primaryPathBox.qvzJ(OnPrimaryPathChanged);
             QfU.efX primaryBrowse = new QfU.efX();
-            primaryBrowseHost = new Tto.ftY {
+            primaryBrowseHost = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 Content = primaryBrowse,
@@ -40,7 +40,7 @@ namespace OutputFiles {
 
             secondaryCheck = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             secondaryCheck.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(157854));
-            secondaryCheck.XsoH(new QxQd.SxQx(0d, H4h.k4c.lhXT, 0d, 0d));
+            secondaryCheck.XsoH(new global::Quaratia.RectD(0d, H4h.k4c.lhXT, 0d, 0d));
             secondaryCheck.Av6m(OnSecondaryCheckChanged);
             VnM.jni secondaryRow = new VnM.jni(true, 0d, true, null);
             secondaryRow.zsCZ(8d);
@@ -50,7 +50,7 @@ namespace OutputFiles {
             };
             secondaryPathBox.qvzJ(OnSecondaryPathChanged);
             QfU.efX secondaryBrowse = new QfU.efX();
-            secondaryBrowseHost = new Tto.ftY {
+            secondaryBrowseHost = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 Content = secondaryBrowse,
@@ -59,10 +59,10 @@ namespace OutputFiles {
             secondaryRow.ks7M(new GnV.JnP[] { secondaryPathBox, secondaryBrowseHost });
             layout.ks7M(new GnV.JnP[] { secondaryCheck, secondaryRow });
 
-            Content = new Tto.ftY {
+            Content = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill,
-                Padding = H4h.k4c.ehXM + new QxQd.SxQx(-5d, 0d, 0d, 0d),
+                Padding = H4h.k4c.ehXM + new global::Quaratia.RectD(-5d, 0d, 0d, 0d),
                 Content = layout,
             };
         }

@@ -205,7 +205,7 @@ namespace OutputGeneration
         /// <param name="page"> The page.</param>
         public void UpdateAvailabilityPaths(vAUD.LAU7 page)
         {
-            GenerateStyleId(page.DefaultStyle, EVXj.NVXT.MVXJ(lLQ0.ELQe.ULf1(228522)));
+            GenerateStyleId(page.DefaultStyle, EVXj.StringExtensions.MVXJ(lLQ0.ELQe.ULf1(228522)));
             foreach (var style in page.zAAI())
             {
                 GenerateStyleId(style);
@@ -216,21 +216,21 @@ namespace OutputGeneration
         {
             name = PyWO.gyWU.OyWv(name ?? style.Name);
             var counter = 1;
-            name = fyuM.uyuA.Kyuq(name);
+            name = fyuM.TextMarkup.Kyuq(name);
             var id = name;
             // Reserved names are skipped first and ids already taken second; both loops share one
             // counter, so the suffix keeps rising and an id freed from the reserved list is still
             // checked against the taken ids.
             while (XDescriptionStyles.Contains(id))
             {
-                id = EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(96836), new object[] { name, counter++ });
+                id = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(96836), new object[] { name, counter++ });
             }
 
             // Ids is shared with the adaptive view ids, so a style id never matches a view id and
             // the reverse.
             while (Ids.ContainsValue(id))
             {
-                id = EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(96836), new object[] { name, counter++ });
+                id = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(96836), new object[] { name, counter++ });
             }
 
             // The id is stored under the style id, so later StyleId calls return it without making
@@ -567,7 +567,7 @@ namespace OutputGeneration
 
         public MasterOverrides GetMasterOverrides(Guid id)
         {
-            return cyNs.qyNF.HyNH(id, ReferenceDiagramObjects);
+            return cyNs.RenderContext.GetMasterOverrides(id, ReferenceDiagramObjects);
         }
 
         public Repeater Repeater { get; private set; }
@@ -615,7 +615,7 @@ namespace OutputGeneration
             {
                 // An ArgumentException from an invalid folder path is wrapped with the path in the
                 // message; other IO errors pass through as they are.
-                throw new Exception(lLQ0.ELQe.ULf1(326594) + folder + lLQ0.ELQe.ULf1(2700) + EVXj.NVXT.PVZy(folder), e);
+                throw new Exception(lLQ0.ELQe.ULf1(326594) + folder + lLQ0.ELQe.ULf1(2700) + EVXj.StringExtensions.PVZy(folder), e);
             }
 
             OutputFolder = folder;
@@ -641,10 +641,10 @@ namespace OutputGeneration
 
         public string PrependText(string htmlStyle, string text)
         {
-            if (EVXj.NVXT.WVXv(text))
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(text))
             {
                 // Only the first 50 characters of the text go in front of the class list.
-                return string.Concat(fyuM.uyuA.tyuL(EVXj.NVXT.First(text, 50)), lLQ0.ELQe.ULf1(67674), htmlStyle);
+                return string.Concat(fyuM.TextMarkup.tyuL(EVXj.StringExtensions.First(text, 50)), lLQ0.ELQe.ULf1(67674), htmlStyle);
             }
 
             return htmlStyle;
@@ -653,7 +653,7 @@ namespace OutputGeneration
         /// <summary>
         ///     Builds a resource id that no other resource uses.
         /// </summary>
-        public string MakeResourceId(string name, SOWk.FOWa data = default)
+        public string MakeResourceId(string name, SOWk.CacheableImageSource data = default)
         {
             var id = zV2Y.bV2B.PV2l(new[] { XResourcesFolder, name })
                 .Replace(lLQ0.ELQe.ULf1(44670), lLQ0.ELQe.ULf1(326632))
@@ -827,14 +827,14 @@ namespace OutputGeneration
 
         public void AddRepeaterData(RIkh.WIkm data)
         {
-            foreach (var item in eVaz.mVap.Select<string, SOWk.FOWa>(data.BIko(),
-                         new LVaf.gVah<string, SOWk.FOWa>(data.cIkn)))
+            foreach (var item in eVaz.mVap.Select<string, SOWk.CacheableImageSource>(data.BIko(),
+                         new LVaf.gVah<string, SOWk.CacheableImageSource>(data.cIkn)))
             {
                 AddData(item);
             }
         }
 
-        private void AddData(SOWk.FOWa data)
+        private void AddData(SOWk.CacheableImageSource data)
         {
             zyup.Myu2.Sylc(data, string.Format(lLQ0.ELQe.ULf1(326648), XDataIndex++), this);
         }
@@ -960,7 +960,7 @@ namespace OutputGeneration
         {
             public string Path { get; set; }
 
-            public lMNp.XMN2 Data { get; set; }
+            public global::Geometry.Size2D Data { get; set; }
         }
 
         private partial struct StateSetKey

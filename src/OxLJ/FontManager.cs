@@ -22,7 +22,7 @@ namespace OxLJ
 
 		public Factory1 Factory { get; }
 
-		public Dx4K.fx4S FontLoader { get; private set; }
+		public Dx4K.FontLoader FontLoader { get; private set; }
 
 		public FontCollection SystemFontCollection { get; private set; }
 
@@ -39,7 +39,7 @@ namespace OxLJ
 
 		public void Initialize()
 		{
-			FontLoader = new Dx4K.fx4S();
+			FontLoader = new Dx4K.FontLoader();
 			Factory.RegisterFontCollectionLoader(FontLoader);
 			SystemFontCollection = Factory.GetSystemFontCollection(false);
 			Wgh.zgc.IT4E(GetFamilyNames(false), AddSystemFamilyName);

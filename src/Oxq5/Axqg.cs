@@ -11,7 +11,7 @@ using Oxq5;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace Oxq5
 {
@@ -163,9 +163,9 @@ namespace Oxq5
 			{
 				foreach (Axqg item2 in item)
 				{
-					if (!item2.kWTe.vWMO())
+					if (!item2.kWTe.IsNaN())
 					{
-						item2.VWT5.vWMO();
+						item2.VWT5.IsNaN();
 					}
 				}
 			}

@@ -22,8 +22,8 @@ namespace Oxxk
 {
     public class dxxN : Gxxl
     {
-        private readonly Dictionary<Guid, List<YxdQ>> props;
-        public Dictionary<Guid, List<YxdQ>> Props
+        private readonly Dictionary<Guid, List<PropertyValue>> props;
+        public Dictionary<Guid, List<PropertyValue>> Props
         {
             get
             {
@@ -66,7 +66,7 @@ namespace Oxxk
         {
             txDm.oWct5B();
             imRQ(changed);
-            props = new Dictionary<Guid, List<YxdQ>>();
+            props = new Dictionary<Guid, List<PropertyValue>>();
             infos = new Dictionary<Guid, zxsn>();
             TypefaceToFullName = new Dictionary<dxAN, string>();
             TypefaceToCssName = new Dictionary<dxAN, string>();
@@ -84,14 +84,14 @@ namespace Oxxk
                 {
                     // The global flag is only ever raised here, never cleared, unless refresh
                     // reset it at the start.
-                    imRQ(wmRK() | !zgc.LTqb<YxdQ>(fxsm.Overridden(newStylePropsVals), styles.DefaultStyle.SmBq(), false));
+                    imRQ(wmRK() | !zgc.LTqb<PropertyValue>(fxsm.Overridden(newStylePropsVals), styles.DefaultStyle.SmBq(), false));
                 }
                 else
                 {
                     var style = styles.em1A(stylePropsVals.Key, true);
                     // A style missing from the current list counts as differing, so its id is
                     // recorded.
-                    if (style == null || !zgc.LTqb<YxdQ>(fxsm.Overridden(newStylePropsVals), style.SmBq(), false))
+                    if (style == null || !zgc.LTqb<PropertyValue>(fxsm.Overridden(newStylePropsVals), style.SmBq(), false))
                     {
                         HmRE().Add(stylePropsVals.Key);
                     }
@@ -112,7 +112,7 @@ namespace Oxxk
             Infos.Clear();
             foreach(var style in styles)
             {
-                Props[style.Id] = zgc.ITqD<YxdQ>(zgc.Select<YxdQ, YxdQ>(style.SmBq(), (prop) => YxdQ.Create(prop.Name, prop.LCyV(), FxDB.bJku(303076))));
+                Props[style.Id] = zgc.ITqD<PropertyValue>(zgc.Select<PropertyValue, PropertyValue>(style.SmBq(), (prop) => PropertyValue.Create(prop.Name, prop.LCyV(), FxDB.bJku(303076))));
                 Infos[style.Id] = new zxsn(style);
             }
             HmRE().Clear();
@@ -121,7 +121,7 @@ namespace Oxxk
         {
             // Returns null when no overrides were saved for this id, rather than building an empty
             // style.
-            List<YxdQ> savedProps = zgc.jT4N(Props, info.Id, null);
+            List<PropertyValue> savedProps = zgc.jT4N(Props, info.Id, null);
             if (savedProps == null)
             {
                 return null;
@@ -170,12 +170,12 @@ namespace Oxxk
         /// Builds an object with the info and an array of each property's data, converted with the
         /// cast context.
         /// </summary>
-        private static kmo ToJson(IEnumerable<YxdQ> styleProps, object info, object context)
+        private static kmo ToJson(IEnumerable<PropertyValue> styleProps, object info, object context)
         {
             var ctx = (ezq)context;
             kmo d = new kmo();
             d.Add(FxDB.bJku(408502), (kxsj)info);
-            d.Add(FxDB.bJku(408514), new Azg(zgc.Select<YxdQ, kmo>(styleProps, (prop) => prop.sCyB(ctx))));
+            d.Add(FxDB.bJku(408514), new Azg(zgc.Select<PropertyValue, kmo>(styleProps, (prop) => prop.sCyB(ctx))));
             return d;
         }
     }

@@ -1,6 +1,6 @@
 using System;
 using GOm;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using rvy;
 using Uvp;
 using hxuX;
@@ -23,7 +23,7 @@ namespace P0y
 		/// Editor created in BeginEdit and cleared in EndEdit; it is null whenever editing is
 		/// false, so members that cast it without a null check assume an edit is in progress.
 		/// </summary>
-		public tOu.COq FvzP;
+		public tOu.ICachedVectorSource FvzP;
 		bool error = false;
 		/// <summary>
 		/// Committed plain text, kept while no editor exists; while editing, Text reads from the
@@ -417,15 +417,15 @@ namespace P0y
 			}
 		}
 
-		M3A.G3d<h2J.C2k> enterPressed;
+		M3A.G3d<h2J.VariableEventArgs> enterPressed;
 
-		public void zvz4(System.EventHandler<h2J.C2k> a)
+		public void zvz4(System.EventHandler<h2J.VariableEventArgs> a)
 		{
-			if (this.enterPressed == null) this.enterPressed = new M3A.G3d<h2J.C2k>();
+			if (this.enterPressed == null) this.enterPressed = new M3A.G3d<h2J.VariableEventArgs>();
 			this.enterPressed.Add(a, true);
 		}
 
-		public void CvzO(System.EventHandler<h2J.C2k> a)
+		public void CvzO(System.EventHandler<h2J.VariableEventArgs> a)
 		{
 			var v = this.enterPressed;
 			if (v == null) return;
@@ -438,11 +438,11 @@ namespace P0y
 		/// </summary>
 		public bool XvjJ()
 		{
-			var e = new h2J.C2k(false);
+			var e = new h2J.VariableEventArgs(false);
 			var v = this.enterPressed;		
 			if (v!=null) v.QTKX(this,e);
-			if (!e.Svgh()&&xvLO()) e.FvgM(ConvertToNumber());
-			return e.Svgh();
+			if (!e.Value&&xvLO()) e.Value = ConvertToNumber();
+			return e.Value;
 		}
 		bool convertToNumber;
 		public bool xvLO() { return this.convertToNumber; }
@@ -484,7 +484,7 @@ namespace P0y
 				// gvzp is the single-line height: the height of a sample string measured with the
 				// font, or with a default font when Font is null, plus 1. It is the editor height
 				// used when no auto fit applies.
-				gvzp = GnV.JnP.AsDf("txpj", Font??nvU.jvX.kv34().BvNx(), 10000, true).Height+1;
+				gvzp = GnV.JnP.AsDf("txpj", Font??AppRuntime.AppHost.Assets.BvNx(), 10000, true).Height+1;
 			}
 		}
 		
@@ -593,7 +593,7 @@ namespace P0y
 			i.IvZq(!f);
 			i.cvZR(g);
 
-			nvU.jvX.kv34().vveQ((Ix7j.jx7C)a, i);
+			AppRuntime.AppHost.Assets.vveQ((Ix7j.jx7C)a, i);
 
 		}
 		public Quaratia.Platform.ControlContext YvLG() { return this.context; }
@@ -618,9 +618,9 @@ namespace P0y
 				}
 				// While editing, the editor draws the content itself; only the hint is drawn here.
 				if (editing) return;
-				using (exQj.dxQC.km68(a, default(Vxq4.vxqL), ivLl(), double.NaN))
+				using (exQj.dxQC.km68(a, default(global::Geometry.Vector2D), ivLl(), double.NaN))
 				{
-					nvU.jvX.vvkY(this.attributedText,Quaratia.Platform.RichTextServices.LineHeightOptions.Default).TCSv(a, tvzg.ms8t(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
+					AppRuntime.AppHost.MeasureRichText(this.attributedText,Quaratia.Platform.RichTextServices.LineHeightOptions.Default).TCSv(a, tvzg.ms8t(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
 				}
 				return;
 			}
@@ -672,7 +672,7 @@ namespace P0y
 				double top = cvzr;
 				double maxX = Width - CvLV() - fC4W() - 1;
 				double maxY = Height - top - svL5() - 2;
-				Vxq4.vxqL ayoA=a.Location;
+				global::Geometry.Vector2D ayoA=a.Location;
 				ayoA.X -= CvLV();
 				ayoA.Y -= top;
 				ayoA.X = Math.Max(Math.Min(ayoA.X, maxX), 0);
@@ -715,30 +715,30 @@ namespace P0y
 			
 			if (gaoy == Quaratia.Platform.ControlSize.Micro)
 			{
-				Font = nvU.jvX.kv34().ovNQ();
-				height = nvU.jvX.kv34().AvSh();
+				Font = AppRuntime.AppHost.Assets.ovNQ();
+				height = AppRuntime.AppHost.Assets.AvSh();
 			}
 			else if (gaoy == Quaratia.Platform.ControlSize.RegularDoubleTall)
 			{
-				Font = nvU.jvX.kv34().OvNJ();
-				height = nvU.jvX.kv34().EvNp();
+				Font = AppRuntime.AppHost.Assets.OvNJ();
+				height = AppRuntime.AppHost.Assets.EvNp();
 			}
 			else if (gaoy == Quaratia.Platform.ControlSize.RegularDoubleTallRegularFont)
 			{
-				Font = nvU.jvX.kv34().BvNx();
-				height = nvU.jvX.kv34().EvNp();
+				Font = AppRuntime.AppHost.Assets.BvNx();
+				height = AppRuntime.AppHost.Assets.EvNp();
 			}
 			else 
 			{
-				Font = nvU.jvX.kv34().BvNx();
-				height = nvU.jvX.kv34().bvNL();
+				Font = AppRuntime.AppHost.Assets.BvNx();
+				height = AppRuntime.AppHost.Assets.bvNL();
 			}
 			Gsoz(height);
 			Height = height;
 			// Auto fit uses a fixed vertical padding of 6 in place of the theme value for the
 			// control size.
-			svLe(AutoFitHeight ? 6 : nvU.jvX.kv34().XveU(IvL9()));
-			double padding = nvU.jvX.kv34().zveY(IvL9());
+			svLe(AutoFitHeight ? 6 : AppRuntime.AppHost.Assets.XveU(IvL9()));
+			double padding = AppRuntime.AppHost.Assets.zveY(IvL9());
 			sCl3(padding);
 			KvL2(padding);
 		}
@@ -778,9 +778,9 @@ namespace P0y
 		private void PlaceEditor(double a)
 		{
 			cvzr = Height-a-svL5();
-			Vxq4.vxqL fnpf = new Vxq4.vxqL(CvLV(),cvzr);
+			global::Geometry.Vector2D fnpf = new global::Geometry.Vector2D(CvLV(),cvzr);
 			if (AutoFitHeight && (fnpf.Y < 0 || fnpf.Y > this.svL5()+5))
-				fnpf = new Vxq4.vxqL(fnpf.X,svL5());
+				fnpf = new global::Geometry.Vector2D(fnpf.X,svL5());
 
 			this.tvzg.Location = fnpf;
 			OvjR(a);	
@@ -796,14 +796,14 @@ namespace P0y
 		{			
 			if (VvjX()!=null)
 			{
-				cxuS.UxuM size = new cxuS.UxuM(Width-CvLV()-fC4W()-VvjX().Width-2, a);
+				global::Quaratia.SizeD size = new global::Quaratia.SizeD(Width-CvLV()-fC4W()-VvjX().Width-2, a);
 				this.tvzg.oso8(size);
 				this.tvzg.Size = size;
-				VvjX().Location = new Vxq4.vxqL(Width-VvjX().Width-2, VvjX().Location.Y);
+				VvjX().Location = new global::Geometry.Vector2D(Width-VvjX().Width-2, VvjX().Location.Y);
 			}
 			else
 			{					
-				cxuS.UxuM size = new cxuS.UxuM(Width-CvLV()-fC4W(), a);
+				global::Quaratia.SizeD size = new global::Quaratia.SizeD(Width-CvLV()-fC4W(), a);
 				this.tvzg.oso8(size);
 				this.tvzg.Size = size;
 			}
@@ -819,12 +819,12 @@ namespace P0y
 			if (!AutoFitHeight) {PlaceEditor(gvzp); return;}
 			if (yvjL())
 			{
-				cxuS.UxuM e; // sizeString // return size
-				if (G2e.a2K.OvxN(nvU.jvX.Information.wCns()) && attributedText.IsEmpty())
+				global::Quaratia.SizeD e; // sizeString // return size
+				if (G2e.a2K.OvxN(AppRuntime.AppHost.Options.wCns()) && attributedText.IsEmpty())
 				{
 					// An empty rich text value on this platform gets a fixed size of 0 by 16 minus
 					// 1, in place of a measured size.
-					e = new cxuS.UxuM(0, 16) - 1;
+					e = new global::Quaratia.SizeD(0, 16) - 1;
 				}
 				else
 				{
@@ -840,7 +840,7 @@ namespace P0y
 
 			if (!string.IsNullOrEmpty(Text))
 			{
-				cxuS.UxuM e = GnV.JnP.AsDf(Text,Font,tvzg.Width, !editing);
+				global::Quaratia.SizeD e = GnV.JnP.AsDf(Text,Font,tvzg.Width, !editing);
 				SetContentHeight(e.Height + 1);
 				PlaceEditor(e.Height + 1);
 				return;
@@ -855,7 +855,7 @@ namespace P0y
 			// Adds vertical padding to both top and bottom. With enforceMinHeight set, the height
 			// is at least the theme minimum for the control size.
 			double b = a+2*svL5();
-			double h = GvLo()? Math.Max(b,nvU.jvX.kv34().xveN(IvL9())) : b;
+			double h = GvLo()? Math.Max(b,AppRuntime.AppHost.Assets.xveN(IvL9())) : b;
 			Gsoz(h);
 			Height = h;
 		}
@@ -904,7 +904,7 @@ namespace P0y
 			if (editing) return;
 			if (!uvjE() || !os8R()) return;
 			editing = true;
-			FvzP = nvU.jvX.Nv3v().tClf<tOu.COq>(false, null, false);
+			FvzP = AppRuntime.AppHost.Services.tClf<tOu.ICachedVectorSource>(false, null, false);
 			((JOT.cOG)FvzP).iC1G(mvL6());
 			FvzP.UC1P(false);
 			FvzP.qC16(false);
@@ -1005,7 +1005,7 @@ namespace P0y
 			this.tvzg.Ms8p(new EventHandler<Uvp.DvW>(this.OnInnerResize));
 			this.tvzg.rs97(new EventHandler(this.OnInnerLostFocus));
 
-			((JOT.cOG)FvzP).MC1U(new EventHandler<h2J.C2k>(this.vvjW));
+			((JOT.cOG)FvzP).MC1U(new EventHandler<h2J.VariableEventArgs>(this.vvjW));
 			((JOT.cOG)FvzP).YC14(new EventHandler(this.OnEditorTextChanged));
 			((JOT.cOG)FvzP).XCQ4(new System.EventHandler(OnEditorChanged));
 		}
@@ -1016,7 +1016,7 @@ namespace P0y
 			this.tvzg.Vs8X(new EventHandler<Uvp.DvW>(this.OnInnerResize));
 			this.tvzg.Is9o(new EventHandler(this.OnInnerLostFocus));
 
-			((JOT.cOG)FvzP).XC1S(new EventHandler<h2J.C2k>(this.vvjW));
+			((JOT.cOG)FvzP).XC1S(new EventHandler<h2J.VariableEventArgs>(this.vvjW));
 			((JOT.cOG)FvzP).JC1s(new EventHandler(this.OnEditorTextChanged));
 			((JOT.cOG)FvzP).XCQ4(new System.EventHandler(OnEditorChanged));
 		}
@@ -1037,7 +1037,7 @@ namespace P0y
 		
 		public DxT6.rxTZ gvzW()
 		{
-			return ((vxTb.HxTR)FvzP)?.cCh3();
+			return ((vxTb.INamespaceContainer)FvzP)?.cCh3();
 		}
 		
 

@@ -35,7 +35,7 @@ namespace P4Z
         private MWO _copyButton;
         private MCy _urlLabel;
         private MCy _titleLabel;
-        private ROR _urlContainer;
+        private UIBase _urlContainer;
         private jCg _noteTextBox;
         private string _workspaceName;
         private string _prototypeUrl;
@@ -85,7 +85,7 @@ namespace P4Z
             urlGrid.qYrN(new lCo[] { lCo.tYrE(36.0, double.MinValue) });
             urlGrid.CYrC(new lCo[] { lCo.xYr3, lCo.tYrE(31.0, double.MinValue) });
 
-            this._urlContainer = new ROR(LayoutAlignment.Center, LayoutAlignment.Fill, default(prKz));
+            this._urlContainer = new UIBase(LayoutAlignment.Center, LayoutAlignment.Fill, default(prKz));
 
             MCy urlLabel = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             urlLabel.Text = nf1.i2JE(xraI.qESJ(147600));

@@ -42,7 +42,7 @@ namespace P7V {
     /// Derived from the current keys each time, so it follows any change made by the modifier
     /// setters.
     /// </summary>
-    public int yqFp() => Dix.Cib.H2UI(sqFb());
+    public int yqFp() => Dix.KeyExtensions.H2UI(sqFb());
 
     public string rqFX() => bqFa(XqFC(), bqSG());
     /// <summary>
@@ -82,20 +82,20 @@ namespace P7V {
 
     public bool sqFt() => this.keyFlag;
     public void CqFz(bool value) => this.keyFlag = value;
-    public AxKeys MqSj() => Dix.Cib.s2Uq(sqFb());
-    public AxKeys bqSG() => Dix.Cib.b2Ug(sqFb());
-    public bool HqS2() => Dix.Cib.l2mv(sqFb());
+    public AxKeys MqSj() => Dix.KeyExtensions.s2Uq(sqFb());
+    public AxKeys bqSG() => Dix.KeyExtensions.b2Ug(sqFb());
+    public bool HqS2() => Dix.KeyExtensions.l2mv(sqFb());
     /// <summary>
     /// Sets or clears the Alt modifier in the stored keys; Control and Shift below follow the same
     /// pattern.
     /// </summary>
-    public void OqSg(bool value) => SetKeys(Dix.Cib.F2Un(this.sqFb(), AxKeys.Alt, value));
-    public bool zqSY() => Dix.Cib.d2mD(sqFb());
-    public void mqSn(bool value) => SetKeys(Dix.Cib.F2Un(this.sqFb(), AxKeys.Control, value));
-    public bool WqSI() => Dix.Cib.a2mH(sqFb());
-    public void GqSE(bool value) => SetKeys(Dix.Cib.F2Un(this.sqFb(), AxKeys.Shift, value));
-    public bool KqS1() => Dix.Cib.j2Uc(sqFb());
+    public void OqSg(bool value) => SetKeys(Dix.KeyExtensions.F2Un(this.sqFb(), AxKeys.Alt, value));
+    public bool zqSY() => Dix.KeyExtensions.d2mD(sqFb());
+    public void mqSn(bool value) => SetKeys(Dix.KeyExtensions.F2Un(this.sqFb(), AxKeys.Control, value));
+    public bool WqSI() => Dix.KeyExtensions.a2mH(sqFb());
+    public void GqSE(bool value) => SetKeys(Dix.KeyExtensions.F2Un(this.sqFb(), AxKeys.Shift, value));
+    public bool KqS1() => Dix.KeyExtensions.j2Uc(sqFb());
 
-    public override string ToString() => String.Format(fraD.xraI.qESJ(368786), Dix.Cib.Name(sqFb()), this.sqFt());
+    public override string ToString() => String.Format(fraD.xraI.qESJ(368786), Dix.KeyExtensions.Name(sqFb()), this.sqFt());
   }
 }

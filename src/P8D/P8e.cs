@@ -5,7 +5,7 @@ using Ppf;
 using hdw;
 using iFk;
 using CF1;
-using nvU;
+using AppRuntime;
 using yFn;
 using DiagramObject = YJv.oJ2;
 
@@ -22,7 +22,7 @@ namespace P8D
 
         public void ztNx()
         {
-            var folder = jvX.zv3J().bCY4();
+            var folder = AppHost.Storage.bCY4();
             // Cut the path at the last occurrence of this folder name, so the library and help
             // paths below start from the same root.
             folder = folder.Remove(folder.LastIndexOf(wxDc.FxDB.bJku(76528), StringComparison.Ordinal));
@@ -86,7 +86,7 @@ namespace P8D
             File.WriteAllText(helpFile, sb.ToString(), Encoding.UTF8);
         }
 
-        private void AppendNodeHelp(KFN node, StringBuilder helpFileContent)
+        private void AppendNodeHelp(TreeMapNode node, StringBuilder helpFileContent)
         {
             var item = app.rCA5().Sitemap.J01S(node);
             if (item is MF5 sitemapFolder)

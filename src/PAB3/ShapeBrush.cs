@@ -2,7 +2,7 @@ namespace PAB3;
 
 using System.Collections.Generic;
 using eVaz;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using uABq;
 using KABK;
 using FA45;
@@ -32,7 +32,7 @@ public abstract class ShapeBrush : BrushBase
         this.elements = elements;
     }
 
-    public xAPw.dAPE[] Points;
+    public global::Quaratia.Geometry.Vector2D[] Points;
 
     /// <summary>
     /// Takes the first element's colour, so it throws when there are no elements.

@@ -13,37 +13,37 @@ namespace PFS
 {
     public class QFM : pxsC.gxsT
     {
-        private readonly List<rYS.aYM> _items;
+        private readonly List<rYS.RulerGuideInfo> _items;
 
         public override string TypeName => wxDc.FxDB.bJku(296016);
 
         public QFM(qzn context) : base(context)
         {
             VxDz.txDm.oWct5B();
-            _items = new List<rYS.aYM>();
+            _items = new List<rYS.RulerGuideInfo>();
         }
 
         public QFM(qzn context, Guid id) : base(context, id)
         {
             VxDz.txDm.oWct5B();
-            _items = new List<rYS.aYM>();
+            _items = new List<rYS.RulerGuideInfo>();
         }
 
-        public List<rYS.aYM> Items => _items;
+        public List<rYS.RulerGuideInfo> Items => _items;
 
         public override void CommitObjectData()
         {
             Azg data = new Azg();
             // The list is stored before it is filled.
             Lmsk().CszB(FxDB.bJku(296060), data);
-            foreach (rYS.aYM item in Items)
+            foreach (rYS.RulerGuideInfo item in Items)
             {
                 data.kmt0(hxsP.Create((int)item.Orientation));
                 data.kmt0(hxsP.Create(item.Value));
                 // The flags are written as text and read back with bool.Parse, so the stored
                 // strings must stay "True"/"False".
                 data.kmt0(hxsP.prv(item.Locked.ToString()));
-                data.kmt0(hxsP.prv(item.S03N().ToString()));
+                data.kmt0(hxsP.prv(item.IsGlobal().ToString()));
             }
         }
 
@@ -61,11 +61,11 @@ namespace PFS
                 bool flag = bool.Parse((string)data[index + 3]);
                 // Loading appends to Items without clearing it, so loading twice duplicates every
                 // entry.
-                Items.Add(new rYS.aYM(Guid.Empty, null, null, orientation, value, locked, flag));
+                Items.Add(new rYS.RulerGuideInfo(Guid.Empty, null, null, orientation, value, locked, flag));
             }
         }
 
-        public void AddItems(List<rYS.aYM> items)
+        public void AddItems(List<rYS.RulerGuideInfo> items)
         {
             Items.AddRange(items);
         }

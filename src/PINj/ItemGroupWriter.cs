@@ -103,7 +103,7 @@ namespace PINj
 
                 using (((nVp3)(writer)).tVpX())
                 {
-                    foreach (var range in ((pIcB.aIci)(heap)).Ranges)
+                    foreach (var range in ((pIcB.PageRangeList)(heap)).Ranges)
                     {
                         using (((nVp3)(writer)).tVpX())
                         {

@@ -20,7 +20,7 @@ namespace PM6
             {
                 // get the text data in the clipboard
                 // (possibly including any markup information)
-                var data = nvU.jvX.Nv3v().qCt5().fC6y();
+                var data = AppRuntime.AppHost.Services.qCt5().fC6y();
                 // Text is tried before UnicodeText; whichever is found first is used.
                 var txt = data.BvRB(DataFormats.Text) as string ?? data.BvRB(DataFormats.UnicodeText) as string;
 
@@ -33,13 +33,13 @@ namespace PM6
             /// A wrapper function around paste as text/rich text.
             /// </summary>
             /// <param name="location">The location at which the paste will take place.</param>
-            public void PasteAsPlainText(Vxq4.vxqL? location)
+            public void PasteAsPlainText(global::Geometry.Vector2D? location)
             {
                 // If the user is Paste As Text in the middle of editing, commit changes first.
                 if (Editor.cMjt() is OSi.xSy editor)
                     editor.qyxs(false);
 
-                var data = nvU.jvX.Nv3v().qCt5().fC6y();
+                var data = AppRuntime.AppHost.Services.qCt5().fC6y();
 
                 // Try plain text first
                 var txt = data.BvRB(DataFormats.Text) as string 
@@ -60,9 +60,9 @@ namespace PM6
             /// A wrapper function around paste as Image
             /// </summary>
             /// <param name="location">The location at which the paste will take place.</param>
-            public void PasteAsImage(Vxq4.vxqL? location)
+            public void PasteAsImage(global::Geometry.Vector2D? location)
             {
-                var image = nvU.jvX.Nv3v().qCt5().fC6y().cvRW(typeof(ox7b.Jx7R)) as ox7b.Jx7R;
+                var image = AppRuntime.AppHost.Services.qCt5().fC6y().cvRW(typeof(ox7b.IImage)) as ox7b.IImage;
                 if (image != null)
                 {
                     // The image is disposed once Vyng returns, so Vyng must not keep a reference
@@ -77,9 +77,9 @@ namespace PM6
             /// <summary>
             /// Paste including locked items
             /// </summary>
-            public void PasteIncludingLocked(Vxq4.vxqL? location)
+            public void PasteIncludingLocked(global::Geometry.Vector2D? location)
             {
-                var data = nvU.jvX.Nv3v().qCt5().fC6y();
+                var data = AppRuntime.AppHost.Services.qCt5().fC6y();
                 // Get xml for diagram objects
                 var xml = data.BvRB(R2i.w2y.XvRI) as byte[];
                 if (xml != null)
@@ -94,7 +94,7 @@ namespace PM6
             /// </summary>
             public void PasteAsAnnotation()
             {
-                var data = nvU.jvX.Nv3v().qCt5().fC6y();
+                var data = AppRuntime.AppHost.Services.qCt5().fC6y();
                 // Get xml for diagram objects
                 var xml = data.BvRB(R2i.w2y.XvRI) as byte[];
                 if (xml != null)
@@ -124,7 +124,7 @@ namespace PM6
             /// </summary>
             public void PasteStyle()
             {
-                var data = nvU.jvX.Nv3v().qCt5().fC6y();
+                var data = AppRuntime.AppHost.Services.qCt5().fC6y();
 
                 // Get xml for diagram objects
                 var xml = data.BvRB(R2i.w2y.XvRI) as byte[];
@@ -195,13 +195,13 @@ namespace PM6
                         prop.Overridden = false;
             }
 
-            private static YJa.MJq<string> ParseTable(object a, bool b = true) //object a = data, bool b = allowMarkup
+            private static YJa.Grid<string> ParseTable(object a, bool b = true) //object a = data, bool b = allowMarkup
             {
                 var fileToText = a;
                 // The pattern is greedy. In "<|a|> x <|b|>" it matches the whole span from the
                 // first "<|" to the last "|>" as one markup item.
                 var regex = b ? new Regex("\\<\\|.*\\|\\>") : null; // find markup of the format <|stuff|>
-                var ret = HJC.oJT.FT6G(fileToText, regex);
+                var ret = HJC.CsvHelper.ParseMatrix(fileToText, regex);
 
                 // If the last row is empty, remove it.
                 RemoveTrailingEmptyRow(ret);
@@ -209,11 +209,11 @@ namespace PM6
                 return ret;
             }
 
-            private static void RemoveTrailingEmptyRow(YJa.MJq<string> r)
+            private static void RemoveTrailingEmptyRow(YJa.Grid<string> r)
             {
                 // If the last row is empty, remove it.
-                if (r.lT6R(r.Rows - 1).All(string.IsNullOrEmpty))
-                    r.gT6a(r.Rows - 1);
+                if (r.GetRow(r.Rows - 1).All(string.IsNullOrEmpty))
+                    r.RemoveRow(r.Rows - 1);
             }
 
             /// <summary>
@@ -221,7 +221,7 @@ namespace PM6
             /// Assumes that all strings in the array are non-null
             /// </summary>
             /// <param name="strings"></param>
-            private void PasteTable(YJa.MJq<string> strings)
+            private void PasteTable(YJa.Grid<string> strings)
             {
                 // An empty table, with zero rows or zero columns, produces no shape.
                 if (strings.Rows <= 0 || strings.Columns <= 0) return;
@@ -230,7 +230,7 @@ namespace PM6
                 var table = new Quaratia.DocumentModel.Objects.Table(Diagram.Vmsi());
                 // The size is set before rows and columns, so Initialize lays the cells out within
                 // it.
-                table.G0hG(new cxuS.UxuM(100.0, 20.0), true, true);
+                table.G0hG(new global::Quaratia.SizeD(100.0, 20.0), true, true);
                 // Assign content
                 table.Rows = strings.Rows;
                 table.Columns = strings.Columns;
@@ -257,7 +257,7 @@ namespace PM6
             /// <summary>
             /// Pastes the given image as an image shape, centered in the view unless a location is given.
             /// </summary>
-            public void Vyng(ox7b.Jx7R image, Vxq4.vxqL? location = null, double resolution = 1d)
+            public void Vyng(ox7b.IImage image, global::Geometry.Vector2D? location = null, double resolution = 1d)
             {
                 // The pixel size is divided by the resolution. For example, a 200×100 image at
                 // resolution 2 becomes a 100×50 shape.
@@ -282,7 +282,7 @@ namespace PM6
             private static string GetImageExtension(object a)
             {
                 var fileToText = "";
-                switch (((ox7b.Jx7R)a).rCxX())
+                switch (((ox7b.IImage)a).GetFormat())
                 {
                     case Quaratia.Platform.AxImageFormat.Jpg:
                         fileToText = PName.FillBrush; break;
@@ -296,11 +296,11 @@ namespace PM6
 
             // Pastes a bunch of files into the diagram as images at the current location.
             // Returns false if one of the files could not be read as an image.
-            public bool aynk(List<string> filenames, Vxq4.vxqL? location = null, bool a_CtrlKey = false)
+            public bool aynk(List<string> filenames, global::Geometry.Vector2D? location = null, bool a_CtrlKey = false)
             {
-                var imgShapePairs = new Dictionary<YJv.oJ2, BmV.RmP>();
+                var imgShapePairs = new Dictionary<YJv.oJ2, BmV.ImageAsset>();
                 var totalObjects = 0;
-                Tuple<string, string, Vxq4.vxqL> ppgTopZOrderWarning = null;
+                Tuple<string, string, global::Geometry.Vector2D> ppgTopZOrderWarning = null;
                 foreach (var fileName in filenames)
                 {
                     // this method returns null if it wasn't able to resolve the file into
@@ -311,12 +311,12 @@ namespace PM6
                     if (imageGenHint == null)
                         return false;
 
-                    BmV.RmP imageData = imageGenHint.Value;
+                    BmV.ImageAsset imageData = imageGenHint.Value;
 
                     // get the size of the image
                     var img = imageData.ysLT();
                     // When no bitmap is available, 200×200 is used as a placeholder size.
-                    var imageSize = img != null ? lvt.gvv.kvCX(img) : new cxuS.UxuM(200, 200);
+                    var imageSize = img != null ? lvt.gvv.kvCX(img) : new global::Quaratia.SizeD(200, 200);
 
                     // get the location of the image
                     var normalSize = kynd(location, totalObjects, imageSize);
@@ -331,12 +331,12 @@ namespace PM6
                             {
                                 var myWarning = imageData.csjr();
                                 if (myWarning != null)
-                                    ppgTopZOrderWarning = new Tuple<string, string, Vxq4.vxqL>(myWarning.Item1, myWarning.Item2, Editor.vsDY(normalSize.Location + Vxq4.vxqL.MWM3));
+                                    ppgTopZOrderWarning = new Tuple<string, string, global::Geometry.Vector2D>(myWarning.Item1, myWarning.Item2, Editor.vsDY(normalSize.Location + global::Geometry.Vector2D.Ten));
                             }
                         }
                         catch (Exception ex)
                         {
-                            ppgTopZOrderWarning = new Tuple<string, string, Vxq4.vxqL>(hVv.VV2.DT1g(MessageStrings.InvalidImageTitle), hVv.VV2.DT1g(MessageStrings.InvalidImageMessage + ex.Message), Editor.vsDY(normalSize.Location + Vxq4.vxqL.MWM3));
+                            ppgTopZOrderWarning = new Tuple<string, string, global::Geometry.Vector2D>(hVv.VV2.DT1g(MessageStrings.InvalidImageTitle), hVv.VV2.DT1g(MessageStrings.InvalidImageMessage + ex.Message), Editor.vsDY(normalSize.Location + global::Geometry.Vector2D.Ten));
                             // A file whose image data throws is skipped, and its shape is never
                             // created or committed.
                             continue; //skip image if throws exception (image parse failed).
@@ -352,10 +352,10 @@ namespace PM6
                 // Vector images go through the converter. Its results replace the data for the
                 // same shapes before commit.
                 var vectorImages = hKg.eKU.fyKb(imgShapePairs);
-                Dictionary<YJv.oJ2, BmV.RmP> converted = null;
+                Dictionary<YJv.oJ2, BmV.ImageAsset> converted = null;
                 if (vectorImages.Count > 0)
                 {
-                    var converter = new gjp.SjW(Client);
+                    var converter = new gjp.ImageOptimizationDialog(Client);
                     converter.HhGi(vectorImages);
                     converter.Khp2();
                     if (converter.KhG1() != null)
@@ -373,7 +373,7 @@ namespace PM6
                 return true;
             }
 
-            private void CommitImages(Dictionary<YJv.oJ2, BmV.RmP> a)
+            private void CommitImages(Dictionary<YJv.oJ2, BmV.ImageAsset> a)
             {
                 // Only ImageBox keys get their image data committed, but every key is placed and
                 // selected below.
@@ -384,11 +384,11 @@ namespace PM6
                         ydsl.Commit();
                         ydsl.HCYg();
                     }
-                Editor.DMYs(a.Keys, default(Vxq4.vxqL), null, null, null, null, false);
+                Editor.DMYs(a.Keys, default(global::Geometry.Vector2D), null, null, null, null, false);
                 Editor.fMUp(a.Keys);
             }
 
-            private void PasteText(string data, Y2a.I2u richText, Vxq4.vxqL? location)
+            private void PasteText(string data, Y2a.I2u richText, global::Geometry.Vector2D? location)
             {
                 if (Editor.pMp3().Paste(data, richText))
                     return;
@@ -431,7 +431,7 @@ namespace PM6
 
                     // Longer text gets a fixed width of 300px, shorter text fits its width.
                     if (Wgh.zgc.Count(data) > 25 || PUi.uUy.UTs8(data).Contains("{{"))
-                        vectorLabel.G0hG(new cxuS.UxuM(300, 10), true, true);
+                        vectorLabel.G0hG(new global::Quaratia.SizeD(300, 10), true, true);
                     else
                         vectorLabel.AutoFitWidth = true;
 
@@ -511,7 +511,7 @@ namespace PM6
             // Remembers that the canvas was scrolled since the last text paste
             private void OnCanvasScrolled(object a, EventArgs b) => UynS = true;
 
-            private void PasteObjects(byte[] xml, System.Collections.ICollection parentGuids, bool select, bool includeLocked, Vxq4.vxqL? location)
+            private void PasteObjects(byte[] xml, System.Collections.ICollection parentGuids, bool select, bool includeLocked, global::Geometry.Vector2D? location)
             {
                 // Parent Guids are passed to VynC before the fragment is parsed.
                 VynC(parentGuids);
@@ -556,7 +556,7 @@ namespace PM6
                 }
 
                 // create the necessary translation vector
-                var translate = location.HasValue ? location.Value - contentsRect.Location : Vxq4.vxqL.LWMP;
+                var translate = location.HasValue ? location.Value - contentsRect.Location : global::Geometry.Vector2D.Zero;
 
                 // perform the paste
                 select = location == null && select;

@@ -1,7 +1,7 @@
 using Quaratia.Platform;
 using c8N;
 using cSr;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using d01;
 using gxqi;
 using I2Z;
@@ -10,7 +10,7 @@ using Ix7j;
 using Jr9;
 using Lg5;
 using LJz;
-using nvU;
+using AppRuntime;
 using ox7b;
 using PFE;
 using pJE;
@@ -20,7 +20,7 @@ using RFO;
 using System;
 using System.Collections.Generic;
 using TYi;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using WwO;
 using wxDc;
@@ -49,7 +49,7 @@ namespace PM6
 				// RyhJ is built only once and kept until a snippet drop clears it.
 				if (RyhJ == null)
 				{
-					RyhJ = jvX.Nv3v().DClp(jytm.J0wB(false, Oyhf, null));
+					RyhJ = AppHost.Services.DClp(jytm.J0wB(false, Oyhf, null));
 				}
 				zgc.IT4E<oJ2>(zgc.aTu2<oJ2>(Selection, new igb<oJ2, bool>(si.faa.fen)), new Action<oJ2>(si.faa.feo));
 			}
@@ -62,15 +62,15 @@ namespace PM6
 			{
 				return;
 			}
-			cYx diagram = (object)CJm.Diagram(Selection) as cYx;
+			cYx diagram = (object)DiagramObjectExtensions.Diagram(Selection) as cYx;
 			if (diagram != null && !diagram.A0wA())
 			{
-				bMNz(CJm.T0mJ(Selection));
+				bMNz(DiagramObjectExtensions.T0mJ(Selection));
 			}
 			kMST(Oyhf, target);
 		}
 
-		private void iMYP(object sender, PvA e)
+		private void iMYP(object sender, DragDropEventArgs e)
 		{
 			if (!wMXR())
 			{
@@ -93,14 +93,14 @@ namespace PM6
 			if (JytL)
 			{
 				JytL = false;
-				object data = e.Data.cvRW(typeof(Jx7R));
-				Jx7R element = data as Jx7R;
+				object data = e.Data.cvRW(typeof(IImage));
+				IImage element = data as IImage;
 				string file = data as string;
 				List<string> files = data as List<string>;
 				if (element != null)
 				{
 					SywF.Vyng(element, e.Location / BMAA(), 1d);
-					e.tvgL(AxDragDropEffects.Copy);
+					e.DropEffect = AxDragDropEffects.Copy;
 				}
 				// A single file is wrapped in a list so that one call handles both forms. An
 				// element and files can both be inserted from the same data.
@@ -114,7 +114,7 @@ namespace PM6
 				if (files != null)
 				{
 					SywF.aynk(files, e.Location / BMAA(), false);
-					e.tvgL(AxDragDropEffects.Copy);
+					e.DropEffect = AxDragDropEffects.Copy;
 				}
 				Uyha = false;
 				return;
@@ -135,7 +135,7 @@ namespace PM6
 				{
 					SywF.Vyng(RyhJ, e.Location / BMAA(), 1d);
 				}
-				e.tvgL(AxDragDropEffects.Copy);
+				e.DropEffect = AxDragDropEffects.Copy;
 				Yyhu = null;
 				RyhJ = null;
 				EMYu(null, null);
@@ -143,7 +143,7 @@ namespace PM6
 				FM6V();
 				return;
 			}
-			foreach (cSr.hSI handler in zgc.ITqD<cSr.hSI>(oyw2))
+			foreach (cSr.DiagramMode handler in zgc.ITqD<cSr.DiagramMode>(oyw2))
 			{
 				handler.zCUS(e);
 			}
@@ -172,12 +172,12 @@ namespace PM6
 			return a == null || a.uCEn() == Client.PCAU().Q09P();
 		}
 
-		public YYy zMjD()
+		public RulerGuide zMjD()
 		{
 			return Dyhs;
 		}
 
-		public void kMj7(YYy a)
+		public void kMj7(RulerGuide a)
 		{
 			Dyhs = a;
 		}
@@ -187,7 +187,7 @@ namespace PM6
 			return FMzQ();
 		}
 
-		private void iMY3(object sender, PvA e)
+		private void iMY3(object sender, DragDropEventArgs e)
 		{
 			// Flags are reset first so that state left over from an earlier drag cannot steer this
 			// one.
@@ -203,26 +203,26 @@ namespace PM6
 			}
 			tJh page = (tJh)e.Data.cvRW(typeof(tJh));
 			T83 selection = (T83)e.Data.cvRW(typeof(T83));
-			YYy item = (YYy)e.Data.cvRW(typeof(YYy));
+			RulerGuide item = (RulerGuide)e.Data.cvRW(typeof(RulerGuide));
 			// The special formats are checked only when no page, selection or item is carried.
 			if (!HMpC() && page == null && selection == null && item == null)
 			{
 				if (e.Data.vvRu(FxDB.bJku(68528)))
 				{
 					lyhw = true;
-					e.Cvgr(true);
+					e.ShowIndicator = true;
 				}
 				else if (e.Data.vvRu(FxDB.bJku(80130)))
 				{
-					RyhJ = (Jx7R)e.Data.BvRB(FxDB.bJku(80130));
+					RyhJ = (IImage)e.Data.BvRB(FxDB.bJku(80130));
 					Yyhu = (string)e.Data.BvRB(FxDB.bJku(80194));
-					Syhq = new Qxqy(vxqL.LWMP, RyhJ.Size);
+					Syhq = new Qxqy(vxqL.Zero, RyhJ.Size);
 					Lyh4 = Syhq;
 					FMp9(!HMpC());
 					XMNA();
 					tMYK(true);
 					kytz = true;
-					e.Cvgr(true);
+					e.ShowIndicator = true;
 				}
 				else if (e.Data.vvRu(FxDB.bJku(66654)) || (e.Data.vvRu(FxDB.bJku(189814)) && HVG.yTxF(((string[])e.Data.BvRB(FxDB.bJku(189814)))[0])))
 				{
@@ -244,17 +244,17 @@ namespace PM6
 			}
 			fyhW = false;
 			kMj7(item);
-			foreach (cSr.hSI handler in oyw2)
+			foreach (cSr.DiagramMode handler in oyw2)
 			{
 				handler.BCUs(e);
 			}
-			e.Cvgr(true);
+			e.ShowIndicator = true;
 		}
 
-		private void MMY1(PvA a)
+		private void MMY1(DragDropEventArgs a)
 		{
 			// LMLz selects Copy over Move.
-			a.tvgL(LMLz() ? AxDragDropEffects.Copy : AxDragDropEffects.Move);
+			a.DropEffect = LMLz() ? AxDragDropEffects.Copy : AxDragDropEffects.Move;
 			b24 data = a.Data;
 			FMYQ(data);
 			HMYE(data);
@@ -288,7 +288,7 @@ namespace PM6
 				}
 				if (state.activePanel != null && state.activePanel.FitToContent)
 				{
-					iMju().Add(new Qxqy(state.activePanel.W0Tq(), UxuM.gWu3), false);
+					iMju().Add(new Qxqy(state.activePanel.W0Tq(), UxuM.Zero), false);
 				}
 				if (FMzQ() && !zMzx().FitToContent)
 				{
@@ -335,7 +335,7 @@ namespace PM6
 			kytz = false;
 			lyhw = false;
 			kMj7(null);
-			foreach (cSr.hSI handler in oyw2)
+			foreach (cSr.DiagramMode handler in oyw2)
 			{
 				handler.DCU5();
 				handler.xCUR();

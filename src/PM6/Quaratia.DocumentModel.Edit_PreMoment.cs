@@ -57,7 +57,7 @@ namespace PM6
         public void CombineShapes()
         {
             iMSx();
-            List<VectorShape> shapes = LJz.CJm.d0mF(Selection, false).OfType<VectorShape>().ToList();
+            List<VectorShape> shapes = LJz.DiagramObjectExtensions.d0mF(Selection, false).OfType<VectorShape>().ToList();
             // Combining needs at least two vector shapes; with zero or one this does nothing.
             if (shapes.Count <= 1)
             {
@@ -82,9 +82,9 @@ namespace PM6
         /// <summary>
         /// 新增参考线
         /// </summary>
-        public void AddRulerGuides(IEnumerable<rYS.aYM> guides)
+        public void AddRulerGuides(IEnumerable<rYS.RulerGuideInfo> guides)
         {
-            mMUh(new ChB.Jho(RulerGuideEditType.Add, Client.PCAU().Q09P().BTzv(), Diagram.e0tu(), guides), true);
+            mMUh(new ChB.RulerGuideEdit(RulerGuideEditType.Add, Client.PCAU().Q09P().BTzv(), Diagram.e0tu(), guides), true);
             // Adding a global or page guide turns on its display, so a newly added guide is never
             // hidden.
             if (Wgh.zgc.WTqi(guides, IsGlobalGuide))
@@ -101,33 +101,33 @@ namespace PM6
         /// <summary>
         /// 移动参考线
         /// </summary>
-        public void MoveRulerGuides(IEnumerable<oP8.sPq<TYi.YYy, int>> moves)
+        public void MoveRulerGuides(IEnumerable<oP8.sPq<TYi.RulerGuide, int>> moves)
         {
-            mMUh(new ChB.Jho(RulerGuideEditType.Move, moves), true);
+            mMUh(new ChB.RulerGuideEdit(RulerGuideEditType.Move, moves), true);
         }
 
         /// <summary>
         /// 删除参考线
         /// </summary>
-        public void RemoveRulerGuides(IEnumerable<TYi.YYy> guides)
+        public void RemoveRulerGuides(IEnumerable<TYi.RulerGuide> guides)
         {
-            mMUh(new ChB.Jho(RulerGuideEditType.Remove, guides), true);
+            mMUh(new ChB.RulerGuideEdit(RulerGuideEditType.Remove, guides), true);
         }
 
         /// <summary>
         /// 锁定参考线
         /// </summary>
-        public void LockRulerGuides(IEnumerable<TYi.YYy> guides)
+        public void LockRulerGuides(IEnumerable<TYi.RulerGuide> guides)
         {
-            mMUh(new ChB.Jho(RulerGuideEditType.Lock, guides), true);
+            mMUh(new ChB.RulerGuideEdit(RulerGuideEditType.Lock, guides), true);
         }
 
         /// <summary>
         /// 解锁参考线
         /// </summary>
-        public void UnlockRulerGuides(IEnumerable<TYi.YYy> guides)
+        public void UnlockRulerGuides(IEnumerable<TYi.RulerGuide> guides)
         {
-            mMUh(new ChB.Jho(RulerGuideEditType.UnLock, guides), true);
+            mMUh(new ChB.RulerGuideEdit(RulerGuideEditType.UnLock, guides), true);
         }
 
         private bool Portrait
@@ -187,7 +187,7 @@ namespace PM6
                 hashList.Add(KYb.jYR.e0kL(KYb.jYR.q0kj(KYb.jYR.r0kA(Diagram.e0tu().X01O(), componentSize, componentOffset), vertical), 0));
             }
 
-            List<TYi.YYy> global = KYb.jYR.q0kj(KYb.jYR.r0kA(Diagram.uCEn().BTzv().X01O(), componentSize, componentOffset), vertical).ToList();
+            List<TYi.RulerGuide> global = KYb.jYR.q0kj(KYb.jYR.r0kA(Diagram.uCEn().BTzv().X01O(), componentSize, componentOffset), vertical).ToList();
             if (ShowGlobalGuides)
             {
                 hashList.Add(KYb.jYR.e0kL(KYb.jYR.Regular(global), origin));
@@ -212,7 +212,7 @@ namespace PM6
         /// </summary>
         public void ChangeZOrder(ZOrderEditAction o)
         {
-            var diagram = LJz.CJm.Diagram(Selection);
+            var diagram = LJz.DiagramObjectExtensions.Diagram(Selection);
             var edit = wEP.uEl.mv0Y(o, diagram, Selection);
             // A null edit means the reorder does nothing, so no edit is made.
             if (edit != null)
@@ -245,7 +245,7 @@ namespace PM6
         {
             // Objects are unlocked only when the check on the selection finds some; otherwise a
             // message is shown and no edit is recorded.
-            if (LJz.CJm.S0ml(Selection).ToList().Any())
+            if (LJz.DiagramObjectExtensions.S0ml(Selection).ToList().Any())
             {
                 using (eMUM(new Jhw.ihn(Selection), true))
                 {
@@ -257,7 +257,7 @@ namespace PM6
             }
             else
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(189522)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(189522)));
             }
         }
 
@@ -271,7 +271,7 @@ namespace PM6
             {
                 return;
             }
-            mMUh(eh0.dht.svyS(Selection, LJz.CJm.Diagram(Selection), orientation), true);
+            mMUh(eh0.dht.svyS(Selection, LJz.DiagramObjectExtensions.Diagram(Selection), orientation), true);
         }
 
         /// <summary>
@@ -283,7 +283,7 @@ namespace PM6
             {
                 return;
             }
-            mMUh(eh0.dht.jvyc(Selection, LJz.CJm.Diagram(Selection), horizontal, vertical), true);
+            mMUh(eh0.dht.jvyc(Selection, LJz.DiagramObjectExtensions.Diagram(Selection), horizontal, vertical), true);
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace PM6
         /// </summary>
         public void SelectObject(YJv.oJ2 item, bool inCurrentLayer = false)
         {
-            SetSelection(LJz.CJm.S0mU(new nF8.qFa(item)), inCurrentLayer);
+            SetSelection(LJz.DiagramObjectExtensions.S0mU(new nF8.qFa(item)), inCurrentLayer);
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace PM6
         {
             // With inCurrentLayer the items are first mapped into the current layer, so the count
             // may differ from what was passed.
-            List<YJv.oJ2> list = inCurrentLayer ? LJz.CJm.o0m2(items, mMLF(), false).ToList() : items.ToList();
+            List<YJv.oJ2> list = inCurrentLayer ? LJz.DiagramObjectExtensions.o0m2(items, mMLF(), false).ToList() : items.ToList();
             Selection.T0Wy(list);
             XMNA();
             aMSj(EventArgs.Empty);
@@ -369,8 +369,8 @@ namespace PM6
                 vectorShape = new VectorShape(Diagram.Vmsi(), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.None, true);
                 vectorShape.Text = hVv.VV2.DT1g("按钮文本");
                 vectorShape.SyncAttrStringToStyle();
-                vectorShape.G0hG(new cxuS.UxuM(140d, 40d), true, true);
-                vectorShape.q0h3(new Vxq4.vxqL(200d, 200d), true, true);
+                vectorShape.G0hG(new global::Quaratia.SizeD(140d, 40d), true, true);
+                vectorShape.q0h3(new global::Geometry.Vector2D(200d, 200d), true, true);
                 vectorShape.CornerRadius = 5d;
                 qMYv(vectorShape);
             }
@@ -388,12 +388,12 @@ namespace PM6
             if (item == null)
             {
                 ImageBox newItem = new ImageBox(Diagram.Vmsi());
-                newItem.Image = BmV.RmP.GsL9;
+                newItem.Image = BmV.ImageAsset.GsL9;
                 newItem.Text = hVv.VV2.DT1g("");
                 item = newItem;
                 item.SyncAttrStringToStyle();
-                item.G0hG(new cxuS.UxuM(140d, 140d), true, true);
-                item.q0h3(new Vxq4.vxqL(200d, 250d), true, true);
+                item.G0hG(new global::Quaratia.SizeD(140d, 140d), true, true);
+                item.q0h3(new global::Geometry.Vector2D(200d, 250d), true, true);
                 item.y0yn(false);
                 qMYv(item);
                 return true;
@@ -428,7 +428,7 @@ namespace PM6
             items = BuildSelection(items, mapToLayer, true, true).ToList();
             if (scrollIntoView && items.Any())
             {
-                CMYc(LJz.CJm.T0mJ(items));
+                CMYc(LJz.DiagramObjectExtensions.T0mJ(items));
             }
 
             Selection.n0WT(items);
@@ -440,7 +440,7 @@ namespace PM6
         {
             // When existing items are kept, each new item is checked against the selection so far,
             // so it can be rejected because of what is already selected.
-            hF7.jFQ newSelection = keepExisting ? new hF7.jFQ(Selection) : new hF7.jFQ();
+            hF7.SameContainerObjectList newSelection = keepExisting ? new hF7.SameContainerObjectList(Selection) : new hF7.SameContainerObjectList();
             foreach (YJv.oJ2 item in items.Where(IsSelectable).Select(GetSelectionTarget).Where(o => CanAddToSelection(o, newSelection)))
             {
                 newSelection.Add(item);
@@ -453,7 +453,7 @@ namespace PM6
                 return newSelection;
             }
 
-            Layer layer = useCurrentLayer ? mMLF() : LJz.CJm.H0mf(newSelection);
+            Layer layer = useCurrentLayer ? mMLF() : LJz.DiagramObjectExtensions.H0mf(newSelection);
             // Each item is mapped to its counterpart in the chosen layer; the flattened result may
             // hold fewer items than the set it came from.
             List<YJv.oJ2> result = Wgh.zgc.KTqA(Wgh.zgc.ATuf(newSelection.Select(o => GetObjectInLayer(o, layer)))).ToList();

@@ -22,7 +22,7 @@ namespace PM6
                 // corner is used.
                 var bounds = exQj.dxQC.em6p(
                     Wgh.zgc.Select(
-                        Wgh.zgc.jT4U(diagrams, LJz.CJm.R0mo<Quaratia.DocumentModel.Objects.Layer>(diagrams.Keys)),
+                        Wgh.zgc.jT4U(diagrams, LJz.DiagramObjectExtensions.R0mo<Quaratia.DocumentModel.Objects.Layer>(diagrams.Keys)),
                         new YgM.igb<Quaratia.DocumentModel.BasicDiagramObjectStyle, SxqS.SxqM>(si.faa.fdk)));
 
                 var location = bounds.Location;
@@ -51,7 +51,7 @@ namespace PM6
         private sealed class tm
         {
             public Dictionary<Quaratia.Diagrams.AxDiagramPageView, IDictionary<Quaratia.DocumentModel.Objects.DiagramObject, Quaratia.DocumentModel.BasicDiagramObjectStyle>> viewToObjectsToStyles;
-            public hF7.jFQ objects;
+            public hF7.SameContainerObjectList objects;
             public List<Quaratia.DocumentModel.Objects.DiagramObject> newObjects;
 
             internal void fgo(Quaratia.Diagrams.AxDiagramPageView view)
@@ -103,8 +103,8 @@ namespace PM6
                     style .Size+
                     (G2e.a2K.TvRF(
                     obj1.BoxModel) ?
-                    cxuS.UxuM.gWu3
-                    : cxuS.UxuM.LWu1),
+                    global::Quaratia.SizeD.Zero
+                    : global::Quaratia.SizeD.One),
                     view);
 
                     // Placement is restored last, after location and size are set for the same
@@ -138,7 +138,7 @@ namespace PM6
                 Quaratia.DocumentModel.BasicDiagramObjectStyle>)Wgh.zgc.mT4H<Quaratia.DocumentModel.Objects.DiagramObject,
                 Quaratia.DocumentModel.Objects.DiagramObject,
                 Quaratia.DocumentModel.BasicDiagramObjectStyle>(
-                LJz.CJm.l0mS(diagram.DiagramObjects, false, true, false, false, false, false, null),
+                LJz.DiagramObjectExtensions.FlattenObjects(diagram.DiagramObjects, false, true, false, false, false, false, null),
                 si.faa.fdm,
                 false);
 
@@ -274,7 +274,7 @@ namespace PM6
 
         private sealed class tv
         {
-            public hF7.jFQ newSelection;
+            public hF7.SameContainerObjectList newSelection;
             public Quaratia.DocumentModel.Objects.Layer layer;
             public YgM.igb<Quaratia.DocumentModel.Objects.DiagramObject, bool> fhb;
 
@@ -292,7 +292,7 @@ namespace PM6
 
             internal Quaratia.DocumentModel.Objects.DiagramObject fhe(Quaratia.DocumentModel.Objects.DiagramObject obj)
             {
-                return obj.R0M0(LJz.CJm.H0mf(this.newSelection));
+                return obj.R0M0(LJz.DiagramObjectExtensions.H0mf(this.newSelection));
             }
         }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using d01;
 using DNa;
 using exQj;
@@ -9,9 +9,9 @@ using G2e;
 using gxqi;
 using Ix7j;
 using Jr9;
-using nvU;
+using AppRuntime;
 using PFE.SFh;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YgM;
 using YUv;
@@ -32,7 +32,7 @@ namespace PM6
 			// Width of the converted value rather than OMAr() itself.
 			double threshold = exQj.dxQC.jmrm(new UxuM(OMAr(), 0d), c).Width;
 			Qxqy rect = a;
-			vxqL result = vxqL.LWMP;
+			vxqL result = vxqL.Zero;
 			XyMy = new List<a9s>();
 			eyMM = new List<K9x>();
 			Dictionary<SnappingLocation, K9x> xResults = new Dictionary<SnappingLocation, K9x>();
@@ -159,7 +159,7 @@ namespace PM6
 
 			// Keeping proportions applies only to corner handles, and only when aTbz(...) holds.
 			bool isCorner = b == Position.BottomLeft || b == Position.TopLeft || b == Position.TopRight || b == Position.BottomRight;
-			if (isCorner && DNa.wNu.aTbz(nvU.jvX.Nv3v().yCtE()))
+			if (isCorner && DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE()))
 			{
 				// A zero a.Width makes ratio infinite or NaN.
 				double ratio = a.Height / a.Width;

@@ -9,7 +9,7 @@ using Quaratia.Package;
 using Quaratia.Platform;
 
 using VMp;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using gYu;
 using g_i;
 using nF8;
@@ -104,7 +104,7 @@ namespace PM6
                     // Enter the selected dynamic panel's current state only when there is no
                     // offset, or when the panel is not the panel being pasted. This keeps a panel
                     // from being pasted into itself.
-                    if (Wgh.zgc.rTqR<DynamicPanel>(Selection, out DynamicPanel dynamicPanel) && (!offset.WWMq() || CanEnterPanel(dynamicPanel, pasted, data)))
+                    if (Wgh.zgc.rTqR<DynamicPanel>(Selection, out DynamicPanel dynamicPanel) && (!offset.IsZero() || CanEnterPanel(dynamicPanel, pasted, data)))
                     {
                         Editor.eM6m(dynamicPanel.CurrentPanelDiagram, null);
                     }
@@ -119,7 +119,7 @@ namespace PM6
                     if (sameContainer)
                     {
                         List<YJv.oJ2> existing = Wgh.zgc.ITqD<YJv.oJ2>(ExceptById(pasteObjects, DiagramObjects));
-                        if (existing.Count > 0 && XLb.zLR.ShowMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(208708)), hVv.VV2.DT1g(wxDc.FxDB.bJku(208740)), hVv.VV2.DT1g(wxDc.FxDB.bJku(209000)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)), new cxuS.UxuM(400.0, 110.0)) == AxDialogResult.OK)
+                        if (existing.Count > 0 && XLb.zLR.ShowMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(208708)), hVv.VV2.DT1g(wxDc.FxDB.bJku(208740)), hVv.VV2.DT1g(wxDc.FxDB.bJku(209000)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)), new global::Quaratia.SizeD(400.0, 110.0)) == AxDialogResult.OK)
                         {
                             Editor.wMSr(existing);
                             return;
@@ -133,7 +133,7 @@ namespace PM6
                     }
                 }
                 // Per-object editor offsets are applied only when no explicit offset was given.
-                if (offset.WWMq() && Wgh.zgc.tTqa<KeyValuePair<Guid, vxqL>>(data.ObjectIdToEditorOffset))
+                if (offset.IsZero() && Wgh.zgc.tTqa<KeyValuePair<Guid, vxqL>>(data.ObjectIdToEditorOffset))
                 {
                     foreach (KeyValuePair<YJv.oJ2, YJv.oJ2> pair in duplicateMap)
                     {
@@ -159,7 +159,7 @@ namespace PM6
                             }
                             // A zero delta is skipped, so objects already in place are not moved.
                             vxqL delta = target - copy.W0Tq();
-                            if (!delta.WWMq())
+                            if (!delta.IsZero())
                             {
                                 copy.MoveAdaptive(delta, Wgh.zgc.WTqS<YJv.oJ2>(copy), true);
                             }
@@ -171,14 +171,14 @@ namespace PM6
                     CascadePastedObjects(pasted, data.X0PQ(), data.J0PI(), data.U0PT());
                 }
                 // Only objects whose style cache entry changed are refreshed.
-                foreach (YJv.oJ2 current in LJz.CJm.Y0m8(LJz.CJm.l0mS(pasted, true, true, true, true, false, false, null)))
+                foreach (YJv.oJ2 current in LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(pasted, true, true, true, true, false, false, null)))
                 {
                     if (current.I0Mm(data.StyleCache))
                     {
                         current.Update(Qwt.awv.Csrd(Editor.wMpA()));
                     }
                 }
-                Editor.CMYc(LJz.CJm.T0mJ(pasted) + offset);
+                Editor.CMYc(LJz.DiagramObjectExtensions.T0mJ(pasted) + offset);
                 bool flag = false;
                 // The sequence number is incremented only when the caller asks. Otherwise null is
                 // passed.
@@ -225,7 +225,7 @@ namespace PM6
 
             public void ImportPackages(IEnumerable<wzO> packages)
             {
-                VJc.FJB fJB = Client.rCA5();
+                VJc.ProjectDocument fJB = Client.rCA5();
                 bool flag = false;
                 foreach (czA.DzH current in packages)
                 {
@@ -242,7 +242,7 @@ namespace PM6
                         }
                         wzO = (wzO)current.Copy(fJB);
                         fJB.im0a(wzO);
-                        iFk.KFN node = fJB.wTz1().Tree.C0OD();
+                        iFk.TreeMapNode node = fJB.wTz1().Tree.C0OD();
                         fJB.wTz1().WCa1(node, wzO.PackageId);
                     }
                 }
@@ -287,7 +287,7 @@ namespace PM6
                     // differs from the source.
                     if (this.myn2 != pasteId)
                     {
-                        this.zynf = vxqL.LWMP;
+                        this.zynf = vxqL.Zero;
                         this.Eyne = Guid.Empty;
                     }
                     else

@@ -33,7 +33,7 @@ namespace PM6
             }
         }
 
-        public cxuS.UxuM GridSize
+        public global::Quaratia.SizeD GridSize
         {
             get { return pdN.Yd3.GridSize; }
             set

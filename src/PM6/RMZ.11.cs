@@ -19,7 +19,7 @@ namespace PM6
             gxqi.Qxqy r2a = a ? Selection.g0W5() : Diagram.b0wT(false);
             if (!a)
             {
-                cxuS.UxuM pageSize = RFO.SF0.X0xG(Diagram).Size;
+                global::Quaratia.SizeD pageSize = RFO.SF0.X0xG(Diagram).Size;
                 Jm8.Pma adaptiveView = Client.rCA5().CurrentAdaptiveView;
                 // When an adaptive view is active on this page, its size replaces the page size,
                 // so the fit covers the adaptive frame.
@@ -30,7 +30,7 @@ namespace PM6
                 }
                 // The page rectangle is combined with the content bounds, so the fit covers both
                 // the page and anything outside it.
-                r2a = exQj.dxQC.Em6r(r2a, pageSize.lWJn().xWM9(cxuS.UxuM.LWu1), true);
+                r2a = exQj.dxQC.Em6r(r2a, pageSize.ToRect().xWM9(global::Quaratia.SizeD.One), true);
             }
 
             // Insetting by 15 on each side shrinks the width and height by 30. A 1000-wide view
@@ -43,7 +43,7 @@ namespace PM6
             gxqi.Qxqy centered = exQj.dxQC.Center(r2aScale, OMjx().WWyQ());
             // The scroll offset is the scaled area's location minus its centred location, so the
             // scaled area sits in the middle of the view.
-            Vxq4.vxqL newLocation = -centered.Location + r2aScale.Location;
+            global::Geometry.Vector2D newLocation = -centered.Location + r2aScale.Location;
             RMAj(b);
             OMpT().NCGf(newLocation);
             GMNj(true);
@@ -61,8 +61,8 @@ namespace PM6
             return;
         }
         tn0.Vnt vnt = OMpT();
-        Vxq4.vxqL loc = vnt.GCG9();
-        vnt.NCGf(new Vxq4.vxqL(loc.X, b.Value));
+        global::Geometry.Vector2D loc = vnt.GCG9();
+        vnt.NCGf(new global::Geometry.Vector2D(loc.X, b.Value));
 }
 
         /// <summary>
@@ -81,11 +81,11 @@ namespace PM6
 
                 r1b = Selection.g0W5() * BMAA();
                 gxqi.Qxqy centered = exQj.dxQC.Center(r1b, OMjx().WWyQ());
-                OMpT().NCGf(new Vxq4.vxqL(r1b.X - centered.X, r1b.Y - centered.Y));
+                OMpT().NCGf(new global::Geometry.Vector2D(r1b.X - centered.X, r1b.Y - centered.Y));
                 return;
             }
 
-            cxuS.UxuM z2e = RFO.SF0.X0xG(Diagram).Size;
+            global::Quaratia.SizeD z2e = RFO.SF0.X0xG(Diagram).Size;
             Jm8.Pma adaptiveView = Client.rCA5().CurrentAdaptiveView;
             if (adaptiveView != null && RFO.SF0.X0xG(Diagram).W0is())
             {
@@ -96,30 +96,30 @@ namespace PM6
             // A page with zero width has nothing to centre, so the scroll is reset to the origin.
             if (z2e.Width == 0d)
             {
-                OMpT().NCGf(Vxq4.vxqL.LWMP);
+                OMpT().NCGf(global::Geometry.Vector2D.Zero);
                 return;
             }
 
-            rSiz = z2e.lWJn() * BMAA();
+            rSiz = z2e.ToRect() * BMAA();
             gxqi.Qxqy lfc = OMjx().WWyQ() + new gxqi.Qxqy(0d, 15d, 0d, -15d);
             rSiz = exQj.dxQC.Center(rSiz, lfc);
             // A negative X would shift the page left of the view edge, so X is clamped at 0 and
             // the page's left side stays visible when the page is wider than the view.
             rSiz.X = Math.Max(0d, rSiz.X);
-            OMpT().NCGf(new Vxq4.vxqL(-rSiz.X, rSiz.Height == 0 ? 0 : -15));
+            OMpT().NCGf(new global::Geometry.Vector2D(-rSiz.X, rSiz.Height == 0 ? 0 : -15));
 
         }
         private void oMnb() {
-            Vxq4.vxqL center = aMjO().Center;
+            global::Geometry.Vector2D center = aMjO().Center;
             RMAj(1d);
-            cMjs(center - aMjO().Size.fWut() / 2);
+            cMjs(center - aMjO().Size.ToPoint() / 2);
         }
         public void HMnD() {
-            if (OML9().WWMq()) {
-                cMjs(Vxq4.vxqL.LWMP);
+            if (OML9().IsZero()) {
+                cMjs(global::Geometry.Vector2D.Zero);
                 return;
             }
-            Vxq4.vxqL offset = FMzQ() ? KKj.BKC.by1P : new Vxq4.vxqL(10d, 30d);
+            global::Geometry.Vector2D offset = FMzQ() ? KKj.BKC.by1P : new global::Geometry.Vector2D(10d, 30d);
             cMjs(-OML9() - offset);
         }
 
@@ -149,13 +149,13 @@ namespace PM6
                 Ayte = x;
                 return;
             }
-            Vxq4.vxqL location = aMjO().Center;
+            global::Geometry.Vector2D location = aMjO().Center;
             oMYA(true);
             if (Diagram != null) {
                 ((yFn.SFf)Diagram.qCEh()).Diagram.p0ts(x);
             }
             oMno();
-            cMjs(location - aMjO().Size.fWut() / 2);
+            cMjs(location - aMjO().Size.ToPoint() / 2);
             sMn9();
             sMSI(EventArgs.Empty);
             Ayte = x;
@@ -170,7 +170,7 @@ namespace PM6
             double BMAAA = BMAA();
             OMpT().as2m(GMrN() * BMAAA);
             OMpT().Ms2R(BywI * BMAAA);
-            mywd.Is8h(iMrz().OWJU(GMrN()) * BMAAA);
+            mywd.Is8h(iMrz().ToRect(GMrN()) * BMAAA);
             // The ratio of the new zoom to the old one rescales Fyt5, so it keeps its meaning in
             // screen units.
             double jjyl = BMAAA / uywo.EykX();
@@ -181,7 +181,7 @@ namespace PM6
 
         private void qMn8()
         {
-            Vxq4.vxqL size = WMjv() * BMAA();
+            global::Geometry.Vector2D size = WMjv() * BMAA();
             uywo.qCSW(size);
             pyw8.qCSW(size);
         }
@@ -223,7 +223,7 @@ namespace PM6
         }
 
         public bool JMAz() {
-            return jSk.kSN.fygt(cMjt());
+            return jSk.DiagramModeExtMethods.fygt(cMjt());
         }
 
         public void rMzL(EventHandler a) {
@@ -238,29 +238,29 @@ namespace PM6
             FytS.QTKX(this, System.EventArgs.Empty);
         }
 
-        public uSF.mSJ cMjt() {
+        public uSF.InteractionState cMjt() {
             return Cytn;
         }
 
-        private void wMjh(uSF.mSJ a) {
+        private void wMjh(uSF.InteractionState a) {
             Cytn = a;
         }
 
         public IDisposable iMnF() {
-            return RUk.lUN.kTWc(new ugr.Og1<bool>(bMrK), eytU);
+            return RUk.lUN.kTWc(new ugr.Callback<bool>(bMrK), eytU);
         }
 
         /// <summary>
         /// Switches the active page or item. The mytY flag blocks reentrant switches while a switch
         /// is running.
         /// </summary>
-        public void bMnV(uSF.mSJ vm, bool notifyPrevious = true, bool resetView = false) {
+        public void bMnV(uSF.InteractionState vm, bool notifyPrevious = true, bool resetView = false) {
             if (mytY)
             {
                 return;
             }
 
-            using (RUk.lUN.kTWc(new ugr.Og1<bool>(bMrQ), mytY))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(bMrQ), mytY))
             {
                 if (cMjt() == vm)
                 {
@@ -281,8 +281,8 @@ namespace PM6
                     cMjt().xCUR(this, vm);
                     if (cMjt().wCUA())
                     {
-                        bMLy(Vxq4.vxqL.LWMP);
-                        eyhP = Vxq4.vxqL.LWMP;
+                        bMLy(global::Geometry.Vector2D.Zero);
+                        eyhP = global::Geometry.Vector2D.Zero;
                     }
                 }
 
@@ -314,7 +314,7 @@ namespace PM6
         }
 
         internal RUk.lUN yMn2() {
-            RUk.lUN lunA = RUk.lUN.kTWc(new ugr.Og1<bool>(jMrG), false);
+            RUk.lUN lunA = RUk.lUN.kTWc(new ugr.Callback<bool>(jMrG), false);
             return lunA;
         }
 
@@ -331,8 +331,8 @@ namespace PM6
             }
 
             GMUr(target, false, true);
-            xMjy().ayPu.hygr = target;
-            bMnV(xMjy().ayPu, true, false);
+            xMjy().SeventhTool.hygr = target;
+            bMnV(xMjy().SeventhTool, true, false);
         }
 
         public bool YMne(ref VectorShape a) {
@@ -349,7 +349,7 @@ namespace PM6
         }
 
         public void jMnc() {
-            if ((cMjt() == xMjy().nyPJ && cMjt().Vyge() != null)) {
+            if ((cMjt() == xMjy().SixthTool && cMjt().Vyge() != null)) {
                 qMnf();
             }
         }
@@ -359,11 +359,11 @@ namespace PM6
             c.propName = b;
             List<YJv.oJ2> xyP = Wgh.zgc.ITqD<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(WMn4(false), new YgM.igb<YJv.oJ2, bool>(c.ffu)));
             if (Wgh.zgc.PTqx<YJv.oJ2>(xyP)) {
-                xMjy().nyPJ.EyyY(xyP, a);
+                xMjy().SixthTool.EyyY(xyP, a);
             }
         }
 
-        public HSE.RSh xMjy() {
+        public HSE.EditorTools xMjy() {
             return Fytr;
         }
 

@@ -7,16 +7,16 @@ namespace PM6 {
     public partial class RMZ : d01.H05 {
         
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public void DMjT(HSE.RSh value) {
+        public void DMjT(HSE.EditorTools value) {
             Fytr = value;
         }
         
         public void fMnS(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, bool flag = false) {
-            System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> images = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.ImageBox>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.ImageBox>(LJz.CJm.d0mF(objects, true)));
+            System.Collections.Generic.List<Quaratia.DocumentModel.Objects.ImageBox> images = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.ImageBox>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.ImageBox>(LJz.DiagramObjectExtensions.d0mF(objects, true)));
             if (Wgh.zgc.PTqx<Quaratia.DocumentModel.Objects.ImageBox>(images)) {
-                xMjy().pyPB.Wyaa(images);
-                xMjy().pyPB.nyaP(flag);
-                bMnV(xMjy().pyPB, true, false);
+                xMjy().FifthTool.Wyaa(images);
+                xMjy().FifthTool.nyaP(flag);
+                bMnV(xMjy().FifthTool, true, false);
             }
         }
         
@@ -27,8 +27,8 @@ namespace PM6 {
             System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2> boundedCopies = new System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2>();
             cropInfo.viewToStyles = new System.Collections.Generic.Dictionary<Jm8.Pma, System.Collections.Generic.IDictionary<YJv.oJ2, HxxX.lxxp>>();
             System.Collections.Generic.List<YJv.oJ2> addedObjects = new System.Collections.Generic.List<YJv.oJ2>();
-            pJE.tJh diagram = LJz.CJm.Diagram(xMjy().pyPB.Kyax());
-            foreach (Quaratia.DocumentModel.Objects.ImageBox image in xMjy().pyPB.Kyax()) {
+            pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(xMjy().FifthTool.Kyax());
+            foreach (Quaratia.DocumentModel.Objects.ImageBox image in xMjy().FifthTool.Kyax()) {
                 gxqi.Qxqy bounds = image.BoundingRect;
                 // rect is passed through vWM2(0) and shifted by the context offset inside the
                 // loop. So a second image starts from an already shifted rect, and the shift
@@ -36,7 +36,7 @@ namespace PM6 {
                 rect = rect.vWM2(0);
                 yYd.cYx macroContext = diagram as yYd.cYx;
                 if (macroContext != null) {
-                    Vxq4.vxqL offset = macroContext.j0gK().W0Tq();
+                    global::Geometry.Vector2D offset = macroContext.j0gK().W0Tq();
                     // In a macro context, and likewise in a repeater, rect is moved from the
                     // coordinates it arrives in into the coordinates of the image's bounds. This
                     // must happen before the intersection.
@@ -78,14 +78,14 @@ namespace PM6 {
                                 // Per-view scale is the view size divided by the document size.
                                 // For example, with an image at x 10 shown at double size, an
                                 // overlap starting at x 30 gives a view offset of (30-10)*2 = 40.
-                                cxuS.UxuM scale = image.y0hl(view) / image.Size;
+                                global::Quaratia.SizeD scale = image.y0hl(view) / image.Size;
                                 tMn6(KMnX(cropInfo.viewToStyles, view), cropped, image.L0hQ(view) + (overlap.Location - image.Location) * scale);
                                 KMnY(KMnX(cropInfo.viewToStyles, view), cropped, overlap.Size * scale);
                             }
                             added = cropped;
                         }
                         changes.Add(sMU0(image, Quaratia.DocumentModel.RetainAnn.All));
-                        changes.Add((acV.LcP)OMYW(added, image.X0TH(), default(Vxq4.vxqL), null));
+                        changes.Add((acV.LcP)OMYW(added, image.X0TH(), default(global::Geometry.Vector2D), null));
                         foreach (YJW.mJD item in image.a0vQ()) {
                             changes.Add((acV.LcP)new HJi.qJy(item, diagram.BaseDiagram, added));
                         }
@@ -116,7 +116,7 @@ namespace PM6 {
                 }
             }
             // All changes go into one undo entry together with the per-view style callback.
-            mMUh(new ehH.Ihd(diagram, new ugr.Og1<Jm8.Pma>(cropInfo.ffv), (System.Collections.Generic.IEnumerable<acV.LcP>)changes), true);
+            mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(cropInfo.ffv), (System.Collections.Generic.IEnumerable<acV.LcP>)changes), true);
             fMUp(addedObjects, false, true);
         }
         
@@ -127,16 +127,16 @@ namespace PM6 {
             System.Collections.Generic.List<acV.LcP> changes = new System.Collections.Generic.List<acV.LcP>();
             System.Collections.Generic.Dictionary<YJv.oJ2, nF8.qFa> splitImages = new System.Collections.Generic.Dictionary<YJv.oJ2, nF8.qFa>();
             splitInfo.viewToStyles = new System.Collections.Generic.Dictionary<Jm8.Pma, System.Collections.Generic.IDictionary<YJv.oJ2, HxxX.lxxp>>();
-            pJE.tJh diagram = LJz.CJm.Diagram(xMjy().pyPB.Kyax());
+            pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(xMjy().FifthTool.Kyax());
             if (pxsC.gxsT.op_Inequality((object)diagram, (object)null)) {
                 yYd.cYx macroContext = diagram as yYd.cYx;
                 if (macroContext != null) {
-                    Vxq4.vxqL offset = macroContext.j0gK().W0Tq();
+                    global::Geometry.Vector2D offset = macroContext.j0gK().W0Tq();
                     splitX = splitX - offset.X;
                     splitY = splitY - offset.Y;
                 }
             }
-            foreach (Quaratia.DocumentModel.Objects.ImageBox original in xMjy().pyPB.Kyax()) {
+            foreach (Quaratia.DocumentModel.Objects.ImageBox original in xMjy().FifthTool.Kyax()) {
                 // Every piece is cut from this working copy, not from the selected image. The
                 // original stays unchanged until the undoable change set replaces it.
                 Quaratia.DocumentModel.Objects.ImageBox source = original.CopyImageForCrop(default(gxqi.Qxqy));
@@ -150,14 +150,14 @@ namespace PM6 {
                 // image.
                 if (splitColumns && rect.Width > 1d && YUv.eU2.zTB8(left, 0d, rect.Width, false)) {
                     Quaratia.DocumentModel.Objects.ImageBox leftPart = (Quaratia.DocumentModel.Objects.ImageBox)source.Copy(source.Vmsi());
-                    leftPart.G0hG(new cxuS.UxuM(left, leftPart.Size.Height), true, true);
+                    leftPart.G0hG(new global::Quaratia.SizeD(left, leftPart.Size.Height), true, true);
                     foreach (Jm8.Pma view in RFO.SF0.J0xZ(diagram)) {
-                        cxuS.UxuM size = source.y0hl(view);
+                        global::Quaratia.SizeD size = source.y0hl(view);
                         // Per-view widths scale by the view's own size ratio. For example, a
                         // 200-wide image shown 100 wide in a view, split at 50, gives a left piece
                         // 25 wide in that view.
                         double scale = size.Width / rect.Width;
-                        KMnY(KMnX(splitInfo.viewToStyles, view), leftPart, new cxuS.UxuM(left * scale, size.Height));
+                        KMnY(KMnX(splitInfo.viewToStyles, view), leftPart, new global::Quaratia.SizeD(left * scale, size.Height));
                         tMn6(KMnX(splitInfo.viewToStyles, view), leftPart, source.L0hQ(view));
                     }
                     hKg.eKU.VyKd(leftPart, rect, left, Quaratia.Client.DiagramEditing.ObjectEditors.CropDirection.Left);
@@ -165,20 +165,20 @@ namespace PM6 {
                     leftPart.Text = "";
                     columns.Add(leftPart);
                     Quaratia.DocumentModel.Objects.ImageBox rightPart = (Quaratia.DocumentModel.Objects.ImageBox)source.Copy(source.Vmsi());
-                    rightPart.G0hG(new cxuS.UxuM(rect.Width - left, rightPart.Size.Height), true, true);
+                    rightPart.G0hG(new global::Quaratia.SizeD(rect.Width - left, rightPart.Size.Height), true, true);
                     // This places the right piece directly after the left piece's right edge in
                     // document space.
-                    rightPart.q0h3(new Vxq4.vxqL(leftPart.Location.X + leftPart.Size.Width, leftPart.Location.Y), true, true);
+                    rightPart.q0h3(new global::Geometry.Vector2D(leftPart.Location.X + leftPart.Size.Width, leftPart.Location.Y), true, true);
                     foreach (Jm8.Pma view in RFO.SF0.J0xZ(diagram)) {
-                        cxuS.UxuM size = source.y0hl(view);
+                        global::Quaratia.SizeD size = source.y0hl(view);
                         double scale = size.Width / rect.Width;
-                        KMnY(KMnX(splitInfo.viewToStyles, view), rightPart, new cxuS.UxuM((rect.Width - left) * scale, size.Height));
-                        Vxq4.vxqL location = source.L0hQ(view);
+                        KMnY(KMnX(splitInfo.viewToStyles, view), rightPart, new global::Quaratia.SizeD((rect.Width - left) * scale, size.Height));
+                        global::Geometry.Vector2D location = source.L0hQ(view);
                         // The right piece's per-view X is the view location plus the left piece's
                         // per-view width. So the left piece's styles must be written before this
                         // loop runs.
                         double leftWidth = splitInfo.viewToStyles[view][leftPart].Size.Width;
-                        tMn6(KMnX(splitInfo.viewToStyles, view), rightPart, new Vxq4.vxqL(location.X + leftWidth, location.Y));
+                        tMn6(KMnX(splitInfo.viewToStyles, view), rightPart, new global::Geometry.Vector2D(location.X + leftWidth, location.Y));
                     }
                     hKg.eKU.VyKd(rightPart, rect, left, Quaratia.Client.DiagramEditing.ObjectEditors.CropDirection.Right);
                     rightPart.PreserveCornersRect = gxqi.Qxqy.rWyH;
@@ -205,15 +205,15 @@ namespace PM6 {
                         // original image height.
                         rect = column.Rect;
                         Quaratia.DocumentModel.Objects.ImageBox topPart = (Quaratia.DocumentModel.Objects.ImageBox)column.Copy(column.Vmsi());
-                        topPart.G0hG(new cxuS.UxuM(topPart.Width, top), true, true);
+                        topPart.G0hG(new global::Quaratia.SizeD(topPart.Width, top), true, true);
                         foreach (Jm8.Pma view in RFO.SF0.J0xZ(diagram)) {
                             // The per-view size is always read from the source, while widths and
                             // locations come from the column's stored per-view style.
-                            cxuS.UxuM size = source.y0hl(view);
+                            global::Quaratia.SizeD size = source.y0hl(view);
                             double scale = size.Height / rect.Height;
                             double columnWidth = splitInfo.viewToStyles[view][column].Size.Width;
-                            KMnY(KMnX(splitInfo.viewToStyles, view), topPart, new cxuS.UxuM(columnWidth, top * scale));
-                            Vxq4.vxqL columnLocation = splitInfo.viewToStyles[view][column].Location;
+                            KMnY(KMnX(splitInfo.viewToStyles, view), topPart, new global::Quaratia.SizeD(columnWidth, top * scale));
+                            global::Geometry.Vector2D columnLocation = splitInfo.viewToStyles[view][column].Location;
                             tMn6(KMnX(splitInfo.viewToStyles, view), topPart, columnLocation);
                         }
                         hKg.eKU.VyKd(topPart, rect, top, Quaratia.Client.DiagramEditing.ObjectEditors.CropDirection.Top);
@@ -221,19 +221,19 @@ namespace PM6 {
                         topPart.Text = "";
                         parts.Add(topPart);
                         Quaratia.DocumentModel.Objects.ImageBox bottomPart = (Quaratia.DocumentModel.Objects.ImageBox)column.Copy(column.Vmsi());
-                        bottomPart.G0hG(new cxuS.UxuM(bottomPart.Size.Width, rect.Height - top), true, true);
-                        bottomPart.q0h3(new Vxq4.vxqL(topPart.Location.X, topPart.Location.Y + topPart.Size.Height), true, true);
+                        bottomPart.G0hG(new global::Quaratia.SizeD(bottomPart.Size.Width, rect.Height - top), true, true);
+                        bottomPart.q0h3(new global::Geometry.Vector2D(topPart.Location.X, topPart.Location.Y + topPart.Size.Height), true, true);
                         foreach (Jm8.Pma view in RFO.SF0.J0xZ(diagram)) {
-                            cxuS.UxuM size = source.y0hl(view);
+                            global::Quaratia.SizeD size = source.y0hl(view);
                             double scale = size.Height / rect.Height;
                             double columnWidth = splitInfo.viewToStyles[view][column].Size.Width;
-                            KMnY(KMnX(splitInfo.viewToStyles, view), bottomPart, new cxuS.UxuM(columnWidth, (rect.Height - top) * scale));
-                            Vxq4.vxqL location = source.L0hQ(view);
+                            KMnY(KMnX(splitInfo.viewToStyles, view), bottomPart, new global::Quaratia.SizeD(columnWidth, (rect.Height - top) * scale));
+                            global::Geometry.Vector2D location = source.L0hQ(view);
                             double topHeight = splitInfo.viewToStyles[view][topPart].Size.Height;
                             double columnX = splitInfo.viewToStyles[view][column].Location.X;
                             // The bottom piece's Y comes from the source's per-view location plus
                             // the top piece's per-view height. Its X is taken from the column.
-                            tMn6(KMnX(splitInfo.viewToStyles, view), bottomPart, new Vxq4.vxqL(columnX, location.Y + topHeight));
+                            tMn6(KMnX(splitInfo.viewToStyles, view), bottomPart, new global::Geometry.Vector2D(columnX, location.Y + topHeight));
                         }
                         hKg.eKU.VyKd(bottomPart, rect, top, Quaratia.Client.DiagramEditing.ObjectEditors.CropDirection.Bottom);
                         bottomPart.PreserveCornersRect = gxqi.Qxqy.rWyH;
@@ -259,7 +259,7 @@ namespace PM6 {
                     YJv.oJ2 first = Wgh.zgc.qT4K<YJv.oJ2, double>(parts, order);
                     first.AttributedString = original.AttributedString;
                     splitImages[original] = parts;
-                    changes.Add((acV.LcP)NMYB(parts, original.X0TH(), default(Vxq4.vxqL), null, false));
+                    changes.Add((acV.LcP)NMYB(parts, original.X0TH(), default(global::Geometry.Vector2D), null, false));
                     foreach (YJW.mJD item in original.a0vQ()) {
                         changes.Add((acV.LcP)new HJi.qJy(item, diagram.BaseDiagram, first));
                     }
@@ -280,7 +280,7 @@ namespace PM6 {
                         }
                     }
                 }
-                mMUh(new ehH.Ihd(diagram, new ugr.Og1<Jm8.Pma>(splitInfo.ffw), (System.Collections.Generic.IEnumerable<acV.LcP>)changes), true);
+                mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(splitInfo.ffw), (System.Collections.Generic.IEnumerable<acV.LcP>)changes), true);
                 fMUp(Wgh.zgc.VTqh<YJv.oJ2>(splitImages.Values), false, true);
             }
         }
@@ -288,11 +288,11 @@ namespace PM6 {
         /// <summary>
         /// Sizes pass through xWJ6 with LWu1 before they are stored.
         /// </summary>
-        private static void KMnY(System.Collections.Generic.IDictionary<YJv.oJ2, HxxX.lxxp> styles, object target, cxuS.UxuM size) {
-            bMnp(styles, target).Size = size.xWJ6(cxuS.UxuM.LWu1);
+        private static void KMnY(System.Collections.Generic.IDictionary<YJv.oJ2, HxxX.lxxp> styles, object target, global::Quaratia.SizeD size) {
+            bMnp(styles, target).Size = size.Max(global::Quaratia.SizeD.One);
         }
         
-        private static void tMn6(System.Collections.Generic.IDictionary<YJv.oJ2, HxxX.lxxp> styles, object target, Vxq4.vxqL location) {
+        private static void tMn6(System.Collections.Generic.IDictionary<YJv.oJ2, HxxX.lxxp> styles, object target, global::Geometry.Vector2D location) {
             bMnp(styles, target).Location = location;
         }
         
@@ -334,29 +334,29 @@ namespace PM6 {
             if (path != null) {
                 System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
                 list.Add(path);
-                SywF.aynk(list, default(System.Nullable<Vxq4.vxqL>), false);
+                SywF.aynk(list, default(System.Nullable<global::Geometry.Vector2D>), false);
             }
         }
         
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public Vxq4.vxqL WMjv() {
+        public global::Geometry.Vector2D WMjv() {
             // Reads the scroll position in screen units and divides it by the zoom factor to give
             // zoom space. The setter below multiplies back.
             return OMpT().GCG9() / BMAA();
         }
         
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public void cMjs(Vxq4.vxqL value) {
+        public void cMjs(global::Geometry.Vector2D value) {
             OMpT().NCGf(value * BMAA());
         }
         
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public Vxq4.vxqL TMjW() {
+        public global::Geometry.Vector2D TMjW() {
             return OMpT().ds2a();
         }
         
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public void LMjB(Vxq4.vxqL value) {
+        public void LMjB(global::Geometry.Vector2D value) {
             OMpT().xs2i(value);
         }
         
@@ -397,12 +397,12 @@ namespace PM6 {
             return OMpT().ss2q();
         }
         
-        public void JMnL(cSr.hSI widget) {
+        public void JMnL(cSr.DiagramMode widget) {
             oyw2.Add(widget);
             QMUw();
         }
         
-        public void oMnz(cSr.hSI widget) {
+        public void oMnz(cSr.DiagramMode widget) {
             oyw2.Remove(widget);
             QMUw();
         }

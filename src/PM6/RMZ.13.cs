@@ -3,7 +3,7 @@ namespace PM6
     using Lg5;
     using NcI;
     using RUk;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
     using acV;
     using d01;
     using tn0;
@@ -17,14 +17,14 @@ namespace PM6
     using Nxuv;
     using YJv;
     using LJz;
-    using nvU;
+    using AppRuntime;
     using RFO;
     using nxqb;
     using OSi;
     using OSb;
     using hF7;
     using pxsC;
-    using PM6.PMz;
+    using PM6.DocumentDocumentEditCommandHelper;
     using Jm8;
     using ehH;
     using oEk;
@@ -90,7 +90,7 @@ namespace PM6
 
         private void wMUT(object sender, LcP.w91 e)
         {
-            nvU.jvX.dv3t(e.Message);
+            AppRuntime.AppHost.ShowInformationMessage(e.Message);
         }
 
         public bool Delete(bool allAdaptiveViews = false, IEnumerable<oJ2> objects = null)
@@ -99,7 +99,7 @@ namespace PM6
                 return false;
             // Any oyw2 entry whose jCUD holds and whose Delete succeeds handles the whole delete,
             // and the selection is left untouched.
-            foreach (hSI current in this.oyw2)
+            foreach (DiagramMode current in this.oyw2)
             {
                 if (current.jCUD() && current.Delete())
                     return true;
@@ -111,12 +111,12 @@ namespace PM6
                 return false;
             // If F0mC or W0mb holds, YMUS runs and the full list goes on to be deleted. Otherwise
             // only the locked objects stay selected, and J0mZ narrows what is deleted.
-            if (CJm.F0mC(objects, false) || CJm.W0mb(objects, false))
+            if (DiagramObjectExtensions.F0mC(objects, false) || DiagramObjectExtensions.W0mb(objects, false))
                 this.YMUS(false, true);
             else
             {
-                fMUp(CJm.Locked(objects, false), false, true);
-                objects = CJm.J0mZ(objects, false);
+                fMUp(DiagramObjectExtensions.Locked(objects, false), false, true);
+                objects = DiagramObjectExtensions.J0mZ(objects, false);
             }
             // The non-short-circuit | still reads EditAllAdaptive when the argument is true.
             if (Client.rCA5().EditAllAdaptive | allAdaptiveViews)
@@ -130,7 +130,7 @@ namespace PM6
                 {
                     mMUh(fMUv(destruction, true, RetainAnn.None), true);
                     using (LcP.gvwD())
-                        Client.Ixc().mkK(CJm.Q0mG<oJ2>(objects, destruction));
+                        Client.Ixc().mkK(DiagramObjectExtensions.Q0mG<oJ2>(objects, destruction));
                 }
                 else
                     Client.Ixc().mkK(objects);
@@ -151,14 +151,14 @@ namespace PM6
                 return false;
             if (Wgh.zgc.prs((object)destruction))
                 return false;
-            if (CJm.F0mC(destruction, false) || CJm.W0mb(destruction, false))
+            if (DiagramObjectExtensions.F0mC(destruction, false) || DiagramObjectExtensions.W0mb(destruction, false))
                 this.YMUS(false, true);
             else
             {
-                fMUp(CJm.Locked(destruction, false), false, true);
+                fMUp(DiagramObjectExtensions.Locked(destruction, false), false, true);
                 // Locked objects stay selected and are filtered out of what is sent to limbo, as
                 // in Delete.
-                destruction = Wgh.zgc.ITqD<oJ2>(CJm.J0mZ(destruction, false));
+                destruction = Wgh.zgc.ITqD<oJ2>(DiagramObjectExtensions.J0mZ(destruction, false));
             }
             ((QHs)Client.nCA0()).mkK(destruction);
             return true;
@@ -172,7 +172,7 @@ namespace PM6
         internal LcP fMUv(IEnumerable<oJ2> objects, bool includeRelated = true, RetainAnn retainAnn = RetainAnn.None)
         {
             // With includeRelated, d0mF widens the set before the edit is built.
-            return this.uMYm(!includeRelated ? objects : CJm.d0mF(objects, true), this.mMLF(), retainAnn);
+            return this.uMYm(!includeRelated ? objects : DiagramObjectExtensions.d0mF(objects, true), this.mMLF(), retainAnn);
         }
 
         public bool SelectSimilar()
@@ -199,7 +199,7 @@ namespace PM6
         public void TMUm()
         {
             bFR c = ImageBox.SvgContext();
-            ((vxu2)c.z0uW()).eWOX((SxqR)this.Diagram.Bounds);
+            ((vxu2)c.z0uW()).eWOX((IPointQuad)this.Diagram.Bounds);
             // Both NaN arguments pass no explicit value to km68. The scope covers only the yMcz
             // call, and the export follows after it ends.
             using (dxQC.km68(c.z0uW(), this.Tywa, double.NaN, double.NaN))
@@ -211,18 +211,18 @@ namespace PM6
 
         public void CombineToImage(bool svg)
         {
-            jFQ e = this.Selection;
-            tJh diagram = CJm.Diagram(e);
+            SameContainerObjectList e = this.Selection;
+            tJh diagram = DiagramObjectExtensions.Diagram(e);
             // The flattened selection is what gets rendered into the image box. The original
             // selection is removed by the first edit.
-            List<oJ2> oJ2List = Wgh.zgc.ITqD<oJ2>(CJm.l0mS(e, true, true, true, true, false, false, null));
+            List<oJ2> oJ2List = Wgh.zgc.ITqD<oJ2>(DiagramObjectExtensions.FlattenObjects(e, true, true, true, true, false, false, null));
             ImageBox imageBox = ImageBox.CombineToImageBox(diagram, oJ2List, e, svg, out List<LcP> localMods);
             // Delete, add image and the fv0S edit are recorded as one wce, so a single undo
             // restores the originals. localMods are appended after them.
             List<LcP> mArrays = new List<LcP>()
               {
                 this.fMUv(e, true, RetainAnn.All),
-                (LcP) this.OMYW(imageBox, diagram.o0ti(), vxqL.LWMP, null),
+                (LcP) this.OMYW(imageBox, diagram.o0ti(), vxqL.Zero, null),
                 (LcP) wEP.uEl.fv0S(diagram, imageBox, Wgh.zgc.First<oJ2>((IEnumerable<oJ2>)this.Selection).U0TJ())
               };
             mArrays.AddRange((IEnumerable<LcP>)localMods);
@@ -252,7 +252,7 @@ namespace PM6
                     panel.GyRt();
                 return true;
             }
-            if (!kSN.Select(this.cMjt()))
+            if (!DiagramModeExtMethods.Select(this.cMjt()))
                 this.cMjt().iygm();
             this.fMUp(this.pMji(), false, true);
             return true;
@@ -277,11 +277,11 @@ namespace PM6
         {
             List<oJ2> list = Wgh.zgc.ITqD<oJ2>(this.Selection);
             var selectionDeep = this.WMn4(true);
-            tJh diagram = CJm.Diagram(this.Selection);
+            tJh diagram = DiagramObjectExtensions.Diagram(this.Selection);
             // Text styles are captured per view before the grouping edit exists, so the edit can
             // apply them to the new layer for each view.
             Dictionary<Jm8.Pma, IDictionary<oJ2, lxxp>> viewsToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<oJ2, lxxp>>();
-            RFO.SF0.V0xE(diagram, new Og1<Jm8.Pma>(x =>
+            RFO.SF0.V0xE(diagram, new Callback<Jm8.Pma>(x =>
             {
                 // Only AllStates views carry the default one-state style; other views map each
                 // object to null.
@@ -292,7 +292,7 @@ namespace PM6
                 viewsToObjectsToStyles.Add(x, (IDictionary<oJ2, lxxp>)dictionary);
             }), true, false);
             Quaratia.DocumentModel.Objects.Layer newLayer = new Quaratia.DocumentModel.Objects.Layer(diagram.Vmsi());
-            this.mMUh(new Ihd(diagram, new Og1<Jm8.Pma>(p =>
+            this.mMUh(new Ihd(diagram, new Callback<Jm8.Pma>(p =>
             {
                 ((Quaratia.DocumentModel.Objects.Layer)newLayer).TMq7(p.OViewTab4View());
                 if (p.AllStates)
@@ -312,7 +312,7 @@ namespace PM6
         public void SMUB()
         {
             this.iMSx();
-            tJh parentDiagram = CJm.Diagram(this.Selection);
+            tJh parentDiagram = DiagramObjectExtensions.Diagram(this.Selection);
             IEnumerable<Quaratia.DocumentModel.Objects.Layer> list = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(this.Selection);
             this.mMUh(new wce((IEnumerable<LcP>)Wgh.zgc.Select<Quaratia.DocumentModel.Objects.Layer, iEN>(list, new igb<Quaratia.DocumentModel.Objects.Layer, iEN>(l => new iEN(parentDiagram, l.DOSo(), l.KZTC(), l.DOSo().RecurseLayersDepthFirst(false), false, true)))), true);
         }
@@ -330,7 +330,7 @@ namespace PM6
                 {
                     diagramObject.IsLocked = true;
                     diagramObject.IsBackground = true;
-                    diagramObject.q0h3(vxqL.LWMP, true, true);
+                    diagramObject.q0h3(vxqL.Zero, true, true);
                 }
             }
         }
@@ -359,7 +359,7 @@ namespace PM6
             // qMnf runs.
             if (this.cMjt() is xSy enclosingDynamicPanelForm)
                 enclosingDynamicPanelForm.qyxs(false);
-            else if (kSN.zyg0(this.cMjt()))
+            else if (DiagramModeExtMethods.zyg0(this.cMjt()))
                 this.qMnf();
             this.iMSx();
             // The action runs only when a selection remains after iMSx; the return value reports

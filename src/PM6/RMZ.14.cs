@@ -22,15 +22,15 @@ namespace PM6
     {
       RMZ.tg state = new RMZ.tg();
       state.fgf = this;
-      hF7.jFQ selection1 = Selection;
+      hF7.SameContainerObjectList selection1 = Selection;
       // Layer and stacking depth come from the first selected object; the new instance or
       // container takes this slot in the stack, so the selection must not be empty.
-      Layer layer = LJz.CJm.H0mf(selection1);
+      Layer layer = LJz.DiagramObjectExtensions.H0mf(selection1);
       int depth = selection1[0].U0TJ();
       // The selection is captured before any edit, because the delete edit built later removes
       // exactly these objects.
       state.selectionDeep = Wgh.zgc.ITqD<YJv.oJ2>(this.WMn4(true));
-      pJE.tJh diagram = LJz.CJm.Diagram(selection1);
+      pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(selection1);
       string defaultValue = Client.rCA5().wTz1().O0xs();
       string masterName = defaultValue;
       // With AutoNameMasters set, no dialog is shown and the default name is used; cancelling the
@@ -46,7 +46,7 @@ namespace PM6
       }
       // The bounding rectangle is taken before the objects are copied or deleted; the instance is
       // later placed at its top-left corner.
-      state.boundingRect = LJz.CJm.T0mJ(selection1);
+      state.boundingRect = LJz.DiagramObjectExtensions.T0mJ(selection1);
       // The same key names the new master entry, the master object and its cache slot, so all
       // three stay linked.
       Guid key = Guid.NewGuid();
@@ -61,13 +61,13 @@ namespace PM6
       Guid[] copiedIds;
       gYu.LYq diagramAllObjects = this.JMS6(diagram, selection1, false, out copiedIds, true, true);
       // An empty offset keeps the copied objects at their diagram coordinates inside the master.
-      state.oldToNew = RMZ.CopyObjectsToDiagram((object) diagramAllObjects, Vxq4.vxqL.LWMP, (object) state.newMaster.Diagram, false);
+      state.oldToNew = RMZ.CopyObjectsToDiagram((object) diagramAllObjects, global::Geometry.Vector2D.Zero, (object) state.newMaster.Diagram, false);
       this.SywF.vynb(Wgh.zgc.WTqS<vzf.wzO>(wzO));
       state.viewToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>>();
-      state.viewToOffset = new Dictionary<Jm8.Pma, Vxq4.vxqL>();
+      state.viewToOffset = new Dictionary<Jm8.Pma, global::Geometry.Vector2D>();
       // Rectangles and offsets are recorded for every adaptive view before the originals are
       // deleted, because nothing can be read from them afterwards.
-      RFO.SF0.V0xE(diagram, new ugr.Og1<Jm8.Pma>(state.fgg), true, false);
+      RFO.SF0.V0xE(diagram, new ugr.Callback<Jm8.Pma>(state.fgg), true, false);
       // The master only gets an adaptive view set when the source diagram has one, and each source
       // view id is mapped to its new id so per-view positions can be carried over.
       if (RFO.SF0.AdaptiveViewSet(diagram) != null)
@@ -93,10 +93,10 @@ namespace PM6
         edits.Add(this.fMUv(instanceState.fgh.selectionDeep, true, Quaratia.DocumentModel.RetainAnn.None));
         edits.Add((acV.LcP) this.OMYW(instanceState.rdo, layer, instanceState.fgh.boundingRect.Location, null));
         edits.Add((acV.LcP) wEP.uEl.fv0S(diagram, instanceState.rdo, depth));
-        this.mMUh(new ehH.Ihd(diagram, (ugr.Og1<Jm8.Pma>) null, (IEnumerable<acV.LcP>) edits), true);
+        this.mMUh(new ehH.Ihd(diagram, (ugr.Callback<Jm8.Pma>) null, (IEnumerable<acV.LcP>) edits), true);
         // Per-view state is applied only after the instance is part of the diagram, because it is
         // written per view onto that object.
-        RFO.SF0.C0xI(diagram, new ugr.Og1<Jm8.Pma>(instanceState.fgi), true);
+        RFO.SF0.C0xI(diagram, new ugr.Callback<Jm8.Pma>(instanceState.fgi), true);
         instanceState.rdo.u0hF(true, true);
       }
       Client.PCAU().b0da(state.newMaster, state.newMaster.e0x5());
@@ -112,7 +112,7 @@ namespace PM6
       Quaratia.Platform.ObjectPersistanceContext.MasterMode copyMode,
       Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> viewToObjectsToStyles,
       Dictionary<YJv.oJ2, YJv.oJ2> oldToNew,
-      Dictionary<Jm8.Pma, Vxq4.vxqL> viewToOffset)
+      Dictionary<Jm8.Pma, global::Geometry.Vector2D> viewToOffset)
     {
       RMZ.tj state = new RMZ.tj();
       state.master = (xFg.gFU) selectObj;
@@ -129,19 +129,19 @@ namespace PM6
         ((YJv.oJ2) copyObj).z0hx(viewToObjectRects.Values, (Jm8.Pma) view);
         if (content != null && !content.Default)
           ((YJv.oJ2) copyObj).N0Mu(Quaratia.Constants.PName.MASTER_VIEW, (object) content.Id, (Jm8.Pma) view);
-        Vxq4.vxqL vxqL;
+        global::Geometry.Vector2D vxqL;
         // A zero offset is skipped, so no redundant per-view move is recorded.
-        if (viewToOffset.TryGetValue((Jm8.Pma) view, out vxqL) && !vxqL.WWMq())
+        if (viewToOffset.TryGetValue((Jm8.Pma) view, out vxqL) && !vxqL.IsZero())
           ((YJv.oJ2) copyObj).F0hK(vxqL, (Jm8.Pma) view);
       }
-      RMZ.RestoreObjectRects(new Func<YJv.oJ2, YJv.oJ2>(state.fgj), viewToObjectRects, (object) content, Vxq4.vxqL.LWMP);
+      RMZ.RestoreObjectRects(new Func<YJv.oJ2, YJv.oJ2>(state.fgj), viewToObjectRects, (object) content, global::Geometry.Vector2D.Zero);
     }
 
     private static void RestoreObjectRects(
       Func<YJv.oJ2, YJv.oJ2> getNewElement,
       IDictionary<YJv.oJ2, HxxX.lxxp> viewToObjectRects,
       object view,
-      Vxq4.vxqL offset)
+      global::Geometry.Vector2D offset)
     {
       List<YJv.oJ2> objs1 = new List<YJv.oJ2>();
       foreach (YJv.oJ2 key in (IEnumerable<YJv.oJ2>) viewToObjectRects.Keys)
@@ -191,7 +191,7 @@ namespace PM6
       tkVar.viewToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>>();
       // A snapshot is taken per adaptive view, so each device layout can be restored inside the
       // container.
-      RFO.SF0.V0xE(thisRef, new ugr.Og1<Jm8.Pma>(tkVar.fgk), true, false);
+      RFO.SF0.V0xE(thisRef, new ugr.Callback<Jm8.Pma>(tkVar.fgk), true, false);
       return tkVar.viewToObjectsToStyles;
     }
 
@@ -205,7 +205,7 @@ namespace PM6
       tlVar.adaptiveViewState = adaptiveViewState;
       tlVar.subDiagramParent = (YJv.oJ2) subDiagramParent;
       tlVar.subDiagram = (OYs.oFz) subDiagram;
-      RFO.SF0.C0xI(thisRef, new ugr.Og1<Jm8.Pma>(tlVar.fgm), true);
+      RFO.SF0.C0xI(thisRef, new ugr.Callback<Jm8.Pma>(tlVar.fgm), true);
     }
 
     public bool CreateDynamicPanel()
@@ -215,12 +215,12 @@ namespace PM6
 
     private void CreateDynamicPanelCore()
     {
-      hF7.jFQ jFQ = Selection;
-      Layer layer = LJz.CJm.H0mf(jFQ);
+      hF7.SameContainerObjectList jFQ = Selection;
+      Layer layer = LJz.DiagramObjectExtensions.H0mf(jFQ);
       int depth = jFQ[0].U0TJ();
       List<YJv.oJ2> list = Wgh.zgc.ITqD<YJv.oJ2>(this.WMn4(true));
-      pJE.tJh diagram = LJz.CJm.Diagram(jFQ);
-      Vxq4.vxqL pos = jFQ.g0W5().Location;
+      pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(jFQ);
+      global::Geometry.Vector2D pos = jFQ.g0W5().Location;
       DynamicPanel dynamicPanel = new DynamicPanel(diagram.Vmsi());
       dynamicPanel.FitToContent = true;
       DynamicPanel m = dynamicPanel;
@@ -254,19 +254,19 @@ namespace PM6
 
     private void CreateRepeaterCore()
     {
-      hF7.jFQ jFQ = Selection;
+      hF7.SameContainerObjectList jFQ = Selection;
       List<YJv.oJ2> list = Wgh.zgc.ITqD<YJv.oJ2>(this.WMn4(true));
       // A repeater cannot be nested inside a repeater, so a selection that contains one shows a
       // message and nothing changes.
-      if (Wgh.zgc.PTqx<Repeater>(Wgh.zgc.ATu5<Repeater>(LJz.CJm.l0mS(list, false, true, true, false, true, false, null))))
+      if (Wgh.zgc.PTqx<Repeater>(Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.FlattenObjects(list, false, true, true, false, true, false, null))))
       {
-        nvU.jvX.Sv3w(hVv.VV2.DT1g(wxDc.FxDB.bJku(189324)), hVv.VV2.DT1g(wxDc.FxDB.bJku(165864)));
+        AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(189324)), hVv.VV2.DT1g(wxDc.FxDB.bJku(165864)));
         return;
       }
-      Layer layer = LJz.CJm.H0mf(jFQ);
+      Layer layer = LJz.DiagramObjectExtensions.H0mf(jFQ);
       int depth = jFQ[0].U0TJ();
-      pJE.tJh diagram = LJz.CJm.Diagram(jFQ);
-      Vxq4.vxqL location = jFQ.g0W5().Location;
+      pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(jFQ);
+      global::Geometry.Vector2D location = jFQ.g0W5().Location;
       Repeater m = new Repeater(diagram.Vmsi());
       Guid[] copiedIds;
       RMZ.CopyObjectsToDiagram((object) this.JMS6(this.Diagram, jFQ, false, out copiedIds, true, true), -location, (object) m.BaseDiagram, true);
@@ -295,11 +295,11 @@ namespace PM6
       RMZ.tm state = new RMZ.tm();
       // Text editing is ended and the selection is settled before conversion, so the shapes are
       // read in their committed state.
-      if (jSk.kSN.zyg0(this.cMjt()))
+      if (jSk.DiagramModeExtMethods.zyg0(this.cMjt()))
         this.qMnf();
       this.iMSx();
       state.objects = Selection;
-      pJE.tJh diagram = LJz.CJm.Diagram(state.objects);
+      pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(state.objects);
       List<Quaratia.DocumentModel.Objects.Connector> connectors = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(diagram.DiagramObjects));
       List<acV.LcP> acvLcPList = new List<acV.LcP>();
       acvLcPList.Add(this.fMUv(state.objects, true, Quaratia.DocumentModel.RetainAnn.All));
@@ -313,7 +313,7 @@ namespace PM6
         Layer layer = current.X0TH();
         // The image starts at an empty location; its per-view placement is applied through the
         // view callback given to the edit.
-        acvLcPList.Add((acV.LcP) this.OMYW(image, layer, default(Vxq4.vxqL), null));
+        acvLcPList.Add((acV.LcP) this.OMYW(image, layer, default(global::Geometry.Vector2D), null));
         acvLcPList.Add((acV.LcP) wEP.uEl.fv0S(diagram, image, current.U0TJ()));
         foreach (YJW.mJD item in current.a0vQ())
           acvLcPList.Add((acV.LcP) new HJi.qJy(item, diagram.BaseDiagram, image));
@@ -333,20 +333,20 @@ namespace PM6
         }
       }
       state.viewToObjectsToStyles = new Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>>();
-      RFO.SF0.V0xE(diagram, new ugr.Og1<Jm8.Pma>(state.fgo), true, false);
-      this.mMUh(new ehH.Ihd(diagram, new ugr.Og1<Jm8.Pma>(state.fgq), (IEnumerable<acV.LcP>) acvLcPList), true);
+      RFO.SF0.V0xE(diagram, new ugr.Callback<Jm8.Pma>(state.fgo), true, false);
+      this.mMUh(new ehH.Ihd(diagram, new ugr.Callback<Jm8.Pma>(state.fgq), (IEnumerable<acV.LcP>) acvLcPList), true);
     }
 
     private static Dictionary<YJv.oJ2, YJv.oJ2> CopyObjectsToDiagram(
       object thisRef,
-      Vxq4.vxqL offset,
+      global::Geometry.Vector2D offset,
       object newDiagram,
       bool preserveInstanceNotes = false)
     {
       Dictionary<YJv.oJ2, YJv.oJ2> oldToNew = new Dictionary<YJv.oJ2, YJv.oJ2>();
       List<YJv.oJ2> objs1 = Wgh.zgc.ITqD<YJv.oJ2>(((gYu.LYq) thisRef).Diagram.DiagramObjects.M0Wx(((pxsC.gxsT) newDiagram).Vmsi(), oldToNew, preserveInstanceNotes));
       // When the offset is empty, no move is made.
-      if (!offset.WWMq())
+      if (!offset.IsZero())
       {
         using (List<YJv.oJ2>.Enumerator enumerator = objs1.GetEnumerator())
         {

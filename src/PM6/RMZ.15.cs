@@ -62,7 +62,7 @@ namespace PM6
 					parentToMasterView[value] = current.GetMasterViewForParentView(value);
 				}
 				NJe.DJK annotations = lYq.AnnTreeFrag.Copy(oldToNew, tJh.Vmsi());
-				Vxq4.vxqL vxqL = current.W0Tq();
+				global::Geometry.Vector2D vxqL = current.W0Tq();
 				foreach (KeyValuePair<CF6.oFZ, Quaratia.DocumentModel.Objects.MasterOverrides> current2 in current.ObjectOverrides)
 				{
 					CF6.oFZ subPath = current2.Key;
@@ -77,7 +77,7 @@ namespace PM6
 						{
 							pobj.Text = value2.Text;
 						}
-						BmV.RmP rmP = value2.Image;
+						BmV.ImageAsset rmP = value2.Image;
 						if (!rmP.IsEmpty())
 						{
 							// Image overrides only apply to objects that can show an image; other
@@ -158,7 +158,7 @@ namespace PM6
 			// object to its copy.
 			if (d == null)
 			{
-				lMUR((YJv.oJ2 oldObj) => oldToNew[oldObj], a[key2], b, Vxq4.vxqL.LWMP);
+				lMUR((YJv.oJ2 oldObj) => oldToNew[oldObj], a[key2], b, global::Geometry.Vector2D.Zero);
 			}
 		}
 
@@ -230,7 +230,7 @@ namespace PM6
 		private void EMUG(Func<List<List<CxA6.lxAZ>>, List<List<CxA6.lxAZ>>, List<List<CxA6.lxAZ>>> selectionFunc)
 		{
 			iMSx();
-			IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> enumerable = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.VectorShape>(LJz.CJm.d0mF(Selection, false));
+			IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> enumerable = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.d0mF(Selection, false));
 			List<Quaratia.DocumentModel.Objects.VectorShape> ordered = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.XTqv<Quaratia.DocumentModel.Objects.VectorShape, int>(enumerable, (Quaratia.DocumentModel.Objects.VectorShape x) => x.OuterCurveCount()));
 			// Everything except the first ordered shape is merged into it and then deleted.
 			List<Quaratia.DocumentModel.Objects.VectorShape> results = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(Wgh.zgc.fTqz<Quaratia.DocumentModel.Objects.VectorShape>(ordered, 1));
@@ -336,7 +336,7 @@ namespace PM6
 					vectorShape.A0hb(0.0, 0.0);
 				}
 			}
-			list.Add(NMYB(list2, a.X0TH(), default(Vxq4.vxqL), null, coalesce: false));
+			list.Add(NMYB(list2, a.X0TH(), default(global::Geometry.Vector2D), null, coalesce: false));
 			// New shapes sit directly above the original.
 			list.Add(wEP.uEl.vv0n(tJh, list2, a.U0TJ() + 1));
 			return list;

@@ -11,24 +11,24 @@ namespace PM6
             // Returning false leaves the key unhandled, so other handlers can still process it.
             if (IMXi()) return false;
 
-            bool shiftKey = nvU.jvX.Nv3v().eCtG(Quaratia.Constants.AxKeys.Shift) || nvU.jvX.Nv3v().eCtG(nvU.jvX.Ev3P().FCnw());
+            bool shiftKey = AppRuntime.AppHost.Services.eCtG(Quaratia.Constants.AxKeys.Shift) || AppRuntime.AppHost.Services.eCtG(AppRuntime.AppHost.SitePageFileLookup.FCnw());
 
             if (Wgh.zgc.RTqu(Selection) is Quaratia.DocumentModel.Objects.InlineLink)
             {
                 GMUr(Wgh.zgc.First<YJv.oJ2>(Selection).W0TY(), false, true);
             }
 
-            var widgets = Wgh.zgc.ITqD(LJz.CJm.d0mF(Selection, false));
+            var widgets = Wgh.zgc.ITqD(LJz.DiagramObjectExtensions.d0mF(Selection, false));
             // The key still counts as handled even though nothing moves.
             if (Wgh.zgc.WTqi<YJv.oJ2>(widgets, si.faa.feh)) return true;
 
             // When the widgets cannot be moved, the arrow key scrolls the view instead, by 10 per
             // unit of direction, or 100 with shift.
-            if (LJz.CJm.F0mC(widgets, true))
+            if (LJz.DiagramObjectExtensions.F0mC(widgets, true))
             {
                 // if shift key is pressed, use larger move factor
                 double mul = shiftKey ? 100d : 10d;
-                var scroll = Vxq4.vxqL.bWMK[direction] * mul;
+                var scroll = global::Geometry.Vector2D.DirectionVectors[direction] * mul;
                 cMjs(WMjv() + scroll);
                 return true;
             }
@@ -36,25 +36,25 @@ namespace PM6
             using (var keyboard = iMSZ(true))
             {
                 var position = shiftKey
-                    ? SMYt(LJz.CJm.T0mJ(widgets), direction, keyboard)
-                    : Vxq4.vxqL.bWMK[direction];
+                    ? SMYt(LJz.DiagramObjectExtensions.T0mJ(widgets), direction, keyboard)
+                    : global::Geometry.Vector2D.DirectionVectors[direction];
 
                 // move widgets
                 using (DvI.Yv1.Nv1u())
                 {
-                    gM61(Wgh.zgc.jTqX(LJz.CJm.J0mZ(widgets, true)), position, true, true);
+                    gM61(Wgh.zgc.jTqX(LJz.DiagramObjectExtensions.J0mZ(widgets, true)), position, true, true);
                 }
 
                 // The timer is created once and reused. Stopping and restarting it on every key
                 // press keeps BytX true until the interval passes with no further arrow key.
                 if (NytA == null)
-                    NytA = nvU.jvX.nvkn(1000d, false, new EventHandler(IMUj), wxDc.FxDB.bJku(189752), false);
+                    NytA = AppRuntime.AppHost.TimeoutInvoke(1000d, false, new EventHandler(IMUj), wxDc.FxDB.bJku(189752), false);
 
                 BytX = true;
                 NytA.Stop();
                 NytA.Start();
                 tMYK(true);
-                AMY0(LJz.CJm.T0mJ(widgets), Quaratia.Platform.Position.None, keyboard, true, true);
+                AMY0(LJz.DiagramObjectExtensions.T0mJ(widgets), Quaratia.Platform.Position.None, keyboard, true, true);
                 sM6S();
             }
 
@@ -82,7 +82,7 @@ namespace PM6
             oMYA(true);
 
             // get all widgets in current active diagram
-            var widgetsZ = LJz.CJm.r0m6(LJz.CJm.N0mW(WMXM()));
+            var widgetsZ = LJz.DiagramObjectExtensions.r0m6(LJz.DiagramObjectExtensions.N0mW(WMXM()));
             if (widgetsZ.IsEmpty()) return true;
 
             List<YJv.oJ2> widgets = withEdit ? widgetsZ.l0WK() : Wgh.zgc.ITqD<YJv.oJ2>(widgetsZ);
@@ -119,7 +119,7 @@ namespace PM6
         {
             // Holding the configured key turns off snapping whatever the guide and grid settings
             // are.
-            if (nvU.jvX.Nv3v().eCtG(nvU.jvX.Ev3P().VCnX()))
+            if (AppRuntime.AppHost.Services.eCtG(AppRuntime.AppHost.SitePageFileLookup.VCnX()))
                 return false;
 
             return SnapToGuides || SnapToGrid;
@@ -128,11 +128,11 @@ namespace PM6
         /// <summary>
         /// Computes the offset that snaps the given point to guides, diagram segments, print guides or the grid.
         /// </summary>
-        public Vxq4.vxqL bMYw(Vxq4.vxqL position, Ix7j.jx7C withKeyboard)
+        public global::Geometry.Vector2D bMYw(global::Geometry.Vector2D position, Ix7j.jx7C withKeyboard)
         {
             // This delta is returned unchanged on any axis where no source falls within the
             // threshold.
-            Vxq4.vxqL delta = Vxq4.vxqL.LWMP;
+            global::Geometry.Vector2D delta = global::Geometry.Vector2D.Zero;
 
             // disable all snaps if angle shapes
             if (Selection.Count == 1 && Wgh.zgc.uT4I<YJv.oJ2>(Selection, 0).Rotation % 90d != 0d)
@@ -143,7 +143,7 @@ namespace PM6
             var diagram = vMjj() as lMo.IMY.TWP;
             // The threshold depends on the keyboard state passed in, so keyboard moves and mouse
             // drags can snap from different distances.
-            double threshold = exQj.dxQC.jmrm(new cxuS.UxuM(OMAr(), 0d), withKeyboard).Width;
+            double threshold = exQj.dxQC.jmrm(new global::Quaratia.SizeD(OMAr(), 0d), withKeyboard).Width;
 
             // snap to guides, grid
             bool snapX = false, snapY = false;
@@ -246,7 +246,7 @@ namespace PM6
             return delta;
         }
 
-        private Vxq4.vxqL SMYt(gxqi.Qxqy withKeyboard, Quaratia.Platform.Direction rawDirection, Ix7j.jx7C absolutePointF)
+        private global::Geometry.Vector2D SMYt(gxqi.Qxqy withKeyboard, Quaratia.Platform.Direction rawDirection, Ix7j.jx7C absolutePointF)
         {
             bool useExistingSnap;
             return XMYh(withKeyboard, rawDirection, out useExistingSnap);

@@ -4,9 +4,9 @@ using Quaratia.Platform;
 using UKd.SKx;
 using gxqi;
 using YUv;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using PFE;
-using nvU;
+using AppRuntime;
 using DNa;
 using G2e;
 using nfA;
@@ -30,7 +30,7 @@ namespace PM6
 
 			snappedToGuide = false;
 
-			vxqL offset = vxqL.LWMP;
+			vxqL offset = vxqL.Zero;
 			double pageHeight = gMjQ();
 			double pageWidth = aMj1();
 
@@ -275,7 +275,7 @@ namespace PM6
 			Position position = a2K.Rotate(a2K.Ivay(handle.Position), handle.Rotation);
 			bool collapsedHorizontally = false;
 
-			if (wNu.aTbz(jvX.Nv3v().yCtE())
+			if (wNu.aTbz(AppHost.Services.yCtE())
 				&& (position == Position.TopLeft || position == Position.TopRight || position == Position.BottomRight || position == Position.BottomLeft))
 			{
 				double width = a2K.HvxU(position) ? point.X - bounds.X : bounds.Right - point.X;

@@ -135,21 +135,21 @@ namespace PM6 {
             RMZ editor = this;
 
             System.Collections.Generic.List<YJv.oJ2> items = Wgh.zgc.WTqS<YJv.oJ2>(item);
-            Vxq4.vxqL defaultOffset;
+            global::Geometry.Vector2D defaultOffset;
 
-            defaultOffset = default(Vxq4.vxqL);
-            Vxq4.vxqL offset = defaultOffset;
+            defaultOffset = default(global::Geometry.Vector2D);
+            global::Geometry.Vector2D offset = defaultOffset;
             System.Nullable<int> insertIndex;
 
             insertIndex = default(System.Nullable<int>);
             return editor.DMYs(items, offset, null, null, null, insertIndex, false);
         }
 
-        public acV.LcP DMYs(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, Vxq4.vxqL offset = default, System.Collections.Generic.IEnumerable<System.Guid> ids = null, NJe.DJK extras = null, System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2> objectMap = null, System.Nullable<int> insertIndex = default, bool keepOffset = false)
+        public acV.LcP DMYs(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, global::Geometry.Vector2D offset = default, System.Collections.Generic.IEnumerable<System.Guid> ids = null, NJe.DJK extras = null, System.Collections.Generic.Dictionary<YJv.oJ2, YJv.oJ2> objectMap = null, System.Nullable<int> insertIndex = default, bool keepOffset = false)
         {
             objects = Wgh.zgc.ITqD<YJv.oJ2>(objects);
 
-            System.Collections.Generic.IEnumerator<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> references = LJz.CJm.E0mN(objects).GetEnumerator();
+            System.Collections.Generic.IEnumerator<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> references = LJz.DiagramObjectExtensions.E0mN(objects).GetEnumerator();
 
             // Reference objects get the cache service before the add edit is built, so they are
             // created with it already set.
@@ -229,17 +229,17 @@ namespace PM6 {
 
         private acV.LcP uMYm(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, Quaratia.DocumentModel.Objects.Layer layer, Quaratia.DocumentModel.RetainAnn retain)
         {
-            pJE.tJh diagram = LJz.CJm.Diagram(objects);
+            pJE.tJh diagram = LJz.DiagramObjectExtensions.Diagram(objects);
 
             return Qc5.tcg.K0zl(objects, diagram, layer, retain);
         }
 
-        private Qc5.tcg OMYW(YJv.oJ2 item, Quaratia.DocumentModel.Objects.Layer layer, Vxq4.vxqL offset = default, System.Collections.Generic.IEnumerable<System.Guid> ids = null)
+        private Qc5.tcg OMYW(YJv.oJ2 item, Quaratia.DocumentModel.Objects.Layer layer, global::Geometry.Vector2D offset = default, System.Collections.Generic.IEnumerable<System.Guid> ids = null)
         {
             return NMYB(Wgh.zgc.WTqS<YJv.oJ2>(item), layer, offset, ids, false);
         }
 
-        private Qc5.tcg NMYB(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, Quaratia.DocumentModel.Objects.Layer layer, Vxq4.vxqL offset = default, System.Collections.Generic.IEnumerable<System.Guid> ids = null, bool keepOffset = false)
+        private Qc5.tcg NMYB(System.Collections.Generic.IEnumerable<YJv.oJ2> objects, Quaratia.DocumentModel.Objects.Layer layer, global::Geometry.Vector2D offset = default, System.Collections.Generic.IEnumerable<System.Guid> ids = null, bool keepOffset = false)
         {
             pJE.tJh target = Diagram;
 
@@ -264,7 +264,7 @@ namespace PM6 {
 
             iMSx();
             state = JMS6(Diagram, Selection, false, out var ids, false, false);
-            SywF.lynI(state, true, default(Vxq4.vxqL), false, true);
+            SywF.lynI(state, true, default(global::Geometry.Vector2D), false, true);
 
             return true;
         }
@@ -325,13 +325,13 @@ namespace PM6 {
 
         private void JMY4(qoX.Dop source, yFn.SFf master)
         {
-            VJc.FJB sourceDocument = source.Q09P();
-            VJc.FJB targetDocument = Client.rCA5();
+            VJc.ProjectDocument sourceDocument = source.Q09P();
+            VJc.ProjectDocument targetDocument = Client.rCA5();
 
             Jr9.brh<HxxX.lxxp> styles = new Jr9.brh<HxxX.lxxp>();
             Jr9.brh<string> annotationFields = new Jr9.brh<string>();
             Jr9.brh<string> variables = new Jr9.brh<string>();
-            System.Collections.Generic.IEnumerator<YJv.oJ2> objects = System.Linq.Enumerable.Where<YJv.oJ2>(LJz.CJm.l0mS(master.Diagram.DiagramObjects, true, true, true, true, false, false, null), (YJv.oJ2 y) => oCcK.AgcT(y)).GetEnumerator();
+            System.Collections.Generic.IEnumerator<YJv.oJ2> objects = System.Linq.Enumerable.Where<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenObjects(master.Diagram.DiagramObjects, true, true, true, true, false, false, null), (YJv.oJ2 y) => oCcK.AgcT(y)).GetEnumerator();
 
             try
             {
@@ -631,7 +631,7 @@ namespace PM6 {
             if (package.qszY() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background)
             {
                 sM6S();
-                myhM = new Vxq4.vxqL(0d, 0d);
+                myhM = new global::Geometry.Vector2D(0d, 0d);
             }
 
             pJE.tJh diagram = new pJE.tJh(Diagram.Vmsi());
@@ -642,7 +642,7 @@ namespace PM6 {
             // page use adaptive views.
             if (master.W0is() && Diagram.PageFragment.W0is())
             {
-                RFO.SF0.C0xI(Diagram, new ugr.Og1<Jm8.Pma>((Jm8.Pma view) => SMYx(reference, master, view)), true);
+                RFO.SF0.C0xI(Diagram, new ugr.Callback<Jm8.Pma>((Jm8.Pma view) => SMYx(reference, master, view)), true);
             }
 
             EMYu(diagram, null);
@@ -660,7 +660,7 @@ namespace PM6 {
             }
         }
 
-        private void BMYa(object sender, pvQ.PvA args)
+        private void BMYa(object sender, pvQ.DragDropEventArgs args)
         {
             if (!wMXR())
             {
@@ -671,16 +671,16 @@ namespace PM6 {
             // hit testing or notifying listeners.
             if (lyhw)
             {
-                args.tvgL(Quaratia.Platform.AxDragDropEffects.Copy);
-                args.Cvgr(true);
+                args.DropEffect = Quaratia.Platform.AxDragDropEffects.Copy;
+                args.ShowIndicator = true;
 
                 return;
             }
 
             if (JytL)
             {
-                args.tvgL(Quaratia.Platform.AxDragDropEffects.Copy);
-                args.Cvgr(true);
+                args.DropEffect = Quaratia.Platform.AxDragDropEffects.Copy;
+                args.ShowIndicator = true;
 
                 return;
             }
@@ -699,7 +699,7 @@ namespace PM6 {
                 {
                     tMYK(true);
 
-                    pJE.tJh sourceDiagram = LJz.CJm.Diagram(Oyhf);
+                    pJE.tJh sourceDiagram = LJz.DiagramObjectExtensions.Diagram(Oyhf);
 
                     // True only when the dragged objects come from a diagram other than the
                     // current one.
@@ -717,9 +717,9 @@ namespace PM6 {
                     {
                         // The Copy or Move effect follows the same flag in both branches, so the
                         // feedback always matches the drop that follows.
-                        args.tvgL(LMLz() ? Quaratia.Platform.AxDragDropEffects.Copy : Quaratia.Platform.AxDragDropEffects.Move);
+                        args.DropEffect = LMLz() ? Quaratia.Platform.AxDragDropEffects.Copy : Quaratia.Platform.AxDragDropEffects.Move;
 
-                        System.IDisposable feedback = args.evgS(mywd.vsDY(args.Location));
+                        System.IDisposable feedback = args.SetLocation(mywd.vsDY(args.Location));
 
                         try
                         {
@@ -733,7 +733,7 @@ namespace PM6 {
                             }
                         }
 
-                        args.Cvgr(true);
+                        args.ShowIndicator = true;
                     }
                     catch (System.Exception)
                     {
@@ -755,9 +755,9 @@ namespace PM6 {
                     {
                         if (HMpC() || pxsC.gxsT.op_Inequality((object)diagram, (object)null) || packageData != null)
                         {
-                            args.tvgL(LMLz() ? Quaratia.Platform.AxDragDropEffects.Copy : Quaratia.Platform.AxDragDropEffects.Move);
+                            args.DropEffect = LMLz() ? Quaratia.Platform.AxDragDropEffects.Copy : Quaratia.Platform.AxDragDropEffects.Move;
 
-                            System.IDisposable feedback = args.evgS(mywd.vsDY(args.Location));
+                            System.IDisposable feedback = args.SetLocation(mywd.vsDY(args.Location));
 
                             try
                             {
@@ -779,7 +779,7 @@ namespace PM6 {
                                 }
                             }
 
-                            args.Cvgr(true);
+                            args.ShowIndicator = true;
                         }
                     }
                     catch (System.Exception)
@@ -797,7 +797,7 @@ namespace PM6 {
 
             // Listeners are notified after the context is disposed, and only when the handler did
             // not return early.
-            System.Collections.Generic.List<cSr.hSI>.Enumerator listeners = oyw2.GetEnumerator();
+            System.Collections.Generic.List<cSr.DiagramMode>.Enumerator listeners = oyw2.GetEnumerator();
 
             try
             {
@@ -860,7 +860,7 @@ namespace PM6 {
             {
                 // The dragged objects and the selection are excluded from the hit test, so a panel
                 // cannot become its own drop target.
-                Quaratia.DocumentModel.Objects.DynamicPanel panel = (object)LJz.CJm.P0mP(LJz.CJm.C0mI<YJv.oJ2>(jMp5(), Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.vTqG<YJv.oJ2>(Selection, Oyhf))), qyhh, mMLF()) as Quaratia.DocumentModel.Objects.DynamicPanel;
+                Quaratia.DocumentModel.Objects.DynamicPanel panel = (object)LJz.DiagramObjectExtensions.P0mP(LJz.DiagramObjectExtensions.C0mI<YJv.oJ2>(jMp5(), Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.vTqG<YJv.oJ2>(Selection, Oyhf))), qyhh, mMLF()) as Quaratia.DocumentModel.Objects.DynamicPanel;
 
                 if (panel != null && pxsC.gxsT.op_Inequality((object)panel, (object)LMLK()))
                 {

@@ -26,12 +26,12 @@ namespace PM6
 			this.Uyhg = bNewValue;
 		}
 
-		private LSO.hS0 vMjj()
+		private LSO.Zone vMjj()
 		{
 			return this.DyhK;
 		}
 
-		private void KMjL(LSO.hS0 bNewValue)
+		private void KMjL(LSO.Zone bNewValue)
 		{
 			if (this.uMYz(null))
 			{
@@ -40,32 +40,32 @@ namespace PM6
 			this.DyhK = bNewValue;
 		}
 
-		internal Vxq4.vxqL tMjS()
+		internal global::Geometry.Vector2D tMjS()
 		{
 			return this.YyhR;
 		}
 
-		private void rMjn(Vxq4.vxqL bNewValue)
+		private void rMjn(global::Geometry.Vector2D bNewValue)
 		{
 			this.YyhR = bNewValue;
 		}
 
-		internal Vxq4.vxqL mMj5()
+		internal global::Geometry.Vector2D mMj5()
 		{
 			return this.jyht;
 		}
 
-		internal Vxq4.vxqL NMjc()
+		internal global::Geometry.Vector2D NMjc()
 		{
 			return this.qyhh;
 		}
 
-		public Vxq4.vxqL DMLM()
+		public global::Geometry.Vector2D DMLM()
 		{
 			return this.lyhZ;
 		}
 
-		private void bMLy(Vxq4.vxqL bNewValue)
+		private void bMLy(global::Geometry.Vector2D bNewValue)
 		{
 			this.lyhZ = bNewValue;
 		}
@@ -82,7 +82,7 @@ namespace PM6
 
 		private bool oMYF(QvZ.Sv4 mouseArgs, Ix7j.jx7C args)
 		{
-			foreach (cSr.hSI handler in this.oyw2)
+			foreach (cSr.DiagramMode handler in this.oyw2)
 			{
 				if (handler.ECUp(mouseArgs, args))
 				{
@@ -94,7 +94,7 @@ namespace PM6
 
 		private bool zMYV(QvZ.Sv4 mouseArgs)
 		{
-			LSO.hS0 item = this.wMS2(this.DMLM()) as LSO.hS0;
+			LSO.Zone item = this.wMS2(this.DMLM()) as LSO.Zone;
 			if (item == null)
 			{
 				this.KMjL(null);
@@ -155,7 +155,7 @@ namespace PM6
 			return false;
 		}
 
-		private YJv.oJ2 vMYf(Vxq4.vxqL location)
+		private YJv.oJ2 vMYf(global::Geometry.Vector2D location)
 		{
 			if (this.JMAz())
 			{
@@ -180,7 +180,7 @@ namespace PM6
 				// is looked up instead.
 				if (hit.Locked(true) && !this.Selection.j0Wm(hit))
 				{
-					found = LJz.CJm.H0mg(LJz.CJm.J0mZ(this.jMp5(), true), location, this.yML5());
+					found = LJz.DiagramObjectExtensions.H0mg(LJz.DiagramObjectExtensions.J0mZ(this.jMp5(), true), location, this.yML5());
 				}
 				else
 				{
@@ -194,7 +194,7 @@ namespace PM6
 			{
 				return found;
 			}
-			return LJz.CJm.P0mP(this.Selection, location, this.yML5());
+			return LJz.DiagramObjectExtensions.P0mP(this.Selection, location, this.yML5());
 		}
 
 		private bool jMY5(QvZ.Sv4 mouseArgs, Ix7j.jx7C args)
@@ -215,8 +215,8 @@ namespace PM6
 		{
 			this.WM6H();
 			gxqi.Qxqy bounds = this.OMj2();
-			bool lockAxis = DNa.wNu.aTbz(nvU.jvX.Nv3v().yCtE());
-			bool snapping = !nvU.jvX.Nv3v().eCtG(nvU.jvX.Ev3P().VCnX()) && (SnapToGrid || SnapToGuides || SnapToObjects);
+			bool lockAxis = DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE());
+			bool snapping = !AppRuntime.AppHost.Services.eCtG(AppRuntime.AppHost.SitePageFileLookup.VCnX()) && (SnapToGrid || SnapToGuides || SnapToObjects);
 			if (snapping)
 			{
 				bool snappedX = false;
@@ -224,7 +224,7 @@ namespace PM6
 				{
 					// With axis locking, only the free axis of the bounds is shifted by the locked
 					// offset, so snapping below sees the box where it will land.
-					Vxq4.vxqL constrained = this.cMYb(this.qyhh, out snappedX);
+					global::Geometry.Vector2D constrained = this.cMYb(this.qyhh, out snappedX);
 					if (snappedX)
 					{
 						bounds.X = bounds.X + (constrained.X - this.qyhh.X);
@@ -238,10 +238,10 @@ namespace PM6
 				Quaratia.Platform.Position position = (handle == null) ? default(Quaratia.Platform.Position) : (Quaratia.Platform.Position)G2e.a2K.Ivay(handle.Position);
 				// The snap is asked only for the axes that stay free under the lock; with no lock
 				// both axes snap.
-				Vxq4.vxqL location = this.qyhh + this.AMY0(bounds, position, args, !lockAxis || snappedX, !lockAxis || !snappedX);
+				global::Geometry.Vector2D location = this.qyhh + this.AMY0(bounds, position, args, !lockAxis || snappedX, !lockAxis || !snappedX);
 				// Rounded to whole units, with halves going away from zero, so 2.5 becomes 3 and
 				// -2.5 becomes -3.
-				this.myhM = location.LWhD(0, MidpointRounding.AwayFromZero);
+				this.myhM = location.Round(0, MidpointRounding.AwayFromZero);
 				if (lockAxis)
 				{
 					// The lock is applied again after snapping, since the snap may have moved the
@@ -251,7 +251,7 @@ namespace PM6
 			}
 			else
 			{
-				this.myhM = this.qyhh.LWhD(0, MidpointRounding.AwayFromZero);
+				this.myhM = this.qyhh.Round(0, MidpointRounding.AwayFromZero);
 				if (lockAxis)
 				{
 					this.myhM = this.UMYC(this.myhM);
@@ -259,7 +259,7 @@ namespace PM6
 				// Without snapping, any snap state left from an earlier move is cleared.
 				this.aMY7();
 			}
-			Vxq4.vxqL gridLocation = exQj.dxQC.emru(this.myhM, args);
+			global::Geometry.Vector2D gridLocation = exQj.dxQC.emru(this.myhM, args);
 			// The grid location is updated only when it changes, so sM6S runs once per new grid
 			// cell and not on every move.
 			if (this.jyhy != gridLocation)
@@ -267,7 +267,7 @@ namespace PM6
 				this.sM6S();
 				this.jyhy = gridLocation;
 			}
-			this.nMSE(new S2p.i2D<ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>(new ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>(this.AMjF() + this.OML9(), editType)));
+			this.nMSE(new S2p.ValueEventArgs<ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>(new ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>(this.AMjF() + this.OML9(), editType)));
 		}
 
 		public void aMY7()
@@ -284,7 +284,7 @@ namespace PM6
 			{
 				if (this.fyhW)
 				{
-					ch9.AhE dragFeedback = this.yyh2;
+					ch9.ConnectorStateEdit dragFeedback = this.yyh2;
 					if (dragFeedback != null)
 					{
 						dragFeedback.evtS();
@@ -310,10 +310,10 @@ namespace PM6
 			IDisposable styleRestore = this.FMYZ(sourceDiagram);
 			try
 			{
-				this.RyhJ = nvU.jvX.Nv3v().DClp(sourceDiagram.V0wu(false, isDuplicate));
+				this.RyhJ = AppRuntime.AppHost.Services.DClp(sourceDiagram.V0wu(false, isDuplicate));
 				// A duplicate uses its bounds reworked through QChL, YWhc and lWJn, while other
 				// sources use WWyQ on their bounds.
-				gxqi.Qxqy bounds = isDuplicate ? sourceDiagram.Bounds.QChL().YWhc().lWJn() : sourceDiagram.Bounds.WWyQ();
+				gxqi.Qxqy bounds = isDuplicate ? sourceDiagram.Bounds.QChL().ToSize().ToRect() : sourceDiagram.Bounds.WWyQ();
 				this.Lyh4 = this.Syhq = bounds;
 			}
 			finally
@@ -325,7 +325,7 @@ namespace PM6
 			}
 		}
 
-		private void dMYo(Ix7j.jx7C e, pvQ.PvA args)
+		private void dMYo(Ix7j.jx7C e, pvQ.DragDropEventArgs args)
 		{
 			// The dragged data is set up only once per drag; later drag-overs only move the
 			// feedback.
@@ -341,7 +341,7 @@ namespace PM6
 			this.QMYD(e, Quaratia.Platform.GeometryEditType.Drag);
 		}
 
-		private void wMY8(pJE.tJh a, pvQ.PvA args)
+		private void wMY8(pJE.tJh a, pvQ.DragDropEventArgs args)
 		{
 			try
 			{
@@ -351,7 +351,7 @@ namespace PM6
 				if (flag2)
 				{
 					this.QM6K();
-					args.tvgL(Quaratia.Platform.AxDragDropEffects.Move);
+					args.DropEffect = Quaratia.Platform.AxDragDropEffects.Move;
 					this.qyhI = null;
 				}
 				else
@@ -361,7 +361,7 @@ namespace PM6
 					if (flag4)
 					{
 						this.EMYu(a, null);
-						args.tvgL(Quaratia.Platform.AxDragDropEffects.Copy);
+						args.DropEffect = Quaratia.Platform.AxDragDropEffects.Copy;
 					}
 				}
 				// The borrowed style state in RyhJ is released after every drop, whichever branch
@@ -376,7 +376,7 @@ namespace PM6
 
 		private void EMYd()
 		{
-			ox7b.Jx7R restore = this.RyhJ;
+			ox7b.IImage restore = this.RyhJ;
 			bool flag = restore != null;
 			if (flag)
 			{
@@ -426,9 +426,9 @@ namespace PM6
 			// When Lyhv is set, locked ife items are kept out of the placed bounds.
 			if (!this.Lyhv)
 			{
-				return LJz.CJm.T0mJ(LJz.CJm.Placed(this.Oyhf));
+				return LJz.DiagramObjectExtensions.T0mJ(LJz.DiagramObjectExtensions.Placed(this.Oyhf));
 			}
-			return LJz.CJm.T0mJ(Wgh.zgc.vTqG<YJv.oJ2>(LJz.CJm.Placed(this.Oyhf), Wgh.zgc.bTuF<YJv.oJ2>(this.Oyhf, (YJv.oJ2 a) => !((a is yFn.ife) && a.IsLocked))));
+			return LJz.DiagramObjectExtensions.T0mJ(Wgh.zgc.vTqG<YJv.oJ2>(LJz.DiagramObjectExtensions.Placed(this.Oyhf), Wgh.zgc.bTuF<YJv.oJ2>(this.Oyhf, (YJv.oJ2 a) => !((a is yFn.ife) && a.IsLocked))));
 		}
 
 		private void jMYl(bool selected)
@@ -441,7 +441,7 @@ namespace PM6
 
 		private IDisposable FMYZ(pJE.tJh sourceDiagram)
 		{
-			List<YJv.oJ2> placedSheetItems = Wgh.zgc.ITqD<YJv.oJ2>(LJz.CJm.l0mS(sourceDiagram.DiagramObjects, true, true, true, true, false, false, null));
+			List<YJv.oJ2> placedSheetItems = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenObjects(sourceDiagram.DiagramObjects, true, true, true, true, false, false, null));
 			var repeaters = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Repeater>(placedSheetItems);
 			var sourceSheet = sourceDiagram.uCEn().StyleSheet;
 			var targetSheet = Diagram.uCEn().StyleSheet;
@@ -456,7 +456,7 @@ namespace PM6
 			sourceSheet.WmKq = targetSheet.WmKq;
 			sourceSheet.Qm1X();
 			Dictionary<YJv.oJ2, Guid> dict = new Dictionary<YJv.oJ2, Guid>();
-			foreach (YJv.oJ2 item in LJz.CJm.Y0m8(placedSheetItems))
+			foreach (YJv.oJ2 item in LJz.DiagramObjectExtensions.Y0m8(placedSheetItems))
 			{
 				// Items whose own style is set have it cleared for the drop, and the id is kept in
 				// dict.
@@ -470,7 +470,7 @@ namespace PM6
 			sourceDiagram.ATzz(new axx3.dxxV(true));
 			if (sourceDiagram.uCEn().smvs())
 			{
-				foreach (YJv.oJ2 item2 in LJz.CJm.Y0m8(placedSheetItems))
+				foreach (YJv.oJ2 item2 in LJz.DiagramObjectExtensions.Y0m8(placedSheetItems))
 				{
 					item2.Translate();
 				}
@@ -485,15 +485,15 @@ namespace PM6
 			}), null);
 		}
 
-		private Vxq4.vxqL UMYC(Vxq4.vxqL location)
+		private global::Geometry.Vector2D UMYC(global::Geometry.Vector2D location)
 		{
 			bool snappedX;
 			return this.cMYb(location, out snappedX);
 		}
 
-		private Vxq4.vxqL cMYb(Vxq4.vxqL location, out bool snappedX)
+		private global::Geometry.Vector2D cMYb(global::Geometry.Vector2D location, out bool snappedX)
 		{
-			Vxq4.vxqL mouseLocation = this.DMLM();
+			global::Geometry.Vector2D mouseLocation = this.DMLM();
 			// Whichever axis the pointer has moved less along, measured against qyhh, is pinned to
 			// TML0(); snappedX is true when X is pinned. Example: pointer moved 3 in X and 40 in
 			// Y, so X is pinned and only Y follows the drag.
@@ -501,10 +501,10 @@ namespace PM6
 			if (flag)
 			{
 				snappedX = true;
-				return new Vxq4.vxqL(this.TML0().X, location.Y);
+				return new global::Geometry.Vector2D(this.TML0().X, location.Y);
 			}
 			snappedX = false;
-			return new Vxq4.vxqL(location.X, this.TML0().Y);
+			return new global::Geometry.Vector2D(location.X, this.TML0().Y);
 		}
 	}
 }

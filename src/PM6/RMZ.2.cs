@@ -6,7 +6,7 @@ namespace PM6
 {
     public partial class RMZ : d01.H05
     {
-        private gxqi.Qxqy KMcX(YJv.oJ2 widget, Vxq4.vxqL offset)
+        private gxqi.Qxqy KMcX(YJv.oJ2 widget, global::Geometry.Vector2D offset)
         {
             // A dynamic panel shown in all-states mode with a preview override uses the override's
             // fitted rect, and the caller's offset is ignored in that case.
@@ -20,10 +20,10 @@ namespace PM6
             return widget.xCcl() + widget.OffsetToEditorDiagram(null) + offset;
         }
 
-        private void qMcA(Ix7j.jx7C context, YJv.oJ2 widget, bool isHighlighted, Vxq4.vxqL offset = default)
+        private void qMcA(Ix7j.jx7C context, YJv.oJ2 widget, bool isHighlighted, global::Geometry.Vector2D offset = default)
         {
             gxqi.Qxqy bounds = KMcX(widget, offset).MWMV(0);
-            nxqb.SxqR outline = (nxqb.SxqR)bounds;
+            nxqb.IPointQuad outline = (nxqb.IPointQuad)bounds;
             // Rotations within 1e-05 count as zero, so near-zero float noise never yields a
             // rotated outline.
             if (!YUv.eU2.lTBJ(widget.Rotation, 1e-05))
@@ -33,7 +33,7 @@ namespace PM6
             AMcj(context, outline, isHighlighted, widget.IsLocked, !widget.j0yY() && widget.ForceVisible, widget is Quaratia.DocumentModel.Objects.DynamicPanel, widget is Quaratia.DocumentModel.Objects.Repeater);
         }
 
-        private void AMcj(Ix7j.jx7C context, nxqb.SxqR outline, bool isHighlighted, bool isLocked, bool isForcedVisible, bool isDynamicPanel, bool isRepeater)
+        private void AMcj(Ix7j.jx7C context, nxqb.IPointQuad outline, bool isHighlighted, bool isLocked, bool isForcedVisible, bool isDynamicPanel, bool isRepeater)
         {
             // Half-pixel shift only under the box model that G2e.a2K.TvRF accepts, so a 1px stroke
             // lands on pixel centres; otherwise 0.
@@ -88,7 +88,7 @@ namespace PM6
             // The offset is subtracted after the outline is mapped through Cmr0, so it is applied
             // in the units of the drawing context rather than in document units.
             gxqi.Qxqy adjustedBounds = bounds.lWMF(false) - halfPixelOffset;
-            nxqb.SxqR shape = (nxqb.SxqR)adjustedBounds;
+            nxqb.IPointQuad shape = (nxqb.IPointQuad)adjustedBounds;
             // Rotated outlines are rebuilt around the adjusted bounds with the original rotation
             // inputs; unrotated ones keep the plain rectangle, which avoids the sizing
             // displacement for the common case.
@@ -102,7 +102,7 @@ namespace PM6
                 TxA2.zxA9 editorOutline = new TxA2.zxA9(style, isHighlighted ? 1.5 : 1.0);
                 // The first corner is repeated at the end so the four-corner path closes back on
                 // its start.
-                rxAc.FxAB fillPath = new rxAc.FxAB(new Vxq4.vxqL[]
+                rxAc.PathData fillPath = new rxAc.PathData(new global::Geometry.Vector2D[]
                 {
                     shape.wChI(),
                     shape.dCh9(),
@@ -132,7 +132,7 @@ namespace PM6
             else if (gMpI())
             {
                 vMSF(context);
-                selectionBounds = LJz.CJm.B0mO(AMpW().OykG).BoundingRect;
+                selectionBounds = LJz.DiagramObjectExtensions.B0mO(AMpW().OykG).BoundingRect;
             }
             else if (BytX)
             {
@@ -147,22 +147,22 @@ namespace PM6
             }
             // The layer map filled by eMNf is discarded and replaced before the widget items are
             // collected, so only the items added by AMNn are rendered.
-            SortedDictionary<int, List<LSO.hS0>> sortedDictionary = new SortedDictionary<int, List<LSO.hS0>>();
-            if (jSk.kSN.pygw(cMjt()))
+            SortedDictionary<int, List<LSO.Zone>> sortedDictionary = new SortedDictionary<int, List<LSO.Zone>>();
+            if (jSk.DiagramModeExtMethods.pygw(cMjt()))
             {
                 using (cMSb(context, true))
                 {
                     eMNf(context, sortedDictionary);
                 }
             }
-            sortedDictionary = new SortedDictionary<int, List<LSO.hS0>>();
-            foreach (cSr.hSI item in GS2.gS9.UyPa(oyw2))
+            sortedDictionary = new SortedDictionary<int, List<LSO.Zone>>();
+            foreach (cSr.DiagramMode item in GS2.ZoneExtensions.Enabled(oyw2))
             {
                 AMNn(sortedDictionary, item, context);
             }
             // SortedDictionary keys order the layers, so lower keys render first and higher keys
             // paint over them.
-            foreach (LSO.hS0 item2 in GS2.gS9.Visible(sortedDictionary))
+            foreach (LSO.Zone item2 in GS2.ZoneExtensions.Visible(sortedDictionary))
             {
                 item2.Render(context);
             }
@@ -188,7 +188,7 @@ namespace PM6
             {
                 return;
             }
-            BmV.RmP image = background.Image;
+            BmV.ImageAsset image = background.Image;
             using (cMSb(context, true))
             {
                 // In the jvxE mode the image is drawn once through AmrC bounds; otherwise it is
@@ -206,7 +206,7 @@ namespace PM6
                         context.BCxN(-panelState.PCYZ().g0TO());
                     }
                     gxqi.Qxqy clipBounds = context.dCyR();
-                    cxuS.UxuM imageOffset = aywR.YWhc();
+                    global::Quaratia.SizeD imageOffset = aywR.ToSize();
                     // The source rect divides the clip by zoom before removing the image offset,
                     // while the target removes the offset divided by zoom. At zoom 2 with clip X
                     // 100 and offset X 20, the source X is 30 and the target X is 90.
@@ -230,13 +230,13 @@ namespace PM6
         private gxqi.Qxqy fMNw(IxxO.hxx0 background)
         {
             gxqi.Qxqy bounds = OMpT().ss2q() / BMAA();
-            cxuS.UxuM imageSize = EMNW();
+            global::Quaratia.SizeD imageSize = EMNW();
             // A known image height fixes the bounds to the image size, keeping only a non-negative
             // top taken from the current bounds.
             if (imageSize.Height > 0.0)
             {
                 double top = Math.Max(bounds.Y, 0.0);
-                bounds = imageSize.lWJn();
+                bounds = imageSize.ToRect();
                 bounds.Y = top;
                 return bounds;
             }
@@ -262,7 +262,7 @@ namespace PM6
 
         private void rMNh()
         {
-            cxuS.UxuM hostSize = mywd.Host.SCGZ();
+            global::Quaratia.SizeD hostSize = mywd.Host.SCGZ();
             if (hostSize.IsEmpty() || !ShowBackgroundStyles || Diagram == null || fMXv())
             {
                 return;
@@ -272,7 +272,7 @@ namespace PM6
             {
                 return;
             }
-            BmV.RmP image = background.Image;
+            BmV.ImageAsset image = background.Image;
             if (image.IsEmpty())
             {
                 return;
@@ -280,8 +280,8 @@ namespace PM6
             // jvxE mode clears both offsets and asks for a relayout without computing positions.
             if (G2e.a2K.jvxE(background.Cmk8().Value))
             {
-                aywR = Vxq4.vxqL.LWMP;
-                Tywa = Vxq4.vxqL.LWMP;
+                aywR = global::Geometry.Vector2D.Zero;
+                Tywa = global::Geometry.Vector2D.Zero;
                 AMSw(null);
                 return;
             }
@@ -293,7 +293,7 @@ namespace PM6
                 rect.X = Math.Min(rect.X, 0.0);
                 rect.Y = Math.Min(rect.Y, 0.0);
             }
-            Vxq4.vxqL imageOffset = exQj.dxQC.Dmrd<Rxx1.cxx5>(background, rect * BMAA(), true, BMAA(), out Vxq4.vxqL relativePosition);
+            global::Geometry.Vector2D imageOffset = exQj.dxQC.Dmrd<Rxx1.cxx5>(background, rect * BMAA(), true, BMAA(), out global::Geometry.Vector2D relativePosition);
             aywR = imageOffset;
             // Tywa is the absolute position, the image offset plus the position relative to it.
             Tywa = relativePosition + imageOffset;
@@ -314,7 +314,7 @@ namespace PM6
             {
                 IxxO.hxx0 background = panelDiagram.f0gI();
                 hxuX.Dxup fill = background.omkZ().Value as hxuX.Dxup;
-                BmV.RmP image = background.Rmkb().Value;
+                BmV.ImageAsset image = background.Rmkb().Value;
                 // A panel with no opaque fill and no image has nothing to draw, so nothing is
                 // drawn.
                 if (fill == null || fill.IsTransparent)
@@ -346,7 +346,7 @@ namespace PM6
 
         private void iMNT()
         {
-            cxuS.UxuM hostSize = mywd.Host.SCGZ();
+            global::Quaratia.SizeD hostSize = mywd.Host.SCGZ();
             if (hostSize.IsEmpty() || !ShowBackgroundStyles || Diagram == null || fMXv())
             {
                 return;
@@ -356,7 +356,7 @@ namespace PM6
                 return;
             }
             IxxO.hxx0 background = panelDiagram.f0gI();
-            BmV.RmP image = background.Rmkb().Value;
+            BmV.ImageAsset image = background.Rmkb().Value;
             if (image.IsEmpty())
             {
                 return;
@@ -369,12 +369,12 @@ namespace PM6
 
         private void BMN0()
         {
-            cxuS.UxuM hostSize = mywd.Host.SCGZ();
+            global::Quaratia.SizeD hostSize = mywd.Host.SCGZ();
             if (hostSize.IsEmpty() || !ShowBackgroundStyles || Diagram == null || fMXv())
             {
                 return;
             }
-            BmV.RmP image = Diagram.F0tO().Rmkb().Value;
+            BmV.ImageAsset image = Diagram.F0tO().Rmkb().Value;
             // If the page image fails wsjX, only panel diagrams may still trigger growth, and only
             // when their background image passes wsjX and umk7 is not near zero on both wBDB and
             // eWDJ.

@@ -10,8 +10,8 @@ using gxqi;
 using GnV;
 using Ix7j;
 using JOT;
-using nvU;
-using Vxq4;
+using AppRuntime;
+using vxqL = global::Geometry.Vector2D;
 using Quaratia.DocumentModel;
 using Quaratia.DocumentModel.Objects;
 using PM6;
@@ -51,7 +51,7 @@ using zan9;
 using la7g;
 using RUk;
 using pMmp;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using BjD;
 
 namespace PM6
@@ -59,9 +59,9 @@ namespace PM6
     public partial class RMZ : d01.H05
     {
         [System.Runtime.CompilerServices.SpecialName]
-        public Vxq4.vxqL TML0()
+        public global::Geometry.Vector2D TML0()
         {
-            return DMLM().LWhD(0, MidpointRounding.AwayFromZero);
+            return DMLM().Round(0, MidpointRounding.AwayFromZero);
         }
 
 
@@ -82,9 +82,9 @@ namespace PM6
             // false, the left button must be the one released, and the time since the previous
             // release (ByhC) must be under the system interval from RCnD().
             bool doubleClick = false;
-            if (!aMjY() && G2e.a2K.Left(args.HvP5()) && args.nvPA() - ByhC < nvU.jvX.Information.RCnD())
+            if (!aMjY() && G2e.a2K.Left(args.HvP5()) && args.nvPA() - ByhC < AppRuntime.AppHost.Options.RCnD())
             {
-                cxuS.UxuM size = nvU.jvX.Information.qCnQ();
+                global::Quaratia.SizeD size = AppRuntime.AppHost.Options.qCnQ();
                 // The distance check uses half of the size from qCnQ(). If that width is 4, a
                 // release within 2 of the previous point eyhP still qualifies.
                 if (exQj.dxQC.Im6z(args.Location, eyhP, size.Width / 2d))
@@ -113,7 +113,7 @@ namespace PM6
                 QMz0(exQj.dxQC.ymrJ(syhk, context));
                 // iMSx() runs inside a scope built on bMrZ with false. The scope is disposed right
                 // after the call.
-                using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Og1<bool>(bMrZ), false))
+                using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(bMrZ), false))
                 {
                     iMSx();
                 }
@@ -231,7 +231,7 @@ namespace PM6
             {
                 return false;
             }
-            if (jSk.kSN.pygw(cMjt()))
+            if (jSk.DiagramModeExtMethods.pygw(cMjt()))
             {
                 return false;
             }
@@ -286,7 +286,7 @@ namespace PM6
                 return (JOT.cOG)view.FsOb();
             }
             P0y.H0b host = eMLs() as P0y.H0b;
-            tOu.COq editor = null;
+            tOu.ICachedVectorSource editor = null;
             if (host != null)
             {
                 editor = host.FvzP;
@@ -301,7 +301,7 @@ namespace PM6
         /// </summary>
         public bool pMYU(bool editDirectly = false, bool flag = false)
         {
-            if (IMXi() || Selection.Count != 1 || jSk.kSN.pygw(cMjt()))
+            if (IMXi() || Selection.Count != 1 || jSk.DiagramModeExtMethods.pygw(cMjt()))
             {
                 return false;
             }
@@ -360,7 +360,7 @@ namespace PM6
             {
                 // editDirectly, or the eTDt check on the current setting, opens the image in the
                 // inline editor. Otherwise yyK3 runs.
-                if (editDirectly || DNa.wNu.eTDt(nvU.jvX.Nv3v().yCtE()))
+                if (editDirectly || DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()))
                 {
                     kMYY(new OKk.tKN(this, image));
                 }

@@ -38,7 +38,7 @@ namespace PM6
         {
             JOT.cOG editor = vMLB();
             editor.ReadOnly = !wMXR();
-            DxT6.rxTZ state = ((vxTb.HxTR)editor).cCh3();
+            DxT6.rxTZ state = ((vxTb.INamespaceContainer)editor).cCh3();
             Controller.BWDa(state);
             Capabilities = state.Capabilities;
         }
@@ -82,7 +82,7 @@ namespace PM6
             }
 
             kxTi.KxTy controller = Controller;
-            vxTb.HxTR editor = (vxTb.HxTR)vMLB();
+            vxTb.INamespaceContainer editor = (vxTb.INamespaceContainer)vMLB();
             // The state is read before the editor is reset and hidden, because afterwards it would
             // no longer hold the edited values.
             DxT6.rxTZ state = editor == null ? null : editor.cCh3();
@@ -125,7 +125,7 @@ namespace PM6
 
         private bool DispatchToEditControls(QvZ.Sv4 args, Ix7j.jx7C context)
         {
-            foreach (cSr.hSI editControl in oyw2)
+            foreach (cSr.DiagramMode editControl in oyw2)
             {
                 if (editControl.kCUC(args, context))
                 {
@@ -152,10 +152,10 @@ namespace PM6
             Ix7j.jx7C scope = rMSC(ref context);
             try
             {
-                Vxq4.vxqL target;
+                global::Geometry.Vector2D target;
                 // Snapping is used only when the first check fails, at least one snap mode is on
                 // and the dragged object allows it. Otherwise the raw drag point is the target.
-                if (!nvU.jvX.Nv3v().eCtG(nvU.jvX.Ev3P().VCnX())
+                if (!AppRuntime.AppHost.Services.eCtG(AppRuntime.AppHost.SitePageFileLookup.VCnX())
                     && (SnapToGrid || SnapToGuides || SnapToObjects)
                     && vMjj().WCUw())
                 {
@@ -176,7 +176,7 @@ namespace PM6
                 Eyhx = false;
                 // The move is relative. For example, a start of (10, 20) and a target of (35, 20)
                 // give a delta of (25, 0).
-                Vxq4.vxqL delta = target - dyhQ;
+                global::Geometry.Vector2D delta = target - dyhQ;
                 vMjj().Moved(delta.X, delta.Y);
                 NM6C();
             }
@@ -197,7 +197,7 @@ namespace PM6
         /// </summary>
         private bool HandleMouseUp(QvZ.Sv4 args, Ix7j.jx7C context)
         {
-            LSO.hS0 hit = wMS2(dMLn()) as LSO.hS0;
+            LSO.Zone hit = wMS2(dMLn()) as LSO.Zone;
             bool handled = CompleteMove(context);
             if (hit != null)
             {
@@ -228,7 +228,7 @@ namespace PM6
                 // handled, and only when the object supplies a menu.
                 if (!handled && G2e.a2K.Right(args.HvP5()) && vMjj().wCUe() != null)
                 {
-                    Vxq4.vxqL menuLocation = mywd.vsDY(Hyh3 - GMrN() * BMAA());
+                    global::Geometry.Vector2D menuLocation = mywd.vsDY(Hyh3 - GMrN() * BMAA());
                     Client.ShowContextMenu(vMjj().wCUe(), menuLocation);
                     handled = true;
                 }
@@ -272,14 +272,14 @@ namespace PM6
         /// If the selection passes the type check, or no container is open, the selection is
         /// returned unchanged. Otherwise the open container stands in as a one-item selection.
         /// </summary>
-        public hF7.jFQ GetEffectiveSelection()
+        public hF7.SameContainerObjectList GetEffectiveSelection()
         {
             if (Wgh.zgc.PTqx<YJv.oJ2>(Selection) || GetOpenContainerWidget() == null)
             {
                 return Selection;
             }
 
-            return new hF7.jFQ(GetOpenContainerWidget());
+            return new hF7.SameContainerObjectList(GetOpenContainerWidget());
         }
 
         public YJv.oJ2 GetSingleSelectedWidget()
@@ -390,9 +390,9 @@ namespace PM6
         /// The offset is returned negated. A dynamic panel in all-states mode uses only its panel
         /// diagram's offset and returns early. A repeater adds its padding to the container offset.
         /// </summary>
-        public Vxq4.vxqL GetContainerPaddingOffset()
+        public global::Geometry.Vector2D GetContainerPaddingOffset()
         {
-            Vxq4.vxqL offset = Vxq4.vxqL.LWMP;
+            global::Geometry.Vector2D offset = global::Geometry.Vector2D.Zero;
             if (GetOpenDynamicPanel() != null && GetOpenDynamicPanel().InAllStatesMode)
             {
                 offset = GetOpenDynamicPanel().CurrentPanelDiagram.SCYu();
@@ -554,9 +554,9 @@ namespace PM6
         /// An origin that passes the check is replaced by the container padding offset, negated
         /// back to a positive value.
         /// </summary>
-        public Vxq4.vxqL GetOrigin()
+        public global::Geometry.Vector2D GetOrigin()
         {
-            if (Pyh8.dWMx())
+            if (Pyh8.HasNaN())
             {
                 return -GetContainerPaddingOffset();
             }

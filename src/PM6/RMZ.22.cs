@@ -83,7 +83,7 @@ namespace PM6
             if (tMLc())
                 return;
 
-            Pyh8 = Vxq4.vxqL.lWM1;
+            Pyh8 = global::Geometry.Vector2D.NaN;
             bool changed = false;
             if (QML3() != diagram)
             {
@@ -203,7 +203,7 @@ namespace PM6
             }
             if (!DMrU())
                 return;
-            xMrS(new Vxq4.vxqL(0d, 0d));
+            xMrS(new global::Geometry.Vector2D(0d, 0d));
             zMrY(false);
             MMnI();
         }
@@ -237,7 +237,7 @@ namespace PM6
         {
             // Hyh3 is in screen space; subtracting GMrN and scaling by BMAA gives the canvas point
             // for the menu.
-            Vxq4.vxqL location = mywd.vsDY(Hyh3 - GMrN() * BMAA());
+            global::Geometry.Vector2D location = mywd.vsDY(Hyh3 - GMrN() * BMAA());
             if (item != null)
             {
                 yxTX.GxTp contextMenu = gM2.bM9.kyB6(item);
@@ -247,30 +247,30 @@ namespace PM6
                     return;
                 }
             }
-            JMS3(new mS1.gS5(item, location));
+            JMS3(new mS1.DiagramObjectEventArgs(item, location));
         }
 
-        public void VM64(nfA.afH movingItem, Vxq4.vxqL location)
+        public void VM64(nfA.afH movingItem, global::Geometry.Vector2D location)
         {
             movingItem.ssxQ((location - GMrN()) * BMAA());
             mywd.is7x(movingItem);
         }
 
-        public Vxq4.vxqL dMLn()
+        public global::Geometry.Vector2D dMLn()
         {
             return GyhH;
         }
 
-        private void WMLU(Vxq4.vxqL value)
+        private void WMLU(global::Geometry.Vector2D value)
         {
             GyhH = value;
         }
 
-        public Vxq4.vxqL fML6()
+        public global::Geometry.Vector2D fML6()
         {
             // The stored point rounded to 0 decimals with midpoint away from zero, e.g. 2.5
             // becomes 3 and -2.5 becomes -3.
-            return dMLn().LWhD(0, MidpointRounding.AwayFromZero);
+            return dMLn().Round(0, MidpointRounding.AwayFromZero);
         }
 
         private void fM6O(object sender, QvZ.Sv4 e)
@@ -317,7 +317,7 @@ namespace PM6
 
         private bool yM6R(QvZ.Sv4 e, Ix7j.jx7C context)
         {
-            foreach (cSr.hSI tool in oyw2)
+            foreach (cSr.DiagramMode tool in oyw2)
             {
                 if (tool.zCUV(e, context))
                     return true;
@@ -327,12 +327,12 @@ namespace PM6
 
         public void BM6x(IEnumerable<YJv.oJ2> items, GeometryEditType editType)
         {
-            gxqi.Qxqy bounds = LJz.CJm.i0m4(items).RCh7();
-            nMSE(new S2p.i2D<ValueTuple<gxqi.Qxqy, GeometryEditType>>(
+            gxqi.Qxqy bounds = LJz.DiagramObjectExtensions.i0m4(items).RCh7();
+            nMSE(new S2p.ValueEventArgs<ValueTuple<gxqi.Qxqy, GeometryEditType>>(
                 new ValueTuple<gxqi.Qxqy, GeometryEditType>(bounds.lWMF(false), editType)));
         }
 
-        private LSO.hS0 gMLp()
+        private LSO.Zone gMLp()
         {
             return myhF;
         }

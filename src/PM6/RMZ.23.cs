@@ -6,7 +6,7 @@ namespace PM6
 	public partial class RMZ
 	{
 		[System.Runtime.CompilerServices.SpecialName]
-		private void cMLX(LSO.hS0 value)
+		private void cMLX(LSO.Zone value)
 		{
 			// Setting the same item again is a no-op, so OCST and jCSB are never called twice for
 			// one item.
@@ -24,7 +24,7 @@ namespace PM6
 		private bool NM6a(QvZ.Sv4 args, Ix7j.jx7C view)
 		{
 			if (!this.gMpI() && !this.HMpC())
-				this.cMLX(this.wMS2(this.mMzT()) as LSO.hS0);
+				this.cMLX(this.wMS2(this.mMzT()) as LSO.Zone);
 
 			if (!this.aMjY())
 			{
@@ -32,12 +32,12 @@ namespace PM6
 
 				if (!dragging && args.HvP5() == Quaratia.Platform.AxMouseButtons.Left)
 				{
-					LSO.hS0 target;
+					LSO.Zone target;
 
 					if (this.mMzT() == this.DMLM())
 						target = this.gMLp();
 					else
-						target = this.wMS2(this.DMLM()) as LSO.hS0;
+						target = this.wMS2(this.DMLM()) as LSO.Zone;
 
 					// A left-button drag starts only when the item under the press point is the
 					// same instance as vMjj() and its UCSV() is non-zero.
@@ -53,7 +53,7 @@ namespace PM6
 				{
 					this.Eyhx = true;
 
-					if (!nvU.jvX.Nv3v().eCtG(nvU.jvX.Ev3P().VCnX())
+					if (!AppRuntime.AppHost.Services.eCtG(AppRuntime.AppHost.SitePageFileLookup.VCnX())
 						&& (this.SnapToGrid || this.SnapToGuides || this.SnapToObjects)
 						&& this.vMjj().WCUw())
 					{
@@ -81,7 +81,7 @@ namespace PM6
 
 					// The offset is measured from dyhQ, so each event passes the total
 					// displacement from that point, not the step since the last event.
-					Vxq4.vxqL offset = this.zyhG - this.dyhQ;
+					global::Geometry.Vector2D offset = this.zyhG - this.dyhQ;
 
 					this.vMjj().eCUB(offset.X, offset.Y, this.mMzT(), view);
 					return true;
@@ -166,16 +166,16 @@ namespace PM6
 			{
 				YJv.oJ2 hit;
 
-				hit = LJz.CJm.H0mg(this.Selection, this.DMLM(), null);
+				hit = LJz.DiagramObjectExtensions.H0mg(this.Selection, this.DMLM(), null);
 				if (hit == null || hit.IsLocked || Wgh.zgc.MTuN<pJE.tJh>(Wgh.zgc.First<YJv.oJ2>((IEnumerable<YJv.oJ2>)this.Selection).R0Tc()))
 					this.GMUr(item, false, true);
 			}
 
-			this.Oyhf = Wgh.zgc.jTqX<YJv.oJ2>(LJz.CJm.U0m1(LJz.CJm.J0mZ(LJz.CJm.d0mF(this.Selection, false), true), this.DiagramObjects));
+			this.Oyhf = Wgh.zgc.jTqX<YJv.oJ2>(LJz.DiagramObjectExtensions.U0m1(LJz.DiagramObjectExtensions.J0mZ(LJz.DiagramObjectExtensions.d0mF(this.Selection, false), true), this.DiagramObjects));
 
 			if (Wgh.zgc.PTqx<YJv.oJ2>(this.Oyhf))
 			{
-				this.yyh2 = new ch9.AhE(this.Oyhf, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.QML3().DiagramObjects)));
+				this.yyh2 = new ch9.ConnectorStateEdit(this.Oyhf, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.QML3().DiagramObjects)));
 
 				using (Ix7j.jx7C view = this.iMSZ(true))
 				{
@@ -198,15 +198,15 @@ namespace PM6
 		[System.Runtime.CompilerServices.SpecialName]
 		private bool LMLz()
 		{
-			if (this.HMpC() && nvU.jvX.avkp(nvU.jvX.Ev3P().JCnV()))
-				return !nvU.jvX.avkp(nvU.jvX.Ev3P().VCnT());
+			if (this.HMpC() && AppRuntime.AppHost.IsKeyDown(AppRuntime.AppHost.SitePageFileLookup.JCnV()))
+				return !AppRuntime.AppHost.IsKeyDown(AppRuntime.AppHost.SitePageFileLookup.VCnT());
 			return false;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public bool PMzt()
 		{
-			return nvU.jvX.avkp(nvU.jvX.Ev3P().VCnT());
+			return AppRuntime.AppHost.IsKeyDown(AppRuntime.AppHost.SitePageFileLookup.VCnT());
 		}
 
 		private void xM63(Ix7j.jx7C view)
@@ -225,13 +225,13 @@ namespace PM6
 					}
 					else
 					{
-						using (RUk.lUN.HTWS<bool>(new ugr.Og1<bool>(this.jMYl), false, true))
+						using (RUk.lUN.HTWS<bool>(new ugr.Callback<bool>(this.jMYl), false, true))
 						{
 							this.yyh2.Continue();
 						}
 						if (this.Dyh5 != this.myhM)
 						{
-							Vxq4.vxqL offset;
+							global::Geometry.Vector2D offset;
 
 							offset = this.myhM - this.Dyh5;
 							this.gM61(this.Oyhf, offset, false, false);
@@ -245,7 +245,7 @@ namespace PM6
 			}
 		}
 
-		public void gM61(Jr9.brh<YJv.oJ2> objects, Vxq4.vxqL offset, bool startBatch = true, bool reportMove = false)
+		public void gM61(Jr9.brh<YJv.oJ2> objects, global::Geometry.Vector2D offset, bool startBatch = true, bool reportMove = false)
 		{
 			RMZ.ud move;
 			move.fhr = this;
@@ -259,7 +259,7 @@ namespace PM6
 				// reused; otherwise the move joins the current batch.
 				if (startBatch && (DvI.Yv1.Iv1Z() || !DvI.Yv1.CvK0 || this.yyh2 == null || !this.yyh2.MvyU))
 				{
-					this.yyh2 = new ch9.AhE(move.objects, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.QML3().DiagramObjects)));
+					this.yyh2 = new ch9.ConnectorStateEdit(move.objects, Wgh.zgc.jTqX<Quaratia.DocumentModel.Objects.Connector>(Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Connector>(this.QML3().DiagramObjects)));
 					this.JMrb(ref move);
 					this.mMUh(this.yyh2, false);
 					started = true;
@@ -294,7 +294,7 @@ namespace PM6
 				gYu.LYq copied = this.JMS6(this.Diagram, this.Selection, false, out ids, false, false);
 				// The copy is shifted by the full drag distance from TML0(), because the originals
 				// were never moved.
-				Vxq4.vxqL offset = this.myhM - this.TML0();
+				global::Geometry.Vector2D offset = this.myhM - this.TML0();
 				bool editAll = this.Diagram.uCEn().EditAllAdaptive;
 
 				foreach (YJv.oJ2 item in copied.Diagram.DiagramObjects)
@@ -303,7 +303,7 @@ namespace PM6
 				}
 
 				if (this.LMLz())
-					this.SywF.lynI(copied, false, default(Vxq4.vxqL), false, false);
+					this.SywF.lynI(copied, false, default(global::Geometry.Vector2D), false, false);
 				else
 					this.oM6Q(copied);
 			}
@@ -323,14 +323,14 @@ namespace PM6
 
 		private void oM6Q(gYu.LYq copied)
 		{
-			OYs.oFz diagram = LJz.CJm.Diagram(this.Selection) as OYs.oFz;
-			acV.LcP changes = this.fMUv(LJz.CJm.J0mZ(this.Selection, true), true, Quaratia.DocumentModel.RetainAnn.All);
+			OYs.oFz diagram = LJz.DiagramObjectExtensions.Diagram(this.Selection) as OYs.oFz;
+			acV.LcP changes = this.fMUv(LJz.DiagramObjectExtensions.J0mZ(this.Selection, true), true, Quaratia.DocumentModel.RetainAnn.All);
 			this.mMUh(changes, true);
 			if (diagram != null)
 				changes.ClientState.yvwE = diagram.EmsJ();
 			using (acV.LcP.gvwD())
 			{
-				this.SywF.lynI(copied, false, default(Vxq4.vxqL), false, false);
+				this.SywF.lynI(copied, false, default(global::Geometry.Vector2D), false, false);
 			}
 		}
 

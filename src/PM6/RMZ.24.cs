@@ -31,7 +31,7 @@ namespace PM6
 				HMzM(cMjt().jCUE());
 				return;
 			}
-			LSO.hS0 item = vMjj() ?? wMS2(mMzT()) as LSO.hS0;
+			LSO.Zone item = vMjj() ?? wMS2(mMzT()) as LSO.Zone;
 			bxT8.rxTa target = item != null ? item.kCU0() : null;
 			if (target != null && (wMXR() || !item.lCSo()))
 			{
@@ -56,19 +56,19 @@ namespace PM6
 			cMjt().zCUV(this, args, gesture);
 		}
 
-		public Vxq4.vxqL mMzT()
+		public global::Geometry.Vector2D mMzT()
 		{
 			return this.oyhc;
 		}
 
-		private void QMz0(Vxq4.vxqL value)
+		private void QMz0(global::Geometry.Vector2D value)
 		{
 			this.oyhc = value;
 		}
 
-		public Vxq4.vxqL OMzs()
+		public global::Geometry.Vector2D OMzs()
 		{
-			return mMzT().LWhD(0, MidpointRounding.AwayFromZero);
+			return mMzT().Round(0, MidpointRounding.AwayFromZero);
 		}
 
 		private void uM6D(object sender, QvZ.Sv4 args)
@@ -130,7 +130,7 @@ namespace PM6
 
 		private void BM67(object sender, System.EventArgs args)
 		{
-			foreach (cSr.hSI item in this.oyw2)
+			foreach (cSr.DiagramMode item in this.oyw2)
 			{
 				item.xCUR();
 			}
@@ -153,11 +153,11 @@ namespace PM6
 			this.qyhp = (!Eyhr || oyhU == 0) ? 0 : (qyhp + 1);
 			double offsetX = rM68(xyhn, xyh6);
 			double offsetY = rM68(oyhU, qyhp);
-			cMjs(WMjv() + new Vxq4.vxqL(offsetX, offsetY));
+			cMjs(WMjv() + new global::Geometry.Vector2D(offsetX, offsetY));
 			XMNA();
 			// The pointer's canvas position is shifted by the same offset so hit-testing follows
 			// the scrolled view.
-			QMz0(mMzT() + new Vxq4.vxqL(offsetX, offsetY));
+			QMz0(mMzT() + new global::Geometry.Vector2D(offsetX, offsetY));
 		}
 
 		/// <summary>
@@ -218,13 +218,13 @@ namespace PM6
 		public void WM6H()
 		{
 			gxqi.Qxqy bounds = OMpT().ss2q();
-			Vxq4.vxqL point = syhk;
+			global::Geometry.Vector2D point = syhk;
 			if ((OMLw() || gMpI()) && !bounds.Contains(point))
 			{
 				xyhn = cM6d(bounds.Left, bounds.Right, point.X);
 				oyhU = cM6d(bounds.Top, bounds.Bottom, point.Y);
-				Vxq4.vxqL screenPoint = mywd.vsDY(point);
-				gxqi.Qxqy screenBounds = nvU.jvX.Nv3v().XClW(screenPoint);
+				global::Geometry.Vector2D screenPoint = mywd.vsDY(point);
+				gxqi.Qxqy screenBounds = AppRuntime.AppHost.Services.XClW(screenPoint);
 				EyhY = iM62(screenBounds.Left, screenBounds.Right, screenPoint.X, 2d);
 				Eyhr = iM62(screenBounds.Top, screenBounds.Bottom, screenPoint.Y, 2d);
 				OyhN.Start();
@@ -307,7 +307,7 @@ namespace PM6
 			{
 				return;
 			}
-			bool zoomKey = DNa.wNu.QTbL(nvU.jvX.Nv3v().yCtE(), nvU.jvX.Ev3P().LCnB());
+			bool zoomKey = DNa.wNu.QTbL(AppRuntime.AppHost.Services.yCtE(), AppRuntime.AppHost.SitePageFileLookup.LCnB());
 			// Wheel zoom is rate-limited: events within 200 of the last scroll time keep scrolling
 			// instead.
 			if ((zoomKey || mMzW()) && args.nvPA() - QyhX > 200d)
@@ -315,7 +315,7 @@ namespace PM6
 				// Whole 120-unit notches use factor 3, fractional (touchpad) deltas factor 5; each
 				// 120 units then gives a 0.05 zoom step.
 				int steps = YUv.eU2.MTBB(args.IvPU() % 120d, 0d, 1e-05) ? args.IvPU() * 3 : args.IvPU() * 5;
-				bool keepCenter = !DNa.wNu.QTbL(nvU.jvX.Nv3v().yCtE(), nvU.jvX.Ev3P().LCnB());
+				bool keepCenter = !DNa.wNu.QTbL(AppRuntime.AppHost.Services.yCtE(), AppRuntime.AppHost.SitePageFileLookup.LCnB());
 				HM6U(steps / 120d * 0.05, args.Location, keepCenter, true);
 			}
 			else
@@ -324,12 +324,12 @@ namespace PM6
 				double deltaX = args.fvP6();
 				double deltaY = args.IvPU();
 				// With this modifier the wheel axes are swapped for horizontal scrolling.
-				if (DNa.wNu.aTbz(nvU.jvX.Nv3v().yCtE()))
+				if (DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE()))
 				{
 					deltaX = args.IvPU();
 					deltaY = args.fvP6();
 				}
-				cMjs(WMjv() - new Vxq4.vxqL(deltaX, deltaY) / BMAA());
+				cMjs(WMjv() - new global::Geometry.Vector2D(deltaX, deltaY) / BMAA());
 			}
 			args.evkM(true);
 		}
@@ -340,33 +340,33 @@ namespace PM6
 		/// </summary>
 		public bool SM65()
 		{
-			cxuS.UxuM size = OMpT().SCGZ();
+			global::Quaratia.SizeD size = OMpT().SCGZ();
 			double height = size.Height;
-			cMjs(WMjv() - new Vxq4.vxqL(0d, height - YUv.eU2.fTB9(height / 10d, 20d, 150d)));
+			cMjs(WMjv() - new global::Geometry.Vector2D(0d, height - YUv.eU2.fTB9(height / 10d, 20d, 150d)));
 			return true;
 		}
 
 		public bool NM6e()
 		{
-			cxuS.UxuM size = OMpT().SCGZ();
+			global::Quaratia.SizeD size = OMpT().SCGZ();
 			double height = size.Height;
-			cMjs(WMjv() + new Vxq4.vxqL(0d, height - YUv.eU2.fTB9(height / 10d, 20d, 150d)));
+			cMjs(WMjv() + new global::Geometry.Vector2D(0d, height - YUv.eU2.fTB9(height / 10d, 20d, 150d)));
 			return true;
 		}
 
 		public bool OM6c()
 		{
-			cxuS.UxuM size = OMpT().SCGZ();
+			global::Quaratia.SizeD size = OMpT().SCGZ();
 			double width = size.Width;
-			cMjs(WMjv() - new Vxq4.vxqL(width - YUv.eU2.fTB9(width / 10d, 20d, 150d), 0d));
+			cMjs(WMjv() - new global::Geometry.Vector2D(width - YUv.eU2.fTB9(width / 10d, 20d, 150d), 0d));
 			return true;
 		}
 
 		public bool gM6N()
 		{
-			cxuS.UxuM size = OMpT().SCGZ();
+			global::Quaratia.SizeD size = OMpT().SCGZ();
 			double width = size.Width;
-			cMjs(WMjv() + new Vxq4.vxqL(width - YUv.eU2.fTB9(width / 10d, 20d, 150d), 0d));
+			cMjs(WMjv() + new global::Geometry.Vector2D(width - YUv.eU2.fTB9(width / 10d, 20d, 150d), 0d));
 			return true;
 		}
 

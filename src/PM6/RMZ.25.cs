@@ -13,7 +13,7 @@ namespace PM6
 		/// <param name="factor">Factor to increase/decrease relating to the current.</param>
 		/// <param name="zoomPoint">Point the zoom is applied around.</param>
 		/// <param name="forceRefreshScreen">Whether force refresh the canvas.</param>
-		private void HM6U(double factor, Vxq4.vxqL zoomPoint = default, bool forceRefreshScreen = false, bool incremental = false)
+		private void HM6U(double factor, global::Geometry.Vector2D zoomPoint = default, bool forceRefreshScreen = false, bool incremental = false)
 		{
 			bool wasActualSize = false;
 
@@ -76,13 +76,13 @@ namespace PM6
 			// The ratio is new zoom over applied zoom and scales the offset of the zoom point so
 			// that point stays fixed on screen.
 			double ratio = ryhL / BMAA();
-			Vxq4.vxqL scaledBounds = GMrN() * ryhL;
-			cxuS.UxuM offset = BywI * ryhL - mywd.Host.SCGZ();
-			Vxq4.vxqL margin = offset.fWut();
-			Vxq4.vxqL shifted = zoomPoint * ratio - zoomPoint + mywd.Host.GCG9();
-			Vxq4.vxqL position = shifted.LWhD(0, MidpointRounding.AwayFromZero);
-			shifted = position.HWhH(margin);
-			position = shifted.vWh9(scaledBounds);
+			global::Geometry.Vector2D scaledBounds = GMrN() * ryhL;
+			global::Quaratia.SizeD offset = BywI * ryhL - mywd.Host.SCGZ();
+			global::Geometry.Vector2D margin = offset.ToPoint();
+			global::Geometry.Vector2D shifted = zoomPoint * ratio - zoomPoint + mywd.Host.GCG9();
+			global::Geometry.Vector2D position = shifted.Round(0, MidpointRounding.AwayFromZero);
+			shifted = position.Max(margin);
+			position = shifted.Min(scaledBounds);
 			cyMw = position;
 
 			if (forceRefreshScreen)
@@ -117,7 +117,7 @@ namespace PM6
 
 		private void SM66()
 		{
-			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Og1<bool>(cMrD), oytc))
+			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(cMrD), oytc))
 			{
 				RMAj(ryhL);
 				mywd.Host.NCGf(cyMw);
@@ -126,7 +126,7 @@ namespace PM6
 				double current = BMAA();
 				cyhz = current;
 				ryhL = current;
-				gywB.Zoom(1.0, cyMw, Vxq4.vxqL.LWMP, true);
+				gywB.Zoom(1.0, cyMw, global::Geometry.Vector2D.Zero, true);
 			}
 
 			sMn9();
@@ -278,7 +278,7 @@ namespace PM6
 
 		private void BMrt(object sender, EventArgs e)
 		{
-			foreach (cSr.hSI item in oyw2)
+			foreach (cSr.DiagramMode item in oyw2)
 			{
 				item.bCUG();
 			}
@@ -306,7 +306,7 @@ namespace PM6
 
 		private bool hMzO()
 		{
-			if (jSk.kSN.BygM(cMjt()) && xMjy().NyPW.Eyky())
+			if (jSk.DiagramModeExtMethods.BygM(cMjt()) && xMjy().FourthTool.Eyky())
 			{
 				return true;
 			}
@@ -316,19 +316,19 @@ namespace PM6
 
 		private void EMrM()
 		{
-			if (nvU.jvX.Nv3v().cCty() && mywd.gs8e())
+			if (AppRuntime.AppHost.Services.cCty() && mywd.gs8e())
 			{
-				xMjy().NyPW.mykM(this);
+				xMjy().FourthTool.mykM(this);
 				return;
 			}
 
-			if (jSk.kSN.BygM(cMjt()))
+			if (jSk.DiagramModeExtMethods.BygM(cMjt()))
 			{
 				qMnf();
 				HMzM(cMjt().jCUE());
 			}
 
-			xMjy().NyPW.mykM(this);
+			xMjy().FourthTool.mykM(this);
 		}
 
 		private bool EMry()
@@ -338,13 +338,13 @@ namespace PM6
 				return false;
 			}
 
-			if (!jSk.kSN.BygM(cMjt()) && !jSk.kSN.hygT(cMjt()))
+			if (!jSk.DiagramModeExtMethods.BygM(cMjt()) && !jSk.DiagramModeExtMethods.hygT(cMjt()))
 			{
-				bMnV(xMjy().NyPW, true, false);
+				bMnV(xMjy().FourthTool, true, false);
 				HMzM(cMjt().jCUE());
 			}
 
-			xMjy().NyPW.mykM(this);
+			xMjy().FourthTool.mykM(this);
 			return true;
 		}
 

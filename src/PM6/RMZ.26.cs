@@ -17,7 +17,7 @@ namespace PM6
       f.key = hVv.VV2.RT1P(a.ivPu());
       // While this state holds, only EMry and OMLw get the key, and every later handler is
       // skipped. The || stops at the first one that returns true.
-      if (nvU.jvX.Nv3v().cCty())
+      if (AppRuntime.AppHost.Services.cCty())
       {
         a.RvPa(EMry() || OMLw());
         return;
@@ -30,7 +30,7 @@ namespace PM6
         // Each hSI handler is offered the key in turn. The handled flag is ORed with each result,
         // so a later handler that returns false cannot clear a true set by an earlier one. All
         // handlers are still called, even after one has taken the key.
-        foreach (cSr.hSI d in Wgh.zgc.ITqD<cSr.hSI>(oyw2))
+        foreach (cSr.DiagramMode d in Wgh.zgc.ITqD<cSr.DiagramMode>(oyw2))
         {
           a.RvPa(a.rvPx() | d.FCU2(f.key));
         }
@@ -272,14 +272,14 @@ namespace PM6
     /// <summary>
     /// Subscribes a handler to the value-chosen event, which RaiseValueChosen fires.
     /// </summary>
-    public void dywy(EventHandler<S2p.i2D<acV.LcP>> a) => xyM0.Add(a, true);
+    public void dywy(EventHandler<S2p.ValueEventArgs<acV.LcP>> a) => xyM0.Add(a, true);
 
-    public void qywT(EventHandler<S2p.i2D<acV.LcP>> a) => xyM0.Remove(a);
+    public void qywT(EventHandler<S2p.ValueEventArgs<acV.LcP>> a) => xyM0.Remove(a);
 
     /// <summary>
     /// Fired with this editor as sender after the chosen value has been stored.
     /// </summary>
-    void RaiseValueChosen(acV.LcP a) => xyM0.QTKX(this, new S2p.i2D<acV.LcP>(a));
+    void RaiseValueChosen(acV.LcP a) => xyM0.QTKX(this, new S2p.ValueEventArgs<acV.LcP>(a));
 
     /// <summary>
     /// The sender must be an acV.LcP. Any other object makes the cast throw InvalidCastException

@@ -96,7 +96,7 @@ namespace PM6
 				// The first REI child's target decides which interactions editor opens. A page
 				// target (SFf) sets the flag, so with nothing to select the method ends in YMUS
 				// instead of the fallbacks.
-				lFK target = Wgh.zgc.RTqu<REI>(Wgh.zgc.ATu5<REI>(children))?.Kv0s() as lFK;
+				lFK target = Wgh.zgc.RTqu<TreeEdit>(Wgh.zgc.ATu5<TreeEdit>(children))?.Document as lFK;
 				if (target is not null)
 				{
 					uMru(target.y047());
@@ -114,9 +114,9 @@ namespace PM6
 			{
 				TMrJ(!annotated.uCYv());
 			}
-			else if (item is REI reference)
+			else if (item is TreeEdit reference)
 			{
-				if (reference.Kv0s() is lFK referenced)
+				if (reference.Document is lFK referenced)
 				{
 					uMru(referenced.y047());
 				}
@@ -132,7 +132,7 @@ namespace PM6
 					uMru(holder.Gvta());
 				}
 			}
-			else if (item is Jho guided)
+			else if (item is RulerGuideEdit guided)
 			{
 				if (guided.Guides is not null)
 				{
@@ -212,7 +212,7 @@ namespace PM6
 			}
 		}
 
-		public void uMru(bJt subject)
+		public void uMru(ILifeCycleItem subject)
 		{
 			Client.fxV().oCvv(FxDB.bJku(7916));
 			if (subject is SFf)

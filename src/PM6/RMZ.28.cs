@@ -136,11 +136,11 @@ namespace PM6
         internal partial class WW6 : RMZ.VWR
         {
             private Guid sourceId;
-            private Vxq4.vxqL sourceOffset;
+            private global::Geometry.Vector2D sourceOffset;
             private Guid targetId;
             private Guid containerId;
             private static readonly PName[] CopiedProperties;
-            private Vxq4.vxqL dragOffset;
+            private global::Geometry.Vector2D dragOffset;
             private bool isDragging;
             internal static RMZ.WW6 Instance;
 
@@ -150,7 +150,7 @@ namespace PM6
                 {
                     // Clipboard images are rendered at scale 1.0 on Mac and 2.0 on every other
                     // platform.
-                    if (nvU.jvX.Qv3D() == Quaratia.Platform.OS.Mac)
+                    if (AppRuntime.AppHost.OperatingSystem == Quaratia.Platform.OS.Mac)
                     {
                         return 1.0;
                     }
@@ -167,7 +167,7 @@ namespace PM6
                 // Empty ids and the LWMP offset mark that no source, target or container is
                 // recorded yet. IynW restores the source pair to this state.
                 sourceId = Guid.Empty;
-                sourceOffset = Vxq4.vxqL.LWMP;
+                sourceOffset = global::Geometry.Vector2D.Zero;
                 targetId = Guid.Empty;
                 containerId = Guid.Empty;
 
@@ -177,7 +177,7 @@ namespace PM6
 
             public void IynW()
             {
-                sourceOffset = Vxq4.vxqL.LWMP;
+                sourceOffset = global::Geometry.Vector2D.Zero;
                 sourceId = Guid.Empty;
             }
 
@@ -206,7 +206,7 @@ namespace PM6
                 }
 
                 // Serialize the copied data and add it to the data object
-                Stream packageStream = nvU.jvX.Nv3v().WClT();
+                Stream packageStream = AppRuntime.AppHost.Services.WClT();
                 zzz.yzm writer = new zzz.yzm(package, null);
                 writer.Kmy5(Quaratia.Platform.ObjectPersistanceContext.SubPackageHandling.SaveAllInternally);
                 writer.fmMN();
@@ -234,13 +234,13 @@ namespace PM6
                 }
 
                 // If package is small enough, write an image to the clipboard
-                if (G2e.a2K.OvxN(nvU.jvX.Information.wCns()) ||
+                if (G2e.a2K.OvxN(AppRuntime.AppHost.Options.wCns()) ||
                     package.DiagramObjects.g0W5().pWy1() < 2.5e+07)
                 {
                     // The image is placed on the clipboard only when OvxN holds or the package
                     // measure is below 2.5e7, which keeps large selections from rendering an
                     // oversized bitmap. The bitmap is disposed after gvR4 returns.
-                    using (ox7b.Jx7R bitmapValue = package.I0PM(renderAll, ImageScale))
+                    using (ox7b.IImage bitmapValue = package.I0PM(renderAll, ImageScale))
                     {
                         dataObject.gvR4(wxDc.FxDB.bJku(66654), bitmapValue);
                     }
@@ -249,13 +249,13 @@ namespace PM6
                 // Put package on the clipboard
                 try
                 {
-                    nvU.jvX.Nv3v().qCt5().mCnH(dataObject);
+                    AppRuntime.AppHost.Services.qCt5().mCnH(dataObject);
                 }
                 catch
                 {
                     // A clipboard failure is reported to the user and not rethrown. The method
                     // still returns true.
-                    nvU.jvX.Sv3w(hVv.VV2.DT1g(wxDc.FxDB.bJku(190050)), null);
+                    AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(190050)), null);
                 }
                 return true;
             }
@@ -274,9 +274,9 @@ namespace PM6
                 }
 
                 yPS.RPy<YJv.oJ2, YJv.oJ2> clones = new yPS.RPy<YJv.oJ2, YJv.oJ2>();
-                nF8.qFa objects = LJz.CJm.r0m6(LJz.CJm.d0mF(
+                nF8.qFa objects = LJz.DiagramObjectExtensions.r0m6(LJz.DiagramObjectExtensions.d0mF(
                     Wgh.zgc.bTuF<YJv.oJ2>(
-                        LJz.CJm.l0mS(((pJE.tJh)diagram).DiagramObjects, false, true, false, true, false, false, null),
+                        LJz.DiagramObjectExtensions.FlattenObjects(((pJE.tJh)diagram).DiagramObjects, false, true, false, true, false, false, null),
                         widget => selection.Contains(widget)), true));
                 // If none of the diagram objects match the selection, an empty package is returned
                 // in the same way.
@@ -291,7 +291,7 @@ namespace PM6
                 package.StyleProps = ((hdw.Xdn)client).Controller.Style.Props;
 
                 // Offload information about the widget's editor location. Currently only relevant for panels.
-                Dictionary<YJv.oJ2, Vxq4.vxqL> offsets = new Dictionary<YJv.oJ2, Vxq4.vxqL>();
+                Dictionary<YJv.oJ2, global::Geometry.Vector2D> offsets = new Dictionary<YJv.oJ2, global::Geometry.Vector2D>();
                 // The offsets are read from the originals before cloning. The clones are moved by
                 // the same offsets below, so children of panels keep their editor position in the
                 // package.
@@ -304,7 +304,7 @@ namespace PM6
                         // Otherwise the widget's direct container is used, and if that container
                         // is not an OYs.oFz no editor offset is stored.
                         yYd.cYx editorPanel = ((hdw.Xdn)client).Editor.FMzQ() ? RMZ.NMrR(widget) : null;
-                        Vxq4.vxqL offset = widget.OffsetToEditorDiagram((pJE.tJh)diagram);
+                        global::Geometry.Vector2D offset = widget.OffsetToEditorDiagram((pJE.tJh)diagram);
                         offsets[widget] = offset;
                         if (editorPanel != null)
                         {
@@ -381,20 +381,20 @@ namespace PM6
                 return ((pJE.tJh)diagram).G0wD(clones, null);
             }
 
-            public bool Paste(Vxq4.vxqL? location = null)
+            public bool Paste(global::Geometry.Vector2D? location = null)
             {
                 if (Diagram == null)
                 {
                     return false;
                 }
 
-                I2Z.b24 dataObject = nvU.jvX.Nv3v().qCt5().fC6y();
+                I2Z.b24 dataObject = AppRuntime.AppHost.Services.qCt5().fC6y();
                 // Formats are checked in a fixed priority below: package, then table text, then
                 // vector shape, then JSON, then direct text, then image files or bitmap, then
                 // plain text, then style bytes, and last a note for a single selected widget.
                 byte[] packageBytes = dataObject.BvRB(R2i.w2y.XvRI) as byte[];
-                object imageData = dataObject.cvRW(typeof(ox7b.Jx7R));
-                ox7b.Jx7R bitmap = imageData as ox7b.Jx7R;
+                object imageData = dataObject.cvRW(typeof(ox7b.IImage));
+                ox7b.IImage bitmap = imageData as ox7b.IImage;
                 string imageText = imageData as string;
                 List<string> imageFiles = imageData as List<string>;
                 string text = dataObject.BvRB(wxDc.FxDB.bJku(114204)) as string;
@@ -447,7 +447,7 @@ namespace PM6
                         tableSource = packageText;
                     }
 
-                    YJa.MJq<string> table = Lynx(tableSource, text != null);
+                    YJa.Grid<string> table = Lynx(tableSource, text != null);
                     // A single cell is not treated as a table and falls through to the later
                     // branches.
                     if (table.Rows > 1 || table.Columns > 1)
@@ -455,7 +455,7 @@ namespace PM6
                         // When a bitmap is also present, the user is asked whether to paste the
                         // table or the image.
                         if (bitmap == null ||
-                            nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(208384)), hVv.VV2.DT1g(wxDc.FxDB.bJku(208588))))
+                            AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(208384)), hVv.VV2.DT1g(wxDc.FxDB.bJku(208588))))
                         {
                             byni(table);
                         }
@@ -544,10 +544,10 @@ namespace PM6
                 var editArgs = new eh0.dht(Selection, false, null);
                 foreach (YJv.oJ2 widget in Selection)
                 {
-                    List<dxd7.YxdQ> edits = styles.GetEdit<HxxX.lxxp>((nxxY.ExxJ<HxxX.lxxp>)widget.r00O());
+                    List<dxd7.PropertyValue> edits = styles.GetEdit<HxxX.lxxp>((nxxY.StyleStack<HxxX.lxxp>)widget.r00O());
                     // Only widgets with at least one edit are restyled. The trigger still fires
                     // for the whole selection.
-                    if (Wgh.zgc.PTqx<dxd7.YxdQ>(edits))
+                    if (Wgh.zgc.PTqx<dxd7.PropertyValue>(edits))
                     {
                         widget.SetStyle(edits, false);
                     }
@@ -555,15 +555,15 @@ namespace PM6
                 ((LxTE.yxTh)Client.DCA6().TriggerIxStyleEdit.Info).nWdN(editArgs, true);
             }
 
-            public void OynO(string json, Vxq4.vxqL? location)
+            public void OynO(string json, global::Geometry.Vector2D? location)
             {
                 gYu.LYq package = new gYu.LYq(Diagram.Vmsi(), Client.qCQ9());
                 Quaratia.Axvg.Exports.AddObjectsFromJson(json, package.Diagram, Diagram.Vmsi().aCAs());
-                Dictionary<YJv.oJ2, BmV.RmP> images = hKg.eKU.PyKC(package.Diagram);
-                Dictionary<YJv.oJ2, BmV.RmP> importedImages = null;
+                Dictionary<YJv.oJ2, BmV.ImageAsset> images = hKg.eKU.PyKC(package.Diagram);
+                Dictionary<YJv.oJ2, BmV.ImageAsset> importedImages = null;
                 if (images.Count > 0)
                 {
-                    gjp.SjW importer = new gjp.SjW(Client);
+                    gjp.ImageOptimizationDialog importer = new gjp.ImageOptimizationDialog(Client);
                     importer.HhGi(images);
                     importer.Khp2();
                     if (importer.KhG1() != null)
@@ -589,7 +589,7 @@ namespace PM6
                 else
                 {
                     gxqi.Qxqy centered = exQj.dxQC.Center(bounds, VisibleArea);
-                    location = centered.Location.vWh9(Vxq4.vxqL.LWMP) - bounds.Location;
+                    location = centered.Location.Clamp(global::Geometry.Vector2D.Zero) - bounds.Location;
                 }
 
                 lynI(package, false, location.Value, true, false);

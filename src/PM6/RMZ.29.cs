@@ -11,11 +11,11 @@ using lMo;
 using WY7;
 using YJv;
 using pJE;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Jr9;
 using hdw;
 using YgM;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using uv8;
 using yYd;
 using PM6;
@@ -33,7 +33,7 @@ namespace PM6
 					// Each step of offset shifts the placement by 10 units on both axes, so offset
 					// 3 puts it at location plus (30, 30). With no location, the size is centered
 					// instead.
-					return new gxqi.Qxqy(placement.location.Value + new Vxq4.vxqL(10 * placement.offset, 10 * placement.offset), sizing.size);
+					return new gxqi.Qxqy(placement.location.Value + new global::Geometry.Vector2D(10 * placement.offset, 10 * placement.offset), sizing.size);
 				}
 				return exQj.dxQC.Center(sizing.size, RynF());
 			}
@@ -138,13 +138,13 @@ namespace PM6
 			{
 				public RMZ.WW6 ezp;
 
-				public Vxq4.vxqL? location;
+				public global::Geometry.Vector2D? location;
 			}
 
 			[StructLayout(LayoutKind.Auto)]
 			internal struct se
 			{
-				public Vxq4.vxqL? location;
+				public global::Geometry.Vector2D? location;
 
 				public RMZ.WW6 ezr;
 
@@ -154,7 +154,7 @@ namespace PM6
 			[StructLayout(LayoutKind.Auto)]
 			internal struct sf
 			{
-				public cxuS.UxuM size;
+				public global::Quaratia.SizeD size;
 			}
 
 			internal sealed class sg
@@ -306,7 +306,7 @@ namespace PM6
 				}
 			}
 
-			protected jFQ Selection
+			protected SameContainerObjectList Selection
 			{
 				get
 				{
@@ -489,7 +489,7 @@ namespace PM6
 					PynY().JysJ(obj);
 					// When the active tool is either of these two tools of the same tool set, it
 					// is reset, since it may still refer to the removed object.
-					if (ReferenceEquals(Editor.cMjt(), Editor.xMjy().ryPm) || ReferenceEquals(Editor.cMjt(), Editor.xMjy().ayPu))
+					if (ReferenceEquals(Editor.cMjt(), Editor.xMjy().ThirdTool) || ReferenceEquals(Editor.cMjt(), Editor.xMjy().SeventhTool))
 					{
 						Editor.qMnf();
 					}

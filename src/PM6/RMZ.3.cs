@@ -79,13 +79,13 @@ namespace PM6 {
             }
         }
 
-        public cxuS.UxuM EMNW() {
+        public global::Quaratia.SizeD EMNW() {
             // Any client that is not a dFt.oFv gets gWu3 instead of a page size.
             if (!(Client.cCAx() is dFt.oFv)) {
-                return cxuS.UxuM.gWu3;
+                return global::Quaratia.SizeD.Zero;
             }
 
-            cxuS.UxuM size = Diagram != null ? RFO.SF0.X0xG(Diagram).Size : cxuS.UxuM.gWu3;
+            global::Quaratia.SizeD size = Diagram != null ? RFO.SF0.X0xG(Diagram).Size : global::Quaratia.SizeD.Zero;
             var currentAdaptiveView = Client.rCA5().CurrentAdaptiveView;
             // The current adaptive view's width and height replace the diagram size only when
             // W0is() holds.
@@ -205,7 +205,7 @@ namespace PM6 {
                 return;
             }
 
-            cxuS.UxuM size = GridSize;
+            global::Quaratia.SizeD size = GridSize;
             if (size.IsEmpty()) {
                 return;
             }
@@ -213,7 +213,7 @@ namespace PM6 {
             aMNx(graphics, hywg);
         }
 
-        private void aMNx(Ix7j.jx7C graphics, ox7b.Jx7R tile) {
+        private void aMNx(Ix7j.jx7C graphics, ox7b.IImage tile) {
             gxqi.Qxqy clip = graphics.dCyR();
             // The clip is divided by BMAA() so the tile repeats in unscaled units while still
             // filling the device clip.
@@ -241,18 +241,18 @@ namespace PM6 {
             aMNx(graphics, iywP);
         }
 
-        private ox7b.Jx7R QMNi() {
+        private ox7b.IImage QMNi() {
             int spacing = 10;
             int squareWidth = 1;
             // A spacing of 10 and a square width of 1 give a 10 × 10 tile.
-            var tileSize = new cxuS.UxuM(spacing * squareWidth, spacing * squareWidth);
+            var tileSize = new global::Quaratia.SizeD(spacing * squareWidth, spacing * squareWidth);
             var visibleRect = Host.ss2q();
-            cxuS.UxuM gridSize = visibleRect.Size / (2.0 * BMAA());
-            gridSize = gridSize.BWJj(tileSize);
-            cxuS.UxuM cells = gridSize.xWJ6(tileSize);
+            global::Quaratia.SizeD gridSize = visibleRect.Size / (2.0 * BMAA());
+            gridSize = gridSize.Snap(tileSize);
+            global::Quaratia.SizeD cells = gridSize.Max(tileSize);
             var side = YUv.eU2.CTBl(YUv.eU2.STBC(cells.Width, cells.Height), 700.0);
-            var bitmapSize = new cxuS.UxuM(side, side);
-            using (ox7b.Jx7R bitmap = nvU.jvX.ev3i().iCx8(bitmapSize * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
+            var bitmapSize = new global::Quaratia.SizeD(side, side);
+            using (ox7b.IImage bitmap = AppRuntime.AppHost.ev3i().iCx8(bitmapSize * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
                 using (IDisposable disabled = cMSb(graphics, true)) {
                     JMNg(graphics, new gxqi.Qxqy(0.0, 0.0, bitmapSize.Width, bitmapSize.Height), squareWidth, spacing);
                 }
@@ -266,14 +266,14 @@ namespace PM6 {
             RMZ.sj context = new RMZ.sj();
             context.gfx = graphics;
             context.squareWidth = squareWidth;
-            var list = new List<Vxq4.vxqL>();
+            var list = new List<global::Geometry.Vector2D>();
             var start = bounds.Y;
             // Columns run right to left. Each column's first dot moves down by squareWidth and
             // wraps once it reaches spacing * squareWidth. With spacing 10 and width 1, the
             // offsets go 0, 1, …, 9, then back to 0, which forms diagonal rows of dots.
             for (var x = bounds.Width - context.squareWidth; x >= bounds.X; x -= context.squareWidth) {
                 for (var y = start; y <= bounds.Bottom; y += spacing * context.squareWidth) {
-                    list.Add(new Vxq4.vxqL(x, y));
+                    list.Add(new global::Geometry.Vector2D(x, y));
                 }
 
                 start += context.squareWidth;
@@ -288,16 +288,16 @@ namespace PM6 {
             context.gfx.UCxu(AxCoordinateSpace.Page, AxCoordinateSpace.World, pagePoints);
             using (IDisposable disabled = cMSb(context.gfx, false)) {
                 context.brush = nxAg.NxAU.vm72(0xFFCFCFCF).Pm7S();
-                Wgh.zgc.IT4E<Vxq4.vxqL>(pagePoints, context.fes);
+                Wgh.zgc.IT4E<global::Geometry.Vector2D>(pagePoints, context.fes);
             }
         }
 
         private void QMNP() {
             var visibleRect = Host.ss2q();
-            cxuS.UxuM gridSize = visibleRect.Size / (2.0 * BMAA());
-            gridSize = gridSize.BWJj(GridSize);
-            cxuS.UxuM cells = gridSize.xWJ6(GridSize);
-            using (ox7b.Jx7R bitmap = nvU.jvX.ev3i().iCx8(cells * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
+            global::Quaratia.SizeD gridSize = visibleRect.Size / (2.0 * BMAA());
+            gridSize = gridSize.Snap(GridSize);
+            global::Quaratia.SizeD cells = gridSize.Max(GridSize);
+            using (ox7b.IImage bitmap = AppRuntime.AppHost.ev3i().iCx8(cells * BMAA(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, false, true)) {
                 using (IDisposable disabled = cMSb(graphics, true)) {
                     fMNk(graphics, new gxqi.Qxqy(0.0, 0.0, cells.Width, cells.Height));
                 }
@@ -310,7 +310,7 @@ namespace PM6 {
         private void fMNk(Ix7j.jx7C graphics, gxqi.Qxqy bounds) {
             RMZ.sk context = new RMZ.sk();
             context.gfx = graphics;
-            cxuS.UxuM gridSize = GridSize;
+            global::Quaratia.SizeD gridSize = GridSize;
             if (gridSize.IsEmpty()) {
                 return;
             }
@@ -323,10 +323,10 @@ namespace PM6 {
             var top = (int)(bounds.Y / height) * height;
             GridStyle gridStyle = GridStyle;
             if (gridStyle == GridStyle.Dots) {
-                var list = new List<Vxq4.vxqL>();
+                var list = new List<global::Geometry.Vector2D>();
                 for (var x = left; x <= bounds.Right; x += width) {
                     for (var y = top; y <= bounds.Bottom; y += height) {
-                        list.Add(new Vxq4.vxqL(x, y));
+                        list.Add(new global::Geometry.Vector2D(x, y));
                     }
                 }
 
@@ -334,7 +334,7 @@ namespace PM6 {
                 context.gfx.UCxu(AxCoordinateSpace.Page, AxCoordinateSpace.World, pagePoints);
                 using (IDisposable disabled = cMSb(context.gfx, false)) {
                     context.brush = new bxAi.MxAy(GridDotColor);
-                    Wgh.zgc.IT4E<Vxq4.vxqL>(pagePoints, context.fet);
+                    Wgh.zgc.IT4E<global::Geometry.Vector2D>(pagePoints, context.fet);
                 }
 
                 return;
@@ -348,7 +348,7 @@ namespace PM6 {
         private void wMN3(Ix7j.jx7C graphics, gxqi.Qxqy bounds, double cellWidth, double cellHeight, nxAg.NxAU color, bool skipOrigin = false) {
             var left = (int)(bounds.X / cellWidth) * cellWidth;
             var top = (int)(bounds.Y / cellHeight) * cellHeight;
-            var list = new List<Vxq4.vxqL>();
+            var list = new List<global::Geometry.Vector2D>();
             // Each line adds exactly two points, start then end. The drawing loop steps by 2 and
             // relies on this pairing.
             for (var x = left; x <= bounds.Right; x += cellWidth) {
@@ -357,14 +357,14 @@ namespace PM6 {
                     continue;
                 }
 
-                list.Add(new Vxq4.vxqL(x, bounds.Top));
-                list.Add(new Vxq4.vxqL(x, bounds.Bottom));
+                list.Add(new global::Geometry.Vector2D(x, bounds.Top));
+                list.Add(new global::Geometry.Vector2D(x, bounds.Bottom));
             }
 
             for (var y = top; y <= bounds.Bottom; y += cellHeight) {
                 if (!(YUv.eU2.lTBJ(y, 1E-05) & skipOrigin)) {
-                    list.Add(new Vxq4.vxqL(bounds.Left, y));
-                    list.Add(new Vxq4.vxqL(bounds.Right, y));
+                    list.Add(new global::Geometry.Vector2D(bounds.Left, y));
+                    list.Add(new global::Geometry.Vector2D(bounds.Right, y));
                 }
             }
 
@@ -392,7 +392,7 @@ namespace PM6 {
                 var itemList = Wgh.zgc.jTqX<YJv.oJ2>(items);
                 // Without NMr7(), items first pass through oMUX before being matched against
                 // Selection.
-                IEnumerable<YJv.oJ2> source = Object.ReferenceEquals(NMr7(), null) ? LJz.CJm.q0mE<YJv.oJ2>(oMUX(itemList, true, false, false), Selection) : LJz.CJm.q0mE<YJv.oJ2>(itemList, Selection);
+                IEnumerable<YJv.oJ2> source = Object.ReferenceEquals(NMr7(), null) ? LJz.DiagramObjectExtensions.q0mE<YJv.oJ2>(oMUX(itemList, true, false, false), Selection) : LJz.DiagramObjectExtensions.q0mE<YJv.oJ2>(itemList, Selection);
                 // Layers are redrawn first, then the remaining items are drawn in a second pass.
                 foreach (Quaratia.DocumentModel.Objects.Layer hostLayer in Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(source)) {
                     BMcr(graphics, hostLayer, true);

@@ -26,7 +26,7 @@ using rJw;
 using rx7U;
 using rYS;
 using SxqS;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using WY7;
 using wxDc;
 using Xxsz;
@@ -155,17 +155,17 @@ namespace PM6
             public static readonly RMZ.si faa;
             public static igb<JnP, bool> fab;
             public static igb<DynamicPanel, bool> fac;
-            public static igb<hS0, bool> fad;
+            public static igb<Zone, bool> fad;
             public static igb<oJ2, NxAU> fae;
             public static igS<NxAU, NxAU, NxAU> faf;
             public static igb<cYx, Qxqy> fag;
             public static igb<a9s, txql> fah;
             public static igb<K9x, txql> fai;
-            public static igb<hSI, bool> faj;
-            public static igb<hSI, IEnumerable<hS0>> fak;
-            public static igb<hSI, bool> fal;
-            public static igb<hSI, bool> fam;
-            public static igb<hSI, bool> fan;
+            public static igb<DiagramMode, bool> faj;
+            public static igb<DiagramMode, IEnumerable<Zone>> fak;
+            public static igb<DiagramMode, bool> fal;
+            public static igb<DiagramMode, bool> fam;
+            public static igb<DiagramMode, bool> fan;
             public static igb<cYx, IEnumerable<oJ2>> fao;
             public static igb<oJ2, bool> fap;
             public static ag8<oJ2> faq;
@@ -195,8 +195,8 @@ namespace PM6
             public static igb<VectorShape, LcP> fbq;
             public static igb<VectorShape, LcP> fbr;
             public static igb<VectorShape, LcP> fbs;
-            public static igb<aYM, bool> fbt;
-            public static igb<aYM, bool> fbu;
+            public static igb<RulerGuideInfo, bool> fbt;
+            public static igb<RulerGuideInfo, bool> fbu;
             public static igb<oJ2, bool> fbw;
             public static igb<oJ2, oJ2> fbx;
             public static igb<oJ2, bool> fby;
@@ -219,7 +219,7 @@ namespace PM6
 
             internal bool fcj(DynamicPanel p) => !p.InAllStatesMode;
 
-            internal bool fck(hS0 zone) => zone is ESV;
+            internal bool fck(Zone zone) => zone is DrawingHotZone;
 
             /// <summary>
             /// This is the fill colour with its alpha scaled by the object opacity. For example, an
@@ -244,15 +244,15 @@ namespace PM6
             /// </summary>
             internal txql fcq(K9x line) => new txql(new vxqL(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.Start(), 0, MidpointRounding.AwayFromZero)), new vxqL(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.End(), 0, MidpointRounding.AwayFromZero)));
 
-            internal bool fcr(hSI e) => e.wyi3();
+            internal bool fcr(DiagramMode e) => e.wyi3();
 
-            internal IEnumerable<hS0> fcs(hSI e) => e.HotZones;
+            internal IEnumerable<Zone> fcs(DiagramMode e) => e.HotZones;
 
-            internal bool fct(hSI ext) => ext.zCUP();
+            internal bool fct(DiagramMode ext) => ext.zCUP();
 
-            internal bool fcv(hSI ext) => ext.jCUD();
+            internal bool fcv(DiagramMode ext) => ext.jCUD();
 
-            internal bool fcw(hSI ext) => ext.Paste();
+            internal bool fcw(DiagramMode ext) => ext.Paste();
 
             internal IEnumerable<oJ2> fcy(cYx diagram) => diagram.DiagramObjects;
 
@@ -316,9 +316,9 @@ namespace PM6
 
             internal LcP fec(VectorShape vector) => vector.RemoveAllHandlesEdit();
 
-            internal bool fed(aYM info) => info.S03N();
+            internal bool fed(RulerGuideInfo info) => info.IsGlobal();
 
-            internal bool fee(aYM info) => !info.S03N();
+            internal bool fee(RulerGuideInfo info) => !info.IsGlobal();
 
             internal bool fef(oJ2 obj) => obj.R0Tc() != null;
 
@@ -401,7 +401,7 @@ namespace PM6
         private sealed class sm
         {
             public RMZ few;
-            public LxqC node;
+            public DiagramBase node;
 
             internal void fex(Qxqy r)
             {

@@ -14,7 +14,7 @@ namespace PM6
                 // Builds a screen-space segment from a vertical guide; the coordinates are rounded
                 // to whole units with midpoint-away-from-zero before transforming, so 2.5 becomes
                 // 3 and -2.5 becomes -3, and both ends share the same rounded X.
-                return new NxqP.txql(exQj.dxQC.emru(new Vxq4.vxqL(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.Start(), 0, MidpointRounding.AwayFromZero)), gfx), exQj.dxQC.emru(new Vxq4.vxqL(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.End(), 0, MidpointRounding.AwayFromZero)), gfx));
+                return new NxqP.txql(exQj.dxQC.emru(new global::Geometry.Vector2D(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.Start(), 0, MidpointRounding.AwayFromZero)), gfx), exQj.dxQC.emru(new global::Geometry.Vector2D(YUv.eU2.sTBg(line.wvvY, 0, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(line.End(), 0, MidpointRounding.AwayFromZero)), gfx));
             }
         }
 
@@ -376,7 +376,7 @@ namespace PM6
         {
             public gxqi.Qxqy boundingRect;
             public RMZ fgf;
-            public Dictionary<Jm8.Pma, Vxq4.vxqL> viewToOffset;
+            public Dictionary<Jm8.Pma, global::Geometry.Vector2D> viewToOffset;
             public Dictionary<Jm8.Pma, IDictionary<YJv.oJ2, HxxX.lxxp>> viewToObjectsToStyles;
             public List<YJv.oJ2> selectionDeep;
             public xFg.gFU newMaster;
@@ -388,7 +388,7 @@ namespace PM6
                 // The offset is the bounding box origin plus the value from OML9; each style is
                 // rebased by subtracting it, so an object at (120,80) with an offset of (100,50)
                 // is stored at (20,30) in the template.
-                Vxq4.vxqL offset = boundingRect.Location + fgf.OML9();
+                global::Geometry.Vector2D offset = boundingRect.Location + fgf.OML9();
                 viewToOffset[view] = offset;
                 YgM.igb<YJv.oJ2, KeyValuePair<YJv.oJ2, HxxX.lxxp>> selector = RMZ.si.fax;
                 if (selector == null)
@@ -400,7 +400,7 @@ namespace PM6
                 viewToObjectsToStyles[view] = Wgh.zgc.mT4H<YJv.oJ2, YJv.oJ2, HxxX.lxxp>(selectionDeep, selector, false);
                 // When WWMq reports true for the offset, the subtraction is skipped and the
                 // captured locations are kept unchanged.
-                if (!offset.WWMq())
+                if (!offset.IsZero())
                 {
                     using (IEnumerator<HxxX.lxxp> styles = viewToObjectsToStyles[view].Values.GetEnumerator())
                     {

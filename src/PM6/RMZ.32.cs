@@ -17,7 +17,7 @@ using YUv;
 using Jr9;
 using R0q;
 using P2;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Kzf;
 using System.Runtime.ExceptionServices;
 using Azs;

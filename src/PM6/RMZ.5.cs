@@ -20,7 +20,7 @@ namespace PM6
         private void WMN8(IContext context, Repeater repeater)
         {
             var editorRect = kywA ? nMj9() * BMAA() : Rect.rWyH;
-            var objectsRect = LJz.CJm.z0mu(repeater.PlacedObjects, false, false, false, false, true);
+            var objectsRect = LJz.DiagramObjectExtensions.z0mu(repeater.PlacedObjects, false, false, false, false, true);
             // Only a negative origin counts as overflow for the repeater's content. Content
             // reaching past the right or bottom edge is not marked.
             var negativePosition = objectsRect.X < 0.0 || objectsRect.Y < 0.0;
@@ -151,10 +151,10 @@ namespace PM6
                 }
                 else
                 {
-                    var converter = cxuS.UxuM.KWuK;
+                    var converter = global::Quaratia.SizeD.Ten;
                     // The repeater's fit rect is widened to include its location, converted
-                    // through cxuS.UxuM.KWuK, so the outline always covers the origin.
-                    result = exQj.dxQC.Em6r(converter.OWJU(repeater.Location), repeater.GetFitRect(), true);
+                    // through global::Quaratia.SizeD.Ten, so the outline always covers the origin.
+                    result = exQj.dxQC.Em6r(converter.ToRect(repeater.Location), repeater.GetFitRect(), true);
                 }
                 return (result + container.OffsetToEditorDiagram(Diagram)) * BMAA();
             }
@@ -294,7 +294,7 @@ namespace PM6
         /// </summary>
         private void OMN2(IContext context, IDictionary<int, List<Path>> paths)
         {
-            foreach (var shape in Wgh.zgc.ATu5<UKd.SKx>(GS2.gS9.UyPa(oyw2)))
+            foreach (var shape in Wgh.zgc.ATu5<UKd.SKx>(GS2.ZoneExtensions.Enabled(oyw2)))
             {
                 uMNS(paths, shape, context);
             }
@@ -302,7 +302,7 @@ namespace PM6
 
         private void eMNf(IContext context, IDictionary<int, List<Path>> paths)
         {
-            foreach (var shape in Wgh.zgc.ATu5<jSW.ISD>(GS2.gS9.UyPa(oyw2)))
+            foreach (var shape in Wgh.zgc.ATu5<jSW.ISD>(GS2.ZoneExtensions.Enabled(oyw2)))
             {
                 uMNS(paths, shape, context);
             }
@@ -310,7 +310,7 @@ namespace PM6
 
         private void JMN5(IContext context, IDictionary<int, List<Path>> paths)
         {
-            foreach (var shape in Wgh.zgc.ATu5<eMb.qMR>(GS2.gS9.UyPa(oyw2)))
+            foreach (var shape in Wgh.zgc.ATu5<eMb.qMR>(GS2.ZoneExtensions.Enabled(oyw2)))
             {
                 uMNS(paths, shape, context);
             }
@@ -318,7 +318,7 @@ namespace PM6
 
         private void XMNe(IContext context, IDictionary<int, List<Path>> paths)
         {
-            foreach (var shape in Wgh.zgc.ATu5<pM1.mM5>(GS2.gS9.UyPa(oyw2)))
+            foreach (var shape in Wgh.zgc.ATu5<pM1.mM5>(GS2.ZoneExtensions.Enabled(oyw2)))
             {
                 uMNS(paths, shape, context);
             }
@@ -326,7 +326,7 @@ namespace PM6
 
         private void IMNc(IContext context, IDictionary<int, List<Path>> paths)
         {
-            foreach (var shape in Wgh.zgc.ATu5<pMg.WMU>(GS2.gS9.UyPa(oyw2)))
+            foreach (var shape in Wgh.zgc.ATu5<pMg.WMU>(GS2.ZoneExtensions.Enabled(oyw2)))
             {
                 uMNS(paths, shape, context);
             }
@@ -334,7 +334,7 @@ namespace PM6
 
         private void sMNN(IContext context, IDictionary<int, List<Path>> paths)
         {
-            foreach (var shape in Wgh.zgc.ATu5<KKj.BKC>(GS2.gS9.UyPa(oyw2)))
+            foreach (var shape in Wgh.zgc.ATu5<KKj.BKC>(GS2.ZoneExtensions.Enabled(oyw2)))
             {
                 uMNS(paths, shape, context);
             }

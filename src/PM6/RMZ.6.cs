@@ -8,19 +8,19 @@ namespace PM6
 {
 	public partial class RMZ : d01.H05
 	{
-		private static void uMNS(IDictionary<int, List<LSO.hS0>> zonesByLevel, object source, object renderContext)
+		private static void uMNS(IDictionary<int, List<LSO.Zone>> zonesByLevel, object source, object renderContext)
 		{
-			cSr.hSI owner = (cSr.hSI)source;
+			cSr.DiagramMode owner = (cSr.DiagramMode)source;
 			Ix7j.jx7C context = (Ix7j.jx7C)renderContext;
 			// Zones at level 1 or below are drawn at once if visible and inside the clip area,
 			// except zones of type MS3.ESV. Higher levels are only collected per level so the
 			// caller can draw them afterwards in level order. The clip test runs before
 			// collecting, so off-screen zones are never queued.
-			foreach (LSO.hS0 zone in zgc.JT4o<LSO.hS0>(owner.HotZones))
+			foreach (LSO.Zone zone in zgc.JT4o<LSO.Zone>(owner.HotZones))
 			{
 				if (zone.nCU7() <= 1 && zone.Visible)
 				{
-					if (!(zone is MS3.ESV) && zone.GyPd().fWyr(context.FCyP()))
+					if (!(zone is MS3.DrawingHotZone) && zone.GyPd().fWyr(context.FCyP()))
 					{
 						zone.Render(context);
 					}
@@ -33,21 +33,21 @@ namespace PM6
 					}
 					else
 					{
-						zonesByLevel[zone.nCU7()] = new List<LSO.hS0> { zone };
+						zonesByLevel[zone.nCU7()] = new List<LSO.Zone> { zone };
 					}
 				}
 			}
 		}
 
-		private static void AMNn(IDictionary<int, List<LSO.hS0>> zonesByLevel, object source, object renderContext)
+		private static void AMNn(IDictionary<int, List<LSO.Zone>> zonesByLevel, object source, object renderContext)
 		{
-			cSr.hSI owner = (cSr.hSI)source;
+			cSr.DiagramMode owner = (cSr.DiagramMode)source;
 			Ix7j.jx7C context = (Ix7j.jx7C)renderContext;
 			// Unlike uMNS, this variant applies no clip test. It draws or collects only zones for
 			// which cNCh() is false, and only while Client.cCQu() holds; otherwise the sequence is
 			// empty.
-			IEnumerable<LSO.hS0> zones = zgc.bTuF<LSO.hS0>(owner.HotZones, (LSO.hS0 zone) => Client.cCQu() && !zone.cNCh());
-			foreach (LSO.hS0 zone in zgc.JT4o<LSO.hS0>(zones))
+			IEnumerable<LSO.Zone> zones = zgc.bTuF<LSO.Zone>(owner.HotZones, (LSO.Zone zone) => Client.cCQu() && !zone.cNCh());
+			foreach (LSO.Zone zone in zgc.JT4o<LSO.Zone>(zones))
 			{
 				if (zone.nCU7() <= 1 && zone.Visible)
 				{
@@ -59,7 +59,7 @@ namespace PM6
 				}
 				else
 				{
-					zonesByLevel[zone.nCU7()] = new List<LSO.hS0> { zone };
+					zonesByLevel[zone.nCU7()] = new List<LSO.Zone> { zone };
 				}
 			}
 		}
@@ -100,7 +100,7 @@ namespace PM6
 			return zgc.OT4v<nxAg.NxAU, nxAg.NxAU>(rest, first, (nxAg.NxAU below, nxAg.NxAU above) => below.vWJt(above));
 		}
 
-		private void fMNY(lxqj.LxqC node, Qxqy? bounds = default(Qxqy?))
+		private void fMNY(lxqj.DiagramBase node, Qxqy? bounds = default(Qxqy?))
 		{
 			tn0.Vnt host = mywd.Host;
 			if (host != null)
@@ -109,7 +109,7 @@ namespace PM6
 			}
 		}
 
-		public void oMN6(lxqj.LxqC node, IReadOnlyCollection<Qxqy> bounds)
+		public void oMN6(lxqj.DiagramBase node, IReadOnlyCollection<Qxqy> bounds)
 		{
 			zgc.IT4E<Qxqy>(bounds, (Qxqy rect) => fMNY(node, rect));
 		}
@@ -403,7 +403,7 @@ namespace PM6
 
 		public void AMSs(IEnumerable<YJv.oJ2> objects, Ix7j.jx7C context = null)
 		{
-			IMSm(zgc.ITqD<Qxqy>(LJz.CJm.V0me(objects)), context);
+			IMSm(zgc.ITqD<Qxqy>(LJz.DiagramObjectExtensions.V0me(objects)), context);
 		}
 
 		public void IMSm(IReadOnlyCollection<Qxqy> areas, Ix7j.jx7C context = null)
@@ -512,11 +512,11 @@ namespace PM6
 			IMSm(zgc.ITqD<Qxqy>(zgc.Select<yYd.cYx, Qxqy>(zMzx().PanelDiagrams, (yYd.cYx panel) => panel.FitBoundingRectInEditor())), context);
 		}
 
-		public nxAg.NxAU? pMS4(Vxq4.vxqL location)
+		public nxAg.NxAU? pMS4(global::Geometry.Vector2D location)
 		{
 			// The control location is mapped into diagram space, offset by the scroll origin
 			// scaled by zoom, and rounded half away from zero to whole units.
-			Vxq4.vxqL point = (mywd.tsD6(location) + GMrN() * BMAA()).LWhD(0, MidpointRounding.AwayFromZero);
+			global::Geometry.Vector2D point = (mywd.tsD6(location) + GMrN() * BMAA()).Round(0, MidpointRounding.AwayFromZero);
 			Qxqy visibleArea = OMjx();
 			if (!visibleArea.Contains(point))
 			{
@@ -529,10 +529,10 @@ namespace PM6
 				// pixel at its origin to get the blended colour there.
 				Qxqy bounds = new Qxqy(exQj.dxQC.ymrJ(point, scope), 1.0, 1.0);
 				List<YJv.oJ2> filledObjects = new List<YJv.oJ2>();
-				LJz.CJm.k0mi(filledObjects, mMpz(), (YJv.oJ2 fil) => fil.Fill.LCxx() > 0 && ((fil.NN41 != null && fil.NN41.Left <= bounds.Left && fil.NN41.Top <= bounds.Top && fil.NN41.Right >= bounds.Right && fil.NN41.Bottom >= bounds.Bottom) || (fil.NN41 == null && fil.Left <= bounds.Left && fil.Top <= bounds.Top && fil.Right >= bounds.Right && fil.Bottom >= bounds.Bottom)), xM6T(), null);
-				using (ox7b.Jx7R renderer = Diagram.N0wJ(false, ShowBackgroundStyles, false, lMXd(), bounds, filledObjects))
+				LJz.DiagramObjectExtensions.ActiveContainerFilterHelper(filledObjects, mMpz(), (YJv.oJ2 fil) => fil.Fill.LCxx() > 0 && ((fil.NN41 != null && fil.NN41.Left <= bounds.Left && fil.NN41.Top <= bounds.Top && fil.NN41.Right >= bounds.Right && fil.NN41.Bottom >= bounds.Bottom) || (fil.NN41 == null && fil.Left <= bounds.Left && fil.Top <= bounds.Top && fil.Right >= bounds.Right && fil.Bottom >= bounds.Bottom)), xM6T(), null);
+				using (ox7b.IImage renderer = Diagram.N0wJ(false, ShowBackgroundStyles, false, lMXd(), bounds, filledObjects))
 				{
-					return renderer.iCxQ(new Vxq4.vxqL(0.0, 0.0));
+					return renderer.Render(new global::Geometry.Vector2D(0.0, 0.0));
 				}
 			}
 			finally
@@ -542,16 +542,16 @@ namespace PM6
 		}
 
 		[SpecialName]
-		public static Vxq4.vxqL GMrN()
+		public static global::Geometry.Vector2D GMrN()
 		{
 			return tywl;
 		}
 
 		[SpecialName]
-		public static void xMrS(Vxq4.vxqL value)
+		public static void xMrS(global::Geometry.Vector2D value)
 		{
 			tywl = value;
-			FMrj(value.YWhc());
+			FMrj(value.ToSize());
 			// Changing the static origin also updates dependent state through FMrj and KMpw, so
 			// assign through this setter rather than to tywl directly.
 			KMpw(BywI - YMrA());

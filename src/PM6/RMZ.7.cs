@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using d01;
 using exQj;
 using G2e;
 using gxqi;
 using Ix7j;
 using norratra;
-using nvU;
+using AppRuntime;
 using Nxuv;
 using NxqP;
 using pdN;
@@ -17,7 +17,7 @@ using PFE.SFh;
 using rxAc;
 using S2p;
 using TxA2;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YgM;
 using YUv;
@@ -41,12 +41,12 @@ namespace PM6
 			this.Eywn.Remove(a);
 		}
 
-		public void AddGeometryEditHandler(EventHandler<i2D<ValueTuple<Qxqy, GeometryEditType>>> a)
+		public void AddGeometryEditHandler(EventHandler<ValueEventArgs<ValueTuple<Qxqy, GeometryEditType>>> a)
 		{
 			this.TywU.Add(a, true);
 		}
 
-		public void RemoveGeometryEditHandler(EventHandler<i2D<ValueTuple<Qxqy, GeometryEditType>>> a)
+		public void RemoveGeometryEditHandler(EventHandler<ValueEventArgs<ValueTuple<Qxqy, GeometryEditType>>> a)
 		{
 			this.TywU.Remove(a);
 		}
@@ -218,7 +218,7 @@ namespace PM6
 				// draws.
 				if (this.RyhJ == null)
 				{
-					this.RyhJ = jvX.Nv3v().DClp(this.jytm.J0wB(false, this.Oyhf, new Qxqy?(this.Syhq + this.DMLM())));
+					this.RyhJ = AppHost.Services.DClp(this.jytm.J0wB(false, this.Oyhf, new Qxqy?(this.Syhq + this.DMLM())));
 				}
 				Qxqy hotspot = this.nMj9();
 				if (!a2K.TvRF(this.Diagram.uCEn().BoxModel))
@@ -246,7 +246,7 @@ namespace PM6
 				if (this.IsSelected() || this.LMLz() || this.IsHighlighted() || this.sMjZ())
 				{
 					zxA9 pen = zxA9.gmNZ(HtN.avcn().pvE2(), 1.0);
-					FxAB outline = FxAB.emcg(area.MWMV(0), 1.0, BoxModel.BorderBox);
+					PathData outline = PathData.emcg(area.MWMV(0), 1.0, BoxModel.BorderBox);
 					context.tCyd(pen, outline);
 				}
 				foreach (txql line in snapLines)

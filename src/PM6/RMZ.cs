@@ -10,12 +10,12 @@ namespace PM6 {
     private gxqi.Qxqy bywq;
     private YJv.oJ2 myw4 = null;
     public System.Collections.Generic.List<System.Guid> rywO = null;
-    private Vxq4.vxqL aywR;
-    private ox7b.Jx7R zywx;
-    private Vxq4.vxqL Tywa;
+    private global::Geometry.Vector2D aywR;
+    private ox7b.IImage zywx;
+    private global::Geometry.Vector2D Tywa;
     private bool mywi;
-    private ox7b.Jx7R hywg;
-    private ox7b.Jx7R iywP;
+    private ox7b.IImage hywg;
+    private ox7b.IImage iywP;
     private bool Pywk;
     private readonly System.Collections.Generic.List<gxqi.Qxqy> byw3;
     private bool vyw1;
@@ -23,12 +23,12 @@ namespace PM6 {
     private static bool gywQ;
     private readonly System.Collections.Generic.List<gxqi.Qxqy> eywG;
     private bool pywE;
-    public static readonly cxuS.UxuM BywI;
-    private static Vxq4.vxqL tywl;
+    public static readonly global::Quaratia.SizeD BywI;
+    private static global::Geometry.Vector2D tywl;
     private bool hywZ;
     private bool WywC;
-    private static cxuS.UxuM Bywb;
-    private static cxuS.UxuM qywD;
+    private static global::Quaratia.SizeD Bywb;
+    private static global::Quaratia.SizeD qywD;
     internal cK7.pKQ Oyw7;
     internal readonly kSm.JSw uywo;
     internal readonly kKT.rKG pyw8;
@@ -37,15 +37,15 @@ namespace PM6 {
     private readonly gWb yywH;
     private readonly WW6 SywF;
     public readonly GOm.vOw SywV;
-    internal readonly System.Collections.Generic.List<cSr.hSI> oyw2;
-    private LSO.hS0 Yywf;
-    private readonly M3A.G3d<mS1.gS5> Ryw5;
+    internal readonly System.Collections.Generic.List<cSr.DiagramMode> oyw2;
+    private LSO.Zone Yywf;
+    private readonly M3A.G3d<mS1.DiagramObjectEventArgs> Ryw5;
     private readonly rVz.qVm qywe;
-    private readonly M3A.G3d<S2p.i2D<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>> oywc;
-    private readonly M3A.G3d<S2p.i2D<Quaratia.DocumentModel.Objects.Repeater>> jywN;
+    private readonly M3A.G3d<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>> oywc;
+    private readonly M3A.G3d<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.Repeater>> jywN;
     private readonly rVz.qVm rywS;
     private readonly rVz.qVm Eywn;
-    private readonly M3A.G3d<S2p.i2D<System.ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>> TywU;
+    private readonly M3A.G3d<S2p.ValueEventArgs<System.ValueTuple<gxqi.Qxqy, Quaratia.Platform.GeometryEditType>>> TywU;
     private readonly rVz.qVm OywY;
     private readonly rVz.qVm ryw6;
     private bool Eywr;
@@ -55,9 +55,9 @@ namespace PM6 {
     private bool Wywj;
     private Jr9.brh<YJv.oJ2> UywL;
     private Jr9.brh<YJv.oJ2> hywz;
-    private readonly Rln.bl0<Vxq4.vxqL, object> Lytw;
-    private readonly Rln.bl0<Vxq4.vxqL, YJv.oJ2> nytt;
-    private readonly Rln.bl0<Vxq4.vxqL, YJv.oJ2> Hyth;
+    private readonly Rln.bl0<global::Geometry.Vector2D, object> Lytw;
+    private readonly Rln.bl0<global::Geometry.Vector2D, YJv.oJ2> nytt;
+    private readonly Rln.bl0<global::Geometry.Vector2D, YJv.oJ2> Hyth;
     private hdw.Xdn KytM;
     private readonly Jr9.brh<YJv.oJ2> Kyty;
     private readonly System.Collections.Generic.List<gxqi.Qxqy> yytT;
@@ -80,13 +80,13 @@ namespace PM6 {
     private bool PytP;
     private bool zytk;
     private bool uyt3;
-    private readonly hF7.jFQ cyt1;
+    private readonly hF7.SameContainerObjectList cyt1;
     private bool uytK;
     private bool wytQ;
     private nxAg.NxAU MytG;
     private nxAg.NxAU EytE;
     private Quaratia.Platform.GridStyle kytI;
-    private cxuS.UxuM Mytl;
+    private global::Quaratia.SizeD Mytl;
     private bool MytZ;
     private nxAg.NxAU vytC;
     private bool zytb;
@@ -106,11 +106,11 @@ namespace PM6 {
     private bool oytc;
     private bool QytN;
     private readonly rVz.qVm FytS;
-    private uSF.mSJ Cytn;
+    private uSF.InteractionState Cytn;
     private bool eytU;
     private bool mytY;
     public bool lyt6;
-    private HSE.RSh Fytr;
+    private HSE.EditorTools Fytr;
     private PFE.SFh aytp;
     private bool BytX;
     private LO1.jO5 NytA;
@@ -118,54 +118,54 @@ namespace PM6 {
     private bool JytL;
     private bool kytz;
     private bool lyhw;
-    private Vxq4.vxqL jyht;
-    private Vxq4.vxqL qyhh;
-    private Vxq4.vxqL myhM;
-    private Vxq4.vxqL jyhy;
+    private global::Geometry.Vector2D jyht;
+    private global::Geometry.Vector2D qyhh;
+    private global::Geometry.Vector2D myhM;
+    private global::Geometry.Vector2D jyhy;
     private bool JyhT;
     private bool Vyh0;
     private bool Lyhv;
-    private TYi.YYy Dyhs;
+    private TYi.RulerGuide Dyhs;
     private bool iyhm;
     private bool fyhW;
     private gxqi.Qxqy DyhB;
-    private ox7b.Jx7R RyhJ;
+    private ox7b.IImage RyhJ;
     private string Yyhu;
     private gxqi.Qxqy Syhq;
     private gxqi.Qxqy Lyh4;
     private I2Z.b24 ayhO;
-    private Vxq4.vxqL YyhR;
+    private global::Geometry.Vector2D YyhR;
     internal bool Eyhx;
     private bool Uyha;
     private bool Tyhi;
     private bool Uyhg;
-    internal Vxq4.vxqL eyhP;
-    internal Vxq4.vxqL syhk;
-    private Vxq4.vxqL Hyh3;
+    internal global::Geometry.Vector2D eyhP;
+    internal global::Geometry.Vector2D syhk;
+    private global::Geometry.Vector2D Hyh3;
     private Quaratia.Platform.Controls.Capabilities vyh1;
-    private LSO.hS0 DyhK;
-    private Vxq4.vxqL dyhQ;
-    private Vxq4.vxqL zyhG;
-    private LSO.hS0 cyhE;
+    private LSO.Zone DyhK;
+    private global::Geometry.Vector2D dyhQ;
+    private global::Geometry.Vector2D zyhG;
+    private LSO.Zone cyhE;
     private YJv.oJ2 qyhI;
     private bool jyhl;
-    private Vxq4.vxqL lyhZ;
+    private global::Geometry.Vector2D lyhZ;
     private double ByhC;
     private bool lyhb;
     private GnV.JnP YyhD;
     private OKk.tKN Fyh7;
     private pJE.tJh Pyho;
-    private Vxq4.vxqL Pyh8;
+    private global::Geometry.Vector2D Pyh8;
     private rVz.qVm Qyhd;
     private bool uyh9;
-    private Vxq4.vxqL GyhH;
-    private LSO.hS0 myhF;
-    private Vxq4.vxqL kyhV;
-    private ch9.AhE yyh2;
+    private global::Geometry.Vector2D GyhH;
+    private LSO.Zone myhF;
+    private global::Geometry.Vector2D kyhV;
+    private ch9.ConnectorStateEdit yyh2;
     private Jr9.brh<YJv.oJ2> Oyhf;
-    private Vxq4.vxqL Dyh5;
+    private global::Geometry.Vector2D Dyh5;
     private bool myhe;
-    private Vxq4.vxqL oyhc;
+    private global::Geometry.Vector2D oyhc;
     private readonly LO1.jO5 OyhN;
     private static readonly double[] EyhS;
     private int xyhn;
@@ -179,13 +179,13 @@ namespace PM6 {
     private bool Lyhj;
     private double ryhL;
     private double cyhz;
-    private Vxq4.vxqL cyMw;
+    private global::Geometry.Vector2D cyMw;
     private bool pyMt;
     private readonly double[] nyMh;
     private System.Collections.Generic.List<PFE.SFh.K9x> eyMM;
     private System.Collections.Generic.List<PFE.SFh.a9s> XyMy;
     private bool ayMT;
-    private readonly M3A.G3d<S2p.i2D<acV.LcP>> xyM0;
+    private readonly M3A.G3d<S2p.ValueEventArgs<acV.LcP>> xyM0;
     private rVz.qVm uyMv;
     private Quaratia.DocumentModel.Objects.DynamicPanel RyMs;
     private static RMZ ATM;
@@ -216,7 +216,7 @@ namespace PM6 {
       // location plus its offset to the editor diagram. For example, an owner at (100, 40) with an
       // editor offset of (10, 0) moves each clone by (-110, -40). A target that is not an OYs.oFz
       // uses LWMP instead.
-      Vxq4.vxqL offset = targetOwner == null ? Vxq4.vxqL.LWMP : targetOwner.E0gT() + targetOwner.OffsetToEditorDiagram(sourceDiagram);
+      global::Geometry.Vector2D offset = targetOwner == null ? global::Geometry.Vector2D.Zero : targetOwner.E0gT() + targetOwner.OffsetToEditorDiagram(sourceDiagram);
       System.Collections.Generic.List<YJv.oJ2>.Enumerator pastedEnumerator = pastedObjects.GetEnumerator();
       try {
         while (pastedEnumerator.MoveNext()) {
@@ -265,7 +265,7 @@ namespace PM6 {
       options.u0ud(this.gMpI());
       // The stored preference is only consulted when the caller asks for it. Otherwise it is
       // false.
-      bool preference = applyPreference ? G2e.a2K.OvxN(nvU.jvX.Qv3D()) : false;
+      bool preference = applyPreference ? G2e.a2K.OvxN(AppRuntime.AppHost.OperatingSystem) : false;
       options.v0uF(preference);
       options.T0uf(new System.Nullable<gxqi.Qxqy>(this.aMjO()));
       options.G0uc(((EO3.kOV)Client.RCAD()).ContentScale);
@@ -359,7 +359,7 @@ namespace PM6 {
           }
           if (!this.gMpI()) {
             if (!this.HMpC()) {
-              var hotZoneEnumerator = GS2.gS9.Visible<LSO.hS0>(this.pMp3().HotZones).GetEnumerator();
+              var hotZoneEnumerator = GS2.ZoneExtensions.Visible<LSO.Zone>(this.pMp3().HotZones).GetEnumerator();
               try {
                 while (hotZoneEnumerator.MoveNext()) {
                   hotZoneEnumerator.Current.Render(context);
@@ -368,12 +368,12 @@ namespace PM6 {
                 hotZoneEnumerator?.Dispose();
               }
               // The keys are kept sorted so that layered zones render in ascending key order.
-              var layeredZones = new System.Collections.Generic.SortedDictionary<int, System.Collections.Generic.List<LSO.hS0>>();
-              if (!jSk.kSN.pygw(this.cMjt())) {
+              var layeredZones = new System.Collections.Generic.SortedDictionary<int, System.Collections.Generic.List<LSO.Zone>>();
+              if (!jSk.DiagramModeExtMethods.pygw(this.cMjt())) {
                 this.OMN2(context, layeredZones);
                 // Only filled when the cMjt check allows it. Otherwise the dictionary stays empty
                 // for JMN5.
-                var layeredZoneEnumerator = GS2.gS9.Visible((System.Collections.Generic.IDictionary<int, System.Collections.Generic.List<LSO.hS0>>)layeredZones).GetEnumerator();
+                var layeredZoneEnumerator = GS2.ZoneExtensions.Visible((System.Collections.Generic.IDictionary<int, System.Collections.Generic.List<LSO.Zone>>)layeredZones).GetEnumerator();
                 try {
                   while (layeredZoneEnumerator.MoveNext()) {
                     layeredZoneEnumerator.Current.Render(context);
@@ -382,14 +382,14 @@ namespace PM6 {
                   layeredZoneEnumerator?.Dispose();
                 }
               }
-              if (jSk.kSN.hygT(this.cMjt())) {
+              if (jSk.DiagramModeExtMethods.hygT(this.cMjt())) {
                 this.JMN5(context, layeredZones);
               }
             }
           }
           this.LMpq().hyq3();
           if (!this.OMLw()) {
-            if (!this.gMpI() && !this.HMpC() && !jSk.kSN.hygT(this.cMjt())) {
+            if (!this.gMpI() && !this.HMpC() && !jSk.DiagramModeExtMethods.hygT(this.cMjt())) {
               if (!Client.VCAm()) {
                 YJv.oJ2 hovered = this.kMrd();
                 if (hovered != null) {
@@ -397,10 +397,10 @@ namespace PM6 {
                     if (this.mywd.RsoB() || this.NMr7() != null) {
                       this.BMNK(context, Wgh.zgc.WTqS<YJv.oJ2>(hovered));
                     }
-                    if (nvU.jvX.Gv3G() && !nvU.jvX.Nv3I() && this.pMAw() > 0) {
+                    if (AppRuntime.AppHost.IsAltKeyDown && !AppRuntime.AppHost.IsControlOrShiftKeyDown && this.pMAw() > 0) {
                       // Selection boxes are drawn around the hovered object's rect, shifted by
                       // KML2.
-                      this.YMNQ(context, LJz.CJm.T0mJ(this.Selection), hovered.BoundingRect + this.KML2(), true, true);
+                      this.YMNQ(context, LJz.DiagramObjectExtensions.T0mJ(this.Selection), hovered.BoundingRect + this.KML2(), true, true);
                     }
                   }
                 }
@@ -411,12 +411,12 @@ namespace PM6 {
           this.cMjt().sCSN(this, context);
           // The nested ryPm is painted as well when the current diagram is xMjy's NyPW and its
           // parent is ryPm.
-          if (this.cMjt() == this.xMjy().NyPW && this.cMjt().Vyge() == this.xMjy().ryPm) {
-            this.xMjy().ryPm.sCSN(this, context);
+          if (this.cMjt() == this.xMjy().FourthTool && this.cMjt().Vyge() == this.xMjy().ThirdTool) {
+            this.xMjy().ThirdTool.sCSN(this, context);
           }
           if (this.FMzQ()) {
             // A fresh empty dictionary, so zones collected above are not reused here.
-            this.sMNN(context, new System.Collections.Generic.SortedDictionary<int, System.Collections.Generic.List<LSO.hS0>>());
+            this.sMNN(context, new System.Collections.Generic.SortedDictionary<int, System.Collections.Generic.List<LSO.Zone>>());
           }
         } finally {
           scope?.Dispose();
@@ -472,7 +472,7 @@ namespace PM6 {
     }
 
     private void EMc6(Ix7j.jx7C context) {
-      System.Collections.Generic.List<YJv.oJ2> placedObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.CJm.Placed(this.Selection));
+      System.Collections.Generic.List<YJv.oJ2> placedObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.Placed(this.Selection));
       var layerEnumerator = Wgh.zgc.ATu5<Quaratia.DocumentModel.Objects.Layer>(placedObjects).GetEnumerator();
       try {
         while (layerEnumerator.MoveNext()) {
@@ -488,7 +488,7 @@ namespace PM6 {
       gxqi.Qxqy layerBounds = layer.A0T3();
       // The outline is shifted by 0.5 so a 1-pixel line falls on pixel centres instead of blurring
       // across two pixels.
-      nxqb.SxqR outline = (nxqb.SxqR)(exQj.dxQC.Cmr0(layerBounds.RCh7(), context).lWMF(false) - 0.5);
+      nxqb.IPointQuad outline = (nxqb.IPointQuad)(exQj.dxQC.Cmr0(layerBounds.RCh7(), context).lWMF(false) - 0.5);
       var scope = this.cMSb(context);
       try {
         nxAg.NxAU color;
@@ -502,7 +502,7 @@ namespace PM6 {
         }
         TxA2.zxA9 pen = new TxA2.zxA9(color, emphasized ? 1.5 : 1.0);
         // The first corner is repeated at the end so the outline closes.
-        rxAc.FxAB path = new rxAc.FxAB(new Vxq4.vxqL[] { outline.wChI(), outline.dCh9(), outline.QChL(), outline.LChf(), outline.wChI() });
+        rxAc.PathData path = new rxAc.PathData(new global::Geometry.Vector2D[] { outline.wChI(), outline.dCh9(), outline.QChL(), outline.LChf(), outline.wChI() });
         path.gmcH();
         context.tCyd(pen, path);
       }
@@ -513,11 +513,11 @@ namespace PM6 {
     }
     private void xMcp(Ix7j.jx7C context, System.Collections.Generic.IReadOnlyCollection<YJv.oJ2> objects, bool highlight = false) {
       if (highlight && NMr7() != null) {
-        var connectorEnumerator = LJz.CJm.R0mo<Quaratia.DocumentModel.Objects.Connector>(LJz.CJm.Placed(LJz.CJm.d0mF(objects, false))).GetEnumerator();
+        var connectorEnumerator = LJz.DiagramObjectExtensions.R0mo<Quaratia.DocumentModel.Objects.Connector>(LJz.DiagramObjectExtensions.Placed(LJz.DiagramObjectExtensions.d0mF(objects, false))).GetEnumerator();
         try {
           while (connectorEnumerator.MoveNext()) {
             var current = connectorEnumerator.Current;
-            Vxq4.vxqL offset = Vxq4.vxqL.LWMP;
+            global::Geometry.Vector2D offset = global::Geometry.Vector2D.Zero;
             // rywO lists reference-object ids from the outer diagram inward. Each step adds that
             // reference's location and editor offset, then descends into its diagram. Every id
             // must resolve to a ReferenceDiagramObject, or the cast throws.
@@ -545,7 +545,7 @@ namespace PM6 {
       else {
         // Without a pinned highlight, only objects passing nMra are drawn, and none use a nested
         // offset.
-        var objectEnumerator = Wgh.zgc.bTuF<YJv.oJ2>(LJz.CJm.d0mF(objects, false), new YgM.igb<YJv.oJ2, bool>(this.nMra)).GetEnumerator();
+        var objectEnumerator = Wgh.zgc.bTuF<YJv.oJ2>(LJz.DiagramObjectExtensions.d0mF(objects, false), new YgM.igb<YJv.oJ2, bool>(this.nMra)).GetEnumerator();
         try {
           while (objectEnumerator.MoveNext()) {
             this.qMcA(context, objectEnumerator.Current, highlight);

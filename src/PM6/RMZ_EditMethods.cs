@@ -30,7 +30,7 @@ namespace PM6
     {
       // A position from TML0 is passed only when the paste comes from the context menu; otherwise
       // null is passed.
-      SywF.PasteIncludingLocked(fromContextMenu ? new Vxq4.vxqL?(TML0()) : null);
+      SywF.PasteIncludingLocked(fromContextMenu ? new global::Geometry.Vector2D?(TML0()) : null);
     }
 
     public void PasteStyle()

@@ -155,11 +155,11 @@ namespace PM6
       {
         // With an empty selection, the layer comes from mMLF and the diagram from QML3 instead of
         // from the selection.
-        Layer selectedLayer = !Selection.IsEmpty() ? LJz.CJm.H0mf(Selection) : mMLF();
-        Diagram d = !Selection.IsEmpty() && !lMzk() ? LJz.CJm.g0m5(Selection) : QML3();
+        Layer selectedLayer = !Selection.IsEmpty() ? LJz.DiagramObjectExtensions.H0mf(Selection) : mMLF();
+        Diagram d = !Selection.IsEmpty() && !lMzk() ? LJz.DiagramObjectExtensions.g0m5(Selection) : QML3();
         eM6m(d, selectedLayer);
 
-        if (!QytN && jSk.kSN.Shape(cMjt()))
+        if (!QytN && jSk.DiagramModeExtMethods.Shape(cMjt()))
           qMnf();
 
         mMpG().cygY = null;
@@ -179,7 +179,7 @@ namespace PM6
     /// Subscribes PMnt to the report-generation events of the newly loaded model; YMnw removes the
     /// same handlers.
     /// </summary>
-    private void LMSz(object a, S2p.i2D<DocumentChangeAction> b)
+    private void LMSz(object a, S2p.ValueEventArgs<DocumentChangeAction> b)
     {
       if (Client.Model != null)
       {
@@ -188,7 +188,7 @@ namespace PM6
       }
     }
 
-    private void YMnw(object a, S2p.i2D<DocumentChangeAction> b)
+    private void YMnw(object a, S2p.ValueEventArgs<DocumentChangeAction> b)
     {
       if (Client.Model != null)
       {
@@ -217,7 +217,7 @@ namespace PM6
         kMpJ().XyTX();
         this.GMNj(true);
 
-        fMUp(LJz.CJm.Placed(Selection), false, true);
+        fMUp(LJz.DiagramObjectExtensions.Placed(Selection), false, true);
       }
     }
 
@@ -251,7 +251,7 @@ namespace PM6
             oMno();
             // Screenshot image state is invalidated so that cached images are not reused for the
             // newly set diagram.
-            foreach (var sc in LJz.CJm.Y0m8(LJz.CJm.l0mS(jytm.DiagramObjects, false, true, true, true, false, false, null)).OfType<Screenshot>())
+            foreach (var sc in LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(jytm.DiagramObjects, false, true, true, true, false, false, null)).OfType<Screenshot>())
               sc.InvalidateImageState();
           }
           sMcc();
@@ -320,7 +320,7 @@ namespace PM6
 
     private IEnumerable<DiagramObject> WMXM()
     {
-      return QML3() != null ? LJz.CJm.o0m2(QML3().DiagramObjects, mMLF(), false) : LJz.CJm.o0m2(DiagramObjects, mMLF(), false);
+      return QML3() != null ? LJz.DiagramObjectExtensions.o0m2(QML3().DiagramObjects, mMLF(), false) : LJz.DiagramObjectExtensions.o0m2(DiagramObjects, mMLF(), false);
     }
 
     public bool fMXv() { return fytW; }
@@ -340,7 +340,7 @@ namespace PM6
         PMnW();
         eM6m(null, null);
       }
-      cMjs(Vxq4.vxqL.LWMP);
+      cMjs(global::Geometry.Vector2D.Zero);
       GMNj(false);
       SywF.IynW();
       zywx = null;
@@ -350,11 +350,11 @@ namespace PM6
 
     public void iMny()
     {
-      Pyh8 = Vxq4.vxqL.lWM1;
+      Pyh8 = global::Geometry.Vector2D.NaN;
       pMSf(true);
       this.GMNj(true);
       // Pyh8 holds lWM1 only while pMSf and GMNj run, then takes the negated value of OML9.
-      Pyh8 = (Vxq4.vxqL)(-(int)OML9());
+      Pyh8 = (global::Geometry.Vector2D)(-(int)OML9());
     }
 
     private List<LayerHandler> UMXW() { return wytB; }

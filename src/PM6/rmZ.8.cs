@@ -68,19 +68,19 @@ namespace PM6 {
 		/// handler sources are scanned in order and the first usable hit is returned; locked hits,
 		/// or every lockable hit while bytd is set, are passed over.
 		/// </summary>
-		internal object wMS2(Vxq4.vxqL point)
+		internal object wMS2(global::Geometry.Vector2D point)
 		{
 			if (this.Yywf != null) {
 				return this.Yywf;
 			}
 			
-			LSO.hS0 fallback = null;
+			LSO.Zone fallback = null;
 			
-			System.Collections.Generic.IEnumerator<System.Collections.Generic.IEnumerable<LSO.hS0>> sources = Wgh.zgc.Select<cSr.hSI, System.Collections.Generic.IEnumerable<LSO.hS0>>(Wgh.zgc.bTuF<cSr.hSI>(this.oyw2, new YgM.igb<cSr.hSI, bool>(RMZ.si.faa.fcr)), new YgM.igb<cSr.hSI, System.Collections.Generic.IEnumerable<LSO.hS0>>(RMZ.si.faa.fcs)).GetEnumerator();
+			System.Collections.Generic.IEnumerator<System.Collections.Generic.IEnumerable<LSO.Zone>> sources = Wgh.zgc.Select<cSr.DiagramMode, System.Collections.Generic.IEnumerable<LSO.Zone>>(Wgh.zgc.bTuF<cSr.DiagramMode>(this.oyw2, new YgM.igb<cSr.DiagramMode, bool>(RMZ.si.faa.fcr)), new YgM.igb<cSr.DiagramMode, System.Collections.Generic.IEnumerable<LSO.Zone>>(RMZ.si.faa.fcs)).GetEnumerator();
 			
 			try {
 				while (sources.MoveNext()) {
-					LSO.hS0 hit = GS2.gS9.KyPx(sources.Current, point);
+					LSO.Zone hit = GS2.ZoneExtensions.FirstVisibleAt(sources.Current, point);
 					
 					if (hit == null) {
 						continue;
@@ -160,7 +160,7 @@ namespace PM6 {
 				RMZ.su filter = new RMZ.su();
 				filter.visible = this.aMjO() + 10d;
 				
-				this.UywL = Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(LJz.CJm.N0mW(this.DiagramObjects), new YgM.igb<YJv.oJ2, bool>(filter.ffi)));
+				this.UywL = Wgh.zgc.jTqX<YJv.oJ2>(Wgh.zgc.bTuF<YJv.oJ2>(LJz.DiagramObjectExtensions.N0mW(this.DiagramObjects), new YgM.igb<YJv.oJ2, bool>(filter.ffi)));
 			}
 			
 			return this.UywL;
@@ -202,7 +202,7 @@ namespace PM6 {
 		/// connector mode both are bypassed, the result is not cached, and only items that allow
 		/// connector points are tested.
 		/// </summary>
-		private object SMS5(Vxq4.vxqL point, bool forConnector = false)
+		private object SMS5(global::Geometry.Vector2D point, bool forConnector = false)
 		{
 			if (forConnector == false) {
 				if (this.Yywf != null) {
@@ -242,7 +242,7 @@ namespace PM6 {
 							Quaratia.DocumentModel.Objects.DiagramObjectContainer container = found as Quaratia.DocumentModel.Objects.DiagramObjectContainer;
 							
 							while (container != null) {
-								YJv.oJ2 inner = LJz.CJm.H0mg(container.DiagramObjects, point, this.yML5());
+								YJv.oJ2 inner = LJz.DiagramObjectExtensions.H0mg(container.DiagramObjects, point, this.yML5());
 								
 								if (inner == null) {
 									break;
@@ -273,7 +273,7 @@ namespace PM6 {
 			return found;
 		}
 		
-		public void JMSe(LSO.hS0 captured)
+		public void JMSe(LSO.Zone captured)
 		{
 			this.Yywf = captured;
 		}
@@ -282,7 +282,7 @@ namespace PM6 {
 		/// Releases the capture only when the given object is the one currently captured, so
 		/// releasing a stale object leaves a newer capture in place.
 		/// </summary>
-		public void GMSc(LSO.hS0 captured)
+		public void GMSc(LSO.Zone captured)
 		{
 			if (this.Yywf == captured) {
 				this.Yywf = null;
@@ -292,14 +292,14 @@ namespace PM6 {
 		/// <summary>
 		/// Caches connector-mode hits separately in Hyth, because SMS5 does not cache them itself.
 		/// </summary>
-		private YJv.oJ2 nMSN(Vxq4.vxqL point)
+		private YJv.oJ2 nMSN(global::Geometry.Vector2D point)
 		{
 			if (this.Hyth.MTRB(point)) {
 				return this.Hyth[point];
 			}
 			
-			Rln.bl0<Vxq4.vxqL, YJv.oJ2> cache = this.Hyth;
-			Vxq4.vxqL key = point;
+			Rln.bl0<global::Geometry.Vector2D, YJv.oJ2> cache = this.Hyth;
+			global::Geometry.Vector2D key = point;
 			YJv.oJ2 found = this.SMS5(point, true) as YJv.oJ2;
 			
 			cache[key] = found;
@@ -307,7 +307,7 @@ namespace PM6 {
 			return found;
 		}
 		
-		internal YJv.oJ2 UMSS(Vxq4.vxqL point)
+		internal YJv.oJ2 UMSS(global::Geometry.Vector2D point)
 		{
 			return this.mMpG().WygW(point);
 		}
@@ -319,30 +319,30 @@ namespace PM6 {
 		
 		public bool MMSU()
 		{
-			System.Collections.Generic.List<cSr.hSI> handlers = this.oyw2;
+			System.Collections.Generic.List<cSr.DiagramMode> handlers = this.oyw2;
 			
-			YgM.igb<cSr.hSI, bool> predicate = RMZ.si.fal;
+			YgM.igb<cSr.DiagramMode, bool> predicate = RMZ.si.fal;
 			
 			if (predicate == null) {
-				predicate = new YgM.igb<cSr.hSI, bool>(RMZ.si.faa.fct);
+				predicate = new YgM.igb<cSr.DiagramMode, bool>(RMZ.si.faa.fct);
 				
 				RMZ.si.fal = predicate;
 			}
-			return Wgh.zgc.WTqi<cSr.hSI>(handlers, predicate);
+			return Wgh.zgc.WTqi<cSr.DiagramMode>(handlers, predicate);
 		}
 		
 		public bool CMSY()
 		{
-			System.Collections.Generic.List<cSr.hSI> handlers = this.oyw2;
+			System.Collections.Generic.List<cSr.DiagramMode> handlers = this.oyw2;
 			
-			YgM.igb<cSr.hSI, bool> predicate = RMZ.si.fam;
+			YgM.igb<cSr.DiagramMode, bool> predicate = RMZ.si.fam;
 			
 			if (predicate == null) {
-				predicate = new YgM.igb<cSr.hSI, bool>(RMZ.si.faa.fcv);
+				predicate = new YgM.igb<cSr.DiagramMode, bool>(RMZ.si.faa.fcv);
 				
 				RMZ.si.fam = predicate;
 			}
-			return Wgh.zgc.WTqi<cSr.hSI>(handlers, predicate);
+			return Wgh.zgc.WTqi<cSr.DiagramMode>(handlers, predicate);
 		}
 		
 		/// <summary>
@@ -355,10 +355,10 @@ namespace PM6 {
 				return false;
 			}
 			
-			System.Collections.Generic.List<cSr.hSI>.Enumerator handlers = this.oyw2.GetEnumerator();
+			System.Collections.Generic.List<cSr.DiagramMode>.Enumerator handlers = this.oyw2.GetEnumerator();
 			
 			try {
-				cSr.hSI handler;
+				cSr.DiagramMode handler;
 				
 				while (handlers.MoveNext()) {
 					handler = handlers.Current;
@@ -399,10 +399,10 @@ namespace PM6 {
 				return false;
 			}
 			
-			System.Collections.Generic.List<cSr.hSI>.Enumerator handlers = this.oyw2.GetEnumerator();
+			System.Collections.Generic.List<cSr.DiagramMode>.Enumerator handlers = this.oyw2.GetEnumerator();
 			
 			try {
-				cSr.hSI handler;
+				cSr.DiagramMode handler;
 				
 				while (handlers.MoveNext()) {
 					handler = handlers.Current;
@@ -430,17 +430,17 @@ namespace PM6 {
 		/// </summary>
 		public bool Paste(bool fromContextMenu = default)
 		{
-			System.Collections.Generic.List<cSr.hSI> handlers = this.oyw2;
+			System.Collections.Generic.List<cSr.DiagramMode> handlers = this.oyw2;
 			
-			YgM.igb<cSr.hSI, bool> predicate = RMZ.si.fan;
+			YgM.igb<cSr.DiagramMode, bool> predicate = RMZ.si.fan;
 			
 			if (predicate == null) {
-				predicate = new YgM.igb<cSr.hSI, bool>(RMZ.si.faa.fcw);
+				predicate = new YgM.igb<cSr.DiagramMode, bool>(RMZ.si.faa.fcw);
 				
 				RMZ.si.fan = predicate;
 			}
 			
-			if (Wgh.zgc.WTqi<cSr.hSI>(handlers, predicate)) {
+			if (Wgh.zgc.WTqi<cSr.DiagramMode>(handlers, predicate)) {
 				return true;
 			}
 			
@@ -450,7 +450,7 @@ namespace PM6 {
 			
 			// From the context menu the paste goes to the TML0 position; otherwise no position is
 			// passed.
-			return this.SywF.Paste(fromContextMenu ? new System.Nullable<Vxq4.vxqL>(this.TML0()) : default);
+			return this.SywF.Paste(fromContextMenu ? new System.Nullable<global::Geometry.Vector2D>(this.TML0()) : default);
 		}
 		
 		public void wMSr(System.Collections.Generic.IEnumerable<YJv.oJ2> objects)
@@ -465,7 +465,7 @@ namespace PM6 {
 		
 		public void PasteAsImage(bool fromContextMenu)
 		{
-			this.SywF.PasteAsImage(fromContextMenu ? new System.Nullable<Vxq4.vxqL>(this.TML0()) : default);
+			this.SywF.PasteAsImage(fromContextMenu ? new System.Nullable<global::Geometry.Vector2D>(this.TML0()) : default);
 		}
 		
 		public void PasteAsPlainText(bool fromContextMenu)
@@ -473,7 +473,7 @@ namespace PM6 {
 			if (this.vMLB() != null) {
 				this.vMLB().FC1c();
 			} else {
-				this.SywF.PasteAsPlainText(fromContextMenu ? new System.Nullable<Vxq4.vxqL>(this.TML0()) : default);
+				this.SywF.PasteAsPlainText(fromContextMenu ? new System.Nullable<global::Geometry.Vector2D>(this.TML0()) : default);
 			}
 		}
 		

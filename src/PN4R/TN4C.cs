@@ -11,7 +11,7 @@ namespace PN4R
 {
 	public class TN4C : FNaU.aNa1
 	{
-		public TN4C(IxSetAdaptiveViewAction setAdaptiveViewAction, rVnT.aVnH diagram, iOnT.UOnH document)
+		public TN4C(IxSetAdaptiveViewAction setAdaptiveViewAction, rVnT.aVnH diagram, iOnT.AdaptiveViewSet document)
 		{
 			action = setAdaptiveViewAction;
 			tOxm.jOxd list = new tOxm.jOxd();

@@ -3,7 +3,7 @@ namespace PNWx
     /// <summary>
     /// Holds a label and the editable text shown by the popup.
     /// </summary>
-    public class xN0z : TNOc.KNON
+    public class xN0z : TNOc.DialogControl
     {
         // backing field
         private string text;

@@ -118,7 +118,7 @@ namespace PQD
 
             public uc7.mc5 Edit => (uc7.mc5)nOFO().aOFG;
 
-            public override CL3.fLG aFjX()
+            public override CL3.EditBase aFjX()
             {
                 // The edit covers every selected object that allows a corner radius, not only the
                 // object this handle belongs to.
@@ -296,7 +296,7 @@ namespace PQD
                 // the key itself.
                 case AxKeys.Cancel | AxKeys.Back:
                 case AxKeys.Cancel | AxKeys.Back | AxKeys.Shift:
-                    if (qOqM(Dix.Cib.a2mH(key)))
+                    if (qOqM(Dix.KeyExtensions.a2mH(key)))
                     {
                         return true;
                     }

@@ -454,7 +454,7 @@ namespace PQD
                 return base.oFjm(point);
             }
 
-            public override CL3.fLG aFjX()
+            public override CL3.EditBase aFjX()
             {
                 return new Quaratia.DocumentModel.Objects.ConnPointEdit(this.NOgC(), null);
             }

@@ -209,7 +209,7 @@ namespace PQD {
                 }
             }
 
-            public override CL3.fLG aFjX() {
+            public override CL3.EditBase aFjX() {
                 // Connectors are collected for every selected point, not just this one, because a
                 // drag moves the whole selection.
                 BGc.IGt<Guid> points = FHt.jHD.I2eH<Guid>(kOqe.cOq0());

@@ -69,7 +69,7 @@ namespace PQD
 				}
 			}
 
-			public override CL3.fLG aFjX()
+			public override CL3.EditBase aFjX()
 			{
 				return new ConnEdit(nOXm(), true);
 			}

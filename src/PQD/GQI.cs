@@ -388,7 +388,7 @@ namespace PQD
                 {
                     attributedStringCopy.QqeZ(item);
                 }
-                yLB.RL0 edit = new yLB.RL0(new CL3.fLG[]
+                yLB.CompositeEdit edit = new yLB.CompositeEdit(new CL3.EditBase[]
                 {
                     TLQ.aLm.sg8y(Editor.Diagram, Selection),
                     new oBY.zBi(containingObject, attributedStringCopy)

@@ -54,12 +54,12 @@ namespace PTX
             }
             // For the normal state the panel falls back to whatever the combo box currently shows;
             // any other requested state is pushed into the combo box first so the two agree.
-            if (blX.Normal(b))
+            if (StyleStateExtensions.Normal(b))
             {
                 base.B7wm(m7wa.GetKeyFromValue(stateComboBox.MYmn()));
                 return;
             }
-            stateComboBox.MYmc(blX.GY8i(b));
+            stateComboBox.MYmc(StyleStateExtensions.LocalizedName(b));
             base.B7wm(b);
         }
 
@@ -81,7 +81,7 @@ namespace PTX
             stateComboBox.uYm3(OnStateSelected);
             // States the first target cannot take are disabled in the combo box rather than
             // removed, so item positions stay matched with m7wa.
-            var capabilities = LRw.Capabilities(y7wi());
+            var capabilities = LogicExtensions.Capabilities(y7wi());
             if (!lrkS.MouseOver(capabilities))
             {
                 stateComboBox.DY9J(m7wa[IxStyleState.MouseOver], false);

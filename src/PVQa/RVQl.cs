@@ -9,12 +9,12 @@ namespace PVQa
 		// Ensure that we can show a shadow around this window.
 		public override bool ForceWindowShadow { get { return true; } }
 
-		private grNJ.KrN8 toolboxContainer;
-		public grNJ.KrN8 ToolboxContainer { get { return toolboxContainer; } set { toolboxContainer = value; } }
+		private grNJ.ToolBoxPanel toolboxContainer;
+		public grNJ.ToolBoxPanel ToolboxContainer { get { return toolboxContainer; } set { toolboxContainer = value; } }
 		private Nd3.FdY windowManager; // window manager
 		public Nd3.FdY WindowManager { get { return windowManager; } set { windowManager = value; } }
-		private xAPw.dAPE headerMouseDownScreenLoc;
-		public xAPw.dAPE HeaderMouseDownScreenLoc { get { return headerMouseDownScreenLoc; } set { headerMouseDownScreenLoc = value; } }
+		private global::Quaratia.Geometry.Vector2D headerMouseDownScreenLoc;
+		public global::Quaratia.Geometry.Vector2D HeaderMouseDownScreenLoc { get { return headerMouseDownScreenLoc; } set { headerMouseDownScreenLoc = value; } }
 
 		private System.Collections.Generic.IEnumerable<TdB.Ddi> mouseDownAttachedWindowsForMove;
 		public System.Collections.Generic.IEnumerable<TdB.Ddi> MouseDownAttachedWindowsForMove { get { return mouseDownAttachedWindowsForMove; } set { mouseDownAttachedWindowsForMove = value; } }
@@ -22,8 +22,8 @@ namespace PVQa
 		public zVPW.PVPe<TdB.Ddi> MouseDownAttachedBottomForResize { get { return mouseDownAttachedBottomForResize; } set { mouseDownAttachedBottomForResize = value; } }
 		private zVPW.PVPe<TdB.Ddi> mouseDownAttachedRightForResize;
 		public zVPW.PVPe<TdB.Ddi> MouseDownAttachedRightForResize { get { return mouseDownAttachedRightForResize; } set { mouseDownAttachedRightForResize = value; } }
-		private QA5e.pA5n mouseDownWindowRect;
-		public QA5e.pA5n MouseDownWindowRect { get { return mouseDownWindowRect; } set { mouseDownWindowRect = value; } }
+		private global::Geometry.Rect mouseDownWindowRect;
+		public global::Geometry.Rect MouseDownWindowRect { get { return mouseDownWindowRect; } set { mouseDownWindowRect = value; } }
 		private bool isMoving;
 		public bool IsMoving { get { return isMoving; } set { isMoving = value; } }
 		public double MovingThreshold { get { return 0.5; } }
@@ -44,24 +44,24 @@ namespace PVQa
 		/// The minimum is kept in unscaled units and multiplied by ContentScale here; for example
 		/// 200 x 100 at a scale of 2 gives 400 x 200.
 		/// </summary>
-		public override System.Drawing.Size MinimumSize => oqVl.KqVK.cqVk(new lMNp.XMN2(GetMinimumWidth(), GetMinimumHeight()) * ContentScale);
+		public override System.Drawing.Size MinimumSize => oqVl.KqVK.cqVk(new global::Geometry.Size2D(GetMinimumWidth(), GetMinimumHeight()) * ContentScale);
 
-		public static RVQl Create(object editor, object manager, QA5e.pA5n r)
+		public static RVQl Create(object editor, object manager, global::Geometry.Rect r)
 		{
 			var b = CreateWindow(editor, manager, r);
 			((qc50.hc5e)editor).Vc5P(b);
 			return b;
 		}
 
-		public static RVQl owu(object toolBox, object manager, QA5e.pA5n r)
+		public static RVQl owu(object toolBox, object manager, global::Geometry.Rect r)
 		{
 			var b = CreateWindow(toolBox, manager, r);
-			b.ToolboxContainer = (grNJ.KrN8)toolBox;
+			b.ToolboxContainer = (grNJ.ToolBoxPanel)toolBox;
 			// A toolbox window starts with no attached windows for resize, and both fields share
 			// one empty instance.
 			b.MouseDownAttachedRightForResize = b.MouseDownAttachedBottomForResize = NoAttachedWindows;
-			((XOFN.YOFg)toolBox).Location = new xAPw.dAPE(0, 0);
-			((grNJ.KrN8)toolBox).Rrcu(b);
+			((XOFN.YOFg)toolBox).Location = new global::Quaratia.Geometry.Vector2D(0, 0);
+			((grNJ.ToolBoxPanel)toolBox).Rrcu(b);
 			b.UpdateContentSize();
 			// The same value is used for both the minimum width and the minimum height.
 			var minimum = gUig.yUir.Current.QUGF();
@@ -70,7 +70,7 @@ namespace PVQa
 			return b;
 		}
 
-		private static RVQl CreateWindow(object container, object manager, QA5e.pA5n rect)
+		private static RVQl CreateWindow(object container, object manager, global::Geometry.Rect rect)
 		{
 			// The new window is owned by the client's window, so it stays above that window.
 			var owner = (TqOI.DqOV)((Nd3.FdY)manager).Client.KLnS();
@@ -136,9 +136,9 @@ namespace PVQa
 			}
 		}
 
-		xAPw.dAPE TdB.Ddi.Location { get => oqVl.KqVK.tqV8(base.Location); set => base.Location = oqVl.KqVK.GqVa(value); }
-		lMNp.XMN2 TdB.Ddi.Size => oqVl.KqVK.cqV2(base.Size);
-		lMNp.XMN2 TdB.Ddi.ClientSize => oqVl.KqVK.cqV2(base.ClientSize);
+		global::Quaratia.Geometry.Vector2D TdB.Ddi.Location { get => oqVl.KqVK.tqV8(base.Location); set => base.Location = oqVl.KqVK.GqVa(value); }
+		global::Geometry.Size2D TdB.Ddi.Size => oqVl.KqVK.cqV2(base.Size);
+		global::Geometry.Size2D TdB.Ddi.ClientSize => oqVl.KqVK.cqV2(base.ClientSize);
 		public void BeforeDrag()
 		{
 		}
@@ -180,7 +180,7 @@ namespace PVQa
 			// NOP
 		}
 
-		public override void PushDialogSize(lMNp.XMN2 size, bool flag)
+		public override void PushDialogSize(global::Geometry.Size2D size, bool flag)
 		{
 			// NOP
 		}
@@ -286,7 +286,7 @@ namespace PVQa
 		public bool AllowResize { get { return allowResize; } set { allowResize = value; } }
 		public bool CanDropAndSnap => !IsStandalone();
 		private bool IsStandalone() => ToolboxContainer == null;
-		public void SetRectangle(QA5e.pA5n rect)
+		public void SetRectangle(global::Geometry.Rect rect)
 		{
 			// A standalone window scales the given size, while a toolbox window uses it as given.
 			var size = rect.Size * (IsStandalone() ? ContentScale : 1);
@@ -295,7 +295,7 @@ namespace PVQa
 			base.Location = oqVl.KqVK.GqVa(rect.Location);
 		}
 
-		public void SetMinSize(lMNp.XMN2 size)
+		public void SetMinSize(global::Geometry.Size2D size)
 		{
 			zVQ4(size.Width);
 			fVQ2(size.Height);

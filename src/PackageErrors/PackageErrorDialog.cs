@@ -34,10 +34,10 @@ namespace PackageErrors
             double width = Width;
             double height = Wgh.zgc.First<GnV.JnP>(rs7e()).ssoL();
             var padding = Padding;
-            window.RhXe(new cxuS.UxuM(width, height + padding.Height + 10d));
+            window.RhXe(new global::Quaratia.SizeD(width, height + padding.Height + 10d));
         }
 
-        private void DialogClosed(object sender, h2J.C2k e)
+        private void DialogClosed(object sender, h2J.VariableEventArgs e)
         {
             // A dialog built without an exception closes with no report and no log.
             if (Error == null)
@@ -49,7 +49,7 @@ namespace PackageErrors
             // logger.
             if (qhp5().uhja() == Quaratia.Platform.AxDialogResult.OK)
             {
-                TdI.Xd1.esm().ACs4(new BZA.WZH(Error));
+                TdI.AppEngine.esm().ACs4(new BZA.ConnectToServerWindow(Error));
             }
             else
             {
@@ -126,31 +126,31 @@ namespace PackageErrors
             ShowErrorDialog(hVv.VV2.DT1g(wxDc.FxDB.bJku(161080)), builder.ToString(), exception);
         }
 
-        static V0H.H0d CreateMessageLabel(string message)
+        static V0H.TextLabel CreateMessageLabel(string message)
         {
             // Text starts empty because the attributed string set below replaces it.
-            var label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            var label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
             var runs = new x2q.j27[]
             {
                 new x2q.j27(message, null)
                 {
-                    Typeface = nvU.jvX.kv34().BvNx().Om5e(),
+                    Typeface = AppRuntime.AppHost.Assets.BvNx().Om5e(),
                     Color = norratra.HtN.avcn().PrimaryTextColor,
                 },
                 new x2q.j27(hVv.VV2.DT1g(wxDc.FxDB.bJku(161126)), null)
                 {
-                    Typeface = nvU.jvX.kv34().BvNx().Om5e(),
+                    Typeface = AppRuntime.AppHost.Assets.BvNx().Om5e(),
                     Color = norratra.HtN.avcn().PrimaryTextColor,
                 },
                 new x2q.j27(wxDc.FxDB.bJku(161226), null)
                 {
-                    Typeface = nvU.jvX.kv34().BvNx().Pm5K().Om5e(),
+                    Typeface = AppRuntime.AppHost.Assets.BvNx().Pm5K().Om5e(),
                     Color = norratra.HtN.avcn().PrimaryTextColor,
                 },
                 new x2q.j27(hVv.VV2.DT1g(wxDc.FxDB.bJku(1512)), null)
                 {
-                    Typeface = nvU.jvX.kv34().BvNx().Om5e(),
+                    Typeface = AppRuntime.AppHost.Assets.BvNx().Om5e(),
                     Color = norratra.HtN.avcn().PrimaryTextColor,
                 },
             };

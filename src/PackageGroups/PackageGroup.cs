@@ -43,7 +43,7 @@ namespace PackageGroups
         /// Recursively iterator for all items
         /// </summary>
         /// <param name="callback">Callback</param>
-        public void ForEachItem(Og1<PackageEntry> callback )
+        public void ForEachItem(Callback<PackageEntry> callback )
         {
            VisitItems(this, callback);
         }
@@ -52,7 +52,7 @@ namespace PackageGroups
         /// Visits this group's items before descending, so parents' entries come before their
         /// children's in the result.
         /// </summary>
-        static void VisitItems( object a, Og1<PackageEntry> b )
+        static void VisitItems( object a, Callback<PackageEntry> b )
         {
             // Null Items or ChildGroups are skipped rather than treated as errors.
             if (( a as PackageGroup ).Items != null )

@@ -105,7 +105,7 @@ namespace Packaging
 							// Both versions are shown with the same precision, which is worked out
 							// from the two of them, so the two numbers are formatted alike.
 							int precision = version.aV0C(xIFu.xIFS.rIFl());
-							text = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(410258), new object[] { version.jV07(precision), xIFu.xIFS.rIFl().jV07(precision), flagged ? GIVS.fIVZ.bIIy : GIVS.fIVZ.BIII });
+							text = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(410258), new object[] { version.jV07(precision), xIFu.xIFS.rIFl().jV07(precision), flagged ? GIVS.SharedStrings.bIIy : GIVS.SharedStrings.BIII });
 						}
 						return available;
 					}
@@ -148,7 +148,7 @@ namespace Packaging
 			{
 				return;
 			}
-			using (StreamWriter streamWriter = new StreamWriter(lIcW.VIc0.MIcu(((WIxj.HIxT)package).PIxv(partName, (DateTime?)null))))
+			using (StreamWriter streamWriter = new StreamWriter(lIcW.StreamExtensions.MIcu(((WIxj.HIxT)package).PIxv(partName, (DateTime?)null))))
 			{
 				streamWriter.Write(xIFu.xIFS.YIse);
 			}

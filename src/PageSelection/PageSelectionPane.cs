@@ -28,10 +28,10 @@ namespace PageSelection {
                 Content = pageTree
             };
             treeDecorator.oso8(JZb.cZR.YMwF);
-            var treeHost = new Tto.ftY {
+            var treeHost = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
-                Padding = new QxQd.SxQx(10d, 0d, 0d, 0d),
+                Padding = new global::Quaratia.RectD(10d, 0d, 0d, 0d),
                 Content = treeDecorator,
             };
 
@@ -50,10 +50,10 @@ namespace PageSelection {
                 inverseOptionCheck
             });
 
-            Content = new Tto.ftY {
+            Content = new Tto.JnPProvider {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill,
-                Padding = H4h.k4c.ehXM + new QxQd.SxQx(-5d, 0d, 0d, 0d),
+                Padding = H4h.k4c.ehXM + new global::Quaratia.RectD(-5d, 0d, 0d, 0d),
                 Content = layout,
             };
         }
@@ -80,7 +80,7 @@ namespace PageSelection {
         /// passed to jC2G. After either path the whole selection is saved again.
         /// </summary>
         private void OnPageSelectionChanged(object sender, fQd.wQx.Pee e) {
-            tQX.VQp node = e.ayD2();
+            tQX.ElementBase node = e.ayD2();
             if (node != null) {
                 if (node.Ncp())
                     UpdateParent(node);
@@ -94,8 +94,8 @@ namespace PageSelection {
         /// Ancestors of type Fu0.Yut are skipped, and the first other ancestor is checked. The walk
         /// stops at the root when the parent is null, and no parent is checked twice.
         /// </summary>
-        private void UpdateParent(tQX.VQp node) {
-            tQX.VQp parent = node.DCPw();
+        private void UpdateParent(tQX.ElementBase node) {
+            tQX.ElementBase parent = node.GetParent();
             if (parent is Fu0.Yut) {
                 UpdateParent(parent);
                 return;
@@ -117,8 +117,8 @@ namespace PageSelection {
                 inverseOptionCheck.Selected = !value.p0Uh();
                 // The model is loaded before the selection is restored, so that ot7t can find the
                 // saved page nodes.
-                pageTree.Rt8B((VJc.FJB)value.uCEn());
-                pageTree.QCDk(((VJc.FJB)value.uCEn()).wTz1());
+                pageTree.Rt8B((VJc.ProjectDocument)value.uCEn());
+                pageTree.QCDk(((VJc.ProjectDocument)value.uCEn()).wTz1());
                 pageTree.ot7t(value.L0nA());
                 // The tree is enabled only if this pane is itself enabled and the stored flag is
                 // off.

@@ -26,14 +26,14 @@ namespace PageSelection
             treeHost.NUzB(false);
             treeHost.Content = pageTree;
 
-            WUWq.fUWM treeGrid = new WUWq.fUWM();
-            treeGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            treeGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            WUWq.GridDefinition treeGrid = new WUWq.GridDefinition();
+            treeGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            treeGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             treeGrid.WOFX(new XOFN.YOFg[] { treeFilter, treeHost });
 
-            WUWq.fUWM mainGrid = new WUWq.fUWM();
-            mainGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            mainGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            WUWq.GridDefinition mainGrid = new WUWq.GridDefinition();
+            mainGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            mainGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             mainGrid.pUWp(CNUY.lNUB.pNU6);
             mainGrid.WOFX(new XOFN.YOFg[] { toggleCheckBox, treeGrid });
 
@@ -101,8 +101,8 @@ namespace PageSelection
                 action = value;
                 // rFrX() is cast to IIDI, so an action whose value is not an IIDI throws
                 // InvalidCastException here.
-                pageTree.vrKX((dIDy.IIDI)action.rFrX());
-                pageTree.lLuq(((dIDy.IIDI)action.rFrX()).Sitemap);
+                pageTree.vrKX((dIDy.DesignDocument)action.rFrX());
+                pageTree.lLuq(((dIDy.DesignDocument)action.rFrX()).Sitemap);
                 pageTree.nrSb(action.O1sf());
                 // The tree's state and the checkbox are both derived from the same x1sw() value
                 // and stay in step on load.

@@ -131,7 +131,7 @@ namespace PageStyles
       PageStyle resolvedBaseStyle = null;
       // The name cached by lFr2 lets a base style be found again after its id changed; when the
       // name lookup fails, the style found by id, even a null one, is used instead.
-      if (EVXj.NVXT.WVXv(this.baseStyleName))
+      if (EVXj.StringExtensions.IsNotNullOrEmpty(this.baseStyleName))
       {
         resolvedBaseStyle = this.StyleSheet.BAOJ(this.baseStyleName);
         if (resolvedBaseStyle == null)

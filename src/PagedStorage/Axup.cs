@@ -9,7 +9,7 @@ using PagedStorage.Indexing;
 
 namespace PagedStorage
 {
-    public partial class PagedArchive : IDisposable, lVK.jVS
+    public partial class PagedArchive : IDisposable, lVK.IStreamCreator
     {
         private EntryIndex index;
         private int nextFreePage;

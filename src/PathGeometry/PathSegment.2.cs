@@ -4,8 +4,8 @@ public abstract class PathSegment
 {
 protected gxqi.Qxqy cachedKind=gxqi.Qxqy.BWy2;
 
-public virtual rxAc.FxAB.axj8 GetArcData()=>null;
-public Vxq4.vxqL End,Start;
+public virtual rxAc.PathData.axj8 GetArcData()=>null;
+public global::Geometry.Vector2D End,Start;
 
 PathSegment previous;
 
@@ -17,14 +17,14 @@ public PathSegment Next{get=>next;private set=>next=value;}
 
 PathSegment next;
 
-public abstract PathSegment Transform(System.Func<Vxq4.vxqL,Vxq4.vxqL>transform);
+public abstract PathSegment Transform(System.Func<global::Geometry.Vector2D,global::Geometry.Vector2D>transform);
 
 public int Index;
 
 public virtual bool IsDegenerate(double tolerance)=>exQj.dxQC.Im6z(Start,End,tolerance);
 public bool Marked;
 internal bool Visited;
-internal XxAm.rxAw Owner;
+internal XxAm.OffsetCurve Owner;
 
 internal virtual Bxqr.AxqI[]FindIntersection(PathSegment other,double tolerance,ref bool found)=>null;
 
@@ -119,27 +119,27 @@ secondHigh=intersections[0][1];
 }
 }
 
-internal virtual Vxq4.vxqL TangentAt(double parameter)=>Vxq4.vxqL.lWM1;
+internal virtual global::Geometry.Vector2D TangentAt(double parameter)=>global::Geometry.Vector2D.NaN;
 
 internal virtual double Length()=>double.NaN;
 
 protected virtual void ResetCache()=>cachedKind=gxqi.Qxqy.BWy2;
 
-internal virtual Vxq4.vxqL NormalAt(double parameter)=>Vxq4.vxqL.lWM1;
+internal virtual global::Geometry.Vector2D NormalAt(double parameter)=>global::Geometry.Vector2D.NaN;
 
 public virtual gxqi.Qxqy GetKind()=>gxqi.Qxqy.BWy2;
 
-internal virtual Gxa9.TxaE GetWinding(Vxq4.vxqL point)=>null;
+internal virtual Gxa9.TxaE GetWinding(global::Geometry.Vector2D point)=>null;
 
-internal virtual void MoveStart(Vxq4.vxqL point)=>ResetCache();
+internal virtual void MoveStart(global::Geometry.Vector2D point)=>ResetCache();
 
-internal virtual void MoveEnd(Vxq4.vxqL point)=>ResetCache();
+internal virtual void MoveEnd(global::Geometry.Vector2D point)=>ResetCache();
 
 public virtual Quaratia.Platform.Drawing.PathDataType GetPathType()=>Quaratia.Platform.Drawing.PathDataType.Bezier;
 
-internal virtual void GetSplitWinding(Vxq4.vxqL point,double parameter,out Gxa9.TxaE lower,out Gxa9.TxaE upper)
+internal virtual void GetSplitWinding(global::Geometry.Vector2D point,double parameter,out Gxa9.TxaE lower,out Gxa9.TxaE upper)
 {
-Vxq4.vxqL toStart,toEnd;
+global::Geometry.Vector2D toStart,toEnd;
 
 toStart=Start-point;
 
@@ -150,11 +150,11 @@ lower=new Gxa9.TxaE(toStart,toEnd,false,false);
 upper=new Gxa9.TxaE(toStart,toEnd,false,true);
 }
 
-internal virtual Vxq4.vxqL PointAt(double parameter)=>Vxq4.vxqL.lWM1;
+internal virtual global::Geometry.Vector2D PointAt(double parameter)=>global::Geometry.Vector2D.NaN;
 
 internal static void ComputeWinding<TSegment,TBase>(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<TBase>>loops,TSegment segment,double parameter,out int lowerCount,out int upperCount,System.Collections.Generic.IEnumerable<Bxqr.AxqI[]>intersections=null,double tolerance=.5)where TSegment:TBase where TBase:PathSegment
 {
-Vxq4.vxqL point=segment.PointAt(parameter);
+global::Geometry.Vector2D point=segment.PointAt(parameter);
 
 lowerCount=upperCount=0;
 
@@ -232,7 +232,7 @@ double curveParameter;
 
 if(curve.GetPathType()==Quaratia.Platform.Drawing.PathDataType.Bezier){
 LxAn.xxAf bezier=(LxAn.xxAf)(object)curve;
-Vxq4.vxqL target=point;
+global::Geometry.Vector2D target=point;
 var match=matches.First();
 curveParameter=bezier.smnq(target,match.OTRD(),.5);
 }else{
@@ -300,12 +300,12 @@ default:
 return null;
 case Quaratia.Platform.Drawing.PathDataType.Ellipse:
 Kxq3.kxqV ellipse=(Kxq3.kxqV)(object)this;
-var controlPoints=rxAc.FxAB.emcG(Start,End,ellipse.IW07.X,ellipse.IW07.Y,ellipse.yW09);
+var controlPoints=rxAc.PathData.emcG(Start,End,ellipse.IW07.X,ellipse.IW07.Y,ellipse.yW09);
 return new LxAn.xxAf(controlPoints[0],controlPoints[1],controlPoints[2],controlPoints[3],-1){MmUw=false};
 }
 }
 
-internal System.Collections.Generic.IEnumerable<PathSegment>SplitAt(System.Collections.Generic.List<Vxq4.vxqL>points,System.Collections.Generic.List<double>parameters=null,double tolerance=.5)
+internal System.Collections.Generic.IEnumerable<PathSegment>SplitAt(System.Collections.Generic.List<global::Geometry.Vector2D>points,System.Collections.Generic.List<double>parameters=null,double tolerance=.5)
 {
 if(GetPathType()==Quaratia.Platform.Drawing.PathDataType.Bezier)
 return((LxAn.xxAf)(object)this).BmnD(points,parameters,tolerance);
@@ -347,7 +347,7 @@ return Previous==other||Next==other;}
 /// Builds new lists of transformed segments, each point moved by the displacement; input loops are
 /// left as they are.
 /// </summary>
-public static System.Collections.Generic.List<System.Collections.Generic.List<TSegment>>Offset<TSegment>(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<TSegment>>loops,Vxq4.vxqL displacement)where TSegment:PathSegment=>
+public static System.Collections.Generic.List<System.Collections.Generic.List<TSegment>>Offset<TSegment>(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<TSegment>>loops,global::Geometry.Vector2D displacement)where TSegment:PathSegment=>
 loops.Select(loop=>
 loop.Select(segment=>
 (TSegment)((PathSegment)segment)

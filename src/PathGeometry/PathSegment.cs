@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using PathGeometry.Intersections;
 using Quaratia.Platform.Drawing;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using eAZd;
 using iA8Z;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using hAJm;
 using oAJZ;
 
@@ -173,9 +173,9 @@ namespace PathGeometry
 				while (enumerator2.MoveNext())
 				{
 					PathSegment current = enumerator2.Current;
-					if (!current.mAJg.EA5q())
+					if (!current.mAJg.IsZero)
 					{
-						current.SAJr.EA5q();
+						current.SAJr.IsZero;
 					}
 				}
 			}

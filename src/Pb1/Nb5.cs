@@ -24,7 +24,7 @@ namespace Pb1
             return false;
         }
 
-        protected override void kC4N(tQX.VQp values)
+        protected override void kC4N(tQX.ElementBase values)
         {
             if (values is YCI.PC1)
             {
@@ -56,14 +56,14 @@ namespace Pb1
         {
             SHR(Guid.Empty);
             Focus();
-            Et73.QTKX(this, new S2p.i2D<acV.LcP>(null));
+            Et73.QTKX(this, new S2p.ValueEventArgs<acV.LcP>(null));
         }
 
         /// <summary>
         /// Commits the item when one is given, then resets exactly as paste does, so a null item
         /// still clears the selection.
         /// </summary>
-        public override void JCDQ(S2p.i2D<acV.LcP> e)
+        public override void JCDQ(S2p.ValueEventArgs<acV.LcP> e)
         {
             var item = e.Value;
             if (item != null)
@@ -73,7 +73,7 @@ namespace Pb1
 
             SHR(Guid.Empty);
             Focus();
-            Et73.QTKX(this, new S2p.i2D<acV.LcP>(null));
+            Et73.QTKX(this, new S2p.ValueEventArgs<acV.LcP>(null));
         }
 
         /// <summary>
@@ -116,11 +116,11 @@ namespace Pb1
                 return;
             }
 
-            tQX.VQp removePath = null;
+            tQX.ElementBase removePath = null;
             // A null path means the node's own DNJ result is used instead of looking the path up.
             if (path == null)
             {
-                removePath = Wgh.zgc.RTqu<tQX.VQp>(actionNode.DNJ());
+                removePath = Wgh.zgc.RTqu<tQX.ElementBase>(actionNode.DNJ());
             }
             else
             {
@@ -144,7 +144,7 @@ namespace Pb1
             var p2 = ah0c(ns, path);
             // The new entry goes after the action node and its InfoCounts existing entries; e.g.
             // node at 3 with 2 infos inserts at 5.
-            insertPos = Wgh.zgc.GT4Z<tQX.VQp>(zHS(), path) + path.Action.InfoCounts;
+            insertPos = Wgh.zgc.GT4Z<tQX.ElementBase>(zHS(), path) + path.Action.InfoCounts;
             oHu(p2, insertPos);
             NFg(p2);
             return p2;
@@ -158,16 +158,16 @@ namespace Pb1
                 return;
             }
 
-            List<tQX.VQp> listslide = new List<tQX.VQp>();
+            List<tQX.ElementBase> listslide = new List<tQX.ElementBase>();
             listslide.Add(p.cNZ());
             listslide.Add(p.hNb());
             listslide.Add(p.DCPw());
             // Selection moves to a node built from the three neighbours before p is removed.
-            NFg(Wgh.zgc.RTqu<tQX.VQp>(Wgh.zgc.ATuf<tQX.VQp>(listslide)));
+            NFg(Wgh.zgc.RTqu<tQX.ElementBase>(Wgh.zgc.ATuf<tQX.ElementBase>(listslide)));
             FMIv(p);
         }
 
-        public void FMIv(tQX.VQp p)
+        public void FMIv(tQX.ElementBase p)
         {
             hVH.Remove(p);
         }

@@ -261,14 +261,14 @@ namespace Pbk
 			}
 		}
 
-		public Irba.FrbZ RadialGradient {
+		public Irba.RadialGradient RadialGradient {
 			get {
 				// A radial gradient needs exactly three points, so any other count is replaced by
 				// the default.
 				if (this.rotate == null || this.rotate.Length != 3)
-					this.rotate = Irba.FrbZ.Qn0b.ToArray();
+					this.rotate = Irba.RadialGradient.Qn0b.ToArray();
 
-				var bag = new Irba.FrbZ(this.rotate);
+				var bag = new Irba.RadialGradient(this.rotate);
 				bag.GnNm(new List<jrVc.SrVL>(this.Stops));
 				return bag;
 			}
@@ -463,7 +463,7 @@ namespace Pbk
 			var shape = new urKD.rrKI(1.0, Quaratia.Platform.BoxModel.BorderBox);
 			shape.onan(bounds, 2.0, Quaratia.Platform.Position.All);
 			var background = XrKJ.WrKo.unfx().mnQn();
-			var gradient = new crKZ.VrKB(bounds, 0.0, this.Stops.ToArray());
+			var gradient = new crKZ.LinearGradient(bounds, 0.0, this.Stops.ToArray());
 			graphics.kFQ9(background, shape);
 			graphics.kFQ9(gradient, shape);
 		}

@@ -40,9 +40,9 @@ namespace PlainTextProxies
             if (width != 10000.0)
             {
                 double textHeight = Editor.NC1z();
-                return new MxCO(new cxuS.UxuM(width, textHeight), null, false);
+                return new MxCO(new global::Quaratia.SizeD(width, textHeight), null, false);
             }
-            return nvU.jvX.Nv3v().WCt1(new lin(Editor.AttributedString, (ixuW.hxuD)null), LineHeightOptions.Browser).ECSA(width, true);
+            return AppRuntime.AppHost.Services.WCt1(new lin(Editor.AttributedString, (ixuW.hxuD)null), LineHeightOptions.Browser).ECSA(width, true);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Ppr
         private static SolidBrush frameBrush;
         private h49.O4E dialogInfo;
         private bool? ownerState;
-        private readonly Stack<(cxuS.UxuM size, cxuS.UxuM minimumSize, cxuS.UxuM maximumSize)> dialogSizes = new();
+        private readonly Stack<(global::Quaratia.SizeD size, global::Quaratia.SizeD minimumSize, global::Quaratia.SizeD maximumSize)> dialogSizes = new();
 
         private int FrameBorderWidth() => (int) (5.0 * ContentScale);
 
@@ -52,7 +52,7 @@ namespace Ppr
             form.dialogInfo = hostInfo;
             // The info size is logical. It is converted to device pixels before it is given to the
             // form and to Init.
-            cxuS.UxuM size = hostInfo.thXo() * form.ContentScale;
+            global::Quaratia.SizeD size = hostInfo.thXo() * form.ContentScale;
             form.Size = mxjo.VxjY.bBst(size);
             form.Init(false, size);
             // The info object gets the form only after Init, when the controls exist.
@@ -81,7 +81,7 @@ namespace Ppr
             closeButtonPanel.Left = Width - closeButtonPanel.Width - 1;
         }
 
-        public override void Init(bool flag, cxuS.UxuM? size = null)
+        public override void Init(bool flag, global::Quaratia.SizeD? size = null)
         {
             base.Init(flag, size);
             norratra.HtN.Current.Svn5(OnThemeChanged);
@@ -302,19 +302,19 @@ namespace Ppr
             logoBox.Image = RenderImage(logo, false);
         }
 
-        private Image RenderImage(ox7b.Jx7R source, bool themed = true)
+        private Image RenderImage(ox7b.IImage source, bool themed = true)
         {
-            cxuS.UxuM scaledSize = source.Size * ContentScale;
+            global::Quaratia.SizeD scaledSize = source.Size * ContentScale;
             // The size is limited to between 0 and 16 by 16 logical units. At scale 2 the bound is
             // 32 by 32.
-            cxuS.UxuM size = scaledSize.NWJp(new cxuS.UxuM(0.0, 0.0),
-                new cxuS.UxuM(16.0 * ContentScale, 16.0 * ContentScale));
-            Ix7j.jx7C canvas = Jx78.rx7a.xmjJ(nvU.jvX.ev3i(), LineHeightOptions.Default, size + 1.0, true);
+            global::Quaratia.SizeD size = scaledSize.Clamp(new global::Quaratia.SizeD(0.0, 0.0),
+                new global::Quaratia.SizeD(16.0 * ContentScale, 16.0 * ContentScale));
+            Ix7j.jx7C canvas = Jx78.rx7a.xmjJ(AppRuntime.AppHost.ev3i(), LineHeightOptions.Default, size + 1.0, true);
             var drawable = (PxAo.FxAY) (object) source;
             if (themed)
                 drawable.tmej(color => norratra.HtN.Current.OvcY() ? nxAg.NxAU.vm72(4293717228u).Pm7S() : color);
             drawable.FmeY(canvas, size);
-            return Image.FromStream(Jx78.rx7a.Xmju(nvU.jvX.ev3i(), canvas).HCxg(AxImageFormat.Png, false));
+            return Image.FromStream(Jx78.rx7a.Xmju(AppRuntime.AppHost.ev3i(), canvas).HCxg(AxImageFormat.Png, false));
         }
 
         private void LayoutLogo()
@@ -543,10 +543,10 @@ namespace Ppr
                 return;
             ox4y.jx4b child = Wgh.zgc.First<ox4y.jx4b>(Content.Children);
             gxqi.Qxqy rect = Content.Rect;
-            cxuS.UxuM size = rect.Size;
+            global::Quaratia.SizeD size = rect.Size;
             // The first child is placed at the origin with the full content size, so it fills the
             // content area.
-            child.Rect = (gxqi.Qxqy) ((Vxq4.vxqL) (0.0, 0.0), size);
+            child.Rect = (gxqi.Qxqy) ((global::Geometry.Vector2D) (0.0, 0.0), size);
         }
 
         public void VTho(GnV.JnP a)
@@ -569,11 +569,11 @@ namespace Ppr
             }
         }
 
-        public override void PushDialogSize(cxuS.UxuM size, bool fixedSize = true)
+        public override void PushDialogSize(global::Quaratia.SizeD size, bool fixedSize = true)
         {
             // The pushed size is scaled to device pixels before it is applied. The stack entry, by
             // contrast, keeps the current size in logical units.
-            cxuS.UxuM scaled = np5.Epg.hThW(size, dialogInfo.whAy()) * ContentScale;
+            global::Quaratia.SizeD scaled = np5.Epg.hThW(size, dialogInfo.whAy()) * ContentScale;
             gxqi.Qxqy rect = Rect;
             // Sizes are stored divided by ContentScale, so a pop after a display scale change
             // still restores the same logical size. For example, 600 wide at scale 1.5 is stored
@@ -602,7 +602,7 @@ namespace Ppr
             if (Wgh.zgc.IsEmpty(dialogSizes))
                 return;
 
-            (cxuS.UxuM size, cxuS.UxuM minimumSize, cxuS.UxuM maximumSize) =
+            (global::Quaratia.SizeD size, global::Quaratia.SizeD minimumSize, global::Quaratia.SizeD maximumSize) =
                 dialogSizes.Count == 1 ? dialogSizes.Peek() : dialogSizes.Pop();
 
             xBJg(minimumSize * ContentScale);

@@ -11,7 +11,7 @@ namespace PreferencePanes {
             TsgB(true);
             hs7F(Quaratia.Platform.BorderStyle.None);
             MsgR(true);
-            hsgv(new QxQd.SxQx(5d, 0d, 0d, 0d));
+            hsgv(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
         }
 
         /// <summary>

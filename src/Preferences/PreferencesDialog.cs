@@ -50,7 +50,7 @@ namespace Preferences {
 			((PreferencePanes.PreferencePane)LMw7()).Configuration = currentConfiguration;
 		}
 
-		protected override void uCsc(Icq.Vc7 configuration) {
+		protected override void uCsc(Icq.SpecSettings configuration) {
 			base.uCsc(configuration);
 			// This cast assumes the dialog is only ever given a jcQ.vcA; any other configuration
 			// type throws InvalidCastException here.

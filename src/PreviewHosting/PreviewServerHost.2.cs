@@ -128,7 +128,7 @@ namespace PreviewHosting
             Status = PreviewServerStatus.Stopping;
             if (_webHost != null)
             {
-                _webHost.Services.GetRequiredService<IHostApplicationLifetime>().StopApplication();
+                _webHost.Services.GetRequiredService<Microsoft.AspNetCore.Hosting.IApplicationLifetime>().StopApplication();
                 // Status stays Stopping until the host has finished shutting down or the token
                 // cancels the wait.
                 await _webHost.WaitForShutdownAsync(cancellationToken);
@@ -145,7 +145,7 @@ namespace PreviewHosting
             Status = PreviewServerStatus.Stopping;
             if (_webHost != null)
             {
-                _webHost.Services.GetRequiredService<IHostApplicationLifetime>().StopApplication();
+                _webHost.Services.GetRequiredService<Microsoft.AspNetCore.Hosting.IApplicationLifetime>().StopApplication();
             }
             // Unlike StopAsync, this does not wait for shutdown and also empties Sites, so a later
             // StartAsync with no arguments has no folder sites.

@@ -181,7 +181,7 @@ namespace PreviewHosting
                 {
                     // StopApplication only signals shutdown. The wait that follows is what lets
                     // the caller observe completion.
-                    webHost.Services.GetRequiredService<IHostApplicationLifetime>().StopApplication();
+                    webHost.Services.GetRequiredService<Microsoft.AspNetCore.Hosting.IApplicationLifetime>().StopApplication();
                     await webHost.WaitForShutdownAsync(cancellationToken);
                 }
 
@@ -203,7 +203,7 @@ namespace PreviewHosting
             Status = PreviewServerStatus.Stopping;
             if (webHost != null)
             {
-                webHost.Services.GetRequiredService<IHostApplicationLifetime>().StopApplication();
+                webHost.Services.GetRequiredService<Microsoft.AspNetCore.Hosting.IApplicationLifetime>().StopApplication();
             }
 
             Endpoints.Clear();

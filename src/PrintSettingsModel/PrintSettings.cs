@@ -11,7 +11,7 @@ namespace PrintSettingsModel
 	/// Print settings of a design document: how pages are scaled, and which pages and masters are
 	/// printed.
 	/// </summary>
-	public class PrintSettings : Vc7
+	public class PrintSettings : SpecSettings
 	{
 		private ScalingConfig scalingConfig;
 

@@ -285,7 +285,7 @@ namespace Guides
 		{
 			// Both casts throw if the arguments are not of the expected types. They run when the
 			// method is called, not when the result is enumerated.
-			UOnH viewSet = (UOnH)viewSetObj;
+			AdaptiveViewSet viewSet = (AdaptiveViewSet)viewSetObj;
 			eOn7 view = (eOn7)viewObj;
 			return eVaz.mVap.CVkx<CyFj>(guides, new gVah<CyFj, bool>((CyFj guide) => guide.JyFi(viewSet, view)));
 		}

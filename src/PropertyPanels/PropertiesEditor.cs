@@ -12,8 +12,8 @@ namespace PropertyPanels {
 		bool grouped;
 		static ControlSize itemRightSideSize;
 		int changeDelay;
-		QxQd.SxQx itemMargin;
-		protected readonly V0H.H0d SectionTitle;
+		global::Quaratia.RectD itemMargin;
+		protected readonly V0H.TextLabel SectionTitle;
 		readonly rVz.qVm clickAction;
 		bool titleOnly;
 		public readonly List<GridItem> Grids;
@@ -90,13 +90,13 @@ namespace PropertyPanels {
 
 		protected PropertiesEditor(ControlSize controlSize, double rowHeight = 120)
 			: base(true, 0, true, (IEnumerable<GnV.JnP>) null) {
-			var title = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			var title = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			title.Ns84(true);
 			title.Visible = false;
 			title.Font = norratra.HtN.Current.OvNJ().rm5E();
 			title.bClt(wxDc.FxDB.bJku(137302));
 			title.Qs8T(true);
-			title.XsoH(new QxQd.SxQx(5, 0, 0, 0));
+			title.XsoH(new global::Quaratia.RectD(5, 0, 0, 0));
 			title.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(137342));
 			SectionTitle = title;
 			clickAction = new rVz.qVm();
@@ -104,7 +104,7 @@ namespace PropertyPanels {
 			GlobalControlSize = controlSize;
 			BaseHeight = rowHeight;
 			Grids = new List<GridItem>();
-			ItemMargin = new QxQd.SxQx(5, 0, 5, 0);
+			ItemMargin = new global::Quaratia.RectD(5, 0, 5, 0);
 			ChangeDelay = 0;
 		}
 
@@ -127,7 +127,7 @@ namespace PropertyPanels {
 				FindGridItem(name).Visible = visible;
 		}
 
-		public QxQd.SxQx ItemMargin {
+		public global::Quaratia.RectD ItemMargin {
 			get {
 				return itemMargin;
 			}
@@ -284,11 +284,11 @@ namespace PropertyPanels {
 		/// selectedIndex counts that item.
 		/// </summary>
 		protected static Qf6.QfZ CreateIconCombo<T>(T noneValue, int selectedIndex, IDictionary<GnV.JnP, T> map, IEnumerable<GnV.JnP> items, string icon = null) {
-			var noneLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			var noneLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			noneLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(32520));
 			noneLabel.HorizontalAlignment = AxStringAlignment.Center;
 			noneLabel.JvrU(ControlSize.Regular);
-			noneLabel.Font = nvU.jvX.kv34().BvNx();
+			noneLabel.Font = AppRuntime.AppHost.Assets.BvNx();
 			map[(GnV.JnP) noneLabel] = noneValue;
 			var list = Wgh.zgc.ITqD<GnV.JnP>(items);
 			list.Insert(0, (GnV.JnP) noneLabel);
@@ -317,7 +317,7 @@ namespace PropertyPanels {
 			combo.Fs3K(true);
 			combo.ksk8(GlobalControlSize);
 			combo.Mskh(ControlContext.AlignmentControl);
-			var size = nvU.jvX.kv34().Fver(GlobalControlSize);
+			var size = AppRuntime.AppHost.Assets.Fver(GlobalControlSize);
 			combo.Width = size.Width;
 			combo.Items = list;
 			combo.ys3i(true);
@@ -331,9 +331,9 @@ namespace PropertyPanels {
 
 		public static Eff.wfO CreateIconItem<T>(T value, object image, IDictionary<GnV.JnP, T> map, Func<yxAb.GxAR, yxAb.GxAR> recolor = null) {
 			var button = new Eff.wfO();
-			button.Image = (ox7b.Jx7R) image;
+			button.Image = (ox7b.IImage) image;
 			button.BsG8(false);
-			button.Size = ((ox7b.Jx7R) image).Size;
+			button.Size = ((ox7b.IImage) image).Size;
 			button.esGr(false);
 			button.vsGA(false);
 			button.KsQe(recolor);
@@ -392,8 +392,8 @@ namespace PropertyPanels {
 			return themeColor.Pm7S();
 		}
 
-		static V0H.H0d CreateLabel(string text) {
-			return new V0H.H0d(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+		static V0H.TextLabel CreateLabel(string text) {
+			return new V0H.TextLabel(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 		}
 
 		public static Qf6.QfZ CreatePositionCombo(yPS.RPy<GnV.JnP, Position> map, bool vertical = false) {
@@ -428,7 +428,7 @@ namespace PropertyPanels {
 			combo.qs3b(50);
 			combo.Cs1s(true);
 			combo.bskz(false);
-			combo.esk3(new QxQd.SxQx?(QxQd.SxQx.OmYO()));
+			combo.esk3(new global::Quaratia.RectD?(global::Quaratia.RectD.Zero));
 			if (allowAuto)
 				combo.GsPU(AutoSizeOptions, false);
 			AddStandardSizes(combo);
@@ -446,7 +446,7 @@ namespace PropertyPanels {
 
 		public static void AddStandardSizes(object combo) {
 			var header = Qf6.QfZ.VsPN(hVv.VV2.DT1g(wxDc.FxDB.bJku(137528)));
-			header.XsoH(new QxQd.SxQx(0, 7, 0, 5));
+			header.XsoH(new global::Quaratia.RectD(0, 7, 0, 5));
 			header.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(137548));
 			((Qf6.QfZ) combo).FsPV(header);
 			((Qf6.QfZ) combo).GsPU(pxAF.gxAJ.km58(), false);
@@ -555,7 +555,7 @@ namespace PropertyPanels {
 				return;
 			TypefaceItem.Style = textStyle;
 			var typeface = textStyle.Typeface;
-			yxda.Cxdq<xxAk.dxAN> typefaceProp = dxd7.YxdQ.Create<xxAk.dxAN>(PName.TYPEFACE, typeface, wxDc.FxDB.bJku(137964));
+			yxda.Cxdq<xxAk.dxAN> typefaceProp = dxd7.PropertyValue.Create<xxAk.dxAN>(PName.TYPEFACE, typeface, wxDc.FxDB.bJku(137964));
 			typefaceProp.Overridden = typeface.xm2c(false);
 			TypefaceItem.SetTypefaceProp(typefaceProp, textStyle.Capabilities);
 			// With apply set, the font properties are written before the change handlers are
@@ -576,7 +576,7 @@ namespace PropertyPanels {
 			textStyle.imBj().mm3E(FontFamily_Changed);
 		}
 
-		protected virtual void SetFromProps(IEnumerable<dxd7.YxdQ> props, Capabilities capabilities) {
+		protected virtual void SetFromProps(IEnumerable<dxd7.PropertyValue> props, Capabilities capabilities) {
 			foreach (var prop in props) {
 				var item = FindGridItem(prop.Name);
 				if (item != null)
@@ -584,7 +584,7 @@ namespace PropertyPanels {
 			}
 		}
 
-		private void TypefaceProp_Changed(object sender, S2p.i2D<PName> args) {
+		private void TypefaceProp_Changed(object sender, S2p.ValueEventArgs<PName> args) {
 			ApplyTypeface((yxda.Cxdq<xxAk.dxAN>) sender);
 		}
 
@@ -652,7 +652,7 @@ namespace PropertyPanels {
 			return items;
 		}
 
-		public static dOs.q0z CreateAlignmentPicker(cxuS.UxuM size, bool wide = false) {
+		public static dOs.q0z CreateAlignmentPicker(global::Quaratia.SizeD size, bool wide = false) {
 			var picker = new dOs.q0z(wide);
 			picker.Qsmn.YsmB(size);
 			picker.Qsmn.Csmq(size);
@@ -668,7 +668,7 @@ namespace PropertyPanels {
 			var layout = new VnM.jni(true, 0, true, (IEnumerable<GnV.JnP>) null);
 			layout.Vertical = false;
 			layout.zsCZ(11);
-			var holder = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx));
+			var holder = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD));
 			holder.HorizontalAlignment = LayoutAlignment.Fit;
 			holder.VerticalAlignment = LayoutAlignment.Center;
 			var buttonRow = new VnM.jni(true, 0, true, (IEnumerable<GnV.JnP>) null);
@@ -688,11 +688,11 @@ namespace PropertyPanels {
 			private LayoutAlignment contentAlignment;
 			protected static readonly LO1.jO5 CommitTimer;
 			protected static GridItem pendingItem;
-			protected readonly M3A.G3d<S2p.i2D<bool>> editingChanged;
+			protected readonly M3A.G3d<S2p.ValueEventArgs<bool>> editingChanged;
 
 			protected abstract void OnOverrideCheckChanged(object sender, EventArgs args);
-			protected abstract dxd7.YxdQ EvaluatedProp { get; }
-			public abstract void SetFromProp(dxd7.YxdQ prop, Capabilities capabilities);
+			protected abstract dxd7.PropertyValue EvaluatedProp { get; }
+			public abstract void SetFromProp(dxd7.PropertyValue prop, Capabilities capabilities);
 			protected abstract void CommitValue();
 
 			public bool IsExpanded {
@@ -759,7 +759,7 @@ namespace PropertyPanels {
 			}
 
 			protected GridItem(PName prop, string title, LayoutAlignment alignment = LayoutAlignment.Near) {
-				editingChanged = new M3A.G3d<S2p.i2D<bool>>();
+				editingChanged = new M3A.G3d<S2p.ValueEventArgs<bool>>();
 				ContentAlignment = alignment;
 				propName = prop;
 				nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
@@ -789,7 +789,7 @@ namespace PropertyPanels {
 			}
 
 			protected void SetContent(GnV.JnP content, LayoutAlignment contentAlign = LayoutAlignment.FitCenter) {
-				var holder = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx)) {
+				var holder = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD)) {
 					HorizontalAlignment = ContentAlignment,
 					VerticalAlignment = contentAlign,
 					Content = content
@@ -824,7 +824,7 @@ namespace PropertyPanels {
 				pendingItem.CommitValue();
 			}
 
-			public event EventHandler<S2p.i2D<bool>> EditingChanged {
+			public event EventHandler<S2p.ValueEventArgs<bool>> EditingChanged {
 				add {
 					editingChanged.Add(value, true);
 				}
@@ -970,7 +970,7 @@ namespace PropertyPanels {
 					else
 						CommitValue();
 					isEditing = value;
-					editingChanged.QTKX(this, new S2p.i2D<bool>(value));
+					editingChanged.QTKX(this, new S2p.ValueEventArgs<bool>(value));
 					// OldValue is captured only after the flag is set, so RevertValue has the
 					// value from the moment editing began.
 					if (isEditing)
@@ -991,12 +991,12 @@ namespace PropertyPanels {
 			/// <summary>
 			/// The row is enabled only when a prop exists and the capabilities allow that prop.
 			/// </summary>
-			public override void SetFromProp(dxd7.YxdQ prop, Capabilities capabilities) {
+			public override void SetFromProp(dxd7.PropertyValue prop, Capabilities capabilities) {
 				ModelProp = (yxda.Cxdq<T>) prop;
 				ts8x(prop != null && cxTT.QxTG.aWbr(capabilities, prop.Name, null));
 			}
 
-			protected override dxd7.YxdQ EvaluatedProp {
+			protected override dxd7.PropertyValue EvaluatedProp {
 				get {
 					return ModelProp;
 				}
@@ -1007,7 +1007,7 @@ namespace PropertyPanels {
 				Value = prop.Value;
 			}
 
-			private void ModelProp_Changed(object sender, S2p.i2D<PName> args) {
+			private void ModelProp_Changed(object sender, S2p.ValueEventArgs<PName> args) {
 				UpdateFromModel((yxda.Cxdq<T>) sender);
 			}
 
@@ -1034,7 +1034,7 @@ namespace PropertyPanels {
 
 		protected class LabelItem<T> : PropertyItem<T> {
 			public LabelItem(PName prop, string title) : base(prop, title) {
-				var label = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(207682)), norratra.HtN.Current.yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+				var label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(207682)), norratra.HtN.Current.yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 				label.ksoA(175);
 				SetContent(label, LayoutAlignment.FitCenter);
 			}
@@ -1568,11 +1568,11 @@ namespace PropertyPanels {
 			/// A colour of type ExQF is replaced by the control's current value before it is
 			/// queued.
 			/// </summary>
-			private void ColorControl_ColorChanged(object sender, S2p.i2D<GxQJ.NxQk> args) {
+			private void ColorControl_ColorChanged(object sender, S2p.ValueEventArgs<GxQJ.NxQk> args) {
 				SetPendingValue(args.Value is uxQY.ExQF ? Value : args.Value);
 			}
 
-			public override void SetFromProp(dxd7.YxdQ prop, Capabilities capabilities) {
+			public override void SetFromProp(dxd7.PropertyValue prop, Capabilities capabilities) {
 				base.SetFromProp(prop, capabilities);
 				if (prop == null)
 					return;
@@ -1618,16 +1618,16 @@ namespace PropertyPanels {
 					return (T) selector.Value;
 				}
 				set {
-					selector.pCMd(dxd7.YxdQ.Create<T>(PropName, value, PropName.ToString() + wxDc.FxDB.bJku(207986)));
+					selector.pCMd(dxd7.PropertyValue.Create<T>(PropName, value, PropName.ToString() + wxDc.FxDB.bJku(207986)));
 				}
 			}
 		}
 
-		protected class AnchorPickerItem : PropertyItem<BmV.RmP> {
+		protected class AnchorPickerItem : PropertyItem<BmV.ImageAsset> {
 			private readonly y0m.v0w picker;
 			private readonly CHz.iHm changeHandler;
 			private nfA.afH info;
-			private BmV.RmP currentValue;
+			private BmV.ImageAsset currentValue;
 
 			public nfA.afH Info {
 				private get {
@@ -1638,7 +1638,7 @@ namespace PropertyPanels {
 				}
 			}
 
-			public AnchorPickerItem(PName prop, string title, cxuS.UxuM size, CHz.iHm onChange = null, bool compact = false, bool wide = false)
+			public AnchorPickerItem(PName prop, string title, global::Quaratia.SizeD size, CHz.iHm onChange = null, bool compact = false, bool wide = false)
 				: base(prop, title) {
 				dOs.q0z alignmentPicker = CreateAlignmentPicker(size, wide);
 				picker = alignmentPicker.Qsmn;
@@ -1674,13 +1674,13 @@ namespace PropertyPanels {
 			/// written again.
 			/// </summary>
 			private void Picker_CheckChanged(object sender, EventArgs args) {
-				if (Value == BmV.RmP.isLd)
+				if (Value == BmV.ImageAsset.isLd)
 					return;
-				Value = BmV.RmP.isLd;
+				Value = BmV.ImageAsset.isLd;
 				ApplyValue(this, EventArgs.Empty);
 			}
 
-			protected override BmV.RmP Value {
+			protected override BmV.ImageAsset Value {
 				get {
 					return currentValue;
 				}

@@ -39,7 +39,7 @@ namespace PublishGeneration
             if (file == null)
                 throw new Exception(string.Format(ELQe.ULf1(27766), packageId));
 
-            dIDy.IIDI packages = ((Jymw.IymE)file).gyor();
+            dIDy.DesignDocument packages = ((Jymw.IymE)file).gyor();
             if (packages == null)
                 throw new Exception(string.Format(ELQe.ULf1(27842), ((Jymw.IymE)file).FileName, packageId));
 
@@ -88,7 +88,7 @@ namespace PublishGeneration
         /// confirms and the package still exists afterwards. configuration is set on every path, to
         /// null when no dialog produced one.
         /// </summary>
-        public static bool ConfigureGeneration(object client, Guid packageId, out l1FS.R1FZ configuration, bool reserved = false, TNOc.KNON printOptions = null)
+        public static bool ConfigureGeneration(object client, Guid packageId, out l1FS.R1FZ configuration, bool reserved = false, TNOc.DialogControl printOptions = null)
         {
             var client1 = (rVnT.aVnH)client;
             string typeName = client1.hLn7().gODS(packageId).fOl5();
@@ -274,7 +274,7 @@ namespace PublishGeneration
             if (gc.GNbf() == Quaratia.Platform.WindowlessControls.PublishType.Local)
             {
                 Generate(client1.QLna(), gc.yNbE(), client);
-                MIyr.CIyx.nIyg();
+                MIyr.MemoryCollector.Collect();
             }
             else
             {
@@ -288,14 +288,14 @@ namespace PublishGeneration
         /// </summary>
         public static void Generate(object file, object gc, object client)
         {
-            mNMR.DNMC generationSetting = null;
+            mNMR.LoginDialog generationSetting = null;
             string TypeName = ((wORE.RORG)gc).TypeName;
             if (TypeName == ELQe.ULf1(28378))
             {
                 srpt.Vrpw siteGeneration = new srpt.Vrpw((l1FS.R1FZ)gc, (Jymw.IymE)file);
                 // The site and second kinds run through a shared generation setting, whose Error
                 // is checked afterwards. Only the site kind gets the client attached.
-                mNMR.DNMC setting = new mNMR.DNMC(null, false);
+                mNMR.LoginDialog setting = new mNMR.LoginDialog(null, false);
                 setting.mNqN(siteGeneration);
                 setting.NNM2(true);
                 setting.Client = (rVnT.aVnH)client;
@@ -306,7 +306,7 @@ namespace PublishGeneration
             else if (TypeName == ELQe.ULf1(28190))
             {
                 lr2j.jr2T lr2jT = new lr2j.jr2T((D1Fz.b1Fp)gc, (Jymw.IymE)file);
-                mNMR.DNMC setting = new mNMR.DNMC(null, false);
+                mNMR.LoginDialog setting = new mNMR.LoginDialog(null, false);
                 setting.mNqN(lr2jT);
                 setting.NNM2(true);
                 generationSetting = setting;

@@ -6,7 +6,7 @@ namespace Publishing
     /// Panel that shows a published prototype's link with hover highlighting, click-to-open and a
     /// copy action, plus a note field whose text is read back through PublishNote.
     /// </summary>
-    public class PublishedPrototypePanel : WUWq.fUWM, mNja.ONjl, cNj7.WNjk
+    public class PublishedPrototypePanel : WUWq.GridDefinition, mNja.ONjl, cNj7.WNjk
     {
         private oOIL.zOIq _copyButton;
         private nUd5.yUdP _urlLabel;
@@ -15,18 +15,18 @@ namespace Publishing
         private jUo0.bUoe _noteTextBox;
         private string _workspaceName;
         private string _prototypeUrl;
-        private pIyO.UIyU _prototypeUrlChangedHandlers;
+        private pIyO.SimpleWeakEvent _prototypeUrlChangedHandlers;
         private string _prototypeName;
         private string _prototypeId;
         /// <summary>
         /// Created in the constructor and never replaced, so CopyClicked can add and remove
         /// handlers without a null check, unlike the lazily created URL-changed list.
         /// </summary>
-        private readonly pIyO.UIyU _copyClickedHandlers;
+        private readonly pIyO.SimpleWeakEvent _copyClickedHandlers;
         public PublishedPrototypePanel()
         {
             dLvA.DLvO.MTTr();
-            _copyClickedHandlers = new pIyO.UIyU();
+            _copyClickedHandlers = new pIyO.SimpleWeakEvent();
             this.KO99(CNUY.lNUB.hNUR);
             this.BuildComponents();
         }
@@ -42,16 +42,16 @@ namespace Publishing
 
         private void BuildComponents()
         {
-            this.bUWD(new iU02.OU0J[]
+            this.bUWD(new iU02.GridSize[]
 			{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.PUWI
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.PUWI
 			});
-            this.iUWR(new iU02.OU0J[]
+            this.iUWR(new iU02.GridSize[]
 			{
-				iU02.OU0J.PUWI
+				iU02.GridSize.PUWI
 			});
 
             // Title label, centred horizontally and added to the panel before the URL row.
@@ -63,17 +63,17 @@ namespace Publishing
             vOFS(_titleLabel, true);
 
             // URL row: a flexible link area beside a fixed 31-unit column for the copy button.
-            WUWq.fUWM urlLayout = new WUWq.fUWM();
-            urlLayout.bUWD(new iU02.OU0J[]
+            WUWq.GridDefinition urlLayout = new WUWq.GridDefinition();
+            urlLayout.bUWD(new iU02.GridSize[]
 			{
-			iU02.OU0J.dU0z(36.0, double.MinValue)});
-            urlLayout.iUWR(new iU02.OU0J[]
+			iU02.GridSize.Fixed(36.0, double.MinValue)});
+            urlLayout.iUWR(new iU02.GridSize[]
 			{
-				iU02.OU0J.PUWI,
-				iU02.OU0J.dU0z(31.0, double.MinValue)
+				iU02.GridSize.PUWI,
+				iU02.GridSize.Fixed(31.0, double.MinValue)
 			});
 
-            _urlContainer = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, new BAW8.OAW4());
+            _urlContainer = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, new BAW8.BoundingBox());
 
             temp = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             temp.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(146010));
@@ -87,7 +87,7 @@ namespace Publishing
             _urlLabel.GOLJ(new System.EventHandler<b14t.c14w>(OnUrlLabelClicked));
 
             _copyButton = new VOVB.LOVi();
-            _copyButton.KO99(new BAW8.OAW4(0.0, 5.0, 5.0, 5.0));
+            _copyButton.KO99(new BAW8.BoundingBox(0.0, 5.0, 5.0, 5.0));
             _copyButton.GOLJ(new System.EventHandler<b14t.c14w>(OnCopyButtonClicked));
 
             urlLayout.WOFX(new XOFN.YOFg[]
@@ -97,20 +97,20 @@ namespace Publishing
 			});
             // The 44-unit bottom margin separates the bordered URL row from the note label below
             // it.
-            urlLayout.KO99(new BAW8.OAW4(0.0, 15.0, 0.0, 44.0));
+            urlLayout.KO99(new BAW8.BoundingBox(0.0, 15.0, 0.0, 44.0));
             // The row draws its own border on paint rather than using a border on a child control.
             urlLayout.OOH6(new System.EventHandler<f1JK.i1Ju>(OnUrlLayoutPaint));
             vOFS(urlLayout, true);
 
             nUd5.yUdP noteLabel = new nUd5.yUdP("", (OSCv.jOs8)null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             noteLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(145330));
-            noteLabel.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 5.0));
+            noteLabel.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 5.0));
             jUo0.bUoe noteTextBox = new jUo0.bUoe();
             noteTextBox.dUoa(false);
             noteTextBox.Font = gUig.yUir.Current.TUYB();
             noteTextBox.EO9n(106.0);
             noteTextBox.eOsH(Quaratia.Platform.BorderStyle.FixedSingle);
-            noteTextBox.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 5.0));
+            noteTextBox.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 5.0));
             _noteTextBox = noteTextBox;
 
             WOFX(new XOFN.YOFg[]
@@ -141,7 +141,7 @@ namespace Publishing
                 // Padding is set before the text is fitted, because the available width is the
                 // container width minus this padding: for example a 300-wide container leaves 300
                 // - 14 = 286 for the link text.
-                _urlContainer.Padding = new BAW8.OAW4(8, 3, 6, 3);
+                _urlContainer.Padding = new BAW8.BoundingBox(8, 3, 6, 3);
                 _urlLabel.Font = gUig.yUir.Current.iUY9().GAo7();
                 // The label shows a version of the URL fitted to the padded width and font; the
                 // full value stays in _prototypeUrl for opening.
@@ -173,7 +173,7 @@ namespace Publishing
             add
             {
                 if (this._prototypeUrlChangedHandlers == null)
-                    this._prototypeUrlChangedHandlers = new pIyO.UIyU();
+                    this._prototypeUrlChangedHandlers = new pIyO.SimpleWeakEvent();
 
                 this._prototypeUrlChangedHandlers.Add(value, true);
             }
@@ -190,7 +190,7 @@ namespace Publishing
         {
             if (this._prototypeUrlChangedHandlers != null)
             {
-                this._prototypeUrlChangedHandlers.vIyi(this, e);
+                this._prototypeUrlChangedHandlers.Raise(this, e);
             }
         }
 
@@ -209,7 +209,7 @@ namespace Publishing
         {
             {
                 // Ignores hover until a usable URL is present.
-                if (!EVXj.NVXT.WVXv(this._prototypeUrl))
+                if (!EVXj.StringExtensions.IsNotNullOrEmpty(this._prototypeUrl))
                 {
                     return;
                 }
@@ -229,7 +229,7 @@ namespace Publishing
         /// </summary>
         private void OnUrlLabelClicked(object sender, b14t.c14w e)
         {
-            if (!EVXj.NVXT.WVXv(this.PrototypeUrl))
+            if (!EVXj.StringExtensions.IsNotNullOrEmpty(this.PrototypeUrl))
             {
                 return;
             }
@@ -276,16 +276,16 @@ namespace Publishing
         {
             // Forwards the button as sender, so subscribers receive the copy button rather than
             // this panel.
-            this._copyClickedHandlers.vIyi(sender, e);
+            this._copyClickedHandlers.Raise(sender, e);
         }
 
         private void OnUrlLayoutPaint(object sender, f1JK.i1Ju e)
         {
-            WUWq.fUWM layout = (WUWq.fUWM)sender;
+            WUWq.GridDefinition layout = (WUWq.GridDefinition)sender;
             xAkU.PAk1 graphics = e.a1Jl();
             // One-unit border-box border with a 2-unit corner radius on all sides, drawn over the
             // row's bounds in the theme's primary border colour.
-            AAfl.fAfK border = new AAfl.fAfK(1.0, Quaratia.Platform.BoxModel.BorderBox);
+            AAfl.ShapePath border = new AAfl.ShapePath(1.0, Quaratia.Platform.BoxModel.BorderBox);
             border.rAvT((NA5v.GA5f)layout.wO9U(), 2.0, Quaratia.Platform.Position.All);
             KABK.fABu borderColor = gUig.yUir.zUBD().PrimaryBorderColor;
             graphics.nFgu(borderColor.VABz(1.0), border);

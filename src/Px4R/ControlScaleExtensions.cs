@@ -1,4 +1,4 @@
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using gxqi;
 using rxLf;
 
@@ -15,7 +15,7 @@ namespace Px4R
 			{
 				return 1f;
 			}
-			return ((WxLO)control).iCx0() / 96f;
+			return ((IPanelRenderer)control).iCx0() / 96f;
 		}
 
 		/// <summary>
@@ -23,7 +23,7 @@ namespace Px4R
 		/// </summary>
 		public static vxqL AbsoluteLocation(this object control)
 		{
-			WxLO element = (WxLO)control;
+			IPanelRenderer element = (IPanelRenderer)control;
 			Qxqy rect = element.Rect;
 			vxqL result = rect.Location;
 			if (element.PCYZ() != null)
@@ -38,7 +38,7 @@ namespace Px4R
 		/// </summary>
 		public static Qxqy AbsoluteRect(this object control)
 		{
-			WxLO element = (WxLO)control;
+			IPanelRenderer element = (IPanelRenderer)control;
 			Qxqy result = element.Rect;
 			if (element.PCYZ() != null)
 			{

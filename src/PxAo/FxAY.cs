@@ -4,9 +4,9 @@ using System.IO;
 
 namespace PxAo
 {
-    public partial class FxAY : Ix7j.jx7C, ttR.Yt6, IDisposable, ox7b.Jx7R
+    public partial class FxAY : Ix7j.jx7C, ttR.INativeWrapper, IDisposable, ox7b.IImage
     {
-        private partial class jxja : Qx74.Nx7L, ttR.Yt6
+        private partial class jxja : Qx74.Nx7L, ttR.INativeWrapper
         {
             private readonly object iByK;
             public object NativeObject
@@ -66,7 +66,7 @@ namespace PxAo
         {
             FileInfo fileInfo = new FileInfo((string)a);
             MemoryStream axgfxStream = new MemoryStream();
-            cxuS.UxuM size = cxuS.UxuM.tWuQ;
+            global::Quaratia.SizeD size = global::Quaratia.SizeD.Undefined;
             StreamReader streamReader = new StreamReader(fileInfo.OpenRead());
             uxaH.pxad document = new uxaH.pxad(streamReader, size);
             // The size handed to the recorder becomes the stream's declared size. Replaying at
@@ -89,7 +89,7 @@ namespace PxAo
             return new FxAY((Stream)axgfxStream);
         }
 
-        private FxAY(Stream a, cxuS.UxuM b)
+        private FxAY(Stream a, global::Quaratia.SizeD b)
         {
             VxDz.txDm.oWct5B();
             _commands = new List<Action<Ix7j.jx7C>>();
@@ -125,7 +125,7 @@ namespace PxAo
             // size is read.
             if (!_reader.ReadString().StartsWith(_header))
                 throw new InvalidDataException();
-            _size = new cxuS.UxuM(_reader.ReadDouble(), _reader.ReadDouble());
+            _size = new global::Quaratia.SizeD(_reader.ReadDouble(), _reader.ReadDouble());
         }
 
         static FxAY()
@@ -159,7 +159,7 @@ namespace PxAo
 
         private readonly long _length;
 
-        private readonly cxuS.UxuM _size;
+        private readonly global::Quaratia.SizeD _size;
 
         private readonly double _resolution;
 
@@ -232,17 +232,17 @@ namespace PxAo
             return (Types)_reader.ReadByte();
         }
 
-        private void WritePoint(Vxq4.vxqL a)
+        private void WritePoint(global::Geometry.Vector2D a)
         {
             WriteDouble(a.X);
             WriteDouble(a.Y);
         }
 
-        private Vxq4.vxqL ReadPoint()
+        private global::Geometry.Vector2D ReadPoint()
         {
             double x = ReadDouble();
             double y = ReadDouble();
-            return new Vxq4.vxqL(x, y);
+            return new global::Geometry.Vector2D(x, y);
         }
 
         private void WriteRect(gxqi.Qxqy a)
@@ -328,7 +328,7 @@ namespace PxAo
             }
 
             double rotation = ReadDouble();
-            Vxq4.vxqL center = ReadPoint();
+            global::Geometry.Vector2D center = ReadPoint();
             gxqi.Qxqy bounds = ReadRect();
             int stopCount = ReadInt32();
             List<QxQ9.WxQE> stops = new List<QxQ9.WxQE>();
@@ -337,7 +337,7 @@ namespace PxAo
                 double offset = ReadDouble();
                 stops.Add(new QxQ9.WxQE(offset, ReadColor()));
             }
-            Vxq4.vxqL[] points = ReadPoints();
+            global::Geometry.Vector2D[] points = ReadPoints();
             return new gxAW.VxAD(new SxqS.SxqM(bounds, center, rotation), stops, points);
         }
 
@@ -353,17 +353,17 @@ namespace PxAo
             return new TxA2.zxA9(ReadColor(), width);
         }
 
-        private void WritePath(rxAc.FxAB a)
+        private void WritePath(rxAc.PathData a)
         {
             // The segment count is cast to ushort, so more than 65535 segments wrap around and the
             // reader then loses its place in the stream.
             WriteUInt16(Wgh.zgc.Count(a.qmNR()));
-            foreach (rxAc.FxAB.axj8 item in a.qmNR())
+            foreach (rxAc.PathData.axj8 item in a.qmNR())
             {
                 switch (item.PathType)
                 {
                     case Quaratia.Platform.Drawing.PathDataType.Arc:
-                        rxAc.FxAB.MxjG arc = (rxAc.FxAB.MxjG)item;
+                        rxAc.PathData.MxjG arc = (rxAc.PathData.MxjG)item;
                         WriteType(Types.PathDataTypeArc);
                         WriteDouble(arc.X);
                         WriteDouble(arc.Y);
@@ -377,14 +377,14 @@ namespace PxAo
                         break;
                     case Quaratia.Platform.Drawing.PathDataType.Ellipse:
                         WriteType(Types.PathDataTypeEllipse);
-                        rxAc.FxAB.axjj ellipse = (rxAc.FxAB.axjj)item;
+                        rxAc.PathData.axjj ellipse = (rxAc.PathData.axjj)item;
                         WriteDouble(ellipse.X);
                         WriteDouble(ellipse.Y);
                         WriteDouble(ellipse.Width);
                         WriteDouble(ellipse.Height);
                         break;
                     case Quaratia.Platform.Drawing.PathDataType.Line:
-                        rxAc.FxAB.fxjL line = (rxAc.FxAB.fxjL)item;
+                        rxAc.PathData.fxjL line = (rxAc.PathData.fxjL)item;
                         WriteType(Types.PathDataTypeLine);
                         WriteDouble(line.Start.X);
                         WriteDouble(line.Start.Y);
@@ -393,7 +393,7 @@ namespace PxAo
                         break;
                     case Quaratia.Platform.Drawing.PathDataType.Bezier:
                         WriteType(Types.PathDataTypeBezier);
-                        rxAc.FxAB.BxjZ bezier = (rxAc.FxAB.BxjZ)item;
+                        rxAc.PathData.BxjZ bezier = (rxAc.PathData.BxjZ)item;
                         WritePoints(bezier.ControlPoints);
                         break;
                     // Only arcs, closes, ellipses, lines and beziers can be written. The true-arc
@@ -404,12 +404,12 @@ namespace PxAo
             }
         }
 
-        private rxAc.FxAB ReadPath()
+        private rxAc.PathData ReadPath()
         {
             ushort count = ReadUInt16();
             // Read paths are always rebuilt with no first argument and the border box model,
             // whatever the written path used.
-            rxAc.FxAB path = new rxAc.FxAB(default(QxQd.SxQx?), Quaratia.Platform.BoxModel.BorderBox);
+            rxAc.PathData path = new rxAc.PathData(default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox);
             for (int i = 0; i < count; i++)
             {
                 switch (ReadType())
@@ -458,19 +458,19 @@ namespace PxAo
             return path;
         }
 
-        private void WritePaths(List<rxAc.FxAB> a)
+        private void WritePaths(List<rxAc.PathData> a)
         {
             WriteUInt16(a.Count);
-            foreach (rxAc.FxAB path in a)
+            foreach (rxAc.PathData path in a)
             {
                 WritePath(path);
             }
         }
 
-        private List<rxAc.FxAB> ReadPaths()
+        private List<rxAc.PathData> ReadPaths()
         {
             ushort count = ReadUInt16();
-            List<rxAc.FxAB> paths = new List<rxAc.FxAB>();
+            List<rxAc.PathData> paths = new List<rxAc.PathData>();
             for (int i = 0; i < count; i++)
             {
                 paths.Add(ReadPath());
@@ -478,20 +478,20 @@ namespace PxAo
             return paths;
         }
 
-        private void WritePoints(Vxq4.vxqL[] a)
+        private void WritePoints(global::Geometry.Vector2D[] a)
         {
             // Point counts over 65535 wrap the same way path counts do.
             WriteUInt16(a.Length);
-            foreach (Vxq4.vxqL point in a)
+            foreach (global::Geometry.Vector2D point in a)
             {
                 WritePoint(point);
             }
         }
 
-        private Vxq4.vxqL[] ReadPoints()
+        private global::Geometry.Vector2D[] ReadPoints()
         {
             ushort count = ReadUInt16();
-            Vxq4.vxqL[] points = new Vxq4.vxqL[count];
+            global::Geometry.Vector2D[] points = new global::Geometry.Vector2D[count];
             for (int i = 0; i < count; i++)
             {
                 points[i] = ReadPoint();
@@ -499,7 +499,7 @@ namespace PxAo
             return points;
         }
 
-        public void FmeY(Ix7j.jx7C a, cxuS.UxuM? b = null)
+        public void FmeY(Ix7j.jx7C a, global::Quaratia.SizeD? b = null)
         {
             // Commands are parsed once, on the first replay only, and cached as closures. Later
             // calls reuse _commands without touching the reader. A stream with no commands past
@@ -570,8 +570,8 @@ namespace PxAo
                 case Instructions.GfxDrawLine:
                     {
                         TxA2.zxA9 pen = ReadPen();
-                        Vxq4.vxqL pt1 = ReadPoint();
-                        Vxq4.vxqL pt2 = ReadPoint();
+                        global::Geometry.Vector2D pt1 = ReadPoint();
+                        global::Geometry.Vector2D pt2 = ReadPoint();
                         command = g => g.oCyy(Imez().Invoke(pen), pt1, pt2);
                         break;
                     }
@@ -588,21 +588,21 @@ namespace PxAo
                 case Instructions.GfxDrawLines:
                     {
                         TxA2.zxA9 pen = ReadPen();
-                        Vxq4.vxqL[] points = ReadPoints();
+                        global::Geometry.Vector2D[] points = ReadPoints();
                         command = g => g.ICyx(Imez().Invoke(pen), points);
                         break;
                     }
                 case Instructions.GfxDrawMultiplePath:
                     {
                         TxA2.zxA9 pen = ReadPen();
-                        List<rxAc.FxAB> paths = ReadPaths();
+                        List<rxAc.PathData> paths = ReadPaths();
                         command = g => g.hCyh(Imez().Invoke(pen), paths);
                         break;
                     }
                 case Instructions.GfxDrawPath:
                     {
                         TxA2.zxA9 pen = ReadPen();
-                        rxAc.FxAB path = ReadPath();
+                        rxAc.PathData path = ReadPath();
                         command = g => g.tCyd(Imez().Invoke(pen), path);
                         break;
                     }
@@ -649,14 +649,14 @@ namespace PxAo
                 case Instructions.GfxFillMultiplePath:
                     {
                         yxAb.GxAR brush = ReadBrush();
-                        List<rxAc.FxAB> paths = ReadPaths();
+                        List<rxAc.PathData> paths = ReadPaths();
                         command = g => g.tCyO(kmeA().Invoke(brush), paths);
                         break;
                     }
                 case Instructions.GfxFillPath:
                     {
                         yxAb.GxAR brush = ReadBrush();
-                        rxAc.FxAB path = ReadPath();
+                        rxAc.PathData path = ReadPath();
                         command = g => g.gCy3(kmeA().Invoke(brush), path);
                         break;
                     }
@@ -736,7 +736,7 @@ namespace PxAo
                     }
                 case Instructions.GfxTranslateTransform1:
                     {
-                        Vxq4.vxqL point = ReadPoint();
+                        global::Geometry.Vector2D point = ReadPoint();
                         command = g => g.BCxN(point);
                         break;
                     }
@@ -788,7 +788,7 @@ namespace PxAo
             WriteRect(b);
         }
 
-        public void oCyy(TxA2.zxA9 a, Vxq4.vxqL b, Vxq4.vxqL c)
+        public void oCyy(TxA2.zxA9 a, global::Geometry.Vector2D b, global::Geometry.Vector2D c)
         {
             WriteInstruction(Instructions.GfxDrawLine);
             WritePen(a);
@@ -806,21 +806,21 @@ namespace PxAo
             WriteDouble(e);
         }
 
-        public void ICyx(TxA2.zxA9 a, Vxq4.vxqL[] b)
+        public void ICyx(TxA2.zxA9 a, global::Geometry.Vector2D[] b)
         {
             WriteInstruction(Instructions.GfxDrawLines);
             WritePen(a);
             WritePoints(b);
         }
 
-        public void hCyh(TxA2.zxA9 a, List<rxAc.FxAB> b)
+        public void hCyh(TxA2.zxA9 a, List<rxAc.PathData> b)
         {
             WriteInstruction(Instructions.GfxDrawMultiplePath);
             WritePen(a);
             WritePaths(b);
         }
 
-        public void tCyd(TxA2.zxA9 a, rxAc.FxAB b)
+        public void tCyd(TxA2.zxA9 a, rxAc.PathData b)
         {
             WriteInstruction(Instructions.GfxDrawPath);
             WritePen(a);
@@ -854,7 +854,7 @@ namespace PxAo
             WriteInt32(e);
         }
 
-        public void wmep(nxqb.SxqR a)
+        public void wmep(nxqb.IPointQuad a)
         {
             WriteInstruction(Instructions.GfxExcludeClip);
             Nmee(a);
@@ -867,14 +867,14 @@ namespace PxAo
             WriteRect(b);
         }
 
-        public void tCyO(yxAb.GxAR a, List<rxAc.FxAB> b)
+        public void tCyO(yxAb.GxAR a, List<rxAc.PathData> b)
         {
             WriteInstruction(Instructions.GfxFillMultiplePath);
             WriteBrush(a);
             WritePaths(b);
         }
 
-        public void gCy3(yxAb.GxAR a, rxAc.FxAB b)
+        public void gCy3(yxAb.GxAR a, rxAc.PathData b)
         {
             WriteInstruction(Instructions.GfxFillPath);
             WriteBrush(a);
@@ -951,7 +951,7 @@ namespace PxAo
             WriteDouble(b);
         }
 
-        public void BCxN(Vxq4.vxqL a)
+        public void BCxN(global::Geometry.Vector2D a)
         {
             WriteInstruction(Instructions.GfxTranslateTransform1);
             WritePoint(a);
@@ -972,7 +972,7 @@ namespace PxAo
             return _length;
         }
 
-        public cxuS.UxuM Size
+        public global::Quaratia.SizeD Size
         {
             get
             {
@@ -984,7 +984,7 @@ namespace PxAo
         {
             get
             {
-                cxuS.UxuM size = Size;
+                global::Quaratia.SizeD size = Size;
                 // The size is truncated toward zero when cast, so 99.9 becomes 99.
                 return (int)size.Width;
             }
@@ -994,7 +994,7 @@ namespace PxAo
         {
             get
             {
-                cxuS.UxuM size = Size;
+                global::Quaratia.SizeD size = Size;
                 return (int)size.Height;
             }
         }
@@ -1018,7 +1018,7 @@ namespace PxAo
                 // The native format is the raw buffer, copied whole. The buffer's position is
                 // saved and put back, so a later replay that is still reading is not disturbed. On
                 // a recorder built for writing, _buffer is null and this path throws.
-                Stream result = nvU.jvX.Nv3v().WClT();
+                Stream result = AppRuntime.AppHost.Services.WClT();
                 long position = _buffer.Position;
                 _buffer.Seek(0L, SeekOrigin.Begin);
                 _buffer.CopyTo(result);
@@ -1032,12 +1032,12 @@ namespace PxAo
 
             // PNG export draws this recording at its own Size onto a new surface, then encodes it.
             // The intermediate image is always disposed, even if encoding throws.
-            Ix7j.jx7C graphics = Jx78.rx7a.xmjJ(nvU.jvX.ev3i(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, Size, true);
-            graphics.yCxI(this, new Vxq4.vxqL(0.0, 0.0));
-            ox7b.Jx7R image = Jx78.rx7a.Xmju(nvU.jvX.ev3i(), graphics);
+            Ix7j.jx7C graphics = Jx78.rx7a.xmjJ(AppRuntime.AppHost.ev3i(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, Size, true);
+            graphics.yCxI(this, new global::Geometry.Vector2D(0.0, 0.0));
+            ox7b.IImage image = Jx78.rx7a.Xmju(AppRuntime.AppHost.ev3i(), graphics);
             try
             {
-                return image.HCxg(Quaratia.Platform.AxImageFormat.Png, false);
+                return image.GetStream(Quaratia.Platform.AxImageFormat.Png, false);
             }
             finally
             {

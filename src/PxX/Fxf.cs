@@ -132,7 +132,7 @@ namespace PxX {
                                 Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
         label.FF7y(fraD.xraI.qESJ(32452));
         this.SetSizeLabel(label);
-        var layout = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
+        var layout = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
         layout.lYUx(this.GOhR(), true);
         lYUx(layout, true);
         // A negative width leaves the size label empty, which suits presets that have no fixed

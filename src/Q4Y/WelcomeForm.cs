@@ -11,9 +11,9 @@ namespace Q4Y
     public class WelcomeForm : H4h.k4c
     {
         private bool m_licenseRequired;
-        private V0H.H0d m_licenseLinkLabel;
-        private V0H.H0d m_licenseContextLabel;
-        private V0H.H0d m_titleLabel;
+        private V0H.TextLabel m_licenseLinkLabel;
+        private V0H.TextLabel m_licenseContextLabel;
+        private V0H.TextLabel m_titleLabel;
         private Eff.wfO m_newFileButton;
         private Eff.wfO m_openFileButton;
         private GnV.JnP m_recentFilesPanel;
@@ -21,7 +21,7 @@ namespace Q4Y
         private readonly bool m_integrateLinks = false;
         private Htz.utm m_dontShowAgainCheckBox;
 
-        public static readonly cxuS.UxuM DefaultSize;
+        public static readonly global::Quaratia.SizeD DefaultSize;
 
         private string m_customCaption;
         private bool m_skipNextActivation;
@@ -40,7 +40,7 @@ namespace Q4Y
         private static readonly string m_licenseButtonText;
         private static readonly string m_updateButtonText;
 
-        private V0H.H0d m_updateLabel;
+        private V0H.TextLabel m_updateLabel;
         private Eff.wfO m_updateButton;
         private VnM.jni m_updatePanel;
 
@@ -73,13 +73,13 @@ namespace Q4Y
             dxAu.IxAq.JmCt(true, true);
             // The refresh time is stored in UTC ticks, so it does not depend on the local time
             // zone.
-            ets.Rvz.LastLicenseUpdateTime = DateTime.UtcNow.Ticks;
+            ets.AppSettings.LastLicenseUpdateTime = DateTime.UtcNow.Ticks;
         }
 
         public override void Dispose()
         {
-            ets.Rvz.Av2X(new svn.Ovf(LicenseSettings_Changed));
-            qhp5().vhAd(new EventHandler<h2J.C2k>(MainWindow_Closed));
+            ets.AppSettings.Av2X(new svn.ActionEventHandler(LicenseSettings_Changed));
+            qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(MainWindow_Closed));
             qhp5().NhAS(new EventHandler(MainWindow_Activated));
             this.Client = null;
             base.Dispose();
@@ -88,10 +88,10 @@ namespace Q4Y
         private void RefreshLicenses(object sender, EventArgs e)
         {
             dxAu.IxAq.JmCt(true, true);
-            ets.Rvz.LastLicenseUpdateTime = DateTime.UtcNow.Ticks;
+            ets.AppSettings.LastLicenseUpdateTime = DateTime.UtcNow.Ticks;
         }
 
-        private void MainWindow_Closed(object sender, h2J.C2k e)
+        private void MainWindow_Closed(object sender, h2J.VariableEventArgs e)
         {
             // The timer is stopped and disposed on close and the field is nulled. Nothing else
             // here uses it after close.
@@ -101,7 +101,7 @@ namespace Q4Y
 
             // Handlers are detached on close as well as in Dispose, so the closed form no longer
             // reacts to license or configuration changes.
-            ets.Rvz.Av2X(new svn.Ovf(LicenseSettings_Changed));
+            ets.AppSettings.Av2X(new svn.ActionEventHandler(LicenseSettings_Changed));
             dxAu.IxAq.CmbD(new EventHandler(Licenses_Changed));
             Configurations.ActiveChanged -= new EventHandler(Configurations_ActiveChanged);
 
@@ -109,19 +109,19 @@ namespace Q4Y
             // instead of continuing without one.
             if (m_licenseRequired)
             {
-                nvU.jvX.Nv3v().Exit();
+                AppRuntime.AppHost.Services.Exit();
             }
 
             IsClosed = true;
 
             // The activation prompt is offered only on the first close that finds the flag unset.
             // The flag is set before the check so the prompt cannot repeat.
-            if (!ets.Rvz.HadChanceToActivate)
+            if (!ets.AppSettings.HadChanceToActivate)
             {
-                ets.Rvz.HadChanceToActivate = true;
+                ets.AppSettings.HadChanceToActivate = true;
                 if (!dxAu.IxAq.bmbB())
                 {
-                    ft5.Mtg.svfE(false);
+                    ft5.PingInfo.SendPing(false);
                 }
             }
         }
@@ -139,7 +139,7 @@ namespace Q4Y
             // The left column is a fixed 348 units wide. The right column takes the rest of the
             // width.
             grid.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(348d, double.MinValue), x0g.Y0U.usto });
-            grid.XsoH(new QxQd.SxQx(0d, 0d, 0d, 0d));
+            grid.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
 
             grid.Es7T(CreateLeftPanel(), true);
             // The recent-files panel must exist before CreateRightPanel, which can place it in the
@@ -178,7 +178,7 @@ namespace Q4Y
                 this.m_rightSplitPanel.Es7T(banner, true);
 
                 VnM.jni messagePanel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
-                messagePanel.XsoH(new QxQd.SxQx(20d, 20d));
+                messagePanel.XsoH(new global::Quaratia.RectD(20d, 20d));
                 messagePanel.zsCZ(20d);
                 messagePanel.ksCD(true);
                 messagePanel.tsC8(false);
@@ -186,11 +186,11 @@ namespace Q4Y
                 string titleText = hVv.VV2.DT1g(wxDc.FxDB.bJku(142594));
                 pxAF.gxAJ titleFont = new pxAF.gxAJ(norratra.HtN.Current.Evcr(), 21d);
                 titleFont.Bold = true;
-                V0H.H0d title = new V0H.H0d(titleText, titleFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                V0H.TextLabel title = new V0H.TextLabel(titleText, titleFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 title.bClt(wxDc.FxDB.bJku(142646));
                 messagePanel.Es7T(title, true);
 
-                V0H.H0d message = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(142710)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                V0H.TextLabel message = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(142710)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 message.bClt(wxDc.FxDB.bJku(142646));
                 messagePanel.Es7T(message, true);
 
@@ -208,7 +208,7 @@ namespace Q4Y
         private GnV.JnP CreateButtonsPanel()
         {
             VnM.jni panel = new VnM.jni(false, 18d, false, (IEnumerable<GnV.JnP>)null);
-            panel.XsoH(new QxQd.SxQx(16d));
+            panel.XsoH(new global::Quaratia.RectD(16d));
             this.m_buttonsPanel = panel;
             csDE(this.m_buttonsPanel);
 
@@ -219,8 +219,8 @@ namespace Q4Y
             openButton.EsQz(CustomDrawType.Cancel);
             openButton.WsGT(ControlSize.Micro);
             // Size and the second size call use the same 170 by 26, so both buttons keep one size.
-            openButton.Size = new cxuS.UxuM(170d, 26d);
-            openButton.oso8(new cxuS.UxuM(170d, 26d));
+            openButton.Size = new global::Quaratia.SizeD(170d, 26d);
+            openButton.oso8(new global::Quaratia.SizeD(170d, 26d));
             this.m_openFileButton = openButton;
             this.m_openFileButton.osDP(new EventHandler<C20.a2t>(OpenFileButton_Click));
 
@@ -230,8 +230,8 @@ namespace Q4Y
             newButton.Text = string.Concat(wxDc.FxDB.bJku(117736), hVv.VV2.DT1g(wxDc.FxDB.bJku(143170)));
             newButton.EsQz(CustomDrawType.PrimaryButton);
             newButton.WsGT(ControlSize.Micro);
-            newButton.Size = new cxuS.UxuM(170d, 26d);
-            newButton.oso8(new cxuS.UxuM(170d, 26d));
+            newButton.Size = new global::Quaratia.SizeD(170d, 26d);
+            newButton.oso8(new global::Quaratia.SizeD(170d, 26d));
             this.m_newFileButton = newButton;
             this.m_newFileButton.osDP(new EventHandler<C20.a2t>(NewFileButton_Click));
 
@@ -242,11 +242,11 @@ namespace Q4Y
         private void CreateUpdatePanel()
         {
             VnM.jni panel = new VnM.jni(true, 10d, false, (IEnumerable<GnV.JnP>)null);
-            panel.XsoH(new QxQd.SxQx(16d));
+            panel.XsoH(new global::Quaratia.RectD(16d));
             this.m_updatePanel = panel;
             csDE(this.m_updatePanel);
 
-            V0H.H0d label = new V0H.H0d(m_licenseMessage, norratra.HtN.Current.BvNx(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel label = new V0H.TextLabel(m_licenseMessage, norratra.HtN.Current.BvNx(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.bClt(wxDc.FxDB.bJku(143190));
             this.m_updateLabel = label;
 
@@ -257,8 +257,8 @@ namespace Q4Y
             button.EsQz(CustomDrawType.Cancel);
             button.WsGT(ControlSize.Micro);
             // The prompt button is 358 wide, unlike the 170-wide file buttons.
-            button.Size = new cxuS.UxuM(358d, 26d);
-            button.oso8(new cxuS.UxuM(358d, 26d));
+            button.Size = new global::Quaratia.SizeD(358d, 26d);
+            button.oso8(new global::Quaratia.SizeD(358d, 26d));
             this.m_updateButton = button;
             this.m_updateButton.osDP(new EventHandler<C20.a2t>(UpdateButton_Click));
 
@@ -283,37 +283,37 @@ namespace Q4Y
         {
             this.m_licensePanel = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 
-            V0H.H0d contextLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel contextLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             contextLabel.bClt(wxDc.FxDB.bJku(143190));
             this.m_licenseContextLabel = contextLabel;
             this.m_licenseContextLabel.osDP(new EventHandler<C20.a2t>(LicenseContextLabel_Click));
 
-            V0H.H0d linkLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            linkLabel.XsoH(new QxQd.SxQx(0d, 15d, 0d, 3d));
+            V0H.TextLabel linkLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            linkLabel.XsoH(new global::Quaratia.RectD(0d, 15d, 0d, 3d));
             this.m_licenseLinkLabel = linkLabel;
             this.m_licenseLinkLabel.evr9(hVv.VV2.IT1i(wxDc.FxDB.bJku(143218), new object[] { wxDc.FxDB.bJku(143966) }), null, null);
 
             this.m_licensePanel.ks7M(new GnV.JnP[] { this.m_licenseContextLabel, this.m_licenseLinkLabel });
-            ets.Rvz.rv2p(new svn.Ovf(LicenseSettings_Changed));
+            ets.AppSettings.rv2p(new svn.ActionEventHandler(LicenseSettings_Changed));
 
             Htz.utm checkBox = new Htz.utm(yV0.hVt.PTKg, ControlSize.Regular, true, false, false, true);
             checkBox.WvY9(ControlContext.WelcomeScreen);
-            checkBox.XsoH(new QxQd.SxQx(0d, 15d, 0d, 0d));
+            checkBox.XsoH(new global::Quaratia.RectD(0d, 15d, 0d, 0d));
             this.m_dontShowAgainCheckBox = checkBox;
             this.m_dontShowAgainCheckBox.Av6m(new EventHandler(DontShowAgainCheckBox_Changed));
 
             GnV.JnP logoPanel = new GnV.JnP();
             // The logo is also a 2x asset and is halved to layout units. The same halving is
             // repeated when painting, so the two must change together.
-            cxuS.UxuM logoSize = uvO.Hv0.quaratia_welcome_logo_2x.Size / 2d;
+            global::Quaratia.SizeD logoSize = uvO.Hv0.quaratia_welcome_logo_2x.Size / 2d;
             oso8(logoSize);
             logoPanel.Size = logoSize;
             logoPanel.esd4(new EventHandler<rvy.pvb>(LogoPanel_Paint));
 
             VnM.jni linksPanel = new VnM.jni(false, 7d, true, (IEnumerable<GnV.JnP>)null);
-            V0H.H0d firstLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144070)), string.Concat(yV0.hVt.XTKM, wxDc.FxDB.bJku(144096)));
-            V0H.H0d secondLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144116)), string.Concat(yV0.hVt.RT1N, wxDc.FxDB.bJku(144096)));
-            V0H.H0d thirdLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144130)), string.Concat(yV0.hVt.iT1p, wxDc.FxDB.bJku(144096)));
+            V0H.TextLabel firstLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144070)), string.Concat(yV0.hVt.XTKM, wxDc.FxDB.bJku(144096)));
+            V0H.TextLabel secondLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144116)), string.Concat(yV0.hVt.RT1N, wxDc.FxDB.bJku(144096)));
+            V0H.TextLabel thirdLink = CreateHtmlLink(hVv.VV2.DT1g(wxDc.FxDB.bJku(144130)), string.Concat(yV0.hVt.iT1p, wxDc.FxDB.bJku(144096)));
 
             g0M.r0i firstSeparator = new g0M.r0i(true);
             firstSeparator.Xsw0(wxDc.FxDB.bJku(53518));
@@ -326,7 +326,7 @@ namespace Q4Y
             d01.H05 bottomGrid = new d01.H05();
             bottomGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             bottomGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            bottomGrid.XsoH(new QxQd.SxQx(26d, 10d, 23d, 23d));
+            bottomGrid.XsoH(new global::Quaratia.RectD(26d, 10d, 23d, 23d));
             bottomGrid.ks7M(new GnV.JnP[] { this.m_licensePanel, linksPanel, this.m_dontShowAgainCheckBox });
 
             d01.H05 grid = new d01.H05();
@@ -353,7 +353,7 @@ namespace Q4Y
             Client.DCA6().SignInValdeRo.Info.Value = (object)true;
         }
 
-        private ox7b.Jx7R BannerImage
+        private ox7b.IImage BannerImage
         {
             get { return uvO.Hv0.welcome_banner_no_recent_2x; }
         }
@@ -361,25 +361,25 @@ namespace Q4Y
         private void LogoPanel_Paint(object sender, rvy.pvb e)
         {
             Ix7j.jx7C canvas = e.uvkq();
-            cxuS.UxuM logoSize = uvO.Hv0.quaratia_welcome_logo_2x.Size / 2d;
+            global::Quaratia.SizeD logoSize = uvO.Hv0.quaratia_welcome_logo_2x.Size / 2d;
             // The logo is drawn at the panel origin. The product name and edition positions are
             // fixed offsets next to it.
-            canvas.yCxI(uvO.Hv0.quaratia_welcome_logo_2x, new gxqi.Qxqy(Vxq4.vxqL.LWMP, logoSize));
+            canvas.yCxI(uvO.Hv0.quaratia_welcome_logo_2x, new gxqi.Qxqy(global::Geometry.Vector2D.Zero, logoSize));
 
             string productName = Configurations.ProductName(true, false);
             pxAF.gxAJ productFont = new pxAF.gxAJ(norratra.HtN.Current.Evcr(), 22.5);
             // The 10000 width keeps the measured name on one line in practice.
-            cxuS.UxuM productSize = nvU.jvX.MvkU(productName, productFont, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
+            global::Quaratia.SizeD productSize = AppRuntime.AppHost.MeasureString(productName, productFont, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
             canvas.fCxL(productName, productFont, nxAg.NxAU.AmFc().Pm7S(), new gxqi.Qxqy(130d, 40d, productSize));
 
             string editionName = GetProductDescriptor();
-            cxuS.UxuM editionSize = nvU.jvX.MvkU(editionName, norratra.HtN.Current.OvNJ(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
+            global::Quaratia.SizeD editionSize = AppRuntime.AppHost.MeasureString(editionName, norratra.HtN.Current.OvNJ(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
             canvas.fCxL(editionName, norratra.HtN.Current.OvNJ(), nxAg.NxAU.AmFc().Pm7S(), new gxqi.Qxqy(132d, 80d, editionSize));
         }
 
         private void BannerPanel_Paint(object sender, rvy.pvb e)
         {
-            e.uvkq().yCxI(BannerImage, new gxqi.Qxqy(Vxq4.vxqL.LWMP, BannerImage.Size / 2d));
+            e.uvkq().yCxI(BannerImage, new gxqi.Qxqy(global::Geometry.Vector2D.Zero, BannerImage.Size / 2d));
         }
 
         private void DefaultDocument_Click(object sender, C20.a2t e)
@@ -390,7 +390,7 @@ namespace Q4Y
                 return;
             }
 
-            this.OpenDocument(nvU.jvX.zv3J().VCYn());
+            this.OpenDocument(AppRuntime.AppHost.Storage.VCYn());
         }
 
         private void LinkLabel_Click(object sender, C20.a2t e)
@@ -398,7 +398,7 @@ namespace Q4Y
             // Only labels made clickable through CreateLinkLabel are registered. Any other sender
             // throws KeyNotFoundException.
             string target = m_stringsByControl[(GnV.JnP)sender];
-            nvU.jvX.Nv3v().dClV(target);
+            AppRuntime.AppHost.Services.dClV(target);
         }
 
         private void Licenses_Changed(object sender, EventArgs e)
@@ -427,9 +427,9 @@ namespace Q4Y
             }
         }
 
-        private V0H.H0d CreateLinkLabel(string text, string target, string toolTip = "", bool clickable = true, double? fontSize = null)
+        private V0H.TextLabel CreateLinkLabel(string text, string target, string toolTip = "", bool clickable = true, double? fontSize = null)
         {
-            V0H.H0d label = new V0H.H0d(text, new pxAF.gxAJ(norratra.HtN.Current.Evcr(), fontSize ?? norratra.HtN.Current.lvNM()), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel label = new V0H.TextLabel(text, new pxAF.gxAJ(norratra.HtN.Current.Evcr(), fontSize ?? norratra.HtN.Current.lvNM()), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.ToolTip = toolTip;
             if (clickable)
             {
@@ -444,7 +444,7 @@ namespace Q4Y
         {
             // The setting is stored as the inverse of the box: checked means "don't show again",
             // so the stored value is false.
-            ets.Rvz.UvVF(!this.m_dontShowAgainCheckBox.Selected);
+            ets.AppSettings.UvVF(!this.m_dontShowAgainCheckBox.Selected);
         }
 
         public bool LicenseRequired
@@ -512,7 +512,7 @@ namespace Q4Y
             // (context, then link). The context label's margin is reset first, so it carries no
             // margin into the new layout.
             this.m_licensePanel.pClk();
-            this.m_licenseContextLabel.XsoH(QxQd.SxQx.OmYO());
+            this.m_licenseContextLabel.XsoH(global::Quaratia.RectD.Zero);
             this.m_licensePanel.ks7M(new GnV.JnP[] { this.m_licenseContextLabel, this.m_licenseLinkLabel });
 
             if (LicenseRequired)
@@ -533,12 +533,12 @@ namespace Q4Y
 
         private static void OpenHelpLink(object sender, object e)
         {
-            nvU.jvX.Nv3v().dClV(yV0.hVt.BT1Y + wxDc.FxDB.bJku(144096));
+            AppRuntime.AppHost.Services.dClV(yV0.hVt.BT1Y + wxDc.FxDB.bJku(144096));
         }
 
         private static void OpenSupportLink(object sender, object e)
         {
-            nvU.jvX.Nv3v().dClV(yV0.hVt.JT1n);
+            AppRuntime.AppHost.Services.dClV(yV0.hVt.JT1n);
         }
 
         private void UpdateButton_Click(object sender, EventArgs e)
@@ -573,8 +573,8 @@ namespace Q4Y
         {
             this.m_recentFilesPanel = new d01.H05((IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto }, (IEnumerable<x0g.Y0U>)new x0g.Y0U[] { x0g.Y0U.usto });
 
-            V0H.H0d title = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(144448)), norratra.HtN.Current.SvNm(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            title.XsoH(new QxQd.SxQx(14d, 10d));
+            V0H.TextLabel title = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(144448)), norratra.HtN.Current.SvNm(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            title.XsoH(new global::Quaratia.RectD(14d, 10d));
 
             QOo.LOY list = new QOo.LOY();
             list.PsqS(true);
@@ -582,8 +582,8 @@ namespace Q4Y
             list.Ys4w(false);
             list.isqa(false);
             list.Xs4M(false);
-            list.AsqZ(QxQd.SxQx.OmYO());
-            list.GsqD(QxQd.SxQx.OmYO());
+            list.AsqZ(global::Quaratia.RectD.Zero);
+            list.GsqD(global::Quaratia.RectD.Zero);
 
             this.m_recentFilesPanel.ks7M(new GnV.JnP[] { title, list });
             // A separator is also placed above the first row, so every row sits between two
@@ -606,7 +606,7 @@ namespace Q4Y
                 GnV.JnP icon = CreateFileIcon(IVT.HVG.Extension(fileName).ToLower());
                 // The label is not clickable. Clicks are handled by the row, and names are cut to
                 // 45 characters.
-                V0H.H0d label = CreateLinkLabel(PUi.uUy.DTs5(IVT.HVG.FileName(fileName, false), 45, true), fileName, "", false, norratra.HtN.Current.lvNM());
+                V0H.TextLabel label = CreateLinkLabel(PUi.uUy.DTs5(IVT.HVG.FileName(fileName, false), 45, true), fileName, "", false, norratra.HtN.Current.lvNM());
                 row.ks7M(new GnV.JnP[] { icon, label });
 
                 list.Hsqt(row);
@@ -620,7 +620,7 @@ namespace Q4Y
             double iconSize = 16d;
             Gsoz(iconSize);
             icon.ksoA(iconSize);
-            icon.XsoH(new QxQd.SxQx(16d, 6d, 6d, 0d));
+            icon.XsoH(new global::Quaratia.RectD(16d, 6d, 6d, 0d));
 
             if (extension == wxDc.FxDB.bJku(10384))
             {
@@ -644,22 +644,22 @@ namespace Q4Y
 
         private void DrawFileIcon(object sender, rvy.pvb e)
         {
-            e.uvkq().yCxI(uvO.Hv0.rp_file_icon, Vxq4.vxqL.LWMP);
+            e.uvkq().yCxI(uvO.Hv0.rp_file_icon, global::Geometry.Vector2D.Zero);
         }
 
         private void DrawTeamFileIcon(object sender, rvy.pvb e)
         {
-            e.uvkq().yCxI(uvO.Hv0.team_file_icon, Vxq4.vxqL.LWMP);
+            e.uvkq().yCxI(uvO.Hv0.team_file_icon, global::Geometry.Vector2D.Zero);
         }
 
         private void DrawLibraryIcon(object sender, rvy.pvb e)
         {
-            e.uvkq().yCxI(uvO.Hv0.rp_lib_file_icon, Vxq4.vxqL.LWMP);
+            e.uvkq().yCxI(uvO.Hv0.rp_lib_file_icon, global::Geometry.Vector2D.Zero);
         }
 
         private void DrawTeamLibraryIcon(object sender, rvy.pvb e)
         {
-            e.uvkq().yCxI(uvO.Hv0.team_lib_file_icon, Vxq4.vxqL.LWMP);
+            e.uvkq().yCxI(uvO.Hv0.team_lib_file_icon, global::Geometry.Vector2D.Zero);
         }
 
         private void RecentFileRow_Click(object sender, C20.a2t e)
@@ -794,7 +794,7 @@ namespace Q4Y
             }
 
             // Any result other than OK leaves the form open without opening anything.
-            if (nvU.jvX.Nv3v().VCtd(dialog) != AxDialogResult.OK)
+            if (AppRuntime.AppHost.Services.VCtd(dialog) != AxDialogResult.OK)
             {
                 return;
             }
@@ -806,16 +806,16 @@ namespace Q4Y
         {
             VxDz.txDm.oWct5B();
             // 740 by 524 is the form's default size in layout units.
-            DefaultSize = new cxuS.UxuM(740d, 524d);
+            DefaultSize = new global::Quaratia.SizeD(740d, 524d);
             m_licenseMessage = hVv.VV2.DT1g(wxDc.FxDB.bJku(144520));
             m_updateMessage = hVv.VV2.DT1g(wxDc.FxDB.bJku(144626));
             m_licenseButtonText = hVv.VV2.DT1g(wxDc.FxDB.bJku(144710));
             m_updateButtonText = hVv.VV2.DT1g(wxDc.FxDB.bJku(144764));
         }
 
-        internal static V0H.H0d CreateHtmlLink(object text, object url)
+        internal static V0H.TextLabel CreateHtmlLink(object text, object url)
         {
-            V0H.H0d label = new V0H.H0d("", norratra.HtN.Current.BvNx(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel label = new V0H.TextLabel("", norratra.HtN.Current.BvNx(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             // Text and URL are cast to string. Any other type throws InvalidCastException.
             label.evr9(string.Concat(new string[] { wxDc.FxDB.bJku(144790), (string)url, wxDc.FxDB.bJku(83594), (string)text, wxDc.FxDB.bJku(144800) }), null, null);
             return label;

@@ -30,7 +30,7 @@ namespace Q76
       /// <summary>
       /// Returns null when there is no QHs document or it has no editor.
       /// </summary>
-      protected jFQ Bjj()
+      protected SameContainerObjectList Bjj()
       {
          QHs document = Client.nCA0() as QHs;
          if (document == null)
@@ -51,7 +51,7 @@ namespace Q76
          // changed event.
          Client.gCvO(new EventHandler(this.JCPx));
          Client.DCA6().SyncOuterObject.Info.uW9Q(new EventHandler(this.fCPO));
-         Client.PCAU().X09V(new EventHandler<i2D<DocumentChangeAction>>(this.OnDocumentChanged));
+         Client.PCAU().X09V(new EventHandler<ValueEventArgs<DocumentChangeAction>>(this.OnDocumentChanged));
       }
 
       /// <summary>

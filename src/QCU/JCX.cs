@@ -11,8 +11,8 @@ using QQY = gT3.VTP<uTC.ETT>;
 
 using QuI = Y2a.I2u;
 using QUM = nxAg.NxAU;
-using QVx = Vxq4.vxqL;
-using QWu = cxuS.UxuM;
+using QVx = global::Geometry.Vector2D;
+using QWu = global::Quaratia.SizeD;
 using QW5 = fQd.wQx;
 
 /// <summary>

@@ -112,7 +112,7 @@ namespace QEN
             delete.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(37436));
             deleteButton = delete;
 
-            sO9.ROR deleteContainer = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz))
+            sO9.UIBase deleteContainer = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz))
             {
                 HorizontalAlignment = LayoutAlignment.Far,
                 Content = deleteButton

@@ -11,7 +11,7 @@ namespace QFz
 	{
 		public static Guid mqEf = new Guid("32447CE8-EA56-42FB-97B7-D760A04094B2");
 		readonly object _tag;
-		public WFl(IEnumerable<RFO> inlines, object tag, qrr0.BrrQ options = null) :
+		public WFl(IEnumerable<InlineElement> inlines, object tag, qrr0.BrrQ options = null) :
 			base(inlines, options)
 		{
 			// The tag is required, and a null tag throws.
@@ -40,7 +40,7 @@ namespace QFz
 
 	public override bool Equals(object obj) => gqEL(obj as WFl);
 
-	public override bool Equals(RFO other, bool textOnly = false) => gqEL(other as WFl, textOnly);
+	public override bool Equals(InlineElement other, bool textOnly = false) => gqEL(other as WFl, textOnly);
 
 	public bool gqEL(WFl other, bool textOnly = false)
 	{
@@ -63,7 +63,7 @@ namespace QFz
 			// A group holding only the hyphen is replaced in the parent by its run.
 			if (Inlines.Count == 1 && last.Text == "­")
 			{
-				Rf4.hfE.c23G(string.Format("Removing Empty Pre-existing Discretionary Hyphen located in {0}", TqES()));
+				Rf4.Logger.c23G(string.Format("Removing Empty Pre-existing Discretionary Hyphen located in {0}", TqES()));
 				int index = TqES().Inlines.K21J(this);
 				TqES().Inlines.RemoveAt(index);
 				TqES().Inlines.Insert(index, last);
@@ -99,6 +99,6 @@ namespace QFz
 
 	public override object Clone() => new WFl(WqE9(), WqEo());
 
-	internal override RFO UFkY(bool toUpper) => new WFl(oqEm(toUpper), WqEo());
+	internal override InlineElement UFkY(bool toUpper) => new WFl(oqEm(toUpper), WqEo());
 }
 }

@@ -50,7 +50,7 @@ namespace QJL {
             public hV4.oVL writer;
             public Quaratia.DocumentModel.Expressions.FCall expr;
             public cBB.QBo hrc;
-            public ugr.Og1<Quaratia.DocumentModel.Expressions.Expr> hzi;
+            public ugr.Callback<Quaratia.DocumentModel.Expressions.Expr> hzi;
             public aiv() {
                 VxDz.txDm.oWct5B();
             }
@@ -60,7 +60,7 @@ namespace QJL {
                 this.writer.oC5t(wxDc.FxDB.bJku(289706), false);
                 // The element callback is created once and cached in hzi, so later calls reuse the
                 // same delegate.
-                this.writer.UTaF<Quaratia.DocumentModel.Expressions.Expr>(this.expr.Args, this.hzi ?? (this.hzi = new ugr.Og1<Quaratia.DocumentModel.Expressions.Expr>(this.hzk)));
+                this.writer.UTaF<Quaratia.DocumentModel.Expressions.Expr>(this.expr.Args, this.hzi ?? (this.hzi = new ugr.Callback<Quaratia.DocumentModel.Expressions.Expr>(this.hzk)));
             }
             internal void hzk(Quaratia.DocumentModel.Expressions.Expr x) {
                 // Each argument is written through the same writer and hrc as the call itself, so
@@ -90,7 +90,7 @@ namespace QJL {
             /// <summary>
             /// Each element is written with the writer and hrc held by this instance.
             /// </summary>
-            internal void hzm(YxyQ.sxyA x) {
+            internal void hzm(YxyQ.Token x) {
                 QJL.uJj.vTp3(x, this.writer, this.hrc);
             }
         }
@@ -100,7 +100,7 @@ namespace QJL {
             public aiy() {
                 VxDz.txDm.oWct5B();
             }
-            internal void hzn(YxyQ.sxyA x) {
+            internal void hzn(YxyQ.Token x) {
                 QJL.uJj.vTp3(x, this.writer, this.hrc);
             }
         }
@@ -110,7 +110,7 @@ namespace QJL {
             public aiz() {
                 VxDz.txDm.oWct5B();
             }
-            internal void hzo(YxyQ.sxyA x) {
+            internal void hzo(YxyQ.Token x) {
                 QJL.uJj.vTp3(x, this.writer, this.hrc);
             }
         }
@@ -150,18 +150,18 @@ namespace BJb {
         public static acV.LcP GetEdit(object ann, object diagram, System.Guid id, object val, int indent = 0) {
             return new BJb.VJR((YJW.mJD)ann, (pJE.tJh)diagram, id, (Y2a.I2u)val);
         }
-        public static System.Guid tTpb(object a, int b, iFk.KFN c = null) {
+        public static System.Guid tTpb(object a, int b, iFk.TreeMapNode c = null) {
             // Walks b levels down, each time into the last child; b = 2 takes the last child of
             // the last child of the root. A null c means start at a's Tree.
             if (pxsC.gxsT.op_Equality(c, null)) {
                 c = ((wYP.wYl)a).Tree;
             }
             if (b != 0) {
-                return tTpb(a, b - 1, Wgh.zgc.Last<iFk.KFN>((System.Collections.Generic.IList<iFk.KFN>)c.Children));
+                return tTpb(a, b - 1, Wgh.zgc.Last<iFk.TreeMapNode>((System.Collections.Generic.IList<iFk.TreeMapNode>)c.Children));
             }
             // A node of type LF3.KFV at the target depth yields Guid.Empty instead of an
             // annotation id.
-            if (c is LF3.KFV) {
+            if (c is LF3.TreeMap) {
                 return System.Guid.Empty;
             }
             return ((YJW.mJD)((wYP.wYl)a).J01S(c)).EmsJ();

@@ -40,13 +40,13 @@ namespace QJL
 
             internal void WriteBoundaries()
             {
-                IDictionary<string, YxyQ.sxyA> boundaryStos = moveInfo.GetBoundaryStos();
+                IDictionary<string, YxyQ.Token> boundaryStos = moveInfo.GetBoundaryStos();
                 // The key/value pairs are written only when the dictionary passes this check, and
                 // entries with a null value are skipped, so the written keys can be fewer than the
                 // dictionary holds.
                 if (!Wgh.zgc.qTOt(boundaryStos))
                 {
-                    foreach (KeyValuePair<string, YxyQ.sxyA> pair in boundaryStos)
+                    foreach (KeyValuePair<string, YxyQ.Token> pair in boundaryStos)
                     {
                         // A null value is skipped rather than written as an empty entry, which
                         // keeps its key out of the output completely.
@@ -337,7 +337,7 @@ namespace QJL
 
             public cBB.QBo hrc = default;
 
-            public ugr.Og1<Quaratia.DocumentModel.Expressions.Expr> itemWriter = default;
+            public ugr.Callback<Quaratia.DocumentModel.Expressions.Expr> itemWriter = default;
 
             public aio()
             {
@@ -356,7 +356,7 @@ namespace QJL
                 IEnumerable<Quaratia.DocumentModel.Expressions.Expr> items = Wgh.zgc.bTuF(expr.Items, filter);
                 // Each item is written by the shared expression writer, which keeps nested arrays
                 // and other expressions in the same format.
-                writer.UTaF(items, itemWriter ?? (itemWriter = new ugr.Og1<Quaratia.DocumentModel.Expressions.Expr>(WriteItem)));
+                writer.UTaF(items, itemWriter ?? (itemWriter = new ugr.Callback<Quaratia.DocumentModel.Expressions.Expr>(WriteItem)));
             }
 
             internal void WriteItem(Quaratia.DocumentModel.Expressions.Expr x)
@@ -401,7 +401,7 @@ namespace QJL
 
             public cBB.QBo hrc = default;
 
-            public ugr.Og1<Quaratia.DocumentModel.Expressions.Expr> subExpressionWriter = default;
+            public ugr.Callback<Quaratia.DocumentModel.Expressions.Expr> subExpressionWriter = default;
 
             public aiq()
             {
@@ -416,7 +416,7 @@ namespace QJL
                 // Sub-expressions are filtered the same way as array items, so statements that
                 // fail the filter are dropped.
                 IEnumerable<Quaratia.DocumentModel.Expressions.Expr> subExpressions = Wgh.zgc.bTuF(expr.SubExpressions, filter);
-                writer.UTaF(subExpressions, subExpressionWriter ?? (subExpressionWriter = new ugr.Og1<Quaratia.DocumentModel.Expressions.Expr>(WriteSubExpression)));
+                writer.UTaF(subExpressions, subExpressionWriter ?? (subExpressionWriter = new ugr.Callback<Quaratia.DocumentModel.Expressions.Expr>(WriteSubExpression)));
             }
 
             internal void WriteSubExpression(Quaratia.DocumentModel.Expressions.Expr x)

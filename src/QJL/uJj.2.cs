@@ -21,7 +21,7 @@ namespace QJL
 			// properties, and the ref parameter hands the same set back to the caller.
 			if (props == null)
 			{
-				props = Wgh.zgc.jTqX<PName>(Wgh.zgc.Select<YxdQ, PName>(((XxxR.jxx6)style).Props, new YgM.igb<YxdQ, PName>(ahn.hvv.hwn)));
+				props = Wgh.zgc.jTqX<PName>(Wgh.zgc.Select<PropertyValue, PName>(((XxxR.jxx6)style).Props, new YgM.igb<PropertyValue, PName>(ahn.hvv.hwn)));
 			}
 			// These five properties are removed from the shared set so the generic writer does not
 			// emit them a second time; this method writes them itself from the resolved values
@@ -159,7 +159,7 @@ namespace QJL
 			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
 			try
 			{
-				LTry(((nxxY.ExxJ<Rxx1.cxx5>)value).Omxv(props), writer, toFms, props);
+				LTry(((nxxY.StyleStack<Rxx1.cxx5>)value).Omxv(props), writer, toFms, props);
 			}
 			finally
 			{
@@ -167,12 +167,12 @@ namespace QJL
 			}
 		}
 
-		private static void LTry(this IEnumerable<YxdQ> cnts, object writer, object toFms, Jr9.brh<PName> props)
+		private static void LTry(this IEnumerable<PropertyValue> cnts, object writer, object toFms, Jr9.brh<PName> props)
 		{
 			// Bold, italic, line spacing, character spacing and placement are written as named
 			// attributes; everything else falls through to a keyed value whose form depends on the
 			// property's value type.
-			foreach (YxdQ current in Xxsz.fxsm.Pmmz(Xxsz.fxsm.immX(cnts, props)))
+			foreach (PropertyValue current in Xxsz.fxsm.Pmmz(Xxsz.fxsm.immX(cnts, props)))
 			{
 				switch (current.Name)
 				{
@@ -263,13 +263,13 @@ namespace QJL
 						inE.Dispose();
 					}
 				}
-				else if (current is yxda.Cxdq<cxuS.UxuM>)
+				else if (current is yxda.Cxdq<global::Quaratia.SizeD>)
 				{
-					kTrv((cxuS.UxuM)current.xCyo(), writer);
+					kTrv((global::Quaratia.SizeD)current.xCyo(), writer);
 				}
-				else if (current is yxda.Cxdq<Vxq4.vxqL>)
+				else if (current is yxda.Cxdq<global::Geometry.Vector2D>)
 				{
-					tTr0((Vxq4.vxqL)current.xCyo(), writer);
+					tTr0((global::Geometry.Vector2D)current.xCyo(), writer);
 				}
 				else if (current is yxda.Cxdq<ColorStyle>)
 				{
@@ -287,7 +287,7 @@ namespace QJL
 				{
 					wTrT((kxTj.XxTC)current.xCyo(), writer);
 				}
-				else if (current is yxda.Cxdq<BmV.RmP>)
+				else if (current is yxda.Cxdq<BmV.ImageAsset>)
 				{
 					((hV4.oVL)writer).BC51();
 				}
@@ -312,7 +312,7 @@ namespace QJL
 			((hV4.oVL)writer).JC5l(FTp0((Enum)style.eWDJ), false);
 		}
 
-		public static void tTr0(this Vxq4.vxqL style, object writer)
+		public static void tTr0(this global::Geometry.Vector2D style, object writer)
 		{
 			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
 			try
@@ -326,7 +326,7 @@ namespace QJL
 			}
 		}
 
-		public static void kTrv(this cxuS.UxuM style, object writer)
+		public static void kTrv(this global::Quaratia.SizeD style, object writer)
 		{
 			hV4.oVL.INe inE = ((hV4.oVL)writer).zTa9();
 			try

@@ -42,7 +42,7 @@ namespace QJL
                 var containerSingle=rect as LxQh.JxQc;
                 // This check comes before the hot-spot cast, so this type exports two borders and
                 // never reaches the three-state branch.
-                if(rect is Gx7D.Ex7e)
+                if(rect is Gx7D.LinearGradient)
                 {
                     ((hV4.oVL)name).NTac("Fill_Color_Alpha", "First_Border", false, false);
                     ((hV4.oVL)name).oC5t("Color", false);
@@ -55,7 +55,7 @@ namespace QJL
                 else
                 {
                     // Any other JxQc must also be a xx7W, or this cast throws.
-                    var hotSpot=(Jx7p.xx7W)rect;
+                    var hotSpot=(Jx7p.ThreePointGradient)rect;
                     ((hV4.oVL)name).NTac("Fill_Color_Alpha", "Rect", false, false);
                     ((hV4.oVL)name).oC5t("Normal", false);
                     tTr0(containerSingle.SmA3[0],name);

@@ -19,7 +19,7 @@ namespace QJL
 		/// Writes one object per entry, key name then value name, inside a single enclosing
 		/// container. An empty map yields an empty container, never a missing one.
 		/// </summary>
-		private static void WritePathInfoMap<T>(oVL writer, IEnumerable<KeyValuePair<oFZ, T>> pathsInfoMap, string keyName, string valueName, ugr.Og1<T> itemWriter)
+		private static void WritePathInfoMap<T>(oVL writer, IEnumerable<KeyValuePair<oFZ, T>> pathsInfoMap, string keyName, string valueName, ugr.Callback<T> itemWriter)
 		{
 			using (writer.aTaH())
 			{

@@ -180,7 +180,7 @@ namespace QJL
             var hrc = (cBB.QBo)context;
 
             writer.oC5t(wxDc.FxDB.bJku(287082), false);
-            tTrP<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo>(writer, action.ActualPathInfoMap, wxDc.FxDB.bJku(286500), wxDc.FxDB.bJku(287106), new ugr.Og1<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo>(info => dTrc(info, writer, hrc)));
+            tTrP<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo>(writer, action.ActualPathInfoMap, wxDc.FxDB.bJku(286500), wxDc.FxDB.bJku(287106), new ugr.Callback<Quaratia.DocumentModel.Interaction.EnableDisableWidgetsInfo>(info => dTrc(info, writer, hrc)));
         }
 
         public static void dTrc(this object info, object writerObject, object context)
@@ -221,7 +221,7 @@ namespace QJL
             var existingWidgets = Wgh.zgc.bTuF(pathsWithWidgets, item => item.Widget != null);
             var paths = Wgh.zgc.Select(existingWidgets, item => item.Path);
 
-            writer.UTaF<CF6.oFZ>(paths, new ugr.Og1<CF6.oFZ>(path => writer.bTa5(path.c0JP())));
+            writer.UTaF<CF6.oFZ>(paths, new ugr.Callback<CF6.oFZ>(path => writer.bTa5(path.c0JP())));
         }
 
         /// <summary>
@@ -235,7 +235,7 @@ namespace QJL
             var hrc = (cBB.QBo)context;
 
             writer.oC5t(wxDc.FxDB.bJku(287082), false);
-            tTrP<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(writer, action.ActualPathInfoMap, wxDc.FxDB.bJku(287196), wxDc.FxDB.bJku(287224), new ugr.Og1<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(info => nTrU(info, writer, hrc)));
+            tTrP<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(writer, action.ActualPathInfoMap, wxDc.FxDB.bJku(287196), wxDc.FxDB.bJku(287224), new ugr.Callback<Quaratia.DocumentModel.Interaction.ExpandCollapseTreeInfo>(info => nTrU(info, writer, hrc)));
         }
 
         static void nTrU(this object info, object writerObject, object context)

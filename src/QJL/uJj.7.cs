@@ -237,7 +237,7 @@ namespace QJL
             // The rich text value is rendered to plain text through d0Ne with c, while
             // instrumentedText is built from the raw Text together with the scope.
             Y2a.I2u literalRichText = (Y2a.I2u) ((LiteralExpr) a).LiteralValue;
-            IEnumerable<YxyQ.sxyA> instrumentedText =
+            IEnumerable<YxyQ.Token> instrumentedText =
                 LxZ0.jxZt.nBdi(literalRichText.Text, ((Expr) a).Scope);
             string text = VB9.SBE.d0Ne(literalRichText, state.hrc, null, false, true);
             using (state.writer.zTa9())
@@ -290,7 +290,7 @@ namespace QJL
             // Unlike rich text, the string value is written unchanged, and that same string feeds
             // instrumentedText.
             string literalTextValue = ((LiteralExpr) a).LiteralTextValue;
-            IEnumerable<YxyQ.sxyA> instrumentedText =
+            IEnumerable<YxyQ.Token> instrumentedText =
                 LxZ0.jxZt.nBdi(literalTextValue, ((Expr) a).Scope);
             using (state.writer.zTa9())
             {

@@ -49,7 +49,7 @@ namespace QJL
 
       public static void vTp3(this object a, object b, object c)
       {
-         var expr = (YxyQ.sxyA) a;
+         var expr = (YxyQ.Token) a;
          var writer = (hV4.oVL) b;
          var hrc = (cBB.QBo) c;
          // The writer scope is disposed before the final throw, so an unmatched expression closes
@@ -58,8 +58,8 @@ namespace QJL
          {
             if (expr.Type != default)
                writer.NTac(wxDc.FxDB.bJku(289504), FTp0(expr.Type), false, false);
-            if (expr.kBXB() != default)
-               writer.NTac(wxDc.FxDB.bJku(289532), FTp0(expr.kBXB()), false, false);
+            if (expr.GetResolvedType() != default)
+               writer.NTac(wxDc.FxDB.bJku(289532), FTp0(expr.GetResolvedType()), false, false);
 
             // Each expression kind returns after writing its own fields, so the order of these
             // type tests decides which branch wins if one kind derives from another.
@@ -86,32 +86,32 @@ namespace QJL
                return;
             }
 
-            var funcExpr = a as YxyG.Jxy8;
+            var funcExpr = a as YxyG.IdentifierToken;
             if (funcExpr != null)
             {
                writer.NTac(wxDc.FxDB.bJku(289558), wxDc.FxDB.bJku(289568), false, false);
-               writer.NTac(wxDc.FxDB.bJku(53670), funcExpr.qBX8().ToLower(), false, false);
-               writer.LTaU(wxDc.FxDB.bJku(289580), funcExpr.eBX7(), false);
+               writer.NTac(wxDc.FxDB.bJku(53670), funcExpr.GetText().ToLower(), false, false);
+               writer.LTaU(wxDc.FxDB.bJku(289580), funcExpr.GetFlag(), false);
                return;
             }
 
-            var symbolExpr = a as oxyC.AxyT;
+            var symbolExpr = a as oxyC.WrapperToken;
             if (symbolExpr != null)
             {
                writer.NTac(wxDc.FxDB.bJku(289558), wxDc.FxDB.bJku(289600), false, false);
                writer.oC5t(wxDc.FxDB.bJku(289614), false);
                // Recurses into the inner expression; nesting depth is bounded only by the depth of
                // the expression tree.
-               vTp3(symbolExpr.pBXF(), writer, hrc);
+               vTp3(symbolExpr.GetInner(), writer, hrc);
                return;
             }
 
-            var setExpr = a as xxyL.Dxyj;
+            var setExpr = a as xxyL.TypedToken;
             if (setExpr != null)
             {
                writer.NTac(wxDc.FxDB.bJku(289558), wxDc.FxDB.bJku(289634), false, false);
                writer.NTac(wxDc.FxDB.bJku(53670), setExpr.Name, false, false);
-               writer.NTac(wxDc.FxDB.bJku(289646), FTp0(setExpr.mBXf()), false, false);
+               writer.NTac(wxDc.FxDB.bJku(289646), FTp0(setExpr.GetSecondaryType()), false, false);
                return;
             }
 
@@ -127,7 +127,7 @@ namespace QJL
                writer.oC5t(wxDc.FxDB.bJku(289706), false);
                // Each argument is written by the same recursive call, so arguments can be any
                // supported expression kind.
-               writer.UTaF<YxyQ.sxyA>(callExpr.LBXU(), new ugr.Og1<YxyQ.sxyA>(argument => vTp3(argument, writer, hrc)));
+               writer.UTaF<YxyQ.Token>(callExpr.LBXU(), new ugr.Callback<YxyQ.Token>(argument => vTp3(argument, writer, hrc)));
                return;
             }
 
@@ -141,17 +141,17 @@ namespace QJL
                return;
             }
 
-            var binaryOpExpr = a as yxyy.Mxyb;
+            var binaryOpExpr = a as yxyy.OperatorToken;
             if (binaryOpExpr != null)
             {
                writer.NTac(wxDc.FxDB.bJku(289558), wxDc.FxDB.bJku(289760), false, false);
-               writer.NTac(wxDc.FxDB.bJku(288308), binaryOpExpr.PBAh().ToString(), false, false);
+               writer.NTac(wxDc.FxDB.bJku(288308), binaryOpExpr.GetDataType().ToString(), false, false);
                writer.oC5t(wxDc.FxDB.bJku(289774), false);
                // The left operand is written before the right one under separate keys, keeping
                // operand order explicit.
-               vTp3(binaryOpExpr.fBAy(), writer, hrc);
+               vTp3(binaryOpExpr.GetLeft(), writer, hrc);
                writer.oC5t(wxDc.FxDB.bJku(289792), false);
-               vTp3(binaryOpExpr.tBA0(), writer, hrc);
+               vTp3(binaryOpExpr.GetRight(), writer, hrc);
                return;
             }
 
@@ -165,7 +165,7 @@ namespace QJL
                return;
             }
 
-            if (a is sxyK.hxyS)
+            if (a is sxyK.UnknownToken)
             {
                writer.NTac(wxDc.FxDB.bJku(289558), wxDc.FxDB.bJku(283824), false, false);
                return;
@@ -179,7 +179,7 @@ namespace QJL
 
       public static void dTp1(this object a, object b, object c)
       {
-         var codeModel = (UJo.BJY) a;
+         var codeModel = (UJo.SearchResultEventArgs) a;
          var writer = (hV4.oVL) b;
          // Names are lowercased once here and indexed by column position in vTpK, so this list
          // must keep the column order of the code model.
@@ -200,7 +200,7 @@ namespace QJL
       private static void vTpK(object a, object b, object c, int d, System.Collections.Generic.List<string> e)
       {
          var writer = (hV4.oVL) a;
-         var codeModel = (UJo.BJY) b;
+         var codeModel = (UJo.SearchResultEventArgs) b;
 
          using (writer.zTa9())
          {

@@ -41,7 +41,7 @@ namespace QJL
 
 			public QBo hrc;
 
-			public ugr.Og1<IxAction> actionWriter;
+			public ugr.Callback<IxAction> actionWriter;
 
 			public ahr()
 			{
@@ -70,7 +70,7 @@ namespace QJL
 				// The delegate is created once per instance and reused for every action in the
 				// case. It is passed to UTaF, which writes the GetActions sequence through it.
 				if (actionWriter == null) {
-					actionWriter = new ugr.Og1<IxAction>(WriteAction);
+					actionWriter = new ugr.Callback<IxAction>(WriteAction);
 				}
 
 				writer.UTaF<IxAction>(@case.GetActions(), actionWriter);

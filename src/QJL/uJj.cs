@@ -128,8 +128,8 @@ namespace QJL
           gxqi.Qxqy textRect = ((TextRectObject) element).RelativeRectangleForText();
           // Dividing by the element size turns the text rectangle's corners into fractions of the
           // shape, so a 10-unit inset on a 200-unit width gives 0.05.
-          Vxq4.vxqL vxqL1 = textRect.wChI() / ((YJv.oJ2) element).Size;
-          Vxq4.vxqL vxqL2 = textRect.QChL() / ((YJv.oJ2) element).Size;
+          global::Geometry.Vector2D vxqL1 = textRect.wChI() / ((YJv.oJ2) element).Size;
+          global::Geometry.Vector2D vxqL2 = textRect.QChL() / ((YJv.oJ2) element).Size;
           // Each inset is written only when it differs from its default edge within 1E-05, which
           // keeps untouched shapes free of these keys.
           if (!YUv.eU2.lTBJ(vxqL1.Y, 1E-05))

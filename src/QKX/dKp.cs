@@ -8,7 +8,7 @@ namespace QKX
 	{
 		internal static dKp DVk;
 
-		private static readonly Vxq4.vxqL sharedRegion;
+		private static readonly global::Geometry.Vector2D sharedRegion;
 
 		private yYd.cYx item;
 
@@ -75,7 +75,7 @@ namespace QKX
 				// Shrinks the width by the overlap so the right edge lands on the neighbour's left
 				// edge. For example, a width of 100 ending at 250 with the neighbour starting at
 				// 230 becomes 80 wide.
-				bounds = bounds.mWMo(new cxuS.UxuM(bounds.Width - (bounds.Right - neighbourBounds.Left), bounds.Height));
+				bounds = bounds.mWMo(new global::Quaratia.SizeD(bounds.Width - (bounds.Right - neighbourBounds.Left), bounds.Height));
 			}
 			nxAg.NxAU ribbonTextColor;
 			// The first matching state wins, so the colour from the first branch overrides the one
@@ -110,7 +110,7 @@ namespace QKX
 			return 8.0 * (1.0 / Editor.BMAA());
 		}
 
-		public override bool xCUT(Vxq4.vxqL a)
+		public override bool xCUT(global::Geometry.Vector2D a)
 		{
 			if (!DCSr())
 			{

@@ -7,16 +7,16 @@ namespace QKn
 /// Abstract base for panels: layout kept in document settings, tracking of two editors, and
 /// clipboard hooks.
 /// </summary>
-public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.WXA
+public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.IMasterCacheEntry
 {
   [SpecialName]
   protected abstract double nCS6();
 
   [SpecialName]
-  public abstract cxuS.UxuM UCS4();
+  public abstract global::Quaratia.SizeD UCS4();
 
   [SpecialName]
-  public abstract cxuS.UxuM yCSs();
+  public abstract global::Quaratia.SizeD yCSs();
 
   [SpecialName]
   public abstract System.Guid tCSU();
@@ -180,15 +180,15 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.WXA
   {
   }
 
-  [SpecialName] public cxuS.UxuM ayG6() => Layout.d08y();
+  [SpecialName] public global::Quaratia.SizeD ayG6() => Layout.d08y();
 
   [SpecialName]
-  public void SyGr(cxuS.UxuM a)
+  public void SyGr(global::Quaratia.SizeD a)
   {
     Layout.j08T(a);
   }
 
-  public Vxq4.vxqL Location
+  public global::Geometry.Vector2D Location
   {
     get
     {
@@ -201,13 +201,13 @@ public abstract class LKf : tp9.spE, gXH.XXd, System.IDisposable, uXQ.WXA
     }
   }
 
-  [SpecialName] public cxuS.UxuM jyGj() => new cxuS.UxuM(nCS6(), JyGn().Height);
+  [SpecialName] public global::Quaratia.SizeD jyGj() => new global::Quaratia.SizeD(nCS6(), JyGn().Height);
 
   /// <summary>
   /// While collapsed, Size reports jyGj (width from nCS6, height from the secondary editor) and
   /// ignores writes, so the stored expanded size survives a collapse.
   /// </summary>
-  public cxuS.UxuM Size
+  public global::Quaratia.SizeD Size
   {
     get
     {

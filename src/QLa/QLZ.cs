@@ -8,9 +8,9 @@ namespace QLa
     {
         private bool custom;
 
-        private Yl3.BlG primary;
+        private Yl3.ImageAsset primary;
 
-        private Yl3.BlG secondary;
+        private Yl3.ImageAsset secondary;
 
         public string jg8B;
 
@@ -33,25 +33,25 @@ namespace QLa
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Yl3.BlG zg8Z()
+        public Yl3.ImageAsset zg8Z()
         {
             return primary;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public void Ug8P(Yl3.BlG value)
+        public void Ug8P(Yl3.ImageAsset value)
         {
             primary = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Yl3.BlG Bg8w()
+        public Yl3.ImageAsset Bg8w()
         {
             return secondary;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public void gg8M(Yl3.BlG value)
+        public void gg8M(Yl3.ImageAsset value)
         {
             secondary = value;
         }

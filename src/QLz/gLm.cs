@@ -17,7 +17,7 @@ namespace QLz
 
         private bool isSyncing;
 
-        private void OnDetach(object a, h2J.C2k b)
+        private void OnDetach(object a, h2J.VariableEventArgs b)
         {
             this.Rs7R();
             this.Style = null;
@@ -34,7 +34,7 @@ namespace QLz
             this.Client = null;
         }
 
-        private void OnDocumentChanged(object a, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> b)
+        private void OnDocumentChanged(object a, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> b)
         {
             // Each document change reloads the whole style sheet into the picker.
             this.LoadStyleSheet(this.Client);
@@ -109,33 +109,33 @@ namespace QLz
             {
                 Content = this.styleEditor
             };
-            content.hsgv(new QxQd.SxQx(1d));
+            content.hsgv(new global::Quaratia.RectD(1d));
             content.MsgR(true);
             content.tCsB(wxDc.FxDB.bJku(31478));
             d01.H05 h05B = new d01.H05();
             h05B.cshi(5d);
             h05B.NshR(H4h.k4c.thXy);
-            h05B.XsoH(new QxQd.SxQx(0d, 5d, 0d, 0d));
+            h05B.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
             // Column one is at least 80 wide, which matches the 80 set on each button below.
             h05B.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(80d, double.MinValue), x0g.Y0U.usto });
             h05B.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             Eff.wfO wfO = new Eff.wfO(hVv.VV2.DT1g(wxDc.FxDB.bJku(20982)), ControlSize.Regular, true, true, ControlContext.Panel);
             wfO.ksoA(80d);
             wfO.osDP(this.OnApplyControllerStyle);
-            V0H.H0d h0D = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(135838)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
+            V0H.TextLabel h0D = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(135838)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
             Eff.wfO wfO2 = new Eff.wfO(hVv.VV2.DT1g(wxDc.FxDB.bJku(135916)), ControlSize.Regular, true, true, ControlContext.Panel);
             wfO2.ksoA(80d);
             wfO2.osDP(this.OnCreateStyle);
-            V0H.H0d h0D2 = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(135930)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
+            V0H.TextLabel h0D2 = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(135930)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
             afV.SfP sfP = new afV.SfP();
             sfP.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(57200));
             sfP.GsKX(true);
             sfP.osDP(this.lhpH);
-            Tto.ftY ftY = new Tto.ftY(LayoutAlignment.Center, LayoutAlignment.Center, default(QxQd.SxQx));
+            Tto.JnPProvider ftY = new Tto.JnPProvider(LayoutAlignment.Center, LayoutAlignment.Center, default(global::Quaratia.RectD));
             ftY.VerticalAlignment = LayoutAlignment.Fit;
             ftY.HorizontalAlignment = LayoutAlignment.Far;
             ftY.Content = sfP;
-            ftY.XsoH(new QxQd.SxQx(0d, 10d, 0d, 0d));
+            ftY.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
             // An empty JnP fills the cell before the advanced button, so the button sits on the
             // second row.
             h05B.ks7M(new GnV.JnP[] { wfO, h0D, wfO2, h0D2, new GnV.JnP(), ftY });
@@ -152,7 +152,7 @@ namespace QLz
         {
             // The guard keeps isSyncing set while the toggle is written, so OnTextToggleChanged
             // does not send the value back to the editor.
-            using (RUk.lUN guard = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetSyncing), false))
+            using (RUk.lUN guard = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSyncing), false))
             {
                 this.textToggle.Selected = this.styleEditor.mhnc();
             }

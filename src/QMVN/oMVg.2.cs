@@ -9,7 +9,7 @@ namespace QMVN
       /// axis differs by no more than threshold. Example: from.X = 0, to.X = 10, threshold = 2
       /// gives deltaX = -10 and offsetX = +2. A gap of exactly 2 gives 0.
       /// </summary>
-      private static xAPw.dAPE ComputeAxisOffset(xAPw.dAPE from, xAPw.dAPE to, double threshold)
+      private static global::Quaratia.Geometry.Vector2D ComputeAxisOffset(global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to, double threshold)
       {
          double offsetX = 0;
          double offsetY = 0;
@@ -23,7 +23,7 @@ namespace QMVN
          {
             offsetY = deltaY < 0 ? threshold : -threshold;
          }
-         return new xAPw.dAPE(offsetX, offsetY);
+         return new global::Quaratia.Geometry.Vector2D(offsetX, offsetY);
       }
       /// <summary>
       /// Returns true only for exactly two vertices where exactly one matches the first predicate
@@ -105,7 +105,7 @@ namespace QMVN
          // AppendLineOutline passes to WMVd.
          double size = LMIe.Width + KMIQ;
          bool isSmall = true;
-         QA5e.pA5n bounds = QA5e.pA5n.MA4k;
+         global::Geometry.Rect bounds = global::Geometry.Rect.NaN;
          List<nA0X.BA0W>.Enumerator boundsEnumerator = figure.GetEnumerator();
          try
          {
@@ -176,7 +176,7 @@ namespace QMVN
       private static bool IsBoundsSmallerThan(List<nA0X.BA0W> segments, double size)
       {
          bool isSmall = true;
-         QA5e.pA5n bounds = QA5e.pA5n.MA4k;
+         global::Geometry.Rect bounds = global::Geometry.Rect.NaN;
          List<nA0X.BA0W>.Enumerator enumerator = segments.GetEnumerator();
          try
          {

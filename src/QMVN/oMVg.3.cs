@@ -156,9 +156,9 @@ public partial class oMVg
         // If every offset curve is empty, previous stays null and the result is an empty list.
         for (int t = 0; previous != null && t < count; t++)
         {
-            xAPw.dAPE tangent;
-            xAPw.dAPE joinPoint;
-            xAPw.dAPE displacement = xAPw.dAPE.wA5i;
+            global::Quaratia.Geometry.Vector2D tangent;
+            global::Quaratia.Geometry.Vector2D joinPoint;
+            global::Quaratia.Geometry.Vector2D displacement = global::Quaratia.Geometry.Vector2D.NaN;
             int index = invert ? count - 1 - t : t;
             nA0X.BA0W segment = segments[index];
             if (!eVaz.mVap.yV7Q<fAJO.cAJU>(offsetCurves[index]))
@@ -166,7 +166,7 @@ public partial class oMVg
                 continue;
             }
 
-            xAPw.dAPE previousEnd = eVaz.mVap.Last<fAJO.cAJU>(offsetCurves[previousIndex]).SAJr;
+            global::Quaratia.Geometry.Vector2D previousEnd = eVaz.mVap.Last<fAJO.cAJU>(offsetCurves[previousIndex]).SAJr;
             if (invert)
             {
                 if (previous.UA0e)
@@ -181,7 +181,7 @@ public partial class oMVg
                 }
                 joinPoint = previous.mAJg;
                 hAJm.XAJd line = previous.QA0p();
-                tangent = line != null ? line.mAJg - line.SAJr : xAPw.dAPE.wA5i;
+                tangent = line != null ? line.mAJg - line.SAJr : global::Quaratia.Geometry.Vector2D.NaN;
             }
             else
             {
@@ -195,28 +195,28 @@ public partial class oMVg
                 }
                 joinPoint = previous.SAJr;
                 hAJm.XAJd line = previous.lAWx();
-                tangent = line != null ? line.SAJr - line.mAJg : xAPw.dAPE.wA5i;
+                tangent = line != null ? line.SAJr - line.mAJg : global::Quaratia.Geometry.Vector2D.NaN;
             }
 
-            xAPw.dAPE currentStart = eVaz.mVap.First<fAJO.cAJU>(offsetCurves[index]).mAJg;
+            global::Quaratia.Geometry.Vector2D currentStart = eVaz.mVap.First<fAJO.cAJU>(offsetCurves[index]).mAJg;
             // A join is added only when the previous end and the current start differ and both
             // points and the join point are usable.
-            if (!previousEnd.EA5q() && previousEnd != currentStart && !joinPoint.EA5q())
+            if (!previousEnd.IsZero && previousEnd != currentStart && !joinPoint.IsZero)
             {
                 if (invert)
                 {
                     hAJm.XAJd next = segments[index].lAWx();
                     if (next != null)
                     {
-                        xAPw.dAPE direction = next.SAJr - next.mAJg;
-                        if (!tangent.EA5q())
+                        global::Quaratia.Geometry.Vector2D direction = next.SAJr - next.mAJg;
+                        if (!tangent.IsZero)
                         {
-                            xAPw.dAPE sum = tangent + direction;
-                            xAPw.dAPE difference = tangent - direction;
+                            global::Quaratia.Geometry.Vector2D sum = tangent + direction;
+                            global::Quaratia.Geometry.Vector2D difference = tangent - direction;
                             // Whichever of sum and difference is longer wins; the sum is kept
                             // unless it is under a hundredth of the difference's squared length,
                             // which happens when the two directions nearly cancel.
-                            tangent = sum.GAPp() * 100d < difference.GAPp() ? difference : sum;
+                            tangent = sum.LengthSquared() * 100d < difference.LengthSquared() ? difference : sum;
                         }
                         else
                         {
@@ -229,12 +229,12 @@ public partial class oMVg
                     hAJm.XAJd next = segments[index].QA0p();
                     if (next != null)
                     {
-                        xAPw.dAPE direction = next.mAJg - next.SAJr;
-                        if (!tangent.EA5q())
+                        global::Quaratia.Geometry.Vector2D direction = next.mAJg - next.SAJr;
+                        if (!tangent.IsZero)
                         {
-                            xAPw.dAPE sum = tangent + direction;
-                            xAPw.dAPE difference = tangent - direction;
-                            tangent = sum.GAPp() * 100d < difference.GAPp() ? difference : sum;
+                            global::Quaratia.Geometry.Vector2D sum = tangent + direction;
+                            global::Quaratia.Geometry.Vector2D difference = tangent - direction;
+                            tangent = sum.LengthSquared() * 100d < difference.LengthSquared() ? difference : sum;
                         }
                         else
                         {
@@ -260,7 +260,7 @@ public partial class oMVg
         return result;
     }
 
-    private static bool IsNearlyReversed(xAPw.dAPE first, xAPw.dAPE second)
+    private static bool IsNearlyReversed(global::Quaratia.Geometry.Vector2D first, global::Quaratia.Geometry.Vector2D second)
     {
         // The product of two dE values is used as a dot product; a non-negative result means the
         // directions are not reversed.
@@ -271,12 +271,12 @@ public partial class oMVg
             // opposite directions count: since sqrt(0.98443603515625) is about 0.992, the angle
             // between them has to be more than roughly 172.8 degrees. Both vectors must be
             // non-zero here, or the division yields NaN and the test fails.
-            return dot * dot / (first.GAPp() * second.GAPp()) > 0.98443603515625;
+            return dot * dot / (first.LengthSquared() * second.LengthSquared()) > 0.98443603515625;
         }
         return false;
     }
 
-    private static void AddJoin(ref List<fAJO.cAJU> result, Quaratia.Platform.Drawing.LineJoin lineJoin, xAPw.dAPE from, xAPw.dAPE to, xAPw.dAPE center, double radius, xAPw.dAPE displacement, xAPw.dAPE tangent)
+    private static void AddJoin(ref List<fAJO.cAJU> result, Quaratia.Platform.Drawing.LineJoin lineJoin, global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to, global::Quaratia.Geometry.Vector2D center, double radius, global::Quaratia.Geometry.Vector2D displacement, global::Quaratia.Geometry.Vector2D tangent)
     {
         switch (lineJoin)
         {
@@ -284,7 +284,7 @@ public partial class oMVg
             case Quaratia.Platform.Drawing.LineJoin.MiterClipped:
                 // Without a displacement point the miter falls back to a straight line between the
                 // offset ends.
-                if (displacement.EA5q())
+                if (displacement.IsZero)
                 {
                     result.Add(new hAJm.XAJd(from, to));
                 }
@@ -302,16 +302,16 @@ public partial class oMVg
 
             case Quaratia.Platform.Drawing.LineJoin.Round:
                 double radiusSquared = radius * radius;
-                xAPw.dAPE toOffset = to - center;
-                xAPw.dAPE fromOffset = from - center;
-                double toRatio = toOffset.GAPp() / radiusSquared;
-                double fromRatio = fromOffset.GAPp() / radiusSquared;
+                global::Quaratia.Geometry.Vector2D toOffset = to - center;
+                global::Quaratia.Geometry.Vector2D fromOffset = from - center;
+                double toRatio = toOffset.LengthSquared() / radiusSquared;
+                double fromRatio = fromOffset.LengthSquared() / radiusSquared;
                 // Only endpoints within about 5% of the radius (1.1 is the squared ratio) are
                 // treated as lying on the circle; farther ones just get a straight connecting
                 // line.
                 if (toRatio < 1.1 && fromRatio < 1.1)
                 {
-                    xAPw.dAPE originalTo = xAPw.dAPE.wA5i;
+                    global::Quaratia.Geometry.Vector2D originalTo = global::Quaratia.Geometry.Vector2D.NaN;
                     if (!tVuE.XVuG.yVun(toRatio, 1e-05))
                     {
                         originalTo = to;
@@ -321,7 +321,7 @@ public partial class oMVg
                         to = center + toOffset / Math.Sqrt(toRatio);
                     }
 
-                    xAPw.dAPE originalFrom = xAPw.dAPE.wA5i;
+                    global::Quaratia.Geometry.Vector2D originalFrom = global::Quaratia.Geometry.Vector2D.NaN;
                     if (!tVuE.XVuG.yVun(fromRatio, 1e-05))
                     {
                         originalFrom = from;
@@ -346,12 +346,12 @@ public partial class oMVg
                         arc = new oAJZ.dAJX(from, to, center, radius, false);
                     }
 
-                    if (!originalFrom.EA5q())
+                    if (!originalFrom.IsZero)
                     {
                         result.Add(new hAJm.XAJd(originalFrom, from));
                     }
                     result.AddRange(arc.MAJ8());
-                    if (!originalTo.EA5q())
+                    if (!originalTo.IsZero)
                     {
                         result.Add(new hAJm.XAJd(to, originalTo));
                     }
@@ -374,30 +374,30 @@ public partial class oMVg
         state.oct = this;
         // The pen width is widened by KMIQ for the fill shapes, and is built before the width is
         // changed below.
-        List<AAfl.fAfK> a2 = AAfl.fAfK.RAvh(d, LMIe.Width + KMIQ, HMIn);
+        List<AAfl.ShapePath> a2 = AAfl.ShapePath.RAvh(d, LMIe.Width + KMIQ, HMIn);
         double width = LMIe.Width;
         // The restore action returned for the current state runs when the block ends, undoing
         // surface changes made inside it.
         using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(state.ocu), a.LFgG()))
         {
-            if (eVaz.mVap.yV7Q<AAfl.fAfK>(a2)) { a.CFgS(LMIe, a2); }
+            if (eVaz.mVap.yV7Q<AAfl.ShapePath>(a2)) { a.CFgS(LMIe, a2); }
             // Outlines are drawn with a width of 1; the saved width is put back at the end of the
             // block.
             LMIe.Width = 1d;
-            List<AAfl.fAfK> list = eVaz.mVap.lVD1<AAfl.fAfK>(eVaz.mVap.IV74<AAfl.fAfK>(
-                eVaz.mVap.Select<List<fAJO.cAJU>, AAfl.fAfK>(b, (List<fAJO.cAJU> l) => new AAfl.fAfK
+            List<AAfl.ShapePath> list = eVaz.mVap.lVD1<AAfl.ShapePath>(eVaz.mVap.IV74<AAfl.ShapePath>(
+                eVaz.mVap.Select<List<fAJO.cAJU>, AAfl.ShapePath>(b, (List<fAJO.cAJU> l) => new AAfl.ShapePath
                 {
                     WAgq = l,
                     zAg2 = false
                 }),
-                eVaz.mVap.Select<List<fAJO.cAJU>, AAfl.fAfK>(c, (List<fAJO.cAJU> l) => new AAfl.fAfK
+                eVaz.mVap.Select<List<fAJO.cAJU>, AAfl.ShapePath>(c, (List<fAJO.cAJU> l) => new AAfl.ShapePath
                 {
                     WAgq = l,
                     zAg2 = true
                 })));
 
             // The border is drawn only if visible, not centered and there is at least one shape.
-            if (lMIY().BorderVisibility != default && lMIY().CornerVisibility != Position.Center && eVaz.mVap.yV7Q<AAfl.fAfK>(list))
+            if (lMIY().BorderVisibility != default && lMIY().CornerVisibility != Position.Center && eVaz.mVap.yV7Q<AAfl.ShapePath>(list))
             {
                 a.YFga(LMIe.qAnO(), list);
             }

@@ -28,7 +28,7 @@ namespace QMVN
         }
         public void zMVS(xAkU.PAk1 canvas, System.Collections.Generic.IEnumerable<System.Collections.Generic.List<fAJO.cAJU>> outlines, System.Collections.Generic.IEnumerable<System.Collections.Generic.List<fAJO.cAJU>> extraOutlines, System.Collections.Generic.IEnumerable<System.Collections.Generic.List<CAed.aAet>> segmentOutlines)
         {
-            System.Collections.Generic.List<AAfl.fAfK> paths = eVaz.mVap.lVD1(eVaz.mVap.Select(outlines, (System.Collections.Generic.List<fAJO.cAJU> outline) => pMIs(outline)));
+            System.Collections.Generic.List<AAfl.ShapePath> paths = eVaz.mVap.lVD1(eVaz.mVap.Select(outlines, (System.Collections.Generic.List<fAJO.cAJU> outline) => pMIs(outline)));
             if (extraOutlines != null)
             {
                 paths.AddRange(eVaz.mVap.Select(extraOutlines, (System.Collections.Generic.List<fAJO.cAJU> outline) => oMI9(outline)));
@@ -67,7 +67,7 @@ namespace QMVN
                 }
             }
         }
-        public AAfl.fAfK iMVK<TItem>(System.Collections.Generic.List<TItem> items, bool keepAsIs, bool finish = true) where TItem : iA8Z.nA8X
+        public AAfl.ShapePath iMVK<TItem>(System.Collections.Generic.List<TItem> items, bool keepAsIs, bool finish = true) where TItem : iA8Z.nA8X
         {
             if (items == null)
             {
@@ -87,9 +87,9 @@ namespace QMVN
             {
                 elements = eVaz.mVap.Select(items, (TItem item) => (iA8Z.nA8X)item);
             }
-            AAfl.fAfK path = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
+            AAfl.ShapePath path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
             // The path width is the shape width plus the extra width KMIQ taken from the canvas.
-            path.XAvW(new BAW8.OAW4(LMIe.Width + KMIQ));
+            path.XAvW(new BAW8.BoundingBox(LMIe.Width + KMIQ));
             path.BoxModel = HMIn;
             path.wAvd(eVaz.mVap.lVD1(eVaz.mVap.Select(elements, (iA8Z.nA8X element) => element.XAfE())), false);
             if (finish)
@@ -99,9 +99,9 @@ namespace QMVN
             }
             return path;
         }
-        public System.Collections.Generic.List<AAfl.fAfK> xMVa()
+        public System.Collections.Generic.List<AAfl.ShapePath> xMVa()
         {
-            System.Collections.Generic.List<AAfl.fAfK> paths = eVaz.mVap.lVD1(eVaz.mVap.Select(cMIE, (System.Collections.Generic.List<fAJO.cAJU> outline) => zMIT(outline)));
+            System.Collections.Generic.List<AAfl.ShapePath> paths = eVaz.mVap.lVD1(eVaz.mVap.Select(cMIE, (System.Collections.Generic.List<fAJO.cAJU> outline) => zMIT(outline)));
             paths.AddRange(eVaz.mVap.Select(gMIt, (System.Collections.Generic.List<fAJO.cAJU> outline) => GMIj(outline)));
             paths.AddRange(eVaz.mVap.Select(wMIo, (System.Collections.Generic.List<CAed.aAet> outline) => lMIb(outline)));
             paths.AddRange(eVaz.mVap.Select(aMIw, (System.Collections.Generic.List<fAJO.cAJU> outline) => hMIi(outline)));
@@ -171,7 +171,7 @@ namespace QMVN
             }
             UMIg(ref clips);
             EMII(clips);
-            var clipIndex = new UMq8.wMq5<fAJO.cAJU>(clips, 0.5);
+            var clipIndex = new UMq8.Polygon<fAJO.cAJU>(clips, 0.5);
             rejected = new System.Collections.Generic.List<System.Collections.Generic.List<fAJO.cAJU>> { };
             UMIg(ref pieces);
             EMII(pieces);
@@ -196,7 +196,7 @@ namespace QMVN
             {
                 return pieces;
             }
-            var pieceIndex = new UMq8.wMq5<fAJO.cAJU>(pieces, 0.5);
+            var pieceIndex = new UMq8.Polygon<fAJO.cAJU>(pieces, 0.5);
             var pairs = fAkD.HAk7.TA7L(pieceIndex.uML9, clipIndex.uML9);
             var touching = false;
             var hitsByPiece = new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>();
@@ -296,7 +296,7 @@ namespace QMVN
             {
                 return clips;
             }
-            var clipIndex = new UMq8.wMq5<fAJO.cAJU>(clips, 0.5);
+            var clipIndex = new UMq8.Polygon<fAJO.cAJU>(clips, 0.5);
             // Limits come from the first item's first NAWc entry, so items and that NAWc must be
             // non-empty.
             System.Double[] limits = items[0].NAWc[0].uAR8;
@@ -381,7 +381,7 @@ namespace QMVN
             // Bounds start from 10000000 and -1, so coordinates are assumed to be non-negative and
             // below 10000000.
             System.Double minX = 10000000d, maxX = -1d, minY = 10000000d, maxY = -1d;
-            foreach (QA5e.pA5n bounds in eVaz.mVap.Select(outline, segment => segment.mAJE))
+            foreach (global::Geometry.Rect bounds in eVaz.mVap.Select(outline, segment => segment.mAJE))
             {
                 minX = System.Math.Min(minX, bounds.Left);
                 maxX = System.Math.Max(maxX, bounds.Right);
@@ -400,16 +400,16 @@ namespace QMVN
             }
             return true;
         }
-        private System.Double kMVR(xAPw.dAPE point, QA5e.pA5n rect)
+        private System.Double kMVR(global::Quaratia.Geometry.Vector2D point, global::Geometry.Rect rect)
         {
             // Gives the Chebyshev distance from the point to the rectangle; points inside give 0.
             System.Double dx = System.Math.Max(point.X - rect.Right, rect.Left - point.X);
             System.Double dy = System.Math.Max(point.Y - rect.Bottom, rect.Top - point.Y);
             return System.Math.Max(System.Math.Max(dx, dy), 0);
         }
-        private static QA5e.pA5n cMV6(System.Collections.Generic.IEnumerable<iA8Z.nA8X> items)
+        private static global::Geometry.Rect cMV6(System.Collections.Generic.IEnumerable<iA8Z.nA8X> items)
         {
-            QA5e.pA5n bounds = eAZd.PAZt.BAZD(eVaz.mVap.Select(items, (iA8Z.nA8X item) => (QA5e.pA5n)item), false);
+            global::Geometry.Rect bounds = eAZd.PAZt.BAZD(eVaz.mVap.Select(items, (iA8Z.nA8X item) => (global::Geometry.Rect)item), false);
             return bounds.lA5l(0);
         }
     }

@@ -10,8 +10,8 @@ using iA8Z;
 using IAJY;
 using MV8j;
 using nA0X;
-using xAPw;
-using QA5e;
+using dAPE = global::Quaratia.Geometry.Vector2D;
+using pA5n = global::Geometry.Rect;
 using CARt;
 
 public partial class oMVg
@@ -22,8 +22,8 @@ public partial class oMVg
     /// </summary>
     private static bool xMVP(List<nA8X> points, double tolerance)
     {
-        QA5e.pA5n bounds = cMV6(points);
-        lMNp.XMN2 size = bounds.Size;
+        global::Geometry.Rect bounds = cMV6(points);
+        global::Geometry.Size2D size = bounds.Size;
         // A box thinner than the tolerance in either direction is taken as a straight run, and the
         // diagonal tests are skipped.
         if (size.Width < tolerance || size.Height < tolerance)
@@ -76,12 +76,12 @@ public partial class oMVg
     /// junctions, followed by the curves of each junction's segments. The corner carried into the
     /// loop comes from the last junction, so the first junction joins up with it.
     /// </summary>
-    internal static List<aV89<QA5e.pA5n, List<cAJU>>> oMV5(
+    internal static List<aV89<global::Geometry.Rect, List<cAJU>>> oMV5(
         List<nA0X.BA0W> junctions,
         int index
     )
     {
-        List<aV89<QA5e.pA5n, List<cAJU>>> result = new();
+        List<aV89<global::Geometry.Rect, List<cAJU>>> result = new();
         CARt.FARw segment = junctions.Last().NAWc.Last();
         dAPE corner = segment.tEVLAREL[index] == null ? segment.gAR4[index] : segment.tEVLAREL[index].mAJg;
         dAPE previousEnd = junctions.Last().SAJr;
@@ -91,17 +91,17 @@ public partial class oMVg
             // reset and no arc is built across the gap.
             if (previousEnd != junction.mAJg)
             {
-                corner = dAPE.wA5i;
+                corner = dAPE.NaN;
             }
             previousEnd = junction.SAJr;
-            if (!corner.EA5q() && !junction.dAWV[index].EA5q() && corner != junction.dAWV[index])
+            if (!corner.IsZero && !junction.dAWV[index].IsZero && corner != junction.dAWV[index])
             {
                 List<dAPE> points = new() {
                     junction.mAJg,
                     corner,
                     junction.dAWV[index]
                 };
-                aV89<QA5e.pA5n, List<cAJU>> arc = new()
+                aV89<global::Geometry.Rect, List<cAJU>> arc = new()
                 {
                     First = PAZt.lAZC(points)
                 };
@@ -113,14 +113,14 @@ public partial class oMVg
             }
             CARt.FARw lastSegment = junction.NAWc.Last();
             dAPE end = lastSegment.tEVLAREL[index] == null ? lastSegment.gAR4[index] : lastSegment.tEVLAREL[index].SAJr;
-            if (end != corner && !junction.dAWV[index].EA5q())
+            if (end != corner && !junction.dAWV[index].IsZero)
             {
                 List<dAPE> points = new() {
                     junction.mAJg,
                     corner,
                     end
                 };
-                aV89<QA5e.pA5n, List<cAJU>> arc = new()
+                aV89<global::Geometry.Rect, List<cAJU>> arc = new()
                 {
                     First = PAZt.lAZC(points)
                 };
@@ -129,8 +129,8 @@ public partial class oMVg
             }
             foreach (CARt.FARw part in junction.NAWc)
             {
-                List<cAJU> curves = part.GARf(out QA5e.pA5n partBounds, index);
-                aV89<QA5e.pA5n, List<cAJU>> piece = new()
+                List<cAJU> curves = part.GARf(out global::Geometry.Rect partBounds, index);
+                aV89<global::Geometry.Rect, List<cAJU>> piece = new()
                 {
                     First = partBounds
                 };
@@ -191,7 +191,7 @@ public partial class oMVg
         {
             return true;
         }
-        double distance = (start - point).rAPz();
+        double distance = (start - point).ManhattanLength();
         foreach (dAPE obstacle in obstacles)
         {
             if (PAZt.cAZP(obstacle, point, distance))
@@ -214,7 +214,7 @@ public partial class oMVg
         object curve
     )
     {
-        if (point.EA5q())
+        if (point.IsZero)
         {
             return;
         }
@@ -231,7 +231,7 @@ public partial class oMVg
             }
             segment.dAR5[index] = null;
             segment.tEVLAREL[index] = null;
-            segment.gAR4[index] = xAPw.dAPE.wA5i;
+            segment.gAR4[index] = global::Quaratia.Geometry.Vector2D.NaN;
         }
         // AAJL splits the curve at the point. The piece keeps the junction reference of the
         // original curve.
@@ -262,7 +262,7 @@ public partial class oMVg
         object curve
     )
     {
-        if (point.EA5q())
+        if (point.IsZero)
         {
             return;
         }
@@ -275,7 +275,7 @@ public partial class oMVg
             {
                 segment.dAR5[index] = null;
                 segment.tEVLAREL[index] = null;
-                segment.gAR4[index] = xAPw.dAPE.wA5i;
+                segment.gAR4[index] = global::Quaratia.Geometry.Vector2D.NaN;
             }
             if (splitSegment == segment)
             {
@@ -312,7 +312,7 @@ public partial class oMVg
         fAJO.cAJU lastCurve = lastPrevious.tEVLAREL[index];
         fAJO.cAJU firstCurve = firstNext.tEVLAREL[index];
         // A fallback point on either side stops the crossing trim below.
-        bool hasFallback = !lastPrevious.gAR4[index].EA5q() || !firstNext.gAR4[index].EA5q();
+        bool hasFallback = !lastPrevious.gAR4[index].IsZero || !firstNext.gAR4[index].IsZero;
         nA0X.BA0W startJunction = lastCurve.dAJ1;
         nA0X.BA0W endJunction = firstCurve.dAJ1;
         dAPE origin;
@@ -393,14 +393,14 @@ public partial class oMVg
                 XAJd toEdge = forward ? endJunction.lAWx() : endJunction.QA0p();
                 fAJO.cAJU toOffset = toEdge.rFcb(spacing, clockwise);
                 List<aAJB[]> offsetCrossings = fromOffset.rFcj(toOffset, false, true, false);
-                dAPE corner = dAPE.wA5i;
+                dAPE corner = dAPE.NaN;
                 if (offsetCrossings.Any())
                 {
                     corner = offsetCrossings[0][0].GAJt;
-                    if (!corner.EA5q())
+                    if (!corner.IsZero)
                     {
                         dAPE delta = corner - origin;
-                        double length = delta.yA5x();
+                        double length = delta.Length();
                         // The corner is pulled toward the origin so it lies at most 16 spacings
                         // away; e.g. spacing 2 and a crossing 50 away gives ratio 0.64, so the
                         // corner lands 32 from the origin. At 32 or less the ratio is 1 or more
@@ -412,7 +412,7 @@ public partial class oMVg
                         }
                     }
                 }
-                if (!corner.EA5q())
+                if (!corner.IsZero)
                 {
                     if (forward)
                     {
@@ -487,13 +487,13 @@ public partial class oMVg
             double dot = startDirection * endDirection;
             // Squared dot product over the product of squared lengths gives cos² of the angle
             // between the edges without taking a square root of each length.
-            double cos2 = dot * dot / (startDirection.GAPp() * endDirection.GAPp());
+            double cos2 = dot * dot / (startDirection.LengthSquared() * endDirection.LengthSquared());
             // Two parallel lines a spacing apart, meeting at angle θ, cross at distance spacing /
             // (2 sin(θ/2)) from the vertex, and its square is spacing² / (2 − 2 cos θ). Cos² is
             // used, so the threshold is the same whichever way the edges point. Edges at right
             // angles give spacing² / 2.
             double distanceThreshold2 = spacing * spacing / (2 - 2 * Math.Sqrt(cos2));
-            obstacles.AddRange(junctionCrossings.Select(element => element[nearStartIndex].GAJt).Where(element => (element - originalJunction).GAPp() < distanceThreshold2));
+            obstacles.AddRange(junctionCrossings.Select(element => element[nearStartIndex].GAJt).Where(element => (element - originalJunction).LengthSquared() < distanceThreshold2));
             // Trimming happens only when the next route does not already begin where the previous
             // one ends.
             if (next.First().tEVLAREL[index].mAJg != previous.Last().tEVLAREL[index].SAJr)
@@ -556,7 +556,7 @@ public partial class oMVg
                         chain.AddRange(current.NAWc.ToList());
                     }
                     fAJO.cAJU cutCurve = null;
-                    dAPE cutPoint = dAPE.wA5i;
+                    dAPE cutPoint = dAPE.NaN;
                     for (int nextIndex = next.Count - 1; nextIndex >= 0; nextIndex--)
                     {
                         CARt.FARw displaced = next[nextIndex];
@@ -603,7 +603,7 @@ public partial class oMVg
                         chain.AddRange(current.NAWc.ToList());
                     }
                     cutCurve = null;
-                    cutPoint = dAPE.wA5i;
+                    cutPoint = dAPE.NaN;
                     foreach (CARt.FARw displacedPrevious in previous)
                     {
                         if (displacedPrevious.tEVLAREL[index] != null)

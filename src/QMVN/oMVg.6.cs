@@ -156,9 +156,9 @@ namespace QMVN
         /// Order matters: empty nodes are dropped and ids assigned before the ring links are built,
         /// so links never point at removed nodes.
         /// </summary>
-        public static List<List<CAed.aAet>> vMIO(IEnumerable<List<zAia.HAil>> segmentLists)
+        public static List<List<CAed.aAet>> vMIO(IEnumerable<List<zAia.PathAdjuster>> segmentLists)
         {
-            List<List<CAed.aAet>> _components = eVaz.mVap.lVD1(eVaz.mVap.Select<List<zAia.HAil>, List<CAed.aAet>>(segmentLists, LMIA));
+            List<List<CAed.aAet>> _components = eVaz.mVap.lVD1(eVaz.mVap.Select<List<zAia.PathAdjuster>, List<CAed.aAet>>(segmentLists, LMIA));
 
             UMIg(ref _components);
             EMII(_components);
@@ -169,9 +169,9 @@ namespace QMVN
         /// Each connector joins a segment to the one before it. The first connector pairs the last
         /// segment with the first, which closes the loop.
         /// </summary>
-        public static List<CAed.aAet> LMIA(List<zAia.HAil> segments)
+        public static List<CAed.aAet> LMIA(List<zAia.PathAdjuster> segments)
         {
-            zAia.HAil prev_node = eVaz.mVap.Last(segments);
+            zAia.PathAdjuster prev_node = eVaz.mVap.Last(segments);
 
             List<CAed.aAet> _component = new List<CAed.aAet>();
 
@@ -207,7 +207,7 @@ namespace QMVN
         /// Snaps shared corner points of straight edges to the pixel grid relative to origin,
         /// replacing affected segments in the list in place.
         /// </summary>
-        public static void qMIM(List<zAia.HAil> segments, Quaratia.Platform.BoxModel boxModel, xAPw.dAPE origin, double lineWidth)
+        public static void qMIM(List<zAia.PathAdjuster> segments, Quaratia.Platform.BoxModel boxModel, global::Quaratia.Geometry.Vector2D origin, double lineWidth)
         {
             bool stroke = boxModel == Quaratia.Platform.BoxModel.BorderBox;
             // The 0.5 offset applies only when the line-width test passes; it places a thin line
@@ -222,13 +222,13 @@ namespace QMVN
 
             // Under border-box layout the half-pixel offset is kept only if some segment reports a
             // higher segment; otherwise snapping uses no offset.
-            applyOffset = !stroke || eVaz.mVap.AV7e<zAia.HAil>(segments, segment => segment.HigherSegmentExists);
+            applyOffset = !stroke || eVaz.mVap.AV7e<zAia.PathAdjuster>(segments, segment => segment.HigherSegmentExists);
 
             double offset = applyOffset ? edgeOffset : 0.0;
 
             for (int i = 0; i < segments.Count; i++)
             {
-                zAia.HAil prev_seg;
+                zAia.PathAdjuster prev_seg;
 
                 prev_seg = segments[segIndex];
 
@@ -236,11 +236,11 @@ namespace QMVN
                 {
                     prev_seg = segments[segIndex];
 
-                    if (prev_seg.PABU.EA5q())
+                    if (prev_seg.PABU.IsZero)
                     {
                         prev_seg = segments[i];
 
-                        if (prev_seg.HAB1.EA5q())
+                        if (prev_seg.HAB1.IsZero)
                         {
                             prev_seg = segments[i];
                             double prevX = prev_seg.zABy.X;
@@ -258,25 +258,25 @@ namespace QMVN
                             // the same snapped X. Y is handled the same way below.
                             if (tVuE.XVuG.bVuf(thisX, prevX, 0.1))
                             {
-                                double v = AAfl.fAfK.DAvQ(prevX, origin.X, offset, stroke);
+                                double v = AAfl.ShapePath.DAvQ(prevX, origin.X, offset, stroke);
                                 prevX = thisX = v;
                                 posChanged = true;
                             }
 
                             if (tVuE.XVuG.bVuf(thisY, prevY, 0.1))
                             {
-                                double v = AAfl.fAfK.DAvQ(prevY, origin.Y, offset, stroke);
+                                double v = AAfl.ShapePath.DAvQ(prevY, origin.Y, offset, stroke);
                                 prevY = thisY = v;
                                 posChanged = true;
                             }
 
                             if (posChanged)
                             {
-                                segments[i] = new zAia.HAil(new xAPw.dAPE(prevX, prevY), segments[i].HAB1, segments[i].PABU, segments[i].HigherSegmentExists);
+                                segments[i] = new zAia.PathAdjuster(new global::Quaratia.Geometry.Vector2D(prevX, prevY), segments[i].HAB1, segments[i].PABU, segments[i].HigherSegmentExists);
                                 // The partner segment is always rebuilt with its flag set to true,
                                 // while segments[i] keeps its own flag; both get the same snapped
                                 // coordinate on any axis where they matched.
-                                segments[segIndex] = new zAia.HAil(new xAPw.dAPE(thisX, thisY), segments[segIndex].HAB1, segments[segIndex].PABU, true);
+                                segments[segIndex] = new zAia.PathAdjuster(new global::Quaratia.Geometry.Vector2D(thisX, thisY), segments[segIndex].HAB1, segments[segIndex].PABU, true);
                             }
                         }
                     }
@@ -288,20 +288,20 @@ namespace QMVN
             }
         }
 
-        public static List<zAia.HAil> UMIq<T>(List<T> connectors) where T : CAed.aAet
+        public static List<zAia.PathAdjuster> UMIq<T>(List<T> connectors) where T : CAed.aAet
         {
             // Starts from the last connector so the first entry takes its left position from the
             // end of the loop.
             T prev_node = eVaz.mVap.Last(connectors);
 
-            List<zAia.HAil> _components = connectors.Select(conn =>
+            List<zAia.PathAdjuster> _components = connectors.Select(conn =>
             {
                 // A connector whose vAJI flag is set contributes wA5i instead of its own position.
-                var leftPosition = !prev_node.vAJI ? prev_node.yA0G : xAPw.dAPE.wA5i;
+                var leftPosition = !prev_node.vAJI ? prev_node.yA0G : global::Quaratia.Geometry.Vector2D.NaN;
 
-                var rightPosition = !conn.vAJI ? conn.WA0E : xAPw.dAPE.wA5i;
+                var rightPosition = !conn.vAJI ? conn.WA0E : global::Quaratia.Geometry.Vector2D.NaN;
 
-                var entry = new zAia.HAil(conn.mAJg, leftPosition, rightPosition, conn.UA0e);
+                var entry = new zAia.PathAdjuster(conn.mAJg, leftPosition, rightPosition, conn.UA0e);
 
                 prev_node = conn;
                 return entry;
@@ -329,42 +329,42 @@ namespace QMVN
             AMIW = new SVST.kVS9<gAg0.QAge>(new gAg0.QAge(new UO8i.zO8b[] { new UO8i.zO8b((cOam.GOad)null!, lLQ0.ELQe.ULf1(514638), false), UO8i.zO8b.UOzq }), true);
         }
 
-        private AAfl.fAfK pMIs(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath pMIs(List<fAJO.cAJU> nodes)
         {
             return iMVK(nodes, false, true);
         }
 
-        private AAfl.fAfK oMI9(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath oMI9(List<fAJO.cAJU> nodes)
         {
             return iMVK(nodes, true, true);
         }
 
-        private AAfl.fAfK aMIH(List<CAed.aAet> connectors)
+        private AAfl.ShapePath aMIH(List<CAed.aAet> connectors)
         {
             return iMVK(connectors, true, true);
         }
 
-        private AAfl.fAfK zMIT(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath zMIT(List<fAJO.cAJU> nodes)
         {
             return iMVK(nodes, false, true);
         }
 
-        private AAfl.fAfK GMIj(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath GMIj(List<fAJO.cAJU> nodes)
         {
             return iMVK(nodes, true, true);
         }
 
-        private AAfl.fAfK lMIb(List<CAed.aAet> connectors)
+        private AAfl.ShapePath lMIb(List<CAed.aAet> connectors)
         {
             return iMVK(connectors, true, true);
         }
 
-        private AAfl.fAfK hMIi(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath hMIi(List<fAJO.cAJU> nodes)
         {
             return iMVK(nodes, false, true);
         }
 
-        private AAfl.fAfK WMIB(List<fAJO.cAJU> nodes)
+        private AAfl.ShapePath WMIB(List<fAJO.cAJU> nodes)
         {
             return iMVK(nodes, true, true);
         }
@@ -557,7 +557,7 @@ namespace QMVN
             private List<List<CAed.aAet>> MqcU;
             private List<List<CAed.aAet>> WqcO;
             private List<List<CAed.aAet>> GqcA;
-            private QA5e.pA5n PqcM;
+            private global::Geometry.Rect PqcM;
 
             internal static oMVg.dqNZ rHnr;
 

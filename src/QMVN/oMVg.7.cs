@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using CARt;
 using IAJY;
 using NA5v;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using LVaf;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using eAZd;
 using CAed;
 using KABK;
@@ -382,7 +382,7 @@ namespace QMVN
 				return intersection[0][0].AAJw;
 			}
 
-			internal bool HasNoHigherSegment(HAil x)
+			internal bool HasNoHigherSegment(PathAdjuster x)
 			{
 				return !x.HigherSegmentExists;
 			}
@@ -470,7 +470,7 @@ namespace QMVN
 
 			public static gVah<List<IAJY.aAJB[]>, double> fourthIntersectionParameterFunc;
 
-			public static gVah<HAil, bool> hasNoHigherSegmentFunc;
+			public static gVah<PathAdjuster, bool> hasNoHigherSegmentFunc;
 
 			public static gVah<FARw, fAJO.cAJU> fragmentSegmentFunc;
 		}
@@ -611,12 +611,12 @@ namespace QMVN
 			/// The two path builders differ only in the first flag passed to iMVK; both pass true
 			/// for the second.
 			/// </summary>
-			internal fAfK BuildPath(List<fAJO.cAJU> path)
+			internal ShapePath BuildPath(List<fAJO.cAJU> path)
 			{
 				return this.owner.iMVK<fAJO.cAJU>(path, false, true);
 			}
 
-			internal fAfK BuildPathAlternate(List<fAJO.cAJU> path)
+			internal ShapePath BuildPathAlternate(List<fAJO.cAJU> path)
 			{
 				return this.owner.iMVK<fAJO.cAJU>(path, true, true);
 			}
@@ -647,7 +647,7 @@ namespace QMVN
 				return x;
 			}
 
-			internal fAfK.iqrn ToPathSegment(nA8X x)
+			internal ShapePath.PathSegment ToPathSegment(nA8X x)
 			{
 				return x.cFNd();
 			}
@@ -656,7 +656,7 @@ namespace QMVN
 
 			public static gVah<T, nA8X> asSegmentFunc;
 
-			public static gVah<nA8X, fAfK.iqrn> toPathSegmentFunc;
+			public static gVah<nA8X, ShapePath.PathSegment> toPathSegmentFunc;
 		}
 
 		private sealed class RejectedLoopsScope
@@ -705,7 +705,7 @@ namespace QMVN
 			/// </summary>
 			internal bool IsFarFromOriginalJunction(dAPE mainCurveJunction)
 			{
-				return (mainCurveJunction - this.originalJunction).GAPp() > this.distanceThreshold2;
+				return (mainCurveJunction - this.originalJunction).LengthSquared() > this.distanceThreshold2;
 			}
 
 			public int displacementIndex;

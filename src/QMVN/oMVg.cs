@@ -235,7 +235,7 @@ namespace QMVN
                         buz.center = rMVM(run);
                         buz.halfBorder = borderState.allBorderWidth * 0.5;
                         List<CAed.aAet> outline = new List<CAed.aAet>();
-                        xAPw.dAPE previousEnd = xAPw.dAPE.wA5i;
+                        global::Quaratia.Geometry.Vector2D previousEnd = global::Quaratia.Geometry.Vector2D.NaN;
                         foreach (nA0X.BA0W segment in run)
                         {
                             List<CAed.aAet> pieces;
@@ -249,7 +249,7 @@ namespace QMVN
                                 pieces.Add(segment);
                             }
 
-                            xAPw.dAPE start = eVaz.mVap.First(pieces).mAJg;
+                            global::Quaratia.Geometry.Vector2D start = eVaz.mVap.First(pieces).mAJg;
                             if (!ReferenceEquals(segment, eVaz.mVap.First(run)) && previousEnd != start)
                             {
                                 // Joining pieces use -1 as their index so they are not taken for a
@@ -344,7 +344,7 @@ namespace QMVN
             result.GqN2(VMIh);
             result.Kqcx(wMIo);
             result.YqNa(aMIw);
-            QA5e.pA5n bounds = wMIv.mFcV();
+            global::Geometry.Rect bounds = wMIv.mFcV();
             // The result records the bounds it was built for, which RMVU later compares to decide
             // whether to shift.
             result.IqcN(bounds.mA4m());
@@ -404,7 +404,7 @@ namespace QMVN
         /// </summary>
         private void RMVU(oMVg.dqNZ cached)
         {
-            QA5e.pA5n cachedBounds = cached.yqcg();
+            global::Geometry.Rect cachedBounds = cached.yqcg();
             if (cachedBounds.Equals(wMIv.tFcs()))
             {
                 cMIE = cached.MqNS();
@@ -417,7 +417,7 @@ namespace QMVN
             }
             else
             {
-                QA5e.pA5n oldBounds = cached.yqcg();
+                global::Geometry.Rect oldBounds = cached.yqcg();
                 NA5v.GA5f newBounds = wMIv.tFcs();
                 cMIE = sMVO(cached.MqNS(), oldBounds, newBounds);
                 aMIw = sMVO(cached.mqNl(), oldBounds, newBounds);
@@ -449,10 +449,10 @@ namespace QMVN
             return list;
         }
 
-        internal static xAPw.dAPE rMVM(IEnumerable<nA0X.BA0W> segments)
+        internal static global::Quaratia.Geometry.Vector2D rMVM(IEnumerable<nA0X.BA0W> segments)
         {
-            LVaf.gVah<nA0X.BA0W, QA5e.pA5n> selector = oMVg.bvb.nzc ?? (oMVg.bvb.nzc = oMVg.bvb.nyv.oas);
-            QA5e.pA5n bounds = eAZd.PAZt.BAZD(eVaz.mVap.Select(segments, selector), false);
+            LVaf.gVah<nA0X.BA0W, global::Geometry.Rect> selector = oMVg.bvb.nzc ?? (oMVg.bvb.nzc = oMVg.bvb.nyv.oas);
+            global::Geometry.Rect bounds = eAZd.PAZt.BAZD(eVaz.mVap.Select(segments, selector), false);
             return bounds.Center;
         }
 
@@ -560,12 +560,12 @@ namespace QMVN
         /// distance; each end is shifted by its own MMVF result, so a curve can change shape and
         /// not just move.
         /// </summary>
-        internal static CAed.aAet VMVL(object segment, xAPw.dAPE center, double distance)
+        internal static CAed.aAet VMVL(object segment, global::Quaratia.Geometry.Vector2D center, double distance)
         {
             iA8Z.nA8X endpoints = (iA8Z.nA8X)segment;
             CAed.aAet curve = (CAed.aAet)segment;
-            xAPw.dAPE startShift = MMVF(endpoints.mAJg, center, distance);
-            xAPw.dAPE endShift = MMVF(endpoints.SAJr, center, distance);
+            global::Quaratia.Geometry.Vector2D startShift = MMVF(endpoints.mAJg, center, distance);
+            global::Quaratia.Geometry.Vector2D endShift = MMVF(endpoints.SAJr, center, distance);
             CAed.aAet aAet = new CAed.aAet(endpoints.mAJg + startShift, curve.WA0E + startShift, curve.yA0G + endShift, endpoints.SAJr + endShift, endpoints.YAJV);
             aAet.UA0e = curve.UA0e;
             return aAet;

@@ -1,6 +1,6 @@
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using NMOr;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using c1Rc;
 using Quaratia.Platform;
 using System;
@@ -25,9 +25,9 @@ namespace QMyS
 
         private Position anchor;
 
-        private static readonly XMN2 DefaultSize = new XMN2(200.0, 200.0);
+        private static readonly Size2D DefaultSize = new Size2D(200.0, 200.0);
 
-        private XMN2? cachedSize;
+        private Size2D? cachedSize;
 
         private static readonly Regex DocTypeRegex = new Regex("<!DOCTYPE[^>\\[]*(\\[[^\\]]*\\])?\\s*>");
 
@@ -103,7 +103,7 @@ namespace QMyS
         }
 
         [SpecialName]
-        public static XMN2 hM1y()
+        public static Size2D hM1y()
         {
             return DefaultSize;
         }
@@ -114,7 +114,7 @@ namespace QMyS
         /// other, so width 0 and height 300 gives 300x300. When both are zero the marker size is
         /// used, or else the 200x200 default, and in that case the has-size flag is set to false.
         /// </summary>
-        public XMN2 cMyu()
+        public Size2D cMyu()
         {
             if (cachedSize.HasValue)
             {
@@ -140,15 +140,15 @@ namespace QMyS
             }
             else if (widthIsZero)
             {
-                cachedSize = new XMN2(Height, Height);
+                cachedSize = new Size2D(Height, Height);
             }
             else if (heightIsZero)
             {
-                cachedSize = new XMN2(Width, Width);
+                cachedSize = new Size2D(Width, Width);
             }
             else
             {
-                cachedSize = new XMN2(Width, Height);
+                cachedSize = new Size2D(Width, Height);
             }
             return cachedSize.Value;
         }
@@ -157,7 +157,7 @@ namespace QMyS
         /// The caller must pass an XmlReader. Returns null when there is no root element. The
         /// returned stream is left at its end, so the caller must rewind it before reading.
         /// </summary>
-        public static Stream vMyK(object stream, XMN2 destSize, out bool hasRenderingNodes)
+        public static Stream vMyK(object stream, Size2D destSize, out bool hasRenderingNodes)
         {
             hasRenderingNodes = false;
             XmlDocument xmlDocument = new XmlDocument();
@@ -343,7 +343,7 @@ namespace QMyS
             ((Stream)metaData).Position = 0L;
             // A DOCTYPE with a SYSTEM or PUBLIC identifier is cut out of the text entirely; an
             // internal-only DOCTYPE is kept and ignoreDtd becomes true so the reader skips it.
-            string input = EVXj.NVXT.DVXE(StripDocType(new StreamReader((Stream)metaData).ReadToEnd(), out var ignoreDtd));
+            string input = EVXj.StringExtensions.DVXE(StripDocType(new StreamReader((Stream)metaData).ReadToEnd(), out var ignoreDtd));
             Dictionary<string, string> dictionary = ReadEntities(input, ignoreDtd);
             ((Stream)metaData).Position = 0L;
             foreach (string current in dictionary.Keys)

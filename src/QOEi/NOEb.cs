@@ -306,7 +306,7 @@ namespace QOEi {
             if (NOwT () == null)
                 yield break;
 
-            var group = eVaz.mVap.bV6M<string, DINx.tIgz> (NOwT ().Groups, pkgId.ToString (lLQ0.ELQe.ULf1 (48948)), null);
+            var group = eVaz.mVap.bV6M<string, DINx.ItemGroup> (NOwT ().Groups, pkgId.ToString (lLQ0.ELQe.ULf1 (48948)), null);
             if (group == null || group.ChildGroups == null)
                 yield break;
 
@@ -349,7 +349,7 @@ namespace QOEi {
         /// Gets the last modified date for a package
         /// </summary>
         public System.DateTime? gOEv (System.Guid pkgId) {
-            var group = eVaz.mVap.bV6M<string, DINx.tIgz> (NOwT ().Groups, pkgId.ToString (lLQ0.ELQe.ULf1 (48948)), null);
+            var group = eVaz.mVap.bV6M<string, DINx.ItemGroup> (NOwT ().Groups, pkgId.ToString (lLQ0.ELQe.ULf1 (48948)), null);
             if (group == null)
                 return null;
             return eVaz.mVap.kVC8<System.DateTime> (eVaz.mVap.Select<hIg9.EIgs, System.DateTime> (group.hINr (true), x => x.LastWriteTime));
@@ -441,7 +441,7 @@ namespace QOEi {
                 streamWriter.Write (xIFu.xIFS.HIsW);
                 streamWriter.Close ();
 
-                foreach (var name in OOa2.FOaJ.CO7N) {
+                foreach (var name in OOa2.PackageContext.CO7N) {
                     var dir = new System.IO.DirectoryInfo (System.IO.Path.Combine (GetProjectDirectory (), name.Replace (lLQ0.ELQe.ULf1 (372490), "")));
                     if (!dir.Exists)
                         dir.Create ();
@@ -460,7 +460,7 @@ namespace QOEi {
                     return;
             }
 
-            using (var streamWriter = new System.IO.StreamWriter (lIcW.VIc0.MIcu (NOwT ().PIxv (partName, null)))) {
+            using (var streamWriter = new System.IO.StreamWriter (lIcW.StreamExtensions.MIcu (NOwT ().PIxv (partName, null)))) {
                 streamWriter.Write (xIFu.xIFS.YIse);
             }
         }
@@ -678,7 +678,7 @@ namespace QOEi {
                         if (folder.Contains (lLQ0.ELQe.ULf1 (207240))) {
                             var key = new xOEy.AOEI ();
                             key.wOEs (folder);
-                            using (var st = lIcW.VIc0.MIcu (target.lLDG (key.VOEO (), null))) {
+                            using (var st = lIcW.StreamExtensions.MIcu (target.lLDG (key.VOEO (), null))) {
                                 entryStream.CopyTo (st);
                             }
                             continue;
@@ -687,14 +687,14 @@ namespace QOEi {
                         if (folder == lLQ0.ELQe.ULf1 (410680)) {
                             var key = new xOEy.AOEI ();
                             key.wOEs (lLQ0.ELQe.ULf1 (229168));
-                            using (var st = lIcW.VIc0.MIcu (target.lLDG (key.VOEO (), null))) {
+                            using (var st = lIcW.StreamExtensions.MIcu (target.lLDG (key.VOEO (), null))) {
                                 entryStream.CopyTo (st);
                             }
                             continue;
                         }
 
                         // Have to be able to seek on stream
-                        var temp = lIcW.VIc0.wIcl (entryStream);
+                        var temp = lIcW.StreamExtensions.wIcl (entryStream);
                         // Entries shorter than 1000 bytes are skipped without being imported.
                         if (temp.Length < 1000)
                             continue;
@@ -747,7 +747,7 @@ namespace QOEi {
 
                         System.IO.Stream aStream = ((WIxj.HIxT) target).lLDG (key.VOEO (), null);
                         if (name == lLQ0.ELQe.ULf1 (220468))
-                            aStream = lIcW.VIc0.MIcu (aStream);
+                            aStream = lIcW.StreamExtensions.MIcu (aStream);
                         using (aStream) {
                             bStream.CopyTo (aStream);
                         }
@@ -791,7 +791,7 @@ namespace QOEi {
                 }
             }
 
-            using (var s = lIcW.VIc0.iIcK (WOwY ().gLD9 (new[] { latestName }))) {
+            using (var s = lIcW.StreamExtensions.iIcK (WOwY ().gLD9 (new[] { latestName }))) {
                 return XOEp (s, false, out errorMessage, out version);
             }
         }
@@ -873,7 +873,7 @@ namespace QOEi {
                     // Both versions are formatted to the same level of detail before they are put
                     // into the message.
                     int level = version.aV0C (xIFu.xIFS.rIFl ());
-                    var args = new object[3] { version.jV07 (level), xIFu.xIFS.rIFl ().jV07 (level), alternate ? GIVS.fIVZ.bIIy : GIVS.fIVZ.BIII };
+                    var args = new object[3] { version.jV07 (level), xIFu.xIFS.rIFl ().jV07 (level), alternate ? GIVS.SharedStrings.bIIy : GIVS.SharedStrings.BIII };
                     message = AIVB.sIVi.CIVm (lLQ0.ELQe.ULf1 (410718), args);
                     return result;
                 }

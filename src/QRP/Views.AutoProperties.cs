@@ -31,7 +31,7 @@ namespace QRP
         /// Factory taking untyped arguments; each is cast to its concrete type here, so a wrong
         /// type throws InvalidCastException at creation rather than at commit. indent is ignored.
         /// </summary>
-        public static CL3.fLG GetEdit(object ann, object diagram, System.Guid id, object val, int indent = 0)
+        public static CL3.EditBase GetEdit(object ann, object diagram, System.Guid id, object val, int indent = 0)
         {
             return new DR4((KRZ.XRB)ann, (mRL.NRt)diagram, id, (P5x.t5b)val);
         }

@@ -2,7 +2,7 @@ namespace QUb8
 {
     public class RUb4
     {
-        private static JU8a.sU8l _window;
+        private static JU8a.Popup _window;
         private static string _title;
 
         /// <summary>

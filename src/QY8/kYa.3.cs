@@ -106,8 +106,8 @@ namespace QY8
 
 		private Wrd.Drq<List<string>, List<List<object>>> BuildTableContent(GIl.YIj table, List<RYz> anns)
 		{
-			IEnumerable<jryD.VryI> selectedColumns = FHt.jHD.G2Em<jryD.VryI>(table.Columns, col => col.Selected);
-			List<string> colNames = new List<string>(FHt.jHD.Select<jryD.VryI, string>(selectedColumns, col => col.PnqN()));
+			IEnumerable<jryD.SelectableObject> selectedColumns = FHt.jHD.G2Em<jryD.SelectableObject>(table.Columns, col => col.Selected);
+			List<string> colNames = new List<string>(FHt.jHD.Select<jryD.SelectableObject, string>(selectedColumns, col => col.PnqN()));
 			// When dgdp is set, columns with no value in any annotation are removed before the
 			// rows are built, so each row's width matches the trimmed colNames.
 			if (table.dgdp())
@@ -360,7 +360,7 @@ namespace QY8
 
 		private bool HasWidgetColumns(GIl.YIj table)
 		{
-			foreach (jryD.VryI column in table.Columns)
+			foreach (jryD.SelectableObject column in table.Columns)
 			{
 				if (!column.Selected)
 				{
@@ -468,9 +468,9 @@ namespace QY8
 				case FilterComparitor.IsOneOf:
 					// The IsOneOf value list is split on ';' with empty entries kept, so "a;;b"
 					// also matches an empty value.
-					return FHt.jHD.D21i<string>(filterValue.Split(';', StringSplitOptions.None), value);
+					return FHt.jHD.D21i<string>(filterValue.Split(new[] { ';' }, StringSplitOptions.None), value);
 				case FilterComparitor.IsNotOneOf:
-					return !FHt.jHD.D21i<string>(filterValue.Split(';', StringSplitOptions.None), value);
+					return !FHt.jHD.D21i<string>(filterValue.Split(new[] { ';' }, StringSplitOptions.None), value);
 				default:
 					return false;
 			}

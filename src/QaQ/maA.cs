@@ -25,7 +25,7 @@ namespace QaQ
 		private SxTg.ExTU diagramTypeMenu;
 		private mxTP.VxTl createFlowItem;
 		private mxTP.VxTl pageOptionItem;
-		private cxuS.UxuM pageSize;
+		private global::Quaratia.SizeD pageSize;
 
 		public override wYP.wYl CCD8()
 		{
@@ -112,7 +112,7 @@ namespace QaQ
 		{
 			dFt.oFv page = new dFt.oFv((wxsG.ixs8) this.yt8W(), Client.aCAs());
 
-			VJc.FJB document = this.yt8W();
+			VJc.ProjectDocument document = this.yt8W();
 			vzf.wzO definition = new vzf.wzO((wxsG.ixs8) this.yt8W());
 			definition.PackageId = page.PackageId;
 			definition.Mmhd(wxDc.FxDB.bJku(13500));
@@ -151,25 +151,25 @@ namespace QaQ
 
 		private void SetPageAsWireframe()
 		{
-			List<iFk.KFN> allSelectedNodes = this.Kt7M();
+			List<iFk.TreeMapNode> allSelectedNodes = this.Kt7M();
 			if (allSelectedNodes.Count <= 0)
 			{
 				return;
 			}
 
-			tYX.hYp command = new tYX.hYp((yYg.HYU) this.CCD8(), allSelectedNodes, SiteTreeMapEditType.SetDiagramType);
+			tYX.SiteTreeMapEditContext command = new tYX.SiteTreeMapEditContext((yYg.SiteTreeMap) this.CCD8(), allSelectedNodes, SiteTreeMapEditType.SetDiagramType);
 			command.b01Z(DiagramType.Wireframe);
-			this.JCDQ(new S2p.i2D<acV.LcP>(command));
+			this.JCDQ(new S2p.ValueEventArgs<acV.LcP>(command));
 		}
 
 		private void SetPageAsFlow()
 		{
-			List<iFk.KFN> selectedNodes = this.Kt7M();
+			List<iFk.TreeMapNode> selectedNodes = this.Kt7M();
 			if (selectedNodes.Count > 0)
 			{
-				tYX.hYp command = new tYX.hYp((yYg.HYU) this.CCD8(), selectedNodes, SiteTreeMapEditType.SetDiagramType);
+				tYX.SiteTreeMapEditContext command = new tYX.SiteTreeMapEditContext((yYg.SiteTreeMap) this.CCD8(), selectedNodes, SiteTreeMapEditType.SetDiagramType);
 				command.b01Z(DiagramType.Flow);
-				this.JCDQ(new S2p.i2D<acV.LcP>(command));
+				this.JCDQ(new S2p.ValueEventArgs<acV.LcP>(command));
 			}
 		}
 
@@ -182,7 +182,7 @@ namespace QaQ
 		{
 			if (this.Client.cCAx() is DynamicPanel)
 			{
-				nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(67010)));
+				AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(67010)));
 				return;
 			}
 
@@ -191,7 +191,7 @@ namespace QaQ
 				return;
 			}
 
-			iFk.KFN branchRoot = ((Ou9.euE) this.yFC()).ltDO();
+			iFk.TreeMapNode branchRoot = ((Ou9.euE) this.yFC()).ltDO();
 			if (branchRoot == null)
 			{
 				return;
@@ -217,7 +217,7 @@ namespace QaQ
 			{
 				if (!this.Client.PCAU().Team.BvsA(page.PackageId).Y02P())
 				{
-					nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(67112)));
+					AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(67112)));
 					return;
 				}
 			}
@@ -236,7 +236,7 @@ namespace QaQ
 			// result is placed in the main window's editor, not in this pane's DiagramEditor.
 			IEnumerable<YJv.oJ2> nodes = generator.GenerateTreeFlowToDiagram(branchRoot, this.Client.rCA5().Sitemap, page);
 
-			pageEditor.DMYs(nodes, default(Vxq4.vxqL), null, null, null, default(int?), false);
+			pageEditor.DMYs(nodes, default(global::Geometry.Vector2D), null, null, null, default(int?), false);
 		}
 
 		private void CreateMenuItems()
@@ -335,7 +335,7 @@ namespace QaQ
 		/// because the same contextMenu object is reused for every node and its items' Visible and
 		/// Text values are left over from the previous popup.
 		/// </summary>
-		public override yxTX.GxTp xCR9(tQX.VQp node)
+		public override yxTX.GxTp xCR9(tQX.ElementBase node)
 		{
 			// MAKE SURE TO CALL UPDATE COMMANDS BEFORE COMPILING THE LIST AS THIS METHOD CONTROLS THE VISIBILITY OF SOME OF THE ITEMS
 			this.gC6L();
@@ -362,18 +362,18 @@ namespace QaQ
 			return base.wCRj();
 		}
 
-		public override void xCRC(tQX.VQp node)
+		public override void xCRC(tQX.ElementBase node)
 		{
 			if (this.Client != null)
 			{
-				this.DocumentSettings.k07W(node.kCP7());
+				this.DocumentSettings.k07W(node.GetId());
 				return;
 			}
 
 			base.xCRC(node);
 		}
 
-		public override void TCRV(tQX.VQp node)
+		public override void TCRV(tQX.ElementBase node)
 		{
 			if (this.Client == null)
 			{
@@ -381,7 +381,7 @@ namespace QaQ
 				return;
 			}
 
-			this.DocumentSettings.K07m(node.kCP7());
+			this.DocumentSettings.K07m(node.GetId());
 		}
 
 		private DesignDocumentType GetDocToolbar()
@@ -434,7 +434,7 @@ namespace QaQ
 		/// that page or folder by id, onto the clipboard in two forms: as a typed object and as a
 		/// serialized stream. A multi-node drag, or no open diagram, adds nothing.
 		/// </summary>
-		protected override void TCRv(List<tQX.VQp> dragObjects, I2Z.b24 structuredClipboard)
+		protected override void TCRv(List<tQX.ElementBase> dragObjects, I2Z.b24 structuredClipboard)
 		{
 			if (Client.cCAx() != null && dragObjects.Count == 1)
 			{
@@ -444,14 +444,14 @@ namespace QaQ
 				if (itemGuid is Guid)
 				{
 					VectorShape element = new VectorShape(Client.cCAx().Vmsi(), Shape.Rectangle, "", VectorLegacyType.FlowShape, true);
-					element.G0hG(new cxuS.UxuM(100d, 60d), false, true);
+					element.G0hG(new global::Quaratia.SizeD(100d, 60d), false, true);
 					element.ReferencePageOrFolderId = (Guid) itemGuid;
 					pJE.tJh def = new pJE.tJh(Client.cCAx().Vmsi());
 					def.DiagramObjects.Add(element);
 					structuredClipboard.kvRO(typeof(pJE.tJh), def);
 					// The stream is disposed as soon as gvR4 returns, so the clipboard has to
 					// finish reading it inside this block.
-					using (ox7b.Jx7R stream = def.V0wu(false, false))
+					using (ox7b.IImage stream = def.V0wu(false, false))
 					{
 						structuredClipboard.gvR4(wxDc.FxDB.bJku(66654), stream);
 					}
@@ -472,10 +472,10 @@ namespace QaQ
 		{
 			if (this.OCUj())
 			{
-				List<iFk.KFN> selectedNodes = this.Kt7M();
-				if (Wgh.zgc.WTqi<iFk.KFN>(selectedNodes, node => !node.v0Of()) && !p_Silent)
+				List<iFk.TreeMapNode> selectedNodes = this.Kt7M();
+				if (Wgh.zgc.WTqi<iFk.TreeMapNode>(selectedNodes, node => !node.v0Of()) && !p_Silent)
 				{
-					if (!nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(67514)), null))
+					if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(67514)), null))
 					{
 						return false;
 					}
@@ -485,7 +485,7 @@ namespace QaQ
 			return base.yCDR();
 		}
 
-		protected override void sCD3(tQX.VQp p_UiTreeNode)
+		protected override void sCD3(tQX.ElementBase p_UiTreeNode)
 		{
 			base.sCD3(p_UiTreeNode);
 
@@ -564,7 +564,7 @@ namespace QaQ
 
 		private void ClearPageSize()
 		{
-			this.pageSize = cxuS.UxuM.gWu3;
+			this.pageSize = global::Quaratia.SizeD.Zero;
 		}
 
 		private void StorePageSize()
@@ -589,7 +589,7 @@ namespace QaQ
 		/// Prefers the size of the open diagram; otherwise asks the client for the size of the
 		/// selected node's definition; gWu3 means no size is known.
 		/// </summary>
-		private cxuS.UxuM GetPageSize()
+		private global::Quaratia.SizeD GetPageSize()
 		{
 			if (this.HasActiveDiagram)
 			{
@@ -599,14 +599,14 @@ namespace QaQ
 			hdw.Xdn client = this.Client;
 			saH.aad oneSelectedTreeNode = this.GetOneSelectedTreeNode();
 			vzf.wzO oneSelectedTreeLibraryDefinition = oneSelectedTreeNode?.AC6u();
-			cxuS.UxuM? diagramSize = client.JRh(oneSelectedTreeLibraryDefinition);
+			global::Quaratia.SizeD? diagramSize = client.JRh(oneSelectedTreeLibraryDefinition);
 			
 			if (diagramSize.HasValue)
 			{
 				return diagramSize.Value;
 			}
 
-			return cxuS.UxuM.gWu3;
+			return global::Quaratia.SizeD.Zero;
 		}
 
 		/// <summary>
@@ -615,14 +615,14 @@ namespace QaQ
 		/// </summary>
 		private void ApplyStoredPageSize()
 		{
-			if (this.pageSize == cxuS.UxuM.gWu3)
+			if (this.pageSize == global::Quaratia.SizeD.Zero)
 			{
 				return;
 			}
 
 			PM6.RMZ editor = this.Client.Editor;
 			
-			Dictionary<yFn.SFf, cxuS.UxuM> dictionary = new Dictionary<yFn.SFf, cxuS.UxuM>();
+			Dictionary<yFn.SFf, global::Quaratia.SizeD> dictionary = new Dictionary<yFn.SFf, global::Quaratia.SizeD>();
 
 			var page = Client.OxA();
 			dictionary[page] = this.pageSize;
@@ -656,12 +656,12 @@ namespace QaQ
 		/// The location is converted with vsDY before half the size is added. For example, a
 		/// location of (10, 20) with size 100×60 gives a center of (60, 50).
 		/// </summary>
-		internal static Vxq4.vxqL GetCenter(object control)
+		internal static global::Geometry.Vector2D GetCenter(object control)
 		{
 			GnV.JnP element = (GnV.JnP) control;
-			Vxq4.vxqL location = element.vsDY(element.Location);
-			cxuS.UxuM size = element.Size;
-			return location + size.fWut() * 0.5;
+			global::Geometry.Vector2D location = element.vsDY(element.Location);
+			global::Quaratia.SizeD size = element.Size;
+			return location + size.ToPoint() * 0.5;
 		}
 	}
 }

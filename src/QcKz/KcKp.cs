@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using ecly;
 using eVaz;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using xcSS;
 
 namespace QcKz

@@ -22,19 +22,19 @@ namespace Qf6
 		/// Defaults to zero, like the other attached values here, which default to false.
 		/// </summary>
 		public static readonly pnc.hno<double> rs1N = new pnc.hno<double>("hap", (double)0);
-		private static readonly cxuS.UxuM emptySize = new cxuS.UxuM(0d, 0d);
+		private static readonly global::Quaratia.SizeD emptySize = new global::Quaratia.SizeD(0d, 0d);
 		/// <summary>
 		/// Zero size used to collapse the editor host whenever no inline editor should show.
 		/// </summary>
-		public static readonly cxuS.UxuM hs1n = new cxuS.UxuM(0d, 0d);
+		public static readonly global::Quaratia.SizeD hs1n = new global::Quaratia.SizeD(0d, 0d);
 
 		private readonly Gnl.Unr textArea;
 		private Gnl.Unr attachedControl = null;
 		private readonly GOm.vOw editorHost;
-		private tOu.COq editor = null;
+		private tOu.ICachedVectorSource editor = null;
 		private gxqi.Qxqy textBounds;
 		private Quaratia.Platform.ControlContext controlContext;
-		private Vxq4.vxqL paintOffset;
+		private global::Geometry.Vector2D paintOffset;
 		protected string Ds1j = null;
 		private bool popupWasVisible = false;
 		private PxxW.gxxD textStyle;
@@ -83,7 +83,7 @@ namespace Qf6
 		private rVz.qVm textChangedHandlers = null;
 		private rVz.qVm listChangedHandlers = null;
 		private M3A.G3d<tvx.evs> itemActivatedHandlers = null;
-		private M3A.G3d<h2J.C2k> enterPressedHandlers = null;
+		private M3A.G3d<h2J.VariableEventArgs> enterPressedHandlers = null;
 		private bool alignToSelf = false;
 		private bool alignToOwner = false;
 		private M3A.G3d<tvx.evs> popupShownHandlers = null;
@@ -120,11 +120,11 @@ namespace Qf6
 				vsPx();
 			}
 		}
-		public Vxq4.vxqL Rsky()
+		public global::Geometry.Vector2D Rsky()
 		{
 			return paintOffset;
 		}
-		public void gskT(Vxq4.vxqL value)
+		public void gskT(global::Geometry.Vector2D value)
 		{
 			paintOffset = value;
 		}
@@ -226,9 +226,9 @@ namespace Qf6
 			{
 				// Falls back to a default font when none is set, so the line height is never
 				// measured against null.
-				measureFont = nvU.jvX.kv34().BvNx();
+				measureFont = AppRuntime.AppHost.Assets.BvNx();
 			}
-			cxuS.UxuM size = GnV.JnP.AsDf("dummyA", measureFont, 10000d, true);
+			global::Quaratia.SizeD size = GnV.JnP.AsDf("dummyA", measureFont, 10000d, true);
 			// One pixel is added to the measured text height. For example, a 15-pixel sample gives
 			// a 16-pixel line.
 			dCG3(size.Height + 1d);
@@ -337,11 +337,11 @@ namespace Qf6
 		{
 			xskC().nsJm(index);
 		}
-		public QxQd.SxQx? jskk()
+		public global::Quaratia.RectD? jskk()
 		{
 			return xskC().rsJQ();
 		}
-		public void esk3(QxQd.SxQx? value)
+		public void esk3(global::Quaratia.RectD? value)
 		{
 			xskC().SsJG(value);
 		}
@@ -393,11 +393,11 @@ namespace Qf6
 			controlSize = value;
 			vsPx();
 		}
-		public virtual QxQd.SxQx OCGh()
+		public virtual global::Quaratia.RectD OCGh()
 		{
 			return xskC().csBi();
 		}
-		public virtual void VCGd(QxQd.SxQx value)
+		public virtual void VCGd(global::Quaratia.RectD value)
 		{
 			xskC().NsBg(value);
 		}
@@ -414,12 +414,12 @@ namespace Qf6
 			buttonWidth = value;
 			// Changing the button width resizes the text area and the editor, then places the
 			// button at the text area's right edge.
-			textArea.Size = new cxuS.UxuM(TsKM.Size.Width, TsKM.Size.Height);
+			textArea.Size = new global::Quaratia.SizeD(TsKM.Size.Width, TsKM.Size.Height);
 			if (!Gs3u() && UskX())
 			{
 				editorHost.Size = textBounds.Size;
 			}
-			buttonArea.Size = new cxuS.UxuM(buttonWidth, Size.Height);
+			buttonArea.Size = new global::Quaratia.SizeD(buttonWidth, Size.Height);
 			buttonArea.X = textArea.Right;
 		}
 		public void VskV(double width)
@@ -626,12 +626,12 @@ namespace Qf6
 			editorHost.Ls9C(new EventHandler(OnEditorHostFocused));
 			TsKM = new GnV.JnP();
 			GnV.JnP button = new GnV.JnP();
-			button.Size = new cxuS.UxuM(buttonWidth, Height);
+			button.Size = new global::Quaratia.SizeD(buttonWidth, Height);
 			buttonArea = button;
 			buttonArea.MouseDown += new EventHandler<QvZ.Sv4>(OnButtonAreaMouseDown);
 			buttonArea.vsdj(new EventHandler(OnButtonAreaClick));
 			wCG1();
-			xskC().HsJ2(new EventHandler<k2n.s2O<GnV.JnP>>(OnItemActivated));
+			xskC().HsJ2(new EventHandler<k2n.VariableEventArgs<GnV.JnP>>(OnItemActivated));
 			xskC().SsJ8(new EventHandler(OnListChanged));
 			nfA.afH popup = new nfA.afH(false);
 			popup.qsxc(this);
@@ -660,7 +660,7 @@ namespace Qf6
 		protected virtual void wCG1()
 		{
 			zsKT = new MOb.tO6<GnV.JnP>("mainPanel");
-			zsKT.hsgv(new QxQd.SxQx((double)1));
+			zsKT.hsgv(new global::Quaratia.RectD((double)1));
 			csDE(zsKT);
 		}
 		private void OnButtonAreaClick(object sender, EventArgs e)
@@ -696,7 +696,7 @@ namespace Qf6
 			// Number of move steps per wheel notch, never less than one. For example, a delta of
 			// 240 with a unit of 120 gives 2 steps, and a delta of 30 gives 1. A negative delta
 			// moves down the list.
-			int steps = Math.Max(Math.Abs(a.IvPU()) / nvU.jvX.Information.FCnP(), 1);
+			int steps = Math.Max(Math.Abs(a.IvPU()) / AppRuntime.AppHost.Options.FCnP(), 1);
 			a.evkM(true);
 			if (a.IvPU() < 0)
 			{
@@ -844,7 +844,7 @@ namespace Qf6
 		}
 		protected virtual void UCGb()
 		{
-			editor = nvU.jvX.Nv3v().tClf<tOu.COq>(false, null, false);
+			editor = AppRuntime.AppHost.Services.tClf<tOu.ICachedVectorSource>(false, null, false);
 			editor.UC1P(false);
 			editor.qC16(false);
 			((JOT.cOG)editor).kC1x(false, true, false, true);
@@ -870,8 +870,8 @@ namespace Qf6
 			// being left out, so focus handling still works.
 			if (Gs3u() || !gCGl())
 			{
-				((VOA.JOH)editor).bC1v(cxuS.UxuM.gWu3);
-				((VOA.JOH)editor).kC1g(Vxq4.vxqL.LWMP);
+				((VOA.JOH)editor).bC1v(global::Quaratia.SizeD.Zero);
+				((VOA.JOH)editor).kC1g(global::Geometry.Vector2D.Zero);
 			}
 			AttachEditorEvents();
 			// This flag keeps vsPI from opening the popup while the initial text is loaded into
@@ -880,7 +880,7 @@ namespace Qf6
 			Text = Ds1j ?? "";
 			updatingText = false;
 			// The editor is offset horizontally from the text bounds by a theme value.
-			editorHost.Location = textBounds.Location + new Vxq4.vxqL(norratra.HtN.Current.gvSq(), (double)0);
+			editorHost.Location = textBounds.Location + new global::Geometry.Vector2D(norratra.HtN.Current.gvSq(), (double)0);
 			Ts74(true, false);
 		}
 		public override string ToString()
@@ -931,11 +931,11 @@ namespace Qf6
 			{
 				textTop = (textArea.Height - height) / 2d;
 			}
-			Vxq4.vxqL location = new Vxq4.vxqL(ss32(), textTop);
+			global::Geometry.Vector2D location = new global::Geometry.Vector2D(ss32(), textTop);
 			textBounds.Location = location;
 			// Padding is removed on both sides, plus 12 more. For example, a width of 200 with
 			// padding 4 gives 180.
-			textBounds.Size = new cxuS.UxuM(textArea.Width - 2d * ss32() - 12d, height);
+			textBounds.Size = new global::Quaratia.SizeD(textArea.Width - 2d * ss32() - 12d, height);
 		}
 		protected bool Xs3N()
 		{
@@ -1249,7 +1249,7 @@ namespace Qf6
 				double width = 1d;
 				foreach (GnV.JnP item in xskC().Items)
 				{
-					V0H.H0d textItem = item as V0H.H0d;
+					V0H.TextLabel textItem = item as V0H.TextLabel;
 					if (textItem != null)
 					{
 						textItem.uvr7();
@@ -1304,26 +1304,26 @@ namespace Qf6
 		{
 			return Wgh.zgc.zT4Q<string>(ls3X(), text);
 		}
-		public static V0H.H0d VsPN(object text)
+		public static V0H.TextLabel VsPN(object text)
 		{
-			V0H.H0d item = new V0H.H0d((string)text, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			item.Font = nvU.jvX.kv34().ovNQ();
-			return x0K.P0S.BswP<V0H.H0d>(item);
+			V0H.TextLabel item = new V0H.TextLabel((string)text, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			item.Font = AppRuntime.AppHost.Assets.ovNQ();
+			return x0K.P0S.BswP<V0H.TextLabel>(item);
 		}
 		public static GnV.JnP[] KsPS(object text, object secondaryText)
 		{
-			V0H.H0d first = VsPN(text);
-			first.XsoH(new QxQd.SxQx(0d, 10d, 0d, 4d));
-			V0H.H0d second = CreateSecondaryItem(secondaryText);
+			V0H.TextLabel first = VsPN(text);
+			first.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 4d));
+			V0H.TextLabel second = CreateSecondaryItem(secondaryText);
 			return new GnV.JnP[] { first, second };
 		}
-		private static V0H.H0d CreateSecondaryItem(object text)
+		private static V0H.TextLabel CreateSecondaryItem(object text)
 		{
-			V0H.H0d item = new V0H.H0d((string)text, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel item = new V0H.TextLabel((string)text, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			item.tCsB(wxDc.FxDB.bJku(393846));
-			item.XsoH(new QxQd.SxQx(1d, 0d, 1d, 5d));
+			item.XsoH(new global::Quaratia.RectD(1d, 0d, 1d, 5d));
 			fnN.xn3.TsF3<bool>(item, Ds15, true);
-			return x0K.P0S.BswP<V0H.H0d>(item);
+			return x0K.P0S.BswP<V0H.TextLabel>(item);
 		}
 		public IEnumerable<string> ls3X()
 		{
@@ -1337,7 +1337,7 @@ namespace Qf6
 		{
 			// Sets left and right item padding to 10 and keeps the existing top and bottom
 			// padding.
-			VCGd(new QxQd.SxQx(10d, OCGh().Top, 10d, OCGh().Bottom));
+			VCGd(new global::Quaratia.RectD(10d, OCGh().Top, 10d, OCGh().Bottom));
 			using (xskC().PsDj(true))
 			{
 				if (clear)
@@ -1357,7 +1357,7 @@ namespace Qf6
 				if (font.nm5U() < norratra.HtN.Current.lvNM())
 				{
 					font = new pxAF.gxAJ(font.Family, norratra.HtN.Current.lvNM());
-					cxuS.UxuM size = GnV.JnP.AsDf("dummyA", Font, 10000d, true);
+					global::Quaratia.SizeD size = GnV.JnP.AsDf("dummyA", Font, 10000d, true);
 					height = size.Height + 1d;
 				}
 				// A measuring context exists only while the font preview is active. It is disposed
@@ -1387,13 +1387,13 @@ namespace Qf6
 		}
 		public void QsPY(string value)
 		{
-			VCGd(new QxQd.SxQx(10d, OCGh().Top, 10d, OCGh().Bottom));
+			VCGd(new global::Quaratia.RectD(10d, OCGh().Top, 10d, OCGh().Bottom));
 			double height = cCGO();
 			pxAF.gxAJ font = Font;
 			if (font.nm5U() < norratra.HtN.Current.lvNM())
 			{
 				font = new pxAF.gxAJ(font.Family, norratra.HtN.Current.lvNM());
-				cxuS.UxuM size = GnV.JnP.AsDf("dummyA", Font, 10000d, true);
+				global::Quaratia.SizeD size = GnV.JnP.AsDf("dummyA", Font, 10000d, true);
 				height = size.Height + 1d;
 			}
 			Ix7j.jx7C measureContext = Ds3W() ? nsD2() : null;
@@ -1419,16 +1419,16 @@ namespace Qf6
 				xskC().DsWX(VsPN(caption));
 				return;
 			}
-			cxuS.UxuM size = new cxuS.UxuM(xskC().Width - 20d, height);
+			global::Quaratia.SizeD size = new global::Quaratia.SizeD(xskC().Width - 20d, height);
 			if (measureContext != null)
 			{
 				// In preview, the item text itself is used as the font family, so each entry is
 				// drawn and measured in its own font.
 				font = new pxAF.gxAJ(text, norratra.HtN.Current.lvNM());
-				cxuS.UxuM measured = measureContext.XCxp(text, font, 65000d, true);
+				global::Quaratia.SizeD measured = measureContext.XCxp(text, font, 65000d, true);
 				size.Height = measured.Height;
 			}
-			V0H.H0d item = new V0H.H0d(text, font, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, false);
+			V0H.TextLabel item = new V0H.TextLabel(text, font, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, false);
 			// Auto-width items size to their own text untrimmed. Otherwise they get the list width
 			// minus 20 at the line height.
 			if (fs1v())
@@ -1442,7 +1442,7 @@ namespace Qf6
 			}
 			xskC().DsWX(item);
 		}
-		private void OnItemActivated(object sender, k2n.s2O<GnV.JnP> e)
+		private void OnItemActivated(object sender, k2n.VariableEventArgs<GnV.JnP> e)
 		{
 			dskW(xskC().LsJs());
 			bool keepText;
@@ -1490,17 +1490,17 @@ namespace Qf6
 			}
 			handlers.Remove(handler);
 		}
-		public void js1C(EventHandler<h2J.C2k> handler)
+		public void js1C(EventHandler<h2J.VariableEventArgs> handler)
 		{
 			if (enterPressedHandlers == null)
 			{
-				enterPressedHandlers = new M3A.G3d<h2J.C2k>();
+				enterPressedHandlers = new M3A.G3d<h2J.VariableEventArgs>();
 			}
 			enterPressedHandlers.Add(handler, true);
 		}
-		public void xs1b(EventHandler<h2J.C2k> handler)
+		public void xs1b(EventHandler<h2J.VariableEventArgs> handler)
 		{
-			M3A.G3d<h2J.C2k> handlers = enterPressedHandlers;
+			M3A.G3d<h2J.VariableEventArgs> handlers = enterPressedHandlers;
 			if (handlers == null)
 			{
 				return;
@@ -1509,13 +1509,13 @@ namespace Qf6
 		}
 		private bool RaiseEnterPressed()
 		{
-			h2J.C2k args = new h2J.C2k(false);
-			M3A.G3d<h2J.C2k> handlers = enterPressedHandlers;
+			h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
+			M3A.G3d<h2J.VariableEventArgs> handlers = enterPressedHandlers;
 			if (handlers != null)
 			{
 				handlers.QTKX(this, args);
 			}
-			return args.Svgh();
+			return args.Value;
 		}
 		public bool Ts3L()
 		{
@@ -1555,20 +1555,20 @@ namespace Qf6
 		{
 			// The popup opens 2 below the control. Its X follows the owner or the control,
 			// depending on which alignment is set.
-			Vxq4.vxqL location = new Vxq4.vxqL(0d, Height + 2d);
+			global::Geometry.Vector2D location = new global::Geometry.Vector2D(0d, Height + 2d);
 			if (Js1y())
 			{
-				Vxq4.vxqL ownerLocation = msDn(LsoI().ksDN(LsoI().Location, true), true);
+				global::Geometry.Vector2D ownerLocation = msDn(LsoI().ksDN(LsoI().Location, true), true);
 				location.X = ownerLocation.X;
 			}
 			else if (Xs1t())
 			{
-				Vxq4.vxqL ownLocation = msDn(Location, true);
+				global::Geometry.Vector2D ownLocation = msDn(Location, true);
 				location.X = ownLocation.X;
 			}
 			AskD().ssxQ(location);
 			double margin = norratra.HtN.Current.MvN7();
-			AskD().Wsxf(!Js3G() ? new QxQd.SxQx(margin, margin, margin, margin) : new QxQd.SxQx(margin));
+			AskD().Wsxf(!Js3G() ? new global::Quaratia.RectD(margin, margin, margin, margin) : new global::Quaratia.RectD(margin));
 		}
 		public void TsPA()
 		{
@@ -1595,8 +1595,8 @@ namespace Qf6
 			}
 			double top = itemTop.GetValueOrDefault();
 			PCGy(top);
-			AskD().KsxC(new cxuS.UxuM?(hCGx()));
-			cxuS.UxuM? popupSize = AskD().ksxZ();
+			AskD().KsxC(new global::Quaratia.SizeD?(hCGx()));
+			global::Quaratia.SizeD? popupSize = AskD().ksxZ();
 			if (!popupSize.HasValue)
 			{
 				return;
@@ -1611,10 +1611,10 @@ namespace Qf6
 			is7x(AskD());
 			// Scrolls so the highlighted item's owner sits about 100 above the top. For example, a
 			// top of 350 scrolls to 250. With no selection it scrolls to the origin.
-			Vxq4.vxqL scrollPosition = new Vxq4.vxqL(0d, Math.Floor(top - 100d));
+			global::Geometry.Vector2D scrollPosition = new global::Geometry.Vector2D(0d, Math.Floor(top - 100d));
 			if (sskJ() < 0)
 			{
-				xskC().Host.NCGf(Vxq4.vxqL.LWMP);
+				xskC().Host.NCGf(global::Geometry.Vector2D.Zero);
 			}
 			else
 			{
@@ -1717,7 +1717,7 @@ namespace Qf6
 		{
 			autoWidth = value;
 		}
-		protected virtual cxuS.UxuM hCGx()
+		protected virtual global::Quaratia.SizeD hCGx()
 		{
 			int maxItems = Es3C();
 			double width;
@@ -1729,7 +1729,7 @@ namespace Qf6
 			{
 				width = xskC().usJ6.gsxS().Width;
 			}
-			cxuS.UxuM size = new cxuS.UxuM(width, Math.Ceiling(xskC().Size.Height) + zsKT.Lsg0().Height);
+			global::Quaratia.SizeD size = new global::Quaratia.SizeD(width, Math.Ceiling(xskC().Size.Height) + zsKT.Lsg0().Height);
 			// Caps the popup at the bottom of the last visible item. For example, with 14 items
 			// visible the height ends at the bottom of item index 13.
 			if (maxItems > 0 && xskC().SsBM() > maxItems)
@@ -1741,13 +1741,13 @@ namespace Qf6
 			zsKT.Height = size.Height - zsKT.Top;
 			return size;
 		}
-		protected cxuS.UxuM FsPz(cxuS.UxuM size)
+		protected global::Quaratia.SizeD FsPz(global::Quaratia.SizeD size)
 		{
 			int minimumHeight = 200;
-			Vxq4.vxqL location = vsDY(AskD().ysxK());
+			global::Geometry.Vector2D location = vsDY(AskD().ysxK());
 			// The height is limited to the space available at the popup position minus 10, but
 			// never below 200.
-			double maximumHeight = Math.Max(nvU.jvX.Nv3v().TClg(location, location.Y, Host) - 10d, (double)minimumHeight);
+			double maximumHeight = Math.Max(AppRuntime.AppHost.Services.TClg(location, location.Y, Host) - 10d, (double)minimumHeight);
 			if (size.Height > maximumHeight)
 			{
 				size.Height = maximumHeight;
@@ -1756,14 +1756,14 @@ namespace Qf6
 		}
 		protected override void OnResize(Uvp.DvW a)
 		{
-			TsKM.Size = new cxuS.UxuM(Size.Width, Size.Height);
-			textArea.Size = new cxuS.UxuM(TsKM.Size.Width, TsKM.Size.Height);
+			TsKM.Size = new global::Quaratia.SizeD(Size.Width, Size.Height);
+			textArea.Size = new global::Quaratia.SizeD(TsKM.Size.Width, TsKM.Size.Height);
 			HCGG();
 			if (!Gs3u() && UskX())
 			{
 				editorHost.Is8h(textBounds);
 			}
-			buttonArea.Size = new cxuS.UxuM(buttonWidth, Size.Height);
+			buttonArea.Size = new global::Quaratia.SizeD(buttonWidth, Size.Height);
 			buttonArea.X = textArea.Right;
 			// Without a fixed popup width, the panel and the items follow the control width. With
 			// auto width, the popup grows to the widest item.
@@ -1772,7 +1772,7 @@ namespace Qf6
 				zsKT.Width = Width;
 				foreach (GnV.JnP item in xskC().Items)
 				{
-					V0H.H0d textItem = item as V0H.H0d;
+					V0H.TextLabel textItem = item as V0H.TextLabel;
 					if (textItem != null)
 					{
 						textItem.Vvrr(xskC().isoX());
@@ -1816,11 +1816,11 @@ namespace Qf6
 			}
 			if (us31())
 			{
-				norratra.HtN.Current.YveD(a.uvkq(), state, qskL(), false, null, Rsky(), asoC(), Hsko(), xskt(), 0d, false, null, null, Ss3t(), default(nxAg.NxAU?), default(nxAg.NxAU?), default(nxAg.NxAU?), default(nxAg.NxAU?), 2d, default(cxuS.UxuM?));
+				norratra.HtN.Current.YveD(a.uvkq(), state, qskL(), false, null, Rsky(), asoC(), Hsko(), xskt(), 0d, false, null, null, Ss3t(), default(nxAg.NxAU?), default(nxAg.NxAU?), default(nxAg.NxAU?), default(nxAg.NxAU?), 2d, default(global::Quaratia.SizeD?));
 			}
 			else if (Gs3u() || !UskX())
 			{
-				nvU.jvX.kv34().ivc0(a.uvkq(), asoC(), state, Hsko(), xskt(), Is3y());
+				AppRuntime.AppHost.Assets.ivc0(a.uvkq(), asoC(), state, Hsko(), xskt(), Is3y());
 			}
 			else
 			{
@@ -1847,7 +1847,7 @@ namespace Qf6
 				{
 					hidePlaceholder = true;
 				}
-				nvU.jvX.kv34().Cvcv(a.uvkq(), asoC(), state, Hsko(), xskt(), !hidePlaceholder);
+				AppRuntime.AppHost.Assets.Cvcv(a.uvkq(), asoC(), state, Hsko(), xskt(), !hidePlaceholder);
 			}
 			GnV.JnP selected = isk4();
 			if (Gs3u() && selected != null && !bs3P())
@@ -1868,12 +1868,12 @@ namespace Qf6
 				}
 				// The item's style is changed only to draw it, then set back to the grey style it
 				// normally has.
-				if (selected is V0H.H0d)
+				if (selected is V0H.TextLabel)
 				{
 					selected.bClt(style);
 				}
 				selected.gs7J(a.uvkq());
-				if (selected is V0H.H0d)
+				if (selected is V0H.TextLabel)
 				{
 					selected.bClt("#A0A0A0");
 				}
@@ -1946,15 +1946,15 @@ namespace Qf6
 				color = placeholderColor.Cm7N();
 				text = rs1W();
 				font = Font;
-				nvU.jvX.kv34().gveK(e.uvkq(), text, font, color, format, OCUj(), bounds, true);
+				AppRuntime.AppHost.Assets.gveK(e.uvkq(), text, font, color, format, OCUj(), bounds, true);
 				return;
 			}
 			text = text != null ? text.Trim() : null;
 			Ix7j.jx7C graphics = e.uvkq();
 			// The trimmed text is drawn inside a scope that applies the text opacity.
-			using (exQj.dxQC.km68(graphics, default(Vxq4.vxqL), Ds14(), double.NaN))
+			using (exQj.dxQC.km68(graphics, default(global::Geometry.Vector2D), Ds14(), double.NaN))
 			{
-				nvU.jvX.kv34().gveK(graphics, text, font, color, format, OCUj(), bounds, true);
+				AppRuntime.AppHost.Assets.gveK(graphics, text, font, color, format, OCUj(), bounds, true);
 			}
 		}
 	}

@@ -7,7 +7,7 @@ namespace QfU
 		{
 VxDz.txDm.oWct5B();
 			Image = uvO.Hv0.browse_dots;
-			esQd (new Vxq4.vxqL(0.0, 1.0));
+			esQd (new global::Geometry.Vector2D(0.0, 1.0));
 		}
 
 	}

@@ -6,7 +6,7 @@ namespace QgmF;
 /// Wizard step for choosing which annotation fields and views to import, with a select-all box that
 /// tracks both lists and an extra option checkbox.
 /// </summary>
-public class fgmL : WUWq.fUWM, Igmq.WgmM
+public class fgmL : WUWq.GridDefinition, Igmq.WgmM
 {
     private HUwh.IUwm optionCheckBox;
 
@@ -27,14 +27,14 @@ public class fgmL : WUWq.fUWM, Igmq.WgmM
     public fgmL(TgmW.ygm0 a)
     {
         dLvA.DLvO.MTTr();
-        ((WUWq.fUWM)this).bUWD(new iU02.OU0J[3]
+        ((WUWq.GridDefinition)this).bUWD(new iU02.GridSize[3]
         {
-            iU02.OU0J.VUWy,
-            iU02.OU0J.PUWI,
-            iU02.OU0J.VUWy
+            iU02.GridSize.VUWy,
+            iU02.GridSize.PUWI,
+            iU02.GridSize.VUWy
         });
-        ((WUWq.fUWM)this).iUWR(new iU02.OU0J[1] { iU02.OU0J.PUWI });
-        ((WUWq.fUWM)this).pUWp(CNUY.lNUB.pNU6);
+        ((WUWq.GridDefinition)this).iUWR(new iU02.GridSize[1] { iU02.GridSize.PUWI });
+        ((WUWq.GridDefinition)this).pUWp(CNUY.lNUB.pNU6);
         context = a;
         BuildLayout();
         // Fields already in the target's diagram-object field set are skipped, so only fields
@@ -82,20 +82,20 @@ public class fgmL : WUWq.fUWM, Igmq.WgmM
         // fire them.
         fieldList.eaG(new EventHandler(OnFieldListChanged));
         secondaryList.eaG(new EventHandler(OnSecondaryListChanged));
-        WUWq.fUWM listPanel = new WUWq.fUWM();
-        listPanel.bUWD(new iU02.OU0J[2]
+        WUWq.GridDefinition listPanel = new WUWq.GridDefinition();
+        listPanel.bUWD(new iU02.GridSize[2]
         {
-            iU02.OU0J.VUWy,
-            iU02.OU0J.PUWI
+            iU02.GridSize.VUWy,
+            iU02.GridSize.PUWI
         });
-        listPanel.iUWR(new iU02.OU0J[2]
+        listPanel.iUWR(new iU02.GridSize[2]
         {
-            iU02.OU0J.PUWI,
-            iU02.OU0J.PUWI
+            iU02.GridSize.PUWI,
+            iU02.GridSize.PUWI
         });
         listPanel.PUWJ(15.0);
         listPanel.EUW5(5.0);
-        listPanel.KO99(new BAW8.OAW4(1.0, 0.0, 1.0, 0.0));
+        listPanel.KO99(new BAW8.BoundingBox(1.0, 0.0, 1.0, 0.0));
         listPanel.WOFX(new XOFN.YOFg[4]
         {
             fieldLabel,

@@ -21,8 +21,8 @@ namespace Qht
 {
     public class UhD : TCU, IhL
     {
-        private cVS sharedStylesSelector;
-        private cVS pageStylesSelector;
+        private CheckItemList sharedStylesSelector;
+        private CheckItemList pageStylesSelector;
         private XOw preserveModificationsCheckBox;
         private readonly rhO settings;
         /// <summary>
@@ -52,13 +52,13 @@ namespace Qht
             MCy overridePagesOption = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             overridePagesOption.fqBU(ControlSize.Small);
             overridePagesOption.Text = nf1.i2JE("Override shared styles on pages and in shared libraries with shared styles in the import");
-            this.pageStylesSelector = new cVS();
+            this.pageStylesSelector = new CheckItemList();
             this.pageStylesSelector.wwr(this.fFwi().r73N());
             // The handler is attached after wwr loads the stored value. If loading raised the
             // event first, UpdatePreserveModifications would run before
             // preserveModificationsCheckBox exists.
             this.pageStylesSelector.bwn(new EventHandler(OnPageStylesChanged));
-            this.sharedStylesSelector = new cVS();
+            this.sharedStylesSelector = new CheckItemList();
             this.sharedStylesSelector.wwr(this.fFwi().y738());
             this.sharedStylesSelector.bwn(new EventHandler(OnSharedStylesChanged));
             this.preserveModificationsCheckBox = new XOw("", ControlSize.Regular, true, false, false, true);

@@ -1307,8 +1307,8 @@ namespace Qo7 {
 		private void SyncPageNoteFields() {
 			// No head or tail special fields are used for page notes, so only fields from the
 			// field set survive the sync.
-			AxHn.RxHf fieldSet = this.uCEn().PageFragmentAnnotationFieldSet.jmIH();
-			Icq.Vc7.e0UX(this.pageNoteFields, fieldSet, new Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField[0], new Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField[0], Vmsi());
+			AxHn.NamespaceManager fieldSet = this.uCEn().PageFragmentAnnotationFieldSet.jmIH();
+			Icq.SpecSettings.UpdateFieldColumns(this.pageNoteFields, fieldSet, new Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField[0], new Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField[0], Vmsi());
 		}
 		
 		/// <summary>
@@ -1321,7 +1321,7 @@ namespace Qo7 {
 			System.Collections.Generic.List<string> tailSpecialFieldsList = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<Quaratia.DocumentModel.SpecGen.AnnotationTableSpecialField, string>(tailSpecialFields, voA.BoH.B0Ei));
 			System.Collections.Generic.List<string> fields = new System.Collections.Generic.List<string>();
 			fields.AddRange(headSpecialFieldsList);
-			fields.AddRange(((AxHn.RxHf)(master)).umlo());
+			fields.AddRange(((AxHn.NamespaceManager)(master)).umlo());
 			fields.AddRange(tailSpecialFieldsList);
 			// Anything whose name is not in fields is removed first, so the tail count and the
 			// insert positions below refer only to valid entries.
@@ -1335,9 +1335,9 @@ namespace Qo7 {
 			for (int fieldIndex = 0; fieldIndex < fields.Count; fieldIndex = fieldIndex + 1) {
 				string attribName = fields[fieldIndex];
 				if (Wgh.zgc.WTqi<Bxsc.sxsB>(masterProperties, property => property.lmmb() == attribName) == false) {
-					if (Wgh.zgc.zT4Q(((AxHn.RxHf)(master)).umlo(), attribName)) {
+					if (Wgh.zgc.zT4Q(((AxHn.NamespaceManager)(master)).umlo(), attribName)) {
 						// Missing master fields are added already selected.
-						masterProperties.Insert(masterProperties.Count - numTailFields, new Bxsc.sxsB(((gzw.qzn)(parentPage)), ((AxHn.RxHf)(master)).Jmlk(attribName), true));
+						masterProperties.Insert(masterProperties.Count - numTailFields, new Bxsc.sxsB(((gzw.qzn)(parentPage)), ((AxHn.NamespaceManager)(master)).Jmlk(attribName), true));
 					}
 					else {
 						// A missing special field is inserted at its index in fields. It is
@@ -1404,7 +1404,7 @@ namespace Qo7 {
 		/// <param name="propConfigInput"></param>
 		/// <param name="annotationFieldSet"></param>
 		/// <param name="attribNames"></param>
-		private void LoadSelectedProperties(System.Collections.Generic.List<Bxsc.sxsB> masterProperties, yz5.Azg propConfigInput, AxHn.RxHf annotationFieldSet, System.Collections.SortedList attribNames) {
+		private void LoadSelectedProperties(System.Collections.Generic.List<Bxsc.sxsB> masterProperties, yz5.Azg propConfigInput, AxHn.NamespaceManager annotationFieldSet, System.Collections.SortedList attribNames) {
 			foreach (CmB.kmo selectPropConfig in propConfigInput) {
 				// The casts throw if a record lacks these keys or holds another type, so every
 				// saved record must carry its selected flag and type.
@@ -1479,7 +1479,7 @@ namespace Qo7 {
 		/// <param name="attrGuid"></param>
 		/// <returns></returns>
 		private Bxsc.sxsB FindPageNoteField(System.Guid attrGuid) {
-			AxHn.RxHf annotationFieldSet = uCEn().PageFragmentAnnotationFieldSet.jmIH();
+			AxHn.NamespaceManager annotationFieldSet = uCEn().PageFragmentAnnotationFieldSet.jmIH();
 			TxAs.IxHz propObj = annotationFieldSet.smlQ(attrGuid);
 			if ((propObj == null) && (this.pageNoteFieldNames.ContainsKey(attrGuid))) {
 				string propName = pageNoteFieldNames[attrGuid].ToString();
@@ -1508,7 +1508,7 @@ namespace Qo7 {
 		/// </summary>
 		public void I0E7() {
 			foreach (Kos.mYz widgetsWithNotesTable in this.widgetTables) {
-				AxHn.RxHf annotationFieldSet = uCEn().DiagramObjectAnnotationFieldSet.jmIH();
+				AxHn.NamespaceManager annotationFieldSet = uCEn().DiagramObjectAnnotationFieldSet.jmIH();
 				var widgetsWithNotesPropertiesList = new System.Collections.Generic.List<Bxsc.sxsB>();
 				LoadSelectedProperties(widgetsWithNotesPropertiesList, widgetsWithNotesTable.U0GU(), annotationFieldSet, widgetFieldNames);
 				widgetsWithNotesTable.Columns = widgetsWithNotesPropertiesList;

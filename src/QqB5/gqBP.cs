@@ -3,7 +3,7 @@
   using Quaratia.Platform.RichTextServices;
   using DAAo;
   using GOf1;
-  using QA5e;
+  using pA5n = global::Geometry.Rect;
   using S1C1;
   using SharpDX.Direct2D1;
   using SharpDX.DirectWrite;
@@ -81,14 +81,14 @@
   
   }
   
-  private lMNp.XMN2 size;
-  public lMNp.XMN2 qFIT() {
+  private global::Geometry.Size2D size;
+  public global::Geometry.Size2D qFIT() {
   
   return this.size;
   
   }
   
-  public void yFIj(lMNp.XMN2 value) {
+  public void yFIj(global::Geometry.Size2D value) {
   
   this.size = value;
   
@@ -167,7 +167,7 @@
   
   private class RichTextLayout : IDisposable , Dqh1.Cqhy {
   
-  private lMNp.XMN2 size;
+  private global::Geometry.Size2D size;
   
   public double Width {
   
@@ -211,7 +211,7 @@
   
   }
   
-  public lMNp.XMN2 Size {
+  public global::Geometry.Size2D Size {
   
   get {
   
@@ -247,14 +247,14 @@
   
   }
   
-  private lMNp.XMN2 maxSize;
-  public lMNp.XMN2 GetMaxSize() {
+  private global::Geometry.Size2D maxSize;
+  public global::Geometry.Size2D GetMaxSize() {
   
   return this.maxSize;
   
   }
   
-  public void SetMaxSize(lMNp.XMN2 value) {
+  public void SetMaxSize(global::Geometry.Size2D value) {
   
   this.maxSize = value;
   
@@ -282,7 +282,7 @@
   
   
   
-  public static RichTextLayout Create(T1Db.L1Dj renderString, lMNp.XMN2 max, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeightOption) {
+  public static RichTextLayout Create(T1Db.CompositeTextSpan renderString, global::Geometry.Size2D max, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeightOption) {
   
   // The key holds the render string, the width and the line height option but not the height, so
   // layouts that differ only in height share one cache entry.
@@ -297,12 +297,12 @@
   var result = new RichTextLayout();
   result.SetLineHeightOption(lineHeightOption);
   
-  for (var position = 0; position < renderString.j1Dh.Count; position++) {
+  for (var position = 0; position < renderString.Paragraphs.Count; position++) {
   
-  var source = renderString.j1Dh[position];
+  var source = renderString.Paragraphs[position];
   // Only the last paragraph uses Text as it is; the others are built with T1D8, so the paragraph
   // break is part of their layout text.
-  var inputString = position == renderString.j1Dh.Count - 1 ? source.Text : source.T1D8();
+  var inputString = position == renderString.Paragraphs.Count - 1 ? source.Text : source.T1D8();
   var textLayout = oqhG.aqho(source, inputString, max);
   
   var paragraph = new ParagraphLayout(lineHeightOption);
@@ -376,7 +376,7 @@
   /// </summary>
   private static System.Threading.ThreadLocal<IV4S.RV4W<GOf1.VOfy.CMp9, gqBP.RichTextLayout>> threadLayoutCache;
   
-  public gqBP(T1Db.L1Dj renderString, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeightOption) : base(renderString, lineHeightOption) {
+  public gqBP(T1Db.CompositeTextSpan renderString, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeightOption) : base(renderString, lineHeightOption) {
   
   }
   
@@ -456,7 +456,7 @@
   var metrics = layout.Metrics;
   // The size must be set before UpdateTops runs, because each top is the sum of the heights above
   // it.
-  textParagraph.yFIj(new lMNp.XMN2(metrics.Width, metrics.Height + extraHeight));
+  textParagraph.yFIj(new global::Geometry.Size2D(metrics.Width, metrics.Height + extraHeight));
   
   }
   
@@ -615,7 +615,7 @@
   
   public override double HLkp(UO8i.zO8b style) {
   
-  var format = rqd1.Aqdy.SqdE(style);
+  var format = rqd1.DxTextPropsExtensions.FromStyle(style);
   
   using (var textFormat = oqhG.AqhQ(format.Format)) {
   
@@ -636,7 +636,7 @@
   
   private RichTextLayout GetLayout(double width, double height = double.MaxValue) {
   
-  return RichTextLayout.Create(RenderString, (lMNp.XMN2)(width, height), mOfX());
+  return RichTextLayout.Create(RenderString, (global::Geometry.Size2D)(width, height), mOfX());
   
   }
   
@@ -783,7 +783,7 @@
   
   var paragraph = RenderString.j1Dh[position];
   var text = position == RenderString.j1Dh.Count - 1 ? paragraph.Text : paragraph.T1D8();
-  var maxSize = new lMNp.XMN2(maxWidth, 20000d);
+  var maxSize = new global::Geometry.Size2D(maxWidth, 20000d);
   var layout = oqhG.aqho(paragraph, text, maxSize);
   
   using (var textLayout = layout) {
@@ -798,16 +798,16 @@
   
   }
   
-  public override List<MV8j.aV89<S1C1.u1Cy, xAPw.dAPE>> lLk2(pA5n rect) {
+  public override List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> lLk2(pA5n rect) {
   
   
   
-  var lineYs = new List<MV8j.aV89<S1C1.u1Cy, xAPw.dAPE>>();
+  var lineYs = new List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>();
   for (var position = 0; position < RenderString.j1Dh.Count; position++) {
   
   var paragraph = RenderString.j1Dh[position];
   var text = position == RenderString.j1Dh.Count - 1 ? paragraph.Text : paragraph.T1D8();
-  var maxSize = new lMNp.XMN2(rect.Width, 20000d);
+  var maxSize = new global::Geometry.Size2D(rect.Width, 20000d);
   var layout = oqhG.aqho(paragraph, text, maxSize);
   using (var textLayout = layout) {
   var lineMetrics = textLayout.GetLineMetrics();
@@ -853,7 +853,7 @@
   }
   var leftPositions = GetLeftPositions(line, paragraph, textMetrics, clustersWidth);
   
-  lineYs.AddRange(line.Select((run, j) => new MV8j.aV89<S1C1.u1Cy, xAPw.dAPE>(run, new xAPw.dAPE(leftPositions[j], currentY))));
+  lineYs.AddRange(line.Select((run, j) => new MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>(run, new global::Quaratia.Geometry.Vector2D(leftPositions[j], currentY))));
   // The index is set to the line end, not to the sum of the run lengths, so the next line starts
   // right even when runs and line lengths differ.
   totalClusterIndex = lineEnd;
@@ -932,7 +932,7 @@
   
   if (listInfo.oAAK()) {
   
-  size = size + new lMNp.XMN2(listInfo.XAAS(), 0d);
+  size = size + new global::Geometry.Size2D(listInfo.XAAS(), 0d);
   
   }
   
@@ -945,7 +945,7 @@
   multiLine = multiLine || paragraph.Layout.GetLineMetrics().Length > 1;
   }
   
-  return new VOfy.LMpd(new lMNp.XMN2(width, height).KMc1(), rects, multiLine);
+  return new VOfy.LMpd(new global::Geometry.Size2D(width, height).KMc1(), rects, multiLine);
   
   }
   

@@ -48,19 +48,19 @@ namespace QqHV
             rqHL()?.Dispose();
         }
 
-        public override lMNp.XMN2 BFxx() {
+        public override global::Geometry.Size2D BFxx() {
             lqHN.yqHg view = rqHL();
-            lMNp.XMN2 size = view != null ? view.Rect.Size : lMNp.XMN2.OMcQ;
+            global::Geometry.Size2D size = view != null ? view.Rect.Size : global::Geometry.Size2D.Zero;
             // Divides by the display scale to give logical units. With no view, the fallback size
             // is used instead.
             return size / (double)Fqiv.nqif.Scale(rqHL());
         }
 
-        public override lMNp.XMN2 uLzz() {
+        public override global::Geometry.Size2D uLzz() {
             return rqHL().Rect.Size;
         }
 
-        public override xAPw.dAPE FFrQ() {
+        public override global::Quaratia.Geometry.Vector2D FFrQ() {
             dLmz.oLmp cursor;
             hLHR.dLHC.VLjQ(out cursor);
             return wqsY.aqsB.lqsv(cursor);
@@ -126,7 +126,7 @@ namespace QqHV
         /// Converts from the view's space and divides by the scale. Without a view, the point is
         /// returned unchanged.
         /// </summary>
-        public override xAPw.dAPE tFrT(xAPw.dAPE point) {
+        public override global::Quaratia.Geometry.Vector2D tFrT(global::Quaratia.Geometry.Vector2D point) {
             if (rqHL() != null)
                 return rqHL().hFVk(point) / (double)Fqiv.nqif.Scale(rqHL());
             return point;
@@ -135,13 +135,13 @@ namespace QqHV
         /// <summary>
         /// Inverse of tFrT: multiplies by the scale before the view converts the point.
         /// </summary>
-        public override xAPw.dAPE pFrH(xAPw.dAPE point) {
+        public override global::Quaratia.Geometry.Vector2D pFrH(global::Quaratia.Geometry.Vector2D point) {
             if (rqHL() != null)
                 return rqHL().jFVa(point * (double)Fqiv.nqif.Scale(rqHL()));
             return point;
         }
 
-        public override void MLkv(QA5e.pA5n rect) {
+        public override void MLkv(global::Geometry.Rect rect) {
             lqHN.yqHg view = rqHL();
             if (view != null)
                 view.jFV4().dqjs(rect * (double)Fqiv.nqif.Scale(rqHL()));
@@ -162,7 +162,7 @@ namespace QqHV
         /// Unknown keys are ignored. The rectangle is scaled to device pixels, then the view's
         /// scroll offset is subtracted.
         /// </summary>
-        public override void MLkv(WAPr.LAPx key, QA5e.pA5n? rect = null) {
+        public override void MLkv(WAPr.LAPx key, global::Geometry.Rect? rect = null) {
             if (_overlays.ContainsKey(key))
                 _overlays[key].dqjs(rect * (double)Fqiv.nqif.Scale(rqHL()) - rqHL().wFVK());
         }
@@ -184,8 +184,8 @@ namespace QqHV
             }
         }
 
-        public override void IFrj(XOFN.YOFg source, xAPw.dAPE location, string text) {
-            xAPw.dAPE point = source.uOFt(location);
+        public override void IFrj(XOFN.YOFg source, global::Quaratia.Geometry.Vector2D location, string text) {
+            global::Quaratia.Geometry.Vector2D point = source.uOFt(location);
             YqMn.bqMv root = rqHL().Root;
             if (root != null)
                 root.Window.TqO9(point, text);
@@ -228,8 +228,8 @@ namespace QqHV
         /// Starts from this view's rectangle and intersects it with every ancestor's rectangle, so
         /// overlays are clipped to the visible region of the whole view chain.
         /// </summary>
-        private QA5e.pA5n GetClipRect() {
-            QA5e.pA5n result = Fqiv.nqif.Dqie(rqHL());
+        private global::Geometry.Rect GetClipRect() {
+            global::Geometry.Rect result = Fqiv.nqif.Dqie(rqHL());
             lqHN.yqHg view = rqHL();
             while (view.pL6W() != null) {
                 result = result.Intersection(Fqiv.nqif.Dqie(view.pL6W()));
@@ -243,14 +243,14 @@ namespace QqHV
                 return;
             object content = element.vU4o().HLzF();
             float scale = Fqiv.nqif.Scale(rqHL());
-            xAPw.dAPE location = element.gOF3(element.YU4e(), true) * (double)scale;
-            lMNp.XMN2 size = (element.Size + element.IU4W()) * (double)scale;
+            global::Quaratia.Geometry.Vector2D location = element.gOF3(element.YU4e(), true) * (double)scale;
+            global::Geometry.Size2D size = (element.Size + element.IU4W()) * (double)scale;
             // A negative height, possible when IU4W is negative, is clamped to zero. Width is not
             // clamped.
-            size = new lMNp.XMN2(size.Width, Math.Max(size.Height, 0.0));
+            size = new global::Geometry.Size2D(size.Width, Math.Max(size.Height, 0.0));
             hqiW.yqi0 frame = content as hqiW.yqi0;
             if (frame != null) {
-                frame.Rect = (QA5e.pA5n)(location, size);
+                frame.Rect = (global::Geometry.Rect)(location, size);
                 frame.Visible = element.Visible;
                 RefreshHosts(frame);
                 return;
@@ -298,19 +298,19 @@ namespace QqHV
         /// Moves the rectangle by offset, clamps it to the logical bounds from BFxx, then subtracts
         /// offset again so the result is in the caller's coordinates.
         /// </summary>
-        private QA5e.pA5n ClipToBounds(QA5e.pA5n rect, lMNp.XMN2 offset) {
-            lMNp.XMN2 bounds = BFxx();
-            QA5e.pA5n shifted = new QA5e.pA5n(rect.X + offset.Width, rect.Y + offset.Height, rect.Width, rect.Height);
+        private global::Geometry.Rect ClipToBounds(global::Geometry.Rect rect, global::Geometry.Size2D offset) {
+            global::Geometry.Size2D bounds = BFxx();
+            global::Geometry.Rect shifted = new global::Geometry.Rect(rect.X + offset.Width, rect.Y + offset.Height, rect.Width, rect.Height);
             double left = Math.Max(0.0, shifted.X);
             double top = Math.Max(0.0, shifted.Y);
             double right = Math.Min(bounds.Width, left + shifted.Width);
             double bottom = Math.Min(bounds.Height, top + shifted.Height);
             double x = left - offset.Width;
             double y = top - offset.Height;
-            return new QA5e.pA5n(x, y, right - left, bottom - top);
+            return new global::Geometry.Rect(x, y, right - left, bottom - top);
         }
 
-        public override xAPw.dAPE ScrollLocation {
+        public override global::Quaratia.Geometry.Vector2D ScrollLocation {
             get {
                 // Converts the view's scroll offset from device pixels to logical units.
                 return rqHL().wFVK() / (double)Fqiv.nqif.Scale(rqHL());
@@ -320,19 +320,19 @@ namespace QqHV
             }
         }
 
-        protected override xAPw.dAPE xFrs(xAPw.dAPE point) {
+        protected override global::Quaratia.Geometry.Vector2D xFrs(global::Quaratia.Geometry.Vector2D point) {
             float scale = Fqiv.nqif.Scale(rqHL());
-            xAPw.dAPE scaled = point * (double)scale;
+            global::Quaratia.Geometry.Vector2D scaled = point * (double)scale;
             // Snaps a logical point to whole device pixels. With scale 1.5, x = 10.1 becomes
             // 15.15, rounds to 15, and comes back as 10.
-            return scaled.gAPh(0, MidpointRounding.AwayFromZero) / (double)scale;
+            return scaled.Round(0, MidpointRounding.AwayFromZero) / (double)scale;
         }
 
-        protected override void bFr9(xAPw.dAPE from, xAPw.dAPE to) {
+        protected override void bFr9(global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to) {
             // The scroll delta is taken in device pixels and rounded away from zero before
             // reaching the view, so the view only ever scrolls by whole pixels.
-            xAPw.dAPE delta = (from - to) * (double)Fqiv.nqif.Scale(rqHL());
-            xAPw.dAPE rounded = delta.gAPh(0, MidpointRounding.AwayFromZero);
+            global::Quaratia.Geometry.Vector2D delta = (from - to) * (double)Fqiv.nqif.Scale(rqHL());
+            global::Quaratia.Geometry.Vector2D rounded = delta.Round(0, MidpointRounding.AwayFromZero);
             rqHL().dFVS(rounded.X, rounded.Y, true);
         }
 

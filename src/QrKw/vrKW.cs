@@ -14,7 +14,7 @@ namespace QrKw
     internal List<trxb.urxV> CnDa;
     internal bool LnDH;
     internal bool wnDV;
-    private pUC.gUO signPolynomial;
+    private pUC.Polynomial signPolynomial;
     private List<double> criticalRoots;
     public double WnDv;
     public double LnDX;
@@ -263,7 +263,7 @@ namespace QrKw
 
     internal void anD6(double offset)
     {
-      pUC.gUO b = this.pnV6(offset, out this.signPolynomial);
+      pUC.Polynomial b = this.pnV6(offset, out this.signPolynomial);
       // An end counts as folded back only when b is positive there and the sign of signPolynomial
       // agrees with the sign of the offset. This is checked at t = 0.
       bool flag2 = b.M2Ik(0.0) > 0.0 && this.signPolynomial.M2Ik(0.0) > 0.0 == offset > 0.0;
@@ -381,11 +381,11 @@ namespace QrKw
     {
       irxv.srxh awIz = this.RnVu(t, offset);
       double num1 = offset * offset;
-      List<mrKl.CrKj> crKjList = this.wnV5();
+      List<mrKl.LineInterval> crKjList = this.wnV5();
       int first = -1;
       int last = 0;
       int index = 0;
-      foreach (mrKl.CrKj crKj in crKjList)
+      foreach (mrKl.LineInterval crKj in crKjList)
       {
         double cnpJ = crKj.CnpJ;
         double xnpy = crKj.xnpy;
@@ -418,15 +418,15 @@ namespace QrKw
     private List<irxv.srxh> FindSelfIntersections(double offset)
     {
       List<irxv.srxh> srxhList1 = new List<irxv.srxh>();
-      List<mrKl.CrKj> crKjList = this.wnV5();
+      List<mrKl.LineInterval> crKjList = this.wnV5();
       for (int index1 = 0; index1 < crKjList.Count; ++index1)
       {
-        mrKl.CrKj crKj1 = crKjList[index1];
+        mrKl.LineInterval crKj1 = crKjList[index1];
         // Each unordered pair of pieces is tested once, with the later piece against an earlier
         // one.
         for (int index2 = 0; index2 < index1; ++index2)
         {
-          mrKl.CrKj crKj2 = crKjList[index2];
+          mrKl.LineInterval crKj2 = crKjList[index2];
           double xnpy = crKj1.xnpy;
           double cnpJ = crKj2.CnpJ;
           // Neighbouring pieces share an endpoint. Pulling their facing ends in by 0.001 stops
@@ -459,7 +459,7 @@ namespace QrKw
     /// </summary>
     internal bool GnDQ(double offset)
     {
-      List<mrKl.CrKj> crKjList = this.wnV5();
+      List<mrKl.LineInterval> crKjList = this.wnV5();
       int count = crKjList.Count;
       if (count <= 1)
         return false;

@@ -2,7 +2,7 @@ using System.Linq;
 using Quaratia.Platform;
 using d01;
 using G0Z;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using Y2a;
 
 namespace QuS
@@ -15,7 +15,7 @@ namespace QuS
     {
         private readonly bool flag;
         private readonly wfu.Ofq container;
-        private readonly V0H.H0d textLabel;
+        private readonly V0H.TextLabel textLabel;
 
         public YuM(bool flag) : base()
         {
@@ -33,7 +33,7 @@ namespace QuS
             box.MsgR(true);
             this.container = box;
             // The label starts empty and is filled only through AttributedString.
-            this.textLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            this.textLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             container.Content = textLabel;
             Es7T(container, true);
         }
@@ -59,9 +59,9 @@ namespace QuS
         {
             Ix7j.jx7C graphics = args.uvkq();
             gxqi.Qxqy bounds = ms8t().WWyQ();
-            rxAc.FxAB clip = rxAc.FxAB.ymcP(bounds, 5, new SxQx(1), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+            rxAc.PathData clip = rxAc.PathData.ymcP(bounds, 5, new SxQx(1), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
             graphics.UCx7(clip, Quaratia.Platform.Drawing.CombineMode.Intersect);
-            graphics.tCym(norratra.HtN.avcn().ACeL().Pm7S(), new gxqi.Qxqy(bounds.Location, new cxuS.UxuM(13, bounds.Height)));
+            graphics.tCym(norratra.HtN.avcn().ACeL().Pm7S(), new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(13, bounds.Height)));
             graphics.oCyy(norratra.HtN.avcn().wCep().lm7n(1), 13, 0, 13, bounds.Height);
             graphics.tCyd(norratra.HtN.avcn().wCep().lm7n(1), clip);
             base.OnPaint(args);

@@ -12,19 +12,19 @@ namespace Quaratia
             public static readonly NOib.cOiT<bool> IsSeparatorProperty;
             public static readonly NOib.cOiT<bool> KeepsTextProperty;
             public static readonly NOib.cOiT<double> IndentProperty;
-            public static readonly lMNp.XMN2 ZeroSize;
+            public static readonly global::Geometry.Size2D ZeroSize;
 
             private readonly YOL6.TOLR textPanel;
             private YOL6.TOLR adornment;
             private readonly MU4H.IU49 editorHost;
             private xU7g.jU7r editor;
-            private QA5e.pA5n textBounds;
+            private global::Geometry.Rect textBounds;
             private Quaratia.Platform.ControlContext controlContext;
-            private xAPw.dAPE iconOffset;
+            private global::Quaratia.Geometry.Vector2D iconOffset;
             protected string storedText;
             private bool wasDropDownVisible;
-            private iO8F.LO8L tabStops;
-            private pIyO.UIyU selectedIndexChanged;
+            private iO8F.FilledTextStyle tabStops;
+            private pIyO.SimpleWeakEvent selectedIndexChanged;
             private bool suppressListUpdate;
             private int selectedIndex;
             protected readonly XOFN.YOFg contentPanel;
@@ -59,15 +59,15 @@ namespace Quaratia
             private double textBottomMargin;
             private double textPadding;
             private bool suppressAutoComplete;
-            private pIyO.UIyU textEdited;
-            private pIyO.UIyU itemActivated;
-            private lIy9.QIyF<B148.r144> selectedItemChanged;
-            private lIy9.QIyF<O155.J15P> enterPressed;
+            private pIyO.SimpleWeakEvent textEdited;
+            private pIyO.SimpleWeakEvent itemActivated;
+            private lIy9.WeakEvent<B148.r144> selectedItemChanged;
+            private lIy9.WeakEvent<O155.J15P> enterPressed;
             private bool alignDropDownToSelf;
             private bool alignDropDownToParent;
-            private lIy9.QIyF<B148.r144> dropDownOpened;
-            private lIy9.QIyF<B148.r144> dropDownOpening;
-            private pIyO.UIyU dropDownClosed;
+            private lIy9.WeakEvent<B148.r144> dropDownOpened;
+            private lIy9.WeakEvent<B148.r144> dropDownOpening;
+            private pIyO.SimpleWeakEvent dropDownClosed;
             private bool autoSizeDropDownWidth;
             private string placeholder;
             private double textOpacity = 1d;
@@ -81,7 +81,7 @@ namespace Quaratia
                 IsSeparatorProperty = new NOib.cOiT<bool>(lLQ0.ELQe.ULf1(277092), false);
                 KeepsTextProperty = new NOib.cOiT<bool>(lLQ0.ELQe.ULf1(49852), false);
                 IndentProperty = new NOib.cOiT<double>(lLQ0.ELQe.ULf1(404968), 0d);
-                ZeroSize = new lMNp.XMN2(0d, 0d);
+                ZeroSize = new global::Geometry.Size2D(0d, 0d);
             }
 
             public ComboBox()
@@ -105,14 +105,14 @@ namespace Quaratia
                 contentPanel = new XOFN.YOFg();
                 dropButton = new XOFN.YOFg
                 {
-                    Size = new lMNp.XMN2(dropButtonWidth, Height)
+                    Size = new global::Geometry.Size2D(dropButtonWidth, Height)
                 };
                 dropButton.MouseDown += OnDropButtonMouseDown;
                 dropButton.jOTf(OnDropButtonStateChanged);
                 CreateListScroller();
                 ItemList.VURL(OnItemListSelectionChanged);
                 ItemList.wUR1(OnItemListItemActivated);
-                var popup = new JU8a.sU8l(false);
+                var popup = new JU8a.Popup(false);
                 popup.mUJ6(this);
                 popup.RU8z(false);
                 popup.cUJB(true);
@@ -155,7 +155,7 @@ namespace Quaratia
                 }
             }
 
-            public xAPw.dAPE IconOffset { get => iconOffset; set => iconOffset = value; }
+            public global::Quaratia.Geometry.Vector2D IconOffset { get => iconOffset; set => iconOffset = value; }
 
             public override bool ALai()
             {
@@ -182,7 +182,7 @@ namespace Quaratia
                 }
             }
 
-            public iO8F.LO8L TabStops { get => tabStops; set => tabStops = value; }
+            public iO8F.FilledTextStyle TabStops { get => tabStops; set => tabStops = value; }
 
             public c17M.P17A AttributedString 
             { 
@@ -224,7 +224,7 @@ namespace Quaratia
             {
                 add
                 {
-                    if (selectedIndexChanged == null) { selectedIndexChanged = new pIyO.UIyU(); }
+                    if (selectedIndexChanged == null) { selectedIndexChanged = new pIyO.SimpleWeakEvent(); }
                     selectedIndexChanged.Add(value, true);
                 }
                 remove { selectedIndexChanged?.Remove(value); }
@@ -232,7 +232,7 @@ namespace Quaratia
 
             private void RaiseSelectedIndexChanged()
             {
-                selectedIndexChanged?.vIyi(this, EventArgs.Empty);
+                selectedIndexChanged?.Raise(this, EventArgs.Empty);
             }
 
             public void SetSelectedIndexSilently(int index)
@@ -298,7 +298,7 @@ namespace Quaratia
 
             public int ListSelectedIndex { get => ItemList.zUCW(); set => ItemList.pUCX(value); }
 
-            public BAW8.OAW4? ItemMargin { get => ItemList.rUC2(); set => ItemList.bUCp(value); }
+            public BAW8.BoundingBox? ItemMargin { get => ItemList.rUC2(); set => ItemList.bUCp(value); }
 
             public XOFN.YOFg HighlightedItem => ItemList.pUCd();
 
@@ -322,9 +322,9 @@ namespace Quaratia
 
             public bool IsDropDownOpen => Popup.Visible;
 
-            protected NU76.rU7C<XOFN.YOFg> ItemList => listScroller.KU7Z;
+            protected NU76.ItemList<XOFN.YOFg> ItemList => listScroller.KU7Z;
 
-            protected JU8a.sU8l Popup => ItemList.uURY;
+            protected JU8a.Popup Popup => ItemList.uURY;
 
             public Quaratia.Platform.ControlSize ControlSize
             {
@@ -337,7 +337,7 @@ namespace Quaratia
                 }
             }
 
-            public virtual BAW8.OAW4 ItemPadding { get => ItemList.nUDC(); set => ItemList.zUDR(value); }
+            public virtual BAW8.BoundingBox ItemPadding { get => ItemList.nUDC(); set => ItemList.zUDR(value); }
 
             public double DropButtonWidth
             {
@@ -346,12 +346,12 @@ namespace Quaratia
                 {
                     if (dropButtonWidth == value) { return; }
                     dropButtonWidth = value;
-                    textPanel.Size = new lMNp.XMN2(contentPanel.Size.Width, contentPanel.Size.Height);
+                    textPanel.Size = new global::Geometry.Size2D(contentPanel.Size.Width, contentPanel.Size.Height);
                     if (!IsDropDownList && IsEditable)
                     {
                         editorHost.Size = textBounds.Size;
                     }
-                    dropButton.Size = new lMNp.XMN2(dropButtonWidth, Size.Height);
+                    dropButton.Size = new global::Geometry.Size2D(dropButtonWidth, Size.Height);
                     dropButton.X = textPanel.Right;
                 }
             }
@@ -443,7 +443,7 @@ namespace Quaratia
             protected virtual void CreateListScroller()
             {
                 listScroller = new PU7X.TU70<XOFN.YOFg>(lLQ0.ELQe.ULf1(404842));
-                listScroller.SUzs(new BAW8.OAW4(1d));
+                listScroller.SUzs(new BAW8.BoundingBox(1d));
                 pOFV(listScroller);
             }
 
@@ -610,7 +610,7 @@ namespace Quaratia
                 else
                 {
                     ((oU7I.AU7V)editor).wLz6(oOH1().Color);
-                    if (!EVXj.NVXT.gVXf(EditorStyle))
+                    if (!EVXj.StringExtensions.IsNullOrEmpty(EditorStyle))
                     {
                         ((XUkp.FUk2)editor).bLzT(gUig.yUir.zUBD().zUru(EditorStyle));
                     }
@@ -618,14 +618,14 @@ namespace Quaratia
                 editorHost.CU4Q(editor);
                 if (IsDropDownList || !CanEdit)
                 {
-                    ((XUkp.FUk2)editor).LLzY(lMNp.XMN2.OMcQ);
-                    ((XUkp.FUk2)editor).GLzi(xAPw.dAPE.HA5T);
+                    ((XUkp.FUk2)editor).LLzY(global::Geometry.Size2D.Zero);
+                    ((XUkp.FUk2)editor).GLzi(global::Quaratia.Geometry.Vector2D.Zero);
                 }
                 AttachEditorHandlers();
                 initializingEditor = true;
                 Text = storedText ?? "";
                 initializingEditor = false;
-                editorHost.Location = textBounds.Location + new xAPw.dAPE(gUig.yUir.Current.EU3q(), 0d);
+                editorHost.Location = textBounds.Location + new global::Quaratia.Geometry.Vector2D(gUig.yUir.Current.EU3q(), 0d);
                 COF6(true, false);
             }
 
@@ -655,9 +655,9 @@ namespace Quaratia
                 textTop = c1Rc.l1RN.N1R3(ControlSize)
                     ? (textPanel.Height - height) / 2d
                     : textPanel.Height - height - textBottomMargin;
-                var location = new xAPw.dAPE(TextPadding, textTop);
+                var location = new global::Quaratia.Geometry.Vector2D(TextPadding, textTop);
                 textBounds.Location = location;
-                textBounds.Size = new lMNp.XMN2(textPanel.Width - 2d * TextPadding - 12d, height);
+                textBounds.Size = new global::Geometry.Size2D(textPanel.Width - 2d * TextPadding - 12d, height);
             }
 
             protected bool SuppressAutoComplete { get => suppressAutoComplete; set => suppressAutoComplete = value; }
@@ -720,7 +720,7 @@ namespace Quaratia
             {
                 add
                 {
-                    if (textEdited == null) { textEdited = new pIyO.UIyU(); }
+                    if (textEdited == null) { textEdited = new pIyO.SimpleWeakEvent(); }
                     textEdited.Add(value, true);
                 }
                 remove { textEdited?.Remove(value); }
@@ -728,14 +728,14 @@ namespace Quaratia
 
             protected void RaiseTextEdited()
             {
-                textEdited?.vIyi(this, EventArgs.Empty);
+                textEdited?.Raise(this, EventArgs.Empty);
             }
 
             public event EventHandler ItemActivated
             {
                 add
                 {
-                    if (itemActivated == null) { itemActivated = new pIyO.UIyU(); }
+                    if (itemActivated == null) { itemActivated = new pIyO.SimpleWeakEvent(); }
                     itemActivated.Add(value, true);
                 }
                 remove { itemActivated?.Remove(value); }
@@ -743,7 +743,7 @@ namespace Quaratia
 
             private void OnItemListItemActivated(object sender, EventArgs e)
             {
-                itemActivated?.vIyi(this, e);
+                itemActivated?.Raise(this, e);
             }
 
             protected internal override void OL0r(S18i.p18b e)
@@ -962,7 +962,7 @@ namespace Quaratia
             public static XOFN.YOFg[] CreateGroupItems(object title, object header)
             {
                 var titleLabel = CreateItemLabel(title);
-                titleLabel.KO99(new BAW8.OAW4(0d, 10d, 0d, 4d));
+                titleLabel.KO99(new BAW8.BoundingBox(0d, 10d, 0d, 4d));
                 var headerLabel = CreateHeaderLabel(header);
                 return new XOFN.YOFg[] { titleLabel, headerLabel };
             }
@@ -971,7 +971,7 @@ namespace Quaratia
             {
                 var label = new nUd5.yUdP((string)text, gUig.yUir.Current.TUYB(), Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 label.DLlo(lLQ0.ELQe.ULf1(404868));
-                label.KO99(new BAW8.OAW4(1d, 0d, 1d, 5d));
+                label.KO99(new BAW8.BoundingBox(1d, 0d, 1d, 5d));
                 ROir.COix.oOiN<bool>(label, IsHeaderProperty, true);
                 return kUey.oUeI.AUeO<nUd5.yUdP>(label);
             }
@@ -984,7 +984,7 @@ namespace Quaratia
 
             public void AddItems(IEnumerable<string> texts, bool clearFirst = false)
             {
-                ItemPadding = new BAW8.OAW4(10d, ItemPadding.Top, 10d, ItemPadding.Bottom);
+                ItemPadding = new BAW8.BoundingBox(10d, ItemPadding.Top, 10d, ItemPadding.Bottom);
                 using (ItemList.VOFf(true))
                 {
                     if (clearFirst)
@@ -1018,7 +1018,7 @@ namespace Quaratia
 
             public void AddItem(string text)
             {
-                ItemPadding = new BAW8.OAW4(10d, ItemPadding.Top, 10d, ItemPadding.Bottom);
+                ItemPadding = new BAW8.BoundingBox(10d, ItemPadding.Top, 10d, ItemPadding.Bottom);
                 double itemHeight = LineHeight;
                 var font = Font;
                 if (font.PAQq() < gUig.yUir.Current.DUYg())
@@ -1037,11 +1037,11 @@ namespace Quaratia
             {
                 if (text.StartsWith(lLQ0.ELQe.ULf1(53624)))
                 {
-                    string label = EVXj.NVXT.SVXl(text, lLQ0.ELQe.ULf1(53624), "", 0);
+                    string label = EVXj.StringExtensions.SVXl(text, lLQ0.ELQe.ULf1(53624), "", 0);
                     ItemList.xUDB(CreateItemLabel(label));
                     return;
                 }
-                var size = new lMNp.XMN2(ItemList.Width - 20d, itemHeight);
+                var size = new global::Geometry.Size2D(ItemList.Width - 20d, itemHeight);
                 if (graphics != null)
                 {
                     font = new qAoa.nAol(text, gUig.yUir.Current.DUYg());
@@ -1076,14 +1076,14 @@ namespace Quaratia
 
             private void RaiseSelectedItemChanged(XOFN.YOFg item)
             {
-                selectedItemChanged?.vIyi(this, new B148.r144(item));
+                selectedItemChanged?.Raise(this, new B148.r144(item));
             }
 
             public event EventHandler<B148.r144> SelectedItemChanged
             {
                 add
                 {
-                    if (selectedItemChanged == null) { selectedItemChanged = new lIy9.QIyF<B148.r144>(); }
+                    if (selectedItemChanged == null) { selectedItemChanged = new lIy9.WeakEvent<B148.r144>(); }
                     selectedItemChanged.Add(value, true);
                 }
                 remove { selectedItemChanged?.Remove(value); }
@@ -1093,7 +1093,7 @@ namespace Quaratia
             {
                 add
                 {
-                    if (enterPressed == null) { enterPressed = new lIy9.QIyF<O155.J15P>(); }
+                    if (enterPressed == null) { enterPressed = new lIy9.WeakEvent<O155.J15P>(); }
                     enterPressed.Add(value, true);
                 }
                 remove { enterPressed?.Remove(value); }
@@ -1102,7 +1102,7 @@ namespace Quaratia
             private bool RaiseEnterPressed()
             {
                 var args = new O155.J15P(false);
-                enterPressed?.vIyi(this, args);
+                enterPressed?.Raise(this, args);
                 return args.q154();
             }
 
@@ -1130,7 +1130,7 @@ namespace Quaratia
 
             protected virtual void PositionDropDown(double itemTop)
             {
-                var location = new xAPw.dAPE(0d, Height + 2d);
+                var location = new global::Quaratia.Geometry.Vector2D(0d, Height + 2d);
                 if (AlignDropDownToParent)
                 {
                     location.X = kOFE(vO9I().gOF3(vO9I().Location, true), true).X;
@@ -1141,36 +1141,36 @@ namespace Quaratia
                 }
                 Popup.XUJh(location);
                 double margin = gUig.yUir.Current.gUYf();
-                Popup.JUJD(IsNotEditable ? new BAW8.OAW4(margin) : new BAW8.OAW4(margin, margin, margin, margin));
+                Popup.JUJD(IsNotEditable ? new BAW8.BoundingBox(margin) : new BAW8.BoundingBox(margin, margin, margin, margin));
             }
 
             public void ShowDropDown()
             {
                 if (Popup.Visible || !CanOpenDropDown) { return; }
-                dropDownOpening?.vIyi(this, new B148.r144(ItemList));
+                dropDownOpening?.Raise(this, new B148.r144(ItemList));
                 double itemTop = HighlightedItem?.vO9I()?.Top ?? 0d;
                 PositionDropDown(itemTop);
                 Popup.wUJe(MeasureDropDown());
                 if (!Popup.CUJn().HasValue) { return; }
                 if (Popup.CUJn().Value.IsEmpty()) { return; }
                 XOF4(Popup);
-                var scroll = new xAPw.dAPE(0d, Math.Floor(itemTop - 100d));
+                var scroll = new global::Quaratia.Geometry.Vector2D(0d, Math.Floor(itemTop - 100d));
                 if (SelectedIndex < 0)
                 {
-                    ItemList.Host.ScrollLocation = xAPw.dAPE.HA5T;
+                    ItemList.Host.ScrollLocation = global::Quaratia.Geometry.Vector2D.Zero;
                 }
                 else
                 {
                     ItemList.Host.ScrollLocation = scroll;
                 }
-                dropDownOpened?.vIyi(this, new B148.r144(ItemList));
+                dropDownOpened?.Raise(this, new B148.r144(ItemList));
             }
 
             public event EventHandler<B148.r144> DropDownOpened
             {
                 add
                 {
-                    if (dropDownOpened == null) { dropDownOpened = new lIy9.QIyF<B148.r144>(); }
+                    if (dropDownOpened == null) { dropDownOpened = new lIy9.WeakEvent<B148.r144>(); }
                     dropDownOpened.Add(value, true);
                 }
                 remove { dropDownOpened?.Remove(value); }
@@ -1180,7 +1180,7 @@ namespace Quaratia
             {
                 add
                 {
-                    if (dropDownOpening == null) { dropDownOpening = new lIy9.QIyF<B148.r144>(); }
+                    if (dropDownOpening == null) { dropDownOpening = new lIy9.WeakEvent<B148.r144>(); }
                     dropDownOpening.Add(value, true);
                 }
                 remove { dropDownOpening?.Remove(value); }
@@ -1190,7 +1190,7 @@ namespace Quaratia
             {
                 add
                 {
-                    if (dropDownClosed == null) { dropDownClosed = new pIyO.UIyU(); }
+                    if (dropDownClosed == null) { dropDownClosed = new pIyO.SimpleWeakEvent(); }
                     dropDownClosed.Add(value, true);
                 }
                 remove { dropDownClosed?.Remove(value); }
@@ -1209,7 +1209,7 @@ namespace Quaratia
                     COF6(false, false);
                 }
                 if (IsDropDownOpen) { return; }
-                dropDownClosed?.vIyi(this, EventArgs.Empty);
+                dropDownClosed?.Raise(this, EventArgs.Empty);
                 if (IsDropDownList)
                 {
                     COF6(false, false);
@@ -1222,11 +1222,11 @@ namespace Quaratia
 
             public bool AutoSizeDropDownWidth { get => autoSizeDropDownWidth; set => autoSizeDropDownWidth = value; }
 
-            protected virtual lMNp.XMN2 MeasureDropDown()
+            protected virtual global::Geometry.Size2D MeasureDropDown()
             {
                 int maxItems = MaxDropDownItems;
                 double width = dropDownWidthSet ? ItemList.uURY.vUJ5().Width : Width;
-                var size = new lMNp.XMN2(width, Math.Ceiling(ItemList.Size.Height) + listScroller.SUzF().Height);
+                var size = new global::Geometry.Size2D(width, Math.Ceiling(ItemList.Size.Height) + listScroller.SUzF().Height);
                 if (maxItems > 0 && ItemList.UUDQ() > maxItems)
                 {
                     size.Height = ItemList.eUDo(maxItems - 1).Bottom;
@@ -1236,7 +1236,7 @@ namespace Quaratia
                 return size;
             }
 
-            protected lMNp.XMN2 LimitDropDownSize(lMNp.XMN2 size)
+            protected global::Geometry.Size2D LimitDropDownSize(global::Geometry.Size2D size)
             {
                 int minHeight = 200;
                 var origin = uOFt(Popup.VUJm());
@@ -1250,14 +1250,14 @@ namespace Quaratia
 
             protected override void OnResize(m12L.X12q resizeEvent)
             {
-                contentPanel.Size = new lMNp.XMN2(Size.Width, Size.Height);
-                textPanel.Size = new lMNp.XMN2(contentPanel.Size.Width, contentPanel.Size.Height);
+                contentPanel.Size = new global::Geometry.Size2D(Size.Width, Size.Height);
+                textPanel.Size = new global::Geometry.Size2D(contentPanel.Size.Width, contentPanel.Size.Height);
                 LayoutText();
                 if (!IsDropDownList && IsEditable)
                 {
                     editorHost.JO9W(textBounds);
                 }
-                dropButton.Size = new lMNp.XMN2(dropButtonWidth, Size.Height);
+                dropButton.Size = new global::Geometry.Size2D(dropButtonWidth, Size.Height);
                 dropButton.X = textPanel.Right;
                 if (dropDownWidthSet)
                 {
@@ -1371,7 +1371,7 @@ namespace Quaratia
                 if ((editor != null || IsDropDownList) && CanEdit) { return; }
                 var bounds = textBounds;
                 var color = oOH1();
-                string text = EVXj.NVXT.zVXQ(Text, MaskText);
+                string text = EVXj.StringExtensions.zVXQ(Text, MaskText);
                 var font = Font;
                 var format = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                 format.Trimming = Trimming;
@@ -1383,7 +1383,7 @@ namespace Quaratia
                 }
                 text = text?.Trim();
                 var graphics = e.a1Jl();
-                using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), TextOpacity, double.NaN))
+                using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), TextOpacity, double.NaN))
                 {
                     B12G.C123.v128().cUi3(graphics, text, font, color, format, nLad(), bounds, true);
                 }

@@ -53,7 +53,7 @@ namespace Quaratia
 
         private static void DrawTextRectImage(object graphics, prxs rect, object obj)
         {
-            Yl3.BlG image = ((TextRectObject)obj).Image;
+            Yl3.ImageAsset image = ((TextRectObject)obj).Image;
             // A loaded, drawable image is painted into the rect; otherwise the generic image icon
             // is drawn centred.
             if (image.PYCR() && !image.mYC8())
@@ -135,7 +135,7 @@ namespace Quaratia
                 erxY.zrxi target = new erxY.zrxi((FrbA)graphics);
                 // A fresh pen is fetched again rather than reusing the one above.
                 pen = TOf.Uqam().dqkP();
-                shapeRenderer.zcgJ(target, pen.cnQc(1d), Yl3.BlG.YYCz, null, false);
+                shapeRenderer.zcgJ(target, pen.cnQc(1d), Yl3.ImageAsset.YYCz, null, false);
                 return;
             }
 

@@ -5,7 +5,7 @@ namespace Quaratia {
 
 
     public class NoteAnnotationTable : MryA.pryg {
-        private List<jryD.VryI> columns = new List<jryD.VryI>();
+        private List<jryD.SelectableObject> columns = new List<jryD.SelectableObject>();
         private readonly List<FilterCriteria> filters = new List<FilterCriteria>();
         private string header;
         private bool showIDs;
@@ -54,7 +54,7 @@ namespace Quaratia {
 
         public NoteAnnotationTable(SzW.rz2 element) : base(element) {
 
-            columns = new List<jryD.VryI>();
+            columns = new List<jryD.SelectableObject>();
             // The FilterElement, FilterComparitor and FilterValue accessors all use filters[0], so
             // they need at least one entry. This constructor and the older-version branch of
             // LoadObjectData each add one.
@@ -76,7 +76,7 @@ namespace Quaratia {
         /// LoadObjectData.
         /// </summary>
         public NoteAnnotationTable(SzW.rz2 element, System.Guid guid) : base(element, guid) {
-            columns = new List<jryD.VryI>();
+            columns = new List<jryD.SelectableObject>();
 
             //defaults for ui
             UniqueId = -1;
@@ -186,7 +186,7 @@ namespace Quaratia {
             }
         }
 
-        public List<jryD.VryI> Columns {
+        public List<jryD.SelectableObject> Columns {
             get {
                 // Columns are rebuilt against the current annotation field set on every read, so
                 // the returned list can differ between reads.
@@ -196,7 +196,7 @@ namespace Quaratia {
             set {
                 // This stores a copy, so later changes to the caller's list do not affect the
                 // table.
-                columns = new List<jryD.VryI>(value);
+                columns = new List<jryD.SelectableObject>(value);
             }
         }
 

@@ -8,7 +8,7 @@ using M3A;
 using S2p;
 using HOe;
 using x0g;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using g0M;
 using wxDc;
 using VxDz;
@@ -21,7 +21,7 @@ using gxqi;
 using rxAc;
 using nxAg;
 using norratra;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Cvq;
 
 namespace Quaratia
@@ -35,7 +35,7 @@ namespace Quaratia
     private readonly ObjectListboxScrollView<TItem> scrollView;
 
     public readonly W06 FilterBox;
-    private G3d<i2D<int>> filterTextChangedHandlers;
+    private G3d<ValueEventArgs<int>> filterTextChangedHandlers;
     private string filterText;
     private bool updatingFilter;
     private bool drawBorder;
@@ -93,7 +93,7 @@ namespace Quaratia
       set { InnerList.NsBg(value); }
     }
 
-    public event EventHandler<i2D<int>> FilterTextChanged
+    public event EventHandler<ValueEventArgs<int>> FilterTextChanged
     {
       add
       {
@@ -101,14 +101,14 @@ namespace Quaratia
         // raised.
         if (filterTextChangedHandlers == null)
         {
-          filterTextChangedHandlers = new G3d<i2D<int>>();
+          filterTextChangedHandlers = new G3d<ValueEventArgs<int>>();
         }
 
         filterTextChangedHandlers.Add(value, true);
       }
       remove
       {
-        G3d<i2D<int>> dtr = filterTextChangedHandlers;
+        G3d<ValueEventArgs<int>> dtr = filterTextChangedHandlers;
 
         // Removing before any add does nothing.
         if (dtr == null) { return; }
@@ -134,7 +134,7 @@ namespace Quaratia
 
       // The scope passes the current flag to SetUpdatingFilter; the flag is reset when the block
       // ends, even if filtering or a handler throws.
-      using (lUN.kTWc(new Og1<bool>(SetUpdatingFilter), updatingFilter))
+      using (lUN.kTWc(new Callback<bool>(SetUpdatingFilter), updatingFilter))
       {
         // Listeners receive the length, not the text; clearing the box reports 0.
         int newLength = FilterBox.Text.Length;
@@ -143,10 +143,10 @@ namespace Quaratia
 
         InnerList.LsW7(FilterText, true);
 
-        G3d<i2D<int>> dtr = filterTextChangedHandlers;
+        G3d<ValueEventArgs<int>> dtr = filterTextChangedHandlers;
         if (dtr != null)
         {
-          dtr.QTKX(this, new i2D<int>(newLength));
+          dtr.QTKX(this, new ValueEventArgs<int>(newLength));
         }
       }
     }
@@ -185,7 +185,7 @@ namespace Quaratia
 
       Qxqy bounds = scrollView.ms8t();
 
-      FxAB outline = new FxAB(new vxqL[] { bounds.wChI(), bounds.LChf(), bounds.QChL(), bounds.dCh9() });
+      PathData outline = new PathData(new vxqL[] { bounds.wChI(), bounds.LChf(), bounds.QChL(), bounds.dCh9() });
 
       graphics.tCyd(pen, outline);
     }

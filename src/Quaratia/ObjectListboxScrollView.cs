@@ -1,6 +1,6 @@
 using GnV;
 using HOe;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using VxDz;
 using wfu;
 using EO3;

@@ -105,8 +105,8 @@ namespace Quaratia
 				e.PackageId = a;
 				pjd.nj3 g = new pjd.nj3();
 				g.DYDW(Quaratia.Platform.Storage.RevisionTracking.RepositoryItemState.New);
-				jjX.Ujf j = new jjX.Ujf();
-				j.uYpQ(Quaratia.Platform.Storage.RevisionTracking.RepositoryLockType.None);
+				jjX.RepositoryInformation j = new jjX.RepositoryInformation();
+				j.SetLockType(Quaratia.Platform.Storage.RevisionTracking.RepositoryLockType.None);
 				g.IYpr(j);
 				e.RgPE(g);
 				return e;
@@ -172,7 +172,7 @@ namespace Quaratia
 						{
 							if (f != null)
 							{
-								CRD.DRI l = (CRD.DRI)vlv.Wlh.Load(HfI.sf9.F2yx(f), 96d, false);
+								CRD.DesignDocument l = (CRD.DesignDocument)vlv.Wlh.Load(HfI.sf9.F2yx(f), 96d, false);
 								xqY5(l, bqcg.Path, Eqns());
 							}
 						}
@@ -303,7 +303,7 @@ namespace Quaratia
 			{
 				return Mqqw(a).ygZf();
 			}
-			public System.ValueTuple<System.Guid, zOY.COi> Yqqa(System.Guid a)
+			public System.ValueTuple<System.Guid, zOY.UserLoginInfo> Yqqa(System.Guid a)
 			{
 				otd.Pt3 b;
 				if (!yqcy.TryGetValue(a, out b))
@@ -311,33 +311,33 @@ namespace Quaratia
 					b = pqqo(a);
 				}
 				System.Guid c;
-				zOY.COi d;
+				zOY.UserLoginInfo d;
 				if (b.RgZW())
 				{
 					c = b.zgPI().VYDf();
-					zOY.COi e = B76.u7H.tqy0(c);
+					zOY.UserLoginInfo e = B76.u7H.tqy0(c);
 					if (e == null)
 					{
-						e = new zOY.COi();
-						e.cqpi(b.zgPI().NYDh());
+						e = new zOY.UserLoginInfo();
+						e.email = b.zgPI().NYDh();
 					}
 					d = e;
 				}
 				else
 				{
 					c = b.zgPI().qYDz().AYpD();
-					zOY.COi f = B76.u7H.tqy0(c);
+					zOY.UserLoginInfo f = B76.u7H.tqy0(c);
 					if (f == null)
 					{
-						f = new zOY.COi();
-						f.cqpi(b.zgPI().qYDz().IYpa());
+						f = new zOY.UserLoginInfo();
+						f.email = b.zgPI().qYDz().IYpa();
 					}
 					d = f;
 				}
 				// The resolved id and value are handed back to the handler before they are
 				// returned.
 				HqnK().vYHj(c, d.PqpI());
-				return new System.ValueTuple<System.Guid, zOY.COi>(c, d);
+				return new System.ValueTuple<System.Guid, zOY.UserLoginInfo>(c, d);
 			}
 			public string rqqH(string a, string b, string c, Quaratia.Platform.ShortcutFileType d, G7q.N7u e, string f = null)
 			{

@@ -174,11 +174,11 @@ namespace Quaratia
         public double Width =>
             (this.Left + this.Right);
 
-        public cxuS.UxuM Size
+        public global::Quaratia.SizeD Size
         {
             get
             {
-                return new cxuS.UxuM(this.Width, this.Height);
+                return new global::Quaratia.SizeD(this.Width, this.Height);
             }
         }
 

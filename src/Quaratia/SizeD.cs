@@ -24,10 +24,10 @@ namespace Quaratia {
         public bool IsUndefined => double.IsNaN(Width) && double.IsNaN(Height);
         public bool HasUndefined => double.IsNaN(Width) || double.IsNaN(Height);
 
-        public gxqi.Qxqy ToRect() => new gxqi.Qxqy(Vxq4.vxqL.LWMP, this);
+        public gxqi.Qxqy ToRect() => new gxqi.Qxqy(global::Geometry.Vector2D.Zero, this);
 
-        public gxqi.Qxqy ToRect(Vxq4.vxqL a) => new gxqi.Qxqy(a, this);
-        public gxqi.Qxqy CenteredAt(Vxq4.vxqL a) => new gxqi.Qxqy(a - this/2, this);
+        public gxqi.Qxqy ToRect(global::Geometry.Vector2D a) => new gxqi.Qxqy(a, this);
+        public gxqi.Qxqy CenteredAt(global::Geometry.Vector2D a) => new gxqi.Qxqy(a - this/2, this);
         public SizeD(double a , 
           double b) {
             // Fields must be definitely assigned before the property setters can run in a struct
@@ -45,7 +45,7 @@ namespace Quaratia {
         public static SizeD operator +(SizeD a, SizeD b) => new SizeD(a.Width + b.Width, a.Height + b.Height);
         public static SizeD operator -(SizeD a, SizeD b) => new SizeD(a.Width - b.Width, a.Height - b.Height);
 
-        public static SizeD operator +(SizeD a, QxQd.SxQx b) => new SizeD(a.Width + b.Width, a.Height + b.Height);
+        public static SizeD operator +(SizeD a, global::Quaratia.RectD b) => new SizeD(a.Width + b.Width, a.Height + b.Height);
 
         public static SizeD operator +(SizeD a, double b) => 
           new SizeD(a.Width + b,
@@ -101,7 +101,7 @@ namespace Quaratia {
         public bool AnyBelow(double a) => Width < a || 
           Height < a;
 
-        public Vxq4.vxqL ToPoint() => new Vxq4.vxqL(Width, Height);
+        public global::Geometry.Vector2D ToPoint() => new global::Geometry.Vector2D(Width, Height);
         public static bool operator ==(SizeD a, SizeD b) => a.Equals(b);
         public static bool operator !=(SizeD a, SizeD b) => !(a == b);
 

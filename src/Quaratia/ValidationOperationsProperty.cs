@@ -117,7 +117,7 @@ private static readonly string[] _operations = new string[] {
             text = text.Replace("REMOVED_CHARACTERS", "");
             // Splitting keeps empty entries, so blank lines become empty strings and an empty box
             // yields one empty value.
-            Values = text.Split('\n', StringSplitOptions.None);
+            Values = text.Split(new[] { '\n' }, StringSplitOptions.None);
             OnValidChanged(EventArgs.Empty);
         }
     }

@@ -215,7 +215,7 @@ namespace Quaratia
             {
                 // Final fallback for text the simple parsers reject; when that parse gives no
                 // result, the previous value is kept instead.
-                val = (mFi.qFX.zqEY(text, this.GetIntegerOnly()) ?? this.GetLastValue());
+                val = (mFi.Formatting.ParseFloat(text, this.GetIntegerOnly()) ?? this.GetLastValue());
             }
             
             // Parsed values are clamped just as the setter clamps them, so reading Value never
@@ -426,7 +426,7 @@ namespace Quaratia
                             {
                                 return false;
                             }
-                            if (!(Char.IsNumber(c) || mFi.qFX.vqER.Contains(c)))
+                            if (!(Char.IsNumber(c) || mFi.Formatting.EndCharSet.Contains(c)))
                             {
                                 return false;
                             }
@@ -435,7 +435,7 @@ namespace Quaratia
                         // Each run of digits between allowed separator characters must fit an
                         // Int32, so one very long digit run is rejected even when every character
                         // is valid.
-                        String[] stringArray = text.Split(FHt.jHD.T2ep<char>(mFi.qFX.vqER), StringSplitOptions.RemoveEmptyEntries);
+                        String[] stringArray = text.Split(FHt.jHD.T2ep<char>(mFi.Formatting.EndCharSet), StringSplitOptions.RemoveEmptyEntries);
                         for (int i = 0;
                              (i < stringArray.Length);
                              i = (i + 1))

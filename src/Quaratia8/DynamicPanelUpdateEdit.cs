@@ -10,7 +10,7 @@ namespace Quaratia8
     {
         private readonly List<Quaratia.DocumentModel.Objects.DynamicPanel> dynamicPanels;
 
-        public DynamicPanelUpdateEdit(IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> dynamicPanels, mRL.NRt editor, sHu.JHH<dln.ulx> callback, params CL3.fLG[] edits) : base(editor, callback, edits)
+        public DynamicPanelUpdateEdit(IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> dynamicPanels, mRL.NRt editor, sHu.JHH<dln.ulx> callback, params CL3.EditBase[] edits) : base(editor, callback, edits)
         {
             // The panels are copied into a list here, so later changes to the caller's sequence do
             // not affect which panels get refreshed.

@@ -6,7 +6,7 @@ namespace Quaratia8
     /// Records a before state for each object when it is added and an after state on rollback or
     /// pause, so undo and redo can swap between the two snapshots.
     /// </summary>
-    public abstract class ObjectStateEdit : CL3.fLG
+    public abstract class ObjectStateEdit : CL3.EditBase
     {
         public readonly BGc.IGt<FRF.sR1> Objects;
         protected readonly Dictionary<FRF.sR1, tLR.hLY> BeforeStates;

@@ -5,7 +5,7 @@ namespace Quaratia8
     /// <summary>
     /// Base for edits to a repeater's data table; knows which repeater owns the data.
     /// </summary>
-    public abstract class RepeaterDataEdit : CL3.fLG, ycS.Vcn
+    public abstract class RepeaterDataEdit : CL3.EditBase, ycS.Vcn
     {
         private readonly OR9.TRR data;
         protected readonly bool UpdateRepeater;
@@ -51,12 +51,12 @@ namespace Quaratia8
         #endregion
 
         #region protected methods
-        protected void SetCellValue(JRX.DRf newValue, JRX.DRf oldValue, int row, int column, bool notify = true)
+        protected void SetCellValue(JRX.CellData newValue, JRX.CellData oldValue, int row, int column, bool notify = true)
         {
             ApplyCellValue(newValue, oldValue, row, column, UpdateRepeater, notify);
         }
 
-        protected void ApplyCellValue(JRX.DRf newValue, JRX.DRf oldValue, int row, int column, bool updateRepeater, bool notify)
+        protected void ApplyCellValue(JRX.CellData newValue, JRX.CellData oldValue, int row, int column, bool updateRepeater, bool notify)
         {
             // A row of -1 addresses the column header, so only its text is set and image
             // bookkeeping is skipped.
@@ -73,7 +73,7 @@ namespace Quaratia8
             }
             if (newValue.Type == Quaratia.DocumentModel.DataType.Image)
             {
-                Yl3.BlG image = newValue.u20V();
+                Yl3.ImageAsset image = newValue.u20V();
                 Data.M2CI(image, newValue.t20a());
                 Data.V2Cu(image);
             }

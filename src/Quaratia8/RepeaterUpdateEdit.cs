@@ -9,7 +9,7 @@ namespace Quaratia8
     {
         public readonly List<Quaratia.DocumentModel.Objects.Repeater> Repeaters;
 
-        public RepeaterUpdateEdit(IEnumerable<Quaratia.DocumentModel.Objects.Repeater> repeaters, mRL.NRt editor, sHu.JHH<dln.ulx> callback, params CL3.fLG[] edits) : base(editor, callback, edits)
+        public RepeaterUpdateEdit(IEnumerable<Quaratia.DocumentModel.Objects.Repeater> repeaters, mRL.NRt editor, sHu.JHH<dln.ulx> callback, params CL3.EditBase[] edits) : base(editor, callback, edits)
         {
             Repeaters = FHt.jHD.c2ed<Quaratia.DocumentModel.Objects.Repeater>(repeaters);
         }

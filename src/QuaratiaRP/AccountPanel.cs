@@ -18,7 +18,7 @@ namespace QuaratiaRP
         private nUd5.yUdP titleLabel;
         private nUd5.yUdP messageLabel;
         private oOIL.zOIq actionButton;
-        private WUWq.fUWM actionButtonGrid;
+        private WUWq.GridDefinition actionButtonGrid;
         private oOIL.zOIq helpLink;
         private readonly WUxI.mUxV license;
         private bool preferCreateAccount;
@@ -33,7 +33,7 @@ namespace QuaratiaRP
         private bool licenseActivated;
         private bool keyEntered;
         private bool continueRequested;
-        private JU8a.sU8l helpPopup;
+        private JU8a.Popup helpPopup;
         private zUR5.xURP delayTimer;
         private bool browserSignInStarted;
         private bool pollingSignIn;
@@ -260,10 +260,10 @@ namespace QuaratiaRP
 
         private void BuildLayout()
         {
-            WUWq.fUWM grid = new WUWq.fUWM();
+            WUWq.GridDefinition grid = new WUWq.GridDefinition();
             // The first column is fixed at 256 to match the width the banner is drawn at.
-            grid.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(256d, double.MinValue), iU02.OU0J.PUWI });
-            grid.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(256d, double.MinValue), iU02.GridSize.PUWI });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
             Content = grid;
 
             bannerView = new XOFN.YOFg();
@@ -271,18 +271,18 @@ namespace QuaratiaRP
 
             XOFN.YOFg logo = new XOFN.YOFg();
             logo.BO9L(pU1q.HU1M.quaratia.Size);
-            logo.KO99(new BAW8.OAW4(0d, 0d, 0d, 17d));
+            logo.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 17d));
             logoView = logo;
             logoView.OOH6(new EventHandler<f1JK.i1Ju>(OnLogoPaint));
 
             nUd5.yUdP title = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             title.Height = 40d;
             title.Font = gUig.yUir.Current.GUY1();
-            title.KO99(new BAW8.OAW4(-2d, 0d, 0d, 0d));
+            title.KO99(new BAW8.BoundingBox(-2d, 0d, 0d, 0d));
             titleLabel = title;
 
             nUd5.yUdP message = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            message.KO99(new BAW8.OAW4(0d, 7d, 0d, 0d));
+            message.KO99(new BAW8.BoundingBox(0d, 7d, 0d, 0d));
             messageLabel = message;
 
             nUd5.yUdP email = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -292,15 +292,15 @@ namespace QuaratiaRP
             email.Font = B12G.C123.v128().iUY9().GAo7();
             emailLabel = email;
 
-            WUWq.fUWM headerGrid = new WUWq.fUWM();
-            headerGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-            headerGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
+            WUWq.GridDefinition headerGrid = new WUWq.GridDefinition();
+            headerGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+            headerGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
             headerGrid.WOFX(new XOFN.YOFg[] { logoView, titleLabel, messageLabel, emailLabel });
 
-            WUWq.fUWM actionGrid = new WUWq.fUWM();
-            actionGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-            actionGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.dU0z(50d, double.MinValue), iU02.OU0J.dU0z(70d, double.MinValue) });
-            actionGrid.KO99(new BAW8.OAW4(0d, 70d, 0d, 0d));
+            WUWq.GridDefinition actionGrid = new WUWq.GridDefinition();
+            actionGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+            actionGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.Fixed(50d, double.MinValue), iU02.GridSize.Fixed(70d, double.MinValue) });
+            actionGrid.KO99(new BAW8.BoundingBox(0d, 70d, 0d, 0d));
             actionGrid.pUWp(0d);
 
             NOVQ.nOVo primaryButton = new NOVQ.nOVo();
@@ -313,22 +313,22 @@ namespace QuaratiaRP
             oOIL.zOIq action = new oOIL.zOIq();
             action.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountSecondary);
             action.JOyk(false);
-            action.KO99(new BAW8.OAW4(0d, 20d, 0d, 0d));
+            action.KO99(new BAW8.BoundingBox(0d, 20d, 0d, 0d));
             action.Font = gUig.yUir.Current.wUYA();
             action.UO9S(true);
             actionButton = action;
             actionButton.GOLJ(new EventHandler<b14t.c14w>(OnActionButtonClicked));
 
-            WUWq.fUWM buttonGrid = new WUWq.fUWM();
-            buttonGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            buttonGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            WUWq.GridDefinition buttonGrid = new WUWq.GridDefinition();
+            buttonGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            buttonGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             actionButtonGrid = buttonGrid;
             actionButtonGrid.WOFX(new XOFN.YOFg[] { new XOFN.YOFg(), actionButton, new XOFN.YOFg() });
 
             nUd5.yUdP footnote = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             footnote.BUmq(ControlSize.Small);
             footnote.VerticalAlignment = AxStringAlignment.Far;
-            footnote.KO99(new BAW8.OAW4(0d, -20d, 0d, 5d));
+            footnote.KO99(new BAW8.BoundingBox(0d, -20d, 0d, 5d));
             footnote.Visible = false;
             footnoteLabel = footnote;
 
@@ -344,20 +344,20 @@ namespace QuaratiaRP
             helpLink = help;
             helpLink.GOLJ(new EventHandler<b14t.c14w>(OnHelpLinkClicked));
 
-            WUWq.fUWM linksGrid = new WUWq.fUWM();
-            linksGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
-            linksGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            linksGrid.KO99(new BAW8.OAW4(0d, 24d, 0d, 0d));
+            WUWq.GridDefinition linksGrid = new WUWq.GridDefinition();
+            linksGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+            linksGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            linksGrid.KO99(new BAW8.BoundingBox(0d, 24d, 0d, 0d));
 
             hOM0.wOMe links = new hOM0.wOMe(false, 6d, true, (IEnumerable<XOFN.YOFg>)null);
             links.UO9S(true);
             linksPanel = links;
             linksGrid.WOFX(new XOFN.YOFg[] { linksPanel, new XOFN.YOFg(), helpLink });
 
-            WUWq.fUWM mainGrid = new WUWq.fUWM();
-            mainGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-            mainGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
-            mainGrid.KO99(new BAW8.OAW4(56d, 26d, 56d, 26d));
+            WUWq.GridDefinition mainGrid = new WUWq.GridDefinition();
+            mainGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+            mainGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+            mainGrid.KO99(new BAW8.BoundingBox(56d, 26d, 56d, 26d));
             mainGrid.WOFX(new XOFN.YOFg[] { headerGrid, actionGrid, linksGrid });
 
             Content.WOFX(new XOFN.YOFg[] { bannerView, mainGrid });
@@ -415,7 +415,7 @@ namespace QuaratiaRP
                 // The popup is centred on the action button and sits 65 below it. The 150 offset
                 // is half of the popup width it assumes. For example, a 402-wide button gives x =
                 // 201 - 150 = 51.
-                xAPw.dAPE location = actionButton.uOFt(new xAPw.dAPE(actionButton.Width / 2d - 150d, 65d));
+                global::Quaratia.Geometry.Vector2D location = actionButton.uOFt(new global::Quaratia.Geometry.Vector2D(actionButton.Width / 2d - 150d, 65d));
                 KUeR.rUeC.RUe4(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(190830)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(190882)), location, false);
             }
 
@@ -461,7 +461,7 @@ namespace QuaratiaRP
 
         private void OnManageLinkClicked(object sender, b14t.c14w e)
         {
-            B12G.C123.O127().TLpL(GIVS.fIVZ.nIIV);
+            B12G.C123.O127().TLpL(GIVS.SharedStrings.nIIV);
         }
 
         private oOIL.zOIq CreateSupportLink()
@@ -475,7 +475,7 @@ namespace QuaratiaRP
 
         private void OnSupportLinkClicked(object sender, b14t.c14w e)
         {
-            B12G.C123.O127().TLpL(GIVS.fIVZ.BIIN);
+            B12G.C123.O127().TLpL(GIVS.SharedStrings.BIIN);
         }
 
         /// <summary>
@@ -522,7 +522,7 @@ namespace QuaratiaRP
             // popup.
             if (isAuthenticated && !UnlicensedSignedOut)
             {
-                B12G.C123.O127().TLpL(GIVS.fIVZ.EIIc);
+                B12G.C123.O127().TLpL(GIVS.SharedStrings.EIIc);
                 return;
             }
 
@@ -537,19 +537,19 @@ namespace QuaratiaRP
                 popupLink.GOLJ(new EventHandler<b14t.c14w>(OnHelpPopupLinkClicked));
 
                 hOM0.wOMe stack = new hOM0.wOMe(true, 20d, true, new XOFN.YOFg[] { helpText, popupLink });
-                stack.KO99(new BAW8.OAW4(15d));
+                stack.KO99(new BAW8.BoundingBox(15d));
 
-                vUEa.oUEl border = new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Center, default(BAW8.OAW4));
+                vUEa.oUEl border = new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Center, default(BAW8.BoundingBox));
                 border.eOsH(BorderStyle.FixedSingle);
                 border.VerticalAlignment = LayoutAlignment.Fit;
                 border.HorizontalAlignment = LayoutAlignment.Fill;
-                border.Size = new lMNp.XMN2(250d, 0d);
+                border.Size = new global::Geometry.Size2D(250d, 0d);
                 border.Content = stack;
 
-                JU8a.sU8l popup = new JU8a.sU8l(true);
+                JU8a.Popup popup = new JU8a.Popup(true);
                 popup.SUJ4(border);
                 popup.mUJ6(helpLink);
-                popup.XUJh(new xAPw.dAPE(helpLink.Width - border.Width, -border.Height - 5d));
+                popup.XUJh(new global::Quaratia.Geometry.Vector2D(helpLink.Width - border.Width, -border.Height - 5d));
                 helpPopup = popup;
             }
 
@@ -638,7 +638,7 @@ namespace QuaratiaRP
 
             if (UnlicensedSignedOut)
             {
-                B12G.C123.O127().TLpL(GIVS.fIVZ.BIIN);
+                B12G.C123.O127().TLpL(GIVS.SharedStrings.BIIN);
             }
         }
 
@@ -654,7 +654,7 @@ namespace QuaratiaRP
             {
                 image = pU1q.HU1M.quaratia;
             }
-            graphics.bFg8(image, xAPw.dAPE.HA5T);
+            graphics.bFg8(image, global::Quaratia.Geometry.Vector2D.Zero);
         }
 
         private void OnBannerPaint(object sender, f1JK.i1Ju e)
@@ -662,7 +662,7 @@ namespace QuaratiaRP
             EAkj.xAkT image = pU1q.HU1M.login_left_banner_2x;
             // The banner is drawn 256 wide and its height is scaled to keep the aspect ratio. For
             // example, a 512 x 900 image is drawn at 256 x 450.
-            e.a1Jl().bFg8(image, new QA5e.pA5n(xAPw.dAPE.HA5T, 256d, image.Height / (image.Width / 256d)));
+            e.a1Jl().bFg8(image, new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, 256d, image.Height / (image.Width / 256d)));
         }
 
         /// <summary>
@@ -686,7 +686,7 @@ namespace QuaratiaRP
                 }
                 else if (LicensedAssignedNearExpiration)
                 {
-                    B12G.C123.O127().TLpL(GIVS.fIVZ.nIIV);
+                    B12G.C123.O127().TLpL(GIVS.SharedStrings.nIIV);
                     handled = true;
                 }
                 else if (LicensedAssigned || LicensedAssignedNeedsRefresh)
@@ -700,12 +700,12 @@ namespace QuaratiaRP
                 }
                 else if (Trial || UnlicensedSignedIn)
                 {
-                    B12G.C123.O127().TLpL(GIVS.fIVZ.BIIN);
+                    B12G.C123.O127().TLpL(GIVS.SharedStrings.BIIN);
                     handled = true;
                 }
                 else if (UnlicensedGracePeriod)
                 {
-                    B12G.C123.O127().TLpL(GIVS.fIVZ.nIIV);
+                    B12G.C123.O127().TLpL(GIVS.SharedStrings.nIIV);
                     handled = true;
                 }
             }
@@ -963,7 +963,7 @@ namespace QuaratiaRP
             }
             if (!string.IsNullOrEmpty(AATQ.QATo.LAbN()))
             {
-                xAPw.dAPE location = actionButton.uOFt(new xAPw.dAPE(actionButton.Width / 2d - 150d, 65d));
+                global::Quaratia.Geometry.Vector2D location = actionButton.uOFt(new global::Quaratia.Geometry.Vector2D(actionButton.Width / 2d - 150d, 65d));
                 KUeR.rUeC.RUe4(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(191738)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(191760)), location, false);
             }
         }

@@ -16,15 +16,15 @@ namespace QuaratiaRP
         private Sgg7.pggk _variablePicker;
         private readonly SIDp.xID2 _diagramEditor;
         private readonly qsM.MsA _project;
-        private dIDy.IIDI _variableScope;
+        private dIDy.DesignDocument _variableScope;
         private XOFN.YOFg _firstOption;
 
-        public CiteLinkEditor(TNOc.KNON element, qsM.MsA project, SIDp.xID2 diagramEditor, lyIT.IyIH linkTarget, BIpd.yIpt primarySource, YAA2.NAAJ secondarySource) : base(element)
+        public CiteLinkEditor(TNOc.DialogControl element, qsM.MsA project, SIDp.xID2 diagramEditor, lyIT.IyIH linkTarget, BIpd.yIpt primarySource, YAA2.NAAJ secondarySource) : base(element)
         {
             dLvA.DLvO.MTTr();
             TNUd().Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(142872));
-            TNUd().wNOB(new lMNp.XMN2(500d, 520d));
-            TNUd().SNOt(new lMNp.XMN2(600d, 520d));
+            TNUd().wNOB(new global::Geometry.Size2D(500d, 520d));
+            TNUd().SNOt(new global::Geometry.Size2D(600d, 520d));
             _project = project;
             _diagramEditor = diagramEditor;
             // The tracker and capabilities must exist before InitializeComponent, which passes
@@ -85,7 +85,7 @@ namespace QuaratiaRP
             }
         }
 
-        public dIDy.IIDI VariableScope
+        public dIDy.DesignDocument VariableScope
         {
             get { return _variableScope; }
             set { _variableScope = value; }
@@ -113,18 +113,18 @@ namespace QuaratiaRP
         
         public void InitializeComponent()
         {
-            WUWq.fUWM outerStack = new WUWq.fUWM();
+            WUWq.GridDefinition outerStack = new WUWq.GridDefinition();
             outerStack.pUWp(CNUY.lNUB.pNU6);
-            outerStack.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.PUWI });
-            outerStack.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            outerStack.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.PUWI });
+            outerStack.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
             nUd5.yUdP headerLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             headerLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(142896));
 
-            WUWq.fUWM editStack = new WUWq.fUWM();
+            WUWq.GridDefinition editStack = new WUWq.GridDefinition();
             editStack.pUWp(15d);
-            editStack.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI });
-            editStack.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+            editStack.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
+            editStack.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy });
 
             jUo0.bUoe textbox = new jUo0.bUoe();
             textbox.Capabilities = SMtk.XMta.Remove(Quaratia.Platform.Controls.Capabilities.AllFont | Quaratia.Platform.Controls.Capabilities.NumberedList | Quaratia.Platform.Controls.Capabilities.AllHorizontalAlign | Quaratia.Platform.Controls.Capabilities.Links | Quaratia.Platform.Controls.Capabilities.CharacterSpacing | Quaratia.Platform.Controls.Capabilities.TextBaseline | Quaratia.Platform.Controls.Capabilities.Strikethrough, Quaratia.Platform.Controls.Capabilities.Links);
@@ -141,7 +141,7 @@ namespace QuaratiaRP
             insertVariableLink.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(78594));
             insertVariableLink.UO9S(true);
             insertVariableLink.Font = B12G.C123.v128().iUY9();
-            insertVariableLink.KO99(new BAW8.OAW4(5d, 20d, 0d, 0d));
+            insertVariableLink.KO99(new BAW8.BoundingBox(5d, 20d, 0d, 0d));
             _insertVariableLink = insertVariableLink;
             _insertVariableLink.GOLJ(new EventHandler<b14t.c14w>(InsertVariableLink_Click));
 
@@ -158,11 +158,11 @@ namespace QuaratiaRP
             scrollPanel.eUzG(true);
             scrollPanel.Content = _optionsPanel;
             scrollPanel.eOsH(Quaratia.Platform.BorderStyle.None);
-            scrollPanel.SUzs(new BAW8.OAW4(0d));
+            scrollPanel.SUzs(new BAW8.BoundingBox(0d));
             editStack.vOFS(scrollPanel, true);
 
             _rowList = new arzF.IrzL(Client, Diagram, _primarySource, _secondarySource);
-            _rowList.KO99(new BAW8.OAW4(0d, CNUY.lNUB.YNUP, 0d, 0d));
+            _rowList.KO99(new BAW8.BoundingBox(0d, CNUY.lNUB.YNUP, 0d, 0d));
             _rowList.Arzw(new EventHandler<Trzu.RrzS>(RowList_RowChosen));
 
             outerStack.WOFX(new XOFN.YOFg[] { headerLabel, editStack, _rowList });
@@ -249,10 +249,10 @@ namespace QuaratiaRP
                 return false;
             long selectionStart = _textbox.jUo7();
             long selectionLength = _textbox.IUoC();
-            string before = EVXj.NVXT.hVXD(text, 0L, selectionStart);
+            string before = EVXj.StringExtensions.hVXD(text, 0L, selectionStart);
             // The end is clamped to the text length so a selection reaching past the end cannot
             // overflow. The scan starts after the selection, so selected text is ignored.
-            string after = EVXj.NVXT.oVX7(text, Math.Min((long) text.Length, selectionStart + selectionLength));
+            string after = EVXj.StringExtensions.oVX7(text, Math.Min((long) text.Length, selectionStart + selectionLength));
             // The last ULf1(1982) must come after the last ULf1(1990). When neither token occurs,
             // both indexes are -1, so this returns false.
             if (before.LastIndexOf(lLQ0.ELQe.ULf1(1982), StringComparison.Ordinal) <= before.LastIndexOf(lLQ0.ELQe.ULf1(1990), StringComparison.Ordinal))
@@ -297,7 +297,7 @@ namespace QuaratiaRP
             {
                 XOFN.YOFg control = Crt9(true).Utw();
                 // The width matches the panel's 230 set in KLSw, and the height is kept.
-                lMNp.XMN2 size = new lMNp.XMN2(230d, control.Size.Height);
+                global::Geometry.Size2D size = new global::Geometry.Size2D(230d, control.Size.Height);
                 control.Size = size;
                 control.BO9L(size);
                 return control;

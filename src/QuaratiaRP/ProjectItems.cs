@@ -287,7 +287,7 @@ namespace QuaratiaRP
         {
             get
             {
-                return IdToItem.GetValueOrDefault(key);
+                return (IdToItem.TryGetValue(key, out var found290) ? found290 : default);
             }
 
         }

@@ -4,10 +4,10 @@ namespace QuaratiaRP
 	using ELQe = lLQ0.ELQe;
 	using WABl = KABK.fABu;
 	using UAX1 = NA5v.GA5f;
-	using pA5n = QA5e.pA5n;
+	using pA5n = global::Geometry.Rect;
 	using qAlB = gAlY.qAlB;
-	using RABF = oABs.RABF;
-	using bABM = uABq.bABM;
+	using RABF = oABs.ColorBrush;
+	using bABM = uABq.BrushBase;
 
 
 	public class QMc4

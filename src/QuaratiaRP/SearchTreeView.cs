@@ -18,9 +18,9 @@ namespace QuaratiaRP
         private bool _namedOnly;
         public bool handleKeysInPanel;
         private fQd.wQx _treeView;
-        private readonly M3A.G3d<S2p.i2D<bool>> _filterTextChanged;
+        private readonly M3A.G3d<S2p.ValueEventArgs<bool>> _filterTextChanged;
         private string _filterText;
-        private YgM.igb<tQX.VQp, string> _nameProvider;
+        private YgM.igb<tQX.ElementBase, string> _nameProvider;
         private readonly rVz.qVm _filterCollapsedChanged;
         private bool _filterCollapsed;
 
@@ -29,18 +29,18 @@ namespace QuaratiaRP
             get { return filterButton != null; }
         }
 
-        public event EventHandler<S2p.i2D<bool>> FilterTextChanged
+        public event EventHandler<S2p.ValueEventArgs<bool>> FilterTextChanged
         {
             add { _filterTextChanged.Add(value, true); }
             remove { _filterTextChanged.Remove(value); }
         }
 
-        protected SearchTreeView(EventHandler<S2p.i2D<bool>> onFilterTextChanged, string toolTip, bool showFilter, bool showPageFilter, bool showSearchButton = false, bool addSmallControls = true, Quaratia.Platform.ControlSize treeviewSize = Quaratia.Platform.ControlSize.Small, bool addToolbar = true, bool addMargins = true)
+        protected SearchTreeView(EventHandler<S2p.ValueEventArgs<bool>> onFilterTextChanged, string toolTip, bool showFilter, bool showPageFilter, bool showSearchButton = false, bool addSmallControls = true, Quaratia.Platform.ControlSize treeviewSize = Quaratia.Platform.ControlSize.Small, bool addToolbar = true, bool addMargins = true)
         {
             // Default used when there is no filter button. With a filter button, the saved option
             // replaces it.
             _widgetFilter = Quaratia.Platform.WidgetFilter.DynamicPanel;
-            _filterTextChanged = new M3A.G3d<S2p.i2D<bool>>();
+            _filterTextChanged = new M3A.G3d<S2p.ValueEventArgs<bool>>();
             _filterCollapsedChanged = new rVz.qVm();
 
             if (onFilterTextChanged != null)
@@ -56,7 +56,7 @@ namespace QuaratiaRP
             // button is shown, and the side next to the filter button gets 0 when that button is
             // shown.
             if (addMargins)
-                filterTextField.XsoH(new QxQd.SxQx(showSearchButton ? 0d : 1d, 1d, showFilter ? 0d : 1d, 0d));
+                filterTextField.XsoH(new global::Quaratia.RectD(showSearchButton ? 0d : 1d, 1d, showFilter ? 0d : 1d, 0d));
             filterTextField.qvzJ(new EventHandler(OnFilterTextFieldChanged));
             filterTextField.is9d(new EventHandler<Cvq.gv7>(OnFilterTextKeyDown));
 
@@ -66,13 +66,13 @@ namespace QuaratiaRP
             int column = 0;
             if (showSearchButton)
             {
-                Eff.wfO button = new Eff.wfO(uvO.Hv0.search, new cxuS.UxuM(13d, 0d), false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
+                Eff.wfO button = new Eff.wfO(uvO.Hv0.search, new global::Quaratia.SizeD(13d, 0d), false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
                 button.vsGA(false);
                 button.rsEJ(true);
                 button.WsGT(Quaratia.Platform.ControlSize.Mini);
                 searchButton = button;
                 if (addMargins)
-                    searchButton.XsoH(new QxQd.SxQx(1d, 1d, 0d, 0d));
+                    searchButton.XsoH(new global::Quaratia.RectD(1d, 1d, 0d, 0d));
                 Astz(column, x0g.Y0U.Gst8, G0r.W0I.Ast2, new GnV.JnP[] { searchButton });
                 column++;
             }
@@ -82,10 +82,10 @@ namespace QuaratiaRP
 
             if (showFilter)
             {
-                Eff.wfO button = new Eff.wfO(uvO.Hv0.filter, cxuS.UxuM.gWu3, false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
+                Eff.wfO button = new Eff.wfO(uvO.Hv0.filter, global::Quaratia.SizeD.Zero, false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
                 button.rsEJ(true);
                 button.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37894));
-                button.XsoH(addMargins ? new QxQd.SxQx(1d, 1d, 1d, 0d) : new QxQd.SxQx(1d, 0d, 0d, 0d));
+                button.XsoH(addMargins ? new global::Quaratia.RectD(1d, 1d, 1d, 0d) : new global::Quaratia.RectD(1d, 0d, 0d, 0d));
                 filterButton = button;
                 filterButton.osDP(new EventHandler<C20.a2t>(OnFilterButtonClick));
 
@@ -137,14 +137,14 @@ namespace QuaratiaRP
 
         public void ApplyFilter()
         {
-            _treeView.Search(new Predicate<tQX.VQp>(Filter), _filterText, false);
+            _treeView.Search(new Predicate<tQX.ElementBase>(Filter), _filterText, false);
             UpdateFilterButtonState();
         }
 
         /// <summary>
         /// Filter the current set of widget
         /// </summary>
-        private bool Filter(tQX.VQp node)
+        private bool Filter(tQX.ElementBase node)
         {
             if (node is haR.za6)
                 return true;
@@ -199,23 +199,23 @@ namespace QuaratiaRP
                 && rJw.PJn.a0mM(diagramObject, wxDc.FxDB.bJku(16486)))
                 return false;
 
-            Predicate<tQX.VQp> searchFilter = CreateSearchFilter(null);
+            Predicate<tQX.ElementBase> searchFilter = CreateSearchFilter(null);
             if (searchFilter(node))
                 return true;
             // A reference node that fails the text test on its own is tested again through the
             // node returned by DCPw.
             if (!isReference)
                 return false;
-            return searchFilter(node.DCPw());
+            return searchFilter(node.GetParent());
         }
 
-        private kaa.Pau GetParentWidget(tQX.VQp node)
+        private kaa.Pau GetParentWidget(tQX.ElementBase node)
         {
             // A kaM.Kai container is skipped, so the widget above it counts as the parent.
-            if (node.DCPw() == null)
+            if (node.GetParent() == null)
                 return null;
-            kaa.Pau parent = node.DCPw() as kaa.Pau;
-            kaM.Kai container = node.DCPw() as kaM.Kai;
+            kaa.Pau parent = node.GetParent() as kaa.Pau;
+            kaM.Kai container = node.GetParent() as kaM.Kai;
             if (container != null)
                 parent = (kaa.Pau)container.DCPw();
             return parent;
@@ -237,7 +237,7 @@ namespace QuaratiaRP
                 popup.fsxn(_widgetFilterObject);
                 _filterPopup = popup;
             }
-            _filterPopup.ssxQ(new Vxq4.vxqL(0d, filterButton.Height));
+            _filterPopup.ssxQ(new global::Geometry.Vector2D(0d, filterButton.Height));
             filterButton.Host.vsF2(_filterPopup);
         }
 
@@ -253,7 +253,7 @@ namespace QuaratiaRP
 
         private void RaiseFilterTextChanged(bool value = false)
         {
-            _filterTextChanged.QTKX(this, new S2p.i2D<bool>(value));
+            _filterTextChanged.QTKX(this, new S2p.ValueEventArgs<bool>(value));
         }
 
         public fQd.wQx TreeView
@@ -300,13 +300,13 @@ namespace QuaratiaRP
             }
         }
 
-        public YgM.igb<tQX.VQp, string> NameProvider
+        public YgM.igb<tQX.ElementBase, string> NameProvider
         {
             get { return _nameProvider; }
             set { _nameProvider = value; }
         }
 
-        public Predicate<tQX.VQp> CreateSearchFilter(Predicate<tQX.VQp> filter = null)
+        public Predicate<tQX.ElementBase> CreateSearchFilter(Predicate<tQX.ElementBase> filter = null)
         {
             return treeNode =>
             {
@@ -373,7 +373,7 @@ namespace QuaratiaRP
                             ShowFilterPopup();
                             e.RvPa(true);
                         }
-                        else if (Wgh.zgc.PTqx<tQX.VQp>(TreeView.KF1()))
+                        else if (Wgh.zgc.PTqx<tQX.ElementBase>(TreeView.KF1()))
                         {
                             TreeView.KC2e(new tvx.evs(TreeView.q9i(TreeView.QFi())));
                             e.RvPa(true);
@@ -477,7 +477,7 @@ namespace QuaratiaRP
 
             if (e.rvPx())
                 return;
-            if (DNa.wNu.eTDt(nvU.jvX.Nv3v().yCtE()) || DNa.wNu.HTDM(nvU.jvX.Nv3v().yCtE()))
+            if (DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()) || DNa.wNu.HTDM(AppRuntime.AppHost.Services.yCtE()))
                 return;
 
             char keyChar = e.NvPO();

@@ -293,7 +293,7 @@ namespace QuaratiaRp
             get
             {
                 // An unknown id returns null instead of throwing.
-                return IdToItem.GetValueOrDefault(id);
+                return (IdToItem.TryGetValue(id, out var found296) ? found296 : default);
             }
         }
 

@@ -14,10 +14,10 @@ namespace QuaratiaResourcePackServer
     class StaticPageMiddleware
     {
         private readonly RequestDelegate _next;
-        private readonly dxZN _pageGenerator;
+        private readonly ICloudApi _pageGenerator;
         private readonly PhysicalFileProvider _fileProvider;
 
-        public StaticPageMiddleware(RequestDelegate next, AppConfig appConfig, dxZN pageGenerator)
+        public StaticPageMiddleware(RequestDelegate next, AppConfig appConfig, ICloudApi pageGenerator)
         {
             _next = next;
             _pageGenerator = pageGenerator;

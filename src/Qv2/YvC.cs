@@ -81,7 +81,7 @@ namespace Qv2
       closeButton.eYmH(new EventHandler<P57.H55>(OnCloseClicked));
       footer.LYU6(new Qw3.kwG[] { optionCheckBox, closeButton });
 
-      sO9.ROR footerHost = new sO9.ROR(LayoutAlignment.Right, LayoutAlignment.Bottom, default(NrVy.prKz));
+      sO9.UIBase footerHost = new sO9.UIBase(LayoutAlignment.Right, LayoutAlignment.Bottom, default(NrVy.prKz));
       footerHost.Content = footer;
       footerHost.PYL2(new NrVy.prKz(0d, 5d, 25d, 15d));
       LYU6(new Qw3.kwG[] { headerPanel, columnsPanel, footerHost });
@@ -122,7 +122,7 @@ namespace Qv2
         key.Height = key.Height;
         // Widest box seen so far, across all groups.
         c = Math.Max(c, key.Width);
-        sO9.ROR host = new sO9.ROR(LayoutAlignment.Left, LayoutAlignment.Bottom, default(NrVy.prKz));
+        sO9.UIBase host = new sO9.UIBase(LayoutAlignment.Left, LayoutAlignment.Bottom, default(NrVy.prKz));
         host.Content = key;
         group.lYUx(host, true);
         // The next box goes directly below this one.

@@ -8,11 +8,11 @@ namespace Qv5
     {
     	private readonly EAkj.xAkT defaultImage;
     	private static IV4S.RV4W<ImageKey, EAkj.xAkT> imageCache = new IV4S.RV4W<ImageKey, EAkj.xAkT>(50, null, false);
-    	private SOWk.FOWa target; //field
+    	private SOWk.CacheableImageSource target; //field
     	private bool labelVisible; //field
     	private EAkj.xAkT DefaultImage => defaultImage;
-    	public SOWk.FOWa nvp() /* getter */ { return target; }
-    	public void Pvz(SOWk.FOWa a) /* setter */ 
+    	public SOWk.CacheableImageSource nvp() /* getter */ { return target; }
+    	public void Pvz(SOWk.CacheableImageSource a) /* setter */ 
     	{
     		target = a;
     		Xv8();
@@ -39,10 +39,10 @@ namespace Qv5
     			CornerRadius = 2;
     			RO9Q(90);
     			Width = 90;
-    			mOIh(new xAPw.dAPE(20, 0));
-    			gOyc(new lMNp.XMN2(15, 0));
+    			mOIh(new global::Quaratia.Geometry.Vector2D(20, 0));
+    			gOyc(new global::Geometry.Size2D(15, 0));
     			XOy3(25);
-    			YOIk(new lMNp.XMN2(10, 10));
+    			YOIk(new global::Geometry.Size2D(10, 10));
     			return;
     		}
     		Text = "";
@@ -50,11 +50,11 @@ namespace Qv5
     		JOyk(!hasImage);
     		nOIp(hasImage ? Quaratia.Platform.ControlSize.Micro : Quaratia.Platform.ControlSize.Small);
     		CornerRadius = hasImage ? 2 : 4;
-    		mOIh(new xAPw.dAPE(0, 0));
+    		mOIh(new global::Quaratia.Geometry.Vector2D(0, 0));
     		xO1B("");
     		xO1B("");
-    		YOIk(hasImage ? (lMNp.XMN2?)null : new lMNp.XMN2(14, 14));
-    		Size = hasImage ? sOIH() : new lMNp.XMN2(24, 24);
+    		YOIk(hasImage ? (global::Geometry.Size2D?)null : new global::Geometry.Size2D(14, 14));
+    		Size = hasImage ? sOIH() : new global::Geometry.Size2D(24, 24);
     	}
     	public void Xv8()
     	{
@@ -74,19 +74,19 @@ namespace Qv5
     				// stock image, then returns without caching anything.
     				JOyk(!a);
     				if (!a) {
-    					Size = new lMNp.XMN2(24, 24);
+    					Size = new global::Geometry.Size2D(24, 24);
     					Image = DefaultImage;
     					gg.Dispose();
     					Jv4(hnr());
     					COF6(false, false);
-    					YOIk(new lMNp.XMN2(14, 14));
+    					YOIk(new global::Geometry.Size2D(14, 14));
     					return;
     				}
-    				var h = new QA5e.pA5n(0.0, 0.0, d);
+    				var h = new global::Geometry.Rect(0.0, 0.0, d);
     				// Rounded-rectangle clip with the current CornerRadius, so CornerRadius must
     				// already be 2 here before the image is drawn inside it.
-    				var q = AAfl.fAfK.JAf7(h, CornerRadius, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
-    				using (eAZd.PAZt.iAZm(gg, default(xAPw.dAPE), double.NaN, double.NaN)) {
+    				var q = AAfl.ShapePath.JAf7(h, CornerRadius, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+    				using (eAZd.PAZt.iAZm(gg, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN)) {
     					gg.YFNV(q, Quaratia.Platform.Drawing.CombineMode.Replace);
     					// Centres the item's image within the key size; anything outside the
     					// rounded clip is cut off.
@@ -115,7 +115,7 @@ namespace Qv5
     	private struct ImageKey
     	{
     		public string Hash { get; set; }
-    		public lMNp.XMN2 Size { get; set; }
+    		public global::Geometry.Size2D Size { get; set; }
     	}
     }
 
@@ -127,21 +127,21 @@ namespace Nnj
     {
     	private readonly string text;
     	private readonly double fontSize;
-    	private readonly lMNp.XMN2 badgeSize;
+    	private readonly global::Geometry.Size2D badgeSize;
     	private static readonly KABK.fABu[] palette = { KABK.fABu.YAdx(), KABK.fABu.vAtv(), KABK.fABu.KA3L(), KABK.fABu.EAtZ(), KABK.fABu.zA3P(), KABK.fABu.YA3Q() };
     	private void PaintBadge(object a, f1JK.i1Ju b)
     	{
     		var graphics = b.a1Jl();
     		// Disabled badges draw at 0.2 opacity.
-    		using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), CO95() ? 1.0 : 0.2, double.NaN)) {
+    		using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), CO95() ? 1.0 : 0.2, double.NaN)) {
     			// Colour is chosen by the character code modulo the palette size, so the same
     			// letter always gets the same colour. Convert.ToChar throws unless text is exactly
     			// one character.
-    			var g = new oABs.RABF(palette[Convert.ToChar(text) % palette.Length]);
-    			var bounds = new QA5e.pA5n(0.0, 0.0, badgeSize);
+    			var g = new oABs.ColorBrush(palette[Convert.ToChar(text) % palette.Length]);
+    			var bounds = new global::Geometry.Rect(0.0, 0.0, badgeSize);
     			graphics.LFgl(g, bounds);
     			var j = new qAoa.nAol(B12G.C123.v128().XUBP(), fontSize) { Bold = true };
-    			var k = new oABs.RABF(KABK.fABu.jAt1());
+    			var k = new oABs.ColorBrush(KABK.fABu.jAt1());
     			graphics.PFgp(text, j, k, bounds, EAnD.cAn7.IAn4());
     		}
     	}
@@ -153,12 +153,12 @@ namespace rnt
 {
     public abstract partial class YnG<OnE, Dnw> : vUEa.oUEl where OnE : XOFN.YOFg
     {
-    	private readonly NU76.rU7C<OnE> panel;
+    	private readonly NU76.ItemList<OnE> panel;
     	protected readonly Dictionary<OnE, Dnw> inD = new Dictionary<OnE, Dnw>();
     	private readonly double minimumHeight;
     	private List<Dnw> items; //field
     	private OnE draggedControl;
-    	private xAPw.dAPE pointerLocation;
+    	private global::Quaratia.Geometry.Vector2D pointerLocation;
     	protected abstract OnE JLWO(Dnw item);
     	public List<Dnw> qnl() /* getter */ { return items; }
     	/// <summary>
@@ -230,7 +230,7 @@ namespace rnt
     		}
     		base.TL0C(a);
     	}
-    	private gU7K.WU7S<OnE> FindDropTarget(xAPw.dAPE a)
+    	private gU7K.WU7S<OnE> FindDropTarget(global::Quaratia.Geometry.Vector2D a)
     	{
     		var c = eVaz.mVap.vV7G<XOFN.YOFg>(panel.mOsB(), control => control.YOs7()) as gU7K.WU7S<OnE>;
     		// With no hovered control, a pointer above the panel targets its first control, and
@@ -243,7 +243,7 @@ namespace rnt
     		}
     		return c;
     	}
-    	private int GetDropIndex(xAPw.dAPE a)
+    	private int GetDropIndex(global::Quaratia.Geometry.Vector2D a)
     	{
     		var originalIndex = panel.CUDf(draggedControl);
     		var dropTarget = FindDropTarget(a);
@@ -259,7 +259,7 @@ namespace rnt
     		}
     		return IsBelowCenter(dropTarget, a) ? targetIndex : targetIndex - 1;
     	}
-    	private bool IsBelowCenter(XOFN.YOFg a, xAPw.dAPE b)
+    	private bool IsBelowCenter(XOFN.YOFg a, global::Quaratia.Geometry.Vector2D b)
     	{
     		var center = a.GO90().Center;
     		// Child centres are relative to the panel, so the panel offset is added to compare

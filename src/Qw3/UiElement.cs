@@ -612,7 +612,7 @@ namespace Qw3 {
 
 		private GXy<y7K> JYfw;
 
-		public static readonly Uw9<string> AYfM;
+		public static readonly Pair<string> AYfM;
 
 		private bool FYfa;
 

@@ -231,8 +231,8 @@ namespace sjK {
                     var value = httpWebResponse.Headers["X-Server-Exception"];
                     if (!string.IsNullOrEmpty (value)) {
                         var str = $"X-Server-Exception={value}\nUrl={(string) target}";
-                        Rf4.hfE.c23G (str);
-                        Rf4.hfE.K23c (str);
+                        Rf4.Logger.c23G (str);
+                        Rf4.Logger.K23c (str);
                     }
                 }
 
@@ -303,7 +303,7 @@ namespace sjK {
                             num = num + 1;
                             var dotNetExceptionMessage =
                                 $"WebException=[Status={ex.Status},{(ex.Response as HttpWebResponse)?.StatusCode}], .Net Failure";
-                            Rf4.hfE.K23c (zXg.RXS.T2dI (ex) + dotNetExceptionMessage);
+                            Rf4.Logger.K23c (zXg.RXS.T2dI (ex) + dotNetExceptionMessage);
                         }
 
                         realm = GetRealm ();
@@ -318,7 +318,7 @@ namespace sjK {
                         // right after this call, so the loop works only if the delegate has run by
                         // the time the call returns.
                         B7o.O78.jq5V ().MF7g (new gHU.FHJ (() => {
-                            var proxyCredentials = new cjE.ejT ();
+                            var proxyCredentials = new cjE.CredentialsEventArgs ();
                             proxyCredentials.BYMb (realm);
                             proxyCredentials.fYMC (activeUser);
                             proxyCredentials.Password = activePassword;

@@ -21,19 +21,19 @@ namespace QxdS
         {
         }
 
-        public override YxdQ GetEdit(YxdQ objProp, Capabilities capabilities)
+        public override PropertyValue GetEdit(PropertyValue objProp, Capabilities capabilities)
         {
             // No edit is built without a counterpart, or when this setting is not overridden or is
             // mixed.
             if (objProp == null || !this.Overridden || this.Indeterminate)
-                return (YxdQ) null;
+                return (PropertyValue) null;
             ExdM newProp = new ExdM(new fmF(), this.Name, this.Overridden);
             ExdM exdM = (ExdM) objProp;
             // The non-short-circuit | makes every state run through Pm1w, so all of them can fill
             // newProp even after one already reports a change.
             return this.Pm1w(IxStyleState.MouseOver, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.MouseDown, exdM, newProp, capabilities) | (this.Pm1w(IxStyleState.Selected, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Disabled, exdM, newProp, capabilities)) | (this.Pm1w(IxStyleState.Hint, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Focused, exdM, newProp, capabilities) | (this.Pm1w(IxStyleState.Error, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Custom1, exdM, newProp, capabilities))) | this.Pm1w(IxStyleState.Custom2, exdM, newProp, capabilities) | (this.Pm1w(IxStyleState.Custom3, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Custom4, exdM, newProp, capabilities) | this.Pm1w(IxStyleState.Custom5, exdM, newProp, capabilities))
-                ? (YxdQ) newProp
-                : (YxdQ) null;
+                ? (PropertyValue) newProp
+                : (PropertyValue) null;
         }
 
         public bool zm3z(ExdM other, IxStyleState state, Capabilities capabilities)
@@ -43,7 +43,7 @@ namespace QxdS
                 return false;
             // A scratch property collects the changes for this single state and is discarded once
             // the result is known.
-            ExdM objProp = (ExdM) YxdQ.Create(PName.IX_STYLES, (object) new fmF(), (object) FxDB.bJku(408960));
+            ExdM objProp = (ExdM) PropertyValue.Create(PName.IX_STYLES, (object) new fmF(), (object) FxDB.bJku(408960));
             objProp.Overridden = this.Overridden;
             return this.Pm1w(state, other, objProp, capabilities);
         }

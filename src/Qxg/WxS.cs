@@ -14,10 +14,10 @@ namespace Qxg
     using rR8;
     using snF;
 
-    public class WxS : bV0.AVQ
+    public class WxS : bV0.OwnedItem
     {
         private KRZ.XRB annotation;
-        private Exb.LxV editor;
+        private Exb.AnnotationFieldPanel editor;
         private jVJ.OVo focusedItem;
 
         #region Private Methods
@@ -46,7 +46,7 @@ namespace Qxg
             // The item must be this node type; the cast throws otherwise.
             vxn.oxx treeNode = (vxn.oxx)item;
             annotation = treeNode.Annotation;
-            editor = new Exb.LxV(Client, fraD.xraI.qESJ(52584),
+            editor = new Exb.AnnotationFieldPanel(Client, fraD.xraI.qESJ(52584),
                 Client.SFY9()?.BaseDiagram);
             editor.XjIe(treeNode);
             editor.iYhF(txtEditor_TextChanged);

@@ -1,10 +1,10 @@
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using GnV;
 using Ix7j;
 using LO1;
 using QvZ;
 using gxqi;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace R0q;
 
@@ -13,7 +13,7 @@ public partial class G07
   private class SpinButton : JnP
   {
     private readonly G07 owner;
-    public QxQd.SxQx Insets;
+    public global::Quaratia.RectD Insets;
     /// <summary>
     /// The timer and repeat state are static and shared by every spin button, so only one repeat
     /// can run at once.
@@ -61,7 +61,7 @@ public partial class G07
       var delta = repeatDelta;
       // The sv3K modifier makes each repeated step ten times larger, and it is checked on every
       // step.
-      if (nvU.jvX.sv3K())
+      if (AppRuntime.AppHost.IsShiftKeyDown)
         delta *= 10.0;
       target?.nCld(delta);
     }
@@ -69,9 +69,9 @@ public partial class G07
     public void Draw(jx7C graphics)
     {
       graphics.tCym(norratra.HtN.avcn().ECib().Pm7S(), new Qxqy(this.ms8t().X + 1.0, this.ms8t().Y + 1.0, this.ms8t().Width - 1.0, this.ms8t().Height / 2.0 - 2.0));
-      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.FxAB.omck(new Qxqy(this.ms8t().X + 3.0, this.ms8t().Y + 3.0, Width - 5.0, Height / 2.0 - 7.0), 0.0, null));
+      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.omck(new Qxqy(this.ms8t().X + 3.0, this.ms8t().Y + 3.0, Width - 5.0, Height / 2.0 - 7.0), 0.0, null));
       graphics.tCym(norratra.HtN.avcn().ECib().Pm7S(), new Qxqy(this.ms8t().X + 1.0, this.ms8t().Y + this.ms8t().Height / 2.0 + 2.0, this.ms8t().Width - 1.0, this.ms8t().Height / 2.0 - 2.0));
-      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.FxAB.omck(new Qxqy(this.ms8t().X + 3.0, this.ms8t().fWya() + 5.0, Width - 5.0, Height / 2.0 - 7.0), -180.0, null));
+      graphics.gCy3(norratra.HtN.avcn().ACeN().Pm7S(), rxAc.PathData.omck(new Qxqy(this.ms8t().X + 3.0, this.ms8t().fWya() + 5.0, Width - 5.0, Height / 2.0 - 7.0), -180.0, null));
     }
 
     private bool IsInUpperHalf(vxqL point)

@@ -1,4 +1,4 @@
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using L9J;
 using P0y;
 using rVz;
@@ -95,13 +95,13 @@ public partial class G07 : H0b
 
   protected override void oCl1()
   {
-    ((JOT.cOG)FvzP).MC1U(new EventHandler<h2J.C2k>(Wvpa));
+    ((JOT.cOG)FvzP).MC1U(new EventHandler<h2J.VariableEventArgs>(Wvpa));
     base.oCl1();
   }
 
   protected override void hClG()
   {
-    ((JOT.cOG)FvzP).XC1S(new EventHandler<h2J.C2k>(Wvpa));
+    ((JOT.cOG)FvzP).XC1S(new EventHandler<h2J.VariableEventArgs>(Wvpa));
     base.hClG();
   }
 
@@ -384,7 +384,7 @@ public partial class G07 : H0b
     IvL9();
     spinButton.Size = new UxuM(12.0, Height - 1.0);
     spinButton.Y = Height - spinButton.Size.Height - 1.0;
-    spinButton.Insets = new QxQd.SxQx(2.0, 3.0, 2.0, 3.0);
+    spinButton.Insets = new global::Quaratia.RectD(2.0, 3.0, 2.0, 3.0);
   }
 
   public void CvpP()
@@ -392,7 +392,7 @@ public partial class G07 : H0b
     // When checking is on, the commit runs only if the text passes the cTsN check.
     if (Qvpn() && !PUi.uUy.cTsN(Text))
       return;
-    using (RUk.lUN.kTWc(new Og1<bool>(SetSuppressTextChanged), suppressTextChanged))
+    using (RUk.lUN.kTWc(new Callback<bool>(SetSuppressTextChanged), suppressTextChanged))
     {
       Value = ParseValue();
     }

@@ -46,7 +46,7 @@ namespace R1nc
                 {
                     // Multi-shape case reorders the shapes through GIpK.GIz1 against the page
                     // objects before they are stored.
-                    j1n1 = GIpK.GIz1(j1n1, DiagramObjects).ToList();
+                    j1n1 = DiagramObjectExtensions.GIz1(j1n1, DiagramObjects).ToList();
                 }
             }
         }

@@ -33,9 +33,9 @@ namespace RFO
         /// current before. The flag passed to Update is true only when the current view actually
         /// changed.
         /// </summary>
-        public static void V0xE(this object a, ugr.Og1<Jm8.Pma> b, bool c = true, bool d = false)
+        public static void V0xE(this object a, ugr.Callback<Jm8.Pma> b, bool c = true, bool d = false)
         {
-            var views = ((mw2.Sw9)a).uCEn();
+            var views = ((mw2.ITextRenderResult)a).uCEn();
             var original = views.Im0p();
             var page = a as Application;
             // c = true walks J0xZ, which gives the single y0xF when the page has no view set; c =
@@ -46,14 +46,14 @@ namespace RFO
                 // from the view that was current.
                 bool changed = views.Im0p() != view;
                 views.sm0X(view);
-                ((mw2.Sw9)a).Update(Qwt.awv.Normal(view, d, false, changed, true));
+                ((mw2.ITextRenderResult)a).Update(Qwt.awv.Normal(view, d, false, changed, true));
                 b(view);
             }
             bool restored = views.Im0p() != original;
             views.sm0X(original);
-            ((mw2.Sw9)a).Update(Qwt.awv.Normal(views.CurrentAdaptiveView, d, false, restored, true));
+            ((mw2.ITextRenderResult)a).Update(Qwt.awv.Normal(views.CurrentAdaptiveView, d, false, restored, true));
         }
-        public static void C0xI(this object a, ugr.Og1<Jm8.Pma> b, bool c = true)
+        public static void C0xI(this object a, ugr.Callback<Jm8.Pma> b, bool c = true)
         {
             var page = a as Application;
             foreach (var view in !c ? page.AdaptiveViews() : page.J0xZ())
@@ -130,7 +130,7 @@ namespace RFO
         {
             // The flattened items are mapped through p00y, given c as an extra entry, and passed
             // to kmRD as one batch.
-            var items = LJz.CJm.Y0m8(LJz.CJm.l0mS(b, true, d, false, true, false, false, null));
+            var items = LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(b, true, d, false, true, false, false, null));
             ((Oxxk.dxxN)a).kmRD(
                 Wgh.zgc.KTqA<HxxX.lxxp>(
                     Wgh.zgc.STqI<HxxX.lxxp>(
@@ -147,12 +147,12 @@ namespace RFO
         /// wide as the window is used, starting from the default view. With no view set, a fixed
         /// value is returned.
         /// </summary>
-        public static Jm8.Pma GetAdaptiveView(this object page, cxuS.UxuM winSize)
+        public static Jm8.Pma GetAdaptiveView(this object page, global::Quaratia.SizeD winSize)
         {
             var set = page.AdaptiveViewSet();
             if (set == null) return wxsG.ixs8.DmvG;
             Jm8.Pma defaultView = set.DefaultAdaptiveView, best = null, fallback = defaultView;
-            cxuS.UxuM defaultSize = GetViewSize(defaultView, page), bestSize = cxuS.UxuM.gWu3, fallbackSize = defaultSize;
+            global::Quaratia.SizeD defaultSize = GetViewSize(defaultView, page), bestSize = global::Quaratia.SizeD.Zero, fallbackSize = defaultSize;
             if (Fits(defaultSize, winSize))
             {
                 best = defaultView;
@@ -174,9 +174,9 @@ namespace RFO
             }
             return best ?? fallback;
         }
-        private static cxuS.UxuM GetViewSize(object view, object page)
+        private static global::Quaratia.SizeD GetViewSize(object view, object page)
         {
-            cxuS.UxuM size = ((Jm8.Pma)view).Size;
+            global::Quaratia.SizeD size = ((Jm8.Pma)view).Size;
             // A set width is used as is. Only a zero width is measured from the diagram drawn in
             // that view.
             if (size.Width != 0) return size;
@@ -202,13 +202,13 @@ namespace RFO
             }
             return size;
         }
-        private static bool IsLarger(cxuS.UxuM first, cxuS.UxuM second)
+        private static bool IsLarger(global::Quaratia.SizeD first, global::Quaratia.SizeD second)
         {
             if (first.Width == second.Width) return first.Height > second.Height;
             if (first.Width > second.Width) return true;
             return false;
         }
-        private static bool IsSmaller(cxuS.UxuM first, cxuS.UxuM second)
+        private static bool IsSmaller(global::Quaratia.SizeD first, global::Quaratia.SizeD second)
         {
             // A width of zero or less is treated as 1,000,000, so views without a positive width
             // sort after any sized view when looking for the smallest.
@@ -221,12 +221,12 @@ namespace RFO
             }
             return false;
         }
-        private static bool Fits(cxuS.UxuM viewSize, cxuS.UxuM winSize) => winSize.Width >= viewSize.Width;
+        private static bool Fits(global::Quaratia.SizeD viewSize, global::Quaratia.SizeD winSize) => winSize.Width >= viewSize.Width;
         /// <summary>
         /// A non-positive view width counts as 1,000,000, so such a view covers any window below
         /// that width.
         /// </summary>
-        private static bool IsWithin(cxuS.UxuM viewSize, cxuS.UxuM winSize) => winSize.Width <= (viewSize.Width > 0 ? viewSize.Width : 1000 * 1000);
+        private static bool IsWithin(global::Quaratia.SizeD viewSize, global::Quaratia.SizeD winSize) => winSize.Width <= (viewSize.Width > 0 ? viewSize.Width : 1000 * 1000);
         #endregion
     }
 }

@@ -25,9 +25,9 @@ using UqpC;
 using wORE;
 using wqp6;
 namespace RIkh {
- public class WIkm: RORG,OqpR{public static SIaJ mI75;private readonly Dictionary<string, string> nameByImageKey=new Dictionary<string, string>();private readonly Dictionary<string, FOWa> imageByName=new Dictionary<string, FOWa>();private readonly Dictionary<string, int> imageUseCounts=new Dictionary<string, int>();private FI6j ownerWidget;private WIkm sourceData;private readonly Dictionary<Guid, List<Guid>> copiedIds=new Dictionary<Guid, List<Guid>>();private readonly QIyF<zIkT> cellValueChanging=new QIyF<zIkT>();private readonly QIyF<zIkT> cellValueChanged=new QIyF<zIkT>();private readonly UIyU dataChanging=new UIyU();private readonly kVS9<List<wIaH>> columns=new kVS9<List<wIaH>>(null,true);private readonly kVS9<List<YIa7>> rows=new kVS9<List<YIa7>>(null,true);private readonly UIyU dataUpdated=new UIyU();
+ public class WIkm: RORG,OqpR{public static SIaJ mI75;private readonly Dictionary<string, string> nameByImageKey=new Dictionary<string, string>();private readonly Dictionary<string, CacheableImageSource> imageByName=new Dictionary<string, CacheableImageSource>();private readonly Dictionary<string, int> imageUseCounts=new Dictionary<string, int>();private FI6j ownerWidget;private WIkm sourceData;private readonly Dictionary<Guid, List<Guid>> copiedIds=new Dictionary<Guid, List<Guid>>();private readonly WeakEvent<zIkT> cellValueChanging=new WeakEvent<zIkT>();private readonly WeakEvent<zIkT> cellValueChanged=new WeakEvent<zIkT>();private readonly SimpleWeakEvent dataChanging=new SimpleWeakEvent();private readonly kVS9<List<wIaH>> columns=new kVS9<List<wIaH>>(null,true);private readonly kVS9<List<YIa7>> rows=new kVS9<List<YIa7>>(null,true);private readonly SimpleWeakEvent dataUpdated=new SimpleWeakEvent();
  public IEnumerable<string> BIko(){return nameByImageKey.Keys;}
- public IEnumerable<FOWa> wIkQ(){return imageByName.Values;}
+ public IEnumerable<CacheableImageSource> wIkQ(){return imageByName.Values;}
  public FI6j uI7E(){return ownerWidget;}public void LI7w(FI6j widget){ownerWidget=widget;}
  /// <summary>
  /// Adding an image already registered under the same key returns the stored image and name, and
@@ -35,20 +35,20 @@ namespace RIkh {
  /// the extension, counting from 0, until a free name appears. A new entry starts with a use count
  /// of zero.
  /// </summary>
- public MV8j.aV89<FOWa,string> SIkf(FOWa image,string name){if(nameByImageKey.ContainsKey(image.nOXB())){name=nameByImageKey[image.nOXB()];image=imageByName[name];}else{if(imageByName.ContainsKey(name)){int dot=name.LastIndexOf('.');var stem=dot==-1?name:name.Substring(0,dot);var extension=dot==-1?"":ELQe.ULf1(1512)+name.Substring(dot+1);for(var n=0;true;n++){var candidate=string.Format(ELQe.ULf1(298852),stem,n,extension);if(!imageByName.ContainsKey(candidate)){name=candidate;break;}}}
+ public MV8j.aV89<CacheableImageSource,string> SIkf(CacheableImageSource image,string name){if(nameByImageKey.ContainsKey(image.nOXB())){name=nameByImageKey[image.nOXB()];image=imageByName[name];}else{if(imageByName.ContainsKey(name)){int dot=name.LastIndexOf('.');var stem=dot==-1?name:name.Substring(0,dot);var extension=dot==-1?"":ELQe.ULf1(1512)+name.Substring(dot+1);for(var n=0;true;n++){var candidate=string.Format(ELQe.ULf1(298852),stem,n,extension);if(!imageByName.ContainsKey(candidate)){name=candidate;break;}}}
  nameByImageKey[image.nOXB()]=name;imageByName[name]=image;imageUseCounts[name]=0;}
- return new MV8j.aV89<FOWa,string>(image,name);}
+ return new MV8j.aV89<CacheableImageSource,string>(image,name);}
  /// <summary>
  /// Drops every image whose use count is exactly zero from all three maps. Names are gathered first
  /// because the dictionary cannot be changed while it is being enumerated.
  /// </summary>
- public void MIkv(){var unused=new List<string>();foreach (var name in imageUseCounts.Keys){if (imageUseCounts[name] == 0){unused.Add(name);}}foreach(var name in unused){FOWa image=imageByName[name];var key=image.nOXB();nameByImageKey.Remove(key);imageByName.Remove(name);imageUseCounts.Remove(name);}}
- public FOWa cIkn(string key){return nIke(nameByImageKey[key]);}public FOWa nIke(string name){if(!imageByName.ContainsKey(name))return FOWa.oOXu;return imageByName[name];}
+ public void MIkv(){var unused=new List<string>();foreach (var name in imageUseCounts.Keys){if (imageUseCounts[name] == 0){unused.Add(name);}}foreach(var name in unused){CacheableImageSource image=imageByName[name];var key=image.nOXB();nameByImageKey.Remove(key);imageByName.Remove(name);imageUseCounts.Remove(name);}}
+ public CacheableImageSource cIkn(string key){return nIke(nameByImageKey[key]);}public CacheableImageSource nIke(string name){if(!imageByName.ContainsKey(name))return CacheableImageSource.oOXu;return imageByName[name];}
  /// <summary>
  /// Both methods throw KeyNotFoundException if the image was never added with SIkf. The decrement
  /// has no floor, so a count can go below zero, and MIkv only removes counts equal to zero.
  /// </summary>
- public void kIk0(FOWa image){var name=nameByImageKey[image.nOXB()];var count=imageUseCounts[name];imageUseCounts[name]=count+1;} public void OIkW(FOWa image){var name=nameByImageKey[image.nOXB()];var count=imageUseCounts[name];imageUseCounts[name]=count-1;}
+ public void kIk0(CacheableImageSource image){var name=nameByImageKey[image.nOXB()];var count=imageUseCounts[name];imageUseCounts[name]=count+1;} public void OIkW(CacheableImageSource image){var name=nameByImageKey[image.nOXB()];var count=imageUseCounts[name];imageUseCounts[name]=count-1;}
  public WIkm yI7d(){return sourceData;}public void KI7m(WIkm data){sourceData=data;iIkX();}
  public Dictionary<Guid, List<Guid>> dI7o(){return copiedIds;}
  public void iIkX(){dI7o().Clear();}
@@ -70,11 +70,11 @@ namespace RIkh {
  else{dI7o()[sourceId]=new List<Guid>();dI7o()[sourceId].Add(copyId);}}
  public void uI7S(EventHandler<zIkT> handler){cellValueChanging.Add(handler,true);}
  public void BI7u(EventHandler<zIkT> handler){cellValueChanging.Remove(handler);}
- private void OnCellValueChanging(zIkT args){cellValueChanging.vIyi(this,args);}
+ private void OnCellValueChanging(zIkT args){cellValueChanging.Raise(this,args);}
  public void aI7l(EventHandler<zIkT> handler){cellValueChanged.Add(handler,true);}
  public void lI7a(EventHandler<zIkT> handler){cellValueChanged.Remove(handler);}
- private void OnCellValueChanged(zIkT args){cellValueChanged.vIyi(this,args);}
- public void kI77(EventHandler handler){dataChanging.Add(handler,true);}public void rI7D(EventHandler handler){dataChanging.Remove(handler);}private void OnDataChanging(){dataChanging.vIyi(this,EventArgs.Empty);}
+ private void OnCellValueChanged(zIkT args){cellValueChanged.Raise(this,args);}
+ public void kI77(EventHandler handler){dataChanging.Add(handler,true);}public void rI7D(EventHandler handler){dataChanging.Remove(handler);}private void OnDataChanging(){dataChanging.Raise(this,EventArgs.Empty);}
  public WIkm(GOad document):base(document){Reset();jIk4();}public WIkm(GOad document,Guid id):base(document,id){Reset();jIk4();}
  public bool BI7f(){return rows.Overridden;}
  /// <summary>
@@ -105,7 +105,7 @@ namespace RIkh {
  /// 50 before checking for uniqueness. A numeric suffix can therefore push the final name past 50
  /// characters.
  /// </summary>
- public static bool ColumnName(ref string name,IEnumerable<string> takenNames,out string errorMessage){if(NVXT.gVXf(name)){errorMessage=sIVi.UIVh(ELQe.ULf1(298878));return false;}
+ public static bool ColumnName(ref string name,IEnumerable<string> takenNames,out string errorMessage){if(StringExtensions.IsNullOrEmpty(name)){errorMessage=sIVi.UIVh(ELQe.ULf1(298878));return false;}
  if(!new Regex(ELQe.ULf1(298998)).Match(name).Success){errorMessage=sIVi.UIVh(ELQe.ULf1(299056));return false;}
  name=name.Replace(ELQe.ULf1(3272),ELQe.ULf1(67674));if(name.Length>50){name=name.Substring(0,50);}
  // Returns true with the first name not in takenNames: the trimmed name itself, else the name with
@@ -181,14 +181,14 @@ namespace RIkh {
  public void fI7O(Comparison<YIa7> comparison){Rows.Sort(comparison);}
  public static SIaJ II7A(object text){return new SIaJ((string)text);}
  public static SIaJ BI7M(Guid id){return new SIaJ(id);}
- public static SIaJ zI7q(FOWa image,object text){return new SIaJ(image,(string)text);}
+ public static SIaJ zI7q(CacheableImageSource image,object text){return new SIaJ(image,(string)text);}
  public static SIaJ PI7L(object literal){return new SIaJ((StringLiteral)literal);}
  /// <summary>
  /// An image box gives an image value, or the empty value when the box has no image. Any other
  /// widget gives its text, and a cast failure throws.
  /// </summary>
  public static SIaJ XI7F(object widget){var imageBox=widget as ImageBox;if(imageBox!=null){var image=imageBox.Image;if(image.IsEmpty()){return SIaJ.bIks;}else{return zI7q(imageBox.Image,sIVi.UIVh(ELQe.ULf1(204774)));}}
- var text=((FI6j)widget).Text;if(NVXT.gVXf(text)){return SIaJ.bIks;}
+ var text=((FI6j)widget).Text;if(StringExtensions.IsNullOrEmpty(text)){return SIaJ.bIks;}
  return II7A(text);}
  public XIaQ SI7s(int rowIndex,int columnIndex){if(columnIndex>=Columns.Count){return null;}
  return GetCell(rowIndex,Columns[columnIndex]);}
@@ -225,7 +225,7 @@ namespace RIkh {
  /// </summary>
  public MV8j.aV89<int,int> OI7B(Guid columnId,Guid cellId){MV8j.aV89<int,int> notFound=new MV8j.aV89<int,int>(-1,-1);var columnIndex=HIk5(columnId);for(var rowIndex=0;rowIndex<pI7c();rowIndex++){if(Rows[rowIndex].NIaR(columnId).bORZ()==cellId){return new MV8j.aV89<int,int>(rowIndex,columnIndex);}}return notFound;}
  public void NI7Y(){OnDataChanging();}
- public void EI7R(EventHandler handler){dataUpdated.Add(handler,true);}public void KI76(EventHandler handler){dataUpdated.Remove(handler);}public void OI73(){dataUpdated.vIyi(this,EventArgs.Empty);}
+ public void EI7R(EventHandler handler){dataUpdated.Add(handler,true);}public void KI76(EventHandler handler){dataUpdated.Remove(handler);}public void OI73(){dataUpdated.Raise(this,EventArgs.Empty);}
  public override string TypeName{get{return ELQe.ULf1(299454);}}
  public IEnumerable<string> GI7X(){return Columns.Select(delegate (wIaH col){return col.Name;});}
  /// <summary>
@@ -234,7 +234,7 @@ namespace RIkh {
  /// </summary>
  protected override void yLCi(){foreach(var cell in AllCells()){var value=cell.XIaX();var image=value.AIkI();
  if(value.Type!=DataType.Image){continue;}
- if(image==FOWa.oOXu){continue;}
+ if(image==CacheableImageSource.oOXu){continue;}
  SIkf(image,value.xIkc());kIk0(image);}
  base.yLCi();}
  private XIaQ CreateEmptyCell(wIaH column){return new XIaQ(column.bLCT(),"",FORD());}}

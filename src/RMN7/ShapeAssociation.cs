@@ -3,7 +3,7 @@ using Quaratia.Platform;
 
 namespace RMN7
 {
-    public class ShapeAssociation : fMyE.zMyG
+    public class ShapeAssociation : fMyE.ImageStyle
     {
 		private Shape targetShape;
 		private NMgO.IMgU associatedShapes;

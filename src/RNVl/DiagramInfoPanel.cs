@@ -10,7 +10,7 @@ using fMol;
 using CU60;
 using Y1pD;
 using HMfC;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using JU8a;
 using yUET;
 using hOM0;
@@ -33,15 +33,15 @@ namespace RNVl
     /// </summary>
     public class DiagramInfoPanel : SnU.cn1
     {
-        protected override XMN2 bLWV() => new(11, 8);
+        protected override Size2D bLWV() => new(11, 8);
 
         protected sealed override int GLWy() => 196;
 
         protected override int yLWI() => 2;
 
-        protected sealed override XMN2 WLW1() => new(59, 59);
+        protected sealed override Size2D WLW1() => new(59, 59);
 
-        protected sealed override XMN2 SLWU() => new(39, 39);
+        protected sealed override Size2D SLWU() => new(39, 39);
 
         #region Static
         #region Fields
@@ -65,7 +65,7 @@ namespace RNVl
         /// A non-empty screenID makes the NotationGuide and UCWithTitle layouts subscribe to screen
         /// changes.
         /// </summary>
-        public DiagramInfoPanel(sU8l owner, uMDu diagram, Quaratia.Platform.IconModifierType icon, bUEH note, Guid screenID, IEnumerable<FMoK> annotations = null) : base(owner)
+        public DiagramInfoPanel(Popup owner, uMDu diagram, Quaratia.Platform.IconModifierType icon, bUEH note, Guid screenID, IEnumerable<FMoK> annotations = null) : base(owner)
         {
             _umlMap = new();
             _screenID = screenID;
@@ -167,7 +167,7 @@ namespace RNVl
                 case Quaratia.Platform.IconModifierType.UCWithTitle:
                     // A note that passes the check gets an editable title from KnO followed by an
                     // arrow. Otherwise a static text-box layout is built instead.
-                    if(note != null && EVXj.NVXT.WVXv(note.OUEv()))
+                    if(note != null && EVXj.StringExtensions.IsNotNullOrEmpty(note.OUEv()))
                     {
                         if(_screenID != Guid.Empty)
                         {
@@ -177,7 +177,7 @@ namespace RNVl
                         zn9 = KnO("", note, GLWy(), wns);
                         // Insets use the base margins of 11 and 8, so the title lines up with the
                         // other content.
-                        zn9.KO99(new OAW4(bLWV().Width, bLWV().Height, bLWV().Width, 0d));
+                        zn9.KO99(new BoundingBox(bLWV().Width, bLWV().Height, bLWV().Width, 0d));
                         var arrow_btn = new yUdP(AIVB.sIVi.UIVh(ELQe.ULf1(138936)),
                                                  B12G.C123.v128().TUYB().GAo7(),
                                                  AxStringAlignment.Near,
@@ -185,7 +185,7 @@ namespace RNVl
                                                  ControlSize.Regular,
                                                  true);
                         arrow_btn.jLZp(ELQe.ULf1(93398));
-                        arrow_btn.KO99(new OAW4(bLWV().Width + yLWI(), 8d, bLWV().Width + yLWI(), 0d));
+                        arrow_btn.KO99(new BoundingBox(bLWV().Width + yLWI(), 8d, bLWV().Width + yLWI(), 0d));
 
                         onH.WOFX(new YOFg[] { zn9, arrow_btn });
                     }
@@ -194,7 +194,7 @@ namespace RNVl
                         var textbox = new dnT(null, wns, SLWU());
 
                         var textblock = new wOMe(false, 14d, true, new YOFg[] { textbox });
-                        textblock.KO99(new OAW4(bLWV().Width, bLWV().Height, bLWV().Width, 11d));
+                        textblock.KO99(new BoundingBox(bLWV().Width, bLWV().Height, bLWV().Width, 11d));
 
                         var title = new yUdP(AIVB.sIVi.UIVh(ELQe.ULf1(138988)),
                                              B12G.C123.v128().TUYB().GAo7(),
@@ -207,7 +207,7 @@ namespace RNVl
                         // panel width of 196 and a margin of 11, the width is 185 minus
                         // textbox.Right minus 14.
                         title.Width = GLWy() - bLWV().Width - textbox.Right - 14d;
-                        var title_panel = new oUEl(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(OAW4))
+                        var title_panel = new oUEl(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(BoundingBox))
                         {
                             Content = title,
                         };
@@ -221,7 +221,7 @@ namespace RNVl
                                            AxStringAlignment.Center,
                                            ControlSize.Regular,
                                            true);
-                    caption.KO99(new OAW4(bLWV().Width + yLWI(), 0d, bLWV().Width, 7d));
+                    caption.KO99(new BoundingBox(bLWV().Width + yLWI(), 0d, bLWV().Width, 7d));
                     onH.vOFS(caption, true);
 
                     buttons.mU6z(new[] { DownloadImgBtn(), SendWithCommentBtn(), OpenExtensionPageBtn() });
@@ -247,10 +247,10 @@ namespace RNVl
 
                 // The popup is at least the panel width of 196. It widens to fit the widest link
                 // plus spacing and a 2-unit border.
-                annotation_control.Size = new XMN2(Math.Max(GLWy(), max_width + annotation_control.qUPw().Width + 2), annotation_control.QU5V() + 2);
+                annotation_control.Size = new Size2D(Math.Max(GLWy(), max_width + annotation_control.qUPw().Width + 2), annotation_control.QU5V() + 2);
                 annotation_control.GU5W(BtnClickEventHandler);
 
-                var annotation_stackpanel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, new OAW4(0d, 1d))
+                var annotation_stackpanel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, new BoundingBox(0d, 1d))
                 {
                     Content = annotation_control,
                 };
@@ -265,7 +265,7 @@ namespace RNVl
                 buttons.PU5m(btn_enable_dependion_on_the_visible_);
             }
 
-            buttons.Size = new XMN2(GLWy(), buttons.QU5V() + 2);
+            buttons.Size = new Size2D(GLWy(), buttons.QU5V() + 2);
 
             onH.WOFX(new YOFg[] { SnU.cn1.qnM(), buttons });
             Width = GLWy();
@@ -332,7 +332,7 @@ namespace RNVl
         private wOMe CreateAwfulTitle(xAkT image, string name)
         {
             var stackpanel = new wOMe(false, 5d, true, (IEnumerable<YOFg>)null);
-            stackpanel.KO99(new OAW4(bLWV().Width + yLWI(), 12d));
+            stackpanel.KO99(new BoundingBox(bLWV().Width + yLWI(), 12d));
 
             var image_ = new PUaZ();
             image_.aUk9(VUyP.qUy6.YUyp(image, "", -1d, true));

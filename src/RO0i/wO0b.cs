@@ -22,7 +22,7 @@ namespace RO0i
 
         private List<oO7Z> _items;
 
-        private UIyU _nameChanged;
+        private SimpleWeakEvent _nameChanged;
 
         private Guid _pageId;
 
@@ -46,14 +46,14 @@ namespace RO0i
 
         public void TL6o(EventHandler handler) {
             if (_nameChanged == null) {
-                _nameChanged = new UIyU();
+                _nameChanged = new SimpleWeakEvent();
             }
             // The handler list is created lazily on the first subscription.
             _nameChanged.Add(handler, true);
         }
 
         public void FL6Q(EventHandler handler) {
-            UIyU handlers = _nameChanged;
+            SimpleWeakEvent handlers = _nameChanged;
             if (handlers != null) {
                 handlers.Remove(handler);
             }
@@ -75,10 +75,10 @@ namespace RO0i
 
         private void OnNameChanged(EventArgs e)
         {
-            UIyU handlers = _nameChanged;
+            SimpleWeakEvent handlers = _nameChanged;
             if (handlers != null)
             {
-                handlers.vIyi(this, e);
+                handlers.Raise(this, e);
             }
         }
 
@@ -172,7 +172,7 @@ namespace RO0i
             qOR6().COZ3(lLQ0.ELQe.ULf1(415966), pOKc);
             foreach (oO7Z item in _items)
             {
-                pOKc.BOKI(new rOuI(item));
+                pOKc.BOKI(new InternalObjectReference(item));
             }
             qOR6().COZ3(lLQ0.ELQe.ULf1(416008), xO6V.op_Implicit(UO0f()));
         }

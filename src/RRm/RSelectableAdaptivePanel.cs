@@ -41,7 +41,7 @@ namespace RRm
             outerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             outerGrid.eshP(5d);
 
-            V0H.H0d hint = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel hint = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             hint.Qs8T(true);
             hint.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(175306));
 
@@ -55,7 +55,7 @@ namespace RRm
             list.Header = new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(92752)), hVv.VV2.DT1g(wxDc.FxDB.bJku(176106)), hVv.VV2.DT1g(wxDc.FxDB.bJku(176138)) };
             panelList = list;
 
-            Tto.ftY buttonPanel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+            Tto.JnPProvider buttonPanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             buttonPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 
             VnM.jni buttonStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
@@ -94,7 +94,7 @@ namespace RRm
             // Property pattern with an empty body is a null check on the selected row.
             if (row is { })
             {
-                V0H.H0d statusLabel = row.Js7m(0) as V0H.H0d;
+                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
                 statusLabel.Text = DeselectedText;
                 // Removes only the first match, which is enough because selecting never adds an id
                 // twice.
@@ -105,7 +105,7 @@ namespace RRm
         /// Both results are computed from the same snapshot of marks, so together they cover every
         /// mapped id.
         /// </summary>
-        private void OnApply(object sender, h2J.C2k e)
+        private void OnApply(object sender, h2J.VariableEventArgs e)
         {
             if (selectedIds.Count != 0)
             {
@@ -134,7 +134,7 @@ namespace RRm
             selectedIds = new List<Guid>();
             foreach (VnM.jni row in panelList.Items)
             {
-                V0H.H0d statusLabel = row.Js7m(0) as V0H.H0d;
+                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
                 statusLabel.Text = DeselectedText;
             }
         }
@@ -142,7 +142,7 @@ namespace RRm
         {
             foreach (VnM.jni row in panelList.Items)
             {
-                V0H.H0d statusLabel = row.Js7m(0) as V0H.H0d;
+                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
                 statusLabel.Text = SelectedText;
             }
 
@@ -155,7 +155,7 @@ namespace RRm
             VnM.jni selected = panelList.usTS();
             if (selected is VnM.jni row)
             {
-                V0H.H0d statusLabel = row.Js7m(0) as V0H.H0d;
+                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
                 statusLabel.Text = SelectedText;
                 // Status is updated first, then the id is added only if not already present,
                 // keeping the list free of duplicates.

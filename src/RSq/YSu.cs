@@ -20,14 +20,14 @@ namespace RSq
         private eCr.MCy changeToLabel;
         private nCs.HCP changeToTextBox;
         private readonly fSo.kS8 spellChecker;
-        private f21.o2L<eCr.MCy> suggestionsList;
+        private f21.ListWidget<eCr.MCy> suggestionsList;
         private eCr.MCy suggestionsLabel;
         private mCA.jCg contextTextBox;
         private eCr.MCy notInDictionaryLabel;
         private bool isFinished;
         private IEnumerator<TextBlurb> textBlurbs;
         private string currentText;
-        private List<ESa.OSZ> currentErrors;
+        private List<ESa.SpellingError> currentErrors;
         private int errorIndex;
         private int checkedLength;
         private readonly List<Replacement> replacements;
@@ -169,7 +169,7 @@ namespace RSq
             foreach (FRF.sR1 obj in this.FlattenObjects(this.GetOrderedObjects()))
             {
                 P5x.t5b attributedString = obj.AttributedString;
-                if (aFR.wFY.lqE3(attributedString))
+                if (aFR.InlineExtensions.IsNotBlank(attributedString))
                 {
                     TextBlurb textBlurb = new TextBlurb();
                     textBlurb.Target = obj;
@@ -271,7 +271,7 @@ namespace RSq
             this.suggestionsList.jYEh();
             // The errors come from the text as it was before any edit. Their positions are
             // corrected later by AdjustPosition.
-            this.currentErrors = new List<ESa.OSZ>(this.spellChecker.SpellCheck(this.currentText, out this.checkedLength));
+            this.currentErrors = new List<ESa.SpellingError>(this.spellChecker.SpellCheck(this.currentText, out this.checkedLength));
             this.errorIndex = -1;
             this.ShowNextError();
         }
@@ -288,30 +288,30 @@ namespace RSq
                 this.CheckNextBlurb();
                 return;
             }
-            ESa.OSZ error = this.currentErrors[this.errorIndex];
+            ESa.SpellingError error = this.currentErrors[this.errorIndex];
             // Words already on the ignore list are skipped without showing anything. This calls
             // the method again, so a long run of such words nests calls.
-            if (this.spellChecker.bjZI(error.djZj()))
+            if (this.spellChecker.bjZI(error.GetWord()))
             {
                 this.ShowNextError();
                 return;
             }
             // A word given a "change all" mapping earlier is replaced in place, with no prompt.
-            if (this.spellChecker.ajZE(error.djZj(), out string replacement))
+            if (this.spellChecker.ajZE(error.GetWord(), out string replacement))
             {
                 this.Replace(replacement);
                 this.ShowNextError();
                 return;
             }
-            int position = this.AdjustPosition(error.ejT8());
+            int position = this.AdjustPosition(error.GetStart());
             SpellingErrorType errorType = error.ErrorType;
             // For an unknown word the first suggestion is preselected if there are any. Ignore-all
             // is enabled again because a doubled word disables it.
             if (errorType == SpellingErrorType.UnknownWord)
             {
-                this.ShowError(this.currentText, error.djZj(), position);
+                this.ShowError(this.currentText, error.GetWord(), position);
                 this.ignoreAllButton.VYLW(true);
-                this.suggestionsList.dYeT(this.spellChecker.CjZq(error.djZj()));
+                this.suggestionsList.dYeT(this.spellChecker.CjZq(error.GetWord()));
                 this.suggestionsList.cYeO(-1);
                 if (FHt.jHD.F2en<eCr.MCy>(this.suggestionsList.Items))
                 {
@@ -324,7 +324,7 @@ namespace RSq
             }
             else if (errorType == SpellingErrorType.DoubledWord)
             {
-                this.ShowError(this.currentText, error.djZj(), position);
+                this.ShowError(this.currentText, error.GetWord(), position);
                 this.ignoreAllButton.VYLW(false);
                 this.changeAllButton.VYLW(false);
                 this.addToDictionaryButton.VYLW(false);
@@ -453,16 +453,16 @@ namespace RSq
         private void Replace(string replaceWord)
         {
             TextBlurb blurb = this.textBlurbs.Current;
-            ESa.OSZ error = this.currentErrors[this.errorIndex];
+            ESa.SpellingError error = this.currentErrors[this.errorIndex];
             // Keeps an initial capital. "Teh" with the suggestion "the" is written as "The". Only
             // the first character is changed.
-            if (char.IsUpper(error.djZj(), 0))
+            if (char.IsUpper(error.GetWord(), 0))
             {
                 replaceWord = replaceWord.Substring(0, 1).ToUpper(CultureInfo.CurrentUICulture) + replaceWord.Substring(1);
             }
-            int position = this.AdjustPosition(error.ejT8());
+            int position = this.AdjustPosition(error.GetStart());
             string newText = this.currentText.Substring(0, position) + replaceWord;
-            int end = position + error.djZj().Length;
+            int end = position + error.GetWord().Length;
             // When the misspelt word ends the text there is no tail to append.
             if (end < this.currentText.Length)
             {
@@ -481,7 +481,7 @@ namespace RSq
                 case TextBlurbType.TextObject:
                     {
                         FRF.sR1 widget = (FRF.sR1)blurb.Target;
-                        widget.zgjC(position, error.djZj().Length, replaceWord);
+                        widget.zgjC(position, error.GetWord().Length, replaceWord);
                         widget.TngZ().AFs9(true);
                         this.Context.Editor.Client.BF3d();
                         break;
@@ -491,7 +491,7 @@ namespace RSq
                         orNl.qrNj field = (orNl.qrNj)blurb.Properties[fraD.xraI.qESJ(35214)];
                         KRZ.XRB annotation = (KRZ.XRB)blurb.Properties[fraD.xraI.qESJ(35244)];
                         P5x.t5b value = annotation.Q2bt(field.Name).Tq1O();
-                        value.Qq1I(position, error.djZj().Length, replaceWord);
+                        value.Qq1I(position, error.GetWord().Length, replaceWord);
                         annotation.L2b8(field.Name, value);
                         // The selection is cleared and then set again on the same widget, after
                         // the annotation value has been written back.
@@ -514,7 +514,7 @@ namespace RSq
                         E92.f9C page = (E92.f9C)blurb.Properties[fraD.xraI.qESJ(68444)];
                         orNl.qrNj field = (orNl.qrNj)blurb.Properties[fraD.xraI.qESJ(35214)];
                         P5x.t5b value = page.Annotation.Q2bt(field.Name).Tq1O();
-                        value.Qq1I(position, error.djZj().Length, replaceWord);
+                        value.Qq1I(position, error.GetWord().Length, replaceWord);
                         page.Annotation.L2b8(field.Name, value);
                         break;
                     }
@@ -524,7 +524,7 @@ namespace RSq
         private void BuildLayout()
         {
             this.QYUJ(true);
-            this.suggestionsList = new f21.o2L<eCr.MCy>(null);
+            this.suggestionsList = new f21.ListWidget<eCr.MCy>(null);
             this.suggestionsList.yFVP(true);
             this.Height = 105d;
             this.suggestionsList.uYL4(105d);
@@ -706,7 +706,7 @@ namespace RSq
         private struct Replacement
         {
             public TextBlurb Blurb;
-            public ESa.OSZ Error;
+            public ESa.SpellingError Error;
             public string NewText;
         }
     }

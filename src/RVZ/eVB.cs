@@ -21,7 +21,7 @@ namespace RVZ
     /// Base row element for the tree list; keeps per-row hit areas and hover state, and routes
     /// mouse and key input to the owning list returned by Qa2.
     /// </summary>
-    public abstract class eVB: AVQ
+    public abstract class eVB: OwnedItem
     {
         
         protected DrxM.prxs tad;

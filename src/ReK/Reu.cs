@@ -10,13 +10,13 @@ namespace ReK
         private int hotIndex;
         private readonly bool toolMode;
         private readonly List<Shape> shapes;
-        private static lMNp.XMN2 iconSize;
+        private static global::Geometry.Size2D iconSize;
         /// <summary>
         /// The icon cache is static, so every picker shares it. A null value means "rebuild on next
         /// access".
         /// </summary>
         private static Dictionary<Shape, QMVN.oMVg> iconCache;
-        private pIyO.UIyU pickHandlers;
+        private pIyO.SimpleWeakEvent pickHandlers;
 
         public Reu(qsM.MsA a, bool b)
         {
@@ -73,8 +73,8 @@ namespace ReK
                 if (iconCache == null)
                 {
                     iconCache = new Dictionary<Shape, QMVN.oMVg>();
-                    iconSize = new lMNp.XMN2(21d, 21d);
-                    var d = new QA5e.pA5n(xAPw.dAPE.HA5T, iconSize);
+                    iconSize = new global::Geometry.Size2D(21d, 21d);
+                    var d = new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, iconSize);
                     foreach (var item in c1Rc.l1RN.g15E)
                     {
                         var t = BuildIcon(item, FitIconBounds(item, d), BorderPen, BoxModel.BorderBox);
@@ -175,12 +175,12 @@ namespace ReK
         {
             // The handler list is copied to a local before the null check, so the check and the
             // call use the same list.
-            pIyO.UIyU handlers = pickHandlers;
+            pIyO.SimpleWeakEvent handlers = pickHandlers;
             if (handlers == null)
             {
                 return;
             }
-            handlers.vIyi(this, a);
+            handlers.Raise(this, a);
         }
 
         public event EventHandler CurrentPickSelectionChanged
@@ -191,13 +191,13 @@ namespace ReK
             {
                 if (pickHandlers == null)
                 {
-                    pickHandlers = new pIyO.UIyU();
+                    pickHandlers = new pIyO.SimpleWeakEvent();
                 }
                 pickHandlers.Add(value, true);
             }
             remove
             {
-                pIyO.UIyU handlers = pickHandlers;
+                pIyO.SimpleWeakEvent handlers = pickHandlers;
                 if (handlers != null)
                 {
                     handlers.Remove(value);
@@ -227,14 +227,14 @@ namespace ReK
                 {
                     // A 7-pixel inset centers the 21-pixel icon in its 35-pixel cell: 7 + 21 + 7 =
                     // 35.
-                    xAPw.dAPE origin = new xAPw.dAPE(x + 7, y + 7);
+                    global::Quaratia.Geometry.Vector2D origin = new global::Quaratia.Geometry.Vector2D(x + 7, y + 7);
                     if (HotIndex == index)
                     {
-                        object cell = new QA5e.pA5n((double)x, (double)y, 35d, 35d);
-                        AAfl.fAfK highlight = AAfl.fAfK.OAfa(cell, default(BAW8.OAW4?), BoxModel.BorderBox, 0d);
+                        object cell = new global::Geometry.Rect((double)x, (double)y, 35d, 35d);
+                        AAfl.ShapePath highlight = AAfl.ShapePath.OAfa(cell, default(BAW8.BoundingBox?), BoxModel.BorderBox, 0d);
                         a.QFgk(gUig.yUir.zUBD().HighlightColor.pABp(), highlight);
                     }
-                    DrawShapeIcon(a, shapes[index], new QA5e.pA5n(origin, iconSize));
+                    DrawShapeIcon(a, shapes[index], new global::Geometry.Rect(origin, iconSize));
                     x += 35;
                     index++;
                 }
@@ -244,7 +244,7 @@ namespace ReK
                 if (index < count)
                 {
                     KABK.fABu rowColor = gUig.yUir.zUBD().PrimaryBorderColor;
-                    a.GFgX(rowColor.VABz(1d), new xAPw.dAPE(0d, y), new xAPw.dAPE(Width, y));
+                    a.GFgX(rowColor.VABz(1d), new global::Quaratia.Geometry.Vector2D(0d, y), new global::Quaratia.Geometry.Vector2D(Width, y));
                 }
             }
             // The five inner column lines always run the full height, even when the last row is
@@ -253,11 +253,11 @@ namespace ReK
             {
                 int lineX = 35 * line;
                 KABK.fABu columnColor = gUig.yUir.zUBD().PrimaryBorderColor;
-                a.GFgX(columnColor.VABz(1d), new xAPw.dAPE(lineX, 0d), new xAPw.dAPE(lineX, Height));
+                a.GFgX(columnColor.VABz(1d), new global::Quaratia.Geometry.Vector2D(lineX, 0d), new global::Quaratia.Geometry.Vector2D(lineX, Height));
             }
         }
 
-        private int HitTest(xAPw.dAPE a, int b)
+        private int HitTest(global::Quaratia.Geometry.Vector2D a, int b)
         {
             // A point exactly on the right or bottom edge would land in a column or row past the
             // grid, so it is pulled back by one pixel. For example, with 6 columns the width is
@@ -277,12 +277,12 @@ namespace ReK
             return index;
         }
 
-        private void DrawShapeIcon(xAkU.PAk1 a, Shape b, QA5e.pA5n c)
+        private void DrawShapeIcon(xAkU.PAk1 a, Shape b, global::Geometry.Rect c)
         {
             // A cached icon is shifted to the cell by offsetting its point lists. A missing (null)
             // icon is instead rebuilt directly in the target bounds, so it needs no offset.
             QMVN.oMVg icon = IconCache[b];
-            QA5e.pA5n bounds = c.lA5l(0);
+            global::Geometry.Rect bounds = c.lA5l(0);
             try
             {
                 List<List<fAJO.cAJU>> f;
@@ -303,7 +303,7 @@ namespace ReK
                 }
                 else
                 {
-                    xAPw.dAPE offset = c.Location;
+                    global::Quaratia.Geometry.Vector2D offset = c.Location;
                     f = iA8Z.nA8X.IA8P<fAJO.cAJU>(icon.cMIE, offset);
                     g = iA8Z.nA8X.IA8P<fAJO.cAJU>(icon.aMIw, offset);
                     i = iA8Z.nA8X.IA8P<fAJO.cAJU>(icon.gMIt, offset);
@@ -314,7 +314,7 @@ namespace ReK
                 // Pen and fill are set again on every draw, so the current theme colors apply even
                 // to a cached icon.
                 icon.LMIe = BorderPen;
-                icon.lMIY().Fill = new gMc8.QMc4(gUig.yUir.zUBD().RL4w());
+                icon.lMIY().Fill = new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().RL4w());
                 icon.WMVn(a, f, i, g, n,
                     eVaz.mVap.CVkx<List<CAed.aAet>>(k, loop => eVaz.mVap.yV7Q<CAed.aAet>(loop)),
                     eVaz.mVap.CVkx<List<CAed.aAet>>(p, loop => eVaz.mVap.yV7Q<CAed.aAet>(loop)));
@@ -328,10 +328,10 @@ namespace ReK
             }
         }
 
-        private static QMVN.oMVg BuildIcon(Shape a, QA5e.pA5n b, object c, BoxModel d)
+        private static QMVN.oMVg BuildIcon(Shape a, global::Geometry.Rect b, object c, BoxModel d)
         {
             var rect = b;
-            List<List<zAia.HAil>> m = CA2X.YA2W.MApn(rect, a, 0d, ((KAvz.MAvp)c).Width, d, null, Position.All, Position.All);
+            List<List<zAia.PathAdjuster>> m = CA2X.YA2W.MApn(rect, a, 0d, ((KAvz.MAvp)c).Width, d, null, Position.All, Position.All);
             QMVN.oMVg f = new QMVN.oMVg() { wMIv = (NA5v.GA5f)rect, HMIn = BoxModel.BorderBox, zMI0 = Quaratia.Platform.Drawing.LineJoin.Miter };
             f.lMIY().LineEnds = new hMdF.IMdL(ArrowStyle.None, ArrowStyle.None);
             var g = new List<List<CAed.aAet>>();
@@ -339,7 +339,7 @@ namespace ReK
             {
                 // Points are mapped relative to the icon rectangle before the per-shape adjustment
                 // below is applied.
-                List<zAia.HAil> n = eVaz.mVap.lVD1<zAia.HAil>(eVaz.mVap.Select<zAia.HAil, zAia.HAil>(item, axPoint => axPoint.fAiR(point => eAZd.PAZt.HAZ8(rect, point))));
+                List<zAia.PathAdjuster> n = eVaz.mVap.lVD1<zAia.PathAdjuster>(eVaz.mVap.Select<zAia.PathAdjuster, zAia.PathAdjuster>(item, axPoint => axPoint.fAiR(point => eAZd.PAZt.HAZ8(rect, point))));
                 switch (a)
                 {
                     case Shape.Actor:
@@ -354,7 +354,7 @@ namespace ReK
                 g.Add(QMVN.oMVg.LMIA(n));
             }
             f.BMIf = g;
-            f.lMIY().Fill = new gMc8.QMc4(gUig.yUir.zUBD().SoftContrastUiColor);
+            f.lMIY().Fill = new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().SoftContrastUiColor);
             f.LMIe = (KAvz.MAvp)c;
             f.hMVI(0d, true);
             return f;
@@ -365,10 +365,10 @@ namespace ReK
         /// of width and are moved right by 3. Either way the icon stays centered in the 21x21 box.
         /// All other shapes keep the full box.
         /// </summary>
-        private static QA5e.pA5n FitIconBounds(Shape a, QA5e.pA5n b) => a switch
+        private static global::Geometry.Rect FitIconBounds(Shape a, global::Geometry.Rect b) => a switch
         {
-            Shape.Circle or Shape.Cloud or Shape.DataBase or Shape.Ellipse or Shape.ManualInput or Shape.Actor or Shape.Parallelogram or Shape.Pentagon or Shape.Trapezoid or Shape.ArrowDouble => b - new lMNp.XMN2(0d, 6d) + new xAPw.dAPE(0d, 3d),
-            Shape.Decision or Shape.Hexagon or Shape.Octagon or Shape.Triangle or Shape.Heptagon or Shape.Star4 or Shape.Star5 or Shape.Star6 or Shape.Star7 or Shape.Star8 or Shape.Star10 or Shape.Star12 or Shape.Star20 or Shape.Star24 or Shape.Star32 or Shape.LoopLimit or Shape.VerticalCylinder or Shape.HorizontalCylinder => b - new lMNp.XMN2(6d, 0d) + new xAPw.dAPE(3d, 0d),
+            Shape.Circle or Shape.Cloud or Shape.DataBase or Shape.Ellipse or Shape.ManualInput or Shape.Actor or Shape.Parallelogram or Shape.Pentagon or Shape.Trapezoid or Shape.ArrowDouble => b - new global::Geometry.Size2D(0d, 6d) + new global::Quaratia.Geometry.Vector2D(0d, 3d),
+            Shape.Decision or Shape.Hexagon or Shape.Octagon or Shape.Triangle or Shape.Heptagon or Shape.Star4 or Shape.Star5 or Shape.Star6 or Shape.Star7 or Shape.Star8 or Shape.Star10 or Shape.Star12 or Shape.Star20 or Shape.Star24 or Shape.Star32 or Shape.LoopLimit or Shape.VerticalCylinder or Shape.HorizontalCylinder => b - new global::Geometry.Size2D(6d, 0d) + new global::Quaratia.Geometry.Vector2D(3d, 0d),
             Shape.Document or Shape.Framer or Shape.Rectangle or Shape.RoundRectangle or Shape.Delay or Shape.Summing or Shape.Data or Shape.CropTool => b,
             _ => b,
         };

@@ -63,9 +63,9 @@ namespace Rendering {
             }
         }
         
-        private QA5e.pA5n instanceClass;
+        private global::Geometry.Rect instanceClass;
         
-        public QA5e.pA5n InstanceClass {
+        public global::Geometry.Rect InstanceClass {
             get {
                 return this.instanceClass;
             }
@@ -74,9 +74,9 @@ namespace Rendering {
             }
         }
         
-        private uABq.bABM layout;
+        private uABq.BrushBase layout;
         
-        public uABq.bABM Layout {
+        public uABq.BrushBase Layout {
             get {
                 return this.layout;
             }
@@ -100,9 +100,9 @@ namespace Rendering {
             }
         }
         
-        private T1Db.L1Dj renderString;
+        private T1Db.CompositeTextSpan renderString;
         
-        public T1Db.L1Dj RenderString {
+        public T1Db.CompositeTextSpan RenderString {
             get {
                 return this.renderString;
             }

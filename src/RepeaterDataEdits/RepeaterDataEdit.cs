@@ -17,10 +17,10 @@ namespace RepeaterDataEdits
 	/// </summary>
 	public abstract class RepeaterDataEdit : LcP, ph8
 	{
-		private readonly BJY data;
+		private readonly SearchResultEventArgs data;
 		protected readonly bool isMajor;
 		private bool isMarked;
-		public BJY Data
+		public SearchResultEventArgs Data
 		{
 			get
 			{
@@ -37,7 +37,7 @@ namespace RepeaterDataEdits
 		{
 			isMarked = value;
 		}
-		protected RepeaterDataEdit(BJY data, bool major = true)
+		protected RepeaterDataEdit(SearchResultEventArgs data, bool major = true)
 			: base(true)
 		{
 			this.data = data;
@@ -85,7 +85,7 @@ namespace RepeaterDataEdits
 			}
 			if (oldItem.Type == Quaratia.DocumentModel.DataType.Image)
 			{
-				RmP oldItemImage = oldItem.aTjw();
+				ImageAsset oldItemImage = oldItem.aTjw();
 				Data.VTj3(oldItemImage, oldItem.PTAL());
 				Data.NTjG(oldItemImage);
 			}

@@ -16,7 +16,7 @@ namespace RepeaterEdits
 	public class RepeaterUpdateEdit : DiagramActionEdit
 	{
 		public readonly List<Repeater> Repeaters;
-		public RepeaterUpdateEdit(IEnumerable<Repeater> repeaters, tJh diagram, Og1<Pma> action, params LcP[] edits)
+		public RepeaterUpdateEdit(IEnumerable<Repeater> repeaters, tJh diagram, Callback<Pma> action, params LcP[] edits)
 			: base(diagram, action, edits)
 		{
 			// The repeaters are stored when the edit is created.

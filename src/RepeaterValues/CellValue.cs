@@ -68,7 +68,7 @@ namespace RepeaterValues
 			SetPage(id, str);
 		}
 
-		public CellValue(SOWk.FOWa img, string title)
+		public CellValue(SOWk.CacheableImageSource img, string title)
 		{
 			dLvA.DLvO.MTTr();
 			this = default(CellValue);
@@ -99,7 +99,7 @@ namespace RepeaterValues
 			{
 				SetPage(page.First, page.BV8v());
 			}
-			else if (val is MV8j.aV89<SOWk.FOWa, string> image)
+			else if (val is MV8j.aV89<SOWk.CacheableImageSource, string> image)
 			{
 				SetImage(image.First, image.BV8v());
 			}
@@ -131,10 +131,10 @@ namespace RepeaterValues
 			Value = new MV8j.aV89<Guid, string>(pageId, text);
 		}
 
-		public void SetImage(SOWk.FOWa img, string title)
+		public void SetImage(SOWk.CacheableImageSource img, string title)
 		{
 			Type = DataType.Image;
-			Value = new MV8j.aV89<SOWk.FOWa, string>(img, title);
+			Value = new MV8j.aV89<SOWk.CacheableImageSource, string>(img, title);
 		}
 
 		public void SetLiteral(StringLiteral str)
@@ -155,7 +155,7 @@ namespace RepeaterValues
 			}
 			if (Type == DataType.Image)
 			{
-				return ((MV8j.aV89<SOWk.FOWa, string>)Value).BV8v();
+				return ((MV8j.aV89<SOWk.CacheableImageSource, string>)Value).BV8v();
 			}
 			if (Type == DataType.Literal)
 			{
@@ -180,14 +180,14 @@ namespace RepeaterValues
 			return Guid.Empty;
 		}
 
-		public SOWk.FOWa GetImage()
+		public SOWk.CacheableImageSource GetImage()
 		{
 			if (Type == DataType.Image)
 			{
-				return ((MV8j.aV89<SOWk.FOWa, string>)Value).First;
+				return ((MV8j.aV89<SOWk.CacheableImageSource, string>)Value).First;
 			}
-			// Cells that are not images return SOWk.FOWa.oOXu.
-			return SOWk.FOWa.oOXu;
+			// Cells that are not images return SOWk.CacheableImageSource.oOXu.
+			return SOWk.CacheableImageSource.oOXu;
 		}
 
 		public StringLiteral GetLiteral()
@@ -211,7 +211,7 @@ namespace RepeaterValues
 			}
 			if (Type == DataType.Image)
 			{
-				return ((MV8j.aV89<SOWk.FOWa, string>)Value).BV8v();
+				return ((MV8j.aV89<SOWk.CacheableImageSource, string>)Value).BV8v();
 			}
 			return Value;
 		}

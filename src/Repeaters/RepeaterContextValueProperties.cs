@@ -32,9 +32,9 @@ namespace Repeaters {
             }
         }
         
-        private System.Collections.Generic.IEnumerable<uABq.bABM> localLayout;
+        private System.Collections.Generic.IEnumerable<uABq.BrushBase> localLayout;
         
-        public System.Collections.Generic.IEnumerable<uABq.bABM> LocalLayout {
+        public System.Collections.Generic.IEnumerable<uABq.BrushBase> LocalLayout {
             get {
                 return this.localLayout;
             }

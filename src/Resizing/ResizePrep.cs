@@ -3,17 +3,17 @@ using System;
 using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using Quaratia.Platform;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using G2e;
 using Ix7j;
 using nxAg;
 using nxqb;
 using oP8;
-using qU0;
+using pUt = global::Geometry.AffineTransform;
 using SxqS;
 using TxA2;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YJv;
 using YUv;
@@ -28,7 +28,7 @@ namespace Resizing
 
 		public readonly List<sPq<int, vxqL>> MovingPoints;
 
-		private readonly SxqR sizingRect;
+		private readonly IPointQuad sizingRect;
 
 		private readonly bool hasLeftPoint;
 
@@ -67,12 +67,12 @@ namespace Resizing
 			hasBottomPoint = false;
 		}
 
-		public ResizePrep(SxqR rect, List<vxqL> points, List<int> movingIndices)
+		public ResizePrep(IPointQuad rect, List<vxqL> points, List<int> movingIndices)
 			: this()
 		{
 			sizingRect = rect;
 			bool checkEdges = SxqM.KWTt(sizingRect.Rotation);
-			pUt inverse = rect.RChr().zTJ0();
+			pUt inverse = rect.RChr().Invert();
 			int index = 0;
 			foreach (vxqL point in points)
 			{
@@ -164,7 +164,7 @@ namespace Resizing
 			UxuM threshold = dxQC.jmrm(new UxuM(5d, 0d), view);
 			double width = threshold.Width;
 			UxuM result = new UxuM(0d, 0d);
-			UxuM edgeSnap = UxuM.gWu3;
+			UxuM edgeSnap = UxuM.Zero;
 			double edgeScore;
 			if (skipEdges)
 			{
@@ -242,7 +242,7 @@ namespace Resizing
 
 		public UxuM SnapToEdges(vxqL delta, double threshold, out Position edges, out double score)
 		{
-			SxqR rect = sizingRect;
+			IPointQuad rect = sizingRect;
 			double bestYScore = 0d;
 			double bestXScore = 0d;
 			double offsetY = double.NaN;
@@ -310,7 +310,7 @@ namespace Resizing
 				}
 			}
 			score = 0d;
-			vxqL offset = vxqL.LWMP;
+			vxqL offset = vxqL.Zero;
 			if (bestYScore > 0d)
 			{
 				edges |= bottom ? Position.Bottom : Position.Top;
@@ -426,7 +426,7 @@ namespace Resizing
 			return bestOffset;
 		}
 
-		public void DrawGuides(jx7C graphics, SxqR target, NxAU color, bool offsetEdges, double zoom)
+		public void DrawGuides(jx7C graphics, IPointQuad target, NxAU color, bool offsetEdges, double zoom)
 		{
 			double inverseMag = 1d / zoom;
 			zxA9 pen = new zxA9(color, inverseMag);
@@ -435,17 +435,17 @@ namespace Resizing
 			vxqL edgeOffset;
 			if (offsetEdges)
 			{
-				guideOffset = vxqL.LWMP;
-				edgeOffset = target == null ? vxqL.LWMP : target.Location;
+				guideOffset = vxqL.Zero;
+				edgeOffset = target == null ? vxqL.Zero : target.Location;
 			}
 			else
 			{
-				guideOffset = target == null ? vxqL.LWMP : target.Location;
-				edgeOffset = vxqL.LWMP;
+				guideOffset = target == null ? vxqL.Zero : target.Location;
+				edgeOffset = vxqL.Zero;
 			}
 			// Without a target, no edge lines are drawn, even if snapEdges is set.
 			Position edges = target != null ? snapEdges : Position.None;
-			SxqR rect = sizingRect;
+			IPointQuad rect = sizingRect;
 			if (!HorizontalGuide.IsEmpty())
 			{
 				// Positions are rounded to whole units so the one-pixel dashed line lands on a

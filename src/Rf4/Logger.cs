@@ -410,7 +410,7 @@ namespace Rf4
                         string data = streamReader.ReadLine();
                         // The file name is the process id written by RegisterInstance. A name that
                         // does not parse throws, which ends the scan and returns an empty string.
-                        int key = int.Parse(ffS.FileName(text, false));
+                        int key = int.Parse(FileHelper.FileName(text, false));
                         // A file is stale when no running process has the id in its name, or when
                         // that id now belongs to a process with a different name because the id
                         // was reused. Only the first stale file is reported, as its stored data
@@ -458,7 +458,7 @@ namespace Rf4
             try
             {
                 if (Directory.Exists(InstancesDirectory))
-                    ffS.I2RD(InstancesDirectory, age);
+                    FileHelper.I2RD(InstancesDirectory, age);
             }
             catch (Exception ex)
             {

@@ -36,7 +36,7 @@ VxDz.txDm.oWct5B();
 				// here.
 				indentLevel = value.Split('.').Length - 1;
 				base.Text = value;
-				cxuS.UxuM textSize = GnV.JnP.AsDf(Text, Font, 10000, true);
+				global::Quaratia.SizeD textSize = GnV.JnP.AsDf(Text, Font, 10000, true);
 				// Text narrower than 10 is padded to width 10 and centred, e.g. width 6 adds
 				// Ceiling(2) = 2 extra.
 				if (textSize.Width < 10) {
@@ -49,8 +49,8 @@ VxDz.txDm.oWct5B();
 
 				// Adds 8 to the text width; each indent level adds 3 more, and the height is fixed
 				// at 20.
-				cxuS.UxuM checkboxSize = textSize + new cxuS.UxuM(8, 0);
-				cxuS.UxuM size = new cxuS.UxuM(checkboxSize.Width + indentLevel * 3, 20);
+				global::Quaratia.SizeD checkboxSize = textSize + new global::Quaratia.SizeD(8, 0);
+				global::Quaratia.SizeD size = new global::Quaratia.SizeD(checkboxSize.Width + indentLevel * 3, 20);
 				Size = size;
 				oso8 (size);
 			}
@@ -72,7 +72,7 @@ VxDz.txDm.oWct5B();
 			var g = e.uvkq();
 			// Shifts the rect right by indent*3+1 and narrows it by indent*3, so it starts just
 			// past the guide bars.
-			gxqi.Qxqy rect = asoC () + (indentLevel > 0 ? new Vxq4.vxqL(indentLevel * 3 + 1, 0) : Vxq4.vxqL.LWMP) + new gxqi.Qxqy(0, 0, -indentLevel * 3, -2);
+			gxqi.Qxqy rect = asoC () + (indentLevel > 0 ? new global::Geometry.Vector2D(indentLevel * 3 + 1, 0) : global::Geometry.Vector2D.Zero) + new gxqi.Qxqy(0, 0, -indentLevel * 3, -2);
 
 			// Draws one 2-wide bar per indent level, spaced every 3 units.
 			for (var i = 0; i < indentLevel; i++) {

@@ -21,8 +21,8 @@ namespace RgB
         public Ng0(doC.coO diagramEditor, string initial)
         {
             this.m_Document = (iej.eew)diagramEditor;
-            fromFolder = !Gfg.ffS.f2RS(initial);
-            m_Initial = fromFolder ? initial : Gfg.ffS.Folder(initial);
+            fromFolder = !Gfg.FileHelper.f2RS(initial);
+            m_Initial = fromFolder ? initial : Gfg.FileHelper.Folder(initial);
             m_File = initial;
         }
 
@@ -53,7 +53,7 @@ namespace RgB
                     else
                     {
                         files = (from it in Directory.GetFiles(m_Initial)
-                                 where Gfg.ffS.f2RS(it)
+                                 where Gfg.FileHelper.f2RS(it)
                                  select it).ToList();
                     }
                     double deltaPerFile = 100.0 / files.Count;
@@ -68,7 +68,7 @@ namespace RgB
                 }
                 finally
                 {
-                    if (OXk.DXA.I2kc())
+                    if (OXk.DebugSettings.I2kc())
                     {
                         B7o.O78.Dq5B().MFko();
                         RUm.PUp.T2YM(null, null);
@@ -83,14 +83,14 @@ namespace RgB
             m_File = file;
             try
             {
-                Rf4.hfE.R23e(fraD.xraI.qESJ(74904), new object[] { Gfg.ffS.FileName(file, false) });
+                Rf4.Logger.R23e(fraD.xraI.qESJ(74904), new object[] { Gfg.FileHelper.FileName(file, false) });
                 RUm.PUp.b2Yf(fraD.xraI.qESJ(74948), () => m_Document.OpenDocument(file, false));
 
                 int total = 1;
                 total += 4 * m_Document.MF3x().agK7().qnOK().Count(info => info.fnrt() == fraD.xraI.qESJ(2338) || info.fnrt() == fraD.xraI.qESJ(13500));
-                if (OXk.DXA.v2AN > 0)
+                if (OXk.DebugSettings.v2AN > 0)
                 {
-                    total += OXk.DXA.v2AN;
+                    total += OXk.DebugSettings.v2AN;
                 }
                 delta = deltaPerFile / total;
                 GC();
@@ -112,9 +112,9 @@ namespace RgB
             }
             try
             {
-                if (OXk.DXA.v2AN > 0)
+                if (OXk.DebugSettings.v2AN > 0)
                 {
-                    PreprocessFlowsAndDynamicPanelStates(m_Document, m_Document.MF3x(), OXk.DXA.v2AN);
+                    PreprocessFlowsAndDynamicPanelStates(m_Document, m_Document.MF3x(), OXk.DebugSettings.v2AN);
                 }
             }
             catch (Exception e)
@@ -136,7 +136,7 @@ namespace RgB
             {
                 RUm.PUp.b2Yf(fraD.xraI.qESJ(75250), () =>
                 {
-                    NjHa(m_Document.MF3x(), Path.Combine(m_Initial, fraD.xraI.qESJ(203446), Gfg.ffS.FileName(file, false)), false, false);
+                    NjHa(m_Document.MF3x(), Path.Combine(m_Initial, fraD.xraI.qESJ(203446), Gfg.FileHelper.FileName(file, false)), false, false);
                 });
             }
             catch (Exception e)
@@ -145,11 +145,11 @@ namespace RgB
             }
             try
             {
-                if (!OXk.DXA.H2kl())
+                if (!OXk.DebugSettings.H2kl())
                 {
                     RUm.PUp.b2Yf(fraD.xraI.qESJ(75308), () =>
                     {
-                        IjHH(m_Document.MF3x(), Path.Combine(m_Initial, fraD.xraI.qESJ(203446), Gfg.ffS.FileName(file, false), fraD.xraI.qESJ(203480)));
+                        IjHH(m_Document.MF3x(), Path.Combine(m_Initial, fraD.xraI.qESJ(203446), Gfg.FileHelper.FileName(file, false), fraD.xraI.qESJ(203480)));
                     });
                 }
             }
@@ -172,7 +172,7 @@ namespace RgB
                 throw new Exception(fraD.xraI.qESJ(75444) + m_File, e);
             }
             var MemoryUse = (int)(Process.GetCurrentProcess().WorkingSet64 / (1024 * 1024));
-            RUm.PUp.R2YT(fraD.xraI.qESJ(75522) + Gfg.ffS.FileName(file, false), MemoryUse.ToString());
+            RUm.PUp.R2YT(fraD.xraI.qESJ(75522) + Gfg.FileHelper.FileName(file, false), MemoryUse.ToString());
         }
 
         void HandleWidgets(doC.coO diagramEditor, gD8.eDa diagram)
@@ -219,8 +219,8 @@ namespace RgB
                 qjDR(DfF.nf1.K2JI(fraD.xraI.qESJ(74792), new object[] { widget.jnjj() }));
                 B7o.O78.jq5V().NFIW();
 
-                string message = fraD.xraI.qESJ(75736) + widget.jnjj() + fraD.xraI.qESJ(75768) + Rf4.hfE.A231(false);
-                Rf4.hfE.R23e(message, Array.Empty<object>());
+                string message = fraD.xraI.qESJ(75736) + widget.jnjj() + fraD.xraI.qESJ(75768) + Rf4.Logger.A231(false);
+                Rf4.Logger.R23e(message, Array.Empty<object>());
                 RUm.PUp.Message(message, Array.Empty<object>());
 
                 using (B7o.O78.jq5V().uF7Y(Quaratia.GarbageCollection.GCLevel.Normal))
@@ -336,8 +336,8 @@ namespace RgB
             if (instance != null)
             {
                 instance.qjDR(DfF.nf1.K2JI(fraD.xraI.qESJ(75782), new object[] { lastOpened.J2oE() }));
-                string message = fraD.xraI.qESJ(75822) + lastOpened.J2oE() + fraD.xraI.qESJ(75768) + Rf4.hfE.A231(false);
-                Rf4.hfE.R23e(message, Array.Empty<object>());
+                string message = fraD.xraI.qESJ(75822) + lastOpened.J2oE() + fraD.xraI.qESJ(75768) + Rf4.Logger.A231(false);
+                Rf4.Logger.R23e(message, Array.Empty<object>());
                 RUm.PUp.Message(message, Array.Empty<object>());
                 GC();
             }
@@ -350,8 +350,8 @@ namespace RgB
             if (instance != null)
             {
                 instance.qjDR(progressMessage.tFZE());
-                string message = fraD.xraI.qESJ(76050) + currentProgress.g2ZU() + fraD.xraI.qESJ(75768) + Rf4.hfE.A231(false);
-                Rf4.hfE.R23e(message, Array.Empty<object>());
+                string message = fraD.xraI.qESJ(76050) + currentProgress.g2ZU() + fraD.xraI.qESJ(75768) + Rf4.Logger.A231(false);
+                Rf4.Logger.R23e(message, Array.Empty<object>());
                 RUm.PUp.Message(message, Array.Empty<object>());
             }
         }

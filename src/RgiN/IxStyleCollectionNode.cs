@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using IxStyleState = Quaratia.Platform.ObjectPersistanceContext.IxStyleState;
 
-public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
+public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.InteractiveBrushTextBox>
 {
   public readonly IxStyleState State;
 
@@ -23,9 +23,9 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
     return (hgii.tgib)this.yLZt();
   }
 
-  public IgNh.fgNm Pane()
+  public IgNh.InteractiveBrushTextBox Pane()
   {
-    return (IgNh.fgNm)this.nCS();
+    return (IgNh.InteractiveBrushTextBox)this.nCS();
   }
 
   public override DgjC.FgjD vLKy()
@@ -169,7 +169,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
     List<eI6b.FI6j> widgets = this.Widgets;
     if (widgets == null)
       widgets = eVaz.mVap.lVD1<eI6b.FI6j>(this.nCS().Client.Editor.Selection);
-    if (eIpl.GIpK.jIpC(widgets, this.State))
+    if (eIpl.DiagramObjectExtensions.jIpC(widgets, this.State))
       return null;
     return jg2L.Gg2q.yg2B(widgets, this.State);
   }
@@ -207,7 +207,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
     IxStyleCollectionNode.LabelsByState = dictionary;
   }
 
-  public partial class ConsolatedIxStyle : Qgj1.ggjI<IgNh.fgNm>
+  public partial class ConsolatedIxStyle : Qgj1.ggjI<IgNh.InteractiveBrushTextBox>
   {
     private readonly nUd5.yUdP _editLabel;
 
@@ -248,12 +248,12 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
       this._descriptionsByState = dictionary;
       this.EgjA(IxStyleCollectionNode.LabelsByState[this.NodeState()]);
       XOFN.YOFg icon = new XOFN.YOFg();
-      icon.Size = new lMNp.XMN2(14d, 13d);
-      icon.BO9L(new lMNp.XMN2(14d, 13d));
+      icon.Size = new global::Geometry.Size2D(14d, 13d);
+      icon.BO9L(new global::Geometry.Size2D(14d, 13d));
       this.dgju = icon;
       this.dgju.OOH6(new EventHandler<f1JK.i1Ju>(this.OnIconPaint));
       this.dgju.MouseDown += new EventHandler<q1JU.P1J1>(this.CgjM);
-      this.dgju.Location = new xAPw.dAPE(13d, 4d);
+      this.dgju.Location = new global::Quaratia.Geometry.Vector2D(13d, 4d);
       this.vOFS(this.dgju, true);
       nUd5.yUdP editLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(157116), B12G.C123.v128().TUYB().GAo7(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
       editLabel.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Far;
@@ -261,8 +261,8 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
       this._editLabel = editLabel;
       this._editLabel.MouseDown += new EventHandler<q1JU.P1J1>(this.OnEditMouseDown);
       f8u.j8S expandGlyph = new f8u.j8S();
-      expandGlyph.Size = new lMNp.XMN2(20d, 10d);
-      expandGlyph.BO9L(new lMNp.XMN2(20d, 10d));
+      expandGlyph.Size = new global::Geometry.Size2D(20d, 10d);
+      expandGlyph.BO9L(new global::Geometry.Size2D(20d, 10d));
       expandGlyph.Visible = false;
       this._expandGlyph = expandGlyph;
       this._expandGlyph.MouseDown += new EventHandler<q1JU.P1J1>(this.OnEditMouseDown);
@@ -278,7 +278,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
 
     private void OnIconPaint(object sender, f1JK.i1Ju e)
     {
-      e.a1Jl().bFg8(pU1q.HU1M.ix_style, new xAPw.dAPE(0d, 0d));
+      e.a1Jl().bFg8(pU1q.HU1M.ix_style, new global::Quaratia.Geometry.Vector2D(0d, 0d));
     }
 
     private void OnEditMouseDown(object sender, q1JU.P1J1 e)
@@ -352,12 +352,12 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
       base.Dispose();
     }
 
-    public override void XLZg(xAPw.dAPE location)
+    public override void XLZg(global::Quaratia.Geometry.Vector2D location)
     {
       this.D7w(location);
     }
 
-    protected override void XLKE(xAkU.PAk1 a, KAvz.MAvp b, pVaY.jVai<YgbA.ugbU<IgNh.fgNm>> isSelected)
+    protected override void XLKE(xAkU.PAk1 a, KAvz.MAvp b, pVaY.jVai<YgbA.ugbU<IgNh.InteractiveBrushTextBox>> isSelected)
     {
       if (isSelected.Invoke(this.fgbK()))
       {
@@ -398,7 +398,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
       if (source == null)
         source = this.TgjY().Editor.Selection;
       List<eI6b.FI6j> widgets = eVaz.mVap.lVD1<eI6b.FI6j>(source);
-      if (eIpl.GIpK.jIpC(widgets, this.NodeState()))
+      if (eIpl.DiagramObjectExtensions.jIpC(widgets, this.NodeState()))
         return null;
       return jg2L.Gg2q.yg2B(widgets, this.NodeState());
     }
@@ -527,10 +527,10 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
         // Properties of this kind are rounded to two places and then multiplied by 100, so 0.456
         // is shown as 46.
         if (nI9b.oI9j.jIHM(prop.Name))
-          return EVXj.NVXT.nVZr(tVuE.XVuG.CVuK(numberProp.Value, 2, MidpointRounding.AwayFromZero) * 100d);
+          return EVXj.StringExtensions.ToInvariantString(tVuE.XVuG.CVuK(numberProp.Value, 2, MidpointRounding.AwayFromZero) * 100d);
         if (nI9b.oI9j.vI9Q(prop.Name))
           return gUig.yUir.bUi9(numberProp, ((qsM.MsA)context).DocumentBaseDpi);
-        return EVXj.NVXT.nVZr(tVuE.XVuG.CVuK(numberProp.Value, 2, MidpointRounding.AwayFromZero));
+        return EVXj.StringExtensions.ToInvariantString(tVuE.XVuG.CVuK(numberProp.Value, 2, MidpointRounding.AwayFromZero));
       }
       cAUL.WAUM<Guid> guidProp = property as cAUL.WAUM<Guid>;
       // Only a Guid property whose name is the default enum value is looked up as a referenced
@@ -554,7 +554,7 @@ public partial class IxStyleCollectionNode : cgTJ.vgT4<IgNh.fgNm>
           label = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(211768));
         return string.Concat(label, lLQ0.ELQe.ULf1(3272), shadowProp.Value.KA2A());
       }
-      if (property is cAUL.WAUM<SOWk.FOWa>)
+      if (property is cAUL.WAUM<SOWk.CacheableImageSource>)
         return AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84232));
       return prop.QFgN().ToString();
     }

@@ -26,14 +26,14 @@ namespace Rgsq
 
 		private void OnCollapseInteractionToggled(yVOj args)
 		{
-			collapseInteractionToggled.vIyi(this, args);
+			collapseInteractionToggled.Raise(this, args);
 		}
 
-		private readonly QIyF<yVOj> collapseInteractionToggled;
+		private readonly WeakEvent<yVOj> collapseInteractionToggled;
 
 		public MgsM()
 		{
-			dLvA.DLvO.MTTr();collapseInteractionToggled=new QIyF<yVOj>();
+			dLvA.DLvO.MTTr();collapseInteractionToggled=new WeakEvent<yVOj>();
 		}
 
 		public class yVOj:EventArgs
@@ -162,7 +162,7 @@ namespace Rgsq
 				{
 					if(highlighted)
 					{
-						gUig.yUir.Current.mUBQ(canvas,new QA5e.pA5n(0d,3d,8d,8d),true,true);
+						gUig.yUir.Current.mUBQ(canvas,new global::Geometry.Rect(0d,3d,8d,8d),true,true);
 					}
 				}
 			}

@@ -224,11 +224,11 @@ namespace RichTextMeasuring
         /// Position just after the last paragraph: the last index paired with that paragraph's
         /// yFXb().
         /// </summary>
-        public urEJ End
+        public TextPosition End
         {
             get
             {
-                return (urEJ)(Paragraphs.Count - 1, LastParagraph.yFXb());
+                return (TextPosition)(Paragraphs.Count - 1, LastParagraph.yFXb());
             }
         }
         #endregion
@@ -362,7 +362,7 @@ namespace RichTextMeasuring
         /// range to the next, so the result covers the whole selection and not just the last
         /// paragraph.
         /// </summary>
-        public OrEX GetCommonProperties(IEnumerable<(int Paragraph, Kie Range)> ranges)
+        public MaskedFormat GetCommonProperties(IEnumerable<(int Paragraph, Kie Range)> ranges)
         {
             OrEd dxpar = null;
             var dxpr = DxTextProps.All;
@@ -387,10 +387,10 @@ namespace RichTextMeasuring
                 // Returns early once nothing is shared across the ranges seen so far.
                 if (dxpr.None())
                 {
-                    return (OrEX)(dxpar, DxTextProps.None);
+                    return (MaskedFormat)(dxpar, DxTextProps.None);
                 }
             }
-            return (OrEX)(dxpar, dxpr);
+            return (MaskedFormat)(dxpar, dxpr);
         }
         /// <summary>
         /// Works out which properties are the same across all layouts. The first layout becomes the
@@ -486,7 +486,7 @@ namespace RichTextMeasuring
         /// runs inside each given range. Each touched paragraph is laid out again at the current
         /// Width.
         /// </summary>
-        public void ApplyProperties(OrEX props, IEnumerable<(int Paragraph, Kie Range)> ranges = null)
+        public void ApplyProperties(MaskedFormat props, IEnumerable<(int Paragraph, Kie Range)> ranges = null)
         {
             if (ranges != null)
             {

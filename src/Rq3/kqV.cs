@@ -17,7 +17,7 @@ namespace Rq3 {
 
         public kqV(hdw.Xdn client) : base(true, 0d, true, (IEnumerable<GnV.JnP>)null) {
             rows = new HOe.OOS<GnV.JnP>(false);
-            rows.NsBg(new QxQd.SxQx(15, 5));
+            rows.NsBg(new global::Quaratia.RectD(15, 5));
             rows.RsBe(false);
             rows.esBS(false);
             rows.psuu = false;
@@ -51,13 +51,13 @@ namespace Rq3 {
         /// </summary>
         private static GnV.JnP CreateRow((bool, string, int, int) item) {
             if (item.Item1)
-                return x0K.P0S.BswP<V0H.H0d>(new V0H.H0d(item.Item2, norratra.HtN.Current.yvN3(),
+                return x0K.P0S.BswP<V0H.TextLabel>(new V0H.TextLabel(item.Item2, norratra.HtN.Current.yvN3(),
                     Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                     Quaratia.Platform.ControlSize.Regular, true));
             return new JeN(item.Item2, item.Item3, item.Item4);
         }
 
-        private void OnRowEvent(object sender, k2n.s2O<GnV.JnP> e) {
+        private void OnRowEvent(object sender, k2n.VariableEventArgs<GnV.JnP> e) {
             Hide();
         }
 
@@ -101,18 +101,18 @@ namespace Rq3 {
         public class JeN : d01.H05 {
             public string Key {get;private set;}
 
-            public V0H.H0d Button {get;private set;}
+            public V0H.TextLabel Button {get;private set;}
 
             public JeN(string label, int paramIndex, int paramCount) {
                 Oshq(new[] {x0g.Y0U.Gst8, x0g.Y0U.usto});
                 nshJ(new[] {x0g.Y0U.Gst8});
                 Key = label;
-                Es7T(new V0H.H0d(label, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
+                Es7T(new V0H.TextLabel(label, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                     Quaratia.Platform.ControlSize.Regular, true), true);
-                Button = new V0H.H0d(string.Empty, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
+                Button = new V0H.TextLabel(string.Empty, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center,
                     Quaratia.Platform.ControlSize.Regular, true);
                 Button.bClt(Strings.ToolTips_CloseMenu);
-                var p = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Fill, new QxQd.SxQx());
+                var p = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Fill, new global::Quaratia.RectD());
                 p.Es7T(Button, true);
                 Es7T(p, true);
                 // A negative index leaves the value button text empty.

@@ -11,9 +11,9 @@ namespace RuleItems
     /// Each toggle built here mirrors its own state onto the entry it is mapped to in WL9, so
     /// clicking a toggle selects or clears that rule.
     /// </summary>
-    public class OperationRuleListBoxItem : SKK<XOw, VryI> {
+    public class OperationRuleListBoxItem : SKK<XOw, SelectableObject> {
         public OperationRuleListBoxItem(double startValue = 0) : base(7, 7, startValue) { }
-        protected override XOw RFrC(VryI control) {
+        protected override XOw RFrC(SelectableObject control) {
             XOw toggler = new XOw(control);
             toggler.Aqvp(ControlSize.Small);
             toggler.fqvU(AxStringTrimming.EllipsisCharacter);

@@ -4,8 +4,8 @@ using System.Globalization;
 using System.Xml.Linq;
 using Quaratia.Platform.Drawing;
 using gxqi;
-using Vxq4;
-using cxuS;
+using vxqL = global::Geometry.Vector2D;
+using UxuM = global::Quaratia.SizeD;
 using CxA6;
 using FxQy;
 using PUi;
@@ -22,7 +22,7 @@ namespace RxQK
         {
         }
 
-        public XxQS(Vxq4.vxqL position, cxuS.UxuM size, double angle = Double.NaN, SxaK.txaS fillStyle = null, double[] dashes = null, SxaK.txaS strokeStyle = null, double radiusX = Double.NaN, double radiusY = Double.NaN)
+        public XxQS(global::Geometry.Vector2D position, global::Quaratia.SizeD size, double angle = Double.NaN, SxaK.txaS fillStyle = null, double[] dashes = null, SxaK.txaS strokeStyle = null, double radiusX = Double.NaN, double radiusY = Double.NaN)
             : base(position, size, angle, fillStyle, dashes, strokeStyle, FillRuleSvg.Unspecified)
         {
             FmpX = radiusX;
@@ -70,10 +70,10 @@ namespace RxQK
             if (YUv.eU2.YTBk(FmpX) || GmpA < 1e-5 || FmpX < 1e-5)
                 return new List<lxAZ>()
         {
-          new lxAZ(new Vxq4.vxqL(bounds.Left, bounds.Top), true),
-          new lxAZ(new Vxq4.vxqL(bounds.Right, bounds.Top), true),
-          new lxAZ(new Vxq4.vxqL(bounds.Right, bounds.Bottom), true),
-          new lxAZ(new Vxq4.vxqL(bounds.Left, bounds.Bottom), true)
+          new lxAZ(new global::Geometry.Vector2D(bounds.Left, bounds.Top), true),
+          new lxAZ(new global::Geometry.Vector2D(bounds.Right, bounds.Top), true),
+          new lxAZ(new global::Geometry.Vector2D(bounds.Right, bounds.Bottom), true),
+          new lxAZ(new global::Geometry.Vector2D(bounds.Left, bounds.Bottom), true)
         };
 
             // Radii are clamped to half the side, so opposite corners can meet but never overlap.
@@ -96,43 +96,43 @@ namespace RxQK
             // Points go clockwise from the top edge; each corner uses a start point, two handles
             // and an end point, and the repeated lWM1 entries fill the handle slots of the
             // straight edges.
-            List<Vxq4.vxqL> points = new List<Vxq4.vxqL>()
+            List<global::Geometry.Vector2D> points = new List<global::Geometry.Vector2D>()
       {
-        new Vxq4.vxqL(innerLeft, bounds.Top),
-        Vxq4.vxqL.lWM1,
-        Vxq4.vxqL.lWM1,
-        new Vxq4.vxqL(innerRight, bounds.Top),
-        new Vxq4.vxqL(rightHandle, bounds.Top),
-        new Vxq4.vxqL(bounds.Right, topHandle),
-        new Vxq4.vxqL(bounds.Right, innerTop),
-        Vxq4.vxqL.lWM1,
-        Vxq4.vxqL.lWM1,
-        new Vxq4.vxqL(bounds.Right, innerBottom),
-        new Vxq4.vxqL(bounds.Right, bottomHandle),
-        new Vxq4.vxqL(rightHandle, bounds.Bottom),
-        new Vxq4.vxqL(innerRight, bounds.Bottom),
-        Vxq4.vxqL.lWM1,
-        Vxq4.vxqL.lWM1,
-        new Vxq4.vxqL(innerLeft, bounds.Bottom),
-        new Vxq4.vxqL(leftHandle, bounds.Bottom),
-        new Vxq4.vxqL(bounds.Left, bottomHandle),
-        new Vxq4.vxqL(bounds.Left, innerBottom),
-        Vxq4.vxqL.lWM1,
-        Vxq4.vxqL.lWM1,
-        new Vxq4.vxqL(bounds.Left, innerTop),
-        new Vxq4.vxqL(bounds.Left, topHandle),
-        new Vxq4.vxqL(leftHandle, bounds.Top)
+        new global::Geometry.Vector2D(innerLeft, bounds.Top),
+        global::Geometry.Vector2D.NaN,
+        global::Geometry.Vector2D.NaN,
+        new global::Geometry.Vector2D(innerRight, bounds.Top),
+        new global::Geometry.Vector2D(rightHandle, bounds.Top),
+        new global::Geometry.Vector2D(bounds.Right, topHandle),
+        new global::Geometry.Vector2D(bounds.Right, innerTop),
+        global::Geometry.Vector2D.NaN,
+        global::Geometry.Vector2D.NaN,
+        new global::Geometry.Vector2D(bounds.Right, innerBottom),
+        new global::Geometry.Vector2D(bounds.Right, bottomHandle),
+        new global::Geometry.Vector2D(rightHandle, bounds.Bottom),
+        new global::Geometry.Vector2D(innerRight, bounds.Bottom),
+        global::Geometry.Vector2D.NaN,
+        global::Geometry.Vector2D.NaN,
+        new global::Geometry.Vector2D(innerLeft, bounds.Bottom),
+        new global::Geometry.Vector2D(leftHandle, bounds.Bottom),
+        new global::Geometry.Vector2D(bounds.Left, bottomHandle),
+        new global::Geometry.Vector2D(bounds.Left, innerBottom),
+        global::Geometry.Vector2D.NaN,
+        global::Geometry.Vector2D.NaN,
+        new global::Geometry.Vector2D(bounds.Left, innerTop),
+        new global::Geometry.Vector2D(bounds.Left, topHandle),
+        new global::Geometry.Vector2D(leftHandle, bounds.Top)
       };
             return lxAZ.vmDL(points);
         }
 
         public XElement lmpp(out XElement definitions)
         {
-            var element = new XElement(sxQR.fxQ6.Rmpt + wxDc.FxDB.bJku(271818));
+            var element = new XElement(sxQR.CWidgetBase.Rmpt + wxDc.FxDB.bJku(271818));
 
             // The fill rule attribute is written only when one was set.
             if (this.bmpi() != FillRuleSvg.Unspecified)
-                lxQb.PmpT(element, this.bmpi());
+                CPathDataCommon.PmpT(element, this.bmpi());
 
             // Shared style attributes are collected first, so the position and size written after
             // them replace any key of the same name.
@@ -143,7 +143,7 @@ namespace RxQK
             attributes[wxDc.FxDB.bJku(80854)] = uUy.GTmq(this.rmpw.Height);
             this.impm(attributes);
 
-            lxQb.dmpW(attributes, element);
+            CPathDataCommon.dmpW(attributes, element);
 
             return element;
         }

@@ -1,8 +1,8 @@
 namespace RydY
 {
     using System.CodeDom.Compiler;
-    using xAPw;
-    using lMNp;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
+    using Size2D = global::Geometry.Size2D;
 
     
     /// <summary>
@@ -12,7 +12,7 @@ namespace RydY
     {
         private dAPE location;
         
-        private XMN2 item;
+        private Size2D item;
         
         private bool flag;
         
@@ -45,12 +45,12 @@ namespace RydY
             }
         }
         
-        public XMN2 zydt()
+        public Size2D zydt()
         {
             return this.item;
         }
         
-        public void lydd(XMN2 value)
+        public void lydd(Size2D value)
         {
             this.item = value;
         }

@@ -23,10 +23,10 @@ public partial class IzY : Tz6.xzH , IDisposable
   {
     private readonly M32.D37<Guid, IzY.trvN> packages;
     private readonly BGc.IGt<IzY.trvN> packageList;
-    private readonly Func<Hz3.LzG, SzW.rz2, SzW.rz2> resolveMethod;
+    private readonly Func<Hz3.Machine_, SzW.rz2, SzW.rz2> resolveMethod;
     private bool hasPriority;
     private IzY.trvN activePackage;
-    private readonly Stack<Hz3.LzG> resolving;
+    private readonly Stack<Hz3.Machine_> resolving;
 
     public event EventHandler<Wzf.gzd> bmrd;
 
@@ -43,10 +43,10 @@ public partial class IzY : Tz6.xzH , IDisposable
     /// <param name="initSize">Initial size for auto-managed values</param>
     /// <param name="resolveMethod">Manual reqeust callback delegate</param>
     /// <param name="autoLoad">not used</param>
-    public IzY(int initSize = 10 , Func<Hz3.LzG , SzW.rz2 , SzW.rz2> resolveMethod = null , Func<Hz3.LzG , UrNA.QrNg> autoLoad = null)
+    public IzY(int initSize = 10 , Func<Hz3.Machine_ , SzW.rz2 , SzW.rz2> resolveMethod = null , Func<Hz3.Machine_ , UrNA.QrNg> autoLoad = null)
     {
       Lraj.eraw.uYtZJ6();
-      this.resolving = new Stack<Hz3.LzG>();
+      this.resolving = new Stack<Hz3.Machine_>();
       this.packages = new M32.D37<Guid, IzY.trvN>(initSize, (IDictionary<Guid, IzY.trvN>) null, false);
       this.packages.b2le(new EventHandler<s3D.P3R<Guid, IzY.trvN>>(this.OnPackageEvicted));
       this.packageList = new BGc.IGt<IzY.trvN>();
@@ -341,7 +341,7 @@ public partial class IzY : Tz6.xzH , IDisposable
       SzW.rz2 packageInfo = null)
     {
       SzW.rz2 simpleInfo;
-      Hz3.LzG key = new Hz3.LzG(packageId, moduleId);
+      Hz3.Machine_ key = new Hz3.Machine_(packageId, moduleId);
       // A key already on the resolving stack means the callback is re-entering for the same
       // package and module; returning null here stops the recursion instead of calling the
       // callback again.

@@ -1,4 +1,4 @@
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace S29
 {

@@ -85,12 +85,12 @@ namespace S4S
 
             var stack = new VnM.jni(false, 0d, true, null);
             stack.Width = 230d;
-            stack.XsoH(new QxQd.SxQx(15d, 0d, 0d, 16d));
+            stack.XsoH(new global::Quaratia.RectD(15d, 0d, 0d, 16d));
             stack.zsCZ(8d);
             stack.ks7M(new GnV.JnP[] { baseStyle, extraControl });
 
             var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(139330)), null, false, false, -1d, false);
-            var layout = new Tto.ftY(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(QxQd.SxQx));
+            var layout = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(global::Quaratia.RectD));
             layout.Content = stack;
             section.PEC(layout);
             section.kEc(true);
@@ -105,7 +105,7 @@ namespace S4S
 
         private void AddPageAlignmentSection()
         {
-            var layout = new Tto.ftY(LayoutAlignment.Near, LayoutAlignment.Center, default(QxQd.SxQx));
+            var layout = new Tto.JnPProvider(LayoutAlignment.Near, LayoutAlignment.Center, default(global::Quaratia.RectD));
             layout.Height = rowHeight;
             layout.Width = wuW.NuD.WtIj();
             layout.Es7T(OhSY(PName.PAGE_ALIGNMENT, true, -1d), true);
@@ -124,9 +124,9 @@ namespace S4S
 
         private void AddColorStyleSection()
         {
-            var layout = new Tto.ftY(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(QxQd.SxQx));
+            var layout = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Fit, default(global::Quaratia.RectD));
             layout.Content = OhSY(PName.COLOR_STYLE, true, -1d);
-            layout.XsoH(new QxQd.SxQx(0d, 0d, 15d, 0d));
+            layout.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 0d));
 
             var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(139408)), wxDc.FxDB.bJku(139442), false, false, -1d, false);
             section.PEC(layout);
@@ -149,9 +149,9 @@ namespace S4S
             h4Q.M4A.gDp borderFillItem = OhSY(PName.BORDER_FILL, true, -1d);
             borderVisibilityItem = OhSY(PName.BORDER_VISIBILITY, true, -1d);
 
-            var optionsButton = new Eff.wfO(uvO.Hv0.overflow_icon, cxuS.UxuM.gWu3, false, false, null);
+            var optionsButton = new Eff.wfO(uvO.Hv0.overflow_icon, global::Quaratia.SizeD.Zero, false, false, null);
             optionsButton.esGr(false);
-            var buttonSize = new cxuS.UxuM(20d, 20d);
+            var buttonSize = new global::Quaratia.SizeD(20d, 20d);
             // The size is passed through oso8 before it is given to the button, so the button gets
             // the value after that call.
             oso8(buttonSize);
@@ -159,7 +159,7 @@ namespace S4S
             optionsButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(64072));
             optionsButton.osDP(new EventHandler<C20.a2t>(OnBorderOptionsClick));
 
-            var popupLayout = new Tto.ftY(LayoutAlignment.Far, LayoutAlignment.Far, default(QxQd.SxQx));
+            var popupLayout = new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Far, default(global::Quaratia.RectD));
             popupLayout.HorizontalAlignment = LayoutAlignment.Fit;
             popupLayout.VerticalAlignment = LayoutAlignment.Fit;
 
@@ -167,12 +167,12 @@ namespace S4S
             popupContent.Width = 120d;
             popupContent.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             popupContent.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            popupContent.XsoH(new QxQd.SxQx(16d, 12d, 16d, 22d));
+            popupContent.XsoH(new global::Quaratia.RectD(16d, 12d, 16d, 22d));
             popupContent.NshR(16d);
 
-            var title = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(64114)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            var title = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64114)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             var visibilityStack = new VnM.jni(true, 10d, true, null);
-            var visibilityLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(64146)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+            var visibilityLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64146)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
             visibilityStack.ks7M(new GnV.JnP[] { visibilityLabel, borderVisibilityItem });
             popupContent.ks7M(new GnV.JnP[] { title, visibilityStack });
             popupLayout.Es7T(popupContent, true);
@@ -182,7 +182,7 @@ namespace S4S
             popup.qsxc(optionsButton);
             // The popup is anchored to the options button and offset down by the button's height,
             // so it opens just below the button.
-            popup.ssxQ(new Vxq4.vxqL(0d, optionsButton.Height));
+            popup.ssxQ(new global::Geometry.Vector2D(0d, optionsButton.Height));
             popup.fsxn(popupLayout);
             borderOptionsPopup = popup;
 
@@ -222,10 +222,10 @@ namespace S4S
             if (imageFillButton != null)
                 imageFillButton.A7h().fsxn(CreateImageForm(imageFillButton.A7h()));
 
-            V0H.H0d hint = null;
+            V0H.TextLabel hint = null;
             if (withHint)
             {
-                hint = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(139468)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+                hint = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(139468)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
                 hint.Width = 117d;
                 hint.Font = norratra.HtN.Current.ovNQ();
             }
@@ -278,7 +278,7 @@ namespace S4S
             AddFillItem(PName.FILL, wxDc.FxDB.bJku(139644), wxDc.FxDB.bJku(138150));
             // The button must exist before the IMAGE item below, which takes it as an argument.
             CreateImageFillButton();
-            KhSU(new h4Q.M4A.eWQ(PName.IMAGE, hVv.VV2.DT1g(wxDc.FxDB.bJku(85148)), new cxuS.UxuM(190d, 108d), imageFillButton, true, true));
+            KhSU(new h4Q.M4A.eWQ(PName.IMAGE, hVv.VV2.DT1g(wxDc.FxDB.bJku(85148)), new global::Quaratia.SizeD(190d, 108d), imageFillButton, true, true));
 
             var imageOptions = new l4D.R4e();
             KhSU(new h4Q.M4A.yDO(PName.IMAGE_ALIGNMENT, hVv.VV2.DT1g(wxDc.FxDB.bJku(139658)), imageOptions.FhYh));

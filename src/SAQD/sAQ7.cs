@@ -16,11 +16,11 @@ using KA2I;
 using KABK;
 using KAvz;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using NA5v;
 using NMOr;
 using oABs;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qAoa;
 using RAkg;
 using RAki;
@@ -31,7 +31,7 @@ using VABn;
 using VVJB;
 using xAkA;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using yAZN;
 using zVPW;
 
@@ -46,10 +46,10 @@ namespace SAQD
     private readonly BinaryWriter writer;
     private readonly BinaryReader reader;
     private readonly PVPe<fABu> colors;
-    private Func<bABM, bABM> brushTransform;
+    private Func<BrushBase, BrushBase> brushTransform;
     private Func<MAvp, MAvp> penTransform;
     private readonly long byteCount;
-    private readonly XMN2 size;
+    private readonly Size2D size;
     private readonly double resolution;
     private OAkb source;
     private string name;
@@ -70,7 +70,7 @@ namespace SAQD
     {
       FileInfo fileInfo = new FileInfo((string) a);
       MemoryStream memoryStream = new MemoryStream();
-      XMN2 defaultSize = XMN2.kMcn;
+      Size2D defaultSize = Size2D.Unset;
       StreamReader streamReader = new StreamReader((Stream) fileInfo.OpenRead());
       hMOx document = new hMOx(streamReader, defaultSize);
       sAQ7 recorder = new sAQ7((Stream) memoryStream, document.Graphic.KAaw);
@@ -86,7 +86,7 @@ namespace SAQD
     /// The header, width and height are written at once, so the stream starts in the same layout
     /// that the loading constructor expects. The caller owns the stream.
     /// </summary>
-    private sAQ7(Stream a, XMN2 b)
+    private sAQ7(Stream a, Size2D b)
     {
       actions = new List<Action<PAk1>>();
       savedStates = new cVJj<int, tAkO>();
@@ -115,16 +115,16 @@ namespace SAQD
       reader = new BinaryReader((Stream) data);
       if (!reader.ReadString().StartsWith(FormatHeader))
         throw new InvalidDataException();
-      size = new XMN2(reader.ReadDouble(), reader.ReadDouble());
+      size = new Size2D(reader.ReadDouble(), reader.ReadDouble());
     }
 
     /// <summary>
     /// When no brush transform has been set, replay falls back to the identity, so brushes are
     /// drawn as they were recorded.
     /// </summary>
-    public Func<bABM, bABM> aAfb() => brushTransform ?? (b => b);
+    public Func<BrushBase, BrushBase> aAfb() => brushTransform ?? (b => b);
 
-    public void oAfi(Func<bABM, bABM> a) => brushTransform = a;
+    public void oAfi(Func<BrushBase, BrushBase> a) => brushTransform = a;
 
     /// <summary>
     /// When no pen transform has been set, replay falls back to the identity, so pens are drawn as
@@ -214,9 +214,9 @@ namespace SAQD
     /// linear-gradient brushes are supported, and any other brush throws before anything beyond the
     /// instruction byte has been written.
     /// </summary>
-    private void WriteBrush(bABM a)
+    private void WriteBrush(BrushBase a)
     {
-      if (a is RABF solidBrush)
+      if (a is ColorBrush solidBrush)
       {
         WriteType(Types.AxSolidBrush);
         WriteColor(solidBrush.Color);
@@ -241,13 +241,13 @@ namespace SAQD
       }
     }
 
-    private bABM ReadBrush()
+    private BrushBase ReadBrush()
     {
       Types type = ReadType();
       switch (type)
       {
         case Types.AxSolidBrush:
-          return (bABM) new RABF(ReadColor());
+          return (BrushBase) new ColorBrush(ReadColor());
         case Types.AxLinearGradientBrush:
           double rotation = ReadDouble();
           dAPE point = ReadPoint();
@@ -257,7 +257,7 @@ namespace SAQD
           for (int index = 0; index < count; ++index)
             stops.Add(new DAl5(ReadDouble(), ReadColor()));
           dAPE[] points = ReadPoints();
-          return (bABM) new hABv((GA5f) new EA4P(rect, point, rotation), (IEnumerable<DAl5>) stops, (IEnumerable<dAPE>) points);
+          return (BrushBase) new hABv((GA5f) new EA4P(rect, point, rotation), (IEnumerable<DAl5>) stops, (IEnumerable<dAPE>) points);
         default:
           throw new ArgumentOutOfRangeException(ELQe.ULf1(220278));
       }
@@ -283,15 +283,15 @@ namespace SAQD
     /// The shape count is written as a 16-bit value, so a path with more than 65535 shapes wraps
     /// and the shape data no longer matches its count.
     /// </summary>
-    private void WritePath(fAfK a)
+    private void WritePath(ShapePath a)
     {
       WriteUInt16(mVap.Count(a.tAvu()));
-      foreach (fAfK.iqrn shape in a.tAvu())
+      foreach (ShapePath.PathSegment shape in a.tAvu())
       {
         switch (shape.PathType)
         {
           case PathDataType.Arc:
-            fAfK.uqre arc = (fAfK.uqre) shape;
+            ShapePath.ArcSegment arc = (ShapePath.ArcSegment) shape;
             WriteType(Types.PathDataTypeArc);
             WriteDouble(arc.X);
             WriteDouble(arc.Y);
@@ -304,7 +304,7 @@ namespace SAQD
             WriteType(Types.PathDataTypeClose);
             break;
           case PathDataType.Ellipse:
-            fAfK.qqge ellipse = (fAfK.qqge) shape;
+            ShapePath.EllipseSegment ellipse = (ShapePath.EllipseSegment) shape;
             WriteType(Types.PathDataTypeEllipse);
             WriteDouble(ellipse.X);
             WriteDouble(ellipse.Y);
@@ -312,7 +312,7 @@ namespace SAQD
             WriteDouble(ellipse.Height);
             break;
           case PathDataType.Line:
-            fAfK.wqga line = (fAfK.wqga) shape;
+            ShapePath.LineSegment line = (ShapePath.LineSegment) shape;
             WriteType(Types.PathDataTypeLine);
             WriteDouble(line.Start.X);
             WriteDouble(line.Start.Y);
@@ -320,7 +320,7 @@ namespace SAQD
             WriteDouble(line.End.Y);
             break;
           case PathDataType.Bezier:
-            fAfK.Qqg4 bezier = (fAfK.Qqg4) shape;
+            ShapePath.BezierSegment bezier = (ShapePath.BezierSegment) shape;
             WriteType(Types.PathDataTypeBezier);
             WritePoints(bezier.ControlPoints);
             break;
@@ -330,11 +330,11 @@ namespace SAQD
       }
     }
 
-    private fAfK ReadPath()
+    private ShapePath ReadPath()
     {
       ushort count = ReadUInt16();
-      OAW4? boxType = new OAW4?();
-      fAfK path = new fAfK(boxType, Quaratia.Platform.BoxModel.BorderBox);
+      BoundingBox? boxType = new BoundingBox?();
+      ShapePath path = new ShapePath(boxType, Quaratia.Platform.BoxModel.BorderBox);
       for (int index = 0; index < (int) count; ++index)
       {
         switch (ReadType())
@@ -378,21 +378,21 @@ namespace SAQD
 
     private void WriteClip(GA5f a) => throw new NotSupportedException();
 
-    private void WritePaths(List<fAfK> a)
+    private void WritePaths(List<ShapePath> a)
     {
       // The path count is stored as 16 bits, so it is truncated above 65535.
       WriteUInt16(a.Count);
-      foreach (fAfK path in a)
+      foreach (ShapePath path in a)
         WritePath(path);
     }
 
-    private List<fAfK> ReadPaths()
+    private List<ShapePath> ReadPaths()
     {
       ushort count = ReadUInt16();
-      List<fAfK> pathList = new List<fAfK>();
+      List<ShapePath> pathList = new List<ShapePath>();
       for (int index = 0; index < (int) count; ++index)
       {
-        fAfK path = ReadPath();
+        ShapePath path = ReadPath();
         pathList.Add(path);
       }
       return pathList;
@@ -424,7 +424,7 @@ namespace SAQD
     /// those actions. Decoding runs until the stream position reaches the stream length, so a
     /// truncated final instruction causes the read to throw.
     /// </summary>
-    public void TAfs(PAk1 a, XMN2? b = null)
+    public void TAfs(PAk1 a, Size2D? b = null)
     {
       if (actions.Count == 0)
       {
@@ -441,7 +441,7 @@ namespace SAQD
       {
         state = a.Save();
         PAk1 target = a;
-        XMN2 requiredSize = b.Value;
+        Size2D requiredSize = b.Value;
         double width1 = requiredSize.Width;
         double width2 = width1 / Size.Width;
         requiredSize = b.Value;
@@ -484,17 +484,17 @@ namespace SAQD
           action = (Action<PAk1>) (g => g.aFgW(zAfY()(pen1), ellipseRect));
           break;
         case Instructions.GfxFillRect:
-          bABM brush1 = ReadBrush();
+          BrushBase brush1 = ReadBrush();
           pA5n fillRect = ReadRect();
           action = (Action<PAk1>) (g => g.aFg7(aAfb()(brush1), fillRect));
           break;
         case Instructions.GfxDrawMultiplePath:
           MAvp pen2 = ReadPen();
-          List<fAfK> drawPaths = ReadPaths();
+          List<ShapePath> drawPaths = ReadPaths();
           action = (Action<PAk1>) (g => g.CFgS(zAfY()(pen2), drawPaths));
           break;
         case Instructions.GfxFillRect1:
-          bABM brush2 = ReadBrush();
+          BrushBase brush2 = ReadBrush();
           double fillX = ReadDouble();
           double fillY = ReadDouble();
           double fillWidth = ReadDouble();
@@ -520,8 +520,8 @@ namespace SAQD
           action = (Action<PAk1>) (g => SaveState(g, saveKey));
           break;
         case Instructions.GfxFillPath:
-          bABM brush3 = ReadBrush();
-          fAfK fillPath = ReadPath();
+          BrushBase brush3 = ReadBrush();
+          ShapePath fillPath = ReadPath();
           action = (Action<PAk1>) (g => g.QFgk(aAfb()(brush3), fillPath));
           break;
         case Instructions.GfxScaleTransform:
@@ -545,8 +545,8 @@ namespace SAQD
           action = (Action<PAk1>) (g => g.tFgK(zAfY()(pen5), rectX, rectY, rectWidth, rectHeight));
           break;
         case Instructions.GfxFillMultiplePath:
-          bABM brush4 = ReadBrush();
-          List<fAfK> fillPaths = ReadPaths();
+          BrushBase brush4 = ReadBrush();
+          List<ShapePath> fillPaths = ReadPaths();
           action = (Action<PAk1>) (g => g.YFga(aAfb()(brush4), fillPaths));
           break;
         case Instructions.GfxRotateTransform:
@@ -562,7 +562,7 @@ namespace SAQD
           break;
         case Instructions.GfxDrawPath:
           MAvp pen7 = ReadPen();
-          fAfK drawPath = ReadPath();
+          ShapePath drawPath = ReadPath();
           action = (Action<PAk1>) (g => g.nFgu(zAfY()(pen7), drawPath));
           break;
         case Instructions.GfxResetTransform:
@@ -600,12 +600,12 @@ namespace SAQD
           action = (Action<PAk1>) (g => g.jFgP(point));
           break;
         case Instructions.GfxFillEllipse:
-          bABM brush5 = ReadBrush();
+          BrushBase brush5 = ReadBrush();
           pA5n fillEllipseRect = ReadRect();
           action = (Action<PAk1>) (g => g.LFgl(aAfb()(brush5), fillEllipseRect));
           break;
         case Instructions.GfxFillRect2:
-          bABM brush6 = ReadBrush();
+          BrushBase brush6 = ReadBrush();
           int fillRectX = ReadInt32();
           int fillRectY = ReadInt32();
           int fillRectWidth = ReadInt32();
@@ -723,14 +723,14 @@ namespace SAQD
       WritePoints(b);
     }
 
-    public void CFgS(MAvp a, List<fAfK> b)
+    public void CFgS(MAvp a, List<ShapePath> b)
     {
       WriteInstruction(Instructions.GfxDrawMultiplePath);
       WritePen(a);
       WritePaths(b);
     }
 
-    public void nFgu(MAvp a, fAfK b)
+    public void nFgu(MAvp a, ShapePath b)
     {
       WriteInstruction(Instructions.GfxDrawPath);
       WritePen(a);
@@ -770,35 +770,35 @@ namespace SAQD
       WriteClip(a);
     }
 
-    public void LFgl(bABM a, pA5n b)
+    public void LFgl(BrushBase a, pA5n b)
     {
       WriteInstruction(Instructions.GfxFillEllipse);
       WriteBrush(a);
       WriteRect(b);
     }
 
-    public void YFga(bABM a, List<fAfK> b)
+    public void YFga(BrushBase a, List<ShapePath> b)
     {
       WriteInstruction(Instructions.GfxFillMultiplePath);
       WriteBrush(a);
       WritePaths(b);
     }
 
-    public void QFgk(bABM a, fAfK b)
+    public void QFgk(BrushBase a, ShapePath b)
     {
       WriteInstruction(Instructions.GfxFillPath);
       WriteBrush(a);
       WritePath(b);
     }
 
-    public void aFg7(bABM a, pA5n b)
+    public void aFg7(BrushBase a, pA5n b)
     {
       WriteInstruction(Instructions.GfxFillRect);
       WriteBrush(a);
       WriteRect(b);
     }
 
-    public void aFg7(bABM a, double b, double c, double d, double e)
+    public void aFg7(BrushBase a, double b, double c, double d, double e)
     {
       WriteInstruction(Instructions.GfxFillRect1);
       WriteBrush(a);
@@ -808,7 +808,7 @@ namespace SAQD
       WriteDouble(e);
     }
 
-    public void aFg7(bABM a, int b, int c, int d, int e)
+    public void aFg7(BrushBase a, int b, int c, int d, int e)
     {
       WriteInstruction(Instructions.GfxFillRect2);
       WriteBrush(a);
@@ -821,7 +821,7 @@ namespace SAQD
     /// <summary>
     /// Each rectangle becomes its own GfxFillRect instruction, so an empty array records nothing.
     /// </summary>
-    public void fFgD(bABM a, params pA5n[] rects)
+    public void fFgD(BrushBase a, params pA5n[] rects)
     {
       foreach (pA5n rect in rects)
         this.aFg7(a, rect);
@@ -877,11 +877,11 @@ namespace SAQD
 
     public void bFg8(xAkT a, double b, double c, double d, double e) => throw new NotSupportedException();
 
-    public void bFgJ(pA5n a, List<fAfK> b, double c, bA2V d) => throw new NotSupportedException();
+    public void bFgJ(pA5n a, List<ShapePath> b, double c, bA2V d) => throw new NotSupportedException();
 
-    public void lFg2(FOWa a, pA5n b, bool c) => throw new NotSupportedException();
+    public void lFg2(CacheableImageSource a, pA5n b, bool c) => throw new NotSupportedException();
 
-    public void PFgp(string a, nAol b, bABM c, pA5n d) => throw new NotSupportedException();
+    public void PFgp(string a, nAol b, BrushBase c, pA5n d) => throw new NotSupportedException();
 
     public void bFgz(pA5n a = default) => throw new NotSupportedException();
 
@@ -889,19 +889,19 @@ namespace SAQD
 
     public pA5n AFNr(pA5n a, bA2V b) => throw new NotSupportedException();
 
-    public XMN2 dFNg(string a, nAol b, double c = 65000d, bool d = true) => throw new NotSupportedException();
+    public Size2D dFNg(string a, nAol b, double c = 65000d, bool d = true) => throw new NotSupportedException();
 
     public void TFNN() => throw new NotSupportedException();
 
     public void NFNc(double a, double b, double c, fABu d, bool e = false) => throw new NotSupportedException();
 
-    public void PFgp(string a, nAol b, bABM c, pA5n d, cAn7 e) => throw new NotSupportedException();
+    public void PFgp(string a, nAol b, BrushBase c, pA5n d, cAn7 e) => throw new NotSupportedException();
 
     public void YFNV(pA5n a, CombineMode b) => throw new NotSupportedException();
 
-    public void YFNV(fAfK a, CombineMode b) => throw new NotSupportedException();
+    public void YFNV(ShapePath a, CombineMode b) => throw new NotSupportedException();
 
-    public void YFNV(IEnumerable<fAfK> a, CombineMode b, bool c) => throw new NotSupportedException();
+    public void YFNV(IEnumerable<ShapePath> a, CombineMode b, bool c) => throw new NotSupportedException();
 
     public bool UFNI() => false;
 
@@ -909,7 +909,7 @@ namespace SAQD
 
     public long aFN1() => byteCount;
 
-    public XMN2 Size => size;
+    public Size2D Size => size;
 
     public int Width => (int) this.Size.Width;
 

@@ -8,7 +8,7 @@ private readonly hdw.Xdn _host;
 private int _hoverIndex;
 private readonly bool _basicShapesOnly;
 private readonly System.Collections.Generic.List<Quaratia.Platform.Shape> _shapes;
-private static cxuS.UxuM s_iconSize;
+private static global::Quaratia.SizeD s_iconSize;
 private static System.Collections.Generic.Dictionary<Quaratia.Platform.Shape, qxug.jxuU> s_previews;
 private rVz.qVm _shapeChosenHandlers;
 
@@ -90,8 +90,8 @@ if ((object)s_previews == null)
 s_previews = new System.Collections.Generic.Dictionary<Quaratia.Platform.Shape, qxug.jxuU>();
 // The icon size is set here, and DrawGrid reads it. Previews must be read before the first icon is
 // drawn, which DrawShape does.
-s_iconSize = new cxuS.UxuM(21d, 21d);
-gxqi.Qxqy a = new gxqi.Qxqy(Vxq4.vxqL.LWMP, s_iconSize);
+s_iconSize = new global::Quaratia.SizeD(21d, 21d);
+gxqi.Qxqy a = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, s_iconSize);
 // Previews are built for every shape in the full list, even when only basic shapes are shown, so
 // one cache serves both modes.
 System.Collections.Generic.List<Quaratia.Platform.Shape>.Enumerator b = G2e.a2K.TviU.GetEnumerator();
@@ -284,10 +284,10 @@ while (b < d)
 int e = 0;
 for (int f = 0; f < 6 && b < d; f++)
 {
-Vxq4.vxqL g = new Vxq4.vxqL(e + 7, n + 7);
+global::Geometry.Vector2D g = new global::Geometry.Vector2D(e + 7, n + 7);
 if (HoverIndex == b)
 {
-rxAc.FxAB i = rxAc.FxAB.cmci(new gxqi.Qxqy((double)e, (double)n, 35d, 35d), default(System.Nullable<QxQd.SxQx>), Quaratia.Platform.BoxModel.BorderBox, 0d);
+rxAc.PathData i = rxAc.PathData.cmci(new gxqi.Qxqy((double)e, (double)n, 35d, 35d), default(System.Nullable<global::Quaratia.RectD>), Quaratia.Platform.BoxModel.BorderBox, 0d);
 nxAg.NxAU k = norratra.HtN.avcn().HighlightColor;
 a.gCy3(k.Pm7S(), i);
 }
@@ -301,7 +301,7 @@ n = n + 35;
 if (b < d)
 {
 nxAg.NxAU k = norratra.HtN.avcn().PrimaryBorderColor;
-a.oCyy(k.lm7n(1d), new Vxq4.vxqL(0d, n), new Vxq4.vxqL(Width, n));
+a.oCyy(k.lm7n(1d), new global::Geometry.Vector2D(0d, n), new global::Geometry.Vector2D(Width, n));
 }
 }
 
@@ -309,7 +309,7 @@ for (int l = 1; l < 6; l++)
 {
 int m = 35 * l;
 nxAg.NxAU k = norratra.HtN.avcn().PrimaryBorderColor;
-a.oCyy(k.lm7n(1d), new Vxq4.vxqL(m, 0d), new Vxq4.vxqL(m, Height));
+a.oCyy(k.lm7n(1d), new global::Geometry.Vector2D(m, 0d), new global::Geometry.Vector2D(m, Height));
 }
 }
 
@@ -320,7 +320,7 @@ a.oCyy(k.lm7n(1d), new Vxq4.vxqL(m, 0d), new Vxq4.vxqL(m, Height));
 /// edge is pulled in by one so it stays in the last column or row. The result can exceed the shape
 /// count in a partial last row, which the caller turns into -1.
 /// </summary>
-private int HitTest(Vxq4.vxqL a, int b)
+private int HitTest(global::Geometry.Vector2D a, int b)
 {
 double f;
 if (a.X == Width)
@@ -366,7 +366,7 @@ System.Collections.Generic.List<System.Collections.Generic.List<LxAn.xxAf>> firs
 // Without a cached entry, a preview is built directly in place using the editor's box model.
 if (d != null)
 {
-Vxq4.vxqL o = c.Location;
+global::Geometry.Vector2D o = c.Location;
 first = lxqe.mxqK.sWT8<Oxq5.Axqg>(d.iWqz, o);
 third = lxqe.mxqK.sWT8<Oxq5.Axqg>(d.UW4w, o);
 second = lxqe.mxqK.sWT8<Oxq5.Axqg>(d.pW4t, o);
@@ -404,7 +404,7 @@ private static qxug.jxuU CreatePreview(Quaratia.Platform.Shape a, gxqi.Qxqy rect
 {
 System.Collections.Generic.List<System.Collections.Generic.List<CxA6.lxAZ>> o = jxqo.yxqY.TWsT(rect, a, 0d, c.Width, d, null, Quaratia.Platform.Position.All, Quaratia.Platform.Position.All);
 qxug.jxuU p = new qxug.jxuU();
-p.dW4s = (nxqb.SxqR)rect;
+p.dW4s = (nxqb.IPointQuad)rect;
 p.rW4m = Quaratia.Platform.BoxModel.BorderBox;
 p.UW4B = Quaratia.Platform.Drawing.LineJoin.Miter;
 qxug.jxuU f = p;
@@ -450,10 +450,10 @@ case 16:
 case 17:
 case 25:
 case 26:
-return b - new cxuS.UxuM(0d, 6d) + new Vxq4.vxqL(0d, 3d);
+return b - new global::Quaratia.SizeD(0d, 6d) + new global::Geometry.Vector2D(0d, 3d);
 case 19:
 case 20:
-return b - new cxuS.UxuM(6d, 0d) + new Vxq4.vxqL(3d, 0d);
+return b - new global::Quaratia.SizeD(6d, 0d) + new global::Geometry.Vector2D(3d, 0d);
 case 3:
 case 5:
 case 10:
@@ -468,7 +468,7 @@ return b;
 
 if (a == Quaratia.Platform.Shape.ArrowDouble)
 {
-return b - new cxuS.UxuM(0d, 6d) + new Vxq4.vxqL(0d, 3d);
+return b - new global::Quaratia.SizeD(0d, 6d) + new global::Geometry.Vector2D(0d, 3d);
 }
 
 return b;

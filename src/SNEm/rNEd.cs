@@ -43,7 +43,7 @@ namespace SNEm
             var container = new vUEa.oUEl();
             container.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
             container.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
-            container.Padding = lNUB.hNUR + new OAW4(-5, 0, 0, 0);
+            container.Padding = lNUB.hNUR + new BoundingBox(-5, 0, 0, 0);
             container.Content = rows;
             Content = container;
         }

@@ -12,7 +12,7 @@ using HUwh;
 using jUo0;
 using KUQl;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using LNqQ;
 using nUd5;
 using oOIL;
@@ -37,10 +37,10 @@ namespace SNHR
         private readonly wOMe fontPanel;
         private readonly PUQK textTextbox;
         private readonly bUoe fontComboBox;
-        private readonly aOUm modeSwitch;
+        private readonly SimpleButtonGroup modeSwitch;
         private IUwm disabledCheckbox;
         private YOFg separator;
-        private readonly UIyU removeHandlers;
+        private readonly SimpleWeakEvent removeHandlers;
 
         /// <summary>
         /// Hides the divider under this row. The owning list passes false only for the last row, so
@@ -92,13 +92,13 @@ namespace SNHR
 
         private void OnRemoveClicked(object sender, c14w e)
         {
-            removeHandlers.vIyi(this, e);
+            removeHandlers.Raise(this, e);
         }
 
         private void OnModeChanged(object sender, EventArgs e)
         {
             // A nonzero switch value means font mode. The other box is the one that gets hidden.
-            var shown = modeSwitch.UOUP() != 0 ? (YOFg)fontPanel : textTextbox;
+            var shown = modeSwitch.SelectedIndex != 0 ? (YOFg)fontPanel : textTextbox;
             var hidden = shown == textTextbox ? (YOFg)fontPanel : textTextbox;
             // Swaps which box is visible before FontFace flips. The value already in Text is kept
             // and is not copied from the box that becomes visible.
@@ -121,7 +121,7 @@ namespace FNTA
         private zOIq AddButton;
         private zOIq RemoveButton;
         private yUdP HeaderText;
-        private fUWM LeftStack;
+        private GridDefinition LeftStack;
         private b1Fp Actions;
 
         /// <summary>
@@ -135,33 +135,33 @@ namespace FNTA
             headerText.Text = sIVi.UIVh(ELQe.ULf1(146572));
             headerText.HorizontalAlignment = AxStringAlignment.Center;
             headerText.jLZp(ELQe.ULf1(31572));
-            headerText.KO99(new OAW4(0, 0, 0, 10));
+            headerText.KO99(new BoundingBox(0, 0, 0, 10));
             var rowPanel = new wOMe(true, 0, true, (IEnumerable<YOFg>)null);
             rowPanel.Vertical = false;
-            rowPanel.KO99(new OAW4(0, 0, 0, 7));
+            rowPanel.KO99(new BoundingBox(0, 0, 0, 7));
             var firstBar = new YOFg();
-            firstBar.BO9L(new XMN2(130, 7));
+            firstBar.BO9L(new Size2D(130, 7));
             firstBar.DLlo(ELQe.ULf1(143888));
-            firstBar.KO99(new OAW4(0, 0, 8, 0));
+            firstBar.KO99(new BoundingBox(0, 0, 8, 0));
             var secondBar = new YOFg();
-            secondBar.BO9L(new XMN2(35, 7));
+            secondBar.BO9L(new Size2D(35, 7));
             secondBar.DLlo(ELQe.ULf1(143888));
-            secondBar.KO99(new OAW4(0, 0, 4, 0));
+            secondBar.KO99(new BoundingBox(0, 0, 4, 0));
             var thirdBar = new YOFg();
-            thirdBar.BO9L(new XMN2(35, 7));
+            thirdBar.BO9L(new Size2D(35, 7));
             thirdBar.DLlo(ELQe.ULf1(143888));
             rowPanel.WOFX(new YOFg[] { firstBar, secondBar, thirdBar });
             var wideBar = new YOFg();
-            wideBar.BO9L(new XMN2(200, 7));
+            wideBar.BO9L(new Size2D(200, 7));
             wideBar.DLlo(ELQe.ULf1(143888));
             placeholderPanel.WOFX(new YOFg[] { headerText, rowPanel, wideBar });
-            var centered = new oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(OAW4));
+            var centered = new oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BoundingBox));
             centered.HorizontalAlignment = LayoutAlignment.Center;
             centered.VerticalAlignment = LayoutAlignment.Near;
-            centered.KO99(new OAW4(0, 40, 0, 0));
+            centered.KO99(new BoundingBox(0, 40, 0, 0));
             centered.Content = placeholderPanel;
-            centered.BO9L(new XMN2(205, 70));
-            var emptyState = new oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(OAW4));
+            centered.BO9L(new Size2D(205, 70));
+            var emptyState = new oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BoundingBox));
             emptyState.HorizontalAlignment = LayoutAlignment.Fill;
             emptyState.VerticalAlignment = LayoutAlignment.Fill;
             emptyState.Content = centered;

@@ -10,7 +10,7 @@ namespace SNLm
         /// <summary>
         /// The popup's default size is 360 by 65.
         /// </summary>
-        public static readonly lMNp.XMN2 bNFN = new lMNp.XMN2(360d, 65d);
+        public static readonly global::Geometry.Size2D bNFN = new global::Geometry.Size2D(360d, 65d);
         private rVnT.aVnH documentContext;
         private SUao.nUah statusIcon;
         private nUd5.yUdP titleLabel;
@@ -27,28 +27,28 @@ namespace SNLm
         private readonly zUR5.xURP feedbackTimer;
         private string savedActionText = null;
         private Quaratia.Client.Operations.ValdeRoPublishState lastState;
-        private readonly List<qg8D.Cg87> attachedPopups = new List<qg8D.Cg87>();
-        private xAPw.dAPE targetPosition = new xAPw.dAPE(0, 0);
+        private readonly List<qg8D.LoadingDialog> attachedPopups = new List<qg8D.LoadingDialog>();
+        private global::Quaratia.Geometry.Vector2D targetPosition = new global::Quaratia.Geometry.Vector2D(0, 0);
         private readonly zUR5.xURP autoHideTimer;
         #endregion
 
         #region BuildLayout
         private void BuildLayout()
         {
-            Padding = new BAW8.OAW4(10d, 7d, 5d, 0d);
+            Padding = new BAW8.BoundingBox(10d, 7d, 5d, 0d);
             HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
 
-            var mainGrid = new WUWq.fUWM();
+            var mainGrid = new WUWq.GridDefinition();
             // Layout is a single row with three columns for the icon, the text and the buttons,
             // with 10 units of spacing between columns.
-            mainGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            mainGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+            mainGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            mainGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
             mainGrid.PUWJ(10d);
-            mainGrid.KO99(new BAW8.OAW4(0d, 0d, 0d, 9d));
+            mainGrid.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 9d));
 
             // Status icon column
             statusIcon = new SUao.nUah(pU1q.HU1M.valdero_upload);
-            var iconHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.OAW4));
+            var iconHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.BoundingBox));
             iconHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near;
             iconHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             iconHolder.Content = statusIcon;
@@ -58,7 +58,7 @@ namespace SNLm
             var iconSpacer = new XOFN.YOFg();
             // This 1 by 45 spacer gives the icon column a minimum height of 45, so the icon column
             // does not collapse below that.
-            iconSpacer.BO9L(new lMNp.XMN2(1d, 45d));
+            iconSpacer.BO9L(new global::Geometry.Size2D(1d, 45d));
             iconStack.vOFS(iconSpacer, true);
 
             // Text column
@@ -68,11 +68,11 @@ namespace SNLm
             titleLabel.Font = gUig.yUir.Current.cUYj();
 
             messageLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            messageLabel.KO99(new BAW8.OAW4(0d, 10d, 0d, 0d));
+            messageLabel.KO99(new BAW8.BoundingBox(0d, 10d, 0d, 0d));
 
             projectCaptionLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             projectCaptionLabel.Font = gUig.yUir.Current.cUYj();
-            projectCaptionLabel.KO99(new BAW8.OAW4(0d, 10d, 0d, 0d));
+            projectCaptionLabel.KO99(new BAW8.BoundingBox(0d, 10d, 0d, 0d));
             projectCaptionLabel.Visible = false;
             projectCaptionLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(144432));
             projectCaptionLabel.Font = projectCaptionLabel.Font.GAo7();
@@ -86,7 +86,7 @@ namespace SNLm
 
             urlCaptionLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             urlCaptionLabel.Font = gUig.yUir.Current.cUYj();
-            urlCaptionLabel.KO99(new BAW8.OAW4(0d, 10d, 0d, 0d));
+            urlCaptionLabel.KO99(new BAW8.BoundingBox(0d, 10d, 0d, 0d));
             urlCaptionLabel.Visible = false;
             urlCaptionLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(144464));
             urlCaptionLabel.Font = urlCaptionLabel.Font.GAo7();
@@ -102,28 +102,28 @@ namespace SNLm
             textStack.WOFX(new XOFN.YOFg[] { titleLabel, messageLabel, projectCaptionLabel, projectLinkLabel, urlCaptionLabel, urlLinkLabel });
 
             // Button column
-            var buttonGrid = new WUWq.fUWM();
-            buttonGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+            var buttonGrid = new WUWq.GridDefinition();
+            buttonGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
             // The button column is 85 wide, matching the action button's width.
-            buttonGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(85d, double.MinValue) });
-            buttonGrid.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
+            buttonGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(85d, double.MinValue) });
+            buttonGrid.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
 
             closeButton = new POVA.mOVO();
-            closeButton.BO9L(new lMNp.XMN2(20d, 20d));
+            closeButton.BO9L(new global::Geometry.Size2D(20d, 20d));
             // The close button is nudged 3 units upward.
-            closeButton.mOIh(new xAPw.dAPE(0d, -3d));
+            closeButton.mOIh(new global::Quaratia.Geometry.Vector2D(0d, -3d));
             closeButton.UO9S(false);
             closeButton.Visible = false;
             closeButton.GOLJ(OnCloseClick);
 
-            var closeHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.OAW4));
+            var closeHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.BoundingBox));
             closeHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             closeHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             closeHolder.Content = closeButton;
 
             var button = new NOVQ.nOVo();
-            button.BO9L(new lMNp.XMN2(85d, 26d));
-            button.KO99(new BAW8.OAW4(0d, 0d, 5d, 0d));
+            button.BO9L(new global::Geometry.Size2D(85d, 26d));
+            button.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
             actionButton = button;
             actionButton.GOLJ(GNLv);
 
@@ -159,7 +159,7 @@ namespace SNLm
         /// </summary>
         private void OnProjectLinkClick(object a, b14t.c14w b)
         {
-            if (!EVXj.NVXT.gVXf(GetProjectUrl()))
+            if (!EVXj.StringExtensions.IsNullOrEmpty(GetProjectUrl()))
             {
                 B12G.C123.O127().TLpL(GetProjectUrl());
             }
@@ -172,7 +172,7 @@ namespace SNLm
         /// </summary>
         private void OnUrlLinkClick(object a, b14t.c14w b)
         {
-            if (!EVXj.NVXT.gVXf(GetPrototypeUrl()))
+            if (!EVXj.StringExtensions.IsNullOrEmpty(GetPrototypeUrl()))
             {
                 B12G.C123.O127().TLpL(GetPrototypeUrl());
             }
@@ -201,7 +201,7 @@ namespace SNLm
         /// </summary>
         private string GetProjectName()
         {
-            return (EVXj.NVXT.WVXv(fgKb().dr4z()) ? fgKb().dr4z() : documentContext.QLna().DocumentSettings.PrototypeName ?? fgKb().PrototypeId) ?? documentContext.QLna().DocumentSettings.PrototypeId ?? "";
+            return (EVXj.StringExtensions.IsNotNullOrEmpty(fgKb().dr4z()) ? fgKb().dr4z() : documentContext.QLna().DocumentSettings.PrototypeName ?? fgKb().PrototypeId) ?? documentContext.QLna().DocumentSettings.PrototypeId ?? "";
         }
         #endregion
 
@@ -212,7 +212,7 @@ namespace SNLm
         /// </summary>
         private string GetWorkspaceName()
         {
-            return (EVXj.NVXT.WVXv(fgKb().WorkspaceName) ? fgKb().WorkspaceName : documentContext.QLna().DocumentSettings.WorkspaceName) ?? "";
+            return (EVXj.StringExtensions.IsNotNullOrEmpty(fgKb().WorkspaceName) ? fgKb().WorkspaceName : documentContext.QLna().DocumentSettings.WorkspaceName) ?? "";
         }
         #endregion
 
@@ -389,8 +389,8 @@ namespace SNLm
             {
                 var position = cU05.GUJZ();
                 var offset = B12G.C123.Information.oLJQ() != Quaratia.Platform.OS.PC
-                    ? new xAPw.dAPE(0d, -growth)
-                    : new xAPw.dAPE(0d, growth);
+                    ? new global::Quaratia.Geometry.Vector2D(0d, -growth)
+                    : new global::Quaratia.Geometry.Vector2D(0d, growth);
                 cU05.XUJh(position - offset);
             }
         }
@@ -409,7 +409,7 @@ namespace SNLm
                 : lLQ0.ELQe.ULf1(144784);
 
             string message = fgKb().hrpx();
-            var style = new iO8F.LO8L(lLQ0.ELQe.ULf1(144830), false);
+            var style = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(144830), false);
             style.FontSize = B12G.C123.v128().DUYg();
             style.LineSpacing = 12d;
             style.Typeface = B12G.C123.v128().TUYB().HAQ1();
@@ -457,7 +457,7 @@ namespace SNLm
         /// Mac the sign is flipped only for the window and attached popup moves, since screen Y
         /// runs the other way there.
         /// </summary>
-        public void RNLa(xAPw.dAPE a)
+        public void RNLa(global::Quaratia.Geometry.Vector2D a)
         {
             cU05.cUpM = cU05.cUpM - a;
             if (B12G.C123.G1pF() == Quaratia.Platform.OS.Mac)
@@ -474,9 +474,9 @@ namespace SNLm
         #endregion
 
         #region MoveAttachedPopups
-        private void MoveAttachedPopups(xAPw.dAPE a)
+        private void MoveAttachedPopups(global::Quaratia.Geometry.Vector2D a)
         {
-            foreach (qg8D.Cg87 d in attachedPopups)
+            foreach (qg8D.LoadingDialog d in attachedPopups)
             {
                 var e = d.cU05.GUJZ();
                 d.cU05.XUJh(e - a);
@@ -485,14 +485,14 @@ namespace SNLm
         #endregion
 
         #region qNFx
-        public xAPw.dAPE qNFx()
+        public global::Quaratia.Geometry.Vector2D qNFx()
         {
             return targetPosition;
         }
         #endregion
 
         #region SetTargetPosition
-        private void SetTargetPosition(xAPw.dAPE a)
+        private void SetTargetPosition(global::Quaratia.Geometry.Vector2D a)
         {
             targetPosition = a;
         }
@@ -542,7 +542,7 @@ namespace SNLm
             feedbackTimer.Dispose();
 
             // Attached popups are hidden before this one hides itself.
-            foreach (qg8D.Cg87 d in attachedPopups)
+            foreach (qg8D.LoadingDialog d in attachedPopups)
             {
                 d.Hide();
             }
@@ -564,7 +564,7 @@ namespace SNLm
         /// </summary>
         public void Show()
         {
-            base.Show(xAPw.dAPE.HA5T);
+            base.Show(global::Quaratia.Geometry.Vector2D.Zero);
             SetTargetPosition(cU05.GUJZ());
         }
         #endregion

@@ -14,9 +14,9 @@ using IV4S;
 using KABK;
 using lIcW;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using pV4t;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using QMyS;
 using SAQD;
 using xAkU;
@@ -43,7 +43,7 @@ namespace SOWk
         private readonly int hashcode;
         private double dpi;
         public readonly bool Transpilable;
-        private XMN2? cachedSize;
+        private Size2D? cachedSize;
         private static readonly RV4W<string, VectorCache> smallVectorCaches;
         private static readonly RV4W<string, VectorCache> largeVectorCaches;
 
@@ -118,7 +118,7 @@ namespace SOWk
                     // failure is not retried.
                     TVzO.cVzH(ex);
                     PAk1 graphics;
-                    image = C123.D1px().QFND(XMN2.gMcf, RichTextServices.LineHeightOptions.Browser, out graphics, false, true);
+                    image = C123.D1px().QFND(Size2D.One, RichTextServices.LineHeightOptions.Browser, out graphics, false, true);
                     graphics.Clear(fABu.QAY8());
                     graphics.Dispose();
                 }
@@ -229,7 +229,7 @@ namespace SOWk
             // decoding. The output is rewound so the caller reads it from the start.
             if (GetRawFormat() == format || format == AxImageFormat.Svg)
             {
-                VIc0.wIcX(SourceStream, stream);
+                StreamExtensions.wIcX(SourceStream, stream);
                 stream.Seek(0, SeekOrigin.Begin);
             }
             else
@@ -256,7 +256,7 @@ namespace SOWk
         }
 
         public string MimeType =>
-            GetRawFormat() == AxImageFormat.MemoryBmp || NVXT.gVXf(GetContentType())
+            GetRawFormat() == AxImageFormat.MemoryBmp || StringExtensions.IsNullOrEmpty(GetContentType())
                 ? ELQe.ULf1(2594)
                 : GetContentType();
 
@@ -293,6 +293,25 @@ namespace SOWk
         public void SetDpi(double value)
         {
             dpi = value;
+        }
+
+        /// <summary>
+        /// A source read from a stream as it is (not stretched); a null hash is computed from the stream.
+        /// </summary>
+        public CacheableImageSource(Stream stream, string contentType, string hash, bool transpilable)
+            : this(stream, contentType, hash, transpilable, false)
+        {
+        }
+
+        /// <summary>
+        /// As above, with the image format and size already known from the encoded image, so they
+        /// need not be read from the stream on first use.
+        /// </summary>
+        public CacheableImageSource(Stream stream, string contentType, AxImageFormat format, Size2D size, string hash, bool transpilable)
+            : this(stream, contentType, hash, transpilable, false)
+        {
+            this.format = format;
+            this.cachedSize = size;
         }
 
         private CacheableImageSource(Stream stream, string contentType, string hash, bool transpilable, bool stretched)
@@ -339,7 +358,7 @@ namespace SOWk
             if (stream != null)
             {
                 var hashAlgorithm = new MD5CryptoServiceProvider();
-                var bytehash = hashAlgorithm.ComputeHash(VIc0.kIcZ(stream));
+                var bytehash = hashAlgorithm.ComputeHash(StreamExtensions.kIcZ(stream));
 
                 // 16 MD5 bytes encode to a 24-character Base64 string.
                 var hash = Convert.ToBase64String(bytehash);
@@ -358,12 +377,12 @@ namespace SOWk
             return null;
         }
 
-        public XMN2 GetSize()
+        public Size2D GetSize()
         {
             return Size;
         }
 
-        public XMN2 Size
+        public Size2D Size
         {
             get
             {
@@ -477,7 +496,7 @@ namespace SOWk
             return GetImage();
         }
 
-        public xAkT GetImageForSize(XMN2 size, bool reuseAny = false)
+        public xAkT GetImageForSize(Size2D size, bool reuseAny = false)
         {
             var cache = GetVectorCache();
             if (cache != null)
@@ -564,20 +583,20 @@ namespace SOWk
             public bool HasWarning;
             private readonly string hash;
             private readonly hMyZ document;
-            private readonly RV4W<XMN2, xAkT> renderedImages;
+            private readonly RV4W<Size2D, xAkT> renderedImages;
             // if this size is smaller than the size of the endpoint you are
             // using this in, this might start to look pixelated
-            private static readonly XMN2 MaxRenderSize = new XMN2(2000d, 2000d);
+            private static readonly Size2D MaxRenderSize = new Size2D(2000d, 2000d);
 
             public VectorCache(CacheableImageSource source)
             {
-                renderedImages = new RV4W<XMN2, xAkT>(5, null, true);
+                renderedImages = new RV4W<Size2D, xAkT>(5, null, true);
                 hash = source.GetHash();
                 XmlReader reader;
                 document = hMyZ.UMya(source.SourceStream, out reader);
                 var viewBox = GetDocument().SMyJ();
                 // With a viewBox, a fixed size is passed instead of the document's own size.
-                var size = viewBox.HasValue ? XMN2.kMcn : GetDocument().cMyu();
+                var size = viewBox.HasValue ? Size2D.Unset : GetDocument().cMyu();
                 // If no render stream is produced, the original source stream is rendered instead.
                 var stream = hMyZ.vMyK(reader, size, out HasWarning) ?? source.SourceStream;
 
@@ -591,12 +610,12 @@ namespace SOWk
                 return document;
             }
 
-            internal xAkT GetImage(XMN2 size, bool reuseAny = false)
+            internal xAkT GetImage(Size2D size, bool reuseAny = false)
             {
                 var renderSize = size.EMcN(MaxRenderSize);
                 if (!GetDocument().qM1r())
                 {
-                    renderSize = XMN2.OMcQ;
+                    renderSize = Size2D.Zero;
                 }
                 else if (GetDocument().AMyz())
                 {

@@ -91,7 +91,7 @@ namespace SZF
         
         private int Huo()
         {
-            lMNp.XMN2 bounds = Host.BFxx();
+            global::Geometry.Size2D bounds = Host.BFxx();
             // This is the number of first-row heights that fit the host, minus one. With a host
             // height of 260 and rows of 26, it gives 9. A first row of height 0 would divide by
             // zero.
@@ -121,7 +121,7 @@ namespace SZF
         
             fD0.rDe target = vZ9(targetId);
             ESg(target);
-            GZp(target, new q1JU.P1J1(Quaratia.Platform.AxMouseButtons.Left, 0L, xAPw.dAPE.HA5T, 0d, 0d, 0d, 0d, false), extend);
+            GZp(target, new q1JU.P1J1(Quaratia.Platform.AxMouseButtons.Left, 0L, global::Quaratia.Geometry.Vector2D.Zero, 0d, 0d, 0d, 0d, false), extend);
         }
         
         /// <summary>
@@ -267,9 +267,9 @@ namespace SZF
             }
         }
         
-        public virtual QA5e.pA5n QLXV()
+        public virtual global::Geometry.Rect QLXV()
         {
-            return QA5e.pA5n.RA4K;
+            return global::Geometry.Rect.Empty;
         }
         
         protected int UZu(int count)
@@ -290,17 +290,17 @@ namespace SZF
             return (count * 26);
         }
         
-        private xAPw.dAPE aZK(l7E.i7G item, xAPw.dAPE location)
+        private global::Quaratia.Geometry.Vector2D aZK(l7E.i7G item, global::Quaratia.Geometry.Vector2D location)
         {
             double y = (location.Y - item.Y);
-            return new xAPw.dAPE(location.X, y);
+            return new global::Quaratia.Geometry.Vector2D(location.X, y);
         }
         
         public override void DL04(q1JU.P1J1 args)
         {
             Focus();
         
-            xAPw.dAPE location = args.Location;
+            global::Quaratia.Geometry.Vector2D location = args.Location;
             int index = oZZ(location.Y, false);
             // aKo is cleared on every press. A later move can set it and start a drag from this
             // point.
@@ -327,7 +327,7 @@ namespace SZF
         
         public override void TL0C(q1JU.P1J1 args)
         {
-            xAPw.dAPE location = args.Location;
+            global::Quaratia.Geometry.Vector2D location = args.Location;
             int index = oZZ(location.Y, false);
         
             // PKw tracks the hovered row index, with -1 meaning none. The bounds check skips a
@@ -356,7 +356,7 @@ namespace SZF
                 {
                     // The mouse position is passed to the row visual in that visual's own
                     // coordinates.
-                    xAPw.dAPE relative = aZK(current, args.Location);
+                    global::Quaratia.Geometry.Vector2D relative = aZK(current, args.Location);
                     current.BLZc(relative);
                 }
             }
@@ -546,7 +546,7 @@ namespace SZF
             using (Host.XFre())
             {
                 zVPW.PVPe<fD0.rDe> visibleRows = new zVPW.PVPe<fD0.rDe>();
-                double offsetY = gOF3(xAPw.dAPE.HA5T, true).Y;
+                double offsetY = gOF3(global::Quaratia.Geometry.Vector2D.Zero, true).Y;
                 // A negative offset means the content is scrolled up, so its magnitude is the
                 // content Y at the viewport top. With offsetY = -130 and 26-pixel rows, the first
                 // row is index 5, because 130 / 26 = 5.

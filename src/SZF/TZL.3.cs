@@ -10,7 +10,7 @@ namespace SZF
 			// other rows keep their own size.
 			bool isLastChild = Host != null && (object)eVaz.mVap.WV7Y<XOFN.YOFg>(Host.rOB2()) == (object)this;
 			double minimumHeight = Cuv() + BSP();
-			lMNp.XMN2 hostSize;
+			global::Geometry.Size2D hostSize;
 
 			if (isLastChild)
 			{
@@ -20,7 +20,7 @@ namespace SZF
 				Width = hostSize.Width > MLWl() ? Host.BFxx().Width : MLWl();
 				hostSize = Host.BFxx();
 				Height = hostSize.Height > minimumHeight ? Host.BFxx().Height : minimumHeight;
-				Host.LOYA(new lMNp.XMN2(Width, Height));
+				Host.LOYA(new global::Geometry.Size2D(Width, Height));
 				return;
 			}
 
@@ -83,7 +83,7 @@ namespace SZF
 				// handling throws.
 				using (YVS5.dVSP scope = YVS5.dVSP.lVSp<bool>(new bVak.tVal<bool>(RSS), fOsN(), false))
 				{
-					xAPw.dAPE zeroBasedLocation = e.Location;
+					global::Quaratia.Geometry.Vector2D zeroBasedLocation = e.Location;
 					int index = oZZ(zeroBasedLocation.Y, false);
 					// oZZ returns -1 when no row is hit, so both bounds are checked before FZi.
 					if (index > -1 && index < ySD())
@@ -146,7 +146,7 @@ namespace SZF
 				return;
 			}
 
-			xAPw.dAPE locationInControlSpace = e.g14h();
+			global::Quaratia.Geometry.Vector2D locationInControlSpace = e.g14h();
 			int mouseValue = oZZ(locationInControlSpace.Y, false);
 			int currentIndex = oZZ(bOLz.Y, false);
 			// The release acts only on the row where the press happened; a drag that ends on
@@ -230,7 +230,7 @@ namespace SZF
 				return;
 			}
 
-			xAPw.dAPE locationInFormatSpace = aZK(segment, e.Location);
+			global::Quaratia.Geometry.Vector2D locationInFormatSpace = aZK(segment, e.Location);
 
 			// Non-left buttons move the anchor and focus to the item without changing selection
 			// via VSV.

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using NOih;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using zVPW;
 using zMdA;
 using YoJc;
@@ -28,7 +28,7 @@ using wU3B;
 using xU3R;
 using M3fK;
 using NA5v;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using FOcW;
 using IOz2;
 using oKdA;
@@ -283,16 +283,16 @@ namespace SZF
 
                     if (current.h7t().Current)
                     {
-                        var currentBox = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
-                        currentBox.XAvW(new BAW8.OAW4(0d));
+                        var currentBox = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
+                        currentBox.XAvW(new BAW8.BoundingBox(0d));
                         currentBox.qAvM((NA5v.GA5f) current.GO90());
                         painter.QFgk(QuC(), currentBox);
                     }
 
                     if (current.YOs7())
                     {
-                        var markedBox = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
-                        markedBox.XAvW(new BAW8.OAW4(0d));
+                        var markedBox = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
+                        markedBox.XAvW(new BAW8.BoundingBox(0d));
                         markedBox.qAvM((NA5v.GA5f) current.GO90());
                         painter.QFgk(Wu6(), markedBox);
                     }
@@ -304,13 +304,13 @@ namespace SZF
             }
         }
 
-        private uABq.bABM QuC()
+        private uABq.BrushBase QuC()
         {
             KABK.fABu color = gUig.yUir.zUBD().zUru(HLXL());
             return color.pABp();
         }
 
-        private uABq.bABM Wu6()
+        private uABq.BrushBase Wu6()
         {
             KABK.fABu color = gUig.yUir.zUBD().zUru(OLXs());
             return color.pABp();
@@ -365,7 +365,7 @@ namespace SZF
                 index = JZH(node);
             }
 
-            XMN2 size = Host.BFxx();
+            Size2D size = Host.BFxx();
             double width;
             // Uses the wider of the host viewport and the control, so the target rectangle covers
             // a full row.

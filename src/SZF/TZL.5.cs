@@ -173,9 +173,9 @@ namespace SZF
             ElM.Clear();
 
             // Scrolling is restored only when a position was saved; jlU is then reset to
-            // xAPw.dAPE.wA5i and olO to Guid.Empty, so a later event does not apply them a second
+            // global::Quaratia.Geometry.Vector2D.NaN and olO to Guid.Empty, so a later event does not apply them a second
             // time.
-            if (!jlU.EA5q())
+            if (!jlU.IsZero)
             {
                 Host.ScrollLocation = jlU;
             }
@@ -184,7 +184,7 @@ namespace SZF
             {
                 ESg(vZ9(olO));
             }
-            jlU = xAPw.dAPE.wA5i;
+            jlU = global::Quaratia.Geometry.Vector2D.NaN;
             olO = Guid.Empty;
         }
 
@@ -238,7 +238,7 @@ namespace SZF
         }
         public void BSF()
         {
-            this.Elq.vIyi(this, EventArgs.Empty);
+            this.Elq.Raise(this, EventArgs.Empty);
         }
         /// <summary>
         /// Search the file.
@@ -327,7 +327,7 @@ namespace SZF
             }
             // Collapsed state from Ol9 is applied only when the test on klF holds, so a search
             // result does not stay hidden under collapsed parents.
-            if (EVXj.NVXT.gVXf(klF))
+            if (EVXj.StringExtensions.IsNullOrEmpty(klF))
             {
                 this.eLX3(nodes);
             }
@@ -389,18 +389,18 @@ namespace SZF
             this.sKv = button;
             this.HKn = new TZL.LVxq();
             this.nKa = new List<Guid>();
-            this.SKk = new pIyO.UIyU();
-            this.PK7 = new pIyO.UIyU();
-            this.IKD = new lIy9.QIyF<TZL.BVxn>();
-            this.BKC = new lIy9.QIyF<B148.r144>();
-            this.pKR = new lIy9.QIyF<zgsV.Fgsc>();
-            this.uK6 = new lIy9.QIyF<B148.r144>();
-            this.NKP = new pIyO.UIyU();
+            this.SKk = new pIyO.SimpleWeakEvent();
+            this.PK7 = new pIyO.SimpleWeakEvent();
+            this.IKD = new lIy9.WeakEvent<TZL.BVxn>();
+            this.BKC = new lIy9.WeakEvent<B148.r144>();
+            this.pKR = new lIy9.WeakEvent<zgsV.Fgsc>();
+            this.uK6 = new lIy9.WeakEvent<B148.r144>();
+            this.NKP = new pIyO.SimpleWeakEvent();
             this.glc = lLQ0.ELQe.ULf1(31606);
-            this.jlU = xAPw.dAPE.wA5i;
+            this.jlU = global::Quaratia.Geometry.Vector2D.NaN;
             this.dlA = new zVPW.PVPe<fD0.rDe>();
             this.ElM = new zVPW.PVPe<fD0.rDe>();
-            this.Elq = new pIyO.UIyU();
+            this.Elq = new pIyO.SimpleWeakEvent();
             this.llL = (node => true);
             this.Ol9 = new zVPW.PVPe<Guid>();
             this.gug(true);

@@ -8,11 +8,11 @@ namespace SZF
         private void dST(
           fD0.rDe node,
           string text,
-          QA5e.pA5n bounds)
+          global::Geometry.Rect bounds)
         {
             // Places the editor over the row: the row's vertical offset for the node's level is
             // added to the bounds, then it is nudged 3 units left.
-            this.WlT.JO9W(bounds + new xAPw.dAPE(0.0, (double)this.UZu(this.JZH(node))) + new lMNp.XMN2(-3.0, 0.0));
+            this.WlT.JO9W(bounds + new global::Quaratia.Geometry.Vector2D(0.0, (double)this.UZu(this.JZH(node))) + new global::Geometry.Size2D(-3.0, 0.0));
             this.Ulj.Text = text;
             this.Ulj.Font = B12G.C123.v128().iUY9();
             this.Ulj.wLz6(gUig.yUir.zUBD().NodeTextColor);
@@ -55,7 +55,7 @@ namespace SZF
         {
         }
 
-        public void RSB(fD0.rDe node, xAPw.dAPE location, lMoT.MMoH options)
+        public void RSB(fD0.rDe node, global::Quaratia.Geometry.Vector2D location, lMoT.MMoH options)
         {
             // Nothing is shown when RS8 reports false.
             if (!this.RS8())
@@ -81,7 +81,7 @@ namespace SZF
             if (this.mlB != null)
             {
                 this.mlB.Visible = false;
-                this.mlB = (JU8a.sU8l) null;
+                this.mlB = (JU8a.Popup) null;
             }
             if (node == null)
                 return;
@@ -92,13 +92,13 @@ namespace SZF
             XOFN.YOFg preview = this.pLXQ(node);
             if (preview == null)
                 return;
-            vUEa.oUEl frame = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+            vUEa.oUEl frame = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
             frame.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             frame.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             frame.Content = preview;
-            JU8a.sU8l popup = new JU8a.sU8l(false);
+            JU8a.Popup popup = new JU8a.Popup(false);
             popup.SUJ4(frame);
-            QA5e.pA5n hostBounds;
+            global::Geometry.Rect hostBounds;
             double left;
             // The popup goes to the left of the host when xLXo is true, offset by the frame's
             // width so its right edge meets the host; otherwise it starts at the host's right
@@ -114,16 +114,16 @@ namespace SZF
                 left = hostBounds.Right;
             }
             // The vertical position starts at 0 here; vSY then adds the node's row offset.
-            popup.XUJh(new xAPw.dAPE(left, 0.0));
+            popup.XUJh(new global::Quaratia.Geometry.Vector2D(left, 0.0));
             popup.RU8z(true);
             popup.AU2B(false);
             this.mlB = popup;
             this.vSY(node, popup);
         }
 
-        private void vSY(fD0.rDe node, JU8a.sU8l popup)
+        private void vSY(fD0.rDe node, JU8a.Popup popup)
         {
-            xAPw.dAPE location = popup.VUJm();
+            global::Quaratia.Geometry.Vector2D location = popup.VUJm();
             location.Y += (double)this.UZu(this.JZH(node));
             popup.XUJh(location);
             popup.mUJ6(this);
@@ -141,15 +141,15 @@ namespace SZF
             // a D7Q; otherwise it sits 15 units inside the host's right edge.
             if (anchorToNode && element != null)
             {
-                QA5e.pA5n elementBounds = element.bDI;
+                global::Geometry.Rect elementBounds = element.bDI;
                 x = elementBounds.Right;
             }
             else
             {
-                lMNp.XMN2 hostSize = this.Host.BFxx();
+                global::Geometry.Size2D hostSize = this.Host.BFxx();
                 x = hostSize.Width - 15.0;
             }
-            this.Host.IFrj(this, new xAPw.dAPE(x, (double) y), message);
+            this.Host.IFrj(this, new global::Quaratia.Geometry.Vector2D(x, (double) y), message);
         }
 
         internal void nSG()

@@ -7,9 +7,9 @@ using gUig;
 using k18N;
 using l7E;
 using lLQ0;
-using lMNp;
-using QA5e;
-using xAPw;
+using Size2D = global::Geometry.Size2D;
+using pA5n = global::Geometry.Rect;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using YOL6;
 
 namespace SZF
@@ -334,7 +334,7 @@ namespace SZF
 
 		private void InvalidateRow(int row)
 		{
-			XMN2 extent = Host.BFxx();
+			Size2D extent = Host.BFxx();
 			double width;
 			if (extent.Width > Width)
 			{

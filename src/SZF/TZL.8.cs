@@ -236,7 +236,7 @@ namespace SZF
                     }
                     catch (ArgumentOutOfRangeException innerException)
                     {
-                        throw new Exception(EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(207878), new object[]
+                        throw new Exception(EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(207878), new object[]
                         {
                             i,
                             allNodes.Count,

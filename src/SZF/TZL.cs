@@ -14,7 +14,7 @@ using MU4H;
 using qsM;
 using aLs7;
 using VKrA;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using jjQI;
 
 using System;
@@ -47,12 +47,12 @@ JgJw lKu;
 Quaratia.Platform.TreeNodeFit kKK;
 bool TKl;
 readonly List<Guid> nKa=new List<Guid>();
-readonly UIyU SKk=new UIyU(),PK7=new UIyU();
-readonly QIyF< BVxn > IKD=new QIyF< BVxn >();
-readonly QIyF< B148.r144 > BKC=new QIyF< B148.r144 >();
-readonly QIyF< zgsV.Fgsc > pKR=new QIyF< zgsV.Fgsc >();
-readonly QIyF< B148.r144 > uK6=new QIyF< B148.r144 >();
-readonly UIyU NKP=new UIyU();
+readonly SimpleWeakEvent SKk=new SimpleWeakEvent(),PK7=new SimpleWeakEvent();
+readonly WeakEvent< BVxn > IKD=new WeakEvent< BVxn >();
+readonly WeakEvent< B148.r144 > BKC=new WeakEvent< B148.r144 >();
+readonly WeakEvent< zgsV.Fgsc > pKR=new WeakEvent< zgsV.Fgsc >();
+readonly WeakEvent< B148.r144 > uK6=new WeakEvent< B148.r144 >();
+readonly SimpleWeakEvent NKP=new SimpleWeakEvent();
 int KK5;
 bool bK4;
 public bool HK8;
@@ -72,7 +72,7 @@ protected bool vl1;
 Guid olO;
 readonly PVPe<fD0.rDe> dlA=new PVPe<fD0.rDe>();
 internal readonly PVPe<fD0.rDe> ElM;
-readonly UIyU Elq;
+readonly SimpleWeakEvent Elq;
 protected Predicate<fD0.rDe> llL;
 protected string klF;
 protected PVPe<fD0.rDe> Ols;
@@ -82,7 +82,7 @@ MU4H.IU49 WlT;
 xU7g.jU7r Ulj;
 bool Tlb;
 bool yli;
-JU8a.sU8l mlB;
+JU8a.Popup mlB;
 bool hlY;
 internal static TZL uFsS;
 
@@ -329,7 +329,7 @@ SKk.Remove(handler);
 }
 
 
-protected void yZw(EventArgs args) =>SKk.vIyi(this,args);
+protected void yZw(EventArgs args) =>SKk.Raise(this,args);
 public void LKI(EventHandler handler) {
 PK7.Add(handler,true);
 }
@@ -341,7 +341,7 @@ PK7.Remove(handler);
 
 
 
-protected virtual void ILW6(SelectionType type) =>PK7.vIyi(this,EventArgs.Empty);
+protected virtual void ILW6(SelectionType type) =>PK7.Raise(this,EventArgs.Empty);
 public void VKU(EventHandler<BVxn> handler) {
 IKD.Add(handler,true);
 }
@@ -353,7 +353,7 @@ IKD.Remove(handler);
 
 
 public virtual void lLWP(BVxn args) {
-IKD.vIyi(this,args);
+IKD.Raise(this,args);
 }
 
 
@@ -368,7 +368,7 @@ BKC.Remove(handler);
 
 
 public virtual void GLW5(B148.r144 args) {
-BKC.vIyi(this,args);
+BKC.Raise(this,args);
 }
 
 
@@ -383,7 +383,7 @@ pKR.Remove(handler);
 
 
 public virtual void KLW4(zgsV.Fgsc args) {
-pKR.vIyi(this,args);
+pKR.Raise(this,args);
 }
 
 
@@ -398,7 +398,7 @@ uK6.Remove(handler);
 
 
 public void CZt(B148.r144 args) {
-uK6.vIyi(this,args);
+uK6.Raise(this,args);
 }
 
 
@@ -414,7 +414,7 @@ NKP.Remove(handler);
 
 
 protected void XZd(EventArgs args) {
-NKP.vIyi(this,args);
+NKP.Raise(this,args);
 }
 
 

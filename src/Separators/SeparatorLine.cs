@@ -12,8 +12,8 @@ namespace Separators
 		{
 			args.uvkq().oCyy(
 				norratra.HtN.avcn().SoftContrastUiColor.lm7n(1d),
-				new Vxq4.vxqL(0, 2),
-				new Vxq4.vxqL(Width, 2));
+				new global::Geometry.Vector2D(0, 2),
+				new global::Geometry.Vector2D(Width, 2));
 			base.OnPaint(args);
 		}
 	}

@@ -10,7 +10,7 @@ namespace ServerSelection
         private int newServerIndex;
         private int previousIndex;
 
-        private void OnClosing(object sender, h2J.C2k e)
+        private void OnClosing(object sender, h2J.VariableEventArgs e)
         {
             // Only an OK close is checked; cancelling always closes without validation.
             if (qhp5().uhja() != Quaratia.Platform.AxDialogResult.OK)
@@ -22,7 +22,7 @@ namespace ServerSelection
             // shown.
             if (!pdN.Yd3.Ns6(SelectedServer))
             {
-                e.FvgM(true);
+                e.Value = true;
                 return;
             }
 
@@ -38,8 +38,8 @@ namespace ServerSelection
                 message = wxDc.FxDB.bJku(161474);
             }
 
-            nvU.jvX.Sv3w(message, null);
-            e.FvgM(true);
+            AppRuntime.AppHost.ShowWarningMessage(message, null);
+            e.Value = true;
         }
 
         private void BuildContent(int selectedIndex)
@@ -47,10 +47,10 @@ namespace ServerSelection
             var layout = new d01.H05();
             layout.Oshq(new[] { x0g.Y0U.usto });
             layout.nshJ(new[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            layout.XsoH(new QxQd.SxQx(10d, 0d, 10d, 5d));
+            layout.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 5d));
             layout.eshP(5d);
 
-            var label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            var label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(161668));
 
             var picker = new Qf6.QfZ();
@@ -70,7 +70,7 @@ namespace ServerSelection
             Content = layout;
         }
 
-        public Hvl.kvr SelectedServer => ets.Rvz.wvF9(serverPicker.sskJ());
+        public Hvl.kvr SelectedServer => ets.AppSettings.wvF9(serverPicker.sskJ());
 
         /// <summary>
         /// A negative argument selects the stored default index; zero or more selects that index
@@ -79,11 +79,11 @@ namespace ServerSelection
         void update(int fordiff = -1)
         {
             var displayList = new List<string>();
-            var servers = Wgh.zgc.ITqD<Hvl.kvr>(ets.Rvz.Jv2h());
+            var servers = Wgh.zgc.ITqD<Hvl.kvr>(ets.AppSettings.Jv2h());
 
             // Slot 0 always shows the current server, which is why the loop below starts at 1 and
             // skips the first stored entry.
-            var current = plot(ets.Rvz.Tv2y());
+            var current = plot(ets.AppSettings.Tv2y());
             displayList.Add(current);
 
             // The add-new entry and newServerIndex are set only when multiple servers are allowed;
@@ -102,7 +102,7 @@ namespace ServerSelection
 
             serverPicker.Ms3A(displayList);
 
-            serverPicker.Fsku(fordiff >= 0 ? fordiff : ets.Rvz.Rv2J());
+            serverPicker.Fsku(fordiff >= 0 ? fordiff : ets.AppSettings.Rv2J());
         }
 
         static string plot(Hvl.kvr s)

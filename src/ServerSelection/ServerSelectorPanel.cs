@@ -1,9 +1,9 @@
 namespace ServerSelection
 {
-    public class ServerSelectorPanel : WUWq.fUWM
+    public class ServerSelectorPanel : WUWq.GridDefinition
     {
         private readonly tOxm.jOxd serverList;
-        private readonly pIyO.UIyU selectedServerChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent selectedServerChangedHandlers;
         private WUxI.mUxV selectedServer;
         private readonly vUEa.oUEl serverLabelCell;
         private readonly oOIL.zOIq manageLink;
@@ -36,7 +36,7 @@ namespace ServerSelection
                 if (serverList.cOrm() != index)
                     serverList.MOrh(index);
                 // Subscribers are notified on every assignment, even when the server is unchanged.
-                selectedServerChangedHandlers.vIyi(this, System.EventArgs.Empty);
+                selectedServerChangedHandlers.Raise(this, System.EventArgs.Empty);
             }
         }
 
@@ -45,17 +45,17 @@ namespace ServerSelection
             // A null argument notifies unconditionally, otherwise only updates to the selected
             // server's index do.
             if (e == null || e.vUsl() == SelectedServer.TUxG())
-                selectedServerChangedHandlers.vIyi(this, System.EventArgs.Empty);
+                selectedServerChangedHandlers.Raise(this, System.EventArgs.Empty);
         }
 
         public ServerSelectorPanel()
         {
             dLvA.DLvO.MTTr();
-            selectedServerChangedHandlers = new pIyO.UIyU();
+            selectedServerChangedHandlers = new pIyO.SimpleWeakEvent();
             pUWp(5d);
-            KO99(new BAW8.OAW4(0d, 10d, 0d, 0d));
-            iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
-            bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            KO99(new BAW8.BoundingBox(0d, 10d, 0d, 0d));
+            iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+            bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             nUd5.yUdP label = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(113786)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             serverLabelCell = new vUEa.oUEl();
             serverLabelCell.RO9Q(80d);
@@ -65,7 +65,7 @@ namespace ServerSelection
             serverList.fOg0(true);
             serverList.nON7(OnServerListSelectionChanged);
             manageLink = new oOIL.zOIq() { Link = true, Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(83036)) };
-            manageLink.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
+            manageLink.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
             manageLink.GOLJ(OnManageClicked);
             WOFX(new XOFN.YOFg[] { serverLabelCell, serverList, manageLink });
             yUsD.YUs7.XUTB(OnServerUpdated);
@@ -79,7 +79,7 @@ namespace ServerSelection
         /// The grid must have at least one column, so that the indexes 0 and count minus 1 are both
         /// valid.
         /// </summary>
-        public void AlignColumns(WUWq.fUWM grid)
+        public void AlignColumns(WUWq.GridDefinition grid)
         {
             XOFN.YOFg firstColumn = grid.mOFa(0);
             XOFN.YOFg lastColumn = grid.mOFa(grid.SOFl() - 1);
@@ -121,7 +121,7 @@ namespace ServerSelection
             if (new wgKQ.pgKo().cNUw() == Quaratia.Platform.AxDialogResult.OK)
             {
                 LoadServers();
-                selectedServerChangedHandlers.vIyi(this, System.EventArgs.Empty);
+                selectedServerChangedHandlers.Raise(this, System.EventArgs.Empty);
             }
         }
     }

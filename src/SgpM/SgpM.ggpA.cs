@@ -9,7 +9,7 @@ using eVaz;
 using FVnq;
 using iAr7;
 using MAOu;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using rVnT;
 using SMtk;
 using tA1v;
@@ -35,7 +35,7 @@ namespace SgpM
 			{
 				foreach (TextRectObject textRect in textRects)
 				{
-					textRect.gy2g = pA5n.MA4k;
+					textRect.gy2g = pA5n.NaN;
 				}
 				textRects = null;
 			}
@@ -72,7 +72,7 @@ namespace SgpM
 
 		protected override void ULli()
 		{
-			int count = mVap.Count<FI6j>(GIpK.JIzl(targetObjects, false, true, true, true, false, false, null), UsesEditedStyle);
+			int count = mVap.Count<FI6j>(DiagramObjectExtensions.Descendants(targetObjects, false, true, true, true, false, false, null), UsesEditedStyle);
 			// Live preview is kept only when 25 or fewer objects use the edited style, so
 			// restoring and reapplying stays cheap.
 			livePreview = count <= 25;
@@ -197,7 +197,7 @@ namespace SgpM
 				return;
 			}
 			// The merged style gathers the properties of every styled object in the selection.
-			zO8b mergedStyle = GIpK.oIp7(selection, lLQ0.ELQe.ULf1(132312), null);
+			zO8b mergedStyle = DiagramObjectExtensions.oIp7(selection, lLQ0.ELQe.ULf1(132312), null);
 			mergedStyle.Overrides = false;
 			// The chain is walked after skipping two entries; a property counts as overridden if
 			// the style or its base style overrides it.

@@ -10,15 +10,15 @@ namespace ShapeAdapters
     {
         public readonly string Name;
 
-        public readonly RmP State;
+        public readonly ImageAsset State;
 
         public NamedState(string name)
         {
             Name = name;
-            State = RmP.isLd;
+            State = ImageAsset.isLd;
         }
 
-        public NamedState(RmP state)
+        public NamedState(ImageAsset state)
         {
             Name = state.fsLx();
             State = state;

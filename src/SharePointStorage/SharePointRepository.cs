@@ -136,7 +136,7 @@ namespace SharePointStorage
                     {
                         string repositoryId = this.DOdO(path);
                         string lockToken = this.rOmr().yOh1().BOQA(repositoryId);
-                        bool hasLocalLock = !EVXj.NVXT.gVXf(lockToken);
+                        bool hasLocalLock = !EVXj.StringExtensions.IsNullOrEmpty(lockToken);
                         LockInfo lockInfo = null;
 
                         Dictionary<Guid, LockInfo> locks = this.rOmr().kOhq();
@@ -214,7 +214,7 @@ namespace SharePointStorage
             KOoY.wOoB lockStatus = new KOoY.wOoB();
 
             string lockToken = this.rOmr().yOh1().eOQM(id);
-            bool hasLocalLock = !EVXj.NVXT.gVXf(lockToken);
+            bool hasLocalLock = !EVXj.StringExtensions.IsNullOrEmpty(lockToken);
             LockInfo lockInfo = null;
 
             Dictionary<Guid, LockInfo> locks = this.rOmr().kOhq();

@@ -57,7 +57,7 @@ namespace So8
         public void Migrate()
         {
 			FindAndConvertAdaptiveStyles(BackgroundLayerImageFilePath());
-			File.Copy(Path.Combine(Path.Combine(nvU.jvX.zv3J().bCY4(), "AdaptiveViews"), "Minimal.rplvs"), BackgroundLayerImageFilePath(), true);
+			File.Copy(Path.Combine(Path.Combine(AppRuntime.AppHost.Storage.bCY4(), "AdaptiveViews"), "Minimal.rplvs"), BackgroundLayerImageFilePath(), true);
 		}
 
 		private static void FindAndConvertAdaptiveStyles(object adaptiveViewsFileName)
@@ -97,7 +97,7 @@ namespace So8
 
 		public string BackgroundLayerImageFilePath()
 		{
-			var assetDir = nvU.jvX.Nv3v().eCt4().WCYU();
+			var assetDir = AppRuntime.AppHost.Services.eCt4().WCYU();
 			// The folder is named after this object's id, so each instance gets its own image
 			// path.
 			var viewId = EmsJ();
@@ -117,14 +117,14 @@ namespace So8
 		private IEnumerable<Guid> AddedWidgets()
         {
             var addedWidgetsSet = new brh<Guid>(_adaptiveViews.I0IP());
-            var allWidgetsSet = new brh<Guid>(((FJB)uCEn()).fTzG());
+            var allWidgetsSet = new brh<Guid>(((ProjectDocument)uCEn()).fTzG());
             return addedWidgetsSet.Intersection(allWidgetsSet);
         }
 
         private IEnumerable<Guid> RemovedWidgets()
         {
             var removedWidgetsSet = new brh<Guid>(_adaptiveViews.G0IN());
-            var allWidgetsSet = new brh<Guid>(((FJB)uCEn()).qTzI());
+            var allWidgetsSet = new brh<Guid>(((ProjectDocument)uCEn()).qTzI());
             return removedWidgetsSet.Intersection(allWidgetsSet);
         }
 
@@ -165,10 +165,10 @@ namespace So8
             {
                 // Copying to a temp file first lets the image be read without holding the original
                 // open.
-                var tempFile = Path.Combine(nvU.jvX.Nv3v().eCt4().WCYU(), Guid.NewGuid().ToString() + wxDc.FxDB.bJku(154834));
+                var tempFile = Path.Combine(AppRuntime.AppHost.Services.eCt4().WCYU(), Guid.NewGuid().ToString() + wxDc.FxDB.bJku(154834));
                 File.Copy(BackgroundLayerImageFilePath(), tempFile);
                 var inStream = File.OpenRead(tempFile);
-                var imageStream = nvU.jvX.Nv3v().WClT();
+                var imageStream = AppRuntime.AppHost.Services.WClT();
                 StreamCopy(inStream, imageStream);
                 // The stream is added before inStream is closed, so only imageStream must stay
                 // usable afterwards.

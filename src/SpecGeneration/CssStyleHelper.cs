@@ -22,7 +22,7 @@ namespace SpecGeneration
         {
             // Fit-to-content panels are sized from their location plus the computed content size
             // plus padding; other panels use bounds from elsewhere.
-            QA5e.pA5n bounds = ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).FitToContent ? new QA5e.pA5n(((eI6b.FI6j)panel).Location, ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).by7R(0, true, false, false, false, false, false) + ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).DYNAMIC_PANEL_PADDING) : Sy0I.Fy0V.dy0o(panel);
+            global::Geometry.Rect bounds = ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).FitToContent ? new global::Geometry.Rect(((eI6b.FI6j)panel).Location, ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).by7R(0, true, false, false, false, false, false) + ((Quaratia.DocumentModel.Objects.DynamicPanel)panel).DYNAMIC_PANEL_PADDING) : Sy0I.Fy0V.dy0o(panel);
             Dictionary<string, string> style = new Dictionary<string, string>
             {
                 { "display", "block" }
@@ -33,34 +33,34 @@ namespace SpecGeneration
                     style["left"] = "relative";
                     // Centre pinning offsets by half the panel's size, rounded to four places away
                     // from zero. A pin margin of 10 and a width of 100 give -40.
-                    style["margin-left"] = EVXj.NVXT.LVZV(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin - bounds.Width / 2d, 4, MidpointRounding.AwayFromZero));
+                    style["margin-left"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin - bounds.Width / 2d, 4, MidpointRounding.AwayFromZero));
                     break;
                 case Quaratia.DocumentModel.Objects.PinAlignment.Far:
                     // Far pinning writes the margin straight into right, without using the bounds.
-                    style["right"] = EVXj.NVXT.LVZV(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
+                    style["right"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).HorizontalPinMargin, 4, MidpointRounding.AwayFromZero));
                     break;
                 default:
-                    style["left"] = EVXj.NVXT.LVZV(bounds.Left);
+                    style["left"] = EVXj.StringExtensions.ToInvariantStringWithUnit(bounds.Left);
                     break;
             }
             switch (((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinAlignment)
             {
                 case Quaratia.DocumentModel.Objects.PinAlignment.Center:
                     style["top"] = "relative";
-                    style["margin-top"] = EVXj.NVXT.LVZV(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin - bounds.Height / 2d, 4, MidpointRounding.AwayFromZero));
+                    style["margin-top"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin - bounds.Height / 2d, 4, MidpointRounding.AwayFromZero));
                     break;
                 case Quaratia.DocumentModel.Objects.PinAlignment.Far:
-                    style["bottom"] = EVXj.NVXT.LVZV(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
+                    style["bottom"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(((Quaratia.DocumentModel.Objects.DynamicPanel)panel).VerticalPinMargin, 4, MidpointRounding.AwayFromZero));
                     break;
                 default:
-                    style["top"] = EVXj.NVXT.LVZV(bounds.Top);
+                    style["top"] = EVXj.StringExtensions.ToInvariantStringWithUnit(bounds.Top);
                     break;
             }
             // Size is written only on request and is rounded to four places like the margins.
             if (includeSize)
             {
-                style["width"] = EVXj.NVXT.LVZV(tVuE.XVuG.CVuK(bounds.Width, 4, MidpointRounding.AwayFromZero));
-                style["height"] = EVXj.NVXT.LVZV(tVuE.XVuG.CVuK(bounds.Height, 4, MidpointRounding.AwayFromZero));
+                style["width"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(bounds.Width, 4, MidpointRounding.AwayFromZero));
+                style["height"] = EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(bounds.Height, 4, MidpointRounding.AwayFromZero));
             }
             return style;
         }
@@ -71,7 +71,7 @@ namespace SpecGeneration
             // turned into points.
             if (!nI9b.oI9j.vI9Q(property) && !nI9b.oI9j.GI9C(property))
             {
-                return EVXj.NVXT.nVZr(value);
+                return EVXj.StringExtensions.ToInvariantString(value);
             }
             return ToPoints(value, context);
         }
@@ -80,18 +80,18 @@ namespace SpecGeneration
         {
             // The context argument is not used. The value is passed with 72 before the "pt" unit
             // is added.
-            return EVXj.NVXT.nVXz("{0}pt", qAoa.nAol.zAo8(value, 72d));
+            return EVXj.StringExtensions.FormatInvariant("{0}pt", qAoa.nAol.zAo8(value, 72d));
         }
 
         public static string ToRgb(this KABK.fABu color)
         {
-            return EVXj.NVXT.nVXz("rgb({0},{1},{2})", color.R, color.NAYn(), color.B);
+            return EVXj.StringExtensions.FormatInvariant("rgb({0},{1},{2})", color.R, color.NAYn(), color.B);
         }
 
         public static string ToHex(this KABK.fABu color)
         {
             // Alpha is the fourth pair, giving the #RRGGBBAA order that CSS reads.
-            return EVXj.NVXT.nVXz("#{0:X2}{1:X2}{2:X2}{3:X2}", color.R, color.NAYn(), color.B, color.DAYo());
+            return EVXj.StringExtensions.FormatInvariant("#{0:X2}{1:X2}{2:X2}{3:X2}", color.R, color.NAYn(), color.B, color.DAYo());
         }
 
         public static string ToCssColor(this object fill)
@@ -119,7 +119,7 @@ namespace SpecGeneration
             }
             // Unlike ToBoxShadow, no spread value is written, giving offset x, offset y, blur and
             // colour.
-            string text = EVXj.NVXT.nVXz("{0}px {1}px {2}px ", ((KA2I.bA2V)shadow).OffsetX, ((KA2I.bA2V)shadow).OffsetY, ((KA2I.bA2V)shadow).BlurRadius);
+            string text = EVXj.StringExtensions.FormatInvariant("{0}px {1}px {2}px ", ((KA2I.bA2V)shadow).OffsetX, ((KA2I.bA2V)shadow).OffsetY, ((KA2I.bA2V)shadow).BlurRadius);
             KABK.fABu color = ((KA2I.bA2V)shadow).Color;
             // Opacity is applied to the colour before it is formatted, so the alpha always appears
             // in the hex.
@@ -136,7 +136,7 @@ namespace SpecGeneration
                 return "none";
             }
             // Spread comes fourth, after blur, matching the CSS box-shadow order.
-            string text = EVXj.NVXT.nVXz("{0}px {1}px {2}px {3}px ", ((KA2I.bA2V)shadow).OffsetX, ((KA2I.bA2V)shadow).OffsetY, ((KA2I.bA2V)shadow).BlurRadius, ((KA2I.bA2V)shadow).Spread);
+            string text = EVXj.StringExtensions.FormatInvariant("{0}px {1}px {2}px {3}px ", ((KA2I.bA2V)shadow).OffsetX, ((KA2I.bA2V)shadow).OffsetY, ((KA2I.bA2V)shadow).BlurRadius, ((KA2I.bA2V)shadow).Spread);
             KABK.fABu color = ((KA2I.bA2V)shadow).Color;
             text += color.tAYx(opacity).ToHex();
             text += (inset ? " inset" : "");
@@ -284,7 +284,7 @@ namespace SpecGeneration
                 int weight = resolved.jAhU((Constants.BoolOverride?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.BOLD));
                 if (!eAhI.tAhV.VAhF(weight))
                 {
-                    dictionary["font-weight"] = EVXj.NVXT.rVZg(weight).ToCssKeyword();
+                    dictionary["font-weight"] = EVXj.StringExtensions.rVZg(weight).ToCssKeyword();
                 }
                 AxFontStyle axFontStyle = resolved.QAhA((Constants.BoolOverride?)((dO8q.qO8M)textStyle).ValueAsObject(Constants.PName.ITALIC));
                 if (!c1Rc.l1RN.None(axFontStyle))
@@ -420,7 +420,7 @@ namespace SpecGeneration
             // Without a base style every weight is written, the default included.
             if (baseStyle == null || weight != ((S1C1.u1Cy)baseStyle).Weight)
             {
-                dictionary["font-weight"] = EVXj.NVXT.rVZg(((S1C1.u1Cy)runStyle).Weight);
+                dictionary["font-weight"] = EVXj.StringExtensions.rVZg(((S1C1.u1Cy)runStyle).Weight);
             }
             AxFontStyle style = ((S1C1.u1Cy)runStyle).Style;
             if (baseStyle == null || style != ((S1C1.u1Cy)baseStyle).Style)
@@ -446,7 +446,7 @@ namespace SpecGeneration
             double characterSpacing = ((S1C1.u1Cy)runStyle).CharacterSpacing;
             if (baseStyle == null || !tVuE.XVuG.bVuf(characterSpacing, ((S1C1.u1Cy)baseStyle).CharacterSpacing, 1e-05))
             {
-                dictionary["letter-spacing"] = EVXj.NVXT.nVZr(((S1C1.u1Cy)runStyle).CharacterSpacing);
+                dictionary["letter-spacing"] = EVXj.StringExtensions.ToInvariantString(((S1C1.u1Cy)runStyle).CharacterSpacing);
             }
             KABK.fABu color = ((S1C1.u1Cy)runStyle).Color;
             // With no base style, black is taken as the default and left out; any other colour is
@@ -529,7 +529,7 @@ namespace SpecGeneration
             {
                 // Uses the same point conversion as ToPoints. Only an exact boxed 0.0 gives
                 // "normal".
-                return EVXj.NVXT.nVXz("{0}pt", qAoa.nAol.zAo8((double)characterSpacing, 72d));
+                return EVXj.StringExtensions.FormatInvariant("{0}pt", qAoa.nAol.zAo8((double)characterSpacing, 72d));
             }
             return "normal";
         }

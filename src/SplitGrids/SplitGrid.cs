@@ -10,7 +10,7 @@ namespace SplitGrids {
     /// </summary>
     public abstract class SplitGrid<TSplitter> : WCH.TCU where TSplitter : fKQ.yKm {
         private readonly bool vertical;
-        private readonly QwD.Uw9<int> indexProperty;
+        private readonly QwD.Pair<int> indexProperty;
         private readonly List<Cell> cells;
 
         public abstract fKQ.yKm CreateLeadingSplitter();
@@ -22,7 +22,7 @@ namespace SplitGrids {
             }
         }
 
-        public QwD.Uw9<int> IndexProperty {
+        public QwD.Pair<int> IndexProperty {
             get {
                 return indexProperty;
             }

@@ -9,7 +9,7 @@ namespace SplitPanels {
     /// A split grid whose dividers also drive the mouse cursor and resize the panes on either side
     /// when dragged.
     /// </summary>
-    public class RuleCheckListBox : SplitGrid<UK4.VKE> {
+    public class RuleCheckListBox : SplitGrid<UK4.DockMarker> {
         private bool cursorOverridden;
 
         public RuleCheckListBox(bool vertical) : base(vertical) {
@@ -20,11 +20,11 @@ namespace SplitPanels {
         /// and needs horizontal dividers.
         /// </summary>
         public override fKQ.yKm CreateLeadingSplitter() {
-            return new UK4.VKE(!this.Vertical, false, DockStyle.None);
+            return new UK4.DockMarker(!this.Vertical, false, DockStyle.None);
         }
 
         public override fKQ.yKm CreateTrailingSplitter() {
-            return new UK4.VKE(!this.Vertical, false, DockStyle.None);
+            return new UK4.DockMarker(!this.Vertical, false, DockStyle.None);
         }
 
         public void AddCell(HCJ.lCo size, Qw3.kwG content, DockStyle dock = DockStyle.None) {
@@ -33,7 +33,7 @@ namespace SplitPanels {
         }
 
         public void InsertCell(int index, HCJ.lCo size, Qw3.kwG content, DockStyle dock = DockStyle.None) {
-            InsertCellAt(index, size, content, new UK4.VKE(!this.Vertical, true, dock), true);
+            InsertCellAt(index, size, content, new UK4.DockMarker(!this.Vertical, true, dock), true);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace SplitPanels {
         /// handler and the panes under it never see it.
         /// </summary>
         public override void VFrn(K7T.C7v e) {
-            foreach (UK4.VKE splitter in FHt.jHD.S2Eh<UK4.VKE>(FYQI())) {
+            foreach (UK4.DockMarker splitter in FHt.jHD.S2Eh<UK4.DockMarker>(FYQI())) {
                 if (splitter.JLh(e.Location) && !splitter.NFre()) {
                     splitter.jYQP(true);
                     B7o.O78.jq5V().dF7o(splitter.Cursor, false);
@@ -57,7 +57,7 @@ namespace SplitPanels {
         /// cursor is restored exactly once after the pointer leaves.
         /// </summary>
         public override void PFvW(K7T.C7v e) {
-            foreach (UK4.VKE splitter in FHt.jHD.S2Eh<UK4.VKE>(FYQI())) {
+            foreach (UK4.DockMarker splitter in FHt.jHD.S2Eh<UK4.DockMarker>(FYQI())) {
                 if (splitter.JLh(e.Location) && !splitter.NFre()) {
                     B7o.O78.jq5V().AFRi(splitter.Cursor);
                     cursorOverridden = true;
@@ -81,7 +81,7 @@ namespace SplitPanels {
         /// split axis.
         /// </summary>
         public void OnSplitterDragged(object sender, K7T.C7v e) {
-            UK4.VKE splitter = (UK4.VKE)sender;
+            UK4.DockMarker splitter = (UK4.DockMarker)sender;
             var pointer = splitter.JYU1(e.Location, true);
             var origin = JYU1(splitter.Location, true);
             double delta = this.Vertical ? pointer.Y - origin.Y : pointer.X - origin.X;

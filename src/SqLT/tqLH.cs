@@ -9,16 +9,16 @@ using EAkj;
 using FA45;
 using KABK;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using oM1j;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qqFq;
 using SharpDX.Direct2D1;
 using SOWk;
 using UAky;
 using Wqyb;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using zV2Y;
 
 namespace SqLT
@@ -34,7 +34,7 @@ namespace SqLT
 			initialized = true;
 		}
 
-		public xAkT HFN7(xAkT image, XMN2 size, bool flag = true)
+		public xAkT HFN7(xAkT image, Size2D size, bool flag = true)
 		{
 			size = size.GMcI();
 			if (size.Width <= 0.0 || size.Height <= 0.0)
@@ -54,7 +54,7 @@ namespace SqLT
 			return target;
 		}
 
-		public xAkT YqLj(xAkT image, XMN2 size)
+		public xAkT YqLj(xAkT image, Size2D size)
 		{
 			size = size.GMcI();
 			if (size.Width <= 0.0 || size.Height <= 0.0)
@@ -77,7 +77,7 @@ namespace SqLT
 			return target;
 		}
 
-		public xAkT QFND(XMN2 size, LineHeightOptions options, out PAk1 graphics, bool flagA = false, bool flagB = true)
+		public xAkT QFND(Size2D size, LineHeightOptions options, out PAk1 graphics, bool flagA = false, bool flagB = true)
 		{
 			aqHG bitmap = new aqHG(size, (DeviceContext)null);
 			graphics = bitmap.hqHu(options);
@@ -103,7 +103,7 @@ namespace SqLT
 		{
 		}
 
-		public xAkT LFNk(string path, XMN2 size)
+		public xAkT LFNk(string path, Size2D size)
 		{
 			if (bV2B.Extension(path).ToLower() == ELQe.ULf1(2606))
 			{
@@ -122,9 +122,9 @@ namespace SqLT
 			return Wqyj.Jqy3(path, (int)size.Width, (int)size.Height, Quaratia.Platform.Win32.WinApi.ThumbnailOptions.None);
 		}
 
-		public xAkT uFNP(FOWa shape, pA5n bounds)
+		public xAkT uFNP(CacheableImageSource shape, pA5n bounds)
 		{
-			XMN2 size = bounds.Size.GMcI();
+			Size2D size = bounds.Size.GMcI();
 			if (size.Width <= 0.0 || size.Height <= 0.0)
 			{
 				return null;
@@ -142,16 +142,16 @@ namespace SqLT
 			return target;
 		}
 
-		public xAkT QFN5(FOWa shape, double angle)
+		public xAkT QFN5(CacheableImageSource shape, double angle)
 		{
-			XMN2 size = shape.Size.GMcI();
+			Size2D size = shape.Size.GMcI();
 			if (size.Width <= 0.0 || size.Height <= 0.0)
 			{
 				return null;
 			}
 			// The target must hold the shape after rotation, so it takes the rotated rectangle's
 			// bounding box rather than the shape's size.
-			pA5n bounds = EA4P.JA8x(new pA5n(dAPE.HA5T, size), angle).BoundingRect;
+			pA5n bounds = EA4P.JA8x(new pA5n(dAPE.Zero, size), angle).BoundingRect;
 			PAk1 graphics;
 			xAkT target = QFND(bounds.Size, LineHeightOptions.Default, out graphics, false, true);
 			try
@@ -167,9 +167,9 @@ namespace SqLT
 
 		public xAkT YFN4(xAkT image, pA5n region)
 		{
-			XMN2 size = image.Size.GMcI();
+			Size2D size = image.Size.GMcI();
 			pA5n area = region.zA5k();
-			XMN2 areaSize = area.Size;
+			Size2D areaSize = area.Size;
 			if (areaSize.Width <= 0.0 || areaSize.Height <= 0.0)
 			{
 				// An empty area masks nothing, so the input image itself is returned, not a copy.

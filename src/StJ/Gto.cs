@@ -15,7 +15,7 @@ namespace StJ
         private readonly TrND.prNI parametersNode;
         private readonly orN0.xrNQ propertyTarget;
 
-        private void ApplyProperty(Quaratia.Constants.PName property, Vrr4.orrE target, Vrr4.orrE source)
+        private void ApplyProperty(Quaratia.Constants.PName property, Vrr4.GroupElement target, Vrr4.GroupElement source)
         {
             // Properties already set explicitly are never overwritten from the source.
             if (this.assigned.ContainsKey(property))
@@ -25,7 +25,7 @@ namespace StJ
 
             // A parameter given for the property wins; only when it is null is the source's own
             // value used.
-            var value = this.sourceParameters.GetValueOrDefault(property) ?? source[property].fF50();
+            var value = (this.sourceParameters.TryGetValue(property, out var found28) ? found28 : null) ?? source[property].fF50();
             target.rnn2(property, value, false);
 
         }

@@ -7,96 +7,96 @@ using Microsoft.FSharp.Core;
 
 namespace StringFunctions {
 	public abstract class ExpressionConverter {
-		public static YxyQ.sxyA ConvertNode(object node) {
+		public static YxyQ.Token ConvertNode(object node) {
 			switch (node) {
-			case txRG.MxR8.VxRT.kxRL caseNode:
+			case txRG.Syntax.VxRT.kxRL caseNode:
 				// The final argument marks this Item as the kxRL form; the jxRj fallback below
 				// builds the same Item with false.
 				return QxbM.axbi.Item(caseNode.qBn1, caseNode.EBnK.pos_cnum, true);
-			case txRG.MxR8.VxRT.UxR4 caseNode:
+			case txRG.Syntax.VxRT.UxR4 caseNode:
 				return QxbM.axbi.ID(caseNode.SBnC, caseNode.MBnb.pos_cnum);
-			case txRG.MxR8.VxRT.lxRZ caseNode:
+			case txRG.Syntax.VxRT.lxRZ caseNode:
 				return QxbM.axbi.String(caseNode.gBno);
-			case txRG.MxR8.VxRT.GxR6 caseNode:
+			case txRG.Syntax.VxRT.GxR6 caseNode:
 				// The integer literal is widened to double so that all numeric constants share one
 				// value type and only the Type tag tells them apart.
 				return new Exyq.fxy7(Quaratia.StringFunctionsParser.Type.Int, (double)caseNode.VBn9);
-			case txRG.MxR8.VxRT.SxRR caseNode:
+			case txRG.Syntax.VxRT.SxRR caseNode:
 				return new Exyq.fxy7(Quaratia.StringFunctionsParser.Type.Float, caseNode.HBnV);
-			case txRG.MxR8.VxRT.DxRb caseNode:
+			case txRG.Syntax.VxRT.DxRb caseNode:
 				return new Exyq.fxy7(Quaratia.StringFunctionsParser.Type.Boolean, caseNode.OBn5);
-			case txRG.MxR8.VxRT.dxRy caseNode:
+			case txRG.Syntax.VxRT.dxRy caseNode:
 				return QxbM.axbi.aBpC(ConvertNode(caseNode.wBnN));
-			case txRG.MxR8.VxRT.KxRi caseNode:
+			case txRG.Syntax.VxRT.KxRi caseNode:
 				return QxbM.axbi.rBp9(ConvertNode(caseNode.nBnU), Fxb0.rxbt.YBpz);
-			case txRG.MxR8.VxRT.PxRM caseNode:
+			case txRG.Syntax.VxRT.PxRM caseNode:
 				return QxbM.axbi.rBp9(ConvertNode(caseNode.WBnr), Fxb0.rxbt.YBXw);
-			case txRG.MxR8.VxRT.JxRS caseNode:
+			case txRG.Syntax.VxRT.JxRS caseNode:
 				return QxbM.axbi.rBp9(ConvertNode(caseNode.xBnA), Fxb0.rxbt.HBXt);
-			case txRG.MxR8.VxRT.rxRK caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.HBUM), ConvertNode(caseNode.iBUy), fxbD.Fxbe.mBpe);
-			case txRG.MxR8.VxRT.lxRe caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.KBUB), ConvertNode(caseNode.JBUJ), fxbD.Fxbe.aBpc);
-			case txRG.MxR8.VxRT.RxRD caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.oBUa), ConvertNode(caseNode.VBUi), fxbD.Fxbe.WBpN);
-			case txRG.MxR8.VxRT.lxRW caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.LBUQ), ConvertNode(caseNode.fBUG), fxbD.Fxbe.DBpS);
-			case txRG.MxR8.VxRT.xxRp caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.pBUD), ConvertNode(caseNode.iBU7), fxbD.Fxbe.pBpn);
-			case txRG.MxR8.VxRT.DxRX caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.SBUV), ConvertNode(caseNode.SBU2), fxbD.Fxbe.EBpU);
-			case txRG.MxR8.VxRT.NxRU caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.cBUn), ConvertNode(caseNode.PBUU), fxbD.Fxbe.rBpY);
-			case txRG.MxR8.VxRT.AxRg caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.QBUj), ConvertNode(caseNode.NBUL), fxbD.Fxbe.ABp6);
-			case txRG.MxR8.VxRT.PxR5 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.iBYT), ConvertNode(caseNode.sBY0), fxbD.Fxbe.VBpr);
-			case txRG.MxR8.VxRT.gxR1 caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.RBYu), ConvertNode(caseNode.rBYq), fxbD.Fxbe.pBpp);
-			case txRG.MxR8.VxRT.rxRI caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.NBYg), ConvertNode(caseNode.yBYP), fxbD.Fxbe.rBpX);
-			case txRG.MxR8.VxRT.RxRr caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.gBYE), ConvertNode(caseNode.YBYI), fxbD.Fxbe.mBpA);
-			case txRG.MxR8.VxRT.FxRl caseNode:
-				return QxbM.axbi.wBpd(ConvertNode(caseNode.MBYo), ConvertNode(caseNode.CBY8), fxbD.Fxbe.KBpj);
-			case txRG.MxR8.VxRT.VxRP caseNode:
+			case txRG.Syntax.VxRT.rxRK caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.HBUM), ConvertNode(caseNode.iBUy), fxbD.DataType.mBpe);
+			case txRG.Syntax.VxRT.lxRe caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.KBUB), ConvertNode(caseNode.JBUJ), fxbD.DataType.aBpc);
+			case txRG.Syntax.VxRT.RxRD caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.oBUa), ConvertNode(caseNode.VBUi), fxbD.DataType.WBpN);
+			case txRG.Syntax.VxRT.lxRW caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.LBUQ), ConvertNode(caseNode.fBUG), fxbD.DataType.DBpS);
+			case txRG.Syntax.VxRT.xxRp caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.pBUD), ConvertNode(caseNode.iBU7), fxbD.DataType.pBpn);
+			case txRG.Syntax.VxRT.DxRX caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.SBUV), ConvertNode(caseNode.SBU2), fxbD.DataType.EBpU);
+			case txRG.Syntax.VxRT.NxRU caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.cBUn), ConvertNode(caseNode.PBUU), fxbD.DataType.rBpY);
+			case txRG.Syntax.VxRT.AxRg caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.QBUj), ConvertNode(caseNode.NBUL), fxbD.DataType.ABp6);
+			case txRG.Syntax.VxRT.PxR5 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.iBYT), ConvertNode(caseNode.sBY0), fxbD.DataType.VBpr);
+			case txRG.Syntax.VxRT.gxR1 caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.RBYu), ConvertNode(caseNode.rBYq), fxbD.DataType.pBpp);
+			case txRG.Syntax.VxRT.rxRI caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.NBYg), ConvertNode(caseNode.yBYP), fxbD.DataType.rBpX);
+			case txRG.Syntax.VxRT.RxRr caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.gBYE), ConvertNode(caseNode.YBYI), fxbD.DataType.mBpA);
+			case txRG.Syntax.VxRT.FxRl caseNode:
+				return QxbM.axbi.wBpd(ConvertNode(caseNode.MBYo), ConvertNode(caseNode.CBY8), fxbD.DataType.KBpj);
+			case txRG.Syntax.VxRT.VxRP caseNode:
 				return QxbM.axbi.sBp8(ConvertNode(caseNode.hBYc), QxbM.axbi.BBpb(caseNode.sBYN), ConvertNodeList(caseNode.aBYS));
-			case txRG.MxR8.VxRT.fxRV caseNode:
+			case txRG.Syntax.VxRT.fxRV caseNode:
 				return QxbM.axbi.iBpo(ConvertNode(caseNode.KBYX), QxbM.axbi.FBpD(caseNode.SBYA));
 			default:
 				// Any node type not matched above is cast here, so an unexpected node type throws
 				// InvalidCastException; inside ParseExpression that becomes an error result.
-				txRG.MxR8.VxRT.jxRj reference = (txRG.MxR8.VxRT.jxRj)node;
+				txRG.Syntax.VxRT.jxRj reference = (txRG.Syntax.VxRT.jxRj)node;
 				return QxbM.axbi.Item(reference.HBnR, reference.uBnx.pos_cnum, false);
 			}
 		}
 		/// <summary>
 		/// Copies the converted F# list into a mutable List in the same order as the input.
 		/// </summary>
-		public static List<YxyQ.sxyA> ConvertNodeList(FSharpList<txRG.MxR8.VxRT> nodes) {
-			List<YxyQ.sxyA> results = new List<YxyQ.sxyA>();
-			foreach (YxyQ.sxyA converted in ConvertNodes(nodes)) {
+		public static List<YxyQ.Token> ConvertNodeList(FSharpList<txRG.Syntax.VxRT> nodes) {
+			List<YxyQ.Token> results = new List<YxyQ.Token>();
+			foreach (YxyQ.Token converted in ConvertNodes(nodes)) {
 				results.Add(converted);
 			}
 			return results;
 		}
-		public static FSharpList<YxyQ.sxyA> ConvertNodes(FSharpList<txRG.MxR8.VxRT> nodes) {
+		public static FSharpList<YxyQ.Token> ConvertNodes(FSharpList<txRG.Syntax.VxRT> nodes) {
 			if (nodes.IsEmpty) {
-				return FSharpList<YxyQ.sxyA>.Empty;
+				return FSharpList<YxyQ.Token>.Empty;
 			}
 			// Recursion depth grows with list length, so a very long argument list could overflow
 			// the stack.
-			return FSharpList<YxyQ.sxyA>.Cons(ConvertNode(nodes.Head), ConvertNodes(nodes.Tail));
+			return FSharpList<YxyQ.Token>.Cons(ConvertNode(nodes.Head), ConvertNodes(nodes.Tail));
 		}
-		public static YxyQ.sxyA ParseExpression(object text) {
-			YxyQ.sxyA result;
+		public static YxyQ.Token ParseExpression(object text) {
+			YxyQ.Token result;
 			try {
 				// The whole parse sits in the try so that lexer errors, parser errors and
 				// conversion errors all become an error result instead of propagating to callers.
 				LexBuffer<char> buffer = LexBuffer<char>.FromChars(((string)text).ToCharArray());
-				result = ConvertNode((txRG.MxR8.VxRT)lx6q.ex67.KBHs().Interpret<char>(new LexerTokenFunc(), buffer, 0));
+				result = ConvertNode((txRG.Syntax.VxRT)lx6q.ex67.KBHs().Interpret<char>(new LexerTokenFunc(), buffer, 0));
 			} catch (Exception ex) {
-				result = sxyK.hxyS.MBAR(ex);
+				result = sxyK.UnknownToken.Create(ex);
 			}
 			return result;
 		}
@@ -107,10 +107,10 @@ namespace StringFunctions {
 		}
 		public static string EvaluateMatch(object match) {
 			// Group 1 of the pattern holds the expression text without its surrounding delimiters.
-			YxyQ.sxyA result = ParseExpression(((Match)match).Groups[1].ToString());
+			YxyQ.Token result = ParseExpression(((Match)match).Groups[1].ToString());
 			// A parse failure comes back as an sxyK.hxyS result, not as an exception, so the
 			// matched text is returned unchanged.
-			if ((object)result is sxyK.hxyS) {
+			if ((object)result is sxyK.UnknownToken) {
 				return match.ToString();
 			}
 			if (result.ToString() == null) {
@@ -118,7 +118,7 @@ namespace StringFunctions {
 			}
 			return string.Concat(wxDc.FxDB.bJku(565238), result.ToString(), wxDc.FxDB.bJku(565252));
 		}
-		public static IEnumerable<YxyQ.sxyA> ParseAll(object text, object context) {
+		public static IEnumerable<YxyQ.Token> ParseAll(object text, object context) {
 			// The context is entered before any match is parsed and IBpZ is called after the
 			// pipeline is built; the order between the two calls matters to axbi.
 			QxbM.axbi.aBpl(context);
@@ -127,7 +127,7 @@ namespace StringFunctions {
 			MatchCollection matches = ExpressionPattern.Matches((string)text);
 			// SeqModule.Map is lazy, so each match is parsed only when the returned sequence is
 			// enumerated, which may happen after IBpZ has already run.
-			IEnumerable<YxyQ.sxyA> results = Wgh.zgc.ITqD<YxyQ.sxyA>(SeqModule.Map<string, YxyQ.sxyA>(parse, SeqModule.Map<Match, string>(groupText, SeqModule.Cast<Match>(matches))));
+			IEnumerable<YxyQ.Token> results = Wgh.zgc.ITqD<YxyQ.Token>(SeqModule.Map<string, YxyQ.Token>(parse, SeqModule.Map<Match, string>(groupText, SeqModule.Cast<Match>(matches))));
 			QxbM.axbi.IBpZ();
 			return results;
 		}
@@ -159,8 +159,8 @@ namespace StringFunctions {
 				return ExpressionConverter.EvaluateMatch(match);
 			}
 		}
-		internal sealed class ParseFunc : FSharpFunc<string, YxyQ.sxyA> {
-			public override YxyQ.sxyA Invoke(string text) {
+		internal sealed class ParseFunc : FSharpFunc<string, YxyQ.Token> {
+			public override YxyQ.Token Invoke(string text) {
 				return ExpressionConverter.ParseExpression(text);
 			}
 		}

@@ -105,7 +105,7 @@ namespace StyleDiffing.Shapes
 public partial class ShapeSignature : StyleDiffing.StyleSignature
 {
 	readonly Quaratia.Platform.Shape shape;
-	readonly List<List<zAia.HAil>> paths;
+	readonly List<List<zAia.PathAdjuster>> paths;
 	readonly Quaratia.Platform.ArrowStyle startArrow;
 	readonly Quaratia.Platform.ArrowStyle endArrow;
 	readonly bool isAlternate;

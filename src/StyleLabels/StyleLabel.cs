@@ -8,7 +8,7 @@ using a3j;
 
 namespace StyleLabels
 {
-	public class StyleLabel<TStyle> : H0d where TStyle : jxx6
+	public class StyleLabel<TStyle> : TextLabel where TStyle : jxx6
 	{
 		private readonly TStyle style;
 

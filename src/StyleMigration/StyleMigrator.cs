@@ -75,7 +75,7 @@ namespace StyleMigration
 			var oldStyle = this.FindNodeStyle(id);
 			var newParent = this.FindPageStyle(parent);
 			// Either parent may be null when no style matches the given name.
-			style.TmWA<HxxX.lxxp>(new nxxY.ExxJ<HxxX.lxxp>(new HxxX.lxxp[] { oldStyle, newParent }));
+			style.TmWA<HxxX.lxxp>(new nxxY.StyleStack<HxxX.lxxp>(new HxxX.lxxp[] { oldStyle, newParent }));
 
 			style.tm4g(oldId);
 		}

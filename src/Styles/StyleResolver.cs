@@ -8,7 +8,7 @@ namespace Styles
 	{
 		/// <summary>构造全局样式管理器。</summary>
 		/// <param name="document">当前的文件数据对象。</param>
-		public StyleResolver(hOS0.oOSe document)
+		public StyleResolver(hOS0.ProjectObjectReference document)
 		{
 			dLvA.DLvO.MTTr();
 			
@@ -21,13 +21,13 @@ namespace Styles
 				path[0] = document.mOSk().dOku().ToString(lLQ0.ELQe.ULf1(48948));
 				path[1] = lLQ0.ELQe.ULf1(321398);
 				System.IO.Stream stream = storage.gLD9(path);
-				OOa2.FOaJ loaded;
+				OOa2.PackageContext loaded;
 				
 				try
 				{
 					// The stream is disposed in the finally block, so it is released even when
 					// loading throws.
-					loaded = (OOa2.FOaJ) fO0g.YO0r.Load(stream, 96.0, false);
+					loaded = (OOa2.PackageContext) fO0g.YO0r.Load(stream, 96.0, false);
 				}
 				finally
 				{
@@ -35,7 +35,7 @@ namespace Styles
 				}
 
 				loaded.GOkA(document.hOSP().FORD().rFrX());
-				OOa2.FOaJ.DOkL(loaded, false);
+				OOa2.PackageContext.DOkL(loaded, false);
 				loaded.xOkM();
 				loaded.kOkq();
 				vAUD.LAU7 sheet = (vAUD.LAU7) loaded.jOk6();
@@ -52,7 +52,7 @@ namespace Styles
 				// A missing property leaves the list empty rather than null, so lookups and
 				// Release still work.
 				if (namedEntries != null)
-					foreach (zOuB.zOui entry in namedEntries)
+					foreach (zOuB.ObjectReference entry in namedEntries)
 					{
 						namedStyles.Add((UO8i.zO8b) entry.rFru());
 					}
@@ -61,7 +61,7 @@ namespace Styles
 				legacyStyles = new List<UO8i.zO8b>();
 
 				if (legacyEntries != null)
-					foreach (zOuB.zOui entry in legacyEntries)
+					foreach (zOuB.ObjectReference entry in legacyEntries)
 					{
 						legacyStyles.Add((UO8i.zO8b) entry.rFru());
 					}

@@ -12,7 +12,7 @@ namespace SvgElements
 
         public UAun.dAuv TransformedBounds;
 
-        public QA5e.pA5n Bounds;
+        public global::Geometry.Rect Bounds;
 
         public string Id
         {
@@ -300,7 +300,7 @@ namespace SvgShapes
 		private string FormatDashValue(double dashValue)
 		{
 			// A dash value of 3 with stroke width 2 is written as 6.
-			return EVXj.NVXT.nVZr(dashValue * StrokeWidth);
+			return EVXj.StringExtensions.ToInvariantString(dashValue * StrokeWidth);
 		}
 	}
 }

@@ -85,7 +85,7 @@ namespace SvgFilters
 		/// </summary>
 		public bool TryGetShadow(nxAg.NxAU color, out Uxqk.uxqN shadow)
 		{
-			Vxq4.vxqL offset = GetOffset();
+			global::Geometry.Vector2D offset = GetOffset();
 			List<FxaY.kxaF> composites = Wgh.zgc.ITqD<FxaY.kxaF>(Wgh.zgc.ATu5<FxaY.kxaF>(Primitives));
 			ApplyColorMatrix(ref color);
 			double blurRadius = GetBlurRadius();
@@ -124,9 +124,9 @@ namespace SvgFilters
 			}
 		}
 
-		private Vxq4.vxqL GetOffset()
+		private global::Geometry.Vector2D GetOffset()
 		{
-			Vxq4.vxqL result = Vxq4.vxqL.LWMP;
+			global::Geometry.Vector2D result = global::Geometry.Vector2D.Zero;
 			List<rxaN.Exa3> offsets = Wgh.zgc.ITqD<rxaN.Exa3>(Wgh.zgc.ATu5<rxaN.Exa3>(Primitives));
 			if (Wgh.zgc.PTqx<rxaN.Exa3>(offsets))
 			{
@@ -137,7 +137,7 @@ namespace SvgFilters
 
 		public bool TryGetSpreadShadow(nxAg.NxAU color, out Uxqk.uxqN shadow)
 		{
-			Vxq4.vxqL offset = Vxq4.vxqL.LWMP;
+			global::Geometry.Vector2D offset = global::Geometry.Vector2D.Zero;
 			List<rxaN.Exa3> offsets = Wgh.zgc.ITqD<rxaN.Exa3>(Wgh.zgc.ATu5<rxaN.Exa3>(Primitives));
 			if (Wgh.zgc.PTqx<rxaN.Exa3>(offsets))
 			{
@@ -272,7 +272,7 @@ namespace SvgFilters
 
 		public XElement ToXml()
 		{
-			XElement xElement = new XElement(sxQR.fxQ6.Rmpt + wxDc.FxDB.bJku(287686));
+			XElement xElement = new XElement(sxQR.CWidgetBase.Rmpt + wxDc.FxDB.bJku(287686));
 			if (region.LWyC())
 			{
 				// Fixed region from -0.5 to 2.0 on both axes, which leaves room for the offset and
@@ -291,7 +291,7 @@ namespace SvgFilters
 				Nxuv.vxu2.fWRT(xElement, wxDc.FxDB.bJku(80854), region.Height);
 				Nxuv.vxu2.DWRv(xElement, wxDc.FxDB.bJku(538498), wxDc.FxDB.bJku(537842));
 			}
-			sxQR.fxQ6.KmrS(xElement, wxDc.FxDB.bJku(287686));
+			sxQR.CWidgetBase.AssignNewId(xElement, wxDc.FxDB.bJku(287686));
 			// Primitives are written in list order, so each must come after the one producing its
 			// input.
 			foreach (uxa5.gxag primitive in Primitives)

@@ -21,9 +21,9 @@ namespace SvgImport
 
         private Position alignment;
 
-        private static readonly cxuS.UxuM defaultSize;
+        private static readonly global::Quaratia.SizeD defaultSize;
 
-        private cxuS.UxuM? size;
+        private global::Quaratia.SizeD? size;
 
         private static readonly Regex DoctypeRegex;
 
@@ -37,7 +37,7 @@ namespace SvgImport
             DoctypeRegex = new Regex(wxDc.FxDB.bJku(528898));
             DoctypePresentRegex = new Regex(wxDc.FxDB.bJku(529026));
             DeclarationsRegex = new Regex(wxDc.FxDB.bJku(529044));
-            defaultSize = new cxuS.UxuM(200d, 200d);
+            defaultSize = new global::Quaratia.SizeD(200d, 200d);
         }
 
         public SvgImage()
@@ -113,7 +113,7 @@ namespace SvgImport
             }
         }
 
-        public static cxuS.UxuM DefaultSize
+        public static global::Quaratia.SizeD DefaultSize
         {
             get
             {
@@ -121,7 +121,7 @@ namespace SvgImport
             }
         }
 
-        public cxuS.UxuM GetSize()
+        public global::Quaratia.SizeD GetSize()
         {
             if (!size.HasValue)
             {
@@ -143,21 +143,21 @@ namespace SvgImport
                 }
                 else if (noWidth)
                 {
-                    size = new cxuS.UxuM(Height, Height);
+                    size = new global::Quaratia.SizeD(Height, Height);
                 }
                 else if (noHeight)
                 {
-                    size = new cxuS.UxuM(Width, Width);
+                    size = new global::Quaratia.SizeD(Width, Width);
                 }
                 else
                 {
-                    size = new cxuS.UxuM(Width, Height);
+                    size = new global::Quaratia.SizeD(Width, Height);
                 }
             }
             return size.Value;
         }
 
-        public static Stream PrepareForRendering(object source, cxuS.UxuM targetSize, out bool hasReferences)
+        public static Stream PrepareForRendering(object source, global::Quaratia.SizeD targetSize, out bool hasReferences)
         {
             hasReferences = false;
             XmlDocument document = new XmlDocument();
@@ -219,7 +219,7 @@ namespace SvgImport
                 }
             }
 
-            if (!targetSize.cWux())
+            if (!targetSize.HasUndefined)
             {
                 XmlAttribute viewBoxAttribute = document.CreateAttribute(wxDc.FxDB.bJku(529178));
                 viewBoxAttribute.Value = string.Format(wxDc.FxDB.bJku(529196), targetSize.Width, targetSize.Height);

@@ -10,7 +10,7 @@ namespace SxaK
 		{
 		}
 
-		public abstract GxQJ.NxQk YChF(nxqb.SxqR context);
+		public abstract GxQJ.NxQk YChF(nxqb.IPointQuad context);
 
 		public abstract nxAg.NxAU OChY();
 

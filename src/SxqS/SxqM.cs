@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using gxqi;
 using hxAP;
 using nxqb;
-using qU0;
-using Vxq4;
+using pUt = global::Geometry.AffineTransform;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using wxDc;
 using YgM;
@@ -16,7 +16,7 @@ using CE = exQj.dxQC;
 
 namespace SxqS
 {
-	public partial class SxqM : SxqR
+	public partial class SxqM : IPointQuad
 	{
 		/// <summary>
 		/// Shared instance whose isEmpty flag is set by the static constructor. Equality compares
@@ -50,7 +50,7 @@ namespace SxqS
 
 		private pUt cachedInverse;
 
-		private pUt transform = pUt.cTJD;
+		private pUt transform = pUt.Undefined;
 
 		public static SxqM SWTM()
 		{
@@ -82,7 +82,7 @@ namespace SxqS
 				case Position.Center:
 					return Center;
 				default:
-					return vxqL.lWM1;
+					return vxqL.NaN;
 				}
 			}
 		}
@@ -248,7 +248,7 @@ namespace SxqS
 				double radians = eU2.yTBy(Rotation);
 				SetSine(System.Math.Sin(radians));
 				SetCosine(System.Math.Cos(radians));
-				pUt matrix = vxqL.HWMs(pivotPoint, kChT(), aChq());
+				pUt matrix = vxqL.CreateRotation(pivotPoint, kChT(), aChq());
 				SetTopLeft(matrix * pWTJ().wChI());
 				SetTopRight(matrix * pWTJ().dCh9());
 				SetBottomLeft(matrix * pWTJ().LChf());
@@ -256,7 +256,7 @@ namespace SxqS
 			}
 			// Clears the cached page transform so RChr rebuilds it from the new corners on its
 			// next call.
-			transform = pUt.cTJD;
+			transform = pUt.Undefined;
 		}
 
 		private void ApplyRotation0()
@@ -279,7 +279,7 @@ namespace SxqS
 			// the turn is about the pivot instead. With the pivot at the centre, toCenter is zero
 			// and so is the offset.
 			vxqL toCenter = pWTJ().Center - pChV();
-			vxqL offset = toCenter.PWMw(true) - toCenter;
+			vxqL offset = toCenter.Perpendicular(true) - toCenter;
 			double x = pWTJ().Center.X;
 			double y = pWTJ().Center.Y;
 			// Turning a quarter turn swaps the extents. Half the height now lies along x and half
@@ -313,7 +313,7 @@ namespace SxqS
 			double halfWidth = Width / 2.0;
 			double halfHeight = Height / 2.0;
 			vxqL toCenter = pWTJ().Center - pChV();
-			vxqL offset = toCenter.PWMw(false) - toCenter;
+			vxqL offset = toCenter.Perpendicular(false) - toCenter;
 			double x = pWTJ().Center.X;
 			double y = pWTJ().Center.Y;
 			SetTopLeft(new vxqL(x - halfHeight, y + halfWidth) + offset);
@@ -382,7 +382,7 @@ namespace SxqS
 			SetSine(sine);
 			SetCosine(cosine);
 			Rotation = eU2.yTBT(System.Math.Atan2(sine, cosine));
-			pUt matrix = vxqL.HWMs(pivotPoint, kChT(), aChq());
+			pUt matrix = vxqL.CreateRotation(pivotPoint, kChT(), aChq());
 			SetTopLeft(matrix * pWTJ().wChI());
 			SetTopRight(matrix * pWTJ().dCh9());
 			SetBottomLeft(matrix * pWTJ().LChf());
@@ -406,14 +406,14 @@ namespace SxqS
 			SetBottomRight(copy.QChL());
 		}
 
-		public static SxqR YWyU(Qxqy rect, double rotation)
+		public static IPointQuad YWyU(Qxqy rect, double rotation)
 		{
-			SxqR result;
+			IPointQuad result;
 			// A rotation close to zero returns a plain rect converted to SxqR rather than a
 			// rotated shape.
 			if (eU2.lTBJ(rotation, 1E-05))
 			{
-				result = (SxqR)rect;
+				result = (IPointQuad)rect;
 			}
 			else
 			{
@@ -425,7 +425,7 @@ namespace SxqS
 		public static SxqM wWyY(vxqL center, vxqL target, double halfHeight)
 		{
 			vxqL direction = center - target;
-			double length = direction.SWMM();
+			double length = direction.Length();
 			// The rect is centred on center, 2·|center−target| wide and 2·halfHeight tall, and is
 			// turned along the direction from target to center.
 			return new SxqM(new Qxqy(center.X - length, center.Y - halfHeight, length * 2.0, halfHeight * 2.0), direction.X, direction.Y);
@@ -436,7 +436,7 @@ namespace SxqS
 			SetRect(value);
 			Rotation = angle;
 			// A pivot flagged by vWMO falls back to the rect's centre.
-			SetPivot(pivotPoint.vWMO() ? value.Center : pivotPoint);
+			SetPivot(pivotPoint.IsNaN() ? value.Center : pivotPoint);
 			UpdateCorners();
 		}
 
@@ -464,7 +464,7 @@ namespace SxqS
 			return zgc.WTqi<Qxqy>(rects, new igb<Qxqy, bool>((Qxqy item) => MChw(item)));
 		}
 
-		public SxqR gChX(UxuM delta, Position anchor)
+		public IPointQuad gChX(UxuM delta, Position anchor)
 		{
 			return JWyX(delta, anchor);
 		}
@@ -478,13 +478,13 @@ namespace SxqS
 		public static SxqM MWyp(vxqL start, vxqL end, double size, int flip, double startOffset = 0.0, double endOffset = 0.0, bool vertical = false)
 		{
 			vxqL direction = end - start;
-			double lengthSquared = direction.GWMt();
+			double lengthSquared = direction.LengthSquared();
 			Qxqy rect;
-			// For near-coincident endpoints the rect is placed at start with UxuM.gWu3 as its
+			// For near-coincident endpoints the rect is placed at start with UxuM.Zero as its
 			// size.
 			if (eU2.lTBJ(lengthSquared, 1E-05))
 			{
-				rect = new Qxqy(start, UxuM.gWu3);
+				rect = new Qxqy(start, UxuM.Zero);
 			}
 			else
 			{
@@ -492,13 +492,13 @@ namespace SxqS
 				double length = System.Math.Sqrt(lengthSquared);
 				if (vertical)
 				{
-					vxqL offset = direction.PWMw(direction.X < 0.0) * ((startOffset + endOffset) / (lengthSquared * 2.0));
+					vxqL offset = direction.Perpendicular(direction.X < 0.0) * ((startOffset + endOffset) / (lengthSquared * 2.0));
 					vxqL corner = new vxqL(middle.X - size / (length * 2.0), middle.Y - length / 2.0);
 					rect = new Qxqy(corner + offset, size / length, length);
 				}
 				else
 				{
-					vxqL offset = direction.PWMw(direction.Y < 0.0) * ((startOffset + endOffset) / (lengthSquared * 2.0));
+					vxqL offset = direction.Perpendicular(direction.Y < 0.0) * ((startOffset + endOffset) / (lengthSquared * 2.0));
 					vxqL corner = new vxqL(middle.X - length / 2.0, middle.Y - size / (length * 2.0));
 					rect = new Qxqy(corner + offset, length, size / length);
 				}
@@ -555,12 +555,12 @@ namespace SxqS
 			return result;
 		}
 
-		public SxqR Translate(vxqL delta)
+		public IPointQuad Translate(vxqL delta)
 		{
 			return this + delta;
 		}
 
-		public SxqR eChA()
+		public IPointQuad eChA()
 		{
 			return Translate(-Location);
 		}
@@ -688,10 +688,10 @@ namespace SxqS
 		{
 			// Expresses both corner shifts in first's unit frame, where 1 equals one full edge of
 			// first.
-			vxqL bottomRightDelta = ((SxqR)second).QChL() - ((SxqR)first).QChL();
-			vxqL topLeftDelta = ((SxqR)second).wChI() - ((SxqR)first).wChI();
-			topLeftOffset = ((SxqR)first).PChB(topLeftDelta);
-			bottomRightOffset = ((SxqR)first).PChB(bottomRightDelta);
+			vxqL bottomRightDelta = ((IPointQuad)second).QChL() - ((IPointQuad)first).QChL();
+			vxqL topLeftDelta = ((IPointQuad)second).wChI() - ((IPointQuad)first).wChI();
+			topLeftOffset = ((IPointQuad)first).PChB(topLeftDelta);
+			bottomRightOffset = ((IPointQuad)first).PChB(bottomRightDelta);
 		}
 
 		public vxqL PChB(vxqL point)
@@ -702,25 +702,25 @@ namespace SxqS
 		public static vxqL RWyz(vxqL point, vxqL axisX, vxqL axisY, vxqL origin)
 		{
 			pUt basis = default(pUt);
-			basis.XTJW(axisX.X);
-			basis.nTJu(axisY.X);
-			basis.CTJO(axisX.Y);
-			basis.vTJa(axisY.Y);
+			basis.SetM11(axisX.X);
+			basis.SetM12(axisY.X);
+			basis.SetM21(axisX.Y);
+			basis.SetM22(axisY.Y);
 			// With a zero axis the basis is singular. The point is projected onto the other axis
 			// instead, and the lost coordinate is fixed at 0.5.
-			if (axisX == vxqL.LWMP)
+			if (axisX == vxqL.Zero)
 			{
-				yxAl line = new yxAl(origin, origin + axisY);
+				LineSegment line = new LineSegment(origin, origin + axisY);
 				line.Point = point;
-				return new vxqL(0.5, line.Om2J());
+				return new vxqL(0.5, line.GetProjectionParameter());
 			}
-			if (axisY == vxqL.LWMP)
+			if (axisY == vxqL.Zero)
 			{
-				yxAl line2 = new yxAl(origin, origin + axisX);
+				LineSegment line2 = new LineSegment(origin, origin + axisX);
 				line2.Point = point;
-				return new vxqL(line2.Om2J(), 0.5);
+				return new vxqL(line2.GetProjectionParameter(), 0.5);
 			}
-			return basis.zTJ0() * (point - origin);
+			return basis.Invert() * (point - origin);
 		}
 
 		/// <summary>
@@ -729,11 +729,11 @@ namespace SxqS
 		/// </summary>
 		public pUt aChg()
 		{
-			if (!(pWTJ() == cachedRect) || !eU2.MTBB(Rotation, cachedRotation, 1E-05) || cachedInverse.yTJt())
+			if (!(pWTJ() == cachedRect) || !eU2.MTBB(Rotation, cachedRotation, 1E-05) || cachedInverse.HasInvalidComponent())
 			{
 				cachedRect = pWTJ();
 				cachedRotation = Rotation;
-				cachedInverse = BuildBasis().zTJ0();
+				cachedInverse = BuildBasis().Invert();
 			}
 			return cachedInverse;
 		}
@@ -743,10 +743,10 @@ namespace SxqS
 			vxqL horizontal = dCh9() - wChI();
 			vxqL vertical = LChf() - wChI();
 			pUt result = default(pUt);
-			result.XTJW(horizontal.X);
-			result.nTJu(vertical.X);
-			result.CTJO(horizontal.Y);
-			result.vTJa(vertical.Y);
+			result.SetM11(horizontal.X);
+			result.SetM12(vertical.X);
+			result.SetM21(horizontal.Y);
+			result.SetM22(vertical.Y);
 			return result;
 		}
 
@@ -756,21 +756,21 @@ namespace SxqS
 		/// </summary>
 		public pUt RChr()
 		{
-			if (transform.yTJt())
+			if (transform.HasInvalidComponent())
 			{
 				transform = BuildBasis();
-				transform.QTJP(wChI().X);
-				transform.yTJ1(wChI().Y);
+				transform.SetOffsetX(wChI().X);
+				transform.SetOffsetY(wChI().Y);
 			}
 			return transform;
 		}
 
-		public SxqR Plus(double delta)
+		public IPointQuad Plus(double delta)
 		{
 			return new SxqM(RCh7() + delta, aChq(), kChT(), pChV());
 		}
 
-		public SxqR qChQ(double delta)
+		public IPointQuad qChQ(double delta)
 		{
 			return new SxqM(RCh7() - delta, aChq(), kChT(), pChV());
 		}
@@ -795,7 +795,7 @@ namespace SxqS
 			vxqL vertical = LChf() - wChI();
 			vxqL first = wChI() + horizontal * from.X + vertical * from.Y;
 			vxqL second = QChL() + horizontal * to.X + vertical * to.Y;
-			pUt matrix = vxqL.HWMs((first + second) * 0.5, 0.0 - kChT(), aChq());
+			pUt matrix = vxqL.CreateRotation((first + second) * 0.5, 0.0 - kChT(), aChq());
 			vxqL p = matrix * first;
 			vxqL p2 = matrix * second;
 			return new Qxqy(p, p2.X - p.X, p2.Y - p.Y);

@@ -35,13 +35,13 @@ namespace Sy0I {
 		/// opacity that differ from the closest earlier cached rule are written, so a state rule
 		/// carries just the changes. Returns at once while writing is suspended.
 		/// </summary>
-		public void Cy0y(string id, QA5e.pA5n bounds, double rotation, double opacity, string suffix, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, System.Collections.Generic.Dictionary<string, string> properties = null) {
+		public void Cy0y(string id, global::Geometry.Rect bounds, double rotation, double opacity, string suffix, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, System.Collections.Generic.Dictionary<string, string> properties = null) {
 			if (this.Fy0p()) {
 				return;
 			}
 			string stateName = yIS3.XISY.fISP(state);
 			string mouseOverName = yIS3.XISY.fISP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.MouseOver);
-			QA5e.pA5n rounded;
+			global::Geometry.Rect rounded;
 			// The rounding call is skipped when xA4n() is true for the bounds, and those bounds
 			// are then used as given.
 			if (!bounds.xA4n()) {
@@ -49,15 +49,15 @@ namespace Sy0I {
 			} else {
 				rounded = bounds;
 			}
-			QA5e.pA5n box = rounded;
+			global::Geometry.Rect box = rounded;
 			bool stateCheck;
-			if (EVXj.NVXT.WVXv(stateName)) {
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(stateName)) {
 				stateCheck = !lOZr.nOZx.Normal(state);
 			} else {
 				stateCheck = false;
 			}
 			bool hasState = stateCheck;
-			bool hasSuffix = EVXj.NVXT.WVXv(suffix);
+			bool hasSuffix = EVXj.StringExtensions.IsNotNullOrEmpty(suffix);
 			Fy0V.RuleState previous = null;
 			// With both a state and a suffix, the lookup goes from most to least specific: for
 			// MouseDown the id, suffix and MouseOver key first, then the id and suffix, then the
@@ -176,7 +176,7 @@ namespace Sy0I {
 		}
 
 		public void ky0U(string id, bool raw, string suffix, System.Collections.Generic.Dictionary<string, string> properties) {
-			this.OpenRule(id + lLQ0.ELQe.ULf1(323780) + (EVXj.NVXT.WVXv(suffix) ? lLQ0.ELQe.ULf1(1512) + suffix : ""), raw);
+			this.OpenRule(id + lLQ0.ELQe.ULf1(323780) + (EVXj.StringExtensions.IsNotNullOrEmpty(suffix) ? lLQ0.ELQe.ULf1(1512) + suffix : ""), raw);
 			this.WriteOptionalProperties(properties);
 			this.CloseRule();
 		}
@@ -188,15 +188,15 @@ namespace Sy0I {
 			this.CloseRule();
 		}
 
-		public void Py0A(string id, QA5e.pA5n bounds, Quaratia.DocumentModel.Objects.RichTextObject text) {
+		public void Py0A(string id, global::Geometry.Rect bounds, Quaratia.DocumentModel.Objects.RichTextObject text) {
 			this.OpenRule(id, false);
 			this.WriteProperty(lLQ0.ELQe.ULf1(322088), lLQ0.ELQe.ULf1(323812));
 			this.WriteProperty(lLQ0.ELQe.ULf1(323822), lLQ0.ELQe.ULf1(323842));
 			this.WriteProperty(lLQ0.ELQe.ULf1(323862), lLQ0.ELQe.ULf1(323880));
-			this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.NVXT.LVZV(bounds.X));
-			this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.NVXT.LVZV(bounds.Y));
-			this.WriteProperty(lLQ0.ELQe.ULf1(79924), EVXj.NVXT.LVZV(bounds.Width));
-			this.WriteProperty(lLQ0.ELQe.ULf1(79938), EVXj.NVXT.LVZV(bounds.Height));
+			this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.StringExtensions.ToInvariantStringWithUnit(bounds.X));
+			this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.StringExtensions.ToInvariantStringWithUnit(bounds.Y));
+			this.WriteProperty(lLQ0.ELQe.ULf1(79924), EVXj.StringExtensions.ToInvariantStringWithUnit(bounds.Width));
+			this.WriteProperty(lLQ0.ELQe.ULf1(79938), EVXj.StringExtensions.ToInvariantStringWithUnit(bounds.Height));
 			this.WriteTextStyle(text, false);
 			this.CloseRule();
 		}
@@ -206,7 +206,7 @@ namespace Sy0I {
 		/// the id, so later state rules can be written as deltas against it. With withText it then
 		/// adds a separate rule for the text block.
 		/// </summary>
-		public void ey0M(string id, QA5e.pA5n bounds, double rotation = 0d, double opacity = 1d, eI6b.FI6j widget = null, System.Collections.Generic.Dictionary<string, string> properties = null, System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> extraProperties = null, bool raw = false, Quaratia.DocumentModel.Objects.FrameScrollBars scrollBars = Quaratia.DocumentModel.Objects.FrameScrollBars.None, bool hasBorder = false, bool withText = false) {
+		public void ey0M(string id, global::Geometry.Rect bounds, double rotation = 0d, double opacity = 1d, eI6b.FI6j widget = null, System.Collections.Generic.Dictionary<string, string> properties = null, System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> extraProperties = null, bool raw = false, Quaratia.DocumentModel.Objects.FrameScrollBars scrollBars = Quaratia.DocumentModel.Objects.FrameScrollBars.None, bool hasBorder = false, bool withText = false) {
 			Quaratia.DocumentModel.Objects.VectorShape vectorShape = widget as Quaratia.DocumentModel.Objects.VectorShape;
 			bool clips;
 			if (vectorShape != null) {
@@ -285,7 +285,7 @@ namespace Sy0I {
 		/// </summary>
 		public void Dy0L(string id, eI6b.FI6j widget, bool raw) {
 			Quaratia.DocumentModel.Objects.VectorShape vectorShape = widget as Quaratia.DocumentModel.Objects.VectorShape;
-			BAW8.OAW4 padding;
+			BAW8.BoundingBox padding;
 			if (vectorShape != null) {
 				padding = vectorShape.fyzo();
 			} else {
@@ -297,7 +297,7 @@ namespace Sy0I {
 			// everything else.
 			dictionary[lLQ0.ELQe.ULf1(323922)] = c1Rc.l1RN.Center(widget.VerticalAlignment) ? lLQ0.ELQe.ULf1(184886) :
 				(c1Rc.l1RN.Far(widget.VerticalAlignment) ? lLQ0.ELQe.ULf1(323970) : lLQ0.ELQe.ULf1(323946));
-			dictionary[lLQ0.ELQe.ULf1(323990)] = EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324008), new object[] {
+			dictionary[lLQ0.ELQe.ULf1(323990)] = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324008), new object[] {
 				padding.Top,
 				padding.Right,
 				padding.Bottom,
@@ -314,7 +314,7 @@ namespace Sy0I {
 			this.Dy0L(exportContext.HyWR(widget), widget, true);
 		}
 
-		public void Ay0s(string id, QA5e.pA5n bounds, eI6b.FI6j widget, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, string suffix = "") {
+		public void Ay0s(string id, global::Geometry.Rect bounds, eI6b.FI6j widget, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, string suffix = "") {
 			this.WriteShapeRule(id, bounds.mA4m(), widget, state, suffix);
 		}
 
@@ -322,7 +322,7 @@ namespace Sy0I {
 		/// Collects fill, image, border and shadow declarations in that order, then writes them all
 		/// through ey0M as extra properties with no rotation and full opacity.
 		/// </summary>
-		private void WriteShapeRule(string id, QA5e.pA5n bounds, eI6b.FI6j widget, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, string suffix = "") {
+		private void WriteShapeRule(string id, global::Geometry.Rect bounds, eI6b.FI6j widget, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, string suffix = "") {
 			if (this.Fy0p()) {
 				return;
 			}
@@ -334,11 +334,11 @@ namespace Sy0I {
 			list.AddRange(Sy0I.Fy0V.fy0b(widget.Fill, saturation, bounds));
 			Quaratia.DocumentModel.Objects.VectorShape vectorShape = widget as Quaratia.DocumentModel.Objects.VectorShape;
 			if (vectorShape != null) {
-				SOWk.FOWa image = vectorShape.Image;
+				SOWk.CacheableImageSource image = vectorShape.Image;
 				if (!image.IsEmpty()) {
 					// Some images are first redrawn with the shape's repeat mode before export.
 					// The exported path is also registered with the context for this state.
-					SOWk.FOWa source = image.qOXN() ? image.wOWJ(vectorShape.wI8D().ImageRepeat, true) : image;
+					SOWk.CacheableImageSource source = image.qOXN() ? image.wOWJ(vectorShape.wI8D().ImageRepeat, true) : image;
 					string imagePath = zyup.Myu2.Sylc(source, id, this.Ey0J());
 					this.Ey0J().nyXO(widget, imagePath, state, null, null);
 					list.AddRange(this.ImageProperties(id, bounds, vectorShape, imagePath));
@@ -364,7 +364,7 @@ namespace Sy0I {
 		/// bounds 200x100 and image 100x100 give factors 2 and 1. Covering gives 200x200 and
 		/// fitting gives 100x100. The results are truncated to ints.
 		/// </summary>
-		private static void ScaleToBounds(QA5e.pA5n bounds, lMNp.XMN2 size, bool larger, out int width, out int height) {
+		private static void ScaleToBounds(global::Geometry.Rect bounds, global::Geometry.Size2D size, bool larger, out int width, out int height) {
 			double scaleX = bounds.Width / size.Width;
 			double scaleY = bounds.Height / size.Height;
 			double chosen;
@@ -387,12 +387,12 @@ namespace Sy0I {
 		/// </summary>
 		private static string AlignmentOffset(double available, double used, Quaratia.Platform.LayoutAlignment alignment) {
 			if (alignment == Quaratia.Platform.LayoutAlignment.Center) {
-				return EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324106), new object[] {
+				return EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324106), new object[] {
 					0.5 * (available - used)
 				});
 			}
 			if (alignment == Quaratia.Platform.LayoutAlignment.Far) {
-				return EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324106), new object[] {
+				return EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324106), new object[] {
 					available - used
 				});
 			}
@@ -409,7 +409,7 @@ namespace Sy0I {
 				shadow = (shadow != lLQ0.ELQe.ULf1(277840)) ? (shadow + lLQ0.ELQe.ULf1(12766) + inner) : inner;
 			}
 			// The same shadow value goes under three property names.
-			if (EVXj.NVXT.WVXv(shadow)) {
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(shadow)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324140), shadow));
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324174), shadow));
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324214), shadow));
@@ -422,9 +422,9 @@ namespace Sy0I {
 		/// prefixed forms and then the standard form. The standard form is last, so it wins where
 		/// all are understood. Any other fill type gives an empty list.
 		/// </summary>
-		public static System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> fy0b(object fill, double saturation, QA5e.pA5n bounds) {
+		public static System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> fy0b(object fill, double saturation, global::Geometry.Rect bounds) {
 			System.Collections.Generic.List<MV8j.aV89<string, string>> list = new System.Collections.Generic.List<MV8j.aV89<string, string>>();
-			gMc8.QMc4 solid = fill as gMc8.QMc4;
+			global::QuaratiaRP.QMc4 solid = fill as global::QuaratiaRP.QMc4;
 			qAkw.xAkE gradient = fill as qAkw.xAkE;
 			if (solid != null) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324238), lLQ0.ELQe.ULf1(324262)));
@@ -438,10 +438,10 @@ namespace Sy0I {
 				double angle = (rotation + 90.0) % 360.0;
 				// Each stop position is a fraction scaled to a percentage, so 0.25 becomes 25.
 				string stops = eVaz.mVap.NVCd<AAl4.DAl5, string>(gradientStops, "", (str, stop) => {
-					return EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(372722), new object[] { str, PyWO.gyWU.iyWF(stop.Color.tAYx(saturation)), stop.yAl2() * 100.0 });
+					return EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(372722), new object[] { str, PyWO.gyWU.iyWF(stop.Color.tAYx(saturation)), stop.yAl2() * 100.0 });
 				});
-				string standard = EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324316), new object[] { angle, stops });
-				string prefixed = EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324316), new object[] { (360.0 - rotation) % 360.0, stops });
+				string standard = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324316), new object[] { angle, stops });
+				string prefixed = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324316), new object[] { (360.0 - rotation) % 360.0, stops });
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324238), lLQ0.ELQe.ULf1(324372) + prefixed));
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324238), lLQ0.ELQe.ULf1(324392) + standard));
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324238), standard));
@@ -453,10 +453,10 @@ namespace Sy0I {
 		/// Size starts at the image's natural size. Fit and Fill rescale it, and Tile stretches it
 		/// to the bounds. The other modes only change the repeat value.
 		/// </summary>
-		private System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> ImageProperties(string id, QA5e.pA5n bounds, Quaratia.DocumentModel.Objects.VectorShape shape, string imagePath) {
+		private System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> ImageProperties(string id, global::Geometry.Rect bounds, Quaratia.DocumentModel.Objects.VectorShape shape, string imagePath) {
 			var list = new System.Collections.Generic.List<MV8j.aV89<string, string>>
 			{
-				new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324406), EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324442), new object[] { imagePath }))
+				new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324406), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324442), new object[] { imagePath }))
 			};
 
 			Quaratia.Platform.LayoutAlignment horizontalAlignment = shape.wI8D().ImageAlignment.aMdA;
@@ -474,7 +474,7 @@ namespace Sy0I {
 			case Quaratia.Platform.ImageRepeat.Tile: width = (int)bounds.Width; height = (int)bounds.Height; break;
 			}
 			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324556), repeat));
-			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324594), EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324628), new object[] {
+			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324594), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324628), new object[] {
 				width,
 				height
 			})));
@@ -504,7 +504,7 @@ namespace Sy0I {
 				if (boxModel == Quaratia.Platform.BoxModel.Traditional) {
 					list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324058), lLQ0.ELQe.ULf1(324082)));
 				}
-				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(322088), EVXj.NVXT.LVZV(borderWidth)));
+				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(322088), EVXj.StringExtensions.ToInvariantStringWithUnit(borderWidth)));
 				string value = lLQ0.ELQe.ULf1(40184);
 				// Dot and the dash-dot styles share one value, and the dash styles share another.
 				// Solid and any unlisted style keep the default.
@@ -534,7 +534,7 @@ namespace Sy0I {
 			if (!c1Rc.l1RN.K16m(borderVisibility)) {
 				list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324878), lLQ0.ELQe.ULf1(323812)));
 			}
-			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324908), EVXj.NVXT.LVZV(cornerRadius)));
+			list.Add(new MV8j.aV89<string, string>(lLQ0.ELQe.ULf1(324908), EVXj.StringExtensions.ToInvariantStringWithUnit(cornerRadius)));
 			// A corner is squared off when it is hidden, or when exactly one of its two adjoining
 			// sides shows a border. A rounded corner there would not meet a matching edge.
 			if (!c1Rc.l1RN.M163(cornerVisibility) || c1Rc.l1RN.M163(borderVisibility) != c1Rc.l1RN.A16E(borderVisibility)) {
@@ -562,13 +562,13 @@ namespace Sy0I {
 			if (offset > 0d) {
 				Quaratia.Platform.Position position = style.nA1V().Value;
 				this.OpenRule(id, false);
-				this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.NVXT.LVZV(c1Rc.l1RN.M163(position) ? -offset : 0d));
-				this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.NVXT.LVZV(c1Rc.l1RN.A16E(position) ? -offset : 0d));
+				this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.StringExtensions.ToInvariantStringWithUnit(c1Rc.l1RN.M163(position) ? -offset : 0d));
+				this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.StringExtensions.ToInvariantStringWithUnit(c1Rc.l1RN.A16E(position) ? -offset : 0d));
 				this.CloseRule();
 			}
 		}
 
-		public void Uy03(string id, xAPw.dAPE location, bool visible, System.Collections.Generic.Dictionary<string, string> properties = null) {
+		public void Uy03(string id, global::Quaratia.Geometry.Vector2D location, bool visible, System.Collections.Generic.Dictionary<string, string> properties = null) {
 			if (this.Fy0p()) {
 				return;
 			}
@@ -579,7 +579,7 @@ namespace Sy0I {
 			this.CloseRule();
 		}
 
-		public void ky0G(string id, QA5e.pA5n bounds, bool visible, System.Collections.Generic.Dictionary<string, string> properties = null) {
+		public void ky0G(string id, global::Geometry.Rect bounds, bool visible, System.Collections.Generic.Dictionary<string, string> properties = null) {
 			if (this.Fy0p()) {
 				return;
 			}
@@ -618,7 +618,7 @@ namespace Sy0I {
 			}
 		}
 
-		public void Xy0t(Quaratia.DocumentModel.Objects.PlainTextObject widget, string id, kyWe.nyWn exportContext, bool reserved, QA5e.pA5n bounds, string suffix, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
+		public void Xy0t(Quaratia.DocumentModel.Objects.PlainTextObject widget, string id, kyWe.nyWn exportContext, bool reserved, global::Geometry.Rect bounds, string suffix, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state = Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal) {
 			if (this.Fy0p()) {
 				return;
 			}
@@ -632,15 +632,15 @@ namespace Sy0I {
 			this.OpenRule(selector, false);
 			this.WriteBounds(bounds, lLQ0.ELQe.ULf1(323842), null, 0);
 			Quaratia.Platform.Controls.Capabilities capabilities = widget.Capabilities;
-			BAW8.OAW4 inner;
-			BAW8.OAW4 outer;
+			BAW8.BoundingBox inner;
+			BAW8.BoundingBox outer;
 			// Negative padding cannot go in padding, so it is taken off the other property, which
 			// starts at 2 on every side. Example: top padding -1 gives an inner top of 0 and an
 			// outer top of 1.
 			bool hasNegative = this.SplitPadding(widget.sI5V(), out inner, out outer);
 			// Padding is written only when some side is not zero within 1E-05.
 			if (!tVuE.XVuG.cVuv(inner.Top, 1E-05) || !tVuE.XVuG.cVuv(inner.Right, 1E-05) || !tVuE.XVuG.cVuv(inner.Bottom, 1E-05) || !tVuE.XVuG.cVuv(inner.Left, 1E-05)) {
-				this.WriteProperty(lLQ0.ELQe.ULf1(323990), EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324008), new object[] {
+				this.WriteProperty(lLQ0.ELQe.ULf1(323990), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324008), new object[] {
 						inner.Top,
 						inner.Right,
 						inner.Bottom,
@@ -648,7 +648,7 @@ namespace Sy0I {
 				}));
 			}
 			if (hasNegative) {
-				this.WriteProperty(lLQ0.ELQe.ULf1(322088), EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324008), new object[] {
+				this.WriteProperty(lLQ0.ELQe.ULf1(322088), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324008), new object[] {
 						outer.Top,
 						outer.Right,
 						outer.Bottom,
@@ -670,7 +670,7 @@ namespace Sy0I {
 			if (exportContext.GyZr()) {
 				iA1F.HA1L pageStyle = exportContext.pyZL();
 				if (dictionary.ContainsKey(lLQ0.ELQe.ULf1(291186)) && !qAoa.nAol.rAQr(dictionary[lLQ0.ELQe.ULf1(291186)])) {
-					this.WriteProperty(lLQ0.ELQe.ULf1(291186), EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(325282), new object[] {
+					this.WriteProperty(lLQ0.ELQe.ULf1(291186), EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(325282), new object[] {
 						pageStyle.jAy2().Value
 					}));
 				}
@@ -687,8 +687,8 @@ namespace Sy0I {
 		/// a copy, so changing it has no effect on the caller. Returns true when any side was
 		/// negative.
 		/// </summary>
-		private bool SplitPadding(BAW8.OAW4 padding, out BAW8.OAW4 inner, out BAW8.OAW4 outer) {
-			outer = new BAW8.OAW4(2d);
+		private bool SplitPadding(BAW8.BoundingBox padding, out BAW8.BoundingBox inner, out BAW8.BoundingBox outer) {
+			outer = new BAW8.BoundingBox(2d);
 			bool result;
 			if (padding.Top < 0d) {
 				outer.Top += padding.Top;
@@ -733,14 +733,14 @@ namespace Sy0I {
 		/// reduced by 4 in each dimension. Anything else is cast to eI6b.FI6j and uses its own
 		/// size.
 		/// </summary>
-		public static QA5e.pA5n dy0o(object widget) {
+		public static global::Geometry.Rect dy0o(object widget) {
 			Quaratia.DocumentModel.Objects.DynamicPanel dynamicPanel = widget as Quaratia.DocumentModel.Objects.DynamicPanel;
 			if (dynamicPanel != null) {
 				return dynamicPanel.xI4u() + dynamicPanel.DYNAMIC_PANEL_PADDING;
 			}
 			Quaratia.DocumentModel.Objects.InlineFrame inlineFrame = widget as Quaratia.DocumentModel.Objects.InlineFrame;
 			if (inlineFrame != null && inlineFrame.ShowBorder) {
-				return inlineFrame.xI4u() - new lMNp.XMN2(4d, 4d);
+				return inlineFrame.xI4u() - new global::Geometry.Size2D(4d, 4d);
 			}
 			return ((eI6b.FI6j)widget).xI4u();
 		}
@@ -796,7 +796,7 @@ namespace Sy0I {
 			}
 			iA1F.HA1L pageStyle = page.nyOu();
 			System.Collections.Generic.Dictionary<string, string> dictionary = new System.Collections.Generic.Dictionary<string, string>();
-			SOWk.FOWa image = this.sy0W<OOzw.gOzE>(exportContext, pageStyle, view != null, true, false, lLQ0.ELQe.ULf1(325466) + viewSuffix, dictionary, out string imagePath);
+			SOWk.CacheableImageSource image = this.sy0W<OOzw.gOzE>(exportContext, pageStyle, view != null, true, false, lLQ0.ELQe.ULf1(325466) + viewSuffix, dictionary, out string imagePath);
 			this.WriteProperties(dictionary);
 			if (!image.IsEmpty()) {
 				kyWe.nyWn.U1SL background = new kyWe.nyWn.U1SL();
@@ -808,16 +808,16 @@ namespace Sy0I {
 					exportContext.byWl(view.Id, background);
 				}
 			}
-			QA5e.pA5n area = page.Diagram.rICB(false);
+			global::Geometry.Rect area = page.Diagram.rICB(false);
 			if (area.IsEmpty(false)) {
 				area = page.Diagram.Bounds;
 			}
 			// A negative X is moved to 0 and the width grows by twice that amount, so the area
 			// stays centred. Example: X -10 and width 100 become X 0 and width 120.
 			if (area.X < 0d) {
-				area = new QA5e.pA5n(0d, area.Y, area.Width + 2d * area.X, area.Height);
+				area = new global::Geometry.Rect(0d, area.Y, area.Width + 2d * area.X, area.Height);
 			}
-			lMNp.XMN2 size;
+			global::Geometry.Size2D size;
 			if (page.syAx()) {
 				size = view != null ? view.Size : page.rFrX().DefaultAdaptiveView.Size;
 			} else {
@@ -833,15 +833,15 @@ namespace Sy0I {
 			// shifted left by its left edge.
 			if (pageStyle.AAyS().Value == Quaratia.Platform.LayoutAlignment.Center && size.Height <= 0d) {
 				this.WriteProperty(lLQ0.ELQe.ULf1(323822), lLQ0.ELQe.ULf1(325146));
-				this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.NVXT.LVZV(-area.Left));
-				this.WriteProperty(lLQ0.ELQe.ULf1(79924), EVXj.NVXT.LVZV(area.Width));
+				this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.StringExtensions.ToInvariantStringWithUnit(-area.Left));
+				this.WriteProperty(lLQ0.ELQe.ULf1(79924), EVXj.StringExtensions.ToInvariantStringWithUnit(area.Width));
 				this.WriteProperty(lLQ0.ELQe.ULf1(320936), lLQ0.ELQe.ULf1(212680));
 				this.WriteProperty(lLQ0.ELQe.ULf1(320962), lLQ0.ELQe.ULf1(212680));
 				this.WriteProperty(lLQ0.ELQe.ULf1(325206), lLQ0.ELQe.ULf1(80012));
 			} else {
 				this.WriteProperty(lLQ0.ELQe.ULf1(323822), lLQ0.ELQe.ULf1(228720));
 				this.WriteProperty(lLQ0.ELQe.ULf1(80012), lLQ0.ELQe.ULf1(212680));
-				this.WriteProperty(lLQ0.ELQe.ULf1(79924), EVXj.NVXT.LVZV(area.Left + area.Width));
+				this.WriteProperty(lLQ0.ELQe.ULf1(79924), EVXj.StringExtensions.ToInvariantStringWithUnit(area.Left + area.Width));
 				this.WriteProperty(lLQ0.ELQe.ULf1(320936), lLQ0.ELQe.ULf1(31112));
 				this.WriteProperty(lLQ0.ELQe.ULf1(320962), lLQ0.ELQe.ULf1(31112));
 				this.WriteProperty(lLQ0.ELQe.ULf1(325206), lLQ0.ELQe.ULf1(80012));
@@ -853,9 +853,9 @@ namespace Sy0I {
 		/// the fill is not transparent and is either wanted by default or differs from that
 		/// default. Returns the empty image when the style has none, after writing a reset entry.
 		/// </summary>
-		public SOWk.FOWa sy0W<TStyle>(kyWe.nyWn exportContext, FAyf.kAyo<TStyle> style, bool forceColor, bool fixedAttachment, bool includeDefaultColor, string imageName, System.Collections.Generic.Dictionary<string, string> properties, out string imagePath) where TStyle : OOzw.gOzE {
+		public SOWk.CacheableImageSource sy0W<TStyle>(kyWe.nyWn exportContext, FAyf.kAyo<TStyle> style, bool forceColor, bool fixedAttachment, bool includeDefaultColor, string imageName, System.Collections.Generic.Dictionary<string, string> properties, out string imagePath) where TStyle : OOzw.gOzE {
 			imagePath = "";
-			gMc8.QMc4 fill = style.sAyK().Value as gMc8.QMc4;
+			global::QuaratiaRP.QMc4 fill = style.sAyK().Value as global::QuaratiaRP.QMc4;
 			if (fill != null) {
 				if (exportContext.GyZr()) {
 					// This call adjusts the style's fill for saturation in place before the colour
@@ -866,17 +866,17 @@ namespace Sy0I {
 					properties[lLQ0.ELQe.ULf1(324280)] = PyWO.gyWU.iyWF(fill.Color);
 				}
 			}
-			SOWk.FOWa image = style.rAya().Value;
+			SOWk.CacheableImageSource image = style.rAya().Value;
 			if (image.IsEmpty()) {
 				properties[lLQ0.ELQe.ULf1(324406)] = lLQ0.ELQe.ULf1(277840);
-				return SOWk.FOWa.oOXu;
+				return SOWk.CacheableImageSource.oOXu;
 			}
-			SOWk.FOWa result = style.rAya().Value;
+			SOWk.CacheableImageSource result = style.rAya().Value;
 			imagePath = zyup.Myu2.Sylc(result, imageName, exportContext);
-			properties[lLQ0.ELQe.ULf1(324406)] = EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324442), new object[] {
+			properties[lLQ0.ELQe.ULf1(324406)] = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324442), new object[] {
 				imagePath
 			});
-			properties[lLQ0.ELQe.ULf1(324714)] = EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(140392), new object[] {
+			properties[lLQ0.ELQe.ULf1(324714)] = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(140392), new object[] {
 				PyWO.gyWU.eyWY(style.wAy7().Value.aMdA),
 				PyWO.gyWU.kyW3(style.wAy7().Value.UMdM)
 			});
@@ -886,32 +886,32 @@ namespace Sy0I {
 			// aligned near vertically.
 			properties[lLQ0.ELQe.ULf1(325474)] = ((fixedAttachment && (scaled || style.wAy7().Value.UMdM != Quaratia.Platform.LayoutAlignment.Near)) ? lLQ0.ELQe.ULf1(325536) : lLQ0.ELQe.ULf1(325520));
 			image = style.rAya().Value;
-			lMNp.XMN2 size = image.SOWz();
+			global::Geometry.Size2D size = image.SOWz();
 			properties[lLQ0.ELQe.ULf1(324594)] = ((!scaled) ? string.Format(lLQ0.ELQe.ULf1(324628), size.Width, size.Height) : PyWO.gyWU.byWj(style.EAyC().Value));
 			properties[lLQ0.ELQe.ULf1(325550)] = lLQ0.ELQe.ULf1(324082);
 			return result;
 		}
 
-		private void WriteBounds(QA5e.pA5n bounds, string position = "absolute", Fy0V.RuleState previous = null, int digits = 0) {
+		private void WriteBounds(global::Geometry.Rect bounds, string position = "absolute", Fy0V.RuleState previous = null, int digits = 0) {
 			foreach (System.Collections.Generic.KeyValuePair<string, string> keyValuePair in this.BoundsProperties(bounds, position, previous, digits)) {
 				this.WriteProperty(keyValuePair.Key, keyValuePair.Value);
 			}
 		}
 
-		public System.Collections.Generic.Dictionary<string, string> Qy0S(QA5e.pA5n bounds) {
+		public System.Collections.Generic.Dictionary<string, string> Qy0S(global::Geometry.Rect bounds) {
 			System.Collections.Generic.Dictionary<string, string> dictionary = new System.Collections.Generic.Dictionary<string, string>();
-			QA5e.pA5n rounded = bounds.lA5l(0);
+			global::Geometry.Rect rounded = bounds.lA5l(0);
 			// A width or height of -1 is left out of the output.
 			if (bounds.Width != -1d) {
-				dictionary[lLQ0.ELQe.ULf1(79924)] = EVXj.NVXT.LVZV(rounded.Width);
+				dictionary[lLQ0.ELQe.ULf1(79924)] = EVXj.StringExtensions.ToInvariantStringWithUnit(rounded.Width);
 			}
 			if (bounds.Height != -1d) {
-				dictionary[lLQ0.ELQe.ULf1(79938)] = EVXj.NVXT.LVZV(rounded.Height);
+				dictionary[lLQ0.ELQe.ULf1(79938)] = EVXj.StringExtensions.ToInvariantStringWithUnit(rounded.Height);
 			}
 			return dictionary;
 		}
 
-		public System.Collections.Generic.Dictionary<string, string> py0u(QA5e.pA5n bounds) {
+		public System.Collections.Generic.Dictionary<string, string> py0u(global::Geometry.Rect bounds) {
 			return this.BoundsProperties(bounds, lLQ0.ELQe.ULf1(323842), null, 0);
 		}
 
@@ -919,36 +919,36 @@ namespace Sy0I {
 		/// Without a previous state, every value plus the position is written. With one, only the
 		/// edges and sizes that differ after rounding are written.
 		/// </summary>
-		private System.Collections.Generic.Dictionary<string, string> BoundsProperties(QA5e.pA5n bounds, string position, Fy0V.RuleState previous, int digits = 0) {
+		private System.Collections.Generic.Dictionary<string, string> BoundsProperties(global::Geometry.Rect bounds, string position, Fy0V.RuleState previous, int digits = 0) {
 			System.Collections.Generic.Dictionary<string, string> dictionary = new System.Collections.Generic.Dictionary<string, string>();
-			QA5e.pA5n rounded = bounds.lA5l(digits);
+			global::Geometry.Rect rounded = bounds.lA5l(digits);
 			if (previous == null) {
 				dictionary[lLQ0.ELQe.ULf1(323822)] = position;
 			}
 			if (previous == null || previous.Bounds.Left != rounded.Left) {
-				dictionary[lLQ0.ELQe.ULf1(80012)] = EVXj.NVXT.LVZV(rounded.Left);
+				dictionary[lLQ0.ELQe.ULf1(80012)] = EVXj.StringExtensions.ToInvariantStringWithUnit(rounded.Left);
 			}
 			if (previous == null || previous.Bounds.Top != rounded.Top) {
-				dictionary[lLQ0.ELQe.ULf1(80002)] = EVXj.NVXT.LVZV(rounded.Top);
+				dictionary[lLQ0.ELQe.ULf1(80002)] = EVXj.StringExtensions.ToInvariantStringWithUnit(rounded.Top);
 			}
 			if (bounds.Width != -1d && (previous == null || previous.Bounds.Width != rounded.Width)) {
-				dictionary[lLQ0.ELQe.ULf1(79924)] = EVXj.NVXT.LVZV(rounded.Width);
+				dictionary[lLQ0.ELQe.ULf1(79924)] = EVXj.StringExtensions.ToInvariantStringWithUnit(rounded.Width);
 			}
 			if (bounds.Height != -1d && (previous == null || previous.Bounds.Height != rounded.Height)) {
-				dictionary[lLQ0.ELQe.ULf1(79938)] = EVXj.NVXT.LVZV(rounded.Height);
+				dictionary[lLQ0.ELQe.ULf1(79938)] = EVXj.StringExtensions.ToInvariantStringWithUnit(rounded.Height);
 			}
 			return dictionary;
 		}
 
-		private void WriteChangedBounds(QA5e.pA5n bounds, Fy0V.RuleState previous) {
+		private void WriteChangedBounds(global::Geometry.Rect bounds, Fy0V.RuleState previous) {
 			this.WriteBounds(bounds, lLQ0.ELQe.ULf1(323842), previous, 0);
 		}
 
-		private void WriteLocation(xAPw.dAPE location) {
+		private void WriteLocation(global::Quaratia.Geometry.Vector2D location) {
 			this.WriteProperty(lLQ0.ELQe.ULf1(323822), lLQ0.ELQe.ULf1(323842));
 			// Coordinates round half away from zero, so 2.5 becomes 3 and -2.5 becomes -3.
-			this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.NVXT.LVZV(tVuE.XVuG.CVuK(location.X, 0, System.MidpointRounding.AwayFromZero)));
-			this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.NVXT.LVZV(tVuE.XVuG.CVuK(location.Y, 0, System.MidpointRounding.AwayFromZero)));
+			this.WriteProperty(lLQ0.ELQe.ULf1(80012), EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(location.X, 0, System.MidpointRounding.AwayFromZero)));
+			this.WriteProperty(lLQ0.ELQe.ULf1(80002), EVXj.StringExtensions.ToInvariantStringWithUnit(tVuE.XVuG.CVuK(location.Y, 0, System.MidpointRounding.AwayFromZero)));
 		}
 
 		/// <summary>
@@ -962,7 +962,7 @@ namespace Sy0I {
 			} else if (tVuE.XVuG.cVuv(rotation, 1E-05)) {
 				return;
 			}
-			string transform = EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(325588), new object[] {
+			string transform = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(325588), new object[] {
 				rotation
 			});
 			this.WriteProperty(lLQ0.ELQe.ULf1(325620), transform);
@@ -979,7 +979,7 @@ namespace Sy0I {
 			} else if (tVuE.XVuG.yVun(opacity, 1E-05)) {
 				return;
 			}
-			this.WriteProperty(lLQ0.ELQe.ULf1(80054), EVXj.NVXT.nVZr(opacity));
+			this.WriteProperty(lLQ0.ELQe.ULf1(80054), EVXj.StringExtensions.ToInvariantString(opacity));
 		}
 
 		internal bool EyWr() {
@@ -1032,7 +1032,7 @@ namespace Sy0I {
 		/// state rules.
 		/// </summary>
 		private class RuleState {
-			private QA5e.pA5n bounds;
+			private global::Geometry.Rect bounds;
 
 			private double rotation;
 
@@ -1040,7 +1040,7 @@ namespace Sy0I {
 
 			private bool clipsText;
 
-			public QA5e.pA5n Bounds {
+			public global::Geometry.Rect Bounds {
 				get {
 					return this.bounds;
 				}

@@ -17,7 +17,7 @@ namespace T2Q
         private double lineSpacing;
         private gxdJ.Vxdk listInfo;
 
-        public M2A(IEnumerable<z9O> inlines, txxe.hxxK properties = null) : base(inlines, properties)
+        public M2A(IEnumerable<z9O> inlines, txxe.IMaster properties = null) : base(inlines, properties)
         {
         }
 
@@ -55,7 +55,7 @@ namespace T2Q
             }
         }
 
-        public override void uCQU(txxe.hxxK properties)
+        public override void uCQU(txxe.IMaster properties)
         {
             // Only the settings that are present are applied, so a missing key keeps the current
             // value. A present value of the wrong type makes the cast throw.

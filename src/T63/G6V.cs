@@ -53,14 +53,14 @@ namespace T63
                 });
                 cshi(18.0);
                 RemoveButton = new EfK.efS();
-                cxuS.UxuM size = new cxuS.UxuM(7.0, 7.0);
+                global::Quaratia.SizeD size = new global::Quaratia.SizeD(7.0, 7.0);
                 RemoveButton.oso8(size);
                 RemoveButton.Size = size;
-                Tto.ftY buttonCell = new Tto.ftY(LayoutAlignment.Center, LayoutAlignment.Center, default(QxQd.SxQx));
+                Tto.JnPProvider buttonCell = new Tto.JnPProvider(LayoutAlignment.Center, LayoutAlignment.Center, default(global::Quaratia.RectD));
                 buttonCell.Content = RemoveButton;
                 ks7M(new GnV.JnP[]
                 {
-                    new V0H.H0d(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
+                    new V0H.TextLabel(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
                     buttonCell
                 });
             }
@@ -84,7 +84,7 @@ namespace T63
         private Dictionary<string, Guid> raisedEventIdsByName = new Dictionary<string, Guid>();
         private xFg.gFU interactions;
         
-        private V0H.H0d addEventLabel;
+        private V0H.TextLabel addEventLabel;
         private Qf6.QfZ eventComboBox;
         private VnM.jni eventList;
         public G6V()
@@ -92,7 +92,7 @@ namespace T63
             VxDz.txDm.oWct5B();
             Content = JbL.sbj.IMGv(hVv.VV2.DT1g("MemberPickerCard.xml"), null, true);
             eventList = new VnM.jni(true, 4.0, true, null);
-            V0H.H0d label = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel label = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.ts8x(false);
             T2Q.M2A[] lines = new T2Q.M2A[1]
             {
@@ -100,13 +100,13 @@ namespace T63
                 {
                     new x2q.j27("[Scripts]", null)
                     {
-                        Typeface = nvU.jvX.kv34().BvNx().Pm5K()
+                        Typeface = AppRuntime.AppHost.Assets.BvNx().Pm5K()
                             .Om5e(),
                         Color = norratra.HtN.avcn().PrimaryUiAccentColor
                     },
                     new x2q.j27(hVv.VV2.DT1g("Local Variables"), null)
                     {
-                        Typeface = nvU.jvX.kv34().BvNx().vm5G()
+                        Typeface = AppRuntime.AppHost.Assets.BvNx().vm5G()
                             .Om5e(),
                         Color = norratra.HtN.avcn().PrimaryUiAccentColor
                     }

@@ -34,7 +34,7 @@ namespace T7F
 
         private Eff.wfO filterButton;
 
-        private VJc.FJB document;
+        private VJc.ProjectDocument document;
 
         private string savedSearchText;
 
@@ -213,7 +213,7 @@ namespace T7F
         /// The handler moves from the old document to the new one, so only the current document's
         /// content changes trigger a refilter and no handler is left on a replaced document.
         /// </summary>
-        private void OnDocumentChanged(object sender, S2p.i2D<DocumentChangeAction> e)
+        private void OnDocumentChanged(object sender, S2p.ValueEventArgs<DocumentChangeAction> e)
         {
             if (document != null)
             {
@@ -241,7 +241,7 @@ namespace T7F
         /// unplaced widget ancestor, and otherwise must pass every active filter and then the
         /// search text.
         /// </summary>
-        private bool Filter(tQX.VQp node)
+        private bool Filter(tQX.ElementBase node)
         {
             // Nodes of this type always pass and skip every other check.
             if (node is haR.za6)
@@ -333,7 +333,7 @@ namespace T7F
             {
                 return false;
             }
-            Predicate<tQX.VQp> match = searchBox.jhfy(null);
+            Predicate<tQX.ElementBase> match = searchBox.jhfy(null);
             if (match(node))
             {
                 return true;
@@ -342,7 +342,7 @@ namespace T7F
             // stay listed when the search hits the panel.
             if (stateNode != null)
             {
-                return match(node.DCPw());
+                return match(node.GetParent());
             }
             return false;
         }
@@ -351,14 +351,14 @@ namespace T7F
         /// Returns the nearest widget ancestor, stepping past one state level. The cast here throws
         /// if a state node's parent is not a widget node.
         /// </summary>
-        private kaa.Pau GetParentWidgetNode(tQX.VQp node)
+        private kaa.Pau GetParentWidgetNode(tQX.ElementBase node)
         {
-            if (node.DCPw() == null)
+            if (node.GetParent() == null)
             {
                 return null;
             }
-            kaa.Pau parent = node.DCPw() as kaa.Pau;
-            kaM.Kai stateNode = node.DCPw() as kaM.Kai;
+            kaa.Pau parent = node.GetParent() as kaa.Pau;
+            kaM.Kai stateNode = node.GetParent() as kaM.Kai;
             if (stateNode != null)
             {
                 parent = (kaa.Pau)stateNode.DCPw();
@@ -401,7 +401,7 @@ namespace T7F
                 afH.fsxn(filterOptions);
                 filterPopup = afH;
             }
-            filterPopup.ssxQ(new Vxq4.vxqL(0.0, filterButton.Height));
+            filterPopup.ssxQ(new global::Geometry.Vector2D(0.0, filterButton.Height));
             filterButton.Host.vsF2(filterPopup);
         }
 
@@ -460,7 +460,7 @@ namespace T7F
                     || namedOnly
                     || interactiveOnly;
                 filterButton.KsEv(active);
-                ox7b.Jx7R image;
+                ox7b.IImage image;
                 if (orderSort != OrderSort.BackToFront)
                 {
                     image = uvO.Hv0.filter_asc;

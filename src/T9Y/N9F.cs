@@ -23,8 +23,8 @@ namespace T9Y
         /// </summary>
         public static bool Ovu9(this object flow)
         {
-            double size = ((x9B.Q9o)flow).eCYb().Size;
-            return Wgh.zgc.WTqi<x2q.j27>(Wgh.zgc.fTqz<x2q.j27>(((x9B.Q9o)flow).cCYH(), 1), run => run.Size != size);
+            double size = ((x9B.IExpressionSource)flow).eCYb().Size;
+            return Wgh.zgc.WTqi<x2q.j27>(Wgh.zgc.fTqz<x2q.j27>(((x9B.IExpressionSource)flow).cCYH(), 1), run => run.Size != size);
         }
     }
 }

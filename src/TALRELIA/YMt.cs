@@ -19,8 +19,8 @@ namespace TALRELIA
         private kWb.uWV _actionTreeScroller;
         private Mkh.gkk _actionTree;
         private eCr.MCy _actionSettingsLabel;
-        private sO9.ROR _actionSettingsHost;
-        private sO9.ROR _emptySettingsPanel;
+        private sO9.UIBase _actionSettingsHost;
+        private sO9.UIBase _emptySettingsPanel;
         private eCr.MCy _emptySettingsLabel;
         private readonly Quaratia.Constants.IxEventType _eventType;
         private IxAction _selectedAction;
@@ -114,7 +114,7 @@ namespace TALRELIA
             _actionTree.gZ7(Quaratia.Platform.TreeNodeFit.Wrap);
             _actionTree.NZN(new EventHandler(OnActionSelected));
             _actionTree.h7qc(new EventHandler(OnTreeSelectionChanged));
-            _actionTree.zjQb(new EventHandler<C5a.j5B<CL3.fLG>>(OnAcceptSelection));
+            _actionTree.zjQb(new EventHandler<C5a.j5B<CL3.EditBase>>(OnAcceptSelection));
 
             WCH.TCU settingsGrid = new WCH.TCU();
             settingsGrid.CYrC(new HCJ.lCo[] { HCJ.lCo.xYr3 });
@@ -128,11 +128,11 @@ namespace TALRELIA
 
             // The settings host always has exactly one child. It is either the empty placeholder
             // or the panel for the selected action, and OnActionSelected swaps between them.
-            _actionSettingsHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
+            _actionSettingsHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
             _actionSettingsHost.iYQg(Quaratia.Platform.BorderStyle.FixedSingle);
             _actionSettingsHost.xFEv(fraD.xraI.qESJ(31478));
 
-            _emptySettingsPanel = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
+            _emptySettingsPanel = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
             _emptySettingsPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near;
             _emptySettingsPanel.Padding = new NrVy.prKz(5d);
 
@@ -201,7 +201,7 @@ namespace TALRELIA
         {
             _actionTree.BZ0(new EventHandler(OnActionSelected));
             _actionTree.U7qI(new EventHandler(OnTreeSelectionChanged));
-            _actionTree.XjQN(new EventHandler<C5a.j5B<CL3.fLG>>(OnAcceptSelection));
+            _actionTree.XjQN(new EventHandler<C5a.j5B<CL3.EditBase>>(OnAcceptSelection));
             base.Dispose();
         }
 
@@ -486,7 +486,7 @@ namespace TALRELIA
             // The empty label is given the type name here, but it only stays visible if no panel
             // is built, and in that case the exception below fires first.
             _emptySettingsLabel.Text = _selectedAction.TypeName;
-            sO9.ROR settingsPanel = null;
+            sO9.UIBase settingsPanel = null;
             string typeName = _selectedAction.TypeName;
             // Dispatch is by TypeName, not by the picker key. Several picker keys build the same
             // action class, so one branch here serves several picker entries, for example both
@@ -539,7 +539,7 @@ namespace TALRELIA
             }
             else if (typeName == fraD.xraI.qESJ(61152))
             {
-                settingsPanel = new hmM.Ams(Diagram, _selectedAction, Client);
+                settingsPanel = new hmM.AddCasesDialog(Diagram, _selectedAction, Client);
             }
             else if (typeName == fraD.xraI.qESJ(60966))
             {
@@ -655,7 +655,7 @@ namespace TALRELIA
         /// <summary>
         /// Accepting a tree edit commits the edited value at once.
         /// </summary>
-        private void OnAcceptSelection(object sender, C5a.j5B<CL3.fLG> e)
+        private void OnAcceptSelection(object sender, C5a.j5B<CL3.EditBase> e)
         {
             e.Value.Commit();
         }

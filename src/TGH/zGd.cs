@@ -11,7 +11,7 @@ namespace TGH
 {
     public class zGd : FGa.TGu
     {
-        private static ox7b.Jx7R placeholderImage;
+        private static ox7b.IImage placeholderImage;
         private int imageCount;
 
         public static readonly string[] stYd = new string[]
@@ -23,12 +23,12 @@ namespace TGH
             wxDc.FxDB.bJku(80206),
             wxDc.FxDB.bJku(2606)
         };
-        private readonly Rln.bl0<Guid, ox7b.Jx7R> imageCache;
+        private readonly Rln.bl0<Guid, ox7b.IImage> imageCache;
         private readonly Dictionary<Guid, string> imagePaths;
 
         public zGd(string a) : base(a, a)
         {
-            imageCache = new Rln.bl0<Guid, ox7b.Jx7R>(500, null, true);
+            imageCache = new Rln.bl0<Guid, ox7b.IImage>(500, null, true);
             imagePaths = new Dictionary<Guid, string>();
             St61(false);
             Yt6G(false);
@@ -37,15 +37,15 @@ namespace TGH
             // shared by every instance.
             if (placeholderImage == null)
             {
-                using (nvU.jvX.Nv3v().pClX(GCLevel.Normal))
+                using (AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
                 {
                     // 50x50 matches the thumbnail size passed to PCx3 in dC6l, so placeholders and
                     // thumbnails line up in the grid.
-                    cxuS.UxuM b = new cxuS.UxuM(50, 50);
-                    Ix7j.jx7C d = Jx78.rx7a.xmjJ(nvU.jvX.ev3i(), LineHeightOptions.Default, b, true);
+                    global::Quaratia.SizeD b = new global::Quaratia.SizeD(50, 50);
+                    Ix7j.jx7C d = Jx78.rx7a.xmjJ(AppRuntime.AppHost.ev3i(), LineHeightOptions.Default, b, true);
                     d.JCyH(new TxA2.zxA9(nxAg.NxAU.smFS(), 1), new gxqi.Qxqy(5, 5, 40, 40));
                     d.fCxL(wxDc.FxDB.bJku(80106), new pxAF.gxAJ(wxDc.FxDB.bJku(80116), 9), new bxAi.MxAy(nxAg.NxAU.smFS()), new gxqi.Qxqy(0, 0, 50, 50), new bxAt.VxAv(AxStringAlignment.Center, AxStringAlignment.Center, AxStringTrimming.None, AxStringFormatFlags.None));
-                    placeholderImage = Jx78.rx7a.Xmju(nvU.jvX.ev3i(), d);
+                    placeholderImage = Jx78.rx7a.Xmju(AppRuntime.AppHost.ev3i(), d);
                 }
             }
         }
@@ -55,7 +55,7 @@ namespace TGH
             return null;
         }
 
-        public override ox7b.Jx7R dC6l(Guid a, bool b = false)
+        public override ox7b.IImage dC6l(Guid a, bool b = false)
         {
             try
             {
@@ -72,7 +72,7 @@ namespace TGH
                 {
                     return placeholderImage;
                 }
-                ox7b.Jx7R image = nvU.jvX.ev3i().PCx3(imagePath, new cxuS.UxuM(50, 50));
+                ox7b.IImage image = AppRuntime.AppHost.ev3i().PCx3(imagePath, new global::Quaratia.SizeD(50, 50));
                 // Only thumbnail-path images are cached, so a full request with b set never evicts
                 // or replaces a cached thumbnail.
                 if (!b)
@@ -143,7 +143,7 @@ namespace TGH
             }
         }
 
-        public ox7b.Jx7R btYD(string a, int b = 2)
+        public ox7b.IImage btYD(string a, int b = 2)
         {
 			return null;
         }
@@ -225,7 +225,7 @@ namespace TGH
         public override I2Z.b24 fC6y(Guid a)
         {
 			// Loads the full image, bypassing the cache and the placeholder.
-			ox7b.Jx7R d = dC6l(a, true);
+			ox7b.IImage d = dC6l(a, true);
 			if (d == null)
 			{
 				return null;

@@ -3,7 +3,7 @@ using MHU;
 using ox7b;
 using Qf6;
 using QvZ;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using tvx;
 using VxDz;
 using wxDc;
@@ -24,7 +24,7 @@ public class jH1 : oHX
 
 	public QfZ SelectList => GetSelectList();
 
-	public jH1(Jx7R button, QfZ selectList, double spacing = 0.0, double cornerRadius = 3.0)
+	public jH1(IImage button, QfZ selectList, double spacing = 0.0, double cornerRadius = 3.0)
 		: base(button, selectList, spacing)
 	{
 		txDm.oWct5B();

@@ -16,7 +16,7 @@ namespace TLQ
 	/// want to restore the state of the target diagram to the state it 
 	/// was when we undid.
 	/// </summary>
-	public class aLm : fLG
+	public class aLm : EditBase
 	{
 		private readonly NRt diagram;
 

@@ -5,7 +5,7 @@ namespace TNOc
     using Quaratia.Client.Dialogs;
     using Quaratia.Platform;
 
-    public partial class DialogControl : KNMq.PNMM
+    public partial class DialogControl : KNMq.DialogBase
     {
         /// <summary>
         /// Named values share one store with the indexer, so GetValue, SetValue, HasValue and
@@ -14,9 +14,9 @@ namespace TNOc
         private readonly VVJB.cVJj<string, object> values = new VVJB.cVJj<string, object>();
 
         private string title;
-        private lMNp.XMN2 minimumSize;
-        private lMNp.XMN2 maximumSize;
-        private lMNp.XMN2 initialSize;
+        private global::Geometry.Size2D minimumSize;
+        private global::Geometry.Size2D maximumSize;
+        private global::Geometry.Size2D initialSize;
         private XOFN.YOFg defaultFocusControl;
         private DUR8.YUR4 sizeHost;
         private string acceptText;
@@ -31,17 +31,17 @@ namespace TNOc
         private bool cancelButtonVisible;
         private DialogButton defaultButton;
         private bool isEmbedded;
-        private readonly pIyO.UIyU cancelledHandlers = new pIyO.UIyU();
-        private readonly pIyO.UIyU acceptedHandlers = new pIyO.UIyU();
-        private readonly lIy9.QIyF<O155.J15P> activatedHandlers = new lIy9.QIyF<O155.J15P>();
-        private readonly pIyO.UIyU loadedHandlers = new pIyO.UIyU();
-        private readonly pIyO.UIyU shownHandlers = new pIyO.UIyU();
+        private readonly pIyO.SimpleWeakEvent cancelledHandlers = new pIyO.SimpleWeakEvent();
+        private readonly pIyO.SimpleWeakEvent acceptedHandlers = new pIyO.SimpleWeakEvent();
+        private readonly lIy9.WeakEvent<O155.J15P> activatedHandlers = new lIy9.WeakEvent<O155.J15P>();
+        private readonly pIyO.SimpleWeakEvent loadedHandlers = new pIyO.SimpleWeakEvent();
+        private readonly pIyO.SimpleWeakEvent shownHandlers = new pIyO.SimpleWeakEvent();
         /// <summary>
         /// Created only when the first TitleChanged handler is added, so it stays null while no one
         /// listens.
         /// </summary>
-        private pIyO.UIyU titleChangedHandlers;
-        private readonly pIyO.UIyU closedHandlers = new pIyO.UIyU();
+        private pIyO.SimpleWeakEvent titleChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent closedHandlers = new pIyO.SimpleWeakEvent();
         private bool titleBarVisible;
         private DialogMode showMode;
         private StartupLocationMode startupLocation;
@@ -63,10 +63,10 @@ namespace TNOc
             CancelButtonVisible = true;
             StartupLocation = StartupLocationMode.CenterOwner;
             IsEmbedded = false;
-            MinimumSize = lMNp.XMN2.hMcv;
+            MinimumSize = global::Geometry.Size2D.Ten;
             // Fixed sizes compare MinimumSize with MaximumSize, so these two defaults keep the
             // dialog resizable until FixedSize is set.
-            MaximumSize = new lMNp.XMN2(20000d, 20000d);
+            MaximumSize = new global::Geometry.Size2D(20000d, 20000d);
         }
 
         public string Title
@@ -83,19 +83,19 @@ namespace TNOc
             }
         }
 
-        public lMNp.XMN2 MinimumSize
+        public global::Geometry.Size2D MinimumSize
         {
             get => minimumSize;
             set => minimumSize = value;
         }
 
-        public lMNp.XMN2 MaximumSize
+        public global::Geometry.Size2D MaximumSize
         {
             get => maximumSize;
             set => maximumSize = value;
         }
 
-        public lMNp.XMN2 InitialSize
+        public global::Geometry.Size2D InitialSize
         {
             get => initialSize;
             set => initialSize = value;
@@ -104,10 +104,10 @@ namespace TNOc
         /// <summary>
         /// The size the dialog is fixed to, or an empty size when the minimum and maximum differ.
         /// </summary>
-        public lMNp.XMN2 FixedSize
+        public global::Geometry.Size2D FixedSize
         {
             // Only equal minimum and maximum count as fixed; any difference yields the empty size.
-            get => MinimumSize == MaximumSize ? MinimumSize : lMNp.XMN2.OMcQ;
+            get => MinimumSize == MaximumSize ? MinimumSize : global::Geometry.Size2D.Zero;
             set
             {
                 // Setting all three makes the getter report this value, since minimum and maximum
@@ -225,7 +225,7 @@ namespace TNOc
             return result;
         }
 
-        public xAPw.dAPE Location
+        public global::Quaratia.Geometry.Vector2D Location
         {
             get => KOa.jOl.YO4().nLlC(this);
             set => KOa.jOl.YO4().ELlD(this, value);

@@ -16,7 +16,7 @@ namespace TNOc
         {
             // The result is set before Cancelled handlers run, so they can read it.
             aNMF(AxDialogResult.Cancel);
-            cancelledHandlers.vIyi(this, EventArgs.Empty);
+            cancelledHandlers.Raise(this, EventArgs.Empty);
         }
 
         public event EventHandler Accepted
@@ -29,7 +29,7 @@ namespace TNOc
         {
             // The result is set before Accepted handlers run, so they can read it.
             aNMF(AxDialogResult.OK);
-            acceptedHandlers.vIyi(this, EventArgs.Empty);
+            acceptedHandlers.Raise(this, EventArgs.Empty);
         }
 
         public event EventHandler<O155.J15P> Activated
@@ -40,7 +40,7 @@ namespace TNOc
 
         public virtual void OnActivated(O155.J15P e)
         {
-            activatedHandlers.vIyi(this, e);
+            activatedHandlers.Raise(this, e);
             // After handlers run, if the event args report the activation as handled, the default
             // focus control is left alone.
             if (e.q154())
@@ -61,7 +61,7 @@ namespace TNOc
             remove => loadedHandlers.Remove(value);
         }
 
-        public void OnLoaded(EventArgs e) => loadedHandlers.vIyi(this, e);
+        public void OnLoaded(EventArgs e) => loadedHandlers.Raise(this, e);
 
         public event EventHandler Shown
         {
@@ -69,7 +69,7 @@ namespace TNOc
             remove => shownHandlers.Remove(value);
         }
 
-        public void OnShown(EventArgs e) => shownHandlers.vIyi(this, e);
+        public void OnShown(EventArgs e) => shownHandlers.Raise(this, e);
 
         public event EventHandler TitleChanged
         {
@@ -77,7 +77,7 @@ namespace TNOc
             {
                 if (titleChangedHandlers == null)
                 {
-                    titleChangedHandlers = new pIyO.UIyU();
+                    titleChangedHandlers = new pIyO.SimpleWeakEvent();
                 }
                 titleChangedHandlers.Add(value, true);
             }
@@ -85,7 +85,7 @@ namespace TNOc
             remove => titleChangedHandlers?.Remove(value);
         }
 
-        private void OnTitleChanged(EventArgs e) => titleChangedHandlers?.vIyi(this, e);
+        private void OnTitleChanged(EventArgs e) => titleChangedHandlers?.Raise(this, e);
 
         public event EventHandler Closed
         {
@@ -93,13 +93,13 @@ namespace TNOc
             remove => closedHandlers.Remove(value);
         }
 
-        public void OnClosed(EventArgs e) => closedHandlers.vIyi(this, e);
+        public void OnClosed(EventArgs e) => closedHandlers.Raise(this, e);
 
         /// <summary>
         /// Sizes go to SizeHost as a stack; without a host both push and pop do nothing, so pairs
         /// need not be guarded by callers.
         /// </summary>
-        public void PushDialogSize(lMNp.XMN2 size, bool apply = true)
+        public void PushDialogSize(global::Geometry.Size2D size, bool apply = true)
         {
             var host = SizeHost;
             if (host != null)

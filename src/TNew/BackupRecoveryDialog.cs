@@ -8,24 +8,24 @@ namespace TNew
 {
     public partial class BackupRecoveryDialog : CNUY.lNUB
     {
-        private mUmu.QUmS daysSpinner;
+        private mUmu.NumericTextBox daysSpinner;
         private VUXB.cUXi backupList;
         private string selectedFile;
         private readonly xV8K.BV8Z<hOM0.wOMe, string> backupFiles;
 
         private void BuildLayout()
         {
-            WUWq.fUWM rootGrid = new WUWq.fUWM();
-            rootGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            rootGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            WUWq.GridDefinition rootGrid = new WUWq.GridDefinition();
+            rootGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            rootGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             rootGrid.pUWp(10d);
 
-            WUWq.fUWM headerGrid = new WUWq.fUWM();
-            headerGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            headerGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+            WUWq.GridDefinition headerGrid = new WUWq.GridDefinition();
+            headerGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            headerGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
             headerGrid.pUWp(10d);
 
-            vUEa.oUEl filterHost = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.OAW4));
+            vUEa.oUEl filterHost = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.BoundingBox));
             filterHost.VerticalAlignment = LayoutAlignment.Near;
             filterHost.HorizontalAlignment = LayoutAlignment.Fit;
 
@@ -36,7 +36,7 @@ namespace TNew
             nUd5.yUdP showLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             showLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(172042));
 
-            this.daysSpinner = new mUmu.QUmS(true);
+            this.daysSpinner = new mUmu.NumericTextBox(true);
             // The spinner's range is 1 to 30 days, starting at 5; each change reloads the list.
             this.daysSpinner.HUm2(1d);
             this.daysSpinner.pUhx(30d);
@@ -81,7 +81,7 @@ namespace TNew
             string currentFile = dVzA.TVzO.EVzh();
             // The recovery prompt only appears for a current file that passes this check;
             // otherwise the result stays empty.
-            if (EVXj.NVXT.WVXv(currentFile))
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(currentFile))
             {
                 dVzA.TVzO.xVzQ(double.MinValue);
                 if (B12G.C123.S12e(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(172400)), null))
@@ -126,7 +126,7 @@ namespace TNew
             if (c1Rc.l1RN.OK(base.TNUd().TNML()))
             {
                 this.SelectedFile = this.SaveSelectedBackup();
-                e.d158(EVXj.NVXT.gVXf(this.SelectedFile));
+                e.d158(EVXj.StringExtensions.IsNullOrEmpty(this.SelectedFile));
             }
         }
 

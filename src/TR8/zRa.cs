@@ -27,8 +27,8 @@ namespace TR8
 		/// <summary>
 		/// Yields only the rows that are still selected, as their object-and-path pairs.
 		/// </summary>
-		public IEnumerable<PFT.PFG> OMxQ() => 
-			Wgh.zgc.Select<WidgetItem, PFT.PFG>(Wgh.zgc.bTuF<WidgetItem>(_widgetList, item => item.Selected), item => item.DiagramObjectAndPath);
+		public IEnumerable<PFT.WidgetSelectionContext> OMxQ() => 
+			Wgh.zgc.Select<WidgetItem, PFT.WidgetSelectionContext>(Wgh.zgc.bTuF<WidgetItem>(_widgetList, item => item.Selected), item => item.DiagramObjectAndPath);
 
 		/// <summary>
 		/// The spinner is limited to 1 through 999, so the cast always gives a value in that range.
@@ -73,12 +73,12 @@ namespace TR8
 
 			stack.ks7M(new GnV.JnP[]
 			{
-				new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(74444)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.RegularDoubleTall, true),
+				new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(74444)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.RegularDoubleTall, true),
 				_percentageSpinner,
-				new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(165898)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.RegularDoubleTall, true),
+				new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(165898)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.RegularDoubleTall, true),
 			});
 
-			var border = new Tto.ftY(LayoutAlignment.Far, LayoutAlignment.Far, default)
+			var border = new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Far, default)
 			{
 				Content = stack,
 			};
@@ -101,15 +101,15 @@ namespace TR8
 			toolBar.ks7M(new GnV.JnP[]
 			{
 				linkButton,
-				new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(165920)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true),
+				new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(165920)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true),
 			});
 
 			// Must run after _repeater is set, because the rows are built from that repeater's
 			// linkable objects.
 			_widgetList = new Jne.WnS<WidgetItem>(true, 0, true, null);
 			_widgetList.zsCZ(5);
-			_widgetList.js7y(Wgh.zgc.Select<PFT.PFG, WidgetItem>(RepeaterFunctions.LinkableDiagramObjectData(_repeater),
-				objAndPath => new WidgetItem(objAndPath, (cxuS.UxuM)(15d, 15d), 10, ControlSize.RegularDoubleTall)));
+			_widgetList.js7y(Wgh.zgc.Select<PFT.WidgetSelectionContext, WidgetItem>(RepeaterFunctions.LinkableDiagramObjectData(_repeater),
+				objAndPath => new WidgetItem(objAndPath, (global::Quaratia.SizeD)(15d, 15d), 10, ControlSize.RegularDoubleTall)));
 
 			var expander = new wfu.Ofq(wxDc.FxDB.bJku(166098), false, false, null)
 			{
@@ -120,7 +120,7 @@ namespace TR8
 			panel.ks7M(new GnV.JnP[]
 			{
 				toolBar,
-				new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(165954)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.RegularDoubleTall, true),
+				new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(165954)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.RegularDoubleTall, true),
 				expander,
 			});
 
@@ -129,14 +129,14 @@ namespace TR8
 
 		private class WidgetItem: Htz.utm
 		{
-			public PFT.PFG DiagramObjectAndPath { get; }
+			public PFT.WidgetSelectionContext DiagramObjectAndPath { get; }
 			public YJv.oJ2 DiagramObject => DiagramObjectAndPath.DiagramObject;
 
 			/// <summary>
 			/// A check row showing the object's icon and display name; its initial check state
 			/// comes from HasContent.
 			/// </summary>
-			public WidgetItem(PFT.PFG objAndPath, cxuS.UxuM iconSize, double offsetWidth, ControlSize controlSize) : base("", ControlSize.Regular, true, false, false, true)
+			public WidgetItem(PFT.WidgetSelectionContext objAndPath, global::Quaratia.SizeD iconSize, double offsetWidth, ControlSize controlSize) : base("", ControlSize.Regular, true, false, false, true)
 			{
 				VxDz.txDm.oWct5B();
 
@@ -150,12 +150,12 @@ namespace TR8
 				content.Gsoz(25);
 
 				var icon = new QHM.oHi(DiagramObject) { Size = iconSize };
-				icon.XsoH(new QxQd.SxQx(offsetWidth, 0, 0, 0));
+				icon.XsoH(new global::Quaratia.RectD(offsetWidth, 0, 0, 0));
 
 				content.ks7M(new GnV.JnP[]
 				{
 					icon,
-					new V0H.H0d(DiagramObject.DisplayName, null, AxStringAlignment.Near, AxStringAlignment.Center, controlSize, true),
+					new V0H.TextLabel(DiagramObject.DisplayName, null, AxStringAlignment.Near, AxStringAlignment.Center, controlSize, true),
 				});
 
 				Content = content;

@@ -2,9 +2,9 @@ using System;
 
 namespace TUz
 {
-    public class cUl : XUW.vU2
+    public class cUl : XUW.PolynomialRootSolver
     {
-        public cUl(pUC.gUO equation) : base(equation)
+        public cUl(pUC.Polynomial equation) : base(equation)
         {
 			// Coefficients are read from highest degree down: index 2 is the squared term, 1 the
 			// linear term, 0 the constant.

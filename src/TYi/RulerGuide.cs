@@ -68,11 +68,11 @@ namespace TYi {
 
     public override String TypeName { get { return "RulerGuide"; } }
 
-    private WYD collection;
-    public WYD GetCollection() {
+    private RulerGuideSpecification collection;
+    public RulerGuideSpecification GetCollection() {
       return this.collection;
     }
-    public void SetCollection(WYD value) {
+    public void SetCollection(RulerGuideSpecification value) {
       this.collection = value;
     }
 

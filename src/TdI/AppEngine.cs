@@ -10,7 +10,7 @@ using nvU;
 using nxAg;
 using pdN;
 using PM6;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wzu;
 using Ydv;
 using System;

@@ -114,13 +114,13 @@ namespace TeR
             string theirHash;
             try
             {
-                info = YOU.KOJ.hqWc(a, b, false).sqWu();
+                info = YOU.PingPayload.CollectPayload(a, b, false).sqWu();
                 DateTime d = DateTime.UtcNow;
                 n7l.f7j.LastUpdateCheckTime = d.Ticks;
                 ScriptDataUpdater.ScriptData = null;
                 responseStr = null;
                 theirHash = null;
-                ljN.uYWv(ffS.p2RT(new string[] {
+                WebRequests.Request(FileHelper.p2RT(new string[] {
                                     Dwz.fwl.hYW9(),
                                     "/script-data?t={0}"}), (HttpWebRequest webRequest) =>
                 {
@@ -196,7 +196,7 @@ namespace TeR
             catch (Exception h)
             {
                 ScriptDataUpdater.ScriptData = fraD.xraI.qESJ(7614);
-                Rf4.hfE.e23g(h);
+                Rf4.Logger.e23g(h);
                 return false;
             }
         }
@@ -271,7 +271,7 @@ namespace ieI
             List<string> l = new List<string>();
             if (d.Exists)
             {
-                l.AddRange(Gfg.ffS.m2RW(d, "*.cfp.zip", true).Select(x => x.FullName));
+                l.AddRange(Gfg.FileHelper.m2RW(d, "*.cfp.zip", true).Select(x => x.FullName));
             }
             else if (System.IO.File.Exists(c))
             {

@@ -16,12 +16,12 @@ namespace TeamFilterMenus
 /// </summary>
 public class TeamPackageFilterMenu : FilterMenuBase
 {
-	readonly BV8Z<b6Q, TeamPackageFilter> teamMapper;
+	readonly BV8Z<FilterMenuItem, TeamPackageFilter> teamMapper;
 	public TeamPackageFilter Team { get; private set; }
 	public TeamPackageFilterMenu(TeamPackageFilter team, string  restoreText)
 	{
 		Team = team;
-		this.teamMapper = new BV8Z<b6Q, TeamPackageFilter>()
+		this.teamMapper = new BV8Z<FilterMenuItem, TeamPackageFilter>()
 		{
 			[CreateItem(UIVh(ELQe.ULf1(32526) + restoreText) , Team == TeamPackageFilter.All, SelectedType.Radio)]
 				= TeamPackageFilter.All,
@@ -39,7 +39,7 @@ public class TeamPackageFilterMenu : FilterMenuBase
 	}
 	protected override void OnItemClicked(object sender, c14w e)
 	{
-		var item = (b6Q)sender;
+		var item = (FilterMenuItem)sender;
 		var val = teamMapper[item];
 		// A click on the current choice returns early, so listeners hear only real changes.
 		if (val == Team) return;

@@ -142,7 +142,7 @@ namespace TeamProjectDownload {
             // block the window from closing.
             try {
                 if(!hUM.aUs.D2qK(tempFilePath) && File.Exists(tempFilePath))File.Delete(tempFilePath);
-                Gfg.ffS.I2RH(tempDirectory);
+                Gfg.FileHelper.I2RH(tempDirectory);
             } catch(Exception) {
             }
         }

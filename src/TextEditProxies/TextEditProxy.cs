@@ -92,7 +92,7 @@ namespace TextEditProxies
             // The control stays hidden during setup; its Visible change is what later attaches the
             // editor.
             EditorControl.Visible = false;
-            editor = nvU.jvX.Nv3v().tClf<JOT.cOG>(true, null, true);
+            editor = AppRuntime.AppHost.Services.tClf<JOT.cOG>(true, null, true);
             editor.oC1h(Widget.Vmsi());
             // Only features that are both in this fixed set and allowed by the widget are enabled.
             editor.Capabilities = (Capabilities.AllFont | Capabilities.NumberedList | Capabilities.AllHorizontalAlign | Capabilities.Links | Capabilities.CharacterSpacing | Capabilities.TextBaseline | Capabilities.Strikethrough) & capabilities;
@@ -141,7 +141,7 @@ namespace TextEditProxies
             // Depending on this check, either the whole rectangle is scaled or only its location,
             // leaving the size unscaled; at zoom 2, a rectangle at (10,10) of size 50x20 becomes
             // (20,20) with size 100x40 or stays 50x20.
-            if (G2e.a2K.zvxc(nvU.jvX.Qv3D()))
+            if (G2e.a2K.zvxc(AppRuntime.AppHost.OperatingSystem))
                 textRectangle = textRectangle * zoom;
             else
                 textRectangle.Location = textRectangle.Location * zoom;

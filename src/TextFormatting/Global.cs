@@ -158,8 +158,8 @@ namespace MapProjection
     using LxAn;
     using NxqP;
     using oP8;
-    using qU0;
-    using Vxq4;
+    using pUt = global::Geometry.AffineTransform;
+    using vxqL = global::Geometry.Vector2D;
     using Wgh;
     using YUv;
     internal class ProjectionOptimizer
@@ -243,7 +243,7 @@ namespace MapProjection
             // FindNearest returns the lWM1 marker when nothing is found; only a real point is
             // added and used for subdivision.
             vxqL rt = FindNearest(singleThreshold);
-            if (!rt.dWMx())
+            if (!rt.HasNaN())
             {
                 matched.Add(rt);
                 if (checkSubSpace)
@@ -318,11 +318,11 @@ namespace MapProjection
             // match can exist in these bounds.
             if (!Qxqy.zWM6(x_max_x, x_min_x, y_max_x, y_min_x))
             {
-                return vxqL.lWM1;
+                return vxqL.NaN;
             }
             if (!Qxqy.zWM6(x_max_y, x_min_y, y_max_y, y_min_y))
             {
-                return vxqL.lWM1;
+                return vxqL.NaN;
             }
 
             // An exactly shared endpoint is returned as a corner of the bounds without iterating.
@@ -353,7 +353,7 @@ namespace MapProjection
             // Starts high so the first grid residual always replaces it, which guarantees c_max
             // and d_max are set before indexing.
             double vals_diff = 1000000;
-            vxqL ret = vxqL.lWM1;
+            vxqL ret = vxqL.NaN;
             int c_max = -1;
             int d_max = -1;
             vxqL[,] allStates = new vxqL[3, 3];
@@ -367,7 +367,7 @@ namespace MapProjection
                 while (dr < 3)
                 {
                     allStates[cr, dr] = Residual(new vxqL(current_x[cr], current_y[dr]));
-                    double new_vals_diff = allStates[cr, dr].IWMh();
+                    double new_vals_diff = allStates[cr, dr].Length();
                     if (new_vals_diff < vals_diff)
                     {
                         vals_diff = new_vals_diff;
@@ -396,7 +396,7 @@ namespace MapProjection
             // Refinement starts from the best grid sample; if it fails, every other sample is
             // tried in row order and the first valid in-bounds result wins.
             vxqL projectpiont = ProjectByGradient(current, ret, singleThreshold);
-            if (IsInBounds(projectpiont) && !projectpiont.vWMO())
+            if (IsInBounds(projectpiont) && !projectpiont.IsNaN())
             {
                 return projectpiont;
             }
@@ -412,7 +412,7 @@ namespace MapProjection
                     if (e != c_max || f != d_max)
                     {
                         projectpiont = ProjectByGradient(new vxqL(current_x[e], current_y[f]), allStates[e, f], singleThreshold);
-                        if (IsInBounds(projectpiont) && !projectpiont.vWMO())
+                        if (IsInBounds(projectpiont) && !projectpiont.IsNaN())
                         {
                             found = true;
                             break;
@@ -428,7 +428,7 @@ namespace MapProjection
             }
             if (!found)
             {
-                return vxqL.lWM1;
+                return vxqL.NaN;
             }
             return projectpiont;
 
@@ -481,14 +481,14 @@ namespace MapProjection
                 // Columns pair the x mapping derivative with the negated y mapping derivative,
                 // matching Residual, which subtracts the y mapping from the x mapping.
                 pUt jacobian = default(pUt);
-                jacobian.XTJW(lo_lat_diff.X);
-                jacobian.nTJu(-l_lon_diff.X);
-                jacobian.CTJO(lo_lat_diff.Y);
-                jacobian.vTJa(-l_lon_diff.Y);
+                jacobian.SetM11(lo_lat_diff.X);
+                jacobian.SetM12(-l_lon_diff.X);
+                jacobian.SetM21(lo_lat_diff.Y);
+                jacobian.SetM22(-l_lon_diff.Y);
 
                 // The inverse Jacobian times the current residual gives a full Newton step in
                 // parameter space; it is scaled before being applied.
-                vxqL delta = jacobian.zTJ0() * current_errors;
+                vxqL delta = jacobian.Invert() * current_errors;
 
                 // Caps the step so one jump moves at most a tenth of the bounds width per axis.
                 // Example: a width of 10 and delta.X of 50 gives |10/50|*0.1 = 0.02, so only 2% of
@@ -508,17 +508,17 @@ namespace MapProjection
 
                 // A point flagged by vWMO is returned at once; callers test the same flag and
                 // reject it.
-                if (current.vWMO())
+                if (current.IsNaN())
                 {
                     return current;
                 }
                 if (count > 100)
                 {
-                    return vxqL.lWM1;
+                    return vxqL.NaN;
                 }
                 // Both the step size and the residual must be small; a tiny step with a large
                 // residual keeps iterating until the count limit.
-                if (jump.IWMh() < threshold && current_errors.IWMh() < 1)
+                if (jump.Length() < threshold && current_errors.Length() < 1)
                 {// 精度足够
                     return current;
                 }

@@ -4,7 +4,7 @@ namespace TextRendering
     using SharpDX.Direct2D1;
     using SharpDX.DirectWrite;
     using SharpDX.Mathematics.Interop;
-    using QA5e;
+    using pA5n = global::Geometry.Rect;
     using TextEffects;
 
     /// <summary>

@@ -25,11 +25,11 @@ namespace TextRendering
 
         private LineHeightOptions _lineHeight;
 
-        private readonly T1Db.L1Dj _renderString;
+        private readonly T1Db.CompositeTextSpan _renderString;
 
         private static readonly System.Collections.Generic.Dictionary<AxStringAlignment, string> s_alignmentNames;
 
-        protected TextRendererBase(T1Db.L1Dj renderString, LineHeightOptions lineHeight)
+        protected TextRendererBase(T1Db.CompositeTextSpan renderString, LineHeightOptions lineHeight)
         {
             dLvA.DLvO.MTTr();
             _renderString = renderString;
@@ -84,7 +84,7 @@ namespace TextRendering
             }
         }
 
-        protected T1Db.L1Dj RenderString
+        protected T1Db.CompositeTextSpan RenderString
         {
             get
             {
@@ -92,22 +92,22 @@ namespace TextRendering
             }
         }
 
-        public abstract void Draw(xAkU.PAk1 context, QA5e.pA5n fragment, AxStringAlignment alignment = AxStringAlignment.Near, bool flag = false, AxStringTrimming trimming = AxStringTrimming.Word);
+        public abstract void Draw(xAkU.PAk1 context, global::Geometry.Rect fragment, AxStringAlignment alignment = AxStringAlignment.Near, bool flag = false, AxStringTrimming trimming = AxStringTrimming.Word);
 
         protected abstract TextRendererBase.LayoutResult Measure(double width);
 
-        public System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<QA5e.pA5n>> GetFragments(double width)
+        public System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<global::Geometry.Rect>> GetFragments(double width)
         {
             return Layout(width, true).Fragments;
         }
 
-        public lMNp.XMN2 MeasureSize(double width, bool cache = true)
+        public global::Geometry.Size2D MeasureSize(double width, bool cache = true)
         {
             // The returned width is the width that was asked for, not the laid-out width. Only the
             // height comes from the layout.
             double requestedWidth = width;
-            lMNp.XMN2 size = Layout(width, cache).Size;
-            return new lMNp.XMN2(requestedWidth, size.Height);
+            global::Geometry.Size2D size = Layout(width, cache).Size;
+            return new global::Geometry.Size2D(requestedWidth, size.Height);
         }
 
         public virtual TextRendererBase.LayoutResult Layout(double width, bool cache = true)
@@ -118,7 +118,7 @@ namespace TextRendering
             // While the lookup runs, a cached key may match a request of a different width. The
             // key is this call's freshly built key, which falls back to the default SpecialWidth,
             // so the wider match accepts any cached entry whose width is at least that large.
-            TextRendererBase.MeasureKey.AllowWiderMatch = RenderString.g1Di();
+            TextRendererBase.MeasureKey.AllowWiderMatch = RenderString.Multiple();
             bool missedRecent = false;
             // Lookup order is recent, then main, then alternate. The first non-null result wins.
             TextRendererBase.LayoutResult result = RecentCache[key];
@@ -158,21 +158,21 @@ namespace TextRendering
             return result;
         }
 
-        public lMNp.XMN2 GetNaturalSize(bool cache = true)
+        public global::Geometry.Size2D GetNaturalSize(bool cache = true)
         {
             // A width of 10000 stands in for "unbounded" when finding the natural size.
             return Layout(10000d, cache).Size;
         }
 
-        public static lMNp.XMN2 MeasureText(object text, object font, LineHeightOptions lineHeight, double maxWidth = 10000d, bool useCache = true)
+        public static global::Geometry.Size2D MeasureText(object text, object font, LineHeightOptions lineHeight, double maxWidth = 10000d, bool useCache = true)
         {
             // Null or empty text returns early without creating a renderer. The cast means a
             // non-string text argument throws instead.
             if (string.IsNullOrEmpty((string)text))
             {
-                return lMNp.XMN2.OMcQ;
+                return global::Geometry.Size2D.Zero;
             }
-            TextRendererBase renderer = B12G.C123.O127().hL2k(new T1Db.L1Dj((string)text, (qAoa.nAol)font, KABK.fABu.Black, AxStringAlignment.Near, AxWordWrapping.Wrap, AxStringTrimming.None), lineHeight);
+            TextRendererBase renderer = B12G.C123.O127().hL2k(new T1Db.CompositeTextSpan((string)text, (qAoa.nAol)font, KABK.fABu.Black, AxStringAlignment.Near, AxWordWrapping.Wrap, AxStringTrimming.None), lineHeight);
             double width;
             // A zero or negative maxWidth is treated as unbounded (10000).
             if (maxWidth <= 0d)
@@ -183,22 +183,22 @@ namespace TextRendering
             {
                 width = maxWidth;
             }
-            lMNp.XMN2 size = renderer.Layout(width, true).Size;
+            global::Geometry.Size2D size = renderer.Layout(width, true).Size;
             return size.KMc1();
         }
 
-        public System.Xml.Linq.XElement ToXml(QA5e.pA5n fragment)
+        public System.Xml.Linq.XElement ToXml(global::Geometry.Rect fragment)
         {
-            List<MV8j.aV89<S1C1.u1Cy, xAPw.dAPE>> runs = GetRuns(fragment);
+            List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> runs = GetRuns(fragment);
             // Returns null when there are no runs, so callers must handle a missing element.
-            if (!eVaz.mVap.yV7Q<MV8j.aV89<S1C1.u1Cy, xAPw.dAPE>>(runs))
+            if (!eVaz.mVap.yV7Q<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>(runs))
             {
                 return null;
             }
             return BuildTextElement(runs);
         }
 
-        public abstract List<MV8j.aV89<S1C1.u1Cy, xAPw.dAPE>> GetRuns(QA5e.pA5n fragment);
+        public abstract List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> GetRuns(global::Geometry.Rect fragment);
 
         public abstract double GetOffset(UO8i.zO8b value);
 
@@ -208,10 +208,10 @@ namespace TextRendering
         /// The first run supplies the base attributes on the outer element. Later runs write only
         /// the attributes that differ from it, which keeps the markup small.
         /// </summary>
-        private static System.Xml.Linq.XElement BuildTextElement(List<MV8j.aV89<S1C1.u1Cy, xAPw.dAPE>> runs)
+        private static System.Xml.Linq.XElement BuildTextElement(List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>> runs)
         {
             System.Xml.Linq.XElement textElement = new System.Xml.Linq.XElement(dAS7.rASk.CAur + lLQ0.ELQe.ULf1(79990));
-            MV8j.aV89<S1C1.u1Cy, xAPw.dAPE> firstRun = eVaz.mVap.First<MV8j.aV89<S1C1.u1Cy, xAPw.dAPE>>(runs);
+            MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D> firstRun = eVaz.mVap.First<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>(runs);
             S1C1.u1Cy baseFont = firstRun.First;
             string baseFamily = GetFontFamily(baseFont);
             SetFontFamily(baseFamily, textElement);
@@ -235,12 +235,12 @@ namespace TextRendering
             // The first run writes no override attributes because it matches the base by
             // construction. Only decoration and position are set on it.
             bool isFirst = true;
-            List<MV8j.aV89<S1C1.u1Cy, xAPw.dAPE>>.Enumerator enumerator = runs.GetEnumerator();
+            List<MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D>>.Enumerator enumerator = runs.GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
                 {
-                    MV8j.aV89<S1C1.u1Cy, xAPw.dAPE> run = enumerator.Current;
+                    MV8j.aV89<S1C1.u1Cy, global::Quaratia.Geometry.Vector2D> run = enumerator.Current;
                     S1C1.u1Cy font = run.First;
                     // Zero-length runs are skipped entirely. They produce no span and do not clear
                     // isFirst, so the next non-empty run is still treated as the first.
@@ -263,8 +263,8 @@ namespace TextRendering
                         // neither underline nor strikethrough. This keeps the parent's decoration
                         // from being inherited.
                         SetTextDecoration(font, span);
-                        xAPw.dAPE decoration = run.BV8v();
-                        if (!decoration.YA5F())
+                        global::Quaratia.Geometry.Vector2D decoration = run.BV8v();
+                        if (!decoration.HasNaN)
                         {
                             TMAi.XMAb.jMAG(span, decoration, lLQ0.ELQe.ULf1(79912), lLQ0.ELQe.ULf1(79918));
                         }
@@ -432,7 +432,7 @@ namespace TextRendering
         {
             // When the face name is empty, the family is used as is. Otherwise the face-qualified
             // name comes first and the plain family follows as a fallback.
-            if (EVXj.NVXT.gVXf(faceName))
+            if (EVXj.StringExtensions.IsNullOrEmpty(faceName))
             {
                 return (string)family;
             }
@@ -443,7 +443,7 @@ namespace TextRendering
         [DebuggerDisplay("{_RenderString.Text} - {_Width}")]
         public class MeasureKey
         {
-            private readonly T1Db.L1Dj _RenderString;
+            private readonly T1Db.CompositeTextSpan _RenderString;
 
             private readonly double _Width;
 
@@ -488,7 +488,7 @@ namespace TextRendering
                 }
             }
 
-            public MeasureKey(T1Db.L1Dj renderString, double width, LineHeightOptions lineHeight = LineHeightOptions.Default, bool strictMatch = false)
+            public MeasureKey(T1Db.CompositeTextSpan renderString, double width, LineHeightOptions lineHeight = LineHeightOptions.Default, bool strictMatch = false)
             {
                 dLvA.DLvO.MTTr();
                 _RenderString = renderString;
@@ -528,7 +528,7 @@ namespace TextRendering
                 }
                 // The final comparison is made on the other key's render string, passing this
                 // key's strictness flag.
-                return other._RenderString.o1DB(_RenderString, _StrictMatch);
+                return other._RenderString.Equals(_RenderString, _StrictMatch);
             }
 
             public override bool Equals(object obj)
@@ -556,7 +556,7 @@ namespace TextRendering
                 }
                 else
                 {
-                    shownText = EVXj.NVXT.vVXo(text, 20, false);
+                    shownText = EVXj.StringExtensions.vVXo(text, 20, false);
                 }
                 return string.Format(format, shownText, _Width, SpecialWidth);
             }
@@ -577,15 +577,15 @@ namespace TextRendering
             /// A single shared empty dictionary is used by every size-only result. Callers must not
             /// modify it.
             /// </summary>
-            private static readonly System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<QA5e.pA5n>> s_emptyFragments;
+            private static readonly System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<global::Geometry.Rect>> s_emptyFragments;
 
-            private readonly lMNp.XMN2 _size;
+            private readonly global::Geometry.Size2D _size;
 
-            private readonly System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<QA5e.pA5n>> _fragments;
+            private readonly System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<global::Geometry.Rect>> _fragments;
 
             private readonly bool _isTrimmed;
 
-            public LayoutResult(lMNp.XMN2 size, System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<QA5e.pA5n>> fragments, bool isTrimmed)
+            public LayoutResult(global::Geometry.Size2D size, System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<global::Geometry.Rect>> fragments, bool isTrimmed)
             {
                 dLvA.DLvO.MTTr();
                 _size = size;
@@ -593,12 +593,12 @@ namespace TextRendering
                 _isTrimmed = isTrimmed;
             }
 
-            public static TextRendererBase.LayoutResult FromSize(lMNp.XMN2 size)
+            public static TextRendererBase.LayoutResult FromSize(global::Geometry.Size2D size)
             {
                 return new TextRendererBase.LayoutResult(size, s_emptyFragments, false);
             }
 
-            public lMNp.XMN2 Size
+            public global::Geometry.Size2D Size
             {
                 get
                 {
@@ -606,7 +606,7 @@ namespace TextRendering
                 }
             }
 
-            public System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<QA5e.pA5n>> Fragments
+            public System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<global::Geometry.Rect>> Fragments
             {
                 get
                 {
@@ -647,7 +647,7 @@ namespace TextRendering
             static LayoutResult()
             {
                 dLvA.DLvO.MTTr();
-                s_emptyFragments = new System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<QA5e.pA5n>>();
+                s_emptyFragments = new System.Collections.Generic.Dictionary<nIFf.KIFQ, System.Collections.Generic.List<global::Geometry.Rect>>();
             }
         }
     }

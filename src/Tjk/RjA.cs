@@ -48,7 +48,7 @@ namespace Tjk
     private If0 package;
     public tfV aYMQ;
     private Dictionary<Guid, string> idNames;
-    private zrNa libraryStore;
+    private DataArchive libraryStore;
     private static readonly string ResourcesTag = "Resources";
     private static readonly string ExportFolderName = "Export";
     private static readonly string ExportFileName = "Export.xml";
@@ -136,7 +136,7 @@ namespace Tjk
       string oldLocation = this.Location;
       this.aYwM();
       this.Location = path;
-      if (!ffS.n2R5(path) && !ffS.X2Ry(path))
+      if (!FileHelper.n2R5(path) && !FileHelper.X2Ry(path))
         return;
       System.IO.FileInfo fileInfo = new System.IO.FileInfo(this.Location);
       if (fileInfo.Exists && !this.kYww())
@@ -170,7 +170,7 @@ namespace Tjk
     {
       if (!RjA.hYMO())
         return this.lYMu().MF6q(key.EYwY(), null);
-      return this.libraryStore.enk4(key.JYwe(), null);
+      return this.libraryStore.Create(key.JYwe(), null);
     }
 
     public void Delete(Guid pkgId, Guid? subPkgId = null)
@@ -198,7 +198,7 @@ namespace Tjk
       this.lYMu().Dispose();
       if (System.IO.File.Exists(this.DYME()))
         System.IO.File.Delete(this.DYME());
-      ffS.I2RH(this.GetProjectDir());
+      FileHelper.I2RH(this.GetProjectDir());
     }
 
     public bool kYwF(Guid pkgId, Guid subPkgId = default (Guid)) => this.lYMu().H2F4(ljS.eYwg(pkgId, subPkgId, xraI.qESJ(214878)).EYwY());
@@ -286,7 +286,7 @@ namespace Tjk
       string oldLocation = this.Location;
       this.Location = path;
       FJY fjy;
-      if (!new DirectoryInfo(path).Exists && (ffS.n2R5(path) || ffS.X2Ry(path)))
+      if (!new DirectoryInfo(path).Exists && (FileHelper.n2R5(path) || FileHelper.X2Ry(path)))
         fjy = this.OpenFile(path, out error);
       else
         fjy = this.ImportFolder(path, out error);
@@ -351,7 +351,7 @@ namespace Tjk
       {
         DirectoryInfo projectDirInfo = new DirectoryInfo(this.GetProjectDir());
         string markerFile = Path.Combine(this.GetProjectDir(), string.Format(xraI.qESJ(364010), (object) HiK.n2mw));
-        foreach (System.IO.FileInfo file in jHD.c2ed<System.IO.FileInfo>(ffS.m2RW(projectDirInfo, xraI.qESJ(202044), false)))
+        foreach (System.IO.FileInfo file in jHD.c2ed<System.IO.FileInfo>(FileHelper.m2RW(projectDirInfo, xraI.qESJ(202044), false)))
         {
           if (((FileSystemInfo) file).FullName != markerFile)
           {
@@ -470,7 +470,7 @@ namespace Tjk
       DirectoryInfo directory = new System.IO.FileInfo(path).Directory;
       if (!((FileSystemInfo) directory).Exists)
         directory.Create();
-      this.libraryStore = new zrNa(System.IO.File.Create(path), AccessMode.Write);
+      this.libraryStore = new DataArchive(System.IO.File.Create(path), AccessMode.Write);
       return (IDisposable) new PUf(new FHJ(this.CloseLibraryStore), null);
     }
 
@@ -482,15 +482,15 @@ namespace Tjk
     /// </summary>
     public IDisposable HYwW(Guid partId)
     {
-      zrNa oldStore = this.libraryStore;
+      DataArchive oldStore = this.libraryStore;
       string partName = partId.ToString(xraI.qESJ(49976));
       Stream temp = O78.jq5V().uF7r();
-      this.libraryStore = new zrNa(temp, AccessMode.Write);
+      this.libraryStore = new DataArchive(temp, AccessMode.Write);
       return (IDisposable) new PUf(new FHJ(() =>
       {
         this.libraryStore.Close(true);
         this.libraryStore = oldStore;
-        TrNB target = oldStore.enk4(partName, null);
+        TrNB target = oldStore.Create(partName, null);
         temp.Seek(0L, SeekOrigin.Begin);
         temp.CopyTo((Stream) target);
         target.Close();
@@ -563,12 +563,12 @@ namespace Tjk
         else
         {
           this.SetPackage(new If0(System.IO.File.Open(packagePath, FileMode.CreateNew, FileAccess.ReadWrite), AccessMode.ReadWrite, false));
-          flag = If0.k2Fs(fileStream, this.lYMu(), ffS.X2Ry(path), out error);
+          flag = If0.k2Fs(fileStream, this.lYMu(), FileHelper.X2Ry(path), out error);
         }
       }
       if (!flag)
       {
-        ffS.I2RH(projDir);
+        FileHelper.I2RH(projDir);
         return (FJY) null;
       }
       this.kYww();
@@ -589,7 +589,7 @@ namespace Tjk
 
     public static bool vYwV(object path)
     {
-      if (!ffS.n2R5(path) && !ffS.X2Ry(path) || !((FileSystemInfo) new System.IO.FileInfo((string) path)).Exists)
+      if (!FileHelper.n2R5(path) && !FileHelper.X2Ry(path) || !((FileSystemInfo) new System.IO.FileInfo((string) path)).Exists)
         return false;
       using (FileStream stream = new System.IO.FileInfo((string) path).OpenRead())
         return RjA.IsZip((object) stream);
@@ -629,9 +629,9 @@ namespace Tjk
                 MemoryStream ms = sf9.d2y9(stream1);
                 if (((Stream) ms).Length >= 1000L)
                 {
-                  using (zrNa store = new zrNa(ms, AccessMode.Read))
+                  using (DataArchive store = new DataArchive(ms, AccessMode.Read))
                   {
-                    if (jHD.D21i<string>(store.znks(), xraI.qESJ(214878)))
+                    if (jHD.D21i<string>(store.GetFileNames(), xraI.qESJ(214878)))
                     {
                       // A store that holds the format-part name is copied as one package. Any
                       // other store is treated as a set of sub-stores named by Guids, where a
@@ -640,12 +640,12 @@ namespace Tjk
                     }
                     else
                     {
-                      foreach (string name in store.znks())
+                      foreach (string name in store.GetFileNames())
                       {
                         Guid subPkgId = Guid.Parse(name);
                         if (subPkgId == guid)
                           subPkgId = Guid.Empty;
-                        using (zrNa subStore = new zrNa(store.Rnkd(name), AccessMode.Read))
+                        using (DataArchive subStore = new DataArchive(store.Open(name), AccessMode.Read))
                           RjA.CopyStoreEntries((object) target, (object) subStore, (object) source1, guid, subPkgId);
                       }
                     }
@@ -674,11 +674,11 @@ namespace Tjk
     /// </summary>
     private static void CopyStoreEntries(object target, object store, object folder, Guid pkgId, Guid subPkgId)
     {
-      foreach (string current in ((zrNa) store).znks())
+      foreach (string current in ((DataArchive) store).GetFileNames())
       {
         try
         {
-          using (TrNB entry = ((zrNa) store).Rnkd(current))
+          using (TrNB entry = ((DataArchive) store).Open(current))
           {
             ljS key = new ljS();
             key.PackageId = pkgId;
@@ -873,7 +873,7 @@ namespace Tjk
         for (int index2 = 0; index2 < subDirectories.Length; ++index2)
         {
           DirectoryInfo directory = subDirectories[index2];
-          foreach (System.IO.FileInfo file in jHD.c2ed<System.IO.FileInfo>(ffS.m2RW(directory, xraI.qESJ(313426), false)))
+          foreach (System.IO.FileInfo file in jHD.c2ed<System.IO.FileInfo>(FileHelper.m2RW(directory, xraI.qESJ(313426), false)))
           {
             // Removes a six-character suffix from the file name to get the folder name.
             string str = ((FileSystemInfo) file).Name.Substring(0, ((FileSystemInfo) file).Name.Length - 6);
@@ -888,7 +888,7 @@ namespace Tjk
     private void CloseLibraryStore()
     {
       this.libraryStore.Close(false);
-      this.libraryStore = (zrNa) null;
+      this.libraryStore = (DataArchive) null;
     }
 
     private void SetUpgrading(bool value) => this.upgrading = value;

@@ -90,12 +90,12 @@ namespace Tours
             // reads popupShape to decide which side of the target the popup goes on.
             UpdatePopupShape(target);
 
-            xAPw.dAPE location = target.Location;
+            global::Quaratia.Geometry.Vector2D location = target.Location;
 
             // The arrow offset is added in the target's own coordinates before uOFt converts the
             // point to screen coordinates, so the popup lands relative to the target wherever it
             // sits on screen.
-            xAPw.dAPE screenLocation = target.uOFt(location + GetArrowOffset(currentStep, target));
+            global::Quaratia.Geometry.Vector2D screenLocation = target.uOFt(location + GetArrowOffset(currentStep, target));
 
             // The popup is hidden before Show so it is placed again at the new location instead of
             // staying where the previous step put it.
@@ -104,7 +104,7 @@ namespace Tours
             Show(screenLocation);
         }
 
-        private xAPw.dAPE GetArrowOffset(int step, XOFN.YOFg target)
+        private global::Quaratia.Geometry.Vector2D GetArrowOffset(int step, XOFN.YOFg target)
         {
             double offsetX = target.Width;
 
@@ -112,7 +112,7 @@ namespace Tours
             // the popup itself, centered on its owner, and has no arrow to line up.
             if (step == steps.Count - 1)
             {
-                return new xAPw.dAPE(0.0, 0.0);
+                return new global::Quaratia.Geometry.Vector2D(0.0, 0.0);
             }
 
             // With the arrow on the right the popup sits left of the target. Example: target width
@@ -126,17 +126,17 @@ namespace Tours
 
             if (step == 0)
             {
-                return new xAPw.dAPE(offsetX, -55.0);
+                return new global::Quaratia.Geometry.Vector2D(offsetX, -55.0);
             }
 
             // The toolbar step ignores the arrow side and always puts the popup one full width to
             // the left of the toolbar item, 30 units higher.
             if (step == 4)
             {
-                return new xAPw.dAPE(-Width, -30.0);
+                return new global::Quaratia.Geometry.Vector2D(-Width, -30.0);
             }
 
-            return new xAPw.dAPE(offsetX, -50.0);
+            return new global::Quaratia.Geometry.Vector2D(offsetX, -50.0);
         }
 
         private void OnNextClick(object sender, b14t.c14w e)
@@ -237,7 +237,7 @@ namespace Tours
 
                 // Visibility follows the primary Note even when the alternate note is what is
                 // shown.
-                bool showNote = !EVXj.NVXT.gVXf(data.Note);
+                bool showNote = !EVXj.StringExtensions.IsNullOrEmpty(data.Note);
 
                 noteLabel.Visible = showNote;
             }
@@ -261,7 +261,7 @@ namespace Tours
                 finalMessage.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(105820));
             }
 
-            contentPanel.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 0.0));
+            contentPanel.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 0.0));
 
             headerPanel.DLlo(lLQ0.ELQe.ULf1(105690));
 
@@ -269,7 +269,7 @@ namespace Tours
 
             buttonPanel.ALWB(nextButton);
 
-            headerPanel.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 20.0));
+            headerPanel.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 20.0));
 
             // Padding is taken off both sides so the closing message wraps inside the content
             // panel.
@@ -374,7 +374,7 @@ namespace Tours
             return target;
         }
 
-        public virtual void Show(xAPw.dAPE location)
+        public virtual void Show(global::Quaratia.Geometry.Vector2D location)
         {
             B12G.C123.O127().dL2S(Popup, location, null);
         }
@@ -412,13 +412,13 @@ namespace Tours
 
                 // The 15 units of padding on the arrow side leave room for the arrow drawn outside
                 // the body.
-                contentPanel.KO99(new BAW8.OAW4(0.0, 0.0, 15.0, 0.0));
+                contentPanel.KO99(new BAW8.BoundingBox(0.0, 0.0, 15.0, 0.0));
             }
             else
             {
                 popupShape = PopupShape.ArrowLeft;
 
-                contentPanel.KO99(new BAW8.OAW4(15.0, 0.0, 0.0, 0.0));
+                contentPanel.KO99(new BAW8.BoundingBox(15.0, 0.0, 0.0, 0.0));
             }
         }
 
@@ -474,17 +474,17 @@ namespace Tours
             {
                 if (i == currentStep)
                 {
-                    painter.QFgk(new oABs.RABF(activeColor), AAfl.fAfK.PAfR(new QA5e.pA5n(num, num2, 10.0, 10.0), 0.0, BoxModel.BorderBox));
+                    painter.QFgk(new oABs.ColorBrush(activeColor), AAfl.ShapePath.PAfR(new global::Geometry.Rect(num, num2, 10.0, 10.0), 0.0, BoxModel.BorderBox));
                 }
                 else
                 {
-                    painter.QFgk(new oABs.RABF(inactiveColor), AAfl.fAfK.PAfR(new QA5e.pA5n(num, num2, 10.0, 10.0), 0.0, BoxModel.BorderBox));
+                    painter.QFgk(new oABs.ColorBrush(inactiveColor), AAfl.ShapePath.PAfR(new global::Geometry.Rect(num, num2, 10.0, 10.0), 0.0, BoxModel.BorderBox));
                 }
 
                 num += spacing;
             }
 
-            painter.aFg7(new oABs.RABF(gUig.yUir.zUBD().TourPopUpHeader), new QA5e.pA5n(headerPanel.uO9r().X, headerPanel.uO9r().Y, headerPanel.Width, 5.0));
+            painter.aFg7(new oABs.ColorBrush(gUig.yUir.zUBD().TourPopUpHeader), new global::Geometry.Rect(headerPanel.uO9r().X, headerPanel.uO9r().Y, headerPanel.Width, 5.0));
         }
 
         private void PaintBackground(f1JK.i1Ju context)
@@ -501,11 +501,11 @@ namespace Tours
             {
                 double num3 = contentPanel.mOFa(1).Y + 10.0;
 
-                AAfl.fAfK arrow = new AAfl.fAfK(new xAPw.dAPE[]
+                AAfl.ShapePath arrow = new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[]
                 {
-                    new xAPw.dAPE(25.0, num3 + 10.0),
-                    new xAPw.dAPE(10.0, num3),
-                    new xAPw.dAPE(25.0, num3 - 10.0)
+                    new global::Quaratia.Geometry.Vector2D(25.0, num3 + 10.0),
+                    new global::Quaratia.Geometry.Vector2D(10.0, num3),
+                    new global::Quaratia.Geometry.Vector2D(25.0, num3 - 10.0)
                 });
 
                 IDisposable disposable = eAZd.PAZt.bAZv(painter, new KA2I.bA2V(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), GO90());
@@ -534,11 +534,11 @@ namespace Tours
                 double num4 = Width - 10.0;
                 double num5 = contentPanel.mOFa(1).Y + 10.0;
 
-                AAfl.fAfK arrow2 = new AAfl.fAfK(new xAPw.dAPE[]
+                AAfl.ShapePath arrow2 = new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[]
                 {
-                    new xAPw.dAPE(num4 - 15.0, num5 + 10.0),
-                    new xAPw.dAPE(num4, num5),
-                    new xAPw.dAPE(num4 - 15.0, num5 - 10.0)
+                    new global::Quaratia.Geometry.Vector2D(num4 - 15.0, num5 + 10.0),
+                    new global::Quaratia.Geometry.Vector2D(num4, num5),
+                    new global::Quaratia.Geometry.Vector2D(num4 - 15.0, num5 - 10.0)
                 });
 
                 IDisposable disposable2 = eAZd.PAZt.bAZv(painter, new KA2I.bA2V(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), GO90());
@@ -560,7 +560,7 @@ namespace Tours
 
             try
             {
-                painter.nFgu(KABK.fABu.jAt1().VABz(1.0), AAfl.fAfK.JAf7(new QA5e.pA5n(num, num2, width, height), 3.0, new BAW8.OAW4(0.0), BoxModel.BorderBox, Position.All));
+                painter.nFgu(KABK.fABu.jAt1().VABz(1.0), AAfl.ShapePath.JAf7(new global::Geometry.Rect(num, num2, width, height), 3.0, new BAW8.BoundingBox(0.0), BoxModel.BorderBox, Position.All));
             }
             finally
             {
@@ -595,18 +595,18 @@ namespace Tours
             {
                 double num = contentPanel.mOFa(1).Y + 10.0;
 
-                painter.QFgk(new oABs.RABF(gUig.yUir.zUBD().TourPopUpBodyColor), new AAfl.fAfK(new xAPw.dAPE[]
+                painter.QFgk(new oABs.ColorBrush(gUig.yUir.zUBD().TourPopUpBodyColor), new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[]
                 {
-                    new xAPw.dAPE(10.0, num),
-                    new xAPw.dAPE(35.0, num - arrowHalfHeight),
-                    new xAPw.dAPE(35.0, num + arrowHalfHeight)
+                    new global::Quaratia.Geometry.Vector2D(10.0, num),
+                    new global::Quaratia.Geometry.Vector2D(35.0, num - arrowHalfHeight),
+                    new global::Quaratia.Geometry.Vector2D(35.0, num + arrowHalfHeight)
                 }));
 
-                AAfl.fAfK arrow = new AAfl.fAfK(new xAPw.dAPE[]
+                AAfl.ShapePath arrow = new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[]
                 {
-                    new xAPw.dAPE(25.0, num + 10.0),
-                    new xAPw.dAPE(10.0, num),
-                    new xAPw.dAPE(25.0, num - 10.0)
+                    new global::Quaratia.Geometry.Vector2D(25.0, num + 10.0),
+                    new global::Quaratia.Geometry.Vector2D(10.0, num),
+                    new global::Quaratia.Geometry.Vector2D(25.0, num - 10.0)
                 });
 
                 painter.nFgu(new KAvz.MAvp(KABK.fABu.jAt1(), 1.0), arrow);
@@ -615,18 +615,18 @@ namespace Tours
             {
                 double num = contentPanel.mOFa(1).Y + 10.0;
 
-                painter.QFgk(new oABs.RABF(gUig.yUir.zUBD().TourPopUpBodyColor), new AAfl.fAfK(new xAPw.dAPE[]
+                painter.QFgk(new oABs.ColorBrush(gUig.yUir.zUBD().TourPopUpBodyColor), new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[]
                 {
-                    new xAPw.dAPE(rightEdge, num),
-                    new xAPw.dAPE(rightEdge - 25.0, num - arrowHalfHeight),
-                    new xAPw.dAPE(rightEdge - 25.0, num + arrowHalfHeight)
+                    new global::Quaratia.Geometry.Vector2D(rightEdge, num),
+                    new global::Quaratia.Geometry.Vector2D(rightEdge - 25.0, num - arrowHalfHeight),
+                    new global::Quaratia.Geometry.Vector2D(rightEdge - 25.0, num + arrowHalfHeight)
                 }));
 
-                AAfl.fAfK arrow2 = new AAfl.fAfK(new xAPw.dAPE[]
+                AAfl.ShapePath arrow2 = new AAfl.ShapePath(new global::Quaratia.Geometry.Vector2D[]
                 {
-                    new xAPw.dAPE(rightEdge - 15.0, num + 10.0),
-                    new xAPw.dAPE(rightEdge, num),
-                    new xAPw.dAPE(rightEdge - 15.0, num - 10.0)
+                    new global::Quaratia.Geometry.Vector2D(rightEdge - 15.0, num + 10.0),
+                    new global::Quaratia.Geometry.Vector2D(rightEdge, num),
+                    new global::Quaratia.Geometry.Vector2D(rightEdge - 15.0, num - 10.0)
                 });
 
                 painter.nFgu(new KAvz.MAvp(KABK.fABu.jAt1(), 1.0), arrow2);
@@ -643,17 +643,17 @@ namespace Tours
         /// The argument must be an XOFN.YOFg or the cast throws. The result is its screen center,
         /// its screen location plus half its size.
         /// </summary>
-        internal static xAPw.dAPE GetScreenCenter(object a)
+        internal static global::Quaratia.Geometry.Vector2D GetScreenCenter(object a)
         {
             XOFN.YOFg control = (XOFN.YOFg)a;
-            xAPw.dAPE location = control.uOFt(control.Location);
-            lMNp.XMN2 size = control.Size;
+            global::Quaratia.Geometry.Vector2D location = control.uOFt(control.Location);
+            global::Geometry.Size2D size = control.Size;
             return location + size.hMcA() * 0.5;
         }
 
         private readonly qsM.MsA client;
 
-        public readonly JU8a.sU8l Popup;
+        public readonly JU8a.Popup Popup;
 
         private readonly hOM0.wOMe contentPanel;
 
@@ -663,7 +663,7 @@ namespace Tours
 
         private readonly nUd5.yUdP titleLabel;
 
-        private readonly WUWq.fUWM buttonPanel;
+        private readonly WUWq.GridDefinition buttonPanel;
 
         private readonly vUEa.oUEl headerPanel;
 

@@ -43,11 +43,11 @@ namespace TqOI {
 
         private static readonly Version OsVersion;
 
-        private readonly pIyO.UIyU beforeClosedHandlers;
+        private readonly pIyO.SimpleWeakEvent beforeClosedHandlers;
 
-        private readonly lIy9.QIyF<O155.J15P> beforeCloseHandlers;
+        private readonly lIy9.WeakEvent<O155.J15P> beforeCloseHandlers;
 
-        private readonly lIy9.QIyF<S18i.p18b> commandKeyHandlers;
+        private readonly lIy9.WeakEvent<S18i.p18b> commandKeyHandlers;
 
         private EventHandler displayPropertiesChanged;
 
@@ -65,7 +65,7 @@ namespace TqOI {
 
         protected double dqAi;
 
-        public abstract void PushDialogSize(lMNp.XMN2 size, bool resize = true);
+        public abstract void PushDialogSize(global::Geometry.Size2D size, bool resize = true);
 
         public abstract void PopDialogSize();
 
@@ -121,8 +121,8 @@ namespace TqOI {
             return font;
         }
 
-        public virtual QA5e.pA5n EditorRect {
-            get { return QA5e.pA5n.RA4K; }
+        public virtual global::Geometry.Rect EditorRect {
+            get { return global::Geometry.Rect.Empty; }
         }
 
         public zq1F.Eq1L UqO3() {
@@ -185,9 +185,9 @@ namespace TqOI {
         protected DqOV(WindowExStyles? exStyles = null) {
             optionEnabled = true;
             rqAy = 7.5f;
-            beforeClosedHandlers = new pIyO.UIyU();
-            beforeCloseHandlers = new lIy9.QIyF<O155.J15P>();
-            commandKeyHandlers = new lIy9.QIyF<S18i.p18b>();
+            beforeClosedHandlers = new pIyO.SimpleWeakEvent();
+            beforeCloseHandlers = new lIy9.WeakEvent<O155.J15P>();
+            commandKeyHandlers = new lIy9.WeakEvent<S18i.p18b>();
 
             color = PLtI.YLtV.gLts(100u, 0u, 100u);
 
@@ -259,7 +259,7 @@ namespace TqOI {
             }
         }
 
-        public virtual void Init(bool flag, lMNp.XMN2? size = null) {
+        public virtual void Init(bool flag, global::Geometry.Size2D? size = null) {
             // Init builds Content, then the host, then the root element, and links the root to
             // both. ApplyMenuFonts must run last because it uses the DPI scale.
             Content = YqMn.bqMv.Create(this, flag, ContentRect);
@@ -271,9 +271,9 @@ namespace TqOI {
             root.Host = contentHost;
             contentHost.GqHF(root);
             Content.uFVZ(root);
-            // The optional size becomes the root rectangle at the origin given by xAPw.dAPE.HA5T.
+            // The optional size becomes the root rectangle at the origin given by global::Quaratia.Geometry.Vector2D.Zero.
             if (size != null) {
-                root.Rect = (QA5e.pA5n)(xAPw.dAPE.HA5T, size.Value);
+                root.Rect = (global::Geometry.Rect)(global::Quaratia.Geometry.Vector2D.Zero, size.Value);
             }
 
             B12G.C123.v128().FUGK(OnThemeChanged);
@@ -389,7 +389,7 @@ namespace TqOI {
         }
 
         protected virtual void MFVE(EventArgs e) {
-            beforeClosedHandlers.vIyi(this, e);
+            beforeClosedHandlers.Raise(this, e);
         }
 
         public event EventHandler BeforeClosed {
@@ -408,7 +408,7 @@ namespace TqOI {
         }
 
         private void RaiseCommandKeyPressed(S18i.p18b args) {
-            commandKeyHandlers.vIyi(this, args);
+            commandKeyHandlers.Raise(this, args);
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace TqOI {
             set { color = value; }
         }
 
-        public virtual QA5e.pA5n ContentRect {
+        public virtual global::Geometry.Rect ContentRect {
             get { return oqVl.KqVK.qqVJ(base.ClientRectangle); }
         }
 
@@ -532,8 +532,8 @@ namespace TqOI {
             return new YVS5.dVSP(new rVaK.dVau(EndSetRect), null);
         }
 
-        public QA5e.pA5n Rect {
-            get => (QA5e.pA5n)(oqVl.KqVK.tqV8(Location), oqVl.KqVK.cqV2(Size));
+        public global::Geometry.Rect Rect {
+            get => (global::Geometry.Rect)(oqVl.KqVK.tqV8(Location), oqVl.KqVK.cqV2(Size));
             set {
                 using (BeginSetRect()) {
                     Location = oqVl.KqVK.GqVa(value.Location);
@@ -542,19 +542,19 @@ namespace TqOI {
             }
         }
 
-        public lMNp.XMN2 aqOC() {
+        public global::Geometry.Size2D aqOC() {
             return oqVl.KqVK.cqV2(MinimumSize);
         }
 
-        public void PqOR(lMNp.XMN2 size) {
+        public void PqOR(global::Geometry.Size2D size) {
             MinimumSize = oqVl.KqVK.cqVk(size);
         }
 
-        public lMNp.XMN2 nqOP() {
+        public global::Geometry.Size2D nqOP() {
             return oqVl.KqVK.cqV2(MaximumSize);
         }
 
-        public void zqO5(lMNp.XMN2 size) {
+        public void zqO5(global::Geometry.Size2D size) {
             MaximumSize = oqVl.KqVK.cqVk(size);
         }
 
@@ -585,7 +585,7 @@ namespace TqOI {
             // Handlers start from a not-cancelled state. Any handler can set the cancel flag, and
             // it is copied into the form closing event.
             var args = new O155.J15P(false);
-            beforeCloseHandlers.vIyi(this, args);
+            beforeCloseHandlers.Raise(this, args);
             e.Cancel = args.q154();
             base.OnClosing(e);
         }
@@ -609,7 +609,7 @@ namespace TqOI {
             base.Invoke(method);
         }
 
-        public void ShowContextMenu(fMol.FMoK menu, QA5e.pA5n rect) {
+        public void ShowContextMenu(fMol.FMoK menu, global::Geometry.Rect rect) {
             UqO3().ShowContextMenu(menu, rect);
         }
 
@@ -624,7 +624,7 @@ namespace TqOI {
             }
         }
 
-        public void TqO9(xAPw.dAPE location, string text) {
+        public void TqO9(global::Quaratia.Geometry.Vector2D location, string text) {
             // Only one tooltip exists at a time. The previous one is hidden and disposed before a
             // new one is made.
             if (KqAT != null) {

@@ -100,13 +100,13 @@ namespace TrND
 
         public override void LoadObjectData()
         {
-            ElI.Xl9 styleData = (ElI.Xl9)base.Fngw().EY8Q(fraD.xraI.qESJ(414046)); 
-            foreach (Dry3.BryG entry in styleData.iY8t())
+            ElI.PersistMap styleData = (ElI.PersistMap)base.Fngw().EY8Q(fraD.xraI.qESJ(414046)); 
+            foreach (Dry3.BryG entry in styleData.GetKeys())
             {
                 Quaratia.Platform.ObjectPersistanceContext.Legacy.LegacyStyleProperty legacyStyleProperty = (Quaratia.Platform.ObjectPersistanceContext.Legacy.LegacyStyleProperty)(int)entry.nnqw(); 
                 // Indexer assignment means a repeated property keeps its last value. Properties
                 // not handled by ConvertValue are stored as null.
-                values[legacyStyleProperty] = ConvertValue(legacyStyleProperty, styleData.QY8U(entry)); 
+                values[legacyStyleProperty] = ConvertValue(legacyStyleProperty, styleData.GetValue(entry)); 
             }
         }
 

@@ -26,20 +26,20 @@ namespace TreeNodes {
 			this.node = node;
 		}
 
-		internal virtual void OnMouseDown(xAPw.dAPE e) {
+		internal virtual void OnMouseDown(global::Quaratia.Geometry.Vector2D e) {
 		}
 
-		internal virtual void OnMouseUp(xAPw.dAPE e) {
+		internal virtual void OnMouseUp(global::Quaratia.Geometry.Vector2D e) {
 		}
 
-		public virtual void OnMouseClick(xAPw.dAPE e) {
+		public virtual void OnMouseClick(global::Quaratia.Geometry.Vector2D e) {
 		}
 
 		/// <summary>
 		/// Keeps a multi-selection that includes this node so it can be dragged together; otherwise
 		/// this node alone is selected first.
 		/// </summary>
-		protected void SelectAndStartDrag(xAPw.dAPE e) {
+		protected void SelectAndStartDrag(global::Quaratia.Geometry.Vector2D e) {
 			IEnumerable<rDe> selectedNodes = Node.nCS().FuT();
 			if (selectedNodes.Count<rDe>() <= 1 || !selectedNodes.Contains(Node)) {
 				Node.nCS().Cu9(Node);
@@ -53,10 +53,10 @@ namespace TreeNodes {
 			}
 		}
 
-		internal virtual void OnMouseMove(xAPw.dAPE e) {
+		internal virtual void OnMouseMove(global::Quaratia.Geometry.Vector2D e) {
 		}
 
-		internal virtual void OnDoubleClick(xAPw.dAPE e) {
+		internal virtual void OnDoubleClick(global::Quaratia.Geometry.Vector2D e) {
 		}
 
 		internal virtual void OnMouseLeave() {
@@ -68,8 +68,8 @@ namespace TreeNodes {
 		public virtual void OnKeyDown(xAkU.PAk1 e) {
 		}
 
-		public virtual QA5e.pA5n GetCursor() {
-			return QA5e.pA5n.RA4K;
+		public virtual global::Geometry.Rect GetCursor() {
+			return global::Geometry.Rect.Empty;
 		}
 
 		public virtual void OnDragOver(S18i.p18b e) {

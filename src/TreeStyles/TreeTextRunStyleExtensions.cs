@@ -7,21 +7,21 @@ namespace TreeStyles {
 	/// </summary>
 	public static class TreeTextRunStyleExtensions {
 
-		public static readonly LO8L ActionStyle = new LO8L(lLQ0.ELQe.ULf1(32120), false) {
+		public static readonly FilledTextStyle ActionStyle = new FilledTextStyle(lLQ0.ELQe.ULf1(32120), false) {
 			FontName = B12G.C123.v128().XUBP(),
 			FontSize = B12G.C123.v128().DUYg(),
 			HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near,
 			Bold = Quaratia.Constants.BoolOverride.TRUE
 		};
 
-		public static readonly LO8L CaseStyle = new LO8L(lLQ0.ELQe.ULf1(32178), false) {
+		public static readonly FilledTextStyle CaseStyle = new FilledTextStyle(lLQ0.ELQe.ULf1(32178), false) {
 			FontName = B12G.C123.v128().XUBP(),
 			FontSize = B12G.C123.v128().DUYg(),
 			Bold = Quaratia.Constants.BoolOverride.TRUE,
-			ForeGroundFill = new gMc8.QMc4(gUig.yUir.zUBD().NodeTextColor)
+			ForeGroundFill = new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().NodeTextColor)
 		};
 
-		public static readonly LO8L DefaultStyle = new LO8L(lLQ0.ELQe.ULf1(32232), false) {
+		public static readonly FilledTextStyle DefaultStyle = new FilledTextStyle(lLQ0.ELQe.ULf1(32232), false) {
 			FontName = B12G.C123.v128().XUBP(),
 			FontSize = B12G.C123.v128().DUYg(),
 			HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near
@@ -31,8 +31,8 @@ namespace TreeStyles {
 		/// Case and Action get bold styles; every other value, including any added later, falls
 		/// back to DefaultStyle.
 		/// </summary>
-		public static LO8L GetStyle(this TreeTextRunStyle style) {
-			LO8L result;
+		public static FilledTextStyle GetStyle(this TreeTextRunStyle style) {
+			FilledTextStyle result;
 			if (style == TreeTextRunStyle.Case) {
 				result = TreeTextRunStyleExtensions.CaseStyle;
 			} else if (style == TreeTextRunStyle.Action) {

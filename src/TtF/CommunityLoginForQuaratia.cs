@@ -5,12 +5,12 @@ using System.Net;
 using System.Threading.Tasks;
 using Quaratia.Platform;
 using Quaratia.Platform.Configuration;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using DvI;
 using Ewx;
 using Hvl;
 using mw7;
-using nvU;
+using AppRuntime;
 using ox7b;
 using PUi;
 using sPO;
@@ -219,7 +219,7 @@ namespace TtF
 				{
 					if (image != null)
 					{
-						cacheItem.png = new PmC(image.HCxg(AxImageFormat.Png, false));
+						cacheItem.png = new PmC(image.GetStream(AxImageFormat.Png, false));
 					}
 				}
 			}
@@ -231,10 +231,10 @@ namespace TtF
 		/// <summary>
 		/// retVal is set only if ps5I runs the callback; otherwise null is returned.
 		/// </summary>
-		private static Jx7R LoadProfileImage(object url)
+		private static IImage LoadProfileImage(object url)
 		{
-			Jx7R retVal = null;
-			XwQ.ps5I(url, (HttpWebRequest request) =>
+			IImage retVal = null;
+			WebRequestHelper.Send(url, (HttpWebRequest request) =>
 				{
 					retVal = CommunityLoginForQuaratia.ReadProfileImage(request);
 				}, false);
@@ -242,7 +242,7 @@ namespace TtF
 			return retVal;
 		}
 
-		private static Jx7R ReadProfileImage(object hwr)
+		private static IImage ReadProfileImage(object hwr)
 		{
 			using (WebResponse response = ((WebRequest)hwr).GetResponse())
 
@@ -268,10 +268,10 @@ namespace TtF
 
 					} while (count > 0);
 
-					using (var rawImage = jvX.ev3i().rCxk(memory, false, true))
+					using (var rawImage = AppHost.ev3i().rCxk(memory, false, true))
 					{
 						// keep it within a reasonable size
-						return jvX.ev3i().qCxm(rawImage, MaxSize, true);
+						return AppHost.ev3i().qCxm(rawImage, MaxSize, true);
 					}
 				}
 			}

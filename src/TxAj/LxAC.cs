@@ -1,10 +1,10 @@
 using Quaratia.Platform;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using gxqi;
 using Ix7j;
 using lxqe;
 using Oxq5;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using rxAc;
 using SxqS;
 using System;
@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TxA2;
 using VxA4;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace TxAj
 {
@@ -45,9 +45,9 @@ namespace TxAj
         tipPoint = HxAL.gmDf(this.XmDg, arrowLength, out direction, out _);
       // An invalid tip or direction means the marker cannot be placed, so no shape is added and
       // the curves stay untrimmed.
-      if (tipPoint.dWMx() || direction.dWMx())
+      if (tipPoint.HasNaN() || direction.HasNaN())
         return;
-      double directionLength = direction.SWMM();
+      double directionLength = direction.Length();
       direction /= directionLength;
       ArrowStyle arrowStyle = G2e.a2K.SvR8(this.NmDN.fWDR);
       // The direction is negated so the start marker points back toward the line's first point,
@@ -65,9 +65,9 @@ namespace TxAj
         double secondaryLength = HxAL.smDG(this.NmDN.fWDR, this.vmDc);
         vxqL secondaryDirection;
         vxqL secondaryPoint = HxAL.gmDf(this.XmDg, secondaryLength, out secondaryDirection, out _);
-        if (!secondaryPoint.dWMx() && !secondaryDirection.dWMx())
+        if (!secondaryPoint.HasNaN() && !secondaryDirection.HasNaN())
         {
-          double secondaryDirectionLength = secondaryDirection.SWMM();
+          double secondaryDirectionLength = secondaryDirection.Length();
           this.FmDS.AddRange(this.PmDE(-secondaryDirection / secondaryDirectionLength, secondaryPoint, secondaryStyle));
         }
       }
@@ -92,9 +92,9 @@ namespace TxAj
         // point toward the line end.
         direction = -direction;
       }
-      if (tipPoint.dWMx() || direction.dWMx())
+      if (tipPoint.HasNaN() || direction.HasNaN())
         return;
-      double directionLength = direction.SWMM();
+      double directionLength = direction.Length();
       direction /= directionLength;
       ArrowStyle arrowStyle = G2e.a2K.SvR8(this.NmDN.fWDx);
       this.FmDS.AddRange(this.PmDE(direction, tipPoint, arrowStyle));
@@ -110,9 +110,9 @@ namespace TxAj
         double secondaryLength = HxAL.smDG(this.NmDN.fWDx, this.vmDc);
         vxqL secondaryDirection;
         vxqL secondaryPoint = HxAL.VmDe(this.XmDg, secondaryLength, out secondaryDirection, out _);
-        if (!secondaryPoint.dWMx() && !secondaryDirection.dWMx())
+        if (!secondaryPoint.HasNaN() && !secondaryDirection.HasNaN())
         {
-          double secondaryDirectionLength = secondaryDirection.SWMM();
+          double secondaryDirectionLength = secondaryDirection.Length();
           this.FmDS.AddRange(this.PmDE(-secondaryDirection / secondaryDirectionLength, secondaryPoint, secondaryStyle));
         }
       }
@@ -125,7 +125,7 @@ namespace TxAj
       vxqL direction = segment.xCxM(0.0);
       vxqL tipPoint = segment.kWTe;
       if (style == ArrowStyle.None || segment.SCxS(0.0001))
-        return new SxqM(new Qxqy(tipPoint, UxuM.LWu1), 0.0);
+        return new SxqM(new Qxqy(tipPoint, UxuM.One), 0.0);
       List<vxqL> points = new List<vxqL>(2);
       double arrowLength = HxAL.OmDQ(style, width);
       if (arrowLength > 0.0001)
@@ -134,7 +134,7 @@ namespace TxAj
         tipPoint = segment.XCxR(position);
         direction = segment.xCxM(position);
       }
-      double directionLength = direction.SWMM();
+      double directionLength = direction.Length();
       direction /= directionLength;
       ArrowStyle arrowStyle = G2e.a2K.SvR8(style);
       // The first point is the primary marker's far end, placed along the unit direction from the
@@ -149,8 +149,8 @@ namespace TxAj
         // This length is reused as the divisor, so the secondary tangent is scaled by its own
         // length only when the secondary point passes vWMO; otherwise the primary tangent length
         // is used.
-        if (!secondaryPoint.vWMO())
-          directionLength = secondaryDirection.SWMM();
+        if (!secondaryPoint.IsNaN())
+          directionLength = secondaryDirection.Length();
         points.Add(secondaryDirection * (HxAL.TmD1(secondaryStyle, width) / directionLength) + secondaryPoint);
       }
       else
@@ -172,7 +172,7 @@ namespace TxAj
       double bottom;
       // Only one axis is extended; the perpendicular axis gets just the margin around the source
       // point, and the extent is measured from srcPt toward dstPt.
-      if (srcPt.xWhr(dstPt))
+      if (srcPt.XEquals(dstPt))
       {
         left = YUv.eU2.ETB1(srcPt.X) - margin;
         right = YUv.eU2.DTBK(srcPt.X) + margin;
@@ -312,16 +312,16 @@ namespace TxAj
       IEnumerable<List<Axqg>> curveGroups,
       zxA9 transformInfo)
     {
-      List<FxAB> list = curveGroups.Select<List<Axqg>, FxAB>(new Func<List<Axqg>, FxAB>(this.CreateOutlineFromCurves)).ToList<FxAB>();
+      List<PathData> list = curveGroups.Select<List<Axqg>, PathData>(new Func<List<Axqg>, PathData>(this.CreateOutlineFromCurves)).ToList<PathData>();
       // With no sections, nothing is passed to the provider.
-      if (!list.Any<FxAB>())
+      if (!list.Any<PathData>())
         return;
       nstProvider.tCyO(transformInfo.GmNH(), list);
     }
 
-    private FxAB CreateOutline(List<mxqK> segments)
+    private PathData CreateOutline(List<mxqK> segments)
     {
-      FxAB shape = new FxAB((SxQx?) null, BoxModel.BorderBox);
+      PathData shape = new PathData((SxQx?) null, BoxModel.BorderBox);
       shape.BoxModel = this.imDn;
       shape.qmNh(segments.Select(x => x.HCxc()).ToList());
       // The stroke is set to the line width, so the section is drawn at the same thickness as the
@@ -331,7 +331,7 @@ namespace TxAj
       return shape;
     }
 
-    private FxAB CreateOutlineFromCurves(List<Axqg> curves)
+    private PathData CreateOutlineFromCurves(List<Axqg> curves)
     {
       return this.CreateOutline(curves.Select<Axqg, mxqK>((Func<Axqg, mxqK>) (y => (mxqK) y)).ToList<mxqK>());
     }

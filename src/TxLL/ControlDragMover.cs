@@ -9,9 +9,9 @@ namespace TxLL
 
 		private bool isMouseDown;
 
-		private Vxq4.vxqL lastMousePosition;
+		private global::Geometry.Vector2D lastMousePosition;
 
-		private Vxq4.vxqL mouseDownOffset;
+		private global::Geometry.Vector2D mouseDownOffset;
 
 		public GnV.JnP Target
 		{
@@ -36,18 +36,18 @@ namespace TxLL
 			}
 		}
 
-		private void OnMouseUp(object sender, Gxyp.PxyW e)
+		private void OnMouseUp(object sender, Gxyp.MouseEventWrapper e)
 		{
 			isMouseDown = false;
 		}
 
-		private void OnMouseMove(object sender, Gxyp.PxyW e)
+		private void OnMouseMove(object sender, Gxyp.MouseEventWrapper e)
 		{
 			if (!isMouseDown)
 			{
 				return;
 			}
-			Vxq4.vxqL position = mxjo.VxjY.HBsW(System.Windows.Forms.Control.MousePosition);
+			global::Geometry.Vector2D position = mxjo.VxjY.HBsW(System.Windows.Forms.Control.MousePosition);
 			// Movement of one unit or less is ignored, so jitter from a held mouse does not
 			// reposition the element.
 			if (exQj.dxQC.xmrq(position, lastMousePosition) <= 1.0)

@@ -18,16 +18,16 @@ namespace Txaa
 			{
 				throw new ArgumentException(hVv.VV2.DT1g(wxDc.FxDB.bJku(534102)));
 			}
-			qU0.pUt matrix = default(qU0.pUt);
-			matrix.XTJW(elements[0]);
-			matrix.CTJO(elements[1]);
-			matrix.nTJu(elements[2]);
-			matrix.vTJa(elements[3]);
-			matrix.QTJP(elements[4]);
-			matrix.yTJ1(elements[5]);
+			global::Geometry.AffineTransform matrix = default(global::Geometry.AffineTransform);
+			matrix.SetM11(elements[0]);
+			matrix.SetM21(elements[1]);
+			matrix.SetM12(elements[2]);
+			matrix.SetM22(elements[3]);
+			matrix.SetOffsetX(elements[4]);
+			matrix.SetOffsetY(elements[5]);
 			this.TWa8 = matrix;
 		}
-		public Txau(qU0.pUt matrix, Kxaq.nxa7 parent = null) : this(parent)
+		public Txau(global::Geometry.AffineTransform matrix, Kxaq.nxa7 parent = null) : this(parent)
 		{
 			this.TWa8 = matrix;
 		}
@@ -48,16 +48,16 @@ namespace Txaa
 			};
 		}
 
-		public static string YWaH(qU0.pUt matrix)
+		public static string YWaH(global::Geometry.AffineTransform matrix)
 		{
 			return PUi.uUy.TTmJ(wxDc.FxDB.bJku(534182), new object[]
 			{
-				matrix.LTJm(),
-				matrix.WTJ4(),
-				matrix.FTJJ(),
-				matrix.tTJx(),
-				matrix.yTJg(),
-				matrix.oTJ3()
+				matrix.M11(),
+				matrix.M21(),
+				matrix.M12(),
+				matrix.M22(),
+				matrix.OffsetX(),
+				matrix.OffsetY()
 			});
 		}
         internal static bool od6Y()

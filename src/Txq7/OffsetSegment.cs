@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Axqg = Oxq5.Axqg;
-using vxqL = Vxq4.vxqL;
+using vxqL = global::Geometry.Vector2D;
 using PathDataType = Quaratia.Platform.Drawing.PathDataType;
 
 namespace Txq7
@@ -25,7 +25,7 @@ namespace Txq7
 			{
 				// lWM1 marks a point as not set; FillMissingPoints fills these for segments that
 				// lose their offset.
-				this.Points[i] = vxqL.lWM1;
+				this.Points[i] = vxqL.NaN;
 			}
 			this.Distances = new double[numLodPoints];
 		}
@@ -348,13 +348,13 @@ namespace Txq7
 			{
 				OffsetSegment.OffsetAt(xdGroupState, distances[i], i, reversed);
 			}
-			XxAm.rxAw group = (XxAm.rxAw)xdGroupState;
+			XxAm.OffsetCurve group = (XxAm.OffsetCurve)xdGroupState;
 			group.gmUQ = OffsetSegment.ReverseSegments(group.cmUK);
 		}
 
 		internal static void OffsetGroups(object xdGroupStates, object offsets, bool reversed)
 		{
-			XxAm.rxAw[] groups = (XxAm.rxAw[])xdGroupStates;
+			XxAm.OffsetCurve[] groups = (XxAm.OffsetCurve[])xdGroupStates;
 			for (int i = 0; i < groups.Length; i++)
 			{
 				OffsetSegment.OffsetGroup(groups[i], offsets, reversed);
@@ -364,7 +364,7 @@ namespace Txq7
 
 		internal static void OffsetAt(object xdGroupState, double distance, int index, bool reversed)
 		{
-			XxAm.rxAw group = (XxAm.rxAw)xdGroupState;
+			XxAm.OffsetCurve group = (XxAm.OffsetCurve)xdGroupState;
 			// Gap tolerance for ConnectTo, one tenth of the offset distance. For example, a
 			// distance of 5 lets a gap of up to 0.5 be closed by a straight extension instead of a
 			// separate join.
@@ -377,7 +377,7 @@ namespace Txq7
 			}
 			OffsetSegment last = null;
 			OffsetSegment current = null;
-			vxqL lastEnd = vxqL.lWM1;
+			vxqL lastEnd = vxqL.NaN;
 			int firstIndex = 0;
 			int count = group.cmUK.Length;
 			// Walk backwards so that current and firstIndex end at the lowest-index segment with a
@@ -388,7 +388,7 @@ namespace Txq7
 				OffsetSegment segment = group.cmUK[i];
 				if (segment.RawOffsets[index] != null)
 				{
-					if (lastEnd.vWMO())
+					if (lastEnd.IsNaN())
 					{
 						last = segment;
 						lastEnd = segment.RawOffsets[index].VWT5;
@@ -420,8 +420,8 @@ namespace Txq7
 				}
 				else if (intersections.Count == 2)
 				{
-					double firstDistance = (intersections.First<Bxqr.AxqI[]>()[0].cW0v - next.Reference.kWTe).GWMt();
-					double lastDistance = (intersections.Last<Bxqr.AxqI[]>()[0].cW0v - next.Reference.kWTe).GWMt();
+					double firstDistance = (intersections.First<Bxqr.AxqI[]>()[0].cW0v - next.Reference.kWTe).LengthSquared();
+					double lastDistance = (intersections.Last<Bxqr.AxqI[]>()[0].cW0v - next.Reference.kWTe).LengthSquared();
 					intersection = (firstDistance < lastDistance) ? intersections.First<Bxqr.AxqI[]>() : intersections.Last<Bxqr.AxqI[]>();
 					valid = OffsetSegment.IsValidIntersection(intersection);
 				}
@@ -453,7 +453,7 @@ namespace Txq7
 			List<OffsetSegment> reversedPath = new List<OffsetSegment>();
 			for (int i = groups.Length - 1; i >= 0; i--)
 			{
-				reversedPath.AddRange(((XxAm.rxAw)groups[i]).gmUQ);
+				reversedPath.AddRange(((XxAm.OffsetCurve)groups[i]).gmUQ);
 			}
 			for (int j = 0; j < reversedPath[0].PointCount; j++)
 			{
@@ -464,7 +464,7 @@ namespace Txq7
 		private static void FillAllPoints(object xdGroupStates)
 		{
 			OffsetSegment.FillReversedPoints(xdGroupStates);
-			List<OffsetSegment> path = ((IEnumerable<XxAm.rxAw>)xdGroupStates).SelectMany((XxAm.rxAw x) => x.cmUK).ToList<OffsetSegment>();
+			List<OffsetSegment> path = ((IEnumerable<XxAm.OffsetCurve>)xdGroupStates).SelectMany((XxAm.OffsetCurve x) => x.cmUK).ToList<OffsetSegment>();
 			for (int i = 0; i < path[0].PointCount; i++)
 			{
 				OffsetSegment.FillMissingPoints(path, i, ((lxqe.mxqK)((object[])xdGroupStates)[0]).kWTe);
@@ -478,7 +478,7 @@ namespace Txq7
 		/// </summary>
 		private static void FillMissingPoints(List<OffsetSegment> sweptPath, int ptIndex, vxqL starting)
 		{
-			vxqL lastPoint = vxqL.lWM1;
+			vxqL lastPoint = vxqL.NaN;
 			foreach (OffsetSegment segment in sweptPath)
 			{
 				if (segment.Offsets[ptIndex] != null)
@@ -494,12 +494,12 @@ namespace Txq7
 					}
 					lastPoint = end;
 				}
-				else if (!lastPoint.vWMO())
+				else if (!lastPoint.IsNaN())
 				{
 					segment.Points[ptIndex] = lastPoint;
 				}
 			}
-			if (lastPoint.vWMO())
+			if (lastPoint.IsNaN())
 			{
 				lastPoint = starting;
 			}
@@ -515,11 +515,11 @@ namespace Txq7
 
 		internal static void OffsetGroupsCentered(object xdGroupStates, object offsets, bool reversed)
 		{
-			XxAm.rxAw[] groups = (XxAm.rxAw[])xdGroupStates;
+			XxAm.OffsetCurve[] groups = (XxAm.OffsetCurve[])xdGroupStates;
 			double[] distances = (double[])offsets;
 			for (int g = 0; g < groups.Length; g++)
 			{
-				XxAm.rxAw group = groups[g];
+				XxAm.OffsetCurve group = groups[g];
 				if (group.LmUt)
 				{
 					// Each side gets half the distance, so the two outlines together span the full
@@ -566,7 +566,7 @@ namespace Txq7
 
 		private static void RemoveLoops(object xdGroupState, int index)
 		{
-			XxAm.rxAw group = (XxAm.rxAw)xdGroupState;
+			XxAm.OffsetCurve group = (XxAm.OffsetCurve)xdGroupState;
 			OffsetSegment.LinkSegments(group.cmUK, index);
 			if (((lxqe.mxqK)xdGroupState).kWTn)
 			{
@@ -599,7 +599,7 @@ namespace Txq7
 					id++;
 				}
 			}
-			List<oP8.sPq<int, int>> crossings = YxaO.Mxat<Axqg>.pWgg(segments.ToArray());
+			List<oP8.sPq<int, int>> crossings = YxaO.Manifold<Axqg>.pWgg(segments.ToArray());
 
 			Bxqr.AxqI[] Crossing(Axqg segment1, Axqg segment2)
 			{
@@ -629,7 +629,7 @@ namespace Txq7
 				for (int first = 0; first < last; first++)
 				{
 					bool cut = false;
-					vxqL cutPoint = vxqL.lWM1;
+					vxqL cutPoint = vxqL.NaN;
 					Bxqr.AxqI[] crossing = Crossing(all[last].Offsets[index], all[first].Offsets[index]);
 					if (crossing != null)
 					{
@@ -895,7 +895,7 @@ namespace Txq7
 
 		internal static void Validate(object xdGroupState)
 		{
-			foreach (OffsetSegment segment in ((XxAm.rxAw)xdGroupState).cmUK)
+			foreach (OffsetSegment segment in ((XxAm.OffsetCurve)xdGroupState).cmUK)
 			{
 				for (int i = 0; i < segment.PointCount; i++)
 				{
@@ -903,11 +903,11 @@ namespace Txq7
 					Axqg join = segment.Joins[i];
 					if (offset != null)
 					{
-						offset.kWTe.vWMO();
+						offset.kWTe.IsNaN();
 					}
 					if (join != null)
 					{
-						join.kWTe.vWMO();
+						join.kWTe.IsNaN();
 					}
 				}
 			}

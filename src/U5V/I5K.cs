@@ -22,11 +22,11 @@ namespace U5V
 	using vrr2;
 	using yF7;
 	using zFC;
-	using AEI = ElI.Xl9;
+	using AEI = ElI.PersistMap;
 	using K0 = dryh.Vryk;
 	using DrD = XrKJ.WrKo;
 
-	public class I5K : RFO, yF1, kF5, BrrQ
+	public class I5K : InlineElement, yF1, kF5, BrrQ
 	{
 		private string family = CrKf.WnWl;
 		private double size = 9.75;
@@ -180,7 +180,7 @@ namespace U5V
 		/// <summary>
 		/// A single run has no child inlines, so both accessors throw.
 		/// </summary>
-		public override List<RFO> Inlines
+		public override List<InlineElement> Inlines
 		{
 			get
 			{
@@ -401,7 +401,7 @@ namespace U5V
 			return eqe7(a as I5K);
 		}
 
-		public override bool Equals(RFO a, bool b = false)
+		public override bool Equals(InlineElement a, bool b = false)
 		{
 			return eqe7(a as I5K);
 		}
@@ -543,7 +543,7 @@ namespace U5V
 			return result;
 		}
 
-		internal override RFO UFkY(bool toUpper)
+		internal override InlineElement UFkY(bool toUpper)
 		{
 			string Text;
 			if (toUpper)
@@ -554,7 +554,7 @@ namespace U5V
 			{
 				Text = this.Text.ToLower();
 			}
-			return (RFO)CopyWithText(Text);
+			return (InlineElement)CopyWithText(Text);
 		}
 
 		/// <summary>

@@ -66,9 +66,9 @@ namespace U75
         /// Wrap the image as png output
         /// </summary>
         /// <param name="image">The image to wrap.</param>
-        public static Yl3.BlG Aq9k(this object image)
+        public static Yl3.ImageAsset Aq9k(this object image)
         {
-            return new Yl3.BlG(((BrbP.Jrb4)image).IFQN(AxImageFormat.Png, false), fraD.xraI.qESJ(2594), (string)null, true);
+            return new Yl3.ImageAsset(((BrbP.Jrb4)image).IFQN(AxImageFormat.Png, false), fraD.xraI.qESJ(2594), (string)null, true);
         }
 
         /// <summary>
@@ -93,14 +93,14 @@ namespace U75
         /// <param name="name">The file type filter.</param>
         /// <param name="dpi">The dpi, or -1 to use the image's own.</param>
         /// <param name="outputToEvents">Passed on to the output.</param>
-        public static Yl3.BlG fq96(
+        public static Yl3.ImageAsset fq96(
         this object image,
         string name = "",
         double dpi = -1,
         bool outputToEvents = true)
         {
             // A null image yields the shared empty output instead of throwing.
-            if (image == null) return Yl3.BlG.YYCz;
+            if (image == null) return Yl3.ImageAsset.YYCz;
 
             AxImageFormat format = ((BrbP.Jrb4)image).AFQ3();
 
@@ -132,7 +132,7 @@ namespace U75
                 }
             }
 
-            var pathInfo = new Yl3.BlG(stream, name, format,
+            var pathInfo = new Yl3.ImageAsset(stream, name, format,
                 ((BrbP.Jrb4)image).Size, (string)null, outputToEvents);
 
             // -1 means "use the image's own dpi"; any other value, including 0, overrides it.
@@ -145,14 +145,14 @@ namespace U75
         /// </summary>
         /// <param name="image">The image to wrap.</param>
         /// <param name="format">The format to encode with.</param>
-        public static Yl3.BlG Aq9s(
+        public static Yl3.ImageAsset Aq9s(
         this object image,
         AxImageFormat format)
         {
             switch (image)
             {
                 case null:
-                    return Yl3.BlG.YYCz;
+                    return Yl3.ImageAsset.YYCz;
                 default:
 
                     var stream = default(Stream);
@@ -184,7 +184,7 @@ namespace U75
                         name = fraD.xraI.qESJ(2594);
                     }
 
-                    var result = new Yl3.BlG(stream, name, format,
+                    var result = new Yl3.ImageAsset(stream, name, format,
                         ((BrbP.Jrb4)image).Size, (string)null, true);
 
                     result.DYCP(((BrbP.Jrb4)image).EFQd());
@@ -197,7 +197,7 @@ namespace U75
         /// </summary>
         /// <param name="stream">The stream holding the image.</param>
         /// <param name="outputToEvents">Passed on to the output.</param>
-        public static Yl3.BlG Xq9x(
+        public static Yl3.ImageAsset Xq9x(
         this object stream, bool outputToEvents = true)
         {
             // The loaded image is wrapped with its own format and dpi and an empty filter name.

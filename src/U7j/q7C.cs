@@ -5,18 +5,18 @@ using Quaratia.Constants;
 using Quaratia.Platform;
 using C20;
 using Cvq;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using d01;
 using FtZ;
 using GnV;
 using gxqi;
 using hVv;
-using nvU;
+using AppRuntime;
 using nxAg;
 using PM6;
 using Qf6;
 using QvZ;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using RUk;
 using rVz;
 using TdI;
@@ -26,7 +26,7 @@ using tvx;
 using U7u;
 using uvO;
 using VnM;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxDz;
 using wxDc;
 using x0g;
@@ -284,7 +284,7 @@ namespace U7j
 			NA9();
 			// The owner receives the picked color only after this one-second delay; OnDelayElapsed
 			// disposes the timer it was given.
-			jvX.nvkn(1.0, false, OnDelayElapsed, FxDB.bJku(34736), true);
+			AppHost.TimeoutInvoke(1.0, false, OnDelayElapsed, FxDB.bJku(34736), true);
 		}
 
 		private void OnDelayElapsed(object sender, EventArgs e)
@@ -317,22 +317,22 @@ namespace U7j
 
 		private static NxAU GetScreenColor(vxqL point)
 		{
-			if (!G2e.a2K.OvxN(jvX.Information.wCns()))
+			if (!G2e.a2K.OvxN(AppHost.Options.wCns()))
 			{
-				return jvX.Nv3v().zClo(point);
+				return AppHost.Services.zClo(point);
 			}
 			Qxqy screens = screenInfo.ss2q();
 			// Xd1.OsT is tried only for points whose screen is not in the list; when it gives no
 			// value, sampling falls back to the general path.
 			if (!screens.Contains(screenInfo.XCEg(point)))
 			{
-				NxAU? color = Xd1.OsT(point);
+				NxAU? color = AppEngine.OsT(point);
 				if (color.HasValue)
 				{
 					return color.Value;
 				}
 			}
-			return jvX.Nv3v().zClo(point);
+			return AppHost.Services.zClo(point);
 		}
 
 		private void OnPanelMouseDown(object sender, Sv4 e)
@@ -386,17 +386,17 @@ namespace U7j
 			dropperButton.Size = new UxuM(24.0, 24.0);
 			layoutPanel.ks7M(new JnP[]
 			{
-				new ftY(LayoutAlignment.Stretch, LayoutAlignment.Start, default(SxQx)) { Content = modeDropDown },
-				new ftY(LayoutAlignment.Stretch, LayoutAlignment.Start, default(SxQx)) { Content = hexField },
-				new ftY(LayoutAlignment.Stretch, LayoutAlignment.Start, default(SxQx)) { Content = rgbPanel },
-				new ftY(LayoutAlignment.Center, LayoutAlignment.Start, default(SxQx)) { Content = dropperButton }
+				new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Start, default(SxQx)) { Content = modeDropDown },
+				new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Start, default(SxQx)) { Content = hexField },
+				new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Start, default(SxQx)) { Content = rgbPanel },
+				new JnPProvider(LayoutAlignment.Center, LayoutAlignment.Start, default(SxQx)) { Content = dropperButton }
 			});
 			// The panel starts in hex mode, index 0 of the drop-down, so the RGB fields begin
 			// hidden.
 			rgbPanel.LsoI().Visible = false;
 			// The warning handler is chosen once, when the panel is built. After the notice is
 			// shown, the flag stops it from being chosen for panels built later.
-			if (jvX.Information.cCnh() && !ets.Rvz.HasShownScreenRecordingWarning)
+			if (AppHost.Options.cCnh() && !ets.AppSettings.HasShownScreenRecordingWarning)
 			{
 				dropperButton.osDP(OnDropperClickWithWarning);
 			}
@@ -418,9 +418,9 @@ namespace U7j
 		private void OnDropperClickWithWarning(object sender, a2t e)
 		{
 			owner.Close();
-			jvX.XvkL(VV2.DT1g(FxDB.bJku(34822)), VV2.DT1g(FxDB.bJku(35394)), AxMessageBoxButtons.OK);
-			ets.Rvz.HasShownScreenRecordingWarning = true;
-			jvX.Nv3v().zClo(vxqL.LWMP);
+			AppHost.TrueOrOkOnlyMessage(VV2.DT1g(FxDB.bJku(34822)), VV2.DT1g(FxDB.bJku(35394)), AxMessageBoxButtons.OK);
+			ets.AppSettings.HasShownScreenRecordingWarning = true;
+			AppHost.Services.zClo(vxqL.Zero);
 		}
 
 		private R0q.G07 CreateChannelField()

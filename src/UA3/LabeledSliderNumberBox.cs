@@ -37,7 +37,7 @@ namespace UA3
 			Input = new SliderNumberBox(label, minValue, maxValue, decimals, showLabel: false, 37.0, additionalKeyboardIncrement);
 			Vertical = false;
 			Input.Slider.hvp5(false);
-			H0d val = new H0d(VV2.DT1g(name), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			TextLabel val = new TextLabel(VV2.DT1g(name), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			val.JvrU(ControlSize.Micro);
 			val.Width = 65.0;
 			this.ks7M(new JnP[2] { val, Input });

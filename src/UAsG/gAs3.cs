@@ -5,7 +5,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext.Legacy;
 using DAqb;
 using eO6M;
-using gMc8;
+using QMc4 = global::QuaratiaRP.QMc4;
 using gOKV;
 using hMdF;
 using jO6I;
@@ -23,13 +23,13 @@ namespace UAsG
     public class gAs3 : RORG
     {
         private readonly SortedDictionary<LegacyStyleProperty, object> styleValues;
-        private readonly cVJj<LegacyStyleProperty, rOuI> pendingFills;
+        private readonly cVJj<LegacyStyleProperty, InternalObjectReference> pendingFills;
         private static readonly Dictionary<LegacyStyleProperty, PName> PropertyNames;
 
         public gAs3(cOam.GOad owner, Guid id) : base(owner, id)
         {
             styleValues = new SortedDictionary<LegacyStyleProperty, object>();
-            pendingFills = new cVJj<LegacyStyleProperty, rOuI>();
+            pendingFills = new cVJj<LegacyStyleProperty, InternalObjectReference>();
         }
 
         public override string TypeName
@@ -58,7 +58,7 @@ namespace UAsG
                     {
                         // The raw value stays in styleValues until ResolvePendingFills replaces
                         // it, so nothing should read a fill from this range before then.
-                        pendingFills.Add(property, (rOuI)value);
+                        pendingFills.Add(property, (InternalObjectReference)value);
                         return value;
                     }
                     return rAqj.gALr(value, qOR6().LOSD());
@@ -111,7 +111,7 @@ namespace UAsG
 
         private void ResolvePendingFills()
         {
-            foreach (KeyValuePair<LegacyStyleProperty, rOuI> pendingFill in pendingFills)
+            foreach (KeyValuePair<LegacyStyleProperty, InternalObjectReference> pendingFill in pendingFills)
             {
                 styleValues[pendingFill.Key] = rAqj.LALg((global::pAF6.gAFR)pendingFill.Value.rFru(), null);
             }

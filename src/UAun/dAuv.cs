@@ -1,7 +1,7 @@
 using System;
 using NA5v;
-using QA5e;
-using xAPw;
+using pA5n = global::Geometry.Rect;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace UAun
 {
@@ -44,16 +44,16 @@ namespace UAun
 					dAPE center = this.xAu4.Center;
 					dAPE scaledCenter = new dAPE(center.X * scaleTransform.EMAS.Width, center.Y * scaleTransform.EMAS.Height);
 					bool unrotated = tVuE.XVuG.jVum(this.xAu4.Rotation);
-					lMNp.XMN2 size;
+					global::Geometry.Size2D size;
 					// A quarter turn swaps which scale factor applies to width and which to
 					// height.
 					if (unrotated || tVuE.XVuG.MVuh(this.xAu4.Rotation))
 					{
-						size = new lMNp.XMN2(this.xAu4.Width * scaleTransform.EMAS.Width, this.xAu4.Height * scaleTransform.EMAS.Height);
+						size = new global::Geometry.Size2D(this.xAu4.Width * scaleTransform.EMAS.Width, this.xAu4.Height * scaleTransform.EMAS.Height);
 					}
 					else
 					{
-						size = new lMNp.XMN2(this.xAu4.Width * scaleTransform.EMAS.Height, this.xAu4.Height * scaleTransform.EMAS.Width);
+						size = new global::Geometry.Size2D(this.xAu4.Width * scaleTransform.EMAS.Height, this.xAu4.Height * scaleTransform.EMAS.Width);
 					}
 					pA5n bounds = new pA5n(scaledCenter - size.hMcA() * 0.5, size);
 					if (!unrotated)
@@ -69,9 +69,9 @@ namespace UAun
 				dAPE down = fourth - first;
 				// The mapped edges must be perpendicular within 1E-05, nonzero, and keep the same
 				// turning sign. Otherwise the result is not a rectangle, or it is mirrored.
-				if (tVuE.XVuG.cVuv(across * down, 1E-05) && across != dAPE.HA5T && down != dAPE.HA5T && (across ^ down) > 0.0)
+				if (tVuE.XVuG.cVuv(across * down, 1E-05) && across != dAPE.Zero && down != dAPE.Zero && (across ^ down) > 0.0)
 				{
-					return new dAuv(FA45.EA4P.QA8r(eAZd.PAZt.jAS1(second, fourth, 0.5), eAZd.PAZt.jAS1(fourth, first, 0.5), down.yA5x() * 0.5));
+					return new dAuv(FA45.EA4P.QA8r(eAZd.PAZt.jAS1(second, fourth, 0.5), eAZd.PAZt.jAS1(fourth, first, 0.5), down.Length() * 0.5));
 				}
 				// Falls back to four explicit corners. The third corner is mapped separately
 				// because it cannot be inferred from the other three.
@@ -111,7 +111,7 @@ namespace UAun
 				return false;
 			}
 			JVKG.kVK3 toLocal = this.transform.bVKh();
-			pA5n unitRect = pA5n.WA4l;
+			pA5n unitRect = pA5n.Unit;
 			dAPE first = toLocal * other.FirstCorner();
 			if (unitRect.Contains(first))
 			{

@@ -14,6 +14,6 @@ namespace UFj
 		public IEnumerable<H5N.B5e> Paragraphs { get => Inlines.Select(inline => (H5N.B5e)inline); }
 		public override object Clone() => null;
 
-		internal override RFO UFkY(bool toUpper) => null;
+		internal override InlineElement UFkY(bool toUpper) => null;
 	}
 }

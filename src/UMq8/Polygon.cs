@@ -91,7 +91,7 @@ namespace UMq8
                         continue;
                     }
                     var yDistances = new List<double>();
-                    List<xAPw.dAPE> partitionPoints = new List<xAPw.dAPE>();
+                    List<global::Quaratia.Geometry.Vector2D> partitionPoints = new List<global::Quaratia.Geometry.Vector2D>();
                     // The first data point is skipped. Each remaining point gives one split
                     // position and its UAWa value, so n data points yield n-1 splits.
                     foreach (var dataPoint in dataPoints.Skip(1))
@@ -122,7 +122,7 @@ namespace UMq8
                 return false;
             }
 
-            xAPw.dAPE tangent = a.iFNH(0.5);
+            global::Quaratia.Geometry.Vector2D tangent = a.iFNH(0.5);
             // Only the tangent at parameter 0.5 is tested, with a tolerance of 1e-05 on its X/Y
             // ratio.
             return tVuE.XVuG.cVuv(tangent.X / tangent.Y, 1e-05);
@@ -615,12 +615,12 @@ namespace UMq8
 
             foreach (var pair in FlattenPairs(count, dupInterstices))
             {
-                QA5e.pA5n firstBox = ((iA8Z.nA8X)input[pair.First]).IFNm();
-                QA5e.pA5n secondBox = ((iA8Z.nA8X)input[pair.BV8v()]).IFNm();
+                global::Geometry.Rect firstBox = ((iA8Z.nA8X)input[pair.First]).IFNm();
+                global::Geometry.Rect secondBox = ((iA8Z.nA8X)input[pair.BV8v()]).IFNm();
 
                 // The sweep only checks overlap in X. This check keeps a pair only if the boxes
                 // also overlap in Y.
-                if (QA5e.pA5n.GA58(firstBox.Bottom, firstBox.Top, secondBox.Bottom, secondBox.Top))
+                if (global::Geometry.Rect.RangesIntersect(firstBox.Bottom, firstBox.Top, secondBox.Bottom, secondBox.Top))
                 {
                     candidates.Add(pair);
                 }
@@ -814,7 +814,7 @@ namespace UMq8
                 {
                     // The horizontal line through the ordinate is built from two points one unit
                     // apart. Only hits with a segment parameter in [0, 1] count.
-                    var X = new hAJm.XAJd(new xAPw.dAPE(0d, ordinate), new xAPw.dAPE(1d, ordinate));
+                    var X = new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0d, ordinate), new global::Quaratia.Geometry.Vector2D(1d, ordinate));
                     var linIntersections = X.bA8S(localCurve, true, true, true).Where(hj => hj[1].AAJw >= 0 && hj[1].AAJw <= 1);
                     var Xdouble = linIntersections.Select(hj => hj[0].GAJt.X);
 
@@ -831,7 +831,7 @@ namespace UMq8
         /// </summary>
         internal void PredictWindingNumbers(iA8Z.nA8X thisCurve, double parameter, out int leftwind, out int rightwind)
         {
-            xAPw.dAPE point = thisCurve.hFNj(parameter);
+            global::Quaratia.Geometry.Vector2D point = thisCurve.hFNj(parameter);
             // lowerBound is -1 outside all events, and exactOnEvent is set when X is within 1e-05
             // of an event position.
             int lowerBound = ContributedEventLookup(point.X, out bool exactOnEvent);
@@ -882,7 +882,7 @@ namespace UMq8
 
                     // The sample point is halfway between the bound found and the lowerBound
                     // event, at the point's Y.
-                    leftValue = WindingNumberAt(new xAPw.dAPE((bound + contribEvents[lowerBound].Position) / 2d, point.Y));
+                    leftValue = WindingNumberAt(new global::Quaratia.Geometry.Vector2D((bound + contribEvents[lowerBound].Position) / 2d, point.Y));
                 }
 
                 int rightValue;
@@ -925,7 +925,7 @@ namespace UMq8
                         }
                     }
 
-                    rightValue = WindingNumberAt(new xAPw.dAPE((bound + contribEvents[lowerBound].Position) / 2d, point.Y));
+                    rightValue = WindingNumberAt(new global::Quaratia.Geometry.Vector2D((bound + contribEvents[lowerBound].Position) / 2d, point.Y));
                 }
 
                 // Left and right are swapped when the curve runs upward in Y, so the sides follow
@@ -1003,7 +1003,7 @@ namespace UMq8
                 // direction.
                 foreach (var item in contribEvents[lowerBound].Increasing)
                 {
-                    if (item.mAJg.CAPR(point))
+                    if (item.mAJg.XEquals(point))
                     {
                         rightSide.Add(new IAJY.aAJB(item, 0d, item.mAJg));
                         if (localWindingNumbers.ContainsKey(item.YAJV))
@@ -1012,7 +1012,7 @@ namespace UMq8
                         }
                     }
 
-                    if (item.SAJr.CAPR(point))
+                    if (item.SAJr.XEquals(point))
                     {
                         leftside.Add(new IAJY.aAJB(item, 1d, item.SAJr));
                         if (localWindingNumbers.ContainsKey(item.YAJV))
@@ -1024,7 +1024,7 @@ namespace UMq8
 
                 foreach (var item in contribEvents[lowerBound].Decreasing)
                 {
-                    if (item.mAJg.CAPR(point))
+                    if (item.mAJg.XEquals(point))
                     {
                         leftside.Add(new IAJY.aAJB(item, 0d, item.mAJg));
                         if (localWindingNumbers.ContainsKey(item.YAJV))
@@ -1033,7 +1033,7 @@ namespace UMq8
                         }
                     }
 
-                    if (item.SAJr.CAPR(point))
+                    if (item.SAJr.XEquals(point))
                     {
                         rightSide.Add(new IAJY.aAJB(item, 1d, item.SAJr));
                         if (localWindingNumbers.ContainsKey(item.YAJV))
@@ -1113,7 +1113,7 @@ namespace UMq8
         /// <summary>
         /// Counts the crossings below the point along a vertical ray to find the winding numbers on both sides of the curve.
         /// </summary>
-        private void LocalSegmentWindingNumbers(iA8Z.nA8X thisCurve, ref int leftwind, ref int rightwind, xAPw.dAPE point, Dictionary<int, int> windings)
+        private void LocalSegmentWindingNumbers(iA8Z.nA8X thisCurve, ref int leftwind, ref int rightwind, global::Quaratia.Geometry.Vector2D point, Dictionary<int, int> windings)
         {
             // Each crossing holds the Y, the segment parameter (0 for Beziers) and the segment.
             var crossings = new List<Tuple<double, double, iA8Z.nA8X>>();
@@ -1144,7 +1144,7 @@ namespace UMq8
                         parameter = solver.zVlY().First();
                     }
 
-                    xAPw.dAPE hit = curv.hFNj(parameter);
+                    global::Quaratia.Geometry.Vector2D hit = curv.hFNj(parameter);
                     var crossing = new Tuple<double, double, iA8Z.nA8X>(hit.Y, 0d, (iA8Z.nA8X)curv);
                     crossings.Add(crossing);
 
@@ -1158,7 +1158,7 @@ namespace UMq8
             {
                 foreach (int index in windings.Keys)
                 {
-                    var ray = new hAJm.XAJd(new xAPw.dAPE(point.X, 0d), new xAPw.dAPE(point.X, 1d));
+                    var ray = new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(point.X, 0d), new global::Quaratia.Geometry.Vector2D(point.X, 1d));
 
                     // For lines and arcs, segments whose box lies wholly above the point are
                     // skipped.
@@ -1297,9 +1297,9 @@ namespace UMq8
             // strictly contains x in its X range.
             if (hits.Count < 1)
             {
-                QA5e.pA5n box = segments[index].IFNm();
-                xAPw.dAPE start = segments[index].mAJg;
-                xAPw.dAPE end = segments[index].SAJr;
+                global::Geometry.Rect box = segments[index].IFNm();
+                global::Quaratia.Geometry.Vector2D start = segments[index].mAJg;
+                global::Quaratia.Geometry.Vector2D end = segments[index].SAJr;
 
                 if (segments[index].OFcH() == Quaratia.Platform.Drawing.PathDataType.Line && x > box.Left && x < box.Right)
                 {
@@ -1308,14 +1308,14 @@ namespace UMq8
                     // x=1 gives t=0.25 and y=0.5.
                     double t = offset / (end.X - start.X);
                     double y = start.Y + t * (end.Y - start.Y);
-                    var hitPoint = new xAPw.dAPE(offset, y);
+                    var hitPoint = new global::Quaratia.Geometry.Vector2D(offset, y);
 
                     hits.Add(new IAJY.aAJB[] { new IAJY.aAJB((iA8Z.nA8X)ray, y, hitPoint), new IAJY.aAJB(segments[index], t, hitPoint) });
                 }
             }
         }
 
-        internal bool ContainsPoint(xAPw.dAPE Q3)
+        internal bool ContainsPoint(global::Quaratia.Geometry.Vector2D Q3)
         {
             // Any nonzero winding number counts as inside, whatever its sign.
             return WindingNumberAt(Q3) != 0;
@@ -1324,7 +1324,7 @@ namespace UMq8
         /// <summary>
         /// Winding number of the polygon at a point. 0 is a miss.
         /// </summary>
-        private int WindingNumberAt(xAPw.dAPE point)
+        private int WindingNumberAt(global::Quaratia.Geometry.Vector2D point)
         {
             int lowerBound = ContributedEventLookup(point.X, out bool exactOnEvent);
 
@@ -1361,7 +1361,7 @@ namespace UMq8
 
                 foreach (var item in contribEvents[lowerBound].Increasing)
                 {
-                    if (item.mAJg.CAPR(point))
+                    if (item.mAJg.XEquals(point))
                     {
                         rightSide.Add(new IAJY.aAJB(item, 0d, item.mAJg));
                         // Unlike PredictWindingNumbers, the key is not checked first. A listed
@@ -1369,7 +1369,7 @@ namespace UMq8
                         localWindingNumbers[item.YAJV]--;
                     }
 
-                    if (item.SAJr.CAPR(point))
+                    if (item.SAJr.XEquals(point))
                     {
                         leftside.Add(new IAJY.aAJB(item, 1d, item.SAJr));
                         localWindingNumbers[item.YAJV]--;
@@ -1378,13 +1378,13 @@ namespace UMq8
 
                 foreach (var item in contribEvents[lowerBound].Decreasing)
                 {
-                    if (item.mAJg.CAPR(point))
+                    if (item.mAJg.XEquals(point))
                     {
                         leftside.Add(new IAJY.aAJB(item, 0d, item.mAJg));
                         localWindingNumbers[item.YAJV]--;
                     }
 
-                    if (item.SAJr.CAPR(point))
+                    if (item.SAJr.XEquals(point))
                     {
                         rightSide.Add(new IAJY.aAJB(item, 1d, item.SAJr));
                         localWindingNumbers[item.YAJV]--;
@@ -1463,12 +1463,12 @@ namespace UMq8
         /// <summary>
         /// Winding number at a point from the line and arc crossings below it.
         /// </summary>
-        private int LineWinds(xAPw.dAPE point, Dictionary<int, int> dict)
+        private int LineWinds(global::Quaratia.Geometry.Vector2D point, Dictionary<int, int> dict)
         {
             int localWind = 0;
 
             //Use ray algorithm to see if we're in the polygon
-            var rayCompare = new hAJm.XAJd(new xAPw.dAPE(point.X, 0d), new xAPw.dAPE(point.X, 1d));
+            var rayCompare = new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(point.X, 0d), new global::Quaratia.Geometry.Vector2D(point.X, 1d));
             var comparisonList = new List<IAJY.aAJB[]>();
 
             foreach (var a in dict.Keys)
@@ -1513,7 +1513,7 @@ namespace UMq8
         /// <summary>
         /// Winding number at a point from the Bezier crossings below it.
         /// </summary>
-        private int LocalWindingNumbers(xAPw.dAPE fpt, Dictionary<int, int> dict)
+        private int LocalWindingNumbers(global::Quaratia.Geometry.Vector2D fpt, Dictionary<int, int> dict)
         {
             int localWind = 0;
             var orderingList = new List<MV8j.aV89<int, double>>();
@@ -1524,11 +1524,11 @@ namespace UMq8
 
                 // A curve that starts or ends at the point uses that end's Y. Otherwise only
                 // curves whose box Top is at or below the point are solved at the point's X.
-                if (curv.mAJg.CAPR(fpt))
+                if (curv.mAJg.XEquals(fpt))
                 {
                     orderingList.Add(new MV8j.aV89<int, double>(a, curv.mAJg.Y));
                 }
-                else if (curv.SAJr.CAPR(fpt))
+                else if (curv.SAJr.XEquals(fpt))
                 {
                     orderingList.Add(new MV8j.aV89<int, double>(a, curv.SAJr.Y));
                 }

@@ -10,14 +10,14 @@ namespace UPw
 	public class ColorFillSelector : RAki.OAkb
 	{
 		private readonly bool _compactPanel;
-		private readonly pIyO.UIyU _fillCommitted = new pIyO.UIyU();
-		private readonly pIyO.UIyU _popupOpening = new pIyO.UIyU();
-		private readonly pIyO.UIyU _fillPreviewing = new pIyO.UIyU();
-		private readonly pIyO.UIyU _fillTyped = new pIyO.UIyU();
-		private readonly pIyO.UIyU _hexEditFinished = new pIyO.UIyU();
-		private readonly pIyO.UIyU _opacityPreviewing = new pIyO.UIyU();
-		private readonly pIyO.UIyU _fillPicked = new pIyO.UIyU();
-		private readonly pIyO.UIyU _cancelled = new pIyO.UIyU();
+		private readonly pIyO.SimpleWeakEvent _fillCommitted = new pIyO.SimpleWeakEvent();
+		private readonly pIyO.SimpleWeakEvent _popupOpening = new pIyO.SimpleWeakEvent();
+		private readonly pIyO.SimpleWeakEvent _fillPreviewing = new pIyO.SimpleWeakEvent();
+		private readonly pIyO.SimpleWeakEvent _fillTyped = new pIyO.SimpleWeakEvent();
+		private readonly pIyO.SimpleWeakEvent _hexEditFinished = new pIyO.SimpleWeakEvent();
+		private readonly pIyO.SimpleWeakEvent _opacityPreviewing = new pIyO.SimpleWeakEvent();
+		private readonly pIyO.SimpleWeakEvent _fillPicked = new pIyO.SimpleWeakEvent();
+		private readonly pIyO.SimpleWeakEvent _cancelled = new pIyO.SimpleWeakEvent();
 		private readonly oOIL.zOIq _button;
 		private gAlY.qAlB _fill;
 		private vUEa.oUEl _layout;
@@ -27,7 +27,7 @@ namespace UPw
 		private bool _applyingTypedFill;
 		private bool _allowGradients;
 		private bool _allowOpacity;
-		private readonly JU8a.sU8l _popup;
+		private readonly JU8a.Popup _popup;
 		private readonly EAkj.xAkT _icon;
 		private bool _forwardingPopupEvent;
 		private EAkj.xAkT _swatchImage;
@@ -44,7 +44,7 @@ namespace UPw
 			_button = button;
 			_icon = icon;
 			_hexTextBox = new E4m.D4d();
-			Layout = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+			Layout = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
 			Layout.vOFS(HexTextBox, true);
 			KUQl.PUQK gradientButton = new KUQl.PUQK();
 			gradientButton.AUfq(false);
@@ -52,10 +52,10 @@ namespace UPw
 			gradientButton.RO9Q(66d);
 			_gradientButton = gradientButton;
 			Fill = fill;
-			JU8a.sU8l popup = new JU8a.sU8l(true);
+			JU8a.Popup popup = new JU8a.Popup(true);
 			popup.RU2N(true);
 			popup.mUJ6(Button);
-			popup.XUJh(new xAPw.dAPE(0d, Button.Height));
+			popup.XUJh(new global::Quaratia.Geometry.Vector2D(0d, Button.Height));
 			popup.RU8z(true);
 			popup.sUpf = true;
 			popup.MUJa(false);
@@ -290,7 +290,7 @@ namespace UPw
 			using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(flag => _applyingTypedFill = flag), _applyingTypedFill))
 			{
 				Fill = fill;
-				_fillTyped.vIyi(this, new V15o.N15m<gAlY.qAlB>(Fill));
+				_fillTyped.Raise(this, new V15o.N15m<gAlY.qAlB>(Fill));
 			}
 		}
 
@@ -298,18 +298,18 @@ namespace UPw
 		{
 			// If the box was left empty, the text of the current fill is put back before
 			// HexEditFinished is raised.
-			if (EVXj.NVXT.gVXf(HexTextBox.Text))
+			if (EVXj.StringExtensions.IsNullOrEmpty(HexTextBox.Text))
 			{
 				HexTextBox.Text = Fill.Color.jAYA();
 			}
-			_hexEditFinished.vIyi(this, new V15o.N15m<gAlY.qAlB>(Fill));
+			_hexEditFinished.Raise(this, new V15o.N15m<gAlY.qAlB>(Fill));
 		}
 
 		private void OnHexKeyDown(object sender, S18i.p18b e)
 		{
 			if (e.Q18m() == Quaratia.Constants.AxKeys.Enter)
 			{
-				_hexEditFinished.vIyi(this, new V15o.N15m<gAlY.qAlB>(Fill));
+				_hexEditFinished.Raise(this, new V15o.N15m<gAlY.qAlB>(Fill));
 				// Marks the Enter key as handled so it does not also reach the button or the host.
 				// The call after it is made only after the event has been raised.
 				e.J18n(true);
@@ -329,7 +329,7 @@ namespace UPw
 			set { _allowOpacity = value; }
 		}
 
-		public JU8a.sU8l Popup
+		public JU8a.Popup Popup
 		{
 			get { return _popup; }
 		}
@@ -350,7 +350,7 @@ namespace UPw
 			// closes, through OnPopupVisibleChanged.
 			if (!Popup.eUJq())
 			{
-				_fillCommitted.vIyi(this, EventArgs.Empty);
+				_fillCommitted.Raise(this, EventArgs.Empty);
 			}
 		}
 
@@ -473,11 +473,11 @@ namespace UPw
 			// Handlers are attached to each new panel after it is set as the popup content.
 			// DetachPopupHandlers removes them when the popup hides, unless gUJc() holds.
 			AttachPopupHandlers(Popup);
-			_popupOpening.vIyi(this, EventArgs.Empty);
+			_popupOpening.Raise(this, EventArgs.Empty);
 			Button.Host.DOiv(Popup);
 		}
 
-		private void AttachPopupHandlers(JU8a.sU8l popup)
+		private void AttachPopupHandlers(JU8a.Popup popup)
 		{
 			I2T.D2H panel = (I2T.D2H)popup.vUJ5();
 			panel.yOjF(new EventHandler<S18i.p18b>(OnPanelKeyDown));
@@ -489,7 +489,7 @@ namespace UPw
 			popup.HU2n(new EventHandler(OnPopupVisibleChanged));
 		}
 
-		private void DetachPopupHandlers(JU8a.sU8l popup)
+		private void DetachPopupHandlers(JU8a.Popup popup)
 		{
 			I2T.D2H panel = (I2T.D2H)popup.vUJ5();
 			panel.lOjs(new EventHandler<S18i.p18b>(OnPanelKeyDown));
@@ -525,7 +525,7 @@ namespace UPw
 		{
 			using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(flag => _forwardingPopupEvent = flag), _forwardingPopupEvent))
 			{
-				_fillPreviewing.vIyi(this, e);
+				_fillPreviewing.Raise(this, e);
 			}
 		}
 
@@ -533,19 +533,19 @@ namespace UPw
 		{
 			using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(flag => _forwardingPopupEvent = flag), _forwardingPopupEvent))
 			{
-				_opacityPreviewing.vIyi(this, e);
+				_opacityPreviewing.Raise(this, e);
 			}
 		}
 
 		private void OnPanelFillPicked(object sender, V15o.N15m<gAlY.qAlB> e)
 		{
-			_fillPicked.vIyi(this, e);
+			_fillPicked.Raise(this, e);
 		}
 
 		private void OnPanelModeChanged(object sender, EventArgs e)
 		{
-			JU8a.sU8l popup = Popup;
-			JU8a.sU8l sizedPopup = Popup;
+			JU8a.Popup popup = Popup;
+			JU8a.Popup sizedPopup = Popup;
 			// In the mode for which ApG() is true, both popup settings follow _compactPanel; in
 			// every other mode both are set to true.
 			bool value = ((I2T.D2H)sender).ApG() ? _compactPanel : true;
@@ -560,7 +560,7 @@ namespace UPw
 
 		private void OnPopupVisibleChanged(object sender, EventArgs e)
 		{
-			JU8a.sU8l popup = (JU8a.sU8l)sender;
+			JU8a.Popup popup = (JU8a.Popup)sender;
 			if (popup.Visible)
 			{
 				return;
@@ -634,7 +634,7 @@ namespace UPw
 			// CommitPopupFill and would otherwise commit the previewed fill.
 			PopupFill = Fill;
 			Popup.Visible = false;
-			_cancelled.vIyi(this, EventArgs.Empty);
+			_cancelled.Raise(this, EventArgs.Empty);
 		}
 
 		private void CommitPopupFill()
@@ -642,7 +642,7 @@ namespace UPw
 			gAlY.qAlB fill = PopupFill;
 			if (fill is vAlm.FAld)
 			{
-				_cancelled.vIyi(this, EventArgs.Empty);
+				_cancelled.Raise(this, EventArgs.Empty);
 				return;
 			}
 			Fill = fill;
@@ -652,7 +652,7 @@ namespace UPw
 			{
 				recents.Add(fill);
 			}
-			_fillCommitted.vIyi(this, EventArgs.Empty);
+			_fillCommitted.Raise(this, EventArgs.Empty);
 		}
 
 		private VV4i.CV4j<gAlY.qAlB> RecentFills
@@ -665,7 +665,7 @@ namespace UPw
 			get { return gAlY.qAlB.eAlG; }
 		}
 
-		private JVPR.AVPD<gMc8.QMc4> FavoriteSolidFills
+		private JVPR.AVPD<global::QuaratiaRP.QMc4> FavoriteSolidFills
 		{
 			get { return gAlY.qAlB.rAlE; }
 		}
@@ -694,13 +694,13 @@ namespace UPw
 			bool wide = Button.fOI2() == Quaratia.Platform.ControlSize.RegularWide;
 			// Wide buttons use a corner radius of 2; other sizes use 4.
 			Button.CornerRadius = wide ? 2 : 4;
-			lMNp.XMN2 size = Button.sOIH();
+			global::Geometry.Size2D size = Button.sOIH();
 			xAkU.PAk1 graphics;
 			using (EAkj.xAkT image = B12G.C123.D1px().QFND(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out graphics, false, true))
 			{
-				QA5e.pA5n bounds = new QA5e.pA5n(0d, 0d, size.Width, size.Height);
-				AAfl.fAfK path = AAfl.fAfK.JAf7(bounds, Button.CornerRadius, default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
-				using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), double.NaN, double.NaN))
+				global::Geometry.Rect bounds = new global::Geometry.Rect(0d, 0d, size.Width, size.Height);
+				AAfl.ShapePath path = AAfl.ShapePath.JAf7(bounds, Button.CornerRadius, default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+				using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN))
 				{
 					graphics.YFNV(path, Quaratia.Platform.Drawing.CombineMode.Replace);
 					if (Fill.IsTransparent)
@@ -708,13 +708,13 @@ namespace UPw
 						// Subtracting (-2, -2, 4, 4) insets the rectangle by 2 on each side. For a
 						// 24×24 button this gives (2, 2, 20, 20), the span of the warning line
 						// drawn across a transparent swatch.
-						QA5e.pA5n inner = bounds - new QA5e.pA5n(-2d, -2d, 4d, 4d);
+						global::Geometry.Rect inner = bounds - new global::Geometry.Rect(-2d, -2d, 4d, 4d);
 						graphics.QFgk(KABK.fABu.jAt1().pABp(), path);
 						graphics.GFgX(gUig.yUir.zUBD().WarningColor.VABz(1d), inner.SFN2(), inner.lFNJ());
 					}
 					else
 					{
-						uABq.bABM brush = Fill.AFNe((NA5v.GA5f)bounds, true);
+						uABq.BrushBase brush = Fill.AFNe((NA5v.GA5f)bounds, true);
 						graphics.QFgk(brush, path);
 					}
 				}
@@ -742,17 +742,17 @@ namespace UPw
 			xAkU.PAk1 graphics;
 			using (EAkj.xAkT image = B12G.C123.D1px().QFND(iconImage.Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out graphics, false, true))
 			{
-				graphics.bFg8(iconImage, new xAPw.dAPE(0d, 0d));
-				QA5e.pA5n swatchBounds;
+				graphics.bFg8(iconImage, new global::Quaratia.Geometry.Vector2D(0d, 0d));
+				global::Geometry.Rect swatchBounds;
 				// The foreground fill is shown as a 24×6 strip at the bottom of the icon; other
 				// properties get a 20×20 square inset by 2.
 				if (PropertyName == Quaratia.Constants.PName.FORE_GROUND_FILL)
 				{
-					swatchBounds = new QA5e.pA5n(0d, 18d, 24d, 6d);
+					swatchBounds = new global::Geometry.Rect(0d, 18d, 24d, 6d);
 				}
 				else
 				{
-					swatchBounds = new QA5e.pA5n(2d, 2d, 20d, 20d);
+					swatchBounds = new global::Geometry.Rect(2d, 2d, 20d, 20d);
 				}
 				graphics.aFg7(KABK.fABu.OAtR().pABp(), swatchBounds);
 				graphics.aFg7(Fill.AFNe((NA5v.GA5f)swatchBounds, true), swatchBounds);

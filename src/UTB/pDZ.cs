@@ -10,7 +10,7 @@ namespace UTB
     {
         public partial class pDZ : aT1.wTg<YGy.wGb>
         {
-            private readonly V0H.H0d dropdownIcon;
+            private readonly V0H.TextLabel dropdownIcon;
             private readonly P7d.b7x dropdownArea;
             private gL8.dLa styleEditor;
             private readonly Dictionary<IxStyleState, string> styleKeys;
@@ -27,7 +27,7 @@ namespace UTB
                 get => this.Row().Widgets;
             }
 
-            public pDZ(tQX.VQp owner)
+            public pDZ(tQX.ElementBase owner)
                 : base(owner)
             {
                 VxDz.txDm.oWct5B();
@@ -41,15 +41,15 @@ namespace UTB
                 this.vhmq(CTo.LhBW[this.State()]);
                 GnV.JnP icon = new GnV.JnP()
                 {
-                    Size = new cxuS.UxuM(14.0, 13.0)
+                    Size = new global::Quaratia.SizeD(14.0, 13.0)
                 };
-                icon.oso8(new cxuS.UxuM(14.0, 13.0));
+                icon.oso8(new global::Quaratia.SizeD(14.0, 13.0));
                 this.Xhme = icon;
                 this.Xhme.esd4(new EventHandler<rvy.pvb>(this.OnIconDrag));
                 this.Xhme.MouseDown += new EventHandler<QvZ.Sv4>(this.dhm4);
-                this.Xhme.Location = new Vxq4.vxqL(13.0, 4.0);
+                this.Xhme.Location = new global::Geometry.Vector2D(13.0, 4.0);
                 this.Es7T(this.Xhme, true);
-                this.dropdownIcon = new V0H.H0d("dropdown_triangle.png", nvU.jvX.kv34().yvN3().Pm5K(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+                this.dropdownIcon = new V0H.TextLabel("dropdown_triangle.png", AppRuntime.AppHost.Assets.yvN3().Pm5K(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
                 {
                     VerticalAlignment = AxStringAlignment.Far,
                     Visible = false
@@ -57,9 +57,9 @@ namespace UTB
                 this.dropdownIcon.MouseDown += new EventHandler<QvZ.Sv4>(this.OnDropdownMouseDown);
                 P7d.b7x area = new P7d.b7x()
                 {
-                    Size = new cxuS.UxuM(20.0, 10.0)
+                    Size = new global::Quaratia.SizeD(20.0, 10.0)
                 };
-                area.oso8(new cxuS.UxuM(20.0, 10.0));
+                area.oso8(new global::Quaratia.SizeD(20.0, 10.0));
                 area.Visible = false;
                 this.dropdownArea = area;
                 this.dropdownArea.MouseDown += new EventHandler<QvZ.Sv4>(this.OnDropdownMouseDown);
@@ -72,7 +72,7 @@ namespace UTB
 
             private void OnIconDrag(object sender, rvy.pvb e)
             {
-                e.uvkq().yCxI(uvO.Hv0.ix_style, new Vxq4.vxqL(0.0, 0.0));
+                e.uvkq().yCxI(uvO.Hv0.ix_style, new global::Geometry.Vector2D(0.0, 0.0));
             }
 
             private void OnDropdownMouseDown(object sender, QvZ.Sv4 e)
@@ -144,7 +144,7 @@ namespace UTB
                 base.Dispose();
             }
 
-            public override void KCRy(Vxq4.vxqL location)
+            public override void KCRy(global::Geometry.Vector2D location)
             {
                 this.Rev(location);
             }
@@ -172,7 +172,7 @@ namespace UTB
                 this.mhmC().Y = 5.0;
                 // The label is kept at least 50 wide.
                 this.mhmC().Width = YUv.eU2.CTBl(this.mhmC().Width, 50.0);
-                V0H.H0d label = this.mhmC();
+                V0H.TextLabel label = this.mhmC();
                 label.Height = this.mhmC().lvrj().Height;
                 this.nhmJ();
                 if (this.chmd())
@@ -198,14 +198,14 @@ namespace UTB
                 if (source == null)
                     source = this.EhmQ().Editor.Selection;
                 List<YJv.oJ2> items = Wgh.zgc.ITqD<YJv.oJ2>(source);
-                if (LJz.CJm.j0mm(items, this.State()))
+                if (LJz.DiagramObjectExtensions.j0mm(items, this.State()))
                     return null;
                 return ELP.JLl.MhfN(items, this.State());
             }
 
             public void JyfM()
             {
-                this.kyf4().kh9p(new EventHandler<S2p.i2D<bool>>(this.OnEditorToggled));
+                this.kyf4().kh9p(new EventHandler<S2p.ValueEventArgs<bool>>(this.OnEditorToggled));
                 this.kyf4().Ms8p(new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged));
                 this.Aes().RNO().nVv(new EventHandler(this.OnRowChanged));
             }
@@ -222,12 +222,12 @@ namespace UTB
             public void cyfT()
             {
                 // Handlers removed here must match the three added in JyfM.
-                this.kyf4().ch9X(new EventHandler<S2p.i2D<bool>>(this.OnEditorToggled));
+                this.kyf4().ch9X(new EventHandler<S2p.ValueEventArgs<bool>>(this.OnEditorToggled));
                 this.Aes().RNO().SVs(new EventHandler(this.OnRowChanged));
                 this.kyf4().Vs8X(new EventHandler<Uvp.DvW>(this.OnEditorHeightChanged));
             }
 
-            private void OnEditorToggled(object sender, S2p.i2D<bool> e) =>
+            private void OnEditorToggled(object sender, S2p.ValueEventArgs<bool> e) =>
                 this.eyfh();
 
             private void OnEditorHeightChanged(object sender, EventArgs e)
@@ -267,7 +267,7 @@ namespace UTB
                 // separator.
                 string result = "";
                 bool fontAdded = false;
-                foreach (dxd7.YxdQ prop in ((XxxR.jxx6)style).Props)
+                foreach (dxd7.PropertyValue prop in ((XxxR.jxx6)style).Props)
                 {
                     // Font weight, stretch and style collapse into one typeface entry, added once
                     // however many of the three are overridden.
@@ -275,7 +275,7 @@ namespace UTB
                     {
                         if (!fontAdded)
                         {
-                            result = result + nvU.jvX.Information.xCni(((HxxX.lxxp)style).Typeface) + ", ";
+                            result = result + AppRuntime.AppHost.Options.xCni(((HxxX.lxxp)style).Typeface) + ", ";
                             fontAdded = true;
                         }
                         continue;
@@ -293,7 +293,7 @@ namespace UTB
 
             internal static string DescribeProperty(object property, object context)
             {
-                dxd7.YxdQ prop = (dxd7.YxdQ)property;
+                dxd7.PropertyValue prop = (dxd7.PropertyValue)property;
                 // Properties that are not overridden add nothing to the summary.
                 if (!prop.Overridden)
                     return null;
@@ -364,7 +364,7 @@ namespace UTB
                     return label + ", " + shadowValue.Value.TW0f();
                 }
 
-                if (property is yxda.Cxdq<BmV.RmP>)
+                if (property is yxda.Cxdq<BmV.ImageAsset>)
                     return hVv.VV2.DT1g(wxDc.FxDB.bJku(85148));
 
                 // Any other property type falls back to its value's string form.

@@ -8,14 +8,14 @@ namespace UVM
     public class SpecContentList : H29.T2R
     {
         private List<Kdn.rdV<ContentType, object>> contentItems;
-        private YDK.QDN section;
+        private YDK.SpecGenPrefs section;
 
-        public YDK.QDN GetSection()
+        public YDK.SpecGenPrefs GetSection()
         {
             return this.section;
         }
 
-        public void SetSection(YDK.QDN value)
+        public void SetSection(YDK.SpecGenPrefs value)
         {
             this.section = value;
             // Assigning a section always reloads its rows.

@@ -8,37 +8,37 @@ namespace UZT
         private wfu.Ofq mappingsScrollView;
         private VnM.jni contentPanel;
         private VnM.jni mappingsPanel;
-        private Tto.ftY emptyPlaceholder;
+        private Tto.JnPProvider emptyPlaceholder;
         private Eff.wfO addButton;
-        private V0H.H0d headerLabel;
+        private V0H.TextLabel headerLabel;
 
         private readonly qca.fcu fontMappings;
 
         private void BuildLayout()
         {
             d01.H05 grid = new d01.H05();
-            cxuS.UxuM availableSize = this.qhp5().KhX5();
+            global::Quaratia.SizeD availableSize = this.qhp5().KhX5();
             // The single column takes the available width minus the horizontal margin, so the grid
             // fits inside the panel's padding.
             grid.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(availableSize.Width - H4h.k4c.ehXM.Width, double.MinValue) });
             grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             // Negative top offset pulls the header 5 units up against the panel's standard margin.
-            grid.XsoH(H4h.k4c.ehXM + new QxQd.SxQx(0.0, -5.0, 0.0, 0.0));
+            grid.XsoH(H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, -5.0, 0.0, 0.0));
             grid.eshP(H4h.k4c.thXy);
 
             this.mappingsPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             this.mappingsPanel.ksCD(true);
 
-            this.headerLabel = new d0Q.a0A("");
+            this.headerLabel = new d0Q.UpperCaseTextControl("");
             this.headerLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(145656));
 
             this.mappingsScrollView = new wfu.Ofq();
             this.mappingsScrollView.hs7F(Quaratia.Platform.BorderStyle.None);
             this.mappingsScrollView.Content = this.mappingsPanel;
-            this.mappingsScrollView.hsgv(new QxQd.SxQx(0.0));
+            this.mappingsScrollView.hsgv(new global::Quaratia.RectD(0.0));
             this.mappingsScrollView.MsgR(true);
             // Fixed viewport size. Rows beyond it scroll instead of growing the panel.
-            this.mappingsScrollView.oso8(new cxuS.UxuM(425.0, 310.0));
+            this.mappingsScrollView.oso8(new global::Quaratia.SizeD(425.0, 310.0));
 
             VnM.jni toolbarPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             toolbarPanel.Vertical = false;
@@ -64,46 +64,46 @@ namespace UZT
         {
             VnM.jni placeholderContent = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
 
-            V0H.H0d titleLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel titleLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             titleLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(145712));
             titleLabel.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             titleLabel.bClt(wxDc.FxDB.bJku(32816));
-            titleLabel.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 10.0));
+            titleLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 10.0));
 
             VnM.jni barRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             barRow.Vertical = false;
-            barRow.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 7.0));
+            barRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 7.0));
 
             GnV.JnP wideBar = new GnV.JnP();
-            wideBar.oso8(new cxuS.UxuM(130.0, 7.0));
+            wideBar.oso8(new global::Quaratia.SizeD(130.0, 7.0));
             wideBar.tCsB(wxDc.FxDB.bJku(145828));
-            wideBar.XsoH(new QxQd.SxQx(0.0, 0.0, 8.0, 0.0));
+            wideBar.XsoH(new global::Quaratia.RectD(0.0, 0.0, 8.0, 0.0));
 
             GnV.JnP middleBar = new GnV.JnP();
-            middleBar.oso8(new cxuS.UxuM(35.0, 7.0));
+            middleBar.oso8(new global::Quaratia.SizeD(35.0, 7.0));
             middleBar.tCsB(wxDc.FxDB.bJku(145828));
-            middleBar.XsoH(new QxQd.SxQx(0.0, 0.0, 4.0, 0.0));
+            middleBar.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
 
             GnV.JnP lastBar = new GnV.JnP();
-            lastBar.oso8(new cxuS.UxuM(35.0, 7.0));
+            lastBar.oso8(new global::Quaratia.SizeD(35.0, 7.0));
             lastBar.tCsB(wxDc.FxDB.bJku(145828));
 
             barRow.ks7M(new GnV.JnP[] { wideBar, middleBar, lastBar });
 
             GnV.JnP bottomBar = new GnV.JnP();
-            bottomBar.oso8(new cxuS.UxuM(200.0, 7.0));
+            bottomBar.oso8(new global::Quaratia.SizeD(200.0, 7.0));
             bottomBar.tCsB(wxDc.FxDB.bJku(145828));
 
             placeholderContent.ks7M(new GnV.JnP[] { titleLabel, barRow, bottomBar });
 
             // Sketch of a mapping row shown when the list is empty. Grey bars stand in for the
             // row's fields, and the placeholder sits low in the content area.
-            this.emptyPlaceholder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+            this.emptyPlaceholder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
             this.emptyPlaceholder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Center;
             this.emptyPlaceholder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
-            this.emptyPlaceholder.XsoH(new QxQd.SxQx(0.0, 40.0, 0.0, 0.0));
+            this.emptyPlaceholder.XsoH(new global::Quaratia.RectD(0.0, 40.0, 0.0, 0.0));
             this.emptyPlaceholder.Content = placeholderContent;
-            this.emptyPlaceholder.oso8(new cxuS.UxuM(205.0, 70.0));
+            this.emptyPlaceholder.oso8(new global::Quaratia.SizeD(205.0, 70.0));
         }
 
         private void AddMappingRow(GYk.SYN mapping)
@@ -111,7 +111,7 @@ namespace UZT
             FZj.LZC row = new FZj.LZC(mapping);
             // Each row is wrapped in a host. The host is what the panel holds and what gets
             // recoloured, so removal goes through row.LsoI() rather than the row itself.
-            Tto.ftY rowHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+            Tto.JnPProvider rowHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
             rowHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
             rowHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             rowHost.Content = row;

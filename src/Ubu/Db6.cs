@@ -56,12 +56,12 @@ namespace Ubu
 
 		public override yKm bFrP()
 		{
-			return new VKE(true, false, DockStyle.Left);
+			return new DockMarker(true, false, DockStyle.Left);
 		}
 
 		public override yKm yFrT()
 		{
-			return new VKE(true, false, DockStyle.Right);
+			return new DockMarker(true, false, DockStyle.Right);
 		}
 
 		/// <summary>
@@ -75,7 +75,7 @@ namespace Ubu
 		{
 			//Find the index of the column and its sibling.
 			int index = Gwd.LYfp<int>(target, TLC());
-			VKE sibling = (VKE)FHt.jHD.S21S(FYQI(), shiftRight ? index - 1 : index + 1);
+			DockMarker sibling = (DockMarker)FHt.jHD.S21S(FYQI(), shiftRight ? index - 1 : index + 1);
 
 			//Create a new container and add the widget to it.
 			YbU column = new YbU();
@@ -107,7 +107,7 @@ namespace Ubu
 			item.GzX(false);
 			using (item.jjrH.ouc())
 			{
-				VKE data = (VKE)kFvS();
+				DockMarker data = (DockMarker)kFvS();
 
 				//Create a new container and add the widget to it.
 				YbU toolboxColumn = new YbU();
@@ -183,7 +183,7 @@ namespace Ubu
 
 		public lN8 PFv7(srxh a)
 		{
-			foreach (VKE item in FHt.jHD.S2Eh<VKE>(FYQI()))
+			foreach (DockMarker item in FHt.jHD.S2Eh<DockMarker>(FYQI()))
 			{
 				// The hit box is widened by 10 on each side (20 in total), so a drop just outside
 				// a column's edge still targets it.

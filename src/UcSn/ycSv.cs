@@ -9,9 +9,9 @@ namespace UcSn
     public class ycSv : EventArgs
     {
         private readonly eI6b.FI6j diagramObject;
-        private readonly xAPw.dAPE location;
+        private readonly global::Quaratia.Geometry.Vector2D location;
 
-        public ycSv(eI6b.FI6j diagramObject, xAPw.dAPE location)
+        public ycSv(eI6b.FI6j diagramObject, global::Quaratia.Geometry.Vector2D location)
         {
             this.diagramObject = diagramObject;
             this.location = location;
@@ -25,7 +25,7 @@ namespace UcSn
             }
         }
 
-        public xAPw.dAPE Location
+        public global::Quaratia.Geometry.Vector2D Location
         {
             get
             {

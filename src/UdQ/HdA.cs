@@ -1,4 +1,4 @@
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace UdQ
 {
@@ -14,7 +14,7 @@ namespace UdQ
 			_value = new vxqL(x, y);
 		}
 
-		public bool IsEmpty => _value.WWMq();
+		public bool IsEmpty => _value.IsZero();
 
 		public double X
 		{
@@ -43,7 +43,7 @@ namespace UdQ
 		/// <summary>
 		/// Built anew on each access from the underlying empty value.
 		/// </summary>
-		public static HdA Empty => FromValue(vxqL.LWMP);
+		public static HdA Empty => FromValue(vxqL.Zero);
 
 		public override string ToString()
 		{

@@ -209,7 +209,7 @@ namespace UfB
                 {
                     // With the check enabled, the first bytes written to a new item (page offset
                     // 4, just after the prefix) must be the gzip magic 31, 139.
-                    if (OXk.DXA.Q2kC() && verifyGzipHeader)
+                    if (OXk.DebugSettings.Q2kC() && verifyGzipHeader)
                     {
                         if (this.position == 4 && (b[offset] != 31 || b[offset + 1] != (byte)139))
                         {
@@ -324,7 +324,7 @@ namespace UfB
                     // off inside the chain.
                     if (store.ReadFromStream(pageBuffer, 0, 4096) != 4096)
                         throw new Exception(string.Format(fraD.xraI.qESJ(260640), page));
-                    if (OXk.DXA.Q2kC())
+                    if (OXk.DebugSettings.Q2kC())
                     {
                         if (verifyGzipHeader)
                         {
@@ -729,7 +729,7 @@ namespace UfB
 
         private void OnJsonError(object sender, Newtonsoft.Json.Serialization.ErrorEventArgs args)
         {
-            Rf4.hfE.c23G(fraD.xraI.qESJ(223120) + string.Format(fraD.xraI.qESJ(223208), args.CurrentObject?.GetType()) + string.Format(fraD.xraI.qESJ(223252), args.ErrorContext?.Member?.GetType()) + fraD.xraI.qESJ(223292) + args.ErrorContext?.Path + fraD.xraI.qESJ(13720) + args.ErrorContext?.Error);
+            Rf4.Logger.c23G(fraD.xraI.qESJ(223120) + string.Format(fraD.xraI.qESJ(223208), args.CurrentObject?.GetType()) + string.Format(fraD.xraI.qESJ(223252), args.ErrorContext?.Member?.GetType()) + fraD.xraI.qESJ(223292) + args.ErrorContext?.Path + fraD.xraI.qESJ(13720) + args.ErrorContext?.Error);
         }
 
         private void AddFreeRanges(IEnumerable<CiN.Kie> a)

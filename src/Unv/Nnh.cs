@@ -22,7 +22,7 @@ namespace Unv {
 		return textBox;
 	}
 	public override void CFNz(bool force=false){
-		((nCs.HCP)Yjk3()).pq8x(aFR.wFY.OqEi(Value)?2:1);
+		((nCs.HCP)Yjk3()).pq8x(aFR.InlineExtensions.IsBlank(Value)?2:1);
 		base.CFNz(force);
 	}
 	internal static new bool HasNoCurrent()=>s_current==null;

@@ -46,12 +46,12 @@ namespace UrEq
 
             int delta = outdent ? -1 : 1;
 
-            var change = default(DrEi.OrEX);
+            var change = default(DrEi.MaskedFormat);
             change.sI6o(DxTextProps.ListInfo);
             listInfo = paragraph.ListInfo;
             // The new level is the current level plus one for indent or minus one for outdent; for
             // example level 2 outdented becomes 1.
-            change.Format = new HrEf.OrEd { ListInfo = zalrevo.MreX.TnJV(listInfo.IndentLevel + delta) };
+            change.Format = new HrEf.OrEd { ListInfo = zalrevo.TextIndent.TnJV(listInfo.IndentLevel + delta) };
 
             IIyC(change, new (int, CiN.Kie)[] { (caret.NI5m(), CiN.Kie.J29p) });
 
@@ -76,7 +76,7 @@ namespace UrEq
             // At the end of a paragraph, forward delete merges the following paragraph into this
             // one.
             if (RIyQ(caret)) {
-                eIyg(FIAc.NI5m() + 1, false);
+                eIyg(FIAc.ParagraphIndex + 1, false);
 
                 return;
             }
@@ -108,7 +108,7 @@ namespace UrEq
 
                 RI5w();
 
-                LrEU.urEJ target = (caret.NI5m(), metrics.TextPosition);
+                LrEU.TextPosition target = (caret.NI5m(), metrics.TextPosition);
 
                 // After deletion the caret returns to the start of the removed span.
                 xIyL(SetSelectionMode.AbsoluteLeading, false, target, null, true, false, false);
@@ -133,9 +133,9 @@ namespace UrEq
                 var listInfo = paragraph.ListInfo;
 
                 if (listInfo.bnJt()) {
-                    var change = default(DrEi.OrEX);
+                    var change = default(DrEi.MaskedFormat);
                     change.sI6o(DxTextProps.ListInfo);
-                    change.Format = new HrEf.OrEd { ListInfo = zalrevo.MreX.yn4j };
+                    change.Format = new HrEf.OrEd { ListInfo = zalrevo.TextIndent.yn4j };
 
                     IIyC(change, null);
 
@@ -287,7 +287,7 @@ namespace UrEq
                 if (!RI4u())
                     bI50(paragraph);
 
-                LrEU.urEJ caret = gI4s();
+                LrEU.TextPosition caret = gI4s();
 
                 paragraph.RIsX(caret.Location, text, UIyz());
 
@@ -295,7 +295,7 @@ namespace UrEq
 
                 // The caret is placed just after the inserted text, measured in UTF-16 units, so a
                 // surrogate pair advances it by two.
-                LrEU.urEJ? target = gI4s() + text.Length;
+                LrEU.TextPosition? target = gI4s() + text.Length;
 
                 xIyL(SetSelectionMode.AbsoluteLeading, false, target, null, false, false, false);
 

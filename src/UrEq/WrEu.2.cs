@@ -32,7 +32,7 @@ namespace UrEq
             {
                 // The caret moves to the start of the first range before any text changes, so it
                 // never points into text that is about to be removed.
-                xIyL(SetSelectionMode.Location, false, (LrEU.urEJ)(firstIndex, firstRange.B29v), null, true, false, false);
+                xIyL(SetSelectionMode.Location, false, (LrEU.TextPosition)(firstIndex, firstRange.B29v), null, true, false, false);
                 jrE7.KrE5 first = Data[firstIndex];
                 if (ranges.Count == 1)
                 {
@@ -213,12 +213,12 @@ namespace UrEq
                 // The selection is deleted without its own undo record before the caret is read,
                 // so the paragraph index and offset refer to the text after the deletion.
                 II5t(false);
-                LrEU.urEJ selection = gI4s();
-                int index = selection.NI5m();
+                LrEU.TextPosition selection = gI4s();
+                int index = selection.ParagraphIndex;
                 jrE7.KrE5 paragraph = Data.Paragraphs[index];
                 using (new Wr4E().DIUM(this, paragraph))
                 {
-                    selection.NI5x(out _, out int offset);
+                    selection.Deconstruct(out _, out int offset);
                     // Both halves are copied before the paragraph is replaced, because replacing
                     // it discards the original inlines.
                     H5N.B5e head = paragraph.KIs6((CiN.Kie)(0, offset), true, null, false); // beginning to the current position
@@ -265,11 +265,11 @@ namespace UrEq
                         // When selectPasted is set, the anchor stays at the original insertion
                         // point and the selection extends to the end of the pasted text.
                         xIyL(SetSelectionMode.Location, false, selection, null, true, false, false);
-                        xIyL(SetSelectionMode.Location, true, (LrEU.urEJ)caret, null, true, false, false);
+                        xIyL(SetSelectionMode.Location, true, (LrEU.TextPosition)caret, null, true, false, false);
                     }
                     else
                     {
-                        xIyL(SetSelectionMode.Location, false, (LrEU.urEJ)caret, null, true, false, false);
+                        xIyL(SetSelectionMode.Location, false, (LrEU.TextPosition)caret, null, true, false, false);
                     }
                 }
             }
@@ -489,7 +489,7 @@ namespace UrEq
             // caret position.
             if (UIyz().Hyperlink != null)
             {
-                (LrEU.urEJ, LrEU.urEJ) range = Sort(gI4s(), NI4A());
+                (LrEU.TextPosition, LrEU.TextPosition) range = Sort(gI4s(), NI4A());
                 if (range.Item1 != range.Item2 || !RIyQ(range.Item1))
                 {
                     return;
@@ -499,15 +499,15 @@ namespace UrEq
             eI5C();
             if (uI4H())
             {
-                LrEU.urEJ caret = gI4s();
-                if (caret.XI5f())
+                LrEU.TextPosition caret = gI4s();
+                if (caret.IsZeroLocation)
                 {
-                    zalrevo.MreX listInfo = ListInfo.Value;
+                    zalrevo.TextIndent listInfo = ListInfo.Value;
                     // Enter at the start of an empty list paragraph ends the list instead of
                     // adding a new item.
                     if (listInfo.bnJt() && GI49().yFXb() == 0)
                     {
-                        ListInfo = new zalrevo.MreX?(zalrevo.MreX.yn4j);
+                        ListInfo = new zalrevo.TextIndent?(zalrevo.TextIndent.yn4j);
                         return;
                     }
                 }
@@ -535,7 +535,7 @@ namespace UrEq
                 return;
             }
 
-            LrEU.urEJ location = gI4s();
+            LrEU.TextPosition location = gI4s();
             jrE7.KrE5 current = GI49();
             using (new Wr4E().DIUM(this, current))
             {
@@ -544,7 +544,7 @@ namespace UrEq
                 if (UIyz().Hyperlink != null)
                 {
                     HrEf.OrEd style = UIyz();
-                    int index = location.NI5m();
+                    int index = location.ParagraphIndex;
                     // This walks back through the paragraphs, reading the style at offset 0, to
                     // find one that is not a hyperlink. That way the new paragraph does not
                     // continue the link.
@@ -573,9 +573,9 @@ namespace UrEq
 
                 // The rest is removed only after it has been copied into the new paragraph.
                 current.oIsh(rest);
-                Data.TIxy(location.NI5m() + 1, newParagraph, default(xrnm.wrnp));
+                Data.TIxy(location.ParagraphIndex + 1, newParagraph, default(xrnm.wrnp));
                 RI5w();
-                xIyL(SetSelectionMode.Location, false, (LrEU.urEJ)(location.NI5m() + 1, 0), null, true, false, false);
+                xIyL(SetSelectionMode.Location, false, (LrEU.TextPosition)(location.ParagraphIndex + 1, 0), null, true, false, false);
                 nI5b(true);
             }
         }

@@ -93,7 +93,7 @@ namespace UrEq
             // goes after it by adding the cluster length.
             var testMetrics = textLayout.HitTestPoint(pointX, pointY, out var isTrailingHit, out _);
             int position = testMetrics.TextPosition + (isTrailingHit ? testMetrics.Length : 0);
-            this.xIyL(WrEu.SetSelectionMode.Caret, extendSelection, (urEJ)(paragraphIndex, position), null, true, true, scrollIntoView);
+            this.xIyL(WrEu.SetSelectionMode.Caret, extendSelection, (TextPosition)(paragraphIndex, position), null, true, true, scrollIntoView);
         }
 
         /// <summary>
@@ -123,11 +123,11 @@ namespace UrEq
             return offset;
         }
 
-        private urEJ GetSelectionStart() => this.hIAY + this.NIAn;
+        private TextPosition GetSelectionStart() => this.hIAY + this.NIAn;
 
-        private urEJ GetSelectionEnd() => this.FIAc + this.mIAI;
+        private TextPosition GetSelectionEnd() => this.FIAc + this.mIAI;
 
-        private KrE5 GetCurrentParagraph() => base.Data.Paragraphs[this.FIAc.NI5m()];
+        private KrE5 GetCurrentParagraph() => base.Data.Paragraphs[this.FIAc.ParagraphIndex];
 
         public bool HasSelection() => this.GetSelectionStart() != this.GetSelectionEnd();
 
@@ -203,7 +203,7 @@ namespace UrEq
                         Data = UrEO.cIxS(value, Data?.Width ?? 500.0, RIJ5(), UIJO(), Data?.Height ?? float.MaxValue);
                         // The caret and the selection offsets are reset to the document start,
                         // since old positions may not exist in the new data.
-                        hIAY = FIAc = (urEJ)(0, 0);
+                        hIAY = FIAc = (TextPosition)(0, 0);
                         NIAn = mIAI = 0;
                         RI5w();
                     }
@@ -247,33 +247,33 @@ namespace UrEq
 
         public bool IsCaretSelection()
         {
-            var right = default(urEJ);
+            var right = default(TextPosition);
             // A caret selection needs hIAY and FIAc in the same paragraph and equal locations
             // after their offsets are added.
-            if (hIAY.NI5m() != FIAc.NI5m() || (right = this.GetSelectionEnd()).Location != GetSelectionStart().Location)
+            if (hIAY.ParagraphIndex != FIAc.ParagraphIndex || (right = this.GetSelectionEnd()).Location != GetSelectionStart().Location)
             {
                 return false;
             }
             return true;
         }
 
-        public (urEJ Item1, urEJ Item2) Sort(urEJ p1, urEJ p2)
+        public (TextPosition Item1, TextPosition Item2) Sort(TextPosition p1, TextPosition p2)
         {
-            urEJ first = p1;
-            urEJ second = p2;
+            TextPosition first = p1;
+            TextPosition second = p2;
             // Equal positions keep their given order.
             if (first > second)
             {
-                urEJ tmp = first;
+                TextPosition tmp = first;
                 first = second;
                 second = tmp;
             }
             return (first, second);
         }
 
-        public urEJ GetFirst(urEJ p1, urEJ p2) => Sort(p1, p2).Item1;
+        public TextPosition GetFirst(TextPosition p1, TextPosition p2) => Sort(p1, p2).Item1;
 
-        public urEJ GetLast(urEJ p1, urEJ p2) => Sort(p1, p2).Item2;
+        public TextPosition GetLast(TextPosition p1, TextPosition p2) => Sort(p1, p2).Item2;
 
         public bool IsSelectionEmpty() => this.GetSelectionStart() == this.GetSelectionEnd();
 
@@ -287,17 +287,17 @@ namespace UrEq
             var tuple = Sort(GetSelectionStart(), GetSelectionEnd());
             var start = tuple.Item1;
             var end = tuple.Item2;
-            if (start.NI5m() == end.NI5m()) return new() { (start.NI5m(), (Kie)(start.Location, end.Location - start.Location)) };
+            if (start.ParagraphIndex == end.ParagraphIndex) return new() { (start.ParagraphIndex, (Kie)(start.Location, end.Location - start.Location)) };
             var list = new List<(int, Kie)>
             {
-                (start.NI5m(), (Kie)(start.Location, Data[start.NI5m()].yFXb() - start.Location))
+                (start.ParagraphIndex, (Kie)(start.Location, Data[start.ParagraphIndex].yFXb() - start.Location))
             };
 
-            for (int i = start.NI5m() + 1; i < end.NI5m(); i++)
+            for (int i = start.ParagraphIndex + 1; i < end.ParagraphIndex; i++)
             {
                 list.Add((i, (Kie)(0, Data[i].yFXb())));
             }
-            list.Add((end.NI5m(), (Kie)(0, end.Location)));
+            list.Add((end.ParagraphIndex, (Kie)(0, end.Location)));
             return list;
         }
 
@@ -319,31 +319,31 @@ namespace UrEq
         /// </summary>
         public Kie GetSelectionRange(bool includeParagraphNewlines = false)
         {
-            urEJ start = GetSelectionStart();
-            urEJ end = this.GetSelectionEnd();
+            TextPosition start = GetSelectionStart();
+            TextPosition end = this.GetSelectionEnd();
             if (start > end)
             {
-                urEJ t = start;
+                TextPosition t = start;
                 start = end;
                 end = t;
             }
             int offset = start.Location;
-            for (int i = 0; i < start.NI5m(); i++)
+            for (int i = 0; i < start.ParagraphIndex; i++)
             {
                 offset += Data[i].yFXb();
             }
             // Starting at minus the start location and then adding whole paragraph lengths and the
             // end location leaves only the selected span.
             int length = -start.Location;
-            for (int i = start.NI5m(); i < end.NI5m(); i++)
+            for (int i = start.ParagraphIndex; i < end.ParagraphIndex; i++)
             {
                 length += Data[i].yFXb();
             }
             length += end.Location;
             if (includeParagraphNewlines)
             {
-                offset += start.NI5m();
-                length += end.NI5m() - start.NI5m();
+                offset += start.ParagraphIndex;
+                length += end.ParagraphIndex - start.ParagraphIndex;
             }
             return (Kie)(offset, length);
         }
@@ -354,46 +354,46 @@ namespace UrEq
         /// -3 and the walk restarts at (0,10) with -2, ending at (0,8). The result is clamped to
         /// (0,0) at the start and to the last paragraph's end.
         /// </summary>
-        private urEJ OffsetPosition(urEJ position, int delta)
+        private TextPosition OffsetPosition(TextPosition position, int delta)
         {
             int location = position.Location + delta;
             if (location < 0)
             {
-                if (position.NI5m() == 0)
+                if (position.ParagraphIndex == 0)
                 {
-                    return (urEJ)(0, 0);
+                    return (TextPosition)(0, 0);
                 }
-                int previous = position.NI5m() - 1;
+                int previous = position.ParagraphIndex - 1;
                 // The +1 spends one unit of the remaining negative delta on the break before this
                 // paragraph.
-                return OffsetPosition((urEJ)(previous, Data[previous].yFXb()), location + 1);
+                return OffsetPosition((TextPosition)(previous, Data[previous].yFXb()), location + 1);
             }
-            var paragraph = Data[position.NI5m()];
+            var paragraph = Data[position.ParagraphIndex];
             if (location <= paragraph.yFXb())
             {
-                return (urEJ)(position.NI5m(), location);
+                return (TextPosition)(position.ParagraphIndex, location);
             }
-            int next = position.NI5m() + 1;
+            int next = position.ParagraphIndex + 1;
             if (next >= Data.EIxK())
             {
-                return (urEJ)(position.NI5m(), paragraph.yFXb());
+                return (TextPosition)(position.ParagraphIndex, paragraph.yFXb());
             }
             // The -1 spends one unit on the break after this paragraph.
-            return OffsetPosition((urEJ)(next, 0), location - paragraph.yFXb() - 1);
+            return OffsetPosition((TextPosition)(next, 0), location - paragraph.yFXb() - 1);
         }
 
-        private bool IsAtDocumentEnd(urEJ position)
+        private bool IsAtDocumentEnd(TextPosition position)
         {
-            if (position.NI5m() == this.Data.EIxK() - 1)
+            if (position.ParagraphIndex == this.Data.EIxK() - 1)
             {
                 return this.IsAtParagraphEnd(position);
             }
             return false;
         }
 
-        private bool IsAtParagraphEnd(urEJ position)
+        private bool IsAtParagraphEnd(TextPosition position)
         {
-            return this.Data[position.NI5m()].yFXb() == position.Location;
+            return this.Data[position.ParagraphIndex].yFXb() == position.Location;
         }
 
         /// <summary>
@@ -403,14 +403,14 @@ namespace UrEq
         /// </summary>
         public void Select(int start, int length = 0, bool includeParagraphNewlines = false)
         {
-            var value = (urEJ)(0, 0);
+            var value = (TextPosition)(0, 0);
             int num = 0;
             for (int i = 0; i < this.Data.EIxK(); i++)
             {
                 var paragraph = this.Data[i];
                 if (start - num <= paragraph.yFXb())
                 {
-                    value = (urEJ)(i, start - num);
+                    value = (TextPosition)(i, start - num);
                     break;
                 }
                 num += paragraph.yFXb();

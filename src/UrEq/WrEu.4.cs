@@ -13,9 +13,9 @@ namespace UrEq
         /// must be non-null for AbsoluteLeading and Range, and end for Range, or .Value throws
         /// InvalidOperationException.
         /// </summary>
-        private void xIyL(WrEu.SetSelectionMode mode, bool extend, LrEU.urEJ? start = default(LrEU.urEJ?), LrEU.urEJ? end = default(LrEU.urEJ?), bool updateStyle = true, bool reset = false, bool persist = false)
+        private void xIyL(WrEu.SetSelectionMode mode, bool extend, LrEU.TextPosition? start = default(LrEU.TextPosition?), LrEU.TextPosition? end = default(LrEU.TextPosition?), bool updateStyle = true, bool reset = false, bool persist = false)
         {
-            hIJu((DrEi.OrEX)new ValueTuple<HrEf.OrEd, DxTextProps>(null, DxTextProps.None));
+            hIJu((DrEi.MaskedFormat)new ValueTuple<HrEf.OrEd, DxTextProps>(null, DxTextProps.None));
             NIJE(null);
             // Marks the cached caret rectangle as stale so MIyH recomputes it after the move.
             gIkl = DrxM.prxs.Pc7C;
@@ -66,7 +66,7 @@ namespace UrEq
                         mIAI = 0;
 
                         // No step is taken when FIAc.vI5o() holds.
-                        if (collapsed && !FIAc.vI5o())
+                        if (collapsed && !FIAc.IsZero)
                         {
                             FIAc = RIym(FIAc, -1);
                             aIyX();
@@ -123,23 +123,23 @@ namespace UrEq
                     VIyP(mode);
                     break;
                 case SetSelectionMode.First:
-                    FIAc = (LrEU.urEJ)new ValueTuple<int, int>(0, 0);
+                    FIAc = (LrEU.TextPosition)new ValueTuple<int, int>(0, 0);
                     mIAI = 0;
                     break;
                 case SetSelectionMode.All:
                     // Anchor at the very start and caret at the last paragraph with location
                     // int.MaxValue, which stands for the end of that paragraph.
-                    hIAY = (LrEU.urEJ)new ValueTuple<int, int>(0, 0);
+                    hIAY = (LrEU.TextPosition)new ValueTuple<int, int>(0, 0);
                     NIAn = 0;
 
-                    FIAc = (LrEU.urEJ)new ValueTuple<int, int>(Data.EIxK() - 1, int.MaxValue);
+                    FIAc = (LrEU.TextPosition)new ValueTuple<int, int>(Data.EIxK() - 1, int.MaxValue);
                     mIAI = 0;
                     aIyX();
                     // Forced so the block after the switch does not reset the anchor set above.
                     extend = true;
                     break;
                 case SetSelectionMode.Last:
-                    FIAc = (LrEU.urEJ)new ValueTuple<int, int>(Data.EIxK() - 1, int.MaxValue);
+                    FIAc = (LrEU.TextPosition)new ValueTuple<int, int>(Data.EIxK() - 1, int.MaxValue);
                     mIAI = 0;
                     aIyX();
                     break;
@@ -224,10 +224,10 @@ namespace UrEq
         /// </summary>
         private void jIyh(WrEu.SetSelectionMode mode, bool extend)
         {
-            LrEU.urEJ caret = gI4s();
+            LrEU.TextPosition caret = gI4s();
             var sorted = Sort(NI4A(), gI4s());
-            LrEU.urEJ selectionStart = sorted.Item1;
-            LrEU.urEJ selectionEnd = sorted.Item2;
+            LrEU.TextPosition selectionStart = sorted.Item1;
+            LrEU.TextPosition selectionEnd = sorted.Item2;
             // Without extend, Up leaves from the selection start and Down from its end, so the
             // selection collapses in the moving direction.
             if (!extend)
@@ -235,8 +235,8 @@ namespace UrEq
                 caret = mode == WrEu.SetSelectionMode.Up ? selectionStart : selectionEnd;
             }
 
-            jrE7.KrE5 caretParagraph = Data[caret.NI5m()];
-            int paragraphIndex = caret.NI5m();
+            jrE7.KrE5 caretParagraph = Data[caret.ParagraphIndex];
+            int paragraphIndex = caret.ParagraphIndex;
             jrE7.KrE5 targetParagraph = caretParagraph;
             LineMetrics[] lines = caretParagraph.Layout.GetLineMetrics();
             int lineIndex, lineStart;
@@ -249,16 +249,16 @@ namespace UrEq
                     lineIndex = lineIndex - 1;
                     lineStart = FHt.jHD.a21G<LineMetrics>(FHt.jHD.Y2eX<LineMetrics>(lines, lineIndex), new kHp.VHP<LineMetrics, int>(line => line.Length));
                 }
-                else if (caret.NI5m() == 0)
+                else if (caret.ParagraphIndex == 0)
                 {
-                    FIAc = (LrEU.urEJ)new ValueTuple<int, int>(0, 0);
+                    FIAc = (LrEU.TextPosition)new ValueTuple<int, int>(0, 0);
                     mIAI = 0;
                     aIAE = null;
                     return;
                 }
                 else
                 {
-                    paragraphIndex = caret.NI5m() - 1;
+                    paragraphIndex = caret.ParagraphIndex - 1;
                     targetParagraph = Data[paragraphIndex];
                     lines = targetParagraph.Layout.GetLineMetrics();
                     lineIndex = lines.Length - 1;
@@ -274,9 +274,9 @@ namespace UrEq
                     lineIndex = lineIndex + 1;
                     lineStart = FHt.jHD.a21G<LineMetrics>(FHt.jHD.Y2eX<LineMetrics>(lines, lineIndex), new kHp.VHP<LineMetrics, int>(line => line.Length));
                 }
-                else if (caret.NI5m() < Data.EIxK() - 1)
+                else if (caret.ParagraphIndex < Data.EIxK() - 1)
                 {
-                    paragraphIndex = caret.NI5m() + 1;
+                    paragraphIndex = caret.ParagraphIndex + 1;
                     targetParagraph = Data[paragraphIndex];
                     lineIndex = 0;
                     lineStart = 0;
@@ -320,7 +320,7 @@ namespace UrEq
             RawBool isTrailingHit, isInside;
             HitTestMetrics hit = targetParagraph.Layout.HitTestPoint(targetX, lineY, out isTrailingHit, out isInside);
             bool isWhitespace = hit.Length > 0 && char.IsWhiteSpace(targetParagraph.Text[hit.TextPosition]);
-            FIAc = (LrEU.urEJ)new ValueTuple<int, int>(paragraphIndex, hit.TextPosition);
+            FIAc = (LrEU.TextPosition)new ValueTuple<int, int>(paragraphIndex, hit.TextPosition);
             bool trailing = isTrailingHit;
             // A trailing hit on a visible character puts the caret after it through mIAI = 1;
             // whitespace hits keep 0.
@@ -330,22 +330,22 @@ namespace UrEq
         /// Finds the word boundary left or right of position + offset. When moveAcross is false, a
         /// move that would leave the paragraph or stay on a word start returns the input unchanged.
         /// </summary>
-        private ValueTuple<LrEU.urEJ, int> wIyo(WrEu.SetSelectionMode mode, LrEU.urEJ position, int offset, bool moveAcross)
+        private ValueTuple<LrEU.TextPosition, int> wIyo(WrEu.SetSelectionMode mode, LrEU.TextPosition position, int offset, bool moveAcross)
         {
-            LrEU.urEJ target = position + offset;
+            LrEU.TextPosition target = position + offset;
 
-            var result = new ValueTuple<LrEU.urEJ, int>(target, 0);
+            var result = new ValueTuple<LrEU.TextPosition, int>(target, 0);
             if (mode == WrEu.SetSelectionMode.LeftWord)
             {
-                if (target.vI5o())
+                if (target.IsZero)
                 {
-                    return new ValueTuple<LrEU.urEJ, int>(position, offset);
+                    return new ValueTuple<LrEU.TextPosition, int>(position, offset);
                 }
-                if (target.XI5f())
+                if (target.IsZeroLocation)
                 {
                     if (!moveAcross)
                     {
-                        return new ValueTuple<LrEU.urEJ, int>(position, offset);
+                        return new ValueTuple<LrEU.TextPosition, int>(position, offset);
                     }
                     result.Item1 = RIym(target, -1);
                     return result;
@@ -369,20 +369,20 @@ namespace UrEq
                 {
                     if (!moveAcross)
                     {
-                        return new ValueTuple<LrEU.urEJ, int>(position, offset);
+                        return new ValueTuple<LrEU.TextPosition, int>(position, offset);
                     }
                     // At a paragraph end, move to the start of the next paragraph unless this is
                     // the last one.
-                    if (result.Item1.NI5m() != Data.EIxK() - 1)
+                    if (result.Item1.ParagraphIndex != Data.EIxK() - 1)
                     {
-                        result.Item1 = (LrEU.urEJ)new ValueTuple<int, int>(target.NI5m() + 1, 0);
+                        result.Item1 = (LrEU.TextPosition)new ValueTuple<int, int>(target.ParagraphIndex + 1, 0);
                     }
                     return result;
                 }
                 var wordBounds = aIyT(target);
                 if (wordBounds.Item1.B29v == target.Location && !moveAcross)
                 {
-                    return new ValueTuple<LrEU.urEJ, int>(position, offset);
+                    return new ValueTuple<LrEU.TextPosition, int>(position, offset);
                 }
                 if (wordBounds.Item2.HasValue)
                 {
@@ -391,7 +391,7 @@ namespace UrEq
                 else
                 {
                     // No next word in this paragraph, so stop at the position given by yFXb().
-                    result.Item1.Location = Data.Paragraphs[result.Item1.NI5m()].yFXb();
+                    result.Item1.Location = Data.Paragraphs[result.Item1.ParagraphIndex].yFXb();
                 }
                 return result;
             }
@@ -432,9 +432,9 @@ namespace UrEq
         /// Returns the word around position as (start, length) plus the start of the following
         /// word, or null when the word runs to the end of the text.
         /// </summary>
-        private ValueTuple<CiN.Kie, int?> aIyT(LrEU.urEJ position)
+        private ValueTuple<CiN.Kie, int?> aIyT(LrEU.TextPosition position)
         {
-            jrE7.KrE5 paragraph = Data.Paragraphs[position.NI5m()];
+            jrE7.KrE5 paragraph = Data.Paragraphs[position.ParagraphIndex];
             var result = new ValueTuple<CiN.Kie, int?>(default(CiN.Kie), default(int?));
             var wordStart = position.Location;
             // Step back so a position at the text end still indexes a character.
@@ -521,10 +521,10 @@ namespace UrEq
             lineStart = start;
             lineIndex = Math.Min(index, lines.Length - 1);
         }
-        private double uIyM(LrEU.urEJ position)
+        private double uIyM(LrEU.TextPosition position)
         {
             float x, y;
-            Data.Paragraphs[position.NI5m()].Layout.HitTestTextPosition(position.Location, false, out x, out y);
+            Data.Paragraphs[position.ParagraphIndex].Layout.HitTestTextPosition(position.Location, false, out x, out y);
             return x;
         }
         public DrxM.prxs bIya()
@@ -547,11 +547,11 @@ namespace UrEq
         {
             jrE7.KrE5 paragraph = GI49();
             TextLayout1 layout = paragraph.Layout;
-            LrEU.urEJ position = gI4s() + EIkB;
+            LrEU.TextPosition position = gI4s() + EIkB;
             float x, y;
             HitTestMetrics metrics = layout.HitTestTextPosition(position.Location, false, out x, out y);
             float paragraphOffset = qIy4(y, paragraph);
-            zalrevo.MreX listInfo = paragraph.ListInfo;
+            zalrevo.TextIndent listInfo = paragraph.ListInfo;
             // Shifts x by the list offset from ListInfo.snJC().
             x = x + listInfo.snJC();
             if (qI4U())
@@ -572,9 +572,9 @@ namespace UrEq
         {
             if (UIyz() == null)
             {
-                fIJr(new mrE6.crEH());
+                fIJr(new mrE6.DefaultImplementation());
             }
-            LrEU.urEJ position = gI4s();
+            LrEU.TextPosition position = gI4s();
             // Styles from the character before the caret, so typed text continues the preceding
             // style.
             if (position.Location > 0)

@@ -55,8 +55,8 @@ namespace UrEq {
             bIyB(ref FIAc);
         }
 
-        private void bIyB(ref LrEU.urEJ a) {
-            var paragraph = Data.Paragraphs[a.NI5m()];
+        private void bIyB(ref LrEU.TextPosition a) {
+            var paragraph = Data.Paragraphs[a.ParagraphIndex];
             // Clamps the position to yFXb() of its own paragraph, so a position past that limit is
             // pulled back to it.
             if (a.Location > paragraph.yFXb())
@@ -105,7 +105,7 @@ namespace UrEq {
 
         #region Properties
 
-        public DrEi.OrEX UI4D() {
+        public DrEi.MaskedFormat UI4D() {
             var style = VIJ1();
             // The cached selection style is filled from the data only when its Format is null; the
             // second VIJ1() call returns the refreshed value.
@@ -121,29 +121,29 @@ namespace UrEq {
             set {
                 var format = new HrEf.OrEd();
                 format.cIAH(value);
-                IIyC((DrEi.OrEX)(format, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.FontFamilyName));
+                IIyC((DrEi.MaskedFormat)(format, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.FontFamilyName));
             }
         }
         public double? FontSize {
             get => (UI4D()).FontSize;
-            set => IIyC((DrEi.OrEX)(new HrEf.OrEd { FontSize = (float)value.Value },
+            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { FontSize = (float)value.Value },
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.FontSize));
         }
         public int? Weight {
             get => UI4D().oI6W();
-            set => IIyC((DrEi.OrEX)(new HrEf.OrEd { FontWeight = (SharpDX.DirectWrite.FontWeight)value.Value },
+            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { FontWeight = (SharpDX.DirectWrite.FontWeight)value.Value },
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.FontWeight));
         }
 
         public Quaratia.Platform.AxFontStyle? mI48() => UI4D().tI6D();
         public void xI4t(Quaratia.Platform.AxFontStyle? a) {
-            IIyC((DrEi.OrEX)(new HrEf.OrEd { FontStyle = LrTF.GrT1.OIld(a.Value) },
+            IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { FontStyle = LrTF.GrT1.OIld(a.Value) },
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.FontStyle));
         }
 
         public int? Stretch {
             get => UI4D().hI6a();
-            set => IIyC((DrEi.OrEX)(new HrEf.OrEd { FontStretch = (SharpDX.DirectWrite.FontStretch)value.Value },
+            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { FontStretch = (SharpDX.DirectWrite.FontStretch)value.Value },
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.FontStretch));
         }
         public bool? Underline {
@@ -151,18 +151,18 @@ namespace UrEq {
             set {
                 var format = new HrEf.OrEd();
                 format.CI6j(value.Value);
-                IIyC((DrEi.OrEX)(format, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.HasUnderline));
+                IIyC((DrEi.MaskedFormat)(format, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.HasUnderline));
             }
         }
         public GrVi.drVX ForeGroundFill {
             get          => UI4D       ().Fill;
-            set => IIyC((DrEi.OrEX)(new HrEf.OrEd {Color = value.Color},
+            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd {Color = value.Color},
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.Color));
         }
 
         public double? CharacterSpacing {
             get => (UI4D()).CharacterSpacing;
-            set => IIyC((DrEi.OrEX)(new HrEf.OrEd { CharacterSpacing = (float)value.Value },
+            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { CharacterSpacing = (float)value.Value },
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.CharacterSpacing));
         }
 
@@ -173,7 +173,7 @@ namespace UrEq {
         }
 
         public void CIdn(XrKJ.WrKo a) {
-            IIyC((DrEi.OrEX)(new HrEf.OrEd { Color = a },
+            IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { Color = a },
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.Color));
         }
 
@@ -191,7 +191,7 @@ namespace UrEq {
         /// </summary>
         public Quaratia.Platform.AxStringAlignment? HorizontalAlignment {
             get => LrTF.GrT1.cIlx(UI4D().HorizontalAlignment);
-            set => IIyC((DrEi.OrEX)(new HrEf.OrEd { HorizontalAlignment = LrTF.GrT1.xIlA(value.Value) },
+            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { HorizontalAlignment = LrTF.GrT1.xIlA(value.Value) },
                 Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.HorizontalAlignment));
         }
 
@@ -199,12 +199,12 @@ namespace UrEq {
             get => (UI4D()).LineSpacing;
             // This setter passes the HorizontalAlignment property flag with a LineSpacing value,
             // so the applied change is tagged as alignment.
-            set => IIyC((DrEi.OrEX)(new HrEf.OrEd { LineSpacing = value.Value }, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.HorizontalAlignment));
+            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { LineSpacing = value.Value }, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.HorizontalAlignment));
         }
 
-        public zalrevo.MreX? ListInfo {
+        public zalrevo.TextIndent? ListInfo {
             get => (UI4D()).ListInfo;
-            set => IIyC((DrEi.OrEX)(new HrEf.OrEd { ListInfo = value.Value }, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.ListInfo));
+            set => IIyC((DrEi.MaskedFormat)(new HrEf.OrEd { ListInfo = value.Value }, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.ListInfo));
         }
 
         public Quaratia.Platform.Controls.Capabilities Capabilities {
@@ -279,7 +279,7 @@ namespace UrEq {
             IIyC(qrE3.irEG.BIAZ(a));
         }
 
-        public void IIyC(DrEi.OrEX newStyle,
+        public void IIyC(DrEi.MaskedFormat newStyle,
             IEnumerable<(int, CiN.Kie)> xray = null
             ) {
             var oldStyle = UI4D();
@@ -289,14 +289,14 @@ namespace UrEq {
 
             // The cached style is reset to an empty one, so the next UI4D() call rebuilds it from
             // the data after the change.
-            hIJu((DrEi.OrEX)((HrEf.OrEd)null, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.None));
+            hIJu((DrEi.MaskedFormat)((HrEf.OrEd)null, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.None));
             var pg = new Wr4E();
             // Uses whichever of NI4A() and gI4s() Sort puts first, so the paragraph is chosen the
             // same way for any selection direction.
             var tux2 = Sort(NI4A(), gI4s()).Item1;
             var pg2 = fI5a();
             try {
-                using var pg3 = pg.DIUM(this, Data.Paragraphs[tux2.NI5m()]);
+                using var pg3 = pg.DIUM(this, Data.Paragraphs[tux2.ParagraphIndex]);
                 IEnumerable<(int, CiN.Kie)> ranges;
                 // With VI4j() false, a null range list is passed to sIx6; otherwise explicit
                 // ranges from the caller win over the current selection.

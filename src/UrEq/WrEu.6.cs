@@ -45,8 +45,8 @@ namespace UrEq
             public jrE7.KrE5 hIUb { get; set; }
             public H5N.B5e oIUC { get; set; }
             public H5N.B5e MIUz { get; set; }
-            public (LrEU.urEJ, int, LrEU.urEJ, int) UIQO { get; set; }
-            public (LrEU.urEJ, int, LrEU.urEJ, int) AIQq { get; set; }
+            public (LrEU.TextPosition, int, LrEU.TextPosition, int) UIQO { get; set; }
+            public (LrEU.TextPosition, int, LrEU.TextPosition, int) AIQq { get; set; }
 
             public IDisposable DIUM(UrEq.WrEu editor, jrE7.KrE5 startPar)
             {

@@ -5,7 +5,7 @@ namespace UrEq {
     using System.Collections.Generic;
 
     public partial class WrEu : drTq.YrTu, DrT7.xrT5, Joz.Dol, RJr.VJy, IDisposable {
-        private mrE6.crEH dIkY;
+        private mrE6.DefaultImplementation dIkY;
         private Quaratia.Platform.RichTextServices.LineHeightOptions iIkn;
         private bool GIkc;
         private IrEC.UrEO WIkI;
@@ -14,7 +14,7 @@ namespace UrEq {
         private double JIk1;
         private List<DrxM.prxs> nIku;
         private DrxM.prxs gIkl;
-        private DrEi.OrEX wIkR;
+        private DrEi.MaskedFormat wIkR;
         private orTC.yrTO mIki;
         private XrKJ.WrKo SIk3;
         private SzW.rz2 TIkF;
@@ -65,11 +65,11 @@ namespace UrEq {
         private bool BIAG;
         private bool gIAO;
         private bool zIA2;
-        private LrEU.urEJ lIAg;
+        private LrEU.TextPosition lIAg;
         private bool aIAq;
-        private LrEU.urEJ hIAY;
+        private LrEU.TextPosition hIAY;
         private int NIAn;
-        private LrEU.urEJ FIAc;
+        private LrEU.TextPosition FIAc;
         private int mIAI;
         private float? aIAE;
         private readonly dXe.GXy<f5i.F5X> FIAe;
@@ -85,11 +85,11 @@ namespace UrEq {
         private bool qIAy;
         private static WrEu UMGD;
 
-        private mrE6.crEH UIyz() {
+        private mrE6.DefaultImplementation UIyz() {
             return this.dIkY;
         }
 
-        private void fIJr(mrE6.crEH a) {
+        private void fIJr(mrE6.DefaultImplementation a) {
             dIkY = a;
         }
 
@@ -133,11 +133,11 @@ namespace UrEq {
             nIku = a;
         }
 
-        private DrEi.OrEX VIJ1() {
+        private DrEi.MaskedFormat VIJ1() {
             return this.wIkR;
         }
 
-        private void hIJu(DrEi.OrEX a) {
+        private void hIJu(DrEi.MaskedFormat a) {
             wIkR = a;
         }
 

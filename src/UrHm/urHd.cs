@@ -1,6 +1,6 @@
 namespace UrHm
 {
-	public class urHd : orZX.mrZW
+	public class urHd : orZX.OutlineTreeControl
 	{
 		private lMoT.MMoH contextMenu;
 		private bool stateFlag;
@@ -175,7 +175,7 @@ namespace UrHm
 		{
 			xLW7(selected);
 			var size = Host.ScrollLocation;
-			Host.GOi6(new xAPw.dAPE(size.X, scrollY));
+			Host.GOi6(new global::Quaratia.Geometry.Vector2D(size.X, scrollY));
 			xuZ(guid);
 			zuK(clickedGuid);
 		}
@@ -365,8 +365,8 @@ namespace UrHm
 				// bounds.
 				if (control.h7t().Current)
 				{
-					new AAfl.fAfK(2.0, Quaratia.Platform.BoxModel.BorderBox).qAvM((NA5v.GA5f)control.GO90());
-					g.tFgK(gUig.yUir.zUBD().YUcP().VABz(2.0), control.GO90() - new lMNp.XMN2(0.0, 4.0));
+					new AAfl.ShapePath(2.0, Quaratia.Platform.BoxModel.BorderBox).qAvM((NA5v.GA5f)control.GO90());
+					g.tFgK(gUig.yUir.zUBD().YUcP().VABz(2.0), control.GO90() - new global::Geometry.Size2D(0.0, 4.0));
 				}
 			}
 		}

@@ -6,7 +6,7 @@ using gUig;
 using KABK;
 using KAvz;
 using pIyO;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 namespace UrL5
 {
   /// <summary>
@@ -15,7 +15,7 @@ namespace UrL5
   internal partial class DrLP : YOL6.TOLR
   {
     protected readonly Quaratia.Platform.Position ToolPosition;
-    private UIyU selectionChangedHandlers;
+    private SimpleWeakEvent selectionChangedHandlers;
     private bool isSelected;
 
     protected static string GetHotspotToolTip(Quaratia.Platform.Position a)
@@ -56,7 +56,7 @@ namespace UrL5
       add
       {
         // The handler list is created on the first add, so removing before any add does nothing.
-        if (selectionChangedHandlers == null) selectionChangedHandlers = new UIyU();
+        if (selectionChangedHandlers == null) selectionChangedHandlers = new SimpleWeakEvent();
         selectionChangedHandlers.Add(value, true);
       }
       remove { selectionChangedHandlers?.Remove(value); }
@@ -64,11 +64,11 @@ namespace UrL5
 
     protected void OnSelectionChanged()
     {
-      UIyU a = selectionChangedHandlers;
+      SimpleWeakEvent a = selectionChangedHandlers;
 
       if (a != null)
       {
-        a.vIyi(this, System.EventArgs.Empty);
+        a.Raise(this, System.EventArgs.Empty);
       }
     }
 
@@ -115,28 +115,28 @@ namespace UrL5
     public override void OnPaint(i1Ju a)
     {
       MAvp b = CreatePen(Position == ToolPosition, CO95());
-      xAPw.dAPE start = xAPw.dAPE.HA5T;
-      xAPw.dAPE end = xAPw.dAPE.HA5T;
+      global::Quaratia.Geometry.Vector2D start = global::Quaratia.Geometry.Vector2D.Zero;
+      global::Quaratia.Geometry.Vector2D end = global::Quaratia.Geometry.Vector2D.Zero;
 
       switch (ToolPosition)
       {
         // Ends are rounded to whole units, then pulled in by 3 at one end and 1 at the other;
         // Right and Bottom mirror Left and Top. Any other ToolPosition leaves both ends at HA5T.
         case Quaratia.Platform.Position.Left:
-          start = wO9U().NFNz().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(3d, 0d);
-          end = wO9U().aFcr().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(1d, 0d);
+          start = wO9U().NFNz().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(3d, 0d);
+          end = wO9U().aFcr().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(1d, 0d);
           break;
         case Quaratia.Platform.Position.Top:
-          start = wO9U().AFcx().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(0d, 3d);
-          end = wO9U().wFcg().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(0d, 1d);
+          start = wO9U().AFcx().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(0d, 3d);
+          end = wO9U().wFcg().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(0d, 1d);
           break;
         case Quaratia.Platform.Position.Right:
-          start = wO9U().NFNz().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(1d, 0d);
-          end = wO9U().aFcr().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(3d, 0d);
+          start = wO9U().NFNz().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(1d, 0d);
+          end = wO9U().aFcr().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(3d, 0d);
           break;
         case Quaratia.Platform.Position.Bottom:
-          start = wO9U().AFcx().gAPh(0, MidpointRounding.AwayFromZero) + new xAPw.dAPE(0d, 1d);
-          end = wO9U().wFcg().gAPh(0, MidpointRounding.AwayFromZero) - new xAPw.dAPE(0d, 3d);
+          start = wO9U().AFcx().Round(0, MidpointRounding.AwayFromZero) + new global::Quaratia.Geometry.Vector2D(0d, 1d);
+          end = wO9U().wFcg().Round(0, MidpointRounding.AwayFromZero) - new global::Quaratia.Geometry.Vector2D(0d, 3d);
           break;
       }
 
@@ -146,7 +146,7 @@ namespace UrL5
         Quaratia.Platform.Orientation c = c1Rc.l1RN.q16a(ToolPosition);
         // d is one unit along the line's own orientation, (0,1) when vertical and (1,0) otherwise,
         // so the highlight overhangs the line by one unit at each end.
-        xAPw.dAPE d = new xAPw.dAPE(c1Rc.l1RN.Vertical(c) ? 0 : 1, c1Rc.l1RN.Vertical(c) ? 1 : 0);
+        global::Quaratia.Geometry.Vector2D d = new global::Quaratia.Geometry.Vector2D(c1Rc.l1RN.Vertical(c) ? 0 : 1, c1Rc.l1RN.Vertical(c) ? 1 : 0);
         a.a1Jl().GFgX(
                        HighlightPen,
           start - d,

@@ -319,7 +319,7 @@ namespace UriParsing
     /// <summary>
     /// Provides an object representation of a uniform resource identifier (URI) and easy access to the parts of the URI.
     /// </summary>
-    internal class ParsedUri : t3V.F3P
+    internal class ParsedUri : t3V.IUrl
     {
         private readonly C30.I3t uri;
         private readonly NNx.ONs reader;

@@ -7,7 +7,7 @@ using vOe8;
 using lLQ0;
 using VVJB;
 using sO3u;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using B12G;
 using WUxI;
 using EVXj;
@@ -29,7 +29,7 @@ namespace UserProfiles
 		private DateTime? modifiedOn;
 		private LOe4 profileImage;
 		private string email;
-		public static readonly XMN2 ProfileImageSize;
+		public static readonly Size2D ProfileImageSize;
 		
 		/// <summary>
 		/// At most one refresh runs per user id; entries are removed when the request ends.
@@ -127,7 +127,7 @@ namespace UserProfiles
 								bool? flag = default(bool?);
 								userLogin.KUx1(null, null, null, userId, flag, null, null, null);
 							}
-							if (!EVXj.NVXT.gVXf(payload.nickname))
+							if (!EVXj.StringExtensions.IsNullOrEmpty(payload.nickname))
 							{
 								Guid? userId = default(Guid?);
 								bool? flag = default(bool?);
@@ -158,11 +158,11 @@ namespace UserProfiles
 			UserProfileInfo profile = new UserProfileInfo();
 			// An empty or missing nickname is stored as an empty string; otherwise it is
 			// URL-unescaped.
-			profile.Nickname = !EVXj.NVXT.WVXv(((SsoResponse)userProfile).nickname) ? "" : Uri.UnescapeDataString(((SsoResponse)userProfile).nickname);
+			profile.Nickname = !EVXj.StringExtensions.IsNotNullOrEmpty(((SsoResponse)userProfile).nickname) ? "" : Uri.UnescapeDataString(((SsoResponse)userProfile).nickname);
 			profile.Email = ((SsoResponse)userProfile).userEmail;
 			profile.ModifiedOn = new DateTime?(((SsoResponse)userProfile).modifiedOn);
 			profile.LastChecked = DateTime.UtcNow;
-			if (EVXj.NVXT.WVXv(((SsoResponse)userProfile).profileImageUrl))
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(((SsoResponse)userProfile).profileImageUrl))
 			{
 				string format = ELQe.ULf1(401028);
 				string profileImageUrl = ((SsoResponse)userProfile).profileImageUrl;
@@ -242,7 +242,7 @@ namespace UserProfiles
 		static UserProfileInfo()
 		{
 			dLvA.DLvO.MTTr();
-			ProfileImageSize = new XMN2(60.0, 60.0);
+			ProfileImageSize = new Size2D(60.0, 60.0);
 			PendingRequests = new ConcurrentDictionary<Guid, Task>();
 		}
 	}

@@ -59,7 +59,7 @@ namespace Usg
             widthBox.Value = 3;
             FGRt = widthBox;
             stackPanel.LYU6(new Qw3.kwG[]{new eCr.MCy(DfF.nf1.i2JE("Width:"), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.RegularDoubleTall, true), FGRt, new eCr.MCy(DfF.nf1.i2JE("pt"), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.RegularDoubleTall, true)});
-            var tScy = new sO9.ROR(LayoutAlignment.Center, LayoutAlignment.Center, default(NrVy.prKz));
+            var tScy = new sO9.UIBase(LayoutAlignment.Center, LayoutAlignment.Center, default(NrVy.prKz));
             tScy.Content = stackPanel;
             tScy.uYL4(45);
             return tScy;

@@ -5,54 +5,54 @@ namespace UxQM
     public partial class xxQi
     {
         public bool jmpn;
-        public nxqb.SxqR DmpU;
-        private qU0.pUt transform;
-        private readonly Vxq4.vxqL[] corners;
+        public nxqb.IPointQuad DmpU;
+        private global::Geometry.AffineTransform transform;
+        private readonly global::Geometry.Vector2D[] corners;
 
-        private Vxq4.vxqL GetFirstCorner()
+        private global::Geometry.Vector2D GetFirstCorner()
         {
             if (jmpn)
                 return DmpU.wChI();
             return corners[0];
         }
 
-        private void SetFirstCorner(Vxq4.vxqL value)
+        private void SetFirstCorner(global::Geometry.Vector2D value)
         {
             corners[0] = value;
         }
 
-        private Vxq4.vxqL GetSecondCorner()
+        private global::Geometry.Vector2D GetSecondCorner()
         {
             if (jmpn)
                 return DmpU.dCh9();
             return corners[1];
         }
 
-        private void SetSecondCorner(Vxq4.vxqL value)
+        private void SetSecondCorner(global::Geometry.Vector2D value)
         {
             corners[1] = value;
         }
 
-        public Vxq4.vxqL pmpf()
+        public global::Geometry.Vector2D pmpf()
         {
             if (jmpn)
                 return DmpU.QChL();
             return corners[2];
         }
 
-        public void imp5(Vxq4.vxqL value)
+        public void imp5(global::Geometry.Vector2D value)
         {
             corners[2] = value;
         }
 
-        public Vxq4.vxqL zmpc()
+        public global::Geometry.Vector2D zmpc()
         {
             if (jmpn)
                 return DmpU.LChf();
             return corners[3];
         }
 
-        public void hmpN(Vxq4.vxqL value)
+        public void hmpN(global::Geometry.Vector2D value)
         {
             corners[3] = value;
         }
@@ -62,7 +62,7 @@ namespace UxQM
         /// final shape reflects the whole chain in order.
         /// </summary>
         internal xxQi(gxqi.Qxqy bounds, Kxaq.nxa7 steps)
-            : this((nxqb.SxqR)bounds)
+            : this((nxqb.IPointQuad)bounds)
         {
             while (steps != null)
             {
@@ -91,7 +91,7 @@ namespace UxQM
 
         private xxQi()
         {
-            corners = new Vxq4.vxqL[4];
+            corners = new global::Geometry.Vector2D[4];
         }
 
         internal xxQi TmpD(Kxaq.nxa7 step)
@@ -101,7 +101,7 @@ namespace UxQM
                 // With no box, each of the four corners is mapped through the step on its own, and
                 // the step's matrix is chained in front of the current one so overlap tests can
                 // map back later.
-                xxQi mapped = new xxQi(Wgh.zgc.vTqL<Vxq4.vxqL>(Wgh.zgc.Select<Vxq4.vxqL, Vxq4.vxqL>(corners, new YgM.igb<Vxq4.vxqL, Vxq4.vxqL>(step.XCh5))));
+                xxQi mapped = new xxQi(Wgh.zgc.vTqL<global::Geometry.Vector2D>(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>(corners, new YgM.igb<global::Geometry.Vector2D, global::Geometry.Vector2D>(step.XCh5))));
                 mapped.transform = step.TWa8 * transform;
                 return mapped;
             }
@@ -115,7 +115,7 @@ namespace UxQM
             bxaL.Wxaj rotation = step as bxaL.Wxaj;
             if (rotation != null)
             {
-                Vxq4.vxqL rotatedCenter = rotation.TWa8 * DmpU.Center;
+                global::Geometry.Vector2D rotatedCenter = rotation.TWa8 * DmpU.Center;
                 // The bounds are shifted by how far the center moved, so the box keeps its size
                 // and only its angle and position change.
                 gxqi.Qxqy rotatedBounds = DmpU.RCh7() + (rotatedCenter - DmpU.Center);
@@ -128,36 +128,36 @@ namespace UxQM
             // through to the general corner mapping below.
             if (scale != null && DmpU.UCh0())
             {
-                Vxq4.vxqL scaledCenter = new Vxq4.vxqL(DmpU.Center.X * scale.sWa2.Width, DmpU.Center.Y * scale.sWa2.Height);
+                global::Geometry.Vector2D scaledCenter = new global::Geometry.Vector2D(DmpU.Center.X * scale.sWa2.Width, DmpU.Center.Y * scale.sWa2.Height);
                 bool upright = YUv.eU2.gTBv(DmpU.Rotation);
-                cxuS.UxuM size;
+                global::Quaratia.SizeD size;
                 // When the box is turned by a quarter, its width lies along the step's vertical
                 // axis, so the scale factors are swapped.
                 if (upright || YUv.eU2.BTBs(DmpU.Rotation))
-                    size = new cxuS.UxuM(DmpU.Width * scale.sWa2.Width, DmpU.Height * scale.sWa2.Height);
+                    size = new global::Quaratia.SizeD(DmpU.Width * scale.sWa2.Width, DmpU.Height * scale.sWa2.Height);
                 else
-                    size = new cxuS.UxuM(DmpU.Width * scale.sWa2.Height, DmpU.Height * scale.sWa2.Width);
+                    size = new global::Quaratia.SizeD(DmpU.Width * scale.sWa2.Height, DmpU.Height * scale.sWa2.Width);
 
-                gxqi.Qxqy scaledBounds = new gxqi.Qxqy(scaledCenter - size.fWut() * 0.5, size);
+                gxqi.Qxqy scaledBounds = new gxqi.Qxqy(scaledCenter - size.ToPoint() * 0.5, size);
                 if (upright)
-                    return new xxQi((nxqb.SxqR)scaledBounds);
-                return new xxQi((nxqb.SxqR)new SxqS.SxqM(scaledBounds, DmpU.aChq(), DmpU.kChT()));
+                    return new xxQi((nxqb.IPointQuad)scaledBounds);
+                return new xxQi((nxqb.IPointQuad)new SxqS.SxqM(scaledBounds, DmpU.aChq(), DmpU.kChT()));
             }
 
-            Vxq4.vxqL first = step.XCh5(DmpU.wChI());
-            Vxq4.vxqL second = step.XCh5(DmpU.dCh9());
-            Vxq4.vxqL fourth = step.XCh5(DmpU.LChf());
-            Vxq4.vxqL firstEdge = second - first;
-            Vxq4.vxqL secondEdge = fourth - first;
+            global::Geometry.Vector2D first = step.XCh5(DmpU.wChI());
+            global::Geometry.Vector2D second = step.XCh5(DmpU.dCh9());
+            global::Geometry.Vector2D fourth = step.XCh5(DmpU.LChf());
+            global::Geometry.Vector2D firstEdge = second - first;
+            global::Geometry.Vector2D secondEdge = fourth - first;
             // The mapped edges must be perpendicular within 1e-05, both nonzero, and keep a
             // positive orientation; only then is the result still a box, rebuilt from its edge
             // midpoints.
             if (YUv.eU2.lTBJ(firstEdge * secondEdge, 1e-05)
-                && firstEdge != Vxq4.vxqL.LWMP
-                && secondEdge != Vxq4.vxqL.LWMP
+                && firstEdge != global::Geometry.Vector2D.Zero
+                && secondEdge != global::Geometry.Vector2D.Zero
                 && (firstEdge ^ secondEdge) > 0d)
             {
-                return new xxQi((nxqb.SxqR)SxqS.SxqM.wWyY(exQj.dxQC.hmr4(second, fourth, 0.5), exQj.dxQC.hmr4(fourth, first, 0.5), secondEdge.SWMM() * 0.5));
+                return new xxQi((nxqb.IPointQuad)SxqS.SxqM.wWyY(exQj.dxQC.hmr4(second, fourth, 0.5), exQj.dxQC.hmr4(fourth, first, 0.5), secondEdge.Length() * 0.5));
             }
 
             // Any other result is kept as four free corners and the step's matrix is chained onto
@@ -183,25 +183,25 @@ namespace UxQM
             }
 
             // A transform flagged by the NaN check cannot be inverted, so no overlap is reported.
-            if (transform.dTJs(double.NaN))
+            if (transform.IsSingular(double.NaN))
                 return false;
-            if (other.transform.dTJs(double.NaN))
+            if (other.transform.IsSingular(double.NaN))
                 return false;
 
             // The other shape's corners are mapped into this shape's unit space; any corner
             // inside, or any edge crossing the unit rectangle, counts as overlap.
-            qU0.pUt inverse = transform.zTJ0();
+            global::Geometry.AffineTransform inverse = transform.Invert();
             gxqi.Qxqy unit = gxqi.Qxqy.LWyF;
-            Vxq4.vxqL first = inverse * other.GetFirstCorner();
+            global::Geometry.Vector2D first = inverse * other.GetFirstCorner();
             if (unit.Contains(first))
                 return true;
-            Vxq4.vxqL second = inverse * other.GetSecondCorner();
+            global::Geometry.Vector2D second = inverse * other.GetSecondCorner();
             if (unit.Contains(second))
                 return true;
-            Vxq4.vxqL third = inverse * other.pmpf();
+            global::Geometry.Vector2D third = inverse * other.pmpf();
             if (unit.Contains(third))
                 return true;
-            Vxq4.vxqL fourth = inverse * other.zmpc();
+            global::Geometry.Vector2D fourth = inverse * other.zmpc();
             if (unit.Contains(fourth))
                 return true;
             if (unit.sWMA(first, second))
@@ -213,12 +213,12 @@ namespace UxQM
             return unit.sWMA(fourth, first);
         }
 
-        public nxqb.SxqR Cmpo()
+        public nxqb.IPointQuad Cmpo()
         {
             if (jmpn)
                 return DmpU;
-            Vxq4.vxqL firstCenter = (GetFirstCorner() + zmpc()) * 0.5;
-            Vxq4.vxqL secondCenter = (GetSecondCorner() + pmpf()) * 0.5;
+            global::Geometry.Vector2D firstCenter = (GetFirstCorner() + zmpc()) * 0.5;
+            global::Geometry.Vector2D secondCenter = (GetSecondCorner() + pmpf()) * 0.5;
             // The cross product of the two edges from the first corner gives the area; its sign
             // depends on winding, hence the absolute value.
             double area = Math.Abs(zmpc() - GetFirstCorner() ^ GetSecondCorner() - GetFirstCorner());

@@ -2,11 +2,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Quaratia.Platform.Drawing;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using CxA6;
 using kxQI;
 using LxAn;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using wxDc;
 using txaS = SxaK.txaS;
 

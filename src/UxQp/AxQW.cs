@@ -20,7 +20,7 @@ namespace UxQp
     /// Text block built from element data; holds one axQg per text line, each falling back to this
     /// block's font, fill and alignment.
     /// </summary>
-    public class AxQW : lxQb
+    public class AxQW : CPathDataCommon
     {
         public List<axQg> YmXC;
         public readonly gxAJ ImXb;

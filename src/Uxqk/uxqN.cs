@@ -8,7 +8,7 @@ using xxq6;
 using hVv;
 using YUv;
 using wxDc;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace Uxqk
 {
@@ -307,7 +307,7 @@ namespace Uxqk
             var o = vW0U();
 
             // 计算阴影角度
-            var angle = o.tWhC();
+            var angle = o.ToPolar();
             // The offset vector's angle is reduced by the converted rotation, so the shadow keeps
             // its place relative to the rotated element.
             angle.JWMI(angle.AWME() - eU2.yTBy(rotation));

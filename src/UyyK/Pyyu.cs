@@ -15,7 +15,7 @@ namespace UyyK
         /// Builds the in-memory object for one stored element. The type name decides the class.
         /// Every path returns a new object or throws, so the result is never null.
         /// </summary>
-        public wORE.RORG SL6t(hOS0.oOSe source, cOam.GOad parent)
+        public wORE.RORG SL6t(hOS0.ProjectObjectReference source, cOam.GOad parent)
         {
             // All four header values are read before any branch. Every type name therefore
             // consumes the same header from the source, whichever object it turns into.
@@ -101,7 +101,7 @@ namespace UyyK
 
             // Other document objects
             if (type == ELQe.ULf1(307968)) return new uOlo.mOlh(parent, id);
-            if (type == ELQe.ULf1(308006)) return new kOSb.uOSj(parent, id);
+            if (type == ELQe.ULf1(308006)) return new kOSb.MasterBlobLink(parent, id);
             // This object is built from id and contextId alone, with no parent passed in.
             if (type == ELQe.ULf1(2338)) return new MyI3.fyIY(id, contextId);
             if (type == ELQe.ULf1(308056)) return new tA9I.jA9V(parent, id);
@@ -118,7 +118,7 @@ namespace UyyK
             if (type == ELQe.ULf1(307402)) return new qAHq.TAHM(parent, id);
             if (type == ELQe.ULf1(307448)) return new RA9f.tA9Q(parent, id);
             if (type == ELQe.ULf1(307486)) return new SOPd.IOPt(parent, id);
-            if (type == ELQe.ULf1(307588)) return new iOnT.UOnH(parent, id);
+            if (type == ELQe.ULf1(307588)) return new iOnT.AdaptiveViewSet(parent, id);
             if (type == ELQe.ULf1(307634)) return new COnD.eOn7(parent, id);
             if (type == ELQe.ULf1(307674)) return new UO8i.zO8b(parent, id);
             if (type == ELQe.ULf1(304208)) return new NyIZ.tyIX(parent, id);
@@ -144,7 +144,7 @@ namespace UyyK
             // given to this method.
             if (type == ELQe.ULf1(309328)) return new xyLz.oyLp(id, contextId);
             if (type == ELQe.ULf1(17432)) return new cyM2.syMJ(id, contextId);
-            if (type == ELQe.ULf1(299776)) return new dIDy.IIDI(id, contextId);
+            if (type == ELQe.ULf1(299776)) return new dIDy.DesignDocument(id, contextId);
             if (type == ELQe.ULf1(304748)) return new cywb.aywj(parent, id);
             if (type == ELQe.ULf1(304796)) return new Yyd0.Fyde(parent, id);
             if (type == ELQe.ULf1(12554)) return new qyUr.IyUx(id, contextId);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using gxqi;
 using bxAt;
 using bxT8;
@@ -11,7 +11,7 @@ using YwE;
 using Ix7j;
 using Wgh;
 using VNQ;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using rvy;
 using C20;
 using Y2a;
@@ -27,7 +27,7 @@ using GOm;
 using x0K;
 using fnN;
 using Qf6;
-using nvU;
+using AppRuntime;
 using wxDc;
 
 namespace V0H
@@ -127,11 +127,11 @@ namespace V0H
             {
                 case ControlSize.Small:
                 case ControlSize.Mini:
-                    Font = jvX.kv34().yvN3();
+                    Font = AppHost.Assets.yvN3();
                     break;
-                case ControlSize.Large: Font = jvX.kv34().ovNQ(); break;
-                case ControlSize.ExtraLarge: Font = jvX.kv34().OvNJ(); break;
-                default: Font = jvX.kv34().BvNx(); break;
+                case ControlSize.Large: Font = AppHost.Assets.ovNQ(); break;
+                case ControlSize.ExtraLarge: Font = AppHost.Assets.OvNJ(); break;
+                default: Font = AppHost.Assets.BvNx(); break;
             }
         }
 
@@ -243,7 +243,7 @@ namespace V0H
                 Ts74(false, false);
                 return;
             }
-            oso8(UxuM.gWu3);
+            oso8(UxuM.Zero);
         }
 
         public UxuM TextRectangle
@@ -281,7 +281,7 @@ namespace V0H
 
             if (isAttributed)
             {
-                hwh textLayout = jvX.vvkY(AttributedString, LineHeightOptions.Default);
+                hwh textLayout = AppHost.MeasureRichText(AttributedString, LineHeightOptions.Default);
                 textLayout.TCSv(bounds, asoC(), AxStringAlignment.Near, false, AxStringTrimming.Word);
                 // Link hit areas are rebuilt on every attributed paint. Clicks and cursor changes
                 // depend on the bounds from the last paint.
@@ -382,7 +382,7 @@ namespace V0H
                 // was added when the string was built.
                 if (range != default(sNA))
                 {
-                    jvX.Nv3v().dClV(links[range]);
+                    AppHost.Services.dClV(links[range]);
                 }
             }
             base.UCMD(e);

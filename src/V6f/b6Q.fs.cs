@@ -18,12 +18,12 @@ namespace V6f
 
         private bool selected;
 
-        private readonly pIyO.UIyU selectedChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent selectedChangedHandlers;
 
         public FilterMenuItem(string text, bool selected, qAoa.nAol font, SelectedType type = SelectedType.CheckBox, string altText = null)
         {
             dLvA.DLvO.MTTr();
-            this.selectedChangedHandlers = new pIyO.UIyU();
+            this.selectedChangedHandlers = new pIyO.SimpleWeakEvent();
             this.text = text;
             this.altText = altText;
             // This runs before type is assigned. The setter does not read type, but the repaint it
@@ -68,7 +68,7 @@ namespace V6f
 
         private void OnSelectedChanged()
         {
-            this.selectedChangedHandlers.vIyi(this, EventArgs.Empty);
+            this.selectedChangedHandlers.Raise(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -77,14 +77,14 @@ namespace V6f
         /// the 25-unit text offset plus the margin, and 10 vertical units for 5 above and 5 below.
         /// For example, a 100×14 caption becomes 135×24.
         /// </summary>
-        public lMNp.XMN2 MeasureSize()
+        public global::Geometry.Size2D MeasureSize()
         {
-            lMNp.XMN2 size = XOFN.YOFg.bOFb(this.text, this.Font, 10000d, true);
+            global::Geometry.Size2D size = XOFN.YOFg.bOFb(this.text, this.Font, 10000d, true);
             if (this.type == SelectedType.AltText)
             {
                 size = size.GMcg(XOFN.YOFg.bOFb(this.altText, this.Font, 10000d, true));
             }
-            return size + new lMNp.XMN2(35d, 10d);
+            return size + new global::Geometry.Size2D(35d, 10d);
         }
 
         protected override void cLWe(EventArgs e)
@@ -99,7 +99,7 @@ namespace V6f
             string label = this.text;
             if (this.YOs7())
             {
-                graphics.QFgk(gUig.yUir.zUBD().HighlightColor.pABp(), AAfl.fAfK.OAfa(this.wO9U(), default(BAW8.OAW4?), BoxModel.BorderBox, 0d));
+                graphics.QFgk(gUig.yUir.zUBD().HighlightColor.pABp(), AAfl.ShapePath.OAfa(this.wO9U(), default(BAW8.BoundingBox?), BoxModel.BorderBox, 0d));
             }
             if (this.Selected)
             {
@@ -107,20 +107,20 @@ namespace V6f
                 {
                     case SelectedType.CheckBox:
                     {
-                        QA5e.pA5n bounds = this.wO9U();
+                        global::Geometry.Rect bounds = this.wO9U();
                         // An 10×8 check icon is centred in the 15-unit-wide gutter that starts at
                         // (5,5), inset by 5 from the top and bottom of the row.
-                        QA5e.pA5n iconBounds = eAZd.PAZt.Center(new QA5e.pA5n(0d, 0d, 10d, 8d), new QA5e.pA5n(new xAPw.dAPE(5d, 5d), new lMNp.XMN2(15d, bounds.Height - 10d)));
+                        global::Geometry.Rect iconBounds = eAZd.PAZt.Center(new global::Geometry.Rect(0d, 0d, 10d, 8d), new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(5d, 5d), new global::Geometry.Size2D(15d, bounds.Height - 10d)));
                         gUig.yUir.MUiv(graphics, pU1q.HU1M.check_icon, iconBounds.lA5l(0), ButtonRenderState.Default);
                         break;
                     }
                     case SelectedType.Radio:
                     {
-                        QA5e.pA5n bounds = this.wO9U();
+                        global::Geometry.Rect bounds = this.wO9U();
                         // A 5×5 dot is centred in a gutter starting at x 8, so it sits 3 units
                         // further right than the check mark.
-                        QA5e.pA5n dotBounds = eAZd.PAZt.Center(new QA5e.pA5n(0d, 0d, 5d, 5d), new QA5e.pA5n(new xAPw.dAPE(8d, 5d), new lMNp.XMN2(15d, bounds.Height - 10d)));
-                        AAfl.fAfK dot = new AAfl.fAfK(default(BAW8.OAW4?), BoxModel.BorderBox);
+                        global::Geometry.Rect dotBounds = eAZd.PAZt.Center(new global::Geometry.Rect(0d, 0d, 5d, 5d), new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(8d, 5d), new global::Geometry.Size2D(15d, bounds.Height - 10d)));
+                        AAfl.ShapePath dot = new AAfl.ShapePath(default(BAW8.BoundingBox?), BoxModel.BorderBox);
                         dot.KAf2((NA5v.GA5f)dotBounds.lA5l(0));
                         graphics.QFgk(gUig.yUir.zUBD().IconSelectedColor.pABp(), dot);
                         break;
@@ -132,7 +132,7 @@ namespace V6f
             }
             // Text starts at x 25, clear of the 5 to 20 icon gutter. The drawn text is measured up
             // to 65000 units wide.
-            graphics.PFgp(label, this.Font, gUig.yUir.zUBD().PrimaryTextColor.pABp(), new QA5e.pA5n(new xAPw.dAPE(25d, 5d), graphics.dFNg(label, this.Font, 65000d, true)));
+            graphics.PFgp(label, this.Font, gUig.yUir.zUBD().PrimaryTextColor.pABp(), new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(25d, 5d), graphics.dFNg(label, this.Font, 65000d, true)));
             base.OnPaint(e);
         }
     }

@@ -5,10 +5,10 @@ using PAB3;
 using System.Collections.Generic;
 using uABq;
 using VABn;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace VABn {
-    public class hABv : TABY {
+    public class hABv : ShapeBrush {
         public hABv() {
         }
         private void ComputeHandles(double alpha) {
@@ -43,7 +43,7 @@ namespace VABn {
             }
         }
 
-        protected override bABM fFgT(double saturation) {
+        protected override BrushBase fFgT(double saturation) {
             hABv res = new hABv();
             res.IABw(this.zABE());
             // Each stop keeps its yAl2 value; only its colour changes, by tAYx(saturation).

@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using System.Globalization;
 using oMML;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using xAlO;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using zAia;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 
 namespace VAlq
 {
@@ -16,7 +16,7 @@ namespace VAlq
         {
         }
 
-        public LAlM(dAPE location, XMN2 extent, double strokeWidth = double.NaN, kMMq stroke = null, double[] dashes = null, kMMq fill = null)
+        public LAlM(dAPE location, Size2D extent, double strokeWidth = double.NaN, kMMq stroke = null, double[] dashes = null, kMMq fill = null)
             : base(location, extent, strokeWidth, stroke, dashes, fill, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
         {
         }
@@ -41,10 +41,10 @@ namespace VAlq
         /// A fixed unit outline is mapped through the bounds matrix, so it follows any transform
         /// the bounds carry.
         /// </summary>
-        protected override IEnumerable<HAil> jFNo(pA5n bounds)
+        protected override IEnumerable<PathAdjuster> jFNo(pA5n bounds)
         {
             JVKG.kVK3 matrix = bounds.VFcL();
-            return eVaz.mVap.Select<HAil, HAil>(HAil.IAi4(CAed.aAet.gA00), axBezierPoint => axBezierPoint.fAiR(point => matrix * point));
+            return eVaz.mVap.Select<PathAdjuster, PathAdjuster>(PathAdjuster.IAi4(CAed.aAet.gA00), axBezierPoint => axBezierPoint.fAiR(point => matrix * point));
         }
     }
 }

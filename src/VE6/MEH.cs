@@ -71,7 +71,7 @@ namespace VE6
         /// The width is set again after BuildContent so the card ends up at the fixed width
         /// returned by GFrc, which is 196.
         /// </summary>
-        public MEH(nWe.TWr canvas, srkz model, Quaratia.Platform.IconModifierType modifierType, COi zip, Guid pageId,
+        public MEH(nWe.TWr canvas, srkz model, Quaratia.Platform.IconModifierType modifierType, UserLoginInfo zip, Guid pageId,
             IEnumerable<hrkq> tags = null) : base(canvas)
         {
             labelActions = new Dictionary<eCr.MCy, DrkD.irkI>();
@@ -88,7 +88,7 @@ namespace VE6
             xFEv(fraD.xraI.qESJ(31478));
         }
 
-        public void O7vZ(srkz model, Quaratia.Platform.IconModifierType modifierType, COi zip, Guid pageId,
+        public void O7vZ(srkz model, Quaratia.Platform.IconModifierType modifierType, UserLoginInfo zip, Guid pageId,
             IEnumerable<hrkq> tags = null)
         {
             // Clears the old content and unsubscribes with the old page id before building for the
@@ -124,7 +124,7 @@ namespace VE6
             JLI = "";
         }
 
-        private void BuildContent(Quaratia.Platform.IconModifierType iconModifierType, COi zip, IEnumerable<hrkq> tags)
+        private void BuildContent(Quaratia.Platform.IconModifierType iconModifierType, UserLoginInfo zip, IEnumerable<hrkq> tags)
         {
             qL1 = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
 
@@ -165,7 +165,7 @@ namespace VE6
                     collection.JYEa(new[]{CreatePageNameLabel(), CheckOut(), CreateLastModifiedLabel(), CreateViewCountLabel()});
                     break;
                 case 5:
-                    if (zip != null && hUM.aUs.Y2qf(zip.WqpR()))
+                    if (zip != null && hUM.aUs.Y2qf(zip.email))
                     {
                         if (t7Xr != Guid.Empty)
                         {
@@ -192,7 +192,7 @@ namespace VE6
                         // The label fills what is left of the 196 wide card after the left margin,
                         // the icon and the 14 unit spacing.
                         label.Width = GFrc() - oFrL().Width - iconControl.Right - 14d;
-                        horizontala.LYU6(new Qw3.kwG[]{iconControl, new sO9.ROR(LayoutAlignment.Far, LayoutAlignment.Center, default(prKz))
+                        horizontala.LYU6(new Qw3.kwG[]{iconControl, new sO9.UIBase(LayoutAlignment.Far, LayoutAlignment.Center, default(prKz))
                         {
                             Content = label
                         }});
@@ -222,7 +222,7 @@ namespace VE6
                 mcyCollection.Size = new wrnp(Math.Max(GFrc(), num2 + mcyCollection.QYee().Width + 2d), mcyCollection.bYev() + 2d);
                 mcyCollection.nY14(OnLabelClicked);
 
-                sO9.ROR border = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, new prKz(0d, 1d));
+                sO9.UIBase border = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, new prKz(0d, 1d));
                 border.Content = mcyCollection;
                 border.xFEv(fraD.xraI.qESJ(31478));
 
@@ -279,7 +279,7 @@ namespace VE6
                 return;
             }
 
-            eCr.MCy currentFocus = ((f21.o2L<eCr.MCy>)sender).pYeY();
+            eCr.MCy currentFocus = ((f21.ListWidget<eCr.MCy>)sender).pYeY();
             if (currentFocus == null) {
                 return;
             }

@@ -35,16 +35,16 @@ namespace VJX
 			}
 		}
 
-		public override void QCFF(KFN node, string text)
+		public override void QCFF(TreeMapNode node, string text)
 		{
 		}
 
-		public override string lCFc(KFN node)
+		public override string lCFc(TreeMapNode node)
 		{
 			return FxDB.bJku(290522);
 		}
 
-		public override string xCFa(KFN node)
+		public override string xCFa(TreeMapNode node)
 		{
 			return FxDB.bJku(290522);
 		}
@@ -71,7 +71,7 @@ namespace VJX
 
 		public bool Remove(mJD ann)
 		{
-			KFN kfn = this.H01Y(ann);
+			TreeMapNode kfn = this.H01Y(ann);
 			if (kfn != null)
 			{
 				this.a0Kw(kfn);
@@ -88,11 +88,11 @@ namespace VJX
 			return djk;
 		}
 
-		private void CopyMatching(NJe.DJK fragment, Dictionary<Guid, Guid> ownerMap, KFN node, mJD parent, ref bool isFirst, qzn target)
+		private void CopyMatching(NJe.DJK fragment, Dictionary<Guid, Guid> ownerMap, TreeMapNode node, mJD parent, ref bool isFirst, qzn target)
 		{
 			// Depth-first walk; every node is visited, so notes under a non-matching parent can
 			// still be copied.
-			foreach (KFN child in node.Children)
+			foreach (TreeMapNode child in node.Children)
 			{
 				mJD annotation = (mJD)this.J01S(child);
 				mJD nextParent = parent;
@@ -142,12 +142,12 @@ namespace VJX
 			return this.RemoveOwned(ownerIds, this.Tree.Children, this.Tree, ref num);
 		}
 
-		private int RemoveOwned(List<Guid> ownerIds, IEnumerable<KFN> nodes, KFN parent, ref int position)
+		private int RemoveOwned(List<Guid> ownerIds, IEnumerable<TreeMapNode> nodes, TreeMapNode parent, ref int position)
 		{
 			int num = 0;
 			// Enumerates over a snapshot because removing and re-parenting nodes change the child
 			// lists during the loop.
-			foreach (KFN kfn in zgc.ITqD<KFN>(nodes))
+			foreach (TreeMapNode kfn in zgc.ITqD<TreeMapNode>(nodes))
 			{
 				mJD annotation = (mJD)this.J01S(kfn);
 				if (ownerIds.Contains(annotation.OwnerId))
@@ -174,7 +174,7 @@ namespace VJX
 		{
 			// The fragment is inserted under the note whose id equals the recorded root. When no
 			// note matches, it goes at the top of the tree.
-			KFN kfn = zgc.dTqq<KFN>(this.Tree.A0O6(), new ag8<KFN>(node =>
+			TreeMapNode kfn = zgc.dTqq<TreeMapNode>(this.Tree.A0O6(), new ag8<TreeMapNode>(node =>
 			{
 				mJD candidate = this.J01S(node) as mJD;
 				return candidate != null && candidate.EmsJ() == fragment.Root;
@@ -183,32 +183,32 @@ namespace VJX
 			{
 				kfn = this.Tree;
 			}
-			KFN parent = kfn;
+			TreeMapNode parent = kfn;
 			foreach (mJD annotation in fragment.yTXw())
 			{
 				this.InsertFragmentNode(fragment, ownerId, parent, annotation);
 			}
 		}
 
-		private void InsertFragmentNode(NJe.DJK fragment, Guid? ownerId, KFN parent, mJD annotation)
+		private void InsertFragmentNode(NJe.DJK fragment, Guid? ownerId, TreeMapNode parent, mJD annotation)
 		{
 			if (ownerId.HasValue)
 			{
 				annotation.OwnerId = ownerId.Value;
 			}
 			// Each note is appended as the last child, so the fragment keeps its sibling order.
-			KFN kfn = this.A01L(null, parent, parent.t0OU(), annotation);
+			TreeMapNode kfn = this.A01L(null, parent, parent.t0OU(), annotation);
 			foreach (mJD child in fragment.mTpn(annotation))
 			{
 				this.InsertFragmentNode(fragment, ownerId, kfn, child);
 			}
 		}
 
-		public KFN ITXX(string path)
+		public TreeMapNode ITXX(string path)
 		{
 			// Linear scan that builds a path string for every node; the first match wins, and null
 			// means no node matched.
-			foreach (KFN kfn in this.Tree.H0Op())
+			foreach (TreeMapNode kfn in this.Tree.H0Op())
 			{
 				if (this.FTAw(kfn) == path)
 				{
@@ -218,20 +218,20 @@ namespace VJX
 			return null;
 		}
 
-		public KFN UTXA(Guid id)
+		public TreeMapNode UTXA(Guid id)
 		{
 			return this.FindById(id, this.Tree);
 		}
 
-		private KFN FindById(Guid id, KFN parent)
+		private TreeMapNode FindById(Guid id, TreeMapNode parent)
 		{
-			foreach (KFN child in parent.Children)
+			foreach (TreeMapNode child in parent.Children)
 			{
 				if (((mJD)this.J01S(child)).EmsJ() == id)
 				{
 					return child;
 				}
-				KFN found = this.FindById(id, child);
+				TreeMapNode found = this.FindById(id, child);
 				if (found != null)
 				{
 					return found;
@@ -245,7 +245,7 @@ namespace VJX
 			return this.H01Y(annotation) != null;
 		}
 
-		public override bool BCR6(ArrayList nodes, KFN target)
+		public override bool BCR6(ArrayList nodes, TreeMapNode target)
 		{
 			// A null target always accepts the drop.
 			if (target == null)
@@ -255,7 +255,7 @@ namespace VJX
 			object obj = this.J01S(target);
 			foreach (object obj2 in nodes)
 			{
-				KFN kfn = (KFN)obj2;
+				TreeMapNode kfn = (TreeMapNode)obj2;
 				object obj3 = this.J01S(kfn);
 				// The drop is refused when the target lies in one of the dragged nodes' subtrees,
 				// or when it is one of the dragged notes itself.
@@ -276,7 +276,7 @@ namespace VJX
 			return this.nTAt(this.qTAh(annotation));
 		}
 
-		public string FTAw(KFN node)
+		public string FTAw(TreeMapNode node)
 		{
 			return this.nTAt(JJp.GetPath(node));
 		}
@@ -293,7 +293,7 @@ namespace VJX
 
 		public List<int> qTAh(mJD annotation)
 		{
-			KFN kfn = this.H01Y(annotation);
+			TreeMapNode kfn = this.H01Y(annotation);
 			if (kfn != null)
 			{
 				return JJp.GetPath(kfn);
@@ -305,7 +305,7 @@ namespace VJX
 		private static List<int> GetPath(object node)
 		{
 			List<int> list = new List<int>();
-			for (KFN kfn = (KFN)node; kfn != null; kfn = kfn.ParentNode)
+			for (TreeMapNode kfn = (TreeMapNode)node; kfn != null; kfn = kfn.ParentNode)
 			{
 				if (kfn.f0OV())
 				{

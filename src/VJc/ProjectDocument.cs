@@ -12,14 +12,14 @@ namespace VJc
   public class ProjectDocument : wxsG.ixs8
   {
     #region Model fields
-    BYW.WYD _viewDefinitions;
+    BYW.RulerGuideSpecification _viewDefinitions;
     Guid _librarySourcePackageId;
     Guid _stickyIconLibraryFolderId;
     Guid _ribbonWidgetLibraryFolderId;
     readonly IList<Guid> _documentFolderIds;
 
-    yYg.HYU _sitemap;
-    CFP.yFl _defaultConfiguration;
+    yYg.SiteTreeMap _sitemap;
+    CFP.ProjectDocument _defaultConfiguration;
     #endregion
 
     #region Other fields
@@ -45,14 +45,14 @@ namespace VJc
       _documentFolderIds = new List<Guid>();
       __events = new rVz.qVm();
 
-      yYg.HYU sitemap = new yYg.HYU(this);
+      yYg.SiteTreeMap sitemap = new yYg.SiteTreeMap(this);
       // A root folder is created in the sitemap tree and named before the sitemap is assigned to
       // the document.
-      iFk.KFN rootFolder = sitemap.A01L(null, sitemap.Tree, 0, Guid.NewGuid());
+      iFk.TreeMapNode rootFolder = sitemap.A01L(null, sitemap.Tree, 0, Guid.NewGuid());
       sitemap.QCFF(rootFolder, Strings.OrganizeSitemap_PrimaryFolderName);
       Sitemap = sitemap;
 
-      DefaultConfiguration = new CFP.yFl(this);
+      DefaultConfiguration = new CFP.ProjectDocument(this);
 
       // Both annotation field sets and the global variable set start with a ScriptNotes text entry
       // that has an empty default.
@@ -60,14 +60,14 @@ namespace VJc
       PageFragmentAnnotationFieldSet.jmIH().Nml4("ScriptNotes", DocumentDataType.Text, "");
       GlobalVariableSet.AsjQ("GVScriptNotes", "");
 
-      BYW.WYD viewManager = new BYW.WYD(this);
+      BYW.RulerGuideSpecification viewManager = new BYW.RulerGuideSpecification(this);
       viewManager.V01q(true);
       DefaultViewDefinitions = viewManager;
     }
     #endregion
 
     #region Model properties
-    public BYW.WYD DefaultViewDefinitions
+    public BYW.RulerGuideSpecification DefaultViewDefinitions
     {
       get { return _viewDefinitions; }
       private set { _viewDefinitions = value; }
@@ -101,13 +101,13 @@ namespace VJc
       get { return _documentFolderIds.Select<Guid, vzf.wzO>(Wm04); }
     }
     
-    public yYg.HYU Sitemap
+    public yYg.SiteTreeMap Sitemap
     {
       get { return _sitemap; }
       set { _sitemap = value; }
     }
 
-    public CFP.yFl DefaultConfiguration
+    public CFP.ProjectDocument DefaultConfiguration
     {
       get { return _defaultConfiguration; }
       private set { _defaultConfiguration = value; }
@@ -123,14 +123,14 @@ namespace VJc
       get 
       { 
         ArrayList masterFolderIds = new ArrayList();
-        iFk.KFN[] folders = DefaultConfiguration.Tree.A0O6();
+        iFk.TreeMapNode[] folders = DefaultConfiguration.Tree.A0O6();
         // The loop starts at index 1 and runs Length - 1 times, so the first node returned by A0O6
         // is skipped; an empty array yields no iterations and an empty result.
         for (int i = 0; i < folders.Length - 1; i++)
         {
           // Only Guid values and xFg.gFU entries are collected; any other node value is ignored
           // rather than causing a failure.
-          iFk.KFN item = folders[i + 1];
+          iFk.TreeMapNode item = folders[i + 1];
           object value = DefaultConfiguration.J01S(item);
           if (value is Guid)
           {
@@ -285,7 +285,7 @@ namespace VJc
           im0x(packageId);
           info.wmhO();
           im0a(info);
-          iFk.KFN node = Sitemap.H01Y(packageId);
+          iFk.TreeMapNode node = Sitemap.H01Y(packageId);
           // The sitemap node is looked up by package id before being changed, so this must follow
           // the H01Y call for the same id.
           Sitemap.WCa1(node, info.PackageId);
@@ -304,12 +304,12 @@ namespace VJc
     public Guid[] GetPageFolderIds(bool includeFolders = false)
     {
       ArrayList list = new ArrayList();
-      iFk.KFN[] children = Sitemap.Tree.A0O6();
+      iFk.TreeMapNode[] children = Sitemap.Tree.A0O6();
       // As in AllMasterFolderIds, entry 0 of the tree listing is skipped, and folder nodes of type
       // CF1.MF5 are included only when includeFolders is true.
       for (int i = 0; i < children.Length - 1; i++)
       {
-        iFk.KFN item = children[i + 1];
+        iFk.TreeMapNode item = children[i + 1];
         object value = Sitemap.J01S(item);
         if (value is Guid)
         {
@@ -383,14 +383,14 @@ namespace VJc
         return;
       }
       gmu.Cmq viewSet = AdaptiveViewSets.First<gmu.Cmq>();
-      List<TYi.YYy> list = new List<TYi.YYy>();
-      foreach (TYi.YYy current in DefaultViewDefinitions.X01O())
+      List<TYi.RulerGuide> list = new List<TYi.RulerGuide>();
+      foreach (TYi.RulerGuide current in DefaultViewDefinitions.X01O())
       {
         // Only definitions whose ViewId equals Jm8.Pma.IsA0 are copied, and each copy is rebound
         // to the chosen view set's Id.
         if (current.ViewId == Jm8.Pma.IsA0)
         {
-          list.Add(new TYi.YYy(this, current.Orientation, current.Value, viewSet.Id, Jm8.Pma.IsA0, current.V03s()));
+          list.Add(new TYi.RulerGuide(this, current.Orientation, current.Value, viewSet.Id, Jm8.Pma.IsA0, current.V03s()));
         }
       }
       // o010 is not called when nothing matched.
@@ -422,7 +422,7 @@ namespace VJc
 
     #region Default Library Creation
 
-    public void EnsureDefaultLibraries(ugr.Og1<gzw.qzn> addPackage)
+    public void EnsureDefaultLibraries(ugr.Callback<gzw.qzn> addPackage)
     {
       // Missing libraries are added only when the document already has folders; a document with no
       // folders is left unchanged.

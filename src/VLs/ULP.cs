@@ -8,7 +8,7 @@ namespace VLs
 	/// <summary>
 	/// Undo changing the adaptive view set of a page.
 	/// </summary>
-	public class ULP : fLG
+	public class ULP : EditBase
 	{
 		private readonly f9C diagram;
 		private readonly Guid oldAdaptiveViewSetId;

@@ -86,13 +86,13 @@ namespace VMcZ
         public void Dispose() { }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void nFgu(KAvz.MAvp layer, AAfl.fAfK figure)
+        public void nFgu(KAvz.MAvp layer, AAfl.ShapePath figure)
         {
-            CFgS(layer, new List<AAfl.fAfK> { figure });
+            CFgS(layer, new List<AAfl.ShapePath> { figure });
         }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void CFgS(KAvz.MAvp layer, List<AAfl.fAfK> figures)
+        public void CFgS(KAvz.MAvp layer, List<AAfl.ShapePath> figures)
         {
             // Layer is adjusted to the saturation before the outline figures are handed to the
             // inner surface.
@@ -102,7 +102,7 @@ namespace VMcZ
         }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void QFgk(uABq.bABM geometry, AAfl.fAfK figure)
+        public void QFgk(uABq.BrushBase geometry, AAfl.ShapePath figure)
         {
             // A saturation within 1e-05 of zero (or any negative value, with this test) draws
             // nothing, so fully desaturated geometry is skipped rather than passed on.
@@ -111,20 +111,20 @@ namespace VMcZ
                 return;
             }
 
-            uABq.bABM finalGeometry = geometry.sABL(Saturation);
+            uABq.BrushBase finalGeometry = geometry.sABL(Saturation);
 
             pFgw().QFgk(finalGeometry, figure);
         }
 
 
         //--------------------------------------------------------------------------------------------------------------
-        public void YFga(uABq.bABM geometry, List<AAfl.fAfK> figures)
+        public void YFga(uABq.BrushBase geometry, List<AAfl.ShapePath> figures)
         {
             // Same skip rule as QFgk, applied to a list of figures: nothing is drawn when the test
             // on the negated saturation holds.
             if (!tVuE.XVuG.yVun(-Saturation, 1e-05))
             {
-                uABq.bABM finalGeometry = geometry.sABL(Saturation);
+                uABq.BrushBase finalGeometry = geometry.sABL(Saturation);
 
                 pFgw().YFga(finalGeometry, figures);
             }
@@ -132,7 +132,7 @@ namespace VMcZ
 
 
         //--------------------------------------------------------------------------------------------------------------
-        public void fFgD(uABq.bABM geometry, params QA5e.pA5n[] rects)
+        public void fFgD(uABq.BrushBase geometry, params global::Geometry.Rect[] rects)
         {
             for (int i = 0; i < rects.Length; i++)
             {
@@ -142,14 +142,14 @@ namespace VMcZ
 
 
         //--------------------------------------------------------------------------------------------------------------
-        public void aFg7(uABq.bABM geometry, double x, double y, double width, double height)
+        public void aFg7(uABq.BrushBase geometry, double x, double y, double width, double height)
         {
-            QA5e.pA5n rect = new QA5e.pA5n(x, y, width, height);
-            BAW8.OAW4? thickness = null;
+            global::Geometry.Rect rect = new global::Geometry.Rect(x, y, width, height);
+            BAW8.BoundingBox? thickness = null;
 
             // The rectangle becomes a closed figure with no thickness, so it is filled through
             // QFgk and goes through the same saturation skip.
-            AAfl.fAfK figure = new AAfl.fAfK(thickness, Quaratia.Platform.BoxModel.BorderBox);
+            AAfl.ShapePath figure = new AAfl.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
             figure.qAvM((NA5v.GA5f)rect);
             figure.sAvI();
 
@@ -159,11 +159,11 @@ namespace VMcZ
         //--------------------------------------------------------
         // Text
         //--------------------------------------------------------
-        public void PFgp(string text, qAoa.nAol font, uABq.bABM textOrigin, QA5e.pA5n layoutRect)
+        public void PFgp(string text, qAoa.nAol font, uABq.BrushBase textOrigin, global::Geometry.Rect layoutRect)
         {
-            qAoa.nAol transformedFont = ApplyStyleFont(font, layoutRect, text, out QA5e.pA5n transformedLayoutRect);
+            qAoa.nAol transformedFont = ApplyStyleFont(font, layoutRect, text, out global::Geometry.Rect transformedLayoutRect);
 
-            uABq.bABM transformedTextOrigin = textOrigin.sABL(Saturation);
+            uABq.BrushBase transformedTextOrigin = textOrigin.sABL(Saturation);
 
             // The original layoutRect is passed on; the height measured with the style font goes
             // only into transformedLayoutRect, which is not used afterwards.
@@ -171,12 +171,12 @@ namespace VMcZ
         }
 
         //--------------------------------------------------------
-        public void PFgp(string text, qAoa.nAol font, uABq.bABM textOrigin, QA5e.pA5n layoutRect,
+        public void PFgp(string text, qAoa.nAol font, uABq.BrushBase textOrigin, global::Geometry.Rect layoutRect,
             EAnD.cAn7 shadow)
         {
             qAoa.nAol transformedFont = ApplyStyleFont(font, layoutRect, text, out _);
 
-            uABq.bABM transformedTextOrigin = textOrigin.sABL(Saturation);
+            uABq.BrushBase transformedTextOrigin = textOrigin.sABL(Saturation);
 
             pFgw().PFgp(text, transformedFont, transformedTextOrigin, layoutRect, shadow);
         }
@@ -184,7 +184,7 @@ namespace VMcZ
 
 
         //--------------------------------------------------------------------------------------------------------------
-        private qAoa.nAol ApplyStyleFont(qAoa.nAol font, QA5e.pA5n textBox, string withText, out QA5e.pA5n newTextBox)
+        private qAoa.nAol ApplyStyleFont(qAoa.nAol font, global::Geometry.Rect textBox, string withText, out global::Geometry.Rect newTextBox)
         {
             qAoa.nAol transformedFont = font;
             newTextBox = textBox;
@@ -201,7 +201,7 @@ namespace VMcZ
 
                 // Measuring is delegated to the inner surface through dFNg, so the height comes
                 // from the wrapped surface's text layout for the given width.
-                lMNp.XMN2 measured = dFNg(withText, transformedFont, newTextBox.Width, true);
+                global::Geometry.Size2D measured = dFNg(withText, transformedFont, newTextBox.Width, true);
                 newTextBox.Height = measured.Height;
             }
 
@@ -210,9 +210,9 @@ namespace VMcZ
 
 
         //--------------------------------------------------------------------------------------------------------------
-        public void aFgW(KAvz.MAvp layer, QA5e.pA5n geometry) => throw new NotSupportedException();
+        public void aFgW(KAvz.MAvp layer, global::Geometry.Rect geometry) => throw new NotSupportedException();
 
-        public void LFgl(uABq.bABM geometry, QA5e.pA5n layerSize) => throw new NotSupportedException();
+        public void LFgl(uABq.BrushBase geometry, global::Geometry.Rect layerSize) => throw new NotSupportedException();
 
         //--------------------------------------------------------------------------------------------------------------
         // forwarders
@@ -228,12 +228,12 @@ namespace VMcZ
         public void NFNc(double x, double y, double radius, KABK.fABu borderColor, bool dash = false)
             => pFgw().NFNc(x, y, radius, borderColor.tAYx(Saturation), dash);
 
-        public void bFgz(QA5e.pA5n region = default) => pFgw().bFgz(region);
+        public void bFgz(global::Geometry.Rect region = default) => pFgw().bFgz(region);
         public void OFNx() => pFgw().OFNx();
 
-        public QA5e.pA5n AFNr(QA5e.pA5n source, KA2I.bA2V options) => pFgw().AFNr(source, options);
+        public global::Geometry.Rect AFNr(global::Geometry.Rect source, KA2I.bA2V options) => pFgw().AFNr(source, options);
 
-        public void bFgJ(QA5e.pA5n gradRect, List<AAfl.fAfK> shadows, double a, KA2I.bA2V options)
+        public void bFgJ(global::Geometry.Rect gradRect, List<AAfl.ShapePath> shadows, double a, KA2I.bA2V options)
         {
             // Only the colour of the options is adjusted; the other Copy arguments are null.
             KABK.fABu? adjustedColor = options.Color.tAYx(Saturation);
@@ -257,7 +257,7 @@ namespace VMcZ
 
         public void uFge(yAZN.mAZg value) => pFgw()?.uFge(value);
 
-        public void bFg8(EAkj.xAkT text, QA5e.pA5n textRect, double[][] colorMatrix)
+        public void bFg8(EAkj.xAkT text, global::Geometry.Rect textRect, double[][] colorMatrix)
         {
             // With saturation at about zero the caller's colorMatrix is dropped and the
             // two-argument overload is used; otherwise the style's saturationMatrix is used, and
@@ -272,7 +272,7 @@ namespace VMcZ
         }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void bFg8(EAkj.xAkT text, QA5e.pA5n textRect, double alpha)
+        public void bFg8(EAkj.xAkT text, global::Geometry.Rect textRect, double alpha)
         {
             // Near-zero saturation passes alpha straight through; otherwise alpha is folded into
             // the saturation matrix at row 3, column 3.
@@ -291,7 +291,7 @@ namespace VMcZ
         }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void bFg8(EAkj.xAkT text, QA5e.pA5n textRect, QA5e.pA5n layoutRect,
+        public void bFg8(EAkj.xAkT text, global::Geometry.Rect textRect, global::Geometry.Rect layoutRect,
             double[][] colorMatrix = null)
         {
             // Near-zero saturation forwards the caller's colorMatrix; otherwise the colour change
@@ -323,7 +323,7 @@ namespace VMcZ
         }
 
         //--------------------------------------------------------------------------------------------------------------
-        public void lFg2(SOWk.FOWa drawing, QA5e.pA5n rect, bool verticalMirror)
+        public void lFg2(SOWk.CacheableImageSource drawing, global::Geometry.Rect rect, bool verticalMirror)
         {
             System.IDisposable scope;
 
@@ -356,11 +356,11 @@ namespace VMcZ
         //--------------------------------------------------------------------------------------------------------------
         public void GFgX(KAvz.MAvp layer, double x1, double y1, double x2, double y2)
         {
-            BAW8.OAW4? thickness = null;
+            BAW8.BoundingBox? thickness = null;
 
-            AAfl.fAfK figure = new AAfl.fAfK(thickness, Quaratia.Platform.BoxModel.BorderBox);
+            AAfl.ShapePath figure = new AAfl.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
             // The line's pen width is taken from the layer's Width.
-            figure.XAvW(new BAW8.OAW4(layer.Width));
+            figure.XAvW(new BAW8.BoundingBox(layer.Width));
 
             figure.MAfp(x1, y1, x2, y2);
 
@@ -370,9 +370,9 @@ namespace VMcZ
         //--------------------------------------------------------------------------------------------------------------
         public void tFgK(KAvz.MAvp layer, double x, double y, double width, double height)
         {
-            BAW8.OAW4? thickness = null;
-            AAfl.fAfK figure = new AAfl.fAfK(thickness, Quaratia.Platform.BoxModel.BorderBox);
-            QA5e.pA5n rect = new QA5e.pA5n(x, y, width, height);
+            BAW8.BoundingBox? thickness = null;
+            AAfl.ShapePath figure = new AAfl.ShapePath(thickness, Quaratia.Platform.BoxModel.BorderBox);
+            global::Geometry.Rect rect = new global::Geometry.Rect(x, y, width, height);
 
             // Only three sides are added (top, right, bottom) before sAvI is called on the figure.
             figure.MAfp(rect.Left, rect.Top, rect.Right, rect.Top);
@@ -389,9 +389,9 @@ namespace VMcZ
         /// </summary>
         public object NativeObject => ((uUTa.JUTl)pFgw()).NativeObject;
 
-        public QA5e.pA5n dFgj() => pFgw().dFgj();
+        public global::Geometry.Rect dFgj() => pFgw().dFgj();
 
-        public IEnumerable<QA5e.pA5n> KFgb() => pFgw().KFgb();
+        public IEnumerable<global::Geometry.Rect> KFgb() => pFgw().KFgb();
 
         public double zFgi() => pFgw().zFgi();
 
@@ -403,15 +403,15 @@ namespace VMcZ
 
         public void Clear(KABK.fABu color) => pFgw().Clear(color);
 
-        public void bFg8(EAkj.xAkT text, double x, double y, double width, double height) => bFg8(text, new QA5e.pA5n(x, y, width, height));
+        public void bFg8(EAkj.xAkT text, double x, double y, double width, double height) => bFg8(text, new global::Geometry.Rect(x, y, width, height));
 
-        public void bFg8(EAkj.xAkT text, xAPw.dAPE origin) => bFg8(text, new QA5e.pA5n(origin, text.Size));
+        public void bFg8(EAkj.xAkT text, global::Quaratia.Geometry.Vector2D origin) => bFg8(text, new global::Geometry.Rect(origin, text.Size));
 
         /// <summary>
         /// Identity 5x5 colour matrix: colours and alpha are unchanged before the saturation rules
         /// in the matrix overload apply.
         /// </summary>
-        public void bFg8(EAkj.xAkT text, QA5e.pA5n textRect)
+        public void bFg8(EAkj.xAkT text, global::Geometry.Rect textRect)
             => bFg8(text, textRect, new double[][]
                 {
                     new double[] {1, 0, 0, 0, 0},
@@ -421,7 +421,7 @@ namespace VMcZ
                     new double[] {0, 0, 0, 0, 1},
                 });
 
-        public lMNp.XMN2 dFNg(string text, qAoa.nAol font, double width, bool preserveFormatting = true)
+        public global::Geometry.Size2D dFNg(string text, qAoa.nAol font, double width, bool preserveFormatting = true)
             => pFgw().dFNg(text, font, width, preserveFormatting);
 
         public xAkA.tAkO Save() => pFgw().Save();
@@ -432,11 +432,11 @@ namespace VMcZ
 
         public void DFg6(double cx, double cy) => pFgw().DFg6(cx, cy);
 
-        public void YFNV(QA5e.pA5n geometry, Quaratia.Platform.Drawing.CombineMode combineMode) => pFgw().YFNV(geometry, combineMode);
+        public void YFNV(global::Geometry.Rect geometry, Quaratia.Platform.Drawing.CombineMode combineMode) => pFgw().YFNV(geometry, combineMode);
 
-        public void YFNV(AAfl.fAfK figure, Quaratia.Platform.Drawing.CombineMode combineMode) => pFgw().YFNV(figure, combineMode);
+        public void YFNV(AAfl.ShapePath figure, Quaratia.Platform.Drawing.CombineMode combineMode) => pFgw().YFNV(figure, combineMode);
 
-        public void YFNV(IEnumerable<AAfl.fAfK> figures, Quaratia.Platform.Drawing.CombineMode combineMode, bool clear)
+        public void YFNV(IEnumerable<AAfl.ShapePath> figures, Quaratia.Platform.Drawing.CombineMode combineMode, bool clear)
             => pFgw().YFNV(figures, combineMode, clear);
 
         public void TFNN() => pFgw().TFNN();
@@ -444,9 +444,9 @@ namespace VMcZ
         public void nFg4(
             Quaratia.Platform.Drawing.AxCoordinateSpace from,
             Quaratia.Platform.Drawing.AxCoordinateSpace to,
-            xAPw.dAPE[] Points) => pFgw().nFg4(from, to, Points);
+            global::Quaratia.Geometry.Vector2D[] Points) => pFgw().nFg4(from, to, Points);
 
-        public void jFgP(xAPw.dAPE point) => jFgP(point.X, point.Y);
+        public void jFgP(global::Quaratia.Geometry.Vector2D point) => jFgP(point.X, point.Y);
 
         public void jFgP(double x, double y) => pFgw().jFgP(x, y);
 
@@ -458,25 +458,25 @@ namespace VMcZ
 
         public void vFgd(bool enabled) => pFgw().vFgd(enabled);
 
-        public void GFgX(KAvz.MAvp layer, xAPw.dAPE a, xAPw.dAPE b) => GFgX(layer, a.X, a.Y, b.X, b.Y);
+        public void GFgX(KAvz.MAvp layer, global::Quaratia.Geometry.Vector2D a, global::Quaratia.Geometry.Vector2D b) => GFgX(layer, a.X, a.Y, b.X, b.Y);
 
-        public void DFgZ(KAvz.MAvp layer, xAPw.dAPE[] rawpoints)
+        public void DFgZ(KAvz.MAvp layer, global::Quaratia.Geometry.Vector2D[] rawpoints)
         {
             KAvz.MAvp sizeRect = layer.eAng(Saturation);
 
             pFgw().DFgZ(sizeRect, rawpoints);
         }
 
-        public void tFgK(KAvz.MAvp layer, QA5e.pA5n layerRect)
+        public void tFgK(KAvz.MAvp layer, global::Geometry.Rect layerRect)
             => tFgK(layer, layerRect.X, layerRect.Y, layerRect.Width, layerRect.Height);
 
         public void tFgK(KAvz.MAvp layer, int x, int y, int width, int height)
             => tFgK(layer, (double)x, (double)y, (double)width, (double)height);
 
-        public void aFg7(uABq.bABM geometry, QA5e.pA5n rect)
+        public void aFg7(uABq.BrushBase geometry, global::Geometry.Rect rect)
             => aFg7(geometry, rect.X, rect.Y, rect.Width, rect.Height);
 
-        public void aFg7(uABq.bABM geometry, int x, int y, int width, int height)
+        public void aFg7(uABq.BrushBase geometry, int x, int y, int width, int height)
             => aFg7(geometry, (double)x, (double)y, (double)width, (double)height);
 
         public void xFg5(NA5v.GA5f Application, NA5v.GA5f NetBase)

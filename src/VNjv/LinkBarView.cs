@@ -16,7 +16,7 @@ namespace VNjv
     /// <summary>
     /// Two-cell bar: the primary link aligned near, the server link aligned far.
     /// </summary>
-    public class LinkBarView : fUWM
+    public class LinkBarView : GridDefinition
     {
         zOIq primaryLink;
         public zOIq PrimaryLink
@@ -34,8 +34,8 @@ namespace VNjv
 
         public LinkBarView()
         {
-            this.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.PUWI });
-            this.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            this.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.PUWI });
+            this.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             this.pUWp(5d);
 
             zOIq primary = new zOIq();
@@ -43,7 +43,7 @@ namespace VNjv
             primary.Link = true;
             primary.UO9S(true);
             this.PrimaryLink = primary;
-            vUEa.oUEl primaryCell = new vUEa.oUEl(LayoutAlignment.Near, LayoutAlignment.Center, default(OAW4));
+            vUEa.oUEl primaryCell = new vUEa.oUEl(LayoutAlignment.Near, LayoutAlignment.Center, default(BoundingBox));
             primaryCell.Content = this.PrimaryLink;
 
             zOIq server = new zOIq();
@@ -52,7 +52,7 @@ namespace VNjv
             server.Link = true;
             server.UO9S(true);
             this.ServerLink = server;
-            vUEa.oUEl serverCell = new vUEa.oUEl(LayoutAlignment.Far, LayoutAlignment.FitCenter, default(OAW4));
+            vUEa.oUEl serverCell = new vUEa.oUEl(LayoutAlignment.Far, LayoutAlignment.FitCenter, default(BoundingBox));
             serverCell.Content = this.ServerLink;
 
             this.WOFX(new XOFN.YOFg[] { primaryCell, serverCell });

@@ -1,12 +1,12 @@
 namespace VR2
 {
 	using BmV;
-	using cxuS;
+	using UxuM = global::Quaratia.SizeD;
 	using lvt;
 	using uvO;
 	using wxDc;
 	using x0g;
-	using QxQd;
+	using SxQx = global::Quaratia.RectD;
 	using d01;
 	using GnV;
 	using H4h;
@@ -46,8 +46,8 @@ namespace VR2
 		// Properties
 		private bool showExpanders;
 		private bool secondaryOption;
-		private BmV.RmP collapsedImage;
-		private BmV.RmP expandedImage;
+		private BmV.ImageAsset collapsedImage;
+		private BmV.ImageAsset expandedImage;
 		#endregion
 
 		#region Setup
@@ -130,7 +130,7 @@ namespace VR2
 			resetExpandedLink.Text = VV2.DT1g(FxDB.bJku(113006));
 			resetExpandedLink.osDP(ResetExpandedIconClicked);
 
-			V0H.H0d iconsLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel iconsLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			iconsLabel.Text = VV2.DT1g(FxDB.bJku(173242));
 
 			secondaryOptionCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true);
@@ -200,7 +200,7 @@ namespace VR2
 		{
 			// A missing value means the picker returned nothing, and the current icon is kept
 			// rather than cleared.
-			BmV.RmP? image = eKU.OyKP(false);
+			BmV.ImageAsset? image = eKU.OyKP(false);
 			if (image.HasValue)
 			{
 				// Setting the box raises its change handler, which copies the image into
@@ -211,14 +211,14 @@ namespace VR2
 
 		private void ResetCollapsedIconClicked(object a, a2t b)
 		{
-			// Reset stores BmV.RmP.isLd through the same box, so the property is updated by
+			// Reset stores BmV.ImageAsset.isLd through the same box, so the property is updated by
 			// CollapsedIconChanged like any other choice.
-			collapsedIconBox.csmg(BmV.RmP.isLd);
+			collapsedIconBox.csmg(BmV.ImageAsset.isLd);
 		}
 
 		private void SelectExpandedIconClicked(object a, a2t b)
 		{
-			BmV.RmP? image = eKU.OyKP(false);
+			BmV.ImageAsset? image = eKU.OyKP(false);
 			if (image.HasValue)
 			{
 				expandedIconBox.csmg(image.Value);
@@ -227,7 +227,7 @@ namespace VR2
 
 		private void ResetExpandedIconClicked(object a, a2t b)
 		{
-			expandedIconBox.csmg(BmV.RmP.isLd);
+			expandedIconBox.csmg(BmV.ImageAsset.isLd);
 		}
 
 		/// <summary>
@@ -255,7 +255,7 @@ namespace VR2
 		/// Plain stored values with no change notification; the panel only writes them from control
 		/// events.
 		/// </summary>
-		public BmV.RmP CollapsedImage
+		public BmV.ImageAsset CollapsedImage
 		{
 			get
 			{
@@ -267,7 +267,7 @@ namespace VR2
 			}
 		}
 
-		public BmV.RmP ExpandedImage
+		public BmV.ImageAsset ExpandedImage
 		{
 			get
 			{

@@ -3,7 +3,7 @@ using GnV;
 using h2J;
 using H4h;
 using hVv;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using Tto;
 using V0H;
 using VnM;
@@ -40,14 +40,14 @@ namespace VRo
             jni rootStack = new jni(true, 0.0, true, null);
             rootStack.zsCZ(10.0);
 
-            H0d titleLabel = new H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            TextLabel titleLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             titleLabel.Text = VV2.DT1g(FxDB.bJku(171572));
 
-            H0d descriptionLabel = new H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            TextLabel descriptionLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             descriptionLabel.Text = VV2.DT1g(FxDB.bJku(171666));
             descriptionLabel.XsoH(new SxQx(0.0, 0.0, 0.0, -5.0));
 
-            ftY modeHost = new ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(SxQx));
+            JnPProvider modeHost = new JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(SxQx));
             modeHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             modeHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 
@@ -114,10 +114,10 @@ namespace VRo
             thirdAlternate.Text = VV2.DT1g(FxDB.bJku(171888));
             thirdGroupAlternate = thirdAlternate;
 
-            H0d thirdGroupNote = new H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            TextLabel thirdGroupNote = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             thirdGroupNote.Text = VV2.DT1g(FxDB.bJku(171912));
 
-            H0d footerLabel = new H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            TextLabel footerLabel = new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             footerLabel.Text = VV2.DT1g(FxDB.bJku(172012));
 
             // Children are attached innermost first, so each container is filled before it is
@@ -168,7 +168,7 @@ namespace VRo
         /// Builds the setting text in a fixed order: mode, first group, second group, tail.
         /// Example: mode M with both defaults gives M + text(158962) + text(171810) + tail.
         /// </summary>
-        private void OnAccepted(object sender, C2k e)
+        private void OnAccepted(object sender, VariableEventArgs e)
         {
             // The text starts from the list's current value; with index 0 preselected in
             // BuildLayout it always has a starting entry.

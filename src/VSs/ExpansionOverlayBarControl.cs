@@ -5,7 +5,7 @@ namespace VSs
     using Ix7j;
     using MS3;
 
-    public class wMz : ESV
+    public class wMz : DrawingHotZone
     {
         private readonly string _resourceKey;
 
@@ -15,7 +15,7 @@ namespace VSs
             return entry.Pm7S();
         }
 
-        public wMz(hSI owner, string resourceKey)
+        public wMz(DiagramMode owner, string resourceKey)
             : base(owner)
         {
             VxDz.txDm.oWct5B();
@@ -40,9 +40,9 @@ namespace tSd
     using MS3;
     using pdN;
     using PM6;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
 
-    public class NSx : hSI
+    public class NSx : DiagramMode
     {
         private readonly fWN _verticalBar;
         private readonly fWN _horizontalBar;
@@ -115,7 +115,7 @@ namespace tSd
             }
         }
 
-        public class fWN : ESV
+        public class fWN : DrawingHotZone
         {
             private readonly Orientation _orientation;
             private vxqL _grabOffset;
@@ -155,27 +155,27 @@ namespace tSd
                 bool active = _isPointerOver || _isDragging;
                 // Active bars take the theme thickness; idle ones draw 9 wide. The offset keeps
                 // the far edge one unit inside the track.
-                double thickness = active ? nvU.jvX.kv34().tCl5() : 9d;
-                double offset = nvU.jvX.kv34().mClF() - thickness - 1d;
+                double thickness = active ? AppRuntime.AppHost.Assets.tCl5() : 9d;
+                double offset = AppRuntime.AppHost.Assets.mClF() - thickness - 1d;
                 Qxqy barBounds;
                 if (_orientation == Orientation.Horizontal)
                     barBounds = new Qxqy(bounds.X, bounds.Y + offset, bounds.Width, thickness);
                 else
                     barBounds = new Qxqy(bounds.X + offset, bounds.Y, thickness, bounds.Height);
-                norratra.HtN theme = nvU.jvX.kv34();
-                theme.mvcG(context, barBounds, active ? nvU.jvX.kv34().xClc() : 0d, true);
+                norratra.HtN theme = AppRuntime.AppHost.Assets;
+                theme.mvcG(context, barBounds, active ? AppRuntime.AppHost.Assets.xClc() : 0d, true);
             }
 
             public void Nyp4(Qxqy viewport)
             {
                 if (_orientation == Orientation.Horizontal)
                 {
-                    Qxqy track = new Qxqy(viewport.X, viewport.Bottom - nvU.jvX.kv34().mClF(), viewport.Width, nvU.jvX.kv34().mClF());
-                    cxuS.UxuM contentSize = Editor.OMpT().As2O() - PM6.RMZ.YMrA() * Editor.BMAA();
-                    cxuS.UxuM ratio = viewport.Size / contentSize;
+                    Qxqy track = new Qxqy(viewport.X, viewport.Bottom - AppRuntime.AppHost.Assets.mClF(), viewport.Width, AppRuntime.AppHost.Assets.mClF());
+                    global::Quaratia.SizeD contentSize = Editor.OMpT().As2O() - PM6.RMZ.YMrA() * Editor.BMAA();
+                    global::Quaratia.SizeD ratio = viewport.Size / contentSize;
                     // The thumb keeps a minimum length of 80 so it stays grabbable on large pages;
                     // its share of the track is otherwise the visible fraction of the content.
-                    cxuS.UxuM thumbSize = new cxuS.UxuM(Math.Max(track.Width * ratio.Width, 80d), nvU.jvX.kv34().mClF());
+                    global::Quaratia.SizeD thumbSize = new global::Quaratia.SizeD(Math.Max(track.Width * ratio.Width, 80d), AppRuntime.AppHost.Assets.mClF());
                     // Example: viewport X 500 and ratio 0.25 put the thumb centre 125 into the
                     // track, so half the thumb width is subtracted to give its left edge.
                     double thumbOffset = (viewport.X - PM6.RMZ.GMrN().X * Editor.BMAA()) * ratio.Width - thumbSize.Width / 2d;
@@ -187,10 +187,10 @@ namespace tSd
                 }
                 else
                 {
-                    Qxqy track = new Qxqy(viewport.Right - nvU.jvX.kv34().mClF(), viewport.Y, nvU.jvX.kv34().mClF(), viewport.Height);
-                    cxuS.UxuM contentSize = Editor.OMpT().As2O() - PM6.RMZ.YMrA() * Editor.BMAA();
-                    cxuS.UxuM ratio = viewport.Size / contentSize;
-                    cxuS.UxuM thumbSize = new cxuS.UxuM(nvU.jvX.kv34().mClF(), Math.Max(track.Height * ratio.Height, 80d));
+                    Qxqy track = new Qxqy(viewport.Right - AppRuntime.AppHost.Assets.mClF(), viewport.Y, AppRuntime.AppHost.Assets.mClF(), viewport.Height);
+                    global::Quaratia.SizeD contentSize = Editor.OMpT().As2O() - PM6.RMZ.YMrA() * Editor.BMAA();
+                    global::Quaratia.SizeD ratio = viewport.Size / contentSize;
+                    global::Quaratia.SizeD thumbSize = new global::Quaratia.SizeD(AppRuntime.AppHost.Assets.mClF(), Math.Max(track.Height * ratio.Height, 80d));
                     // Same mapping as the horizontal case, using the vertical axis values.
                     double thumbOffset = (viewport.Y - PM6.RMZ.GMrN().Y * Editor.BMAA()) * ratio.Height - thumbSize.Height / 2d;
                     thumbOffset = YUv.eU2.fTB9(thumbOffset, 0d, track.Height - thumbSize.Height);
@@ -216,8 +216,8 @@ namespace tSd
                 _isDragging = true;
                 // The scrollable size is computed here by dividing by BMAA, while Nyp4 multiplies
                 // by it; the drag position below is mapped back with this ratio.
-                cxuS.UxuM scrollableSize = Editor.OMpT().As2O() / Editor.BMAA() - PM6.RMZ.YMrA();
-                cxuS.UxuM ratio = _viewport.Size / scrollableSize;
+                global::Quaratia.SizeD scrollableSize = Editor.OMpT().As2O() / Editor.BMAA() - PM6.RMZ.YMrA();
+                global::Quaratia.SizeD ratio = _viewport.Size / scrollableSize;
                 if (_orientation == Orientation.Horizontal)
                 {
                     // Inverts the thumb mapping: pointer travel along the track divided by the

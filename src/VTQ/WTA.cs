@@ -9,16 +9,16 @@ namespace VTQ
     /// </summary>
     public class WTA : EventArgs
     {
-        readonly VQp item;
+        readonly ElementBase item;
         readonly bool handled;
 
-        public WTA(VQp item, bool handled)
+        public WTA(ElementBase item, bool handled)
         {
             this.item = item;
             this.handled = handled;
         }
 
-        public VQp GhT3() => item;
+        public ElementBase GhT3() => item;
 
         public bool ChTK() => handled;
     }

@@ -5,7 +5,7 @@ using EAnD;
 using f1JK;
 using gUig;
 using KABK;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using m12L;
 using nUd5;
 using oABs;
@@ -24,7 +24,7 @@ namespace VUQq
 
 		private string paintedText;
 
-		private XMN2 textSize;
+		private Size2D textSize;
 
 		private bool optionEnabled;
 
@@ -70,19 +70,19 @@ namespace VUQq
 				base.Text = value;
 				// Measured with a 10000 width limit so the stored size is the text's natural
 				// extent, unaffected by the current width.
-				XMN2 size = YOFg.bOFb(value, Font, 10000.0, true);
+				Size2D size = YOFg.bOFb(value, Font, 10000.0, true);
 				SetTextSize(size.KMc1());
 				UpdateTextOverflow();
 				UpdatePaintedText();
 			}
 		}
 
-		public XMN2 cUQH()
+		public Size2D cUQH()
 		{
 			return textSize;
 		}
 
-		private void SetTextSize(XMN2 value)
+		private void SetTextSize(Size2D value)
 		{
 			textSize = value;
 		}
@@ -103,7 +103,7 @@ namespace VUQq
 		/// </summary>
 		private void UpdateTextOverflow()
 		{
-			XMN2 size = YOFg.bOFb(Text, Font, (int)Width, true);
+			Size2D size = YOFg.bOFb(Text, Font, (int)Width, true);
 			IUQ3(size.Height > Height);
 		}
 
@@ -154,7 +154,7 @@ namespace VUQq
 			};
 			// A disabled control paints with the theme's disabled text colour.
 			fABu textColor = (!CO95()) ? yUir.zUBD().DisabledTextColor : pOHI();
-			graphics.PFgp(paintedText, Font, new RABF(textColor), wO9U(), format);
+			graphics.PFgp(paintedText, Font, new ColorBrush(textColor), wO9U(), format);
 		}
 	}
 }

@@ -7,13 +7,13 @@ namespace VUyP
   using Quaratia.Platform;
   using xAkU;
   using EAkj;
-  using lMNp;
+  using Size2D = global::Geometry.Size2D;
   using SAQD;
   using KABK;
   using eAZd;
   using YVS5;
   using bVak;
-  using QA5e;
+  using pA5n = global::Geometry.Rect;
   using lLQ0;
   using SOWk;
   using tVuE;
@@ -48,9 +48,9 @@ namespace VUyP
       return converted;
     }
 
-    public static FOWa YUyJ(this object image)
+    public static CacheableImageSource YUyJ(this object image)
     {
-      return new FOWa(((xAkT) image).bFNq(AxImageFormat.Png, false), ELQe.ULf1(2594), (string) null, true);
+      return new CacheableImageSource(((xAkT) image).bFNq(AxImageFormat.Png, false), ELQe.ULf1(2594), (string) null, true);
     }
 
     public static void AUy2(this object image, object path, AxImageFormat format)
@@ -63,11 +63,11 @@ namespace VUyP
       }
     }
 
-    public static FOWa YUyp(this object image, string name = "", double dpi = -1.0, bool flag = true)
+    public static CacheableImageSource YUyp(this object image, string name = "", double dpi = -1.0, bool flag = true)
     {
       if (image == null)
-        return FOWa.oOXu;
-      FOWa result;
+        return CacheableImageSource.oOXu;
+      CacheableImageSource result;
       AxImageFormat format = ((xAkT) image).RFNy();
       Stream stream;
       // Memory bitmaps have no encoded form of their own, so they are always wrapped as PNG.
@@ -92,7 +92,7 @@ namespace VUyP
           format = AxImageFormat.Png;
         }
       }
-      result = new FOWa(stream, name, format, ((xAkT) image).Size, (string) null, flag);
+      result = new CacheableImageSource(stream, name, format, ((xAkT) image).Size, (string) null, flag);
       double resolution;
       // -1 means no resolution was given, so the image's own resolution is used.
       if (dpi != -1.0)
@@ -103,10 +103,10 @@ namespace VUyP
       return result;
     }
 
-    public static FOWa uUyz(this object image, AxImageFormat format)
+    public static CacheableImageSource uUyz(this object image, AxImageFormat format)
     {
       if (image == null)
-        return FOWa.oOXu;
+        return CacheableImageSource.oOXu;
       string str = "";
       if (format == AxImageFormat.Jpg)
         str = ELQe.ULf1(71526);
@@ -124,12 +124,12 @@ namespace VUyP
         stream = ((xAkT) image).bFNq(AxImageFormat.Png, false);
         str = ELQe.ULf1(2594);
       }
-      FOWa result = new FOWa(stream, str, format, ((xAkT) image).Size, (string) null, true);
+      CacheableImageSource result = new CacheableImageSource(stream, str, format, ((xAkT) image).Size, (string) null, true);
       result.FOXG(((xAkT) image).lFNA());
       return result;
     }
 
-    public static FOWa rU1x(this object source, bool flag = true)
+    public static CacheableImageSource rU1x(this object source, bool flag = true)
     {
       return B12G.C123.D1px().zFNC((Stream) source, false, true).YUyp(string.Empty, -1.0, flag);
     }
@@ -226,7 +226,7 @@ namespace VUyP
       if (!(content is sAQ7 sizedGraphics))
         return false;
       using (PAZt.iAZm(graphics, bounds.Location, scale, double.NaN))
-        sizedGraphics.TAfs((PAk1) graphics, new XMN2?(bounds.Size));
+        sizedGraphics.TAfs((PAk1) graphics, new Size2D?(bounds.Size));
       return true;
     }
 
@@ -246,7 +246,7 @@ namespace VUyP
       return qUy6.StandardDpis.Any<double>(standardDpi => XVuG.bVuf(dpi, standardDpi, 0.1));
     }
 
-    public static XMN2 IU11(this object image)
+    public static Size2D IU11(this object image)
     {
       xAkT source = (xAkT) image;
       // In this mode only an image at 144 dpi (within 0.1) is halved; every other resolution keeps
@@ -258,7 +258,7 @@ namespace VUyP
       return image.xU1I() ? source.Size / Math.Max(1.0, XVuG.CVuK(source.lFNA() / 96.0, 2, MidpointRounding.AwayFromZero)) : source.Size;
     }
 
-    public static XMN2 pU1U(this object image)
+    public static Size2D pU1U(this object image)
     {
       xAkT source = (xAkT) image;
       if (B12G.C123.j1p9())

@@ -120,19 +120,19 @@ namespace VVdl
         protected override void QLnm()
         {
             string test = PIyp.KIy2.pIUr();
-            if (!EVXj.NVXT.gVXf(test))
+            if (!EVXj.StringExtensions.IsNullOrEmpty(test))
                 DebugRunTestingSuite(test);
 
             // A startup file replaces any stored path and is always treated as local, even if the
             // stored document was remote.
-            string startupFile = TNew.iNeE.wNed();
-            if (EVXj.NVXT.WVXv(startupFile))
+            string startupFile = TNew.BackupRecoveryDialog.RestoreCurrentDocumentBackup();
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(startupFile))
             {
                 fVdp(startupFile);
                 IVmc(false);
             }
 
-            if (!EVXj.NVXT.WVXv(xVd2()))
+            if (!EVXj.StringExtensions.IsNotNullOrEmpty(xVd2()))
                 return;
 
             // A remote document is opened from a downloaded local copy, and the stored page ids
@@ -176,7 +176,7 @@ namespace VVdl
         {
             Sr8t.Xr8w content = new Sr8t.Xr8w(item);
 
-            mNMR.DNMC dialog = new mNMR.DNMC(null, false);
+            mNMR.LoginDialog dialog = new mNMR.LoginDialog(null, false);
             dialog.mNqN(content);
             dialog.ENqx(AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(216290), new object[] { xIFu.xIFS.rIFl().jV07(2) }));
             dialog.NNM2(false);
@@ -187,7 +187,7 @@ namespace VVdl
         /// The bounds are moved back by the offset before the child window is created. The original
         /// location is kept so it can be put back after the window is shown when restoring.
         /// </summary>
-        public override void SLv5(grNJ.KrN8 source, QA5e.pA5n bounds, bool restoreLocation = false, xAPw.dAPE offset = default)
+        public override void SLv5(grNJ.ToolBoxPanel source, global::Geometry.Rect bounds, bool restoreLocation = false, global::Quaratia.Geometry.Vector2D offset = default)
         {
             var location = bounds.Location;
             bounds.Location = location - offset;
@@ -219,16 +219,16 @@ namespace VVdl
         }
         protected override void pLnY()
         {
-            WUWq.fUWM dispatcher = new WUWq.fUWM();
-            dispatcher.bUWD(new List<iU02.OU0J>
+            WUWq.GridDefinition dispatcher = new WUWq.GridDefinition();
+            dispatcher.bUWD(new List<iU02.GridSize>
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
-            dispatcher.iUWR(new List<iU02.OU0J>
+            dispatcher.iUWR(new List<iU02.GridSize>
             {
-                iU02.OU0J.PUWI
+                iU02.GridSize.PUWI
             });
             cHr(dispatcher);
 
@@ -267,7 +267,7 @@ namespace VVdl
             hqiW.yqi0 child = host.Children.First();
 
             var size = host.Rect.Size;
-            child.Rect = (QA5e.pA5n)(xAPw.dAPE.HA5T, size);
+            child.Rect = (global::Geometry.Rect)(global::Quaratia.Geometry.Vector2D.Zero, size);
 
             uHx().Size = size / (double)host.Scale();
         }
@@ -436,7 +436,7 @@ namespace VVdl
         /// Focus goes back to the main editor after the child window is shown, unlike SLv5, which
         /// focuses the child.
         /// </summary>
-        public override void fLv4(qc50.hc5e a, QA5e.pA5n b)
+        public override void fLv4(qc50.hc5e a, global::Geometry.Rect b)
         {
             var child = PVQa.RVQl.Create(a, NHN(), b);
             a.tc5Z(false);

@@ -221,7 +221,7 @@ namespace VariableEditors
             this.treeDropDown.lOxR();
             this.treeDropDown.Text = string.Empty;
 
-            if (!NVXT.gVXf(this.VariableType.Label))
+            if (!StringExtensions.IsNullOrEmpty(this.VariableType.Label))
             {
                 // find the item in the collection
                 index = 0;

@@ -1,5 +1,5 @@
 using Quaratia.Platform;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace VcnM
 {

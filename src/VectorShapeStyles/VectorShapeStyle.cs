@@ -47,7 +47,7 @@ namespace VectorShapeStyles
             return supportedProperties;
         }
 
-        internal VectorShapeStyle(VectorShape vectorShape, ExxJ<cxx5> container, MasterOverrides masterOverrides, bool special)
+        internal VectorShapeStyle(VectorShape vectorShape, StyleStack<cxx5> container, MasterOverrides masterOverrides, bool special)
             : this(vectorShape, container, masterOverrides)
         {
             isSpecial = special;
@@ -57,7 +57,7 @@ namespace VectorShapeStyles
         /// Styles built through this factory always have isSpecial set to true, and the casts throw
         /// if the arguments are of other types.
         /// </summary>
-        internal static VectorShapeStyle Create(object vectorShape, ExxJ<cxx5> container, object masterOverrides)
+        internal static VectorShapeStyle Create(object vectorShape, StyleStack<cxx5> container, object masterOverrides)
         {
             return new VectorShapeStyle((VectorShape)vectorShape, container, (MasterOverrides)masterOverrides, special: true);
         }

@@ -42,12 +42,12 @@ namespace Views
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        public QA5e.pA5n GetContext()
+        public global::Geometry.Rect GetContext()
         {
             return context;
         }
 
-        private readonly QA5e.pA5n context;
+        private readonly global::Geometry.Rect context;
         private double scale;
         public double Scale
         {
@@ -60,13 +60,13 @@ namespace Views
                 scale = value;
             }
         }
-        private readonly lIy9.QIyF<ZoomEventArgs> zoomedHandlers;
-        protected ZoomableView(string name, NOih.xOim registry, lMNp.XMN2 document, JVaR.kVa7<object, f1JK.i1Ju> eventHandler, bool interactive = true, bool locked = false)
+        private readonly lIy9.WeakEvent<ZoomEventArgs> zoomedHandlers;
+        protected ZoomableView(string name, NOih.xOim registry, global::Geometry.Size2D document, JVaR.kVa7<object, f1JK.i1Ju> eventHandler, bool interactive = true, bool locked = false)
         {
             dLvA.DLvO.MTTr();
             // Scale starts at 1 so an unzoomed view has a neutral factor.
             scale = 1d;
-            zoomedHandlers = new lIy9.QIyF<ZoomEventArgs>();
+            zoomedHandlers = new lIy9.WeakEvent<ZoomEventArgs>();
             this.name = name;
             context = document.qMNz();
             this.eventHandler = eventHandler;
@@ -89,14 +89,14 @@ namespace Views
         /// Only notifies listeners; the view's own Scale is left unchanged, so listeners must apply
         /// it if needed.
         /// </summary>
-        public void Zoom(double scale, xAPw.dAPE newOrgin, xAPw.dAPE anchorPoint, bool finish = false)
+        public void Zoom(double scale, global::Quaratia.Geometry.Vector2D newOrgin, global::Quaratia.Geometry.Vector2D anchorPoint, bool finish = false)
         {
             ZoomEventArgs args = new ZoomEventArgs();
             args.Scale = scale;
             args.SetOrigin(newOrgin);
             args.Anchor = anchorPoint;
             args.SetFinish(finish);
-            zoomedHandlers.vIyi(this, args);
+            zoomedHandlers.Raise(this, args);
         }
 
         public void Event(xAkU.PAk1 inputEvent)

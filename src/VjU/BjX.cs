@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace VjU
 {
-    public class BjX : Tto.ftY
+    public class BjX : Tto.JnPProvider
     {
         /// <summary>
         /// Holds one tour step's texts. The alternate texts replace Body and Detail on the final
@@ -77,23 +77,23 @@ namespace VjU
 
         private readonly VnM.jni contentPanel;
 
-        private readonly V0H.H0d headerLabel;
+        private readonly V0H.TextLabel headerLabel;
 
-        private readonly V0H.H0d bodyLabel;
+        private readonly V0H.TextLabel bodyLabel;
 
-        private readonly V0H.H0d detailLabel;
+        private readonly V0H.TextLabel detailLabel;
 
-        private readonly V0H.H0d titleLabel;
+        private readonly V0H.TextLabel titleLabel;
 
         private readonly d01.H05 buttonPanel;
 
-        private readonly V0H.H0d backLabel;
+        private readonly V0H.TextLabel backLabel;
 
         private readonly Eff.wfO nextButton;
 
         private readonly EfK.efS closeButton;
 
-        private readonly Tto.ftY closeHost;
+        private readonly Tto.JnPProvider closeHost;
 
         private readonly GnV.JnP progressElement;
 
@@ -144,8 +144,8 @@ namespace VjU
             // The shape must be set before GetOffset runs, because the offset depends on the arrow
             // side.
             this.UpdateShape(a);
-            Vxq4.vxqL location = a.Location;
-            Vxq4.vxqL target = a.vsDY(location + this.GetOffset(this.currentStep, a));
+            global::Geometry.Vector2D location = a.Location;
+            global::Geometry.Vector2D target = a.vsDY(location + this.GetOffset(this.currentStep, a));
             this.bhGX.Hide();
             this.Show(target);
         }
@@ -154,12 +154,12 @@ namespace VjU
         /// Returns where the popup goes relative to the target's top-left. The final step gets no
         /// offset.
         /// </summary>
-        private Vxq4.vxqL GetOffset(int a, GnV.JnP b)
+        private global::Geometry.Vector2D GetOffset(int a, GnV.JnP b)
         {
             double x = b.Width;
             if (a == this.steps.Count - 1)
             {
-                return new Vxq4.vxqL(0.0, 0.0);
+                return new global::Geometry.Vector2D(0.0, 0.0);
             }
             // With a right arrow, the popup sits to the left of the target. x = -b.Width - (Width
             // - b.Width) = -Width. For example, a target 100 wide and a popup 320 wide give -100 -
@@ -171,14 +171,14 @@ namespace VjU
             }
             if (a == 0)
             {
-                return new Vxq4.vxqL(x, -55.0);
+                return new global::Geometry.Vector2D(x, -55.0);
             }
             // Step 4 always uses -Width, whatever the arrow side, and a smaller vertical lift.
             if (a == 4)
             {
-                return new Vxq4.vxqL(-this.Width, -45.0);
+                return new global::Geometry.Vector2D(-this.Width, -45.0);
             }
-            return new Vxq4.vxqL(x, -75.0);
+            return new global::Geometry.Vector2D(x, -75.0);
         }
 
         private void OnNextClicked(object a, C20.a2t b)
@@ -284,7 +284,7 @@ namespace VjU
         /// </summary>
         private bool ShowFinalStep()
         {
-            bool result = !this.Client.PCAU().FileName.Equals(nvU.jvX.Nv3v().eCt4().VCYn());
+            bool result = !this.Client.PCAU().FileName.Equals(AppRuntime.AppHost.Services.eCt4().VCYn());
             Width = 320.0;
             if (result)
             {
@@ -294,11 +294,11 @@ namespace VjU
             {
                 nextButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(106822));
             }
-            this.contentPanel.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+            this.contentPanel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
             this.progressElement.Visible = false;
             this.buttonPanel.cC2p(this.backLabel);
             this.buttonPanel.cC2p(this.progressElement);
-            this.buttonPanel.XsoH(new QxQd.SxQx((double)this.horizontalPadding, 5.0, (double)this.horizontalPadding, 15.0));
+            this.buttonPanel.XsoH(new global::Quaratia.RectD((double)this.horizontalPadding, 5.0, (double)this.horizontalPadding, 15.0));
             // The Next button spans the content width minus the padding on both sides. For
             // example, 320 with 20 padding gives 280.
             double buttonWidth = this.contentPanel.Width - this.horizontalPadding - this.horizontalPadding;
@@ -307,29 +307,29 @@ namespace VjU
             this.headerLabel.Visible = false;
             this.footerPanel.Visible = false;
             VnM.jni titleRow = new VnM.jni(false, 5.0, true, null);
-            titleRow.XsoH(new QxQd.SxQx((double)this.horizontalPadding, 0.0, (double)this.horizontalPadding, 0.0));
+            titleRow.XsoH(new global::Quaratia.RectD((double)this.horizontalPadding, 0.0, (double)this.horizontalPadding, 0.0));
             y0m.v0w icon = new y0m.v0w();
             icon.zssn(false);
             icon.Wsmt(false);
             icon.csmg(hKg.eKU.IyKk(uvO.Hv0.valdero_success, "", 0, true));
-            icon.oso8(new cxuS.UxuM(20.0, 20.0));
+            icon.oso8(new global::Quaratia.SizeD(20.0, 20.0));
             icon.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Center;
-            Tto.ftY iconHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx))
+            Tto.JnPProvider iconHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD))
             {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 Content = icon
             };
-            this.titleLabel.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+            this.titleLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
             // This centres the icon and a 140-wide title span in the popup. With Width 320 and a
             // 20-wide icon host, the row gets 80 on each side.
             double num = (Width - iconHost.Width - 140.0) / 2.0;
-            titleRow.XsoH(new QxQd.SxQx(num, 0.0, num, 0.0));
+            titleRow.XsoH(new global::Quaratia.RectD(num, 0.0, num, 0.0));
             VnM.jni column = new VnM.jni(true, 0.0, true, null);
-            column.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+            column.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
             column.CornerRadius = 3.0;
             closeHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
-            closeHost.XsoH(new QxQd.SxQx(0.0, 6.0, 6.0, 0.0));
+            closeHost.XsoH(new global::Quaratia.RectD(0.0, 6.0, 6.0, 0.0));
             // The title label is detached from the content panel before it is added to titleRow,
             // so it has only one parent.
             this.contentPanel.cC2p(titleLabel);
@@ -393,7 +393,7 @@ namespace VjU
                     }
                 case 4:
                     {
-                        sHK.YHS yhs = this.Client.fxV().d4j;
+                        sHK.ReferencePlus yhs = this.Client.fxV().d4j;
                         if (yhs == null)
                         {
                             return null;
@@ -413,9 +413,9 @@ namespace VjU
             }
         }
 
-        public virtual void Show(Vxq4.vxqL location)
+        public virtual void Show(global::Geometry.Vector2D location)
         {
-            nvU.jvX.Nv3v().xCti(this.bhGX, location, null);
+            AppRuntime.AppHost.Services.xCti(this.bhGX, location, null);
         }
 
         /// <summary>
@@ -445,12 +445,12 @@ namespace VjU
                 GhEm = Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight;
                 // 15 pixels of padding on the arrow side leave room for the arrow drawn in
                 // PaintFrame and OnPaint.
-                this.contentPanel.XsoH(new QxQd.SxQx(0.0, 0.0, 15.0, 0.0));
+                this.contentPanel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 0.0));
             }
             else
             {
                 GhEm = Quaratia.Platform.WindowlessControls.PopupShape.ArrowLeft;
-                this.contentPanel.XsoH(new QxQd.SxQx(15.0, 0.0, 0.0, 0.0));
+                this.contentPanel.XsoH(new global::Quaratia.RectD(15.0, 0.0, 0.0, 0.0));
             }
         }
 
@@ -502,11 +502,11 @@ namespace VjU
             {
                 if (step == this.currentStep)
                 {
-                    jx7C.gCy3(new bxAi.MxAy(activeColor), rxAc.FxAB.hmc1(new gxqi.Qxqy((double)x, 21.0, 10.0, 10.0), 0.0, Quaratia.Platform.BoxModel.BorderBox));
+                    jx7C.gCy3(new bxAi.MxAy(activeColor), rxAc.PathData.hmc1(new gxqi.Qxqy((double)x, 21.0, 10.0, 10.0), 0.0, Quaratia.Platform.BoxModel.BorderBox));
                 }
                 else
                 {
-                    jx7C.gCy3(new bxAi.MxAy(inactiveColor), rxAc.FxAB.hmc1(new gxqi.Qxqy((double)x, 21.0, 10.0, 10.0), 0.0, Quaratia.Platform.BoxModel.BorderBox));
+                    jx7C.gCy3(new bxAi.MxAy(inactiveColor), rxAc.PathData.hmc1(new gxqi.Qxqy((double)x, 21.0, 10.0, 10.0), 0.0, Quaratia.Platform.BoxModel.BorderBox));
                 }
                 x += spacing;
             }
@@ -529,7 +529,7 @@ namespace VjU
                 // The arrow is vertically centred 10 above the Y of the content panel's child at
                 // index 2. That layout must keep at least three children.
                 double y = this.contentPanel.Js7m(2).Y - 10.0;
-                rxAc.FxAB arrow = new rxAc.FxAB(new Vxq4.vxqL[] { new Vxq4.vxqL(25.0, y + 10.0), new Vxq4.vxqL(10.0, y), new Vxq4.vxqL(25.0, y - 10.0) });
+                rxAc.PathData arrow = new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(25.0, y + 10.0), new global::Geometry.Vector2D(10.0, y), new global::Geometry.Vector2D(25.0, y - 10.0) });
                 using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.ms8t()))
                 {
                     jx7C.tCyd(nxAg.NxAU.gmHA().lm7n(3.0), arrow);
@@ -541,13 +541,13 @@ namespace VjU
             {
                 double x = Width - 10.0;
                 double y = this.contentPanel.Js7m(2).Y - 10.0;
-                rxAc.FxAB arrow = new rxAc.FxAB(new Vxq4.vxqL[] { new Vxq4.vxqL(x - 15.0, y + 10.0), new Vxq4.vxqL(x, y), new Vxq4.vxqL(x - 15.0, y - 10.0) });
+                rxAc.PathData arrow = new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(x - 15.0, y + 10.0), new global::Geometry.Vector2D(x, y), new global::Geometry.Vector2D(x - 15.0, y - 10.0) });
                 using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.ms8t()))
                 {
                     jx7C.tCyd(nxAg.NxAU.gmHA().lm7n(3.0), arrow);
                 }
             }
-            rxAc.FxAB frame = rxAc.FxAB.ymcP(new gxqi.Qxqy((double)left, (double)top, width, height), 3.0, new QxQd.SxQx(0.0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+            rxAc.PathData frame = rxAc.PathData.ymcP(new gxqi.Qxqy((double)left, (double)top, width, height), 3.0, new global::Quaratia.RectD(0.0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
             using (exQj.dxQC.am6V(jx7C, new Uxqk.uxqN(true, 0.0, 0.0, 10.0, 0.0, null), this.ms8t()))
             {
                 jx7C.tCyd(nxAg.NxAU.gmHA().lm7n(3.0), frame);
@@ -569,7 +569,7 @@ namespace VjU
             base.OnPaint(a);
             if (this.plainFrame)
             {
-                rxAc.FxAB border = rxAc.FxAB.cmci(this.contentPanel.ms8t(), new QxQd.SxQx(1.0), Quaratia.Platform.BoxModel.BorderBox, this.contentPanel.CornerRadius);
+                rxAc.PathData border = rxAc.PathData.cmci(this.contentPanel.ms8t(), new global::Quaratia.RectD(1.0), Quaratia.Platform.BoxModel.BorderBox, this.contentPanel.CornerRadius);
                 jx7C.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA()), border);
             }
             if (this.currentStep != this.steps.Count - 1)
@@ -582,15 +582,15 @@ namespace VjU
                 double y = contentPanel.Js7m(2).Y - 10.0;
                 // A body-coloured triangle, 25 wide and about 33 high, covers the join between the
                 // arrow and the frame. The arrow outline is then redrawn on top at 1 pixel.
-                jx7C.gCy3(new bxAi.MxAy(norratra.HtN.avcn().TourPopUpBodyColor), new rxAc.FxAB(new Vxq4.vxqL[] { new Vxq4.vxqL(10.0, y), new Vxq4.vxqL(35.0, y - 16.666666666666668), new Vxq4.vxqL(35.0, y + 16.666666666666668) }));
-                rxAc.FxAB arrow = new rxAc.FxAB(new Vxq4.vxqL[] { new Vxq4.vxqL(25.0, y + 10.0), new Vxq4.vxqL(10.0, y), new Vxq4.vxqL(25.0, y - 10.0) });
+                jx7C.gCy3(new bxAi.MxAy(norratra.HtN.avcn().TourPopUpBodyColor), new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(10.0, y), new global::Geometry.Vector2D(35.0, y - 16.666666666666668), new global::Geometry.Vector2D(35.0, y + 16.666666666666668) }));
+                rxAc.PathData arrow = new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(25.0, y + 10.0), new global::Geometry.Vector2D(10.0, y), new global::Geometry.Vector2D(25.0, y - 10.0) });
                 jx7C.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA(), 1.0), arrow);
             }
             else if (shape == Quaratia.Platform.WindowlessControls.PopupShape.ArrowRight)
             {
                 double y = contentPanel.Js7m(2).Y - 10.0;
-                jx7C.gCy3(new bxAi.MxAy(norratra.HtN.avcn().TourPopUpBodyColor), new rxAc.FxAB(new Vxq4.vxqL[] { new Vxq4.vxqL(right, y), new Vxq4.vxqL(right - 25.0, y - 16.666666666666668), new Vxq4.vxqL(right - 25.0, y + 16.666666666666668) }));
-                rxAc.FxAB arrow = new rxAc.FxAB(new Vxq4.vxqL[] { new Vxq4.vxqL(right - 15.0, y + 10.0), new Vxq4.vxqL(right, y), new Vxq4.vxqL(right - 15.0, y - 10.0) });
+                jx7C.gCy3(new bxAi.MxAy(norratra.HtN.avcn().TourPopUpBodyColor), new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(right, y), new global::Geometry.Vector2D(right - 25.0, y - 16.666666666666668), new global::Geometry.Vector2D(right - 25.0, y + 16.666666666666668) }));
+                rxAc.PathData arrow = new rxAc.PathData(new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(right - 15.0, y + 10.0), new global::Geometry.Vector2D(right, y), new global::Geometry.Vector2D(right - 15.0, y - 10.0) });
                 jx7C.tCyd(new TxA2.zxA9(nxAg.NxAU.gmHA(), 1.0), arrow);
             }
         }
@@ -599,12 +599,12 @@ namespace VjU
         /// Returns the element's centre as (top-left from vsDY) + half its size. The argument must
         /// be a GnV.JnP, or the cast throws.
         /// </summary>
-        internal static Vxq4.vxqL GetCenter(object a)
+        internal static global::Geometry.Vector2D GetCenter(object a)
         {
             GnV.JnP element = (GnV.JnP)a;
-            Vxq4.vxqL topLeft = element.vsDY(element.Location);
-            cxuS.UxuM size = element.Size;
-            return topLeft + size.fWut() * 0.5;
+            global::Geometry.Vector2D topLeft = element.vsDY(element.Location);
+            global::Quaratia.SizeD size = element.Size;
+            return topLeft + size.ToPoint() * 0.5;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace vNz
 		/// </summary>
 		private static D37<CacheKey, Jrb4> imageCache;
 
-		private BlG source;
+		private ImageAsset source;
 
 		[System.Runtime.CompilerServices.SpecialName]
 		private Jrb4 GetDefaultImage()
@@ -38,13 +38,13 @@ namespace vNz
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public BlG jLr()
+		public ImageAsset jLr()
 		{
 			return source;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public void fLj(BlG value)
+		public void fLj(ImageAsset value)
 		{
 			// Every assignment redraws at once; jLr() must not be null when NQ8 runs.
 			source = value;
@@ -53,7 +53,7 @@ namespace vNz
 
 		public void NQ8()
 		{
-			BlG current = jLr();
+			ImageAsset current = jLr();
 			bool hasImage = current.IYCk() != null;
 			// Without a picture the button drops to Mini and shows its default image at that
 			// image's own size.

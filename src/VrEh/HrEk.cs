@@ -112,12 +112,12 @@ namespace VrEh {
 			// Each key is used twice, as the dictionary key and as the entry's own identifier. The
 			// menu handler and Dispose look entries up by the same keys, so the three places must
 			// stay in step.
-			FIFY.Add(fraD.xraI.qESJ(563062), new DrkD.irkI(fraD.xraI.qESJ(563062), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563088), new DrkD.irkI(fraD.xraI.qESJ(563088), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563116), new DrkD.irkI(fraD.xraI.qESJ(563116), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563146), new DrkD.irkI(fraD.xraI.qESJ(563146), new urk9.RrkR(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShift, Quaratia.Constants.AxKeys.V), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563186), new DrkD.irkI(fraD.xraI.qESJ(563186), new urk9.RrkR(new Hrkw.crkW(Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
-			FIFY.Add(fraD.xraI.qESJ(563224), new DrkD.irkI(fraD.xraI.qESJ(563224), new urk9.RrkR(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShiftAlt, Quaratia.Constants.AxKeys.H), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563062), new DrkD.irkI(fraD.xraI.qESJ(563062), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563088), new DrkD.irkI(fraD.xraI.qESJ(563088), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563116), new DrkD.irkI(fraD.xraI.qESJ(563116), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563146), new DrkD.irkI(fraD.xraI.qESJ(563146), new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShift, Quaratia.Constants.AxKeys.V), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563186), new DrkD.irkI(fraD.xraI.qESJ(563186), new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.LineFeed | Quaratia.Constants.AxKeys.Capital | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
+			FIFY.Add(fraD.xraI.qESJ(563224), new DrkD.irkI(fraD.xraI.qESJ(563224), new urk9.EditCommand(new Hrkw.crkW(Quaratia.Constants.AxKeys.ControlShiftAlt, Quaratia.Constants.AxKeys.H), null, Array.Empty<Hrkw.crkW>()), null, null, null, null));
 			clickHandlers = new dfj.Ffw();
 			interactionHandlers = new dfj.Ffw();
 			this.Editor = editor;
@@ -356,7 +356,7 @@ namespace VrEh {
 		}
 
 		public bool IIF7() {
-			DrEi.OrEX format;
+			DrEi.MaskedFormat format;
 
 			if(Editor.uI4H() == true) {
 				return false;
@@ -468,7 +468,7 @@ namespace VrEh {
 		/// format comes from the current style sheet, with the hyperlink property flag added.
 		/// </summary>
 		public void UFSz(object a, string b = null) {
-			DrEi.OrEX fFY8 = default;
+			DrEi.MaskedFormat fFY8 = default;
 
 			if(b != null) {
 				HFSy(b);

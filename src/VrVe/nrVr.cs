@@ -261,7 +261,7 @@ namespace VrVe
                     pen.Color.lnQH().ToString(), fraD.xraI.qESJ(3172), pen.Color.B.ToString(), fraD.xraI.qESJ(3172),
                     (pen.Color.A / 255d).ToString(), fraD.xraI.qESJ(441774)));
             }
-            else if (pen.SnaC() is crKZ.VrKB gradient)
+            else if (pen.SnaC() is crKZ.LinearGradient gradient)
             {
                 svg.Append(fraD.xraI.qESJ(441784) + FormatGradient(gradient) + fraD.xraI.qESJ(22070));
             }
@@ -282,7 +282,7 @@ namespace VrVe
                     solid.Color.lnQH().ToString(), fraD.xraI.qESJ(3172), solid.Color.B.ToString(), fraD.xraI.qESJ(3172),
                     (solid.Color.A / 255d).ToString(), fraD.xraI.qESJ(441774)));
             }
-            else if (brush is crKZ.VrKB gradient)
+            else if (brush is crKZ.LinearGradient gradient)
             {
                 svg.Append(fraD.xraI.qESJ(441856) + FormatGradient(gradient) + fraD.xraI.qESJ(22070));
             }

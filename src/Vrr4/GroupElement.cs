@@ -47,12 +47,12 @@ namespace Vrr4
             { PName.PADDING_TOP, 2.0 },
             { PName.PADDING_RIGHT, 2.0 },
             { PName.PADDING_BOTTOM, 2.0 },
-            { PName.BULLETED_LIST, zalrevo.MreX.yn4j },
+            { PName.BULLETED_LIST, zalrevo.TextIndent.yn4j },
             { PName.BULLETED_LIST_LEGACY, false },
             { PName.NUMBERED_LIST, false },
-            { PName.IMAGE, Yl3.BlG.YYCz },
-            { PName.BACK_IMAGE, Yl3.BlG.YYCz },
-            { PName.IX_STYLES, new nlR.zlY() },
+            { PName.IMAGE, Yl3.ImageAsset.YYCz },
+            { PName.BACK_IMAGE, Yl3.ImageAsset.YYCz },
+            { PName.IX_STYLES, new nlR.StateStyleCollection() },
             { PName.ROTATION, 0.0 },
             { PName.TEXT_ROTATION, 0.0 },
             { PName.OUTER_SHADOW, Xre0.zreQ.ynJY },
@@ -68,9 +68,9 @@ namespace Vrr4
             { PName.STRIKETHROUGH, false },
             { PName.MASTER_VIEW, dln.ulx.JYNA },
             { PName.PAGE_ALIGNMENT, LayoutAlignment.Center },
-            { PName.IMAGE_ALIGNMENT, new Orkk.drkA(LayoutAlignment.Near, LayoutAlignment.Near) },
+            { PName.IMAGE_ALIGNMENT, new Orkk.AlignmentPair(LayoutAlignment.Near, LayoutAlignment.Near) },
             { PName.IMAGE_REPEAT, ImageRepeat.None },
-            { PName.FAVICON, Yl3.BlG.YYCz },
+            { PName.FAVICON, Yl3.ImageAsset.YYCz },
             { PName.SKETCH_FACTOR, 0.0 },
             { PName.COLOR_STYLE, Quaratia.Platform.Drawing.ColorStyle.AppliedColor },
             { PName.WRAP, -1 },
@@ -98,9 +98,9 @@ namespace Vrr4
         public bool IsLocalDefaultStyle;
 
         private Quaratia.Platform.Controls.Capabilities capabilities;
-        protected IDictionary<PName, qreK.OreN> props;
+        protected IDictionary<PName, qreK.PropertyValue> props;
         private dXe.GXy<u7n.R7b<PName>> propChangedListeners;
-        private dXe.GXy<C5a.j5B<qreK.OreN>> propObjectChangedListeners;
+        private dXe.GXy<C5a.j5B<qreK.PropertyValue>> propObjectChangedListeners;
         private BGc.IGt<PName> pendingChanges;
         #endregion
 
@@ -121,7 +121,7 @@ namespace Vrr4
             // the caller and skips InitializeDefaults.
             Id = Guid.NewGuid();
             Name = name;
-            props = new Dictionary<PName, qreK.OreN>();
+            props = new Dictionary<PName, qreK.PropertyValue>();
             Capabilities = Quaratia.Platform.Controls.Capabilities.All;
             IsLocalDefaultStyle = loadLocalDefault;
             InitializeDefaults();
@@ -132,7 +132,7 @@ namespace Vrr4
         protected GroupElement(SzW.rz2 doc, Guid id)
             : base(doc, id)
         {
-            props = new Dictionary<PName, qreK.OreN>();
+            props = new Dictionary<PName, qreK.PropertyValue>();
             Capabilities = Quaratia.Platform.Controls.Capabilities.All;
             GC.SuppressFinalize(this);
         }
@@ -165,7 +165,7 @@ namespace Vrr4
         {
             // Iterates over a copy because DropProp removes entries from the dictionary being
             // enumerated.
-            foreach (qreK.OreN prop in FHt.jHD.c2ed<qreK.OreN>(Props))
+            foreach (qreK.PropertyValue prop in FHt.jHD.c2ed<qreK.PropertyValue>(Props))
             {
                 DropProp(prop.Name);
             }
@@ -213,7 +213,7 @@ namespace Vrr4
             set { capabilities = value; }
         }
 
-        protected bool IsApplied(qreK.OreN prop)
+        protected bool IsApplied(qreK.PropertyValue prop)
         {
             return prop != null
                 && Jrkg.lrkS.ycmc(Capabilities, prop.Name, prop.uF5J());
@@ -234,24 +234,24 @@ namespace Vrr4
             get { return props.Keys; }
         }
 
-        public IEnumerable<qreK.OreN> Props
+        public IEnumerable<qreK.PropertyValue> Props
         {
             get { return props.Values; }
         }
 
         /// Props that are overridden
-        public IEnumerable<qreK.OreN> OverriddenProps
+        public IEnumerable<qreK.PropertyValue> OverriddenProps
         {
-            get { return FHt.jHD.G2Em<qreK.OreN>(props.Values, prop => prop.Overridden); }
+            get { return FHt.jHD.G2Em<qreK.PropertyValue>(props.Values, prop => prop.Overridden); }
         }
 
         /// Returns the given props, or all props if none are given
-        public IEnumerable<qreK.OreN> GetProps(IEnumerable<PName> pnames)
+        public IEnumerable<qreK.PropertyValue> GetProps(IEnumerable<PName> pnames)
         {
             if (pnames != null)
             {
                 pnames = FHt.jHD.c2ed<PName>(pnames);
-                return FHt.jHD.p21P<PName, qreK.OreN>(props, pnames);
+                return FHt.jHD.p21P<PName, qreK.PropertyValue>(props, pnames);
             }
             return props.Values;
         }
@@ -268,7 +268,7 @@ namespace Vrr4
             // left untouched.
             foreach (PName pn in FHt.jHD.G2Em<PName>(pnames, IsMissing))
             {
-                qreK.OreN newProp = qreK.OreN.Create(
+                qreK.PropertyValue newProp = qreK.PropertyValue.Create(
                     pn,
                     GetDefaultValue(pn),
                     fraD.xraI.qESJ(407824) + Name);
@@ -304,7 +304,7 @@ namespace Vrr4
         {
             // Copied first for the same reason: dropping while enumerating props.Values would
             // throw.
-            foreach (qreK.OreN prop in FHt.jHD.c2ed<qreK.OreN>(Gryj.sryw.WnY3(Props)))
+            foreach (qreK.PropertyValue prop in FHt.jHD.c2ed<qreK.PropertyValue>(Gryj.sryw.WnY3(Props)))
             {
                 DropProp(prop.Name);
             }
@@ -313,13 +313,13 @@ namespace Vrr4
         /// Returns true if none of this object's props are overridden
         public bool IsEmpty()
         {
-            return FHt.jHD.All<qreK.OreN>(Props, prop => !prop.Overridden);
+            return FHt.jHD.All<qreK.PropertyValue>(Props, prop => !prop.Overridden);
         }
 
         /// Sets the value of an existing prop, or creates the prop if it doesn't exist.
         public void GetSetPropValue(PName name, object value, bool markIndeterminate = false)
         {
-            qreK.OreN prop = this[name];
+            qreK.PropertyValue prop = this[name];
             if (prop != null)
             {
                 // Suspended around the single-value set so any change notifications it produces
@@ -331,13 +331,13 @@ namespace Vrr4
                 return;
             }
 
-            prop = qreK.OreN.Create(name, value, fraD.xraI.qESJ(407854) + Name);
+            prop = qreK.PropertyValue.Create(name, value, fraD.xraI.qESJ(407854) + Name);
             prop.Indeterminate = markIndeterminate;
             AddProp(prop);
         }
 
         /// Adds or replaces a prop in this element's props.
-        protected void AddProp(qreK.OreN prop)
+        protected void AddProp(qreK.PropertyValue prop)
         {
             // Indexer assignment replaces any prop already stored under the same name rather than
             // throwing on a duplicate key.
@@ -365,14 +365,14 @@ namespace Vrr4
         /// Accesses a prop by its name
         /// 
         /// If the requested prop doesn't exist, returns null.
-        public qreK.OreN this[PName name]
+        public qreK.PropertyValue this[PName name]
         {
             get
             {
                 // Returns null rather than throwing when no prop is stored under the name, so
                 // callers such as IsMissing and GetSetPropValue test for null to tell "absent"
                 // from "present".
-                return FHt.jHD.G21f<PName, qreK.OreN>(props, name, null);
+                return FHt.jHD.G21f<PName, qreK.PropertyValue>(props, name, null);
             }
             set
             {
@@ -404,12 +404,12 @@ namespace Vrr4
             propChangedListeners?.C24H(this, args);
         }
 
-        public event EventHandler<C5a.j5B<qreK.OreN>> PropObjectChanged
+        public event EventHandler<C5a.j5B<qreK.PropertyValue>> PropObjectChanged
         {
             add
             {
                 if (propObjectChangedListeners == null)
-                    propObjectChangedListeners = new dXe.GXy<C5a.j5B<qreK.OreN>>();
+                    propObjectChangedListeners = new dXe.GXy<C5a.j5B<qreK.PropertyValue>>();
                 propObjectChangedListeners.Add(value, true);
             }
             remove
@@ -418,7 +418,7 @@ namespace Vrr4
             }
         }
 
-        private void Prop_ObjectChanged(object sender, C5a.j5B<qreK.OreN> args)
+        private void Prop_ObjectChanged(object sender, C5a.j5B<qreK.PropertyValue> args)
         {
             propObjectChangedListeners?.C24H(this, args);
         }
@@ -480,7 +480,7 @@ namespace Vrr4
             return SetFromProps(chain.Inl6(PropNames), dropIfDefault, false);
         }
 
-        public bool SetFromProps(IEnumerable<qreK.OreN> source, bool dropIfDefault = true,
+        public bool SetFromProps(IEnumerable<qreK.PropertyValue> source, bool dropIfDefault = true,
             bool excludeSourceNames = false)
         {
             using (SuspendPropChanged())
@@ -495,18 +495,18 @@ namespace Vrr4
 
                 // Props outside this element's capabilities are filtered out by IsApplied before
                 // anything is copied.
-                IEnumerable<qreK.OreN> applicable = FHt.jHD.G2Em<qreK.OreN>(Gryj.sryw.lnYR(source, names), IsApplied);
-                foreach (qreK.OreN prop in applicable)
+                IEnumerable<qreK.PropertyValue> applicable = FHt.jHD.G2Em<qreK.PropertyValue>(Gryj.sryw.lnYR(source, names), IsApplied);
+                foreach (qreK.PropertyValue prop in applicable)
                 {
                     SetFromProp(prop, dropIfDefault, TngZ());
                 }
                 // Reports whether any applicable source prop existed; evaluated inside the
                 // suspension so the flush happens after the result is computed.
-                return FHt.jHD.L2ec<qreK.OreN>(applicable);
+                return FHt.jHD.L2ec<qreK.PropertyValue>(applicable);
             }
         }
 
-        public void SetFromProp(qreK.OreN source, bool dropIfDefault = true, SzW.rz2 doc = null)
+        public void SetFromProp(qreK.PropertyValue source, bool dropIfDefault = true, SzW.rz2 doc = null)
         {
             // A source value that is not overridden means "use the default", so outside a local
             // default style the prop is removed unless dropIfDefault is false.
@@ -516,12 +516,12 @@ namespace Vrr4
                 return;
             }
 
-            qreK.OreN prop = this[source.Name];
+            qreK.PropertyValue prop = this[source.Name];
             if (prop == null)
             {
                 // Seeds from the static table rather than GetDefaultValue, so a subclass default
                 // is not used here; throws if the name has no entry in defaultVals.
-                prop = qreK.OreN.Create(source.Name, defaultVals[source.Name], string.Concat(fraD.xraI.qESJ(407894), Name));
+                prop = qreK.PropertyValue.Create(source.Name, defaultVals[source.Name], string.Concat(fraD.xraI.qESJ(407894), Name));
                 AddProp(prop);
             }
 
@@ -533,9 +533,9 @@ namespace Vrr4
 
         public void ApplyFrom(GroupElement other)
         {
-            foreach (qreK.OreN prop in Props)
+            foreach (qreK.PropertyValue prop in Props)
             {
-                qreK.OreN source = other[prop.Name];
+                qreK.PropertyValue source = other[prop.Name];
                 if (IsApplied(source))
                     prop.dn5h(source, false, false, TngZ());
             }
@@ -543,7 +543,7 @@ namespace Vrr4
 
         public void ApplyFromChain<T>(errR.jrri<T> chain) where T : GroupElement
         {
-            foreach (qreK.OreN prop in Props)
+            foreach (qreK.PropertyValue prop in Props)
             {
                 vrr2.wrrC.hn56(prop, chain[prop.Name], false);
             }
@@ -568,7 +568,7 @@ namespace Vrr4
             Capabilities = Capabilities | otherCaps;
             foreach (PName pn in pnames)
             {
-                qreK.OreN prop = this[pn];
+                qreK.PropertyValue prop = this[pn];
                 // Missing props, or props only the other object supports, are copied over;
                 // otherwise differing values are marked indeterminate.
                 if (prop == null || !Jrkg.lrkS.ycmc(oldCaps, pn, null) && Jrkg.lrkS.ycmc(otherCaps, pn, null))
@@ -577,7 +577,7 @@ namespace Vrr4
                 }
                 else if (!prop.Indeterminate && Jrkg.lrkS.ycmc(otherCaps, pn, null))
                 {
-                    qreK.OreN otherProp = other[pn];
+                    qreK.PropertyValue otherProp = other[pn];
                     // Equal values keep the other's indeterminate flag; any difference makes the
                     // merged prop indeterminate, and once indeterminate it is not compared again.
                     prop.Indeterminate = prop.fn5U(otherProp) ? otherProp.Indeterminate : true;
@@ -585,19 +585,19 @@ namespace Vrr4
             }
         }
 
-        public List<qreK.OreN> GetEdit(IEnumerable<qreK.OreN> objProps, Quaratia.Platform.Controls.Capabilities capabilities)
+        public List<qreK.PropertyValue> GetEdit(IEnumerable<qreK.PropertyValue> objProps, Quaratia.Platform.Controls.Capabilities capabilities)
         {
-            List<qreK.OreN> edits = new List<qreK.OreN>();
-            foreach (qreK.OreN prop in Gryj.sryw.lnYR(objProps, PropNames))
+            List<qreK.PropertyValue> edits = new List<qreK.PropertyValue>();
+            foreach (qreK.PropertyValue prop in Gryj.sryw.lnYR(objProps, PropNames))
             {
-                qreK.OreN edit = this[prop.Name].GetEdit(prop, capabilities);
+                qreK.PropertyValue edit = this[prop.Name].GetEdit(prop, capabilities);
                 if (edit != null)
                     edits.Add(edit);
             }
             return edits;
         }
 
-        public List<qreK.OreN> GetEdit<T>(errR.jrri<T> chain) where T : GroupElement
+        public List<qreK.PropertyValue> GetEdit<T>(errR.jrri<T> chain) where T : GroupElement
         {
             return GetEdit(chain.Inl6(PropNames), chain.Capabilities);
         }
@@ -614,7 +614,7 @@ namespace Vrr4
             // the result false, since the check below only walks this element's props.
             if (FHt.jHD.Count(Props) != FHt.jHD.Count(style.Props))
                 return false;
-            return FHt.jHD.All<qreK.OreN>(Props, prop => prop.in5m(style[prop.Name]));
+            return FHt.jHD.All<qreK.PropertyValue>(Props, prop => prop.in5m(style[prop.Name]));
         }
 
         /// Determines whether the overridden props of this GDE match those of another.
@@ -624,16 +624,16 @@ namespace Vrr4
             // sets hold the same names and values.
             if (FHt.jHD.Count(OverriddenProps) != FHt.jHD.Count(other.OverriddenProps))
                 return false;
-            return FHt.jHD.All<qreK.OreN>(OverriddenProps, prop => prop.in5m(other[prop.Name]));
+            return FHt.jHD.All<qreK.PropertyValue>(OverriddenProps, prop => prop.in5m(other[prop.Name]));
         }
 
-        public static IEnumerable<qreK.OreN> ExpandImageAlignment(IEnumerable<qreK.OreN> props)
+        public static IEnumerable<qreK.PropertyValue> ExpandImageAlignment(IEnumerable<qreK.PropertyValue> props)
         {
-            IEnumerable<qreK.OreN> result = Gryj.sryw.qnYi(props, Gryj.sryw.bnYB);
+            IEnumerable<qreK.PropertyValue> result = Gryj.sryw.qnYi(props, Gryj.sryw.bnYB);
 
             // Only an IMAGE_ALIGNMENT prop that passes the Kn5y check is split; the cast assumes
             // that prop holds a Trex.GreV of Orkk.drkA.
-            Trex.GreV<Orkk.drkA> alignment = (Trex.GreV<Orkk.drkA>)FHt.jHD.i2e2<qreK.OreN>(
+            Trex.GreV<Orkk.AlignmentPair> alignment = (Trex.GreV<Orkk.AlignmentPair>)FHt.jHD.i2e2<qreK.PropertyValue>(
                 props,
                 sp => sp.Name == PName.IMAGE_ALIGNMENT && vrr2.wrrC.Kn5y(sp));
 
@@ -641,7 +641,7 @@ namespace Vrr4
             {
                 // Adds separate horizontal and vertical props built from the two parts of the
                 // combined alignment.
-                FHt.jHD.h2eS<qreK.OreN>(result, new qreK.OreN[]
+                FHt.jHD.h2eS<qreK.PropertyValue>(result, new qreK.PropertyValue[]
                 {
                     new Trex.GreV<LayoutAlignment>(alignment.Value.AcmJ, PName.IMAGE_HORIZONTAL_ALIGNMENT, true),
                     new Trex.GreV<LayoutAlignment>(alignment.Value.ocm4, PName.IMAGE_VERTICAL_ALIGNMENT, true)

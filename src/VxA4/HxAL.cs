@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using gxqi;
 using Kxq3;
 using lxqe;
@@ -12,7 +12,7 @@ using NxqP;
 using Oxq5;
 using qxug;
 using SxqS;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxT4;
 using XxAm;
 using YUv;
@@ -42,7 +42,7 @@ namespace VxA4
 
         public static Qxqy UmDk(vxqL location, double width, bool large) {
             double margin = fmDP(width, large);
-            return (new Qxqy(location, UxuM.gWu3) + margin).lWMF(false);
+            return (new Qxqy(location, UxuM.Zero) + margin).lWMF(false);
         }
 
         public HxAL() {
@@ -66,7 +66,7 @@ namespace VxA4
                     }
                 case 2: {
                         vxqL delta = points[1] - points[0];
-                        double length = delta.IWMh();
+                        double length = delta.Length();
                         vxqL center = (points[1] + points[0]) * 0.5;
                         double size = margin * 2.0;
                         return new SxqM(new Qxqy(center.X - length / 2.0 - margin, center.Y - margin, length + size, size), delta.X, delta.Y);
@@ -208,7 +208,7 @@ namespace VxA4
         /// break group or unhandled, return an empty collection.
         /// </summary>
         protected IEnumerable<List<Axqg>> PmDE(vxqL direction, vxqL tip, ArrowStyle style) {
-            vxqL normal = direction.PWMw(true);
+            vxqL normal = direction.Perpendicular(true);
             switch (style) {
                 default:
                     return new List<List<Axqg>>();
@@ -297,8 +297,8 @@ namespace VxA4
                     {
                         MmDF(new List<xxAf>
                         {
-                            new xxAf(left, vxqL.lWM1, control, point, -1),
-                            new xxAf(point, control, vxqL.lWM1, right, -1)
+                            new xxAf(left, vxqL.NaN, control, point, -1),
+                            new xxAf(point, control, vxqL.NaN, right, -1)
                         })
                     };
                     }
@@ -588,33 +588,33 @@ namespace VxA4
         /// vmDc. At least one curve is required, since First and Last throw on an empty list.
         /// </summary>
         protected List<Axqg> MmDF(List<xxAf> curves) {
-            List<rxAw> paths = (from x in curves
-                                select new rxAw(x)).ToList();
+            List<OffsetCurve> paths = (from x in curves
+                                select new OffsetCurve(x)).ToList();
             vxqL end = curves.Last().VWT5;
             vxqL start = curves.First().kWTe;
-            rxAw closing = new rxAw(new xxAf(end, start, 0));
+            OffsetCurve closing = new OffsetCurve(new xxAf(end, start, 0));
             // The closing segment is flagged off so it shapes the outline without being drawn as
             // part of the stroke.
             closing.LmUt = false;
-            List<rxAw> outline = new List<rxAw>(paths);
+            List<OffsetCurve> outline = new List<OffsetCurve>(paths);
             outline.Add(closing);
-            List<List<rxAw>> outlines = new List<List<rxAw>> { outline };
+            List<List<OffsetCurve>> outlines = new List<List<OffsetCurve>> { outline };
             qxug.jxuU.NWqB(ref outlines, true, vmDc, 0.0);
-            rxAw[] array = outline.ToArray();
-            qxug.jxuU.BWqV<rxAw>(outlines);
+            OffsetCurve[] array = outline.ToArray();
+            qxug.jxuU.BWqV<OffsetCurve>(outlines);
             int last = array.Length - 1;
             qxug.jxuU.zWqd(array, last, 0, 0);
             qxug.jxuU.eWq9(array, last, 0, 0);
-            qxug.jxuU.PWq2<rxAw>(paths);
+            qxug.jxuU.PWq2<OffsetCurve>(paths);
             return qxug.jxuU.gWqm(paths, 0, LineJoin.Miter, vmDc);
         }
 
         protected static vxqL GmDV(object path, double distance, out vxqL tangent) {
             // The tangent is normalised by its own length; a zero-length tangent, as returned when
             // the distance runs past the path, divides by zero.
-            vxqL result = gmDf(from x in ((rxAw)path).jmUT(0)
+            vxqL result = gmDf(from x in ((OffsetCurve)path).jmUT(0)
                                select x.KWtu, distance, out tangent, out _);
-            double length = tangent.SWMM();
+            double length = tangent.Length();
             tangent = tangent / length;
             return result;
         }
@@ -671,16 +671,16 @@ namespace VxA4
                 }
             }
             // When the distance runs past every segment, or there are none, both the point and the
-            // tangent come back as vxqL.lWM1 and the out segment stays null; callers must check
+            // tangent come back as vxqL.NaN and the out segment stays null; callers must check
             // the segment for null to tell this apart from a real hit.
-            tangent = vxqL.lWM1;
-            return vxqL.lWM1;
+            tangent = vxqL.NaN;
+            return vxqL.NaN;
         }
 
         protected static vxqL cmD5(object path, double distance, out vxqL tangent) {
-            vxqL result = gmDf(from x in ((rxAw)path).xmUy(0)
+            vxqL result = gmDf(from x in ((OffsetCurve)path).xmUy(0)
                                select x.KWtu, distance, out tangent, out _);
-            double length = tangent.SWMM();
+            double length = tangent.Length();
             // Negated so the tangent points back along the path, matching the direction convention
             // of VmDe.
             tangent = -tangent / length;
@@ -712,8 +712,8 @@ namespace VxA4
                 segment = current;
                 return current.XCxR(ratio);
             }
-            tangent = vxqL.lWM1;
-            return vxqL.lWM1;
+            tangent = vxqL.NaN;
+            return vxqL.NaN;
         }
     }
 }

@@ -41,9 +41,9 @@ namespace W20
 {
     public partial class X2m<TItem> : gwm<X2s<TItem>> where TItem : kwG
     {
-        private o2L<TItem> GetHost()
+        private ListWidget<TItem> GetHost()
         {
-            return this.wYQX() as o2L<TItem>;
+            return this.wYQX() as ListWidget<TItem>;
         }
 
         public X2m(bool suppressScrollOnPointerSelect = false) : base(true, 0.0, true, (IEnumerable<X2s<TItem>>)null)
@@ -262,7 +262,7 @@ namespace W20
 
         private void OnSelectionChanged()
         {
-            o2L<TItem> host = this.GetHost();
+            ListWidget<TItem> host = this.GetHost();
             if (host != null)
             {
                 host.YYEZ();
@@ -653,7 +653,7 @@ namespace W20
             {
                 return;
             }
-            o2L<TItem> host = this.GetHost();
+            ListWidget<TItem> host = this.GetHost();
             if (host != null)
             {
                 host.YYEZ();
@@ -757,7 +757,7 @@ namespace W20
         private void OnItemMouseEvent(object a, C7v b)
         {
             this.ClickHandled = true;
-            o2L<TItem> host = this.GetHost();
+            ListWidget<TItem> host = this.GetHost();
             if (host != null)
             {
                 host.YYEZ();

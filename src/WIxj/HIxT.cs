@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using Newtonsoft.Json;
 using K4os.Compression.LZ4.Legacy;
-using Typed = DINx.tIgz;
+using Typed = DINx.ItemGroup;
 using haz = hIg9.EIgs;
 using raz = rINE.fING;
 using yaz = PIyp.KIy2;
@@ -30,7 +30,7 @@ namespace WIxj
 
 			private readonly long startPage;
 
-			private readonly pIcB.aIci allocatedPages;
+			private readonly pIcB.PageRangeList allocatedPages;
 
 			private readonly byte[] pageBuffer;
 
@@ -75,7 +75,7 @@ namespace WIxj
 			private long StartPage => startPage;
 
 			[System.Runtime.CompilerServices.SpecialName]
-			private pIcB.aIci GetAllocatedPages()
+			private pIcB.PageRangeList GetAllocatedPages()
 			{
 				return allocatedPages;
 			}
@@ -219,7 +219,7 @@ namespace WIxj
 
 						if (u11 != EpilogueTag.EndLocation)
 						{
-							var x3 = lLQ0.ELQe.ULf1(267660) + EVXj.NVXT.CVX2(Info.Key.Path, '/');
+							var x3 = lLQ0.ELQe.ULf1(267660) + EVXj.StringExtensions.CVX2(Info.Key.Path, '/');
 							throw new Exception(x3);
 						}
 						pageDataEnd = u8;
@@ -517,7 +517,7 @@ namespace WIxj
         private string fileName;
         private readonly bool saveOnClose;
         private bool closed;
-        private readonly pIcB.aIci releasedPages;
+        private readonly pIcB.PageRangeList releasedPages;
         private readonly object syncRoot;
 
         private static readonly bool useLocking;
@@ -579,7 +579,7 @@ namespace WIxj
 		{
 			dLvA.DLvO.MTTr();
 			separator = '/';
-			releasedPages = new pIcB.aIci();
+			releasedPages = new pIcB.PageRangeList();
 			syncRoot = new object();
 			// Set to true while the header loads and the stream length is adjusted, then cleared
 			// at the end of the constructor.
@@ -697,14 +697,14 @@ namespace WIxj
 				Header = lIcy.VIcI.RIc1(jsonReader);
 				if (kIrd() != vaz.Read)
 				{
-					var tempHeap = new pIcB.aIci();
+					var tempHeap = new pIcB.PageRangeList();
 					headerStream.JITF().ForEach(delegate (long page)
 					{
 						tempHeap.Add(page);
 					});
 					// In writable modes the old header pages are freed, because SaveHeader writes
 					// a fresh chain.
-					releasedPages.DIcd(tempHeap);
+					releasedPages.AddRange(tempHeap);
 				}
 			}
 		}
@@ -731,8 +731,8 @@ namespace WIxj
 					using (var lz4s_ = LZ4Legacy.Encode(memoryStream, false, 1048576, false))
 					using (var streamWriter = new StreamWriter(lz4s_))
 					{
-						var jw = new gIcR.kIcC(streamWriter);
-						PINj.cINT.CINB(Header, jw);
+						var jw = new gIcR.CompactJsonWriter(streamWriter);
+						PINj.ItemGroupWriter.CINB(Header, jw);
 						streamWriter.Flush();
 						memoryStream.Seek(0L, SeekOrigin.Begin);
                         haz hazt;
@@ -747,7 +747,7 @@ namespace WIxj
 						}
 						FlushStream();
 						// The new header pages are queued for release on the next save.
-						releasedPages.DIcd(hazt.PageRanges);
+						releasedPages.AddRange(hazt.PageRanges);
 					}
 				}
 			}
@@ -756,12 +756,12 @@ namespace WIxj
 		private IDisposable DetachHeap()
 		{
 			var oldRanges = eVaz.mVap.lVD1<nIFf.KIFQ>(Header.Heap.Ranges);
-			Header.Heap.fIch();
+			Header.Heap.Clear();
 			AddFreeRanges(releasedPages);
-			releasedPages.fIch();
+			releasedPages.Clear();
 			return new YVS5.dVSP(delegate
 			{
-				Header.Heap.DIcd(oldRanges);
+				Header.Heap.AddRange(oldRanges);
 			}, null);
 		}
 

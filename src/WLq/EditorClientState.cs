@@ -34,9 +34,9 @@ namespace WLq
 		/// <summary>
 		/// Writes all six fields, including Guid.Empty ones, under fixed keys.
 		/// </summary>
-		public Xl9 Save()
+		public PersistMap Save()
 		{
-			Xl9 xl = new Xl9();
+			PersistMap xl = new PersistMap();
 			xl.Add(fraD.xraI.qESJ(224132), PageId);
 			xl.Add(fraD.xraI.qESJ(359276), ActiveMasterId);
 			xl.Add(fraD.xraI.qESJ(359310), TreeViewSelectedId);

@@ -52,7 +52,7 @@ namespace WMP
 
 		public override void bCUY(bxT8.rxTa cursor) => base.bCUY(cursor);
 
-		public override void eCUB(double dx, double dy, Vxq4.vxqL point)
+		public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
 		{
 			if (!SyvF().IsLocked&&SyvF().K0TA())
 				Editor.fM6k(SyvF());

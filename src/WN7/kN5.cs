@@ -29,7 +29,7 @@ namespace WN7 {
   /// Corner picker: four 6x6 toggle corners in a 20x20 control; the value is the union of the flags
   /// for the toggled corners.
   /// </summary>
-  public class kN5 : CND {
+  public class kN5 : PropertyEditorControl {
 
     private readonly MWO topLeftCorner;
     private readonly MWO bottomLeftCorner;
@@ -157,7 +157,7 @@ namespace WN7 {
         this.bottomRightCorner.FYmW();
     }
 
-    public override void sFr9(OreN state) {
+    public override void sFr9(PropertyValue state) {
       // VUH is set for the scope so lYka below does not count as user clicks; the finally restores
       // it even if the cast throws.
       PUf scope = PUf.Q2nK(new JHH<bool>(this.SetUpdating), this.VUH);

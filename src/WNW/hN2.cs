@@ -19,7 +19,7 @@ using WCH;
 
 namespace WNW
 {
-	public class hN2 : CNI.bN9
+	public class hN2 : CNI.PopupPropertyEditor
 	{
 		private readonly AKf saturationSlider;
 
@@ -92,7 +92,7 @@ namespace WNW
 			cYR9().WYUT(hovered: false, checkMouse: false);
 		}
 
-		public override void sFr9(OreN state)
+		public override void sFr9(PropertyValue state)
 		{
 			// While this scope is open VUQ is true, so the slider and toggle writes below do not
 			// re-enter OnSettingChanged and mark the state as user-edited.

@@ -295,12 +295,12 @@ namespace gT3
 
         public virtual bool eC4A()
         {
-            return Wgh.zgc.cTq1<tQX.VQp>(DCPw().DNJ()) == this;
+            return Wgh.zgc.cTq1<tQX.ElementBase>(DCPw().DNJ()) == this;
         }
 
         public virtual bool fC4Q()
         {
-            return Wgh.zgc.RTqu<tQX.VQp>(DCPw().DNJ()) == this;
+            return Wgh.zgc.RTqu<tQX.ElementBase>(DCPw().DNJ()) == this;
         }
 
         public override void yCPB()
@@ -317,17 +317,17 @@ namespace gT3
             }
         }
 
-        public Vxq4.vxqL shWm()
+        public global::Geometry.Vector2D shWm()
         {
             var bounds = ((fQd.wQx)phWW()).q9i(this);
             if (bounds == null)
             {
-                return new Vxq4.vxqL(0d, 0d);
+                return new global::Geometry.Vector2D(0d, 0d);
             }
             // Offset from the top of the bounds to the start of the zC4I band at the bottom; for
             // example Bottom 40 with zC4I 8 gives 32. Returns (0, 0) when q9i gives no bounds.
             double offset = bounds.Bottom - zC4I();
-            return new Vxq4.vxqL(0d, offset);
+            return new global::Geometry.Vector2D(0d, offset);
         }
 
         protected VTP()
@@ -356,7 +356,7 @@ namespace OTJ
             return jhWd().phWW();
         }
 
-        protected ATN(tQX.VQp owner) : base(owner)
+        protected ATN(tQX.ElementBase owner) : base(owner)
         {
             VxDz.txDm.oWct5B();
         }
@@ -405,7 +405,7 @@ namespace OTJ
         {
         }
 
-        internal override void mCRh(Vxq4.vxqL point)
+        internal override void mCRh(global::Geometry.Vector2D point)
         {
             base.mCRh(point);
             gxqi.Qxqy hitArea = default;
@@ -474,19 +474,19 @@ namespace OTJ
             double i = YUv.eU2.ETB1(pen.Width / 2d);
             if (top)
             {
-                canvas.oCyy(pen, new Vxq4.vxqL(bounds.Left, bounds.Top + i), new Vxq4.vxqL(bounds.Right, bounds.Top + i));
+                canvas.oCyy(pen, new global::Geometry.Vector2D(bounds.Left, bounds.Top + i), new global::Geometry.Vector2D(bounds.Right, bounds.Top + i));
             }
             if (middle)
             {
-                canvas.oCyy(pen, new Vxq4.vxqL(bounds.Left, bounds.fWym()), new Vxq4.vxqL(bounds.Right, bounds.fWym()));
+                canvas.oCyy(pen, new global::Geometry.Vector2D(bounds.Left, bounds.fWym()), new global::Geometry.Vector2D(bounds.Right, bounds.fWym()));
             }
             if (left)
             {
-                canvas.oCyy(pen, new Vxq4.vxqL(bounds.Left + i, bounds.Bottom), new Vxq4.vxqL(bounds.Left + i, bounds.Top));
+                canvas.oCyy(pen, new global::Geometry.Vector2D(bounds.Left + i, bounds.Bottom), new global::Geometry.Vector2D(bounds.Left + i, bounds.Top));
             }
             if (right)
             {
-                canvas.oCyy(pen, new Vxq4.vxqL(bounds.RWyv(), bounds.Bottom), new Vxq4.vxqL(bounds.RWyv(), bounds.Top));
+                canvas.oCyy(pen, new global::Geometry.Vector2D(bounds.RWyv(), bounds.Bottom), new global::Geometry.Vector2D(bounds.RWyv(), bounds.Top));
             }
         }
 
@@ -541,7 +541,7 @@ namespace OTJ
             return null;
         }
 
-        internal override void VCRx(Vxq4.vxqL point)
+        internal override void VCRx(global::Geometry.Vector2D point)
         {
             gxqi.Qxqy b = default;
             if (ShW6 != null)

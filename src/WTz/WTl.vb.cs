@@ -167,7 +167,7 @@ namespace WTz
             };
             closeButton.bY4K(true);
             closeButton.eYmH(new System.EventHandler<H55>(this.C7Ng));
-            ROR rOR = new()
+            UIBase rOR = new()
             {
                 VerticalAlignment = LayoutAlignment.Fit,
                 HorizontalAlignment = LayoutAlignment.Far,

@@ -3,7 +3,7 @@ using iU02;
 using XOFN;
 
 namespace WUWq {
-    public class GridDefinition: LUWj.OUWH<YOFg> {
+    public class GridDefinition: LUWj.GridLayoutPanel<YOFg> {
         public GridDefinition() {}
 
         /// <summary>

@@ -217,7 +217,7 @@ namespace WVZH
         public static void profile(object a, object b, object c)
         {
             profile_depart(a);
-            Print("Exception in {0} - {1} {2}", a, Filter_Message(b), Filter_Message(nIy6.XIyR.HIyP(c)));
+            Print("Exception in {0} - {1} {2}", a, Filter_Message(b), Filter_Message(nIy6.ExceptionExtensions.ToDetailedString(c)));
         }
 
         public static void CatchPoint(object a, object b)
@@ -331,7 +331,7 @@ namespace WVZH
             }
             else if (a is not null)
             {
-                Profile_Message(nIy6.XIyR.HIyP(a));
+                Profile_Message(nIy6.ExceptionExtensions.ToDetailedString(a));
             }
             else if (b is not null)
             {

@@ -12,13 +12,13 @@ namespace WbE
 
 		public Dictionary<Guid, Guid> aMl7 = new Dictionary<Guid, Guid>();
 
-		private void ResetPreviewMap(object sender, h2J.C2k e)
+		private void ResetPreviewMap(object sender, h2J.VariableEventArgs e)
 		{
 			// Null clears the editor's preview map.
 			MMlb.QCDk(null);
 		}
 
-		private void CommitValue(object sender, S2p.i2D<acV.LcP> e)
+		private void CommitValue(object sender, S2p.ValueEventArgs<acV.LcP> e)
 		{
 			e.Value.Commit();
 		}
@@ -32,7 +32,7 @@ namespace WbE
 		{
 			// Detach both handlers before base disposal so neither the editor nor the screenshot
 			// calls back into this disposed panel.
-			MMlb.rt74(new EventHandler<S2p.i2D<acV.LcP>>(CommitValue));
+			MMlb.rt74(new EventHandler<S2p.ValueEventArgs<acV.LcP>>(CommitValue));
 			kMlD.PreviewMapChanged -= new EventHandler(OnPreviewMapChanged);
 			base.Dispose();
 		}

@@ -103,7 +103,7 @@ namespace Wej
 {
     public class keC : fQd.wQx
     {
-        public delegate tQX.VQp upH(Gxd9.MxdE diagramObject, tQX.VQp parentTreeNode);
+        public delegate tQX.ElementBase upH(Gxd9.MxdE diagramObject, tQX.ElementBase parentTreeNode);
         
         private List<YJv.oJ2> diagramObjects;
         
@@ -135,11 +135,11 @@ namespace Wej
         
         private YJv.oJ2 widgetsRightPlaceholder;
         
-        private tQX.VQp thisNode;
+        private tQX.ElementBase thisNode;
         
-        private tQX.VQp targetNode;
+        private tQX.ElementBase targetNode;
         
-        private tQX.VQp extraNode;
+        private tQX.ElementBase extraNode;
         
         private readonly List<CF6.oFZ> collapsedKeys;
         
@@ -352,7 +352,7 @@ namespace Wej
         /// <summary>
         /// Placeholder rows have no editor object to link to, so they return null.
         /// </summary>
-        protected override GnV.JnP xCR0(tQX.VQp a)
+        protected override GnV.JnP xCR0(tQX.ElementBase a)
         {
             oeu.Ceq node = a as oeu.Ceq;
             if (node == null)
@@ -416,7 +416,7 @@ namespace Wej
         /// With sync off, or no client, the editor selection is left alone and only the base
         /// handling runs.
         /// </summary>
-        public override void WCRW(tQX.VQp a)
+        public override void WCRW(tQX.ElementBase a)
         {
             if (Client == null)
             {
@@ -477,7 +477,7 @@ namespace Wej
             {
                 return false;
             }
-            Vxq4.vxqL center = xyZg(this);
+            global::Geometry.Vector2D center = xyZg(this);
             return center.X > xyZg(DiagramEditor).X;
         }
         
@@ -653,37 +653,37 @@ namespace Wej
         }
         
         [System.Runtime.CompilerServices.SpecialName]
-        public tQX.VQp TyC2()
+        public tQX.ElementBase TyC2()
         {
             return thisNode;
         }
         
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetThisNode(tQX.VQp value)
+        private void SetThisNode(tQX.ElementBase value)
         {
             thisNode = value;
         }
         
         [System.Runtime.CompilerServices.SpecialName]
-        public tQX.VQp TyCe()
+        public tQX.ElementBase TyCe()
         {
             return targetNode;
         }
         
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetTargetNode(tQX.VQp value)
+        private void SetTargetNode(tQX.ElementBase value)
         {
             targetNode = value;
         }
         
         [System.Runtime.CompilerServices.SpecialName]
-        public tQX.VQp fyCS()
+        public tQX.ElementBase fyCS()
         {
             return extraNode;
         }
         
         [System.Runtime.CompilerServices.SpecialName]
-        private void SetExtraNode(tQX.VQp value)
+        private void SetExtraNode(tQX.ElementBase value)
         {
             extraNode = value;
         }
@@ -818,7 +818,7 @@ namespace Wej
             return pdN.Yd3.WidgetManagerOrderSort == OrderSort.FrontToBack;
         }
         
-        private void AddChildNodes(Gxd9.MxdE diagramObject, tQX.VQp parentNode)
+        private void AddChildNodes(Gxd9.MxdE diagramObject, tQX.ElementBase parentNode)
         {
             // KyZm yields the object itself first, then any extra children it flattens in. So each
             // object adds its own row before its siblings from the same container.
@@ -828,7 +828,7 @@ namespace Wej
                 while (yEnumerator.MoveNext())
                 {
                     Gxd9.MxdE rObj = yEnumerator.Current;
-                    tQX.VQp result = ayZO(rObj, parentNode);
+                    tQX.ElementBase result = ayZO(rObj, parentNode);
                     // A null result means ayZO rejected this object, so its nested content is
                     // skipped too.
                     if (result != null)
@@ -852,7 +852,7 @@ namespace Wej
             }
         }
         
-        private void AddNestedNodes(Gxd9.MxdE diagramObject, tQX.VQp parentNode)
+        private void AddNestedNodes(Gxd9.MxdE diagramObject, tQX.ElementBase parentNode)
         {
             YJv.oJ2 widget = diagramObject as YJv.oJ2;
             // The cast below assumes that this type-name match always means a DynamicPanel. Each
@@ -916,7 +916,7 @@ namespace Wej
         {
             base.dC2l();
             // After the base call, every node's RcX flag is cleared.
-            IEnumerator<tQX.VQp> yEnumerator = dHU().GetEnumerator();
+            IEnumerator<tQX.ElementBase> yEnumerator = dHU().GetEnumerator();
             try
             {
                 while (yEnumerator.MoveNext())
@@ -1081,9 +1081,9 @@ namespace Wej
             return true;
         }
         
-        private tQX.VQp CreateThisNode()
+        private tQX.ElementBase CreateThisNode()
         {
-            tQX.VQp yResult = ayZO(This, null);
+            tQX.ElementBase yResult = ayZO(This, null);
             oeu.Ceq node = yResult as oeu.Ceq;
             if (node != null)
             {
@@ -1092,9 +1092,9 @@ namespace Wej
             return yResult;
         }
         
-        private tQX.VQp CreateTargetNode()
+        private tQX.ElementBase CreateTargetNode()
         {
-            tQX.VQp yResult;
+            tQX.ElementBase yResult;
             // The WidgetsBelow and WidgetsRight placeholder ids never get a Target row. A null
             // Target gives a null id here, which passes this check.
             if (IsRegularObject(Target))
@@ -1125,7 +1125,7 @@ namespace Wej
         /// that is hidden (CyZK, JyZG, oyZI, yyZZ) and myZB finds nothing to nest under it. Such an
         /// empty container gets no row, and AddChildNodes then skips its subtree.
         /// </summary>
-        internal tQX.VQp ayZO(Gxd9.MxdE a, tQX.VQp b)
+        internal tQX.ElementBase ayZO(Gxd9.MxdE a, tQX.ElementBase b)
         {
             if (!IsIncluded(a))
             {
@@ -1147,7 +1147,7 @@ namespace Wej
             {
                 return null;
             }
-            tQX.VQp yChildNode;
+            tQX.ElementBase yChildNode;
             // When a node factory is set, it builds the row. Otherwise a plain oeu.Ceq is made
             // here. Either way the row gets the same gcf, indent and parent setup below.
             if (pyCt() != null)
@@ -1227,13 +1227,13 @@ namespace Wej
         /// </summary>
         public oeu.Ceq lyZx(CF6.oFZ a)
         {
-            IEnumerator<tQX.VQp> yEnumerator = zHS().GetEnumerator();
+            IEnumerator<tQX.ElementBase> yEnumerator = zHS().GetEnumerator();
             try
             {
                 while (yEnumerator.MoveNext())
                 {
                     oeu.Ceq yNode = (oeu.Ceq)yEnumerator.Current;
-                    if (iF4.PFL.z0BL(yNode.VylF(), a))
+                    if (iF4.SelectionStateExtensions.IsEquivalentTo(yNode.VylF(), a))
                     {
                         return yNode;
                     }
@@ -1251,7 +1251,7 @@ namespace Wej
         
         public IEnumerable<CF6.oFZ> gyZa()
         {
-            foreach (tQX.VQp node in zHS())
+            foreach (tQX.ElementBase node in zHS())
             {
                 yield return ((oeu.Ceq)node).VylF();
             }
@@ -1272,10 +1272,10 @@ namespace Wej
         /// Rows whose keys are in collapsedKeys are collapsed again, so collapse state survives a
         /// rebuild.
         /// </summary>
-        public override void HCRp(IEnumerable<tQX.VQp> a)
+        public override void HCRp(IEnumerable<tQX.ElementBase> a)
         {
             List<CF6.oFZ> list = collapsedKeys;
-            IEnumerator<tQX.VQp> yEnumerator = a.GetEnumerator();
+            IEnumerator<tQX.ElementBase> yEnumerator = a.GetEnumerator();
             try
             {
                 while (yEnumerator.MoveNext())
@@ -1296,23 +1296,23 @@ namespace Wej
             }
         }
         
-        public override void xCRC(tQX.VQp a)
+        public override void xCRC(tQX.ElementBase a)
         {
             // Expanding removes one matching key. Keys added twice need two removals.
             collapsedKeys.Remove(((oeu.Ceq)a).VylF());
         }
         
-        public override void TCRV(tQX.VQp a)
+        public override void TCRV(tQX.ElementBase a)
         {
             // A copy of the key is stored, not the key the node holds.
             collapsedKeys.Add((CF6.oFZ)((oeu.Ceq)a).VylF().Copy());
         }
         
-        internal static Vxq4.vxqL xyZg(object a)
+        internal static global::Geometry.Vector2D xyZg(object a)
         {
             // Centre of the control in screen space: its location mapped through vsDY, plus half
             // its size. A 200-wide control at x 100 has its centre x at 200, before mapping.
-            return ((GnV.JnP)a).vsDY(((GnV.JnP)a).Location) + ((GnV.JnP)a).Size.fWut() * 0.5;
+            return ((GnV.JnP)a).vsDY(((GnV.JnP)a).Location) + ((GnV.JnP)a).Size.ToPoint() * 0.5;
         }
         
         private void ResumeUpdates()

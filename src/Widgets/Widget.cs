@@ -29,56 +29,56 @@ namespace Widgets
         private string toolTip;
         private double scaleX;
         private double scaleY;
-        public static xAPw.dAPE SharedContext;
+        public static global::Quaratia.Geometry.Vector2D SharedContext;
         private static Widget current;
         private static DateTime timestamp;
         private static bool initialized;
-        private pIyO.UIyU subscription1;
-        private pIyO.UIyU subscription2;
-        private lIy9.QIyF<m12L.X12q> signal1;
-        private pIyO.UIyU subscription3;
-        private pIyO.UIyU subscription4;
-        private pIyO.UIyU subscription5;
-        private pIyO.UIyU subscription6;
-        private lIy9.QIyF<B148.r144> signal2;
-        private lIy9.QIyF<B148.r144> signal3;
-        private lIy9.QIyF<f1JK.i1Ju> signal4;
-        private lIy9.QIyF<q1JU.P1J1> signal5;
-        private lIy9.QIyF<q1JU.P1J1> signal6;
-        private lIy9.QIyF<q1JU.P1J1> signal7;
-        private lIy9.QIyF<q1JU.P1J1> signal8;
-        private lIy9.QIyF<q1JU.P1J1> signal9;
-        private lIy9.QIyF<q1JU.P1J1> signal10;
-        private lIy9.QIyF<q1JU.P1J1> signal11;
-        private pIyO.UIyU subscription7;
-        private lIy9.QIyF<q1JU.P1J1> signal12;
-        private lIy9.QIyF<q1JU.P1J1> signal13;
-        private lIy9.QIyF<q1JU.P1J1> signal14;
-        private lIy9.QIyF<q1JU.P1J1> signal15;
-        private lIy9.QIyF<q1JU.P1J1> signal16;
-        private lIy9.QIyF<q1JU.P1J1> signal17;
+        private pIyO.SimpleWeakEvent subscription1;
+        private pIyO.SimpleWeakEvent subscription2;
+        private lIy9.WeakEvent<m12L.X12q> signal1;
+        private pIyO.SimpleWeakEvent subscription3;
+        private pIyO.SimpleWeakEvent subscription4;
+        private pIyO.SimpleWeakEvent subscription5;
+        private pIyO.SimpleWeakEvent subscription6;
+        private lIy9.WeakEvent<B148.r144> signal2;
+        private lIy9.WeakEvent<B148.r144> signal3;
+        private lIy9.WeakEvent<f1JK.i1Ju> signal4;
+        private lIy9.WeakEvent<q1JU.P1J1> signal5;
+        private lIy9.WeakEvent<q1JU.P1J1> signal6;
+        private lIy9.WeakEvent<q1JU.P1J1> signal7;
+        private lIy9.WeakEvent<q1JU.P1J1> signal8;
+        private lIy9.WeakEvent<q1JU.P1J1> signal9;
+        private lIy9.WeakEvent<q1JU.P1J1> signal10;
+        private lIy9.WeakEvent<q1JU.P1J1> signal11;
+        private pIyO.SimpleWeakEvent subscription7;
+        private lIy9.WeakEvent<q1JU.P1J1> signal12;
+        private lIy9.WeakEvent<q1JU.P1J1> signal13;
+        private lIy9.WeakEvent<q1JU.P1J1> signal14;
+        private lIy9.WeakEvent<q1JU.P1J1> signal15;
+        private lIy9.WeakEvent<q1JU.P1J1> signal16;
+        private lIy9.WeakEvent<q1JU.P1J1> signal17;
         private bool flag1;
-        private pIyO.UIyU subscription8;
-        private lIy9.QIyF<k18N.u18g> signal18;
-        private lIy9.QIyF<k18N.u18g> signal19;
-        private lIy9.QIyF<k18N.u18g> signal20;
-        private pIyO.UIyU subscription9;
-        private lIy9.QIyF<k18N.u18g> signal21;
-        private lIy9.QIyF<k18N.u18g> signal22;
-        private lIy9.QIyF<k18N.u18g> signal23;
-        private lIy9.QIyF<k18N.u18g> signal24;
+        private pIyO.SimpleWeakEvent subscription8;
+        private lIy9.WeakEvent<k18N.u18g> signal18;
+        private lIy9.WeakEvent<k18N.u18g> signal19;
+        private lIy9.WeakEvent<k18N.u18g> signal20;
+        private pIyO.SimpleWeakEvent subscription9;
+        private lIy9.WeakEvent<k18N.u18g> signal21;
+        private lIy9.WeakEvent<k18N.u18g> signal22;
+        private lIy9.WeakEvent<k18N.u18g> signal23;
+        private lIy9.WeakEvent<k18N.u18g> signal24;
         protected NOih.xOim textSource;
         private YUp2.JUpJ layout;
         private Widget linkedWidget;
-        private lMNp.XMN2 measuredSize;
-        private lMNp.XMN2 requestedSize;
-        private BAW8.OAW4 renderState;
-        private xAPw.dAPE context;
+        private global::Geometry.Size2D measuredSize;
+        private global::Geometry.Size2D requestedSize;
+        private BAW8.BoundingBox renderState;
+        private global::Quaratia.Geometry.Vector2D context;
         private bool flag2;
-        private pIyO.UIyU subscription10;
-        private pIyO.UIyU subscription11;
+        private pIyO.SimpleWeakEvent subscription10;
+        private pIyO.SimpleWeakEvent subscription11;
         private bool flag3;
-        private pIyO.UIyU subscription12;
+        private pIyO.SimpleWeakEvent subscription12;
         private bool flag4;
         private bool flag5;
         private bool flag6;
@@ -89,16 +89,16 @@ namespace Widgets
         private qAoa.nAol style;
         private string styleValue1, styleValue2, styleValue3;
         private bool flag9;
-        private pIyO.UIyU subscription13;
-        private pIyO.UIyU subscription14;
+        private pIyO.SimpleWeakEvent subscription13;
+        private pIyO.SimpleWeakEvent subscription14;
         private BMwZ.mMwX model;
-        private lIy9.QIyF<S18i.p18b> signal25;
-        private lIy9.QIyF<S18i.p18b> signal26;
-        private lIy9.QIyF<j1J6.r1JR> signal27;
-        private lIy9.QIyF<S18i.p18b> signal28;
+        private lIy9.WeakEvent<S18i.p18b> signal25;
+        private lIy9.WeakEvent<S18i.p18b> signal26;
+        private lIy9.WeakEvent<j1J6.r1JR> signal27;
+        private lIy9.WeakEvent<S18i.p18b> signal28;
         public static readonly NOib.cOiT<string> StringProperty;
         private bool flag10;
-        private lIy9.QIyF<B148.r144> signal29;
+        private lIy9.WeakEvent<B148.r144> signal29;
         internal readonly VVJB.cVJj<object, object> cache;
 
         public virtual bool ReadOnly
@@ -209,14 +209,14 @@ namespace Widgets
             Host.WOiR(this);
         }
 
-        public static Widget Create(KABK.fABu? kind = null, lMNp.XMN2? size = null)
+        public static Widget Create(KABK.fABu? kind = null, global::Geometry.Size2D? size = null)
         {
             Widget widget = new Widget();
 
             // A missing size falls back to lMNp.XMN2.hMcv, and the same value goes both to BO9L
             // and to Size.
-            widget.BO9L(size ?? lMNp.XMN2.hMcv);
-            widget.Size = size ?? lMNp.XMN2.hMcv;
+            widget.BO9L(size ?? global::Geometry.Size2D.Ten);
+            widget.Size = size ?? global::Geometry.Size2D.Ten;
 
             return widget;
         }
@@ -231,7 +231,7 @@ namespace Widgets
             children = new List<Widget>();
             // Minus one in both dimensions is kept as the initial requested size, distinct from
             // any real measured size.
-            requestedSize = new lMNp.XMN2(-1d, -1d);
+            requestedSize = new global::Geometry.Size2D(-1d, -1d);
             flag3 = true;
             flag5 = true;
             style = B12G.C123.v128().iUY9();
@@ -335,7 +335,7 @@ namespace Widgets
                 child.Dispose();
             }
 
-            MIyr.CIyx.UIyN(this);
+            MIyr.MemoryCollector.SuppressFinalize(this);
         }
 
         public virtual string ToolTip

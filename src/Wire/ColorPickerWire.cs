@@ -17,16 +17,16 @@ namespace Wire
         private bool hasTransparencyChecker;
         private bool showPanelTransparency;
         private readonly nfA.afH popup;
-        private readonly ox7b.Jx7R imageSource;
+        private readonly ox7b.IImage imageSource;
         private bool internalMode;
-        private ox7b.Jx7R swatchImage;
+        private ox7b.IImage swatchImage;
         private Quaratia.Constants.PName fillType;
 
         /// <summary>
         /// Field assignments come before the Fill setter because that setter calls RefreshSwatch,
         /// which reads Editor and ImageSource.
         /// </summary>
-        private ColorPickerWire(Eff.wfO editor, ox7b.Jx7R imageSource, GxQJ.NxQk fill)
+        private ColorPickerWire(Eff.wfO editor, ox7b.IImage imageSource, GxQJ.NxQk fill)
         {
             this.changed = new rVz.qVm();
             this.popupOpening = new rVz.qVm();
@@ -43,7 +43,7 @@ namespace Wire
             this.popup.qsxc(this.Editor);
             // Places the popup at the bottom edge of the editor control, so it opens directly
             // below the swatch.
-            this.popup.ssxQ(new Vxq4.vxqL(0, this.Editor.Height));
+            this.popup.ssxQ(new global::Geometry.Vector2D(0, this.Editor.Height));
             this.popup.dsRp(true);
             this.popup.BsiI = true;
             this.popup.esxF(false);
@@ -56,7 +56,7 @@ namespace Wire
         }
 
         /// <summary>
-        /// The swatch argument is cast to ox7b.Jx7R unconditionally, so any other type throws here.
+        /// The swatch argument is cast to ox7b.IImage unconditionally, so any other type throws here.
         /// The extra image setup on the editor only happens when it is also a PxAo.FxAY.
         /// </summary>
         public static ColorPickerWire Create(object swatch, nxAg.NxAU color, Quaratia.Constants.PName type, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular,
@@ -71,7 +71,7 @@ namespace Wire
             if (swatch is PxAo.FxAY imgSource)
                 res.KsQe(imgSource.kmeA());
 
-            var cpc = new ColorPickerWire(res, (ox7b.Jx7R)swatch, (GxQJ.NxQk)color.Cm7N()) { FillType = type };
+            var cpc = new ColorPickerWire(res, (ox7b.IImage)swatch, (GxQJ.NxQk)color.Cm7N()) { FillType = type };
             // Handlers are attached after construction, so setting Fill inside the constructor
             // raises no Changed.
             res.osDP(new System.EventHandler<C20.a2t>(cpc.OnEditorChanged));
@@ -91,19 +91,19 @@ namespace Wire
             remove => this.popupOpening.Remove(value);
         }
 
-        public event System.EventHandler<S2p.i2D<GxQJ.NxQk>> FillPreviewChanged
+        public event System.EventHandler<S2p.ValueEventArgs<GxQJ.NxQk>> FillPreviewChanged
         {
             add => this.fillPreview.Add(value, true);
             remove => this.fillPreview.Remove(value);
         }
 
-        public event System.EventHandler<S2p.i2D<int>> OpacityPreviewChanged
+        public event System.EventHandler<S2p.ValueEventArgs<int>> OpacityPreviewChanged
         {
             add => this.opacityPreview.Add(value, true);
             remove => this.opacityPreview.Remove(value);
         }
 
-        public event System.EventHandler<S2p.i2D<GxQJ.NxQk>> FillSelected
+        public event System.EventHandler<S2p.ValueEventArgs<GxQJ.NxQk>> FillSelected
         {
             add => this.fillSelected.Add(value, true);
             remove => this.fillSelected.Remove(value);
@@ -162,7 +162,7 @@ namespace Wire
 
         public nfA.afH Popup => this.popup;
 
-        private ox7b.Jx7R ImageSource => this.imageSource;
+        private ox7b.IImage ImageSource => this.imageSource;
 
         private void OnEditorChanged(object sender, C20.a2t e)
         {
@@ -185,7 +185,7 @@ namespace Wire
                 this.ShowPopup();
         }
 
-        public void OnEditorFillChanged(object sender, S2p.i2D<LxQh.JxQc> e)
+        public void OnEditorFillChanged(object sender, S2p.ValueEventArgs<LxQh.JxQc> e)
         {
             // These handlers push editor-side values into an open popup. They are skipped while
             // internalMode is set, and internalMode only changes inside the preview-forwarding
@@ -195,19 +195,19 @@ namespace Wire
                 this.PopupFill = e.Value;
         }
 
-        public void OnEditorStartFillChanged(object sender, S2p.i2D<LxQh.JxQc> e)
+        public void OnEditorStartFillChanged(object sender, S2p.ValueEventArgs<LxQh.JxQc> e)
         {
             if (this.Popup.gsxS() is t78.U7a gsxS && !this.internalMode && this.Popup.Visible)
                 gsxS.Ppv(e.Value);
         }
 
-        public void OnEditorEndFillChanged(object sender, S2p.i2D<LxQh.JxQc> e)
+        public void OnEditorEndFillChanged(object sender, S2p.ValueEventArgs<LxQh.JxQc> e)
         {
             if (this.Popup.gsxS() is t78.U7a gsxS && !this.internalMode && this.Popup.Visible)
                 gsxS.ips(e.Value);
         }
 
-        public void OnEditorOpacityChanged(object sender, S2p.i2D<int> e)
+        public void OnEditorOpacityChanged(object sender, S2p.ValueEventArgs<int> e)
         {
             if (this.Popup.gsxS() != null && (!this.internalMode && this.Popup.Visible))
                 this.PopupOpacity = e.Value;
@@ -217,7 +217,7 @@ namespace Wire
         /// Unlike the other editor handlers, this one ignores internalMode and Visible and only
         /// needs picker content to exist.
         /// </summary>
-        public void OnEditorBoundsChanged(object sender, S2p.i2D<nxqb.SxqR> e)
+        public void OnEditorBoundsChanged(object sender, S2p.ValueEventArgs<nxqb.IPointQuad> e)
         {
             t78.U7a gsxS = (t78.U7a)this.Popup.gsxS();
             if (gsxS == null)
@@ -304,9 +304,9 @@ namespace Wire
             t78.U7a gsxS = (t78.U7a)popup.gsxS();
             gsxS.is9d(new System.EventHandler<Cvq.gv7>(this.OnPickerKeyDown));
             gsxS.hpU(new System.EventHandler(this.OnPickerModeChanged));
-            gsxS.spA(new System.EventHandler<S2p.i2D<GxQJ.NxQk>>(this.OnPickerFillPreview));
-            gsxS.Dpz(new System.EventHandler<S2p.i2D<int>>(this.OnPickerOpacityPreview));
-            gsxS.RXh(new System.EventHandler<S2p.i2D<GxQJ.NxQk>>(this.OnPickerFillSelected));
+            gsxS.spA(new System.EventHandler<S2p.ValueEventArgs<GxQJ.NxQk>>(this.OnPickerFillPreview));
+            gsxS.Dpz(new System.EventHandler<S2p.ValueEventArgs<int>>(this.OnPickerOpacityPreview));
+            gsxS.RXh(new System.EventHandler<S2p.ValueEventArgs<GxQJ.NxQk>>(this.OnPickerFillSelected));
             gsxS.Cpr(new System.EventHandler<C20.a2t>(this.OnPickerClosed));
             // Every subscription made here has a matching removal in DetachPicker, and the two
             // lists must stay paired. Each ShowPopup attaches a fresh picker, so a missed detach
@@ -319,48 +319,48 @@ namespace Wire
             t78.U7a gsxS = (t78.U7a)popup.gsxS();
             gsxS.os99(new System.EventHandler<Cvq.gv7>(this.OnPickerKeyDown));
             gsxS.FpY(new System.EventHandler(this.OnPickerModeChanged));
-            gsxS.apj(new System.EventHandler<S2p.i2D<GxQJ.NxQk>>(this.OnPickerFillPreview));
-            gsxS.GXw(new System.EventHandler<S2p.i2D<int>>(this.OnPickerOpacityPreview));
-            gsxS.OXM(new System.EventHandler<S2p.i2D<GxQJ.NxQk>>(this.OnPickerFillSelected));
+            gsxS.apj(new System.EventHandler<S2p.ValueEventArgs<GxQJ.NxQk>>(this.OnPickerFillPreview));
+            gsxS.GXw(new System.EventHandler<S2p.ValueEventArgs<int>>(this.OnPickerOpacityPreview));
+            gsxS.OXM(new System.EventHandler<S2p.ValueEventArgs<GxQJ.NxQk>>(this.OnPickerFillSelected));
             gsxS.Lpp(new System.EventHandler<C20.a2t>(this.OnPickerClosed));
             popup.SsaC(new System.EventHandler(this.OnPopupVisibleChanged));
         }
 
         public void AttachEditor(gMX.BMp editor)
         {
-            editor.MyTh(new System.EventHandler<S2p.i2D<LxQh.JxQc>>(this.OnEditorFillChanged));
-            editor.XyTT(new System.EventHandler<S2p.i2D<LxQh.JxQc>>(this.OnEditorStartFillChanged));
-            editor.JyTs(new System.EventHandler<S2p.i2D<LxQh.JxQc>>(this.OnEditorEndFillChanged));
-            editor.tyTB(new System.EventHandler<S2p.i2D<int>>(this.OnEditorOpacityChanged));
-            editor.pyTq(new System.EventHandler<S2p.i2D<nxqb.SxqR>>(this.OnEditorBoundsChanged));
+            editor.MyTh(new System.EventHandler<S2p.ValueEventArgs<LxQh.JxQc>>(this.OnEditorFillChanged));
+            editor.XyTT(new System.EventHandler<S2p.ValueEventArgs<LxQh.JxQc>>(this.OnEditorStartFillChanged));
+            editor.JyTs(new System.EventHandler<S2p.ValueEventArgs<LxQh.JxQc>>(this.OnEditorEndFillChanged));
+            editor.tyTB(new System.EventHandler<S2p.ValueEventArgs<int>>(this.OnEditorOpacityChanged));
+            editor.pyTq(new System.EventHandler<S2p.ValueEventArgs<nxqb.IPointQuad>>(this.OnEditorBoundsChanged));
             editor.uyTR(new System.EventHandler<Cvq.gv7>(this.OnEditorKeyDown));
         }
 
         public void DetachEditor(gMX.BMp editor)
         {
-            editor.ByTM(new System.EventHandler<S2p.i2D<LxQh.JxQc>>(this.OnEditorFillChanged));
-            editor.QyT0(new System.EventHandler<S2p.i2D<LxQh.JxQc>>(this.OnEditorStartFillChanged));
-            editor.uyTm(new System.EventHandler<S2p.i2D<LxQh.JxQc>>(this.OnEditorEndFillChanged));
-            editor.iyTJ(new System.EventHandler<S2p.i2D<int>>(this.OnEditorOpacityChanged));
-            editor.NyT4(new System.EventHandler<S2p.i2D<nxqb.SxqR>>(this.OnEditorBoundsChanged));
+            editor.ByTM(new System.EventHandler<S2p.ValueEventArgs<LxQh.JxQc>>(this.OnEditorFillChanged));
+            editor.QyT0(new System.EventHandler<S2p.ValueEventArgs<LxQh.JxQc>>(this.OnEditorStartFillChanged));
+            editor.uyTm(new System.EventHandler<S2p.ValueEventArgs<LxQh.JxQc>>(this.OnEditorEndFillChanged));
+            editor.iyTJ(new System.EventHandler<S2p.ValueEventArgs<int>>(this.OnEditorOpacityChanged));
+            editor.NyT4(new System.EventHandler<S2p.ValueEventArgs<nxqb.IPointQuad>>(this.OnEditorBoundsChanged));
             editor.PyTx(new System.EventHandler<Cvq.gv7>(this.OnEditorKeyDown));
         }
 
-        private void OnPickerFillPreview(object sender, S2p.i2D<GxQJ.NxQk> e)
+        private void OnPickerFillPreview(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e)
         {
             // internalMode is held for the duration of the forwarded event, so listeners that
             // update the editor do not echo the value back into the popup.
-            using (RUk.lUN.kTWc((ugr.Og1<bool>)(value => this.internalMode = value), this.internalMode))
+            using (RUk.lUN.kTWc((ugr.Callback<bool>)(value => this.internalMode = value), this.internalMode))
                 this.fillPreview.QTKX((object)this, e);
         }
 
-        private void OnPickerOpacityPreview(object sender, S2p.i2D<int> e)
+        private void OnPickerOpacityPreview(object sender, S2p.ValueEventArgs<int> e)
         {
-            using (RUk.lUN.kTWc((ugr.Og1<bool>)(value => this.internalMode = value), this.internalMode))
+            using (RUk.lUN.kTWc((ugr.Callback<bool>)(value => this.internalMode = value), this.internalMode))
                 this.opacityPreview.QTKX((object)this, e);
         }
 
-        private void OnPickerFillSelected(object sender, S2p.i2D<GxQJ.NxQk> e) => this.fillSelected.QTKX((object)this, e);
+        private void OnPickerFillSelected(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e) => this.fillSelected.QTKX((object)this, e);
 
         private void OnPickerModeChanged(object sender, System.EventArgs e)
         {
@@ -472,9 +472,9 @@ namespace Wire
 
         private hrn.frO<hxuX.Dxup> FavoriteSolidFills => GxQJ.NxQk.zmAM;
 
-        private hrn.frO<Gx7D.Ex7e> FavoriteLinearFills => GxQJ.NxQk.OmAy;
+        private hrn.frO<Gx7D.LinearGradient> FavoriteLinearFills => GxQJ.NxQk.OmAy;
 
-        private hrn.frO<Jx7p.xx7W> FavoriteRadialFills => GxQJ.NxQk.KmAT;
+        private hrn.frO<Jx7p.ThreePointGradient> FavoriteRadialFills => GxQJ.NxQk.KmAT;
 
         public void RefreshSwatch()
         {
@@ -491,14 +491,14 @@ namespace Wire
             // The corner radius is 2 for RegularWide controls and 4 otherwise. It is set before
             // the shape below is built from it.
             this.Editor.CornerRadius = this.Editor.gsGy() == Quaratia.Platform.ControlSize.RegularWide ? 2 : 4;
-            cxuS.UxuM size = this.Editor.nsQ1();
-            ox7b.Jx7R a;
+            global::Quaratia.SizeD size = this.Editor.nsQ1();
+            ox7b.IImage a;
             Ix7j.jx7C jx7C;
-            using (a = nvU.jvX.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out jx7C, false, true))
+            using (a = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out jx7C, false, true))
             {
                 gxqi.Qxqy bounds = new gxqi.Qxqy(0.0, 0.0, size.Width, size.Height);
-                rxAc.FxAB shape = rxAc.FxAB.ymcP(bounds, this.Editor.CornerRadius, default(QxQd.SxQx?), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
-                using (exQj.dxQC.km68(jx7C, default(Vxq4.vxqL), double.NaN, double.NaN))
+                rxAc.PathData shape = rxAc.PathData.ymcP(bounds, this.Editor.CornerRadius, default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                using (exQj.dxQC.km68(jx7C, default(global::Geometry.Vector2D), double.NaN, double.NaN))
                 {
                     jx7C.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
                     // A transparent fill is drawn as a background with a warning-colored mark on a
@@ -512,7 +512,7 @@ namespace Wire
                     }
                     else
                     {
-                        jx7C.gCy3(this.Fill.MCx1((nxqb.SxqR)bounds, true), shape);
+                        jx7C.gCy3(this.Fill.MCx1((nxqb.IPointQuad)bounds, true), shape);
                     }
                 }
                 jx7C.Dispose();
@@ -527,15 +527,15 @@ namespace Wire
 
         private void RenderSwatchImage()
         {
-            ox7b.Jx7R value1 = this.swatchImage;
+            ox7b.IImage value1 = this.swatchImage;
             if (value1 != null)
                 value1.Dispose();
-            ox7b.Jx7R hiDpiImage = this.ImageSource.Source.GetHiDpiImage(this.ImageSource.Name, 2);
-            ox7b.Jx7R a;
+            ox7b.IImage hiDpiImage = this.ImageSource.Source.GetHiDpiImage(this.ImageSource.Name, 2);
+            ox7b.IImage a;
             Ix7j.jx7C jx7C;
-            using (a = nvU.jvX.ev3i().iCx8(hiDpiImage.Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out jx7C, false, true))
+            using (a = AppRuntime.AppHost.ev3i().iCx8(hiDpiImage.Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out jx7C, false, true))
             {
-                jx7C.yCxI(hiDpiImage, new Vxq4.vxqL(0.0, 0.0));
+                jx7C.yCxI(hiDpiImage, new global::Geometry.Vector2D(0.0, 0.0));
                 // A foreground fill is drawn as a 24x6 strip along the bottom at y=18. Any other
                 // fill is drawn as a 20x20 square inset by 2.
                 gxqi.Qxqy qxqy = this.FillType != Quaratia.Constants.PName.FORE_GROUND_FILL ? new gxqi.Qxqy(2.0, 2.0, 20.0, 20.0) : new gxqi.Qxqy(0.0, 18.0, 24.0, 6.0);
@@ -543,7 +543,7 @@ namespace Wire
                 // A base color is painted first, so fills with partial alpha are shown over it
                 // rather than over the icon.
                 jx7C.tCym(gxAr, qxqy);
-                yxAb.GxAR gxAr2 = this.Fill.MCx1((nxqb.SxqR)qxqy, true);
+                yxAb.GxAR gxAr2 = this.Fill.MCx1((nxqb.IPointQuad)qxqy, true);
                 jx7C.tCym(gxAr2, qxqy);
                 jx7C.Dispose();
                 this.swatchImage = lvt.gvv.tvCF(a);
@@ -553,13 +553,13 @@ namespace Wire
         /// <summary>
         /// Only lookup through GetHiDpiImage is supported. The indexer always throws.
         /// </summary>
-        ox7b.Jx7R ix7i.yx7y.this[string s] => throw new System.NotSupportedException();
+        ox7b.IImage ix7i.yx7y.this[string s] => throw new System.NotSupportedException();
 
         /// <summary>
         /// The image is rendered lazily and cached. The hdpi argument is not used, and the source
         /// icon is always read at factor 2.
         /// </summary>
-        public ox7b.Jx7R GetHiDpiImage(string name, int hdpi = 2)
+        public ox7b.IImage GetHiDpiImage(string name, int hdpi = 2)
         {
             if (this.swatchImage == null)
                 this.RenderSwatchImage();

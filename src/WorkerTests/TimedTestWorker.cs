@@ -14,9 +14,9 @@ namespace WorkerTests
 	{
 		private int sleepTime;
 
-		private readonly UIyU startHandlers = new UIyU();
+		private readonly SimpleWeakEvent startHandlers = new SimpleWeakEvent();
 
-		private readonly UIyU stopHandlers = new UIyU();
+		private readonly SimpleWeakEvent stopHandlers = new SimpleWeakEvent();
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="T:WorkerTests.TimedTestWorker" /> class.
@@ -68,7 +68,7 @@ namespace WorkerTests
 
 		protected override void WLuP()
 		{
-			startHandlers.vIyi(this, EventArgs.Empty);
+			startHandlers.Raise(this, EventArgs.Empty);
 			// Progress goes from 0 to 99, so it never reports 100.
 			for (int i = 0; i < 100; i++)
 			{
@@ -79,7 +79,7 @@ namespace WorkerTests
 				Thread.Sleep(sleepTime);
 			}
 			// Stop is raised only after all 100 steps; nothing here stops the loop early.
-			stopHandlers.vIyi(this, EventArgs.Empty);
+			stopHandlers.Raise(this, EventArgs.Empty);
 		}
 	}
 }

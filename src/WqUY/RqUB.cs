@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 namespace WqUY
 {
-    using PopupInfo = JU8a.sU8l;
+    using PopupInfo = JU8a.Popup;
     using Window = XOFN.YOFg;
 
     public partial class RqUB : TqOI.DqOV, GUT5.uUTP
@@ -17,8 +17,8 @@ namespace WqUY
         private TqOI.DqOV trackedParent;
         private readonly List<Window> windows;
         private SqQz outsideClickFilter;
-        private QA5e.pA5n contentRect;
-        private xAPw.dAPE parentOffset;
+        private global::Geometry.Rect contentRect;
+        private global::Quaratia.Geometry.Vector2D parentOffset;
 
         static RqUB()
         {
@@ -82,7 +82,7 @@ namespace WqUY
 
         public static MLFK.ULFu QqUo() => windowClass;
 
-        public static RqUB Create(object info, xAPw.dAPE locationOnScreen)
+        public static RqUB Create(object info, global::Quaratia.Geometry.Vector2D locationOnScreen)
         {
             var popupInfo = (PopupInfo)info;
             var parent = (TqOI.DqOV)popupInfo.WU21();
@@ -193,7 +193,7 @@ namespace WqUY
                 return;
 
             var xy = oqVl.KqVK.tqV8(b.LLgI().Location);
-            var bounds = new QA5e.pA5n(Left, Top, Width, Height);
+            var bounds = new global::Geometry.Rect(Left, Top, Width, Height);
             // A click inside the stored content rectangle, the popup itself, or any window it
             // tracks does not close it.
             if (contentRect.Contains(xy) || bounds.Contains(xy) || IsInsideWindows(xy))
@@ -206,9 +206,9 @@ namespace WqUY
             ClosePopup();
         }
 
-        private bool IsInsideWindows(xAPw.dAPE a) => ROir.COix.dOi9(windows, a, false);
+        private bool IsInsideWindows(global::Quaratia.Geometry.Vector2D a) => ROir.COix.dOi9(windows, a, false);
 
-        private bool IsInsideAnchor(xAPw.dAPE a) => ContainerInfo.vUJ5() != null && ROir.COix.dOi9(ContainerInfo.vUJ5().aLSr(), a, false);
+        private bool IsInsideAnchor(global::Quaratia.Geometry.Vector2D a) => ContainerInfo.vUJ5() != null && ROir.COix.dOi9(ContainerInfo.vUJ5().aLSr(), a, false);
 
         public void ClosePopup()
         {
@@ -248,7 +248,7 @@ namespace WqUY
                     popupForm.Content.kLVN(outsideClickFilter);
                     // contentRect is overwritten on each loop pass, so only the last open form's
                     // content area is kept.
-                    contentRect = new QA5e.pA5n(popupForm.Content.jFVa(popupForm.Content.Rect.Location), popupForm.Content.Rect.Size);
+                    contentRect = new global::Geometry.Rect(popupForm.Content.jFVa(popupForm.Content.Rect.Location), popupForm.Content.Rect.Size);
                 }
 
             }
@@ -283,7 +283,7 @@ namespace WqUY
             base.OnShown(a);
         }
 
-        public xAPw.dAPE AxLocation
+        public global::Quaratia.Geometry.Vector2D AxLocation
         {
             get => Rect.Location;
             set
@@ -306,10 +306,10 @@ namespace WqUY
                 return;
             int a = Location.X - TrackedParent.Location.X;
             int b = Location.Y - TrackedParent.Location.Y;
-            parentOffset = new xAPw.dAPE(a, b);
+            parentOffset = new global::Quaratia.Geometry.Vector2D(a, b);
         }
 
-        public override void PushDialogSize(lMNp.XMN2 a, bool b)
+        public override void PushDialogSize(global::Geometry.Size2D a, bool b)
         {
         }
 
@@ -334,11 +334,11 @@ namespace WqUY
                 popup = a;
             }
 
-            private bool ShouldClose(xAPw.dAPE a)
+            private bool ShouldClose(global::Quaratia.Geometry.Vector2D a)
             {
                 if (!popup.CloseOnOuterMouseClick)
                     return false;
-                var bounds = new QA5e.pA5n(popup.Left, popup.Top, popup.Width, popup.Height);
+                var bounds = new global::Geometry.Rect(popup.Left, popup.Top, popup.Width, popup.Height);
                 if (bounds.Contains(a))
                     return false;
                 if (popup.IsInsideWindows(a))
@@ -380,13 +380,13 @@ namespace WqUY
                 return popup.ContainerInfo.MU8J(point, false);
             }
 
-            private static xAPw.dAPE ToScreenPoint(object a, dLmz.oLmp b)
+            private static global::Quaratia.Geometry.Vector2D ToScreenPoint(object a, dLmz.oLmp b)
             {
                 // A zero-size rectangle at the point is used so that HLI9 converts just that one
                 // point to screen coordinates.
                 var rect = new gLh9.lLhs(b.dLhg, b.eLhN, b.dLhg, b.eLhN);
                 var c = ((SLVe.qLVn)a).HLI9(ref rect);
-                return (xAPw.dAPE)new System.ValueTuple<double, double>((double)c.iLhW, (double)c.wLhX);
+                return (global::Quaratia.Geometry.Vector2D)new System.ValueTuple<double, double>((double)c.iLhW, (double)c.wLhX);
             }
         }
     }

@@ -162,7 +162,7 @@ namespace Wtt
 		/// options is enumerated once, after the start tag. Each option's attribute is built from
 		/// the raw id, not the panel-qualified one.
 		/// </summary>
-		public void WriteSelect(string id, IEnumerable<jryD.VryI> options, string groupName, string selectionChangedEvent, bool submit, string name, bool isListBox = false, int selectedIndex = -1)
+		public void WriteSelect(string id, IEnumerable<jryD.SelectableObject> options, string groupName, string selectionChangedEvent, bool submit, string name, bool isListBox = false, int selectedIndex = -1)
 		{
 			this.OpenTag(fraD.xraI.qESJ(318934));
 			this.AppendAttribute(fraD.xraI.qESJ(53298), this.GetContentName(id));
@@ -192,7 +192,7 @@ namespace Wtt
 				this.AppendAttribute(fraD.xraI.qESJ(318828), ftc.utL.qgHJ(name, true));
 			}
 			this.EndStartTag(false);
-			foreach (jryD.VryI formControlOption in options)
+			foreach (jryD.SelectableObject formControlOption in options)
 			{
 				string propertyType = id + fraD.xraI.qESJ(318970);
 				this.WriteOption(formControlOption.Selected, formControlOption.PnqN(), propertyType);
@@ -702,7 +702,7 @@ namespace Wtt
 			{
 				return this.Output.ToString();
 			}
-			string text = fraD.xraI.qESJ(320052) + Gfg.ffS.p2RT(new string[]
+			string text = fraD.xraI.qESJ(320052) + Gfg.FileHelper.p2RT(new string[]
 			{
 				suffix,
 				fraD.xraI.qESJ(264554)
@@ -711,7 +711,7 @@ namespace Wtt
 			stringBuilder.AppendLine();
 			for (int level = 1; level < traversalLevel; level++)
 			{
-				stringBuilder.AppendFormat(fraD.xraI.qESJ(320156), fraD.xraI.qESJ(90136), Gfg.ffS.p2RT(new string[]
+				stringBuilder.AppendFormat(fraD.xraI.qESJ(320156), fraD.xraI.qESJ(90136), Gfg.FileHelper.p2RT(new string[]
 				{
 					suffix,
 					HtmlWriter.GetLevelStyle(level)

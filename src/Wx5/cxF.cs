@@ -81,11 +81,11 @@ namespace Wx5
 
         bryn document;
         
-        IEnumerable<LxV> IconNodes
+        IEnumerable<AnnotationFieldPanel> IconNodes
         {
             get
             {
-                return this.FYQI().OfType<LxV>();
+                return this.FYQI().OfType<AnnotationFieldPanel>();
             }
         }
         
@@ -228,7 +228,7 @@ namespace Wx5
                 this.XjSR(null);
             }
 
-            DRI c = this.Client.bF35();
+            DesignDocument c = this.Client.bF35();
             
             erNt diagrObjAnnoFieldSet = c.DiagramObjectAnnotationFieldSet;
             // Keep the field-event source so OnFieldsChanged can unhook the edit handler later
@@ -282,7 +282,7 @@ namespace Wx5
             {
                 // Blur every node before the target changes, so a pending edit is applied to the
                 // item it was made on.
-                foreach (LxV chunk in this.IconNodes)
+                foreach (AnnotationFieldPanel chunk in this.IconNodes)
                 {
                     chunk.Blur();
                 }
@@ -317,7 +317,7 @@ namespace Wx5
 
         void RefreshNodes()
         {
-            foreach (LxV chunk in this.IconNodes)
+            foreach (AnnotationFieldPanel chunk in this.IconNodes)
             {
                 chunk.ResetView(this.rjSl());
             }
@@ -330,13 +330,13 @@ namespace Wx5
             {
                 return;
             }
-            ((LxV)((object)this.FYQI().First<kwG>())).NjcM();
+            ((AnnotationFieldPanel)((object)this.FYQI().First<kwG>())).NjcM();
         }
 
         void CommitActiveNode()
         {
             // Only the first node in edit state is committed before a view setting changes.
-            LxV chunk = this.IconNodes.FirstOrDefault(elem => elem.cjIm());
+            AnnotationFieldPanel chunk = this.IconNodes.FirstOrDefault(elem => elem.cjIm());
             if (chunk != null)
             {
                 chunk.jjcf();
@@ -383,7 +383,7 @@ namespace Wx5
         SnA FindText(Guid a, qrNj b)
         {
             // Nodes are matched on the annotation id; with no match the result is null.
-            LxV chunk = Enumerable.FirstOrDefault<LxV>(IconNodes, elem => elem.hjIR().vngU() == a);
+            AnnotationFieldPanel chunk = Enumerable.FirstOrDefault<AnnotationFieldPanel>(IconNodes, elem => elem.hjIR().vngU() == a);
             if (chunk == null)
             {
                 return null;

@@ -117,7 +117,7 @@ namespace Wxxr
             foreach (PName name in amRk)
             {
                 // The label text is built by appending the style's Name to a fixed prefix string.
-                base.CmW5(YxdQ.Create(name, oCyN(name), wxDc.FxDB.bJku(407902) + Name));
+                base.CmW5(PropertyValue.Create(name, oCyN(name), wxDc.FxDB.bJku(407902) + Name));
             }
         }
 

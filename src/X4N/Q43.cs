@@ -1,15 +1,15 @@
 using System;
 using Quaratia.Platform;
 using Quaratia.Platform.RichTextServices;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using C20;
 using d01;
 using Eff;
 using GnV;
 using norratra;
-using nvU;
+using AppRuntime;
 using pxAF;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using S2p;
 using System.Collections.Generic;
 using System.IO;
@@ -88,7 +88,7 @@ namespace X4N
             sourceSelector.cvXz(SourceSelector_SelectionChanged);
             sidebar.Es7T(sourceSelector, true);
 
-            itemList = new U7a(new List<NxQk>(), new List<Dxup>(), new List<Ex7e>(), new List<xx7W>(), null, false);
+            itemList = new U7a(new List<NxQk>(), new List<Dxup>(), new List<LinearGradient>(), new List<ThreePointGradient>(), null, false);
             itemList.xpI(false);
             // The list starts filled from the same source as the first button, matching the button
             // that is created pressed.
@@ -145,12 +145,12 @@ namespace X4N
                     continue;
 
                 var group = FxAY.Load(kv.Value);
-                group.FmeY(jvX.ev3i().QChJ(LineHeightOptions.Default), null);
+                group.FmeY(AppHost.ev3i().QChJ(LineHeightOptions.Default), null);
 
                 // The row label is the key with ".png" removed, so "icons.png" shows as "icons";
                 // Replace removes every occurrence, not only the suffix.
-                var label = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = kv.Key.Replace(".png", "") };
-                var item = new wfO(group, UxuM.gWu3, false, true, null);
+                var label = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = kv.Key.Replace(".png", "") };
+                var item = new wfO(group, UxuM.Zero, false, true, null);
                 var stack = new jni(true, 0d, true, null);
 
                 // Each set adds one summary line, " - name:", followed by " - page" for each page,
@@ -161,7 +161,7 @@ namespace X4N
                 {
                     var pageRow = new jni(false, 0d, true, null);
 
-                    var pageLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                    var pageLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                     pageLabel.hs7F(BorderStyle.FixedSingle);
                     pageLabel.XsoH(new SxQx(2d));
                     pageLabel.Text = page.smow();
@@ -211,7 +211,7 @@ namespace X4N
         {
             // UseShellExecute is required on .NET 5 to open a folder path with the shell; the call
             // throws if the folder cannot be opened.
-            Process.Start(new ProcessStartInfo(Path.Combine(jvX.zv3J().AppTemporaryPath, "TemplateGenerator", "web")) { UseShellExecute = true });
+            Process.Start(new ProcessStartInfo(Path.Combine(AppHost.Storage.AppTemporaryPath, "TemplateGenerator", "web")) { UseShellExecute = true });
         }
 
         #endregion

@@ -24,11 +24,11 @@ namespace X8p
         public void ttNg()
         {
             // Stays null if no top-level folder is named "Group". In that case nothing is walked.
-            iFk.KFN node = null;
-            iFk.KFN[] array = editorDocument.rCA5().Sitemap.Tree.A0O6();
+            iFk.TreeMapNode node = null;
+            iFk.TreeMapNode[] array = editorDocument.rCA5().Sitemap.Tree.A0O6();
             for (int i = 0; i < array.Length; i++)
             {
-                iFk.KFN node2 = array[i];
+                iFk.TreeMapNode node2 = array[i];
                 CF1.MF5 folder = editorDocument.rCA5().Sitemap.J01S(node2) as CF1.MF5;
                 if (!((object)folder == null))
                 {
@@ -66,7 +66,7 @@ namespace X8p
         {
             // Runs the conversion at the Normal level. The finally block disposes the returned
             // object on every exit, including the early return.
-            RUk.lUN gcLevelOverride = nvU.jvX.Nv3v().pClX(GCLevel.Normal);
+            RUk.lUN gcLevelOverride = AppRuntime.AppHost.Services.pClX(GCLevel.Normal);
             try
             {
                 editorDocument.DCAH(nodeObjectRef.PackageId, Guid.Empty, false);
@@ -121,10 +121,10 @@ namespace X8p
         /// </summary>
         private static IEnumerable<vzf.wzO> EnumeratePages(object parent, object owner)
         {
-            iFk.KFN node = (iFk.KFN)parent;
-            VJc.FJB document = (VJc.FJB)owner;
-            yYg.HYU sitemap = document.Sitemap;
-            foreach (iFk.KFN item in node.Children)
+            iFk.TreeMapNode node = (iFk.TreeMapNode)parent;
+            VJc.ProjectDocument document = (VJc.ProjectDocument)owner;
+            yYg.SiteTreeMap sitemap = document.Sitemap;
+            foreach (iFk.TreeMapNode item in node.Children)
             {
                 object entry = sitemap.J01S(item);
                 CF1.MF5 folder = entry as CF1.MF5;

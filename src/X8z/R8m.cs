@@ -26,7 +26,7 @@ namespace X8z
 				timerMs = 7000;
 			}
 			EventHandler handler = new EventHandler(this.OnTimerTick);
-			this.timer = nvU.jvX.nvkn(timerMs, !this.isDirectory, handler, wxDc.FxDB.bJku(80080), false);
+			this.timer = AppRuntime.AppHost.TimeoutInvoke(timerMs, !this.isDirectory, handler, wxDc.FxDB.bJku(80080), false);
 		}
 
 		public override void Start(bool checkForUpdate)
@@ -104,7 +104,7 @@ namespace X8z
 			}
 			// Suspension is set while this block runs, so a tick arriving during a long scan
 			// returns at once.
-			using (RUk.lUN measurement = RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetSuspended), false))
+			using (RUk.lUN measurement = RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspended), false))
 			{
 				if (Directory.Exists(this.UtYC))
 				{

@@ -97,7 +97,7 @@ namespace XBw
             button.jYAI(fraD.xraI.qESJ(199302));
             collapseButton = button;
             collapseButton.eYmH(new System.EventHandler<P57.H55>(OnCollapseButtonClick));
-            sO9.ROR buttonHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz));
+            sO9.UIBase buttonHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz));
             buttonHost.Content = collapseButton;
             headerPanel.lYUx(buttonHost, true);
             LYU6(new Qw3.kwG[2]{headerPanel, pane.Editor});

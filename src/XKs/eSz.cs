@@ -1,5 +1,5 @@
 namespace XKs { 
-	public class eSz : uSF.mSJ {
+	public class eSz : uSF.InteractionState {
         public eSz(PM6.RMZ editor) : base(editor) { 
         }
 
@@ -30,8 +30,8 @@ namespace XKs {
         public void mykM(PM6.RMZ editor) { 
             // Active only when either platform check passes and the editor meets the kSN
             // condition; repaint happens only on a real change.
-            bool flag = (DNa.wNu.eTDt(nvU.jvX.Nv3v().yCtE()) || DNa.wNu.HTDM(nvU.jvX.Nv3v().yCtE()))
-                && jSk.kSN.BygM(editor.cMjt());
+            bool flag = (DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()) || DNa.wNu.HTDM(AppRuntime.AppHost.Services.yCtE()))
+                && jSk.DiagramModeExtMethods.BygM(editor.cMjt());
             if (this.Eyky() == flag)
                 return;
             this.SetActive(flag);
@@ -70,14 +70,14 @@ namespace XKs {
 			return true;
 		}
 
-		public override void xCUR(PM6.RMZ editor, uSF.mSJ nextTool) {
+		public override void xCUR(PM6.RMZ editor, uSF.InteractionState nextTool) {
 			// Leaving the tool ends any drag so panning does not resume on the next move.
 			this.isPanning = false;
 			editor.fM6l();
 		}
 
 		private bool isPanning;
-		private Vxq4.vxqL panStart;
+		private global::Geometry.Vector2D panStart;
 		private bool isActive;
 		private bool isScrolling;
     }

@@ -21,11 +21,11 @@ namespace XN0i
 
 		private void InitializeLayout()
 		{
-			this.layoutGrid = new WUWq.fUWM();
-			this.layoutGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+			this.layoutGrid = new WUWq.GridDefinition();
+			this.layoutGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 			// The tree row is the only filling row, so the title and the search box keep their
 			// size.
-			this.layoutGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+			this.layoutGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
 
 			this.titleLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			this.titleLabel.Text = AIVB.sIVi.UIVh(ELQe.ULf1(174898));
@@ -33,12 +33,12 @@ namespace XN0i
 
 			this.searchBox = new fgJB.FgJi(null, true, false, true, Quaratia.Platform.ControlSize.Small, true);
 			this.searchBox.ygJ7(new LVaf.gVah<rDe, string>(kcJS.mcJZ.FcJu));
-			this.searchBox.KO99(new OAW4(0.0, 10.0, 0.0, 0.0));
+			this.searchBox.KO99(new BoundingBox(0.0, 10.0, 0.0, 0.0));
 			this.searchBox.sgJP(new EventHandler<N15m<bool>>(this.OnSearchTextChanged));
 
 			YUp2.JUpJ treeScroller = new YUp2.JUpJ();
 			treeScroller.NUzB(false);
-			treeScroller.KO99(new OAW4(0.0, 5.0, 0.0, 0.0));
+			treeScroller.KO99(new BoundingBox(0.0, 5.0, 0.0, 0.0));
 
 			this.templateTree = new kcJS.mcJZ();
 			this.templateTree.VKU(new EventHandler<SZF.TZL.BVxn>(this.OnNodeChecked));
@@ -96,7 +96,7 @@ namespace XN0i
 				}
 			}
 		}
-		protected WUWq.fUWM layoutGrid;
+		protected WUWq.GridDefinition layoutGrid;
 		protected nUd5.yUdP titleLabel;
 		private fgJB.FgJi searchBox;
 		public kcJS.mcJZ templateTree;
@@ -108,6 +108,6 @@ namespace XN0i
 			KnownTypeNames = new string[] { ELQe.ULf1(16776), ELQe.ULf1(16710), ELQe.ULf1(15342), ELQe.ULf1(16894), ELQe.ULf1(15540) };
 		}
 
-		protected static bool IsKnownType(object value) => qIpQ.bIpo.dIpX(value, KnownTypeNames);
+		protected static bool IsKnownType(object value) => qIpQ.WidgetTreeExtensions.dIpX(value, KnownTypeNames);
 	}
 }

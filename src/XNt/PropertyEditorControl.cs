@@ -23,7 +23,7 @@ namespace XNt
 		#region Instance Members
 		PName editorName;
 
-		public abstract void sFr9(qreK.OreN a);
+		public abstract void sFr9(qreK.PropertyValue a);
 
 		public Qw3.kwG ContentGroup;
 		protected readonly dfj.Ffw valueChangedHandlers;

@@ -7,15 +7,15 @@ using f1JK;
 using gAlY;
 using gUig;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using m12L;
 using pIyO;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qAoa;
 using rVaK;
 using uABq;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using YVS5;
 
 namespace XOFN
@@ -38,7 +38,7 @@ namespace XOFN
         {
             if (this.rObe == null)
             {
-                this.rObe = new UIyU();
+                this.rObe = new SimpleWeakEvent();
             }
             // The handler list is created on first subscribe; removing or raising before then does
             // nothing.
@@ -47,7 +47,7 @@ namespace XOFN
 
         public void yOjy(EventHandler handler)
         {
-            UIyU handlers = this.rObe;
+            SimpleWeakEvent handlers = this.rObe;
             if (handlers == null)
             {
                 return;
@@ -57,12 +57,12 @@ namespace XOFN
 
         protected virtual void WLXH(EventArgs e)
         {
-            UIyU handlers = this.rObe;
+            SimpleWeakEvent handlers = this.rObe;
             if (handlers == null)
             {
                 return;
             }
-            handlers.vIyi(this, e);
+            handlers.Raise(this, e);
         }
 
         public bool OO9R()
@@ -286,7 +286,7 @@ namespace XOFN
             // assigned only when it differs, so no needless resize follows.
             if (this.EO9Z())
             {
-                XMN2 size = this.Size.GMcg(control.GO90().WFNp().RAPK());
+                Size2D size = this.Size.GMcg(control.GO90().WFNp().ToSize());
                 if (this.Size != size)
                 {
                     this.Size = size;
@@ -391,7 +391,7 @@ namespace XOFN
         {
             // Uses an extent of 32767 in each direction, so painting is not clipped to the
             // element's own size.
-            this.bOFC(new i1Ju(target, new pA5n(dAPE.HA5T, 32767.0, 32767.0)));
+            this.bOFC(new i1Ju(target, new pA5n(dAPE.Zero, 32767.0, 32767.0)));
         }
 
         internal void bOFC(i1Ju args)
@@ -478,7 +478,7 @@ namespace XOFN
             return this.BackgroundColor.PAB2();
         }
 
-        public bABM pOHq()
+        public BrushBase pOHq()
         {
             // Returns null for a transparent background, so callers must handle having no brush.
             if (!this.XOHA().IsTransparent)

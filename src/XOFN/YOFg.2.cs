@@ -19,23 +19,23 @@ namespace XOFN
             return eVaz.mVap.AV7e<YOFg>(EOjW, new LVaf.gVah<YOFg, bool>(bha.ltf.ltl));
         }
 
-        public QA5e.pA5n rOs2()
+        public global::Geometry.Rect rOs2()
         {
             var size = Size;
             return size.PMcx(uO9r());
         }
 
-        public QA5e.pA5n UOsz()
+        public global::Geometry.Rect UOsz()
         {
             var size = Size;
-            return size.PMcx(gOF3(xAPw.dAPE.HA5T, true));
+            return size.PMcx(gOF3(global::Quaratia.Geometry.Vector2D.Zero, true));
         }
 
         /// <summary>
         /// Sums Location up the parent chain, so the result is the offset from the topmost slot.
         /// With parent at (5,5) and this slot at (2,3), it returns (7,8).
         /// </summary>
-        public xAPw.dAPE uO9r()
+        public global::Quaratia.Geometry.Vector2D uO9r()
         {
             if (pObt == null)
             {
@@ -45,7 +45,7 @@ namespace XOFN
             return (Location + pObt.uO9r());
         }
 
-        public xAPw.dAPE gOF3(xAPw.dAPE point, bool includeScroll = true)
+        public global::Quaratia.Geometry.Vector2D gOF3(global::Quaratia.Geometry.Vector2D point, bool includeScroll = true)
         {
             if (Host == null || !includeScroll)
             {
@@ -64,25 +64,25 @@ namespace XOFN
         /// this slot's own conversion; with no host or no root, the local conversion result is
         /// returned.
         /// </summary>
-        public xAPw.dAPE OOFG(xAPw.dAPE point, bool includeScroll = true)
+        public global::Quaratia.Geometry.Vector2D OOFG(global::Quaratia.Geometry.Vector2D point, bool includeScroll = true)
         {
-            System.Nullable<xAPw.dAPE> result;
+            System.Nullable<global::Quaratia.Geometry.Vector2D> result;
             var host = Host;
             if (host != null)
             {
                 var rootSlot = host.KOBK();
                 if (rootSlot != null)
                 {
-                    result = new System.Nullable<xAPw.dAPE>(rootSlot.OOFG(gOF3(point, includeScroll), true));
+                    result = new System.Nullable<global::Quaratia.Geometry.Vector2D>(rootSlot.OOFG(gOF3(point, includeScroll), true));
                 }
                 else
                 {
-                    result = default(System.Nullable<xAPw.dAPE>);
+                    result = default(System.Nullable<global::Quaratia.Geometry.Vector2D>);
                 }
             }
             else
             {
-                result = default(System.Nullable<xAPw.dAPE>);
+                result = default(System.Nullable<global::Quaratia.Geometry.Vector2D>);
             }
 
             if (result.HasValue)
@@ -93,7 +93,7 @@ namespace XOFN
             return gOF3(point, includeScroll);
         }
 
-        public xAPw.dAPE kOFE(xAPw.dAPE point, bool includeScroll = true)
+        public global::Quaratia.Geometry.Vector2D kOFE(global::Quaratia.Geometry.Vector2D point, bool includeScroll = true)
         {
             if (Host == null || !includeScroll)
             {
@@ -105,9 +105,9 @@ namespace XOFN
             return point - uO9r() + Host.ScrollLocation;
         }
 
-        public xAPw.dAPE UOFw(xAPw.dAPE point)
+        public global::Quaratia.Geometry.Vector2D UOFw(global::Quaratia.Geometry.Vector2D point)
         {
-            System.Nullable<xAPw.dAPE> result;
+            System.Nullable<global::Quaratia.Geometry.Vector2D> result;
             var host = Host;
             if (host != null)
             {
@@ -116,16 +116,16 @@ namespace XOFN
                 {
                     // Scrolling is always included here and in the fallback; UOFw has no flag,
                     // unlike OOFG.
-                    result = new System.Nullable<xAPw.dAPE>(rootSlot.UOFw(kOFE(point, true)));
+                    result = new System.Nullable<global::Quaratia.Geometry.Vector2D>(rootSlot.UOFw(kOFE(point, true)));
                 }
                 else
                 {
-                    result = default(System.Nullable<xAPw.dAPE>);
+                    result = default(System.Nullable<global::Quaratia.Geometry.Vector2D>);
                 }
             }
             else
             {
-                result = default(System.Nullable<xAPw.dAPE>);
+                result = default(System.Nullable<global::Quaratia.Geometry.Vector2D>);
             }
 
             if (result.HasValue)
@@ -139,12 +139,12 @@ namespace XOFN
         /// <summary>
         /// Host must be set; this dereferences Host without a null check.
         /// </summary>
-        public xAPw.dAPE uOFt(xAPw.dAPE point)
+        public global::Quaratia.Geometry.Vector2D uOFt(global::Quaratia.Geometry.Vector2D point)
         {
             return Host.pFrH(gOF3(point, true));
         }
 
-        public xAPw.dAPE UOFd(xAPw.dAPE point)
+        public global::Quaratia.Geometry.Vector2D UOFd(global::Quaratia.Geometry.Vector2D point)
         {
             return kOFE(Host.tFrT(point), true);
         }
@@ -199,12 +199,12 @@ namespace XOFN
             return false;
         }
 
-        public QA5e.pA5n wO9U()
+        public global::Geometry.Rect wO9U()
         {
-            return new QA5e.pA5n(xAPw.dAPE.HA5T, RObd);
+            return new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, RObd);
         }
 
-        public lMNp.XMN2 Size
+        public global::Geometry.Size2D Size
         {
             get { return RObd; }
             set
@@ -215,7 +215,7 @@ namespace XOFN
                 var oldSize = Size;
                 // The incoming size passes through GMcg with XMN2.OMcQ before it is stored, so
                 // RObd never holds the raw value if GMcg adjusts it.
-                RObd = value.GMcg(lMNp.XMN2.OMcQ);
+                RObd = value.GMcg(global::Geometry.Size2D.Zero);
                 if (!(RObd != oldSize))
                 {
                     return;
@@ -237,17 +237,17 @@ namespace XOFN
                     // The area passed to uOFP is built from the old size combined with the new one
                     // by GMcg, anchored at the slot origin, so a shrink still covers what the old
                     // size showed.
-                    uOFP(new QA5e.pA5n(xAPw.dAPE.HA5T, oldSize.GMcg(RObd)));
+                    uOFP(new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, oldSize.GMcg(RObd)));
                 }
             }
         }
 
-        public lMNp.XMN2 PO9q()
+        public global::Geometry.Size2D PO9q()
         {
             return hObm;
         }
 
-        public void BO9L(lMNp.XMN2 value)
+        public void BO9L(global::Geometry.Size2D value)
         {
             if (hObm != value)
             {
@@ -256,12 +256,12 @@ namespace XOFN
             }
         }
 
-        public BAW8.OAW4 WO9s()
+        public BAW8.BoundingBox WO9s()
         {
             return GObh;
         }
 
-        public void KO99(BAW8.OAW4 value)
+        public void KO99(BAW8.BoundingBox value)
         {
             if (GObh != value)
             {
@@ -273,7 +273,7 @@ namespace XOFN
             }
         }
 
-        public xAPw.dAPE Location
+        public global::Quaratia.Geometry.Vector2D Location
         {
             get { return iObo; }
             set
@@ -318,7 +318,7 @@ namespace XOFN
             }
             set
             {
-                Location = new xAPw.dAPE(value, Y);
+                Location = new global::Quaratia.Geometry.Vector2D(value, Y);
             }
         }
 
@@ -331,7 +331,7 @@ namespace XOFN
             }
             set
             {
-                Location = new xAPw.dAPE(X, value);
+                Location = new global::Quaratia.Geometry.Vector2D(X, value);
             }
         }
 
@@ -366,7 +366,7 @@ namespace XOFN
                     return;
                 }
 
-                Size = new lMNp.XMN2(value, Height);
+                Size = new global::Geometry.Size2D(value, Height);
             }
         }
 
@@ -383,7 +383,7 @@ namespace XOFN
 
                 // Height keeps the current width; Width builds its size with Height instead. Both
                 // end in the Size setter, so clamping and notifications still apply.
-                Size = new lMNp.XMN2(size.Width, value);
+                Size = new global::Geometry.Size2D(size.Width, value);
             }
         }
 
@@ -402,7 +402,7 @@ namespace XOFN
                 return;
             }
 
-            BO9L(new lMNp.XMN2(width, requestedSize.Height));
+            BO9L(new global::Geometry.Size2D(width, requestedSize.Height));
         }
 
         public double yO9v()
@@ -418,15 +418,15 @@ namespace XOFN
                 return;
             }
 
-            BO9L(new lMNp.XMN2(requestedSize.Width, height));
+            BO9L(new global::Geometry.Size2D(requestedSize.Width, height));
         }
 
-        public QA5e.pA5n GO90()
+        public global::Geometry.Rect GO90()
         {
-            return new QA5e.pA5n(Location, Size);
+            return new global::Geometry.Rect(Location, Size);
         }
 
-        public void JO9W(QA5e.pA5n rect)
+        public void JO9W(global::Geometry.Rect rect)
         {
             Location = rect.Location;
             Size = rect.Size;
@@ -451,11 +451,11 @@ namespace XOFN
         /// The handler list is created lazily on first access, so removing before any add costs
         /// nothing and allocates nothing.
         /// </summary>
-        public pIyO.UIyU eO9K()
+        public pIyO.SimpleWeakEvent eO9K()
         {
             if (uObf == null)
             {
-                var handlers = new pIyO.UIyU();
+                var handlers = new pIyO.SimpleWeakEvent();
                 uObf = handlers;
                 return handlers;
             }
@@ -496,7 +496,7 @@ namespace XOFN
         {
             if (VObv == null)
             {
-                VObv = new pIyO.UIyU();
+                VObv = new pIyO.SimpleWeakEvent();
             }
 
             VObv.Add(handler, true);

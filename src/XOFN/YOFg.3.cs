@@ -12,11 +12,11 @@ using B148;
 using KABK;
 using KAvz;
 using NOih;
-using QA5e;
-using xAPw;
+using pA5n = global::Geometry.Rect;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using JU8a;
 using lMoT;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 namespace XOFN
 {
 	public partial class YOFg : IDisposable
@@ -70,17 +70,17 @@ namespace XOFN
 			if (kLSk())
 			{
 				xAkU.PAk1 painter = e.a1Jl();
-				uABq.bABM background = pOHq();
-				AAfl.fAfK frame;
+				uABq.BrushBase background = pOHq();
+				AAfl.ShapePath frame;
 				// FixedSingle gives the frame a 1-unit border width and every other style gives 0,
 				// so fill and outline share one border-box shape with the same corner radius.
 				if (IOs9() == Quaratia.Platform.BorderStyle.FixedSingle)
 				{
-					frame = AAfl.fAfK.OAfa(wO9U(), new BAW8.OAW4(1d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
+					frame = AAfl.ShapePath.OAfa(wO9U(), new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
 				}
 				else
 				{
-					frame = AAfl.fAfK.OAfa(wO9U(), new BAW8.OAW4(0d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
+					frame = AAfl.ShapePath.OAfa(wO9U(), new BAW8.BoundingBox(0d), Quaratia.Platform.BoxModel.BorderBox, CornerRadius);
 				}
 				// Background is filled before the outline so the outline stays visible on top.
 				if (background != null)
@@ -97,8 +97,8 @@ namespace XOFN
 					painter.tFgK(popupBorder.VABz(1d), wO9U());
 				}
 			}
-			lIy9.QIyF<i1Ju> paintHandlers = hObg;
-			paintHandlers?.vIyi(this, e);
+			lIy9.WeakEvent<i1Ju> paintHandlers = hObg;
+			paintHandlers?.Raise(this, e);
 			ROir.COix.gOis(mOsB(), e.a1Jl(), e.Q1Jk());
 		}
 
@@ -147,42 +147,42 @@ namespace XOFN
 		{
 			if (sObC == null)
 			{
-				sObC = new UIyU();
+				sObC = new SimpleWeakEvent();
 			}
 			sObC.Add(handler, true);
 		}
 
 		public void YOjO(EventHandler handler)
 		{
-			UIyU handlers = sObC;
+			SimpleWeakEvent handlers = sObC;
 			handlers?.Remove(handler);
 		}
 
 		public virtual void OnGotFocus(EventArgs e)
 		{
-			UIyU handlers = sObC;
-			handlers?.vIyi(this, e);
+			SimpleWeakEvent handlers = sObC;
+			handlers?.Raise(this, e);
 		}
 
 		public void OOjM(EventHandler handler)
 		{
 			if (PObR == null)
 			{
-				PObR = new UIyU();
+				PObR = new SimpleWeakEvent();
 			}
 			PObR.Add(handler, true);
 		}
 
 		public void kOjq(EventHandler handler)
 		{
-			UIyU handlers = PObR;
+			SimpleWeakEvent handlers = PObR;
 			handlers?.Remove(handler);
 		}
 
 		public virtual void cLSa(EventArgs e)
 		{
-			UIyU handlers = PObR;
-			handlers?.vIyi(this, e);
+			SimpleWeakEvent handlers = PObR;
+			handlers?.Raise(this, e);
 		}
 
 		protected virtual bool xLXk()
@@ -318,87 +318,87 @@ namespace XOFN
 		{
 			if (oObP == null)
 			{
-				oObP = new QIyF<p18b>();
+				oObP = new WeakEvent<p18b>();
 			}
 			oObP.Add(handler, true);
 		}
 
 		public void lOjs(EventHandler<p18b> handler)
 		{
-			QIyF<p18b> handlers = oObP;
+			WeakEvent<p18b> handlers = oObP;
 			handlers?.Remove(handler);
 		}
 
 		protected internal virtual void OL0r(p18b e)
 		{
-			QIyF<p18b> handlers = oObP;
-			handlers?.vIyi(this, e);
+			WeakEvent<p18b> handlers = oObP;
+			handlers?.Raise(this, e);
 		}
 
 		public void FOjH(EventHandler<p18b> handler)
 		{
 			if (COb5 == null)
 			{
-				COb5 = new QIyF<p18b>();
+				COb5 = new WeakEvent<p18b>();
 			}
 			COb5.Add(handler, true);
 		}
 
 		public void AOjT(EventHandler<p18b> handler)
 		{
-			QIyF<p18b> handlers = COb5;
+			WeakEvent<p18b> handlers = COb5;
 			handlers?.Remove(handler);
 		}
 
 		protected internal virtual void mLKC(p18b e)
 		{
-			QIyF<p18b> handlers = COb5;
-			handlers?.vIyi(this, e);
+			WeakEvent<p18b> handlers = COb5;
+			handlers?.Raise(this, e);
 		}
 
 		public void tOjb(EventHandler<r1JR> handler)
 		{
 			if (bOb4 == null)
 			{
-				bOb4 = new QIyF<r1JR>();
+				bOb4 = new WeakEvent<r1JR>();
 			}
 			bOb4.Add(handler, true);
 		}
 
 		public void LOji(EventHandler<r1JR> handler)
 		{
-			QIyF<r1JR> handlers = bOb4;
+			WeakEvent<r1JR> handlers = bOb4;
 			handlers?.Remove(handler);
 		}
 
 		protected internal virtual void GLaE(r1JR e)
 		{
-			QIyF<r1JR> handlers = bOb4;
-			handlers?.vIyi(this, e);
+			WeakEvent<r1JR> handlers = bOb4;
+			handlers?.Raise(this, e);
 		}
 
 		public void nOjY(EventHandler<p18b> handler)
 		{
 			if (wOb8 == null)
 			{
-				wOb8 = new QIyF<p18b>();
+				wOb8 = new WeakEvent<p18b>();
 			}
 			wOb8.Add(handler, true);
 		}
 
 		public void aOj3(EventHandler<p18b> handler)
 		{
-			QIyF<p18b> handlers = wOb8;
+			WeakEvent<p18b> handlers = wOb8;
 			handlers?.Remove(handler);
 		}
 
 		protected internal virtual void FFrL(p18b e)
 		{
-			QIyF<p18b> handlers = wOb8;
-			handlers?.vIyi(this, e);
+			WeakEvent<p18b> handlers = wOb8;
+			handlers?.Raise(this, e);
 		}
 
-		public void XOF4(sU8l item)
+		public void XOF4(Popup item)
 		{
 			// The item is bound to this element before it is handed to the host. Host must be
 			// non-null.
@@ -471,7 +471,7 @@ namespace XOFN
 			// The default offsets move the editor 3 units left of the element's position, so an
 			// element at (10, 20) gives an editor at (7, 20) before the size-based offset is
 			// added.
-			pA5n location = parentNode.wO9U() + new XMN2(hLK8(), wLK4());
+			pA5n location = parentNode.wO9U() + new Size2D(hLK8(), wLK4());
 			location = location + new dAPE(oLKJ(), HLK2());
 			MU4H.IU49 editor = new MU4H.IU49();
 			editor.CU4Q(editBox);
@@ -508,14 +508,14 @@ namespace XOFN
 		{
 			if (HObp == null)
 			{
-				HObp = new QIyF<r144>();
+				HObp = new WeakEvent<r144>();
 			}
 			HObp.Add(handler, true);
 		}
 
 		public void POjw(EventHandler<r144> handler)
 		{
-			QIyF<r144> handlers = HObp;
+			WeakEvent<r144> handlers = HObp;
 			handlers?.Remove(handler);
 		}
 	}

@@ -7,7 +7,7 @@ using O155;
 using oU7I;
 using ROir;
 using S18i;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using xU7g;
 
 namespace XOFN
@@ -18,9 +18,9 @@ namespace XOFN
         {
             // Copying the delegate first keeps a handler removed mid-call from causing a null
             // call.
-            QIyF<r144> handler = HObp;
+            WeakEvent<r144> handler = HObp;
             if (handler != null)
-                handler.vIyi(this, args);
+                handler.Raise(this, args);
         }
 
         protected virtual void AFrF(object sender, J15P change)

@@ -62,7 +62,7 @@ namespace XOFN
             // one. Removing a handler before any was added does nothing.
             if ( this.iObH == null )
             {
-                this.iObH = new UIyU();
+                this.iObH = new SimpleWeakEvent();
             }
             iObH.Add( handler, true );
         }
@@ -70,7 +70,7 @@ namespace XOFN
         [SpecialName]
         public void gOTv( EventHandler handler )
         {
-            UIyU? handlers = iObH;
+            SimpleWeakEvent? handlers = iObH;
             if ( handlers == null )
             {
                 return;
@@ -225,7 +225,7 @@ namespace XOFN
         {
             if ( CObT == null )
             {
-                CObT = new QIyF<u18g>();
+                CObT = new WeakEvent<u18g>();
             }
             CObT.Add( handler, true );
         }
@@ -233,7 +233,7 @@ namespace XOFN
         [SpecialName]
         public void pOT0( EventHandler<u18g> handler )
         {
-            QIyF<u18g>? handlers = CObT;
+            WeakEvent<u18g>? handlers = CObT;
             if ( handlers == null )
             {
                 return;
@@ -246,7 +246,7 @@ namespace XOFN
         {
             if ( lObj == null )
             {
-                lObj = new QIyF<u18g>();
+                lObj = new WeakEvent<u18g>();
             }
             lObj.Add( handler, true );
         }
@@ -254,7 +254,7 @@ namespace XOFN
         [SpecialName]
         public void JOTZ( EventHandler<u18g> handler )
         {
-            QIyF<u18g>? handlers = lObj;
+            WeakEvent<u18g>? handlers = lObj;
             if ( handlers == null )
             {
                 return;
@@ -267,7 +267,7 @@ namespace XOFN
         {
             if ( BObb == null )
             {
-                BObb = new QIyF<u18g>();
+                BObb = new WeakEvent<u18g>();
             }
             BObb.Add( handler, true );
         }
@@ -275,7 +275,7 @@ namespace XOFN
         [SpecialName]
         public void BOTK( EventHandler<u18g> handler )
         {
-            QIyF<u18g>? handlers = BObb;
+            WeakEvent<u18g>? handlers = BObb;
             if ( handlers == null )
             {
                 return;
@@ -288,7 +288,7 @@ namespace XOFN
         {
             if ( NObi == null )
             {
-                NObi = new UIyU();
+                NObi = new SimpleWeakEvent();
             }
             NObi.Add( handler, true );
         }
@@ -296,7 +296,7 @@ namespace XOFN
         [SpecialName]
         public void FOTk( EventHandler handler )
         {
-            UIyU? handlers = NObi;
+            SimpleWeakEvent? handlers = NObi;
             if ( handlers == null )
             {
                 return;
@@ -309,7 +309,7 @@ namespace XOFN
         {
             if ( SObB == null )
             {
-                SObB = new QIyF<u18g>();
+                SObB = new WeakEvent<u18g>();
             }
             SObB.Add( handler, true );
         }
@@ -317,7 +317,7 @@ namespace XOFN
         [SpecialName]
         public void SOTC( EventHandler<u18g> handler )
         {
-            QIyF<u18g>? handlers = SObB;
+            WeakEvent<u18g>? handlers = SObB;
             if ( handlers == null )
             {
                 return;
@@ -330,7 +330,7 @@ namespace XOFN
         {
             if ( lObY == null )
             {
-                lObY = new QIyF<u18g>();
+                lObY = new WeakEvent<u18g>();
             }
             lObY.Add( handler, true );
         }
@@ -338,7 +338,7 @@ namespace XOFN
         [SpecialName]
         public void TOTP( EventHandler<u18g> handler )
         {
-            QIyF<u18g>? handlers = lObY;
+            WeakEvent<u18g>? handlers = lObY;
             if ( handlers == null )
             {
                 return;
@@ -351,7 +351,7 @@ namespace XOFN
         {
             if ( kOb3 == null )
             {
-                kOb3 = new QIyF<u18g>();
+                kOb3 = new WeakEvent<u18g>();
             }
             kOb3.Add( handler, true );
         }
@@ -359,7 +359,7 @@ namespace XOFN
         [SpecialName]
         public void EOT8( EventHandler<u18g> handler )
         {
-            QIyF<u18g>? handlers = kOb3;
+            WeakEvent<u18g>? handlers = kOb3;
             if ( handlers == null )
             {
                 return;
@@ -372,7 +372,7 @@ namespace XOFN
         {
             if ( XObG == null )
             {
-                XObG = new QIyF<u18g>();
+                XObG = new WeakEvent<u18g>();
             }
             XObG.Add( handler, true );
         }
@@ -380,7 +380,7 @@ namespace XOFN
         [SpecialName]
         public void ROTp( EventHandler<u18g> handler )
         {
-                QIyF<u18g>? handlers = XObG;
+                WeakEvent<u18g>? handlers = XObG;
                 if ( handlers == null )
                 {
                     return;
@@ -417,10 +417,10 @@ namespace XOFN
 
         protected internal void SOF9( u18g e )
         {
-            QIyF<u18g>? handlers = BObb;
+            WeakEvent<u18g>? handlers = BObb;
             if ( handlers != null )
             {
-                handlers.vIyi( this , e );
+                handlers.Raise( this , e );
             }
         }
 
@@ -517,7 +517,7 @@ namespace XOFN
             return B12G.C123.D1px().wFN6( Quaratia.Platform.RichTextServices.LineHeightOptions.Default );
         }
 
-        public static lMNp.XMN2 bOFb( object? text, object? font, double maxWidth = 10000d, bool flag = true )
+        public static global::Geometry.Size2D bOFb( object? text, object? font, double maxWidth = 10000d, bool flag = true )
         {
             return GOf1.VOfy.IOfM( text , font , Quaratia.Platform.RichTextServices.LineHeightOptions.Default , maxWidth , flag );
         }
@@ -526,7 +526,7 @@ namespace XOFN
         {
             // Measured with a 10000 width limit so wrapping does not hide the real single-line
             // width. Text must be a string or the casts below throw.
-            lMNp.XMN2 measured = bOFb( text , font , 10000d , true );
+            global::Geometry.Size2D measured = bOFb( text , font , 10000d , true );
             double width = measured.Width;
             // The cast to string throws on a null or non-string text, although the parameter
             // accepts any object.

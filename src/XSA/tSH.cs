@@ -9,7 +9,7 @@ using Ix7j;
 using MST;
 using OSb;
 using PM6;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using YJv;
 using ySu;
 

@@ -62,7 +62,7 @@ namespace XU44
         private bool hasError;
         private string hintText;
         private bool showIcon;
-        private pIyO.UIyU passwordChanged;
+        private pIyO.SimpleWeakEvent passwordChanged;
         private bool groupChanges;
         private bool hideBorder;
         private Quaratia.Platform.ControlSize controlSize;
@@ -112,7 +112,7 @@ namespace XU44
             // event does nothing.
             if (passwordChanged == null)
             {
-                passwordChanged = new pIyO.UIyU();
+                passwordChanged = new pIyO.SimpleWeakEvent();
             }
 
             passwordChanged.Add(handler, true);
@@ -139,12 +139,12 @@ namespace XU44
             {
                 using (Y1pD.T1p7.k1p2())
                 {
-                    passwordChanged?.vIyi(this, e);
+                    passwordChanged?.Raise(this, e);
                 }
             }
             else
             {
-                passwordChanged?.vIyi(this, e);
+                passwordChanged?.Raise(this, e);
             }
 
             COF6(false, false);
@@ -326,11 +326,11 @@ namespace XU44
                 }
             }
 
-            innerBox.Location = new xAPw.dAPE(horizontalPadding - 2, textTop);
+            innerBox.Location = new global::Quaratia.Geometry.Vector2D(horizontalPadding - 2, textTop);
             // The inner box width leaves room for whichever is larger, the two side paddings or
             // the icon, so with 6 padding and a 16 wide icon the box is 16 narrower than the
             // control, not 28.
-            var size = new lMNp.XMN2(Width - Math.Max(2 * horizontalPadding, GetIconWidth()), textHeight);
+            var size = new global::Geometry.Size2D(Width - Math.Max(2 * horizontalPadding, GetIconWidth()), textHeight);
             innerBox.BO9L(size);
             innerBox.Size = size;
         }
@@ -355,24 +355,24 @@ namespace XU44
             {
                 EAkj.xAkT image = pU1q.HU1M.password_icon_2x;
                 int width = image.Width / 2;
-                e.a1Jl().bFg8(image, new QA5e.pA5n(Width - width - 6d, (Height - image.Height / 2) / 2d, width, image.Height / 2));
+                e.a1Jl().bFg8(image, new global::Geometry.Rect(Width - width - 6d, (Height - image.Height / 2) / 2d, width, image.Height / 2));
             }
 
             // The hint is drawn only while the password is empty and a hint text exists.
-            if (!EVXj.NVXT.gVXf(Password) || EVXj.NVXT.gVXf(MU8I()))
+            if (!EVXj.StringExtensions.IsNullOrEmpty(Password) || EVXj.StringExtensions.IsNullOrEmpty(MU8I()))
             {
                 return;
             }
 
             KABK.fABu hintColor = gUig.yUir.zUBD().TextBoxHintColor;
-            gMc8.QMc4 brush = hintColor.PAB2();
-            QA5e.pA5n bounds = B12G.C123.j1p9() ? innerBox.GO90() + new xAPw.dAPE(2d, 0d) : innerBox.GO90();
+            global::QuaratiaRP.QMc4 brush = hintColor.PAB2();
+            global::Geometry.Rect bounds = B12G.C123.j1p9() ? innerBox.GO90() + new global::Quaratia.Geometry.Vector2D(2d, 0d) : innerBox.GO90();
 
             gUig.yUir current = gUig.yUir.Current;
             xAkU.PAk1 g2x = e.a1Jl();
             string s = MU8I();
             qAoa.nAol font = Font;
-            gMc8.QMc4 b2 = brush;
+            global::QuaratiaRP.QMc4 b2 = brush;
             EAnD.cAn7 string0 = new(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
             current.cUi3(g2x, s, font, b2, string0, CO95() && !ReadOnly, bounds, false);
         }

@@ -29,11 +29,11 @@ namespace XVoj
 
 		private static SolidBrush borderBrush = null;
 
-		private TNOc.KNON dialogInfo;
+		private TNOc.DialogControl dialogInfo;
 
 		private bool? ownerDisabled = null;
 
-		private readonly Stack<(lMNp.XMN2, lMNp.XMN2, lMNp.XMN2)> dialogSizes = new Stack<(lMNp.XMN2, lMNp.XMN2, lMNp.XMN2)>();
+		private readonly Stack<(global::Geometry.Size2D, global::Geometry.Size2D, global::Geometry.Size2D)> dialogSizes = new Stack<(global::Geometry.Size2D, global::Geometry.Size2D, global::Geometry.Size2D)>();
 
 		private int BorderWidth()
 		{
@@ -54,20 +54,20 @@ namespace XVoj
 		{
 			JVoT result = new JVoT
 			{
-				Text = ((TNOc.KNON)info).Title,
+				Text = ((TNOc.DialogControl)info).Title,
 				FormBorderStyle = ((!fixedSize) ? FormBorderStyle.Sizable : FormBorderStyle.FixedSingle),
 				MinimizeBox = false,
 				MaximizeBox = false,
 				ShowInTaskbar = false,
 				ShowIcon = false
 			};
-			result.dialogInfo = (TNOc.KNON)info;
+			result.dialogInfo = (TNOc.DialogControl)info;
 			// The stored dialog size is in logical units and is multiplied by ContentScale to get
 			// pixels.
-			lMNp.XMN2 size = ((TNOc.KNON)info).NNOw() * result.ContentScale;
+			global::Geometry.Size2D size = ((TNOc.DialogControl)info).NNOw() * result.ContentScale;
 			result.Size = oqVl.KqVK.cqVk(size);
 			result.Init(false, size);
-			((TNOc.KNON)info).hNOf(result);
+			((TNOc.DialogControl)info).hNOf(result);
 			return result;
 		}
 
@@ -97,7 +97,7 @@ namespace XVoj
 			closeButtonPanel.Left = Width - closeButtonPanel.Width - 1;
 		}
 
-		public override void Init(bool a, lMNp.XMN2? b = default(lMNp.XMN2?))
+		public override void Init(bool a, global::Geometry.Size2D? b = default(global::Geometry.Size2D?))
 		{
 			base.Init(a, b);
 			// OnClosed unsubscribes this theme handler again. Without that, closed dialogs would
@@ -191,12 +191,12 @@ namespace XVoj
 			return hoveredBox == a;
 		}
 
-		public override QA5e.pA5n ContentRect
+		public override global::Geometry.Rect ContentRect
 		{
 			get
 			{
-				QA5e.pA5n rect = base.ContentRect;
-				return new QA5e.pA5n(rect.X + 1.0, rect.Top + TitleBarHeight(), rect.Width - 2.0, rect.Height - TitleBarHeight() - 1.0);
+				global::Geometry.Rect rect = base.ContentRect;
+				return new global::Geometry.Rect(rect.X + 1.0, rect.Top + TitleBarHeight(), rect.Width - 2.0, rect.Height - TitleBarHeight() - 1.0);
 			}
 		}
 
@@ -326,9 +326,9 @@ namespace XVoj
 
 		private System.Drawing.Image RenderLogo(EAkj.xAkT logo, bool recolor = true)
 		{
-			lMNp.XMN2 scaledSize = logo.Size * ContentScale;
+			global::Geometry.Size2D scaledSize = logo.Size * ContentScale;
 			// The logo is scaled to the current DPI and limited to 16 by 16 logical pixels.
-			lMNp.XMN2 imageSize = scaledSize.nMcc(new lMNp.XMN2(0.0, 0.0), new lMNp.XMN2(16.0 * ContentScale, 16.0 * ContentScale));
+			global::Geometry.Size2D imageSize = scaledSize.nMcc(new global::Geometry.Size2D(0.0, 0.0), new global::Geometry.Size2D(16.0 * ContentScale, 16.0 * ContentScale));
 			xAkU.PAk1 canvas = RAkg.TAkr.fAkN(B12G.C123.D1px(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, imageSize + 1.0, true);
 			if (logo is SAQD.sAQ7 vectorLogo)
 			{
@@ -342,7 +342,7 @@ namespace XVoj
 			}
 			else
 			{
-				canvas.bFg8(logo, new QA5e.pA5n(0.0, 0.0, imageSize));
+				canvas.bFg8(logo, new global::Geometry.Rect(0.0, 0.0, imageSize));
 			}
 			using (Stream stream = RAkg.TAkr.GAkc(B12G.C123.D1px(), canvas).bFNq(Quaratia.Platform.AxImageFormat.Png, false))
 			{
@@ -586,10 +586,10 @@ namespace XVoj
 				return;
 			}
 			hqiW.yqi0 child = eVaz.mVap.First<hqiW.yqi0>(Content.Children);
-			lMNp.XMN2 size = Content.Rect.Size;
+			global::Geometry.Size2D size = Content.Rect.Size;
 			// The first content child is stretched to the full content size so that it follows
 			// every resize.
-			child.Rect = (QA5e.pA5n)((xAPw.dAPE)(0.0, 0.0), size);
+			child.Rect = (global::Geometry.Rect)((global::Quaratia.Geometry.Vector2D)(0.0, 0.0), size);
 		}
 
 		public void wVo0(XOFN.YOFg a)
@@ -609,9 +609,9 @@ namespace XVoj
 			}
 		}
 
-		public override void PushDialogSize(lMNp.XMN2 a, bool b = true)
+		public override void PushDialogSize(global::Geometry.Size2D a, bool b = true)
 		{
-			lMNp.XMN2 size = eVhz.EVhp.DVoA(a, dialogInfo.sNO8()) * ContentScale;
+			global::Geometry.Size2D size = eVhz.EVhp.DVoA(a, dialogInfo.sNO8()) * ContentScale;
 			// Sizes are saved divided by ContentScale so that a pop after a DPI change restores
 			// the same logical size at the new scale.
 			dialogSizes.Push((Rect.Size / ContentScale, aqOC() / ContentScale, nqOP() / ContentScale));
@@ -635,10 +635,10 @@ namespace XVoj
 			{
 				return;
 			}
-			(lMNp.XMN2, lMNp.XMN2, lMNp.XMN2) tuple = ((dialogSizes.Count == 1) ? dialogSizes.Peek() : dialogSizes.Pop());
-			lMNp.XMN2 size = tuple.Item1;
-			lMNp.XMN2 minimumSize = tuple.Item2;
-			lMNp.XMN2 maximumSize = tuple.Item3;
+			(global::Geometry.Size2D, global::Geometry.Size2D, global::Geometry.Size2D) tuple = ((dialogSizes.Count == 1) ? dialogSizes.Peek() : dialogSizes.Pop());
+			global::Geometry.Size2D size = tuple.Item1;
+			global::Geometry.Size2D minimumSize = tuple.Item2;
+			global::Geometry.Size2D maximumSize = tuple.Item3;
 			PqOR(minimumSize * ContentScale);
 			zqO5(maximumSize * ContentScale);
 			// Equal minimum and maximum sizes mean the restored state was fixed-size, so the

@@ -7,7 +7,7 @@ using Tto;
 using GnV;
 using H4h;
 using hVv;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using ctw;
 using x0G;
 using tvx;
@@ -45,7 +45,7 @@ namespace XZt
             root.zsCZ(k4c.thXy);
             rootPanel = root;
 
-            a0A header = new a0A("");
+            UpperCaseTextControl header = new UpperCaseTextControl("");
             header.Text = VV2.DT1g("AxStr_b145d2ff9f2d44e2aef3cc891f84b4e2");
 
             scaleModeGroup = new g08();
@@ -63,7 +63,7 @@ namespace XZt
 
             scaleRow = new jni(false, 4d, true, (IEnumerable<JnP>)null);
 
-            H0d scaleLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            TextLabel scaleLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             scaleLabel.Text = VV2.DT1g("AxStr_52c8fe84790f4aa3a4c4a179df044f62");
 
             // The input holds a whole percentage from 0 to 100, while the configuration stores a
@@ -79,7 +79,7 @@ namespace XZt
             modePanel.ks7M(new JnP[] { fitOption, customScaleOption, scaleRow });
             scaleModeGroup.Es7T(modePanel, true);
 
-            H0d previewLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            TextLabel previewLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             previewLabel.Text = VV2.DT1g("AxStr_273710bb675c40a797ae1aa8d78265f7");
 
             nQR previewView = new nQR();
@@ -88,14 +88,14 @@ namespace XZt
             previewView.Ws7G(true);
             preview = previewView;
 
-            ftY previewHost = new ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
+            JnPProvider previewHost = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             previewHost.VerticalAlignment = LayoutAlignment.Fit;
             previewHost.HorizontalAlignment = LayoutAlignment.Fit;
             previewHost.Content = preview;
 
             rootPanel.ks7M(new JnP[] { header, scaleModeGroup, previewLabel, previewHost });
 
-            ftY content = new ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
+            JnPProvider content = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             content.VerticalAlignment = LayoutAlignment.FitCenter;
             content.HorizontalAlignment = LayoutAlignment.Fill;
             content.Padding = k4c.ehXM + new SxQx(-5d, 0d, 0d, 0d);

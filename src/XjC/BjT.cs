@@ -18,7 +18,7 @@ using Quaratia.Utility;
 using cVW;
 using d01;
 using wxDc;
-using nvU;
+using AppRuntime;
 using Tto;
 using hVv;
 using V0H;
@@ -29,7 +29,7 @@ using g0M;
 using nOxF;
 using pxAF;
 using qso;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using uxqq;
 using uvO;
 using MvS;
@@ -43,7 +43,7 @@ using zfd;
 using qn;
 using Ewx;
 using hxuX;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using wuK;
 using tfA;
 using Y2a;
@@ -60,8 +60,8 @@ namespace XjC
 /// </summary>
 public class BjT : H4h.k4c
 {
-protected readonly V0H.H0d Dhko;
-readonly V0H.H0d messageLabel;
+protected readonly V0H.TextLabel Dhko;
+readonly V0H.TextLabel messageLabel;
 protected readonly VnM.jni Fhkd;
 
 
@@ -69,16 +69,16 @@ Hvl.kvr serverInfo; protected Hvl.kvr lhkb() => serverInfo; protected void DhkD(
 
 
 protected P0y.H0b ahkH;
-protected V0H.H0d FhkF;
+protected V0H.TextLabel FhkF;
 protected P0y.H0b JhkV;
-protected V0H.H0d Khk2;
+protected V0H.TextLabel Khk2;
 protected zfd.ffx Dhkf;
-protected V0H.H0d zhk5;
+protected V0H.TextLabel zhk5;
 protected readonly Eff.wfO Ehke;
-protected readonly V0H.H0d zhkc;
-protected readonly Vxq4.vxqL ThkN;
-protected readonly QxQd.SxQx ChkS;
-protected readonly cxuS.UxuM Lhkn;
+protected readonly V0H.TextLabel zhkc;
+protected readonly global::Geometry.Vector2D ThkN;
+protected readonly global::Quaratia.RectD ChkS;
+protected readonly global::Quaratia.SizeD Lhkn;
 protected g0M.r0i HhkU;
 protected string Title {
 set {
@@ -88,7 +88,7 @@ Dhko.Text = value;
 protected string Message {
 set {
 messageLabel.Text = value;
-messageLabel.XsoH(new QxQd.SxQx(0d, 1d, 0d, 0d));
+messageLabel.XsoH(new global::Quaratia.RectD(0d, 1d, 0d, 0d));
 }
 }
 
@@ -96,7 +96,7 @@ messageLabel.XsoH(new QxQd.SxQx(0d, 1d, 0d, 0d));
 /// <summary>
 /// Overridable platform test; true only when the reported OS is PC.
 /// </summary>
-protected virtual bool UC4S() => nvU.jvX.Information.wCns() == Quaratia.Platform.OS.PC;
+protected virtual bool UC4S() => AppRuntime.AppHost.Options.wCns() == Quaratia.Platform.OS.PC;
 
 void PaintLogo(object sender, rvy.pvb e)
         {
@@ -104,7 +104,7 @@ var g = e.uvkq();
 var logo = (PxAo.FxAY)(object)uvO.Hv0.rp_logo;
 // Scales the drawing so the logo fills 75 by 75 units, whatever its native size.
 g.LCxJ(75 / logo.Width, 75 / logo.Height);
-g.yCxI(logo, e.HvkO().Location + new Vxq4.vxqL(35, 25));
+g.yCxI(logo, e.HvkO().Location + new global::Geometry.Vector2D(35, 25));
 // Undoes the transform applied above, so later painting is not scaled.
 g.jCyk();
 }
@@ -120,12 +120,12 @@ if (server == null || server.NvK2() != Quaratia.Platform.LoginType.Subinstance)
 {
 return ahkH;
 }
-ahkH.XsoH(new QxQd.SxQx(0, 0, 0, 4));
-var subinstanceLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+ahkH.XsoH(new global::Quaratia.RectD(0, 0, 0, 4));
+var subinstanceLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
 Font = ahkH.Font,
 Text = Ewx.Rws.Cs5s(),
 };
-var subinstanceHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx))
+var subinstanceHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD))
 {
 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far,
 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
@@ -171,7 +171,7 @@ if (lhkb() == null || lhkb().rvQm())
 grid.ks7M(new GnV.JnP[] {
 Phk3(hVv.VV2.DT1g(FxDB.bJku(99196)), out Khk2),
 JhkV,
-Phk3(hVv.VV2.DT1g(FxDB.bJku(99176)), out zhk5, new QxQd.SxQx(0, 5, 0, 0)),
+Phk3(hVv.VV2.DT1g(FxDB.bJku(99176)), out zhk5, new global::Quaratia.RectD(0, 5, 0, 0)),
 Dhkf,
              });
 }
@@ -186,9 +186,9 @@ serverRow,
 }
 // In this branch the server row, when shown, comes before the e-mail and password rows.
 grid.ks7M(new GnV.JnP[] {
-Phk3(hVv.VV2.DT1g(FxDB.bJku(99164)), out Khk2, new QxQd.SxQx(0, 5, 0, 0)),
+Phk3(hVv.VV2.DT1g(FxDB.bJku(99164)), out Khk2, new global::Quaratia.RectD(0, 5, 0, 0)),
 JhkV,
-Phk3(hVv.VV2.DT1g(FxDB.bJku(99176)), out zhk5, new QxQd.SxQx(0, 5, 0, 0)),
+Phk3(hVv.VV2.DT1g(FxDB.bJku(99176)), out zhk5, new global::Quaratia.RectD(0, 5, 0, 0)),
 Dhkf,
              });
 }
@@ -234,13 +234,13 @@ hhkI();
 zhkc.Text = Waz.Fam.Ot5g(JhkV.Text, lhkb().Host).Message;
 }
 
-protected static VnM.jni Phk3(object message, out V0H.H0d valueLabel, QxQd.SxQx margin = default)
+protected static VnM.jni Phk3(object message, out V0H.TextLabel valueLabel, global::Quaratia.RectD margin = default)
         {
 var row = new VnM.jni(false, 10d, true, (IEnumerable<GnV.JnP>)null);
 row.XsoH(margin);
-var textLabel = new V0H.H0d((string)message, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Font = nvU.jvX.kv34().yvN3().Pm5K() };
+var textLabel = new V0H.TextLabel((string)message, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Font = AppRuntime.AppHost.Assets.yvN3().Pm5K() };
 textLabel.bClt(FxDB.bJku(32816));
-valueLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+valueLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 valueLabel.bClt(FxDB.bJku(94314));
 row.ks7M(new GnV.JnP[] { textLabel, valueLabel });
 return row;
@@ -252,7 +252,7 @@ var c = new P0y.H0b();
 c.BvL8(true);
 c.nvLH(ControlSize.RegularDoubleTallRegularFont);
 c.Text = text;
-c.Font = new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), fontSize);
+c.Font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), fontSize);
 return c;
 }
 

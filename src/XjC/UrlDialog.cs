@@ -22,16 +22,16 @@ namespace xjc
             layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             layout.eshP(10);
             // Ten units of padding on every side, and ten between cells.
-            layout.XsoH(new QxQd.SxQx(10, 10, 10, 10));
+            layout.XsoH(new global::Quaratia.RectD(10, 10, 10, 10));
 
-            var firstButton = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(113670)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            var firstButton = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(113670)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             var link = new Eff.wfO
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(114158)),
                 Link = true
             };
             link.Qs8T(true);
-            var secondButton = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(113942)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            var secondButton = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(113942)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
             layout.ks7M(new GnV.JnP[3] { firstButton, link, secondButton });
             // QhZK is attached only to the link, so neither button gets a handler here.

@@ -97,7 +97,7 @@ namespace XjD
 			if (store.N2Fy(settingsPath))
 			{
 				using Stream stream = store.BF6H(settingsPath);
-				Xl9 document = (Xl9)vlv.Wlh.Load(stream, 96d, false);
+				PersistMap document = (PersistMap)vlv.Wlh.Load(stream, 96d, false);
 				YYvi(document);
 			}
 		}

@@ -16,9 +16,9 @@ namespace XmX
 	/// <summary>
 	/// Same editor as Hmq, bound to an Ehn action whose label is a plain property.
 	/// </summary>
-	public class Qmf : ROR
+	public class Qmf : UIBase
 	{
-		private nCn panel;
+		private RadioButtonSet panel;
 
 		private IEnumerable<string> labels;
 
@@ -37,7 +37,7 @@ namespace XmX
 
 		private void InitializeControls()
 		{
-			panel = new nCn();
+			panel = new RadioButtonSet();
 			panel.aqNP(new EventHandler<g5l>(OnPanelChanged));
 			cwp.AwM header = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(184284)), null, true);
 			listOption = new HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(32146)), ControlSize.Regular, true, false, false, true);

@@ -39,7 +39,7 @@ namespace XrSz
 
         protected override void ULXB(string text)
         {
-            bool isBlank = EVXj.NVXT.gVXf(text);
+            bool isBlank = EVXj.StringExtensions.IsNullOrEmpty(text);
             // Any items in the list hide the message; it only shows for an empty list.
             bool hasItems = ySD() != 0;
             ALWB(sKv);
@@ -106,7 +106,7 @@ namespace XrSz
 
             // When the client check above is false, the panel counts as being on the right when
             // its center is right of the diagram editor's center.
-            xAPw.dAPE center = Sruc(this);
+            global::Quaratia.Geometry.Vector2D center = Sruc(this);
             return center.X > Sruc(DiagramEditor).X;
         }
 
@@ -115,8 +115,8 @@ namespace XrSz
             // The new diagram package and the component entry share one package id, so the
             // component links to the diagram it creates.
             MyI3.fyIY diagram = new MyI3.fyIY((uODH.DOD9)qrKW(), Client.GLnl());
-            dIDy.IIDI document = qrKW();
-            kOSb.uOSj master = new kOSb.uOSj((uODH.DOD9)qrKW());
+            dIDy.DesignDocument document = qrKW();
+            kOSb.MasterBlobLink master = new kOSb.MasterBlobLink((uODH.DOD9)qrKW());
             master.PackageId = diagram.PackageId;
             master.GOl4(lLQ0.ELQe.ULf1(2338));
             master.QOl2(name);
@@ -289,7 +289,7 @@ namespace XrSz
                     }
                     else
                     {
-                        reference.BI6D(new xAPw.dAPE(dialog.dgeq(), dialog.lges()), true, true);
+                        reference.BI6D(new global::Quaratia.Geometry.Vector2D(dialog.dgeq(), dialog.lges()), true, true);
                     }
 
                     if (dialog.SendToBack)
@@ -568,7 +568,7 @@ namespace XrSz
             // components are skipped, and the loop stops at the first difference.
             foreach (Guid masterId in masterIds)
             {
-                kOSb.uOSj master = qrKW().gODS(masterId) as kOSb.uOSj;
+                kOSb.MasterBlobLink master = qrKW().gODS(masterId) as kOSb.MasterBlobLink;
 
                 if (master is null)
                 {
@@ -778,11 +778,11 @@ namespace XrSz
         /// Returns the control's center in screen coordinates, e.g. a control at screen (100, 40)
         /// sized 200×60 gives (200, 70).
         /// </summary>
-        internal static xAPw.dAPE Sruc(object control)
+        internal static global::Quaratia.Geometry.Vector2D Sruc(object control)
         {
             XOFN.YOFg item = (XOFN.YOFg)control;
-            xAPw.dAPE location = item.uOFt(item.Location);
-            lMNp.XMN2 size = item.Size;
+            global::Quaratia.Geometry.Vector2D location = item.uOFt(item.Location);
+            global::Geometry.Size2D size = item.Size;
             return location + size.hMcA() * 0.5;
         }
     }

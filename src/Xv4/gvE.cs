@@ -62,7 +62,7 @@ namespace Xv4
 
             // The holder stretches over the last column and aligns the delete button to the far
             // side.
-            var deleteHolder = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
+            var deleteHolder = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
             deleteHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             deleteHolder.Content = deleteButton;
 

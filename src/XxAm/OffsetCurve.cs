@@ -20,7 +20,7 @@ namespace XxAm
 			{
 				double margin = this.baseNodes[0].XWts[0];
 				double num = 0.1;
-				Vxq4.vxqL startTangent = xCxM(0.0);
+				global::Geometry.Vector2D startTangent = xCxM(0.0);
 				while (exQj.dxQC.Im6z(this.kWTe, XCxR(num), margin) && num < 1.0 && startTangent * xCxM(num) > 0.0)
 				{
 					num += 0.1;
@@ -47,7 +47,7 @@ namespace XxAm
 			{
 				double margin = this.baseNodes[0].XWts[0];
 				double num = 0.9;
-				Vxq4.vxqL endTangent = xCxM(1.0);
+				global::Geometry.Vector2D endTangent = xCxM(1.0);
 				while (exQj.dxQC.Im6z(this.VWT5, XCxR(num), margin) && num > 0.0 && endTangent * xCxM(num) > 0.0)
 				{
 					num -= 0.1;
@@ -67,14 +67,14 @@ namespace XxAm
 		/// </summary>
 		internal void ValidateNodes()
 		{
-			Txq7.uxqQ[] array;
+			Txq7.OffsetSegment[] array;
 			bool flag = this.baseNodes != null;
 			if (flag)
 			{
 				array = this.baseNodes;
 				for (int i = 0; i < array.Length; i++)
 				{
-					Txq7.uxqQ uxqQ = array[i];
+					Txq7.OffsetSegment uxqQ = array[i];
 					for (int j = 0; j < uxqQ.NWtJ; j++)
 					{
 						Oxq5.Axqg axqg = uxqQ.PWtT[j];
@@ -92,7 +92,7 @@ namespace XxAm
 				array = this.marginNodes;
 				for (int i = 0; i < array.Length; i++)
 				{
-					Txq7.uxqQ uxqQ2 = array[i];
+					Txq7.OffsetSegment uxqQ2 = array[i];
 					for (int j = 0; j < uxqQ2.NWtJ; j++)
 					{
 						Oxq5.Axqg axqg2 = uxqQ2.PWtT[j];
@@ -115,28 +115,28 @@ namespace XxAm
 			this.GmnU = a.GmnU;
 			this.wWTS = a.wWTS;
 			this.kWTe = a.kWTe;
-			this.startOffsets = new Vxq4.vxqL[]
+			this.startOffsets = new global::Geometry.Vector2D[]
 			{
-				Vxq4.vxqL.lWM1,
-				Vxq4.vxqL.lWM1
+				global::Geometry.Vector2D.NaN,
+				global::Geometry.Vector2D.NaN
 			};
-			this.endOffsets = new Vxq4.vxqL[]
+			this.endOffsets = new global::Geometry.Vector2D[]
 			{
-				Vxq4.vxqL.lWM1,
-				Vxq4.vxqL.lWM1
+				global::Geometry.Vector2D.NaN,
+				global::Geometry.Vector2D.NaN
 			};
 			this.ymnY = null;
 			this.emn6 = null;
 		}
 
-		internal IEnumerable<Txq7.uxqQ> GetBaseNodesWithMargin(int index)
+		internal IEnumerable<Txq7.OffsetSegment> GetBaseNodesWithMargin(int index)
 		{
-			return Wgh.zgc.bTuF<Txq7.uxqQ>(this.baseNodes, (Txq7.uxqQ x) => x.PWtT[index] != null);
+			return Wgh.zgc.bTuF<Txq7.OffsetSegment>(this.baseNodes, (Txq7.OffsetSegment x) => x.PWtT[index] != null);
 		}
 
-		internal IEnumerable<Txq7.uxqQ> GetMarginNodesWithMargin(int index)
+		internal IEnumerable<Txq7.OffsetSegment> GetMarginNodesWithMargin(int index)
 		{
-			return Wgh.zgc.bTuF<Txq7.uxqQ>(this.marginNodes, (Txq7.uxqQ x) => x.PWtT[index] != null);
+			return Wgh.zgc.bTuF<Txq7.OffsetSegment>(this.marginNodes, (Txq7.OffsetSegment x) => x.PWtT[index] != null);
 		}
 
 		/// <summary>
@@ -146,8 +146,8 @@ namespace XxAm
 		internal List<Oxq5.Axqg> CollectNodes(bool fromBase, int index)
 		{
 			List<Oxq5.Axqg> list = new List<Oxq5.Axqg>();
-			IEnumerable<Txq7.uxqQ> source = (!fromBase) ? this.GetMarginNodesWithMargin(index) : this.GetBaseNodesWithMargin(index);
-			foreach (Txq7.uxqQ uxqQ in source)
+			IEnumerable<Txq7.OffsetSegment> source = (!fromBase) ? this.GetMarginNodesWithMargin(index) : this.GetBaseNodesWithMargin(index);
+			foreach (Txq7.OffsetSegment uxqQ in source)
 			{
 				list.Add(uxqQ.PWtT[index]);
 				bool flag = uxqQ.mWt0[index] != null;
@@ -179,12 +179,12 @@ namespace XxAm
 		internal static void NumberNodes(IEnumerable<OffsetCurve> curves)
 		{
 			int num = 0;
-			IEnumerator<Txq7.uxqQ> enumerator = Wgh.zgc.ATqM<OffsetCurve, Txq7.uxqQ>(curves, (OffsetCurve curve) => curve.baseNodes, false).GetEnumerator();
+			IEnumerator<Txq7.OffsetSegment> enumerator = Wgh.zgc.ATqM<OffsetCurve, Txq7.OffsetSegment>(curves, (OffsetCurve curve) => curve.baseNodes, false).GetEnumerator();
 			try
 			{
 				while (enumerator.MoveNext())
 				{
-					Txq7.uxqQ uxqQ = enumerator.Current;
+					Txq7.OffsetSegment uxqQ = enumerator.Current;
 					uxqQ.vWtW = num;
 					num++;
 				}
@@ -205,7 +205,7 @@ namespace XxAm
 		internal void AssignBaseNodeIndices()
 		{
 			int num = -1;
-			foreach (Txq7.uxqQ obj in this.baseNodes)
+			foreach (Txq7.OffsetSegment obj in this.baseNodes)
 			{
 				AssignIndex(obj, num);
 				num--;
@@ -215,7 +215,7 @@ namespace XxAm
 		internal void AssignMarginNodeIndices()
 		{
 			int num = 0;
-			Txq7.uxqQ[] array = this.marginNodes;
+			Txq7.OffsetSegment[] array = this.marginNodes;
 			for (int i = 0; i < array.Length; i++)
 			{
 				array[i].KWtu.mW0t = num;
@@ -225,18 +225,18 @@ namespace XxAm
 
 		private static void AssignIndex(object node, int index)
 		{
-			((Txq7.uxqQ)node).vWtW = index;
-			bool flag = ((Txq7.uxqQ)node).PWtT[0] != null;
+			((Txq7.OffsetSegment)node).vWtW = index;
+			bool flag = ((Txq7.OffsetSegment)node).PWtT[0] != null;
 			if (flag)
 			{
-				((Txq7.uxqQ)node).PWtT[0].mW0t = index;
-				((Txq7.uxqQ)node).PWtT[0].DW0h = false;
+				((Txq7.OffsetSegment)node).PWtT[0].mW0t = index;
+				((Txq7.OffsetSegment)node).PWtT[0].DW0h = false;
 			}
-			bool flag2 = ((Txq7.uxqQ)node).mWt0[0] != null;
+			bool flag2 = ((Txq7.OffsetSegment)node).mWt0[0] != null;
 			if (flag2)
 			{
-				((Txq7.uxqQ)node).mWt0[0].mW0t = index;
-				((Txq7.uxqQ)node).mWt0[0].DW0h = true;
+				((Txq7.OffsetSegment)node).mWt0[0].mW0t = index;
+				((Txq7.OffsetSegment)node).mWt0[0].DW0h = true;
 			}
 		}
 
@@ -257,8 +257,8 @@ namespace XxAm
 			else
 			{
 				this.ComputeCriticalParameters(distance);
-				List<Vxq4.vxqL> list2 = this.FindSelfIntersections(distance);
-				bool flag2 = !Wgh.zgc.PTqx<Vxq4.vxqL>(list2);
+				List<global::Geometry.Vector2D> list2 = this.FindSelfIntersections(distance);
+				bool flag2 = !Wgh.zgc.PTqx<global::Geometry.Vector2D>(list2);
 				if (flag2)
 				{
 					result = list;
@@ -278,19 +278,19 @@ namespace XxAm
 							list3.Add(new oP8.sPq<int, bool>(i, true));
 							list3.Add(new oP8.sPq<int, bool>(i, false));
 						}
-						List<Vxq4.vxqL> listCopy = list2;
+						List<global::Geometry.Vector2D> listCopy = list2;
 						list3 = Wgh.zgc.ITqD<oP8.sPq<int, bool>>(Wgh.zgc.XTqv<oP8.sPq<int, bool>, double>(list3, delegate (oP8.sPq<int, bool> pair)
 						{
 							bool isY = !pair.OTRD();
 							double result2;
 							if (isY)
 							{
-								Vxq4.vxqL vxqL = listCopy[pair.First];
+								global::Geometry.Vector2D vxqL = listCopy[pair.First];
 								result2 = vxqL.Y;
 							}
 							else
 							{
-								Vxq4.vxqL vxqL2 = listCopy[pair.First];
+								global::Geometry.Vector2D vxqL2 = listCopy[pair.First];
 								result2 = vxqL2.X;
 							}
 							return result2;
@@ -308,10 +308,10 @@ namespace XxAm
 							}
 							num = sPq.First;
 						}
-						List<Vxq4.vxqL> list5 = new List<Vxq4.vxqL>();
+						List<global::Geometry.Vector2D> list5 = new List<global::Geometry.Vector2D>();
 						for (int j = 0; j < list2.Count; j++)
 						{
-							Vxq4.vxqL vxqL3 = list2[j];
+							global::Geometry.Vector2D vxqL3 = list2[j];
 							bool flag5 = !list4.Contains(j);
 							if (flag5)
 							{
@@ -335,7 +335,7 @@ namespace XxAm
 					// Each remaining crossing continues only when a fold lies between its two
 					// parameters, r and s, as ordered by eTBA; otherwise the branch finishes
 					// there.
-					foreach (Vxq4.vxqL vxqL4 in list2)
+					foreach (global::Geometry.Vector2D vxqL4 in list2)
 					{
 						double r;
 						double s;
@@ -412,8 +412,8 @@ namespace XxAm
 				bool flag7 = YUv.eU2.lTBJ(this.StartParameter, 1E-05);
 				if (!flag7)
 				{
-					Vxq4.vxqL vxqL = this.kWTe - this.FmSL(this.StartParameter, distance);
-					vxqL.GWMt();
+					global::Geometry.Vector2D vxqL = this.kWTe - this.FmSL(this.StartParameter, distance);
+					vxqL.LengthSquared();
 				}
 			}
 			if (flag2)
@@ -422,8 +422,8 @@ namespace XxAm
 				bool flag8 = YUv.eU2.xTBu(this.EndParameter, 1E-05);
 				if (!flag8)
 				{
-					Vxq4.vxqL vxqL2 = this.VWT5 - this.FmSL(this.EndParameter, distance);
-					vxqL2.GWMt();
+					global::Geometry.Vector2D vxqL2 = this.VWT5 - this.FmSL(this.EndParameter, distance);
+					vxqL2.LengthSquared();
 				}
 			}
 		}
@@ -501,7 +501,7 @@ namespace XxAm
 		/// </summary>
 		internal bool IsCoveredAt(double parameter, double distance)
 		{
-			Vxq4.vxqL position = this.FmSL(parameter, distance);
+			global::Geometry.Vector2D position = this.FmSL(parameter, distance);
 			double num = distance * distance;
 			List<GxQs.jxAz> list = this.TmnT();
 			int first = -1;
@@ -550,9 +550,9 @@ namespace XxAm
 		/// trimmed by 0.001 at their shared end so that their common endpoint is not reported as a
 		/// crossing.
 		/// </summary>
-		private List<Vxq4.vxqL> FindSelfIntersections(double distance)
+		private List<global::Geometry.Vector2D> FindSelfIntersections(double distance)
 		{
-			List<Vxq4.vxqL> list = new List<Vxq4.vxqL>();
+			List<global::Geometry.Vector2D> list = new List<global::Geometry.Vector2D>();
 			List<GxQs.jxAz> list2 = this.TmnT();
 			for (int i = 0; i < list2.Count; i++)
 			{
@@ -577,9 +577,9 @@ namespace XxAm
 						imSU = distance,
 						SmSY = distance
 					};
-					List<Vxq4.vxqL> list3 = hxA.OmSd(0.0001, jxAz.XmU2(bezier));
+					List<global::Geometry.Vector2D> list3 = hxA.OmSd(0.0001, jxAz.XmU2(bezier));
 					// Crossings for which dWMx holds are discarded.
-					list3 = Wgh.zgc.ITqD<Vxq4.vxqL>(Wgh.zgc.bTuF<Vxq4.vxqL>(list3, (Vxq4.vxqL x) => !x.dWMx()));
+					list3 = Wgh.zgc.ITqD<global::Geometry.Vector2D>(Wgh.zgc.bTuF<global::Geometry.Vector2D>(list3, (global::Geometry.Vector2D x) => !x.HasNaN()));
 					list.AddRange(list3);
 				}
 			}
@@ -605,7 +605,7 @@ namespace XxAm
 				double start = list[i].AmY0;
 				double end = list[i].EmYv;
 				double middle = (start + end) * 0.5;
-				Vxq4.vxqL position = this.FmSL(middle, distance);
+				global::Geometry.Vector2D position = this.FmSL(middle, distance);
 				bool startFar = true;
 				bool endFar = true;
 				double num2;
@@ -654,7 +654,7 @@ namespace XxAm
 					list.AddRange(xxAf.Kmnd(0.1));
 				}
 			}
-			this.marginNodes = Wgh.zgc.vTqL<Txq7.uxqQ>(Wgh.zgc.Select<Oxq5.Axqg, Txq7.uxqQ>(list, (Oxq5.Axqg x) => new Txq7.uxqQ(x, numberOfMargins)));
+			this.marginNodes = Wgh.zgc.vTqL<Txq7.OffsetSegment>(Wgh.zgc.Select<Oxq5.Axqg, Txq7.OffsetSegment>(list, (Oxq5.Axqg x) => new Txq7.OffsetSegment(x, numberOfMargins)));
 			foreach (Oxq5.Axqg axqg in list)
 			{
 				axqg.aWTY = owner;
@@ -663,7 +663,7 @@ namespace XxAm
 
 		internal void AttachMarginPoints(OffsetCurve owner, int numberOfMargins)
 		{
-			List<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>> list = (this.subCurves == null) ? Wgh.zgc.ITqD<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>>(this.nmn7(owner.StartParameter, owner.EndParameter).Umn9(0.1)) : new List<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>>();
+			List<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>> list = (this.subCurves == null) ? Wgh.zgc.ITqD<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>>(this.nmn7(owner.StartParameter, owner.EndParameter).Umn9(0.1)) : new List<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>>();
 			bool flag = this.subCurves != null;
 			if (flag)
 			{
@@ -674,8 +674,8 @@ namespace XxAm
 					list.AddRange(xxAf.Umn9(0.1));
 				}
 			}
-			this.marginNodes = Wgh.zgc.vTqL<Txq7.uxqQ>(Wgh.zgc.Select<oP8.sPq<Oxq5.Axqg, Vxq4.vxqL>, Txq7.uxqQ>(list, (oP8.sPq<Oxq5.Axqg, Vxq4.vxqL> x) => new Txq7.uxqQ(x.First, numberOfMargins, x.OTRD())));
-			foreach (oP8.sPq<Oxq5.Axqg, Vxq4.vxqL> sPq in list)
+			this.marginNodes = Wgh.zgc.vTqL<Txq7.OffsetSegment>(Wgh.zgc.Select<oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D>, Txq7.OffsetSegment>(list, (oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D> x) => new Txq7.OffsetSegment(x.First, numberOfMargins, x.OTRD())));
+			foreach (oP8.sPq<Oxq5.Axqg, global::Geometry.Vector2D> sPq in list)
 			{
 				sPq.First.aWTY = owner;
 			}
@@ -683,13 +683,13 @@ namespace XxAm
 
 		internal int side;
 
-		internal Txq7.uxqQ[] marginNodes;
+		internal Txq7.OffsetSegment[] marginNodes;
 
-		internal Txq7.uxqQ[] baseNodes;
+		internal Txq7.OffsetSegment[] baseNodes;
 
-		internal readonly Vxq4.vxqL[] startOffsets;
+		internal readonly global::Geometry.Vector2D[] startOffsets;
 
-		internal readonly Vxq4.vxqL[] endOffsets;
+		internal readonly global::Geometry.Vector2D[] endOffsets;
 
 		internal List<kxqu.uxqq> links;
 

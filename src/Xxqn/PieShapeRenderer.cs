@@ -5,9 +5,9 @@ namespace Xxqn
 
 	internal class PieShapeRenderer : jxqo.yxqY
 	{
-		private IEnumerable<Vxq4.vxqL> unitOutline;
+		private IEnumerable<global::Geometry.Vector2D> unitOutline;
 
-		private static readonly Vxq4.vxqL[] quadrantPoints;
+		private static readonly global::Geometry.Vector2D[] quadrantPoints;
 
 		private List<CxA6.lxAZ> wedgePoints;
 
@@ -19,7 +19,7 @@ namespace Xxqn
 		{
 			base.Init(owner, shape, size, firstValue, boxModel, secondValue, flag, options);
 			this.unitOutline = PieShapeRenderer.BuildUnitOutline(this.UWsF());
-			List<CxA6.lxAZ> pathPoints = Wgh.zgc.ITqD<CxA6.lxAZ>(CxA6.lxAZ.vmDL(Wgh.zgc.Select<Vxq4.vxqL, Vxq4.vxqL>(this.unitOutline, new YgM.igb<Vxq4.vxqL, Vxq4.vxqL>(this.ScaleToSize))));
+			List<CxA6.lxAZ> pathPoints = Wgh.zgc.ITqD<CxA6.lxAZ>(CxA6.lxAZ.vmDL(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>(this.unitOutline, new YgM.igb<global::Geometry.Vector2D, global::Geometry.Vector2D>(this.ScaleToSize))));
 			bool collectingCurve = false;
 			bool curveCollected = false;
 			bool collectingWedge = false;
@@ -34,8 +34,8 @@ namespace Xxqn
 			while (!curveCollected || !wedgeCollected)
 			{
 				CxA6.lxAZ point = pathPoints[index];
-				bool inHandle = point.Gm7u.dWMx();
-				bool outHandle = point.ym7J.dWMx();
+				bool inHandle = point.Gm7u.HasNaN();
+				bool outHandle = point.ym7J.HasNaN();
 				// A point with an outgoing handle but no incoming one starts the arc; the reverse
 				// ends it. Each boundary point is therefore added to both lists, so the wedge run
 				// is the straight part from arc end, through the corner, to arc start.
@@ -142,7 +142,7 @@ namespace Xxqn
 		{
 			// The four quadrant boundaries in the order 0°, 90°, 180°, 270°, with 0° repeated so
 			// that index i always has a successor.
-			Vxq4.vxqL[] vxqLArray = new Vxq4.vxqL[] { new Vxq4.vxqL(1, 0.5), new Vxq4.vxqL(0.5, 1), new Vxq4.vxqL(0, 0.5), new Vxq4.vxqL(0.5, 0), new Vxq4.vxqL(1, 0.5) };
+			global::Geometry.Vector2D[] vxqLArray = new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(1, 0.5), new global::Geometry.Vector2D(0.5, 1), new global::Geometry.Vector2D(0, 0.5), new global::Geometry.Vector2D(0.5, 0), new global::Geometry.Vector2D(1, 0.5) };
 			PieShapeRenderer.quadrantPoints = vxqLArray;
 		}
 
@@ -150,23 +150,23 @@ namespace Xxqn
 		{
 		}
 
-		private Vxq4.vxqL ScaleToSize(Vxq4.vxqL point)
+		private global::Geometry.Vector2D ScaleToSize(global::Geometry.Vector2D point)
 		{
 			return this.UWsD().RChr() * point;
 		}
 
-		private Vxq4.vxqL ApplyTransform(Vxq4.vxqL point)
+		private global::Geometry.Vector2D ApplyTransform(global::Geometry.Vector2D point)
 		{
 			return this.QWmh * point;
 		}
 
 		private bool ArcEndsOverlap(double displacement)
 		{
-			Vxq4.vxqL distance = this.wedgePoints[0].Mm7B - this.wedgePoints[2].Mm7B;
+			global::Geometry.Vector2D distance = this.wedgePoints[0].Mm7B - this.wedgePoints[2].Mm7B;
 			// Compares squared lengths, which avoids a square root: the ends overlap when their
 			// distance is under 2 × displacement. For example, displacement 3 gives a threshold of
 			// 36, so ends 5 apart (25) overlap.
-			return distance.GWMt() < displacement * displacement * 4;
+			return distance.LengthSquared() < displacement * displacement * 4;
 		}
 
 		private IEnumerable<lxqe.mxqK> BuildWedgeTriangle()
@@ -180,7 +180,7 @@ namespace Xxqn
 			return mxqKs;
 		}
 
-		private void CloseCorner(double inwardDisplacement, bool edgesCrossNegative, Oxq5.Axqg firstEdge, Oxq5.Axqg secondEdge, List<lxqe.mxqK> outline, Vxq4.vxqL bottomLeft, Vxq4.vxqL topRight)
+		private void CloseCorner(double inwardDisplacement, bool edgesCrossNegative, Oxq5.Axqg firstEdge, Oxq5.Axqg secondEdge, List<lxqe.mxqK> outline, global::Geometry.Vector2D bottomLeft, global::Geometry.Vector2D topRight)
 		{
 			bool flag = inwardDisplacement > 0;
 			double radius = (flag ? inwardDisplacement : -inwardDisplacement);
@@ -209,10 +209,10 @@ namespace Xxqn
 				}
 				else
 				{
-					Vxq4.vxqL vxqL = firstEdge.VWT5 - secondEdge.kWTe;
-					double num = vxqL.GWMt();
+					global::Geometry.Vector2D vxqL = firstEdge.VWT5 - secondEdge.kWTe;
+					double num = vxqL.LengthSquared();
 					vxqL = secondEdge.VWT5 - firstEdge.kWTe;
-					if (num < vxqL.GWMt())
+					if (num < vxqL.LengthSquared())
 					{
 						outline.Add(new NxqP.txql(bottomLeft, firstEdge.VWT5));
 						outline.Add(new NxqP.txql(firstEdge.VWT5, secondEdge.kWTe));
@@ -236,7 +236,7 @@ namespace Xxqn
 			}
 		}
 
-		internal static IEnumerable<Vxq4.vxqL> BuildUnitOutline(object shape)
+		internal static IEnumerable<global::Geometry.Vector2D> BuildUnitOutline(object shape)
 		{
 			double startAngle = 210;
 			double endAngle = 240;
@@ -250,20 +250,20 @@ namespace Xxqn
 			// expected to lie in [0, 360), otherwise the index misses the loop's range.
 			int startQuadrant = (int)System.Math.Floor(startAngle / 90) + 1;
 			int endQuadrant = (int)System.Math.Floor(endAngle / 90) + 1;
-			Vxq4.vxqL startPoint = PieShapeRenderer.PointAtAngle(startAngle);
-			Vxq4.vxqL endPoint = PieShapeRenderer.PointAtAngle(endAngle);
+			global::Geometry.Vector2D startPoint = PieShapeRenderer.PointAtAngle(startAngle);
+			global::Geometry.Vector2D endPoint = PieShapeRenderer.PointAtAngle(endAngle);
 			// Corner points carry zero handles, which marks them as straight, handle-free points
 			// for the curve and wedge split in Init.
-			Vxq4.vxqL[] startCorner = new Vxq4.vxqL[] { startPoint, Vxq4.vxqL.lWM1, Vxq4.vxqL.lWM1 };
-			Vxq4.vxqL[] centerCorner = new Vxq4.vxqL[] { new Vxq4.vxqL(0.5, 0.5), Vxq4.vxqL.lWM1, Vxq4.vxqL.lWM1 };
+			global::Geometry.Vector2D[] startCorner = new global::Geometry.Vector2D[] { startPoint, global::Geometry.Vector2D.NaN, global::Geometry.Vector2D.NaN };
+			global::Geometry.Vector2D[] centerCorner = new global::Geometry.Vector2D[] { new global::Geometry.Vector2D(0.5, 0.5), global::Geometry.Vector2D.NaN, global::Geometry.Vector2D.NaN };
 			// When the start angle is greater than the end angle, the slice wraps past 0°, so the
 			// walk begins inside the cut-out gap and skips arcs until the end quadrant.
 			bool insideGap = startAngle > endAngle;
-			List<Vxq4.vxqL> vxqLs = new List<Vxq4.vxqL>();
+			List<global::Geometry.Vector2D> vxqLs = new List<global::Geometry.Vector2D>();
 			for (int i = 1; i <= 4; i++)
 			{
-				Vxq4.vxqL quadrantStart = PieShapeRenderer.quadrantPoints[i - 1];
-				Vxq4.vxqL quadrantEnd = PieShapeRenderer.quadrantPoints[i];
+				global::Geometry.Vector2D quadrantStart = PieShapeRenderer.quadrantPoints[i - 1];
+				global::Geometry.Vector2D quadrantEnd = PieShapeRenderer.quadrantPoints[i];
 				bool startedHere = false;
 				if (!insideGap)
 				{
@@ -300,17 +300,17 @@ namespace Xxqn
 			return vxqLs;
 		}
 
-		private static IEnumerable<Vxq4.vxqL> Arc(Vxq4.vxqL from, Vxq4.vxqL to)
+		private static IEnumerable<global::Geometry.Vector2D> Arc(global::Geometry.Vector2D from, global::Geometry.Vector2D to)
 		{
-			return PieShapeRenderer.EllipticalArc(from, to, new Vxq4.vxqL(0.5, 0.5), 0.5, 0.5);
+			return PieShapeRenderer.EllipticalArc(from, to, new global::Geometry.Vector2D(0.5, 0.5), 0.5, 0.5);
 		}
 
-		private static IEnumerable<Vxq4.vxqL> EllipticalArc(Vxq4.vxqL start, Vxq4.vxqL end, Vxq4.vxqL center, double radiusWidth, double radiusHeight)
+		private static IEnumerable<global::Geometry.Vector2D> EllipticalArc(global::Geometry.Vector2D start, global::Geometry.Vector2D end, global::Geometry.Vector2D center, double radiusWidth, double radiusHeight)
 		{
 			// The ellipse is squashed into a circle of radiusHeight, a circular arc is built
 			// there, and each point is stretched back. Only one cubic segment's three trailing
 			// points are returned.
-			cxuS.UxuM scale = new cxuS.UxuM(radiusWidth / radiusHeight, 1);
+			global::Quaratia.SizeD scale = new global::Quaratia.SizeD(radiusWidth / radiusHeight, 1);
 			start = start / scale;
 			end = end / scale;
 			center = center / scale;
@@ -325,7 +325,7 @@ namespace Xxqn
 		{
 			if (YUv.eU2.lTBJ(inwardDisplacement, 1E-05))
 			{
-				return jxqo.yxqY.PWvR(Wgh.zgc.ITqD<CxA6.lxAZ>(CxA6.lxAZ.vmDL(Wgh.zgc.Select<Vxq4.vxqL, Vxq4.vxqL>(this.unitOutline, new YgM.igb<Vxq4.vxqL, Vxq4.vxqL>(this.ApplyTransform)))), false);
+				return jxqo.yxqY.PWvR(Wgh.zgc.ITqD<CxA6.lxAZ>(CxA6.lxAZ.vmDL(Wgh.zgc.Select<global::Geometry.Vector2D, global::Geometry.Vector2D>(this.unitOutline, new YgM.igb<global::Geometry.Vector2D, global::Geometry.Vector2D>(this.ApplyTransform)))), false);
 			}
 			return this.BuildOffsetOutline(inwardDisplacement);
 		}
@@ -348,8 +348,8 @@ namespace Xxqn
 			List<LxAn.xxAf> list = Wgh.zgc.ITqD<LxAn.xxAf>(Wgh.zgc.bTuF<LxAn.xxAf>(offsetCurves, new YgM.igb<LxAn.xxAf, bool>((LxAn.xxAf curve) => !curve.kWTn)));
 			bool edgesCrossNegative = (firstEdge.xW0q() ^ secondEdge.xW0q()) < 0;
 			List<lxqe.mxqK> mxqKs;
-			Vxq4.vxqL firstEnd;
-			Vxq4.vxqL secondEnd;
+			global::Geometry.Vector2D firstEnd;
+			global::Geometry.Vector2D secondEnd;
 			if (flag)
 			{
 				// Each offset edge is extended past its ends so that it can still cross the offset
@@ -405,9 +405,9 @@ namespace Xxqn
 				// the grown size, so that they can be intersected with the unit circle. The hits
 				// are then mapped back with the forward transform.
 				gxqi.Qxqy insetSize = this.UWsD() - inwardDisplacement;
-				qU0.pUt pUt = insetSize.RChr();
-				qU0.pUt pUt1 = pUt.zTJ0();
-				Kxq3.kxqV unitCircle = new Kxq3.kxqV(new Vxq4.vxqL(0, 0.5), new Vxq4.vxqL(1, 0.5), new Vxq4.vxqL(0.5, 0.5), 0.5, true);
+				global::Geometry.AffineTransform pUt = insetSize.RChr();
+				global::Geometry.AffineTransform pUt1 = pUt.Invert();
+				Kxq3.kxqV unitCircle = new Kxq3.kxqV(new global::Geometry.Vector2D(0, 0.5), new global::Geometry.Vector2D(1, 0.5), new global::Geometry.Vector2D(0.5, 0.5), 0.5, true);
 				NxqP.txql txql = new NxqP.txql(pUt1 * firstOffset.kWTe, pUt1 * firstOffset.VWT5);
 				NxqP.txql txql1 = new NxqP.txql(pUt1 * secondOffset.kWTe, pUt1 * secondOffset.VWT5);
 				List<Bxqr.AxqI[]> firstHits = unitCircle.zChR(txql, true, true, false);
@@ -434,7 +434,7 @@ namespace Xxqn
 				firstEnd = pUt * axqIArray[1].cW0v;
 				secondEnd = pUt * axqIArray2[1].cW0v;
 				mxqKs = new List<lxqe.mxqK>(list);
-				Vxq4.vxqL vxqL6 = Wgh.zgc.Last<lxqe.mxqK>(mxqKs).VWT5;
+				global::Geometry.Vector2D vxqL6 = Wgh.zgc.Last<lxqe.mxqK>(mxqKs).VWT5;
 				mxqKs.Add(new NxqP.txql(vxqL6, firstEnd));
 				vxqL6 = Wgh.zgc.First<lxqe.mxqK>(mxqKs).kWTe;
 				mxqKs.Insert(0, new NxqP.txql(secondEnd, vxqL6));
@@ -443,14 +443,14 @@ namespace Xxqn
 			return mxqKs;
 		}
 
-		private static Vxq4.vxqL PointAtAngle(double angle)
+		private static global::Geometry.Vector2D PointAtAngle(double angle)
 		{
 			// Maps an angle onto the unit box's inscribed circle: 0° gives (1, 0.5) and 90° gives
 			// (0.5, 1), with y increasing with the angle.
 			double num = angle * 3.141592653589793 / 180;
 			double num1 = System.Math.Sin(num) / 2;
 			double num2 = System.Math.Cos(num) / 2;
-			return new Vxq4.vxqL(0.5 + num2, 0.5 + num1);
+			return new global::Geometry.Vector2D(0.5 + num2, 0.5 + num1);
 		}
 	}
 }

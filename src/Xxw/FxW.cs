@@ -18,8 +18,8 @@ namespace Xxw
 
         #region     == Updat
         
-        public void Update(mWT selectList, orrE customStyle, 
-                    Capabilities capabilities, bHT<List<OreN>> newProps)
+        public void Update(mWT selectList, GroupElement customStyle, 
+                    Capabilities capabilities, bHT<List<PropertyValue>> newProps)
         {
             // flg and the value given to the list always match, so the list and the master are
             // turned on or off together.
@@ -52,7 +52,7 @@ namespace Xxw
                 // the check; newProps is invoked only when yYLP is true.
                 if (yYLP())
                 {
-                    can = jHD.F2en<OreN>(newProps());
+                    can = jHD.F2en<PropertyValue>(newProps());
                 }
                 else
                 {

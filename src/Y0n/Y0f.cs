@@ -4,7 +4,7 @@ using Ix7j;
 using gxqi;
 using ox7b;
 using VxDz;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using norratra;
 using rvy;
@@ -13,9 +13,9 @@ namespace Y0n
 {
     public class Y0f : JnP
     {
-        private Jx7R image;
+        private IImage image;
 
-        private UxuM imageSize = UxuM.tWuQ;
+        private UxuM imageSize = UxuM.Undefined;
 
         public UxuM ass9()
         {
@@ -30,17 +30,17 @@ namespace Y0n
             }
         }
 
-        public Jx7R SssV()
+        public IImage SssV()
         {
             return image;
         }
 
-        public void Ass2(Jx7R a)
+        public void Ass2(IImage a)
         {
             image = a;
         }
 
-        public Y0f(Jx7R a)
+        public Y0f(IImage a)
         {
             txDm.oWct5B();
             image = a;
@@ -55,12 +55,12 @@ namespace Y0n
                 return;
             }
             jx7C graphics = a.uvkq();
-            Jx7R currentImage = image;
+            IImage currentImage = image;
             UxuM size = ass9();
             Qxqy target;
             // When a size is set, the picture is centred at that size; otherwise it is centred at
             // its natural size.
-            if (!size.cWux())
+            if (!size.HasUndefined)
             {
                 target = dxQC.Center(ass9(), asoC());
             }

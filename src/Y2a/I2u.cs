@@ -15,7 +15,7 @@ namespace Y2a
     using VNQ;
     using AHxn = cxTT.privateClass;
 
-    public sealed class I2u : B9h.q9c, x9B.Q9o
+    public sealed class I2u : B9h.q9c, x9B.IExpressionSource
     {
         public static readonly Regex lv4j = new Regex(wxDc.FxDB.bJku(32086) + AHxn.Field_0(84504) + AHxn.Field_0(84486) + AHxn.Field_0(84476) + AHxn.Field_0(84464) + AHxn.Field_0(84494) + AHxn.Field_0(84452) + AHxn.Field_0(84462) + AHxn.Field_0(84468) + wxDc.FxDB.bJku(32140), RegexOptions.IgnoreCase);
         public static readonly Regex wv4L = new Regex(wxDc.FxDB.bJku(32178) + AHxn.Field_0(84504) + AHxn.Field_0(84486) + AHxn.Field_0(84476) + AHxn.Field_0(84464) + AHxn.Field_0(84494) + AHxn.Field_0(84452) + AHxn.Field_0(84462) + AHxn.Field_0(84468) + AHxn.Field_0(84534) + wxDc.FxDB.bJku(32184), RegexOptions.IgnoreCase);
@@ -158,7 +158,7 @@ namespace Y2a
             Paragraphs = a.ToList();
         }
 
-        public bool fv4M(hxxK a)
+        public bool fv4M(IMaster a)
         {
             foreach (var i in Paragraphs)
             {
@@ -168,7 +168,7 @@ namespace Y2a
             return true;
         }
 
-        public static I2u gv4y(object a, hxxK b = null)
+        public static I2u gv4y(object a, IMaster b = null)
         {
             // Each newline-separated piece becomes a paragraph, and hv4Q then puts the separators
             // back on all paragraphs except the last.
@@ -191,13 +191,13 @@ namespace Y2a
         {
             if (!b)
             {
-                return new I2u(new M2A(a, (hxxK)null));
+                return new I2u(new M2A(a, (IMaster)null));
             }
 
             var list = a.ToList();
             var p = list.First().Paragraph;
 
-            return new I2u(p != null ? new M2A(list, p.HorizontalAlignment, p.LineSpacing, p.ListInfo) : new M2A(list, (hxxK)null));
+            return new I2u(p != null ? new M2A(list, p.HorizontalAlignment, p.LineSpacing, p.ListInfo) : new M2A(list, (IMaster)null));
         }
 
         public static string nv4v(object a, params string[] args)
@@ -336,11 +336,11 @@ namespace Y2a
 
             {
 
-                Typeface = nvU.jvX.kv34().AvNg().Om5e(),
+                Typeface = AppRuntime.AppHost.Assets.AvNg().Om5e(),
 
                 Color = b ? norratra.HtN.avcn().IxTreeNodeTextColor : norratra.HtN.avcn().DisabledTextColor,
 
-                Size = nvU.jvX.kv34().lvNM(),
+                Size = AppRuntime.AppHost.Assets.lvNM(),
 
                 CharacterSpacing = 0.1
 
@@ -369,11 +369,11 @@ namespace Y2a
                     var x2Run = new x2q.j27(text, null)
 
                     {
-                        Typeface = nvU.jvX.kv34().yvN3().Om5e(),
+                        Typeface = AppRuntime.AppHost.Assets.yvN3().Om5e(),
 
                         Color = b ? norratra.HtN.avcn().IxTreeNodeTextColor : norratra.HtN.avcn().DisabledTextColor,
 
-                        Size = nvU.jvX.kv34().lvNM()
+                        Size = AppRuntime.AppHost.Assets.lvNM()
 
                     };
 
@@ -387,11 +387,11 @@ namespace Y2a
                     var x2Run2 = new x2q.j27(text2, null)
 
                     {
-                        Typeface = nvU.jvX.kv34().yvN3().Om5e(),
+                        Typeface = AppRuntime.AppHost.Assets.yvN3().Om5e(),
 
                         Color = norratra.HtN.avcn().RCex(),
 
-                        Size = nvU.jvX.kv34().lvNM()
+                        Size = AppRuntime.AppHost.Assets.lvNM()
 
                     };
 
@@ -453,7 +453,7 @@ namespace Y2a
 
         private static x2q.j27 CreateRun(object a, object b)
         {
-            return new x2q.j27(a as string, b as hxxK);
+            return new x2q.j27(a as string, b as IMaster);
         }
 
         private static string ReadTextBeforeLink(object a, int b, out int c)
@@ -805,7 +805,7 @@ namespace Y2a
             return this;
         }
 
-        public void hv4C(HxbR.mxb6 a, Uxyx.Axys b)
+        public void hv4C(HxbR.mxb6 a, Uxyx.TokenReplacer b)
         {
             foreach (var run in cCYH())
             {
@@ -938,17 +938,17 @@ namespace Y2a
 
         public YwE.hwh.MxCO Vv48(double a, LineHeightOptions b)
         {
-            return nvU.jvX.vvkY(this, b).ECSA(a, true);
+            return AppRuntime.AppHost.MeasureRichText(this, b).ECSA(a, true);
         }
 
-        public cxuS.UxuM Uv4d(double a, LineHeightOptions b)
+        public global::Quaratia.SizeD Uv4d(double a, LineHeightOptions b)
         {
-            return nvU.jvX.vvkY(this, b).Qs6p(a, true);
+            return AppRuntime.AppHost.MeasureRichText(this, b).Qs6p(a, true);
         }
 
-        public cxuS.UxuM tv49(LineHeightOptions a)
+        public global::Quaratia.SizeD tv49(LineHeightOptions a)
         {
-            return nvU.jvX.vvkY(this, a).Vs6X(true);
+            return AppRuntime.AppHost.MeasureRichText(this, a).Vs6X(true);
         }
     }
 }

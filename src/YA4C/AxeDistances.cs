@@ -13,38 +13,38 @@ namespace YA4C
         /// height of bounds. Where two edges both change, the corner areas come out twice.
         /// Identical rects yield nothing. The strips are produced lazily on enumeration.
         /// </summary>
-        public static IEnumerable<QA5e.pA5n> GetChangedAreas(this QA5e.pA5n newRect, QA5e.pA5n oldRect)
+        public static IEnumerable<global::Geometry.Rect> GetChangedAreas(this global::Geometry.Rect newRect, global::Geometry.Rect oldRect)
         {
             var bounds = eAZd.PAZt.zAZk(newRect, oldRect, true);
             if (newRect.Y != oldRect.Y)
             {
                 // Example: old Y 10, new Y 25 gives a strip of height 15 at the top of bounds.
-                yield return new QA5e.pA5n(bounds.X, bounds.Y, bounds.Width, Math.Abs(newRect.Y - oldRect.Y));
+                yield return new global::Geometry.Rect(bounds.X, bounds.Y, bounds.Width, Math.Abs(newRect.Y - oldRect.Y));
             }
             if (newRect.Bottom != oldRect.Bottom)
             {
                 var height = Math.Abs(newRect.Bottom - oldRect.Bottom);
-                yield return new QA5e.pA5n(bounds.X, bounds.Bottom - height, bounds.Width, height);
+                yield return new global::Geometry.Rect(bounds.X, bounds.Bottom - height, bounds.Width, height);
             }
             if (newRect.X != oldRect.X)
             {
-                yield return new QA5e.pA5n(bounds.X, bounds.Y, Math.Abs(newRect.X - oldRect.X), bounds.Height);
+                yield return new global::Geometry.Rect(bounds.X, bounds.Y, Math.Abs(newRect.X - oldRect.X), bounds.Height);
             }
             if (newRect.Right != oldRect.Right)
             {
                 var width = Math.Abs(newRect.Right - oldRect.Right);
-                yield return new QA5e.pA5n(bounds.Right - width, bounds.Y, width, bounds.Height);
+                yield return new global::Geometry.Rect(bounds.Right - width, bounds.Y, width, bounds.Height);
             }
         }
 
-        public static bool ContainsWithCornerRadius(this QA5e.pA5n a, double cornerRadius, QA5e.pA5n b)
+        public static bool ContainsWithCornerRadius(this global::Geometry.Rect a, double cornerRadius, global::Geometry.Rect b)
         {
             if (!a.WA52(b)) return false;
 
             // A radius near zero leaves plain containment, so no corner tests are needed.
             if (tVuE.XVuG.cVuv(cornerRadius, 1e-05)) return true; //no rounded corners
 
-            xAPw.dAPE[] corners = new xAPw.dAPE[]
+            global::Quaratia.Geometry.Vector2D[] corners = new global::Quaratia.Geometry.Vector2D[]
             {
             b.rFN8(),
             b.lFNJ(),
@@ -56,7 +56,7 @@ namespace YA4C
             // that point on both axes are tested. Example: radius 10 and a at (0,0) give the point
             // (10,10); b's corner (2,2) is then measured against radius squared, 100.
             var topLeft = a.rFN8();
-            topLeft = new xAPw.dAPE(topLeft.X + cornerRadius, topLeft.Y + cornerRadius);
+            topLeft = new global::Quaratia.Geometry.Vector2D(topLeft.X + cornerRadius, topLeft.Y + cornerRadius);
 
             // Squared once so every corner test compares against the same value.
             var cornerRadius2 = cornerRadius * cornerRadius;
@@ -67,7 +67,7 @@ namespace YA4C
                 {
                     if (corner.Y < topLeft.Y)
                     {
-                        return (topLeft - corner).GAPp() > cornerRadius2;
+                        return (topLeft - corner).LengthSquared() > cornerRadius2;
                     }
                 }
 
@@ -78,14 +78,14 @@ namespace YA4C
             }
 
             var topRight = a.lFNJ();
-            topRight = new xAPw.dAPE(topRight.X - cornerRadius, topRight.Y + cornerRadius);
+            topRight = new global::Quaratia.Geometry.Vector2D(topRight.X - cornerRadius, topRight.Y + cornerRadius);
             if (corners.Any(corner =>
             {
                 if (corner.X > topRight.X)
                 {
                     if (corner.Y < topRight.Y)
                     {
-                        return (topRight - corner).GAPp() > cornerRadius2;
+                        return (topRight - corner).LengthSquared() > cornerRadius2;
                     }
                 }
 
@@ -96,14 +96,14 @@ namespace YA4C
             }
 
             var bottomLeft = a.SFN2();
-            bottomLeft = new xAPw.dAPE(bottomLeft.X + cornerRadius, bottomLeft.Y - cornerRadius);
+            bottomLeft = new global::Quaratia.Geometry.Vector2D(bottomLeft.X + cornerRadius, bottomLeft.Y - cornerRadius);
             if (corners.Any(corner =>
             {
                 if (corner.X < bottomLeft.X)
                 {
                     if (corner.Y > bottomLeft.Y)
                     {
-                        return (bottomLeft - corner).GAPp() > cornerRadius2;
+                        return (bottomLeft - corner).LengthSquared() > cornerRadius2;
                     }
                 }
 
@@ -114,12 +114,12 @@ namespace YA4C
             }
 
             var bottomRight = a.WFNp();
-            bottomRight = new xAPw.dAPE(bottomRight.X - cornerRadius, bottomRight.Y - cornerRadius);
+            bottomRight = new global::Quaratia.Geometry.Vector2D(bottomRight.X - cornerRadius, bottomRight.Y - cornerRadius);
             if (corners.Any(corner =>
             {
                 if (corner.Y > bottomRight.Y && corner.X > bottomRight.X)
                 {
-                    return (bottomRight - corner).GAPp() > cornerRadius2;
+                    return (bottomRight - corner).LengthSquared() > cornerRadius2;
                 }
 
                 return false;

@@ -53,7 +53,7 @@ namespace YAR
                 if (!cell.IC2u())
                 {
                     cell.bsoR(true);
-                    nvU.jvX.Nv3v().pCtH(cell.Cursor, false);
+                    AppRuntime.AppHost.Services.pCtH(cell.Cursor, false);
                     e.evkM(true);
                     return;
                 }
@@ -67,7 +67,7 @@ namespace YAR
             {
                 if (item.HitTest(e.Location) && !item.IC2u())
                 {
-                    nvU.jvX.Nv3v().VCtP(item.Cursor);
+                    AppRuntime.AppHost.Services.VCtP(item.Cursor);
                     // Tracked so the host cursor is put back only once, after the pointer leaves
                     // every divider.
                     cursorOverridden = true;
@@ -91,8 +91,8 @@ namespace YAR
         public void DragDivider(object originalSender, QvZ.Sv4 e)
         {
             qAZ.GridSplitterDivider divider = (qAZ.GridSplitterDivider)originalSender;
-            Vxq4.vxqL vxqL = divider.GsDS(e.Location, true);
-            Vxq4.vxqL p = GsDS(divider.Location, true);
+            global::Geometry.Vector2D vxqL = divider.GsDS(e.Location, true);
+            global::Geometry.Vector2D p = GsDS(divider.Location, true);
             double num = (!Vertical) ? (vxqL.X - p.X) : (vxqL.Y - p.Y);
             int num2 = fnN.xn3.AsF1<int>(divider, Nom());
             e0V.k0l<GnV.JnP>.zxCr zxCr;

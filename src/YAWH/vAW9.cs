@@ -7,8 +7,8 @@ namespace YAWH
     internal class vAW9
     {
         public readonly CAed.aAet bAWX;
-        private QA5e.pA5n bounds;
-        internal xAPw.dAPE dAWS, tAWu;
+        private global::Geometry.Rect bounds;
+        internal global::Quaratia.Geometry.Vector2D dAWS, tAWu;
         internal double JAWK, gAWl;
         internal readonly double UAWa, RAWk;
         private readonly double spanX, spanY;
@@ -24,18 +24,18 @@ namespace YAWH
         {
             bAWX = curve; UAWa = start; RAWk = end; dAWS = curve.hFNj(start); tAWu = curve.hFNj(end);
             spanX = Math.Abs(dAWS.X - tAWu.X); spanY = Math.Abs(dAWS.Y - tAWu.Y);
-            bounds = QA5e.pA5n.MA4k;
+            bounds = global::Geometry.Rect.NaN;
         }
 
-        internal FMqW.HMq0 OAWT(xAPw.dAPE point)
+        internal FMqW.HMq0 OAWT(global::Quaratia.Geometry.Vector2D point)
         {
-            QA5e.pA5n box = wAWj();
-            xAPw.dAPE fromStart = dAWS - point, fromEnd = tAWu - point;
+            global::Geometry.Rect box = wAWj();
+            global::Quaratia.Geometry.Vector2D fromStart = dAWS - point, fromEnd = tAWu - point;
             // A point outside the endpoint box is reported with both flags true and no side test.
             if (!box.Contains(point)) return new FMqW.HMq0(fromStart, fromEnd, true, true);
             CAed.aAet curve = bAWX;
             vAW9 nearest = wAW0(point, 1, 1, 1e-4);
-            xAPw.dAPE direction = curve.iFNH(UAWa);
+            global::Quaratia.Geometry.Vector2D direction = curve.iFNH(UAWa);
             // When either tangent component is near zero, the alternative direction from BFNT is
             // used so the side test does not rest on an axis-aligned tangent.
             if (tVuE.XVuG.cVuv(direction.X, 1e-5) || tVuE.XVuG.cVuv(direction.Y, 1e-5)) direction = curve.BFNT(UAWa);
@@ -47,18 +47,18 @@ namespace YAWH
             return new FMqW.HMq0(fromStart, fromEnd, false, side);
         }
 
-        internal QA5e.pA5n wAWj()
+        internal global::Geometry.Rect wAWj()
         {
             // bounds starts as MA4k and is computed from the two endpoints only on first use,
             // after which the cached box is returned.
-            if (!bounds.PA4f()) return bounds; bounds = eAZd.PAZt.lAZC(new xAPw.dAPE[] { dAWS, tAWu });
+            if (!bounds.PA4f()) return bounds; bounds = eAZd.PAZt.lAZC(new global::Quaratia.Geometry.Vector2D[] { dAWS, tAWu });
             isLeftToRight = dAWS.X < tAWu.X;
             return bounds;
         }
 
-        private QA5e.pA5n OffsetBounds(double offset)
+        private global::Geometry.Rect OffsetBounds(double offset)
         {
-            return eAZd.PAZt.lAZC(new xAPw.dAPE[] { bAWX.HAef(UAWa, offset), bAWX.HAef(RAWk, offset) });
+            return eAZd.PAZt.lAZC(new global::Quaratia.Geometry.Vector2D[] { bAWX.HAef(UAWa, offset), bAWX.HAef(RAWk, offset) });
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace YAWH
         /// </summary>
         internal static System.Collections.Generic.List<vAW9[]> eAWi(object first, object second, double precision)
         {
-            QA5e.pA5n firstBox = ((vAW9)first).wAWj(), secondBox = ((vAW9)second).wAWj();
+            global::Geometry.Rect firstBox = ((vAW9)first).wAWj(), secondBox = ((vAW9)second).wAWj();
             if (!firstBox.gA5P(secondBox)) return new System.Collections.Generic.List<vAW9[]>();
             // A degenerate box (zero width or height) is treated as a straight vertical or
             // horizontal segment: the other curve is solved at that coordinate and the hit checked
@@ -74,7 +74,7 @@ namespace YAWH
             if (tVuE.XVuG.cVuv(firstBox.Width, 1e-5))
             {
                 double secondT = ParameterAtX(second, firstBox.Left, precision);
-                xAPw.dAPE hit = ((vAW9)second).bAWX.hFNj(secondT);
+                global::Quaratia.Geometry.Vector2D hit = ((vAW9)second).bAWX.hFNj(secondT);
                 if (hit.Y > firstBox.Bottom || hit.Y < firstBox.Top) return new System.Collections.Generic.List<vAW9[]>();
                 double firstT = ParameterAtY(first, hit.Y, precision);
                 System.Collections.Generic.List<vAW9[]> result = new System.Collections.Generic.List<vAW9[]>(); result.Add(PairAt(first, second, precision, firstT, secondT)); return result;
@@ -82,7 +82,7 @@ namespace YAWH
             if (tVuE.XVuG.cVuv(firstBox.Height, 1e-5))
             {
                 double secondT = ParameterAtY(second, firstBox.Top, precision);
-                xAPw.dAPE hit = ((vAW9)second).bAWX.hFNj(secondT);
+                global::Quaratia.Geometry.Vector2D hit = ((vAW9)second).bAWX.hFNj(secondT);
                 if (hit.X > firstBox.Right || hit.X < firstBox.Left) return new System.Collections.Generic.List<vAW9[]>();
                 double firstT = ParameterAtX(first, hit.X, precision);
                 System.Collections.Generic.List<vAW9[]> result = new System.Collections.Generic.List<vAW9[]>(); result.Add(PairAt(first, second, precision, firstT, secondT)); return result;
@@ -90,7 +90,7 @@ namespace YAWH
             if (tVuE.XVuG.cVuv(secondBox.Width, 1e-5))
             {
                 double firstT = ParameterAtX(first, secondBox.Left, precision);
-                xAPw.dAPE hit = ((vAW9)first).bAWX.hFNj(firstT);
+                global::Quaratia.Geometry.Vector2D hit = ((vAW9)first).bAWX.hFNj(firstT);
                 if (hit.Y > secondBox.Bottom || hit.Y < secondBox.Top) return new System.Collections.Generic.List<vAW9[]>();
                 double secondT = ParameterAtY(second, hit.Y, precision);
                 System.Collections.Generic.List<vAW9[]> result = new System.Collections.Generic.List<vAW9[]>(); result.Add(PairAt(first, second, precision, firstT, secondT)); return result;
@@ -98,7 +98,7 @@ namespace YAWH
             if (tVuE.XVuG.cVuv(secondBox.Height, 1e-5))
             {
                 double firstT = ParameterAtY(first, secondBox.Top, precision);
-                xAPw.dAPE hit = ((vAW9)first).bAWX.hFNj(firstT);
+                global::Quaratia.Geometry.Vector2D hit = ((vAW9)first).bAWX.hFNj(firstT);
                 if (hit.X > secondBox.Right || hit.X < secondBox.Left) return new System.Collections.Generic.List<vAW9[]>();
                 double secondT = ParameterAtX(second, hit.X, precision);
                 System.Collections.Generic.List<vAW9[]> result = new System.Collections.Generic.List<vAW9[]>(); result.Add(PairAt(first, second, precision, firstT, secondT)); return result;
@@ -111,7 +111,7 @@ namespace YAWH
                 System.Collections.Generic.List<IAJY.aAJB[]> crossings = firstLine.rFcj(secondLine, false, false, false);
                 if (eVaz.mVap.yV7Q(crossings))
                 {
-                    xAPw.dAPE crossing = crossings[0][0].GAJt; double firstT = ParameterAtX(first, crossing.X, precision), secondT = ParameterAtX(second, crossing.X, precision);
+                    global::Quaratia.Geometry.Vector2D crossing = crossings[0][0].GAJt; double firstT = ParameterAtX(first, crossing.X, precision), secondT = ParameterAtX(second, crossing.X, precision);
                     System.Collections.Generic.List<vAW9[]> result = new System.Collections.Generic.List<vAW9[]>(); result.Add(PairAt(first, second, precision, firstT, secondT)); return result;
                 }
                 return new System.Collections.Generic.List<vAW9[]>();
@@ -164,15 +164,15 @@ namespace YAWH
 
         private static vAW9[] IntersectCurves(object first, object second, double precision)
         {
-            QA5e.pA5n firstBox = ((vAW9)first).wAWj(), secondBox = ((vAW9)second).wAWj();
+            global::Geometry.Rect firstBox = ((vAW9)first).wAWj(), secondBox = ((vAW9)second).wAWj();
             if (!firstBox.gA5P(secondBox)) return new vAW9[] { };
             aAe1.rAey solver = new aAe1.rAey();
             solver.gAe9 = ((vAW9)first).bAWX.FAee(); solver.WAeH = ((vAW9)second).bAWX.FAee();
             solver.RAeE = new MV8j.aV89<double, double>(((vAW9)first).UAWa, ((vAW9)first).RAWk); solver.jAew = new MV8j.aV89<double, double>(((vAW9)second).UAWa, ((vAW9)second).RAWk);
-            xAPw.dAPE parameters = solver.lAeq(precision);
+            global::Quaratia.Geometry.Vector2D parameters = solver.lAeq(precision);
             // The solver result is accepted unless EA5q reports it; otherwise an empty pair means
             // no crossing.
-            if (!parameters.EA5q()) return PairAt(first, second, precision, parameters.X, parameters.Y);
+            if (!parameters.IsZero) return PairAt(first, second, precision, parameters.X, parameters.Y);
             return new vAW9[] { };
         }
 
@@ -208,12 +208,12 @@ namespace YAWH
             return result;
         }
 
-        private static bool ClipToBox(object source, QA5e.pA5n box, double precision, out double tStart, out double tEnd)
+        private static bool ClipToBox(object source, global::Geometry.Rect box, double precision, out double tStart, out double tEnd)
         {
             // Limits start at the full range 0 to 1 and are narrowed only where an endpoint lies
             // outside the box beyond 1e-5.
             double lowX = 0, highX = 1, lowY = 0, highY = 1;
-            xAPw.dAPE start = ((vAW9)source).dAWS, end = ((vAW9)source).tAWu;
+            global::Quaratia.Geometry.Vector2D start = ((vAW9)source).dAWS, end = ((vAW9)source).tAWu;
             if (start.X < end.X)
             {
                 if (start.X < box.Left && !tVuE.XVuG.bVuf(start.X, box.Left, 1e-5)) lowX = ParameterAtX(source, box.Left, precision);
@@ -234,7 +234,7 @@ namespace YAWH
                 if (start.Y > box.Bottom && !tVuE.XVuG.bVuf(start.Y, box.Bottom, 1e-5)) lowY = ParameterAtY(source, box.Bottom, precision);
                 if (end.Y < box.Top && !tVuE.XVuG.bVuf(end.Y, box.Top, 1e-5)) highY = ParameterAtY(source, box.Top, precision);
             }
-            bool inside = QA5e.pA5n.GA58(highX, lowX, highY, lowY);
+            bool inside = global::Geometry.Rect.RangesIntersect(highX, lowX, highY, lowY);
             if (!inside)
             {
                 tStart = double.NaN; tEnd = double.NaN;
@@ -296,25 +296,25 @@ namespace YAWH
             }
         }
 
-        private void UpdateDistances(xAPw.dAPE point, double xMag, double yMag)
+        private void UpdateDistances(global::Quaratia.Geometry.Vector2D point, double xMag, double yMag)
         {
             // Each part's start distance is the previous part's end distance, so endpoints shared
             // by neighbouring parts are measured once. Subdivide must have run first.
             double distance = ScaledLengthSquared(parts[0].dAWS - point, xMag, yMag); vAW9[] all = parts;
             for (int i = 0; i < all.Length; i++)
             {
-                vAW9 part = all[i]; part.JAWK = distance; xAPw.dAPE toEnd = part.tAWu - point;
+                vAW9 part = all[i]; part.JAWK = distance; global::Quaratia.Geometry.Vector2D toEnd = part.tAWu - point;
                 part.gAWl = ScaledLengthSquared(toEnd, xMag, yMag); distance = part.gAWl;
             }
         }
 
-        private double ScaledLengthSquared(xAPw.dAPE vector, double xMag, double yMag)
+        private double ScaledLengthSquared(global::Quaratia.Geometry.Vector2D vector, double xMag, double yMag)
         {
             double x = vector.X * xMag, y = vector.Y * yMag;
             return x * x + y * y;
         }
 
-        internal bool eAWn(xAPw.dAPE point, double xMag, double yMag, double threshold)
+        internal bool eAWn(global::Quaratia.Geometry.Vector2D point, double xMag, double yMag, double threshold)
         {
             if (parts == null) { Subdivide(); }
             UpdateDistances(point, xMag, yMag);
@@ -327,15 +327,15 @@ namespace YAWH
             return eVaz.mVap.AV7e(eVaz.mVap.CVkx(parts, x => x.Straddles(point, xMag, yMag)), x => x.eAWn(point, xMag, yMag, threshold));
         }
 
-        private bool Straddles(xAPw.dAPE point, double xMag, double yMag)
+        private bool Straddles(global::Quaratia.Geometry.Vector2D point, double xMag, double yMag)
         {
-            xAPw.dAPE fromStart = dAWS - point, fromEnd = tAWu - point;
+            global::Quaratia.Geometry.Vector2D fromStart = dAWS - point, fromEnd = tAWu - point;
             // A negative weighted dot product of the two endpoint offsets means the point lies
             // between the endpoints along at least one scaled axis.
             return fromStart.X * fromEnd.X * xMag * xMag + fromStart.Y * fromEnd.Y * yMag * yMag < 0;
         }
 
-        internal vAW9 wAW0(xAPw.dAPE point, double xMag, double yMag, double tolerance)
+        internal vAW9 wAW0(global::Quaratia.Geometry.Vector2D point, double xMag, double yMag, double tolerance)
         {
             if (parts == null) Subdivide();
             double toleranceSquare = tolerance * tolerance;
@@ -347,11 +347,11 @@ namespace YAWH
             {
                 if (parts[i].JAWK < best) { closest = parts[i]; best = parts[i].JAWK; }
             }
-            xAPw.dAPE extent = new xAPw.dAPE(maxPartSpanX * xMag, maxPartSpanY * yMag);
+            global::Quaratia.Geometry.Vector2D extent = new global::Quaratia.Geometry.Vector2D(maxPartSpanX * xMag, maxPartSpanY * yMag);
             // Recursion stops once the tolerance squared exceeds the scaled squared extent of the
             // widest part, so each level shrinks parts to a fifth of the parameter span until they
             // are smaller than the tolerance.
-            if (toleranceSquare > extent.GAPp()) return closest;
+            if (toleranceSquare > extent.LengthSquared()) return closest;
             // The last part is checked separately because the closest-start search compares only
             // start distances; when no part start is strictly nearer than the interval's end, the
             // nearest point lies toward the final part.
@@ -364,7 +364,7 @@ namespace YAWH
             return inClosest.JAWK < inPrevious.JAWK ? inClosest : inPrevious;
         }
 
-        internal MV8j.aV89<double, double> nAWW(xAPw.dAPE a, double b, double c, double d)
+        internal MV8j.aV89<double, double> nAWW(global::Quaratia.Geometry.Vector2D a, double b, double c, double d)
         {
             double e, f; e = bAWX.oAeK(a, b, c, d, UAWa, RAWk, out f);
             return new MV8j.aV89<double, double>(f, e);

@@ -6,7 +6,7 @@ using Quaratia.Platform;
 namespace YCI
 {
     using pvb = rvy.pvb;
-    using vxqL = Vxq4.vxqL;
+    using vxqL = global::Geometry.Vector2D;
     using Qxqy = gxqi.Qxqy;
     using jQM = nQS.jQM;
     using wfO = Eff.wfO;
@@ -15,7 +15,7 @@ namespace YCI
     using zxA9 = TxA2.zxA9;
     using FGj = kGL.FGj;
     using tTF = LTY.tTF;
-    using H0d = V0H.H0d;
+    using H0d = V0H.TextLabel;
 
     public class PC1 : gT3.VTP<uTC.ETT>
     {
@@ -105,7 +105,7 @@ namespace YCI
 
             PC1 Item() => (PC1)Aes();
 
-            public RDb(tQX.VQp a) : base(a)
+            public RDb(tQX.ElementBase a) : base(a)
             {
 				var t = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 				t.Trimming = AxStringTrimming.EllipsisCharacter;

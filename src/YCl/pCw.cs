@@ -79,7 +79,7 @@ namespace B2y {
     }
 
     private void DoMouseHoverChanged_m(object sender, System.EventArgs e) {
-        BlG value_m;
+        ImageAsset value_m;
         bool dash_m;
 
         value_m = FYYK.oYY7();

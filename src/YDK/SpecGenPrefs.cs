@@ -41,7 +41,7 @@ namespace YDK
 		private bool addImages;
 		private bool generateAllAdaptiveViews;
 		private bool generatePageNotes;
-		private List<jryD.VryI> pageNoteSelection;
+		private List<jryD.SelectableObject> pageNoteSelection;
 		private bool addCustomPageProperties;
 		private bool generatePageInteractions;
 		private string customNoteLabel;
@@ -206,7 +206,7 @@ namespace YDK
 			sortWidgets = true;
 			addImages = true;
 			generatePageNotes = true;
-			pageNoteSelection = new List<jryD.VryI>(0);
+			pageNoteSelection = new List<jryD.SelectableObject>(0);
 			generatePageInteractions = true;
 			customNoteLabel = DfF.nf1.i2JE("Notes");
 			generateScreenshot = true;
@@ -336,7 +336,7 @@ namespace YDK
 					case ContentType.PageNote:
 						object prop = entry.D2ld();
 						bool found = false;
-						foreach (jryD.VryI selection in PageNoteSelection)
+						foreach (jryD.SelectableObject selection in PageNoteSelection)
 						{
 							if (selection.ynqp() == prop)
 							{
@@ -437,7 +437,7 @@ namespace YDK
 			// moves the cursor, so newly selected fields follow the existing note before them.
 			if (type == ContentType.PageNote)
 			{
-				foreach (jryD.VryI selection in PageNoteSelection)
+				foreach (jryD.SelectableObject selection in PageNoteSelection)
 				{
 					if (!selection.Selected)
 					{
@@ -804,7 +804,7 @@ namespace YDK
 		/// Each read first resyncs the list with the project's page fragment fields, so removed
 		/// fields disappear and new ones appear. The setter stores a copy.
 		/// </summary>
-		public IEnumerable<jryD.VryI> PageNoteSelection
+		public IEnumerable<jryD.SelectableObject> PageNoteSelection
 		{
 			get
 			{
@@ -813,7 +813,7 @@ namespace YDK
 			}
 			set
 			{
-				pageNoteSelection = new List<jryD.VryI>(value);
+				pageNoteSelection = new List<jryD.SelectableObject>(value);
 			}
 		}
 
@@ -1357,7 +1357,7 @@ namespace YDK
 		/// fields, then trailing special fields. Entries whose key is not in that list are dropped.
 		/// Existing entries keep their selected state, and only missing ones are added.
 		/// </summary>
-		public static void SyncAnnotationSelections(List<jryD.VryI> selections, object fieldSet, IEnumerable<AnnotationTableSpecialField> leadingFields, IEnumerable<AnnotationTableSpecialField> trailingFields, object owner)
+		public static void SyncAnnotationSelections(List<jryD.SelectableObject> selections, object fieldSet, IEnumerable<AnnotationTableSpecialField> leadingFields, IEnumerable<AnnotationTableSpecialField> trailingFields, object owner)
 		{
 			VrN2.OrNC annotationFields = (VrN2.OrNC)fieldSet;
 			List<string> headFields = FHt.jHD.c2ed<string>(FHt.jHD.Select<AnnotationTableSpecialField, string>(leadingFields, ODe.hDr.CgAr));
@@ -1370,22 +1370,22 @@ namespace YDK
 			// Counted once, before any inserts. New annotation fields go in front of the trailing
 			// special fields already present. For example, with 5 selections of which 2 are
 			// trailing, a new field goes in at index 3.
-			int tailCount = FHt.jHD.Count<jryD.VryI>(selections, select => tailSpecialFieldsList.Contains(select.PnqN()));
+			int tailCount = FHt.jHD.Count<jryD.SelectableObject>(selections, select => tailSpecialFieldsList.Contains(select.PnqN()));
 			for (int index = 0; index < fields.Count; index++)
 			{
 				string keyName = fields[index];
-				if (!FHt.jHD.b2eI<jryD.VryI>(selections, select => select.PnqN() == keyName))
+				if (!FHt.jHD.b2eI<jryD.SelectableObject>(selections, select => select.PnqN() == keyName))
 				{
 					if (FHt.jHD.D21i<string>(annotationFields.un6C(), keyName))
 					{
 						// A newly appearing annotation field starts out checked.
-						selections.Insert(selections.Count - tailCount, new jryD.VryI((SzW.rz2)owner, annotationFields.Dn6W(keyName), true));
+						selections.Insert(selections.Count - tailCount, new jryD.SelectableObject((SzW.rz2)owner, annotationFields.Dn6W(keyName), true));
 					}
 					else
 					{
 						// A missing special field is placed at its position in the field order. It
 						// is checked only if it is a leading field.
-						selections.Insert(index, new jryD.VryI((SzW.rz2)owner, keyName, headFields.Contains(keyName)));
+						selections.Insert(index, new jryD.SelectableObject((SzW.rz2)owner, keyName, headFields.Contains(keyName)));
 					}
 				}
 			}
@@ -1403,22 +1403,22 @@ namespace YDK
 			{
 				diagramObjectFieldNames[field.PropertyNameId] = field.Name;
 			}
-			ElI.Xl9 diagramObjectMap = new ElI.Xl9();
+			ElI.PersistMap diagramObjectMap = new ElI.PersistMap();
 			Fngw().IY8m("DiagramObjectNamesMap", diagramObjectMap);
 			foreach (Guid id in diagramObjectFieldNames.Keys)
 			{
-				diagramObjectMap.IY8m(id.ToString(), (dryh.Vryk)diagramObjectFieldNames[id].ToString());
+				diagramObjectMap.SetValue(id.ToString(), (dryh.Vryk)diagramObjectFieldNames[id].ToString());
 			}
 
 			foreach (orNl.qrNj field in pFVH().PageFragmentAnnotationFieldSet.Dn6r().bn6t())
 			{
 				pageFragmentFieldNames[field.PropertyNameId] = field.Name;
 			}
-			ElI.Xl9 pageFragmentMap = new ElI.Xl9();
+			ElI.PersistMap pageFragmentMap = new ElI.PersistMap();
 			Fngw().IY8m("PageFragmentNamesMap", pageFragmentMap);
 			foreach (Guid id in pageFragmentFieldNames.Keys)
 			{
-				pageFragmentMap.IY8m(id.ToString(), (dryh.Vryk)pageFragmentFieldNames[id].ToString());
+				pageFragmentMap.SetValue(id.ToString(), (dryh.Vryk)pageFragmentFieldNames[id].ToString());
 			}
 		}
 
@@ -1429,16 +1429,16 @@ namespace YDK
 		public void LoadFieldNameMaps()
 		{
 			diagramObjectFieldNames = new SortedList();
-			ElI.Xl9 diagramObjectMap = (ElI.Xl9)Fngw().EY8Q("DiagramObjectNamesMap");
-			foreach (Yry4.WryE key in diagramObjectMap.iY8t())
+			ElI.PersistMap diagramObjectMap = (ElI.PersistMap)Fngw().EY8Q("DiagramObjectNamesMap");
+			foreach (Yry4.WryE key in diagramObjectMap.GetKeys())
 			{
-				diagramObjectFieldNames[(Guid)key] = (string)diagramObjectMap.QY8U(key);
+				diagramObjectFieldNames[(Guid)key] = (string)diagramObjectMap.GetValue(key);
 			}
 			pageFragmentFieldNames = new SortedList();
-			ElI.Xl9 pageFragmentMap = (ElI.Xl9)Fngw().EY8Q("PageFragmentNamesMap");
-			foreach (Yry4.WryE key in pageFragmentMap.iY8t())
+			ElI.PersistMap pageFragmentMap = (ElI.PersistMap)Fngw().EY8Q("PageFragmentNamesMap");
+			foreach (Yry4.WryE key in pageFragmentMap.GetKeys())
 			{
-				pageFragmentFieldNames[(Guid)key] = (string)pageFragmentMap.QY8U(key);
+				pageFragmentFieldNames[(Guid)key] = (string)pageFragmentMap.GetValue(key);
 			}
 		}
 
@@ -1447,16 +1447,16 @@ namespace YDK
 		/// id first and then by their saved name, and are skipped if neither matches. "Built-in"
 		/// entries are keyed by their special field name. Any other source is ignored.
 		/// </summary>
-		private void AddSelections(List<jryD.VryI> selections, LzU.lzJ savedSelections, VrN2.OrNC fieldSet, SortedList fieldNames)
+		private void AddSelections(List<jryD.SelectableObject> selections, LzU.lzJ savedSelections, VrN2.OrNC fieldSet, SortedList fieldNames)
 		{
 			foreach (dryh.Vryk saved in savedSelections)
 			{
-				ElI.Xl9 entry = (ElI.Xl9)saved;
-				bool isChecked = (bool)entry.EY8Q("Checked");
-				string source = (string)entry.EY8Q("Source");
+				ElI.PersistMap entry = (ElI.PersistMap)saved;
+				bool isChecked = (bool)entry.GetValue("Checked");
+				string source = (string)entry.GetValue("Source");
 				if (source.Equals("Annotation"))
 				{
-					Guid id = (Guid)entry.EY8Q("ID");
+					Guid id = (Guid)entry.GetValue("ID");
 					orNl.qrNj field = fieldSet.An6H(id);
 					if (field != null)
 					{
@@ -1475,7 +1475,7 @@ namespace YDK
 				{
 					// The stored value is parsed into a special field and turned back into its
 					// name, so the key matches the names SyncAnnotationSelections produces.
-					string builtInName = ODe.hDr.CgAr(ODe.hDr.kgAj((string)entry.EY8Q("Value")));
+					string builtInName = ODe.hDr.CgAr(ODe.hDr.kgAj((string)entry.GetValue("Value")));
 					AddSelection(selections, builtInName, isChecked);
 				}
 			}
@@ -1485,11 +1485,11 @@ namespace YDK
 		/// Adds nothing if an entry for prop is already present, comparing by reference. A field
 		/// saved twice therefore yields a single entry, with the first saved state winning.
 		/// </summary>
-		private void AddSelection(List<jryD.VryI> selections, object prop, bool isChecked)
+		private void AddSelection(List<jryD.SelectableObject> selections, object prop, bool isChecked)
 		{
-			if (FHt.jHD.All<jryD.VryI>(selections, selectObject => selectObject.ynqp() != prop))
+			if (FHt.jHD.All<jryD.SelectableObject>(selections, selectObject => selectObject.ynqp() != prop))
 			{
-				selections.Add(new jryD.VryI(TngZ(), prop, isChecked));
+				selections.Add(new jryD.SelectableObject(TngZ(), prop, isChecked));
 			}
 		}
 
@@ -1504,7 +1504,7 @@ namespace YDK
 			{
 				string fieldId = legacyPageNoteIds[index];
 				Guid id = new Guid(fieldId);
-				jryD.VryI selection = FindPageNoteSelection(id);
+				jryD.SelectableObject selection = FindPageNoteSelection(id);
 				if (selection != null && selection.Selected)
 				{
 					contents[index] = new Kdn.rdV<ContentType, object>(ContentType.PageNote, selection.ynqp());
@@ -1524,7 +1524,7 @@ namespace YDK
 		/// Resolves a field by id, or failing that by its saved page fragment name. Returns null
 		/// when neither matches, or the first selection whose property equals the resolved field.
 		/// </summary>
-		private jryD.VryI FindPageNoteSelection(Guid id)
+		private jryD.SelectableObject FindPageNoteSelection(Guid id)
 		{
 			VrN2.OrNC fieldSet = pFVH().PageFragmentAnnotationFieldSet.Dn6r();
 			orNl.qrNj field = fieldSet.An6H(id);
@@ -1540,7 +1540,7 @@ namespace YDK
 			{
 				return null;
 			}
-			return FHt.jHD.i2e2<jryD.VryI>(pageNoteSelection, selectObject => selectObject.ynqp().Equals(field));
+			return FHt.jHD.i2e2<jryD.SelectableObject>(pageNoteSelection, selectObject => selectObject.ynqp().Equals(field));
 		}
 
 		public void RestorePageNoteSelection()
@@ -1555,7 +1555,7 @@ namespace YDK
 			foreach (GIl.YIj table in widgetTables)
 			{
 				VrN2.OrNC fieldSet = pFVH().DiagramObjectAnnotationFieldSet.Dn6r();
-				List<jryD.VryI> columns = new List<jryD.VryI>();
+				List<jryD.SelectableObject> columns = new List<jryD.SelectableObject>();
 				AddSelections(columns, table.ogk9(), fieldSet, diagramObjectFieldNames);
 				table.Columns = columns;
 				if (table.mgkQ() != null)
@@ -1598,7 +1598,7 @@ namespace YDK
 				adaptiveTable.Header = string.Concat(adaptiveHeaderPrefix, DfF.nf1.i2JE("Adaptive"), adaptiveHeaderSuffix);
 				adaptiveTable.OnlyWidgetsWithFootnotes = false;
 				adaptiveTable.cgdb(true);
-				foreach (jryD.VryI column in adaptiveTable.Columns)
+				foreach (jryD.SelectableObject column in adaptiveTable.Columns)
 				{
 					string columnName = column.ynqp() as string;
 					if (columnName != null && (columnName == ODe.hDr.CgAr(AnnotationTableSpecialField.Name) || columnName == ODe.hDr.CgAr(AnnotationTableSpecialField.ListOptions)))

@@ -118,14 +118,14 @@ namespace YGy
 			// Shows a different label when GH6 is 0 or less.
 			string text=GH6()<=0?hVv.VV2.DT1g(wxDc.FxDB.bJku(83776)):hVv.VV2.DT1g(wxDc.FxDB.bJku(83740));
 			g.fCxL(text
-				,nvU.jvX.kv34().yvN3().vm5G()
+				,AppRuntime.AppHost.Assets.yvN3().vm5G()
 				,textColor.Pm7S()
 				,iconBounds+new gxqi.Qxqy(17d,-3d,200d,10d)
 				);
 			norratra.HtN.CveV( g
 				,iconBounds
 				,iconColor.lm7n(1d)
-				,QxQd.SxQx.OmYO()
+				,global::Quaratia.RectD.Zero
 				);
 		}
 		/// <summary>
@@ -199,7 +199,7 @@ namespace YGy
 					stateMenu.TsiD(stateNames);
 				}
 				stateMenu.osid(Width);
-				stateMenu.ssxQ(new Vxq4.vxqL( -16d
+				stateMenu.ssxQ(new global::Geometry.Vector2D( -16d
 					,0d
 					)
 				);
@@ -487,7 +487,7 @@ namespace YGy
 			{
 				return false;
 			}
-			if(!Wgh.zgc.tTqa<tQX.VQp>(nFk()))
+			if(!Wgh.zgc.tTqa<tQX.ElementBase>(nFk()))
 			{
 				return false;
 			}
@@ -526,7 +526,7 @@ namespace YGy
 			{
 				return true;
 			}
-			if(!Wgh.zgc.tTqa<tQX.VQp>(nFk()))
+			if(!Wgh.zgc.tTqa<tQX.ElementBase>(nFk()))
 			{
 				return false;
 			}
@@ -545,10 +545,10 @@ namespace YGy
 			// Exactly one style with only state nodes selected copies that style into each
 			// selected state. With several styles, each widget in the affected groups takes its
 			// own edits from the clipboard. Zero styles changes nothing.
-			if(count==1&&Wgh.zgc.All<tQX.VQp>(nFk(),(tQX.VQp node)=>node is UTB.CTo))
+			if(count==1&&Wgh.zgc.All<tQX.ElementBase>(nFk(),(tQX.ElementBase node)=>node is UTB.CTo))
 			{
 				HxxX.lxxp style=Wgh.zgc.First<HxxX.lxxp>(styles);
-				foreach(tQX.VQp node in nFk())
+				foreach(tQX.ElementBase node in nFk())
 				{
 					UTB.CTo stateNode=(UTB.CTo)node;
 					eh0.dht edit=new eh0.dht(stateNode.Widgets,false,null);
@@ -563,7 +563,7 @@ namespace YGy
 			{
 				if(count>1)
 				{
-					foreach(tQX.VQp node in nFk())
+					foreach(tQX.ElementBase node in nFk())
 					{
 						UTB.CTo stateNode=node as UTB.CTo;
 						dTh.vTc groupNode;
@@ -577,8 +577,8 @@ namespace YGy
 						}
 						foreach(YJv.oJ2 widget in groupNode.Widgets)
 						{
-							List<dxd7.YxdQ> widgetEdits=clipboardStyles.GetEdit<HxxX.lxxp>((nxxY.ExxJ<HxxX.lxxp>)widget.r00O());
-							if(Wgh.zgc.PTqx<dxd7.YxdQ>(widgetEdits))
+							List<dxd7.PropertyValue> widgetEdits=clipboardStyles.GetEdit<HxxX.lxxp>((nxxY.StyleStack<HxxX.lxxp>)widget.r00O());
+							if(Wgh.zgc.PTqx<dxd7.PropertyValue>(widgetEdits))
 							{
 								edits.Add((acV.LcP)eh0.dht.jvye(widget,widgetEdits));
 							}
@@ -622,7 +622,7 @@ namespace YGy
 		}
 		protected override void LC2a()
 		{
-			foreach(tQX.VQp node in nFk())
+			foreach(tQX.ElementBase node in nFk())
 			{
 				ResetNode(node);
 			}
@@ -630,10 +630,10 @@ namespace YGy
 		/// <summary>
 		/// Sets -1 on the node and all its descendants, depth first.
 		/// </summary>
-		private void ResetNode(tQX.VQp node)
+		private void ResetNode(tQX.ElementBase node)
 		{
 			EHm(node,-1);
-			foreach(tQX.VQp child in node.DNJ())
+			foreach(tQX.ElementBase child in node.GetChildren())
 			{
 				ResetNode(child);
 			}
@@ -708,7 +708,7 @@ namespace YGy
 		{
 			Rtrc();
 		}
-		public override yxTX.GxTp xCR9(tQX.VQp node)
+		public override yxTX.GxTp xCR9(tQX.ElementBase node)
 		{
 			HVl.pWYc().eWdI( OCUj());
 			HVl.qW6y().eWdI( OCUj());
@@ -778,7 +778,7 @@ namespace YGy
 		}
 		public static string atpt(Quaratia.Platform.ObjectPersistanceContext.IxStyleState state,object target)
 		{
-			string arg=Quaratia.DocumentModel.Interaction.IxEvent.GetObjectDisplayName((uJ0.bJt)target).ToLower();
+			string arg=Quaratia.DocumentModel.Interaction.IxEvent.GetObjectDisplayName((uJ0.ILifeCycleItem)target).ToLower();
 			return hVv.VV2.IT1i(stateDescriptions[state],new object[]{arg});
 		}
 		public static readonly Dictionary<string,IEnumerable<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>> Ytp4;

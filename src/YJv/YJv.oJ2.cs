@@ -2,7 +2,7 @@ using System.Linq;
 
 namespace YJv
 {
-    public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
     {
         private struct akj
         {
@@ -21,7 +21,7 @@ namespace YJv
             public bool force;
             public bool oldVisible;
             public bool hasOverridenImage;
-            public BmV.RmP oldImage;
+            public BmV.ImageAsset oldImage;
             public bool oldBlockDrawingChain;
             /// <summary>
             /// Restores the saved view first, then re-renders only when doUpdate is set. The style,
@@ -45,15 +45,15 @@ namespace YJv
             }
         }
 
-        private sealed class akn : System.Collections.Generic.IEnumerable<dxd7.YxdQ>,
+        private sealed class akn : System.Collections.Generic.IEnumerable<dxd7.PropertyValue>,
             System.Collections.IEnumerable,
-            System.Collections.Generic.IEnumerator<dxd7.YxdQ>,
+            System.Collections.Generic.IEnumerator<dxd7.PropertyValue>,
             System.Collections.IEnumerator,
             System.IDisposable
         {
             private int state;
 
-            private dxd7.YxdQ current;
+            private dxd7.PropertyValue current;
 
             private int initialThreadId;
 
@@ -63,7 +63,7 @@ namespace YJv
 
             public HxxX.lxxp iik;
 
-            private System.Collections.Generic.IEnumerator<dxd7.YxdQ> propertyEnumerator;
+            private System.Collections.Generic.IEnumerator<dxd7.PropertyValue> propertyEnumerator;
 
             [System.Diagnostics.DebuggerHiddenAttribute]
             public akn(int initialState)
@@ -116,8 +116,8 @@ namespace YJv
 
                     while (((System.Collections.IEnumerator) propertyEnumerator).MoveNext())
                     {
-                        dxd7.YxdQ property = propertyEnumerator.Current;
-                        dxd7.YxdQ value = owner.r00O()[property.Name];
+                        dxd7.PropertyValue property = propertyEnumerator.Current;
+                        dxd7.PropertyValue value = owner.r00O()[property.Name];
                         if (!value.om3J(property))
                         {
                             current = value;
@@ -154,7 +154,7 @@ namespace YJv
                 }
             }
 
-            dxd7.YxdQ System.Collections.Generic.IEnumerator<dxd7.YxdQ>.Current
+            dxd7.PropertyValue System.Collections.Generic.IEnumerator<dxd7.PropertyValue>.Current
             {
                 [System.Diagnostics.DebuggerHiddenAttribute]
                 get { return current; }
@@ -173,7 +173,7 @@ namespace YJv
             }
 
             [System.Diagnostics.DebuggerHiddenAttribute]
-            System.Collections.Generic.IEnumerator<dxd7.YxdQ> System.Collections.Generic.IEnumerable<dxd7.YxdQ>.GetEnumerator()
+            System.Collections.Generic.IEnumerator<dxd7.PropertyValue> System.Collections.Generic.IEnumerable<dxd7.PropertyValue>.GetEnumerator()
             {
                 YJv.oJ2.akn enumerator;
                 // The first enumeration on the creating thread reuses this object. Any other call
@@ -196,7 +196,7 @@ namespace YJv
             [System.Diagnostics.DebuggerHiddenAttribute]
             System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
             {
-                return ((System.Collections.Generic.IEnumerable<dxd7.YxdQ>) this).GetEnumerator();
+                return ((System.Collections.Generic.IEnumerable<dxd7.PropertyValue>) this).GetEnumerator();
             }
         }
 

@@ -249,7 +249,7 @@ namespace YJv
                 painter.JCyH(new TxA2.zxA9(nxAg.NxAU.ImHq(), 3d), BoundingRect);
                 foreach (var rect in GetEnclosingRects(true, true, true, true, true))
                 {
-                    painter.tCyd(new TxA2.zxA9(nxAg.NxAU.Emoi(), 2d), rxAc.FxAB.emcg(rect, 2d, Quaratia.Platform.BoxModel.BorderBox));
+                    painter.tCyd(new TxA2.zxA9(nxAg.NxAU.Emoi(), 2d), rxAc.PathData.emcg(rect, 2d, Quaratia.Platform.BoxModel.BorderBox));
                 }
             }
         }
@@ -318,7 +318,7 @@ namespace YJv
         /// <summary>
         /// The scope is given a setter for the flag along with its current value.
         /// </summary>
-        public static IDisposable ShadowRenderingScope() => RUk.lUN.kTWc(new ugr.Og1<bool>(value => N0sZ = value), N0sZ);
+        public static IDisposable ShadowRenderingScope() => RUk.lUN.kTWc(new ugr.Callback<bool>(value => N0sZ = value), N0sZ);
 
         protected void RenderWithShadow(mFb.bFR image)
         {
@@ -333,7 +333,7 @@ namespace YJv
             // scale applied below. For example, 100x50 bounds with scale 1 give a 400x200 bitmap.
             var bitmapSize = bounds.Size * 4d * scale;
 
-            using (var bitmap = nvU.jvX.ev3i().iCx8(bitmapSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, true, true))
+            using (var bitmap = AppRuntime.AppHost.ev3i().iCx8(bitmapSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out var graphics, true, true))
             {
                 graphics.tCym((yxAb.GxAR)new Color(nxAg.NxAU.Lmoe()), 0d, 0d, bitmap.Width, bitmap.Height);
                 graphics.LCxJ(4d, 4d);

@@ -9,25 +9,25 @@ using Quaratia.Renderers.Core;
 
 namespace YJv
 {
-    public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
     {
         public void i0hX(Ix7j.jx7C context, bxAi.MxAy brush, gxqi.Qxqy bounds)
         {
-            context.gCy3(brush, rxAc.FxAB.cmci(new SxqS.SxqM(bounds, Rotation), QxQd.SxQx.OmYO(), BoxModel, 0d));
+            context.gCy3(brush, rxAc.PathData.cmci(new SxqS.SxqM(bounds, Rotation), global::Quaratia.RectD.Zero, BoxModel, 0d));
         }
 
-        public ox7b.Jx7R y0hA(gxqi.Qxqy bounds, IxxO.hxx0 text, gxqi.Qxqy clip = default, double angle = double.NaN,
-            cxuS.UxuM targetSize = default, bool option = false)
+        public ox7b.IImage y0hA(gxqi.Qxqy bounds, IxxO.hxx0 text, gxqi.Qxqy clip = default, double angle = double.NaN,
+            global::Quaratia.SizeD targetSize = default, bool option = false)
         {
-            cxuS.UxuM size = targetSize.XWuq() ? bounds.Size : targetSize;
-            ox7b.Jx7R result = nvU.jvX.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C context, true, true);
+            global::Quaratia.SizeD size = targetSize.IsEmpty() ? bounds.Size : targetSize;
+            ox7b.IImage result = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C context, true, true);
             context.tCyc(true);
             // Clear the whole bitmap before drawing so the returned image starts from a uniform
             // background rather than leftover content.
             context.tCym(new bxAi.MxAy(nxAg.NxAU.Lmoe()), 0d, 0d, result.Width, result.Height);
             // Scale only when a distinct target size was given; with targetSize 200x100 and bounds
             // 100x50 the content is drawn at 2x in both axes.
-            if (!targetSize.XWuq() && targetSize != bounds.Size)
+            if (!targetSize.IsEmpty() && targetSize != bounds.Size)
             {
                 double w = targetSize.Width / bounds.Width;
                 double h = targetSize.Height / bounds.Height;
@@ -39,7 +39,7 @@ namespace YJv
             {
                 // The clip is moved into bounds-relative space, because drawing below is offset by
                 // -bounds.Location.
-                context.YCxZ((nxqb.SxqR)(clip - bounds.Location), (nxqb.SxqR)new gxqi.Qxqy(Vxq4.vxqL.LWMP, size));
+                context.YCxZ((nxqb.IPointQuad)(clip - bounds.Location), (nxqb.IPointQuad)new gxqi.Qxqy(global::Geometry.Vector2D.Zero, size));
             }
 
             // Without a usable angle only the bounds origin is shifted away; otherwise the content
@@ -60,7 +60,7 @@ namespace YJv
             Render(renderer);
             // The clip pushed above is popped only on PC, so on other platforms it stays in place
             // until the context is disposed.
-            if (clipped && nvU.jvX.Information.wCns() == OS.PC)
+            if (clipped && AppRuntime.AppHost.Options.wCns() == OS.PC)
             {
                 context.mCxC();
             }
@@ -76,7 +76,7 @@ namespace YJv
             VectorShape vector = this as VectorShape;
             bool arrowsExceed = vector != null && vector.ExceedsRectangle() && !ignoreArrows;
             double border = BorderWidth;
-            cxuS.UxuM size = Size;
+            global::Quaratia.SizeD size = Size;
 
             // Extra margin is computed only when the box model or arrows push drawing past the
             // rect, or when the border is wider or taller than the shape.
@@ -87,7 +87,7 @@ namespace YJv
                 double extent = BoxModel == Quaratia.Platform.BoxModel.Outside ? border * 2.0 : border;
                 if (extent > 1.0)
                 {
-                    d = Vxq4.vxqL.LWMP.gWhS(YUv.eU2.ETB1(extent), Quaratia.Platform.Position.Center) + cxuS.UxuM.LWu1;
+                    d = global::Geometry.Vector2D.Zero.SquareAt(YUv.eU2.ETB1(extent), Quaratia.Platform.Position.Center) + global::Quaratia.SizeD.One;
                 }
                 else if (extent == 1.0 || !(this is ImageBox))
                 {
@@ -113,7 +113,7 @@ namespace YJv
             return d;
         }
 
-        public BmV.RmP U0hL(nxqb.SxqR viewBounds, cBB.QBo editor, bool letterBox = false)
+        public BmV.ImageAsset U0hL(nxqb.IPointQuad viewBounds, cBB.QBo editor, bool letterBox = false)
         {
             IxxO.hxx0 text = editor.h0eV();
             Nxuv.vxu2 viewBox = new Nxuv.vxu2(Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
@@ -136,7 +136,7 @@ namespace YJv
                 viewBox.IWRn = ViewBoxMode.Normal;
             }
 
-            Vxq4.vxqL location = Location;
+            global::Geometry.Vector2D location = Location;
             viewBox.tCyc(true);
             mFb.bFR renderer = new mFb.bFR(ixuW.hxuD.LWuE(viewBox, text, true), false, false, null);
             renderer.O0u7(false);
@@ -154,7 +154,7 @@ namespace YJv
             return viewBox.TWOe();
         }
 
-        protected TxA2.zxA9 w0hz(nxqb.SxqR shape, Sxxh.ixxc style = null)
+        protected TxA2.zxA9 w0hz(nxqb.IPointQuad shape, Sxxh.ixxc style = null)
         {
             if (style != null)
                 return y0Mw(shape, style.BorderWidth, BoxModel, style.BorderFill, style.LinePattern);
@@ -167,27 +167,27 @@ namespace YJv
             if (linePattern == LineStyle.None)
                 return new TxA2.zxA9(norratra.HtN.avcn().TRANSPARENT_COLOR, borderWidth);
 
-            var rect = new gxqi.Qxqy(((nxqb.SxqR)shape).Location, ((nxqb.SxqR)shape).Size);
+            var rect = new gxqi.Qxqy(((nxqb.IPointQuad)shape).Location, ((nxqb.IPointQuad)shape).Size);
             // This box model grows the fill rect by the border width on every side, so gradients
             // span the outer edge of the stroke.
             if (G2e.a2K.wvRH(boxModel))
                 rect += new gxqi.Qxqy(-borderWidth, -borderWidth, 2 * borderWidth, 2 * borderWidth);
 
-            var pen = new TxA2.zxA9(((GxQJ.NxQk)borderFill).MCx1(new SxqS.SxqM(rect, ((nxqb.SxqR)shape).Rotation), true), borderWidth);
+            var pen = new TxA2.zxA9(((GxQJ.NxQk)borderFill).MCx1(new SxqS.SxqM(rect, ((nxqb.IPointQuad)shape).Rotation), true), borderWidth);
             G2e.a2K.bvxH(pen, linePattern);
             return pen;
         }
 
         #region 杂物
-        public cxuS.UxuM c0Tl()
+        public global::Quaratia.SizeD c0Tl()
         {
-            return new cxuS.UxuM(MinWidth, MinHeight);
+            return new global::Quaratia.SizeD(MinWidth, MinHeight);
         }
 
         public virtual double MinWidth { get; } = 1.0;
 
         public virtual double MinHeight { get; } = 1.0;
-        public virtual UJo.BJY Data
+        public virtual UJo.SearchResultEventArgs Data
         {
             get
             {

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace YJv
 {
-	public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+	public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
 	{
 		public void Q0vU(EventHandler handler)
 		{
@@ -393,11 +393,11 @@ namespace YJv
 		public void B0Mq(HxxX.lxxp style, Jm8.Pma view)
 		{
 			Sxxh.ixxc ixxc = q0Ma(view);
-			using (IEnumerator<dxd7.YxdQ> enumerator = style.Props.GetEnumerator())
+			using (IEnumerator<dxd7.PropertyValue> enumerator = style.Props.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
-					dxd7.YxdQ p = enumerator.Current;
+					dxd7.PropertyValue p = enumerator.Current;
 					if (p.xCyo() != null)
 					{
 						ixxc.dmRp(p.Name, p.xCyo());

@@ -8,13 +8,13 @@ using Quaratia.Utils;
 
 namespace YJv
 {
-	public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+	public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
 	{
 		/// <summary>
 		/// Unless forced, adaptive objects move through MoveAdaptive with an empty list of moved
 		/// objects.
 		/// </summary>
-		public virtual void SetLocationFromOffsetAdaptive(Vxq4.vxqL offset, bool force = false)
+		public virtual void SetLocationFromOffsetAdaptive(global::Geometry.Vector2D offset, bool force = false)
 		{
 			if (!force && AllowAdaptiveLocation)
 			{
@@ -28,7 +28,7 @@ namespace YJv
 		/// Adaptive moves shift the stored location and every style that holds its own location by
 		/// the same offset, so the per-style positions keep their distance from the base.
 		/// </summary>
-		public virtual void MoveAdaptive(Vxq4.vxqL offset, IEnumerable<oJ2> movedObjects, bool force = false)
+		public virtual void MoveAdaptive(global::Geometry.Vector2D offset, IEnumerable<oJ2> movedObjects, bool force = false)
 		{
 			if (force || !AllowAdaptiveLocation)
 			{
@@ -40,7 +40,7 @@ namespace YJv
 			{
 				if (Jxxn.nxxf.Fm3h(style.LmJy()))
 				{
-					yxda.Cxdq<Vxq4.vxqL> location = style.LmJy();
+					yxda.Cxdq<global::Geometry.Vector2D> location = style.LmJy();
 					location.Value = location.Value + offset;
 				}
 			}
@@ -95,7 +95,7 @@ namespace YJv
 				}
 				IDiagramObjectContainer container = this as IDiagramObjectContainer;
 				IEnumerable<oJ2> children = container != null ? container.DiagramObjects : null;
-				Vxq4.vxqL origin = Vxq4.vxqL.LWMP;
+				global::Geometry.Vector2D origin = global::Geometry.Vector2D.Zero;
 				Layer layer = this as Layer;
 				// A Layer that exposes no direct children draws its deep object list when deep is
 				// set; their positions are taken relative to the layer's Location, so the drawing
@@ -182,7 +182,7 @@ namespace YJv
 			// its limit.
 			if (repeaterLimit != -1)
 			{
-				traps.XTWY(Wgh.zgc.Select<Repeater, IDisposable>(Wgh.zgc.ATu5<Repeater>(LJz.CJm.e0mn(this, false, true, true, false, null)), new YgM.igb<Repeater, IDisposable>(repeater => iio(repeater, repeaterLimit))));
+				traps.XTWY(Wgh.zgc.Select<Repeater, IDisposable>(Wgh.zgc.ATu5<Repeater>(LJz.DiagramObjectExtensions.e0mn(this, false, true, true, false, null)), new YgM.igb<Repeater, IDisposable>(repeater => iio(repeater, repeaterLimit))));
 			}
 			IDisposable trap = TrapOverrides((IDisposable)traps);
 			HxxX.lxxp inheritedStyle = PlacedStyleToInherit;
@@ -277,7 +277,7 @@ namespace YJv
 			e0sd.fTWE(update, new YgM.igb<Sxxh.ixxc, Sxxh.ixxc>(X0yW));
 			if (update.Reset)
 			{
-				e0sd.dTWG(update.JTWm, new ugr.Og1<Sxxh.ixxc>(G0yB));
+				e0sd.dTWG(update.JTWm, new ugr.Callback<Sxxh.ixxc>(G0yB));
 			}
 			s0sJ.fTWE(update, null);
 			u0ss.fTWE(update, null);
@@ -380,13 +380,13 @@ namespace YJv
 		{
 			if (Jxxn.nxxf.Fm3h(style.LmJy()))
 			{
-				Vxq4.vxqL location = style.Location;
-				style.Location = location.LWhD(0, MidpointRounding.ToEven);
+				global::Geometry.Vector2D location = style.Location;
+				style.Location = location.Round(0, MidpointRounding.ToEven);
 			}
 			if (Jxxn.nxxf.Fm3h(style.rmJ0()))
 			{
-				cxuS.UxuM size = style.Size;
-				style.Size = size.nWJX(0, MidpointRounding.ToEven);
+				global::Quaratia.SizeD size = style.Size;
+				style.Size = size.Round(0, MidpointRounding.ToEven);
 			}
 		}
 	}

@@ -6,7 +6,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 
 namespace YJv
 {
-    public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
     {
         /// <summary>
         /// Re-applies a named style sheet style to this element. Returns without change when the
@@ -33,7 +33,7 @@ namespace YJv
                 foreach (Jm8.Pma state in RFO.SF0.J0xZ(this))
                 {
                     Sxxh.ixxc stateStyle = q0Ma(state);
-                    foreach (dxd7.YxdQ property in stateStyle.Omxv(nxde.UxdK.Ym1E()))
+                    foreach (dxd7.PropertyValue property in stateStyle.Omxv(nxde.UxdK.Ym1E()))
                     {
                         PName name = property.Name;
                         // The reference comparison, not value equality, is what tells an inherited
@@ -64,15 +64,15 @@ namespace YJv
             // source. A null source leaves the element unchanged.
             using (RUk.lUN.kTWc(B0yJ, f0sf))
             {
-                q0h1(pBX.IBp.x0FT(source), true, false);
-                C0hE(pBX.IBp.n0Fv(source), true, false);
+                q0h1(pBX.ConversionExtensions.x0FT(source), true, false);
+                C0hE(pBX.ConversionExtensions.n0Fv(source), true, false);
             }
         }
 
         /// <summary>
         /// Covers the style and its direct children from nm4T only. Grandchildren are not visited.
         /// </summary>
-        private static void ApplySizeReferenceToFillsRecursive(object style, ref nxqb.SxqR sizeReference)
+        private static void ApplySizeReferenceToFillsRecursive(object style, ref nxqb.IPointQuad sizeReference)
         {
             // The parent runs first, so a size it sets is the reference for its children. Because
             // the reference is passed by ref, a child that sets a size also changes it for the
@@ -84,18 +84,18 @@ namespace YJv
             }
         }
 
-        private static void ApplySizeReferenceToFills(object style, ref nxqb.SxqR sizeReference)
+        private static void ApplySizeReferenceToFills(object style, ref nxqb.IPointQuad sizeReference)
         {
             HxxX.lxxp target = (HxxX.lxxp)style;
             if (Jxxn.nxxf.Fm3h(target.rmJ0()))
             {
                 // A set size replaces the running reference. A style without one keeps the
                 // reference it received.
-                sizeReference = (nxqb.SxqR)new gxqi.Qxqy(Vxq4.vxqL.LWMP, target.Size);
+                sizeReference = (nxqb.IPointQuad)new gxqi.Qxqy(global::Geometry.Vector2D.Zero, target.Size);
             }
             if (Jxxn.nxxf.Fm3h(target.gmJc()))
             {
-                Gx7D.Ex7e fill = target.gmJc().Value as Gx7D.Ex7e;
+                Gx7D.LinearGradient fill = target.gmJc().Value as Gx7D.LinearGradient;
                 // The fill is changed and then assigned back through the Fill setter. Fills
                 // rejected by YTBk on WmjK are left untouched.
                 if (fill != null && !YUv.eU2.YTBk(fill.WmjK()))
@@ -106,7 +106,7 @@ namespace YJv
             }
             if (Jxxn.nxxf.Fm3h(target.hmJS()))
             {
-                Gx7D.Ex7e borderFill = target.hmJS().Value as Gx7D.Ex7e;
+                Gx7D.LinearGradient borderFill = target.hmJS().Value as Gx7D.LinearGradient;
                 if (borderFill != null && !YUv.eU2.YTBk(borderFill.WmjK()))
                 {
                     borderFill.Xmjk(sizeReference);
@@ -188,7 +188,7 @@ namespace YJv
             {
                 // A missing map is created with updateDependents false, so SetIxMap neither adds
                 // tracked types nor calls u0hF. The next line adds the types instead.
-                SetIxMap(new IFe.lFK(Vmsi(), (uJ0.bJt)this), false, false);
+                SetIxMap(new IFe.lFK(Vmsi(), (uJ0.ILifeCycleItem)this), false, false);
             }
             u0sX.Add(Wgh.zgc.Select<IxEvent, IxEventType>(IxMap.T0qF(), ajx.ied.igf));
         }
@@ -310,7 +310,7 @@ namespace YJv
             // An empty tree counts as no match.
             if (IxMap.Tree.t0OU() > 0)
             {
-                return Wgh.zgc.WTqi<iFk.KFN>(IxMap.Tree.Children, (YgM.igb<iFk.KFN, bool>)X0yq);
+                return Wgh.zgc.WTqi<iFk.TreeMapNode>(IxMap.Tree.Children, (YgM.igb<iFk.TreeMapNode, bool>)X0yq);
             }
             return false;
         }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 
 namespace YJv {
-    public abstract partial class oJ2: pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE {
+    public abstract partial class oJ2: pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE {
         /// <summary>
         /// Returns the notes whose OwnerId matches this widget. Never returns null: with no
         /// diagram, or when the filter yields null, an empty array is returned.
@@ -78,7 +78,7 @@ namespace YJv {
         /// </summary>
         static oJ2() {
             VxDz.txDm.oWct5B();
-            a0sk = new cxuS.UxuM(14d, 14d);
+            a0sk = new global::Quaratia.SizeD(14d, 14d);
             nxAg.NxAU color = norratra.HtN.avcn().uvEc();
             A0s3 = color.WithAlpha(25);
             J0s1 = new bxAi.MxAy(A0s3);
@@ -98,7 +98,7 @@ namespace YJv {
             G0sp = new Quaratia.Constants.IxEventType[0];
         }
     
-        gzw.qzn uJ0.bJt.KCcA() {
+        gzw.qzn uJ0.ILifeCycleItem.KCcA() {
             return Vmsi();
         }
     
@@ -115,7 +115,7 @@ namespace YJv {
         /// <summary>
         /// Moves bounds from widget space into editor-diagram space by the widget's offset.
         /// </summary>
-        private nxqb.SxqR n0yT(nxqb.SxqR bounds) {
+        private nxqb.IPointQuad n0yT(nxqb.IPointQuad bounds) {
             return bounds.Translate(OffsetToEditorDiagram(null));
         }
     
@@ -166,7 +166,7 @@ namespace YJv {
             f0sf = value;
         }
     
-        private bool X0yq(iFk.KFN key) {
+        private bool X0yq(iFk.TreeMapNode key) {
             return !jCaS().J04t(key);
         }
     
@@ -296,11 +296,11 @@ namespace YJv {
             public static YgM.igb<HxxX.lxxp, bool> iem;
             public static YgM.igb<HxxX.lxxp, bool> ien;
             public static YgM.igb<KeyValuePair<Guid, HxxX.lxxp>, bool> ieo;
-            public static ugr.Og1<bool> iep;
+            public static ugr.Callback<bool> iep;
             public static YgM.igb<HxxX.lxxp, HxxX.lxxp> ieq;
             public static YgM.igb<HxxX.lxxp, HxxX.lxxp> ier;
             public static YgM.igb<HxxX.lxxp, bool> ies;
-            public static YgM.igb<dxd7.YxdQ, Quaratia.Constants.PName> iet;
+            public static YgM.igb<dxd7.PropertyValue, Quaratia.Constants.PName> iet;
             public static YgM.igb<QxQ9.WxQE, bool> ieu;
             public static YgM.igb<QxQ9.WxQE, bool> iev;
             public static YgM.igb<oJ2, IDisposable> iew;
@@ -387,7 +387,7 @@ namespace YJv {
                 return Jxxn.nxxf.Overridden(style.qmBp());
             }
 
-            internal Quaratia.Constants.PName ifw(dxd7.YxdQ prop) {
+            internal Quaratia.Constants.PName ifw(dxd7.PropertyValue prop) {
                 return prop.Name;
             }
 
@@ -473,7 +473,7 @@ namespace YJv {
         }
 
         private sealed class ajy {
-            public Vxq4.vxqL point;
+            public global::Geometry.Vector2D point;
             private static ajy HyzW;
             public ajy() {
                 VxDz.txDm.oWct5B();
@@ -482,8 +482,8 @@ namespace YJv {
             /// <summary>
             /// True when the stored point lies inside a 20-unit area centred on p.
             /// </summary>
-            internal bool igk(Vxq4.vxqL p) {
-                gxqi.Qxqy area = p.gWhS(20d, Quaratia.Platform.Position.Center);
+            internal bool igk(global::Geometry.Vector2D p) {
+                gxqi.Qxqy area = p.SquareAt(20d, Quaratia.Platform.Position.Center);
                 return area.Contains(point);
             }
     
@@ -606,9 +606,9 @@ namespace YJv {
             }
         }
 
-        private sealed partial class akb: IEnumerable<nxqb.SxqR>, IEnumerable, IEnumerator<nxqb.SxqR>, IEnumerator, IDisposable {
+        private sealed partial class akb: IEnumerable<nxqb.IPointQuad>, IEnumerable, IEnumerator<nxqb.IPointQuad>, IEnumerator, IDisposable {
             private int igp;
-            private nxqb.SxqR igq;
+            private nxqb.IPointQuad igq;
             private int igr;
             public oJ2 igs;
             private bool border;

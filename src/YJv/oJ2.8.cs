@@ -3,13 +3,13 @@ using Quaratia.DocumentModel.Objects;
 
 namespace YJv
 {
-    public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
     {
         /// <summary>
         /// Lazily yields a single outline: the clip box, optionally grown by border and shadows,
         /// and rotated when Rotation is non-zero.
         /// </summary>
-        public IEnumerable<nxqb.SxqR> GetAllShapes(bool border, bool shadow)
+        public IEnumerable<nxqb.IPointQuad> GetAllShapes(bool border, bool shadow)
         {
             // The unrotated box is kept in bounds so rotation pivots on the original centre, not
             // the grown one.
@@ -41,7 +41,7 @@ namespace YJv
             }
             else
             {
-                yield return (nxqb.SxqR)clip;
+                yield return (nxqb.IPointQuad)clip;
             }
         }
 

@@ -8,7 +8,7 @@ namespace YJv
     /// <summary>
     /// A base class for a particular instance of an Quaratia object.
     /// </summary>
-    public abstract partial class oJ2 : pxsC.gxsT, uJ0.bJt, SJf.NJO, Gxd9.MxdE
+    public abstract partial class oJ2 : pxsC.gxsT, uJ0.ILifeCycleItem, SJf.NJO, Gxd9.MxdE
     {
         private rVz.qVm connectorPointsChangedHandlers;
 
@@ -149,12 +149,12 @@ namespace YJv
         {
             if (raiseDataChanged)
             {
-                S2p.i2D<object> change;
+                S2p.ValueEventArgs<object> change;
                 // An empty change set is sent as a null change. OnDataChanged then invalidates
                 // with an empty rectangle list.
                 if (!changedProps.IsEmpty())
                 {
-                    change = new S2p.i2D<object>(changedProps.TvPH());
+                    change = new S2p.ValueEventArgs<object>(changedProps.TvPH());
                 }
                 else
                 {
@@ -179,21 +179,21 @@ namespace YJv
             }
         }
 
-        private M3A.G3d<S2p.i2D<object>> dataChangedHandlers;
+        private M3A.G3d<S2p.ValueEventArgs<object>> dataChangedHandlers;
 
-        public event System.EventHandler<S2p.i2D<object>> DataChanged
+        public event System.EventHandler<S2p.ValueEventArgs<object>> DataChanged
         {
             add
             {
                 if (dataChangedHandlers == null)
                 {
-                    dataChangedHandlers = new M3A.G3d<S2p.i2D<object>>();
+                    dataChangedHandlers = new M3A.G3d<S2p.ValueEventArgs<object>>();
                 }
                 dataChangedHandlers.Add(value, true);
             }
             remove
             {
-                M3A.G3d<S2p.i2D<object>> handlers = dataChangedHandlers;
+                M3A.G3d<S2p.ValueEventArgs<object>> handlers = dataChangedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -209,7 +209,7 @@ namespace YJv
         /// <summary>
         /// Wraps OnDataChanged with the parameter order swapped and defaults for both arguments.
         /// </summary>
-        public void NotifyDataChanged(bool fullUpdate = false, S2p.i2D<object> change = null)
+        public void NotifyDataChanged(bool fullUpdate = false, S2p.ValueEventArgs<object> change = null)
         {
             OnDataChanged(change, fullUpdate);
         }
@@ -217,7 +217,7 @@ namespace YJv
         /// <summary>
         /// OnDataChanged() raises the DataChanged event.  Something actually changed in the data model.
         /// </summary>
-        public virtual void OnDataChanged(S2p.i2D<object> change, bool fullUpdate = false)
+        public virtual void OnDataChanged(S2p.ValueEventArgs<object> change, bool fullUpdate = false)
         {
             // A contained object reports its change to JCa9() instead of raising its own event.
             // The fullUpdate flag is not passed on; false is always forwarded.
@@ -227,7 +227,7 @@ namespace YJv
                 return;
             }
             u0hF(fullUpdate, true);
-            M3A.G3d<S2p.i2D<object>> handlers = dataChangedHandlers;
+            M3A.G3d<S2p.ValueEventArgs<object>> handlers = dataChangedHandlers;
             if (handlers != null)
             {
                 handlers.QTKX(this, change);
@@ -343,7 +343,7 @@ namespace YJv
 
         private readonly System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy> rectsByKey;
 
-        private readonly System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.SxqR>> sizingRectsByKey;
+        private readonly System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.IPointQuad>> sizingRectsByKey;
 
         /// <summary>
         /// The base returns a new empty list on every read. Subclasses that own links override
@@ -401,15 +401,15 @@ namespace YJv
 
         public bool MarkerFlag;
 
-        private readonly eU5.MUU<Vxq4.vxqL> cachedPoint;
+        private readonly eU5.MUU<global::Geometry.Vector2D> cachedPoint;
 
         private rVz.qVm eventHandlersC;
 
         private rVz.qVm eventHandlersD;
 
-        private readonly eU5.MUU<cxuS.UxuM> cachedGeometry;
+        private readonly eU5.MUU<global::Quaratia.SizeD> cachedGeometry;
 
-        public static readonly cxuS.UxuM DefaultGeometry;
+        public static readonly global::Quaratia.SizeD DefaultGeometry;
 
         private static readonly nxAg.NxAU sharedSettings;
 
@@ -461,7 +461,7 @@ namespace YJv
 
         private HxxX.lxxp renderingC;
 
-        public readonly fFj.CFC InteractionStyles;
+        public readonly fFj.WidgetStateStyleManager InteractionStyles;
 
         protected bool suppressFlag;
 
@@ -469,7 +469,7 @@ namespace YJv
 
         private YJW.mJD attachedHelper;
 
-        internal bBg.JBU serializedState;
+        internal bBg.PropertyTransfer serializedState;
 
         private static readonly Quaratia.Constants.IxEventType[] eventTypesA;
 
@@ -490,18 +490,18 @@ namespace YJv
             // true, A to C false.
             cachedFlagD = new eU5.MUU<bool>(true, true);
             cachedFlagE = new eU5.MUU<bool>(true, true);
-            cachedPoint = new eU5.MUU<Vxq4.vxqL>(Vxq4.vxqL.LWMP, true);
-            cachedGeometry = new eU5.MUU<cxuS.UxuM>(cxuS.UxuM.gWu3, true);
+            cachedPoint = new eU5.MUU<global::Geometry.Vector2D>(global::Geometry.Vector2D.Zero, true);
+            cachedGeometry = new eU5.MUU<global::Quaratia.SizeD>(global::Quaratia.SizeD.Zero, true);
             cachedMeasure = -3.702276e+07;
             rectsById = new System.Collections.Generic.Dictionary<System.Guid, gxqi.Qxqy>();
             rectsByKey = new System.Collections.Generic.Dictionary<oJ2.BEm, gxqi.Qxqy>();
-            sizingRectsByKey = new System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.SxqR>>();
+            sizingRectsByKey = new System.Collections.Generic.Dictionary<oJ2.BEm, System.Collections.Generic.List<nxqb.IPointQuad>>();
             cachedRenderState = new eU5.MUU<Sxxh.ixxc>(null, true);
             renderingsById = new System.Collections.Generic.Dictionary<System.Guid, HxxX.lxxp>();
             renderId = Jm8.Pma.IsA0;
             styleState = new eU5.MUU<Quaratia.Platform.ObjectPersistanceContext.IxStyleState>(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, false);
             eventTypes = new Jr9.brh<Quaratia.Constants.IxEventType>();
-            InteractionStyles = new fFj.CFC(this);
+            InteractionStyles = new fFj.WidgetStateStyleManager(this);
             // Sets cachedFlagE again after its construction above, through the Value setter.
             cachedFlagE.Value = true;
         }
@@ -693,10 +693,10 @@ namespace YJv
         private System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> CreateDefaultConnectorPoints()
         {
             System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint> points = new System.Collections.Generic.Dictionary<System.Guid, Quaratia.DocumentModel.Objects.ConnectorPoint>();
-            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.TOPGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Vxq4.vxqL(0.5, 0d)));
-            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.LEFTGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Vxq4.vxqL(0d, 0.5)));
-            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.RIGHTGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Vxq4.vxqL(1d, 0.5)));
-            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.BOTTOMGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new Vxq4.vxqL(0.5, 1d)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.TOPGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new global::Geometry.Vector2D(0.5, 0d)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.LEFTGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new global::Geometry.Vector2D(0d, 0.5)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.RIGHTGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new global::Geometry.Vector2D(1d, 0.5)));
+            points.Add(Quaratia.DocumentModel.Objects.ConnectorPoint.BOTTOMGUID, new Quaratia.DocumentModel.Objects.ConnectorPoint(new global::Geometry.Vector2D(0.5, 1d)));
             return points;
         }
 
@@ -704,19 +704,19 @@ namespace YJv
         /// Moves the given points by the offset that would bring the anchor point to target, in
         /// absolute coordinates. An unknown anchorId throws.
         /// </summary>
-        public void MoveConnectorPoints(System.Collections.Generic.IEnumerable<System.Guid> ids, Vxq4.vxqL target, System.Guid anchorId)
+        public void MoveConnectorPoints(System.Collections.Generic.IEnumerable<System.Guid> ids, global::Geometry.Vector2D target, System.Guid anchorId)
         {
             Quaratia.DocumentModel.Objects.ConnectorPoint anchor = ConnectorPoints[anchorId];
-            Vxq4.vxqL offset = target - ToAbsolute(anchor.UnitRelativeLocation);
+            global::Geometry.Vector2D offset = target - ToAbsolute(anchor.UnitRelativeLocation);
             OffsetConnectorPoints(ids, offset);
             NotifyDataChanged(false, null);
         }
 
-        public void OffsetConnectorPoints(System.Collections.Generic.IEnumerable<System.Guid> ids, Vxq4.vxqL offset)
+        public void OffsetConnectorPoints(System.Collections.Generic.IEnumerable<System.Guid> ids, global::Geometry.Vector2D offset)
         {
-            nxqb.SxqR rect = SizingRect;
+            nxqb.IPointQuad rect = SizingRect;
             // Converts the absolute offset into unit-relative terms using the sizing rectangle.
-            Vxq4.vxqL unitOffset = rect.PChB(offset);
+            global::Geometry.Vector2D unitOffset = rect.PChB(offset);
             foreach (System.Guid id in ids)
             {
                 Quaratia.DocumentModel.Objects.ConnectorPoint point = ConnectorPoints[id];
@@ -732,10 +732,10 @@ namespace YJv
                 {
                     bounds = new gxqi.Qxqy(0d, 0d, 1d - 1d / rect.Width, 1d - 1d / rect.Height);
                 }
-                Vxq4.vxqL moved = point.UnitRelativeLocation + unitOffset;
+                global::Geometry.Vector2D moved = point.UnitRelativeLocation + unitOffset;
                 // Writes through connectorPoints. The field is already created by the
                 // ConnectorPoints read just above.
-                connectorPoints[id] = new Quaratia.DocumentModel.Objects.ConnectorPoint(moved.BWhF(bounds));
+                connectorPoints[id] = new Quaratia.DocumentModel.Objects.ConnectorPoint(moved.Clamp(bounds));
             }
             OnConnectorPointsChanged(System.EventArgs.Empty);
         }
@@ -759,31 +759,31 @@ namespace YJv
         /// scaled to unit coordinates before being stored under a new Guid. ConnectorPoints must
         /// not be null here.
         /// </summary>
-        public void AddConnectorPoint(Vxq4.vxqL location, out System.Guid id)
+        public void AddConnectorPoint(global::Geometry.Vector2D location, out System.Guid id)
         {
             id = System.Guid.NewGuid();
-            nxqb.SxqR rect = SizingRect;
-            Vxq4.vxqL unitLocation = rect.PChB(location - rect.wChI());
+            nxqb.IPointQuad rect = SizingRect;
+            global::Geometry.Vector2D unitLocation = rect.PChB(location - rect.wChI());
             ConnectorPoints.Add(id, new Quaratia.DocumentModel.Objects.ConnectorPoint(unitLocation));
             OnConnectorPointsChanged(System.EventArgs.Empty);
         }
 
-        public Vxq4.vxqL ToAbsolute(Vxq4.vxqL unitLocation)
+        public global::Geometry.Vector2D ToAbsolute(global::Geometry.Vector2D unitLocation)
         {
             return ToAbsolute(unitLocation, SizingRect);
         }
 
-        protected static Vxq4.vxqL ToAbsolute(Vxq4.vxqL unitLocation, object rect)
+        protected static global::Geometry.Vector2D ToAbsolute(global::Geometry.Vector2D unitLocation, object rect)
         {
             return exQj.dxQC.Jmrh(rect, unitLocation);
         }
 
-        public Vxq4.vxqL GetConnectorLocation(System.Guid id)
+        public global::Geometry.Vector2D GetConnectorLocation(System.Guid id)
         {
             return GetPointLocation(ConnectorPoints[id]);
         }
 
-        public Vxq4.vxqL GetPointLocation(Quaratia.DocumentModel.Objects.ConnectorPoint point)
+        public global::Geometry.Vector2D GetPointLocation(Quaratia.DocumentModel.Objects.ConnectorPoint point)
         {
             return ToAbsolute(point.UnitRelativeLocation);
         }
@@ -792,11 +792,11 @@ namespace YJv
         /// True when any connector point, mapped to absolute coordinates, satisfies the closure's
         /// igk test against location.
         /// </summary>
-        public bool HasConnectorPointAt(Vxq4.vxqL location)
+        public bool HasConnectorPointAt(global::Geometry.Vector2D location)
         {
             oJ2.ajy closure = new oJ2.ajy();
             closure.point = location;
-            return Wgh.zgc.WTqi<Vxq4.vxqL>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.ConnectorPoint, Vxq4.vxqL>(ConnectorPoints.Values, new YgM.igb<Quaratia.DocumentModel.Objects.ConnectorPoint, Vxq4.vxqL>(GetPointLocation)), new YgM.igb<Vxq4.vxqL, bool>(closure.igk));
+            return Wgh.zgc.WTqi<global::Geometry.Vector2D>(Wgh.zgc.Select<Quaratia.DocumentModel.Objects.ConnectorPoint, global::Geometry.Vector2D>(ConnectorPoints.Values, new YgM.igb<Quaratia.DocumentModel.Objects.ConnectorPoint, global::Geometry.Vector2D>(GetPointLocation)), new YgM.igb<global::Geometry.Vector2D, bool>(closure.igk));
         }
     }
 }

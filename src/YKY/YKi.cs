@@ -7,7 +7,7 @@ using xrnm;
 
 namespace YKY
 {
-  public abstract class YKi : sO9.ROR
+  public abstract class YKi : sO9.UIBase
   {
     private readonly string key;
     private string caption;
@@ -136,7 +136,7 @@ namespace YKY
       return hrkq.OcQs(text, shortcut, true);
     }
 
-    public virtual System.Collections.Generic.IEnumerable<oK1.XKc> GFrm() => Enumerable.Empty<oK1.XKc>();
+    public virtual System.Collections.Generic.IEnumerable<oK1.ToolbarCommandButton> GFrm() => Enumerable.Empty<oK1.ToolbarCommandButton>();
 
     protected static void MhD(object menuItem, object command)
     {
@@ -146,7 +146,7 @@ namespace YKY
         shortcut = item.Info.dcoy();
       if (shortcut == null)
         shortcut = item.Info.Shortcut;
-      oK1.XKc entry = (oK1.XKc) menuItem;
+      oK1.ToolbarCommandButton entry = (oK1.ToolbarCommandButton) menuItem;
       entry.yob.Text = hrkq.OcQs(entry.yob.Text, shortcut, false);
       Qw3.kwG control = (Qw3.kwG) menuItem;
       control.Font = B7o.O78.cq50().EqHg();

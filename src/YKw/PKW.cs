@@ -162,23 +162,23 @@ namespace YKw
             }
         }
 
-        private IEnumerable<oK1.XKc> ShownCommands(bool forPopup)
+        private IEnumerable<oK1.ToolbarCommandButton> ShownCommands(bool forPopup)
         {
             foreach (DrkD.irkI command in this.allCommands)
             {
-                oK1.XKc element = Element(command, forPopup);
+                oK1.ToolbarCommandButton element = Element(command, forPopup);
                 YKY.YKi.MhD(element, command);
 
                 yield return element;
             }
         }
 
-        public override IEnumerable<oK1.XKc> GFrm()
+        public override IEnumerable<oK1.ToolbarCommandButton> GFrm()
         {
             return ShownCommands(false);
         }
 
-        private oK1.XKc Element(DrkD.irkI command, bool forPopup)
+        private oK1.ToolbarCommandButton Element(DrkD.irkI command, bool forPopup)
         {
             // The client's current command gets a richer element; in the popup its Info changes
             // are watched so the popup can react to them.
@@ -189,15 +189,15 @@ namespace YKw
                     this.Client.KF3R().XcP3().Info.ncof(new EventHandler(CurrentCommandInfoChanged));
                 }
 
-                jK5.BKF current = new jK5.BKF(this.Client, command, true, false, false);
+                jK5.ToolbarDropDownButton current = new jK5.ToolbarDropDownButton(this.Client, command, true, false, false);
                 current.Content.ToolTip = "";
                 current.yob.lYka(ReferenceEquals(command, this.SelectedCommand));
                 return current;
             }
 
-            oK1.XKc element = forPopup
+            oK1.ToolbarCommandButton element = forPopup
                 ? new PopupItem(command)
-                : new oK1.XKc(command, false, false, false, null, 4d);
+                : new oK1.ToolbarCommandButton(command, false, false, false, null, 4d);
 
             element.Content.ToolTip = "";
             element.yob.lYka(ReferenceEquals(command, this.SelectedCommand));
@@ -221,7 +221,7 @@ namespace YKw
 
         private void PopupItemClicked(object sender, P57.H55 e)
         {
-            oK1.XKc item = (sender as Qw3.kwG).xYQN() as oK1.XKc;
+            oK1.ToolbarCommandButton item = (sender as Qw3.kwG).xYQN() as oK1.ToolbarCommandButton;
 
             if (item != null)
             {
@@ -292,7 +292,7 @@ namespace YKw
             this.Client = null;
         }
 
-        private partial class PopupItem : oK1.XKc
+        private partial class PopupItem : oK1.ToolbarCommandButton
         {
             /// <summary>
             /// Left empty so the base element's click handling does not run for popup items;

@@ -13,7 +13,7 @@ namespace YL7 {
 		private hdw.Xdn host;
 		private zYA.yYH project;
 		private bool highlighted;
-		private QxQd.SxQx padding;
+		private global::Quaratia.RectD padding;
 		private double offset;
 		private Nullable<double> cachedTextWidth;
 		private M3A.G3d<DLA.KLH> instanceChangedHandlers;
@@ -28,7 +28,7 @@ namespace YL7 {
 			this.Text = eLQ.DefaultText();
 			this.linkHelper = new cLd.TLx(host, this, project);
 			this.linkHelper.eMCx(new EventHandler(this.OnClientChanged));
-			Eff.wfO button = new Eff.wfO(uvO.Hv0.unlink_widget, (cxuS.UxuM)new ValueTuple<double, double>(5.0, 5.0), false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
+			Eff.wfO button = new Eff.wfO(uvO.Hv0.unlink_widget, (global::Quaratia.SizeD)new ValueTuple<double, double>(5.0, 5.0), false, false, (Func<yxAb.GxAR, yxAb.GxAR>)null);
 			button.Visible = false;
 			button.YsE2(wxDc.FxDB.bJku(116612));
 			button.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(117532));
@@ -54,7 +54,7 @@ namespace YL7 {
 			return this.LsoI().Ns7v(this);
 		}
 
-		public QxQd.SxQx Padding {
+		public global::Quaratia.RectD Padding {
 			get {
 				return this.padding;
 			}
@@ -95,7 +95,7 @@ namespace YL7 {
 				}
 				Quaratia.DocumentModel.Objects.TextRectObject oldTextObject = (object)this.widget as Quaratia.DocumentModel.Objects.TextRectObject;
 				if (oldTextObject != null) {
-					oldTextObject.h0v7(new EventHandler<S2p.i2D<object>>(this.OnWidgetTextChanged));
+					oldTextObject.h0v7(new EventHandler<S2p.ValueEventArgs<object>>(this.OnWidgetTextChanged));
 				}
 			}
 
@@ -112,7 +112,7 @@ namespace YL7 {
 				}
 				Quaratia.DocumentModel.Objects.TextRectObject newTextObject = (object)this.widget as Quaratia.DocumentModel.Objects.TextRectObject;
 				if (newTextObject != null) {
-					newTextObject.B0vD(new EventHandler<S2p.i2D<object>>(this.OnWidgetTextChanged));
+					newTextObject.B0vD(new EventHandler<S2p.ValueEventArgs<object>>(this.OnWidgetTextChanged));
 				}
 			}
 
@@ -163,7 +163,7 @@ namespace YL7 {
 			this.Ts74(false, false);
 		}
 
-		private void OnWidgetTextChanged(object _, S2p.i2D<object> args) {
+		private void OnWidgetTextChanged(object _, S2p.ValueEventArgs<object> args) {
 			// Reacts only when the widget name passes hTsc and args is null; any other text change
 			// is ignored.
 			if (!PUi.uUy.hTsc(this.widget.Name) || args != null) {
@@ -249,10 +249,10 @@ namespace YL7 {
 				return;
 			}
 			gxqi.Qxqy bounds = this.asoC();
-			Vxq4.vxqL corner = bounds.yChj();
+			global::Geometry.Vector2D corner = bounds.yChj();
 			// Sits 5 units inside the corner and is centred on it vertically; with a width of 5
 			// that is 10 units left of the corner.
-			this.unlinkButton.Location = corner.hWhZ(-(this.unlinkButton.Width + 5.0), -this.unlinkButton.Height / 2.0);
+			this.unlinkButton.Location = corner.Offset(-(this.unlinkButton.Width + 5.0), -this.unlinkButton.Height / 2.0);
 		}
 
 		private void ResetTextLayout() {
@@ -272,14 +272,14 @@ namespace YL7 {
 			if (this.cachedTextWidth.HasValue) {
 				textWidth = this.cachedTextWidth.Value;
 			} else {
-				cxuS.UxuM textSize = graphics.XCxp(this.Text, this.Font, 65000.0, true);
+				global::Quaratia.SizeD textSize = graphics.XCxp(this.Text, this.Font, 65000.0, true);
 				textWidth = textSize.Width;
 				this.cachedTextWidth = textWidth;
 			}
-			Vxq4.vxqL center = textBounds.Center;
+			global::Geometry.Vector2D center = textBounds.Center;
 			// Icon box 18 wide, placed 23 left of the centred text's left edge. Example: centre x
 			// 100, text width 40 gives x 57.
-			gxqi.Qxqy bounds = new gxqi.Qxqy(center.hWhZ(-(23.0 + textWidth / 2.0), -(this.Height / 2.0)), (cxuS.UxuM)new ValueTuple<double, double>(18.0, this.Height));
+			gxqi.Qxqy bounds = new gxqi.Qxqy(center.Offset(-(23.0 + textWidth / 2.0), -(this.Height / 2.0)), (global::Quaratia.SizeD)new ValueTuple<double, double>(18.0, this.Height));
 			// When the icon would fall outside the text area it is pinned to the left edge, and
 			// painting switches to left-aligned text.
 			this.linkClipped = bounds.X < textBounds.X;

@@ -101,7 +101,7 @@ namespace YNc
 			return Quaratia.Platform.WindowlessControls.CustomDrawType.NoArrow;
 		}
 
-		public override void sFr9(qreK.OreN a)
+		public override void sFr9(qreK.PropertyValue a)
 		{
 			// Loading sets the buttons from the incoming value under isUpdating, then raises
 			// value-changed once.

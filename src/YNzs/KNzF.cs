@@ -21,7 +21,7 @@ using kUe9;
 using KUQl;
 using lIy9;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using lyIT;
 using mtr;
 using mUmu;
@@ -31,7 +31,7 @@ using tAU;
 using tOxm;
 using wgEd;
 using WUWq;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 
 namespace YNzs
@@ -56,22 +56,22 @@ namespace YNzs
 		/// </summary>
 		private void OnChanged(System.EventArgs e)
 		{
-			changedHandlers.vIyi(this, e);
+			changedHandlers.Raise(this, e);
 		}
 		private readonly jOxd visibilityDropDown = new jOxd();
-		private readonly fUWM valueGrid;
+		private readonly GridDefinition valueGrid;
 		private readonly PUQK valueTextBox;
 		private readonly IUwm optionCheckBox;
 		private readonly wOMe repeatPanel;
 		private readonly IUwm repeatCheckBox;
-		private readonly QUmS repeatCountBox;
+		private readonly NumericTextBox repeatCountBox;
 		private readonly IUwm repeatOptionCheckBox;
 		private readonly jOxd showAnimationDropDown;
 		private readonly jOxd showEasingDropDown;
-		private readonly QUmS showDurationBox;
+		private readonly NumericTextBox showDurationBox;
 		private readonly jOxd hideAnimationDropDown;
 		private readonly jOxd hideEasingDropDown;
-		private readonly QUmS hideDurationBox;
+		private readonly NumericTextBox hideDurationBox;
 		private readonly IUwm bringToFrontCheckBox;
 		private readonly jOxd showTypeDropDown;
 		private readonly wOMe compressPanel;
@@ -81,11 +81,11 @@ namespace YNzs
 		private readonly MOVH compressValueButton;
 		private readonly wOMe compressAnimationPanel;
 		private readonly jOxd compressEasingDropDown;
-		private readonly QUmS compressDurationBox;
+		private readonly NumericTextBox compressDurationBox;
 		private readonly MsA interiorManager;
 		private IyIH valueContext;
 		private IyIH compressValueContext;
-		private readonly QIyF<System.EventArgs> changedHandlers = new QIyF<System.EventArgs>();
+		private readonly WeakEvent<System.EventArgs> changedHandlers = new WeakEvent<System.EventArgs>();
 		public KNzF(MsA interiorManager, Jtx ownerControl)
 		{
 			this.interiorManager = interiorManager;
@@ -100,15 +100,15 @@ namespace YNzs
 			MOVH valueButton = new MOVH();
 			valueButton.wOVj(value: true);
 			valueButton.GOLJ(ValueButton_Click);
-			valueGrid = new fUWM();
-			valueGrid.bUWD(new OU0J[1] { OU0J.VUWy });
+			valueGrid = new GridDefinition();
+			valueGrid.bUWD(new GridSize[1] { GridSize.VUWy });
 			// Three columns: the label and the button keep their natural size, and the middle
 			// column holds the text box, with a width of at least 20.
-			valueGrid.iUWR(new OU0J[3]
+			valueGrid.iUWR(new GridSize[3]
 			{
-				OU0J.VUWy,
-				OU0J.GU0p(1.0, 20.0, double.MaxValue),
-				OU0J.VUWy
+				GridSize.VUWy,
+				GridSize.Proportional(1.0, 20.0, double.MaxValue),
+				GridSize.VUWy
 			});
 			valueGrid.pUWp(5.0);
 			valueGrid.Visible = false;
@@ -144,18 +144,18 @@ namespace YNzs
 			repeatCheckBox = new IUwm("", ControlSize.Regular, enabled: true, @checked: false, bold: false, singleRow: true);
 			repeatCheckBox.Text = sIVi.UIVh(ELQe.ULf1(186556));
 			repeatCheckBox.uUtw(RepeatCheckBox_Changed);
-			repeatCountBox = new QUmS(true);
+			repeatCountBox = new NumericTextBox(true);
 			repeatCountBox.VUvY(ControlSize.Regular);
 			repeatCountBox.Width = 50.0;
 			// Only when the l1RN check on the current culture passes does the count box get a
 			// 5-unit left margin; otherwise it gets the default margin.
-			repeatCountBox.KO99((!l1RN.X16b(C123.Information.oLJQ())) ? BAW8.OAW4.bAW2() : new BAW8.OAW4(5.0, 0.0, 0.0, 0.0));
+			repeatCountBox.KO99((!l1RN.X16b(C123.Information.oLJQ())) ? BAW8.BoundingBox.Zero : new BAW8.BoundingBox(5.0, 0.0, 0.0, 0.0));
 			repeatCountBox.vUhv(RepeatCountBox_Changed);
 			yUdP repeatLabel = FNaU.aNa1.oNas(sIVi.UIVh(ELQe.ULf1(182640)));
 			repeatOptionCheckBox = new IUwm("", ControlSize.Regular, enabled: true, @checked: false, bold: false, singleRow: true);
 			repeatOptionCheckBox.Visible = false;
 			repeatOptionCheckBox.Text = sIVi.UIVh(ELQe.ULf1(186586));
-			repeatOptionCheckBox.KO99(new BAW8.OAW4(21.0, 0.0, 0.0, 0.0));
+			repeatOptionCheckBox.KO99(new BAW8.BoundingBox(21.0, 0.0, 0.0, 0.0));
 			repeatOptionCheckBox.uUtw(RepeatOptionCheckBox_Changed);
 			wOMe repeatRow = new wOMe(yUap: false, 0.0, vUar: true, new YOFg[] { repeatCheckBox, repeatCountBox, repeatLabel });
 			repeatPanel.WOFX(repeatRow, repeatOptionCheckBox);
@@ -184,7 +184,7 @@ namespace YNzs
 			// These rows go into the owner control rather than into Content directly, and the
 			// owner control is added to Content last, after its callout is placed.
 			ownerControl.Utw().WOFX(repeatPanel, bringToFrontCheckBox, showTypePanel, compressPanel, compressAnimationPanel);
-			XMN2 textSize = VOfy.IOfM(ownerControl.Text, C123.v128().TUYB(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000.0, true);
+			Size2D textSize = VOfy.IOfM(ownerControl.Text, C123.v128().TUYB(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000.0, true);
 			// The callout sits 6 units to the right of the owner's text; text 80 wide puts it at x
 			// = 86.
 			double calloutX = textSize.Width + 6.0;

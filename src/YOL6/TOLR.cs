@@ -8,7 +8,7 @@ using G1Ch;
 using lIy9;
 using q1JU;
 using XOFN;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 #endregion
 
@@ -16,14 +16,14 @@ namespace YOL6
 {
     public class TOLR : YOFg
     {
-        private QIyF<c14w> _dragStartedHandlers;
+        private WeakEvent<c14w> _dragStartedHandlers;
 
         public event EventHandler<c14w> DragStarted
         {
             add
             {
                 // The handler list is created lazily, so remove and raise must tolerate null.
-                if (_dragStartedHandlers == null) _dragStartedHandlers = new QIyF<c14w>();
+                if (_dragStartedHandlers == null) _dragStartedHandlers = new WeakEvent<c14w>();
                 _dragStartedHandlers.Add(value, true);
             }
 
@@ -37,12 +37,12 @@ namespace YOL6
         protected virtual void OnDragStarted(c14w e)
         {
             var v = _dragStartedHandlers;
-            v?.vIyi(this, e);
+            v?.Raise(this, e);
         }
 
         public void ResetPopupParentDelta()
         {
-            OnDragStarted(new c14w(dAPE.HA5T, dAPE.HA5T, AxMouseButtons.Left));
+            OnDragStarted(new c14w(dAPE.Zero, dAPE.Zero, AxMouseButtons.Left));
         }
 
         public override void iL06(EventArgs e)
@@ -134,13 +134,13 @@ namespace YOL6
         {
             dLvA.DLvO.MTTr();
 
-            _mouseDownLocation = dAPE.HA5T;
+            _mouseDownLocation = dAPE.Zero;
         }
 
         internal void ResetMouseDown()
         {
             _isMouseDown = false;
-            _mouseDownLocation = dAPE.HA5T;
+            _mouseDownLocation = dAPE.Zero;
         }
 
         protected dAPE _mouseDownLocation;

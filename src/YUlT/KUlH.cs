@@ -5,7 +5,7 @@ namespace YUlT {
   using lIy9;
   using qUXb;
   using f1JK;
-  using xAPw;
+  using dAPE = global::Quaratia.Geometry.Vector2D;
   using oOIL;
   using pIyO;
   using BMwZ;
@@ -21,7 +21,7 @@ namespace YUlT {
 
   private bool isResizing;
 
-  private xAPw.dAPE lastLocation;
+  private global::Quaratia.Geometry.Vector2D lastLocation;
 
   private hUXG.TUXY<KUlH> grid;
 
@@ -31,13 +31,13 @@ namespace YUlT {
 
   private bool isUpdating;
 
-  private readonly pIyO.UIyU resizedHandlers = new pIyO.UIyU();
+  private readonly pIyO.SimpleWeakEvent resizedHandlers = new pIyO.SimpleWeakEvent();
 
     #endregion
 
     #region События
 
-  protected readonly lIy9.QIyF<f1JK.i1Ju> oUll = new lIy9.QIyF<f1JK.i1Ju>();
+  protected readonly lIy9.WeakEvent<f1JK.i1Ju> oUll = new lIy9.WeakEvent<f1JK.i1Ju>();
 
     #endregion
 
@@ -199,7 +199,7 @@ namespace YUlT {
   }
 
   private void RaiseResized() {
-    this.resizedHandlers.vIyi(this, System.EventArgs.Empty);
+    this.resizedHandlers.Raise(this, System.EventArgs.Empty);
   }
 
   protected override void GL0S(b14t.c14w a) {
@@ -246,7 +246,7 @@ namespace YUlT {
       state = state | Quaratia.Platform.ControlState.Disabled;
     }
 
-    QA5e.pA5n bounds = this.wO9U();
+    global::Geometry.Rect bounds = this.wO9U();
     AUV7.yUVk info = new AUV7.yUVk();
     info.CUIN(bounds.lA5l(0));
     info.sUV4(Quaratia.Platform.ControlContext.Form);
@@ -259,7 +259,7 @@ namespace YUlT {
     info.kUII(this.BackgroundColor != KABK.fABu.QAY8() ? this.pOHq() : null);
     gUig.yUir.cUBF(graphics, info, false, false, this.vLzc() > 0, this.MUlh());
 
-    this.oUll.vIyi(this, a);
+    this.oUll.Raise(this, a);
     ROir.COix.gOis(this.mOsB(), a.a1Jl(), a.Q1Jk());
   }
 

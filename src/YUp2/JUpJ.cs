@@ -13,19 +13,19 @@ namespace YUp2
 		protected MU4H.IU49 UUzC;
 		XOFN.YOFg content;
 		bool fromDoc;
-		BAW8.OAW4 border;
-		pIyO.UIyU hostNotifiedHandlers;
+		BAW8.BoundingBox border;
+		pIyO.SimpleWeakEvent hostNotifiedHandlers;
 		bool sizeToContent;
 		bool fitContentWidth;
 
 		[SpecialName]
-		public BAW8.OAW4 SUzF()
+		public BAW8.BoundingBox SUzF()
 		{
 		  return border;
 		}
 
 		[SpecialName]
-		public void SUzs(BAW8.OAW4 A_0)
+		public void SUzs(BAW8.BoundingBox A_0)
 		{
 		  border = A_0;
 		}
@@ -62,7 +62,7 @@ namespace YUp2
 		  UUzC.CU4Q(qUzD);
 		  if (allowScrolling)
 		  {
-			this.SUzs(new BAW8.OAW4(1.0));
+			this.SUzs(new BAW8.BoundingBox(1.0));
 			// With scrolling on, the inner control's height leaves room for the border, so the
 			// border takes space from the content area.
 			UUzC.JO9W(wO9U() - this.SUzF());
@@ -107,7 +107,7 @@ namespace YUp2
 			return;
 		  // The nested args carry the press location translated by gOF3, so the host sees
 		  // coordinates relative to this container.
-		  q1JU.P1J1 nestedMouseEventArgs = new q1JU.P1J1(e, new System.Nullable<xAPw.dAPE>(this.gOF3(e.Location, true)));
+		  q1JU.P1J1 nestedMouseEventArgs = new q1JU.P1J1(e, new System.Nullable<global::Quaratia.Geometry.Vector2D>(this.gOF3(e.Location, true)));
 		  Host.lOiJ(nestedMouseEventArgs);
 		  // dOi8 runs only if lOiJ left the nested press unhandled.
 		  if (!nestedMouseEventArgs.V1Jd())
@@ -126,9 +126,9 @@ namespace YUp2
 		  }
 		}
 
-		public override XOFN.YOFg xFxX(ref xAPw.dAPE position)
+		public override XOFN.YOFg xFxX(ref global::Quaratia.Geometry.Vector2D position)
 		{
-		  xAPw.dAPE original = position;
+		  global::Quaratia.Geometry.Vector2D original = position;
 		  // Maps a container point into the host's content space by removing the inner control's
 		  // offset and adding the current scroll offset. The caller's position is only left
 		  // changed when a child is found.
@@ -151,14 +151,14 @@ namespace YUp2
 		  Content = null;
 		  qUzD = null;
 		  UUzC = null;
-		  MIyr.CIyx.UIyN(this);
+		  MIyr.MemoryCollector.SuppressFinalize(this);
 		}
 
 		[SpecialName]
 		public void XUzK(System.EventHandler A_0)
 		{
 		  if (hostNotifiedHandlers == null)
-			hostNotifiedHandlers = new pIyO.UIyU();
+			hostNotifiedHandlers = new pIyO.SimpleWeakEvent();
 		  hostNotifiedHandlers.Add(A_0, true);
 		}
 
@@ -174,7 +174,7 @@ namespace YUp2
 		{
 		  if (hostNotifiedHandlers == null)
 			return;
-		  hostNotifiedHandlers.vIyi((object) this, (object) e);
+		  hostNotifiedHandlers.Raise((object) this, (object) e);
 		}
 
 		void HostNotified(object sender, System.EventArgs e)
@@ -186,7 +186,7 @@ namespace YUp2
 		{
 		  // Matches the same height rule as the constructor, the container height minus the
 		  // border.
-		  QA5e.pA5n height = this.wO9U() - this.SUzF();
+		  global::Geometry.Rect height = this.wO9U() - this.SUzF();
 		  UUzC.JO9W(height);
 		  if (lUz3())
 			FitContentWidth();
@@ -298,7 +298,7 @@ namespace YUp2
 		  }
 		  else if (cUzi())
 		  {
-			lMNp.XMN2 oldSize = this.Size;
+			global::Geometry.Size2D oldSize = this.Size;
 			this.IUzW(this.Content.Size);
 			// IUzW doesn't raise a resize by itself, so OnResize is called by hand with the old
 			// and new sizes.
@@ -369,13 +369,13 @@ namespace YUp2
 		  qUzD.CFx1(A_0);
 		}
 
-		pIyO.UIyU scrolledHandlers;
+		pIyO.SimpleWeakEvent scrolledHandlers;
 
 		public event System.EventHandler Scrolled
 		{
 			add {
 				if (scrolledHandlers == null)
-				  scrolledHandlers = new pIyO.UIyU();
+				  scrolledHandlers = new pIyO.SimpleWeakEvent();
 				scrolledHandlers.Add(value, true);
 			}
 			remove {
@@ -385,7 +385,7 @@ namespace YUp2
 
 		void RaiseScrolled(System.EventArgs e)
 		{
-		  scrolledHandlers?.vIyi((object) this, (object) e);
+		  scrolledHandlers?.Raise((object) this, (object) e);
 		}
 
 		void OnHostScrolled(object sender, System.EventArgs e)
@@ -401,7 +401,7 @@ namespace YUp2
 		  base.WLXH(e);
 		}
 
-		public xAPw.dAPE ScrollLocation
+		public global::Quaratia.Geometry.Vector2D ScrollLocation
 		{
 			get {
 				return qUzD.ScrollLocation;
@@ -411,7 +411,7 @@ namespace YUp2
 			}
 		}
 
-		public void CUzA(QA5e.pA5n A_0)
+		public void CUzA(global::Geometry.Rect A_0)
 		{
 			EUzH().iOiC(A_0, false);
 		}
@@ -422,25 +422,25 @@ namespace YUp2
 		}
 
 		[SpecialName]
-		public lMNp.XMN2 DUzf()
+		public global::Geometry.Size2D DUzf()
 		{
 		  return qUzD.BFxx();
 		}
 
 		[SpecialName]
-		public QA5e.pA5n cUzn()
+		public global::Geometry.Rect cUzn()
 		{
 		  return EUzH().uOY1();
 		}
 
 		[SpecialName]
-		public lMNp.XMN2 WUz0()
+		public global::Geometry.Size2D WUz0()
 		{
 		  return qUzD.qFxr();
 		}
 
 		[SpecialName]
-		public void IUzW(lMNp.XMN2 A_0)
+		public void IUzW(global::Geometry.Size2D A_0)
 		{
 		  qUzD.WFxg(A_0);
 		}

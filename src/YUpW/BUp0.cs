@@ -10,7 +10,7 @@ using h1Jz;
 using JU8a;
 using LVaf;
 using lIy9;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using nUd5;
 using P14K;
 using qAoa;
@@ -18,11 +18,11 @@ using XOFN;
 
 namespace YUpW
 {
-	public class BUp0 : sU8l
+	public class BUp0 : Popup
 	{
 		private GU6n<yUdP> itemList;
 		private readonly nAol itemFont;
-		private QIyF<I1Jp> itemSelectedHandlers;
+		private WeakEvent<I1Jp> itemSelectedHandlers;
 
 		public BUp0() : base(true)
 		{
@@ -53,7 +53,7 @@ namespace YUpW
 			bUpS(6);
 			itemList.GU6p(items);
 			// Adds 2 to each dimension of the content size.
-			itemList.Size = new XMN2(itemList.DU5J.AUC4() + 2d, itemList.QU5V() + 2d);
+			itemList.Size = new Size2D(itemList.DU5J.AUC4() + 2d, itemList.QU5V() + 2d);
 			itemList.GU5W(new EventHandler<o14S<yUdP>>(OnItemClicked));
 			return itemList;
 		}
@@ -78,7 +78,7 @@ namespace YUpW
 		{
 			if (itemSelectedHandlers == null)
 			{
-				itemSelectedHandlers = new QIyF<I1Jp>();
+				itemSelectedHandlers = new WeakEvent<I1Jp>();
 			}
 			itemSelectedHandlers.Add(a, true);
 		}
@@ -93,9 +93,9 @@ namespace YUpW
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		protected XMN2 hUpk()
+		protected Size2D hUpk()
 		{
-			return new XMN2(11d, 8d);
+			return new Size2D(11d, 8d);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -112,10 +112,10 @@ namespace YUpW
 			list.aUP2(false);
 			list.TUPF(false);
 			list.tU5x(false);
-			XMN2 indent = hUpk();
+			Size2D indent = hUpk();
 			// Left value is 11 plus iUpD(), so 11 by default; the top value is the given argument.
-			list.LUPt(new OAW4(indent.Width + iUpD(), (double)a));
-			list.KO99(new OAW4(0d, 7d));
+			list.LUPt(new BoundingBox(indent.Width + iUpD(), (double)a));
+			list.KO99(new BoundingBox(0d, 7d));
 			itemList = list;
 		}
 
@@ -127,12 +127,12 @@ namespace YUpW
 		{
 			Hide();
 			// Copied to a local so the null check and the call use the same collection.
-			QIyF<I1Jp> handlers = itemSelectedHandlers;
+			WeakEvent<I1Jp> handlers = itemSelectedHandlers;
 			if (handlers == null)
 			{
 				return;
 			}
-			handlers.vIyi(sender, new I1Jp(e.o147().Text, itemList.eVRb(e.o147())));
+			handlers.Raise(sender, new I1Jp(e.o147().Text, itemList.eVRb(e.o147())));
 		}
 
 		public void uUpK(string a, string b)
@@ -154,7 +154,7 @@ namespace YUpW
 				int index = itemList.eVRb(found);
 				itemList.RemoveItem(found);
 				itemList.InsertItem(index, new yUdP(b, C123.v128().iUY9(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true));
-				itemList.Size = new XMN2(itemList.DU5J.AUC4() + 2d, itemList.QU5V() + 2d);
+				itemList.Size = new Size2D(itemList.DU5J.AUC4() + 2d, itemList.QU5V() + 2d);
 			}
 		}
 

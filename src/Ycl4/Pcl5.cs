@@ -6,7 +6,7 @@ using Lc1K;
 using PIsS;
 using q1JU;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace Ycl4
 {

@@ -5,17 +5,17 @@ using Quaratia.Platform;
 
 namespace YgcR
 {
-	public partial class XgcC : WUWq.fUWM, RAki.OAkb, iVn9.sVns
+	public partial class XgcC : WUWq.GridDefinition, RAki.OAkb, iVn9.sVns
 	{
 		public partial class OVUI : XgcC.JV1P
 		{
-			public OVUI(XgcC owner, ICollection<string> widgetIds, Quaratia.Platform.Controls.WidgetSpecificProps property, lMNp.XMN2 iconSize, bool alternate = false) : base(owner, widgetIds, property, iconSize, alternate)
+			public OVUI(XgcC owner, ICollection<string> widgetIds, Quaratia.Platform.Controls.WidgetSpecificProps property, global::Geometry.Size2D iconSize, bool alternate = false) : base(owner, widgetIds, property, iconSize, alternate)
 			{
 				dLvA.DLvO.MTTr();
 				// A second picker is built with the same owner, widgets, property, size and
 				// alternate flag as this section's base, and is laid out as the first row.
 				XgcC.JV1P container = new XgcC.JV1P(owner, widgetIds, property, iconSize, alternate);
-				GVUq = new ANVB.oNVi();
+				GVUq = new ANVB.ImageRepeatOptions();
 				gVUA().WNVd.Ocxv(new EventHandler<EventArgs>(OnAlignmentChanged));
 				hOM0.wOMe alignmentRow = new hOM0.wOMe(false, 0.0, true, null);
 				alignmentRow.vOFS(gVUA().WNVd, true);
@@ -45,7 +45,7 @@ namespace YgcR
 				(int, int) alignment = gVUA().WNVd.Bcxd();
 				// Only widgets that are vector shapes among this section's widget ids are changed;
 				// other widget types are skipped.
-				List<VectorShape> shapes = eVaz.mVap.lVD1<VectorShape>(eIpl.GIpK.IIzi<VectorShape>(Editor.Widgets, mV1Z()));
+				List<VectorShape> shapes = eVaz.mVap.lVD1<VectorShape>(eIpl.DiagramObjectExtensions.IIzi<VectorShape>(Editor.Widgets, mV1Z()));
 				// The edit is built over the same shape list before any property is written; keep
 				// it ahead of the loop so it is created from the shapes as they were before the
 				// change.
@@ -73,7 +73,7 @@ namespace YgcR
 				// The selected index of the repeat control looks up the repeat value, so the list
 				// and the control's items must stay in the same order and length.
 				ImageRepeat value = gVUA().sNVt[gVUA().aNVw.hOrQ()];
-				List<VectorShape> shapes = eVaz.mVap.lVD1<VectorShape>(eIpl.GIpK.IIzi<VectorShape>(Editor.Widgets, mV1Z()));
+				List<VectorShape> shapes = eVaz.mVap.lVD1<VectorShape>(eIpl.DiagramObjectExtensions.IIzi<VectorShape>(Editor.Widgets, mV1Z()));
 				K1oZ.c1oX edit = new K1oZ.c1oX(shapes, false);
 				List<VectorShape>.Enumerator enumerator = shapes.GetEnumerator();
 				try
@@ -118,7 +118,7 @@ namespace YgcR
 				hOM0.wOMe panel = new hOM0.wOMe(true, 0.0, true, null);
 				panel.IOM4(17.0);
 				// The left inset of 20 indents the icon style controls under the show checkbox.
-				panel.KO99(new BAW8.OAW4(20.0, 0.0, 0.0, 0.0));
+				panel.KO99(new BAW8.BoundingBox(20.0, 0.0, 0.0, 0.0));
 				iconStylePanel = panel;
 				hOM0.wOMe linkRow = new hOM0.wOMe(true, 0.0, true, null);
 				linkRow.Vertical = false;
@@ -137,8 +137,8 @@ namespace YgcR
 				pickerRow.IOM4(17.0);
 				// Both pickers edit the same expand/collapse property at 9 by 9; they differ only
 				// in the alternate flag.
-				expandCollapsePicker = new XgcC.JV1P(Editor, mV1Z(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new lMNp.XMN2(9.0, 9.0), false);
-				alternateExpandCollapsePicker = new XgcC.JV1P(Editor, mV1Z(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new lMNp.XMN2(9.0, 9.0), true);
+				expandCollapsePicker = new XgcC.JV1P(Editor, mV1Z(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new global::Geometry.Size2D(9.0, 9.0), false);
+				alternateExpandCollapsePicker = new XgcC.JV1P(Editor, mV1Z(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new global::Geometry.Size2D(9.0, 9.0), true);
 				linkRow.WOFX(new XOFN.YOFg[2] { firstStyleLink, secondStyleLink });
 				pickerRow.WOFX(new XOFN.YOFg[2] { ExpandCollapsePicker, AlternateExpandCollapsePicker });
 				IconStylePanel.WOFX(new XOFN.YOFg[2] { linkRow, pickerRow });
@@ -151,16 +151,16 @@ namespace YgcR
 			{
 				// This forces the icon to be shown and keeps the tree's current root-show-icon
 				// value. Only the image pair differs from the second style link.
-				SOWk.FOWa collapsedImage = VUyP.qUy6.YUyp(pU1q.HU1M.tree0_collapsed, "", -1.0, true);
-				SOWk.FOWa expandedImage = VUyP.qUy6.YUyp(pU1q.HU1M.tree0_expanded, "", -1.0, true);
+				SOWk.CacheableImageSource collapsedImage = VUyP.qUy6.YUyp(pU1q.HU1M.tree0_collapsed, "", -1.0, true);
+				SOWk.CacheableImageSource expandedImage = VUyP.qUy6.YUyp(pU1q.HU1M.tree0_expanded, "", -1.0, true);
 				Editor.fgIw(mV1Z(), new LVaf.gVah<TreeNodeObject, R1w1.D1wy>((TreeNodeObject tree) => RootTreeNodeEdit.GetEdit(tree, true, tree.RootShowIcon, collapsedImage, expandedImage)));
 			}
 
 			private void ApplySecondIconStyle(object sender, EventArgs e)
 			{
 				// Same edit as the first style link, with the second image pair.
-				SOWk.FOWa collapsedImage = VUyP.qUy6.YUyp(pU1q.HU1M.tree1_collapsed, "", -1.0, true);
-				SOWk.FOWa expandedImage = VUyP.qUy6.YUyp(pU1q.HU1M.tree1_expanded, "", -1.0, true);
+				SOWk.CacheableImageSource collapsedImage = VUyP.qUy6.YUyp(pU1q.HU1M.tree1_collapsed, "", -1.0, true);
+				SOWk.CacheableImageSource expandedImage = VUyP.qUy6.YUyp(pU1q.HU1M.tree1_expanded, "", -1.0, true);
 				Editor.fgIw(mV1Z(), new LVaf.gVah<TreeNodeObject, R1w1.D1wy>((TreeNodeObject tree) => RootTreeNodeEdit.GetEdit(tree, true, tree.RootShowIcon, collapsedImage, expandedImage)));
 			}
 
@@ -197,7 +197,7 @@ namespace YgcR
 				button.rOym(false);
 				pickerButton = button;
 				eeX.qeW info = new eeX.qeW(Editor.Client, false, true);
-				info.XUJh(new xAPw.dAPE(0.0, 20.0));
+				info.XUJh(new global::Quaratia.Geometry.Vector2D(0.0, 20.0));
 				info.mUJ6(PickerButton);
 				info.RU2N(true);
 				popupInfo = info;

@@ -11,14 +11,14 @@ using XOFN;
 using iygO;
 using SOWk;
 using HUwh;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using FA45;
 using zAia;
 
 #nullable disable
 namespace YgcR
 {
-		public partial class XgcC : WUWq.fUWM, RAki.OAkb, iVn9.sVns
+		public partial class XgcC : WUWq.GridDefinition, RAki.OAkb, iVn9.sVns
 		{
 			[Serializable]
 			private sealed class mt
@@ -152,7 +152,7 @@ namespace YgcR
 
 				internal bool eet(NAAJ obj)
 				{
-					return qIpQ.bIpo.dIpX(obj, XN0i.xN0b.RN0f);
+					return qIpQ.WidgetTreeExtensions.dIpX(obj, XN0i.TemplatePicker.KnownTypeNames);
 				}
 
 				/// <summary>
@@ -311,12 +311,12 @@ namespace YgcR
 					return obj.SubmitButton;
 				}
 
-				internal FOWa efw(ImageBox obj)
+				internal CacheableImageSource efw(ImageBox obj)
 				{
 					return obj.Image;
 				}
 
-				internal FOWa efx(VectorShape obj)
+				internal CacheableImageSource efx(VectorShape obj)
 				{
 					return obj.Image;
 				}
@@ -325,7 +325,7 @@ namespace YgcR
 				{
 					// Calls qOXN on the image with no null check, so a null Image throws
 					// NullReferenceException.
-					FOWa fowa = obj.Image;
+					CacheableImageSource fowa = obj.Image;
 					return fowa.qOXN();
 				}
 
@@ -334,12 +334,12 @@ namespace YgcR
 					return obj.RootShowPlusMinus;
 				}
 
-				internal FOWa ega(Quaratia.DocumentModel.Objects.TreeNodeObject obj)
+				internal CacheableImageSource ega(Quaratia.DocumentModel.Objects.TreeNodeObject obj)
 				{
 					return obj.RootPlusImage;
 				}
 
-				internal FOWa egb(Quaratia.DocumentModel.Objects.TreeNodeObject obj)
+				internal CacheableImageSource egb(Quaratia.DocumentModel.Objects.TreeNodeObject obj)
 				{
 					return obj.RootMinusImage;
 				}
@@ -349,7 +349,7 @@ namespace YgcR
 					return obj.MenuPadding;
 				}
 
-				internal FOWa egd(Quaratia.DocumentModel.Objects.TreeNodeObject obj)
+				internal CacheableImageSource egd(Quaratia.DocumentModel.Objects.TreeNodeObject obj)
 				{
 					return obj.IconImageBox.Image;
 				}
@@ -397,7 +397,7 @@ namespace YgcR
 
 			private sealed class mv
 			{
-				public QA5e.pA5n rect;
+				public global::Geometry.Rect rect;
 
 				public mv()
 				{
@@ -408,7 +408,7 @@ namespace YgcR
 				/// Lays the path into the captured rect as a border box, passing 0.0 with the rect
 				/// and then 1.0 and 0.5 as further arguments.
 				/// </summary>
-				internal AAfl.fAfK egi(System.Collections.Generic.List<zAia.HAil> vectorPath)
+				internal AAfl.ShapePath egi(System.Collections.Generic.List<zAia.PathAdjuster> vectorPath)
 				{
 					return VectorShape.Jypf(vectorPath, new EA4P(rect, 0.0), 1.0, BoxModel.BorderBox, 0.5);
 				}

@@ -5,7 +5,7 @@ using Quaratia.Platform.Controls;
 
 namespace YgcR
 {
-    public partial class XgcC : WUWq.fUWM, RAki.OAkb, iVn9.sVns
+    public partial class XgcC : WUWq.GridDefinition, RAki.OAkb, iVn9.sVns
     {
         /// <summary>
         /// Handlers are stored in Xg1x instead of a plain delegate field.
@@ -28,7 +28,7 @@ namespace YgcR
             // listeners have run.
             using (TgyU())
             {
-                Xg1x.vIyi(this, EventArgs.Empty);
+                Xg1x.Raise(this, EventArgs.Empty);
             }
         }
 
@@ -234,10 +234,10 @@ namespace YgcR
         {
             if (!items.Contains(lLQ0.ELQe.ULf1(17240)))
             {
-                return eIpl.GIpK.DIzb(Widgets, items);
+                return eIpl.DiagramObjectExtensions.DIzb(Widgets, items);
             }
 
-            return eIpl.GIpK.DIzb(rgyp, items);
+            return eIpl.DiagramObjectExtensions.DIzb(rgyp, items);
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace YgcR
             // The scroll location is captured before the edit and restored after it, because
             // applying the change through the editor can move the view; swapping these steps loses
             // the user's position.
-            xAPw.dAPE scrollLocation = Host.ScrollLocation;
+            global::Quaratia.Geometry.Vector2D scrollLocation = Host.ScrollLocation;
             ngVw(DiagramEditor, change, resize);
             Host.ScrollLocation = scrollLocation;
         }

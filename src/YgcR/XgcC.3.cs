@@ -1,6 +1,6 @@
 namespace YgcR
 {
-    public partial class XgcC : WUWq.fUWM, RAki.OAkb, iVn9.sVns
+    public partial class XgcC : WUWq.GridDefinition, RAki.OAkb, iVn9.sVns
     {
         private void DgVd(object sender, System.EventArgs e)
         {
@@ -35,7 +35,7 @@ namespace YgcR
                     // Readonly and FitToHtmlContent use the generic kgVi helper with a getter and
                     // a setter instead of a dedicated Ocmk.Hcma call, and narrow the widgets to
                     // plain text objects or repeaters before passing them in.
-                    this.kgVi<bool, Quaratia.DocumentModel.Objects.PlainTextObject>(eIpl.GIpK.IIzi<Quaratia.DocumentModel.Objects.PlainTextObject>(this.Widgets, widgetIds), state.button.Selected, (Quaratia.DocumentModel.Objects.PlainTextObject o) => o.cgNb, (Quaratia.DocumentModel.Objects.PlainTextObject o1, bool p) => o1.vgN6 = p, true);
+                    this.kgVi<bool, Quaratia.DocumentModel.Objects.PlainTextObject>(eIpl.DiagramObjectExtensions.IIzi<Quaratia.DocumentModel.Objects.PlainTextObject>(this.Widgets, widgetIds), state.button.Selected, (Quaratia.DocumentModel.Objects.PlainTextObject o) => o.cgNb, (Quaratia.DocumentModel.Objects.PlainTextObject o1, bool p) => o1.vgN6 = p, true);
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.ShowTreeNodeIcon:
                     // ShowTreeNodeIcon is the only case that builds its work from the state
@@ -44,13 +44,13 @@ namespace YgcR
                     this.fgIw(widgetIds, new LVaf.gVah<Quaratia.DocumentModel.Objects.TreeNodeObject, R1w1.D1wy>(state.egh));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.IsolateRadioButtons:
-                    Ocmk.Hcma.Gchd(widgetIds, state.button.Selected, eIpl.GIpK.DIzb(this.Widgets, widgetIds));
+                    Ocmk.Hcma.Gchd(widgetIds, state.button.Selected, eIpl.DiagramObjectExtensions.DIzb(this.Widgets, widgetIds));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.IsPercentWidth:
-                    Ocmk.Hcma.Dch9(widgetIds, state.button.Selected, eIpl.GIpK.IIzi<Quaratia.DocumentModel.Objects.DynamicPanel>(this.Widgets, widgetIds));
+                    Ocmk.Hcma.Dch9(widgetIds, state.button.Selected, eIpl.DiagramObjectExtensions.IIzi<Quaratia.DocumentModel.Objects.DynamicPanel>(this.Widgets, widgetIds));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.IsolateSelectionButtons:
-                    Ocmk.Hcma.Vchm(widgetIds, state.button.Selected, eIpl.GIpK.DIzb(this.Widgets, widgetIds));
+                    Ocmk.Hcma.Vchm(widgetIds, state.button.Selected, eIpl.DiagramObjectExtensions.DIzb(this.Widgets, widgetIds));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.AutoFitWidth:
                     Ocmk.Hcma.QcQV(widgetIds, state.button.Selected);
@@ -62,12 +62,12 @@ namespace YgcR
                     Ocmk.Hcma.QchA(widgetIds, state.button.Selected);
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.FitToHtmlContent:
-                    this.kgVi<bool, Quaratia.DocumentModel.Objects.Repeater>(eIpl.GIpK.IIzi<Quaratia.DocumentModel.Objects.Repeater>(this.Widgets, widgetIds), state.button.Selected, (Quaratia.DocumentModel.Objects.Repeater r) => r.wg4Y, (Quaratia.DocumentModel.Objects.Repeater r1, bool a1) => r1.zh4H = a1, true);
+                    this.kgVi<bool, Quaratia.DocumentModel.Objects.Repeater>(eIpl.DiagramObjectExtensions.IIzi<Quaratia.DocumentModel.Objects.Repeater>(this.Widgets, widgetIds), state.button.Selected, (Quaratia.DocumentModel.Objects.Repeater r) => r.wg4Y, (Quaratia.DocumentModel.Objects.Repeater r1, bool a1) => r1.zh4H = a1, true);
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.AutoUpdate:
                     // AutoUpdate narrows the widgets with DIzb rather than IIzi, so its element
                     // type eI6b.FI6j is produced differently from the typed filters used above.
-                    this.kgVi<bool, eI6b.FI6j>(eIpl.GIpK.DIzb(this.Widgets, widgetIds), state.button.Selected, (eI6b.FI6j o) => o.cgaD, (eI6b.FI6j o1, bool p) => o1.vgaI = p, true);
+                    this.kgVi<bool, eI6b.FI6j>(eIpl.DiagramObjectExtensions.DIzb(this.Widgets, widgetIds), state.button.Selected, (eI6b.FI6j o) => o.cgaD, (eI6b.FI6j o1, bool p) => o1.vgaI = p, true);
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.ErrorStyle:
                     Ocmk.Hcma.LcQm(widgetIds, state.button.Selected, this.egVO(widgetIds));
@@ -87,9 +87,9 @@ namespace YgcR
         /// </summary>
         private XOFN.YOFg ygVm(System.Collections.Generic.ICollection<string> widgetIds, Quaratia.Platform.Controls.WidgetSpecificProps prop, string label, string toolTip = null)
         {
-            WUWq.fUWM row = new WUWq.fUWM();
-            row.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            row.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            WUWq.GridDefinition row = new WUWq.GridDefinition();
+            row.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            row.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             row.pUWp(4.0);
             row.vOFS(FNaU.aNa1.GNaM(label, false), true);
             tOxm.jOxd combo = new tOxm.jOxd();
@@ -188,7 +188,7 @@ namespace YgcR
                 case Quaratia.Platform.Controls.WidgetSpecificProps.DPScrollBars:
                     // The selected index is cast straight to the scroll bar enum, so the order of
                     // ScrollBarNames has to match that enum's values.
-                    Ocmk.Hcma.MchY(widgetIds, (Quaratia.Platform.PanelScrollbars)combo.cOrm(), eIpl.GIpK.IIzi<Quaratia.DocumentModel.Objects.DynamicPanel>(this.Widgets, widgetIds));
+                    Ocmk.Hcma.MchY(widgetIds, (Quaratia.Platform.PanelScrollbars)combo.cOrm(), eIpl.DiagramObjectExtensions.IIzi<Quaratia.DocumentModel.Objects.DynamicPanel>(this.Widgets, widgetIds));
                     break;
                 case Quaratia.Platform.Controls.WidgetSpecificProps.InputType:
                     // The selected index picks an entry from the same vy6O sequence that filled
@@ -214,11 +214,11 @@ namespace YgcR
             {
                 if (!widgetIds.Contains(lLQ0.ELQe.ULf1(16710)))
                 {
-                    control = new XgcC.JV1P(this, widgetIds, prop, new lMNp.XMN2(32.0, 32.0), false);
+                    control = new XgcC.JV1P(this, widgetIds, prop, new global::Geometry.Size2D(32.0, 32.0), false);
                 }
                 else
                 {
-                    control = new XgcC.OVUI(this, widgetIds, prop, new lMNp.XMN2(32.0, 32.0), false);
+                    control = new XgcC.OVUI(this, widgetIds, prop, new global::Geometry.Size2D(32.0, 32.0), false);
                 }
             }
             else
@@ -273,9 +273,9 @@ namespace YgcR
 
         private XOFN.YOFg jgVW(System.Collections.Generic.ICollection<string> widgetIds)
         {
-            WUWq.fUWM panel = new WUWq.fUWM();
-            panel.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            panel.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            WUWq.GridDefinition panel = new WUWq.GridDefinition();
+            panel.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            panel.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy });
             panel.pUWp(5.0);
             oOIL.zOIq link = new oOIL.zOIq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(86028)), Quaratia.Platform.ControlSize.Regular, false, true, Quaratia.Platform.ControlContext.Panel);
             link.Link = true;

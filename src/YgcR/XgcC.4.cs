@@ -9,7 +9,7 @@ using Shape = Quaratia.Platform.Shape;
 
 namespace YgcR
 {
-    public partial class XgcC : WUWq.fUWM, RAki.OAkb, iVn9.sVns
+    public partial class XgcC : WUWq.GridDefinition, RAki.OAkb, iVn9.sVns
     {
         private void tgVD(object sender, EventArgs e)
         {
@@ -56,14 +56,14 @@ namespace YgcR
             var scrollLocation = Host.ScrollLocation;
             // The scroll position is restored after the editor call because ncMp may move the
             // view.
-            new Igua.ngul(eIpl.GIpK.IIzi<ListObject>(Widgets, Jg1O[((oOIL.zOIq)sender).vO9I()]), DiagramEditor).cNUw();
+            new Igua.ngul(eIpl.DiagramObjectExtensions.IIzi<ListObject>(Widgets, Jg1O[((oOIL.zOIq)sender).vO9I()]), DiagramEditor).cNUw();
             DiagramEditor.ncMp(widgets, false, true);
             Host.ScrollLocation = scrollLocation;
         }
 
         private void egV4(nUd5.yUdP a, ICollection<string> b)
         {
-            List<ListObject> lists = eIpl.GIpK.IIzi<ListObject>(Widgets, b).ToList();
+            List<ListObject> lists = eIpl.DiagramObjectExtensions.IIzi<ListObject>(Widgets, b).ToList();
             if (!lists.Any())
             {
                 a.Text = "";
@@ -119,7 +119,7 @@ namespace YgcR
             // Every selected shape's Height is passed to sgVM with 0 as the fallback, and the
             // result is used as the shape key for the icon cache. For example, two shapes with
             // different values give whatever sgVM returns for a mixed set.
-            int shapeType = sgVM<int, VectorShape>(0, eIpl.GIpK.IIzi<VectorShape>(Widgets, b), r => r.Height);
+            int shapeType = sgVM<int, VectorShape>(0, eIpl.DiagramObjectExtensions.IIzi<VectorShape>(Widgets, b), r => r.Height);
             // The value 300 marks a custom shape. A custom shape has no fixed glyph, so its icon
             // is drawn from the widget's own paths.
             bool isCustom = shapeType == 300;
@@ -132,17 +132,17 @@ namespace YgcR
             if (image == null || drawWidget)
             {
                 xAkU.PAk1 painter;
-                using (EAkj.xAkT canvas = B12G.C123.D1px().QFND(new lMNp.XMN2(16d, 16d), LineHeightOptions.Browser, out painter, false, true))
+                using (EAkj.xAkT canvas = B12G.C123.D1px().QFND(new global::Geometry.Size2D(16d, 16d), LineHeightOptions.Browser, out painter, false, true))
                 {
                     if (!drawWidget)
                     {
                         // The stock glyph fills the full 16x16 box, but a widget's paths are drawn
                         // into 15x15, one unit smaller.
-                        EgVp(painter, shapeType, new QA5e.pA5n(0d, 0d, 16d, 16d));
+                        EgVp(painter, shapeType, new global::Geometry.Rect(0d, 0d, 16d, 16d));
                     }
                     else
                     {
-                        JgV2(painter, Widgets.First() as VectorShape, new QA5e.pA5n(0d, 0d, 15d, 15d));
+                        JgV2(painter, Widgets.First() as VectorShape, new global::Geometry.Rect(0d, 0d, 15d, 15d));
                     }
                     // The painter is disposed before the canvas is converted, so the conversion
                     // sees every drawing call that was made.
@@ -163,15 +163,15 @@ namespace YgcR
                 }
 
                 xAkU.PAk1 hiDpiPainter;
-                using (EAkj.xAkT hiDpiCanvas = B12G.C123.D1px().QFND(new lMNp.XMN2(32d, 32d), LineHeightOptions.Browser, out hiDpiPainter, false, true))
+                using (EAkj.xAkT hiDpiCanvas = B12G.C123.D1px().QFND(new global::Geometry.Size2D(32d, 32d), LineHeightOptions.Browser, out hiDpiPainter, false, true))
                 {
                     if (!drawWidget)
                     {
-                        EgVp(hiDpiPainter, shapeType, new QA5e.pA5n(0d, 0d, 32d, 30d));
+                        EgVp(hiDpiPainter, shapeType, new global::Geometry.Rect(0d, 0d, 32d, 30d));
                     }
                     else
                     {
-                        JgV2(hiDpiPainter, Widgets.First() as VectorShape, new QA5e.pA5n(0d, 0d, 32d, 30d));
+                        JgV2(hiDpiPainter, Widgets.First() as VectorShape, new global::Geometry.Rect(0d, 0d, 32d, 30d));
                     }
                     hiDpiPainter.Dispose();
                     if (!drawWidget)
@@ -191,24 +191,24 @@ namespace YgcR
         /// The arguments are object-typed, so callers must pass a painter and a VectorShape. A null
         /// shape draws nothing, while any other type fails at the cast.
         /// </summary>
-        public static void JgV2(object a, object b, QA5e.pA5n c)
+        public static void JgV2(object a, object b, global::Geometry.Rect c)
         {
             if (b == null)
             {
                 return;
             }
 
-            oABs.RABF fill = new oABs.RABF(KABK.fABu.jAt1());
+            oABs.ColorBrush fill = new oABs.ColorBrush(KABK.fABu.jAt1());
             // The paths are materialised once because they are enumerated twice: first every path
             // is filled, then every path is stroked. Strokes therefore always sit on top of all
             // fills.
-            List<AAfl.fAfK> paths = ((VectorShape)b).UypO(0d).Select(r => new AAfl.fAfK(r)).ToList();
-            foreach (AAfl.fAfK shapePath in paths)
+            List<AAfl.ShapePath> paths = ((VectorShape)b).UypO(0d).Select(r => new AAfl.ShapePath(r)).ToList();
+            foreach (AAfl.ShapePath shapePath in paths)
             {
                 ((xAkU.PAk1)a).QFgk(fill, shapePath);
             }
 
-            foreach (AAfl.fAfK shapePath in paths)
+            foreach (AAfl.ShapePath shapePath in paths)
             {
                 KABK.fABu color = gUig.yUir.zUBD().BUgJ();
                 ((xAkU.PAk1)a).nFgu(color.VABz(1d), shapePath);
@@ -232,7 +232,7 @@ namespace YgcR
             return Mg1y[name];
         }
 
-        private void EgVp(xAkU.PAk1 painter, int shapeValue, QA5e.pA5n bounds)
+        private void EgVp(xAkU.PAk1 painter, int shapeValue, global::Geometry.Rect bounds)
         {
             Shape shape = (Shape)shapeValue;
             string text = c1Rc.l1RN.x15w[shape];
@@ -259,13 +259,13 @@ namespace YgcR
                 case Shape.Pie:
                     // Tab, arrow and pie glyphs are drawn 4 units shorter and 2 units lower, which
                     // keeps them centred vertically. For a 16x16 box this gives y 2 to 14.
-                    bounds = bounds - new lMNp.XMN2(0d, 4d) + new xAPw.dAPE(0d, 2d);
+                    bounds = bounds - new global::Geometry.Size2D(0d, 4d) + new global::Quaratia.Geometry.Vector2D(0d, 2d);
                     break;
                 case Shape.SquareBracket:
                 case Shape.CurlyBracket:
                     // Bracket glyphs lose 6 units of width and shift right by 3, which keeps them
                     // centred horizontally.
-                    bounds = bounds - new lMNp.XMN2(6d, 0d) + new xAPw.dAPE(3d, 0d);
+                    bounds = bounds - new global::Geometry.Size2D(6d, 0d) + new global::Quaratia.Geometry.Vector2D(3d, 0d);
                     break;
             }
 
@@ -273,20 +273,20 @@ namespace YgcR
             icon.KFcY();
             rA2Q.vA2o imageSource = new rA2Q.vA2o(painter);
             KABK.fABu color = gUig.yUir.zUBD().BUgJ();
-            icon.xAp0(imageSource, color.VABz(1d), SOWk.FOWa.oOXu, null, false, false);
+            icon.xAp0(imageSource, color.VABz(1d), SOWk.CacheableImageSource.oOXu, null, false, false);
         }
 
         private XOFN.YOFg HgVz(ICollection<string> a, string b)
         {
-            WUWq.fUWM row = new WUWq.fUWM();
-            row.bUWD(new iU02.OU0J[1]
+            WUWq.GridDefinition row = new WUWq.GridDefinition();
+            row.bUWD(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy,
+                iU02.GridSize.VUWy,
             });
-            row.iUWR(new iU02.OU0J[2]
+            row.iUWR(new iU02.GridSize[2]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI,
             });
             row.pUWp(5d);
             nUd5.yUdP label = new nUd5.yUdP("", gg11, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -303,7 +303,7 @@ namespace YgcR
             // The label sits at index 1 of the row because HgVz adds the button first and the
             // label second. Changing that order breaks this lookup.
             XOFN.YOFg label = ((oOIL.zOIq)sender).vO9I().mOFa(1);
-            IEnumerable<VectorShape> widgets = eIpl.GIpK.IIzi<VectorShape>(Widgets, Jg1O[label]);
+            IEnumerable<VectorShape> widgets = eIpl.DiagramObjectExtensions.IIzi<VectorShape>(Widgets, Jg1O[label]);
             // The scroll position is saved before the dialog and restored after it, so opening the
             // dialog does not leave the panel scrolled elsewhere.
             var scrollLocation = Host.ScrollLocation;
@@ -322,7 +322,7 @@ namespace YgcR
             // Guid.Empty is the fallback passed to sgVM when the shapes do not yield a single
             // current page.
             Guid current = sgVM<Guid, VectorShape>(Guid.Empty, shapes, r => r.ReferencePageId);
-            GNek.jNea dialog = new GNek.jNea((dIDy.IIDI)shapes[0].rFrX(), current, false);
+            GNek.TargetPicker dialog = new GNek.TargetPicker((dIDy.DesignDocument)shapes[0].rFrX(), current, false);
             if (dialog.cNUw() == AxDialogResult.OK)
             {
                 Guid pageId = dialog.oNez();
@@ -334,8 +334,8 @@ namespace YgcR
         {
             List<Screenshot> screenshots = b.ToList();
             Guid current = sgVM<Guid, Screenshot>(Guid.Empty, screenshots, r => r.ReferencePageId);
-            dIDy.IIDI document = (dIDy.IIDI)screenshots[0].rFrX();
-            GNek.jNea dialog = new GNek.jNea(document, current, true);
+            dIDy.DesignDocument document = (dIDy.DesignDocument)screenshots[0].rFrX();
+            GNek.TargetPicker dialog = new GNek.TargetPicker(document, current, true);
             if (dialog.cNUw() == AxDialogResult.OK)
             {
                 Guid pageId = dialog.oNez();
@@ -366,7 +366,7 @@ namespace YgcR
                         string message = SIc5.eIcP.AIc4(badScreenShot.Qy8A.Select(id => document.gODS(id)?.Name).ToList(), true);
                         // The message is anchored 10 units to the right of the screenshot's point
                         // given by lFNJ.
-                        KUeR.rUeC.RUe4(title, message, ((XOFN.YOFg)a).uOFt(badScreenShot.Rect.lFNJ() + new xAPw.dAPE(10d, 0d)), true);
+                        KUeR.rUeC.RUe4(title, message, ((XOFN.YOFg)a).uOFt(badScreenShot.Rect.lFNJ() + new global::Quaratia.Geometry.Vector2D(10d, 0d)), true);
                         return;
                     }
                 }
@@ -404,9 +404,9 @@ namespace YgcR
         {
             hOM0.wOMe column = new hOM0.wOMe(true, 0d, true, null);
             column.IOM4(0d);
-            IgNh.fgNm styleEditor = new IgNh.fgNm();
+            IgNh.InteractiveBrushTextBox styleEditor = new IgNh.InteractiveBrushTextBox();
             styleEditor.Client = Client;
-            styleEditor.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
+            styleEditor.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
             Jg1O[styleEditor] = a;
             lg1A[styleEditor] = WidgetSpecificProps.HasIxStyle;
             nUd5.yUdP label = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
@@ -414,9 +414,9 @@ namespace YgcR
             label.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(86138));
             label.UO9S(true);
             label.VerticalAlignment = AxStringAlignment.Center;
-            label.KO99(new BAW8.OAW4(15d, 0d, 15d, 5d));
-            vUEa.oUEl box = new vUEa.oUEl(LayoutAlignment.Stretch, LayoutAlignment.Near, default(BAW8.OAW4));
-            box.KO99(new BAW8.OAW4(15d, 0d, 15d, 0d));
+            label.KO99(new BAW8.BoundingBox(15d, 0d, 15d, 5d));
+            vUEa.oUEl box = new vUEa.oUEl(LayoutAlignment.Stretch, LayoutAlignment.Near, default(BAW8.BoundingBox));
+            box.KO99(new BAW8.BoundingBox(15d, 0d, 15d, 0d));
             box.Content = styleEditor.ygNz();
             column.WOFX(new XOFN.YOFg[] { label, styleEditor, box });
             return column;

@@ -35,7 +35,7 @@ using System.Collections.Generic;
 
 namespace YgcR
 {
-	public partial class XgcC : fUWM, OAkb, sVns
+	public partial class XgcC : GridDefinition, OAkb, sVns
 	{
 		private static bool CanIndent(IList<TreeNodeObject> nodes)
 		{
@@ -88,13 +88,13 @@ namespace YgcR
 		{
 			yUdP summary;
 			zOIq link;
-			fUWM fUWM = new fUWM();
-			fUWM.bUWD(OU0J.VUWy);
+			GridDefinition fUWM = new GridDefinition();
+			fUWM.bUWD(GridSize.VUWy);
 			// Summary stays empty until UpdatePinToBrowserLabel fills it, so the row shows only
 			// the link at first.
-			fUWM.iUWR(OU0J.VUWy, OU0J.PUWI);
+			fUWM.iUWR(GridSize.VUWy, GridSize.PUWI);
 			fUWM.pUWp(5.0);
-			fUWM layout = fUWM;
+			GridDefinition layout = fUWM;
 			summary = new yUdP("", gg11, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			link = new zOIq(linkText, ControlSize.Regular, false, true, ControlContext.Panel)
 			{
@@ -121,11 +121,11 @@ namespace YgcR
 			{
 				return;
 			}
-			IEnumerable<DynamicPanel> panels = eIpl.GIpK.IIzi<DynamicPanel>(Widgets, Jg1O[label]);
+			IEnumerable<DynamicPanel> panels = eIpl.DiagramObjectExtensions.IIzi<DynamicPanel>(Widgets, Jg1O[label]);
 			xNls dialog = new xNls(panels);
 			if (dialog.cNUw() == AxDialogResult.OK)
 			{
-				v1GM edits = new v1GM(Array.Empty<D1wy>());
+				CompositeEdit edits = new CompositeEdit(Array.Empty<D1wy>());
 				foreach (DynamicPanel panel in panels)
 				{
 					edits.Add((D1wy)new DynamicPanelPinEdit(panel, dialog.PinToBrowser, dialog.LNlm(), dialog.MNln(), dialog.xNlQ(), dialog.WNlW(), dialog.fNlS()));
@@ -289,12 +289,12 @@ namespace YgcR
 
 		private YOFg CreateHintRow(ICollection<string> keys, string caption)
 		{
-			fUWM grid = new fUWM();
-			grid.bUWD(OU0J.VUWy, OU0J.VUWy);
-			grid.iUWR(OU0J.GU0p(2.0, double.MinValue, double.MaxValue), OU0J.GU0p(1.0, double.MinValue, double.MaxValue));
+			GridDefinition grid = new GridDefinition();
+			grid.bUWD(GridSize.VUWy, GridSize.VUWy);
+			grid.iUWR(GridSize.Proportional(2.0, double.MinValue, double.MaxValue), GridSize.Proportional(1.0, double.MinValue, double.MaxValue));
 			grid.EUW5(4.0);
 			grid.PUWJ(18.0);
-			fUWM layout = grid;
+			GridDefinition layout = grid;
 			yUdP hintLabel = FNaU.aNa1.GNaM(sIVi.UIVh(ELQe.ULf1(86906)), false);
 			yUdP valueLabel = FNaU.aNa1.GNaM(sIVi.UIVh(ELQe.ULf1(86928)), false);
 			YOFg hintBox = CreateTextProperty(keys, WidgetSpecificProps.Hint, null, false, sIVi.UIVh(ELQe.ULf1(85808)));
@@ -306,7 +306,7 @@ namespace YgcR
 
 		private YOFg CreateTextProperty(ICollection<string> keys, WidgetSpecificProps property, string caption = null, bool numeric = false, string placeholder = null)
 		{
-			PUQK pUQK = ((!numeric) ? new PUQK() : ((PUQK)new QUmS(true)));
+			PUQK pUQK = ((!numeric) ? new PUQK() : ((PUQK)new NumericTextBox(true)));
 			pUQK.VUvY(ControlSize.Regular);
 			if (placeholder != null)
 			{
@@ -316,7 +316,7 @@ namespace YgcR
 			lg1A[(YOFg)(object)pUQK] = property;
 			pUQK.OOjM(new EventHandler(OnTextPropertyChanged));
 			// Without a caption the bare text box is returned with no caption wrapper.
-			if (EVXj.NVXT.gVXf(caption))
+			if (EVXj.StringExtensions.IsNullOrEmpty(caption))
 			{
 				return pUQK;
 			}
@@ -341,7 +341,7 @@ namespace YgcR
 			{
 				// An empty box means no limit and is stored as int.MaxValue; otherwise the text
 				// box is a numeric QUmS, so Value is read from it.
-				Ocmk.Hcma.bchW(keys, EVXj.NVXT.gVXf(textBox.Text) ? int.MaxValue : (int)((QUmS)(object)textBox).Value);
+				Ocmk.Hcma.bchW(keys, EVXj.StringExtensions.IsNullOrEmpty(textBox.Text) ? int.MaxValue : (int)((NumericTextBox)(object)textBox).Value);
 			}
 			else if (property == WidgetSpecificProps.Hint)
 			{
@@ -426,7 +426,7 @@ namespace YgcR
 			{
 				return;
 			}
-			foreach (fgNm editor in Igc5())
+			foreach (InteractiveBrushTextBox editor in Igc5())
 			{
 				// The editor held in qgyk is refreshed only when i143 reports true.
 				if (e.i143() || (object)editor != qgyk)

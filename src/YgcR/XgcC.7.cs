@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform.Controls;
 
 namespace YgcR {
-    public partial class XgcC : WUWq.fUWM, RAki.OAkb, iVn9.sVns {
+    public partial class XgcC : WUWq.GridDefinition, RAki.OAkb, iVn9.sVns {
         /// <summary>
         /// Inserts the applicable property entries into list in sorted order and returns the entry
         /// to start selected, or null.
@@ -37,9 +37,9 @@ namespace YgcR {
                 // HasIxStyle sits flush at the left; every other entry is indented by 15 to show
                 // it is nested.
                 if (entry.Key == WidgetSpecificProps.HasIxStyle) {
-                    entry.Value.KO99(new BAW8.OAW4(0d, 0d));
+                    entry.Value.KO99(new BAW8.BoundingBox(0d, 0d));
                 } else {
-                    entry.Value.KO99(new BAW8.OAW4(15d, 0d));
+                    entry.Value.KO99(new BAW8.BoundingBox(15d, 0d));
                 }
 
                 list.jOFu(index, entry.Value, true);
@@ -59,15 +59,15 @@ namespace YgcR {
                 // With a single entry, last and first are the same object, so neither margin is
                 // changed and it keeps the spacing set in the loop.
                 if (!ReferenceEquals(last, first)) {
-                    BAW8.OAW4 bounds = last.WO9s();
+                    BAW8.BoundingBox bounds = last.WO9s();
                     // The closing entry gets a bottom margin of 13, or 11 when it is HasIxStyle;
                     // the first entry then loses its top margin.
                     int bottom = lastKey != WidgetSpecificProps.HasIxStyle ? 13 : 11;
-                    last.KO99(new BAW8.OAW4(bounds.Left, bounds.Top, bounds.Right, (double)bottom));
+                    last.KO99(new BAW8.BoundingBox(bounds.Left, bounds.Top, bounds.Right, (double)bottom));
 
                     if (first != null) {
                         bounds = first.WO9s();
-                        first.KO99(new BAW8.OAW4(bounds.Left, bounds.Top, bounds.Right, 0d));
+                        first.KO99(new BAW8.BoundingBox(bounds.Left, bounds.Top, bounds.Right, 0d));
                     }
                 }
             }
@@ -91,7 +91,7 @@ namespace YgcR {
             }
 
             if (prop == WidgetSpecificProps.ShapeReferencePage) {
-                return !EVXj.NVXT.gVXf(((nUd5.yUdP)(object)widget.mOFa(1)).Text);
+                return !EVXj.StringExtensions.IsNullOrEmpty(((nUd5.yUdP)(object)widget.mOFa(1)).Text);
             }
 
             if (prop == WidgetSpecificProps.AssignSubmit) {
@@ -122,7 +122,7 @@ namespace YgcR {
             }
 
             KUQl.PUQK labeled = (object)widget as KUQl.PUQK;
-            if (labeled != null && !EVXj.NVXT.gVXf(labeled.Text)) {
+            if (labeled != null && !EVXj.StringExtensions.IsNullOrEmpty(labeled.Text)) {
                 return true;
             }
 
@@ -132,11 +132,11 @@ namespace YgcR {
             }
 
             tOxm.jOxd textual = (object)widget as tOxm.jOxd;
-            if (textual != null && !EVXj.NVXT.gVXf(textual.Text) && textual.cOrm() != 0) {
+            if (textual != null && !EVXj.StringExtensions.IsNullOrEmpty(textual.Text) && textual.cOrm() != 0) {
                 return true;
             }
 
-            if ((object)widget is IgNh.fgNm) {
+            if ((object)widget is IgNh.InteractiveBrushTextBox) {
                 return true;
             }
 

@@ -31,14 +31,14 @@ using Quaratia.Values.ValueConversions;
 
 using static eVaz.mVap;
 using FI6j = eI6b.FI6j;
-using FOWa = SOWk.FOWa;
-using GIpK = eIpl.GIpK;
+using FOWa = SOWk.CacheableImageSource;
+using GIpK = eIpl.DiagramObjectExtensions;
 using h1fO = u1fA.h1fO;
 using HU1M = pU1q.HU1M;
 using IUwm = HUwh.IUwm;
 
 namespace YgcR {
-    public partial class XgcC : WUWq.fUWM, RAki.OAkb, iVn9.sVns {
+    public partial class XgcC : WUWq.GridDefinition, RAki.OAkb, iVn9.sVns {
         
         /// <summary>
         /// Refreshes each registered property editor from the current widget selection; forceUpdate
@@ -216,8 +216,8 @@ namespace YgcR {
                             // The two icon pickers show the collapsed and expanded icons
                             // respectively, and each falls back to the matching built-in tree
                             // icon.
-                            SOWk.FOWa nO = sgVM(VUyP.qUy6.YUyp(HU1M.tree0_collapsed), GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => aOGX.PUaZ(VUyP.qUy6.YUyp(HU1M.tree0_expanded)));
-                            SOWk.FOWa nO2 = sgVM(VUyP.qUy6.YUyp(HU1M.tree0_expanded), GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => aOGX.PUaZ(VUyP.qUy6.YUyp(HU1M.tree0_collapsed)));
+                            SOWk.CacheableImageSource nO = sgVM(VUyP.qUy6.YUyp(HU1M.tree0_collapsed), GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => aOGX.PUaZ(VUyP.qUy6.YUyp(HU1M.tree0_expanded)));
+                            SOWk.CacheableImageSource nO2 = sgVM(VUyP.qUy6.YUyp(HU1M.tree0_expanded), GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => aOGX.PUaZ(VUyP.qUy6.YUyp(HU1M.tree0_collapsed)));
                             expandCollapse.AVUj().xVUr().aUk9(nO);
                             expandCollapse.vVUH().xVUr().aUk9(nO2);
                             break;
@@ -231,7 +231,7 @@ namespace YgcR {
                         break;
                     case WidgetSpecificProps.TreeNodeIcon: {
                             BUaS.PUaZ imageEditor = (BUaS.PUaZ)entry.Key;
-                            SOWk.FOWa fOWa = SOWk.FOWa.oOXu;
+                            SOWk.CacheableImageSource fOWa = SOWk.CacheableImageSource.oOXu;
                             imageEditor.aUk9(sgVM(fOWa, GIpK.IIzi<TreeNodeObject>(Widgets, collection), (TreeNodeObject q) => q.IconImage));
                             break;
                         }
@@ -253,7 +253,7 @@ namespace YgcR {
                     case WidgetSpecificProps.HasIxStyle:
                         // The interaction style editor is refreshed only on a forced update.
                         if (forceUpdate) {
-                            ((IgNh.fgNm)entry.Key).igN0(GIpK.DIzb(Widgets, collection));
+                            ((IgNh.InteractiveBrushTextBox)entry.Key).igN0(GIpK.DIzb(Widgets, collection));
                         }
                         break;
                     case WidgetSpecificProps.VectorOps:

@@ -12,7 +12,7 @@ using LVaf;
 
 namespace YgcR
 {
-	public partial class XgcC : WUWq.fUWM, RAki.OAkb, iVn9.sVns
+	public partial class XgcC : WUWq.GridDefinition, RAki.OAkb, iVn9.sVns
 	{
 		/// <summary>
 		/// Sets which shape context-menu commands are enabled for the current selection. Three
@@ -24,7 +24,7 @@ namespace YgcR
 			bool anyMatch = false;
 			bool multipleMatch = false;
 			List<VectorShape> shapes = mVap.lVD1<VectorShape>(mVap.qVk1<VectorShape>(widgets));
-			bool hasShapes = !GIpK.pIzf(shapes);
+			bool hasShapes = !DiagramObjectExtensions.pIzf(shapes);
 			// Counting stops at the second passing shape, because only "none", "one" or "two or
 			// more" matters below.
 			foreach (VectorShape shape in mVap.CVkx<VectorShape>(shapes, new gVah<VectorShape, bool>(mt.ebf.egf)))
@@ -62,7 +62,7 @@ namespace YgcR
 					new gVah<KeyValuePair<XOFN.YOFg, Quaratia.Platform.Controls.WidgetSpecificProps>, bool>(mt.ebf.egg));
 			Dg9N.Dg9g previewEditor = (Dg9N.Dg9g)entry.Key;
 			XOFN.YOFg header = mVap.First<XOFN.YOFg>(previewEditor.vO9I().mOsB());
-			Screenshot screenshot = mVap.WV7Y<Screenshot>(GIpK.IIzi<Screenshot>(Widgets, new string[] { ELQe.ULf1(15278) }));
+			Screenshot screenshot = mVap.WV7Y<Screenshot>(DiagramObjectExtensions.IIzi<Screenshot>(Widgets, new string[] { ELQe.ULf1(15278) }));
 			// With no screenshot or no preview map, the editor is cleared and the header is left
 			// as it is.
 			if (screenshot == null || screenshot.PreviewMap == null)
@@ -172,7 +172,7 @@ namespace YgcR
 				{
 					return;
 				}
-				List<FI6j> widgets = mVap.lVD1<FI6j>(GIpK.DIzb(editor.Widgets, path));
+				List<FI6j> widgets = mVap.lVD1<FI6j>(DiagramObjectExtensions.DIzb(editor.Widgets, path));
 				if (!mVap.yV7Q<FI6j>(widgets))
 				{
 					return;
@@ -191,7 +191,7 @@ namespace YgcR
 
 			private void OnSelectionChanged(object sender, B148.r144 e)
 			{
-				editor.kgVi<bool, FI6j>(GIpK.DIzb(editor.Widgets, path), cOrm() == 1, new gVah<FI6j, bool>(GetHideHintOnFocus), new kVa7<FI6j, bool>(SetHideHintOnFocus), true);
+				editor.kgVi<bool, FI6j>(DiagramObjectExtensions.DIzb(editor.Widgets, path), cOrm() == 1, new gVah<FI6j, bool>(GetHideHintOnFocus), new kVa7<FI6j, bool>(SetHideHintOnFocus), true);
 			}
 
 			private void SetHideHintOnFocus(FI6j widget, bool value)
@@ -276,10 +276,10 @@ namespace YgcR
 				Vertical = false;
 				IOM4(11d);
 				BUaS.PUaZ icon = new BUaS.PUaZ();
-				icon.MUkO(new lMNp.XMN2(16d, 16d));
+				icon.MUkO(new global::Geometry.Size2D(16d, 16d));
 				icon.dUaa(true);
 				iconControl = icon;
-				vUEa.oUEl column = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+				vUEa.oUEl column = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
 				column.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
 				column.RO9Q(300d);
 				hOM0.wOMe row = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
@@ -303,7 +303,7 @@ namespace YgcR
 
 			private void OnApplyClick(object sender, EventArgs e)
 			{
-				XgcC.GgId(Editor.DiagramEditor, GIpK.IIzi<TreeNodeObject>(Editor.Widgets, Path));
+				XgcC.GgId(Editor.DiagramEditor, DiagramObjectExtensions.IIzi<TreeNodeObject>(Editor.Widgets, Path));
 			}
 		}
 
@@ -345,7 +345,7 @@ namespace YgcR
 			/// and expand only matters for ExpandCollapse.
 			/// </summary>
 			public JV1P(XgcC editor, ICollection<string> path, Quaratia.Platform.Controls.WidgetSpecificProps controlType,
-			            lMNp.XMN2 size, bool expand = false)
+			            global::Geometry.Size2D size, bool expand = false)
 				: base(editor, path)
 			{
 				this.expand = expand;
@@ -355,7 +355,7 @@ namespace YgcR
 				FUkl.dUkK picker = new FUkl.dUkK(false);
 				imageControl = picker.PUk7;
 				ImageControl.MUkO(size);
-				vUEa.oUEl column = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+				vUEa.oUEl column = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
 				column.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 				column.RO9Q(300d);
 				ImageControl.iUkB(new EventHandler(OnImageChanged));
@@ -380,10 +380,10 @@ namespace YgcR
 					{
 						return;
 					}
-					SOWk.FOWa imageRef = ImageControl.jUks();
+					SOWk.CacheableImageSource imageRef = ImageControl.jUks();
 					if (Path.Contains(ELQe.ULf1(16894)))
 					{
-						List<ImageBox> imageBoxes = mVap.lVD1<ImageBox>(GIpK.IIzi<ImageBox>(Editor.Widgets, Path));
+						List<ImageBox> imageBoxes = mVap.lVD1<ImageBox>(DiagramObjectExtensions.IIzi<ImageBox>(Editor.Widgets, Path));
 						// Skips the edit when every box already holds this image, so an unchanged
 						// pick adds no edit. The same holds for an empty list.
 						if (mVap.All<ImageBox>(imageBoxes, new gVah<ImageBox, bool>(box => box.Image == imageRef)))
@@ -394,7 +394,7 @@ namespace YgcR
 					}
 					else if (Path.Contains(ELQe.ULf1(16710)))
 					{
-						List<VectorShape> shapes = mVap.lVD1<VectorShape>(GIpK.IIzi<VectorShape>(Editor.Widgets, Path));
+						List<VectorShape> shapes = mVap.lVD1<VectorShape>(DiagramObjectExtensions.IIzi<VectorShape>(Editor.Widgets, Path));
 						// Same no-op check as for image boxes, applied to shapes.
 						if (mVap.All<VectorShape>(shapes, new gVah<VectorShape, bool>(shape => shape.Image == imageRef)))
 						{
@@ -405,7 +405,7 @@ namespace YgcR
 				}
 				else if (kind == Quaratia.Platform.Controls.WidgetSpecificProps.FramePreview)
 				{
-					Editor.vgV9<SOWk.FOWa>(new kVa7<ICollection<string>, SOWk.FOWa>(Ocmk.Hcma.Qch4), Path, ImageControl.jUks());
+					Editor.vgV9<SOWk.CacheableImageSource>(new kVa7<ICollection<string>, SOWk.CacheableImageSource>(Ocmk.Hcma.Qch4), Path, ImageControl.jUks());
 				}
 				else if (kind == Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse)
 				{
@@ -423,7 +423,7 @@ namespace YgcR
 			private void OnImportClick(object sender, EventArgs e)
 			{
 				// No value means the import was cancelled, and the current image stays.
-				SOWk.FOWa? image = FcC7.kcCk.pcRM(true);
+				SOWk.CacheableImageSource? image = FcC7.kcCk.pcRM(true);
 				if (!image.HasValue)
 				{
 					return;
@@ -433,7 +433,7 @@ namespace YgcR
 
 			private void OnClearClick(object sender, EventArgs e)
 			{
-				ImageControl.aUk9(SOWk.FOWa.oOXu);
+				ImageControl.aUk9(SOWk.CacheableImageSource.oOXu);
 			}
 
 			/// <summary>
@@ -453,9 +453,9 @@ namespace YgcR
 
 		public partial class OVUI : XgcC.JV1P
 		{
-			private readonly ANVB.oNVi GVUq;
+			private readonly ANVB.ImageRepeatOptions GVUq;
 
-			internal ANVB.oNVi RootNode
+			internal ANVB.ImageRepeatOptions RootNode
 			{
 				get
 				{

@@ -26,7 +26,7 @@ using TycJ;
 using VVJB;
 using WUWq;
 using XOFN;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using Xg1s;
 using Yg1H;
 using yrez;
@@ -34,28 +34,28 @@ using zVPW;
 
 namespace YgcR
 {
-    public partial class XgcC : fUWM, OAkb, sVns
+    public partial class XgcC : GridDefinition, OAkb, sVns
     {
         public static readonly string GgyS;
         public static readonly string Wgyl;
         private static readonly List<Quaratia.Platform.Controls.WidgetSpecificProps> mgyC;
         private static readonly List<Quaratia.Platform.Controls.WidgetSpecificProps> bgyR;
         private static readonly List<Quaratia.Platform.Controls.WidgetSpecificProps> egy6;
-        private readonly UIyU tgyu;
+        private readonly SimpleWeakEvent tgyu;
         private readonly zrfx UgyK;
         private readonly wrep fgya;
-        private fgNm qgyk;
-        private fgNm mgy7;
+        private InteractiveBrushTextBox qgyk;
+        private InteractiveBrushTextBox mgy7;
         private bool agyD;
         private Og1F jgyP;
         private tg19 kgy5;
         private wOMe Lgy4;
-        private static readonly OAW4 kgy8;
+        private static readonly BoundingBox kgy8;
         private readonly MsA YgyJ;
         private PVPe<FI6j> Cgy2;
         private PVPe<FI6j> rgyp;
-        private readonly UIyU Rgyz;
-        private readonly UIyU Xg1x;
+        private readonly SimpleWeakEvent Rgyz;
+        private readonly SimpleWeakEvent Xg1x;
         private List<tg19> Tg1r;
         private zOIq Ng1g;
         private zOIq Xg1N;
@@ -85,7 +85,7 @@ namespace YgcR
 
         private void kgc6(EventArgs e)
         {
-            tgyu.vIyi(this, e);
+            tgyu.Raise(this, e);
         }
 
         public zrfx ggys()
@@ -105,19 +105,19 @@ namespace YgcR
         public XgcC(MsA client)
         {
             DLvO.MTTr();
-            tgyu = new UIyU();
+            tgyu = new SimpleWeakEvent();
             Cgy2 = new PVPe<FI6j>();
             rgyp = new PVPe<FI6j>();
-            Rgyz = new UIyU();
-            Xg1x = new UIyU();
+            Rgyz = new SimpleWeakEvent();
+            Xg1x = new SimpleWeakEvent();
             YgyJ = client;
             Client.qLnu().SyncOuterObject.Info.sMnj(ggc2);
             Client.qLnu().UpdateEditors.Info.sMnj(sgcp);
             Client.fLns(ggyI);
             Client.qLnu().TriggerIxStyleEdit.Info.sMnj(vgcP);
             // The same layout sizes are given to bUWD, and PUWI alone to iUWR.
-            bUWD(new OU0J[] { OU0J.VUWy, OU0J.dU0z(1.0d, double.MinValue), OU0J.PUWI });
-            iUWR(new OU0J[] { OU0J.PUWI });
+            bUWD(new GridSize[] { GridSize.VUWy, GridSize.Fixed(1.0d, double.MinValue), GridSize.PUWI });
+            iUWR(new GridSize[] { GridSize.PUWI });
             wrep headerPanel = new wrep(Client, false);
             headerPanel.DLlo(ELQe.ULf1(30244));
             fgya = headerPanel;
@@ -163,12 +163,12 @@ namespace YgcR
         /// other container from Client.PL6g() follows, and the one equal to qgyk is skipped so it
         /// is not listed twice.
         /// </summary>
-        public IEnumerable<fgNm> Igc5()
+        public IEnumerable<InteractiveBrushTextBox> Igc5()
         {
             yield return qgyk;
             if (Ag1L)
             {
-                foreach (fgNm other in Client.PL6g().Igc5())
+                foreach (InteractiveBrushTextBox other in Client.PL6g().Igc5())
                 {
                     if (other != qgyk)
                         yield return other;
@@ -184,7 +184,7 @@ namespace YgcR
             using (var enumerator = Igc5().GetEnumerator())
                 while (enumerator.MoveNext())
                 {
-                    fgNm container = enumerator.Current;
+                    InteractiveBrushTextBox container = enumerator.Current;
                     container.aLXb();
                     container.RgNe();
                 }
@@ -196,7 +196,7 @@ namespace YgcR
         /// </summary>
         public bool Ygc8(dAPE item)
         {
-            foreach (fgNm container in Igc5())
+            foreach (InteractiveBrushTextBox container in Igc5())
             {
                 if (container.UOsz().Contains(item))
                 {
@@ -208,12 +208,12 @@ namespace YgcR
             return false;
         }
 
-        public fgNm cgyj()
+        public InteractiveBrushTextBox cgyj()
         {
             return mgy7;
         }
 
-        private void bgyb(fgNm value)
+        private void bgyb(InteractiveBrushTextBox value)
         {
             mgy7 = value;
         }
@@ -224,7 +224,7 @@ namespace YgcR
         /// </summary>
         public bool tgcJ()
         {
-            foreach (fgNm container in Igc5())
+            foreach (InteractiveBrushTextBox container in Igc5())
             {
                 if (Client.cLnX(container) || (Client.HHF() != null && Client.HHF().COFm(container)))
                 {
@@ -433,7 +433,7 @@ namespace YgcR
                 }
                 else
                 {
-                    foreach (FI6j widget in GIpK.OIzd(value, true))
+                    foreach (FI6j widget in DiagramObjectExtensions.OIzd(value, true))
                     {
                         Cgy2.Add(widget);
                     }
@@ -490,7 +490,7 @@ namespace YgcR
         private void zgVg(List<FI6j> widgets)
         {
             lgyN(widgets);
-            Rgyz.vIyi(this, EventArgs.Empty);
+            Rgyz.Raise(this, EventArgs.Empty);
         }
     }
 }

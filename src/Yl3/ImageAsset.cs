@@ -99,7 +99,7 @@ namespace Yl3
                 }
                 catch (Exception exception)
                 {
-                    Rf4.hfE.e23g(exception);
+                    Rf4.Logger.e23g(exception);
                     // The substitute bitmap falls through to the caching below, so a source that
                     // failed to decode stays replaced by it until the entry is removed or
                     // ClearCache runs.
@@ -290,6 +290,25 @@ namespace Yl3
         {
             scale = value;
         }
+        /// <summary>
+        /// An asset read from a stream as it is; a null key is computed from the stream's content.
+        /// </summary>
+        public ImageAsset(IO::Stream stream, string fileExtension, string imageKey, bool useCache)
+            : this(stream, fileExtension, imageKey, useCache, false)
+        {
+        }
+
+        /// <summary>
+        /// As above, with the image format and size already known from the encoded image, so they
+        /// need not be read from the stream on first use.
+        /// </summary>
+        public ImageAsset(IO::Stream stream, string fileExtension, AxImageFormat format, xrnm.wrnp size, string imageKey, bool useCache)
+            : this(stream, fileExtension, imageKey, useCache, false)
+        {
+            this.format = format;
+            this.size = size;
+        }
+
         private ImageAsset(IO::Stream stream, string fileExtension, string imageKey, bool useCache, bool resetPosition)
         {
             // A struct constructor must assign every field before instance methods such as
@@ -467,7 +486,7 @@ namespace Yl3
             {
                 return true;
             }
-            return Gfg.ffS.p2Rm(GetExtension());
+            return Gfg.FileHelper.p2Rm(GetExtension());
         }
 
         public bool IsMissing()
@@ -478,12 +497,12 @@ namespace Yl3
 
         public bool IsRasterFormat()
         {
-            return Gfg.ffS.W2R6(GetExtension());
+            return Gfg.FileHelper.W2R6(GetExtension());
         }
 
         public bool IsVector()
         {
-            return Gfg.ffS.p2Rm(GetExtension());
+            return Gfg.FileHelper.p2Rm(GetExtension());
         }
 
         /// <summary>

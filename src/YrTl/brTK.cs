@@ -1,6 +1,6 @@
 namespace YrTl
 {
-    public class brTK : WUWq.fUWM, mrTm.XrTd
+    public class brTK : WUWq.GridDefinition, mrTm.XrTd
     {
         public string WrT2;
         public string krTp;
@@ -17,7 +17,7 @@ namespace YrTl
         public bool CrTR() => flag;
         public void ErT6(bool a) { flag = a; }
         public bool Mrjc;
-        public bool wrT5() => yrjO.lrjU.wrjA(UserId);
+        public bool wrT5() => yrjO.CloudLibsPool.IsHostLib(UserId);
 
         private readonly nUd5.yUdP label;
         private bool disabled;
@@ -40,13 +40,13 @@ namespace YrTl
         public brTK(string a) : base()
         {
             dLvA.DLvO.MTTr();
-            bUWD(iU02.OU0J.VUWy);
-            iUWR(iU02.OU0J.PUWI, iU02.OU0J.VUWy);
+            bUWD(iU02.GridSize.VUWy);
+            iUWR(iU02.GridSize.PUWI, iU02.GridSize.VUWy);
             krTp = a;
             // The label copies krTp once, so later changes to krTp do not change the shown text.
             label = new nUd5.yUdP(krTp, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             // Width is the label's size plus 20 units of horizontal padding.
-            BO9L(label.FUmH() + new lMNp.XMN2(20d, 0d));
+            BO9L(label.FUmH() + new global::Geometry.Size2D(20d, 0d));
             Height = yO9v();
             WOFX(label);
         }
@@ -60,7 +60,7 @@ namespace YrTl
             // Each call adds 25 units of width for the icon, so calling it twice widens the entry
             // twice.
             RO9Q(AO9o() + 25d);
-            vOFS(new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+            vOFS(new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
             {
                 Content = image
             }, true);

@@ -7,14 +7,14 @@ using fMol;
 using gUig;
 using JU8a;
 using l7E;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qsM;
 using RNVl;
 using System;
 using System.Collections.Generic;
 using uOlo;
 using XOFN;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using xAkU;
 using yUET;
 using Yrum;
@@ -26,7 +26,7 @@ namespace YruF
         private mOlh package;
         private MsA client;
         private IconModifierType iconModifier;
-        private readonly sU8l panel;
+        private readonly Popup panel;
 
         public virtual mOlh DLuH()
         {
@@ -57,7 +57,7 @@ namespace YruF
         public rruL()
         {
             DLvO.MTTr ();
-            sU8l newPanel = new sU8l (true);
+            Popup newPanel = new Popup (true);
             newPanel.RU8z (true);
             panel = newPanel;
             qC6 (1);
@@ -127,7 +127,7 @@ namespace YruF
             ((GNVK) GetPanel ().vUJ5 ()).xNVa (nCS ().yKE, lrub (), info, id, items);
         }
 
-        private sU8l GetPanel()
+        private Popup GetPanel()
         {
             return panel;
         }

@@ -5,11 +5,11 @@ namespace YtH
     /// </summary>
     public class ltU
     {
-        private readonly Yl3.BlG first;
-        private readonly Yl3.BlG second;
-        private readonly Yl3.BlG third;
-        private readonly Yl3.BlG fourth;
-        private readonly Yl3.BlG fifth;
+        private readonly Yl3.ImageAsset first;
+        private readonly Yl3.ImageAsset second;
+        private readonly Yl3.ImageAsset third;
+        private readonly Yl3.ImageAsset fourth;
+        private readonly Yl3.ImageAsset fifth;
         private readonly DrxM.prxs context;
     }
 }

@@ -5,7 +5,7 @@ namespace YuN {
 	public class Wu3 : VnM.jni {
 		private yFn.SFf currentTarget;
 
-		private nxH2.nxH9 currentView;
+		private nxH2.NameManager currentView;
 
 		private readonly hdw.Xdn client;
 
@@ -23,9 +23,9 @@ namespace YuN {
 
 		public GqT.sqG qtCX;
 
-		private AxHn.RxHf pageFieldList;
+		private AxHn.NamespaceManager pageFieldList;
 
-		private AxHn.RxHf objectFieldList;
+		private AxHn.NamespaceManager objectFieldList;
 
 		private readonly rVz.qVm changedHandlers;
 
@@ -46,7 +46,7 @@ namespace YuN {
 			// before it attaches to the new settings, so a handler is never left on a field set
 			// that is no longer current.
 			Client.DCA6().SyncOuterObject.Info.uW9Q(new System.EventHandler(OnTargetChanged));
-			Client.PCAU().X09V(new System.EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged));
+			Client.PCAU().X09V(new System.EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentChanged));
 			Client.nCvm(new System.EventHandler(OnCurrentPageChanged));
 			Client.dCAI(new System.EventHandler<L2v.n22>(OnClientRefresh));
 			Client.YCvy(new System.EventHandler(OnBeforeDocumentSwitch));
@@ -77,9 +77,9 @@ namespace YuN {
 				OnChanged(System.EventArgs.Empty);
 			}));
 			editorPanel = new VnM.jni(true, 0.0, true, null);
-			editorPanel.XsoH(new QxQd.SxQx(0.0, 1.0, 0.0, 0.0));
+			editorPanel.XsoH(new global::Quaratia.RectD(0.0, 1.0, 0.0, 0.0));
 			GnV.JnP editorSeparator = new GnV.JnP();
-			editorSeparator.XsoH(new QxQd.SxQx(0.0, 27.0, 0.0, 0.0));
+			editorSeparator.XsoH(new global::Quaratia.RectD(0.0, 27.0, 0.0, 0.0));
 			Gsoz(1.0);
 			editorSeparator.Height = 1.0;
 			editorSeparator.tCsB(wxDc.FxDB.bJku(32224));
@@ -93,12 +93,12 @@ namespace YuN {
 			viewSelector.zskA(false);
 			viewSelector.ys3i(true);
 			viewSelector.Cs1s(true);
-			viewSelector.XsoH(new QxQd.SxQx(14.0, 12.0));
+			viewSelector.XsoH(new global::Quaratia.RectD(14.0, 12.0));
 			viewSelector.Bs1I(new System.EventHandler<tvx.evs>(OnViewSelected));
 			viewSelectorPanel = new VnM.jni(true, 0.0, true, null);
-			viewSelectorPanel.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+			viewSelectorPanel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
 			GnV.JnP selectorSeparator = new GnV.JnP();
-			selectorSeparator.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+			selectorSeparator.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
 			Gsoz(1.0);
 			selectorSeparator.Height = 1.0;
 			selectorSeparator.tCsB(wxDc.FxDB.bJku(32224));
@@ -112,11 +112,11 @@ namespace YuN {
 			qtCX.Client = Client;
 			qtCX.Ws7G(true);
 			qtCX.dHj(0.0);
-			qtCX.Et7q(new System.EventHandler<S2p.i2D<acV.LcP>>(OnNodeActivated));
+			qtCX.Et7q(new System.EventHandler<S2p.ValueEventArgs<acV.LcP>>(OnNodeActivated));
 			Es7T(qtCX, true);
 		}
 
-		private void OnNodeActivated(object a, S2p.i2D<acV.LcP> b) {
+		private void OnNodeActivated(object a, S2p.ValueEventArgs<acV.LcP> b) {
 			Client.nCA0().OCQ5(b.Value, false);
 		}
 
@@ -132,7 +132,7 @@ namespace YuN {
 			{
 				return;
 			}
-			nxH2.nxH9 pageView = itCo();
+			nxH2.NameManager pageView = itCo();
 			if (pageView != null)
 			{
 				pageView.fml0(new System.EventHandler(OnViewChanged));
@@ -150,7 +150,7 @@ namespace YuN {
 			}
 		}
 
-		private void OnDocumentChanged(object a, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> b) {
+		private void OnDocumentChanged(object a, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> b) {
 			if (!Quaratia.Platform.Configuration.Configurations.AllowAnnotations)
 			{
 				return;
@@ -167,7 +167,7 @@ namespace YuN {
 				diagramObjectAnnotationFieldSet.UmIf(new System.EventHandler(OnObjectFieldListReplaced));
 				diagramObjectAnnotationFieldSet.jmIH().Jmle(new System.EventHandler(OnObjectFieldsChanged));
 				diagramObjectAnnotationFieldSet.YmIc(new System.EventHandler(OnViewsChanged));
-				nxH2.nxH9 pageView2 = itCo();
+				nxH2.NameManager pageView2 = itCo();
 				if (pageView2 != null)
 				{
 					pageView2.fml0(new System.EventHandler(OnViewChanged));
@@ -193,7 +193,7 @@ namespace YuN {
 		private void OnViewChanged(object a, System.EventArgs b) {
 			// Several views can raise this event, and only a change to the view the client shows
 			// as current rebuilds the panel.
-			if (Client.fCAY() == (nxH2.nxH9)a)
+			if (Client.fCAY() == (nxH2.NameManager)a)
 			{
 				ResetView(false);
 			}
@@ -233,7 +233,7 @@ namespace YuN {
 		/// </summary>
 		private void OnViewsChanged(object a, System.EventArgs b) {
 			RefreshViewList();
-			nxH2.nxH9 pageView = Client.fCAY();
+			nxH2.NameManager pageView = Client.fCAY();
 			if (pageView != null)
 			{
 				Client.dCAi(Client.rCA5().DiagramObjectAnnotationFieldSet.VmIl(pageView.Name));
@@ -249,7 +249,7 @@ namespace YuN {
 			System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
 			list.Add(hVv.VV2.DT1g(wxDc.FxDB.bJku(55942)));
 			List<string> list2 = list;
-			list2.AddRange(Wgh.zgc.Select<nxH2.nxH9, string>(Client.rCA5().DiagramObjectAnnotationFieldSet.ImI7(), (view) => view.Name));
+			list2.AddRange(Wgh.zgc.Select<nxH2.NameManager, string>(Client.rCA5().DiagramObjectAnnotationFieldSet.ImI7(), (view) => view.Name));
 			viewSelector.Ms3A(list2);
 			viewSelectorPanel.Visible = (list2.Count > 1);
 		}
@@ -271,7 +271,7 @@ namespace YuN {
 			}
 			else
 			{
-				nxH2.nxH9 view = Client.rCA5().DiagramObjectAnnotationFieldSet.VmIl(text);
+				nxH2.NameManager view = Client.rCA5().DiagramObjectAnnotationFieldSet.VmIl(text);
 				if (view != null)
 				{
 					Client.dCAi(view);
@@ -312,9 +312,9 @@ namespace YuN {
 		/// has nothing it can annotate. Otherwise KtDu nodes and an empty selection always show,
 		/// and other nodes show only if a selected object's EmsJ matches the note's OwnerId.
 		/// </summary>
-		private bool IsNodeVisible(tQX.VQp a)
+		private bool IsNodeVisible(tQX.ElementBase a)
 		{
-			hF7.jFQ selection = Client.Editor.mMLO();
+			hF7.SameContainerObjectList selection = Client.Editor.mMLO();
 			if (pdN.Yd3.YJA)
 			{
 				if (selection.Count > 1)
@@ -590,13 +590,13 @@ namespace YuN {
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public nxH2.nxH9 itCo()
+		public nxH2.NameManager itCo()
 		{
 			return currentView;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public void wtC8(nxH2.nxH9 a)
+		public void wtC8(nxH2.NameManager a)
 		{
 			if (currentView != a)
 			{
@@ -633,7 +633,7 @@ namespace YuN {
 
 		public class jeE : Jqt.Jqv
 		{
-			private static readonly Vxq4.vxqL NoPadding;
+			private static readonly global::Geometry.Vector2D NoPadding;
 
 			private Qf6.QfZ typefaceBox;
 
@@ -644,7 +644,7 @@ namespace YuN {
 			static jeE()
 			{
 				VxDz.txDm.oWct5B();
-				NoPadding = new Vxq4.vxqL(0.0, 0.0);
+				NoPadding = new global::Geometry.Vector2D(0.0, 0.0);
 			}
 
 			protected override void cCDC()
@@ -678,15 +678,15 @@ namespace YuN {
 				kt3w[fontNameBox] = Quaratia.Constants.PName.FONT_NAME;
 				typefaceBox = h4Q.M4A.Thn0(90.0, GetControlSize(), GetControlContext());
 				typefaceBox.bClt(wxDc.FxDB.bJku(203346));
-				typefaceBox.XsoH(new QxQd.SxQx(1.0, 0.0, 0.0, 0.0));
+				typefaceBox.XsoH(new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0));
 				kt3w[typefaceBox] = Quaratia.Constants.PName.TYPEFACE;
 				VnM.jni styleButtons = new VnM.jni(false, 0.0, true, null);
-				styleButtons.XsoH(new QxQd.SxQx(1.0, 0.0, 0.0, 0.0));
+				styleButtons.XsoH(new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0));
 				styleButtons.ks7M(new GnV.JnP[3]
 				{
-					StPd(Quaratia.Constants.PName.BOLD, AdaptIconToTheme(uvO.Hv0.bold), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), nvU.jvX.Ev3P().nCn0(new oxTm.SxTw(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.B)))),
-					StPd(Quaratia.Constants.PName.ITALIC, AdaptIconToTheme(uvO.Hv0.italic), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), nvU.jvX.Ev3P().nCn0(new oxTm.SxTw(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.I)))),
-					StPd(Quaratia.Constants.PName.UNDERLINE, AdaptIconToTheme(uvO.Hv0.underline), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36828), nvU.jvX.Ev3P().nCn0(new oxTm.SxTw(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.U))))
+					StPd(Quaratia.Constants.PName.BOLD, AdaptIconToTheme(uvO.Hv0.bold), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.B)))),
+					StPd(Quaratia.Constants.PName.ITALIC, AdaptIconToTheme(uvO.Hv0.italic), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.I)))),
+					StPd(Quaratia.Constants.PName.UNDERLINE, AdaptIconToTheme(uvO.Hv0.underline), true, false, NoPadding, hVv.VV2.IT1i(wxDc.FxDB.bJku(36828), AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(Quaratia.Constants.AxKeys.Control, Quaratia.Constants.AxKeys.U))))
 				});
 				Eff.wfO colorButton = htP4(AdaptIconToTheme(uvO.Hv0.text_color), norratra.HtN.avcn().PrimaryTextColor, Quaratia.Constants.PName.FORE_GROUND_FILL, GetControlSize(), GetControlContext(), hVv.VV2.DT1g(wxDc.FxDB.bJku(36862)));
 				colorButton.Image = (uvO.Hv0.text_color);
@@ -694,7 +694,7 @@ namespace YuN {
 				bulletsButton.WsGT(GetControlSize());
 				bulletsButton.msQ7(GetControlContext());
 				VnM.jni jni = new VnM.jni(false, 0.0, true, null);
-				jni.XsoH(new QxQd.SxQx(2.0, 2.0, 0.0, 2.0));
+				jni.XsoH(new global::Quaratia.RectD(2.0, 2.0, 0.0, 2.0));
 				jni.ks7M(new GnV.JnP[5]
 				{
 					fontNameBox,
@@ -715,7 +715,7 @@ namespace YuN {
 			/// Under the theme where OvcY is true, brush and pen colours are blended 20% toward
 			/// black; otherwise they are left as they are.
 			/// </summary>
-			private ox7b.Jx7R AdaptIconToTheme(ox7b.Jx7R a)
+			private ox7b.IImage AdaptIconToTheme(ox7b.IImage a)
 			{
 				PxAo.FxAY dest = (PxAo.FxAY)a;
 				dest.tmej(delegate (yxAb.GxAR cur)

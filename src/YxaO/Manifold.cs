@@ -13,7 +13,7 @@ using lxqe;
 using NxqP;
 using oP8;
 using qxug;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YUv;
 
@@ -806,14 +806,14 @@ namespace YxaO
             var starting = new List<AxqI>();
             foreach (var seg in endEvents[slab].inflowingSections)
             {
-                if (seg.kWTe.xWhr(point))
+                if (seg.kWTe.XEquals(point))
                 {
                     starting.Add(new AxqI(seg, 0d, seg.kWTe));
                     if (coverage.ContainsKey(seg.wWTS))
                         coverage[seg.wWTS]--;
                 }
 
-                if (seg.VWT5.xWhr(point))
+                if (seg.VWT5.XEquals(point))
                 {
                     ending.Add(new AxqI(seg, 1d, seg.VWT5));
                     if (coverage.ContainsKey(seg.wWTS))
@@ -822,14 +822,14 @@ namespace YxaO
             }
             foreach (var seg in endEvents[slab].outflowingSections)
             {
-                if (seg.kWTe.xWhr(point))
+                if (seg.kWTe.XEquals(point))
                 {
                     ending.Add(new AxqI(seg, 0d, seg.kWTe));
                     if (coverage.ContainsKey(seg.wWTS))
                         coverage[seg.wWTS]--;
                 }
 
-                if (seg.VWT5.xWhr(point))
+                if (seg.VWT5.XEquals(point))
                 {
                     starting.Add(new AxqI(seg, 1d, seg.VWT5));
                     if (coverage.ContainsKey(seg.wWTS))
@@ -1081,7 +1081,7 @@ namespace YxaO
             var starting = new List<AxqI>();
             foreach (var seg in endEvents[slab].inflowingSections)
             {
-                if (seg.kWTe.xWhr(a))
+                if (seg.kWTe.XEquals(a))
                 {
                     starting.Add(new AxqI(seg, 0d, seg.kWTe));
                     // Each endpoint that touches the query point lowers its segment's count by
@@ -1090,7 +1090,7 @@ namespace YxaO
                     coverage[seg.wWTS]--;
                 }
 
-                if (seg.VWT5.xWhr(a))
+                if (seg.VWT5.XEquals(a))
                 {
                     ending.Add(new AxqI(seg, 1d, seg.VWT5));
                     coverage[seg.wWTS]--;
@@ -1098,13 +1098,13 @@ namespace YxaO
             }
             foreach (var seg in endEvents[slab].outflowingSections)
             {
-                if (seg.kWTe.xWhr(a))
+                if (seg.kWTe.XEquals(a))
                 {
                     ending.Add(new AxqI(seg, 0d, seg.kWTe));
                     coverage[seg.wWTS]--;
                 }
 
-                if (seg.VWT5.xWhr(a))
+                if (seg.VWT5.XEquals(a))
                 {
                     starting.Add(new AxqI(seg, 1d, seg.VWT5));
                     coverage[seg.wWTS]--;
@@ -1203,11 +1203,11 @@ namespace YxaO
             foreach (var key in b.Keys)
             {
                 var curve = (xxAf)Movements[key];
-                if (curve.kWTe.xWhr(a))
+                if (curve.kWTe.XEquals(a))
                 {
                     heights.Add(new sPq<int, double>(key, curve.kWTe.Y));
                 }
-                else if (curve.VWT5.xWhr(a))
+                else if (curve.VWT5.XEquals(a))
                 {
                     heights.Add(new sPq<int, double>(key, curve.VWT5.Y));
                 }

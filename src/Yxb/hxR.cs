@@ -6,13 +6,13 @@ namespace Yxb
 {
     internal abstract class hxR
     {
-        public static ox7b.Jx7R GetTextSize(object textObj)
+        public static ox7b.IImage GetTextSize(object textObj)
         {
             // Rounds the bounding size away from zero and adds one unit, so a 10.5 wide box
             // becomes 12.
-            var size = ((YJv.oJ2)textObj).BoundingRect.Size.nWJX(0, MidpointRounding.AwayFromZero) + 1d;
+            var size = ((YJv.oJ2)textObj).BoundingRect.Size.Round(0, MidpointRounding.AwayFromZero) + 1d;
 
-            ox7b.Jx7R provider = nvU.jvX.ev3i().iCx8(size, Vx8R.LineHeightOptions.Browser, out var characterMeasurer, false, true);
+            ox7b.IImage provider = AppRuntime.AppHost.ev3i().iCx8(size, Vx8R.LineHeightOptions.Browser, out var characterMeasurer, false, true);
 
             // Shifts drawing by minus the object's location so the object renders at the origin of
             // the measuring surface.
@@ -31,7 +31,7 @@ namespace Yxb
             return provider;
         }
 
-        public static ox7b.Jx7R OverrideSizeStyle(object textObj, bool windowsOnly)
+        public static ox7b.IImage OverrideSizeStyle(object textObj, bool windowsOnly)
         {
             return ((YJv.oJ2)textObj).M0TD().a0wW((YJv.oJ2)textObj, windowsOnly);
         }

@@ -20,19 +20,19 @@ namespace ZoomEvents
                 scale = value;
             }
         }
-        private xAPw.dAPE origin;
+        private global::Quaratia.Geometry.Vector2D origin;
         [global::System.Runtime.CompilerServices.SpecialName]
-        public xAPw.dAPE GetOrigin()
+        public global::Quaratia.Geometry.Vector2D GetOrigin()
         {
             return origin;
         }
         [global::System.Runtime.CompilerServices.SpecialName]
-        public void SetOrigin(xAPw.dAPE value)
+        public void SetOrigin(global::Quaratia.Geometry.Vector2D value)
         {
             origin = value;
         }
 
-        public xAPw.dAPE Anchor
+        public global::Quaratia.Geometry.Vector2D Anchor
         {
             get
             {
@@ -43,7 +43,7 @@ namespace ZoomEvents
                 anchor = value;
             }
         }
-        private xAPw.dAPE anchor;
+        private global::Quaratia.Geometry.Vector2D anchor;
         /// <summary>
         /// Finish marks the final step of a zoom sequence; it is false unless the caller sets it.
         /// </summary>

@@ -186,8 +186,8 @@ namespace a3j
             // case. The value keeps its case and holds only the text between the first and second
             // '='. For example, "Name = 'A=B'" gives key "name" and value "'A". Surrounding
             // spaces, tabs and quotes are trimmed from both.
-            string key = ((string)line).Split('=', StringSplitOptions.None)[0].TrimQuotes().ToLower();
-            string value = ((string)line).Split('=', StringSplitOptions.None)[1].TrimQuotes();
+            string key = ((string)line).Split(new[] { '=' }, StringSplitOptions.None)[0].TrimQuotes().ToLower();
+            string value = ((string)line).Split(new[] { '=' }, StringSplitOptions.None)[1].TrimQuotes();
             // isTrue holds only when the value equals the compared word, ignoring case. Any other
             // text, including an empty value, counts as off.
             bool isTrue = value.ToLower() == FxDB.bJku(1678);

@@ -65,7 +65,7 @@ namespace YFc
       get;
     }
 
-    MreX ListInfo
+    TextIndent ListInfo
     {
       get;
     }

@@ -4,7 +4,7 @@ using Eff;
 using ox7b;
 using QvZ;
 using THY;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxDz;
 namespace aHl;
 public class GHr : wfO
@@ -22,7 +22,7 @@ public class GHr : wfO
 	/// The popup is tied to this control and placed 5 units below its bottom edge, using the height
 	/// after size is applied.
 	/// </summary>
-	public GHr(Jx7R image, HHF popup, ControlSize size = ControlSize.Regular, ControlContext context = ControlContext.Panel, string toolTip = "", bool isToggle = false, bool isLink = true)
+	public GHr(IImage image, HHF popup, ControlSize size = ControlSize.Regular, ControlContext context = ControlContext.Panel, string toolTip = "", bool isToggle = false, bool isLink = true)
 	{
 		txDm.oWct5B();
 		xsGS(isToggle);

@@ -11,7 +11,7 @@ using XrKJ;
 
 namespace aKN
 {
-	public partial class HKe : ROR
+	public partial class HKe : UIBase
 	{
 		private readonly string ULl;
 

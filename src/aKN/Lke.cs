@@ -10,7 +10,7 @@ namespace AkN
         /// <summary>
         /// The list of Objects which the user can select.
         /// </summary>
-        private List<global::jryD.VryI> options;
+        private List<global::jryD.SelectableObject> options;
 
         /// <summary>
         /// The list of available options for dynamic panel literal, if defined.
@@ -543,7 +543,7 @@ namespace AkN
             }
         }
 
-        public IEnumerable<global::jryD.VryI> Options
+        public IEnumerable<global::jryD.SelectableObject> Options
         {
             get
             {
@@ -551,9 +551,9 @@ namespace AkN
             }
             set
             {
-                options = new List<global::jryD.VryI>(value);
+                options = new List<global::jryD.SelectableObject>(value);
                 optionDropDown.mYJO(OnOptionSelected);
-                optionDropDown.bYyf(global::FHt.jHD.Select<global::jryD.VryI, string>(options, option => option.PnqN()));
+                optionDropDown.bYyf(global::FHt.jHD.Select<global::jryD.SelectableObject, string>(options, option => option.PnqN()));
                 optionDropDown.TYJG(OnOptionSelected);
             }
         }
@@ -799,10 +799,10 @@ namespace AkN
                 case global::Quaratia.Client.Interaction.ReadValueOperation.OptionLiteral:
                     {
                         optionDropDown.Visible = true;
-                        global::jryD.VryI option = value as global::jryD.VryI;
+                        global::jryD.SelectableObject option = value as global::jryD.SelectableObject;
                         // An option that is not in the current list is replaced by the first
                         // option; F2en presumably gates this on the list having items.
-                        if (option != null && !options.Contains(option) && global::FHt.jHD.F2en<global::jryD.VryI>(options))
+                        if (option != null && !options.Contains(option) && global::FHt.jHD.F2en<global::jryD.SelectableObject>(options))
                         {
                             option = options[0];
                         }
@@ -913,19 +913,19 @@ namespace AkN
         private static string DescribeKeys(global::Quaratia.Constants.AxKeys keys)
         {
             string text = "";
-            if (global::Dix.Cib.d2mD(keys) || global::Dix.Cib.r2Ur(keys))
+            if (global::Dix.KeyExtensions.d2mD(keys) || global::Dix.KeyExtensions.r2Ur(keys))
             {
                 text = text + global::fraD.xraI.qESJ(90100);
             }
-            if (global::Dix.Cib.l2mv(keys))
+            if (global::Dix.KeyExtensions.l2mv(keys))
             {
                 text = AppendKeyPart(text, global::fraD.xraI.qESJ(90112));
             }
-            if (global::Dix.Cib.a2mH(keys))
+            if (global::Dix.KeyExtensions.a2mH(keys))
             {
                 text = AppendKeyPart(text, global::fraD.xraI.qESJ(90122));
             }
-            global::Quaratia.Constants.AxKeys key = global::Dix.Cib.b2Ug(keys);
+            global::Quaratia.Constants.AxKeys key = global::Dix.KeyExtensions.b2Ug(keys);
             if (!IsModifierKey(key))
             {
                 text = AppendKeyPart(text, global::hUM.aUs.Description(key));
@@ -958,7 +958,7 @@ namespace AkN
             // Records the key code with an empty character; the character is filled in only when a
             // non-modifier key is pressed.
             global::Kdn.rdV<global::Quaratia.Constants.AxKeys, char> keys = new global::Kdn.rdV<global::Quaratia.Constants.AxKeys, char>(e.sqFb(), '\0');
-            if (e.zqSY() || global::Dix.Cib.r2Ur(e.MqSj()))
+            if (e.zqSY() || global::Dix.KeyExtensions.r2Ur(e.MqSj()))
             {
                 text = text + global::fraD.xraI.qESJ(90100);
             }
@@ -1016,22 +1016,22 @@ namespace AkN
 
         private bool AddsModifier(global::Quaratia.Constants.AxKeys previous, global::Quaratia.Constants.AxKeys current)
         {
-            bool previousHasCtrl = global::Dix.Cib.d2mD(previous) || global::Dix.Cib.r2Ur(previous);
-            if (!previousHasCtrl && (global::Dix.Cib.d2mD(current) || global::Dix.Cib.r2Ur(current)))
+            bool previousHasCtrl = global::Dix.KeyExtensions.d2mD(previous) || global::Dix.KeyExtensions.r2Ur(previous);
+            if (!previousHasCtrl && (global::Dix.KeyExtensions.d2mD(current) || global::Dix.KeyExtensions.r2Ur(current)))
             {
                 return true;
             }
-            if (!global::Dix.Cib.l2mv(previous) && global::Dix.Cib.l2mv(current))
+            if (!global::Dix.KeyExtensions.l2mv(previous) && global::Dix.KeyExtensions.l2mv(current))
             {
                 return true;
             }
             // Alt already present means no change is reported for Alt, even though Ctrl and Shift
             // were checked first.
-            if (global::Dix.Cib.a2mH(previous))
+            if (global::Dix.KeyExtensions.a2mH(previous))
             {
                 return false;
             }
-            return global::Dix.Cib.a2mH(current);
+            return global::Dix.KeyExtensions.a2mH(current);
         }
 
         private global::J9E.k9T GetDefaultPath(global::Quaratia.Client.Interaction.ReadValueOperation operation)
@@ -1264,7 +1264,7 @@ namespace AkN
         /// value's position in the new list, then the old index while it is still in range, then
         /// the first item.
         /// </summary>
-        internal void x7Gq(List<global::jryD.VryI> a)
+        internal void x7Gq(List<global::jryD.SelectableObject> a)
         {
             if (N7Gv() == global::Quaratia.Client.Interaction.ReadValueOperation.OptionLiteral)
             {
@@ -1475,11 +1475,11 @@ namespace AkN
 
         private void OnEditExpression(object sender, global::P57.H55 e)
         {
-            global::KEF.nE1 dialogHost = new global::KEF.nE1();
+            global::KEF.BlazorUCDialog dialogHost = new global::KEF.BlazorUCDialog();
             dialogHost.N70g(this);
             dialogHost.Title = global::DfF.nf1.i2JE(global::fraD.xraI.qESJ(90198));
             global::Fgc.cgL editor = new global::Fgc.cgL(dialogHost, Client, ((global::E92.f9C)(object)diagram.FFVG()).Diagram, Y7Og(), A7Gb(), u7GQ(), t7GK());
-            editor.hjpF((global::CRD.DRI)(object)diagram.pFVH());
+            editor.hjpF((global::CRD.DesignDocument)(object)diagram.pFVH());
             dialogHost.qFEm(false);
             // The scope and text are taken only on OK; the editor is released either way.
             if (dialogHost.mFEN() == global::Quaratia.Platform.AxDialogResult.OK)
@@ -1528,10 +1528,10 @@ namespace AkN
 
         private void OnEditRichText(object sender, global::P57.H55 e)
         {
-            global::KEF.nE1 dialogHost = new global::KEF.nE1();
+            global::KEF.BlazorUCDialog dialogHost = new global::KEF.BlazorUCDialog();
             global::vEt.xED editor = new global::vEt.xED(dialogHost, Client, U7GM().t7rd(), Y7Og(), u7GQ(), t7GK());
             editor.m7bD((global::P5x.t5b)A7Gb());
-            editor.G7ba((global::CRD.DRI)(object)diagram.pFVH());
+            editor.G7ba((global::CRD.DesignDocument)(object)diagram.pFVH());
             dialogHost.qFEm(false);
             if (dialogHost.mFEN() == global::Quaratia.Platform.AxDialogResult.OK)
             {
@@ -1596,7 +1596,7 @@ namespace AkN
                     {
                         return new global::Quaratia.DocumentModel.Expressions.StringLiteral(owner, optionText, Y7Og(), R7On(), TargetRepeaterScope);
                     }
-                    return new global::Quaratia.DocumentModel.Expressions.OptionLiteral(owner, (global::jryD.VryI)A7Gb());
+                    return new global::Quaratia.DocumentModel.Expressions.OptionLiteral(owner, (global::jryD.SelectableObject)A7Gb());
                 case global::Quaratia.Client.Interaction.ReadValueOperation.TextLiteral:
                     return new global::Quaratia.DocumentModel.Expressions.StringLiteral(owner, (string)A7Gb(), Y7Og(), R7On(), TargetRepeaterScope);
                 case global::Quaratia.Client.Interaction.ReadValueOperation.RichTextLiteral:
@@ -1751,7 +1751,7 @@ namespace AkN
             {
                 return;
             }
-            global::jryD.VryI option = optionLiteral.Option;
+            global::jryD.SelectableObject option = optionLiteral.Option;
             string optionText = option.PnqN();
             // With no option list the literal loads as plain text; an option missing from the list
             // is matched by display text, then replaced by the first option.
@@ -1761,7 +1761,7 @@ namespace AkN
             }
             else if (!options.Contains(option))
             {
-                option = global::FHt.jHD.i2e2<global::jryD.VryI>(Options, currOption => currOption.PnqN() == optionText) ?? global::FHt.jHD.Q2eO<global::jryD.VryI>(Options);
+                option = global::FHt.jHD.i2e2<global::jryD.SelectableObject>(Options, currOption => currOption.PnqN() == optionText) ?? global::FHt.jHD.Q2eO<global::jryD.SelectableObject>(Options);
             }
             if (option != null)
             {

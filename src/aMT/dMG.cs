@@ -116,9 +116,9 @@ namespace aMT
 				dxAu.IxAq.CmbD(new EventHandler(this.OnLicenseChanged));
 			}
 			this.qhp5().ehAF(new EventHandler(this.OnShown));
-			this.qhp5().vhAd(new EventHandler<h2J.C2k>(this.rMe0));
+			this.qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(this.rMe0));
 			this.qhp5().NhAS(new EventHandler(this.OnWindowActivated));
-			ets.Rvz.Av2X(new svn.Ovf(this.OnAccountChanged));
+			ets.AppSettings.Av2X(new svn.ActionEventHandler(this.OnAccountChanged));
 			this.Client = null;
 			this.StopPollTimer();
 			base.Dispose();
@@ -151,7 +151,7 @@ namespace aMT
 			{
 				dxAu.IxAq.JmCt(true, true);
 				DateTime now = DateTime.UtcNow;
-				ets.Rvz.LastLicenseUpdateTime = now.Ticks;
+				ets.AppSettings.LastLicenseUpdateTime = now.Ticks;
 			}
 			// The flag is cleared on every activation, so it suppresses at most one refresh.
 			this.skipLicenseRefresh = false;
@@ -192,25 +192,25 @@ namespace aMT
 
 			GnV.JnP logo = new GnV.JnP();
 			logo.oso8(uvO.Hv0.quaratia.Size);
-			logo.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 17.0));
+			logo.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 17.0));
 			this.logoPanel = logo;
 			this.logoPanel.esd4(new EventHandler<rvy.pvb>(this.OnLogoPaint));
 
-			V0H.H0d title = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel title = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			title.Height = 40.0;
 			title.Font = norratra.HtN.Current.SvNm();
-			title.XsoH(new QxQd.SxQx(-2.0, 0.0, 0.0, 0.0));
+			title.XsoH(new global::Quaratia.RectD(-2.0, 0.0, 0.0, 0.0));
 			this.titleLabel = title;
 
-			V0H.H0d message = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			message.XsoH(new QxQd.SxQx(0.0, 1.0, 0.0, 0.0));
+			V0H.TextLabel message = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			message.XsoH(new global::Quaratia.RectD(0.0, 1.0, 0.0, 0.0));
 			this.messageLabel = message;
 
-			V0H.H0d email = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel email = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			email.Qs8T(false);
 			email.Gsoz(19.0);
 			email.VerticalAlignment = AxStringAlignment.Near;
-			email.Font = nvU.jvX.kv34().BvNx().Pm5K();
+			email.Font = AppRuntime.AppHost.Assets.BvNx().Pm5K();
 			this.emailLabel = email;
 
 			d01.H05 header = new d01.H05();
@@ -244,7 +244,7 @@ namespace aMT
 				x0g.Y0U.bstI(50.0, double.MinValue),
 				x0g.Y0U.bstI(70.0, double.MinValue)
 			});
-			buttons.XsoH(new QxQd.SxQx(0.0, 70.0, 0.0, 0.0));
+			buttons.XsoH(new global::Quaratia.RectD(0.0, 70.0, 0.0, 0.0));
 			buttons.eshP(0.0);
 
 			Gfl.ffr primaryButton = new Gfl.ffr();
@@ -257,14 +257,14 @@ namespace aMT
 			Eff.wfO secondary = new Eff.wfO();
 			secondary.EsQz(CustomDrawType.WebAccountSecondary);
 			secondary.esGr(false);
-			secondary.XsoH(new QxQd.SxQx(0.0, 20.0, 0.0, 0.0));
+			secondary.XsoH(new global::Quaratia.RectD(0.0, 20.0, 0.0, 0.0));
 			this.secondaryButton = secondary;
 			this.secondaryButton.osDP(new EventHandler<C20.a2t>(this.OnSecondaryButtonClicked));
 
-			V0H.H0d licenseKey = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel licenseKey = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			licenseKey.JvrU(ControlSize.Small);
 			licenseKey.VerticalAlignment = AxStringAlignment.Far;
-			licenseKey.XsoH(new QxQd.SxQx(0.0, -20.0, 0.0, 5.0));
+			licenseKey.XsoH(new global::Quaratia.RectD(0.0, -20.0, 0.0, 5.0));
 			licenseKey.Visible = false;
 			this.licenseKeyLabel = licenseKey;
 
@@ -296,7 +296,7 @@ namespace aMT
 			{
 				x0g.Y0U.Gst8
 			});
-			footer.XsoH(new QxQd.SxQx(0.0, 24.0, 0.0, 0.0));
+			footer.XsoH(new global::Quaratia.RectD(0.0, 24.0, 0.0, 0.0));
 
 			VnM.jni links = new VnM.jni(false, 6.0, true, (IEnumerable<GnV.JnP>)null);
 			links.Qs8T(true);
@@ -319,7 +319,7 @@ namespace aMT
 				x0g.Y0U.usto,
 				x0g.Y0U.Gst8
 			});
-			body.XsoH(new QxQd.SxQx(56.0, 26.0, 26.0, 26.0));
+			body.XsoH(new global::Quaratia.RectD(56.0, 26.0, 26.0, 26.0));
 			body.ks7M(new GnV.JnP[]
 			{
 				header,
@@ -369,7 +369,7 @@ namespace aMT
 
 		private void OnManageAccountClicked(object sender, C20.a2t e)
 		{
-			nvU.jvX.Nv3v().dClV(yV0.hVt.BT1Y);
+			AppRuntime.AppHost.Services.dClV(yV0.hVt.BT1Y);
 		}
 
 		private Eff.wfO CreatePortalLink()
@@ -383,7 +383,7 @@ namespace aMT
 
 		private void OnPortalClicked(object sender, C20.a2t e)
 		{
-			nvU.jvX.Nv3v().dClV(yV0.hVt.JT1n);
+			AppRuntime.AppHost.Services.dClV(yV0.hVt.JT1n);
 		}
 
 		private Eff.wfO CreateAlternateKeyLink()
@@ -406,7 +406,7 @@ namespace aMT
 		/// </summary>
 		private void ShowLicenseKeyDialog(bool alternate = false)
 		{
-			if (new MjD.Mje(alternate).Khp2() == AxDialogResult.OK)
+			if (new MjD.LicenseKeyDialog(alternate).Khp2() == AxDialogResult.OK)
 			{
 				if (alternate)
 				{
@@ -419,7 +419,7 @@ namespace aMT
 			}
 			dxAu.IxAq.JmCt(true, true);
 			DateTime now = DateTime.UtcNow;
-			ets.Rvz.LastLicenseUpdateTime = now.Ticks;
+			ets.AppSettings.LastLicenseUpdateTime = now.Ticks;
 		}
 
 		private Eff.wfO CreateCloseLink()
@@ -454,13 +454,13 @@ namespace aMT
 		{
 			if (this.licenseMode && !this.IsUnlicensedSignedOut)
 			{
-				nvU.jvX.Nv3v().dClV(yV0.hVt.eT1U);
+				AppRuntime.AppHost.Services.dClV(yV0.hVt.eT1U);
 				return;
 			}
 			// The popup is built once and then reused.
 			if (this.optionsPopup == null)
 			{
-				V0H.H0d label = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(186836)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+				V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(186836)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 				Eff.wfO button = new Eff.wfO();
 				button.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(187042));
 				button.osDP(new EventHandler<C20.a2t>(this.OnPopupButtonClicked));
@@ -469,19 +469,19 @@ namespace aMT
 					label,
 					button
 				});
-				jni.XsoH(new QxQd.SxQx(15.0));
-				Tto.ftY content = new Tto.ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(QxQd.SxQx));
+				jni.XsoH(new global::Quaratia.RectD(15.0));
+				Tto.JnPProvider content = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(global::Quaratia.RectD));
 				content.hs7F(BorderStyle.FixedSingle);
 				content.VerticalAlignment = LayoutAlignment.Fit;
 				content.HorizontalAlignment = LayoutAlignment.Fill;
-				content.Size = new cxuS.UxuM(250.0, 0.0);
+				content.Size = new global::Quaratia.SizeD(250.0, 0.0);
 				content.Content = jni;
 				nfA.afH afh = new nfA.afH(true);
 				afh.fsxn(content);
 				afh.qsxc(this.optionsLink);
 				// This offset right-aligns the popup with the link and lifts it 5 above its top
 				// edge. For example, with a link 80 wide and content 250 wide, x is -170.
-				afh.ssxQ(new Vxq4.vxqL(this.optionsLink.Width - content.Width, -content.Height - 5.0));
+				afh.ssxQ(new global::Geometry.Vector2D(this.optionsLink.Width - content.Width, -content.Height - 5.0));
 				this.optionsPopup = afh;
 			}
 			// The popup is only shown when Isx0 holds, so a second click while it is showing does
@@ -527,7 +527,7 @@ namespace aMT
 			}
 			dxAu.IxAq.JmCt(true, false);
 			DateTime now = DateTime.UtcNow;
-			ets.Rvz.LastLicenseUpdateTime = now.Ticks;
+			ets.AppSettings.LastLicenseUpdateTime = now.Ticks;
 		}
 
 		private void OnSecondaryButtonClicked(object sender, C20.a2t e)
@@ -541,14 +541,14 @@ namespace aMT
 			// flags are reset so the title falls back to the plain licence text.
 			if (this.IsLicensedKey)
 			{
-				if (!nvU.jvX.XvkL(hVv.VV2.DT1g(wxDc.FxDB.bJku(187076)), wxDc.FxDB.bJku(187170), AxMessageBoxButtons.YesNo))
+				if (!AppRuntime.AppHost.TrueOrOkOnlyMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(187076)), wxDc.FxDB.bJku(187170), AxMessageBoxButtons.YesNo))
 				{
 					return;
 				}
-				ets.Rvz.QvVm(wxDc.FxDB.bJku(105956));
+				ets.AppSettings.QvVm(wxDc.FxDB.bJku(105956));
 				dxAu.IxAq.JmCt(true, true);
 				DateTime now = DateTime.UtcNow;
-				ets.Rvz.LastLicenseUpdateTime = now.Ticks;
+				ets.AppSettings.LastLicenseUpdateTime = now.Ticks;
 				this.alternateLicenseApplied = false;
 				this.licenseKeyApplied = false;
 				this.accountChanged = false;
@@ -560,7 +560,7 @@ namespace aMT
 			}
 			if (this.IsUnlicensedSignedIn)
 			{
-				nvU.jvX.Nv3v().dClV(yV0.hVt.BT1Y);
+				AppRuntime.AppHost.Services.dClV(yV0.hVt.BT1Y);
 				return;
 			}
 			if (this.IsUnlicensedSignedOut)
@@ -572,7 +572,7 @@ namespace aMT
 		private void OnLogoPaint(object sender, rvy.pvb e)
 		{
 			Ix7j.jx7C graphics = e.uvkq();
-			ox7b.Jx7R image;
+			ox7b.IImage image;
 			if (!norratra.HtN.Current.OvcY())
 			{
 				image = uvO.Hv0.quaratia;
@@ -581,13 +581,13 @@ namespace aMT
 			{
 				image = uvO.Hv0.quaratia_dark_mode;
 			}
-			graphics.yCxI(image, Vxq4.vxqL.LWMP);
+			graphics.yCxI(image, global::Geometry.Vector2D.Zero);
 		}
 
 		private void OnBannerPaint(object sender, rvy.pvb e)
 		{
 			Ix7j.jx7C graphics = e.uvkq();
-			ox7b.Jx7R image;
+			ox7b.IImage image;
 			if (!this.createAccountMode)
 			{
 				image = uvO.Hv0.login_left_banner_2x;
@@ -596,8 +596,8 @@ namespace aMT
 			{
 				image = uvO.Hv0.create_left_banner_2x;
 			}
-			cxuS.UxuM size = this.Size;
-			graphics.yCxI(image, new gxqi.Qxqy(Vxq4.vxqL.LWMP, 256.0, size.Height));
+			global::Quaratia.SizeD size = this.Size;
+			graphics.yCxI(image, new gxqi.Qxqy(global::Geometry.Vector2D.Zero, 256.0, size.Height));
 		}
 
 		/// <summary>
@@ -629,10 +629,10 @@ namespace aMT
 			// The request id is appended to the chosen sign-in or create-account URL so that the
 			// server can report the result under the same id that PollSignInStatus asks about.
 			url = url + wxDc.FxDB.bJku(187316) + this.signInRequestId.ToString();
-			nvU.jvX.Nv3v().dClV(url);
+			AppRuntime.AppHost.Services.dClV(url);
 			// The timer fires every 10000.0 units and is created on every call. StartBrowserSignIn
 			// does not stop an earlier timer first.
-			this.pollTimer = nvU.jvX.nvkn(10000.0, true, new EventHandler(this.OnPollTimerTick), wxDc.FxDB.bJku(133186), false);
+			this.pollTimer = AppRuntime.AppHost.TimeoutInvoke(10000.0, true, new EventHandler(this.OnPollTimerTick), wxDc.FxDB.bJku(133186), false);
 			this.pollTimer.Start();
 		}
 
@@ -659,9 +659,9 @@ namespace aMT
 		/// </summary>
 		private void PollSignInStatus()
 		{
-			using (RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetPollInProgress), this.pollInProgress))
+			using (RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetPollInProgress), this.pollInProgress))
 			{
-				mw7.XwQ.ps5I(string.Format(wxDc.FxDB.bJku(187342), this.account.Host, this.signInRequestId), new Action<HttpWebRequest>(this.ReadSignInResponse), true);
+				mw7.WebRequestHelper.Send(string.Format(wxDc.FxDB.bJku(187342), this.account.Host, this.signInRequestId), new Action<HttpWebRequest>(this.ReadSignInResponse), true);
 			}
 		}
 
@@ -691,7 +691,7 @@ namespace aMT
 						// not wait for it and does not see any exception from it.
 						Task.Factory.StartNew(() =>
 						{
-							TtF.DtJ.QvUi(ssoResponse);
+							TtF.CommunityLoginForQuaratia.QvUi(ssoResponse);
 						});
 						// The timer stops as soon as a successful response arrives, even if the
 						// account then reports no sign-in. From then on only window activation can
@@ -705,10 +705,10 @@ namespace aMT
 							return;
 						}
 						this.waitingForSignIn = false;
-						ft5.Mtg.Evfl(this.reloadAfterSignIn, false);
+						ft5.PingInfo.SendSignInPing(this.reloadAfterSignIn, false);
 						dxAu.IxAq.JmCt(true, false);
 						DateTime now = DateTime.UtcNow;
-						ets.Rvz.LastLicenseUpdateTime = now.Ticks;
+						ets.AppSettings.LastLicenseUpdateTime = now.Ticks;
 						// Outside licence mode a completed sign-in closes the dialog. In licence
 						// mode it stays open, and the licence refresh above drives the next view.
 						if (!this.licenseMode)
@@ -721,7 +721,7 @@ namespace aMT
 			catch (Exception ex)
 			{
 				UVR.EV6.RTi4(ex);
-				if (mw7.XwQ.Bs5C(ex))
+				if (mw7.WebRequestHelper.IsProxyAuthenticationRequired(ex))
 				{
 					throw;
 				}
@@ -937,7 +937,7 @@ namespace aMT
 		private void UpdateActions()
 		{
 			this.linksPanel.pClk();
-			bool isPc = nvU.jvX.Information.wCns() == OS.PC;
+			bool isPc = AppRuntime.AppHost.Options.wCns() == OS.PC;
 			if (!this.licenseMode)
 			{
 				if (this.createAccountMode)
@@ -1000,9 +1000,9 @@ namespace aMT
 
 		private GnV.JnP logoPanel;
 
-		private V0H.H0d titleLabel;
+		private V0H.TextLabel titleLabel;
 
-		private V0H.H0d messageLabel;
+		private V0H.TextLabel messageLabel;
 
 		private Eff.wfO secondaryButton;
 
@@ -1018,9 +1018,9 @@ namespace aMT
 
 		private bool licenseMode;
 
-		private V0H.H0d licenseKeyLabel;
+		private V0H.TextLabel licenseKeyLabel;
 
-		private V0H.H0d emailLabel;
+		private V0H.TextLabel emailLabel;
 
 		private VnM.jni linksPanel;
 

@@ -14,9 +14,9 @@ namespace aN0s
 
 		private void InitializeLayout()
 		{
-			this.layoutGrid = new WUWq.fUWM();
-			this.layoutGrid.bUWD(new OU0J[] { OU0J.PUWI });
-			this.layoutGrid.iUWR(new OU0J[] { OU0J.PUWI });
+			this.layoutGrid = new WUWq.GridDefinition();
+			this.layoutGrid.bUWD(new GridSize[] { GridSize.PUWI });
+			this.layoutGrid.iUWR(new GridSize[] { GridSize.PUWI });
 
 			hOM0.wOMe headerStack = new hOM0.wOMe(true, 0.0, true, null);
 
@@ -31,7 +31,7 @@ namespace aN0s
 
 		#endregion
 
-		private WUWq.fUWM layoutGrid;
+		private WUWq.GridDefinition layoutGrid;
 		private nUd5.yUdP titleLabel;
 
 		/// <summary>

@@ -33,7 +33,7 @@ namespace aQn
             bool advancedViewShown = false)
         {
             // When I2kc() is true, no dialog opens and None is returned.
-            if (OXk.DXA.I2kc())
+            if (OXk.DebugSettings.I2kc())
                 return AxDialogResult.None;
             // Resolved once and reused if the dialog is reopened.
             var optionLibrary = FHt.jHD.Q2eO<coO>(peu.AYg().JFKk());

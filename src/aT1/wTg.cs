@@ -11,7 +11,7 @@ namespace aT1
 	/// </summary>
 	public abstract class wTg<XT5> : OTJ.ATN<XT5> where XT5 : fQd.wQx
 	{
-		private V0H.H0d _titleLabel;
+		private V0H.TextLabel _titleLabel;
 
 		protected GnV.JnP _accessoryControl;
 
@@ -60,19 +60,19 @@ namespace aT1
 			return GetModel().mCRX();
 		}
 
-		protected wTg(tQX.VQp a): base(a)
+		protected wTg(tQX.ElementBase a): base(a)
 		{
 			VxDz.txDm.oWct5B();
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		protected V0H.H0d GetTitleLabel()
+		protected V0H.TextLabel GetTitleLabel()
 		{
 			return _titleLabel;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		protected void SetTitleLabel(V0H.H0d label)
+		protected void SetTitleLabel(V0H.TextLabel label)
 		{
 			_titleLabel = label;
 		}
@@ -106,14 +106,14 @@ namespace aT1
 			Aes().RNO().NFg(Aes());
 		}
 
-		public virtual bool LC4L(Vxq4.vxqL a)
+		public virtual bool LC4L(global::Geometry.Vector2D a)
 		{
 			return true;
 		}
 
 		protected void CreateTitleLabel(string text = "")
 		{
-			V0H.H0d label = new V0H.H0d(text, MhmE(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
+			V0H.TextLabel label = new V0H.TextLabel(text, MhmE(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
 			label.bClt(wxDc.FxDB.bJku(63758));
 			SetTitleLabel(label);
 			GetTitleLabel().vsdj(UpdateTitleLabelState);
@@ -155,7 +155,7 @@ namespace aT1
 			base.uC2K(a);
 		}
 
-		protected override bool YCRk(Vxq4.vxqL a)
+		protected override bool YCRk(global::Geometry.Vector2D a)
 		{
 			gxqi.Qxqy bounds = GetTitleLabel().ms8t();
 			if (bounds.Contains(a))
@@ -179,7 +179,7 @@ namespace aT1
 			return bounds.Contains(a);
 		}
 
-		internal override void VCRx(Vxq4.vxqL a)
+		internal override void VCRx(global::Geometry.Vector2D a)
 		{
 			base.VCRx(a);
 			if (!mCRX())
@@ -213,7 +213,7 @@ namespace aT1
 			// Layout derived here must match GetContentAreaHeight: content is inset 16 on each
 			// side and sits 10 below the header, with a 50-high strip under it for the buttons.
 			GetContent().Width = Width - 32.0;
-			GetContent().Location = new Vxq4.vxqL(16.0, GetHeaderHeight() + 10.0);
+			GetContent().Location = new global::Geometry.Vector2D(16.0, GetHeaderHeight() + 10.0);
 			_cancelLink.X = 16.0;
 			// The cancel link's bottom edge sits 14 above the end of the 50-high button strip; the
 			// OK button's sits 12 above it. With content bottom at 100 and link height 20, Y = 100
@@ -223,7 +223,7 @@ namespace aT1
 			_okButton.X = GetContent().Right - _okButton.Width;
 			_okButton.Y = GetContent().Bottom + 50.0 - _okButton.Height - 12.0;
 			// Centers the tag horizontally and rests its bottom on the header line.
-			_headerTag.Location = new Vxq4.vxqL(YUv.eU2.ETB1(Width / 2.0 - _headerTag.Width / 2.0), GetHeaderHeight() - _headerTag.Height);
+			_headerTag.Location = new global::Geometry.Vector2D(YUv.eU2.ETB1(Width / 2.0 - _headerTag.Width / 2.0), GetHeaderHeight() - _headerTag.Height);
 		}
 
 		public override void OnPaint(rvy.pvb a)
@@ -231,7 +231,7 @@ namespace aT1
 			base.OnPaint(a);
 			if (chmd())
 			{
-				a.uvkq().oCyy(new TxA2.zxA9(norratra.HtN.avcn().ACeh(), 1.0), new Vxq4.vxqL(0.0, GetHeaderHeight()), new Vxq4.vxqL(Width, GetHeaderHeight()));
+				a.uvkq().oCyy(new TxA2.zxA9(norratra.HtN.avcn().ACeh(), 1.0), new global::Geometry.Vector2D(0.0, GetHeaderHeight()), new global::Geometry.Vector2D(Width, GetHeaderHeight()));
 			}
 			// The accent border for Ohmm takes precedence over the thinner mCRX border.
 			if (GetModel().Ohmm())
@@ -305,7 +305,7 @@ namespace aT1
 
 			_headerTag = new GnV.JnP
 			{
-				Size = new cxuS.UxuM(46.0, 17.0)
+				Size = new global::Quaratia.SizeD(46.0, 17.0)
 			};
 
 			// All three controls start hidden; Vhmi shows the OK and cancel controls when content
@@ -346,7 +346,7 @@ namespace aT1
 		{
 			Ix7j.jx7C graphics = e.uvkq();
 			gxqi.Qxqy bounds = _headerTag.asoC();
-			graphics.gCy3(new bxAi.MxAy(norratra.HtN.avcn().PrimaryUiAccentColor), rxAc.FxAB.ymcP(bounds, 3.0, new QxQd.SxQx(0.0), BoxModel.BorderBox, Position.TopLeft));
+			graphics.gCy3(new bxAi.MxAy(norratra.HtN.avcn().PrimaryUiAccentColor), rxAc.PathData.ymcP(bounds, 3.0, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.TopLeft));
 			// A 6×3 chevron drawn 6 from the tag's left edge.
 			gxqi.Qxqy arrow = new gxqi.Qxqy(bounds.X + 6.0, bounds.fWya() - 1.0, 6.0, 3.0);
 			nxAg.NxAU color = nxAg.NxAU.gmHA();
@@ -357,7 +357,7 @@ namespace aT1
 			graphics.fCxL(hVv.VV2.DT1g(wxDc.FxDB.bJku(92918)), JbL.sbj.lMG8, norratra.HtN.avcn().PrimaryButtonTextColor.Pm7S(), bounds + new gxqi.Qxqy(12.0, 0.0, -12.0, 0.0), bxAt.VxAv.cmSk());
 		}
 	
-		public bool OhmP(Vxq4.vxqL a)
+		public bool OhmP(global::Geometry.Vector2D a)
 		{
 			gxqi.Qxqy bounds;
 			if (_cancelLink.Visible)
@@ -419,7 +419,7 @@ namespace aT1
 			return new GnV.JnP[3] { GetContent(), _cancelLink, _okButton };
 		}
 	
-		internal override void mCRh(Vxq4.vxqL a)
+		internal override void mCRh(global::Geometry.Vector2D a)
 		{
 			base.mCRh(a);
 			// The tag's hover visibility is tracked only while content is shown.

@@ -141,7 +141,7 @@ namespace aTy {
             // The usable text width is the panel width less a 27 left offset, the icon offset and
             // a 15 margin. With a 300 panel and a 16 icon offset that leaves 242.
             double maxWidth = width - (leftOffset + iconOffset + 15);
-            cxuS.UxuM layout = YwE.hwh.Ps6A(textFull, aT1.wTg<uTC.ETT>.MhmE(), LineHeightOptions.Default, maxWidth, true);
+            global::Quaratia.SizeD layout = YwE.hwh.Ps6A(textFull, aT1.wTg<uTC.ETT>.MhmE(), LineHeightOptions.Default, maxWidth, true);
             // The measured text height plus the 7 indent is passed with 23 as a second value, and
             // mhWE() is added on top.
             double height = YUv.eU2.CTBl(layout.Height + HorizontalIndent, 23d) + mhWE();

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Jm8;
 
 namespace am7

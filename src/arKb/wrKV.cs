@@ -992,7 +992,7 @@ namespace arKb
                         target.Directory.Create();
                     }
                     File.Copy(oldFile, SharedLicenseFilePath, true);
-                    Gfg.ffS.I2RH(string.Concat(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), fraD.xraI.qESJ(215866)));
+                    Gfg.FileHelper.I2RH(string.Concat(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), fraD.xraI.qESJ(215866)));
                 }
                 string versionFolderFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), fraD.xraI.qESJ(68140), fraD.xraI.qESJ(68154), fraD.xraI.qESJ(439374), fraD.xraI.qESJ(439384));
                 if (!target.Exists && File.Exists(versionFolderFile))
@@ -1028,7 +1028,7 @@ namespace arKb
         {
             if (!string.IsNullOrWhiteSpace(value))
             {
-                string[] parts = value.Split('~', StringSplitOptions.None);
+                string[] parts = value.Split(new[] { '~' }, StringSplitOptions.None);
                 if (parts.Length > 1)
                 {
                     return new rdV<string, string>(parts[0], parts[1]);
@@ -1079,7 +1079,7 @@ namespace arKb
                 n7l.f7j.MqZc(key);
                 n7l.f7j.HasShownTrialEnd70 = false;
                 StartEnterpriseTrial(info.nns0());
-                YOU.KOJ.VqWe();
+                YOU.PingPayload.SendSilentPing();
             }
         }
 
@@ -1116,7 +1116,7 @@ namespace arKb
                 {
                     n7l.f7j.AppliedKeyDate = DateTime.UtcNow.Ticks;
                     n7l.f7j.uqTp(true);
-                    YOU.KOJ.pqWn();
+                    YOU.PingPayload.SendSignInActivatePing();
                 }
             }
             RaiseLicenseChanged(EventArgs.Empty);
@@ -1229,7 +1229,7 @@ namespace arKb
                 }
                 catch (ArgumentOutOfRangeException ex)
                 {
-                    Rf4.hfE.e23g(ex);
+                    Rf4.Logger.e23g(ex);
                     continue;
                 }
                 byte[] version = new byte[2];
@@ -1409,7 +1409,7 @@ namespace arKb
                     {
                         content = reader.ReadToEnd();
                     }
-                    string[] parts = content.Split('~', StringSplitOptions.None);
+                    string[] parts = content.Split(new[] { '~' }, StringSplitOptions.None);
                     string licensee = parts[0];
                     string key = parts[1];
                     HrKN info = DecodeLicense(licensee, key, false);

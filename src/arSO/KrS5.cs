@@ -20,7 +20,7 @@ namespace arSO
   /// <summary>
   /// The points the bezier segments are split at.
   /// </summary>
-  private List<mrKl.CrKj>[] splitPoints;
+  private List<mrKl.LineInterval>[] splitPoints;
 
   /// <summary>
   /// The bezier segments, split up.
@@ -456,7 +456,7 @@ namespace arSO
   /// <returns>The sub polygon made from smaller curves</returns>
   private IEnumerable<List<vrx0.CrxQ>> SplitBeziers(IEnumerable<List<TSegment>> subPolys)
   {
-   splitPoints = new List<mrKl.CrKj>[Rc3X.Length];
+   splitPoints = new List<mrKl.LineInterval>[Rc3X.Length];
    splitSegments = new List<vrx0.CrxQ>[Rc3X.Length];
 
    List<List<vrx0.CrxQ>> b = new List<List<vrx0.CrxQ>>();
@@ -467,7 +467,7 @@ namespace arSO
     {
      // The cast through object throws InvalidCastException when a segment is not an LrK2.ErKC.
      LrK2.ErKC c = (LrK2.ErKC)(object)seg;
-     List<mrKl.CrKj> d = c.wnV5();
+     List<mrKl.LineInterval> d = c.wnV5();
 
      splitPoints[seg.TcO2] = d;
      // With one split point, the whole curve is rebuilt as a single piece. Otherwise the first
@@ -482,7 +482,7 @@ namespace arSO
      {
       List<double> chopPoints = new List<double>();
       List<irxv.srxh> chopIntoPoints = new List<irxv.srxh>();
-      foreach (mrKl.CrKj be in d.Skip(1))
+      foreach (mrKl.LineInterval be in d.Skip(1))
       {
        chopPoints.Add(be.xnpy);
        chopIntoPoints.Add(be.wnp3);
@@ -893,7 +893,7 @@ namespace arSO
    vrx0.CrxQ piece;
    if (curve.HFW8() == PathDataType.Bezier)
    {
-    List<mrKl.CrKj> points = splitPoints[curve.TcO2];
+    List<mrKl.LineInterval> points = splitPoints[curve.TcO2];
     int pieceIndex = 0;
     // splitPoints[id] must be ordered by xnpy. This selects the last piece whose split parameter
     // is below t, and piece 0 when t is before every split.

@@ -40,7 +40,7 @@ namespace arTr
 		public void run(Form form)
 		{
 			setCurrentForm(form);
-			Application.AddMessageFilter(new Krmd.mrm3());
+			Application.AddMessageFilter(new Axi3.WxiV());
 			Application.Run(form);
 		}
 		

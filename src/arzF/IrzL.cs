@@ -29,7 +29,7 @@ using YAA2;
 
 namespace arzF
 {
-	public class IrzL : fUWM
+	public class IrzL : GridDefinition
 	{
 		private GU6n<rrz7> _dataGridView1;
 
@@ -37,11 +37,11 @@ namespace arzF
 
 		private readonly MsA _ProjectController;
 
-		private readonly QIyF<RrzS> _ValueChanged;
+		private readonly WeakEvent<RrzS> _ValueChanged;
 
-		private readonly UIyU _PreviewCloseup;
+		private readonly SimpleWeakEvent _PreviewCloseup;
 
-		private readonly UIyU _LayoutRefreshed;
+		private readonly SimpleWeakEvent _LayoutRefreshed;
 
 		public MsA Client => _ProjectController;
 
@@ -59,7 +59,7 @@ namespace arzF
 
 		private void OnValueChanged(RrzS e)
 		{
-			_ValueChanged.vIyi(this, e);
+			_ValueChanged.Raise(this, e);
 		}
 
 		public event EventHandler PreviewCloseup
@@ -76,7 +76,7 @@ namespace arzF
 
 		private void OnPreviewCloseup(EventArgs e)
 		{
-			_PreviewCloseup.vIyi(this, e);
+			_PreviewCloseup.Raise(this, e);
 		}
 
 		public event EventHandler LayoutRefreshed
@@ -93,7 +93,7 @@ namespace arzF
 
 		private void OnLayoutRefreshed(EventArgs e)
 		{
-			_LayoutRefreshed.vIyi(this, e);
+			_LayoutRefreshed.Raise(this, e);
 		}
 
 		protected override void NLXy(EventArgs e)
@@ -105,17 +105,17 @@ namespace arzF
 		public IrzL(MsA projectController, xID2 GetVal, yIpt SetVal, NAAJ options)
 		{
 			DLvO.MTTr();
-			_ValueChanged = new QIyF<RrzS>();
-			_PreviewCloseup = new UIyU();
-			_LayoutRefreshed = new UIyU();
+			_ValueChanged = new WeakEvent<RrzS>();
+			_PreviewCloseup = new SimpleWeakEvent();
+			_LayoutRefreshed = new SimpleWeakEvent();
 			_ProjectController = projectController;
 			pgAN pgAN2 = new pgAN(projectController);
 			pgAN2.dgAs(SetVal);
 			pgAN2.CgAT(options);
 			pgAN2.sgAi(GetVal);
 			_Controller = pgAN2;
-			bUWD(new OU0J[] { OU0J.PUWI });
-			iUWR(new OU0J[] { OU0J.PUWI });
+			bUWD(new GridSize[] { GridSize.PUWI });
+			iUWR(new GridSize[] { GridSize.PUWI });
 			BuildLayout();
 		}
 
@@ -123,15 +123,15 @@ namespace arzF
 		{
 			_dataGridView1 = new GU6n<rrz7>(ELQe.ULf1(78732));
 			_dataGridView1.MUPD(false);
-			fUWM table = new fUWM();
-			table.bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy, OU0J.PUWI });
-			table.iUWR(new OU0J[] { OU0J.PUWI });
+			GridDefinition table = new GridDefinition();
+			table.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.PUWI });
+			table.iUWR(new GridSize[] { GridSize.PUWI });
 			table.pUWp(5d);
 			yUdP header = new yUdP(sIVi.UIVh(ELQe.ULf1(78752)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-			oUEl toolbar = new oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(OAW4));
+			oUEl toolbar = new oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BoundingBox));
 			toolbar.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 			toolbar.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
-			toolbar.KO99(new OAW4(0d, 5d, 0d, 5d));
+			toolbar.KO99(new BoundingBox(0d, 5d, 0d, 5d));
 			zOIq addLink = new zOIq();
 			addLink.Link = true;
 			addLink.Text = sIVi.UIVh(ELQe.ULf1(78982));
@@ -157,7 +157,7 @@ namespace arzF
 		private void AddRow(tyIA variable)
 		{
 			rrz7 row = new rrz7(Client, _Controller, variable);
-			row.KO99(new OAW4(0d, 3d, 0d, 3d));
+			row.KO99(new BoundingBox(0d, 3d, 0d, 3d));
 			_dataGridView1.HU6J(row);
 			if (string.IsNullOrEmpty(row.MOsf()))
 			{

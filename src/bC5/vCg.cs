@@ -2,13 +2,13 @@ namespace bC5
 {
 	public class vCg : OTJ.ATN<uTC.ETT>
 	{
-		public readonly V0H.H0d XhRN;
+		public readonly V0H.TextLabel XhRN;
 
-		private readonly V0H.H0d caseTextLabel;
+		private readonly V0H.TextLabel caseTextLabel;
 
-		private V0H.H0d headerLabel;
+		private V0H.TextLabel headerLabel;
 
-		private readonly V0H.H0d conditionLabel;
+		private readonly V0H.TextLabel conditionLabel;
 
 		public readonly Gnl.Unr MhRY;
 
@@ -30,7 +30,7 @@ namespace bC5
 		[System.Runtime.CompilerServices.SpecialName]
 		private static pxAF.gxAJ GetTitleFont()
 		{
-			return nvU.jvX.kv34().AvNg();
+			return AppRuntime.AppHost.Assets.AvNg();
 		}
 
 		public override kGL.FGj jC4K()
@@ -44,21 +44,21 @@ namespace bC5
 			return norratra.HtN.Current.BvNx();
 		}
 
-		public vCg(tQX.VQp a)
+		public vCg(tQX.ElementBase a)
 			: base(a)
 		{
 			VxDz.txDm.oWct5B();
-			V0H.H0d h0H = new V0H.H0d(a.Text, GetTitleFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel h0H = new V0H.TextLabel(a.Text, GetTitleFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			h0H.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
 			h0H.bClt("AnnotationTitle");
 			XhRN = h0H;
-			V0H.H0d h0H2 = new V0H.H0d("", GetConditionFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel h0H2 = new V0H.TextLabel("", GetConditionFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			h0H2.Cursor = bxT8.rxTa.OWCp();
 			conditionLabel = h0H2;
 			MhRY = jhW8(hVv.VV2.DT1g("MarkMenu"));
 			MhRY.osDP(OnMarkMenuClick);
 			MhRY.Visible = false;
-			V0H.H0d h0H3 = new V0H.H0d("[" + Quaratia.DocumentModel.Interaction.IxCase.CASE_TEXT + "]", GetTitleFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel h0H3 = new V0H.TextLabel("[" + Quaratia.DocumentModel.Interaction.IxCase.CASE_TEXT + "]", GetTitleFont(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			h0H3.bClt("AnnotationCaseText");
 			h0H3.Visible = false;
 			caseTextLabel = h0H3;
@@ -77,7 +77,7 @@ namespace bC5
 			PCRH();
 		}
 
-		protected override bool YCRk(Vxq4.vxqL a)
+		protected override bool YCRk(global::Geometry.Vector2D a)
 		{
 			if (expander.Visible)
 			{
@@ -105,7 +105,7 @@ namespace bC5
 		{
 			if (Host != null && !Ls7z())
 			{
-				V0H.H0d label = conditionLabel;
+				V0H.TextLabel label = conditionLabel;
 				label.jvrC(conditionLabel.RsoB() && os8R());
 				conditionLabel.Ts74(false, false);
 			}
@@ -166,7 +166,7 @@ namespace bC5
 			}
 			else
 			{
-				MhRY.Location = new Vxq4.vxqL(cex().Width - MhRY.Width - WhRV().fC4W(), JhWo(MhRY.Height));
+				MhRY.Location = new global::Geometry.Vector2D(cex().Width - MhRY.Width - WhRV().fC4W(), JhWo(MhRY.Height));
 			}
 			if (headerLabel.gvr6() != WhRV().fhRE())
 			{
@@ -184,7 +184,7 @@ namespace bC5
 			Height = jhR9();
 			if (ShW6 != null)
 			{
-				ShW6.Location = new Vxq4.vxqL(0.0, Height - ShW6.Height);
+				ShW6.Location = new global::Geometry.Vector2D(0.0, Height - ShW6.Height);
 				ShW6.Width = cex().Width;
 			}
 		}
@@ -271,13 +271,13 @@ namespace bC5
 			TxA2.zxA9 zxA = new TxA2.zxA9(norratra.HtN.avcn().nCet(), 1.0, Quaratia.Platform.AxDashStyle.Solid);
 			// The vertical guide at x 4 is always drawn; the second line at x 12 starts 15 units
 			// down and is drawn only when peW holds.
-			a.oCyy(zxA, new Vxq4.vxqL(4.0, ms8t().Y), new Vxq4.vxqL(4.0, ms8t().Bottom));
+			a.oCyy(zxA, new global::Geometry.Vector2D(4.0, ms8t().Y), new global::Geometry.Vector2D(4.0, ms8t().Bottom));
 			if (!peW())
 			{
 				return;
 			}
 			zxA.Color = WhRV().xhR1();
-			a.oCyy(zxA, new Vxq4.vxqL(12.0, ms8t().Y + 15.0), new Vxq4.vxqL(12.0, ms8t().Bottom));
+			a.oCyy(zxA, new global::Geometry.Vector2D(12.0, ms8t().Y + 15.0), new global::Geometry.Vector2D(12.0, ms8t().Bottom));
 		}
 
 		protected override void FC4p(Ix7j.jx7C a, TxA2.zxA9 b, HgT.ag8<gT3.VTP<uTC.ETT>> c)

@@ -30,11 +30,11 @@ namespace bHv
 			hbn.QTKX(this, EventArgs.Empty);
 		}
 
-		public override void pCMd(dxd7.YxdQ a)
+		public override void pCMd(dxd7.PropertyValue a)
 		{
 			// Setting the buttons raises their clicks; TbS makes OnButtonClicked skip them while
 			// the value is applied.
-			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), TbS))
+			using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), TbS))
 			{
 				Indeterminate = a.Indeterminate;
 				Position position = ((yxda.Cxdq<Position>)(object)a).Value;

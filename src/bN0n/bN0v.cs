@@ -15,25 +15,25 @@ namespace bN0n
         // backing field
         private string extension;
 
-        private WUWq.fUWM layout;
+        private WUWq.GridDefinition layout;
         private KUQl.PUQK pathBox;
         private tOxm.jOxd extensionBox;
 
         private void InitializeControls()
         {
-            layout = new WUWq.fUWM();
-            layout.bUWD(new[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            layout.iUWR(new[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+            layout = new WUWq.GridDefinition();
+            layout.bUWD(new[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            layout.iUWR(new[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
             layout.pUWp(5d);
             var pathLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true){
                 Text = sIVi.UIVh(lLQ0.ELQe.ULf1(175072)),
                 VerticalAlignment = AxStringAlignment.Center
             };
-            var pathRow = new WUWq.fUWM();
-            pathRow.bUWD(new[] { iU02.OU0J.VUWy });
+            var pathRow = new WUWq.GridDefinition();
+            pathRow.bUWD(new[] { iU02.GridSize.VUWy });
             pathRow.PUWJ(10d);
-            pathRow.iUWR(new[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy });
-            var pathPanel = new vUEa.oUEl(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(BAW8.OAW4)){
+            pathRow.iUWR(new[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+            var pathPanel = new vUEa.oUEl(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(BAW8.BoundingBox)){
                 VerticalAlignment = LayoutAlignment.Center
             };
             pathBox = new KUQl.PUQK{Width=30d};
@@ -43,7 +43,7 @@ namespace bN0n
                 Text = sIVi.UIVh(lLQ0.ELQe.ULf1(175102)),
                 VerticalAlignment = AxStringAlignment.Center
             };
-            var extensionPanel = new vUEa.oUEl(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(BAW8.OAW4)){
+            var extensionPanel = new vUEa.oUEl(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(BAW8.BoundingBox)){
                 HorizontalAlignment = LayoutAlignment.Near,
                 VerticalAlignment = LayoutAlignment.Fit
             };

@@ -17,7 +17,7 @@ namespace bN67
 
         bool isUpdating;
 
-        protected WUWq.fUWM xNPI;
+        protected WUWq.GridDefinition xNPI;
 
         readonly qsM.MsA client;
 
@@ -46,9 +46,9 @@ namespace bN67
 
         void InitializeLayout()
         {
-            WUWq.fUWM layout = new WUWq.fUWM();
-            layout.iUWR(iU02.OU0J.PUWI);
-            layout.bUWD(iU02.OU0J.VUWy, iU02.OU0J.VUWy);
+            WUWq.GridDefinition layout = new WUWq.GridDefinition();
+            layout.iUWR(iU02.GridSize.PUWI);
+            layout.bUWD(iU02.GridSize.VUWy, iU02.GridSize.VUWy);
             layout.pUWp(14d);
             xNPI = layout;
 

@@ -9,7 +9,7 @@ namespace bNIe
 {
     public class KNIn : CNUY.lNUB
     {
-        private WUWq.fUWM previewGrid;
+        private WUWq.GridDefinition previewGrid;
         private I2T.D2H report;
         private AUwd.kUwt firstMode;
         private AUwd.kUwt secondMode;
@@ -17,24 +17,24 @@ namespace bNIe
 
         private void BuildLayout()
         {
-            WUWq.fUWM root = new WUWq.fUWM();
-            root.KO99(new BAW8.OAW4(10.0, 10.0, 10.0, 10.0));
+            WUWq.GridDefinition root = new WUWq.GridDefinition();
+            root.KO99(new BAW8.BoundingBox(10.0, 10.0, 10.0, 10.0));
             root.pUWp(10.0);
-            root.iUWR(new iU02.OU0J[] {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI
+            root.iUWR(new iU02.GridSize[] {
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
-            root.bUWD(new iU02.OU0J[] {
-                iU02.OU0J.PUWI
+            root.bUWD(new iU02.GridSize[] {
+                iU02.GridSize.PUWI
             });
             hOM0.wOMe sidebar = new hOM0.wOMe(true, 0.0, true, null);
-            this.previewGrid = new WUWq.fUWM();
-            this.previewGrid.bUWD(new iU02.OU0J[] {
-                iU02.OU0J.PUWI,
-                iU02.OU0J.PUWI
+            this.previewGrid = new WUWq.GridDefinition();
+            this.previewGrid.bUWD(new iU02.GridSize[] {
+                iU02.GridSize.PUWI,
+                iU02.GridSize.PUWI
             });
-            this.previewGrid.iUWR(new iU02.OU0J[] {
-                iU02.OU0J.PUWI
+            this.previewGrid.iUWR(new iU02.GridSize[] {
+                iU02.GridSize.PUWI
             });
             this.firstMode = new AUwd.kUwt(lLQ0.ELQe.ULf1(140516), ControlSize.Regular, true, true, false, true);
             this.secondMode = new AUwd.kUwt(lLQ0.ELQe.ULf1(140552), ControlSize.Regular, true, false, false, true);
@@ -47,11 +47,11 @@ namespace bNIe
             this.modeGroup.vOFS(modeStack, true);
             this.modeGroup.IUoh(new EventHandler<B148.r144>(this.OnModeChanged));
             sidebar.vOFS(this.modeGroup, true);
-            I2T.D2H newReport = new I2T.D2H(new List<gAlY.qAlB>(), new List<gMc8.QMc4>(), new List<qAkw.xAkE>(), new List<iAkX.lAkW>(), null, false);
+            I2T.D2H newReport = new I2T.D2H(new List<gAlY.qAlB>(), new List<global::QuaratiaRP.QMc4>(), new List<qAkw.xAkE>(), new List<iAkX.lAkW>(), null, false);
             newReport.Hpy(false);
             // The report starts with the colour used for the first mode, matching the first mode
             // being created as selected.
-            newReport.WpO(new gMc8.QMc4(gUig.yUir.zUBD().VUgd()));
+            newReport.WpO(new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().VUgd()));
             this.report = newReport;
             this.report.npf(new EventHandler<V15o.N15m<gAlY.qAlB>>(this.OnReportItemChanged));
             sidebar.vOFS(this.report, true);
@@ -73,13 +73,13 @@ namespace bNIe
             // The report colour follows the selected mode; a selection that is neither mode leaves
             // the colour unchanged.
             if (this.modeGroup.JUoE() == this.secondMode) {
-                this.report.WpO(new gMc8.QMc4(gUig.yUir.zUBD().oUge()));
+                this.report.WpO(new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().oUge()));
                 return;
             }
             if (this.modeGroup.JUoE() != this.firstMode) {
                 return;
             }
-            this.report.WpO(new gMc8.QMc4(gUig.yUir.zUBD().VUgd()));
+            this.report.WpO(new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().VUgd()));
         }
 
         private void OnReportItemChanged(object sender, V15o.N15m<gAlY.qAlB> e)
@@ -92,11 +92,11 @@ namespace bNIe
             // The preview grid is cleared first so repeated clicks replace the listing rather than
             // adding to it.
             this.previewGrid.jLpp();
-            WUWq.fUWM stylesGrid = new WUWq.fUWM();
-            stylesGrid.iUWR(new iU02.OU0J[] {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI,
-                iU02.OU0J.VUWy
+            WUWq.GridDefinition stylesGrid = new WUWq.GridDefinition();
+            stylesGrid.iUWR(new iU02.GridSize[] {
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI,
+                iU02.GridSize.VUWy
             });
             int row = 0;
             StringBuilder summary = new StringBuilder();
@@ -113,7 +113,7 @@ namespace bNIe
                 style.TAfs(graphics, null);
                 nUd5.yUdP nameLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 nameLabel.Text = asset.Key.Replace(lLQ0.ELQe.ULf1(2618), "");
-                oOIL.zOIq preview = new oOIL.zOIq((EAkj.xAkT) style, lMNp.XMN2.OMcQ, false, true, null);
+                oOIL.zOIq preview = new oOIL.zOIq((EAkj.xAkT) style, global::Geometry.Size2D.Zero, false, true, null);
                 hOM0.wOMe colors = new hOM0.wOMe(true, 0.0, true, null);
                 summary.Append(string.Format(lLQ0.ELQe.ULf1(140684), nameLabel.Text));
                 // Each colour adds one bordered label in the grid and one entry on the current
@@ -121,10 +121,10 @@ namespace bNIe
                 foreach (KABK.fABu color in style.qAfE()) {
                     hOM0.wOMe colorRow = new hOM0.wOMe(false, 0.0, true, null);
                     XOFN.YOFg spacer = new XOFN.YOFg();
-                    spacer.Size = new lMNp.XMN2(10.0, 10.0);
+                    spacer.Size = new global::Geometry.Size2D(10.0, 10.0);
                     nUd5.yUdP colorLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                     colorLabel.eOsH(Quaratia.Platform.BorderStyle.FixedSingle);
-                    colorLabel.KO99(new BAW8.OAW4(2.0));
+                    colorLabel.KO99(new BAW8.BoundingBox(2.0));
                     colorLabel.Text = color.SAYO();
                     colorRow.WOFX(new XOFN.YOFg[] {
                         spacer,
@@ -136,7 +136,7 @@ namespace bNIe
                 summary.AppendLine();
                 // One grid row per style: name, preview and its colour list, with the row counter
                 // rising only for listed styles.
-                stylesGrid.bUWn(row++, iU02.OU0J.VUWy, eUWF.gUWL.gUWs, new XOFN.YOFg[] {
+                stylesGrid.bUWn(row++, iU02.GridSize.VUWy, eUWF.ConnectionSettings.gUWs, new XOFN.YOFg[] {
                     nameLabel,
                     preview,
                     colors

@@ -10,11 +10,11 @@ namespace bNgR {
         private static Quaratia.Platform.ControlSize editorControlSize;
 
         private int commitDelay;
-        private BAW8.OAW4 rowMargin;
+        private BAW8.BoundingBox rowMargin;
 
         protected readonly nUd5.yUdP cNcB;
 
-        private readonly pIyO.UIyU clickHandlers;
+        private readonly pIyO.SimpleWeakEvent clickHandlers;
         private bool placeholderMode;
 
         public readonly System.Collections.Generic.List<TNgC.TVqU> rNcG;
@@ -110,16 +110,16 @@ namespace bNgR {
             label.jLZp(lLQ0.ELQe.ULf1(136058));
             label.UO9S(true);
 
-            label.KO99(new BAW8.OAW4(5d, 0d, 0d, 0d));
+            label.KO99(new BAW8.BoundingBox(5d, 0d, 0d, 0d));
             label.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136098));
             this.cNcB = label;
-            this.clickHandlers = new pIyO.UIyU();
+            this.clickHandlers = new pIyO.SimpleWeakEvent();
             Quaratia.Platform.ControlSize controlSize = size;
             TNNC(controlSize);
             GNNK(controlSize);
             INcs = labelWidth;
             this.rNcG = new System.Collections.Generic.List<TNgC.TVqU>();
-            ANN2(new BAW8.OAW4(5d, 0d, 5d, 0d));
+            ANN2(new BAW8.BoundingBox(5d, 0d, 5d, 0d));
             // A delay of 0 commits edits on the next timer tick.
             GNNP(0);
         }
@@ -154,12 +154,12 @@ namespace bNgR {
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public BAW8.OAW4 YNNJ() {
+        public BAW8.BoundingBox YNNJ() {
             return rowMargin;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public void ANN2(BAW8.OAW4 margin) {
+        public void ANN2(BAW8.BoundingBox margin) {
             rowMargin = margin;
         }
 
@@ -219,14 +219,14 @@ namespace bNgR {
         public override void zLWM(q1JU.P1J1 e) {
             if (tNNz()) {
                 // In placeholder mode a click on the panel raises the handlers added with bNcq.
-                clickHandlers.vIyi(this, System.EventArgs.Empty);
+                clickHandlers.Raise(this, System.EventArgs.Empty);
             }
             base.zLWM(e);
         }
 
         public override void OnPaint(f1JK.i1Ju e) {
             if (tNNz()) {
-                e.a1Jl().aFg7((uABq.bABM)new oABs.RABF(gUig.yUir.zUBD().PrimaryBorderColor), wO9U());
+                e.a1Jl().aFg7((uABq.BrushBase)new oABs.ColorBrush(gUig.yUir.zUBD().PrimaryBorderColor), wO9U());
             }
             base.OnPaint(e);
         }
@@ -299,8 +299,8 @@ namespace bNgR {
         }
 
         protected TNgC.EVFi PNgp(Quaratia.Constants.PName propName, string label, string iconName) {
-            UPw.jPE picker;
-            picker = new UPw.jPE((gAlY.qAlB)new gMc8.QMc4(KABK.fABu.KA3L()), pU1q.HU1M.DU1L(iconName), WNNa() ? Quaratia.Platform.ControlSize.RegularWide : sNNu(), !WNNa());
+            UPw.ColorFillSelector picker;
+            picker = new UPw.ColorFillSelector((gAlY.qAlB)new global::QuaratiaRP.QMc4(KABK.fABu.KA3L()), pU1q.HU1M.DU1L(iconName), WNNa() ? Quaratia.Platform.ControlSize.RegularWide : sNNu(), !WNNa());
 
             return new TNgC.EVFi(propName, AIVB.sIVi.UIVh(label), picker);
         }
@@ -314,9 +314,9 @@ namespace bNgR {
                 control = new nQD.KQ7(pU1q.HU1M.DU1L(iconName), new evc.ivN(propName, false, null), size, Quaratia.Platform.ControlContext.Panel, "", true);
                 break;
             case Quaratia.Constants.PName.BORDER_VISIBILITY:
-                return new TNgC.hVFw<TValue>(propName, AIVB.sIVi.UIVh(label), (GfF.rfL)new MfX.qfW(propName));
+                return new TNgC.hVFw<TValue>(propName, AIVB.sIVi.UIVh(label), (GfF.QuaratiaValueControl)new MfX.qfW(propName));
             case Quaratia.Constants.PName.CORNER_VISIBILITY:
-                return new TNgC.hVFw<TValue>(propName, AIVB.sIVi.UIVh(label), (GfF.rfL)new Lf5.dfP(propName));
+                return new TNgC.hVFw<TValue>(propName, AIVB.sIVi.UIVh(label), (GfF.QuaratiaValueControl)new Lf5.dfP(propName));
             case Quaratia.Constants.PName.IMAGE_FILTER:
                 var filterControl = new vQn.aQv(pU1q.HU1M.DU1L(iconName), new ovv.dvf(propName), size, Quaratia.Platform.ControlContext.Panel, "", true, true);
                 filterControl.JOyk(false);
@@ -375,7 +375,7 @@ namespace bNgR {
             comboBox.eOgK(true);
             comboBox.DOr8(sNNu());
             comboBox.OOrb(Quaratia.Platform.ControlContext.AlignmentControl);
-            lMNp.XMN2 size = B12G.C123.v128().MUiP(sNNu());
+            global::Geometry.Size2D size = B12G.C123.v128().MUiP(sNNu());
             comboBox.Width = size.Width;
             comboBox.Items = list;
             comboBox.fOg0(true);
@@ -387,7 +387,7 @@ namespace bNgR {
             return comboBox;
         }
 
-        public static oOIL.zOIq aNNU<TValue>(TValue value, object image, System.Collections.Generic.IDictionary<XOFN.YOFg, TValue> map, System.Func<uABq.bABM, uABq.bABM> brushFilter = null) {
+        public static oOIL.zOIq aNNU<TValue>(TValue value, object image, System.Collections.Generic.IDictionary<XOFN.YOFg, TValue> map, System.Func<uABq.BrushBase, uABq.BrushBase> brushFilter = null) {
             var button = new oOIL.zOIq();
             button.Image = (EAkj.xAkT)image;
             button.rOym(false);
@@ -399,8 +399,8 @@ namespace bNgR {
             return button;
         }
 
-        protected KOUv.WOUQ<oOIL.zOIq> bNNM(System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> icons) {
-            var buttons = new KOUv.WOUQ<oOIL.zOIq>(eVaz.mVap.Select<MV8j.aV89<string, string>, oOIL.zOIq>(icons, new LVaf.gVah<MV8j.aV89<string, string>, oOIL.zOIq>(pair => {
+        protected KOUv.ButtonGroup<oOIL.zOIq> bNNM(System.Collections.Generic.IEnumerable<MV8j.aV89<string, string>> icons) {
+            var buttons = new KOUv.ButtonGroup<oOIL.zOIq>(eVaz.mVap.Select<MV8j.aV89<string, string>, oOIL.zOIq>(icons, new LVaf.gVah<MV8j.aV89<string, string>, oOIL.zOIq>(pair => {
                 var button = new oOIL.zOIq();
                 button.Image = pU1q.HU1M.DU1L(pair.First);
                 button.ToolTip = AIVB.sIVi.UIVh(pair.BV8v());
@@ -476,7 +476,7 @@ namespace bNgR {
             comboBox.mOg6(50);
             comboBox.HONE(true);
             comboBox.gOgH(false);
-            comboBox.SOrS(new System.Nullable<BAW8.OAW4>(BAW8.OAW4.bAW2()));
+            comboBox.SOrS(new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero));
             if (mixed) {
                 comboBox.UOrU(aNcU(), false);
             }
@@ -497,7 +497,7 @@ namespace bNgR {
         public static void NNNT(object comboBox) {
             var target = (tOxm.jOxd)comboBox;
             nUd5.yUdP header = tOxm.jOxd.rOrI(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136284)));
-            header.KO99(new BAW8.OAW4(0d, 7d, 0d, 5d));
+            header.KO99(new BAW8.BoundingBox(0d, 7d, 0d, 5d));
             header.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(136304));
             target.UOrx(header);
             target.UOrU(qAoa.nAol.hAoz(), false);
@@ -729,7 +729,7 @@ namespace bNgR {
             return items;
         }
 
-        public static FUkl.dUkK tNNn(lMNp.XMN2 size, bool wide = false) {
+        public static FUkl.dUkK tNNn(global::Geometry.Size2D size, bool wide = false) {
             var picker = new FUkl.dUkK(wide);
             picker.PUk7.uUky(size);
             picker.PUk7.MUkO(size);
@@ -746,7 +746,7 @@ namespace bNgR {
             container.Vertical = false;
             container.IOM4(11d);
 
-            var holder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.OAW4));
+            var holder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.BoundingBox));
             holder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             holder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
 
@@ -785,7 +785,7 @@ namespace bNgR {
             };
         }
 
-        public abstract partial class TVqU : WUWq.fUWM {
+        public abstract partial class TVqU : WUWq.GridDefinition {
             protected readonly HUwh.IUwm iVqv;
 
             private bool SVqn;
@@ -797,7 +797,7 @@ namespace bNgR {
             protected static readonly zUR5.xURP AVqX;
             protected static TNgC.TVqU iVqZ;
 
-            protected readonly lIy9.QIyF<V15o.N15m<bool>> vVqS;
+            protected readonly lIy9.WeakEvent<V15o.N15m<bool>> vVqS;
 
             protected abstract void hL7i(object p0, System.EventArgs p1);
 
@@ -873,7 +873,7 @@ namespace bNgR {
                 LVqA(control, Quaratia.Platform.LayoutAlignment.FitCenter);
             }
 
-            protected TVqU(Quaratia.Constants.PName propName, string label, AQJ.jQ8 control, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : this(propName, label, Quaratia.Platform.LayoutAlignment.Near) {
+            protected TVqU(Quaratia.Constants.PName propName, string label, AQJ.QuaratiaTextBox control, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : this(propName, label, Quaratia.Platform.LayoutAlignment.Near) {
                 xVqG(alignment);
                 LVqA(control.mfU, Quaratia.Platform.LayoutAlignment.FitCenter);
             }
@@ -889,7 +889,7 @@ namespace bNgR {
             }
 
             protected void LVqA(XOFN.YOFg control, Quaratia.Platform.LayoutAlignment verticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter) {
-                var holder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.OAW4));
+                var holder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.BoundingBox));
                 holder.HorizontalAlignment = tVq3();
                 holder.VerticalAlignment = verticalAlignment;
                 holder.Content = control;
@@ -944,7 +944,7 @@ namespace bNgR {
             protected xVqu(Quaratia.Constants.PName propName, string label) : base(propName, label, Quaratia.Platform.LayoutAlignment.Near) {
             }
 
-            protected xVqu(Quaratia.Constants.PName propName, string label, AQJ.jQ8 control) : base(propName, label, control, Quaratia.Platform.LayoutAlignment.Near) {
+            protected xVqu(Quaratia.Constants.PName propName, string label, AQJ.QuaratiaTextBox control) : base(propName, label, control, Quaratia.Platform.LayoutAlignment.Near) {
             }
 
             protected xVqu(Quaratia.Constants.PName propName, string label, XOFN.YOFg control, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : base(propName, label, control, alignment) {
@@ -1078,7 +1078,7 @@ namespace bNgR {
                 // The flag is set only after aL73 has run, because aL73 commits nothing unless
                 // editing is still true.
                 editing = value;
-                vVqS.vIyi(this, new V15o.N15m<bool>(value));
+                vVqS.Raise(this, new V15o.N15m<bool>(value));
                 if (editing) {
                     // The value at the start of the edit is kept so UVq4 can restore it when the
                     // edit is cancelled.
@@ -1305,7 +1305,7 @@ namespace bNgR {
         }
 
         protected class vVLe<TStyle> : TNgC.zVLk<System.Guid> where TStyle : CO4U.gO41 {
-            private readonly pIyO.UIyU styleCreated;
+            private readonly pIyO.SimpleWeakEvent styleCreated;
 
             private readonly bool includeExtras;
 
@@ -1326,7 +1326,7 @@ namespace bNgR {
             }
 
             public vVLe(Quaratia.Constants.PName propName, string label, tOxm.jOxd comboBox, bool extras = false, Quaratia.Platform.LayoutAlignment alignment = Quaratia.Platform.LayoutAlignment.Near) : base(propName, label, comboBox, null, 72d, alignment) {
-                styleCreated = new pIyO.UIyU();
+                styleCreated = new pIyO.SimpleWeakEvent();
                 includeExtras = extras;
             }
 
@@ -1364,7 +1364,7 @@ namespace bNgR {
                     }
 
                     LVFx.dOrf(VOPp.oOP2.OO5g<TStyle>(styleItems, jVLx().Value));
-                    styleCreated.vIyi(this, new System.EventArgs());
+                    styleCreated.Raise(this, new System.EventArgs());
                     return jVLx().Value;
                 }
                 set {
@@ -1504,14 +1504,14 @@ namespace bNgR {
         }
 
         protected class sVFV : TNgC.xVqu<double> {
-            private readonly mUmu.QUmS spinner;
+            private readonly mUmu.NumericTextBox spinner;
 
             private readonly double scale;
             private readonly double dpi;
 
             public sVFV(Quaratia.Constants.PName propName, string label, bool percent = false, double unitDpi = 72d) : base(propName, label) {
                 dpi = unitDpi;
-                var box = new mUmu.QUmS(true);
+                var box = new mUmu.NumericTextBox(true);
                 box.Width = 40d;
 
                 spinner = box;
@@ -1621,7 +1621,7 @@ namespace bNgR {
 
             public rVFA(Quaratia.Constants.PName propName, string label, kcxB.Rcxi picker) : base(propName, label) {
                 alignmentPicker = picker;
-                var size = new lMNp.XMN2(29d, 29d);
+                var size = new global::Geometry.Size2D(29d, 29d);
                 alignmentPicker.Size = size;
                 alignmentPicker.BO9L(size);
                 LVqA(picker, Quaratia.Platform.LayoutAlignment.FitCenter);
@@ -1642,7 +1642,7 @@ namespace bNgR {
         protected partial class pVFq : TNgC.xVqu<Quaratia.Platform.Drawing.ColorStyle> {
             protected readonly oOIL.zOIq hVFL;
             protected readonly oOIL.zOIq KVFF;
-            protected readonly POUh.aOUm XVFs;
+            protected readonly POUh.SimpleButtonGroup XVFs;
 
             protected override Quaratia.Platform.Drawing.ColorStyle Value {
                 get {
@@ -1665,28 +1665,28 @@ namespace bNgR {
         }
 
         protected partial class cVF9<HVFH> : TNgC.xVqu<HVFH> {
-            protected internal readonly KOUv.WOUQ<oOIL.zOIq> EVFb;
+            protected internal readonly KOUv.ButtonGroup<oOIL.zOIq> EVFb;
 
             protected override HVFH Value {
                 get {
                     if (typeof(HVFH) == typeof(double)) {
-                        return (HVFH)(object)(double)EVFb.UOUP();
+                        return (HVFH)(object)(double)EVFb.SelectedIndex;
                     }
 
-                    return (HVFH)(object)EVFb.UOUP();
+                    return (HVFH)(object)EVFb.SelectedIndex;
                 }
                 set {
                     if (typeof(HVFH) == typeof(double)) {
-                         EVFb.OOU5((int)(double)(object)value);
+                         EVFb.SelectedIndex = (int)(double)(object)value;
                          return;
                     }
-                    EVFb.OOU5((int)(object)value);
+                    EVFb.SelectedIndex = (int)(object)value;
                 }
             }
         }
 
         protected partial class EVFi : TNgC.xVqu<gAlY.qAlB> {
-            public readonly UPw.jPE oVFE;
+            public readonly UPw.ColorFillSelector oVFE;
 
             /// <summary>
             /// The picker is pointed at the property, and the edit is then opened with the earlier
@@ -1748,7 +1748,7 @@ namespace bNgR {
                 valueControl = control;
             }
 
-            public hVFw(Quaratia.Constants.PName propName, string label, GfF.rfL control) : base(propName, label, (XOFN.YOFg)control, Quaratia.Platform.LayoutAlignment.Near) {
+            public hVFw(Quaratia.Constants.PName propName, string label, GfF.QuaratiaValueControl control) : base(propName, label, (XOFN.YOFg)control, Quaratia.Platform.LayoutAlignment.Near) {
                 valueEditor = control;
                 valueEditor.lL0z(new System.EventHandler(BVqz));
             }
@@ -1764,14 +1764,14 @@ namespace bNgR {
             }
         }
 
-        protected class VVFQ : TNgC.xVqu<SOWk.FOWa> {
+        protected class VVFQ : TNgC.xVqu<SOWk.CacheableImageSource> {
             private readonly BUaS.PUaZ swatch;
             private readonly Qv5.bvP preview;
 
-            private JU8a.sU8l info;
-            private SOWk.FOWa currentValue;
+            private JU8a.Popup info;
+            private SOWk.CacheableImageSource currentValue;
 
-            public JU8a.sU8l Info {
+            public JU8a.Popup Info {
                 private get {
                     return info;
                 }
@@ -1780,7 +1780,7 @@ namespace bNgR {
                 }
             }
 
-            public VVFQ(Quaratia.Constants.PName propName, string label, lMNp.XMN2 size, Qv5.bvP previewTarget = null, bool compact = false, bool wide = false) : base(propName, label) {
+            public VVFQ(Quaratia.Constants.PName propName, string label, global::Geometry.Size2D size, Qv5.bvP previewTarget = null, bool compact = false, bool wide = false) : base(propName, label) {
                 FUkl.dUkK picker = TNgC.tNNn(size, wide);
                 swatch = picker.PUk7;
                 swatch.sUkG(new System.EventHandler(OnCleared));
@@ -1804,7 +1804,7 @@ namespace bNgR {
 
                 // Info is turned off during the pick and back on after it; a cancelled pick
                 // changes nothing.
-                System.Nullable<SOWk.FOWa> picked = FcC7.kcCk.pcRM(true);
+                System.Nullable<SOWk.CacheableImageSource> picked = FcC7.kcCk.pcRM(true);
                 if (Info != null) {
                     Info.TUJj(true);
                 }
@@ -1819,15 +1819,15 @@ namespace bNgR {
 
             private void OnCleared(object sender, System.EventArgs e) {
                 // Clearing an already cleared color does nothing, so no write happens.
-                if (Value == SOWk.FOWa.oOXu) {
+                if (Value == SOWk.CacheableImageSource.oOXu) {
                     return;
                 }
 
-                Value = SOWk.FOWa.oOXu;
+                Value = SOWk.CacheableImageSource.oOXu;
                 BVqz(this, System.EventArgs.Empty);
             }
 
-            protected override SOWk.FOWa Value {
+            protected override SOWk.CacheableImageSource Value {
                 get {
                     return currentValue;
                 }

@@ -60,7 +60,7 @@ using j7A;
 using Quaratia.Framework.AggOrCollab;
 using DQh;
 public class RQU: E0G.Q0q{
-private CRD.DRI changeSource;
+private CRD.DesignDocument changeSource;
 private readonly System.Collections.Generic.Dictionary<FRF.sR1, RQU.e8m> overlays;
 private mRL.NRt subscribedDiagram;
 private System.Collections.Generic.IEnumerable<RQU.e8m> GetOverlays(){
@@ -72,7 +72,7 @@ overlays=new System.Collections.Generic.Dictionary<FRF.sR1, RQU.e8m>();}
 /// Unsubscribe from the old source before storing the new one, so the handler never stays attached
 /// to a source this layer no longer tracks. Passing null just detaches.
 /// </summary>
-public void rOOC(CRD.DRI source){
+public void rOOC(CRD.DesignDocument source){
 if (SzW.rz2.op_Inequality(changeSource, null)){
 changeSource.sn2H(OnSourceChanged);
 }
@@ -134,7 +134,7 @@ return;
 // The wanted ids are the union of annotation owner ids and the ids of visible objects on the
 // current page.
 var ownerIds=FHt.jHD.Select<KRZ.XRB, System.Guid>(Diagram.OFbe(), ann => ann.OwnerId);
-var visibleObjects=FHt.jHD.f2eV<FRF.sR1>(FHt.jHD.G2Em<FRF.sR1>(CRj.LRw.QgYf(current.DiagramObjects), obj => obj.Bg7V()));
+var visibleObjects=FHt.jHD.f2eV<FRF.sR1>(FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.QgYf(current.DiagramObjects), obj => obj.Bg7V()));
 var ids=FHt.jHD.I2eH<System.Guid>(FHt.jHD.b2e3<System.Guid>(ownerIds, FHt.jHD.Select<FRF.sR1, System.Guid>(visibleObjects, obj => obj.vngU())));
 foreach(var shown in FHt.jHD.c2ed<FRF.sR1>(overlays.Keys)){
 // An overlay survives only if its object is still wanted and still belongs to the current page.

@@ -1,4 +1,4 @@
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace bUM
 {
@@ -19,7 +19,7 @@ namespace bUM
         {
             get
             {
-                return point.QA5A();
+                return point.IsNaN;
             }
         }
 
@@ -49,7 +49,7 @@ namespace bUM
 
         public static aUA AUT()
         {
-            return aUq(dAPE.HA5T);
+            return aUq(dAPE.Zero);
         }
 
         public override string ToString()

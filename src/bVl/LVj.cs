@@ -9,7 +9,7 @@ namespace bVl
     public class LVj : Qw3.kwG
     {
         private readonly rV2.OVC _owner;
-        public readonly Wby.DVz Pointer;
+        public readonly Wby.DoubleHandleSnapPoint Pointer;
         private BrbP.Jrb4 _Image;
         private bool _updating;
         private readonly dfj.Ffw _hsvColorChangedHandlers;
@@ -34,7 +34,7 @@ namespace bVl
         {
             _hsvColorChangedHandlers = new dfj.Ffw();
             _owner = owner;
-            Pointer = new Wby.DVz(this);
+            Pointer = new Wby.DoubleHandleSnapPoint(this);
             lYUx(Pointer, true);
             Size = size;
             Pointer.eYhR(Pointer_Changed);

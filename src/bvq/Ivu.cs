@@ -216,7 +216,7 @@ namespace bvq
 			aWF.aW1 deleteButton = new aWF.aW1(c77.delete, nf1.i2JE(xraI.qESJ(37436)), 5.0);
 			deleteButton.ToolTip = nf1.i2JE(xraI.qESJ(37436));
 			this.deleteFieldButton = deleteButton;
-			sO9.ROR deleteFieldHost = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
+			sO9.UIBase deleteFieldHost = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
 			deleteFieldHost.HorizontalAlignment = LayoutAlignment.Far;
 			deleteFieldHost.Content = this.deleteFieldButton;
 			this.deleteFieldButton.eYmH(new EventHandler<H55>(this.OnDeleteField));
@@ -596,7 +596,7 @@ namespace bvq
 			this.moveColumnDownButton = new aWF.aW1(c77.down, nf1.i2JE(xraI.qESJ(99920)), 5.0);
 			this.moveColumnDownButton.eYmH(new EventHandler<H55>(this.OnMoveColumnDown));
 			this.deleteColumnButton = new aWF.aW1(c77.delete, nf1.i2JE(xraI.qESJ(37436)), 5.0);
-			sO9.ROR deleteColumnHost = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
+			sO9.UIBase deleteColumnHost = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
 			deleteColumnHost.HorizontalAlignment = LayoutAlignment.Far;
 			deleteColumnHost.Content = this.deleteColumnButton;
 			this.deleteColumnButton.eYmH(new EventHandler<H55>(this.OnDeleteColumn));
@@ -811,7 +811,7 @@ namespace bvq
 			this.moveViewDownButton = new aWF.aW1(c77.down, nf1.i2JE(xraI.qESJ(99920)), 5.0);
 			this.moveViewDownButton.eYmH(new EventHandler<H55>(this.OnMoveViewDown));
 			this.deleteViewButton = new aWF.aW1(c77.delete, nf1.i2JE(xraI.qESJ(37436)), 5.0);
-			sO9.ROR deleteViewHost = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
+			sO9.UIBase deleteViewHost = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
 			deleteViewHost.HorizontalAlignment = LayoutAlignment.Far;
 			deleteViewHost.Content = this.deleteViewButton;
 			this.deleteViewButton.eYmH(new EventHandler<H55>(this.OnDeleteView));
@@ -890,7 +890,7 @@ namespace bvq
 			this.moveViewFieldDownButton = new aWF.aW1(c77.down, nf1.i2JE(xraI.qESJ(99920)), 5.0);
 			this.moveViewFieldDownButton.eYmH(new EventHandler<H55>(this.OnMoveViewFieldDown));
 			this.removeViewFieldButton = new aWF.aW1(c77.delete, nf1.i2JE(xraI.qESJ(37436)), 5.0);
-			sO9.ROR removeViewFieldHost = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
+			sO9.UIBase removeViewFieldHost = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(prKz));
 			removeViewFieldHost.HorizontalAlignment = LayoutAlignment.Far;
 			removeViewFieldHost.Content = this.removeViewFieldButton;
 			this.removeViewFieldButton.eYmH(new EventHandler<H55>(this.OnRemoveViewField));

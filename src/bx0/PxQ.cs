@@ -152,7 +152,7 @@ namespace bx0
             using var batch = this.cYUy(true);
             this.Vj1D(login.UserId);
           }, true);
-          hfE.c23G(RXS.T2dI(RXS.b2d1(ex, new StackTrace())));
+          Logger.c23G(RXS.T2dI(RXS.b2d1(ex, new StackTrace())));
         }
         finally
         {
@@ -235,12 +235,12 @@ namespace bx0
 
     public IEnumerable<kwG> Aj1W()
     {
-      return this.Items.Where(i => sCQ.KCm.WqzG(i) || (i is Oxp lib && lib.lj1J()));
+      return this.Items.Where(i => sCQ.KCm.WqzG(i) || (i is ShortcutItem lib && lib.GetIsActive()));
     }
 
-    public IEnumerable<Oxp> Hj1w()
+    public IEnumerable<ShortcutItem> Hj1w()
     {
-      return this.Items.OfType<Oxp>().Where(i => !i.lj1J());
+      return this.Items.OfType<ShortcutItem>().Where(i => !i.GetIsActive());
     }
 
     public bool aj1M(string item)
@@ -252,14 +252,14 @@ namespace bx0
     {
       if (info == null)
       {
-        this.zYS4(new Oxp(name));
+        this.zYS4(new ShortcutItem(name));
         return;
       }
 
-      var libItem = new Oxp(name.Replace(fraD.xraI.qESJ(53272) + info.COh2 + fraD.xraI.qESJ(22070), ""))
+      var libItem = new ShortcutItem(name.Replace(fraD.xraI.qESJ(53272) + info.COh2 + fraD.xraI.qESJ(22070), ""))
       {
         Hj1x = info.COh2,
-        Jj19 = info.WOhO,
+        FileType = info.WOhO,
         Kj16 = info.xOhG,
         Fj1Q = info.IOh7,
         wj1o = key,
@@ -303,13 +303,13 @@ namespace bx0
       this.VY5u().UYnQ(pos++, new KxM.uxs(login));
       foreach (var libNode in newLibs)
       {
-        var item = new Oxp(libNode.Text.Replace(string.Concat(fraD.xraI.qESJ(22062), libNode.LOw4(), fraD.xraI.qESJ(22070)), ""))
+        var item = new ShortcutItem(libNode.Text.Replace(string.Concat(fraD.xraI.qESJ(22062), libNode.LOw4(), fraD.xraI.qESJ(22070)), ""))
         {
           Hj1x = libNode.LOw4(),
-          Jj19 = libNode.EOw5(),
+          FileType = libNode.EOw5(),
         };
-        item.oj14(true);
-        item.Kj1y(login);
+        item.SetIsActive(true);
+        item.SetUser(login);
         item.Kj16 = libNode.Text;
         item.ToolTip = hUM.aUs.Y2qf(login.Host)
           ? string.Concat(login.Host, fraD.xraI.qESJ(29808), libNode.LOw4())

@@ -10,7 +10,7 @@ namespace bxAr {
         
         internal readonly double Y;
         
-        public DirectionAngle(Vxq4.vxqL vector) {
+        public DirectionAngle(global::Geometry.Vector2D vector) {
             txDm.oWct5B();
             this.X = vector.X;
             this.Y = vector.Y;

@@ -68,7 +68,7 @@ namespace bxSh
         /// <param name="idHook">资源的名称</param>
         /// <param name="hookInfo">资源的信息</param>
         /// <returns>是否成功获取到了资源信息</returns>
-        public static bool IJsJ(IntPtr hglHookDII, object idHook, out oxKM.axKi hookInfo)
+        public static bool IJsJ(IntPtr hglHookDII, object idHook, out oxKM.WindowClassEx hookInfo)
         {
             // Resource info is copied field by field, and the function pointer becomes a delegate,
             // so hookInfo does not keep the native struct.
@@ -76,19 +76,19 @@ namespace bxSh
             // idHook must be a string or null; any other type makes the cast throw.
             if (CxK7.wJJs(hglHookDII, (string)idHook, out openGLInfo))
             {
-                hookInfo = new oxKM.axKi
+                hookInfo = new oxKM.WindowClassEx
                 {
-                    TJuy = openGLInfo.jJuO,
-                    qJuJ = openGLInfo.QJu3,
-                    UJuv = openGLInfo.JJua,
-                    qJuB = openGLInfo.qJuk,
-                    OJum = openGLInfo.VJug,
-                    tJuT = openGLInfo.TJuR,
-                    vJuW = openGLInfo.EJuP,
-                    KJu4 = openGLInfo.aJuQ,
-                    RJus = openGLInfo.BJui,
-                    PJu0 = Marshal.GetDelegateForFunctionPointer<MxKa.TxKu>(openGLInfo.nJux),
-                    GJuq = Marshal.PtrToStringAuto(openGLInfo.AJuK)
+                    Size = openGLInfo.jJuO,
+                    Style = openGLInfo.QJu3,
+                    ClassExtraBytes = openGLInfo.JJua,
+                    WindowExtraBytes = openGLInfo.qJuk,
+                    Instance = openGLInfo.VJug,
+                    Icon = openGLInfo.TJuR,
+                    Cursor = openGLInfo.EJuP,
+                    Background = openGLInfo.aJuQ,
+                    SmallIcon = openGLInfo.BJui,
+                    WindowProc = Marshal.GetDelegateForFunctionPointer<MxKa.TxKu>(openGLInfo.nJux),
+                    ClassName = Marshal.PtrToStringAuto(openGLInfo.AJuK)
                 };
             }
             else

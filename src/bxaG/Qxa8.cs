@@ -4,16 +4,16 @@ namespace bxaG
 {
 	public class Qxa8 : Kxaq.nxa7
 	{
-		public Qxa8(cxuS.UxuM size, Kxaq.nxa7 parent = null) : base(parent)
+		public Qxa8(global::Quaratia.SizeD size, Kxaq.nxa7 parent = null) : base(parent)
 		{
 			// A size is treated as an offset: Width becomes X and Height becomes Y.
-			this.bWaV = new Vxq4.vxqL(size.Width, size.Height);
-			this.TWa8 = qU0.pUt.QTJy(size.Width, size.Height);
+			this.bWaV = new global::Geometry.Vector2D(size.Width, size.Height);
+			this.TWa8 = global::Geometry.AffineTransform.Translation(size.Width, size.Height);
 		}
-		public Qxa8(Vxq4.vxqL offset, Kxaq.nxa7 parent = null) : base(parent)
+		public Qxa8(global::Geometry.Vector2D offset, Kxaq.nxa7 parent = null) : base(parent)
 		{
             bWaV = offset;
-            TWa8 = qU0.pUt.QTJy(offset.X, offset.Y);
+            TWa8 = global::Geometry.AffineTransform.Translation(offset.X, offset.Y);
         }
 
 		protected override string lChS()
@@ -24,7 +24,7 @@ namespace bxaG
 		/// <summary>
 		/// Translation only shifts the point, e.g. (1,2) offset by (10,5) gives (11,7).
 		/// </summary>
-		public override Vxq4.vxqL XCh5(Vxq4.vxqL point)
+		public override global::Geometry.Vector2D XCh5(global::Geometry.Vector2D point)
 		{
 			return point + this.bWaV;
 		}
@@ -34,12 +34,12 @@ namespace bxaG
 			return new Qxa8(this.bWaV, this.IWaZ());
 		}
 
-		public static string wWaF(Vxq4.vxqL offset)
+		public static string wWaF(global::Geometry.Vector2D offset)
 		{
-			return wxDc.FxDB.bJku(534292) + offset.AWhz() + wxDc.FxDB.bJku(22070);
+			return wxDc.FxDB.bJku(534292) + offset.ToShortString() + wxDc.FxDB.bJku(22070);
 		}
 
-		public Vxq4.vxqL bWaV;
+		public global::Geometry.Vector2D bWaV;
         internal static Qxa8 Xd6N;
         internal static bool Vd6p()
         {

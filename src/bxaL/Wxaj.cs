@@ -15,7 +15,7 @@ namespace bxaL
 			this.IWaf = angle;
 			double sin = Math.Sin(radians);
 			double cos = Math.Cos(radians);
-			this.TWa8 = Vxq4.vxqL.HWMs(Vxq4.vxqL.LWMP, sin, cos);
+			this.TWa8 = global::Geometry.Vector2D.CreateRotation(global::Geometry.Vector2D.Zero, sin, cos);
 		}
 
 		protected override string lChS()

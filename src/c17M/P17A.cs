@@ -10,7 +10,7 @@ using dO8q;
 using g1kx;
 using GOf1;
 using J1aX;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using M1k1;
 using M1kH;
 using nIFf;
@@ -179,7 +179,7 @@ namespace c17M
 		{
 			// Splitting on '\n' yields one paragraph per line; an empty string still yields one
 			// empty paragraph.
-			P17A result = new P17A(EVXj.NVXT.IVX3(text).Split('\n').Select((string line) => new V1k9(line, style)));
+			P17A result = new P17A(EVXj.StringExtensions.IVX3(text).Split('\n').Select((string line) => new V1k9(line, style)));
 			result.b17Z(false);
 			return result;
 		}
@@ -248,7 +248,7 @@ namespace c17M
 				{
 					value = value.Substring(1, value.Length - 2);
 				}
-				text = EVXj.NVXT.SVXl(text, value, lLQ0.ELQe.ULf1(142850) + value + lLQ0.ELQe.ULf1(142860), item.Index);
+				text = EVXj.StringExtensions.SVXl(text, value, lLQ0.ELQe.ULf1(142850) + value + lLQ0.ELQe.ULf1(142860), item.Index);
 			}
 			return K17G(text, links, textStyle, linkStyle);
 		}
@@ -489,7 +489,7 @@ namespace c17M
 				text = text.TrimEnd(';', ' ') + lLQ0.ELQe.ULf1(375022);
 			}
 			text = text.TrimEnd(' ', '[', '\n');
-			return lLQ0.ELQe.ULf1(37130) + EVXj.NVXT.pVXR(Text) + lLQ0.ELQe.ULf1(375032) + text;
+			return lLQ0.ELQe.ULf1(37130) + EVXj.StringExtensions.pVXR(Text) + lLQ0.ELQe.ULf1(375032) + text;
 		}
 
 		public IEnumerable<g1kh> YL5R()
@@ -533,7 +533,7 @@ namespace c17M
 				g1kh firstRun = oL56();
 				// Every new paragraph takes its style from the old first run, so other run styles
 				// are lost when Text is set.
-				Paragraphs = EVXj.NVXT.IVX3(value).Split('\n').Select((string line) => new V1k9(line, firstRun)).ToList();
+				Paragraphs = EVXj.StringExtensions.IVX3(value).Split('\n').Select((string line) => new V1k9(line, firstRun)).ToList();
 				b17Z(false);
 			}
 		}
@@ -547,7 +547,7 @@ namespace c17M
 			}
 			else
 			{
-				text = EVXj.NVXT.cVXG(Text, lLQ0.ELQe.ULf1(3272));
+				text = EVXj.StringExtensions.cVXG(Text, lLQ0.ELQe.ULf1(3272));
 			}
 			return g17T(text, oL56());
 		}
@@ -583,7 +583,7 @@ namespace c17M
 			// but the first.
 			foreach (V1k9 item in eVaz.mVap.vVRd(Paragraphs).Skip(1))
 			{
-				item.QL4O().Text = EVXj.NVXT.IVX3(item.QL4O().Text).TrimEnd('\n');
+				item.QL4O().Text = EVXj.StringExtensions.IVX3(item.QL4O().Text).TrimEnd('\n');
 			}
 		}
 
@@ -750,7 +750,7 @@ namespace c17M
 			}
 		}
 
-		public void C17R(Capabilities capabilities, iO8F.LO8L style)
+		public void C17R(Capabilities capabilities, iO8F.FilledTextStyle style)
 		{
 			// Unsupported links are removed from the text itself; the other checks only clear
 			// properties in the style.
@@ -818,12 +818,12 @@ namespace c17M
 			return B12G.C123.g12o(this, options).RLk4(width, true);
 		}
 
-		public XMN2 y17P(double width, LineHeightOptions options)
+		public Size2D y17P(double width, LineHeightOptions options)
 		{
 			return B12G.C123.g12o(this, options).SOfO(width, true);
 		}
 
-		public XMN2 g175(LineHeightOptions options)
+		public Size2D g175(LineHeightOptions options)
 		{
 			return B12G.C123.g12o(this, options).jOfA(true);
 		}

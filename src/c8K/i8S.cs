@@ -1,6 +1,6 @@
 namespace c8K
 {
-	public partial class i8S : o8I.K81
+	public partial class i8S : o8I.SynchronousOperation
 	{
 		private static i8S s_instance;
 		private readonly hdw.Xdn m_editor;
@@ -15,7 +15,7 @@ namespace c8K
 			// Adds one step to the current value rather than setting it, so the total depends on
 			// every caller stepping exactly as many times as counted.
 			s_instance.WtSo (s_instance.HtSc () + s_progressStep);
-			nvU.jvX.Nv3v ().VC6Y ();
+			AppRuntime.AppHost.Services.VC6Y ();
 		}
 		public i8S (Ppf.opO editor, string path)
 		{
@@ -59,7 +59,7 @@ namespace c8K
 				} finally {
 					// Runs even when a file throws, so the cleanup happens whatever stage failed.
 					if (a3j.f3C.fTGa ()) {
-						nvU.jvX.zv3J ().FCYd ();
+						AppRuntime.AppHost.Storage.FCYd ();
 						aUS.hUM.FTmr (null, null);
 					}
 				}
@@ -187,13 +187,13 @@ namespace c8K
 				return;
 			}
 			ftS8 (hVv.VV2.IT1i (wxDc.FxDB.bJku (75180), page.rmhH ()));
-			nvU.jvX.Nv3v ().VC6Y ();
+			AppRuntime.AppHost.Services.VC6Y ();
 			string message = wxDc.FxDB.bJku (76124) + page.rmhH () + wxDc.FxDB.bJku (76156) + UVR.EV6.wTik (false);
 			UVR.EV6.fTiP (message, System.Array.Empty<object> ());
 			aUS.hUM.Message (message, System.Array.Empty<object> ());
 			// The navigation happens inside this scope so that its disposal follows each page
 			// open.
-			using (RUk.lUN collection = nvU.jvX.Nv3v ().pClX (Quaratia.GarbageCollection.GCLevel.Normal)) {
+			using (RUk.lUN collection = AppRuntime.AppHost.Services.pClX (Quaratia.GarbageCollection.GCLevel.Normal)) {
 				editor.DCAH (page.PackageId, default(System.Guid), false);
 			}
 			StepProgress ();
@@ -205,8 +205,8 @@ namespace c8K
 				while (enumerator.MoveNext ()) {
 					vzf.wzO package = enumerator.Current;
 					ftS8 (hVv.VV2.IT1i (wxDc.FxDB.bJku (75140), package.rmhH ()));
-					nvU.jvX.Nv3v ().VC6Y ();
-					using (RUk.lUN collection = nvU.jvX.Nv3v ().pClX (Quaratia.GarbageCollection.GCLevel.Normal)) {
+					AppRuntime.AppHost.Services.VC6Y ();
+					using (RUk.lUN collection = AppRuntime.AppHost.Services.pClX (Quaratia.GarbageCollection.GCLevel.Normal)) {
 						gzw.qzn content = document.a0d8 (package.PackageId, package.gmh8 ());
 						if (content != null) {
 							// Content that is not a stream source is passed on with a null stream.
@@ -267,8 +267,8 @@ namespace c8K
 				while (count < total) {
 					foreach (Quaratia.Platform.Shape shapeKind in G2e.a2K.TviU) {
 						Quaratia.DocumentModel.Objects.VectorShape shape = new Quaratia.DocumentModel.Objects.VectorShape (diagramEditor.Diagram.Vmsi (), Quaratia.Platform.Shape.Rectangle, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
-						Vxq4.vxqL location = new Vxq4.vxqL (column * cellWidth, row * cellHeight);
-						cxuS.UxuM size = new cxuS.UxuM (90d, 90d);
+						global::Geometry.Vector2D location = new global::Geometry.Vector2D (column * cellWidth, row * cellHeight);
+						global::Quaratia.SizeD size = new global::Quaratia.SizeD (90d, 90d);
 						shape.j0hZ (new gxqi.Qxqy (location, size), true);
 						shape.Shape = shapeKind;
 						// The hue cycles through 30 steps, so shape 31 repeats the colour of shape
@@ -277,7 +277,7 @@ namespace c8K
 						shape.Fill = new hxuX.Dxup (color);
 						System.Collections.Generic.List<YJv.oJ2> objects = new System.Collections.Generic.List<YJv.oJ2> ();
 						objects.Add (shape);
-						Qc5.tcg command = Qc5.tcg.U0zG (objects, diagramEditor.Diagram, diagramEditor.mMLF (), default(Vxq4.vxqL), null);
+						Qc5.tcg command = Qc5.tcg.U0zG (objects, diagramEditor.Diagram, diagramEditor.mMLF (), default(global::Geometry.Vector2D), null);
 						diagramEditor.mMUh (command, true);
 						// Ten shapes per row on a 100-unit grid; each 90 by 90 shape leaves a
 						// 10-unit gap.
@@ -287,12 +287,12 @@ namespace c8K
 						}
 						// Scrolls to the current row on shapes 0, 50, 100 and so on.
 						if (count % 50 == 0) {
-							diagramEditor.cMjs (new Vxq4.vxqL (0d, location.Y));
+							diagramEditor.cMjs (new global::Geometry.Vector2D (0d, location.Y));
 						}
 						count++;
 						ftS8 (string.Format (wxDc.FxDB.bJku (203852), count));
 						WtSo (count * 100d / total);
-						nvU.jvX.Nv3v ().VC6Y ();
+						AppRuntime.AppHost.Services.VC6Y ();
 						if (count >= total) {
 							break;
 						}
@@ -305,9 +305,9 @@ namespace c8K
 					int[] primes = new int[] { 2, 3, 5, 7, 11, 13, 17 };
 					// Integer division makes (n - 2) / 15 zero for every prime below 17 and one
 					// for 17, so six stops sit at 0 and one at 1.
-					shape.Fill = new Gx7D.Ex7e (Wgh.zgc.vTqL<QxQ9.WxQE> (Wgh.zgc.Select<int, QxQ9.WxQE> (primes, n => new QxQ9.WxQE ((n - 2) / 15, nxAg.NxAU.XmoO ((n + count) % 30 / 30d, 1d, 1d, 1d)))));
+					shape.Fill = new Gx7D.LinearGradient (Wgh.zgc.vTqL<QxQ9.WxQE> (Wgh.zgc.Select<int, QxQ9.WxQE> (primes, n => new QxQ9.WxQE ((n - 2) / 15, nxAg.NxAU.XmoO ((n + count) % 30 / 30d, 1d, 1d, 1d)))));
 					if (count % 50 == 0) {
-						diagramEditor.cMjs (new Vxq4.vxqL (0d, shape.Location.Y));
+						diagramEditor.cMjs (new global::Geometry.Vector2D (0d, shape.Location.Y));
 					}
 					diagramEditor.GMUr (shape, false, true);
 					count++;
@@ -315,7 +315,7 @@ namespace c8K
 					// Progress uses the fixed total, so if the diagram holds more than total
 					// shapes the value passes 100.
 					WtSo (count * 100d / total);
-					nvU.jvX.Nv3v ().VC6Y ();
+					AppRuntime.AppHost.Services.VC6Y ();
 				}
 			});
 		}

@@ -19,7 +19,7 @@ namespace c9M
     {
         private string elementId;
         private int elementCounter;
-        private Wtt.KtD markup;
+        private Wtt.HtmlWriter markup;
         private NtX.ftf styleSheet;
         internal string kgeS;
         private readonly Dictionary<Guid, string> styleClasses;
@@ -45,7 +45,7 @@ namespace c9M
         {
             // Fresh markup and style sheet per element, so nothing from an earlier element leaks
             // into this one's output.
-            this.markup = new KtD();
+            this.markup = new HtmlWriter();
             this.styleSheet = new ftf();
             prxs bounds = richText.BoundingRect;
             // Rect is made relative to the bounding box's top-left corner; e.g. Rect at (120,80)
@@ -55,7 +55,7 @@ namespace c9M
             this.Ggee();
             this.styleSheet.cgPJ(this.elementId, richText, true);
             this.markup.HgaX(true);
-            this.markup.egaz(Gfg.ffS.p2RT(new string[]
+            this.markup.egaz(Gfg.FileHelper.p2RT(new string[]
             {
                 fraD.xraI.qESJ(254112),
                 fraD.xraI.qESJ(254112),
@@ -63,7 +63,7 @@ namespace c9M
                 fraD.xraI.qESJ(264516)
             }));
             this.markup.egaz(fraD.xraI.qESJ(295650) + utl.dgDc);
-            this.markup.egaz(Gfg.ffS.p2RT(new string[]
+            this.markup.egaz(Gfg.FileHelper.p2RT(new string[]
             {
                 fraD.xraI.qESJ(254112),
                 fraD.xraI.qESJ(254112),

@@ -29,12 +29,12 @@ namespace cH0
 
         public cQt.sQv JDD() => colorPicker;
         void SetColorPicker(cQt.sQv a) { colorPicker = a; }
-        public Tto.ftY VD8() => ebo as Tto.ftY;
-        public void yDd(Tto.ftY a) {
+        public Tto.JnPProvider VD8() => ebo as Tto.JnPProvider;
+        public void yDd(Tto.JnPProvider a) {
             ebo = a;
         }
         void Initialize(Eff.wfO a = null) {
-            yDd(new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit)
+            yDd(new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit)
             {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit
@@ -124,15 +124,15 @@ namespace cH0
             layoutGrid.NshR(15d);
             var d = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31842)), spreadBox, ControlSize: Quaratia.Platform.ControlSize.Micro);
             layoutGrid.ks7M(new GnV.JnP[]{
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = colorButton
                 },
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
                 },
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
                 },
@@ -178,15 +178,15 @@ namespace cH0
             layoutGrid.cshi(10d);
             layoutGrid.NshR(15d);
             layoutGrid.ks7M(new GnV.JnP[]{
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
                 },
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
                 },
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
                 },
@@ -229,15 +229,15 @@ namespace cH0
             layoutGrid.cshi(10d);
             layoutGrid.NshR(15d);
             layoutGrid.ks7M(new GnV.JnP[]{
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = colorButton
                 },
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31858)), offsetXBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
                 },
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                 {
                     Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31864)), offsetYBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
                 },
@@ -246,9 +246,9 @@ namespace cH0
             if (trailingControl != null)
             {
                 // Left inset of 38 sets the trailing control apart from the blur cell.
-                trailingControl.XsoH(new QxQd.SxQx(38d, 0d, 0d, 0d));
+                trailingControl.XsoH(new global::Quaratia.RectD(38d, 0d, 0d, 0d));
                 layoutGrid.ks7M(new GnV.JnP[]{
-                    new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                    new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                     {
                         Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
                     },
@@ -261,7 +261,7 @@ namespace cH0
                 // the right-hand column.
                 layoutGrid.ks7M(new GnV.JnP[]{
                     new GnV.JnP(),
-                    new Tto.ftY(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
+                    new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center)
                     {
                         Content = Jqt.Jqv.otka(VV2.DT1g(wxDc.FxDB.bJku(31870)), blurBox, ControlSize: Quaratia.Platform.ControlSize.Micro)
                     }
@@ -281,7 +281,7 @@ namespace cH0
         /// Live preview: the hovered color is stored and a change is signalled; nCMH uses it only
         /// while the popup is open.
         /// </summary>
-        void OnColorPreview(object a, i2D<GxQJ.NxQk> b) {
+        void OnColorPreview(object a, ValueEventArgs<GxQJ.NxQk> b) {
             previewColor = b.Value;
             Vbd.QTKX(this, EventArgs.Empty);
         }
@@ -312,13 +312,13 @@ namespace cH0
         }
         void IgnoreEvent(object a, EventArgs b) { }
         void OnPopupRequested(object a, EventArgs b) => zsx4(JDD().lUI().lsxq());
-        public override void pCMd(YxdQ a) {
+        public override void pCMd(PropertyValue a) {
             // While the color popup is open, incoming values are ignored so they cannot overwrite
             // the preview the user is choosing from.
             if (colorPopupOpen) { return; }
             // vb8 stays set for the whole block, so the change handlers raised by assigning
             // control values return early and do not echo the load back as a user edit.
-            using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), vb8))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), vb8))
             {
                 Indeterminate = a.Indeterminate;
                 var b = ((Cxdq<Uxqk.uxqN>)a).Value;

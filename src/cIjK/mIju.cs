@@ -33,7 +33,7 @@ namespace cIjK
     using OOzw;
     using oyUQ;
     using pIyO;
-    using QA5e;
+    using pA5n = global::Geometry.Rect;
     using qyUr;
     using rVaK;
     using ryfv;
@@ -77,17 +77,17 @@ namespace cIjK
 
         private static readonly string[] extraScriptNames;
 
-        private readonly UIyU startingHandlers;
+        private readonly SimpleWeakEvent startingHandlers;
 
-        private readonly UIyU preparingHandlers;
+        private readonly SimpleWeakEvent preparingHandlers;
 
-        private readonly UIyU pagesWrittenHandlers;
+        private readonly SimpleWeakEvent pagesWrittenHandlers;
 
-        private readonly UIyU pageStartingHandlers;
+        private readonly SimpleWeakEvent pageStartingHandlers;
 
-        private readonly UIyU resourcesCopiedHandlers;
+        private readonly SimpleWeakEvent resourcesCopiedHandlers;
 
-        private readonly UIyU finishingHandlers;
+        private readonly SimpleWeakEvent finishingHandlers;
 
         private List<GVXO> errors;
 
@@ -136,12 +136,12 @@ namespace cIjK
         public mIju(b1Fp solution)
         {
             this.usedPageNames = new PVPe<string>();
-            this.startingHandlers = new UIyU();
-            this.preparingHandlers = new UIyU();
-            this.pagesWrittenHandlers = new UIyU();
-            this.pageStartingHandlers = new UIyU();
-            this.resourcesCopiedHandlers = new UIyU();
-            this.finishingHandlers = new UIyU();
+            this.startingHandlers = new SimpleWeakEvent();
+            this.preparingHandlers = new SimpleWeakEvent();
+            this.pagesWrittenHandlers = new SimpleWeakEvent();
+            this.pageStartingHandlers = new SimpleWeakEvent();
+            this.resourcesCopiedHandlers = new SimpleWeakEvent();
+            this.finishingHandlers = new SimpleWeakEvent();
             this.optimizeLog = new StringBuilder();
             this.solution = solution;
         }
@@ -158,7 +158,7 @@ namespace cIjK
 
         protected void LIjl(EventArgs e)
         {
-            this.startingHandlers.vIyi(this, e);
+            this.startingHandlers.Raise(this, e);
         }
 
         public void UIbp(EventHandler value)
@@ -173,7 +173,7 @@ namespace cIjK
 
         protected void MIja(EventArgs e)
         {
-            this.preparingHandlers.vIyi(this, e);
+            this.preparingHandlers.Raise(this, e);
         }
 
         public void TIir(EventHandler value)
@@ -188,7 +188,7 @@ namespace cIjK
 
         protected void oIjk(EventArgs e)
         {
-            this.pagesWrittenHandlers.vIyi(this, e);
+            this.pagesWrittenHandlers.Raise(this, e);
         }
 
         public void QIic(EventHandler value)
@@ -203,7 +203,7 @@ namespace cIjK
 
         protected void LIj7(EventArgs e)
         {
-            this.pageStartingHandlers.vIyi(this, e);
+            this.pageStartingHandlers.Raise(this, e);
         }
 
         public void VIiy(EventHandler value)
@@ -218,7 +218,7 @@ namespace cIjK
 
         protected void oIjD(EventArgs e)
         {
-            this.resourcesCopiedHandlers.vIyi(this, e);
+            this.resourcesCopiedHandlers.Raise(this, e);
         }
 
         public void HIiO(EventHandler value)
@@ -233,7 +233,7 @@ namespace cIjK
 
         protected void mIjC(EventArgs e)
         {
-            this.finishingHandlers.vIyi(this, e);
+            this.finishingHandlers.Raise(this, e);
         }
 
         public int BIb6()
@@ -360,7 +360,7 @@ namespace cIjK
         /// scripts, global variables, and styles. Configuration runs before the sitemap, and the
         /// sitemap assigns the page file names that the later steps read.
         /// </summary>
-        private void WriteDocumentData(IIDI document)
+        private void WriteDocumentData(DesignDocument document)
         {
             StreamWriter value = CreateWriter(zV2Y.bV2B.PV2l(new string[] { OutputDirectory(), lLQ0.ELQe.ULf1(269414) }));
             value.Write(lLQ0.ELQe.ULf1(269450));
@@ -393,7 +393,7 @@ namespace cIjK
             value.Close();
         }
 
-        private void WriteStyles(IIDI document, nVp3 jsWriter)
+        private void WriteStyles(DesignDocument document, nVp3 jsWriter)
         {
             using (jsWriter.aVpW())
             {
@@ -621,7 +621,7 @@ namespace cIjK
                             string text = (string)IIbZ()[item.PackageId];
                             // Pages with no assigned file name are skipped without writing
                             // anything.
-                            if (EVXj.NVXT.WVXv(text))
+                            if (EVXj.StringExtensions.IsNotNullOrEmpty(text))
                             {
                                 SetCurrentPageName(text);
                                 LIj7(EventArgs.Empty);
@@ -660,7 +660,7 @@ namespace cIjK
             else
             {
                 fields = eVaz.mVap.lVD1<string>(eVaz.mVap.Select<IOPt, string>(
-                    eVaz.mVap.CVkx<IOPt>(this.solution.I1sC(), f => f.Selected && EVXj.NVXT.WVXv(f.HOPn())),
+                    eVaz.mVap.CVkx<IOPt>(this.solution.I1sC(), f => f.Selected && EVXj.StringExtensions.IsNotNullOrEmpty(f.HOPn())),
                     f => f.HOPn()));
             }
             newContext.hyXd(fields);
@@ -760,7 +760,7 @@ namespace cIjK
             string name = (string)IIbZ()[pageId];
             context.QyXe().eySZ();
             context.QyXe().zySS(false);
-            context.QyXe().sySD(fyuM.uyuA.Qyus(solution.rFrX().gODS(pageId).SOlJ(), true));
+            context.QyXe().sySD(fyuM.TextMarkup.Qyus(solution.rFrX().gODS(pageId).SOlJ(), true));
             context.QyXe().JyS6(lLQ0.ELQe.ULf1(271194), null, lLQ0.ELQe.ULf1(271212));
             context.QyXe().JyS6(lLQ0.ELQe.ULf1(271246), null, lLQ0.ELQe.ULf1(271298));
             context.QyXe().NySP(page);
@@ -878,7 +878,7 @@ namespace cIjK
         /// </summary>
         private void WritePageData(Guid pageId, IyUx page)
         {
-            IIDI iidi = (IIDI)(object)this.solution.rFrX();
+            DesignDocument iidi = (DesignDocument)(object)this.solution.rFrX();
             StreamWriter streamWriter = CreateWriter(Path.Combine(context.SyZW(), lLQ0.ELQe.ULf1(271158)));
             streamWriter.Write(lLQ0.ELQe.ULf1(271902));
             nVp3 jsWriter = nVp3.Create(streamWriter);
@@ -1033,7 +1033,7 @@ namespace cIjK
                     P17A note = widget.Annotation.AIlN(text);
                     if (!QIK2.LIlx(note))
                     {
-                        jsWriter.DVp7(fyuM.uyuA.Qyus(text, true), fyuM.uyuA.ByuT(note, this.context, VOPp.oOP2.xO57(QIK2.gIlv), false, false), false, false);
+                        jsWriter.DVp7(fyuM.TextMarkup.Qyus(text, true), fyuM.TextMarkup.DocumentToMarkup(note, this.context, VOPp.oOP2.xO57(QIK2.gIlv), false, false), false, false);
                     }
                 }
             }
@@ -1089,9 +1089,9 @@ namespace cIjK
                 if (state != null)
                 {
                     string text = state.QL6A().JyV3();
-                    if (!EVXj.NVXT.gVXf(text))
+                    if (!EVXj.StringExtensions.IsNullOrEmpty(text))
                     {
-                        values.Add(new aV89<string, string>(fyuM.uyuA.Qyus(dybB.kybi.Cyb3(AnnotationTableSpecialField.Interactions), true), fyuM.uyuA.Qyus(text, true)));
+                        values.Add(new aV89<string, string>(fyuM.TextMarkup.Qyus(dybB.kybi.Cyb3(AnnotationTableSpecialField.Interactions), true), fyuM.TextMarkup.Qyus(text, true)));
                     }
                 }
             }
@@ -1105,9 +1105,9 @@ namespace cIjK
                 if (state != null)
                 {
                     string text = state.Text;
-                    if (!EVXj.NVXT.gVXf(text))
+                    if (!EVXj.StringExtensions.IsNullOrEmpty(text))
                     {
-                        values.Add(new aV89<string, string>(fyuM.uyuA.Qyus(dybB.kybi.Cyb3(AnnotationTableSpecialField.WidgetText), true), fyuM.uyuA.Qyus(text, true)));
+                        values.Add(new aV89<string, string>(fyuM.TextMarkup.Qyus(dybB.kybi.Cyb3(AnnotationTableSpecialField.WidgetText), true), fyuM.TextMarkup.Qyus(text, true)));
                     }
                 }
             }
@@ -1116,10 +1116,10 @@ namespace cIjK
         private void AddNote(QIK2 item, List<aV89<string, string>> values, string fieldName)
         {
             P17A note = item.AIlN(fieldName);
-            if (note != null && !EVXj.NVXT.gVXf(note.Text))
+            if (note != null && !EVXj.StringExtensions.IsNullOrEmpty(note.Text))
             {
-                string text = fyuM.uyuA.ByuT(note, context, VOPp.oOP2.xO57(QIK2.gIlv), false, false);
-                values.Add(new aV89<string, string>(fyuM.uyuA.Qyus(fieldName, true), text));
+                string text = fyuM.TextMarkup.DocumentToMarkup(note, context, VOPp.oOP2.xO57(QIK2.gIlv), false, false);
+                values.Add(new aV89<string, string>(fyuM.TextMarkup.Qyus(fieldName, true), text));
             }
         }
 
@@ -1266,7 +1266,7 @@ namespace cIjK
         /// IOException while copying resources is rethrown with the output directory named in the
         /// message.
         /// </summary>
-        private void WritePrototypeResources(IIDI document)
+        private void WritePrototypeResources(DesignDocument document)
         {
             Directory.CreateDirectory(zV2Y.bV2B.PV2l(new string[] { OutputDirectory(), lLQ0.ELQe.ULf1(272488) }));
             Directory.CreateDirectory(zV2Y.bV2B.PV2l(new string[] { OutputDirectory(), zyup.Myu2.tylM }));
@@ -1351,7 +1351,7 @@ namespace cIjK
                 using (StreamReader streamReader = fileInfo.OpenText())
                 {
                     streamWriter.Write(lLQ0.ELQe.ULf1(272942), fileInfo.Name);
-                    streamWriter.Write(EVXj.NVXT.IVX3(streamReader.ReadToEnd()));
+                    streamWriter.Write(EVXj.StringExtensions.IVX3(streamReader.ReadToEnd()));
                 }
             }
             streamWriter.Flush();
@@ -1379,7 +1379,7 @@ namespace cIjK
         /// </summary>
         private void WriteSitemapNode(nVp3 jsWriter, NyyI node, List<Guid> idsToInclude)
         {
-            IIDI iidi = this.solution.V1Hx();
+            DesignDocument iidi = this.solution.V1Hx();
             Guid pageId = iidi.Sitemap.EL6G(node);
             mOlh page = iidi.gODS(pageId);
             if (!idsToInclude.Contains(pageId))
@@ -1452,7 +1452,7 @@ namespace cIjK
             PVPe<string> pVPe = new PVPe<string>();
             Hashtable hashtable = new Hashtable();
             cVJj<string, Guid> lookup = new cVJj<string, Guid>();
-            foreach (NyyI node in ((IIDI)document).Sitemap.Tree.Children)
+            foreach (NyyI node in ((DesignDocument)document).Sitemap.Tree.Children)
             {
                 CollectPageNames(document, node, pVPe, hashtable, lookup, false);
             }
@@ -1468,7 +1468,7 @@ namespace cIjK
             cVJj<string, Guid> cVJj = new cVJj<string, Guid>();
             PVPe<string> pVPe = new PVPe<string>();
             Hashtable hashtable = new Hashtable();
-            foreach (NyyI node in ((IIDI)document).Sitemap.Tree.Children)
+            foreach (NyyI node in ((DesignDocument)document).Sitemap.Tree.Children)
             {
                 CollectPageNames(document, node, pVPe, hashtable, cVJj, lowerCase);
             }
@@ -1481,7 +1481,7 @@ namespace cIjK
         /// </summary>
         private static void CollectPageNames(object document, object node, PVPe<string> usedNames, object fileNames, cVJj<string, Guid> lookup, bool lowerCase)
         {
-            Guid key = ((IIDI)document).Sitemap.EL6G((NyyI)node);
+            Guid key = ((DesignDocument)document).Sitemap.EL6G((NyyI)node);
             if (((DOD9)document).gODS(key) != null)
             {
                 string text = mIju.GetPageFileName(document, key, usedNames, fileNames);
@@ -1511,7 +1511,7 @@ namespace cIjK
         /// </summary>
         private static string GetUniqueName(PVPe<string> usedNames, object title, Guid pageId)
         {
-            string name = (string)fyuM.uyuA.tyuL(EVXj.NVXT.First(title, 50));
+            string name = (string)fyuM.TextMarkup.tyuL(EVXj.StringExtensions.First(title, 50));
             if (!usedNames.Contains(name.ToLowerInvariant()) && !name.Equals(lLQ0.ELQe.ULf1(71150), StringComparison.InvariantCultureIgnoreCase))
             {
                 return name;
@@ -1618,7 +1618,7 @@ namespace cIjK
             {
                 lock (this.optimizeLog)
                 {
-                    this.optimizeLog.Append(nIy6.XIyR.HIyP(ex));
+                    this.optimizeLog.Append(nIy6.ExceptionExtensions.ToDetailedString(ex));
                 }
             }
         }

@@ -3,19 +3,19 @@ using System.Collections.Generic;
 using Quaratia.DocumentModel.Objects;
 using bMm;
 using C20;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using d01;
 using Eff;
 using GnV;
 using gxqi;
 using KKt;
 using PM6;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using S2p;
 using sSn;
 using TxA2;
 using uvO;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxDz;
 using Wgh;
 using wK2;
@@ -29,7 +29,7 @@ namespace cKE {
   public class rKh : H05 {
     // Fields
 
-    internal readonly RSf HyGT;
+    internal readonly EmbeddedZone HyGT;
     private tMw.UW3 panelPicker;
     private AKv stateList;
     private readonly tMw editor;
@@ -72,17 +72,17 @@ namespace cKE {
       // Unsubscribe from the old panel before swapping so events from a deselected panel no longer
       // reposition the bar.
       if (panelPicker.Jyre() != null) {
-        panelPicker.Jyre().h0v7(new EventHandler<i2D<object>>(this.OnPanelChanged));
+        panelPicker.Jyre().h0v7(new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged));
       }
       panelPicker.lyrc(panel);
       if (panelPicker.Jyre() != null) {
-        panelPicker.Jyre().B0vD(new EventHandler<i2D<object>>(this.OnPanelChanged));
+        panelPicker.Jyre().B0vD(new EventHandler<ValueEventArgs<object>>(this.OnPanelChanged));
       }
     }
 
     private void OnPanelChanged(
       object sender,
-      i2D<object> e
+      ValueEventArgs<object> e
     ) {
       // Repositioning is skipped while hidden; OnVisibleChanged repositions once shown.
       if (this.Visible) {
@@ -98,7 +98,7 @@ namespace cKE {
       CornerRadius = 2.0;
       this.stateList = new AKv(editorRoot);
       this.stateList.XsoH(new SxQx(4.0, 0.0, 7.0, 0.0));
-      this.stateList.EyG4(new EventHandler<i2D<DynamicPanel>>(this.OnStateSelected));
+      this.stateList.EyG4(new EventHandler<ValueEventArgs<DynamicPanel>>(this.OnStateSelected));
       this.panelPicker = new tMw.UW3(editorRoot, editorRoot.Client.DCA6(), editor);
       this.panelPicker.XsoH(new SxQx(4.0, 0.0, 0.0, 0.0));
       wfO stateButton = new wfO(Hv0.all_states, new UxuM(0.0, 1.0), false, false, (Func<GxAR, GxAR>)null);
@@ -121,7 +121,7 @@ namespace cKE {
 
     private void OnStateSelected(
       object sender,
-      i2D<DynamicPanel> e
+      ValueEventArgs<DynamicPanel> e
     ) {
       editor.kyqb(e.Value.CurrentPanelDiagram);
     }

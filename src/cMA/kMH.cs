@@ -6,7 +6,7 @@ namespace cMA
     {
         private readonly KLs.Ojz dataSource;
 
-        public UJo.BJY Data
+        public UJo.SearchResultEventArgs Data
         {
             get { return dataSource.qhoT(); }
         }

@@ -5,7 +5,6 @@ using Quaratia.Platform;
 using Quaratia.Presentation;
 using Quaratia.Presentation.Dialog;
 using MelsaVan;
-using DevComponents.DotNetBar;
 using FRF;
 using mRL;
 using Nrec;
@@ -70,16 +69,16 @@ namespace cMl
 		{
 			if (base.lFjM())
 			{
-				AZb.eZV eZV = nGAY().fZq() as AZb.eZV;
+				AZb.TargetNode eZV = nGAY().fZq() as AZb.TargetNode;
 				// A selection with no such item, or one matching GG9h(), is always accepted.
 				if (eZV == null || eZV.aOsL().PgcB(GG9h()))
 				{
 					return true;
 				}
 				// Otherwise this kind is accepted only when M7YU() is false.
-				if (eZV is tkB.Ek0 ek0)
+				if (eZV is tkB.ActionPathNode ek0)
 				{
-					return !ek0.M7YU();
+					return !ek0.ContainsActionPath();
 				}
 				return true;
 			}

@@ -24,11 +24,11 @@ namespace cOam
         private uODH.DOD9 model;
         private Guid uniqueId;
 
-        private readonly QIyF<
+        private readonly WeakEvent<
             L18J<
                 aV89<Guid, Guid>
             >
-        > idsChanged = new QIyF<
+        > idsChanged = new WeakEvent<
             L18J<
                 aV89<Guid, Guid>
             >
@@ -132,7 +132,7 @@ namespace cOam
 
         protected void uOao(L18J<aV89<Guid, Guid>> a)
         {
-            idsChanged.vIyi(this, a);
+            idsChanged.Raise(this, a);
         }
 
         public void bOaQ(IEnumerable<Guid> a)

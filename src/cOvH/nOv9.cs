@@ -20,7 +20,7 @@ namespace cOvH {
         }
 
         public static Guid eOvb(this object item) {
-            return item == null ? Guid.Empty : ((iOnT.UOnH)item).Id;
+            return item == null ? Guid.Empty : ((iOnT.AdaptiveViewSet)item).Id;
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace cOvH {
         /// Throws InvalidCastException when name is not a string.
         /// </summary>
         public static COnD.eOn7 iOvB(this IEnumerable<COnD.eOn7> views, object name, bool skipEmpty = true) {
-            return skipEmpty && EVXj.NVXT.gVXf((string)name) ? null : views.FirstOrDefault((COnD.eOn7 view) => view.Name == (string)name);
+            return skipEmpty && EVXj.StringExtensions.IsNullOrEmpty((string)name) ? null : views.FirstOrDefault((COnD.eOn7 view) => view.Name == (string)name);
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace cd9
             this.Client.hCAt().Add(clientExtension);
             this.E4Y = t7r.N7I.Gttf();
             this.CreateToolboxes();
-            this.d4j = new sHK.YHS { Client = initClient };
+            this.d4j = new sHK.ReferencePlus { Client = initClient };
             P7k.o7N node = new P7k.o7N { Client = initClient };
             this.dockPanel = new q71.J75();
             // The dock panel stays in the PsDj(true) state until the finally block disposes the
@@ -113,7 +113,7 @@ namespace cd9
         /// </summary>
         public IDisposable A4W()
         {
-            return RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetSuspended), this.m4F());
+            return RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspended), this.m4F());
         }
 
         /// <summary>
@@ -264,7 +264,7 @@ namespace cd9
             foreach (t7r.N7I info in Wgh.zgc.bTuF<t7r.N7I>(this.E4Y, l => l.HttX() && l.bthT()))
             {
                 v7X.A7p container = new v7X.A7p(this, info);
-                this.client.iCve(container, info.Gthm, false, Vxq4.vxqL.LWMP);
+                this.client.iCve(container, info.Gthm, false, global::Geometry.Vector2D.Zero);
             }
         }
 
@@ -278,7 +278,7 @@ namespace cd9
             IDisposable disposableCore = this.A4W();
             try
             {
-                if (!nvU.jvX.Tv3o())
+                if (!AppRuntime.AppHost.Tv3o())
                 {
                     this.client.DCA6().pWFJ().Info.Value = true;
                 }
@@ -387,7 +387,7 @@ namespace cd9
         /// Called while a container is dragged. The window is shown at opacity 0.4 over a valid
         /// drop target and at 0.8 otherwise.
         /// </summary>
-        public void G41(v7X.A7p container, Vxq4.vxqL location)
+        public void G41(v7X.A7p container, global::Geometry.Vector2D location)
         {
             this.DropTarget = this.V4K(container, location);
             MHG.UH8 window = container.Utwc();
@@ -415,7 +415,7 @@ namespace cd9
         /// rectangle contains the point wins. Only after that is the dock panel hit-tested in its
         /// own coordinates. Returns null when nothing is hit.
         /// </summary>
-        public fHp.KHW V4K(v7X.A7p currentContainer, Vxq4.vxqL location)
+        public fHp.KHW V4K(v7X.A7p currentContainer, global::Geometry.Vector2D location)
         {
             foreach (MHG.UH8 window in Wgh.zgc.bTuF<MHG.UH8>(this.client.sx1().oIr(), w => !ReferenceEquals(w, currentContainer.Utwc()) && w.CanDropAndSnap))
             {
@@ -425,7 +425,7 @@ namespace cd9
                     return window.ToolboxContainer.FCM4(window.ToolboxContainer.tsD6(location));
                 }
             }
-            Vxq4.vxqL panelLocation = this.dockPanel.tsD6(location);
+            global::Geometry.Vector2D panelLocation = this.dockPanel.tsD6(location);
             gxqi.Qxqy panelBounds = this.dockPanel.asoC();
             if (panelBounds.Contains(panelLocation))
             {
@@ -438,7 +438,7 @@ namespace cd9
         /// Marks the entry as floating with no dock side, and sets column and row to -1 before the
         /// window is opened at the given location and size.
         /// </summary>
-        public void G4Q(v7X.A7p container, Vxq4.vxqL location, Vxq4.vxqL offset, cxuS.UxuM size)
+        public void G4Q(v7X.A7p container, global::Geometry.Vector2D location, global::Geometry.Vector2D offset, global::Quaratia.SizeD size)
         {
             container.Ptwn().Dthq = ToolBoxLayoutState.FloatingWindow;
             container.Ptwn().uth4 = DockStyle.None;
@@ -525,7 +525,7 @@ namespace cd9
                 v7X.A7p container = new v7X.A7p(this, info);
                 if (info.HttX())
                 {
-                    this.client.iCve(container, info.Gthm, false, Vxq4.vxqL.LWMP);
+                    this.client.iCve(container, info.Gthm, false, global::Geometry.Vector2D.Zero);
                     return;
                 }
                 info.Dthq = ToolBoxLayoutState.DockedExpanded;
@@ -774,6 +774,6 @@ namespace cd9
         private readonly M3A.G3d<Cvq.gv7> commandKeyPressedHandlers;
         private hdw.Xdn client;
         private fHp.KHW dropTarget;
-        public readonly sHK.YHS d4j;
+        public readonly sHK.ReferencePlus d4j;
     }
 }

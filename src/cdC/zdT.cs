@@ -8,7 +8,7 @@ namespace cdC
 	/// </summary>
 	internal class zdT : gxf
 	{
-		public zdT(FJB instance)
+		public zdT(ProjectDocument instance)
 			: base(instance)
 		{
 		}

@@ -32,11 +32,11 @@ namespace cgsW
 			}
 		}
 
-		private readonly pIyO.UIyU changed;
+		private readonly pIyO.SimpleWeakEvent changed;
 
 		private void OnChanged(EventArgs args)
 		{
-			changed.vIyi(this,args);
+			changed.Raise(this,args);
 		}
 
 		public object igsk()
@@ -46,7 +46,7 @@ namespace cgsW
 
 		private readonly jUo0.bUoe optionsTextBox;
 
-		private readonly JU8a.sU8l optionsPopup;
+		private readonly JU8a.Popup optionsPopup;
 
 		private object argument;
 

@@ -11,7 +11,7 @@ namespace cryr
         tOxm.jOxd styleBox;
         oOIL.zOIq moreButton;
         hOM0.wOMe overflowPanel;
-        JU8a.sU8l overflowPopup;
+        JU8a.Popup overflowPopup;
         bool isUpdatingLayout = false;
 
         XOFN.YOFg visibilityGroup;
@@ -30,17 +30,17 @@ namespace cryr
         double alignmentThreshold = 0;
         double emphasisThreshold = 0;
 
-        public static readonly xAPw.dAPE xryX;
+        public static readonly global::Quaratia.Geometry.Vector2D xryX;
         public grj8.Prj4 hryZ;
 
         tOxm.jOxd fontFamilyBox;
 
-        BAW8.OAW4 ToolbarMargin() => new BAW8.OAW4(0d, 5d, 0d, 5d);
+        BAW8.BoundingBox ToolbarMargin() => new BAW8.BoundingBox(0d, 5d, 0d, 5d);
 
         static Pryx()
         {
             dLvA.DLvO.MTTr();
-            xryX = new xAPw.dAPE(0d, 0d);
+            xryX = new global::Quaratia.Geometry.Vector2D(0d, 0d);
         }
 
         void OnFontFamilyBoxActivated(object sender, EventArgs e)
@@ -59,7 +59,7 @@ namespace cryr
         {
             if (overflowPopup == null)
             {
-                JU8a.sU8l popup = new JU8a.sU8l(false);
+                JU8a.Popup popup = new JU8a.Popup(false);
                 popup.SUJ4(overflowPanel);
                 popup.sUpf = true;
                 popup.RU2N(true);
@@ -86,17 +86,17 @@ namespace cryr
             // Places the popup just under the toolbar's bottom edge rather than under the button,
             // using the difference between the two bottom margins.
             double y = moreButton.Height + WO9s().Bottom - moreButton.WO9s().Bottom;
-            placement.dL2S(overflowPopup, moreButton.uOFt(new xAPw.dAPE(x, y)), null);
+            placement.dL2S(overflowPopup, moreButton.uOFt(new global::Quaratia.Geometry.Vector2D(x, y)), null);
         }
 
-        void OnOverflowPopupVisibleChanged(object sender, EventArgs e) => moreButton.NO1x(((JU8a.sU8l)sender).Visible);
+        void OnOverflowPopupVisibleChanged(object sender, EventArgs e) => moreButton.NO1x(((JU8a.Popup)sender).Visible);
 
         protected override void KLSw()
         {
-            moreButton = new oOIL.zOIq(pU1q.HU1M.more, lMNp.XMN2.OMcQ, false, false, (Func<uABq.bABM, uABq.bABM>)null);
-            moreButton.KO99(new BAW8.OAW4(8d, 2d, 8d, 3d));
+            moreButton = new oOIL.zOIq(pU1q.HU1M.more, global::Geometry.Size2D.Zero, false, false, (Func<uABq.BrushBase, uABq.BrushBase>)null);
+            moreButton.KO99(new BAW8.BoundingBox(8d, 2d, 8d, 3d));
             moreButton.Visible = false;
-            moreButton.Size = new lMNp.XMN2(20d, 30d);
+            moreButton.Size = new global::Geometry.Size2D(20d, 30d);
             moreButton.JOyk(false);
 
             moreButton.GOLJ(new EventHandler<b14t.c14w>(OnMoreButtonClick));
@@ -355,15 +355,15 @@ namespace cryr
             group.Vertical = false;
             group.IOM4(8d);
 
-            POUh.aOUm horizontalButtons = new POUh.aOUm(true, Array.Empty<oOIL.zOIq>());
+            POUh.SimpleButtonGroup horizontalButtons = new POUh.SimpleButtonGroup(true, Array.Empty<oOIL.zOIq>());
             horizontalButtons.dOOE = true;
-            horizontalButtons.lOUz(Jry9());
+            horizontalButtons.ButtonSize = Jry9();
             horizontalButtons.COOg(ControlContext.AlignmentControl);
             horizontalButtons.KO99(ToolbarMargin());
 
-            POUh.aOUm verticalButtons = new POUh.aOUm(true, Array.Empty<oOIL.zOIq>());
+            POUh.SimpleButtonGroup verticalButtons = new POUh.SimpleButtonGroup(true, Array.Empty<oOIL.zOIq>());
             verticalButtons.dOOE = true;
-            verticalButtons.lOUz(Jry9());
+            verticalButtons.ButtonSize = Jry9();
             verticalButtons.COOg(ControlContext.AlignmentControl);
             verticalButtons.KO99(ToolbarMargin());
 
@@ -407,7 +407,7 @@ namespace cryr
             rrdc[box] = PName.BASE_STYLE;
 
             oOIL.zOIq styleMenuButton = Yrdj.krdT.Srdb(Jry9(), new EventHandler<b14t.c14w>(OrwE), false);
-            BAW8.OAW4 margin = ToolbarMargin();
+            BAW8.BoundingBox margin = ToolbarMargin();
             // A negative left margin draws the menu button tight against the style box.
             margin.Left = -2d;
             styleMenuButton.KO99(margin);
@@ -421,7 +421,7 @@ namespace cryr
             fillButton.KO99(ToolbarMargin());
 
             nUd5.yUdP label = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36004)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-            label.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
+            label.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
 
             return new hOM0.wOMe(false, 5d, true, new XOFN.YOFg[] { label, fillButton });
         }
@@ -432,14 +432,14 @@ namespace cryr
             shadowButton.KO99(ToolbarMargin());
 
             nUd5.yUdP label = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36044)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-            label.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
+            label.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
 
             return new hOM0.wOMe(false, 5d, true, new XOFN.YOFg[] { label, shadowButton });
         }
 
         hOM0.wOMe CreateBorderGroup()
         {
-            mUmu.QUmS borderWidthBox = erwu(0L, 10000L, 34d, PName.BORDER_WIDTH, AIVB.sIVi.UIVh(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36060))), ControlSize.Small, false, null);
+            mUmu.NumericTextBox borderWidthBox = erwu(0L, 10000L, 34d, PName.BORDER_WIDTH, AIVB.sIVi.UIVh(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36060))), ControlSize.Small, false, null);
             borderWidthBox.KO99(ToolbarMargin());
 
             oOIL.zOIq borderColorButton = Vrws(pU1q.HU1M.fill_color_12, gUig.yUir.zUBD().PrimaryBackgroundColor, PName.BORDER_FILL, Jry9(), BryT(), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36082))).e5y();
@@ -466,20 +466,20 @@ namespace cryr
 
             // The label is bound to the border width box; passing the box here places it with its
             // caption.
-            WUWq.fUWM label = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36184)), borderWidthBox, 4, ControlSize.Micro);
+            WUWq.GridDefinition label = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36184)), borderWidthBox, 4, ControlSize.Micro);
 
             return new hOM0.wOMe(false, 8d, true, new XOFN.YOFg[] { label, borderColorButton, linePatternBox, lineEndsButton });
         }
 
         hOM0.wOMe CreateVisibilityGroup()
         {
-            oOIL.zOIq hideButton = yrwX(PName.HIDDEN, pU1q.HU1M.hide, true, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36200)));
+            oOIL.zOIq hideButton = yrwX(PName.HIDDEN, pU1q.HU1M.hide, true, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36200)));
             hideButton.jOIC(pU1q.HU1M.show);
-            hideButton.KO99(new BAW8.OAW4(0d, 5d, 0d, 5d));
+            hideButton.KO99(new BAW8.BoundingBox(0d, 5d, 0d, 5d));
 
             hryZ = new grj8.Prj4(Client, true, null);
             XOFN.YOFg innerControl = (XOFN.YOFg)(object)hryZ.jrbO;
-            innerControl.KO99(new BAW8.OAW4(0d, 5d, 0d, 5d));
+            innerControl.KO99(new BAW8.BoundingBox(0d, 5d, 0d, 5d));
 
             return new hOM0.wOMe(false, 16d, true, new XOFN.YOFg[] { innerControl, hideButton });
         }
@@ -494,7 +494,7 @@ namespace cryr
             base.OnPaint(e);
             // Draws a one-pixel line along the toolbar's bottom edge, shifted up by 1 so it falls
             // inside the bounds.
-            e.a1Jl().GFgX(dOHF().VABz(1d), GO90().SFN2() - new xAPw.dAPE(0d, 1d), GO90().WFNp() - new xAPw.dAPE(0d, 1d));
+            e.a1Jl().GFgX(dOHF().VABz(1d), GO90().SFN2() - new global::Quaratia.Geometry.Vector2D(0d, 1d), GO90().WFNp() - new global::Quaratia.Geometry.Vector2D(0d, 1d));
         }
     }
 }

@@ -6,18 +6,18 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
 
 	private bool suppressed;
 
-    private rxLf.WxLO hostView;
-    private System.Collections.Generic.Dictionary<lxqj.LxqC, Px4a.Qx4u> overlays;
+    private rxLf.IPanelRenderer hostView;
+    private System.Collections.Generic.Dictionary<lxqj.DiagramBase, Px4a.Qx4u> overlays;
     private System.Collections.Generic.List<GOm.vOw> elements;
-    public rxLf.WxLO wBah() {
+    public rxLf.IPanelRenderer wBah() {
         return this.hostView;
     }
-    public void EBaM(rxLf.WxLO a) {
+    public void EBaM(rxLf.IPanelRenderer a) {
         this.hostView=a;
     }
     public cxLn() {
         VxDz.txDm.oWct5B();
-        this.overlays=new System.Collections.Generic.Dictionary<lxqj.LxqC, Px4a.Qx4u>();
+        this.overlays=new System.Collections.Generic.Dictionary<lxqj.DiagramBase, Px4a.Qx4u>();
         this.elements=new System.Collections.Generic.List<GOm.vOw>();
     }
     /// <summary>
@@ -41,20 +41,20 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
     /// Returns the logical size, which is the pixel size divided by the display scale. With no view
     /// it returns gWu3.
     /// </summary>
-    public override cxuS.UxuM SCGZ() {
+    public override global::Quaratia.SizeD SCGZ() {
         gxqi.Qxqy bounds;
         var view=this.wBah();
         if(view==null) {
-            return cxuS.UxuM.gWu3;
+            return global::Quaratia.SizeD.Zero;
         } else {
             bounds=view.Rect;
         }
-        return bounds.Size / Px4R.Tx46.Scale(this.wBah());
+        return bounds.Size / Px4R.ControlScaleExtensions.Scale(this.wBah());
     }
-	public override cxuS.UxuM rCGN() {
+	public override global::Quaratia.SizeD rCGN() {
         return this.wBah().Rect.Size;
     }
-    public override Vxq4.vxqL yCE5() {
+    public override global::Geometry.Vector2D yCE5() {
         cxDy.rxDb state;
         oxKq.CxK7.FJBx(out state);
         return txLv.FxL2.TBRI(state);
@@ -124,23 +124,23 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
 	/// Maps through the view and then divides by the scale. It is the inverse direction of lCEW,
 	/// and it returns the input unchanged when there is no view.
 	/// </summary>
-	public override Vxq4.vxqL XCEg(Vxq4.vxqL a) {
+	public override global::Geometry.Vector2D XCEg(global::Geometry.Vector2D a) {
         var view=this.wBah();
         if(view==null) {
             return a;
         } else {
-            return view.rCdH(a) / Px4R.Tx46.Scale(this.wBah());
+            return view.rCdH(a) / Px4R.ControlScaleExtensions.Scale(this.wBah());
         }
     }
 	/// <summary>
 	/// Scales first and then lets the view map the point, mirroring XCEg.
 	/// </summary>
-	public override Vxq4.vxqL lCEW(Vxq4.vxqL a) {
-        Vxq4.vxqL scaled;
+	public override global::Geometry.Vector2D lCEW(global::Geometry.Vector2D a) {
+        global::Geometry.Vector2D scaled;
         if(this.wBah()==null) {
             return a;
         } else {
-            scaled=a * Px4R.Tx46.Scale(this.wBah());
+            scaled=a * Px4R.ControlScaleExtensions.Scale(this.wBah());
         }
         return this.wBah().wCdd(scaled);
     }
@@ -148,14 +148,14 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         var view=this.wBah();
         if(view==null) {
         } else {
-            view.eCHJ().jBic((a * Px4R.Tx46.Scale(this.wBah())));
+            view.eCHJ().jBic((a * Px4R.ControlScaleExtensions.Scale(this.wBah())));
         }
         return;
     }
 	/// <summary>
 	/// Dictionary.Add throws if the same key is registered twice.
 	/// </summary>
-	public override void SCER(lxqj.LxqC a) {
+	public override void SCER(lxqj.DiagramBase a) {
         var overlay=new Px4a.Qx4u(this.wBah(),a);
         this.overlays.Add(a,overlay);
         this.wBah().sCdt(overlay);
@@ -165,12 +165,12 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
     /// view's scroll offset. With scale 1.5, offset (5,0) and b at (10,20), the result is (10,30).
     /// A null b passes through as null. Keys that were never added through SCER are ignored.
     /// </summary>
-    public override void HCSw(lxqj.LxqC a,gxqi.Qxqy? b=null) {
+    public override void HCSw(lxqj.DiagramBase a,gxqi.Qxqy? b=null) {
         if(this.overlays.ContainsKey(a)) {
             var overlay=this.overlays[a];
             gxqi.Qxqy? result;
             var requested=b;
-            var scale=Px4R.Tx46.Scale(this.wBah());
+            var scale=Px4R.ControlScaleExtensions.Scale(this.wBah());
             gxqi.Qxqy? scaled;
             if(!requested.HasValue) {
                 gxqi.Qxqy? none;
@@ -208,8 +208,8 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
             return;
         }
     }
-	public override void HCEr(GnV.JnP a,Vxq4.vxqL b,string c) {
-        Vxq4.vxqL location;
+	public override void HCEr(GnV.JnP a,global::Geometry.Vector2D b,string c) {
+        global::Geometry.Vector2D location;
         location=a.vsDY(b);
         var root=this.wBah().Root;
         if(root==null) {
@@ -264,23 +264,23 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
     /// </summary>
     private gxqi.Qxqy GetVisibleBounds() {
         gxqi.Qxqy bounds;
-        bounds=Px4R.Tx46.tBkw(this.wBah());
+        bounds=Px4R.ControlScaleExtensions.AbsoluteRect(this.wBah());
         var view = this.wBah();
         while(view.PCYZ()!=null) {
-            bounds=bounds.Intersection(Px4R.Tx46.tBkw(view.PCYZ()));
+            bounds=bounds.Intersection(Px4R.ControlScaleExtensions.AbsoluteRect(view.PCYZ()));
             view=view.PCYZ();
         }
         return bounds;
     }
 	public override void CCEQ(GOm.vOw a) {
         var position=a.ksDN(a.RsOd(),true);
-        var scale=Px4R.Tx46.Scale(this.wBah());
+        var scale=Px4R.ControlScaleExtensions.Scale(this.wBah());
         var scaledPosition=position * scale;
-        cxuS.UxuM size;
+        global::Quaratia.SizeD size;
         // Only the height is clamped at zero, so a negative height from zsOH becomes 0 while the
         // width is kept as it is.
         var scaledSize=(a.Size + a.zsOH()) * scale;
-        size=new cxuS.UxuM(scaledSize.Width,System.Math.Max(scaledSize.Height,0));
+        size=new global::Quaratia.SizeD(scaledSize.Width,System.Math.Max(scaledSize.Height,0));
         var content=a.FsOb();
         if(content==null) {
         } else {
@@ -293,7 +293,7 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
                 // Clips the embedded element to the visible area before moving it, and positions
                 // it in view coordinates offset by BBPz.
                 embedded.aBK4(this.GetVisibleBounds());
-                embedded.qBKx(scaledPosition + Px4R.Tx46.BBPz(this.wBah()));
+                embedded.qBKx(scaledPosition + Px4R.ControlScaleExtensions.AbsoluteLocation(this.wBah()));
                 embedded.NBKg(size);
                 embedded.Visible=a.Visible;
             } else {
@@ -329,8 +329,8 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
     /// Shifts by b, clamps to the view's logical size, then shifts back. With b=(0,0), a view of
     /// 100x100 and a=(-5,10,20,20), the result is (0,10,15,20).
     /// </summary>
-    private gxqi.Qxqy ClipToView(gxqi.Qxqy a,cxuS.UxuM b) {
-        cxuS.UxuM viewSize;
+    private gxqi.Qxqy ClipToView(gxqi.Qxqy a,global::Quaratia.SizeD b) {
+        global::Quaratia.SizeD viewSize;
         viewSize=this.SCGZ();
         gxqi.Qxqy shifted;
         shifted=new gxqi.Qxqy(a.X + b.Width,a.Y + b.Height,a.Width,a.Height);
@@ -346,25 +346,25 @@ public class cxLn : tn0.Vnt, SxeM.txei, System.IDisposable {
         y=top - b.Height;
         return new gxqi.Qxqy(x,y,right - left,bottom - top);
     }
-    public override Vxq4.vxqL GCG9() {
-        return this.wBah().KCdx() / Px4R.Tx46.Scale(this.wBah());
+    public override global::Geometry.Vector2D GCG9() {
+        return this.wBah().KCdx() / Px4R.ControlScaleExtensions.Scale(this.wBah());
     }
-	public override void NCGf(Vxq4.vxqL a) {
+	public override void NCGf(global::Geometry.Vector2D a) {
         this.rsFz(a);
     }
     /// <summary>
     /// Snaps a logical point so that it falls on a whole scaled pixel. With a=10.3 and scale 1.5,
     /// 15.45 rounds to 15, which gives 10.
     /// </summary>
-    protected override Vxq4.vxqL kCEq(Vxq4.vxqL a) {
-        var scale=Px4R.Tx46.Scale(this.wBah());
+    protected override global::Geometry.Vector2D kCEq(global::Geometry.Vector2D a) {
+        var scale=Px4R.ControlScaleExtensions.Scale(this.wBah());
         var scaled=a * scale;
-        return scaled.LWhD(0,System.MidpointRounding.AwayFromZero) / scale;
+        return scaled.Round(0,System.MidpointRounding.AwayFromZero) / scale;
     }
-    protected override void ECE0(Vxq4.vxqL a,Vxq4.vxqL b) {
+    protected override void ECE0(global::Geometry.Vector2D a,global::Geometry.Vector2D b) {
         // The scroll delta is rounded in scaled pixels, so the view only scrolls by whole pixels.
-        var delta = (a - b) * Px4R.Tx46.Scale(this.wBah());
-        var rounded=delta.LWhD(0,System.MidpointRounding.AwayFromZero);
+        var delta = (a - b) * Px4R.ControlScaleExtensions.Scale(this.wBah());
+        var rounded=delta.Round(0,System.MidpointRounding.AwayFromZero);
         this.wBah().ACdE(rounded.X, rounded.Y, true);
     }
 	public uint eCHL(int a,[System.Runtime.InteropServices.In][System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U4)] int b) {

@@ -32,7 +32,7 @@ namespace cxqc
 
         private bool[] visibleSides;
 
-        public static readonly List<Vxq4.vxqL> eWmZ;
+        public static readonly List<global::Geometry.Vector2D> eWmZ;
 
         protected override void Init(eU5.MUU<Sxxh.ixxc> data, Shape shape, gxqi.Qxqy bounds, double value, BoxModel boxModel, double secondValue, bool option, qxu8.vxua context)
         {
@@ -129,11 +129,11 @@ namespace cxqc
             // moved into the open-path lists and the closed ones cleared.
             if (this.BorderVisibility == Position.All)
             {
-                this.lWsr.AddRange((IEnumerable<List<rxAc.FxAB.axj8>>)jxqo.yxqY.PWvi(this.CWsX, this.BorderWidth));
+                this.lWsr.AddRange((IEnumerable<List<rxAc.PathData.axj8>>)jxqo.yxqY.PWvi(this.CWsX, this.BorderWidth));
                 if (this.WCh6())
                 {
                     List<lxqe.mxqK> outline = this.CreateOutline(this.rWmt, true);
-                    this.lWsr.Add(Wgh.zgc.ITqD(Wgh.zgc.Select(outline, new YgM.igb<lxqe.mxqK, rxAc.FxAB.axj8>(segment => segment.HCxc()))));
+                    this.lWsr.Add(Wgh.zgc.ITqD(Wgh.zgc.Select(outline, new YgM.igb<lxqe.mxqK, rxAc.PathData.axj8>(segment => segment.HCxc()))));
                 }
             }
             else
@@ -164,10 +164,10 @@ namespace cxqc
             // exactly.
             double near = TxqB.tWmP(this.UWsD(), halfBorder);
             double far = 1.0 - near;
-            Vxq4.vxqL topLeft = this.QWmh * new Vxq4.vxqL(near, near);
-            Vxq4.vxqL topRight = this.QWmh * new Vxq4.vxqL(far, near);
-            Vxq4.vxqL bottomLeft = this.QWmh * new Vxq4.vxqL(near, far);
-            Vxq4.vxqL bottomRight = this.QWmh * new Vxq4.vxqL(far, far);
+            global::Geometry.Vector2D topLeft = this.QWmh * new global::Geometry.Vector2D(near, near);
+            global::Geometry.Vector2D topRight = this.QWmh * new global::Geometry.Vector2D(far, near);
+            global::Geometry.Vector2D bottomLeft = this.QWmh * new global::Geometry.Vector2D(near, far);
+            global::Geometry.Vector2D bottomRight = this.QWmh * new global::Geometry.Vector2D(far, far);
             this.iWsA = new List<List<lxqe.mxqK>>
             {
                 new List<lxqe.mxqK>
@@ -242,12 +242,12 @@ namespace cxqc
         private IEnumerable<lxqe.mxqK> CreateSegments(double inset, IList<bool> corners, bool includeHiddenSides)
         {
             Kxq3.kxqV[] arcs = new Kxq3.kxqV[4];
-            Vxq4.vxqL[] cornerPoints = new Vxq4.vxqL[]
+            global::Geometry.Vector2D[] cornerPoints = new global::Geometry.Vector2D[]
             {
-                Vxq4.vxqL.lWM1,
-                Vxq4.vxqL.lWM1,
-                Vxq4.vxqL.lWM1,
-                Vxq4.vxqL.lWM1
+                global::Geometry.Vector2D.NaN,
+                global::Geometry.Vector2D.NaN,
+                global::Geometry.Vector2D.NaN,
+                global::Geometry.Vector2D.NaN
             };
             double topInset = (!this.visibleSides[0] ? 0.0 : inset);
             double rightInset = (!this.visibleSides[1] ? 0.0 : inset);
@@ -265,57 +265,57 @@ namespace cxqc
             {
                 // The arc radius shrinks by the inset so an inner border arc stays concentric with
                 // the outer corner; its centre stays at the unshifted inner corner point.
-                arcs[0] = new Kxq3.kxqV(new Vxq4.vxqL(left, this.innerTop), new Vxq4.vxqL(this.innerLeft, top), new Vxq4.vxqL(this.innerLeft, this.innerTop), this.cornerRadius - topInset, false);
+                arcs[0] = new Kxq3.kxqV(new global::Geometry.Vector2D(left, this.innerTop), new global::Geometry.Vector2D(this.innerLeft, top), new global::Geometry.Vector2D(this.innerLeft, this.innerTop), this.cornerRadius - topInset, false);
             }
             else
             {
-                cornerPoints[0] = new Vxq4.vxqL(left, top);
+                cornerPoints[0] = new global::Geometry.Vector2D(left, top);
             }
 
             if (corners[1])
             {
-                arcs[1] = new Kxq3.kxqV(new Vxq4.vxqL(this.innerRight, top), new Vxq4.vxqL(right, this.innerTop), new Vxq4.vxqL(this.innerRight, this.innerTop), this.cornerRadius - topInset, false);
+                arcs[1] = new Kxq3.kxqV(new global::Geometry.Vector2D(this.innerRight, top), new global::Geometry.Vector2D(right, this.innerTop), new global::Geometry.Vector2D(this.innerRight, this.innerTop), this.cornerRadius - topInset, false);
             }
             else
             {
-                cornerPoints[1] = new Vxq4.vxqL(right, top);
+                cornerPoints[1] = new global::Geometry.Vector2D(right, top);
             }
 
             if (corners[2])
             {
-                arcs[2] = new Kxq3.kxqV(new Vxq4.vxqL(right, this.innerBottom), new Vxq4.vxqL(this.innerRight, bottom), new Vxq4.vxqL(this.innerRight, this.innerBottom), this.cornerRadius - bottomInset, false);
+                arcs[2] = new Kxq3.kxqV(new global::Geometry.Vector2D(right, this.innerBottom), new global::Geometry.Vector2D(this.innerRight, bottom), new global::Geometry.Vector2D(this.innerRight, this.innerBottom), this.cornerRadius - bottomInset, false);
             }
             else
             {
-                cornerPoints[2] = new Vxq4.vxqL(right, bottom);
+                cornerPoints[2] = new global::Geometry.Vector2D(right, bottom);
             }
 
             if (corners[3])
             {
-                arcs[3] = new Kxq3.kxqV(new Vxq4.vxqL(this.innerLeft, bottom), new Vxq4.vxqL(left, this.innerBottom), new Vxq4.vxqL(this.innerLeft, this.innerBottom), this.cornerRadius - bottomInset, false);
+                arcs[3] = new Kxq3.kxqV(new global::Geometry.Vector2D(this.innerLeft, bottom), new global::Geometry.Vector2D(left, this.innerBottom), new global::Geometry.Vector2D(this.innerLeft, this.innerBottom), this.cornerRadius - bottomInset, false);
             }
             else
             {
-                cornerPoints[3] = new Vxq4.vxqL(left, bottom);
+                cornerPoints[3] = new global::Geometry.Vector2D(left, bottom);
             }
 
             // Starts at 3 so that corner 0 closes side 3, the left side, and the loop wraps the
             // rectangle once.
             int previous = 3;
             List<Oxq5.Axqg> segments = new List<Oxq5.Axqg>();
-            Vxq4.vxqL[] starts = new Vxq4.vxqL[]
+            global::Geometry.Vector2D[] starts = new global::Geometry.Vector2D[]
             {
-                Vxq4.vxqL.lWM1,
-                Vxq4.vxqL.lWM1,
-                Vxq4.vxqL.lWM1,
-                Vxq4.vxqL.lWM1
+                global::Geometry.Vector2D.NaN,
+                global::Geometry.Vector2D.NaN,
+                global::Geometry.Vector2D.NaN,
+                global::Geometry.Vector2D.NaN
             };
-            Vxq4.vxqL[] ends = new Vxq4.vxqL[]
+            global::Geometry.Vector2D[] ends = new global::Geometry.Vector2D[]
             {
-                Vxq4.vxqL.lWM1,
-                Vxq4.vxqL.lWM1,
-                Vxq4.vxqL.lWM1,
-                Vxq4.vxqL.lWM1
+                global::Geometry.Vector2D.NaN,
+                global::Geometry.Vector2D.NaN,
+                global::Geometry.Vector2D.NaN,
+                global::Geometry.Vector2D.NaN
             };
             for (int corner = 0; corner < 4; corner++)
             {
@@ -356,15 +356,15 @@ namespace cxqc
         {
             double shorter;
             double longer;
-            if (((nxqb.SxqR)bounds).Width < ((nxqb.SxqR)bounds).Height)
+            if (((nxqb.IPointQuad)bounds).Width < ((nxqb.IPointQuad)bounds).Height)
             {
-                shorter = ((nxqb.SxqR)bounds).Width;
-                longer = ((nxqb.SxqR)bounds).Height;
+                shorter = ((nxqb.IPointQuad)bounds).Width;
+                longer = ((nxqb.IPointQuad)bounds).Height;
             }
             else
             {
-                longer = ((nxqb.SxqR)bounds).Width;
-                shorter = ((nxqb.SxqR)bounds).Height;
+                longer = ((nxqb.IPointQuad)bounds).Width;
+                shorter = ((nxqb.IPointQuad)bounds).Height;
             }
 
             // Scales half the border width along the diagonal and expresses it as a fraction of

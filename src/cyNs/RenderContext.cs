@@ -6,7 +6,7 @@ using Quaratia.DocumentModel.Objects;
 using EVXj;
 using iygO;
 using oM1j;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using rA2Q;
 using rVaK;
 using SOWk;
@@ -65,7 +65,7 @@ namespace cyNs
             var idPath = referenceDiagramObjects.Select((ReferenceDiagramObject x) => x.bORZ()).ToList();
             idPath.Add(guid);
             string text = null;
-            FOWa image = default(FOWa);
+            CacheableImageSource image = default(CacheableImageSource);
             Guid? viewId = null;
             foreach (ReferenceDiagramObject referenceDiagramObject in referenceDiagramObjects)
             {
@@ -81,13 +81,13 @@ namespace cyNs
                         // The first non-empty text wins, so an outer diagram's override takes
                         // precedence over inner ones. An empty override text does not block a
                         // later one.
-                        if (text == null && !NVXT.gVXf(value.Text))
+                        if (text == null && !StringExtensions.IsNullOrEmpty(value.Text))
                         {
                             text = value.Text;
                         }
                         // Image and view id are likewise first-match-wins. Unlike text, a matched
                         // override is taken even when its value is empty.
-                        if (image == default(FOWa))
+                        if (image == default(CacheableImageSource))
                         {
                             image = value.Image;
                         }

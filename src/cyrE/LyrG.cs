@@ -7,7 +7,7 @@ using cyNs;
 using YVS5;
 using rVaK;
 using bVak;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using iAr7;
 using UO8i;
 using eVaz;
@@ -97,7 +97,7 @@ namespace cyrE
 			}
 		}
 
-		public IDisposable cyrt(qyNF context)
+		public IDisposable cyrt(RenderContext context)
 		{
 			Activate(context.yyc1() || context.uycV());
 

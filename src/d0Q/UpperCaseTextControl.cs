@@ -1,7 +1,11 @@
 using System;
 using System.Windows.Forms;
 namespace d0Q {
-	public sealed class UpperCaseTextControl : V0H.H0d {
+	public sealed class UpperCaseTextControl : V0H.TextLabel {
+		public UpperCaseTextControl(string text) : base(text)
+		{
+		}
+
 		public override string Text
 		{
 			get

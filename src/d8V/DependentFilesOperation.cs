@@ -48,7 +48,7 @@ namespace d8V
             ftS8(VV2.DT1g("Failed to resolve all dependent project files"));
             // Lets the dispatcher process pending events so the status change shows and a cancel
             // request can be seen before itSf is checked.
-            nvU.jvX.Nv3v().VC6Y();
+            AppRuntime.AppHost.Services.VC6Y();
             // When itSf reports true, the generator is told to stop, and the stop is requested
             // again from each later callback.
             if (itSf())
@@ -71,7 +71,7 @@ namespace d8V
         {
             AdvanceProgress();
             ftS8(VV2.DT1g("Failed to download dependent project files"));
-            nvU.jvX.Nv3v().VC6Y();
+            AppRuntime.AppHost.Services.VC6Y();
             if (itSf())
             {
                 generator.rTdE(true);
@@ -84,7 +84,7 @@ namespace d8V
             AdvanceProgress();
             var str = generator.HTd1();
             ftS8(VV2.IT1i("Failed to copy {0} project file", str));
-            nvU.jvX.Nv3v().VC6Y();
+            AppRuntime.AppHost.Services.VC6Y();
             if (itSf())
             {
                 generator.rTdE(true);
@@ -96,7 +96,7 @@ namespace d8V
         {
             AdvanceProgress();
             ftS8(VV2.DT1g("Uploading the dependent project files"));
-            nvU.jvX.Nv3v().VC6Y();
+            AppRuntime.AppHost.Services.VC6Y();
             if (itSf())
             {
                 generator.rTdE(true);
@@ -108,7 +108,7 @@ namespace d8V
         {
             // Download start does not advance progress, unlike the other callbacks.
             ftS8(VV2.DT1g("Downloading the dependent files"));
-            nvU.jvX.Nv3v().VC6Y();
+            AppRuntime.AppHost.Services.VC6Y();
             if (itSf())
             {
                 generator.rTdE(true);

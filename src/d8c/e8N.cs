@@ -5,11 +5,11 @@ namespace d8c
     using EAkj;
     using KABK;
     using KAvz;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using pIyO;
     using T8o;
     using xAkU;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
     using XOFN;
     using y4Q;
     using YVS5;
@@ -24,12 +24,12 @@ namespace d8c
         
         private bool isTracking;
         
-        private readonly UIyU ResultChanged;
+        private readonly SimpleWeakEvent ResultChanged;
         
         #region Constructors
-        public e8N(B4o widget, XMN2 size)
+        public e8N(B4o widget, Size2D size)
         {
-            this.ResultChanged = new UIyU();
+            this.ResultChanged = new SimpleWeakEvent();
             this.Widget = widget;
             this.l8w = new H8h(this);
             this.vOFS(this.l8w, true);
@@ -128,7 +128,7 @@ namespace d8c
         
         private void createHueImage()
         {
-            XMN2 graphic = this.Size;
+            Size2D graphic = this.Size;
             // A zero width or height leaves the existing image unchanged.
             if (graphic.Width == 0.0 || graphic.Height == 0.0)
             {
@@ -224,33 +224,33 @@ namespace d8c
         
         private void OnControlValueChanged(System.EventArgs e)
         {
-            this.ResultChanged.vIyi(this, e);
+            this.ResultChanged.Raise(this, e);
         }
         
         public override void OnPaint(f1JK.i1Ju e)
         {
             PAk1 graphics = e.a1Jl();
-            AAfl.fAfK pointer = new AAfl.fAfK(0.0, Quaratia.Platform.BoxModel.BorderBox);
+            AAfl.ShapePath pointer = new AAfl.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
             pointer.rAvT((NA5v.GA5f)this.wO9U(), 4.0, Quaratia.Platform.Position.All);
             using (eAZd.PAZt.iAZm(graphics, default(dAPE), double.NaN, double.NaN))
             {
                 graphics.YFNV(pointer, Quaratia.Platform.Drawing.CombineMode.Replace);
                 // Clip to the rounded shape, fill pure hue at full saturation and value, then
                 // overlay the white and black gradients.
-                graphics.aFg7((uABq.bABM)new oABs.RABF(fABu.qAY3(this.HueValue, 1.0, 1.0, 1.0)), this.wO9U());
+                graphics.aFg7((uABq.BrushBase)new oABs.ColorBrush(fABu.qAY3(this.HueValue, 1.0, 1.0, 1.0)), this.wO9U());
                 graphics.bFg8(this.ImageContext, this.wO9U().Location);
             }
             base.OnPaint(e);
         }
         
-        public void i8M(PAk1 graphics, QA5e.pA5n clipRect)
+        public void i8M(PAk1 graphics, global::Geometry.Rect clipRect)
         {
-            AAfl.fAfK pointer = new AAfl.fAfK(0.0, Quaratia.Platform.BoxModel.BorderBox);
+            AAfl.ShapePath pointer = new AAfl.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
             pointer.rAvT((NA5v.GA5f)clipRect, 4.0, Quaratia.Platform.Position.All);
             graphics.YFNV(pointer, Quaratia.Platform.Drawing.CombineMode.Replace);
-            graphics.aFg7((uABq.bABM)new oABs.RABF(fABu.qAY3(this.HueValue, 1.0, 1.0, 1.0)), clipRect);
+            graphics.aFg7((uABq.BrushBase)new oABs.ColorBrush(fABu.qAY3(this.HueValue, 1.0, 1.0, 1.0)), clipRect);
             // Only the top-left 0.6 of the image is drawn, scaled into the given clip rectangle.
-            graphics.bFg8(this.ImageContext, clipRect, new QA5e.pA5n(dAPE.HA5T, this.ImageContext.Size * 0.6), (double[][])null);
+            graphics.bFg8(this.ImageContext, clipRect, new global::Geometry.Rect(dAPE.Zero, this.ImageContext.Size * 0.6), (double[][])null);
         }
         
         public override void Dispose()

@@ -10,7 +10,7 @@ using Ww8;
 using vm4;
 using PVM;
 using GVD;
-using nvU;
+using AppRuntime;
 using ox7b;
 
 namespace dFt
@@ -80,24 +80,24 @@ namespace dFt
             base.LoadObjectData();
         }
 
-        public static Jx7R LoadLibrarySitemap(object mockup, Guid id)
+        public static IImage LoadLibrarySitemap(object mockup, Guid id)
         {
             using (Stream libSiteMapStream = ((dVe)mockup).NC5e(new string[] { id.ToString(FxDB.bJku(50340)), FxDB.bJku(223802) }))
             {
                 // Library and mockup sitemaps go through the same reader with the same flags; both
                 // return null when the stream is missing.
                 if (libSiteMapStream != null)
-                    return jvX.ev3i().rCxk(libSiteMapStream, false, true);
+                    return AppHost.ev3i().rCxk(libSiteMapStream, false, true);
             }
             return null;
         }
 
-        public static Jx7R LoadMockupSitemap(object mockup, Guid id)
+        public static IImage LoadMockupSitemap(object mockup, Guid id)
         {
             using (Stream sitemapStream = rwa.Rs58(((Dop)mockup).g09R(), id, Guid.Empty, FxDB.bJku(223802)))
             {
                 if (sitemapStream != null)
-                    return jvX.ev3i().rCxk(sitemapStream, false, true);
+                    return AppHost.ev3i().rCxk(sitemapStream, false, true);
             }
             return null;
         }

@@ -29,7 +29,7 @@ namespace dIDy {
         private readonly List<Guid> packageIds;
         private ay9O.Ry9U sitemap;
         private IyyN.Byyg packageTree;
-        private readonly pIyO.UIyU packagesChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent packagesChangedHandlers;
         public bool IsMarked;
         private bool upgradeAdaptiveViews;
         private Dictionary<Guid, string> pendingPackageNames;
@@ -37,13 +37,13 @@ namespace dIDy {
         public DesignDocument(Guid id, Guid ownerId)
             : base(id, ownerId) {
             this.packageIds = new List<Guid>();
-            this.packagesChangedHandlers = new pIyO.UIyU();
+            this.packagesChangedHandlers = new pIyO.SimpleWeakEvent();
         }
 
         public DesignDocument(DesignDocumentType type, string name)
             : base(type, name) {
             this.packageIds = new List<Guid>();
-            this.packagesChangedHandlers = new pIyO.UIyU();
+            this.packagesChangedHandlers = new pIyO.SimpleWeakEvent();
             ay9O.Ry9U newSitemap = new ay9O.Ry9U(this);
             // The new sitemap gets a single root-level node, which is then given the generated
             // home artboard name.
@@ -158,7 +158,7 @@ namespace dIDy {
         }
 
         protected void OnPackagesChanged(EventArgs e) {
-            this.packagesChangedHandlers.vIyi(this, e);
+            this.packagesChangedHandlers.Raise(this, e);
         }
 
         /// <summary>
@@ -305,8 +305,8 @@ namespace dIDy {
             base.QLCB();
             // The settings are moved only when upgradeAdaptiveViews is set and at least one
             // adaptive view set exists; all moved settings go to the first view set.
-            if (this.upgradeAdaptiveViews && this.AdaptiveViewSets.yV7Q<iOnT.UOnH>()) {
-                iOnT.UOnH viewSet = this.AdaptiveViewSets.First<iOnT.UOnH>();
+            if (this.upgradeAdaptiveViews && this.AdaptiveViewSets.yV7Q<iOnT.AdaptiveViewSet>()) {
+                iOnT.AdaptiveViewSet viewSet = this.AdaptiveViewSets.First<iOnT.AdaptiveViewSet>();
                 List<zyFb.CyFj> upgraded = new List<zyFb.CyFj>();
                 using (var enumerator = this.GetSettings().RysK().GetEnumerator()) while (enumerator.MoveNext()) {
                         zyFb.CyFj setting = enumerator.Current;

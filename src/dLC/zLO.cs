@@ -5,7 +5,7 @@ using tLR;
 
 namespace dLC
 {
-    public abstract class zLO : fLG
+    public abstract class zLO : EditBase
     {
         protected readonly pryg QqrF;
         protected readonly hLY MqrS;

@@ -7,7 +7,7 @@ namespace dN6Q
 {
     public class gN6o : kgcm.lgct<sgYI.kgYV>
     {
-        readonly O_Uh.aOUm optionGroup;
+        readonly O_Uh.SimpleButtonGroup optionGroup;
 
         readonly O_IL.zOIq enableOption;
         readonly O_IL.zOIq disableOption;

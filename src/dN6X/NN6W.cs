@@ -1,6 +1,6 @@
 namespace dN6X
 {
-    public class NN6W : qgcH.dgcs<fgYA.egYO>
+    public class NN6W : qgcH.dgcs<fgYA.IxExpandCollapseTreeAction>
     {
         public NN6W(SIDp.xID2 target, Quaratia.DocumentModel.Interaction.IxAction action, qsM.MsA client) : base(target, action, client)
         {
@@ -10,12 +10,12 @@ namespace dN6X
             QNDV(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184588)));
         }
 
-        protected override kgcm.lgct<fgYA.egYO> BLK1(qsM.MsA client)
+        protected override kgcm.lgct<fgYA.IxExpandCollapseTreeAction> BLK1(qsM.MsA client)
         {
             // A fresh editor is built for each request and bound to the current node of fNDg, cast
             // through object to the action type.
             EN6S.FN6Z editor = new EN6S.FN6Z();
-            editor.Rgc0((fgYA.egYO)(object)fNDg().Sus());
+            editor.Rgc0((fgYA.IxExpandCollapseTreeAction)(object)fNDg().Sus());
 
             return editor;
         }

@@ -29,7 +29,7 @@ namespace dNPv
     private readonly kcxB.Rcxi anchorPicker;
     private readonly KUQl.PUQK offsetXTextBox;
     private readonly KUQl.PUQK offsetYTextBox;
-    private readonly mUmu.QUmS durationInput;
+    private readonly mUmu.NumericTextBox durationInput;
     private readonly tOxm.jOxd easingDropdown;
     /// <summary>
     /// Scopes paired with the angle and offset texts; they are written back together with the text
@@ -47,17 +47,17 @@ namespace dNPv
       layoutControl.IOM4(14.0);
       this.Content = layoutControl;
 
-      fUWM lay1 = new fUWM();
+      GridDefinition lay1 = new GridDefinition();
       // First column at least 120 wide for the direction dropdown; the second takes the remaining
       // width.
-      lay1.iUWR(new OU0J[2]
+      lay1.iUWR(new GridSize[2]
       {
-        OU0J.dU0z(120.0, double.MinValue),
-        OU0J.PUWI
+        GridSize.Fixed(120.0, double.MinValue),
+        GridSize.PUWI
       });
-      lay1.bUWD(new OU0J[1]
+      lay1.bUWD(new GridSize[1]
       {
-        OU0J.VUWy
+        GridSize.VUWy
       });
       lay1.pUWp(10.0);
 
@@ -68,7 +68,7 @@ namespace dNPv
       // Items come from MoveBehaviors, so reordering that array changes which behavior each entry
       // stands for.
       this.moveBehaviorDropdown.PONF(tNpM.jNpA.NNpq(MoveBehaviors));
-      this.moveBehaviorDropdown.KO99(new BAW8.OAW4(0.0, 0.0, 5.0, 0.0));
+      this.moveBehaviorDropdown.KO99(new BAW8.BoundingBox(0.0, 0.0, 5.0, 0.0));
       this.moveBehaviorDropdown.nON7(new EventHandler<B148.r144>(this.OnMoveBehaviorChanged));
       this.directionDropdown = new tOxm.jOxd();
       this.directionDropdown.gOgF(false);
@@ -82,13 +82,13 @@ namespace dNPv
         AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184816))
       });
       this.directionDropdown.nON7(new EventHandler<B148.r144>(this.OnDirectionChanged));
-      fUWM lay2 = new fUWM((IEnumerable<OU0J>) new OU0J[1]
+      GridDefinition lay2 = new GridDefinition((IEnumerable<GridSize>) new GridSize[1]
       {
-        OU0J.VUWy
-      }, (IEnumerable<OU0J>) new OU0J[2]
+        GridSize.VUWy
+      }, (IEnumerable<GridSize>) new GridSize[2]
       {
-        OU0J.dU0z(40.0, double.MinValue),
-        OU0J.PUWI
+        GridSize.Fixed(40.0, double.MinValue),
+        GridSize.PUWI
       });
       lay2.pUWp(10.0);
 
@@ -117,18 +117,18 @@ namespace dNPv
       this.Content.vOFS(layout, true);
 
       EOVT.MOVH offsetXFunctionButton;
-      fUWM offsetXLayout = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(79912)), out this.offsetXTextBox, out offsetXFunctionButton, double.MaxValue);
+      GridDefinition offsetXLayout = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(79912)), out this.offsetXTextBox, out offsetXFunctionButton, double.MaxValue);
       this.offsetXTextBox.FUv8(new EventHandler(this.OnOffsetXChanged));
       offsetXFunctionButton.GOLJ(new EventHandler<b14t.c14w>(this.OnOffsetXFunctionClicked));
 
       EOVT.MOVH offsetYFunctionButton;
-      fUWM offsetYLayout = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(79918)), out this.offsetYTextBox, out offsetYFunctionButton, double.MaxValue);
+      GridDefinition offsetYLayout = FNaU.aNa1.jNaL(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(79918)), out this.offsetYTextBox, out offsetYFunctionButton, double.MaxValue);
       this.offsetYTextBox.FUv8(new EventHandler(this.OnOffsetYChanged));
       offsetYFunctionButton.GOLJ(new EventHandler<b14t.c14w>(this.OnOffsetYFunctionClicked));
 
       // The anchor picker is built alongside the offset rows so anchor and offsets share one
       // section.
-      fUWM anchorLayout = FNaU.aNa1.INam(offsetXLayout, offsetYLayout, out this.anchorPicker);
+      GridDefinition anchorLayout = FNaU.aNa1.INam(offsetXLayout, offsetYLayout, out this.anchorPicker);
       this.anchorPicker.Ocxv(new EventHandler<EventArgs>(this.OnAnchorChanged));
 
       // The anchor section is added to the passed-in section, which is appended last so it sits
@@ -253,7 +253,7 @@ namespace dNPv
         string str;
         // An empty or missing anchor falls back to a default anchor name so the picker always
         // shows a choice.
-        if (!EVXj.NVXT.gVXf(this.Wgce().Anchor))
+        if (!EVXj.StringExtensions.IsNullOrEmpty(this.Wgce().Anchor))
           str = this.Wgce().Anchor;
         else
           str = lLQ0.ELQe.ULf1(184886);

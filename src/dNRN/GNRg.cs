@@ -151,11 +151,11 @@ namespace dNRN
             }
             if (text == ELQe.ULf1(90902))
             {
-                return new uNRj.hVsN(dgcs<FgYs.kgYF>.JgcY);
+                return new uNRj.hVsN(dgcs<FgYs.IxModifyDataSetEditItemsAction>.JgcY);
             }
             if (text == ELQe.ULf1(59550))
             {
-                return new uNRj.hVsN(dgcs<fgYA.egYO>.JgcY);
+                return new uNRj.hVsN(dgcs<fgYA.IxExpandCollapseTreeAction>.JgcY);
             }
             if (text == ELQe.ULf1(60558))
             {
@@ -163,7 +163,7 @@ namespace dNRN
             }
             if (text == ELQe.ULf1(59012))
             {
-                return new uNRj.hVsN(dgcs<og3Y.Yg3B>.JgcY);
+                return new uNRj.hVsN(dgcs<og3Y.IxSetImageAction>.JgcY);
             }
             if (text == ELQe.ULf1(4778))
             {
@@ -179,7 +179,7 @@ namespace dNRN
             }
             if (text == ELQe.ULf1(4852))
             {
-                return new uNRj.hVsN(dgcs<JgGU.zgG1>.JgcY);
+                return new uNRj.hVsN(dgcs<JgGU.IxSetWidgetSizeAction>.JgcY);
             }
             if (text == ELQe.ULf1(60642))
             {
@@ -197,7 +197,7 @@ namespace dNRN
             }
             if (text == ELQe.ULf1(4638))
             {
-                return new uNRj.hVsN(dgcs<TgYH.ogY9>.JgcY);
+                return new uNRj.hVsN(dgcs<TgYH.IxFadeWidgetAction>.JgcY);
             }
             if (text == ELQe.ULf1(59224))
             {
@@ -217,7 +217,7 @@ namespace dNRN
             }
             if (text == ELQe.ULf1(58554))
             {
-                return new uNRj.hVsN(dgcs<kg3S.sg3Z>.JgcY);
+                return new uNRj.hVsN(dgcs<kg3S.IxSetPanelOrderAction>.JgcY);
             }
             if (text == ELQe.ULf1(60090))
             {
@@ -225,7 +225,7 @@ namespace dNRN
             }
             if (text == ELQe.ULf1(60736))
             {
-                return new uNRj.hVsN(dgcs<hg3p.Eg32>.JgcY);
+                return new uNRj.hVsN(dgcs<hg3p.IxSetRepeaterToPageAction>.JgcY);
             }
             if (text == ELQe.ULf1(4928))
             {

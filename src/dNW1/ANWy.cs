@@ -13,7 +13,7 @@ namespace dNW1
 		private int spinnerValue;
 
 		private HUwh.IUwm enabledCheckBox;
-		private mUmu.QUmS valueSpinner;
+		private mUmu.NumericTextBox valueSpinner;
 
 		private void InitializeControls()
 		{
@@ -29,7 +29,7 @@ namespace dNW1
 				Text = sIVi.UIVh(lLQ0.ELQe.ULf1(130488))
 			};
 			// Spinner range is 5 to 60 with a width of 30.
-			valueSpinner = new mUmu.QUmS(true);
+			valueSpinner = new mUmu.NumericTextBox(true);
 			valueSpinner.HUm2(5d);
 			valueSpinner.pUhx(60d);
 			valueSpinner.Width = 30d;

@@ -7,7 +7,7 @@ namespace dOUd
     /// Generic panel over zOIq buttons that adds nothing to its base; callers pick the button type
     /// through TButton.
     /// </summary>
-    public class ButtonPanel<TButton> : OUWH<TButton> where TButton : zOIq
+    public class ButtonPanel<TButton> : GridLayoutPanel<TButton> where TButton : zOIq
     {
         public ButtonPanel() : base()
         {

@@ -19,7 +19,7 @@ namespace dS4
         {
             Oy4A = new List<tMk.YMN>();
             tableModel = table;
-            tableModel.B0vD(new EventHandler<S2p.i2D<object>>(OnTableChanged));
+            tableModel.B0vD(new EventHandler<S2p.ValueEventArgs<object>>(OnTableChanged));
             tableModel.Resized += new EventHandler(OnTableChanged);
             tableModel.UpdateRequested += new EventHandler(OnUpdateRequested);
             Editor.nMz6(new EventHandler(OnEditorChanged));
@@ -52,7 +52,7 @@ namespace dS4
             base.Clear();
             // Unsubscribes exactly the handlers added in the constructor; each must mirror its
             // subscription or the table keeps calling Update on a cleared overlay.
-            tableModel.h0v7(new EventHandler<S2p.i2D<object>>(OnTableChanged));
+            tableModel.h0v7(new EventHandler<S2p.ValueEventArgs<object>>(OnTableChanged));
             tableModel.Resized -= new EventHandler(OnTableChanged);
             tableModel.UpdateRequested -= new EventHandler(OnUpdateRequested);
             Editor.HMzr(new EventHandler(OnEditorChanged));
@@ -83,7 +83,7 @@ namespace dS4
 
         private void MoveSelectedRows(int targetRow)
         {
-            hF7.jFQ selection = Editor.Selection;
+            hF7.SameContainerObjectList selection = Editor.Selection;
             if (selection.Count == 0 || !(selection[0] is TableCell))
             {
                 return;
@@ -100,7 +100,7 @@ namespace dS4
 
         private void MoveSelectedColumns(int targetColumn)
         {
-            hF7.jFQ selection = Editor.Selection;
+            hF7.SameContainerObjectList selection = Editor.Selection;
             if (selection.Count == 0 || !(selection[0] is TableCell))
             {
                 return;
@@ -169,7 +169,7 @@ namespace dS4
 
         private bool TryGetPastePosition(Table source, out int row, out int column)
         {
-            hF7.jFQ selection = Editor.Selection;
+            hF7.SameContainerObjectList selection = Editor.Selection;
             TableCell cell = selection.Count == 1 ? selection[0] as TableCell : null;
             if (cell != null)
             {
@@ -182,7 +182,7 @@ namespace dS4
                 }
                 // When it does not fit, the user is asked; any answer other than No still pastes
                 // at that cell.
-                return nvU.jvX.Nv3v().dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(196024)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)), AxMessageBoxButtons.YesNo, AxMessageBoxIcon.Question) != AxDialogResult.No;
+                return AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(196024)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)), AxMessageBoxButtons.YesNo, AxMessageBoxIcon.Question) != AxDialogResult.No;
             }
             // Without a single selected cell, another position is looked up; if none is found the
             // user is asked, and only an explicit No cancels.
@@ -190,7 +190,7 @@ namespace dS4
             {
                 return true;
             }
-            return nvU.jvX.Nv3v().dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(196180)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)), AxMessageBoxButtons.YesNo, AxMessageBoxIcon.Question) != AxDialogResult.No;
+            return AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(196180)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)), AxMessageBoxButtons.YesNo, AxMessageBoxIcon.Question) != AxDialogResult.No;
         }
 
         private void Paste(Table table, int targetRow, int targetCol)
@@ -220,7 +220,7 @@ namespace dS4
                 }
                 return;
             }
-            nvU.jvX.Nv3v().dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(196370)), hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Error);
+            AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(196370)), hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Error);
         }
 
         public void Paste(string text, Y2a.I2u attrString)
@@ -471,7 +471,7 @@ namespace dS4
                 return new gxqi.Qxqy(Qyp7(), typH.Size);
             }
 
-            protected Vxq4.vxqL Qyp7()
+            protected global::Geometry.Vector2D Qyp7()
             {
                 return typH.LocationInDiagram + pyve();
             }
@@ -505,7 +505,7 @@ namespace dS4
             private Orientation orientation;
             private bool wasSelected;
             private bool isMovingSelection;
-            private Vxq4.vxqL pressPoint;
+            private global::Geometry.Vector2D pressPoint;
             private Table.RowColumnEdit previewEdit;
 
             public override yxTX.GxTp wCUe()
@@ -524,12 +524,12 @@ namespace dS4
                 return IndexAt(pressPoint);
             }
 
-            private int IndexAt(Vxq4.vxqL point)
+            private int IndexAt(global::Geometry.Vector2D point)
             {
                 // The 1x1 probe rectangle is stretched across the whole table plus 50 so a point
                 // in the header strip outside the table still hits a row or column. Returns -1
                 // when the point lies beyond every row or column.
-                gxqi.Qxqy rect = new gxqi.Qxqy(point, new cxuS.UxuM(1.0, 1.0));
+                gxqi.Qxqy rect = new gxqi.Qxqy(point, new global::Quaratia.SizeD(1.0, 1.0));
                 if (G2e.a2K.Horizontal(orientation))
                 {
                     rect.Width = typH.Width + 50.0;
@@ -595,7 +595,7 @@ namespace dS4
             {
                 if (G2e.a2K.Right(button))
                 {
-                    hF7.jFQ selection = Editor.Selection;
+                    hF7.SameContainerObjectList selection = Editor.Selection;
                     bool allSelected = true;
                     // Right-click keeps an existing full-row or full-column selection so the
                     // context menu applies to it; otherwise only this row or column is selected.
@@ -632,7 +632,7 @@ namespace dS4
                 // drag that cleared wasSelected does nothing here.
                 if (wasSelected)
                 {
-                    if (nvU.jvX.Nv3I())
+                    if (AppRuntime.AppHost.IsControlOrShiftKeyDown)
                     {
                         Editor.jMUN(Cells(), false);
                     }
@@ -644,7 +644,7 @@ namespace dS4
                 return true;
             }
 
-            public override bool xCUT(Vxq4.vxqL point)
+            public override bool xCUT(global::Geometry.Vector2D point)
             {
                 pressPoint = point;
                 wasSelected = false;
@@ -655,7 +655,7 @@ namespace dS4
                     wasSelected = true;
                     return true;
                 }
-                if (nvU.jvX.Jv33() || nvU.jvX.sv3K())
+                if (AppRuntime.AppHost.IsControlKeyDown || AppRuntime.AppHost.IsShiftKeyDown)
                 {
                     Editor.BMUU(Cells());
                 }
@@ -666,7 +666,7 @@ namespace dS4
                 return true;
             }
 
-            public override bool fCUq(Vxq4.vxqL point)
+            public override bool fCUq(global::Geometry.Vector2D point)
             {
                 pressPoint = point;
                 return base.fCUq(point);
@@ -724,14 +724,14 @@ namespace dS4
                 return true;
             }
 
-            public override void eCUB(double dx, double dy, Vxq4.vxqL point)
+            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
             {
                 // A drag that did not start on a selected header extends the selection across the
                 // rows or columns swept by the pointer.
                 if (!wasSelected)
                 {
-                    gxqi.Qxqy rect = pressPoint.eWhN(point);
-                    rect.Size = rect.Size.xWJ6(cxuS.UxuM.LWu1);
+                    gxqi.Qxqy rect = pressPoint.RectTo(point);
+                    rect.Size = rect.Size.Max(global::Quaratia.SizeD.One);
                     if (G2e.a2K.Horizontal(orientation))
                     {
                         rect.Width = typH.Width + 50.0;
@@ -755,7 +755,7 @@ namespace dS4
                 // the committed preview is dropped again on release, where the real undoable move
                 // is pushed.
                 previewEdit?.RollBack();
-                hF7.jFQ selection = Editor.Selection;
+                hF7.SameContainerObjectList selection = Editor.Selection;
                 if (selection.Count == 0 || !(selection[0] is TableCell))
                 {
                     return;
@@ -812,7 +812,7 @@ namespace dS4
                 base.Moved(dx, dy);
             }
 
-            private int InsertionIndex(Vxq4.vxqL point)
+            private int InsertionIndex(global::Geometry.Vector2D point)
             {
                 int result = -1;
                 if (G2e.a2K.Horizontal(orientation))
@@ -894,8 +894,8 @@ namespace dS4
                 gxqi.Qxqy bounds = GyPd().pWTJ();
                 double offset = Editor.lMnA(new gxqi.Qxqy(0.0, 0.0, 10.0, 10.0)).Width;
                 bounds = G2e.a2K.Horizontal(orientation)
-                    ? bounds - new cxuS.UxuM(offset, 0.0)
-                    : bounds - new cxuS.UxuM(0.0, offset);
+                    ? bounds - new global::Quaratia.SizeD(offset, 0.0)
+                    : bounds - new global::Quaratia.SizeD(0.0, offset);
                 nxAg.NxAU color = norratra.HtN.avcn().SoftContrastUiColor;
                 yxAb.GxAR normalBrush = color.Pm7S();
                 bxAi.MxAy selectedBrush = new bxAi.MxAy(norratra.HtN.avcn().pvE2());
@@ -911,7 +911,7 @@ namespace dS4
                         double height = heights[row];
                         // Rows after the first are shifted down by a one-pixel gap, and inner rows
                         // also shrunk by it, so adjacent header pills are visibly separated.
-                        rxAc.FxAB shape = rxAc.FxAB.ymcP(new gxqi.Qxqy(bounds.X, y + (row != 0 ? gap : 0.0), bounds.Width, height - (row != 0 && row != typH.Rows - 1 ? gap : 0.0)), radius, new QxQd.SxQx(0.0), BoxModel.BorderBox, Position.All);
+                        rxAc.PathData shape = rxAc.PathData.ymcP(new gxqi.Qxqy(bounds.X, y + (row != 0 ? gap : 0.0), bounds.Width, height - (row != 0 && row != typH.Rows - 1 ? gap : 0.0)), radius, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
                         context.gCy3(selectedRows.Contains(row) ? selectedBrush : normalBrush, shape);
                         y += height;
                     }
@@ -923,7 +923,7 @@ namespace dS4
                 for (int column = 0; column < typH.Columns; column++)
                 {
                     double width = widths[column];
-                    rxAc.FxAB shape = rxAc.FxAB.ymcP(new gxqi.Qxqy(x + (column != 0 ? gap : 0.0), bounds.Y, width - (column != 0 && column != typH.Columns - 1 ? gap : 0.0), bounds.Height), radius, new QxQd.SxQx(0.0), BoxModel.BorderBox, Position.All);
+                    rxAc.PathData shape = rxAc.PathData.ymcP(new gxqi.Qxqy(x + (column != 0 ? gap : 0.0), bounds.Y, width - (column != 0 && column != typH.Columns - 1 ? gap : 0.0), bounds.Height), radius, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
                     context.gCy3(selectedColumns.Contains(column) ? selectedBrush : normalBrush, shape);
                     x += width;
                 }
@@ -960,7 +960,7 @@ namespace dS4
 
             private void UpdateBounds()
             {
-                Vxq4.vxqL origin = Qyp7();
+                global::Geometry.Vector2D origin = Qyp7();
                 if (G2e.a2K.Horizontal(_Orientation))
                 {
                     bCUY(bxT8.rxTa.DWb0());
@@ -986,7 +986,7 @@ namespace dS4
                 return new Table.ResizeCellsEdit(typH, null);
             }
 
-            public override void eCUB(double dx, double dy, Vxq4.vxqL point)
+            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
             {
                 gyvd();
                 if (G2e.a2K.Horizontal(_Orientation))
@@ -996,7 +996,7 @@ namespace dS4
                 }
                 else
                 {
-                    typH.MoveColumnBorder(_Index + 1, point - Qyp7(), nvU.jvX.Jv33());
+                    typH.MoveColumnBorder(_Index + 1, point - Qyp7(), AppRuntime.AppHost.IsControlKeyDown);
                 }
                 base.eCUB(dx, dy, point);
             }
@@ -1039,13 +1039,13 @@ namespace dS4
 
         internal class CellSelectionHandle : OWJ
         {
-            private Vxq4.vxqL pressPoint;
+            private global::Geometry.Vector2D pressPoint;
 
             public CellSelectionHandle(SSL owner, Table table, lMo.IMY container) : base(table, container)
             {
                 // A point outside the table until the first press, so a drag before any press
                 // starts from a position that touches no cell.
-                pressPoint = new Vxq4.vxqL(-10.0, -10.0);
+                pressPoint = new global::Geometry.Vector2D(-10.0, -10.0);
                 Oyp9 = owner;
                 IyPo(1);
                 bCUY(CellSelectCursor);
@@ -1062,19 +1062,19 @@ namespace dS4
                 NyPK(Xypb());
             }
 
-            public override bool xCUT(Vxq4.vxqL point)
+            public override bool xCUT(global::Geometry.Vector2D point)
             {
                 pressPoint = point;
-                DyiS().dyiE().gyPv.gCSu(AxMouseButtons.Left, false, false, false);
+                DyiS().dyiE().FirstTool.gCSu(AxMouseButtons.Left, false, false, false);
                 return base.xCUT(point);
             }
 
-            public override void eCUB(double dx, double dy, Vxq4.vxqL point)
+            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
             {
                 // The drag rectangle runs from the press point to the current point; every cell it
                 // touches becomes the selection.
-                gxqi.Qxqy rect = pressPoint.eWhN(point);
-                rect.Size = rect.Size.xWJ6(cxuS.UxuM.LWu1);
+                gxqi.Qxqy rect = pressPoint.RectTo(point);
+                rect.Size = rect.Size.Max(global::Quaratia.SizeD.One);
                 Editor.fMUp(Wgh.zgc.bTuF<TableCell>(typH.AllTableCells, cell => cell.t0hc(rect)), false, false);
                 base.eCUB(dx, dy, point);
             }
@@ -1110,10 +1110,10 @@ namespace dS4
                 double width = c.Width;
                 // The handle sits at the table's top-left corner, 34 units square on screen,
                 // extending to the bottom-right of that point's opposite side.
-                NyPK(Qyp7().gWhS(width, Position.BottomRight));
+                NyPK(Qyp7().SquareAt(width, Position.BottomRight));
             }
 
-            public override void eCUB(double dx, double dy, Vxq4.vxqL point)
+            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
             {
                 if (!typH.IsLocked)
                 {
@@ -1141,8 +1141,8 @@ namespace dS4
                 gxqi.Qxqy radiusBox = Editor.lMnA(new gxqi.Qxqy(0.0, 0.0, 3.0, 3.0));
                 double width = radiusBox.Width;
                 gxqi.Qxqy offsetBox = Editor.lMnA(new gxqi.Qxqy(0.0, 0.0, 10.0, 10.0));
-                cxuS.UxuM size = offsetBox.Size;
-                rxAc.FxAB shape = rxAc.FxAB.ymcP(GyPd().pWTJ() - size, width, new QxQd.SxQx(0.0), BoxModel.BorderBox, Position.All);
+                global::Quaratia.SizeD size = offsetBox.Size;
+                rxAc.PathData shape = rxAc.PathData.ymcP(GyPd().pWTJ() - size, width, new global::Quaratia.RectD(0.0), BoxModel.BorderBox, Position.All);
                 context.gCy3(brush, shape);
             }
         }

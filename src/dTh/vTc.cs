@@ -13,7 +13,7 @@ using OTJ;
 using rvy;
 using tQX;
 using UTB;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxDz;
 using wxDc;
 using ELP;
@@ -119,7 +119,7 @@ namespace dTh
         /// the value MhfN derives for them.
         /// </summary>
         public IEnumerable<(IxStyleState, lxxp)> dhBJ() => from state in OhBR()
-                                                           where !CJm.j0mm(Widgets, state)
+                                                           where !DiagramObjectExtensions.j0mm(Widgets, state)
                                                            select (state, JLl.MhfN(Widgets, state));
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace dTh
             /// </summary>
             private vTc GroupNode => (vTc)Aes();
 
-            public mD6(VQp node) : base(node)
+            public mD6(ElementBase node) : base(node)
             {
                 var header = new eH7("", null, false, false, 26.0, false);
                 header.Indent = 0.0;

@@ -1,5 +1,5 @@
 using System;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using Quaratia.Platform;
 
 namespace dUED {
@@ -10,7 +10,7 @@ namespace dUED {
         /// <summary>
         /// Backing field of <see cref="Padding"/>.
         /// </summary>
-        protected BAW8.OAW4 KUwA;
+        protected BAW8.BoundingBox KUwA;
         /// <summary>
         /// How elements layouted horizontally.
         /// </summary>
@@ -22,7 +22,7 @@ namespace dUED {
         /// <summary>
         /// Padding between children elements and two sides of the container.
         /// </summary>
-        public BAW8.OAW4 Padding {
+        public BAW8.BoundingBox Padding {
             // Setting padding calls bOFW so the container reruns layout with the new inset; the
             // getter has no side effect.
             get { return KUwA; }
@@ -53,7 +53,7 @@ namespace dUED {
         /// <param name="vertical">How to align children vertically.</param>
         /// <param name="padding">How to padding children.</param>
         public iUEk(LayoutAlignment horizontal = LayoutAlignment.Fill, LayoutAlignment vertical = LayoutAlignment.Fill,
-            BAW8.OAW4 padding = default) {
+            BAW8.BoundingBox padding = default) {
             Padding = padding;
             HorizontalAlignment = horizontal;
             VerticalAlignment = vertical;
@@ -199,7 +199,7 @@ namespace dUED {
             var fillHeight = c1Rc.l1RN.Fill(VerticalAlignment) || c1Rc.l1RN.d16N(VerticalAlignment);
             // Fill and d16N alignments stretch the content to the area on that axis; both axes
             // together are set in one Size assignment.
-            if (fillWidth && fillHeight) content.Size = new XMN2(area.Width, area.Height);
+            if (fillWidth && fillHeight) content.Size = new Size2D(area.Width, area.Height);
             else if (fillWidth) content.Width = area.Width;
             else if (fillHeight) content.Height = area.Height;
 

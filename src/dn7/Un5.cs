@@ -9,10 +9,10 @@ using TreeNode = s9X.g9f;
 using VisualNode = jVJ.OVo;
 using SelectableTreeNode = snF.Un1;
 using TreeSource = fIG.OIq;
-using Command = CL3.fLG;
-using CommandEventArgs = C5a.j5B<CL3.fLG>;
+using Command = CL3.EditBase;
+using CommandEventArgs = C5a.j5B<CL3.EditBase>;
 using TreeEditCommand = h1u.C16;
-using MultipleCommand = yLB.RL0;
+using MultipleCommand = yLB.CompositeEdit;
 using MouseEventModificationInfo = K7T.C7v;
 using ModifierKeyInfo = irxv.srxh;
 using DragEventInfo = G7N.I7e;
@@ -475,7 +475,7 @@ namespace dn7
             MultipleCommand multiple = new MultipleCommand((IEnumerable<Command>)Sequence.Select<TreeNode, TreeEditCommand>(ToTreeNodes(nodes), CreateDeleteEdit));
             // Nothing happens, not even focusing, unless ML6.iLH.kgzg accepts the combined
             // command.
-            if (ML6.iLH.kgzg(multiple))
+            if (ML6.EditExtensions.IsValidEdit(multiple))
             {
                 if (!untracked)
                 {

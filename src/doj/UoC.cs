@@ -3,7 +3,7 @@ namespace doj
     using System;
     using System.Collections.Generic;
     using DalvoBex;
-    using cxuS;
+    using UxuM = global::Quaratia.SizeD;
     using eo6;
     using fXY;
     using GxsV;
@@ -14,7 +14,7 @@ namespace doj
     using Jr9;
     using oP8;
     using pxsC;
-    using QxQd;
+    using SxQx = global::Quaratia.RectD;
     using QxsL;
     using Wgh;
     using wxDc;

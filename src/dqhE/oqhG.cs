@@ -18,7 +18,7 @@ namespace dqhE
         private M1kH.V1k9 cachedContent;
         private double lineHeight;
         private VqBX.TqBW[] lineMetrics;
-        private lMNp.XMN2 measuredSize;
+        private global::Geometry.Size2D measuredSize;
         private bool isEditing;
 
         /// <summary>
@@ -106,11 +106,11 @@ namespace dqhE
         {
             lineMetrics = a;
         }
-        public lMNp.XMN2 qFIT()
+        public global::Geometry.Size2D qFIT()
         {
             return measuredSize;
         }
-        public void yFIj(lMNp.XMN2 a)
+        public void yFIj(global::Geometry.Size2D a)
         {
             measuredSize = a;
         }
@@ -189,7 +189,7 @@ namespace dqhE
 
                     var length = spanRange.pIFZ;
                     run = new Y1ko.g1kh(Text.ToString(spanRange.DIFX, length));
-                    rqd1.Aqdy.xqdt(run, format);
+                    rqd1.DxTextPropsExtensions.ApplyTo(run, format);
 
                     if (format.Hyperlink != null && !stripHyperlinks)
                     {
@@ -224,7 +224,7 @@ namespace dqhE
                     runFormat.Hyperlink = null;
 
                 if (runFormat != null)
-                    rqd1.Aqdy.xqdt(run, runFormat);
+                    rqd1.DxTextPropsExtensions.ApplyTo(run, runFormat);
 
                 inlines.Add(run);
             }
@@ -298,7 +298,7 @@ namespace dqhE
             // ended.
             position = position + run.Length; // update from total char position from start of string (i.e. character offset)
         }
-        public void Oqhh(M1kH.V1k9 content, lMNp.XMN2 size = default(lMNp.XMN2))
+        public void Oqhh(M1kH.V1k9 content, global::Geometry.Size2D size = default(global::Geometry.Size2D))
         {
             // Create textLayout with the recommended width and height
             Text = content.K1a6();
@@ -317,7 +317,7 @@ namespace dqhE
             }
 
             // A non-default size passed in takes the place of the measured size.
-            if (size != default(lMNp.XMN2))
+            if (size != default(global::Geometry.Size2D))
             {
                 yFIj(size);
             }
@@ -325,7 +325,7 @@ namespace dqhE
             {
                 var layoutMetrics = Layout.Metrics;
                 // The measured height includes the extra height from browser line spacing.
-                yFIj((lMNp.XMN2)((double)layoutMetrics.Width, (double)(layoutMetrics.Height + extraHeight)));
+                yFIj((global::Geometry.Size2D)((double)layoutMetrics.Width, (double)(layoutMetrics.Height + extraHeight)));
             }
 
             // The content used to build the layout becomes the cache, so Mqhd can return it until
@@ -340,12 +340,12 @@ namespace dqhE
         /// <param name="text">The text content to build a layout from.</param>
         /// <param name="size">The maximum size to use in creating the TextLayout.</param>
         /// <returns>The newly created text layout.</returns>
-        public static TextLayout1 aqho(object content, object text, lMNp.XMN2 size)
+        public static TextLayout1 aqho(object content, object text, global::Geometry.Size2D size)
         {
             var defaults = ((e1af.C1aQ)content).oL56();
             int position = 0;
             // The requested size is combined with XMN2.OMcQ before use.
-            size = size.GMcg(lMNp.XMN2.OMcQ);
+            size = size.GMcg(global::Geometry.Size2D.Zero);
 
             TextLayout1 result;
             using (var format = CreateTextFormat((e1af.C1aQ)content, defaults))
@@ -708,48 +708,48 @@ namespace dqhE
         /// <param name="range">The range of the text to set the formatting to.</param>
         private static void ApplyFormat(TextLayout1 textLayout, HqmH.Yqm9 change, TextRange range)
         {
-            if (rqd1.Aqdy.qqdU(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.HasFontFamilyName(change.AqmG()))
             {
                 var familyName = change.Format.qqdQ();
                 textLayout.SetFontCollection(cqAG.NqA3.tqAn().bqLt(familyName), range);
                 textLayout.SetFontFamilyName(familyName, range);
             }
-            if (rqd1.Aqdy.FontWeight(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.FontWeight(change.AqmG()))
             {
                 textLayout.SetFontWeight(change.Format.FontWeight, range);
             }
-            if (rqd1.Aqdy.FontStyle(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.FontStyle(change.AqmG()))
             {
                 textLayout.SetFontStyle(change.Format.FontStyle, range);
             }
-            if (rqd1.Aqdy.FontStretch(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.FontStretch(change.AqmG()))
             {
                 textLayout.SetFontStretch(change.Format.FontStretch, range);
             }
             // NaN marks that this change carries no font size. The line spacing step then falls
             // back to a ratio of 1.
             float fontSize = float.NaN;
-            if (rqd1.Aqdy.FontSize(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.FontSize(change.AqmG()))
             {
                 fontSize = (float)change.Format.FontSize;
                 textLayout.SetFontSize(fontSize, range);
             }
-            if (rqd1.Aqdy.vqdO(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.HasUnderline(change.AqmG()))
             {
                 textLayout.SetUnderline((RawBool)change.Format.Wqd7(), range);
             }
-            if (rqd1.Aqdy.AqdA(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.HasStrikethrough(change.AqmG()))
             {
                 textLayout.SetStrikethrough((RawBool)change.Format.fqdR(), range);
             }
-            if (rqd1.Aqdy.CharacterSpacing(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.CharacterSpacing(change.AqmG()))
             {
                 textLayout.SetCharacterSpacing(0f, (float)change.Format.CharacterSpacing, 0f, range);
             }
 
             // Color, hyperlink and baseline share one drawing effect, so a new effect is made from
             // the old one's values. This way, changing one of them keeps the other two.
-            if (rqd1.Aqdy.Color(change.AqmG()) || rqd1.Aqdy.Hyperlink(change.AqmG()) || rqd1.Aqdy.TextBaseline(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.Color(change.AqmG()) || rqd1.DxTextPropsExtensions.Hyperlink(change.AqmG()) || rqd1.DxTextPropsExtensions.TextBaseline(change.AqmG()))
             {
                 using (eqhM.fqhA previousEffect = (eqhM.fqhA)(object)textLayout.GetDrawingEffect(range.StartPosition))
                 using (var effect = new eqhM.fqhA())
@@ -761,15 +761,15 @@ namespace dqhE
                         effect.qqhT = previousEffect.qqhT;
                     }
 
-                    if (rqd1.Aqdy.Color(change.AqmG()))
+                    if (rqd1.DxTextPropsExtensions.Color(change.AqmG()))
                     {
                         effect.Color = change.Format.Color;
                     }
-                    if (rqd1.Aqdy.Hyperlink(change.AqmG()))
+                    if (rqd1.DxTextPropsExtensions.Hyperlink(change.AqmG()))
                     {
                         effect.Hyperlink = change.Format.Hyperlink;
                     }
-                    if (rqd1.Aqdy.TextBaseline(change.AqmG()))
+                    if (rqd1.DxTextPropsExtensions.TextBaseline(change.AqmG()))
                     {
                         var baselineFactor = c1Rc.l1RN.S16I(change.Format.TextBaseline);
 
@@ -782,7 +782,7 @@ namespace dqhE
                     textLayout.SetDrawingEffect(effect, range);
                 }
             }
-            if (rqd1.Aqdy.LineSpacing(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.LineSpacing(change.AqmG()))
             {
                 double lineSpacing = change.Format.LineSpacing;
                 double ratio;
@@ -797,7 +797,7 @@ namespace dqhE
 
                 ApplyLineSpacing(lineSpacing, textLayout, emSize);
             }
-            if (rqd1.Aqdy.HorizontalAlignment(change.AqmG()))
+            if (rqd1.DxTextPropsExtensions.HorizontalAlignment(change.AqmG()))
             {
                 textLayout.SetTextAlignment(change.Format.HorizontalAlignment);
             }

@@ -89,7 +89,7 @@ namespace dxAu {
         }
         [System.Runtime.CompilerServices.SpecialName]
         private static bool IsTrialActive() {
-            if (ets.Rvz.AvVk()) {
+            if (ets.AppSettings.AvVk()) {
                 return DaysUntilTrialEnd() > 0d;
             }
             return false;
@@ -97,7 +97,7 @@ namespace dxAu {
         [System.Runtime.CompilerServices.SpecialName]
         public static bool zmbm() {
             if (bmbB()) {
-                return ets.Rvz.OvVB().Length > 10;
+                return ets.AppSettings.OvVB().Length > 10;
             }
             return false;
         }
@@ -140,25 +140,25 @@ namespace dxAu {
             }
             if (Quaratia.Platform.Configuration.Configurations.IsBeta) {
                 if (System.DateTime.UtcNow > BetaExpirationDate) {
-                    ets.Rvz.UvVF(true);
+                    ets.AppSettings.UvVF(true);
                     return true;
                 }
                 if (System.DateTime.UtcNow > BetaWarningDate) {
-                    ets.Rvz.UvVF(true);
+                    ets.AppSettings.UvVF(true);
                 }
                 return true;
             }
-            if (ets.Rvz.cvVH() && !force) {
+            if (ets.AppSettings.cvVH() && !force) {
                 return true;
             }
             if (!bmbB() && !G2e.a2K.Kvx7(ymb4())) {
                 double days = DaysUntilTrialEnd();
                 if (GetStatus() == (Quaratia.Platform.LicenseStatusMessage.Removed | Quaratia.Platform.LicenseStatusMessage.GracePeriod)) {
-                    nvU.jvX.Fv3h(hVv.VV2.IT1i(wxDc.FxDB.bJku(414560), (int)YUv.eU2.sTBg(days, 0, System.MidpointRounding.AwayFromZero), yV0.hVt.BT1Y), hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
+                    AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(414560), (int)YUv.eU2.sTBg(days, 0, System.MidpointRounding.AwayFromZero), yV0.hVt.BT1Y), hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
                     return true;
                 }
                 if (YUv.eU2.zTB8(days, 0d, 10d, true)) {
-                    nvU.jvX.Fv3h(hVv.VV2.IT1i(wxDc.FxDB.bJku(414848), (int)days, yV0.hVt.JT1n), hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
+                    AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(414848), (int)days, yV0.hVt.JT1n), hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
                 }
                 return true;
             }
@@ -181,7 +181,7 @@ namespace dxAu {
                 }
             }
             if (!PUi.uUy.hTsc(message)) {
-                nvU.jvX.Fv3h(message, hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
+                AppRuntime.AppHost.ShowErrorMessage(message, hVv.VV2.DT1g(wxDc.FxDB.bJku(414828)));
             }
             return true;
         }
@@ -212,7 +212,7 @@ namespace dxAu {
                 return Quaratia.Platform.LicenseStatusMessage.Beta | Warning(DaysUntilBetaExpiration() < 10d);
             }
             if (!bmbB()) {
-                Quaratia.Platform.LicenseStatusMessage stored = (Quaratia.Platform.LicenseStatusMessage)ets.Rvz.xvVi();
+                Quaratia.Platform.LicenseStatusMessage stored = (Quaratia.Platform.LicenseStatusMessage)ets.AppSettings.xvVi();
                 if (stored == Quaratia.Platform.LicenseStatusMessage.None) {
                     return Quaratia.Platform.LicenseStatusMessage.TrialExpired | Warning(DaysUntilTrialEnd() >= 0d);
                 }
@@ -230,7 +230,7 @@ namespace dxAu {
                         if (graceDays < -1d) {
                             return Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.GracePeriod;
                         }
-                        if (!ets.Rvz.hvVR() && graceDays < 4d) {
+                        if (!ets.AppSettings.hvVR() && graceDays < 4d) {
                             return Quaratia.Platform.LicenseStatusMessage.Expired | Quaratia.Platform.LicenseStatusMessage.Warning;
                         }
                     }
@@ -571,7 +571,7 @@ namespace dxAu {
         }
         public static void JmCt(bool a = false, bool b = true) {
             if (!settingHandlerRegistered) {
-                ets.Rvz.rv2p(new svn.Ovf(OnSettingChanged));
+                ets.AppSettings.rv2p(new svn.ActionEventHandler(OnSettingChanged));
             }
             settingHandlerRegistered = true;
             Info = null;
@@ -581,8 +581,8 @@ namespace dxAu {
             if (info != null) {
                 if (G2e.a2K.dvxb(info.HmZE()) && licensee.ToLowerInvariant().Equals(wxDc.FxDB.bJku(105920))) {
                     if (info.BmZ7() > System.DateTime.UtcNow) {
-                        ets.Rvz.cvVQ(key);
-                        ets.Rvz.HasShownTrialEnd70 = false;
+                        ets.AppSettings.cvVQ(key);
+                        ets.AppSettings.HasShownTrialEnd70 = false;
                         System.TimeSpan remaining = info.BmZ7() - System.DateTime.UtcNow;
                         ExtendTrial(remaining.Days + 1);
                     }
@@ -623,10 +623,10 @@ namespace dxAu {
             if (setting.HasValue && setting != 0) {
                 return;
             }
-            if (ets.Rvz.Tv2y().HvQv()) {
+            if (ets.AppSettings.Tv2y().HvQv()) {
                 return;
             }
-            ets.Rvz.YvVJ(wxDc.FxDB.bJku(105956));
+            ets.AppSettings.YvVJ(wxDc.FxDB.bJku(105956));
             JmCt(true, false);
         }
         private static IxAq.LicenseCandidate PickPreferredLicense(object a, object b) {
@@ -678,7 +678,7 @@ namespace dxAu {
         }
         [System.Runtime.CompilerServices.SpecialName]
         private static System.Nullable<System.DateTime> GetServerExpiration() {
-            long ticks = ets.Rvz.bvVq();
+            long ticks = ets.AppSettings.bvVq();
             if (ticks != 0L) {
                 return new System.DateTime(ticks);
             }
@@ -686,7 +686,7 @@ namespace dxAu {
         }
         [System.Runtime.CompilerServices.SpecialName]
         private static void SetServerExpiration(System.Nullable<System.DateTime> value) {
-            ets.Rvz.WvV4(value.HasValue ? value.GetValueOrDefault().Ticks : 0L);
+            ets.AppSettings.WvV4(value.HasValue ? value.GetValueOrDefault().Ticks : 0L);
         }
         private static void RefreshFromServerResponse() {
             oP8.sPq<string, string> serverKey = cmbI();
@@ -696,50 +696,50 @@ namespace dxAu {
             if (serverLicense.GetEdition().HasValue) {
                 expiration = GetServerExpiration();
                 if (expiration.HasValue && expiration.GetValueOrDefault() < System.DateTime.UtcNow.Date) {
-                    ets.Rvz.uvVg(2);
-                    ets.Rvz.YvVJ(wxDc.FxDB.bJku(105956));
-                    ets.Rvz.WvV4(0L);
-                    ets.Rvz.NvVx(false);
+                    ets.AppSettings.uvVg(2);
+                    ets.AppSettings.YvVJ(wxDc.FxDB.bJku(105956));
+                    ets.AppSettings.WvV4(0L);
+                    ets.AppSettings.NvVx(false);
                     cleared = true;
                 }
             }
             if (!cleared && serverLicense.GetEdition().HasValue) {
                 expiration = serverLicense.GetExpiration();
                 if (expiration.HasValue && expiration.GetValueOrDefault() < System.DateTime.UtcNow.Date) {
-                    ets.Rvz.uvVg(1);
-                    ets.Rvz.YvVJ(wxDc.FxDB.bJku(105956));
-                    ets.Rvz.WvV4(0L);
-                    ets.Rvz.NvVx(false);
+                    ets.AppSettings.uvVg(1);
+                    ets.AppSettings.YvVJ(wxDc.FxDB.bJku(105956));
+                    ets.AppSettings.WvV4(0L);
+                    ets.AppSettings.NvVx(false);
                 }
             }
             Quaratia.Platform.Configuration.RpResponseObject<Quaratia.Platform.Configuration.LicenseInfoResponse> response = GetLicenseResponse();
-            if (response != null && response.ErrorType != Quaratia.International.ValderoErrorType.ServerNoResponse && ets.Rvz.Tv2y().dvKC()) {
-                if (response.success && Wgh.zgc.tTqa<char>(response.AuthToken) && response.AuthToken != ets.Rvz.Tv2y().Token) {
-                    ets.Rvz.Tv2y().OvKk(response.AuthToken);
+            if (response != null && response.ErrorType != Quaratia.International.ValderoErrorType.ServerNoResponse && ets.AppSettings.Tv2y().dvKC()) {
+                if (response.success && Wgh.zgc.tTqa<char>(response.AuthToken) && response.AuthToken != ets.AppSettings.Tv2y().Token) {
+                    ets.AppSettings.Tv2y().OvKk(response.AuthToken);
                 }
                 Quaratia.Platform.Configuration.LicenseJs bestLicense = response.Payload?.bestLicense;
-                bool wasRemoved = ets.Rvz.xvVi() == 1;
+                bool wasRemoved = ets.AppSettings.xvVi() == 1;
                 if (bestLicense != null) {
-                    ets.Rvz.uvVg(0);
-                    if (ets.Rvz.OvVB() == wxDc.FxDB.bJku(105956)) {
-                        ets.Rvz.VvV3(false);
+                    ets.AppSettings.uvVg(0);
+                    if (ets.AppSettings.OvVB() == wxDc.FxDB.bJku(105956)) {
+                        ets.AppSettings.VvV3(false);
                     }
-                    ets.Rvz.YvVJ(string.Concat(bestLicense.regName, wxDc.FxDB.bJku(105956), bestLicense.key));
-                    ets.Rvz.NvVx(bestLicense.autoRenew);
+                    ets.AppSettings.YvVJ(string.Concat(bestLicense.regName, wxDc.FxDB.bJku(105956), bestLicense.key));
+                    ets.AppSettings.NvVx(bestLicense.autoRenew);
                     SetServerExpiration(bestLicense.expireDate);
                 }
                 else {
                     expiration = GetServerExpiration();
                     if (!serverLicense.IsEmpty() && expiration.HasValue && expiration.GetValueOrDefault() >= System.DateTime.UtcNow.Date) {
-                        ets.Rvz.uvVg(4);
+                        ets.AppSettings.uvVg(4);
                         ExtendTrial(6);
                     }
                     else if (wasRemoved) {
-                        ets.Rvz.uvVg(2);
+                        ets.AppSettings.uvVg(2);
                     }
-                    ets.Rvz.YvVJ(wxDc.FxDB.bJku(105956));
-                    ets.Rvz.WvV4(0L);
-                    ets.Rvz.NvVx(false);
+                    ets.AppSettings.YvVJ(wxDc.FxDB.bJku(105956));
+                    ets.AppSettings.WvV4(0L);
+                    ets.AppSettings.NvVx(false);
                 }
             }
             IxAq.LicenseCandidate localLicense = new IxAq.LicenseCandidate(umbK());
@@ -754,11 +754,11 @@ namespace dxAu {
                 else {
                     ticks = localInfo.BmZ7().Ticks;
                 }
-                ets.Rvz.WvV4(ticks);
+                ets.AppSettings.WvV4(ticks);
             }
             omCq(preferred.Licensee, preferred.Key, null);
             if (!preferred.IsEmpty()) {
-                ets.Rvz.uvVg(0);
+                ets.AppSettings.uvVg(0);
             }
         }
         private static void QueryLicenseServer(object callback, bool quiet) {
@@ -769,7 +769,7 @@ namespace dxAu {
                         System.Threading.Monitor.Enter(SyncRoot, ref lockTaken);
                         SetLicenseResponse(null);
                         CmCL("");
-                        Hvl.kvr account = ets.Rvz.Tv2y();
+                        Hvl.kvr account = ets.AppSettings.Tv2y();
                         if (account.nvKl()) {
                             string url = string.Concat(Ewx.Rws.Us5y(), wxDc.FxDB.bJku(439270));
                             sPO.LPv<string, string> fields = new sPO.LPv<string, string>();
@@ -805,7 +805,7 @@ namespace dxAu {
         public static void StartEnterpriseTrial(System.Nullable<System.DateTime> expire = null) {
             var store = System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForAssembly();
             try {
-                ets.Rvz.VvV3(bmbB());
+                ets.AppSettings.VvV3(bmbB());
                 WriteStoreDate(wxDc.FxDB.bJku(439246), System.DateTime.MaxValue, store);
                 SetTrialKeyFlag(false);
                 if (!expire.HasValue) {
@@ -875,7 +875,7 @@ namespace dxAu {
         }
         [System.Runtime.CompilerServices.SpecialName]
         private static string LegacyKeyFilePath() {
-            return System.IO.Path.Combine(nvU.jvX.zv3J().bCY4(), wxDc.FxDB.bJku(439402));
+            return System.IO.Path.Combine(AppRuntime.AppHost.Storage.bCY4(), wxDc.FxDB.bJku(439402));
         }
         private static void RestoreSharedKeyFile() {
             try {
@@ -914,15 +914,15 @@ namespace dxAu {
         }
         [System.Runtime.CompilerServices.SpecialName]
         public static oP8.sPq<string, string> umbK() {
-            return SplitKey(ets.Rvz.fvVs());
+            return SplitKey(ets.AppSettings.fvVs());
         }
         [System.Runtime.CompilerServices.SpecialName]
         public static oP8.sPq<string, string> smbG() {
-            return SplitKey(ets.Rvz.SvVw());
+            return SplitKey(ets.AppSettings.SvVw());
         }
         [System.Runtime.CompilerServices.SpecialName]
         public static oP8.sPq<string, string> cmbI() {
-            return SplitKey(ets.Rvz.OvVB());
+            return SplitKey(ets.AppSettings.OvVB());
         }
         private static oP8.sPq<string, string> SplitKey(object value) {
             if (!string.IsNullOrWhiteSpace((string)value)) {
@@ -945,11 +945,11 @@ namespace dxAu {
             LicenseChangedHandlers.QTKX(typeof(IxAq), (System.EventArgs)args);
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public static void Mmbo(System.EventHandler<h2J.C2k> a) {
+        public static void Mmbo(System.EventHandler<h2J.VariableEventArgs> a) {
             LicenseActivatedHandlers.Add(a, true);
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public static void nmb8(System.EventHandler<h2J.C2k> a) {
+        public static void nmb8(System.EventHandler<h2J.VariableEventArgs> a) {
             LicenseActivatedHandlers.Remove(a);
         }
         private static void RaiseLicenseActivated(object args) {
@@ -958,19 +958,19 @@ namespace dxAu {
         public static void WmCu(object key) {
             XxA7.txAQ info = DecodeLicense(wxDc.FxDB.bJku(105920), key, false);
             if (info.BmZ7() > System.DateTime.UtcNow) {
-                ets.Rvz.cvVQ(key);
-                ets.Rvz.HasShownTrialEnd70 = false;
+                ets.AppSettings.cvVQ(key);
+                ets.AppSettings.HasShownTrialEnd70 = false;
                 StartEnterpriseTrial(info.BmZ7());
-                ft5.Mtg.wvfI();
+                ft5.PingInfo.SendAlternatePing();
             }
         }
         public static void omCq(object licensee, object key, System.Nullable<bool> c = null) {
             bool wasLicensed = bmbB();
             bool hadAccountKey = wasLicensed ? zmbm() : false;
-            string previousKey = ets.Rvz.SvVw();
+            string previousKey = ets.AppSettings.SvVw();
             string combinedKey = string.Concat((string)licensee, wxDc.FxDB.bJku(105956), (string)key);
-            ets.Rvz.yvVt(combinedKey);
-            if (nvU.jvX.Qv3D() == Quaratia.Platform.OS.PC) {
+            ets.AppSettings.yvVt(combinedKey);
+            if (AppRuntime.AppHost.OperatingSystem == Quaratia.Platform.OS.PC) {
                 try {
                     System.IO.StreamWriter writer = new System.IO.FileInfo(SharedKeyFilePath()).CreateText();
                     writer.Write(combinedKey);
@@ -983,25 +983,25 @@ namespace dxAu {
             }
             JmCt(false, true);
             if (!wasLicensed && bmbB()) {
-                RaiseLicenseActivated(new h2J.C2k(false));
+                RaiseLicenseActivated(new h2J.VariableEventArgs(false));
             }
-            if (bmbB() && ((combinedKey != previousKey && (!hadAccountKey || !zmbm())) || !ets.Rvz.RvVT())) {
+            if (bmbB() && ((combinedKey != previousKey && (!hadAccountKey || !zmbm())) || !ets.AppSettings.RvVT())) {
                 System.DateTime now = System.DateTime.UtcNow;
-                ets.Rvz.AppliedKeyDate = now.Ticks;
-                ets.Rvz.LvV0(true);
-                ft5.Mtg.yvfK();
+                ets.AppSettings.AppliedKeyDate = now.Ticks;
+                ets.AppSettings.LvV0(true);
+                ft5.PingInfo.SendLicensePing();
             }
             RaiseLicenseChanged(System.EventArgs.Empty);
         }
         private static void ReadStoredKey(out string licensee, out string key) {
             RestoreSharedKeyFile();
-            string localKey = ReadFileText(System.IO.Path.Combine(nvU.jvX.zv3J().bCY4(), wxDc.FxDB.bJku(439462)));
+            string localKey = ReadFileText(System.IO.Path.Combine(AppRuntime.AppHost.Storage.bCY4(), wxDc.FxDB.bJku(439462)));
             if (PUi.uUy.hTsc(localKey)) {
-                localKey = ets.Rvz.SvVw();
+                localKey = ets.AppSettings.SvVw();
             }
             string sharedKey = ReadFileText(SharedKeyFilePath());
             if (PUi.uUy.hTsc(sharedKey)) {
-                sharedKey = ets.Rvz.SvVw();
+                sharedKey = ets.AppSettings.SvVw();
             }
             IxAq.LicenseCandidate localLicense = new IxAq.LicenseCandidate(SplitKey(localKey));
             IxAq.LicenseCandidate sharedLicense = new IxAq.LicenseCandidate(SplitKey(sharedKey));
@@ -1083,7 +1083,7 @@ namespace dxAu {
                     term = Quaratia.Platform.Configuration.Term.Perpetual;
                 }
                 else if (term == Quaratia.Platform.Configuration.Term.Monthly && expiration < new System.DateTime(2021, 5, 15)) {
-                    if (acceptLegacyMonthly || mmCg(licensee, key) == ets.Rvz.fvVs()) {
+                    if (acceptLegacyMonthly || mmCg(licensee, key) == ets.AppSettings.fvVs()) {
                         term = Quaratia.Platform.Configuration.Term.Perpetual;
                     }
                 }
@@ -1165,10 +1165,10 @@ namespace dxAu {
             ((System.IO.IsolatedStorage.IsolatedStorageFile)store).DeleteFile((string)name);
         }
         private static System.IO.FileInfo GetDataFile(object name) {
-            return new System.IO.FileInfo(System.IO.Path.Combine(nvU.jvX.zv3J().NCYl(), (string)name));
+            return new System.IO.FileInfo(System.IO.Path.Combine(AppRuntime.AppHost.Storage.NCYl(), (string)name));
         }
         private static void WriteDataFileDate(object name, System.DateTime date) {
-            if (nvU.jvX.Information.wCns() == Quaratia.Platform.OS.Mac) {
+            if (AppRuntime.AppHost.Options.wCns() == Quaratia.Platform.OS.Mac) {
                 return;
             }
             System.IO.FileInfo file = GetDataFile(name);
@@ -1241,7 +1241,7 @@ namespace dxAu {
             catch (System.Exception) {
             }
             System.DateTime now = System.DateTime.UtcNow;
-            ets.Rvz.TrialStartDate = now.Ticks;
+            ets.AppSettings.TrialStartDate = now.Ticks;
             ExtendTrial(days);
         }
         private static void ExtendTrial(int days) {

@@ -10,8 +10,8 @@ namespace dxd7 {
 		public static long CreateCount;
 		public static readonly Dictionary<PName, long> CreateCountsByName;
 		public static readonly Dictionary<string, long> CreateCountsBySource;
-		private M3A.G3d<S2p.i2D<PName>> changedHandlers;
-		private M3A.G3d<S2p.i2D<PropertyValue>> editRequestedHandlers;
+		private M3A.G3d<S2p.ValueEventArgs<PName>> changedHandlers;
+		private M3A.G3d<S2p.ValueEventArgs<PropertyValue>> editRequestedHandlers;
 		protected bool busy;
 		private PName name;
 		private int order;
@@ -133,7 +133,7 @@ namespace dxd7 {
 				case PName.IMAGE:
 				case PName.FAVICON:
 				case PName.BACK_IMAGE:
-					return new yxda.Cxdq<BmV.RmP>((BmV.RmP) value, name, true);
+					return new yxda.Cxdq<BmV.ImageAsset>((BmV.ImageAsset) value, name, true);
 				case PName.IMAGE_REPEAT:
 					return new yxda.Cxdq<Quaratia.Platform.ImageRepeat>((Quaratia.Platform.ImageRepeat) value, name, true);
 				case PName.COLOR_STYLE:
@@ -158,9 +158,9 @@ namespace dxd7 {
 				case PName.BULLETED_LIST:
 					return new yxda.Cxdq<gxdJ.Vxdk>((gxdJ.Vxdk) value, name, true);
 				case PName.LOCATION:
-					return new yxda.Cxdq<Vxq4.vxqL>((Vxq4.vxqL) value, name, true);
+					return new yxda.Cxdq<global::Geometry.Vector2D>((global::Geometry.Vector2D) value, name, true);
 				case PName.SIZE:
-					return new yxda.Cxdq<cxuS.UxuM>((cxuS.UxuM) value, name, true);
+					return new yxda.Cxdq<global::Quaratia.SizeD>((global::Quaratia.SizeD) value, name, true);
 			}
 			// Names outside the named cases are matched by offset from 1000 and from 1200; for
 			// example, name 1203 gives 3 and builds a double property.
@@ -192,10 +192,10 @@ namespace dxd7 {
 			throw new Exception(string.Format(wxDc.FxDB.bJku(408730), name));
 		}
 
-		public event EventHandler<S2p.i2D<PName>> Changed {
+		public event EventHandler<S2p.ValueEventArgs<PName>> Changed {
 			add {
 				if (changedHandlers == null) {
-					changedHandlers = new M3A.G3d<S2p.i2D<PName>>();
+					changedHandlers = new M3A.G3d<S2p.ValueEventArgs<PName>>();
 				}
 				changedHandlers.Add(value, true);
 			}
@@ -204,10 +204,10 @@ namespace dxd7 {
 			}
 		}
 
-		public event EventHandler<S2p.i2D<PropertyValue>> EditRequested {
+		public event EventHandler<S2p.ValueEventArgs<PropertyValue>> EditRequested {
 			add {
 				if (editRequestedHandlers == null) {
-					editRequestedHandlers = new M3A.G3d<S2p.i2D<PropertyValue>>();
+					editRequestedHandlers = new M3A.G3d<S2p.ValueEventArgs<PropertyValue>>();
 				}
 				editRequestedHandlers.Add(value, true);
 			}
@@ -217,14 +217,14 @@ namespace dxd7 {
 		}
 
 		protected void OnChanged() {
-			changedHandlers?.QTKX(this, new S2p.i2D<PName>(Name));
+			changedHandlers?.QTKX(this, new S2p.ValueEventArgs<PName>(Name));
 		}
 
 		public void RequestEdit(object a) {
 			// Busy stays set while handlers run and is cleared when the scope is disposed, even
 			// when a handler throws.
-			using (RUk.lUN b = RUk.lUN.kTWc(new ugr.Og1<bool>(SetBusy), false)) {
-				editRequestedHandlers?.QTKX(this, new S2p.i2D<PropertyValue>(Create(Name, a, wxDc.FxDB.bJku(408820))));
+			using (RUk.lUN b = RUk.lUN.kTWc(new ugr.Callback<bool>(SetBusy), false)) {
+				editRequestedHandlers?.QTKX(this, new S2p.ValueEventArgs<PropertyValue>(Create(Name, a, wxDc.FxDB.bJku(408820))));
 			}
 		}
 

@@ -7,7 +7,7 @@ namespace e1GS
 {
 	public class d1GZ : D1wy
 	{
-		public d1GZ(E1GY target, bool custom, FOWa firstValue, FOWa secondValue, string text) : base(true)
+		public d1GZ(E1GY target, bool custom, CacheableImageSource firstValue, CacheableImageSource secondValue, string text) : base(true)
 		{
 			DLvO.MTTr();
 			this.target = target;
@@ -55,17 +55,17 @@ namespace e1GS
 
 		private readonly bool oldCustom;
 
-		private readonly FOWa oldFirstValue;
+		private readonly CacheableImageSource oldFirstValue;
 
-		private readonly FOWa oldSecondValue;
+		private readonly CacheableImageSource oldSecondValue;
 
 		private readonly string oldText;
 
 		private readonly bool newCustom;
 
-		private readonly FOWa newFirstValue;
+		private readonly CacheableImageSource newFirstValue;
 
-		private readonly FOWa newSecondValue;
+		private readonly CacheableImageSource newSecondValue;
 
 		private readonly string newText;
 	}

@@ -8,9 +8,9 @@ namespace eAF
 {
 	public abstract class LabeledToolbarItem : ToolbarItem
 	{
-		private readonly H0d label;
+		private readonly TextLabel label;
 
-		protected H0d GetLabel()
+		protected TextLabel GetLabel()
 		{
 			return label;
 		}
@@ -21,11 +21,11 @@ namespace eAF
 			label = CreateLabel();
 		}
 
-		private H0d CreateLabel()
+		private TextLabel CreateLabel()
 		{
 			// The label starts out visible only when Yd3.iBO is set; UpdateAppearance also needs
 			// the item's own label flag to be on.
-			return new H0d(DisplayName, null, AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Micro, true)
+			return new TextLabel(DisplayName, null, AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Micro, true)
 			{
 				Visible = Yd3.iBO
 			};

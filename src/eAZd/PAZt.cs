@@ -16,11 +16,11 @@ using KABK;
 using KAvz;
 using NA5v;
 using OOzw;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using tVuE;
 using VABn;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YVS5;
 using yAZN;
@@ -103,7 +103,7 @@ namespace eAZd
             var gfx = (PAk1) a;
             var state = gfx.Save();
 
-            gfx.YFNV( (fAfK) b, c );
+            gfx.YFNV( (ShapePath) b, c );
 
             if ( d != default(dAPE) )
             {
@@ -201,7 +201,7 @@ namespace eAZd
 			}
 			else
 			{
-				var v = dAPE.FA5V(((GA5f)a).PFcc(), ((GA5f)a).DFcU(), ((GA5f)a).jFcO());
+				var v = dAPE.CreateRotation(((GA5f)a).PFcc(), ((GA5f)a).DFcU(), ((GA5f)a).jFcO());
 				c = v * i;
 				d = v * j;
 			}
@@ -248,7 +248,7 @@ namespace eAZd
             return rect.Size.Center(outsideRect);
 		}
 
-		public static pA5n Center(this lMNp.XMN2 size, pA5n rect)
+		public static pA5n Center(this global::Geometry.Size2D size, pA5n rect)
 		{
 			// Offsets go negative when size is larger than rect, so the result overhangs evenly on
 			// both sides. Example: size 20x10 in rect (0,0,10,10) gives location (-5,0).
@@ -275,7 +275,7 @@ namespace eAZd
 			}
 			catch
 			{
-				return dAPE.wA5i;
+				return dAPE.NaN;
 			}
 
 			return new dAPE(a.X + e * l, a.Y + j * l);
@@ -383,7 +383,7 @@ namespace eAZd
 		/// </summary>
 		public static pA5n zAZk(this pA5n a, pA5n b, bool c = true)
 		{
-			if (a == pA5n.RA4K || a.xA4n())
+			if (a == pA5n.Empty || a.xA4n())
 			{
 				return b;
 			}
@@ -393,7 +393,7 @@ namespace eAZd
 				return b;
 			}
 
-			if (b == pA5n.RA4K || b.xA4n())
+			if (b == pA5n.Empty || b.xA4n())
 			{
 				return a;
 			}
@@ -427,7 +427,7 @@ namespace eAZd
 				        );
 			}
 
-			return pA5n.RA4K;
+			return pA5n.Empty;
 		}
 
 		public static pA5n BAZD(this IEnumerable<pA5n> a, bool b = true)
@@ -439,7 +439,7 @@ namespace eAZd
 				        .NVCd(a.First(), (current, otherRect) => current.zAZk(otherRect, b));
 			}
 
-			return pA5n.RA4K;
+			return pA5n.Empty;
 		}
 
 		/// <summary>
@@ -462,7 +462,7 @@ namespace eAZd
 		/// </summary>
 		public static pA5n Intersection(this IEnumerable<pA5n> rects)
 		{
-			return rects.NVCd(pA5n.IA47, (current, next) => current.Intersection(next));
+			return rects.NVCd(pA5n.Maximum, (current, next) => current.Intersection(next));
 		}
         
 		public static bool kAZR(this IEnumerable<pA5n> a, pA5n b)
@@ -481,7 +481,7 @@ namespace eAZd
         /// <summary>
         /// Gives b on each side whose flag is set in the position and 0 on every other side.
         /// </summary>
-        public static OAW4 WAZ6( this Position a, double b )
+        public static BoundingBox WAZ6( this Position a, double b )
         {
             double c;
             double d;
@@ -492,7 +492,7 @@ namespace eAZd
             d = ( a.A16E() )  ? b : 0.0;
             e = ( a.w16t() )  ? b : 0.0;
             f = ( a.K16m() )  ? b : 0.0;
-            return new OAW4( c, d, e, f );
+            return new BoundingBox( c, d, e, f );
 
         }
 
@@ -503,12 +503,12 @@ namespace eAZd
 		{
 			var d = a - b;
 
-			return d.rAPz() < c;
+			return d.ManhattanLength() < c;
 		}
 		
 		public static bool eAZ5(this dAPE a, dAPE b)
 		{
-			return a.rAPz() < b.rAPz();
+			return a.ManhattanLength() < b.ManhattanLength();
 		}
 
 		/// <summary>
@@ -545,7 +545,7 @@ namespace eAZd
 			        };
 
 			((PAk1) d).nFg4(c, b, e);
-			return e[0].WAPl(e[1]);
+			return e[0].RectTo(e[1]);
 		}
 
 		public static pA5n cAZp(this pA5n a, object b)
@@ -568,8 +568,8 @@ namespace eAZd
 		/// Transforms the size as a vector from the origin, so translation cancels out and only
 		/// scale applies.
 		/// </summary>
-		private static lMNp.XMN2 TransformSize(
-			this         lMNp.XMN2     a,
+		private static global::Geometry.Size2D TransformSize(
+			this         global::Geometry.Size2D     a,
 			AxCoordinateSpace b,
 			AxCoordinateSpace c,
 			object        d
@@ -577,20 +577,20 @@ namespace eAZd
 		{
 			var e = new[]
 			        {
-				        dAPE.HA5T,
+				        dAPE.Zero,
 				        a.hMcA()
 			        };
 
 			((PAk1) d).nFg4(c, b, e);
-			return (e[1] - e[0]).RAPK();
+			return (e[1] - e[0]).ToSize();
 		}
 
-		public static lMNp.XMN2 EASg( this lMNp.XMN2 a, object b )
+		public static global::Geometry.Size2D EASg( this global::Geometry.Size2D a, object b )
 		{
 			return a.TransformSize(AxCoordinateSpace.Page, AxCoordinateSpace.World, b);
 		}
 
-		public static lMNp.XMN2 GASN(this lMNp.XMN2 a, object b)
+		public static global::Geometry.Size2D GASN(this global::Geometry.Size2D a, object b)
 		{
 			return a.TransformSize(AxCoordinateSpace.World, AxCoordinateSpace.Page, b);
 		}
@@ -617,7 +617,7 @@ namespace eAZd
 		public static double CASy(this dAPE a, dAPE b)
 		{
 			var c = a - b;
-			return c.yA5x();
+			return c.Length();
 		}
 
 		/// <summary>
@@ -650,7 +650,7 @@ namespace eAZd
 		public static void tASA(object a, pA5n b)
 		{
 			b = b.lA5l(0);
-			var f = EASg(lMNp.XMN2.gMcf, a).AMcV(0, MidpointRounding.AwayFromZero);
+			var f = EASg(global::Geometry.Size2D.One, a).AMcV(0, MidpointRounding.AwayFromZero);
 			var g = new KAvz.MAvp(KABK.fABu.iABR(120, 120, 120), f.Width);
 			var h = new KAvz.MAvp(KABK.fABu.iABR(190, 190, 190), f.Width);
 			var i = new KAvz.MAvp(KABK.fABu.iABR(220, 220, 220), f.Width);
@@ -665,8 +665,8 @@ namespace eAZd
 		/// Thumbnail size: scale down to at most b on the longer side and up to at least c on the
 		/// shorter side, keeping the aspect ratio. An empty size gives a c x c square.
 		/// </summary>
-		public static lMNp.XMN2 YASM(
-			lMNp.XMN2 a,
+		public static global::Geometry.Size2D YASM(
+			global::Geometry.Size2D a,
 			double  b = 256,
 			double  c = 16
 		)
@@ -675,7 +675,7 @@ namespace eAZd
 
 			if ( a.IsEmpty() )
 			{
-				return new lMNp.XMN2(c, c);
+				return new global::Geometry.Size2D(c, c);
 			}
 
 			// d and e set the smallest size allowed on the other axis when a thin edge is
@@ -745,7 +745,7 @@ namespace eAZd
 		/// </summary>
 		public static xAkT kASq(
 			this         object       a,
-			lMNp.XMN2     b,
+			global::Geometry.Size2D     b,
 			bool            c
 		)
 		{
@@ -783,7 +783,7 @@ namespace eAZd
 		/// Fits image a inside size b. It scales down only and never up, then centres; a null image
 		/// fills all of b.
 		/// </summary>
-		public static pA5n YASL(object a, lMNp.XMN2 b)
+		public static pA5n YASL(object a, global::Geometry.Size2D b)
 		{
 			if (a == null)
 			{
@@ -803,7 +803,7 @@ namespace eAZd
 			// has g=2, giving 200x50 centred at y=75.
 			if (g > 1 || h > 1)
 			{
-				return g > h ? new lMNp.XMN2(c, f / g).Center(rect2) : new lMNp.XMN2(e / h, d).Center(rect2);
+				return g > h ? new global::Geometry.Size2D(c, f / g).Center(rect2) : new global::Geometry.Size2D(e / h, d).Center(rect2);
 			}
 
 			return rect.Center(rect2);
@@ -816,11 +816,11 @@ namespace eAZd
 			bool c = false
 		)
 		{
-			((PAk1) a).aFg7((uABq.bABM) new oABs.RABF( KABK.fABu.iABR( 240, 240, 240) ), b);
+			((PAk1) a).aFg7((uABq.BrushBase) new oABs.ColorBrush( KABK.fABu.iABR( 240, 240, 240) ), b);
 
 			if (!c)
 			{
-				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230), 1), AAfl.fAfK.OAfa(b, default(System.Nullable<BAW8.OAW4>), Quaratia.Platform.BoxModel.BorderBox, 0));
+				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230), 1), AAfl.ShapePath.OAfa(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
 			}
 		}
 		
@@ -845,8 +845,8 @@ namespace eAZd
 				b.Width = 10;
 			}
 
-			var d = AAfl.fAfK.JAf7( b, 10, default(System.Nullable<BAW8.OAW4>), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All );
-			((PAk1) a).QFgk( new oABs.RABF( KABK.fABu.iABR( 150, 150, 150 ) ), d );
+			var d = AAfl.ShapePath.JAf7( b, 10, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All );
+			((PAk1) a).QFgk( new oABs.ColorBrush( KABK.fABu.iABR( 150, 150, 150 ) ), d );
 			((PAk1) a).nFgu( new KAvz.MAvp( KABK.fABu.jAt1() ), d );
 		}
 		
@@ -873,11 +873,11 @@ namespace eAZd
 				        }
 				);
 
-				((PAk1) a).QFgk(e, fAfK.OAfa(b, new System.Nullable<BAW8.OAW4>(BAW8.OAW4.bAW2()), Quaratia.Platform.BoxModel.BorderBox, 0));
-				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230) ), AAfl.fAfK.OAfa(b, default(System.Nullable<BAW8.OAW4>), Quaratia.Platform.BoxModel.BorderBox, 0));
+				((PAk1) a).QFgk(e, ShapePath.OAfa(b, new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero), Quaratia.Platform.BoxModel.BorderBox, 0));
+				((PAk1) a).nFgu(new KAvz.MAvp(KABK.fABu.iABR( 230, 230, 230) ), AAfl.ShapePath.OAfa(b, default(System.Nullable<BAW8.BoundingBox>), Quaratia.Platform.BoxModel.BorderBox, 0));
 			}
 
-			((PAk1) a).QFgk( new oABs.RABF( KABK.fABu.iABR(120, 120, 120) ), AAfl.fAfK.DAfD( new lMNp.XMN2(9, 5).Center( b ), c.H1RW( Direction.Up ), new System.Nullable<BAW8.OAW4>(BAW8.OAW4.bAW2())));
+			((PAk1) a).QFgk( new oABs.ColorBrush( KABK.fABu.iABR(120, 120, 120) ), AAfl.ShapePath.DAfD( new global::Geometry.Size2D(9, 5).Center( b ), c.H1RW( Direction.Up ), new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero)));
 		}
         
 		public static void MASH(
@@ -911,7 +911,7 @@ namespace eAZd
 			double                   g = 0
 		)
 		{
-			fAfK h;
+			ShapePath h;
 			KAvz.MAvp m;
 
 			if (d == ArrowStyle.None)
@@ -924,11 +924,11 @@ namespace eAZd
 				return;
 			}
 
-            h = new fAfK( new System.Nullable<OAW4>( new OAW4( f ) ), Quaratia.Platform.BoxModel.Pre7 );
+            h = new ShapePath( new System.Nullable<BoundingBox>( new BoundingBox( f ) ), Quaratia.Platform.BoxModel.Pre7 );
 			var i = new pA5n(-6, -6, 12, 12) + c;
 			h.fAvn( new FA45.EA4P( i, e.H1RW( Direction.Down ) + g ), d );
 
-			var l = new KAvz.MAvp( (uABq.bABM) b );
+			var l = new KAvz.MAvp( (uABq.BrushBase) b );
 			l.Width = f;
 			l.yAnn( Quaratia.Platform.Drawing.LineJoin.Miter );
 			m = l;
@@ -936,7 +936,7 @@ namespace eAZd
 			if ( d == ArrowStyle.SkinnyTriangle || d == ArrowStyle.FilledTriangle || d == ArrowStyle.Diamond )
 			{
 				h.sAvI();
-				( (PAk1) a ).QFgk( (uABq.bABM) b, h );
+				( (PAk1) a ).QFgk( (uABq.BrushBase) b, h );
 			}
 
 			( (PAk1) a ).nFgu( m, h );
@@ -949,7 +949,7 @@ namespace eAZd
 			bool          d
 		)
 		{
-			uABq.bABM e;
+			uABq.BrushBase e;
 			List<DAl5> f;
 
 			if (d)
@@ -968,8 +968,8 @@ namespace eAZd
 			}
 			
 			e = new VABn.hABv((GA5f) c, 90, f.ToArray());
-			((PAk1) a).QFgk(e, (fAfK) b);
-			((PAk1) a).nFgu(new KAvz.MAvp(d ? gUig.yUir.zUBD().qL4B() : gUig.yUir.zUBD().PrimaryBackgroundColor), (fAfK) b);
+			((PAk1) a).QFgk(e, (ShapePath) b);
+			((PAk1) a).nFgu(new KAvz.MAvp(d ? gUig.yUir.zUBD().qL4B() : gUig.yUir.zUBD().PrimaryBackgroundColor), (ShapePath) b);
 		}
 
 		public static void sASb(
@@ -1013,7 +1013,7 @@ namespace eAZd
 		/// flipHorizontal takes priority over flipVertical. Only style 1 uses a separate colour for
 		/// the vertical-only case.
 		/// </summary>
-		private static uABq.bABM GetFill(bool flipHorizontal, bool flipVertical, int a)
+		private static uABq.BrushBase GetFill(bool flipHorizontal, bool flipVertical, int a)
 		{
 			KABK.fABu b;
 
@@ -1051,31 +1051,31 @@ namespace eAZd
 		{
 			using  (((PAk1) a).MAZh())
 			{
-				fAfK f;
+				ShapePath f;
 
 				switch ( e ) {
 					case 1:
-						f = fAfK.mAfk(b, 1, Quaratia.Platform.BoxModel.BorderBox);
+						f = ShapePath.mAfk(b, 1, Quaratia.Platform.BoxModel.BorderBox);
 						break;
 					case 2:
-						f = fAfK.xAfC(b, 1, Quaratia.Platform.BoxModel.BorderBox);
+						f = ShapePath.xAfC(b, 1, Quaratia.Platform.BoxModel.BorderBox);
 						break;
 					case 3:
-						f = fAfK.PAfR(b, 1, Quaratia.Platform.BoxModel.BorderBox);
+						f = ShapePath.PAfR(b, 1, Quaratia.Platform.BoxModel.BorderBox);
 						break;
 					case 4:
-						f = fAfK.DAfD(b, 1, default(System.Nullable<OAW4>));
+						f = ShapePath.DAfD(b, 1, default(System.Nullable<BoundingBox>));
 						break;
 					default:
 						throw new Exception(string.Format( lLQ0.ELQe.ULf1( 428600 ), e));
 				}
 
-				((PAk1) a).QFgk((uABq.bABM) c, f);
+				((PAk1) a).QFgk((uABq.BrushBase) c, f);
 				((PAk1) a).nFgu(new KAvz.MAvp(d, 1), f);
 			}
 		}
 
-        public static pA5n WASG<tA>( pA5n a, kAyo<tA> b, lMNp.XMN2 c )
+        public static pA5n WASG<tA>( pA5n a, kAyo<tA> b, global::Geometry.Size2D c )
             where tA : gOzE
         {
             pMd1.TMdy e;
@@ -1090,7 +1090,7 @@ namespace eAZd
         /// Turns horizontal and vertical alignment into position flags and then places an image of
         /// size b in a. Fit and FitCenter are rejected on both axes.
         /// </summary>
-        public static pA5n lASw( this pA5n a, lMNp.XMN2 b, Quaratia.Platform.LayoutAlignment c, Quaratia.Platform.LayoutAlignment d, Quaratia.Platform.ImageRepeat e )
+        public static pA5n lASw( this pA5n a, global::Geometry.Size2D b, Quaratia.Platform.LayoutAlignment c, Quaratia.Platform.LayoutAlignment d, Quaratia.Platform.ImageRepeat e )
         {
             Quaratia.Platform.Position g;
 
@@ -1175,7 +1175,7 @@ namespace eAZd
         public static EAkj.xAkT gASt<tA>( kAyo<tA> a, object b, bool c )
             where tA : gOzE
         {
-            SOWk.FOWa d;
+            SOWk.CacheableImageSource d;
             EAkj.xAkT e;
             int f;
             int g;
@@ -1283,13 +1283,13 @@ namespace eAZd
 			pAZ3.PAZY e
 		)
 		{
-			lMNp.XMN2 f;
+			global::Geometry.Size2D f;
 			double g;
 			int h;
 			int i;
 			double j;
 			double k;
-			lMNp.XMN2 l;
+			global::Geometry.Size2D l;
 			Quaratia.Platform.LayoutAlignment m;
 			double n;
 			double p;
@@ -1433,7 +1433,7 @@ namespace eAZd
 
             if ( f.G16g() )
             {
-                return dAPE.HA5T;
+                return dAPE.Zero;
             }
 
 
@@ -1452,7 +1452,7 @@ namespace eAZd
                 e.Y = tVuE.XVuG.gVKy( j.Y, i );
             }
 
-            var k = dAPE.HA5T;
+            var k = dAPE.Zero;
 
             switch ( a.wAy7().Value.aMdA )
             {
@@ -1552,7 +1552,7 @@ namespace eAZd
 
         public static dAPE Rotate( this dAPE pt, double angle )
         {
-	        return pt.FASn(dAPE.HA5T, angle);
+	        return pt.FASn(dAPE.Zero, angle);
         }
 
 		/// <summary>
@@ -1576,12 +1576,12 @@ namespace eAZd
 
         public static void EASe( this object a, object b, object c )
         {
-            fAfK d;
-            System.Nullable<OAW4> e;
+            ShapePath d;
+            System.Nullable<BoundingBox> e;
 
-            e = default(System.Nullable<OAW4>);
-	        d = new fAfK( e, Quaratia.Platform.BoxModel.BorderBox );
-            d.XAvW( new OAW4( ( (KAvz.MAvp) c ).Width ) );
+            e = default(System.Nullable<BoundingBox>);
+	        d = new ShapePath( e, Quaratia.Platform.BoxModel.BorderBox );
+            d.XAvW( new BoundingBox( ( (KAvz.MAvp) c ).Width ) );
             d.qAvM( (GA5f) a );
 	        d.sAvI();
             ( (PAk1) b ).nFgu( (KAvz.MAvp) c, d );
@@ -1589,14 +1589,14 @@ namespace eAZd
 
         public static void SAS0( this object a, object b, object c, double d )
         {
-            fAfK e;
-            System.Nullable<OAW4> f;
+            ShapePath e;
+            System.Nullable<BoundingBox> f;
 
-            f = default(System.Nullable<OAW4>);
-            e = new fAfK( f, Quaratia.Platform.BoxModel.BorderBox );
-            e.XAvW( new OAW4( d ) );
+            f = default(System.Nullable<BoundingBox>);
+            e = new ShapePath( f, Quaratia.Platform.BoxModel.BorderBox );
+            e.XAvW( new BoundingBox( d ) );
             e.qAvM((GA5f) a);
-            ( (PAk1) b ).QFgk( (uABq.bABM) c, e );
+            ( (PAk1) b ).QFgk( (uABq.BrushBase) c, e );
         }
 
         public static string DASW( this IEnumerable<pA5n> a )
@@ -1622,7 +1622,7 @@ namespace eAZd
             pA5n i, k;
             double l;
             dAPE m;
-            AAfl.fAfK o;
+            AAfl.ShapePath o;
             KAvz.MAvp p;
             System.IDisposable q;
 
@@ -1643,7 +1643,7 @@ namespace eAZd
             using ( q )
             {
                 p = new KAvz.MAvp( d, c );
-                o = new AAfl.fAfK( new[]
+                o = new AAfl.ShapePath( new[]
                                    {
                                            h.rFN8(),
                                            h.lFNJ(),
@@ -1672,12 +1672,12 @@ namespace eAZd
             else if ( d == Quaratia.Platform.Shape.VerticalLine )
             {
 	            e = ( (NA5v.GA5f) c ).mFcV();
-	            e = new pA5n( e.Location, ( (NA5v.GA5f) c ).Size + new lMNp.XMN2( 0, 1 ) );
+	            e = new pA5n( e.Location, ( (NA5v.GA5f) c ).Size + new global::Geometry.Size2D( 0, 1 ) );
             }
             else if ( d == Quaratia.Platform.Shape.HorizontalLine )
             {
                 e = ( (NA5v.GA5f) c ).mFcV();
-                e = new pA5n( e.Location, ( (NA5v.GA5f) c ).Size + new lMNp.XMN2( 1, 0 ) );
+                e = new pA5n( e.Location, ( (NA5v.GA5f) c ).Size + new global::Geometry.Size2D( 1, 0 ) );
             }
             else if ( tVuE.XVuG.RVuZ(a) )
             {
@@ -1713,7 +1713,7 @@ namespace eAZd
             n = ( i && l ) || ( j && k );
             dAPE m;
 
-            m = dAPE.HA5T;
+            m = dAPE.Zero;
             if ( h )
             {
                 if ( d.J1Po() )

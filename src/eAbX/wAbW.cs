@@ -3,7 +3,7 @@ using System.Linq;
 using c1Rc;
 using fAJO;
 using tVuE;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using Quaratia.Platform;
 
 namespace eAbX
@@ -33,9 +33,9 @@ namespace eAbX
                     double headPosition = PositionFromStart(startHeadLength, out int headIndex);
                     if (XVuG.NVua(headPosition))
                     {
-                        // The head is longer than the path, so the point is set to dAPE.wA5i and
+                        // The head is longer than the path, so the point is set to dAPE.NaN and
                         // the YA5F check below then skips drawing this end.
-                        startPoint = dAPE.wA5i;
+                        startPoint = dAPE.NaN;
                     }
                     else
                     {
@@ -45,9 +45,9 @@ namespace eAbX
                 }
                 // Tangent is scaled to unit length; a zero tangent gives a value that YA5F rejects
                 // below.
-                startTangent = startTangent / startTangent.yA5x();
+                startTangent = startTangent / startTangent.Length();
 
-                if (!startPoint.YA5F() && !startTangent.YA5F())
+                if (!startPoint.HasNaN && !startTangent.HasNaN)
                 {
                     // The start head faces back along the path, hence the negated tangent; the end
                     // side uses the tangent as is.
@@ -66,7 +66,7 @@ namespace eAbX
                             List<CAed.aAet> circleLines = NAbl.GetRange(0, circleIndex);
                             if (!XVuG.bVuf(circlePosition, 0d, 1e-05))
                             {
-                                circleLines.Add(Enumerable.First(NAbl[circleIndex].bA0q(circlePosition, dAPE.wA5i, 0.5)));
+                                circleLines.Add(Enumerable.First(NAbl[circleIndex].bA0q(circlePosition, dAPE.NaN, 0.5)));
                             }
                             if (Enumerable.Any(circleLines))
                             {
@@ -88,7 +88,7 @@ namespace eAbX
                         else
                         {
                             startLines = new List<CAed.aAet>();
-                            startLines.Add(Enumerable.Last(NAbl[trimIndex].bA0q(trimPosition, dAPE.wA5i, 0.5)));
+                            startLines.Add(Enumerable.Last(NAbl[trimIndex].bA0q(trimPosition, dAPE.NaN, 0.5)));
                             // The segment holding the cut was replaced by its tail piece, so
                             // copying resumes at the next segment.
                             trimIndex = trimIndex + 1;
@@ -104,7 +104,7 @@ namespace eAbX
                         {
                             CAed.aAet markLine = NAbl[markIndex];
                             dAPE markTangent = markLine.iFNH(markPosition);
-                            markTangent = markTangent / markTangent.yA5x();
+                            markTangent = markTangent / markTangent.Length();
                             CAiu.AddRange(PAiB(-markTangent, markLine.hFNj(markPosition), startMark));
                         }
                     }
@@ -138,7 +138,7 @@ namespace eAbX
                 double headPosition = PositionFromEnd(endHeadLength, out int headIndex);
                 if (XVuG.NVua(headPosition))
                 {
-                    endPoint = dAPE.wA5i;
+                    endPoint = dAPE.NaN;
                 }
                 else
                 {
@@ -146,9 +146,9 @@ namespace eAbX
                     endTangent = IAba[headIndex].iFNH(headPosition);
                 }
             }
-            endTangent = endTangent / endTangent.yA5x();
+            endTangent = endTangent / endTangent.Length();
 
-            if (endPoint.YA5F() || endTangent.YA5F())
+            if (endPoint.HasNaN || endTangent.HasNaN)
             {
                 return;
             }
@@ -165,7 +165,7 @@ namespace eAbX
                     // following segments are used.
                     if (!XVuG.bVuf(circlePosition, 1d, 1e-05))
                     {
-                        circleLines.Add(Enumerable.Last(IAba[circleIndex].bA0q(circlePosition, dAPE.wA5i, 0.5)));
+                        circleLines.Add(Enumerable.Last(IAba[circleIndex].bA0q(circlePosition, dAPE.NaN, 0.5)));
                     }
                     // Skips the cut segment, whose tail piece was already added, before taking the
                     // rest of the path.
@@ -192,7 +192,7 @@ namespace eAbX
                     // Segments before the cut are kept whole, then the head piece of the cut
                     // segment closes the path.
                     endLines = IAba.GetRange(0, trimIndex);
-                    endLines.Add(Enumerable.First(IAba[trimIndex].bA0q(trimPosition, dAPE.wA5i, 0.5)));
+                    endLines.Add(Enumerable.First(IAba[trimIndex].bA0q(trimPosition, dAPE.NaN, 0.5)));
                 }
             }
 
@@ -204,7 +204,7 @@ namespace eAbX
                 {
                     CAed.aAet markLine = IAba[markIndex];
                     dAPE markTangent = markLine.iFNH(markPosition);
-                    markTangent = markTangent / markTangent.yA5x();
+                    markTangent = markTangent / markTangent.Length();
                     CAiu.AddRange(PAiB(markTangent, markLine.hFNj(markPosition), endMark));
                 }
             }
@@ -227,9 +227,9 @@ namespace eAbX
             {
                 foreach (cAJU line in lines)
                 {
-                    if (!line.mAJg.YA5F())
+                    if (!line.mAJg.HasNaN)
                     {
-                        line.SAJr.YA5F();
+                        line.SAJr.HasNaN;
                     }
                 }
             }

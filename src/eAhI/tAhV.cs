@@ -424,7 +424,7 @@ namespace eAhI {
         IEnumerable<string> families = mVap.CVkx<string>(qAoa.nAol.qAo2(true), IsRelatedFamily);
         // Without a stored description, or with no candidate family, the result stays this object
         // and is still cached.
-        if (!EVXj.NVXT.gVXf(description) && !mVap.IsEmpty((object) families)) {
+        if (!EVXj.StringExtensions.IsNullOrEmpty(description) && !mVap.IsEmpty((object) families)) {
           tAhV match = mVap.vV7G<tAhV>(
             mVap.mVkR<string, tAhV>(families, tAhG, false),
             typeface => typeface.QAoL() == description);
@@ -437,7 +437,7 @@ namespace eAhI {
     }
 
     public void TAhH(string curDesc, string newDesc = "") {
-      if (EVXj.NVXT.WVXv(curDesc)) {
+      if (EVXj.StringExtensions.IsNotNullOrEmpty(curDesc)) {
         string existing = QAoL();
         if (existing == null) {
           qAoX[this] = curDesc;
@@ -460,7 +460,7 @@ namespace eAhI {
           }
         }
       }
-      if (!EVXj.NVXT.gVXf(newDesc))
+      if (!EVXj.StringExtensions.IsNullOrEmpty(newDesc))
         cssFamilies[this] = newDesc;
       else
         BuildCssFamily(curDesc);
@@ -472,12 +472,12 @@ namespace eAhI {
     }
 
     private void BuildCssFamily(string description) {
-      if (EVXj.NVXT.gVXf(description))
+      if (EVXj.StringExtensions.IsNullOrEmpty(description))
         description = B12G.C123.Information.WLJS(this);
       List<string> stringList = new List<string> { description };
       // For a description ending in "=None", the text before the first ':' is taken as a family
       // and listed if it differs from Family.
-      if (!EVXj.NVXT.gVXf(description) && description.EndsWith("=None")) {
+      if (!EVXj.StringExtensions.IsNullOrEmpty(description) && description.EndsWith("=None")) {
         int length = description.IndexOf(":");
         if (length > 0) {
           string family = description.Substring(0, length);
@@ -496,7 +496,7 @@ namespace eAhI {
       B12G.C123.Information.vLJK(stringList, this);
       // Empty entries are dropped before joining with ';', and the whole list is wrapped in double
       // quotes.
-      cssFamilies[this] = "\"" + string.Join(";", mVap.VVCV<string>(mVap.CVkx<string>(stringList, family => EVXj.NVXT.WVXv(family)))) + "\"";
+      cssFamilies[this] = "\"" + string.Join(";", mVap.VVCV<string>(mVap.CVkx<string>(stringList, family => EVXj.StringExtensions.IsNotNullOrEmpty(family)))) + "\"";
     }
 
     public static void CAhj(Dictionary<tAhV, string> curDescriptions, Dictionary<tAhV, string> newDescriptions) {
@@ -538,7 +538,7 @@ namespace eAhI {
       // becomes "'Arial'".
       if (((string) family).Contains(","))
         return mVap.yVCi<string>(((string) family).Split(','),
-          name => EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(547112), new object[] { name.Trim(' ', '\t', '\'') })).TrimEnd(',', ' ');
+          name => EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(547112), new object[] { name.Trim(' ', '\t', '\'') })).TrimEnd(',', ' ');
       return "'" + ((string) family).Trim(' ', '\t', '\'') + "'";
     }
 

@@ -18,7 +18,7 @@ using Qy7;
 using SOPd;
 using Uy2;
 using WIw;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using yOb;
 using YyTz;
 using zVPW;
@@ -211,7 +211,7 @@ namespace eI3b
 					// An annotation without a footnote gets an empty string, not a bare prefix.
 					// Otherwise the page prefix is put in front, so prefix "P" and footnote "3"
 					// give "P3".
-					if (NVXT.gVXf(iIf4().Footnote))
+					if (StringExtensions.IsNullOrEmpty(iIf4().Footnote))
 					{
 						return "";
 					}
@@ -469,13 +469,13 @@ namespace eI3b
 			{
 				if (!(sub is Cc8))
 				{
-					if (!(sub is jIE))
+					if (!(sub is TreeNodeWidget))
 					{
 						if (sub is jV4)
 						{
 							return true;
 						}
-						if (!(sub is NIN))
+						if (!(sub is TableCellWidget))
 						{
 							return sub is KVb;
 						}
@@ -508,7 +508,7 @@ namespace eI3b
 				// The checks run in this order: no footnote, then not listed in the table when
 				// ryBk() is on, then the widget not placed. Only what passes all three reaches the
 				// identity test.
-				if (NVXT.gVXf(an.iIf4().Footnote))
+				if (StringExtensions.IsNullOrEmpty(an.iIf4().Footnote))
 				{
 					return false;
 				}

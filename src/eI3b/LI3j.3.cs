@@ -88,7 +88,7 @@ namespace eI3b
 							zIfb child = hhk.Current;
 							// Inside a jIE widget, only children whose yIfE() is a jIE or Cc8 are
 							// passed on; the rest are skipped, not yielded.
-							if (hhi is jIE && !(child.yIfE() is jIE) && !(child.yIfE() is Cc8))
+							if (hhi is TreeNodeWidget && !(child.yIfE() is TreeNodeWidget) && !(child.yIfE() is Cc8))
 							{
 								continue;
 							}

@@ -156,7 +156,7 @@ namespace eI3b
                     {
                         slice = B12G.C123.D1px().uFNP(
                             VUyP.qUy6.YUyp(screenshot, "", -1d, true),
-                            new QA5e.pA5n(0d, top, (double)screenshot.Width, Math.Min(screenshot.Height - top, maxHeight / scale)));
+                            new global::Geometry.Rect(0d, top, (double)screenshot.Width, Math.Min(screenshot.Height - top, maxHeight / scale)));
                         // Only cropped slices are owned here; the full screenshot is disposed in
                         // the finally block, so it must not be disposed twice through slice.
                         croppedSlice = slice;
@@ -172,7 +172,7 @@ namespace eI3b
                     VUyP.qUy6.AUy2(slice, filePath, AxImageFormat.Png);
                     // Size is read before disposal because the cropped slice is released right
                     // after saving.
-                    lMNp.XMN2 size = slice.Size;
+                    global::Geometry.Size2D size = slice.Size;
 
                     if (croppedSlice != null)
                     {
@@ -225,7 +225,7 @@ namespace eI3b
             double scale = KI3S(screenshot, out double maxHeight);
 
             UAky.SAkI renderer = B12G.C123.D1px();
-            xAkU.PAk1 context = renderer.OFNR(screenshot, LineHeightOptions.Default, default(xAPw.dAPE), true, true);
+            xAkU.PAk1 context = renderer.OFNR(screenshot, LineHeightOptions.Default, default(global::Quaratia.Geometry.Vector2D), true, true);
 
             try
             {
@@ -244,7 +244,7 @@ namespace eI3b
 
                 foreach (LI3j.bIfP footnote in footnotes)
                 {
-                    if (!EVXj.NVXT.gVXf(footnote.Footnote))
+                    if (!EVXj.StringExtensions.IsNullOrEmpty(footnote.Footnote))
                     {
                         // With ryBk on, only footnotes also named in tableFootnotes are drawn;
                         // empty footnotes are always skipped.
@@ -271,7 +271,7 @@ namespace eI3b
                                     markerIndex = 0;
                                 }
 
-                                if (widget is bIc.NIN)
+                                if (widget is bIc.TableCellWidget)
                                 {
                                     // For this widget type the marker goes at the right edge
                                     // inside the widget rather than at its corner.
@@ -282,7 +282,7 @@ namespace eI3b
                                     // The footnote offset from the widget's own location is moved
                                     // onto the point returned by lNS, so the marker follows the
                                     // widget's drawn position.
-                                    xAPw.dAPE corner = widget.lNS() + new xAPw.dAPE(footnote.X - widget.Location.X, footnote.Y - widget.Location.Y);
+                                    global::Quaratia.Geometry.Vector2D corner = widget.lNS() + new global::Quaratia.Geometry.Vector2D(footnote.X - widget.Location.X, footnote.Y - widget.Location.Y);
                                     painter.WI3O(corner.X, corner.Y, footnote.Footnote, FootnotePlacement.AtCorner, markerCount - markerIndex);
                                 }
 
@@ -418,7 +418,7 @@ namespace eI3b
                     }
                     else
                     {
-                        if (inTable || widget is WIw.jIE)
+                        if (inTable || widget is WIw.TreeNodeWidget)
                         {
                             inTable = true;
 
@@ -449,7 +449,7 @@ namespace eI3b
 
             while (parent != null)
             {
-                WIw.jIE owner = parent as WIw.jIE;
+                WIw.TreeNodeWidget owner = parent as WIw.TreeNodeWidget;
 
                 if (owner != null && !owner.fIh())
                 {
@@ -545,7 +545,7 @@ namespace eI3b
                         }
 
                         currentTable = (dVi.KVb)table;
-                        string title = !EVXj.NVXT.WVXv(table.Name) ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(276170)) : table.Name;
+                        string title = !EVXj.StringExtensions.IsNotNullOrEmpty(table.Name) ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(276170)) : table.Name;
                         WIGo(SIYa.LIYl.bIYD(title, 4));
                     }
 
@@ -578,7 +578,7 @@ namespace eI3b
 
         private EAkj.xAkT oI37(dVi.KVb column)
         {
-            bIc.NIN header = column.oV3();
+            bIc.TableCellWidget header = column.oV3();
             // Throws when the column has no widget of type PV8.jV4.
             PV8.jV4 firstWidget = eVaz.mVap.First<PV8.jV4>(eVaz.mVap.qVk1<PV8.jV4>(column.Widgets));
 
@@ -610,12 +610,12 @@ namespace eI3b
 
         private void oI3C(EAkj.xAkT data, LI3j.bIfP fiv, EgS.ogZ child, bool? table, int index, List<string> tableFootnotes)
         {
-            if (EVXj.NVXT.gVXf(fiv.Footnote) || Options.ryBk() && !tableFootnotes.Contains(fiv.Footnote))
+            if (EVXj.StringExtensions.IsNullOrEmpty(fiv.Footnote) || Options.ryBk() && !tableFootnotes.Contains(fiv.Footnote))
             {
                 return;
             }
 
-            xAPw.dAPE location = xAPw.dAPE.HA5T;
+            global::Quaratia.Geometry.Vector2D location = global::Quaratia.Geometry.Vector2D.Zero;
 
             // Null means a plain table; otherwise the marker base is the right-top corner when CVE
             // is true, or the left-bottom corner when it is false.
@@ -643,11 +643,11 @@ namespace eI3b
                     y = parentTable.Rectangle.Height;
                 }
 
-                location = new xAPw.dAPE(x, y);
+                location = new global::Quaratia.Geometry.Vector2D(x, y);
             }
 
             UAky.SAkI renderer = B12G.C123.D1px();
-            xAkU.PAk1 context = renderer.OFNR(data, LineHeightOptions.Default, default(xAPw.dAPE), true, true);
+            xAkU.PAk1 context = renderer.OFNR(data, LineHeightOptions.Default, default(global::Quaratia.Geometry.Vector2D), true, true);
 
             try
             {
@@ -660,7 +660,7 @@ namespace eI3b
                 double y2 = location.Y;
                 string footnote = fiv.Footnote;
                 FootnotePlacement footnotePlacement;
-                if (widget is bIc.NIN)
+                if (widget is bIc.TableCellWidget)
                 {
                     footnotePlacement = FootnotePlacement.InsideCorner;
                 }
@@ -686,12 +686,12 @@ namespace eI3b
             EgS.ogZ lastWidget = null;
             int index = 0;
             var paragraph = new SIBn.sIBv();
-            WIw.jIE currentTable = null;
+            WIw.TreeNodeWidget currentTable = null;
 
             foreach (LI3j.bIfP footnote in footnotes)
             {
                 EgS.ogZ widget = footnote.iIf4().A1c();
-                WIw.jIE table = widget as WIw.jIE;
+                WIw.TreeNodeWidget table = widget as WIw.TreeNodeWidget;
 
                 // Unlike iI3k, the index is raised here before use, so the first marker of a
                 // widget is 0 and later ones 1, 2...
@@ -725,7 +725,7 @@ namespace eI3b
                     }
 
                     currentTable = table;
-                    string title = !EVXj.NVXT.WVXv(currentTable.Name) ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(276196)) : currentTable.Name;
+                    string title = !EVXj.StringExtensions.IsNotNullOrEmpty(currentTable.Name) ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(276196)) : currentTable.Name;
                     WIGo(SIYa.LIYl.bIYD(title, 4));
 
                     if (tableImage != null)
@@ -752,7 +752,7 @@ namespace eI3b
             }
         }
 
-        private EAkj.xAkT TI3R(WIw.jIE table)
+        private EAkj.xAkT TI3R(WIw.TreeNodeWidget table)
         {
             // mIt is called before FNr collects the table's widgets for the image.
             table.mIt();

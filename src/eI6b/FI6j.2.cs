@@ -28,14 +28,14 @@ namespace eI6b
             return YVS5.dVSP.QVS4(FI6j.ajn.hwx, FI6j.SIpr);
         }
 
-        public xAPw.dAPE FLRY(xID2 containingRepeaterInstance = null)
+        public global::Quaratia.Geometry.Vector2D FLRY(xID2 containingRepeaterInstance = null)
         {
             // When no repeater instance is given, the one found from this widget's own chain is
             // used, so the walk stops at the nearest enclosing repeater.
             if (containingRepeaterInstance == null)
                 containingRepeaterInstance = rFrX().SOCr() as xID2;
 
-            xAPw.dAPE result = xAPw.dAPE.HA5T;
+            global::Quaratia.Geometry.Vector2D result = global::Quaratia.Geometry.Vector2D.Zero;
 
             // Walks outward through enclosing containers, summing each owner's diagram location,
             // and stops at the containing repeater instance so the offset is relative to that
@@ -76,7 +76,7 @@ namespace eI6b
             return result;
         }
 
-        public xAPw.dAPE eI4Z()
+        public global::Quaratia.Geometry.Vector2D eI4Z()
         {
             lyA4 container = OI4z() as lyA4;
 
@@ -90,40 +90,40 @@ namespace eI6b
             return LocationInDiagram + container.pL6W().eI4Z();
         }
 
-        public QA5e.pA5n xI4u()
+        public global::Geometry.Rect xI4u()
         {
             xID2 xid2 = this.wI8j() as xID2;
 
             return xid2 == null ? Rect : Rect + xid2.LI6A;
         }
 
-        public xAPw.dAPE dI4l()
+        public global::Quaratia.Geometry.Vector2D dI4l()
         {
             xID2 xid2 = this.wI8j() as xID2;
 
-            return xid2 == null ? xAPw.dAPE.HA5T : xid2.LI6A;
+            return xid2 == null ? global::Quaratia.Geometry.Vector2D.Zero : xid2.LI6A;
         }
 
         public virtual NA5v.GA5f SizingRect => FA45.EA4P.JA8x(Rect, Rotation);
 
-        public virtual xAPw.dAPE FootnoteLocation => SizingRect.lFNJ();
+        public virtual global::Quaratia.Geometry.Vector2D FootnoteLocation => SizingRect.lFNJ();
 
         public virtual NA5v.GA5f SizingRectInEditorDiagram => FA45.EA4P.JA8x(Rect + FLRY(), Rotation);
 
-        public bool mIPq(QA5e.pA5n rect) { return oLRw().HFcI(rect); }
+        public bool mIPq(global::Geometry.Rect rect) { return oLRw().HFcI(rect); }
 
-        public QA5e.pA5n GIPA()
+        public global::Geometry.Rect GIPA()
         {
-            return this.OIPO(new List<aV89<string, QA5e.pA5n>>(), true);
+            return this.OIPO(new List<aV89<string, global::Geometry.Rect>>(), true);
         }
 
         /// <summary>
         /// The cached bounds are local to the containing object, so the container offset is added
         /// afterwards; it is never part of the cache key.
         /// </summary>
-        public virtual QA5e.pA5n oLRw(bool recalculate = true) { return UIPc(true, true, recalculate, true, true) + FLRY(); }
+        public virtual global::Geometry.Rect oLRw(bool recalculate = true) { return UIPc(true, true, recalculate, true, true) + FLRY(); }
 
-        public bool zIPM(QA5e.pA5n rect)
+        public bool zIPM(global::Geometry.Rect rect)
         {
             ajs state = new ajs();
 
@@ -133,14 +133,14 @@ namespace eI6b
             return tIPV().AV7e(state.hza);
         }
 
-        public bool QIPL(QA5e.pA5n rect, qyNF ctx)
+        public bool QIPL(global::Geometry.Rect rect, RenderContext ctx)
         {
-            QA5e.pA5n renderRect = XIPN(ctx);
+            global::Geometry.Rect renderRect = XIPN(ctx);
 
             return renderRect.HFcI(rect);
         }
 
-        public virtual bool cLRQ(xAPw.dAPE point, bool fallBackToOwnTest = false)
+        public virtual bool cLRQ(global::Quaratia.Geometry.Vector2D point, bool fallBackToOwnTest = false)
         {
             ajt state = new ajt();
 
@@ -150,7 +150,7 @@ namespace eI6b
 
             // Inside a dynamic panel, a point the panel itself rejects is never a hit, even if
             // this widget's shapes contain it.
-            if (qIpQ.bIpo.EIpZ(this, out dynamicPanel) && !dynamicPanel.cLRQ(state.point, false))
+            if (qIpQ.WidgetTreeExtensions.EIpZ(this, out dynamicPanel) && !dynamicPanel.cLRQ(state.point, false))
             {
                 return false;
             }
@@ -169,7 +169,7 @@ namespace eI6b
 
         public bool LI45() { return wI8D().TAgu(false); }
 
-        public void aIPF(qyNF ctx)
+        public void aIPF(RenderContext ctx)
         {
             // A forced-visible widget or a visible condition draws normally; otherwise hidden
             // widgets may only get a mask.
@@ -183,7 +183,7 @@ namespace eI6b
             }
         }
 
-        protected void qIP9(qyNF ctx)
+        protected void qIP9(RenderContext ctx)
         {
             // The shadow preview is used only for uncontained widgets with a shadow on; all other
             // cases draw directly.
@@ -197,38 +197,38 @@ namespace eI6b
             }
         }
 
-        protected void mIPT(qyNF ctx)
+        protected void mIPT(RenderContext ctx)
         {
-            QA5e.pA5n boundingRect = BoundingRect;
-            QA5e.pA5n shadowRect = ctx.VyNY().AFNr(Rect, OuterShadow);
-            xAPw.dAPE offset = shadowRect.Location - Location;
-            lMNp.XMN2 scale = shadowRect.Size / Size;
+            global::Geometry.Rect boundingRect = BoundingRect;
+            global::Geometry.Rect shadowRect = ctx.VyNY().AFNr(Rect, OuterShadow);
+            global::Quaratia.Geometry.Vector2D offset = shadowRect.Location - Location;
+            global::Geometry.Size2D scale = shadowRect.Size / Size;
             // The bitmap is drawn at four times the bounding size, scaled like the shadow; a
             // 100x50 box with a scale of 1 gives a 400x200 bitmap.
-            lMNp.XMN2 bitmapSize = boundingRect.Size * 4.0 * scale;
+            global::Geometry.Size2D bitmapSize = boundingRect.Size * 4.0 * scale;
             PAk1 bitmapContext;
 
             using (EAkj.xAkT bitmap = B12G.C123.D1px().QFND(bitmapSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out bitmapContext, true, true))
             {
-                bitmapContext.aFg7(new RABF(KABK.fABu.QAY8()), 0.0, 0.0, bitmap.Width, bitmap.Height);
+                bitmapContext.aFg7(new ColorBrush(KABK.fABu.QAY8()), 0.0, 0.0, bitmap.Width, bitmap.Height);
                 // The scale must come before the translate so the shift is measured in unscaled
                 // units.
                 bitmapContext.DFg6(4.0, 4.0);
                 // Moves the bounding rect origin and the shadow offset to the bitmap origin so the
                 // widget lands inside it.
                 bitmapContext.jFgP(-boundingRect.Location - offset);
-                qyNF bitmapCtx = new qyNF(bitmapContext, false, false, null);
+                RenderContext bitmapCtx = new RenderContext(bitmapContext, false, false, null);
                 KLZy(bitmapCtx);
                 // The drawing context is disposed before the bitmap is used, so all drawing is
                 // finished when it is copied.
                 bitmapContext.Dispose();
-                ctx.VyNY().bFg8(VUyP.qUy6.NUy5(bitmap), new QA5e.pA5n(Location + offset, shadowRect.Size));
+                ctx.VyNY().bFg8(VUyP.qUy6.NUy5(bitmap), new global::Geometry.Rect(Location + offset, shadowRect.Size));
             }
         }
 
-        public virtual void KLZy(qyNF ctx) { if (ctx.VyNl() && ctx.lyNd() && this.wI8j() is xID2) { this.oIPj(ctx.EyNG(), yI2p); } }
+        public virtual void KLZy(RenderContext ctx) { if (ctx.VyNl() && ctx.lyNd() && this.wI8j() is xID2) { this.oIPj(ctx.EyNG(), yI2p); } }
 
-        public virtual void RLRf(qyNF ctx) { if (ctx.MaskHiddenObjects) { this.oIPj(ctx.EyNG(), sI22); } }
+        public virtual void RLRf(RenderContext ctx) { if (ctx.MaskHiddenObjects) { this.oIPj(ctx.EyNG(), sI22); } }
 
         #region cache-management support methods
 
@@ -261,9 +261,9 @@ namespace eI6b
             return mVap.Select<NA5v.GA5f, NA5v.GA5f>(IIPy(false, false, false, true, true), OI5m);
         }
 
-        public static QA5e.pA5n AIP1(QA5e.pA5n rect, object anchor, double margin)
+        public static global::Geometry.Rect AIP1(global::Geometry.Rect rect, object anchor, double margin)
         {
-            QA5e.pA5n anchorRect = ((bA2V)anchor).xA2O(rect);
+            global::Geometry.Rect anchorRect = ((bA2V)anchor).xA2O(rect);
 
             // An empty anchor rect leaves the rect unchanged.
             if (anchorRect.IsEmpty(false))
@@ -276,21 +276,21 @@ namespace eI6b
             return PAZt.zAZk(rect, anchorRect + margin, true);
         }
 
-        public void vIPg(QA5e.pA5n rect) { MI2P = PAZt.zAZk(MI2P, rect, true); }
+        public void vIPg(global::Geometry.Rect rect) { MI2P = PAZt.zAZk(MI2P, rect, true); }
 
         public void OIPr() { MI2P = PAZt.zAZk(MI2P, oLRw(), true); }
 
         /// <summary>
         /// Returns the combined dirty area and resets it, so each area is reported once.
         /// </summary>
-        public QA5e.pA5n LLRE()
+        public global::Geometry.Rect LLRE()
         {
-            QA5e.pA5n result = PAZt.zAZk(MI2P, oLRw(), true);
-            MI2P = QA5e.pA5n.RA4K;
+            global::Geometry.Rect result = PAZt.zAZk(MI2P, oLRw(), true);
+            MI2P = global::Geometry.Rect.Empty;
             return result;
         }
 
-        public QA5e.pA5n CI4k()
+        public global::Geometry.Rect CI4k()
         {
             if (iLRZ() != null)
             {
@@ -300,12 +300,12 @@ namespace eI6b
             return oLRw() - FLRY();
         }
 
-        public QA5e.pA5n OI4D()
+        public global::Geometry.Rect OI4D()
         {
             return BoundingRect + FLRY();
         }
 
-        public QA5e.pA5n BoundingRect
+        public global::Geometry.Rect BoundingRect
         {
             get
             {
@@ -313,9 +313,9 @@ namespace eI6b
             }
         }
 
-        public QA5e.pA5n UIPc(bool includeWidgetFootnote = true, bool comprehensiveByMI = true, bool recalculate = true, bool layoutDependent = true, bool includePassthroughSelections = true)
+        public global::Geometry.Rect UIPc(bool includeWidgetFootnote = true, bool comprehensiveByMI = true, bool recalculate = true, bool layoutDependent = true, bool includePassthroughSelections = true)
         {
-            QA5e.pA5n rect;
+            global::Geometry.Rect rect;
             // The key holds every flag plus the override state and a second value, so different
             // argument sets never share a cached rect.
             X1nk key = new X1nk(includeWidgetFootnote, comprehensiveByMI, recalculate, layoutDependent, includePassthroughSelections, mI46(), WIJa());
@@ -346,7 +346,7 @@ namespace eI6b
 
         public bool Overridden => PI8l().Overridden;
 
-        public QA5e.pA5n XIPN(qyNF rctx)
+        public global::Geometry.Rect XIPN(RenderContext rctx)
         {
             if (iLRZ() != null)
             {
@@ -356,7 +356,7 @@ namespace eI6b
             return BLRt(rctx) - FLRY();
         }
 
-        public virtual QA5e.pA5n BLRt(qyNF rctx)
+        public virtual global::Geometry.Rect BLRt(RenderContext rctx)
         {
             return oLRw();
         }
@@ -387,7 +387,7 @@ namespace eI6b
             }
         }
 
-        protected bool JIPs(qyNF ctx)
+        protected bool JIPs(RenderContext ctx)
         {
             // Only forced-visible widgets consult the context; all others give false.
             if (this.ForceVisible)
@@ -404,7 +404,7 @@ namespace eI6b
 
                 foreach (NA5v.GA5f selection in this.IIPy(true, true, true, true, true))
                 {
-                    ctx.nFgu(new KAvz.MAvp(KABK.fABu.JAYd(), 2.0), AAfl.fAfK.mAfk(selection, 2.0, Quaratia.Platform.BoxModel.BorderBox));
+                    ctx.nFgu(new KAvz.MAvp(KABK.fABu.JAYd(), 2.0), AAfl.ShapePath.mAfk(selection, 2.0, Quaratia.Platform.BoxModel.BorderBox));
                 }
             }
         }
@@ -437,16 +437,16 @@ namespace eI6b
 
         #region draw support methods, etc.
 
-        protected void oIPj(PAk1 ctx, RABF pen)
+        protected void oIPj(PAk1 ctx, ColorBrush pen)
         {
             HIPb(ctx, pen, this.Rect);
         }
 
         #endregion
 
-        public void HIPb(PAk1 ctx, RABF pen, QA5e.pA5n r)
+        public void HIPb(PAk1 ctx, ColorBrush pen, global::Geometry.Rect r)
         {
-            ctx.QFgk(pen, AAfl.fAfK.OAfa(new FA45.EA4P(r, Rotation), BAW8.OAW4.bAW2(), BoxModel, 0.0));
+            ctx.QFgk(pen, AAfl.ShapePath.OAfa(new FA45.EA4P(r, Rotation), BAW8.BoundingBox.Zero, BoxModel, 0.0));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace eI6b
             // The handler list is created only on first subscription, and removal or raising
             // before that does nothing.
             if (this.xIpc == null)
-                this.xIpc = new pIyO.UIyU();
+                this.xIpc = new pIyO.SimpleWeakEvent();
             this.xIpc.Add(updateProperties, true);
         }
 
@@ -53,7 +53,7 @@ namespace eI6b
         public string GetComponentRootName()
         {
             // Falls back to this element when no component root is found.
-            FI6j root = qIpQ.bIpo.SIpf(this, false);
+            FI6j root = qIpQ.WidgetTreeExtensions.SIpf(this, false);
             if (root == null)
                 root = this;
             return root.Name;
@@ -221,7 +221,7 @@ namespace eI6b
         /// <summary>
         /// Non-empty text gives the text followed by a newline; otherwise an empty string.
         /// </summary>
-        public virtual string GetCommentIdentifier() => !EVXj.NVXT.WVXv(this.Text) ? "" : string.Format("{0}{1}", (object)this.Text, (object)'\n');
+        public virtual string GetCommentIdentifier() => !EVXj.StringExtensions.IsNotNullOrEmpty(this.Text) ? "" : string.Format("{0}{1}", (object)this.Text, (object)'\n');
 
         public bool IsContained
         {
@@ -403,7 +403,7 @@ namespace eI6b
                 Capabilities = this.Capabilities
             };
 
-            if (EVXj.NVXT.WVXv(typeName))
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(typeName))
             {
                 value.BaseStyle = this.StyleSheet.mAO1(typeName, true);
 

@@ -87,7 +87,7 @@ namespace eI6b
             // given.
             if (XA19.eA1s.eA1T(graphic.dO86()))
             {
-                path = (NA5v.GA5f)new QA5e.pA5n(xAPw.dAPE.HA5T, graphic.Size);
+                path = (NA5v.GA5f)new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, graphic.Size);
             }
 
             if (XA19.eA1s.eA1T(graphic.SOJo()) && graphic.SOJo().Value is qAkw.xAkE fill && !tVuE.XVuG.NVua(fill.uAkQ()))
@@ -241,7 +241,7 @@ namespace eI6b
             if (this.EIpw == null)
             {
                 // The handler list is created lazily on the first subscription.
-                EIpw = new pIyO.UIyU();
+                EIpw = new pIyO.SimpleWeakEvent();
             }
 
             EIpw.Add(handler, true);
@@ -249,7 +249,7 @@ namespace eI6b
 
         public void FL6L(EventHandler handler)
         {
-            pIyO.UIyU handlers = EIpw;
+            pIyO.SimpleWeakEvent handlers = EIpw;
             handlers?.Remove(handler);
         }
 

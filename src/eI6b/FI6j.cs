@@ -23,7 +23,7 @@ using VIph;
 using iygO;
 using dLvA;
 using Quaratia.Platform.Support;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using wORE;
 using UO8i;
 using cyrE;
@@ -37,10 +37,10 @@ using SVST;
 using oABs;
 using uyvx;
 using NA5v;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using zVPW;
 using LVaf;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using YAA2;
 using BIpd;
 using KABK;
@@ -81,13 +81,13 @@ namespace eI6b
 			{
 				if (this.connectorPointsChangedHandlers == null)
 				{
-					this.connectorPointsChangedHandlers = new UIyU();
+					this.connectorPointsChangedHandlers = new SimpleWeakEvent();
 				}
 				this.connectorPointsChangedHandlers.Add(value, true);
 			}
 			remove
 			{
-				UIyU handlers = this.connectorPointsChangedHandlers;
+				SimpleWeakEvent handlers = this.connectorPointsChangedHandlers;
 				if (handlers == null)
 				{
 					return;
@@ -98,10 +98,10 @@ namespace eI6b
 
 		public void NI6i(EventArgs e)
 		{
-			UIyU handlers = this.connectorPointsChangedHandlers;
+			SimpleWeakEvent handlers = this.connectorPointsChangedHandlers;
 			if (handlers != null)
 			{
-				handlers.vIyi(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -111,13 +111,13 @@ namespace eI6b
 			{
 				if (this.rotationChangedHandlers == null)
 				{
-					this.rotationChangedHandlers = new UIyU();
+					this.rotationChangedHandlers = new SimpleWeakEvent();
 				}
 				this.rotationChangedHandlers.Add(value, true);
 			}
 			remove
 			{
-				UIyU handlers = this.rotationChangedHandlers;
+				SimpleWeakEvent handlers = this.rotationChangedHandlers;
 				if (handlers == null)
 				{
 					return;
@@ -192,10 +192,10 @@ namespace eI6b
 			}
 			if (changedProperties.e1JN(Quaratia.Constants.PName.ROTATION))
 			{
-				UIyU handlers = this.rotationChangedHandlers;
+				SimpleWeakEvent handlers = this.rotationChangedHandlers;
 				if (handlers != null)
 				{
-					handlers.vIyi(this, EventArgs.Empty);
+					handlers.Raise(this, EventArgs.Empty);
 				}
 			}
 			if (changedProperties.e1JN(Quaratia.Constants.PName.PLACED))
@@ -210,13 +210,13 @@ namespace eI6b
 			{
 				if (this.changedHandlers == null)
 				{
-					this.changedHandlers = new QIyF<N15m<object>>();
+					this.changedHandlers = new WeakEvent<N15m<object>>();
 				}
 				this.changedHandlers.Add(value, true);
 			}
 			remove
 			{
-				QIyF<N15m<object>> qiyf = this.changedHandlers;
+				WeakEvent<N15m<object>> qiyf = this.changedHandlers;
 				if (qiyf == null)
 				{
 					return;
@@ -246,10 +246,10 @@ namespace eI6b
 				return;
 			}
 			this.rIPI(styleChanged, true);
-			QIyF<N15m<object>> qiyf = this.changedHandlers;
+			WeakEvent<N15m<object>> qiyf = this.changedHandlers;
 			if (qiyf != null)
 			{
-				qiyf.vIyi(this, change);
+				qiyf.Raise(this, change);
 			}
 			xID2 xid = this.OI4z();
 			// The redraw notice is raised only when OI4z returns an object and its rIRj check is
@@ -278,13 +278,13 @@ namespace eI6b
 			{
 				if (this.invalidatedHandlers == null)
 				{
-					this.invalidatedHandlers = new QIyF<L18J<pA5n>>();
+					this.invalidatedHandlers = new WeakEvent<L18J<pA5n>>();
 				}
 				this.invalidatedHandlers.Add(value, true);
 			}
 			remove
 			{
-				QIyF<L18J<pA5n>> qiyf = this.invalidatedHandlers;
+				WeakEvent<L18J<pA5n>> qiyf = this.invalidatedHandlers;
 				if (qiyf == null)
 				{
 					return;
@@ -302,12 +302,12 @@ namespace eI6b
 				this.pendingInvalidRect = PAZt.zAZk(this.pendingInvalidRect, PAZt.BAZD(rects.k1JV(), true), true);
 				return;
 			}
-			QIyF<L18J<pA5n>> qiyf = this.invalidatedHandlers;
+			WeakEvent<L18J<pA5n>> qiyf = this.invalidatedHandlers;
 			if (qiyf == null)
 			{
 				return;
 			}
-			qiyf.vIyi(this, rects);
+			qiyf.Raise(this, rects);
 		}
 
 		protected virtual void fLC4()
@@ -528,14 +528,14 @@ namespace eI6b
 				ConnectorPoint point = this.ConnectorPoints[id];
 				// When the box-model check holds, the maximum is one pixel short of 1. For a
 				// 100-wide rect that is 1 - 1/100 = 0.99, which keeps the point inside the last
-				// pixel column. Otherwise the pA5n.WA4l bounds are used.
+				// pixel column. Otherwise the pA5n.Unit bounds are used.
 				pA5n bounds = l1RN.y1RF(this.BoxModel)
 					? new pA5n(0.0, 0.0, 1.0 - 1.0 / sizingRect.Width, 1.0 - 1.0 / sizingRect.Height)
-					: pA5n.WA4l;
+					: pA5n.Unit;
 				dAPE moved = point.UnitRelativeLocation + unitOffset;
 				// Writes to the backing field. Any id missing from the point set throws in the
 				// lookup above.
-				this.connectorPoints[id] = new ConnectorPoint(moved.WAP0(bounds));
+				this.connectorPoints[id] = new ConnectorPoint(moved.Clamp(bounds));
 			}
 			this.NI6i(EventArgs.Empty);
 		}
@@ -612,7 +612,7 @@ namespace eI6b
 
 		private IDiagramObjectContainer container;
 
-		private UIyU eventHandlers5;
+		private SimpleWeakEvent eventHandlers5;
 
 		private string stringValue;
 
@@ -667,7 +667,7 @@ namespace eI6b
 
 		private TycJ.pyc8 disposableResource;
 
-		private UIyU eventHandlers6;
+		private SimpleWeakEvent eventHandlers6;
 
 		private string toolTip;
 
@@ -675,7 +675,7 @@ namespace eI6b
 
 		private AygU submitButton;
 
-		private UIyU eventHandlers1;
+		private SimpleWeakEvent eventHandlers1;
 
 		private readonly Dictionary<Guid, pA5n> rectsById = new Dictionary<Guid, pA5n>();
 
@@ -687,15 +687,15 @@ namespace eI6b
 
 		private static readonly fABu textProperty = EAXI.BAXg<string>("");
 
-		public static readonly XMN2 TI28 = XMN2.OMcQ;
+		public static readonly Size2D TI28 = Size2D.Zero;
 
-		public static readonly RABF sI22 = FAB2.hABd<double>("Y", -3.702276E+07, FAB2.BABi, null, null);
+		public static readonly ColorBrush sI22 = FAB2.hABd<double>("Y", -3.702276E+07, FAB2.BABi, null, null);
 
-		public static readonly RABF yI2p = FAB2.hABd<double>("X", -3.702276E+07, FAB2.BABi, null, null);
+		public static readonly ColorBrush yI2p = FAB2.hABd<double>("X", -3.702276E+07, FAB2.BABi, null, null);
 
-		public static readonly RABF LI2z = FAB2.hABd<double>("Width", -3.702276E+07, FAB2.BABi, null, null);
+		public static readonly ColorBrush LI2z = FAB2.hABd<double>("Width", -3.702276E+07, FAB2.BABi, null, null);
 
-		public static readonly RABF QIpx = FAB2.hABd<double>("Height", -3.702276E+07, FAB2.BABi, null, null);
+		public static readonly ColorBrush QIpx = FAB2.hABd<double>("Height", -3.702276E+07, FAB2.BABi, null, null);
 
 		private readonly kVS9<bool> stateFlag1 = new kVS9<bool>(false, false);
 
@@ -711,29 +711,29 @@ namespace eI6b
 
 		private readonly kVS9<bool> stateFlag5 = new kVS9<bool>(true, true);
 
-		private readonly kVS9<dAPE> observablePoint = new kVS9<dAPE>(dAPE.HA5T, true);
+		private readonly kVS9<dAPE> observablePoint = new kVS9<dAPE>(dAPE.Zero, true);
 
-		private UIyU eventHandlers2;
+		private SimpleWeakEvent eventHandlers2;
 
-		private UIyU connectorPointsChangedHandlers;
+		private SimpleWeakEvent connectorPointsChangedHandlers;
 
 		protected static bool SIpr = !ANAu.RpwC<string>(ANAu.d7lT(), "AnnotationMode");
 
-		private UIyU eventHandlers3;
+		private SimpleWeakEvent eventHandlers3;
 
-		private UIyU rotationChangedHandlers;
+		private SimpleWeakEvent rotationChangedHandlers;
 
 		private PVPe<Quaratia.Constants.PName> pendingChangedProperties;
 
 		private bool hasPendingChanges;
 
-		private QIyF<N15m<object>> changedHandlers;
+		private WeakEvent<N15m<object>> changedHandlers;
 
-		private QIyF<L18J<pA5n>> invalidatedHandlers;
+		private WeakEvent<L18J<pA5n>> invalidatedHandlers;
 
-		private UIyU eventHandlers4;
+		private SimpleWeakEvent eventHandlers4;
 
-		private readonly kVS9<XMN2> observableMeasure = new kVS9<XMN2>(XMN2.OMcQ, true);
+		private readonly kVS9<Size2D> observableMeasure = new kVS9<Size2D>(Size2D.Zero, true);
 
 		protected double sI2R = -3.702276E+07;
 

@@ -72,8 +72,8 @@ namespace eI6b {
         // We need to adjust the stored sizes so that properties placed in these sizes,
         // ie in this component's Size or ImageSize style, stay where they appear on
         // the design canvas.
-        public void eIPS(lMNp.XMN2 oldSize, lMNp.XMN2 newSize) {
-            QA5e.pA5n bounds = new QA5e.pA5n(PI8l().LVSf().Location, PI8l().LVSf().Size);
+        public void eIPS(global::Geometry.Size2D oldSize, global::Geometry.Size2D newSize) {
+            global::Geometry.Rect bounds = new global::Geometry.Rect(PI8l().LVSf().Location, PI8l().LVSf().Size);
             Quaratia.Platform.Position horizontal = wI8D().FAcm();
             // Each axis is handled by exactly one branch. A stretched edge grows the size by the
             // delta; a centred one moves by half the delta; a far-anchored one moves by the full
@@ -319,7 +319,7 @@ namespace eI6b {
                 }
                 foreach (System.Guid key in eVaz.mVap.gVkc<System.Guid>(xIpA.Keys, closure.iai)) {
                     UO8i.zO8b style = xIpA[key];
-                    iOnT.UOnH viewSet = lyUF.QyUL.jyU9(this).AdaptiveViewSet;
+                    iOnT.AdaptiveViewSet viewSet = lyUF.QyUL.jyU9(this).AdaptiveViewSet;
                     COnD.eOn7 keyView = viewSet?.oOnY(key, null);
                     // Views outside the given set, or unknown to the view set, have only Placed
                     // removed; views in the set that satisfy the id check get Placed set to false.

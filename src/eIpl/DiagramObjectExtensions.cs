@@ -12,9 +12,9 @@ namespace eIpl
 {
     public static partial class DiagramObjectExtensions
     {
-        public static Myxg.Wyxr Wrap(this object objects)
+        public static Myxg.ReadOnlyObjectList Wrap(this object objects)
         {
-            return new Myxg.Wyxr((IEnumerable<FI6j>)objects);
+            return new Myxg.ReadOnlyObjectList((IEnumerable<FI6j>)objects);
         }
 
         public static IEnumerable<FI6j> MatchCapability(
@@ -120,28 +120,28 @@ namespace eIpl
             return eVaz.mVap.CVkx<FI6j>(objects, obj => obj.kI8L());
         }
 
-        public static QA5e.pA5n OutlineBounds(this IEnumerable<FI6j> objects)
+        public static global::Geometry.Rect OutlineBounds(this IEnumerable<FI6j> objects)
         {
-            // An empty input returns pA5n.TA4a, while VisualBounds and ContentBounds return
-            // pA5n.RA4K. Callers relying on the empty value must keep these apart.
+            // An empty input returns pA5n.Default, while VisualBounds and ContentBounds return
+            // pA5n.Empty. Callers relying on the empty value must keep these apart.
             if (!eVaz.mVap.IsEmpty(objects))
                 return eAZd.PAZt.VAZ7(eVaz.mVap.mVkR<FI6j, NA5v.GA5f>(objects, obj => obj.tIPV(), false));
-            return QA5e.pA5n.TA4a;
+            return global::Geometry.Rect.Default;
         }
 
-        public static QA5e.pA5n VisualBounds(this IEnumerable<FI6j> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true)
+        public static global::Geometry.Rect VisualBounds(this IEnumerable<FI6j> objects, bool shadow = true, bool border = true, bool footnote = true, bool hidden = true, bool @fixed = true)
         {
             if (!eVaz.mVap.IsEmpty(objects))
-                return eAZd.PAZt.BAZD(eVaz.mVap.Select<FI6j, QA5e.pA5n>(objects, obj => obj.UIPc(shadow, border, footnote, hidden, @fixed)), true);
-            return QA5e.pA5n.RA4K;
+                return eAZd.PAZt.BAZD(eVaz.mVap.Select<FI6j, global::Geometry.Rect>(objects, obj => obj.UIPc(shadow, border, footnote, hidden, @fixed)), true);
+            return global::Geometry.Rect.Empty;
         }
 
-        public static QA5e.pA5n ContentBounds(this IEnumerable<FI6j> objects, bool @fixed = false)
+        public static global::Geometry.Rect ContentBounds(this IEnumerable<FI6j> objects, bool @fixed = false)
         {
             // All decorations are turned off, so only the objects' content area is combined.
             if (!eVaz.mVap.IsEmpty(objects))
-                return eAZd.PAZt.BAZD(eVaz.mVap.Select<FI6j, QA5e.pA5n>(objects, obj => obj.UIPc(false, false, false, false, @fixed)), true);
-            return QA5e.pA5n.RA4K;
+                return eAZd.PAZt.BAZD(eVaz.mVap.Select<FI6j, global::Geometry.Rect>(objects, obj => obj.UIPc(false, false, false, false, @fixed)), true);
+            return global::Geometry.Rect.Empty;
         }
 
         public static NA5v.GA5f BoundingBox(
@@ -149,7 +149,7 @@ namespace eIpl
         {
             objects = eVaz.mVap.lVD1<FI6j>(Visible(objects));
             if (eVaz.mVap.IsEmpty(objects))
-                return (NA5v.GA5f)QA5e.pA5n.TA4a;
+                return (NA5v.GA5f)global::Geometry.Rect.Default;
             // Single-object shortcut returns that object's own SizingRect without combining.
             // Invisible objects were dropped first, so an all-hidden input gives the empty rect.
             if (eVaz.mVap.Count(objects) == 1)
@@ -162,7 +162,7 @@ namespace eIpl
         {
             objects = eVaz.mVap.lVD1<FI6j>(Visible(objects));
             if (eVaz.mVap.IsEmpty(objects))
-                return (NA5v.GA5f)QA5e.pA5n.TA4a;
+                return (NA5v.GA5f)global::Geometry.Rect.Default;
             // Same pattern as BoundingBox, but it uses the rect in the editor diagram's
             // coordinates.
             if (eVaz.mVap.Count(objects) == 1)
@@ -172,7 +172,7 @@ namespace eIpl
 
         public static IEnumerable<FI6j> OnRegion(
           this IEnumerable<FI6j> objects,
-          QA5e.pA5n rect,
+          global::Geometry.Rect rect,
           bool active,
           object layer)
         {
@@ -183,22 +183,22 @@ namespace eIpl
             return eVaz.mVap.CVkx<FI6j>(objects, obj => obj.zIPM(rect));
         }
 
-        public static IEnumerable<FI6j> ModalPopupContaining(this IEnumerable<FI6j> objects, QA5e.pA5n rect, object ctx)
+        public static IEnumerable<FI6j> ModalPopupContaining(this IEnumerable<FI6j> objects, global::Geometry.Rect rect, object ctx)
         {
-            cyNs.qyNF context = (cyNs.qyNF)ctx;
+            cyNs.RenderContext context = (cyNs.RenderContext)ctx;
             return eVaz.mVap.CVkx<FI6j>(objects, obj => obj.QIPL(rect, context));
         }
 
         public static PVPe<FI6j> ObjectsIntersecting(
           this IEnumerable<FI6j> objects,
-          PVPe<QA5e.pA5n> rects,
+          PVPe<global::Geometry.Rect> rects,
           IEnumerable<IEditContainer> activeContainers = null,
           IEditContainer rootContainer = null)
         {
             var filter = new IntersectionFilter();
             filter.rects = rects;
             filter.activeContainers = activeContainers;
-            filter.rects = eVaz.mVap.hVCN<QA5e.pA5n>(filter.rects);
+            filter.rects = eVaz.mVap.hVCN<global::Geometry.Rect>(filter.rects);
             var results = new PVPe<FI6j>();
             // The filter depends on whether any active containers were passed. MatchesVisible only
             // keeps visible objects that intersect at least one rect.
@@ -244,7 +244,7 @@ namespace eIpl
 
         public static FI6j GetAt(
           this IEnumerable<FI6j> objects,
-          xAPw.dAPE point,
+          global::Quaratia.Geometry.Vector2D point,
           IEditContainer container = null)
         {
             // Hidden objects are filtered out before the hit test. GetAtIncludingHidden keeps
@@ -254,14 +254,14 @@ namespace eIpl
 
         public static FI6j GetAtIncludingHidden(
           this IEnumerable<FI6j> objects,
-          xAPw.dAPE point,
+          global::Quaratia.Geometry.Vector2D point,
           IEditContainer container = null)
         {
             // Returns the first object hit, in InHitTestOrder order.
             return eVaz.mVap.vV7G<FI6j>(InHitTestOrder(objects, container), obj => obj.cLRQ(point, false));
         }
 
-        public static FI6j OutsideMouseDownWithSameParent(this IEnumerable<FI6j> objects, xAPw.dAPE point, object current)
+        public static FI6j OutsideMouseDownWithSameParent(this IEnumerable<FI6j> objects, global::Quaratia.Geometry.Vector2D point, object current)
         {
             FI6j currentObject = (FI6j)current;
             return eVaz.mVap.vV7G<FI6j>(
@@ -504,7 +504,7 @@ namespace eIpl
             return diagram;
         }
 
-        public static IEnumerable<QA5e.pA5n> LayerOutlineRects(this IEnumerable<FI6j> objects)
+        public static IEnumerable<global::Geometry.Rect> LayerOutlineRects(this IEnumerable<FI6j> objects)
         {
             var visited = new HashSet<Layer>();
             foreach (FI6j obj in objects)
@@ -515,22 +515,22 @@ namespace eIpl
                     // objects gets its outline rects only once.
                     if (!visited.Add(layer))
                         break;
-                    QA5e.pA5n bounds = layer.BoundingRect;
-                    var box = new AAfl.fAfK(new BAW8.OAW4(1d), Quaratia.Platform.BoxModel.BorderBox);
+                    global::Geometry.Rect bounds = layer.BoundingRect;
+                    var box = new AAfl.ShapePath(new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox);
                     box.qAvM((NA5v.GA5f)bounds);
-                    List<AAfl.fAfK.wqga> edges = eVaz.mVap.lVD1<AAfl.fAfK.wqga>(eVaz.mVap.qVkl<AAfl.fAfK.wqga>(box.tAvu()));
+                    List<AAfl.ShapePath.LineSegment> edges = eVaz.mVap.lVD1<AAfl.ShapePath.LineSegment>(eVaz.mVap.qVkl<AAfl.ShapePath.LineSegment>(box.tAvu()));
                     // Top strip is 10 units tall and the other three are 1 unit thick, so the top
                     // edge of a layer outline is easier to hit than its sides. This needs
                     // box.tAvu() to yield at least four edges in this order.
-                    yield return new QA5e.pA5n(edges[0].Start, bounds.Width, 10d);
-                    yield return new QA5e.pA5n(edges[1].Start, 1d, bounds.Height);
-                    yield return new QA5e.pA5n(edges[2].End, bounds.Width, 1d);
-                    yield return new QA5e.pA5n(edges[3].End, 1d, bounds.Height);
+                    yield return new global::Geometry.Rect(edges[0].Start, bounds.Width, 10d);
+                    yield return new global::Geometry.Rect(edges[1].Start, 1d, bounds.Height);
+                    yield return new global::Geometry.Rect(edges[2].End, bounds.Width, 1d);
+                    yield return new global::Geometry.Rect(edges[3].End, 1d, bounds.Height);
                 }
             }
         }
 
-        public static IEnumerable<QA5e.pA5n> ParentLayerOutlineRects(this IEnumerable<FI6j> objects, IEnumerable<FI6j> others)
+        public static IEnumerable<global::Geometry.Rect> ParentLayerOutlineRects(this IEnumerable<FI6j> objects, IEnumerable<FI6j> others)
         {
             var layers = new HashSet<Layer>();
             foreach (FI6j obj in others)
@@ -544,19 +544,19 @@ namespace eIpl
                 }
             }
 
-            var rects = new List<QA5e.pA5n>();
+            var rects = new List<global::Geometry.Rect>();
             foreach (Layer layer in eVaz.mVap.JVRQ<Layer>(layers))
             {
-                QA5e.pA5n bounds = layer.BoundingRect;
-                var box = new AAfl.fAfK(new BAW8.OAW4(1d), Quaratia.Platform.BoxModel.BorderBox);
+                global::Geometry.Rect bounds = layer.BoundingRect;
+                var box = new AAfl.ShapePath(new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox);
                 box.qAvM((NA5v.GA5f)bounds);
-                List<AAfl.fAfK.wqga> edges = eVaz.mVap.lVD1<AAfl.fAfK.wqga>(eVaz.mVap.qVkl<AAfl.fAfK.wqga>(box.tAvu()));
+                List<AAfl.ShapePath.LineSegment> edges = eVaz.mVap.lVD1<AAfl.ShapePath.LineSegment>(eVaz.mVap.qVkl<AAfl.ShapePath.LineSegment>(box.tAvu()));
                 // Same four strips as LayerOutlineRects: a 10-unit top band and 1-unit side and
                 // bottom edges.
-                rects.Add(new QA5e.pA5n(edges[0].Start, bounds.Width, 10d));
-                rects.Add(new QA5e.pA5n(edges[1].Start, 1d, bounds.Height));
-                rects.Add(new QA5e.pA5n(edges[2].End, bounds.Width, 1d));
-                rects.Add(new QA5e.pA5n(edges[3].End, 1d, bounds.Height));
+                rects.Add(new global::Geometry.Rect(edges[0].Start, bounds.Width, 10d));
+                rects.Add(new global::Geometry.Rect(edges[1].Start, 1d, bounds.Height));
+                rects.Add(new global::Geometry.Rect(edges[2].End, bounds.Width, 1d));
+                rects.Add(new global::Geometry.Rect(edges[3].End, 1d, bounds.Height));
             }
             return rects;
         }
@@ -748,13 +748,13 @@ namespace eIpl
 
         private sealed partial class IntersectionFilter
         {
-            public PVPe<QA5e.pA5n> rects;
+            public PVPe<global::Geometry.Rect> rects;
             public IEnumerable<IEditContainer> activeContainers;
 
             internal bool MatchesVisible(FI6j obj)
             {
                 if (obj.GI4U())
-                    return eVaz.mVap.AV7e<QA5e.pA5n>(rects, obj.mIPq);
+                    return eVaz.mVap.AV7e<global::Geometry.Rect>(rects, obj.mIPq);
                 return false;
             }
         }

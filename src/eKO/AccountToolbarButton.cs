@@ -56,7 +56,7 @@ namespace eKO
 					// An existing menu opens again only when its check passes.
 					return;
 				}
-				yQv.kQh d = new yQv.kQh(accountMenu);
+				yQv.AccountsPopup d = new yQv.AccountsPopup(accountMenu);
 				accountMenu.LYRm(d);
 				// Places the menu's right edge at the button's right edge, just below the button.
 				accountMenu.RYRn(new irxv.srxh(-d.Width + Width, Bottom));

@@ -11,7 +11,7 @@ namespace eMb
     /// Axis2) plus one zone per intermediate colour stop and a colour bar. Selection is either a
     /// control point (hyy4 not Nada) or a stop number held in selectedIndex.
     /// </summary>
-    public class qMR : cSr.hSI
+    public class qMR : cSr.DiagramMode
     {
         
         private readonly gMX.BMp gradientHost;
@@ -24,13 +24,13 @@ namespace eMb
         
         internal EY8.uYa MyyW;
         
-        public nxqb.SxqR xyyB;
+        public nxqb.IPointQuad xyyB;
         
         private double aspectRatio = 1;
         
         internal SxqS.SxqM Xyyu;
         
-        private readonly System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.GradientPointType, Vxq4.vxqL> controlPointPositions;
+        private readonly System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.GradientPointType, global::Geometry.Vector2D> controlPointPositions;
         
         public Quaratia.Platform.Drawing.GradientPointType hyy4;
         
@@ -51,7 +51,7 @@ namespace eMb
         [System.Runtime.CompilerServices.SpecialName()]
         public bool myMr()
         {
-            return Fill is Jx7p.xx7W;
+            return Fill is Jx7p.ThreePointGradient;
         }
 
         [System.Runtime.CompilerServices.SpecialName()]
@@ -64,11 +64,11 @@ namespace eMb
                 base(owner, true)
         {
             this.stopZones = new System.Collections.Generic.List<nMe.HMK>();
-            this.xyyB = (nxqb.SxqR)gxqi.Qxqy.PWyV;
-            System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.GradientPointType, Vxq4.vxqL> positions = new System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.GradientPointType, Vxq4.vxqL>();
-            positions[Quaratia.Platform.Drawing.GradientPointType.Center] = new Vxq4.vxqL(0.5, 0.5);
-            positions[Quaratia.Platform.Drawing.GradientPointType.Axis1] = new Vxq4.vxqL(0, 0.5);
-            positions[Quaratia.Platform.Drawing.GradientPointType.Axis2] = new Vxq4.vxqL(0.5, 0);
+            this.xyyB = (nxqb.IPointQuad)gxqi.Qxqy.PWyV;
+            System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.GradientPointType, global::Geometry.Vector2D> positions = new System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.GradientPointType, global::Geometry.Vector2D>();
+            positions[Quaratia.Platform.Drawing.GradientPointType.Center] = new global::Geometry.Vector2D(0.5, 0.5);
+            positions[Quaratia.Platform.Drawing.GradientPointType.Axis1] = new global::Geometry.Vector2D(0, 0.5);
+            positions[Quaratia.Platform.Drawing.GradientPointType.Axis2] = new global::Geometry.Vector2D(0.5, 0);
             this.controlPointPositions = positions;
             this.hyy4 = Quaratia.Platform.Drawing.GradientPointType.Nada;
             this.gradientHost = host;
@@ -86,7 +86,7 @@ namespace eMb
             Quaratia.DocumentModel.Objects.SelectionButton selectionButton = this.DyMX() as Quaratia.DocumentModel.Objects.SelectionButton;
             if (selectionButton != null)
             {
-                this.xyyB = ((nxqb.SxqR)((selectionButton.GetSelectionBoxRectangle() + this.CyiQ())));
+                this.xyyB = ((nxqb.IPointQuad)((selectionButton.GetSelectionBoxRectangle() + this.CyiQ())));
             }
             else
             {
@@ -129,7 +129,7 @@ namespace eMb
             this.kyMB(this.Fill.ImAi(), Quaratia.Platform.Drawing.GradientPointType.Axis1, highest);
             if (this.myMr())
             {
-                this.kyMB(((Jx7p.xx7W)(this.Fill)).nmjD(), Quaratia.Platform.Drawing.GradientPointType.Axis2, null);
+                this.kyMB(((Jx7p.ThreePointGradient)(this.Fill)).nmjD(), Quaratia.Platform.Drawing.GradientPointType.Axis2, null);
             }
             // The end stops are carried by the Center and Axis1 points, so they are dropped from
             // the list before stop zones are built; only the intermediate stops get zones. A
@@ -159,7 +159,7 @@ namespace eMb
             }
         }
 
-        public void kyMB(Vxq4.vxqL position, Quaratia.Platform.Drawing.GradientPointType pointType, QxQ9.WxQE stop)
+        public void kyMB(global::Geometry.Vector2D position, Quaratia.Platform.Drawing.GradientPointType pointType, QxQ9.WxQE stop)
         {
             kMS.HMM point = this.qyM1(pointType);
             this.ShowZone(point);
@@ -185,13 +185,13 @@ namespace eMb
             zone.zyyF = (index + 1);
         }
 
-        private void ShowZone(ISP.nSl zone)
+        private void ShowZone(ISP.ModeHotZone zone)
         {
             zone.Visible = true;
             this.EyiR(zone);
         }
 
-        private void HideZone(ISP.nSl zone)
+        private void HideZone(ISP.ModeHotZone zone)
         {
             zone.Visible = false;
             this.yyix(zone);
@@ -220,19 +220,19 @@ namespace eMb
         {
             get
             {
-                Vxq4.vxqL center = this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Center);
-                Vxq4.vxqL axis1 = this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Axis1);
+                global::Geometry.Vector2D center = this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Center);
+                global::Geometry.Vector2D axis1 = this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Axis1);
                 LxQh.JxQc fill;
                 if (this.myMr())
                 {
-                    fill = new Jx7p.xx7W(new Vxq4.vxqL[] {
+                    fill = new Jx7p.ThreePointGradient(new global::Geometry.Vector2D[] {
                                 center,
                                 axis1,
                                 this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Axis2)});
                 }
                 else
                 {
-                    fill = new Gx7D.Ex7e(new Vxq4.vxqL[] {
+                    fill = new Gx7D.LinearGradient(new global::Geometry.Vector2D[] {
                                 center,
                                 axis1});
                 }
@@ -360,12 +360,12 @@ namespace eMb
             }
         }
 
-        private Vxq4.vxqL GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType pointType)
+        private global::Geometry.Vector2D GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType pointType)
         {
             return this.qyM1(pointType).Yyy8;
         }
 
-        internal Vxq4.vxqL JyM3(Quaratia.Platform.Drawing.GradientPointType pointType)
+        internal global::Geometry.Vector2D JyM3(Quaratia.Platform.Drawing.GradientPointType pointType)
         {
             return this.qyM1(pointType).VCSj();
         }
@@ -393,8 +393,8 @@ namespace eMb
         /// </summary>
         private void MoveRadialPoint(Quaratia.Platform.Drawing.GradientPointType pointType)
         {
-            Vxq4.vxqL position = this.JyM3(pointType);
-            Vxq4.vxqL center = this.Xyyu.Center;
+            global::Geometry.Vector2D position = this.JyM3(pointType);
+            global::Geometry.Vector2D center = this.Xyyu.Center;
             switch (pointType)
             {
                 case Quaratia.Platform.Drawing.GradientPointType.Center:
@@ -414,23 +414,23 @@ namespace eMb
                     {
                         this.aspectRatio = ratio;
                     }
-                    Vxq4.vxqL offset = (position - center);
-                    this.Xyyu = SxqS.SxqM.wWyY(center, position, offset.SWMM() * ratio);
+                    global::Geometry.Vector2D offset = (position - center);
+                    this.Xyyu = SxqS.SxqM.wWyY(center, position, offset.Length() * ratio);
                     break;
                 }
                 case Quaratia.Platform.Drawing.GradientPointType.Axis2:
                 {
-                    Vxq4.vxqL offset = (position - center);
+                    global::Geometry.Vector2D offset = (position - center);
                     // A zero offset would divide by zero in the scale, so dragging Axis2 onto the
                     // centre leaves the ellipse unchanged.
-                    if (offset != Vxq4.vxqL.LWMP)
+                    if (offset != global::Geometry.Vector2D.Zero)
                     {
-                        Vxq4.vxqL axis1Offset = (this.Xyyu.eChK() - center);
+                        global::Geometry.Vector2D axis1Offset = (this.Xyyu.eChK() - center);
                         // The axis1 length is rescaled by the square root of the ratio of the two
                         // offset measures; for a ratio of 4 the perpendicular axis is scaled by 2.
-                        double scale = (axis1Offset.GWMt() / offset.GWMt());
-                        Vxq4.vxqL axis1 = ((offset.PWMw(false) * System.Math.Sqrt(scale)) + center);
-                        this.Xyyu = SxqS.SxqM.wWyY(center, axis1, offset.SWMM());
+                        double scale = (axis1Offset.LengthSquared() / offset.LengthSquared());
+                        global::Geometry.Vector2D axis1 = ((offset.Perpendicular(false) * System.Math.Sqrt(scale)) + center);
+                        this.Xyyu = SxqS.SxqM.wWyY(center, axis1, offset.Length());
                     }
                     break;
                 }
@@ -447,7 +447,7 @@ namespace eMb
                 Quaratia.Platform.Drawing.GradientPointType otherType = (pointType == Quaratia.Platform.Drawing.GradientPointType.Axis1) ? Quaratia.Platform.Drawing.GradientPointType.Center : Quaratia.Platform.Drawing.GradientPointType.Axis1;
                 kMS.HMM other = this.qyM1(otherType);
                 kMS.HMM moved = this.qyM1(pointType);
-                Vxq4.vxqL delta = (moved.VCSj() - moved.yyyo);
+                global::Geometry.Vector2D delta = (moved.VCSj() - moved.yyyo);
                 other.cyyl(other.yyyo + delta);
             }
             this.gyM7();
@@ -467,11 +467,11 @@ namespace eMb
         /// Starts a snap session for a handle drag. Radial axes also snap to the centre; linear
         /// handles snap to the opposite handle unless Shift moves both together.
         /// </summary>
-        internal cxuS.UxuM MyMI(Vxq4.vxqL position, Quaratia.Platform.Drawing.GradientPointType pointType, Ix7j.jx7C context)
+        internal global::Quaratia.SizeD MyMI(global::Geometry.Vector2D position, Quaratia.Platform.Drawing.GradientPointType pointType, Ix7j.jx7C context)
         {
             System.Collections.Generic.List<int> indices = new System.Collections.Generic.List<int>();
             indices.Add(0);
-            System.Collections.Generic.List<Vxq4.vxqL> points = new System.Collections.Generic.List<Vxq4.vxqL>();
+            System.Collections.Generic.List<global::Geometry.Vector2D> points = new System.Collections.Generic.List<global::Geometry.Vector2D>();
             points.Add(position);
             bool isCenter = (pointType == Quaratia.Platform.Drawing.GradientPointType.Center);
             if (this.myMr() && !isCenter)
@@ -483,15 +483,15 @@ namespace eMb
                 points.Add(this.JyM3(isCenter ? Quaratia.Platform.Drawing.GradientPointType.Axis1 : Quaratia.Platform.Drawing.GradientPointType.Center));
             }
             this.MyyW = new EY8.uYa(this.xyyB, points, indices);
-            return this.MyyW.C0PA(Vxq4.vxqL.LWMP, this.xyyB.Location, context, false);
+            return this.MyyW.C0PA(global::Geometry.Vector2D.Zero, this.xyyB.Location, context, false);
         }
 
         private static bool IsShiftDown()
         {
-            return nvU.jvX.Nv3v().eCtG(Quaratia.Constants.AxKeys.Shift);
+            return AppRuntime.AppHost.Services.eCtG(Quaratia.Constants.AxKeys.Shift);
         }
 
-        internal cxuS.UxuM myMZ(Ix7j.jx7C context, Vxq4.vxqL offset)
+        internal global::Quaratia.SizeD myMZ(Ix7j.jx7C context, global::Geometry.Vector2D offset)
         {
             return this.MyyW.C0PA(offset, this.xyyB.Location, context, false);
         }
@@ -524,7 +524,7 @@ namespace eMb
             {
                 return;
             }
-            Vxq4.vxqL position = (this.Xyyu.RChr() * this.controlPointPositions[pointType]);
+            global::Geometry.Vector2D position = (this.Xyyu.RChr() * this.controlPointPositions[pointType]);
             this.qyM1(pointType).cyyl(position);
         }
 
@@ -543,35 +543,35 @@ namespace eMb
         /// </summary>
         private void NormalizeRadialAxes()
         {
-            qU0.pUt transform = this.xyyB.RChr();
-            Jx7p.xx7W fill = this.Fill as Jx7p.xx7W;
-            Vxq4.vxqL center = (transform * fill.Center);
-            Vxq4.vxqL axis1 = (transform * fill.ImAi());
-            Vxq4.vxqL axis2 = (transform * fill.nmjD());
-            Vxq4.vxqL axis1Offset;
-            Vxq4.vxqL axis2Offset;
+            global::Geometry.AffineTransform transform = this.xyyB.RChr();
+            Jx7p.ThreePointGradient fill = this.Fill as Jx7p.ThreePointGradient;
+            global::Geometry.Vector2D center = (transform * fill.Center);
+            global::Geometry.Vector2D axis1 = (transform * fill.ImAi());
+            global::Geometry.Vector2D axis2 = (transform * fill.nmjD());
+            global::Geometry.Vector2D axis1Offset;
+            global::Geometry.Vector2D axis2Offset;
             bool adjusted = FxAX.TxAp.jm7C((axis1 - center), (axis2 - center), out axis1Offset, out axis2Offset);
-            Vxq4.vxqL newAxis1 = (axis1Offset + center);
+            global::Geometry.Vector2D newAxis1 = (axis1Offset + center);
             if (adjusted)
             {
-                qU0.pUt inverse = transform.zTJ0();
+                global::Geometry.AffineTransform inverse = transform.Invert();
                 fill.GmAg((inverse * newAxis1));
                 fill.umj7((inverse * (axis2Offset + center)));
             }
-            this.Xyyu = SxqS.SxqM.wWyY(center, newAxis1, axis2Offset.SWMM());
+            this.Xyyu = SxqS.SxqM.wWyY(center, newAxis1, axis2Offset.Length());
         }
 
-        public void NyM8(out Vxq4.vxqL center, out Vxq4.vxqL axis1)
+        public void NyM8(out global::Geometry.Vector2D center, out global::Geometry.Vector2D axis1)
         {
-            qU0.pUt transform = this.xyyB.RChr();
+            global::Geometry.AffineTransform transform = this.xyyB.RChr();
             center = (transform * this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Center));
             axis1 = (transform * this.GetControlPointPosition(Quaratia.Platform.Drawing.GradientPointType.Axis1));
         }
 
-        public Vxq4.vxqL DyMd(double fraction)
+        public global::Geometry.Vector2D DyMd(double fraction)
         {
-            Vxq4.vxqL center;
-            Vxq4.vxqL axis1;
+            global::Geometry.Vector2D center;
+            global::Geometry.Vector2D axis1;
             this.NyM8(out center, out axis1);
             return exQj.dxQC.hmr4(center, axis1, fraction);
         }
@@ -580,14 +580,14 @@ namespace eMb
         /// Projects a point onto the Center–Axis1 line, clamps it to [0, 1] and inverts it, so 0 is
         /// at Center and 1 at Axis1.
         /// </summary>
-        public double byM9(Vxq4.vxqL point)
+        public double byM9(global::Geometry.Vector2D point)
         {
-            Vxq4.vxqL center;
-            Vxq4.vxqL axis1;
+            global::Geometry.Vector2D center;
+            global::Geometry.Vector2D axis1;
             this.NyM8(out center, out axis1);
-            hxAP.yxAl line = new hxAP.yxAl(axis1, center);
+            hxAP.LineSegment line = new hxAP.LineSegment(axis1, center);
             line.Point = point;
-            double fraction = YUv.eU2.fTB9(line.Om2J(), 0, 1);
+            double fraction = YUv.eU2.fTB9(line.GetProjectionParameter(), 0, 1);
             return (1 - fraction);
         }
 
@@ -784,7 +784,7 @@ namespace eMb
             }
             // A press on no handle outside the colour bar is sent to the host as Escape and not
             // consumed.
-            Vxq4.vxqL mouseDown = this.Editor.DMLM();
+            global::Geometry.Vector2D mouseDown = this.Editor.DMLM();
             if (this.colorBar.vyPG(mouseDown))
             {
                 this.colorBarPressed = true;
@@ -809,7 +809,7 @@ namespace eMb
             {
                 selection.Xyyi(false);
                 // The final delta is measured from the press point, not the last move.
-                Vxq4.vxqL delta = (this.Editor.dMLn() - this.Editor.DMLM());
+                global::Geometry.Vector2D delta = (this.Editor.dMLn() - this.Editor.DMLM());
                 selection.Moved(delta.X, delta.Y);
             }
             this.mouseIsDown = false;
@@ -834,7 +834,7 @@ namespace eMb
             FMi.OMy selection = this.byyy();
             if (this.mouseIsDown && selection != null && selection.Oyya())
             {
-                Vxq4.vxqL delta = (this.Editor.mMzT() - this.Editor.DMLM());
+                global::Geometry.Vector2D delta = (this.Editor.mMzT() - this.Editor.DMLM());
                 selection.eCUB(delta.X, delta.Y, this.Editor.mMzT(), context);
             }
             if (this.colorBar.vyPG(this.Editor.mMzT()))

@@ -21,31 +21,31 @@ namespace eNeq
     public class yNeM : lNUB
     {
         private IUwm useProxyCheckBox;
-        private fUWM proxyGrid;
+        private GridDefinition proxyGrid;
         private PUQK proxyServerTextBox;
         private oUEl detectProxyPanel;
         private zOIq detectProxyLink;
         private IUwm secondaryCheckBox;
-        private fUWM secondaryGrid;
+        private GridDefinition secondaryGrid;
         private PUQK secondaryTextBox;
         internal static yNeM FFnQ;
 
         private void InitializeControls()
         {
-            fUWM layout = new fUWM();
-            layout.iUWR(new OU0J[] { OU0J.PUWI });
+            GridDefinition layout = new GridDefinition();
+            layout.iUWR(new GridSize[] { GridSize.PUWI });
             // Five rows, one per item added to the layout below, in that order.
-            layout.bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.VUWy });
+            layout.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
             layout.pUWp(10d);
 
             IUwm useProxy = new IUwm("", ControlSize.Regular, true, false, false, true);
             useProxy.Text = AIVB.sIVi.UIVh(ELQe.ULf1(171458));
             useProxyCheckBox = useProxy;
 
-            fUWM grid = new fUWM();
+            GridDefinition grid = new GridDefinition();
             // Label column sized to content, text box column taking the rest.
-            grid.iUWR(new OU0J[] { OU0J.VUWy, OU0J.PUWI });
-            grid.bUWD(new OU0J[] { OU0J.VUWy });
+            grid.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
+            grid.bUWD(new GridSize[] { GridSize.VUWy });
             grid.pUWp(5d);
             proxyGrid = grid;
 
@@ -56,7 +56,7 @@ namespace eNeq
             serverTextBox.xUfe(AIVB.sIVi.UIVh(ELQe.ULf1(171514)));
             proxyServerTextBox = serverTextBox;
 
-            oUEl panel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4));
+            oUEl panel = new oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BoundingBox));
             panel.HorizontalAlignment = LayoutAlignment.Near;
             panel.VerticalAlignment = LayoutAlignment.Fit;
             detectProxyPanel = panel;
@@ -72,12 +72,12 @@ namespace eNeq
             secondary.Text = AIVB.sIVi.UIVh(ELQe.ULf1(171632));
             secondaryCheckBox = secondary;
 
-            fUWM indentedGrid = new fUWM();
-            indentedGrid.iUWR(new OU0J[] { OU0J.VUWy, OU0J.PUWI });
-            indentedGrid.bUWD(new OU0J[] { OU0J.VUWy });
+            GridDefinition indentedGrid = new GridDefinition();
+            indentedGrid.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
+            indentedGrid.bUWD(new GridSize[] { GridSize.VUWy });
             indentedGrid.pUWp(5d);
             // The left margin of 25 indents the secondary row under its check box.
-            indentedGrid.KO99(new OAW4(25d, 0d, 0d, 0d));
+            indentedGrid.KO99(new BoundingBox(25d, 0d, 0d, 0d));
             secondaryGrid = indentedGrid;
 
             yUdP secondaryLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

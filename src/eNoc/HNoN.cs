@@ -285,7 +285,7 @@ namespace eNoc
             string error;
             bool result = NOtZ.OOd5(QNfV(), createPanel.YNhv(), folderId, shortcutFileType, null, out item, out error);
             // The error is shown whenever it is non-empty, even if the call still reports success.
-            if (NVXT.bVX0(error))
+            if (StringExtensions.bVX0(error))
             {
                 MNfN(error, true, null);
             }
@@ -296,7 +296,7 @@ namespace eNoc
         {
             tempFilePath = projectFile.Team.S10o(createPanel.YNhv(), createPanel.fNhK(), tempDirectory, shortcutFileType, QNfV(), projectId);
             // An empty or null path means the team file was not built, and this counts as failure.
-            return !NVXT.gVXf(tempFilePath);
+            return !StringExtensions.IsNullOrEmpty(tempFilePath);
         }
 
         private bool CopyToTarget(string targetPath)
@@ -358,7 +358,7 @@ namespace eNoc
         {
             try
             {
-                if (!NVXT.gVXf(tempFilePath) && System.IO.File.Exists(tempFilePath))
+                if (!StringExtensions.IsNullOrEmpty(tempFilePath) && System.IO.File.Exists(tempFilePath))
                 {
                     System.IO.File.Delete(tempFilePath);
                 }

@@ -9,7 +9,7 @@ namespace eRg
 	public class eRU : H4h.k4c
     {
         protected d01.H05 TMgW;
-        protected V0H.H0d vMgB;
+        protected V0H.TextLabel vMgB;
         private KLX.nLp searchBox;
         public Wej.keC OMgu;
         protected readonly bool VMgq;
@@ -21,17 +21,17 @@ namespace eRg
             TMgW = new d01.H05();
             TMgW.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             TMgW.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
-            V0H.H0d temp6Label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel temp6Label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             temp6Label.Text = hVv.VV2.DT1g("Page Note");
             temp6Label.Qs8T(true);
             vMgB = temp6Label;
             searchBox = new KLX.nLp(null, true, false, true, Quaratia.Platform.ControlSize.Small, true);
             searchBox.vhf4(Wej.keC.uyZt);
-            searchBox.XsoH(new QxQd.SxQx(0.0, 10.0, 0.0, 0.0));
+            searchBox.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
             searchBox.mhfi(OnSearchTextChanged);
             wfu.Ofq temptReferPanel = new wfu.Ofq();
             temptReferPanel.psgq(false);
-            temptReferPanel.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 0.0));
+            temptReferPanel.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0));
             OMgu = new Wej.keC();
             OMgu.iVu(OnItemChecked);
             temptReferPanel.Content = OMgu;

@@ -258,7 +258,7 @@ namespace eVe
 			}
 			if (selectedNode != null)
 			{
-				bV0.AVQ nodeHandler = ufq(selectedNode);
+				bV0.OwnedItem nodeHandler = ufq(selectedNode);
 				if (nodeHandler != null)
 				{
 					nodeHandler.oFmL(a);
@@ -300,7 +300,7 @@ namespace eVe
 			List<OVo> rootNodes;
 			Mf6(nodes, out rootNodes);
 			IEnumerable<List<OVo>> groups = qfs(rootNodes);
-			List<fLG> moves = new List<fLG>();
+			List<EditBase> moves = new List<EditBase>();
 			switch (a)
 			{
 				case MoveNodesDirection.Up:
@@ -309,8 +309,8 @@ namespace eVe
 						OVo first = jHD.First<OVo>((IEnumerable<OVo>)group);
 						if (first.MVR() > 0)
 						{
-							fLG move = AFd8(group, first.OFmY(), first.MVR() - 1);
-							if (iLH.kgzg(move))
+							EditBase move = AFd8(group, first.OFmY(), first.MVR() - 1);
+							if (EditExtensions.IsValidEdit(move))
 							{
 								moves.Add(move);
 							}
@@ -333,8 +333,8 @@ namespace eVe
 							// The target is lastIndex + 2 because the index counts the group's own
 							// slots still present; for a group ending at 3, index 5 places it
 							// after the sibling at 4.
-							fLG move = AFd8(group, parent, lastIndex + 2);
-							if (iLH.kgzg(move))
+							EditBase move = AFd8(group, parent, lastIndex + 2);
+							if (EditExtensions.IsValidEdit(move))
 							{
 								moves.Add(move);
 							}
@@ -350,8 +350,8 @@ namespace eVe
 							OVo newParent = first.nVS();
 							// Indent appends the group as the last children of the node returned
 							// by nVS.
-							fLG move = AFd8(group, newParent, newParent.eVy());
-							if (iLH.kgzg(move))
+							EditBase move = AFd8(group, newParent, newParent.eVy());
+							if (EditExtensions.IsValidEdit(move))
 							{
 								moves.Add(move);
 							}
@@ -359,7 +359,7 @@ namespace eVe
 					}
 					// When DFrk holds and more than one group moved, the selection afterwards is
 					// narrowed to the first group's ids.
-					if (DFrk() && jHD.Count<fLG>((ICollection<fLG>)moves) > 1)
+					if (DFrk() && jHD.Count<EditBase>((ICollection<EditBase>)moves) > 1)
 					{
 						List<OVo> firstGroup = jHD.First<List<OVo>>(groups);
 						VHP<OVo, Guid> idSelector = AVr.ef.cve;
@@ -380,8 +380,8 @@ namespace eVe
 						if (CanOutdent(first))
 						{
 							OVo parent = first.OFmY();
-							fLG move = AFd8(group, parent.OFmY(), parent.MVR() + 1);
-							if (iLH.kgzg(move))
+							EditBase move = AFd8(group, parent.OFmY(), parent.MVR() + 1);
+							if (EditExtensions.IsValidEdit(move))
 							{
 								moves.Add(move);
 							}
@@ -398,7 +398,7 @@ namespace eVe
 					return true;
 				}
 				// All moves go into one RL0, so the whole key press acts as a single change.
-				WFYV(new RL0((IEnumerable<fLG>)moves));
+				WFYV(new CompositeEdit((IEnumerable<EditBase>)moves));
 				wFrS(nodeIds);
 				return true;
 			}

@@ -49,7 +49,7 @@ namespace eVe
                 unique.Remove(item);
             }
         }
-        protected virtual void WFYV(CL3.fLG args)
+        protected virtual void WFYV(CL3.EditBase args)
         {
         }
         private IEnumerable<List<jVJ.OVo>> qfs(IEnumerable<jVJ.OVo> items)
@@ -160,7 +160,7 @@ namespace eVe
             if (uZH())
             {
                 // Each text line adds Maz and the row gets 5 extra. The result is floored at 26.
-                return Math.Max(item.Text.Split('\n', System.StringSplitOptions.None).Length * HV8.UVa.Maz + 5, 26);
+                return Math.Max(item.Text.Split(new[] { '\n' }, System.StringSplitOptions.None).Length * HV8.UVa.Maz + 5, 26);
             }
             return 26;
         }
@@ -254,7 +254,7 @@ namespace eVe
             }
             return total;
         }
-        private irxv.srxh lfL(bV0.AVQ item, irxv.srxh location)
+        private irxv.srxh lfL(bV0.OwnedItem item, irxv.srxh location)
         {
             double offsetY = location.Y - item.Y;
             return new irxv.srxh(location.X, offsetY);

@@ -44,7 +44,7 @@ namespace eVe
 		/// Rows for which ojeY returns true are kept alive and stay in IPd even when their item has
 		/// scrolled out of view.
 		/// </summary>
-		private void Pff(AVQ row)
+		private void Pff(OwnedItem row)
 		{
 			WxS wxS = row as WxS;
 			if (wxS != null && wxS.ojeY())
@@ -117,8 +117,8 @@ namespace eVe
 					}
 					// Rows whose items left the visible window are disposed. Visible items with no
 					// row get a new one, so rows that are still visible are reused.
-					IGt<AVQ> iGt2 = new IGt<AVQ>();
-					foreach (AVQ current in this.IPd)
+					IGt<OwnedItem> iGt2 = new IGt<OwnedItem>();
+					foreach (OwnedItem current in this.IPd)
 					{
 						if (!iGt.Contains(current.JM0()))
 						{
@@ -129,7 +129,7 @@ namespace eVe
 					foreach (jVJ.OVo current2 in iGt)
 					{
 						bool flag = false;
-						foreach (AVQ current3 in this.IPd)
+						foreach (OwnedItem current3 in this.IPd)
 						{
 							if (current2 == current3.JM0())
 							{
@@ -142,13 +142,13 @@ namespace eVe
 							iGt3.Add(current2);
 						}
 					}
-					foreach (AVQ current4 in iGt2)
+					foreach (OwnedItem current4 in iGt2)
 					{
 						this.Pff(current4);
 					}
 					foreach (jVJ.OVo current5 in iGt3)
 					{
-						AVQ aVQ2 = current5.RFmR();
+						OwnedItem aVQ2 = current5.RFmR();
 						aVQ2.VYLW(this.yYLP());
 						this.IPd.Add(aVQ2);
 						this.lYUx(aVQ2, true);
@@ -178,17 +178,17 @@ namespace eVe
 		protected void rfZ()
 		{
 			// Iterates a copy of IPd.
-			List<AVQ> rows = jHD.c2ed<AVQ>(this.IPd);
-			foreach (AVQ row in rows)
+			List<OwnedItem> rows = jHD.c2ed<OwnedItem>(this.IPd);
+			foreach (OwnedItem row in rows)
 			{
 				int top = this.YfQ(this.Efn(row.JM0()));
 				row.Y = top;
 				row.oFml();
 			}
-			this.aFrR((int)((this.IPd.Count > 0) ? jHD.z21u<AVQ, double>(this.IPd, AVr.ef.cvg ?? (AVr.ef.cvg = new VHP<AVQ, double>(AVr.ef.cvc.cvq))) : 0.0));
+			this.aFrR((int)((this.IPd.Count > 0) ? jHD.z21u<OwnedItem, double>(this.IPd, AVr.ef.cvg ?? (AVr.ef.cvg = new VHP<OwnedItem, double>(AVr.ef.cvc.cvq))) : 0.0));
 			// qfP can change this.Width, so the rows take their width only after it has run.
 			this.qfP();
-			foreach (AVQ row in rows)
+			foreach (OwnedItem row in rows)
 			{
 				row.Width = this.Width;
 			}
@@ -264,7 +264,7 @@ namespace eVe
 					int index = this.Ufm(location.Y, false);
 					if (index > -1 && index < this.oTT())
 					{
-						AVQ row = this.Kfe(index);
+						OwnedItem row = this.Kfe(index);
 						if (row != null)
 						{
 							row.sFdt(this.lfL(row, e.Location));
@@ -331,7 +331,7 @@ namespace eVe
 			{
 				return;
 			}
-			AVQ row = this.Kfe(index);
+			OwnedItem row = this.Kfe(index);
 			if (row != null)
 			{
 				row.bFd2(this.lfL(row, location));
@@ -340,11 +340,11 @@ namespace eVe
 
 		private static bool Efa()
 		{
-			if (Cib.N2ma(O78.jq5V().TFR2(), AxKeys.Control))
+			if (KeyExtensions.HasKeys(O78.jq5V().TFR2(), AxKeys.Control))
 			{
 				return true;
 			}
-			return Cib.N2ma(O78.jq5V().TFR2(), AxKeys.Shift);
+			return KeyExtensions.HasKeys(O78.jq5V().TFR2(), AxKeys.Shift);
 		}
 
 		internal static void hfH()
@@ -386,7 +386,7 @@ namespace eVe
 		protected internal void Rfp(jVJ.OVo item, C7v args, bool singleSelect = false)
 		{
 			AVr.hfH();
-			AVQ row = this.ufq(item);
+			OwnedItem row = this.ufq(item);
 			if (row == null)
 			{
 				return;
@@ -404,13 +404,13 @@ namespace eVe
 			}
 			if (this.gFri() && !singleSelect)
 			{
-				if (Cib.d2mD(O78.jq5V().TFR2()))
+				if (KeyExtensions.d2mD(O78.jq5V().TFR2()))
 				{
 					this.LFd1(item);
 					return;
 				}
 				// Shift-range needs an anchor or an existing selection to start from.
-				if (Cib.a2mH(O78.jq5V().TFR2()) && (this.jZo() != null || jHD.F2en<Guid>(this.JZ1())))
+				if (KeyExtensions.a2mH(O78.jq5V().TFR2()) && (this.jZo() != null || jHD.F2en<Guid>(this.JZ1())))
 				{
 					this.Lfv(item);
 					return;

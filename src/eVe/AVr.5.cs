@@ -79,7 +79,7 @@ namespace eVe {
         jFdp(canvas);
       }
 
-      foreach (bV0.AVQ row in IPd) {
+      foreach (bV0.OwnedItem row in IPd) {
         jVJ.OVo rowNode = row.JM0();
         // A separator is drawn under matching rows, except the last row, so nothing is drawn below
         // the list.
@@ -105,7 +105,7 @@ namespace eVe {
       int indicatorX = 9;
       if (SPS != -1) {
         jVJ.OVo targetNode = JfE(SPS);
-        bV0.AVQ targetRow = ufq(targetNode);
+        bV0.OwnedItem targetRow = ufq(targetNode);
         if (targetRow != null) {
           int indent = targetNode.Indent;
           int nextTop = YfQ(kPF + 1);
@@ -139,7 +139,7 @@ namespace eVe {
     }
 
     protected virtual void jFdp(lrbk.FrbA canvas) {
-      foreach (bV0.AVQ row in IPd) {
+      foreach (bV0.OwnedItem row in IPd) {
         if (row.JM0().Current) {
           // The current box and the marked box are painted separately, so a row that is both gets
           // two boxes.
@@ -198,7 +198,7 @@ namespace eVe {
       if (node == null) {
         return;
       }
-      bV0.AVQ row = ufq(node);
+      bV0.OwnedItem row = ufq(node);
       if (row == null) {
         return;
       }

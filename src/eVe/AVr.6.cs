@@ -76,7 +76,7 @@ namespace eVe
 
         protected override void FFdF(EventArgs e)
         {
-            foreach (AVQ iPd in IPd)
+            foreach (OwnedItem iPd in IPd)
             {
                 iPd.VYLW(yYLP());
             }
@@ -437,7 +437,7 @@ namespace eVe
 
             cPi = new srkz();
             GP3 = -1;
-            IPd = new List<AVQ>();
+            IPd = new List<OwnedItem>();
 
             lPk = new MCy("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, GJu.Regular, true);
             lPk.fqBU(GJu.Small);
@@ -508,7 +508,7 @@ namespace eVe
         /// </summary>
         public override void Dispose()
         {
-            foreach (AVQ iPd in IPd)
+            foreach (OwnedItem iPd in IPd)
             {
                 iPd.Dispose();
             }
@@ -556,7 +556,7 @@ namespace eVe
 
         public void cTn(OVo node)
         {
-            AVQ editor;
+            OwnedItem editor;
 
             // Renaming is refused for read-only controls, for nodes failing IHB, and when no
             // editor exists for the node or it reports false.

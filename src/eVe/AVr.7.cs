@@ -45,7 +45,7 @@ namespace eVe
             {
                 return;
             }
-            sO9.ROR pane = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+            sO9.UIBase pane = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
             pane.VerticalAlignment = LayoutAlignment.Fit;
             pane.HorizontalAlignment = LayoutAlignment.Fit;
             pane.Content = content;
@@ -258,9 +258,9 @@ namespace eVe
             return insertIndex;
         }
 
-        protected virtual CL3.fLG AFd8(List<jVJ.OVo> items, jVJ.OVo target, int index) => null;
+        protected virtual CL3.EditBase AFd8(List<jVJ.OVo> items, jVJ.OVo target, int index) => null;
 
-        public virtual void iFd6(CL3.fLG change)
+        public virtual void iFd6(CL3.EditBase change)
         {
         }
 
@@ -270,10 +270,10 @@ namespace eVe
             {
                 return;
             }
-            CL3.fLG change = AFd8(items, target, index);
+            CL3.EditBase change = AFd8(items, target, index);
             // The selected ids are saved before the change and restored after it, because row
             // indexes can shift.
-            if (ML6.iLH.kgzg(change))
+            if (ML6.EditExtensions.IsValidEdit(change))
             {
                 List<Guid> selectedIds = FHt.jHD.c2ed<Guid>(JZ1());
                 iFd6(change);

@@ -236,7 +236,7 @@ namespace eVe
                 }
                 catch (ArgumentOutOfRangeException e)
                 {
-                    throw new XVK.VVN(string.Format("Error inserting page node ({0}; {1}); nodes count more than index> {2}, {3}", index, node, _visibleNodes.Count, _allNodes.Count), e);
+                    throw new XVK.XVKResourceNotFoundException(string.Format("Error inserting page node ({0}; {1}); nodes count more than index> {2}, {3}", index, node, _visibleNodes.Count, _allNodes.Count), e);
                 }
 				
 				_nodeMap[node.aFm3()] = node;

@@ -31,7 +31,7 @@ namespace eVe
 
         private srxh RP4;
 
-        public readonly List<AVQ> IPd = new List<AVQ>();
+        public readonly List<OwnedItem> IPd = new List<OwnedItem>();
 
         protected MCy lPk;
 
@@ -119,11 +119,11 @@ namespace eVe
 
         internal static AVr O1W;
 
-        public AVQ ufq(OVo node)
+        public OwnedItem ufq(OVo node)
         {
             // Matching uses reference identity, so an equal but distinct node instance is not
             // found.
-            return FHt.jHD.i2e2<AVQ>(IPd, delegate(AVQ item)
+            return FHt.jHD.i2e2<OwnedItem>(IPd, delegate(OwnedItem item)
             {
                 return object.ReferenceEquals(item.AyV(), node);
             });
@@ -174,7 +174,7 @@ namespace eVe
             return mPA[index];
         }
 
-        protected AVQ Kfe(int index)
+        protected OwnedItem Kfe(int index)
         {
             return ufq(JfE(index));
         }

@@ -6,13 +6,13 @@ namespace eVhz
 {
     public partial class EVhp : BNM3.GNMY
     {
-        private static readonly List<KNMq.PNMM> OpenDialogs = new List<KNMq.PNMM>();
-        private static readonly xV8K.BV8Z<TNOc.KNON, XVoj.JVoT> DialogMap = new xV8K.BV8Z<TNOc.KNON, XVoj.JVoT>();
+        private static readonly List<KNMq.DialogBase> OpenDialogs = new List<KNMq.DialogBase>();
+        private static readonly xV8K.BV8Z<TNOc.DialogControl, XVoj.JVoT> DialogMap = new xV8K.BV8Z<TNOc.DialogControl, XVoj.JVoT>();
         static bool dialogPending = false;
 
         private static T FindOpenDialog<T>() where T : CNUY.lNUB
         {
-            var existingDialog = eVaz.mVap.vV7G<KNMq.PNMM>(OpenDialogs, new pVaY.jVai<KNMq.PNMM>(i => i is TNOc.KNON && (i as TNOc.KNON).pNOl() is T)) as TNOc.KNON;
+            var existingDialog = eVaz.mVap.vV7G<KNMq.DialogBase>(OpenDialogs, new pVaY.jVai<KNMq.DialogBase>(i => i is TNOc.DialogControl && (i as TNOc.DialogControl).pNOl() is T)) as TNOc.DialogControl;
             if (existingDialog != null)
                 return existingDialog.pNOl() as T;
             return null;
@@ -33,7 +33,7 @@ namespace eVhz
             var host = dialog.mgfR.vUJ5().Host;
             var ownerRect = (parentWindow.KLnS() as lU6r.wU6x).Rect;
             var screen = oqVl.KqVK.qqVJ(Screen.FromPoint(oqVl.KqVK.GqVa(ownerRect.Center)).WorkingArea) / scale;
-            var location = screen.Center + new xAPw.dAPE(-dialog.Width / 2d, -dialog.Height / 2d);
+            var location = screen.Center + new global::Quaratia.Geometry.Vector2D(-dialog.Width / 2d, -dialog.Height / 2d);
             dialog.Show(location * scale);
         }
 
@@ -43,15 +43,15 @@ namespace eVhz
         /// </summary>
         public Quaratia.Platform.AxDialogResult qLl7(object options)
         {
-            var progressOptions = options as mNMR.DNMC;
+            var progressOptions = options as mNMR.LoginDialog;
             if (progressOptions != null)
                 return IVoF(progressOptions);
 
-            var nativeDialogOptions = options as BNME.BNMG;
+            var nativeDialogOptions = options as BNME.ErrorReportDialog;
             if (nativeDialogOptions != null)
                 return ShowNativeDialog(nativeDialogOptions);
 
-            var dialogOptions = options as TNOc.KNON;
+            var dialogOptions = options as TNOc.DialogControl;
             if (dialogOptions != null)
                 return hVog(dialogOptions);
 
@@ -93,7 +93,7 @@ namespace eVhz
             DialogMap.GetKeyFromValue(sender as XVoj.JVoT).CNOO(EventArgs.Empty);
         }
 
-        public void ELlD(TNOc.KNON optionsWrapper, xAPw.dAPE location)
+        public void ELlD(TNOc.DialogControl optionsWrapper, global::Quaratia.Geometry.Vector2D location)
         {
             var dialog = DialogMap[optionsWrapper];
             if (dialog == null)
@@ -105,18 +105,18 @@ namespace eVhz
         /// <summary>
         /// An unregistered wrapper yields the default point instead of throwing.
         /// </summary>
-        public xAPw.dAPE nLlC(TNOc.KNON optionsWrapper)
+        public global::Quaratia.Geometry.Vector2D nLlC(TNOc.DialogControl optionsWrapper)
         {
             var dialog = DialogMap[optionsWrapper];
             if (dialog == null)
-                return xAPw.dAPE.wA5i;
+                return global::Quaratia.Geometry.Vector2D.NaN;
 
             return oqVl.KqVK.tqV8(dialog.Location);
         }
 
         private static void OnAccepted(object sender, object e)
         {
-            DialogMap[sender as TNOc.KNON].DialogResult = DialogResult.OK;
+            DialogMap[sender as TNOc.DialogControl].DialogResult = DialogResult.OK;
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace eVhz
         /// </summary>
         private static void OnCancelled(object sender, object e)
         {
-            var d = DialogMap[sender as TNOc.KNON];
+            var d = DialogMap[sender as TNOc.DialogControl];
             d.DialogResult = DialogResult.Cancel;
             if (d.Modal)
                 return;
@@ -164,7 +164,7 @@ namespace eVhz
 
             // Both registrations are dropped only once the close goes ahead. Any later lookup for
             // this dialog then finds nothing, which is why OnDialogClosed checks for null.
-            OpenDialogs.Remove((KNMq.PNMM)k);
+            OpenDialogs.Remove((KNMq.DialogBase)k);
             DialogMap.Remove(k);
         }
 
@@ -182,17 +182,17 @@ namespace eVhz
         /// Adds 32 for the chrome and 40 more when the status bar is shown. For example, a content
         /// height of 400 becomes 472 with the status bar and 432 without it.
         /// </summary>
-        public static lMNp.XMN2 DVoA(lMNp.XMN2 unConstructedSize, bool showStatusBar)
+        public static global::Geometry.Size2D DVoA(global::Geometry.Size2D unConstructedSize, bool showStatusBar)
         {
-            return new lMNp.XMN2(unConstructedSize.Width + 0d, unConstructedSize.Height + 32d + (showStatusBar ? 40 : 0));
+            return new global::Geometry.Size2D(unConstructedSize.Width + 0d, unConstructedSize.Height + 32d + (showStatusBar ? 40 : 0));
         }
         /// <summary>
         /// This is the exact inverse of DVoA, so the two round-trip. For example, 472 with the
         /// status bar gives back 400.
         /// </summary>
-        public static lMNp.XMN2 mVoM(lMNp.XMN2 minSize, bool showStatusBar)
+        public static global::Geometry.Size2D mVoM(global::Geometry.Size2D minSize, bool showStatusBar)
         {
-            return new lMNp.XMN2(minSize.Width - 0d, minSize.Height - 32d - (showStatusBar ? 40 : 0));
+            return new global::Geometry.Size2D(minSize.Width - 0d, minSize.Height - 32d - (showStatusBar ? 40 : 0));
         }
 
         private static void SetStartPosition(object dialog, Quaratia.Platform.StartupLocationMode startupLocation)
@@ -213,14 +213,14 @@ namespace eVhz
                 // owner's corner, in screen pixels.
                 case Quaratia.Platform.StartupLocationMode.TopRightOwner:
                     (dialog as Form).StartPosition = FormStartPosition.Manual;
-                    var pTopRight = ((Control)((Form)dialog).Owner).PointToScreen(oqVl.KqVK.GqVa(xAPw.dAPE.HA5T));
+                    var pTopRight = ((Control)((Form)dialog).Owner).PointToScreen(oqVl.KqVK.GqVa(global::Quaratia.Geometry.Vector2D.Zero));
                     (dialog as Form).Left = pTopRight.X + ((Control)((Form)dialog).Owner).Width - (dialog as Form).Width - 100;
                     (dialog as Form).Top = pTopRight.Y + 100;
 
                     break;
                 case Quaratia.Platform.StartupLocationMode.BottomRightOwner:
                     (dialog as Form).StartPosition = FormStartPosition.Manual;
-                    var pBottomRight = ((Control)((Form)dialog).Owner).PointToScreen(oqVl.KqVK.GqVa(new xAPw.dAPE(((Control)((Form)dialog).Owner).Width, ((Control)((Form)dialog).Owner).Height)));
+                    var pBottomRight = ((Control)((Form)dialog).Owner).PointToScreen(oqVl.KqVK.GqVa(new global::Quaratia.Geometry.Vector2D(((Control)((Form)dialog).Owner).Width, ((Control)((Form)dialog).Owner).Height)));
                     (dialog as Form).Left = pBottomRight.X - (dialog as Form).Width - 20;
                     (dialog as Form).Top = pBottomRight.Y - (dialog as Form).Height - 20;
                     break;
@@ -230,10 +230,10 @@ namespace eVhz
         }
         private static Quaratia.Platform.AxDialogResult ShowNativeDialog(object nativeDialogOptions)
         {
-            if (((BNME.BNMG)nativeDialogOptions).cNMw() != null)
-                WVZH.gVZ9.dVZu(((BNME.BNMG)nativeDialogOptions).cNMw(), null);
+            if (((BNME.ErrorReportDialog)nativeDialogOptions).GetError() != null)
+                WVZH.gVZ9.dVZu(((BNME.ErrorReportDialog)nativeDialogOptions).GetError(), null);
 
-            return new sVft.nVfw((BNME.BNMG)nativeDialogOptions).ShowDialog();
+            return new sVft.nVfw((BNME.ErrorReportDialog)nativeDialogOptions).ShowDialog();
         }
 
         public void PLlS(rVnT.aVnH parentWindow, Quaratia.Platform.FindReplaceMode findOrReplace)
@@ -243,7 +243,7 @@ namespace eVhz
             var options = FindOpenDialog<XNxg.gNxr>();
             if (options == null)
             {
-                var optionsWrapper = new TNOc.KNON();
+                var optionsWrapper = new TNOc.DialogControl();
                 optionsWrapper.bNOR(false);
                 optionsWrapper.wNOJ(false);
                 options = new XNxg.gNxr(optionsWrapper);
@@ -272,7 +272,7 @@ namespace eVhz
         public void OLla(string path = "")
         {
             // When the path fails the check, the class's default value is used instead.
-            new kg4G.xg43(EVXj.NVXT.gVXf(path) ? kg4G.xg43.dg8T : path).cNUw();
+            new kg4G.xg43(EVXj.StringExtensions.IsNullOrEmpty(path) ? kg4G.xg43.dg8T : path).cNUw();
         }
 
         public void cLlk()

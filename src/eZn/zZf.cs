@@ -5,7 +5,7 @@ using H4h;
 using Htz;
 using icZ;
 using P0y;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using uQ8;
 using VnM;
 using VxDz;
@@ -54,7 +54,7 @@ namespace eZn
 
             // The first section label gets no top margin. Only the labels after it get the
             // k4c.lhXT gap, so there is no extra space above the first section.
-            var firstSectionLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(149384)), };
+            var firstSectionLabel = new d0Q.UpperCaseTextControl("") { Text = hVv.VV2.DT1g(FxDB.bJku(149384)), };
             firstSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
             {
                 Text = hVv.VV2.DT1g(FxDB.bJku(134800)),
@@ -72,7 +72,7 @@ namespace eZn
                 Text = hVv.VV2.DT1g(FxDB.bJku(152352)),
             };
             firstSubOptionCheckBox.Av6m(OnFirstSubOptionChanged);
-            var listLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            var listLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Text = hVv.VV2.DT1g(FxDB.bJku(152402)),
             };
@@ -82,10 +82,10 @@ namespace eZn
             itemList.Ws7G(true);
             // The list goes inside a fitting host rather than straight into the panel, so the host
             // handles its layout.
-            var listHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, Content = itemList, };
+            var listHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, Content = itemList, };
             firstSectionPanel.ks7M(new JnP[] { firstOptionCheckBox, firstSubOptionCheckBox, listLabel, listHost, });
 
-            var secondSectionLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(152488)), };
+            var secondSectionLabel = new d0Q.UpperCaseTextControl("") { Text = hVv.VV2.DT1g(FxDB.bJku(152488)), };
             // Adds a top gap that separates this section from the one above. The same margin is
             // repeated on every later section label.
             secondSectionLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
@@ -105,7 +105,7 @@ namespace eZn
             secondOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(152632)));
             secondOptionTextBox.ksoA(120d);
             secondOptionTextBox.qvzJ(OnSecondOptionTextChanged);
-            var secondOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            var secondOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
             // A first component of 20 indents the text box under the checkbox it belongs to. All
             // option text boxes use the same 20.
             secondOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
@@ -117,7 +117,7 @@ namespace eZn
             secondSubOptionCheckBox.Av6m(OnSecondSubOptionChanged);
             secondSectionPanel.ks7M(new JnP[] { secondOptionCheckBox, secondOptionHost, secondSubOptionCheckBox, });
 
-            var thirdSectionLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(152714)), };
+            var thirdSectionLabel = new d0Q.UpperCaseTextControl("") { Text = hVv.VV2.DT1g(FxDB.bJku(152714)), };
             thirdSectionLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
             thirdSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
             {
@@ -135,12 +135,12 @@ namespace eZn
             thirdOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(152850)));
             thirdOptionTextBox.ksoA(120d);
             thirdOptionTextBox.qvzJ(OnThirdOptionTextChanged);
-            var thirdOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            var thirdOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
             thirdOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
             thirdOptionHost.Content = thirdOptionTextBox;
             thirdSectionPanel.ks7M(new JnP[] { thirdOptionCheckBox, thirdOptionHost, });
 
-            var fourthSectionLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(65308)), };
+            var fourthSectionLabel = new d0Q.UpperCaseTextControl("") { Text = hVv.VV2.DT1g(FxDB.bJku(65308)), };
             fourthSectionLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
             fourthSectionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
             {
@@ -158,7 +158,7 @@ namespace eZn
             fourthOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(152998)));
             fourthOptionTextBox.ksoA(120d);
             fourthOptionTextBox.qvzJ(OnFourthOptionTextChanged);
-            var fourthOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            var fourthOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
             fourthOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
             fourthOptionHost.Content = fourthOptionTextBox;
             fifthOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
@@ -170,7 +170,7 @@ namespace eZn
             fifthOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(153074)));
             fifthOptionTextBox.ksoA(120d);
             fifthOptionTextBox.qvzJ(OnFifthOptionTextChanged);
-            var fifthOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            var fifthOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
             fifthOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
             fifthOptionHost.Content = fifthOptionTextBox;
             sixthOptionCheckBox = new utm("", ControlSize.Regular, true, false, false, true)
@@ -182,12 +182,12 @@ namespace eZn
             sixthOptionTextBox.tvjr(hVv.VV2.DT1g(FxDB.bJku(153156)));
             sixthOptionTextBox.ksoA(120d);
             sixthOptionTextBox.qvzJ(OnSixthOptionTextChanged);
-            var sixthOptionHost = new Tto.ftY() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
+            var sixthOptionHost = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.Fit, HorizontalAlignment = LayoutAlignment.Fit, };
             sixthOptionHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
             sixthOptionHost.Content = sixthOptionTextBox;
             fourthSectionPanel.ks7M(new JnP[] { fourthOptionCheckBox, fourthOptionHost, fifthOptionCheckBox, fifthOptionHost, sixthOptionCheckBox, sixthOptionHost, });
 
-            var footerLabel = new d0Q.a0A("") { Text = hVv.VV2.DT1g(FxDB.bJku(153210)), };
+            var footerLabel = new d0Q.UpperCaseTextControl("") { Text = hVv.VV2.DT1g(FxDB.bJku(153210)), };
             footerLabel.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
             // This box is built without an object initializer because its size is changed to Small
             // before its text is set. Every other checkbox keeps ControlSize.Regular.
@@ -199,7 +199,7 @@ namespace eZn
             sections.ks7M(new JnP[] { firstSectionLabel, firstSectionCheckBox, firstSectionPanel, secondSectionLabel, secondSectionCheckBox, secondSectionPanel, thirdSectionLabel, thirdSectionCheckBox, thirdSectionPanel, fourthSectionLabel, fourthSectionCheckBox, fourthSectionPanel, footerLabel, footerCheckBox, });
             // Adds -5 to the first component of the standard k4c.ehXM padding. The pane is set to
             // Fill horizontally and FitCenter vertically.
-            var result = new Tto.ftY() { VerticalAlignment = LayoutAlignment.FitCenter, HorizontalAlignment = LayoutAlignment.Fill, Padding = k4c.ehXM + new SxQx(-5d, 0d, 0d, 0d), };
+            var result = new Tto.JnPProvider() { VerticalAlignment = LayoutAlignment.FitCenter, HorizontalAlignment = LayoutAlignment.Fill, Padding = k4c.ehXM + new SxQx(-5d, 0d, 0d, 0d), };
             result.Content = sections;
             Content = result;
         }

@@ -1,5 +1,5 @@
 using Quaratia.Platform;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using h49;
 using hVv;
 using norratra;

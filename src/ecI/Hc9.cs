@@ -4,7 +4,7 @@ namespace ecI
 	/// Undoable ruler-guide edit; the constructor used decides which fields are set, so each edit
 	/// type must be built with its matching constructor.
 	/// </summary>
-	public class Hc9 : CL3.fLG
+	public class Hc9 : CL3.EditBase
 	{
 		private readonly Quaratia.DocumentModel.Edit.RulerGuideEditType _editType;
 

@@ -6,16 +6,16 @@ using BMwZ;
 using c1Rc;
 using eAZd;
 using FA45;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using lMoT;
 using Lc1K;
 using NA5v;
 using pIyO;
 using q1JU;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using tVuE;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace ecly
 {
@@ -33,14 +33,14 @@ namespace ecly
         private MMoH appearance;
         private MovementFreedom movementFreedom;
         private mMwX cursor;
-        private readonly UIyU changedHandlers;
+        private readonly SimpleWeakEvent changedHandlers;
         private pA5n dirtyRect;
         private EA4P bounds;
         protected jclI(Mc1u editor)
         {
             // Zones start visible and with the default cursor.
             visible = true;
-            changedHandlers = new UIyU();
+            changedHandlers = new SimpleWeakEvent();
             bounds = EA4P.dA8q();
             this.editor = editor;
             qLaz(mMwX.cMwu());
@@ -151,12 +151,12 @@ namespace ecly
             // Hands back the accumulated area and resets it, so each dirty region is consumed
             // once.
             pA5n rect = dirtyRect;
-            dirtyRect = pA5n.RA4K;
+            dirtyRect = pA5n.Empty;
             return rect;
         }
         public virtual void MLkv()
         {
-            changedHandlers.vIyi(this, EventArgs.Empty);
+            changedHandlers.Raise(this, EventArgs.Empty);
         }
         public EA4P ccl3()
         {
@@ -188,7 +188,7 @@ namespace ecly
                 return rect;
             }
             double factor = 1.0 / zoom - 1.0;
-            XMN2 delta;
+            Size2D delta;
             if (l1RN.U16C(gLav()))
             {
                 delta = rect.Size * factor;
@@ -196,13 +196,13 @@ namespace ecly
             else if (l1RN.x16R(gLav()))
             {
                 // Height-only mode leaves the width following the zoom.
-                delta = new XMN2(0.0, rect.Height * factor);
+                delta = new Size2D(0.0, rect.Height * factor);
             }
             else
             {
                 return rect;
             }
-            EA4P result = rect.QA8V(delta, l1RN.t16J(gLav()), new XMN2());
+            EA4P result = rect.QA8V(delta, l1RN.t16J(gLav()), new Size2D());
             if (l1RN.u168(gLav()))
             {
                 // Also shifts the location by the same factor so the zone keeps its screen offset.

@@ -86,7 +86,7 @@ namespace ecnZ
 		protected override eI6b.FI6j wLkO()
 		{
 			Quaratia.DocumentModel.Objects.VectorShape result = new Quaratia.DocumentModel.Objects.VectorShape(jcKb.Diagram.FORD(), ShapeType, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
-			result.Qyph(gMc8.QMc4.iMcJ());
+			result.Qyph(global::QuaratiaRP.QMc4.iMcJ());
 
 			// Paragraphs skip this call, so their text formatting is left as created.
 			if (!IsParagraph())
@@ -111,7 +111,7 @@ namespace ecnZ
 
 		#region Overrides
 
-		protected override eI6b.FI6j nLkA(Lc1K.Mc1u d, QA5e.pA5n b)
+		protected override eI6b.FI6j nLkA(Lc1K.Mc1u d, global::Geometry.Rect b)
 		{
 			Quaratia.DocumentModel.Objects.VectorShape sr = new Quaratia.DocumentModel.Objects.VectorShape(d.Diagram.FORD(), ShapeType, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
 			sr.xI6J(b, true);
@@ -120,12 +120,12 @@ namespace ecnZ
 			return sr;
 		}
 
-		protected override eI6b.FI6j HLkM(Lc1K.Mc1u d, xAPw.dAPE p)
+		protected override eI6b.FI6j HLkM(Lc1K.Mc1u d, global::Quaratia.Geometry.Vector2D p)
 		{
 			return null;
 		}
 
-		protected override void KLkq(ref xAPw.dAPE point, bool positiveX, double width, bool positiveY, double height)
+		protected override void KLkq(ref global::Quaratia.Geometry.Vector2D point, bool positiveX, double width, bool positiveY, double height)
 		{
 			// Lines skip the squaring below and hand the point to kc0k relative to the anchor dce3
 			// instead.
@@ -157,7 +157,7 @@ namespace ecnZ
 			// Squares the drag using the larger signed extent, then reapplies each axis sign.
 			// Example: width 40, height 25 with both positive gives an offset of (40, 40) from the
 			// anchor.
-			point = dce3 + new xAPw.dAPE(positiveX ? max : -max, positiveY ? max : -max);
+			point = dce3 + new global::Quaratia.Geometry.Vector2D(positiveX ? max : -max, positiveY ? max : -max);
 		}
 
 		protected override void vLkL(xAkU.PAk1 a)
@@ -189,7 +189,7 @@ namespace nceo
 			return true;
 		}
 
-		protected override eI6b.FI6j nLkA(Lc1K.Mc1u d, QA5e.pA5n b)
+		protected override eI6b.FI6j nLkA(Lc1K.Mc1u d, global::Geometry.Rect b)
 		{
 			Quaratia.DocumentModel.Objects.VectorShape sr = new Quaratia.DocumentModel.Objects.VectorShape(d.Diagram.FORD(),  Quaratia.Platform.Shape.Paragraph, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
 			sr.xI6J(b, true);
@@ -202,7 +202,7 @@ namespace nceo
 			return sr;
 		}
 
-		protected override eI6b.FI6j HLkM(Lc1K.Mc1u d, xAPw.dAPE p)
+		protected override eI6b.FI6j HLkM(Lc1K.Mc1u d, global::Quaratia.Geometry.Vector2D p)
 		{
 			Quaratia.DocumentModel.Objects.VectorShape sr = new Quaratia.DocumentModel.Objects.VectorShape(d.Diagram.FORD(),  Quaratia.Platform.Shape.Paragraph, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
 			// The paragraph is given a fixed value of 300 before it is placed at the click point.
@@ -223,7 +223,7 @@ namespace nceo
 		protected override void oLkF(Lc1K.Mc1u d, xAkU.PAk1 a)
 		{
 			base.oLkF(d, a);
-			lMNp.XMN2 size = icew.Size;
+			global::Geometry.Size2D size = icew.Size;
 			// Ceiling of the current width over the captured maximum. Example: width 250 against
 			// 100 gives 3.
 			int pVal = (int)Math.Ceiling(size.rMci() / maxTextblockWidth);
@@ -267,7 +267,7 @@ namespace Qcev
 			jcKb.tcsX().wceX.YVBC(XceG);
 		}
 
-		private void UpdateLine(Quaratia.DocumentModel.Objects.VectorShape target, xAPw.dAPE end)
+		private void UpdateLine(Quaratia.DocumentModel.Objects.VectorShape target, global::Quaratia.Geometry.Vector2D end)
 		{
 			// Position and rotation both come from the line between the anchor and the end, so a
 			// line at any angle keeps its length.
@@ -282,7 +282,7 @@ namespace Qcev
 				iLk9().Visible = true;
 		}
 
-		protected override eI6b.FI6j nLkA(Lc1K.Mc1u d, QA5e.pA5n b)
+		protected override eI6b.FI6j nLkA(Lc1K.Mc1u d, global::Geometry.Rect b)
 		{
 			Quaratia.DocumentModel.Objects.VectorShape sr = new Quaratia.DocumentModel.Objects.VectorShape(d.Diagram.FORD(), Quaratia.Platform.Shape.HorizontalLine, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
 			UpdateLine(sr, SceE);

@@ -31,7 +31,7 @@ namespace enR
             // The list starts hidden with zero size; LayoutParts later gives it the control's
             // width.
             dsZn.Visible = false;
-            dsZn.Size = new cxuS.UxuM(0,0);
+            dsZn.Size = new global::Quaratia.SizeD(0,0);
             dsZn.ws17(new System.EventHandler<tvx.evs>(OnDropDownOpened));
             dsZn.Os1F(new System.EventHandler(OnDropDownClosed));
             buttonLayout.ks7M(new JnP[]{ mainButton, dropDownButton });

@@ -143,7 +143,7 @@ namespace erJM
                 {
                     foreach(var name in mVap.mVkR<FI6j, string>(package.Diagram.DiagramObjects, dO => dO.QLRV(), false))
                     {
-                        if (!NVXT.gVXf(name))
+                        if (!StringExtensions.IsNullOrEmpty(name))
                         {
                             sb.AppendFormat(@"{0},""stylename"":""{1}""", @"", name);
                         }
@@ -152,9 +152,9 @@ namespace erJM
                 
                 var path = IyUx.hyUU(documentManager.QLna(), page.PackageId);
                 
-                if (NVXT.WVXv(path))
+                if (StringExtensions.IsNotNullOrEmpty(path))
                 {
-                    sb.AppendFormat(@"{0},""stylename"":""{1}""", @"", NVXT.pVXR(path));
+                    sb.AppendFormat(@"{0},""stylename"":""{1}""", @"", StringExtensions.pVXR(path));
                 }
 
                 if (module.MyyE() > 0)

@@ -51,7 +51,7 @@ namespace erSr
         /// <summary>
         /// A dictionary that maps from SVG ids to RP filter objects
         /// </summary>
-        private readonly Dictionary<string, NrSo.vrS8> filtersById;
+        private readonly Dictionary<string, NrSo.FilterDefinition> filtersById;
 
         /// <summary>
         /// A dictionary that maps from SVG ids to RP clip objects
@@ -76,7 +76,7 @@ namespace erSr
             elementsById = new Dictionary<string, XElement>();
             classStyles = new Dictionary<string, string>();
             brushesById = new Dictionary<string, MrSQ.brSm>();
-            filtersById = new Dictionary<string, NrSo.vrS8>();
+            filtersById = new Dictionary<string, NrSo.FilterDefinition>();
             clipsById = new Dictionary<string, erSt.FrSD>();
 
             var settings = brnc.HrnL.Bc16(true, out var context);
@@ -999,7 +999,7 @@ namespace erSr
         /// A missing value gives no filter. A value that is not a url reference throws. A reference
         /// to a missing element or a non-filter element yields null.
         /// </summary>
-        private NrSo.vrS8 GetFilter(yrSN.mrSe style)
+        private NrSo.FilterDefinition GetFilter(yrSN.mrSe style)
         {
             var value = style.VcRf(fraD.xraI.qESJ(287336));
             if (string.IsNullOrEmpty(value))
@@ -1691,13 +1691,13 @@ namespace erSr
         /// Builds a filter effect by effect in document order. Named inputs and results are linked
         /// through the filter's lookup, so later effects can consume earlier results.
         /// </summary>
-        private NrSo.vrS8 ParseFilter(XElement element)
+        private NrSo.FilterDefinition ParseFilter(XElement element)
         {
-            var filter = new NrSo.vrS8();
+            var filter = new NrSo.FilterDefinition();
             for (var node = element.FirstNode; node != null; node = node.NextNode)
             {
                 var child = node as XElement;
-                WrSU.krSJ effect = null;
+                WrSU.FilterPrimitive effect = null;
                 if (child != null)
                 {
                     var input = child.Attribute(fraD.xraI.qESJ(158568));
@@ -1800,7 +1800,7 @@ namespace erSr
             return filter;
         }
 
-        private static void ConnectEffect(NrSo.vrS8 filter, WrSU.krSJ effect, XAttribute input, XAttribute result)
+        private static void ConnectEffect(NrSo.FilterDefinition filter, WrSU.FilterPrimitive effect, XAttribute input, XAttribute result)
         {
             if (input != null)
                 effect.iciX(filter.yciQ(bcRq(input, ""), true));

@@ -50,7 +50,7 @@ namespace erSs
             {
                 return new Xrna(FHt.jHD.First<SrVL>(Pci9).Color);
             }
-            Irba.FrbZ brush = new Irba.FrbZ(new srxh[3]
+            Irba.RadialGradient brush = new Irba.RadialGradient(new srxh[3]
             {
                 transform * yciE,
                 transform * Ccie,
@@ -236,7 +236,7 @@ namespace erSs
             MrSP mrSP = new MrSP();
             mrSP.yciE = ((brKQ)source).Center();
             mrSP.Ccie = ((brKQ)source).fnUP();
-            mrSP.Gci1 = ((VrKa)source).pnUb();
+            mrSP.Gci1 = ((RadialGradient)source).pnUb();
             mrSP.lcis = false;
             mrSP.Pci9.AddRange(((brKQ)source).OnUa());
             return mrSP;
@@ -255,7 +255,7 @@ namespace erSs
             srxh axisY;
             // HnUB turns the two edited axis vectors into axisX and axisY. Their lengths give the
             // ellipse radii.
-            VrKa.HnUB(horizontal, vertical, out axisX, out axisY);
+            RadialGradient.HnUB(horizontal, vertical, out axisX, out axisY);
             double lengthX = axisX.VcjF();
             double lengthY = axisY.VcjF();
             double scaleX;

@@ -74,7 +74,7 @@ namespace erTf
         public BrbP.Jrb4 JFW9(string path, xrnm.wrnp size)
         {
             // Non-SVG files get a system thumbnail; sizes are truncated to whole pixels.
-            if (Gfg.ffS.Extension(path).ToLower() != ".svg")
+            if (Gfg.FileHelper.Extension(path).ToLower() != ".svg")
                 return Qrvz.nrvl.uIqZ(path, (int)size.Width, (int)size.Height, Quaratia.Platform.Win32.WinApi.ThumbnailOptions.None);
             var buffer = new System.IO.MemoryStream();
             using (var file = File.OpenRead(path))
@@ -87,7 +87,7 @@ namespace erTf
             var rendered = B7o.O78.jq5V().jFRs(buffer, Quaratia.Platform.AxImageFormat.Svg, size, Quaratia.Platform.AxImageFormat.Png);
             return B7o.O78.oqyr().FFW1(rendered, false, true);
         }
-        public BrbP.Jrb4 qFWu(Yl3.BlG geometry, DrxM.prxs bounds)
+        public BrbP.Jrb4 qFWu(Yl3.ImageAsset geometry, DrxM.prxs bounds)
         {
             xrnm.wrnp size = bounds.Size.HcIe();
             if (size.Width <= 0 || size.Height <= 0)
@@ -103,7 +103,7 @@ namespace erTf
             }
             return result;
         }
-        public BrbP.Jrb4 RFWC(Yl3.BlG geometry, double ratio)
+        public BrbP.Jrb4 RFWC(Yl3.ImageAsset geometry, double ratio)
         {
             xrnm.wrnp size = geometry.Size.HcIe();
             if (size.Width <= 0 || size.Height <= 0)

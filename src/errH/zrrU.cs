@@ -8,18 +8,18 @@ using SzW;
 using Vrr4;
 
 using prop = Quaratia.Constants.PName;
-using Vrrs = Vrr4.orrE;
-using pVal = qreK.OreN;
+using Vrrs = Vrr4.GroupElement;
+using pVal = qreK.PropertyValue;
 
 using Quaratia.Platform.Controls;
 using Quaratia.Platform.Drawing;
 
-using drkA = Orkk.drkA;
+using drkA = Orkk.AlignmentPair;
 using Gbk = fraD.xraI;
 
 namespace errH
 {
-	public class zrrU : orrE
+	public class zrrU : GroupElement
 	{
 		public static readonly IGt<prop> sn1R;
 		private string baseStyleName;
@@ -27,7 +27,7 @@ namespace errH
 		private static readonly Dictionary<prop, object> defaults;
 
 		public static readonly zrrU Wn13;
-		public override orrE DefaultStyle { get { return Wn13; } }
+		public override GroupElement DefaultStyle { get { return Wn13; } }
 
 		static zrrU()
 		{
@@ -107,7 +107,7 @@ namespace errH
 
 		public Trex.GreV<Guid> jn17() { return (Trex.GreV<Guid>)this[prop.BASE_STYLE]; }
 		public kryy StyleSheet { get { return this.pFVH().PageStyleSheet; } }
-		public override orrE BaseStyle
+		public override GroupElement BaseStyle
 		{
 			get
 			{
@@ -153,10 +153,10 @@ namespace errH
 			if (b == null)
 				return false;
 
-			if (((orrE)a).Id != ((orrE)b).Id)
+			if (((GroupElement)a).Id != ((GroupElement)b).Id)
 				return false;
 
-			return ((orrE)a).BF6j((SHI.gH9)b);
+			return ((GroupElement)a).BF6j((SHI.gH9)b);
 		}
 
 		public override void RF5e(HrrX.Brrf a)

@@ -30,7 +30,7 @@ namespace ets
 
     private static KtM.oti Store
     {
-      get { return nvU.jvX.Nv3v().zCts(); }
+      get { return AppRuntime.AppHost.Services.zCts(); }
     }
 
     public static string AppTemporaryPath
@@ -615,7 +615,7 @@ namespace ets
     {
       // Listeners are not called directly here. The call is wrapped and handed to the application
       // object for dispatch.
-      nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(() => _loginChangedListeners.QTKX(null, change)), true);
+      AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => _loginChangedListeners.QTKX(null, change)), true);
     }
 
     /// <summary>
@@ -662,9 +662,9 @@ namespace ets
       {
         try
         {
-          logins.Add(IVT.HVG.TTxn(nvU.jvX.zv3J().DCY1()));
-          logins.Add(IVT.HVG.TTxn(System.IO.Path.Combine(nvU.jvX.Nv3v().WClC(), wxDc.FxDB.bJku(253318))));
-          logins.Add(IVT.HVG.TTxn(System.IO.Path.Combine(nvU.jvX.Nv3v().WClC(), wxDc.FxDB.bJku(4142))));
+          logins.Add(IVT.HVG.TTxn(AppRuntime.AppHost.Storage.DCY1()));
+          logins.Add(IVT.HVG.TTxn(System.IO.Path.Combine(AppRuntime.AppHost.Services.WClC(), wxDc.FxDB.bJku(253318))));
+          logins.Add(IVT.HVG.TTxn(System.IO.Path.Combine(AppRuntime.AppHost.Services.WClC(), wxDc.FxDB.bJku(4142))));
           // When this branch runs, three more values are added and the result is limited to 20
           // items. If any step throws, the plain list built above is returned instead.
           return Wgh.zgc.YT4w<string>(IVT.HVG.BTxr(logins), 20L);

@@ -8,7 +8,7 @@ using bVak;
 using cAUL;
 using dUED;
 using gAlY;
-using gMc8;
+using QMc4 = global::QuaratiaRP.QMc4;
 using hOM0;
 using HUwh;
 using iU02;
@@ -30,21 +30,21 @@ using YVS5;
 
 namespace evc
 {
-    public class ivN : jQ8
+    public class ivN : QuaratiaTextBox
     {
         private IUwm enabledCheck;
-        private QUmS offsetXBox;
-        private QUmS offsetYBox;
-        private QUmS blurBox;
-        private QUmS spreadBox;
+        private NumericTextBox offsetXBox;
+        private NumericTextBox offsetYBox;
+        private NumericTextBox blurBox;
+        private NumericTextBox spreadBox;
         private zOIq colorSwatch;
         private YOFg colorInput;
         private bool colorPopupVisible;
         private qAlB selectedFill;
         private zOIq trailingControl = null;
-        private fUWM valuesGrid = null;
+        private GridDefinition valuesGrid = null;
 
-        public UPw.jPE wv9 { get; private set; }
+        public UPw.ColorFillSelector wv9 { get; private set; }
 
         public oUEl pvj
         {
@@ -67,7 +67,7 @@ namespace evc
             {
                 // The inner shadow layout adds a spread row and a wider third column.
                 pvj.Content = CreateShadowLayout(oL0p() == Quaratia.Constants.PName.INNER_SHADOW);
-                pvj.Padding = new BAW8.OAW4(10d);
+                pvj.Padding = new BAW8.BoundingBox(10d);
                 return;
             }
 
@@ -87,7 +87,7 @@ namespace evc
 
         private void CreateControls(zOIq extraControl = null)
         {
-            oUEl panel = new oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.OAW4));
+            oUEl panel = new oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.BoundingBox));
             panel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             panel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             pvj = panel;
@@ -108,19 +108,19 @@ namespace evc
             enabledCheck = new IUwm(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30592)), Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             enabledCheck.uUtw(new System.EventHandler(OnValueChanged));
 
-            offsetXBox = new QUmS(true);
+            offsetXBox = new NumericTextBox(true);
             offsetXBox.Width = 28d;
             offsetXBox.ILpC(false);
             offsetXBox.vUhv(new System.EventHandler(OnValueChanged));
             offsetXBox.OOjM(new System.EventHandler(OnValueBoxEdited));
 
-            offsetYBox = new QUmS(true);
+            offsetYBox = new NumericTextBox(true);
             offsetYBox.Width = 28d;
             offsetYBox.ILpC(false);
             offsetYBox.vUhv(new System.EventHandler(OnValueChanged));
             offsetYBox.OOjM(new System.EventHandler(OnValueBoxEdited));
 
-            UPw.jPE colorPicker = new UPw.jPE(new QMc4(KABK.fABu.KA3L()), pU1q.HU1M.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
+            UPw.ColorFillSelector colorPicker = new UPw.ColorFillSelector(new QMc4(KABK.fABu.KA3L()), pU1q.HU1M.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
             colorPicker.W5o(true);
             colorPicker.t5H(Quaratia.Constants.PName.FILL);
             wv9 = colorPicker;
@@ -136,7 +136,7 @@ namespace evc
             wv9.y5f().rU2W(new System.EventHandler(OnColorPopupChanged));
 
             // Blur is held to the range 0 to 200. The offset and spread boxes get no bounds here.
-            blurBox = new QUmS(true);
+            blurBox = new NumericTextBox(true);
             blurBox.Width = 28d;
             blurBox.HUm2(0d);
             blurBox.pUhx(200d);
@@ -144,7 +144,7 @@ namespace evc
             blurBox.vUhv(new System.EventHandler(OnValueChanged));
             blurBox.OOjM(new System.EventHandler(OnValueBoxEdited));
 
-            spreadBox = new QUmS(true);
+            spreadBox = new NumericTextBox(true);
             spreadBox.Width = 28d;
             spreadBox.ILpC(false);
             spreadBox.vUhv(new System.EventHandler(OnValueChanged));
@@ -160,43 +160,43 @@ namespace evc
         {
             wOMe layout = new wOMe(true, 17d, true);
 
-            iUEk<IUwm> checkCell = new iUEk<IUwm>(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+            iUEk<IUwm> checkCell = new iUEk<IUwm>(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
             checkCell.Content = enabledCheck;
 
-            fUWM grid = new fUWM();
+            GridDefinition grid = new GridDefinition();
             grid.RO9Q(210d);
-            grid.iUWR(new iU02.OU0J[4]
+            grid.iUWR(new iU02.GridSize[4]
             {
-                iU02.OU0J.dU0z(37d, double.MinValue),
-                iU02.OU0J.VUWy,
-                iU02.OU0J.dU0z(isInnerShadow ? 64d : 40d, double.MinValue),
-                iU02.OU0J.VUWy
+                iU02.GridSize.Fixed(37d, double.MinValue),
+                iU02.GridSize.VUWy,
+                iU02.GridSize.Fixed(isInnerShadow ? 64d : 40d, double.MinValue),
+                iU02.GridSize.VUWy
             });
-            grid.bUWD(new iU02.OU0J[2]
+            grid.bUWD(new iU02.GridSize[2]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy
             });
             grid.PUWJ(11d);
             grid.EUW5(15d);
             valuesGrid = grid;
 
-            fUWM spreadRow = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30608)), spreadBox, 2, Quaratia.Platform.ControlSize.Micro);
+            GridDefinition spreadRow = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30608)), spreadBox, 2, Quaratia.Platform.ControlSize.Micro);
 
             // Cells are placed in row order, so the eight entries fill the four columns twice.
             // Reordering them moves controls between columns.
             valuesGrid.WOFX(new XOFN.YOFg[8]
             {
-                new oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                new oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                 {
                     Content = colorSwatch
                 },
                 colorInput,
-                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                 {
                     Content = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30624)), offsetXBox, 2, Quaratia.Platform.ControlSize.Micro)
                 },
-                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                 {
                     Content = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30630)), offsetYBox, 2, Quaratia.Platform.ControlSize.Micro)
                 },
@@ -222,22 +222,22 @@ namespace evc
             // check box.
             enabledCheck.Text = "";
 
-            iUEk<IUwm> checkCell = new iUEk<IUwm>(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+            iUEk<IUwm> checkCell = new iUEk<IUwm>(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
             checkCell.RO9Q(10d);
             checkCell.Content = enabledCheck;
-            checkCell.KO99(new BAW8.OAW4(0d, 0d, 5d, 0d));
+            checkCell.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
 
-            valuesGrid = new fUWM();
+            valuesGrid = new GridDefinition();
             valuesGrid.RO9Q(140d);
-            valuesGrid.iUWR(new iU02.OU0J[]
+            valuesGrid.iUWR(new iU02.GridSize[]
             {
-                iU02.OU0J.GU0p(1d, double.MinValue, double.MaxValue),
-                iU02.OU0J.GU0p(1d, double.MinValue, double.MaxValue)
+                iU02.GridSize.Proportional(1d, double.MinValue, double.MaxValue),
+                iU02.GridSize.Proportional(1d, double.MinValue, double.MaxValue)
             });
-            valuesGrid.bUWD(new iU02.OU0J[]
+            valuesGrid.bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy
             });
             valuesGrid.PUWJ(10d);
             valuesGrid.EUW5(15d);
@@ -246,15 +246,15 @@ namespace evc
             // second.
             valuesGrid.WOFX(new XOFN.YOFg[4]
             {
-                new oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                new oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                 {
                     Content = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30624)), offsetXBox, 2, Quaratia.Platform.ControlSize.Micro)
                 },
-                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                 {
                     Content = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30636)), blurBox, 2, Quaratia.Platform.ControlSize.Micro)
                 },
-                new oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                new oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                 {
                     Content = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30630)), offsetYBox, 2, Quaratia.Platform.ControlSize.Micro)
                 },
@@ -272,22 +272,22 @@ namespace evc
             // The compact outer layout keeps the label but adds a tooltip.
             enabledCheck.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30648));
 
-            iUEk<IUwm> checkCell = new iUEk<IUwm>(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+            iUEk<IUwm> checkCell = new iUEk<IUwm>(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
             checkCell.Content = enabledCheck;
 
-            valuesGrid = new fUWM();
+            valuesGrid = new GridDefinition();
             valuesGrid.RO9Q(230d);
-            valuesGrid.iUWR(new iU02.OU0J[]
+            valuesGrid.iUWR(new iU02.GridSize[]
             {
-                iU02.OU0J.dU0z(37d, double.MinValue),
-                iU02.OU0J.VUWy,
-                iU02.OU0J.GU0p(1d, double.MinValue, double.MaxValue),
-                iU02.OU0J.GU0p(1d, double.MinValue, double.MaxValue)
+                iU02.GridSize.Fixed(37d, double.MinValue),
+                iU02.GridSize.VUWy,
+                iU02.GridSize.Proportional(1d, double.MinValue, double.MaxValue),
+                iU02.GridSize.Proportional(1d, double.MinValue, double.MaxValue)
             });
-            valuesGrid.bUWD(new iU02.OU0J[]
+            valuesGrid.bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy
             });
             valuesGrid.PUWJ(11d);
             valuesGrid.EUW5(15d);
@@ -296,16 +296,16 @@ namespace evc
             // below finish row two, so the blur always ends up in column four or column three.
             valuesGrid.WOFX(new XOFN.YOFg[5]
             {
-                new oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                new oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                 {
                     Content = colorSwatch
                 },
                 colorInput,
-                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                 {
                     Content = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30624)), offsetXBox, 2, Quaratia.Platform.ControlSize.Micro)
                 },
-                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                 {
                     Content = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30630)), offsetYBox, 2, Quaratia.Platform.ControlSize.Micro)
                 },
@@ -314,13 +314,13 @@ namespace evc
 
             if (trailingControl != null)
             {
-                trailingControl.KO99(new BAW8.OAW4(22d, 0d, 0d, 0d));
+                trailingControl.KO99(new BAW8.BoundingBox(22d, 0d, 0d, 0d));
                 // With an extra control present, blur moves one column to the left and the control
                 // takes the last cell, indented by 22.
                 valuesGrid.WOFX(new XOFN.YOFg[3]
                 {
                     new XOFN.YOFg(),
-                    new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                    new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                     {
                         Content = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30636)), blurBox, 2, Quaratia.Platform.ControlSize.Micro)
                     },
@@ -333,7 +333,7 @@ namespace evc
                 {
                     new XOFN.YOFg(),
                     new XOFN.YOFg(),
-                    new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4))
+                    new oUEl(Quaratia.Platform.LayoutAlignment.End, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox))
                     {
                         Content = yrEC.nrED.rrti(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30636)), blurBox, 2, Quaratia.Platform.ControlSize.Micro)
                     }
@@ -392,7 +392,7 @@ namespace evc
                 return;
             }
 
-            QUmS box = (QUmS)sender;
+            NumericTextBox box = (NumericTextBox)sender;
             if (!box.tOHB())
             {
                 // Writing Value back onto itself when tOHB() is false makes the box re-apply its
@@ -452,7 +452,7 @@ namespace evc
                     blurBox.Value = shadow.BlurRadius;
                 }
 
-                wv9.b5F(new gMc8.QMc4(shadow.Color));
+                wv9.b5F(new global::QuaratiaRP.QMc4(shadow.Color));
 
                 if (!spreadBox.tOHB())
                 {

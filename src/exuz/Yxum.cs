@@ -23,7 +23,7 @@ namespace exuz
 
 		internal CombineMode VWxv;
 
-		internal vxQD.jxQe AWxs;
+		internal vxQD.Path AWxs;
 
 		internal bool KWxm;
 		internal static Yxum id6a;

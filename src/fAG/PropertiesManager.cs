@@ -50,7 +50,7 @@ namespace fAG {
 			var scrollPosition = Host.yFxh ();
 			// The widget set is captured before the editor runs, so the same widgets are
 			// reselected afterwards. The scroll position is restored so the panel does not jump.
-			new rvi.zvX (CRj.LRw.igYJ<ListObject> (Widgets, sj8k[((sWC.MWO)sender).xYQN ()]), DiagramEditor).J7Nn ();
+			new rvi.zvX (CRj.LogicExtensions.igYJ<ListObject> (Widgets, sj8k[((sWC.MWO)sender).xYQN ()]), DiagramEditor).J7Nn ();
 			DiagramEditor.TGvF (widgets, false, true);
 			Host.XFxe (scrollPosition);
 		}
@@ -76,7 +76,7 @@ namespace fAG {
 		private void HandleSelectReferencePage (object sender, EventArgs e) {
 			// Child 1 of the button's parent is the label, because the button is added first.
 			var itemLabel = ((sWC.MWO)sender).xYQN ().YYUQ (1);
-			var shapes = CRj.LRw.igYJ<VectorShape> (Widgets, sj8k[itemLabel]);
+			var shapes = CRj.LogicExtensions.igYJ<VectorShape> (Widgets, sj8k[itemLabel]);
 			var scrollPosition = Host.yFxh ();
 			SelectVectorShapeReferencePage (DiagramEditor, shapes);
 			Host.XFxe (scrollPosition);
@@ -91,7 +91,7 @@ namespace fAG {
 		/// at all, leaves the caption empty.
 		/// </summary>
 		private void UpdateListItemsCaption (eCr.MCy itemLabel, ICollection<string> shapeIds) {
-			var listObjects = CRj.LRw.igYJ<ListObject> (Widgets, shapeIds).ToList ();
+			var listObjects = CRj.LogicExtensions.igYJ<ListObject> (Widgets, shapeIds).ToList ();
 			if (!listObjects.Any ()) {
 				itemLabel.Text = "";
 				return;
@@ -135,7 +135,7 @@ namespace fAG {
 		/// drawn once per kind and cached under that kind's key, at 16x16 and again at 32x32.
 		/// </summary>
 		private void UpdateVectorShapeImage (sWC.MWO shapeButton, ICollection<string> shapeIds) {
-			var shapes = CRj.LRw.igYJ<VectorShape> (Widgets, shapeIds);
+			var shapes = CRj.LogicExtensions.igYJ<VectorShape> (Widgets, shapeIds);
 			// Gives the key shared by all the selected shapes, with 0 as the fallback when they
 			// differ.
 			int key = ajNK<int, VectorShape> (0, shapes, shape => (int)shape.Shape);
@@ -260,7 +260,7 @@ namespace fAG {
 
 			var renderer = yrx9.wrxR.Gc2k (null, shape, bounds, 1d, BoxModel.BorderBox, null, 0d, false);
 			renderer.PFWk ();
-			renderer.zcgJ (new erxY.zrxi (graphics), hOX.TOf.Uqam ().dqkP ().cnQc (1d), Yl3.BlG.YYCz, null, false);
+			renderer.zcgJ (new erxY.zrxi (graphics), hOX.TOf.Uqam ().dqkP ().cnQc (1d), Yl3.ImageAsset.YYCz, null, false);
 		}
 
 		/// <summary>
@@ -270,7 +270,7 @@ namespace fAG {
 		public static void SelectVectorShapeReferencePage (object editor, IEnumerable<VectorShape> shapes) {
 			var shapeList = shapes.ToList ();
 			var currentPageId = ajNK<Guid, VectorShape> (Guid.Empty, shapeList, shape => shape.ReferencePageId);
-			var pageSelector = new Gs8.psa ((CRD.DRI)(object)shapeList[0].pFVH (), currentPageId, false);
+			var pageSelector = new Gs8.psa ((CRD.DesignDocument)(object)shapeList[0].pFVH (), currentPageId, false);
 			if (pageSelector.J7Nn () == AxDialogResult.OK) {
 				FjNw (editor, new M1m.d1p (shapeList, pageSelector.bGFc (),
 					shape => shape.ReferencePageId,
@@ -286,7 +286,7 @@ namespace fAG {
 		public static void SelectScreenshotReferencePage (object editor, IEnumerable<Screenshot> screenshots) {
 			var screenshotList = screenshots.ToList ();
 			var currentPageId = ajNK<Guid, Screenshot> (Guid.Empty, screenshotList, screenshot => screenshot.ReferencePageId);
-			var document = (CRD.DRI)(object)screenshotList[0].pFVH ();
+			var document = (CRD.DesignDocument)(object)screenshotList[0].pFVH ();
 			var pageSelector = new Gs8.psa (document, currentPageId, true);
 			if (pageSelector.J7Nn () != AxDialogResult.OK) {
 				return;
@@ -358,7 +358,7 @@ namespace fAG {
 			hintLabel.VerticalAlignment = AxStringAlignment.Center;
 			hintLabel.PYL2 (new NrVy.prKz (15d, 0d, 15d, 5d));
 
-			var contentHost = new sO9.ROR (LayoutAlignment.Stretch, LayoutAlignment.Top, default (NrVy.prKz));
+			var contentHost = new sO9.UIBase (LayoutAlignment.Stretch, LayoutAlignment.Top, default (NrVy.prKz));
 			contentHost.PYL2 (new NrVy.prKz (15d, 0d, 15d, 0d));
 			contentHost.Content = styleEditor.ljbP ();
 

@@ -239,11 +239,11 @@ namespace fAG
             // Widgets.
             if (possibleKeysAssignedToControl.Contains(fraD.xraI.qESJ(18186)))
             {
-                return CRj.LRw.NgYy(Gj8u, possibleKeysAssignedToControl);
+                return CRj.LogicExtensions.NgYy(Gj8u, possibleKeysAssignedToControl);
             }
             else
             {
-                return CRj.LRw.NgYy(Widgets, possibleKeysAssignedToControl);
+                return CRj.LogicExtensions.NgYy(Widgets, possibleKeysAssignedToControl);
             }
         }
 
@@ -330,7 +330,7 @@ namespace fAG
             }
         }
 
-        private void Set(EH4.bHT<CL3.fLG> createChange)
+        private void Set(EH4.bHT<CL3.EditBase> createChange)
         {
             if (GjCa())
             {
@@ -340,11 +340,11 @@ namespace fAG
             }
         }
 
-        private void carefulCreateHistory(CL3.fLG propertyChange, bool onlyKeysThatDontPropagate = true)
+        private void carefulCreateHistory(CL3.EditBase propertyChange, bool onlyKeysThatDontPropagate = true)
         {
             // The change is checked before the lock is tested, so a change that fails this check
             // never records a history step.
-            if (!ML6.iLH.kgzg(propertyChange))
+            if (!ML6.EditExtensions.IsValidEdit(propertyChange))
             {
                 return;
             }
@@ -365,11 +365,11 @@ namespace fAG
 
         /// <summary>
         /// Takes object parameters and casts inside, so a node that is not sQP.HQ4 or a change that
-        /// is not CL3.fLG throws InvalidCastException here.
+        /// is not CL3.EditBase throws InvalidCastException here.
         /// </summary>
         private static void carefulCreateHistory(object node, object propertyChange, bool onlyKeysThatDontPropagate = true)
         {
-            ((sQP.HQ4)node).SGpA((CL3.fLG)propertyChange, onlyKeysThatDontPropagate);
+            ((sQP.HQ4)node).SGpA((CL3.EditBase)propertyChange, onlyKeysThatDontPropagate);
         }
 
         #endregion

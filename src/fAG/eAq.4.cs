@@ -75,12 +75,12 @@ namespace fAG
             Qw3.kwG valueLabel = ((sWC.MWO)sender).xYQN().YYUQ(1);
             if (gj8A[valueLabel] != Quaratia.Platform.Controls.WidgetSpecificProps.PinToBrowser)
                 return;
-            IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> panels = CRj.LRw.igYJ<Quaratia.DocumentModel.Objects.DynamicPanel>(Widgets, sj8k[valueLabel]);
+            IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> panels = CRj.LogicExtensions.igYJ<Quaratia.DocumentModel.Objects.DynamicPanel>(Widgets, sj8k[valueLabel]);
             pMn.hMx dialog = new pMn.hMx(panels);
             if (dialog.J7Nn() == Quaratia.Platform.AxDialogResult.OK)
             {
                 // One pin edit per selected panel, all applied together through a single call.
-                yLB.RL0 edits = new yLB.RL0(Array.Empty<CL3.fLG>());
+                yLB.CompositeEdit edits = new yLB.CompositeEdit(Array.Empty<CL3.EditBase>());
                 foreach (Quaratia.DocumentModel.Objects.DynamicPanel panel in panels)
                 {
                     edits.Add(new Quaratia.DocumentModel.Objects.DynamicPanelPinEdit(panel, dialog.PinToBrowser, dialog.AGkr(), dialog.vGkg(), dialog.GGkG(), dialog.iGkn(), dialog.zGkE()));

@@ -67,10 +67,10 @@ namespace fAG
         void TriggerIxStyleEdit(object sender, EventArgs e)
         {
             // The sender is cast directly to UrkL.Frkt, so any other sender type throws
-            // InvalidCastException. The 'as' cast on Value gives null when Value is not a CL3.fLG,
+            // InvalidCastException. The 'as' cast on Value gives null when Value is not a CL3.EditBase,
             // and that null is passed straight to SGpA.
             UrkL.Frkt args = (UrkL.Frkt)sender;
-            CL3.fLG toEdit = args.Value as CL3.fLG;
+            CL3.EditBase toEdit = args.Value as CL3.EditBase;
             bool forceChange = args.xcoj();
 
             Client.Editor.SGpA(toEdit, false);
@@ -238,7 +238,7 @@ namespace fAG
                 if (value.Count() == 1)
                     tj81.Add(value);
                 else
-                    foreach (var item in CRj.LRw.jgYs(value, true))
+                    foreach (var item in CRj.LogicExtensions.jgYs(value, true))
                         tj81.Add(item);
 
                 Gj8u = new BGc.IGt<sR1>();

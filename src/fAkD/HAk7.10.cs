@@ -44,8 +44,8 @@ namespace fAkD
                     return otherWindingShape;
             }
 
-            var shape1InsideOut = new wMq5<aAet>(thisWindingShape, 0.5);
-            var shape2InsideOut = new wMq5<aAet>(otherWindingShape, 0.5);
+            var shape1InsideOut = new Polygon<aAet>(thisWindingShape, 0.5);
+            var shape2InsideOut = new Polygon<aAet>(otherWindingShape, 0.5);
             return QADY(mVap.yVDZ(path), mVap.yVDZ(other), shape1InsideOut, shape2InsideOut, rawIntersections);
         }
 
@@ -60,8 +60,8 @@ namespace fAkD
                 return first;
             }
 
-            var thisWindingShape = new wMq5<TSegment>(first, 0.5);
-            var otherWindingShape = new wMq5<TSegment>(second, 0.5);
+            var thisWindingShape = new Polygon<TSegment>(first, 0.5);
+            var otherWindingShape = new Polygon<TSegment>(second, 0.5);
 
             jADe(thisWindingShape, otherWindingShape, out var thisIntersectingPaths, out var otherIntersectingPaths, out List<aV89<int, int>> rawIntersections);
 
@@ -111,12 +111,12 @@ namespace fAkD
             {
                 return thisWindingShape;
             }
-            var shape1InsideOut = new wMq5<aAet>(thisWindingShape, 0.5);
-            var shape2InsideOut = new wMq5<aAet>(otherWindingShape, 0.5);
+            var shape1InsideOut = new Polygon<aAet>(thisWindingShape, 0.5);
+            var shape2InsideOut = new Polygon<aAet>(otherWindingShape, 0.5);
             return gADf(thisWindingShape, otherWindingShape, shape1InsideOut, shape2InsideOut, intersectionData);
         }
 
-        private static IEnumerable<List<aAet>> QADY(List<List<aAet>> thisPaths, List<List<aAet>> otherPaths, wMq5<aAet> thisShape, wMq5<aAet> otherShape, List<aV89<int, int>> rawIntersections)
+        private static IEnumerable<List<aAet>> QADY(List<List<aAet>> thisPaths, List<List<aAet>> otherPaths, Polygon<aAet> thisShape, Polygon<aAet> otherShape, List<aV89<int, int>> rawIntersections)
         {
             var symmetricalIntersections = hA7K(thisPaths, otherPaths, thisShape, otherShape, rawIntersections);
 
@@ -305,7 +305,7 @@ namespace fAkD
             }
         }
 
-        public static List<List<HAil>> EADd(List<List<HAil>> pointsA, List<List<HAil>> pointsB)
+        public static List<List<PathAdjuster>> EADd(List<List<PathAdjuster>> pointsA, List<List<PathAdjuster>> pointsB)
         {
             // An empty list on either side returns pointsA as given.
             if (!pointsA.Any() || !pointsB.Any()) return pointsA;

@@ -36,7 +36,7 @@ using IA8D;
 using mA8z;
 using LA8p;
 using QA5A;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using QA5p;
 using rA5m;
 using WA5E;
@@ -49,7 +49,7 @@ using cKqK;
 using gKqx;
 using gKq0;
 using pKqw;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using CAPY;
 using OADM;
 using PADP;
@@ -340,7 +340,7 @@ namespace fAkD
         /// Traces result outlines through the intersection nodes built from both shape sets. The
         /// outer loop repeats until a pass collects no segments, and each pass yields one outline.
         /// </summary>
-        private static List<List<TSegment>> TraceLoops<TSegment>(List<List<TSegment>> a, List<List<TSegment>> b, wMq5<TSegment> c, wMq5<TSegment> d, List<aV89<int, int>> e)
+        private static List<List<TSegment>> TraceLoops<TSegment>(List<List<TSegment>> a, List<List<TSegment>> b, Polygon<TSegment> c, Polygon<TSegment> d, List<aV89<int, int>> e)
             where TSegment : nA8X
         {
             var list = hA7K(a, b, c, d, e);
@@ -467,7 +467,7 @@ namespace fAkD
         /// Finds which loops of the two shapes actually touch. c and d receive those loops, and e
         /// receives the segment pairs that belong to touching loop pairs.
         /// </summary>
-        private static void FindOverlappingLoops<TSegment>(wMq5<TSegment> a, wMq5<TSegment> b, out List<List<TSegment>> c, out List<List<TSegment>> d, out List<aV89<int, int>> e) where TSegment : nA8X
+        private static void FindOverlappingLoops<TSegment>(Polygon<TSegment> a, Polygon<TSegment> b, out List<List<TSegment>> c, out List<List<TSegment>> d, out List<aV89<int, int>> e) where TSegment : nA8X
         {
             // These arrays map a segment index to the index of its loop. Segments in no loop stay
             // at -1.
@@ -623,14 +623,14 @@ namespace fAkD
         /// results. The others are combined in both directions, first then second and second then
         /// first.
         /// </summary>
-        public static List<List<HAil>> xADZ(List<List<HAil>> a, List<List<HAil>> b)
+        public static List<List<PathAdjuster>> xADZ(List<List<PathAdjuster>> a, List<List<PathAdjuster>> b)
         {
-            var list = new List<List<HAil>>();
-            var list2 = new List<List<HAil>>();
-            var list3 = new List<List<HAil>>();
+            var list = new List<List<PathAdjuster>>();
+            var list2 = new List<List<PathAdjuster>>();
+            var list3 = new List<List<PathAdjuster>>();
             foreach (var list4 in a)
             {
-                if (HAil.xAiC(list4))
+                if (PathAdjuster.xAiC(list4))
                 {
                     list3.Add(list4);
                 }
@@ -641,7 +641,7 @@ namespace fAkD
             }
             foreach (var list5 in b)
             {
-                if (HAil.xAiC(list5))
+                if (PathAdjuster.xAiC(list5))
                 {
                     list3.Add(list5);
                 }
@@ -651,8 +651,8 @@ namespace fAkD
                 }
             }
             // A null result counts as no outlines.
-            var result = EADd(list, list2) ?? new List<List<HAil>>();
-            var result2 = EADd(list2, list) ?? new List<List<HAil>>();
+            var result = EADd(list, list2) ?? new List<List<PathAdjuster>>();
+            var result2 = EADd(list2, list) ?? new List<List<PathAdjuster>>();
             result.AddRange(result2);
             result.AddRange(list3);
             return result;
@@ -668,7 +668,7 @@ namespace fAkD
             {
                 var first = a.zAJE.iFNH(a.AAJw);
                 var second = b.zAJE.iFNH(b.AAJw);
-                if (!first.QA5A() && !second.QA5A())
+                if (!first.IsNaN && !second.IsNaN)
                 {
                     var num = new WAmj(first).CompareTo(new WAmj(second));
                     if (num != 0)

@@ -407,7 +407,7 @@ namespace fAkD
 
 			public static gVah<HAk7, HAk7> nfc;
 
-			public static gVah<List<aAet>, List<HAil>> nfd;
+			public static gVah<List<aAet>, List<PathAdjuster>> nfd;
 
 			public static gVah<aAet, bool> nfe;
 
@@ -477,7 +477,7 @@ namespace fAkD
 				return x.eADa;
 			}
 
-			internal List<HAil> ngi(List<aAet> x)
+			internal List<PathAdjuster> ngi(List<aAet> x)
 			{
 				return eVaz.mVap.lVD1(QMVN.oMVg.UMIq(x));
 			}

@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using tVuE;
 using UMq8;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using eAZd;
 
 namespace fAkD
@@ -126,7 +126,7 @@ namespace fAkD
 						// An arc whose XA2x fails EA5q or whose eA2g or xA2N is NaN is replaced by
 						// an XAJd between the same two points. The links and the YAJV id carry
 						// over, so later lookups by id still match.
-						if (arc.XA2x.EA5q() || XVuG.NVua(arc.eA2g) || XVuG.NVua(arc.xA2N))
+						if (arc.XA2x.IsZero || XVuG.NVua(arc.eA2g) || XVuG.NVua(arc.xA2N))
 						{
 							curves[i] = (TCurve)(nA8X)new XAJd(arc.mAJg, arc.SAJr);
 							curves[i].Link(arc.tA82());
@@ -141,7 +141,7 @@ namespace fAkD
 			{
 				return list;
 			}
-			wMq5<TCurve> crossings = new wMq5<TCurve>(a, closenessThreshold);
+			Polygon<TCurve> crossings = new Polygon<TCurve>(a, closenessThreshold);
 			crossings.zMLr();
 			yAkR<TCurve>(a, list);
 			Dictionary<int, double> minPositions = new Dictionary<int, double>();

@@ -7,7 +7,7 @@ using LVaf;
 using MV8j;
 using tVuE;
 using UMq8;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace fAkD
 {
@@ -18,7 +18,7 @@ namespace fAkD
     /// for each group how shape 1 leaves it by sampling a point on the curve past the crossing and
     /// stamping the same orientation, side and count on every member.
     /// </summary>
-    private static void eAkz<TSegment>(List<HAk7> candidates, wMq5<TSegment> segments) 
+    private static void eAkz<TSegment>(List<HAk7> candidates, Polygon<TSegment> segments) 
       where TSegment : nA8X
     {
       bool[] selected = new bool[candidates.Count];
@@ -76,9 +76,9 @@ namespace fAkD
             double midParameter = (member.PADR + nextParameter) / 2.0;
             dAPE midPoint = member.TADP.hFNj(midParameter);
             dAPE offset = midPoint - curve.SAJr;
-            double firstDistance = offset.rAPz();
+            double firstDistance = offset.ManhattanLength();
             offset = midPoint - curve.mAJg;
-            double secondDistance = offset.rAPz();
+            double secondDistance = offset.ManhattanLength();
             // A sample more than one unit from both curve ends is taken at once; otherwise the
             // sample farthest from an end wins, so the test stays clear of the ends.
             if (firstDistance > 1.0 && secondDistance > 1.0)
@@ -282,7 +282,7 @@ namespace fAkD
     /// </summary>
     private static IEnumerable<HAk7> rA7U<TSegment>(
       double tolerance,
-      wMq5<TSegment> segments,
+      Polygon<TSegment> segments,
       List<HAk7> pending)
       where TSegment : nA8X
     {
@@ -357,10 +357,10 @@ namespace fAkD
       List<HAk7> rejected = new List<HAk7>();
       foreach (HAk7 intersection in result)
       {
-        dAPE curve1Higher = dAPE.wA5i;
-        dAPE curve1Lower = dAPE.wA5i;
-        dAPE curve2Higher = dAPE.wA5i;
-        dAPE curve2Lower = dAPE.wA5i;
+        dAPE curve1Higher = dAPE.NaN;
+        dAPE curve1Lower = dAPE.NaN;
+        dAPE curve2Higher = dAPE.NaN;
+        dAPE curve2Lower = dAPE.NaN;
         bool atCurve1Joint = false;
         bool atCurve2Joint = false;
         // A parameter near 0, or below 0.1 at the curve's own end point, counts as a joint; the
@@ -484,11 +484,11 @@ namespace fAkD
       List<HAk7> group = null;
       foreach (HAk7 current in sorted)
       {
-        if (groupAnchor != null && groupAnchor.GADJ.CAPR(current.GADJ))
+        if (groupAnchor != null && groupAnchor.GADJ.XEquals(current.GADJ))
         {
           group.Add(current);
         }
-        else if (previous != null && previous.GADJ.CAPR(current.GADJ))
+        else if (previous != null && previous.GADJ.XEquals(current.GADJ))
         {
           List<HAk7> newGroup = new List<HAk7>();
           newGroup.Add(previous);
@@ -519,7 +519,7 @@ namespace fAkD
             {
               // Only the inner loop breaks here; the outer loop goes on, so the last matching pair
               // found is the one used.
-              if (members[i].GADJ.JAPP(members[j].GADJ))
+              if (members[i].GADJ.YEquals(members[j].GADJ))
               {
                 firstIndex = i;
                 secondIndex = j;

@@ -121,10 +121,10 @@ namespace fAkD
 		internal static IEnumerable<MV8j.aV89<int, int>> TA7L<dA7F>(object a, object b) where dA7F : iA8Z.nA8X
 		{
 			List<MV8j.aV89<double, int>> list;
-			List<UMq8.wMq5<dA7F>.Fqcp> list2 = UMq8.wMq5<dA7F>.jMLI(a, false, out list);
+			List<UMq8.Polygon<dA7F>.Fqcp> list2 = UMq8.Polygon<dA7F>.jMLI(a, false, out list);
 			List<MV8j.aV89<double, int>> list3;
-			List<UMq8.wMq5<dA7F>.Fqcp> list4 = UMq8.wMq5<dA7F>.jMLI(b, true, out list3);
-			List<MV8j.aV89<int, int>> list5 = UMq8.wMq5<dA7F>.bMLV(list2, list4);
+			List<UMq8.Polygon<dA7F>.Fqcp> list4 = UMq8.Polygon<dA7F>.jMLI(b, true, out list3);
+			List<MV8j.aV89<int, int>> list5 = UMq8.Polygon<dA7F>.bMLV(list2, list4);
 			foreach (MV8j.aV89<double, int> v in list)
 			{
 				foreach (MV8j.aV89<double, int> v2 in list3)
@@ -143,8 +143,8 @@ namespace fAkD
 			foreach (MV8j.aV89<int, int> v in list5)
 			{
 				// `a` and `b` must be dA7F arrays, or these casts throw.
-				QA5e.pA5n pa5n = ((dA7F[])a)[v.First].IFNm();
-				QA5e.pA5n pa5n2 = ((dA7F[])b)[v.BV8v()].IFNm();
+				global::Geometry.Rect pa5n = ((dA7F[])a)[v.First].IFNm();
+				global::Geometry.Rect pa5n2 = ((dA7F[])b)[v.BV8v()].IFNm();
 				if (pa5n.gA5P(pa5n2))
 				{
 					list6.Add(v);
@@ -165,14 +165,14 @@ namespace fAkD
 				bool flag2 = array[0].AAJw > 0.9;
 				bool flag3 = array[1].AAJw < 0.1;
 				bool flag4 = array[1].AAJw > 0.9;
-				xAPw.dAPE point0 = flag ? array[0].zAJE.mAJg : array[0].zAJE.SAJr;
-				xAPw.dAPE point1 = flag3 ? array[1].zAJE.mAJg : array[1].zAJE.SAJr;
+				global::Quaratia.Geometry.Vector2D point0 = flag ? array[0].zAJE.mAJg : array[0].zAJE.SAJr;
+				global::Quaratia.Geometry.Vector2D point1 = flag3 ? array[1].zAJE.mAJg : array[1].zAJE.SAJr;
 				if (eAZd.PAZt.cAZP(point0, point1, b) && (flag || flag2) && (flag3 || flag4))
 				{
-					xAPw.dAPE tangent0 = array[0].zAJE.BFNT(array[0].AAJw);
-					xAPw.dAPE endTangent0 = flag ? array[0].zAJE.BFNT(0.0) : array[0].zAJE.BFNT(1.0);
-					xAPw.dAPE tangent1 = array[1].zAJE.BFNT(array[1].AAJw);
-					xAPw.dAPE endTangent1 = flag3 ? array[1].zAJE.BFNT(0.0) : array[1].zAJE.BFNT(1.0);
+					global::Quaratia.Geometry.Vector2D tangent0 = array[0].zAJE.BFNT(array[0].AAJw);
+					global::Quaratia.Geometry.Vector2D endTangent0 = flag ? array[0].zAJE.BFNT(0.0) : array[0].zAJE.BFNT(1.0);
+					global::Quaratia.Geometry.Vector2D tangent1 = array[1].zAJE.BFNT(array[1].AAJw);
+					global::Quaratia.Geometry.Vector2D endTangent1 = flag3 ? array[1].zAJE.BFNT(0.0) : array[1].zAJE.BFNT(1.0);
 					double num = tangent0 ^ tangent1;
 					double num2 = endTangent0 ^ endTangent1;
 					// The crossing is dropped when the sign of the cross product at the crossing
@@ -187,8 +187,8 @@ namespace fAkD
 					{
 						// This is the squared sine of the angle between the tangents. Below 0.001
 						// on both sides, the curves are treated as parallel at the touch point.
-						double x = num * num / (tangent0.GAPp() * tangent1.GAPp());
-						double x2 = num2 * num2 / (endTangent0.GAPp() * endTangent1.GAPp());
+						double x = num * num / (tangent0.LengthSquared() * tangent1.LengthSquared());
+						double x2 = num2 * num2 / (endTangent0.LengthSquared() * endTangent1.LengthSquared());
 						if (x < 0.001 && x2 < 0.001)
 						{
 							source.Add(array);
@@ -224,7 +224,7 @@ namespace fAkD
 			{
 				return a;
 			}
-			List<QA5e.pA5n> list;
+			List<global::Geometry.Rect> list;
 			// eA7j reorders `a` by reference, so the indexes in `array` and below refer to that
 			// new order.
 			int[] array = HAk7.eA7j<kA7T>(ref a, out list);
@@ -239,7 +239,7 @@ namespace fAkD
 				// Each contour is measured alone against a sample on its first curve. A count of
 				// -1 marks it as running one way (true) and 1 the other (false); any other result
 				// leaves the default false.
-				new UMq8.wMq5<kA7T>(list2, 0.5).JMLU(con1[0], 0.5, out num, out num2);
+				new UMq8.Polygon<kA7T>(list2, 0.5).JMLU(con1[0], 0.5, out num, out num2);
 				if (Math.Min(num, num2) == -1)
 				{
 					array2[i] = true;
@@ -269,9 +269,9 @@ namespace fAkD
 			return list3;
 		}
 
-		public static int[] eA7j<hA7b>(ref List<List<hA7b>> a, out List<QA5e.pA5n> b) where hA7b : iA8Z.nA8X
+		public static int[] eA7j<hA7b>(ref List<List<hA7b>> a, out List<global::Geometry.Rect> b) where hA7b : iA8Z.nA8X
 		{
-			List<QA5e.pA5n> list = mVap.lVD1<QA5e.pA5n>(mVap.Select<List<hA7b>, QA5e.pA5n>(a, new LVaf.gVah<List<hA7b>, QA5e.pA5n>(jADN<hA7b>)));
+			List<global::Geometry.Rect> list = mVap.lVD1<global::Geometry.Rect>(mVap.Select<List<hA7b>, global::Geometry.Rect>(a, new LVaf.gVah<List<hA7b>, global::Geometry.Rect>(jADN<hA7b>)));
 			int[] array = new int[list.Count];
 			// For each pair, the contour whose bounds contain the other drops its score by one and
 			// the contained one gains one. The sort below then puts outer contours before inner
@@ -280,7 +280,7 @@ namespace fAkD
 			{
 				for (int j = 0; j < i; j++)
 				{
-					QA5e.pA5n pa5n = list[i];
+					global::Geometry.Rect pa5n = list[i];
 					if (pa5n.WA52(list[j]))
 					{
 						array[i]--;
@@ -297,23 +297,23 @@ namespace fAkD
 					}
 				}
 			}
-			List<Tuple<List<hA7b>, QA5e.pA5n, int>> list2 = new List<Tuple<List<hA7b>, QA5e.pA5n, int>>();
+			List<Tuple<List<hA7b>, global::Geometry.Rect, int>> list2 = new List<Tuple<List<hA7b>, global::Geometry.Rect, int>>();
 			for (int i = 0; i < list.Count; i++)
 			{
-				list2.Add(new Tuple<List<hA7b>, QA5e.pA5n, int>(a[i], list[i], array[i]));
+				list2.Add(new Tuple<List<hA7b>, global::Geometry.Rect, int>(a[i], list[i], array[i]));
 			}
-			IEnumerable<Tuple<List<hA7b>, QA5e.pA5n, int>> enumerable = mVap.lVD1<Tuple<List<hA7b>, QA5e.pA5n, int>>(mVap.vV7r<Tuple<List<hA7b>, QA5e.pA5n, int>, int>(list2, HAk7.bqy<hA7b>.nho ?? (HAk7.bqy<hA7b>.nho = HAk7.bqy<hA7b>.nhn.nhs)));
-			b = mVap.lVD1<QA5e.pA5n>(mVap.Select<Tuple<List<hA7b>, QA5e.pA5n, int>, QA5e.pA5n>(enumerable, HAk7.bqy<hA7b>.nhp ?? (HAk7.bqy<hA7b>.nhp = HAk7.bqy<hA7b>.nhn.nht)));
-			a = mVap.lVD1<List<hA7b>>(mVap.Select<Tuple<List<hA7b>, QA5e.pA5n, int>, List<hA7b>>(enumerable, HAk7.bqy<hA7b>.nhq ?? (HAk7.bqy<hA7b>.nhq = HAk7.bqy<hA7b>.nhn.nhu)));
+			IEnumerable<Tuple<List<hA7b>, global::Geometry.Rect, int>> enumerable = mVap.lVD1<Tuple<List<hA7b>, global::Geometry.Rect, int>>(mVap.vV7r<Tuple<List<hA7b>, global::Geometry.Rect, int>, int>(list2, HAk7.bqy<hA7b>.nho ?? (HAk7.bqy<hA7b>.nho = HAk7.bqy<hA7b>.nhn.nhs)));
+			b = mVap.lVD1<global::Geometry.Rect>(mVap.Select<Tuple<List<hA7b>, global::Geometry.Rect, int>, global::Geometry.Rect>(enumerable, HAk7.bqy<hA7b>.nhp ?? (HAk7.bqy<hA7b>.nhp = HAk7.bqy<hA7b>.nhn.nht)));
+			a = mVap.lVD1<List<hA7b>>(mVap.Select<Tuple<List<hA7b>, global::Geometry.Rect, int>, List<hA7b>>(enumerable, HAk7.bqy<hA7b>.nhq ?? (HAk7.bqy<hA7b>.nhq = HAk7.bqy<hA7b>.nhn.nhu)));
 			QMVN.oMVg.UMIg<hA7b>(ref a);
-			UMq8.wMq5<hA7b> wMq = new UMq8.wMq5<hA7b>(a, 0.5);
+			UMq8.Polygon<hA7b> wMq = new UMq8.Polygon<hA7b>(a, 0.5);
 			int[] array4 = new int[a.Count];
 			for (int i = 0; i < a.Count; i++)
 			{
 				List<hA7b> con1 = a[i];
 				List<List<hA7b>> list3 = new List<List<hA7b>>();
 				list3.Add(con1);
-				UMq8.wMq5<hA7b> wMq2 = new UMq8.wMq5<hA7b>(list3, 0.5);
+				UMq8.Polygon<hA7b> wMq2 = new UMq8.Polygon<hA7b>(list3, 0.5);
 				IEnumerable<hA7b> enumerable2 = mVap.CVkx<hA7b>(con1, HAk7.bqy<hA7b>.nhr ?? (HAk7.bqy<hA7b>.nhr = HAk7.bqy<hA7b>.nhn.nhv));
 				hA7b ha7b = mVap.yV7Q<hA7b>(enumerable2) ? mVap.First<hA7b>(enumerable2) : mVap.First<hA7b>(con1);
 				int num5;
@@ -335,7 +335,7 @@ namespace fAkD
 				// surrounding winding differs. With no such contour the entry stays equal to i.
 				for (int num9 = i - 1; num9 >= 0; num9--)
 				{
-					QA5e.pA5n pa5n2 = b[num9];
+					global::Geometry.Rect pa5n2 = b[num9];
 					if (pa5n2.WA52(b[i]) && array4[i] != array4[num9])
 					{
 						array5[i] = num9;
@@ -396,10 +396,10 @@ namespace fAkD
 			return list;
 		}
 
-		public static List<List<zAia.HAil>> hA7w(List<List<CAed.aAet>> a)
+		public static List<List<zAia.PathAdjuster>> hA7w(List<List<CAed.aAet>> a)
 		{
 			List<List<CAed.aAet>> source = HAk7.Outline(a);
-			return mVap.lVD1<List<zAia.HAil>>(mVap.Select<List<CAed.aAet>, List<zAia.HAil>>(source, HAk7.bqw.nfd ?? (HAk7.bqw.nfd = HAk7.bqw.nfb.ngi)));
+			return mVap.lVD1<List<zAia.PathAdjuster>>(mVap.Select<List<CAed.aAet>, List<zAia.PathAdjuster>>(source, HAk7.bqw.nfd ?? (HAk7.bqw.nfd = HAk7.bqw.nfb.ngi)));
 		}
 
 		public static List<List<CAed.aAet>> Outline(List<List<CAed.aAet>> shape)

@@ -6,7 +6,7 @@ using fAJO;
 using iA8Z;
 using MV8j;
 using nA0X;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using zAXv;
 
 namespace fAkD

@@ -7,7 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UMq8;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace fAkD
 {
@@ -112,7 +112,7 @@ namespace fAkD
 		/// <summary>
 		/// 求出两个路径的交点信息，此方法只能求出交点的“大致”位置。
 		/// </summary>
-		internal static List<HAk7> hA7K<TSegment>(List<List<TSegment>> contours1, List<List<TSegment>> contours2, wMq5<TSegment> path1, wMq5<TSegment> path2, List<aV89<int, int>> segmentPairs) where TSegment : iA8Z.nA8X
+		internal static List<HAk7> hA7K<TSegment>(List<List<TSegment>> contours1, List<List<TSegment>> contours2, Polygon<TSegment> path1, Polygon<TSegment> path2, List<aV89<int, int>> segmentPairs) where TSegment : iA8Z.nA8X
 		{
 			List<HAk7> nodes = new List<HAk7>();
 			// 判断是否为空
@@ -290,9 +290,9 @@ namespace fAkD
 							double midParam = (node.PADR + endParam) * 0.5D;
 							dAPE midPoint = node.TADP.hFNj(midParam);
 							dAPE offset = midPoint - nodeSegment.SAJr;
-							double startDistance = offset.rAPz();
+							double startDistance = offset.ManhattanLength();
 							offset = midPoint - nodeSegment.mAJg;
-							double endDistance = offset.rAPz();
+							double endDistance = offset.ManhattanLength();
 							// A midpoint more than one unit away from both segment ends settles
 							// the classification at once. Otherwise the node whose midpoint is
 							// farthest from its nearer end is chosen.
@@ -392,9 +392,9 @@ namespace fAkD
 							double midParam = (node.tAD6 + endParam) * 0.5D;
 							dAPE midPoint = node.lAD5.hFNj(midParam);
 							dAPE offset = midPoint - nodeSegment.SAJr;
-							double startDistance = offset.rAPz();
+							double startDistance = offset.ManhattanLength();
 							offset = midPoint - nodeSegment.mAJg;
-							double endDistance = offset.rAPz();
+							double endDistance = offset.ManhattanLength();
 							if (startDistance > 1.0D && endDistance > 1.0D)
 							{
 								contained = path1.nMLM(node.DADC[ExitDirection.Shape2Higher].hFNj(0.5));

@@ -278,9 +278,9 @@ namespace fAkD {
         private static bool GetConstraint(List<MV8j.aV89<HAk7, HAk7>> a, HAk7 b, HAk7 c) {
             // The pair is stored only when both location checks hold, but the caller's loop stops
             // only on the first check.
-            var result = b.GADJ.CAPR(c.GADJ);
+            var result = b.GADJ.XEquals(c.GADJ);
             if (result)
-                if (b.GADJ.JAPP(c.GADJ))
+                if (b.GADJ.YEquals(c.GADJ))
                     a.Add(new MV8j.aV89<HAk7, HAk7>(b, c));
             return result;
         }
@@ -426,12 +426,12 @@ namespace fAkD {
         internal static List<List<fAJO.cAJU>> Trace(
             List<List<fAJO.cAJU>> multi1, 
             List<List<fAJO.cAJU>> multi2, 
-            List<MV8j.aV89<xAPw.dAPE, xAPw.dAPE>> starts) {
+            List<MV8j.aV89<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>> starts) {
 
             // Requires multi2 to hold at least two outlines, each non-empty.
             multi2[1][0].YAJV = 1;
-            var polygon1 = new UMq8.wMq5<fAJO.cAJU>(multi1, 0.5);
-            var polygon2 = new UMq8.wMq5<fAJO.cAJU>(multi2, 0.5);
+            var polygon1 = new UMq8.Polygon<fAJO.cAJU>(multi1, 0.5);
+            var polygon2 = new UMq8.Polygon<fAJO.cAJU>(multi2, 0.5);
 
             List<List<fAJO.cAJU>> first_half_arm_1, first_half_arm_2;
             List<MV8j.aV89<int, int>> pairs;

@@ -3,7 +3,7 @@ using System.Linq;
 using Quaratia.Platform.Drawing;
 using CAed;
 using MV8j;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using QMVN;
 using UMq8;
 using zAia;
@@ -39,8 +39,8 @@ namespace fAkD
                     {
                         // Both normalized path sets are monotonized with the same 0.5 setting
                         // before the overlap pass, so the two sets are split consistently.
-                        wMq5<aAet> firstMonotonized = new wMq5<aAet>(firstPaths, 0.5);
-                        wMq5<aAet> secondMonotonized = new wMq5<aAet>(secondPaths, 0.5);
+                        Polygon<aAet> firstMonotonized = new Polygon<aAet>(firstPaths, 0.5);
+                        Polygon<aAet> secondMonotonized = new Polygon<aAet>(secondPaths, 0.5);
                         merged = eVaz.mVap.lVD1(GADO(eVaz.mVap.yVDZ(((YqN3)first).pqNE), eVaz.mVap.yVDZ(((YqN3)second).pqNE), firstMonotonized, secondMonotonized, intersectingPaths));
                         break;
                     }
@@ -128,8 +128,8 @@ namespace fAkD
                 case VectorShapeRelation.ThisIsOutside: return firstPaths;
                 case VectorShapeRelation.None: return new List<List<aAet>>() { first, second };
             }
-            wMq5<aAet> firstMonotonized = new wMq5<aAet>(firstPaths, 0.5);
-            wMq5<aAet> secondMonotonized = new wMq5<aAet>(secondPaths, 0.5);
+            Polygon<aAet> firstMonotonized = new Polygon<aAet>(firstPaths, 0.5);
+            Polygon<aAet> secondMonotonized = new Polygon<aAet>(secondPaths, 0.5);
             return GADO(eVaz.mVap.yVDZ(first), eVaz.mVap.yVDZ(second), firstMonotonized, secondMonotonized, intersectingPaths);
         }
 
@@ -138,7 +138,7 @@ namespace fAkD
         /// </summary>
         static bool xADH(object node, ExitDirection direction) => ((HAk7)node).AADu[direction] != 0;
 
-        public static List<List<HAil>> Intersection(List<List<HAil>> shape1, List<List<HAil>> shape2)
+        public static List<List<PathAdjuster>> Intersection(List<List<PathAdjuster>> shape1, List<List<PathAdjuster>> shape2)
         {
             // An empty shape intersects to nothing, so it is returned as the result.
             if (!eVaz.mVap.yV7Q(shape1))
@@ -277,11 +277,11 @@ namespace fAkD
             List<List<aAet>> curveSet1 = first;
             List<List<aAet>> curveSet2 = second;
 
-            wMq5<aAet> thisMonotonizedSet;
-            wMq5<aAet> otherMonotonizedSet;
+            Polygon<aAet> thisMonotonizedSet;
+            Polygon<aAet> otherMonotonizedSet;
 
-            thisMonotonizedSet = new wMq5<aAet>(curveSet1, 0.5);
-            otherMonotonizedSet = new wMq5<aAet>(curveSet2, 0.5);
+            thisMonotonizedSet = new Polygon<aAet>(curveSet1, 0.5);
+            otherMonotonizedSet = new Polygon<aAet>(curveSet2, 0.5);
 
             jADe(thisMonotonizedSet, otherMonotonizedSet, out List<List<aAet>> thisIntersectingPaths, out List<List<aAet>> otherIntersectingPaths, out List<aV89<int, int>> intersectingPaths);
             // First-set paths are kept only if they match no path of the second set and no

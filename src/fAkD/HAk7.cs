@@ -37,7 +37,7 @@ namespace fAkD
         private iA8Z.nA8X lAD5;
         private iA8Z.nA8X HAD4;
         private iA8Z.nA8X vAD8;
-        internal xAPw.dAPE GADJ;
+        internal global::Quaratia.Geometry.Vector2D GADJ;
 
         private bool PAD2;
         private bool wADp;
@@ -45,10 +45,10 @@ namespace fAkD
         {
             // The lower exits use the reversed segment with the complementary position, 1 - PADR,
             // so a position of 0.25 gives 0.75 on the reversed segment.
-            var n = new IAJY.aAJB(TADP.SFNb(), 1.0 - PADR, xAPw.dAPE.wA5i);
-            var b = new IAJY.aAJB(lAD5.SFNb(), 1.0 - tAD6, xAPw.dAPE.wA5i);
-            var c = new IAJY.aAJB(TADP, PADR, xAPw.dAPE.wA5i);
-            var d = new IAJY.aAJB(lAD5, tAD6, xAPw.dAPE.wA5i);
+            var n = new IAJY.aAJB(TADP.SFNb(), 1.0 - PADR, global::Quaratia.Geometry.Vector2D.NaN);
+            var b = new IAJY.aAJB(lAD5.SFNb(), 1.0 - tAD6, global::Quaratia.Geometry.Vector2D.NaN);
+            var c = new IAJY.aAJB(TADP, PADR, global::Quaratia.Geometry.Vector2D.NaN);
+            var d = new IAJY.aAJB(lAD5, tAD6, global::Quaratia.Geometry.Vector2D.NaN);
 
             var magnets = new Dictionary<IAJY.aAJB, ExitDirection>{[n] = ExitDirection.Shape1Lower, [c] = ExitDirection.Shape1Higher, [b] = ExitDirection.Shape2Lower, [d] = ExitDirection.Shape2Higher};
 

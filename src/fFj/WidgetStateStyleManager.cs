@@ -168,7 +168,7 @@ namespace fFj
 
       // Sets the widget sync flag around the attributed-string sync, then restores its previous
       // value on dispose.
-      using (lUN.kTWc(new Og1<bool>(this.SetWidgetSyncFlag), this.widget.J0vz))
+      using (lUN.kTWc(new Callback<bool>(this.SetWidgetSyncFlag), this.widget.J0vz))
       {
         textRectObject.SyncAttrStringToStyle();
       }
@@ -236,9 +236,9 @@ namespace fFj
         return null;
       }
 
-      using (lUN.kTWc(new Og1<bool>(this.SetResolvingStyle), this.IsResolvingStyle))
+      using (lUN.kTWc(new Callback<bool>(this.SetResolvingStyle), this.IsResolvingStyle))
       {
-        ExxJ<lxxp> styles = this.widget.h0Mb(state);
+        StyleStack<lxxp> styles = this.widget.h0Mb(state);
         ixxc style = new ixxc(zgc.vTqG<lxxp>(styles, this.widget.r00O()));
         // For example, a base count of 3 with 2 state styles gives 5.
         style.DmxJ(this.widget.r00O().pmxB() + styles.Count);

@@ -16,7 +16,7 @@ namespace fM3
 		}
 
 		protected PM6.RMZ Editor => Wyv3().Editor;
-		protected hF7.jFQ Selection => Editor.Selection;
+		protected hF7.SameContainerObjectList Selection => Editor.Selection;
 
 		protected double JyvE()=>Editor.BMAA();
 

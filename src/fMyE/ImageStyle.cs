@@ -16,7 +16,7 @@ namespace fMyE
 
         public KA2I.bA2V Bounds;
 
-        public QA5e.pA5n Alignment;
+        public global::Geometry.Rect Alignment;
 
         public double Opacity;
 

@@ -43,7 +43,7 @@ namespace fN3l
             itemList = new tOxm.jOxd();
             itemList.RO9Q(125d);
             itemList.HONE(true);
-            itemList.KO99(new BAW8.OAW4(0d, 0d, 4d, 0d));
+            itemList.KO99(new BAW8.BoundingBox(0d, 0d, 4d, 0d));
             itemList.nON7(new EventHandler<B148.r144>(OnSelectedItemChanged));
 
             wOVy.sOVI addButton = new wOVy.sOVI(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738)));
@@ -56,24 +56,24 @@ namespace fN3l
 
             itemEditors = new List<omr.Fmx>();
 
-            vUmW.mUm0 listTitle = new vUmW.mUm0("")
+            vUmW.UppercaseButton listTitle = new vUmW.UppercaseButton("")
             {
                 Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(154028))
             };
-            listTitle.KO99(new BAW8.OAW4(0d, CNUY.lNUB.YNUP, 0d, 0d));
+            listTitle.KO99(new BAW8.BoundingBox(0d, CNUY.lNUB.YNUP, 0d, 0d));
 
-            WUWq.fUWM headingsGrid = new WUWq.fUWM();
+            WUWq.GridDefinition headingsGrid = new WUWq.GridDefinition();
             headingsGrid.pUWp(10d);
             // The second column is at least 120 units wide; the first sizes to its label.
-            headingsGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.dU0z(120d, double.MinValue) });
+            headingsGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.Fixed(120d, double.MinValue) });
             // One row per heading field; eight rows match the eight label and text box pairs added
             // below.
-            headingsGrid.bUWD(new iU02.OU0J[]
+            headingsGrid.bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy
+                iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy
             });
-            headingsGrid.KO99(new BAW8.OAW4(0d));
+            headingsGrid.KO99(new BAW8.BoundingBox(0d));
 
             objectIdHeadingBox = CreateTextBox();
             objectIdHeadingBox.FUv8(new EventHandler(OnObjectIdHeadingChanged));
@@ -107,11 +107,11 @@ namespace fN3l
             headingBox8.FUv8(new EventHandler(OnHeading8Changed));
             headingsGrid.WOFX(new XOFN.YOFg[] { CreateLabel(108992), headingBox8 });
 
-            vUmW.mUm0 optionTitle = new vUmW.mUm0("")
+            vUmW.UppercaseButton optionTitle = new vUmW.UppercaseButton("")
             {
                 Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(154168))
             };
-            optionTitle.KO99(new BAW8.OAW4(0d, CNUY.lNUB.YNUP, 0d, 0d));
+            optionTitle.KO99(new BAW8.BoundingBox(0d, CNUY.lNUB.YNUP, 0d, 0d));
 
             optionCheckBox = new HUwh.IUwm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true)
             {
@@ -119,17 +119,17 @@ namespace fN3l
             };
             optionCheckBox.uUtw(new EventHandler(OnOptionChanged));
 
-            oOL0.rOLe separator = new oOL0.rOLe(new BAW8.OAW4(0d, 7d, 211d, 0d));
+            oOL0.rOLe separator = new oOL0.rOLe(new BAW8.BoundingBox(0d, 7d, 211d, 0d));
 
             settingsPanel.WOFX(new XOFN.YOFg[] { listPanel, separator, listTitle, headingsGrid, optionTitle, optionCheckBox });
             root.WOFX(new XOFN.YOFg[] { enabledCheckBox, settingsPanel });
 
-            vUEa.oUEl container = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.OAW4));
+            vUEa.oUEl container = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.BoundingBox));
             container.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
             container.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
             // The negative left padding pulls the content five units to the left of the standard
             // padding.
-            container.Padding = CNUY.lNUB.hNUR + new BAW8.OAW4(-5d, 0d, 0d, 0d);
+            container.Padding = CNUY.lNUB.hNUR + new BAW8.BoundingBox(-5d, 0d, 0d, 0d);
             container.Content = root;
             Content = container;
         }

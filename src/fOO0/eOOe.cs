@@ -4,9 +4,9 @@ namespace fOO0
     using EOAm;
     using JOAu;
     using GOAZ;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
     using bVak;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using NA5v;
     using Quaratia.Platform;
     using pIyO;
@@ -26,9 +26,9 @@ namespace fOO0
         protected readonly MOAd HOAF;
         protected readonly Boolean IOAs;
         private Boolean isSyncingFromThumb;
-        private readonly UIyU valueChangedHandlers = new UIyU();
-        private readonly UIyU thumbPressedHandlers = new UIyU();
-        private readonly UIyU thumbReleasedHandlers = new UIyU();
+        private readonly SimpleWeakEvent valueChangedHandlers = new SimpleWeakEvent();
+        private readonly SimpleWeakEvent thumbPressedHandlers = new SimpleWeakEvent();
+        private readonly SimpleWeakEvent thumbReleasedHandlers = new SimpleWeakEvent();
         private AxTickStyle tickStyle;
         private Double currentValue;
         private Double maximum;
@@ -101,17 +101,17 @@ namespace fOO0
 
         private void RaiseValueChanged(EventArgs e)
         {
-            valueChangedHandlers.vIyi(this, e);
+            valueChangedHandlers.Raise(this, e);
         }
 
         internal void RaiseThumbReleased(EventArgs e)
         {
-            thumbReleasedHandlers.vIyi(this, e);
+            thumbReleasedHandlers.Raise(this, e);
         }
 
         internal void RaiseThumbPressed(EventArgs e)
         {
-            thumbPressedHandlers.vIyi(this, e);
+            thumbPressedHandlers.Raise(this, e);
         }
 
         public override void DL04(P1J1 e)

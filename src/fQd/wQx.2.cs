@@ -40,12 +40,12 @@ namespace fQd
             P2y = value;
         }
 
-        private tQX.VQp GetPrimaryItem()
+        private tQX.ElementBase GetPrimaryItem()
         {
             return y9g( nFf() );
         }
 
-        private tQX.VQp GetSecondaryItem()
+        private tQX.ElementBase GetSecondaryItem()
         {
             return y9g( HFc() );
         }
@@ -54,8 +54,8 @@ namespace fQd
         #region Static members
         private static bool IsModifierKeyDown()
         {
-            return DNa.wNu.QTbL( nvU.jvX.Nv3v().yCtE(), Quaratia.Constants.AxKeys.Control )
-                || DNa.wNu.QTbL( nvU.jvX.Nv3v().yCtE(), Quaratia.Constants.AxKeys.Shift );
+            return DNa.wNu.QTbL( AppRuntime.AppHost.Services.yCtE(), Quaratia.Constants.AxKeys.Control )
+                || DNa.wNu.QTbL( AppRuntime.AppHost.Services.yCtE(), Quaratia.Constants.AxKeys.Shift );
         }
 
         private static void OnScrollTimerElapsed( object sender, object args )
@@ -101,17 +101,17 @@ namespace fQd
             return total;
         }
 
-        private Vxq4.vxqL ToNodeLocation( nQS.jQM node, Vxq4.vxqL location )
+        private global::Geometry.Vector2D ToNodeLocation( nQS.jQM node, global::Geometry.Vector2D location )
         {
             // Converts a control coordinate into one relative to the row's top. For example, Y 130
             // on a row at 104 gives 26.
-            return new Vxq4.vxqL( location.X, location.Y - node.Y );
+            return new global::Geometry.Vector2D( location.X, location.Y - node.Y );
         }
 
-        internal void gHw( tQX.VQp item )
+        internal void gHw( tQX.ElementBase item )
         {
             J2v = this;
-            f20 = item.kCP7();
+            f20 = item.GetId();
             A2T.Start();
         }
         #endregion
@@ -121,7 +121,7 @@ namespace fQd
         {
             Focus();
 
-            Vxq4.vxqL location = a.Location;
+            global::Geometry.Vector2D location = a.Location;
             int index = p95( location.Y, false );
             // A fresh press clears zVo. The drag branch on mouse move then requires zVo to be set
             // again before it runs.
@@ -131,7 +131,7 @@ namespace fQd
             {
                 if( os8R() )
                 {
-                    tQX.VQp item = F91( index );
+                    tQX.ElementBase item = F91( index );
                     qHh( item, a, false );
                 }
             }
@@ -167,14 +167,14 @@ namespace fQd
                 nQS.jQM? node = A9K( index );
                 if( node != null )
                 {
-                    Vxq4.vxqL location = ToNodeLocation( node, eventArgs.Location );
+                    global::Geometry.Vector2D location = ToNodeLocation( node, eventArgs.Location );
                     node.mCRh( location );
                 }
             }
 
             if( G2e.a2K.Left( eventArgs.HvP5() ) && RsD1 != eventArgs.Location && zVo )
             {
-                using( RUk.lUN.HTWS<bool>( new ugr.Og1<bool>( THf ), vs7Q(), false ) )
+                using( RUk.lUN.HTWS<bool>( new ugr.Callback<bool>( THf ), vs7Q(), false ) )
                 {
                     zVo = false;
                     YV8 = eventArgs.Location;
@@ -187,7 +187,7 @@ namespace fQd
             // treated as a new drag.
             if( exQj.dxQC.xmrq( eventArgs.Location, YV8 ) < 8d )
             {
-                using( RUk.lUN.HTWS<bool>( new ugr.Og1<bool>( RH5 ), vs7Q(), false ) )
+                using( RUk.lUN.HTWS<bool>( new ugr.Callback<bool>( RH5 ), vs7Q(), false ) )
                 {
                     base.QCMc( eventArgs );
                 }
@@ -322,8 +322,8 @@ namespace fQd
             {
                 using( Host.rCEY() )
                 {
-                    Jr9.brh<tQX.VQp> visibleItems = new Jr9.brh<tQX.VQp>();
-                    Vxq4.vxqL scroll = ksDN( Vxq4.vxqL.LWMP, true );
+                    Jr9.brh<tQX.ElementBase> visibleItems = new Jr9.brh<tQX.ElementBase>();
+                    global::Geometry.Vector2D scroll = ksDN( global::Geometry.Vector2D.Zero, true );
                     double scrollY = scroll.Y;
                     // A negative scroll Y means the content is shifted up. Its magnitude is the
                     // content offset at the top of the viewport, clamped at 0 so a positive offset
@@ -336,7 +336,7 @@ namespace fQd
                         double totalHeight = 0d;
                         for( int index = firstIndex; index < GH6(); index++ )
                         {
-                            tQX.VQp item = F91( index );
+                            tQX.ElementBase item = F91( index );
                             visibleItems.Add( item );
                             int itemHeight = UC2H( item );
                             totalHeight += itemHeight;
@@ -362,8 +362,8 @@ namespace fQd
                             staleNodes.Add( node );
                     }
 
-                    Jr9.brh<tQX.VQp> addedItems = new Jr9.brh<tQX.VQp>();
-                    foreach( tQX.VQp item in visibleItems )
+                    Jr9.brh<tQX.ElementBase> addedItems = new Jr9.brh<tQX.ElementBase>();
+                    foreach( tQX.ElementBase item in visibleItems )
                     {
                         bool found = false;
                         foreach( nQS.jQM node in cVd )
@@ -384,7 +384,7 @@ namespace fQd
                     foreach( nQS.jQM node in staleNodes )
                         RemoveNodeView( node );
 
-                    foreach( tQX.VQp item in addedItems )
+                    foreach( tQX.ElementBase item in addedItems )
                     {
                         nQS.jQM node = item.zCPs();
                         node.ts8x( os8R() );
@@ -456,7 +456,7 @@ namespace fQd
                 return;
             }
 
-            cxuS.UxuM hostSize = Host.SCGZ();
+            global::Quaratia.SizeD hostSize = Host.SCGZ();
             double width;
             if( hostSize.Width > VC2s() )
                 width = Host.SCGZ().Width;
@@ -472,7 +472,7 @@ namespace fQd
                 height = contentHeight;
             Height = height;
 
-            Host.Ms2R( new cxuS.UxuM( Width, Height ) );
+            Host.Ms2R( new global::Quaratia.SizeD( Width, Height ) );
         }
 
         private void OnHostScrolled( object sender, EventArgs args )
@@ -500,7 +500,7 @@ namespace fQd
         {
             if( eventArgs.HvP5() == Quaratia.Platform.AxMouseButtons.Left )
             {
-                using( RUk.lUN.HTWS<bool>( new ugr.Og1<bool>( wHe ), vs7Q(), false ) )
+                using( RUk.lUN.HTWS<bool>( new ugr.Callback<bool>( wHe ), vs7Q(), false ) )
                 {
                     int index = p95( eventArgs.Location.Y, false );
                     if( index > -1 && index < GH6() )
@@ -523,7 +523,7 @@ namespace fQd
             if( wVL || IsModifierKeyDown() )
                 return;
 
-            Vxq4.vxqL location = a.yvgG();
+            global::Geometry.Vector2D location = a.yvgG();
             int index = p95( location.Y, false );
             int pressedIndex = p95( RsD1.Y, false );
 

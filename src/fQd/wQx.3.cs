@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using tQX;
-using jeL=Jr9.brh<tQX.VQp>;
+using jeL=Jr9.brh<tQX.ElementBase>;
 using mvd=VTQ.WTA;
 using ggI=M3A.G3d<VTQ.WTA>;
-using tvl=Vxq4.vxqL;
+using tvl=global::Geometry.Vector2D;
 
 namespace fQd
 {
@@ -18,7 +18,7 @@ namespace fQd
         public void BHW()
         {
             if (Wgh.zgc.IsEmpty(nFk())) return;
-            foreach (var node in Wgh.zgc.ITqD<tQX.VQp>(Wgh.zgc.JT4o<tQX.VQp>(KF1())))
+            foreach (var node in Wgh.zgc.ITqD<tQX.ElementBase>(Wgh.zgc.JT4o<tQX.ElementBase>(KF1())))
             {
                 Collapse(node, false, true);
             }
@@ -32,7 +32,7 @@ namespace fQd
         public void qHB()
         {
             if (Wgh.zgc.IsEmpty(nFk())) return;
-            foreach (var node in Wgh.zgc.ITqD<tQX.VQp>(KF1()))
+            foreach (var node in Wgh.zgc.ITqD<tQX.ElementBase>(KF1()))
             {
                 Expand(node, false, true, true);
             }
@@ -45,7 +45,7 @@ namespace fQd
         /// Caller must notify the scroll view.
         /// </summary>
         /// <param name="nodes"></param>
-        private void Collapse(IEnumerable<tQX.VQp> nodes)
+        private void Collapse(IEnumerable<tQX.ElementBase> nodes)
         {
             // Nodes are gathered and passed to hVH.FyD1 in one batch instead of one call per node.
             var collapsedCollection = new jeL();
@@ -64,13 +64,13 @@ namespace fQd
         /// <param name="node"></param>
         /// <param name="updateNodesinScrollView"></param>
         /// <param name="saveCollapsed"> </param>
-        public void Collapse(tQX.VQp node, bool updateNodesinScrollView = false, bool saveCollapsed = true)
+        public void Collapse(tQX.ElementBase node, bool updateNodesinScrollView = false, bool saveCollapsed = true)
         {
             // Returns early when the node is null or Eca is true.
             if (node == null || node.Eca()) return;
             // When zT4Q fails, the method returns before saveCollapsed is recorded, so nothing is
             // remembered for a node that was not collapsed.
-            if (Wgh.zgc.zT4Q<tQX.VQp>(hVH, node))
+            if (Wgh.zgc.zT4Q<tQX.ElementBase>(hVH, node))
             {
                 hVH.FyD1(hVH.ByDK(node));
                 node.kCPK(false);
@@ -86,12 +86,12 @@ namespace fQd
             X96(false);
         }
 
-        public void Expand(tQX.VQp node, bool updateNodesInScrollView = false, bool saveExpanded = true, bool applyFilter = true)
+        public void Expand(tQX.ElementBase node, bool updateNodesInScrollView = false, bool saveExpanded = true, bool applyFilter = true)
         {
             if (node == null || node.Eca()) return;
             //If this node is already expanded, then don't do anything
             if (node.BCRt()) return;
-            if (Wgh.zgc.zT4Q<tQX.VQp>(hVH, node))
+            if (Wgh.zgc.zT4Q<tQX.ElementBase>(hVH, node))
             {
                 node.kCPK(true);
                 jeL nodesToInsertIntoFlowTree = hVH.ByDK(node);
@@ -100,7 +100,7 @@ namespace fQd
                 if (applyFilter)
                 {
                     // The filter is applied to the newly inserted children plus the node itself.
-                    UHi(Wgh.zgc.ITqD<tQX.VQp>(Wgh.zgc.STqI<tQX.VQp>(nodesToInsertIntoFlowTree, new tQX.VQp[] { node })));
+                    UHi(Wgh.zgc.ITqD<tQX.ElementBase>(Wgh.zgc.STqI<tQX.ElementBase>(nodesToInsertIntoFlowTree, new tQX.ElementBase[] { node })));
                 }
 
                 if (!updateNodesInScrollView) return;
@@ -117,7 +117,7 @@ namespace fQd
                 Host.qsFe(AC2b(), this);
             }
             // Nodes are disposed before hVH is cleared, while they are still enumerable.
-            foreach (tQX.VQp node in hVH.QyDo()) node.Dispose();
+            foreach (tQX.ElementBase node in hVH.QyDo()) node.Dispose();
             hVH.Clear();
             GC2U(0);
             using (G9n())
@@ -130,7 +130,7 @@ namespace fQd
             X96(false);
         }
 
-        public void oHu(tQX.VQp node, int index)
+        public void oHu(tQX.ElementBase node, int index)
         {
             node.cNR(this);
             hVH.Insert(index, node);
@@ -142,13 +142,13 @@ namespace fQd
             base.LCRI(e);
         }
 
-        internal void pHq(tQX.VQp node)
+        internal void pHq(tQX.ElementBase node)
         {
             XC2i(new Pee(node));
             EHm(node, -1);
         }
 
-        public void TH4(tQX.VQp node)
+        public void TH4(tQX.ElementBase node)
         {
             oHu(node, GH6());
         }
@@ -158,7 +158,7 @@ namespace fQd
             hVH.ryD3(id);
         }
 
-        public virtual yxTX.GxTp xCR9(tQX.VQp node)
+        public virtual yxTX.GxTp xCR9(tQX.ElementBase node)
         {
             return null;
         }
@@ -237,12 +237,12 @@ namespace fQd
                 V2w = false;
                 X96(false);
             }
-            else if (Wgh.zgc.PTqx<tQX.VQp>(A24))
+            else if (Wgh.zgc.PTqx<tQX.ElementBase>(A24))
             {
-                UHi(Wgh.zgc.ITqD<tQX.VQp>(A24));
+                UHi(Wgh.zgc.ITqD<tQX.ElementBase>(A24));
                 X96(false);
             }
-            else if (Wgh.zgc.PTqx<tQX.VQp>(F2O))
+            else if (Wgh.zgc.PTqx<tQX.ElementBase>(F2O))
             {
                 qHs(F2O);
             }
@@ -254,7 +254,7 @@ namespace fQd
             F2O.Clear();
             // Restores the view state captured by SHR while the client was busy. lWM1 marks that
             // no state was captured.
-            if (!P2u.vWMO())
+            if (!P2u.IsNaN())
             {
                 Host.NCGf(P2u);
             }
@@ -264,7 +264,7 @@ namespace fQd
             {
                 TH0(y9g(C2q));
             }
-            P2u = tvl.lWM1;
+            P2u = tvl.NaN;
             C2q = System.Guid.Empty;
         }
 
@@ -281,7 +281,7 @@ namespace fQd
             // pending.
             c2J = false;
             OCRK();
-            UHi(Wgh.zgc.ITqD<tQX.VQp>(hVH));
+            UHi(Wgh.zgc.ITqD<tQX.ElementBase>(hVH));
             X96(false);
             tn0.Vnt host = Host;
             if (host != null)
@@ -305,7 +305,7 @@ namespace fQd
 
         public void lHa() => x2R.QTKX(this, System.EventArgs.Empty);
 
-        public void Search(Predicate<tQX.VQp> filter, string searchTerm = "", bool selectFirstFilteredNode = false)
+        public void Search(Predicate<tQX.ElementBase> filter, string searchTerm = "", bool selectFirstFilteredNode = false)
         {
             s2x = filter;
             I2a = searchTerm;
@@ -321,7 +321,7 @@ namespace fQd
                     pvt.HcF(true);
                     pvt.kCPK(true);
                 }
-                UHi(Wgh.zgc.ITqD<tQX.VQp>(hVH));
+                UHi(Wgh.zgc.ITqD<tQX.ElementBase>(hVH));
                 // The redraw and host update are skipped while the client is busy. kHx replays
                 // them.
                 if (!EFj())
@@ -333,7 +333,7 @@ namespace fQd
 
                 if (selectFirstFilteredNode)
                 {
-                    NFg(Wgh.zgc.dTqq<tQX.VQp>(hVH, new HgT.ag8<tQX.VQp>(eb.cuu.cvl)));
+                    NFg(Wgh.zgc.dTqq<tQX.ElementBase>(hVH, new HgT.ag8<tQX.ElementBase>(eb.cuu.cvl)));
                 }
             }
 
@@ -347,19 +347,19 @@ namespace fQd
 
         public virtual Jr9.brh<Guid> wCRj() => m2g;
 
-        public virtual void HCRp(IEnumerable<tQX.VQp> nodes)
+        public virtual void HCRp(IEnumerable<tQX.ElementBase> nodes)
         {
             // Applies the remembered collapsed ids, stored by TCRV and removed by xCRC, to the
             // given nodes.
-            IEnumerable<tQX.VQp> a1 = Wgh.zgc.CTuX<tQX.VQp, Guid>(nodes, wCRj(), new YgM.igb<tQX.VQp, Guid>(eb.cuu.cvm));
-            Collapse(Wgh.zgc.bTuF<tQX.VQp>(a1, new YgM.igb<tQX.VQp, bool>(eb.cuu.cvn)));
+            IEnumerable<tQX.ElementBase> a1 = Wgh.zgc.CTuX<tQX.ElementBase, Guid>(nodes, wCRj(), new YgM.igb<tQX.ElementBase, Guid>(eb.cuu.cvm));
+            Collapse(Wgh.zgc.bTuF<tQX.ElementBase>(a1, new YgM.igb<tQX.ElementBase, bool>(eb.cuu.cvn)));
         }
 
-        public virtual void xCRC(tQX.VQp node) => m2g.Remove(node.kCP7());
+        public virtual void xCRC(tQX.ElementBase node) => m2g.Remove(node.GetId());
 
-        public virtual void TCRV(tQX.VQp node) => m2g.Add(node.kCP7());
+        public virtual void TCRV(tQX.ElementBase node) => m2g.Add(node.GetId());
 
-        protected void UHi(List<tQX.VQp> nodes)
+        protected void UHi(List<tQX.ElementBase> nodes)
         {
             // During a client operation the nodes are queued in A24 and filtered later in one pass
             // by kHx.
@@ -378,26 +378,26 @@ namespace fQd
 
                 // Every ancestor of a visible node is collected, so a match deep in the tree stays
                 // reachable once its parents are shown.
-                jeL visible = Wgh.zgc.jTqX<tQX.VQp>(Wgh.zgc.bTuF<tQX.VQp>(nodes, new YgM.igb<tQX.VQp, bool>(bHc)));
+                jeL visible = Wgh.zgc.jTqX<tQX.ElementBase>(Wgh.zgc.bTuF<tQX.ElementBase>(nodes, new YgM.igb<tQX.ElementBase, bool>(bHc)));
                 jeL recentlyAddedVisibleAncestors = new jeL();
-                foreach (tQX.VQp node in visible)
+                foreach (tQX.ElementBase node in visible)
                 {
-                    tQX.VQp parentFromNode = node.DCPw();
+                    tQX.ElementBase parentFromNode = node.GetParent();
                     while (parentFromNode != null)
                     {
                         recentlyAddedVisibleAncestors.Add(parentFromNode);
-                        parentFromNode = parentFromNode.DCPw();
+                        parentFromNode = parentFromNode.GetParent();
                     }
                 }
 
-                foreach (tQX.VQp node in Wgh.zgc.aTu2<tQX.VQp>(recentlyAddedVisibleAncestors, new YgM.igb<tQX.VQp, bool>(EHN)))
+                foreach (tQX.ElementBase node in Wgh.zgc.aTu2<tQX.ElementBase>(recentlyAddedVisibleAncestors, new YgM.igb<tQX.ElementBase, bool>(EHN)))
                 {
                     node.HcF(false);
                 }
 
                 // L2i is the union of the input nodes, the visible ones and their ancestors. These
                 // are handed to hVH.FyD1 as one batch.
-                L2i = Wgh.zgc.jTqX<tQX.VQp>(Wgh.zgc.jTun<tQX.VQp>(Wgh.zgc.jTun<tQX.VQp>(nodes, visible), recentlyAddedVisibleAncestors));
+                L2i = Wgh.zgc.jTqX<tQX.ElementBase>(Wgh.zgc.jTun<tQX.ElementBase>(Wgh.zgc.jTun<tQX.ElementBase>(nodes, visible), recentlyAddedVisibleAncestors));
                 hVH.FyD1(L2i);
                 RVb = -1;
             }
@@ -417,9 +417,9 @@ namespace fQd
             HVl = new cxCd.qxCx();
             DVZ = -1;
             cVd = new List<nQS.jQM>();
-            V0H.H0d h0d = new("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel h0d = new("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             h0d.JvrU(Quaratia.Platform.ControlSize.Small);
-            h0d.Font = nvU.jvX.kv34().yvN3();
+            h0d.Font = AppRuntime.AppHost.Assets.yvN3();
             h0d.bClt(wxDc.FxDB.bJku(32816));
             h0d.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             gV9 = h0d;
@@ -433,7 +433,7 @@ namespace fQd
             GVX = new M3A.G3d<tvx.evs>();
             RVA = new rVz.qVm();
             T2s = wxDc.FxDB.bJku(32850);
-            P2u = tvl.lWM1;
+            P2u = tvl.NaN;
             A24 = new jeL();
             F2O = new jeL();
             x2R = new rVz.qVm();
@@ -464,7 +464,7 @@ namespace fQd
                 }
                 else
                 {
-                    o23 = nvU.jvX.Nv3v().tClf<tOu.COq>(false, null, false);
+                    o23 = AppRuntime.AppHost.Services.tClf<tOu.ICachedVectorSource>(false, null, false);
                     E2k = new GOm.vOw();
                     E2k.fsOD(o23);
                     E2k.tCsB(wxDc.FxDB.bJku(31478));

@@ -14,12 +14,12 @@ namespace fQd
     /// Drag-over handler: picks the drop row and level from the pointer, sets the allowed effect,
     /// then repaints the old and new marker rows. Always marks the event handled.
     /// </summary>
-    protected internal override void VCRD(pvQ.PvA args)
+    protected internal override void VCRD(pvQ.DragDropEventArgs args)
     {
       if (!this.Qs7I() || !this.sVD)
       {
-        args.tvgL(AxDragDropEffects.None);
-        args.Cvgr(true);
+        args.DropEffect = AxDragDropEffects.None;
+        args.ShowIndicator = true;
         return;
       }
       // Scroll offset is in viewport terms; position adds the current scroll origin to get the
@@ -39,8 +39,8 @@ namespace fQd
         scroll += 10.0;
       }
       this.TH0(this.k9e(scroll));
-      args.tvgL(AxDragDropEffects.Move);
-      args.Cvgr(true);
+      args.DropEffect = AxDragDropEffects.Move;
+      args.ShowIndicator = true;
       int previousTarget = this.SVC;
       int previousRow = this.RVb;
       // Pointer in the top 10 units means "before the first row", stored as -1.
@@ -58,25 +58,25 @@ namespace fQd
       bool external = this.dFh() && this.XCR2(args.Data);
       // The list can be null when the data is not this panel's own row payload; later checks
       // depend on that null.
-      List<VQp> list = args.Data.wvRJ<List<VQp>>(wxDc.FxDB.bJku(32882));
+      List<ElementBase> list = args.Data.wvRJ<List<ElementBase>>(wxDc.FxDB.bJku(32882));
       if (this.SVC == -1)
       {
         if (external)
         {
-          args.tvgL(AxDragDropEffects.Copy);
+          args.DropEffect = AxDragDropEffects.Copy;
         }
         else
         {
-          args.tvgL(this.BCR6(list, null) ? AxDragDropEffects.Move : AxDragDropEffects.None);
+          args.DropEffect = this.BCR6(list, null) ? AxDragDropEffects.Move : AxDragDropEffects.None;
         }
         this.RVb = -1;
         this.KHd(0);
-        this.IH7(previousTarget, previousRow, args.kvgj());
+        this.IH7(previousTarget, previousRow, args.DropEffect);
         return;
       }
-      if (args.kvgj() == AxDragDropEffects.None)
+      if (args.DropEffect == AxDragDropEffects.None)
       {
-        this.IH7(previousTarget, previousRow, args.kvgj());
+        this.IH7(previousTarget, previousRow, args.DropEffect);
         return;
       }
       if (list != null)
@@ -84,22 +84,22 @@ namespace fQd
         // An empty list, or rows owned by another panel, can never be moved here.
         if (list.Count < 1 || list[0].RNO() != this)
         {
-          args.tvgL(AxDragDropEffects.None);
-          this.IH7(previousTarget, previousRow, args.kvgj());
+          args.DropEffect = AxDragDropEffects.None;
+          this.IH7(previousTarget, previousRow, args.DropEffect);
           return;
         }
       }
-      VQp target = this.F91(this.SVC);
+      ElementBase target = this.F91(this.SVC);
       // Indent level from X: 18 units per level after a 9-unit margin, minus one. For example, X =
       // 63 gives (54 / 18) - 1 = 2.
       int indent = (int)(args.Location.X - 9.0) / 18 - 1;
-      VQp last = this.F91(this.GH6() - 1);
+      ElementBase last = this.F91(this.GH6() - 1);
       // Below the last row's bottom the drop goes one level shallower than the target row.
       if (args.Location.Y > this.V9c(this.GH6() - 1) + norratra.HtN.rvUB.Height + this.UC2H(last))
       {
         indent = target.Indent - 1;
       }
-      VQp row = target;
+      ElementBase row = target;
       bool flag = external;
       if (this.QC2R())
       {
@@ -117,7 +117,7 @@ namespace fQd
           // ancestor until BCR6 accepts or the root is passed.
           for (int i = 0; i < target.Indent - indent; i++)
           {
-            row = row.DCPw();
+            row = row.GetParent();
           }
           this.vHo(row);
           while (!flag)
@@ -127,7 +127,7 @@ namespace fQd
             {
               break;
             }
-            row = row.DCPw();
+            row = row.GetParent();
             if (row == null)
             {
               this.DH8();
@@ -154,7 +154,7 @@ namespace fQd
           }
           if (row.Indent < minIndent)
           {
-            row = row.ANs() ? row.Hcq(0) : null;
+            row = row.ANs() ? row.GetChild(0) : null;
             if (row != null)
             {
               this.RVb = this.m9P(row);
@@ -163,7 +163,7 @@ namespace fQd
           }
           else
           {
-            row = row.DCPw();
+            row = row.GetParent();
             if (row == null)
             {
               this.DH8();
@@ -177,13 +177,13 @@ namespace fQd
       }
       if (external)
       {
-        args.tvgL(AxDragDropEffects.Copy);
+        args.DropEffect = AxDragDropEffects.Copy;
       }
       else
       {
-        args.tvgL(flag ? AxDragDropEffects.Move : AxDragDropEffects.None);
+        args.DropEffect = flag ? AxDragDropEffects.Move : AxDragDropEffects.None;
       }
-      this.IH7(previousTarget, previousRow, args.kvgj());
+      this.IH7(previousTarget, previousRow, args.DropEffect);
     }
 
     /// <summary>
@@ -212,7 +212,7 @@ namespace fQd
     /// Sets RVb to the parent and moves SVC to the last row that still belongs under that parent,
     /// where a child inserted at the parent's level should go.
     /// </summary>
-    private void vHo(VQp parent)
+    private void vHo(ElementBase parent)
     {
       this.RVb = this.m9P(parent);
       if (this.RVb == this.SVC)
@@ -221,7 +221,7 @@ namespace fQd
       }
       for (int i = this.SVC; i < this.GH6(); i++)
       {
-        VQp row = this.F91(i);
+        ElementBase row = this.F91(i);
         // The first row outside the parent ends the scan; the drop goes just before it.
         if (!this.DHl(parent, row))
         {
@@ -239,9 +239,9 @@ namespace fQd
         }
         // A row that is its parent's last child ends the scan when the next row is not deeper than
         // one level below the parent.
-        if (row.pNI() == row.DCPw().fN7() - 1)
+        if (row.GetIndex() == row.GetParent().fN7() - 1)
         {
-          VQp next;
+          ElementBase next;
           if (i < this.GH6() - 1)
           {
             next = this.F91(i + 1);
@@ -288,7 +288,7 @@ namespace fQd
     /// </summary>
     private void KHd(int row)
     {
-      cxuS.UxuM bounds = Host.SCGZ();
+      global::Quaratia.SizeD bounds = Host.SCGZ();
       double width;
       if (bounds.Width > this.Width)
       {
@@ -327,7 +327,7 @@ namespace fQd
     /// Decides whether the items may be dropped under row (null for the root); the base refuses
     /// every drop.
     /// </summary>
-    public virtual bool BCR6(List<VQp> items, VQp row)
+    public virtual bool BCR6(List<ElementBase> items, ElementBase row)
     {
       return false;
     }
@@ -335,7 +335,7 @@ namespace fQd
     /// <summary>
     /// On leave or end, clears the drop marker and target before the base handling.
     /// </summary>
-    protected internal override void mCR4(pvQ.PvA args)
+    protected internal override void mCR4(pvQ.DragDropEventArgs args)
     {
       if (this.SVC < 0)
       {
@@ -357,22 +357,22 @@ namespace fQd
       return false;
     }
 
-    public IEnumerable<VQp> AHH(VQp row)
+    public IEnumerable<ElementBase> AHH(ElementBase row)
     {
       return this.hVH.hyDC(row);
     }
 
-    public IEnumerable<VQp> hHF(VQp row)
+    public IEnumerable<ElementBase> hHF(ElementBase row)
     {
       return this.hVH.lyDZ(row);
     }
 
-    public bool gHV(VQp row)
+    public bool gHV(ElementBase row)
     {
       return this.hVH.uyDI(row);
     }
 
-    public bool yH2(VQp row)
+    public bool yH2(ElementBase row)
     {
       return this.hVH.SyDl(row);
     }
@@ -392,12 +392,12 @@ namespace fQd
       this.Ws7G(value);
     }
 
-    private bool bHc(VQp row)
+    private bool bHc(ElementBase row)
     {
       return this.s2x(row);
     }
 
-    private bool EHN(VQp row)
+    private bool EHN(ElementBase row)
     {
       return this.s2x(row);
     }
@@ -412,7 +412,7 @@ namespace fQd
       return UOF;
     }
 
-    private partial class KeS : IList<VQp>, ICollection<VQp>, IEnumerable<VQp>, IEnumerable
+    private partial class KeS : IList<ElementBase>, ICollection<ElementBase>, IEnumerable<ElementBase>, IEnumerable
     {
       private bool YyDO()
       {
@@ -452,8 +452,8 @@ namespace fQd
         }
         for (int i = start; i < this.ByDa.Count; i++)
         {
-          Dictionary<VQp, int> dictionary = this.wyDi;
-          VQp key = this.ByDa[i];
+          Dictionary<ElementBase, int> dictionary = this.wyDi;
+          ElementBase key = this.ByDa[i];
           int value = dictionary[key];
           dictionary[key] = value - 1;
         }
@@ -467,16 +467,16 @@ namespace fQd
         }
         for (int i = start + 1; i < this.ByDa.Count; i++)
         {
-          Dictionary<VQp, int> dictionary = this.wyDi;
-          VQp key = this.ByDa[i];
+          Dictionary<ElementBase, int> dictionary = this.wyDi;
+          ElementBase key = this.ByDa[i];
           int value = dictionary[key];
           dictionary[key] = value + 1;
         }
       }
 
-      private readonly List<VQp> ByDa;
+      private readonly List<ElementBase> ByDa;
 
-      private readonly Dictionary<VQp, int> wyDi;
+      private readonly Dictionary<ElementBase, int> wyDi;
 
       private bool RyDg;
 

@@ -17,11 +17,11 @@ namespace fQd
 {
     public partial class wQx : Unr
     {
-        private partial class KeS : IList<VQp>
+        private partial class KeS : IList<ElementBase>
         {
             #region Public Properties
 
-            public IEnumerator<VQp> GetEnumerator()
+            public IEnumerator<ElementBase> GetEnumerator()
             {
                 return ByDa.GetEnumerator();
             }
@@ -31,7 +31,7 @@ namespace fQd
                 return GetEnumerator();
             }
 
-            public void Add(VQp item)
+            public void Add(ElementBase item)
             {
                 ByDa.Add(item);
                 // A row added at the end gets the last position, which is Count - 1 once it is in
@@ -45,17 +45,17 @@ namespace fQd
                 wyDi.Clear();
             }
 
-            public bool Contains(VQp item)
+            public bool Contains(ElementBase item)
             {
                 return wyDi.ContainsKey(item);
             }
 
-            public void CopyTo(VQp[] array, int arrayIndex)
+            public void CopyTo(ElementBase[] array, int arrayIndex)
             {
                 ByDa.CopyTo(array, arrayIndex);
             }
 
-            public bool Remove(VQp item)
+            public bool Remove(ElementBase item)
             {
                 if (!YyDO())
                 {
@@ -79,7 +79,7 @@ namespace fQd
                 return false;
             }
 
-            public void Remove(brh<VQp> nodes)
+            public void Remove(brh<ElementBase> nodes)
             {
                 // Rebuild both the list and the position map from the rows that remain, so every
                 // row maps to its new index. Renumbering one row at a time would leave stale
@@ -101,7 +101,7 @@ namespace fQd
             public int Count { get { return ByDa.Count; } }
             public bool IsReadOnly { get { return false; } }
 
-            public int IndexOf(VQp item)
+            public int IndexOf(ElementBase item)
             {
                 // When YyDO is false, the position comes from a linear search of the list instead
                 // of from the map.
@@ -114,7 +114,7 @@ namespace fQd
                 return wyDi[item];
             }
 
-            public void Insert(int index, VQp item)
+            public void Insert(int index, ElementBase item)
             {
                 ByDa.Insert(index, item);
                 wyDi[item] = index;
@@ -124,18 +124,18 @@ namespace fQd
             public void RemoveAt(int index)
             {
                 // Fetch the row before it is removed so its entry can be dropped from the map.
-                VQp removed = zgc.uT4I(ByDa, index);
+                ElementBase removed = zgc.uT4I(ByDa, index);
                 ByDa.RemoveAt(index);
                 wyDi.Remove(removed);
                 IyDq(index);
             }
 
-            public VQp this[int index]
+            public ElementBase this[int index]
             {
                 get { return ByDa[index]; }
                 set
                 {
-                    VQp previous = ByDa[index];
+                    ElementBase previous = ByDa[index];
                     ByDa[index] = value;
                     // The old row's entry is dropped before the new one is written. If the same
                     // row is assigned back to its own slot, it therefore still ends up mapped to
@@ -151,18 +151,18 @@ namespace fQd
 
             public KeS()
             {
-                ByDa = new List<VQp>();
-                wyDi = new Dictionary<VQp, int>();
+                ByDa = new List<ElementBase>();
+                wyDi = new Dictionary<ElementBase, int>();
             }
             #endregion
 
         }
-        protected class SeK : IEnumerable<VQp>
+        protected class SeK : IEnumerable<ElementBase>
         {
             #region Private Fields
 
             private readonly KeS allNodes;
-            private readonly LPv<Guid, VQp> nodesById;
+            private readonly LPv<Guid, ElementBase> nodesById;
 
             private readonly KeS visibleNodes;
 
@@ -180,14 +180,14 @@ namespace fQd
                 allNodes.DyDR(value);
             }
 
-            public int qyDP(VQp node)
+            public int qyDP(ElementBase node)
             {
                 return visibleNodes.IndexOf(node);
             }
 
             public int tyDk(Guid id)
             {
-                VQp node = hyDE(id);
+                ElementBase node = hyDE(id);
                 if (node != null)
                 {
                     return visibleNodes.IndexOf(node);
@@ -202,17 +202,17 @@ namespace fQd
             public int Count { get { return visibleNodes.Count; } }
 
             [SpecialName]
-            public IEnumerable<VQp> QyDo()
+            public IEnumerable<ElementBase> QyDo()
             {
                 return allNodes;
             }
 
-            public VQp this[int index]
+            public ElementBase this[int index]
             {
                 get { return visibleNodes[index];}
                 set {
                     visibleNodes[index] = value;
-                    nodesById[value.kCP7()] = value;
+                    nodesById[value.GetId()] = value;
                 }
             }
 
@@ -227,7 +227,7 @@ namespace fQd
             /// A row that is already in the full list is only made visible again at its own place.
             /// In that case index is ignored.
             /// </summary>
-            public void Insert(int index, VQp node)
+            public void Insert(int index, ElementBase node)
             {
                 if (allNodes.Contains(node))
                 {
@@ -250,7 +250,7 @@ namespace fQd
                     }
                     else
                     {
-                        VQp previous;
+                        ElementBase previous;
                         int previousIndex;
                         if (index == visibleNodes.Count - 1)
                         {
@@ -273,7 +273,7 @@ namespace fQd
                 }
 
                 // The row is keyed by id only after both lists have accepted it.
-                nodesById[node.kCP7()] = node;
+                nodesById[node.GetId()] = node;
             }
 
             /// <summary>
@@ -282,16 +282,16 @@ namespace fQd
             /// </summary>
             public void ryD3(Guid id)
             {
-                VQp node = hyDE(id);
+                ElementBase node = hyDE(id);
 
                 if (node != null)
                 {
                     nodesById.Remove(id);
-                    nodesById[node.kCP7()] = node;
+                    nodesById[node.GetId()] = node;
                 }
             }
 
-            public void FyD1(brh<VQp> nodes)
+            public void FyD1(brh<ElementBase> nodes)
             {
                 visibleNodes.Remove(nodes);
             }
@@ -302,9 +302,9 @@ namespace fQd
             /// 0,1,2,1,0 and the parent at the first 0, the next three rows are returned. An
             /// unknown parent gives an empty result.
             /// </summary>
-            public brh<VQp> ByDK(VQp parent)
+            public brh<ElementBase> ByDK(ElementBase parent)
             {
-                var descendants = new brh<VQp>();
+                var descendants = new brh<ElementBase>();
 
                 int start = allNodes.IndexOf(parent);
                 if (start >= 0)
@@ -313,7 +313,7 @@ namespace fQd
 
                     for (int i = start + 1; i < allNodes.Count; i++)
                     {
-                        VQp node = allNodes[i];
+                        ElementBase node = allNodes[i];
                         if (node.Indent <= indent)
                             break;
                         descendants.Add(node);
@@ -339,7 +339,7 @@ namespace fQd
                 {
                     while (enumerator.MoveNext())
                     {
-                        VQp node = enumerator.Current;
+                        ElementBase node = enumerator.Current;
                         visibleNodes.Add(node);
                     }
                 }
@@ -358,7 +358,7 @@ namespace fQd
             /// With full [A, B, C, D], visible [A, D] and C being shown, B is hidden, so C goes
             /// after A.
             /// </summary>
-            public void TyDG(VQp node)
+            public void TyDG(ElementBase node)
             {
                 if (visibleNodes.Contains(node))
                     return;
@@ -381,7 +381,7 @@ namespace fQd
 
                 while (i != -1)
                 {
-                    VQp previous;
+                    ElementBase previous;
 
                     try
                     {
@@ -410,12 +410,12 @@ namespace fQd
                 }
             }
 
-            public VQp hyDE(Guid id)
+            public ElementBase hyDE(Guid id)
             {
                 return nodesById[id];
             }
 
-            public IEnumerator<VQp> GetEnumerator()
+            public IEnumerator<ElementBase> GetEnumerator()
             {
                 return visibleNodes.GetEnumerator();
             }
@@ -429,7 +429,7 @@ namespace fQd
             /// A row has children in the full list when the next row is indented deeper. The last
             /// row never has children.
             /// </summary>
-            public bool uyDI(VQp node)
+            public bool uyDI(ElementBase node)
             {
                 int index = allNodes.IndexOf(node);
                 if (index >= allNodes.Count - 1)
@@ -445,7 +445,7 @@ namespace fQd
             /// Same rule as uyDI, applied to the visible list, so a collapsed row reports false
             /// here.
             /// </summary>
-            public bool SyDl(VQp node)
+            public bool SyDl(ElementBase node)
             {
                 int index = visibleNodes.IndexOf(node);
                 if (index >= visibleNodes.Count - 1)
@@ -461,9 +461,9 @@ namespace fQd
             /// Direct children are the rows exactly one level deeper than the parent. The scan
             /// stops at the next row with the parent's own indent.
             /// </summary>
-            public IEnumerable<VQp> lyDZ(VQp parent)
+            public IEnumerable<ElementBase> lyDZ(ElementBase parent)
             {
-                List<VQp> children = new List<VQp>();
+                List<ElementBase> children = new List<ElementBase>();
 
                 int start = allNodes.IndexOf(parent);
 
@@ -473,7 +473,7 @@ namespace fQd
 
                     for (int i = start + 1; i < allNodes.Count; i++)
                     {
-                        VQp node = allNodes[i];
+                        ElementBase node = allNodes[i];
 
                         if (node.Indent == indent + 1)
                             children.Add(node);
@@ -488,9 +488,9 @@ namespace fQd
             /// <summary>
             /// Same rule as lyDZ, applied only to visible rows.
             /// </summary>
-            public IEnumerable<VQp> hyDC(VQp parent)
+            public IEnumerable<ElementBase> hyDC(ElementBase parent)
             {
-                List<VQp> children = new List<VQp>();
+                List<ElementBase> children = new List<ElementBase>();
 
                 int start = visibleNodes.IndexOf(parent);
 
@@ -500,7 +500,7 @@ namespace fQd
 
                     for (int i = start + 1; i < visibleNodes.Count; i++)
                     {
-                        VQp node = visibleNodes[i];
+                        ElementBase node = visibleNodes[i];
 
                         if (node.Indent == indent + 1) 
                             children.Add(node);
@@ -517,17 +517,17 @@ namespace fQd
             /// <summary>
             /// Removes the row from the visible list, the id map and the full list.
             /// </summary>
-            public void Remove(VQp treeNode)
+            public void Remove(ElementBase treeNode)
             {
                 visibleNodes.Remove(treeNode);
-                nodesById.Remove(treeNode.kCP7());
+                nodesById.Remove(treeNode.GetId());
                 allNodes.Remove(treeNode);
             }
 
             public SeK()
             {
                 allNodes = new KeS();
-                nodesById = new LPv<Guid, VQp>();
+                nodesById = new LPv<Guid, ElementBase>();
                 visibleNodes = new KeS();
             }
         }
@@ -539,13 +539,13 @@ namespace fQd
         /// </summary>
         public class Pee : EventArgs
         {
-            private readonly VQp node;
+            private readonly ElementBase node;
             private bool handled;
 
             #region Public Properties
 
             [SpecialName]
-            public VQp ayD2()
+            public ElementBase ayD2()
             {
                 return node;
             }
@@ -566,7 +566,7 @@ namespace fQd
 
             #region Constructors
 
-            public Pee(VQp node)
+            public Pee(ElementBase node)
             {
                 this.node = node;
             }

@@ -8,7 +8,7 @@ namespace fQd
         {
             // Only the first item matching the predicate is passed to AHP, and nothing happens
             // when none matches, but u9z still runs in either case.
-            tQX.VQp item = Wgh.zgc.dTqq<tQX.VQp>(J2v.zHS(), new HgT.ag8<tQX.VQp>(eb.cuu.cvj));
+            tQX.ElementBase item = Wgh.zgc.dTqq<tQX.ElementBase>(J2v.zHS(), new HgT.ag8<tQX.ElementBase>(eb.cuu.cvj));
             if (item != null)
             {
                 J2v.AHP(item);
@@ -26,12 +26,12 @@ namespace fQd
             // by ITqD. Ts74 runs either way, even when that step was skipped.
             if (!tC26())
             {
-                bC25(Wgh.zgc.ITqD<System.Guid>(Wgh.zgc.Select<tQX.VQp, System.Guid>(hVH, new YgM.igb<tQX.VQp, System.Guid>(eb.cuu.cvk))));
+                bC25(Wgh.zgc.ITqD<System.Guid>(Wgh.zgc.Select<tQX.ElementBase, System.Guid>(hVH, new YgM.igb<tQX.ElementBase, System.Guid>(eb.cuu.cvk))));
             }
             Ts74(false, false);
         }
 
-        protected internal void qHh(tQX.VQp item, QvZ.Sv4 mouse, bool ignoreModifiers = false)
+        protected internal void qHh(tQX.ElementBase item, QvZ.Sv4 mouse, bool ignoreModifiers = false)
         {
             u9z();
             nQS.jQM row = q9i(item);
@@ -39,14 +39,14 @@ namespace fQd
             {
                 return;
             }
-            Vxq4.vxqL location = e9N(row, mouse.Location);
+            global::Geometry.Vector2D location = e9N(row, mouse.Location);
             // Any button other than Left returns here, before the modifier checks, so a right
             // click never toggles or extends the selection.
             if (mouse.HvP5() != Quaratia.Platform.AxMouseButtons.Left)
             {
                 mouse.evkM(true);
-                AF5(item.kCP7());
-                mFN(item.kCP7());
+                AF5(item.GetId());
+                mFN(item.GetId());
                 row.KCRy(location);
                 return;
             }
@@ -54,26 +54,26 @@ namespace fQd
             // selection to this item.
             if (kC2P() && !ignoreModifiers)
             {
-                if (DNa.wNu.eTDt(nvU.jvX.Nv3v().yCtE()))
+                if (DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE()))
                 {
                     FC28(item);
                     return;
                 }
                 // A range click needs either a value from TFn or a non-empty selection to start
                 // from; otherwise it falls through to a plain click.
-                if (DNa.wNu.aTbz(nvU.jvX.Nv3v().yCtE()) && (TFn() != null || Wgh.zgc.PTqx<System.Guid>(xFQ())))
+                if (DNa.wNu.aTbz(AppRuntime.AppHost.Services.yCtE()) && (TFn() != null || Wgh.zgc.PTqx<System.Guid>(xFQ())))
                 {
                     qHM(item);
                     return;
                 }
             }
-            AF5(item.kCP7());
-            mFN(item.kCP7());
+            AF5(item.GetId());
+            mFN(item.GetId());
             row.VCRx(location);
             EHm(item, -1);
         }
 
-        private void qHM(tQX.VQp item)
+        private void qHM(tQX.ElementBase item)
         {
             // If the start point is no longer among the selected ids, it is moved to the first
             // selected id. A range across different parents is then dropped without any change.
@@ -83,14 +83,14 @@ namespace fQd
                 {
                     AF5(xFQ()[0]);
                 }
-                if (TFn().DCPw() != item.DCPw())
+                if (TFn().GetParent() != item.GetParent())
                 {
                     return;
                 }
             }
             Jr9.brh<System.Guid> ids = new Jr9.brh<System.Guid>();
-            tQX.VQp first = TFn();
-            tQX.VQp last = item;
+            tQX.ElementBase first = TFn();
+            tQX.ElementBase last = item;
             // oHy returns true when both items are the same, so clicking the start item selects
             // only that item.
             bool nested = oHy(TFn(), item);
@@ -101,7 +101,7 @@ namespace fQd
                 nested = oHy(last, first);
                 if (nested)
                 {
-                    tQX.VQp swap = first;
+                    tQX.ElementBase swap = first;
                     first = last;
                     last = swap;
                 }
@@ -110,37 +110,37 @@ namespace fQd
             {
                 // This stops at first's parent, so first itself is included, and a null parent of
                 // a top-level first ends the walk at the root.
-                for (tQX.VQp current = last; current != first.DCPw(); current = current.DCPw())
+                for (tQX.ElementBase current = last; current != first.GetParent(); current = current.GetParent())
                 {
-                    ids.Add(current.kCP7());
+                    ids.Add(current.GetId());
                 }
             }
-            else if ((first.DCPw() == null && last.DCPw() == null)
-                || (first.DCPw() != null && Wgh.zgc.zT4Q<tQX.VQp>(first.DCPw().DNJ(), last)))
+            else if ((first.GetParent() == null && last.GetParent() == null)
+                || (first.GetParent() != null && Wgh.zgc.zT4Q<tQX.ElementBase>(first.GetParent().DNJ(), last)))
             {
-                int index = first.pNI();
-                int lastIndex = last.pNI();
+                int index = first.GetIndex();
+                int lastIndex = last.GetIndex();
                 // Items are ordered by pNI, so the range is the same whichever end was clicked
                 // first.
                 if (lastIndex < index)
                 {
-                    tQX.VQp swap = first;
+                    tQX.ElementBase swap = first;
                     first = last;
                     last = swap;
-                    index = first.pNI();
-                    lastIndex = last.pNI();
+                    index = first.GetIndex();
+                    lastIndex = last.GetIndex();
                 }
-                tQX.VQp current = first;
+                tQX.ElementBase current = first;
                 for (; index <= lastIndex; index++)
                 {
-                    ids.Add(current.kCP7());
-                    if (current.DCPw() == null)
+                    ids.Add(current.GetId());
+                    if (current.GetParent() == null)
                     {
                         // Top-level items take the next sibling by scanning hVH after the current
                         // position for the next item with the same (null) parent.
-                        foreach (tQX.VQp next in Wgh.zgc.fTqz<tQX.VQp>(hVH, hVH.qyDP(current) + 1))
+                        foreach (tQX.ElementBase next in Wgh.zgc.fTqz<tQX.ElementBase>(hVH, hVH.qyDP(current) + 1))
                         {
-                            if (next.DCPw() == current.DCPw())
+                            if (next.GetParent() == current.GetParent())
                             {
                                 current = next;
                                 break;
@@ -155,24 +155,24 @@ namespace fQd
             }
             else
             {
-                ids.Add(first.kCP7());
-                ids.Add(last.kCP7());
+                ids.Add(first.GetId());
+                ids.Add(last.GetId());
             }
             LC2a();
             bC25(Wgh.zgc.ITqD<System.Guid>(ids));
             LC2a();
-            mFN(item.kCP7());
+            mFN(item.GetId());
         }
 
-        protected virtual void FC28(tQX.VQp item)
+        protected virtual void FC28(tQX.ElementBase item)
         {
             // A selected item is removed only while others remain, so a toggle click never empties
             // the selection.
-            if (xFQ().Contains(item.kCP7()))
+            if (xFQ().Contains(item.GetId()))
             {
                 if (xFQ().Count > 1)
                 {
-                    LC2c(item.kCP7());
+                    LC2c(item.GetId());
                 }
                 return;
             }
@@ -183,26 +183,26 @@ namespace fQd
             }
             // When tC26 holds, only items sharing the parent of the first selected item can be
             // added.
-            if (tC26() && y9g(xFQ()[0]).DCPw() != item.DCPw())
+            if (tC26() && y9g(xFQ()[0]).GetParent() != item.GetParent())
             {
                 return;
             }
-            qC2F(item.kCP7());
-            AF5(item.kCP7());
-            mFN(item.kCP7());
+            qC2F(item.GetId());
+            AF5(item.GetId());
+            mFN(item.GetId());
         }
 
-        private bool oHy(tQX.VQp ancestor, tQX.VQp item)
+        private bool oHy(tQX.ElementBase ancestor, tQX.ElementBase item)
         {
             // An item counts as its own ancestor.
             if (ancestor == item)
             {
                 return true;
             }
-            tQX.VQp parent = item;
+            tQX.ElementBase parent = item;
             while (parent != null)
             {
-                parent = parent.DCPw();
+                parent = parent.GetParent();
                 if (parent == ancestor)
                 {
                     return true;
@@ -216,7 +216,7 @@ namespace fQd
             TH0(QFi());
         }
 
-        protected internal void TH0(tQX.VQp item)
+        protected internal void TH0(tQX.ElementBase item)
         {
             if (item == null)
             {
@@ -224,9 +224,9 @@ namespace fQd
             }
             // While scrolling is not possible yet, the id is stored in C2q and nothing scrolls
             // now.
-            if (EFj() || P2B || c2J || Wgh.zgc.PTqx<tQX.VQp>(A24))
+            if (EFj() || P2B || c2J || Wgh.zgc.PTqx<tQX.ElementBase>(A24))
             {
-                C2q = item.kCP7();
+                C2q = item.GetId();
                 return;
             }
             int index = m9P(item);
@@ -238,22 +238,22 @@ namespace fQd
             double top = V9c(index) + Qso1().Y;
             // If the row's top is off screen, the view scrolls so the top is at the view's upper
             // edge.
-            if (!view.Contains(new Vxq4.vxqL(Host.GCG9().X, top)))
+            if (!view.Contains(new global::Geometry.Vector2D(Host.GCG9().X, top)))
             {
-                Host.NCGf(new Vxq4.vxqL(Host.GCG9().X, top));
+                Host.NCGf(new global::Geometry.Vector2D(Host.GCG9().X, top));
                 return;
             }
             int height = UC2H(item);
             // If only the bottom is hidden, the view scrolls so the row's bottom meets the view's
             // lower edge. For example, view height 300, row height 40 and top 500 scroll to 240.
             // Rows taller than the view are left alone.
-            if (view.Height > height && !view.Contains(new Vxq4.vxqL(Host.GCG9().X, top + height)))
+            if (view.Height > height && !view.Contains(new global::Geometry.Vector2D(Host.GCG9().X, top + height)))
             {
-                Host.NCGf(new Vxq4.vxqL(Host.GCG9().X, top - view.Height + height));
+                Host.NCGf(new global::Geometry.Vector2D(Host.GCG9().X, top - view.Height + height));
             }
         }
 
-        protected internal bool mHv(tQX.VQp item)
+        protected internal bool mHv(tQX.ElementBase item)
         {
             int index = m9P(item);
             if (index < 0)
@@ -262,7 +262,7 @@ namespace fQd
             }
             gxqi.Qxqy view = new gxqi.Qxqy(Host.GCG9(), Host.SCGZ());
             double top = V9c(index) + Qso1().Y;
-            return view.Contains(new Vxq4.vxqL(Host.GCG9().X, top));
+            return view.Contains(new global::Geometry.Vector2D(Host.GCG9().X, top));
         }
 
         public override void OnPaint(rvy.pvb args)
@@ -274,14 +274,14 @@ namespace fQd
             }
             foreach (nQS.jQM row in cVd)
             {
-                tQX.VQp rowItem = row.Aes();
+                tQX.ElementBase rowItem = row.Aes();
                 // The separator is not drawn under the last item in hVH.
                 if (rowItem.Lce() && m9P(rowItem) != hVH.Count - 1)
                 {
                     nxAg.NxAU borderColor = norratra.HtN.avcn().PopupBorderColor;
                     TxA2.zxA9 borderBrush = borderColor.lm7n(1d);
                     gxqi.Qxqy bounds = row.ms8t();
-                    context.oCyy(borderBrush, bounds.mWyu(), row.ms8t().rWy4() + new Vxq4.vxqL(1d, 0d));
+                    context.oCyy(borderBrush, bounds.mWyu(), row.ms8t().rWy4() + new global::Geometry.Vector2D(1d, 0d));
                 }
             }
             base.OnPaint(args);
@@ -298,7 +298,7 @@ namespace fQd
             int markerX = 9;
             if (RVb != -1)
             {
-                tQX.VQp target = F91(RVb);
+                tQX.ElementBase target = F91(RVb);
                 nQS.jQM targetRow = q9i(target);
                 if (targetRow != null)
                 {
@@ -327,7 +327,7 @@ namespace fQd
             {
                 markerX = 5;
             }
-            norratra.HtN.fveg(context, new Vxq4.vxqL(markerX, markerY), Width, z2G, true);
+            norratra.HtN.fveg(context, new global::Geometry.Vector2D(markerX, markerY), Width, z2G, true);
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -344,16 +344,16 @@ namespace fQd
                 // drawn last.
                 if (row.Aes().Current)
                 {
-                    rxAc.FxAB selection = new rxAc.FxAB(default(System.Nullable<QxQd.SxQx>), Quaratia.Platform.BoxModel.BorderBox);
-                    selection.VmNu(new QxQd.SxQx(0d));
-                    selection.Amce((nxqb.SxqR)row.ms8t());
+                    rxAc.PathData selection = new rxAc.PathData(default(System.Nullable<global::Quaratia.RectD>), Quaratia.Platform.BoxModel.BorderBox);
+                    selection.VmNu(new global::Quaratia.RectD(0d));
+                    selection.Amce((nxqb.IPointQuad)row.ms8t());
                     context.gCy3(lFr(), selection);
                 }
                 if (row.RsoB())
                 {
-                    rxAc.FxAB hover = new rxAc.FxAB(default(System.Nullable<QxQd.SxQx>), Quaratia.Platform.BoxModel.BorderBox);
-                    hover.VmNu(new QxQd.SxQx(0d));
-                    hover.Amce((nxqb.SxqR)row.ms8t());
+                    rxAc.PathData hover = new rxAc.PathData(default(System.Nullable<global::Quaratia.RectD>), Quaratia.Platform.BoxModel.BorderBox);
+                    hover.VmNu(new global::Quaratia.RectD(0d));
+                    hover.Amce((nxqb.IPointQuad)row.ms8t());
                     context.gCy3(TFX(), hover);
                 }
             }
@@ -397,15 +397,15 @@ namespace fQd
             L2m = value;
         }
 
-        private void qHs(System.Collections.Generic.IEnumerable<tQX.VQp> items)
+        private void qHs(System.Collections.Generic.IEnumerable<tQX.ElementBase> items)
         {
-            foreach (tQX.VQp item in items)
+            foreach (tQX.ElementBase item in items)
             {
                 EHm(item, -1);
             }
         }
 
-        public void EHm(tQX.VQp item, int index = -1)
+        public void EHm(tQX.ElementBase item, int index = -1)
         {
             // A missing Host throws before the null item check, so even a null item fails here.
             if (Host == null)
@@ -427,7 +427,7 @@ namespace fQd
                 index = m9P(item);
             }
             double width;
-            cxuS.UxuM hostSize = Host.SCGZ();
+            global::Quaratia.SizeD hostSize = Host.SCGZ();
             // The wider of the host and this control is used, so the area reaches the full visible
             // width.
             if (hostSize.Width > Width)

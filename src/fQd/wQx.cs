@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
-using VQp = tQX.VQp;
+using VQp = tQX.ElementBase;
 
 namespace fQd
 {
@@ -21,11 +21,11 @@ public partial class wQx : Gnl.Unr
 
 	private bool isDirty = false;
 
-	private Vxq4.vxqL layoutState;
+	private global::Geometry.Vector2D layoutState;
 
 	public readonly List<nQS.jQM> Models;
 
-	protected V0H.H0d renderState;
+	protected V0H.TextLabel renderState;
 
 	protected readonly SeK children;
 
@@ -95,7 +95,7 @@ public partial class wQx : Gnl.Unr
 
 	protected bool isTemplate;
 
-	private Vxq4.vxqL savedLayoutState = null;
+	private global::Geometry.Vector2D savedLayoutState = null;
 
 	private Guid sourceId;
 
@@ -117,7 +117,7 @@ public partial class wQx : Gnl.Unr
 
 	private GOm.vOw dragState;
 
-	private tOu.COq constraintChange = tOu.COq.None;
+	private tOu.ICachedVectorSource constraintChange = tOu.ICachedVectorSource.None;
 
 	private bool hasPendingLayout = false;
 
@@ -377,7 +377,7 @@ public partial class wQx : Gnl.Unr
 			}
 			else
 			{
-				id = item.kCP7();
+				id = item.GetId();
 			}
 			SelectOnly(id);
 		}
@@ -537,7 +537,7 @@ public partial class wQx : Gnl.Unr
 			if (recursive)
 			{
 				// The recursion has no cycle guard and relies on DNJ describing a tree.
-				foreach (VQp child in item.DNJ())
+				foreach (VQp child in item.GetChildren())
 				{
 					RefreshItem(child, true);
 				}

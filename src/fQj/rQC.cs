@@ -1,6 +1,6 @@
 using C20;
 using Cvq;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Gnl;
 using gxqi;
 using Jr9;
@@ -12,7 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using tn0;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using YvD;
 using zQ6;
 using zuJ;
@@ -452,7 +452,7 @@ namespace fQj
 			if (Host != null)
 			{
 				Vnt host = Host;
-				UxuM size = Size.xWJ6(Host.SCGZ());
+				UxuM size = Size.Max(Host.SCGZ());
 				Size = size;
 				host.Ms2R(size);
 			}
@@ -478,7 +478,7 @@ namespace fQj
 			// Scrolls back to the start when there are items but none are shown.
 			if (Sff().Count > 0 && Wgh.zgc.PTqx(shownItems))
 			{
-				Host.rsFz(vxqL.LWMP);
+				Host.rsFz(vxqL.Zero);
 			}
 		}
 

@@ -5,7 +5,7 @@ namespace fS8
     using Ix7j;
     using PM6;
     using System;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
     using XSA;
     using YJv;
     using YUv;
@@ -28,7 +28,7 @@ namespace fS8
         {
             // Caches the height of one placeholder line so later drags can convert a height into a
             // line count.
-            this.oneLineHeight = this.vyqL().LoremIpsumSize().Size.LWuJ();
+            this.oneLineHeight = this.vyqL().LoremIpsumSize().Size.Area;
             this.ey4G.r00O().VerticalAlignment = AxStringAlignment.Near;
         }
 
@@ -38,7 +38,7 @@ namespace fS8
             var size = this.ey4G.Size;
             // Rounds up so any partial line still gets text, e.g. a height of 25 with 10-unit
             // lines gives 3 lines.
-            var lineCount = (int)Math.Ceiling(size.LWuJ() / this.oneLineHeight);
+            var lineCount = (int)Math.Ceiling(size.Area / this.oneLineHeight);
             this.vyqL().SetMultipleLoremIpsum(lineCount);
         }
 

@@ -4,7 +4,7 @@ using KUQl;
 using m12L;
 using oOIL;
 using q1JU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace fUQ0
 {

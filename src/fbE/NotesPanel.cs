@@ -207,20 +207,20 @@ namespace fbE {
             AnnotationsView.qj9b();
         }
 
-        void OnSearchResultSelected(object sender, vJ8 e) {
-            OJm match = e.P22P().X22Q();
-            SearchMatchType matchType = match.g223();
+        void OnSearchResultSelected(object sender, SearchResultEventArgs e) {
+            SearchMatch match = e.GetResult().X22Q();
+            SearchMatchType matchType = match.GetMatchType();
 
             // Design notes carry their section and field in the match data; the page is opened
             // first, then the panel is shown, then the matching diagram is activated, so the
             // highlight lands in the view of the right page.
             if (matchType == SearchMatchType.DesignNote) {
-                NavigateToPage(match.X22R(), Guid.Empty);
+                NavigateToPage(match.GetId(), Guid.Empty);
                 Client.siP().LFK6(this, false);
-                qrNj section = (qrNj)match.e22d()["section"];
-                XRB field = (XRB)match.e22d()[xraI.qESJ(35244)];
-                if (match.F22u() != null) {
-                    ActivateDiagram((sR1)match.F22u());
+                qrNj section = (qrNj)match.GetProperties()["section"];
+                XRB field = (XRB)match.GetProperties()[xraI.qESJ(35244)];
+                if (match.GetTarget() != null) {
+                    ActivateDiagram((sR1)match.GetTarget());
                 }
 
                 hrNc current = AnnotationsView.cjml();
@@ -231,7 +231,7 @@ namespace fbE {
                     Client.vF3y(null);
                 }
 
-                AnnotationsView.Replace(field, section, match.C22S(), match.Q22y(), e.P22P().o22h());
+                AnnotationsView.Replace(field, section, match.GetStart(), match.GetLength(), e.GetResult().o22h());
                 return;
             }
 
@@ -246,16 +246,16 @@ namespace fbE {
 
             // Page notes are handled only when the matched object is an f9C; other owners fall
             // through without navigating.
-            if (!(match.F22u() is f9C)) {
+            if (!(match.GetTarget() is f9C)) {
                 return;
             }
 
-            NavigateToPage(match.X22R(), Guid.Empty);
-            qrNj pageSection = (qrNj)match.e22d()["section"];
+            NavigateToPage(match.GetId(), Guid.Empty);
+            qrNj pageSection = (qrNj)match.GetProperties()["section"];
             // The page fragment field set is pointed at the matched section by name before the
             // view highlights it, so the highlight uses that section's fields.
             Client.bF35().PageFragmentAnnotationFieldSet.Dn6r().Yn6M(pageSection.Name);
-            AnnotationsView.Ijm2(pageSection, match.C22S(), match.Q22y(), e.P22P().o22h());
+            AnnotationsView.Ijm2(pageSection, match.GetStart(), match.GetLength(), e.GetResult().o22h());
             Client.siP().LFK6(this, false);
         }
 

@@ -15,10 +15,10 @@ namespace fcZD
 		private static readonly BMwZ.mMwX alternateCursor;
 		private readonly Yc1m.xc1d helper;
 		private bool isDrawing;
-		private System.Collections.Generic.List<xAPw.dAPE> previewPoints;
-		private xAPw.dAPE startPoint;
-		private xAPw.dAPE currentPoint;
-		private xAPw.dAPE endPoint;
+		private System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> previewPoints;
+		private global::Quaratia.Geometry.Vector2D startPoint;
+		private global::Quaratia.Geometry.Vector2D currentPoint;
+		private global::Quaratia.Geometry.Vector2D endPoint;
 		private Quaratia.DocumentModel.Objects.Connector connector;
 		private System.Guid connectorId;
 		private eI6b.FI6j startObject;
@@ -147,7 +147,7 @@ namespace fcZD
 		/// Begins a drag from a given point without a mouse press; any earlier end target is
 		/// cleared.
 		/// </summary>
-		public void LcZC(xAPw.dAPE point)
+		public void LcZC(global::Quaratia.Geometry.Vector2D point)
 		{
 			startPoint = point;
 			isDrawing = true;
@@ -187,7 +187,7 @@ namespace fcZD
 			qcSU(null);
 			return true;
 		}
-		private xAPw.dAPE GetConnectorLocation(eI6b.FI6j element, System.Guid connectorName)
+		private global::Quaratia.Geometry.Vector2D GetConnectorLocation(eI6b.FI6j element, System.Guid connectorName)
 		{
 			// Throws if the object has no connection point with this name.
 			Quaratia.DocumentModel.Objects.ConnectorPoint connectorPoint = element.ConnectorPoints[connectorName];
@@ -208,7 +208,7 @@ namespace fcZD
 			{
 				return base.eLao(editor, mouseArgs, canvas);
 			}
-			xAPw.dAPE start = startPoint;
+			global::Quaratia.Geometry.Vector2D start = startPoint;
 			Quaratia.Platform.Position startDirection = Quaratia.Platform.Position.None;
 			if (wcSg() != null)
 			{
@@ -216,7 +216,7 @@ namespace fcZD
 				start = GetConnectorLocation(wcSg(), VcSV());
 				startDirection = startConnectorPoint.lykJ(wcSg().SizingRect);
 			}
-			xAPw.dAPE end = currentPoint;
+			global::Quaratia.Geometry.Vector2D end = currentPoint;
 			Quaratia.Platform.Position endDirection = Quaratia.Platform.Position.None;
 			// The end only snaps to the hovered connection point when it differs from the start
 			// point; hovering the start point itself leaves the preview ending at the cursor.
@@ -238,7 +238,7 @@ namespace fcZD
 			// takes a routed path from the connector grid.
 			if (c1Rc.l1RN.Line(Y1pD.T1p7.ConnectorType) || c1Rc.l1RN.p1Rb(Y1pD.T1p7.ConnectorType))
 			{
-				previewPoints = new System.Collections.Generic.List<xAPw.dAPE>
+				previewPoints = new System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D>
 				{
 					start,
 					end
@@ -247,7 +247,7 @@ namespace fcZD
 			else
 			{
 				SIDp.xID2 grid = editor.Ccjf();
-				previewPoints = eVaz.mVap.lVD1<xAPw.dAPE>(Quaratia.DocumentModel.Objects.ConnectorGrid.Vyk1(grid, query, grid.CLCo()));
+				previewPoints = eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(Quaratia.DocumentModel.Objects.ConnectorGrid.Vyk1(grid, query, grid.CLCo()));
 			}
 			// Requests a repaint so NLkb draws the updated preview.
 			editor.WcU2();
@@ -279,7 +279,7 @@ namespace fcZD
 					newConnector.EndObj = xcS1();
 					newConnector.EndConnectorName = fcSA();
 					newConnector.EndPoint = endPoint;
-					xAPw.dAPE start;
+					global::Quaratia.Geometry.Vector2D start;
 					// With a named start connection point, the start comes from the connector
 					// itself, as set up by the start object and name assigned above; otherwise the
 					// raw press location is used.
@@ -351,21 +351,21 @@ namespace fcZD
 			{
 				// The curve is drawn as one cubic Bezier from start through two control points,
 				// both derived from the pivot, to end.
-				xAPw.dAPE pivot = Quaratia.DocumentModel.Objects.Connector.cylQ(previewPoints[0], previewPoints[1], wcSg(), BcSL());
-				xAPw.dAPE firstControlPoint;
-				xAPw.dAPE secondControlPoint;
+				global::Quaratia.Geometry.Vector2D pivot = Quaratia.DocumentModel.Objects.Connector.cylQ(previewPoints[0], previewPoints[1], wcSg(), BcSL());
+				global::Quaratia.Geometry.Vector2D firstControlPoint;
+				global::Quaratia.Geometry.Vector2D secondControlPoint;
 				Quaratia.DocumentModel.Objects.Connector.kylh(previewPoints[0], previewPoints[1], pivot, out firstControlPoint, out secondControlPoint);
-				AAfl.fAfK path = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
-				path.XAvW(new BAW8.OAW4(1.0));
+				AAfl.ShapePath path = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
+				path.XAvW(new BAW8.BoundingBox(1.0));
 				path.BoxModel = Quaratia.Platform.BoxModel.Pre7;
-				path.VAvU(new xAPw.dAPE[] { previewPoints[0], firstControlPoint, secondControlPoint, previewPoints[1] }, true);
+				path.VAvU(new global::Quaratia.Geometry.Vector2D[] { previewPoints[0], firstControlPoint, secondControlPoint, previewPoints[1] }, true);
 				canvas.nFgu(pen, path);
 				return;
 			}
 			// The routed path is stored back into previewPoints, so each repaint reprocesses the
 			// previous result.
-			previewPoints = eVaz.mVap.lVD1<xAPw.dAPE>(AAfl.fAfK.OAvg(previewPoints.ToArray(), 1.0));
-			canvas.DFgZ(pen, eVaz.mVap.eVCO<xAPw.dAPE>(eVaz.mVap.Select<xAPw.dAPE, xAPw.dAPE>(previewPoints, point => point)));
+			previewPoints = eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(AAfl.ShapePath.OAvg(previewPoints.ToArray(), 1.0));
+			canvas.DFgZ(pen, eVaz.mVap.eVCO<global::Quaratia.Geometry.Vector2D>(eVaz.mVap.Select<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(previewPoints, point => point)));
 		}
 		internal static bool vFKc()
 		{

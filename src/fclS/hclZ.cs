@@ -1,9 +1,9 @@
 using ecly;
 using Lc1K;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using XOFN;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace fclS
 {

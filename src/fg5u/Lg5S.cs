@@ -24,7 +24,7 @@ namespace fg5u
         #endregion
 
         #region Constructors
-        public dIDy.IIDI qg4O() => Client.hLn7();
+        public dIDy.DesignDocument qg4O() => Client.hLn7();
         #endregion
 
         #region Methods
@@ -66,27 +66,27 @@ namespace fg5u
         private void BuildLayout()
         {
             // layout
-            WUWq.fUWM layout = new WUWq.fUWM();
+            WUWq.GridDefinition layout = new WUWq.GridDefinition();
             layout.bUWD(new[] {
-                    iU02.OU0J.VUWy,
-                    iU02.OU0J.PUWI });
+                    iU02.GridSize.VUWy,
+                    iU02.GridSize.PUWI });
             layout.iUWR(new[] {
-                    iU02.OU0J.PUWI });
-            layout.KO99(new BAW8.OAW4(0, 0, 0, 5));
+                    iU02.GridSize.PUWI });
+            layout.KO99(new BAW8.BoundingBox(0, 0, 0, 5));
             layout.EUW5(5);
             layout.PUWJ(10);
 
             // tree buttons
-            WUWq.fUWM buttonPanel = new WUWq.fUWM();
+            WUWq.GridDefinition buttonPanel = new WUWq.GridDefinition();
             buttonPanel.PUWJ(10);
             buttonPanel.bUWD(new[] {
-                    iU02.OU0J.VUWy });
+                    iU02.GridSize.VUWy });
             buttonPanel.iUWR(new[] {
-                    iU02.OU0J.VUWy,
-                    iU02.OU0J.VUWy,
-                    iU02.OU0J.VUWy,
-                    iU02.OU0J.VUWy,
-                    iU02.OU0J.PUWI });
+                    iU02.GridSize.VUWy,
+                    iU02.GridSize.VUWy,
+                    iU02.GridSize.VUWy,
+                    iU02.GridSize.VUWy,
+                    iU02.GridSize.PUWI });
 
             // Only set when spec generation is allowed; otherwise addButton is used instead, and
             // the two branches below must stay matched.
@@ -123,7 +123,7 @@ namespace fg5u
                 ToolTip = AIVB.sIVi.UIVh("53D014E12D4C2604312731D92BD806F2")
             };
 
-            vUEa.oUEl deleteAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, new BAW8.OAW4())
+            vUEa.oUEl deleteAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, new BAW8.BoundingBox())
             {
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far,
                 Content = deleteButton

@@ -25,7 +25,7 @@ using lLQ0;
 
 namespace fgQS
 {
-    public class ygQZ : fUWM, WgmM
+    public class ygQZ : GridDefinition, WgmM
     {
         cUXi importList;
         /// <summary>
@@ -49,14 +49,14 @@ namespace fgQS
         {
             itemInfos = new Dictionary<wOMe, ygQF>();
 
-            bUWD(new OU0J[2]
+            bUWD(new GridSize[2]
             {
-                OU0J.VUWy,
-                OU0J.PUWI
+                GridSize.VUWy,
+                GridSize.PUWI
             });
-            iUWR(new OU0J[1]
+            iUWR(new GridSize[1]
             {
-                OU0J.PUWI
+                GridSize.PUWI
             });
 
             model = a;
@@ -104,7 +104,7 @@ namespace fgQS
 				ApplicationStrings.QuaratiaPkgViewMsgcolumn,
 				ApplicationStrings.QuaratiaPkgViewPathcolumn
 				};
-            importList.KO99(new OAW4(1d, 0d, 0d, 0d));
+            importList.KO99(new BoundingBox(1d, 0d, 0d, 0d));
             importList.YUKF(OnSelectionChanged);
             importList.vUKH(OnItemEdited);
             #endregion
@@ -149,17 +149,17 @@ namespace fgQS
 						ignoreAllButton
 			});
 
-            fUWM listStack = new fUWM();
-            listStack.bUWD(new OU0J[1]
+            GridDefinition listStack = new GridDefinition();
+            listStack.bUWD(new GridSize[1]
             {
-                OU0J.PUWI
+                GridSize.PUWI
             });
-            listStack.iUWR(new OU0J[2]
+            listStack.iUWR(new GridSize[2]
             {
-                OU0J.PUWI,
-                OU0J.VUWy
+                GridSize.PUWI,
+                GridSize.VUWy
             });
-            listStack.KO99(new OAW4(0d, 10d, 0d, 0d));
+            listStack.KO99(new BoundingBox(0d, 10d, 0d, 0d));
             listStack.pUWp(15d);
             vOFS(hintLabel, true);
             // The list, and below it the button bar, go into the inner stack, which sits under the

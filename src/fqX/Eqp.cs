@@ -135,7 +135,7 @@ namespace fqX
             Yt49.UCD5();
         }
 
-        private void OnGeometryEdited(object a, i2D<(Qxqy, GeometryEditType)> b)
+        private void OnGeometryEdited(object a, ValueEventArgs<(Qxqy, GeometryEditType)> b)
         {
             Yt49.SCDU(b.Value.Item1, b.Value.Item2);
         }

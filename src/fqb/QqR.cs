@@ -9,7 +9,7 @@ namespace fqb
 	/// <summary>
 	/// Label shown for a user, holding that user's info and id.
 	/// </summary>
-	public class QqR : H0d, wqZ
+	public class QqR : TextLabel, wqZ
 	{
 		private static readonly string caption;
 

@@ -6,7 +6,7 @@ using System.Xml.Linq;
 
 namespace frSq
 {
-	public class IrSu : WrSU.krSJ
+	public class IrSu : WrSU.FilterPrimitive
 	{
 		internal double[][] ec37;
 
@@ -62,7 +62,7 @@ namespace frSq
 }
 namespace lrS3
 {
-	public class HrSG : WrSU.krSJ
+	public class HrSG : WrSU.FilterPrimitive
 	{
 		internal bool cc3G;
 		internal double Vc3O;
@@ -86,7 +86,7 @@ namespace lrS3
 }
 namespace MrSf
 {
-	public class DrSd : WrSU.krSJ
+	public class DrSd : WrSU.FilterPrimitive
 	{
 		internal irxv.srxh dc32;
 
@@ -106,7 +106,7 @@ namespace MrSf
 }
 namespace JrSi
 {
-	public class DrSX : WrSU.krSJ
+	public class DrSX : WrSU.FilterPrimitive
 	{
 		internal double Oc3g;
 
@@ -126,10 +126,10 @@ namespace JrSi
 }
 namespace IrSR
 {
-	public class urSY : WrSU.krSJ
+	public class urSY : WrSU.FilterPrimitive
 	{
 		internal Quaratia.Platform.Drawing.PorterDuffOperation dc3Y;
-		internal jrS6.CrSH yc3n;
+		internal jrS6.FilterNode yc3n;
 		private readonly double[] parameters;
 		private static readonly rdm.ods<string, Quaratia.Platform.Drawing.PorterDuffOperation> operationsByName;
 
@@ -185,16 +185,16 @@ namespace IrSR
 }
 namespace GrSI
 {
-	public class LrS9 : WrSU.krSJ
+	public class LrS9 : WrSU.FilterPrimitive
 	{
-		internal readonly List<jrS6.CrSH> Jc3E;
+		internal readonly List<jrS6.FilterNode> Jc3E;
 
 		public override System.Xml.Linq.XElement dFWH()
 		{
 			XElement xElement = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(531280));
 			// Each layer is wrapped in its own child element. Unlike the other writers here, Kcib
 			// is not called on this one.
-			foreach (jrS6.CrSH item in Jc3E)
+			foreach (jrS6.FilterNode item in Jc3E)
 			{
 				XElement xElement2 = new XElement(drV4.QrVE.RnBi + fraD.xraI.qESJ(531298));
 				xElement2.Add(item.xciC(fraD.xraI.qESJ(158568)));
@@ -206,7 +206,7 @@ namespace GrSI
 		public LrS9()
 		{
 			Lraj.eraw.uYtZJ6();
-			Jc3E = new List<jrS6.CrSH>();
+			Jc3E = new List<jrS6.FilterNode>();
 		}
 	}
 }

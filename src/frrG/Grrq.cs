@@ -3,7 +3,7 @@ using System;
 using BGc;
 using Lrrt;
 using HrrX;
-using pVal = qreK.OreN;
+using pVal = qreK.PropertyValue;
 
 using Trexs = Trex.GreV<System.Guid>;
 

@@ -11,8 +11,8 @@ namespace frvO
             row.Vertical = false;
             row.Height = brtD;
             row.IOM4(11);
-            row.KO99(new BAW8.OAW4(0, 0, 0, 15));
-            POUh.aOUm horizontalGroup = new POUh.aOUm(true);
+            row.KO99(new BAW8.BoundingBox(0, 0, 0, 15));
+            POUh.SimpleButtonGroup horizontalGroup = new POUh.SimpleButtonGroup(true);
             // Each group is passed to the shared nrED helper before it is mapped to a property, so
             // both groups get the same treatment.
             yrEC.nrED.lrtT(horizontalGroup);
@@ -20,7 +20,7 @@ namespace frvO
             // selection maps to that property; the four buttons below are therefore in a fixed
             // order.
             ird1[horizontalGroup] = Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT;
-            POUh.aOUm verticalGroup = new POUh.aOUm(true);
+            POUh.SimpleButtonGroup verticalGroup = new POUh.SimpleButtonGroup(true);
             yrEC.nrED.lrtT(verticalGroup);
             ird1[verticalGroup] = Quaratia.Constants.PName.VERTICAL_ALIGNMENT;
             // Button order here is left, center, right, then the fourth icon; reordering changes
@@ -41,14 +41,14 @@ namespace frvO
             mtr.Jtx section = new mtr.Jtx(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62850)), lLQ0.ELQe.ULf1(62724), false, false, -1, false);
             hOM0.wOMe boxes = new hOM0.wOMe(true, 0, true) { Vertical = false };
             boxes.IOM4(22);
-            boxes.KO99(new BAW8.OAW4(0, 5, 15, 20));
-            WUWq.fUWM leftBox = yrEC.nrED.rrti(lLQ0.ELQe.ULf1(62666), left, 2, Quaratia.Platform.ControlSize.Micro);
+            boxes.KO99(new BAW8.BoundingBox(0, 5, 15, 20));
+            WUWq.GridDefinition leftBox = yrEC.nrED.rrti(lLQ0.ELQe.ULf1(62666), left, 2, Quaratia.Platform.ControlSize.Micro);
             leftBox.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62102));
-            WUWq.fUWM rightBox = yrEC.nrED.rrti(lLQ0.ELQe.ULf1(62674), right, 2, Quaratia.Platform.ControlSize.Micro);
+            WUWq.GridDefinition rightBox = yrEC.nrED.rrti(lLQ0.ELQe.ULf1(62674), right, 2, Quaratia.Platform.ControlSize.Micro);
             rightBox.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62072));
-            WUWq.fUWM topBox = yrEC.nrED.rrti(lLQ0.ELQe.ULf1(62682), top, 2, Quaratia.Platform.ControlSize.Micro);
+            WUWq.GridDefinition topBox = yrEC.nrED.rrti(lLQ0.ELQe.ULf1(62682), top, 2, Quaratia.Platform.ControlSize.Micro);
             topBox.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62690));
-            WUWq.fUWM bottomBox = yrEC.nrED.rrti(lLQ0.ELQe.ULf1(62700), bottom, 2, Quaratia.Platform.ControlSize.Micro);
+            WUWq.GridDefinition bottomBox = yrEC.nrED.rrti(lLQ0.ELQe.ULf1(62700), bottom, 2, Quaratia.Platform.ControlSize.Micro);
             bottomBox.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62708));
             // The visual order is left, top, right, bottom even though the parameters arrive as
             // left, top, right, bottom in a different call order from drny.
@@ -66,21 +66,21 @@ namespace frvO
             return ernI(erwu(0, 10000, 29, Quaratia.Constants.PName.PADDING_LEFT, default, Quaratia.Platform.ControlSize.Regular), erwu(0, 10000, 29, Quaratia.Constants.PName.PADDING_TOP, default, Quaratia.Platform.ControlSize.Regular), erwu(0, 10000, 29, Quaratia.Constants.PName.PADDING_RIGHT, default, Quaratia.Platform.ControlSize.Regular), erwu(0, 10000, 29, Quaratia.Constants.PName.PADDING_BOTTOM, default, Quaratia.Platform.ControlSize.Regular));
         }
 
-        private nUd5.yUdP qrn1(string labelKey, string hintKey, Quaratia.Constants.PName property, out mUmu.QUmS box)
+        private nUd5.yUdP qrn1(string labelKey, string hintKey, Quaratia.Constants.PName property, out mUmu.NumericTextBox box)
         {
             nUd5.yUdP label = new nUd5.yUdP(AIVB.sIVi.UIVh(labelKey), B12G.C123.v128().TUYB(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            label.KO99(new BAW8.OAW4(0, 0, 4, 0));
+            label.KO99(new BAW8.BoundingBox(0, 0, 4, 0));
             // The numeric box uses the same 0..10000 range as the padding editors but is narrower,
             // 24 instead of 29.
             box = erwu(0, 10000, 24, property, AIVB.sIVi.UIVh(hintKey), Quaratia.Platform.ControlSize.Regular);
-            box.KO99(new BAW8.OAW4(0, 0, 8, 0));
+            box.KO99(new BAW8.BoundingBox(0, 0, 8, 0));
             return label;
         }
 
         private mtr.Jtx WrnU()
         {
             hOM0.wOMe row = new hOM0.wOMe(false, 0, true) { Width = 230 };
-            row.KO99(new BAW8.OAW4(15, 0, 0, 16));
+            row.KO99(new BAW8.BoundingBox(15, 0, 0, 16));
             row.IOM4(8);
             tOxm.jOxd styleBox = new tOxm.jOxd();
             styleBox.HONE(true);
@@ -100,8 +100,8 @@ namespace frvO
             return section;
         }
 
-        public static BAW8.OAW4 arn4()
-        { return new BAW8.OAW4(0, 13, 0, 10); }
+        public static BAW8.BoundingBox arn4()
+        { return new BAW8.BoundingBox(0, 13, 0, 10); }
 
         public static double PrnJ()
         { return 145; }
@@ -113,13 +113,13 @@ namespace frvO
         public static mtr.Jtx mrnO(object title, object key, object content, object trailing, XOFN.YOFg extra = null, nUd5.yUdP label = null)
         {
             mtr.Jtx section = new mtr.Jtx((string)title, (string)key, false, false, -1, false);
-            WUWq.fUWM grid = new WUWq.fUWM();
+            WUWq.GridDefinition grid = new WUWq.GridDefinition();
             grid.Width = 230;
-            grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             // Five columns: a fixed 37-wide first column, then the rest; content and trailing fill
             // the first two cells.
-            grid.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(37, double.MinValue), iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            grid.KO99(new BAW8.OAW4(0, 0, 15, 14));
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(37, double.MinValue), iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            grid.KO99(new BAW8.BoundingBox(0, 0, 15, 14));
             grid.PUWJ(11);
             grid.WOFX(new XOFN.YOFg[] { (XOFN.YOFg)content, new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Stretch) { Content = (XOFN.YOFg)trailing } });
             // An empty element is inserted before the optional extra and label so they land after
@@ -130,7 +130,7 @@ namespace frvO
             if (label != null)
             {
                 // The negative top margin pulls the label up by one unit toward the row above.
-                label.KO99(new BAW8.OAW4(0, -1, 9, 8));
+                label.KO99(new BAW8.BoundingBox(0, -1, 9, 8));
                 grid.vOFS(label, true);
             }
             section.Xtt(new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Center) { Content = grid });
@@ -139,7 +139,7 @@ namespace frvO
 
         private XOFN.YOFg arnA()
         {
-            UPw.jPE fill = Vrws(pU1q.HU1M.fill_color_12, KABK.fABu.KA3L(), Quaratia.Constants.PName.FILL, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "");
+            UPw.ColorFillSelector fill = Vrws(pU1q.HU1M.fill_color_12, KABK.fABu.KA3L(), Quaratia.Constants.PName.FILL, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "");
             // The fill editor is split into its main part and its trailing part, and the
             // image-fill button is passed as the extra cell.
             return mrnO(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54056)), lLQ0.ELQe.ULf1(36004), fill.e5y(), fill.X5j(), RrnL(), null);
@@ -151,11 +151,11 @@ namespace frvO
         /// </summary>
         public static hOM0.wOMe crnM(object image, object thumbnail, object selector)
         {
-            ((XOFN.YOFg)image).KO99(new BAW8.OAW4(16, 13, 16, 0));
+            ((XOFN.YOFg)image).KO99(new BAW8.BoundingBox(16, 13, 16, 0));
             hOM0.wOMe row = new hOM0.wOMe(true, 0, true) { Vertical = false };
-            row.KO99(new BAW8.OAW4(16, 16, 16, 19));
+            row.KO99(new BAW8.BoundingBox(16, 16, 16, 19));
             row.IOM4(18);
-            lMNp.XMN2 thumbnailSize = new lMNp.XMN2(29, 29);
+            global::Geometry.Size2D thumbnailSize = new global::Geometry.Size2D(29, 29);
             ((XOFN.YOFg)thumbnail).Size = thumbnailSize;
             ((XOFN.YOFg)thumbnail).BO9L(thumbnailSize);
             vUEa.oUEl thumbnailHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center) { Content = (XOFN.YOFg)thumbnail };
@@ -164,15 +164,15 @@ namespace frvO
             row.WOFX(new XOFN.YOFg[] { (XOFN.YOFg)selector, thumbnailHolder });
             hOM0.wOMe panel = new hOM0.wOMe(true, 0, true) { Vertical = true };
             panel.WOFX(new XOFN.YOFg[] { (XOFN.YOFg)image, row });
-            panel.Size = new lMNp.XMN2(222, 182);
+            panel.Size = new global::Geometry.Size2D(222, 182);
             return panel;
         }
 
         public static hOM0.wOMe urnq(object icon, object title, object content, object action)
         {
-            ((XOFN.YOFg)icon).KO99(new BAW8.OAW4(13, 13, 0, 13));
+            ((XOFN.YOFg)icon).KO99(new BAW8.BoundingBox(13, 13, 0, 13));
             hOM0.wOMe titleRow = new hOM0.wOMe(true, 0, true) { Vertical = false };
-            ((XOFN.YOFg)title).KO99(new BAW8.OAW4(15, 13, 0, 0));
+            ((XOFN.YOFg)title).KO99(new BAW8.BoundingBox(15, 13, 0, 0));
             titleRow.vOFS((XOFN.YOFg)title, true);
             hOM0.wOMe contentRow = new hOM0.wOMe(true, 0, true) { Vertical = false };
             // A positive value from AO9o becomes the content width; zero or negative leaves the
@@ -180,16 +180,16 @@ namespace frvO
             if (((XOFN.YOFg)content).AO9o() > 0)
                 ((XOFN.YOFg)content).Width = ((XOFN.YOFg)content).AO9o();
             hOM0.wOMe contentBox = yrEC.nrED.rrtb(content, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62828)));
-            contentBox.KO99(new BAW8.OAW4(15, 3, 0, 0));
+            contentBox.KO99(new BAW8.BoundingBox(15, 3, 0, 0));
             contentRow.vOFS(contentBox, true);
             hOM0.wOMe column = new hOM0.wOMe(true, 0, true) { Vertical = true };
             ((XOFN.YOFg)action).RO9Q(125);
             ((XOFN.YOFg)action).Width = 125;
-            ((XOFN.YOFg)action).KO99(new BAW8.OAW4(15, 28, 13, 13));
+            ((XOFN.YOFg)action).KO99(new BAW8.BoundingBox(15, 28, 13, 13));
             column.WOFX(new XOFN.YOFg[] { titleRow, contentRow, (XOFN.YOFg)action });
             hOM0.wOMe panel = new hOM0.wOMe(true, 0, true) { Vertical = false };
             panel.WOFX(new XOFN.YOFg[] { (XOFN.YOFg)icon, column });
-            panel.Size = new lMNp.XMN2(292, 131);
+            panel.Size = new global::Geometry.Size2D(292, 131);
             return panel;
         }
 
@@ -197,19 +197,19 @@ namespace frvO
         {
             // jrdr must be assigned before the preview and handlers use it, and is kept in a field
             // for later access.
-            jrdr = bNgR.TNgC.tNNn(new lMNp.XMN2(190, 108), true);
+            jrdr = bNgR.TNgC.tNNn(new global::Geometry.Size2D(190, 108), true);
             dUkP.uUk6 preview = new dUkP.uUk6(jrdr);
             jrdr.xUkD.GOLJ(new System.EventHandler<b14t.c14w>(Lrtx));
             jrdr.PUk7.sUkG(new System.EventHandler(Artr));
-            ANVB.oNVi repeatOptions = new ANVB.oNVi();
-            rrdc[repeatOptions.aNVw] = Quaratia.Constants.PName.IMAGE_REPEAT;
+            ANVB.ImageRepeatOptions repeatOptions = new ANVB.ImageRepeatOptions();
+            rrdc[repeatOptions.RepeatComboBox] = Quaratia.Constants.PName.IMAGE_REPEAT;
             // Each repeat option control is mapped to its ImageRepeat value so a selection can be
             // translated back to the property.
-            foreach (System.Collections.Generic.KeyValuePair<XOFN.YOFg, Quaratia.Platform.ImageRepeat> option in repeatOptions.sNVt)
+            foreach (System.Collections.Generic.KeyValuePair<XOFN.YOFg, Quaratia.Platform.ImageRepeat> option in repeatOptions.RepeatValues)
                 CrdO[option.Key] = option.Value;
-            drdx = repeatOptions.WNVd;
-            hOM0.wOMe panel = crnM(preview, drdx, repeatOptions.aNVw);
-            JU8a.sU8l popup = new JU8a.sU8l(true);
+            drdx = repeatOptions.ScaleControl;
+            hOM0.wOMe panel = crnM(preview, drdx, repeatOptions.RepeatComboBox);
+            JU8a.Popup popup = new JU8a.Popup(true);
             popup.SUJ4(panel);
             popup.RU2N(true);
             // The preview stores the popup in Info, linking the two.
@@ -224,7 +224,7 @@ namespace frvO
             hOM0.wOMe row = new hOM0.wOMe(true, 0, true) { Vertical = false };
             // BOM2 is called with false here, unlike the other rows built in this file.
             row.BOM2(false);
-            row.KO99(new BAW8.OAW4(15, 0, 15, 14));
+            row.KO99(new BAW8.BoundingBox(15, 0, 15, 14));
             row.vOFS((XOFN.YOFg)content, true);
             hOM0.wOMe container = new hOM0.wOMe(true, 0, true) { Width = 230 };
             container.vOFS(row, true);

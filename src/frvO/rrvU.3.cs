@@ -3,7 +3,7 @@ namespace frvO
     using Quaratia.Constants;
     using Quaratia.Platform;
     using b14t;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using mtr;
     using uABq;
     using XOFN;
@@ -13,10 +13,10 @@ namespace frvO
         private class wVVU : hOM0.wOMe
         {
             /// <summary>
-            /// Handlers are kept in an lIy9.QIyF list instead of a plain delegate field. Add passes
+            /// Handlers are kept in an lIy9.WeakEvent list instead of a plain delegate field. Add passes
             /// true as a second argument on every subscription.
             /// </summary>
-            private readonly lIy9.QIyF<System.EventArgs> swatchClicked;
+            private readonly lIy9.WeakEvent<System.EventArgs> swatchClicked;
             private readonly BUaS.PUaZ swatch;
 
             public event System.EventHandler<System.EventArgs> SwatchClicked
@@ -27,7 +27,7 @@ namespace frvO
 
             protected virtual void OnSwatchClicked(System.EventArgs args)
             {
-                swatchClicked.vIyi(this, args);
+                swatchClicked.Raise(this, args);
             }
 
             public BUaS.PUaZ Swatch
@@ -39,9 +39,9 @@ namespace frvO
             /// Lays out the swatch followed by the picker's button row. The owner argument is not
             /// stored by this constructor.
             /// </summary>
-            public wVVU(rrvU owner, XMN2 swatchSize) : base(true, 0.0, true)
+            public wVVU(rrvU owner, Size2D swatchSize) : base(true, 0.0, true)
             {
-                swatchClicked = new lIy9.QIyF<System.EventArgs>();
+                swatchClicked = new lIy9.WeakEvent<System.EventArgs>();
                 Vertical = false;
                 IOM4(5.0);
                 var picker = new FUkl.dUkK(false);
@@ -83,9 +83,9 @@ namespace frvO
 
             private void OnSwatchCleared(object sender, System.EventArgs args)
             {
-                // Clearing always resets the swatch to the same fixed SOWk.FOWa.oOXu value rather
+                // Clearing always resets the swatch to the same fixed SOWk.CacheableImageSource.oOXu value rather
                 // than leaving it empty.
-                Swatch.aUk9(SOWk.FOWa.oOXu);
+                Swatch.aUk9(SOWk.CacheableImageSource.oOXu);
             }
         }
 
@@ -110,7 +110,7 @@ namespace frvO
                 rrwv(LineStyle.LongDashShortDash, pU1q.HU1M.linePattern_6),
                 rrwv(LineStyle.Dot, pU1q.HU1M.linePattern_7)
             }, null);
-            ire2.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 19.0));
+            ire2.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 19.0));
             ire2.RO9Q(118.0);
             var fill = Vrws(pU1q.HU1M.pencil_with_knockout, gUig.yUir.zUBD().PrimaryBorderColor, PName.BORDER_FILL, ControlSize.RegularWide, ControlContext.Panel, "");
             kreJ = Xrwx(PName.BORDER_VISIBILITY, "");
@@ -120,11 +120,11 @@ namespace frvO
             var arrowsLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(63074)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
             var arrowsHeader = new hOM0.wOMe(false, 8.0, true);
             arrowsHeader.WOFX(new XOFN.YOFg[] { arrowsIcon, arrowsLabel });
-            var optionsButton = new oOIL.zOIq(pU1q.HU1M.overflow_icon, XMN2.OMcQ, false, false);
+            var optionsButton = new oOIL.zOIq(pU1q.HU1M.overflow_icon, Size2D.Zero, false, false);
             optionsButton.JOyk(false);
             // The same 20x20 size goes both to BO9L and to the options button, so the two stay the
             // same size.
-            var buttonSize = new XMN2(20.0, 20.0);
+            var buttonSize = new Size2D(20.0, 20.0);
             BO9L(buttonSize);
             optionsButton.Size = buttonSize;
             optionsButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(63090));
@@ -135,17 +135,17 @@ namespace frvO
             var popupContent = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit);
             popupContent.HorizontalAlignment = LayoutAlignment.Fit;
             popupContent.VerticalAlignment = LayoutAlignment.Fit;
-            var grid = new WUWq.fUWM();
+            var grid = new WUWq.GridDefinition();
             grid.Width = 255.0;
             // This sets up a 2x2 layout: two equal columns and two equal rows, filled in the order
             // the children are added.
-            grid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            grid.KO99(new BAW8.OAW4(16.0, 12.0, 20.0, 22.0));
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            grid.KO99(new BAW8.BoundingBox(16.0, 12.0, 20.0, 22.0));
             grid.EUW5(16.0);
             var title = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(63132)).ToUpper(), gUig.yUir.Current.PUYh(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             var patternRow = new hOM0.wOMe(true, 4.0, true);
-            patternRow.KO99(new BAW8.OAW4(0.0, 0.0, 20.0, 0.0));
+            patternRow.KO99(new BAW8.BoundingBox(0.0, 0.0, 20.0, 0.0));
             patternRow.WOFX(new XOFN.YOFg[] { patternLabel, ire2, arrowsHeader, new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Auto) { Content = lineEnds } });
             var visibilityRow = new hOM0.wOMe(true, 10.0, true);
             var visibilityLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(63164)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
@@ -154,12 +154,12 @@ namespace frvO
             // move up next to the title and the visibility row would wrap out of place.
             grid.WOFX(new XOFN.YOFg[] { title, new XOFN.YOFg(), patternRow, visibilityRow });
             popupContent.vOFS(grid, true);
-            var popup = new JU8a.sU8l(true);
+            var popup = new JU8a.Popup(true);
             popup.RU2N(true);
             popup.mUJ6(optionsButton);
             // Offsetting by the button's height places the popup just below the button rather than
             // on top of it. The height is read here, so the button size must already be set.
-            popup.XUJh(new xAPw.dAPE(0.0, optionsButton.Height));
+            popup.XUJh(new global::Quaratia.Geometry.Vector2D(0.0, optionsButton.Height));
             popup.SUJ4(popupContent);
             Are8 = popup;
             return urnH(fill.e5y(), fill.X5j(), widthEditor, optionsButton, null, null);
@@ -172,26 +172,26 @@ namespace frvO
         public static XOFN.YOFg urnH(object colorButton, object colorValue, object widthEditor, object optionsButton, XOFN.YOFg optionalContent = null, XOFN.YOFg optionalFooter = null)
         {
             var section = new mtr.Jtx(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(63012)), lLQ0.ELQe.ULf1(36184), false, false, -1.0, false);
-            var grid = new WUWq.fUWM();
+            var grid = new WUWq.GridDefinition();
             grid.Width = 230.0;
-            grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             // Four columns, the first fixed at 37. The four children added below fill them in
             // order: color button, color value, width row, options button.
-            grid.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(37.0, double.MinValue), iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            grid.KO99(new BAW8.OAW4(15.0, 0.0, 15.0, 17.0));
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(37.0, double.MinValue), iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            grid.KO99(new BAW8.BoundingBox(15.0, 0.0, 15.0, 17.0));
             grid.PUWJ(11.0);
-            var widthRow = new WUWq.fUWM();
-            widthRow.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            var widthRow = new WUWq.GridDefinition();
+            widthRow.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             // Two fixed columns: 9 for the thickness icon and 30 for the width editor.
-            widthRow.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(9.0, double.MinValue), iU02.OU0J.dU0z(30.0, double.MinValue) });
+            widthRow.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(9.0, double.MinValue), iU02.GridSize.Fixed(30.0, double.MinValue) });
             widthRow.PUWJ(3.0);
-            widthRow.KO99(new BAW8.OAW4(5.0, 0.0, 0.0, 0.0));
-            var thicknessIcon = new oOIL.zOIq(pU1q.HU1M.border_thickness, XMN2.OMcQ, false, false);
+            widthRow.KO99(new BAW8.BoundingBox(5.0, 0.0, 0.0, 0.0));
+            var thicknessIcon = new oOIL.zOIq(pU1q.HU1M.border_thickness, Size2D.Zero, false, false);
             thicknessIcon.JOyk(false);
             thicknessIcon.rOyC(false);
             thicknessIcon.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36060));
             widthRow.WOFX(new XOFN.YOFg[] { thicknessIcon, (XOFN.YOFg)widthEditor });
-            ((XOFN.YOFg)optionsButton).KO99(new BAW8.OAW4(19.0, 0.0, 0.0, 0.0));
+            ((XOFN.YOFg)optionsButton).KO99(new BAW8.BoundingBox(19.0, 0.0, 0.0, 0.0));
             var colorHost = new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Auto) { Content = (XOFN.YOFg)colorButton };
             grid.WOFX(new XOFN.YOFg[] { colorHost, (XOFN.YOFg)colorValue, widthRow, (XOFN.YOFg)optionsButton });
             section.Xtt(new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Auto) { Content = grid });
@@ -206,15 +206,15 @@ namespace frvO
 
         private XOFN.YOFg CreateShadowSection()
         {
-            var menuButton = new oOIL.zOIq(pU1q.HU1M.overflow_icon, XMN2.OMcQ, false, false);
+            var menuButton = new oOIL.zOIq(pU1q.HU1M.overflow_icon, Size2D.Zero, false, false);
             menuButton.JOyk(false);
-            menuButton.BO9L(new XMN2(20.0, 20.0));
+            menuButton.BO9L(new Size2D(20.0, 20.0));
             menuButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62924));
             menuButton.GOLJ(srns);
             var popupPanel = new hOM0.wOMe(true, 0.0, true);
             popupPanel.IOM4(5.0);
             var innerShadowLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62968)).ToUpper(), gUig.yUir.Current.PUYh(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            innerShadowLabel.KO99(new BAW8.OAW4(10.0, 12.0, 0.0, 0.0));
+            innerShadowLabel.KO99(new BAW8.BoundingBox(10.0, 12.0, 0.0, 0.0));
             // The inner shadow editor lives only in the popup. The outer shadow editor below is
             // the one shown in the section and carries the menu button.
             var innerShadow = wrwr(PName.INNER_SHADOW, false, null).mfU;
@@ -224,10 +224,10 @@ namespace frvO
             popupContent.HorizontalAlignment = LayoutAlignment.Fit;
             popupContent.VerticalAlignment = LayoutAlignment.Fit;
             popupContent.vOFS(popupPanel, true);
-            var popup = new JU8a.sU8l(true);
+            var popup = new JU8a.Popup(true);
             popup.RU2N(true);
             popup.mUJ6(menuButton);
-            popup.XUJh(new xAPw.dAPE(0.0, menuButton.Height));
+            popup.XUJh(new global::Quaratia.Geometry.Vector2D(0.0, menuButton.Height));
             popup.SUJ4(popupContent);
             // The shadow popup is kept in qre4, just as the border popup is kept in Are8.
             qre4 = popup;
@@ -274,7 +274,7 @@ namespace frvO
             if (toggle != null)
             {
                 var toggleRow = yrEC.nrED.rrtb(toggle, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(63164)));
-                toggleRow.KO99(new BAW8.OAW4(24.0, 0.0, 0.0, 0.0));
+                toggleRow.KO99(new BAW8.BoundingBox(24.0, 0.0, 0.0, 0.0));
                 row.vOFS(toggleRow, true);
             }
             var content = new hOM0.wOMe(true, 0.0, true);
@@ -292,7 +292,7 @@ namespace frvO
             content.Vertical = true;
             content.IOM4(17.0);
             content.Width = 230.0;
-            content.KO99(new BAW8.OAW4(0.0, 0.0, 15.0, 12.0));
+            content.KO99(new BAW8.BoundingBox(0.0, 0.0, 15.0, 12.0));
             // Opacity is edited in the range 0 to 100.
             var opacityEditor = Qrwl("", 0.0, 100.0, 10.0, PName.OPACITY);
             content.vOFS(opacityEditor, true);
@@ -303,7 +303,7 @@ namespace frvO
         private mtr.Jtx CreateBulletsSection()
         {
             var section = new mtr.Jtx(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(63268)), null, false, false, -1.0, false);
-            section.atG(yrwX(PName.BULLETS, pU1q.HU1M.bullets, true, true, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35740))));
+            section.atG(yrwX(PName.BULLETS, pU1q.HU1M.bullets, true, true, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35740))));
             return section;
         }
 
@@ -311,9 +311,9 @@ namespace frvO
         {
             private readonly hOM0.wOMe panel;
             private readonly HUwh.IUwm viewer;
-            private readonly mUmu.QUmS panXEditor;
-            private readonly mUmu.QUmS panYEditor;
-            private readonly mUmu.QUmS zoomEditor;
+            private readonly mUmu.NumericTextBox panXEditor;
+            private readonly mUmu.NumericTextBox panYEditor;
+            private readonly mUmu.NumericTextBox zoomEditor;
             private rrvU owner;
 
             internal hOM0.wOMe Panel

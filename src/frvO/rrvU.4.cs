@@ -23,20 +23,20 @@ namespace frvO
         /// <summary>
         /// Parts: Padding (AxPadding)
         /// </summary>
-        private static BAW8.OAW4 GetPadding(Screenshot obj)
+        private static BAW8.BoundingBox GetPadding(Screenshot obj)
         {
             return obj.Padding;
         }
 
-        private static void SetPadding(Screenshot obj, BAW8.OAW4 val)
+        private static void SetPadding(Screenshot obj, BAW8.BoundingBox val)
         {
             obj.Padding = val;
         }
 
-        private static Func<Screenshot, bool> HasPadding(BAW8.OAW4 newPadding)
+        private static Func<Screenshot, bool> HasPadding(BAW8.BoundingBox newPadding)
         {
             // The predicate captures newPadding and compares it with ==, so matching follows the
-            // equality defined for BAW8.OAW4.
+            // equality defined for BAW8.BoundingBox.
             return screenshot => screenshot.Padding == newPadding;
         }
     }

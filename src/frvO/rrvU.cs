@@ -15,7 +15,7 @@ using HUwh;
 using iU02;
 using iygO;
 using JVaR;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using LVaf;
 using mtr;
 using mUmu;
@@ -33,7 +33,7 @@ using V15o;
 using vUEa;
 using wNCy;
 using WUWq;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YgcR;
 using yrEC;
@@ -87,8 +87,8 @@ namespace frvO
             wOMe panel = new wOMe(true, 0.0, true, (IEnumerable<YOFg>)null);
             panel.IOM4(13.0);
             // The 32 by 32 custom preview picker sits below the dropdown and is toggled by qrvk.
-            this.rreu = new wVVU(this, new XMN2(32.0, 32.0));
-            this.rreu.KO99(new OAW4(0.0, 0.0, 0.0, 0.0));
+            this.rreu = new wVVU(this, new Size2D(32.0, 32.0));
+            this.rreu.KO99(new BoundingBox(0.0, 0.0, 0.0, 0.0));
             this.rreu.eVVF(new EventHandler<EventArgs>(this.Rrva));
             panel.WOFX(new YOFg[] { this.RreS, this.rreu });
             return panel;
@@ -99,8 +99,8 @@ namespace frvO
             bool flag = Pre1;
             if (!flag)
             {
-                FOWa framePreview = this.rreu.MVVq().jUks();
-                this.Lrv2<FOWa>(new kVa7<ICollection<string>, FOWa>(Hcma.Qch4), mVap.yVDZ<string>("BorderType"), framePreview);
+                CacheableImageSource framePreview = this.rreu.MVVq().jUks();
+                this.Lrv2<CacheableImageSource>(new kVa7<ICollection<string>, CacheableImageSource>(Hcma.Qch4), mVap.yVDZ<string>("BorderType"), framePreview);
             }
         }
 
@@ -135,8 +135,8 @@ namespace frvO
             content.IOM4(10.0);
             this.irea = new XVVj(this);
             content.WOFX(new YOFg[] { this.HrvD(), this.irea, this.xrvR(), this.Nrv6() });
-            oUEl container = new oUEl(LayoutAlignment.Right, LayoutAlignment.Top, default(OAW4));
-            container.KO99(new OAW4(0.0, 0.0, 15.0, 15.0));
+            oUEl container = new oUEl(LayoutAlignment.Right, LayoutAlignment.Top, default(BoundingBox));
+            container.KO99(new BoundingBox(0.0, 0.0, 15.0, 15.0));
             container.Content = content;
             Jtx collapsible = new Jtx(sIVi.UIVh("Screenshots"), null, false, false, -1.0, false);
             collapsible.Xtt(container);
@@ -146,17 +146,17 @@ namespace frvO
 
         private YOFg HrvD()
         {
-            fUWM grid = new fUWM((IEnumerable<OU0J>)new OU0J[] { OU0J.VUWy, OU0J.VUWy }, (IEnumerable<OU0J>)new OU0J[] { OU0J.dU0z(230.0, double.MinValue) });
+            GridDefinition grid = new GridDefinition((IEnumerable<GridSize>)new GridSize[] { GridSize.VUWy, GridSize.VUWy }, (IEnumerable<GridSize>)new GridSize[] { GridSize.Fixed(230.0, double.MinValue) });
             zOIq addButton = new zOIq(sIVi.UIVh("Add"), ControlSize.Regular, false, true, ControlContext.Panel);
             addButton.Image = HU1M.@add;
             addButton.JOyk(false);
             addButton.XOy3(8.0);
             addButton.UO9S(false);
             addButton.mOIh(new dAPE(5.0, 0.0));
-            addButton.gOyc(new XMN2(5.0, 0.0));
+            addButton.gOyc(new Size2D(5.0, 0.0));
             this.tre7 = addButton;
             this.tre7.GOLJ(new EventHandler<c14w>(this.RrvC));
-            oUEl buttonHolder = new oUEl(LayoutAlignment.Left, LayoutAlignment.Top, default(OAW4));
+            oUEl buttonHolder = new oUEl(LayoutAlignment.Left, LayoutAlignment.Top, default(BoundingBox));
             buttonHolder.Content = this.tre7;
             // Both add controls start hidden here and share RrvC as their click handler.
             buttonHolder.Visible = false;
@@ -176,35 +176,35 @@ namespace frvO
         private YOFg xrvR()
         {
             wOMe paddingPanel = new wOMe(true, 13.0, true, (IEnumerable<YOFg>)null);
-            paddingPanel.KO99(new OAW4(0.0, 10.0, 0.0, 0.0));
+            paddingPanel.KO99(new BoundingBox(0.0, 10.0, 0.0, 0.0));
             wOMe inputs = new wOMe(true, 0.0, true, (IEnumerable<YOFg>)null);
             inputs.Vertical = false;
             inputs.IOM4(22.0);
             // The four padding inputs share Grv8 for both events, so any change rebuilds the whole
             // padding.
-            this.DreD = new QUmS(true);
+            this.DreD = new NumericTextBox(true);
             this.DreD.Width = 29.0;
             this.DreD.OOjM(new EventHandler(this.Grv8));
             this.DreD.AUvp(new EventHandler<J15P>(this.Grv8));
-            this.IreC = new QUmS(true);
+            this.IreC = new NumericTextBox(true);
             this.IreC.Width = 29.0;
             this.IreC.OOjM(new EventHandler(this.Grv8));
             this.IreC.AUvp(new EventHandler<J15P>(this.Grv8));
-            this.QreR = new QUmS(true);
+            this.QreR = new NumericTextBox(true);
             this.QreR.Width = 29.0;
             this.QreR.OOjM(new EventHandler(this.Grv8));
             this.QreR.AUvp(new EventHandler<J15P>(this.Grv8));
-            this.Ire6 = new QUmS(true);
+            this.Ire6 = new NumericTextBox(true);
             this.Ire6.Width = 29.0;
             this.Ire6.OOjM(new EventHandler(this.Grv8));
             this.Ire6.AUvp(new EventHandler<J15P>(this.Grv8));
-            fUWM left = nrED.rrti(sIVi.UIVh("LeftOffset"), this.DreD, 2, ControlSize.Micro);
+            GridDefinition left = nrED.rrti(sIVi.UIVh("LeftOffset"), this.DreD, 2, ControlSize.Micro);
             left.ToolTip = sIVi.UIVh("OffsetHorizontal");
-            fUWM right = nrED.rrti(sIVi.UIVh("RightOffset"), this.IreC, 2, ControlSize.Micro);
+            GridDefinition right = nrED.rrti(sIVi.UIVh("RightOffset"), this.IreC, 2, ControlSize.Micro);
             right.ToolTip = sIVi.UIVh("OffsetHorizontal");
-            fUWM top = nrED.rrti(sIVi.UIVh("TopOffset"), this.QreR, 2, ControlSize.Micro);
+            GridDefinition top = nrED.rrti(sIVi.UIVh("TopOffset"), this.QreR, 2, ControlSize.Micro);
             top.ToolTip = sIVi.UIVh("OffsetVertical");
-            fUWM bottom = nrED.rrti(sIVi.UIVh("BottomOffset"), this.Ire6, 2, ControlSize.Micro);
+            GridDefinition bottom = nrED.rrti(sIVi.UIVh("BottomOffset"), this.Ire6, 2, ControlSize.Micro);
             bottom.ToolTip = sIVi.UIVh("OffsetVertical");
             inputs.WOFX(new YOFg[]
             {
@@ -227,13 +227,13 @@ namespace frvO
         {
             wOMe panel = new wOMe(true, 0.0, true, (IEnumerable<YOFg>)null);
             panel.IOM4(5.0);
-            panel.KO99(new OAW4(0.0, 20.0, 0.0, 0.0));
+            panel.KO99(new BoundingBox(0.0, 20.0, 0.0, 0.0));
             this.jreP = new wOMe(true, 5.0, true, (IEnumerable<YOFg>)null);
             eOV1 addScenarioButton = new eOV1(sIVi.UIVh("AddScenario"));
             addScenarioButton.CornerRadius = 2.0;
             this.Kre5 = addScenarioButton;
             this.Kre5.GOLJ(new EventHandler<c14w>(this.crvP));
-            oUEl buttonHolder = new oUEl(LayoutAlignment.Left, LayoutAlignment.Top, default(OAW4));
+            oUEl buttonHolder = new oUEl(LayoutAlignment.Left, LayoutAlignment.Top, default(BoundingBox));
             buttonHolder.vOFS(this.Kre5, true);
             panel.WOFX(new YOFg[] { buttonHolder, this.jreP });
             return panel;
@@ -291,7 +291,7 @@ namespace frvO
             ((YOFg)a).vO9I();
             // All four sides are rebuilt from the inputs each time, so an edit to one side also
             // writes the current values of the other three.
-            OAW4 newPadding = new OAW4
+            BoundingBox newPadding = new BoundingBox
             {
                 Left = this.DreD.Value,
                 Top = this.QreR.Value,
@@ -304,13 +304,13 @@ namespace frvO
             bool flag = mVap.All<Screenshot>(screenshots, (Screenshot x) => x.Padding.Equals(newPadding));
             if (!flag)
             {
-                this.Srnr<OAW4, Screenshot>(screenshots, newPadding, (Screenshot x) => x.Padding, delegate (Screenshot item, OAW4 res)
+                this.Srnr<BoundingBox, Screenshot>(screenshots, newPadding, (Screenshot x) => x.Padding, delegate (Screenshot item, BoundingBox res)
                 {
                     item.Padding = res;
                 }, true);
                 // This runs only after an edit has been issued; the sender is assumed to be a
                 // padding input, since all four inputs route here.
-                XgcC.DgIc(b, (QUmS)a);
+                XgcC.DgIc(b, (NumericTextBox)a);
             }
         }
 

@@ -12,7 +12,7 @@ using Ewx;
 using hVv;
 using iNq;
 using mw7;
-using nvU;
+using AppRuntime;
 using PUi;
 using rnw;
 using UVR;
@@ -90,27 +90,27 @@ public class PingInfo
 	public static PingInfo Create(bool manualCheck = false, bool includeBeta = false)
 	{
 		PingInfo info = new PingInfo();
-		info.InstanceGuid = Rvz.InstanceGuid;
+		info.InstanceGuid = AppSettings.InstanceGuid;
 		info.ClientVersion = lN7.PTbY.ToString();
 		RpEdition edition = Configurations.Active.Edition;
 		info.ClientEdition = edition.ToString();
-		info.ClientOS = uUy.DTsd(jvX.Information.BCnS(), FxDB.bJku(51748));
+		info.ClientOS = uUy.DTsd(AppHost.Options.BCnS(), FxDB.bJku(51748));
 		info.ClientLangFile = VV2.iT1E;
-		int dotNetRelease = jvX.Information.DotNetRelease;
+		int dotNetRelease = AppHost.Options.DotNetRelease;
 		info.DotNetRelease = dotNetRelease.ToString();
-		info.FirstRunTicks = Rvz.FirstRunDate;
-		info.LastUpdateCheckTicks = Rvz.LastUpdateCheckTime;
-		info.VersionAtLastPing = Rvz.VersionAtLastPing;
+		info.FirstRunTicks = AppSettings.FirstRunDate;
+		info.LastUpdateCheckTicks = AppSettings.LastUpdateCheckTime;
+		info.VersionAtLastPing = AppSettings.VersionAtLastPing;
 		LicenseExpirationState licenseExpirationState = IxAq.ymb4();
 		info.LicenseState = licenseExpirationState.ToString();
-		info.TrialStartTicks = Rvz.TrialStartDate;
+		info.TrialStartTicks = AppSettings.TrialStartDate;
 		DateTime trialExpirationDate = IxAq.Lmbh();
 		info.TrialExpirationTicks = trialExpirationDate.Ticks;
-		info.LastUpdateShown = Rvz.LastUpdateShown;
-		info.LastUpdateShownTicks = Rvz.LastUpdateShownTime;
-		info.LastUpdateSkipped = Rvz.LastUpdateSkipped;
-		info.LastUpdateSkippedTicks = Rvz.yv2e();
-		info.LastUpdateDownloadTicks = Rvz.DownloadUpdateTime;
+		info.LastUpdateShown = AppSettings.LastUpdateShown;
+		info.LastUpdateShownTicks = AppSettings.LastUpdateShownTime;
+		info.LastUpdateSkipped = AppSettings.LastUpdateSkipped;
+		info.LastUpdateSkippedTicks = AppSettings.yv2e();
+		info.LastUpdateDownloadTicks = AppSettings.DownloadUpdateTime;
 		info.IncludeBeta = includeBeta;
 		info.ManualCheck = manualCheck;
 		// ForDebug is true whenever f3C.RTEg holds any non-empty text.
@@ -143,7 +143,7 @@ public class PingInfo
 	public static PingInfo Build(bool manualCheck = false, bool includeBeta = false, bool includeLicense = false)
 	{
 		PingInfo result = Create(manualCheck, includeBeta);
-		var token = Rvz.Tv2y();
+		var token = AppSettings.Tv2y();
 		// Token and Email stay null unless the stored token passes HvQv; Serialize then writes the
 		// placeholder for them.
 		if (token.HvQv())
@@ -158,7 +158,7 @@ public class PingInfo
 			result.DoSignInActivate = true;
 			result.Licensee = IxAq.smbG().First;
 			result.Key = IxAq.smbG().OTRD();
-			result.AppliedKeyDate = Rvz.AppliedKeyDate;
+			result.AppliedKeyDate = AppSettings.AppliedKeyDate;
 			result.IsSubscription = IxAq.zmbm();
 		}
 		return result;
@@ -166,7 +166,7 @@ public class PingInfo
 
 	private static void Post(PingInfo info)
 	{
-		XwQ.ps5I(Rws.ns5J(), request => WriteRequest(request, info), false);
+		WebRequestHelper.Send(Rws.ns5J(), request => WriteRequest(request, info), false);
 	}
 
 	private static void WriteRequest(HttpWebRequest httpWebRequest, PingInfo info)
@@ -220,7 +220,7 @@ public class PingInfo
 	{
 		// Without a token that passes HvQv there is nothing to report for sign-in, so the method
 		// returns before building anything.
-		if (!Rvz.Tv2y().HvQv())
+		if (!AppSettings.Tv2y().HvQv())
 		{
 			return;
 		}

@@ -141,14 +141,14 @@ namespace ftc
 
       // The font size is computed from the runs when the flag check passes or when no base style
       // is given.
-      bool setFontSize = aFR.wFY.RqEF(a) || (object)c == null;
+      bool setFontSize = aFR.InlineExtensions.HasMixedSizes(a) || (object)c == null;
 
       var sb = new StringBuilder();
       int listDepth = 0;
 
       foreach (var paragraph in ((P5x.t5b)a).Paragraphs)
         {
-        zalrevo.MreX listInfo = paragraph.ListInfo;
+        zalrevo.TextIndent listInfo = paragraph.ListInfo;
         WriteListLevel(ref listDepth, listInfo, sb);
         // An empty paragraph in a non-empty document gets placeholder text so its markup is not
         // empty. An entirely empty document is left as is.
@@ -219,7 +219,7 @@ namespace ftc
     /// Moves the open list depth a to b.IndentLevel, appending one open or close marker per step.
     /// For example, going from depth 2 to indent 0 appends two closes and leaves a at 0.
     /// </summary>
-    private static void WriteListLevel(ref int a, zalrevo.MreX b, object c)
+    private static void WriteListLevel(ref int a, zalrevo.TextIndent b, object c)
       {
       while (a < b.IndentLevel)
         {
@@ -276,7 +276,7 @@ namespace ftc
       ((U5V.I5K)b).Filter = (Lrrt.srrD)e;
       // The style is computed after the filter is set, because the filter can affect it.
       string style = GetRunStyle(b, c, true);
-      ((StringBuilder)a).AppendFormat(fraD.xraI.qESJ(321378), (hUM.aUs.Y2qf(style) ? fraD.xraI.qESJ(321420) + style + fraD.xraI.qESJ(37912) : ""), (d ? GgHd(((zFC.RFO)b).Text, f) : qgHJ(((zFC.RFO)b).Text, f)));
+      ((StringBuilder)a).AppendFormat(fraD.xraI.qESJ(321378), (hUM.aUs.Y2qf(style) ? fraD.xraI.qESJ(321420) + style + fraD.xraI.qESJ(37912) : ""), (d ? GgHd(((zFC.InlineElement)b).Text, f) : qgHJ(((zFC.InlineElement)b).Text, f)));
       }
     private static string GetRunStyle(this object a, object b, bool c = false)
       {
@@ -288,7 +288,7 @@ namespace ftc
       int listDepth = 0;
       foreach (var paragraph in ((t5S.a5n)a).Nq1N)
         {
-        zalrevo.MreX listInfo = paragraph.ListInfo;
+        zalrevo.TextIndent listInfo = paragraph.ListInfo;
         WriteListLevel(ref listDepth, listInfo, sb);
         double fontSize = (paragraph.LineSpacing != 0 ? FHt.jHD.z21u<E5h.W5k, double>(paragraph.rqu3, run => run.Size) : FHt.jHD.A21n<E5h.W5k, double>(paragraph.rqu3, run => run.Size));
         Dictionary<string, string> props = wtR.HtY.hgWf(paragraph);

@@ -1,6 +1,6 @@
 using axf;
 using Cmd;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using gmu;
 using Jm8;
 using kmA;

@@ -6,11 +6,11 @@ using yxah;
 
 namespace fxQU
 {
-    public class exQX : fxQ6
+    public class exQX : CWidgetBase
     {
         public string pmXd;
 
-        public Jx7R dmX9;
+        public IImage dmX9;
 
         public int xmXH;
 

@@ -123,7 +123,7 @@ namespace fyuM
         {
             // The Replace calls run in order on the converted value. Reordering them can change
             // which sequences get escaped twice.
-            return EVXj.NVXT.IVX3(value)
+            return EVXj.StringExtensions.IVX3(value)
                 .Replace(lLQ0.ELQe.ULf1(31118), lLQ0.ELQe.ULf1(328250))
                 .Replace(lLQ0.ELQe.ULf1(82650), lLQ0.ELQe.ULf1(328264))
                 .Replace(lLQ0.ELQe.ULf1(82664), lLQ0.ELQe.ULf1(328276))
@@ -146,7 +146,7 @@ namespace fyuM
             string text = (string)value;
             if (isFirst && text.StartsWith(lLQ0.ELQe.ULf1(3272)))
             {
-                text = EVXj.NVXT.SVXl(text, lLQ0.ELQe.ULf1(3272), lLQ0.ELQe.ULf1(328326), 0);
+                text = EVXj.StringExtensions.SVXl(text, lLQ0.ELQe.ULf1(3272), lLQ0.ELQe.ULf1(328326), 0);
             }
             return text
                 .Replace(lLQ0.ELQe.ULf1(89608), lLQ0.ELQe.ULf1(328342))
@@ -221,7 +221,7 @@ namespace fyuM
                 {
                     paragraph.oL56().Text = lLQ0.ELQe.ULf1(2700);
                 }
-                iO8F.LO8L paragraphStyle = new iO8F.LO8L(lLQ0.ELQe.ULf1(329148), false);
+                iO8F.FilledTextStyle paragraphStyle = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(329148), false);
                 paragraphStyle.YO89(paragraph, baseStyles);
                 if (useRunFontSize)
                 {
@@ -243,7 +243,7 @@ namespace fyuM
                 {
                     stringBuilder.Append(string.Concat(lLQ0.ELQe.ULf1(329184), styleText, lLQ0.ELQe.ULf1(329210)));
                 }
-                else if (EVXj.NVXT.WVXv(styleText))
+                else if (EVXj.StringExtensions.IsNotNullOrEmpty(styleText))
                 {
                     stringBuilder.AppendFormat(lLQ0.ELQe.ULf1(329218), styleText);
                 }
@@ -365,7 +365,7 @@ namespace fyuM
             ((Y1ko.g1kh)run).Filter = (gAg0.QAge)baseStyles;
             string style = GetStyle(run, context, true);
             // An empty style yields no attribute at all rather than an empty one.
-            string styleAttr = !EVXj.NVXT.WVXv(style) ? "" : string.Concat(lLQ0.ELQe.ULf1(329356), style, lLQ0.ELQe.ULf1(37130));
+            string styleAttr = !EVXj.StringExtensions.IsNotNullOrEmpty(style) ? "" : string.Concat(lLQ0.ELQe.ULf1(329356), style, lLQ0.ELQe.ULf1(37130));
             string content = raw
                 ? EscapeRawContent(((J1aX.q1aW)run).Text, isFirst)
                 : EscapeContent(((J1aX.q1aW)run).Text, isFirst);
@@ -383,7 +383,7 @@ namespace fyuM
             int indentAttrUpdateLevel = 0;
 
             StringBuilder stringBuilder = new StringBuilder();
-            foreach (u1Df.v1DQ paragraph in ((T1Db.L1Dj)textBlock).j1Dh)
+            foreach (u1Df.v1DQ paragraph in ((T1Db.CompositeTextSpan)textBlock).Paragraphs)
             {
                 DAAo.LAAh atrListInfo = paragraph.ListInfo;
                 SyncListLevel(ref indentAttrUpdateLevel, atrListInfo, stringBuilder);
@@ -415,7 +415,7 @@ namespace fyuM
                 {
                     stringBuilder.Append(string.Concat(lLQ0.ELQe.ULf1(329184), paragraphStyle, lLQ0.ELQe.ULf1(329210)));
                 }
-                else if (EVXj.NVXT.WVXv(paragraphStyle))
+                else if (EVXj.StringExtensions.IsNotNullOrEmpty(paragraphStyle))
                 {
                     stringBuilder.AppendFormat(lLQ0.ELQe.ULf1(329218), paragraphStyle);
                 }
@@ -435,7 +435,7 @@ namespace fyuM
                     // paragraph. Later runs are styled relative to firstRun.
                     string str = flag ? "" : JoinStyle(PyWO.gyWU.dyWm(run, firstRun, fontSize));
                     string styleAttr;
-                    if (EVXj.NVXT.WVXv(str))
+                    if (EVXj.StringExtensions.IsNotNullOrEmpty(str))
                     {
                         styleAttr = string.Concat(lLQ0.ELQe.ULf1(329356), str, lLQ0.ELQe.ULf1(37130));
                     }

@@ -401,9 +401,9 @@ namespace fzY
 			}
 		}
 
-		public Txdo DCYw(Guid key, Guid packageId = default(Guid))
+		public IPackage DCYw(Guid key, Guid packageId = default(Guid))
 		{
-			return (Txdo)czr.bmtW(this, key, packageId, null);
+			return (IPackage)czr.bmtW(this, key, packageId, null);
 		}
 
 		/// <summary>

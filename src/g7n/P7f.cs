@@ -376,7 +376,7 @@ namespace g7n
             var infoFile = Path.Combine(gtm0, Path.GetFileName(downloadedFile) + Define.strFPCachedFileInfoExt);
             WriteCacheInfo(info, infoFile);
             isConverting = true;
-            TdI.Xd1.Ts0().TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ => isConverting = false);
+            TdI.AppEngine.Ts0().TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ => isConverting = false);
         }
 
         public static (string, EeV) btvX(object sourceFile, bool convert, object cachedFile, object cachedInfo, out bool needsConversion, Action<string, EeV> onCached = null)
@@ -613,7 +613,7 @@ namespace g7n
         public void Ptvz(string userProjectSourceFile = null)
         {
             // Built-in libraries are registered without info before loading starts.
-            foreach (var builtInFile in IVT.HVG.pTx6(nvU.jvX.zv3J().nCYY(), Define.CustomLibExtensionName, false).ToList())
+            foreach (var builtInFile in IVT.HVG.pTx6(AppRuntime.AppHost.Storage.nCYY(), Define.CustomLibExtensionName, false).ToList())
             {
                 libraries.TryAdd(builtInFile, (null, null));
             }
@@ -629,7 +629,7 @@ namespace g7n
         void ReportLoadError(Exception ex)
         {
             LogException(ex);
-            nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(50346)));
+            AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(50346)));
         }
         private void RunLoader()
         {
@@ -639,7 +639,7 @@ namespace g7n
             }
             catch (Exception ex)
             {
-                nvU.jvX.Nv3v().AClZ(() =>
+                AppRuntime.AppHost.Services.AClZ(() =>
                 {
                     ReportLoadError(ex);
                 }, true);
@@ -698,7 +698,7 @@ namespace g7n
             {
                 // Appends to crashLog.txt in the app temp folder, each entry framed by separators
                 // with the current ticks.
-                var tj = new StreamWriter(Path.Combine(nvU.jvX.Nv3v().eCt4().AppTemporaryPath, "crashLog.txt"), true);
+                var tj = new StreamWriter(Path.Combine(AppRuntime.AppHost.Services.eCt4().AppTemporaryPath, "crashLog.txt"), true);
                 var separator = "\r\t--------------";
                 tj.Write(separator + DateTime.Now.Ticks + separator);
                 tj.Write(((string)exLog));
@@ -718,10 +718,10 @@ namespace g7n
             return null;
         }
 
-        private void OnLibraryFileChanged(object sender, S2p.i2D<string> e)
+        private void OnLibraryFileChanged(object sender, S2p.ValueEventArgs<string> e)
         {
             // Changes are ignored while AClZ's owner reports RCta as false.
-            if (!nvU.jvX.Nv3v().RCta())
+            if (!AppRuntime.AppHost.Services.RCta())
             {
                 return;
             }
@@ -779,7 +779,7 @@ namespace g7n
             {
                 if (!silent)
                 {
-                    nvU.jvX.Sv3w(error, null);
+                    AppRuntime.AppHost.ShowWarningMessage(error, null);
                 }
                 return null;
             }
@@ -931,7 +931,7 @@ namespace g7n
 
         private static void ShowCacheError()
         {
-            nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(50538)));
+            AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(50538)));
         }
 
         public static Boolean mts4(object filePath)
@@ -950,7 +950,7 @@ namespace g7n
             {
                 if (!System.IO.File.Exists(sourceUri))
                 {
-                    nvU.jvX.Sv3w(hVv.VV2.DT1g(string.Concat(wxDc.FxDB.bJku(50698), sourceUri, wxDc.FxDB.bJku(50720))), null);
+                    AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.DT1g(string.Concat(wxDc.FxDB.bJku(50698), sourceUri, wxDc.FxDB.bJku(50720))), null);
                     return;
                 }
             }
@@ -1035,7 +1035,7 @@ namespace g7n
             WriteCacheInfo(newInfo, infoFile);
             // isConverting keeps pts5 false until the conversion task finishes.
             isConverting = true;
-            TdI.Xd1.Ts0().TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ =>
+            TdI.AppEngine.Ts0().TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ =>
             {
                 isConverting = false;
             });
@@ -1063,7 +1063,7 @@ namespace g7n
 
             // A known user id selects that user's session; otherwise the session is looked up from
             // the address. No session means the user must log in, and null is returned.
-            var eu = (userId != Guid.Empty) ? ets.Rvz.BvFC(userId) : ets.Rvz.YvFD(sourceUri, false);
+            var eu = (userId != Guid.Empty) ? ets.AppSettings.BvFC(userId) : ets.AppSettings.YvFD(sourceUri, false);
             if (eu == null)
             {
                 failureMessage = hVv.VV2.IT1i("Please login to your {0} account.", new object[] { currentDomain });
@@ -1146,7 +1146,7 @@ namespace g7n
                                 // plain shared libraries download without them.
                                 if (projectType == Quaratia.Platform.ShortcutFileType.TeamLib)
                                 {
-                                    var eu = (userId != Guid.Empty) ? ets.Rvz.BvFC(userId) : ets.Rvz.YvFD(sourceUri, false);
+                                    var eu = (userId != Guid.Empty) ? ets.AppSettings.BvFC(userId) : ets.AppSettings.YvFD(sourceUri, false);
                                     if (eu != null)
                                     {
                                         cc = new System.Net.CookieContainer();
@@ -1287,7 +1287,7 @@ namespace g7n
             pendingLibraries.TryRemove(library.Name, out _);
 
             // The loaded event is raised on the UI thread.
-            nvU.jvX.Nv3v().AClZ(() => libraryLoaded.QTKX(this, new W7O.Q70(library)), false);
+            AppRuntime.AppHost.Services.AClZ(() => libraryLoaded.QTKX(this, new W7O.Q70(library)), false);
         }
 
         private void StartCacheWatcher()
@@ -1343,7 +1343,7 @@ namespace g7n
 
                     var toLoad = cacheInfo.uy8s ? cacheInfo.xy8v : filePath;
                     LoadCachedLibrary(toLoad, cacheInfo);
-                    nvU.jvX.Nv3v().AClZ(() => libraryLoaded.QTKX(this, new W7O.Q70(PtvS(toLoad, out bool _))), true);
+                    AppRuntime.AppHost.Services.AClZ(() => libraryLoaded.QTKX(this, new W7O.Q70(PtvS(toLoad, out bool _))), true);
                 }, 3, 1000);
             }
             catch (Exception ex)
@@ -1395,7 +1395,7 @@ namespace g7n
                     }
                     // GetValueOrDefault can return null here; the resulting exception is swallowed
                     // by the empty catch together with any file errors.
-                    var watcher = fileWatchers.GetValueOrDefault(info.Item1.xy8v);
+                    var watcher = (fileWatchers.TryGetValue(info.Item1.xy8v, out var found1398) ? found1398 : default);
                     watcher.NC6e();
                     watcher.Dispose();
                     fileWatchers.Remove(pair.Item1.xy8v);
@@ -1418,7 +1418,7 @@ namespace g7n
 
         void NotifyLibrariesChanged()
         {
-            nvU.jvX.Nv3v().AClZ(RaiseLibrariesChanged, true);
+            AppRuntime.AppHost.Services.AClZ(RaiseLibrariesChanged, true);
         }
 
         public void UnloadLibrary(FGa.TGu customLib)
@@ -1444,7 +1444,7 @@ namespace g7n
             }
         }
 
-        public void ktsZ(VJc.FJB message)
+        public void ktsZ(VJc.ProjectDocument message)
         {
             lock (this)
             {
@@ -1519,7 +1519,7 @@ namespace g7n
             }
         }
 
-        private class LibraryLoader : o8I.K81
+        private class LibraryLoader : o8I.SynchronousOperation
         {
             public IEnumerable<string> RemainingFiles = new string[0];
             public P7f Owner;
@@ -1527,7 +1527,7 @@ namespace g7n
 
             protected override void fC6F()
             {
-                var files = Wgh.zgc.ITqD(IVT.HVG.pTx6(nvU.jvX.zv3J().nCYY(), Define.CustomLibExtensionName, false));
+                var files = Wgh.zgc.ITqD(IVT.HVG.pTx6(AppRuntime.AppHost.Storage.nCYY(), Define.CustomLibExtensionName, false));
                 var customLibs = P7f.Btvj(false, out bool found);
                 foreach (var customLib in customLibs)
                 {
@@ -1570,14 +1570,14 @@ namespace g7n
                 // converter, so pts5 stays false meanwhile.
                 if (found)
                 {
-                    TdI.Xd1.Ts0().TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ =>
+                    TdI.AppEngine.Ts0().TCvs(Runtime.sl_SourceSafe.x4f).ContinueWith(_ =>
                     {
-                        nvU.jvX.Nv3v().AClZ(Owner.OnLoadFinished, true);
+                        AppRuntime.AppHost.Services.AClZ(Owner.OnLoadFinished, true);
                     });
                 }
                 else
                 {
-                    nvU.jvX.Nv3v().AClZ(Owner.OnLoadFinished, true);
+                    AppRuntime.AppHost.Services.AClZ(Owner.OnLoadFinished, true);
                 }
             }
 

@@ -11,8 +11,8 @@ using gAlY;
 using tVuE;
 using pMd1;
 using DAAo;
-using xAPw;
-using lMNp;
+using dAPE = global::Quaratia.Geometry.Vector2D;
+using Size2D = global::Geometry.Size2D;
 using iAr7;
 using SOWk;
 using XA19;
@@ -136,7 +136,7 @@ namespace gAg0
 
         public WAUM<dAPE> RAg6() => (WAUM<dAPE>)this[PName.LOCATION];
 
-        public WAUM<XMN2> eAg5() => (WAUM<XMN2>)this[PName.SIZE];
+        public WAUM<Size2D> eAg5() => (WAUM<Size2D>)this[PName.SIZE];
 
         public WAUM<double> fAg8() => (WAUM<double>)this[PName.BUTTON_SIZE];
 
@@ -202,9 +202,9 @@ namespace gAg0
 
         public WAUM<LAAh> YAN6() => (WAUM<LAAh>)this[PName.BULLETED_LIST];
 
-        public WAUM<FOWa> fAN5() => (WAUM<FOWa>)this[PName.IMAGE];
+        public WAUM<CacheableImageSource> fAN5() => (WAUM<CacheableImageSource>)this[PName.IMAGE];
 
-        public WAUM<FOWa> iAN8() => (WAUM<FOWa>)this[PName.BACK_IMAGE];
+        public WAUM<CacheableImageSource> iAN8() => (WAUM<CacheableImageSource>)this[PName.BACK_IMAGE];
 
         public WAUM<TMdy> HAN2() => (WAUM<TMdy>)this[PName.IMAGE_ALIGNMENT];
 
@@ -245,7 +245,7 @@ namespace gAg0
             }
         }
 
-        public XMN2 Size
+        public Size2D Size
         {
             get => eAg5().Value;
             set
@@ -571,7 +571,7 @@ namespace gAg0
             }
         }
 
-        public FOWa Image
+        public CacheableImageSource Image
         {
             get => fAN5().Value;
             set
@@ -580,7 +580,7 @@ namespace gAg0
             }
         }
 
-        public FOWa BackImage
+        public CacheableImageSource BackImage
         {
             get => iAN8().Value;
             set

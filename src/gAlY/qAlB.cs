@@ -2,7 +2,7 @@ using qAkw;
 using uABq;
 using JVPR;
 using NA5v;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using VV4i;
 using System;
 using System.Runtime.CompilerServices;
@@ -19,7 +19,7 @@ namespace gAlY
 
         public static CV4j<qAlB> eAlG;
 
-        public static AVPD<gMc8.QMc4> rAlE;
+        public static AVPD<global::QuaratiaRP.QMc4> rAlE;
 
         public static AVPD<qAkw.xAkE> bAlw;
 
@@ -88,9 +88,9 @@ namespace gAlY
         [SpecialName]
         public abstract bool fFNn();
 
-        public abstract bABM AFNe(GA5f target, bool force = false);
+        public abstract BrushBase AFNe(GA5f target, bool force = false);
 
-        public abstract bABM gFN0(pA5n target);
+        public abstract BrushBase gFN0(pA5n target);
 
         public abstract qAlB iFNW();
 

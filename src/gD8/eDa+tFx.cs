@@ -10,7 +10,7 @@ namespace gD8
     {
         public partial class tFx
         {
-            CRD.DRI LoadDesignDocFromPath(string[] curPkgPath,UfB.If0 store)
+            CRD.DesignDocument LoadDesignDocFromPath(string[] curPkgPath,UfB.If0 store)
             {
 using (tXp.aXM.Time(fraD.xraI.qESJ(364416)))
             {
@@ -19,7 +19,7 @@ using (tXp.aXM.Time(fraD.xraI.qESJ(364416)))
 using (Stream axinput = HfI.sf9.F2yx(input))
             {
             {            var package1=Uqc7.Ego3(axinput,null,false,null);
-            return package1 as CRD.DRI;
+            return package1 as CRD.DesignDocument;
 }
             }
             } 
@@ -50,8 +50,8 @@ using (Stream axinput = HfI.sf9.F2yx(input))
                         // An entry that was first under its parent goes to slot 0 of the mapped
                         // parent. Any other entry takes the mapped parent through pguy instead.
                         var par2=(ent.IndexInParent!=0)?par.pguy():par.MguJ(0);                         
-                        var dd2=(CRD.DRI)(object)((MryA.pryg)t2).pFVH();
-                        var cdd2=(CRD.DRI)(object)((MryA.pryg)t1).pFVH();
+                        var dd2=(CRD.DesignDocument)(object)((MryA.pryg)t2).pFVH();
+                        var cdd2=(CRD.DesignDocument)(object)((MryA.pryg)t1).pFVH();
                         var f=((fIG.OIq)t1).agJs(ent);
                         // Folders are rebuilt in the target with a new C9U that keeps the same
                         // FolderId and name. Other entries are placed by id, and their document
@@ -374,7 +374,7 @@ using (Stream axinput = HfI.sf9.F2yx(input))
                      // tree node is removed.
                      if(((fIG.OIq)t2).GgJQ(id) as m9H.C9U==null)
                      {
-                        ((CRD.DRI)(object)((MryA.pryg)t2).TngZ()).bnOf(id);
+                        ((CRD.DesignDocument)(object)((MryA.pryg)t2).TngZ()).bnOf(id);
                      }
                     
                      ((fIG.OIq)t2).SgJZ(cur);
@@ -449,9 +449,9 @@ using (Stream axinput = HfI.sf9.F2yx(input))
             {
                     var m2=fIG.OIq.LgJD(t2);
                     var renamed=new List<Guid>();
-                    var dd1=(CRD.DRI)(object)t1.pFVH();
-                    var dd2=(CRD.DRI)(object)t2.pFVH();
-                    var dd3=(CRD.DRI)(object)t3.pFVH();
+                    var dd1=(CRD.DesignDocument)(object)t1.pFVH();
+                    var dd2=(CRD.DesignDocument)(object)t2.pFVH();
+                    var dd3=(CRD.DesignDocument)(object)t3.pFVH();
                     foreach(var id in m2.Values)
                     {
                         var f=t2.GgJQ(id);

@@ -214,7 +214,7 @@ namespace gD8
             /// Returns one name per id, in input order. Ids not found in b get placeholder text, so
             /// the array length always equals the input count.
             /// </summary>
-            public string[] AqYx(IEnumerable<Guid> a, DRI b)
+            public string[] AqYx(IEnumerable<Guid> a, DesignDocument b)
             {
                 List<string> list = new List<string>();
                 foreach (Guid id in a)

@@ -93,7 +93,7 @@ namespace gD8
 					// the document folder itself must never be removed here.
 					if (!useDocumentFolder)
 					{
-						Gfg.ffS.I2RH(folder);
+						Gfg.FileHelper.I2RH(folder);
 					}
 					return targetPath;
 				}
@@ -118,11 +118,11 @@ namespace gD8
 				}
 				// The snapshot is taken before and after Update so gqYp can compare the two
 				// package lists; the order of eqqt, Update, eqqt must be kept.
-				ValueTuple<IEnumerable<Guid>, IEnumerable<MzC.xzO>, IEnumerable<MzC.xzO>, CRD.DRI, CRD.DRI> valueTuple = eqqt();
+				ValueTuple<IEnumerable<Guid>, IEnumerable<MzC.xzO>, IEnumerable<MzC.xzO>, CRD.DesignDocument, CRD.DesignDocument> valueTuple = eqqt();
 				IEnumerable<MzC.xzO> item = valueTuple.Item2;
 				IEnumerable<MzC.xzO> item2 = valueTuple.Item3;
 				HqnK().Update(Eqns());
-				ValueTuple<IEnumerable<Guid>, IEnumerable<MzC.xzO>, IEnumerable<MzC.xzO>, CRD.DRI, CRD.DRI> valueTuple2 = eqqt();
+				ValueTuple<IEnumerable<Guid>, IEnumerable<MzC.xzO>, IEnumerable<MzC.xzO>, CRD.DesignDocument, CRD.DesignDocument> valueTuple2 = eqqt();
 				IEnumerable<MzC.xzO> item3 = valueTuple2.Item2;
 				IEnumerable<MzC.xzO> item4 = valueTuple2.Item3;
 				// A malformed merge writes the store back to the working copy path and throws, so
@@ -251,16 +251,16 @@ namespace gD8
 			{
 			}
 
-			private void SyncDesignDocument(BGc.IGt<Guid> checkedOutPagesMasters, IEnumerable<Guid> updatedPackages, CRD.DRI workingDoc = null, CRD.DRI refDoc = null)
+			private void SyncDesignDocument(BGc.IGt<Guid> checkedOutPagesMasters, IEnumerable<Guid> updatedPackages, CRD.DesignDocument workingDoc = null, CRD.DesignDocument refDoc = null)
 			{
 				qqqd(fraD.xraI.qESJ(364280));
-				CRD.DRI currentDoc = Uqc7.agK7();
+				CRD.DesignDocument currentDoc = Uqc7.agK7();
 				// Copies of the sitemap and masters are taken before any change, so move and
 				// remove detection can compare against the state before the merge.
 				KIJ.gIo sitemapCopy = (KIJ.gIo)currentDoc.Sitemap.Copy();
 				a9G.P9q mastersCopy = (a9G.P9q)currentDoc.A2tE().Copy();
-				CRD.DRI working = workingDoc ?? LoadDesignDocFromPath(Xqcq.Path, Eqns());
-				CRD.DRI reference = refDoc ?? LoadDesignDocFromPath(bqcg.Path, Eqns());
+				CRD.DesignDocument working = workingDoc ?? LoadDesignDocFromPath(Xqcq.Path, Eqns());
+				CRD.DesignDocument reference = refDoc ?? LoadDesignDocFromPath(bqcg.Path, Eqns());
 				IEnumerable<Guid> addedPages = hqn7(working.Sitemap, currentDoc.Sitemap, reference.Sitemap);
 				IEnumerable<Guid> movedPages = uqnO(working.Sitemap, currentDoc.Sitemap, sitemapCopy, reference.Sitemap, checkedOutPagesMasters, false);
 				List<Guid> removedPages = new List<Guid>(MqnY(working.Sitemap, currentDoc.Sitemap, sitemapCopy, reference.Sitemap, checkedOutPagesMasters));
@@ -376,7 +376,7 @@ namespace gD8
 				qqqd(fraD.xraI.qESJ(364368));
 			}
 
-			private void TqYz(CRD.DRI working, CRD.DRI target, CRD.DRI reference)
+			private void TqYz(CRD.DesignDocument working, CRD.DesignDocument target, CRD.DesignDocument reference)
 			{
 				global::FIZ.BIB workingGuides = working.I28N();
 				global::FIZ.BIB targetGuides = target.I28N();
@@ -429,7 +429,7 @@ namespace gD8
 				}
 			}
 
-			private IEnumerable<MzC.xzO> Mqnr(IEnumerable<Guid> packageIds, CRD.DRI sourceDoc, CRD.DRI targetDoc, CRD.DRI referenceDoc)
+			private IEnumerable<MzC.xzO> Mqnr(IEnumerable<Guid> packageIds, CRD.DesignDocument sourceDoc, CRD.DesignDocument targetDoc, CRD.DesignDocument referenceDoc)
 			{
 				// Only packages present in both source and target are synced. Packages missing
 				// from either side are skipped.
@@ -457,7 +457,7 @@ namespace gD8
 				return list;
 			}
 
-			private BGc.IGt<Guid> jqnj(CRD.DRI doc)
+			private BGc.IGt<Guid> jqnj(CRD.DesignDocument doc)
 			{
 				BGc.IGt<Guid> result = new BGc.IGt<Guid>();
 				foreach (Guid id in doc.Sitemap.lglz())

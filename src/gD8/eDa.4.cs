@@ -10,15 +10,15 @@ namespace gD8
         {
             static void vqne(Object merge, Object target, Object original, Object source)
             {
-                FIZ.BIB originalGuides = ((CRD.DRI)original).I28N();
-                FIZ.BIB sourceGuides = ((CRD.DRI)source).I28N();
-                FIZ.BIB targetGuides = ((CRD.DRI)target).I28N();
+                FIZ.BIB originalGuides = ((CRD.DesignDocument)original).I28N();
+                FIZ.BIB sourceGuides = ((CRD.DesignDocument)source).I28N();
+                FIZ.BIB targetGuides = ((CRD.DesignDocument)target).I28N();
 
                 System.Collections.Generic.List<TIm.NIp> addedGuides =
                     new System.Collections.Generic.List<TIm.NIp>();
 
                 //update guidelines
-                foreach (iIM.AIs guide in AIP.wI4.Regular(sourceGuides.vgyC()))
+                foreach (iIM.AIs guide in AIP.HorizontalVerticalGuidesCollectionExtension.Regular(sourceGuides.vgyC()))
                 {
                     // A guide is missing from the target. If it is new in the source, or its Value
                     // differs from the original, it is added to the target. If it is unchanged
@@ -197,7 +197,7 @@ namespace gD8
                 target.VnOx();
             }
 
-            void JqnR(CRD.DRI source, CRD.DRI target, CRD.DRI original)
+            void JqnR(CRD.DesignDocument source, CRD.DesignDocument target, CRD.DesignDocument original)
             {
                 // The default style is taken from the source only if the source changed it;
                 // otherwise the target keeps its own default.
@@ -307,7 +307,7 @@ namespace gD8
                 }
             }
 
-            void Hqn3(CRD.DRI source, CRD.DRI target, CRD.DRI original)
+            void Hqn3(CRD.DesignDocument source, CRD.DesignDocument target, CRD.DesignDocument original)
             {
                 System.Collections.Generic.List<prNw.QrNW> mergedFields = hqn5<prNw.QrNW, System.Guid>(
                             source.PageFragmentAnnotationFieldSet.Dn6r().Xn6b(),
@@ -354,7 +354,7 @@ namespace gD8
             /// <summary>
             /// Global variables are merged keyed by their Variable string, not by a Guid.
             /// </summary>
-            void XqnF(CRD.DRI source, CRD.DRI target, CRD.DRI original)
+            void XqnF(CRD.DesignDocument source, CRD.DesignDocument target, CRD.DesignDocument original)
             {
                 target.GlobalVariableSet.fY0C(hqn5<ql6.llH, string>(
                                             FHt.jHD.c2ed<ql6.llH>(source.GlobalVariableSet.VY00()),

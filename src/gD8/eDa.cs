@@ -349,7 +349,7 @@ public partial class eDa
 			
 			private static List<Guid> kqY4(object state)
 			{
-				return ((s91.V9c)state).lglz();
+				return ((s91.ActionFolder)state).lglz();
 			}
 		}
 	}

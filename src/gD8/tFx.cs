@@ -207,8 +207,8 @@ namespace gD8
                 }
                 catch (Exception ex)
                 {
-                    hfE.c23G(xraI.qESJ(362002));
-                    hfE.e23g(ex);
+                    Logger.c23G(xraI.qESJ(362002));
+                    Logger.e23g(ex);
                 }
             }
 
@@ -369,7 +369,7 @@ namespace gD8
             }
 
             private (IEnumerable<Guid> updatedPkgs, IEnumerable<xzO> conflict_localPkgs, IEnumerable<xzO> deleted_localPkgs,
-                DRI dDocNew, DRI dDocRef) GetLocalAndServerState()
+                DesignDocument dDocNew, DesignDocument dDocRef) GetLocalAndServerState()
             {
                 qqqd(xraI.qESJ(362250));
                 IEnumerable<Guid> updatedPkgs = null;

@@ -74,7 +74,7 @@ namespace gL3
             this.stateSelector.ksbr(this.OnStateSelectionChanged);
 
             // 禁用控件不支持的状态
-            Quaratia.Platform.Controls.Capabilities capabilities = LJz.CJm.Capabilities(this.lhfY());
+            Quaratia.Platform.Controls.Capabilities capabilities = LJz.DiagramObjectExtensions.Capabilities(this.lhfY());
             if (!cxTT.QxTG.MouseOver(capabilities))
             {
                 this.stateSelector.nsCL(ELP.JLl.Ah5i[IxStyleState.MouseOver], false);
@@ -125,7 +125,7 @@ namespace gL3
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(133496)),
                 Selected = this.ihfz()
             };
-            this.rh5C.XsoH(new QxQd.SxQx(15d, 5d, 0d, 0d));
+            this.rh5C.XsoH(new global::Quaratia.RectD(15d, 5d, 0d, 0d));
             this.rh5C.Av6m(this.OnCheckBoxChanged);
 
             var popup = new wfu.Ofq(wxDc.FxDB.bJku(133514), true, false, (EO3.kOV)null)
@@ -134,7 +134,7 @@ namespace gL3
             };
             popup.hs7F(Quaratia.Platform.BorderStyle.None);
             popup.MsgR(true);
-            popup.XsoH(new QxQd.SxQx(10d, 0d, 0d, 0d));
+            popup.XsoH(new global::Quaratia.RectD(10d, 0d, 0d, 0d));
 
             this.ks7M(new GnV.JnP[] { this.stateSelector, popup });
         }
@@ -154,7 +154,7 @@ namespace gL3
             this.nh50(ELP.JLl.Ah5i.GetKeyFromValue(this.stateSelector.lsbf()));
         }
 
-        public void yh5Q(object sender, h2J.C2k e)
+        public void yh5Q(object sender, h2J.VariableEventArgs e)
         {
             this.Rs7R();
             this.FhfV();

@@ -16,11 +16,11 @@ namespace gL8
 
     public partial class dLa : ELP.JLl
     {
-        public V0H.H0d zh9j;
+        public V0H.TextLabel zh9j;
 
-        private readonly M3A.G3d<S2p.i2D<bool>> firstToggleHandlers;
+        private readonly M3A.G3d<S2p.ValueEventArgs<bool>> firstToggleHandlers;
 
-        private readonly M3A.G3d<S2p.i2D<bool>> secondToggleHandlers;
+        private readonly M3A.G3d<S2p.ValueEventArgs<bool>> secondToggleHandlers;
 				
         public bool bhHw;
 
@@ -32,8 +32,8 @@ namespace gL8
         :
             base(model, sources)
         {
-            firstToggleHandlers = new M3A.G3d<S2p.i2D<bool>>();
-            secondToggleHandlers = new M3A.G3d<S2p.i2D<bool>>();
+            firstToggleHandlers = new M3A.G3d<S2p.ValueEventArgs<bool>>();
+            secondToggleHandlers = new M3A.G3d<S2p.ValueEventArgs<bool>>();
             InitializeLayout();
             AhfX(lhfY());
             foreach (var styleState in Ah5i.Keys) {
@@ -50,14 +50,14 @@ namespace gL8
             nshJ(new [] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
             var panel = new StylePropertyPanel(this, Gh5J.uCEn().Sm0E());
             panel.Uhn7(Wgh.zgc.Count((object)jhfj()) * 5);
-            panel.lhnH(QxQd.SxQx.OmYO());
+            panel.lhnH(global::Quaratia.RectD.Zero);
             phfn(panel);
             ehfe(dhfS());
             // The height is recomputed each time the editor list resizes. It is the link's height
             // plus the list's height plus a 10-pixel gap, so with a 20-pixel link and a 200-pixel
             // list it is 230.
             dhfS().Ms8p((sender, args) => Height = zh9j.Height + 10 + dhfS().Height);
-            var statesLink = new V0H.H0d(string.Concat(wxDc.FxDB.bJku(117736), hVv.VV2.DT1g("_HOVER_STATES_LINK_TITLE")), norratra.HtN.Current.yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            var statesLink = new V0H.TextLabel(string.Concat(wxDc.FxDB.bJku(117736), hVv.VV2.DT1g("_HOVER_STATES_LINK_TITLE")), norratra.HtN.Current.yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             statesLink.bClt("States");
             statesLink.tvpw(norratra.HtN.avcn().LinkMouseoverColor);
             statesLink.Cursor = bxT8.rxTa.OWCp();
@@ -87,13 +87,13 @@ namespace gL8
                 mh5W.jMnc();
         }
 
-        private void OnIndexChanged(object sender, S2p.i2D<int> e)
+        private void OnIndexChanged(object sender, S2p.ValueEventArgs<int> e)
         {
-            if (jSk.kSN.hygT(mh5W.cMjt()))
-                mh5W.xMjy().nyPJ.uyyn(e.Value);
+            if (jSk.DiagramModeExtMethods.hygT(mh5W.cMjt()))
+                mh5W.xMjy().SixthTool.uyyn(e.Value);
         }
 
-        private void OnValueChanged(object sender, S2p.i2D<GxQJ.NxQk> e)
+        private void OnValueChanged(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e)
         {
             var editor = (cQt.sQv) sender;
             // mh5W.lyt6 holds the flag that SetModelFlag controls for the length of the edit. The
@@ -115,13 +115,13 @@ namespace gL8
             }
         }
 
-        public void ph9Y(System.EventHandler<S2p.i2D<bool>> handler) => firstToggleHandlers.Add(handler, true);
+        public void ph9Y(System.EventHandler<S2p.ValueEventArgs<bool>> handler) => firstToggleHandlers.Add(handler, true);
 
-        public void yh96(System.EventHandler<S2p.i2D<bool>> handler) => firstToggleHandlers.Remove(handler);
+        public void yh96(System.EventHandler<S2p.ValueEventArgs<bool>> handler) => firstToggleHandlers.Remove(handler);
 
-        public void kh9p(System.EventHandler<S2p.i2D<bool>> handler) => secondToggleHandlers.Add(handler, true);
+        public void kh9p(System.EventHandler<S2p.ValueEventArgs<bool>> handler) => secondToggleHandlers.Add(handler, true);
 
-        public void ch9X(System.EventHandler<S2p.i2D<bool>> handler) => secondToggleHandlers.Remove(handler);
+        public void ch9X(System.EventHandler<S2p.ValueEventArgs<bool>> handler) => secondToggleHandlers.Remove(handler);
         
         protected override void qC4z(object sender, System.EventArgs e)
         {
@@ -136,10 +136,10 @@ namespace gL8
         public void dh92()
         {
             using var updatingScope = RUk.lUN.kTWc(RestoreUpdatingAfterReset, bhHw);
-            // When LJz.CJm.j0mm rejects the current source and state, the panel only refreshes and
+            // When LJz.DiagramObjectExtensions.j0mm rejects the current source and state, the panel only refreshes and
             // keeps its current Style. The placeholder style is assigned only when the check
             // passes.
-            if (!LJz.CJm.j0mm(Ehfp(), ih5T()))
+            if (!LJz.DiagramObjectExtensions.j0mm(Ehfp(), ih5T()))
             {
                 Qhfc();
                 return;
@@ -178,7 +178,7 @@ namespace gL8
             editor.nU9(OnEditCommitted);
             // DetachEditor reverses every subscription made here. The two methods must stay in
             // step, or the disposed panel stays referenced through the editors' events.
-            editor.mnY(mh5W.xMjy().nyPJ);
+            editor.mnY(mh5W.xMjy().SixthTool);
         }
 
         private void OnEditorVisibleChanged(object sender, System.EventArgs e)
@@ -196,7 +196,7 @@ namespace gL8
             editor.YUe(OnValueChanged);
             editor.eUS(OnIndexChanged);
             editor.rUH(OnEditCommitted);
-            editor.nn6(mh5W.xMjy().nyPJ);
+            editor.nn6(mh5W.xMjy().SixthTool);
         }
 
         public override void GCsJ()
@@ -259,7 +259,7 @@ namespace gL8
             public StylePropertyPanel(T owner, double columnWidth = 72)
             : base(ControlSize.Regular, true, true, columnWidth, 120)
             {
-                lhnH(QxQd.SxQx.OmYO());
+                lhnH(global::Quaratia.RectD.Zero);
                 this.owner = owner;
                 Es7T(nhUT, true);
                 AddProperties(PName.BASE_STYLE, PName.TYPEFACE);
@@ -330,13 +330,13 @@ namespace gL8
                 }
             }
 
-            protected override void JCsV(System.Collections.Generic.IEnumerable<dxd7.YxdQ> properties, Quaratia.Platform.Controls.Capabilities capabilities)
+            protected override void JCsV(System.Collections.Generic.IEnumerable<dxd7.PropertyValue> properties, Quaratia.Platform.Controls.Capabilities capabilities)
             {
                 foreach (var property in properties)
                     ApplyProperty(property, capabilities);
             }
 
-            private void ApplyProperty(dxd7.YxdQ property, Capabilities capabilities)
+            private void ApplyProperty(dxd7.PropertyValue property, Capabilities capabilities)
             {
                 // Properties whose name fails the capability check for this element are ignored
                 // entirely.

@@ -10,7 +10,7 @@ namespace gM2
     {
         public static void InsertColumnRight()
         {
-            hF7.jFQ selection = Selection;
+            hF7.SameContainerObjectList selection = Selection;
             int columnStart; int rowStart; int columnEnd; int rowEnd;
             // Only a selection whose first item is a table cell gives a cell range; any other
             // selection leaves the table unchanged.
@@ -46,7 +46,7 @@ namespace gM2
 
         public static void InsertRowAbove()
         {
-            hF7.jFQ selection = Selection;
+            hF7.SameContainerObjectList selection = Selection;
             int columnStart; int rowStart; int columnEnd; int rowEnd;
             if (selection.Count != 0 &&
                 selection[0] is TableCell)
@@ -65,7 +65,7 @@ namespace gM2
 
         public static void InsertRowBelow()
         {
-            hF7.jFQ selection = Selection;
+            hF7.SameContainerObjectList selection = Selection;
             int columnStart; int rowStart; int columnEnd; int rowEnd;
             if (selection.Count != 0 &&
                 selection[0] is TableCell)
@@ -179,7 +179,7 @@ namespace gM2
             // The table cell menu is passed to ryBp().GMUr before the dialog opens, so the edit
             // starts from that menu.
             ryBp().GMUr(TableCellMenu, false, true);
-            List<MenuObject> menus = LJz.CJm.Y0m7<MenuObject>(uymy(true), commands).ToList();
+            List<MenuObject> menus = LJz.DiagramObjectExtensions.Y0m7<MenuObject>(uymy(true), commands).ToList();
             // The dialog starts from a value derived from the selected menus, with 3 as the
             // fallback.
             var dialog = new AR6.FRZ(hGr.jGI.jtpL<double, MenuObject>(3d, menus, vd.fks.fqj), true);
@@ -252,7 +252,7 @@ namespace gM2
             // reported to the user and nothing is deleted.
             if (parentNode.IsTreeRoot && nodes.Count == parentNode.NumberChildren)
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g("Error_ReRootOperationIsForbidden"));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g("Error_ReRootOperationIsForbidden"));
                 return;
             }
 

@@ -33,7 +33,7 @@ namespace gM2
         public static void ByBw(Object node)
         {
             gcD.wce edits;
-            VR2.KR9 dialog;
+            VR2.ExpanderPreset dialog;
 
             // With nothing selected there is no node to seed the dialog from, so nothing opens.
             if (Selection.IsEmpty())
@@ -56,7 +56,7 @@ namespace gM2
                 return;
             }
 
-            dialog = new VR2.KR9(((TreeNodeObject)node).RootPlusImage,
+            dialog = new VR2.ExpanderPreset(((TreeNodeObject)node).RootPlusImage,
                                  ((TreeNodeObject)node).RootMinusImage,
                                  ((TreeNodeObject)node).RootShowPlusMinus,
                                  ((TreeNodeObject)node).RootShowIcon);
@@ -211,7 +211,7 @@ namespace gM2
             // The shape branch runs only when VTqO holds for the selection.
             if (zgc.VTqO<VectorShape>(Selection))
             {
-                ryBp().xMjy().ryPm.Tyxy(true, ryBp());
+                ryBp().xMjy().ThirdTool.Tyxy(true, ryBp());
             }
         }
 
@@ -245,10 +245,10 @@ namespace gM2
         public static void MyBx(ICollection<String> names, Boolean value)
         {
             List<VectorShape> shapes;
-            hhY.PhF state;
+            hhY.AutoFitEdit state;
 
-            shapes = zgc.ITqD<VectorShape>(LJz.CJm.Y0m7<VectorShape>(uymy(true), names));
-            state = new hhY.PhF((IEnumerable<oJ2>)shapes);
+            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.Y0m7<VectorShape>(uymy(true), names));
+            state = new hhY.AutoFitEdit((IEnumerable<oJ2>)shapes);
 
             using (Bymm(state))
             {
@@ -269,10 +269,10 @@ namespace gM2
         public static void NyBa(ICollection<String> names, Boolean value)
         {
             List<SelectionButton> buttons;
-            hhY.PhF state;
+            hhY.AutoFitEdit state;
 
-            buttons = zgc.ITqD<SelectionButton>(LJz.CJm.Y0m7<SelectionButton>(uymy(true), names));
-            state = new hhY.PhF((IEnumerable<oJ2>)buttons);
+            buttons = zgc.ITqD<SelectionButton>(LJz.DiagramObjectExtensions.Y0m7<SelectionButton>(uymy(true), names));
+            state = new hhY.AutoFitEdit((IEnumerable<oJ2>)buttons);
 
             using (Bymm(state))
             {
@@ -297,10 +297,10 @@ namespace gM2
         public static void KyBg(ICollection<String> names, Boolean value)
         {
             List<VectorShape> shapes;
-            hhY.PhF state;
+            hhY.AutoFitEdit state;
 
-            shapes = zgc.ITqD<VectorShape>(LJz.CJm.Y0m7<VectorShape>(uymy(true), names));
-            state = new hhY.PhF((IEnumerable<oJ2>)shapes);
+            shapes = zgc.ITqD<VectorShape>(LJz.DiagramObjectExtensions.Y0m7<VectorShape>(uymy(true), names));
+            state = new hhY.AutoFitEdit((IEnumerable<oJ2>)shapes);
 
             using (Bymm(state))
             {
@@ -330,7 +330,7 @@ namespace gM2
 
             // Points are rounded only when fygt accepts the current byil and dysf returns a
             // non-null point set. Otherwise the command does nothing.
-            if (!jSk.kSN.fygt(NyBz().byil()))
+            if (!jSk.DiagramModeExtMethods.fygt(NyBz().byil()))
             {
                 return;
             }
@@ -349,7 +349,7 @@ namespace gM2
             OSb.VSR points;
 
             // Sharpening uses the same two guards as rounding.
-            if (!jSk.kSN.fygt(NyBz().byil()))
+            if (!jSk.DiagramModeExtMethods.fygt(NyBz().byil()))
             {
                 return;
             }

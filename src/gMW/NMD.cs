@@ -6,9 +6,9 @@ using ISP;
 using eMb;
 using SxqS;
 using TxA2;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using exQj;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using OSi;
 using bxT8;
 using rxAc;
@@ -20,7 +20,7 @@ namespace gMW
     /// Guide line from the center to the Axis1 point, plus an outline of the gradient's extent when
     /// myMr() holds; presses on it set the angle.
     /// </summary>
-    public class NMD : nSl
+    public class NMD : ModeHotZone
     {
         private readonly qMR designer;
         private double pendingValue;
@@ -128,7 +128,7 @@ namespace gMW
                 a.oCyy(innerPen, point2, point);
                 if (designer.myMr())
                 {
-                    FxAB outline = FxAB.hmc1(box, 2.0, BoxModel.BorderBox);
+                    PathData outline = PathData.hmc1(box, 2.0, BoxModel.BorderBox);
                     a.tCyd(outerPen, outline);
                     a.tCyd(innerPen, outline);
                 }

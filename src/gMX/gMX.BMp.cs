@@ -30,7 +30,7 @@ namespace gMX
     /// Editing mode for a group of selected items: forwards mouse and key input to the qMR helper
     /// and raises state, index, bounds and key events to subscribers.
     /// </summary>
-    public class BMp : mSJ
+    public class BMp : InteractionState
     {
         private readonly qMR controller;
 
@@ -150,11 +150,11 @@ namespace gMX
             // While this scope is open, SetSuppressed keeps further ApplyState calls from
             // re-entering, so a handler that sets the state again returns early instead of
             // recursing.
-            using var scope = lUN.kTWc(new Og1<bool>(SetSuppressed), false);
+            using var scope = lUN.kTWc(new Callback<bool>(SetSuppressed), false);
             // The state is stored before the check below, so it is kept even when no handlers are
             // notified.
             current = a;
-            if (!kSN.hygT(KygN.cMjt()))
+            if (!DiagramModeExtMethods.hygT(KygN.cMjt()))
             {
                 return;
             }
@@ -163,7 +163,7 @@ namespace gMX
 
             // Handlers receive the stored field, not the argument, so they see whatever value is
             // current at this point.
-            b.QTKX(this, new i2D<JxQc>(current));
+            b.QTKX(this, new ValueEventArgs<JxQc>(current));
         }
 
         public void uyyn(int a)
@@ -172,66 +172,66 @@ namespace gMX
         }
 
         [SpecialName]
-        public void MyTh(EventHandler<i2D<JxQc>> a)
+        public void MyTh(EventHandler<ValueEventArgs<JxQc>> a)
         {
             firstStateHandlers.Add(a, true);
         }
 
         [SpecialName]
-        public void ByTM(EventHandler<i2D<JxQc>> a)
+        public void ByTM(EventHandler<ValueEventArgs<JxQc>> a)
         {
             firstStateHandlers.Remove(a);
         }
 
         [SpecialName]
-        public void XyTT(EventHandler<i2D<JxQc>> a)
+        public void XyTT(EventHandler<ValueEventArgs<JxQc>> a)
         {
             secondStateHandlers.Add(a, true);
         }
 
         [SpecialName]
-        public void QyT0(EventHandler<i2D<JxQc>> a)
+        public void QyT0(EventHandler<ValueEventArgs<JxQc>> a)
         {
             secondStateHandlers.Remove(a);
         }
 
         [SpecialName]
-        public void JyTs(EventHandler<i2D<JxQc>> a)
+        public void JyTs(EventHandler<ValueEventArgs<JxQc>> a)
         {
             thirdStateHandlers.Add(a, true);
         }
 
         [SpecialName]
-        public void uyTm(EventHandler<i2D<JxQc>> a)
+        public void uyTm(EventHandler<ValueEventArgs<JxQc>> a)
         {
             thirdStateHandlers.Remove(a);
         }
 
         [SpecialName]
-        public void tyTB(EventHandler<i2D<int>> a)
+        public void tyTB(EventHandler<ValueEventArgs<int>> a)
         {
             indexHandlers.Add(a, true);
         }
 
         [SpecialName]
-        public void iyTJ(EventHandler<i2D<int>> a)
+        public void iyTJ(EventHandler<ValueEventArgs<int>> a)
         {
             indexHandlers.Remove(a);
         }
 
         internal void SyyU(int a)
         {
-            indexHandlers.QTKX(this, new i2D<int>(a));
+            indexHandlers.QTKX(this, new ValueEventArgs<int>(a));
         }
 
         [SpecialName]
-        public void pyTq(EventHandler<i2D<SxqR>> a)
+        public void pyTq(EventHandler<ValueEventArgs<IPointQuad>> a)
         {
             boundsHandlers.Add(a, true);
         }
 
         [SpecialName]
-        public void NyT4(EventHandler<i2D<SxqR>> a)
+        public void NyT4(EventHandler<ValueEventArgs<IPointQuad>> a)
         {
             boundsHandlers.Remove(a);
         }
@@ -259,7 +259,7 @@ namespace gMX
             a.JMS7(true);
             a.AMXJ(false);
             a.fMUp(Oyyp(), false, false);
-            boundsHandlers.QTKX(this, new i2D<SxqR>(Syyj().SizingRect));
+            boundsHandlers.QTKX(this, new ValueEventArgs<IPointQuad>(Syyj().SizingRect));
             a.WMSu(Oyyp());
             controller.Editor = a;
             a.JMnL(controller);
@@ -344,7 +344,7 @@ namespace gMX
         /// <summary>
         /// Clears the flag set on entry, then runs the shared exit path.
         /// </summary>
-        public override void xCUR(RMZ a, mSJ b)
+        public override void xCUR(RMZ a, InteractionState b)
         {
             a.JMS7(false);
             Exit(a);

@@ -11,7 +11,7 @@ namespace gN3Z
             MUzj(true);
             eOsH(BorderStyle.None);
             eUzG(true);
-            SUzs(new BAW8.OAW4(5d, 0d, 0d, 0d));
+            SUzs(new BAW8.BoundingBox(5d, 0d, 0d, 0d));
         }
 
         /// <summary>

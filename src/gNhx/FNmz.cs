@@ -33,7 +33,7 @@ namespace gNhx
 
 		private readonly bool option;
 
-		private fUWM layout;
+		private GridDefinition layout;
 
 		private yUdP headerLabel;
 
@@ -157,9 +157,9 @@ namespace gNhx
 
 		private void BuildLayout()
 		{
-			fUWM fUWM = new fUWM();
-			fUWM.iUWR(new OU0J[] { OU0J.PUWI });
-			fUWM.bUWD(new OU0J[] { OU0J.VUWy, OU0J.PUWI, OU0J.VUWy, OU0J.PUWI, OU0J.VUWy });
+			GridDefinition fUWM = new GridDefinition();
+			fUWM.iUWR(new GridSize[] { GridSize.PUWI });
+			fUWM.bUWD(new GridSize[] { GridSize.VUWy, GridSize.PUWI, GridSize.VUWy, GridSize.PUWI, GridSize.VUWy });
 			fUWM.pUWp(5.0);
 			layout = fUWM;
 			headerLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);

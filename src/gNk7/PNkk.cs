@@ -25,7 +25,7 @@ using iU02;
 using KABK;
 using kgHz;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using MUnC;
 using nUd5;
 using O155;
@@ -33,7 +33,7 @@ using oOIL;
 using P14K;
 using Prfr.zrfx;
 using qAoa;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qsM;
 using R1w1;
 using uABq;
@@ -42,7 +42,7 @@ using vUEa;
 using WUWq;
 using xAkU;
 using XgTH;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YUp2;
 
@@ -64,15 +64,15 @@ namespace gNk7
 
         private JUpJ detailsScroller;
 
-        private fUWM mainGrid;
+        private GridDefinition mainGrid;
 
-        private fUWM treeGrid;
+        private GridDefinition treeGrid;
 
         private readonly Guid selectionId;
 
         private xAkT emptyIndicator;
 
-        private static readonly bABM placeholderBrush;
+        private static readonly BrushBase placeholderBrush;
 
         private TycJ.pyc8 Target => (TycJ.pyc8)interactionTree.xLuM();
 
@@ -86,21 +86,21 @@ namespace gNk7
         /// </summary>
         private void BuildLayout(TycJ.pyc8 target)
         {
-            fUWM grid = new fUWM();
+            GridDefinition grid = new GridDefinition();
             // Seven columns, matching the seven children added at the end: divider, fixed 235-wide
             // add-selector, divider, stretching tree, divider, details with a minimum width,
             // divider.
-            grid.iUWR(new OU0J[]
+            grid.iUWR(new GridSize[]
             {
-                OU0J.dU0z(1.0, double.MinValue),
-                OU0J.dU0z(235.0, double.MinValue),
-                OU0J.dU0z(1.0, double.MinValue),
-                OU0J.GU0p(1.0, double.MinValue, double.MaxValue),
-                OU0J.dU0z(1.0, double.MinValue),
-                OU0J.GU0p(1.0, yUir.Current.QUGF(), double.MaxValue),
-                OU0J.dU0z(1.0, double.MinValue)
+                GridSize.Fixed(1.0, double.MinValue),
+                GridSize.Fixed(235.0, double.MinValue),
+                GridSize.Fixed(1.0, double.MinValue),
+                GridSize.Proportional(1.0, double.MinValue, double.MaxValue),
+                GridSize.Fixed(1.0, double.MinValue),
+                GridSize.Proportional(1.0, yUir.Current.QUGF(), double.MaxValue),
+                GridSize.Fixed(1.0, double.MinValue)
             });
-            grid.bUWD(new OU0J[] { OU0J.PUWI });
+            grid.bUWD(new GridSize[] { GridSize.PUWI });
             mainGrid = grid;
 
             lN7E.PN7G tree = new lN7E.PN7G();
@@ -117,7 +117,7 @@ namespace gNk7
             interactionTree.MgHb(OnTreeChanged);
             interactionTree.crSQ(OnItemEdited);
             interactionTree.OOH6(PaintTreePlaceholder);
-            emptyIndicator = PAZt.kASq(pU1q.HU1M.empty_ix_indicator, new XMN2(13.0, 13.0), true);
+            emptyIndicator = PAZt.kASq(pU1q.HU1M.empty_ix_indicator, new Size2D(13.0, 13.0), true);
 
             YOqs selector = new YOqs(double.MinValue, true, LayoutAlignment.Center);
             selector.YOqZ(ControlSize.Mini);
@@ -125,26 +125,26 @@ namespace gNk7
             selector.zOLB(true);
             zOIq[] addButtons = new zOIq[2];
             zOIq addEventButton = new zOIq(pU1q.HU1M.add_event, sIVi.UIVh(ELQe.ULf1(183060)), Position.Left, 5, ControlSize.Mini);
-            addEventButton.gOyc(new XMN2(15.0, 0.0));
-            addEventButton.zOyr(new XMN2(15.0, 0.0));
+            addEventButton.gOyc(new Size2D(15.0, 0.0));
+            addEventButton.zOyr(new Size2D(15.0, 0.0));
             addEventButton.mOIh(new dAPE(8.0, 0.0));
             addEventButton.EO9n(36.0);
             addButtons[0] = addEventButton;
             zOIq addActionButton = new zOIq(pU1q.HU1M.add_action, sIVi.UIVh(ELQe.ULf1(183082)), Position.Left, 5, ControlSize.Mini);
-            addActionButton.gOyc(new XMN2(15.0, 0.0));
-            addActionButton.zOyr(new XMN2(15.0, 0.0));
+            addActionButton.gOyc(new Size2D(15.0, 0.0));
+            addActionButton.zOyr(new Size2D(15.0, 0.0));
             addActionButton.mOIh(new dAPE(8.0, 0.0));
             addActionButton.EO9n(36.0);
             addButtons[1] = addActionButton;
             selector.tOq5(addButtons);
-            selector.KO99(new OAW4(0.0, 1.0, 0.0, 0.0));
+            selector.KO99(new BoundingBox(0.0, 1.0, 0.0, 0.0));
             addSelector = selector;
 
             CU7U<AVc7> events = new CU7U<AVc7>(ELQe.ULf1(183106), false);
             events.NU7E(ControlSize.Small);
             // The left inset is half the add-selector width, so a selector 200 wide gives each
             // list a 100-unit inset.
-            events.WU7H(new OAW4(addSelector.xOLg().Width / 2.0, 3.0));
+            events.WU7H(new BoundingBox(addSelector.xOLg().Width / 2.0, 3.0));
             events.nU7Y(false);
             events.yU7e = true;
             eventList = events;
@@ -161,7 +161,7 @@ namespace gNk7
 
             CU7U<yUdP> actions = new CU7U<yUdP>(ELQe.ULf1(183148), false);
             actions.NU7E(ControlSize.Small);
-            actions.WU7H(new OAW4(addSelector.xOLg().Width / 2.0, 5.0));
+            actions.WU7H(new BoundingBox(addSelector.xOLg().Width / 2.0, 5.0));
             actions.nU7Y(false);
             actions.yU7e = true;
             actionList = actions;
@@ -184,12 +184,12 @@ namespace gNk7
             // 1.
             addSelector.Pages = new YOFg[] { eventList, actionList };
 
-            treeGrid = new fUWM(new OU0J[] { OU0J.VUWy, OU0J.PUWI }, new OU0J[] { OU0J.PUWI });
+            treeGrid = new GridDefinition(new GridSize[] { GridSize.VUWy, GridSize.PUWI }, new GridSize[] { GridSize.PUWI });
             SyncTitle();
             JUpJ treeScroller = new JUpJ(ELQe.ULf1(183192), true, false, null);
             treeScroller.Content = interactionTree;
             treeScroller.eOsH(BorderStyle.None);
-            treeScroller.SUzs(new OAW4(0.0));
+            treeScroller.SUzs(new BoundingBox(0.0));
             treeScroller.eUzG(true);
             // One font instance is shared by both column headers.
             qAoa.nAol headerFont = new qAoa.nAol(yUir.Current.BUYt().Family, yUir.Current.AUYI());
@@ -198,13 +198,13 @@ namespace gNk7
             treeHeader.Font = headerFont;
             // The header is offset by the scroller's left inset plus 16, so its text lines up with
             // the tree content.
-            treeHeader.KO99(new OAW4(16.0 + treeScroller.WO9s().Left, 10.0));
+            treeHeader.KO99(new BoundingBox(16.0 + treeScroller.WO9s().Left, 10.0));
             treeHeader.jLZp(ELQe.ULf1(31572));
             treeGrid.WOFX(new YOFg[] { treeHeader, treeScroller });
 
-            detailsPanel = new oUEl(LayoutAlignment.Stretch, LayoutAlignment.Near, default(OAW4))
+            detailsPanel = new oUEl(LayoutAlignment.Stretch, LayoutAlignment.Near, default(BoundingBox))
             {
-                Padding = new OAW4(16.0, 0.0)
+                Padding = new BoundingBox(16.0, 0.0)
             };
             detailsScroller = new JUpJ(ELQe.ULf1(183278), true, false, null);
             detailsScroller.Content = detailsPanel;
@@ -212,11 +212,11 @@ namespace gNk7
             detailsScroller.eOsH(BorderStyle.None);
             detailsScroller.OOH6(PaintDetailsPlaceholder);
 
-            fUWM detailsGrid = new fUWM(new OU0J[] { OU0J.VUWy, OU0J.PUWI }, new OU0J[] { OU0J.PUWI });
+            GridDefinition detailsGrid = new GridDefinition(new GridSize[] { GridSize.VUWy, GridSize.PUWI }, new GridSize[] { GridSize.PUWI });
             detailsGrid.EUW5(15.0);
             yUdP detailsHeader = new yUdP(sIVi.UIVh(ELQe.ULf1(183314)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true);
             detailsHeader.Font = headerFont;
-            detailsHeader.KO99(new OAW4(16.0, 10.0, 16.0, 0.0));
+            detailsHeader.KO99(new BoundingBox(16.0, 10.0, 16.0, 0.0));
             detailsHeader.jLZp(ELQe.ULf1(31572));
             detailsGrid.WOFX(new YOFg[] { detailsHeader, detailsScroller });
 
@@ -458,7 +458,7 @@ namespace gNk7
             pA5n arrowBounds = new pA5n(16.0, 32.0, 7.0, 5.0);
             // A 7 by 5 arrow at (16, 32), rotated -90 degrees, with the hint text placed 5 units
             // to its right.
-            fAfK arrow = fAfK.DAfD(arrowBounds, -90.0, null);
+            ShapePath arrow = ShapePath.DAfD(arrowBounds, -90.0, null);
             e.a1Jl().QFgk(yUir.zUBD().PrimaryTextColor.pABp(), arrow);
             pA5n textBounds = new pA5n(arrowBounds.Right + 5.0, 28.0, interactionTree.Width, 20.0);
             e.a1Jl().PFgp(sIVi.UIVh(ELQe.ULf1(183352)), C123.v128().TUYB(), yUir.zUBD().PrimaryTextColor.pABp(), textBounds);
@@ -511,7 +511,7 @@ namespace gNk7
             // All other names become a plain text item.
             if (action.StartsWith(ELQe.ULf1(53624)))
             {
-                return tOxm.jOxd.rOrI(NVXT.SVXl(action, ELQe.ULf1(53624), "", 0));
+                return tOxm.jOxd.rOrI(StringExtensions.SVXl(action, ELQe.ULf1(53624), "", 0));
             }
             return new yUdP(action, ItemFont, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
         }

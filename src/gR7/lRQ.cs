@@ -29,7 +29,7 @@ namespace gR7
 
 		#region Views
 		private Qf6.QfZ serverList;
-		private Tto.ftY contentHost;
+		private Tto.JnPProvider contentHost;
 		private MRu.hRq teamButton;
 		private GnV.JnP defaultControl;
 		private int addServerIndex;
@@ -66,14 +66,14 @@ namespace gR7
 		[System.Runtime.CompilerServices.SpecialName]
 		public Hvl.kvr dMRH()
 		{
-			return ets.Rvz.wvF9(serverList.sskJ());
+			return ets.AppSettings.wvF9(serverList.sskJ());
 		}
 
 		private void LoadServers()
 		{
 			List<string> items = new List<string>();
-			List<Hvl.kvr> servers = Wgh.zgc.ITqD<Hvl.kvr>(ets.Rvz.Jv2h());
-			items.Add(GetServerDisplayName(ets.Rvz.Tv2y()));
+			List<Hvl.kvr> servers = Wgh.zgc.ITqD<Hvl.kvr>(ets.AppSettings.Jv2h());
+			items.Add(GetServerDisplayName(ets.AppSettings.Tv2y()));
 			if (Quaratia.Platform.Configuration.Configurations.Active.AllowMultipleServers)
 			{
 				if (servers.Count > 1)
@@ -93,7 +93,7 @@ namespace gR7
 				addServerIndex = items.IndexOf(wxDc.FxDB.bJku(149810));
 			}
 			serverList.Ms3A(items);
-			serverList.Fsku(ets.Rvz.Rv2J());
+			serverList.Fsku(ets.AppSettings.Rv2J());
 			teamSession.IhC7(dMRH());
 			loginVerified = false;
 		}
@@ -122,11 +122,11 @@ namespace gR7
 			jRA.qRH previous = contentHost.Content as jRA.qRH;
 			if (previous != null)
 			{
-				previous.fMRP(new EventHandler<S2p.i2D<bool>>(OnContentCommitStateChanged));
+				previous.fMRP(new EventHandler<S2p.ValueEventArgs<bool>>(OnContentCommitStateChanged));
 				teamSession.RhCH(new EventHandler<fQd.wQx.Pee>(previous.ACs1));
 				contentHost.cC2p(previous);
 			}
-			value.OMRg(new EventHandler<S2p.i2D<bool>>(OnContentCommitStateChanged));
+			value.OMRg(new EventHandler<S2p.ValueEventArgs<bool>>(OnContentCommitStateChanged));
 			contentHost.Content = value;
 			teamSession.VhC9(new EventHandler<fQd.wQx.Pee>(value.ACs1));
 			Ts74(true, false);
@@ -210,7 +210,7 @@ namespace gR7
 			actionButton = value;
 			if (actionButton != null)
 			{
-				actionButton.dtN2(new EventHandler(OnActionButtonBeforeFinished));
+				actionButton.AddWorkHandler(new EventHandler(OnActionButtonBeforeFinished));
 				actionButton.Finished += new EventHandler(OnActionButtonFinished);
 			}
 		}
@@ -226,7 +226,7 @@ namespace gR7
 			FCsx();
 		}
 
-		private void OnContentCommitStateChanged(object sender, S2p.i2D<bool> e)
+		private void OnContentCommitStateChanged(object sender, S2p.ValueEventArgs<bool> e)
 		{
 			teamButton.ts8x(e.Value);
 		}
@@ -244,7 +244,7 @@ namespace gR7
 			serverList.Visible = value;
 			// With the header hidden, the content keeps a fixed top inset of 30.
 			double top = value ? uCsG() : 30d;
-			contentHost.Padding = new QxQd.SxQx(0d, top, 0d, 0d);
+			contentHost.Padding = new global::Quaratia.RectD(0d, top, 0d, 0d);
 			contentHost.ms7w();
 		}
 
@@ -260,9 +260,9 @@ namespace gR7
 			Ix7j.jx7C context = ea.uvkq();
 			nxAg.NxAU borderColor = norratra.HtN.avcn().PrimaryBorderColor;
 			TxA2.zxA9 pen = borderColor.lm7n(1d);
-			Vxq4.vxqL point = new Vxq4.vxqL(0d, y);
+			global::Geometry.Vector2D point = new global::Geometry.Vector2D(0d, y);
 			rectangle = asoC();
-			context.oCyy(pen, point, new Vxq4.vxqL(rectangle.Right, y));
+			context.oCyy(pen, point, new global::Geometry.Vector2D(rectangle.Right, y));
 		}
 
 		private void PaintOverlay(object sender, rvy.pvb args)
@@ -322,10 +322,10 @@ namespace gR7
 			navigationEnabled = value;
 		}
 
-		private void OnTabSelecting(object sender, h2J.C2k e)
+		private void OnTabSelecting(object sender, h2J.VariableEventArgs e)
 		{
 			if (!FMRA())
-				e.FvgM(true);
+				e.Value = true;
 		}
 
 		/// <summary>
@@ -363,7 +363,7 @@ namespace gR7
 		protected void dMRd(string errorMessage, bool whileCreating, Exception e = null)
 		{
 			// The error form is built later through the queued delegate, not during this call.
-			nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(() => ShowErrorForm(errorMessage, whileCreating, e)), true);
+			AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => ShowErrorForm(errorMessage, whileCreating, e)), true);
 		}
 
 		private void ShowErrorForm(string errorMessage, bool whileCreating, Exception e)
@@ -379,34 +379,34 @@ namespace gR7
 			try
 			{
 				PM6.RMZ editor = (PM6.RMZ)VMxT.DiagramEditor;
-				Vxq4.vxqL location = editor.Qso1();
+				global::Geometry.Vector2D location = editor.Qso1();
 				double x = location.X;
 				gxqi.Qxqy rectangle = editor.ms8t();
 				double editorRight = x + rectangle.Width;
 				rectangle = ((EO3.kOV)VMxT.RCAD()).Rect;
 				double right = editorRight - rectangle.Width;
 				// On PC the X offset is moved 16 units further right.
-				if (nvU.jvX.Information.wCns() == Quaratia.Platform.OS.PC)
+				if (AppRuntime.AppHost.Options.wCns() == Quaratia.Platform.OS.PC)
 					right += 16d;
 				form.IstK.jsay(VMxT.RCAD());
 				form.IstK.FsxI(Quaratia.Platform.StartupLocationMode.BottomRightOwner);
-				form.IstK.isiv = new Vxq4.vxqL(right - 10d, -10d);
+				form.IstK.isiv = new global::Geometry.Vector2D(right - 10d, -10d);
 			}
 			catch
 			{
 				form.IstK.jsay(VMxT.RCAD());
 				form.IstK.FsxI(Quaratia.Platform.StartupLocationMode.BottomRightOwner);
-				Vxq4.vxqL location = qhp5().Location;
+				global::Geometry.Vector2D location = qhp5().Location;
 				double x = location.X;
 				location = qhp5().Location;
-				form.IstK.isiv = new Vxq4.vxqL(x, 10d - location.Y);
+				form.IstK.isiv = new global::Geometry.Vector2D(x, 10d - location.Y);
 			}
 			// Only one error form is shown at a time; the previous one is hidden first.
 			nLe.SLK previous = errorForm;
 			if (previous != null)
 				previous.Hide();
 			errorForm = form;
-			form.Show(Vxq4.vxqL.LWMP);
+			form.Show(global::Geometry.Vector2D.Zero);
 		}
 
 		protected internal override void JCQx(Cvq.gv7 args)

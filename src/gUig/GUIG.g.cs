@@ -11,7 +11,7 @@ namespace gUig
 
         public readonly hUyR.kUyC eUGp;
 
-        private readonly pIyO.UIyU jUGz;
+        private readonly pIyO.SimpleWeakEvent jUGz;
 
         private UiColorMode? oUEx;
 
@@ -35,9 +35,9 @@ namespace gUig
 
         private qAoa.nAol BUEU;
 
-        public static lMNp.XMN2 WUEO;
+        public static global::Geometry.Size2D WUEO;
 
-        public static readonly lMNp.XMN2 WUEA;
+        public static readonly global::Geometry.Size2D WUEA;
 
         private KABK.fABu JUEM;
 
@@ -61,9 +61,9 @@ namespace gUig
 
         public static readonly double gUGR;
 
-        public static readonly lMNp.XMN2 TUG6;
+        public static readonly global::Geometry.Size2D TUG6;
 
-        public static readonly lMNp.XMN2 sUGP;
+        public static readonly global::Geometry.Size2D sUGP;
 
         public static readonly double uUG5;
 
@@ -187,7 +187,7 @@ namespace gUig
             dLvA.DLvO.MTTr();
             this.gUG2 = new FUb5.lUbP();
             this.eUGp = new hUyR.kUyC();
-            this.jUGz = new pIyO.UIyU();
+            this.jUGz = new pIyO.SimpleWeakEvent();
             this.JUEM = KABK.fABu.YAdx();
             this.XUEq = KABK.fABu.IAdg();
             this.NUEL = new List<string> { lLQ0.ELQe.ULf1(30244), lLQ0.ELQe.ULf1(400662) };
@@ -277,7 +277,7 @@ namespace gUig
             if (Y1pD.T1p7.z1zq() != mode)
             {
                 Y1pD.T1p7.w1zL(mode);
-                this.jUGz.vIyi(this, EventArgs.Empty);
+                this.jUGz.Raise(this, EventArgs.Empty);
             }
         }
 
@@ -287,7 +287,7 @@ namespace gUig
 
             if (Y1pD.T1p7.z1zq() == UiColorMode.Auto)
             {
-                this.jUGz.vIyi(this, EventArgs.Empty);
+                this.jUGz.Raise(this, EventArgs.Empty);
             }
         }
 

@@ -27,7 +27,7 @@ namespace gUig
         /// drawing; AccountOption, Login, Close and WebAccountSecondary break out instead, which
         /// here also ends the method.
         /// </summary>
-        public void BUiW(xAkU.PAk1 graphics, Quaratia.Platform.ButtonRenderState state, bool drawState, Quaratia.Platform.WindowlessControls.CustomDrawType dt, QA5e.pA5n r, Quaratia.Platform.ControlSize sz, lMNp.XMN2 stroke, string drawText, Quaratia.Platform.ControlContext controlContext, int windowedButtonOpacity, lMNp.XMN2 offset)
+        public void BUiW(xAkU.PAk1 graphics, Quaratia.Platform.ButtonRenderState state, bool drawState, Quaratia.Platform.WindowlessControls.CustomDrawType dt, global::Geometry.Rect r, Quaratia.Platform.ControlSize sz, global::Geometry.Size2D stroke, string drawText, Quaratia.Platform.ControlContext controlContext, int windowedButtonOpacity, global::Geometry.Size2D offset)
         {
             
           var  cs = c1Rc.l1RN.L15r(state);
@@ -58,7 +58,7 @@ namespace gUig
             // runs. Example: r (0,0,20,20) with a stroke of 1x1 becomes (1,1,18,18), so every
             // branch below measures from the inset box.
             if (!stroke.IsEmpty())
-                r = new QA5e.pA5n(r.X + stroke.Width, r.Y + stroke.Height, r.Width - 2 * stroke.Width, r.Height - 2 * stroke.Height);
+                r = new global::Geometry.Rect(r.X + stroke.Width, r.Y + stroke.Height, r.Width - 2 * stroke.Width, r.Height - 2 * stroke.Height);
             switch (dt)
             {
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.AspectRatio:
@@ -68,45 +68,45 @@ namespace gUig
                     // The icon is drawn at its own size, not stretched to r. Only the location is
                     // nudged, by (3,0) outside the toolbar and (2,5) inside it.
                     r.Size = asp.Size;
-                    r.Location += controlContext != Quaratia.Platform.ControlContext.Toolbar ? new xAPw.dAPE(3d, 0d) : new xAPw.dAPE(2d, 5d);
+                    r.Location += controlContext != Quaratia.Platform.ControlContext.Toolbar ? new global::Quaratia.Geometry.Vector2D(3d, 0d) : new global::Quaratia.Geometry.Vector2D(2d, 5d);
                     graphics.bFg8(asp, r);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.AddPage:
                     var lineWidth1 = 1d;
-                    var size1 = new lMNp.XMN2(12, 14);
+                    var size1 = new global::Geometry.Size2D(12, 14);
                     // The 12x14 page outline is centred in r and rounded by XVu7. Example: r 20
                     // wide gives 20/2 - 12/2 = 4 for x.
-                    var offsetPoint1 = new xAPw.dAPE(tVuE.XVuG.XVu7(r.Width / 2d - size1.Width / 2), tVuE.XVuG.XVu7(r.Height / 2d - size1.Height / 2));
-                    var m1 = new QA5e.pA5n(r.Location + offsetPoint1, size1);
+                    var offsetPoint1 = new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(r.Width / 2d - size1.Width / 2), tVuE.XVuG.XVu7(r.Height / 2d - size1.Height / 2));
+                    var m1 = new global::Geometry.Rect(r.Location + offsetPoint1, size1);
                     var s1 = drawMouseOver || drawSelected ? new KAvz.MAvp(zUBD().IconSelectedColor, lineWidth1) : new KAvz.MAvp(zUBD().StrongContrastUiColor, lineWidth1);
-                    var path1 = new AAfl.fAfK(lineWidth1, Quaratia.Platform.BoxModel.BorderBox);
+                    var path1 = new AAfl.ShapePath(lineWidth1, Quaratia.Platform.BoxModel.BorderBox);
                     path1.rAvT((NA5v.GA5f)m1, 2, Quaratia.Platform.Position.All);
                     graphics.nFgu(s1, path1);
                     // These two strokes form the plus sign: a 5-pixel horizontal line starting 2
                     // pixels in from the left edge, and a 5-pixel vertical line starting 3 pixels
                     // down from the top, both placed at positions derived from m1.
-                    graphics.GFgX(s1, new xAPw.dAPE(m1.Left + 2, tVuE.XVuG.XVu7(m1.IA4B())), new xAPw.dAPE(m1.Left + 2 + 5, tVuE.XVuG.XVu7(m1.IA4B())));
-                    graphics.GFgX(s1, new xAPw.dAPE(tVuE.XVuG.XVu7(m1.bA4b()), m1.Top + 3), new xAPw.dAPE(tVuE.XVuG.XVu7(m1.bA4b()), m1.Top + 3 + 5));
+                    graphics.GFgX(s1, new global::Quaratia.Geometry.Vector2D(m1.Left + 2, tVuE.XVuG.XVu7(m1.IA4B())), new global::Quaratia.Geometry.Vector2D(m1.Left + 2 + 5, tVuE.XVuG.XVu7(m1.IA4B())));
+                    graphics.GFgX(s1, new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(m1.bA4b()), m1.Top + 3), new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(m1.bA4b()), m1.Top + 3 + 5));
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Folder:
                     var lineWidth = 1d;
                     var s = drawMouseOver || drawSelected ? new KAvz.MAvp(zUBD().IconSelectedColor, lineWidth) : new KAvz.MAvp(zUBD().StrongContrastUiColor, lineWidth);
-                    var folderSize = new lMNp.XMN2(13, 11);
+                    var folderSize = new global::Geometry.Size2D(13, 11);
                     // The 13x11 folder is centred the same way. Note that folderSize.Width / 2 is
                     // integer division, so 13 / 2 gives 6.
-                    var folderOffsetPoint = new xAPw.dAPE(tVuE.XVuG.XVu7(r.Width / 2d - folderSize.Width / 2), tVuE.XVuG.XVu7(r.Height / 2d - folderSize.Height / 2));
-                    var m = new QA5e.pA5n(r.Location + folderOffsetPoint, folderSize);
-                    var path = new AAfl.fAfK(1d, Quaratia.Platform.BoxModel.BorderBox);
+                    var folderOffsetPoint = new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(r.Width / 2d - folderSize.Width / 2), tVuE.XVuG.XVu7(r.Height / 2d - folderSize.Height / 2));
+                    var m = new global::Geometry.Rect(r.Location + folderOffsetPoint, folderSize);
+                    var path = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     // The outline starts and ends on the same corner point, so the folder shape is
                     // closed. The small step at +4 and +6 forms the tab.
-                    path.rAvN(new xAPw.dAPE[]
+                    path.rAvN(new global::Quaratia.Geometry.Vector2D[]
                     {
                         m.rFN8(),
-                        m.rFN8() + new xAPw.dAPE(4, 0),
-                        m.rFN8() + new xAPw.dAPE(0+6,0+2),
-                        m.lFNJ() + new xAPw.dAPE(-1,2),
-                        m.WFNp() + new xAPw.dAPE(-1,-1),
-                        m.SFN2() + new xAPw.dAPE(0,-1),
+                        m.rFN8() + new global::Quaratia.Geometry.Vector2D(4, 0),
+                        m.rFN8() + new global::Quaratia.Geometry.Vector2D(0+6,0+2),
+                        m.lFNJ() + new global::Quaratia.Geometry.Vector2D(-1,2),
+                        m.WFNp() + new global::Quaratia.Geometry.Vector2D(-1,-1),
+                        m.SFN2() + new global::Quaratia.Geometry.Vector2D(0,-1),
                         m.rFN8(),
                     },
                     0);
@@ -119,8 +119,8 @@ namespace gUig
                     var y = r.Y;
                     // This is 45 degrees in radians, so the handle starts on the ring's diagonal.
                     var radians = 45 * Math.PI / 180;
-                    var ringPath = new AAfl.fAfK(lineWidth8, Quaratia.Platform.BoxModel.BorderBox);
-                    var handlePath = new AAfl.fAfK(lineWidth8, Quaratia.Platform.BoxModel.BorderBox);
+                    var ringPath = new AAfl.ShapePath(lineWidth8, Quaratia.Platform.BoxModel.BorderBox);
+                    var handlePath = new AAfl.ShapePath(lineWidth8, Quaratia.Platform.BoxModel.BorderBox);
                     // The colour depends only on the selected bit and ignores hover and enabled,
                     // unlike the other icons.
                     var searchColor = !c1Rc.l1RN.a1PP(cs) ? zUBD().BUgJ().VABz(1) : zUBD().IconSelectedColor.VABz(1);
@@ -142,9 +142,9 @@ namespace gUig
                     // These rectangles use absolute coordinates with a left margin of 7, not r.
                     // This means the icon ignores r's position and the stroke inset. The three
                     // 3-pixel squares sit at y 0, 5 and 10.
-                    graphics.aFgW(s2, new QA5e.pA5n(marginL, 0, size, size));
-                    graphics.aFgW(s2, new QA5e.pA5n(marginL, size + spaceW, size, size));
-                    graphics.aFgW(s2, new QA5e.pA5n(marginL, size * 2 + spaceW * 2, size, size));
+                    graphics.aFgW(s2, new global::Geometry.Rect(marginL, 0, size, size));
+                    graphics.aFgW(s2, new global::Geometry.Rect(marginL, size + spaceW, size, size));
+                    graphics.aFgW(s2, new global::Geometry.Rect(marginL, size * 2 + spaceW * 2, size, size));
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Page:
                     var drawAspectRatio = false;
@@ -180,28 +180,28 @@ namespace gUig
                     // The 8x8 box is offset differently for each corner, (3,3), (3,2), (2,3) or
                     // (2,2), shifting each glyph toward its own corner. The same variables are
                     // reused by the corner cases below.
-                    oUin(graphics, pU1q.HU1M.corner_top_left as SAQD.sAQ7, new QA5e.pA5n(3, 3, 8, 8), 1, _ => brush, null);
+                    oUin(graphics, pU1q.HU1M.corner_top_left as SAQD.sAQ7, new global::Geometry.Rect(3, 3, 8, 8), 1, _ => brush, null);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomLeft:
                     if (drawMouseOver) graphics.aFg7(zUBD().HighlightColor.pABp(), r);
                     iconColor1 = enabled ? (drawSelected ? zUBD().IconSelectedColor : !vUBR() ? KABK.fABu.YAdx() : zUBD().BUgJ()) : zUBD().VUNN().WithAlpha(100);
                     brush = iconColor1.pABp();
 
-                    oUin(graphics, pU1q.HU1M.corner_bottom_left as SAQD.sAQ7, new QA5e.pA5n(3, 2, 8, 8), 1, _ => brush, null);
+                    oUin(graphics, pU1q.HU1M.corner_bottom_left as SAQD.sAQ7, new global::Geometry.Rect(3, 2, 8, 8), 1, _ => brush, null);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_TopRight:
                     if (drawMouseOver) graphics.aFg7(zUBD().HighlightColor.pABp(), r);
                     iconColor1 = enabled ? (drawSelected ? zUBD().IconSelectedColor : !vUBR() ? KABK.fABu.YAdx() : zUBD().BUgJ()) : zUBD().VUNN().WithAlpha(100);
                     brush = iconColor1.pABp();
 
-                    oUin(graphics, pU1q.HU1M.corner_top_right as SAQD.sAQ7, new QA5e.pA5n(2, 3, 8, 8), 1, _ => brush, null);
+                    oUin(graphics, pU1q.HU1M.corner_top_right as SAQD.sAQ7, new global::Geometry.Rect(2, 3, 8, 8), 1, _ => brush, null);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Corner_BottomRight:
                     if (drawMouseOver) graphics.aFg7(zUBD().HighlightColor.pABp(), r);
                     iconColor1 = enabled ? (drawSelected ? zUBD().IconSelectedColor : !vUBR() ? KABK.fABu.YAdx() : zUBD().BUgJ()) : zUBD().VUNN().WithAlpha(100);
                     brush = iconColor1.pABp();
 
-                    oUin(graphics, pU1q.HU1M.corner_bottom_right as SAQD.sAQ7, new QA5e.pA5n(2, 2, 8, 8), 1, _ => brush, null);
+                    oUin(graphics, pU1q.HU1M.corner_bottom_right as SAQD.sAQ7, new global::Geometry.Rect(2, 2, 8, 8), 1, _ => brush, null);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ReverseCrow:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.FilledTriangle:
@@ -244,18 +244,18 @@ namespace gUig
                     var s11 = drawMouseOver || drawSelected ? new KAvz.MAvp(zUBD().IconSelectedColor, lineWidth11) : new KAvz.MAvp(zUBD().StrongContrastUiColor, lineWidth11);
                     // r is forced to 12x12 at its current origin, so the circle ignores the
                     // caller's size.
-                    r = new QA5e.pA5n(r.X, r.Y, 12, 12);
+                    r = new global::Geometry.Rect(r.X, r.Y, 12, 12);
 
                     graphics.aFgW(s11, r);
                     // The plus is inset 3,3 inside the 12x12 box.
-                    xUiZ(graphics, r, s11, new BAW8.OAW4(3, 3));
+                    xUiZ(graphics, r, s11, new BAW8.BoundingBox(3, 3));
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CirclePlusSolid:
                     var lineWidth12 = 1d;
-                    nUiX(graphics, r, drawMouseOver || drawSelected ? zUBD().IconSelectedColor : zUBD().StrongContrastUiColor, zUBD().StrongContrastTextColor, lineWidth12, new BAW8.OAW4(3, 3));
+                    nUiX(graphics, r, drawMouseOver || drawSelected ? zUBD().IconSelectedColor : zUBD().StrongContrastUiColor, zUBD().StrongContrastTextColor, lineWidth12, new BAW8.BoundingBox(3, 3));
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CircleCross:
-                    var circle = new oABs.RABF(drawMouseOver || drawSelected ? zUBD().IconSelectedColor : zUBD().StrongContrastUiColor);
+                    var circle = new oABs.ColorBrush(drawMouseOver || drawSelected ? zUBD().IconSelectedColor : zUBD().StrongContrastUiColor);
                     graphics.LFgl(circle, r);
                     var s13 = new KAvz.MAvp(zUBD().StrongContrastTextColor, 1d);
                     var m13 = 3;
@@ -267,7 +267,7 @@ namespace gUig
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.TourNextButton:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OK:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt:
-                    var path3 = new AAfl.fAfK(1d, Quaratia.Platform.BoxModel.BorderBox);
+                    var path3 = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     path3.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                     KABK.fABu bgColor3;
                     // OK, OKAlt and the tour button each use their own colour set for disabled,
@@ -279,7 +279,7 @@ namespace gUig
                     else
                         bgColor3 = c1Rc.l1RN.n1P5(cs) ? zUBD().qL4B() : c1Rc.l1RN.O1P6(cs) ? zUBD().hUgE() : zUBD().aUg3();
                     var m3 = new KAvz.MAvp(bgColor3, 1);
-                    var path3Brush = new oABs.RABF(bgColor3);
+                    var path3Brush = new oABs.ColorBrush(bgColor3);
                     // Fill first, then stroke with the same colour, so the border matches the
                     // fill.
                     graphics.QFgk(path3Brush, path3);
@@ -323,22 +323,22 @@ namespace gUig
                     // This is an outline-only button. The border and the text share one colour
                     // chosen from disabled or hovered.
                     var buttonColor = c1Rc.l1RN.n1P5(cs) ? zUBD().MUVU() : (c1Rc.l1RN.O1P6(cs) ? zUBD().kUVA() : zUBD().uUVq());
-                    var path2 = new AAfl.fAfK(2d, Quaratia.Platform.BoxModel.BorderBox);
+                    var path2 = new AAfl.ShapePath(2d, Quaratia.Platform.BoxModel.BorderBox);
                     path2.rAvT((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
                     var color2 = new KAvz.MAvp(buttonColor, 2);
                     graphics.nFgu(color2, path2);
                     var fo = new qAoa.nAol(lLQ0.ELQe.ULf1(400826), IUi1(sz));
                     var sf2 = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
-                    graphics.PFgp(drawText, fo, new oABs.RABF(buttonColor), r, sf2);
+                    graphics.PFgp(drawText, fo, new oABs.ColorBrush(buttonColor), r, sf2);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.PrimaryButton:
                     // The primary button's hover colour is also used when the Y1PJ bit is set.
                     var buttonColor2 = !c1Rc.l1RN.n1P5(cs) ? (c1Rc.l1RN.O1P6(cs) || c1Rc.l1RN.Y1PJ(cs) ? zUBD().oUge() : zUBD().VUgd()) : zUBD().nUgv();
                     // A null pen width is used because this path is filled, never stroked.
-                    var path4 = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
+                    var path4 = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                     path4.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
-                    graphics.QFgk(new oABs.RABF(buttonColor2), path4);
+                    graphics.QFgk(new oABs.ColorBrush(buttonColor2), path4);
                     var sf4 = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
                     var color4 = c1Rc.l1RN.n1P5(cs) ? zUBD().tUgQ() : zUBD().uUgh();
@@ -347,33 +347,33 @@ namespace gUig
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRectPrime:
                     var buttonColor3 = c1Rc.l1RN.n1P5(cs) ? zUBD().MUVU() : (c1Rc.l1RN.O1P6(cs) || c1Rc.l1RN.Y1PJ(cs) ? zUBD().kUVA() : zUBD().uUVq());
-                    var path5 = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
+                    var path5 = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                     path5.rAvT((NA5v.GA5f)r, 3d, Quaratia.Platform.Position.All);
-                    graphics.QFgk(new oABs.RABF(buttonColor3), path5);
+                    graphics.QFgk(new oABs.ColorBrush(buttonColor3), path5);
                     var sf5 = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
                     // The text always uses uUgh, even when disabled.
-                    graphics.PFgp(drawText, wUYA(), new oABs.RABF(zUBD().uUgh()), r, sf5);
+                    graphics.PFgp(drawText, wUYA(), new oABs.ColorBrush(zUBD().uUgh()), r, sf5);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.AccountOption:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Login:
                     var isWelcomeScreen = controlContext == Quaratia.Platform.ControlContext.WelcomeScreen;
                     // On the welcome screen the icon and text use the fixed jAt1 colour instead of
                     // the theme colours.
-                    var iconColor = isWelcomeScreen ? (uABq.bABM)new oABs.RABF(KABK.fABu.jAt1()) : zUBD().BUgJ().pABp();
+                    var iconColor = isWelcomeScreen ? (uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.jAt1()) : zUBD().BUgJ().pABp();
                     if (isWelcomeScreen)
                     {
-                        var icon1 = new AAfl.fAfK(0d, Quaratia.Platform.BoxModel.BorderBox);
+                        var icon1 = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
                         // The person icon is an ellipse 6.7 by 6.4 at offset (6, 5.3), with a
                         // rounded body 11.7 by 4.8 placed 1 pixel under it.
-                        var icon2 = new QA5e.pA5n(r.rFN8() + new xAPw.dAPE(6, 5.3), 6.7d, 6.4d);
+                        var icon2 = new global::Geometry.Rect(r.rFN8() + new global::Quaratia.Geometry.Vector2D(6, 5.3), 6.7d, 6.4d);
 
                         icon1.KAf2((NA5v.GA5f)icon2);
 
                         graphics.QFgk(iconColor, icon1);
 
-                        var icon3 = new AAfl.fAfK(0d, Quaratia.Platform.BoxModel.BorderBox);
-                        var icon4 = new QA5e.pA5n(icon2.Left - 2.5, icon2.Bottom + 1, 11.7, 4.8);
+                        var icon3 = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
+                        var icon4 = new global::Geometry.Rect(icon2.Left - 2.5, icon2.Bottom + 1, 11.7, 4.8);
 
                         icon3.YAvB((NA5v.GA5f)icon4, 3d, 0d);
 
@@ -383,20 +383,20 @@ namespace gUig
 
                     var fontSize = isWelcomeScreen ? 9 : 11;
                     var f = new qAoa.nAol(Current.XUBP(), fontSize);
-                    var textColor = !isWelcomeScreen ? zUBD().PrimaryTextColor.pABp() : (uABq.bABM)new oABs.RABF(KABK.fABu.jAt1());
+                    var textColor = !isWelcomeScreen ? zUBD().PrimaryTextColor.pABp() : (uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.jAt1());
 
                     var sf = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
 
                     // The text starts 17 pixels right of r so it clears the icon. Its box keeps
                     // r's full width, so it can run past r's right edge.
-                    graphics.PFgp(drawText, f, textColor, new QA5e.pA5n(r.Location + new xAPw.dAPE(17, 0), r.Size), sf);
+                    graphics.PFgp(drawText, f, textColor, new global::Geometry.Rect(r.Location + new global::Quaratia.Geometry.Vector2D(17, 0), r.Size), sf);
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.AccountOption)
                     {
-                        var path6 = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
+                        var path6 = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                         // The drop arrow sits in a 10x5 box placed relative to point aFcr, moved
                         // 17 pixels normally or 7 pixels on the welcome screen.
-                        var path6arrow = !isWelcomeScreen ? new QA5e.pA5n(r.aFcr().CAPt(17, 0), new lMNp.XMN2(10, 5)) : new QA5e.pA5n(r.aFcr().CAPt(7, 0), new lMNp.XMN2(10, 5));
+                        var path6arrow = !isWelcomeScreen ? new global::Geometry.Rect(r.aFcr().Offset(17, 0), new global::Geometry.Size2D(10, 5)) : new global::Geometry.Rect(r.aFcr().Offset(7, 0), new global::Geometry.Size2D(10, 5));
                         // Two segments joined at the box's wFcg point form a V-shaped chevron.
                         path6.CAfz(path6arrow.rFN8(), path6arrow.wFcg());
                         path6.CAfz(path6arrow.wFcg(), path6arrow.lFNJ());
@@ -411,14 +411,14 @@ namespace gUig
                     break;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Cancel:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts:
-                    var path1z = new AAfl.fAfK(1d, Quaratia.Platform.BoxModel.BorderBox);
+                    var path1z = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     path1z.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                     var m1z = new KAvz.MAvp(!c1Rc.l1RN.n1P5(cs) ? zUBD().fUgW() : zUBD().HUgS(), 1);
 
                     // The hover background RL4w is only used when enabled. Otherwise the
                     // background stays PrimaryBackgroundColor.
                     var bgColor1z = !c1Rc.l1RN.O1P6(cs) ? zUBD().PrimaryBackgroundColor : (!c1Rc.l1RN.n1P5(cs) ? zUBD().RL4w() : zUBD().PrimaryBackgroundColor);
-                    var path1zBrush = new oABs.RABF(bgColor1z);
+                    var path1zBrush = new oABs.ColorBrush(bgColor1z);
 
                     graphics.QFgk(path1zBrush, path1z);
 
@@ -428,11 +428,11 @@ namespace gUig
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
                     var color1z = !c1Rc.l1RN.n1P5(cs) ? zUBD().SecondaryButtonTextColor : zUBD().HUgS();
                     // ManageAccounts uses the TUYB font and Cancel uses iUY9.
-                    graphics.PFgp(drawText, dt != Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts ? iUY9() : TUYB(), new oABs.RABF(color1z), r, sf1z);
+                    graphics.PFgp(drawText, dt != Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts ? iUY9() : TUYB(), new oABs.ColorBrush(color1z), r, sf1z);
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimaryAlt:
-                    var pathz = new AAfl.fAfK(1d, Quaratia.Platform.BoxModel.BorderBox);
+                    var pathz = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     pathz.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                     KABK.fABu bgColorz;
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary)
@@ -440,7 +440,7 @@ namespace gUig
                     else
                         bgColorz = c1Rc.l1RN.n1P5(cs) ? zUBD().eUgb() : c1Rc.l1RN.O1P6(cs) ? zUBD().fUgB() : zUBD().BUgF();
                     var mz = new KAvz.MAvp(bgColorz, 1);
-                    var patzhBrush = new oABs.RABF(bgColorz);
+                    var patzhBrush = new oABs.ColorBrush(bgColorz);
                     graphics.QFgk(patzhBrush, pathz);
                     graphics.nFgu(mz, pathz);
 
@@ -467,21 +467,21 @@ namespace gUig
                         var textSize = graphics.dFNg(drawText, wUYA(), 65000, true);
                         // The underline is centred on r's wFcg point and spans the text width plus
                         // 1. It sits 1 pixel above that point.
-                        graphics.GFgX(colorzz.VABz(2), r.wFcg() - new xAPw.dAPE(textSize.Width / 2, 1), r.wFcg() + new xAPw.dAPE(textSize.Width / 2 + 1, -1));
+                        graphics.GFgX(colorzz.VABz(2), r.wFcg() - new global::Quaratia.Geometry.Vector2D(textSize.Width / 2, 1), r.wFcg() + new global::Quaratia.Geometry.Vector2D(textSize.Width / 2 + 1, -1));
                     }
                     break;
 
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.NameFilter:
                     var color5 = drawMouseOver || drawSelected ? zUBD().PrimaryUiAccentColor : zUBD().StrongContrastUiColor;
                     // The label comes from ULf1(400844) at size 12 in the XUBP font.
-                    graphics.PFgp(lLQ0.ELQe.ULf1(400844), new qAoa.nAol(XUBP(), 12), new oABs.RABF(color5), r);
+                    graphics.PFgp(lLQ0.ELQe.ULf1(400844), new qAoa.nAol(XUBP(), 12), new oABs.ColorBrush(color5), r);
                     if (drawSelected)
                     {
                         // When selected, an 18x18 box is centred in r's size, not its position,
                         // and a line is drawn inset 2 pixels. Its pen width is
                         // windowedButtonOpacity.
-                        var rectangleF3 = new QA5e.pA5n(new xAPw.dAPE(r.Width / 2 - 9, r.Height / 2 - 9), new lMNp.XMN2(18, 18));
-                        graphics.GFgX(new KAvz.MAvp(color5, windowedButtonOpacity), rectangleF3.rFN8() + new xAPw.dAPE(2, 0), rectangleF3.WFNp() + new xAPw.dAPE(-2, 0));
+                        var rectangleF3 = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(r.Width / 2 - 9, r.Height / 2 - 9), new global::Geometry.Size2D(18, 18));
+                        graphics.GFgX(new KAvz.MAvp(color5, windowedButtonOpacity), rectangleF3.rFN8() + new global::Quaratia.Geometry.Vector2D(2, 0), rectangleF3.WFNp() + new global::Quaratia.Geometry.Vector2D(-2, 0));
                     }
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WidgetDropDown:
@@ -501,10 +501,10 @@ namespace gUig
                         {
                             // The text box leaves room for the dropdown's button by taking oUEs
                             // off the width, then is inset by 6,5.
-                            var textRect = new QA5e.pA5n(r.Location, r.Size - new lMNp.XMN2(oUEs, 0));
-                            textRect += new QA5e.pA5n(6, 5, -6, -5);
+                            var textRect = new global::Geometry.Rect(r.Location, r.Size - new global::Geometry.Size2D(oUEs, 0));
+                            textRect += new global::Geometry.Rect(6, 5, -6, -5);
                             var sfDropDown = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None) { HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Near };
-                            cUi3(graphics, drawText, iUY9(), new gMc8.QMc4(zUBD().PrimaryTextColor), sfDropDown, enabled, textRect, false);
+                            cUi3(graphics, drawText, iUY9(), new global::QuaratiaRP.QMc4(zUBD().PrimaryTextColor), sfDropDown, enabled, textRect, false);
                         }
                         return;
                     }
@@ -527,13 +527,13 @@ namespace gUig
                     // stronger.
                     if (drawSelected || drawMouseOver)
                     {
-                        var color7 = new AAfl.fAfK(0d, Quaratia.Platform.BoxModel.BorderBox);
+                        var color7 = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
                         color7.rAvT((NA5v.GA5f)r, 2d, Quaratia.Platform.Position.All);
                         graphics.QFgk(drawSelected ? zUBD().ExtTextColor.WithAlpha(85).pABp() : zUBD().ExtTextColor.WithAlpha(34).pABp(), color7);
                     }
                     var lineWidth7 = 2;
                     // The slice lines are inset 5 on every side. SliceBoth draws both lines.
-                    var m7 = r + new QA5e.pA5n(5, 5, -10, -10);
+                    var m7 = r + new global::Geometry.Rect(5, 5, -10, -10);
                     var s7 = new KAvz.MAvp(zUBD().ExtTextColor, lineWidth7);
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceBoth || dt == Quaratia.Platform.WindowlessControls.CustomDrawType.SliceHorizontal)
                         graphics.GFgX(s7, m7.NFNz(), m7.aFcr());
@@ -546,24 +546,24 @@ namespace gUig
                     var drawWidth2 = 7;
                     var drawHeight2 = 11;
                     // The 7x11 arrow is centred in r's size only, not offset by r's location.
-                    var drawBounds2 = new QA5e.pA5n((r.Width - drawWidth2) / 2d, (r.Height - drawHeight2) / 2d, drawWidth2, drawHeight2);
+                    var drawBounds2 = new global::Geometry.Rect((r.Width - drawWidth2) / 2d, (r.Height - drawHeight2) / 2d, drawWidth2, drawHeight2);
                     // Pressed and hover share MUN8. When disabled the arrow uses aUNz.
                     var color6 = !enabled ? zUBD().aUNz() : (drawPressed || drawMouseOver ? zUBD().MUN8() : OUrW.oUr0.GUNC());
                     var s6 = new KAvz.MAvp(color6, 1d);
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.PreviousArrow)
-                        graphics.DFgZ(s6, new xAPw.dAPE[] { drawBounds2.WA4F(), drawBounds2.NFNz(), drawBounds2.LA4T().CAPt(0, 1) });
+                        graphics.DFgZ(s6, new global::Quaratia.Geometry.Vector2D[] { drawBounds2.WA4F(), drawBounds2.NFNz(), drawBounds2.LA4T().Offset(0, 1) });
                     if (dt == Quaratia.Platform.WindowlessControls.CustomDrawType.NextArrow)
-                        graphics.DFgZ(s6, new xAPw.dAPE[] { drawBounds2.rFN8().CAPt(1, 0), drawBounds2.kA43().CAPt(1, 0), drawBounds2.NA49().CAPt(1, 1) });
+                        graphics.DFgZ(s6, new global::Quaratia.Geometry.Vector2D[] { drawBounds2.rFN8().Offset(1, 0), drawBounds2.kA43().Offset(1, 0), drawBounds2.NA49().Offset(1, 1) });
                     return;
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonLeft:
-                    var pathsp = new AAfl.fAfK(1d, Quaratia.Platform.BoxModel.BorderBox);
+                    var pathsp = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     // A rounded rect with radius 2 at angle 270 is drawn for the left half. The
                     // right half uses 90 below.
                     pathsp.YAvB((NA5v.GA5f)r, 2, 270);
 
                     var bgColor2sp = c1Rc.l1RN.n1P5(cs) ? zUBD().nUgv() : (c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
                     var msp = new KAvz.MAvp(bgColor2sp, 1);
-                    var pathspBrush = new oABs.RABF(bgColor2sp);
+                    var pathspBrush = new oABs.ColorBrush(bgColor2sp);
 
                     graphics.QFgk(pathspBrush, pathsp);
 
@@ -571,26 +571,26 @@ namespace gUig
                     var sfsp = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None)
                     { Trimming = Quaratia.Platform.AxStringTrimming.Word, HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near, VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center };
                     // The label box is shifted by the caller's offset.
-                    var textRectsp = new QA5e.pA5n(r.Location + offset, r.Size);
+                    var textRectsp = new global::Geometry.Rect(r.Location + offset, r.Size);
                     var colorsp = c1Rc.l1RN.n1P5(cs) ? zUBD().tUgQ() : zUBD().uUgh();
                     graphics.PFgp(drawText, iUY9(), colorsp.pABp(), textRectsp, sfsp);
                     return;
 
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonRight:
-                    var rsp = new AAfl.fAfK(1d, Quaratia.Platform.BoxModel.BorderBox);
+                    var rsp = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                     rsp.YAvB((NA5v.GA5f)r, 2, 90);
                     var bgColor2rsp = c1Rc.l1RN.n1P5(cs) ? zUBD().nUgv() : (c1Rc.l1RN.O1P6(cs) ? zUBD().oUge() : zUBD().VUgd());
                     var mrsp = new KAvz.MAvp(bgColor2rsp, 1);
-                    var rspBrushsp = new oABs.RABF(bgColor2rsp);
+                    var rspBrushsp = new oABs.ColorBrush(bgColor2rsp);
 
                     graphics.QFgk(rspBrushsp, rsp);
                     graphics.nFgu(mrsp, rsp);
-                    var rectSizersp = new lMNp.XMN2(7, 4);
+                    var rectSizersp = new global::Geometry.Size2D(7, 4);
                     // The 7x4 triangle is centred in r, moved up-left by 1 and rounded to whole
                     // pixels, so the edge stays sharp.
-                    var locationrsp = new xAPw.dAPE(Math.Round(r.Location.X + ((r.Width - rectSizersp.Width) / 2) - 1), Math.Round(r.Location.Y + ((r.Height - rectSizersp.Height) / 2) - 1));
-                    var pathrsp = new AAfl.fAfK(1d, Quaratia.Platform.BoxModel.BorderBox);
-                    pathrsp.TAvq((NA5v.GA5f)new QA5e.pA5n(locationrsp, rectSizersp), 180, Quaratia.Platform.Drawing.TurnDirection.None);
+                    var locationrsp = new global::Quaratia.Geometry.Vector2D(Math.Round(r.Location.X + ((r.Width - rectSizersp.Width) / 2) - 1), Math.Round(r.Location.Y + ((r.Height - rectSizersp.Height) / 2) - 1));
+                    var pathrsp = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
+                    pathrsp.TAvq((NA5v.GA5f)new global::Geometry.Rect(locationrsp, rectSizersp), 180, Quaratia.Platform.Drawing.TurnDirection.None);
 
                     var textColorrsp = c1Rc.l1RN.n1P5(cs) ? (zUBD().tUgQ()) : (zUBD().uUgh());
 
@@ -611,11 +611,11 @@ namespace gUig
                         graphics.aFg7(zUBD().CL8E().pABp(), r);
                     // The icon is centred within the top band of r, 2*uUG5 tall, not the whole
                     // cell.
-                    QA5e.pA5n drawToBounds = new QA5e.pA5n(r.Location, new lMNp.XMN2(r.Width, 2 * uUG5));
+                    global::Geometry.Rect drawToBounds = new global::Geometry.Rect(r.Location, new global::Geometry.Size2D(r.Width, 2 * uUG5));
                     var color8 = zUBD().DL8d().VABz(1);
                     var image8 = pU1q.HU1M.datagrid_add;
                     // Default state is used so the icon does not pick up the control's state.
-                    MUiv(graphics, image8, new QA5e.pA5n(drawToBounds.Center.CAPt(-image8.Width / 2, -image8.Height / 2), image8.Size), Quaratia.Platform.ButtonRenderState.Default);
+                    MUiv(graphics, image8, new global::Geometry.Rect(drawToBounds.Center.Offset(-image8.Width / 2, -image8.Height / 2), image8.Size), Quaratia.Platform.ButtonRenderState.Default);
                     // The borders are drawn between r's corners as given by rFN8, SFN2 and WFNp.
                     // Their positions are not derived here.
                     graphics.GFgX(color8, r.rFN8(), r.SFN2());
@@ -628,7 +628,7 @@ namespace gUig
                     var image9 = pU1q.HU1M.datagrid_add;
                     // The icon sits 7 pixels in from the point NFNz and is centred vertically on
                     // it.
-                    MUiv(graphics, image9, new QA5e.pA5n(r.NFNz().CAPt(7, -image9.Height / 2), image9.Size), Quaratia.Platform.ButtonRenderState.Default);
+                    MUiv(graphics, image9, new global::Geometry.Rect(r.NFNz().Offset(7, -image9.Height / 2), image9.Size), Quaratia.Platform.ButtonRenderState.Default);
                     var color9 = zUBD().DL8d().VABz(1);
                     // The borders are drawn between r's corners as given by rFN8, lFNJ and WFNp.
                     // This differs from the AddCol border.

@@ -3,8 +3,8 @@ using Quaratia.Platform;
 using NA5v;
 using BAW8;
 using AAfl;
-using xAPw;
-using lMNp;
+using dAPE = global::Quaratia.Geometry.Vector2D;
+using Size2D = global::Geometry.Size2D;
 using eAZd;
 using KABK;
 using EAkj;
@@ -25,16 +25,16 @@ namespace gUig
 		public static 
 	void nUiX ( 
 	object graphicsContext1 , 
-	QA5e . pA5n rectf , 
+	global::Geometry.Rect rectf , 
 	fABu iconSelectedColor , 
 	fABu iconSelectedColor2 ,
 	 double iconSelectedBorderThickness , 
-	OAW4 paddingInRect )
+	BoundingBox paddingInRect )
 {
 	MAvp pen = default ( MAvp ) ;
-	RABF brush = default ( RABF ) ;
+	ColorBrush brush = default ( ColorBrush ) ;
 	{
-		brush = new RABF ( iconSelectedColor ) ;
+		brush = new ColorBrush ( iconSelectedColor ) ;
 		  (( PAk1 )(graphicsContext1 )). LFgl  ( brush , rectf );
 		pen = new MAvp ( iconSelectedColor2 , iconSelectedBorderThickness ) ;
 		xUiZ ( graphicsContext1 , rectf , pen , paddingInRect ) ;
@@ -48,9 +48,9 @@ namespace gUig
 public static 
 void xUiZ ( 
 object graphicsContext ,  
-QA5e . pA5n rect ,  
+global::Geometry.Rect rect ,  
 object pen , 
-OAW4 padding )
+BoundingBox padding )
 {
 	double penWidth = (( MAvp )(pen )). Width ;
 	// A pen exactly 1 wide is drawn half a pixel up and left of the rect's midpoint. Any other
@@ -73,10 +73,10 @@ OAW4 padding )
 		void 
 	fUiS ( 
 		PAk1 graphicsContext , 
-		QA5e . pA5n rect , 
+		global::Geometry.Rect rect , 
 		string key )
 	{
-		QA5e . pA5n innerRect = rect . WA5K ( false ) ;
+		global::Geometry.Rect innerRect = rect . WA5K ( false ) ;
 		EAkj . xAkT icon ;
 		// The key is compared by string equality, so a null or unknown key matches no branch and
 		// draws nothing. The order of these tests must stay in line with lUiu below, which maps
@@ -94,7 +94,7 @@ OAW4 padding )
 		else if ( key == lLQ0 . ELQe . ULf1 ( 63520 ) || key == lLQ0 . ELQe . ULf1 ( 63492 ) )
 		{
 			icon = pU1q . HU1M . folder ;
-			QA5e . pA5n iconRect = eAZd . PAZt . Center ( new QA5e . pA5n ( rect . Location , icon . Size ) , rect ) ;
+			global::Geometry.Rect iconRect = eAZd . PAZt . Center ( new global::Geometry.Rect ( rect . Location , icon . Size ) , rect ) ;
 			MUiv ( graphicsContext , icon , iconRect , Quaratia . Platform . ButtonRenderState . Default ) ;
 		}
 		else if ( key == lLQ0 . ELQe . ULf1 ( 400854 ) )
@@ -105,7 +105,7 @@ OAW4 padding )
 		else if ( key == lLQ0 . ELQe . ULf1 ( 49950 ) )
 		{
 			icon = pU1q . HU1M . sitemap_flow_icon ;
-			QA5e . pA5n iconRect = GUBe ( icon . Size , rect ) ;
+			global::Geometry.Rect iconRect = GUBe ( icon . Size , rect ) ;
 			// The icon is placed at the rect given by GUBe, adjusted by lA5l(0), rather than
 			// centred like the other icons.
 			MUiv ( graphicsContext , icon , iconRect . lA5l ( 0 ) , Quaratia . Platform . ButtonRenderState . Default ) ;
@@ -113,19 +113,19 @@ OAW4 padding )
 		else if ( key == lLQ0 . ELQe . ULf1 ( 400890 ) )
 		{
 			icon = pU1q . HU1M . master_breakaway ;
-			QA5e . pA5n iconRect = eAZd . PAZt . Center ( new QA5e . pA5n ( rect . Location , icon . Size ) , rect ) ;
+			global::Geometry.Rect iconRect = eAZd . PAZt . Center ( new global::Geometry.Rect ( rect . Location , icon . Size ) , rect ) ;
 			MUiv ( graphicsContext , icon , iconRect , Quaratia . Platform . ButtonRenderState . Default ) ;
 		}
 		else if ( key == lLQ0 . ELQe . ULf1 ( 66838 ) || key == lLQ0 . ELQe . ULf1 ( 2338 ) )
 		{
 			icon = pU1q . HU1M . master_icon ;
-			QA5e . pA5n iconRect = eAZd . PAZt . Center ( new QA5e . pA5n ( rect . Location , icon . Size ) , rect ) ;
+			global::Geometry.Rect iconRect = eAZd . PAZt . Center ( new global::Geometry.Rect ( rect . Location , icon . Size ) , rect ) ;
 			MUiv ( graphicsContext , icon , iconRect , Quaratia . Platform . ButtonRenderState . Default ) ;
 		}
 		else if ( key == lLQ0 . ELQe . ULf1 ( 15540 ) )
 		{
 			icon = pU1q . HU1M . dynamic_panel_icon ;
-			QA5e . pA5n iconRect = eAZd . PAZt . Center ( new QA5e . pA5n ( rect . Location , icon . Size ) , rect ) ;
+			global::Geometry.Rect iconRect = eAZd . PAZt . Center ( new global::Geometry.Rect ( rect . Location , icon . Size ) , rect ) ;
 			MUiv ( graphicsContext , icon , iconRect , Quaratia . Platform . ButtonRenderState . Default ) ;
 		}
 		else if ( key == lLQ0 . ELQe . ULf1 ( 92352 ) )
@@ -133,18 +133,18 @@ OAW4 padding )
 			icon = pU1q . HU1M . interactions_12 ;
 			// These 12-unit icons are pinned to the top-left of the inner rect, shifted down by 1
 			// unit, and are not scaled to it.
-			MUiv ( graphicsContext , icon , new QA5e . pA5n ( innerRect . X , innerRect . Y + 1 , icon . Size ) , Quaratia . Platform . ButtonRenderState . Default ) ;
+			MUiv ( graphicsContext , icon , new global::Geometry.Rect ( innerRect . X , innerRect . Y + 1 , icon . Size ) , Quaratia . Platform . ButtonRenderState . Default ) ;
 		}
 		else if ( key == lLQ0 . ELQe . ULf1 ( 17342 ) )
 		{
 			icon = pU1q . HU1M . dynamic_panel_state ;
-			QA5e . pA5n iconRect = eAZd . PAZt . Center ( new QA5e . pA5n ( rect . Location , icon . Size ) , rect ) ;
+			global::Geometry.Rect iconRect = eAZd . PAZt . Center ( new global::Geometry.Rect ( rect . Location , icon . Size ) , rect ) ;
 			MUiv ( graphicsContext , icon , iconRect , Quaratia . Platform . ButtonRenderState . Default ) ;
 		}
 		else if ( key == lLQ0 . ELQe . ULf1 ( 92228 ) )
 		{
 			icon = pU1q . HU1M . case_12 ;
-			MUiv ( graphicsContext , icon , new QA5e . pA5n ( innerRect . X , innerRect . Y + 1 , icon . Size ) , Quaratia . Platform . ButtonRenderState . Default ) ;
+			MUiv ( graphicsContext , icon , new global::Geometry.Rect ( innerRect . X , innerRect . Y + 1 , icon . Size ) , Quaratia . Platform . ButtonRenderState . Default ) ;
 		}
 		else if ( key == lLQ0 . ELQe . ULf1 ( 66810 ) )
 		{
@@ -203,7 +203,7 @@ private static
 	void
 VUiK (
 	object graphicsContext , 
-	QA5e . pA5n rect , 
+	global::Geometry.Rect rect , 
 	ControlSize controlSize , 
 	double thickness , 
 	bool isSelected , 
@@ -211,7 +211,7 @@ VUiK (
 	bool showPlus )
 {
 	MAvp pen ;
-	XMN2 size ;
+	Size2D size ;
 	{
 		if ( isSelected || isHighlighted )
 		{
@@ -223,13 +223,13 @@ VUiK (
 		}
 		if ( controlSize == ControlSize . Small )
 		{
-			size = new XMN2 ( 9 , 11 ) ;
+			size = new Size2D ( 9 , 11 ) ;
 		}
 		else
 		{
-			size = new XMN2 ( 12 , 14 ) ;
+			size = new Size2D ( 12 , 14 ) ;
 		}
-		QA5e . pA5n bounds = new QA5e . pA5n ( new xAPw . dAPE ( rect . X , rect . Y ) , size ) ;
+		global::Geometry.Rect bounds = new global::Geometry.Rect ( new global::Quaratia.Geometry.Vector2D ( rect . X , rect . Y ) , size ) ;
 		// Worked example for a large glyph: the size is 12x14 and top = Y+4, so the three lines
 		// sit at Y+4, Y+6.5 and Y+9. Small glyphs start at Y+3.5 instead.
 		double lineSpacing = 2.5 ;
@@ -246,8 +246,8 @@ VUiK (
 		// The lines are inset 3 units from each side. For the large size: left = X+3 and right =
 		// X+9, which is 6 units long.
 		double right = left + ( size . Width - 6 ) ;
-		AAfl . fAfK outline = new AAfl . fAfK ( default ( BAW8 . OAW4 ? ) , Quaratia . Platform . BoxModel . BorderBox ) ;
-		outline . XAvW ( new BAW8 . OAW4 ( thickness ) ) ;
+		AAfl . ShapePath outline = new AAfl . ShapePath ( default ( BAW8 . BoundingBox ? ) , Quaratia . Platform . BoxModel . BorderBox ) ;
+		outline . XAvW ( new BAW8 . BoundingBox ( thickness ) ) ;
 		// Corner radius 1.5 on all corners, applied to the box before it is closed by sAvI and
 		// stroked.
 		outline . rAvT ( ( NA5v . GA5f ) bounds , 1.5 , Quaratia . Platform . Position . All ) ;
@@ -270,7 +270,7 @@ private
 		void 
 	vUil ( 
 		object graphicsContext , 
-		xAPw . dAPE center )
+		global::Quaratia.Geometry.Vector2D center )
 {
 	double x , y ;
 	fABu color ;

@@ -10,11 +10,11 @@ namespace gUig
         /// horizontal line with an arrowhead at its start end. Drawing failures are swallowed
         /// unless the debug flag is set, so a bad shape never breaks painting in normal runs.
         /// </summary>
-        private static void eUia(object canvas, Quaratia.Platform.ArrowStyle style, Quaratia.Platform.Direction direction, QA5e.pA5n bounds, bool highlight, bool active)
+        private static void eUia(object canvas, Quaratia.Platform.ArrowStyle style, Quaratia.Platform.Direction direction, global::Geometry.Rect bounds, bool highlight, bool active)
         {
             if (highlight)
             {
-                ((xAkU.PAk1)canvas).QFgk(zUBD().PrimaryBorderColor.pABp(), AAfl.fAfK.JAf7(bounds, 2, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
+                ((xAkU.PAk1)canvas).QFgk(zUBD().PrimaryBorderColor.pABp(), AAfl.ShapePath.JAf7(bounds, 2, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
             }
             var shape = new QMVN.oMVg();
             shape.wMIv = new FA45.EA4P(bounds, 0);
@@ -23,7 +23,7 @@ namespace gUig
             bool pointsRight = c1Rc.l1RN.Right(direction);
             // A right-pointing arrow starts 6 units beyond one edge of the box, a left-pointing
             // one 5 units before the other, so the glyph sits just outside the box.
-            xAPw.dAPE start = pointsRight ? bounds.NFNz() + new xAPw.dAPE(6, 0) : bounds.aFcr() + new xAPw.dAPE(-5, 0);
+            global::Quaratia.Geometry.Vector2D start = pointsRight ? bounds.NFNz() + new global::Quaratia.Geometry.Vector2D(6, 0) : bounds.aFcr() + new global::Quaratia.Geometry.Vector2D(-5, 0);
             // Snaps the line to a pixel centre so a 1-pixel stroke stays crisp; a Y of 10.7
             // becomes 10.5.
             start.Y = Math.Floor(start.Y) + 0.5;
@@ -31,7 +31,7 @@ namespace gUig
             double length = c1Rc.l1RN.t1Rq(style) ? 16 : 12;
             // The end point runs away from the box in the arrow's direction, so a left arrow
             // starting at X 95 with length 12 ends at X 83.
-            xAPw.dAPE end = start + new xAPw.dAPE(pointsRight ? length : -length, 0);
+            global::Quaratia.Geometry.Vector2D end = start + new global::Quaratia.Geometry.Vector2D(pointsRight ? length : -length, 0);
             // Two segments cover the same span in opposite directions; the second is flagged
             // differently from the first.
             var points = new List<CAed.aAet> { new CAed.aAet(end, start, 0), new CAed.aAet(start, end, 1) { UA0e = false } };
@@ -167,14 +167,14 @@ namespace gUig
         /// <summary>
         /// Square of the control height, except RegularWide, which keeps the height but is 37 wide.
         /// </summary>
-        public lMNp.XMN2 MUiP(Quaratia.Platform.ControlSize a)
+        public global::Geometry.Size2D MUiP(Quaratia.Platform.ControlSize a)
         {
             double side = kUik(a);
             
             return a switch
             {
-                Quaratia.Platform.ControlSize.RegularWide => new lMNp.XMN2(37, side),
-                _ => new lMNp.XMN2(side, side)
+                Quaratia.Platform.ControlSize.RegularWide => new global::Geometry.Size2D(37, side),
+                _ => new global::Geometry.Size2D(side, side)
             };
         }
 
@@ -182,10 +182,10 @@ namespace gUig
         /// Widens that size by a 2-unit gap plus the 13-unit extra width; a Small control gives 24
         /// + 2 + 13 = 39 by 24.
         /// </summary>
-        public lMNp.XMN2 jUi5(Quaratia.Platform.ControlSize a)
+        public global::Geometry.Size2D jUi5(Quaratia.Platform.ControlSize a)
         {
-            lMNp.XMN2 size = MUiP(a);
-            return new lMNp.XMN2(size.Width + 2 + IU3b(), kUik(a));
+            global::Geometry.Size2D size = MUiP(a);
+            return new global::Geometry.Size2D(size.Width + 2 + IU3b(), kUik(a));
         }
 
         public double IU3b() { return 13; }
@@ -197,8 +197,8 @@ namespace gUig
             return (a == Quaratia.Platform.ControlSize.Small) ? 7 : ((a == Quaratia.Platform.ControlSize.Mini) ? 7 : ((a == Quaratia.Platform.ControlSize.RegularDoubleTall) ? 20 : 7));
         }
 
-        public lMNp.XMN2 NU3B() { return new lMNp.XMN2(8, 0); }
-        public lMNp.XMN2 TU33() { return new lMNp.XMN2(12, 0); }
+        public global::Geometry.Size2D NU3B() { return new global::Geometry.Size2D(8, 0); }
+        public global::Geometry.Size2D TU33() { return new global::Geometry.Size2D(12, 0); }
 
         /// <summary>
         /// Only Mini gets a 1-unit offset.
@@ -222,10 +222,10 @@ namespace gUig
         public static int kU3X() { return 200; }
         public static int gU3S() { return 200; }
 
-        public BAW8.OAW4 vU3K() { return new BAW8.OAW4(0, 14, 0, 14); }
-        public BAW8.OAW4 XU3a() { return new BAW8.OAW4(0, 14, 0, 10); }
-        public BAW8.OAW4 oU37() { return new BAW8.OAW4(0, 10, 0, 0); }
-        public BAW8.OAW4 mU3C() { return new BAW8.OAW4(0, 0, 0, 5); }
+        public BAW8.BoundingBox vU3K() { return new BAW8.BoundingBox(0, 14, 0, 14); }
+        public BAW8.BoundingBox XU3a() { return new BAW8.BoundingBox(0, 14, 0, 10); }
+        public BAW8.BoundingBox oU37() { return new BAW8.BoundingBox(0, 10, 0, 0); }
+        public BAW8.BoundingBox mU3C() { return new BAW8.BoundingBox(0, 0, 0, 5); }
 
         public double IU36() { return 5; }
         public double sU35() { return 15; }
@@ -235,13 +235,13 @@ namespace gUig
 
         public qAoa.nAol YU3z() { return iUY9(); }
         
-        protected xAPw.dAPE OUGr() { return new xAPw.dAPE(9, -5); }
+        protected global::Quaratia.Geometry.Vector2D OUGr() { return new global::Quaratia.Geometry.Vector2D(9, -5); }
 
         /// <summary>
         /// Draws the selection marker, shifted by the marker offset (9, -5) from the box's
         /// reference point. A selected tab uses the strong-contrast text colour.
         /// </summary>
-        public void xUi2(xAkU.PAk1 a, Quaratia.Platform.ButtonRenderState b, QA5e.pA5n c, Quaratia.Platform.ControlContext d)
+        public void xUi2(xAkU.PAk1 a, Quaratia.Platform.ButtonRenderState b, global::Geometry.Rect c, Quaratia.Platform.ControlContext d)
         {
             bool selected = c1Rc.l1RN.Selected(b);
             KABK.fABu textColor = ((d == Quaratia.Platform.ControlContext.Tab && selected) ? zUBD().StrongContrastTextColor : zUBD().PrimaryTextColor);
@@ -254,12 +254,12 @@ namespace gUig
         /// and j is the gap between them. An explicit icon size in ak overrides the image size plus
         /// padding.
         /// </summary>
-        public void tUip(xAkU.PAk1 a, Quaratia.Platform.ButtonRenderState b, string c, bool d, qAoa.nAol e, EAkj.xAkT f, lMNp.XMN2 g, Quaratia.Platform.Position i, double j, xAPw.dAPE k, QA5e.pA5n l, Quaratia.Platform.ControlSize m, Quaratia.Platform.ControlContext n, bool o, bool p, KABK.fABu r, double s, KABK.fABu? t = null, KABK.fABu? v = null, KABK.fABu? w = null, KABK.fABu? x = null, bool y = false, Func<uABq.bABM, uABq.bABM> z = null, Func<KAvz.MAvp, KAvz.MAvp> ae = null, lMNp.XMN2? ak = null)
+        public void tUip(xAkU.PAk1 a, Quaratia.Platform.ButtonRenderState b, string c, bool d, qAoa.nAol e, EAkj.xAkT f, global::Geometry.Size2D g, Quaratia.Platform.Position i, double j, global::Quaratia.Geometry.Vector2D k, global::Geometry.Rect l, Quaratia.Platform.ControlSize m, Quaratia.Platform.ControlContext n, bool o, bool p, KABK.fABu r, double s, KABK.fABu? t = null, KABK.fABu? v = null, KABK.fABu? w = null, KABK.fABu? x = null, bool y = false, Func<uABq.BrushBase, uABq.BrushBase> z = null, Func<KAvz.MAvp, KAvz.MAvp> ae = null, global::Geometry.Size2D? ak = null)
         {
-            QA5e.pA5n iconBounds;
-            QA5e.pA5n textBounds;
+            global::Geometry.Rect iconBounds;
+            global::Geometry.Rect textBounds;
             EAnD.cAn7 textFormat;
-            lMNp.XMN2 iconSize = ak ?? (f.Size + g);
+            global::Geometry.Size2D iconSize = ak ?? (f.Size + g);
             // The hover or selected background appears only when background or border drawing is
             // requested and the button is not disabled. Otherwise a custom idle background is used
             // if one was given.
@@ -268,26 +268,26 @@ namespace gUig
                 // Toggles are filled only on hover, not when merely selected.
                 if (n == Quaratia.Platform.ControlContext.Panel || (n == Quaratia.Platform.ControlContext.Toggle && c1Rc.l1RN.MouseOver(b) && !c1Rc.l1RN.Disabled(b)))
                 {
-                    AAfl.fAfK hoverFill = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
+                    AAfl.ShapePath hoverFill = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                     hoverFill.rAvT(l, s, Quaratia.Platform.Position.All);
                     a.QFgk((v ?? zUBD().ButtonMouseoverColor).pABp(), hoverFill);
                 }
                 else if (n == Quaratia.Platform.ControlContext.PanelExt)
                 {
-                    AAfl.fAfK extFill = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
+                    AAfl.ShapePath extFill = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                     extFill.rAvT(l, s, Quaratia.Platform.Position.All);
                     a.QFgk(zUBD().UUNh().pABp(), extFill);
                 }
             }
             else if (o && !c1Rc.l1RN.Disabled(b) && t != null)
             {
-                a.QFgk(t.Value.pABp(), AAfl.fAfK.JAf7(l, s, new BAW8.OAW4(0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
+                a.QFgk(t.Value.pABp(), AAfl.ShapePath.JAf7(l, s, new BAW8.BoundingBox(0), Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
             }
             // PanelExt selection is filled again regardless of hover, so a selected extended
             // button always shows its fill.
             if (n == Quaratia.Platform.ControlContext.PanelExt && c1Rc.l1RN.Selected(b))
             {
-                AAfl.fAfK selectedFill = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
+                AAfl.ShapePath selectedFill = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
                 selectedFill.rAvT(l, s, Quaratia.Platform.Position.All);
                 a.QFgk(zUBD().UUNh().pABp(), selectedFill);
             }
@@ -297,20 +297,20 @@ namespace gUig
                 case Quaratia.Platform.Position.Left:
                     // Each layout splits the bounds into an icon strip and a text area, with j as
                     // the gap between them.
-                    iconBounds = new QA5e.pA5n(l.Location, new lMNp.XMN2(iconSize.Width, l.Height));
-                    textBounds = new QA5e.pA5n(iconBounds.Right + j, l.Y, l.Width - iconBounds.Right - j, l.Height);
+                    iconBounds = new global::Geometry.Rect(l.Location, new global::Geometry.Size2D(iconSize.Width, l.Height));
+                    textBounds = new global::Geometry.Rect(iconBounds.Right + j, l.Y, l.Width - iconBounds.Right - j, l.Height);
                     textFormat = EAnD.cAn7.TAnP();
                     break;
                 case Quaratia.Platform.Position.Top:
-                    iconBounds = new QA5e.pA5n(l.Location, new lMNp.XMN2(l.Width, iconSize.Height));
-                    xAPw.dAPE textOrigin = new xAPw.dAPE(l.X, iconBounds.Bottom + j);
-                    textBounds = new QA5e.pA5n(textOrigin, l.Width, l.Height - textOrigin.Y);
+                    iconBounds = new global::Geometry.Rect(l.Location, new global::Geometry.Size2D(l.Width, iconSize.Height));
+                    global::Quaratia.Geometry.Vector2D textOrigin = new global::Quaratia.Geometry.Vector2D(l.X, iconBounds.Bottom + j);
+                    textBounds = new global::Geometry.Rect(textOrigin, l.Width, l.Height - textOrigin.Y);
                     textFormat = EAnD.cAn7.wAnR();
                     break;
                 case Quaratia.Platform.Position.Right:
-                    iconBounds = new QA5e.pA5n(new xAPw.dAPE(l.Right - iconSize.Width, l.Y), new lMNp.XMN2(iconSize.Width, l.Height));
+                    iconBounds = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(l.Right - iconSize.Width, l.Y), new global::Geometry.Size2D(iconSize.Width, l.Height));
                     // Text bounds here start at the origin, not at the button's location.
-                    textBounds = new QA5e.pA5n(0, 0, l.Width - iconBounds.Width - j, l.Height);
+                    textBounds = new global::Geometry.Rect(0, 0, l.Width - iconBounds.Width - j, l.Height);
                     format = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                     format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Far;
                     format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
@@ -319,8 +319,8 @@ namespace gUig
                     break;
                 case Quaratia.Platform.Position.Bottom:
                     // The icon row's Y comes from the button height alone, not from its top.
-                    iconBounds = new QA5e.pA5n(new xAPw.dAPE(l.X, l.Height - iconSize.Height), new lMNp.XMN2(l.Width, iconSize.Height));
-                    textBounds = new QA5e.pA5n(l.Location, l.Width, l.Height - iconBounds.Top - j);
+                    iconBounds = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(l.X, l.Height - iconSize.Height), new global::Geometry.Size2D(l.Width, iconSize.Height));
+                    textBounds = new global::Geometry.Rect(l.Location, l.Width, l.Height - iconBounds.Top - j);
                     format = new EAnD.cAn7(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                     format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
                     format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Far;
@@ -343,7 +343,7 @@ namespace gUig
             AUV7.yUVk renderContext = settings;
             gUif(0, b, iconBounds, a, f, k, renderContext, z, ae, ak);
             // The label is drawn only when the helper accepts the string.
-            if (EVXj.NVXT.WVXv(c))
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(c))
             {
                 // When d is set, the label is drawn as a link. The welcome screen appends a suffix
                 // and uses its own colour.
@@ -361,7 +361,7 @@ namespace gUig
                 else
                 {
                     // Disabled state overrides both the PanelExt colour and the caller's colour.
-                    uABq.bABM textColor = (n == Quaratia.Platform.ControlContext.PanelExt ? zUBD().ExtTextColor.pABp() : r.pABp());
+                    uABq.BrushBase textColor = (n == Quaratia.Platform.ControlContext.PanelExt ? zUBD().ExtTextColor.pABp() : r.pABp());
                     a.PFgp(c, e, (c1Rc.l1RN.Disabled(b) ? zUBD().DisabledTextColor.pABp() : textColor), textBounds, textFormat);
                 }
             }
@@ -370,7 +370,7 @@ namespace gUig
                 // Border colour: when enabled, x on hover and w otherwise; when disabled, a fixed
                 // colour. A missing colour falls back to the default border colour.
                 KABK.fABu? borderColor = ((!c1Rc.l1RN.Disabled(b)) ? (c1Rc.l1RN.MouseOver(b) ? x : w) : zUBD().VUgg());
-                AAfl.fAfK border = new AAfl.fAfK(1, Quaratia.Platform.BoxModel.BorderBox);
+                AAfl.ShapePath border = new AAfl.ShapePath(1, Quaratia.Platform.BoxModel.BorderBox);
                 border.rAvT(l, s, Quaratia.Platform.Position.All);
                 a.nFgu((borderColor ?? zUBD().VUgp()).VABz(1), border);
             }

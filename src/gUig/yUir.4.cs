@@ -8,7 +8,7 @@ namespace gUig
         /// </summary>
         public static void QUBA(object painter, object control)
         {
-            QA5e.pA5n bounds = ((AUV7.yUVk)control).AUIg();
+            global::Geometry.Rect bounds = ((AUV7.yUVk)control).AUIg();
             bool isTab = ((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.Tab;
             KABK.fABu selectionColor = KABK.fABu.Selection;
             KABK.fABu lineColor = !c1Rc.l1RN.n1P5(((AUV7.yUVk)control).State) ? zUBD().MediumUiColor : zUBD().VUgg();
@@ -17,10 +17,10 @@ namespace gUig
             var states = eVaz.mVap.lVD1<Quaratia.Platform.ControlState>(((OUIl.hUIK)control).UUID());
             double offset = 0;
             int lastIndex = eVaz.mVap.CV6u(widths);
-            System.Collections.Generic.List<QA5e.pA5n> focusRects = new System.Collections.Generic.List<QA5e.pA5n>();
-            QA5e.pA5n hoverRect = QA5e.pA5n.RA4K;
-            AAfl.fAfK selectedBorder = null;
-            QA5e.pA5n selectedRect = QA5e.pA5n.RA4K;
+            System.Collections.Generic.List<global::Geometry.Rect> focusRects = new System.Collections.Generic.List<global::Geometry.Rect>();
+            global::Geometry.Rect hoverRect = global::Geometry.Rect.Empty;
+            AAfl.ShapePath selectedBorder = null;
+            global::Geometry.Rect selectedRect = global::Geometry.Rect.Empty;
             // The offset accumulates item widths, so item positions depend on widths being in the
             // same order as states; both lists are indexed together and must have equal length.
             for (int index = 0; index < widths.Count; offset += widths[index], index++)
@@ -33,16 +33,16 @@ namespace gUig
                 marked = c1Rc.l1RN.a1PP(itemState);
                 bool
                 hovered = enabled && c1Rc.l1RN.O1P6(itemState);
-                QA5e.pA5n
-                cell = new QA5e.pA5n(offset, bounds.Top, widths[index] + 1, bounds.Height),
-                innerCell = cell + new QA5e.pA5n(index == 0 ? 0 : 1, 0, -1, 0);
-                AAfl.fAfK
-                cellBorder = AAfl.fAfK.OAfa(innerCell, new BAW8.OAW4(0d), Quaratia.Platform.BoxModel.BorderBox, 0);
+                global::Geometry.Rect
+                cell = new global::Geometry.Rect(offset, bounds.Top, widths[index] + 1, bounds.Height),
+                innerCell = cell + new global::Geometry.Rect(index == 0 ? 0 : 1, 0, -1, 0);
+                AAfl.ShapePath
+                cellBorder = AAfl.ShapePath.OAfa(innerCell, new BAW8.BoundingBox(0d), Quaratia.Platform.BoxModel.BorderBox, 0);
                 // A single tab is always painted as selected; alignment controls never get the
                 // marked fill.
                 if (enabled && ((isTab && widths.Count == 1) || (marked && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.AlignmentControl)) && !((OUIl.hUIK)control).SUyI())
                 {
-                    uABq.bABM fill;
+                    uABq.BrushBase fill;
                     if (((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.AdaptiveBar)
                         fill = selectionColor.pABp();
                     else
@@ -64,8 +64,8 @@ namespace gUig
                 {
                     // On the last item the rectangle loses one unit of width so its border stays
                     // inside the control's outline rather than past the right edge.
-                    QA5e.pA5n
-                    edgeCell = index != lastIndex ? cell : new QA5e.pA5n(cell.X, cell.Y, cell.Width - 1, cell.Height);
+                    global::Geometry.Rect
+                    edgeCell = index != lastIndex ? cell : new global::Geometry.Rect(cell.X, cell.Y, cell.Width - 1, cell.Height);
                     // Later items are widened one unit to the left so the separator line drawn
                     // from this cell lands on the shared edge with the previous item.
                     if (index != 0)
@@ -77,11 +77,11 @@ namespace gUig
                         focusRects.Add(innerCell);
                     if (enabled && index == ((OUIl.hUIK)control).eUyx())
                     {
-                        selectedBorder = AAfl.fAfK.OAfa(edgeCell, null, Quaratia.Platform.BoxModel.BorderBox, 0);
+                        selectedBorder = AAfl.ShapePath.OAfa(edgeCell, null, Quaratia.Platform.BoxModel.BorderBox, 0);
                         selectedRect = edgeCell;
                     }
                     if (index != ((OUIl.hUIK)control).eUyx() && hovered)
-                        hoverRect = innerCell - new lMNp.XMN2(index != lastIndex ? 0 : 1, isTab ? 1 : 0);
+                        hoverRect = innerCell - new global::Geometry.Size2D(index != lastIndex ? 0 : 1, isTab ? 1 : 0);
                 }
                 // Only tabs and the grouped style get separators and outlines; plain segmented
                 // buttons stop after their fill.
@@ -91,13 +91,13 @@ namespace gUig
                 if (index != lastIndex)
                 {
                     if (((AUV7.yUVk)control).SUIF()) continue;
-                    ((xAkU.PAk1)painter).GFgX(lineColor.VABz(1), cell.lFNJ() - new xAPw.dAPE(1, -1), cell.WFNp() - new xAPw.dAPE(1, 1));
+                    ((xAkU.PAk1)painter).GFgX(lineColor.VABz(1), cell.lFNJ() - new global::Quaratia.Geometry.Vector2D(1, -1), cell.WFNp() - new global::Quaratia.Geometry.Vector2D(1, 1));
                 }
             }
             if (!isTab && !((OUIl.hUIK)control).zUyN()) return;
             if (!((AUV7.yUVk)control).SUIF())
             {
-                var outline = AAfl.fAfK.OAfa(bounds, new BAW8.OAW4(1d), Quaratia.Platform.BoxModel.BorderBox, 0);
+                var outline = AAfl.ShapePath.OAfa(bounds, new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, 0);
                 ((xAkU.PAk1)painter).nFgu(lineColor.VABz(1), outline);
             }
             // Focus, selection and hover are drawn after all fills and separators so no later cell
@@ -110,8 +110,8 @@ namespace gUig
                 {
                     // Tabs mark selection with a 2-unit accent line along the bottom edge instead
                     // of a full border.
-                    selectedRect += new lMNp.XMN2(1, -1);
-                    ((xAkU.PAk1)painter).GFgX(zUBD().PrimaryUiAccentColor.VABz(2), selectedRect.NA49() + new xAPw.dAPE(0, 1), selectedRect.LA4T() + new xAPw.dAPE(0, 1));
+                    selectedRect += new global::Geometry.Size2D(1, -1);
+                    ((xAkU.PAk1)painter).GFgX(zUBD().PrimaryUiAccentColor.VABz(2), selectedRect.NA49() + new global::Quaratia.Geometry.Vector2D(0, 1), selectedRect.LA4T() + new global::Quaratia.Geometry.Vector2D(0, 1));
                 }
                 else
                 {
@@ -124,10 +124,10 @@ namespace gUig
             if (!hoverRect.BA4o())
             {
                 if (isTab)
-                    ((xAkU.PAk1)painter).GFgX(zUBD().PrimaryUiAccentColor.VABz(2), hoverRect.NA49() + new xAPw.dAPE(0, 1), hoverRect.LA4T() + new xAPw.dAPE(0, 1));
+                    ((xAkU.PAk1)painter).GFgX(zUBD().PrimaryUiAccentColor.VABz(2), hoverRect.NA49() + new global::Quaratia.Geometry.Vector2D(0, 1), hoverRect.LA4T() + new global::Quaratia.Geometry.Vector2D(0, 1));
                 else
                 {
-                    var hoverBorder = AAfl.fAfK.OAfa(hoverRect, new BAW8.OAW4(1d), Quaratia.Platform.BoxModel.BorderBox, 0);
+                    var hoverBorder = AAfl.ShapePath.OAfa(hoverRect, new BAW8.BoundingBox(1d), Quaratia.Platform.BoxModel.BorderBox, 0);
                     ((xAkU.PAk1)painter).nFgu(zUBD().ButtonMouseOverBorderColor.VABz(1), hoverBorder);
                 }
             }
@@ -146,18 +146,18 @@ namespace gUig
             // The drop-down arrow occupies a fixed 14-unit strip at the right edge; for a control
             // 100 wide the split falls at x = 86.
             double splitX = bounds.Width - 14;
-            QA5e.pA5n
-            arrowArea = new QA5e.pA5n(splitX, bounds.Y, 14, bounds.Height);
-            AAfl.fAfK
-            arrowBorder = AAfl.fAfK.OAfa(arrowArea, null, Quaratia.Platform.BoxModel.BorderBox, 0),
-            fullBorder = AAfl.fAfK.OAfa(bounds, null, Quaratia.Platform.BoxModel.BorderBox, 0),
-            textBorder = AAfl.fAfK.OAfa(new QA5e.pA5n(bounds.X, bounds.Y, splitX + 1, bounds.Height), null, Quaratia.Platform.BoxModel.BorderBox, 0);
+            global::Geometry.Rect
+            arrowArea = new global::Geometry.Rect(splitX, bounds.Y, 14, bounds.Height);
+            AAfl.ShapePath
+            arrowBorder = AAfl.ShapePath.OAfa(arrowArea, null, Quaratia.Platform.BoxModel.BorderBox, 0),
+            fullBorder = AAfl.ShapePath.OAfa(bounds, null, Quaratia.Platform.BoxModel.BorderBox, 0),
+            textBorder = AAfl.ShapePath.OAfa(new global::Geometry.Rect(bounds.X, bounds.Y, splitX + 1, bounds.Height), null, Quaratia.Platform.BoxModel.BorderBox, 0);
             KAvz.MAvp
             separatorColor = zUBD().PrimaryBorderColor.VABz(1);
             // The separator between the text and arrow parts only appears on hover and only when
             // the two parts act separately.
             if (!((JUye.hUyn)control).NUyK() && enabled && c1Rc.l1RN.O1P6(state))
-                ((xAkU.PAk1)painter).GFgX(separatorColor, new xAPw.dAPE(splitX, arrowArea.Top), new xAPw.dAPE(splitX, arrowArea.Bottom));
+                ((xAkU.PAk1)painter).GFgX(separatorColor, new global::Quaratia.Geometry.Vector2D(splitX, arrowArea.Top), new global::Quaratia.Geometry.Vector2D(splitX, arrowArea.Bottom));
             if (((JUye.hUyn)control).RUyZ())
             {
                 if (((JUye.hUyn)control).NUyK())
@@ -190,7 +190,7 @@ namespace gUig
             // margin inside the 14-unit arrow strip, and is centred vertically: for a height of
             // 24, arrowY is 8.
             double arrowX = bounds.Width - 12, arrowY = bounds.Height / 2 - 4;
-            sUio(painter, new QA5e.pA5n(arrowX, arrowY, 6, 8), ((AUV7.yUVk)control).sUV5(), enabled, false, false, false);
+            sUio(painter, new global::Geometry.Rect(arrowX, arrowY, 6, 8), ((AUV7.yUVk)control).sUV5(), enabled, false, false, false);
         }
         /// <summary>
         /// Paints the background and border of a text box; some contexts draw nothing at all.
@@ -210,7 +210,7 @@ namespace gUig
             if (((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.PlainScrollableTextBox || ((AUV7.yUVk)control).SUIF() || ((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.Footnote)
                 return;
             var
-            border = new AAfl.fAfK(1, Quaratia.Platform.BoxModel.BorderBox);
+            border = new AAfl.ShapePath(1, Quaratia.Platform.BoxModel.BorderBox);
             border.qAvM((NA5v.GA5f)bounds);
             if (((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.AnnEditor)
             {
@@ -249,7 +249,7 @@ namespace gUig
             bool
             isToolbar = Quaratia.Platform.ControlContext.MainToolbar == ((AUV7.yUVk)control).sUV5(),
             isIconList = ((AUV7.yUVk)control).sUV5() == Quaratia.Platform.ControlContext.IconSelectList;
-            QA5e.pA5n
+            global::Geometry.Rect
             bounds = ((AUV7.yUVk)control).AUIg();
             Quaratia.Platform.ControlState state = ((AUV7.yUVk)control).State;
             bool
@@ -257,8 +257,8 @@ namespace gUig
             focused = c1Rc.l1RN.Y1PJ(state),
             hovered = enabled && c1Rc.l1RN.O1P6(state),
             marked = enabled && c1Rc.l1RN.a1PP(state);
-            AAfl.fAfK
-            border = new AAfl.fAfK(1, Quaratia.Platform.BoxModel.BorderBox);
+            AAfl.ShapePath
+            border = new AAfl.ShapePath(1, Quaratia.Platform.BoxModel.BorderBox);
             if (isToolbar)
                 border.rAvT((NA5v.GA5f)bounds, 2, Quaratia.Platform.Position.All);
             else
@@ -277,16 +277,16 @@ namespace gUig
                     ((xAkU.PAk1)painter).nFgu(borderColor, border);
             }
             if (((AUV7.yUVk)control).SUIF()) return;
-            lMNp.XMN2
-            glyphSize = new lMNp.XMN2(oUEs, 3);
+            global::Geometry.Size2D
+            glyphSize = new global::Geometry.Size2D(oUEs, 3);
             double
             glyphTop = bounds.IA4B() - 2;
             // The glyph is pushed further left, 15 instead of 8 units, when the extra condition
             // holds, leaving room at the right edge, except in the publish dialog.
             double glyphLeft = bounds.Width - glyphSize.Width - 1
                 - (c1Rc.l1RN.N1R3(((AUV7.yUVk)control).TUVJ()) && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.PublishDialog ? 15 : 8);
-            QA5e.pA5n
-            glyphRect = new QA5e.pA5n(glyphLeft, glyphTop, glyphSize);
+            global::Geometry.Rect
+            glyphRect = new global::Geometry.Rect(glyphLeft, glyphTop, glyphSize);
             sUio(painter, glyphRect, ((AUV7.yUVk)control).sUV5(), enabled, false, marked && ((AUV7.yUVk)control).sUV5() != Quaratia.Platform.ControlContext.IconSelectList, isIconList);
         }
     }

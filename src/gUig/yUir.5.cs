@@ -12,10 +12,10 @@ namespace gUig {
     public double nUGU() => 0.0;
 
     public static void cUBF(object a, object b, bool c = false, bool d = false, bool e = false, double f = 3.0) {
-      QA5e.pA5n bounds = ((AUV7.yUVk)b).AUIg();
+      global::Geometry.Rect bounds = ((AUV7.yUVk)b).AUIg();
       // The bounds grow by 2 in width and shift 1 left, so the fill reaches 1 unit past each side
       // edge and covers the neighbouring border lines.
-      AAfl.fAfK borderPath = AAfl.fAfK.OAfa(bounds + new QA5e.pA5n(-1.0, 0.0, 2.0, 0.0), new System.Nullable<BAW8.OAW4>(new BAW8.OAW4(1.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
+      AAfl.ShapePath borderPath = AAfl.ShapePath.OAfa(bounds + new global::Geometry.Rect(-1.0, 0.0, 2.0, 0.0), new System.Nullable<BAW8.BoundingBox>(new BAW8.BoundingBox(1.0)), Quaratia.Platform.BoxModel.BorderBox, 0.0);
 
       Quaratia.Platform.ControlState state = ((AUV7.yUVk)b).State;
       bool isEnabled = !c1Rc.l1RN.n1P5(state);
@@ -29,9 +29,9 @@ namespace gUig {
                 && c1Rc.l1RN.O1P6(state)
                 && c1Rc.l1RN.w1P8(state)
                 && c is false;
-      uABq.bABM fill = isEnabled is false
+      uABq.BrushBase fill = isEnabled is false
                 ? zUBD().DUrS(zUBD().EL8O()).pABp()
-                : ((AUV7.yUVk)b).XUIV() ?? new oABs.RABF(zUBD().EL8O());
+                : ((AUV7.yUVk)b).XUIV() ?? new oABs.ColorBrush(zUBD().EL8O());
       // An item is filled when SUIF is false, or when aUIb holds and the enabled item has either
       // highlight; a disabled item is filled here only through the SUIF branch.
       var shouldFill = ((AUV7.yUVk)b).SUIF() is false
@@ -45,9 +45,9 @@ namespace gUig {
       // vertically at each end.
       if (e) {
         var area = ((AUV7.yUVk)b).AUIg();
-        xAPw.dAPE lineStart = area.rFN8() + new xAPw.dAPE(0.0, 1.0);
+        global::Quaratia.Geometry.Vector2D lineStart = area.rFN8() + new global::Quaratia.Geometry.Vector2D(0.0, 1.0);
         area = ((AUV7.yUVk)b).AUIg();
-        xAPw.dAPE lineEnd = area.SFN2() - new xAPw.dAPE(0.0, 1.0);
+        global::Quaratia.Geometry.Vector2D lineEnd = area.SFN2() - new global::Quaratia.Geometry.Vector2D(0.0, 1.0);
         ((xAkU.PAk1)a).GFgX(zUBD().SoftContrastUiColor.VABz(1.0), lineStart, lineEnd);
         }
 
@@ -81,7 +81,7 @@ namespace gUig {
 
       // The text starts f units in from the left but always loses 6 units of width, whatever f is;
       // with the default f of 3 that leaves 3 units on each side.
-      var textBounds = new QA5e.pA5n(bounds.Left + f,
+      var textBounds = new global::Geometry.Rect(bounds.Left + f,
         bounds.Top,
         bounds.Width - 6.0,
         bounds.Height);
@@ -98,12 +98,12 @@ namespace gUig {
     public static void gUBs(object a, object b, object c,
       bool d = false,
       bool e = false,
-      BAW8.OAW4 f = default
+      BAW8.BoundingBox f = default
       ) {
-      QA5e.pA5n bounds = ((AUV7.yUVk)b).AUIg();
-      AAfl.fAfK borderPath = AAfl.fAfK.OAfa(
+      global::Geometry.Rect bounds = ((AUV7.yUVk)b).AUIg();
+      AAfl.ShapePath borderPath = AAfl.ShapePath.OAfa(
         bounds,
-        new System.Nullable<BAW8.OAW4>(BAW8.OAW4.bAW2()),
+        new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero),
         Quaratia.Platform.BoxModel.BorderBox,
         0.0
         );
@@ -121,10 +121,10 @@ namespace gUig {
         && c1Rc.l1RN.w1P8(state)
         && d is false;
 
-      uABq.bABM fill;
+      uABq.BrushBase fill;
 
       if (isEnabled)
-        fill = ((AUV7.yUVk)b).XUIV() ?? new oABs.RABF(zUBD().RL8w());
+        fill = ((AUV7.yUVk)b).XUIV() ?? new oABs.ColorBrush(zUBD().RL8w());
       else
         fill = zUBD().qL4B().pABp();
 
@@ -150,7 +150,7 @@ namespace gUig {
 
       // The text area is the control bounds reduced by the padding f, and the text is centred in
       // it both ways.
-      QA5e.pA5n textBounds = bounds - f;
+      global::Geometry.Rect textBounds = bounds - f;
       KABK.fABu textColor = isEnabled
         ? zUBD().TL83()
         : zUBD().DisabledTextColor;
@@ -164,9 +164,9 @@ namespace gUig {
       }
 
     public static void IUB9(object a, object b) {
-      AAfl.fAfK borderPath = AAfl.fAfK.OAfa(
+      AAfl.ShapePath borderPath = AAfl.ShapePath.OAfa(
         ((AUV7.yUVk)b).AUIg(),
-        new System.Nullable<BAW8.OAW4>(BAW8.OAW4.bAW2()),
+        new System.Nullable<BAW8.BoundingBox>(BAW8.BoundingBox.Zero),
         Quaratia.Platform.BoxModel.BorderBox,
         0.0
         );
@@ -177,7 +177,7 @@ namespace gUig {
       bool isHighlighted =
         isEnabled
         && c1Rc.l1RN.O1P6(state);
-      uABq.bABM fill = isEnabled
+      uABq.BrushBase fill = isEnabled
         ? ((AUV7.yUVk)b).XUIV() ?? zUBD().ML8G().pABp()
         : zUBD().qL4B().pABp();
 
@@ -188,8 +188,8 @@ namespace gUig {
       // The line is drawn along the edge between the SFN2 and WFNp corners, moved 1 unit up.
       KABK.fABu lineColor = zUBD().DL8d();
       ((xAkU.PAk1)a).GFgX(lineColor.VABz(1.0),
-        ((AUV7.yUVk)b).AUIg().SFN2().CAPt(0.0, -1.0),
-        ((AUV7.yUVk)b).AUIg().WFNp().CAPt(0.0, -1.0));
+        ((AUV7.yUVk)b).AUIg().SFN2().Offset(0.0, -1.0),
+        ((AUV7.yUVk)b).AUIg().WFNp().Offset(0.0, -1.0));
       }
 
     public static void lUBH(object a, object b) {
@@ -198,10 +198,10 @@ namespace gUig {
       // Inset by 1 on the left and top and by 1 in size, so the 1-unit stroke stays inside the
       // control.
       object bounds = ((AUV7.yUVk)b).AUIg()
-                            + new QA5e.pA5n(1.0, 1.0, -1.0, -1.0);
-      AAfl.fAfK borderPath = AAfl.fAfK.JAf7(bounds,
+                            + new global::Geometry.Rect(1.0, 1.0, -1.0, -1.0);
+      AAfl.ShapePath borderPath = AAfl.ShapePath.JAf7(bounds,
                   2.0,
-                  default(System.Nullable<BAW8.OAW4>),
+                  default(System.Nullable<BAW8.BoundingBox>),
                   Quaratia.Platform.BoxModel.BorderBox,
                   Quaratia.Platform.Position.All
                   );
@@ -240,21 +240,21 @@ namespace gUig {
       }
 
     static void DrawCheckMark(object a, object b) {
-      QA5e.pA5n area = ((AUV7.yUVk)b).AUIg()
-                + new QA5e.pA5n(1.0, 1.0, -1.0, -1.0);
+      global::Geometry.Rect area = ((AUV7.yUVk)b).AUIg()
+                + new global::Geometry.Rect(1.0, 1.0, -1.0, -1.0);
 
-      var markSize = new lMNp.XMN2(9.0, 7.0);
+      var markSize = new global::Geometry.Size2D(9.0, 7.0);
       // The 9 by 7 mark is centred; in a 15 by 15 area the offsets are 3 and 4.
       var offsetX = (area.Width - markSize.Width) / 2;
       var offsetY = (area.Height - markSize.Height) / 2;
       var markBounds =
-        new QA5e.pA5n(area.X + offsetX,
+        new global::Geometry.Rect(area.X + offsetX,
           area.Y + offsetY,
           markSize);
 
-      var markPath = new AAfl.fAfK(default(System.Nullable<BAW8.OAW4>),
+      var markPath = new AAfl.ShapePath(default(System.Nullable<BAW8.BoundingBox>),
                   Quaratia.Platform.BoxModel.BorderBox);
-      markPath.XAvW(new BAW8.OAW4(0.0));
+      markPath.XAvW(new BAW8.BoundingBox(0.0));
       // Each point lies a set fraction along an edge of the mark box: 0.4 for the middle, 0.5 for
       // the start, and 1.0, the far corner, for the end.
       var middlePoint =
@@ -275,7 +275,7 @@ namespace gUig {
             markBounds.lFNJ(),
             1.0);
 
-      markPath.rAvN(new xAPw.dAPE[]{
+      markPath.rAvN(new global::Quaratia.Geometry.Vector2D[]{
                         startPoint,
                         middlePoint,
                         endPoint
@@ -303,10 +303,10 @@ namespace gUig {
 
       KAvz.MAvp pen =
         strokeColor.VABz(1.0);
-      QA5e.pA5n bounds = ((AUV7.yUVk)b).AUIg();
+      global::Geometry.Rect bounds = ((AUV7.yUVk)b).AUIg();
       // The frame is inset 1 unit from the location and 2 from the size sUGP, so it is 1 unit in
       // on each side.
-      QA5e.pA5n frame = new QA5e.pA5n(bounds.Location + 1.0, sUGP - 2.0);
+      global::Geometry.Rect frame = new global::Geometry.Rect(bounds.Location + 1.0, sUGP - 2.0);
 
       ((xAkU.PAk1)a).aFgW(pen, frame);
       if (c1Rc.l1RN.a1PP(state))
@@ -316,24 +316,24 @@ namespace gUig {
       }
 
     static void DrawSelectionBackground(object a, object b, bool c) {
-      uABq.bABM fill;
+      uABq.BrushBase fill;
 
       // c is the disabled flag from wUBj; it only changes the fill when a1PP is also set.
       if (c && c1Rc.l1RN.a1PP(((AUV7.yUVk)b).State))
-        fill = new oABs.RABF(zUBD().qL4B());
+        fill = new oABs.ColorBrush(zUBD().qL4B());
       else if (c1Rc.l1RN.a1PP(((AUV7.yUVk)b).State))
         fill = zUBD().eUNy().pABp();
       else
         fill = zUBD().RL4w().pABp();
 
-      QA5e.pA5n bounds = ((AUV7.yUVk)b).AUIg();
+      global::Geometry.Rect bounds = ((AUV7.yUVk)b).AUIg();
       // The inner square is inset 3 units on each side of sUGP, 2 units inside the frame.
-      QA5e.pA5n rectangle = new QA5e.pA5n(bounds.Location + 3.0,
+      global::Geometry.Rect rectangle = new global::Geometry.Rect(bounds.Location + 3.0,
                                     sUGP - 6.0);
       ((xAkU.PAk1)a).LFgl(fill, rectangle);
       }
 
-    public static void tUBi(object a, QA5e.pA5n b, bool c, Quaratia.Platform.ControlState d = Quaratia.Platform.ControlState.Normal) {
+    public static void tUBi(object a, global::Geometry.Rect b, bool c, Quaratia.Platform.ControlState d = Quaratia.Platform.ControlState.Normal) {
       bool isHighlighted = !c1Rc.l1RN.n1P5(d)
                 && (c1Rc.l1RN.w1P8(d)
                 || c1Rc.l1RN.O1P6(d)
@@ -348,11 +348,11 @@ namespace gUig {
         ? 90
         : 0;
       // The arrow is a 4 by 6 shape centred in b.
-      QA5e.pA5n arrowBounds = eAZd.PAZt.Center(
-            new lMNp.XMN2(4.0,
+      global::Geometry.Rect arrowBounds = eAZd.PAZt.Center(
+            new global::Geometry.Size2D(4.0,
             6.0),
             b);
-      AAfl.fAfK arrowPath = new AAfl.fAfK(0.0, Quaratia.Platform.BoxModel.BorderBox);
+      AAfl.ShapePath arrowPath = new AAfl.ShapePath(0.0, Quaratia.Platform.BoxModel.BorderBox);
       arrowPath.TAvq((NA5v.GA5f)arrowBounds,
             angle,
             Quaratia.Platform.Drawing.TurnDirection.Clockwise);
@@ -360,18 +360,18 @@ namespace gUig {
       ((xAkU.PAk1)a).QFgk(arrowColor.pABp(), arrowPath);
       }
 
-    public static void HUBB(object a, QA5e.pA5n b) {
-      QA5e.pA5n lineBounds, markBounds;
+    public static void HUBB(object a, global::Geometry.Rect b) {
+      global::Geometry.Rect lineBounds, markBounds;
 
-      xAPw.dAPE location = b.Location;
+      global::Quaratia.Geometry.Vector2D location = b.Location;
       double markX = location.X;
       location = b.Location;
       double markY = location.Y;
 
       // A 6 by 1 mark sits at the top-left corner, and the main area starts 1 unit below it.
-      markBounds = new QA5e.pA5n(markX, markY, 6.0, 1.0);
+      markBounds = new global::Geometry.Rect(markX, markY, 6.0, 1.0);
 
-      lMNp.XMN2 size;
+      global::Geometry.Size2D size;
       location = b.Location;
       double lineX = location.X;
       location = b.Location;
@@ -381,7 +381,7 @@ namespace gUig {
       size = b.Size;
       double lineHeight = size.Height - 1.0;
 
-      lineBounds = new QA5e.pA5n(lineX,
+      lineBounds = new global::Geometry.Rect(lineX,
         lineY,
         lineWidth,
         lineHeight);

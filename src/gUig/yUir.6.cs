@@ -12,12 +12,12 @@ namespace gUig
         public void JUBY(
             xAkU.PAk1 p,
             string text,
-            QA5e.pA5n rect,
+            global::Geometry.Rect rect,
             bool isExpanded,
             HeaderControlIndicatorType indicatorType,
             double offset,
             qAoa.nAol nodeFont,
-            uABq.bABM nodeColor,
+            uABq.BrushBase nodeColor,
             string? badgeText = null,
             ControlState controlState = ControlState.Normal,
             c17M.P17A? richTextSource = null)
@@ -29,7 +29,7 @@ namespace gUig
             if (!string.IsNullOrEmpty(badgeText))
             {
                 double badgeHeight = 16;
-                lMNp.XMN2 badgeTextSize = p.dFNg(badgeText, nodeFont, 65000, true);
+                global::Geometry.Size2D badgeTextSize = p.dFNg(badgeText, nodeFont, 65000, true);
                 double badgeTextWidth = badgeTextSize.Width;
                 // Badge box adds 9 to the measured text width as horizontal padding, so text 20
                 // wide gives a badge 29 wide.
@@ -38,18 +38,18 @@ namespace gUig
                 // Badge is drawn at offset from the left of rect, vertically centred and 16 high;
                 // the rounded centring keeps it on whole pixels. Example: rect.Height 24 gives a
                 // top of rect.Y + 4.
-                var badgeRect = new QA5e.pA5n(rect.X + offset, rect.Y + tVuE.XVuG.AVuD((rect.Height - badgeHeight) / 2), badgeWidth, badgeHeight);
+                var badgeRect = new global::Geometry.Rect(rect.X + offset, rect.Y + tVuE.XVuG.AVuD((rect.Height - badgeHeight) / 2), badgeWidth, badgeHeight);
                 // The width is never less than the height, so a one-character badge still renders
                 // at least as a 16 by 16 shape.
                 badgeRect.Width = Math.Max(badgeRect.Width, badgeRect.Height);
-                BAW8.OAW4? badgeRadius = null;
-                var badgeShape = AAfl.fAfK.JAf7(badgeRect + new xAPw.dAPE(0, 0), 0, badgeRadius, BoxModel.BorderBox, Position.All);
+                BAW8.BoundingBox? badgeRadius = null;
+                var badgeShape = AAfl.ShapePath.JAf7(badgeRect + new global::Quaratia.Geometry.Vector2D(0, 0), 0, badgeRadius, BoxModel.BorderBox, Position.All);
                 KABK.fABu badgeColor = zUBD().WarningColor;
                 p.QFgk(badgeColor.pABp(), badgeShape);
                 KABK.fABu badgeTextColor = zUBD().StrongContrastTextColor;
                 // The text is shifted right by half the padding, rounded up, so it sits centred in
                 // the badge. Example: badge 29, text 20 gives a shift of 5.
-                p.PFgp(badgeText, nodeFont, badgeTextColor.pABp(), badgeRect + new xAPw.dAPE(Math.Ceiling((badgeWidth - badgeTextWidth) / 2), 0), new EAnD.cAn7(AxStringAlignment.Near, AxStringAlignment.Center, AxStringTrimming.None, AxStringFormatFlags.None));
+                p.PFgp(badgeText, nodeFont, badgeTextColor.pABp(), badgeRect + new global::Quaratia.Geometry.Vector2D(Math.Ceiling((badgeWidth - badgeTextWidth) / 2), 0), new EAnD.cAn7(AxStringAlignment.Near, AxStringAlignment.Center, AxStringTrimming.None, AxStringFormatFlags.None));
             }
             // After this, badgeWidth is the full horizontal space the badge takes, including the 5
             // spacing. It stays 0 when there is no badge, so later positions need no separate
@@ -59,19 +59,19 @@ namespace gUig
             {
                 // Rich text is drawn at offset only and does not move past the badge, unlike the
                 // plain text branch below.
-                B12G.C123.g12o(richTextSource, RichTextServices.LineHeightOptions.Default).BLk5(p, rect + new xAPw.dAPE(offset, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
+                B12G.C123.g12o(richTextSource, RichTextServices.LineHeightOptions.Default).BLk5(p, rect + new global::Quaratia.Geometry.Vector2D(offset, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
             }
             else
             {
                 // Plain text starts after the badge, and its width shrinks by the same amount so
                 // the right edge stays put.
-                p.PFgp(text, nodeFont, nodeColor, new QA5e.pA5n(rect.X + badgeWidth + offset, rect.Y, rect.Width - badgeWidth, rect.Height), format);
+                p.PFgp(text, nodeFont, nodeColor, new global::Geometry.Rect(rect.X + badgeWidth + offset, rect.Y, rect.Width - badgeWidth, rect.Height), format);
             }
             if (indicatorType == HeaderControlIndicatorType.None)
                 return;
             // The indicator is placed after the plain text's measured width even when rich text
             // was drawn, so the two widths may differ.
-            lMNp.XMN2 textSize = p.dFNg(text, nodeFont, 65000, true);
+            global::Geometry.Size2D textSize = p.dFNg(text, nodeFont, 65000, true);
             double labelWidth = textSize.Width;
             if (indicatorType == HeaderControlIndicatorType.Arrow)
             {
@@ -86,18 +86,18 @@ namespace gUig
                 {
                     caretTexture = pU1q.HU1M.caret_open;
                 }
-                var caretRect = new QA5e.pA5n(rect.X + labelWidth + badgeWidth + offset + 3, rect.Y + (rect.Height - caretTexture.Height) / 2d, caretTexture.Size);
+                var caretRect = new global::Geometry.Rect(rect.X + labelWidth + badgeWidth + offset + 3, rect.Y + (rect.Height - caretTexture.Height) / 2d, caretTexture.Size);
                 // The collapsed caret is moved 3 left and 1 up compared with the expanded one.
                 if (!isExpanded)
-                    caretRect = caretRect - new xAPw.dAPE(3, 1);
+                    caretRect = caretRect - new global::Quaratia.Geometry.Vector2D(3, 1);
                 p.bFg8(caretTexture, caretRect);
             }
             else if (indicatorType == HeaderControlIndicatorType.Triangle)
             {
-                var triangleSize = new lMNp.XMN2(10, 6);
+                var triangleSize = new global::Geometry.Size2D(10, 6);
                 // The 10 by 6 triangle sits 2 after the label and badge. It is centred vertically
                 // and then moved down 1.
-                var triangleRect = new QA5e.pA5n(rect.X + labelWidth + badgeWidth + offset + 2, rect.Y + (rect.Height - triangleSize.Height) / 2d + 1, triangleSize);
+                var triangleRect = new global::Geometry.Rect(rect.X + labelWidth + badgeWidth + offset + 2, rect.Y + (rect.Height - triangleSize.Height) / 2d + 1, triangleSize);
                 // The flag passed in is the inverse of isExpanded.
                 tUBi(p, triangleRect, !isExpanded, controlState);
             }
@@ -115,7 +115,7 @@ namespace gUig
             hUE9.NextBytes(rgb);
             return KABK.fABu.jABk(alpha, rgb[0], rgb[1], rgb[2]);
         }
-        public void WUBG(xAkU.PAk1 p, QA5e.pA5n rect)
+        public void WUBG(xAkU.PAk1 p, global::Geometry.Rect rect)
         {
             KABK.fABu fill = zUBD().PrimaryBackgroundColor;
             p.aFg7(fill.pABp(), rect);
@@ -133,10 +133,10 @@ namespace gUig
         public int lUGE() => 300;
         public int IUGt() => 30;
         public int xUGm() => 5;
-        public lMNp.XMN2 YUGo() => new lMNp.XMN2(14, 14);
-        public void qUBE(xAkU.PAk1 p, QA5e.pA5n rect, double inc = 0, bool useWhiteBorder = false)
+        public global::Geometry.Size2D YUGo() => new global::Geometry.Size2D(14, 14);
+        public void qUBE(xAkU.PAk1 p, global::Geometry.Rect rect, double inc = 0, bool useWhiteBorder = false)
         {
-            var rcBorder = new AAfl.fAfK(1d, BoxModel.BorderBox);
+            var rcBorder = new AAfl.ShapePath(1d, BoxModel.BorderBox);
             // Corner radius is 3 plus inc, so callers can enlarge the rounding.
             rcBorder.rAvT((NA5v.GA5f)rect, 3d + inc, Position.All);
             KABK.fABu fillColor;
@@ -151,7 +151,7 @@ namespace gUig
                 // see-through.
                 fillColor = white.WithAlpha(215);
             }
-            p.QFgk(new oABs.RABF(fillColor), rcBorder);
+            p.QFgk(new oABs.ColorBrush(fillColor), rcBorder);
             KAvz.MAvp borderPen;
             if (!useWhiteBorder)
             {
@@ -165,34 +165,34 @@ namespace gUig
             }
             p.nFgu(borderPen, rcBorder);
         }
-        private void EUBw(xAkU.PAk1 p, bool useStateColor, bool highlighted, QA5e.pA5n rect, double angle)
+        private void EUBw(xAkU.PAk1 p, bool useStateColor, bool highlighted, global::Geometry.Rect rect, double angle)
         {
-            BAW8.OAW4? cornerRadius = null;
-            var rcBorder = new AAfl.fAfK(cornerRadius, BoxModel.BorderBox);
-            xAPw.dAPE center = rect.Center;
+            BAW8.BoundingBox? cornerRadius = null;
+            var rcBorder = new AAfl.ShapePath(cornerRadius, BoxModel.BorderBox);
+            global::Quaratia.Geometry.Vector2D center = rect.Center;
             // The centre is rounded away from zero so the 9 by 5 triangle is placed on whole pixel
             // coordinates.
-            xAPw.dAPE g = center.gAPh(0, MidpointRounding.AwayFromZero);
+            global::Quaratia.Geometry.Vector2D g = center.Round(0, MidpointRounding.AwayFromZero);
             // The triangle box runs 6 left and 2 up from the centre. The shape is turned by angle
             // plus 180.
-            rcBorder.TAvq(new FA45.EA4P(new QA5e.pA5n(-6 + g.X, -2 + g.Y, 9, 5), angle + 180), 0, TurnDirection.None);
+            rcBorder.TAvq(new FA45.EA4P(new global::Geometry.Rect(-6 + g.X, -2 + g.Y, 9, 5), angle + 180), 0, TurnDirection.None);
             // highlighted picks the colour only when useStateColor is true. Otherwise a fixed
             // brush is used.
             KABK.fABu actualColor = highlighted ? zUBD().nUNV() : zUBD().StrongContrastUiColor;
-            uABq.bABM stateBrush = actualColor.pABp();
-            uABq.bABM brush;
+            uABq.BrushBase stateBrush = actualColor.pABp();
+            uABq.BrushBase brush;
             if (!useStateColor)
-                brush = new oABs.RABF(zUBD().qL4B());
+                brush = new oABs.ColorBrush(zUBD().qL4B());
             else
                 brush = stateBrush;
             p.QFgk(brush, rcBorder);
         }
-        public void rUBt(xAkU.PAk1 p, bool expanded, QA5e.pA5n rect)
+        public void rUBt(xAkU.PAk1 p, bool expanded, global::Geometry.Rect rect)
         {
             EUBw(p, true, expanded, rect, 0);
         }
         public qAoa.nAol SUGf() => HUYG();
-        public void AUBd(xAkU.PAk1 p, string text, bool isExpanded, bool isSelected, QA5e.pA5n currentRect)
+        public void AUBd(xAkU.PAk1 p, string text, bool isExpanded, bool isSelected, global::Geometry.Rect currentRect)
         {
             KABK.fABu textColor = (isExpanded || isSelected) ? zUBD().pL4X() : zUBD().xL4Z();
             var trimText = new EAnD.cAn7(AxStringAlignment.Near, AxStringAlignment.Near, AxStringTrimming.None, AxStringFormatFlags.None);
@@ -200,29 +200,29 @@ namespace gUig
             trimText.VerticalAlignment = AxStringAlignment.Center;
             // The text area is inset xUGm() (5) on the left and IUGt() (30) on the right. It is
             // moved by (3, -1) before drawing.
-            var finalRect = new QA5e.pA5n(currentRect.X + xUGm(), currentRect.Y, currentRect.Width - xUGm() - IUGt(), currentRect.Height);
-            var backgroundRect = new QA5e.pA5n(currentRect.X, currentRect.Y, currentRect.Width, currentRect.Height);
-            BAW8.OAW4? cornerRadius = null;
-            var shape = new AAfl.fAfK(cornerRadius, BoxModel.BorderBox);
-            shape.XAvW(new BAW8.OAW4(0));
+            var finalRect = new global::Geometry.Rect(currentRect.X + xUGm(), currentRect.Y, currentRect.Width - xUGm() - IUGt(), currentRect.Height);
+            var backgroundRect = new global::Geometry.Rect(currentRect.X, currentRect.Y, currentRect.Width, currentRect.Height);
+            BAW8.BoundingBox? cornerRadius = null;
+            var shape = new AAfl.ShapePath(cornerRadius, BoxModel.BorderBox);
+            shape.XAvW(new BAW8.BoundingBox(0));
             // The background shape is made 1 smaller in each direction than the row, with zero
             // radius.
-            shape.YAvB((NA5v.GA5f)(backgroundRect - new lMNp.XMN2(1, 1)), 0, 0);
+            shape.YAvB((NA5v.GA5f)(backgroundRect - new global::Geometry.Size2D(1, 1)), 0, 0);
             // Only isExpanded picks the background; isSelected affects just the text colour.
             if (isExpanded)
             {
-                var selectedBrush = new oABs.RABF(zUBD().mL40());
+                var selectedBrush = new oABs.ColorBrush(zUBD().mL40());
                 p.QFgk(selectedBrush, shape);
             }
             else
             {
-                var backgroundBrush = new oABs.RABF(zUBD().SL4W());
+                var backgroundBrush = new oABs.ColorBrush(zUBD().SL4W());
                 p.QFgk(backgroundBrush, shape);
             }
-            finalRect = finalRect + new xAPw.dAPE(3, -1);
-            p.PFgp(text, SUGf(), new oABs.RABF(textColor), finalRect, trimText);
+            finalRect = finalRect + new global::Quaratia.Geometry.Vector2D(3, -1);
+            p.PFgp(text, SUGf(), new oABs.ColorBrush(textColor), finalRect, trimText);
         }
-        public void kUBm(xAkU.PAk1 p, bool isSelected, QA5e.pA5n rect)
+        public void kUBm(xAkU.PAk1 p, bool isSelected, global::Geometry.Rect rect)
         {
             KABK.fABu color = isSelected ? zUBD().pL4X() : zUBD().xL4Z();
             var pen = new KAvz.MAvp(color.pABp(), 1);
@@ -231,24 +231,24 @@ namespace gUig
             p.GFgX(pen, rect.Right - 4, rect.Y + 4, rect.X + 4, rect.Bottom - 4);
             pen.QAnx();
         }
-        public void IUBh(xAkU.PAk1 p, QA5e.pA5n rect)
+        public void IUBh(xAkU.PAk1 p, global::Geometry.Rect rect)
         {
-            var bkBrush = new oABs.RABF(zUBD().PrimaryBackgroundColor);
+            var bkBrush = new oABs.ColorBrush(zUBD().PrimaryBackgroundColor);
             p.aFg7(bkBrush, rect);
             bkBrush.Dispose();
             new KAvz.MAvp(zUBD().PrimaryBorderColor).QAnx();
         }
-        public void NUBo(xAkU.PAk1 p, QA5e.pA5n rect)
+        public void NUBo(xAkU.PAk1 p, global::Geometry.Rect rect)
         {
             KABK.fABu bk = zUBD().IL4e();
-            uABq.bABM bkBrush = bk.pABp();
+            uABq.BrushBase bkBrush = bk.pABp();
             p.aFg7(bkBrush, rect);
             bkBrush.Dispose();
         }
-        public lMNp.XMN2 OUGn() => new lMNp.XMN2(14, 10);
-        public lMNp.XMN2 KUG0() => new lMNp.XMN2(12, 12);
+        public global::Geometry.Size2D OUGn() => new global::Geometry.Size2D(14, 10);
+        public global::Geometry.Size2D KUG0() => new global::Geometry.Size2D(12, 12);
         public int eUGX() => 1;
-        public void mUBQ(xAkU.PAk1 p, QA5e.pA5n iconRect, bool collapsed, bool enabled)
+        public void mUBQ(xAkU.PAk1 p, global::Geometry.Rect iconRect, bool collapsed, bool enabled)
         {
             ControlState controlState = ControlState.Normal;
             // Flags are combined with OR, so a control that is both expanded and disabled carries
@@ -274,13 +274,13 @@ namespace gUig
             TreeNodeFit textFit,
             AxStringAlignment textAlignment)
         {
-            QA5e.pA5n textRect;
+            global::Geometry.Rect textRect;
             if (textFit == TreeNodeFit.None)
             {
                 var bounds = controlContext.AUIg();
                 // With no fit, the width is widened to 3000 so the text is neither trimmed nor
                 // wrapped at the node bounds.
-                textRect = eAZd.PAZt.WAZz(new QA5e.pA5n(bounds.X, bounds.Y, 3000, bounds.Height), g);
+                textRect = eAZd.PAZt.WAZz(new global::Geometry.Rect(bounds.X, bounds.Y, 3000, bounds.Height), g);
             }
             else
             {
@@ -300,7 +300,7 @@ namespace gUig
             B12G.C123.T12Q(textBlock, RichTextServices.LineHeightOptions.Default).BLk5(g, textRect, textAlignment, false, trim ? AxStringTrimming.EllipsisCharacter : AxStringTrimming.Word);
             g.XFg0(context);
         }
-        public void GUBv(xAkU.PAk1 g, xAPw.dAPE p, IconModifierType modifierType, bool hasColor)
+        public void GUBv(xAkU.PAk1 g, global::Quaratia.Geometry.Vector2D p, IconModifierType modifierType, bool hasColor)
         {
             // Draw modifier icon
             var modIcon = VUBn(modifierType);
@@ -308,12 +308,12 @@ namespace gUig
             {
                 IDisposable? colorContext;
                 if (hasColor)
-                    colorContext = eAZd.PAZt.iAZm(g, default(xAPw.dAPE), 0.8, double.NaN);
+                    colorContext = eAZd.PAZt.iAZm(g, default(global::Quaratia.Geometry.Vector2D), 0.8, double.NaN);
                 else
                     colorContext = null;
                 using (colorContext)
                 {
-                    g.bFg8(modIcon, new QA5e.pA5n(p, modIcon.Size));
+                    g.bFg8(modIcon, new global::Geometry.Rect(p, modIcon.Size));
                 }
             }
         }
@@ -364,17 +364,17 @@ namespace gUig
         /// <summary>
         /// Places size a at the left edge of b, centred vertically.
         /// </summary>
-        private QA5e.pA5n GUBe(lMNp.XMN2 a, QA5e.pA5n b) => new QA5e.pA5n(b.X, b.Y + (b.Height - a.Height) / 2d, a.Width, a.Height);
+        private global::Geometry.Rect GUBe(global::Geometry.Size2D a, global::Geometry.Rect b) => new global::Geometry.Rect(b.X, b.Y + (b.Height - a.Height) / 2d, a.Width, a.Height);
         /// <summary>
         /// Places size a at the top-right corner of b.
         /// </summary>
-        private QA5e.pA5n fUB0(lMNp.XMN2 a, QA5e.pA5n b) => new QA5e.pA5n(b.X + b.Width - a.Width, b.Y, a.Width, a.Height);
-        public void sUBW(xAkU.PAk1 p, QA5e.pA5n rect, bool expanded)
+        private global::Geometry.Rect fUB0(global::Geometry.Size2D a, global::Geometry.Rect b) => new global::Geometry.Rect(b.X + b.Width - a.Width, b.Y, a.Width, a.Height);
+        public void sUBW(xAkU.PAk1 p, global::Geometry.Rect rect, bool expanded)
         {
             xAkA.tAkO oldState = p.Save();
             // The triangle is moved 1 px right of rect, and the painter state is restored
             // afterwards.
-            var triRect = new QA5e.pA5n(rect.Location.X + 1, rect.Location.Y, rect.Size.Width, rect.Size.Height);
+            var triRect = new global::Geometry.Rect(rect.Location.X + 1, rect.Location.Y, rect.Size.Width, rect.Size.Height);
             EUBw(p, true, expanded, triRect, 0);
             p.XFg0(oldState);
         }

@@ -2,7 +2,7 @@ namespace gUig {
 
 	public abstract partial class yUir {
 
-		public void pUBX(xAkU.PAk1 a, QA5e.pA5n b, bool c) {
+		public void pUBX(xAkU.PAk1 a, global::Geometry.Rect b, bool c) {
 			// The saved state must be handed back to XFg0 on line 24, or the pen and path settings
 			// leak into whatever is drawn next.
 			xAkA.tAkO d = a.Save();
@@ -10,15 +10,15 @@ namespace gUig {
 			KABK.fABu j = ((c)? (zUBD().PUNe()) : (zUBD().StrongContrastUiColor));
 			double e = 2d;
 			KAvz.MAvp i = new KAvz.MAvp(j, e);
-			AAfl.fAfK g = new AAfl.fAfK(2d, Quaratia.Platform.BoxModel.BorderBox);
+			AAfl.ShapePath g = new AAfl.ShapePath(2d, Quaratia.Platform.BoxModel.BorderBox);
 			// The five points are offsets in pixels from b's two anchor points. The trailing 0 is
 			// passed through unchanged to rAvN.
-			g.rAvN(new xAPw.dAPE[]{
-			b.lFNJ() + new xAPw.dAPE(-3d, 0d),
-			b.SFN2() + new xAPw.dAPE(2d, -5d),
-			b.SFN2() + new xAPw.dAPE(1d, -1d),
-			b.SFN2() + new xAPw.dAPE(6d, -3d),
-			b.lFNJ() + new xAPw.dAPE(0d, 3d),
+			g.rAvN(new global::Quaratia.Geometry.Vector2D[]{
+			b.lFNJ() + new global::Quaratia.Geometry.Vector2D(-3d, 0d),
+			b.SFN2() + new global::Quaratia.Geometry.Vector2D(2d, -5d),
+			b.SFN2() + new global::Quaratia.Geometry.Vector2D(1d, -1d),
+			b.SFN2() + new global::Quaratia.Geometry.Vector2D(6d, -3d),
+			b.lFNJ() + new global::Quaratia.Geometry.Vector2D(0d, 3d),
 		}, 0d);
 			g.sAvI();
 			a.nFgu(i, g);
@@ -26,7 +26,7 @@ namespace gUig {
 		}
 
 
-		public void PUBZ(xAkU.PAk1 a, QA5e.pA5n b, bool c, bool d) {
+		public void PUBZ(xAkU.PAk1 a, global::Geometry.Rect b, bool c, bool d) {
 			EAkj.xAkT f = ((d)? (pU1q.HU1M.hide_layer) : (pU1q.HU1M.show_layer));
 			SAQD.sAQ7 g = f as SAQD.sAQ7;
 			// If the icon resource is not an sAQ7, nothing is drawn, and no error is raised.
@@ -37,25 +37,25 @@ namespace gUig {
 			});
 				// The offset holds only inside this using block and is undone on dispose, so the
 				// icon is drawn one pixel right and one down from b's corner.
-				using (eAZd.PAZt.iAZm(a, b.Location + new xAPw.dAPE(1d, 1d))) {
+				using (eAZd.PAZt.iAZm(a, b.Location + new global::Quaratia.Geometry.Vector2D(1d, 1d))) {
 					g.TAfs(a, f.Size);
 				}
 			}
 		}
 
 
-		public void wUBS(xAkU.PAk1 a, QA5e.pA5n b, bool c) {
+		public void wUBS(xAkU.PAk1 a, global::Geometry.Rect b, bool c) {
 			EAkj.xAkT d = pU1q.HU1M.add_state;
 			SAQD.sAQ7 e = d as SAQD.sAQ7;
 			// A missing or differently typed resource makes this a silent no-op.
 			if (e==null) {
 				return;
 			}
-			e.oAfi((uABq.bABM brush) => {
+			e.oAfi((uABq.BrushBase brush) => {
 			KABK.fABu j = ((c)? (zUBD().PrimaryUiAccentColor) : (zUBD().BUgJ()));
 			return j.pABp();
 		});
-			using (eAZd.PAZt.iAZm(a, b.Location + new xAPw.dAPE(1d, 0d))) {
+			using (eAZd.PAZt.iAZm(a, b.Location + new global::Quaratia.Geometry.Vector2D(1d, 0d))) {
 				e.TAfs(a, d.Size);
 			}
 		}
@@ -87,13 +87,13 @@ namespace gUig {
 		}
 
 
-		public void nUBl(xAkU.PAk1 a, QA5e.pA5n b, bool c, xAPw.dAPE d, bool e = false, bool f = true) {
+		public void nUBl(xAkU.PAk1 a, global::Geometry.Rect b, bool c, global::Quaratia.Geometry.Vector2D d, bool e = false, bool f = true) {
 			EAkj.xAkT i = pU1q.HU1M.edit_state;
 			SAQD.sAQ7 j = i as SAQD.sAQ7;
 			if (j == null) {
 				return;
 			}
-			j.oAfi((uABq.bABM brush) => {
+			j.oAfi((uABq.BrushBase brush) => {
 			// Selection is always passed as false, so these icons change colour only on hover (c)
 			// or when disabled (e).
 			KABK.fABu l = tUBK(c, e, false, f);
@@ -105,13 +105,13 @@ namespace gUig {
 		}
 
 
-		public void yUBa(xAkU.PAk1 a, QA5e.pA5n b, bool c, xAPw.dAPE d, bool e = false, bool f = true) {
+		public void yUBa(xAkU.PAk1 a, global::Geometry.Rect b, bool c, global::Quaratia.Geometry.Vector2D d, bool e = false, bool f = true) {
 			EAkj.xAkT i = pU1q.HU1M.duplicate;
 			SAQD.sAQ7 j = i as SAQD.sAQ7;
 			if (j == null) {
 				return;
 			}
-			j.oAfi((uABq.bABM brush) => {
+			j.oAfi((uABq.BrushBase brush) => {
 			// Same colour rule as the edit icon: hover or disabled only.
 			KABK.fABu l = tUBK(c, e, false, f);
 			return l.pABp();
@@ -122,13 +122,13 @@ namespace gUig {
 		}
 
 
-		public void MUBk(xAkU.PAk1 a, QA5e.pA5n b, bool c, xAPw.dAPE d, bool e = false, bool f = true) {
+		public void MUBk(xAkU.PAk1 a, global::Geometry.Rect b, bool c, global::Quaratia.Geometry.Vector2D d, bool e = false, bool f = true) {
 			EAkj.xAkT i = pU1q.HU1M.trash;
 			SAQD.sAQ7 j = i as SAQD.sAQ7;
 			if (j == null) {
 				return;
 			}
-			j.oAfi((uABq.bABM brush) => {
+			j.oAfi((uABq.BrushBase brush) => {
 			// Same colour rule as the edit and duplicate icons.
 			KABK.fABu l = tUBK(c, e, false, f);
 			return l.pABp();
@@ -194,11 +194,11 @@ namespace gUig {
 		};
 			fUGC = tVuE.XVuG.HVKL(1d);
 			gUGR = tVuE.XVuG.HVKL(1638d);
-			TUG6 = new lMNp.XMN2(12d, 12d);
-			sUGP = new lMNp.XMN2(13d, 13d);
+			TUG6 = new global::Geometry.Size2D(12d, 12d);
+			sUGP = new global::Geometry.Size2D(13d, 13d);
 			uUG5 = 28d;
-			WUEO = new lMNp.XMN2(8d, 8d);
-			WUEA = new lMNp.XMN2(32d, 32d);
+			WUEO = new global::Geometry.Size2D(8d, 8d);
+			WUEA = new global::Geometry.Size2D(32d, 32d);
 			oUEs = 7;
 			hUE9 = new System.Random();
 		}
@@ -207,7 +207,7 @@ namespace gUig {
 		sealed class bfk {
 			public Quaratia.Platform.ButtonRenderState renderState;
 
-			internal uABq.bABM lmt(uABq.bABM b) {
+			internal uABq.BrushBase lmt(uABq.BrushBase b) {
 				return HUie(b, renderState, null);
 			}
 			
@@ -221,7 +221,7 @@ namespace gUig {
 
 		sealed class bfl {
 			public Quaratia.Platform.ButtonRenderState state;
-			internal uABq.bABM lmv(uABq.bABM b) {
+			internal uABq.BrushBase lmv(uABq.BrushBase b) {
 				return HUie(b, state, null);
 			}
 			
@@ -236,7 +236,7 @@ namespace gUig {
 			public bool drawSelected;
 			public bool drawMouseOver;
 			public yUir lmx;
-			internal uABq.bABM lmy(uABq.bABM brush) {
+			internal uABq.BrushBase lmy(uABq.BrushBase brush) {
 				// When drawSelected is set, the incoming brush is ignored.
 				if (drawSelected) {
 					return zUBD().BUgJ().pABp();
@@ -251,9 +251,9 @@ namespace gUig {
 				return p;
 			}
 
-			internal uABq.bABM lna(uABq.bABM b) {
+			internal uABq.BrushBase lna(uABq.BrushBase b) {
 				if (lmx.vUBR()) {
-					return new oABs.RABF(zUBD().OUrP());
+					return new oABs.ColorBrush(zUBD().OUrP());
 				}
 				return b;
 			}
@@ -265,20 +265,20 @@ namespace gUig {
 		/// Each of these methods ignores its argument and returns the captured brush.
 		/// </summary>
 		sealed class bfn {
-			public uABq.bABM brush;
-			internal uABq.bABM lnb(uABq.bABM b) {
+			public uABq.BrushBase brush;
+			internal uABq.BrushBase lnb(uABq.BrushBase b) {
 				return brush;
 			}
 			
-			internal uABq.bABM lnc(uABq.bABM b) {
+			internal uABq.BrushBase lnc(uABq.BrushBase b) {
 				return brush;
 			}
 			
-			internal uABq.bABM lnd(uABq.bABM b) {
+			internal uABq.BrushBase lnd(uABq.BrushBase b) {
 				return brush;
 			}
 			
-			internal uABq.bABM lne(uABq.bABM b) {
+			internal uABq.BrushBase lne(uABq.BrushBase b) {
 				return brush;
 			}
 			

@@ -52,7 +52,7 @@ namespace gUig
         {
             // Any text rejected by gVXf fails with -1, which is never a valid size since the
             // accepted range starts at zero.
-            if (EVXj.NVXT.gVXf(text))
+            if (EVXj.StringExtensions.IsNullOrEmpty(text))
             {
                 return new ValueTuple<bool, double>(false, -1.0);
             }
@@ -98,7 +98,7 @@ namespace gUig
 
         public static ValueTuple<bool, double> aUis(object text, double defaultWhenEmpty)
         {
-            if (EVXj.NVXT.gVXf(text))
+            if (EVXj.StringExtensions.IsNullOrEmpty(text))
             {
                 return new ValueTuple<bool, double>(false, -1.0);
             }
@@ -161,23 +161,23 @@ namespace gUig
         /// Keeps the height of visualSize and replaces only the width, so the colored part spans
         /// the given width.
         /// </summary>
-        public static void RUij(object host, xAPw.dAPE visualSize, double width, bool sizeHandlesIfPresent = true, bool renderNormallyIfNoSizeHandles = true)
+        public static void RUij(object host, global::Quaratia.Geometry.Vector2D visualSize, double width, bool sizeHandlesIfPresent = true, bool renderNormallyIfNoSizeHandles = true)
         {
-            yUir.RenderSizeHandles(host, visualSize, new xAPw.dAPE(width, visualSize.Y),
+            yUir.RenderSizeHandles(host, visualSize, new global::Quaratia.Geometry.Vector2D(width, visualSize.Y),
                 sizeHandlesIfPresent,
                 renderNormallyIfNoSizeHandles);
         }
 
-        public static void QUib(object host, xAPw.dAPE visualSize, double height, bool sizeHandlesIfPresent = true, bool renderNormallyIfNoSizeHandles = true)
+        public static void QUib(object host, global::Quaratia.Geometry.Vector2D visualSize, double height, bool sizeHandlesIfPresent = true, bool renderNormallyIfNoSizeHandles = true)
         {
-            yUir.RenderSizeHandles(host, visualSize, new xAPw.dAPE(visualSize.X, height), sizeHandlesIfPresent, renderNormallyIfNoSizeHandles);
+            yUir.RenderSizeHandles(host, visualSize, new global::Quaratia.Geometry.Vector2D(visualSize.X, height), sizeHandlesIfPresent, renderNormallyIfNoSizeHandles);
         }
 
         /// <summary>
         /// The accent color marks that size handles are present; otherwise the warning color is
         /// used with the same 2-pixel pen.
         /// </summary>
-        private static void RenderSizeHandles(object renderContext, xAPw.dAPE visualSize, xAPw.dAPE coloredSize, bool sizeHandlesIfPresent, bool renderNormallyIfNoSizeHandles = true)
+        private static void RenderSizeHandles(object renderContext, global::Quaratia.Geometry.Vector2D visualSize, global::Quaratia.Geometry.Vector2D coloredSize, bool sizeHandlesIfPresent, bool renderNormallyIfNoSizeHandles = true)
         {
             KABK.fABu color = sizeHandlesIfPresent
                 ? yUir.zUBD().PrimaryUiAccentColor
@@ -194,7 +194,7 @@ namespace gUig
 
             // The box is filled before it is outlined so the outline stays visible on top of the
             // background.
-            AAfl.fAfK box = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
+            AAfl.ShapePath box = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
             box.KAf2((NA5v.GA5f)yUir.WUEO.EMcr(visualSize));
             KABK.fABu background = yUir.zUBD().PrimaryBackgroundColor;
             ((xAkU.PAk1)renderContext).QFgk(background.pABp(), box);
@@ -225,7 +225,7 @@ namespace gUig
             // side of the text; for width 200 and text width 40 the left wing ends at 65 and the
             // right starts at 135.
             if ((object)paddedSize is nUd5.yUdP textControlSize
-                && EVXj.NVXT.WVXv(textControlSize.Text))
+                && EVXj.StringExtensions.IsNotNullOrEmpty(textControlSize.Text))
             {
                 EAnD.cAn7 format = EAnD.cAn7.Default;
                 format.HorizontalAlignment = AxStringAlignment.Center;
@@ -234,7 +234,7 @@ namespace gUig
                 renderContext.PFgp(
                     textControlSize.Text,
                     textControlSize.Font,
-                    (uABq.bABM)new oABs.RABF(textControlSize.CO95()
+                    (uABq.BrushBase)new oABs.ColorBrush(textControlSize.CO95()
                         ? textControlSize.pOHI()
                         : yUir.zUBD().DisabledTextColor),
                     textControlSize.wO9U(),
@@ -242,7 +242,7 @@ namespace gUig
 
                 // The text is measured with a 10000 width limit so the gap matches the unwrapped
                 // caption width.
-                lMNp.XMN2 textSize = B12G.C123.I12h(
+                global::Geometry.Size2D textSize = B12G.C123.I12h(
                     textControlSize.Text,
                     textControlSize.Font,
                     LineHeightOptions.Default,
@@ -277,15 +277,15 @@ namespace gUig
                 middle);
         }
 
-        public void fUiY(xAkU.PAk1 renderContext, QA5e.pA5n plainSize, string text, qAoa.nAol font, double rightMargin, bool measure)
+        public void fUiY(xAkU.PAk1 renderContext, global::Geometry.Rect plainSize, string text, qAoa.nAol font, double rightMargin, bool measure)
         {
             if (measure)
             {
-                AAfl.fAfK border = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
-                border.XAvW(new BAW8.OAW4(0d, 0d, 0d, 1d));
+                AAfl.ShapePath border = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
+                border.XAvW(new BAW8.BoundingBox(0d, 0d, 0d, 1d));
                 // The bottom border is drawn around the size grown by oU37, and state is saved and
                 // restored so the border color does not leak into later drawing.
-                QA5e.pA5n line = plainSize + this.oU37();
+                global::Geometry.Rect line = plainSize + this.oU37();
                 border.CAfz(
                     line.SFN2(),
                     line.WFNp());
@@ -302,7 +302,7 @@ namespace gUig
             }
 
             // A 65000 width limit keeps the label on one line when measured.
-            lMNp.XMN2 textSize = renderContext.dFNg(
+            global::Geometry.Size2D textSize = renderContext.dFNg(
                 text,
                 font,
                 65000d,
@@ -314,16 +314,16 @@ namespace gUig
                 plainSize.Y - textSize.Height,
                 0d);
 
-            QA5e.pA5n layoutBox = new QA5e.pA5n(new xAPw.dAPE(rightMargin, top), textSize);
+            global::Geometry.Rect layoutBox = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(rightMargin, top), textSize);
             KABK.fABu textColor = yUir.zUBD().PrimaryTextColor;
             renderContext.PFgp(text, font, textColor.pABp(), layoutBox);
         }
 
-        public void cUi3(xAkU.PAk1 renderContext, string text, qAoa.nAol font, gAlY.qAlB colorService, EAnD.cAn7 stringFormat, bool enabled, QA5e.pA5n layoutBox, bool noWrap = false)
+        public void cUi3(xAkU.PAk1 renderContext, string text, qAoa.nAol font, gAlY.qAlB colorService, EAnD.cAn7 stringFormat, bool enabled, global::Geometry.Rect layoutBox, bool noWrap = false)
         {
             xAkA.tAkO state = renderContext.Save();
             // The clip is taken before any width change so text is cut at the original layout box.
-            QA5e.pA5n clip = layoutBox;
+            global::Geometry.Rect clip = layoutBox;
             layoutBox.Width = layoutBox.Width - 0.0;
             renderContext.YFNV(
                 clip,
@@ -337,8 +337,8 @@ namespace gUig
                     : yUir.zUBD().DisabledTextColor.pABp(),
                 layoutBox
                     + (noWrap
-                        ? new lMNp.XMN2(double.MaxValue, 0d)
-                        : lMNp.XMN2.OMcQ),
+                        ? new global::Geometry.Size2D(double.MaxValue, 0d)
+                        : global::Geometry.Size2D.Zero),
                 stringFormat);
 
             renderContext.XFg0(state);
@@ -346,7 +346,7 @@ namespace gUig
 
         public void PUiG(xAkU.PAk1 renderContext, AUV7.yUVk control)
         {
-            QA5e.pA5n bounds = control.AUIg();
+            global::Geometry.Rect bounds = control.AUIg();
             // Zero-width or zero-height controls are skipped so nothing is painted for collapsed
             // controls.
             if (bounds.Width == 0d || bounds.Height == 0d)
@@ -392,7 +392,7 @@ namespace gUig
             }
         }
 
-        public static void pUiE(object renderContext, QA5e.pA5n availableSize, object visuals, bool enabled)
+        public static void pUiE(object renderContext, global::Geometry.Rect availableSize, object visuals, bool enabled)
         {
             int count = ((Array)visuals).Length;
             if (count < 1)
@@ -419,7 +419,7 @@ namespace gUig
                 bool isMiddle = !(isFirst | isLast);
                 bool isFocused = visual.YOs7();
                 bool isEnabled = visual.CO95() & enabled;
-                QA5e.pA5n box = visual.GO90();
+                global::Geometry.Rect box = visual.GO90();
                 // A focused first or last segment gets its own box rounded only on its outer
                 // corners; a focused middle segment is outlined as a plain rectangle below.
                 if (!isMiddle & isFocused)
@@ -474,14 +474,14 @@ namespace gUig
             return color.VABz(1d);
         }
 
-        public static void zUiw(object renderContext, QA5e.pA5n availableSize, bool leftHighlighted, bool rightHighlighted, bool leftEnabled, bool enabled, bool border = true, Position corners = Position.All, double cornerRadius = 4d)
+        public static void zUiw(object renderContext, global::Geometry.Rect availableSize, bool leftHighlighted, bool rightHighlighted, bool leftEnabled, bool enabled, bool border = true, Position corners = Position.All, double cornerRadius = 4d)
         {
             // Left highlight wins over right; the 12-unit strip at the chosen end is filled,
             // rounding only the corners on that side if the outer corners include them.
             if (leftHighlighted & leftEnabled)
             {
-                AAfl.fAfK left = new AAfl.fAfK(0d, Quaratia.Platform.BoxModel.BorderBox);
-                left.rAvT((NA5v.GA5f)(availableSize - new lMNp.XMN2(
+                AAfl.ShapePath left = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
+                left.rAvT((NA5v.GA5f)(availableSize - new global::Geometry.Size2D(
                             12d,
                             0d)),
                     cornerRadius,
@@ -495,17 +495,17 @@ namespace gUig
             }
             else if (rightHighlighted & enabled)
             {
-                AAfl.fAfK right = new AAfl.fAfK(0d, Quaratia.Platform.BoxModel.BorderBox);
+                AAfl.ShapePath right = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
                 Position rightCorners = (corners & Position.TopRight) == Position.TopRight
                     ? Position.TopRight | Position.BottomRight
                     : default(Position);
                 // For width 80 the right strip starts at X + 68 and is 12 wide.
                 double offset = availableSize.Width - 12d;
                 right.rAvT(
-                    (NA5v.GA5f)new QA5e.pA5n(
+                    (NA5v.GA5f)new global::Geometry.Rect(
                         availableSize.X + offset,
                         availableSize.Y,
-                        availableSize.Size - new lMNp.XMN2(offset, 0d)),
+                        availableSize.Size - new global::Geometry.Size2D(offset, 0d)),
                     cornerRadius,
                     rightCorners);
 
@@ -516,7 +516,7 @@ namespace gUig
 
             if (border)
             {
-                AAfl.fAfK outline = new AAfl.fAfK(1d, Quaratia.Platform.BoxModel.BorderBox);
+                AAfl.ShapePath outline = new AAfl.ShapePath(1d, Quaratia.Platform.BoxModel.BorderBox);
                 outline.rAvT((NA5v.GA5f)availableSize, cornerRadius, corners);
                 ((xAkU.PAk1)renderContext).nFgu(
                     yUir.GetBorderPen(
@@ -526,9 +526,9 @@ namespace gUig
             }
         }
 
-        public static void TUit(object renderContext, QA5e.pA5n availableSize, bool isFocused, bool enabled, bool border, bool opaque, Position corners = Position.All, double cornerRadius = 4d, KABK.fABu? backgroundColor = null, KABK.fABu? borderColor = null)
+        public static void TUit(object renderContext, global::Geometry.Rect availableSize, bool isFocused, bool enabled, bool border, bool opaque, Position corners = Position.All, double cornerRadius = 4d, KABK.fABu? backgroundColor = null, KABK.fABu? borderColor = null)
         {
-            AAfl.fAfK box = new AAfl.fAfK(1d,
+            AAfl.ShapePath box = new AAfl.ShapePath(1d,
                 Quaratia.Platform.BoxModel.BorderBox);
             box.rAvT((NA5v.GA5f)availableSize, cornerRadius, corners);
             // An explicit non-empty background takes priority over the focus fill; without opaque
@@ -585,9 +585,9 @@ namespace gUig
             return 3000.0;
         }
 
-        public xAPw.dAPE PUYa()
+        public global::Quaratia.Geometry.Vector2D PUYa()
         {
-            return new xAPw.dAPE(0d, 20.0);
+            return new global::Quaratia.Geometry.Vector2D(0d, 20.0);
         }
     }
 }

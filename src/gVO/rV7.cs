@@ -249,7 +249,7 @@ namespace gVO
 			GrVi.drVX fillValue;
 
 			if (value.Indeterminate) {
-				fillValue = new jrVR.qrVY(value.Value);
+				fillValue = new jrVR.IndeterminateFill(value.Value);
 			} else {
 				fillValue = value.Value;
 			}
@@ -266,7 +266,7 @@ namespace gVO
 				var c = fillValue.Color;
 				
 				c = c.WithAlpha(255);
-				fillValue = new jrVR.qrVY(c.unQY());
+				fillValue = new jrVR.IndeterminateFill(c.unQY());
 			}
 			
 			this.SetPickerFill(fillValue);
@@ -501,7 +501,7 @@ namespace gVO
 		private void CommitPickerFill() {
 			var pickedFill = this.Uvr();
 
-			if (pickedFill is jrVR.qrVY) {
+			if (pickedFill is jrVR.IndeterminateFill) {
 				this.cancelled.C24H(this, EventArgs.Empty);
 				return;
 			}
@@ -539,7 +539,7 @@ namespace gVO
 			}
 		}
 
-		private pG2.JGO<Irba.FrbZ> FavoriteRadialFills {
+		private pG2.JGO<Irba.RadialGradient> FavoriteRadialFills {
 			get {
 				return GrVi.drVX.VnN5;
 			}

@@ -42,11 +42,11 @@ namespace ggTZ
             }
         }
 
-        public override T1Db.L1Dj RenderString
+        public override T1Db.CompositeTextSpan RenderString
         {
             get
             {
-                T1Db.L1Dj renderString = base.RenderString;
+                T1Db.CompositeTextSpan renderString = base.RenderString;
                 // Only recolours when ecJT holds; otherwise the base label is returned unchanged.
                 if (this.ecJT())
                 {

@@ -27,11 +27,11 @@ namespace gjp
             }
         }
 
-        public IEnumerable<KeyValuePair<YJv.oJ2, BmV.RmP>> SourceImages { get; set; }
+        public IEnumerable<KeyValuePair<YJv.oJ2, BmV.ImageAsset>> SourceImages { get; set; }
 
-        public Dictionary<YJv.oJ2, BmV.RmP> OptimizedImages { get; private set; }
+        public Dictionary<YJv.oJ2, BmV.ImageAsset> OptimizedImages { get; private set; }
 
-        public Tuple<string, string, Vxq4.vxqL> FailedDocument { get; set; }
+        public Tuple<string, string, global::Geometry.Vector2D> FailedDocument { get; set; }
 
         /// <summary>
         /// The token is taken before the work starts, so a cancel requested while closing reaches
@@ -54,13 +54,13 @@ namespace gjp
             }
             catch (OutOfMemoryException)
             {
-                this.FailedDocument = new Tuple<string, string, Vxq4.vxqL>(this.documentName, this.documentPath, this.qhp5().Location);
+                this.FailedDocument = new Tuple<string, string, global::Geometry.Vector2D>(this.documentName, this.documentPath, this.qhp5().Location);
                 this.RanOutOfMemory = true;
                 this.Finish(true);
             }
             catch (Exception)
             {
-                this.FailedDocument = new Tuple<string, string, Vxq4.vxqL>(this.documentName, this.documentPath, this.qhp5().Location);
+                this.FailedDocument = new Tuple<string, string, global::Geometry.Vector2D>(this.documentName, this.documentPath, this.qhp5().Location);
                 this.Finish(true);
             }
             finally
@@ -74,7 +74,7 @@ namespace gjp
         {
             return Task.Run(() =>
             {
-                foreach (KeyValuePair<YJv.oJ2, BmV.RmP> keyValuePair in this.SourceImages)
+                foreach (KeyValuePair<YJv.oJ2, BmV.ImageAsset> keyValuePair in this.SourceImages)
                 {
                     // The check happens between images, so cancelling takes effect only after the
                     // current image has finished.
@@ -88,7 +88,7 @@ namespace gjp
                     {
                         continue;
                     }
-                    BmV.RmP optimized = hKg.eKU.OptimizeImage(keyValuePair.Value, wxDc.FxDB.bJku(198898), out string error);
+                    BmV.ImageAsset optimized = hKg.eKU.OptimizeImage(keyValuePair.Value, wxDc.FxDB.bJku(198898), out string error);
                     // Results that fail this check are skipped, and the original image is left
                     // untouched.
                     if (!optimized.wsjX())
@@ -96,7 +96,7 @@ namespace gjp
                         continue;
                     }
                     this.OptimizedImages.Add(keyValuePair.Key, optimized);
-                    BmV.RmP original = keyValuePair.Value;
+                    BmV.ImageAsset original = keyValuePair.Value;
                     // The original is released only once its optimized copy has been stored.
                     original.ssjc();
                     UVw.iVn.VTK5();
@@ -104,14 +104,14 @@ namespace gjp
             }, token);
         }
 
-        public void OnClosing(object sender, h2J.C2k e)
+        public void OnClosing(object sender, h2J.VariableEventArgs e)
         {
             // While a run is in progress the close is refused and the run is cancelled. Finish
             // then closes the dialog after the task ends.
             if (this.optimizationTask != null)
             {
                 this.cancellation.Cancel();
-                e.FvgM(true);
+                e.Value = true;
             }
         }
 
@@ -121,7 +121,7 @@ namespace gjp
             {
                 if (this.RanOutOfMemory)
                 {
-                    BmV.RmP.bsje();
+                    BmV.ImageAsset.ClearCaches();
                 }
                 // On failure the partial results are discarded so the caller never uses an
                 // incomplete set.

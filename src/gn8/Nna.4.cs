@@ -30,10 +30,10 @@ namespace gn8
 			thicknessIcon.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(36842));
 			thicknessGrid.LYU6(new Qw3.kwG[] { thicknessIcon, (Qw3.kwG)thickness });
 			((Qw3.kwG)trailing).PYL2(new NrVy.prKz(24d, 0d, 0d, 0d));
-			var fillHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
+			var fillHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
 			fillHost.Content = (Qw3.kwG)fill;
 			outerGrid.LYU6(new Qw3.kwG[] { fillHost, thicknessGrid, (Qw3.kwG)trailing });
-			var gridHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
+			var gridHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
 			gridHost.Content = outerGrid;
 			section.B6m(gridHost);
 			return section;
@@ -63,7 +63,7 @@ namespace gn8
 			Djxo = rjSf(Quaratia.Constants.PName.BORDER_VISIBILITY, "");
 			sWC.MWO ends = gjSZ(null, Quaratia.Constants.PName.LINE_ENDS, Quaratia.Platform.ControlSize.Micro, Quaratia.Platform.ControlContext.Panel, "", DfF.nf1.i2JE(fraD.xraI.qESJ(63640)), true);
 			ends.eYL5(100d);
-			var arrowsImage = new uC2.oCC(t7O.c77.arrows);
+			var arrowsImage = new uC2.ImagePanel(t7O.c77.arrows);
 			var arrowsLabel = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(63668)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
 			var arrowsRow = new cwp.AwM(false, 8d, true, (IEnumerable<Qw3.kwG>)null);
 			arrowsRow.LYU6(new Qw3.kwG[] { arrowsImage, arrowsLabel });
@@ -77,7 +77,7 @@ namespace gn8
 			overflow.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(63684));
 			overflow.eYmH(new EventHandler<P57.H55>(OnOverflowPressed));
 			overflow.UYAu(new EventHandler<K7T.C7v>(OnOverflowClicked));
-			var popupContent = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Far, default(NrVy.prKz));
+			var popupContent = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Far, default(NrVy.prKz));
 			popupContent.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			popupContent.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			var grid = new WCH.TCU();
@@ -89,7 +89,7 @@ namespace gn8
 			var title = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(63726)).ToUpper(), hOX.TOf.Current.IqHu(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			var patternColumn = new cwp.AwM(true, 4d, true, (IEnumerable<Qw3.kwG>)null);
 			patternColumn.PYL2(new NrVy.prKz(0d, 0d, 20d, 0d));
-			var endsHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
+			var endsHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
 			endsHost.Content = ends;
 			patternColumn.LYU6(new Qw3.kwG[] { patternLabel, rjxK, arrowsRow, endsHost });
 			var visibilityColumn = new cwp.AwM(true, 10d, true, (IEnumerable<Qw3.kwG>)null);
@@ -190,7 +190,7 @@ namespace gn8
 			// Opacity runs from 0 to 100 in steps of 10.
 			wKd.sK3 opacity = Yj5y("", 0d, 100d, 10d, Quaratia.Constants.PName.OPACITY);
 			column.lYUx(opacity, true);
-			var columnHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
+			var columnHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
 			columnHost.Content = column;
 			section.B6m(columnHost);
 			return section;
@@ -235,7 +235,7 @@ namespace gn8
 				var picker = new YCl.NCj(false);
 				swatch = picker.gYYm;
 				Swatch.VYqC(swatchSize);
-				var buttonsHost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Far, default(NrVy.prKz));
+				var buttonsHost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Far, default(NrVy.prKz));
 				buttonsHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 				buttonsHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 				Swatch.KYYn(new EventHandler(OnSwatchChanged));
@@ -258,7 +258,7 @@ namespace gn8
 			private void OnPickPressed(object sender, EventArgs e)
 			{
 				// A null result means no colour was chosen; the swatch is left unchanged.
-				Yl3.BlG? color = uBJ.YBo.IO4d(true);
+				Yl3.ImageAsset? color = uBJ.YBo.IO4d(true);
 				if (!color.HasValue)
 				{
 					return;
@@ -270,7 +270,7 @@ namespace gn8
 			{
 				// Clearing sets the swatch to the fixed YYCz colour, which raises Changed through
 				// the swatch's own change event.
-				Swatch.dYYG(Yl3.BlG.YYCz);
+				Swatch.dYYG(Yl3.ImageAsset.YYCz);
 			}
 		}
 

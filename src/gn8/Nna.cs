@@ -52,7 +52,7 @@ public partial class Nna : zx7
 
 	private bool ljsv;
 
-	private ROR BjsX;
+	private UIBase BjsX;
 
 	private MWO sjsB;
 
@@ -146,7 +146,7 @@ public partial class Nna : zx7
 
 	private TWr Fjxh;
 
-	private CND Djxo;
+	private PropertyEditorControl Djxo;
 
 	private mWT rjxK;
 
@@ -307,7 +307,7 @@ public partial class Nna : zx7
 		WCK cornerRadius = bj5S(0L, 10000L, 29.0, PName.CORNER_RADIUS);
 		qjsq().HjuI(cornerRadius);
 		ojsI(cornerRadius);
-		CND cornerVisibility = rjSf(PName.CORNER_VISIBILITY, "");
+		PropertyEditorControl cornerVisibility = rjSf(PName.CORNER_VISIBILITY, "");
 		qjsq().xju1(cornerVisibility);
 		bjs1(cornerVisibility);
 		// The filter section's Kju3 is returned as the section to register, and njAz keeps it out
@@ -339,7 +339,7 @@ public partial class Nna : zx7
 		gjs4().PYL2(new prKz(0.0, 0.0, 15.0, 10.0));
 		gjs4().njnF(yj6G);
 		oNb section = new oNb(DfF.nf1.i2JE(fraD.xraI.qESJ(62280)).ToUpper(), fraD.xraI.qESJ(62324), applyDefaultStyle: false, icons_enabled: false, -1.0, item_panel_enabled: false);
-		section.B6m(new ROR(LayoutAlignment.Stretch, LayoutAlignment.Top, default(prKz))
+		section.B6m(new UIBase(LayoutAlignment.Stretch, LayoutAlignment.Top, default(prKz))
 		{
 			Content = gjs4()
 		});
@@ -397,7 +397,7 @@ public partial class Nna : zx7
 			// selection are not written back as edits.
 			QjsD = true;
 			qjsq().DiagramObjects = value;
-			List<FRF.sR1> objects = (tjsp = FHt.jHD.c2ed(CRj.LRw.jgYs(value, include_self: true)));
+			List<FRF.sR1> objects = (tjsp = FHt.jHD.c2ed(CRj.LogicExtensions.jgYs(value, include_self: true)));
 			fAG.eAq.pjCk(Client, objects);
 			// An empty selection clears every kind flag, so every flag-dependent control is
 			// treated as not applicable.

@@ -6,7 +6,7 @@ namespace grNJ
     /// <summary>
     /// A panel of toolbox drawers that can be docked or floated in its own window.
     /// </summary>
-    public class ToolBoxPanel : WUWq.fUWM, FoP.Bo6
+    public class ToolBoxPanel : WUWq.GridDefinition, FoP.Bo6
     {
         private ToolBoxAccordion accordion;
         public readonly RL0.CLe MainWindow;
@@ -16,12 +16,12 @@ namespace grNJ
         private Srgv.drgf draggedDrawer;
         private Jes.AeF dropSeparator;
         private bool hasMoved;
-        private xAPw.dAPE? mouseDownLocation;
-        private xAPw.dAPE dragOffset;
+        private global::Quaratia.Geometry.Vector2D? mouseDownLocation;
+        private global::Quaratia.Geometry.Vector2D dragOffset;
         private zUR5.xURP holdTimer;
         private bool isDragging;
         private TdB.Ddi floatingWindow;
-        private ErVo.erVh definition;
+        private ErVo.DataDocker definition;
 
         /// <summary>
         /// The accordion.
@@ -39,25 +39,25 @@ namespace grNJ
         /// <summary>
         /// Creates the drawer interface.
         /// </summary>
-        public ToolBoxPanel(RL0.CLe mainWindow, ErVo.erVh toolboxDefinition)
+        public ToolBoxPanel(RL0.CLe mainWindow, ErVo.DataDocker toolboxDefinition)
         {
             MainWindow = mainWindow;
             Definition = toolboxDefinition;
-            bUWD(new iU02.OU0J[]
+            bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.dU0z(15d, double.MinValue),
-                iU02.OU0J.dU0z(gUig.yUir.Current.hUGq(), double.MinValue),
-                iU02.OU0J.dU0z(1d, double.MinValue),
-                iU02.OU0J.PUWI
+                iU02.GridSize.Fixed(15d, double.MinValue),
+                iU02.GridSize.Fixed(gUig.yUir.Current.hUGq(), double.MinValue),
+                iU02.GridSize.Fixed(1d, double.MinValue),
+                iU02.GridSize.PUWI
             });
-            iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
             // Header
             var closeButton = new oOIL.zOIq();
-            closeButton.KO99(new BAW8.OAW4(10d, 0d, 7d, 1d));
+            closeButton.KO99(new BAW8.BoundingBox(10d, 0d, 7d, 1d));
             closeButton.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Close);
-            closeButton.Size = new lMNp.XMN2(12d, 12d);
-            closeButton.BO9L(new lMNp.XMN2(12d, 12d));
+            closeButton.Size = new global::Geometry.Size2D(12d, 12d);
+            closeButton.BO9L(new global::Geometry.Size2D(12d, 12d));
             closeButton.JOyk(false);
             closeButton.GOLJ(new EventHandler<b14t.c14w>(OnCloseClick));
 
@@ -65,7 +65,7 @@ namespace grNJ
             headerBar = new vUEa.oUEl(
                 B12G.C123.G1pF() == Quaratia.Platform.OS.PC ? Quaratia.Platform.LayoutAlignment.End : Quaratia.Platform.LayoutAlignment.Start,
                 Quaratia.Platform.LayoutAlignment.Center,
-                new BAW8.OAW4(0d, 0d));
+                new BAW8.BoundingBox(0d, 0d));
             headerBar.Content = closeButton;
             headerBar.DLlo(lLQ0.ELQe.ULf1(34986));
 
@@ -169,7 +169,7 @@ namespace grNJ
             int index = 1;
             foreach (var existing in Accordion.Drawers)
             {
-                int existingIndex = ROir.COix.tOiI<int>(existing, eUWF.gUWL.bUW9);
+                int existingIndex = ROir.COix.tOiI<int>(existing, eUWF.ConnectionSettings.bUW9);
                 if (order < Definition.HrVX(existing.Yrga()))
                 {
                     index = existingIndex;
@@ -216,7 +216,7 @@ namespace grNJ
         /// <summary>
         /// Adds the visible pages of another toolbox definition to this panel.
         /// </summary>
-        public void MergeDefinition(ErVo.erVh other, int index = -1)
+        public void MergeDefinition(ErVo.DataDocker other, int index = -1)
         {
             using (EnterUpdate())
             using (Accordion.DeferTruncation(true))
@@ -301,7 +301,7 @@ namespace grNJ
                 using (MainWindow.zLW())
                 {
                     if (rL0l() is DrawerSeparator)
-                        MergeDefinition(other.Definition, ROir.COix.tOiI<int>(rL0l(), eUWF.gUWL.bUW9));
+                        MergeDefinition(other.Definition, ROir.COix.tOiI<int>(rL0l(), eUWF.ConnectionSettings.bUW9));
                     else
                         MergeDefinition(other.Definition, -1);
                     other.Close(false);
@@ -350,10 +350,10 @@ namespace grNJ
             dropSeparator = value;
         }
 
-        public FoP.Bo6 vL0K(xAPw.dAPE location)
+        public FoP.Bo6 vL0K(global::Quaratia.Geometry.Vector2D location)
         {
             // The hit area leaves 13 pixels off the top and 15 off the bottom of the accordion.
-            QA5e.pA5n bounds = Accordion.GO90() + new QA5e.pA5n(0d, 13d, 0d, -15d);
+            global::Geometry.Rect bounds = Accordion.GO90() + new global::Geometry.Rect(0d, 13d, 0d, -15d);
             if (bounds.Contains(location))
             {
                 vL0a(null);
@@ -436,7 +436,7 @@ namespace grNJ
         /// <summary>
         /// Takes the whole panel out of its dock and starts dragging it.
         /// </summary>
-        private void StartPanelDrag(xAPw.dAPE location)
+        private void StartPanelDrag(global::Quaratia.Geometry.Vector2D location)
         {
             var screenLocation = Accordion.uOFt(location);
             ResetDrag();
@@ -453,8 +453,8 @@ namespace grNJ
         /// </summary>
         private void MoveDrawer(Srgv.drgf target, Srgv.drgf drawer)
         {
-            int targetIndex = ROir.COix.tOiI<int>(target, eUWF.gUWL.bUW9);
-            int drawerIndex = ROir.COix.tOiI<int>(drawer, eUWF.gUWL.bUW9);
+            int targetIndex = ROir.COix.tOiI<int>(target, eUWF.ConnectionSettings.bUW9);
+            int drawerIndex = ROir.COix.tOiI<int>(drawer, eUWF.ConnectionSettings.bUW9);
             if (targetIndex == -1 || drawerIndex == -1)
                 return;
             Accordion.keB(targetIndex, drawerIndex, false);
@@ -464,7 +464,7 @@ namespace grNJ
         /// <summary>
         /// Removes the dragged drawer from this panel and floats it in a new panel of its own.
         /// </summary>
-        private void DetachDrawer(xAPw.dAPE location)
+        private void DetachDrawer(global::Quaratia.Geometry.Vector2D location)
         {
             var page = draggedDrawer.Irgz;
             // The page is removed from this panel's definition before a new definition is made for
@@ -472,7 +472,7 @@ namespace grNJ
             RemovePage(page, false, draggedDrawer);
             ResetDrag();
 
-            var newDefinition = new ErVo.erVh();
+            var newDefinition = new ErVo.DataDocker();
             newDefinition.FrVR(Definition.hrVC());
             newDefinition.IrV7(Definition.VrVk());
             newDefinition.yrVv(page.UL00());
@@ -480,7 +480,7 @@ namespace grNJ
 
             var panel = new ToolBoxPanel(MainWindow, newDefinition);
             // Shifts the new window by 16 pixels so the drawer stays under the mouse.
-            var offset = dragOffset + new xAPw.dAPE(16d, 0d);
+            var offset = dragOffset + new global::Quaratia.Geometry.Vector2D(16d, 0d);
             using (panel.EnterUpdate())
                 MainWindow.QL8(panel, Accordion.uOFt(location), offset, GetFloatingSize());
         }
@@ -530,7 +530,7 @@ namespace grNJ
                 Accordion.iOs5(true);
                 // The horizontal offset of the mouse within the pressed drawer, used to place a
                 // torn-off window.
-                dragOffset = mouseDownLocation.Value - new xAPw.dAPE(PressedDrawer.Location.X, 0d);
+                dragOffset = mouseDownLocation.Value - new global::Quaratia.Geometry.Vector2D(PressedDrawer.Location.X, 0d);
             }
 
             // The timer is made once and reused; a hold of 1000 ms marks the press as a drag.
@@ -568,14 +568,14 @@ namespace grNJ
         /// Size of the floating window: the stored size if there is one, 300x600 when collapsed,
         /// otherwise the current size.
         /// </summary>
-        public lMNp.XMN2 GetFloatingSize()
+        public global::Geometry.Size2D GetFloatingSize()
         {
             // A size stored in the definition wins over the collapsed default and the current
             // size.
-            if (Definition.FrIO.Size != lMNp.XMN2.OMcQ)
+            if (Definition.FrIO.Size != global::Geometry.Size2D.Zero)
                 return Definition.FrIO.Size;
             if (IsCollapsed)
-                return new lMNp.XMN2(300d, 600d);
+                return new global::Geometry.Size2D(300d, 600d);
             return Size;
         }
 
@@ -682,12 +682,12 @@ namespace grNJ
         /// <summary>
         /// Moves the floating window once the mouse has moved past the threshold.
         /// </summary>
-        public void MoveFloatingWindow(xAPw.dAPE screenLocation)
+        public void MoveFloatingWindow(global::Quaratia.Geometry.Vector2D screenLocation)
         {
             var delta = screenLocation - FloatingWindow.HeaderMouseDownScreenLoc;
             // The window moves only once the mouse has gone past the window's threshold from where
             // it was pressed.
-            if (!(eAZd.PAZt.CASy(delta, xAPw.dAPE.HA5T) > FloatingWindow.MovingThreshold))
+            if (!(eAZd.PAZt.CASy(delta, global::Quaratia.Geometry.Vector2D.Zero) > FloatingWindow.MovingThreshold))
                 return;
 
             FloatingWindow.WindowManager.gde(FloatingWindow, screenLocation, FloatingWindow.MouseDownWindowRect.Location, delta, FloatingWindow.MouseDownAttachedWindowsForMove);
@@ -713,8 +713,8 @@ namespace grNJ
                 return;
 
             FloatingWindow.SetOpacity(1d);
-            FloatingWindow.HeaderMouseDownScreenLoc = xAPw.dAPE.HA5T;
-            FloatingWindow.MouseDownWindowRect = QA5e.pA5n.RA4K;
+            FloatingWindow.HeaderMouseDownScreenLoc = global::Quaratia.Geometry.Vector2D.Zero;
+            FloatingWindow.MouseDownWindowRect = global::Geometry.Rect.Empty;
             FloatingWindow.MouseDownAttachedWindowsForMove = null;
             FloatingWindow.IsMoving = false;
 
@@ -754,7 +754,7 @@ namespace grNJ
         /// <summary>
         /// Starts moving the floating window from the given screen location.
         /// </summary>
-        public void BeginFloatingMove(xAPw.dAPE screenLocation)
+        public void BeginFloatingMove(global::Quaratia.Geometry.Vector2D screenLocation)
         {
             Accordion.iOs5(true);
             FloatingWindow.HeaderMouseDownScreenLoc = screenLocation;
@@ -769,7 +769,7 @@ namespace grNJ
         /// <summary>
         /// The toolbox definition which holds the pages of this panel.
         /// </summary>
-        public ErVo.erVh Definition
+        public ErVo.DataDocker Definition
         {
             get { return definition; }
             set
@@ -789,18 +789,18 @@ namespace grNJ
         public bool IsCollapsed =>
             Definition.erIF == Quaratia.Platform.ToolBoxLayoutState.DockedCollapsed;
 
-        public iU02.OU0J LayoutSize
+        public iU02.GridSize LayoutSize
         {
             get
             {
                 if (IsCollapsed)
-                    return iU02.OU0J.dU0z(gUig.yUir.Current.hUGq(), double.MinValue);
-                return iU02.OU0J.GU0p(Definition.VrVk(), gUig.yUir.Current.hUGq(), double.MaxValue);
+                    return iU02.GridSize.Fixed(gUig.yUir.Current.hUGq(), double.MinValue);
+                return iU02.GridSize.Proportional(Definition.VrVk(), gUig.yUir.Current.hUGq(), double.MaxValue);
             }
         }
 
-        public iU02.OU0J WidthSize =>
-            iU02.OU0J.dU0z(Definition.hrVC(), double.MinValue);
+        public iU02.GridSize WidthSize =>
+            iU02.GridSize.Fixed(Definition.hrVC(), double.MinValue);
 
         protected override void OnResize(m12L.X12q e)
         {
@@ -823,7 +823,7 @@ namespace grNJ
         /// </summary>
         public class ToolBoxAccordion : Lej.NeH<DrawerSeparator>
         {
-            private readonly lIy9.QIyF<V15o.N15m<ValueTuple<Srgv.drgf, Srgv.drgf>>> topDrawerChanged;
+            private readonly lIy9.WeakEvent<V15o.N15m<ValueTuple<Srgv.drgf, Srgv.drgf>>> topDrawerChanged;
             private Srgv.drgf topDrawer;
             private Quaratia.Client.ToolBoxes.TruncateLevels truncateLevel;
             private bool isUpdating;
@@ -833,7 +833,7 @@ namespace grNJ
 
             public ToolBoxAccordion() : base(false)
             {
-                topDrawerChanged = new lIy9.QIyF<V15o.N15m<ValueTuple<Srgv.drgf, Srgv.drgf>>>();
+                topDrawerChanged = new lIy9.WeakEvent<V15o.N15m<ValueTuple<Srgv.drgf, Srgv.drgf>>>();
             }
 
             /// <summary>
@@ -896,7 +896,7 @@ namespace grNJ
                     }
                     // The event fires after the deferred truncation has run, with the old and new
                     // top drawer as the pair.
-                    topDrawerChanged.vIyi(this, args);
+                    topDrawerChanged.Raise(this, args);
                 }
             }
 
@@ -1077,7 +1077,7 @@ namespace grNJ
             /// <summary>
             /// Gets the drawer at the given point.
             /// </summary>
-            public Srgv.drgf FindDrawerAt(xAPw.dAPE point)
+            public Srgv.drgf FindDrawerAt(global::Quaratia.Geometry.Vector2D point)
             {
                 return eVaz.mVap.vV7G<Srgv.drgf>(Drawers, t => t.GO90().Contains(point));
             }
@@ -1123,7 +1123,7 @@ namespace grNJ
                 if (eVaz.mVap.Count(Drawers) == 2 || eVaz.mVap.Count(Drawers) == 1)
                     FixLastFiller();
 
-                InsertWithSeparator(iU02.OU0J.VUWy, drawer, index);
+                InsertWithSeparator(iU02.GridSize.VUWy, drawer, index);
 
                 if (eVaz.mVap.Count(Drawers) == 2)
                     UpdateLastFiller();
@@ -1131,20 +1131,20 @@ namespace grNJ
                     StretchLastFiller();
             }
 
-            protected void InsertWithSeparator(iU02.OU0J size, Srgv.drgf drawer, int index)
+            protected void InsertWithSeparator(iU02.GridSize size, Srgv.drgf drawer, int index)
             {
                 yew(index, size, drawer, DrawerSeparator.Create(false), true);
             }
 
             public void FixLastFiller()
             {
-                lei(eVaz.mVap.Last<XOFN.YOFg>(mOsB()), iU02.OU0J.dU0z(16d, double.MinValue), false);
+                lei(eVaz.mVap.Last<XOFN.YOFg>(mOsB()), iU02.GridSize.Fixed(16d, double.MinValue), false);
                 fillerPending = false;
             }
 
             public void StretchLastFiller()
             {
-                lei(eVaz.mVap.Last<XOFN.YOFg>(mOsB()), iU02.OU0J.GU0p(1d, 16d, double.MaxValue), false);
+                lei(eVaz.mVap.Last<XOFN.YOFg>(mOsB()), iU02.GridSize.Proportional(1d, 16d, double.MaxValue), false);
             }
 
             public void UpdateLastFiller()
@@ -1160,7 +1160,7 @@ namespace grNJ
             {
                 if (Width <= 0d)
                     return false;
-                lei(eVaz.mVap.Last<XOFN.YOFg>(mOsB()), iU02.OU0J.GU0p(0.75, 0d, double.MaxValue), false);
+                lei(eVaz.mVap.Last<XOFN.YOFg>(mOsB()), iU02.GridSize.Proportional(0.75, 0d, double.MaxValue), false);
                 return true;
             }
 
@@ -1230,10 +1230,10 @@ namespace grNJ
                 xAkU.PAk1 graphics = e.a1Jl();
                 KABK.fABu borderColor = gUig.yUir.zUBD().ToolboxBorderColor;
                 KAvz.MAvp pen = borderColor.VABz(1d);
-                QA5e.pA5n bounds = wO9U();
-                var start = new xAPw.dAPE(tVuE.XVuG.XVu7(bounds.bA4b()), 16d);
+                global::Geometry.Rect bounds = wO9U();
+                var start = new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(bounds.bA4b()), 16d);
                 bounds = wO9U();
-                graphics.GFgX(pen, start, new xAPw.dAPE(tVuE.XVuG.XVu7(bounds.bA4b()), Height - 10d));
+                graphics.GFgX(pen, start, new global::Quaratia.Geometry.Vector2D(tVuE.XVuG.XVu7(bounds.bA4b()), Height - 10d));
             }
 
             public static DrawerSeparator Create(bool value)
@@ -1243,24 +1243,24 @@ namespace grNJ
                 return separator;
             }
 
-            public override iU02.OU0J GridSize
+            public override iU02.GridSize GridSize
             {
                 get
                 {
                     if (!xLWF())
-                        return iU02.OU0J.GU0p(1d, 15d, double.MaxValue);
-                    return iU02.OU0J.dU0z(16d, double.MinValue);
+                        return iU02.GridSize.Proportional(1d, 15d, double.MaxValue);
+                    return iU02.GridSize.Fixed(16d, double.MinValue);
                 }
             }
 
-            public override ValueTuple<QA5e.pA5n, Quaratia.Platform.DockStyle> BLWL()
+            public override ValueTuple<global::Geometry.Rect, Quaratia.Platform.DockStyle> BLWL()
             {
                 XOFN.YOFg parent = vO9I();
-                QA5e.pA5n bounds = GO90();
+                global::Geometry.Rect bounds = GO90();
                 double left = bounds.bA4b() - 2d;
                 bounds = GO90();
-                return new ValueTuple<QA5e.pA5n, Quaratia.Platform.DockStyle>(
-                    new QA5e.pA5n(parent.uOFt(new xAPw.dAPE(left, bounds.Y + 14d)), new lMNp.XMN2(4d, 14d)),
+                return new ValueTuple<global::Geometry.Rect, Quaratia.Platform.DockStyle>(
+                    new global::Geometry.Rect(parent.uOFt(new global::Quaratia.Geometry.Vector2D(left, bounds.Y + 14d)), new global::Geometry.Size2D(4d, 14d)),
                     Quaratia.Platform.DockStyle.None);
             }
         }

@@ -13,7 +13,7 @@ using lLQ0;
 using oOIL;
 using OrbE;
 using OrmC;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qsM;
 using V15o;
 using wrbF;

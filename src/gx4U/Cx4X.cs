@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Tx40;
 using txLv;
 using YwE;
@@ -40,8 +40,8 @@ namespace gx4U
             private SharpDX.DirectWrite.TextLayout1 _layout;
             private Q2C.z2T _textItem;
             private Quaratia.Platform.RichTextServices.LineHeightOptions _lineHeightOption;
-            private Jx4p.mx4W[] _lineInfos;
-            private cxuS.UxuM _size;
+            private Jx4p.LineInfo[] _lineInfos;
+            private global::Quaratia.SizeD _size;
             private double _top;
             private string _text;
 
@@ -72,22 +72,22 @@ namespace gx4U
                 _lineHeightOption = lineHeightOption;
             }
 
-            public new Jx4p.mx4W[] xCHM()
+            public new Jx4p.LineInfo[] xCHM()
             {
                 return _lineInfos;
             }
 
-            public new void JCH2(Jx4p.mx4W[] lineInfos)
+            public new void JCH2(Jx4p.LineInfo[] lineInfos)
             {
                 _lineInfos = lineInfos;
             }
 
-            public new cxuS.UxuM GCHA()
+            public new global::Quaratia.SizeD GCHA()
             {
                 return _size;
             }
 
-            public new void PCHQ(cxuS.UxuM size)
+            public new void PCHQ(global::Quaratia.SizeD size)
             {
                 _size = size;
             }
@@ -145,9 +145,9 @@ namespace gx4U
         /// </summary>
         private class RichTextLayout : Cx4B.bx4o, IDisposable
         {
-            private cxuS.UxuM _size;
+            private global::Quaratia.SizeD _size;
             private Quaratia.Platform.RichTextServices.LineHeightOptions _lineHeightOption;
-            private cxuS.UxuM _layoutSize;
+            private global::Quaratia.SizeD _layoutSize;
             private readonly List<ParagraphLayout> _paragraphs;
 
             public RichTextLayout()
@@ -176,7 +176,7 @@ namespace gx4U
                 Paragraphs.Clear();
             }
 
-            public cxuS.UxuM Size
+            public global::Quaratia.SizeD Size
             {
                 get
                 {
@@ -203,12 +203,12 @@ namespace gx4U
                 _lineHeightOption = lineHeightOption;
             }
 
-            public new cxuS.UxuM HB74()
+            public new global::Quaratia.SizeD HB74()
             {
                 return _layoutSize;
             }
 
-            public new void mB7O(cxuS.UxuM layoutSize)
+            public new void mB7O(global::Quaratia.SizeD layoutSize)
             {
                 _layoutSize = layoutSize;
             }
@@ -316,12 +316,12 @@ namespace gx4U
         /// This returns the total extra height added by spacing adjustment. Each line keeps its own
         /// delta and the running offset up to that line.
         /// </summary>
-        public static float BB3v(object textLayout, bool adjustLineSpacing, out Jx4p.mx4W[] lineInfos)
+        public static float BB3v(object textLayout, bool adjustLineSpacing, out Jx4p.LineInfo[] lineInfos)
         {
             SharpDX.DirectWrite.LineMetrics[] lineMetrics = ((SharpDX.DirectWrite.TextLayout)textLayout).GetLineMetrics();
             float totalOffset = 0f;
             int lineStart = 0;
-            lineInfos = new Jx4p.mx4W[lineMetrics.Length];
+            lineInfos = new Jx4p.LineInfo[lineMetrics.Length];
             for (int i = 0; i < lineMetrics.Length; i++)
             {
                 var lineMetric = lineMetrics[i];
@@ -331,10 +331,10 @@ namespace gx4U
                     Cx4X.AdjustLineSpacing(textLayout, lineMetric, ref lineStart, ref totalOffset);
                 }
 
-                var lineInfo = default(Jx4p.mx4W);
-                lineInfo.pBkX(lineMetric);
-                lineInfo.bBkL(totalOffset - previousOffset);
-                lineInfo.GB3t(totalOffset);
+                var lineInfo = default(Jx4p.LineInfo);
+                lineInfo.Metrics = lineMetric;
+                lineInfo.Width = totalOffset - previousOffset;
+                lineInfo.Y = totalOffset;
                 lineInfos[i] = lineInfo;
             }
 
@@ -356,14 +356,14 @@ namespace gx4U
             if (paragraph.QCHj() == Quaratia.Platform.RichTextServices.LineHeightOptions.Browser)
             {
                 layout.GetLineSpacing(out SharpDX.DirectWrite.LineSpacingMethod spacingMethod, out float lineSpacing, out float baseline);
-                extraHeight = Cx4X.BB3v(layout, spacingMethod == SharpDX.DirectWrite.LineSpacingMethod.Default, out Jx4p.mx4W[] lineInfos);
+                extraHeight = Cx4X.BB3v(layout, spacingMethod == SharpDX.DirectWrite.LineSpacingMethod.Default, out Jx4p.LineInfo[] lineInfos);
                 paragraph.JCH2(lineInfos);
             }
 
             SharpDX.DirectWrite.TextMetrics metrics = layout.Metrics;
             // The height includes the extra spacing offset, so paragraph tops account for the
             // adjusted lines.
-            paragraph.PCHQ(new cxuS.UxuM(metrics.Width, metrics.Height + extraHeight));
+            paragraph.PCHQ(new global::Quaratia.SizeD(metrics.Width, metrics.Height + extraHeight));
         }
 
         private static void AdjustLineSpacing(object textLayout, SharpDX.DirectWrite.LineMetrics lineMetric,
@@ -392,23 +392,23 @@ namespace gx4U
                 {
                     using (SharpDX.ComObject drawingEffect = layout.GetDrawingEffect(position, out SharpDX.DirectWrite.TextRange range))
                     {
-                        if (drawingEffect is Px49.Mx4E textEffect)
+                        if (drawingEffect is Px49.TextEffect textEffect)
                         {
                             // The run's EBZB is subtracted from its font height first. A negative
                             // EBZB adds that amount back, and a positive one is set aside as extra
                             // spacing after the line.
-                            double height = Cx4X.GetLineHeight(layout, position, out float gap) - textEffect.EBZB;
-                            if (!YUv.eU2.jTB4(textEffect.EBZB, 0.00001f))
+                            double height = Cx4X.GetLineHeight(layout, position, out float gap) - textEffect.VerticalShift;
+                            if (!YUv.eU2.jTB4(textEffect.VerticalShift, 0.00001f))
                             {
-                                if (textEffect.EBZB < 0)
+                                if (textEffect.VerticalShift < 0)
                                 {
-                                    height -= textEffect.EBZB;
+                                    height -= textEffect.VerticalShift;
                                 }
                                 else
                                 {
                                     // Only the largest positive EBZB on the line is kept, and it
                                     // is added to the offset after the line is placed.
-                                    extraSpacing = Math.Max(extraSpacing, textEffect.EBZB);
+                                    extraSpacing = Math.Max(extraSpacing, textEffect.VerticalShift);
                                 }
                             }
 
@@ -455,26 +455,26 @@ namespace gx4U
                 while (position < lineEnd)
                 {
                     var created = false;
-                    Px49.Mx4E effect;
+                    Px49.TextEffect effect;
                     // Each run's effect is copied before the shift is set on it, so effects that
                     // other ranges share are never changed in place. Effects built here are
                     // disposed after the set call. An existing effect that already has the shift
                     // is left as it is.
-                    using (var existing = layout.GetDrawingEffect(position, out SharpDX.DirectWrite.TextRange range) as Px49.Mx4E)
+                    using (var existing = layout.GetDrawingEffect(position, out SharpDX.DirectWrite.TextRange range) as Px49.TextEffect)
                     {
                         if (existing == null)
                         {
                             created = true;
-                            effect = new Px49.Mx4E { BBZJ = baselineOffset };
+                            effect = new Px49.TextEffect { BaselineOffset = baselineOffset };
                         }
-                        else if (YUv.eU2.wTBq(baselineOffset, existing.BBZJ, 0.00001f))
+                        else if (YUv.eU2.wTBq(baselineOffset, existing.BaselineOffset, 0.00001f))
                         {
                             effect = existing;
                         }
                         else
                         {
                             effect = existing.Copy();
-                            effect.BBZJ = baselineOffset;
+                            effect.BaselineOffset = baselineOffset;
                             created = true;
                         }
 
@@ -552,7 +552,7 @@ namespace gx4U
 
         private RichTextLayout GetTextLayout(double width, double height = double.MaxValue)
         {
-            return RichTextLayout.cB7T(RenderString, new cxuS.UxuM(width, height), Isr1());
+            return RichTextLayout.cB7T(RenderString, new global::Quaratia.SizeD(width, height), Isr1());
         }
 
         public override void TCSv(Ix7j.jx7C graphics, gxqi.Qxqy rect,
@@ -637,7 +637,7 @@ namespace gx4U
 
                     // The bullet takes the color of the first run's effect, so the bullet and the
                     // paragraph start share a color.
-                    using (var effect = ((SharpDX.DirectWrite.TextLayout)paragraph.Layout).GetDrawingEffect(0) as Px49.Mx4E)
+                    using (var effect = ((SharpDX.DirectWrite.TextLayout)paragraph.Layout).GetDrawingEffect(0) as Px49.TextEffect)
                     {
                         using (var brush = FxL2.NBR9(effect.Color, renderTarget))
                         {
@@ -655,7 +655,7 @@ namespace gx4U
                     continue;
                 }
 
-                using (var textRenderer = Nx4Y.Px4F.Create(renderTarget))
+                using (var textRenderer = Nx4Y.EffectTextRenderer.Create(renderTarget))
                 {
                     if (clip)
                     {
@@ -702,7 +702,7 @@ namespace gx4U
 
                 // A height of 20000 only serves as an upper bound so that lines wrap by width
                 // alone.
-                using (var textLayout = Tx40.Ix4t.PBZg(textItem, text, new cxuS.UxuM(width, 20000d)))
+                using (var textLayout = Tx40.Ix4t.PBZg(textItem, text, new global::Quaratia.SizeD(width, 20000d)))
                 {
                     result.AddRange(textLayout.GetLineMetrics().Select(lineMetric => lineMetric.Length));
                 }
@@ -711,9 +711,9 @@ namespace gx4U
             return result;
         }
 
-        public override System.Collections.Generic.List<oP8.sPq<G2L.B2j, Vxq4.vxqL>> MCS2(gxqi.Qxqy rect)
+        public override System.Collections.Generic.List<oP8.sPq<G2L.B2j, global::Geometry.Vector2D>> MCS2(gxqi.Qxqy rect)
         {
-            var result = new System.Collections.Generic.List<oP8.sPq<G2L.B2j, Vxq4.vxqL>>();
+            var result = new System.Collections.Generic.List<oP8.sPq<G2L.B2j, global::Geometry.Vector2D>>();
 
             for (var i = 0; i < RenderString.NvOq.Count; i++)
             {
@@ -730,7 +730,7 @@ namespace gx4U
                     text = textItem.NvOo();
                 }
 
-                using (var textLayout = Ix4t.PBZg(textItem, text, new cxuS.UxuM(rect.Width, 20000d)))
+                using (var textLayout = Ix4t.PBZg(textItem, text, new global::Quaratia.SizeD(rect.Width, 20000d)))
                 {
                     var lineMetrics = textLayout.GetLineMetrics();
                     var metrics = textLayout.Metrics;
@@ -774,7 +774,7 @@ namespace gx4U
                         var leftPositions = GetLeftPositions(runs, textItem, metrics, runWidths);
 
                         result.AddRange(runs.Select((run, j) =>
-                            new oP8.sPq<G2L.B2j, Vxq4.vxqL>(run, new Vxq4.vxqL(leftPositions[j], currentY))));
+                            new oP8.sPq<G2L.B2j, global::Geometry.Vector2D>(run, new global::Geometry.Vector2D(leftPositions[j], currentY))));
                         // The position is reset to the line end in case run lengths do not add up
                         // to the line's length.
                         position = end;
@@ -850,11 +850,11 @@ namespace gx4U
                 // the layout at its earlier width.
                 Cx4X.RB3s(paragraph, (float)width);
 
-                cxuS.UxuM paragraphSize = paragraph.GCHA();
+                global::Quaratia.SizeD paragraphSize = paragraph.GCHA();
                 var listInfo = paragraph.gBD6().ListInfo;
                 if (listInfo.nmKd())
                 {
-                    paragraphSize = paragraphSize + new cxuS.UxuM(listInfo.zmKo(), 0d);
+                    paragraphSize = paragraphSize + new global::Quaratia.SizeD(listInfo.zmKo(), 0d);
                 }
 
                 totalHeight += (float)paragraphSize.Height;
@@ -875,8 +875,8 @@ namespace gx4U
                 isMultiLine = hasMultipleLines;
             }
 
-            var size = new cxuS.UxuM(maxWidth, totalHeight);
-            return new YwE.hwh.MxCO(size.UWJL(), rangeBounds, isMultiLine);
+            var size = new global::Quaratia.SizeD(maxWidth, totalHeight);
+            return new YwE.hwh.MxCO(size.Ceiling(), rangeBounds, isMultiLine);
         }
     }
 }

@@ -13,20 +13,20 @@ namespace gxAW
 
         private void InitializePoints(double saturation)
         {
-            Vxq4.vxqL p, c;
-            this.jm7l = new Vxq4.vxqL[2];
+            global::Geometry.Vector2D p, c;
+            this.jm7l = new global::Geometry.Vector2D[2];
             tm6f(this.km7k(), saturation, out p, out c);
 
-            qU0.pUt m;
+            global::Geometry.AffineTransform m;
 
             // The points are stored in the space of the km7k().RChr() transform, so tm6f's results
             // are carried through that matrix.
-            m = this.km7k().RChr().zTJ0();
+            m = this.km7k().RChr().Invert();
             this.jm7l[0] = m * p;
             this.jm7l[1] = m * c;
         }
 
-        public VxAD(nxqb.SxqR a, double saturation, params QxQ9.WxQE[] stops) : this()
+        public VxAD(nxqb.IPointQuad a, double saturation, params QxQ9.WxQE[] stops) : this()
         {
             this.Vm73(a.gChW(0));
             this.om7Q(stops);
@@ -34,7 +34,7 @@ namespace gxAW
             this.InitializePoints(saturation);
         }
 
-        public VxAD(nxqb.SxqR a, IEnumerable<QxQ9.WxQE> stops, IEnumerable<Vxq4.vxqL> points)
+        public VxAD(nxqb.IPointQuad a, IEnumerable<QxQ9.WxQE> stops, IEnumerable<global::Geometry.Vector2D> points)
           : this()
         {
             this.Vm73(a.gChW(0));

@@ -28,7 +28,7 @@ namespace gxl
 		private Vrk8.mrka _tabMenu;
 		private DrkD.irkI _tabListCommand;
 		private DrxM.prxs _tabAreaBounds;
-		private CRD.DRI _document;
+		private CRD.DesignDocument _document;
 		private bool _syncing;
 		private bool _syncSuspended;
 
@@ -71,15 +71,15 @@ namespace gxl
 			Vrk8.mrka tabMenu = new Vrk8.mrka(null);
 			_tabMenu = tabMenu;
 
-			DrkD.irkI closeTab = new DrkD.irkI(fraD.xraI.qESJ(56812), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			DrkD.irkI closeTab = new DrkD.irkI(fraD.xraI.qESJ(56812), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			closeTab.Info.ncof(new EventHandler(OnCloseTabClick));
 			overflowMenu.lcQQ(CreateMenuItem(closeTab, DfF.nf1.i2JE(fraD.xraI.qESJ(56826))));
 
-			DrkD.irkI closeAll = new DrkD.irkI(fraD.xraI.qESJ(56848), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			DrkD.irkI closeAll = new DrkD.irkI(fraD.xraI.qESJ(56848), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			closeAll.Info.ncof(new EventHandler(OnCloseAllTabsClick));
 			overflowMenu.lcQQ(CreateMenuItem(closeAll, DfF.nf1.i2JE(fraD.xraI.qESJ(56868))));
 
-			DrkD.irkI closeOthers = new DrkD.irkI(fraD.xraI.qESJ(56900), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+			DrkD.irkI closeOthers = new DrkD.irkI(fraD.xraI.qESJ(56900), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
 			closeOthers.Info.ncof(new EventHandler(OnCloseOtherTabsClick));
 			overflowMenu.lcQQ(CreateMenuItem(closeOthers, DfF.nf1.i2JE(fraD.xraI.qESJ(56924))));
 
@@ -516,7 +516,7 @@ namespace gxl
 		private void RestoreTabs()
 		{
 			FDk.BDA settings = Client.MF3x().DocumentSettings;
-			CRD.DRI document = Client.bF35();
+			CRD.DesignDocument document = Client.bF35();
 			Kdn.rdV<Guid, Guid> current = settings.AgQB();
 			// If the saved current package no longer exists, the first saved pair whose package
 			// still exists becomes current. When none is found, the client gets empty ids and
@@ -1189,7 +1189,7 @@ namespace gxl
 			private string _objectName;
 			private string _typeName;
 			private MzC.xzO _package;
-			private CRD.DRI _document;
+			private CRD.DesignDocument _document;
 			private bool _closed;
 
 			public TabItem()
@@ -1234,7 +1234,7 @@ namespace gxl
 			/// The handler is moved from the old package to the new one, so a tab listens to at
 			/// most one package at a time.
 			/// </summary>
-			public void AttachDocument(CRD.DRI document)
+			public void AttachDocument(CRD.DesignDocument document)
 			{
 				if (_document != null)
 				{

@@ -17,7 +17,7 @@ using y90;
 
 namespace h1u
 {
-    public class C16 : fLG
+    public class C16 : EditBase
     {
         private IEnumerable<g9f> addedNodes;//Nodes created by AddNode
         private g9f targetParent;//The parent node for moving node
@@ -340,7 +340,7 @@ namespace h1u
 
         private void DeleteNodeUndo()
         {
-            var doc = (DRI)EditNode.pFVH();
+            var doc = (DesignDocument)EditNode.pFVH();
             // Only packages no longer present in the document are restored, so packages that still
             // exist are not added twice.
             var missing = jHD.c2ed(jHD.G2Em<xzO>(deletedPackages, info => doc.UnOh(info.PackageId) == null));

@@ -2,12 +2,12 @@ using System;
 
 namespace h49
 {
-    public partial class O4E : Y4O.K40 {
+    public partial class O4E : Y4O.AxDialogBase {
         private readonly sPO.LPv<string, object> _properties = new sPO.LPv<string, object>();
         private string _title;
-        private cxuS.UxuM _minSize;
-        private cxuS.UxuM _maxSize;
-        private cxuS.UxuM _dialogSize;
+        private global::Quaratia.SizeD _minSize;
+        private global::Quaratia.SizeD _maxSize;
+        private global::Quaratia.SizeD _dialogSize;
         private GnV.JnP _initialFocus;
         private FOr.eOI _host;
         private string _okText;
@@ -24,7 +24,7 @@ namespace h49
         private bool _showInTaskbar;
         private readonly rVz.qVm _cancelled = new rVz.qVm();
         private readonly rVz.qVm _accepted = new rVz.qVm();
-        private readonly M3A.G3d<h2J.C2k> _opened = new M3A.G3d<h2J.C2k>();
+        private readonly M3A.G3d<h2J.VariableEventArgs> _opened = new M3A.G3d<h2J.VariableEventArgs>();
         private readonly rVz.qVm _dialogClosed = new rVz.qVm();
         private readonly rVz.qVm _shown = new rVz.qVm();
         private rVz.qVm _titleChanged;
@@ -40,16 +40,16 @@ namespace h49
             set { if (_title != value) { _title = value; OnTitleChanged(EventArgs.Empty); } }
         }
 
-        public cxuS.UxuM MinSize { get { return _minSize; } set { _minSize = value; } }
+        public global::Quaratia.SizeD MinSize { get { return _minSize; } set { _minSize = value; } }
 
-        public cxuS.UxuM MaxSize { get { return _maxSize; } set { _maxSize = value; } }
+        public global::Quaratia.SizeD MaxSize { get { return _maxSize; } set { _maxSize = value; } }
 
-        public cxuS.UxuM DialogSize { get { return _dialogSize; } set { _dialogSize = value; } }
+        public global::Quaratia.SizeD DialogSize { get { return _dialogSize; } set { _dialogSize = value; } }
 
-        public cxuS.UxuM FixedSize {
+        public global::Quaratia.SizeD FixedSize {
             // A size counts as fixed only while MinSize equals MaxSize; setting either limit on
             // its own afterwards ends the fixed state.
-            get { if (MinSize == MaxSize) return MinSize; return cxuS.UxuM.gWu3; }
+            get { if (MinSize == MaxSize) return MinSize; return global::Quaratia.SizeD.Zero; }
             // MaxSize is set before MinSize, and DialogSize gets the same value, so after this
             // setter the getter returns that value because the two limits are equal.
             set { MaxSize = value; MinSize = value; DialogSize = value; }
@@ -108,9 +108,9 @@ namespace h49
             return result;
         }
 
-        public Vxq4.vxqL Location {
-            get { return TdI.Xd1.esm().hCsU(this); }
-            set { TdI.Xd1.esm().GCss(this, value); }
+        public global::Geometry.Vector2D Location {
+            get { return TdI.AppEngine.esm().hCsU(this); }
+            set { TdI.AppEngine.esm().GCss(this, value); }
         }
 
         public bool ShowButtons {
@@ -156,10 +156,10 @@ namespace h49
             ShowCancelButton = true;
             StartupLocation = Quaratia.Platform.StartupLocationMode.CenterOwner;
             ShowInTaskbar = false;
-            MinSize = cxuS.UxuM.KWuK;
+            MinSize = global::Quaratia.SizeD.Ten;
             // The upper limit is 20000 by 20000, so a dialog with no explicit MaxSize is in
             // practice unbounded without an infinite size.
-            MaxSize = new cxuS.UxuM(20000d, 20000d);
+            MaxSize = new global::Quaratia.SizeD(20000d, 20000d);
         }
 
         public event EventHandler Cancelled {
@@ -189,7 +189,7 @@ namespace h49
             _accepted.QTKX(this, EventArgs.Empty);
         }
 
-        public event EventHandler<h2J.C2k> Opened {
+        public event EventHandler<h2J.VariableEventArgs> Opened {
             add { _opened.Add(value, true); }
             remove { _opened.Remove(value); }
         }
@@ -198,9 +198,9 @@ namespace h49
         /// Opened handlers run before focus is moved, and a handler can stop the initial focus step
         /// through the args; with no InitialFocus nothing is focused.
         /// </summary>
-        public virtual void OnOpened(h2J.C2k args) {
+        public virtual void OnOpened(h2J.VariableEventArgs args) {
             _opened.QTKX(this, args);
-            if (args.Svgh()) return;
+            if (args.Value) return;
             GnV.JnP focus = InitialFocus;
             if (focus == null) return;
             focus.Focus();
@@ -270,7 +270,7 @@ namespace h49
         /// With no host the size push is dropped without error; each push should be paired with
         /// PopDialogSize.
         /// </summary>
-        public void PushDialogSize(cxuS.UxuM size, bool dontAdjust = true) { var host = Host; if (host == null) return; host.PushDialogSize(size, dontAdjust); }
+        public void PushDialogSize(global::Quaratia.SizeD size, bool dontAdjust = true) { var host = Host; if (host == null) return; host.PushDialogSize(size, dontAdjust); }
 
         public void PopDialogSize() { var host = Host; if (host == null) return; host.PopDialogSize(); }
     }

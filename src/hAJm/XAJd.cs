@@ -10,9 +10,9 @@ using IAJY;
 using JVKG;
 using oAJZ;
 using oAmG;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using tVuE;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace hAJm
 {
@@ -24,7 +24,7 @@ namespace hAJm
         {
             // The cached direction is reset to wA5i whenever either endpoint is set, so the EA5q
             // check recomputes it lazily on the next read.
-            if (this.cachedDirection.EA5q())
+            if (this.cachedDirection.IsZero)
             {
                 // The direction is end minus start, not normalized, so a parameter of 1 along it
                 // lands exactly on the end point.
@@ -71,8 +71,8 @@ namespace hAJm
 
         internal static dAPE xAJh(dAPE a, double b, bool c)
         {
-            double length = a.yA5x();
-            return a.DAP2(c) * (b / length);
+            double length = a.Length();
+            return a.Perpendicular(c) * (b / length);
         }
 
         public override PathDataType OFcH()
@@ -85,21 +85,21 @@ namespace hAJm
             // Clearing the cache before the base call means any code the base runs that reads the
             // direction sees the new endpoint.
             this.SAJr = a;
-            this.cachedDirection = dAPE.wA5i;
+            this.cachedDirection = dAPE.NaN;
             base.fFNB(a);
         }
 
         internal override void PFNY(dAPE a)
         {
             this.mAJg = a;
-            this.cachedDirection = dAPE.wA5i;
+            this.cachedDirection = dAPE.NaN;
             base.PFNY(a);
         }
 
         internal override double SFci(dAPE a)
         {
             dAPE direction;
-            if (!this.mAJg.CAPR(this.SAJr))
+            if (!this.mAJg.XEquals(this.SAJr))
             {
                 double dx = a.X - this.mAJg.X;
                 direction = QAJe();
@@ -119,7 +119,7 @@ namespace hAJm
             // (0,0)-(4,0) and the point (1,0), the result is sqrt(4/16) = 0.5, not the linear
             // parameter 0.25. A point behind the start gives a negative ratio, and the root is
             // NaN.
-            return Math.Sqrt(segment * toPoint / segment.GAPp());
+            return Math.Sqrt(segment * toPoint / segment.LengthSquared());
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace hAJm
             kVK3 inverse = matrix.bVKh();
             bool singular = inverse.JVKE();
 
-            if (!g && (singular || c.QA5r(d, 0.0001)))
+            if (!g && (singular || c.IsParallel(d, 0.0001)))
             {
                 XAm3 line = new XAm3(a, a + c);
                 line.Point = b;
@@ -244,7 +244,7 @@ namespace hAJm
 
                     // If the hit is not at an endpoint, it must lie strictly between the endpoints
                     // on each axis; otherwise it is discarded.
-                    if (!intersection.CAPR(this.mAJg) && !intersection.JAPP(this.mAJg) && !intersection.CAPR(this.SAJr) && !intersection.JAPP(this.SAJr))
+                    if (!intersection.XEquals(this.mAJg) && !intersection.YEquals(this.mAJg) && !intersection.XEquals(this.SAJr) && !intersection.YEquals(this.SAJr))
                     {
                         if (!(intersection.X < this.mAJg.X) ^ (intersection.X < this.SAJr.X))
                         {
@@ -257,7 +257,7 @@ namespace hAJm
                         }
                     }
 
-                    if (!intersection.CAPR(a.mAJg) && !intersection.JAPP(a.mAJg) && !intersection.CAPR(a.SAJr) && !intersection.JAPP(a.SAJr))
+                    if (!intersection.XEquals(a.mAJg) && !intersection.YEquals(a.mAJg) && !intersection.XEquals(a.SAJr) && !intersection.YEquals(a.SAJr))
                     {
                         if (!(intersection.X < a.mAJg.X) ^ (intersection.X < a.SAJr.X))
                         {
@@ -318,7 +318,7 @@ namespace hAJm
             dAPE direction = QAJe();
             // Overlap is only possible when the directions match within 0.0001. Opposite-facing
             // collinear segments are rejected here.
-            if (!direction.QA5r(other.QAJe(), 0.0001))
+            if (!direction.IsParallel(other.QAJe(), 0.0001))
             {
                 return new aAJB[0];
             }
@@ -471,7 +471,7 @@ namespace hAJm
         internal override double Length()
         {
             dAPE direction = this.QAJe();
-            return direction.yA5x();
+            return direction.Length();
         }
 
         /// <summary>
@@ -506,9 +506,9 @@ namespace hAJm
             return new HMq0(this.mAJg - a, this.SAJr - a, true, true);
         }
 
-        public override AAfl.fAfK.iqrn cFNd()
+        public override AAfl.ShapePath.PathSegment cFNd()
         {
-            return new AAfl.fAfK.wqga(this.mAJg, this.SAJr);
+            return new AAfl.ShapePath.LineSegment(this.mAJg, this.SAJr);
         }
 
         public override pA5n IFNm()

@@ -4,25 +4,25 @@ namespace hAx
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
 
-    public abstract class QAs : Tto.ftY
+    public abstract class QAs : Tto.JnPProvider
     {
         protected readonly nfA.afH I7k;
         protected string j73;
-        protected ox7b.Jx7R t71;
+        protected ox7b.IImage t71;
         protected VnM.jni I7K;
         protected VnM.jni J7Q;
 
         [SpecialName]
-        protected abstract cxuS.UxuM jCMb();
+        protected abstract global::Quaratia.SizeD jCMb();
 
         [SpecialName]
         protected abstract int mCM3();
 
         [SpecialName]
-        protected abstract cxuS.UxuM TCMm();
+        protected abstract global::Quaratia.SizeD TCMm();
 
         [SpecialName]
-        protected abstract cxuS.UxuM NCM8();
+        protected abstract global::Quaratia.SizeD NCM8();
 
         [SpecialName]
         protected virtual int wCMO()
@@ -30,17 +30,17 @@ namespace hAx
             return 4;
         }
 
-        public VnM.jni r7a(string title, TtF.DtJ entry, int width, ox7b.Jx7R matcher = null)
+        public VnM.jni r7a(string title, TtF.CommunityLoginForQuaratia entry, int width, ox7b.IImage matcher = null)
         {
             VnM.jni row = new VnM.jni(false, 14.0, true, (IEnumerable<GnV.JnP>)null);
-            cxuS.UxuM iconSize = jCMb();
-            row.XsoH(new QxQd.SxQx(iconSize.Width, iconSize.Height));
+            global::Quaratia.SizeD iconSize = jCMb();
+            row.XsoH(new global::Quaratia.RectD(iconSize.Width, iconSize.Height));
             row.ksCD(false);
 
             VnM.jni textColumn = new VnM.jni(true, 2.0, true, (IEnumerable<GnV.JnP>)null);
             if (PUi.uUy.cTsN(title))
             {
-                V0H.H0d titleLabel = new V0H.H0d(title, nvU.jvX.kv34().yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                V0H.TextLabel titleLabel = new V0H.TextLabel(title, AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 textColumn.Es7T(titleLabel, true);
             }
 
@@ -53,7 +53,7 @@ namespace hAx
                 string name = entry.XvUk();
                 if (PUi.uUy.cTsN(name))
                 {
-                    V0H.H0d nameLabel = new V0H.H0d(name, nvU.jvX.kv34().yvN3().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                    V0H.TextLabel nameLabel = new V0H.TextLabel(name, AppRuntime.AppHost.Assets.yvN3().Pm5K(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                     if (nameLabel.Width > availableWidth)
                     {
                         // The full name stays reachable as a tooltip once the visible text is cut.
@@ -72,7 +72,7 @@ namespace hAx
                 string description = entry.vvUD();
                 if (PUi.uUy.cTsN(description))
                 {
-                    V0H.H0d descriptionLabel = new V0H.H0d(description, nvU.jvX.kv34().yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                    V0H.TextLabel descriptionLabel = new V0H.TextLabel(description, AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                     if (descriptionLabel.Width > availableWidth)
                     {
                         descriptionLabel.ToolTip = description;
@@ -97,19 +97,19 @@ namespace hAx
             return row;
         }
 
-        protected yO2.qOE<V0H.H0d> I7i(int height)
+        protected yO2.qOE<V0H.TextLabel> I7i(int height)
         {
-            yO2.qOE<V0H.H0d> result = new yO2.qOE<V0H.H0d>(null);
+            yO2.qOE<V0H.TextLabel> result = new yO2.qOE<V0H.TextLabel>(null);
             result.PsqS(true);
             result.Ssqp(true);
             result.Ys4w(false);
             result.isqa(false);
             result.Xs4M(false);
-            cxuS.UxuM iconSize = jCMb();
+            global::Quaratia.SizeD iconSize = jCMb();
             // The list is as wide as one icon plus the wCMO margin (4 unless overridden), with the
             // height the caller passes.
-            result.AsqZ(new QxQd.SxQx(iconSize.Width + wCMO(), (double)height));
-            result.XsoH(new QxQd.SxQx(0.0, 7.0));
+            result.AsqZ(new global::Quaratia.RectD(iconSize.Width + wCMO(), (double)height));
+            result.XsoH(new global::Quaratia.RectD(0.0, 7.0));
             return result;
         }
 
@@ -121,7 +121,7 @@ namespace hAx
                 Vertical = false,
             };
             result.Xsw0(wxDc.FxDB.bJku(32224));
-            result.XsoH(new QxQd.SxQx(0.0));
+            result.XsoH(new global::Quaratia.RectD(0.0));
             return result;
         }
 

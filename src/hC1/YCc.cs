@@ -2,7 +2,7 @@ using System;
 
 namespace hC1
 {
-	public class YCc : sO9.ROR
+	public class YCc : sO9.UIBase
 	{
 		public static readonly NrVy.prKz nYg0;
 

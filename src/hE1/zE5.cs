@@ -8,7 +8,7 @@ using Quaratia.Constants;
 
 namespace hE1
 {
-    public class zE5 : xEr.REI
+    public class zE5 : xEr.TreeEdit
     {
         public IxAction nvT6;
         object previousObject;
@@ -18,7 +18,7 @@ namespace hE1
             get
             {
                 // New data is read from a fixed key of the edit's value map.
-                return Fv00()[wxDc.FxDB.bJku(359722)];
+                return UndoState[wxDc.FxDB.bJku(359722)];
             }
         }
 
@@ -36,8 +36,8 @@ namespace hE1
             DvI.Yv1.ov1C(false);
             if (uCYv())
             {
-                Fv00()[wxDc.FxDB.bJku(359722)] = ((pxsC.gxsT)Kv0s().J01S(EditNode)).XCaG();
-                IFe.lFK node = Kv0s() as IFe.lFK;
+                UndoState[wxDc.FxDB.bJku(359722)] = ((pxsC.gxsT)Document.J01S(EditNode)).XCaG();
+                IFe.lFK node = Document as IFe.lFK;
                 if (node != null)
                 {
                     // A repeater is refreshed only when the action's event is its item load event.
@@ -51,8 +51,8 @@ namespace hE1
             else
             {
                 // Otherwise the new object is bound to the edit node directly.
-                Kv0s().WCa1(EditNode, NewObject);
-                Kv0s().I01N();
+                Document.WCa1(EditNode, NewObject);
+                Document.I01N();
             }
             base.Commit();
         }
@@ -79,12 +79,12 @@ namespace hE1
         {
             dvTp = false;
             // Undo rebinds the object stored through avTU.
-            Kv0s().WCa1(EditNode, this.xvTn());
+            Document.WCa1(EditNode, this.xvTn());
             if (zv0I())
             {
-                Kv0s().n01c(EventArgs.Empty);
+                Document.n01c(EventArgs.Empty);
             }
-            Kv0s().I01N();
+            Document.I01N();
             base.RollBack();
         }
     }

@@ -102,12 +102,12 @@ namespace hEV
 			this.gridMargin = value;
 		}
 
-		public void m7D1<TStyle>(trea.jreB<TStyle> collection) where TStyle : Vrr4.orrE
+		public void m7D1<TStyle>(trea.jreB<TStyle> collection) where TStyle : Vrr4.GroupElement
 		{
 			this.a7Du<TStyle>().oOaY(collection);
 		}
 
-		protected TEK.Bat<TStyle> a7Du<TStyle>() where TStyle : Vrr4.orrE
+		protected TEK.Bat<TStyle> a7Du<TStyle>() where TStyle : Vrr4.GroupElement
 		{
 			return (TEK.Bat<TStyle>)this.I7Di(PName.BASE_STYLE, false, -1.0);
 		}
@@ -195,9 +195,9 @@ namespace hEV
 			base.OnPaint(e);
 		}
 
-		public void o7Dl(Vrr4.orrE style)
+		public void o7Dl(Vrr4.GroupElement style)
 		{
-			foreach (qreK.OreN prop in style.Props)
+			foreach (qreK.PropertyValue prop in style.Props)
 			{
 				// Names that G2Us matches all belong to the single typeface row.
 				PName name = CiA.yig.G2Us(prop.Name) ? PName.TYPEFACE : prop.Name;
@@ -224,7 +224,7 @@ namespace hEV
 			return FHt.jHD.S2Eh<TEK.Waa>(fwf.Gwd.bYfb(this));
 		}
 
-		public Vrr4.orrE Style
+		public Vrr4.GroupElement Style
 		{
 			get
 			{
@@ -236,7 +236,7 @@ namespace hEV
 			}
 		}
 
-		public void K7Do(Vrr4.orrE style, bool applyTypeface = false)
+		public void K7Do(Vrr4.GroupElement style, bool applyTypeface = false)
 		{
 			// Handlers are detached from the old style before the field is replaced;
 			// DetachTypeface reads this.style, so this order matters.
@@ -261,7 +261,7 @@ namespace hEV
 			}
 			this.u7pG().Style = textStyle;
 			NrKX.CrKf typeface = textStyle.Typeface;
-			Trex.GreV<NrKX.CrKf> typefaceProp = qreK.OreN.Create<NrKX.CrKf>(PName.TYPEFACE, typeface, fraD.xraI.qESJ(137614));
+			Trex.GreV<NrKX.CrKf> typefaceProp = qreK.PropertyValue.Create<NrKX.CrKf>(PName.TYPEFACE, typeface, fraD.xraI.qESJ(137614));
 			typefaceProp.Overridden = typeface.xnPG(false);
 			this.u7pG().mOaG(typefaceProp, textStyle.Capabilities);
 			if (applyNow)
@@ -287,9 +287,9 @@ namespace hEV
 			textStyle.znc3().Tn5D(new EventHandler<C5a.j5B<PName>>(this.OnFontNameChanged));
 		}
 
-		protected virtual void cFEB(IEnumerable<qreK.OreN> props, Quaratia.Platform.Controls.Capabilities capabilities)
+		protected virtual void cFEB(IEnumerable<qreK.PropertyValue> props, Quaratia.Platform.Controls.Capabilities capabilities)
 		{
-			foreach (qreK.OreN prop in props)
+			foreach (qreK.PropertyValue prop in props)
 			{
 				TEK.Waa grid = this.I7Di(prop.Name, false, -1.0);
 				if (grid != null)
@@ -405,12 +405,12 @@ namespace hEV
 			}
 			else if (name == PName.BORDER_VISIBILITY)
 			{
-				XNt.CND element = new nNF.gN1(name);
+				XNt.PropertyEditorControl element = new nNF.gN1(name);
 				return new TEK.Jaz<TValue>(name, DfF.nf1.i2JE(label), element);
 			}
 			else if (name == PName.CORNER_VISIBILITY)
 			{
-				XNt.CND element = new WN7.kN5(name);
+				XNt.PropertyEditorControl element = new WN7.kN5(name);
 				return new TEK.Jaz<TValue>(name, DfF.nf1.i2JE(label), element);
 			}
 			else if (name == PName.IMAGE_FILTER)
@@ -693,7 +693,7 @@ namespace hEV
 			return mwt;
 		}
 
-		public static List<Uryc.xryt<TStyle>> w7Dw<TStyle>(IEnumerable<TStyle> styles, TStyle defaultStyle, bool includeNone = false) where TStyle : Vrr4.orrE
+		public static List<Uryc.xryt<TStyle>> w7Dw<TStyle>(IEnumerable<TStyle> styles, TStyle defaultStyle, bool includeNone = false) where TStyle : Vrr4.GroupElement
 		{
 			List<Uryc.xryt<TStyle>> items = FHt.jHD.c2ed<Uryc.xryt<TStyle>>(FHt.jHD.Select<TStyle, Uryc.xryt<TStyle>>(styles, new kHp.VHP<TStyle, Uryc.xryt<TStyle>>(style => new Uryc.xryt<TStyle>(style, style.Name, defaultStyle))));
 			if (includeNone)
@@ -736,7 +736,7 @@ namespace hEV
 			cwp.AwM row = new cwp.AwM(true, 0.0, true, (IEnumerable<Qw3.kwG>)null);
 			row.Vertical = false;
 			row.NYxC(11.0);
-			sO9.ROR wrapper = new sO9.ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			sO9.UIBase wrapper = new sO9.UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			wrapper.HorizontalAlignment = LayoutAlignment.Fit;
 			wrapper.VerticalAlignment = LayoutAlignment.Center;
 			cwp.AwM buttons = new cwp.AwM(true, 0.0, true, (IEnumerable<Qw3.kwG>)null);
@@ -772,7 +772,7 @@ namespace hEV
 
 		public readonly List<TEK.Waa> E7pQ;
 
-		private Vrr4.orrE style;
+		private Vrr4.GroupElement style;
 
 		private static readonly LineStyle[] allLineStyles = new LineStyle[]
 		{
@@ -833,7 +833,7 @@ namespace hEV
 				this.mOM7(content, LayoutAlignment.FitCenter);
 			}
 
-			protected Waa(PName name, string label, CNI.bN9 content, LayoutAlignment alignment = LayoutAlignment.Near) : this(name, label, LayoutAlignment.Near)
+			protected Waa(PName name, string label, CNI.PopupPropertyEditor content, LayoutAlignment alignment = LayoutAlignment.Near) : this(name, label, LayoutAlignment.Near)
 			{
 				this.rOMR(alignment);
 				this.mOM7(content.hUU, LayoutAlignment.FitCenter);
@@ -841,9 +841,9 @@ namespace hEV
 
 			protected abstract void aF8z(object sender, EventArgs e);
 
-			protected abstract qreK.OreN YF6o();
+			protected abstract qreK.PropertyValue YF6o();
 
-			public abstract void vF6l(qreK.OreN prop, Quaratia.Platform.Controls.Capabilities capabilities);
+			public abstract void vF6l(qreK.PropertyValue prop, Quaratia.Platform.Controls.Capabilities capabilities);
 
 			protected abstract void SF69();
 
@@ -859,7 +859,7 @@ namespace hEV
 
 			protected void mOM7(Qw3.kwG content, LayoutAlignment verticalAlignment = LayoutAlignment.FitCenter)
 			{
-				sO9.ROR wrapper = new sO9.ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz))
+				sO9.UIBase wrapper = new sO9.UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz))
 				{
 					HorizontalAlignment = this.qOMl(),
 					VerticalAlignment = verticalAlignment,
@@ -986,7 +986,7 @@ namespace hEV
 			{
 			}
 
-			protected da8(PName name, string label, CNI.bN9 content) : base(name, label, content, LayoutAlignment.Near)
+			protected da8(PName name, string label, CNI.PopupPropertyEditor content) : base(name, label, content, LayoutAlignment.Near)
 			{
 			}
 
@@ -1146,7 +1146,7 @@ namespace hEV
 				this.iOMN(false);
 			}
 
-			public override void vF6l(qreK.OreN prop, Quaratia.Platform.Controls.Capabilities capabilities)
+			public override void vF6l(qreK.PropertyValue prop, Quaratia.Platform.Controls.Capabilities capabilities)
 			{
 				this.SetProperty((Trex.GreV<TValue>)prop);
 				// The row is enabled only when a property is bound and the capabilities allow that
@@ -1154,7 +1154,7 @@ namespace hEV
 				this.VYLW(prop != null && Jrkg.lrkS.ycmc(capabilities, prop.Name, null));
 			}
 
-			protected override qreK.OreN YF6o()
+			protected override qreK.PropertyValue YF6o()
 			{
 				return this.eOMP();
 			}
@@ -1402,7 +1402,7 @@ namespace hEV
 			private Err8.rrra textStyle;
 		}
 
-		protected class Bat<TStyle> : TEK.Rac<Guid> where TStyle : Vrr4.orrE
+		protected class Bat<TStyle> : TEK.Rac<Guid> where TStyle : Vrr4.GroupElement
 		{
 			public Bat(PName name, string label, wWE.mWT comboBox, LayoutAlignment alignment, bool isLink = false) : this(name, label, comboBox, isLink, alignment)
 			{
@@ -1774,18 +1774,18 @@ namespace hEV
 			private readonly double units;
 		}
 
-		protected partial class CaO : TEK.da8<Orkk.drkA>
+		protected partial class CaO : TEK.da8<Orkk.AlignmentPair>
 		{
-			protected override Orkk.drkA Value
+			protected override Orkk.AlignmentPair Value
 			{
 				get
 				{
 					ValueTuple<int, int> alignment = this.yOaL.tGT7;
-					return new Orkk.drkA((LayoutAlignment)alignment.Item1, (LayoutAlignment)alignment.Item2);
+					return new Orkk.AlignmentPair((LayoutAlignment)alignment.Item1, (LayoutAlignment)alignment.Item2);
 				}
 				set
 				{
-					this.yOaL.tGT7 = new ValueTuple<int, int>((int)value.AcmJ, (int)value.ocm4);
+					this.yOaL.tGT7 = new ValueTuple<int, int>((int)value.Horizontal, (int)value.Vertical);
 				}
 			}
 
@@ -1888,7 +1888,7 @@ namespace hEV
 			{
 				GrVi.drVX value;
 				// A qrVY value is replaced with the control's current value before it is queued.
-				if (!(e.Value is jrVR.qrVY))
+				if (!(e.Value is jrVR.IndeterminateFill))
 				{
 					value = e.Value;
 				}
@@ -1899,7 +1899,7 @@ namespace hEV
 				this.yOMQ(value);
 			}
 
-			public override void vF6l(qreK.OreN prop, Quaratia.Platform.Controls.Capabilities capabilities)
+			public override void vF6l(qreK.PropertyValue prop, Quaratia.Platform.Controls.Capabilities capabilities)
 			{
 				base.vF6l(prop, capabilities);
 				if (prop != null)
@@ -1922,7 +1922,7 @@ namespace hEV
 				}
 				set
 				{
-					this.valueControl.sFr9(qreK.OreN.Create<TValue>(this.iOMq(), value, this.iOMq().ToString() + fraD.xraI.qESJ(207630)));
+					this.valueControl.sFr9(qreK.PropertyValue.Create<TValue>(this.iOMq(), value, this.iOMq().ToString() + fraD.xraI.qESJ(207630)));
 				}
 			}
 
@@ -1933,13 +1933,13 @@ namespace hEV
 				this.comboControl = control;
 			}
 
-			public Jaz(PName name, string label, CNI.bN9 control) : base(name, label, control)
+			public Jaz(PName name, string label, CNI.PopupPropertyEditor control) : base(name, label, control)
 			{
 				this.valueControl = control;
 				this.valueControl.tFvq(new EventHandler(this.QOMZ));
 			}
 
-			public Jaz(PName name, string label, XNt.CND control) : base(name, label, (Qw3.kwG)control, LayoutAlignment.Near)
+			public Jaz(PName name, string label, XNt.PropertyEditorControl control) : base(name, label, (Qw3.kwG)control, LayoutAlignment.Near)
 			{
 				this.valueControl = control;
 				this.valueControl.tFvq(new EventHandler(this.QOMZ));
@@ -1950,7 +1950,7 @@ namespace hEV
 			private readonly ON3.wNG comboControl;
 		}
 
-		protected class N8N : TEK.da8<Yl3.BlG>
+		protected class N8N : TEK.da8<Yl3.ImageAsset>
 		{
 			public nWe.TWr Info
 			{
@@ -1964,7 +1964,7 @@ namespace hEV
 				}
 			}
 
-			protected override Yl3.BlG Value
+			protected override Yl3.ImageAsset Value
 			{
 				get
 				{
@@ -2008,7 +2008,7 @@ namespace hEV
 				{
 					this.Info.uYl8(false);
 				}
-				Yl3.BlG? picked = uBJ.YBo.IO4d(true);
+				Yl3.ImageAsset? picked = uBJ.YBo.IO4d(true);
 				if (this.Info != null)
 				{
 					this.Info.uYl8(true);
@@ -2025,9 +2025,9 @@ namespace hEV
 			{
 				// Picking from the combo resets the colour to YYCz and commits at once; nothing
 				// happens if the colour already equals YYCz.
-				if (this.Value != Yl3.BlG.YYCz)
+				if (this.Value != Yl3.ImageAsset.YYCz)
 				{
-					this.Value = Yl3.BlG.YYCz;
+					this.Value = Yl3.ImageAsset.YYCz;
 					this.QOMZ(this, EventArgs.Empty);
 				}
 			}
@@ -2038,7 +2038,7 @@ namespace hEV
 
 			private nWe.TWr info;
 
-			private Yl3.BlG color;
+			private Yl3.ImageAsset color;
 		}
 	}
 }

@@ -52,13 +52,13 @@ namespace hGS
         /// Builds a fresh T, wires it to the diagram object and the context's action, then returns
         /// it as the requested interface.
         /// </summary>
-        public static tQX.VQp DtpP(Gxd9.MxdE diagramObject, tQX.VQp source, kbm.bbw context)
+        public static tQX.ElementBase DtpP(Gxd9.MxdE diagramObject, tQX.ElementBase source, kbm.bbw context)
         {
             var instance = new T();
             ((oeu.Ceq)instance).Hyl9(context.iMGV().dyZk());
             ((vaq.wa7)instance).DiagramObject = diagramObject;
             ((xTK.vTS)instance).Action = context.LMZo();
-            ((tQX.VQp)instance).cNR(context.iMGV());
+            ((tQX.ElementBase)instance).cNR(context.iMGV());
             return instance;
         }
     }

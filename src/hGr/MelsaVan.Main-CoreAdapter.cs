@@ -48,7 +48,7 @@ namespace hGr {
 
         private GnV.JnP RtAI(ICollection<string> ids, WidgetSpecificProps prop) {
             return new VnM.jni(true, 2d, true, new GnV.JnP[] {
-                new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(87660)), Ctj5, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+                new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(87660)), Ctj5, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             });
         }
 
@@ -62,7 +62,7 @@ namespace hGr {
                 x0g.Y0U.usto
             });
             layout.eshP(5d);
-            var valueLabel = new V0H.H0d("",
+            var valueLabel = new V0H.TextLabel("",
                 Ctj5,
                 AxStringAlignment.Near,
                 AxStringAlignment.Center,
@@ -88,7 +88,7 @@ namespace hGr {
             if (dtjN[valueLabel] != WidgetSpecificProps.PinToBrowser) {
                 return;
             }
-            var panels = LJz.CJm.Y0m7<DynamicPanel>(Widgets,
+            var panels = LJz.DiagramObjectExtensions.Y0m7<DynamicPanel>(Widgets,
                 Etjc[valueLabel]);
             var dialog = new qbu.Tbq(panels);
             if (dialog.Khp2() == AxDialogResult.OK) {
@@ -287,10 +287,10 @@ namespace hGr {
             });
             layout.NshR(4d);
             layout.cshi(18d);
-            V0H.H0d firstHeader = JbL.sbj.GMGm(hVv.VV2.DT1g(wxDc.FxDB.bJku(87822)),
+            V0H.TextLabel firstHeader = JbL.sbj.GMGm(hVv.VV2.DT1g(wxDc.FxDB.bJku(87822)),
                 false);
 
-            V0H.H0d secondHeader = JbL.sbj.GMGm(hVv.VV2.DT1g(wxDc.FxDB.bJku(87844)),
+            V0H.TextLabel secondHeader = JbL.sbj.GMGm(hVv.VV2.DT1g(wxDc.FxDB.bJku(87844)),
                 false);
 
             GnV.JnP hintBox = GtAd(ids,
@@ -432,7 +432,7 @@ namespace hGr {
                 qtA6().jtG8().NFg(null);
             }
 
-            if (jSk.kSN.hygT(Client.Editor.cMjt())) {
+            if (jSk.DiagramModeExtMethods.hygT(Client.Editor.cMjt())) {
                 return;
             }
 
@@ -472,9 +472,9 @@ namespace hGr {
 
                 // Every row but HasIxStyle gets a 15 left indent.
                 if (entry.Key != WidgetSpecificProps.HasIxStyle) {
-                    entry.Value.XsoH(new QxQd.SxQx(15d, 0d));
+                    entry.Value.XsoH(new global::Quaratia.RectD(15d, 0d));
                 } else {
-                    entry.Value.XsoH(new QxQd.SxQx(0d, 0d));
+                    entry.Value.XsoH(new global::Quaratia.RectD(0d, 0d));
                 }
 
                 rows.Fs70(index, entry.Value, true);
@@ -496,7 +496,7 @@ namespace hGr {
                 // When the group has more than one row, the last row gets bottom padding: 11 after
                 // HasIxStyle, else 13. The first row's bottom padding is reset to 0.
                 if (lastRow != firstRow) {
-                    lastRow.XsoH(new QxQd.SxQx(
+                    lastRow.XsoH(new global::Quaratia.RectD(
                         lastRow.pso9().Left,
                         lastRow.pso9().Top,
                         lastRow.pso9().Right,
@@ -505,7 +505,7 @@ namespace hGr {
                             ? 11
                             : 13));
                     if (firstRow != null) {
-                        firstRow.XsoH(new QxQd.SxQx(
+                        firstRow.XsoH(new global::Quaratia.RectD(
                             firstRow.pso9().Left,
                             firstRow.pso9().Top,
                             firstRow.pso9().Right,

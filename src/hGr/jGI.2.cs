@@ -15,7 +15,7 @@ using PM6;
 using Eff;
 using ugr;
 using ix7i;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using NcI;
 using Vp0;
 using cEZ;
@@ -181,7 +181,7 @@ namespace hGr
         private IEnumerable<oJ2> dtpj(ICollection<string> types)
         {
             // When the types include this one, widgets are drawn from Ptj7 instead of Widgets.
-            return types.Contains(FxDB.bJku(18186)) ? CJm.E0mD(Ptj7, types) : CJm.E0mD(Widgets, types);
+            return types.Contains(FxDB.bJku(18186)) ? DiagramObjectExtensions.E0mD(Ptj7, types) : DiagramObjectExtensions.E0mD(Widgets, types);
         }
         /// <summary>
         /// Returns the value shared by every item, or fallback when the items disagree or there are
@@ -218,7 +218,7 @@ namespace hGr
             }
         }
 
-        private void jtXw(Og1<ICollection<string>> action, ICollection<string> types)
+        private void jtXw(Callback<ICollection<string>> action, ICollection<string> types)
         {
             if (ytj0())
             {
@@ -262,7 +262,7 @@ namespace hGr
         /// The factory is called only after the ytj0 check passes, so no command is built when
         /// changes are not allowed.
         /// </summary>
-        private void TtXM(YgZ<LcP> commandFactory)
+        private void TtXM(Producer<LcP> commandFactory)
         {
             if (ytj0())
             {

@@ -10,7 +10,7 @@ using Bxsc;
 using bxAi;
 using C20;
 using cEZ;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using CxA6;
 using d01;
 using Eff;
@@ -28,14 +28,14 @@ using norratra;
 using LJz;
 using lvt;
 using MV9;
-using nvU;
+using AppRuntime;
 using nxAg;
 using oEe;
 using ox7b;
 using PM6;
 using pxAF;
 using pxsC;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using RES;
 using rxAc;
 using szl;
@@ -43,7 +43,7 @@ using Tto;
 using V0H;
 using VJc;
 using Vp0;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using wRW;
 using wxDc;
@@ -103,9 +103,9 @@ namespace hGr
       row.Es7T((JnP) linkButton, true);
       this.Etjc[(JnP) row] = widgetIds;
       this.dtjN[(JnP) row] = WidgetSpecificProps.ListItems;
-      H0d h0d = new H0d("", (gxAJ) null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      TextLabel h0d = new TextLabel("", (gxAJ) null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       h0d.Font = jGI.Ctj5;
-      H0d summaryLabel = h0d;
+      TextLabel summaryLabel = h0d;
       row.Es7T((JnP) summaryLabel, true);
       linkButton.osDP(new EventHandler<a2t>(this.vtXl));
       return (JnP) row;
@@ -117,7 +117,7 @@ namespace hGr
       vxqL scrollPosition = Host.GCG9();
       // The scroll position is saved before the editor dialog runs and restored after the widgets
       // are refreshed. This keeps the panel from jumping while it rebuilds.
-      new Tj3(CJm.Y0m7<ListObject>(Widgets, this.Etjc[((wfO) sender).LsoI()]), DiagramEditor).Khp2();
+      new Tj3(DiagramObjectExtensions.Y0m7<ListObject>(Widgets, this.Etjc[((wfO) sender).LsoI()]), DiagramEditor).Khp2();
       DiagramEditor.fMUp(widgets, false, true);
       Host.NCGf(scrollPosition);
     }
@@ -126,9 +126,9 @@ namespace hGr
     /// Shows the shared options only when every selected list has the same options in the same
     /// order. Any difference in count or text leaves the label blank.
     /// </summary>
-    private void ntXZ(H0d label, ICollection<string> widgetIds)
+    private void ntXZ(TextLabel label, ICollection<string> widgetIds)
     {
-      List<ListObject> lists = zgc.ITqD<ListObject>(CJm.Y0m7<ListObject>(Widgets, widgetIds));
+      List<ListObject> lists = zgc.ITqD<ListObject>(DiagramObjectExtensions.Y0m7<ListObject>(Widgets, widgetIds));
       if (!zgc.PTqx<ListObject>(lists))
       {
         label.Text = "";
@@ -160,7 +160,7 @@ namespace hGr
           }
         }
       }
-      H0d target = label;
+      TextLabel target = label;
       string text;
       // An empty common option list shows the localized text for the empty string instead of a
       // blank label.
@@ -185,18 +185,18 @@ namespace hGr
     /// </summary>
     private void MtXb(wfO button, ICollection<string> widgetIds)
     {
-      IEnumerable<VectorShape> shapes = CJm.Y0m7<VectorShape>(Widgets, widgetIds);
+      IEnumerable<VectorShape> shapes = DiagramObjectExtensions.Y0m7<VectorShape>(Widgets, widgetIds);
       int shapeKey = jtpL<int, VectorShape>(0, shapes, new igb<VectorShape, int>(jGI.mu.ecf.efd));
       bool isCustomShape = shapeKey == 300;
       // When exactly one widget is selected and it is a custom shape (key 300), its own control
       // points are drawn. Such an icon is never cached, because its drawing depends on that widget
       // and not only on the key.
       bool drawSingleShape = zgc.Count(Widgets) == 1 & isCustomShape;
-      Jx7R icon = jGI.Ctj2[shapeKey];
+      IImage icon = jGI.Ctj2[shapeKey];
       if (icon == null | drawSingleShape)
       {
         jx7C canvas;
-        Jx7R bitmap = jvX.ev3i().iCx8(new UxuM(16.0, 16.0), LineHeightOptions.Browser, out canvas, false, true);
+        IImage bitmap = AppHost.ev3i().iCx8(new UxuM(16.0, 16.0), LineHeightOptions.Browser, out canvas, false, true);
         try
         {
           if (!drawSingleShape)
@@ -220,7 +220,7 @@ namespace hGr
         jx7C largeCanvas;
         // Second pass at 32x32 with a 32x30 drawing rectangle. Its result is kept only for
         // cacheable keys, and only in Jtjf under icon.Name.
-        Jx7R largeBitmap = jvX.ev3i().iCx8(new UxuM(32.0, 32.0), LineHeightOptions.Browser, out largeCanvas, false, true);
+        IImage largeBitmap = AppHost.ev3i().iCx8(new UxuM(32.0, 32.0), LineHeightOptions.Browser, out largeCanvas, false, true);
         try
         {
           if (!drawSingleShape)
@@ -252,23 +252,23 @@ namespace hGr
       if (!((gxsT) b != null))
         return;
       MxAy fill = new MxAy(NxAU.gmHA());
-      List<FxAB> points = zgc.ITqD<FxAB>(zgc.Select<List<lxAZ>, FxAB>((IEnumerable<List<lxAZ>>) ((VectorShape) b).MultipleControlPoints(0.0), new igb<List<lxAZ>, FxAB>(closure.ehk)));
-      foreach (FxAB point in points)
+      List<PathData> points = zgc.ITqD<PathData>(zgc.Select<List<lxAZ>, PathData>((IEnumerable<List<lxAZ>>) ((VectorShape) b).MultipleControlPoints(0.0), new igb<List<lxAZ>, PathData>(closure.ehk)));
+      foreach (PathData point in points)
         ((jx7C) a).gCy3(fill, point);
-      foreach (FxAB point in points)
+      foreach (PathData point in points)
       {
         NxAU color = HtN.avcn().FvEt();
         ((jx7C) a).tCyd(color.lm7n(1.0), point);
       }
     }
 
-    Jx7R yx7y.this[string key] => throw new NotSupportedException();
+    IImage yx7y.this[string key] => throw new NotSupportedException();
 
     /// <summary>
     /// Throws KeyNotFoundException for a key whose large icon has not been cached yet. The scale
     /// argument b is ignored.
     /// </summary>
-    public Jx7R GetHiDpiImage(string a, int b = 2) => jGI.Jtjf[a];
+    public IImage GetHiDpiImage(string a, int b = 2) => jGI.Jtjf[a];
 
     private void ftX7(jx7C canvas, int shapeType, Qxqy rect)
     {
@@ -288,7 +288,7 @@ namespace hGr
       renderer.iCh4();
       IxqF.nxqJ target = new IxqF.nxqJ(canvas);
       NxAU color = HtN.avcn().FvEt();
-      renderer.vWsv(target, color.lm7n(1.0), RmP.isLd, null, false, false);
+      renderer.vWsv(target, color.lm7n(1.0), ImageAsset.isLd, null, false, false);
     }
 
     private JnP jtXo(ICollection<string> widgetIds, string text)
@@ -305,7 +305,7 @@ namespace hGr
       });
       h05.eshP(5.0);
       d01.H05 grid = h05;
-      H0d h0d = new H0d("", jGI.Ctj5, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      TextLabel h0d = new TextLabel("", jGI.Ctj5, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       wfO wfO = new wfO(text, ControlSize.Regular, true, true, ControlContext.Panel);
       this.Etjc[(JnP) h0d] = widgetIds;
       this.dtjN[(JnP) h0d] = WidgetSpecificProps.ShapeReferencePage;
@@ -319,7 +319,7 @@ namespace hGr
       // The page label is the second child of the grid, index 1, after the button, as added in
       // jtXo. Its Etjc entry gives the shapes to edit.
       JnP pageLabel = ((wfO) sender).LsoI().Js7m(1);
-      IEnumerable<VectorShape> shapes = CJm.Y0m7<VectorShape>(Widgets, this.Etjc[pageLabel]);
+      IEnumerable<VectorShape> shapes = DiagramObjectExtensions.Y0m7<VectorShape>(Widgets, this.Etjc[pageLabel]);
       vxqL scrollPosition = Host.GCG9();
       jGI.ctXd(DiagramEditor, shapes);
       Host.NCGf(scrollPosition);
@@ -333,7 +333,7 @@ namespace hGr
     {
       List<VectorShape> list = zgc.ITqD<VectorShape>(b);
       Guid selectedPageId = jtpL<Guid, VectorShape>(Guid.Empty, list, new igb<VectorShape, Guid>(jGI.mu.ecf.efe));
-      PRD prd = new PRD((FJB) (object) list[0].uCEn(), selectedPageId, false);
+      PRD prd = new PRD((ProjectDocument) (object) list[0].uCEn(), selectedPageId, false);
       if (prd.Khp2() == AxDialogResult.OK)
         jGI.ftXy(a, new yEM(list, prd.gMif(), new igb<VectorShape, Guid>(jGI.mu.ecf.eff), new agl<VectorShape, Guid>(jGI.mu.ecf.efg)), true);
     }
@@ -347,7 +347,7 @@ namespace hGr
     {
       List<Screenshot> list = zgc.ITqD<Screenshot>(b);
       Guid selectedPageId = jtpL<Guid, Screenshot>(Guid.Empty, list, new igb<Screenshot, Guid>(jGI.mu.ecf.efi));
-      FJB root = (FJB) (object) list[0].uCEn();
+      ProjectDocument root = (ProjectDocument) (object) list[0].uCEn();
       PRD prd = new PRD(root, selectedPageId, true);
       if (prd.Khp2() != AxDialogResult.OK)
         return;
@@ -396,10 +396,10 @@ namespace hGr
 
     public static void UtXF(object a, object b)
     {
-      C2k target = a as C2k;
+      VariableEventArgs target = a as VariableEventArgs;
       if (target is null)
         return;
-      target.FvgM(true);
+      target.Value = true;
       ((JnP) b).Focus();
     }
 
@@ -416,17 +416,17 @@ namespace hGr
       // Registered under HasIxStyle so that the style editor is refreshed with the selected
       // widgets.
       this.dtjN[(JnP) styleEditor] = WidgetSpecificProps.HasIxStyle;
-      H0d h0d = new H0d("", (gxAJ) null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      TextLabel h0d = new TextLabel("", (gxAJ) null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       h0d.JvrU(ControlSize.Micro);
       h0d.Text = VV2.DT1g(FxDB.bJku(87054));
       h0d.Qs8T(true);
       h0d.VerticalAlignment = AxStringAlignment.Center;
       h0d.XsoH(new SxQx(15.0, 0.0, 15.0, 5.0));
-      H0d header = h0d;
-      ftY ftY = new ftY(LayoutAlignment.Far, LayoutAlignment.Center, new SxQx());
+      TextLabel header = h0d;
+      JnPProvider ftY = new JnPProvider(LayoutAlignment.Far, LayoutAlignment.Center, new SxQx());
       ftY.XsoH(new SxQx(15.0, 0.0, 15.0, 0.0));
       ftY.Content = styleEditor.ftph();
-      ftY footer = ftY;
+      JnPProvider footer = ftY;
       panel.ks7M(new JnP[3]{ (JnP) header, (JnP) styleEditor, (JnP) footer });
       return (JnP) panel;
     }

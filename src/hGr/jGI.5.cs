@@ -26,7 +26,7 @@ namespace hGr
             if (b == WidgetSpecificProps.ShapeReferencePage)
             {
                 // Only relevant when the element at index 1 carries non-blank text.
-                return !PUi.uUy.hTsc(((V0H.H0d)a.Js7m(1)).Text);
+                return !PUi.uUy.hTsc(((V0H.TextLabel)a.Js7m(1)).Text);
             }
 
             if (b == WidgetSpecificProps.AssignSubmit)
@@ -103,7 +103,7 @@ namespace hGr
 
         private IDisposable ItAe()
         {
-            return RUk.lUN.kTWc(new ugr.Og1<bool>(jtAY), this.ctjU);
+            return RUk.lUN.kTWc(new ugr.Callback<bool>(jtAY), this.ctjU);
         }
     }
 }

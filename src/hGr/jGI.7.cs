@@ -70,10 +70,10 @@ namespace hGr
 			mtje.Add(WidgetSpecificProps.HasIxStyle);
 			jGI.MtjE = mtje;
 			// Creates one shared instance used by every editor of this type.
-			jGI.QtjC = new QxQd.SxQx(0.0, 10.0);
-			jGI.Ctj2 = new sPO.LPv<int, ox7b.Jx7R>();
-			jGI.Jtjf = new sPO.LPv<string, ox7b.Jx7R>();
-			jGI.Ctj5 = nvU.jvX.kv34().yvN3();
+			jGI.QtjC = new global::Quaratia.RectD(0.0, 10.0);
+			jGI.Ctj2 = new sPO.LPv<int, ox7b.IImage>();
+			jGI.Jtjf = new sPO.LPv<string, ox7b.IImage>();
+			jGI.Ctj5 = AppRuntime.AppHost.Assets.yvN3();
 		}
 
 		public static void gtAc(object sender, IEnumerable<YJv.oJ2> widgets)
@@ -300,10 +300,10 @@ namespace hGr
 				this.Vertical = false;
 				this.zsCZ(11.0);
 				y0m.v0w iconBox = new y0m.v0w();
-				iconBox.Csmq(new cxuS.UxuM(16.0, 16.0));
+				iconBox.Csmq(new global::Quaratia.SizeD(16.0, 16.0));
 				iconBox.zssn(true);
 				this.icon = iconBox;
-				Tto.ftY panel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+				Tto.JnPProvider panel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
 				panel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
 				panel.ksoA(300.0);
 				VnM.jni row = new VnM.jni(true, 0.0, true, null);
@@ -322,7 +322,7 @@ namespace hGr
 				panel.Es7T(row, true);
 				this.ks7M(new GnV.JnP[]
 				{
-					new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(41460)), jGI.Ctj5, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
+					new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(41460)), jGI.Ctj5, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
 					this.yyVm(),
 					panel
 				});
@@ -358,7 +358,7 @@ namespace hGr
 			/// One control shared by image import, frame preview and expand/collapse; the prop
 			/// decides what a value change does.
 			/// </summary>
-			public KD7(jGI editor, ICollection<string> widgetIds, WidgetSpecificProps prop, cxuS.UxuM size, bool expand = false): base(editor, widgetIds)
+			public KD7(jGI editor, ICollection<string> widgetIds, WidgetSpecificProps prop, global::Quaratia.SizeD size, bool expand = false): base(editor, widgetIds)
 			{
 				VxDz.txDm.oWct5B();
 				this.qyV1 = expand;
@@ -368,7 +368,7 @@ namespace hGr
 				dOs.q0z picker = new dOs.q0z(false);
 				this.pyVQ = picker.Qsmn;
 				this.SyVk().Csmq(size);
-				Tto.ftY panel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+				Tto.JnPProvider panel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
 				panel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 				panel.ksoA(300.0);
 				this.SyVk().psmQ(new EventHandler(this.OnValueChanged));
@@ -440,7 +440,7 @@ namespace hGr
 				if (prop == WidgetSpecificProps.FramePreview)
 				{
 					// Sends the picked value to every edited widget through the shared helper.
-					this.Editor.mtpz<BmV.RmP>(new Hg3.agl<ICollection<string>, BmV.RmP>(gM2.bM9.eyWv), this.RyVy(), this.SyVk().tsmi());
+					this.Editor.mtpz<BmV.ImageAsset>(new Hg3.agl<ICollection<string>, BmV.ImageAsset>(gM2.bM9.eyWv), this.RyVy(), this.SyVk().tsmi());
 					return;
 				}
 				if (prop == WidgetSpecificProps.ExpandCollapse)
@@ -459,7 +459,7 @@ namespace hGr
 			private void OnPickClicked(object sender, EventArgs e)
 			{
 				// When no image is returned, the current value stays as it is.
-				BmV.RmP? image = hKg.eKU.OyKP(true);
+				BmV.ImageAsset? image = hKg.eKU.OyKP(true);
 				if (image != null)
 				{
 					this.SyVk().csmg(image.Value);

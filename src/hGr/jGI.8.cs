@@ -23,7 +23,7 @@ namespace hGr
 
             private void syVR(object sender, EventArgs e)
             {
-                SyVk().csmg(BmV.RmP.isLd);
+                SyVk().csmg(BmV.ImageAsset.isLd);
             }
         }
 
@@ -33,7 +33,7 @@ namespace hGr
 
             internal l4D.R4e oyVZ() => imageOptions;
 
-            public VDq(jGI editor, ICollection<string> names, Quaratia.Platform.Controls.WidgetSpecificProps widgetProps, cxuS.UxuM spec, bool showOutline = false)
+            public VDq(jGI editor, ICollection<string> names, Quaratia.Platform.Controls.WidgetSpecificProps widgetProps, global::Quaratia.SizeD spec, bool showOutline = false)
                 : base(editor, names, widgetProps, spec, showOutline)
             {
                 // A second KD7 with the same arguments as the base, placed in this panel's own
@@ -53,7 +53,7 @@ namespace hGr
                 Editor.TtXM(() =>
                 {
                     var alignment = oyVZ().FhYh.WMHo;
-                    var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.CJm.Y0m7<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
+                    var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
                     // The edit is created before the loop changes the shapes. Keep this order so
                     // it is built while the shapes still hold their previous values.
                     var edit = new eh0.dht(shapes, false, null);
@@ -69,7 +69,7 @@ namespace hGr
                     // Maps the selected index of shYw to its value in JhYt. The two must stay the
                     // same length and order.
                     var repeat = oyVZ().JhYt[oyVZ().shYw.isk4()];
-                    var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.CJm.Y0m7<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
+                    var shapes = Wgh.zgc.ITqD<Quaratia.DocumentModel.Objects.VectorShape>(LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.VectorShape>(Editor.Widgets, RyVy()));
                     var edit = new eh0.dht(shapes, false, null);
                     foreach (var shape in shapes)
                         shape.I0MJ(Quaratia.Constants.PName.IMAGE_REPEAT, repeat, true, true);
@@ -110,7 +110,7 @@ namespace hGr
                 stylesPanel = new VnM.jni(true, 0.0, true);
                 stylesPanel.zsCZ(17.0);
                 // Left padding of 20 indents the style options under the expanded toggle.
-                stylesPanel.XsoH(new QxQd.SxQx(20.0, 0.0, 0.0, 0.0));
+                stylesPanel.XsoH(new global::Quaratia.RectD(20.0, 0.0, 0.0, 0.0));
                 VnM.jni linkPanel = new VnM.jni(true, 0.0, true);
                 linkPanel.Vertical = false;
                 linkPanel.zsCZ(11.0);
@@ -127,8 +127,8 @@ namespace hGr
                 VnM.jni iconPanel = new VnM.jni(true, 0.0, true);
                 iconPanel.zsCZ(17.0);
                 // Both icon pickers use a 9x9 size and differ only in the showOutline flag.
-                plainIcons = new KD7(Editor, RyVy(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new cxuS.UxuM(09.0, 09.0), false);
-                outlinedIcons = new KD7(Editor, RyVy(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new cxuS.UxuM(09.0, 09.0), true);
+                plainIcons = new KD7(Editor, RyVy(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new global::Quaratia.SizeD(09.0, 09.0), false);
+                outlinedIcons = new KD7(Editor, RyVy(), Quaratia.Platform.Controls.WidgetSpecificProps.ExpandCollapse, new global::Quaratia.SizeD(09.0, 09.0), true);
                 linkPanel.ks7M(firstStyleLink, secondStyleLink);
                 iconPanel.ks7M(plainIcons, outlinedIcons);
                 stylesPanel.ks7M(linkPanel, iconPanel);
@@ -177,7 +177,7 @@ namespace hGr
                 infoButton.IsEh(norratra.HtN.Current.tvSP());
                 infoButton.BsG8(false);
                 infoBox = new JA1.aA5(Editor.Client, false, true);
-                infoBox.ssxQ(new Vxq4.vxqL(0.0, 20.0));
+                infoBox.ssxQ(new global::Geometry.Vector2D(0.0, 20.0));
                 infoBox.qsxc(infoButton);
                 infoBox.WsxL(true);
 
@@ -186,7 +186,7 @@ namespace hGr
                 infoButton.osDP(NyVS);
                 infoButton.qsEc(NyVS);
 
-                ks7M(new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(204032)), Ctj5, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), infoButton);
+                ks7M(new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(204032)), Ctj5, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), infoButton);
             }
             private void NyVS(object sender, EventArgs e)
             {

@@ -403,12 +403,12 @@ namespace hGr
 				return obj.SubmitButton;
 			}
 
-			internal RmP egx(ImageBox obj)
+			internal ImageAsset egx(ImageBox obj)
 			{
 				return obj.Image;
 			}
 
-			internal RmP egy(VectorShape obj)
+			internal ImageAsset egy(VectorShape obj)
 			{
 				return obj.Image;
 			}
@@ -418,7 +418,7 @@ namespace hGr
 			/// </summary>
 			internal bool egz(ImageBox obj)
 			{
-				RmP image = obj.Image;
+				ImageAsset image = obj.Image;
 				return image.rsjL();
 			}
 
@@ -427,12 +427,12 @@ namespace hGr
 				return obj.RootShowPlusMinus;
 			}
 
-			internal RmP ehb(TreeNodeObject obj)
+			internal ImageAsset ehb(TreeNodeObject obj)
 			{
 				return obj.RootPlusImage;
 			}
 
-			internal RmP ehc(TreeNodeObject obj)
+			internal ImageAsset ehc(TreeNodeObject obj)
 			{
 				return obj.RootMinusImage;
 			}
@@ -442,7 +442,7 @@ namespace hGr
 				return obj.MenuPadding;
 			}
 
-			internal RmP ehe(TreeNodeObject obj)
+			internal ImageAsset ehe(TreeNodeObject obj)
 			{
 				return obj.IconImageBox.Image;
 			}
@@ -523,7 +523,7 @@ namespace hGr
 			/// Renders the path into the captured rectangle at scale 1.0 using border-box sizing;
 			/// the 0.0 and 0.5 arguments are passed through unchanged.
 			/// </summary>
-			internal FxAB ehk(List<lxAZ> vectorPath)
+			internal PathData ehk(List<lxAZ> vectorPath)
 			{
 				return VectorShape.GetRenderPaths(vectorPath, new SxqM(rect, 0.0), 1.0, BoxModel.BorderBox, 0.5);
 			}

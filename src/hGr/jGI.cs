@@ -21,7 +21,7 @@ namespace hGr
         private BGh.EGc rootGroup;
         private mG9.HGE defaultGroup;
         private VnM.jni spacerPanel;
-        private static readonly QxQd.SxQx sharedSettings;
+        private static readonly global::Quaratia.RectD sharedSettings;
         private readonly hdw.Xdn client;
         private Jr9.brh<YJv.oJ2> expandedWidgets = new Jr9.brh<YJv.oJ2>();
         private Jr9.brh<YJv.oJ2> widgetList = new Jr9.brh<YJv.oJ2>();
@@ -32,8 +32,8 @@ namespace hGr
         private Eff.wfO auxiliary2;
         private Eff.wfO auxiliary3;
         private Eff.wfO auxiliary4;
-        private static readonly sPO.LPv<int, ox7b.Jx7R> idLookup;
-        private static readonly sPO.LPv<string, ox7b.Jx7R> nameLookup;
+        private static readonly sPO.LPv<int, ox7b.IImage> idLookup;
+        private static readonly sPO.LPv<string, ox7b.IImage> nameLookup;
         private static readonly pxAF.gxAJ sharedFormat;
         private static readonly ControlSize defaultSize;
         public readonly Dictionary<GnV.JnP, ICollection<string>> Etjc = new Dictionary<GnV.JnP, ICollection<string>>();
@@ -144,7 +144,7 @@ namespace hGr
         /// Remembers the first editor whose psok() result contains the argument, or null when none
         /// does, so a failed lookup never leaves an old match behind.
         /// </summary>
-        public bool qtp2(Vxq4.vxqL a)
+        public bool qtp2(global::Geometry.Vector2D a)
         {
             foreach (YGy.wGb item in ttpF())
             {
@@ -367,7 +367,7 @@ namespace hGr
                 }
                 else
                 {
-                    foreach (YJv.oJ2 widget in LJz.CJm.d0mF(value, true))
+                    foreach (YJv.oJ2 widget in LJz.DiagramObjectExtensions.d0mF(value, true))
                     {
                         expandedWidgets.Add(widget);
                     }

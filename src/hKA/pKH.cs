@@ -73,9 +73,9 @@ namespace hKA
 
 		private double scale;
 
-		private cxuS.UxuM size;
+		private global::Quaratia.SizeD size;
 
-		private Vxq4.vxqL position;
+		private global::Geometry.Vector2D position;
 
 		private readonly IEnumerable<pM1.mM5.UWK> zones;
 
@@ -116,25 +116,25 @@ namespace hKA
 		private Ppf.opO Client => Editor.Client;
 
 		[SpecialName]
-		protected cxuS.UxuM Qyk5()
+		protected global::Quaratia.SizeD Qyk5()
 		{
 			return size;
 		}
 
 		[SpecialName]
-		private void SetSize(cxuS.UxuM value)
+		private void SetSize(global::Quaratia.SizeD value)
 		{
 			size = value;
 		}
 
 		[SpecialName]
-		protected Vxq4.vxqL rykN()
+		protected global::Geometry.Vector2D rykN()
 		{
 			return position;
 		}
 
 		[SpecialName]
-		private void SetPosition(Vxq4.vxqL value)
+		private void SetPosition(global::Geometry.Vector2D value)
 		{
 			position = value;
 		}
@@ -201,7 +201,7 @@ namespace hKA
 		{
 			Ws7G(true);
 			rykA(1.0);
-			SetSize(new cxuS.UxuM(0.02, 0.0));
+			SetSize(new global::Quaratia.SizeD(0.02, 0.0));
 		}
 
 		/// <summary>
@@ -211,7 +211,7 @@ namespace hKA
 		protected virtual void LCSg(Ix7j.jx7C g1, pM1.mM5.UWK zone)
 		{
 			string text = PUi.uUy.GTmq(zone.Value);
-			cxuS.UxuM uxuM = g1.XCxp(text, my3w, 65000.0, true);
+			global::Quaratia.SizeD uxuM = g1.XCxp(text, my3w, 65000.0, true);
 			gxqi.Qxqy a = new gxqi.Qxqy(4.0, 1.0, uxuM.Width + 4.0, uxuM.Height);
 			nxAg.NxAU n = zone.Color.imoM(norratra.HtN.avcn().PCer(), 0.5);
 			g1.fCxL(text, my3w, n.Pm7S(), a);
@@ -237,9 +237,9 @@ namespace hKA
 			}
 		}
 
-		public virtual void qCSW(Vxq4.vxqL pos)
+		public virtual void qCSW(global::Geometry.Vector2D pos)
 		{
-			SetPosition(pos.LWhD(0, MidpointRounding.AwayFromZero));
+			SetPosition(pos.Round(0, MidpointRounding.AwayFromZero));
 		}
 
 		[SpecialName]
@@ -280,7 +280,7 @@ namespace hKA
 		{
 			if (e.HvP5() == Quaratia.Platform.AxMouseButtons.Right)
 			{
-				Vxq4.vxqL n = vsDY(e.Location);
+				global::Geometry.Vector2D n = vsDY(e.Location);
 				Client.ShowContextMenu(Client.DCA6().UW5N(), n);
 			}
 			base.qC2J(e);
@@ -302,7 +302,7 @@ namespace hKA
 
 		static pKH()
 		{
-			my3w = nvU.jvX.kv34().ovNQ();
+			my3w = AppRuntime.AppHost.Assets.ovNQ();
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace hN5c
     private readonly oOIL.zOIq horizontalRadio;
     private readonly oOIL.zOIq bothRadio;
     private readonly tOxm.jOxd easingDropdown;
-    private readonly mUmu.QUmS durationInput;
+    private readonly mUmu.NumericTextBox durationInput;
     private hOM0.wOMe container;
 
     private IxScrollToWidgetAction ScrollAction => (IxScrollToWidgetAction) this.JNDL;
@@ -32,7 +32,7 @@ namespace hN5c
       this.horizontalRadio = FNaU.aNa1.tNaw(HU1M.scroll_horizontal, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184902)));
       this.verticalRadio = FNaU.aNa1.tNaw(HU1M.scroll_vertical, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184930)));
       this.bothRadio = FNaU.aNa1.tNaw(HU1M.scroll_both, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(184954)));
-      POUh.aOUm directionGroup = FNaU.aNa1.CNat(new oOIL.zOIq[3]
+      POUh.SimpleButtonGroup directionGroup = FNaU.aNa1.CNat(new oOIL.zOIq[3]
       {
         this.horizontalRadio,
         this.verticalRadio,

@@ -24,21 +24,21 @@ namespace hNW5
 
 		private jOxd presetDropDown;
 
-		private QUmS columnCountInput;
+		private NumericTextBox columnCountInput;
 
-		private QUmS columnWidthInput;
+		private NumericTextBox columnWidthInput;
 
-		private QUmS columnGutterInput;
+		private NumericTextBox columnGutterInput;
 
-		private QUmS columnMarginInput;
+		private NumericTextBox columnMarginInput;
 
-		private QUmS rowCountInput;
+		private NumericTextBox rowCountInput;
 
-		private QUmS rowHeightInput;
+		private NumericTextBox rowHeightInput;
 
-		private QUmS rowGutterInput;
+		private NumericTextBox rowGutterInput;
 
-		private QUmS rowMarginInput;
+		private NumericTextBox rowMarginInput;
 
 		private IUwm optionCheckBox;
 
@@ -101,75 +101,75 @@ namespace hNW5
 
 			cUl4 columnsGroup = new cUl4();
 			columnsGroup.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(117360));
-			columnsGroup.zUlz(new OAW4(0.0, 10.0, 0.0, 10.0));
+			columnsGroup.zUlz(new BoundingBox(0.0, 10.0, 0.0, 10.0));
 
-			fUWM columnsGrid = new fUWM();
-			columnsGrid.bUWD(new OU0J[4]
+			GridDefinition columnsGrid = new GridDefinition();
+			columnsGrid.bUWD(new GridSize[4]
 			{
-				OU0J.VUWy,
-				OU0J.VUWy,
-				OU0J.VUWy,
-				OU0J.VUWy
+				GridSize.VUWy,
+				GridSize.VUWy,
+				GridSize.VUWy,
+				GridSize.VUWy
 			});
 			// The second grid column, which holds the inputs, is set with 60 as its first
 			// argument, so each input column is sized alongside its labels.
-			columnsGrid.iUWR(new OU0J[2]
+			columnsGrid.iUWR(new GridSize[2]
 			{
-				OU0J.VUWy,
-				OU0J.dU0z(60.0, double.MinValue)
+				GridSize.VUWy,
+				GridSize.Fixed(60.0, double.MinValue)
 			});
 			columnsGrid.pUWp(5.0);
 
 			YUdP columnCountLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			columnCountLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176702));
-			columnCountInput = new QUmS(true);
+			columnCountInput = new NumericTextBox(true);
 
 			YUdP columnWidthLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			columnWidthLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176732));
-			columnWidthInput = new QUmS(true);
+			columnWidthInput = new NumericTextBox(true);
 
 			YUdP columnGutterLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			columnGutterLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176762));
-			columnGutterInput = new QUmS(true);
+			columnGutterInput = new NumericTextBox(true);
 
 			YUdP columnMarginLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			columnMarginLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176792));
-			columnMarginInput = new QUmS(true);
+			columnMarginInput = new NumericTextBox(true);
 
 			cUl4 rowsGroup = new cUl4();
 			rowsGroup.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(117182));
-			rowsGroup.zUlz(new OAW4(0.0, 10.0, 0.0, 10.0));
+			rowsGroup.zUlz(new BoundingBox(0.0, 10.0, 0.0, 10.0));
 
-			fUWM rowsGrid = new fUWM();
-			rowsGrid.bUWD(new OU0J[4]
+			GridDefinition rowsGrid = new GridDefinition();
+			rowsGrid.bUWD(new GridSize[4]
 			{
-				OU0J.VUWy,
-				OU0J.VUWy,
-				OU0J.VUWy,
-				OU0J.VUWy
+				GridSize.VUWy,
+				GridSize.VUWy,
+				GridSize.VUWy,
+				GridSize.VUWy
 			});
-			rowsGrid.iUWR(new OU0J[2]
+			rowsGrid.iUWR(new GridSize[2]
 			{
-				OU0J.VUWy,
-				OU0J.dU0z(60.0, double.MinValue)
+				GridSize.VUWy,
+				GridSize.Fixed(60.0, double.MinValue)
 			});
 			rowsGrid.pUWp(5.0);
 
 			YUdP rowCountLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			rowCountLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176810));
-			rowCountInput = new QUmS(true);
+			rowCountInput = new NumericTextBox(true);
 
 			YUdP rowHeightLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			rowHeightLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176834));
-			rowHeightInput = new QUmS(true);
+			rowHeightInput = new NumericTextBox(true);
 
 			YUdP rowGutterLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			rowGutterLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176860));
-			rowGutterInput = new QUmS(true);
+			rowGutterInput = new NumericTextBox(true);
 
 			YUdP rowMarginLabel = new YUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			rowMarginLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176792));
-			rowMarginInput = new QUmS(true);
+			rowMarginInput = new NumericTextBox(true);
 
 			optionCheckBox = new IUwm("", ControlSize.Regular, true, false, false, true);
 			optionCheckBox.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176892));

@@ -67,7 +67,7 @@ namespace hOX {
             }
             catch (Exception)
             {
-                if (OXk.DXA.RunDebug) throw;
+                if (OXk.DebugSettings.RunDebug) throw;
             }
         }
 

@@ -2,7 +2,7 @@ using System;
 
 namespace hOq9
 {
-    public class YOqs : zOqj.GOqH<POUh.aOUm>
+    public class YOqs : zOqj.GOqH<POUh.SimpleButtonGroup>
     {
         internal static hOq9.YOqs sharedInstance;
 
@@ -14,7 +14,7 @@ namespace hOq9
         {
             dLvA.DLvO.MTTr();
             // The content gets the opposite of b.
-            POUh.aOUm content = new POUh.aOUm(a, !b, Array.Empty<oOIL.zOIq>());
+            POUh.SimpleButtonGroup content = new POUh.SimpleButtonGroup(a, !b, Array.Empty<oOIL.zOIq>());
             base.IOq0(content);
             base.YOqZ(Quaratia.Platform.ControlSize.Regular);
         }

@@ -52,10 +52,10 @@ public class cPC : KsK.gsN
             Typeface = size.UnWP().Dnw7(),
             Color = hOX.TOf.Uqam().PrimaryTextColor
         };
-        IEnumerable<zFC.RFO> runs = new zFC.RFO[] { firstRun, secondRun };
+        IEnumerable<zFC.InlineElement> runs = new zFC.InlineElement[] { firstRun, secondRun };
         IEnumerable<H5N.B5e> paragraphs = new[]
         {
-            new H5N.B5e(runs, AxStringAlignment.Near, 0.0, default(zalrevo.MreX))
+            new H5N.B5e(runs, AxStringAlignment.Near, 0.0, default(zalrevo.TextIndent))
         };
         linkLabel.AttributedString = new P5x.t5b(paragraphs);
         linkLabel.PYL2(new NrVy.prKz(0.0, 0.0, 0.0, 13.0));

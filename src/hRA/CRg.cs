@@ -203,7 +203,7 @@ namespace hRA
 			return token;
 		}
 
-		public static JRX.DRf[][] E2X5(object text, bool typed, List<byte[]> images = null)
+		public static JRX.CellData[][] E2X5(object text, bool typed, List<byte[]> images = null)
 		{
 			jRV<string> dataTableBuilder = CRg.q2Xu(text, new Regex(xraI.qESJ(208270)), null);
 			int num = 0;
@@ -216,15 +216,15 @@ namespace hRA
 			// Image data is handed out in row-major cell order, one entry per image cell, until
 			// the list runs out.
 			int num2 = count;
-			JRX.DRf[][] array = new JRX.DRf[dataTableBuilder.Rows][];
+			JRX.CellData[][] array = new JRX.CellData[dataTableBuilder.Rows][];
 			for (int i = 0; i < dataTableBuilder.Rows; i++) {
-				array[i] = new JRX.DRf[dataTableBuilder.Columns];
+				array[i] = new JRX.CellData[dataTableBuilder.Columns];
 				IEnumerable<string> enumerable = dataTableBuilder.X2XO(i);
 				int num3 = 0;
 				using (IEnumerator<string> enumerator = enumerable.GetEnumerator()) {
 					while (enumerator.MoveNext()) {
 						string current = enumerator.Current;
-						array[i][num3] = ((!typed) ? new JRX.DRf(current) : CRg.ParseTypedCell(current, images, ref num, ref num2));
+						array[i][num3] = ((!typed) ? new JRX.CellData(current) : CRg.ParseTypedCell(current, images, ref num, ref num2));
 						num3++;
 					}
 				}
@@ -232,7 +232,7 @@ namespace hRA
 			return array;
 		}
 
-		private static JRX.DRf ParseTypedCell(string cell, List<byte[]> images, ref int imageIndex, ref int imageCount)
+		private static JRX.CellData ParseTypedCell(string cell, List<byte[]> images, ref int imageIndex, ref int imageCount)
 		{
 			// The cell must contain a space: the part before it gives the type and the part after
 			// it gives the value, each after a fixed-length prefix is removed.
@@ -241,33 +241,33 @@ namespace hRA
 			}, 2);
 			DataType dataType = mR6.K20F(array[0].Substring(xraI.qESJ(283160).Length));
 			string text = array[1].Substring(xraI.qESJ(283174).Length);
-			JRX.DRf result;
+			JRX.CellData result;
 			switch (dataType) {
 			case DataType.Text:
-				result = new JRX.DRf(text);
+				result = new JRX.CellData(text);
 				break;
 			case DataType.Page:
-				result = new JRX.DRf(new Guid(text));
+				result = new JRX.CellData(new Guid(text));
 				break;
 			case DataType.Image:
-				BlG image = BlG.YYCz;
+				ImageAsset image = ImageAsset.YYCz;
 				// When no picture data is left, the cell gets BlG.YYCz and keeps its text.
 				if (imageIndex < imageCount) {
 					Stream stream = new yfN();
 					byte[] array2 = images[imageIndex++];
 					stream.Write(array2, 0, array2.Length);
-					image = new BlG(stream, ffS.Extension(text), null, true);
+					image = new ImageAsset(stream, FileHelper.Extension(text), null, true);
 				}
-				result = new JRX.DRf(image, text);
+				result = new JRX.CellData(image, text);
 				break;
 			default:
-				result = new JRX.DRf(text);
+				result = new JRX.CellData(text);
 				break;
 			}
 			return result;
 		}
 
-		public static void O2XJ(IEnumerable<JRX.DRf[]> rows, out string text, out string typedText, out List<byte[]> images, out Stream firstImage)
+		public static void O2XJ(IEnumerable<JRX.CellData[]> rows, out string text, out string typedText, out List<byte[]> images, out Stream firstImage)
 		{
 			text = "";
 			typedText = "";
@@ -276,8 +276,8 @@ namespace hRA
 			// bytes to images.
 			bool flag = false;
 			firstImage = null;
-			foreach (JRX.DRf[] current in rows) {
-				foreach (JRX.DRf dRf in current) {
+			foreach (JRX.CellData[] current in rows) {
+				foreach (JRX.CellData dRf in current) {
 					text = text + dRf.t20a() + xraI.qESJ(208264);
 					typedText = typedText + string.Format(xraI.qESJ(283190), mR6.a203(dRf.Type), dRf.t20p()) + xraI.qESJ(208264);
 					if (dRf.Type == DataType.Image) {

@@ -24,7 +24,7 @@ namespace hT9 {
                 return Client.bF35().PageStyleSheet;
             }
          protected override zrrU pFEF() {
-            var page=SoF.Yo1.l2OV(this.Client);
+            var page=SoF.ClientModelExtensions.l2OV(this.Client);
             if (page is null)
                 return null;
             return page.EgiM();
@@ -39,12 +39,12 @@ namespace hT9 {
          /// page.
          /// </summary>
          protected override void rFEO() {
-            if (SoF.Yo1.l2OV(this.Client) != null) {
-                SoF.Yo1.l2OV(this.Client).lgRa(true, true, false, true);
+            if (SoF.ClientModelExtensions.l2OV(this.Client) != null) {
+                SoF.ClientModelExtensions.l2OV(this.Client).lgRa(true, true, false, true);
                 // The page style is set only when D7aj holds, and FFEP clears it under the same
                 // test.
                 if (D7aj())
-                    SoF.Yo1.l2OV(this.Client).mgRH(this.c7aG());
+                    SoF.ClientModelExtensions.l2OV(this.Client).mgRH(this.c7aG());
             }
         }
 
@@ -56,17 +56,17 @@ namespace hT9 {
          /// even with no page.
          /// </summary>
          protected override void FFEP() {
-            if (SoF.Yo1.l2OV(this.Client) != null)
+            if (SoF.ClientModelExtensions.l2OV(this.Client) != null)
             {
                 if (D7aj())
-                    SoF.Yo1.l2OV(this.Client).mgRH(null);
-                SoF.Yo1.l2OV(this.Client).wgRw();
+                    SoF.ClientModelExtensions.l2OV(this.Client).mgRH(null);
+                SoF.ClientModelExtensions.l2OV(this.Client).wgRw();
             }
             base.FFEP();
         }
          private jrri<zrrU> GetPageStyles() {
-            if (SoF.Yo1.l2OV(this.Client) != null)
-                return SoF.Yo1.l2OV(this.Client).bgif();
+            if (SoF.ClientModelExtensions.l2OV(this.Client) != null)
+                return SoF.ClientModelExtensions.l2OV(this.Client).bgif();
             else
                 return null;
         }
@@ -82,7 +82,7 @@ namespace hT9 {
             foreach (zrrU baseStyle in jHD.b2ev<zrrU>(jHD.T21d<zrrU>(GetPageStyles()), 1))
             {
                 zrrU nextStyle = (zrrU)baseStyle.BaseStyle;
-                foreach (OreN osn in sryw.lnYR(pageStyle.Props, kryy.LnGP))
+                foreach (PropertyValue osn in sryw.lnYR(pageStyle.Props, kryy.LnGP))
                     osn.Overridden = osn.Overridden | (wrrC.Overridden(baseStyle[osn.Name]) || (nextStyle != null && wrrC.Overridden(nextStyle[osn.Name])));
             }
             this.Style.Onnu((d7a2()) ? pageStyle.YnnL() : pageStyle.Props, true, false);

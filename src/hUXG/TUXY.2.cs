@@ -7,19 +7,19 @@ using eVaz;
 using f1JK;
 using hOM0;
 using lLQ0;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qUXb;
 using ROir;
 using S18i;
 using WUWq;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YOL6;
 using yU6B;
 namespace hUXG
 {
-    public abstract partial class TUXY<kUX3> : fUWM where kUX3 : TOLR, EUXj
+    public abstract partial class TUXY<kUX3> : GridDefinition where kUX3 : TOLR, EUXj
     {
         private void IUXn(object sender, EventArgs e)
         {
@@ -144,7 +144,7 @@ namespace hUXG
             // With no rows the row height falls back to OLKz, so the grid lines are still drawn on
             // an empty table.
             double rowHeight = firstItem != null ? firstItem.vO9I().Height : OLKz();
-            pA5n bounds = new pA5n(dAPE.HA5T, cUSV().WUz0());
+            pA5n bounds = new pA5n(dAPE.Zero, cUSV().WUz0());
             B12G.C123.v128().UUBN(graphics, bounds, rowHeight, JLly());
             if (sLlg() > 0d)
             {
@@ -205,8 +205,8 @@ namespace hUXG
                     cornerButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(189202));
                     CUKe = cornerButton;
                     CUKe.OOH6(new EventHandler<i1Ju>(ULlU));
-                    ROir.COix.oOiN<int>(CUKe, eUWF.gUWL.bUW9, 0);
-                    ROir.COix.oOiN<int>(CUKe, eUWF.gUWL.gUWs, 0);
+                    ROir.COix.oOiN<int>(CUKe, eUWF.ConnectionSettings.bUW9, 0);
+                    ROir.COix.oOiN<int>(CUKe, eUWF.ConnectionSettings.gUWs, 0);
                     vOFS(CUKe, true);
                 }
                 if (wUKv != null)
@@ -217,8 +217,8 @@ namespace hUXG
                 headerPanel.rOsq(true);
                 headerPanel.EO9n(iLlx());
                 wUKv = headerPanel;
-                ROir.COix.oOiN<int>(wUKv, eUWF.gUWL.bUW9, 1);
-                ROir.COix.oOiN<int>(wUKv, eUWF.gUWL.gUWs, 0);
+                ROir.COix.oOiN<int>(wUKv, eUWF.ConnectionSettings.bUW9, 1);
+                ROir.COix.oOiN<int>(wUKv, eUWF.ConnectionSettings.gUWs, 0);
                 wUKv.OOH6(new EventHandler<i1Ju>(ULlU));
                 wOMe headerRow = new wOMe(true, 0d, true, (IEnumerable<YOFg>)null);
                 headerRow.Vertical = false;
@@ -278,8 +278,8 @@ namespace hUXG
         {
             YOFg corner = new YOFg();
             corner.OOH6(new EventHandler<i1Ju>(cLlq));
-            ROir.COix.oOiN<int>(corner, eUWF.gUWL.bUW9, 0);
-            ROir.COix.oOiN<int>(corner, eUWF.gUWL.gUWs, 1);
+            ROir.COix.oOiN<int>(corner, eUWF.ConnectionSettings.bUW9, 0);
+            ROir.COix.oOiN<int>(corner, eUWF.ConnectionSettings.gUWs, 1);
             vOFS(corner, true);
             if (KUKn != null)
             {
@@ -290,8 +290,8 @@ namespace hUXG
             secondPanel.EO9n(iLlx());
             KUKn = secondPanel;
             KUKn.OOH6(new EventHandler<i1Ju>(cLlq));
-            ROir.COix.oOiN<int>(KUKn, eUWF.gUWL.bUW9, 1);
-            ROir.COix.oOiN<int>(KUKn, eUWF.gUWL.gUWs, 1);
+            ROir.COix.oOiN<int>(KUKn, eUWF.ConnectionSettings.bUW9, 1);
+            ROir.COix.oOiN<int>(KUKn, eUWF.ConnectionSettings.gUWs, 1);
             wOMe secondRow = new wOMe(true, 0d, true, (IEnumerable<YOFg>)null);
             secondRow.Vertical = false;
             secondRow.Height = iLlx();
@@ -378,7 +378,7 @@ namespace hUXG
                 }
                 OU6i view = cUSV();
                 double height = cUSV().Height;
-                OAW4 size = cUSV().WO9s();
+                BoundingBox size = cUSV().WO9s();
                 // The view is made taller by WO9s's height before its width is changed, then
                 // shrunk by delta minus 1 and grown by 1; for a delta of 10 on a width of 200 this
                 // gives 209 and then 210, which forces the view to lay out again even if the net

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace hUXG
 {
-	public abstract partial class TUXY<kUX3> : WUWq.fUWM where kUX3 : YOL6.TOLR, qUXb.EUXj {
+	public abstract partial class TUXY<kUX3> : WUWq.GridDefinition where kUX3 : YOL6.TOLR, qUXb.EUXj {
 		/// <summary>
 		/// Event handler for row key presses
 		/// </summary>
@@ -296,7 +296,7 @@ namespace hUXG
 		protected virtual void ULlU(object sender, f1JK.i1Ju e)
 		{
 			xAkU.PAk1 a1Jl = e.a1Jl();
-			QA5e.pA5n bounds = wUKv.wO9U();
+			global::Geometry.Rect bounds = wUKv.wO9U();
 			// The width is kept at 1 or more so the header is painted even when the bounds
 			// collapse to zero.
 			bounds.Width = System.Math.Max(1.0, bounds.Width);
@@ -326,7 +326,7 @@ namespace hUXG
 			// The offset is taken from the removed row's position after removal so the scroll
 			// position stays consistent with the shorter list.
 			double offset = yO9v() - yOFg.yO9v();
-			BAW8.OAW4 bounds = cUSV().qUPw();
+			BAW8.BoundingBox bounds = cUSV().qUPw();
 			EO9n(offset - bounds.Height);
 			yOFg.Dispose();
 			// An empty tUKW ends the method here, after the row at the index has been removed.

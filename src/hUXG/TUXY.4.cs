@@ -6,7 +6,7 @@ using b14t;
 using BAW8;
 using eVaz;
 using hOM0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using MV8j;
 using nUd5;
 using PIsS;
@@ -22,7 +22,7 @@ using YVS5;
 
 namespace hUXG
 {
-  public abstract partial class TUXY<kUX3> : fUWM where kUX3 : TOLR, EUXj
+  public abstract partial class TUXY<kUX3> : GridDefinition where kUX3 : TOLR, EUXj
   {
     protected void TUX4(int from, int to)
     {
@@ -112,7 +112,7 @@ namespace hUXG
       yUdP label = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       label.UO9S(false);
       label.Text = text;
-      label.BO9L(new XMN2(column.Width, height));
+      label.BO9L(new Size2D(column.Width, height));
       label.Font = useDerivedFont ? this.OUSt().uAoD() : this.OUSt();
       label.Trimming = AxStringTrimming.EllipsisCharacter;
       // This sets the value stored under XObJ to the full text; the label itself may show trimmed
@@ -123,7 +123,7 @@ namespace hUXG
         return this.oUZr(label);
       // The first column gets a left inset of 10 so its text does not touch the grid edge.
       if (columnIndex == 0)
-        label.KO99(new OAW4(10.0, 0.0, 0.0, 0.0));
+        label.KO99(new BoundingBox(10.0, 0.0, 0.0, 0.0));
       return label;
     }
 
@@ -131,7 +131,7 @@ namespace hUXG
     {
       // The padding is taken from the label so that label plus padding keeps the column width.
       label.BO9L(label.PO9q() - TUXY<kUX3>.nUK7.Size);
-      vUEa.oUEl cell = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(OAW4));
+      vUEa.oUEl cell = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BoundingBox));
       // The cell is at least as tall as the label's own measure, so text is not clipped.
       cell.Height = Math.Max(label.Height, label.yO9v());
       cell.VerticalAlignment = LayoutAlignment.Fit;
@@ -239,7 +239,7 @@ namespace hUXG
     {
       if (!this.CO95())
         return;
-      this.kUK8.vIyi(sender, e);
+      this.kUK8.Raise(sender, e);
       // Handled events, right clicks, and clicks on item controls when the check is false stop
       // here after listeners run.
       if (e.V1Jd() || e.J1JM() == AxMouseButtons.Right || !this.LUS9() && sender is kUX3)
@@ -288,7 +288,7 @@ namespace hUXG
     {
       if (!this.CO95())
         return;
-      this.QUKJ.vIyi(sender, e);
+      this.QUKJ.Raise(sender, e);
       // Keys are ignored with no current control, while the flag is set, or when the current
       // column is in YUlN.
       if (e.C14v() || this.HUuA() == null || this.vUSD() || this.YUlN.Contains(this.tUu1()))

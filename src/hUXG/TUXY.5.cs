@@ -20,7 +20,7 @@ using System.Runtime.CompilerServices;
 
 namespace hUXG
 {
-	public abstract partial class TUXY<kUX3> : fUWM where kUX3 : TOLR, EUXj
+	public abstract partial class TUXY<kUX3> : GridDefinition where kUX3 : TOLR, EUXj
 	{
 		public MV8j.aV89<int, int> GUZi(YOFg a)
 		{
@@ -542,12 +542,12 @@ namespace hUXG
 
 		private void eUZe(EventArgs a)
 		{
-			this.AUlM.vIyi(this, a);
+			this.AUlM.Raise(this, a);
 		}
 
 		private void mUZ0(o14S<YOFg> a)
 		{
-			this.CUlq.vIyi(this, a);
+			this.CUlq.Raise(this, a);
 		}
 
 		private void kUZW(object a, EventArgs b)

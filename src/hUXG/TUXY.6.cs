@@ -4,13 +4,13 @@ using Quaratia.Constants;
 
 namespace hUXG
 {
-	public abstract partial class TUXY<kUX3> : WUWq.fUWM where kUX3 : YOL6.TOLR, qUXb.EUXj
+	public abstract partial class TUXY<kUX3> : WUWq.GridDefinition where kUX3 : YOL6.TOLR, qUXb.EUXj
 	{
 		static TUXY()
 		{
 			rUKa = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(404316));
 			dUKk = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(87706));
-			nUK7 = new BAW8.OAW4(10.0, 6.0);
+			nUK7 = new BAW8.BoundingBox(10.0, 6.0);
 		}
 
 		public bool IsLocked
@@ -191,7 +191,7 @@ namespace hUXG
 
 		private void OnSelectionChanged(EventArgs e)
 		{
-			this.IUlL.vIyi(this, e);
+			this.IUlL.Raise(this, e);
 		}
 
 		public event EventHandler ItemActivated
@@ -208,7 +208,7 @@ namespace hUXG
 
 		private void OnItemActivated(EventArgs e)
 		{
-			this.zUlF.vIyi(this, e);
+			this.zUlF.Raise(this, e);
 		}
 
 		public event EventHandler ItemsReordered
@@ -225,7 +225,7 @@ namespace hUXG
 
 		private void OnItemsReordered(EventArgs e)
 		{
-			this.iUls.vIyi(this, e);
+			this.iUls.Raise(this, e);
 		}
 
 		public event EventHandler ColumnsChanged
@@ -242,7 +242,7 @@ namespace hUXG
 
 		private void OnColumnsChanged(EventArgs e)
 		{
-			this.LUl9.vIyi(this, e);
+			this.LUl9.Raise(this, e);
 		}
 
 		public bool MultiSelect
@@ -357,9 +357,9 @@ namespace hUXG
 				// and the two sizes reported by the inner view.
 				double num = this.iLlx();
 				double num2 = num + (this.hLlA() ? this.KUKn.yO9v() : 0.0);
-				lMNp.XMN2 xmn = this.cUSV().WUz0();
+				global::Geometry.Size2D xmn = this.cUSV().WUz0();
 				double num3 = num2 + xmn.Height;
-				BAW8.OAW4 oaw = this.cUSV().SUzF();
+				BAW8.BoundingBox oaw = this.cUSV().SUzF();
 				return num3 + oaw.Height;
 			}
 		}

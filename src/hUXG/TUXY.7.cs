@@ -11,7 +11,7 @@ using YOL6;
 namespace hUXG
 {
 
-	public abstract partial class TUXY<kUX3> : WUWq.fUWM where kUX3 : TOLR, EUXj
+	public abstract partial class TUXY<kUX3> : WUWq.GridDefinition where kUX3 : TOLR, EUXj
 	{
 
 		#region Helper Objects
@@ -168,14 +168,14 @@ namespace hUXG
 			/// <summary>
 			/// The underlying event to call when changes occur.
 			/// </summary>
-			private readonly UIyU changedHandlers = new UIyU();
+			private readonly SimpleWeakEvent changedHandlers = new SimpleWeakEvent();
 
 			/// <summary>
 			/// Raises the change event.
 			/// </summary>
 			private void RaiseChanged()
 			{
-				changedHandlers.vIyi(this, EventArgs.Empty);
+				changedHandlers.Raise(this, EventArgs.Empty);
 			}
 
 			/// <summary>

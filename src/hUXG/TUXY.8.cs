@@ -27,7 +27,7 @@ using XOFN;
 
 namespace hUXG
 {
-	public abstract partial class TUXY<kUX3> : fUWM where kUX3 : TOLR, qUXb.EUXj
+	public abstract partial class TUXY<kUX3> : GridDefinition where kUX3 : TOLR, qUXb.EUXj
 	{
 		public partial class KMJB
 		{

@@ -7,7 +7,7 @@ using SUl7;
 
 
 namespace hUXG {
-    public abstract partial class TUXY<kUX3> : WUWq.fUWM where kUX3 : YOL6.TOLR, qUXb.EUXj {
+    public abstract partial class TUXY<kUX3> : WUWq.GridDefinition where kUX3 : YOL6.TOLR, qUXb.EUXj {
 
         public TUXY<kUX3>.KMJB VUKo;
         protected hOM0.wOMe lUKQ;
@@ -25,7 +25,7 @@ namespace hUXG {
         private bool qUKl;
         public static readonly string rUKa;
         public static readonly string dUKk;
-        public static readonly BAW8.OAW4 nUK7;
+        public static readonly BAW8.BoundingBox nUK7;
         private System.Collections.Generic.List<TUXY<kUX3>.LM8d> RUKD;
         private bool eUKC;
         private int sUKR;
@@ -33,8 +33,8 @@ namespace hUXG {
         private bool JUKP;
         private bool dUK5;
         private bool zUK4;
-        private readonly lIy9.QIyF<q1JU.P1J1> kUK8;
-        private readonly lIy9.QIyF<b14t.c14w> QUKJ;
+        private readonly lIy9.WeakEvent<q1JU.P1J1> kUK8;
+        private readonly lIy9.WeakEvent<b14t.c14w> QUKJ;
         private bool eUK2;
         private bool WUKp;
         private bool AUKz;
@@ -44,18 +44,18 @@ namespace hUXG {
         private readonly System.Collections.Generic.List<int> YUlN;
         private int RUlc;
         private bool KUlV;
-        private readonly pIyO.UIyU aUlI;
-        private readonly pIyO.UIyU AUly;
+        private readonly pIyO.SimpleWeakEvent aUlI;
+        private readonly pIyO.SimpleWeakEvent AUly;
         protected MV8j.aV89<int, int> yUl1;
         private bool dUlU;
         private bool gUlO;
         private TUXY<kUX3>.KMJB dUlA;
-        private readonly pIyO.UIyU AUlM;
-        private readonly lIy9.QIyF<P14K.o14S<XOFN.YOFg>> CUlq;
-        private readonly pIyO.UIyU IUlL;
-        private readonly pIyO.UIyU zUlF;
-        private readonly pIyO.UIyU iUls;
-        private readonly pIyO.UIyU LUl9;
+        private readonly pIyO.SimpleWeakEvent AUlM;
+        private readonly lIy9.WeakEvent<P14K.o14S<XOFN.YOFg>> CUlq;
+        private readonly pIyO.SimpleWeakEvent IUlL;
+        private readonly pIyO.SimpleWeakEvent zUlF;
+        private readonly pIyO.SimpleWeakEvent iUls;
+        private readonly pIyO.SimpleWeakEvent LUl9;
         private static object y9la;
 
         public System.Collections.Generic.IEnumerable<TUXY<kUX3>.LM8d> Columns {
@@ -127,7 +127,7 @@ namespace hUXG {
         public virtual double OLKz() {
             // The height is measured with a fixed sample string, the current font and 10000 as the
             // width, so the text is not wrapped.
-            lMNp.XMN2 size = XOFN.YOFg.bOFb(lLQ0.ELQe.ULf1(32292), OUSt(), 10000d, true);
+            global::Geometry.Size2D size = XOFN.YOFg.bOFb(lLQ0.ELQe.ULf1(32292), OUSt(), 10000d, true);
             return size.Height;
         }
 
@@ -190,8 +190,8 @@ namespace hUXG {
          * the current width of the grid content holder.
          */
         public void XUXE() {
-            lMNp.XMN2 contentSize = cUSV().DUzf();
-            BAW8.OAW4 padding = cUSV().qUPw();
+            global::Geometry.Size2D contentSize = cUSV().DUzf();
+            BAW8.BoundingBox padding = cUSV().qUPw();
             double availableWidth = contentSize.Width - padding.Width;
             // Width per column is floored so every column but the last gets a whole number. With 0
             // columns the division gives infinity, so the guard below passes and the loop runs
@@ -286,18 +286,18 @@ namespace hUXG {
             dLvA.DLvO.MTTr();
             // -1 marks that no index has been chosen yet; RUlc starts at -1 for the same reason.
             sUKR = -1;
-            kUK8 = new lIy9.QIyF<q1JU.P1J1>();
-            QUKJ = new lIy9.QIyF<b14t.c14w>();
+            kUK8 = new lIy9.WeakEvent<q1JU.P1J1>();
+            QUKJ = new lIy9.WeakEvent<b14t.c14w>();
             YUlN = new System.Collections.Generic.List<int>();
-            aUlI = new pIyO.UIyU();
-            AUly = new pIyO.UIyU();
+            aUlI = new pIyO.SimpleWeakEvent();
+            AUly = new pIyO.SimpleWeakEvent();
             dUlA = new TUXY<kUX3>.KMJB();
-            AUlM = new pIyO.UIyU();
-            CUlq = new lIy9.QIyF<P14K.o14S<XOFN.YOFg>>();
-            IUlL = new pIyO.UIyU();
-            zUlF = new pIyO.UIyU();
-            iUls = new pIyO.UIyU();
-            LUl9 = new pIyO.UIyU();
+            AUlM = new pIyO.SimpleWeakEvent();
+            CUlq = new lIy9.WeakEvent<P14K.o14S<XOFN.YOFg>>();
+            IUlL = new pIyO.SimpleWeakEvent();
+            zUlF = new pIyO.SimpleWeakEvent();
+            iUls = new pIyO.SimpleWeakEvent();
+            LUl9 = new pIyO.SimpleWeakEvent();
             RUux(true);
             VUKo = new TUXY<kUX3>.KMJB();
             // The handler is attached before the panels are built, so it must not depend on them
@@ -308,8 +308,8 @@ namespace hUXG {
             scrollPanel.DLlo(lLQ0.ELQe.ULf1(30244));
             // A -1 top margin and 5 of top and bottom padding set the scroll panel apart from the
             // header row.
-            scrollPanel.KO99(new BAW8.OAW4(0d, -1d, 0d, 0d));
-            scrollPanel.LUPt(new BAW8.OAW4(0d, 5d, 0d, 5d));
+            scrollPanel.KO99(new BAW8.BoundingBox(0d, -1d, 0d, 0d));
+            scrollPanel.LUPt(new BAW8.BoundingBox(0d, 5d, 0d, 5d));
             nUKX = scrollPanel;
             if (B12G.C123.j1p9()) {
                 // The handler is attached only when the platform check passes.
@@ -318,24 +318,24 @@ namespace hUXG {
             qUZS();
             // Two row definitions are used: a header row of at least 30 and a filling content row.
             // The grid placements below, rows 0 and 1 and column 2, depend on this order.
-            iUWR(new iU02.OU0J[]{iU02.OU0J.dU0z(30d, double.MinValue), iU02.OU0J.PUWI});
-            bUWD(new iU02.OU0J[]{iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI});
+            iUWR(new iU02.GridSize[]{iU02.GridSize.Fixed(30d, double.MinValue), iU02.GridSize.PUWI});
+            bUWD(new iU02.GridSize[]{iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI});
             XOFN.YOFg headerHolder = new XOFN.YOFg();
             headerHolder.rOsq(true);
-            headerHolder.KO99(BAW8.OAW4.bAW2());
+            headerHolder.KO99(BAW8.BoundingBox.Zero);
             OUK0 = headerHolder;
             hOM0.wOMe header = new hOM0.wOMe(true, 0d, true, (System.Collections.Generic.IEnumerable<XOFN.YOFg>)null);
-            header.KO99(BAW8.OAW4.bAW2());
+            header.KO99(BAW8.BoundingBox.Zero);
             // The header starts 30 wide, to match the minimum height of the header row.
             header.Width = 30d;
             tUKW = header;
             tUKW.OOH6(new System.EventHandler<f1JK.i1Ju>(CUXX));
             OUK0.vOFS(tUKW, true);
-            ROir.COix.oOiN<int>(OUK0, eUWF.gUWL.bUW9, 0);
-            ROir.COix.oOiN<int>(OUK0, eUWF.gUWL.gUWs, 2);
+            ROir.COix.oOiN<int>(OUK0, eUWF.ConnectionSettings.bUW9, 0);
+            ROir.COix.oOiN<int>(OUK0, eUWF.ConnectionSettings.gUWs, 2);
             vOFS(OUK0, true);
-            ROir.COix.oOiN<int>(cUSV(), eUWF.gUWL.bUW9, 1);
-            ROir.COix.oOiN<int>(cUSV(), eUWF.gUWL.gUWs, 2);
+            ROir.COix.oOiN<int>(cUSV(), eUWF.ConnectionSettings.bUW9, 1);
+            ROir.COix.oOiN<int>(cUSV(), eUWF.ConnectionSettings.gUWs, 2);
             vOFS(cUSV(), true);
             cUSV().rOHf(new System.EventHandler(IUXn));
             cUSV().Content.OOH6(new System.EventHandler<f1JK.i1Ju>(CUXX));
@@ -393,12 +393,12 @@ namespace hUXG {
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public xAPw.dAPE bUSe() {
+        public global::Quaratia.Geometry.Vector2D bUSe() {
             return cUSV().ScrollLocation;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public void fUS0(xAPw.dAPE location) {
+        public void fUS0(global::Quaratia.Geometry.Vector2D location) {
             cUSV().ScrollLocation = location;
         }
 
@@ -459,7 +459,7 @@ namespace hUXG {
             // does not restore them.
             if (value) {
                 cUSV().DU5J.HURu = false;
-                cUSV().LUPt(BAW8.OAW4.bAW2());
+                cUSV().LUPt(BAW8.BoundingBox.Zero);
             }
             cUSV().DU5J.kUCw(value);
         }
@@ -468,12 +468,12 @@ namespace hUXG {
         public bool aUSL() {
             // This reads the first base column, and First throws if there are none; FUSF depends
             // on the same thing.
-            return eVaz.mVap.First<LUWj.OUWH<XOFN.YOFg>.AM4k>(base.Columns).Visible;
+            return eVaz.mVap.First<LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k>(base.Columns).Visible;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
         public void FUSF(bool value) {
-            eVaz.mVap.First<LUWj.OUWH<XOFN.YOFg>.AM4k>(base.Columns).Visible = value;
+            eVaz.mVap.First<LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k>(base.Columns).Visible = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]

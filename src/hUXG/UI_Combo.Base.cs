@@ -2,7 +2,7 @@ using System;
 
 namespace hUXG
 {
-    public abstract partial class TUXY<kUX3> : WUWq.fUWM
+    public abstract partial class TUXY<kUX3> : WUWq.GridDefinition
         where kUX3 : YOL6.TOLR, qUXb.EUXj
     {
         /// <summary>
@@ -307,7 +307,7 @@ namespace hUXG
 
         private void RaiseSelectedItemChanged()
         {
-            aUlI.vIyi(this, EventArgs.Empty);
+            aUlI.Raise(this, EventArgs.Empty);
         }
 
         public string AUuL()
@@ -388,7 +388,7 @@ namespace hUXG
                 return;
             }
 
-            xAPw.dAPE location = item.uO9r();
+            global::Quaratia.Geometry.Vector2D location = item.uO9r();
 
             // When nothing is selected, the row is shown from the top at its current horizontal
             // scroll offset.
@@ -478,7 +478,7 @@ namespace hUXG
 
         private void RaiseSelectionRangeChanged()
         {
-            AUly.vIyi(this, EventArgs.Empty);
+            AUly.Raise(this, EventArgs.Empty);
         }
 
         protected void RUZb(MV8j.aV89<int, int> range)

@@ -11,11 +11,11 @@ namespace hUl8 {
   public class cUl4: vUEa.oUEl {
     #region Значения
 
-  public static readonly BAW8.OAW4 lUar = gUig.yUir.Current.vU3K();
+  public static readonly BAW8.BoundingBox lUar = gUig.yUir.Current.vU3K();
 
-    public static BAW8.OAW4 yUag = gUig.yUir.Current.XU3a();
+    public static BAW8.BoundingBox yUag = gUig.yUir.Current.XU3a();
 
-    public static BAW8.OAW4 zUaN = gUig.yUir.Current.oU37();
+    public static BAW8.BoundingBox zUaN = gUig.yUir.Current.oU37();
 
     #endregion
 
@@ -23,7 +23,7 @@ namespace hUl8 {
 
     public bool iUac;
 
-    private System.Nullable<BAW8.OAW4> contentPadding;
+    private System.Nullable<BAW8.BoundingBox> contentPadding;
 
     #endregion
 
@@ -31,12 +31,12 @@ namespace hUl8 {
 
   private string text;
 
-    public System.Nullable<BAW8.OAW4> gUlp() {
+    public System.Nullable<BAW8.BoundingBox> gUlp() {
       return this.contentPadding;
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public void zUlz(System.Nullable<BAW8.OAW4> a) {
+    public void zUlz(System.Nullable<BAW8.BoundingBox> a) {
       this.contentPadding = a;
     }
 

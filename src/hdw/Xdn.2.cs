@@ -24,13 +24,13 @@ namespace hdw
 			
 			// Runs only when update checks are enabled or in a beta build; beta builds are always
 			// checked regardless of the user setting.
-			bool flag = ets.Rvz.CheckForUpdate || Configurations.IsBeta;
+			bool flag = ets.AppSettings.CheckForUpdate || Configurations.IsBeta;
 			if (flag)
 			{
 				DateTime utcNow = DateTime.UtcNow;
 				// Ticks are 100 ns units, so 24 hours is 864,000,000,000 ticks; a check runs only
 				// after more than that since the stored time.
-				bool flag2 = new TimeSpan(utcNow.Ticks - ets.Rvz.LastUpdateCheckTime).TotalHours > 24.0;
+				bool flag2 = new TimeSpan(utcNow.Ticks - ets.AppSettings.LastUpdateCheckTime).TotalHours > 24.0;
 				if (flag2)
 				{
 					ydJ.rdk.EqS(false);
@@ -48,21 +48,21 @@ namespace hdw
 				DateTime utcNow = DateTime.UtcNow;
 				// A stored time in the future (clock moved back) would make the elapsed span
 				// negative and block refreshes; resetting to zero forces one now.
-				bool flag2 = utcNow.Ticks < ets.Rvz.LastLicenseUpdateTime;
+				bool flag2 = utcNow.Ticks < ets.AppSettings.LastLicenseUpdateTime;
 				if (flag2)
 				{
-					ets.Rvz.LastLicenseUpdateTime = 0L;
+					ets.AppSettings.LastLicenseUpdateTime = 0L;
 				}
 				utcNow = DateTime.UtcNow;
 				// With the stored time at zero the span covers the whole tick range, so this is
 				// always true after a reset.
-				bool flag3 = new TimeSpan(utcNow.Ticks - ets.Rvz.LastLicenseUpdateTime).TotalHours > 24.0;
+				bool flag3 = new TimeSpan(utcNow.Ticks - ets.AppSettings.LastLicenseUpdateTime).TotalHours > 24.0;
 				if (flag3)
 				{
 					dxAu.IxAq.JmCt(true, true);
 					// The stamp is written after the refresh call, so if that call throws, the
 					// next attempt is not delayed another day.
-					ets.Rvz.LastLicenseUpdateTime = DateTime.UtcNow.Ticks;
+					ets.AppSettings.LastLicenseUpdateTime = DateTime.UtcNow.Ticks;
 				}
 			}
 		}
@@ -161,7 +161,7 @@ namespace hdw
 		}
 
 		
-		public void XCAQ(uXQ.WXA a = null)
+		public void XCAQ(uXQ.IMasterCacheEntry a = null)
 		{
 			
 			// Every entry point makes this client the current one before changing the document.
@@ -175,7 +175,7 @@ namespace hdw
 		}
 
 		
-		public void bCAM(uXQ.WXA a, L2v.n22 b = null)
+		public void bCAM(uXQ.IMasterCacheEntry a, L2v.n22 b = null)
 		{
 			
 			Xdn.lx9(this);
@@ -240,14 +240,14 @@ namespace hdw
 
 		
 		
-		public uXQ.WXA nCAP()
+		public uXQ.IMasterCacheEntry nCAP()
 		{
 			return this.piv;
 		}
 
 		
 		
-		private void axF(uXQ.WXA a)
+		private void axF(uXQ.IMasterCacheEntry a)
 		{
 			// Assigning the same document again raises no change notification and does no refresh.
 			bool flag = this.piv == a;
@@ -286,10 +286,10 @@ namespace hdw
 		}
 
 		
-		public cxuS.UxuM? JRh(vzf.wzO a)
+		public global::Quaratia.SizeD? JRh(vzf.wzO a)
 		{
 			bool flag = a == null;
-			cxuS.UxuM? result;
+			global::Quaratia.SizeD? result;
 			if (flag)
 			{
 				result = null;
@@ -300,7 +300,7 @@ namespace hdw
 				bool flag2 = sfF != null;
 				if (flag2)
 				{
-					result = new cxuS.UxuM?(sfF.Size);
+					result = new global::Quaratia.SizeD?(sfF.Size);
 				}
 				else
 				{
@@ -327,12 +327,12 @@ namespace hdw
 			this.Nis = new MHH.dHd();
 			this.Components.Add(this.Nis);
 			tHQ.iHA ihA = new tHQ.iHA();
-			ihA.WGq(new EventHandler<h2J.C2k>(this.oRT));
+			ihA.WGq(new EventHandler<h2J.VariableEventArgs>(this.oRT));
 			this.Components.Add(ihA);
 			this.UCAg(ihA);
 		}
 
-		private void oRT(object sender, h2J.C2k e)
+		private void oRT(object sender, h2J.VariableEventArgs e)
 		{
 			cd9.ydE ydE = this.fxV();
 			if (ydE != null)
@@ -431,7 +431,7 @@ namespace hdw
 		}
 
 		
-		public VJc.FJB rCA5()
+		public VJc.ProjectDocument rCA5()
 		{
 			return this.PCAU().Q09P();
 		}
@@ -448,7 +448,7 @@ namespace hdw
 
 		public static string qx5()
 		{
-			return Path.Combine(nvU.jvX.Nv3v().eCt4().DCYF(), hVv.VV2.DT1g(wxDc.FxDB.bJku(8460)) + wxDc.FxDB.bJku(8480));
+			return Path.Combine(AppRuntime.AppHost.Services.eCt4().DCYF(), hVv.VV2.DT1g(wxDc.FxDB.bJku(8460)) + wxDc.FxDB.bJku(8480));
 		}
 		string Ppf.opO.RCAc()
 		{
@@ -456,18 +456,18 @@ namespace hdw
 		}
 		public string FCAa()
 		{
-			return Path.Combine(nvU.jvX.Nv3v().eCt4().WCYU(), wxDc.FxDB.bJku(8490));
+			return Path.Combine(AppRuntime.AppHost.Services.eCt4().WCYU(), wxDc.FxDB.bJku(8490));
 		}
 
 		
 		
-		public nxH2.nxH9 fCAY()
+		public nxH2.NameManager fCAY()
 		{
 			return this.iab;
 		}
 
 		
-		public void dCAi(nxH2.nxH9 a)
+		public void dCAi(nxH2.NameManager a)
 		{
 			
 			// Change event fires only on an actual reference change.
@@ -567,7 +567,7 @@ namespace hdw
 		
 		private void MRW(string path)
 		{
-			bool flag = nvU.jvX.Nv3v().dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(8522)), hVv.VV2.DT1g(wxDc.FxDB.bJku(8996)), AxMessageBoxButtons.YesNo, AxMessageBoxIcon.Question) == AxDialogResult.Yes;
+			bool flag = AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(8522)), hVv.VV2.DT1g(wxDc.FxDB.bJku(8996)), AxMessageBoxButtons.YesNo, AxMessageBoxIcon.Question) == AxDialogResult.Yes;
 			if (flag)
 			{
 				JxCi.txCy txCy = new JxCi.txCy();
@@ -589,7 +589,7 @@ namespace hdw
 				});
 				// The dialog reopens until the user cancels or picks a name different from the
 				// current path; picking the same path shows a warning and loops.
-				while (nvU.jvX.Nv3v().VCtd(txCy) == AxDialogResult.OK)
+				while (AppRuntime.AppHost.Services.VCtd(txCy) == AxDialogResult.OK)
 				{
 					string text = txCy.FileName;
 					bool flag2 = text != path;
@@ -598,7 +598,7 @@ namespace hdw
 						this.OCvt(path, text);
 						break;
 					}
-					nvU.jvX.Nv3v().dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(9058)), hVv.VV2.DT1g(wxDc.FxDB.bJku(9182)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Exclamation);
+					AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(9058)), hVv.VV2.DT1g(wxDc.FxDB.bJku(9182)), AxMessageBoxButtons.OK, AxMessageBoxIcon.Exclamation);
 				}
 			}
 		}

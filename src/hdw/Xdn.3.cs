@@ -15,7 +15,7 @@ namespace hdw
             // The handler returns false without acting whenever any of these three checks on the
             // editor's current object holds. Digits then reach that object instead of changing
             // zoom.
-            if (jSk.kSN.bygh(Editor.cMjt()) || jSk.kSN.Shape(Editor.cMjt()) || jSk.kSN.hygT(Editor.cMjt()))
+            if (jSk.DiagramModeExtMethods.bygh(Editor.cMjt()) || jSk.DiagramModeExtMethods.Shape(Editor.cMjt()) || jSk.DiagramModeExtMethods.hygT(Editor.cMjt()))
             {
                 return false;
             }
@@ -114,12 +114,12 @@ namespace hdw
             this.JxG(false);
         }
 
-        private void Sx0(object a, h2J.C2k b)
+        private void Sx0(object a, h2J.VariableEventArgs b)
         {
             this.XOd(b);
             EO3.kOV window = (EO3.kOV)this.RCAD();
             // Nothing is recorded when Svgh reports true or when OvxO matches the window state.
-            if (b.Svgh() || G2e.a2K.OvxO(window.AxWindowState))
+            if (b.Value || G2e.a2K.OvxO(window.AxWindowState))
             {
                 return;
             }
@@ -140,7 +140,7 @@ namespace hdw
             {
                 this.PCAU().Team.GvBT(false);
             }
-            nvU.jvX.Nv3v().oCls();
+            AppRuntime.AppHost.Services.oCls();
         }
 
         private void uxs(object a, EventArgs b)
@@ -161,7 +161,7 @@ namespace hdw
             this.DocumentSettings.CurrentAdaptiveView = WwO.Gw0.dsrL(this.rCA5().CurrentAdaptiveView);
         }
 
-        private void DxB(object a, S2p.i2D<DocumentChangeAction> b)
+        private void DxB(object a, S2p.ValueEventArgs<DocumentChangeAction> b)
         {
             bool b2;
             if (this.cCAx() != null)
@@ -211,7 +211,7 @@ namespace hdw
             this.iaD.Bmt7(a);
         }
 
-        private void rxu(object a, S2p.i2D<DocumentChangeAction> b)
+        private void rxu(object a, S2p.ValueEventArgs<DocumentChangeAction> b)
         {
             this.WRZ();
             this.Ixc().YkY(b.Value == DocumentChangeAction.Refresh);
@@ -265,7 +265,7 @@ namespace hdw
         public void ExO()
         {
             string[] options = null;
-            string[] arguments = nvU.jvX.Bv3Z();
+            string[] arguments = AppRuntime.AppHost.CommandLineArgs;
             for (int index = 0; index < arguments.Length; index++)
             {
                 // Each argument is split at the first colon only, so the value may itself contain
@@ -310,7 +310,7 @@ namespace hdw
                     string[] size = parts[1].Split('x');
                     double width = int.Parse(size[0]);
                     double height = int.Parse(size[1]);
-                    hOP.fOl.Lsuk(this.RCAD(), (cxuS.UxuM)(width, height));
+                    hOP.fOl.Lsuk(this.RCAD(), (global::Quaratia.SizeD)(width, height));
                 }
                 else if (name == wxDc.FxDB.bJku(14390))
                 {

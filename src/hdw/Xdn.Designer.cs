@@ -67,7 +67,7 @@ namespace hdw
 			return ViE;
 		}
 
-		public void cRS(uXQ.WXA page)
+		public void cRS(uXQ.IMasterCacheEntry page)
 		{
 			if (ReferenceEquals(nCAP(), page))
 			{
@@ -306,17 +306,17 @@ namespace hdw
 
 		private void OnReplace(object sender, EventArgs e)
 		{
-			TdI.Xd1.esm().YCsM(this, Quaratia.Platform.FindReplaceMode.Replace);
+			TdI.AppEngine.esm().YCsM(this, Quaratia.Platform.FindReplaceMode.Replace);
 		}
 
 		private void OnFindAll(object sender, EventArgs e)
 		{
-			TdI.Xd1.esm().YCsM(this, Quaratia.Platform.FindReplaceMode.SearchAll);
+			TdI.AppEngine.esm().YCsM(this, Quaratia.Platform.FindReplaceMode.SearchAll);
 		}
 
 		private void OnFind(object sender, EventArgs e)
 		{
-			TdI.Xd1.esm().YCsM(this, Quaratia.Platform.FindReplaceMode.Search);
+			TdI.AppEngine.esm().YCsM(this, Quaratia.Platform.FindReplaceMode.Search);
 		}
 
 		public bool gCQT()

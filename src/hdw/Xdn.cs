@@ -13,7 +13,7 @@ namespace hdw
         private d01.H05 host;
         private vHC.rHT bridge;
         private Quaratia.Platform.Controls.Capabilities capabilities;
-        private nxH2.nxH9 refreshTimer;
+        private nxH2.NameManager refreshTimer;
         private readonly fzY.AzF pendingMessages;
         private readonly Dictionary<gzw.qzn, string> commandLabels;
         private readonly Dictionary<gzw.qzn, IEnumerable<gzw.qzn>> commandAliases;
@@ -29,7 +29,7 @@ namespace hdw
         private readonly rVz.qVm movedHandlers;
         private readonly rVz.qVm minimizedHandlers;
         private readonly rVz.qVm restoredHandlers;
-        private readonly M3A.G3d<h2J.C2k> beforeCloseHandlers;
+        private readonly M3A.G3d<h2J.VariableEventArgs> beforeCloseHandlers;
         private readonly rVz.qVm closedHandlers;
         private readonly M3A.G3d<L2v.n22> notificationHandlers;
         private readonly rVz.qVm refreshedHandlers;
@@ -41,7 +41,7 @@ namespace hdw
         private bool isStarted;
         private bool isCompleted;
         private bool isSuppressed;
-        public static readonly cxuS.UxuM DefaultSize;
+        public static readonly global::Quaratia.SizeD DefaultSize;
         private string startupArgument;
         private static g0X.r0p sharedState;
         private XdB.rdo pendingTimer;
@@ -51,7 +51,7 @@ namespace hdw
         /// Holds the window weakly so a static reference alone does not keep a closed window alive.
         /// </summary>
         private static readonly WeakReference<Xdn> instanceReference;
-        private uXQ.WXA watcher;
+        private uXQ.IMasterCacheEntry watcher;
         protected MHH.dHd hotkeyManager;
         private readonly WXG.XX8 uiTimer;
         private readonly uxCs.jxTz syncLock;
@@ -88,7 +88,7 @@ namespace hdw
         public abstract void DebugRunTestingSuite(string @file);
         protected abstract string ResolvePath(string path);
         protected abstract void BeforeStartup();
-        public abstract void ShowPopup(v7X.A7p content, gxqi.Qxqy anchor, bool modal = false, Vxq4.vxqL offset = default);
+        public abstract void ShowPopup(v7X.A7p content, gxqi.Qxqy anchor, bool modal = false, global::Geometry.Vector2D offset = default);
         public abstract void ShowCallout(IKm.vKw content, gxqi.Qxqy anchor);
         protected abstract void ShowMessage(string title, string text);
         public abstract Task ShutdownAsync();
@@ -165,7 +165,7 @@ namespace hdw
             remove { restoredHandlers.Remove(value); }
         }
 
-        public event EventHandler<h2J.C2k> BeforeClose
+        public event EventHandler<h2J.VariableEventArgs> BeforeClose
         {
             add { beforeCloseHandlers.Add(value, true); }
             remove { beforeCloseHandlers.Remove(value); }
@@ -219,7 +219,7 @@ namespace hdw
             loadHandlers.QTKX(this, e);
         }
 
-        private void RaiseBeforeClose(h2J.C2k e)
+        private void RaiseBeforeClose(h2J.VariableEventArgs e)
         {
             beforeCloseHandlers.QTKX(this, e);
         }
@@ -290,12 +290,12 @@ namespace hdw
             }
             // The dark-mode asset is chosen on each paint, so a theme change before startup shows
             // on the next repaint.
-            ox7b.Jx7R logo = norratra.HtN.Current.OvcY() ? uvO.Hv0.quaratia_dark_mode_2x : uvO.Hv0.quaratia_2x;
+            ox7b.IImage logo = norratra.HtN.Current.OvcY() ? uvO.Hv0.quaratia_dark_mode_2x : uvO.Hv0.quaratia_2x;
             Ix7j.jx7C canvas = e.uvkq();
             gxqi.Qxqy bounds = Host.asoC();
             // Centres the logo by subtracting half its size from the centre of the bounds; for
             // example a 200 by 100 logo in bounds centred at (400, 300) is drawn from (300, 250).
-            canvas.yCxI(logo, bounds.Center - logo.Size.fWut() / 2d);
+            canvas.yCxI(logo, bounds.Center - logo.Size.ToPoint() / 2d);
         }
 
         /// <summary>
@@ -425,11 +425,11 @@ namespace hdw
             {
                 return;
             }
-            if (!ets.Rvz.HasShownTourPopUpDialog)
+            if (!ets.AppSettings.HasShownTourPopUpDialog)
             {
                 // The flag is set before the popup is built, so if construction throws, the tour
                 // is never tried again.
-                ets.Rvz.HasShownTourPopUpDialog = true;
+                ets.AppSettings.HasShownTourPopUpDialog = true;
                 tHQ.iHA.OGN = new VjU.BjX(window);
             }
         }

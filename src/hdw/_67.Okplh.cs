@@ -18,7 +18,7 @@ namespace hdw
 
             if (!System.IO.File.Exists(filename))
             {
-                nvU.jvX.Sv3w(hVv.VV2.IT1i(wxDc.FxDB.bJku(9282), new object[] { filename }), null);
+                AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(9282), new object[] { filename }), null);
                 return;
             }
 
@@ -26,10 +26,10 @@ namespace hdw
             {
                 if (IVT.HVG.sTxD(filename))
                 {
-                    nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(9450)));
+                    AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(9450)));
                     return;
                 }
-                nvU.jvX.Sv3w(hVv.VV2.IT1i(wxDc.FxDB.bJku(10172), new object[] { iNq.lN7.PTbY.Major, filename, wxDc.FxDB.bJku(8480), wxDc.FxDB.bJku(10366), wxDc.FxDB.bJku(10384), wxDc.FxDB.bJku(10400), wxDc.FxDB.bJku(10424) }), null);
+                AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(10172), new object[] { iNq.lN7.PTbY.Major, filename, wxDc.FxDB.bJku(8480), wxDc.FxDB.bJku(10366), wxDc.FxDB.bJku(10384), wxDc.FxDB.bJku(10400), wxDc.FxDB.bJku(10424) }), null);
                 return;
             }
 
@@ -37,7 +37,7 @@ namespace hdw
             {
                 try
                 {
-                    if (G2e.a2K.zvxc(nvU.jvX.Information.wCns()))
+                    if (G2e.a2K.zvxc(AppRuntime.AppHost.Options.wCns()))
                         System.IO.File.SetLastAccessTime(filename, DateTime.Now);
                 }
                 catch (Exception)
@@ -45,7 +45,7 @@ namespace hdw
                 }
             }
 
-            BmV.RmP.bsje();
+            BmV.ImageAsset.ClearCaches();
 
             if (IVT.HVG.kTxC(filename))
             {
@@ -55,7 +55,7 @@ namespace hdw
 
                 if (!Quaratia.Platform.Configuration.Configurations.Active.AllowTeamProjects)
                 {
-                    nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(10436)));
+                    AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(10436)));
                     return;
                 }
 
@@ -65,7 +65,7 @@ namespace hdw
                 // there.
                 if (Wgh.zgc.tTqa<char>(configFile.l08d()))
                 {
-                    nvU.jvX.Sv3w(configFile.l08d(), null);
+                    AppRuntime.AppHost.ShowWarningMessage(configFile.l08d(), null);
                     return;
                 }
 
@@ -74,7 +74,7 @@ namespace hdw
                 le7.feQ.lylJ(filename, out message, out archiveVersion);
                 if (!PUi.uUy.hTsc(message))
                 {
-                    nvU.jvX.Sv3w(message, null);
+                    AppRuntime.AppHost.ShowWarningMessage(message, null);
                     return;
                 }
 
@@ -83,14 +83,14 @@ namespace hdw
                 // are upgraded. skipUpgradeWarning gives that consent in advance.
                 if (archiveVersion < iNq.lN7.LTbc)
                 {
-                    if (!skipUpgradeWarning && !nvU.jvX.jvkA(hVv.VV2.IT1i(wxDc.FxDB.bJku(10712), new object[] { archiveVersion.WTv9(), Quaratia.Platform.Configuration.Configurations.ProductName(true, false) }), null))
+                    if (!skipUpgradeWarning && !AppRuntime.AppHost.AskYesQuestion(hVv.VV2.IT1i(wxDc.FxDB.bJku(10712), new object[] { archiveVersion.WTv9(), Quaratia.Platform.Configuration.Configurations.ProductName(true, false) }), null))
                         return;
                     upgrade = true;
                 }
 
                 var loaded = PCAU().Team.qvsj(filename, out message, upgrade);
                 if (!String.IsNullOrEmpty(message))
-                    nvU.jvX.Sv3w(message, null);
+                    AppRuntime.AppHost.ShowWarningMessage(message, null);
                 // After a failed team load, a new standard document replaces the partly loaded
                 // state.
                 if (!loaded)
@@ -112,7 +112,7 @@ namespace hdw
                 if (skipUpgradeWarning)
                 {
                     var popup = new g0X.r0p(@"", hVv.VV2.IT1i(wxDc.FxDB.bJku(11306), new object[] { iNq.lN7.TTb0().iTvd(2), archiveVersion.iTvd(2) }), 300.0, Quaratia.Platform.WindowlessControls.PopupShape.Normal) { Width = 400.0 };
-                    popup.Show(((PM6.RMZ)DiagramEditor).vsDY(Vxq4.vxqL.LWMP));
+                    popup.Show(((PM6.RMZ)DiagramEditor).vsDY(global::Geometry.Vector2D.Zero));
                 }
                 return;
             }
@@ -121,20 +121,20 @@ namespace hdw
             {
                 // The three built-in files skip the location confirmation and are flagged as
                 // built-in once they load.
-                Boolean isBuiltInFile = filename == nvU.jvX.Nv3v().eCt4().BCYi()
-                    || filename == nvU.jvX.Nv3v().eCt4().UCYe()
-                    || filename == nvU.jvX.Nv3v().eCt4().VCYn();
+                Boolean isBuiltInFile = filename == AppRuntime.AppHost.Services.eCt4().BCYi()
+                    || filename == AppRuntime.AppHost.Services.eCt4().UCYe()
+                    || filename == AppRuntime.AppHost.Services.eCt4().VCYn();
                 var file = new System.IO.FileInfo(filename);
-                if (!isBuiltInFile && Lv5.Lvg.kv1y(file) && !nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(11780)), null))
+                if (!isBuiltInFile && Lv5.Lvg.kv1y(file) && !AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(11780)), null))
                     return;
 
                 String loadError;
                 var loaded = PCAU().Load(filename, out loadError, false, Quaratia.IO.AccessMode.ReadWrite);
                 if (!String.IsNullOrEmpty(loadError))
-                    nvU.jvX.Sv3w(loadError, null);
+                    AppRuntime.AppHost.ShowWarningMessage(loadError, null);
                 if (!loaded)
                 {
-                    if (!nvU.jvX.Information.bCn9())
+                    if (!AppRuntime.AppHost.Options.bCn9())
                         QCA8(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, false);
                     return;
                 }
@@ -145,7 +145,7 @@ namespace hdw
                 {
                     if (o4J.E4k.Sh6m(PCAU(), this) == Quaratia.Platform.AxDialogResult.Cancel)
                     {
-                        if (nvU.jvX.Information.bCn9())
+                        if (AppRuntime.AppHost.Options.bCn9())
                             CloseClient();
                         else
                             QCA8(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, false);
@@ -159,9 +159,9 @@ namespace hdw
                 PCAU().o098(isBuiltInFile);
                 // Opening this built-in file changes the editor layout, and the change depends on
                 // the OS.
-                if (filename == nvU.jvX.Nv3v().eCt4().VCYn())
+                if (filename == AppRuntime.AppHost.Services.eCt4().VCYn())
                 {
-                    if (nvU.jvX.Qv3D() != Quaratia.Platform.OS.PC)
+                    if (AppRuntime.AppHost.OperatingSystem != Quaratia.Platform.OS.PC)
                         lxU(true);
                     else
                         lRB();
@@ -170,7 +170,7 @@ namespace hdw
             catch (ICSharpCode.SharpZipLib.Zip.ZipException)
             {
                 var message = hVv.VV2.IT1i(wxDc.FxDB.bJku(11898), new object[] { filename });
-                nvU.jvX.Nv3v().dCth(message, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), Quaratia.Platform.AxMessageBoxButtons.OK, Quaratia.Platform.AxMessageBoxIcon.Error);
+                AppRuntime.AppHost.Services.dCth(message, hVv.VV2.DT1g(wxDc.FxDB.bJku(13144)), Quaratia.Platform.AxMessageBoxButtons.OK, Quaratia.Platform.AxMessageBoxIcon.Error);
             }
             catch (Exception ex)
             {
@@ -192,7 +192,7 @@ namespace hdw
         {
             lxU(false);
             PM6.RMZ editor = Ixc().Editor;
-            cxuS.UxuM bounds = OxA().m0iB();
+            global::Quaratia.SizeD bounds = OxA().m0iB();
             // Widens the editor to the document bounds plus 40 and offsets it by -20.
             editor.jMnZ(bounds.Width + 40.0, new Double?(-20));
         }
@@ -232,7 +232,7 @@ namespace hdw
 
             var message = hVv.VV2.IT1i(wxDc.FxDB.bJku(13200), new object[] { PCAU().Q09Q().iTvd(difference), iNq.lN7.TTb0().iTvd(difference) });
             if (!Xia)
-                nvU.jvX.dv3t(message);
+                AppRuntime.AppHost.ShowInformationMessage(message);
         }
 
         /// <summary>

@@ -9,7 +9,7 @@ namespace hga3
         /// <summary>
         /// The column
         /// </summary>
-        private BAW8.OAW4 column;
+        private BAW8.BoundingBox column;
         /// <summary>
         /// The sort ascending flag
         /// </summary>
@@ -36,7 +36,7 @@ namespace hga3
         public KgaY()
         {
             dLvA.DLvO.MTTr();
-            oOIL.zOIq menu = new oOIL.zOIq(pU1q.HU1M.datagrid_menu, (lMNp.XMN2)(5d, 5d), false, false, null);
+            oOIL.zOIq menu = new oOIL.zOIq(pU1q.HU1M.datagrid_menu, (global::Geometry.Size2D)(5d, 5d), false, false, null);
             menu.Visible = false;
             menu.eO1n(lLQ0.ELQe.ULf1(115720));
             ContextMenu = menu;
@@ -49,8 +49,8 @@ namespace hga3
         /// <summary>
         /// Gets the column.
         /// </summary>
-        /// <returns>BAW8.OAW4.</returns>
-        public BAW8.OAW4 dgam()
+        /// <returns>BAW8.BoundingBox.</returns>
+        public BAW8.BoundingBox dgam()
         {
             return column;
         }
@@ -58,7 +58,7 @@ namespace hga3
         /// <summary>
         /// Sets the column.
         /// </summary>
-        public void Lgah(BAW8.OAW4 value)
+        public void Lgah(BAW8.BoundingBox value)
         {
             column = value;
         }
@@ -81,7 +81,7 @@ namespace hga3
         private void OnContextMenuClick(object sender, b14t.c14w e)
         {
             hUXG.TUXY<YUlT.KUlH> owner = BUlY();
-            QA5e.pA5n bounds = ContextMenu.GO90();
+            global::Geometry.Rect bounds = ContextMenu.GO90();
             // The owner opens its menu at the point SFN2() gives for the button bounds, with this
             // header passed as the source.
             owner.ShowContextMenu(bounds.SFN2(), this);
@@ -126,14 +126,14 @@ namespace hga3
             if (!CO95())
                 state |= Quaratia.Platform.ControlState.Disabled;
 
-            QA5e.pA5n bounds = wO9U();
+            global::Geometry.Rect bounds = wO9U();
             AUV7.yUVk info = new AUV7.yUVk();
             info.CUIN(bounds.lA5l(0));
             info.oUVC(Quaratia.Platform.ControlType.GridHeader);
             info.FUIq(false);
             info.State = state;
             info.Text = Text;
-            uABq.bABM background;
+            uABq.BrushBase background;
             // The sort-ascending flag takes precedence: the full highlight color replaces any
             // background color set on the control.
             if (wgaQ())
@@ -153,7 +153,7 @@ namespace hga3
             gUig.yUir.gUBs(graphics, info, Font, false, false, dgam());
 
             // Runs after the header itself is drawn, so this output lands on top of the header.
-            oUll.vIyi(this, e);
+            oUll.Raise(this, e);
             ROir.COix.gOis(mOsB(), e.a1Jl(), e.Q1Jk());
         }
 
@@ -167,12 +167,12 @@ namespace hga3
             if (ContextMenu != null && xUlE())
             {
                 oOIL.zOIq menu = ContextMenu;
-                QA5e.pA5n bounds = wO9U();
-                xAPw.dAPE anchor = bounds.aFcr();
+                global::Geometry.Rect bounds = wO9U();
+                global::Quaratia.Geometry.Vector2D anchor = bounds.aFcr();
                 // Places the menu button left of the anchor point by its own width plus a 5-unit
                 // gap and centers it vertically on the anchor; for a 16 by 16 button the offset is
                 // (-21, -8).
-                menu.Location = anchor.CAPt(-(ContextMenu.Width + 5d), -ContextMenu.Height / 2d);
+                menu.Location = anchor.Offset(-(ContextMenu.Width + 5d), -ContextMenu.Height / 2d);
             }
         }
 

@@ -105,7 +105,7 @@ namespace hhU
 			base.IFmB(a);
 		}
 
-		public override AVQ RFmR()
+		public override OwnedItem RFmR()
 		{
 			// A new view is built when there is none or CYQ4() reports it unusable; otherwise the
 			// existing one is reused.

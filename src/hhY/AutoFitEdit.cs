@@ -42,7 +42,7 @@ namespace hhY
             objects = Wgh.zgc.ITqD(objects);
             // Every connector in the diagram of the edited objects is tracked, not just selected
             // ones, since resizing an object can move connectors attached to it.
-            Lvy2 = Wgh.zgc.jTqX(Wgh.zgc.ATu5<Connector>(LJz.CJm.Diagram(objects).DiagramObjects));
+            Lvy2 = Wgh.zgc.jTqX(Wgh.zgc.ATu5<Connector>(LJz.DiagramObjectExtensions.Diagram(objects).DiagramObjects));
             foreach (ObjectBase item in objects)
             {
                 Connector connector = item as Connector;

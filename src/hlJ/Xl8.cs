@@ -15,7 +15,7 @@ namespace hlJ
     public class Xl8 : yU6B.OU6i
     {
         private List<SOPd.IOPt> options;
-        private readonly pIyO.UIyU selectionChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent selectionChangedHandlers;
         private bool useCheckBoxes;
         private bool multiSelect;
         private ControlSize itemSize;
@@ -34,12 +34,12 @@ namespace hlJ
 
         private void RaiseSelectionChanged(EventArgs args)
         {
-            this.selectionChangedHandlers.vIyi(this, args);
+            this.selectionChangedHandlers.Raise(this, args);
         }
 
         public Xl8()
         {
-            this.selectionChangedHandlers = new pIyO.UIyU();
+            this.selectionChangedHandlers = new pIyO.SimpleWeakEvent();
             this.eaA(true);
             this.faL(true);
             this.DU5J.yOjF(new EventHandler<S18i.p18b>(this.HandleKeyDown));

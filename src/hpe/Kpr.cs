@@ -7,7 +7,7 @@ namespace hpe
 {
     public class Kpr : dMM.GMP<OZk.tZA>
     {
-        public static QwD.Uw9<Kpr> AttachedOwner = new QwD.Uw9<Kpr>(fraD.xraI.qESJ(180028), null);
+        public static QwD.Pair<Kpr> AttachedOwner = new QwD.Pair<Kpr>(fraD.xraI.qESJ(180028), null);
 
         private string toolTipText;
         private bool footerVisible;
@@ -151,7 +151,7 @@ namespace hpe
             separator.uYL4(1d);
             separator.Height = 1d;
             separator.xFEv(fraD.xraI.qESJ(88106));
-            sO9.ROR linkHolder = new sO9.ROR(LayoutAlignment.Left, LayoutAlignment.Center, default(NrVy.prKz));
+            sO9.UIBase linkHolder = new sO9.UIBase(LayoutAlignment.Left, LayoutAlignment.Center, default(NrVy.prKz));
             linkHolder.Content = this.linkButton;
             this.footerPanel.LYU6(new Qw3.kwG[] { separator, linkHolder });
 
@@ -185,7 +185,7 @@ namespace hpe
         private void SyncListSelection()
         {
             OZk.tZA list = this.nGAY();
-            AZb.eZV item;
+            AZb.TargetNode item;
             if (this.GetSelectedWidget() != null)
                 item = this.nGAY().SOxE(this.GetSelectedWidget());
             else
@@ -216,7 +216,7 @@ namespace hpe
             {
                 if (!this.CanSelect())
                     return;
-                bV0.AVQ node = e.GqF3() as bV0.AVQ;
+                bV0.OwnedItem node = e.GqF3() as bV0.OwnedItem;
                 if (node != null)
                     node.JM0().mHW(!node.JM0().PHP());
                 return;
@@ -231,7 +231,7 @@ namespace hpe
                 if (this.nGAY().fZq() != null)
                     return;
             }
-            AZb.eZV item = this.nGAY().fZq() as AZb.eZV;
+            AZb.TargetNode item = this.nGAY().fZq() as AZb.TargetNode;
             this.SetSelectedWidget(item != null ? item.aOsL() : null);
         }
 
@@ -351,7 +351,7 @@ namespace hpe
             if (this.nGAY() != null)
             {
                 OZk.tZA list = this.nGAY();
-                AZb.eZV item;
+                AZb.TargetNode item;
                 if (widget == null)
                     item = null;
                 else

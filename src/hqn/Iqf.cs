@@ -17,7 +17,7 @@ namespace hqn {
     /// Both the style picker list and the Ft3O control always receive the same enabled value, so
     /// they switch on and off together.
     /// </summary>
-    public void Update(QfZ selectList, jxx6 customStyle, Capabilities capabilities, YgZ<List<YxdQ>> newProps) {
+    public void Update(QfZ selectList, jxx6 customStyle, Capabilities capabilities, Producer<List<PropertyValue>> newProps) {
       bool enabled;
       if (!cxTT.QxTG.StyleName(capabilities) || pxsC.gxsT.op_Equality(customStyle, null)) {
         enabled = false;
@@ -26,7 +26,7 @@ namespace hqn {
       } else {
         // newProps is invoked only on this branch, so its pending properties decide the outcome
         // only when a style is chosen and fxsm.lmmY rejects it.
-        enabled = os8R() && zgc.PTqx<YxdQ>(newProps.Invoke());
+        enabled = os8R() && zgc.PTqx<PropertyValue>(newProps.Invoke());
       }
       selectList.as3s(enabled);
       Ft3O.ts8x(enabled);

@@ -7,9 +7,9 @@ namespace hr2a {
     /// progress, status and finished events to handlers registered through the accessors below.
     /// </summary>
     public abstract class Ar2l {
-        private readonly UIyU progressHandlers;
-        private readonly UIyU statusHandlers;
-        private readonly UIyU finishedHandlers;
+        private readonly SimpleWeakEvent progressHandlers;
+        private readonly SimpleWeakEvent statusHandlers;
+        private readonly SimpleWeakEvent finishedHandlers;
 
         private bool isComplete;
 
@@ -31,9 +31,9 @@ namespace hr2a {
         }
 
         protected Ar2l() {
-            this.progressHandlers = new UIyU();
-            this.statusHandlers = new UIyU();
-            this.finishedHandlers = new UIyU();
+            this.progressHandlers = new SimpleWeakEvent();
+            this.statusHandlers = new SimpleWeakEvent();
+            this.finishedHandlers = new SimpleWeakEvent();
             // Status starts as an empty string rather than null, so readers of the status text get
             // a string before any update.
             this.SetStatus("");
@@ -51,7 +51,7 @@ namespace hr2a {
         }
 
         protected virtual void CLuR(EventArgs e) {
-            this.progressHandlers.vIyi(this, e);
+            this.progressHandlers.Raise(this, e);
         }
 
         public void XrpI(EventHandler a) {
@@ -63,7 +63,7 @@ namespace hr2a {
         }
 
         protected virtual void uLu6(EventArgs e) {
-            this.statusHandlers.vIyi(this, e);
+            this.statusHandlers.Raise(this, e);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace hr2a {
         /// </summary>
         protected virtual void tLuJ(EventArgs e) {
             this.SetCancelled(false);
-            this.finishedHandlers.vIyi(this, e);
+            this.finishedHandlers.Raise(this, e);
         }
 
         public bool wr2D() {

@@ -79,7 +79,7 @@ namespace hr4Y
                         // staleness; a null maximum counts as unchanged.
                         var maxLastUpdate = Enumerable.Union(childPageIds, new[] { pageViewId })
                             .Max(_ => _viewModel.MF3x().igoe(_));
-                        if (!OXk.DXA.u2kz() && (!maxLastUpdate.HasValue || maxLastUpdate <= lastWriteTime) &&
+                        if (!OXk.DebugSettings.u2kz() && (!maxLastUpdate.HasValue || maxLastUpdate <= lastWriteTime) &&
                             _lastGenerateTime <= lastWriteTime)
                             return generatePath;
                     }
@@ -160,7 +160,7 @@ namespace hr4Y
 
         public void fFXR()
         {
-            Gfg.ffS.I2RH(generatePath);
+            Gfg.FileHelper.I2RH(generatePath);
         }
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace hr4Y
             catch (Exception e)
             {
                 // The failure is logged and rethrown so the caller still sees it.
-                Rf4.hfE.c23G(@"[GetDataJSService] SendData got an exception: " + e);
+                Rf4.Logger.c23G(@"[GetDataJSService] SendData got an exception: " + e);
                 throw;
             }
         }

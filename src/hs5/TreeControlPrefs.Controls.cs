@@ -17,7 +17,7 @@ namespace hs5
         /// Written by OnCollapsedImageChanged from the picker; the picker is filled from this value
         /// once, when the controls are built.
         /// </summary>
-        public BlG CollapsedImage
+        public ImageAsset CollapsedImage
         {
             get
             {
@@ -32,7 +32,7 @@ namespace hs5
         /// <summary>
         /// Same link as CollapsedImage, but for the expanded picker.
         /// </summary>
-        public BlG ExpandedImage
+        public ImageAsset ExpandedImage
         {
             get
             {
@@ -215,7 +215,7 @@ namespace hs5
         /// </summary>
         private void OnImportCollapsedImage(object sender, H55 e)
         {
-            if (YBo.IO4d(false) is BlG image)
+            if (YBo.IO4d(false) is ImageAsset image)
             {
                 collapsedImagePicker.dYYG(image);
             }
@@ -227,7 +227,7 @@ namespace hs5
         /// </summary>
         private void OnClearCollapsedImage(object sender, H55 e)
         {
-            collapsedImagePicker.dYYG(BlG.YYCz);
+            collapsedImagePicker.dYYG(ImageAsset.YYCz);
         }
         
         /// <summary>
@@ -236,7 +236,7 @@ namespace hs5
         /// </summary>
         private void OnImportExpandedImage(object sender, H55 e)
         {
-            if (YBo.IO4d(false) is BlG image)
+            if (YBo.IO4d(false) is ImageAsset image)
             {
                 expandedImagePicker.dYYG(image);
             }
@@ -244,7 +244,7 @@ namespace hs5
         
         private void OnClearExpandedImage(object sender, H55 e)
         {
-            expandedImagePicker.dYYG(BlG.YYCz);
+            expandedImagePicker.dYYG(ImageAsset.YYCz);
         }
         
         /// <summary>

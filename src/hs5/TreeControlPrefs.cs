@@ -34,8 +34,8 @@ namespace hs5
         /// No default image is set here, so the pickers show whatever these hold when
         /// InitializeControls runs.
         /// </summary>
-        private BlG collapsedImage;
-        private BlG expandedImage;
+        private ImageAsset collapsedImage;
+        private ImageAsset expandedImage;
         /// <summary>
         /// Both options start off; their accessors store the value as given, with no checks and no
         /// events raised.

@@ -28,18 +28,18 @@ using norratra;
 using jxTc;
 using kxTi;
 using LJz;
-using nvU;
+using AppRuntime;
 using pdN;
 using PM6;
 using PUi;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using uv8;
 using Uuh;
 using uvO;
 using uxCs;
 using V0H;
 using VnM;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using wxDc;
 using x0g;
@@ -49,7 +49,7 @@ using YUv;
 
 namespace hus {
 	/// <summary>The base class for the position, size and rotation editors.</summary>
-	public abstract partial class Qqz : Tto.ftY {
+	public abstract partial class Qqz : Tto.JnPProvider {
 		#region Controls
 		public d01.H05 FtK5;
 		protected Eff.wfO FtKe;
@@ -71,7 +71,7 @@ namespace hus {
 		wfO fitHeightButton;
 		wfO singleFitWidthButton;
 		protected wfO vtQM;
-		H0d titleLabel;
+		TextLabel titleLabel;
 		#endregion
 		protected bool EtQT;
 		List<oJ2> selection;
@@ -83,9 +83,9 @@ namespace hus {
 		euc rotationBox;
 		H05 radiusGrid;
 		JnP radiusContent;
-		Tto.ftY extraHost;
+		Tto.JnPProvider extraHost;
 		JnP extraContent;
-		internal static PhF NtQR;
+		internal static AutoFitEdit NtQR;
 		wfO uniteButton;
 		wfO subtractButton;
 		wfO intersectButton;
@@ -146,7 +146,7 @@ namespace hus {
 		}
 
 		protected IEnumerable<oJ2> atKR() {
-			return CJm.S0ml(Objects);
+			return DiagramObjectExtensions.S0ml(Objects);
 		}
 
 		protected Xdn Client {
@@ -301,7 +301,7 @@ namespace hus {
 			if (EtQT) { return; }
 			// Connectors are filtered out before a move. An empty result returns without touching
 			// the editor or controller.
-			List<oJ2> o2 = zgc.ITqD<oJ2>(CJm.R0mo<Connector>(atKR()));
+			List<oJ2> o2 = zgc.ITqD<oJ2>(DiagramObjectExtensions.R0mo<Connector>(atKR()));
 			if (o2.Count == 0) { return; }
 			// ApplyGeometry returns true only when it started a new batch operation. Only in the
 			// false case, where rectangles were applied inside a batch that was already running,
@@ -314,7 +314,7 @@ namespace hus {
 
 		protected void tt1N(igb<oJ2, Qxqy> getRectangle, bool killAutoWidth = false, bool killAutoHeight = false) {
 			if (EtQT) { return; }
-			List<oJ2> o2 = zgc.ITqD<oJ2>(CJm.R0mo<Connector>(atKR()));
+			List<oJ2> o2 = zgc.ITqD<oJ2>(DiagramObjectExtensions.R0mo<Connector>(atKR()));
 			if (o2.Count == 0) { return; }
 			// Same rule as in Et1c, but this reports a Resize with a SIZE change.
 			if (!ApplyGeometry(o2, getRectangle, killAutoWidth, killAutoHeight)) {
@@ -338,9 +338,9 @@ namespace hus {
 					// wuQ panels build the PhF from the objects transformed by CJm.d0mF instead of
 					// from the raw selection.
 					if (this is wuQ)
-						NtQR = new PhF(CJm.d0mF(objects, false));
+						NtQR = new AutoFitEdit(DiagramObjectExtensions.d0mF(objects, false));
 					else
-						NtQR = new PhF(objects);
+						NtQR = new AutoFitEdit(objects);
 					connectorsEnabled = true;
 					// Rectangles are applied after NtQR is created but before Cvyd and before the
 					// operation is submitted.
@@ -445,16 +445,16 @@ namespace hus {
 				// location is kept, so resizing grows toward the right and bottom.
 				delta = new vxqL(FtKl().Value - rectangle.Width, 0d);
 				if (TCDY()) {
-					delta.SWh2(rectangle, MovementFreedom.Horizontal, Orientation.None);
+					delta.ConstrainToAspect(rectangle, MovementFreedom.Horizontal, Orientation.None);
 				}
 			}
 			else {
 				delta = new vxqL(0d, mtKb().Value - rectangle.Height);
 				if (TCDY()) {
-					delta.SWh2(rectangle, MovementFreedom.Vertical, Orientation.None);
+					delta.ConstrainToAspect(rectangle, MovementFreedom.Vertical, Orientation.None);
 				}
 			}
-			return new Qxqy(obj.Location, rectangle.Size + delta.YWhc());
+			return new Qxqy(obj.Location, rectangle.Size + delta.ToSize());
 		}
 
 		void BuildLayout(GeometryEditorMode mode, string title = "", JnP customExtraPane = null) {
@@ -478,7 +478,7 @@ namespace hus {
 			XtKo().QtDM(new EventHandler(OnRotationChanged));
 			ktKH(new JnP());
 			ztK2(new JnP());
-			titleLabel = new H0d(title, jvX.kv34().yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			titleLabel = new TextLabel(title, AppHost.Assets.yvN3(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			if (mode == GeometryEditorMode.Toolbar) {
 				btK1().Text = VV2.DT1g(FxDB.bJku(31858));
 				otKG().Text = VV2.DT1g(FxDB.bJku(31864));
@@ -531,7 +531,7 @@ namespace hus {
 				radiusRow = new jni(false, 0d, true, (IEnumerable<JnP>)null);
 				radiusRow.zsCZ(9d);
 				radiusGrid = Jqv.Jtki(Hv0.radius, 12, stK9(), 29, 3, VV2.DT1g(FxDB.bJku(57590)));
-				extraHost = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Center, default(SxQx)) { Content = gtKV() };
+				extraHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Center, default(SxQx)) { Content = gtKV() };
 				radiusRow.ks7M(new JnP[] { radiusGrid, extraHost });
 				geometryGrid.ks7M(new JnP[] { positionGrid, FtK5, sizeGrid, radiusRow });
 				FtKe = CreateAspectRatioButton(mode, ControlContext.Panel);
@@ -616,7 +616,7 @@ namespace hus {
 			// The boolean-operation buttons sit inside the fit grid. Jt1F hides their host through
 			// booleanRow.LsoI().
 			booleanRow = CreateBooleanOperationsRow();
-			fitGrid.ks7M(new JnP[] { fitWidthButton, fitHeightButton, new Tto.ftY(LayoutAlignment.Far, LayoutAlignment.Fit, default(SxQx)) { Content = booleanRow } });
+			fitGrid.ks7M(new JnP[] { fitWidthButton, fitHeightButton, new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Fit, default(SxQx)) { Content = booleanRow } });
 		}
 
 		public void lt16(object sender, EventArgs e) {
@@ -682,7 +682,7 @@ namespace hus {
 		}
 
 		void OnRepeaterFitToContentClick(object sender, EventArgs e) {
-			ApplyToObjects<bool, Repeater>(CJm.Y0m7<Repeater>(Objects, zgc.WTqS<string>(FxDB.bJku(16426))), ((wfO)sender).VsE0(), (obj) => obj.FitToContent, (obj, val) => obj.FitToContent = val, true);
+			ApplyToObjects<bool, Repeater>(DiagramObjectExtensions.Y0m7<Repeater>(Objects, zgc.WTqS<string>(FxDB.bJku(16426))), ((wfO)sender).VsE0(), (obj) => obj.FitToContent, (obj, val) => obj.FitToContent = val, true);
 		}
 
 		void ApplyToObjects<TVal, TObject>(IEnumerable<TObject> objects, TVal val, igb<TObject, TVal> getter, agl<TObject, TVal> setter, bool allObjects = true) where TObject : oJ2 {

@@ -7,7 +7,7 @@ namespace hx4G
 	using System;
 	using Quaratia.Platform.Drawing;
 	using Quaratia.Platform.RichTextServices;
-	using cxuS;
+	using UxuM = global::Quaratia.SizeD;
 	using exQj;
 	using gxqi;
 	using Jr9;
@@ -20,7 +20,7 @@ namespace hx4G
 	using System.Collections.Generic;
 	using txLv;
 	using uxLV;
-	using Vxq4;
+	using vxqL = global::Geometry.Vector2D;
 	using Wgh;
 	using YgM;
 	using YUv;
@@ -29,7 +29,7 @@ namespace hx4G
 	{
 		private bool highlighted;
 
-		private WxLO host;
+		private IPanelRenderer host;
 
 		private DeviceContext deviceContext;
 
@@ -65,12 +65,12 @@ namespace hx4G
 			}
 		}
 
-		public WxLO SBiU()
+		public IPanelRenderer SBiU()
 		{
 			return this.host;
 		}
 
-		private void SetHost(WxLO value)
+		private void SetHost(IPanelRenderer value)
 		{
 			this.host = value;
 		}
@@ -134,7 +134,7 @@ namespace hx4G
 
 		public abstract void hCHo(QxLE context);
 
-		public Vx48(WxLO owner)
+		public Vx48(IPanelRenderer owner)
 		{
 			VxDz.txDm.oWct5B();
 			this.dirtyRects = new brh<Qxqy>();
@@ -188,15 +188,15 @@ namespace hx4G
 			UxuM oldSize = this.SBiL();
 			Qxqy hostRect = this.SBiU().Rect;
 			UxuM hostSize = hostRect.Size;
-			UxuM newSize = hostSize.NWJA();
+			UxuM newSize = hostSize.Floor();
 			UxuM requestedSize = newSize;
-			if ((this.SBiL() == requestedSize && this.SBiU().dCde().zBuE() == this.rBgW && this.Bitmap != null) || requestedSize.LWuJ() <= 0.0)
+			if ((this.SBiL() == requestedSize && this.SBiU().dCde().zBuE() == this.rBgW && this.Bitmap != null) || requestedSize.Area <= 0.0)
 			{
-				this.TBiz(requestedSize.xWJ6((UxuM)(0.0, 0.0)));
+				this.TBiz(requestedSize.Max((UxuM)(0.0, 0.0)));
 			}
 
 			Bitmap currentBitmap = this.Bitmap;
-			UxuM bitmapSize = currentBitmap != null ? FxL2.IBRK(currentBitmap.Size) : UxuM.gWu3;
+			UxuM bitmapSize = currentBitmap != null ? FxL2.IBRK(currentBitmap.Size) : UxuM.Zero;
 			// A new bitmap is made only when the requested size exceeds the current bitmap in
 			// either dimension. Shrinking, or growing within the spare 10%, keeps the existing
 			// bitmap and its contents.
@@ -207,7 +207,7 @@ namespace hx4G
 			}
 			else
 			{
-				this.TBiz(newSize.NWJA());
+				this.TBiz(newSize.Floor());
 			}
 
 			// Newly exposed strips have never been drawn, so they are marked dirty. For example, a
@@ -228,7 +228,7 @@ namespace hx4G
 		{
 			Qxqy hostRect = this.SBiU().Rect;
 			UxuM hostSize = hostRect.Size;
-			UxuM bitmapSize = hostSize.NWJA();
+			UxuM bitmapSize = hostSize.Floor();
 			// A zero-width or zero-height host creates no bitmap. IsEmpty then stays true and
 			// Update returns no rectangles.
 			if (eU2.MTBB(bitmapSize.Width, 0.0, 1E-05))
@@ -251,8 +251,8 @@ namespace hx4G
 			// example, a 500x300 host gets a 550x330 bitmap, limited to the device's maximum
 			// bitmap size. The logical size stays 500x300.
 			UxuM allocationSize = bitmapSize * 1.1;
-			allocationSize = allocationSize.NWJA();
-			UxuM clampedSize = allocationSize.NWJp(UxuM.gWu3, new UxuM(this.rBgW.MaximumBitmapSize, this.rBgW.MaximumBitmapSize));
+			allocationSize = allocationSize.Floor();
+			UxuM clampedSize = allocationSize.Clamp(UxuM.Zero, new UxuM(this.rBgW.MaximumBitmapSize, this.rBgW.MaximumBitmapSize));
 			this.TBiz(bitmapSize);
 			this.Bitmap = new Bitmap1(this.rBgW, FxL2.WBRE(clampedSize), properties);
 			this.SetDeviceContext(new DeviceContext(this.SBiU().dCde().DBu3(), DeviceContextOptions.None));
@@ -360,18 +360,18 @@ namespace hx4G
 				});
 			}
 
-			float renderScale = Tx46.Scale(this.SBiU());
+			float renderScale = ControlScaleExtensions.Scale(this.SBiU());
 			List<Qxqy> rects = new List<Qxqy>(this.dirtyRects);
 			// An empty list here means invalidateAll is set, so the whole logical size is redrawn.
 			if (rects.Count == 0)
 			{
-				rects.Add(new Qxqy(vxqL.LWMP, this.SBiL()));
+				rects.Add(new Qxqy(vxqL.Zero, this.SBiL()));
 			}
 
 			List<Qxqy> clipRects = zgc.ITqD<Qxqy>(zgc.Select<Qxqy, Qxqy>(rects, new igb<Qxqy, Qxqy>(x => x)));
 			using (FxL2.iBxK(this.lBir()))
 			{
-				using (QxLE context = new QxLE(this.lBir(), this.QCHj(), clipRects, this.SBiL().lWJn(), false, false))
+				using (QxLE context = new QxLE(this.lBir(), this.QCHj(), clipRects, this.SBiL().ToRect(), false, false))
 				{
 					using (dxQC.km68(context, default(vxqL), double.NaN, double.NaN))
 					{
@@ -429,7 +429,7 @@ namespace hx4G
 			this.Bitmap = null;
 			// Setting the size to zero makes wBi2 treat the whole host area as newly exposed and
 			// invalidate it.
-			this.TBiz(UxuM.gWu3);
+			this.TBiz(UxuM.Zero);
 			this.wBi2();
 		}
 	}

@@ -11,7 +11,7 @@ namespace hx4L
 	/// Wraps one editor: passes its events on to the toolbar handler, raises its own selection and
 	/// state events, and owns the right-click menu.
 	/// </summary>
-	public class Dx4j : JOT.cOG, VOA.JOH, IDisposable, vxTb.HxTR, DxT6.rxTZ
+	public class Dx4j : JOT.cOG, VOA.JOH, IDisposable, vxTb.INamespaceContainer, DxT6.rxTZ
 	{
 		private Bx4l.ex4r editor;
 
@@ -19,7 +19,7 @@ namespace hx4L
 
 		private static readonly string[] contextMenuIds;
 
-		private static readonly ox7b.Jx7R[] contextMenuIcons;
+		private static readonly ox7b.IImage[] contextMenuIcons;
 
 		public readonly Dictionary<string, jxTc.fxTB> BBgj;
 
@@ -29,9 +29,9 @@ namespace hx4L
 
 		private GOm.vOw toolbarHandler;
 
-		private Vxq4.vxqL position;
+		private global::Geometry.Vector2D position;
 
-		private cxuS.UxuM placement;
+		private global::Quaratia.SizeD placement;
 
 		private bool optionEnabled;
 
@@ -293,13 +293,13 @@ namespace hx4L
 		[SpecialName]
 		public bool tC11()
 		{
-			return nvU.jvX.NotImplemented<bool>(false, 0);
+			return AppRuntime.AppHost.NotImplemented<bool>(false, 0);
 		}
 
 		[SpecialName]
 		public void iC1G(bool A_0)
 		{
-			nvU.jvX.NotImplemented(0);
+			AppRuntime.AppHost.NotImplemented(0);
 		}
 
 		public bool AcceptsReturn
@@ -456,13 +456,13 @@ namespace hx4L
 		}
 
 		[SpecialName]
-		public Vxq4.vxqL XC1W()
+		public global::Geometry.Vector2D XC1W()
 		{
 			return position;
 		}
 
 		[SpecialName]
-		public void kC1g(Vxq4.vxqL A_0)
+		public void kC1g(global::Geometry.Vector2D A_0)
 		{
 			position = A_0;
 			// Ask the toolbar to update for the new position.
@@ -470,13 +470,13 @@ namespace hx4L
 		}
 
 		[SpecialName]
-		public virtual cxuS.UxuM xC1r()
+		public virtual global::Quaratia.SizeD xC1r()
 		{
 			return placement;
 		}
 
 		[SpecialName]
-		public virtual void bC1v(cxuS.UxuM A_0)
+		public virtual void bC1v(global::Quaratia.SizeD A_0)
 		{
 			placement = A_0;
 			// Ask the toolbar to update for the new placement.
@@ -553,7 +553,7 @@ namespace hx4L
 			return selection.Hyperlink == null;
 		}
 
-		private void OnCommandEvent(object A_0, h2J.C2k A_1)
+		private void OnCommandEvent(object A_0, h2J.VariableEventArgs A_1)
 		{
 			BC1X().dsOk(A_1);
 		}
@@ -563,7 +563,7 @@ namespace hx4L
 			BC1X().lsOi(A_1);
 		}
 
-		private void OnSecondaryCommandEvent(object A_0, h2J.C2k A_1)
+		private void OnSecondaryCommandEvent(object A_0, h2J.VariableEventArgs A_1)
 		{
 			BC1X().VsOP(A_1);
 		}
@@ -578,7 +578,7 @@ namespace hx4L
 			RaiseStateChanged();
 		}
 
-		private void OnContextMenuRequested(object A_0, S29.N2E A_1)
+		private void OnContextMenuRequested(object A_0, S29.PointEventArgs A_1)
 		{
 			// The menu is built once, on the first request. Click handlers are attached only here,
 			// so Dispose detaches them only when Menu is set.
@@ -606,7 +606,7 @@ namespace hx4L
 			// Insert link is hidden, not just disabled, when links are not allowed.
 			BBgj[wxDc.FxDB.bJku(563302)].Visible = cxTT.QxTG.Links(Capabilities);
 			// The point is converted through the editor before being passed to the host menu.
-			Host.FsVc().ShowContextMenu(Menu, (gxqi.Qxqy)new ValueTuple<Vxq4.vxqL, cxuS.UxuM>(Editor.WB3C(A_1.Point), cxuS.UxuM.gWu3));
+			Host.FsVc().ShowContextMenu(Menu, (gxqi.Qxqy)new ValueTuple<global::Geometry.Vector2D, global::Quaratia.SizeD>(Editor.WB3C(A_1.Point), global::Quaratia.SizeD.Zero));
 		}
 
 		private void OnEditorSelectionChanged(object A_0, EventArgs A_1)
@@ -671,13 +671,13 @@ namespace hx4L
 		}
 
 		[SpecialName]
-		public void MC1U(EventHandler<h2J.C2k> A_0)
+		public void MC1U(EventHandler<h2J.VariableEventArgs> A_0)
 		{
 			Editor.yBGk(A_0);
 		}
 
 		[SpecialName]
-		public void XC1S(EventHandler<h2J.C2k> A_0)
+		public void XC1S(EventHandler<h2J.VariableEventArgs> A_0)
 		{
 			// After Dispose, Editor is null, so removing a handler is skipped.
 			if (!disposed)
@@ -795,7 +795,7 @@ namespace hx4L
 			};
 			// Ids line up by index with contextMenuTitles. The sixth id is empty.
 			contextMenuIds = new string[7] { wxDc.FxDB.bJku(563140), wxDc.FxDB.bJku(563166), wxDc.FxDB.bJku(563194), wxDc.FxDB.bJku(563224), wxDc.FxDB.bJku(563264), "", wxDc.FxDB.bJku(563302) };
-			contextMenuIcons = new ox7b.Jx7R[8]
+			contextMenuIcons = new ox7b.IImage[8]
 			{
 				uvO.Hv0.cut_16,
 				uvO.Hv0.copy_16,

@@ -1,13 +1,13 @@
 using YUv;
 using VxDz;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 namespace hxAP {
     /// <summary>
     /// A segment from Start to End that caches its relation to one query Point; the cached values
     /// are rebuilt lazily.
     /// </summary>
     public class LineSegment {
-        private vxqL point = vxqL.lWM1;
+        private vxqL point = vxqL.NaN;
         
         private readonly vxqL start;
         
@@ -19,7 +19,7 @@ namespace hxAP {
             }
             set {
                 // Setting a point for which xWhY holds keeps all cached results.
-                if (value.xWhY(this.point)) {
+                if (value.Equals(this.point)) {
                     return;
                 }
                 
@@ -75,14 +75,14 @@ namespace hxAP {
             this.dotProduct = this.direction * this.offset;
             vxqL closest;
             // A zero-length segment projects to Start, and both distances are measured to it.
-            if (eU2.lTBJ(this.direction.IWMh(), 1E-05)) {
-                closest = vxqL.LWMP;
+            if (eU2.lTBJ(this.direction.Length(), 1E-05)) {
+                closest = vxqL.Zero;
                 this.projection = closest;
             }
             else {
                 // Example: direction (4,0), offset (2,3) gives a parameter of 8/16 = 0.5, a
                 // projection of (2,0) and a distance of 3.
-                this.projectionParameter = this.dotProduct / this.direction.GWMt();
+                this.projectionParameter = this.dotProduct / this.direction.LengthSquared();
                 this.projection = this.direction * this.projectionParameter;
                 // Parameters outside 0 to 1 are clamped to the nearer end for the segment distance
                 // only; the line distance uses the unclamped projection.
@@ -90,14 +90,14 @@ namespace hxAP {
                     closest = this.direction;
                 }
                 else if (this.projectionParameter < 0) {
-                    closest = vxqL.LWMP;
+                    closest = vxqL.Zero;
                 }
                 else {
                     closest = this.projection;
                 }
             }
-            this.lineDistance = (this.offset - this.projection).SWMM();
-            this.segmentDistance = (this.offset - closest).SWMM();
+            this.lineDistance = (this.offset - this.projection).Length();
+            this.segmentDistance = (this.offset - closest).Length();
         }
         public double DistanceToSegment {
             get {

@@ -5,7 +5,7 @@ namespace Hxap
 {
 	public class WxaW : SxaK.txaS
 	{
-		public override GxQJ.NxQk YChF(nxqb.SxqR context)
+		public override GxQJ.NxQk YChF(nxqb.IPointQuad context)
 		{
 			return new hxuX.Dxup(this.DWiO);
 		}

@@ -34,7 +34,7 @@ namespace hxG
       editor.Style = new errH.zrrU((SzW.rz2) null, fraD.xraI.qESJ(53378), true);
       this.styleEditor = editor;
       this.Style.tnnf(new EventHandler<u7n.R7b<PName>>(OnStylePropertiesChanged));
-      this.Style.EnnP(new EventHandler<C5a.j5B<qreK.OreN>>(OnStylePropertyChanged));
+      this.Style.EnnP(new EventHandler<C5a.j5B<qreK.PropertyValue>>(OnStylePropertyChanged));
       this.styleEditor.h7vE(new EventHandler(OnManageStyles));
       this.contentPanel.lYUx(this.styleEditor, true);
       this.lYUx(this.contentPanel, true);
@@ -145,17 +145,17 @@ namespace hxG
 
     private wWE.mWT GetStyleView() => this.styleEditor.f7vc();
 
-    private List<qreK.OreN> GetChangedProperties()
+    private List<qreK.PropertyValue> GetChangedProperties()
     {
-      List<qreK.OreN> list = new List<qreK.OreN>();
+      List<qreK.PropertyValue> list = new List<qreK.PropertyValue>();
       // Only properties whose values differ from the base style, or from the default style when
       // the document has none, are collected for the "update base style" action.
-      foreach (qreK.OreN oreN1 in this.StyleSheet.xnGo(new errH.zrrU[1]
+      foreach (qreK.PropertyValue oreN1 in this.StyleSheet.xnGo(new errH.zrrU[1]
       {
         this.GetBaseStyle()
       }).Inl6(Nryr.kryy.LnGP))
       {
-        qreK.OreN oreN2 = (qreK.OreN) this.GetDocumentStyle()[oreN1.Name];
+        qreK.PropertyValue oreN2 = (qreK.PropertyValue) this.GetDocumentStyle()[oreN1.Name];
         if (vrr2.wrrC.Kn5y(oreN2) && !oreN2.fn5U(oreN1))
           list.Add(oreN2);
       }
@@ -167,14 +167,14 @@ namespace hxG
       Xxw.FxW fxW = this.styleActions;
       if (fxW == null)
         return;
-      fxW.Update(this.GetStyleView(), this.GetBaseStyle(), Quaratia.Platform.Controls.Capabilities.All, new EH4.bHT<List<qreK.OreN>>(GetChangedProperties));
+      fxW.Update(this.GetStyleView(), this.GetBaseStyle(), Quaratia.Platform.Controls.Capabilities.All, new EH4.bHT<List<qreK.PropertyValue>>(GetChangedProperties));
     }
 
     private void OnUpdateBaseStyle(object a, P57.H55 b)
     {
-      List<qreK.OreN> oreNList = this.GetChangedProperties();
+      List<qreK.PropertyValue> oreNList = this.GetChangedProperties();
       // Nothing is recorded when no property differs, so no empty undo step is created.
-      if (!FHt.jHD.F2en<qreK.OreN>(oreNList))
+      if (!FHt.jHD.F2en<qreK.PropertyValue>(oreNList))
         return;
       this.Client.Editor.SGpA(new a1x.E1b(this.GetBaseStyle(), oreNList, this.WjlG()), true);
       this.UpdateStyleActions();
@@ -215,7 +215,7 @@ namespace hxG
     /// </summary>
     private void OnViewSelectorToggled(object a, C5a.j5B<bool> b) => this.styleEditor.Q7p0(!b.Value);
 
-    private void OnStylePropertyChanged(object a, C5a.j5B<qreK.OreN> b)
+    private void OnStylePropertyChanged(object a, C5a.j5B<qreK.PropertyValue> b)
     {
       this.ApplyChange(new gHU.FHJ(() => this.WjlG().bgif().znll(b.Value.Name, b.Value.uF5J())), false);
     }

@@ -6,13 +6,13 @@ namespace hxQV
 	/// <summary>
 	/// Shape group; KmXA holds its child elements in order.
 	/// </summary>
-	public class bxQP : fxQ6
+	public class bxQP : CWidgetBase
 	{
-		public readonly List<fxQ6> KmXA;
+		public readonly List<CWidgetBase> KmXA;
 
         public bxQP()
         {
-            KmXA = new List<fxQ6>();
+            KmXA = new List<CWidgetBase>();
         }
 	}
 }

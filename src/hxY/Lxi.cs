@@ -29,7 +29,7 @@ namespace hxY
                               true);
       label.PYL2(new NrVy.prKz(15d, 0d, 0d, 0d));
       this.displayLabel = label;
-      var labelRow = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Center, default(NrVy.prKz));
+      var labelRow = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Center, default(NrVy.prKz));
       var rowHeight = hOX.TOf.Current.sqHo();
       uYL4(rowHeight);
       labelRow.Height = rowHeight;
@@ -74,7 +74,7 @@ namespace hxY
       }
     }
 
-    void StyleReset(object sender, C5a.j5B<qreK.OreN> e) {
+    void StyleReset(object sender, C5a.j5B<qreK.PropertyValue> e) {
       // A reset is not committed on its own; it rides along with the next committed change.
       this.RequestStateMutate(() => this.State.bgif().znll(e.Value.Name, e.Value.uF5J()), false);
     }

@@ -7,11 +7,11 @@ namespace hxaC
 		/// <summary>
 		/// Only the two diagonal elements are set; the other elements keep their default values.
 		/// </summary>
-		public uxaT(cxuS.UxuM scale, Kxaq.nxa7 parent = null) : base(parent)
+		public uxaT(global::Quaratia.SizeD scale, Kxaq.nxa7 parent = null) : base(parent)
 		{
-			qU0.pUt matrix = default(qU0.pUt);
-			matrix.XTJW(scale.Width);
-			matrix.vTJa(scale.Height);
+			global::Geometry.AffineTransform matrix = default(global::Geometry.AffineTransform);
+			matrix.SetM11(scale.Width);
+			matrix.SetM22(scale.Height);
 			this.TWa8 = matrix;
 			this.sWa2 = scale;
 		}
@@ -24,9 +24,9 @@ namespace hxaC
 		/// <summary>
 		/// Scales each axis on its own, e.g. (2,3) scaled by (4,0.5) gives (8,1.5).
 		/// </summary>
-		public override Vxq4.vxqL XCh5(Vxq4.vxqL point)
+		public override global::Geometry.Vector2D XCh5(global::Geometry.Vector2D point)
 		{
-			return new Vxq4.vxqL(this.sWa2.Width * point.X, this.sWa2.Height * point.Y);
+			return new global::Geometry.Vector2D(this.sWa2.Width * point.X, this.sWa2.Height * point.Y);
 		}
 
 		public override Kxaq.nxa7 Clone()
@@ -34,7 +34,7 @@ namespace hxaC
 			return new uxaT(this.sWa2, this.IWaZ());
 		}
 
-		public cxuS.UxuM sWa2;
+		public global::Quaratia.SizeD sWa2;
         private static uxaT Pd6S;
         internal static bool Pd65()
         {

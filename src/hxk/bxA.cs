@@ -126,7 +126,7 @@ namespace hxk
             DocumentSettings.bgQY(node.aFm3());
         }
 
-        public override void KFN6(C5a.j5B<CL3.fLG> predicate)
+        public override void KFN6(C5a.j5B<CL3.EditBase> predicate)
         {
             base.KFN6(predicate);
         }
@@ -326,7 +326,7 @@ namespace hxk
 
         protected override void jFdp(lrbk.FrbA graphics)
         {
-            foreach (bV0.AVQ item in IPd)
+            foreach (bV0.OwnedItem item in IPd)
             {
                 // Only items marked Current get the highlight. It is drawn 2 units wide, with the
                 // item's box shifted up by 4 units (0, 4).

@@ -53,7 +53,7 @@ namespace i7i
         /// <summary>
         /// Gets the Icon of the button.
         /// </summary>
-        public Jx7R Icon
+        public IImage Icon
         {
             get { return Tool.rzZ(); }
         }
@@ -345,11 +345,11 @@ namespace i7i
             }
 
             double IndicatorSize = 5;
-            var Box = new FxAB(0d, BoxModel.BorderBox);
+            var Box = new PathData(0d, BoxModel.BorderBox);
             // A 5 by 5 square placed 2 units beyond the button's right edge and 5 units down from
             // the top.
             var Bounds = new Qxqy(Width + 2, 5d, IndicatorSize, IndicatorSize);
-            Box.AmcZ((SxqR)Bounds);
+            Box.AmcZ((IPointQuad)Bounds);
             graphics.gCy3(HtN.avcn().dvGt().Pm7S(), Box);
         }
     }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Quaratia.Platform.Drawing;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 
 namespace iA8Z
 {
@@ -14,9 +14,9 @@ namespace iA8Z
 	{
 		protected pA5n MAJx;
 
-		public xAPw.dAPE SAJr;
+		public global::Quaratia.Geometry.Vector2D SAJr;
 
-		public xAPw.dAPE mAJg;
+		public global::Quaratia.Geometry.Vector2D mAJg;
 
 		private nA8X previous;
 
@@ -34,7 +34,7 @@ namespace iA8Z
 
 		public abstract nA8X SFNb();
 
-		public abstract nA8X CFNi(Func<xAPw.dAPE, xAPw.dAPE> p0);
+		public abstract nA8X CFNi(Func<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> p0);
 
 		[System.Runtime.CompilerServices.SpecialName]
 		public nA8X lA84()
@@ -60,7 +60,7 @@ namespace iA8Z
 			next = a;
 		}
 
-		public virtual AAfl.fAfK.iqrn cFNd()
+		public virtual AAfl.ShapePath.PathSegment cFNd()
 		{
 			return null;
 		}
@@ -209,9 +209,9 @@ namespace iA8Z
 			e = a[0][1];
 		}
 
-		internal virtual xAPw.dAPE iFNH(double a)
+		internal virtual global::Quaratia.Geometry.Vector2D iFNH(double a)
 		{
-			return xAPw.dAPE.wA5i;
+			return global::Quaratia.Geometry.Vector2D.NaN;
 		}
 
 		internal virtual double Length()
@@ -221,30 +221,30 @@ namespace iA8Z
 
 		protected virtual void AFN3()
 		{
-			MAJx = pA5n.MA4k;
+			MAJx = pA5n.NaN;
 		}
 
-		internal virtual xAPw.dAPE BFNT(double a)
+		internal virtual global::Quaratia.Geometry.Vector2D BFNT(double a)
 		{
-			return xAPw.dAPE.wA5i;
+			return global::Quaratia.Geometry.Vector2D.NaN;
 		}
 
 		public virtual pA5n IFNm()
 		{
-			return pA5n.MA4k;
+			return pA5n.NaN;
 		}
 
-		internal virtual FMqW.HMq0 RFNw(xAPw.dAPE a)
+		internal virtual FMqW.HMq0 RFNw(global::Quaratia.Geometry.Vector2D a)
 		{
 			return null;
 		}
 
-		internal virtual void fFNB(xAPw.dAPE a)
+		internal virtual void fFNB(global::Quaratia.Geometry.Vector2D a)
 		{
 			AFN3();
 		}
 
-		internal virtual void PFNY(xAPw.dAPE a)
+		internal virtual void PFNY(global::Quaratia.Geometry.Vector2D a)
 		{
 			AFN3();
 		}
@@ -254,17 +254,17 @@ namespace iA8Z
 			return PathDataType.Bezier;
 		}
 
-		internal virtual void uFNt(xAPw.dAPE a, double b, out FMqW.HMq0 c, out FMqW.HMq0 d)
+		internal virtual void uFNt(global::Quaratia.Geometry.Vector2D a, double b, out FMqW.HMq0 c, out FMqW.HMq0 d)
 		{
-			xAPw.dAPE startOffset = mAJg - a;
-			xAPw.dAPE endOffset = SAJr - a;
+			global::Quaratia.Geometry.Vector2D startOffset = mAJg - a;
+			global::Quaratia.Geometry.Vector2D endOffset = SAJr - a;
 			c = new FMqW.HMq0(startOffset, endOffset, false, false);
 			d = new FMqW.HMq0(startOffset, endOffset, false, true);
 		}
 
-		internal virtual xAPw.dAPE hFNj(double a)
+		internal virtual global::Quaratia.Geometry.Vector2D hFNj(double a)
 		{
-			return xAPw.dAPE.wA5i;
+			return global::Quaratia.Geometry.Vector2D.NaN;
 		}
 
 		/// <summary>
@@ -274,7 +274,7 @@ namespace iA8Z
 		/// </summary>
 		internal static void QA8a<aA8k, pA87>(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<pA87>> a, aA8k pA8D, double b, out int c, out int d, System.Collections.Generic.IEnumerable<IAJY.aAJB[]> e = null, double f = 0.5) where aA8k : pA87 where pA87 : nA8X
 		{
-			xAPw.dAPE startPoint = pA8D.hFNj(b);
+			global::Quaratia.Geometry.Vector2D startPoint = pA8D.hFNj(b);
 			c = 0;
 			d = 0;
 			System.Collections.Generic.List<MV8j.aV89<int, double>> injectionPoints = new System.Collections.Generic.List<MV8j.aV89<int, double>>();
@@ -445,7 +445,7 @@ namespace iA8Z
 			case PathDataType.Arc:
 			{
 				oAJZ.dAJX arc = (oAJZ.dAJX)(object)this;
-				xAPw.dAPE[] array = AAfl.fAfK.cAf5(mAJg, SAJr, arc.XA2x.X, arc.XA2x.Y, arc.fA2c);
+				global::Quaratia.Geometry.Vector2D[] array = AAfl.ShapePath.cAf5(mAJg, SAJr, arc.XA2x.X, arc.XA2x.Y, arc.fA2c);
 				return new CAed.aAet(array[0], array[1], array[2], array[3], -1)
 				{
 					KA0n = false
@@ -460,7 +460,7 @@ namespace iA8Z
 		/// at the middle point. For 5 points, num is 3: the first half gets points 0 to 1, the cut
 		/// is at point 2, and the second half gets points 3 to 4.
 		/// </summary>
-		internal System.Collections.Generic.IEnumerable<nA8X> RA8R(System.Collections.Generic.List<xAPw.dAPE> a, System.Collections.Generic.List<double> b = null, double c = 0.5)
+		internal System.Collections.Generic.IEnumerable<nA8X> RA8R(System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> a, System.Collections.Generic.List<double> b = null, double c = 0.5)
 		{
 			if (OFcH() == Quaratia.Platform.Drawing.PathDataType.Bezier)
 			{
@@ -479,9 +479,9 @@ namespace iA8Z
 			int num = (int)Math.Ceiling((float)count / 2f);
 			// Points are assumed to be ordered along the segment, so each half receives only the
 			// points that lie on it.
-			System.Collections.Generic.List<xAPw.dAPE> firstPoints = a.GetRange(0, num - 1);
-			System.Collections.Generic.List<xAPw.dAPE> secondPoints = a.GetRange(num, count - num);
-			xAPw.dAPE splitPoint = a[num - 1];
+			System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> firstPoints = a.GetRange(0, num - 1);
+			System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> secondPoints = a.GetRange(num, count - num);
+			global::Quaratia.Geometry.Vector2D splitPoint = a[num - 1];
 			fAJO.cAJU[] array = cAJU.AAJL(splitPoint).ToArray();
 			System.Collections.Generic.IEnumerable<nA8X> first = array[0].RA8R(firstPoints);
 			System.Collections.Generic.IEnumerable<nA8X> second = array[1].RA8R(secondPoints);
@@ -507,17 +507,17 @@ namespace iA8Z
 			return lA84() == a;
 		}
 
-		public static System.Collections.Generic.List<System.Collections.Generic.List<HA85>> IA8P<HA85>(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<HA85>> a, xAPw.dAPE b) where HA85 : nA8X
+		public static System.Collections.Generic.List<System.Collections.Generic.List<HA85>> IA8P<HA85>(System.Collections.Generic.IEnumerable<System.Collections.Generic.List<HA85>> a, global::Quaratia.Geometry.Vector2D b) where HA85 : nA8X
 		{
 			// Returns translated copies made through CFNi, leaving the input loops unchanged.
-			return a.Select((System.Collections.Generic.List<HA85> loop) => loop.Select((HA85 segment) => (HA85)segment.CFNi((xAPw.dAPE point) => point + b)).ToList()).ToList();
+			return a.Select((System.Collections.Generic.List<HA85> loop) => loop.Select((HA85 segment) => (HA85)segment.CFNi((global::Quaratia.Geometry.Vector2D point) => point + b)).ToList()).ToList();
 		}
 
 		protected nA8X()
 		{
 			// Runs dLvA.DLvO.MTTr before any field is set.
 			dLvA.DLvO.MTTr();
-			MAJx = pA5n.MA4k;
+			MAJx = pA5n.NaN;
 		}
 
 		internal static bool nHNs()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace iHx
 {
-    public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.WXA
+    public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry
     {
 		private void Bgx( object a, System.EventArgs b )
 		{

@@ -17,7 +17,7 @@ namespace iHx
     using wxDc;
     using yxTX;
 
-    public partial class QHs : H05, EXu, apm, XXd, rxTZ, WXA
+    public partial class QHs : H05, EXu, apm, XXd, rxTZ, IMasterCacheEntry
     {
         /// <summary>
         /// Toggles a drawing mode by name: a second request for the mode already running refreshes
@@ -34,11 +34,11 @@ namespace iHx
         }
 
         private void mgb(object sender, EventArgs e) {
-            N3a().gyPv.zygp(true);
+            N3a().FirstTool.zygp(true);
         }
 
         private void dgD(object sender, EventArgs e) {
-            N3a().gyPv.zygp(false);
+            N3a().FirstTool.zygp(false);
         }
 
         private void eg7(object sender, EventArgs e) {
@@ -48,8 +48,8 @@ namespace iHx
         private void Igo(object sender, EventArgs e) {
             // When the current state fails kSN.fygt, the handler only opens ryPm and returns
             // without refreshing the editor.
-            if (!kSN.fygt(Editor.cMjt())) {
-                N3a().ryPm.Tyxy(false, Editor);
+            if (!DiagramModeExtMethods.fygt(Editor.cMjt())) {
+                N3a().ThirdTool.Tyxy(false, Editor);
                 return;
             }
             // The result is read before qMnf() runs, because the refresh can replace the current
@@ -59,15 +59,15 @@ namespace iHx
             bool reopen = (result != null) && result.yyRL;
             Editor.qMnf();
             if (reopen) {
-                N3a().ryPm.Tyxy(false, Editor);
+                N3a().ThirdTool.Tyxy(false, Editor);
             }
         }
 
         private void mg8(object sender, EventArgs e) {
             // Opens ryPm only when the check fails; qMnf() then runs on both paths, unlike Igo,
             // which refreshes only when the check passes.
-            if (!kSN.fygt(Editor.cMjt())) {
-                N3a().ryPm.Tyxy(true, Editor);
+            if (!DiagramModeExtMethods.fygt(Editor.cMjt())) {
+                N3a().ThirdTool.Tyxy(true, Editor);
             }
             Editor.qMnf();
         }
@@ -88,7 +88,7 @@ namespace iHx
             IgV(N3a().yyPR);
         }
 
-        private void IgV(mSJ state) {
+        private void IgV(InteractionState state) {
             // Only an exact runtime type match counts as "same mode"; a subclass or base-class
             // state falls through and is entered fresh.
             if (Editor.cMjt().GetType() == state.GetType()) {
@@ -167,7 +167,7 @@ namespace iHx
             if (a3j.f3C.RunDebug && !Wgh.zgc.zT4Q<string>(S1E, wxDc.FxDB.bJku(15586))) {
                 y1G = Wgh.zgc.vTqL<string>(Wgh.zgc.vTql<string>(y1G, new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(16858)), hVv.VV2.DT1g(wxDc.FxDB.bJku(16922)), hVv.VV2.DT1g(wxDc.FxDB.bJku(16980)), hVv.VV2.DT1g(wxDc.FxDB.bJku(17026)), hVv.VV2.DT1g(wxDc.FxDB.bJku(17074)) }));
                 S1E = Wgh.zgc.vTqL<string>(Wgh.zgc.vTql<string>(S1E, new string[] { wxDc.FxDB.bJku(15556), wxDc.FxDB.bJku(15586), wxDc.FxDB.bJku(16004), wxDc.FxDB.bJku(16062), wxDc.FxDB.bJku(16090) }));
-                U1I = Wgh.zgc.vTqL<Jx7R>(Wgh.zgc.vTql<Jx7R>(U1I, new Jx7R[5]));
+                U1I = Wgh.zgc.vTqL<IImage>(Wgh.zgc.vTql<IImage>(U1I, new IImage[5]));
             }
             SxTg.ExTU orderMenu = SxTg.ExTU.WWow(hVv.VV2.DT1g(wxDc.FxDB.bJku(17126)), this.I1i, 0);
             // pWoh(false) is applied to the submenus built as standalone sources, so they are not

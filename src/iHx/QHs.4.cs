@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
 namespace iHx {
-public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.WXA {
+public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry {
 
     private void mge(bool isTree) {
         this.Xgn(isTree);
@@ -184,7 +184,7 @@ public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.WX
         // The tab records the view's current adaptive view, so the saved state depends on U1T and
         // not just on the editor.
         tab.AdaptiveViewId = WwO.Gw0.dsrL(this.U1T.CurrentAdaptiveView);
-        hF7.jFQ selection = this.Editor.wMXp();
+        hF7.SameContainerObjectList selection = this.Editor.wMXp();
         // Only the Guid of each selected item is stored, not the items themselves.
         tab.AOP(new List<Guid>(Wgh.zgc.Select<YJv.oJ2, Guid>(selection, new YgM.igb<YJv.oJ2, Guid>(QHs.ck.cnw.cog))));
         odf.LdO.LOC(tabId, tab);

@@ -11,7 +11,7 @@ using gXH;
 using uXQ;
 namespace iHx
 {
-    public partial class QHs : H05, EXu, apm, XXd, rxTZ, WXA
+    public partial class QHs : H05, EXu, apm, XXd, rxTZ, IMasterCacheEntry
     {
         /// <summary>
         /// Commits the current object and generates the output for the current scope
@@ -25,13 +25,13 @@ namespace iHx
             Client.CommitOuterObject(commitProperties: true);
             Guid guid = Client.rCA5().fTzO();
             // Generation runs only when the lookup for this scope succeeds and yields a result.
-            if (DHZ.nH4.rl3(Client, guid, out Icq.Vc7 result, false, null))
+            if (DHZ.nH4.rl3(Client, guid, out Icq.SpecSettings result, false, null))
             {
                 DHZ.nH4.Generate(Client.PCAU(), result, Client);
             }
         }
 
-        private static void SaveImage(string path, ox7b.Jx7R image)
+        private static void SaveImage(string path, ox7b.IImage image)
         {
             // The first matching extension check wins; any path that matches none of them is
             // written as a bitmap.
@@ -64,7 +64,7 @@ namespace iHx
             // With no open diagram the user gets a message and no dialog opens.
             if (pxsC.gxsT.op_Equality(diagram, null))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(18516)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(18516)));
                 return;
             }
             // Pending edits are committed first so the exported image shows them.
@@ -85,7 +85,7 @@ namespace iHx
             defaultFilename = VB9.SBE.X0NF(defaultFilename);
             string fileName = "";
             JxCi.txCy ext = new();
-            ext.aWXn(ets.Rvz.dvVe());
+            ext.aWXn(ets.AppSettings.dvVe());
             ext.FileName = defaultFilename;
             ext.xWXF(new string[8]
             {
@@ -104,7 +104,7 @@ namespace iHx
             }
             // The dialog's folder is stored even when the user cancels, so the next dialog opens
             // in the same place.
-            ets.Rvz.YvVc(ext.CWXS());
+            ets.AppSettings.YvVc(ext.CWXS());
             // fileName stays empty on cancel, so this guard skips the export.
             if (fileName.Length > 0)
             {
@@ -112,7 +112,7 @@ namespace iHx
                 // rendered at that scale.
                 using (diagram.z0wM(1d))
                 {
-                    using (ox7b.Jx7R image = diagram.i0wq(
+                    using (ox7b.IImage image = diagram.i0wq(
                         Editor.ShowBackgroundStyles,
                         Editor.oMX5(),
                         Editor.lMXd(),
@@ -142,7 +142,7 @@ namespace iHx
             // creation throws, nothing is exported.
             if (!Directory.Exists(folderDialog.PMgi()))
             {
-                if (!nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(18718)), nvU.jvX.pv1h))
+                if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(18718)), AppRuntime.AppHost.pv1h))
                 {
                     return;
                 }
@@ -152,11 +152,11 @@ namespace iHx
                 }
                 catch
                 {
-                    nvU.jvX.Sv3w(hVv.VV2.DT1g(wxDc.FxDB.bJku(18856)), null);
+                    AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(18856)), null);
                     return;
                 }
             }
-            ets.Rvz.XvVI(folderDialog.PMgi());
+            ets.AppSettings.XvVI(folderDialog.PMgi());
             // Holds every file name handed out in this run, so two diagrams whose trimmed names
             // collide still get separate files.
             List<string> checkIfExistsList = new();
@@ -164,7 +164,7 @@ namespace iHx
             {
                 // Each diagram is rendered inside its own scope so memory from one export can be
                 // released before the next one starts.
-                using (RUk.lUN gcScope = nvU.jvX.Nv3v().pClX(GCLevel.Normal))
+                using (RUk.lUN gcScope = AppRuntime.AppHost.Services.pClX(GCLevel.Normal))
                 {
                     // Items with no diagram object are skipped, so the loop only exports entries
                     // that can render an image.
@@ -179,7 +179,7 @@ namespace iHx
                         folderDialog.PMgi(),
                         GetUniqueFileName(VB9.SBE.X0NF(PUi.uUy.First(oFv.Name, 50)), folderDialog.Extension, checkIfExistsList, 0)
                     );
-                    using (ox7b.Jx7R image = oFv.Diagram.i0wq(
+                    using (ox7b.IImage image = oFv.Diagram.i0wq(
                         Editor.ShowBackgroundStyles,
                         Editor.oMX5(),
                         Editor.lMXd(),
@@ -194,7 +194,7 @@ namespace iHx
             // point.
             try
             {
-                nvU.jvX.Nv3v().dClV(folderDialog.PMgi());
+                AppRuntime.AppHost.Services.dClV(folderDialog.PMgi());
             }
             catch (Exception)
             {
@@ -224,7 +224,7 @@ namespace iHx
 
         private int CountSelection(out int objCount)
         {
-            hF7.jFQ selection = Editor.Selection;
+            hF7.SameContainerObjectList selection = Editor.Selection;
             // Counts only selected items for which the lookup returns non-null; the return value
             // is the full selection count.
             objCount = Wgh.zgc.Count(selection, (YJv.oJ2 x) =>
@@ -298,7 +298,7 @@ namespace iHx
         {
             TxCT.pxCG info = (TxCT.pxCG)JCQv().YW7K(wxDc.FxDB.bJku(16138)).Info;
             IEnumerable<YJv.oJ2> list2 = Wgh.zgc.bTuF<YJv.oJ2>(
-                LJz.CJm.G0m3(Editor.jMp5(), null),
+                LJz.DiagramObjectExtensions.G0m3(Editor.jMp5(), null),
                 new YgM.igb<YJv.oJ2, bool>(t3m)
             );
             List<KeyValuePair<object, string>> list = new();

@@ -148,11 +148,11 @@ namespace iHx
 
             var lockObjects = Client.DCA6().LockObjects;
 
-            lockObjects.eWdI(editable && !LJz.CJm.F0mC(selection, true));
+            lockObjects.eWdI(editable && !LJz.DiagramObjectExtensions.F0mC(selection, true));
 
             var unlockObjects = Client.DCA6().UnlockObjects;
 
-            unlockObjects.eWdI(editable && !LJz.CJm.W0mb(selection, true));
+            unlockObjects.eWdI(editable && !LJz.DiagramObjectExtensions.W0mb(selection, true));
 
             Client.DCA6().InsertLink.eWdI(false);
 
@@ -169,7 +169,7 @@ namespace iHx
         /// TPd runs first so that B1m holds the clicked object. The menu is then picked by whether
         /// that object is null.
         /// </summary>
-        private void LP8(object a, mS1.gS5 b)
+        private void LP8(object a, mS1.DiagramObjectEventArgs b)
         {
             TPd(b.DiagramObject, false);
             
@@ -271,8 +271,8 @@ namespace iHx
             
             if (Wgh.zgc.PTqx(objs))
             {
-                Layer layer = LJz.CJm.H0mf(objs);
-                Editor.eM6m(LJz.CJm.g0m5(objs), layer);
+                Layer layer = LJz.DiagramObjectExtensions.H0mf(objs);
+                Editor.eM6m(LJz.DiagramObjectExtensions.g0m5(objs), layer);
             }
 
             Editor.fMUp(objs, false, false);

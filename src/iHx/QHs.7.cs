@@ -4,7 +4,7 @@ using System.Threading;
 
 namespace iHx
 {
-	public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.WXA
+	public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry
 	{
 		#region Edit Menu
 
@@ -170,7 +170,7 @@ namespace iHx
 				// recursively.
 				if (placed != null && obj is Quaratia.DocumentModel.Objects.Layer layer)
 				{
-					ClearPlacedStyles(edit, LJz.CJm.G0mB(layer.DiagramObjects));
+					ClearPlacedStyles(edit, LJz.DiagramObjectExtensions.G0mB(layer.DiagramObjects));
 				}
 
 				HxxX.lxxp style = placed;
@@ -182,10 +182,10 @@ namespace iHx
 					style.Placed = Quaratia.Constants.BoolOverride.TRUE;
 				}
 
-				List<dxd7.YxdQ> edits = obj.GetEdit(style, false);
+				List<dxd7.PropertyValue> edits = obj.GetEdit(style, false);
 				// The object is registered with the undo edit before its style changes, and only
 				// when there are edits to make.
-				if (Wgh.zgc.tTqa<dxd7.YxdQ>(edits))
+				if (Wgh.zgc.tTqa<dxd7.PropertyValue>(edits))
 				{
 					((Acz.Qcm)edit).jvt2(obj);
 					obj.SetStyle(edits, false);
@@ -219,8 +219,8 @@ namespace iHx
 
 			foreach (YJv.oJ2 obj in selection)
 			{
-				List<dxd7.YxdQ> edits = obj.GetEdit(style, isRecursive);
-				if (Wgh.zgc.tTqa<dxd7.YxdQ>(edits))
+				List<dxd7.PropertyValue> edits = obj.GetEdit(style, isRecursive);
+				if (Wgh.zgc.tTqa<dxd7.PropertyValue>(edits))
 				{
 					edit.jvt2(obj);
 					Quaratia.DocumentModel.Objects.Table table = obj as Quaratia.DocumentModel.Objects.Table;
@@ -278,7 +278,7 @@ namespace iHx
 
 		public HxxX.lxxp cCQD()
 		{
-			return LJz.CJm.T0mv(Editor.Selection, wxDc.FxDB.bJku(19242), null);
+			return LJz.DiagramObjectExtensions.T0mv(Editor.Selection, wxDc.FxDB.bJku(19242), null);
 		}
 
 		public bool jCQ6()
@@ -367,13 +367,13 @@ namespace iHx
 
 			// z3W holds the value of b12 for the duration of the block; the handlers that check
 			// b12 skip work while it is set.
-			using (RUk.lUN.kTWc(new ugr.Og1<bool>(z3W), b12))
+			using (RUk.lUN.kTWc(new ugr.Callback<bool>(z3W), b12))
 			{
 				// With wMXR false, every command is turned off whatever is selected.
 				Capabilities = Editor.wMXR()
-					? LJz.CJm.Capabilities(Editor.Selection)
+					? LJz.DiagramObjectExtensions.Capabilities(Editor.Selection)
 					: Quaratia.Platform.Controls.Capabilities.None;
-				Controller.xWD3(LJz.CJm.T0mv(Editor.Selection, wxDc.FxDB.bJku(19242), null).SmBq());
+				Controller.xWD3(LJz.DiagramObjectExtensions.T0mv(Editor.Selection, wxDc.FxDB.bJku(19242), null).SmBq());
 			}
 		}
 
@@ -382,9 +382,9 @@ namespace iHx
 			if (Client.XCQZ() || Editor.vMLB() != null || !ReferenceEquals(Controller.CWD8(), this))
 				return;
 
-			using (RUk.lUN.kTWc(new ugr.Og1<bool>(l3B), b12))
+			using (RUk.lUN.kTWc(new ugr.Callback<bool>(l3B), b12))
 			{
-				Controller.xWD3(LJz.CJm.T0mv(Editor.Selection, wxDc.FxDB.bJku(19242), properties).SmBq());
+				Controller.xWD3(LJz.DiagramObjectExtensions.T0mv(Editor.Selection, wxDc.FxDB.bJku(19242), properties).SmBq());
 			}
 		}
 

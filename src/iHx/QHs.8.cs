@@ -2,7 +2,7 @@ using System;
 
 namespace iHx
 {
-    public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.WXA
+    public partial class QHs : d01.H05, AXa.EXu, Ipz.apm, gXH.XXd, DxT6.rxTZ, uXQ.IMasterCacheEntry
     {
         public void Paste()
         {
@@ -152,7 +152,7 @@ namespace iHx
         {
         }
 
-        private void PkU(object sender, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
+        private void PkU(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
         {
         }
 
@@ -212,7 +212,7 @@ namespace iHx
         /// The outer object is committed before navigating away so pending edits are not lost when
         /// the referenced page opens.
         /// </summary>
-        private void Akp(object sender, S2p.i2D<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> e)
+        private void Akp(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject> e)
         {
             Client.CommitOuterObject(true);
             Guid packageId = e.Value.ReferredPage.PackageId;
@@ -223,7 +223,7 @@ namespace iHx
         /// Opens the repeater's package focused on its base diagram, committing pending edits
         /// first.
         /// </summary>
-        private void lkX(object sender, S2p.i2D<Quaratia.DocumentModel.Objects.Repeater> e)
+        private void lkX(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.Repeater> e)
         {
             Client.CommitOuterObject(true);
             Client.DCAH(e.Value.Vmsi().WCEd(), e.Value.BaseDiagram.EmsJ(), false);
@@ -339,7 +339,7 @@ namespace iHx
         /// A view matches only when it is unlocked, belongs to the current page's adaptive view
         /// set, and is the active adaptive view.
         /// </summary>
-        private bool V3v(TYi.YYy view)
+        private bool V3v(TYi.RulerGuide view)
         {
             if (view.Locked)
             {
@@ -355,7 +355,7 @@ namespace iHx
         /// <summary>
         /// Applies the same test as the method above, with the set check written as an early exit.
         /// </summary>
-        private bool C3s(TYi.YYy view)
+        private bool C3s(TYi.RulerGuide view)
         {
             if (view.Locked)
             {

@@ -57,7 +57,7 @@ namespace iHx
 			}
 			else
 			{
-				Editor.cMjs(Client.cCAx() is xFg.gFU ? new Vxq4.vxqL(-15.0, -15.0) : Vxq4.vxqL.LWMP);
+				Editor.cMjs(Client.cCAx() is xFg.gFU ? new global::Geometry.Vector2D(-15.0, -15.0) : global::Geometry.Vector2D.Zero);
 				Editor.lMn3();
 			}
 			dPH();
@@ -68,8 +68,8 @@ namespace iHx
 			}
 			if (Wgh.zgc.PTqx<YJv.oJ2>(objects))
 			{
-				Quaratia.DocumentModel.Objects.Layer layer = LJz.CJm.H0mf(objects);
-				Editor.eM6m(LJz.CJm.g0m5(objects), layer);
+				Quaratia.DocumentModel.Objects.Layer layer = LJz.DiagramObjectExtensions.H0mf(objects);
+				Editor.eM6m(LJz.DiagramObjectExtensions.g0m5(objects), layer);
 			}
 			else if (state != null)
 			{
@@ -175,7 +175,7 @@ namespace iHx
 
 		private void TPq(object sender, System.EventArgs e)
 		{
-			TdI.Xd1.esm().dCsD(mLS.RLM.lhVL);
+			TdI.AppEngine.esm().dCsD(mLS.RLM.lhVL);
 		}
 
 		private void bP4(object sender, System.EventArgs e)
@@ -220,7 +220,7 @@ namespace iHx
 
 		private void QPk(object sender, System.EventArgs e)
 		{
-			TdI.Xd1.esm().dCsD(mLS.RLM.whVz);
+			TdI.AppEngine.esm().dCsD(mLS.RLM.whVz);
 		}
 
 		private void gP3(object sender, System.EventArgs e)
@@ -230,7 +230,7 @@ namespace iHx
 
 		private void YP1(object sender, System.EventArgs e)
 		{
-			TdI.Xd1.esm().dCsD(mLS.RLM.oh2w);
+			TdI.AppEngine.esm().dCsD(mLS.RLM.oh2w);
 		}
 
 		private void ePK(object sender, System.EventArgs e)
@@ -243,13 +243,13 @@ namespace iHx
 				return;
 			}
 			bool global = dialog.sMPr();
-			List<rYS.aYM> guides = new List<rYS.aYM>();
+			List<rYS.RulerGuideInfo> guides = new List<rYS.RulerGuideInfo>();
 			int x = dialog.YMP9();
 			if (dialog.MMPl() > 0)
 			{
 				if (dialog.YMP9() > 0)
 				{
-					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
+					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
 				}
 				int column = 0;
 				while (column < dialog.MMPl())
@@ -257,15 +257,15 @@ namespace iHx
 					if (column != 0)
 					{
 						x += dialog.YMPo();
-						guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
+						guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
 					}
 					x += dialog.tMPb();
-					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
+					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x, false, global));
 					column++;
 				}
 				if (dialog.YMP9() > 0)
 				{
-					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x + dialog.YMP9(), false, global));
+					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Vertical, x + dialog.YMP9(), false, global));
 				}
 			}
 			int y = dialog.PMPU();
@@ -273,7 +273,7 @@ namespace iHx
 			{
 				if (dialog.PMPU() > 0)
 				{
-					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
+					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
 				}
 				int row = 0;
 				while (row < dialog.iMPV())
@@ -281,10 +281,10 @@ namespace iHx
 					if (row != 0)
 					{
 						y += dialog.iMPN();
-						guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
+						guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
 					}
 					y += dialog.pMP5();
-					guides.Add(new rYS.aYM(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
+					guides.Add(new rYS.RulerGuideInfo(Guid.NewGuid(), page, currentAdaptiveView, Quaratia.Platform.Orientation.Horizontal, y, false, global));
 					row++;
 				}
 			}
@@ -296,14 +296,14 @@ namespace iHx
 
 		private void HPQ(object sender, System.EventArgs e)
 		{
-			List<TYi.YYy> guides = new List<TYi.YYy>();
+			List<TYi.RulerGuide> guides = new List<TYi.RulerGuide>();
 			if (Editor.ShowPageGuides && Editor.Diagram != null)
 			{
-				guides.AddRange(Wgh.zgc.bTuF<TYi.YYy>(Editor.Diagram.e0tu().X01O(), new YgM.igb<TYi.YYy, bool>(V3v)));
+				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(Editor.Diagram.e0tu().X01O(), new YgM.igb<TYi.RulerGuide, bool>(V3v)));
 			}
 			if (Editor.ShowGlobalGuides)
 			{
-				guides.AddRange(Wgh.zgc.bTuF<TYi.YYy>(U1T.BTzv().X01O(), new YgM.igb<TYi.YYy, bool>(C3s)));
+				guides.AddRange(Wgh.zgc.bTuF<TYi.RulerGuide>(U1T.BTzv().X01O(), new YgM.igb<TYi.RulerGuide, bool>(C3s)));
 			}
 			if (guides.Count > 0)
 			{
@@ -327,11 +327,11 @@ namespace iHx
 			Client.CommitOuterObject(true);
 			if (E10 != null)
 			{
-				new H6X.Y6p(Client, true).Khp2();
+				new H6X.PrintDialog(Client, true).Khp2();
 			}
 			else
 			{
-				nvU.jvX.Nv3v().dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(18414)), hVv.VV2.DT1g(wxDc.FxDB.bJku(18488)), Quaratia.Platform.AxMessageBoxButtons.OK, Quaratia.Platform.AxMessageBoxIcon.Asterisk);
+				AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g(wxDc.FxDB.bJku(18414)), hVv.VV2.DT1g(wxDc.FxDB.bJku(18488)), Quaratia.Platform.AxMessageBoxButtons.OK, Quaratia.Platform.AxMessageBoxIcon.Asterisk);
 			}
 		}
         #endregion

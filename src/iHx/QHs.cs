@@ -8,7 +8,7 @@ namespace iHx
         Ipz.apm,
         gXH.XXd, 
         DxT6.rxTZ,
-        uXQ.WXA
+        uXQ.IMasterCacheEntry
     {
         private hdw.Xdn client;
         public hdw.Xdn Client
@@ -57,7 +57,7 @@ namespace iHx
 
         private qSj.OSC fourthExtension;
 
-        private VJc.FJB auxiliaryView;
+        private VJc.ProjectDocument auxiliaryView;
 
         private yFn.SFf attachedView;              
         
@@ -85,7 +85,7 @@ namespace iHx
         }
         public override GnV.JnP XCQA() { return Editor.XCQA(); } 
         public tn0.Vnt FCQQ() { return Editor.OMpT(); } 
-        public HSE.RSh N3a() { return Editor.xMjy(); } 
+        public HSE.EditorTools N3a() { return Editor.xMjy(); } 
         private iqm.Gqw tabManager;
         public iqm.Gqw TabManager
         {
@@ -134,7 +134,7 @@ namespace iHx
                 }
             }
         }
-        private V0H.H0d messageLabel;
+        private V0H.TextLabel messageLabel;
         /// <summary>
         /// Builds the page layout and wires the editor. Client must already be set, because the
         /// editor, the notification bar and the settings extension all read it here.
@@ -154,9 +154,9 @@ namespace iHx
             notificationBar.Gsoz(26d);
             notificationBar.Height = 26d;
             notificationBar.GsdH(new System.EventHandler<QvZ.Sv4>(OnNotificationBarClicked));
-            Tto.ftY messagePanel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+            Tto.JnPProvider messagePanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             messagePanel.tCsB("tap0");
-            messageLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
+            messageLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
                 { Font = norratra.HtN.Current.BvNx() };
             messageLabel.bClt("progressLabel");
             messagePanel.Content = messageLabel;
@@ -199,16 +199,16 @@ namespace iHx
             Editor.JMnL(thirdExtension);
             fourthExtension = new qSj.OSC(Editor, true);
             Editor.JMnL(fourthExtension);
-            Editor.MMzC(new System.EventHandler<mS1.gS5>(LP8));
+            Editor.MMzC(new System.EventHandler<mS1.DiagramObjectEventArgs>(LP8));
             Editor.nMz6(new System.EventHandler(TP9));
-            Editor.eMzd(new System.EventHandler<S2p.i2D<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>>(Akp));
-            Editor.qMzF(new System.EventHandler<S2p.i2D<Quaratia.DocumentModel.Objects.Repeater>>(lkX));
+            Editor.eMzd(new System.EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.ReferenceDiagramObject>>(Akp));
+            Editor.qMzF(new System.EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Objects.Repeater>>(lkX));
             Editor.hMzf(new System.EventHandler(Qkb));
             Client.DCA6().UpdateEditors.Info.uW9Q(new System.EventHandler(SkC));
             Editor.cMzc(new System.EventHandler(rko));
             // This runs after every extension is attached, so N3a(), which reads from the editor,
             // sees the full set.
-            N3a().gyPv.zygp(pdN.Yd3.yBC);
+            N3a().FirstTool.zygp(pdN.Yd3.yBC);
             mga();
             ggf();
             CgU();
@@ -303,7 +303,7 @@ namespace iHx
             Client.gCvO(new System.EventHandler(PgA));
             Client.dCAI(new System.EventHandler<L2v.n22>(sk8));
             // Document change actions from the client's document source are routed to PkU.
-            Client.PCAU().X09V(new System.EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(PkU));
+            Client.PCAU().X09V(new System.EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(PkU));
             Client.Closed += new System.EventHandler(OnClientClosed);
             Client.VCAy().WTvR(new eX5.VXg(f3T));
             Client.VCAy().uTvi(new zXI.kX1(h30));
@@ -371,25 +371,25 @@ namespace iHx
 
         private static string[] secondLabels;
 
-        private static ox7b.Jx7R[] secondItems;
+        private static ox7b.IImage[] secondItems;
 
         private static readonly string[] thirdNames;
 
         private static readonly string[] thirdLabels;
 
-        private static readonly ox7b.Jx7R[] thirdItems;
+        private static readonly ox7b.IImage[] thirdItems;
 
         private static readonly string[] fourthNames;
 
         private static readonly string[] fourthLabels;
 
-        private static readonly ox7b.Jx7R[] fourthItems;
+        private static readonly ox7b.IImage[] fourthItems;
 
         private static readonly string[] fifthNames;
 
         private static readonly string[] fifthLabels;
 
-        private static readonly ox7b.Jx7R[] fifthItems;
+        private static readonly ox7b.IImage[] fifthItems;
 
         /// <summary>
         /// The constructor only prepares empty lookup tables and shared state. The editor and

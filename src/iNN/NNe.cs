@@ -19,12 +19,12 @@ using YJh;
 
 namespace iNN
 {
-	public class NNe : Doc.WoL
+	public class NNe : Doc.DocumentPanelBase
 	{
 		public static readonly string K4N;
 		private readonly Dictionary<qJK, hrkq> toolboxItems;
 		private hrkq toolbarsMenu;
-		private Frko panesMenu;
+		private MenuItem panesMenu;
 		public readonly irkI G4t;
 
 		/// <summary>
@@ -47,7 +47,7 @@ namespace iNN
 
 			hrkq resetViewItem = new hrkq(Client.KF3R().ResetView, DfF.nf1.i2JE(fraD.xraI.qESJ(20218)), null);
 
-			this.panesMenu = new Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(20244)), 0);
+			this.panesMenu = new MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(20244)), 0);
 				this.panesMenu.dcLr(new hrkq[]{
 					new hrkq(Client.KF3R().ToggleLeftToolboxes, DfF.nf1.i2JE(fraD.xraI.qESJ(20260)), null),
 					new hrkq(Client.KF3R().ToggleRightToolboxes, DfF.nf1.i2JE(fraD.xraI.qESJ(20300)), null),
@@ -55,7 +55,7 @@ namespace iNN
 				});
 
 			prkB host = EFY6();
-			Frko viewMenu = new Frko(NNe.K4N, 3);
+			MenuItem viewMenu = new MenuItem(NNe.K4N, 3);
 				// The array length must match the ten slots filled below; an unfilled slot would
 				// stay null.
 				hrkq[] items = new hrkq[10];
@@ -72,7 +72,7 @@ namespace iNN
 				items[4] = hrkq.ycLs;
 				items[5] = Client.KF3R().Icwr();
 
-				Frko masksMenu = new Frko(DfF.nf1.i2JE(fraD.xraI.qESJ(20366)), 0);
+				MenuItem masksMenu = new MenuItem(DfF.nf1.i2JE(fraD.xraI.qESJ(20366)), 0);
 				masksMenu.dcLr(new hrkq[]
 				{
 					new hrkq(Wrkl.irkj.MaskHiddenObjects, DfF.nf1.i2JE(fraD.xraI.qESJ(20382)), null),

@@ -11,7 +11,7 @@ namespace iNU
 	{
 		protected Qw3.kwG emX;
 
-		private readonly sO9.ROR contentHost;
+		private readonly sO9.UIBase contentHost;
 
 		private readonly Qw3.kwG background;
 
@@ -32,7 +32,7 @@ namespace iNU
 			backgroundElement.LYL7(shape.Size);
 			background = backgroundElement;
 			background.SYhT(new EventHandler<N7s.v7P>(OnBackgroundPaint));
-			sO9.ROR host = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+			sO9.UIBase host = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
 			host.VerticalAlignment = LayoutAlignment.Center;
 			host.HorizontalAlignment = LayoutAlignment.Fit;
 			host.Content = background;

@@ -18,13 +18,13 @@ namespace iNcD
         private readonly double pageAlignmentHeight;
         private Jtx baseStyleGroup;
         private Jtx pageAlignmentGroup;
-        private sU8l borderOptionsPopup;
+        private Popup borderOptionsPopup;
         private TVqU borderVisibilityProperty;
         private Jtx fillGroup;
         private bvP imageFillButton;
         private readonly MV8j.aV89<string, string>[] pageAlignmentOptions;
         private readonly MV8j.aV89<string, string>[] borderWidthOptions;
-        private readonly pIyO.UIyU baseStyleChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent baseStyleChangedHandlers;
 
         /// <summary>
         /// Properties come back in the same order as the names given, one for each name.
@@ -98,11 +98,11 @@ namespace iNcD
             {
                 Width = 230.0
             };
-            stack.KO99(new BAW8.OAW4(15.0, 0.0, 0.0, 16.0));
+            stack.KO99(new BAW8.BoundingBox(15.0, 0.0, 0.0, 16.0));
             stack.IOM4(8.0);
             stack.WOFX(new YOFg[] { styleSelector, content });
             var group = new Jtx(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(138048)), null, false, false, -1.0, false);
-            group.Xtt(new vUEa.oUEl(LayoutAlignment.Far, LayoutAlignment.Stretch, default(BAW8.OAW4))
+            group.Xtt(new vUEa.oUEl(LayoutAlignment.Far, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
             {
                 Content = stack
             });
@@ -113,7 +113,7 @@ namespace iNcD
 
         private void AddPageAlignmentGroup()
         {
-            var alignmentBox = new vUEa.oUEl(LayoutAlignment.Near, LayoutAlignment.Center, default(BAW8.OAW4))
+            var alignmentBox = new vUEa.oUEl(LayoutAlignment.Near, LayoutAlignment.Center, default(BAW8.BoundingBox))
             {
                 Height = pageAlignmentHeight,
                 Width = frvO.rrvU.PrnJ()
@@ -130,11 +130,11 @@ namespace iNcD
 
         private void AddColorStyleGroup()
         {
-            var colorStyleBox = new vUEa.oUEl(LayoutAlignment.Far, LayoutAlignment.Stretch, default(BAW8.OAW4))
+            var colorStyleBox = new vUEa.oUEl(LayoutAlignment.Far, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
             {
                 Content = YNg2(PName.COLOR_STYLE, true, -1.0)
             };
-            colorStyleBox.KO99(new BAW8.OAW4(0.0, 0.0, 15.0, 0.0));
+            colorStyleBox.KO99(new BAW8.BoundingBox(0.0, 0.0, 15.0, 0.0));
             var group = new Jtx(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(138126)), lLQ0.ELQe.ULf1(138160), false, false, -1.0, false);
             group.Xtt(colorStyleBox);
             group.gtu(true);
@@ -147,34 +147,34 @@ namespace iNcD
             var borderWidth = YNg2(PName.BORDER_WIDTH, true, 30.0);
             var borderFill = YNg2(PName.BORDER_FILL, true, -1.0);
             borderVisibilityProperty = YNg2(PName.BORDER_VISIBILITY, true, -1.0);
-            var overflowButton = new oOIL.zOIq(pU1q.HU1M.overflow_icon, lMNp.XMN2.OMcQ, false, false, null);
+            var overflowButton = new oOIL.zOIq(pU1q.HU1M.overflow_icon, global::Geometry.Size2D.Zero, false, false, null);
             overflowButton.JOyk(false);
-            var buttonSize = new lMNp.XMN2(20.0, 20.0);
+            var buttonSize = new global::Geometry.Size2D(20.0, 20.0);
             // The size is passed to BO9L before it is assigned to the button, so any change BO9L
             // makes shows up on the button.
             BO9L(buttonSize);
             overflowButton.Size = buttonSize;
             overflowButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(63090));
             overflowButton.GOLJ(OnBorderOptionsClick);
-            var popupContent = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.OAW4))
+            var popupContent = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.BoundingBox))
             {
                 HorizontalAlignment = LayoutAlignment.Fit,
                 VerticalAlignment = LayoutAlignment.Fit
             };
-            var optionsPanel = new WUWq.fUWM
+            var optionsPanel = new WUWq.GridDefinition
             {
                 Width = 120.0
             };
-            optionsPanel.iUWR(new iU02.OU0J[]
+            optionsPanel.iUWR(new iU02.GridSize[]
             {
-                iU02.OU0J.PUWI
+                iU02.GridSize.PUWI
             });
-            optionsPanel.bUWD(new iU02.OU0J[]
+            optionsPanel.bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy
             });
-            optionsPanel.KO99(new BAW8.OAW4(16.0, 12.0, 16.0, 22.0));
+            optionsPanel.KO99(new BAW8.BoundingBox(16.0, 12.0, 16.0, 22.0));
             optionsPanel.EUW5(16.0);
             var header = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(63132)).ToUpper(), gUig.yUir.Current.PUYh(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             var visibilityRow = new hOM0.wOMe(true, 10.0, true, null);
@@ -182,12 +182,12 @@ namespace iNcD
             visibilityRow.WOFX(new YOFg[] { visibilityLabel, borderVisibilityProperty });
             optionsPanel.WOFX(new YOFg[] { header, visibilityRow });
             popupContent.vOFS(optionsPanel, true);
-            var popup = new sU8l(true);
+            var popup = new Popup(true);
             popup.RU2N(true);
             popup.mUJ6(overflowButton);
             // The popup's offset is the button's height at this moment, 20, so it opens just below
             // the button. The button's size must be set before this line.
-            popup.XUJh(new xAPw.dAPE(0.0, overflowButton.Height));
+            popup.XUJh(new global::Quaratia.Geometry.Vector2D(0.0, overflowButton.Height));
             popup.SUJ4(popupContent);
             borderOptionsPopup = popup;
             // The border fill property is assumed to be an EVFi; any other type throws an invalid
@@ -252,12 +252,12 @@ namespace iNcD
 
         private void CreateImageFillButton()
         {
-            var popup = new sU8l(true);
+            var popup = new Popup(true);
             popup.RU2N(true);
             imageFillButton = new bvP(pU1q.HU1M.image_fill, popup, ControlSize.RegularWide, ControlContext.Panel, "", false);
         }
 
-        private hOM0.wOMe CreateImagePanel(sU8l popup = null)
+        private hOM0.wOMe CreateImagePanel(Popup popup = null)
         {
             var imageProperty = (VVFQ)YNg2(PName.IMAGE, true, -1.0);
             // Info holds the popup so the image property and the image fill button share one
@@ -274,16 +274,16 @@ namespace iNcD
             uNgJ(baseStyle);
             var pageAlignment = this.vNNq<LayoutAlignment>(PName.PAGE_ALIGNMENT, lLQ0.ELQe.ULf1(138338), pageAlignmentOptions);
             pageAlignment.EVFb.COOg(ControlContext.AlignmentControl);
-            eVaz.mVap.OVRL(pageAlignment.EVFb.qOUa(), button => button.TOIt(ControlContext.AlignmentControl));
+            eVaz.mVap.OVRL(pageAlignment.EVFb.Buttons, button => button.TOIt(ControlContext.AlignmentControl));
             uNgJ(pageAlignment);
             AddColorProperty(PName.FILL, lLQ0.ELQe.ULf1(138362), lLQ0.ELQe.ULf1(136906));
             // This must run before the IMAGE property is added below, because that property's
             // constructor takes imageFillButton.
             CreateImageFillButton();
-            uNgJ(new VVFQ(PName.IMAGE, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84232)), new lMNp.XMN2(190.0, 108.0), imageFillButton, true, true));
-            var imageOptions = new ANVB.oNVi();
-            uNgJ(new rVFA(PName.IMAGE_ALIGNMENT, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(138376)), imageOptions.WNVd));
-            uNgJ(new zVLk<ImageRepeat>(PName.IMAGE_REPEAT, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(138402)), imageOptions.aNVw, imageOptions.sNVt, 72.0, LayoutAlignment.Near));
+            uNgJ(new VVFQ(PName.IMAGE, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84232)), new global::Geometry.Size2D(190.0, 108.0), imageFillButton, true, true));
+            var imageOptions = new ANVB.ImageRepeatOptions();
+            uNgJ(new rVFA(PName.IMAGE_ALIGNMENT, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(138376)), imageOptions.ScaleControl));
+            uNgJ(new zVLk<ImageRepeat>(PName.IMAGE_REPEAT, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(138402)), imageOptions.RepeatComboBox, imageOptions.RepeatValues, 72.0, LayoutAlignment.Near));
             uNgJ(new pVFq(showSections));
             var opacityInput = VNNH(140.0, PNND(), ControlContext.Form, true, false);
             // An indeterminate opacity, as when several selections differ, shows an empty field
@@ -292,7 +292,7 @@ namespace iNcD
             {
                 // Text that fails the WVXv check leaves the value as it was. The setter still
                 // returns true, so that input is not reported as rejected.
-                if (EVXj.NVXT.WVXv(text))
+                if (EVXj.StringExtensions.IsNotNullOrEmpty(text))
                 {
                     prop.Value = qAoa.nAol.YAQN(text);
                 }
@@ -322,7 +322,7 @@ namespace iNcD
             uNgJ(PNgp(name, title, id));
         }
 
-        private void AddDropdownProperty<TValue>(PName name, string title, KOUv.WOUQ<oOIL.zOIq> items)
+        private void AddDropdownProperty<TValue>(PName name, string title, KOUv.ButtonGroup<oOIL.zOIq> items)
         {
             uNgJ(new cVF9<TValue>(name, title, items));
         }
@@ -341,7 +341,7 @@ namespace iNcD
 
         private void OnBaseStyleChanged(object sender, EventArgs e)
         {
-            baseStyleChangedHandlers.vIyi(sender, e);
+            baseStyleChangedHandlers.Raise(sender, e);
         }
 
         /// <summary>

@@ -4,9 +4,9 @@ using BmV;
 using dOs;
 using Eff;
 using GnV;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using gxqi;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using y0m;
 using VxDz;
 
@@ -40,7 +40,7 @@ namespace iOd
 
         private void OnStateChanged(object a, EventArgs b)
         {
-            RmP state = JsmX.tsmi();
+            ImageAsset state = JsmX.tsmi();
             // In that state the outline is solid and the centred child is hidden; otherwise the
             // outline is dashed and the child is shown.
             if (state.wsjX())

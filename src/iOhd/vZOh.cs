@@ -146,7 +146,7 @@ namespace iOhd
 			{
 				// Compares the text after the last dot of the final segment; a name without a dot
 				// is compared whole.
-				return eVaz.mVap.Last<string>(eVaz.mVap.Last<string>(UrlSegments).Split('.', System.StringSplitOptions.None)) == lLQ0.ELQe.ULf1(115150);
+				return eVaz.mVap.Last<string>(eVaz.mVap.Last<string>(UrlSegments).Split(new[] { '.' }, System.StringSplitOptions.None)) == lLQ0.ELQe.ULf1(115150);
 			}
 		}
 		public  bool IsManifestPageFolder

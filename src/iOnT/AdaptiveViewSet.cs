@@ -7,7 +7,7 @@ namespace iOnT
     // Represents an Set of Adative Views of a page or widget
     public class AdaptiveViewSet : wORE.RORG, IEnumerable<COnD.eOn7>
     {
-        private readonly lIy9.QIyF<q15X.M150<int>> _countChangedHandlers = new lIy9.QIyF<q15X.M150<int>>();
+        private readonly lIy9.WeakEvent<q15X.M150<int>> _countChangedHandlers = new lIy9.WeakEvent<q15X.M150<int>>();
         private Guid _id;
         private readonly List<COnD.eOn7> _adaptiveViews = new List<COnD.eOn7>();
         private COnD.eOn7 _defaultAdaptiveView;
@@ -113,7 +113,7 @@ namespace iOnT
                 {
                     newValue = Count();
                 }
-                _countChangedHandlers.vIyi(this, new q15X.M150<int>(oldValue, newValue));
+                _countChangedHandlers.Raise(this, new q15X.M150<int>(oldValue, newValue));
             }
         }
 

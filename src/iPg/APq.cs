@@ -13,7 +13,7 @@ namespace iPG
         private dCV.WCK widthBox;
         private wWE.mWT unitsCombo;
         private dCV.WCK heightBox;
-        private lCS.nCn orientationGroup;
+        private lCS.RadioButtonSet orientationGroup;
         private wOW.HO2 portraitRadio;
         private wOW.HO2 landscapeRadio;
         private dCV.WCK marginTopBox;
@@ -49,7 +49,7 @@ namespace iPG
             this.paperSizeCombo.OYyv(true);
             this.paperSizeCombo.WYJE(new EventHandler<B5z.g5l>(this.OnPaperSizeChanged));
 
-            sO9.ROR paperSizeHost = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
+            sO9.UIBase paperSizeHost = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
             paperSizeHost.VerticalAlignment = LayoutAlignment.FitCenter;
             paperSizeHost.HorizontalAlignment = LayoutAlignment.Near;
             paperSizeHost.Content = this.paperSizeCombo;
@@ -72,7 +72,7 @@ namespace iPG
             });
             this.unitsCombo.WYJE(new EventHandler<B5z.g5l>(this.OnUnitsChanged));
 
-            sO9.ROR unitsHost = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
+            sO9.UIBase unitsHost = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
             unitsHost.VerticalAlignment = LayoutAlignment.FitCenter;
             unitsHost.HorizontalAlignment = LayoutAlignment.Near;
             unitsHost.Content = this.unitsCombo;
@@ -82,7 +82,7 @@ namespace iPG
             eCr.MCy orientationLabel = new eCr.MCy(string.Empty, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             orientationLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158584));
 
-            this.orientationGroup = new lCS.nCn();
+            this.orientationGroup = new lCS.RadioButtonSet();
             this.orientationGroup.aqNP(new EventHandler<B5z.g5l>(this.OnOrientationChanged));
 
             cwp.AwM orientationPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
@@ -231,12 +231,12 @@ namespace iPG
             qWs.DWP saveDefaultsButton = new qWs.DWP(DfF.nf1.i2JE(fraD.xraI.qESJ(158756)));
             saveDefaultsButton.eYmH(new EventHandler<P57.H55>(this.OnSaveDefaultsClicked));
 
-            sO9.ROR saveDefaultsHost = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
+            sO9.UIBase saveDefaultsHost = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
             saveDefaultsHost.HorizontalAlignment = LayoutAlignment.FitCenter;
             saveDefaultsHost.VerticalAlignment = LayoutAlignment.FitCenter;
             saveDefaultsHost.Content = saveDefaultsButton;
 
-            sO9.ROR buttonsHost = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
+            sO9.UIBase buttonsHost = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz));
             buttonsHost.HorizontalAlignment = LayoutAlignment.Far;
             buttonsHost.VerticalAlignment = LayoutAlignment.FitCenter;
 

@@ -193,7 +193,7 @@ namespace iPg
 			return new nCs.HCP();
 		}
 
-		public override ELT.ULv Configuration
+		public override ELT.WikiLinkInstanceDefinition Configuration
 		{
 			set
 			{

@@ -27,7 +27,7 @@ namespace iQO
 			Qs8T(true);
 			host = a;
 			hueSlider = new IQc.GQB();
-			vYK = new qQm.WQw(this, new cxuS.UxuM(178.0, 122.0));
+			vYK = new qQm.WQw(this, new global::Quaratia.SizeD(178.0, 122.0));
 			ks7M(new GnV.JnP[] { vYK, hueSlider });
 			// The initial color is applied before the handlers are attached below, so construction
 			// never raises a change.
@@ -79,7 +79,7 @@ namespace iQO
 		{
 			// Both child controls are set inside this scope so OnHueChanged and OnGradientChanged
 			// skip OnChanged for the whole programmatic update.
-			using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), updating))
+			using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), updating))
 			{
 				hueSlider.cnb(color.fmo8());
 				vYK.sYV(color);
@@ -131,7 +131,7 @@ namespace kQn
 			changedHandlers = new rVz.qVm();
 			Width = 50.0;
 			Height = 22.0;
-			oso8(new cxuS.UxuM(Width, Height));
+			oso8(new global::Quaratia.SizeD(Width, Height));
 			Qs8T(false);
 			picker = owner;
 		}
@@ -149,17 +149,17 @@ namespace kQn
 			gxqi.Qxqy selection = oYl() ? leftIcon : rightIcon;
 			// The highlight is the selected icon box grown by 4 on every side, so a 16x16 box
 			// becomes 24x24.
-			g.JCyH(norratra.HtN.avcn().PrimaryUiAccentColor.lm7n(1.0), selection - new Vxq4.vxqL(4.0, 4.0) + new cxuS.UxuM(8.0, 8.0));
-			rxAc.FxAB shape = new rxAc.FxAB(1.0, Quaratia.Platform.BoxModel.BorderBox);
-			shape.Bmc6((nxqb.SxqR)leftSwatch, 2.0, Quaratia.Platform.Position.All);
+			g.JCyH(norratra.HtN.avcn().PrimaryUiAccentColor.lm7n(1.0), selection - new global::Geometry.Vector2D(4.0, 4.0) + new global::Quaratia.SizeD(8.0, 8.0));
+			rxAc.PathData shape = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
+			shape.Bmc6((nxqb.IPointQuad)leftSwatch, 2.0, Quaratia.Platform.Position.All);
 			// The swatch fill uses different alpha pairs depending on the current theme condition.
 			if (norratra.HtN.Current.OvcY())
 			{
-				g.gCy3(new gxAW.VxAD((nxqb.SxqR)swatchBox, nxAg.NxAU.mmF9().WithAlpha(250), nxAg.NxAU.AmF8().WithAlpha(200), 125.0), shape);
+				g.gCy3(new gxAW.VxAD((nxqb.IPointQuad)swatchBox, nxAg.NxAU.mmF9().WithAlpha(250), nxAg.NxAU.AmF8().WithAlpha(200), 125.0), shape);
 			}
 			else
 			{
-				g.gCy3(new gxAW.VxAD((nxqb.SxqR)swatchBox, nxAg.NxAU.mmF9().WithAlpha(150), nxAg.NxAU.Black.WithAlpha(190), 125.0), shape);
+				g.gCy3(new gxAW.VxAD((nxqb.IPointQuad)swatchBox, nxAg.NxAU.mmF9().WithAlpha(150), nxAg.NxAU.Black.WithAlpha(190), 125.0), shape);
 			}
 			g.yCxI(uvO.Hv0.swatches, rightIcon);
 		}
@@ -223,24 +223,24 @@ namespace qQm
 
 		public readonly K7s.rQz s6t;
 
-		private ox7b.Jx7R gradientImage;
+		private ox7b.IImage gradientImage;
 
 		private bool notifying;
 
 		private readonly rVz.qVm changedHandlers;
 
-		private ox7b.Jx7R GetGradientImage()
+		private ox7b.IImage GetGradientImage()
 		{
 			return gradientImage;
 		}
 
-		private void SetGradientImage(ox7b.Jx7R value)
+		private void SetGradientImage(ox7b.IImage value)
 		{
 			// Assigning the same image again must not dispose it, because that image is the one
 			// being stored.
 			if (!ReferenceEquals(gradientImage, value))
 			{
-				ox7b.Jx7R previous = gradientImage;
+				ox7b.IImage previous = gradientImage;
 				if (previous != null)
 				{
 					previous.Dispose();
@@ -261,7 +261,7 @@ namespace qQm
 
 		private void OnThumbChanged(object a, EventArgs b)
 		{
-			using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetNotifying), false))
+			using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetNotifying), false))
 			{
 				OnChanged(b);
 			}
@@ -295,7 +295,7 @@ namespace qQm
 
 		private void RenderGradient()
 		{
-			cxuS.UxuM size = Size;
+			global::Quaratia.SizeD size = Size;
 			// A zero size would make the divisions below by Width and Height meaningless and ask
 			// for an empty image, so the gradient is left unchanged.
 			if (size.Width == 0.0 || size.Height == 0.0)
@@ -303,7 +303,7 @@ namespace qQm
 				return;
 			}
 			Ix7j.jx7C g;
-			SetGradientImage(nvU.jvX.ev3i().iCx8(Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out g, false, true));
+			SetGradientImage(AppRuntime.AppHost.ev3i().iCx8(Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Default, out g, false, true));
 			for (int x = 0; x < Width; x++)
 			{
 				// This is a white overlay whose alpha fades from left to right. With Width 178, x
@@ -337,15 +337,15 @@ namespace qQm
 
 		public double XY6()
 		{
-			Vxq4.vxqL position = s6t.T60();
+			global::Geometry.Vector2D position = s6t.T60();
 			return position.X / Width;
 		}
 
 		private void SetSaturation(double saturation)
 		{
 			K7s.rQz thumb = s6t;
-			Vxq4.vxqL position = s6t.T60();
-			thumb.P6v(new Vxq4.vxqL(saturation * Width, position.Y));
+			global::Geometry.Vector2D position = s6t.T60();
+			thumb.P6v(new global::Geometry.Vector2D(saturation * Width, position.Y));
 		}
 
 		public double Value
@@ -353,35 +353,35 @@ namespace qQm
 			get
 			{
 				double num = 1.0;
-				Vxq4.vxqL position = s6t.T60();
+				global::Geometry.Vector2D position = s6t.T60();
 				// The top edge (Y = 0) maps to 1.0 and the bottom edge to 0.0.
 				return num - position.Y / Height;
 			}
 			private set
 			{
 				K7s.rQz thumb = s6t;
-				Vxq4.vxqL position = s6t.T60();
+				global::Geometry.Vector2D position = s6t.T60();
 				// This is the inverse of the getter. With Height 122, value 0.25 puts the marker
 				// at Y = 91.5.
-				thumb.P6v(new Vxq4.vxqL(position.X, (1.0 - value) * Height));
+				thumb.P6v(new global::Geometry.Vector2D(position.X, (1.0 - value) * Height));
 			}
 		}
 
 		/// <summary>
 		/// This is the inverse of KYf. The hue comes from the slider, not from the position.
 		/// </summary>
-		public nxAg.NxAU KY2(Vxq4.vxqL pos)
+		public nxAg.NxAU KY2(global::Geometry.Vector2D pos)
 		{
 			double saturation = pos.X / Width;
 			double value = 1.0 - pos.Y / Height;
 			return nxAg.NxAU.Bmo4(GetHue(), saturation, value, 1.0);
 		}
 
-		public Vxq4.vxqL KYf(nxAg.NxAU color)
+		public global::Geometry.Vector2D KYf(nxAg.NxAU color)
 		{
 			double x = color.Gmo9() * Width;
 			double y = (1.0 - color.Value) * Height;
-			return new Vxq4.vxqL(x, y);
+			return new global::Geometry.Vector2D(x, y);
 		}
 
 		public void BYj(EventHandler listener)
@@ -402,9 +402,9 @@ namespace qQm
 		public override void OnPaint(rvy.pvb a)
 		{
 			Ix7j.jx7C g = a.uvkq();
-			rxAc.FxAB shape = new rxAc.FxAB(0.0, Quaratia.Platform.BoxModel.BorderBox);
-			shape.Bmc6((nxqb.SxqR)asoC(), 4.0, Quaratia.Platform.Position.All);
-			using (exQj.dxQC.km68(g, default(Vxq4.vxqL), double.NaN, double.NaN))
+			rxAc.PathData shape = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
+			shape.Bmc6((nxqb.IPointQuad)asoC(), 4.0, Quaratia.Platform.Position.All);
+			using (exQj.dxQC.km68(g, default(global::Geometry.Vector2D), double.NaN, double.NaN))
 			{
 				g.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
 				// The field is filled with the pure hue first, and the white and black gradient
@@ -417,11 +417,11 @@ namespace qQm
 
 		public void IYe(Ix7j.jx7C g, gxqi.Qxqy bounds)
 		{
-			rxAc.FxAB shape = new rxAc.FxAB(0.0, Quaratia.Platform.BoxModel.BorderBox);
-			shape.Bmc6((nxqb.SxqR)bounds, 4.0, Quaratia.Platform.Position.All);
+			rxAc.PathData shape = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
+			shape.Bmc6((nxqb.IPointQuad)bounds, 4.0, Quaratia.Platform.Position.All);
 			g.UCx7(shape, Quaratia.Platform.Drawing.CombineMode.Replace);
 			g.tCym((yxAb.GxAR)new bxAi.MxAy(nxAg.NxAU.Bmo4(GetHue(), 1.0, 1.0, 1.0)), bounds);
-			g.yCxI(GetGradientImage(), bounds, new gxqi.Qxqy(Vxq4.vxqL.LWMP, GetGradientImage().Size * 0.6), (double[][])null);
+			g.yCxI(GetGradientImage(), bounds, new gxqi.Qxqy(global::Geometry.Vector2D.Zero, GetGradientImage().Size * 0.6), (double[][])null);
 		}
 
 		public override void Dispose()

@@ -10,7 +10,7 @@ namespace iSc
     using Jr9;
     using LJz;
     using nF8;
-    using nvU;
+    using AppRuntime;
     using PM6;
     using pxsC;
     using RUk;
@@ -33,7 +33,7 @@ namespace iSc
     /// Canvas selection tool: click, right-click and rubber-band selection, entering panels and
     /// repeaters, and delayed reselection on a repeated click.
     /// </summary>
-    public class ySB : mSJ
+    public class ySB : InteractionState
     {
         private bool intersect = true;
         private oJ2 delayedSelectTarget;
@@ -114,7 +114,7 @@ namespace iSc
                     this.oygU = true;
                     return false;
                 }
-                oJ2 target = LJz.CJm.H0mg(this.Selection, this.UygC(), null);
+                oJ2 target = LJz.DiagramObjectExtensions.H0mg(this.Selection, this.UygC(), null);
                 if (target != null)
                 {
                     // When every selected object is a layer, the context action goes to the first
@@ -139,7 +139,7 @@ namespace iSc
                     return true;
                 }
             }
-            else if (!commit && LJz.CJm.H0mg(this.Selection, this.UygC(), null) != null)
+            else if (!commit && LJz.DiagramObjectExtensions.H0mg(this.Selection, this.UygC(), null) != null)
             {
                 // Pressing on the existing selection keeps it so a drag can move it; with retain,
                 // the press point is recorded instead of deferring.
@@ -245,7 +245,7 @@ namespace iSc
                 // Clicking empty space: without the Nv3I modifier, clear the selection and, on a
                 // left click, return to the diagram in use, preferring a panel diagram under the
                 // cursor.
-                if (!nvU.jvX.Nv3I())
+                if (!AppRuntime.AppHost.IsControlOrShiftKeyDown)
                 {
                     this.KygN.YMUS(false, false);
                     if (!rightButton)
@@ -264,7 +264,7 @@ namespace iSc
                     }
                 }
             }
-            else if (!rightButton && nvU.jvX.sv3K())
+            else if (!rightButton && AppRuntime.AppHost.IsShiftKeyDown)
             {
                 // With the sv3K modifier, toggle the item within the selection, or select its
                 // parent when the parent is selected; otherwise widen all selected items to their
@@ -306,7 +306,7 @@ namespace iSc
                     this.delayedSelectTarget = item;
                     // Wait is capped at 200 ms, so the delayed reselect never waits longer even
                     // when the value from jvX.Information is larger.
-                    this.delayedSelectTimer = nvU.jvX.nvkn(Math.Min(nvU.jvX.Information.RCnD(), 200), false, new EventHandler(this.OnDelayedSelectTick), wxDc.FxDB.bJku(197568), false);
+                    this.delayedSelectTimer = AppRuntime.AppHost.TimeoutInvoke(Math.Min(AppRuntime.AppHost.Options.RCnD(), 200), false, new EventHandler(this.OnDelayedSelectTick), wxDc.FxDB.bJku(197568), false);
                     this.delayedSelectTimer.Start();
                 }
                 else if (!rightButton && reclickedContainer)
@@ -368,7 +368,7 @@ namespace iSc
         {
             // The delayed target is applied only when the check on nygS returns false; the timer
             // is disposed and cleared on every tick, so it fires once.
-            if (!nygS.WWMq())
+            if (!nygS.IsZero())
             {
                 this.KygN.GMUr(this.delayedSelectTarget, false, false);
             }
@@ -385,16 +385,16 @@ namespace iSc
                 return false;
             }
 
-            bool additive = nvU.jvX.Nv3I();
-            List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.CJm.n0mR(LJz.CJm.R0mo<Layer>(LJz.CJm.N0mW(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
+            bool additive = AppRuntime.AppHost.IsControlOrShiftKeyDown;
+            List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.n0mR(LJz.DiagramObjectExtensions.R0mo<Layer>(LJz.DiagramObjectExtensions.N0mW(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
             // Only objects on the current diagram are candidates, so a drag inside a panel never
             // picks items outside it.
             items = Wgh.zgc.ITqD<oJ2>(Wgh.zgc.bTuF<oJ2>(items, new igb<oJ2, bool>(this.IsOnCurrentDiagram)));
             if (additive)
             {
-                qFa currentSelection = LJz.CJm.r0m6(this.Rygs());
-                this.KygN.jMUN(LJz.CJm.W0mQ(items, currentSelection), true);
-                this.KygN.BMUU(LJz.CJm.q0mE<oJ2>(items, currentSelection));
+                qFa currentSelection = LJz.DiagramObjectExtensions.r0m6(this.Rygs());
+                this.KygN.jMUN(LJz.DiagramObjectExtensions.W0mQ(items, currentSelection), true);
+                this.KygN.BMUU(LJz.DiagramObjectExtensions.q0mE<oJ2>(items, currentSelection));
             }
             else
             {
@@ -432,7 +432,7 @@ namespace iSc
             // An empty non-additive drag passes the bounds to each hygQ item.
             if (!additive && this.Selection.Count == 0)
             {
-                foreach (cSr.hSI item in this.hygQ())
+                foreach (cSr.DiagramMode item in this.hygQ())
                 {
                     item.rCUF(bounds);
                 }
@@ -451,10 +451,10 @@ namespace iSc
             gxqi.Qxqy bounds = KygH();
             if (!bounds.IsEmpty(true))
             {
-                mSJ.Byg4(context, bounds);
+                InteractionState.Byg4(context, bounds);
                 // Same candidate query as the drag commit, so the highlight matches what the drag
                 // would select.
-                List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.CJm.n0mR(LJz.CJm.R0mo<Layer>(LJz.CJm.N0mW(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
+                List<oJ2> items = Wgh.zgc.ITqD<oJ2>(LJz.DiagramObjectExtensions.n0mR(LJz.DiagramObjectExtensions.R0mo<Layer>(LJz.DiagramObjectExtensions.N0mW(this.DiagramObjects)), bounds, this.Intersect, this.pygi()));
                 items = Wgh.zgc.ITqD<oJ2>(Wgh.zgc.bTuF<oJ2>(items, new igb<oJ2, bool>(this.IsOnActiveDiagram)));
                 this.KygN.BMNK(context, items);
             }

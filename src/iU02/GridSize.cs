@@ -12,6 +12,16 @@ namespace iU02 {
         public static readonly GridSize DefaultFixed = new GridSize(GridSizeType.Fixed, 21.0);
         public static readonly GridSize DefaultProportional = new GridSize(GridSizeType.Proportional, 33.333333333333336);
 
+        /// <summary>
+        /// One proportional share of the grid (the readable twin's Star).
+        /// </summary>
+        public static readonly GridSize PUWI = Proportional(1.0);
+
+        /// <summary>
+        /// Fits the content of the cell (the readable twin's Fit); Size is unused.
+        /// </summary>
+        public static readonly GridSize VUWy = new GridSize(GridSizeType.Fit, 0.0, Double.MinValue, Double.MaxValue);
+
         private readonly GridSizeType type;
         private readonly double size;
         private readonly double minimum;

@@ -5,7 +5,7 @@ namespace iWK
   using nWe = nWe.TWr;
     public class YWN : nWe
     {
-        private f21.o2L<eCr.MCy> itemList;
+        private f21.ListWidget<eCr.MCy> itemList;
 
         private readonly orKY.DrKi itemStyle;
 
@@ -81,7 +81,7 @@ namespace iWK
         {
             // Replaces itemList with a fresh list on every call, so a rebuild never keeps items or
             // click handlers from the previous list.
-            f21.o2L<eCr.MCy> list = new f21.o2L<eCr.MCy>(null);
+            f21.ListWidget<eCr.MCy> list = new f21.ListWidget<eCr.MCy>(null);
             list.iYe9(true);
             list.dYeo(true);
             list.VYeW(false);

@@ -13,7 +13,7 @@ namespace ibA
 		//Instance fields
 		private d01.H05 layout;
 
-		private V0H.H0d captionLabel;
+		private V0H.TextLabel captionLabel;
 
 		private W0C.d0T textBox;
 		private readonly List<object> entries;
@@ -30,7 +30,7 @@ namespace ibA
 			VnM.jni captionRow = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			captionRow.zsCZ(5d);
 
-			V0H.H0d label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			label.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(92294));
 			label.Qs8T(true);
 			captionLabel = label;
@@ -67,7 +67,7 @@ namespace ibA
 			this.textBox.Select(this.textBox.Text.Length, 0);
 		}
 
-		private void OnTextChanged(object sender, h2J.C2k e)
+		private void OnTextChanged(object sender, h2J.VariableEventArgs e)
 		{
 			// The result tracks every edit, so zMQv returns the current text, not only the text
 			// first written in.

@@ -43,7 +43,7 @@ namespace igaX {
         }
 
         private void OnAutoScrollTick(object sender, EventArgs e) {
-            xAPw.dAPE diff = ngCX - FgCW;
+            global::Quaratia.Geometry.Vector2D diff = ngCX - FgCW;
             if (IsColumnDragging) {
                 AutoScrollColumnDrag(diff);
             } else if (IsRowDragging) {
@@ -53,7 +53,7 @@ namespace igaX {
             }
         }
 
-        private void AutoScrollColumnDrag(xAPw.dAPE change) {
+        private void AutoScrollColumnDrag(global::Quaratia.Geometry.Vector2D change) {
             // No scrolling while the pointer is inside the view. The 30-unit strip on the left
             // counts as outside for column drags.
             if (ngCX.X > 30d && ngCX.X <= cUSV().DUzf().Width && ngCX.Y > 0d && ngCX.Y <= Height) {
@@ -61,7 +61,7 @@ namespace igaX {
             }
             // Scroll speed is one fifth of how far the pointer has moved since the drag began, per
             // tick: 50 units past the start scrolls 10 units each tick.
-            xAPw.dAPE xyDiff = (xAPw.dAPE)(change.X / 5d, 0d);
+            global::Quaratia.Geometry.Vector2D xyDiff = (global::Quaratia.Geometry.Vector2D)(change.X / 5d, 0d);
             // The drag offset is clamped so the grabbed point (offset plus RgCl) stays between 0
             // and the content width.
             UgCa = tVuE.XVuG.lVKg(UgCa + xyDiff.X, -RgCl, cUSV().WUz0().Width - RgCl);
@@ -71,12 +71,12 @@ namespace igaX {
             Ngkg();
         }
 
-        private void AutoScrollRowDrag(xAPw.dAPE change) {
+        private void AutoScrollRowDrag(global::Quaratia.Geometry.Vector2D change) {
             // The area above iUSZ() counts as outside for row drags.
             if (ngCX.X > 0d && ngCX.X <= cUSV().DUzf().Width && ngCX.Y > iUSZ() && ngCX.Y <= Height) {
                 return;
             }
-            xAPw.dAPE xyDiff = (xAPw.dAPE)(0d, change.Y / 5d);
+            global::Quaratia.Geometry.Vector2D xyDiff = (global::Quaratia.Geometry.Vector2D)(0d, change.Y / 5d);
             jgCP = tVuE.XVuG.lVKg(jgCP + xyDiff.Y, -EgC6, cUSV().WUz0().Height - EgC6);
             ogCC = GetRowIndexAt(jgCP + EgC6);
             yU6B.OU6i viewport = cUSV();
@@ -84,15 +84,15 @@ namespace igaX {
             Ngkg();
         }
 
-        private void AutoScrollSelection(xAPw.dAPE change) {
+        private void AutoScrollSelection(global::Quaratia.Geometry.Vector2D change) {
             int row = SUus() ? -1 : yUl1.First;
             int column = yUl1.BV8v();
-            QA5e.pA5n bounds = eUZw(row, column).rOs2();
+            global::Geometry.Rect bounds = eUZw(row, column).rOs2();
             if (row != -1) {
                 bounds.Y = bounds.Y + iUSZ();
                 bounds.Location = bounds.Location - bUSe();
             }
-            xAPw.dAPE point = ngCX;
+            global::Quaratia.Geometry.Vector2D point = ngCX;
             // Shifts the pointer by the same 30 units so it lines up with the cell bounds.
             point.X = point.X - 30d;
             int deltaX = 0;

@@ -144,7 +144,7 @@ namespace igaX
             CIa2.SIaJ[][] table;
             try
             {
-                table = GISr.sISx.vISO(fileName);
+                table = GISr.CsvReader.LoadDataFile(fileName);
             }
             catch (Exception ex)
             {
@@ -175,7 +175,7 @@ namespace igaX
                     // prompt never appears if every target cell is free.
                     if (!existing.IsEmpty() && !existing.cIkU())
                     {
-                        if (!c1Rc.l1RN.OK(Xg5Y.og5B.ShowMessage(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(116206)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67902)), new lMNp.XMN2(400.0, 80.0))))
+                        if (!c1Rc.l1RN.OK(Xg5Y.og5B.ShowMessage(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(116206)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830)), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(67902)), new global::Geometry.Size2D(400.0, 80.0))))
                         {
                             return false;
                         }

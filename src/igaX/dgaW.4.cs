@@ -111,7 +111,7 @@ namespace igaX
 			operation.A1wG(Vg7a);
 			operation.h1wt(Vg7a);
 			GgaS(operation);
-			WgRf.vIyi(this, new L18J<int>(indices));
+			WgRf.Raise(this, new L18J<int>(indices));
 		}
 
 		private void Rg7U(int sourceIndex, int targetIndex, bool withSelection)
@@ -321,7 +321,7 @@ namespace igaX
 		private void LinkToPage(int row, int column)
 		{
 			Guid currentPage = tgDt().II7T(row, column).WIkV();
-			jNea dialog = new jNea(Client.hLn7(), currentPage, false);
+			TargetPicker dialog = new TargetPicker(Client.hLn7(), currentPage, false);
 			if (dialog.cNUw() != Quaratia.Platform.AxDialogResult.OK)
 			{
 				return;
@@ -331,12 +331,12 @@ namespace igaX
 			// place.
 			if (selectedPage != Guid.Empty)
 			{
-				v1GM link = VgDg(selectedPage, row, column);
+				CompositeEdit link = VgDg(selectedPage, row, column);
 				GgaS(link);
 			}
 			else
 			{
-				v1GM clear = jgDr("", row, column);
+				CompositeEdit clear = jgDr("", row, column);
 				GgaS(clear);
 			}
 		}
@@ -348,15 +348,15 @@ namespace igaX
 			{
 				return;
 			}
-			FOWa? fileType = kcCk.tcRy(fullPath, true, false, 0, true);
+			CacheableImageSource? fileType = kcCk.tcRy(fullPath, true, false, 0, true);
 			if (!fileType.HasValue)
 			{
 				return;
 			}
 			// Only the last path segment is stored as the file name.
 			string fileName = fullPath.Split(Path.DirectorySeparatorChar).Last();
-			aV89<FOWa, string> file = tgDt().SIkf(fileType.Value, fileName);
-			v1GM link = sgDc(WIkm.zI7q(file.First, file.BV8v()), row, column, false, false, true);
+			aV89<CacheableImageSource, string> file = tgDt().SIkf(fileType.Value, fileName);
+			CompositeEdit link = sgDc(WIkm.zI7q(file.First, file.BV8v()), row, column, false, false, true);
 			GgaS(link);
 		}
 

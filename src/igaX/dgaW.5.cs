@@ -63,11 +63,11 @@ namespace igaX
         isLinkedPage = false;
       }
 
-      SOWk.FOWa image = value.AIkI();
+      SOWk.CacheableImageSource image = value.AIkI();
       bool hasImage;
       if (value.Type == Quaratia.DocumentModel.DataType.Image)
       {
-        hasImage = image != SOWk.FOWa.oOXu;
+        hasImage = image != SOWk.CacheableImageSource.oOXu;
       }
       else
       {
@@ -133,7 +133,7 @@ namespace igaX
       eUZd(cell.Row, cell.Column, text);
       // Listeners get the final value, which may be the emptied one rather than what the cell
       // reported.
-      QgRh.vIyi(this, new oga9.cgas(cell.Row, cell.Column, value));
+      QgRh.Raise(this, new oga9.cgas(cell.Row, cell.Column, value));
     }
 
     private EventHandler vg7G(int row, int column)
@@ -164,7 +164,7 @@ namespace igaX
       MV8j.aV89<int, int> cell = GUZi(control.vO9I().vO9I());
       AIaf.XIaQ existing = tgDt().SI7s(cell.First, cell.BV8v());
 
-      TNOc.KNON dialog = new TNOc.KNON();
+      TNOc.DialogControl dialog = new TNOc.DialogControl();
       dialog.Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84148));
       dialog.qNOh(this);
       oyUQ.gyUo diagram = (oyUQ.gyUo)tgDt().PFrl();
@@ -182,7 +182,7 @@ namespace igaX
       }
 
       orpe.lrpn editor = new orpe.lrpn(dialog, Client, diagram.Diagram, literal.Scope, literal.LiteralTextValue, zgD9(), CgDj());
-      editor.drpJ((dIDy.IIDI)diagram.rFrX());
+      editor.drpJ((dIDy.DesignDocument)diagram.rFrX());
       editor.erp5(BgCF());
       dialog.xLlv(false);
 
@@ -191,7 +191,7 @@ namespace igaX
       if (dialog.GLln() == Quaratia.Platform.AxDialogResult.OK)
       {
         Quaratia.DocumentModel.Expressions.StringLiteral updated = new Quaratia.DocumentModel.Expressions.StringLiteral(literal.FORD(), editor.drpp(), editor.Irzr(), ngDG(), egDB());
-        v1Gq.v1GM command = PgDN(updated, cell.First, cell.BV8v());
+        v1Gq.CompositeEdit command = PgDN(updated, cell.First, cell.BV8v());
         GgaS(command);
       }
 
@@ -231,14 +231,14 @@ namespace igaX
     {
       MV8j.aV89<int, int> cell = Sg7f(control);
       CIa2.SIaJ value = tgDt().II7T(cell.First, cell.BV8v());
-      SOWk.FOWa image = value.AIkI();
+      SOWk.CacheableImageSource image = value.AIkI();
 
       if (value.Type != Quaratia.DocumentModel.DataType.Image)
       {
         return;
       }
 
-      if (image == SOWk.FOWa.oOXu)
+      if (image == SOWk.CacheableImageSource.oOXu)
       {
         return;
       }
@@ -248,30 +248,30 @@ namespace igaX
       preview.dUaa(true);
       preview.SUa2(false);
 
-      lMNp.XMN2 imageSize = image.SOWz();
+      global::Geometry.Size2D imageSize = image.SOWz();
       // Images larger than 140 are shrunk to fit a 140 by 140 box; smaller images keep their own
       // size.
       if (imageSize.JMcU(140.0))
       {
-        QA5e.pA5n scaled = eAZd.PAZt.YASL(image.VOXO(), new lMNp.XMN2(140.0, 140.0));
+        global::Geometry.Rect scaled = eAZd.PAZt.YASL(image.VOXO(), new global::Geometry.Size2D(140.0, 140.0));
         preview.MUkO(scaled.Size);
         preview.XUkV(true);
       }
 
       preview.aUk9(image);
 
-      vUEa.oUEl panel = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.OAW4));
-      panel.Padding = new BAW8.OAW4(12.0);
+      vUEa.oUEl panel = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.BoundingBox));
+      panel.Padding = new BAW8.BoundingBox(12.0);
       panel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
       panel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
       panel.Content = preview;
       panel.nO94(CO95());
 
-      JU8a.sU8l popup = new JU8a.sU8l(false);
+      JU8a.Popup popup = new JU8a.Popup(false);
       popup.SUJ4(panel);
       // Places the popup at the control's right edge and shifts it up by the panel height plus 2,
       // so it sits above the thumbnail.
-      popup.XUJh(new xAPw.dAPE(control.Width, -panel.Height - 2.0));
+      popup.XUJh(new global::Quaratia.Geometry.Vector2D(control.Width, -panel.Height - 2.0));
       popup.RU8z(true);
       popup.AU2B(false);
       control.XOF4(popup);
@@ -330,7 +330,7 @@ namespace igaX
       oOIL.zOIq button = new oOIL.zOIq();
       // A width of -6 with height 0 appears to size the button relative to its cell instead of in
       // absolute units.
-      button.Size = new lMNp.XMN2(-6.0, 0.0);
+      button.Size = new global::Geometry.Size2D(-6.0, 0.0);
       button.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Page);
       button.rOyC(false);
       button.rOym(false);
@@ -345,7 +345,7 @@ namespace igaX
       BUaS.PUaZ thumbnail = new BUaS.PUaZ();
       thumbnail.dUaa(false);
       thumbnail.SUa2(false);
-      thumbnail.MUkO(new lMNp.XMN2(19.0, 14.0));
+      thumbnail.MUkO(new global::Geometry.Size2D(19.0, 14.0));
       thumbnail.aUk9(image);
       GUZm(row, column, thumbnail);
       thumbnail.GOLJ(new System.EventHandler<b14t.c14w>(Gg7t));
@@ -357,7 +357,7 @@ namespace igaX
 
     private oOIL.zOIq fg70(int row, int column, EAkj.xAkT icon)
     {
-      oOIL.zOIq button = new oOIL.zOIq(icon, new lMNp.XMN2(-6.0, 0.0), false, false, null);
+      oOIL.zOIq button = new oOIL.zOIq(icon, new global::Geometry.Size2D(-6.0, 0.0), false, false, null);
       button.rOyC(false);
       button.rOym(false);
       GUZm(row, column, button);
@@ -394,7 +394,7 @@ namespace igaX
       MV8j.aV89<int, int> cell = GUZi(args.o147());
       closure.row = cell.First;
       closure.column = cell.BV8v();
-      v1Gq.v1GM command = jgDr(text, closure.row, closure.column);
+      v1Gq.CompositeEdit command = jgDr(text, closure.row, closure.column);
       // A null command means the dropped text produced no change, so nothing is run and no builder
       // event is attached.
       if (command == null)

@@ -422,7 +422,7 @@ namespace igaX
                 }
             }
         }
-        private v1GM jgDr(string text, int row, int column)
+        private CompositeEdit jgDr(string text, int row, int column)
         {
             // Columns not in HgCd store plain text. Columns in HgCd store a StringLiteral instead.
             if (!HgCd.Contains(column))
@@ -436,11 +436,11 @@ namespace igaX
             lyIT.IyIH scope = (stringLiteral != null) ? stringLiteral.Scope : null;
             return sgDc(RIkh.WIkm.PI7L(new StringLiteral(ngDG().FORD(), text, scope, ngDG(), egDB())), row, column, false, false, true);
         }
-        private v1GM VgDg(Guid id, int row, int column)
+        private CompositeEdit VgDg(Guid id, int row, int column)
         {
             return sgDc(RIkh.WIkm.BI7M(id), row, column, false, false, true);
         }
-        private v1GM PgDN(StringLiteral literal, int row, int column)
+        private CompositeEdit PgDN(StringLiteral literal, int row, int column)
         {
             return sgDc(RIkh.WIkm.PI7L(literal), row, column, false, false, true);
         }

@@ -19,8 +19,8 @@ namespace igaX
 		private qsM.MsA xgCn;
 		private readonly bool zgCe;
 		private zUR5.xURP HgC0;
-		private xAPw.dAPE FgCW;
-		private xAPw.dAPE ngCX;
+		private global::Quaratia.Geometry.Vector2D FgCW;
+		private global::Quaratia.Geometry.Vector2D ngCX;
 		private bool mgCZ;
 		private int LgCS;
 		private int QgCu;
@@ -73,10 +73,10 @@ namespace igaX
 		private HMfC.RMfD XgRt;
 		private HMfC.RMfD bgRd;
 		private HMfC.RMfD BgRm;
-		private readonly lIy9.QIyF<oga9.cgas> QgRh;
+		private readonly lIy9.WeakEvent<oga9.cgas> QgRh;
 		private readonly List<yVMn> mgRo;
 		private bool rgRQ;
-		private readonly lIy9.QIyF<C18p.L18J<int>> WgRf;
+		private readonly lIy9.WeakEvent<C18p.L18J<int>> WgRf;
 		private IDictionary<Guid, Guid> wgRv;
 		private static dgaW bFmw;
 
@@ -391,7 +391,7 @@ namespace igaX
 								}
 								break;
 							case DataType.Image:
-								if(cell.AIkI() != SOWk.FOWa.oOXu)
+								if(cell.AIkI() != SOWk.CacheableImageSource.oOXu)
 								{
 									value = cell.xIkc();
 									imageCells.Add(new MV8j.aV89<int, int>(row, column));

@@ -1,7 +1,7 @@
 using System;
 using tVuE;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using f1JK;
 using gUig;
 using NyIZ;
@@ -16,11 +16,11 @@ using YOL6;
 using EAnD;
 using eAZd;
 using iggh;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using fgtU;
 using mggS;
 using B12G;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using EVXj;
 using RAki;
 using nrXV;
@@ -48,7 +48,7 @@ namespace iggh
 
         protected override string eLKI()
         {
-            if (NVXT.gVXf(mggf()))
+            if (StringExtensions.IsNullOrEmpty(mggf()))
             {
                 return AIVB.sIVi.UIVh(ELQe.ULf1(79482));
             }
@@ -66,7 +66,7 @@ namespace iggh
             Height = Nggo(bookmark);
         }
 
-        public static readonly XMN2 YggX = new XMN2(11, 11);
+        public static readonly Size2D YggX = new Size2D(11, 11);
 
         protected override void GL0S(c14w sender)
         {
@@ -89,7 +89,7 @@ namespace iggh
                 return;
             }
             MAvp markerStroke = fABu.OABP(4289769648u).VABz(1);
-            yUir.xUiZ(canvas, bounds, markerStroke, OAW4.bAW2());
+            yUir.xUiZ(canvas, bounds, markerStroke, BoundingBox.Zero);
         }
 
         public static int Nggo(object bookmark) { return 17; }

@@ -7,7 +7,7 @@ namespace igmw;
 /// Wizard step listing the source notes in a table whose first column holds an include or exclude
 /// marker, plus buttons to change those markers.
 /// </summary>
-public class XgmE : WUWq.fUWM, Igmq.WgmM
+public class XgmE : WUWq.GridDefinition, Igmq.WgmM
 {
     private VUXB.cUXi notesTable;
 
@@ -23,13 +23,13 @@ public class XgmE : WUWq.fUWM, Igmq.WgmM
     {
         dLvA.DLvO.MTTr();
         rowIds = new Dictionary<hOM0.wOMe, Guid>();
-        ((WUWq.fUWM)this).bUWD(new iU02.OU0J[1] { iU02.OU0J.PUWI });
-        ((WUWq.fUWM)this).iUWR(new iU02.OU0J[2]
+        ((WUWq.GridDefinition)this).bUWD(new iU02.GridSize[1] { iU02.GridSize.PUWI });
+        ((WUWq.GridDefinition)this).iUWR(new iU02.GridSize[2]
         {
-            iU02.OU0J.PUWI,
-            iU02.OU0J.VUWy
+            iU02.GridSize.PUWI,
+            iU02.GridSize.VUWy
         });
-        ((WUWq.fUWM)this).pUWp(15.0);
+        ((WUWq.GridDefinition)this).pUWp(15.0);
         context = a;
         BuildLayout();
     }
@@ -53,7 +53,7 @@ public class XgmE : WUWq.fUWM, Igmq.WgmM
         TgmW.ygm0 ctx = wLKK();
         IEnumerable<hOM0.wOMe> items = notesTable.Items;
         // Cast assumes column 0 of every row is a label, as the rows added in the layout provide.
-        LVaf.gVah<hOM0.wOMe, bool> predicate = (hOM0.wOMe row) => ((nUd5.yUdP)row.mOFa(0)).Text == GIVS.fIVZ.cIV5;
+        LVaf.gVah<hOM0.wOMe, bool> predicate = (hOM0.wOMe row) => ((nUd5.yUdP)row.mOFa(0)).Text == GIVS.SharedStrings.cIV5;
         ctx.Ggo9(eVaz.mVap.Select<hOM0.wOMe, Guid>(eVaz.mVap.CVkx<hOM0.wOMe>(items, predicate), new LVaf.gVah<hOM0.wOMe, Guid>(GetNoteId)));
     }
 
@@ -68,7 +68,7 @@ public class XgmE : WUWq.fUWM, Igmq.WgmM
                 AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(95358))
             }
         };
-        table.KO99(new BAW8.OAW4(1.0, 0.0, 0.0, 0.0));
+        table.KO99(new BAW8.BoundingBox(1.0, 0.0, 0.0, 0.0));
         notesTable = table;
         notesTable.vUKH(new EventHandler<P14K.o14S<XOFN.YOFg>>(OnRowActivated));
         TOVU.eOV1 includeSelectedButton = new TOVU.eOV1(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830)));
@@ -94,13 +94,13 @@ public class XgmE : WUWq.fUWM, Igmq.WgmM
         vOFS(notesTable, true);
         vOFS(buttonRow, true);
         IEnumerable<Guid> selectedIds = wLKK().pgos();
-        dIDy.IIDI notes = wLKK().mghC().gyor();
+        dIDy.DesignDocument notes = wLKK().mghC().gyor();
         foreach (Guid id in notes.fIDh())
         {
             uOlo.mOlh note = notes.gODS(id);
             notesTable.CUXJ(new string[3]
             {
-                eVaz.mVap.IVRU<Guid>(selectedIds, id) ? GIVS.fIVZ.cIV5 : GIVS.fIVZ.bIV4,
+                eVaz.mVap.IVRU<Guid>(selectedIds, id) ? GIVS.SharedStrings.cIV5 : GIVS.SharedStrings.bIV4,
                 note.SOlJ(),
                 bOe7.NOek.fOeR(note.fOl5())
             });
@@ -119,13 +119,13 @@ public class XgmE : WUWq.fUWM, Igmq.WgmM
     {
         nUd5.yUdP label = (nUd5.yUdP)b.o147().mOFa(0);
         string text;
-        if (label.Text != GIVS.fIVZ.bIV4)
+        if (label.Text != GIVS.SharedStrings.bIV4)
         {
-            text = GIVS.fIVZ.bIV4;
+            text = GIVS.SharedStrings.bIV4;
         }
         else
         {
-            text = GIVS.fIVZ.cIV5;
+            text = GIVS.SharedStrings.cIV5;
         }
         label.Text = text;
     }
@@ -138,7 +138,7 @@ public class XgmE : WUWq.fUWM, Igmq.WgmM
     {
         foreach (hOM0.wOMe row in notesTable.gUue())
         {
-            ((nUd5.yUdP)row.mOFa(0)).Text = GIVS.fIVZ.cIV5;
+            ((nUd5.yUdP)row.mOFa(0)).Text = GIVS.SharedStrings.cIV5;
         }
     }
 
@@ -146,7 +146,7 @@ public class XgmE : WUWq.fUWM, Igmq.WgmM
     {
         foreach (hOM0.wOMe row in notesTable.Items)
         {
-            ((nUd5.yUdP)row.mOFa(0)).Text = GIVS.fIVZ.cIV5;
+            ((nUd5.yUdP)row.mOFa(0)).Text = GIVS.SharedStrings.cIV5;
         }
     }
 
@@ -154,7 +154,7 @@ public class XgmE : WUWq.fUWM, Igmq.WgmM
     {
         foreach (hOM0.wOMe row in notesTable.gUue())
         {
-            ((nUd5.yUdP)row.mOFa(0)).Text = GIVS.fIVZ.bIV4;
+            ((nUd5.yUdP)row.mOFa(0)).Text = GIVS.SharedStrings.bIV4;
         }
     }
 
@@ -162,7 +162,7 @@ public class XgmE : WUWq.fUWM, Igmq.WgmM
     {
         foreach (hOM0.wOMe row in notesTable.Items)
         {
-            ((nUd5.yUdP)row.mOFa(0)).Text = GIVS.fIVZ.bIV4;
+            ((nUd5.yUdP)row.mOFa(0)).Text = GIVS.SharedStrings.bIV4;
         }
     }
 

@@ -99,40 +99,40 @@ namespace ihC
 		private List<Guid> selectedPackageIds;
 		private List<Guid> selectedPageIds;
 		private List<Guid> selectedMasterIds;
-		private List<jryD.VryI> diagramObjectFields;
+		private List<jryD.SelectableObject> diagramObjectFields;
 
-		public List<jryD.VryI> l73o()
+		public List<jryD.SelectableObject> l73o()
 		{
 			return diagramObjectFields;
 		}
 
-		private void SetDiagramObjectFields(List<jryD.VryI> value)
+		private void SetDiagramObjectFields(List<jryD.SelectableObject> value)
 		{
 			diagramObjectFields = value;
 			return;
 		}
 
-		private List<jryD.VryI> diagramObjectFieldViews;
+		private List<jryD.SelectableObject> diagramObjectFieldViews;
 
-		public List<jryD.VryI> h73T()
+		public List<jryD.SelectableObject> h73T()
 		{
 			return diagramObjectFieldViews;
 		}
 
-		private void SetDiagramObjectFieldViews(List<jryD.VryI> value)
+		private void SetDiagramObjectFieldViews(List<jryD.SelectableObject> value)
 		{
 			diagramObjectFieldViews = value;
 			return;
 		}
 
-		private List<jryD.VryI> pageFragmentFields;
+		private List<jryD.SelectableObject> pageFragmentFields;
 
-		public List<jryD.VryI> Q73W()
+		public List<jryD.SelectableObject> Q73W()
 		{
 			return pageFragmentFields;
 		}
 
-		private void SetPageFragmentFields(List<jryD.VryI> value)
+		private void SetPageFragmentFields(List<jryD.SelectableObject> value)
 		{
 			pageFragmentFields = value;
 			return;
@@ -155,14 +155,14 @@ namespace ihC
 
 		#region SelectMasters
 
-		private List<jryD.VryI> defaultStyles;
+		private List<jryD.SelectableObject> defaultStyles;
 
-		public List<jryD.VryI> M73D()
+		public List<jryD.SelectableObject> M73D()
 		{
 			return defaultStyles;
 		}
 
-		private void SetDefaultStyles(List<jryD.VryI> value)
+		private void SetDefaultStyles(List<jryD.SelectableObject> value)
 		{
 			defaultStyles = value;
 			return;
@@ -195,14 +195,14 @@ namespace ihC
 
 		#region ReviewPackagesToImport
 
-		private List<jryD.VryI> customStyles;
+		private List<jryD.SelectableObject> customStyles;
 
-		public List<jryD.VryI> x73X()
+		public List<jryD.SelectableObject> x73X()
 		{
 			return customStyles;
 		}
 
-		private void SetCustomStyles(List<jryD.VryI> value)
+		private void SetCustomStyles(List<jryD.SelectableObject> value)
 		{
 			customStyles = value;
 			return;
@@ -323,14 +323,14 @@ namespace ihC
 
 		#region ImportPageFragments
 
-		private List<jryD.VryI> globalVariables;
+		private List<jryD.SelectableObject> globalVariables;
 
-		public List<jryD.VryI> i7Fr()
+		public List<jryD.SelectableObject> i7Fr()
 		{
 			return globalVariables;
 		}
 
-		private void SetGlobalVariables(List<jryD.VryI> value)
+		private void SetGlobalVariables(List<jryD.SelectableObject> value)
 		{
 			globalVariables = value;
 			return;
@@ -338,12 +338,12 @@ namespace ihC
 
 		public IEnumerable<string> v7Fa()
 		{
-			return KryX.Kryf.dnqH<string>(i7Fr());
+			return KryX.SelectableObjectExtensions.SelectedItems<string>(i7Fr());
 		}
 
 		public IEnumerable<string> t7FV()
 		{
-			foreach (jryD.VryI current in l73o())
+			foreach (jryD.SelectableObject current in l73o())
 			{
 				if (current.Selected)
 				{
@@ -355,7 +355,7 @@ namespace ihC
 
 		public IEnumerable<string> Q7Fp()
 		{
-			foreach (jryD.VryI current in Q73W())
+			foreach (jryD.SelectableObject current in Q73W())
 			{
 				if (current.Selected)
 				{
@@ -367,7 +367,7 @@ namespace ihC
 
 		public IEnumerable<string> p7FX()
 		{
-			foreach (jryD.VryI current in h73T())
+			foreach (jryD.SelectableObject current in h73T())
 			{
 				if (current.Selected)
 				{
@@ -381,27 +381,27 @@ namespace ihC
 
 		#region ImportPageStyles
 
-		private List<jryD.VryI> customPageStyles;
+		private List<jryD.SelectableObject> customPageStyles;
 
-		public List<jryD.VryI> y738()
+		public List<jryD.SelectableObject> y738()
 		{
 			return customPageStyles;
 		}
 
-		private void SetCustomPageStyles(List<jryD.VryI> value)
+		private void SetCustomPageStyles(List<jryD.SelectableObject> value)
 		{
 			customPageStyles = value;
 			return;
 		}
 
-		private List<jryD.VryI> defaultPageStyles;
+		private List<jryD.SelectableObject> defaultPageStyles;
 
-		public List<jryD.VryI> r73N()
+		public List<jryD.SelectableObject> r73N()
 		{
 			return defaultPageStyles;
 		}
 
-		private void SetDefaultPageStyles(List<jryD.VryI> value)
+		private void SetDefaultPageStyles(List<jryD.SelectableObject> value)
 		{
 			defaultPageStyles = value;
 			return;
@@ -506,12 +506,12 @@ namespace ihC
 
 		public IEnumerable<errH.zrrU> T7Fz()
 		{
-			return KryX.Kryf.dnqH<errH.zrrU>(r73N());
+			return KryX.SelectableObjectExtensions.SelectedItems<errH.zrrU>(r73N());
 		}
 
 		public IEnumerable<errH.zrrU> L7Sj()
 		{
-			return KryX.Kryf.dnqH<errH.zrrU>(y738());
+			return KryX.SelectableObjectExtensions.SelectedItems<errH.zrrU>(y738());
 		}
 
 		#endregion
@@ -520,14 +520,14 @@ namespace ihC
 
 		public IEnumerable<Err8.rrra> e7FC()
 		{
-			return KryX.Kryf.dnqH<Err8.rrra>(M73D());
+			return KryX.SelectableObjectExtensions.SelectedItems<Err8.rrra>(M73D());
 		}
 
 		public IEnumerable<Err8.rrra> CustomStyles
 		{
 			get
 			{
-				return KryX.Kryf.dnqH<Err8.rrra>(x73X());
+				return KryX.SelectableObjectExtensions.SelectedItems<Err8.rrra>(x73X());
 			}
 		}
 
@@ -686,16 +686,16 @@ namespace ihC
 		public void Y7Fi(gD8.eDa project)
 		{
 			sourceProject = project;
-			CRD.DRI document = sourceProject.agK7();
+			CRD.DesignDocument document = sourceProject.agK7();
 			hrNL.erNt objectFieldSet = document.DiagramObjectAnnotationFieldSet;
-			SetDiagramObjectFields(FHt.jHD.c2ed<jryD.VryI>(FHt.jHD.Select<orNl.qrNj, jryD.VryI>(objectFieldSet.Dn6r().bn6t(), name => new jryD.VryI(null, name, false))));
-			SetDiagramObjectFieldViews(FHt.jHD.c2ed<jryD.VryI>(FHt.jHD.Select<hrN1.hrNc, jryD.VryI>(objectFieldSet.BnA0(), view => new jryD.VryI(null, view.Name, false))));
-			SetPageFragmentFields(FHt.jHD.c2ed<jryD.VryI>(FHt.jHD.Select<orNl.qrNj, jryD.VryI>(document.PageFragmentAnnotationFieldSet.Dn6r().bn6t(), name => new jryD.VryI(null, name, false))));
-			SetDefaultStyles(FHt.jHD.B2eT<jryD.VryI>(new jryD.VryI(null, document.StyleSheet.DefaultStyle, false)));
-			SetCustomStyles(FHt.jHD.c2ed<jryD.VryI>(FHt.jHD.Select<Err8.rrra, jryD.VryI>(document.StyleSheet.JnJm, style => new jryD.VryI(null, style, false))));
-			SetDefaultPageStyles(FHt.jHD.B2eT<jryD.VryI>(new jryD.VryI(null, document.PageStyleSheet.DefaultStyle, false)));
-			SetCustomPageStyles(FHt.jHD.c2ed<jryD.VryI>(FHt.jHD.Select<errH.zrrU, jryD.VryI>(document.PageStyleSheet.JnJm, style => new jryD.VryI(null, style, false))));
-			SetGlobalVariables(FHt.jHD.c2ed<jryD.VryI>(FHt.jHD.Select<ql6.llH, jryD.VryI>(document.GlobalVariableSet.VY00(), variable => new jryD.VryI(null, variable.Name, false))));
+			SetDiagramObjectFields(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<orNl.qrNj, jryD.SelectableObject>(objectFieldSet.Dn6r().bn6t(), name => new jryD.SelectableObject(null, name, false))));
+			SetDiagramObjectFieldViews(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<hrN1.hrNc, jryD.SelectableObject>(objectFieldSet.BnA0(), view => new jryD.SelectableObject(null, view.Name, false))));
+			SetPageFragmentFields(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<orNl.qrNj, jryD.SelectableObject>(document.PageFragmentAnnotationFieldSet.Dn6r().bn6t(), name => new jryD.SelectableObject(null, name, false))));
+			SetDefaultStyles(FHt.jHD.B2eT<jryD.SelectableObject>(new jryD.SelectableObject(null, document.StyleSheet.DefaultStyle, false)));
+			SetCustomStyles(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<Err8.rrra, jryD.SelectableObject>(document.StyleSheet.JnJm, style => new jryD.SelectableObject(null, style, false))));
+			SetDefaultPageStyles(FHt.jHD.B2eT<jryD.SelectableObject>(new jryD.SelectableObject(null, document.PageStyleSheet.DefaultStyle, false)));
+			SetCustomPageStyles(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<errH.zrrU, jryD.SelectableObject>(document.PageStyleSheet.JnJm, style => new jryD.SelectableObject(null, style, false))));
+			SetGlobalVariables(FHt.jHD.c2ed<jryD.SelectableObject>(FHt.jHD.Select<ql6.llH, jryD.SelectableObject>(document.GlobalVariableSet.VY00(), variable => new jryD.SelectableObject(null, variable.Name, false))));
 			return;
 		}
 
@@ -712,12 +712,12 @@ namespace ihC
 			return;
 		}
 
-		public CRD.DRI D7Fy()
+		public CRD.DesignDocument D7Fy()
 		{
 			return x7FF().agK7();
 		}
 
-		public CRD.DRI Q7F4()
+		public CRD.DesignDocument Q7F4()
 		{
 			return W7FR().agK7();
 		}
@@ -1106,7 +1106,7 @@ namespace ihC
 		/// then an existing destination package with the parent's unique name, then the same id. If
 		/// none is found, the node goes under the tree root.
 		/// </summary>
-		private void AddTreeNode(s9X.g9f node, Guid packageId, s91.V9c sourceTree, s91.V9c destinationTree, IDictionary<Guid, Guid> idMap, Hashtable packagesByName, IDictionary<Guid, Jhw> matches)
+		private void AddTreeNode(s9X.g9f node, Guid packageId, s91.ActionFolder sourceTree, s91.ActionFolder destinationTree, IDictionary<Guid, Guid> idMap, Hashtable packagesByName, IDictionary<Guid, Jhw> matches)
 		{
 			s9X.g9f parent = node.ParentNode;
 			object obj = sourceTree.agJs(parent);
@@ -1165,7 +1165,7 @@ namespace ihC
 					{
 						if (sourceTree is KIJ.gIo || sourceTree is a9G.P9q)
 						{
-							this.AddTreeNode(node, guid, sourceTree as s91.V9c, destinationTree as s91.V9c, idMap, packagesByName, matches);
+							this.AddTreeNode(node, guid, sourceTree as s91.ActionFolder, destinationTree as s91.ActionFolder, idMap, packagesByName, matches);
 						}
 					}
 				}

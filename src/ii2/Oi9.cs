@@ -16,7 +16,7 @@ namespace ii2 {
             hi6.qiZ column = new hi6.qiZ(a);
             column.Gsoz(30d);
             column.HorizontalAlignment = LayoutAlignment.Center;
-            column.XsoH(new QxQd.SxQx(5d, 5d, 5d, 0d));
+            column.XsoH(new global::Quaratia.RectD(5d, 5d, 5d, 0d));
             column.KtpZ((KTf.ATO)(object)uMIE().QFi());
 
             return column;

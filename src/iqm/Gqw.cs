@@ -33,7 +33,7 @@ namespace iqm
             private string objectName;
             private string parentName;
             private vzf.wzO package;
-            private VJc.FJB packageSearcher;
+            private VJc.ProjectDocument packageSearcher;
             private bool closed;
             private int width;
             private string name;
@@ -146,7 +146,7 @@ namespace iqm
             /// The handler is detached from the previous package before the package is replaced, so
             /// no stale package calls Refresh on this tab.
             /// </summary>
-            public void SetPackageSearcher(VJc.FJB searcher)
+            public void SetPackageSearcher(VJc.ProjectDocument searcher)
             {
                 if (packageSearcher != null)
                 {
@@ -273,7 +273,7 @@ namespace iqm
             /// </summary>
             public void UpdateWidth()
             {
-                cxuS.UxuM size = GnV.JnP.AsDf(Name, norratra.HtN.Current.vvn7(), 10000d, true);
+                global::Quaratia.SizeD size = GnV.JnP.AsDf(Name, norratra.HtN.Current.vvn7(), 10000d, true);
                 int preferredWidth = (int)(size.Width + norratra.HtN.Current.CvnZ() + norratra.HtN.Current.VvnI()) + 2;
                 Width = YUv.eU2.HTBH(preferredWidth, norratra.HtN.Current.rvnK(), norratra.HtN.Current.zvnG());
             }
@@ -284,7 +284,7 @@ namespace iqm
         private Tab draggedTab;
         private Tab currentTab;
         private readonly Dictionary<Tab, gxqi.Qxqy> tabBounds;
-        private Vxq4.vxqL mouseDownLocation;
+        private global::Geometry.Vector2D mouseDownLocation;
         private Tab pressedTab;
         private Tab closePressedTab;
         private bool menuButtonPressed;
@@ -300,7 +300,7 @@ namespace iqm
         private jxTc.fxTB openTabsCommand;
         private hdw.Xdn client;
         private gxqi.Qxqy tabArea;
-        private VJc.FJB packageSearcher;
+        private VJc.ProjectDocument packageSearcher;
         private bool updating;
         private bool navigationSuspended;
 
@@ -311,7 +311,7 @@ namespace iqm
             tabBounds = new Dictionary<Tab, gxqi.Qxqy>();
             // This sentinel is far from any real point, so a release or move without a press never
             // counts as a click or a drag.
-            mouseDownLocation = new Vxq4.vxqL(int.MinValue, int.MinValue);
+            mouseDownLocation = new global::Geometry.Vector2D(int.MinValue, int.MinValue);
             history = new List<HistoryEntry>();
             navigationLog = new OlL.olC<string>(10);
         }
@@ -328,10 +328,10 @@ namespace iqm
         private void ShowTabTooltip(string text, Tab tab, bool atRight = false)
         {
             gxqi.Qxqy bounds = tabBounds[tab];
-            Vxq4.vxqL location;
+            global::Geometry.Vector2D location;
             if (atRight)
             {
-                location = new Vxq4.vxqL(bounds.Right - 8d, bounds.Y);
+                location = new global::Geometry.Vector2D(bounds.Right - 8d, bounds.Y);
             }
             else
             {
@@ -340,9 +340,9 @@ namespace iqm
             ShowTooltip(text, location);
         }
 
-        private void ShowTooltip(string text, Vxq4.vxqL location)
+        private void ShowTooltip(string text, global::Geometry.Vector2D location)
         {
-            Host.HCEr(this, location.hWhZ(0d, 39d), text);
+            Host.HCEr(this, location.Offset(0d, 39d), text);
         }
 
         private static mxTP.VxTl CreateMenuItem(jxTc.fxTB command, string text)
@@ -678,7 +678,7 @@ namespace iqm
             Client.DCAH(tab.PackageId, tab.ObjectId, false);
         }
 
-        private void OnDocumentChanged(object sender, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
+        private void OnDocumentChanged(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
         {
         }
 
@@ -859,7 +859,7 @@ namespace iqm
         private void LoadTabs()
         {
             doj.UoC documentSettings = Client.PCAU().DocumentSettings;
-            VJc.FJB searcher = Client.rCA5();
+            VJc.ProjectDocument searcher = Client.rCA5();
             oP8.sPq<Guid, Guid> active = documentSettings.a0oJ();
             if (searcher.Wm04(active.First) == null)
             {
@@ -1061,10 +1061,10 @@ namespace iqm
             {
                 return;
             }
-            cs7O(tabBounds[tab] + new cxuS.UxuM(0d, 1d));
+            cs7O(tabBounds[tab] + new global::Quaratia.SizeD(0d, 1d));
         }
 
-        private Tab TabAt(Vxq4.vxqL location)
+        private Tab TabAt(global::Geometry.Vector2D location)
         {
             foreach (Tab tab in tabs)
             {
@@ -1258,7 +1258,7 @@ namespace iqm
             gxqi.Qxqy bounds = tabBounds[tab];
             double x = bounds.Right - norratra.HtN.Current.lvnb().Width - 5d;
             double y = bounds.Bottom - norratra.HtN.Current.qvnP() / 2d - norratra.HtN.Current.lvnb().Height / 2d - 1d;
-            return new gxqi.Qxqy(new Vxq4.vxqL(x, y), norratra.HtN.Current.lvnb());
+            return new gxqi.Qxqy(new global::Geometry.Vector2D(x, y), norratra.HtN.Current.lvnb());
         }
 
         protected override void OnResize(Uvp.DvW e)
@@ -1317,7 +1317,7 @@ namespace iqm
         {
             closePressedTab = null;
             pressedTab = null;
-            mouseDownLocation = new Vxq4.vxqL(int.MinValue, int.MinValue);
+            mouseDownLocation = new global::Geometry.Vector2D(int.MinValue, int.MinValue);
             menuButtonPressed = false;
         }
 
@@ -1355,7 +1355,7 @@ namespace iqm
             else
             {
                 contextTab = tab;
-                Vxq4.vxqL location = vsDY(e.Location);
+                global::Geometry.Vector2D location = vsDY(e.Location);
                 Client.ShowContextMenu(tabContextMenu, location);
             }
         }
@@ -1467,10 +1467,10 @@ namespace iqm
             }
         }
 
-        protected internal override void yCRA(pvQ.PvA e)
+        protected internal override void yCRA(pvQ.DragDropEventArgs e)
         {
             bsoR(false);
-            e.tvgL(Quaratia.Platform.AxDragDropEffects.All);
+            e.DropEffect = Quaratia.Platform.AxDragDropEffects.All;
             base.yCRA(e);
         }
 
@@ -1479,17 +1479,17 @@ namespace iqm
         /// tabs, excluding the dragged one, whose running width stays below the cursor offset. For
         /// example, with widths 100 and 120 and an offset of 150, the index is 1.
         /// </summary>
-        protected internal override void VCRD(pvQ.PvA e)
+        protected internal override void VCRD(pvQ.DragDropEventArgs e)
         {
-            e.Cvgr(true);
-            Vxq4.vxqL location = e.Location;
+            e.ShowIndicator = true;
+            global::Geometry.Vector2D location = e.Location;
             Tab dragged = (Tab)e.Data.cvRW(typeof(Tab));
             if (dragged == null || !tabs.Contains(dragged))
             {
-                e.tvgL(Quaratia.Platform.AxDragDropEffects.None);
+                e.DropEffect = Quaratia.Platform.AxDragDropEffects.None;
                 return;
             }
-            e.tvgL(Quaratia.Platform.AxDragDropEffects.Move);
+            e.DropEffect = Quaratia.Platform.AxDragDropEffects.Move;
             if (!et14().Contains(location))
             {
                 return;

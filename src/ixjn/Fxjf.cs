@@ -17,7 +17,7 @@ using Kernel32 = Quaratia.Win32Wrapper.Kernel32;
 
 namespace ixjn
 {
-    public partial class Fxjf : PtU.stX, PtI.Ft1
+    public partial class Fxjf : PtU.PopupHandlerBackend, PtI.Ft1
     {
         private const uint FileFlagBackupSemantics = 0x02000000u;
 
@@ -212,7 +212,7 @@ namespace ixjn
 
         #region Component Host
 
-        protected override RtD.Dte bCtA(nfA.afH info, Vxq4.vxqL location)
+        protected override RtD.Dte bCtA(nfA.afH info, global::Geometry.Vector2D location)
         {
 			VxLC.SxLT sxLT = VxLC.SxLT.Create(info);
 			_ = sxLT.Size;
@@ -254,7 +254,7 @@ namespace ixjn
         /// <summary>
         /// This method determines the position of the control that is being hosted within its container.
         /// </summary>
-        private Vxq4.vxqL ComputeLocation(VxLC.SxLT host, Vxq4.vxqL location)
+        private global::Geometry.Vector2D ComputeLocation(VxLC.SxLT host, global::Geometry.Vector2D location)
         {
             nfA.afH info = host.ContainerInfo;
             var size = host.Size;
@@ -295,8 +295,8 @@ namespace ixjn
             }
             if ((info.FsxE() == StartupLocationMode.CursorPosition))
             {
-                Vxq4.vxqL cursorPosition = mxjo.VxjY.HBsW(Cursor.Position);
-                gxqi.Qxqy area = nvU.jvX.Nv3v().XClW(location);
+                global::Geometry.Vector2D cursorPosition = mxjo.VxjY.HBsW(Cursor.Position);
+                gxqi.Qxqy area = AppRuntime.AppHost.Services.XClW(location);
                 // Clamp so the window stays inside the working area: the upper bound keeps the
                 // right edge on screen, then Max keeps the left edge, which wins if the window is
                 // wider than the area.
@@ -306,7 +306,7 @@ namespace ixjn
                 location.Y = Math.Max(Math.Min(cursorPosition.Y + info.isiv.Y, area.Bottom - size.Height - 10d), area.Top);
                 return location;
             }
-            gxqi.Qxqy workingArea = nvU.jvX.Nv3v().XClW(location);
+            gxqi.Qxqy workingArea = AppRuntime.AppHost.Services.XClW(location);
             // Default placement: the requested location plus offset, clamped to the working area
             // of the screen holding that point.
             location.X = Math.Max(Math.Min(location.X + info.isiv.X, workingArea.Right - size.Width), workingArea.Left);
@@ -336,7 +336,7 @@ namespace ixjn
             // Owner is the active form, then the main window, then the current application window;
             // with none, the box goes to the default desktop so it is not hidden behind other
             // windows.
-            Form owner = Form.ActiveForm ?? (nvU.jvX.Iv3H() as Form) ?? xxLH.UxLd.Current.IBmD();
+            Form owner = Form.ActiveForm ?? (AppRuntime.AppHost.MessageBoxInvoker as Form) ?? arTr.FormRunner.Current.getCurrentForm();
             if (owner != null)
                 return (AxDialogResult)MessageBox.Show(owner, text, caption, messageBoxButtons, (MessageBoxIcon)icon);
             return (AxDialogResult)MessageBox.Show(text, caption, messageBoxButtons, (MessageBoxIcon)icon, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly);
@@ -384,7 +384,7 @@ namespace ixjn
                 else
                     info.FileName = dialog.FileName;
                 info.aWXn(dialog.FilterIndex);
-                var c = new h2J.C2k(false);
+                var c = new h2J.VariableEventArgs(false);
                 info.AWAm(c);
                 args.Cancel = c.Svgh();
             };
@@ -409,7 +409,7 @@ namespace ixjn
         /// </summary>
         public AxDialogResult VCtd(kxCb.lxCR info)
         {
-            Form form = xxLH.UxLd.Current.IBmD();
+            Form form = arTr.FormRunner.Current.getCurrentForm();
             try
             {
                 if (info is JxCi.txCy)
@@ -518,12 +518,12 @@ namespace ixjn
         {
             // Before the main window handle exists, Invoke would throw, so the action is silently
             // dropped.
-            if (!xxLH.UxLd.Current.IBmD().IsHandleCreated)
+            if (!arTr.FormRunner.Current.getCurrentForm().IsHandleCreated)
                 return;
             if (synchronous)
-                xxLH.UxLd.Current.IBmD().Invoke(action);
+                arTr.FormRunner.Current.getCurrentForm().Invoke(action);
             else
-                xxLH.UxLd.Current.IBmD().BeginInvoke(action);
+                arTr.FormRunner.Current.getCurrentForm().BeginInvoke(action);
         }
 
         public string rClu(string path)
@@ -538,7 +538,7 @@ namespace ixjn
 
         public LO1.jO5 BCl9(string name = "")
         {
-            return new MxLZ.txL4(name);
+            return new MxLZ.FormsTimer(name);
         }
 
         #endregion
@@ -552,16 +552,16 @@ namespace ixjn
             {
                 var textLayout = new hx4L.Dx4j(new Bx4l.ex4r(lineMode));
                 textLayout.AC1F(flag);
-                textLayout.kC1g(new Vxq4.vxqL(0d, 0d));
-                textLayout.bC1v(new cxuS.UxuM(0d, 0d));
+                textLayout.kC1g(new global::Geometry.Vector2D(0d, 0d));
+                textLayout.bC1v(new global::Quaratia.SizeD(0d, 0d));
                 return (T)(object)textLayout;
             }
-            if ((typeof(T) == typeof(tOu.COq)) || (typeof(T) == typeof(HO8.xOa)))
+            if ((typeof(T) == typeof(tOu.ICachedVectorSource)) || (typeof(T) == typeof(HO8.xOa)))
             {
                 var textLayout = new kx4C.Dx4T(new Bx4l.ex4r(lineMode));
                 textLayout.AC1F(flag);
-                textLayout.kC1g(new Vxq4.vxqL(0d, 0d));
-                textLayout.bC1v(new cxuS.UxuM(0d, 0d));
+                textLayout.kC1g(new global::Geometry.Vector2D(0d, 0d));
+                textLayout.bC1v(new global::Quaratia.SizeD(0d, 0d));
                 if ((typeof(T) == typeof(HO8.xOa)))
                 {
                     textLayout.AC1F(flag);
@@ -575,25 +575,25 @@ namespace ixjn
                 {
                     var textLayout = new kx4C.Dx4T(new Bx4l.ex4r(lineMode));
                     textLayout.bBga(true);
-                    textLayout.kC1g(new Vxq4.vxqL(0d, 0d));
-                    textLayout.bC1v(new cxuS.UxuM(0d, 0d));
+                    textLayout.kC1g(new global::Geometry.Vector2D(0d, 0d));
+                    textLayout.bC1v(new global::Quaratia.SizeD(0d, 0d));
                     return (T)(object)textLayout;
                 }
-                if ((typeof(T) == typeof(nOj.pOC)))
+                if ((typeof(T) == typeof(nOj.IWindowlessControlHost)))
                 {
                     var svgComponent = new dxLh.mxLc(false);
                     svgComponent.Host.NsV5(content);
                     return (T)(object)svgComponent;
                 }
                 if ((typeof(T) == typeof(E0O.B00)))
-                    return nvU.jvX.NotImplemented<T>(default(T), 0);
+                    return AppRuntime.AppHost.NotImplemented<T>(default(T), 0);
                 if ((typeof(T) == typeof(TO7.zOQ)))
-                    return nvU.jvX.NotImplemented<T>(default(T), 0);
+                    return AppRuntime.AppHost.NotImplemented<T>(default(T), 0);
                 throw new NotSupportedException(wxDc.FxDB.bJku(560006) + typeof(T).FullName);
             }
         }
 
-        public nOj.pOC aClL(EO3.kOV owner = null)
+        public nOj.IWindowlessControlHost aClL(EO3.kOV owner = null)
         {
             _ = (sxLR.dxL6)owner;
             return new dxLh.mxLc(true);
@@ -608,7 +608,7 @@ namespace ixjn
 
         #region Screen Pixel
 
-        public nxAg.NxAU zClo(Vxq4.vxqL point)
+        public nxAg.NxAU zClo(global::Geometry.Vector2D point)
         {
             // Reads one pixel from the whole-screen device context and releases it at once; the
             // COLORREF low bytes are red, green, blue in that order.
@@ -638,7 +638,7 @@ namespace ixjn
         /// Always disposes the input image, even if the conversion throws; the caller must not use
         /// it afterwards.
         /// </summary>
-        public ox7b.Jx7R DClp(ox7b.Jx7R image)
+        public ox7b.IImage DClp(ox7b.IImage image)
         {
 
             try
@@ -654,7 +654,7 @@ namespace ixjn
             }
         }
 
-        public BmV.RmP OptimizeImage(BmV.RmP image)
+        public BmV.ImageAsset OptimizeImage(BmV.ImageAsset image)
         {
             var format = image.SsLq();
             if (format != Quaratia.Platform.AxImageFormat.Png)
@@ -668,17 +668,17 @@ namespace ixjn
         /// Downscale to at most 2048 wide and then at most 4096 tall, keeping aspect ratio; e.g.
         /// 4096x8192 becomes 2048x4096 and needs no second step.
         /// </summary>
-        private BmV.RmP OptimizeRenderedImage(BmV.RmP image)
+        private BmV.ImageAsset OptimizeRenderedImage(BmV.ImageAsset image)
         {
             var originalSize = image.Size;
             var size = image.Size;
             if (size.Width > 2048d)
             {
-                size = (originalSize * (2048d / originalSize.Width)).NWJA();
+                size = (originalSize * (2048d / originalSize.Width)).Floor();
             }
             if (size.Height > 4096d)
             {
-                size = (size * (4096d / size.Height)).NWJA();
+                size = (size * (4096d / size.Height)).Floor();
             }
             //
             Stream stream;
@@ -686,7 +686,7 @@ namespace ixjn
             // quality 0.5 or, for other sources, as JPEG.
             if (originalSize != size)
             {
-                ox7b.Jx7R rendered = imageServices.EB4K(image.ysLT(), size);
+                ox7b.IImage rendered = imageServices.EB4K(image.ysLT(), size);
                 try
                 {
                     stream = ((txLz.OxLm)rendered).WBa1(0.5f);
@@ -710,9 +710,9 @@ namespace ixjn
             //
             if (stream.Length < image.Length)
             {
-                return new BmV.RmP(stream, wxDc.FxDB.bJku(72610), null, true);
+                return new BmV.ImageAsset(stream, wxDc.FxDB.bJku(72610), null, true);
             }
-            return BmV.RmP.isLd;
+            return BmV.ImageAsset.isLd;
         }
 
         #endregion
@@ -893,7 +893,7 @@ namespace ixjn
         /// </summary>
         private void LoadCursors()
         {
-            var currentAssembly = Assembly.GetAssembly(typeof(nvU.jvX));
+            var currentAssembly = Assembly.GetAssembly(typeof(AppRuntime.AppHost));
             var prefix = wxDc.FxDB.bJku(560476);
             foreach (var text in Wgh.zgc.ITqD(Wgh.zgc.bTuF(currentAssembly.GetManifestResourceNames(), x => x.StartsWith(prefix) && x.EndsWith(wxDc.FxDB.bJku(564400)))))
             {
@@ -971,7 +971,7 @@ namespace ixjn
                     }
                 }
                 // Edge is only looked up from a minimum system version on.
-                if (((fXY.SXF)nvU.jvX.Information.cCnU() < kxj2.Sxj9.xBs1))
+                if (((fXY.SXF)AppRuntime.AppHost.Options.cCnU() < kxj2.Sxj9.xBs1))
                     return dictionary;
                 if ((Registry.ClassesRoot.OpenSubKey(wxDc.FxDB.bJku(560804)) != null))
                     dictionary[Quaratia.Platform.Browser.Edge] = wxDc.FxDB.bJku(560836);
@@ -990,7 +990,7 @@ namespace ixjn
 				return;
 			}
 			// A browser that is not installed falls back to the default one.
-			if (!nvU.jvX.Nv3v().PClq().ContainsKey(browser))
+			if (!AppRuntime.AppHost.Services.PClq().ContainsKey(browser))
 			{
 				browser = Quaratia.Platform.Browser.Default;
 			}
@@ -1027,17 +1027,17 @@ namespace ixjn
 			return Wgh.zgc.yT4B(Screen.AllScreens, screen => oldRect.Intersection(mxjo.VxjY.yBsB(screen.WorkingArea)).pWy1()) / oldRect.pWy1() > 0.95;
         }
 
-        public gxqi.Qxqy XClW(Vxq4.vxqL point)
+        public gxqi.Qxqy XClW(global::Geometry.Vector2D point)
         {
             return mxjo.VxjY.yBsB(Screen.FromPoint(mxjo.VxjY.DBsw(point)).WorkingArea);
         }
 
 
 
-        public double TClg(Vxq4.vxqL point, double height, tn0.Vnt view)
+        public double TClg(global::Geometry.Vector2D point, double height, tn0.Vnt view)
         {
             var a2 = (view as cxLw.cxLn);
-            float num = (a2 != null) ? Px4R.Tx46.Scale(a2.wBah()) : 1f;
+            float num = (a2 != null) ? Px4R.ControlScaleExtensions.Scale(a2.wBah()) : 1f;
             // Space left below the given height in the working area at the point, turned into view
             // units by dividing by the view scale (1 without one), e.g. (1040 - 240) / 2 = 400.
             return Math.Round((this.XClW(point).Height - height) / (double)num);
@@ -1049,7 +1049,7 @@ namespace ixjn
             float result;
             if (a != null)
             {
-                result = (Px4R.Tx46.Scale(a.wBah()));
+                result = (Px4R.ControlScaleExtensions.Scale(a.wBah()));
             }
             else
             {
@@ -1086,7 +1086,7 @@ namespace ixjn
 
         public void kClP(System.Net.Sockets.TcpListener tcpListener)
         {
-            if ((fXY.SXF)nvU.jvX.Information.cCnU() >= kxj2.Sxj9.QBsg)
+            if ((fXY.SXF)AppRuntime.AppHost.Options.cCnU() >= kxj2.Sxj9.QBsg)
             {
                 tcpListener.AllowNatTraversal(false);
             }
@@ -1127,7 +1127,7 @@ namespace ixjn
             return result;
         }
 
-        public override System.IO.Stream RCtD(System.IO.Stream source, AxImageFormat sourceFormat, cxuS.UxuM size, AxImageFormat targetFormat)
+        public override System.IO.Stream RCtD(System.IO.Stream source, AxImageFormat sourceFormat, global::Quaratia.SizeD size, AxImageFormat targetFormat)
         {
             // Only SVG to PNG is supported; every other pair throws.
             if (sourceFormat != Quaratia.Platform.AxImageFormat.Svg || targetFormat != Quaratia.Platform.AxImageFormat.Png)
@@ -1136,7 +1136,7 @@ namespace ixjn
             var height = 0;
             // An empty size leaves width and height at 0 so the SVG renders at its own size;
             // otherwise the requested size is passed through CTBl with 2.
-            if (!size.XWuq())
+            if (!size.IsEmpty())
             {
                 width = (int)YUv.eU2.CTBl(size.Width, 2d);
                 height = (int)YUv.eU2.CTBl(size.Height, 2d);
@@ -1182,7 +1182,7 @@ namespace ixjn
 
         public void oCls()
         {
-            if (!(nvU.jvX.Iv3H() is Form form))
+            if (!(AppRuntime.AppHost.MessageBoxInvoker is Form form))
             {
                 return;
             }
@@ -1197,7 +1197,7 @@ namespace ixjn
             return KvfT(view);
         }
 
-        void PtI.Ft1.xCti(nfA.afH info, Vxq4.vxqL location, tn0.Vnt view)
+        void PtI.Ft1.xCti(nfA.afH info, global::Geometry.Vector2D location, tn0.Vnt view)
         {
             Evf0(info, location, view);
         }
@@ -1207,7 +1207,7 @@ namespace ixjn
             yvfB(view);
         }
 
-        Vxq4.vxqL PtI.Ft1.tCtn(nfA.afH info)
+        global::Geometry.Vector2D PtI.Ft1.tCtn(nfA.afH info)
         {
             return tvfm(info);
         }

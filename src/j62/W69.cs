@@ -3,22 +3,21 @@ using System.Linq;
 using PanelBase = jRA.qRH;
 using StackPanel = VnM.jni;
 using GridPanel = d01.H05;
-using Label = V0H.H0d;
+using Label = V0H.TextLabel;
 using TextInput = P0y.H0b;
 using IconButton = IH5.vHg;
 using DropButton = QfU.efX;
 using Element = GnV.JnP;
-using Thickness = QxQd.SxQx;
+using Thickness = global::Quaratia.RectD;
 using GridLength = x0g.Y0U;
 using ControlSize = Quaratia.Platform.ControlSize;
 using ClickArgs = C20.a2t;
 using PaintArgs = rvy.pvb;
 using Icons = uvO.Hv0;
-using StringTable = wxDc.FxDB;
 using Localizer = hVv.VV2;
 using TextTools = PUi.uUy;
-using Border = rxAc.FxAB;
-using Rect = nxqb.SxqR;
+using Border = rxAc.PathData;
+using Rect = nxqb.IPointQuad;
 using DrawingContext = Ix7j.jx7C;
 using ThemeColor = nxAg.NxAU;
 using Theme = norratra.HtN;
@@ -27,6 +26,7 @@ using DataArgs = fQd.wQx.Pee;
 using EventList = rVz.qVm;
 
 namespace j62 {
+    using StringTable = wxDc.FxDB;
 		public class W69 : PanelBase {
 		private string name;
 		private string selectedKey;

@@ -95,7 +95,7 @@ namespace j6t
             : base(context)
         {
             VxDz.txDm.oWct5B();
-            tempFolder = nvU.jvX.Rvkr(null);
+            tempFolder = AppRuntime.AppHost.CreateTemporaryDirectoryForCurrentExecutable(null);
             // The file type is RPPRP when Wm0P returns true, otherwise RPRP. Extension and every
             // create and save call depend on it.
             fileType = file.Q09P().Wm0P() ? Quaratia.Platform.ShortcutFileType.RPPRP : Quaratia.Platform.ShortcutFileType.RPRP;
@@ -160,11 +160,11 @@ namespace j6t
                 return;
             }
             m8C.B8T settings = new m8C.B8T();
-            settings.KtN8(N8U.n8X.CheckProviderMode.LeaveToUser);
+            settings.SetCheckProviderMode(N8U.TeamOperation.CheckProviderMode.LeaveToUser);
             settings.File = file;
             // The count passed here is two per item returned by Dm0R, plus four. For example,
             // three items give 3 * 2 + 4 = 10.
-            settings.QtND(file.Q09P().Dm0R().Count() * 2 + 4);
+            settings.SetStepCount(file.Q09P().Dm0R().Count() * 2 + 4);
             m8C.B8T createSettings = settings;
             DMRY(createSettings);
             SMRo();
@@ -181,7 +181,7 @@ namespace j6t
             string prototypePath = "";
             // The cv3y call here is paired with the jv30 call at the end of the method. That later
             // call sits outside the try, so it also runs after a caught exception.
-            nvU.jvX.cv3y();
+            AppRuntime.AppHost.BeginPerformanceCheck();
             try
             {
                 string bizType;
@@ -217,7 +217,7 @@ namespace j6t
                 ShowError(ex);
                 created = false;
             }
-            nvU.jvX.jv30();
+            AppRuntime.AppHost.EndPerformanceCheck();
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace j6t
         /// <summary>
         /// Cleanup runs only when FMRA returns true.
         /// </summary>
-        private void OnClosing(object sender, h2J.C2k e)
+        private void OnClosing(object sender, h2J.VariableEventArgs e)
         {
             if (FMRA())
             {

@@ -287,7 +287,7 @@ namespace J9u
 
 	using uze;
 
-	public class M96 : fLG
+	public class M96 : EditBase
 	{
 		private readonly MasterTreeMapEditType editType;
 
@@ -386,7 +386,7 @@ namespace a9G
 
 	using SzW;
 
-	public class P9q : V9c
+	public class P9q : ActionFolder
 	{
 		public P9q(rz2 context)
 			: base(context)

@@ -2,12 +2,12 @@ using AAl4;
 using PAB3;
 using System;
 using uABq;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace jABW {
-    public class vAB0 : TABY {
+    public class vAB0 : ShapeBrush {
 		public dAPE mABS;
-		protected override bABM fFgT(double saturation) {
+		protected override BrushBase fFgT(double saturation) {
 			vAB0 res = new vAB0();
 			res.IABw(zABE());
 			res.kABm(eVaz.mVap.lVD1<DAl5>(eVaz.mVap.Select<DAl5, DAl5>(AABd(), (DAl5 stop) => {
@@ -23,16 +23,16 @@ namespace jABW {
         {
             c = a;
             d = b;
-            // A vector shorter than 0.001 is replaced by dAPE.HA5T and returned at once; the other
+            // A vector shorter than 0.001 is replaced by dAPE.Zero and returned at once; the other
             // vector is kept as given.
-            if (a.rAPz() < 0.001)
+            if (a.ManhattanLength() < 0.001)
             {
-                c = dAPE.HA5T;
+                c = dAPE.Zero;
                 return true;
             }
-            else if (b.rAPz() < 0.001)
+            else if (b.ManhattanLength() < 0.001)
             {
-                d = dAPE.HA5T;
+                d = dAPE.Zero;
                 return true;
             }
             else if (tVuE.XVuG.cVuv(a * b, 0.00001))
@@ -47,10 +47,10 @@ namespace jABW {
                 m.OVK0(b.X);
                 m.XVKK(b.Y);
                 JVKG.kVK3 M = m;
-                // Half the angle whose tangent is 2(a·b)/(a.GAPp() - b.GAPp()) rotates the two
+                // Half the angle whose tangent is 2(a·b)/(a.LengthSquared() - b.LengthSquared()) rotates the two
                 // input vectors so their images become perpendicular. With a·b = 0 the angle is 0
                 // or π/2.
-                double ang = Math.Atan2(a * b * 2, a.GAPp() - b.GAPp()) * 0.5;
+                double ang = Math.Atan2(a * b * 2, a.LengthSquared() - b.LengthSquared()) * 0.5;
                 c = M * new dAPE(Math.Cos(ang), Math.Sin(ang));
                 d = M * new dAPE(Math.Sin(ang), -Math.Cos(ang));
                 return true;

@@ -3,7 +3,7 @@ namespace jB2 {
     /// Base for an editor side panel with its own editor and header; its layout is kept per panel
     /// id in the document settings.
     /// </summary>
-    public abstract class vBC : Doc.WoL, RJr.VJy, System.IDisposable, pJN.kJe {
+    public abstract class vBC : Doc.DocumentPanelBase, RJr.VJy, System.IDisposable, pJN.kJe {
         private readonly sQP.HQ4 diagramEditor;
 
         protected abstract double rF8k();

@@ -11,7 +11,7 @@ namespace jC5
   /// Stacks a header above the content area and keeps a footer sized from the right edge; the
   /// panel's own size follows the content plus footer.
   /// </summary>
-  public class HeaderFooterPanel: sO9.ROR
+  public class HeaderFooterPanel: sO9.UIBase
   {
     public static readonly double HeaderSpacing;
 

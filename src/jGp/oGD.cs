@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace jGp
 {
-    public abstract class oGD<TTarget> : Tto.ftY where TTarget : xTK.vTS
+    public abstract class oGD<TTarget> : Tto.JnPProvider where TTarget : xTK.vTS
     {
         protected abstract void jC6O();
 
@@ -56,7 +56,7 @@ namespace jGp
                 ((vaq.wa7)Itpl()).DiagramObject)
             { };
 
-            editor.KtnH((VJc.FJB)action.uCEn()!);
+            editor.KtnH((VJc.ProjectDocument)action.uCEn()!);
             editor.Ptn8(option);
 
             dialog.bCs0(false);

@@ -11,7 +11,7 @@ namespace jKL
 	{
 		private readonly DrkD.irkI command;
 		private readonly sWC.MWO face;
-		private readonly sO9.ROR hostControl;
+		private readonly sO9.UIBase hostControl;
 
 		private void OnReset(object a, EventArgs b)
 		{
@@ -60,7 +60,7 @@ namespace jKL
 				return face;
 			}
 		}
-		private sO9.ROR HostControl
+		private sO9.UIBase HostControl
 		{
 			get
 			{

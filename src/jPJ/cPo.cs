@@ -26,8 +26,8 @@ namespace jPJ
         private int _manageConfigurationsIndex;
         private bool _ignoreSelection;
         private int _lastSelectedIndex;
-        private NIg.uIS _configuration;
-        private bVb.cVV _configurationAccessory;
+        private NIg.PrintConfigReader _configuration;
+        private bVb.TeamObjectPanel _configurationAccessory;
         private bool _isReadOnly;
 
         public doC.coO Client
@@ -64,7 +64,7 @@ namespace jPJ
             secondaryButton.eYmH(new EventHandler<P57.H55>(SecondaryButton_Click));
 
             var secondaryButtonContainer =
-                new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz))
+                new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz))
                 {
                     VerticalAlignment = LayoutAlignment.Center,
                     HorizontalAlignment = LayoutAlignment.Far,
@@ -167,7 +167,7 @@ namespace jPJ
 
         private gD8.eDa File => Client.MF3x();
 
-        private CRD.DRI Package => File.agK7();
+        private CRD.DesignDocument Package => File.agK7();
 
         private void PrintButton_Click(object sender, P57.H55 e)
         {
@@ -385,7 +385,7 @@ namespace jPJ
             // Reaching here means the index is a real configuration row, since the new and manage
             // rows are handled above.
             var configId = _configurationIds[selectedIndex];
-            Configuration = (NIg.uIS)yN4.LNE.pxS(Client, configId);
+            Configuration = (NIg.PrintConfigReader)yN4.LNE.pxS(Client, configId);
 
             _lastSelectedIndex = selectedIndex;
             _ignoreSelection = false;
@@ -476,7 +476,7 @@ namespace jPJ
                 : configuration.PackageId;
         }
 
-        public NIg.uIS Configuration
+        public NIg.PrintConfigReader Configuration
         {
             get => _configuration;
             set
@@ -511,16 +511,16 @@ namespace jPJ
             }
         }
 
-        public bVb.cVV OFd5()
+        public bVb.TeamObjectPanel OFd5()
         {
             return _configurationAccessory;
         }
 
-        public void pFdQ(bVb.cVV accessory)
+        public void pFdQ(bVb.TeamObjectPanel accessory)
         {
             _configurationAccessory = accessory;
 
-            var container = new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz))
+            var container = new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(NrVy.prKz))
             {
                 HorizontalAlignment = LayoutAlignment.Far,
                 VerticalAlignment = LayoutAlignment.Center
@@ -540,7 +540,7 @@ namespace jPJ
 
             // Reloads the configuration from storage while keeping the path of the instance it
             // replaces.
-            var configuration = (NIg.uIS)yN4.LNE.pxS(Client, Configuration.PackageId);
+            var configuration = (NIg.PrintConfigReader)yN4.LNE.pxS(Client, Configuration.PackageId);
 
             configuration.AgpP(path);
 

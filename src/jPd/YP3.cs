@@ -15,7 +15,7 @@ namespace jPd
 		private wOW.HO2 scaleRadio;
 		private dCV.WCK scaleSpinner;
 		private cwp.AwM scaleRow;
-		private lCS.nCn scaleTypeGroup;
+		private lCS.RadioButtonSet scaleTypeGroup;
 		private wOW.HO2 fitWidthRadio;
 		private LOj.XOw fitWidthScaleDownCheck;
 		private wOW.HO2 fitPageRadio;
@@ -25,7 +25,7 @@ namespace jPd
 		private eCr.MCy marginsLabel;
 		private sWC.MWO pageSetupLink;
 		private LOj.XOw fitPrinterCheck;
-		private zIv.cIh config;
+		private zIv.ScalingConfig config;
 		
 		/// <summary>
 		/// The document is kept for page setup and for reading paper size, orientation and margins.
@@ -40,13 +40,13 @@ namespace jPd
 			cwp.AwM mainStack = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
 			mainStack.NYxC(mEc.hEL.L7Nx);
 			
-			HCN.ACe scalingHeader = new HCN.ACe("");
+			HCN.UppercaseTextControl scalingHeader = new HCN.UppercaseTextControl("");
 			scalingHeader.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158790));
 			
 			cwp.AwM optionsStack = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
 			optionsStack.NYxC(mEc.hEL.L7Nx);
 			
-			scaleTypeGroup = new lCS.nCn();
+			scaleTypeGroup = new lCS.RadioButtonSet();
 			
 			fullSizeRadio = new wOW.HO2("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 			fullSizeRadio.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158836));
@@ -89,7 +89,7 @@ namespace jPd
 			scaleTypeGroup.lYUx(optionsStack, true);
 			scaleTypeGroup.aqNP(new System.EventHandler<B5z.g5l>(OnScaleTypeChanged));
 			
-			HCN.ACe printerHeader = new HCN.ACe("");
+			HCN.UppercaseTextControl printerHeader = new HCN.UppercaseTextControl("");
 			printerHeader.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(159020));
 			printerHeader.PYL2(new NrVy.prKz(0d, mEc.hEL.j7N9, 0d, 0d));
 			fitPrinterCheck = new LOj.XOw("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -97,7 +97,7 @@ namespace jPd
 			fitPrinterCheck.eqvX(new System.EventHandler(OnFitPrinterChanged));
 			
 			cwp.AwM pageHeaderRow = new cwp.AwM(false, 10d, true, (IEnumerable<Qw3.kwG>)null);
-			HCN.ACe pageHeader = new HCN.ACe("");
+			HCN.UppercaseTextControl pageHeader = new HCN.UppercaseTextControl("");
 			pageHeader.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(158476));
 			pageHeader.PYL2(new NrVy.prKz(0d, mEc.hEL.j7N9, 0d, 0d));
 			pageSetupLink = new sWC.MWO();
@@ -131,7 +131,7 @@ namespace jPd
 			}
 			mainStack.LYU6(new Qw3.kwG[]{pageHeaderRow, pageInfoGrid});
 			
-			sO9.ROR root = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(NrVy.prKz));
+			sO9.UIBase root = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(NrVy.prKz));
 			root.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
 			root.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
 			root.Padding = mEc.hEL.s7Ns;
@@ -203,7 +203,7 @@ namespace jPd
 			}
 		}
 		
-		public zIv.cIh PrintScalingConfig
+		public zIv.ScalingConfig PrintScalingConfig
 		{
 			get
 			{
@@ -255,7 +255,7 @@ namespace jPd
 			}
 		}
 		
-		public override NIg.uIS Configuration
+		public override NIg.PrintConfigReader Configuration
 		{
 			set
 			{

@@ -29,7 +29,7 @@ namespace jRE
 			}
 		}
 
-		private cxuS.UxuM GridSize
+		private global::Quaratia.SizeD GridSize
 		{
 			get
 			{
@@ -344,7 +344,7 @@ namespace jRE
 			}
 			// The grid is always square, and both sides take the one combo value. The fallback
 			// reads only Width, which is correct only while that holds.
-			this.GridSize = new cxuS.UxuM(size, size);
+			this.GridSize = new global::Quaratia.SizeD(size, size);
 		}
 
 		private void BuildLayout()
@@ -361,7 +361,7 @@ namespace jRE
 
 			VnM.jni gridPage = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
 			gridPage.zsCZ(10.0);
-			gridPage.XsoH(new QxQd.SxQx(10.0, 10.0, 10.0, 0.0));
+			gridPage.XsoH(new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0));
 			this.showGridCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172864))
@@ -374,7 +374,7 @@ namespace jRE
 			{
 				Vertical = false
 			};
-			V0H.H0d gridSizeLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel gridSizeLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131138))
 			};
@@ -397,8 +397,8 @@ namespace jRE
 			this.gridSizeComboBox.CskU(true);
 			this.gridSizeComboBox.es3R(true);
 			this.gridSizeComboBox.Gsoz(24.0);
-			this.gridSizeComboBox.XsoH(new QxQd.SxQx(5.0, 0.0, 5.0, 0.0));
-			V0H.H0d gridSizeUnitLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			this.gridSizeComboBox.XsoH(new global::Quaratia.RectD(5.0, 0.0, 5.0, 0.0));
+			V0H.TextLabel gridSizeUnitLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(100660))
 			};
@@ -431,11 +431,11 @@ namespace jRE
 				x0g.Y0U.Gst8
 			});
 			gridColorRow.eshP(10.0);
-			V0H.H0d gridColorLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel gridColorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131238))
 			};
-			this.gridColorHost = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			this.gridColorHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
 			{
 				HorizontalAlignment = LayoutAlignment.Fit,
 				VerticalAlignment = LayoutAlignment.Fit
@@ -443,7 +443,7 @@ namespace jRE
 
 			VnM.jni guidesPage = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
 			guidesPage.zsCZ(10.0);
-			guidesPage.XsoH(new QxQd.SxQx(10.0, 10.0, 10.0, 0.0));
+			guidesPage.XsoH(new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0));
 			this.showGlobalGuidesCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172886))
@@ -498,38 +498,38 @@ namespace jRE
 				x0g.Y0U.Gst8
 			});
 			guideColorsGrid.eshP(10.0);
-			V0H.H0d backgroundColorLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel backgroundColorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131398))
 			};
-			this.backgroundColorHost = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			this.backgroundColorHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
 			{
 				HorizontalAlignment = LayoutAlignment.Fit,
 				VerticalAlignment = LayoutAlignment.Fit
 			};
-			V0H.H0d guideColorLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel guideColorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131442))
 			};
-			this.guideColorHost = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			this.guideColorHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
 			{
 				HorizontalAlignment = LayoutAlignment.Fit,
 				VerticalAlignment = LayoutAlignment.Fit
 			};
-			V0H.H0d adaptiveGuideColorLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel adaptiveGuideColorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(173070))
 			};
-			this.adaptiveGuideColorHost = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			this.adaptiveGuideColorHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
 			{
 				HorizontalAlignment = LayoutAlignment.Fit,
 				VerticalAlignment = LayoutAlignment.Fit
 			};
-			V0H.H0d printGuideColorLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel printGuideColorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131544))
 			};
-			this.printGuideColorHost = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			this.printGuideColorHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
 			{
 				HorizontalAlignment = LayoutAlignment.Fit,
 				VerticalAlignment = LayoutAlignment.Fit
@@ -545,7 +545,7 @@ namespace jRE
 			{
 				x0g.Y0U.usto
 			});
-			objectSnapPage.XsoH(new QxQd.SxQx(10.0, 10.0, 10.0, 0.0));
+			objectSnapPage.XsoH(new global::Quaratia.RectD(10.0, 10.0, 10.0, 0.0));
 			objectSnapPage.eshP(10.0);
 			this.snapToObjectsCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true)
 			{
@@ -566,7 +566,7 @@ namespace jRE
 			});
 			// The left margin of 13 indents this panel under the checkbox that controls it. The
 			// snap spacing panel uses the same value.
-			this.objectSnapPanel.XsoH(new QxQd.SxQx(13.0, 0.0, 0.0, 0.0));
+			this.objectSnapPanel.XsoH(new global::Quaratia.RectD(13.0, 0.0, 0.0, 0.0));
 			this.objectSnapPanel.eshP(10.0);
 			this.snapSpacingCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true)
 			{
@@ -587,9 +587,9 @@ namespace jRE
 				x0g.Y0U.bstI(30.0, double.MinValue),
 				x0g.Y0U.Gst8
 			});
-			this.snapSpacingPanel.XsoH(new QxQd.SxQx(13.0, 0.0, 0.0, 0.0));
+			this.snapSpacingPanel.XsoH(new global::Quaratia.RectD(13.0, 0.0, 0.0, 0.0));
 			this.snapSpacingPanel.eshP(10.0);
-			V0H.H0d snapSensitivityLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel snapSensitivityLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(55116))
 			};
@@ -597,11 +597,11 @@ namespace jRE
 			{
 				Width = 30.0
 			};
-			V0H.H0d snapSensitivityUnitLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel snapSensitivityUnitLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(100660))
 			};
-			V0H.H0d objectSnapSensitivityLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel objectSnapSensitivityLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(55136))
 			};
@@ -609,7 +609,7 @@ namespace jRE
 			{
 				Width = 30.0
 			};
-			V0H.H0d objectSnapSensitivityUnitLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel objectSnapSensitivityUnitLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(100660))
 			};
@@ -624,11 +624,11 @@ namespace jRE
 				x0g.Y0U.Gst8
 			});
 			objectSnapLineColorRow.eshP(10.0);
-			V0H.H0d objectSnapLineColorLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+			V0H.TextLabel objectSnapLineColorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(131652))
 			};
-			this.objectSnapLineColorHost = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			this.objectSnapLineColorHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
 			{
 				HorizontalAlignment = LayoutAlignment.Fit,
 				VerticalAlignment = LayoutAlignment.Fit
@@ -741,7 +741,7 @@ namespace jRE
 
 		private ctw.ltn linesRadioButton;
 
-		private Tto.ftY gridColorHost;
+		private Tto.JnPProvider gridColorHost;
 
 		private Htz.utm showGlobalGuidesCheckBox;
 
@@ -759,13 +759,13 @@ namespace jRE
 
 		private Htz.utm showGuideLocationsCheckBox;
 
-		private Tto.ftY backgroundColorHost;
+		private Tto.JnPProvider backgroundColorHost;
 
-		private Tto.ftY guideColorHost;
+		private Tto.JnPProvider guideColorHost;
 
-		private Tto.ftY adaptiveGuideColorHost;
+		private Tto.JnPProvider adaptiveGuideColorHost;
 
-		private Tto.ftY printGuideColorHost;
+		private Tto.JnPProvider printGuideColorHost;
 
 		private Htz.utm snapToObjectsCheckBox;
 
@@ -779,7 +779,7 @@ namespace jRE
 
 		private R0q.G07 objectSnapSensitivitySpinner;
 
-		private Tto.ftY objectSnapLineColorHost;
+		private Tto.JnPProvider objectSnapLineColorHost;
 
 		public static readonly string GM3G;
 
@@ -789,7 +789,7 @@ namespace jRE
 
 		private GridStyle style;
 
-		private cxuS.UxuM gridSize;
+		private global::Quaratia.SizeD gridSize;
 
 		private nxAg.NxAU gridDotColor;
 

@@ -148,7 +148,7 @@ namespace jSW
 
         public void Kyxp()
         {
-            foreach (LSO.hS0 hotZone in this.HotZones)
+            foreach (LSO.Zone hotZone in this.HotZones)
             {
                 hotZone.Visible = false;
             }
@@ -157,7 +157,7 @@ namespace jSW
 
         private void ShowToolbar()
         {
-            foreach (LSO.hS0 hotZone in this.HotZones)
+            foreach (LSO.Zone hotZone in this.HotZones)
             {
                 hotZone.Visible = true;
             }
@@ -228,9 +228,9 @@ namespace jSW
         private void UpdateLayout()
         {
             gxqi.Qxqy bounds = this.Editor.OMjx();
-            this.leftEdge.NyPK(new gxqi.Qxqy(bounds.Location, new cxuS.UxuM(3d, bounds.Height)) / this.Editor.BMAA());
-            this.rightEdge.NyPK(new gxqi.Qxqy(bounds.dCh9() - new Vxq4.vxqL(3d, 0d), new cxuS.UxuM(3d, bounds.Height)) / this.Editor.BMAA());
-            this.bottomEdge.NyPK(new gxqi.Qxqy(bounds.LChf() - new Vxq4.vxqL(0d, 3d), new cxuS.UxuM(bounds.Width, 3d)) / this.Editor.BMAA());
+            this.leftEdge.NyPK(new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(3d, bounds.Height)) / this.Editor.BMAA());
+            this.rightEdge.NyPK(new gxqi.Qxqy(bounds.dCh9() - new global::Geometry.Vector2D(3d, 0d), new global::Quaratia.SizeD(3d, bounds.Height)) / this.Editor.BMAA());
+            this.bottomEdge.NyPK(new gxqi.Qxqy(bounds.LChf() - new global::Geometry.Vector2D(0d, 3d), new global::Quaratia.SizeD(bounds.Width, 3d)) / this.Editor.BMAA());
             this.toolbar.Update(this.sliceType, bounds);
         }
 
@@ -283,7 +283,7 @@ namespace jSW
         /// </summary>
         public override bool ECUp(QvZ.Sv4 e, Ix7j.jx7C context)
         {
-            Vxq4.vxqL point = this.Editor.TML0();
+            global::Geometry.Vector2D point = this.Editor.TML0();
             Quaratia.Platform.Position edge = this.cropBox.gyAb();
             if (!G2e.a2K.None(edge))
             {
@@ -325,7 +325,7 @@ namespace jSW
             {
                 this.Editor.HMzM(this.GetHoverCursor());
             }
-            Vxq4.vxqL point = this.Editor.OMzs();
+            global::Geometry.Vector2D point = this.Editor.OMzs();
             if (this.cropBox.ByA1())
             {
                 this.cropBox.vyAR(point);
@@ -364,7 +364,7 @@ namespace jSW
         /// </summary>
         public override bool kCUC(QvZ.Sv4 e, Ix7j.jx7C context)
         {
-            Vxq4.vxqL point = this.Editor.fML6();
+            global::Geometry.Vector2D point = this.Editor.fML6();
             if (this.cropBox.ByA1())
             {
                 this.cropBox.AyAa(point);
@@ -395,7 +395,7 @@ namespace jSW
         /// <summary>
         /// Dashed guide line that follows the pointer and spans the whole canvas along one axis.
         /// </summary>
-        public class cW0 : ISP.nSl
+        public class cW0 : ISP.ModeHotZone
         {
             private readonly ISD owner;
 
@@ -426,7 +426,7 @@ namespace jSW
                 TxA2.zxA9 dashedPen = new TxA2.zxA9(nxAg.NxAU.Black, 2d);
                 dashedPen.fmSM(ISD.DashPattern);
                 dashedPen.jmNj(Quaratia.Platform.AxDashStyle.Custom);
-                using (IDisposable disposable = exQj.dxQC.fm6d(context, default(Vxq4.vxqL)))
+                using (IDisposable disposable = exQj.dxQC.fm6d(context, default(global::Geometry.Vector2D)))
                 {
                     if (G2e.a2K.Vertical(this.Orientation))
                     {
@@ -458,13 +458,13 @@ namespace jSW
             }
         }
 
-        public partial class IWO : ISP.nSl
+        public partial class IWO : ISP.ModeHotZone
         {
             private readonly ISD owner;
 
             private Quaratia.Platform.Position resizeEdge;
 
-            private Vxq4.vxqL dragStart;
+            private global::Geometry.Vector2D dragStart;
 
             private bool moving;
 
@@ -502,7 +502,7 @@ namespace jSW
                 return G2e.a2K.Cursor(this.gyAb());
             }
 
-            public void byAq(Vxq4.vxqL point)
+            public void byAq(global::Geometry.Vector2D point)
             {
                 this.dragStart = point;
                 this.SetMoving(true);
@@ -521,7 +521,7 @@ namespace jSW
                 this.NyPK(bounds + 10d);
             }
 
-            public void Move(Vxq4.vxqL point)
+            public void Move(global::Geometry.Vector2D point)
             {
                 // The box moves by the change since the last event, and dragStart is then reset so
                 // each step adds only its own change.
@@ -532,14 +532,14 @@ namespace jSW
                 this.owner.GetSizeLabel().Visible = true;
             }
 
-            public void jyA4(Vxq4.vxqL point)
+            public void jyA4(global::Geometry.Vector2D point)
             {
                 this.SetMoving(false);
                 this.SetCropBounds(this.AyAG() + point - this.dragStart);
                 this.owner.GetSizeLabel().Visible = false;
             }
 
-            public void byAO(Quaratia.Platform.Position edge, Vxq4.vxqL point)
+            public void byAO(Quaratia.Platform.Position edge, global::Geometry.Vector2D point)
             {
                 this.dragStart = point;
                 this.SetResizing(true);
@@ -551,9 +551,9 @@ namespace jSW
             /// left edges before it is added to dragStart, so the anchor keeps pace with the
             /// pointer.
             /// </summary>
-            public void vyAR(Vxq4.vxqL point)
+            public void vyAR(global::Geometry.Vector2D point)
             {
-                Vxq4.vxqL delta = this.ResizeTo(point);
+                global::Geometry.Vector2D delta = this.ResizeTo(point);
                 if (this.resizeEdge.HasFlag(Quaratia.Platform.Position.Top))
                 {
                     delta.Y *= -1d;
@@ -568,11 +568,11 @@ namespace jSW
                 this.owner.GetSizeLabel().Visible = true;
             }
 
-            private Vxq4.vxqL ResizeTo(Vxq4.vxqL point)
+            private global::Geometry.Vector2D ResizeTo(global::Geometry.Vector2D point)
             {
                 // For top and left edges, dragging toward negative coordinates enlarges the box,
                 // so those axes are negated.
-                Vxq4.vxqL result = point - this.dragStart;
+                global::Geometry.Vector2D result = point - this.dragStart;
                 if (this.resizeEdge.HasFlag(Quaratia.Platform.Position.Top))
                 {
                     result.Y *= -1d;
@@ -591,7 +591,7 @@ namespace jSW
                     result.Y = 0d;
                 }
                 gxqi.Qxqy bounds = this.AyAG();
-                gxqi.Qxqy resized = bounds.tWM5(new cxuS.UxuM(result.X, result.Y), G2e.a2K.Ivay(this.resizeEdge));
+                gxqi.Qxqy resized = bounds.tWM5(new global::Quaratia.SizeD(result.X, result.Y), G2e.a2K.Ivay(this.resizeEdge));
                 // Width and height are clamped to at least 1. The delta is chosen so the new size
                 // is exactly 1: for a width of 40, result.X becomes -39.
                 if (resized.Width < 1d)
@@ -602,13 +602,13 @@ namespace jSW
                 {
                     result.Y = 1d - bounds.Height;
                 }
-                gxqi.Qxqy final = bounds.tWM5(new cxuS.UxuM(result.X, result.Y), G2e.a2K.Ivay(this.resizeEdge));
+                gxqi.Qxqy final = bounds.tWM5(new global::Quaratia.SizeD(result.X, result.Y), G2e.a2K.Ivay(this.resizeEdge));
                 // The resized bounds pass through MWMV(0) before being stored with the margin.
                 this.SetCropBounds(final.MWMV(0));
                 return result;
             }
 
-            public void AyAa(Vxq4.vxqL point)
+            public void AyAa(global::Geometry.Vector2D point)
             {
                 this.SetResizing(false);
                 this.ResizeTo(point);
@@ -645,7 +645,7 @@ namespace jSW
                     this.SetHoverEdge(Quaratia.Platform.Position.None);
                     return false;
                 }
-                Vxq4.vxqL point = this.Editor.mMzT();
+                global::Geometry.Vector2D point = this.Editor.mMzT();
                 bool overBox = this.Visible && this.vyPG(point);
                 double tolerance = 3d / this.Editor.BMAA();
                 gxqi.Qxqy bounds = this.AyAG();
@@ -702,16 +702,16 @@ namespace jSW
                 // The box outline is drawn solid and then dashed, like the slice lines, with eight
                 // 3-unit handles at the corners and midpoints.
                 gxqi.Qxqy bounds = exQj.dxQC.Cmr0(this.AyAG(), context);
-                System.Nullable<QxQd.SxQx> noRadius = null;
-                rxAc.FxAB box = new rxAc.FxAB(noRadius, Quaratia.Platform.BoxModel.BorderBox);
-                box.VmNu(new QxQd.SxQx(2d));
+                System.Nullable<global::Quaratia.RectD> noRadius = null;
+                rxAc.PathData box = new rxAc.PathData(noRadius, Quaratia.Platform.BoxModel.BorderBox);
+                box.VmNu(new global::Quaratia.RectD(2d));
                 TxA2.zxA9 solidPen = new TxA2.zxA9(nxAg.NxAU.gmHA(), 2d);
                 solidPen.jmNj(Quaratia.Platform.AxDashStyle.Solid);
                 TxA2.zxA9 dashedPen = new TxA2.zxA9(nxAg.NxAU.Black, 2d);
                 dashedPen.jmNj(Quaratia.Platform.AxDashStyle.Custom);
                 dashedPen.fmSM(ISD.DashPattern);
                 box.Amce(bounds.MWMV(0));
-                using (IDisposable disposable = exQj.dxQC.fm6d(context, default(Vxq4.vxqL)))
+                using (IDisposable disposable = exQj.dxQC.fm6d(context, default(global::Geometry.Vector2D)))
                 {
                     context.tCyd(solidPen, box);
                     context.tCyd(dashedPen, box);

@@ -12,10 +12,10 @@ using iU02;
 using KUQl;
 using LMdi;
 using pIyO;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qAoa;
 using WUWq;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YUp2;
 
@@ -25,13 +25,13 @@ namespace jUo0
 	/// Wraps a text view inside a scroll view and forwards text, font, selection and focus to the
 	/// inner view, so callers only ever talk to this control.
 	/// </summary>
-	public class bUoe : fUWM
+	public class bUoe : GridDefinition
 	{
 		private PUQK textView;
 
 		private JUpJ scrollView;
 
-		public static readonly LO8L TUQU = new LO8L("Arial", false)
+		public static readonly FilledTextStyle TUQU = new FilledTextStyle("Arial", false)
 		{
 			FontSize = 9.75,
 			HorizontalAlignment = AxStringAlignment.Near,
@@ -42,7 +42,7 @@ namespace jUo0
 
 		private bool richText = true;
 
-		private readonly UIyU textChangedHandlers = new UIyU();
+		private readonly SimpleWeakEvent textChangedHandlers = new SimpleWeakEvent();
 
 		public override YOFg cLen()
 		{
@@ -51,8 +51,8 @@ namespace jUo0
 
 		public bUoe()
 		{
-			bUWD(new OU0J[] { OU0J.PUWI });
-			iUWR(new OU0J[] { OU0J.PUWI });
+			bUWD(new GridSize[] { GridSize.PUWI });
+			iUWR(new GridSize[] { GridSize.PUWI });
 			textView = new PUQK();
 			textView.UUfT(true);
 			textView.iUfY(true);
@@ -194,7 +194,7 @@ namespace jUo0
 
 		private void RaiseTextChanged(EventArgs e)
 		{
-			textChangedHandlers.vIyi(this, e);
+			textChangedHandlers.Raise(this, e);
 		}
 
 		public override bool ReadOnly

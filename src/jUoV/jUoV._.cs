@@ -5,10 +5,10 @@ using gUig;
 using Quaratia.Extensions;
 using XOFN;
 using zUR5;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using AAfl;
 using xAkU;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 
 namespace jUoV
 {
@@ -91,8 +91,8 @@ namespace jUoV
         public override void OnPaint(i1Ju e)
         {
             PAk1 graphics = e.a1Jl();
-            BAW8.OAW4? corner = null;
-            fAfK clip = new fAfK(corner, Quaratia.Platform.BoxModel.BorderBox);
+            BAW8.BoundingBox? corner = null;
+            ShapePath clip = new ShapePath(corner, Quaratia.Platform.BoxModel.BorderBox);
             clip.rAvT(wO9U(), yUir.Current.iU3E() / 2.0, Quaratia.Platform.Position.All);
             // Clipping to the rounded outline keeps the track and bar fills inside the corners.
             graphics.YFNV(clip, CombineMode.Intersect);
@@ -107,7 +107,7 @@ namespace jUoV
 
             nAol font = yUir.Current.TUYB();
             string text = string.Format(StringUtilities.Translate("#StateManager.Control.ProgressBar.ProgressFormat"), System.Math.Round(Value * 100.0));
-            lMNp.XMN2 size = YOFg.bOFb(text, font, 10000.0, true);
+            global::Geometry.Size2D size = YOFg.bOFb(text, font, 10000.0, true);
             // Centers the text; the extra 0.5 nudges it down by half a unit.
             dAPE location = new dAPE((wO9U().Width - size.Width) / 2.0, (wO9U().Height - size.Height) / 2.0 + 0.5);
             pA5n rectangle = new pA5n(location, size);

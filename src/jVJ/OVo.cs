@@ -289,12 +289,12 @@ namespace jVJ
 
         public static U5V.I5K CreateTextRun(object text, Quaratia.Client.WindowlessControls.TreeTextRunStyle style = Quaratia.Client.WindowlessControls.TreeTextRunStyle.Regular)
         {
-            return new U5V.I5K((string)text, uVm.uVp.FMv(style));
+            return new U5V.I5K((string)text, uVm.TreeTextRunStyleExtensions.ToTextStyle(style));
         }
 
         static P5x.t5b CreateAttributedText(string text = "")
         {
-            return P5x.t5b.oqeM(text, uVm.uVp.GMb);
+            return P5x.t5b.oqeM(text, uVm.TreeTextRunStyleExtensions.DefaultStyle);
         }
 
         /// <summary>
@@ -484,7 +484,7 @@ namespace jVJ
         public virtual int GetTextLeft() { return (GetVisibleLevel() * 18) + (GetVisibleLevel() > 0 ? 13 : 3); }
         public virtual int GetIconTop() { return 5; }
         public virtual int GetIconWidth() { return 16; }
-        public virtual bV0.AVQ CreateAccessor() { return new HV8.UVa(this); }
+        public virtual bV0.OwnedItem CreateAccessor() { return new HV8.UVa(this); }
         public virtual double GetRowHeight() { return 26; }
         public virtual bool GetIsHeader() { return false; }
         public virtual int GetBadgeCount() { return 0; }

@@ -9,7 +9,7 @@ namespace jZP
     using hVv;
     using Htz;
     using qca;
-    using QxQd;
+    using SxQx = global::Quaratia.RectD;
     using System;
     using System.Collections.Generic;
     using tvx;
@@ -37,7 +37,7 @@ namespace jZP
         /// </summary>
         private void BuildLayout()
         {
-            a0A styleHeading = new a0A("") {
+            UpperCaseTextControl styleHeading = new UpperCaseTextControl("") {
                 Text = VV2.DT1g(FxDB.bJku(148642))
             };
             this.styleGroup = new g08();
@@ -57,7 +57,7 @@ namespace jZP
             this.styleGroup.Es7T(styleOptions, true);
             this.ks7M(new JnP[] { styleHeading, this.styleGroup });
 
-            a0A optionsHeading = new a0A("") {
+            UpperCaseTextControl optionsHeading = new UpperCaseTextControl("") {
                 Text = VV2.DT1g(FxDB.bJku(148850))
             };
             // The 18 offset separates the options heading from the style group above it.

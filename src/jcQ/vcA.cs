@@ -12,7 +12,7 @@ namespace jcQ
 	using Quaratia.DocumentModel.SpecGen;
 	using Icq;
 
-	using VxC = Icq.Vc7;
+	using VxC = Icq.SpecSettings;
 
 	public class vcA : VxC
 	{
@@ -127,11 +127,11 @@ namespace jcQ
 		public List<sxsB> H0UG() { UpdateWidgetColumns();  return widgetColumns; }
 		public void g0UE(List<sxsB> a) { widgetColumns = a; }
 
-		public FJB Q0Ul() { return (FJB)uCEn(); }
+		public ProjectDocument Q0Ul() { return (ProjectDocument)uCEn(); }
 
 		private void UpdatePageColumns()
 		{
-			RxHf annotationFieldSet = Q0Ul().PageFragmentAnnotationFieldSet.jmIH();
+			NamespaceManager annotationFieldSet = Q0Ul().PageFragmentAnnotationFieldSet.jmIH();
 			r0Up(pageColumns, annotationFieldSet, PageSpecialFields());
 		}
 
@@ -158,7 +158,7 @@ namespace jcQ
 
 		private void UpdateWidgetColumns()
 		{
-			RxHf annotationFieldSet = Q0Ul().DiagramObjectAnnotationFieldSet.jmIH();
+			NamespaceManager annotationFieldSet = Q0Ul().DiagramObjectAnnotationFieldSet.jmIH();
 			// Widgets get a second set of special fields beyond the shared ones: text, tooltip,
 			// list options, location and size.
 			r0Up(widgetColumns, annotationFieldSet, WidgetSpecialFields(), WidgetExtraSpecialFields());

@@ -115,7 +115,7 @@ namespace jh7
             this.lYUx(libraryToolbar, true);
 
             IEnumerable<Guid> libraryIds = this.fFwi().f7FW();
-            DRI libraries = this.fFwi().W7FR().agK7();
+            DesignDocument libraries = this.fFwi().W7FR().agK7();
 
             // Rows are added in the order U2tg yields the ids. An empty library set leaves the
             // grid empty and makes CFwU pass an empty sequence.

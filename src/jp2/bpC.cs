@@ -124,7 +124,7 @@ namespace jp2
             var addLink = new MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center);
             var plus = new I5K(xraI.qESJ(81492)) { Typeface = O78.cq50().uqHr().UnWP().Dnw7(), Color = TOf.Uqam().PrimaryUiAccentColor };
             var caption = new I5K(nf1.i2JE(xraI.qESJ(181730))) { Typeface = O78.cq50().uqHr().gnWw().Dnw7(), Color = TOf.Uqam().PrimaryUiAccentColor };
-            addLink.AttributedString = new t5b(new[] { new B5e(new RFO[] { plus, caption }) });
+            addLink.AttributedString = new t5b(new[] { new B5e(new InlineElement[] { plus, caption }) });
             this.addBoundaryLink = addLink;
             this.addBoundaryLink.eYmH(new EventHandler<H55>(this.OnAddBoundaryClicked));
             boundaryRow.lYUx(this.addBoundaryLink, true);
@@ -629,7 +629,7 @@ namespace jp2
                 var removeSize = new wrnp(7.0, 7.0);
                 removeButton.LYL7(removeSize);
                 removeButton.Size = removeSize;
-                var removeCell = new ROR(LayoutAlignment.Far, LayoutAlignment.Center, new prKz());
+                var removeCell = new UIBase(LayoutAlignment.Far, LayoutAlignment.Center, new prKz());
                 removeCell.Content = removeButton;
                 removeCell.PYL2(new prKz(0.0, 0.0, 0.0, 3.0));
                 this.qYrN(new[] { lCo.KYrF });
@@ -730,12 +730,12 @@ namespace jp2
 
             private void OnEditValueClicked(object sender, H55 e)
             {
-                var dialog = new nE1();
+                var dialog = new BlazorUCDialog();
                 dialog.Title = nf1.i2JE(xraI.qESJ(84676));
                 // The cast assumes the scope's FFVG result is always an f9C and throws otherwise.
                 var page = (f9C)this.Scope.FFVG();
                 var editor = new cgL(dialog, this.context, page.Diagram, this.valueScope, this.valueBox.Text, this.action.njNu().ThisObject, this.action.DiagramObject);
-                editor.hjpF((DRI)page.pFVH());
+                editor.hjpF((DesignDocument)page.pFVH());
                 dialog.qFEm(false);
                 // The row's value changes only when the dialog returns OK. O7Nc is called on the
                 // editor either way.

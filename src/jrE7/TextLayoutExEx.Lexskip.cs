@@ -10,7 +10,7 @@ namespace jrE7
         private IrEC.UrEO _owner;
         private StringBuilder _text;
         private TextLayout1 _layout;
-        private zalrevo.MreX _listInfo;
+        private zalrevo.TextIndent _listInfo;
         private H5N.B5e _cachedRichText;
         private double _offset;
         private srEa.RrEZ[] _lineMetrics;
@@ -78,7 +78,7 @@ namespace jrE7
             }
         }
 
-        public zalrevo.MreX ListInfo
+        public zalrevo.TextIndent ListInfo
         {
             get
             {
@@ -163,7 +163,7 @@ namespace jrE7
             }
             CiN.Kie range2 = range ?? (CiN.Kie)(0, yFXb());
             var substrings = FHt.jHD.c2ed(yIsH(Layout, yFXb(), range2, true));
-            var textRuns = new List<zFC.RFO>();
+            var textRuns = new List<zFC.InlineElement>();
             List<U5V.I5K> hyperlinkPortions = null;
             object hyperlink = null;
             U5V.I5K newRun = null;
@@ -250,9 +250,9 @@ namespace jrE7
             layout.SetUnderline(LrTF.GrT1.GIuQ(run.Underline), range);
             layout.SetCharacterSpacing(0f, (float)oUF.KU1.V2cZ(run.CharacterSpacing), 0f, range);
             layout.SetStrikethrough(LrTF.GrT1.GIuQ(run.Strikethrough), range);
-            using (var effect = new RrEc.QrEL())
+            using (var effect = new RrEc.GlyphRunE())
             {
-                effect.OIs5 = l50.i5Q.rqRe(run.TextBaseline) * GetBaselineShift(layout, range.StartPosition);
+                effect.Shift = l50.i5Q.rqRe(run.TextBaseline) * GetBaselineShift(layout, range.StartPosition);
                 effect.Color = run.Color;
                 effect.Hyperlink = hyperlink;
                 layout.SetDrawingEffect(effect, range);
@@ -286,11 +286,11 @@ namespace jrE7
 
         public static TextLayout1 UIs9(object data, object textString, xrnm.wrnp layerSize)
         {
-            var firstRun = ((YFc.zFL)data).SFk9();
+            var firstRun = ((YFc.ITextBlock)data).SFk9();
             int currentPosition = 0;
             layerSize = layerSize.EcIn(xrnm.wrnp.ncIT);
             TextLayout1 factoryLayout1;
-            using (TextFormat textFormat = CreateTextFormat((YFc.zFL)data, firstRun))
+            using (TextFormat textFormat = CreateTextFormat((YFc.ITextBlock)data, firstRun))
             {
                 using (TextLayout factoryLayout = new TextLayout(urTp.SrTM.JIIc().kIeX(), (string)textString, textFormat, (float)layerSize.Width, (float)layerSize.Height))
                 {
@@ -343,7 +343,7 @@ namespace jrE7
             coreFormat.SetLineSpacing(LineSpacingMethod.Uniform, (float)lineSpacing, (float)(fullLineHeight * lineSpacing));
         }
 
-        private static TextFormat CreateTextFormat(YFc.zFL data, QFF.yF1 firstRun)
+        private static TextFormat CreateTextFormat(YFc.ITextBlock data, QFF.yF1 firstRun)
         {
             var computedTextFormat = new TextFormat(urTp.SrTM.JIIc().kIeX(), firstRun.Family, (FontWeight)firstRun.Weight, LrTF.GrT1.OIld(firstRun.Style), (FontStretch)firstRun.Stretch, (float)oUF.KU1.V2cZ(firstRun.Size));
             if (!oUF.KU1.h2c7(data.LineSpacing, 0.0, 1e-05))
@@ -425,7 +425,7 @@ namespace jrE7
                 }
                 else
                 {
-                    using (var drawingEffect2 = new RrEc.QrEL())
+                    using (var drawingEffect2 = new RrEc.GlyphRunE())
                     {
                         coreToFormat.SetDrawingEffect(drawingEffect2, range);
                     }
@@ -462,7 +462,7 @@ namespace jrE7
             }
         }
 
-        public void IIsK(DrEi.OrEX run, TextRange range)
+        public void IIsK(DrEi.MaskedFormat run, TextRange range)
         {
             if (range.StartPosition + range.Length == yFXb())
             {
@@ -489,7 +489,7 @@ namespace jrE7
             return toReturn;
         }
 
-        private static void ApplyFormat(TextLayout1 coreFormat, DrEi.OrEX run, TextRange range)
+        private static void ApplyFormat(TextLayout1 coreFormat, DrEi.MaskedFormat run, TextRange range)
         {
             if (qrE3.irEG.gIAJ(run.xI6h()))
             {
@@ -529,15 +529,15 @@ namespace jrE7
             }
             if (qrE3.irEG.Color(run.xI6h()) || qrE3.irEG.Hyperlink(run.xI6h()) || qrE3.irEG.TextBaseline(run.xI6h()))
             {
-                using (var previousEffect = (RrEc.QrEL)coreFormat.GetDrawingEffect(range.StartPosition))
+                using (var previousEffect = (RrEc.GlyphRunE)coreFormat.GetDrawingEffect(range.StartPosition))
                 {
-                    using (var newEffect = new RrEc.QrEL())
+                    using (var newEffect = new RrEc.GlyphRunE())
                     {
                         if (previousEffect != null)
                         {
                             newEffect.Color = previousEffect.Color;
                             newEffect.Hyperlink = previousEffect.Hyperlink;
-                            newEffect.OIs5 = previousEffect.OIs5;
+                            newEffect.Shift = previousEffect.Shift;
                         }
                         if (qrE3.irEG.Color(run.xI6h()))
                         {
@@ -549,7 +549,7 @@ namespace jrE7
                         }
                         if (qrE3.irEG.TextBaseline(run.xI6h()))
                         {
-                            newEffect.OIs5 = l50.i5Q.rqRe(run.Format.TextBaseline) * GetBaselineShift(coreFormat, range.StartPosition);
+                            newEffect.Shift = l50.i5Q.rqRe(run.Format.TextBaseline) * GetBaselineShift(coreFormat, range.StartPosition);
                         }
                         coreFormat.SetDrawingEffect(newEffect, range);
                     }
@@ -569,7 +569,7 @@ namespace jrE7
 
         private static void ApplyFullFormat(TextLayout1 coreTo, HrEf.OrEd from, TextRange range)
         {
-            ApplyFormat(coreTo, (DrEi.OrEX)(from, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.All), range);
+            ApplyFormat(coreTo, (DrEi.MaskedFormat)(from, Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.All), range);
         }
 
         public static void EIsW(object format, object coreFormat, int position)
@@ -587,14 +587,14 @@ namespace jrE7
             target.CharacterSpacing = trailingSpacing;
             layout.GetLineSpacing(out var method, out var lineSpacing, out var baseline);
             target.LineSpacing = lineSpacing;
-            using (var effect = (RrEc.QrEL)layout.GetDrawingEffect(position))
+            using (var effect = (RrEc.GlyphRunE)layout.GetDrawingEffect(position))
             {
-                target.Color = trEF.JrE1.nIs4(effect);
+                target.Color = trEF.GlyphRunEffectExtensions.GetEffectColor(effect);
                 target.Hyperlink = effect?.Hyperlink;
                 var textBaseline = Quaratia.Platform.Baseline.Normal;
-                if (effect != null && !oUF.KU1.G2cg(effect.OIs5, 1e-05f))
+                if (effect != null && !oUF.KU1.G2cg(effect.Shift, 1e-05f))
                 {
-                    textBaseline = (effect.OIs5 < 0f) ? Quaratia.Platform.Baseline.Superscript : Quaratia.Platform.Baseline.Subscript;
+                    textBaseline = (effect.Shift < 0f) ? Quaratia.Platform.Baseline.Superscript : Quaratia.Platform.Baseline.Subscript;
                 }
                 target.TextBaseline = textBaseline;
             }

@@ -31,7 +31,7 @@ namespace jru
                     var model = sgZ<h9Q>();
                     events = new List<yro>();
                     // Events whose type x2UF accepts are left out of the list.
-                    foreach (var ixEvent in FHt.jHD.n2EQ<IxEvent>(model.sges(), e => PiS.Sin.x2UF(e.EventType)))
+                    foreach (var ixEvent in FHt.jHD.n2EQ<IxEvent>(model.sges(), e => PiS.EventTypeExtensions.x2UF(e.EventType)))
                     {
                         events.Add(new yro(ixEvent, this));
                     }
@@ -52,7 +52,7 @@ namespace jru
         private yro FindEvent(IxEventType eventType)
         {
             IxEvent ixEvent = sgZ<h9Q>().rgex(eventType, default(Guid), default(Guid));
-            if (ixEvent == null || PiS.Sin.x2UF(ixEvent.EventType))
+            if (ixEvent == null || PiS.EventTypeExtensions.x2UF(ixEvent.EventType))
             {
                 return null;
             }

@@ -58,7 +58,7 @@ namespace jryD
         [System.Runtime.CompilerServices.SpecialName]
         public string GetName()
         {
-            Vrr4.orrE named = this.GetItem() as Vrr4.orrE;
+            Vrr4.GroupElement named = this.GetItem() as Vrr4.GroupElement;
             if (named != null)
                 return named.Name;
             // An item that is neither named nor a string is cast to orNl.qrNj, which throws for

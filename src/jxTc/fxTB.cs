@@ -9,9 +9,9 @@ namespace jxTc
         private string tag;
         private readonly HxTf.nxTO info;
         private readonly string defaultText;
-        private readonly ox7b.Jx7R defaultImage;
+        private readonly ox7b.IImage defaultImage;
         private string text;
-        private ox7b.Jx7R image;
+        private ox7b.IImage image;
         private bool visible;
         private rVz.qVm visibleChangedHandlers;
         private bool enabled;
@@ -20,9 +20,9 @@ namespace jxTc
         public fxTB(string
                 name, HxTf.nxTO
                 info, string
-                defaultText = null, ox7b.Jx7R
+                defaultText = null, ox7b.IImage
                 defaultImage = null, string
-                text = null, ox7b.Jx7R
+                text = null, ox7b.IImage
                 image = null)
         {
             VxDz.txDm.oWct5B();
@@ -83,7 +83,7 @@ namespace jxTc
             return defaultText;
         }
 
-        public ox7b.Jx7R rWda()
+        public ox7b.IImage rWda()
         {
             return defaultImage;
         }
@@ -105,14 +105,14 @@ namespace jxTc
             text = value;
         }
 
-        public ox7b.Jx7R zWd3()
+        public ox7b.IImage zWd3()
         {
             // An explicit image wins; with none the default image, which may also be null, is
             // returned.
             return image ?? rWda();
         }
 
-        public void YWd1(ox7b.Jx7R value)
+        public void YWd1(ox7b.IImage value)
         {
             image = value;
         }

@@ -70,7 +70,7 @@ namespace k40 {
 
 			localBrowseButton = new HWo.DW8();
 
-			var browseHolder = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+			var browseHolder = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
 			browseHolder.VerticalAlignment = LayoutAlignment.Far;
 			browseHolder.HorizontalAlignment = LayoutAlignment.Fit;
 			browseHolder.Content = localBrowseButton;
@@ -126,7 +126,7 @@ namespace k40 {
 
 			alternateBrowseButton = new HWo.DW8();
 
-			var browseHolder = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+			var browseHolder = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
 			browseHolder.VerticalAlignment = LayoutAlignment.Far;
 			browseHolder.HorizontalAlignment = LayoutAlignment.Fit;
 			browseHolder.Content = alternateBrowseButton;

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using Ix7j;
 using Qx74;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using yxAb;
 using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using gxqi;
 using nxAg;
 using pM1.mM5;
@@ -195,7 +195,7 @@ namespace kKT
 				return null;
 			}
 			I2Z.b24 menu = new I2Z.b24(false);
-			menu.dvRq(new TYi.YYy(this.Editor.Diagram.Vmsi(), Quaratia.Platform.Orientation.Vertical, 0, WwO.Gw0.zsrz(this.Editor.Client.rCA5().bm09()), WwO.Gw0.dsrL(this.Editor.Client.rCA5().CurrentAdaptiveView), false));
+			menu.dvRq(new TYi.RulerGuide(this.Editor.Diagram.Vmsi(), Quaratia.Platform.Orientation.Vertical, 0, WwO.Gw0.zsrz(this.Editor.Client.rCA5().bm09()), WwO.Gw0.dsrL(this.Editor.Client.rCA5().CurrentAdaptiveView), false));
 			return menu;
 		}
 	}

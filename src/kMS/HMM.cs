@@ -1,11 +1,11 @@
 using Quaratia.Platform.Drawing;
 using gxqi;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using eMb;
 using QxQ9;
 using FMi;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Ix7j;
 
 namespace kMS
@@ -74,7 +74,7 @@ namespace kMS
         /// </summary>
         public void cyyl(vxqL a)
         {
-            Yyy8 = Ayy1.zTJ0() * a;
+            Yyy8 = Ayy1.Invert() * a;
             NyPK(new Qxqy(Center - HMM.Ayyb / 2.0, HMM.Ayyb));
             HCSw();
         }

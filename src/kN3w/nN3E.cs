@@ -19,7 +19,7 @@ namespace kN3w {
 		protected override string HLK7() { return lLQ0.ELQe.ULf1(28378); }
 
 		protected override void JLlP() {
-			mainPanel = new LNY8.ONY4(wNF6());
+			mainPanel = new LNY8.SpecificationSettingsDialog(wNF6());
 			mainPanel.YN3q(new EventHandler(xLl8));
 
 			secondPanel = new rNYN.GNYg();
@@ -165,7 +165,7 @@ namespace kN3w {
 		[System.Runtime.CompilerServices.SpecialName]
 		public override bool nLXR() { return base.nLXR(); }
 
-		LNY8.ONY4 mainPanel;
+		LNY8.SpecificationSettingsDialog mainPanel;
 		rNYN.GNYg secondPanel;
 		WNiC.eNiD thirdPanel;
 		MNBi.VNBb fourthPanel;

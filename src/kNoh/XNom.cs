@@ -17,9 +17,9 @@ using nUd5;
 using oOIL;
 using oOL0;
 using qAoa;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using Y1ko;
 
@@ -45,7 +45,7 @@ namespace kNoh
         {
             IOM4(3.0);
             // Padding on the left and bottom of the panel: 5 and 18.
-            KO99(new OAW4(5.0, 0.0, 18.0, 0.0));
+            KO99(new BoundingBox(5.0, 0.0, 18.0, 0.0));
             yUdP titleLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             titleLabel.BUmq(ControlSize.RegularDoubleTall);
             titleLabel.Text = sIVi.UIVh(ELQe.ULf1(73252));
@@ -77,7 +77,7 @@ namespace kNoh
                     }
                 }, AxStringAlignment.Near, 0.0, default(LAAh))
             });
-            infoLabel.KO99(new OAW4(0.0, 0.0, 0.0, 13.0));
+            infoLabel.KO99(new BoundingBox(0.0, 0.0, 0.0, 13.0));
             wOMe linkRow = new wOMe(false, 0.0, true, null);
             wOMe buttonRow = new wOMe(true, 10.0, true, null);
             zOIq projectButton = new zOIq();
@@ -104,7 +104,7 @@ namespace kNoh
             YOFg separator = new YOFg();
             separator.RO9Q(10.0);
             separator.EO9n(35.0);
-            separator.KO99(new OAW4(4.0, 0.0, 1.0, 0.0));
+            separator.KO99(new BoundingBox(4.0, 0.0, 1.0, 0.0));
             separator.OOH6(OnSeparatorPaint);
             yUdP hintLabel = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             hintLabel.Text = sIVi.UIVh(ELQe.ULf1(166636));

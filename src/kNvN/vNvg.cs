@@ -86,22 +86,22 @@ namespace kNvN
             // width.
             outerGrid.RO9Q(this.panelWidth);
             XOFN.YOFg logoView = new XOFN.YOFg();
-            logoView.BO9L(new lMNp.XMN2(60d, 60d));
+            logoView.BO9L(new global::Geometry.Size2D(60d, 60d));
             logoView.OOH6(new System.EventHandler<f1JK.i1Ju>(this.OnLogoPaint));
-            WUWq.fUWM contentGrid = new WUWq.fUWM();
-            contentGrid.bUWD(new iU02.OU0J[]
+            WUWq.GridDefinition contentGrid = new WUWq.GridDefinition();
+            contentGrid.bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
-            contentGrid.iUWR(new iU02.OU0J[]
+            contentGrid.iUWR(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
             contentGrid.PUWJ(15d);
             // Keeps the logo at the top of its cell instead of stretching it to the height of the
             // text column.
-            vUEa.oUEl logoHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Start, default(BAW8.OAW4));
+            vUEa.oUEl logoHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Start, default(BAW8.BoundingBox));
             logoHolder.Content = logoView;
             contentGrid.WOFX(new XOFN.YOFg[]
             {
@@ -121,16 +121,16 @@ namespace kNvN
             ok.hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.OK);
             this.okButton = ok;
             this.okButton.GOLJ(new System.EventHandler<b14t.c14w>(this.OnOkClicked));
-            WUWq.fUWM buttonGrid = new WUWq.fUWM();
-            buttonGrid.bUWD(new iU02.OU0J[]
+            WUWq.GridDefinition buttonGrid = new WUWq.GridDefinition();
+            buttonGrid.bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
-            buttonGrid.iUWR(new iU02.OU0J[]
+            buttonGrid.iUWR(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI,
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI,
+                iU02.GridSize.VUWy
             });
             // The empty middle view fills the second column and pushes cancel and OK to the outer
             // edges.
@@ -153,7 +153,7 @@ namespace kNvN
         /// </summary>
         private void OnOkClicked(object sender, b14t.c14w e)
         {
-            B12G.C123.O127().TLpL(GIVS.fIVZ.BIII);
+            B12G.C123.O127().TLpL(GIVS.SharedStrings.BIII);
             this.TNUd().YNOy();
         }
 
@@ -166,13 +166,13 @@ namespace kNvN
             if (image != null)
             {
                 graphics.DFg6(60d / image.Width, 60d / image.Height);
-                graphics.bFg8((EAkj.xAkT)image, new xAPw.dAPE(0d, 0d));
+                graphics.bFg8((EAkj.xAkT)image, new global::Quaratia.Geometry.Vector2D(0d, 0d));
                 // Resets the scale so later drawing with this graphics object is not shrunk.
                 graphics.hFgC();
             }
             else
             {
-                graphics.bFg8(pU1q.HU1M.rp_logo, new QA5e.pA5n(0d, 0d, 60d, 60d));
+                graphics.bFg8(pU1q.HU1M.rp_logo, new global::Geometry.Rect(0d, 0d, 60d, 60d));
             }
         }
     }

@@ -21,7 +21,7 @@ namespace kOI1
             this.Image = Image;
             this.Text = Text;
             JOyk(false);
-            mOIh(new xAPw.dAPE(X, Y));
+            mOIh(new global::Quaratia.Geometry.Vector2D(X, Y));
             XOy3(X + 3);
             gOyc(new lMNp.XMN2(X, 0));
             TOIt(Quaratia.Platform.ControlContext.Toggle);

@@ -17,7 +17,7 @@ namespace kOSb
     public class MasterBlobLink : BlobLink
     {
         Quaratia.Platform.ObjectPersistanceContext.MasterMode masterMode;
-        readonly UIyU masterModeChangedHandlers;
+        readonly SimpleWeakEvent masterModeChangedHandlers;
 
         public event EventHandler MasterModeChanged
         {
@@ -29,7 +29,7 @@ namespace kOSb
 
         protected void OnMasterModeChanged(EventArgs e)
         {
-            masterModeChangedHandlers.vIyi(this, e);
+            masterModeChangedHandlers.Raise(this, e);
         }
 
         public Quaratia.Platform.ObjectPersistanceContext.MasterMode GetMasterMode()
@@ -50,11 +50,11 @@ namespace kOSb
 
         public MasterBlobLink(DOD9 o) : base(o)
         {
-            masterModeChangedHandlers = new UIyU();
+            masterModeChangedHandlers = new SimpleWeakEvent();
         }
         public MasterBlobLink(Package v, Guid id) : base(v, id)
         {
-            masterModeChangedHandlers = new UIyU();
+            masterModeChangedHandlers = new SimpleWeakEvent();
         }
 
         public override string TypeName

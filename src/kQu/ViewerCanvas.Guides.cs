@@ -7,7 +7,7 @@ namespace kQu
 
     public partial class YQ6 : E0G.Q0q
     {
-        private CRD.DRI page;
+        private CRD.DesignDocument page;
         public readonly u8Q aOg2;
         private readonly Dictionary<iIM.AIs, u8Q> guideZones;
         private readonly u8Q pageHeightGuide;
@@ -123,7 +123,7 @@ namespace kQu
                 {
                     // The preview guide counts as global only while it is being dragged and the
                     // modifier is held. This matches how Moved creates a global guide.
-                    return GOvr() && Dix.Cib.d2mD(B7o.O78.jq5V().TFR2());
+                    return GOvr() && Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2());
                 }
                 return AOpf().Ug5D();
             }
@@ -413,7 +413,7 @@ namespace kQu
                 {
                     return;
                 }
-                if (Dix.Cib.d2mD(B7o.O78.jq5V().TFR2()) || Dix.Cib.a2mH(B7o.O78.jq5V().TFR2()))
+                if (Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()))
                 {
                     owner.AddToSelection(new List<u8Q>
                     {
@@ -477,7 +477,7 @@ namespace kQu
                 {
                     // A guide dropped from the ruler becomes global when the same modifier test as
                     // IsGlobal passes during the drop.
-                    owner.CreateGuide(Dix.Cib.d2mD(B7o.O78.jq5V().TFR2()), Orientation, Value);
+                    owner.CreateGuide(Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()), Orientation, Value);
                 }
                 else if (owner.IsRemovingGuide())
                 {
@@ -582,7 +582,7 @@ namespace kQu
             set
             {
                 pageGuideColor = value;
-                IEnumerable<iIM.AIs> guides = AIP.wI4.Regular(GetGuides(GetGuideZones()));
+                IEnumerable<iIM.AIs> guides = AIP.HorizontalVerticalGuidesCollectionExtension.Regular(GetGuides(GetGuideZones()));
                 foreach (iIM.AIs guide in FHt.jHD.n2EQ<iIM.AIs>(guides, g => g.Ug5D()))
                 {
                     guideZones[guide].tOpk();
@@ -598,7 +598,7 @@ namespace kQu
             set
             {
                 globalGuideColor = value;
-                IEnumerable<iIM.AIs> guides = AIP.wI4.Regular(GetGuides(GetGuideZones()));
+                IEnumerable<iIM.AIs> guides = AIP.HorizontalVerticalGuidesCollectionExtension.Regular(GetGuides(GetGuideZones()));
                 // Only global guides are repainted here. PageGuideColor above uses the opposite
                 // filter.
                 foreach (iIM.AIs guide in FHt.jHD.G2Em<iIM.AIs>(guides, g => g.Ug5D()))
@@ -616,7 +616,7 @@ namespace kQu
             set
             {
                 adaptiveGuideColor = value;
-                foreach (iIM.AIs guide in AIP.wI4.Adaptive(GetGuides(GetGuideZones())))
+                foreach (iIM.AIs guide in AIP.HorizontalVerticalGuidesCollectionExtension.Adaptive(GetGuides(GetGuideZones())))
                 {
                     guideZones[guide].tOpk();
                 }
@@ -631,7 +631,7 @@ namespace kQu
             set
             {
                 printGuideColor = value;
-                foreach (iIM.AIs guide in AIP.wI4.Print(GetGuides(GetGuideZones())))
+                foreach (iIM.AIs guide in AIP.HorizontalVerticalGuidesCollectionExtension.Print(GetGuides(GetGuideZones())))
                 {
                     guideZones[guide].tOpk();
                 }
@@ -656,7 +656,7 @@ namespace kQu
           : base(editor, true)
         {
             guideMenu = new Vrk8.mrka(null);
-            deleteItem = new DrkD.irkI(fraD.xraI.qESJ(189580), new urk9.RrkR(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
+            deleteItem = new DrkD.irkI(fraD.xraI.qESJ(189580), new urk9.EditCommand(null, null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
             lockItem = new DrkD.irkI(fraD.xraI.qESJ(189606), new Prk1.Srkc(false, (Hrkw.crkW)null, (Hrkw.crkW)null, Array.Empty<Hrkw.crkW>()), null, null, null, null);
             selectedGuides = new List<u8Q>();
             pageGuideColor = Gei.deX.PageGuideColor;
@@ -897,7 +897,7 @@ namespace kQu
             Editor.JGvg(GetGuides(selectedGuides));
         }
         [SpecialName]
-        public void MO2p(CRD.DRI newPage)
+        public void MO2p(CRD.DesignDocument newPage)
         {
             if (page != null)
             {

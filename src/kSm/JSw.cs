@@ -80,7 +80,7 @@ namespace kSm {
 				}
 				double top = this.Height - mark.Height * this.Height;
 				double previous = double.MinValue;
-				Vxq4.vxqL scroll = this.rykN();
+				global::Geometry.Vector2D scroll = this.rykN();
 				// Positions are measured from the scroll offset plus the scaled editor origin, so
 				// labels read in page units after dividing by the scale.
 				double origin = scroll.X + this.Editor.OML9().X * this.EykX();
@@ -112,7 +112,7 @@ namespace kSm {
 			return norratra.HtN.avcn().PCer();
 		}
 
-		public override void qCSW(Vxq4.vxqL offset) {
+		public override void qCSW(global::Geometry.Vector2D offset) {
 			// Cleared before the base scroll so the ruler repaints at the new offset.
 			this.Ts74(false, false);
 			base.qCSW(offset);
@@ -138,7 +138,7 @@ namespace kSm {
 			if (this.Editor.lMj8())
 				return null;
 			I2Z.b24 rulerSettings = new I2Z.b24(false);
-			rulerSettings.dvRq(new TYi.YYy(this.Editor.Diagram.Vmsi(), Quaratia.Platform.Orientation.Horizontal, 0, WwO.Gw0.zsrz(this.Editor.Client.rCA5().bm09()), WwO.Gw0.dsrL(this.Editor.Client.rCA5().CurrentAdaptiveView), false));
+			rulerSettings.dvRq(new TYi.RulerGuide(this.Editor.Diagram.Vmsi(), Quaratia.Platform.Orientation.Horizontal, 0, WwO.Gw0.zsrz(this.Editor.Client.rCA5().bm09()), WwO.Gw0.dsrL(this.Editor.Client.rCA5().CurrentAdaptiveView), false));
 			return rulerSettings;
 		}
 	}

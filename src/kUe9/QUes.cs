@@ -8,7 +8,7 @@ namespace kUe9
 	{
 		private XOFN.YOFg target;
 		public static readonly double AUev = 320;
-		public static readonly lMNp.XMN2 yUen = new lMNp.XMN2(20, 20);
+		public static readonly global::Geometry.Size2D yUen = new global::Geometry.Size2D(20, 20);
 		public XOFN.YOFg WUet()
 		{
 			return this.target;
@@ -19,15 +19,15 @@ namespace kUe9
 			this.Width = QUes.AUev;
 			this.RO9Q(QUes.AUev);
 			this.CornerRadius = 3;
-			this.Padding = new BAW8.OAW4(10, 10);
+			this.Padding = new BAW8.BoundingBox(10, 10);
 			this.HorizontalAlignment = LayoutAlignment.Center;
 			this.VerticalAlignment = LayoutAlignment.Fit;
-			JU8a.sU8l popup = new JU8a.sU8l(true);
+			JU8a.Popup popup = new JU8a.Popup(true);
 			popup.sUpf = true;
 			popup.TUJj(true);
 			popup.RU8z(true);
 			popup.EU29(true);
-			popup.JUJD(BAW8.OAW4.bAW2());
+			popup.JUJD(BAW8.BoundingBox.Zero);
 			popup.SUJ4(this);
 			// fUpm is the inverse of isFlat. OnPaint draws the shadow and background only when the
 			// callout is not flat.
@@ -113,7 +113,7 @@ namespace kUe9
 			{
 				using (eAZd.PAZt.bAZv(pak, new KA2I.bA2V(true, 0.0, 0.0, 3.0, 0.0, KABK.fABu.jABk(150, 0, 0, 0)), this.panel.GO90()))
 				{
-					pak.nFgu(gUig.yUir.zUBD().PrimaryBackgroundColor.VABz(1), AAfl.fAfK.JAf7(this.panel.GO90(), 3, new BAW8.OAW4(0), BoxModel.BorderBox, Position.All));
+					pak.nFgu(gUig.yUir.zUBD().PrimaryBackgroundColor.VABz(1), AAfl.ShapePath.JAf7(this.panel.GO90(), 3, new BAW8.BoundingBox(0), BoxModel.BorderBox, Position.All));
 				}
 			}
 			base.OnPaint(a);
@@ -181,7 +181,7 @@ namespace kUe9
 		{
 			// Assumes a target with a non-null Host is set whenever the popup raises this event; a
 			// null target or host would throw here.
-			this.WUet().Host.MLkv(new QA5e.pA5n(xAPw.dAPE.HA5T, this.WUet().Host.uLzz()));
+			this.WUet().Host.MLkv(new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, this.WUet().Host.uLzz()));
 		}
 		/// <summary>
 		/// Shows the popup at most once; after KUeo(true), later calls do nothing until the shown
@@ -199,12 +199,12 @@ namespace kUe9
 		/// Returns a 20x20 area offset from the target's uO9r() position by BUeX. For example, a
 		/// target position of (100, 50) with BUeX of (12, -4) gives an area at (112, 46).
 		/// </summary>
-		public QA5e.pA5n KUeY()
+		public global::Geometry.Rect KUeY()
 		{
-			xAPw.dAPE position = this.WUet().uO9r();
+			global::Quaratia.Geometry.Vector2D position = this.WUet().uO9r();
 			double x = position.X + this.BUeX.X;
 			position = this.WUet().uO9r();
-			return new QA5e.pA5n(new xAPw.dAPE(x, position.Y + this.BUeX.Y), QUes.yUen);
+			return new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(x, position.Y + this.BUeX.Y), QUes.yUen);
 		}
 		/// <summary>
 		/// Content is built before XUJh and Show, so the popup is placed and shown with its title
@@ -217,12 +217,12 @@ namespace kUe9
 			this.BUeZ.XUJh(this.qUeS);
 			this.BUeZ.Show();
 		}
-		public xAPw.dAPE qUeS;
+		public global::Quaratia.Geometry.Vector2D qUeS;
 		public QUes.CalloutId bUe0;
 		public NOih.xOim FUee;
 		public tV0a.TV0l IUeW;
-		public xAPw.dAPE BUeX;
-		public JU8a.sU8l BUeZ;
+		public global::Quaratia.Geometry.Vector2D BUeX;
+		public JU8a.Popup BUeZ;
 		private dUeF.wUeL manager;
 		private bool isFlat;
 		private bool wasShown;
@@ -245,8 +245,8 @@ namespace kUe9
 			controlButton.hOIP(WindowlessControls.CustomDrawType.OK);
 			oOIL.zOIq closeButton = new oOIL.zOIq();
 			closeButton.UO9S(false);
-			closeButton.Size = new lMNp.XMN2(15, 15);
-			closeButton.BO9L(new lMNp.XMN2(15, 15));
+			closeButton.Size = new global::Geometry.Size2D(15, 15);
+			closeButton.BO9L(new global::Geometry.Size2D(15, 15));
 			closeButton.JOyk(false);
 			closeButton.hOIP(WindowlessControls.CustomDrawType.Close);
 			// The OK-style button and the close button share one handler, and both only hide the
@@ -262,39 +262,39 @@ namespace kUe9
 				this.titleLabel,
 				controlLabel
 			});
-			WUWq.fUWM horizontalGrid = new WUWq.fUWM();
+			WUWq.GridDefinition horizontalGrid = new WUWq.GridDefinition();
 			// The single column is 260 wide, which fits inside the 300-wide container with room
 			// for the layout's own padding.
-			horizontalGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(260, double.MinValue) });
-			horizontalGrid.bUWD(new iU02.OU0J[]
+			horizontalGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(260, double.MinValue) });
+			horizontalGrid.bUWD(new iU02.GridSize[]
 			{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy
 			});
 			horizontalGrid.EUW5(18);
-			horizontalGrid.KO99(new BAW8.OAW4(0, 0, 10, 0));
+			horizontalGrid.KO99(new BAW8.BoundingBox(0, 0, 10, 0));
 			horizontalGrid.DLlo(lLQ0.ELQe.ULf1(30244));
 			horizontalGrid.WOFX(new XOFN.YOFg[]
 			{
 				header,
 				this.contentStack,
-				new vUEa.oUEl(LayoutAlignment.Near, LayoutAlignment.Center, default(BAW8.OAW4))
+				new vUEa.oUEl(LayoutAlignment.Near, LayoutAlignment.Center, default(BAW8.BoundingBox))
 				{
 					Content = controlButton
 				}
 			});
 			hOM0.wOMe layout = new hOM0.wOMe(true, 0, true, null);
-			layout.KO99(new BAW8.OAW4(20, 5, 5, 20));
+			layout.KO99(new BAW8.BoundingBox(20, 5, 5, 20));
 			layout.WOFX(new XOFN.YOFg[]
 			{
-				new vUEa.oUEl(LayoutAlignment.Far, LayoutAlignment.Center, default(BAW8.OAW4))
+				new vUEa.oUEl(LayoutAlignment.Far, LayoutAlignment.Center, default(BAW8.BoundingBox))
 				{
 					Content = closeButton
 				},
 				horizontalGrid
 			});
-			vUEa.oUEl container = new vUEa.oUEl(LayoutAlignment.Near, LayoutAlignment.Center, default(BAW8.OAW4));
+			vUEa.oUEl container = new vUEa.oUEl(LayoutAlignment.Near, LayoutAlignment.Center, default(BAW8.BoundingBox));
 			container.Width = 300;
 			container.RO9Q(300);
 			container.CornerRadius = 3;
@@ -321,13 +321,13 @@ namespace kUe9
 				this.titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(401468));
 				this.contentStack.WOFX(new XOFN.YOFg[]
 				{
-					new FUmZ.VUmX(lLQ0.ELQe.ULf1(401494)),
-					new FUmZ.VUmX(lLQ0.ELQe.ULf1(401672))
+					new FUmZ.PlainButton(lLQ0.ELQe.ULf1(401494)),
+					new FUmZ.PlainButton(lLQ0.ELQe.ULf1(401672))
 				});
 				return;
 			case QUes.CalloutId.ResizeConstraints:
 				this.titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(61686));
-				this.contentStack.vOFS(new FUmZ.VUmX(lLQ0.ELQe.ULf1(401954)), true);
+				this.contentStack.vOFS(new FUmZ.PlainButton(lLQ0.ELQe.ULf1(401954)), true);
 				return;
 			case QUes.CalloutId.DynamicWidgets:
 				this.titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(30150));
@@ -336,12 +336,12 @@ namespace kUe9
 					new hOM0.wOMe(true, 0, true, new XOFN.YOFg[]
 					{
 						new nUd5.yUdP(lLQ0.ELQe.ULf1(32726), B12G.C123.v128().pUYL(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
-						new FUmZ.VUmX(lLQ0.ELQe.ULf1(402128))
+						new FUmZ.PlainButton(lLQ0.ELQe.ULf1(402128))
 					}),
 					new hOM0.wOMe(true, 0, true, new XOFN.YOFg[]
 					{
 						new nUd5.yUdP(lLQ0.ELQe.ULf1(84446), B12G.C123.v128().pUYL(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
-						new FUmZ.VUmX(lLQ0.ELQe.ULf1(402374))
+						new FUmZ.PlainButton(lLQ0.ELQe.ULf1(402374))
 					})
 				});
 				return;
@@ -353,35 +353,35 @@ namespace kUe9
 				string stateText = this.isFlat ? AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(402756)) : AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(402732));
 				this.contentStack.WOFX(new XOFN.YOFg[]
 				{
-					new FUmZ.VUmX(lLQ0.ELQe.ULf1(402788) + stateText + lLQ0.ELQe.ULf1(402854)),
-					new FUmZ.VUmX(lLQ0.ELQe.ULf1(402924))
+					new FUmZ.PlainButton(lLQ0.ELQe.ULf1(402788) + stateText + lLQ0.ELQe.ULf1(402854)),
+					new FUmZ.PlainButton(lLQ0.ELQe.ULf1(402924))
 				});
 				return;
 			}
 			case QUes.CalloutId.ErrorStyleEffect:
 				this.titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(403182));
-				this.contentStack.vOFS(new FUmZ.VUmX(lLQ0.ELQe.ULf1(403222)), true);
+				this.contentStack.vOFS(new FUmZ.PlainButton(lLQ0.ELQe.ULf1(403222)), true);
 				return;
 			case QUes.CalloutId.AddConditions:
 				this.titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(211334));
 				this.contentStack.WOFX(new XOFN.YOFg[]
 				{
-					new FUmZ.VUmX(lLQ0.ELQe.ULf1(403402)),
-					new FUmZ.VUmX(lLQ0.ELQe.ULf1(403524))
+					new FUmZ.PlainButton(lLQ0.ELQe.ULf1(403402)),
+					new FUmZ.PlainButton(lLQ0.ELQe.ULf1(403524))
 				});
 				return;
 			case QUes.CalloutId.PushPull:
 				this.titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(403646));
 				this.contentStack.WOFX(new XOFN.YOFg[]
 				{
-					new FUmZ.VUmX(lLQ0.ELQe.ULf1(403668)),
-					new FUmZ.VUmX(lLQ0.ELQe.ULf1(403786))
+					new FUmZ.PlainButton(lLQ0.ELQe.ULf1(403668)),
+					new FUmZ.PlainButton(lLQ0.ELQe.ULf1(403786))
 				});
 				return;
 			case QUes.CalloutId.PushPullDP:
 				// Uses the same title as PushPull, but shows only a single text block.
 				this.titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(403646));
-				this.contentStack.vOFS(new FUmZ.VUmX(lLQ0.ELQe.ULf1(403872)), true);
+				this.contentStack.vOFS(new FUmZ.PlainButton(lLQ0.ELQe.ULf1(403872)), true);
 				return;
 			default:
 				return;

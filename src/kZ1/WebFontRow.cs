@@ -15,7 +15,7 @@ namespace kZ1
     /// One editable row for a single web font, writing edits straight into the font it was created
     /// for.
     /// </summary>
-    internal class WebFontRow : ftY
+    internal class WebFontRow : JnPProvider
     {
         public readonly vYV Font;
         private readonly jni editorHost;

@@ -45,7 +45,7 @@ namespace kZ3
 			VnM.jni stack = new VnM.jni();
 			stack.zsCZ(H4h.k4c.thXy);
 
-			d0Q.a0A firstHeader = new d0Q.a0A("");
+			d0Q.UpperCaseTextControl firstHeader = new d0Q.UpperCaseTextControl("");
 			firstHeader.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149156));
 			stack.Es7T(firstHeader, true);
 
@@ -57,7 +57,7 @@ namespace kZ3
 			secondOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149242));
 			secondOptionCheckBox.Av6m(OnSecondOptionChanged);
 
-			V0H.H0d firstValueLabel = new V0H.H0d();
+			V0H.TextLabel firstValueLabel = new V0H.TextLabel();
 			firstValueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149308));
 			stack.ks7M(new GnV.JnP[] { firstOptionCheckBox, secondOptionCheckBox, firstValueLabel });
 
@@ -69,15 +69,15 @@ namespace kZ3
 			firstBox.ifO(Quaratia.Platform.ControlSize.Small);
 			firstValueBox = firstBox;
 
-			Tto.ftY firstBoxHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+			Tto.JnPProvider firstBoxHolder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
 			firstBoxHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			firstBoxHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			firstBoxHolder.Content = firstValueBox;
 			stack.Es7T(firstBoxHolder, true);
 
-			d0Q.a0A secondHeader = new d0Q.a0A("");
+			d0Q.UpperCaseTextControl secondHeader = new d0Q.UpperCaseTextControl("");
 			secondHeader.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149384));
-			secondHeader.XsoH(new QxQd.SxQx(0.0, H4h.k4c.lhXT, 0.0, 0.0));
+			secondHeader.XsoH(new global::Quaratia.RectD(0.0, H4h.k4c.lhXT, 0.0, 0.0));
 
 			thirdOptionCheckBox = new Htz.utm();
 			thirdOptionCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134800));
@@ -88,7 +88,7 @@ namespace kZ3
 			fourthOptionCheckBox.Av6m(OnFourthOptionChanged);
 			stack.ks7M(new GnV.JnP[] { secondHeader, thirdOptionCheckBox, fourthOptionCheckBox });
 
-			V0H.H0d secondValueLabel = new V0H.H0d();
+			V0H.TextLabel secondValueLabel = new V0H.TextLabel();
 			secondValueLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(149454));
 
 			uQ8.YQa secondBox = new uQ8.YQa();
@@ -98,13 +98,13 @@ namespace kZ3
 			secondBox.ifO(Quaratia.Platform.ControlSize.Small);
 			secondValueBox = secondBox;
 
-			Tto.ftY secondBoxHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+			Tto.JnPProvider secondBoxHolder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
 			secondBoxHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			secondBoxHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
 			secondBoxHolder.Content = secondValueBox;
 			stack.ks7M(new GnV.JnP[] { secondValueLabel, secondBoxHolder });
 
-			Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+			Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
 			content.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
 			content.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
 			content.Padding = H4h.k4c.ehXM;
@@ -135,7 +135,7 @@ namespace kZ3
 }
 namespace oZk
 {
-	public class LZN : Tto.ftY
+	public class LZN : Tto.JnPProvider
 	{
 		private QaQ.maA pageTree;
 
@@ -152,9 +152,9 @@ namespace oZk
 		{
 			settings = value;
 			// The tree is bound to the document before its sitemap is loaded; both casts require
-			// uCEn() to return a VJc.FJB.
-			pageTree.Rt8B((VJc.FJB)settings.uCEn());
-			pageTree.QCDk(((VJc.FJB)settings.uCEn()).Sitemap);
+			// uCEn() to return a VJc.ProjectDocument.
+			pageTree.Rt8B((VJc.ProjectDocument)settings.uCEn());
+			pageTree.QCDk(((VJc.ProjectDocument)settings.uCEn()).Sitemap);
 			// The stored selection is restored after the sitemap is in place so its nodes exist.
 			pageTree.ot7t(settings.F0Yf());
 			// The tree is disabled while "include all" is set, since individual choices would then
@@ -208,7 +208,7 @@ namespace oZk
 
 		private void OnNodeChecked(object a, fQd.wQx.Pee b)
 		{
-			tQX.VQp node = b.ayD2();
+			tQX.ElementBase node = b.ayD2();
 			if (node != null)
 			{
 				// A checked node makes its ancestors checked too; an unchecked node is handed to
@@ -226,9 +226,9 @@ namespace oZk
 			StoreSelection();
 		}
 
-		private void ExpandParent(tQX.VQp node)
+		private void ExpandParent(tQX.ElementBase node)
 		{
-			tQX.VQp parent = node.DCPw();
+			tQX.ElementBase parent = node.GetParent();
 			// Yut parents are skipped and the walk continues upward, so the nearest non-Yut
 			// ancestor is the one checked.
 			if (parent is Fu0.Yut)
@@ -260,7 +260,7 @@ namespace bZF
 
 		private Hvl.kvr server;
 
-		private readonly Tto.ftY labelHolder;
+		private readonly Tto.JnPProvider labelHolder;
 
 		private readonly Eff.wfO manageLink;
 
@@ -313,11 +313,11 @@ namespace bZF
 			VxDz.txDm.oWct5B();
 			changedHandlers = new rVz.qVm();
 			eshP(5.0);
-			XsoH(new QxQd.SxQx(0.0, 10.0, 0.0, 0.0));
+			XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
 			Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
 			nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-			V0H.H0d label = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(114678)));
-			labelHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(QxQd.SxQx));
+			V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(114678)));
+			labelHolder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, default(global::Quaratia.RectD));
 			labelHolder.ksoA(80.0);
 			labelHolder.Es7T(label, true);
 			Qf6.QfZ comboBox = new Qf6.QfZ();
@@ -330,11 +330,11 @@ namespace bZF
 				Link = true,
 				Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(83952))
 			};
-			link.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+			link.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
 			manageLink = link;
 			manageLink.osDP(OnManageLinkClicked);
 			ks7M(new GnV.JnP[] { labelHolder, serverComboBox, manageLink });
-			ets.Rvz.rv2p(OnServerUpdated);
+			ets.AppSettings.rv2p(OnServerUpdated);
 			RefreshServerList();
 			// The picker stays built and subscribed even when hidden, so the server value and
 			// change events still work with a single server.
@@ -349,17 +349,17 @@ namespace bZF
 		private void OnServerSelectionChanged(object A_0, EventArgs A_1)
 		{
 			serverComboBox.sskJ();
-			EMyF(ets.Rvz.Tv2m());
+			EMyF(ets.AppSettings.Tv2m());
 		}
 
 		private void RefreshServerList()
 		{
-			List<string> list = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<Hvl.kvr, string>(ets.Rvz.Jv2h(), new YgM.igb<Hvl.kvr, string>(FormatServerName)));
+			List<string> list = Wgh.zgc.ITqD<string>(Wgh.zgc.Select<Hvl.kvr, string>(ets.AppSettings.Jv2h(), new YgM.igb<Hvl.kvr, string>(FormatServerName)));
 			serverComboBox.Ms3A(list);
 			// The stored index is clamped into the list, e.g. a stored 5 with 3 entries selects 2,
 			// and a negative value selects 0. With an empty list the upper bound is -1, so the
 			// result is -1.
-			serverComboBox.Fsku(Math.Min(Math.Max(ets.Rvz.Rv2J(), 0), list.Count - 1));
+			serverComboBox.Fsku(Math.Min(Math.Max(ets.AppSettings.Rv2J(), 0), list.Count - 1));
 		}
 
 		private static string FormatServerName(object A_0)

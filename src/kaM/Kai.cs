@@ -7,7 +7,7 @@ namespace kaM
     using pxdB;
     using dxdh;
     using gxqi;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
     using y2G;
     using daG;
     using GxHH;
@@ -18,10 +18,10 @@ namespace kaM
 
     using GlyphInfo = y2G.f28;
 
-    public class Kai : VQp
+    public class Kai : ElementBase
     {
         private Ppf.opO client;
-        private pxdB.Txdo diagramNode;
+        private pxdB.IPackage diagramNode;
         public Kai() { }
 
         public yYd.cYx ztHX()
@@ -36,7 +36,7 @@ namespace kaM
 
         public dxdh.jxdc XtHz()
         {
-            pxdB.Txdo node = this.diagramNode;
+            pxdB.IPackage node = this.diagramNode;
             if (node == null)
             {
                 return null;
@@ -55,14 +55,14 @@ namespace kaM
             this.utFt().Edit();
         }
 
-        public pxdB.Txdo WtFM() => this.diagramNode;
+        public pxdB.IPackage WtFM() => this.diagramNode;
 
         /// <summary>
         /// Detaches all four handlers from the previously linked diagram before the new node is
         /// stored, so a node that is relinked or disposed stops receiving events from its old
         /// diagram.
         /// </summary>
-        public void atFy(pxdB.Txdo node)
+        public void atFy(pxdB.IPackage node)
         {
             yYd.cYx diagram = this.XtHz() as yYd.cYx;
             if (!object.ReferenceEquals(diagram, null))
@@ -104,7 +104,7 @@ namespace kaM
 
         public override Guid kCP7()
         {
-            pxdB.Txdo node = this.WtFM();
+            pxdB.IPackage node = this.WtFM();
             if (node == null)
             {
                 return Guid.Empty;
@@ -156,7 +156,7 @@ namespace kaM
             this.GCPW(false);
             if (Wgh.zgc.IsEmpty(text.Trim()))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(68358)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(68358)));
                 return;
             }
 

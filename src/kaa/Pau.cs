@@ -8,7 +8,7 @@ using gxqi;
 using hVv;
 using Ix7j;
 using norratra;
-using nvU;
+using AppRuntime;
 using nxAg;
 using pJE;
 using Ppf;
@@ -76,7 +76,7 @@ namespace kaa {
 				if (previousShape != null) {
 					previousShape.ShapeChanged -= new EventHandler(this.OnShapeChanged);
 				}
-				previous.h0v7(new EventHandler<i2D<object>>(this.OnObjectChanged));
+				previous.h0v7(new EventHandler<ValueEventArgs<object>>(this.OnObjectChanged));
 				previous.G0vF(new EventHandler(this.OnObjectChanged));
 				previous.Resized -= new EventHandler(this.OnObjectChanged);
 			}
@@ -94,7 +94,7 @@ namespace kaa {
 				if (currentShape != null) {
 					currentShape.ShapeChanged += new EventHandler(this.OnShapeChanged);
 				}
-				current.B0vD(new EventHandler<i2D<object>>(this.OnObjectChanged));
+				current.B0vD(new EventHandler<ValueEventArgs<object>>(this.OnObjectChanged));
 				current.n0vH(new EventHandler(this.OnObjectChanged));
 				current.Resized += new EventHandler(this.OnObjectChanged);
 			}
@@ -147,7 +147,7 @@ namespace kaa {
 					a.Color = NxAU.vm72(0xFFFF6666u);
 				}
 				if (this.rcZ()) {
-					a.FontWeight = jvX.kv34().vvcj();
+					a.FontWeight = AppHost.Assets.vvcj();
 				}
 				return a;
 			}
@@ -270,11 +270,11 @@ namespace kaa {
 
 		[SpecialName]
 		private Pau GetTopLevelNode() {
-			VQp node = this;
+			ElementBase node = this;
 			// Climbs until the parent has no parent, so the result is the node just below the
 			// root; the cast assumes that node is a Pau.
-			while (node.DCPw().DCPw() != null) {
-				node = node.DCPw();
+			while (node.GetParent().GetParent() != null) {
+				node = node.GetParent();
 			}
 			return (Pau) node;
 		}

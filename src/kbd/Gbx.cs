@@ -10,11 +10,11 @@ namespace kbd
 	public class Gbx : H4h.k4c
 	{
 		//Instance fields
-		private V0H.H0d hintLabel;
+		private V0H.TextLabel hintLabel;
 
 		private QOo.LOY entryList;
 		private readonly Dictionary<string, Guid> entryIds;
-		private readonly VJc.FJB entrySource;
+		private readonly VJc.ProjectDocument entrySource;
 		private readonly List<Guid> orderedIds;
 		private Guid selectedId;
 
@@ -25,13 +25,13 @@ namespace kbd
 			layout.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			layout.eshP(5d);
 
-			V0H.H0d label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			label.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(177228));
 			label.Visible = false;
 			hintLabel = label;
 
 			entryList = new QOo.LOY();
-			entryList.Ls4V(new EventHandler<k2n.s2O<GnV.JnP>>(OnEntryChosen));
+			entryList.Ls4V(new EventHandler<k2n.VariableEventArgs<GnV.JnP>>(OnEntryChosen));
 
 			layout.ks7M(new GnV.JnP[]
 			{
@@ -47,7 +47,7 @@ namespace kbd
 		}
 
 		[k4n.n4f]
-		public VJc.FJB mMK6
+		public VJc.ProjectDocument mMK6
 		{
 			get
 			{
@@ -64,7 +64,7 @@ namespace kbd
 			}
 		}
 
-		[KZs.R4z]
+		[KZs.PersistentPropertyAttribute]
 		public Guid QMKj
 		{
 			get
@@ -78,12 +78,12 @@ namespace kbd
 		}
 
 		//EVENT HANDLERS
-		private void OnEntryChosen(object sender, k2n.s2O<GnV.JnP> e)
+		private void OnEntryChosen(object sender, k2n.VariableEventArgs<GnV.JnP> e)
 		{
 			// The event is flagged before the lookup so it counts as handled even if the lookup
 			// below throws.
 			e.IvgF(true);
-			string name = ((V0H.H0d)e.nvgd()).Text.Trim();
+			string name = ((V0H.TextLabel)e.nvgd()).Text.Trim();
 			// A single trailing marker character is stripped so the shown text matches the
 			// dictionary key.
 			if (name.EndsWith(wxDc.FxDB.bJku(162)))

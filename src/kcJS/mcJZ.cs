@@ -541,7 +541,7 @@ public class mcJZ : SZF.TZL
             yield break;
         // For the three listed types the direct sub-objects are flattened into the current level;
         // for a text object, inline links are flattened only when IncludeInlineLinks is set.
-        if (qIpQ.bIpo.dIpX(diagramObject, new string[] { lLQ0.ELQe.ULf1(17016), lLQ0.ELQe.ULf1(214416), lLQ0.ELQe.ULf1(214470) }))
+        if (qIpQ.WidgetTreeExtensions.dIpX(diagramObject, new string[] { lLQ0.ELQe.ULf1(17016), lLQ0.ELQe.ULf1(214416), lLQ0.ELQe.ULf1(214470) }))
         {
             foreach (YAA2.NAAJ subObject in diagramObject.SubObjects)
                 yield return subObject;
@@ -559,7 +559,7 @@ public class mcJZ : SZF.TZL
 
     private bool IsObjectIncluded(YAA2.NAAJ diagramObject)
     {
-        if (qIpQ.bIpo.dIpX(diagramObject, new string[] { lLQ0.ELQe.ULf1(17080), lLQ0.ELQe.ULf1(15540), lLQ0.ELQe.ULf1(15480), lLQ0.ELQe.ULf1(17240) }))
+        if (qIpQ.WidgetTreeExtensions.dIpX(diagramObject, new string[] { lLQ0.ELQe.ULf1(17080), lLQ0.ELQe.ULf1(15540), lLQ0.ELQe.ULf1(15480), lLQ0.ELQe.ULf1(17240) }))
             return true;
         return ObjectFilter.Invoke(diagramObject);
     }
@@ -610,7 +610,7 @@ public class mcJZ : SZF.TZL
         // and that check recurses through HasChildNodes.
         if (!eVaz.mVap.AV7e<YAA2.NAAJ>(GetObjectAndChildren(diagramObject), new LVaf.gVah<YAA2.NAAJ, bool>(IsObjectIncluded)))
             return false;
-        string typeName = qIpQ.bIpo.GIpe(diagramObject);
+        string typeName = qIpQ.WidgetTreeExtensions.GIpe(diagramObject);
         if (typeName == lLQ0.ELQe.ULf1(17080))
             return AlwaysShowMasters || HasChildNodes(diagramObject);
         if (typeName == lLQ0.ELQe.ULf1(15540))
@@ -661,13 +661,13 @@ public class mcJZ : SZF.TZL
             return null;
         // The Hide flags are the inverse of the AlwaysShow flags, so a container is dropped only
         // when it is not always shown and has nothing to expand into.
-        if (HideEmptyMasters && qIpQ.bIpo.yIp0(diagramObject, lLQ0.ELQe.ULf1(17080)) && !HasChildNodes(diagramObject))
+        if (HideEmptyMasters && qIpQ.WidgetTreeExtensions.yIp0(diagramObject, lLQ0.ELQe.ULf1(17080)) && !HasChildNodes(diagramObject))
             return null;
-        if (HideEmptyDynamicPanels && qIpQ.bIpo.yIp0(diagramObject, lLQ0.ELQe.ULf1(15540)) && !HasChildNodes(diagramObject))
+        if (HideEmptyDynamicPanels && qIpQ.WidgetTreeExtensions.yIp0(diagramObject, lLQ0.ELQe.ULf1(15540)) && !HasChildNodes(diagramObject))
             return null;
-        if (HideEmptyRepeaters && qIpQ.bIpo.yIp0(diagramObject, lLQ0.ELQe.ULf1(15480)) && !HasChildNodes(diagramObject))
+        if (HideEmptyRepeaters && qIpQ.WidgetTreeExtensions.yIp0(diagramObject, lLQ0.ELQe.ULf1(15480)) && !HasChildNodes(diagramObject))
             return null;
-        if (HideEmptyLayers && qIpQ.bIpo.yIp0(diagramObject, lLQ0.ELQe.ULf1(17240)) && !HasChildNodes(diagramObject))
+        if (HideEmptyLayers && qIpQ.WidgetTreeExtensions.yIp0(diagramObject, lLQ0.ELQe.ULf1(17240)) && !HasChildNodes(diagramObject))
             return null;
 
         fD0.rDe node;
@@ -716,14 +716,14 @@ public class mcJZ : SZF.TZL
     {
         if (diagramObject == null)
             return false;
-        if (qIpQ.bIpo.yIp0(diagramObject, lLQ0.ELQe.ULf1(15540)))
+        if (qIpQ.WidgetTreeExtensions.yIp0(diagramObject, lLQ0.ELQe.ULf1(15540)))
             return AlwaysShowDynamicPanels;
-        if (qIpQ.bIpo.yIp0(diagramObject, lLQ0.ELQe.ULf1(15480)))
+        if (qIpQ.WidgetTreeExtensions.yIp0(diagramObject, lLQ0.ELQe.ULf1(15480)))
             return AlwaysShowRepeaters;
-        if (qIpQ.bIpo.yIp0(diagramObject, lLQ0.ELQe.ULf1(17240)))
+        if (qIpQ.WidgetTreeExtensions.yIp0(diagramObject, lLQ0.ELQe.ULf1(17240)))
             return AlwaysShowLayers;
         // A non-container object is always shown; a master follows AlwaysShowMasters.
-        if (!qIpQ.bIpo.yIp0(diagramObject, lLQ0.ELQe.ULf1(17080)))
+        if (!qIpQ.WidgetTreeExtensions.yIp0(diagramObject, lLQ0.ELQe.ULf1(17080)))
             return true;
         return AlwaysShowMasters;
     }
@@ -782,11 +782,11 @@ public class mcJZ : SZF.TZL
         collapsedIds.Add((iygO.AygU)((Jc8D.kc87)treeNode).OcJ9().Copy());
     }
 
-    internal static xAPw.dAPE GetCenter(object element)
+    internal static global::Quaratia.Geometry.Vector2D GetCenter(object element)
     {
         XOFN.YOFg visual = (XOFN.YOFg)element;
-        xAPw.dAPE location = visual.uOFt(visual.Location);
-        lMNp.XMN2 size = visual.Size;
+        global::Quaratia.Geometry.Vector2D location = visual.uOFt(visual.Location);
+        global::Geometry.Size2D size = visual.Size;
         // The center is the location returned by uOFt plus half the size; for example, a location
         // of (100, 40) with a size of 200 by 60 gives a center of (200, 70).
         return location + size.hMcA() * 0.5;

@@ -4,17 +4,17 @@ using System.Linq;
 
 using System.Collections.Generic;
 
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 
 namespace kcPn
 {
     public class FcPv : yU6B.OU6i
     {
-        private static readonly BAW8.OAW4 ItemMargin;
+        private static readonly BAW8.BoundingBox ItemMargin;
         private static readonly double TruncateMinWidth;
         private double contentWidth;
         private bool isScrollable;
-        private lIy9.QIyF<V15o.N15m<Quaratia.DocumentModel.Objects.DynamicPanel>> panelSelected;
+        private lIy9.WeakEvent<V15o.N15m<Quaratia.DocumentModel.Objects.DynamicPanel>> panelSelected;
         private List<Quaratia.DocumentModel.Objects.DynamicPanel> panels;
 
         public FcPv() : base()
@@ -43,10 +43,10 @@ namespace kcPn
             var items = eVaz.mVap.Select<Quaratia.DocumentModel.Objects.DynamicPanel, XOFN.YOFg>(this.panels, this.CreateItem);
             this.GU6p(items);
             // The visible width stays between 190 and 270 whatever the content width is.
-            double x = Math.Clamp(this.rcPK(), 190, 270);
+            double x = Math.Min(Math.Max(this.rcPK(), 190), 270);
             // At most 10 rows of 28 are visible (280 high). The content below keeps every row.
-            this.Size = new XMN2(x, Math.Min(this.panels.Count(), 10) * 28);
-            this.DU5J.Size = new XMN2(Math.Max(this.rcPK(), 190), this.panels.Count() * 28);
+            this.Size = new Size2D(x, Math.Min(this.panels.Count(), 10) * 28);
+            this.DU5J.Size = new Size2D(Math.Max(this.rcPK(), 190), this.panels.Count() * 28);
             double x2 = this.rcPK() - 2;
             double y;
             if (!isScrollable)
@@ -58,7 +58,7 @@ namespace kcPn
                 // Scrollable lists get 11 extra height over the non-scrollable case.
                 y = (double)(this.DU5J.Height + 9);
             }
-            this.IUzW(new XMN2(x2, y));
+            this.IUzW(new Size2D(x2, y));
         }
 
         public double rcPK()
@@ -74,7 +74,7 @@ namespace kcPn
         public void CcPk(EventHandler<V15o.N15m<Quaratia.DocumentModel.Objects.DynamicPanel>> oArg)
         {
             // Created on first subscription. Raising and removing are no-ops until then.
-            if (panelSelected == null) panelSelected = new lIy9.QIyF<V15o.N15m<Quaratia.DocumentModel.Objects.DynamicPanel>>();
+            if (panelSelected == null) panelSelected = new lIy9.WeakEvent<V15o.N15m<Quaratia.DocumentModel.Objects.DynamicPanel>>();
             panelSelected.Add(oArg, true);
         }
         public void LcP7(EventHandler<V15o.N15m<Quaratia.DocumentModel.Objects.DynamicPanel>> oArg)
@@ -84,7 +84,7 @@ namespace kcPn
 
         void OnPanelSelected(V15o.N15m<Quaratia.DocumentModel.Objects.DynamicPanel> args)
         {
-            if (panelSelected != null) panelSelected.vIyi(this, args);
+            if (panelSelected != null) panelSelected.Raise(this, args);
         }
 
         XOFN.YOFg CreateItem(Quaratia.DocumentModel.Objects.DynamicPanel panel, int index)
@@ -100,8 +100,8 @@ namespace kcPn
             label.dOIW(current => gUig.yUir.zUBD().PanelUIColor.pABp());
             label.EO9n(24);
             label.GOLJ(OnLabelClick);
-            vUEa.oUEl tuple = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
-            tuple.Padding = new BAW8.OAW4((double)(index * 10), 0, 0, 0);
+            vUEa.oUEl tuple = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
+            tuple.Padding = new BAW8.BoundingBox((double)(index * 10), 0, 0, 0);
             tuple.Content = label;
             // Widest row so far. For example, a 150-wide label at index 2 gives 150 + 20 + 13 + 5
             // + the margin width.
@@ -126,7 +126,7 @@ namespace kcPn
             bool nameTruncated = false;
             bool stateTruncated = false;
 
-            XMN2 size = XOFN.YOFg.bOFb(name + " - " + stateName, oOIL.zOIq.CO1z, 10000d, true);
+            Size2D size = XOFN.YOFg.bOFb(name + " - " + stateName, oOIL.zOIq.CO1z, 10000d, true);
             double width = size.Width + indent;
 
             // Trims the state name first, one character at a time, until it is 10 characters or

@@ -64,7 +64,7 @@ namespace kcgX
 		{
 			valueComboBox.lOxR();
 			valueComboBox.Text = string.Empty;
-			if (!NVXT.gVXf(ccg7().Cg3O()))
+			if (!StringExtensions.IsNullOrEmpty(ccg7().Cg3O()))
 			{
 				for (int i = 0; i < mVap.Count(Options); i++)
 				{

@@ -13,7 +13,7 @@ using sO9;
 
 namespace kvU
 {
-	public class qvJ : ROR
+	public class qvJ : UIBase
 	{
 		private readonly iej.eew client;
 
@@ -37,7 +37,7 @@ namespace kvU
 
 		private readonly LWQ.TWm dismissControl;
 
-		private readonly ROR closeHost;
+		private readonly UIBase closeHost;
 
 		private readonly Qw3.kwG nextButton;
 
@@ -245,7 +245,7 @@ namespace kvU
 			successIcon.dYYG(uBJ.YBo.qO4k(t7O.c77.valdero_success, "", 0, true));
 			successIcon.LYL7(new xrnm.wrnp(20.0, 20.0));
 			successIcon.HorizontalAlignment = LayoutAlignment.Center;
-			ROR iconPanel = new ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(prKz));
+			UIBase iconPanel = new UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(prKz));
 			iconPanel.VerticalAlignment = LayoutAlignment.Near;
 			iconPanel.HorizontalAlignment = LayoutAlignment.Fit;
 			iconPanel.Content = successIcon;

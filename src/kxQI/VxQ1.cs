@@ -5,7 +5,7 @@ using FxQy;
 
 namespace kxQI
 {
-	public abstract partial class VxQ1 : lxQb
+	public abstract partial class VxQ1 : CPathDataCommon
 	{
         protected abstract IEnumerable<lxAZ> XCxi(gxqi.Qxqy r);
 

@@ -50,7 +50,7 @@ namespace kxj2
 		private int dotNetRelease;
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public cxuS.UxuM qCnQ()
+		public global::Quaratia.SizeD qCnQ()
 		{
 			return mxjo.VxjY.SBsJ(System.Windows.Forms.SystemInformation.DoubleClickSize);
 		}
@@ -174,7 +174,7 @@ namespace kxj2
 		public string pCn5()
 		{
 			// Resolved once and cached in the field; later calls never recombine the path.
-			return productPath ?? (productPath = System.IO.Path.Combine(nvU.jvX.zv3J().bCY4(), wxDc.FxDB.bJku(559444)));
+			return productPath ?? (productPath = System.IO.Path.Combine(AppRuntime.AppHost.Storage.bCY4(), wxDc.FxDB.bJku(559444)));
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -182,7 +182,7 @@ namespace kxj2
 		{
 			if (productFilePath == null)
 			{
-				productFilePath = System.IO.Path.Combine(nvU.jvX.zv3J().bCY4(), wxDc.FxDB.bJku(559470), wxDc.FxDB.bJku(559506));
+				productFilePath = System.IO.Path.Combine(AppRuntime.AppHost.Storage.bCY4(), wxDc.FxDB.bJku(559470), wxDc.FxDB.bJku(559506));
 			}
 			// The path is cached but existence is checked on every call, so a file created later
 			// is found; null means absent.

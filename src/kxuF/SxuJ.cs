@@ -25,14 +25,14 @@ namespace kxuF
     using eU5;
     using Qx74;
     using rxAc;
-    using QxQd;
+    using SxQx = global::Quaratia.RectD;
     using YUv;
     using HxxX;
     using Axu4;
     using GxQJ;
     using wxDc;
     using BmV;
-    using nvU;
+    using AppRuntime;
     using YgM;
     using RUk;
     using Lxuh;
@@ -160,7 +160,7 @@ namespace kxuF
 
         private static readonly bl0<CacheKey, CachedPaths> PathCache;
 
-        private static readonly bl0<Lxuh.Axuc, Axu4.UxuL> ShadowCache;
+        private static readonly bl0<Lxuh.GridImageStyle, Axu4.UxuL> ShadowCache;
 
         public List<List<Axqg>> uW4H;
 
@@ -203,7 +203,7 @@ namespace kxuF
 
         static SxuJ()
         {
-            SxuJ.ShadowCache = new bl0<Lxuh.Axuc, Axu4.UxuL>(50, new Hg3.agl<Lxuh.Axuc, Axu4.UxuL>((key, entry) => entry.Image.Dispose()), false);
+            SxuJ.ShadowCache = new bl0<Lxuh.GridImageStyle, Axu4.UxuL>(50, new Hg3.agl<Lxuh.GridImageStyle, Axu4.UxuL>((key, entry) => entry.Image.Dispose()), false);
             SxuJ.PathCache = new bl0<CacheKey, CachedPaths>(500, null, false);
         }
 
@@ -260,24 +260,24 @@ namespace kxuF
             }
             // A radius within 1E-05 of zero leaves lineAlongBorder false.
             bool lineAlongBorder = !eU2.lTBJ(borderRadius, 1E-05);
-            List<List<XxAm.rxAw>> loops = zgc.ITqD(zgc.Select(this.TW4S, path => zgc.ITqD(zgc.Select(path, curve => new XxAm.rxAw(curve)))));
+            List<List<XxAm.OffsetCurve>> loops = zgc.ITqD(zgc.Select(this.TW4S, path => zgc.ITqD(zgc.Select(path, curve => new XxAm.OffsetCurve(curve)))));
             List<List<Axqg>> linePaths = new List<List<Axqg>>();
             this.cW4f = new List<List<xxAf>>();
             this.dW45 = new List<List<xxAf>>();
             this.XW4e = new List<List<xxAf>>();
             // The count returned here sizes the lookup array. Each segment's wWTS must lie in
             // 0..num-1, or the store below throws IndexOutOfRangeException.
-            int num = qxug.jxuU.fWqH<XxAm.rxAw>(ref loops);
-            qxug.jxuU.BWqV<XxAm.rxAw>(loops);
-            XxAm.rxAw[] array = new XxAm.rxAw[num];
-            foreach (XxAm.rxAw loopSegment in zgc.ATqM<List<XxAm.rxAw>, XxAm.rxAw>(loops, loop => loop, false))
+            int num = qxug.jxuU.fWqH<XxAm.OffsetCurve>(ref loops);
+            qxug.jxuU.BWqV<XxAm.OffsetCurve>(loops);
+            XxAm.OffsetCurve[] array = new XxAm.OffsetCurve[num];
+            foreach (XxAm.OffsetCurve loopSegment in zgc.ATqM<List<XxAm.OffsetCurve>, XxAm.OffsetCurve>(loops, loop => loop, false))
             {
                 array[loopSegment.wWTS] = loopSegment;
             }
-            foreach (List<XxAm.rxAw> item in loops)
+            foreach (List<XxAm.OffsetCurve> item in loops)
             {
                 // A loop counts as closed only when none of its segments has LmUt set.
-                bool isClosed = zgc.WTqi<XxAm.rxAw>(item, segment => !segment.LmUt);
+                bool isClosed = zgc.WTqi<XxAm.OffsetCurve>(item, segment => !segment.LmUt);
                 if (renderLineStylesOutsideTheBorder)
                 {
                     if (lineAlongBorder)
@@ -293,7 +293,7 @@ namespace kxuF
                 {
                     // Border-only output is used for a transparent fill with no image, or when
                     // hWuj holds for the loop. Otherwise the fill path is built as well.
-                    if ((this.XW48().Fill.IsTransparent && this.XW48().Image.IsEmpty()) || qxug.jxuU.hWuj<XxAm.rxAw>(item))
+                    if ((this.XW48().Fill.IsTransparent && this.XW48().Image.IsEmpty()) || qxug.jxuU.hWuj<XxAm.OffsetCurve>(item))
                     {
                         this.AddBorderPaths(item, array, linePaths, lineAlongBorder);
                     }
@@ -350,10 +350,10 @@ namespace kxuF
         /// Segments with LmUt set are expanded into their qmUd sub-curves. Any other segment is
         /// added as a single curve.
         /// </summary>
-        private void AddFillPath(List<XxAm.rxAw> loop)
+        private void AddFillPath(List<XxAm.OffsetCurve> loop)
         {
             List<xxAf> innerPath = new List<xxAf>();
-            foreach (XxAm.rxAw item in loop)
+            foreach (XxAm.OffsetCurve item in loop)
             {
                 if (item.LmUt)
                 {
@@ -380,7 +380,7 @@ namespace kxuF
                 this.XW4e = cachedPaths.FillPaths;
                 return;
             }
-            SxqR destLocation = this.QW4n.eChA();
+            IPointQuad destLocation = this.QW4n.eChA();
             this.MW4F = qxug.jxuU.nWu6<Axqg>(cachedPaths.LinePaths, translation, destLocation);
             this.cW4f = qxug.jxuU.nWu6<xxAf>(cachedPaths.BorderPaths, translation, destLocation);
             this.dW45 = qxug.jxuU.nWu6<xxAf>(cachedPaths.OpenPaths, translation, destLocation);
@@ -392,7 +392,7 @@ namespace kxuF
         /// outer path and the last gives the closing path. Indices in between are appended as inner
         /// curves.
         /// </summary>
-        private void AddBorderPaths(List<XxAm.rxAw> loop, XxAm.rxAw[] loopsByShapeIndex, List<List<Axqg>> linePaths, bool splitPolygonByPriorityIndex)
+        private void AddBorderPaths(List<XxAm.OffsetCurve> loop, XxAm.OffsetCurve[] loopsByShapeIndex, List<List<Axqg>> linePaths, bool splitPolygonByPriorityIndex)
         {
             List<List<int>> segment = qxug.jxuU.KWqv(loop);
             pxTL lineEnds = this.XW48().LineEnds;
@@ -409,7 +409,7 @@ namespace kxuF
                 int index4LastLoop = zgc.Last(item);
                 foreach (int index in item)
                 {
-                    XxAm.rxAw loop2 = loopsByShapeIndex[index];
+                    XxAm.OffsetCurve loop2 = loopsByShapeIndex[index];
                     xxAf[] nextLoop;
                     // qmUd sub-curves are used only when splitting is requested. Otherwise the
                     // whole segment is one curve.
@@ -484,7 +484,7 @@ namespace kxuF
             this.cW4f.AddRange(newEdges);
         }
 
-        private void AddOpenPath(bool text, List<XxAm.rxAw> loop)
+        private void AddOpenPath(bool text, List<XxAm.OffsetCurve> loop)
         {
             if (text)
             {
@@ -499,7 +499,7 @@ namespace kxuF
                 return;
             }
             List<xxAf> innerPath = new List<xxAf>();
-            foreach (XxAm.rxAw item26 in loop)
+            foreach (XxAm.OffsetCurve item26 in loop)
             {
                 if (item26.qmUd == null)
                 {
@@ -533,7 +533,7 @@ namespace kxuF
             return new xxAf(source.kWTe, source.VWT5, source.wWTS);
         }
 
-        public void JW4P(IxqF.nxqJ context, GxQJ.NxQk fill, BmV.RmP image, bool useCache = false)
+        public void JW4P(IxqF.nxqJ context, GxQJ.NxQk fill, BmV.ImageAsset image, bool useCache = false)
         {
             Ix7j.jx7C gfx = context.mWvT;
             Uxqk.uxqN innerShadow = this.XW48().InnerShadow;
@@ -548,7 +548,7 @@ namespace kxuF
             {
                 if (zgc.tTqa(this.XW4e))
                 {
-                    gfx.tCyO(fill.MCx1((SxqR)this.QW4n, true), zgc.ITqD(zgc.Select(this.XW4e, this.ToFillPath)));
+                    gfx.tCyO(fill.MCx1((IPointQuad)this.QW4n, true), zgc.ITqD(zgc.Select(this.XW4e, this.ToFillPath)));
                 }
                 return;
             }
@@ -564,7 +564,7 @@ namespace kxuF
             Qxqy offset = jxqo.yxqY.QWsW(position - this.XW48().Location, this.QW4n, context.iWvv, out dilation);
             // The key holds every input that affects the rendered image, including the offset from
             // the shape location and context.iWvv. A change in any of them gives a cache miss.
-            Lxuh.Axuc axuc = new Lxuh.Axuc();
+            Lxuh.GridImageStyle axuc = new Lxuh.GridImageStyle();
             axuc.iWB6(image.fsLx());
             axuc.CornerRadius = this.XW48().CornerRadius;
             axuc.BorderWidth = this.XW48().BorderWidth;
@@ -579,7 +579,7 @@ namespace kxuF
             axuc.jW4z = innerShadow;
             axuc.oWOw = offset - this.QW4n.Location;
             axuc.aWOt = context.iWvv;
-            Lxuh.Axuc key = axuc;
+            Lxuh.GridImageStyle key = axuc;
             Axu4.UxuL cached = useCache ? SxuJ.ShadowCache[key] : null;
             // When context.nWv0 is set, the cached image is not drawn and a fresh one is rendered.
             if (cached != null && !context.nWv0)
@@ -587,7 +587,7 @@ namespace kxuF
                 gfx.yCxI(cached.Image, offset);
                 return;
             }
-            ox7b.Jx7R shadowImage = jxqo.yxqY.pWss(gfx, image, context.pWvm, this.QW4n, offset, dilation, zgc.Select(this.XW4e, this.ToShadowPath), key, hasInnerShadow, this.GetInnerShadowPaths);
+            ox7b.IImage shadowImage = jxqo.yxqY.pWss(gfx, image, context.pWvm, this.QW4n, offset, dilation, zgc.Select(this.XW4e, this.ToShadowPath), key, hasInnerShadow, this.GetInnerShadowPaths);
             // The new image goes into a cache of 50 entries. The image of an evicted entry is
             // disposed, so nothing outside the cache should keep it.
             if (useCache)
@@ -599,7 +599,7 @@ namespace kxuF
             }
         }
 
-        private List<rxAc.FxAB> GetInnerShadowPaths()
+        private List<rxAc.PathData> GetInnerShadowPaths()
         {
             // BWqV is applied to XW4e in place before the outline is taken. This changes the
             // stored fill paths.
@@ -616,9 +616,9 @@ namespace kxuF
             }
             // The scope is given the current value and a setter. Its disposal presumably puts the
             // setting back after the block.
-            using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Og1<bool>(val => gfx.rCyS(val)), gfx.sCyU()))
+            using (RUk.lUN scope = RUk.lUN.kTWc(new ugr.Callback<bool>(val => gfx.rCyS(val)), gfx.sCyU()))
             {
-                bool isMac = nvU.jvX.Information.wCns() == Quaratia.Platform.OS.Mac;
+                bool isMac = AppRuntime.AppHost.Options.wCns() == Quaratia.Platform.OS.Mac;
                 zxA9 zxA;
                 // Pre7 uses a new line built from the computed width. Other box models copy the
                 // style and widen it by lW4c.
@@ -633,8 +633,8 @@ namespace kxuF
                 }
                 if (zgc.PTqx(this.dW45))
                 {
-                    List<rxAc.FxAB> differenceForLineStyleInWhite;
-                    List<rxAc.FxAB> list = this.GetClipPaths(zxA.Width, out differenceForLineStyleInWhite);
+                    List<rxAc.PathData> differenceForLineStyleInWhite;
+                    List<rxAc.PathData> list = this.GetClipPaths(zxA.Width, out differenceForLineStyleInWhite);
                     Qx74.Nx7L nx7L = null;
                     // On Mac the graphics state is saved and restored around the clip. Elsewhere
                     // mCxC is called instead, unless line caps are disabled.
@@ -647,7 +647,7 @@ namespace kxuF
                     {
                         gfx.UCx7(list, Quaratia.Platform.Drawing.CombineMode.Replace, false);
                     }
-                    foreach (rxAc.FxAB current in differenceForLineStyleInWhite)
+                    foreach (rxAc.PathData current in differenceForLineStyleInWhite)
                     {
                         gfx.tCyd(zxA, current);
                     }
@@ -660,7 +660,7 @@ namespace kxuF
                         gfx.mCxC();
                     }
                 }
-                List<rxAc.FxAB> list2 = rxAc.FxAB.JmNT(this.cW4f, this.jW4Y.Width, this.TW4U);
+                List<rxAc.PathData> list2 = rxAc.PathData.JmNT(this.cW4f, this.jW4Y.Width, this.TW4U);
                 if (zgc.PTqx(list2))
                 {
                     gfx.hCyh(this.jW4Y, list2);
@@ -677,18 +677,18 @@ namespace kxuF
             }
         }
 
-        private static rxAc.FxAB CreateBoundsPath(Qxqy loopOffset, double borderWidth)
+        private static rxAc.PathData CreateBoundsPath(Qxqy loopOffset, double borderWidth)
         {
-            rxAc.FxAB fxAB = new rxAc.FxAB(null, Quaratia.Platform.BoxModel.BorderBox);
+            rxAc.PathData fxAB = new rxAc.PathData(null, Quaratia.Platform.BoxModel.BorderBox);
             // The rectangle is grown by the border width, so the clip includes the border outside
             // the shape.
-            fxAB.Amce((SxqR)(loopOffset + borderWidth));
+            fxAB.Amce((IPointQuad)(loopOffset + borderWidth));
             return fxAB;
         }
 
-        private List<rxAc.FxAB> GetClipPaths(double borderWidth, out List<rxAc.FxAB> differenceForLineStyleInWhite)
+        private List<rxAc.PathData> GetClipPaths(double borderWidth, out List<rxAc.PathData> differenceForLineStyleInWhite)
         {
-            List<rxAc.FxAB> list;
+            List<rxAc.PathData> list;
             // Only the Outside box model adds the bounds rectangle ahead of the open-line paths in
             // the clip list.
             if (this.TW4U == Quaratia.Platform.BoxModel.Outside)
@@ -697,9 +697,9 @@ namespace kxuF
             }
             else
             {
-                list = new List<rxAc.FxAB>();
+                list = new List<rxAc.PathData>();
             }
-            differenceForLineStyleInWhite = rxAc.FxAB.JmNT(this.dW45, borderWidth, this.TW4U);
+            differenceForLineStyleInWhite = rxAc.PathData.JmNT(this.dW45, borderWidth, this.TW4U);
             list.AddRange(differenceForLineStyleInWhite);
             return list;
         }
@@ -714,7 +714,7 @@ namespace kxuF
         /// This returns null for a null or empty path. Open paths go through kWqi before the box is
         /// built.
         /// </summary>
-        public rxAc.FxAB GW4E<TCurve>(List<TCurve> path, bool isClosed, bool healLine = true) where TCurve : lxqe.mxqK
+        public rxAc.PathData GW4E<TCurve>(List<TCurve> path, bool isClosed, bool healLine = true) where TCurve : lxqe.mxqK
         {
             if (path == null)
             {
@@ -733,7 +733,7 @@ namespace kxuF
             {
                 enumerable = qxug.jxuU.kWqi<TCurve>(path);
             }
-            rxAc.FxAB fxAB = new rxAc.FxAB(null, Quaratia.Platform.BoxModel.BorderBox);
+            rxAc.PathData fxAB = new rxAc.PathData(null, Quaratia.Platform.BoxModel.BorderBox);
             // The path always takes its width from nW47, which is the stroke width plus lW4c,
             // whatever the caller's style is.
             fxAB.VmNu(new SxQx(nW47()));
@@ -746,9 +746,9 @@ namespace kxuF
             return fxAB;
         }
 
-        public List<rxAc.FxAB> BW4I()
+        public List<rxAc.PathData> BW4I()
         {
-            List<rxAc.FxAB> list = new List<rxAc.FxAB>();
+            List<rxAc.PathData> list = new List<rxAc.PathData>();
             if (this.XW4e != null)
             {
                 list.AddRange(zgc.Select(this.XW4e, ToOutlinePath));
@@ -760,27 +760,27 @@ namespace kxuF
             return list;
         }
 
-        private rxAc.FxAB ToFillPath(List<xxAf> path)
+        private rxAc.PathData ToFillPath(List<xxAf> path)
         {
             return this.GW4E(path, true, true);
         }
 
-        private rxAc.FxAB ToShadowPath(List<xxAf> path)
+        private rxAc.PathData ToShadowPath(List<xxAf> path)
         {
             return this.GW4E(path, true, true);
         }
 
-        private rxAc.FxAB ToInnerShadowPath(List<xxAf> path)
+        private rxAc.PathData ToInnerShadowPath(List<xxAf> path)
         {
             return this.GW4E(path, true, true);
         }
 
-        private rxAc.FxAB ToOutlinePath(List<xxAf> path)
+        private rxAc.PathData ToOutlinePath(List<xxAf> path)
         {
             return this.GW4E(path, true, true);
         }
 
-        private rxAc.FxAB ToLinePath(List<Axqg> path)
+        private rxAc.PathData ToLinePath(List<Axqg> path)
         {
             return this.GW4E(path, false, true);
         }

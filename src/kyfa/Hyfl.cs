@@ -44,7 +44,7 @@ namespace kyfa
                 // Only Text, Image and Event add a payload; any other type keeps just the type
                 // code and xIkc entry.
                 case DataType.Event:
-                    result.Add(ELQe.ULf1(321570), new rOuI((RORG)data.TIky()));
+                    result.Add(ELQe.ULf1(321570), new InternalObjectReference((RORG)data.TIky()));
                     break;
             }
 

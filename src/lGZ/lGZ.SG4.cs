@@ -95,7 +95,7 @@ namespace lGZ
 			RaiseOpenLink(new Yew(e.vyFN()));
 		}
 
-		public void jtrt(dml.smr source, lFX.aFp page, UJo.BJY first, UJo.BJY second, bool flag = false)
+		public void jtrt(dml.smr source, lFX.aFp page, UJo.SearchResultEventArgs first, UJo.SearchResultEventArgs second, bool flag = false)
 		{
 			linkList.qtrW(source, page, first, second, flag);
 		}

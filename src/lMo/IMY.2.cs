@@ -3,7 +3,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace lMo
 {
-  public partial class IMY : cSr.hSI
+  public partial class IMY : cSr.DiagramMode
   {
     #region Controllers
 
@@ -150,7 +150,7 @@ namespace lMo
       }
       var data = new I2Z.b24(false);
       DalvoBex.LxHj.imGP(link.AttributedString, data);
-      nvU.jvX.Nv3v().qCt5().mCnH(data);
+      AppRuntime.AppHost.Services.qCt5().mCnH(data);
       return true;
     }
 
@@ -272,7 +272,7 @@ namespace lMo
 
     private void CompleteShape()
     {
-      dyiE().ryPm.CyxT();
+      dyiE().ThirdTool.CyxT();
       ActiveShapeController.eyOd(true);
       ActiveShapeController.yyRL = true;
     }
@@ -309,10 +309,10 @@ namespace lMo
       if (!Editor.wMXR()) {
         return true;
       }
-      if (jSk.kSN.bygh(byil())) {
+      if (jSk.DiagramModeExtMethods.bygh(byil())) {
         return false;
       }
-      if (!jSk.kSN.fygt(byil())) {
+      if (!jSk.DiagramModeExtMethods.fygt(byil())) {
         return true;
       }
       // Execution reaches this line only when fygt holds, and it dereferences
@@ -328,7 +328,7 @@ namespace lMo
       if (ActiveShapeController == null) {
         return false;
       }
-      if (!jSk.kSN.bygh(byil())) {
+      if (!jSk.DiagramModeExtMethods.bygh(byil())) {
         return false;
       }
       if (G2e.a2K.Left(e.HvP5())) {
@@ -361,7 +361,7 @@ namespace lMo
 
     public override void xCUR()
     {
-      if (jSk.kSN.bygh(byil())) {
+      if (jSk.DiagramModeExtMethods.bygh(byil())) {
         var controller = ActiveShapeController;
         if (controller != null) {
           controller.fyO9(true);

@@ -5,7 +5,7 @@ using Quaratia.Platform;
 
 namespace lMo
 {
-    public partial class IMY : cSr.hSI
+    public partial class IMY : cSr.DiagramMode
     {
         /// <summary>
         /// Returns true only when the delete was fully handled here. A false result lets the caller
@@ -73,7 +73,7 @@ namespace lMo
         [System.Runtime.CompilerServices.SpecialName]
         public override bool zCUP()
         {
-            return jSk.kSN.fygt(Editor.cMjt());
+            return jSk.DiagramModeExtMethods.fygt(Editor.cMjt());
         }
 
         public override bool Cut()
@@ -178,13 +178,13 @@ namespace lMo
             // In connector-point mode the connector handle takes the delete, but only when the
             // sequence returned here has at least one element. Otherwise the check falls through
             // to vector-point editing.
-            if (jSk.kSN.EditConnectorPoints(byil()) && Wgh.zgc.PTqx<Guid>(MysH()))
+            if (jSk.DiagramModeExtMethods.EditConnectorPoints(byil()) && Wgh.zgc.PTqx<Guid>(MysH()))
             {
                 Wgh.zgc.First<IMY.PW1>(lyso()).ay6a();
                 return true;
             }
 
-            if (!jSk.kSN.fygt(byil()))
+            if (!jSk.DiagramModeExtMethods.fygt(byil()))
             {
                 return false;
             }
@@ -192,7 +192,7 @@ namespace lMo
             // This branch and the one below each call a different point-editor operation. A null
             // point editor is skipped, yet the key still counts as handled because point-editing
             // mode is active.
-            if (jSk.kSN.bygh(byil()))
+            if (jSk.DiagramModeExtMethods.bygh(byil()))
             {
                 var pointEditor = dysf();
                 if (pointEditor != null)
@@ -216,13 +216,13 @@ namespace lMo
 
         private bool MoveVectorPoints(Direction direction, bool second)
         {
-            if (jSk.kSN.EditConnectorPoints(byil()) && Wgh.zgc.PTqx<Guid>(MysH()))
+            if (jSk.DiagramModeExtMethods.EditConnectorPoints(byil()) && Wgh.zgc.PTqx<Guid>(MysH()))
             {
                 Wgh.zgc.First<IMY.PW1>(lyso()).jy6x(direction, second);
                 return true;
             }
 
-            if (!jSk.kSN.fygt(byil()))
+            if (!jSk.DiagramModeExtMethods.fygt(byil()))
             {
                 return false;
             }
@@ -240,19 +240,19 @@ namespace lMo
 
         public bool oysG()
         {
-            return jSk.kSN.fygt(byil()) &&
+            return jSk.DiagramModeExtMethods.fygt(byil()) &&
                    byil().kCSZ(Editor);
         }
 
         public bool mysE()
         {
-            return jSk.kSN.fygt(byil()) &&
+            return jSk.DiagramModeExtMethods.fygt(byil()) &&
                    byil().DCSf(Editor);
         }
 
         public bool bysI(bool remove)
         {
-            if (jSk.kSN.fygt(byil()))
+            if (jSk.DiagramModeExtMethods.fygt(byil()))
             {
                 var pointEditor = dysf();
 
@@ -321,7 +321,7 @@ namespace lMo
                         return false;
                     }
 
-                    return jSk.kSN.Select(Editor.cMjt());
+                    return jSk.DiagramModeExtMethods.Select(Editor.cMjt());
                 }
                 return false;
             }
@@ -342,7 +342,7 @@ namespace lMo
             /// example, at a zoom of 2 the padding is 2.5 units. This method also sets the movement
             /// axis and the drawn angle as side effects.
             /// </summary>
-            private Vxq4.vxqL yyYE(double cornerRadius, gxqi.Qxqy bounds)
+            private global::Geometry.Vector2D yyYE(double cornerRadius, gxqi.Qxqy bounds)
             {
                 Quaratia.Platform.Shape shape;
 
@@ -361,26 +361,26 @@ namespace lMo
                 {
                     aCS7(MovementFreedom.Vertical);
                     ayYD = 90;
-                    return new Vxq4.vxqL(-padding - 7d, YUv.eU2.STBC(cornerRadius, bounds.Height / 2d) - 3.5);
+                    return new global::Geometry.Vector2D(-padding - 7d, YUv.eU2.STBC(cornerRadius, bounds.Height / 2d) - 3.5);
                 }
 
                 if (G2e.a2K.OvaY(shape))
                 {
                     aCS7(MovementFreedom.Vertical);
                     ayYD = -90;
-                    return new Vxq4.vxqL(bounds.Width + padding, YUv.eU2.STBC(cornerRadius, bounds.Height / 2d) - 3.5);
+                    return new global::Geometry.Vector2D(bounds.Width + padding, YUv.eU2.STBC(cornerRadius, bounds.Height / 2d) - 3.5);
                 }
 
                 if (G2e.a2K.ova6(shape))
                 {
                     aCS7(MovementFreedom.Horizontal);
                     ayYD = 0;
-                    return new Vxq4.vxqL(YUv.eU2.STBC(cornerRadius, bounds.Width / 2d) - 3.5, bounds.Height + padding);
+                    return new global::Geometry.Vector2D(YUv.eU2.STBC(cornerRadius, bounds.Width / 2d) - 3.5, bounds.Height + padding);
                 }
 
                 aCS7(MovementFreedom.Horizontal);
                 ayYD = 180;
-                return new Vxq4.vxqL(YUv.eU2.STBC(cornerRadius, bounds.Width / 2d) - 3.5, -padding - 7d);
+                return new global::Geometry.Vector2D(YUv.eU2.STBC(cornerRadius, bounds.Width / 2d) - 3.5, -padding - 7d);
             }
 
             [System.Runtime.CompilerServices.SpecialName]
@@ -414,7 +414,7 @@ namespace lMo
                     widget => widget.AllowCornerRadius), false, null);
             }
 
-            public override void eCUB(double dx, double dy, Vxq4.vxqL point)
+            public override void eCUB(double dx, double dy, global::Geometry.Vector2D point)
             {
                 gyvd();
                 var num = eyYI(point);

@@ -6,9 +6,9 @@ using acV;
 using G2e;
 using gxqi;
 using Ix7j;
-using nvU;
+using AppRuntime;
 using tMk;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using oP8;
 using YJv;
 using YUv;
@@ -102,7 +102,7 @@ namespace lMo
 
 		public class NW5 : YMN
 		{
-			private vxqL clickPoint = vxqL.lWM1;
+			private vxqL clickPoint = vxqL.NaN;
 
 			public NW5(IMY owner)
 				: base(null, owner)
@@ -121,7 +121,7 @@ namespace lMo
 			[System.Runtime.CompilerServices.SpecialName]
 			public override bool SCUa()
 			{
-				return pxsC.gxsT.op_Inequality((object)SyvF(), (object)null) && base.SCUa() && jSk.kSN.EditConnectorPoints(DyiS().byil());
+				return pxsC.gxsT.op_Inequality((object)SyvF(), (object)null) && base.SCUa() && jSk.DiagramModeExtMethods.EditConnectorPoints(DyiS().byil());
 			}
 
 			protected override void pCUc()
@@ -167,14 +167,14 @@ namespace lMo
 					// Snaps the click onto the nearest path of a vector shape; the result is
 					// turned back into canvas coordinates by adding the shape location.
 					vxqL closest = vectorShape.ClosestPath(clickPoint, Editor.BMAA());
-					if (!closest.vWMO())
+					if (!closest.IsNaN())
 					{
 						clickPoint = closest + vectorShape.Location;
 					}
 				}
 				// When no usable point is left, the click falls back to the default zone behaviour
 				// and no connector point is added.
-				if (clickPoint.vWMO())
+				if (clickPoint.IsNaN())
 				{
 					return base.fCUi(button);
 				}
@@ -295,7 +295,7 @@ namespace lMo
 			{
 				// Outside connector-point editing the zone cannot be dragged and has no drag
 				// handler, so clicks only select.
-				if (jSk.kSN.EditConnectorPoints(JyPl()))
+				if (jSk.DiagramModeExtMethods.EditConnectorPoints(JyPl()))
 				{
 					aCS7(MovementFreedom.All);
 					bCUY(OSi.xSy.tyxR());
@@ -321,7 +321,7 @@ namespace lMo
 
 			public override bool jCSB()
 			{
-				if (jSk.kSN.Connector(JyPl()))
+				if (jSk.DiagramModeExtMethods.Connector(JyPl()))
 				{
 					DyiS().dyiE().HyPs.lyaY(SyvF());
 					DyiS().dyiE().HyPs.Wyap(Id);
@@ -334,7 +334,7 @@ namespace lMo
 
 			public override bool OCST()
 			{
-				if (jSk.kSN.Connector(JyPl()))
+				if (jSk.DiagramModeExtMethods.Connector(JyPl()))
 				{
 					DyiS().dyiE().HyPs.lyaY(null);
 					DyiS().dyiE().HyPs.Wyap(Guid.Empty);
@@ -346,7 +346,7 @@ namespace lMo
 
 			public override bool xCUT(vxqL location)
 			{
-				if (jSk.kSN.Connector(JyPl()))
+				if (jSk.DiagramModeExtMethods.Connector(JyPl()))
 				{
 					DyiS().dyiE().HyPs.cyaH(SyvF());
 					DyiS().dyiE().HyPs.Kya2(Id);
@@ -354,7 +354,7 @@ namespace lMo
 				}
 				else
 				{
-					myvj.Mysm(this, jvX.sv3K(), false, false);
+					myvj.Mysm(this, AppHost.IsShiftKeyDown, false, false);
 				}
 				return true;
 			}
@@ -365,13 +365,13 @@ namespace lMo
 				{
 					return false;
 				}
-				myvj.Mysm(this, jvX.sv3K(), true, false);
+				myvj.Mysm(this, AppHost.IsShiftKeyDown, true, false);
 				return true;
 			}
 
 			public override bool vCUg()
 			{
-				if (jSk.kSN.Connector(JyPl()))
+				if (jSk.DiagramModeExtMethods.Connector(JyPl()))
 				{
 					DyiS().dyiE().HyPs.Fyae(SyvF());
 					DyiS().dyiE().HyPs.ByaS(Id);
@@ -387,10 +387,10 @@ namespace lMo
 				}
 				// A right click selects without the last flag; a left click returns true only
 				// outside connector mode, leaving the click free for wiring there.
-				myvj.Mysm(this, jvX.sv3K(), a2K.Right(button), true);
+				myvj.Mysm(this, AppHost.IsShiftKeyDown, a2K.Right(button), true);
 				if (!a2K.Right(button))
 				{
-					return !jSk.kSN.Connector(JyPl());
+					return !jSk.DiagramModeExtMethods.Connector(JyPl());
 				}
 				return false;
 			}

@@ -6,7 +6,7 @@ using System;
 
 namespace lMo
 {
-	public partial class IMY : cSr.hSI
+	public partial class IMY : cSr.DiagramMode
 	{
 		/// <summary>Represents a custom shape.</summary>
 		public partial class TWP : IMY.zWr
@@ -17,16 +17,16 @@ namespace lMo
 			/// <param name="x">X position of the cursor.</param>
 			/// <param name="y">Y position of the cursor.</param>
 			/// <param name="position">Position of the cursor.</param>
-			public override void eCUB(Double x, Double y, Vxq4.vxqL position)
+			public override void eCUB(Double x, Double y, global::Geometry.Vector2D position)
 			{
 				if (gyvd())
 				{
 					// When gyvd() holds, the stored point is reset to LWMP before the offset is
 					// taken, and automatic reflow is turned off while the cursor drives the shape.
-					xy6U = Vxq4.vxqL.LWMP;
+					xy6U = global::Geometry.Vector2D.Zero;
 					Jy6d().AutoReflowInEditor = false;
 				}
-				var current = new Vxq4.vxqL(x, y);
+				var current = new global::Geometry.Vector2D(x, y);
 				// MoveSegment takes the offset since the previous cursor position, not an absolute
 				// point, so each call moves the segment only by the latest cursor step.
 				Jy6d().MoveSegment(Gy6c(), current - xy6U, false);
@@ -42,7 +42,7 @@ namespace lMo
 				ECUl(true);
 				// After a move the stored point is reset to LWMP, so the next cursor offset is
 				// measured from there and not from a position recorded before the move.
-				xy6U = Vxq4.vxqL.LWMP;
+				xy6U = global::Geometry.Vector2D.Zero;
 				base.Moved(dx, dy);
 			}
 
@@ -100,7 +100,7 @@ namespace lMo
 			/// <param name="dX">X position of the cursor.</param>
 			/// <param name="dY">Y position of the cursor.</param>
 			/// <param name="pPosition">Position of the cursor.</param>
-			public override void eCUB(Double dX, Double dY, Vxq4.vxqL pPosition)
+			public override void eCUB(Double dX, Double dY, global::Geometry.Vector2D pPosition)
 			{
 			    if (gyvd())
 			    {

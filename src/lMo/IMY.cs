@@ -4,7 +4,7 @@ using System.Linq;
 using Quaratia.DocumentModel.Objects;
 
 namespace lMo{
-	public partial class IMY : cSr.hSI{
+	public partial class IMY : cSr.DiagramMode{
 		private readonly Dictionary<Guid, List<tMk.YMN>> hotZonesByObject;
 		private readonly rVz.qVm changedHandlers;
 		private IMY.eWW interaction;
@@ -131,7 +131,7 @@ namespace lMo{
 
 		internal bool IsConnectorMode{
 			get{
-				if (jSk.kSN.Connector(byil())){
+				if (jSk.DiagramModeExtMethods.Connector(byil())){
 					return true;
 				}
 				return Editor.nMLj();
@@ -143,7 +143,7 @@ namespace lMo{
 				if (IsConnectorMode){
 					return drawingConnector;
 				}
-				else if (jSk.kSN.EditConnectorPoints(byil())){
+				else if (jSk.DiagramModeExtMethods.EditConnectorPoints(byil())){
 					return editedConnector;
 				} else{
 					return null;
@@ -166,7 +166,7 @@ namespace lMo{
 		
 		public IEnumerable<IMY.PW1> VisibleConnectorPointHotZones{
 			get{
-				return GS2.gS9.Visible<IMY.PW1>(Wgh.zgc.ATu5<IMY.PW1>(HotZones));
+				return GS2.ZoneExtensions.Visible<IMY.PW1>(Wgh.zgc.ATu5<IMY.PW1>(HotZones));
 			}
 		}
 		
@@ -192,7 +192,7 @@ namespace lMo{
 		/// </summary>
 		private void UpdateConnectorPointHotZones(){
 			List<IMY.PW1> hotZones = Wgh.zgc.ITqD<IMY.PW1>(ConnectorPointHotZones);
-			if(!IsConnectorMode && !jSk.kSN.EditConnectorPoints(byil())){
+			if(!IsConnectorMode && !jSk.DiagramModeExtMethods.EditConnectorPoints(byil())){
 				foreach(IMY.PW1 hotZone in hotZones){
 					hotZone.Update(null, default(KeyValuePair<Guid, ConnectorPoint>));
 				}
@@ -226,7 +226,7 @@ namespace lMo{
 			
 			// The whole-connector hot zone is only created or refreshed while editing connector
 			// points. Drawing mode stops after the point hot zones.
-			if(!jSk.kSN.EditConnectorPoints(byil())){
+			if(!jSk.DiagramModeExtMethods.EditConnectorPoints(byil())){
 				return;
 			}
 			if(this.connectorHotZone==null){
@@ -234,7 +234,7 @@ namespace lMo{
 				IMY.NW5 newHotZone = new IMY.NW5(this);
 				this.connectorHotZone=newHotZone;
 				owner.EyiR(newHotZone);
-			}else if(!Wgh.zgc.zT4Q<LSO.hS0>(HotZones, this.connectorHotZone)){
+			}else if(!Wgh.zgc.zT4Q<LSO.Zone>(HotZones, this.connectorHotZone)){
 				EyiR(this.connectorHotZone);
 			}
 			this.connectorHotZone.Update(ActiveConnector);

@@ -8,7 +8,7 @@ namespace lMo
     using acV;
     using bxT8;
     using cSr;
-    using cxuS;
+    using UxuM = global::Quaratia.SizeD;
     using EY8;
     using exQj;
     using fM3;
@@ -21,7 +21,7 @@ namespace lMo
     using OSi;
     using S2p;
     using tMk;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
     using YJv;
 
     public partial class ShapeEditor : Editor

@@ -19,9 +19,9 @@ namespace lNT
         public nCs.HCP YxR;
         private List<Object> columnValues;
         private readonly GIl.YIj settings;
-        private DVg.cVS columnsList;
+        private DVg.CheckItemList columnsList;
 
-        private DVg.cVS ColumnsList
+        private DVg.CheckItemList ColumnsList
         {
             get { return columnsList; }
             set { columnsList = value; }
@@ -58,7 +58,7 @@ namespace lNT
             showHeaderCheckBox.Aqvp(ControlSize.Small);
             showHeaderCheckBox.eqvX(new EventHandler(OnShowHeaderChanged));
 
-            sO9.ROR showHeaderCell = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+            sO9.UIBase showHeaderCell = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
             showHeaderCell.HorizontalAlignment = LayoutAlignment.Fit;
             showHeaderCell.VerticalAlignment = LayoutAlignment.Center;
             showHeaderCell.Content = showHeaderCheckBox;
@@ -67,7 +67,7 @@ namespace lNT
 
             eCr.MCy columnsLabel = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(28418)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 
-            DVg.cVS columns = new DVg.cVS();
+            DVg.CheckItemList columns = new DVg.CheckItemList();
             columns.eYL5(250d);
             columns.uYL4(130d);
             columns.iYUB(true);
@@ -75,7 +75,7 @@ namespace lNT
             columns.wwr(settings.Columns);
             ColumnsList = columns;
 
-            sO9.ROR columnsCell = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+            sO9.UIBase columnsCell = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
             columnsCell.VerticalAlignment = LayoutAlignment.Fit;
             columnsCell.HorizontalAlignment = LayoutAlignment.Fit;
             columnsCell.Content = ColumnsList;
@@ -83,7 +83,7 @@ namespace lNT
             cwp.AwM optionsPanel = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
             optionsPanel.NYxC(mEc.hEL.L7Nx);
 
-            HCN.ACe includeLabel = new HCN.ACe("");
+            HCN.UppercaseTextControl includeLabel = new HCN.UppercaseTextControl("");
             includeLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(28496));
             includeLabel.PYL2(new NrVy.prKz(0d, mEc.hEL.j7N9, 0d, 0d));
 
@@ -121,7 +121,7 @@ namespace lNT
             List<string> columnNames = new List<string>();
             // columnValues and the combo box names are filled in the same order, so a combo box
             // index also indexes columnValues in OnFilterColumnChanged.
-            foreach (jryD.VryI column in settings.Columns)
+            foreach (jryD.SelectableObject column in settings.Columns)
             {
                 columnValues.Add(column.ynqp());
                 columnNames.Add(column.PnqN());
@@ -154,14 +154,14 @@ namespace lNT
             filterTextBox.eYL5(120d);
             filterTextBox.uq8N(new EventHandler(OnFilterTextChanged));
 
-            sO9.ROR filterTextCell = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+            sO9.UIBase filterTextCell = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
             filterTextCell.VerticalAlignment = LayoutAlignment.Center;
             filterTextCell.HorizontalAlignment = LayoutAlignment.Near;
             filterTextCell.Content = filterTextBox;
 
             filterRow.LYU6(new Qw3.kwG[] { filterCheckBox, filterColumnComboBox, filterComparatorComboBox, filterTextCell });
 
-            HCN.ACe displayLabel = new HCN.ACe("");
+            HCN.UppercaseTextControl displayLabel = new HCN.UppercaseTextControl("");
             displayLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(28700));
             displayLabel.PYL2(new NrVy.prKz(0d, mEc.hEL.j7N9, 0d, 0d));
 
@@ -194,7 +194,7 @@ namespace lNT
             String interactionsText = jxr(AnnotationTableSpecialField.Interactions, !alternate);
             String widgetText = jxr(AnnotationTableSpecialField.WidgetText, !alternate);
             // The list argument must be an f21.o2L<Qw3.kwG>; anything else makes this cast throw.
-            foreach (Qw3.kwG item in ((f21.o2L<Qw3.kwG>)list).Items)
+            foreach (Qw3.kwG item in ((f21.ListWidget<Qw3.kwG>)list).Items)
             {
                 if (hUM.aUs.Y2qf(interactionsText) && item.Text == interactionsText)
                 {

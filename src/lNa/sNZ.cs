@@ -45,8 +45,8 @@ namespace lNa
         private List<YKi> viewButtons;
         private List<YKi> groupButtons;
         private qKD.WKI insertGroup;
-        private XKc previewButton;
-        private jKL.nKt shareButton;
+        private ToolbarCommandButton previewButton;
+        private jKL.RoundedCommandButton shareButton;
         public List<YKi> tmx;
         private readonly Dictionary<string, List<YKi>> dropdownItems = new Dictionary<string, List<YKi>>();
         private nWe.TWr overflowPopup;
@@ -246,7 +246,7 @@ namespace lNa
             zoomPanel = new AwM(false, 14, true);
             zoomPanel.PYL2(new NrVy.prKz(44, 0));
             c9d().ForEach(AddZoomButton);
-            sO9.ROR zoomHost = new sO9.ROR(LayoutAlignment.Left, LayoutAlignment.Center)
+            sO9.UIBase zoomHost = new sO9.UIBase(LayoutAlignment.Left, LayoutAlignment.Center)
             {
                 Content = zoomPanel
             };
@@ -375,17 +375,17 @@ namespace lNa
         {
             insertGroup = a;
         }
-        public XKc gmr() =>
+        public ToolbarCommandButton gmr() =>
         previewButton;
 
-        private void SetPreviewButton(XKc a)
+        private void SetPreviewButton(ToolbarCommandButton a)
         {
             previewButton = a;
         }
-        public jKL.nKt jmG() =>
+        public jKL.RoundedCommandButton jmG() =>
         shareButton;
 
-        private void SetShareButton(jKL.nKt a)
+        private void SetShareButton(jKL.RoundedCommandButton a)
         {
             shareButton = a;
         }
@@ -406,16 +406,16 @@ namespace lNa
             commandGroups.Add(L96());
             SetOrderButtons(new List<YKi>
             {
-                new XKc(Commands().BringToFront, true, true, true, null, 4),
-                new XKc(Commands().BringForward, false, true, true, null, 4),
-                new XKc(Commands().SendToBack, true, true, true, null, 4),
-                new XKc(Commands().SendBackward, false, true, true, null, 4)
+                new ToolbarCommandButton(Commands().BringToFront, true, true, true, null, 4),
+                new ToolbarCommandButton(Commands().BringForward, false, true, true, null, 4),
+                new ToolbarCommandButton(Commands().SendToBack, true, true, true, null, 4),
+                new ToolbarCommandButton(Commands().SendBackward, false, true, true, null, 4)
             });
             commandGroups.Add(v99());
             SetGroupButtons(new List<YKi>
             {
-                new XKc(Commands().Group, true, true, true, null, 4),
-                new XKc(Commands().Ungroup, true, true, true, null, 4)
+                new ToolbarCommandButton(Commands().Group, true, true, true, null, 4),
+                new ToolbarCommandButton(Commands().Ungroup, true, true, true, null, 4)
             });
             commandGroups.Add(F9N());
 
@@ -423,20 +423,20 @@ namespace lNa
             SetAlignMenu(new List<YKi> { alignDropdown });
             commandGroups.Add(v9Q());
 
-            XKc align1 = new XKc(Commands().hcfB(), false, true, true, null, 4);
+            ToolbarCommandButton align1 = new ToolbarCommandButton(Commands().hcfB(), false, true, true, null, 4);
             align1.oht(Commands().hcfB().xchs());
-            XKc align2 = new XKc(Commands().Hcf0(), false, true, true, null, 4);
+            ToolbarCommandButton align2 = new ToolbarCommandButton(Commands().Hcf0(), false, true, true, null, 4);
             align2.oht(Commands().Hcf0().xchs());
-            XKc align3 = new XKc(Commands().Jcft(), false, true, true, null, 4);
+            ToolbarCommandButton align3 = new ToolbarCommandButton(Commands().Jcft(), false, true, true, null, 4);
             align3.oht(Commands().Jcft().xchs());
             SetAlignButtons(new List<YKi> { align1, align2, align3 });
             commandGroups.Add(t9o());
 
-            XKc align4 = new XKc(Commands().QcTj(), false, true, true, null, 4);
+            ToolbarCommandButton align4 = new ToolbarCommandButton(Commands().QcTj(), false, true, true, null, 4);
             align4.oht(Commands().QcTj().xchs());
-            XKc align5 = new XKc(Commands().AlignWidgetsVertMiddle, false, true, true, null, 4);
+            ToolbarCommandButton align5 = new ToolbarCommandButton(Commands().AlignWidgetsVertMiddle, false, true, true, null, 4);
             align5.oht(Commands().AlignWidgetsVertMiddle.xchs());
-            XKc align6 = new XKc(Commands().KcTg(), false, true, true, null, 4);
+            ToolbarCommandButton align6 = new ToolbarCommandButton(Commands().KcTg(), false, true, true, null, 4);
             align6.oht(Commands().KcTg().xchs());
             SetMoreAlignButtons(new List<YKi> { align4, align5, align6 });
             commandGroups.Add(N9T());
@@ -448,9 +448,9 @@ namespace lNa
             SetDistributeMenu(new List<YKi> { distributeDropdown });
             commandGroups.Add(t9W());
 
-            XKc distribute1 = new XKc(Commands().IcTI(), false, true, true, null, 4);
+            ToolbarCommandButton distribute1 = new ToolbarCommandButton(Commands().IcTI(), false, true, true, null, 4);
             distribute1.oht(Commands().IcTI().xchs());
-            XKc distribute2 = new XKc(Commands().wcT1(), false, true, true, null, 4);
+            ToolbarCommandButton distribute2 = new ToolbarCommandButton(Commands().wcT1(), false, true, true, null, 4);
             distribute2.oht(Commands().wcT1().xchs());
             SetDistributeButtons(new List<YKi> { distribute1, distribute2 });
             commandGroups.Add(d9a());
@@ -458,8 +458,8 @@ namespace lNa
 
             SetLockButtons(new List<YKi>
             {
-                new XKc(Commands().LockObjects, false, true, true, null, 4),
-                new XKc(Commands().UnlockObjects, false, true, true, null, 4)
+                new ToolbarCommandButton(Commands().LockObjects, false, true, true, null, 4),
+                new ToolbarCommandButton(Commands().UnlockObjects, false, true, true, null, 4)
             });
             commandGroups.Add(n9D());
 
@@ -467,8 +467,8 @@ namespace lNa
             SetViewButtons(new List<YKi>
             {
                 viewDropdown,
-                new XKc(Commands().ToggleLeftToolboxes, false, true, true, null, 4),
-                new XKc(Commands().ToggleRightToolboxes, false, true, true, null, 4)
+                new ToolbarCommandButton(Commands().ToggleLeftToolboxes, false, true, true, null, 4),
+                new ToolbarCommandButton(Commands().ToggleRightToolboxes, false, true, true, null, 4)
             });
             commandGroups.Add(O9X());
             // Skipping the first entry drops the view dropdown itself, leaving the two toggle
@@ -478,13 +478,13 @@ namespace lNa
             SetZoomButtons(new List<YKi> { new rKl.sKj(client, Commands().ZoomList, fraD.xraI.qESJ(31074), true) });
             commandGroups.Add(c9d());
 
-            XKc preview = new XKc(Commands().PreviewPrototype, true, true, true, (xrnm.wrnp)(42d, 32d), 9);
+            ToolbarCommandButton preview = new ToolbarCommandButton(Commands().PreviewPrototype, true, true, true, (xrnm.wrnp)(42d, 32d), 9);
             preview.noM(fraD.xraI.qESJ(31086));
             SetPreviewButton(preview);
             gmr().yob.UYdA(brush => brush);
 
-            SetShareButton(new jKL.nKt(Commands().ValdeRo));
-            XKc specification = new XKc(Commands().Specification, false, true, true, null, 4);
+            SetShareButton(new jKL.RoundedCommandButton(Commands().ValdeRo));
+            ToolbarCommandButton specification = new ToolbarCommandButton(Commands().Specification, false, true, true, null, 4);
             specification.oht(DfF.nf1.i2JE(fraD.xraI.qESJ(31156)));
             // The account button from d9r must stay the last entry, because ReplaceAccountButton
             // always swaps out the last one.
@@ -492,7 +492,7 @@ namespace lNa
             {
                 gmr(),
                 jmG(),
-                new XKc(Commands().Prototype, false, true, true, null, 4),
+                new ToolbarCommandButton(Commands().Prototype, false, true, true, null, 4),
                 specification,
                 d9r(client, ControlContext.MainToolbar, 15)
             };
@@ -519,7 +519,7 @@ namespace lNa
             overflowPopup.cYRs(overflowButton);
 
             IEnumerable<YKi> shownButtons = jHD.G2Em<YKi>(jHD.D2EN<List<YKi>, YKi>(commandGroups, group => group, false), button => button.Kor());
-            List<XKc> list = new List<XKc>();
+            List<ToolbarCommandButton> list = new List<ToolbarCommandButton>();
             foreach (YKi btn in shownButtons)
             {
                 // A dropdown in the overflow is replaced by the items mapped to it in
@@ -549,7 +549,7 @@ namespace lNa
 
         private void AccountChanged(object a, T7w.F7W b)
         {
-            Rf4.hfE.K23c(string.Format(fraD.xraI.qESJ(31168), DateTime.Now, b.NqT2()?.ToString() ?? fraD.xraI.qESJ(31236)));
+            Rf4.Logger.K23c(string.Format(fraD.xraI.qESJ(31168), DateTime.Now, b.NqT2()?.ToString() ?? fraD.xraI.qESJ(31236)));
             // Both replacement paths take the same lock, so removing, disposing and adding the
             // account button never interleave.
             lock (this)
@@ -594,24 +594,24 @@ namespace lNa
             }
             if (user == null)
             {
-                return new eKO.HK7(DfF.nf1.i2JE(fraD.xraI.qESJ(31248)), ((doC.coO)a).KF3R().SignInValdeRo, CustomDrawType.Login, b, true, null);
+                return new eKO.AccountToolbarButton(DfF.nf1.i2JE(fraD.xraI.qESJ(31248)), ((doC.coO)a).KF3R().SignInValdeRo, CustomDrawType.Login, b, true, null);
             }
             // A sole entry with Dq4V() false also gets the sign-in button.
             if (jHD.Count((object)n7l.f7j.hqZa()) == 1 && !user.Dq4V())
             {
-                return new eKO.HK7(DfF.nf1.i2JE(fraD.xraI.qESJ(31248)), ((doC.coO)a).KF3R().SignInValdeRo, CustomDrawType.Login, b, true, null);
+                return new eKO.AccountToolbarButton(DfF.nf1.i2JE(fraD.xraI.qESJ(31248)), ((doC.coO)a).KF3R().SignInValdeRo, CustomDrawType.Login, b, true, null);
             }
             aKN.HKe avatar = new aKN.HKe(B76.u7H.tqy0(user.UserId), null, hOX.TOf.GqDN);
-            return new eKO.HK7(DfF.nf1.i2JE(fraD.xraI.qESJ(31266)), ((doC.coO)a).KF3R().SignInQuaratiaOptions, CustomDrawType.AccountOption, b, true, avatar);
+            return new eKO.AccountToolbarButton(DfF.nf1.i2JE(fraD.xraI.qESJ(31266)), ((doC.coO)a).KF3R().SignInQuaratiaOptions, CustomDrawType.AccountOption, b, true, avatar);
         }
 
         private List<YKi> CreatePointEditButtons()
         {
             List<YKi> list = new List<YKi>
             {
-                new XKc(Commands().GcaP(), false, true, true, null, 4),
-                new XKc(Commands().icaM(), false, true, true, null, 4),
-                new XKc(Commands().VectorEditMode, true, true, true, null, 4)
+                new ToolbarCommandButton(Commands().GcaP(), false, true, true, null, 4),
+                new ToolbarCommandButton(Commands().icaM(), false, true, true, null, 4),
+                new ToolbarCommandButton(Commands().VectorEditMode, true, true, true, null, 4)
             };
             modeButtons.AddRange(list);
             return list;
@@ -624,7 +624,7 @@ namespace lNa
             // The default selection item is entry 0 when Gei.deX.MIm is true, and entry 1
             // otherwise.
             YKw.PKW selectionDropdown = new YKw.PKW(client, Commands().UcPD(), text, a, true, true, false, jHD.S21S<irkI>(Commands().UcPD(), Gei.deX.MIm ? 0 : 1).Name);
-            XKc connector = new XKc(Commands().ConnectorMode, true, true, true, null, 4);
+            ToolbarCommandButton connector = new ToolbarCommandButton(Commands().ConnectorMode, true, true, true, null, 4);
             connector.oht(DfF.nf1.i2JE(fraD.xraI.qESJ(31306)));
             modeButtons.Add(selectionDropdown);
             modeButtons.Add(connector);
@@ -659,7 +659,7 @@ namespace lNa
                 true,
                 "");
 
-            XKc text = new XKc(Commands().AcPl(), true, true, true, null, 4);
+            ToolbarCommandButton text = new ToolbarCommandButton(Commands().AcPl(), true, true, true, null, 4);
             string formsKey = fraD.xraI.qESJ(31356);
             string formsLabel = DfF.nf1.i2JE(formsKey);
 
@@ -698,7 +698,7 @@ namespace lNa
                 true,
                 "");
 
-            XKc vector = new XKc(Commands().VectorMode, true, true, true, null, 4);
+            ToolbarCommandButton vector = new ToolbarCommandButton(Commands().VectorMode, true, true, true, null, 4);
 
             List<YKi> list = new List<YKi>
             {
@@ -989,8 +989,8 @@ namespace lNa
         {
             private readonly nWe.TWr popup;
             private readonly bool hasToggleButtons;
-            private readonly IEnumerable<XKc> buttons;
-            private XKc highlightedButton;
+            private readonly IEnumerable<ToolbarCommandButton> buttons;
+            private ToolbarCommandButton highlightedButton;
 
             private nWe.TWr Popup()
             {
@@ -1001,13 +1001,13 @@ namespace lNa
             /// Lays the buttons out in side-by-side columns of at most eight. An empty list builds
             /// no column.
             /// </summary>
-            public fZ4(nWe.TWr a, IEnumerable<XKc> b) : base(true, 0, true)
+            public fZ4(nWe.TWr a, IEnumerable<ToolbarCommandButton> b) : base(true, 0, true)
             {
                 Lraj.eraw.uYtZJ6();
                 Vertical = false;
                 NYxC(14);
                 popup = a;
-                buttons = jHD.c2ed<XKc>(b);
+                buttons = jHD.c2ed<ToolbarCommandButton>(b);
                 if (jHD.g21B(buttons))
                 {
                     return;
@@ -1027,7 +1027,7 @@ namespace lNa
                         take++;
                         remainder--;
                     }
-                    foreach (XKc button in jHD.Y2eX<XKc>(b, take))
+                    foreach (ToolbarCommandButton button in jHD.Y2eX<ToolbarCommandButton>(b, take))
                     {
                         column.lYUx(button, true);
                         // Toggle buttons (sFrE() true) leave the popup open when clicked; all
@@ -1041,7 +1041,7 @@ namespace lNa
                             button.yob.eYmH(ButtonClicked);
                         }
                     }
-                    b = jHD.b2ev<XKc>(b, take);
+                    b = jHD.b2ev<ToolbarCommandButton>(b, take);
                     columns--;
                     // The popup is as tall as its tallest column.
                     if (Height < column.Height + column.dYLO().Height)
@@ -1084,7 +1084,7 @@ namespace lNa
                 {
                     return;
                 }
-                XKc hovered = jHD.i2e2<XKc>(buttons, button => button.FYQh());
+                ToolbarCommandButton hovered = jHD.i2e2<ToolbarCommandButton>(buttons, button => button.FYQh());
                 if (hovered == null || ReferenceEquals(hovered, highlightedButton))
                 {
                     return;

@@ -6,7 +6,7 @@ using Quaratia.Platform.WindowlessControls;
 
 namespace lNsz
 {  
-    public class nNsp : WUWq.fUWM, mNja.ONjl
+    public class nNsp : WUWq.GridDefinition, mNja.ONjl
     {
         private KUQl.PUQK destinationPathBox;
         private oOIL.zOIq browseDestinationButton;
@@ -47,8 +47,8 @@ namespace lNsz
 
         private void InitializeComponent()
         {
-            bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
-            iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+            iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
             hOM0.wOMe outerStack = new hOM0.wOMe(true, 0, true, (IEnumerable<XOFN.YOFg>)null);
 
@@ -57,7 +57,7 @@ namespace lNsz
             hOM0.wOMe pathRow = new hOM0.wOMe(true, 0, true, (IEnumerable<XOFN.YOFg>)null);
             pathRow.IOM4(8);
             pathRow.Vertical = false;
-            pathRow.KO99(new BAW8.OAW4(0, hasSecondaryPath ? 0 : 5, 0, 0));
+            pathRow.KO99(new BAW8.BoundingBox(0, hasSecondaryPath ? 0 : 5, 0, 0));
             pathRow.nO94(!hasSecondaryPath);
 
             destinationPathBox = new KUQl.PUQK();
@@ -66,7 +66,7 @@ namespace lNsz
             destinationPathBox.FUv8(new EventHandler(OnDestinationPathChanged));
 
             browseDestinationButton = new VOVB.LOVi();
-            vUEa.oUEl browseButtonHost = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.OAW4)) {
+            vUEa.oUEl browseButtonHost = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.BoundingBox)) {
                 VerticalAlignment = LayoutAlignment.Far,
                 HorizontalAlignment = LayoutAlignment.Fit,
                 Content = browseDestinationButton
@@ -158,7 +158,7 @@ namespace lNsz
 
         private void AddSecondaryPathSection() {
             hOM0.wOMe preferencesStack = new hOM0.wOMe(true, 0, true, (IEnumerable<XOFN.YOFg>)null);
-            preferencesStack.KO99(new BAW8.OAW4(0, 20, 0, 0));
+            preferencesStack.KO99(new BAW8.BoundingBox(0, 20, 0, 0));
 
             nUd5.yUdP secondaryPathLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             secondaryPathLabel.BUmq(ControlSize.RegularTall);
@@ -167,7 +167,7 @@ namespace lNsz
             secondaryPathRow = new hOM0.wOMe(true, 0, true, (IEnumerable<XOFN.YOFg>)null);
             secondaryPathRow.IOM4(8);
             secondaryPathRow.Vertical = false;
-            secondaryPathRow.KO99(new BAW8.OAW4(0, 8, 0, 0));
+            secondaryPathRow.KO99(new BAW8.BoundingBox(0, 8, 0, 0));
             secondaryPathRow.nO94(false);
 
             secondaryPathBox = new KUQl.PUQK();
@@ -176,7 +176,7 @@ namespace lNsz
             secondaryPathBox.FUv8(new EventHandler(OnSecondaryPathChanged));
 
             browseSecondaryButton = new VOVB.LOVi();
-            vUEa.oUEl browseButtonHost = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.OAW4)) {
+            vUEa.oUEl browseButtonHost = new vUEa.oUEl(LayoutAlignment.Fit, LayoutAlignment.Fit, default(BAW8.BoundingBox)) {
                 VerticalAlignment = LayoutAlignment.Far,
                 HorizontalAlignment = LayoutAlignment.Fit,
                 Content = browseSecondaryButton
@@ -186,7 +186,7 @@ namespace lNsz
             useSecondaryPathCheck = new HUwh.IUwm("", ControlSize.Regular, true, false, false, true) {
                 Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(145624))
             };
-            useSecondaryPathCheck.KO99(new BAW8.OAW4(0, 10, 0, 0));
+            useSecondaryPathCheck.KO99(new BAW8.BoundingBox(0, 10, 0, 0));
             useSecondaryPathCheck.uUtw(new EventHandler(OnUseSecondaryPathChanged));
 
             secondaryPathRow.WOFX(new XOFN.YOFg[] { secondaryPathBox, browseButtonHost });
@@ -303,7 +303,7 @@ namespace lNsz
             SetTitle(settings.n1FD());
             // When the stored destination is rejected by gVXf, the box shows s1F6, the same value
             // the reset link restores.
-            destinationPathBox.Text = EVXj.NVXT.gVXf(settings.a1sA()) ? settings.s1F6() : settings.a1sA();
+            destinationPathBox.Text = EVXj.StringExtensions.IsNullOrEmpty(settings.a1sA()) ? settings.s1F6() : settings.a1sA();
             if (!hasSecondaryPath)
                 return;
             secondaryPathBox.Text = settings.x1s9();

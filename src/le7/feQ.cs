@@ -24,7 +24,7 @@ namespace le7
             {
                 case Quaratia.Platform.ShortcutFileType.TeamRp:
                     document = new qoX.Dop();
-                    VJc.FJB.oTLA(document, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, null);
+                    VJc.ProjectDocument.AddLibrary(document, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, null);
                     break;
                 case Quaratia.Platform.ShortcutFileType.TeamLib:
                     document = H72.E79.etTd(null);
@@ -59,7 +59,7 @@ namespace le7
         // Warn that the file is not a team project.
         private static void ShowNotATeamProject()
         {
-            nvU.jvX.dv3t(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.NotATeamProject, "", ""));
+            AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.NotATeamProject, "", ""));
         }
 
         // Execute commit of the requested values.
@@ -116,7 +116,7 @@ namespace le7
                     // the method returns false.
                     if (feQ.LyIL(client, conflictIds, out localIds, out purgeIds) == Quaratia.Platform.AxDialogResult.OK)
                     {
-                        OBr.ABI changes;
+                        OBr.ChangeSet changes;
                         teamController.DvmU(commitIds, out changes);
                         IEnumerable<System.Guid> source = changes.D0Vy();
                         // When changes are only being sent, packages marked by Q02s are kept as
@@ -145,7 +145,7 @@ namespace le7
                             {
                                 List<System.Guid> list = GetPackagesToCommit(client, teamController, changedIds);
                                 string revisionComment = teamController.TvmY(savedRevisionComment, releaseLocks, list, changes);
-                                ((N8U.n8X)operation).QtND(changedIds.Count + 3);
+                                ((N8U.TeamOperation)operation).SetStepCount(changedIds.Count + 3);
                                 teamController.Commit(list, revisionComment, changes, releaseLocks);
                             }
                             // Packages that had no changes are not committed, but their locks are
@@ -194,7 +194,7 @@ namespace le7
             // allIds is the union of the commit, local and purge sets without duplicates. The
             // dialog uses it for the full file list.
             IEnumerable<System.Guid> allIds = Wgh.zgc.OTqZ<System.Guid>(new Jr9.brh<System.Guid>(packageIds).JTOa(new Jr9.brh<System.Guid>(localIds)), new Jr9.brh<System.Guid>(purgeIds));
-            List<System.Guid> input = Wgh.zgc.ITqD<System.Guid>(FilterPackages(teamController, ((OBr.ABI)changes).D0Vy(), (vB3.EBV info) => releaseLocks ? info.R02i() : info.q02J() | info.Q02s()));
+            List<System.Guid> input = Wgh.zgc.ITqD<System.Guid>(FilterPackages(teamController, ((OBr.ChangeSet)changes).D0Vy(), (vB3.EBV info) => releaseLocks ? info.R02i() : info.q02J() | info.Q02s()));
             IEnumerable<vzf.wzO> fileInfo = GetFileInfos(allIds, ((Ppf.opO)client).rCA5());
             IEnumerable<vzf.wzO> fileInfo2 = GetFileInfos(purgeIds, ((Ppf.opO)client).rCA5());
             IEnumerable<vzf.wzO> fileInfo3 = GetFileInfos(localIds, ((Ppf.opO)client).rCA5());
@@ -202,7 +202,7 @@ namespace le7
             // The changed and unchanged split is made only when changes.U0Fl() is false and the
             // filtered change list is empty. Otherwise every requested package is treated as
             // changed.
-            if (!((OBr.ABI)changes).U0Fl() && Wgh.zgc.prs(input))
+            if (!((OBr.ChangeSet)changes).U0Fl() && Wgh.zgc.prs(input))
             {
                 foreach (vB3.EBV current in teamController.evWh(packageIds))
                 {
@@ -224,7 +224,7 @@ namespace le7
             }
             // Read-only means there is nothing to commit and changes.U0Fl() is false. In that case
             // the dialog gets no comment and is told it cannot edit one.
-            readOnly = (Wgh.zgc.prs(changedIds) && !((OBr.ABI)changes).U0Fl());
+            readOnly = (Wgh.zgc.prs(changedIds) && !((OBr.ChangeSet)changes).U0Fl());
             // When changes are only sent, the dialog is told the packages stay checked out.
             bool returnPackages = !releaseLocks;
             string revisionComment;
@@ -236,7 +236,7 @@ namespace le7
             {
                 revisionComment = null;
             }
-            R6E.t6h t6h = new R6E.t6h(revisionComment, returnPackages, !readOnly, fileInfo, fileInfo3, fileInfo2, fileInfo4, (OBr.ABI)changes);
+            R6E.t6h t6h = new R6E.t6h(revisionComment, returnPackages, !readOnly, fileInfo, fileInfo3, fileInfo2, fileInfo4, (OBr.ChangeSet)changes);
             Quaratia.Platform.AxDialogResult axDialogResult = t6h.Khp2();
             // After OK the comment is always saved. After a cancel it is saved only when the
             // dialog was editable, so a read-only dialog never wipes a draft comment.
@@ -296,7 +296,7 @@ namespace le7
         {
             // This runs lazily. The lookups happen when the caller enumerates the result, so they
             // see the document as it is at that moment.
-            VJc.FJB doc = (VJc.FJB)document;
+            VJc.ProjectDocument doc = (VJc.ProjectDocument)document;
             foreach (System.Guid current in pkgIds)
             {
                 // A package that Wm04 cannot find gives an entry here that is not filtered out.
@@ -310,7 +310,7 @@ namespace le7
             // VTIi and iTIP surround the whole operation. An exception thrown before the end skips
             // iTIP.
             d3M.d3i.VTIi();
-            N8U.n8X operation = (N8U.n8X)operationArg;
+            N8U.TeamOperation operation = (N8U.TeamOperation)operationArg;
             Ppf.opO client = operation.Client;
             qoX.Dop.Y9a teamController = client.PCAU().Team;
             // The provider lock from evme is held for the whole switch, so only one team operation
@@ -321,14 +321,14 @@ namespace le7
                 bool flag2 = false;
                 // flag and flag2 stay false unless the provider check runs. With LeaveToUser, OC6c
                 // sets them, apparently to "checked" and "usable" as used below.
-                if (operation.BtNo() == N8U.n8X.CheckProviderMode.LeaveToUser)
+                if (operation.GetCheckProviderMode() == N8U.TeamOperation.CheckProviderMode.LeaveToUser)
                 {
-                    operation.OC6c(client, out flag, out flag2, true);
+                    operation.CheckProvider(client, out flag, out flag2, true);
                 }
-                switch (operation.DtNe)
+                switch (operation.OperationType)
                 {
                     case Quaratia.Client.Operations.TeamOperationTypes.CheckIn:
-                        operation.Success = CommitPackages(client, operation.btNY, operation, true);
+                        operation.Success = CommitPackages(client, operation.TargetIds, operation, true);
                         break;
                     // The "all" variants build their package list from every file in the document
                     // and do not set operation.Success.
@@ -347,7 +347,7 @@ namespace le7
                             break;
                         }
                     case Quaratia.Client.Operations.TeamOperationTypes.SendChanges:
-                        operation.Success = CommitPackages(client, operation.btNY, operation, false);
+                        operation.Success = CommitPackages(client, operation.TargetIds, operation, false);
                         break;
                     case Quaratia.Client.Operations.TeamOperationTypes.SendAllChanges:
                         {
@@ -369,7 +369,7 @@ namespace le7
                         {
                             if (flag2)
                             {
-                                operation.Success = feQ.byI6(client, operation.btNY, flag);
+                                operation.Success = feQ.byI6(client, operation.TargetIds, flag);
                             }
                             else
                             {
@@ -378,7 +378,7 @@ namespace le7
                         }
                         else
                         {
-                            operation.Success = feQ.byI6(client, operation.btNY, flag);
+                            operation.Success = feQ.byI6(client, operation.TargetIds, flag);
                         }
                         break;
                     case Quaratia.Client.Operations.TeamOperationTypes.CheckOutAll:
@@ -395,12 +395,12 @@ namespace le7
                         {
                             teamController.nvsU();
                             teamController.SaveDesignDocument();
-                            operation.Success = teamController.gvmO(operation.btNY, out operation.gtNr, out operation.dtN6);
+                            operation.Success = teamController.gvmO(operation.TargetIds, out operation.RelatedIds, out operation.TargetItems);
                         }
                         break;
                     case Quaratia.Client.Operations.TeamOperationTypes.UpdateAll:
                         // Skip mode bypasses the provider check for UpdateAll.
-                        if (operation.BtNo() == N8U.n8X.CheckProviderMode.Skip || (flag & flag2))
+                        if (operation.GetCheckProviderMode() == N8U.TeamOperation.CheckProviderMode.Skip || (flag & flag2))
                         {
                             teamController.nvsU();
                             teamController.Xvma();
@@ -408,7 +408,7 @@ namespace le7
                         }
                         break;
                     case Quaratia.Client.Operations.TeamOperationTypes.UndoCheckout:
-                        operation.Success = UndoCheckout(client, operation.btNY);
+                        operation.Success = UndoCheckout(client, operation.TargetIds);
                         break;
                     case Quaratia.Client.Operations.TeamOperationTypes.UndoCheckoutAll:
                         {
@@ -509,7 +509,7 @@ namespace le7
                                     text = text + current2 + FxDB.bJku(77220);
                                 }
                             }
-                            nvU.jvX.dv3t(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.FilesCheckedOutByOthers, text, ""));
+                            AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.FilesCheckedOutByOthers, text, ""));
                         }
                         HandleLockedPackages(a, true, forceLockBreakPackages);
                         teamController.ovs6(false);
@@ -565,7 +565,7 @@ namespace le7
         {
             // Undo asks for confirmation first, and declining returns false without touching any
             // package.
-            if (!nvU.jvX.jvkA(hVv.VV2.DT1g(FxDB.bJku(200454)), null))
+            if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(FxDB.bJku(200454)), null))
             {
                 return false;
             }
@@ -622,7 +622,7 @@ namespace le7
                 }
                 if (flag)
                 {
-                    nvU.jvX.Sv3w(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.HaveConflicts, text, ""), hVv.VV2.DT1g(FxDB.bJku(200636)));
+                    AppRuntime.AppHost.ShowWarningMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.HaveConflicts, text, ""), hVv.VV2.DT1g(FxDB.bJku(200636)));
                 }
             }
         }
@@ -650,7 +650,7 @@ namespace le7
             // caller then goes on with the commit.
             if (flag)
             {
-                RRm.CRw cRw = new RRm.CRw(optionals);
+                RRm.RSelectableAdaptivePanel cRw = new RRm.RSelectableAdaptivePanel(optionals);
                 axDialogResult = cRw.Khp2();
                 // Null answers from the dialog become empty lists, so callers never get null.
                 c = (cRw.RMKk() ?? new List<System.Guid>());
@@ -695,7 +695,7 @@ namespace le7
             }
             if (flag)
             {
-                nRn.CRf dialog = new nRn.CRf(!showOwners, optionals);
+                nRn.RAdaptivePanel dialog = new nRn.RAdaptivePanel(!showOwners, optionals);
                 if (dialog.Khp2() == Quaratia.Platform.AxDialogResult.OK)
                 {
                     enumerable = (dialog.jMKM() ?? new List<System.Guid>());
@@ -758,7 +758,7 @@ namespace le7
                     {
                         Lv5.Lvg.Qv1M(b);
                     }
-                    nvU.jvX.Sv3w(serverError.Message, FxDB.bJku(200712));
+                    AppRuntime.AppHost.ShowWarningMessage(serverError.Message, FxDB.bJku(200712));
                     return;
                 }
                 details = hVv.VV2.IT1i(FxDB.bJku(200758), new object[]
@@ -787,7 +787,7 @@ namespace le7
             {
                 return;
             }
-            nvU.jvX.dv3t(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.FilesDeleted, text, ""));
+            AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.FilesDeleted, text, ""));
         }
 
         // Confirm overwrites by the user.
@@ -910,26 +910,26 @@ namespace le7
             // An existing file that is read-only is refused before any export work starts.
             if (file.Exists && Lv5.Lvg.kv1y(file))
             {
-                nvU.jvX.dv3t(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.ExportPathReadOnly, "", ""));
+                AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.ExportPathReadOnly, "", ""));
                 return null;
             }
 
-            N8U.n8X operation = new N8U.n8X();
+            N8U.TeamOperation operation = new N8U.TeamOperation();
             // Export skips the provider check, so it runs whatever the provider state is.
-            operation.KtN8(N8U.n8X.CheckProviderMode.Skip);
+            operation.SetCheckProviderMode(N8U.TeamOperation.CheckProviderMode.Skip);
             operation.File = client.PCAU();
-            operation.ftNZ(hVv.VV2.IT1i(FxDB.bJku(201198), new object[]
+            operation.SetStatusText(hVv.VV2.IT1i(FxDB.bJku(201198), new object[]
             {
                 fileTypeName
             }));
-            operation.dtN2(new EventHandler((sender, args) =>
+            operation.AddWorkHandler(new EventHandler((sender, args) =>
             {
                 // exportPath is set inside the callback. The method returns it only after TCsW has
                 // run the progress, and it stays null if the callback never runs.
                 exportPath = client.PCAU().Team.gvW0(shortCutId, revisionTag, saveDialog.FileName, fileType);
             }));
 
-            eZu.jZq progress = new eZu.jZq(null, false);
+            eZu.PasswordLinkWindow progress = new eZu.PasswordLinkWindow(null, false);
             progress.Uhje(false);
             progress.Chjp(operation);
             progress.AhjS(false);
@@ -977,7 +977,7 @@ namespace le7
                     (PUi.uUy.cTsN(item2) ? item2 : item),
                     currentVersion
                 });
-                if (nvU.jvX.jvkA(text, null))
+                if (AppRuntime.AppHost.AskYesQuestion(text, null))
                 {
                     // The provider must be usable before the upgrade. ReadOnly is refused here
                     // because allowReadOnly is false.
@@ -1009,7 +1009,7 @@ namespace le7
                     text += hVv.VV2.DT1g(FxDB.bJku(202112));
                     // The second confirmation is needed only when some package is listed by svWq.
                     // With none, the upgrade goes ahead without asking.
-                    if (flag && !nvU.jvX.jvkA(text, null))
+                    if (flag && !AppRuntime.AppHost.AskYesQuestion(text, null))
                     {
                         return false;
                     }
@@ -1053,16 +1053,16 @@ namespace le7
                     }
                     else
                     {
-                        nvU.jvX.dv3t(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.InReadonlyMode, "", ""));
+                        AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.InReadonlyMode, "", ""));
                         result = false;
                     }
                     break;
                 case Quaratia.Platform.Storage.RevisionTracking.RevisionProviderState.Offline:
-                    nvU.jvX.dv3t(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.ConnectionErrorOffline, (string)fileName, ""));
+                    AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.ConnectionErrorOffline, (string)fileName, ""));
                     result = false;
                     break;
                 case Quaratia.Platform.Storage.RevisionTracking.RevisionProviderState.PartiallyOnline:
-                    nvU.jvX.dv3t(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.SVNCannotFindTeamDirectory, (string)fileName, ""));
+                    AppRuntime.AppHost.ShowInformationMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.SVNCannotFindTeamDirectory, (string)fileName, ""));
                     result = false;
                     break;
                 // States not listed here are accepted without any message.
@@ -1094,7 +1094,7 @@ namespace le7
                         // The method returns with b still false.
                         if (stream == null || stream.Length == 0L)
                         {
-                            nvU.jvX.Sv3w(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.TeamDirectoryNotFound, teamController.cvWj().esSe().Shortcut, ""), null);
+                            AppRuntime.AppHost.ShowWarningMessage(MV9.OVE.nT3c(Quaratia.International.ValderoErrorType.TeamDirectoryNotFound, teamController.cvWj().esSe().Shortcut, ""), null);
                             return;
                         }
                         else
@@ -1104,7 +1104,7 @@ namespace le7
                             c = Ww8.rwa.Ks5d(stream, true, out responseStr, out sXF);
                             if (!c)
                             {
-                                nvU.jvX.Sv3w(responseStr, null);
+                                AppRuntime.AppHost.ShowWarningMessage(responseStr, null);
                             }
                         }
                     }
@@ -1182,7 +1182,7 @@ namespace le7
                 }
                 else
                 {
-                    nvU.jvX.dv3t(serverError.Message);
+                    AppRuntime.AppHost.ShowInformationMessage(serverError.Message);
                 }
                 return true;
             }

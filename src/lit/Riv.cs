@@ -41,7 +41,7 @@ namespace lit {
             textBox.qvzJ(new EventHandler(OnTextChanged));
             editButton.osDP(new EventHandler<C20.a2t>(OnEditClicked));
 
-            V0H.H0d caption = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel caption = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             caption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(185032));
 
             textRow.ks7M(new GnV.JnP[] { caption, editor });

@@ -3,7 +3,7 @@ using kxqu;
 using Oxq5;
 using Txq7;
 using VxA4;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using XxAm;
 using YUv;
 
@@ -19,8 +19,8 @@ namespace lxAT
     /// </summary>
     public class hxAG : HxAL
     {
-        internal rxAw jmD0;
-        internal rxAw bmDv;
+        internal OffsetCurve jmD0;
+        internal OffsetCurve bmDv;
 
         public hxAG()
         {
@@ -44,13 +44,13 @@ namespace lxAT
                 }
                 else
                 {
-                    double length = startDirection.SWMM();
+                    double length = startDirection.Length();
                     startDirection = startDirection / length;
                 }
 
                 // The head is drawn only when the anchor point is not flagged by vWMO. The second
                 // marker below is still attempted either way.
-                if (!startPoint.vWMO())
+                if (!startPoint.IsNaN())
                 {
                     ArrowStyle startStyle = G2e.a2K.SvR8(NmDN.fWDR);
                     // At the start the tangent is negated before it is passed to PmDE, while the
@@ -82,7 +82,7 @@ namespace lxAT
                     double secondInset = smDG(NmDN.fWDR, vmDc);
                     vxqL secondDirection;
                     vxqL secondPoint = GmDV(jmD0, secondInset, out secondDirection);
-                    if (!secondPoint.vWMO())
+                    if (!secondPoint.IsNaN())
                     {
                         FmDS.AddRange(PmDE(-secondDirection, secondPoint, startSecondStyle));
                     }
@@ -105,11 +105,11 @@ namespace lxAT
             }
             else
             {
-                double length = endDirection.SWMM();
+                double length = endDirection.Length();
                 endDirection = endDirection / length;
             }
 
-            if (!endPoint.vWMO())
+            if (!endPoint.IsNaN())
             {
                 ArrowStyle endStyle = G2e.a2K.SvR8(NmDN.fWDx);
                 FmDS.AddRange(PmDE(endDirection, endPoint, endStyle));
@@ -136,13 +136,13 @@ namespace lxAT
             double endSecondInset = smDG(NmDN.fWDx, vmDc);
             vxqL endSecondDirection;
             vxqL endSecondPoint = cmD5(bmDv, endSecondInset, out endSecondDirection);
-            if (!endSecondPoint.vWMO())
+            if (!endSecondPoint.IsNaN())
             {
                 FmDS.AddRange(PmDE(endSecondDirection, endSecondPoint, endSecondStyle));
             }
         }
 
-        private List<Axqg> BuildStartCircle(rxAw path, double diameter)
+        private List<Axqg> BuildStartCircle(OffsetCurve path, double diameter)
         {
             double num = 0;
             // The circle starts at the path's cmUK point, with a radius of half the diameter.
@@ -152,7 +152,7 @@ namespace lxAT
             // means nothing is added.
             path.hmUI = new List<uxqq> { curves1 };
             List<List<Axqg>> list = new List<List<Axqg>>();
-            List<rxAw> paths = new List<rxAw> { path };
+            List<OffsetCurve> paths = new List<OffsetCurve> { path };
             uxqq.DWtQ(paths, list, true);
             if (!list.Any<List<Axqg>>())
             {
@@ -165,10 +165,10 @@ namespace lxAT
         private static List<Axqg> BuildEndCircle(object path, double diameter)
         {
             double num = 0;
-            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, ((rxAw)path).gmUQ, diameter / 2.0, out num);
-            ((rxAw)path).hmUI = new List<uxqq> { curves1.MWtO() };
+            uxqq curves1 = uxqq.UWt4(0, 0.0, diameter, ((OffsetCurve)path).gmUQ, diameter / 2.0, out num);
+            ((OffsetCurve)path).hmUI = new List<uxqq> { curves1.MWtO() };
             List<List<Axqg>> list = new List<List<Axqg>>();
-            List<rxAw> paths = new List<rxAw> { (rxAw)path };
+            List<OffsetCurve> paths = new List<OffsetCurve> { (OffsetCurve)path };
             uxqq.DWtQ(paths, list, true);
             if (!list.Any<List<Axqg>>())
             {
@@ -182,15 +182,15 @@ namespace lxAT
         /// This trims outerWidth from both ends of the end path. It walks forward over xmUy(0) and
         /// backward over jmUT(0), which is the reverse of the pairing used in gmDh.
         /// </summary>
-        protected void DmDt(rxAw curvesIn, double outerWidth)
+        protected void DmDt(OffsetCurve curvesIn, double outerWidth)
         {
-            uxqQ curve = null;
+            OffsetSegment curve = null;
             Axqg refPoint = null;
-            IEnumerable<uxqQ> curves = curvesIn.xmUy(0);
+            IEnumerable<OffsetSegment> curves = curvesIn.xmUy(0);
             vxqL vector = FindPointFromStart(outerWidth, ref refPoint, ref curve, ref curves);
             // When the walk runs out of length before reaching outerWidth, every segment of the
             // walked sequence is reset, not split.
-            if (vector.vWMO())
+            if (vector.IsNaN())
             {
                 ResetSegments(curves);
             }
@@ -199,9 +199,9 @@ namespace lxAT
                 qxug.jxuU.PWq7(curves, 0, curve, vector, refPoint);
             }
 
-            List<uxqQ> backwardCurves = curvesIn.jmUT(0).ToList();
+            List<OffsetSegment> backwardCurves = curvesIn.jmUT(0).ToList();
             vector = FindPointFromEnd(outerWidth, ref refPoint, ref curve, ref backwardCurves);
-            if (vector.vWMO())
+            if (vector.IsNaN())
             {
                 ResetSegments(backwardCurves);
                 return;
@@ -209,13 +209,13 @@ namespace lxAT
             qxug.jxuU.vWqo(backwardCurves, 0, curve, vector, refPoint);
         }
 
-        protected void gmDh(rxAw curvesIn, double outerWidth)
+        protected void gmDh(OffsetCurve curvesIn, double outerWidth)
         {
-            uxqQ curve = null;
+            OffsetSegment curve = null;
             Axqg refPoint = null;
-            IEnumerable<uxqQ> curves = curvesIn.jmUT(0);
+            IEnumerable<OffsetSegment> curves = curvesIn.jmUT(0);
             vxqL vector = FindPointFromStart(outerWidth, ref refPoint, ref curve, ref curves);
-            if (vector.vWMO())
+            if (vector.IsNaN())
             {
                 ResetSegments(curves);
             }
@@ -224,9 +224,9 @@ namespace lxAT
                 qxug.jxuU.PWq7(curves, 0, curve, vector, refPoint);
             }
 
-            List<uxqQ> backwardCurves = curvesIn.xmUy(0).ToList();
+            List<OffsetSegment> backwardCurves = curvesIn.xmUy(0).ToList();
             vector = FindPointFromEnd(outerWidth, ref refPoint, ref curve, ref backwardCurves);
-            if (vector.vWMO())
+            if (vector.IsNaN())
             {
                 ResetSegments(backwardCurves);
                 return;
@@ -236,19 +236,19 @@ namespace lxAT
 
         /// <summary>
         /// For each segment this clears the first entries of mWt0 and PWtT and sets TWtv[0] to
-        /// vxqL.lWM1. The enumerator is disposed even if an exception is thrown.
+        /// vxqL.NaN. The enumerator is disposed even if an exception is thrown.
         /// </summary>
-        private void ResetSegments(IEnumerable<uxqQ> myEnu)
+        private void ResetSegments(IEnumerable<OffsetSegment> myEnu)
         {
-            IEnumerator<uxqQ> enumerator = myEnu.GetEnumerator();
+            IEnumerator<OffsetSegment> enumerator = myEnu.GetEnumerator();
             try
             {
                 while (enumerator.MoveNext())
                 {
-                    uxqQ current = enumerator.Current;
+                    OffsetSegment current = enumerator.Current;
                     current.mWt0[0] = null;
                     current.PWtT[0] = null;
-                    current.TWtv[0] = vxqL.lWM1;
+                    current.TWtv[0] = vxqL.NaN;
                 }
             }
             finally
@@ -263,12 +263,12 @@ namespace lxAT
         /// <summary>
         /// This subtracts segment lengths in order until the remaining length falls inside one
         /// piece, then returns the point at that fraction of the piece. If the total is shorter
-        /// than currLen, it returns vxqL.lWM1 and leaves the ref outputs unchanged.
+        /// than currLen, it returns vxqL.NaN and leaves the ref outputs unchanged.
         /// </summary>
-        private static vxqL FindPointFromStart(double currLen, ref Axqg refPoint, ref uxqQ foundSegment, ref IEnumerable<uxqQ> myEnu)
+        private static vxqL FindPointFromStart(double currLen, ref Axqg refPoint, ref OffsetSegment foundSegment, ref IEnumerable<OffsetSegment> myEnu)
         {
-            vxqL result = vxqL.lWM1;
-            foreach (uxqQ segment in myEnu)
+            vxqL result = vxqL.NaN;
+            foreach (OffsetSegment segment in myEnu)
             {
                 double length = segment.PWtT[0].Length();
                 if (length < currLen)
@@ -312,12 +312,12 @@ namespace lxAT
         /// checks the mWt0 piece before the PWtT piece. Its fraction counts from the far end, t = 1
         /// − remaining / length.
         /// </summary>
-        private static vxqL FindPointFromEnd(double currLen, ref Axqg refPoint, ref uxqQ foundSegment, ref List<uxqQ> myEnu)
+        private static vxqL FindPointFromEnd(double currLen, ref Axqg refPoint, ref OffsetSegment foundSegment, ref List<OffsetSegment> myEnu)
         {
-            vxqL result = vxqL.lWM1;
+            vxqL result = vxqL.NaN;
             for (int i = myEnu.Count - 1; i >= 0; i--)
             {
-                uxqQ segment = myEnu[i];
+                OffsetSegment segment = myEnu[i];
                 double length = segment.PWtT[0].Length();
                 if (segment.mWt0[0] != null)
                 {

@@ -1,5 +1,5 @@
 using System;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using gxqi;
 using Hg3;
 using Ix7j;
@@ -7,7 +7,7 @@ using M3A;
 using QxqT;
 using rvy;
 using tn0;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace lxqj
 {
@@ -69,7 +69,7 @@ namespace lxqj
             // Scale starts at 1 so that a new diagram is unzoomed.
             _scale = 1;
             Name = name;
-            RenderingContainer = context.lWJn();
+            RenderingContainer = context.ToRect();
             this.RaieLabel = raiseLabel;
             IsDisplayable = displayable;
             IsArchived = archived;

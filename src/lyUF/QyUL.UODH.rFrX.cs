@@ -7,7 +7,7 @@ namespace lyUF
     using oyUQ;
     using COnD;
     using uODH;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
 
     public static class QyUL
     {
@@ -101,7 +101,7 @@ namespace lyUF
             return (adaptiveViewSet != null) ? adaptiveViewSet.Id : Guid.Empty;
         }
 
-        public static iOnT.UOnH AdaptiveViewSet(
+        public static iOnT.AdaptiveViewSet AdaptiveViewSet(
             this object obj)
         {
             oyUQ.gyUo gyUo = obj.jyU9();
@@ -186,14 +186,14 @@ namespace lyUF
             object item,
             bool option = false)
         {
-            IEnumerable<eI6b.FI6j> selection = eIpl.GIpK.sIzG(eIpl.GIpK.JIzl(widgets, true, option, false, true, false, false, null));
+            IEnumerable<eI6b.FI6j> selection = eIpl.DiagramObjectExtensions.sIzG(eIpl.DiagramObjectExtensions.Descendants(widgets, true, option, false, true, false, false, null));
             var related = eVaz.mVap.DVkI<UO8i.zO8b>(eVaz.mVap.mVkR<eI6b.FI6j, UO8i.zO8b>(selection, (eI6b.FI6j obj) => obj.UI8e(), false));
             ((dArd.nArt)editor).WArh(eVaz.mVap.VVCV<UO8i.zO8b>(eVaz.mVap.gV7p<UO8i.zO8b>(related, new UO8i.zO8b[] { (UO8i.zO8b)item })));
         }
 
         public static COnD.eOn7 GetAdaptiveView(
             this object page,
-            lMNp.XMN2 winSize)
+            global::Geometry.Size2D winSize)
         {
             var adaptiveViewSet = page.AdaptiveViewSet();
             if (adaptiveViewSet == null)
@@ -204,7 +204,7 @@ namespace lyUF
             var defaultAdaptiveView = adaptiveViewSet.DefaultAdaptiveView;
             var defaultSize = MeasureViewSize(defaultAdaptiveView, page);
             COnD.eOn7 fittingView = null;
-            lMNp.XMN2 fittingSize = XMN2.OMcQ;
+            global::Geometry.Size2D fittingSize = Size2D.Zero;
             // Only width decides fit; height is ignored. The default view is the first candidate,
             // so it wins ties against later views of equal size.
             if (FitsWithin(defaultSize, winSize))
@@ -214,7 +214,7 @@ namespace lyUF
             }
 
             COnD.eOn7 coveringView = defaultAdaptiveView;
-            lMNp.XMN2 coveringSize = defaultSize;
+            global::Geometry.Size2D coveringSize = defaultSize;
             foreach (var view in adaptiveViewSet.AdaptiveViews)
             {
                 var size = MeasureViewSize(view, page);
@@ -238,7 +238,7 @@ namespace lyUF
             return fittingView ?? coveringView;
         }
 
-        private static XMN2 MeasureViewSize(
+        private static Size2D MeasureViewSize(
             object view,
             object page)
         {
@@ -273,8 +273,8 @@ namespace lyUF
         }
 
         private static bool IsLarger(
-            lMNp.XMN2 size,
-            lMNp.XMN2 other)
+            global::Geometry.Size2D size,
+            global::Geometry.Size2D other)
         {
             // Ranks by width first and breaks ties by the greater height.
             if (size.Width > other.Width)
@@ -291,8 +291,8 @@ namespace lyUF
         }
 
         private static bool IsSmaller(
-            lMNp.XMN2 size,
-            lMNp.XMN2 other)
+            global::Geometry.Size2D size,
+            global::Geometry.Size2D other)
         {
             // A zero or negative dimension is treated as 1000000, so unsized views lose every
             // "smaller" comparison. For example, 0×600 against 800×600 compares as 1000000 against
@@ -315,15 +315,15 @@ namespace lyUF
         }
 
         private static bool FitsWithin(
-            lMNp.XMN2 size,
-            lMNp.XMN2 winSize)
+            global::Geometry.Size2D size,
+            global::Geometry.Size2D winSize)
         {
             return winSize.Width >= size.Width;
         }
 
         private static bool CoversWidth(
-            lMNp.XMN2 size,
-            lMNp.XMN2 winSize)
+            global::Geometry.Size2D size,
+            global::Geometry.Size2D winSize)
         {
             // A width of 0 means unsized and is read as 1000000, so it covers any realistic
             // window.

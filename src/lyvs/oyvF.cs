@@ -1,15 +1,15 @@
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using SOWk;
 
 namespace lyvs
 {
     public class oyvF
     {
-        private readonly FOWa firstElement;
-        private readonly FOWa secondElement;
-        private readonly FOWa thirdElement;
-        private readonly FOWa fourthElement;
-        private readonly FOWa fifthElement;
+        private readonly CacheableImageSource firstElement;
+        private readonly CacheableImageSource secondElement;
+        private readonly CacheableImageSource thirdElement;
+        private readonly CacheableImageSource fourthElement;
+        private readonly CacheableImageSource fifthElement;
         private readonly pA5n model;
         private static oyvF instance;
 

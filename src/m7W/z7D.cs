@@ -1,7 +1,7 @@
 using System;
 using jxTc;
 using O7e;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using hVv;
 using uvO;
 using wxDc;

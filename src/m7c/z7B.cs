@@ -23,7 +23,7 @@ using cxCd;
 using QvZ;
 using Cvq;
 using MF2;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using xEr;
 using hVv;
 using pdN;
@@ -54,8 +54,8 @@ namespace m7c
         protected VxTl NtyN;
         protected VxTl NtyS;
         protected VxTl ktyn;
-        protected VJc.FJB BtyY;
-        protected V0H.H0d JtyU;
+        protected VJc.ProjectDocument BtyY;
+        protected V0H.TextLabel JtyU;
         private afH filterPopup;
         private NQI filterTree;
         private TeamPackageFilter packageFilter;
@@ -134,7 +134,7 @@ namespace m7c
 
         private H05 CreateToolbar()
         {
-            qtye = new gLg.yLU(new System.EventHandler<i2D<bool>>(LtyK), false, false, true, ControlSize.Regular, false)
+            qtye = new gLg.yLU(new System.EventHandler<ValueEventArgs<bool>>(LtyK), false, false, true, ControlSize.Regular, false)
             {
                 Visible = false
             };
@@ -184,7 +184,7 @@ namespace m7c
         {
             Client.dCAI(new System.EventHandler<L2v.n22>(OnClientChanged));
             tCDw().Client = Client;
-            Client.PCAU().X09V(new System.EventHandler<i2D<DocumentChangeAction>>(DocumentChanged));
+            Client.PCAU().X09V(new System.EventHandler<ValueEventArgs<DocumentChangeAction>>(DocumentChanged));
             SetPackageFilter(pdN.Yd3.TeamPackageFilter);
             // Built after the filter is loaded from settings so the popup tree opens on the saved
             // choice.
@@ -222,7 +222,7 @@ namespace m7c
             filterButton.Host.vsF2(filterPopup);
         }
 
-        private void OnEditCompleted(object sender, i2D<LcP> e)
+        private void OnEditCompleted(object sender, ValueEventArgs<LcP> e)
         {
             tCDw().cCDz();
             tCDw().Focus();
@@ -242,7 +242,7 @@ namespace m7c
         /// Outside a team project, or with no client, every item passes. Non-package items pass
         /// only under the All filter, so any narrower filter leaves only matching packages.
         /// </summary>
-        private bool MatchesFilter(tQX.VQp item)
+        private bool MatchesFilter(tQX.ElementBase item)
         {
             if (Client == null || !Client.PCAU().Team.FvBh())
                 return true;
@@ -318,7 +318,7 @@ namespace m7c
             togglingSearch = false;
         }
 
-        private void OnEditRequested(object sender, i2D<LcP> e)
+        private void OnEditRequested(object sender, ValueEventArgs<LcP> e)
         {
             // The open item is committed before the edit reaches the client, so it happens ahead
             // of the node's removal.
@@ -339,7 +339,7 @@ namespace m7c
             }
             // Only node deletions matter here; composite edits were already walked child by child
             // above, so a delete nested in a composite is still found.
-            if (!(edit is REI treeEdit) || treeEdit.Type != TreeEditType.DeleteNode)
+            if (!(edit is TreeEdit treeEdit) || treeEdit.Type != TreeEditType.DeleteNode)
             {
                 return;
             }
@@ -349,7 +349,7 @@ namespace m7c
                 // Vmsi() first. The open item is committed only when its id matches the node being
                 // deleted.
                 Guid openId = Client.cCAx() is qzn openObject ? openObject.WCEd() : Client.cCAx().Vmsi().WCEd();
-                if (openId == treeEdit.Kv0s().SCay(treeEdit.EditNode))
+                if (openId == treeEdit.Document.SCay(treeEdit.EditNode))
                 {
                     Client.CommitOuterObject(true);
                 }
@@ -384,7 +384,7 @@ namespace m7c
             tCDw().xH1();
         }
 
-        private void DocumentChanged(object sender, i2D<DocumentChangeAction> e)
+        private void DocumentChanged(object sender, ValueEventArgs<DocumentChangeAction> e)
         {
             // BtyY is null only before the first document; after that the handlers from the
             // previous document are detached before new ones are attached, so each event fires
@@ -408,12 +408,12 @@ namespace m7c
             filterButton.Visible = Client.PCAU().Team.FvBh();
         }
 
-        private void OnTreeItemUpdated(object sender, OYr.hYI e)
+        private void OnTreeItemUpdated(object sender, OYr.SiteTreeMapEventArgs e)
         {
             eza(EventArgs.Empty);
         }
 
-        private void OnTreeItemEvent(object sender, OYr.hYI e)
+        private void OnTreeItemEvent(object sender, OYr.SiteTreeMapEventArgs e)
         {
             eza(EventArgs.Empty);
         }

@@ -7,7 +7,7 @@ namespace m8C
     /// Runs the job body on a thread-pool worker and routes events, connection checks and error
     /// handling back through AClZ so base logic runs on the UI thread.
     /// </summary>
-    public class B8T : N8U.n8X
+    public class B8T : N8U.TeamOperation
     {
         public override void JC6U()
         {
@@ -24,12 +24,12 @@ namespace m8C
 
         protected override void VC6S(EventArgs e)
         {
-            nvU.jvX.Nv3v().AClZ(() => { BaseHandleFirstEvent(e); }, true);
+            AppRuntime.AppHost.Services.AClZ(() => { BaseHandleFirstEvent(e); }, true);
         }
 
         protected override void rC65(EventArgs e)
         {
-            nvU.jvX.Nv3v().AClZ(() => { BaseHandleSecondEvent(e); }, true);
+            AppRuntime.AppHost.Services.AClZ(() => { BaseHandleSecondEvent(e); }, true);
         }
 
         private void BaseHandleFirstEvent(EventArgs e)
@@ -49,7 +49,7 @@ namespace m8C
             // notification sees finished state.
             OtSV(true);
             htS9(false);
-            nvU.jvX.Nv3v().AClZ(NotifyCompletion, true);
+            AppRuntime.AppHost.Services.AClZ(NotifyCompletion, true);
         }
 
         private void NotifyCompletion()
@@ -57,7 +57,7 @@ namespace m8C
             UC6i(EventArgs.Empty);
         }
 
-        public override void OC6c(Ppf.opO client, out bool hasConnection, out bool canUseVersions, bool gettingAllChanges)
+        public override void CheckProvider(Ppf.opO client, out bool hasConnection, out bool canUseVersions, bool gettingAllChanges)
         {
             // The out values are captured inside the lambda and copied out after AClZ returns,
             // since out parameters cannot be used in a lambda.
@@ -70,7 +70,7 @@ namespace m8C
         {
             bool hasCon = false, canUseVers = false;
 
-            nvU.jvX.Nv3v().AClZ(() =>
+            AppRuntime.AppHost.Services.AClZ(() =>
             {
                 BaseCheckConnection(client, out hasCon, out canUseVers, gettingAllChanges);
             }, true);
@@ -80,15 +80,15 @@ namespace m8C
 
         private void BaseCheckConnection(Ppf.opO client, out bool hasConnection, out bool canUseVersions, bool gettingAllChanges)
         {
-            base.OC6c(client, out hasConnection, out canUseVersions, gettingAllChanges);
+            base.CheckProvider(client, out hasConnection, out canUseVersions, gettingAllChanges);
         }
 
-        protected override bool tC6a(Exception e, string address)
+        protected override bool HandleError(Exception e, string address)
         {
             bool handled = false;
             // The result is read only after AClZ returns; this relies on the true argument making
             // the call wait for the delegate.
-            nvU.jvX.Nv3v().AClZ(() =>
+            AppRuntime.AppHost.Services.AClZ(() =>
             {
                 handled = BaseHandleError(e, address);
             }, true);
@@ -97,7 +97,7 @@ namespace m8C
 
         private bool BaseHandleError(Exception e, string address)
         {
-            return base.tC6a(e, address);
+            return base.HandleError(e, address);
         }
 
         /// <summary>

@@ -2,7 +2,7 @@ using System.Linq;
 
 namespace m8y
 {
-    public class N8b : o8I.K81
+    public class N8b : o8I.SynchronousOperation
     {
         private readonly qoX.Dop project;
         private double progressStep;
@@ -33,7 +33,7 @@ namespace m8y
             {
                 AdvanceProgress();
                 ftS8($"Object of type {info.rmhH()} is not handled");
-                nvU.jvX.Nv3v().VC6Y();
+                AppRuntime.AppHost.Services.VC6Y();
                 var variable = project.a0d8(info.PackageId, info.gmh8()) as yFn.SFf;
                 if (variable != null)
                 {

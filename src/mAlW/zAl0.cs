@@ -10,7 +10,7 @@ using KABK;
 using LVaf;
 using pVaY;
 using tVuE;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace mAlW
 {

@@ -10,9 +10,9 @@ namespace mLT
         private d01.H05 primaryButton;
         private d01.H05 secondaryButton;
         private P0y.H0b licenseeTextBox;
-        private V0H.H0d licenseeErrorLabel;
+        private V0H.TextLabel licenseeErrorLabel;
         private P0y.H0b keyTextBox;
-        private V0H.H0d keyErrorLabel;
+        private V0H.TextLabel keyErrorLabel;
         private Eff.wfO keyPanel;
         private Eff.wfO cloudPanel;
         private inW.lnD modeTabs;
@@ -43,7 +43,7 @@ namespace mLT
 
         private void OnLinkClicked(object sender, C20.a2t e)
         {
-            nvU.jvX.Nv3v().dClV(yV0.hVt.eT1U + wxDc.FxDB.bJku(105936));
+            AppRuntime.AppHost.Services.dClV(yV0.hVt.eT1U + wxDc.FxDB.bJku(105936));
         }
 
         private void OnModeChanged(object sender, EventArgs e)
@@ -63,7 +63,7 @@ namespace mLT
             Ts74(true, false);
         }
 
-        private void OnDialogClosing(object sender, h2J.C2k e)
+        private void OnDialogClosing(object sender, h2J.VariableEventArgs e)
         {
             // Closing by any route other than OK skips activation entirely.
             if (qhp5().uhja() != AxDialogResult.OK) return;
@@ -79,14 +79,14 @@ namespace mLT
 
             // The timer is only stopped and disposed when the close goes ahead. A cancelled close
             // keeps the dialog open, and live checking must keep working.
-            if (!e.Svgh())
+            if (!e.Value)
             {
                 checkTimer.Stop();
                 checkTimer.Dispose();
             }
         }
 
-        private void ActivateCloudLicense(h2J.C2k e)
+        private void ActivateCloudLicense(h2J.VariableEventArgs e)
         {
             bool isLoggedIn = Dhkf.JsRw() && lhkb().HvQv();
 
@@ -105,14 +105,14 @@ namespace mLT
             UpdateCloudStatus(true);
             // The close is cancelled unless the cloud licence is now active, so the user stays in
             // the dialog to see the status message.
-            e.FvgM(!dxAu.IxAq.zmbm());
+            e.Value = !dxAu.IxAq.zmbm();
             if (dxAu.IxAq.zmbm())
             {
                 ShowPopup(hVv.VV2.DT1g(wxDc.FxDB.bJku(118356)), hVv.VV2.DT1g(wxDc.FxDB.bJku(118392)), 350d);
             }
         }
 
-        private void ActivateKey(h2J.C2k e)
+        private void ActivateKey(h2J.VariableEventArgs e)
         {
             var stored = dxAu.IxAq.umbK();
             // If nothing has changed since the stored licence, closing accepts without
@@ -129,7 +129,7 @@ namespace mLT
             // so the shown errors stay visible.
             if (!CheckLicenseKey(out serial, true, true))
             {
-                e.FvgM(true);
+                e.Value = true;
                 return;
             }
 
@@ -195,8 +195,8 @@ namespace mLT
                         // This clears the stored state before writing the new licence data. The
                         // order matters, because clearing afterwards would discard the data just
                         // saved.
-                        ets.Rvz.VvV3(false);
-                        ets.Rvz.QvVm(licenseData);
+                        ets.AppSettings.VvV3(false);
+                        ets.AppSettings.QvVm(licenseData);
                     }
 
                     dxAu.IxAq.JmCt(true, true);

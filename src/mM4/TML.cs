@@ -11,7 +11,7 @@ using Znm;
 
 namespace mM4
 {
-	public class TML : hSI
+	public class TML : DiagramMode
 	{
 		public TML(RMZ owner, PSU controller) : base(owner, true)
 		{
@@ -32,7 +32,7 @@ namespace mM4
 
 		public void hMcD()
 		{
-			foreach (hS0 hotZone in HotZones)
+			foreach (Zone hotZone in HotZones)
 			{
 				hotZone.Visible = false;
 			}
@@ -40,7 +40,7 @@ namespace mM4
 
 		private void ShowHotZones()
 		{
-			foreach (hS0 hotZone in HotZones)
+			foreach (Zone hotZone in HotZones)
 			{
 				hotZone.Visible = true;
 			}

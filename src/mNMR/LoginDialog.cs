@@ -2,11 +2,11 @@ using System;
 using AIVB;
 using hr2a;
 using TNOc;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 
 namespace mNMR
 {
-    public class LoginDialog : KNON
+    public class LoginDialog : DialogControl
     {
         private bool busy;
         private bool remember;
@@ -35,13 +35,13 @@ namespace mNMR
         {
             if (!expanded)
             {
-                this.wNOB(new XMN2(150d, 100d));
-                this.GNOG(new XMN2(1000d, 100d));
+                this.wNOB(new Size2D(150d, 100d));
+                this.GNOG(new Size2D(1000d, 100d));
             }
             else
             {
-                this.wNOB(new XMN2(300d, 190d));
-                this.GNOG(new XMN2(1000d, 190d));
+                this.wNOB(new Size2D(300d, 190d));
+                this.GNOG(new Size2D(1000d, 190d));
             }
         }
 

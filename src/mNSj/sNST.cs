@@ -7,7 +7,7 @@ using hOM0;
 using HUwh;
 using iU02;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using nUd5;
 using oOIL;
 using pU1q;
@@ -27,7 +27,7 @@ namespace mNSj
   public class sNST: lNUB
   {
     HUwh.IUwm iconsCheckBox;
-    WUWq.fUWM iconsPanel;
+    WUWq.GridDefinition iconsPanel;
     oOIL.zOIq defaultIconsLink;
     oOIL.zOIq alternateIconsLink;
     hOM0.wOMe imagePickers;
@@ -40,22 +40,22 @@ namespace mNSj
     HUwh.IUwm extraOptionCheckBox;
     void InitializeControls()
     {
-      WUWq.fUWM layout = default;
+      WUWq.GridDefinition layout = default;
       hOM0.wOMe collapsedRow = default, expandedRow = default;
       nUd5.yUdP noteLabel = default;
-      WUWq.fUWM panel = default;
+      WUWq.GridDefinition panel = default;
       hOM0.wOMe presetRow = default;
-      layout = new WUWq.fUWM();
-      layout.bUWD(new iU02.OU0J[]{iU02.OU0J.VUWy,iU02.OU0J.VUWy,iU02.OU0J.VUWy});
-      layout.iUWR(new iU02.OU0J[]{iU02.OU0J.PUWI});
+      layout = new WUWq.GridDefinition();
+      layout.bUWD(new iU02.GridSize[]{iU02.GridSize.VUWy,iU02.GridSize.VUWy,iU02.GridSize.VUWy});
+      layout.iUWR(new iU02.GridSize[]{iU02.GridSize.PUWI});
       layout.pUWp(10);
       this.iconsCheckBox = new HUwh.IUwm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
       this.iconsCheckBox.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(177252));
-      panel = new WUWq.fUWM();
-      panel.bUWD(new iU02.OU0J[]{iU02.OU0J.VUWy,iU02.OU0J.VUWy});
-      panel.iUWR(new iU02.OU0J[]{iU02.OU0J.PUWI});
+      panel = new WUWq.GridDefinition();
+      panel.bUWD(new iU02.GridSize[]{iU02.GridSize.VUWy,iU02.GridSize.VUWy});
+      panel.iUWR(new iU02.GridSize[]{iU02.GridSize.PUWI});
       panel.pUWp(10);
-      panel.KO99(new BAW8.OAW4(20, 0, 0, 0));
+      panel.KO99(new BAW8.BoundingBox(20, 0, 0, 0));
       this.iconsPanel = panel;
       presetRow = new hOM0.wOMe(true, 0, true, null);
       presetRow.IOM4(10);
@@ -76,12 +76,12 @@ namespace mNSj
       collapsedRow.Vertical = false;
       collapsedRow.IOM4(10);
       this.collapsedImagePicker = new BUaS.PUaZ();
-      this.collapsedImagePicker.MUkO(new lMNp.XMN2(9, 9));
+      this.collapsedImagePicker.MUkO(new global::Geometry.Size2D(9, 9));
       this.collapsedImagePicker.dUaa(true);
       this.importCollapsedButton = new oOIL.zOIq();
       this.importCollapsedButton.UO9S(true);
       this.importCollapsedButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830));
-      this.importCollapsedButton.KO99(new BAW8.OAW4(5, 0, 0, 0));
+      this.importCollapsedButton.KO99(new BAW8.BoundingBox(5, 0, 0, 0));
       this.importCollapsedButton.GOLJ(OnImportCollapsedClick);
       this.clearCollapsedButton = new oOIL.zOIq();
       this.clearCollapsedButton.UO9S(true);
@@ -91,12 +91,12 @@ namespace mNSj
       expandedRow.Vertical = false;
       expandedRow.IOM4(10);
       this.expandedImagePicker = new BUaS.PUaZ();
-      this.expandedImagePicker.MUkO(new lMNp.XMN2(9, 9));
+      this.expandedImagePicker.MUkO(new global::Geometry.Size2D(9, 9));
       this.expandedImagePicker.dUaa(true);
       this.importExpandedButton = new oOIL.zOIq();
       this.importExpandedButton.UO9S(true);
       this.importExpandedButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92830));
-      this.importExpandedButton.KO99(new BAW8.OAW4(5, 0, 0, 0));
+      this.importExpandedButton.KO99(new BAW8.BoundingBox(5, 0, 0, 0));
       this.importExpandedButton.GOLJ(OnImportExpandedClick);
       this.clearExpandedButton = new oOIL.zOIq();
       this.clearExpandedButton.UO9S(true);
@@ -163,7 +163,7 @@ namespace mNSj
     {
       // A result without a value leaves the current image untouched, so cancelling the import
       // changes nothing.
-      System.Nullable<SOWk.FOWa> image = FcC7.kcCk.pcRM(false);
+      System.Nullable<SOWk.CacheableImageSource> image = FcC7.kcCk.pcRM(false);
       if (image.HasValue)
       {
         collapsedImagePicker.aUk9(image.Value);
@@ -173,12 +173,12 @@ namespace mNSj
     {
       // Clearing goes through the picker rather than the property, so the change handler still
       // runs and CollapsedImage follows.
-      collapsedImagePicker.aUk9(SOWk.FOWa.oOXu);
+      collapsedImagePicker.aUk9(SOWk.CacheableImageSource.oOXu);
     }
     void OnImportExpandedClick(object sender, b14t.c14w args)
     {
       // As with the collapsed icon, an empty result keeps the existing expanded image.
-      System.Nullable<SOWk.FOWa> image = FcC7.kcCk.pcRM(false);
+      System.Nullable<SOWk.CacheableImageSource> image = FcC7.kcCk.pcRM(false);
       if (image.HasValue)
       {
         expandedImagePicker.aUk9(image.Value);
@@ -186,7 +186,7 @@ namespace mNSj
     }
     void OnClearExpandedClick(object sender, b14t.c14w args)
     {
-      expandedImagePicker.aUk9(SOWk.FOWa.oOXu);
+      expandedImagePicker.aUk9(SOWk.CacheableImageSource.oOXu);
     }
     void OnDefaultIconsClick(object sender, b14t.c14w args)
     {
@@ -204,7 +204,7 @@ namespace mNSj
     /// <summary>
     /// Plain storage with no validation; the panel only assigns it from the collapsed picker.
     /// </summary>
-    public SOWk.FOWa CollapsedImage
+    public SOWk.CacheableImageSource CollapsedImage
     {
       get
       {
@@ -215,8 +215,8 @@ namespace mNSj
         this.collapsedImage = value;
       }
     }
-    SOWk.FOWa collapsedImage;
-    public SOWk.FOWa ExpandedImage
+    SOWk.CacheableImageSource collapsedImage;
+    public SOWk.CacheableImageSource ExpandedImage
     {
       get
       {
@@ -227,7 +227,7 @@ namespace mNSj
         this.expandedImage = value;
       }
     }
-    SOWk.FOWa expandedImage;
+    SOWk.CacheableImageSource expandedImage;
     /// <summary>
     /// Accessor pair for the icons flag; SNSe is called from the checkbox handler and KNSn seeds
     /// the checkbox at setup.

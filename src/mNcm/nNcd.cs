@@ -105,7 +105,7 @@ namespace mNcm
         /// <summary>
         /// Returns the styles this master uses
         /// </summary>
-        public IEnumerable<UPw.jPE> vNcW { get { return eVaz.mVap.qVk1<EVFi>(rNcG).Select(x => x.oVFE); } }
+        public IEnumerable<UPw.ColorFillSelector> vNcW { get { return eVaz.mVap.qVk1<EVFi>(rNcG).Select(x => x.oVFE); } }
 
         /// <summary>
         /// Creates the zVLk of the class children for this control

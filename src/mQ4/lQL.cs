@@ -98,7 +98,7 @@ namespace mQ4 {
 			base.OnPaint(a);
 			// The bounds are shifted by the vector (0, 2) before drawing, so the border line sits
 			// relative to the shifted top edge.
-			gxqi.Qxqy ctlBounds = asoC() - new Vxq4.vxqL(0, 2);
+			gxqi.Qxqy ctlBounds = asoC() - new global::Geometry.Vector2D(0, 2);
 			// With the separator shown, the line uses the popup border colour and runs from Y+1 to
 			// Y. Otherwise it is a flat line at Y. Both are inset by the same margin on each side.
 			if (f5h()) {
@@ -117,8 +117,8 @@ namespace mQ4 {
 					gxqi.Qxqy bounds = asoC();
 					bool collapsed = !zfX();
 					Quaratia.Platform.HeaderControlIndicatorType indicator = Quaratia.Platform.HeaderControlIndicatorType.DownArrow;
-					double scale = nvU.jvX.kv34().jvSp();
-					pxAF.gxAJ font = nvU.jvX.kv34().yvN3();
+					double scale = AppRuntime.AppHost.Assets.jvSp();
+					pxAF.gxAJ font = AppRuntime.AppHost.Assets.yvN3();
 					yxAb.GxAR textColor = norratra.HtN.avcn().MediumTextColor.Pm7S();
 					object tag = null;
 					Quaratia.Platform.ControlState state = controlState;

@@ -72,7 +72,7 @@ public class WQs : E0G.Q0q
 	[System.Runtime.CompilerServices.SpecialName]
 	public bool wOGn()
 	{
-		return Fill is FrbZ;
+		return Fill is Irba.RadialGradient;
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
@@ -139,7 +139,7 @@ public class WQs : E0G.Q0q
 		}
 		FO7k(Fill.Center, GradientPointType.Center, minStop);
 		FO7k(Fill.xnNh(), GradientPointType.Axis1, maxStop);
-		if (Fill is FrbZ radialFill)
+		if (Fill is Irba.RadialGradient radialFill)
 		{
 			FO7k(radialFill.sn0v(), GradientPointType.Axis2, null);
 		}
@@ -232,7 +232,7 @@ public class WQs : E0G.Q0q
 			WrVD fill;
 			if (wOGn())
 			{
-				fill = new FrbZ(new irxv.srxh[] { center, axis1, GetPointPosition(GradientPointType.Axis2) });
+				fill = new Irba.RadialGradient(new irxv.srxh[] { center, axis1, GetPointPosition(GradientPointType.Axis2) });
 			}
 			else
 			{
@@ -539,13 +539,13 @@ public class WQs : E0G.Q0q
 	private void InitializeRadialBounds()
 	{
 		LU5 transform = tOGk.qFWI();
-		FrbZ radialFill = Fill as FrbZ;
+		Irba.RadialGradient radialFill = Fill as Irba.RadialGradient;
 		irxv.srxh center = transform * radialFill.Center;
 		irxv.srxh axis1 = transform * radialFill.xnNh();
 		irxv.srxh axis2 = transform * radialFill.sn0v();
 		// When VrKa.HnUB succeeds, the fill's two axis points are written back in fill space,
 		// through the inverse transform.
-		bool flag = VrKa.HnUB(axis1 - center, axis2 - center, out var origin, out var height);
+		bool flag = RadialGradient.HnUB(axis1 - center, axis2 - center, out var origin, out var height);
 		irxv.srxh axisEnd = origin + center;
 		if (flag)
 		{

@@ -202,7 +202,7 @@ namespace mRL {
         /// </summary>
         public global::System.IDisposable G2tU() {
             global::System.Collections.Generic.List<global::System.ValueTuple<global::mRL.NRt, bool>> oldVals = new global::System.Collections.Generic.List<global::System.ValueTuple<global::mRL.NRt, bool>>();
-            foreach (global::FRF.sR1 obj in global::CRj.LRw.wgYo(this.DiagramObjects, false, true, true, true, false, true, null)) {
+            foreach (global::FRF.sR1 obj in global::CRj.LogicExtensions.Flattened(this.DiagramObjects, false, true, true, true, false, true, null)) {
                 global::Quaratia.DocumentModel.Objects.DynamicPanel panel = (obj as global::Quaratia.DocumentModel.Objects.DynamicPanel);
                 if ((panel != null)) {
                     foreach (global::jIK.zIN state in panel.PanelStates) {
@@ -451,14 +451,14 @@ namespace mRL {
         }
 
         public void X2tV(global::HrrX.Brrf context) {
-            foreach (global::FRF.sR1 obj in global::CRj.LRw.YgYd(global::CRj.LRw.wgYo(this.DiagramObjects, true, true, true, true, false, false, null))) {
+            foreach (global::FRF.sR1 obj in global::CRj.LogicExtensions.YgYd(global::CRj.LogicExtensions.Flattened(this.DiagramObjects, true, true, true, true, false, false, null))) {
                 obj.Xgj8(context);
             }
         }
 
         public void j2tD() {
             this.PageFragment.LgRM();
-            foreach (global::FRF.sR1 obj in global::CRj.LRw.YgYd(global::CRj.LRw.wgYo(this.DiagramObjects, true, true, true, true, false, false, null))) {
+            foreach (global::FRF.sR1 obj in global::CRj.LogicExtensions.YgYd(global::CRj.LogicExtensions.Flattened(this.DiagramObjects, true, true, true, true, false, false, null))) {
                 obj.Ogjt();
             }
         }
@@ -520,29 +520,29 @@ namespace mRL {
         }
 
         public global::System.Collections.Generic.IEnumerable<global::FRF.sR1> i2z8() {
-            return global::CRj.LRw.Placed(this.DiagramObjects);
+            return global::CRj.LogicExtensions.Placed(this.DiagramObjects);
         }
 
         public global::System.Collections.Generic.IEnumerable<global::FRF.sR1> u2tX() {
-            return global::CRj.LRw.pgY9(this.DiagramObjects, null, false);
+            return global::CRj.LogicExtensions.pgY9(this.DiagramObjects, null, false);
         }
 
         public global::DrxM.prxs Bounds {
             get {
-                return global::CRj.LRw.tgYr(this.i2z8());
+                return global::CRj.LogicExtensions.tgYr(this.i2z8());
             }
         }
 
         public global::DrxM.prxs H2tB(bool includeHidden) {
-            return global::CRj.LRw.ogYj(this.i2z8(), true, true, includeHidden, false, true);
+            return global::CRj.LogicExtensions.ogYj(this.i2z8(), true, true, includeHidden, false, true);
         }
 
         public global::DrxM.prxs f2tb(bool includeHidden = false) {
-            return global::CRj.LRw.EgY7(this.i2z8(), includeHidden);
+            return global::CRj.LogicExtensions.EgY7(this.i2z8(), includeHidden);
         }
 
         public global::System.Collections.Generic.IEnumerable<hRc> t2tN<hRc>(bool includeMasters, bool includePanels, bool includeRepeaters) where hRc : global::FRF.sR1 {
-            return global::FHt.jHD.S2Eh<hRc>(global::CRj.LRw.wgYo(this.DiagramObjects, false, includeMasters, includePanels, includeRepeaters, false, false, null));
+            return global::FHt.jHD.S2Eh<hRc>(global::CRj.LogicExtensions.Flattened(this.DiagramObjects, false, includeMasters, includePanels, includeRepeaters, false, false, null));
         }
 
         public virtual global::irxv.srxh LFbL() {
@@ -571,7 +571,7 @@ namespace mRL {
             if (global::FHt.jHD.F2en<global::FRF.sR1>(objects)) {
                 bool renderImage = true;
                 if ((global::l50.i5Q.YqR6(global::B7o.O78.Information.MFAA()) == false)) {
-                    global::DrxM.prxs bounds = global::CRj.LRw.tgYr(objects);
+                    global::DrxM.prxs bounds = global::CRj.LogicExtensions.tgYr(objects);
                     if (!(bounds.gc7Z() < 1000000D)) {
                         renderImage = false;
                     }
@@ -611,7 +611,7 @@ namespace mRL {
         public global::BrbP.Jrb4 l2tt(bool adaptive, global::System.Collections.Generic.IEnumerable<global::FRF.sR1> objects, global::System.Nullable<global::DrxM.prxs> bounds = default(global::System.Nullable<global::DrxM.prxs>)) {
             using (new global::OUX.PUf(new global::gHU.FHJ(this.ClearRenderSubset), null)) {
                 this.renderSubset = global::FHt.jHD.c2ed<global::FRF.sR1>(objects);
-                return this.f2zG(false, false, adaptive, false, (bounds.HasValue ? bounds.GetValueOrDefault() : global::CRj.LRw.tgYr(this.renderSubset)));
+                return this.f2zG(false, false, adaptive, false, (bounds.HasValue ? bounds.GetValueOrDefault() : global::CRj.LogicExtensions.tgYr(this.renderSubset)));
             }
         }
 
@@ -776,7 +776,7 @@ namespace mRL {
             global::E9l.U9j current = (this as global::E9l.U9j);
             while ((current != null)) {
                 if ((current.IFbu() != null)) {
-                    global::Yl3.BlG image = current.IFbu().Image;
+                    global::Yl3.ImageAsset image = current.IFbu().Image;
                     if ((image.IsEmpty() == false)) {
                         break;
                     }
@@ -813,7 +813,7 @@ namespace mRL {
             if ((style == null)) {
                 return;
             }
-            global::Yl3.BlG image = style.Image;
+            global::Yl3.ImageAsset image = style.Image;
             if ((image.IsEmpty() == false)) {
                 global::irxv.srxh offset = this.Fgr2();
                 using (global::lrVk.hrVA.vnvb(graphics, -offset, double.NaN, double.NaN)) {
@@ -858,9 +858,9 @@ namespace mRL {
             if (this.j2zw() && (this.Vgrq() == null) && (context.sgEV() == false) && (context.hgET() == false)) {
                 return;
             }
-            global::BGc.IGt<global::FRF.sR1> objects = global::FHt.jHD.I2eH<global::FRF.sR1>(global::CRj.LRw.ogYg(this.i2z8(), context.UgIt().gF5Z(), context));
+            global::BGc.IGt<global::FRF.sR1> objects = global::FHt.jHD.I2eH<global::FRF.sR1>(global::CRj.LogicExtensions.ogYg(this.i2z8(), context.UgIt().gF5Z(), context));
             if (this.j2zw() && (this.Vgrq() != null) && (context.sgEV() == false)) {
-                global::System.Collections.Generic.List<global::FRF.sR1> outsideLayer = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LRw.pgY1(objects, global::FHt.jHD.I2eH<global::FRF.sR1>(this.Vgrq().ObjectsDeep(true))));
+                global::System.Collections.Generic.List<global::FRF.sR1> outsideLayer = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LogicExtensions.pgY1(objects, global::FHt.jHD.I2eH<global::FRF.sR1>(this.Vgrq().ObjectsDeep(true))));
                 objects.Remove(outsideLayer);
             }
             this.a2zY(objects, context, drawAnnotations);
@@ -900,7 +900,7 @@ namespace mRL {
         /// selectedOnly is set. Nested levels are always drawn at zoom 1.
         /// </summary>
         public void b2zc(global::FRF.sR1 obj, global::lrbk.FrbA graphics, bool selectedOnly, bool recurse, bool includeHidden = false, double zoom = 1D) {
-            if (global::OXk.DXA.c2As) {
+            if (global::OXk.DebugSettings.c2As) {
                 return;
             }
             if (((selectedOnly == false) || obj.rgGm()) && global::Quaratia.Platform.Configuration.Configurations.Active.AllowAnnotations) {
@@ -943,7 +943,7 @@ namespace mRL {
         }
 
         protected virtual void OFbM() {
-            foreach (global::FRF.sR1 obj in global::CRj.LRw.wgYo(this.DiagramObjects, false, true, false, true, false, false, null)) {
+            foreach (global::FRF.sR1 obj in global::CRj.LogicExtensions.Flattened(this.DiagramObjects, false, true, false, true, false, false, null)) {
                 global::Quaratia.DocumentModel.Objects.Repeater repeater = (obj as global::Quaratia.DocumentModel.Objects.Repeater);
                 if ((repeater != null)) {
                     repeater.BaseDiagram.Og3V();
@@ -1293,10 +1293,10 @@ namespace mRL {
             if (this.skipLayerOrderRepair) {
                 return;
             }
-            global::System.Collections.Generic.List<global::FRF.sR1> layered = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LRw.jgYs(global::CRj.LRw.pgY9(this.DiagramObjects, null, false), true));
+            global::System.Collections.Generic.List<global::FRF.sR1> layered = global::FHt.jHD.c2ed<global::FRF.sR1>(global::CRj.LogicExtensions.jgYs(global::CRj.LogicExtensions.pgY9(this.DiagramObjects, null, false), true));
             // The order matters: fgYR works out the new sequence from DiagramObjects while the
             // layered objects are still in it. EgnF then removes the layered list.
-            this.DiagramObjects.bgYX(global::CRj.LRw.fgYR<global::FRF.sR1>(layered, this.DiagramObjects));
+            this.DiagramObjects.bgYX(global::CRj.LogicExtensions.fgYR<global::FRF.sR1>(layered, this.DiagramObjects));
             this.DiagramObjects.EgnF(layered);
         }
 
@@ -1313,7 +1313,7 @@ namespace mRL {
                 if ((layer != null)) {
                     if ((seenLayers.Contains(layer) == false)) {
                         global::System.Collections.Generic.List<global::FRF.sR1> members = global::FHt.jHD.c2ed<global::FRF.sR1>(layer.ObjectsDeep(false));
-                        if (global::CRj.LRw.lgY5(members, true)) {
+                        if (global::CRj.LogicExtensions.lgY5(members, true)) {
                             groups.Add(members);
                         }
                         seenLayers.Add(layer);

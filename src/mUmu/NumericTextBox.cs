@@ -12,8 +12,8 @@ namespace mUmu
 		private string placeholderText;
 		private double placeholderValue;
 		private string placeholderDisplayText;
-		private pIyO.UIyU textEditedHandlers;
-		private pIyO.UIyU valueSteppedHandlers;
+		private pIyO.SimpleWeakEvent textEditedHandlers;
+		private pIyO.SimpleWeakEvent valueSteppedHandlers;
 		private double minimum;
 		private double maximum;
 		private readonly int largeStepFactor;
@@ -66,7 +66,7 @@ namespace mUmu
 		{
 			if(!usePlaceholder) { return; }
 			SetPlaceholderEnabled(true);
-			if(!EVXj.NVXT.gVXf(placeholder)) { placeholderText = placeholder; }
+			if(!EVXj.StringExtensions.IsNullOrEmpty(placeholder)) { placeholderText = placeholder; }
 			Text = placeholderText;
 		}
 
@@ -135,7 +135,7 @@ namespace mUmu
 			Double result = GetMinimum();
 			// Empty text and placeholder text both read as 0 and reset rawValue to 0, after which
 			// 0 is clamped to the limits.
-			if(EVXj.NVXT.gVXf(text) || (GetPlaceholderEnabled() && text == placeholderText))
+			if(EVXj.StringExtensions.IsNullOrEmpty(text) || (GetPlaceholderEnabled() && text == placeholderText))
 			{
 				SetRawValue(0.0);
 				result = 0.0;
@@ -165,7 +165,7 @@ namespace mUmu
 
 		public void AddTextEdited( System.EventHandler handler)
 		{
-			if(textEditedHandlers == null) { textEditedHandlers = new pIyO.UIyU(); }
+			if(textEditedHandlers == null) { textEditedHandlers = new pIyO.SimpleWeakEvent(); }
 			textEditedHandlers.Add(handler, true);
 		}
 
@@ -178,12 +178,12 @@ namespace mUmu
 		protected void OnTextEdited()
 		{
 			if(textEditedHandlers == null) { return; }
-			textEditedHandlers.vIyi(this, System.EventArgs.Empty);
+			textEditedHandlers.Raise(this, System.EventArgs.Empty);
 		}
 
 		public void AddValueStepped(System.EventHandler handler)
 		{
-			if(valueSteppedHandlers == null) { valueSteppedHandlers = new pIyO.UIyU(); }
+			if(valueSteppedHandlers == null) { valueSteppedHandlers = new pIyO.SimpleWeakEvent(); }
 			valueSteppedHandlers.Add(handler, true);
 		}
 
@@ -196,7 +196,7 @@ namespace mUmu
 		protected void OnValueStepped()
 		{
 			if(valueSteppedHandlers == null) { return; }
-			valueSteppedHandlers.vIyi(this, System.EventArgs.Empty);
+			valueSteppedHandlers.Raise(this, System.EventArgs.Empty);
 		}
 
 		public Double GetMinimum () { return minimum;}
@@ -279,9 +279,9 @@ namespace mUmu
 				// Builds the text as it would be after the insertion replaces the current
 				// selection, so the check runs on the resulting value and not just on the typed
 				// characters.
-				String candidate = String.Concat(EVXj.NVXT.hVXD(Text, 0L, UUvg()),
+				String candidate = String.Concat(EVXj.StringExtensions.hVXD(Text, 0L, UUvg()),
 					input,
-					EVXj.NVXT.oVX7(Text, Math.Min( UUvg() + dUvc(), Text.Length )));
+					EVXj.StringExtensions.oVX7(Text, Math.Min( UUvg() + dUvc(), Text.Length )));
 				if(candidate == "") { }
 				else if(Base == 16)
 				{
@@ -421,16 +421,16 @@ namespace mUmu
 			spinButtons.X = wO9U().Right - spinButtons.Width;
 			if(pUfW() != null) { spinButtons.X -= pUfW().Width + 2; }
 			kUvB();
-			spinButtons.Size = new lMNp.XMN2(12, Height - 1);
+			spinButtons.Size = new global::Geometry.Size2D(12, Height - 1);
 			spinButtons.Y = Height - spinButtons.Size.Height - 1;
-			spinButtons.ButtonPadding = new BAW8.OAW4( 2, 3, 2, 3);
+			spinButtons.ButtonPadding = new BAW8.BoundingBox( 2, 3, 2, 3);
 		}
 
 		public void CommitText()
 		{
 			// With conditional commit on, text that fails the WVXv check is left as typed and is
 			// not reparsed.
-			if(GetConditionalCommit() && !EVXj.NVXT.WVXv(Text)) { return; }
+			if(GetConditionalCommit() && !EVXj.StringExtensions.IsNotNullOrEmpty(Text)) { return; }
 			// suppressTextEdited is set for the duration of the commit, so the Value assignment
 			// does not fire TextEdited for the box's own reformatting.
 			using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(SetSuppressTextEdited), suppressTextEdited))
@@ -585,7 +585,7 @@ namespace mUmu
 		private class SpinButtons : XOFN.YOFg
 		{
 			private readonly NumericTextBox owner;
-			public BAW8.OAW4 ButtonPadding;
+			public BAW8.BoundingBox ButtonPadding;
 			/// <summary>
 			/// Timer and repeat state are static, so only one spin button press repeats at a time
 			/// across all boxes; StartRepeat retargets it to the box that was pressed last.
@@ -644,34 +644,34 @@ namespace mUmu
 			public void Draw(xAkU.PAk1 graphics)
 			{
 				graphics.aFg7(gUig.yUir.zUBD().hL46().pABp(),
-					new QA5e.pA5n(GO90().X + 1,
+					new global::Geometry.Rect(GO90().X + 1,
 						GO90().Y + 1,
 						GO90().Width - 1,
 						GO90().Height / 2 - 2));
 				graphics.QFgk(gUig.yUir.zUBD().LL4z().pABp(),
-					AAfl.fAfK.DAfD(new QA5e.pA5n(GO90().X + 3,
+					AAfl.ShapePath.DAfD(new global::Geometry.Rect(GO90().X + 3,
 							GO90().Y + 3,
 							Width - 5,
 							Height / 2 - 7),
 						0));
 				graphics.aFg7(gUig.yUir.zUBD().hL46().pABp(),
-					new QA5e.pA5n(GO90().X + 1,
+					new global::Geometry.Rect(GO90().X + 1,
 						GO90().Y + GO90().Height / 2 + 2,
 						GO90().Width - 1,
 						GO90().Height / 2 - 2));
 				graphics.QFgk(gUig.yUir.zUBD().LL4z().pABp(),
-					AAfl.fAfK.DAfD(new QA5e.pA5n(GO90().X + 3,
+					AAfl.ShapePath.DAfD(new global::Geometry.Rect(GO90().X + 3,
 							GO90().IA4B() + 5,
 							Width - 5,
 							Height / 2 - 7),
 						-180));
 			}
 			
-			private Boolean IsInUpperHalf(xAPw.dAPE point)
+			private Boolean IsInUpperHalf(global::Quaratia.Geometry.Vector2D point)
 			{
 				// The rectangle is shifted up by half the height. A point counts as the upper half
 				// only when it falls inside that shifted area.
-				return (wO9U() - new lMNp.XMN2(0, Height / 2)).Contains(point);
+				return (wO9U() - new global::Geometry.Size2D(0, Height / 2)).Contains(point);
 			}
 
 			public override void DL04(q1JU.P1J1 args)

@@ -23,7 +23,7 @@ namespace mZ4 {
 		ctw.ltn pagesOpenViewOption;
 		ctw.ltn playerMinimizedViewOption;
 
-		void OnSettingsApplied( object sender, h2J.C2k e ) {
+		void OnSettingsApplied( object sender, h2J.VariableEventArgs e ) {
 			ApplySettings();
 		}
 
@@ -50,32 +50,32 @@ namespace mZ4 {
 			// Checked in a fixed order, so if more than one option reports Selected, the first
 			// match wins. If none is selected, the stored browser is left unchanged.
 			if ( defaultBrowserOption.Selected ) {
-				ets.Rvz.rvVj( Quaratia.Platform.Browser.Default );
+				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Default );
 			} else if ( internetExplorerOption.Selected ) {
-				ets.Rvz.rvVj( Quaratia.Platform.Browser.InternetExplorer );
+				ets.AppSettings.rvVj( Quaratia.Platform.Browser.InternetExplorer );
 			} else if ( firefoxOption.Selected ) {
-				ets.Rvz.rvVj( Quaratia.Platform.Browser.Firefox );
+				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Firefox );
 			} else if ( safariOption.Selected ) {
-				ets.Rvz.rvVj( Quaratia.Platform.Browser.Safari );
+				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Safari );
 			} else if ( chromeOption.Selected ) {
-				ets.Rvz.rvVj( Quaratia.Platform.Browser.Chrome );
+				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Chrome );
 			} else if ( edgeOption.Selected ) {
-				ets.Rvz.rvVj( Quaratia.Platform.Browser.Edge );
+				ets.AppSettings.rvVj( Quaratia.Platform.Browser.Edge );
 			}
 
 			// The same rule applies to the view: the first selected option wins, and with none
 			// selected the stored view is unchanged.
 			if ( defaultViewOption.Selected ) {
-				ets.Rvz.uv2w( Quaratia.Platform.PrototypeViewOptions.Default );
+				ets.AppSettings.uv2w( Quaratia.Platform.PrototypeViewOptions.Default );
 			} else if ( pagesOpenViewOption.Selected ) {
-				ets.Rvz.uv2w( Quaratia.Platform.PrototypeViewOptions.PagesOpen );
+				ets.AppSettings.uv2w( Quaratia.Platform.PrototypeViewOptions.PagesOpen );
 			} else if ( playerMinimizedViewOption.Selected ) {
-				ets.Rvz.uv2w( Quaratia.Platform.PrototypeViewOptions.PlayerMinimized );
+				ets.AppSettings.uv2w( Quaratia.Platform.PrototypeViewOptions.PlayerMinimized );
 			}
 		}
 
 		void OnManageLinkClicked( object sender, C20.a2t e ) {
-			Icq.Vc7 result;
+			Icq.SpecSettings result;
 			// The result from the out parameter is discarded. ConfigId is read at click time, so
 			// the link acts on whatever configuration is currently selected.
 			DHZ.nH4.rl3( Client, ConfigId, out result, true, null );
@@ -91,11 +91,11 @@ namespace mZ4 {
 
 			configStack = new VnM.jni( true, 0d, true, (IEnumerable<GnV.JnP>) null );
 
-			V0H.H0d configLabel = new V0H.H0d( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
+			V0H.TextLabel configLabel = new V0H.TextLabel( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
 			configLabel.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146084 ) );
 
 			d01.H05 configRow = new d01.H05();
-			configRow.XsoH( new QxQd.SxQx( 10d, 5d, 0d, 10d ) );
+			configRow.XsoH( new global::Quaratia.RectD( 10d, 5d, 0d, 10d ) );
 			configRow.eshP( 10d );
 			// Two columns, one for the selector and one for the manage link, in the order they are
 			// added to configRow.
@@ -110,7 +110,7 @@ namespace mZ4 {
 			manageLink.Link = true;
 			manageLink.Qs8T( true );
 			manageLink.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146168 ) );
-			manageLink.XsoH( new QxQd.SxQx( 0d, 0d, 10d, 0d ) );
+			manageLink.XsoH( new global::Quaratia.RectD( 0d, 0d, 10d, 0d ) );
 			manageLink.osDP( new EventHandler<C20.a2t>( OnManageLinkClicked ) );
 
 			optionsGroup = new R02.d09();
@@ -128,7 +128,7 @@ namespace mZ4 {
 			VnM.jni browserStack = new VnM.jni( true, 0d, true, (IEnumerable<GnV.JnP>) null );
 			browserStack.zsCZ( 5d );
 
-			V0H.H0d browserLabel = new V0H.H0d( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
+			V0H.TextLabel browserLabel = new V0H.TextLabel( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
 			browserLabel.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146212 ) );
 
 			defaultBrowserOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );
@@ -156,7 +156,7 @@ namespace mZ4 {
 			VnM.jni viewStack = new VnM.jni( true, 0d, true, (IEnumerable<GnV.JnP>) null );
 			viewStack.zsCZ( 5d );
 
-			V0H.H0d viewLabel = new V0H.H0d( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
+			V0H.TextLabel viewLabel = new V0H.TextLabel( "", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true );
 			viewLabel.Text = hVv.VV2.DT1g( wxDc.FxDB.bJku( 146230 ) );
 
 			defaultViewOption = new ctw.ltn( "", Quaratia.Platform.ControlSize.Regular, true, false, false, true );

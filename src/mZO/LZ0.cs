@@ -8,7 +8,7 @@ using wfu;
 using GnV;
 using H4h;
 using hVv;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using VxDz;
 using Fu0;
 using VJc;
@@ -62,7 +62,7 @@ namespace mZO
             jni includePanel = new jni(true, 0d, true, (IEnumerable<JnP>)null);
             includePanel.zsCZ(k4c.thXy);
 
-            a0A header = new a0A("");
+            UpperCaseTextControl header = new UpperCaseTextControl("");
             header.Text = VV2.DT1g("AxStr_337e1635b72a45409b70ef33401b4d2f");
 
             utm main = new utm("", ControlSize.Regular, true, false, false, true);
@@ -81,13 +81,13 @@ namespace mZO
             labelTextBox = labelText;
             labelTextBox.qvzJ(new EventHandler(OnLabelTextChanged));
 
-            ftY labelTextHost = new ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
+            JnPProvider labelTextHost = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             labelTextHost.VerticalAlignment = LayoutAlignment.Fit;
             labelTextHost.HorizontalAlignment = LayoutAlignment.Fit;
             labelTextHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
             labelTextHost.Content = labelTextBox;
 
-            a0A sectionHeader = new a0A("");
+            UpperCaseTextControl sectionHeader = new UpperCaseTextControl("");
             sectionHeader.Text = VV2.DT1g("AxStr_337e1635b72a45409b70ef33401b4d2f");
             sectionHeader.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
 
@@ -107,7 +107,7 @@ namespace mZO
             sectionLabelTextBox = sectionLabelText;
             sectionLabelTextBox.qvzJ(new EventHandler(OnSectionLabelTextChanged));
 
-            ftY sectionLabelTextHost = new ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
+            JnPProvider sectionLabelTextHost = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             sectionLabelTextHost.VerticalAlignment = LayoutAlignment.Fit;
             sectionLabelTextHost.HorizontalAlignment = LayoutAlignment.Fit;
             sectionLabelTextHost.XsoH(new SxQx(20d, 0d, 0d, 0d));
@@ -119,7 +119,7 @@ namespace mZO
             sectionDetailOption = sectionDetail;
             sectionDetailOption.Av6m(new EventHandler(OnSectionDetailOptionClick));
 
-            a0A extraHeader = new a0A("");
+            UpperCaseTextControl extraHeader = new UpperCaseTextControl("");
             extraHeader.Text = VV2.DT1g("AxStr_337e1635b72a45409b70ef33401b4d2f");
             extraHeader.XsoH(new SxQx(0d, k4c.lhXT, 0d, 0d));
 
@@ -155,7 +155,7 @@ namespace mZO
             treeScroller.Content = itemTree;
             treeScroller.oso8(cZR.YMwF);
 
-            ftY treeHost = new ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
+            JnPProvider treeHost = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             treeHost.VerticalAlignment = LayoutAlignment.Fit;
             treeHost.HorizontalAlignment = LayoutAlignment.Fit;
             treeHost.Padding = new SxQx(10d, 0d, 0d, 0d);
@@ -183,7 +183,7 @@ namespace mZO
 
             rootPanel.ks7M(new JnP[] { header, mainOption, optionsPanel, allItemsOption, treeHost, includePanel });
 
-            ftY content = new ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
+            JnPProvider content = new JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, new SxQx());
             content.VerticalAlignment = LayoutAlignment.FitCenter;
             content.HorizontalAlignment = LayoutAlignment.Fill;
             content.Padding = k4c.ehXM + new SxQx(-5d, 0d, 0d, 0d);
@@ -283,7 +283,7 @@ namespace mZO
 
         private void OnItemPickup(object sender, Pee e)
         {
-            VQp item = e.ayD2();
+            ElementBase item = e.ayD2();
 
             // A pick event can come without an item; the selection is still stored in that case.
             if (item != null)
@@ -304,9 +304,9 @@ namespace mZO
             StoreSelectedItems();
         }
 
-        private void ExpandParent(VQp item)
+        private void ExpandParent(ElementBase item)
         {
-            VQp parent = item.DCPw();
+            ElementBase parent = item.GetParent();
 
             // Ancestors of type Yut are skipped, and the walk goes on upward until it reaches some
             // other type.
@@ -367,8 +367,8 @@ namespace mZO
 
                 // The tree is filled from the current document's item source before the stored
                 // selection is applied, so the stored items have something to match.
-                itemTree.Rt8B((FJB)UMmo.uCEn());
-                itemTree.QCDk(((FJB)UMmo.uCEn()).wTz1());
+                itemTree.Rt8B((ProjectDocument)UMmo.uCEn());
+                itemTree.QCDk(((ProjectDocument)UMmo.uCEn()).wTz1());
                 itemTree.ot7t(bMm7.G0IN());
                 // The tree is disabled whenever all items are included, and also when this panel
                 // itself is disabled.

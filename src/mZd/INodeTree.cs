@@ -21,7 +21,7 @@ namespace mZd
         void FullRefresh(string selection = "");
         void NewFolder();
         Quaratia.Platform.AxDialogResult NewSubitem(object item);
-        void ScrollToSelection(h49.O4E node, Vxq4.vxqL offset);
-        Vxq4.vxqL GetNodeLocation(h49.O4E node);
+        void ScrollToSelection(h49.O4E node, global::Geometry.Vector2D offset);
+        global::Geometry.Vector2D GetNodeLocation(h49.O4E node);
     }
 }

@@ -1,10 +1,10 @@
 using System;
 using tVuE;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using f1JK;
 using iggh;
 using Dg9N;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using XOFN;
 using YOL6;
 
@@ -22,7 +22,7 @@ namespace mggS
         }
 
         /// <summary>
-        /// Rows with no control fall back to dAPE.HA5T. Every result is shifted 2 px up.
+        /// Rows with no control fall back to dAPE.Zero. Every result is shifted 2 px up.
         /// </summary>
         public virtual dAPE MLKV()
         {
@@ -41,7 +41,7 @@ namespace mggS
             }
             else
             {
-                result = dAPE.HA5T;
+                result = dAPE.Zero;
             }
             return result + new dAPE(0, -2);
         }

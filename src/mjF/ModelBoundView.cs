@@ -1,7 +1,7 @@
 namespace mjF
 {
     public abstract class ModelBoundView<TModel> : g0X.r0p
-       where TModel : H85.P8g
+       where TModel : H85.BackgroundOperation
     {
         private TModel model;
 

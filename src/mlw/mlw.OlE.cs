@@ -3,12 +3,12 @@ using System;
 namespace mlw
 {
     // mlw.OlE
-    public class OlE : WUWq.fUWM
+    public class OlE : WUWq.GridDefinition
     {
         private readonly qc4h.Dc4m _headerBar;
         private rVnT.aVnH _client;
         private XOFN.YOFg _content;
-        private TNOc.KNON _overflow;
+        private TNOc.DialogControl _overflow;
         private bool _skipPrompt;
 
         public OlE()
@@ -18,9 +18,9 @@ namespace mlw
             headerBar.EO9n(36d);
             _headerBar = headerBar;
             HookHeaderBar();
-            iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy });
             // Row heights: the first row is 36, matching the header bar height set above.
-            bUWD(new iU02.OU0J[] { iU02.OU0J.dU0z(36d, double.MinValue) });
+            bUWD(new iU02.GridSize[] { iU02.GridSize.Fixed(36d, double.MinValue) });
             vOFS(_headerBar, true);
         }
 
@@ -47,10 +47,10 @@ namespace mlw
             Client = null;
             Overflow = null;
             UnhookHeaderBar();
-            MIyr.CIyx.UIyN(this);
+            MIyr.MemoryCollector.SuppressFinalize(this);
         }
 
-        public TNOc.KNON Overflow
+        public TNOc.DialogControl Overflow
         {
             get => _overflow;
             set => _overflow = value;

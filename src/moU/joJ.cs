@@ -12,7 +12,7 @@ namespace moU
         {
             Lraj.eraw.uYtZJ6();
             joJ.openDialogs = new List<lE2.fEC>();
-            joJ.dialogForms = new rdm.ods<KEF.nE1, xou.Ao6>();
+            joJ.dialogForms = new rdm.ods<KEF.BlazorUCDialog, xou.Ao6>();
         }
 
         public joJ()
@@ -52,7 +52,7 @@ namespace moU
             {
                 return ShowStandardDialog(standard);
             }
-            KEF.nE1 dialog = dialogModel as KEF.nE1;
+            KEF.BlazorUCDialog dialog = dialogModel as KEF.BlazorUCDialog;
             if (dialog != null)
             {
                 return O2rB(dialog);
@@ -84,11 +84,11 @@ namespace moU
                 F.Focus();
                 return;
             }
-            if ((object)arTr.yrTy.Current.LIqH() == null)
+            if ((object)arTr.FormRunner.Current.getCurrentForm() == null)
             {
                 return;
             }
-            arTr.yrTy.Current.LIqH().Focus();
+            arTr.FormRunner.Current.getCurrentForm().Focus();
         }
 
         private static void OnFormActivated(object sender, object e)
@@ -96,7 +96,7 @@ namespace moU
             dialogForms.GetKeyFromValue((xou.Ao6)sender).G7Na(System.EventArgs.Empty);
         }
 
-        public void jFEA(KEF.nE1 dialog, irxv.srxh location)
+        public void jFEA(KEF.BlazorUCDialog dialog, irxv.srxh location)
         {
             xou.Ao6 F = dialogForms[dialog];
             if ((object)F == null)
@@ -106,7 +106,7 @@ namespace moU
             a2G.U2q.XYEO(F, location);
         }
 
-        public irxv.srxh LFER(KEF.nE1 dialog)
+        public irxv.srxh LFER(KEF.BlazorUCDialog dialog)
         {
             xou.Ao6 F = dialogForms[dialog];
             if ((object)F == null)
@@ -118,14 +118,14 @@ namespace moU
 
         private static void OnAcceptClicked(object sender, object e)
         {
-            dialogForms[(KEF.nE1)sender].DialogResult = DialogResult.OK;
+            dialogForms[(KEF.BlazorUCDialog)sender].DialogResult = DialogResult.OK;
         }
 
         private static void OnCancelClicked(object sender, object e)
         {
             // A modal form closes on its own once DialogResult is set, so Close is called only for
             // non-modal forms.
-            xou.Ao6 f = dialogForms[(KEF.nE1)sender];
+            xou.Ao6 f = dialogForms[(KEF.BlazorUCDialog)sender];
             f.DialogResult = DialogResult.Cancel;
             if (!f.Modal)
             {
@@ -142,7 +142,7 @@ namespace moU
         private static void OnFormClosing(object sender, object e)
         {
             xou.Ao6 F = (xou.Ao6)sender;
-            KEF.nE1 k = dialogForms.GetKeyFromValue(F);
+            KEF.BlazorUCDialog k = dialogForms.GetKeyFromValue(F);
 
             // Saves the closing window's bounds in unscaled units, divided by its ContentScale,
             // before the close handlers run, so the value is stored even when the close is
@@ -173,7 +173,7 @@ namespace moU
         private static void OnFormLoad(object sender, object e)
         {
             xou.Ao6 F = (xou.Ao6)sender;
-            KEF.nE1 k = dialogForms.GetKeyFromValue(F);
+            KEF.BlazorUCDialog k = dialogForms.GetKeyFromValue(F);
             if (k == null)
             {
                 return;
@@ -242,7 +242,7 @@ namespace moU
         private static Quaratia.Platform.AxDialogResult ShowProgressDialog(object dialogModel)
         {
             r4n.s4x progress = (r4n.s4x)dialogModel;
-            KEF.nE1 dialog = (KEF.nE1)dialogModel;
+            KEF.BlazorUCDialog dialog = (KEF.BlazorUCDialog)dialogModel;
 
             // A progress dialog whose g78F value is an sgH is only supported when shown modally;
             // the non-modal case throws.
@@ -252,7 +252,7 @@ namespace moU
             }
 
             RoG.eoq progDialog = new RoG.eoq();
-            progDialog.Owner = arTr.yrTy.Current.LIqH();
+            progDialog.Owner = arTr.FormRunner.Current.getCurrentForm();
             progDialog.u27c(false);
             progDialog.S27y(progress.M78y() ? ProgressBarStyle.Marquee : ProgressBarStyle.Continuous);
             progDialog.J27S(progress.g78F());
@@ -284,7 +284,7 @@ namespace moU
             WTw.mTW w = FindNonmodalDialog<WTw.mTW>();
             if ((object)w == null)
             {
-                KEF.nE1 settings = new KEF.nE1();
+                KEF.BlazorUCDialog settings = new KEF.BlazorUCDialog();
                 settings.I70d(false);
                 settings.u709(false);
                 w = new WTw.mTW(settings);
@@ -318,7 +318,7 @@ namespace moU
 
         public void cFEk()
         {
-            if (OXk.DXA.I2kc())
+            if (OXk.DebugSettings.I2kc())
             {
                 return;
             }
@@ -337,13 +337,13 @@ namespace moU
 
         private static readonly System.Collections.Generic.List<lE2.fEC> openDialogs;
 
-        private static readonly rdm.ods<KEF.nE1, xou.Ao6> dialogForms;
+        private static readonly rdm.ods<KEF.BlazorUCDialog, xou.Ao6> dialogForms;
 
         private static NonmodalDialog FindNonmodalDialog<NonmodalDialog>() where NonmodalDialog : mEc.hEL
         {
             // Takes the first open dialog whose K70F value is of the requested type, or null when
             // there is none.
-            KEF.nE1 dialog = FHt.jHD.i2e2<lE2.fEC>(joJ.openDialogs, new rHg.wHn<lE2.fEC>((lE2.fEC i) => i is KEF.nE1 && (i as KEF.nE1).K70F() is NonmodalDialog)) as KEF.nE1;
+            KEF.BlazorUCDialog dialog = FHt.jHD.i2e2<lE2.fEC>(joJ.openDialogs, new rHg.wHn<lE2.fEC>((lE2.fEC i) => i is KEF.BlazorUCDialog && (i as KEF.BlazorUCDialog).K70F() is NonmodalDialog)) as KEF.BlazorUCDialog;
             return dialog?.K70F() as NonmodalDialog;
         }
     }

@@ -75,12 +75,12 @@ namespace mrIi
 
             base.TL0Z();
 
-            List<iU02.OU0J> moveTypes = new List<iU02.OU0J>();
-            moveTypes.Add(iU02.OU0J.PUWI);
+            List<iU02.GridSize> moveTypes = new List<iU02.GridSize>();
+            moveTypes.Add(iU02.GridSize.PUWI);
             bUWD(moveTypes);
 
-            List<iU02.OU0J> treeTypes = new List<iU02.OU0J>();
-            treeTypes.Add(iU02.OU0J.PUWI);
+            List<iU02.GridSize> treeTypes = new List<iU02.GridSize>();
+            treeTypes.Add(iU02.GridSize.PUWI);
             iUWR(treeTypes);
 
             vOFS(jrI2, true);
@@ -377,7 +377,7 @@ namespace mrIi
                 return null;
             }
 
-            foreach (eI6b.FI6j widget in eIpl.GIpK.JIzl(diagram.DiagramObjects, true, true, false, true, false, false, null))
+            foreach (eI6b.FI6j widget in eIpl.DiagramObjectExtensions.Descendants(diagram.DiagramObjects, true, true, false, true, false, false, null))
             {
                 if (widget.bORZ() == id)
                 {
@@ -389,7 +389,7 @@ namespace mrIi
 
         private void SelectWidget(eI6b.FI6j widget)
         {
-            widget = qIpQ.bIpo.SIpf(widget, false);
+            widget = qIpQ.WidgetTreeExtensions.SIpf(widget, false);
             // Selects only when the widget differs from the current selection, so no redundant
             // selection change is raised.
             if (Client.nLeg() != widget)

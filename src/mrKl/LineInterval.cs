@@ -517,14 +517,14 @@ namespace mrKl
         /// <summary>
         /// Combines the interval's coordinate functions with the straight line through the given segment
         /// </summary>
-        private static pUC.gUO GetCrossingFunction(object o, object p)
+        private static pUC.Polynomial GetCrossingFunction(object o, object p)
         {
             // Slope of the segment; a vertical segment divides by zero and gives infinity.
             double tg = ((((vrx0.CrxQ)p).ucO7.Y - ((vrx0.CrxQ)p).UcOj.Y) / (((vrx0.CrxQ)p).ucO7.X - ((vrx0.CrxQ)p).UcOj.X));
             double b = ((vrx0.CrxQ)p).UcOj.Y - ((vrx0.CrxQ)p).UcOj.X * tg;
             // Builds y(t) - (tg * x(t) + b), whose roots are the parameters where the piece
             // crosses the line.
-            pUC.gUO shifted = (o as LineInterval).Line.fnDY.r2I9(tg).Plus(b);
+            pUC.Polynomial shifted = (o as LineInterval).Line.fnDY.r2I9(tg).Plus(b);
             return (o as LineInterval).Line.FnDn.y2Ix(shifted);
         }
 

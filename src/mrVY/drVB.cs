@@ -7,14 +7,14 @@ using ErVo;
 using FoP;
 using grNJ;
 using Jes;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using nVPO;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using Qn4;
 using RL0;
 using ROir;
 using sVPy;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using zeL;
 
@@ -66,7 +66,7 @@ namespace mrVY
         /// <param name="dockGroup">The dock group.</param>
         /// <param name="grid">The item to insert beside.</param>
         /// <param name="isRight">If set to <c>true</c> is right.</param>
-        public void MrV3(KrN8 dockGroup, YOFg grid, bool isRight)
+        public void MrV3(ToolBoxPanel dockGroup, YOFg grid, bool isRight)
         {
             // The neighbour is the item across the insertion point from the grid: after it for the
             // left side, before it for the right side.
@@ -115,7 +115,7 @@ namespace mrVY
                 return false;
             }
 
-            KrN8 dockGroup = sender as KrN8;
+            ToolBoxPanel dockGroup = sender as ToolBoxPanel;
             if (dockGroup != null)
             {
                 dockGroup.srNz(false);
@@ -162,7 +162,7 @@ namespace mrVY
 
                     // and note no render fill
                     vL0a(null);
-                    TrVw(pA5n.RA4K);
+                    TrVw(pA5n.Empty);
                 }
                 finally
                 {
@@ -174,7 +174,7 @@ namespace mrVY
 
             // A sender that is not a dock group is refused, but the highlight is still cleared.
             vL0a(null);
-            TrVw(pA5n.RA4K);
+            TrVw(pA5n.Empty);
             return false;
         }
 
@@ -188,29 +188,29 @@ namespace mrVY
         {
             // Only groups on the same side at or beyond the chosen column move; other sides keep
             // their numbers.
-            IEnumerable<erVh> source = eVaz.mVap.CVkx<erVh>(((CLe)container).xFb, l => l.grIs == dockStyle && l.Column >= containerColumn);
-            kVP1<lVPc<int, erVh>> groups;
+            IEnumerable<DataDocker> source = eVaz.mVap.CVkx<DataDocker>(((CLe)container).xFb, l => l.grIs == dockStyle && l.Column >= containerColumn);
+            kVP1<lVPc<int, DataDocker>> groups;
             if (source != null)
             {
-                IEnumerable<lVPc<int, erVh>> byColumn = eVaz.mVap.rV7O<erVh, int, erVh>(source, l => l.Column, l => l);
+                IEnumerable<lVPc<int, DataDocker>> byColumn = eVaz.mVap.rV7O<DataDocker, int, DataDocker>(source, l => l.Column, l => l);
                 // Columns are sorted so they are renumbered in order; groups that share a column
                 // keep sharing one.
-                groups = eVaz.mVap.vV7r<lVPc<int, erVh>, int>(byColumn, g => g.Key);
+                groups = eVaz.mVap.vV7r<lVPc<int, DataDocker>, int>(byColumn, g => g.Key);
             }
             else
             {
                 groups = null;
             }
 
-            if (eVaz.mVap.jV7v<lVPc<int, erVh>>(groups))
+            if (eVaz.mVap.jV7v<lVPc<int, DataDocker>>(groups))
             {
                 // Renumbering starts one past the chosen column, leaving it free: with column 2
                 // chosen, old columns 2, 3 and 5 become 3, 4 and 5.
                 int column = containerColumn;
-                foreach (lVPc<int, erVh> group in (IEnumerable<lVPc<int, erVh>>)groups)
+                foreach (lVPc<int, DataDocker> group in (IEnumerable<lVPc<int, DataDocker>>)groups)
                 {
                     column++;
-                    foreach (erVh dockItem in group.Group)
+                    foreach (DataDocker dockItem in group.Group)
                     {
                         dockItem.Column = column;
                     }
@@ -247,7 +247,7 @@ namespace mrVY
             {
                 // Widen the drop zone by 10 on each side so a thin zone stays easy to hit; a zone
                 // 4 wide at X=100 accepts points from X=90 to X=114.
-                pA5n fillBounds = new pA5n(fill.Location - new dAPE(10.0, 0.0), fill.Size + new XMN2(20.0, 0.0));
+                pA5n fillBounds = new pA5n(fill.Location - new dAPE(10.0, 0.0), fill.Size + new Size2D(20.0, 0.0));
                 if (fillBounds.Contains(point))
                 {
                     vL0a(fill);
@@ -271,7 +271,7 @@ namespace mrVY
                 if (childBounds.Contains(point))
                 {
                     vL0a(null);
-                    TrVw(pA5n.RA4K);
+                    TrVw(pA5n.Empty);
                     // The point is made relative to the child before it is passed on, so the child
                     // tests in its own coordinates.
                     Bo6 hit = ((Bo6)child).vL0K(point - child.GO90().Location);
@@ -292,7 +292,7 @@ namespace mrVY
             }
 
             vL0a(null);
-            TrVw(pA5n.RA4K);
+            TrVw(pA5n.Empty);
             return null;
         }
 

@@ -8,7 +8,7 @@ namespace mtr {
         private readonly bool hasHeader;
         private readonly double headerHeight;
         private qAoa.nAol headerFont;
-        private uABq.bABM headerColor;
+        private uABq.BrushBase headerColor;
         private XOFN.YOFg content;
         private bool moveAccessoryToContent;
         private XOFN.YOFg movableAccessory;
@@ -21,7 +21,7 @@ namespace mtr {
         private double indent;
         private double contentIndent;
         private bool collapsed;
-        private readonly pIyO.UIyU collapsedChanged;
+        private readonly pIyO.SimpleWeakEvent collapsedChanged;
         private bool alwaysExpanded;
         [System.Runtime.CompilerServices.SpecialName] 
         public Quaratia.Platform.HeaderControlIndicatorType GtM() {
@@ -37,7 +37,7 @@ namespace mtr {
         }
         public Jtx(string text, string collapsedSettingKey = null, bool defaultCollapsed = false, bool sizeHeaderToText = false, double height = -1d, bool headerFlag = false) {
             dLvA.DLvO.MTTr();
-            collapsedChanged = new pIyO.UIyU();
+            collapsedChanged = new pIyO.SimpleWeakEvent();
             YOL6.TOLR header = new YOL6.TOLR();
             header.jFry(headerFlag);
             At2 = header;
@@ -48,7 +48,7 @@ namespace mtr {
             bool initiallyCollapsed;
             // The stored state is read only when a settings key is given. Otherwise the default is
             // used.
-            if (EVXj.NVXT.WVXv(settingsKey)) {
+            if (EVXj.StringExtensions.IsNotNullOrEmpty(settingsKey)) {
                 initiallyCollapsed = Quaratia.Client.ClientSettings.kAG(collapsedSettingKey, defaultCollapsed);
             }
             else {
@@ -99,11 +99,11 @@ namespace mtr {
             }
         }
         [System.Runtime.CompilerServices.SpecialName] 
-        public uABq.bABM Oti() {
+        public uABq.BrushBase Oti() {
             return headerColor;
         }
         [System.Runtime.CompilerServices.SpecialName] 
-        public void atB(uABq.bABM value) {
+        public void atB(uABq.BrushBase value) {
             headerColor = value;
         }
         private void OnHeaderPaint(object sender, f1JK.i1Ju args) {
@@ -131,8 +131,8 @@ namespace mtr {
             if (headerText == null) {
                 headerText = "";
             }
-            QA5e.pA5n headerBounds = At2.GO90();
-            uABq.bABM textColor = Oti();
+            global::Geometry.Rect headerBounds = At2.GO90();
+            uABq.BrushBase textColor = Oti();
             // With no header color set, the theme's soft-contrast color is used.
             if (textColor == null) {
                 color = gUig.yUir.zUBD().SoftContrastUiColor;
@@ -142,7 +142,7 @@ namespace mtr {
             if (ftW()) {
                 xAkU.PAk1 accentGraphics = args.a1Jl();
                 color = KABK.fABu.OAtR();
-                uABq.bABM accentColor = color.pABp();
+                uABq.BrushBase accentColor = color.pABp();
                 // The accent is a 2-pixel-high strip drawn 3 pixels above the section's bottom
                 // edge.
                 accentGraphics.aFg7(accentColor, GO90().X, GO90().Bottom - 3d, GO90().Width, 2d);
@@ -165,7 +165,7 @@ namespace mtr {
         private void UpdateHeaderSize() {
             // Text is measured with a very large width limit so it is not wrapped. The header
             // width is two theme spacings plus the text width.
-            lMNp.XMN2 textSize = XOFN.YOFg.bOFb(Text, headerFont, 10000d, true);
+            global::Geometry.Size2D textSize = XOFN.YOFg.bOFb(Text, headerFont, 10000d, true);
             double height;
             if (sizeToText) {
                 height = textSize.Height;
@@ -173,7 +173,7 @@ namespace mtr {
             else {
                 height = GetHeaderHeight();
             }
-            At2.Size = new lMNp.XMN2(gUig.yUir.Current.TUGy() + gUig.yUir.Current.nUGU() + textSize.Width, height);
+            At2.Size = new global::Geometry.Size2D(gUig.yUir.Current.TUGy() + gUig.yUir.Current.nUGU() + textSize.Width, height);
         }
         private void OnHeaderMouseEvent(object sender, q1JU.P1J1 args) {
         }
@@ -232,7 +232,7 @@ namespace mtr {
             if (movableAccessory == null) {
                 return;
             }
-            lMNp.XMN2 oldSize = Size;
+            global::Geometry.Size2D oldSize = Size;
             if (tt6()) {
                 // Expanding: the accessory leaves the host and returns to the section's own
                 // children, so it shows in the header row again.
@@ -275,7 +275,7 @@ namespace mtr {
             // Width and position are set before the content is added. It sits at the content
             // indent, below the header, shifted down by its top margin.
             content.Width = Width - HtD() - content.WO9s().Right;
-            content.Location = new xAPw.dAPE(HtD(), At2.Bottom + content.WO9s().Top);
+            content.Location = new global::Quaratia.Geometry.Vector2D(HtD(), At2.Bottom + content.WO9s().Top);
             if (!collapsed) {
                 Height = content.Bottom + content.WO9s().Bottom;
             }
@@ -448,8 +448,8 @@ namespace mtr {
                 }
                 // Listeners are told only when the state really changed, and only then is the new
                 // state written under the settings key.
-                collapsedChanged.vIyi(this, System.EventArgs.Empty);
-                if (EVXj.NVXT.WVXv(settingsKey)) {
+                collapsedChanged.Raise(this, System.EventArgs.Empty);
+                if (EVXj.StringExtensions.IsNotNullOrEmpty(settingsKey)) {
                     Quaratia.Client.ClientSettings.VAE(settingsKey, collapsed);
                 }
             }
@@ -491,7 +491,7 @@ namespace mtr {
                 return;
             }
             if (xtF()) {
-                accessory.Location = new xAPw.dAPE(34d, At2.Top + (Height - accessory.Height / 2d) / 2d);
+                accessory.Location = new global::Quaratia.Geometry.Vector2D(34d, At2.Top + (Height - accessory.Height / 2d) / 2d);
                 return;
             }
             double left = Right - accessory.Width - uL0I();
@@ -504,7 +504,7 @@ namespace mtr {
             else {
                 areaHeight = Height;
             }
-            accessory.Location = new xAPw.dAPE(left, System.Math.Max(0d, At2.Top + (areaHeight - accessory.Height) / 2d));
+            accessory.Location = new global::Quaratia.Geometry.Vector2D(left, System.Math.Max(0d, At2.Top + (areaHeight - accessory.Height) / 2d));
         }
         [System.Runtime.CompilerServices.SpecialName] 
         protected virtual double uL0I() {

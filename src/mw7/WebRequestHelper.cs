@@ -11,7 +11,7 @@ namespace mw7
 	{
 		public static void Send(object url, Action<HttpWebRequest> handler, bool allowAfterCancelledLogin = true)
 		{
-			nvU.jvX.Information.NCn1((string)url);
+			AppRuntime.AppHost.Options.NCn1((string)url);
 			try
 			{
 				if (DvI.Yv1.ProxyEnabled)
@@ -85,7 +85,7 @@ namespace mw7
 				{
 					HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create((string)url);
 					httpWebRequest.ServicePoint.ConnectionLimit = 20;
-					httpWebRequest.Proxy = nvU.jvX.Information.HCnG(server);
+					httpWebRequest.Proxy = AppRuntime.AppHost.Options.HCnG(server);
 					httpWebRequest.Proxy.Credentials = new NetworkCredential(activeUser, activePassword);
 					WebRequestHelper.ApplyUserAgent(httpWebRequest);
 					handler.Invoke(httpWebRequest);
@@ -116,7 +116,7 @@ namespace mw7
 							}
 						}
 					}
-					else if (nvU.jvX.Information.wCns() == OS.Mac && !ex.Message.Contains("(407) Proxy authentication required") && !ex.Message.Contains("(407) Proxy Authentication Required"))
+					else if (AppRuntime.AppHost.Options.wCns() == OS.Mac && !ex.Message.Contains("(407) Proxy authentication required") && !ex.Message.Contains("(407) Proxy Authentication Required"))
 					{
 						// Logs at most two such errors per call so repeated retries don't flood
 						// the log.
@@ -139,7 +139,7 @@ namespace mw7
 						a3j.f3C.CTGz();
 						// The prompt runs through this callback; flag reports whether to retry
 						// with new or restored credentials.
-						nvU.jvX.Nv3v().AClZ(delegate()
+						AppRuntime.AppHost.Services.AClZ(delegate()
 						{
 							Cw6.NwZ login = new Cw6.NwZ();
 							login.pscC(realm);
@@ -186,7 +186,7 @@ namespace mw7
 				Configurations.ProductName(true, true),
 				iNq.lN7.PTbY,
 				CultureInfo.CurrentCulture,
-				nvU.jvX.Qv3D()
+				AppRuntime.AppHost.OperatingSystem
 			});
 		}
 

@@ -4,7 +4,7 @@ using BmV;
 using BxQ8;
 using bxAi;
 using bxAt;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using gx4U;
 using gxqi;
@@ -19,8 +19,8 @@ using OxLM;
 using PM6;
 using pxAF;
 using Qx74;
-using qU0;
-using QxQd;
+using pUt = global::Geometry.AffineTransform;
+using SxQx = global::Quaratia.RectD;
 using RUk;
 using rxAc;
 using SharpDX;
@@ -32,7 +32,7 @@ using TxA2;
 using txLv;
 using txLz;
 using Uxqk;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxDz;
 using Wgh;
 using wxDc;
@@ -52,7 +52,7 @@ using LineHeightOptions = Quaratia.Platform.RichTextServices.LineHeightOptions;
 
 namespace mxL9
 {
-	public class QxLE : jx7C, Yt6, IDisposable
+	public class QxLE : jx7C, INativeWrapper, IDisposable
 	{
 		public DeviceContext XBO9()
 		{
@@ -377,7 +377,7 @@ namespace mxL9
 			this.colorAdjustment = a;
 		}
 
-		public void yCxI(Jx7R a, vxqL b)
+		public void yCxI(IImage a, vxqL b)
 		{
 			this.yCxI(a, new Qxqy(b, a.Size), 1.0);
 		}
@@ -413,7 +413,7 @@ namespace mxL9
 			return result;
 		}
 
-		public void yCxI(Jx7R a, Qxqy b, double[][] c)
+		public void yCxI(IImage a, Qxqy b, double[][] c)
 		{
 			OxLm oxLm = (OxLm)a;
 			using (Effect effect = this.CreateColorMatrixEffect(c))
@@ -431,12 +431,12 @@ namespace mxL9
 				float scaleY;
 				using (Effect scaleEffect = this.CreateScaleEffect(b.Size, oxLm.Size * oxLm.hBaH(), out scaleX, out scaleY))
 				{
-					this.DrawScaledImage(oxLm, new Qxqy(vxqL.LWMP, a.Size), scaleX, scaleY, FxL2.wBR2(b.Location), scaleEffect, effect);
+					this.DrawScaledImage(oxLm, new Qxqy(vxqL.Zero, a.Size), scaleX, scaleY, FxL2.wBR2(b.Location), scaleEffect, effect);
 				}
 			}
 		}
 
-		public void yCxI(Jx7R a, Qxqy b, double c)
+		public void yCxI(IImage a, Qxqy b, double c)
 		{
 			if (gvv.bvCY(this, a, b, c, null))
 			{
@@ -477,12 +477,12 @@ namespace mxL9
 			}), null);
 		}
 
-		public void yCxI(Jx7R a, Qxqy b)
+		public void yCxI(IImage a, Qxqy b)
 		{
 			this.yCxI(a, b, 1.0);
 		}
 
-		public void yCxI(Jx7R a, Qxqy b, Qxqy c, double[][] d = null)
+		public void yCxI(IImage a, Qxqy b, Qxqy c, double[][] d = null)
 		{
 			OxLm oxLm = (OxLm)a;
 			Qxqy value = oxLm.TBaa(c);
@@ -606,7 +606,7 @@ namespace mxL9
 			this.XBO9().DrawBitmap(a, destinationRectangle, 1f, BitmapInterpolationMode.Linear);
 		}
 
-		public void yCxI(Jx7R a, double b, double c, double d, double e)
+		public void yCxI(IImage a, double b, double c, double d, double e)
 		{
 			this.yCxI(a, new Qxqy(b, c, d, e), 1.0);
 		}
@@ -655,7 +655,7 @@ namespace mxL9
 		/// deviation is the square root of half the radius. Example: a radius of 8 gives a
 		/// deviation of 2.
 		/// </summary>
-		public void nCx9(Qxqy a, List<FxAB> b, double c, uxqN d)
+		public void nCx9(Qxqy a, List<PathData> b, double c, uxqN d)
 		{
 			MxAy mxAy = new MxAy(d.Color);
 			QxLE.GlowRenderer glow = new QxLE.GlowRenderer();
@@ -707,7 +707,7 @@ namespace mxL9
 		{
 			vxqL a2;
 			vxqL b2;
-			FxAB.KmcD(b, c, a.Width, out a2, out b2);
+			PathData.KmcD(b, c, a.Width, out a2, out b2);
 			this.XBO9().DrawLine(FxL2.wBR2(a2), FxL2.wBR2(b2), d, (float)a.Width, e);
 		}
 
@@ -737,7 +737,7 @@ namespace mxL9
 			}
 		}
 
-		public void gBOk(zxA9 a, NxAU b, List<FxAB> c)
+		public void gBOk(zxA9 a, NxAU b, List<PathData> c)
 		{
 		}
 
@@ -764,21 +764,21 @@ namespace mxL9
 		/// <summary>
 		/// Applies the brush transform to the context. The returned matrix must be restored
 		/// afterwards. b carries the transform without translation, combined with the inverse of
-		/// a.yTJg/oTJ3 scaling, for geometry building.
+		/// a.OffsetX/oTJ3 scaling, for geometry building.
 		/// </summary>
 		private RawMatrix3x2 PushTransform(pUt a, out pUt b)
 		{
 			RawMatrix3x2 result = this.XBO9().Transform;
 			this.XBO9().Transform = (RawMatrix3x2)(FxL2.aBRU(a) * (Matrix3x2)this.XBO9().Transform);
 			pUt withoutOffset = a;
-			withoutOffset.QTJP(0.0);
-			withoutOffset.yTJ1(0.0);
-			pUt scaling = pUt.QTJy(a.yTJg(), a.oTJ3());
-			b = withoutOffset * scaling.zTJ0();
+			withoutOffset.SetOffsetX(0.0);
+			withoutOffset.SetOffsetY(0.0);
+			pUt scaling = pUt.Translation(a.OffsetX(), a.OffsetY());
+			b = withoutOffset * scaling.Invert();
 			return result;
 		}
 
-		public void hCyh(zxA9 a, List<FxAB> b)
+		public void hCyh(zxA9 a, List<PathData> b)
 		{
 			using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().zBuW()))
 			{
@@ -805,9 +805,9 @@ namespace mxL9
 			}
 		}
 
-		public void tCyd(zxA9 a, FxAB b)
+		public void tCyd(zxA9 a, PathData b)
 		{
-			this.hCyh(a, zgc.WTqS<FxAB>(b));
+			this.hCyh(a, zgc.WTqS<PathData>(b));
 		}
 
 		public void JCyH(zxA9 a, Qxqy b)
@@ -817,9 +817,9 @@ namespace mxL9
 
 		private void DrawRectangleOutline(zxA9 a, RawRectangleF b)
 		{
-			FxAB fxAB = new FxAB((SxQx?)null, BoxModel.BorderBox);
+			PathData fxAB = new PathData((SxQx?)null, BoxModel.BorderBox);
 			fxAB.VmNu(new SxQx(a.Width));
-			fxAB.Amce((SxqR)FxL2.jBR7(b));
+			fxAB.Amce((IPointQuad)FxL2.jBR7(b));
 			fxAB.gmcH();
 			this.tCyd(a, fxAB);
 		}
@@ -908,7 +908,7 @@ namespace mxL9
 			}
 		}
 
-		public void tCyO(GxAR a, List<FxAB> b)
+		public void tCyO(GxAR a, List<PathData> b)
 		{
 			using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().zBuW()))
 			{
@@ -928,9 +928,9 @@ namespace mxL9
 			}
 		}
 
-		public void gCy3(GxAR a, FxAB b)
+		public void gCy3(GxAR a, PathData b)
 		{
-			this.tCyO(a, zgc.WTqS<FxAB>(b));
+			this.tCyO(a, zgc.WTqS<PathData>(b));
 		}
 
 		public void tCym(GxAR a, Qxqy b)
@@ -940,14 +940,14 @@ namespace mxL9
 			{
 				if (transform.HasValue)
 				{
-					FxAB item = FxAB.EmcK(new vxqL[]
+					PathData item = PathData.EmcK(new vxqL[]
 					{
 						b.wChI(),
 						b.dCh9(),
 						b.QChL(),
 						b.LChf()
 					});
-					this.FillTransformed(transform.Value, zgc.WTqS<FxAB>(item), brush);
+					this.FillTransformed(transform.Value, zgc.WTqS<PathData>(item), brush);
 				}
 				else
 				{
@@ -964,7 +964,7 @@ namespace mxL9
 			}
 		}
 
-		private void FillTransformed(pUt a, IEnumerable<FxAB> b, Brush c)
+		private void FillTransformed(pUt a, IEnumerable<PathData> b, Brush c)
 		{
 			pUt adjusted;
 			RawMatrix3x2 transform = this.PushTransform(a, out adjusted);
@@ -1086,11 +1086,11 @@ namespace mxL9
 				}
 				using (BitmapBrush bitmapBrush = new BitmapBrush(this.XBO9(), bitmapRenderTarget.Bitmap))
 				{
-					FxAB item = new FxAB((SxqR)a);
+					PathData item = new PathData((IPointQuad)a);
 					item.gmcH();
 					using (PathGeometry pathGeometry = new PathGeometry(RxLi.TBJr().zBuW()))
 					{
-						FxL2.kBRp(pathGeometry, zgc.WTqS<FxAB>(item), null, true, null, FillMode.Winding);
+						FxL2.kBRp(pathGeometry, zgc.WTqS<PathData>(item), null, true, null, FillMode.Winding);
 						this.XBO9().FillGeometry(pathGeometry, bitmapBrush);
 					}
 				}
@@ -1253,16 +1253,16 @@ namespace mxL9
 			this.SetBaseTransform((Matrix3x2)source);
 		}
 
-		public void YCxZ(SxqR a, SxqR b)
+		public void YCxZ(IPointQuad a, IPointQuad b)
 		{
-			this.UCx7((IEnumerable<FxAB>)FxAB.vmcQ(a, b), CombineMode.Replace, false);
+			this.UCx7((IEnumerable<PathData>)PathData.vmcQ(a, b), CombineMode.Replace, false);
 		}
 
-		public void UCx7(IEnumerable<FxAB> a, CombineMode b, bool c)
+		public void UCx7(IEnumerable<PathData> a, CombineMode b, bool c)
 		{
 			QxLE qxLE = this;
 			QxLE.QxZT qxZT = new QxLE.QxZT();
-			qxZT.fBDR(zgc.vTqL<FxAB>(a));
+			qxZT.fBDR(zgc.vTqL<PathData>(a));
 			qxZT.Combine = b;
 			qxLE.PushClipLayer(qxZT, c);
 		}
@@ -1336,11 +1336,11 @@ namespace mxL9
 			}
 		}
 
-		public void UCx7(FxAB a, CombineMode b)
+		public void UCx7(PathData a, CombineMode b)
 		{
 			QxLE qxLE = this;
 			QxLE.QxZT item = new QxLE.QxZT();
-			item.fBDR(new FxAB[]
+			item.fBDR(new PathData[]
 			{
 				a
 			});
@@ -1374,12 +1374,12 @@ namespace mxL9
 			qxZT.Dispose();
 		}
 
-		public void bCxf(RmP a, Qxqy b, bool c)
+		public void bCxf(ImageAsset a, Qxqy b, bool c)
 		{
 			a.OsLh(this, b, 1.0, c);
 		}
 
-		public void hBO7(Jx7R a, UxuM b)
+		public void hBO7(IImage a, UxuM b)
 		{
 			bool cached;
 			Bitmap bitmap = ((OxLm)a).vBak(this.XBO9(), b, out cached);
@@ -1390,21 +1390,21 @@ namespace mxL9
 			}
 		}
 
-		public void jBOo(Jx7R a, Qxqy b)
+		public void jBOo(IImage a, Qxqy b)
 		{
 			this.LBO8(a, b, new Qxqy(0.0, 0.0, b.Size));
 		}
 
-		public void LBO8(Jx7R a, Qxqy b, Qxqy c)
+		public void LBO8(IImage a, Qxqy b, Qxqy c)
 		{
 			Bitmap bitmap = ((OxLm)a).bBag(this.XBO9(), b);
 			this.XBO9().DrawBitmap(bitmap, FxL2.hBRZ(c), 1f, BitmapInterpolationMode.Linear);
 		}
 
-		public void KBOd(Jx7R a, double b)
+		public void KBOd(IImage a, double b)
 		{
 			Bitmap bitmap = ((OxLm)a).eBaP(this.XBO9(), b);
-			Qxqy qxqy = SxqM.YWyU(new Qxqy(vxqL.LWMP, a.Size), b).BoundingRect;
+			Qxqy qxqy = SxqM.YWyU(new Qxqy(vxqL.Zero, a.Size), b).BoundingRect;
 			this.XBO9().DrawBitmap(bitmap, FxL2.hBRZ(new Qxqy(0.0, 0.0, qxqy.Width, qxqy.Height)), 1f, BitmapInterpolationMode.Linear);
 		}
 
@@ -1457,12 +1457,12 @@ namespace mxL9
 
 		public class QxZT : IDisposable
 		{
-			public FxAB[] GBDO()
+			public PathData[] GBDO()
 			{
 				return this.paths;
 			}
 
-			public void fBDR(FxAB[] a)
+			public void fBDR(PathData[] a)
 			{
 				this.paths = a;
 			}
@@ -1566,15 +1566,15 @@ namespace mxL9
 			static QxZT()
 			{
 				txDm.oWct5B();
-				QxLE.QxZT.EmptyPaths = new FxAB[0];
+				QxLE.QxZT.EmptyPaths = new PathData[0];
 				QxLE.QxZT.EmptyRects = new Qxqy[0];
 			}
 
-			private static readonly FxAB[] EmptyPaths;
+			private static readonly PathData[] EmptyPaths;
 
 			private static readonly Qxqy[] EmptyRects;
 
-			private FxAB[] paths;
+			private PathData[] paths;
 
 			private Qxqy[] rects;
 
@@ -1669,7 +1669,7 @@ namespace mxL9
 			private double blurDeviation;
 		}
 
-		private class SavedState : Nx7L, Yt6
+		private class SavedState : Nx7L, INativeWrapper
 		{
 			public int PBb8()
 			{

@@ -35,9 +35,9 @@ public class VxTl
 
     private VxTl parent;
 
-    private ox7b.Jx7R icon;
+    private ox7b.IImage icon;
 
-    private ox7b.Jx7R alternateIcon;
+    private ox7b.IImage alternateIcon;
 
     private static VxTl sharedInstance;
 
@@ -132,7 +132,7 @@ public class VxTl
         textChangedHandlers?.QTKX(this, e);
     }
 
-    public VxTl(jxTc.fxTB command = null, string text = null, ox7b.Jx7R icon = null)
+    public VxTl(jxTc.fxTB command = null, string text = null, ox7b.IImage icon = null)
     {
         VxDz.txDm.oWct5B();
         visible = true;
@@ -241,7 +241,7 @@ public class VxTl
         }
 
         var text = (string)comStrOrId;
-        var text2 = nvU.jvX.Ev3P().nCn0((oxTm.SxTw)shortcuts);
+        var text2 = AppRuntime.AppHost.SitePageFileLookup.nCn0((oxTm.SxTw)shortcuts);
         if (!string.IsNullOrEmpty(text2))
         {
             text = text + wxDc.FxDB.bJku(22062) + text2 + wxDc.FxDB.bJku(22070);
@@ -332,7 +332,7 @@ public class VxTl
         }
     }
 
-    public ox7b.Jx7R Icon
+    public ox7b.IImage Icon
     {
         get
         {
@@ -344,7 +344,7 @@ public class VxTl
         }
     }
 
-    public ox7b.Jx7R XWoY()
+    public ox7b.IImage XWoY()
     {
         // Copies the whole subtree depth first; each copy starts with no parent and records
         // original to copy in the map. Adding an item already in the map throws, so one map must
@@ -352,7 +352,7 @@ public class VxTl
         return alternateIcon;
     }
 
-    public void hWo6(ox7b.Jx7R value)
+    public void hWo6(ox7b.IImage value)
     {
         alternateIcon = value;
     }
@@ -411,7 +411,7 @@ public class VxTl
         return Wgh.zgc.dTqq(items, menuItem => menuItem.SWoF() != null && menuItem.SWoF().Name == name);
     }
 
-    public void SWog(jxTc.fxTB command = null, string text = null, ox7b.Jx7R icon = null)
+    public void SWog(jxTc.fxTB command = null, string text = null, ox7b.IImage icon = null)
     {
         mWoP(new VxTl(command, text, icon));
     }
@@ -493,7 +493,7 @@ public class VxTl
             {
                 result[i] = new VxTl(cmdDictionary[(string)((object[])cmds)[i]], (string)((object[])texts)[i])
                 {
-                    Icon = (ox7b.Jx7R)((object[])icons2)[i]
+                    Icon = (ox7b.IImage)((object[])icons2)[i]
                 };
             }
             else
@@ -549,7 +549,7 @@ public class VxTl
             {
                 if (((object[])icons2)[i] != null)
                 {
-                    vxTlArray[i].hWo6((ox7b.Jx7R)((object[])icons2)[i]);
+                    vxTlArray[i].hWo6((ox7b.IImage)((object[])icons2)[i]);
                 }
             }
         }

@@ -12,8 +12,8 @@ namespace mxjo
         /// Each cast truncates toward zero rather than rounding, so 2.7 becomes 2 and -2.7 becomes
         /// -2; converting a rectangle can shift its edges by up to one unit.
         /// </summary>
-        public static Point DBsw(this Vxq4.vxqL a) => new Point((int)a.X, (int)a.Y);
-        public static Size bBst(this cxuS.UxuM a) => new Size((int)a.Width, (int)a.Height);
+        public static Point DBsw(this global::Geometry.Vector2D a) => new Point((int)a.X, (int)a.Y);
+        public static Size bBst(this global::Quaratia.SizeD a) => new Size((int)a.Width, (int)a.Height);
         public static Rectangle yBsh(this gxqi.Qxqy a) => new Rectangle((int)a.X, (int)a.Y, (int)a.Width, (int)a.Height);
 
         /// <summary>
@@ -53,9 +53,9 @@ namespace mxjo
         /// Components pass in alpha, red, green, blue order to match Color.FromArgb packing.
         /// </summary>
         public static nxAg.NxAU JBsm(this Color a) => nxAg.NxAU.zm78(a.A, a.R, a.G, a.B);
-        public static Vxq4.vxqL HBsW(this Point a) => new Vxq4.vxqL(a.X, a.Y);
+        public static global::Geometry.Vector2D HBsW(this Point a) => new global::Geometry.Vector2D(a.X, a.Y);
         public static gxqi.Qxqy yBsB(this Rectangle a) => new gxqi.Qxqy(a.X, a.Y, a.Width, a.Height);
-        public static cxuS.UxuM SBsJ(this Size a) => new cxuS.UxuM(a.Width, a.Height);
+        public static global::Quaratia.SizeD SBsJ(this Size a) => new global::Quaratia.SizeD(a.Width, a.Height);
 
         /// <summary>
         /// Left maps to Near and Right to Far without regard to right-to-left layout.

@@ -47,7 +47,7 @@ namespace n73
 
         private double visibilityThreshold;
 
-        public static readonly Vxq4.vxqL EtM7 = new Vxq4.vxqL(0.0, 0.0);
+        public static readonly global::Geometry.Vector2D EtM7 = new global::Geometry.Vector2D(0.0, 0.0);
 
         public fqX.Eqp FtMo;
 
@@ -57,9 +57,9 @@ namespace n73
         /// A new instance is returned on every call, so a caller may change it, as the base style
         /// group does, without affecting other controls.
         /// </summary>
-        private QxQd.SxQx GetControlMargin()
+        private global::Quaratia.RectD GetControlMargin()
         {
-            return new QxQd.SxQx(0.0, 5.0, 0.0, 5.0);
+            return new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0);
         }
 
         private void OnFocusFontName(object sender, EventArgs e)
@@ -90,7 +90,7 @@ namespace n73
             // The popup panel is kept at the toolbar's height, so the moved groups keep their
             // vertical layout.
             overflowPanel.Height = Height;
-            PtI.Ft1 popupHost = nvU.jvX.Nv3v();
+            PtI.Ft1 popupHost = AppRuntime.AppHost.Services;
             // This places the popup's right edge at the button's right edge, less the button's
             // right margin. Example: button width 20, popup width 300, margin right 8 gives x =
             // -288.
@@ -98,7 +98,7 @@ namespace n73
             // The popup opens just below the button, corrected by the difference between the
             // toolbar's bottom margin and the button's bottom margin.
             double y = moreButton.Height + pso9().Bottom - moreButton.pso9().Bottom;
-            popupHost.xCti(overflowPopup, moreButton.vsDY(new Vxq4.vxqL(x, y)), null);
+            popupHost.xCti(overflowPopup, moreButton.vsDY(new global::Geometry.Vector2D(x, y)), null);
         }
 
         private void OnOverflowPopupVisibleChanged(object sender, EventArgs e)
@@ -203,10 +203,10 @@ namespace n73
 
         protected override void cCDC()
         {
-            moreButton = new Eff.wfO(uvO.Hv0.more, cxuS.UxuM.gWu3, false, false, null);
-            moreButton.XsoH(new QxQd.SxQx(8.0, 2.0, 8.0, 3.0));
+            moreButton = new Eff.wfO(uvO.Hv0.more, global::Quaratia.SizeD.Zero, false, false, null);
+            moreButton.XsoH(new global::Quaratia.RectD(8.0, 2.0, 8.0, 3.0));
             moreButton.Visible = false;
-            moreButton.Size = new cxuS.UxuM(20.0, 30.0);
+            moreButton.Size = new global::Quaratia.SizeD(20.0, 30.0);
             moreButton.esGr(false);
             moreButton.osDP(OnMoreButtonClick);
             overflowPanel = new VnM.jni(false, 0.0, true, null);
@@ -327,9 +327,9 @@ namespace n73
             emphasisButtons.XsoH(GetControlMargin());
             emphasisButtons.ks7M(new GnV.JnP[3]
             {
-            StPd(PName.BOLD, uvO.Hv0.bold, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), new object[1] { nvU.jvX.Ev3P().nCn0(new oxTm.SxTw(AxKeys.Control, AxKeys.B)) })),
-            StPd(PName.ITALIC, uvO.Hv0.italic, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), new object[1] { nvU.jvX.Ev3P().nCn0(new oxTm.SxTw(AxKeys.Control, AxKeys.I)) })),
-            StPd(PName.UNDERLINE, uvO.Hv0.underline, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36828), new object[1] { nvU.jvX.Ev3P().nCn0(new oxTm.SxTw(AxKeys.Control, AxKeys.U)) }))
+            StPd(PName.BOLD, uvO.Hv0.bold, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36776), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.Control, AxKeys.B)) })),
+            StPd(PName.ITALIC, uvO.Hv0.italic, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36800), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.Control, AxKeys.I)) })),
+            StPd(PName.UNDERLINE, uvO.Hv0.underline, true, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36828), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.Control, AxKeys.U)) }))
             });
             Eff.wfO textColorButton = htP4(uvO.Hv0.text_color, norratra.HtN.avcn().PrimaryTextColor, PName.FORE_GROUND_FILL, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(36862)));
             textColorButton.Image = uvO.Hv0.text_color;
@@ -401,9 +401,9 @@ namespace n73
             horizontal.cshi(3.0);
             horizontal.UsI7(new Eff.wfO[4]
             {
-            ztP9(uvO.Hv0.left_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36916), new object[1] { nvU.jvX.Ev3P().nCn0(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.L)) })),
-            ztP9(uvO.Hv0.center_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36952), new object[1] { nvU.jvX.Ev3P().nCn0(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.C)) })),
-            ztP9(uvO.Hv0.right_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36992), new object[1] { nvU.jvX.Ev3P().nCn0(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.R)) })),
+            ztP9(uvO.Hv0.left_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36916), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.L)) })),
+            ztP9(uvO.Hv0.center_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36952), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.C)) })),
+            ztP9(uvO.Hv0.right_align, false, false, EtM7, hVv.VV2.IT1i(wxDc.FxDB.bJku(36992), new object[1] { AppRuntime.AppHost.SitePageFileLookup.nCn0(new oxTm.SxTw(AxKeys.ControlShift, AxKeys.R)) })),
             ztP9(uvO.Hv0.justified_align, false, false, EtM7, hVv.VV2.DT1g(wxDc.FxDB.bJku(37030)))
             });
             vertical.cshi(3.0);
@@ -440,7 +440,7 @@ namespace n73
             baseStyleComboBox.XsoH(GetControlMargin());
             kt3w[comboBox] = PName.BASE_STYLE;
             Eff.wfO manageButton = hqn.Iqf.Jt34(ptMJ(), XtP1, false);
-            QxQd.SxQx margin = GetControlMargin();
+            global::Quaratia.RectD margin = GetControlMargin();
             // A negative left margin pulls the manage button closer to the combo box.
             margin.Left = -2.0;
             manageButton.XsoH(margin);
@@ -455,8 +455,8 @@ namespace n73
         {
             Eff.wfO fillButton = htP4(uvO.Hv0.fill_color_12, nxAg.NxAU.Rm8y(), PName.FILL, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37126)));
             fillButton.XsoH(GetControlMargin());
-            V0H.H0d label = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(37150)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-            label.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+            V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(37150)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+            label.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
             return new VnM.jni(false, 5.0, true, new GnV.JnP[2]
             {
             label,
@@ -468,8 +468,8 @@ namespace n73
         {
             Eff.wfO shadowButton = ktPt(uvO.Hv0.outer_shadow, PName.OUTER_SHADOW, ptMJ(), ttMq(), hVv.VV2.DT1g(wxDc.FxDB.bJku(37162)), "", true);
             shadowButton.XsoH(GetControlMargin());
-            V0H.H0d label = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(37190)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-            label.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+            V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(37190)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+            label.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
             return new VnM.jni(false, 5.0, true, new GnV.JnP[2]
             {
             label,
@@ -513,11 +513,11 @@ namespace n73
 
         private VnM.jni CreateVisibilityGroup()
         {
-            Eff.wfO hideButton = StPd(PName.HIDDEN, uvO.Hv0.hide, true, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(37346)));
+            Eff.wfO hideButton = StPd(PName.HIDDEN, uvO.Hv0.hide, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37346)));
             hideButton.QsQA(uvO.Hv0.show);
-            hideButton.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 5.0));
+            hideButton.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0));
             FtMo = new fqX.Eqp(Client, true, null);
-            FtMo.Yt49.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 5.0));
+            FtMo.Yt49.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0));
             return new VnM.jni(false, 16.0, true, new GnV.JnP[2]
             {
             FtMo.Yt49,
@@ -544,9 +544,9 @@ namespace n73
             nxAg.NxAU theme = ls8d();
             TxA2.zxA9 pen = theme.lm7n(1.0);
             gxqi.Qxqy bounds = ms8t();
-            Vxq4.vxqL start = bounds.LChf() - new Vxq4.vxqL(0.0, 1.0);
+            global::Geometry.Vector2D start = bounds.LChf() - new global::Geometry.Vector2D(0.0, 1.0);
             bounds = ms8t();
-            graphics.oCyy(pen, start, bounds.QChL() - new Vxq4.vxqL(0.0, 1.0));
+            graphics.oCyy(pen, start, bounds.QChL() - new global::Geometry.Vector2D(0.0, 1.0));
         }
     }
 }

@@ -12,7 +12,7 @@ namespace n9w
 {
 	public abstract class N9n : z9O
 	{
-		protected N9n(IEnumerable<z9O> inlines, hxxK options = null)
+		protected N9n(IEnumerable<z9O> inlines, IMaster options = null)
 		{
             // Copies the sequence into a list the container owns, so later inserts and removals
             // never touch the caller's collection.
@@ -41,7 +41,7 @@ namespace n9w
             }
         }
 
-        public override void uCQU(hxxK options)
+        public override void uCQU(IMaster options)
 		{
 			// Applying options is refused whenever qvu2() holds; children are only visited when it
 			// does not.

@@ -7,8 +7,8 @@ namespace nA0X {
         internal int side;
         internal CARt.FARw[] segmentRows;
         internal CARt.FARw[] marginRows;
-        internal readonly xAPw.dAPE[] headVectors;
-        internal readonly xAPw.dAPE[] tailVectors;
+        internal readonly global::Quaratia.Geometry.Vector2D[] headVectors;
+        internal readonly global::Quaratia.Geometry.Vector2D[] tailVectors;
         internal System.Collections.Generic.List<oA6g.aA6r> attachments;
         internal bool isHandled;
         internal bool isExcluded;
@@ -30,7 +30,7 @@ namespace nA0X {
                 if (startClearance != null) return startClearance;
                 double width = marginRows[0].uAR8[0];
                 double distToStart = 0.1;
-                xAPw.dAPE tang = iFNH(0d);
+                global::Quaratia.Geometry.Vector2D tang = iFNH(0d);
 
                 while (eAZd.PAZt.cAZP(mAJg, hFNj(distToStart), width) && distToStart < 1d && tang * iFNH(distToStart) > 0d) {
                     distToStart += 0.1;
@@ -50,7 +50,7 @@ namespace nA0X {
                 if (endClearance == null) {
                     double width = marginRows[0].uAR8[0];
                     double distToEnd = 0.9;
-                    xAPw.dAPE tang = iFNH(1d);
+                    global::Quaratia.Geometry.Vector2D tang = iFNH(1d);
                     while (eAZd.PAZt.cAZP(SAJr, hFNj(distToEnd), width) && distToEnd > 0d && tang * iFNH(distToEnd) > 0d) {
                         distToEnd -= 0.1;
                     }
@@ -88,13 +88,13 @@ namespace nA0X {
 
         internal    BA0W(CAed.aAet curve) {
             dLvA.DLvO.MTTr();
-            xAPw.dAPE[] dAPEArray = new xAPw.dAPE[2];
-            dAPEArray[0] = xAPw.dAPE.wA5i;
-            dAPEArray[1] = xAPw.dAPE.wA5i;
+            global::Quaratia.Geometry.Vector2D[] dAPEArray = new global::Quaratia.Geometry.Vector2D[2];
+            dAPEArray[0] = global::Quaratia.Geometry.Vector2D.NaN;
+            dAPEArray[1] = global::Quaratia.Geometry.Vector2D.NaN;
             headVectors = dAPEArray;
-            xAPw.dAPE[] dAPEArray2 = new xAPw.dAPE[2];
-            dAPEArray2[0] = xAPw.dAPE.wA5i;
-            dAPEArray2[1] = xAPw.dAPE.wA5i;
+            global::Quaratia.Geometry.Vector2D[] dAPEArray2 = new global::Quaratia.Geometry.Vector2D[2];
+            dAPEArray2[0] = global::Quaratia.Geometry.Vector2D.NaN;
+            dAPEArray2[1] = global::Quaratia.Geometry.Vector2D.NaN;
             tailVectors = dAPEArray2;
             vAJI = curve.vAJI;
             SAJr = curve.SAJr;
@@ -205,8 +205,8 @@ namespace nA0X {
             // Must run before classification: it fills crossings and sidePolynomial, which
             // IsAnySpanClose and IsCloseAt read.
             UpdateCoveredRange(a);
-            System.Collections.Generic.List<xAPw.dAPE> inters = FindSelfIntersections(a);
-            if (!eVaz.mVap.yV7Q<xAPw.dAPE>(inters)) {
+            System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> inters = FindSelfIntersections(a);
+            if (!eVaz.mVap.yV7Q<global::Quaratia.Geometry.Vector2D>(inters)) {
                 return result;
             }
             // Each intersection contributes two sort keys, its X and its Y parameter. After
@@ -220,7 +220,7 @@ namespace nA0X {
                     del1.Add(new MV8j.aV89<int, bool>(j, true));
                     del1.Add(new MV8j.aV89<int, bool>(j, false));
                 }
-                System.Collections.Generic.List<xAPw.dAPE> listCopy = inters;
+                System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> listCopy = inters;
                 del1 = eVaz.mVap.lVD1<MV8j.aV89<int, bool>>(eVaz.mVap.vV7r<MV8j.aV89<int, bool>, double>(del1, pair => pair.BV8v() ? listCopy[pair.First].X : 
 listCopy[pair.First].Y));
                 int id = -1;
@@ -231,9 +231,9 @@ listCopy[pair.First].Y));
                     if (id == pair2.First) del2.Add(pair2.First);
                     id = pair2.First;
                 }
-                System.Collections.Generic.List<xAPw.dAPE> inters1 = new System.Collections.Generic.List<xAPw.dAPE>();
+                System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> inters1 = new System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D>();
                 for (int k = 0; k < inters.Count; k++) {
-                    xAPw.dAPE iPosition = inters[k];
+                    global::Quaratia.Geometry.Vector2D iPosition = inters[k];
                     if (!del2.Contains(k)) {
                         result.Add(new gACS.iACZ() {
                             mAC7 = this, dACD = this, XACC = HAef(iPosition.X, a), 
@@ -296,8 +296,8 @@ listCopy[pair.First].Y));
                 // crossing.
                 cAWM = eVaz.mVap.gVCS(crossings);
                 if (!tVuE.XVuG.cVuv(cAWM, 1E-05)) {
-                    xAPw.dAPE startOffset = mAJg - HAef(cAWM, a);
-                    startOffset.GAPp();
+                    global::Quaratia.Geometry.Vector2D startOffset = mAJg - HAef(cAWM, a);
+                    startOffset.LengthSquared();
                 }
             }
             if (!endCovered) return;
@@ -305,8 +305,8 @@ listCopy[pair.First].Y));
             // leaves tAWq at 1 otherwise.
             tAWq = eVaz.mVap.rVCP(crossings);
             if (!tVuE.XVuG.yVun(tAWq, 1E-05)) {
-                xAPw.dAPE endOffset = SAJr - HAef(tAWq, a);
-                endOffset.GAPp();
+                global::Quaratia.Geometry.Vector2D endOffset = SAJr - HAef(tAWq, a);
+                endOffset.LengthSquared();
             }
         }
 
@@ -358,7 +358,7 @@ listCopy[pair.First].Y));
 
 
         internal    bool IsNearNeighbourPart(double t, double offset) {
-            xAPw.dAPE point = HAef(t, offset);
+            global::Quaratia.Geometry.Vector2D point = HAef(t, offset);
             // Distances are compared squared, so the limit is offset squared.
             double limit = offset * offset;
             System.Collections.Generic.List<YAWH.vAW9> pieces = xAeZ();
@@ -390,8 +390,8 @@ listCopy[pair.First].Y));
         }
 
 
-        private System.Collections.Generic.List<xAPw.dAPE> FindSelfIntersections(double a) {
-            System.Collections.Generic.List<xAPw.dAPE> result = new System.Collections.Generic.List<xAPw.dAPE>();
+        private System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> FindSelfIntersections(double a) {
+            System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> result = new System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D>();
             System.Collections.Generic.List<YAWH.vAW9> pieces = xAeZ();
             for (int i = 0; i < pieces.Count; i++) {
                 YAWH.vAW9 piece = pieces[i];
@@ -413,9 +413,9 @@ listCopy[pair.First].Y));
                     solver.jAew = new MV8j.aV89<double, double>(other.UAWa, to);
                     solver.kAe3 = a;
                     solver.uAeG = a;
-                    System.Collections.Generic.List<xAPw.dAPE> hits = solver.HAeM(0.0001, piece.XAWB(other));
+                    System.Collections.Generic.List<global::Quaratia.Geometry.Vector2D> hits = solver.HAeM(0.0001, piece.XAWB(other));
                     // Hits for which YA5F() holds are dropped.
-                    result.AddRange(eVaz.mVap.lVD1<xAPw.dAPE>(eVaz.mVap.CVkx<xAPw.dAPE>(hits, pair => !pair.YA5F())));
+                    result.AddRange(eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(eVaz.mVap.CVkx<global::Quaratia.Geometry.Vector2D>(hits, pair => !pair.HasNaN)));
                 }
             }
             return result;
@@ -435,7 +435,7 @@ listCopy[pair.First].Y));
                 double start = pieces[i].UAWa;
                 double end = pieces[i].RAWk;
                 double middle = (start + end) * 0.5;
-                xAPw.dAPE point = HAef(middle, a);
+                global::Quaratia.Geometry.Vector2D point = HAef(middle, a);
                 bool clearBefore = true;
                 bool clearAfter = true;
                 double distance;
@@ -481,16 +481,16 @@ listCopy[pair.First].Y));
         /// owner.UpdateCoveredRange must already have run.
         /// </summary>
         internal    void BuildSplitSegmentRows(BA0W owner, int numberOfMargins) {
-            System.Collections.Generic.List<MV8j.aV89<fAJO.cAJU, xAPw.dAPE>> pieces;
+            System.Collections.Generic.List<MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D>> pieces;
             if (parts != null) {
-                pieces = new System.Collections.Generic.List<MV8j.aV89<fAJO.cAJU, xAPw.dAPE>>();
+                pieces = new System.Collections.Generic.List<MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D>>();
                 foreach (CAed.aAet part in parts) {
                     pieces.AddRange(part.nA0F(0.1));
                 }
             }
-            else pieces = eVaz.mVap.lVD1<MV8j.aV89<fAJO.cAJU, xAPw.dAPE>>(SA0A(owner.cAWM, owner.tAWq).nA0F(0.1));
-            segmentRows = eVaz.mVap.eVCO<CARt.FARw>(eVaz.mVap.Select<MV8j.aV89<fAJO.cAJU, xAPw.dAPE>, CARt.FARw>(pieces, x => new CARt.FARw(x.First, numberOfMargins, x.BV8v())));
-            foreach (MV8j.aV89<fAJO.cAJU, xAPw.dAPE> piece in pieces) {
+            else pieces = eVaz.mVap.lVD1<MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D>>(SA0A(owner.cAWM, owner.tAWq).nA0F(0.1));
+            segmentRows = eVaz.mVap.eVCO<CARt.FARw>(eVaz.mVap.Select<MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D>, CARt.FARw>(pieces, x => new CARt.FARw(x.First, numberOfMargins, x.BV8v())));
+            foreach (MV8j.aV89<fAJO.cAJU, global::Quaratia.Geometry.Vector2D> piece in pieces) {
                 piece.First.dAJ1 = owner;
             }
         }

@@ -6,7 +6,7 @@ using fAJO;
 using LVaf; 
 using MV8j; 
 using nA0X; 
-using xAPw; 
+using dAPE = global::Quaratia.Geometry.Vector2D; 
 using hAJm; 
 using iA8Z; 
 using IAJY;  
@@ -17,7 +17,7 @@ using CAed;
 using nACI;
 using dARB;
 using UMq8;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using YAWH;
 using tVuE;
 using VARN;
@@ -34,7 +34,7 @@ namespace nACI
         private readonly List<iACZ> offsetNodes;
         private readonly List<OAC2> extensions;
         private readonly List<cARg> curveIntervals;
-        private readonly wMq5<BA0W> curveRegion;
+        private readonly Polygon<BA0W> curveRegion;
         private readonly double offset;
         private readonly List<BA0W> curves;//当前所引用的curves
 
@@ -54,7 +54,7 @@ namespace nACI
           // This must run before any curve or offset work in this object.
           dLvA.DLvO.MTTr();
           this.curves = curveGroups[index];
-          this.curveRegion = new wMq5<BA0W>(curveGroups, 0.5);
+          this.curveRegion = new Polygon<BA0W>(curveGroups, 0.5);
           this.offsetNodes = new List<iACZ>();
           // The sign of the offset follows yAWg of the first curve, so the whole chain is offset
           // to one side. For example, a distance of 3 with yAWg = 1 gives an offset of -3.
@@ -120,7 +120,7 @@ namespace nACI
             var arr = new aAet[arrLen];
             foreach (var extCurve in extCurv)//placement to idxed
               arr[extCurve.YAJV] = extCurve;
-            var res = wMq5<aAet>.XMLg(arr);
+            var res = Polygon<aAet>.XMLg(arr);
             foreach (var p in res)
             {
               var c1 = arr[p.First];
@@ -413,12 +413,12 @@ namespace nACI
                     next = next.uART;
                 corners.Add(cAJU.IAJF(new List<dAPE> { interval.DARj.zARA.mAJg, interval.zARA.mAJg, interval.zARA.SAJr, next.zARA.mAJg }));
             }
-            wMq5<cAJU> cornerRegion = null;
+            Polygon<cAJU> cornerRegion = null;
             if (eVaz.mVap.yV7Q<List<cAJU>>(corners))
             {
                 QMVN.oMVg.UMIg<cAJU>(ref corners);
                 QMVN.oMVg.EMII<cAJU>(corners);
-                cornerRegion = new wMq5<cAJU>(corners, 0.5);
+                cornerRegion = new Polygon<cAJU>(corners, 0.5);
             }
             // Distances are compared squared, so the limit is offset².
             double limit = offset * offset;
@@ -982,7 +982,7 @@ namespace nACI
               }
               list9.Add(list10);
               cARg item2 = eVaz.mVap.First<cARg>(list7);
-              dAPE cursor = dAPE.wA5i;
+              dAPE cursor = dAPE.NaN;
               if (item2.oARs && item2.cARI())
               {
                 list8.Add(new XAJd(item2.DARj.zARA.SAJr, item2.PARL.XACC));
@@ -994,7 +994,7 @@ namespace nACI
                   cARg previous = null;
                   foreach (cARg item3 in thisBlock)
                   {
-                    if (!cursor.YA5F() && previous != item3.DARj)
+                    if (!cursor.HasNaN && previous != item3.DARj)
                     {
                       list8.Add(new XAJd(cursor, item3.PARL.XACC));
                     }
@@ -1011,7 +1011,7 @@ namespace nACI
                   cARg interval = thisBlock[num2];
                   dAPE start = interval.PARL == null ? interval.zARA.mAJg : interval.PARL.XACC;
                   dAPE end = interval.zARF == null ? interval.zARA.SAJr : interval.zARF.XACC;
-                  if (!cursor.YA5F())
+                  if (!cursor.HasNaN)
                   {
                     list8.Add(new XAJd(cursor, end));
                   }
@@ -1048,16 +1048,16 @@ namespace nACI
           if (eVaz.mVap.yV7Q<cARg>(list))
           {
             List<cAJU> list2 = new List<cAJU>();
-            dAPE cursor = dAPE.wA5i;
-            dAPE firstPoint = dAPE.wA5i;
+            dAPE cursor = dAPE.NaN;
+            dAPE firstPoint = dAPE.NaN;
             foreach (cARg oke in list)
             {
               dAPE start = oke.zARA.hFNj(oke.AARM);
               dAPE end = oke.zARA.hFNj(oke.QARq);
-              dAPE lowNode = (oke.PARL != null) ? oke.PARL.XACC : dAPE.wA5i;
-              dAPE highNode = (oke.zARF != null) ? oke.zARF.XACC : dAPE.wA5i;
-              dAPE entry = (!lowNode.YA5F() && this.curveRegion.nMLM(lowNode)) ? lowNode : start;
-              if (cursor.YA5F())
+              dAPE lowNode = (oke.PARL != null) ? oke.PARL.XACC : dAPE.NaN;
+              dAPE highNode = (oke.zARF != null) ? oke.zARF.XACC : dAPE.NaN;
+              dAPE entry = (!lowNode.HasNaN && this.curveRegion.nMLM(lowNode)) ? lowNode : start;
+              if (cursor.HasNaN)
               {
                 firstPoint = entry;
               }
@@ -1072,13 +1072,13 @@ namespace nACI
               aAet member = oke.SAR1(0);
               list2.AddRange(eVaz.mVap.lVD1<cAJU>(member.XA0L(0.1)));
               cursor = end;
-              if (!highNode.YA5F() && highNode != end && this.curveRegion.nMLM(highNode))
+              if (!highNode.HasNaN && highNode != end && this.curveRegion.nMLM(highNode))
               {
                 list2.Add(new XAJd(end, highNode));
                 cursor = highNode;
               }
             }
-            if (!firstPoint.YA5F() && cursor != firstPoint)
+            if (!firstPoint.HasNaN && cursor != firstPoint)
             {
               list2.Add(new XAJd(cursor, firstPoint));
             }
@@ -1094,7 +1094,7 @@ namespace nACI
             if (eVaz.mVap.AV7e<cARg>(loop, interval => interval.AAR9 == CurveIntervalStatus.Materialize && !interval.oARs))
             {
               List<cAJU> list2 = new List<cAJU>();
-              dAPE cursor = dAPE.wA5i;
+              dAPE cursor = dAPE.NaN;
               foreach (cARg item in loop)
               {
                 if (item.AAR9 == CurveIntervalStatus.Materialize)
@@ -1104,7 +1104,7 @@ namespace nACI
                   // by straight segments.
                   dAPE start = item.PARL != null ? item.PARL.XACC : item.zARA.HAef(0, offset);
                   dAPE end = item.zARF != null ? item.zARF.XACC : item.zARA.HAef(1, offset);
-                  if (!cursor.YA5F())
+                  if (!cursor.HasNaN)
                   {
                     list2.Add(new XAJd(cursor, start));
                   }

@@ -135,7 +135,7 @@ namespace nCx
 
 namespace lCS
 {
-    public class RadioButtonSet : sO9.ROR, IEnumerable<wOW.HO2>
+    public class RadioButtonSet : sO9.UIBase, IEnumerable<wOW.HO2>
     {
         private readonly dXe.GXy<B5z.g5l> changed = bXep.Pmeb<B5z.g5l>();
         private wOW.HO2 selectedButton;

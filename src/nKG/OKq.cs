@@ -228,12 +228,12 @@ public class OKq : Gwu
 		shapeChangedHandlers?.C24H(this, a);
 	}
 
-	private void CommitEdit(fLG a)
+	private void CommitEdit(EditBase a)
 	{
 		context.Editor.SGpA(a, true);
 	}
 
-	private IDisposable RunEdit(fLG a)
+	private IDisposable RunEdit(EditBase a)
 	{
 		return context.LRK(delegate
 		{
@@ -334,7 +334,7 @@ public class OKq : Gwu
 		{
 			// Paint failures are swallowed so one bad preview does not break the dropdown, except
 			// in debug runs.
-			if (DXA.RunDebug)
+			if (DebugSettings.RunDebug)
 			{
 				throw;
 			}

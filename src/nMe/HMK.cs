@@ -1,10 +1,10 @@
 using gxqi;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using eMb;
 using QxQ9;
 using FMi;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Ix7j;
 
 namespace nMe

@@ -32,7 +32,7 @@ namespace nNF {
   /// Edge picker: four toggle bars framing a caption in an 80x80 box; the value is the union of the
   /// toggled edges as a Position flag set.
   /// </summary>
-  public class gN1 : CND {
+  public class gN1 : PropertyEditorControl {
 
     private readonly MWO topLine;
     private readonly MWO leftLine;
@@ -46,7 +46,7 @@ namespace nNF {
       this.EUP(name);
 
       MCy label;
-      ROR layout;
+      UIBase layout;
 
       wrnp size = new wrnp(80, 80);
       this.LYL7(size);
@@ -99,7 +99,7 @@ namespace nNF {
       // Caption is inset 12 by 13 from the container (68x67) so its text clears the edge bars.
       caption.Size = this.dUa.Size - new wrnp(12, 13);
       label = caption;
-      ROR captionLayout = new ROR(LayoutAlignment.Center, LayoutAlignment.Center, default(prKz));
+      UIBase captionLayout = new UIBase(LayoutAlignment.Center, LayoutAlignment.Center, default(prKz));
       captionLayout.Content = label;
       captionLayout.Size = this.dUa.Size;
       layout = captionLayout;
@@ -177,7 +177,7 @@ namespace nNF {
       this.WYUT(false, false);
     }
 
-    public override void sFr9(OreN state) {
+    public override void sFr9(PropertyValue state) {
       // The scope sets VUH for the duration so the lYka calls below do not run OnLineClicked as if
       // the user clicked; disposing it in finally applies the passed value even if the cast
       // throws.

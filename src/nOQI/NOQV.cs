@@ -235,7 +235,7 @@ namespace nOQI
 			}
 			if (match == null)
 			{
-				Quaratia.Platform.LoginType loginType = EVXj.NVXT.gVXf(server) ? Quaratia.Platform.LoginType.Quaratia : WUxI.mUxV.JUxB(server);
+				Quaratia.Platform.LoginType loginType = EVXj.StringExtensions.IsNullOrEmpty(server) ? Quaratia.Platform.LoginType.Quaratia : WUxI.mUxV.JUxB(server);
 				match = yUsD.YUs7.hU9I(loginType);
 				// A newly created login is bound to the saved server and e-mail before it is
 				// cached.

@@ -6,16 +6,16 @@ namespace nOj
     public interface IWindowlessControlHost : VOA.JOH, System.IDisposable
     {
         tn0.Vnt WindowlessControlHost { get;  }
-        cxuS.UxuM GetControlSize();
-        cxuS.UxuM GetControlSizeChanger();
+        global::Quaratia.SizeD GetControlSize();
+        global::Quaratia.SizeD GetControlSizeChanger();
         /// <summary>
         /// The size pair without DPI scaling lets callers store logical sizes and re-scale after
         /// UpdateDpiSettings.
         /// </summary>
-        cxuS.UxuM GetControlSizeWithoutDpiChanging();
-        void SetControlSizeWithoutDpiChanging(cxuS.UxuM size);
-        Vxq4.vxqL GetLocation();
-        void SetLocation(Vxq4.vxqL location);
+        global::Quaratia.SizeD GetControlSizeWithoutDpiChanging();
+        void SetControlSizeWithoutDpiChanging(global::Quaratia.SizeD size);
+        global::Geometry.Vector2D GetLocation();
+        void SetLocation(global::Geometry.Vector2D location);
         bool GetVisible();
         void SetVisible(bool visible);
         bool GetEnabled();

@@ -2,7 +2,7 @@ namespace nOvn {
     public class lOvv {
         private readonly string name;
 
-        private readonly lMNp.XMN2 size;
+        private readonly global::Geometry.Size2D size;
 
         private readonly Quaratia.Platform.LogicalComparison condition;
 
@@ -11,7 +11,7 @@ namespace nOvn {
         /// </summary>
         public lOvv(string name, double width, double height = 0, Quaratia.Platform.LogicalComparison condition = Quaratia.Platform.LogicalComparison.LessThanEqualTo) {
             this.name = name;
-            this.size = new lMNp.XMN2(width, height);
+            this.size = new global::Geometry.Size2D(width, height);
             this.condition = condition;
         }
 
@@ -21,7 +21,7 @@ namespace nOvn {
             }
         }
 
-        public lMNp.XMN2 Size {
+        public global::Geometry.Size2D Size {
             get {
                 return this.size;
             }

@@ -9,7 +9,7 @@ namespace nRn
     /// </summary>
     public class RAdaptivePanel : H4h.k4c
     {
-        private V0H.H0d titleLabel;
+        private V0H.TextLabel titleLabel;
         private d01.H05 listGrid;
         private k0J.s0k panelList;
 
@@ -50,12 +50,12 @@ namespace nRn
             outerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
             outerGrid.eshP(5d);
 
-            V0H.H0d title = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel title = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             title.Qs8T(true);
             title.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(174230));
             titleLabel = title;
 
-            V0H.H0d hint = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel hint = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             hint.Qs8T(true);
             hint.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(174532));
 
@@ -69,7 +69,7 @@ namespace nRn
             list.Header = new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(92752)), hVv.VV2.DT1g(wxDc.FxDB.bJku(163326)) };
             panelList = list;
 
-            Tto.ftY buttonPanel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+            Tto.JnPProvider buttonPanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             buttonPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 
             VnM.jni buttonStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
@@ -106,7 +106,7 @@ namespace nRn
         /// Publishes the chosen ids only when at least one is marked; an empty choice leaves the
         /// earlier value in place.
         /// </summary>
-        private void OnApply(object sender, h2J.C2k e)
+        private void OnApply(object sender, h2J.VariableEventArgs e)
         {
 
             if (selectedIds.Count != 0)
@@ -128,7 +128,7 @@ namespace nRn
             {
                 // Column 0 of each row holds the status label; the cast yields null if that cell
                 // holds anything else.
-                V0H.H0d statusLabel = row.Js7m(0) as V0H.H0d;
+                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
                 statusLabel.Text = SelectedText;
                 if (selectedIds.Contains(rowIds[row])) { return; }
                 selectedIds.Add(rowIds[row]);
@@ -140,7 +140,7 @@ namespace nRn
             VnM.jni selected = panelList.usTS();
             if (selected is VnM.jni row)
             {
-                V0H.H0d statusLabel = row.Js7m(0) as V0H.H0d;
+                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
                 statusLabel.Text = UnselectedText;
                 // Removing an id that is not in the list does nothing, so excluding an unmarked
                 // row is harmless.
@@ -155,7 +155,7 @@ namespace nRn
             selectedIds = new List<Guid>();
             foreach (VnM.jni row in panelList.Items)
             {
-                V0H.H0d statusLabel = row.Js7m(0) as V0H.H0d;
+                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
                 statusLabel.Text = UnselectedText;
             }
         }
@@ -164,7 +164,7 @@ namespace nRn
         {
             foreach (VnM.jni row in panelList.Items)
             {
-                V0H.H0d statusLabel = row.Js7m(0) as V0H.H0d;
+                V0H.TextLabel statusLabel = row.Js7m(0) as V0H.TextLabel;
                 statusLabel.Text = SelectedText;
             }
 

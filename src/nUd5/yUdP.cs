@@ -20,7 +20,7 @@ namespace nUd5
         private double maxWidth;
         private KABK.fABu? highlightTextColor;
         private readonly Dictionary<nIFf.KIFQ, string> linkTargets;
-        private Dictionary<nIFf.KIFQ, List<QA5e.pA5n>> linkBounds;
+        private Dictionary<nIFf.KIFQ, List<global::Geometry.Rect>> linkBounds;
 
         public yUdP(
           string text = "",
@@ -198,8 +198,8 @@ namespace nUd5
             if (this.isRichText)
             {
                 c17M.P17A text = this.AttributedString;
-                iO8F.LO8L lo8L = new iO8F.LO8L(lLQ0.ELQe.ULf1(401096), false);
-                lo8L.ForeGroundFill = new gMc8.QMc4(gUig.yUir.zUBD().zUru(color));
+                iO8F.FilledTextStyle lo8L = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(401096), false);
+                lo8L.ForeGroundFill = new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().zUru(color));
                 text.w17H(lo8L);
             }
             this.COF6(false, false);
@@ -239,14 +239,14 @@ namespace nUd5
             }
             else if (this.eUmF() > -1.0)
             {
-                lMNp.XMN2 lmnp1 = this.FUmH();
+                global::Geometry.Size2D lmnp1 = this.FUmH();
                 double height = lmnp1.Height;
                 double num = this.eUmF();
-                lMNp.XMN2 lmnp2 = this.FUmH();
+                global::Geometry.Size2D lmnp2 = this.FUmH();
                 // The content width is used when it is narrower than the maximum, so short text
                 // does not stretch to the cap.
                 double width = Math.Min(num, lmnp2.Width);
-                lMNp.XMN2 size = new lMNp.XMN2(width, height);
+                global::Geometry.Size2D size = new global::Geometry.Size2D(width, height);
                 this.BO9L(size);
                 this.Size = size;
             }
@@ -254,12 +254,12 @@ namespace nUd5
 
         public void vUd2()
         {
-            lMNp.XMN2 size = this.FUmH();
+            global::Geometry.Size2D size = this.FUmH();
             this.BO9L(size);
             this.Size = size;
         }
 
-        public lMNp.XMN2 FUmH()
+        public global::Geometry.Size2D FUmH()
         {
             // Plain text is measured against a 10000 limit, which gives its natural width without
             // the width of the control wrapping it.
@@ -271,14 +271,14 @@ namespace nUd5
         /// <summary>
         /// Keeps the current width and returns the height the content needs at that width.
         /// </summary>
-        public lMNp.XMN2 AUmj()
+        public global::Geometry.Size2D AUmj()
         {
             if (this.isRichText)
                 return this.AttributedString.y17P(this.Width, Quaratia.Platform.RichTextServices.LineHeightOptions.Default);
             double width = this.Width;
-            lMNp.XMN2 lmnp = XOFN.YOFg.bOFb(this.Text, this.Font, this.Width, true);
+            global::Geometry.Size2D lmnp = XOFN.YOFg.bOFb(this.Text, this.Font, this.Width, true);
             double height = lmnp.Height;
-            return new lMNp.XMN2(width, height);
+            return new global::Geometry.Size2D(width, height);
         }
 
         protected override void OnResize(m12L.X12q e)
@@ -321,7 +321,7 @@ namespace nUd5
             }
             else
             {
-                this.BO9L(lMNp.XMN2.OMcQ);
+                this.BO9L(global::Geometry.Size2D.Zero);
             }
         }
 
@@ -343,7 +343,7 @@ namespace nUd5
                 layout.BLk5(pak1, this.wO9U(), Quaratia.Platform.AxStringAlignment.Near, false, Quaratia.Platform.AxStringTrimming.Word);
                 // Link rectangles are recorded on every rich paint. Hover and click hit-testing
                 // therefore use the layout from the most recent paint.
-                Dictionary<nIFf.KIFQ, List<QA5e.pA5n>> bounds = layout.nOfU(this.Width);
+                Dictionary<nIFf.KIFQ, List<global::Geometry.Rect>> bounds = layout.nOfU(this.Width);
                 this.SetLinkBounds(bounds);
             }
             else
@@ -382,9 +382,9 @@ namespace nUd5
 
         public override string ToString() => base.ToString() + lLQ0.ELQe.ULf1(34912) + this.Text;
 
-        private Dictionary<nIFf.KIFQ, List<QA5e.pA5n>> GetLinkBounds() => this.linkBounds;
+        private Dictionary<nIFf.KIFQ, List<global::Geometry.Rect>> GetLinkBounds() => this.linkBounds;
 
-        private void SetLinkBounds(Dictionary<nIFf.KIFQ, List<QA5e.pA5n>> bounds) => this.linkBounds = bounds;
+        private void SetLinkBounds(Dictionary<nIFf.KIFQ, List<global::Geometry.Rect>> bounds) => this.linkBounds = bounds;
 
         public void uUmx(string markup)
         {
@@ -399,8 +399,8 @@ namespace nUd5
 
         public void NUmr(
           string markup,
-          iO8F.LO8L textStyle = null,
-          iO8F.LO8L linkStyle = null)
+          iO8F.FilledTextStyle textStyle = null,
+          iO8F.FilledTextStyle linkStyle = null)
         {
             this.isRichText = true;
             this.linkTargets.Clear();
@@ -411,9 +411,9 @@ namespace nUd5
             this.COF6(false, false);
         }
 
-        private iO8F.LO8L CreateTextStyle()
+        private iO8F.FilledTextStyle CreateTextStyle()
         {
-            iO8F.LO8L lo8L = new iO8F.LO8L(lLQ0.ELQe.ULf1(401126), false);
+            iO8F.FilledTextStyle lo8L = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(401126), false);
             lo8L.FontName = this.Font.Family;
             lo8L.FontSize = this.Font.PAQq();
             lo8L.HorizontalAlignment = this.HorizontalAlignment;
@@ -425,13 +425,13 @@ namespace nUd5
         /// Link style: same font and alignment as body text, colored with the theme's link
         /// mouseover color.
         /// </summary>
-        public iO8F.LO8L dUmN()
+        public iO8F.FilledTextStyle dUmN()
         {
-            iO8F.LO8L lo8L = new iO8F.LO8L(lLQ0.ELQe.ULf1(401126), false);
+            iO8F.FilledTextStyle lo8L = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(401126), false);
             lo8L.FontName = this.Font.Family;
             lo8L.FontSize = this.Font.PAQq();
             lo8L.HorizontalAlignment = this.HorizontalAlignment;
-            lo8L.ForeGroundFill = new gMc8.QMc4(gUig.yUir.zUBD().LinkMouseoverColor);
+            lo8L.ForeGroundFill = new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().LinkMouseoverColor);
             return lo8L;
         }
 
@@ -455,13 +455,13 @@ namespace nUd5
             base.GL0S(e);
         }
 
-        private nIFf.KIFQ FindLinkAt(xAPw.dAPE point)
+        private nIFf.KIFQ FindLinkAt(global::Quaratia.Geometry.Vector2D point)
         {
             // Link bounds are null until the first rich paint, so no link can be found before
             // then.
             if (this.GetLinkBounds() == null)
                 return new nIFf.KIFQ();
-            Dictionary<nIFf.KIFQ, List<QA5e.pA5n>> bounds = this.GetLinkBounds();
+            Dictionary<nIFf.KIFQ, List<global::Geometry.Rect>> bounds = this.GetLinkBounds();
             // Returns the first link with any rectangle containing the point, or a default KIFQ
             // when none does.
             return this.GetLinkBounds().Keys.FirstOrDefault(range => bounds[range].Any(rect => rect.Contains(point)));

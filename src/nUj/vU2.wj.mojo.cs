@@ -6,7 +6,7 @@ using oUF;
 
 namespace nUj
 {
-    public partial class BUw : vU2
+    public partial class BUw : PolynomialRootSolver
     {
         private readonly Func<double, double> function;
         private readonly Func<double, double> derivative;
@@ -20,7 +20,7 @@ namespace nUj
         /// searches skip that run. Odd multiplicity is stored because such a root crosses zero,
         /// while an even one only touches it.
         /// </summary>
-        protected override void pF6E(double root, int multiplicity = 1)
+        protected override void AddRoot(double root, int multiplicity = 1)
         {
             bool odd = multiplicity % 2 == 1;
             double upper = root;
@@ -35,14 +35,14 @@ namespace nUj
             while (expanded)
                 lower = this.ExpandZeroRun(lower, false, out expanded);
 
-            kiv soln = new kiv();
-            soln.P2Qu = root;
-            soln.R2Ql = multiplicity;
-            soln.v2QR = odd;
+            Root soln = new Root();
+            soln.Value = root;
+            soln.Multiplicity = multiplicity;
+            soln.ChangesSign = odd;
             // The range is padded by one tolerance on each side beyond the zero run.
-            soln.Y2Qi = lower - this.tolerance;
-            soln.j2Q3 = upper + this.tolerance;
-            this.C2IC.Add(soln);
+            soln.FirstExtra = lower - this.tolerance;
+            soln.SecondExtra = upper + this.tolerance;
+            this.roots.Add(soln);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace nUj
         private double ExpandZeroRun(double start, bool upward, out bool expanded)
         {
             double step = upward ? this.tolerance : -this.tolerance;
-            double bound = upward ? this.O2IN : this.v2Ib;
+            double bound = upward ? this.upperBound : this.lowerBound;
             double offset = 0;
             expanded = false;
 
@@ -82,10 +82,10 @@ namespace nUj
         public void t2Iz()
         {
             this.ScanForRoots();
-            this.C2IC = this.C2IC.OrderBy(c => c.P2Qu).ToList();
+            this.roots = this.roots.OrderBy(c => c.Value).ToList();
 
-            double lower = this.v2Ib;
-            double upper = this.O2IN;
+            double lower = this.lowerBound;
+            double upper = this.upperBound;
             bool more = !this.identicallyZero;
 
             while (more && !this.identicallyZero)
@@ -93,8 +93,8 @@ namespace nUj
 
             // The searches can narrow the bounds through clones only, but the bounds are restored
             // here regardless.
-            this.v2Ib = lower;
-            this.O2IN = upper;
+            this.lowerBound = lower;
+            this.upperBound = upper;
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace nUj
         /// </summary>
         private bool FindMissedRoots(double lower, double upper)
         {
-            int count = this.C2IC.Count;
+            int count = this.roots.Count;
 
             if (count == 0)
             {
@@ -116,25 +116,25 @@ namespace nUj
             }
             else
             {
-                kiv previous = this.C2IC.First();
-                double previousSlope = this.derivative(previous.P2Qu);
+                Root previous = this.roots.First();
+                double previousSlope = this.derivative(previous.Value);
 
-                if (lower < previous.Y2Qi)
+                if (lower < previous.FirstExtra)
                 {
-                    double edge = previous.Y2Qi;
+                    double edge = previous.FirstExtra;
                     bool rising = previousSlope > 0;
                     if (KU1.h2c7(previousSlope, 0, 1e-5)) rising = this.function(edge) > 0;
                     if (rising == (this.function(lower) > 0)) this.SearchInterval(lower, edge);
                 }
 
-                foreach (kiv soln in this.C2IC.Skip(1).ToList())
+                foreach (Root soln in this.roots.Skip(1).ToList())
                 {
-                    double slope = this.derivative(soln.P2Qu);
+                    double slope = this.derivative(soln.Value);
 
-                    if (soln.P2Qu > previous.j2Q3)
+                    if (soln.Value > previous.SecondExtra)
                     {
-                        double gapStart = previous.j2Q3;
-                        double gapEnd = soln.Y2Qi;
+                        double gapStart = previous.SecondExtra;
+                        double gapEnd = soln.FirstExtra;
                         bool positiveAfter = previousSlope > 0;
                         if (KU1.h2c7(previousSlope, 0, 1e-5)) positiveAfter = this.function(gapStart) > 0;
                         bool negativeBefore = slope > 0;
@@ -146,17 +146,17 @@ namespace nUj
                     previousSlope = slope;
                 }
 
-                if (upper > previous.j2Q3)
+                if (upper > previous.SecondExtra)
                 {
-                    double edge = previous.j2Q3;
+                    double edge = previous.SecondExtra;
                     bool rising = previousSlope > 0;
                     if (KU1.h2c7(previousSlope, 0, 1e-5)) rising = this.function(edge) > 0;
                     if (rising == (this.function(upper) < 0)) this.SearchInterval(edge, upper);
                 }
             }
 
-            this.C2IC = this.C2IC.OrderBy(c => c.P2Qu).ToList();
-            return this.C2IC.Count > count;
+            this.roots = this.roots.OrderBy(c => c.Value).ToList();
+            return this.roots.Count > count;
         }
 
         private void SearchInterval(double lower, double upper)
@@ -165,9 +165,9 @@ namespace nUj
             // inside the clone's bounds are taken, so the neighbouring roots are not recorded
             // twice.
             BUw clone = new BUw(this);
-            clone.C2IZ(lower + this.tolerance, upper - this.tolerance);
+            clone.SetBounds(lower + this.tolerance, upper - this.tolerance);
             clone.ScanForRoots();
-            this.C2IC.AddRange(clone.C2IC.Where(soln => soln.P2Qu >= clone.v2Ib && soln.P2Qu <= clone.O2IN));
+            this.roots.AddRange(clone.roots.Where(soln => soln.Value >= clone.lowerBound && soln.Value <= clone.upperBound));
         }
 
         private void ScanForRoots()
@@ -175,9 +175,9 @@ namespace nUj
             double startValue;
             double[] values;
 
-            this.SampleInterval(10, this.v2Ib, this.O2IN, out startValue, out values);
+            this.SampleInterval(10, this.lowerBound, this.upperBound, out startValue, out values);
 
-            double width = (this.O2IN - this.v2Ib) / 10;
+            double width = (this.upperBound - this.lowerBound) / 10;
 
             // A positive local minimum or negative local maximum among the ten samples may hide a
             // pair of touching roots, so the two sample widths around it are resampled more
@@ -189,15 +189,15 @@ namespace nUj
                 bool negativePeak = values[f] < 0 && values[f] > previous && values[f] > values[f + 1];
 
                 if (positiveDip || negativePeak)
-                    this.SampleInterval(10, this.v2Ib + width * f, this.v2Ib + width * (f + 2), out _, out _);
+                    this.SampleInterval(10, this.lowerBound + width * f, this.lowerBound + width * (f + 2), out _, out _);
             }
 
             // The same check is applied to both ends, where only one neighbour exists.
             if ((startValue > 0 && startValue < values[0]) || (startValue < 0 && startValue > values[0]))
-                this.SampleInterval(5, this.v2Ib, this.v2Ib + width, out _, out _);
+                this.SampleInterval(5, this.lowerBound, this.lowerBound + width, out _, out _);
 
             if ((values[9] > 0 && values[9] < values[8]) || (values[9] < 0 && values[9] > values[8]))
-                this.SampleInterval(5, this.O2IN - width, this.O2IN, out _, out _);
+                this.SampleInterval(5, this.upperBound - width, this.upperBound, out _, out _);
 
             // The function counts as identically zero only when the start value and all ten
             // samples are near zero.
@@ -230,7 +230,7 @@ namespace nUj
             }
 
             if (KU1.h2c7(startValue, 0, 1e-5))
-                this.pF6E(start, 1);
+                this.AddRoot(start, 1);
 
             double left = start;
             double leftValue = startValue;
@@ -244,7 +244,7 @@ namespace nUj
 
                 if (KU1.h2c7(rightValue, 0, 1e-5))
                 {
-                    this.pF6E(right, 1);
+                    this.AddRoot(right, 1);
                 }
                 else if (!KU1.h2c7(leftValue, 0, 1e-5) && ((leftValue < 0) ^ (rightValue < 0)))
                 {
@@ -256,9 +256,9 @@ namespace nUj
                     if (right - middle < this.tolerance)
                     {
                         if ((middleValue < 0) ^ (rightValue < 0))
-                            this.pF6E(this.Interpolate(middle, right, middleValue, rightValue), 1);
+                            this.AddRoot(this.Interpolate(middle, right, middleValue, rightValue), 1);
                         else
-                            this.pF6E(this.Interpolate(left, middle, leftValue, middleValue), 1);
+                            this.AddRoot(this.Interpolate(left, middle, leftValue, middleValue), 1);
                     }
                     else
                     {
@@ -391,7 +391,7 @@ namespace nUj
                             // sampled pair by more than the tolerance, is dropped rather than
                             // recorded.
                             if (!KU1.o2c1(estimate) && estimate > left - this.tolerance && estimate < right + this.tolerance)
-                                this.pF6E(KU1.d2cx(estimate, this.v2Ib, this.O2IN), 1);
+                                this.AddRoot(KU1.d2cx(estimate, this.lowerBound, this.upperBound), 1);
                         }
                     }
                 }
@@ -403,8 +403,8 @@ namespace nUj
 
             // A zero at the end point is recorded here only if no root already lies within 1e-5 of
             // it.
-            if (KU1.h2c7(values[intervals - 1], 0, 1e-5) && !this.C2IC.Any(x => KU1.h2c7(x.P2Qu, parames[intervals - 1], 1e-5)))
-                this.pF6E(parames[intervals - 1], 1);
+            if (KU1.h2c7(values[intervals - 1], 0, 1e-5) && !this.roots.Any(x => KU1.h2c7(x.Value, parames[intervals - 1], 1e-5)))
+                this.AddRoot(parames[intervals - 1], 1);
         }
 
         private double Interpolate(double x0, double x1, double y0, double y1)

@@ -5,7 +5,7 @@ using C20;
 using GnV;
 using hVv;
 using norratra;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using QZc;
 using sZ2;
 using System;

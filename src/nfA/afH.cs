@@ -23,12 +23,12 @@ namespace nfA
         private bool hostCheck;
         private bool option;
         private bool enabled;
-        private Vxq4.vxqL location;
+        private global::Geometry.Vector2D location;
         private Quaratia.Platform.StartupLocationMode startupLocation;
-        public Vxq4.vxqL isiv;
-        private System.Nullable<cxuS.UxuM> explicitSize;
+        public global::Geometry.Vector2D isiv;
+        private System.Nullable<global::Quaratia.SizeD> explicitSize;
         private bool allowed;
-        private QxQd.SxQx factor;
+        private global::Quaratia.RectD factor;
         private GnV.JnP owner;
         private GnV.JnP content;
         private rVz.qVm locationChangedHandlers;
@@ -58,9 +58,9 @@ namespace nfA
             // has run.
             VxDz.txDm.oWct5B();
             enabled = true;
-            isiv = Vxq4.vxqL.LWMP;
+            isiv = global::Geometry.Vector2D.Zero;
             allowed = true;
-            factor = new QxQd.SxQx(1d);
+            factor = new global::Quaratia.RectD(1d);
             closeAllowed = true;
             // The setters run with no handlers attached yet, so zsx4(true) changes tracking but
             // raises nothing.
@@ -366,12 +366,12 @@ namespace nfA
             enabled = a;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public Vxq4.vxqL ysxK()
+        public global::Geometry.Vector2D ysxK()
         {
             return location;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public void ssxQ(Vxq4.vxqL a)
+        public void ssxQ(global::Geometry.Vector2D a)
         {
             // Equal locations raise no event, so handlers are not called for repeated assignments
             // of the same value.
@@ -398,21 +398,21 @@ namespace nfA
             startupLocation = a;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public System.Nullable<cxuS.UxuM> ksxZ()
+        public System.Nullable<global::Quaratia.SizeD> ksxZ()
         {
             return explicitSize;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public void KsxC(System.Nullable<cxuS.UxuM> a)
+        public void KsxC(System.Nullable<global::Quaratia.SizeD> a)
         {
             explicitSize = a;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public cxuS.UxuM isxD()
+        public global::Quaratia.SizeD isxD()
         {
             // An explicit size wins. Otherwise the content's Size is used, which requires content
             // to be set.
-            System.Nullable<cxuS.UxuM> size = ksxZ();
+            System.Nullable<global::Quaratia.SizeD> size = ksxZ();
             if (size.HasValue)
             {
                 return size.GetValueOrDefault();
@@ -420,11 +420,11 @@ namespace nfA
             return gsxS().Size;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public Vxq4.vxqL Csxo()
+        public global::Geometry.Vector2D Csxo()
         {
             // The current position is computed elsewhere from this panel, not read from the
             // location field.
-            return nvU.jvX.Nv3v().tCtn(this);
+            return AppRuntime.AppHost.Services.tCtn(this);
         }
         [System.Runtime.CompilerServices.SpecialName]
         public gxqi.Qxqy Tsxd()
@@ -442,12 +442,12 @@ namespace nfA
             allowed = a;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public QxQd.SxQx brisanex2()
+        public global::Quaratia.RectD brisanex2()
         {
             return factor;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public void Wsxf(QxQd.SxQx a)
+        public void Wsxf(global::Quaratia.RectD a)
         {
             factor = a;
         }
@@ -702,7 +702,7 @@ namespace nfA
             }
             // The argument is in seconds. For example, 5 gives a 5000 ms interval. When the timer
             // elapses, the panel hides.
-            SetHideTimer(nvU.jvX.nvkn(a * 1000, false, new System.EventHandler(OnHideTimerElapsed), wxDc.FxDB.bJku(393648), false));
+            SetHideTimer(AppRuntime.AppHost.TimeoutInvoke(a * 1000, false, new System.EventHandler(OnHideTimerElapsed), wxDc.FxDB.bJku(393648), false));
         }
         private void StopHideTimer()
         {
@@ -730,7 +730,7 @@ namespace nfA
             {
                 return false;
             }
-            return nvU.jvX.Information.fCnd();
+            return AppRuntime.AppHost.Options.fCnd();
         }
         [System.Runtime.CompilerServices.SpecialName]
         public void rsaJ(bool a)
@@ -747,7 +747,7 @@ namespace nfA
         {
             identifier = a;
         }
-        public bool msRU(Vxq4.vxqL a, bool b)
+        public bool msRU(global::Geometry.Vector2D a, bool b)
         {
             // Without an owner, or with hostCheck off, the result is false without calling rsFD.
             if (gsxe() != null && BrisanexR())
@@ -766,7 +766,7 @@ namespace nfA
         {
             closeAllowed = a;
         }
-        public bool QsRY(Vxq4.vxqL a, bool b)
+        public bool QsRY(global::Geometry.Vector2D a, bool b)
         {
             // True only when closing is allowed and the point lies outside the owner's editor
             // area, per ysR6.
@@ -786,7 +786,7 @@ namespace nfA
         {
             suppressed = a;
         }
-        public bool ysR6(Vxq4.vxqL a, bool b)
+        public bool ysR6(global::Geometry.Vector2D a, bool b)
         {
             // Each missing link returns false: suppression on, no owner, no host, or no editor. A
             // suppressed panel therefore never reports a hit, and QsRY then allows closing.

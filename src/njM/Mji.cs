@@ -7,29 +7,29 @@ namespace njM
     {
         private R02.d09 _group;
 
-        private V0H.H0d _introLabel;
+        private V0H.TextLabel _introLabel;
 
-        private V0H.H0d _hintLabel;
+        private V0H.TextLabel _hintLabel;
 
-        private V0H.H0d _emailLabel;
+        private V0H.TextLabel _emailLabel;
 
-        private V0H.H0d _emailHintLabel;
+        private V0H.TextLabel _emailHintLabel;
 
         private P0y.H0b _emailBox;
 
         private Htz.utm _rememberCheck;
 
-        private V0H.H0d _passwordLabel;
+        private V0H.TextLabel _passwordLabel;
 
-        private V0H.H0d _passwordHintLabel;
+        private V0H.TextLabel _passwordHintLabel;
 
-        private V0H.H0d _errorLabel;
+        private V0H.TextLabel _errorLabel;
 
         private W0C.d0T _passwordBox;
 
-        private V0H.H0d _warningLabel;
+        private V0H.TextLabel _warningLabel;
 
-        private V0H.H0d _footerLabel;
+        private V0H.TextLabel _footerLabel;
 
         private readonly Exception _error;
 
@@ -64,11 +64,11 @@ namespace njM
                 x0g.Y0U.Gst8
             });
             content.eshP(H4h.k4c.thXy);
-            _introLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _introLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103032))
             };
-            _hintLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _hintLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Visible = false,
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103254))
@@ -77,11 +77,11 @@ namespace njM
             emailRow.Oshq(new x0g.Y0U[3] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
             emailRow.nshJ(new x0g.Y0U[1] { x0g.Y0U.Gst8 });
             emailRow.eshP(5.0);
-            _emailLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _emailLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103690))
             };
-            _emailHintLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _emailHintLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Visible = false,
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103738))
@@ -94,16 +94,16 @@ namespace njM
             };
             _rememberCheck.ts8x(false);
             Qhpp(_rememberCheck);
-            _passwordLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _passwordLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103818))
             };
-            _passwordHintLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _passwordHintLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Visible = false,
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(103838))
             };
-            _errorLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _errorLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Visible = false
             };
@@ -111,13 +111,13 @@ namespace njM
             _passwordBox = new W0C.d0T();
             _passwordBox.bClt(wxDc.FxDB.bJku(53518));
             _passwordBox.SvAJ(false);
-            _warningLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _warningLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Visible = false
             };
             _warningLabel.bClt(wxDc.FxDB.bJku(94314));
             _warningLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(104016));
-            _footerLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
+            _footerLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {
                 Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(104256))
             };
@@ -149,7 +149,7 @@ namespace njM
         /// An OK result validates the fields first; any other result stores what was typed so far
         /// without any checks.
         /// </summary>
-        private void OnDialogClosing(object sender, h2J.C2k command)
+        private void OnDialogClosing(object sender, h2J.VariableEventArgs command)
         {
             if (qhp5().uhja() == AxDialogResult.OK)
             {
@@ -166,7 +166,7 @@ namespace njM
             StoreCredentials(clearPassword: false);
         }
 
-        private void Submit(h2J.C2k e)
+        private void Submit(h2J.VariableEventArgs e)
         {
             // The required-field check runs only when there is no load error; with an error the
             // fields are stored as they are.
@@ -183,7 +183,7 @@ namespace njM
                     _errorLabel.Visible = true;
                     // Closing is cancelled so the user can fill in the field, and nothing is
                     // stored on this path.
-                    e.FvgM(true);
+                    e.Value = true;
                     return;
                 }
             }
@@ -192,7 +192,7 @@ namespace njM
             // OK.
             if (qhp5().uhja() != AxDialogResult.OK)
             {
-                e.FvgM(true);
+                e.Value = true;
             }
         }
     }

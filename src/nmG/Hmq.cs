@@ -16,9 +16,9 @@ namespace nmG
 	/// <summary>
 	/// Lets the user take an action's label from a list or leave it to free text.
 	/// </summary>
-	public class Hmq : ROR
+	public class Hmq : UIBase
 	{
-		private nCn panel;
+		private RadioButtonSet panel;
 
 		private IEnumerable<string> labels;
 
@@ -37,7 +37,7 @@ namespace nmG
 
 		private void InitializeControls()
 		{
-			panel = new nCn();
+			panel = new RadioButtonSet();
 			panel.aqNP(new EventHandler<g5l>(OnPanelChanged));
 			cwp.AwM header = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(37530)), null, true);
 			listOption = new HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(32146)), ControlSize.Regular, true, false, false, true);

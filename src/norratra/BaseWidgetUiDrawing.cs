@@ -6,7 +6,7 @@ namespace norratra
         /// Fills the whole bounds with the background first, then draws a horizontal and a vertical
         /// line through the centre, shortened at each end by the inset.
         /// </summary>
-        public static void FillWithCenterLines(object graphics, gxqi.Qxqy bounds, nxAg.NxAU backgroundColor, nxAg.NxAU lineColor, double lineWidth, QxQd.SxQx inset)
+        public static void FillWithCenterLines(object graphics, gxqi.Qxqy bounds, nxAg.NxAU backgroundColor, nxAg.NxAU lineColor, double lineWidth, global::Quaratia.RectD inset)
         {
             var brush = new bxAi.MxAy(backgroundColor);
             ((Ix7j.jx7C)graphics).uCyb(brush, bounds);
@@ -18,7 +18,7 @@ namespace norratra
         /// Expects graphics to be an Ix7j.jx7C and pen a TxA2.zxA9; other types throw an
         /// InvalidCastException.
         /// </summary>
-        public static void DrawCenterLines(object graphics, gxqi.Qxqy bounds, object pen, QxQd.SxQx inset)
+        public static void DrawCenterLines(object graphics, gxqi.Qxqy bounds, object pen, global::Quaratia.RectD inset)
         {
             var device = (Ix7j.jx7C)graphics;
             var linePen = (TxA2.zxA9)pen;
@@ -45,7 +45,7 @@ namespace norratra
         public void DrawItemIcon(Ix7j.jx7C graphics, gxqi.Qxqy bounds, string iconKey)
         {
             gxqi.Qxqy iconBounds = bounds.lWMF(false);
-            ox7b.Jx7R icon;
+            ox7b.IImage icon;
 
             // Case and interaction icons are drawn at their own size, one pixel lower than the
             // bounds.
@@ -130,7 +130,7 @@ namespace norratra
         /// Mirrors the keys in DrawItemIcon and returns null for an unknown key; a key added to one
         /// method has to be added to the other.
         /// </summary>
-        public static ox7b.Jx7R GetIconForKey(object key)
+        public static ox7b.IImage GetIconForKey(object key)
         {
             // A non-string key throws an InvalidCastException; a null key returns null.
             string iconKey = (string)key;
@@ -211,18 +211,18 @@ namespace norratra
                 pen = new TxA2.zxA9(avcn().StrongContrastUiColor, lineWidth);
             }
 
-            cxuS.UxuM glyphSize;
+            global::Quaratia.SizeD glyphSize;
             if (size == Quaratia.Platform.ControlSize.Small)
             {
                 // Small is 9 by 11 and every other size is 12 by 14.
-                glyphSize = new cxuS.UxuM(9d, 11d);
+                glyphSize = new global::Quaratia.SizeD(9d, 11d);
             }
             else
             {
-                glyphSize = new cxuS.UxuM(12d, 14d);
+                glyphSize = new global::Quaratia.SizeD(12d, 14d);
             }
 
-            var glyphBounds = new gxqi.Qxqy(new Vxq4.vxqL(bounds.X, bounds.Y), glyphSize);
+            var glyphBounds = new gxqi.Qxqy(new global::Geometry.Vector2D(bounds.X, bounds.Y), glyphSize);
 
             double left = glyphBounds.X;
             double top = glyphBounds.Y;
@@ -245,12 +245,12 @@ namespace norratra
             double lineLength = glyphSize.Width - 6d;
             double lineEnd = lineStart + lineLength;
 
-            QxQd.SxQx? padding = null;
+            global::Quaratia.RectD? padding = null;
             // The outline is a rounded box with radius 1.5 on every corner and a border as thick
             // as the lines.
-            var outline = new rxAc.FxAB(padding, Quaratia.Platform.BoxModel.BorderBox);
-            outline.VmNu(new QxQd.SxQx(lineWidth));
-            outline.Bmc6((nxqb.SxqR)glyphBounds, 1.5, Quaratia.Platform.Position.All);
+            var outline = new rxAc.PathData(padding, Quaratia.Platform.BoxModel.BorderBox);
+            outline.VmNu(new global::Quaratia.RectD(lineWidth));
+            outline.Bmc6((nxqb.IPointQuad)glyphBounds, 1.5, Quaratia.Platform.Position.All);
             outline.gmcH();
 
             var device = (Ix7j.jx7C)graphics;
@@ -267,7 +267,7 @@ namespace norratra
             }
         }
 
-        private static void DrawPlusSign(object graphics, Vxq4.vxqL center)
+        private static void DrawPlusSign(object graphics, global::Geometry.Vector2D center)
         {
             nxAg.NxAU color = avcn().QvET();
             TxA2.zxA9 pen = color.lm7n(1d);

@@ -99,28 +99,28 @@ namespace norratra {
 
     public static void DrawHorizontalGuide(
       object graphics,
-      Vxq4.vxqL start,
+      global::Geometry.Vector2D start,
       double endX,
       bool highlighted = true,
       bool drawMarker = true)
     {
-      DrawGuide(graphics, start, new Vxq4.vxqL(endX, start.Y), highlighted, drawMarker);
+      DrawGuide(graphics, start, new global::Geometry.Vector2D(endX, start.Y), highlighted, drawMarker);
     }
 
     public static void DrawVerticalGuide(
       object graphics,
-      Vxq4.vxqL start,
+      global::Geometry.Vector2D start,
       double endY,
       bool highlighted = true,
       bool drawMarker = true)
     {
-      DrawGuide(graphics, start, new Vxq4.vxqL(start.X, endY), highlighted, drawMarker);
+      DrawGuide(graphics, start, new global::Geometry.Vector2D(start.X, endY), highlighted, drawMarker);
     }
 
     private static void DrawGuide(
       object graphics,
-      Vxq4.vxqL start,
-      Vxq4.vxqL end,
+      global::Geometry.Vector2D start,
+      global::Geometry.Vector2D end,
       bool highlighted,
       bool drawMarker = true)
     {
@@ -131,11 +131,11 @@ namespace norratra {
       ((Ix7j.jx7C) graphics).oCyy(pen, start, end);
       if (!drawMarker)
         return;
-      QxQd.SxQx? nullable = new QxQd.SxQx?();
-      rxAc.FxAB marker = new rxAc.FxAB(nullable, BoxModel.BorderBox);
+      global::Quaratia.RectD? nullable = new global::Quaratia.RectD?();
+      rxAc.PathData marker = new rxAc.PathData(nullable, BoxModel.BorderBox);
       // The marker is placed at the start point only and is filled with the background colour
       // before it is stroked, so the guide line under it is covered.
-      marker.AmcZ((nxqb.SxqR) rvUB.PWJY(start));
+      marker.AmcZ((nxqb.IPointQuad) rvUB.CenteredAt(start));
       ((Ix7j.jx7C) graphics).gCy3(avcn().PrimaryBackgroundColor.Pm7S(), marker);
       ((Ix7j.jx7C) graphics).tCyd(pen, marker);
     }
@@ -159,7 +159,7 @@ namespace norratra {
         // inset shortens a vertical separator at both the top and the bottom.
         graphics.oCyy(pen, x, inset, x, bounds.Bottom - inset);
       }
-      else if ((object) control is V0H.H0d label && PUi.uUy.cTsN(label.Text))
+      else if ((object) control is V0H.TextLabel label && PUi.uUy.cTsN(label.Text))
       {
         bxAt.VxAv textFormat = bxAt.VxAv.Default;
         textFormat.HorizontalAlignment = AxStringAlignment.Center;
@@ -171,7 +171,7 @@ namespace norratra {
         graphics.fCxL(label.Text, label.Font, (yxAb.GxAR) textBrush, label.asoC(), textFormat);
         // The width limit of 10000 is large enough that the measured width is in practice the
         // single-line width.
-        cxuS.UxuM textSize = nvU.jvX.MvkU(label.Text, label.Font,
+        global::Quaratia.SizeD textSize = AppRuntime.AppHost.MeasureString(label.Text, label.Font,
           LineHeightOptions.Default, 10000.0, true);
         double y = YUv.eU2.ETB1(control.Height / 2.0);
         // With a 200-wide control and 60-wide text, the left segment runs 0..55 and the right one
@@ -199,9 +199,9 @@ namespace norratra {
     {
       if (drawUnderline)
       {
-        QxQd.SxQx? nullable = new QxQd.SxQx?();
-        rxAc.FxAB underline = new rxAc.FxAB(nullable, BoxModel.BorderBox);
-        underline.VmNu(new QxQd.SxQx(0.0, 0.0, 0.0, 1.0));
+        global::Quaratia.RectD? nullable = new global::Quaratia.RectD?();
+        rxAc.PathData underline = new rxAc.PathData(nullable, BoxModel.BorderBox);
+        underline.VmNu(new global::Quaratia.RectD(0.0, 0.0, 0.0, 1.0));
         // cvSS() grows the bounds, and the underline is drawn from the rectangle it produces.
         gxqi.Qxqy lineBounds = bounds + cvSS();
         underline.amcb(lineBounds.LChf(), lineBounds.QChL());
@@ -212,11 +212,11 @@ namespace norratra {
       }
       if (string.IsNullOrEmpty(text))
         return;
-      cxuS.UxuM textSize = graphics.XCxp(text, font, 65000.0, true);
+      global::Quaratia.SizeD textSize = graphics.XCxp(text, font, 65000.0, true);
       // The header text sits just above bounds. Clamping at 0 keeps it on screen, so it may
       // overlap the bounds when they start near the top.
       double top = Math.Max(bounds.Y - textSize.Height, 0.0);
-      gxqi.Qxqy rect = new gxqi.Qxqy(new Vxq4.vxqL(textLeft, top), textSize);
+      gxqi.Qxqy rect = new gxqi.Qxqy(new global::Geometry.Vector2D(textLeft, top), textSize);
       graphics.fCxL(text, font, avcn().PrimaryTextColor.Pm7S(), rect);
     }
 
@@ -240,10 +240,10 @@ namespace norratra {
       if (!enabled)
         color = avcn().DisabledTextColor.Pm7S();
       else
-        color = textStyle.MCx1((nxqb.SxqR) bounds, false);
+        color = textStyle.MCx1((nxqb.IPointQuad) bounds, false);
       // With an unbounded width the text lays out on one line, and only the clip limits it.
-      gxqi.Qxqy rect = bounds + (unboundedWidth ? new cxuS.UxuM(double.MaxValue, 0.0) :
-        cxuS.UxuM.gWu3);
+      gxqi.Qxqy rect = bounds + (unboundedWidth ? new global::Quaratia.SizeD(double.MaxValue, 0.0) :
+        global::Quaratia.SizeD.Zero);
       graphics.fCxL(text, font, color, rect, format);
       graphics.kCyG(state);
     }
@@ -319,19 +319,19 @@ namespace norratra {
       // only when the main part is not.
       if (mainHighlighted & mainEnabled)
       {
-        rxAc.FxAB mainShape = new rxAc.FxAB(0.0, BoxModel.BorderBox);
+        rxAc.PathData mainShape = new rxAc.PathData(0.0, BoxModel.BorderBox);
         Quaratia.Platform.Position mainCorners =
           (corners & Quaratia.Platform.Position.BottomLeft) == Quaratia.Platform.Position.BottomLeft
             ? Quaratia.Platform.Position.Left
             : Quaratia.Platform.Position.None;
         // The drop-down part is the rightmost 12 units. The main fill keeps only the left-hand
         // rounding, and only when the bottom-left corner is rounded.
-        mainShape.Bmc6((nxqb.SxqR) (bounds - new cxuS.UxuM(12.0, 0.0)), radius, mainCorners);
+        mainShape.Bmc6((nxqb.IPointQuad) (bounds - new global::Quaratia.SizeD(12.0, 0.0)), radius, mainCorners);
         ((Ix7j.jx7C) graphics).gCy3(avcn().ICeq().Pm7S(), mainShape);
       }
       else if (dropDownHighlighted & enabled)
       {
-        rxAc.FxAB dropDownShape = new rxAc.FxAB(0.0, BoxModel.BorderBox);
+        rxAc.PathData dropDownShape = new rxAc.PathData(0.0, BoxModel.BorderBox);
         Quaratia.Platform.Position dropDownCorners =
           (corners & Quaratia.Platform.Position.TopRight) == Quaratia.Platform.Position.TopRight
             ? Quaratia.Platform.Position.Right
@@ -340,15 +340,15 @@ namespace norratra {
         // wide.
         double offset = bounds.Width - 12.0;
         dropDownShape.Bmc6(
-          (nxqb.SxqR) new gxqi.Qxqy(bounds.X + offset, bounds.Y, bounds.Size - new cxuS.UxuM(offset, 0.0)),
+          (nxqb.IPointQuad) new gxqi.Qxqy(bounds.X + offset, bounds.Y, bounds.Size - new global::Quaratia.SizeD(offset, 0.0)),
           radius, dropDownCorners);
         ((Ix7j.jx7C) graphics).gCy3(avcn().ICeq().Pm7S(), dropDownShape);
       }
 
       if (!drawBorder)
         return;
-      rxAc.FxAB border = new rxAc.FxAB(1.0, BoxModel.BorderBox);
-      border.Bmc6((nxqb.SxqR) bounds, radius, corners);
+      rxAc.PathData border = new rxAc.PathData(1.0, BoxModel.BorderBox);
+      border.Bmc6((nxqb.IPointQuad) bounds, radius, corners);
       ((Ix7j.jx7C) graphics).tCyd(GetBorderPen(mainHighlighted | dropDownHighlighted, enabled), border);
     }
 
@@ -363,8 +363,8 @@ namespace norratra {
       double radius = 4.0,
       nxAg.NxAU? fillColor = null)
     {
-      rxAc.FxAB fxAb = new rxAc.FxAB(1.0, BoxModel.BorderBox);
-      fxAb.Bmc6((nxqb.SxqR) bounds, radius, corners);
+      rxAc.PathData fxAb = new rxAc.PathData(1.0, BoxModel.BorderBox);
+      fxAb.Bmc6((nxqb.IPointQuad) bounds, radius, corners);
       if (fill)
       {
         // An explicit fill colour that passes SmVc() is ignored, so the highlight fill applies
@@ -388,7 +388,7 @@ namespace norratra {
     public static nxAg.NxAU Dim(nxAg.NxAU color) => color.WithAlpha(0.2);
     public double ShortInterval => 1000.0;
     public double LongInterval => 3000.0;
-    public Vxq4.vxqL DefaultOffset => new Vxq4.vxqL(0.0, 20.0);
+    public global::Geometry.Vector2D DefaultOffset => new global::Geometry.Vector2D(0.0, 20.0);
 
     public void DrawControl(Ix7j.jx7C graphics, WvJ.yvk control)
     {

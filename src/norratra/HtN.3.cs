@@ -2,7 +2,7 @@ namespace norratra
 {
     public abstract partial class HtN
     {
-        public void MveC(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState state, bool drawChrome, ox7b.Jx7R image, Vxq4.vxqL imageOffset, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, double arrowWidth, bool active, bool focused)
+        public void MveC(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState state, bool drawChrome, ox7b.IImage image, global::Geometry.Vector2D imageOffset, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, double arrowWidth, bool active, bool focused)
         {
             var model = new xvE.kvh();
             model.pvl6(context);
@@ -22,18 +22,18 @@ namespace norratra
             }
             else if ((state & Quaratia.Platform.ButtonRenderState.Selected) > 0)
             {
-                var border = new rxAc.FxAB(default(QxQd.SxQx?), Quaratia.Platform.BoxModel.BorderBox);
-                border.VmNu(new QxQd.SxQx(1d));
-                border.Bmc6((nxqb.SxqR)bounds, 0d, Quaratia.Platform.Position.All);
+                var border = new rxAc.PathData(default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox);
+                border.VmNu(new global::Quaratia.RectD(1d));
+                border.Bmc6((nxqb.IPointQuad)bounds, 0d, Quaratia.Platform.Position.All);
                 graphics.tCyd(avcn().avG7().lm7n(1d), border);
-                graphics.oCyy(avcn().avG7().lm7n(1d), bounds.dCh9() - new Vxq4.vxqL(arrowWidth, 0d), bounds.QChL() - new Vxq4.vxqL(arrowWidth, 0d));
+                graphics.oCyy(avcn().avG7().lm7n(1d), bounds.dCh9() - new global::Geometry.Vector2D(arrowWidth, 0d), bounds.QChL() - new global::Geometry.Vector2D(arrowWidth, 0d));
             }
             Ive7(arrowWidth, state, bounds, graphics, image, imageOffset, model, null, null);
             // The arrow is drawn only without chrome, in the rightmost arrowWidth column of the
             // bounds.
             if (!drawChrome)
             {
-                Oveb(graphics, new gxqi.Qxqy(bounds.dCh9() - new Vxq4.vxqL(arrowWidth, 0d), new cxuS.UxuM(arrowWidth, bounds.Height)), model.qvlY(), true, false, false, false);
+                Oveb(graphics, new gxqi.Qxqy(bounds.dCh9() - new global::Geometry.Vector2D(arrowWidth, 0d), new global::Quaratia.SizeD(arrowWidth, bounds.Height)), model.qvlY(), true, false, false, false);
             }
         }
 
@@ -45,28 +45,28 @@ namespace norratra
         /// </summary>
         private static void Oveb(object graphics, gxqi.Qxqy bounds, Quaratia.Platform.ControlContext context, bool enabled = true, bool bothDirections = false, bool highlighted = false, bool filled = false)
         {
-            rxAc.FxAB path = new rxAc.FxAB(filled ? 0d : 1d, Quaratia.Platform.BoxModel.BorderBox);
+            rxAc.PathData path = new rxAc.PathData(filled ? 0d : 1d, Quaratia.Platform.BoxModel.BorderBox);
             if (filled)
             {
-                gxqi.Qxqy bar = new gxqi.Qxqy(new Vxq4.vxqL(bounds.Left, bounds.Bottom - 3d), new cxuS.UxuM(bounds.Width, 4d));
-                path.Emcc((nxqb.SxqR)bar, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
+                gxqi.Qxqy bar = new gxqi.Qxqy(new global::Geometry.Vector2D(bounds.Left, bounds.Bottom - 3d), new global::Quaratia.SizeD(bounds.Width, 4d));
+                path.Emcc((nxqb.IPointQuad)bar, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
                 ((Ix7j.jx7C)graphics).gCy3(enabled ? highlighted ? new bxAi.MxAy(avcn().PrimaryUiAccentColor) : new bxAi.MxAy(avcn().ACeN()) : new bxAi.MxAy(avcn().MediumUiColor), path);
             }
             else
             {
-                Vxq4.vxqL tip = new Vxq4.vxqL(bounds.fWyR(), bounds.Bottom);
-                Vxq4.vxqL left = new Vxq4.vxqL(bounds.Left, tip.Y - 3d);
-                Vxq4.vxqL right = new Vxq4.vxqL(bounds.Right, tip.Y - 3d);
+                global::Geometry.Vector2D tip = new global::Geometry.Vector2D(bounds.fWyR(), bounds.Bottom);
+                global::Geometry.Vector2D left = new global::Geometry.Vector2D(bounds.Left, tip.Y - 3d);
+                global::Geometry.Vector2D right = new global::Geometry.Vector2D(bounds.Right, tip.Y - 3d);
                 // Stroke width is 1.5. A disabled arrow uses a separate colour.
                 TxA2.zxA9 pen = (enabled ? highlighted ? avcn().gCiH() : context == Quaratia.Platform.ControlContext.AnnEditor ? avcn().ACeN() : avcn().ACeN() : avcn().FvEm()).lm7n(1.5);
                 path.amcb(left, tip);
                 path.amcb(tip, right);
                 if (bothDirections)
                 {
-                    rxAc.FxAB upperPath = new rxAc.FxAB(1d, Quaratia.Platform.BoxModel.BorderBox);
-                    Vxq4.vxqL upperTip = new Vxq4.vxqL(tip.X, bounds.Top);
-                    Vxq4.vxqL upperLeft = new Vxq4.vxqL(bounds.Left, upperTip.Y + 3d);
-                    Vxq4.vxqL upperRight = new Vxq4.vxqL(bounds.Right, upperTip.Y + 3d);
+                    rxAc.PathData upperPath = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
+                    global::Geometry.Vector2D upperTip = new global::Geometry.Vector2D(tip.X, bounds.Top);
+                    global::Geometry.Vector2D upperLeft = new global::Geometry.Vector2D(bounds.Left, upperTip.Y + 3d);
+                    global::Geometry.Vector2D upperRight = new global::Geometry.Vector2D(bounds.Right, upperTip.Y + 3d);
                     upperPath.amcb(upperLeft, upperTip);
                     upperPath.amcb(upperTip, upperRight);
                     ((Ix7j.jx7C)graphics).tCyd(pen, upperPath);
@@ -80,7 +80,7 @@ namespace norratra
         /// narrowed by that width. Bvcm paints the background before the icon, so the icon stays on
         /// top.
         /// </summary>
-        public void YveD(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState state, bool noChrome, bool segmentFlag, ox7b.Jx7R image, Vxq4.vxqL imageOffset, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, double arrowWidth, bool active, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform = null, System.Func<TxA2.zxA9, TxA2.zxA9> penTransform = null, bool option = false, nxAg.NxAU? color1 = default, nxAg.NxAU? color2 = default, nxAg.NxAU? color3 = default, nxAg.NxAU? color4 = default, double borderWidth = 2d, cxuS.UxuM? imageSize = default)
+        public void YveD(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState state, bool noChrome, bool segmentFlag, ox7b.IImage image, global::Geometry.Vector2D imageOffset, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize size, Quaratia.Platform.ControlContext context, double arrowWidth, bool active, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform = null, System.Func<TxA2.zxA9, TxA2.zxA9> penTransform = null, bool option = false, nxAg.NxAU? color1 = default, nxAg.NxAU? color2 = default, nxAg.NxAU? color3 = default, nxAg.NxAU? color4 = default, double borderWidth = 2d, global::Quaratia.SizeD? imageSize = default)
         {
             // Zero or negative arrowWidth renders the control as a split button.
             Quaratia.Platform.ControlType controlType = arrowWidth > 0 ? Quaratia.Platform.ControlType.SegmentedControl : Quaratia.Platform.ControlType.SplitButton;
@@ -100,7 +100,7 @@ namespace norratra
             Ive7(arrowWidth, state, bounds, graphics, image, imageOffset, model, brushTransform, penTransform, imageSize);
         }
 
-        private void Ive7(double arrowWidth, Quaratia.Platform.ButtonRenderState state, gxqi.Qxqy bounds, Ix7j.jx7C graphics, ox7b.Jx7R image, Vxq4.vxqL imageOffset, WvJ.yvk model, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform, System.Func<TxA2.zxA9, TxA2.zxA9> penTransform, cxuS.UxuM? imageSize = default)
+        private void Ive7(double arrowWidth, Quaratia.Platform.ButtonRenderState state, gxqi.Qxqy bounds, Ix7j.jx7C graphics, ox7b.IImage image, global::Geometry.Vector2D imageOffset, WvJ.yvk model, System.Func<yxAb.GxAR, yxAb.GxAR> brushTransform, System.Func<TxA2.zxA9, TxA2.zxA9> penTransform, global::Quaratia.SizeD? imageSize = default)
         {
             if (image == null)
             {
@@ -109,7 +109,7 @@ namespace norratra
             // The icon is centred in the bounds minus the arrow column on the right, then snapped
             // to whole pixels. With bounds 40 wide, arrowWidth 12 and a 16-wide icon, it centres
             // in 28 and starts at x = 6 before the offset.
-            var target = exQj.dxQC.Center(imageSize ?? image.Size, bounds - new cxuS.UxuM(arrowWidth, 0d)) + Vxq4.vxqL.LWMP + imageOffset;
+            var target = exQj.dxQC.Center(imageSize ?? image.Size, bounds - new global::Quaratia.SizeD(arrowWidth, 0d)) + global::Geometry.Vector2D.Zero + imageOffset;
             var snapped = target.mWMf();
             var vectorImage = (object)image as PxAo.FxAY;
             if (vectorImage != null)

@@ -9,7 +9,7 @@ namespace norratra
         /// chosen from renderState. Kinds not listed in the switch draw nothing beyond the optional
         /// button background.
         /// </summary>
-        public void IveH(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState renderState, bool drawButton, Quaratia.Platform.WindowlessControls.CustomDrawType drawType, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize controlSize, cxuS.UxuM padding, string text, Quaratia.Platform.ControlContext context, int lineWidth, cxuS.UxuM textOffset) {
+        public void IveH(Ix7j.jx7C graphics, Quaratia.Platform.ButtonRenderState renderState, bool drawButton, Quaratia.Platform.WindowlessControls.CustomDrawType drawType, gxqi.Qxqy bounds, Quaratia.Platform.ControlSize controlSize, global::Quaratia.SizeD padding, string text, Quaratia.Platform.ControlContext context, int lineWidth, global::Quaratia.SizeD textOffset) {
             Quaratia.Platform.ControlState state = G2e.a2K.WviK(renderState);
             bool enabled = !G2e.a2K.Uvix(state);
             bool hovered = G2e.a2K.GviO(state);
@@ -51,53 +51,53 @@ namespace norratra
                         bounds.Size = ratioIcon.Size;
                         // In the toolbar the icon moves 2 right and 5 down; elsewhere it moves 3
                         // right only.
-                        bounds.Location += new Vxq4.vxqL(context == Quaratia.Platform.ControlContext.Toolbar ? 2 : 3, context == Quaratia.Platform.ControlContext.Toolbar ? 5 : 0);
+                        bounds.Location += new global::Geometry.Vector2D(context == Quaratia.Platform.ControlContext.Toolbar ? 2 : 3, context == Quaratia.Platform.ControlContext.Toolbar ? 5 : 0);
                         graphics.yCxI(ratioIcon, bounds);
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.AddPage: {
                         double penWidth = 1.0;
-                        cxuS.UxuM iconSize = new cxuS.UxuM(12.0, 14.0);
+                        global::Quaratia.SizeD iconSize = new global::Quaratia.SizeD(12.0, 14.0);
                         // Centres the 12x14 icon in bounds. A 20x20 box gives an offset of (4, 3)
                         // after ETB1 is applied to each axis.
-                        Vxq4.vxqL offset = new Vxq4.vxqL(YUv.eU2.ETB1(bounds.Width / 2.0 - iconSize.Width / 2.0), YUv.eU2.ETB1(bounds.Height / 2.0 - iconSize.Height / 2.0));
+                        global::Geometry.Vector2D offset = new global::Geometry.Vector2D(YUv.eU2.ETB1(bounds.Width / 2.0 - iconSize.Width / 2.0), YUv.eU2.ETB1(bounds.Height / 2.0 - iconSize.Height / 2.0));
                         gxqi.Qxqy iconRect = new gxqi.Qxqy(bounds.Location + offset, iconSize);
                         // The normal colour is used only when neither hover nor selection is
                         // drawn; either one switches to the QvET colour. Several icon cases below
                         // share this rule.
                         TxA2.zxA9 pen = !drawMouseOver && !drawSelected ? new TxA2.zxA9(avcn().StrongContrastUiColor, penWidth) : new TxA2.zxA9(avcn().QvET(), penWidth);
-                        rxAc.FxAB path = new rxAc.FxAB(penWidth, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.SxqR)iconRect, 2.0, Quaratia.Platform.Position.All);
+                        rxAc.PathData path = new rxAc.PathData(penWidth, Quaratia.Platform.BoxModel.BorderBox);
+                        path.Bmc6((nxqb.IPointQuad)iconRect, 2.0, Quaratia.Platform.Position.All);
                         graphics.tCyd(pen, path);
                         // Draws the horizontal stroke from 2 to 7 past the left edge, at the
                         // height given by fWya.
-                        graphics.oCyy(pen, new Vxq4.vxqL(iconRect.Left + 2.0, YUv.eU2.ETB1(iconRect.fWya())), new Vxq4.vxqL(iconRect.Left + 7.0, YUv.eU2.ETB1(iconRect.fWya())));
+                        graphics.oCyy(pen, new global::Geometry.Vector2D(iconRect.Left + 2.0, YUv.eU2.ETB1(iconRect.fWya())), new global::Geometry.Vector2D(iconRect.Left + 7.0, YUv.eU2.ETB1(iconRect.fWya())));
                         // Draws the vertical stroke from 3 to 8 below the top, at the x given by
                         // fWyR. Together with the line above it forms the plus mark on the page
                         // outline.
-                        graphics.oCyy(pen, new Vxq4.vxqL(YUv.eU2.ETB1(iconRect.fWyR()), iconRect.Top + 3.0), new Vxq4.vxqL(YUv.eU2.ETB1(iconRect.fWyR()), iconRect.Top + 8.0));
+                        graphics.oCyy(pen, new global::Geometry.Vector2D(YUv.eU2.ETB1(iconRect.fWyR()), iconRect.Top + 3.0), new global::Geometry.Vector2D(YUv.eU2.ETB1(iconRect.fWyR()), iconRect.Top + 8.0));
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Folder: {
                         double penWidth = 1.0;
                         TxA2.zxA9 pen = !drawMouseOver && !drawSelected ? new TxA2.zxA9(avcn().StrongContrastUiColor, penWidth) : new TxA2.zxA9(avcn().QvET(), penWidth);
-                        cxuS.UxuM iconSize = new cxuS.UxuM(13.0, 11.0);
+                        global::Quaratia.SizeD iconSize = new global::Quaratia.SizeD(13.0, 11.0);
                         // Centres the 13x11 folder outline in bounds, in the same way as the page
                         // icon.
-                        Vxq4.vxqL offset = new Vxq4.vxqL(YUv.eU2.ETB1(bounds.Width / 2.0 - iconSize.Width / 2.0), YUv.eU2.ETB1(bounds.Height / 2.0 - iconSize.Height / 2.0));
+                        global::Geometry.Vector2D offset = new global::Geometry.Vector2D(YUv.eU2.ETB1(bounds.Width / 2.0 - iconSize.Width / 2.0), YUv.eU2.ETB1(bounds.Height / 2.0 - iconSize.Height / 2.0));
                         gxqi.Qxqy iconRect = new gxqi.Qxqy(bounds.Location + offset, iconSize);
-                        rxAc.FxAB path = new rxAc.FxAB(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         // The outline starts and ends at the same corner so the stroke closes.
                         // Points after the tab are pulled in by 1 so the stroke stays inside
                         // iconRect.
                         path.Mmc8(new[]
                         {
                             iconRect.wChI(),
-                            iconRect.wChI() + new Vxq4.vxqL(4.0, 0.0),
-                            iconRect.wChI() + new Vxq4.vxqL(6.0, 2.0),
-                            iconRect.dCh9() + new Vxq4.vxqL(-1.0, 2.0),
-                            iconRect.QChL() + new Vxq4.vxqL(-1.0, -1.0),
-                            iconRect.LChf() + new Vxq4.vxqL(0.0, -1.0),
+                            iconRect.wChI() + new global::Geometry.Vector2D(4.0, 0.0),
+                            iconRect.wChI() + new global::Geometry.Vector2D(6.0, 2.0),
+                            iconRect.dCh9() + new global::Geometry.Vector2D(-1.0, 2.0),
+                            iconRect.QChL() + new global::Geometry.Vector2D(-1.0, -1.0),
+                            iconRect.LChf() + new global::Geometry.Vector2D(0.0, -1.0),
                             iconRect.wChI()
                         }, 0.0);
                         graphics.tCyd(pen, path);
@@ -111,8 +111,8 @@ namespace norratra
                         // Sets a 45 degree angle, so the handle leaves the lens down and to the
                         // right.
                         double angle = Math.PI / 4.0;
-                        rxAc.FxAB lens = new rxAc.FxAB(penWidth, Quaratia.Platform.BoxModel.BorderBox);
-                        rxAc.FxAB handle = new rxAc.FxAB(penWidth, Quaratia.Platform.BoxModel.BorderBox);
+                        rxAc.PathData lens = new rxAc.PathData(penWidth, Quaratia.Platform.BoxModel.BorderBox);
+                        rxAc.PathData handle = new rxAc.PathData(penWidth, Quaratia.Platform.BoxModel.BorderBox);
                         // This pen responds to selection only; hover does not change the search
                         // icon.
                         TxA2.zxA9 pen = !drawSelected ? avcn().FvEt().lm7n(penWidth) : avcn().QvET().lm7n(penWidth);
@@ -245,14 +245,14 @@ namespace norratra
                         bounds = new gxqi.Qxqy(bounds.X, bounds.Y, 12.0, 12.0);
                         graphics.BCyE(pen, bounds);
                         // The plus is inset 3 from each side of the 12x12 circle.
-                        CveV(graphics, bounds, pen, new QxQd.SxQx(3.0, 3.0));
+                        CveV(graphics, bounds, pen, new global::Quaratia.RectD(3.0, 3.0));
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CirclePlusSolid: {
                         double penWidth = 1.0;
                         // The circle fill follows hover or selection; the plus always uses the
                         // strong contrast text colour.
-                        JveF(graphics, bounds, !drawMouseOver && !drawSelected ? avcn().StrongContrastUiColor : avcn().QvET(), avcn().StrongContrastTextColor, penWidth, new QxQd.SxQx(3.0, 3.0));
+                        JveF(graphics, bounds, !drawMouseOver && !drawSelected ? avcn().StrongContrastUiColor : avcn().QvET(), avcn().StrongContrastTextColor, penWidth, new global::Quaratia.RectD(3.0, 3.0));
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.CircleCross: {
@@ -270,8 +270,8 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.TourNextButton:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OK:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.OKAlt: {
-                        rxAc.FxAB path = new rxAc.FxAB(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.SxqR)bounds, 2.0, Quaratia.Platform.Position.All);
+                        rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                         // There are three colour sets: one for OK, one for OKAlt, and one for
                         // TourNextButton. Each set picks normal, hover or disabled, and only the
                         // hovered flag matters here, not drawMouseOver.
@@ -324,8 +324,8 @@ namespace norratra
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRect: {
                         // This one colour is used for both the outline and the text.
                         nxAg.NxAU color = enabled ? (!hovered ? avcn().ivlu() : avcn().MvlB()) : avcn().zvlm();
-                        rxAc.FxAB path = new rxAc.FxAB(2.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.SxqR)bounds, 3.0, Quaratia.Platform.Position.All);
+                        rxAc.PathData path = new rxAc.PathData(2.0, Quaratia.Platform.BoxModel.BorderBox);
+                        path.Bmc6((nxqb.IPointQuad)bounds, 3.0, Quaratia.Platform.Position.All);
                         TxA2.zxA9 pen = new TxA2.zxA9(color, 2.0);
                         graphics.tCyd(pen, path);
                         // The font size follows controlSize through Jvem.
@@ -342,8 +342,8 @@ namespace norratra
                         // is not over the button.
                         nxAg.NxAU fillColor = enabled ? (!hovered && !G2e.a2K.Rvig(state) ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH();
                         // The path is built with no stroke width because it is only filled.
-                        rxAc.FxAB path = new rxAc.FxAB(new QxQd.SxQx?(), Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.SxqR)bounds, 2.0, Quaratia.Platform.Position.All);
+                        rxAc.PathData path = new rxAc.PathData(new global::Quaratia.RectD?(), Quaratia.Platform.BoxModel.BorderBox);
+                        path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                         graphics.gCy3(new bxAi.MxAy(fillColor), path);
                         bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                         format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
@@ -356,8 +356,8 @@ namespace norratra
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRectPrime: {
                         nxAg.NxAU fillColor = enabled ? (!hovered && !G2e.a2K.Rvig(state) ? avcn().ivlu() : avcn().MvlB()) : avcn().zvlm();
-                        rxAc.FxAB path = new rxAc.FxAB(new QxQd.SxQx?(), Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.SxqR)bounds, 3.0, Quaratia.Platform.Position.All);
+                        rxAc.PathData path = new rxAc.PathData(new global::Quaratia.RectD?(), Quaratia.Platform.BoxModel.BorderBox);
+                        path.Bmc6((nxqb.IPointQuad)bounds, 3.0, Quaratia.Platform.Position.All);
                         graphics.gCy3(new bxAi.MxAy(fillColor), path);
                         bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                         format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
@@ -377,14 +377,14 @@ namespace norratra
                         if (onWelcomeScreen) {
                             // The head and body shapes are drawn only on the welcome screen. In
                             // other contexts the 17 pixel text indent is left empty.
-                            rxAc.FxAB headPath = new rxAc.FxAB(0.0, Quaratia.Platform.BoxModel.BorderBox);
-                            gxqi.Qxqy headRect = new gxqi.Qxqy(bounds.wChI() + new Vxq4.vxqL(6.0, 5.3), 6.7, 6.4);
-                            headPath.AmcZ((nxqb.SxqR)headRect);
+                            rxAc.PathData headPath = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
+                            gxqi.Qxqy headRect = new gxqi.Qxqy(bounds.wChI() + new global::Geometry.Vector2D(6.0, 5.3), 6.7, 6.4);
+                            headPath.AmcZ((nxqb.IPointQuad)headRect);
                             graphics.gCy3(iconStyle, headPath);
-                            rxAc.FxAB bodyPath = new rxAc.FxAB(0.0, Quaratia.Platform.BoxModel.BorderBox);
+                            rxAc.PathData bodyPath = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
                             // The body starts 2.5 left of the head and 1 below it, and is 11.7
                             // wide, so it is wider than the 6.7 head on both sides.
-                            bodyPath.NmcA((nxqb.SxqR)new gxqi.Qxqy(headRect.Left - 2.5, headRect.Bottom + 1.0, 11.7, 4.8), 3.0, 0.0);
+                            bodyPath.NmcA((nxqb.IPointQuad)new gxqi.Qxqy(headRect.Left - 2.5, headRect.Bottom + 1.0, 11.7, 4.8), 3.0, 0.0);
                             graphics.gCy3(iconStyle, bodyPath);
                         }
                         // The text is 9 on the welcome screen and 11 elsewhere.
@@ -396,12 +396,12 @@ namespace norratra
                         format.Trimming = Quaratia.Platform.AxStringTrimming.Word;
                         // The text is moved 17 right but keeps the full width, so long text can
                         // run past the right edge of bounds.
-                        graphics.fCxL(text, font, textStyle, new gxqi.Qxqy(bounds.Location + new Vxq4.vxqL(17.0, 0.0), bounds.Size), format);
+                        graphics.fCxL(text, font, textStyle, new gxqi.Qxqy(bounds.Location + new global::Geometry.Vector2D(17.0, 0.0), bounds.Size), format);
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.AccountOption) {
-                            rxAc.FxAB chevronPath = new rxAc.FxAB(new QxQd.SxQx?(), Quaratia.Platform.BoxModel.BorderBox);
+                            rxAc.PathData chevronPath = new rxAc.PathData(new global::Quaratia.RectD?(), Quaratia.Platform.BoxModel.BorderBox);
                             // The 10x5 chevron is anchored at the point given by yChj, then
                             // shifted by 17 outside the welcome screen or by 7 on it.
-                            gxqi.Qxqy chevronRect = !onWelcomeScreen ? new gxqi.Qxqy(bounds.yChj().hWhZ(17.0, 0.0), new cxuS.UxuM(10.0, 5.0)) : new gxqi.Qxqy(bounds.yChj().hWhZ(7.0, 0.0), new cxuS.UxuM(10.0, 5.0));
+                            gxqi.Qxqy chevronRect = !onWelcomeScreen ? new gxqi.Qxqy(bounds.yChj().Offset(17.0, 0.0), new global::Quaratia.SizeD(10.0, 5.0)) : new gxqi.Qxqy(bounds.yChj().Offset(7.0, 0.0), new global::Quaratia.SizeD(10.0, 5.0));
                             // The two segments meet at the point given by kChp on chevronRect and
                             // form an open V; the path is not closed.
                             chevronPath.amcb(chevronRect.wChI(), chevronRect.kChp());
@@ -419,8 +419,8 @@ namespace norratra
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.Cancel:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.ManageAccounts: {
-                        rxAc.FxAB path = new rxAc.FxAB(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.SxqR)bounds, 2.0, Quaratia.Platform.Position.All);
+                        rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                         nxAg.NxAU borderColor = enabled ? avcn().uvGf() : avcn().MvGc();
                         TxA2.zxA9 borderPen = new TxA2.zxA9(borderColor, 1.0);
                         // The hover fill appears only while enabled. Pressed and selected states
@@ -439,8 +439,8 @@ namespace norratra
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary:
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimaryAlt: {
-                        rxAc.FxAB path = new rxAc.FxAB(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.Bmc6((nxqb.SxqR)bounds, 2.0, Quaratia.Platform.Position.All);
+                        rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                         // WebAccountPrimary uses the same colour set as OK, and the Alt variant
                         // uses the OKAlt set.
                         nxAg.NxAU fillColor = drawType != Quaratia.Platform.WindowlessControls.CustomDrawType.WebAccountPrimary ? (enabled ? (!hovered ? avcn().dvGP() : avcn().UvGI()) : avcn().vvGG()) : (enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH());
@@ -471,10 +471,10 @@ namespace norratra
                             break;
                         // The width of 65000 only serves as an upper limit, so the measured width
                         // is that of the text on one line.
-                        cxuS.UxuM textSize = graphics.XCxp(text, OvNJ(), 65000.0, true);
+                        global::Quaratia.SizeD textSize = graphics.XCxp(text, OvNJ(), 65000.0, true);
                         // A 2 pixel underline is centred on the point given by kChp and raised by
                         // 12. It runs half the text width to each side, plus 1 more on the right.
-                        graphics.oCyy(textColor.lm7n(2.0), bounds.kChp() - new Vxq4.vxqL(textSize.Width / 2.0, 12.0), bounds.kChp() + new Vxq4.vxqL(textSize.Width / 2.0 + 1.0, -12.0));
+                        graphics.oCyy(textColor.lm7n(2.0), bounds.kChp() - new global::Geometry.Vector2D(textSize.Width / 2.0, 12.0), bounds.kChp() + new global::Geometry.Vector2D(textSize.Width / 2.0 + 1.0, -12.0));
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.NameFilter: {
@@ -482,10 +482,10 @@ namespace norratra
                         nxAg.NxAU color = !drawMouseOver && !drawSelected ? avcn().StrongContrastUiColor : avcn().PrimaryUiAccentColor;
                         graphics.fCxL(wxDc.FxDB.bJku(392414), new pxAF.gxAJ(Evcr(), 12.0), (yxAb.GxAR)new bxAi.MxAy(color), bounds);
                         if (drawSelected) {
-                            gxqi.Qxqy markRect = new gxqi.Qxqy(new Vxq4.vxqL(bounds.Width / 2.0 - 9.0, bounds.Height / 2.0 - 9.0), new cxuS.UxuM(18.0, 18.0));
+                            gxqi.Qxqy markRect = new gxqi.Qxqy(new global::Geometry.Vector2D(bounds.Width / 2.0 - 9.0, bounds.Height / 2.0 - 9.0), new global::Quaratia.SizeD(18.0, 18.0));
                             // When selected, a line in the same colour is drawn across the glyph,
                             // inset 2 at each end, with the lineWidth passed in.
-                            graphics.oCyy(new TxA2.zxA9(color, lineWidth), markRect.wChI() + new Vxq4.vxqL(2.0, 0.0), markRect.QChL() + new Vxq4.vxqL(-2.0, 0.0));
+                            graphics.oCyy(new TxA2.zxA9(color, lineWidth), markRect.wChI() + new global::Geometry.Vector2D(2.0, 0.0), markRect.QChL() + new global::Geometry.Vector2D(-2.0, 0.0));
                         }
                         break;
                     }
@@ -506,7 +506,7 @@ namespace norratra
                         // The text area leaves out pvUR on the right, where the drop-down button
                         // sits, and is inset 6 horizontally and 5 vertically. The width and height
                         // offsets are -6 and -5, which assumes the + operator adds each field.
-                        gxqi.Qxqy textRect = new gxqi.Qxqy(bounds.Location, bounds.Size - new cxuS.UxuM(pvUR, 0.0)) + new gxqi.Qxqy(6.0, 5.0, -6.0, -5.0);
+                        gxqi.Qxqy textRect = new gxqi.Qxqy(bounds.Location, bounds.Size - new global::Quaratia.SizeD(pvUR, 0.0)) + new gxqi.Qxqy(6.0, 5.0, -6.0, -5.0);
                         bxAt.VxAv format = new bxAt.VxAv(Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringTrimming.None, Quaratia.Platform.Drawing.AxStringFormatFlags.None);
                         format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Near;
                         format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Near;
@@ -518,11 +518,11 @@ namespace norratra
                         // The icon's stroke colour is changed before drawing. The icon is taken
                         // from a shared resource, so the change may last beyond this call.
                         browseIcon.dmcw(p => new TxA2.zxA9(avcn().PrimaryTextColor));
-                        graphics.yCxI((ox7b.Jx7R)browseIcon, bounds);
+                        graphics.yCxI((ox7b.IImage)browseIcon, bounds);
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.MoreLessInfo: {
-                        ox7b.Jx7R infoIcon = !drawSelected ? uvO.Hv0.settings_more : uvO.Hv0.settings_less;
+                        ox7b.IImage infoIcon = !drawSelected ? uvO.Hv0.settings_more : uvO.Hv0.settings_less;
                         ((PxAo.FxAY)infoIcon).tmej(p => new bxAi.MxAy(avcn().PrimaryTextColor));
                         // Hover draws the icon at 0.8 opacity, a little fainter than normal.
                         graphics.yCxI(!drawSelected ? uvO.Hv0.settings_more : uvO.Hv0.settings_less, bounds, !drawMouseOver ? 1.0 : 0.8);
@@ -534,8 +534,8 @@ namespace norratra
                         // Hover fills the background at alpha 34 and selection at alpha 85. With
                         // neither, only the lines are drawn.
                         if (drawSelected || drawMouseOver) {
-                            rxAc.FxAB path = new rxAc.FxAB(0.0, Quaratia.Platform.BoxModel.BorderBox);
-                            path.Bmc6((nxqb.SxqR)bounds, 2.0, Quaratia.Platform.Position.All);
+                            rxAc.PathData path = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
+                            path.Bmc6((nxqb.IPointQuad)bounds, 2.0, Quaratia.Platform.Position.All);
                             graphics.gCy3(!drawSelected ? avcn().ExtTextColor.WithAlpha(34).Pm7S() : avcn().ExtTextColor.WithAlpha(85).Pm7S(), path);
                         }
                         double penWidth = 2.0;
@@ -565,22 +565,22 @@ namespace norratra
                         nxAg.NxAU arrowColor = !enabled ? avcn().yvIM() : (!drawMouseOver && !pressed ? avcn().evEr() : avcn().GvEz());
                         TxA2.zxA9 pen = new TxA2.zxA9(arrowColor, 1.0);
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.PreviousArrow)
-                            graphics.ICyx(pen, new Vxq4.vxqL[] { arrowRect.bWyB(), arrowRect.eChK(), arrowRect.rWy4().hWhZ(0.0, 1.0) });
+                            graphics.ICyx(pen, new global::Geometry.Vector2D[] { arrowRect.bWyB(), arrowRect.eChK(), arrowRect.rWy4().Offset(0.0, 1.0) });
                         if (drawType == Quaratia.Platform.WindowlessControls.CustomDrawType.NextArrow) {
                             // The mirror image: the polyline points right, with its points nudged
                             // 1 right so the stroke stays in the box.
-                            graphics.ICyx(pen, new Vxq4.vxqL[] { arrowRect.wChI().hWhZ(1.0, 0.0), arrowRect.oWyg().hWhZ(1.0, 0.0),
-                                arrowRect.mWyu().hWhZ(1.0, 1.0) });
+                            graphics.ICyx(pen, new global::Geometry.Vector2D[] { arrowRect.wChI().Offset(1.0, 0.0), arrowRect.oWyg().Offset(1.0, 0.0),
+                                arrowRect.mWyu().Offset(1.0, 1.0) });
                             break;
                         }
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonLeft: {
-                        rxAc.FxAB path = new rxAc.FxAB(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         // The angle of 270 rounds only the left-hand corners, so the button joins
                         // its right half without a seam. The right half uses 90 for the opposite
                         // side.
-                        path.NmcA((nxqb.SxqR)bounds, 2.0, 270.0);
+                        path.NmcA((nxqb.IPointQuad)bounds, 2.0, 270.0);
                         nxAg.NxAU fillColor = enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH();
                         TxA2.zxA9 borderPen = new TxA2.zxA9(fillColor, 1.0);
                         bxAi.MxAy fillStyle = new bxAi.MxAy(fillColor);
@@ -592,27 +592,27 @@ namespace norratra
                         format.Trimming = Quaratia.Platform.AxStringTrimming.Word;
                         // The text starts at textOffset from the corner but keeps the full bounds
                         // size, so it is not clipped by the offset.
-                        Vxq4.vxqL textLocation = bounds.Location + textOffset;
+                        global::Geometry.Vector2D textLocation = bounds.Location + textOffset;
                         nxAg.NxAU textColor = enabled ? avcn().PrimaryButtonTextColor : avcn().NvGd();
-                        graphics.fCxL(text, BvNx(), textColor.Pm7S(), (gxqi.Qxqy)new ValueTuple<Vxq4.vxqL, cxuS.UxuM>(textLocation, bounds.Size), format);
+                        graphics.fCxL(text, BvNx(), textColor.Pm7S(), (gxqi.Qxqy)new ValueTuple<global::Geometry.Vector2D, global::Quaratia.SizeD>(textLocation, bounds.Size), format);
                         break;
                     }
                 case Quaratia.Platform.WindowlessControls.CustomDrawType.SplitButtonRight: {
-                        rxAc.FxAB path = new rxAc.FxAB(1.0, Quaratia.Platform.BoxModel.BorderBox);
-                        path.NmcA((nxqb.SxqR)bounds, 2.0, 90.0);
+                        rxAc.PathData path = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        path.NmcA((nxqb.IPointQuad)bounds, 2.0, 90.0);
                         nxAg.NxAU fillColor = enabled ? (!hovered ? avcn().avG7() : avcn().gvGV()) : avcn().LvGH();
                         TxA2.zxA9 borderPen = new TxA2.zxA9(fillColor, 1.0);
                         bxAi.MxAy fillStyle = new bxAi.MxAy(fillColor);
                         graphics.gCy3(fillStyle, path);
                         graphics.tCyd(borderPen, path);
-                        cxuS.UxuM triangleSize = new cxuS.UxuM(7.0, 4.0);
+                        global::Quaratia.SizeD triangleSize = new global::Quaratia.SizeD(7.0, 4.0);
                         // The 7x4 triangle is centred, moved up and left by 1, then rounded to
                         // whole pixels. A 30x24 box gives (10, 9), because Math.Round rounds 10.5
                         // to the even number.
-                        Vxq4.vxqL triangleLocation = new Vxq4.vxqL(Math.Round(bounds.Location.X + (bounds.Width - triangleSize.Width) / 2.0 - 1.0), Math.Round(bounds.Location.Y + (bounds.Height - triangleSize.Height) / 2.0 - 1.0));
-                        rxAc.FxAB trianglePath = new rxAc.FxAB(1.0, Quaratia.Platform.BoxModel.BorderBox);
+                        global::Geometry.Vector2D triangleLocation = new global::Geometry.Vector2D(Math.Round(bounds.Location.X + (bounds.Width - triangleSize.Width) / 2.0 - 1.0), Math.Round(bounds.Location.Y + (bounds.Height - triangleSize.Height) / 2.0 - 1.0));
+                        rxAc.PathData trianglePath = new rxAc.PathData(1.0, Quaratia.Platform.BoxModel.BorderBox);
                         // The 180 turns the triangle to point down.
-                        trianglePath.Emcc((nxqb.SxqR)new gxqi.Qxqy(triangleLocation, triangleSize), 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
+                        trianglePath.Emcc((nxqb.IPointQuad)new gxqi.Qxqy(triangleLocation, triangleSize), 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
                         nxAg.NxAU triangleColor = enabled ? avcn().PrimaryButtonTextColor : avcn().NvGd();
                         // The triangle is stroked and then filled in the same colour, so the 1
                         // pixel outline makes it slightly larger.
@@ -629,10 +629,10 @@ namespace norratra
                             graphics.tCym(avcn().ECeR().Pm7S(), bounds);
                         // The header strip is twice Vvnp tall. The add icon is centred in this
                         // strip, not in the whole column.
-                        gxqi.Qxqy headerRect = new gxqi.Qxqy(bounds.Location, new cxuS.UxuM(bounds.Width, 2.0 * Vvnp));
+                        gxqi.Qxqy headerRect = new gxqi.Qxqy(bounds.Location, new global::Quaratia.SizeD(bounds.Width, 2.0 * Vvnp));
                         TxA2.zxA9 pen = avcn().zCe6().lm7n(1.0);
-                        ox7b.Jx7R addIcon = uvO.Hv0.datagrid_add;
-                        Cveo(graphics, addIcon, new gxqi.Qxqy(headerRect.Center.hWhZ((-addIcon.Width / 2), (-addIcon.Height / 2)), addIcon.Size), Quaratia.Platform.ButtonRenderState.Default);
+                        ox7b.IImage addIcon = uvO.Hv0.datagrid_add;
+                        Cveo(graphics, addIcon, new gxqi.Qxqy(headerRect.Center.Offset((-addIcon.Width / 2), (-addIcon.Height / 2)), addIcon.Size), Quaratia.Platform.ButtonRenderState.Default);
                         // Edges are drawn on two sides only, from the points given by wChI to LChf
                         // and from LChf to QChL; the other sides are left without a border.
                         graphics.oCyy(pen, bounds.wChI(), bounds.LChf());
@@ -643,10 +643,10 @@ namespace norratra
                         graphics.tCym(avcn().PrimaryBackgroundColor.Pm7S(), bounds);
                         if (pressed || drawMouseOver)
                             graphics.tCym(avcn().ECeR().Pm7S(), bounds);
-                        ox7b.Jx7R addIcon = uvO.Hv0.datagrid_add;
+                        ox7b.IImage addIcon = uvO.Hv0.datagrid_add;
                         // The add icon sits 7 in from the point given by eChK and is vertically
                         // centred on it.
-                        Cveo(graphics, addIcon, new gxqi.Qxqy(bounds.eChK().hWhZ(7.0, -addIcon.Height / 2), addIcon.Size), Quaratia.Platform.ButtonRenderState.Default);
+                        Cveo(graphics, addIcon, new gxqi.Qxqy(bounds.eChK().Offset(7.0, -addIcon.Height / 2), addIcon.Size), Quaratia.Platform.ButtonRenderState.Default);
                         TxA2.zxA9 pen = avcn().zCe6().lm7n(1.0);
                         graphics.oCyy(pen, bounds.wChI(), bounds.dCh9());
                         graphics.oCyy(pen, bounds.dCh9(), bounds.QChL());

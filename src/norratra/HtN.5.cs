@@ -5,7 +5,7 @@ namespace norratra
   using Quaratia.Platform;
   using a3j;
   using bxAt;
-  using cxuS;
+  using UxuM = global::Quaratia.SizeD;
   using G2e;
   using gxqi;
   using Ix7j;
@@ -15,12 +15,12 @@ namespace norratra
   using ox7b;
   using PUi;
   using pxAF;
-  using QxQd;
+  using SxQx = global::Quaratia.RectD;
   using qxug;
   using rxAc;
   using SxqS;
   using TxA2;
-  using Vxq4;
+  using vxqL = global::Geometry.Vector2D;
   using VxT4;
   using WvJ;
   using wxDc;
@@ -32,7 +32,7 @@ namespace norratra
     {
       if (fillBackground)
       {
-        ((jx7C)graph).gCy3(avcn().PrimaryBorderColor.Pm7S(), FxAB.ymcP(bounds, 2.0, default(SxQx?), BoxModel.BorderBox, Position.All));
+        ((jx7C)graph).gCy3(avcn().PrimaryBorderColor.Pm7S(), PathData.ymcP(bounds, 2.0, default(SxQx?), BoxModel.BorderBox, Position.All));
       }
       jxuU arrow = new jxuU();
       arrow.dW4s = new SxqM(bounds, 0.0);
@@ -277,7 +277,7 @@ namespace norratra
     /// <summary>
     /// The result is capped at the smaller of 300 and the value from RCnD.
     /// </summary>
-    public static int Lvej() => (ovS8() < nvU.jvX.Information.RCnD()) ? ovS8() : nvU.jvX.Information.RCnD();
+    public static int Lvej() => (ovS8() < AppRuntime.AppHost.Options.RCnD()) ? ovS8() : AppRuntime.AppHost.Options.RCnD();
 
     public static int rvS9() => 25;
 
@@ -325,7 +325,7 @@ namespace norratra
       graph.fCxL(FxDB.bJku(81886), Current.yvN3(), color.Pm7S(), bounds.FWM7(bounds.dCh9() - gvnh()));
     }
 
-    public void wvez(jx7C graph, ButtonRenderState state, string text, bool isLink, gxAJ font, Jx7R icon, UxuM iconPadding, Position iconPosition, double spacing, vxqL iconOffset, Qxqy bounds, ControlSize size, ControlContext context, bool bordered, bool hoverable, NxAU textColor, double cornerRadius,
+    public void wvez(jx7C graph, ButtonRenderState state, string text, bool isLink, gxAJ font, IImage icon, UxuM iconPadding, Position iconPosition, double spacing, vxqL iconOffset, Qxqy bounds, ControlSize size, ControlContext context, bool bordered, bool hoverable, NxAU textColor, double cornerRadius,
       NxAU? fillColor = default(NxAU?), NxAU? hoverFillColor = default(NxAU?), NxAU? borderColor = default(NxAU?), NxAU? hoverBorderColor = default(NxAU?), bool iconOption = false, Func<GxAR, GxAR> iconColorTransform = null, Func<zxA9, zxA9> iconStrokeTransform = null, UxuM? iconSizeOverride = default(UxuM?))
     {
       UxuM iconSize;
@@ -347,8 +347,8 @@ namespace norratra
         // fill only on mouse-over.
         if (context == ControlContext.Panel || context == ControlContext.Toggle && a2K.MouseOver(state) && !a2K.Disabled(state))
         {
-          FxAB hoverShape = new FxAB(default(SxQx?), BoxModel.BorderBox);
-          hoverShape.Bmc6((SxqR)bounds, cornerRadius, Position.All);
+          PathData hoverShape = new PathData(default(SxQx?), BoxModel.BorderBox);
+          hoverShape.Bmc6((IPointQuad)bounds, cornerRadius, Position.All);
           NxAU hoverColor;
           if (!hoverFillColor.HasValue)
           {
@@ -362,21 +362,21 @@ namespace norratra
         }
         else if (context == ControlContext.PanelExt)
         {
-          FxAB panelShape = new FxAB(default(SxQx?), BoxModel.BorderBox);
-          panelShape.Bmc6((SxqR)bounds, cornerRadius, Position.All);
+          PathData panelShape = new PathData(default(SxQx?), BoxModel.BorderBox);
+          panelShape.Bmc6((IPointQuad)bounds, cornerRadius, Position.All);
           graph.gCy3(avcn().HvE8().Pm7S(), panelShape);
         }
       }
       else if (bordered && !a2K.Disabled(state) && fillColor.HasValue)
       {
-        graph.gCy3(fillColor.Value.Pm7S(), FxAB.ymcP(bounds, cornerRadius, new SxQx?(new SxQx(0.0)), BoxModel.BorderBox, Position.All));
+        graph.gCy3(fillColor.Value.Pm7S(), PathData.ymcP(bounds, cornerRadius, new SxQx?(new SxQx(0.0)), BoxModel.BorderBox, Position.All));
       }
       // This selected fill is drawn in addition to the PanelExt fill above, so a selected PanelExt
       // button that is also hovered gets the fill painted twice.
       if (context == ControlContext.PanelExt && a2K.Selected(state))
       {
-        FxAB selectedShape = new FxAB(default(SxQx?), BoxModel.BorderBox);
-        selectedShape.Bmc6((SxqR)bounds, cornerRadius, Position.All);
+        PathData selectedShape = new PathData(default(SxQx?), BoxModel.BorderBox);
+        selectedShape.Bmc6((IPointQuad)bounds, cornerRadius, Position.All);
         graph.gCy3(avcn().HvE8().Pm7S(), selectedShape);
       }
       Qxqy iconRect;
@@ -475,8 +475,8 @@ namespace norratra
         {
           outlineColor = avcn().YvGm();
         }
-        FxAB outline = new FxAB(1.0, BoxModel.BorderBox);
-        outline.Bmc6((SxqR)bounds, cornerRadius, Position.All);
+        PathData outline = new PathData(1.0, BoxModel.BorderBox);
+        outline.Bmc6((IPointQuad)bounds, cornerRadius, Position.All);
         graph.tCyd((!outlineColor.HasValue) ? avcn().lvEM().lm7n(1.0) : outlineColor.Value.lm7n(1.0), outline);
       }
     }

@@ -22,7 +22,7 @@ namespace norratra
             int lastIndex = Wgh.zgc.GT4L(widths);
             List<gxqi.Qxqy> markers = new List<gxqi.Qxqy>();
             gxqi.Qxqy highlightRect = gxqi.Qxqy.rWyH;
-            rxAc.FxAB activeShape = null;
+            rxAc.PathData activeShape = null;
             gxqi.Qxqy activeRect = gxqi.Qxqy.rWyH;
             for (int index = 0; index < widths.Count; index++)
             {
@@ -39,7 +39,7 @@ namespace norratra
                 // Every segment but the first drops the shared column from its fill, so fills
                 // never overlap. Cell x=20, w=31 becomes x=21, w=30.
                 gxqi.Qxqy inner = cell + new gxqi.Qxqy(index != 0 ? 1d : 0d, 0d, -1d, 0d);
-                rxAc.FxAB shape = rxAc.FxAB.cmci(inner, new QxQd.SxQx(0d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+                rxAc.PathData shape = rxAc.PathData.cmci(inner, new global::Quaratia.RectD(0d), Quaratia.Platform.BoxModel.BorderBox, 0d);
 
                 // A lone tab is filled even when not hot, alignment controls get no hot fill, and
                 // PvCh suppresses both fill branches.
@@ -114,14 +114,14 @@ namespace norratra
                     }
                     if (enabled && index == ((fvY.DvF)b).cvZA())
                     {
-                        activeShape = rxAc.FxAB.cmci(outline, (QxQd.SxQx?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+                        activeShape = rxAc.PathData.cmci(outline, (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
                         activeRect = outline;
                     }
                     // Only the last active segment other than the cvZA one is kept as the
                     // highlight.
                     if (index != ((fvY.DvF)b).cvZA() && active)
                     {
-                        highlightRect = inner - new cxuS.UxuM(
+                        highlightRect = inner - new global::Quaratia.SizeD(
                             index == lastIndex ? 1d : 0d,
                             isTab ? 1d : 0d
                         );
@@ -131,7 +131,7 @@ namespace norratra
                 // No separator after the last segment, because the outer frame draws that edge.
                 if ((isTab || ((fvY.DvF)b).evZz()) && index != lastIndex && !((WvJ.yvk)b).vvZu())
                 {
-                    ((Ix7j.jx7C)a).oCyy(lineColor.lm7n(1d), cell.dCh9() - new Vxq4.vxqL(1d, -1d), cell.QChL() - new Vxq4.vxqL(1d, 1d));
+                    ((Ix7j.jx7C)a).oCyy(lineColor.lm7n(1d), cell.dCh9() - new global::Geometry.Vector2D(1d, -1d), cell.QChL() - new global::Geometry.Vector2D(1d, 1d));
                 }
                 left = left + widths[index];
             }
@@ -142,7 +142,7 @@ namespace norratra
             }
             if (!((WvJ.yvk)b).vvZu())
             {
-                rxAc.FxAB frame = rxAc.FxAB.cmci(bounds, new QxQd.SxQx(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+                rxAc.PathData frame = rxAc.PathData.cmci(bounds, new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
                 ((Ix7j.jx7C)a).tCyd(lineColor.lm7n(1d), frame);
             }
             // Drawing order is frame, markers, active, highlight, so later items paint over
@@ -155,9 +155,9 @@ namespace norratra
             {
                 if (isTab)
                 {
-                    activeRect = activeRect + new cxuS.UxuM(1d, -1d);
+                    activeRect = activeRect + new global::Quaratia.SizeD(1d, -1d);
                     nxAg.NxAU accent = avcn().PrimaryUiAccentColor;
-                    ((Ix7j.jx7C)a).oCyy(accent.lm7n(2d), activeRect.mWyu() + new Vxq4.vxqL(0d, 1d), activeRect.rWy4() + new Vxq4.vxqL(0d, 1d));
+                    ((Ix7j.jx7C)a).oCyy(accent.lm7n(2d), activeRect.mWyu() + new global::Geometry.Vector2D(0d, 1d), activeRect.rWy4() + new global::Geometry.Vector2D(0d, 1d));
                 }
                 else
                 {
@@ -174,11 +174,11 @@ namespace norratra
             if (isTab)
             {
                 nxAg.NxAU accent = avcn().PrimaryUiAccentColor;
-                ((Ix7j.jx7C)a).oCyy(accent.lm7n(2d), highlightRect.mWyu() + new Vxq4.vxqL(0d, 1d), highlightRect.rWy4() + new Vxq4.vxqL(0d, 1d));
+                ((Ix7j.jx7C)a).oCyy(accent.lm7n(2d), highlightRect.mWyu() + new global::Geometry.Vector2D(0d, 1d), highlightRect.rWy4() + new global::Geometry.Vector2D(0d, 1d));
             }
             else
             {
-                rxAc.FxAB highlightShape = rxAc.FxAB.cmci(highlightRect, new QxQd.SxQx(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
+                rxAc.PathData highlightShape = rxAc.PathData.cmci(highlightRect, new global::Quaratia.RectD(1d), Quaratia.Platform.BoxModel.BorderBox, 0d);
                 nxAg.NxAU borderColor = avcn().ButtonMouseOverBorderColor;
                 ((Ix7j.jx7C)a).tCyd(borderColor.lm7n(1d), highlightShape);
             }
@@ -196,16 +196,16 @@ namespace norratra
             // 86..100.
             double buttonLeft = bounds.Width - 14d;
             gxqi.Qxqy buttonRect = new gxqi.Qxqy(buttonLeft, bounds.Y, 14d, bounds.Height);
-            rxAc.FxAB buttonShape = rxAc.FxAB.cmci(buttonRect, (QxQd.SxQx?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
-            rxAc.FxAB wholeShape = rxAc.FxAB.cmci(bounds, (QxQd.SxQx?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+            rxAc.PathData buttonShape = rxAc.PathData.cmci(buttonRect, (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+            rxAc.PathData wholeShape = rxAc.PathData.cmci(bounds, (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
             // The field reaches one unit into the button (0..87 for width 100), so the divider
             // column belongs to both.
-            rxAc.FxAB fieldShape = rxAc.FxAB.cmci(new gxqi.Qxqy(bounds.X, bounds.Y, buttonLeft + 1d, bounds.Height), (QxQd.SxQx?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
+            rxAc.PathData fieldShape = rxAc.PathData.cmci(new gxqi.Qxqy(bounds.X, bounds.Y, buttonLeft + 1d, bounds.Height), (global::Quaratia.RectD?)null, Quaratia.Platform.BoxModel.BorderBox, 0d);
             nxAg.NxAU borderColor = avcn().PrimaryBorderColor;
             TxA2.zxA9 dividerPen = borderColor.lm7n(1d);
             if (!((xvE.kvh)b).WvC7() && enabled && G2e.a2K.GviO(state))
             {
-                ((Ix7j.jx7C)a).oCyy(dividerPen, new Vxq4.vxqL(buttonLeft, buttonRect.Top), new Vxq4.vxqL(buttonLeft, buttonRect.Bottom));
+                ((Ix7j.jx7C)a).oCyy(dividerPen, new global::Geometry.Vector2D(buttonLeft, buttonRect.Top), new global::Geometry.Vector2D(buttonLeft, buttonRect.Bottom));
             }
             // Pressed wins over hover, and hover over the focus frame, so at most one of them is
             // drawn.
@@ -213,13 +213,13 @@ namespace norratra
             {
                 // With WvC7 the pressed look covers the whole control, otherwise only the button
                 // strip.
-                rxAc.FxAB pressedShape = ((xvE.kvh)b).WvC7() ? wholeShape : buttonShape;
+                rxAc.PathData pressedShape = ((xvE.kvh)b).WvC7() ? wholeShape : buttonShape;
                 ((Ix7j.jx7C)a).tCyd(avcn().PrimaryBorderColor.lm7n(1d), pressedShape);
                 ((Ix7j.jx7C)a).gCy3(avcn().YCi5().Pm7S(), pressedShape);
             }
             else if (((xvE.kvh)b).bvCI())
             {
-                rxAc.FxAB hoverShape = ((xvE.kvh)b).WvC7() ? wholeShape : fieldShape;
+                rxAc.PathData hoverShape = ((xvE.kvh)b).WvC7() ? wholeShape : fieldShape;
                 ((Ix7j.jx7C)a).tCyd(avcn().SoftContrastUiColor.lm7n(1d), hoverShape);
                 ((Ix7j.jx7C)a).gCy3(avcn().YCi5().Pm7S(), hoverShape);
             }

@@ -4,7 +4,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using G2e;
 using Ix7j;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using WvJ;
 
 namespace norratra
@@ -16,7 +16,7 @@ namespace norratra
             var saved = ((jx7C)a).Save();
             // The shape is inset by 1 on each side so the 1-unit border stays inside the control
             // bounds, with corner radius 2.
-            var shape = rxAc.FxAB.ymcP(((yvk)b).tvZw() + new gxqi.Qxqy(1.0, 1.0, -1.0, -1.0), 2.0, null, BoxModel.BorderBox, Position.All);
+            var shape = rxAc.PathData.ymcP(((yvk)b).tvZw() + new gxqi.Qxqy(1.0, 1.0, -1.0, -1.0), 2.0, null, BoxModel.BorderBox, Position.All);
             var state = ((yvk)b).State;
             var borderColor = state.Uvix()
                 ? avcn().AvER()
@@ -40,15 +40,15 @@ namespace norratra
         private static void zvci(object a, object b)
         {
             var bounds = ((yvk)b).tvZw() + new gxqi.Qxqy(1.0, 1.0, -1.0, -1.0);
-            var checkSize = new cxuS.UxuM(9.0, 7.0);
+            var checkSize = new global::Quaratia.SizeD(9.0, 7.0);
             var pen = (((yvk)b).qvlY() == ControlContext.WelcomeScreen ? avcn().WelcomeScreenBackgroundColor : avcn().uCiP()).lm7n(1.0);
             // Centres the 9 by 7 check mark in the inset bounds; for example a 15 by 15 inset area
             // gives offsets of 3 and 4.
             var offsetX = ((bounds.Width - checkSize.Width) / 2.0);
             var offsetY = ((bounds.Height - checkSize.Height) / 2.0);
             var checkRect = new gxqi.Qxqy(bounds.X + offsetX, bounds.Y + offsetY, checkSize);
-            var shape = new rxAc.FxAB((QxQd.SxQx?)null, BoxModel.BorderBox);
-            shape.VmNu(new QxQd.SxQx(0.0));
+            var shape = new rxAc.PathData((global::Quaratia.RectD?)null, BoxModel.BorderBox);
+            shape.VmNu(new global::Quaratia.RectD(0.0));
             // The three segments run between corners of the check rectangle, each with its own
             // weight value.
             var first = exQj.dxQC.hmr4(checkRect.wChI(), checkRect.LChf(), 0.5);
@@ -93,9 +93,9 @@ namespace norratra
             // Expanded draws the indicator rotated 90 degrees clockwise; collapsed leaves it
             // unrotated.
             var angle = c ? 90 : 0;
-            var center = exQj.dxQC.Center(new cxuS.UxuM(4.0, 6.0), b);
-            var shape = new rxAc.FxAB(0.0, BoxModel.BorderBox);
-            shape.Emcc((nxqb.SxqR)center, angle, TurnDirection.Clockwise);
+            var center = exQj.dxQC.Center(new global::Quaratia.SizeD(4.0, 6.0), b);
+            var shape = new rxAc.PathData(0.0, BoxModel.BorderBox);
+            shape.Emcc((nxqb.IPointQuad)center, angle, TurnDirection.Clockwise);
             var highlighted = !d.Uvix() && (d.bvii() || d.GviO() || d.Rvig());
             var color = highlighted ? avcn().gCiH() : avcn().hvIA();
             ((jx7C)a).gCy3(color.Pm7S(), shape);
@@ -130,7 +130,7 @@ namespace norratra
                 // A badge is never narrower than it is tall, so short text such as one character
                 // still gets a round or square badge of 16 by 16.
                 badgeRect.Width = Math.Max(badgeRect.Width, badgeRect.Height);
-                var badgeShape = rxAc.FxAB.ymcP(badgeRect + new vxqL(0.0, 0.0), 0.0, null, BoxModel.BorderBox, Position.All);
+                var badgeShape = rxAc.PathData.ymcP(badgeRect + new vxqL(0.0, 0.0), 0.0, null, BoxModel.BorderBox, Position.All);
                 a.gCy3(avcn().WarningColor.Pm7S(), badgeShape);
                 a.fCxL(j, g, avcn().StrongContrastTextColor.Pm7S(), badgeRect + new vxqL(Math.Ceiling((badgeWidth - badgeTextWidth) / 2), 0.0), new bxAt.VxAv(AxStringAlignment.Near, AxStringAlignment.Center, AxStringTrimming.None, AxStringFormatFlags.None));
             }
@@ -139,7 +139,7 @@ namespace norratra
             badgeWidth = badgeWidth + badgeMargin;
 
             if(l != null)
-                nvU.jvX.vvkY(l, RichTextServices.LineHeightOptions.Default).TCSv(a, c + new vxqL(f, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
+                AppRuntime.AppHost.MeasureRichText(l, RichTextServices.LineHeightOptions.Default).TCSv(a, c + new vxqL(f, -1), AxStringAlignment.Center, false, AxStringTrimming.Word);
             else
                 a.fCxL(b, g, i, new gxqi.Qxqy(c.X + badgeWidth + f, c.Y, c.Width - badgeWidth, c.Height), format);
 
@@ -159,7 +159,7 @@ namespace norratra
             }
             else if(e == HeaderControlIndicatorType.Triangle)
             {
-                var triangleSize = new cxuS.UxuM(10.0, 6.0);
+                var triangleSize = new global::Quaratia.SizeD(10.0, 6.0);
                 var triangleRect = new gxqi.Qxqy(c.X + textWidth + badgeWidth + f + 2, c.Y + ((c.Height - triangleSize.Height) / 2) + 1, triangleSize);
                 // The triangle is passed the inverse of d, so its rotation flag is the opposite of
                 // the caret's closed flag.
@@ -195,13 +195,13 @@ namespace norratra
         public int zvnG() => 300;
         public int VvnI() => 30;
         public int CvnZ() => 5;
-        public cxuS.UxuM lvnb() => new cxuS.UxuM(14.0, 14.0);
+        public global::Quaratia.SizeD lvnb() => new global::Quaratia.SizeD(14.0, 14.0);
         public void mvcG(Ix7j.jx7C a, gxqi.Qxqy b, double c = 0d, bool d = false)
         {
-            rxAc.FxAB shape = new rxAc.FxAB(1.0, BoxModel.BorderBox);
+            rxAc.PathData shape = new rxAc.PathData(1.0, BoxModel.BorderBox);
             // Corner radius is 3 plus c; when d is set the fill is a fixed colour with alpha 215
             // instead of the theme colour.
-            shape.Bmc6((nxqb.SxqR)b, 3 + c, Position.All);
+            shape.Bmc6((nxqb.IPointQuad)b, 3 + c, Position.All);
             ((jx7C)a).gCy3(new bxAi.MxAy(d ? nxAg.NxAU.smFS().WithAlpha(215) : avcn().GvEZ()), shape);
             ((jx7C)a).tCyd((d ? nxAg.NxAU.gmHA() : avcn().PrimaryBackgroundColor).lm7n(1.0), shape);
         }

@@ -24,17 +24,17 @@ namespace norratra
         /// </summary>
         private void DvcE(Ix7j.jx7C graphics, bool active, bool highlighted, gxqi.Qxqy bounds, double angle)
         {
-            rxAc.FxAB path;
+            rxAc.PathData path;
             yxAb.GxAR brush;
-            QxQd.SxQx? corners = new QxQd.SxQx?();
+            global::Quaratia.RectD? corners = new global::Quaratia.RectD?();
             nxAg.NxAU color;
-            Vxq4.vxqL center;
-            Vxq4.vxqL rounded;
-            path = new rxAc.FxAB(corners, BoxModel.BorderBox);
+            global::Geometry.Vector2D center;
+            global::Geometry.Vector2D rounded;
+            path = new rxAc.PathData(corners, BoxModel.BorderBox);
             center = bounds.Center;
             // Rounding the centre away from zero keeps the arrow on whole units, so it does not
             // blur across half units when bounds have fractional centres.
-            rounded = center.LWhD(0, MidpointRounding.AwayFromZero);
+            rounded = center.Round(0, MidpointRounding.AwayFromZero);
             // The arrow body is a 9 by 5 box centred near the rounded centre, offset 6 left and 2
             // up; turning it by angle plus 180 makes an angle of 0 point the arrow the other way
             // from the base shape.
@@ -66,8 +66,8 @@ namespace norratra
         {
             bxAt.VxAv format;
             gxqi.Qxqy textBounds, frame;
-            rxAc.FxAB path;
-            QxQd.SxQx? corners = new QxQd.SxQx?();
+            rxAc.PathData path;
+            global::Quaratia.RectD? corners = new global::Quaratia.RectD?();
             bxAi.MxAy selectedBrush, normalBrush;
             nxAg.NxAU textColor;
             if (selected | hovered)
@@ -84,11 +84,11 @@ namespace norratra
             // wide.
             textBounds = new gxqi.Qxqy(bounds.X + this.CvnZ(), bounds.Y, bounds.Width - this.CvnZ() - this.VvnI(), bounds.Height);
             frame = new gxqi.Qxqy(bounds.X, bounds.Y, bounds.Width, bounds.Height);
-            path = new rxAc.FxAB(corners, BoxModel.BorderBox);
-            path.VmNu(new QxQd.SxQx(0d));
+            path = new rxAc.PathData(corners, BoxModel.BorderBox);
+            path.VmNu(new global::Quaratia.RectD(0d));
             // The frame is shrunk by one unit in each dimension, so the fill stays inside the
             // bounds instead of touching the next row's edge.
-            path.NmcA((nxqb.SxqR)(frame - new cxuS.UxuM(1d, 1d)), 0d, 0d);
+            path.NmcA((nxqb.IPointQuad)(frame - new global::Quaratia.SizeD(1d, 1d)), 0d, 0d);
             if (selected)
             {
                 selectedBrush = new bxAi.MxAy(this.avcn().aCiY());
@@ -101,7 +101,7 @@ namespace norratra
             }
             // Nudges the text 3 right and 1 up after the frame is built, so the frame above keeps
             // the full bounds.
-            textBounds = textBounds + new Vxq4.vxqL(3d, -1d);
+            textBounds = textBounds + new global::Geometry.Vector2D(3d, -1d);
             graphics.fCxL(text, this.vvn7(), new bxAi.MxAy(textColor), textBounds, format);
         }
         public void ovcZ(Ix7j.jx7C graphics, bool highlighted, gxqi.Qxqy bounds)
@@ -138,8 +138,8 @@ namespace norratra
             using (brush = color.Pm7S())
                 graphics.tCym(brush, bounds);
         }
-        public cxuS.UxuM gvn8() { return new cxuS.UxuM(14d, 10d); }
-        public cxuS.UxuM Hvn9() { return new cxuS.UxuM(12d, 12d); }
+        public global::Quaratia.SizeD gvn8() { return new global::Quaratia.SizeD(14d, 10d); }
+        public global::Quaratia.SizeD Hvn9() { return new global::Quaratia.SizeD(12d, 12d); }
         public int rvnF() { return 1; }
         /// <summary>
         /// Draws the plus/minus button through the shared control renderer. A collapsed node is
@@ -208,20 +208,20 @@ namespace norratra
             {
                 text.Color = this.avcn().ovGu();
             }
-            layout = nvU.jvX.Wvk6(text, Quaratia.Platform.RichTextServices.LineHeightOptions.Default);
+            layout = AppRuntime.AppHost.RichTextMeasureString(text, Quaratia.Platform.RichTextServices.LineHeightOptions.Default);
             // Trim fit ends cut text with an ellipsis; every other fit, None included, trims at
             // word breaks.
             layout.TCSv(graphics, textBounds, alignment, false, fit == Quaratia.Platform.TreeNodeFit.Trim ? Quaratia.Platform.AxStringTrimming.EllipsisCharacter : Quaratia.Platform.AxStringTrimming.Word);
             graphics.kCyG(saved);
         }
-        public void Lvco(Ix7j.jx7C graphics, Vxq4.vxqL location, Quaratia.Platform.IconModifierType modifier)
+        public void Lvco(Ix7j.jx7C graphics, global::Geometry.Vector2D location, Quaratia.Platform.IconModifierType modifier)
         {
-            ox7b.Jx7R icon;
+            ox7b.IImage icon;
             // Modifiers with no icon return null and nothing is drawn.
             if ((icon = this.Ovc8(modifier)) != null)
                 graphics.yCxI(icon, new gxqi.Qxqy(location, icon.Size));
         }
-        public ox7b.Jx7R Ovc8(Quaratia.Platform.IconModifierType modifier)
+        public ox7b.IImage Ovc8(Quaratia.Platform.IconModifierType modifier)
         {
             // Maps check-in status to team icons; any modifier not listed here gets no icon.
             switch (modifier)
@@ -246,11 +246,11 @@ namespace norratra
         /// Places a box of the given size at the left edge, centred vertically; a size taller than
         /// bounds gives a negative offset, so the box extends above bounds.
         /// </summary>
-        gxqi.Qxqy Fvcd(cxuS.UxuM size, gxqi.Qxqy bounds) { return new gxqi.Qxqy(bounds.X, bounds.Y + (bounds.Height - size.Height) / 2, size.Width, size.Height); }
+        gxqi.Qxqy Fvcd(global::Quaratia.SizeD size, gxqi.Qxqy bounds) { return new gxqi.Qxqy(bounds.X, bounds.Y + (bounds.Height - size.Height) / 2, size.Width, size.Height); }
         /// <summary>
         /// Places a box of the given size in the top right corner of bounds.
         /// </summary>
-        gxqi.Qxqy xvc9(cxuS.UxuM size, gxqi.Qxqy bounds) { return new gxqi.Qxqy(bounds.X + bounds.Width - size.Width, bounds.Y, size.Width, size.Height); }
+        gxqi.Qxqy xvc9(global::Quaratia.SizeD size, gxqi.Qxqy bounds) { return new gxqi.Qxqy(bounds.X + bounds.Width - size.Width, bounds.Y, size.Width, size.Height); }
         public void avcH(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool highlighted)
         {
             Qx74.Nx7L saved;
@@ -263,15 +263,15 @@ namespace norratra
         {
             Qx74.Nx7L saved;
             TxA2.zxA9 pen;
-            rxAc.FxAB path;
+            rxAc.PathData path;
             if (highlighted)
                 pen = new TxA2.zxA9(this.avcn().pvE2(), 2d);
             else
                 pen = new TxA2.zxA9(this.avcn().StrongContrastUiColor, 2d);
-            path = new rxAc.FxAB(2d, Quaratia.Platform.BoxModel.BorderBox);
+            path = new rxAc.PathData(2d, Quaratia.Platform.BoxModel.BorderBox);
             // The five points are offsets from two corners of bounds, so the shape keeps a fixed
             // size and does not scale with bounds.
-            path.Mmc8(new Vxq4.vxqL[] { bounds.dCh9() + new Vxq4.vxqL(-3, 0), bounds.LChf() + new Vxq4.vxqL(2, -5), bounds.LChf() + new Vxq4.vxqL(1, -1), bounds.LChf() + new Vxq4.vxqL(6, -3), bounds.dCh9() + new Vxq4.vxqL(0, 3) }, 0d);
+            path.Mmc8(new global::Geometry.Vector2D[] { bounds.dCh9() + new global::Geometry.Vector2D(-3, 0), bounds.LChf() + new global::Geometry.Vector2D(2, -5), bounds.LChf() + new global::Geometry.Vector2D(1, -1), bounds.LChf() + new global::Geometry.Vector2D(6, -3), bounds.dCh9() + new global::Geometry.Vector2D(0, 3) }, 0d);
             // The path is closed so the last point joins back to the first before stroking.
             path.gmcH();
             saved = graphics.Save();
@@ -280,7 +280,7 @@ namespace norratra
         }
         public void evcV(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool mouseOver, bool hidden)
         {
-            ox7b.Jx7R icon;
+            ox7b.IImage icon;
             PxAo.FxAY vectorIcon;
             HtN.bfw state;
             state = new HtN.bfw();
@@ -299,12 +299,12 @@ namespace norratra
             vectorIcon.dmcw(new Func<TxA2.zxA9, TxA2.zxA9>(state.mfg));
             // NaN width and height are passed to the helper, and the icon is drawn at its own size
             // one unit in from the corner.
-            using (exQj.dxQC.km68(graphics, bounds.Location + new Vxq4.vxqL(1, 1), double.NaN, double.NaN))
+            using (exQj.dxQC.km68(graphics, bounds.Location + new global::Geometry.Vector2D(1, 1), double.NaN, double.NaN))
                 vectorIcon.FmeY(graphics, icon.Size);
         }
         public void yvc2(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool mouseOver)
         {
-            ox7b.Jx7R icon;
+            ox7b.IImage icon;
             PxAo.FxAY vectorIcon;
             HtN.bfx state;
             state = new HtN.bfx();
@@ -314,7 +314,7 @@ namespace norratra
             if (vectorIcon == null)
                 return;
             vectorIcon.tmej(new Func<yxAb.GxAR, yxAb.GxAR>(state.mfh));
-            using (exQj.dxQC.km68(graphics, bounds.Location + new Vxq4.vxqL(1, 0), double.NaN, double.NaN))
+            using (exQj.dxQC.km68(graphics, bounds.Location + new global::Geometry.Vector2D(1, 0), double.NaN, double.NaN))
                 vectorIcon.FmeY(graphics, icon.Size);
         }
         public nxAg.NxAU uvcf(Quaratia.Platform.ButtonRenderState renderState)
@@ -335,10 +335,10 @@ namespace norratra
                 return this.avcn().evEr();
             return this.avcn().PanelUIColor;
         }
-        public void rvce(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool mouseOver, Vxq4.vxqL offset, bool disabled = false, bool isCanvas = true)
+        public void rvce(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool mouseOver, global::Geometry.Vector2D offset, bool disabled = false, bool isCanvas = true)
         {
             PxAo.FxAY vectorIcon;
-            ox7b.Jx7R icon;
+            ox7b.IImage icon;
             HtN.bfy state;
             state = new HtN.bfy();
             state.mfi = this;
@@ -355,9 +355,9 @@ namespace norratra
             using (exQj.dxQC.km68(graphics, bounds.Location + offset, double.NaN, double.NaN))
                 vectorIcon.FmeY(graphics, icon.Size);
         }
-        public void ovcc(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool mouseOver, Vxq4.vxqL offset, bool disabled = false, bool isCanvas = true)
+        public void ovcc(Ix7j.jx7C graphics, gxqi.Qxqy bounds, bool mouseOver, global::Geometry.Vector2D offset, bool disabled = false, bool isCanvas = true)
         {
-            ox7b.Jx7R icon;
+            ox7b.IImage icon;
             PxAo.FxAY vectorIcon;
             HtN.bfz state;
             state = new HtN.bfz();

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Quaratia.Platform;
 using Quaratia.Platform.WindowlessControls;
 using Cv2;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using nxAg;
 using PtI;
 using pxAF;
@@ -138,7 +138,7 @@ namespace norratra
             return result;
         }
 
-        public static HtN Current => nvU.jvX.kv34();
+        public static HtN Current => AppRuntime.AppHost.Assets;
 
         /// <summary>
         /// The font setup must run before anything reads the font getters, because they return
@@ -229,7 +229,7 @@ namespace norratra
                     // changes take effect only after mvev.
                     if (!MvUt.HasValue)
                     {
-                        MvUt = ((!nvU.jvX.Information.HCnx()) ? UiColorMode.Light : UiColorMode.Dark);
+                        MvUt = ((!AppRuntime.AppHost.Options.HCnx()) ? UiColorMode.Light : UiColorMode.Dark);
                     }
                     return MvUt.Value == UiColorMode.Dark;
             }

@@ -6,14 +6,14 @@ namespace norratra
     using nxAg;
     using pxAF;
     using rxAc;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
     using WvJ;
     using bxAi;
     using bxAt;
-    using cxuS;
+    using UxuM = global::Quaratia.SizeD;
     using gxqi;
     using nxqb;
-    using QxQd;
+    using SxQx = global::Quaratia.RectD;
 
     public abstract partial class HtN
     {
@@ -26,8 +26,8 @@ namespace norratra
             bool focused = G2e.a2K.Rvig(state);
             if (((yvk)control).qvlY() != ControlContext.PlainScrollableTextBox && !((yvk)control).vvZu() && ((yvk)control).qvlY() != ControlContext.Footnote) {  } else  
             { return; }
-            FxAB border = new FxAB(1, BoxModel.BorderBox);
-            border.Amce((SxqR)bounds);
+            PathData border = new PathData(1, BoxModel.BorderBox);
+            border.Amce((IPointQuad)bounds);
             if (((yvk)control).qvlY() == ControlContext.AnnEditor) {
                 if (!focused) {
                     if (((yvk)control).YvZO()) {
@@ -79,11 +79,11 @@ namespace norratra
             bool focused = G2e.a2K.Rvig(state);
             bool hovered = enabled && G2e.a2K.GviO(state);
             bool pressed = enabled && G2e.a2K.bviR(state);
-            FxAB clipRect = new FxAB(1, BoxModel.BorderBox);
+            PathData clipRect = new PathData(1, BoxModel.BorderBox);
             if (isMainToolbar) {
-                clipRect.Bmc6((SxqR)bounds, 2, Position.All);
+                clipRect.Bmc6((IPointQuad)bounds, 2, Position.All);
             } else {
-                clipRect.Amce((SxqR)bounds);
+                clipRect.Amce((IPointQuad)bounds);
             }
             NxAU borderColor;
             if (focused) {
@@ -117,7 +117,7 @@ namespace norratra
 
         public static void SvcO(object canvas, object control, bool suppressSelectedFill = false, bool reserved = false, bool drawSeparator = false, double padLeft = 3) {
             Qxqy bounds = ((yvk)control).tvZw();
-            FxAB clipRect = FxAB.cmci((object)(bounds + new Qxqy(-1, 0, 2, 0)), new System.Nullable<SxQx>(new SxQx(1)), BoxModel.BorderBox, 0);
+            PathData clipRect = PathData.cmci((object)(bounds + new Qxqy(-1, 0, 2, 0)), new System.Nullable<SxQx>(new SxQx(1)), BoxModel.BorderBox, 0);
             ControlState state = ((yvk)control).State;
             bool enabled = G2e.a2K.Uvix(state)==false;
             bool plainState = enabled && !(G2e.a2K.GviO(state) && G2e.a2K.bvii(state));
@@ -149,9 +149,9 @@ namespace norratra
             (canvas as jx7C).fCxL(((yvk)control).Text, font, (enabled ? avcn().PrimaryTextColor : avcn().DisabledTextColor).Pm7S(), textRect, sFlagsBx);
         }
 
-        public static void PvcR(object canvas, object control, object font, bool suppressSelectedFill = false, bool reserved = false, QxQd.SxQx padding = default) {
+        public static void PvcR(object canvas, object control, object font, bool suppressSelectedFill = false, bool reserved = false, global::Quaratia.RectD padding = default) {
             Qxqy bounds = ((yvk)control).tvZw();
-            FxAB clipRect = FxAB.cmci((object)bounds, new System.Nullable<SxQx>(SxQx.OmYO()), BoxModel.BorderBox, 0);
+            PathData clipRect = PathData.cmci((object)bounds, new System.Nullable<SxQx>(SxQx.Zero), BoxModel.BorderBox, 0);
             ControlState state = ((yvk)control).State;
             bool enabled = G2e.a2K.Uvix(state)==false;
             bool singleHighlight = enabled && ((G2e.a2K.GviO(state) && !G2e.a2K.bvii(state)) || (G2e.a2K.bvii(state) && !G2e.a2K.GviO(state)));
@@ -171,7 +171,7 @@ namespace norratra
         }
 
         public static void Yvcx(object canvas, object control) {
-            FxAB clipRect = FxAB.cmci((object)(((yvk)control).tvZw()), new System.Nullable<QxQd.SxQx>(QxQd.SxQx.OmYO()), Quaratia.Platform.BoxModel.BorderBox, 0);
+            PathData clipRect = PathData.cmci((object)(((yvk)control).tvZw()), new System.Nullable<global::Quaratia.RectD>(global::Quaratia.RectD.Zero), Quaratia.Platform.BoxModel.BorderBox, 0);
             Quaratia.Platform.ControlState state = ((yvk)control).State;
             bool enabled = G2e.a2K.Uvix(state)==false;
             bool hovered = enabled && G2e.a2K.GviO(state);
@@ -184,8 +184,8 @@ namespace norratra
             if (((yvk)control).vvZu()==false || (((yvk)control).NvZa() && hovered)) {
                 (canvas as global::Ix7j.jx7C).gCy3(backColor, clipRect);
             }
-            vxqL lineStart = ((yvk)control).tvZw().LChf().hWhZ(0, -1);
-            vxqL lineEnd = ((yvk)control).tvZw().QChL().hWhZ(0, -1);
+            vxqL lineStart = ((yvk)control).tvZw().LChf().Offset(0, -1);
+            vxqL lineEnd = ((yvk)control).tvZw().QChL().Offset(0, -1);
             (canvas as jx7C).oCyy(avcn().zCe6().lm7n(1), lineStart, lineEnd);
         }
     }

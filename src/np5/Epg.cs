@@ -5,14 +5,14 @@ using System.Windows.Forms;
 
 namespace np5
 {
-	public partial class Epg : mZd.YZx
+	public partial class Epg : mZd.INodeTree
 	{
-		private static readonly List<Y4O.K40> openDialogs;
+		private static readonly List<Y4O.AxDialogBase> openDialogs;
 		private static readonly yPS.RPy<h49.O4E, Ppr.qpI> dialogForms;
 
 		private static TContent FindOpenDialogContent<TContent>() where TContent : H4h.k4c
 		{
-			h49.O4E dialog = Wgh.zgc.dTqq<Y4O.K40>(openDialogs, new HgT.ag8<Y4O.K40>(delegate (Y4O.K40 item)
+			h49.O4E dialog = Wgh.zgc.dTqq<Y4O.AxDialogBase>(openDialogs, new HgT.ag8<Y4O.AxDialogBase>(delegate (Y4O.AxDialogBase item)
 			{
 				return item is h49.O4E && ((h49.O4E)item).bhXr() is TContent;
 			})) as h49.O4E;
@@ -21,7 +21,7 @@ namespace np5
 
 		public override bool YCsP()
 		{
-			nvU.jvX.NotImplemented(0);
+			AppRuntime.AppHost.NotImplemented(0);
 			return false;
 		}
 
@@ -34,18 +34,18 @@ namespace np5
 			// The screen under the parent's center is converted to content units, so the dialog is
 			// centered there. Multiplying by the scale turns the point back into screen pixels.
 			gxqi.Qxqy workingArea = mxjo.VxjY.yBsB(Screen.FromPoint(mxjo.VxjY.DBsw(parentRect.Center)).WorkingArea) / contentScale;
-			Vxq4.vxqL location = workingArea.Center + new Vxq4.vxqL(-dialog.Width / 2d, -dialog.Height / 2d);
+			global::Geometry.Vector2D location = workingArea.Center + new global::Geometry.Vector2D(-dialog.Width / 2d, -dialog.Height / 2d);
 			dialog.Show(location * contentScale);
 		}
 
 		public override AxDialogResult ACs4(object dialogObject)
 		{
-			eZu.jZq progressDialog = dialogObject as eZu.jZq;
+			eZu.PasswordLinkWindow progressDialog = dialogObject as eZu.PasswordLinkWindow;
 			if (progressDialog != null)
 			{
 				return ShowProgressDialog(progressDialog);
 			}
-			BZA.WZH webPickerDialog = dialogObject as BZA.WZH;
+			BZA.ConnectToServerWindow webPickerDialog = dialogObject as BZA.ConnectToServerWindow;
 			if (webPickerDialog != null)
 			{
 				return ShowWebPickerDialog(webPickerDialog);
@@ -64,11 +64,11 @@ namespace np5
 		/// </summary>
 		private static IDisposable EnterModal(object modal)
 		{
-			object previousModal = nvU.jvX.Iv3H();
-			nvU.jvX.jv3F(modal);
+			object previousModal = AppRuntime.AppHost.MessageBoxInvoker;
+			AppRuntime.AppHost.MessageBoxInvoker = modal;
 			return new RUk.lUN(new Lg5.Ogg(delegate
 			{
-				nvU.jvX.jv3F(previousModal);
+				AppRuntime.AppHost.MessageBoxInvoker = previousModal;
 				FocusActiveWindow();
 			}), null);
 		}
@@ -77,15 +77,15 @@ namespace np5
 		{
 			// Prefers the restored modal form; falls back to the current main window when no modal
 			// is a Form.
-			Form form = nvU.jvX.Iv3H() as Form;
+			Form form = AppRuntime.AppHost.MessageBoxInvoker as Form;
 			if ((object)form != null)
 			{
 				((Control)form).Focus();
 				return;
 			}
-			if ((object)xxLH.UxLd.Current.IBmD() != null)
+			if ((object)arTr.FormRunner.Current.getCurrentForm() != null)
 			{
-				((Control)xxLH.UxLd.Current.IBmD()).Focus();
+				((Control)arTr.FormRunner.Current.getCurrentForm()).Focus();
 			}
 		}
 
@@ -94,7 +94,7 @@ namespace np5
 			dialogForms.GetKeyFromValue((Ppr.qpI)sender).mhXi(EventArgs.Empty);
 		}
 
-		public override void GCss(h49.O4E dialog, Vxq4.vxqL location)
+		public override void GCss(h49.O4E dialog, global::Geometry.Vector2D location)
 		{
 			Ppr.qpI form = dialogForms[dialog];
 			if ((object)form != null)
@@ -103,12 +103,12 @@ namespace np5
 			}
 		}
 
-		public override Vxq4.vxqL hCsU(h49.O4E dialog)
+		public override global::Geometry.Vector2D hCsU(h49.O4E dialog)
 		{
 			Ppr.qpI form = dialogForms[dialog];
 			if ((object)form == null)
 			{
-				return Vxq4.vxqL.lWM1;
+				return global::Geometry.Vector2D.NaN;
 			}
 			return mxjo.VxjY.HBsW(form.Location);
 		}
@@ -142,13 +142,13 @@ namespace np5
 			// The bounds are stored in content units before any veto, so a cancelled close still
 			// records where the form was.
 			dialog.aCsv(form.Rect / form.ContentScale);
-			h2J.C2k closingArgs = (h2J.C2k)e;
+			h2J.VariableEventArgs closingArgs = (h2J.VariableEventArgs)e;
 			// PackageEdit dialogs route the closing args through their content's handler instead
 			// of the dialog's own closing handler; both paths share the same args, so either can
 			// veto the close.
 			if (dialog.ohA3() == Quaratia.Client.Dialogs.DialogMode.PackageEdit)
 			{
-				((rQu.lQq)(object)dialog.bhXr()).tCRa().X2o(closingArgs);
+				((rQu.ILayoutNode)(object)dialog.bhXr()).tCRa().X2o(closingArgs);
 			}
 			else
 			{
@@ -156,15 +156,15 @@ namespace np5
 			}
 			// A vetoed close resets the dialog result to None and cancels the form close; the
 			// dialog stays in both openDialogs and dialogForms so its form can still be found.
-			if (closingArgs.Svgh())
+			if (closingArgs.Value)
 			{
 				dialog.ghji(AxDialogResult.None);
-				closingArgs.FvgM(true);
+				closingArgs.Value = true;
 				return;
 			}
 			// Only a close that went through is unregistered here, so later lookups of this dialog
 			// no longer find its form.
-			openDialogs.Remove((Y4O.K40)dialog);
+			openDialogs.Remove((Y4O.AxDialogBase)dialog);
 			dialogForms.Remove(dialog);
 		}
 
@@ -183,7 +183,7 @@ namespace np5
 		/// Adds a fixed 32 of height to the content size, plus 40 more with the extra bar; VThB
 		/// undoes exactly this. Example: 400x300 with the bar gives 400x372.
 		/// </summary>
-		public static cxuS.UxuM hThW(cxuS.UxuM size, bool hasExtraBar)
+		public static global::Quaratia.SizeD hThW(global::Quaratia.SizeD size, bool hasExtraBar)
 		{
 			double width = size.Width + 0.0;
 			double height = size.Height + 32.0;
@@ -196,13 +196,13 @@ namespace np5
 			{
 				extraHeight = 0;
 			}
-			return new cxuS.UxuM(width, height + (double)extraHeight);
+			return new global::Quaratia.SizeD(width, height + (double)extraHeight);
 		}
 
 		/// <summary>
 		/// Inverse of hThW: 400x372 with the bar gives back 400x300. Keep both constants in step.
 		/// </summary>
-		public static cxuS.UxuM VThB(cxuS.UxuM size, bool hasExtraBar)
+		public static global::Quaratia.SizeD VThB(global::Quaratia.SizeD size, bool hasExtraBar)
 		{
 			double width = size.Width - 0.0;
 			double height = size.Height - 32.0;
@@ -215,7 +215,7 @@ namespace np5
 			{
 				extraHeight = 40;
 			}
-			return new cxuS.UxuM(width, height - (double)extraHeight);
+			return new global::Quaratia.SizeD(width, height - (double)extraHeight);
 		}
 
 		private static void ApplyStartupLocation(object formObject, StartupLocationMode startupLocationMode)
@@ -227,7 +227,7 @@ namespace np5
 					FormStartPosition formStartPosition;
 					// Keeps a stored position only if the desktop bounds pass this check;
 					// otherwise the form is centered on its parent.
-					if (nvU.jvX.Nv3v().KCl0(mxjo.VxjY.yBsB(form.DesktopBounds)))
+					if (AppRuntime.AppHost.Services.KCl0(mxjo.VxjY.yBsB(form.DesktopBounds)))
 					{
 						formStartPosition = FormStartPosition.Manual;
 					}
@@ -240,14 +240,14 @@ namespace np5
 				case StartupLocationMode.TopRightOwner:
 					form.StartPosition = FormStartPosition.Manual;
 					// Both owner-relative modes need form.Owner set before this is called.
-					System.Drawing.Point ownerTopLeft = ((Control)form.Owner).PointToScreen(mxjo.VxjY.DBsw(Vxq4.vxqL.LWMP));
+					System.Drawing.Point ownerTopLeft = ((Control)form.Owner).PointToScreen(mxjo.VxjY.DBsw(global::Geometry.Vector2D.Zero));
 					// Places the form 100 pixels in from the owner's top-right corner.
 					form.Left = ownerTopLeft.X + ((Control)form.Owner).Width - form.Width - 100;
 					form.Top = ownerTopLeft.Y + 100;
 					break;
 				case StartupLocationMode.BottomRightOwner:
 					form.StartPosition = FormStartPosition.Manual;
-					System.Drawing.Point ownerBottomRight = ((Control)form.Owner).PointToScreen(mxjo.VxjY.DBsw(new Vxq4.vxqL(((Control)form.Owner).Width, ((Control)form.Owner).Height)));
+					System.Drawing.Point ownerBottomRight = ((Control)form.Owner).PointToScreen(mxjo.VxjY.DBsw(new global::Geometry.Vector2D(((Control)form.Owner).Width, ((Control)form.Owner).Height)));
 					// Places the form 20 pixels in from the owner's bottom-right corner.
 					form.Left = ownerBottomRight.X - form.Width - 20;
 					form.Top = ownerBottomRight.Y - form.Height - 20;
@@ -260,7 +260,7 @@ namespace np5
 
 		private static AxDialogResult ShowWebPickerDialog(object dialogObject)
 		{
-			BZA.WZH dialog = (BZA.WZH)dialogObject;
+			BZA.ConnectToServerWindow dialog = (BZA.ConnectToServerWindow)dialogObject;
 			if ((object)dialog.Xhjk() != null)
 			{
 				aUS.hUM.FTmr(dialog.Xhjk(), null);
@@ -270,14 +270,14 @@ namespace np5
 
 		private static AxDialogResult ShowProgressDialog(object dialogObject)
 		{
-			eZu.jZq progress = (eZu.jZq)dialogObject;
+			eZu.PasswordLinkWindow progress = (eZu.PasswordLinkWindow)dialogObject;
 			h49.O4E dialog = (h49.O4E)dialogObject;
-			if (progress.Chjr() is H85.P8g && !dialog.whXL())
+			if (progress.Chjr() is H85.BackgroundOperation && !dialog.whXL())
 			{
 				throw new NotImplementedException();
 			}
 			rpP.spl progressForm = new rpP.spl();
-			progressForm.Owner = xxLH.UxLd.Current.IBmD();
+			progressForm.Owner = arTr.FormRunner.Current.getCurrentForm();
 			progressForm.rTMa(false);
 			ProgressBarStyle style;
 			if (progress.PhjA())
@@ -334,7 +334,7 @@ namespace np5
 
 		public override void tCsR(Ppf.opO client)
 		{
-			new Q4Y.f4F(client).Khp2();
+			new Q4Y.WelcomeForm(client).Khp2();
 		}
 
 		public override void dCsD(string text = "")
@@ -358,18 +358,18 @@ namespace np5
 			{
 				return;
 			}
-			if (ets.Rvz.HasShownSingleKeyPref)
+			if (ets.AppSettings.HasShownSingleKeyPref)
 			{
 				return;
 			}
 			// The flag is set before the remaining checks, so this prompt is tried at most once
 			// even when those checks fail.
-			ets.Rvz.HasShownSingleKeyPref = true;
-			if (!ets.Rvz.mv2q())
+			ets.AppSettings.HasShownSingleKeyPref = true;
+			if (!ets.AppSettings.mv2q())
 			{
 				return;
 			}
-			if (!ets.Rvz.fv2O())
+			if (!ets.AppSettings.fv2O())
 			{
 				return;
 			}
@@ -378,7 +378,7 @@ namespace np5
 
 		static Epg()
 		{
-			openDialogs = new List<Y4O.K40>();
+			openDialogs = new List<Y4O.AxDialogBase>();
 			dialogForms = new yPS.RPy<h49.O4E, Ppr.qpI>();
 		}
 	}

@@ -14,11 +14,11 @@ namespace nth;
 /// </summary>
 public class VtB<TContent> : Unr where TContent : JnP
 {
-    protected QxQd.SxQx nvUL;
+    protected global::Quaratia.RectD nvUL;
     private LayoutAlignment horizontal;
     private LayoutAlignment vertical;
 
-    public QxQd.SxQx Padding
+    public global::Quaratia.RectD Padding
     {
         get => nvUL;
         set
@@ -44,7 +44,7 @@ public class VtB<TContent> : Unr where TContent : JnP
     public VtB(
         LayoutAlignment horizontalAlignment = LayoutAlignment.Fill,
         LayoutAlignment verticalAlignment = LayoutAlignment.Fill,
-        QxQd.SxQx padding = default)
+        global::Quaratia.RectD padding = default)
     {
         Padding = padding;
         HorizontalAlignment = horizontalAlignment;
@@ -220,7 +220,7 @@ public class VtB<TContent> : Unr where TContent : JnP
         var verticallyFill = VerticalAlignment.Fill();
         var verticallyFit = verticallyFill || VerticalAlignment.tvxI();
         if (horizontallyFit && verticallyFit)
-            jnP.Size = new cxuS.UxuM(area.Width, area.Height);
+            jnP.Size = new global::Quaratia.SizeD(area.Width, area.Height);
         else if (verticallyFit)
             jnP.Height = area.Height;
         else if (horizontallyFit)

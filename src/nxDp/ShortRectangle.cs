@@ -66,16 +66,16 @@ public struct ShortRectangle : IEquatable<ShortRectangle>
 		return (((Left * 397) ^ Top) * 397 ^ Right) * 397 ^ Bottom;
 	}
 
-	public BxDI.fxD1 Size
+	public BxDI.ShortSize2 Size
 	{
 		get
 		{
-			return new BxDI.fxD1(Width, Height);
+			return new BxDI.ShortSize2(Width, Height);
 		}
 		set
 		{
-			Width = value.eJPy;
-			Height = value.qJPT;
+			Width = value.Width;
+			Height = value.Height;
 		}
 	}
 

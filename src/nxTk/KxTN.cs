@@ -122,7 +122,7 @@ namespace nxTk
                 items, System.Collections.Generic.Dictionary<string, jxTc.fxTB> 
                     commands, object 
                     first, object 
-                    second, ox7b.Jx7R[] 
+                    second, ox7b.IImage[] 
                     images = null)
         {
             return new KxTN(

@@ -6,28 +6,28 @@ namespace nxqb
     /// </summary>
     public interface IPointQuad
     {
-        Vxq4.vxqL this[Quaratia.Platform.Position position] { get; }
-        Vxq4.vxqL GetTopLeft();
-        Vxq4.vxqL GetTopRight();
-        Vxq4.vxqL GetBottomRight();
-        Vxq4.vxqL GetBottomLeft();
-        Vxq4.vxqL GetTopHalf();
-        Vxq4.vxqL GetRight();
-        Vxq4.vxqL GetRightHalf();
-        Vxq4.vxqL GetBottom();
-        Vxq4.vxqL Center { get; }
-        Vxq4.vxqL GetBottomHalf();
-        Vxq4.vxqL Location { get; }
-        cxuS.UxuM Size { get; }
+        global::Geometry.Vector2D this[Quaratia.Platform.Position position] { get; }
+        global::Geometry.Vector2D GetTopLeft();
+        global::Geometry.Vector2D GetTopRight();
+        global::Geometry.Vector2D GetBottomRight();
+        global::Geometry.Vector2D GetBottomLeft();
+        global::Geometry.Vector2D GetTopHalf();
+        global::Geometry.Vector2D GetRight();
+        global::Geometry.Vector2D GetRightHalf();
+        global::Geometry.Vector2D GetBottom();
+        global::Geometry.Vector2D Center { get; }
+        global::Geometry.Vector2D GetBottomHalf();
+        global::Geometry.Vector2D Location { get; }
+        global::Quaratia.SizeD Size { get; }
         double Width { get; }
         double Height { get; }
         gxqi.Qxqy BoundingRect { get; }
         gxqi.Qxqy GetRect();
         bool IntersectsWith(gxqi.Qxqy rect);
-        bool Contains(Vxq4.vxqL point);
-        IPointQuad Translate(Vxq4.vxqL offset);
-        IPointQuad Resize(cxuS.UxuM size, Quaratia.Platform.Position anchor);
-        Vxq4.vxqL MapPoint(Vxq4.vxqL point);
+        bool Contains(global::Geometry.Vector2D point);
+        IPointQuad Translate(global::Geometry.Vector2D offset);
+        IPointQuad Resize(global::Quaratia.SizeD size, Quaratia.Platform.Position anchor);
+        global::Geometry.Vector2D MapPoint(global::Geometry.Vector2D point);
         double Rotation { get; }
         double GetRotationAngle();
         double GetArea();
@@ -36,9 +36,9 @@ namespace nxqb
         /// The inflate value grows the rotated rectangle; zero leaves it unchanged.
         /// </summary>
         SxqS.SxqM ToRotatedRect(double inflate = 0d);
-        qU0.pUt GetToClient();
-        qU0.pUt GetToWindow();
-        gxqi.Qxqy GetCursorRect(Vxq4.vxqL start, Vxq4.vxqL end);
+        global::Geometry.AffineTransform GetToClient();
+        global::Geometry.AffineTransform GetToWindow();
+        gxqi.Qxqy GetCursorRect(global::Geometry.Vector2D start, global::Geometry.Vector2D end);
         /// <summary>
         /// Translate, Resize, Plus and Minus return a new quad rather than changing this one.
         /// </summary>

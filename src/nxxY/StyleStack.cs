@@ -30,7 +30,7 @@ namespace nxxY
     private int headIndex;
     private G3d<Tvu<PName>> propsChangedHandlers;
     private brh<PName> pendingChanges;
-    public readonly Dictionary<PName, YxdQ> resolvedProps = new Dictionary<PName, YxdQ>();
+    public readonly Dictionary<PName, PropertyValue> resolvedProps = new Dictionary<PName, PropertyValue>();
     private bool inheritFromBase = true;
 
     public StyleStack(params TStyle[] styles) => base.AddRange(Wgh.zgc.ATuf<TStyle>(styles));
@@ -131,7 +131,7 @@ namespace nxxY
       }
       else
       {
-        YxdQ current = this.GetProp(name);
+        PropertyValue current = this.GetProp(name);
         // An equal value is ignored unless the current one is indeterminate, so no event fires for
         // a no-op set, but a mixed value can still be replaced by a definite one.
         if (!current.Indeterminate && current.Pm3q(value))
@@ -150,12 +150,12 @@ namespace nxxY
     /// Results are cached in resolvedProps; any code that writes to a style directly must remove or
     /// refresh the entry, or later reads return the old value.
     /// </summary>
-    public YxdQ GetProp(PName name)
+    public PropertyValue GetProp(PName name)
     {
-      YxdQ yxdQ;
+      PropertyValue yxdQ;
       if (this.resolvedProps.TryGetValue(name, out yxdQ))
         return yxdQ;
-      YxdQ resolved = this.ResolveProp(name);
+      PropertyValue resolved = this.ResolveProp(name);
       this.resolvedProps[name] = resolved;
       return resolved;
     }
@@ -164,31 +164,31 @@ namespace nxxY
     /// Each style is checked before its own base style, and both before the next style in the list,
     /// so the first style that overrides the property and supports the current capabilities wins.
     /// </summary>
-    public YxdQ ResolveProp(PName name, bool skipIndeterminate = false)
+    public PropertyValue ResolveProp(PName name, bool skipIndeterminate = false)
     {
       // A property the capabilities do not cover skips the search and reads the last style in the
       // list, falling back to the default style.
       if (!QxTG.aWbr(this.Capabilities, name, null))
       {
-        YxdQ lastValue = ((jxx6) Wgh.zgc.Last<TStyle>((IList<TStyle>) this))[name];
+        PropertyValue lastValue = ((jxx6) Wgh.zgc.Last<TStyle>((IList<TStyle>) this))[name];
         if ((object) lastValue != null)
           return lastValue;
         return ((jxx6) this.DefaultStyle)[name];
       }
       foreach (TStyle style in this)
       {
-        YxdQ value = ((jxx6) style)[name];
-        if (YxdQ.op_Inequality((object) value, (object) null) && value.Overridden && !(skipIndeterminate && value.Indeterminate) && value.NCyX(this.Capabilities))
+        PropertyValue value = ((jxx6) style)[name];
+        if (PropertyValue.op_Inequality((object) value, (object) null) && value.Overridden && !(skipIndeterminate && value.Indeterminate) && value.NCyX(this.Capabilities))
           return value;
         jxx6 baseStyle = ((jxx6) style).BaseStyle;
         if (!gxsT.op_Inequality((object) baseStyle, (object) null))
           continue;
-        YxdQ baseValue = baseStyle[name];
-        if (YxdQ.op_Inequality((object) baseValue, (object) null) && baseValue.Overridden && !(skipIndeterminate && baseValue.Indeterminate) && baseValue.NCyX(this.Capabilities))
+        PropertyValue baseValue = baseStyle[name];
+        if (PropertyValue.op_Inequality((object) baseValue, (object) null) && baseValue.Overridden && !(skipIndeterminate && baseValue.Indeterminate) && baseValue.NCyX(this.Capabilities))
           return baseValue;
       }
-      YxdQ defaultValue = ((jxx6) this.DefaultStyle)[name];
-      if (YxdQ.op_Inequality((object) defaultValue, (object) null))
+      PropertyValue defaultValue = ((jxx6) this.DefaultStyle)[name];
+      if (PropertyValue.op_Inequality((object) defaultValue, (object) null))
         return defaultValue;
       // This is reached only when the default style has no value either; the message lists every
       // style and base value for this property to help trace the gap.
@@ -206,14 +206,14 @@ namespace nxxY
     /// The whole call runs in one batch, so listeners get a single event listing every changed
     /// name, and that list is also returned.
     /// </summary>
-    public IEnumerable<PName> ApplyProps(IEnumerable<YxdQ> props, IEnumerable<PName> clearNames = null, qzn options = null)
+    public IEnumerable<PName> ApplyProps(IEnumerable<PropertyValue> props, IEnumerable<PName> clearNames = null, qzn options = null)
     {
       IDisposable batch = this.BeginBatch();
       try
       {
         // The props sequence is materialized first because it is read twice when clearNames is
         // given.
-        props = Wgh.zgc.ITqD<YxdQ>(props);
+        props = Wgh.zgc.ITqD<PropertyValue>(props);
         if (clearNames != null)
         {
           // The Guid property is applied before clearing so it survives the clear, and is applied
@@ -223,7 +223,7 @@ namespace nxxY
             this.ApplyProp(guidProp, options);
           this.ClearProps(clearNames);
         }
-        foreach (YxdQ yxdQ in props)
+        foreach (PropertyValue yxdQ in props)
           this.ApplyProp(yxdQ, options);
         // When this call is nested in an outer batch its own BeginBatch gave null, and the
         // returned names include changes queued before this call.
@@ -236,7 +236,7 @@ namespace nxxY
       }
     }
 
-    private void ApplyProp(YxdQ prop, qzn options = null)
+    private void ApplyProp(PropertyValue prop, qzn options = null)
     {
       if (this.GetProp(prop.Name).om3J(prop))
         return;
@@ -255,7 +255,7 @@ namespace nxxY
     /// With inheritance off the head's own value is cached as is; with it on, the value is merged
     /// with what the styles below the head resolve to.
     /// </summary>
-    private void UpdateResolvedValue(YxdQ prop, bool b = false)
+    private void UpdateResolvedValue(PropertyValue prop, bool b = false)
     {
       PName key = prop.Name;
       if (!this.GetInheritFromBase())
@@ -263,7 +263,7 @@ namespace nxxY
         this.resolvedProps[key] = prop;
         return;
       }
-      YxdQ inherited = this.GetBaseStack()[key];
+      PropertyValue inherited = this.GetBaseStack()[key];
       Jxxn.nxxf.Dm3s(prop, inherited, b);
       if (!prop.NCyX(this.Capabilities))
         this.resolvedProps.Remove(key);
@@ -275,11 +275,11 @@ namespace nxxY
     {
       if (!this.GetInheritFromBase())
         return;
-      using (IEnumerator<YxdQ> enumerator = ((jxx6) this.Head).Props.GetEnumerator())
+      using (IEnumerator<PropertyValue> enumerator = ((jxx6) this.Head).Props.GetEnumerator())
       {
         while (enumerator.MoveNext())
         {
-          YxdQ current = enumerator.Current;
+          PropertyValue current = enumerator.Current;
           this.UpdateResolvedValue(current);
         }
       }
@@ -318,13 +318,13 @@ namespace nxxY
     {
       // Nothing happens unless the head itself overrides the property; values from lower styles
       // stay as they are.
-      YxdQ yxdQ = ((jxx6) this.Head)[name];
+      PropertyValue yxdQ = ((jxx6) this.Head)[name];
       if (!Jxxn.nxxf.Overridden(yxdQ))
         return;
-      ((jxx6) this.Head)[name] = (YxdQ) null;
+      ((jxx6) this.Head)[name] = (PropertyValue) null;
       // After the clear, the value shown is what the styles below the head resolve to, cached here
       // without a new lookup.
-      YxdQ b = this.GetBaseStack().GetProp(name);
+      PropertyValue b = this.GetBaseStack().GetProp(name);
       this.resolvedProps[name] = b;
       // The change is reported only when the visible value really differs: one side indeterminate
       // and the other not, or two definite values that are not equal.
@@ -332,7 +332,7 @@ namespace nxxY
         this.RecordChange(name);
     }
 
-    public YxdQ this[PName a] => this.GetProp(a);
+    public PropertyValue this[PName a] => this.GetProp(a);
 
     public TStyle CreateStyle(string a)
     {
@@ -347,9 +347,9 @@ namespace nxxY
       return (TStyle) (object) style;
     }
 
-    public IEnumerable<YxdQ> SelectProps(IEnumerable<PName> names) => (IEnumerable<YxdQ>) Wgh.zgc.Select<PName, YxdQ>(names, new igb<PName, YxdQ>(this.GetProp));
+    public IEnumerable<PropertyValue> SelectProps(IEnumerable<PName> names) => (IEnumerable<PropertyValue>) Wgh.zgc.Select<PName, PropertyValue>(names, new igb<PName, PropertyValue>(this.GetProp));
 
-    public IEnumerable<YxdQ> GetProps(params PName[] propNames) => (IEnumerable<YxdQ>) Wgh.zgc.Select<PName, YxdQ>((IEnumerable<PName>) propNames, new igb<PName, YxdQ>(this.GetProp));
+    public IEnumerable<PropertyValue> GetProps(params PName[] propNames) => (IEnumerable<PropertyValue>) Wgh.zgc.Select<PName, PropertyValue>((IEnumerable<PName>) propNames, new igb<PName, PropertyValue>(this.GetProp));
 
     private void EndBatch()
     {

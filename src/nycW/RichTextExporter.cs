@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using eI6b;
 using oM1j;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using UO8i;
 using wySi;
 using Sy0I;

@@ -4,7 +4,7 @@ namespace nzb {
     /// <summary>
     /// Ordering compares OYth, so an override id moves an entry's place in a sorted list.
     /// </summary>
-    public class TzV : ElI.Xl9, IComparable {
+    public class TzV : ElI.PersistMap, IComparable {
         
         /// <summary>
         /// One resolver is shared by every instance, and OYtd calls it without a null check, so

@@ -160,7 +160,7 @@ namespace o4E
                 HCJ.lCo.xYr3
             });
             optionsGrid.eYjO(10.0);
-            var browserBorder = new lCS.nCn();
+            var browserBorder = new lCS.RadioButtonSet();
             var browserStack = new cwp.AwM(true, 0.0, true, null);
             browserStack.NYxC(5.0);
             var browserLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
@@ -193,7 +193,7 @@ namespace o4E
             {
                 Text = l50.i5Q.pqlJ(Browser.Safari)
             };
-            var viewBorder = new lCS.nCn();
+            var viewBorder = new lCS.RadioButtonSet();
             var viewStack = new cwp.AwM(true, 0.0, true, null);
             viewStack.NYxC(5.0);
             var viewLabel = new eCr.MCy("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)

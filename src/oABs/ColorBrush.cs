@@ -9,6 +9,12 @@ using uABq;
 public partial class ColorBrush : BrushBase
 {
     private readonly fABu color;
+
+    public ColorBrush(fABu color)
+    {
+        this.color = color;
+    }
+
     public override fABu Color
     {
         get => this.color;

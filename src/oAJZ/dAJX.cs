@@ -1,6 +1,6 @@
 namespace oAJZ
 {
-    using AAfl.fAfK;
+    using AAfl.ShapePath;
     using Quaratia.Platform.Drawing;
     using eAZd;
     using fAJO;
@@ -9,12 +9,12 @@ namespace oAJZ
     using iA8Z;
     using IAJY;
     using oAmG;
-    using QA5e;
+    using pA5n = global::Geometry.Rect;
     using System;
     using System.Collections.Generic;
     using System.Linq;
     using tVuE;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
 
     public partial class dAJX :
     cAJU
@@ -116,9 +116,9 @@ namespace oAJZ
         private void UpdateCenter()
         {
             dAPE chord = SAJr - mAJg;
-            dAPE normal = chord.DAP2(fA2c);
+            dAPE normal = chord.Perpendicular(fA2c);
             dAPE middle = PAZt.jAS1(mAJg, SAJr, 0.5);
-            double lengthSquared = chord.GAPp();
+            double lengthSquared = chord.LengthSquared();
             // The quotient is per unit of chord length, so it is applied to a normal as long as
             // the chord. For example, with radius 5 and chord length 6, sqrt((25 - 9) / 36) = 2/3,
             // and a normal of length 6 moves the centre by 4 from the midpoint. A radius below
@@ -312,7 +312,7 @@ namespace oAJZ
         private static dAPE[] IntersectCircles(dAPE center, dAPE otherCenter, double radius, double otherRadius, out double[] angles, out double[] otherAngles)
         {
             dAPE between = otherCenter - center;
-            double distance = Math.Sqrt(between.GAPp());
+            double distance = Math.Sqrt(between.LengthSquared());
             // Circles that are farther apart than the sum of their radii cannot meet, so empty
             // arrays are returned.
             if (distance > radius + otherRadius)
@@ -371,7 +371,7 @@ namespace oAJZ
             }
 
             dAPE direction = line.QAJe();
-            double lengthSquared = direction.GAPp();
+            double lengthSquared = direction.LengthSquared();
             // Half the chord cut by the line, divided by the length of the direction vector, so
             // that scaling the direction gives a world-space offset.
             double half = Math.Sqrt((xA2r * xA2r - distance * distance) / lengthSquared);
@@ -383,12 +383,12 @@ namespace oAJZ
             pA5n lineBounds = line.IFNm();
             // A point counts only if it lies inside the line's box and inside the arc's sweep,
             // unless ignoreBounds asks for the full circle and the infinite line.
-            if (ignoreBounds || pA5n.GA58(first.X, first.X, lineBounds.Right, lineBounds.Left) && pA5n.GA58(first.Y, first.Y, lineBounds.Bottom, lineBounds.Top) && ContainsAngle(firstAngle))
+            if (ignoreBounds || pA5n.RangesIntersect(first.X, first.X, lineBounds.Right, lineBounds.Left) && pA5n.RangesIntersect(first.Y, first.Y, lineBounds.Bottom, lineBounds.Top) && ContainsAngle(firstAngle))
             {
                 dAPE along = first - line.mAJg;
                 // Distance along the line as a fraction of its length. The sign of the dot product
                 // makes points behind the start negative.
-                double linePosition = Math.Sqrt(along.GAPp() / lengthSquared) * Math.Sign(along * line.QAJe());
+                double linePosition = Math.Sqrt(along.LengthSquared() / lengthSquared) * Math.Sign(along * line.QAJe());
                 list.Add(new aAJB[2]
                 {
                     new aAJB((nA8X)this, GetPosition(firstAngle), first),
@@ -399,10 +399,10 @@ namespace oAJZ
             dAPE second = foot - offset;
             dAPE secondRadius = second - XA2x;
             double secondAngle = Math.Atan2(secondRadius.Y, secondRadius.X);
-            if (ignoreBounds || pA5n.GA58(second.X, second.X, lineBounds.Right, lineBounds.Left) && pA5n.GA58(second.Y, second.Y, lineBounds.Bottom, lineBounds.Top) && ContainsAngle(secondAngle))
+            if (ignoreBounds || pA5n.RangesIntersect(second.X, second.X, lineBounds.Right, lineBounds.Left) && pA5n.RangesIntersect(second.Y, second.Y, lineBounds.Bottom, lineBounds.Top) && ContainsAngle(secondAngle))
             {
                 dAPE along = second - line.mAJg;
-                double linePosition = Math.Sqrt(along.GAPp() / lengthSquared) * Math.Sign(along * line.QAJe());
+                double linePosition = Math.Sqrt(along.LengthSquared() / lengthSquared) * Math.Sign(along * line.QAJe());
                 list.Add(new aAJB[2]
                 {
                     new aAJB((nA8X)this, GetPosition(secondAngle), second),
@@ -600,14 +600,14 @@ namespace oAJZ
             }
 
             dAPE fromCenter = point - arc.XA2x;
-            if (!(Math.Abs(fromCenter.yA5x() - arc.xA2r) < tolerance))
+            if (!(Math.Abs(fromCenter.Length() - arc.xA2r) < tolerance))
             {
                 return null;
             }
 
             double arcPosition = ((cAJU)arc).SFci(point);
             dAPE arcTangent = ((nA8X)arc).iFNH(arcPosition);
-            bool tangentsMatch = arcPosition > 0.0 && arcPosition < 1.0 && tangent.QA5r(arcTangent, 0.0001);
+            bool tangentsMatch = arcPosition > 0.0 && arcPosition < 1.0 && tangent.IsParallel(arcTangent, 0.0001);
             bool onStart = PAZt.cAZP(point, ((nA8X)arc).mAJg, tolerance);
             bool onEnd = PAZt.cAZP(point, ((nA8X)arc).SAJr, tolerance);
             if (!(tangentsMatch | onStart | onEnd))
@@ -695,7 +695,7 @@ namespace oAJZ
         internal int NAJR(dAPE point)
         {
             dAPE fromCenter = point - XA2x;
-            double distanceSquared = fromCenter.GAPp();
+            double distanceSquared = fromCenter.LengthSquared();
             double radiusSquared = xA2r * xA2r;
             // Squared lengths are compared, so the 1E-05 tolerance applies to r² and not to r.
             if (XVuG.bVuf(radiusSquared, distanceSquared, 1E-05))
@@ -850,7 +850,7 @@ namespace oAJZ
         internal override HMq0 RFNw(dAPE point)
         {
             dAPE fromCenter = point - XA2x;
-            if (fromCenter.GAPp() < xA2r * xA2r)
+            if (fromCenter.LengthSquared() < xA2r * xA2r)
             {
                 return new HMq0(mAJg - point, SAJr - point, false, !fA2c);
             }
@@ -957,7 +957,7 @@ namespace oAJZ
         /// Describes the arc as a full bounding square with a start angle and a signed sweep. The
         /// sweep is negative when fA2c is set.
         /// </summary>
-        public override iqrn cFNd()
+        public override PathSegment cFNd()
         {
             double left = XA2x.X - xA2r;
             double top = XA2x.Y - xA2r;
@@ -966,7 +966,7 @@ namespace oAJZ
             double height = xA2r * 2.0;
             double startAngle = XVuG.fVut(eA2g);
             double signedSweep = fA2c ? (0.0 - sweep) : sweep;
-            return new uqre(left, top, width, height, startAngle, signedSweep);
+            return new ArcSegment(left, top, width, height, startAngle, signedSweep);
         }
 
         /// <summary>

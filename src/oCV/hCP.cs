@@ -48,7 +48,7 @@ namespace oCV
 
 		public void GC46()
 		{
-			EC4R().YhiG(viewSetGrid.Items.Where(row => ((H0d)row.Js7m(0)).Text == hVt.ST1F).Select(GetViewSetId));
+			EC4R().YhiG(viewSetGrid.Items.Where(row => ((TextLabel)row.Js7m(0)).Text == hVt.ST1F).Select(GetViewSetId));
 		}
 
 		private void InitializeLayout()
@@ -63,7 +63,7 @@ namespace oCV
 				hVv.VV2.DT1g(wxDc.FxDB.bJku(93746)),
 				hVv.VV2.DT1g(wxDc.FxDB.bJku(74476))
 			};
-			gridControl.XsoH(new QxQd.SxQx(1.0, 0.0, 0.0, 0.0));
+			gridControl.XsoH(new global::Quaratia.RectD(1.0, 0.0, 0.0, 0.0));
 			viewSetGrid = gridControl;
 			viewSetGrid.js0C(OnGridRowClicked);
 			checkSelectedButton.osDP(OnCheckSelectedClicked);
@@ -87,9 +87,9 @@ namespace oCV
 			EC4R().ihiN(ImportSteps.ImportGeneratorConfig);
 		}
 
-		private void OnGridRowClicked(object sender, s2O<JnP> e)
+		private void OnGridRowClicked(object sender, VariableEventArgs<JnP> e)
 		{
-			H0d cell = (H0d)e.nvgd().Js7m(0);
+			TextLabel cell = (TextLabel)e.nvgd().Js7m(0);
 			cell.Text = ((!(cell.Text == hVt.qT1V)) ? hVt.qT1V : hVt.ST1F);
 		}
 
@@ -97,7 +97,7 @@ namespace oCV
 		{
 			foreach (jni row in viewSetGrid.jsTY())
 			{
-				((H0d)row.Js7m(0)).Text = hVt.ST1F;
+				((TextLabel)row.Js7m(0)).Text = hVt.ST1F;
 			}
 		}
 
@@ -105,7 +105,7 @@ namespace oCV
 		{
 			foreach (jni row in viewSetGrid.Items)
 			{
-				((H0d)row.Js7m(0)).Text = hVt.ST1F;
+				((TextLabel)row.Js7m(0)).Text = hVt.ST1F;
 			}
 		}
 
@@ -113,7 +113,7 @@ namespace oCV
 		{
 			foreach (jni row in viewSetGrid.jsTY())
 			{
-				((H0d)row.Js7m(0)).Text = hVt.qT1V;
+				((TextLabel)row.Js7m(0)).Text = hVt.qT1V;
 			}
 		}
 
@@ -121,7 +121,7 @@ namespace oCV
 		{
 			foreach (jni row in viewSetGrid.Items)
 			{
-				((H0d)row.Js7m(0)).Text = hVt.qT1V;
+				((TextLabel)row.Js7m(0)).Text = hVt.qT1V;
 			}
 		}
 

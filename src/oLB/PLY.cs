@@ -16,11 +16,11 @@ using h4Q;
 using HgT;
 using hVv;
 using norratra;
-using nvU;
+using AppRuntime;
 using nxde;
 using Ppf;
 using PM6;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using Rxx1;
 using S2p;
 using Tto;
@@ -58,7 +58,7 @@ namespace oLB
 
         private Dictionary<Guid, Guid> originalStyleMap;
 
-        private H0d headerLabel;
+        private TextLabel headerLabel;
 
         private readonly M4A styleEditor = new M4A();
 
@@ -214,10 +214,10 @@ namespace oLB
             base.Dispose();
         }
 
-        private void OnContextRequested(object sender, C2k e)
+        private void OnContextRequested(object sender, VariableEventArgs e)
         {
             Rs7R();
-            e.FvgM(GetActiveList().mCRX());
+            e.Value = GetActiveList().mCRX();
         }
 
         /// <summary>
@@ -244,7 +244,7 @@ namespace oLB
             delete.ts8x(false);
             SetDeleteButton(delete);
 
-            var deleteAlignment = new ftY(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(SxQx));
+            var deleteAlignment = new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(SxQx));
             deleteAlignment.HorizontalAlignment = LayoutAlignment.Far;
             deleteAlignment.Content = GetDeleteButton();
             GetDeleteButton().osDP(OnDeleteClicked);
@@ -287,7 +287,7 @@ namespace oLB
             styleList.Gs4r(OnCanDuplicateChanged);
             styleList.ks9n(OnStyleRenamed);
 
-            headerLabel = new H0d(FxDB.bJku(3272), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            headerLabel = new TextLabel(FxDB.bJku(3272), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             Ohea().Phng(false);
             Ohea().tCsC(false, new PName[1]);
             Ohea().dhSN(qCsu());
@@ -437,7 +437,7 @@ namespace oLB
             }
         }
 
-        private void OnStyleValueChanged(object sender, i2D<YxdQ> e)
+        private void OnStyleValueChanged(object sender, ValueEventArgs<PropertyValue> e)
         {
             // A single value edit is written to every selected style, so one change in the
             // combined view reaches all of them.
@@ -574,7 +574,7 @@ namespace oLB
 
         private void OnStyleRenamed(object sender, evs e)
         {
-            var label = (H0d)e.nvgd();
+            var label = (TextLabel)e.nvgd();
             string newName = xn3.AsF1<string>(label, JnP.ksFi);
             string oldName = label.Text;
             // An unchanged name is ignored, so rename handling and the LCsL notification only run
@@ -589,7 +589,7 @@ namespace oLB
                 label.Text = newName;
                 style.Name = newName;
             }
-            else if (jvX.Nv3v().dCth(string.Concat(error, FxDB.bJku(134084)), VV2.DT1g(FxDB.bJku(13144)), AxMessageBoxButtons.OKCancel, AxMessageBoxIcon.Error) == AxDialogResult.OK)
+            else if (AppHost.Services.dCth(string.Concat(error, FxDB.bJku(134084)), VV2.DT1g(FxDB.bJku(13144)), AxMessageBoxButtons.OKCancel, AxMessageBoxIcon.Error) == AxDialogResult.OK)
             {
                 e.IvgF(false);
             }

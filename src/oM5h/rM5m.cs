@@ -18,7 +18,7 @@ namespace oM5h
 
 		private string fileName;
 
-		private readonly QIyF<J15P> handlers;
+		private readonly WeakEvent<J15P> handlers;
 
 		public bool kM5Q()
 		{
@@ -67,7 +67,7 @@ namespace oM5h
 		/// </summary>
 		public void VM5o(J15P value)
 		{
-			handlers.vIyi(this, value);
+			handlers.Raise(this, value);
 		}
 
 		public rM5m()
@@ -75,7 +75,7 @@ namespace oM5h
 			dLvA.DLvO.MTTr();
 			// The handler list is created here, so add, remove and raise are only valid after
 			// construction.
-			handlers = new QIyF<J15P>();
+			handlers = new WeakEvent<J15P>();
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace oM7
             panel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
             panel.eshP(5d);
 
-            V0H.H0d preamble = new V0H.H0d("", null,
+            V0H.TextLabel preamble = new V0H.TextLabel("", null,
                 AxStringAlignment.Near,
                 AxStringAlignment.Center,
                 ControlSize.Regular,
@@ -32,14 +32,14 @@ namespace oM7
 
             this.searchBox = new P0y.H0b();
             this.searchBox.tvjr(hVv.VV2.DT1g(wxDc.FxDB.bJku(36116)));
-            this.searchBox.XsoH(new QxQd.SxQx(20d, 5d, 10d, 0d));
+            this.searchBox.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
             // Every edit to the search text refilters the list.
             this.searchBox.qvzJ(new EventHandler(OnSearchTextChanged));
 
             wfu.Ofq listBorder = new wfu.Ofq();
             listBorder.psgq(false);
             listBorder.hs7F(BorderStyle.FixedSingle);
-            listBorder.XsoH(new QxQd.SxQx(20d, 5d, 10d, 0d));
+            listBorder.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
             listBorder.tCsB(wxDc.FxDB.bJku(31478));
 
             this.objectList = new QaQ.maA();
@@ -63,7 +63,7 @@ namespace oM7
         {
             // Filtering is done by the predicate, so the empty string argument carries no search
             // text.
-            this.objectList.Search(new Predicate<tQX.VQp>(Matches), "", false);
+            this.objectList.Search(new Predicate<tQX.ElementBase>(Matches), "", false);
         }
 
         private void OnObjectListCellClick(object sender, tvx.evs e)
@@ -79,7 +79,7 @@ namespace oM7
         /// <summary>
         /// Case-insensitive substring match; an empty search box matches every node.
         /// </summary>
-        private bool Matches(tQX.VQp node)
+        private bool Matches(tQX.ElementBase node)
         {
             // Text is lowercased with the current culture on both sides before comparing.
             return node.Text.ToLower().Contains(

@@ -35,7 +35,7 @@ namespace oMML {
             var gradient = a as VABn.hABv;
             if (gradient != null) return uMMy.pMMI.oMMU(gradient);
             var other = a as jABW.vAB0;
-            if (other == null) return new gMMd.fMMt(((uABq.bABM) a).Color);
+            if (other == null) return new gMMd.fMMt(((uABq.BrushBase) a).Color);
             return vMAp.tMA2.FMMr(other);
         }
 

@@ -2,7 +2,7 @@
 
 using Quaratia.Platform;
 using XOFN;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 
 #endregion
 
@@ -21,7 +21,7 @@ namespace oOL0
             _strokeStyle = "#a0a0a0";
             _thickness = 1.0;
 
-            KO99(new BAW8.OAW4(0));
+            KO99(new BAW8.BoundingBox(0));
         }
 
         public rOLe(double a, double b)
@@ -32,7 +32,7 @@ namespace oOL0
 
             // Spans a and b on one axis at zero offset on the other, keeping the line on the
             // element's edge.
-            KO99(new BAW8.OAW4(0, a, 0, b));
+            KO99(new BAW8.BoundingBox(0, a, 0, b));
         }
 
         public rOLe(double a, double b, double c, double d)
@@ -41,7 +41,7 @@ namespace oOL0
             _strokeStyle = "#a0a0a0";
             _thickness = 1.0;
 
-            KO99(new BAW8.OAW4(a, b, c, d));
+            KO99(new BAW8.BoundingBox(a, b, c, d));
         }
 
         private string _strokeStyle;

@@ -31,9 +31,9 @@ namespace oP5 {
 				nCs.HCP tcMyMeta=tMcMyMeta;
 				tcMyMeta.uq8N ( OnNameChanged );
 
-				sO9.ROR tMpCenterLayout;
+				sO9.UIBase tMpCenterLayout;
 				{
-					tMpCenterLayout=new sO9.ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+					tMpCenterLayout=new sO9.UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 					tMpCenterLayout.VerticalAlignment=LayoutAlignment.Fit;
 					tMpCenterLayout.HorizontalAlignment=LayoutAlignment.Fill;
 					tMpCenterLayout.PYL2(new NrVy.prKz(0, 25, 0, 20));
@@ -55,7 +55,7 @@ namespace oP5 {
 				// On this branch the panel is pre-filled: an all-zero Guid id, browse mode, and a
 				// tick-count name. The name is assigned after the text handler is attached, so
 				// that handler stores it too.
-				if(OXk.DXA.r2dh ())
+				if(OXk.DebugSettings.r2dh ())
 				{
                     var g=Guid.Empty;
                     SetSelectedId ( g.ToString() );
@@ -69,7 +69,7 @@ namespace oP5 {
 		/// the base handling runs.
 		/// </summary>
 		protected override void IFEa(EventArgs tpEventArgs) {
-            if(OXk.DXA.r2dh ())
+            if(OXk.DebugSettings.r2dh ())
             {
                 UpdateValidity ();
             }

@@ -51,7 +51,7 @@ namespace ocVE
 		{
 			EAkj.xAkT icon = pU1q.HU1M.email_icon_2x;
 			// The 2x icon is drawn at half its pixel size at a fixed position, 378 by 12.
-			e.a1Jl().bFg8(icon, new QA5e.pA5n(378d, 12d, icon.Width / 2, icon.Height / 2));
+			e.a1Jl().bFg8(icon, new global::Geometry.Rect(378d, 12d, icon.Width / 2, icon.Height / 2));
 		}
 
 		private void OnLinkClicked(object sender, b14t.c14w e)
@@ -67,12 +67,12 @@ namespace ocVE
 
 		private void OnLogoPaint(object sender, f1JK.i1Ju e)
 		{
-			e.a1Jl().bFg8(gUig.yUir.Current.vUBR() ? pU1q.HU1M.quaratia_dark_mode : pU1q.HU1M.quaratia, xAPw.dAPE.HA5T);
+			e.a1Jl().bFg8(gUig.yUir.Current.vUBR() ? pU1q.HU1M.quaratia_dark_mode : pU1q.HU1M.quaratia, global::Quaratia.Geometry.Vector2D.Zero);
 		}
 
 		private void OnBannerPaint(object sender, f1JK.i1Ju e)
 		{
-			e.a1Jl().bFg8(isCreateMode ? pU1q.HU1M.create_left_banner_2x : pU1q.HU1M.login_left_banner_2x, new QA5e.pA5n(xAPw.dAPE.HA5T, 256d, Size.Height));
+			e.a1Jl().bFg8(isCreateMode ? pU1q.HU1M.create_left_banner_2x : pU1q.HU1M.login_left_banner_2x, new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, 256d, Size.Height));
 		}
 
 		private void OnDialogClosing(object sender, O155.J15P e)
@@ -125,7 +125,7 @@ namespace ocVE
 			hasShown = true;
 			// With no stored email the user starts in the email box; otherwise the email is
 			// prefilled and focus goes straight to the password.
-			if (EVXj.NVXT.gVXf(account.Email))
+			if (EVXj.StringExtensions.IsNullOrEmpty(account.Email))
 			{
 				emailBox.Focus();
 			}
@@ -212,7 +212,7 @@ namespace ocVE
 
 		private void ClearMessage()
 		{
-			if (!EVXj.NVXT.gVXf(errorLabel.Text))
+			if (!EVXj.StringExtensions.IsNullOrEmpty(errorLabel.Text))
 			{
 				errorLabel.Text = string.Empty;
 			}

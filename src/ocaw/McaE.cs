@@ -8,15 +8,15 @@ using gUig;
 using KABK;
 using KAvz;
 using Lc1K;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using nVPO;
 using q1JU;
 using qAoa;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using rVnT;
 using tVuE;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using YOL6;
 
 namespace ocaw
@@ -27,7 +27,7 @@ namespace ocaw
         protected pA5n lckN;
         private Mc1u editor;
         private double scale;
-        private XMN2 unitSize;
+        private Size2D unitSize;
         private dAPE offset;
         private readonly IEnumerable<JcwA.mcwO.RVTZ> zones;
         private JcwA.mcwO zoneSet;
@@ -62,12 +62,12 @@ namespace ocaw
                 return Editor.Client;
             }
         }
-        protected XMN2 Fcal()
+        protected Size2D Fcal()
         {
             return unitSize;
         }
         private void SetUnitSize(
-            XMN2 value
+            Size2D value
         ) {
             unitSize = value;
         }
@@ -134,7 +134,7 @@ namespace ocaw
         protected McaE()
             : base()
         {
-            lckN = pA5n.RA4K;
+            lckN = pA5n.Empty;
             guides = new List<McaE.yVEP>();
             Initialize();
             rOsq(true);
@@ -146,17 +146,17 @@ namespace ocaw
             WcaJ(1d);
             // The default unit size is 0.02 wide and 0 high.
             SetUnitSize(
-              new XMN2(0.02, 0d));
+              new Size2D(0.02, 0d));
         }
         protected virtual void cLkS(
             PAk1 graphics,
             JcwA.mcwO.RVTZ zone
         ) {
             string text;
-            XMN2 textSize;
+            Size2D textSize;
             pA5n textBounds;
             fABu zoneColor, textColor;
-            text = NVXT.nVZr(zone.Value);
+            text = StringExtensions.ToInvariantString(zone.Value);
             // 65000 is passed as the measuring limit, so label text is in effect measured without
             // wrapping.
             textSize = graphics.dFNg(text, cckg, 65000d, true);
@@ -195,7 +195,7 @@ namespace ocaw
         ) {
             // The offset is rounded to whole units, midpoints away from zero, before comparing, so
             // small fractional moves do not trigger a redraw.
-            value = value.gAPh(0, MidpointRounding.AwayFromZero);
+            value = value.Round(0, MidpointRounding.AwayFromZero);
             if (value != sca7())
             {
                 // COF6 is called before the new offset is stored, and only when the rounded value
@@ -274,7 +274,7 @@ namespace ocaw
         }
         protected virtual pA5n RLkK()
         {
-            return pA5n.RA4K;
+            return pA5n.Empty;
         }
         public virtual void NLku()
         {

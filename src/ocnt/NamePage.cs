@@ -11,7 +11,7 @@ namespace ocnt
 			this.curName = curName;
 		}
 
-		private uABq.bABM NameText
+		private uABq.BrushBase NameText
 		{
 			get
 			{
@@ -22,7 +22,7 @@ namespace ocnt
 			}
 		}
 
-		protected override void KLZy(xAkU.PAk1 dc, QA5e.pA5n p)
+		protected override void KLZy(xAkU.PAk1 dc, global::Geometry.Rect p)
 		{
 			dc.aFg7(NameText, p);
 		}

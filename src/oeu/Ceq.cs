@@ -68,13 +68,13 @@ namespace oeu
         }
 
 
-        public override VQp DCPw()
+        public override ElementBase DCPw()
         {
             return base.DCPw();
         }
 
 
-        public override void CCPX(VQp parent)
+        public override void CCPX(ElementBase parent)
         {
             // Reparenting changes every ancestor, so the cached scope is dropped and rebuilt on
             // the next VylF call.
@@ -384,7 +384,7 @@ namespace oeu
                 return;
             }
 
-            AttributedString = Y2a.I2u.fv4T(new C9f.z9O[] { VQp.ic4(name, TreeTextRunStyle.Regular), VQp.ic4(action ?? "", TreeTextRunStyle.Action) });
+            AttributedString = Y2a.I2u.fv4T(new C9f.z9O[] { ElementBase.CreateLabel(name, TreeTextRunStyle.Regular), ElementBase.CreateLabel(action ?? "", TreeTextRunStyle.Action) });
         }
 
 

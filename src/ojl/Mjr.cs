@@ -45,13 +45,13 @@ namespace ojl
 			root.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto});
 			root.eshP(5d);
 
-			V0H.H0d nameHeader = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true){Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(111716))};
-			V0H.H0d valueHeader = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true){Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(111854))};
+			V0H.TextLabel nameHeader = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true){Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(111716))};
+			V0H.TextLabel valueHeader = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true){Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(111854))};
 
 			d01.H05 gridPanel = new d01.H05();
 			gridPanel.nshJ(new x0g.Y0U[]{x0g.Y0U.Gst8, x0g.Y0U.usto});
 			gridPanel.Oshq(new x0g.Y0U[]{x0g.Y0U.usto});
-			gridPanel.XsoH(new QxQd.SxQx(0d, 5d, 0d, 0d));
+			gridPanel.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
 
 			d01.H05 toolbar = new d01.H05();
 			toolbar.XsoH(norratra.HtN.Current.yvSU());
@@ -66,7 +66,7 @@ namespace ojl
 			this._moveDownButton = new gfv.Wf2(uvO.Hv0.down, hVv.VV2.DT1g(wxDc.FxDB.bJku(100270)), 5d);
 			this._moveDownButton.osDP(this.OnMoveDownClick);
 			this._deleteButton = new gfv.Wf2(uvO.Hv0.delete, hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)), 5d);
-			Tto.ftY deleteHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)){HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far, Content = this._deleteButton};
+			Tto.JnPProvider deleteHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)){HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far, Content = this._deleteButton};
 			this._deleteButton.osDP(this.OnDeleteClick);
 
 			this._grid = new k0J.s0k();
@@ -103,12 +103,12 @@ namespace ojl
 			this._deleteButton.ts8x(this._grid.cs0T());
 		}
 
-		private void OnApply(object a, h2J.C2k b)
+		private void OnApply(object a, h2J.VariableEventArgs b)
 		{
 			// The grid is asked for its result only after Rs7R, and the editor is refreshed only
 			// when names or the entry list changed.
 			this.Rs7R();
-			b.FvgM(this._grid.mCRX());
+			b.Value = this._grid.mCRX();
 			this.Client.UCAX();
 			if (this._modified)
 			{
@@ -193,7 +193,7 @@ namespace ojl
 
 		private XmI.zm1 GetSelectedVariable()
 		{
-			string text = ((V0H.H0d)this._grid.msMf(this._grid.YsTi(), 0)).Text;
+			string text = ((V0H.TextLabel)this._grid.msMf(this._grid.YsTi(), 0)).Text;
 			return this._variables.hsj1(text, false);
 		}
 
@@ -227,10 +227,10 @@ namespace ojl
 			// confirmation prompt is shown.
 			if (Wgh.zgc.Count(this._variables.YsjD()) == 1)
 			{
-				nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(112764)));
+				AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(112764)));
 				return;
 			}
-			if (!nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(112864)), null))
+			if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(112864)), null))
 			{
 				return;
 			}
@@ -249,7 +249,7 @@ namespace ojl
 		private void OnCellEdited(object a, tvx.evs b)
 		{
 			string text = fnN.xn3.AsF1<string>(b.nvgd(), GnV.JnP.ksFi);
-			string text2 = ((V0H.H0d)b.nvgd()).Text;
+			string text2 = ((V0H.TextLabel)b.nvgd()).Text;
 			oP8.sPq<int, int> cell = this._grid.DsMd(b.nvgd());
 			int num;
 			int num2;
@@ -271,7 +271,7 @@ namespace ojl
 				{
 					// When the dialog's answer is true, the edit is cancelled and the cell stays
 					// in edit mode; otherwise the cell text is put back to the previous name.
-					if (nvU.jvX.uvkz(text3))
+					if (AppRuntime.AppHost.WarnResourceMissingQuestion(text3))
 					{
 						b.IvgF(false);
 						return;
@@ -285,7 +285,7 @@ namespace ojl
 				// to run before the cell text is set to the new name.
 				this.GetSelectedVariable().Name = text;
 				this._modified = true;
-				((V0H.H0d)b.nvgd()).Text = text;
+				((V0H.TextLabel)b.nvgd()).Text = text;
 			}
 			else if (num2 == 1)
 			{
@@ -297,7 +297,7 @@ namespace ojl
 				// Value edits do not set _modified, so changing only a default value does not
 				// trigger the editor refresh on apply.
 				this.GetSelectedVariable().OsjR(text);
-				((V0H.H0d)b.nvgd()).Text = text;
+				((V0H.TextLabel)b.nvgd()).Text = text;
 			}
 		}
 

@@ -68,7 +68,7 @@ namespace orEo
 		public static void FormatWithLineSpacing(object paragraph, float maxWidth)
 		{
 			FrEt.TrED item = (FrEt.TrED)paragraph;
-			zalrevo.MreX listInfo = item.ListInfo;
+			zalrevo.TextIndent listInfo = item.ListInfo;
 			maxWidth = Math.Max(maxWidth - listInfo.IndentWidth, 0f);
 			TextLayout1 textLayout = item.Layout;
 			textLayout.SetMaxWidth(maxWidth);
@@ -115,22 +115,22 @@ namespace orEo
 					SharpDX.ComObject drawingEffect = textLayout.GetDrawingEffect(current, out range);
 					try
 					{
-						RrEc.QrEL effect = drawingEffect as RrEc.QrEL;
+						RrEc.GlyphRunE effect = drawingEffect as RrEc.GlyphRunE;
 						if (effect != null)
 						{
 							float runHalfLeading;
-							double runHeight = HandleLineHeight(layout, current, out runHalfLeading) - effect.BaselineShift;
-							if (!oUF.KU1.IsZero(effect.BaselineShift, 1e-05f))
+							double runHeight = HandleLineHeight(layout, current, out runHalfLeading) - effect.Shift;
+							if (!oUF.KU1.IsZero(effect.Shift, 1e-05f))
 							{
 								// A negative shift lowers the run. Subtracting it again makes that
 								// run's height larger by the size of the shift.
-								if (effect.BaselineShift < 0f)
+								if (effect.Shift < 0f)
 								{
-									runHeight -= effect.BaselineShift;
+									runHeight -= effect.Shift;
 								}
 								else
 								{
-									maxShift = Math.Max(maxShift, effect.BaselineShift);
+									maxShift = Math.Max(maxShift, effect.Shift);
 								}
 							}
 							if (runHeight > lineHeight)
@@ -186,27 +186,27 @@ namespace orEo
 				{
 					bool ownsEffect = false;
 					TextRange range;
-					RrEc.QrEL existing = textLayout.GetDrawingEffect(current, out range) as RrEc.QrEL;
+					RrEc.GlyphRunE existing = textLayout.GetDrawingEffect(current, out range) as RrEc.GlyphRunE;
 					try
 					{
-						RrEc.QrEL effect;
+						RrEc.GlyphRunE effect;
 						// A shared effect is never changed in place. When no effect exists or its
 						// offset differs, a new one or a copy is created so that other ranges
 						// using the old one keep their offset.
 						if (existing == null)
 						{
-							effect = new RrEc.QrEL();
-							effect.LineOffset = lineOffset;
+							effect = new RrEc.GlyphRunE();
+							effect.OffsetX = lineOffset;
 							ownsEffect = true;
 						}
-						else if (oUF.KU1.AreClose(lineOffset, existing.LineOffset, 1e-05f))
+						else if (oUF.KU1.AreClose(lineOffset, existing.OffsetX, 1e-05f))
 						{
 							effect = existing;
 						}
 						else
 						{
 							effect = existing.Copy();
-							effect.LineOffset = lineOffset;
+							effect.OffsetX = lineOffset;
 							ownsEffect = true;
 						}
 						int next;
@@ -279,7 +279,7 @@ namespace orEo
 
 		public override double CalculateStandardLineHeight(Err8.rrra style)
 		{
-			DrEi.OrEX font = qrE3.irEG.GetFont(style);
+			DrEi.MaskedFormat font = qrE3.irEG.GetFont(style);
 			double lineHeight;
 			using (TextFormat textFormat = jrE7.KrE5.CreateTextFormat(font.Format))
 			{
@@ -367,7 +367,7 @@ namespace orEo
 					}
 				}
 				double indent = 0d;
-				zalrevo.MreX listInfo = paragraph.ListInfo;
+				zalrevo.TextIndent listInfo = paragraph.ListInfo;
 				if (listInfo.IndentLevel > 0)
 				{
 					// Each indent level adds 40 units before the paragraph text, and the list
@@ -375,7 +375,7 @@ namespace orEo
 					indent = listInfo.IndentLevel * 40f;
 					DrxM.prxs numberRect = listInfo.GetNumberRect(top, paragraph.Layout.GetFontSize(0), 100d);
 					numberRect.X += rect.X;
-					using (RrEc.QrEL effect = paragraph.Layout.GetDrawingEffect(0) as RrEc.QrEL)
+					using (RrEc.GlyphRunE effect = paragraph.Layout.GetDrawingEffect(0) as RrEc.GlyphRunE)
 					using (SharpDX.Direct2D1.Brush brush = LrTF.GrT1.CreateBrush(effect.Color, renderTarget))
 					using (TextFormat textFormat = CloneTextFormat(paragraph.Layout))
 					{
@@ -384,7 +384,7 @@ namespace orEo
 				}
 				if (paragraph.TextLength > 0)
 				{
-					using (lrER.FrEY renderer = lrER.FrEY.Create(renderTarget))
+					using (lrER.DirectWriteTextRenderer renderer = lrER.DirectWriteTextRenderer.Create(renderTarget))
 					{
 						if (clip)
 						{
@@ -549,7 +549,7 @@ namespace orEo
 				}
 				FormatWithLineSpacing(paragraph, (float)width);
 				xrnm.wrnp size = paragraph.JustifiedSize;
-				zalrevo.MreX listInfo = paragraph.Source.ListInfo;
+				zalrevo.TextIndent listInfo = paragraph.Source.ListInfo;
 				if (listInfo.IsListItem)
 				{
 					size = size + new xrnm.wrnp(listInfo.IndentWidth, 0d);
@@ -582,7 +582,7 @@ namespace orEo
 
 			public string Text { get; set; }
 
-			public zalrevo.MreX ListInfo
+			public zalrevo.TextIndent ListInfo
 			{
 				get
 				{

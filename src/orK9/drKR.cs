@@ -272,7 +272,7 @@ namespace orK9
 
                     return;
 
-                case crKZ.VrKB linearBrush:
+                case crKZ.LinearGradient linearBrush:
                     SerializeToTypes(Types.AxLinearGradientBrush);
                     SerializeToDouble(linearBrush.mnUW().Rotation);
                     SerializeToPoint(linearBrush.mnUW().MFWJ());
@@ -323,7 +323,7 @@ namespace orK9
                         }
                         var points = DeserializePoints();
 
-                        return new crKZ.VrKB(new qrxm.Irxp(rectangle, point, rotation), colorStops, points);
+                        return new crKZ.LinearGradient(new qrxm.Irxp(rectangle, point, rotation), colorStops, points);
                     }
                 default:
                     throw new ArgumentOutOfRangeException(nameof(type));

@@ -278,7 +278,7 @@ namespace orZX
             // the level is pinned to 0.
             OutlineNodeModel firstNode = GetVisibleRows().OfType<OutlineNodeModel>().FirstOrDefault(node => !node.IsPlaceholder());
             int indent = firstNode == null ? -1 : firstNode.Indent;
-            this.CurrentLevel = Math.Clamp(CurrentLevel, 0, indent + 1);
+            this.CurrentLevel = Math.Min(Math.Max(CurrentLevel, 0), indent + 1);
         }
 
         public virtual bool EditNode()

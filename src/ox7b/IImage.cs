@@ -11,7 +11,7 @@ namespace ox7b
         bool GetIsAnimated();
         AxImageFormat GetFormat();
         long GetDataLength();
-        cxuS.UxuM Size { get;  }
+        global::Quaratia.SizeD Size { get;  }
         int Width { get;  }
         int Height { get;  }
         double GetScaleFactor();
@@ -24,6 +24,6 @@ namespace ox7b
         void Save(Stream stream, AxImageFormat format, bool preserveSize = false);
         ix7i.yx7y Source { get; set; }
         string Name { get; set; }
-        nxAg.NxAU Render(Vxq4.vxqL location);
+        nxAg.NxAU Render(global::Geometry.Vector2D location);
     }
 }

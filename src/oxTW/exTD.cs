@@ -21,15 +21,15 @@ namespace oxTW
   /// </summary>
   public class exTD
   {
-    private readonly G3d<i2D<fxTB>> commandAddedHandlers;
-    private readonly G3d<i2D<fxTB>> commandRemovedHandlers;
+    private readonly G3d<ValueEventArgs<fxTB>> commandAddedHandlers;
+    private readonly G3d<ValueEventArgs<fxTB>> commandRemovedHandlers;
     private readonly List<AxTV> items;
     private readonly Dictionary<string, fxTB> commands;
     private readonly List<GxTp> namedMenus;
     private readonly List<ExTU> menus;
     private readonly List<KxTN> toolbars;
 
-    public event EventHandler<i2D<fxTB>> CommandAdded
+    public event EventHandler<ValueEventArgs<fxTB>> CommandAdded
     {
       add
       {
@@ -41,7 +41,7 @@ namespace oxTW
       }
     }
 
-    public event EventHandler<i2D<fxTB>> CommandRemoved
+    public event EventHandler<ValueEventArgs<fxTB>> CommandRemoved
     {
       add
       {
@@ -53,12 +53,12 @@ namespace oxTW
       }
     }
 
-    private void OnCommandAdded(i2D<fxTB> args)
+    private void OnCommandAdded(ValueEventArgs<fxTB> args)
     {
       this.commandAddedHandlers.QTKX(this, args);
     }
 
-    private void OnCommandRemoved(i2D<fxTB> args)
+    private void OnCommandRemoved(ValueEventArgs<fxTB> args)
     {
       this.commandRemovedHandlers.QTKX(this, args);
     }
@@ -147,14 +147,14 @@ namespace oxTW
     {
       // Dictionary.Add throws on a duplicate name, and then no CommandAdded event is raised.
       this.pW7Z().Add(command.Name, command);
-      this.OnCommandAdded(new i2D<fxTB>(command));
+      this.OnCommandAdded(new ValueEventArgs<fxTB>(command));
     }
 
     public void dW7k(fxTB command)
     {
       // Raises CommandRemoved even when no command with that name was registered.
       this.pW7Z().Remove(command.Name);
-      this.OnCommandRemoved(new i2D<fxTB>(command));
+      this.OnCommandRemoved(new ValueEventArgs<fxTB>(command));
     }
 
     public void rW73(params fxTB[] cmds)
@@ -204,8 +204,8 @@ namespace oxTW
     public exTD()
     {
       txDm.oWct5B();
-      this.commandAddedHandlers = new G3d<i2D<fxTB>>();
-      this.commandRemovedHandlers = new G3d<i2D<fxTB>>();
+      this.commandAddedHandlers = new G3d<ValueEventArgs<fxTB>>();
+      this.commandRemovedHandlers = new G3d<ValueEventArgs<fxTB>>();
       this.items = new List<AxTV>();
       this.commands = new Dictionary<string, fxTB>();
       this.namedMenus = new List<GxTp>();

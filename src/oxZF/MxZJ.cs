@@ -7,7 +7,7 @@ using Quaratia.Platform;
 namespace oxZF
 {
 
-internal class MxZJ : pxZk.dxZN
+internal class MxZJ : pxZk.ICloudApi
 {
     private readonly Ppf.opO _context;
     private readonly object _buildLock = new object();
@@ -22,13 +22,13 @@ internal class MxZJ : pxZk.dxZN
     public MxZJ(Ppf.opO context)
     {
         _context = context;
-        _outputPath = Path.Combine(nvU.jvX.zv3J().WCYU(), wxDc.FxDB.bJku(71174));
+        _outputPath = Path.Combine(AppRuntime.AppHost.Storage.WCYU(), wxDc.FxDB.bJku(71174));
         _outputPath = _outputPath + _random.Next(1, 99999);
         // Retries with a new random suffix until the folder name is unused, so two instances do
         // not share an output folder.
         while (Directory.Exists(_outputPath))
         {
-            _outputPath = Path.Combine(nvU.jvX.zv3J().WCYU(), wxDc.FxDB.bJku(71174));
+            _outputPath = Path.Combine(AppRuntime.AppHost.Storage.WCYU(), wxDc.FxDB.bJku(71174));
             _outputPath = _outputPath + _random.Next(1, 99999);
         }
     }
@@ -112,7 +112,7 @@ internal class MxZJ : pxZk.dxZN
         lock (_buildLock)
         {
             // The state set before the build is restored after it, but not when the build throws.
-            nvU.jvX.Nv3v().VCtP(bxT8.rxTa.lWCU());
+            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.lWCU());
             if (pageOutput == null)
             {
                 HNo.hNY.jT88(settings, _context.PCAU());
@@ -122,7 +122,7 @@ internal class MxZJ : pxZk.dxZN
                 HNo.hNY.fT89(settings, _context.PCAU(), pageOutput, false, MxQB.SxQo.vmAm, Nxue.HxuK.VWuG);
             }
 
-            nvU.jvX.Nv3v().VCtP(bxT8.rxTa.Default);
+            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.Default);
         }
         return _outputPath;
     }
@@ -141,7 +141,7 @@ internal class MxZJ : pxZk.dxZN
             Guid pageId = pages[name];
             // The rebuild is queued with the same call the other UI work goes through; the
             // returned task completes immediately and does not wait for it.
-            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(() => XCHU(pageId, filePath)), true);
+            AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => XCHU(pageId, filePath)), true);
             return Task.CompletedTask;
         }
         return Task.CompletedTask;
@@ -176,7 +176,7 @@ internal class MxZJ : pxZk.dxZN
             query = query.Add(wxDc.FxDB.bJku(53662), pageName);
             query = query.Add(wxDc.FxDB.bJku(270486), pageName);
         }
-        var viewOption = ets.Rvz.gvVz();
+        var viewOption = ets.AppSettings.gvVz();
         if (viewOption == PrototypeViewOptions.PagesOpen)
         {
             query = query.Add(wxDc.FxDB.bJku(285628), wxDc.FxDB.bJku(119118));
@@ -198,7 +198,7 @@ internal class MxZJ : pxZk.dxZN
 
     public void ICHa()
     {
-        nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(ActivateMainWindow), true);
+        AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(ActivateMainWindow), true);
     }
 
     public void JCHc(string data)
@@ -225,9 +225,9 @@ internal class MxZJ : pxZk.dxZN
         dataObject.gvR4(wxDc.FxDB.bJku(72976), data);
         // The post is queued and the returned task is not awaited, so failures inside it do not
         // reach the caller's catch.
-        nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(() => {
+        AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => {
 #pragma warning disable 4014
-            nvU.jvX.Nv3v().qCt5().mCnH(dataObject);
+            AppRuntime.AppHost.Services.qCt5().mCnH(dataObject);
         }), true);
     }
 

@@ -38,7 +38,7 @@ using KABK;
 using KVZ4;
 using lIy9;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using lOnM;
 using LVaf;
 using LVWU;
@@ -61,7 +61,7 @@ using VOPp;
 using vyxV;
 using wORE;
 using XA19;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using xIFu;
 using zVPW;
 
@@ -74,21 +74,21 @@ namespace oyUQ
     public abstract class gyUo : GOad, OOXz.nOXp, TOf6.sOfR, yIpt, VIph.eIpm, KAAP
     {
         private static readonly IxEventType[] supportedEvents;
-        private UIyU changeHandlers;
+        private SimpleWeakEvent changeHandlers;
         private int lifecycleState;
         private bool isLoading;
         public string ByAY;
         private xID2 diagram;
         protected kVS9<HA1L> TyAG;
-        private QIyF<L18J<PName>> styleChangedHandlers;
+        private WeakEvent<L18J<PName>> styleChangedHandlers;
         private gOzE myStyle;
         internal readonly Dictionary<Guid, gOzE> QyAt;
         private Guid currentViewId;
         private nArt styleCache;
-        private UOnH ownViewSet;
+        private AdaptiveViewSet ownViewSet;
         internal Guid qyAo;
-        private readonly QIyF<M150<int>> viewSetChangedHandlers;
-        private UIyU resizedHandlers;
+        private readonly WeakEvent<M150<int>> viewSetChangedHandlers;
+        private SimpleWeakEvent resizedHandlers;
         private List<AOnA> viewMappings;
         public bool? vyAn;
         private bool trackContainment;
@@ -97,7 +97,7 @@ namespace oyUQ
         public VALe.XALn yyAX;
         private readonly PVPe<qAlB> usedColors;
         private QIK2 annotation;
-        private UIyU interactionHandlers;
+        private SimpleWeakEvent interactionHandlers;
         private pyc8 interaction;
         private readonly PVPe<IxEventType> pendingEventTypes;
         private DOKO typeInfo;
@@ -130,7 +130,7 @@ namespace oyUQ
             QyAt = new Dictionary<Guid, gOzE>();
             currentViewId = eOn7.bOeu;
             qyAo = Guid.Empty;
-            viewSetChangedHandlers = new QIyF<M150<int>>();
+            viewSetChangedHandlers = new WeakEvent<M150<int>>();
             viewMappings = new List<AOnA>();
             usedColors = new PVPe<qAlB>();
             pendingEventTypes = new PVPe<IxEventType>();
@@ -143,13 +143,13 @@ namespace oyUQ
             {
                 if (changeHandlers == null)
                 {
-                    changeHandlers = new UIyU();
+                    changeHandlers = new SimpleWeakEvent();
                 }
                 changeHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = changeHandlers;
+                SimpleWeakEvent handlers = changeHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -160,12 +160,12 @@ namespace oyUQ
 
         private void RaiseChanged(EventArgs args)
         {
-            UIyU handlers = changeHandlers;
+            SimpleWeakEvent handlers = changeHandlers;
             if (handlers == null)
             {
                 return;
             }
-            handlers.vIyi(this, args);
+            handlers.Raise(this, args);
         }
 
         private bool IsInitialized
@@ -235,7 +235,7 @@ namespace oyUQ
             {
                 return;
             }
-            IEnumerable<FI6j> objects = GIpK.JIzl(Diagram.DiagramObjects, true, true, true, true, false, false, null);
+            IEnumerable<FI6j> objects = DiagramObjectExtensions.Descendants(Diagram.DiagramObjects, true, true, true, true, false, false, null);
             List<FI6j> owners = mVap.lVD1<FI6j>(mVap.CVkx<FI6j>(objects, new gVah<FI6j, bool>(x => x is ReferenceDiagramObject || x is DynamicPanel || x is Repeater)));
             foreach (FI6j obj in owners)
             {
@@ -278,14 +278,14 @@ namespace oyUQ
 
         public Stream kyUe()
         {
-            QA5e.pA5n bounds = Diagram.IICi(false);
+            global::Geometry.Rect bounds = Diagram.IICi(false);
             using (xAkT image = zyU0(eAZd.PAZt.YASM(bounds.Size, 256d, 16d), true))
             {
                 return image.bFNq(Quaratia.Platform.AxImageFormat.Jpg, false);
             }
         }
 
-        public xAkT zyU0(XMN2 size, bool flag = true)
+        public xAkT zyU0(Size2D size, bool flag = true)
         {
             // An empty canvas still yields an image of the requested size, filled with the default
             // background; the area is grown by 1 so the fill covers the edge.
@@ -294,7 +294,7 @@ namespace oyUQ
                 xAkU.PAk1 renderer;
                 xAkT image = C123.D1px().QFND(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out renderer, false, flag);
                 fABu background = fABu.jAt1();
-                XMN2 area = size + 1d;
+                Size2D area = size + 1d;
                 renderer.aFg7(background.pABp(), area.qMNz());
                 renderer.Dispose();
                 return image;
@@ -430,14 +430,14 @@ namespace oyUQ
         {
             if (styleChangedHandlers == null)
             {
-                styleChangedHandlers = new QIyF<L18J<PName>>();
+                styleChangedHandlers = new WeakEvent<L18J<PName>>();
             }
             styleChangedHandlers.Add(handler, true);
         }
 
         public void syAq(EventHandler<L18J<PName>> handler)
         {
-            QIyF<L18J<PName>> handlers = styleChangedHandlers;
+            WeakEvent<L18J<PName>> handlers = styleChangedHandlers;
             if (handlers == null)
             {
                 return;
@@ -450,12 +450,12 @@ namespace oyUQ
             // tAgx is called on the active chain before handlers are notified, so listeners read
             // the updated chain; a null args value becomes an empty L18J.
             nyOu().tAgx();
-            QIyF<L18J<PName>> handlers = styleChangedHandlers;
+            WeakEvent<L18J<PName>> handlers = styleChangedHandlers;
             if (handlers == null)
             {
                 return;
             }
-            handlers.vIyi(this, ((args != null) ? args : new L18J<PName>()));
+            handlers.Raise(this, ((args != null) ? args : new L18J<PName>()));
         }
 
         private void RefreshStyleChain()
@@ -840,7 +840,7 @@ namespace oyUQ
             }
         }
 
-        public UOnH AdaptiveViewSet
+        public AdaptiveViewSet AdaptiveViewSet
         {
             get
             {
@@ -873,7 +873,7 @@ namespace oyUQ
             viewSetChangedHandlers.Remove(handler);
         }
 
-        public void AyOg(UOnH viewSet)
+        public void AyOg(AdaptiveViewSet viewSet)
         {
             // Only masters (fyIY) own a view set. Handlers get the old and new view counts, with
             // -1 meaning no set, and are raised before the field changes.
@@ -881,7 +881,7 @@ namespace oyUQ
             {
                 return;
             }
-            UOnH current = ownViewSet;
+            AdaptiveViewSet current = ownViewSet;
             int oldCount;
             if (current != null)
             {
@@ -900,7 +900,7 @@ namespace oyUQ
             {
                 newCount = -1;
             }
-            viewSetChangedHandlers.vIyi(this, new M150<int>(oldCount, newCount));
+            viewSetChangedHandlers.Raise(this, new M150<int>(oldCount, newCount));
             ownViewSet = viewSet;
         }
 
@@ -915,7 +915,7 @@ namespace oyUQ
             int oldCount = -1;
             int newCount = -1;
             POKc mapping = new POKc();
-            UOnH oldSet = null;
+            AdaptiveViewSet oldSet = null;
             if (syAx())
             {
                 oldSet = rFrX().FODE(AdaptiveViewSetId);
@@ -932,7 +932,7 @@ namespace oyUQ
             qyAo = viewSetId;
             if (syAx())
             {
-                UOnH newSet = rFrX().FODE(AdaptiveViewSetId);
+                AdaptiveViewSet newSet = rFrX().FODE(AdaptiveViewSetId);
                 if (newSet != null)
                 {
                     newCount = newSet.Count();
@@ -941,13 +941,13 @@ namespace oyUQ
                 {
                     newCount = -1;
                 }
-                if (UOnH.COnG(oldSet, newSet))
+                if (AdaptiveViewSet.COnG(oldSet, newSet))
                 {
                     viewMappings = mVap.lVD1<AOnA>(AOnA.iOnL(mapping));
                     AyOy();
                 }
             }
-            viewSetChangedHandlers.vIyi(this, new M150<int>(oldCount, newCount));
+            viewSetChangedHandlers.Raise(this, new M150<int>(oldCount, newCount));
         }
 
         public event EventHandler Resized
@@ -956,13 +956,13 @@ namespace oyUQ
             {
                 if (resizedHandlers == null)
                 {
-                    resizedHandlers = new UIyU();
+                    resizedHandlers = new SimpleWeakEvent();
                 }
                 resizedHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = resizedHandlers;
+                SimpleWeakEvent handlers = resizedHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -973,15 +973,15 @@ namespace oyUQ
 
         protected virtual void GLRL(EventArgs args)
         {
-            UIyU handlers = resizedHandlers;
+            SimpleWeakEvent handlers = resizedHandlers;
             if (handlers == null)
             {
                 return;
             }
-            handlers.vIyi(this, args);
+            handlers.Raise(this, args);
         }
 
-        public XMN2 Size
+        public Size2D Size
         {
             get
             {
@@ -989,7 +989,7 @@ namespace oyUQ
             }
         }
 
-        public void syOc(XMN2 size)
+        public void syOc(Size2D size)
         {
             if (nyOu().Size != size)
             {
@@ -1004,7 +1004,7 @@ namespace oyUQ
             }
         }
 
-        public XMN2 CyAN()
+        public Size2D CyAN()
         {
             eOn7 view = CurrentAdaptiveView;
             if (view != null)
@@ -1034,7 +1034,7 @@ namespace oyUQ
         public bool AyOy()
         {
             bool changed = false;
-            UOnH viewSet = lyUF.QyUL.AdaptiveViewSet(this);
+            AdaptiveViewSet viewSet = lyUF.QyUL.AdaptiveViewSet(this);
             if (viewSet == null)
             {
                 return changed;
@@ -1125,7 +1125,7 @@ namespace oyUQ
         {
             RebuildStyleCache();
             PVPe<string> families = new PVPe<string>();
-            IEnumerable<FI6j> textObjects = mVap.qVkl<FI6j>(mVap.qVk1<IHasText>(GIpK.JIzl(DiagramObjects, true, false, false, true, false, false, null)));
+            IEnumerable<FI6j> textObjects = mVap.qVkl<FI6j>(mVap.qVk1<IHasText>(DiagramObjectExtensions.Descendants(DiagramObjects, true, false, false, true, false, false, null)));
             foreach (FI6j obj in textObjects)
             {
                 WAUM<string> family = obj.wI8D().QAg7();
@@ -1255,12 +1255,12 @@ namespace oyUQ
             {
                 if (this is IyUx)
                 {
-                    qyAo = mVap.First<UOnH>(rFrX().AdaptiveViewSets).Id;
+                    qyAo = mVap.First<AdaptiveViewSet>(rFrX().AdaptiveViewSets).Id;
                 }
                 else if (this is fyIY)
                 {
                     Dictionary<Guid, Guid> idMap;
-                    ownViewSet = JyOL(mVap.First<UOnH>(rFrX().AdaptiveViewSets), this, out idMap);
+                    ownViewSet = JyOL(mVap.First<AdaptiveViewSet>(rFrX().AdaptiveViewSets), this, out idMap);
                     AyOy();
                 }
                 // For files older than xIFS.gIsG, image alignment is moved into every non-empty
@@ -1362,11 +1362,11 @@ namespace oyUQ
             }));
         }
 
-        public static UOnH JyOL(object source, object owner, out Dictionary<Guid, Guid> idMap)
+        public static AdaptiveViewSet JyOL(object source, object owner, out Dictionary<Guid, Guid> idMap)
         {
             // The copy gets a new set id and new view ids. Base view ids are rewritten through
             // idMap, and a base outside the set falls back to the default view.
-            UOnH copy = (UOnH)((RORG)source).Copy((GOad)owner);
+            AdaptiveViewSet copy = (AdaptiveViewSet)((RORG)source).Copy((GOad)owner);
             copy.Id = Guid.NewGuid();
             idMap = new Dictionary<Guid, Guid>();
             foreach (eOn7 view in copy.AdaptiveViews)
@@ -1402,7 +1402,7 @@ namespace oyUQ
                 if ((master.ayIn().lOSt() && !wasBackground) || (!master.ayIn().lOSt() & wasBackground))
                 {
                     dAPE offset;
-                    if (master.FyIW.TryGetValue(view.aOeq(), out offset) && !offset.QA5A())
+                    if (master.FyIW.TryGetValue(view.aOeq(), out offset) && !offset.IsNaN)
                     {
                         if (!wasBackground)
                         {
@@ -1421,13 +1421,13 @@ namespace oyUQ
 
         private void RemapReferences()
         {
-            foreach (FI6j obj in GIpK.PIzE(GIpK.JIzl(DiagramObjects, true, true, true, true, false, false, null)))
+            foreach (FI6j obj in DiagramObjectExtensions.PIzE(DiagramObjectExtensions.Descendants(DiagramObjects, true, true, true, true, false, false, null)))
             {
                 EyOM(obj);
             }
             Dictionary<Guid, Guid> idMap = new Dictionary<Guid, Guid>();
             mVap.GV6c<Guid, Guid>(idMap, containerIds);
-            foreach (FI6j obj in GIpK.JIzl(DiagramObjects, false, true, true, true, false, false, null))
+            foreach (FI6j obj in DiagramObjectExtensions.Descendants(DiagramObjects, false, true, true, true, false, false, null))
             {
                 ReferenceDiagramObject rdo = obj as ReferenceDiagramObject;
                 if (rdo != null)
@@ -1460,7 +1460,7 @@ namespace oyUQ
                     mVap.GV6c<Guid, Guid>(idMap, shotIds);
                 }
             }
-            List<AygU> references = mVap.lVD1<AygU>(mVap.qVk1<AygU>(mVap.Select<oOSe, RORG>(qOR6().mOSk().JOkD(), new gVah<oOSe, RORG>(context => context.hOSP()))));
+            List<AygU> references = mVap.lVD1<AygU>(mVap.qVk1<AygU>(mVap.Select<ProjectObjectReference, RORG>(qOR6().mOSk().JOkD(), new gVah<ProjectObjectReference, RORG>(context => context.hOSP()))));
             gyUo owner = lyUF.QyUL.jyU9(this);
             // References found in a nested diagram are handed to the owning page so it can remap
             // them with its complete id map.
@@ -1549,7 +1549,7 @@ namespace oyUQ
         private void RefreshDiagrams()
         {
             Diagram.hICa();
-            foreach (FI6j obj in GIpK.JIzl(DiagramObjects, false, true, false, true, false, false, null))
+            foreach (FI6j obj in DiagramObjectExtensions.Descendants(DiagramObjects, false, true, false, true, false, false, null))
             {
                 Repeater repeater = obj as Repeater;
                 if (repeater != null)
@@ -1576,7 +1576,7 @@ namespace oyUQ
             usedColors.Clear();
             int count = 0;
             CollectColor(nyOu().sAyK().Value);
-            foreach (FI6j obj in GIpK.JIzl(DiagramObjects, false, true, true, true, false, false, null))
+            foreach (FI6j obj in DiagramObjectExtensions.Descendants(DiagramObjects, false, true, true, true, false, false, null))
             {
                 CollectColor(obj.ForeGroundFill);
                 if (!obj.LI45())
@@ -1748,13 +1748,13 @@ namespace oyUQ
             {
                 if (interactionHandlers == null)
                 {
-                    interactionHandlers = new UIyU();
+                    interactionHandlers = new SimpleWeakEvent();
                 }
                 interactionHandlers.Add(value, true);
             }
             remove
             {
-                UIyU handlers = interactionHandlers;
+                SimpleWeakEvent handlers = interactionHandlers;
                 if (handlers == null)
                 {
                     return;
@@ -1775,12 +1775,12 @@ namespace oyUQ
             // Event types of the new interaction are queued; yL6U or AyOG later hands each one to
             // YyVT once, because Remove must succeed first.
             pendingEventTypes.Add(mVap.Select<IxEvent, IxEventType>(QL6A().GyVx(), new gVah<IxEvent, IxEventType>(ev => ev.EventType)));
-            UIyU handlers = interactionHandlers;
+            SimpleWeakEvent handlers = interactionHandlers;
             if (handlers == null)
             {
                 return;
             }
-            handlers.vIyi(this, EventArgs.Empty);
+            handlers.Raise(this, EventArgs.Empty);
         }
 
         public IEnumerable<IxEventType> QyAO()

@@ -7,7 +7,7 @@ namespace oyo
         protected d01.H05 nM7A;
         private x0G.g08 targetTypeGroup;
         protected d01.H05 PM7L;
-        private Tto.ftY popupPanel;
+        private Tto.JnPProvider popupPanel;
         protected d01.H05 wMow;
         private ctw.ltn pageOption;
         private gLg.yLU pageSearchBox;
@@ -18,16 +18,16 @@ namespace oyo
         private Kfp.bfW expressionButton;
         private ctw.ltn reloadOption;
         private ctw.ltn backOption;
-        private readonly uJ0.bJt linkContext;
+        private readonly uJ0.ILifeCycleItem linkContext;
         private readonly hdw.Xdn client;
-        private readonly UJo.BJY data;
+        private readonly UJo.SearchResultEventArgs data;
         private readonly rVz.qVm changedHandlers;
         private Quaratia.DocumentModel.Interaction.IxTarget target;
 
         public hdw.Xdn Client { get { return this.client; } }
-        public UJo.BJY Data { get { return this.data; } }
+        public UJo.SearchResultEventArgs Data { get { return this.data; } }
 
-        public wyY(hdw.Xdn a, Quaratia.DocumentModel.Interaction.IxTarget b, bool c, UJo.BJY d, uJ0.bJt e, bool f = false)
+        public wyY(hdw.Xdn a, Quaratia.DocumentModel.Interaction.IxTarget b, bool c, UJo.SearchResultEventArgs d, uJ0.ILifeCycleItem e, bool f = false)
         {
             VxDz.txDm.oWct5B();
             this.changedHandlers = new rVz.qVm();
@@ -51,7 +51,7 @@ namespace oyo
         private void InitializeComponent()
         {
             Eff.wfO doneLink;
-            V0H.H0d titleLabel;
+            V0H.TextLabel titleLabel;
             wfu.Ofq pageTreeBorder;
 
             {
@@ -72,7 +72,7 @@ namespace oyo
                 this.PM7L.eshP(2);
             }
             {
-                this.popupPanel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx));
+                this.popupPanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
                 this.popupPanel.Visible = false;
                 this.popupPanel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
                 this.popupPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
@@ -82,7 +82,7 @@ namespace oyo
                 doneLink.Qs8T(true);
                 doneLink.Link = true;
                 doneLink.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(181212));
-                doneLink.XsoH(new QxQd.SxQx(0, 5, 0, 5));
+                doneLink.XsoH(new global::Quaratia.RectD(0, 5, 0, 5));
                 doneLink.osDP(new System.EventHandler<C20.a2t>(this.OnDonePressed));
             }
             {
@@ -90,10 +90,10 @@ namespace oyo
                 this.wMow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
                 this.wMow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
                 this.wMow.eshP(5);
-                this.wMow.XsoH(new QxQd.SxQx(0, 0, 0, 5));
+                this.wMow.XsoH(new global::Quaratia.RectD(0, 0, 0, 5));
             }
             {
-                titleLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                titleLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 titleLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(181146));
             }
             {
@@ -102,14 +102,14 @@ namespace oyo
             }
             {
                 this.pageSearchBox = new gLg.yLU(null, false, false, true, Quaratia.Platform.ControlSize.Small, true);
-                this.pageSearchBox.XsoH(new QxQd.SxQx(20, 5, 0, 0));
-                this.pageSearchBox.mhfi(new System.EventHandler<S2p.i2D<bool>>(this.OnSearchTextChanged));
+                this.pageSearchBox.XsoH(new global::Quaratia.RectD(20, 5, 0, 0));
+                this.pageSearchBox.mhfi(new System.EventHandler<S2p.ValueEventArgs<bool>>(this.OnSearchTextChanged));
             }
             {
                 pageTreeBorder = new wfu.Ofq();
                 pageTreeBorder.psgq(false);
                 pageTreeBorder.hs7F(Quaratia.Platform.BorderStyle.FixedSingle);
-                pageTreeBorder.XsoH(new QxQd.SxQx(20, 5, 0, 0));
+                pageTreeBorder.XsoH(new global::Quaratia.RectD(20, 5, 0, 0));
                 pageTreeBorder.tCsB(wxDc.FxDB.bJku(31478));
             }
             {
@@ -122,14 +122,14 @@ namespace oyo
             {
                 this.urlOption = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
                 this.urlOption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(181310));
-                this.urlOption.XsoH(new QxQd.SxQx(0, 10, 0, 0));
+                this.urlOption.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
             }
             {
                 this.urlPanel = new d01.H05();
                 this.urlPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
                 this.urlPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
                 this.urlPanel.eshP(5);
-                this.urlPanel.XsoH(new QxQd.SxQx(20, 5, 0, 0));
+                this.urlPanel.XsoH(new global::Quaratia.RectD(20, 5, 0, 0));
                 this.urlPanel.zsdi(new System.EventHandler<QvZ.Sv4>(this.OnUrlPanelActivated));
             }
             {
@@ -145,12 +145,12 @@ namespace oyo
             {
                 this.reloadOption = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
                 this.reloadOption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(181376));
-                this.reloadOption.XsoH(new QxQd.SxQx(0, 10, 0, 0));
+                this.reloadOption.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
             }
             {
                 this.backOption = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
                 this.backOption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(181480));
-                this.backOption.XsoH(new QxQd.SxQx(0, 10, 0, 0));
+                this.backOption.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
             }
             {
                 pageTreeBorder.Content = this.pageTree;
@@ -326,7 +326,7 @@ namespace oyo
             h49.O4E f = new h49.O4E { Title = hVv.VV2.DT1g(wxDc.FxDB.bJku(85064)) };
             yFn.SFf e = (yFn.SFf)this.Target.qCEh();
             w8h.B8c d = new w8h.B8c(f, this.Client, e.Diagram, this.Literal.Scope, this.urlTextBox.Text, this.linkContext, null);
-            d.KtnH((VJc.FJB)e.uCEn());
+            d.KtnH((VJc.ProjectDocument)e.uCEn());
 
             f.bCs0(false);
 
@@ -368,8 +368,8 @@ namespace oyo
                 // time; later targets reuse that binding.
                 if (this.pageTree.yt8W() == null)
                 {
-                    this.pageTree.Rt8B((VJc.FJB)this.Target.uCEn());
-                    this.pageTree.QCDk(((VJc.FJB)this.Target.uCEn()).Sitemap);
+                    this.pageTree.Rt8B((VJc.ProjectDocument)this.Target.uCEn());
+                    this.pageTree.QCDk(((VJc.ProjectDocument)this.Target.uCEn()).Sitemap);
                 }
 
                 Quaratia.DocumentModel.Interaction.IxTargetType target_type = this.Target.TargetType;

@@ -1,7 +1,7 @@
-using StringTable = wxDc.FxDB;
 
 namespace p2S
 {
+    using StringTable = wxDc.FxDB;
     public abstract class o2M
     {
         public static bool KvRl(object value)

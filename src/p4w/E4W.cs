@@ -7,7 +7,6 @@ using NrVy;
 using Quaratia.Platform;
 using mEc;
 using Quaratia;
-using Magick;
 using zPb;
 using nCs;
 using DVg;
@@ -18,7 +17,7 @@ namespace p4w {
         LOj.XOw enableFirstGroupCheckBox;
         LOj.XOw firstOptionCheckBox;
         LOj.XOw firstDependentOptionCheckBox;
-        DVg.cVS firstGroupTree;
+        DVg.CheckItemList firstGroupTree;
         LOj.XOw enableSecondGroupCheckBox;
         nCs.HCP secondOptionTextBox;
         LOj.XOw secondOptionCheckBox;
@@ -49,7 +48,7 @@ namespace p4w {
 
             var stackGroup = stackPanel;
 
-                var AcceptableDropRule_5 = new HCN.ACe("");
+                var AcceptableDropRule_5 = new HCN.UppercaseTextControl("");
                 AcceptableDropRule_5.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(149034));
                 var AcceptableDropRule = AcceptableDropRule_5;
 
@@ -74,12 +73,12 @@ namespace p4w {
                 PageNameControl_5.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(152052));
                 var PageNameControl = PageNameControl_5;
 
-                firstGroupTree = new DVg.cVS();
+                firstGroupTree = new DVg.CheckItemList();
                 firstGroupTree.uYL4(130d);
                 firstGroupTree.eYL5(250d);
                 firstGroupTree.iYUB(true);
 
-                var treeview = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
+                var treeview = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
                 treeview.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 treeview.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 treeview.Content = firstGroupTree;
@@ -87,7 +86,7 @@ namespace p4w {
             // The order of the arguments to LYU6 is the order the children appear in.
             firstGroupPanel.LYU6(firstOptionCheckBox, firstDependentOptionCheckBox, PageNameControl, treeview);
 
-                var GlobalVariablesLabel_5 = new HCN.ACe("");
+                var GlobalVariablesLabel_5 = new HCN.UppercaseTextControl("");
                 GlobalVariablesLabel_5.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(152138));
                 GlobalVariablesLabel_5.PYL2(new NrVy.prKz(0d, mEc.hEL.j7N9, 0d, 0d));
                 var GlobalVariablesLabel = GlobalVariablesLabel_5;
@@ -111,7 +110,7 @@ namespace p4w {
                 // Each text box sits in its own host with the same 20 offset on the first
                 // component. This keeps every text box lined up under its checkbox, so all four
                 // hosts should be changed together.
-                var HCPhost = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
+                var HCPhost = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
                 HCPhost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost.PYL2(new NrVy.prKz(20d, 0d, 0d, 0d));
@@ -123,7 +122,7 @@ namespace p4w {
 
             secondGroupPanel.LYU6(secondOptionCheckBox, HCPhost, secondDependentOptionCheckBox);
 
-                var ReferenceDocumentationLabel_5 = new HCN.ACe("");
+                var ReferenceDocumentationLabel_5 = new HCN.UppercaseTextControl("");
                 ReferenceDocumentationLabel_5.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(152364));
                 ReferenceDocumentationLabel_5.PYL2(new NrVy.prKz(0d, mEc.hEL.j7N9, 0d, 0d));
                 var ReferenceDocumentationLabel = ReferenceDocumentationLabel_5;
@@ -144,7 +143,7 @@ namespace p4w {
                 thirdOptionTextBox.eYL5(120d);
                 thirdOptionTextBox.uq8N(OnThirdOptionTextChanged);
 
-                var HCPhost_1 = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
+                var HCPhost_1 = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
                 HCPhost_1.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost_1.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost_1.PYL2(new NrVy.prKz(20d, 0d, 0d, 0d));
@@ -152,7 +151,7 @@ namespace p4w {
 
             thirdGroupPanel.LYU6(thirdOptionCheckBox, HCPhost_1);
 
-                var CodeDocumentationLanguageLabel_5 = new HCN.ACe("");
+                var CodeDocumentationLanguageLabel_5 = new HCN.UppercaseTextControl("");
                 CodeDocumentationLanguageLabel_5.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(64920));
                 CodeDocumentationLanguageLabel_5.PYL2(new NrVy.prKz(0d, mEc.hEL.j7N9, 0d, 0d));
                 var CodeDocumentationLanguageLabel = CodeDocumentationLanguageLabel_5;
@@ -173,7 +172,7 @@ namespace p4w {
                 fourthOptionATextBox.eYL5(120d);
                 fourthOptionATextBox.uq8N(OnFourthOptionATextChanged);
 
-                var HCPhost_2 = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
+                var HCPhost_2 = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
                 HCPhost_2.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost_2.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost_2.PYL2(new NrVy.prKz(20d, 0d, 0d, 0d));
@@ -188,7 +187,7 @@ namespace p4w {
                 fourthOptionBTextBox.eYL5(120d);
                 fourthOptionBTextBox.uq8N(OnFourthOptionBTextChanged);
 
-                var HCPhost_3 = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
+                var HCPhost_3 = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
                 HCPhost_3.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost_3.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost_3.PYL2(new NrVy.prKz(20d, 0d, 0d, 0d));
@@ -203,7 +202,7 @@ namespace p4w {
                 fourthOptionCTextBox.eYL5(120d);
                 fourthOptionCTextBox.uq8N(OnFourthOptionCTextChanged);
 
-                var HCPhost_4 = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
+                var HCPhost_4 = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
                 HCPhost_4.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost_4.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 HCPhost_4.PYL2(new NrVy.prKz(20d, 0d, 0d, 0d));
@@ -211,7 +210,7 @@ namespace p4w {
 
             fourthGroupPanel.LYU6(fourthOptionACheckBox, HCPhost_2, fourthOptionBCheckBox, HCPhost_3, fourthOptionCCheckBox, HCPhost_4);
 
-                var GeneratedCodeClassNameLabel_5 = new HCN.ACe("");
+                var GeneratedCodeClassNameLabel_5 = new HCN.UppercaseTextControl("");
                 GeneratedCodeClassNameLabel_5.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(152860));
                 GeneratedCodeClassNameLabel_5.PYL2(new NrVy.prKz(0d, mEc.hEL.j7N9, 0d, 0d));
                 var GeneratedCodeClassNameLabel = GeneratedCodeClassNameLabel_5;
@@ -227,7 +226,7 @@ namespace p4w {
             // Each panel must directly follow the checkbox that drives it.
             stackGroup.LYU6(AcceptableDropRule, enableFirstGroupCheckBox, firstGroupPanel, GlobalVariablesLabel, enableSecondGroupCheckBox, secondGroupPanel, ReferenceDocumentationLabel, enableThirdGroupCheckBox, thirdGroupPanel, CodeDocumentationLanguageLabel, enableFourthGroupCheckBox, fourthGroupPanel, GeneratedCodeClassNameLabel, lastOptionCheckBox);
 
-            var host = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
+            var host = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new NrVy.prKz());
             host.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
             host.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
             // The -5 is added to the first component of the shared padding, so the padding is the
@@ -367,7 +366,7 @@ namespace p4w {
         /// Selected value is written. This keeps the layout correct without relying on a toggle
         /// handler being raised by the assignment.
         /// </summary>
-        public override ELT.ULv Configuration {
+        public override ELT.WikiLinkInstanceDefinition Configuration {
             set {
 
                 // The base property is assigned before any value is read back through qGnj. Moving

@@ -3,10 +3,10 @@ namespace pBX
     using DalvoBex;
     using Quaratia.Constants;
     using Quaratia.Platform;
-    using cxuS;
+    using UxuM = global::Quaratia.SizeD;
     using Jxxn;
     using QxsL;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
     using YJv;
     using YUv;
 
@@ -105,7 +105,7 @@ namespace pBX
 
         /// <summary>
         /// Width and height are defaulted to 1 on their own before xWJ6 combines the result with
-        /// UxuM.LWu1, so xWJ6 never receives a flagged component.
+        /// UxuM.One, so xWJ6 never receives a flagged component.
         /// </summary>
         private static UxuM NormalizeSize(UxuM size)
         {
@@ -117,7 +117,7 @@ namespace pBX
             {
                 size.Height = 1d;
             }
-            return size.xWJ6(UxuM.LWu1);
+            return size.Max(UxuM.One);
         }
 
         /// <summary>

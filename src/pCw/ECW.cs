@@ -29,7 +29,7 @@ using zrxP;
 
 namespace pCw
 {
-    public class ECW : ROR
+    public class ECW : UIBase
     {
         private struct CacheKey
         {
@@ -74,9 +74,9 @@ namespace pCw
         private readonly bool highQualityScaling;
         private readonly Ffw imageChanged;
         private readonly Ffw deleteClicked;
-        private static D37<CacheKey, BlG> scaledImageCache;
-        private BlG image;
-        private BlG displayedImage;
+        private static D37<CacheKey, ImageAsset> scaledImageCache;
+        private ImageAsset image;
+        private ImageAsset displayedImage;
 
         public bool ShowFrame
         {
@@ -328,7 +328,7 @@ namespace pCw
             }
         }
 
-        public BlG Image
+        public ImageAsset Image
         {
             get
             {
@@ -375,7 +375,7 @@ namespace pCw
                     key.Size = imageSize;
                     // The cache is static and shared by every tile, so a copy scaled once is
                     // reused by other tiles that show the same image at the same size.
-                    BlG scaled = scaledImageCache[key];
+                    ImageAsset scaled = scaledImageCache[key];
                     if (scaled.IsEmpty())
                     {
                         // The scaled bitmap is disposed right after conversion. Only the converted

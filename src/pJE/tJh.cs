@@ -5,9 +5,9 @@ using System.Diagnostics;
 namespace pJE
 {
     [DebuggerDisplay("{GetType().Name} - {Name} - DObj Count: {DiagramObjects.Count}")]
-    public partial class tJh : pxsC.gxsT, Quaratia.DocumentModel.Objects.IDiagramObjectContainer, mw2.Sw9, dxdh.jxdc, Azv.Yz2
+    public partial class tJh : pxsC.gxsT, Quaratia.DocumentModel.Objects.IDiagramObjectContainer, mw2.ITextRenderResult, dxdh.jxdc, Azv.Yz2
     {
-        public static readonly cxuS.UxuM f0t8;
+        public static readonly global::Quaratia.SizeD f0t8;
         private readonly eU5.MUU<nF8.qFa> lazyDiagramObjects;
         private double currentScale;
         private rVz.qVm disposedHandlers;
@@ -19,9 +19,9 @@ namespace pJE
         private rVz.qVm contentChangedHandlers;
 
         public bool v0tc;
-        public Vxq4.vxqL S0tN;
+        public global::Geometry.Vector2D S0tN;
 
-        private BYW.WYD forms;
+        private BYW.RulerGuideSpecification forms;
 
         private List<YJv.oJ2> objectsToRender;
         private Dictionary<Guid, List<YJv.oJ2>> pendingLayerGroups;
@@ -51,9 +51,9 @@ namespace pJE
         {
             lazyDiagramObjects = new eU5.MUU<nF8.qFa>(new nF8.qFa(), true);
             currentScale = 1d;
-            S0tN = Vxq4.vxqL.LWMP;
+            S0tN = global::Geometry.Vector2D.Zero;
             RCFx(new VJX.JJp(owner), true);
-            SetForms(new BYW.WYD(owner));
+            SetForms(new BYW.RulerGuideSpecification(owner));
             DiagramObjects.f0WM(objects);
             AttachCollection(DiagramObjects);
         }
@@ -63,7 +63,7 @@ namespace pJE
         {
             lazyDiagramObjects = new eU5.MUU<nF8.qFa>(new nF8.qFa(), true);
             currentScale = 1d;
-            S0tN = Vxq4.vxqL.LWMP;
+            S0tN = global::Geometry.Vector2D.Zero;
         }
 
         /// <summary>
@@ -225,7 +225,7 @@ namespace pJE
         public IDisposable gTze()
         {
             var previousValues = new List<(tJh, bool)>();
-            foreach (YJv.oJ2 obj in LJz.CJm.l0mS(DiagramObjects, false, true, true, true, false, true, null))
+            foreach (YJv.oJ2 obj in LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, false, true, true, true, false, true, null))
             {
                 Quaratia.DocumentModel.Objects.DynamicPanel panel = obj as Quaratia.DocumentModel.Objects.DynamicPanel;
                 if (panel == null)
@@ -365,12 +365,12 @@ namespace pJE
             obj.WCaF(OnObjectStyleHostChanged);
         }
 
-        private void OnObjectStyleChanged(object sender, OYr.hYI args)
+        private void OnObjectStyleChanged(object sender, OYr.SiteTreeMapEventArgs args)
         {
             jTz6();
         }
 
-        private void OnObjectStateChanged(object sender, OYr.hYI args)
+        private void OnObjectStateChanged(object sender, OYr.SiteTreeMapEventArgs args)
         {
             jTz6();
         }
@@ -538,7 +538,7 @@ namespace pJE
 
         public void E0ww(Oxxk.dxxN visitor)
         {
-            using (IEnumerator<YJv.oJ2> enumerator = LJz.CJm.Y0m8(LJz.CJm.l0mS(DiagramObjects, true, true, true, true, false, false, null)).GetEnumerator())
+            using (IEnumerator<YJv.oJ2> enumerator = LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, true, true, true, true, false, false, null)).GetEnumerator())
                 while (enumerator.MoveNext())
                 {
                     enumerator.Current.I0Mm(visitor);
@@ -548,7 +548,7 @@ namespace pJE
         public void f0wt()
         {
             PageFragment.s0xA();
-            using (IEnumerator<YJv.oJ2> enumerator = LJz.CJm.Y0m8(LJz.CJm.l0mS(DiagramObjects, true, true, true, true, false, false, null)).GetEnumerator())
+            using (IEnumerator<YJv.oJ2> enumerator = LJz.DiagramObjectExtensions.Y0m8(LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, true, true, true, true, false, false, null)).GetEnumerator())
                 while (enumerator.MoveNext())
                 {
                     enumerator.Current.c0MW();
@@ -620,42 +620,42 @@ namespace pJE
 
         public IEnumerable<YJv.oJ2> p0tW()
         {
-            return LJz.CJm.Placed(DiagramObjects);
+            return LJz.DiagramObjectExtensions.Placed(DiagramObjects);
         }
 
         public IEnumerable<YJv.oJ2> L0wy()
         {
-            return LJz.CJm.o0m2(DiagramObjects, null, false);
+            return LJz.DiagramObjectExtensions.o0m2(DiagramObjects, null, false);
         }
 
-        public gxqi.Qxqy Bounds => LJz.CJm.T0mJ(p0tW());
+        public gxqi.Qxqy Bounds => LJz.DiagramObjectExtensions.T0mJ(p0tW());
 
         public gxqi.Qxqy b0wT(bool includeAnnotations)
         {
-            return LJz.CJm.z0mu(p0tW(), true, true, includeAnnotations, false, true);
+            return LJz.DiagramObjectExtensions.z0mu(p0tW(), true, true, includeAnnotations, false, true);
         }
 
         public gxqi.Qxqy S0w0(bool includeHidden = false)
         {
-            return LJz.CJm.r0mq(p0tW(), includeHidden);
+            return LJz.DiagramObjectExtensions.r0mq(p0tW(), includeHidden);
         }
 
         public IEnumerable<T> T0wv<T>(bool first, bool second, bool third) where T : YJv.oJ2
         {
-            return Wgh.zgc.ATu5<T>(LJz.CJm.l0mS(DiagramObjects, false, first, second, third, false, false, null));
+            return Wgh.zgc.ATu5<T>(LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, false, first, second, third, false, false, null));
         }
 
-        public virtual Vxq4.vxqL xCFm()
+        public virtual global::Geometry.Vector2D xCFm()
         {
-            return Vxq4.vxqL.LWMP;
+            return global::Geometry.Vector2D.Zero;
         }
 
-        public BYW.WYD e0tu()
+        public BYW.RulerGuideSpecification e0tu()
         {
             return forms;
         }
 
-        private void SetForms(BYW.WYD value)
+        private void SetForms(BYW.RulerGuideSpecification value)
         {
             forms = value;
         }
@@ -676,16 +676,16 @@ namespace pJE
             objects = Wgh.zgc.ITqD<YJv.oJ2>(objects);
             if (Wgh.zgc.PTqx<YJv.oJ2>(objects))
             {
-                if (G2e.a2K.OvxN(nvU.jvX.Information.wCns()) || LJz.CJm.T0mJ(objects).pWy1() < 1E+06)
+                if (G2e.a2K.OvxN(AppRuntime.AppHost.Options.wCns()) || LJz.DiagramObjectExtensions.T0mJ(objects).pWy1() < 1E+06)
                 {
-                    using (ox7b.Jx7R image = J0wB(withPageStyle, objects, null))
+                    using (ox7b.IImage image = J0wB(withPageStyle, objects, null))
                     {
                         data.gvR4("DiagramImageCanvasTag", image);
                     }
                 }
                 else
                 {
-                    data.gvR4("DiagramImageCanvasTag", nvU.jvX.ev3i().iCx8(new cxuS.UxuM(1d, 1d), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C canvas, false, true));
+                    data.gvR4("DiagramImageCanvasTag", AppRuntime.AppHost.ev3i().iCx8(new global::Quaratia.SizeD(1d, 1d), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C canvas, false, true));
                     canvas.Dispose();
                 }
             }
@@ -706,16 +706,16 @@ namespace pJE
         /// objectsToRender is set only for the length of the render and is cleared on exit, even if
         /// rendering throws. Then E0wO draws only this list and not the whole page.
         /// </summary>
-        public ox7b.Jx7R J0wB(bool withPageStyle, IEnumerable<YJv.oJ2> objects, gxqi.Qxqy? area = null)
+        public ox7b.IImage J0wB(bool withPageStyle, IEnumerable<YJv.oJ2> objects, gxqi.Qxqy? area = null)
         {
             using (new RUk.lUN(new Lg5.Ogg(ClearObjectsToRender), null))
             {
                 objectsToRender = Wgh.zgc.ITqD<YJv.oJ2>(objects);
-                return E0wO(false, false, withPageStyle, false, area.HasValue ? area.GetValueOrDefault() : LJz.CJm.T0mJ(objectsToRender));
+                return E0wO(false, false, withPageStyle, false, area.HasValue ? area.GetValueOrDefault() : LJz.DiagramObjectExtensions.T0mJ(objectsToRender));
             }
         }
 
-        public ox7b.Jx7R N0wJ(bool includeOrigin, bool paintBackground, bool withPageStyle, bool drawAnnotations, gxqi.Qxqy area, IEnumerable<YJv.oJ2> objects)
+        public ox7b.IImage N0wJ(bool includeOrigin, bool paintBackground, bool withPageStyle, bool drawAnnotations, gxqi.Qxqy area, IEnumerable<YJv.oJ2> objects)
         {
             using (new RUk.lUN(new Lg5.Ogg(ResetObjectsToRender), null))
             {
@@ -724,7 +724,7 @@ namespace pJE
             }
         }
 
-        public ox7b.Jx7R V0wu(bool withPageStyle = false, bool includeOrigin = false)
+        public ox7b.IImage V0wu(bool withPageStyle = false, bool includeOrigin = false)
         {
             return E0wO(includeOrigin, false, withPageStyle, false, Bounds);
         }
@@ -733,12 +733,12 @@ namespace pJE
         /// For a page with an adaptive view or a fixed page width, the image width is taken from
         /// that width when it is positive, in place of the content bounds.
         /// </summary>
-        public ox7b.Jx7R i0wq(bool paintBackground, bool withPageStyle, bool drawAnnotations, bool suppressAnnotations = false)
+        public ox7b.IImage i0wq(bool paintBackground, bool withPageStyle, bool drawAnnotations, bool suppressAnnotations = false)
         {
             gxqi.Qxqy bounds = b0wT(drawAnnotations);
-            cxuS.UxuM size = bounds.QChL().YWhc();
-            size = size.xWJ6(cxuS.UxuM.gWu3);
-            gxqi.Qxqy area = size.lWJn();
+            global::Quaratia.SizeD size = bounds.QChL().ToSize();
+            size = size.Max(global::Quaratia.SizeD.Zero);
+            gxqi.Qxqy area = size.ToRect();
             if (lCFb() && RFO.SF0.X0xG(this) is dFt.oFv)
             {
                 double width = RFO.SF0.X0xG(this).Size.Width;
@@ -766,17 +766,17 @@ namespace pJE
         /// On PC the thumbnail is a full-scale page image. On other platforms it is drawn at zoom.
         /// For example, bounds of 800 by 600 at zoom 0.25 give 200 by 150.
         /// </summary>
-        public ox7b.Jx7R z0w4(double zoom)
+        public ox7b.IImage z0w4(double zoom)
         {
-            if (nvU.jvX.Information.wCns() == Quaratia.Platform.OS.PC)
+            if (AppRuntime.AppHost.Options.wCns() == Quaratia.Platform.OS.PC)
             {
                 return V0wu(false, false);
             }
-            using (nvU.jvX.Nv3v().pClX(Quaratia.GarbageCollection.GCLevel.Normal))
+            using (AppRuntime.AppHost.Services.pClX(Quaratia.GarbageCollection.GCLevel.Normal))
             {
-                cxuS.UxuM size = Bounds.Size * zoom;
-                size = size.xWJ6(cxuS.UxuM.LWu1);
-                ox7b.Jx7R result = nvU.jvX.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C canvas, false, true);
+                global::Quaratia.SizeD size = Bounds.Size * zoom;
+                size = size.Max(global::Quaratia.SizeD.One);
+                ox7b.IImage result = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out Ix7j.jx7C canvas, false, true);
                 canvas.LCxJ(zoom, zoom);
                 canvas.BCxN(-Bounds.Location);
                 mFb.bFR context = new mFb.bFR(canvas, false, false, null);
@@ -797,15 +797,15 @@ namespace pJE
         /// scale, then rounded and kept at 1 by 1 or more, so an empty page still gives a valid
         /// canvas.
         /// </summary>
-        public ox7b.Jx7R E0wO(bool includeOrigin, bool paintBackground, bool withPageStyle, bool drawAnnotations, gxqi.Qxqy area)
+        public ox7b.IImage E0wO(bool includeOrigin, bool paintBackground, bool withPageStyle, bool drawAnnotations, gxqi.Qxqy area)
         {
-            using (nvU.jvX.Nv3v().pClX(Quaratia.GarbageCollection.GCLevel.Normal))
+            using (AppRuntime.AppHost.Services.pClX(Quaratia.GarbageCollection.GCLevel.Normal))
             {
                 if (area.aWyE())
                 {
                     area = Bounds;
                 }
-                using (Ix7j.jx7C measure = nvU.jvX.ev3i().QChJ(Quaratia.Platform.RichTextServices.LineHeightOptions.Browser))
+                using (Ix7j.jx7C measure = AppRuntime.AppHost.ev3i().QChJ(Quaratia.Platform.RichTextServices.LineHeightOptions.Browser))
                 {
                     ApplyCurrentTransform(measure);
                     gxqi.Qxqy rect = exQj.dxQC.Cmr0(area, measure);
@@ -818,9 +818,9 @@ namespace pJE
                     // With includeOrigin, the canvas reaches from (0,0) to the bottom right of the
                     // area and no translation is applied. Otherwise the canvas is only as big as
                     // the area, and it is moved by minus the area's location.
-                    cxuS.UxuM size = (includeOrigin ? rect.QChL().YWhc() : rect.Size);
-                    size = size.NWJA().xWJ6(cxuS.UxuM.LWu1);
-                    Ix7j.jx7C target = Jx78.rx7a.xmjJ(nvU.jvX.ev3i(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, size, true);
+                    global::Quaratia.SizeD size = (includeOrigin ? rect.QChL().ToSize() : rect.Size);
+                    size = size.Floor().Max(global::Quaratia.SizeD.One);
+                    Ix7j.jx7C target = Jx78.rx7a.xmjJ(AppRuntime.AppHost.ev3i(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, size, true);
                     Ix7j.jx7C canvas = target;
                     if (withPageStyle)
                     {
@@ -828,7 +828,7 @@ namespace pJE
                     }
                     // The background is painted before the scale transform, so it fills the whole
                     // target at pixel size.
-                    Q0wR(canvas, size.lWJn(), paintBackground);
+                    Q0wR(canvas, size.ToRect(), paintBackground);
                     ApplyCurrentTransform(canvas);
                     if (!includeOrigin)
                     {
@@ -842,7 +842,7 @@ namespace pJE
                     {
                         this.T0wg(DiagramObjects, new mFb.bFR(canvas, false, false, null), drawAnnotations);
                     }
-                    return Jx78.rx7a.Xmju(nvU.jvX.ev3i(), target);
+                    return Jx78.rx7a.Xmju(AppRuntime.AppHost.ev3i(), target);
                 }
             }
         }
@@ -868,9 +868,9 @@ namespace pJE
         /// Adds up the locations of panel diagrams moving outward, and stops at the first panel
         /// that has its own background image. That image is drawn relative to this offset.
         /// </summary>
-        public Vxq4.vxqL j0tx()
+        public global::Geometry.Vector2D j0tx()
         {
-            Vxq4.vxqL result = Vxq4.vxqL.LWMP;
+            global::Geometry.Vector2D result = global::Geometry.Vector2D.Zero;
             OYs.oFz panelDiagram = this as OYs.oFz;
             while (panelDiagram != null)
             {
@@ -891,14 +891,14 @@ namespace pJE
         /// </summary>
         public void Q0wR(Ix7j.jx7C canvas, gxqi.Qxqy area, bool paintFill)
         {
-            rxAc.FxAB box = rxAc.FxAB.emcg(area, 0.0, Quaratia.Platform.BoxModel.BorderBox);
+            rxAc.PathData box = rxAc.PathData.emcg(area, 0.0, Quaratia.Platform.BoxModel.BorderBox);
             if (!paintFill)
             {
                 canvas.gCy3(nxAg.NxAU.gmHA().Pm7S(), box);
                 return;
             }
             GxQJ.NxQk fill = BCFz();
-            if (nvU.jvX.dv3d() && fill.Color.A != byte.MaxValue)
+            if (AppRuntime.AppHost.dv3d() && fill.Color.A != byte.MaxValue)
             {
                 canvas.gCy3(nxAg.NxAU.gmHA().Pm7S(), box);
             }
@@ -916,16 +916,16 @@ namespace pJE
             {
                 return;
             }
-            BmV.RmP image = content.Image;
+            BmV.ImageAsset image = content.Image;
             if (image.IsEmpty())
             {
                 return;
             }
-            Vxq4.vxqL offset = j0tx();
+            global::Geometry.Vector2D offset = j0tx();
             using (exQj.dxQC.km68(canvas, -offset, double.NaN, double.NaN))
             {
                 gxqi.Qxqy target = area + offset;
-                using (exQj.dxQC.wm69(canvas, target + cxuS.UxuM.LWu1, default(Quaratia.Platform.Drawing.CombineMode), default(Vxq4.vxqL)))
+                using (exQj.dxQC.wm69(canvas, target + global::Quaratia.SizeD.One, default(Quaratia.Platform.Drawing.CombineMode), default(global::Geometry.Vector2D)))
                 {
                     image = content.Image;
                     XxQT.oxQG options = default(XxQT.oxQG);
@@ -941,11 +941,11 @@ namespace pJE
         /// ratio can change. For example, bounds of 400 by 200 in a size of 100 by 100 give scales
         /// of 0.25 and 0.5.
         /// </summary>
-        public ox7b.Jx7R F0wa(cxuS.UxuM size, bool option = true)
+        public ox7b.IImage F0wa(global::Quaratia.SizeD size, bool option = true)
         {
             Ix7j.jx7C canvas;
 
-            ox7b.Jx7R result = nvU.jvX.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out canvas, false, option);
+            ox7b.IImage result = AppRuntime.AppHost.ev3i().iCx8(size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out canvas, false, option);
 
             gxqi.Qxqy bounds = b0wT(false);
             double scaleX = size.Width / bounds.Width;
@@ -973,10 +973,10 @@ namespace pJE
             {
                 return;
             }
-            Jr9.brh<YJv.oJ2> objects = Wgh.zgc.jTqX<YJv.oJ2>(LJz.CJm.O0mx(p0tW(), context.z0uW().dCyR(), context));
+            Jr9.brh<YJv.oJ2> objects = Wgh.zgc.jTqX<YJv.oJ2>(LJz.DiagramObjectExtensions.O0mx(p0tW(), context.z0uW().dCyR(), context));
             if (A0wA() && o0ti() != null && !context.T0uz())
             {
-                List<YJv.oJ2> layerObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.CJm.W0mK(objects, Wgh.zgc.jTqX<YJv.oJ2>(o0ti().ObjectsDeep(true))));
+                List<YJv.oJ2> layerObjects = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.W0mK(objects, Wgh.zgc.jTqX<YJv.oJ2>(o0ti().ObjectsDeep(true))));
                 objects.Remove((IEnumerable<YJv.oJ2>)layerObjects);
             }
             T0wg(objects, context, drawAnnotations);
@@ -1050,7 +1050,7 @@ namespace pJE
                         gxqi.Qxqy marker = exQj.dxQC.wmrv(rect, canvas);
 
                         exQj.dxQC.XmrZ(canvas, marker, new bxAi.MxAy(norratra.HtN.avcn().NvIz()), nxAg.NxAU.AmF8().WithAlpha(50), 1);
-                        using (exQj.dxQC.fm6d(canvas, default(Vxq4.vxqL)))
+                        using (exQj.dxQC.fm6d(canvas, default(global::Geometry.Vector2D)))
                         {
                             this.h0w3(canvas, note.First, marker);
                         }
@@ -1083,7 +1083,7 @@ namespace pJE
 
         protected virtual void YCcu()
         {
-            using (IEnumerator<YJv.oJ2> enumerator = LJz.CJm.l0mS(DiagramObjects, false, true, false, true, false, false, null).GetEnumerator())
+            using (IEnumerator<YJv.oJ2> enumerator = LJz.DiagramObjectExtensions.FlattenObjects(DiagramObjects, false, true, false, true, false, false, null).GetEnumerator())
                 while (enumerator.MoveNext())
                 {
                     YJv.oJ2 current = enumerator.Current;
@@ -1239,7 +1239,7 @@ namespace pJE
             this.AddItems(duplicates, duplicates.yTXw(), (duplicates.Root != Guid.Empty) ? (itemTree.UTXA(duplicates.Root) ?? itemTree.Tree) : itemTree.Tree);
         }
 
-        private void AddItems(NJe.DJK duplicates, IEnumerable<YJW.mJD> items, iFk.KFN parent)
+        private void AddItems(NJe.DJK duplicates, IEnumerable<YJW.mJD> items, iFk.TreeMapNode parent)
         {
             using (IEnumerator<YJW.mJD> enumerator = items.GetEnumerator())
                 while (enumerator.MoveNext())
@@ -1327,7 +1327,7 @@ namespace pJE
 
         public virtual void WCcp(List<int> sourcePath, List<int> targetPath)
         {
-            iFk.KFN node = itemTree.Tree;
+            iFk.TreeMapNode node = itemTree.Tree;
             using (List<int>.Enumerator enumerator = sourcePath.GetEnumerator())
                 while (enumerator.MoveNext())
                 {
@@ -1340,10 +1340,10 @@ namespace pJE
         /// The node is detached before the target path is walked. The indexes in targetPath
         /// therefore refer to the tree without the node.
         /// </summary>
-        private void MoveItem(iFk.KFN node, List<int> targetPath)
+        private void MoveItem(iFk.TreeMapNode node, List<int> targetPath)
         {
             itemTree.a0Kw(node);
-            iFk.KFN parent = itemTree.Tree;
+            iFk.TreeMapNode parent = itemTree.Tree;
             // Every index but the last picks a parent. The last index is the insert position under
             // that parent.
             for (int i = 0; i < targetPath.Count - 1; i++)
@@ -1370,20 +1370,20 @@ namespace pJE
         /// the page, go to the front. Owned notes follow, grouped by owner in the page's object
         /// order.
         /// </summary>
-        private void RepairItemOrder(wYP.wYl tree, iFk.KFN node, ref bool changed)
+        private void RepairItemOrder(wYP.wYl tree, iFk.TreeMapNode node, ref bool changed)
         {
-            List<iFk.KFN> children = node.Children;
+            List<iFk.TreeMapNode> children = node.Children;
             if (Wgh.zgc.prs(children))
             {
                 return;
             }
-            foreach (iFk.KFN child in children)
+            foreach (iFk.TreeMapNode child in children)
             {
                 this.RepairItemOrder(tree, child, ref changed);
             }
-            Hly.Xl6<YJv.oJ2, iFk.KFN> owned = new Hly.Xl6<YJv.oJ2, iFk.KFN>();
-            List<iFk.KFN> unowned = new List<iFk.KFN>();
-            foreach (iFk.KFN child in children)
+            Hly.Xl6<YJv.oJ2, iFk.TreeMapNode> owned = new Hly.Xl6<YJv.oJ2, iFk.TreeMapNode>();
+            List<iFk.TreeMapNode> unowned = new List<iFk.TreeMapNode>();
+            foreach (iFk.TreeMapNode child in children)
             {
                 YJW.mJD item = (YJW.mJD)tree.J01S(child);
                 if (!item.wTXQ())
@@ -1416,18 +1416,18 @@ namespace pJE
             // by comparing this level's children before and after the moves.
             if (!changed)
             {
-                changed = !Wgh.zgc.lTqC<iFk.KFN>(children, node.Children);
+                changed = !Wgh.zgc.lTqC<iFk.TreeMapNode>(children, node.Children);
             }
         }
 
-        private static void MoveItems(IEnumerable<iFk.KFN> nodes, object tree, object parent, ref int position)
+        private static void MoveItems(IEnumerable<iFk.TreeMapNode> nodes, object tree, object parent, ref int position)
         {
-            using (IEnumerator<iFk.KFN> enumerator = nodes.GetEnumerator())
+            using (IEnumerator<iFk.TreeMapNode> enumerator = nodes.GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
-                    iFk.KFN current = enumerator.Current;
-                    ((wYP.wYl)tree).W0Kh(current, (iFk.KFN)parent, position);
+                    iFk.TreeMapNode current = enumerator.Current;
+                    ((wYP.wYl)tree).W0Kh(current, (iFk.TreeMapNode)parent, position);
                     position++;
                 }
             }
@@ -1505,8 +1505,8 @@ namespace pJE
             }
             // The flattened, reordered objects are kept in a list first, so the collection is not
             // enumerated while it is being changed.
-            List<YJv.oJ2> ordered = Wgh.zgc.ITqD<YJv.oJ2>(LJz.CJm.d0mF(LJz.CJm.o0m2(DiagramObjects, null, false), true));
-            DiagramObjects.f0WM(LJz.CJm.q0mE<YJv.oJ2>(ordered, DiagramObjects));
+            List<YJv.oJ2> ordered = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.d0mF(LJz.DiagramObjectExtensions.o0m2(DiagramObjects, null, false), true));
+            DiagramObjects.f0WM(LJz.DiagramObjectExtensions.q0mE<YJv.oJ2>(ordered, DiagramObjects));
             DiagramObjects.e0WZ(ordered);
         }
 
@@ -1528,7 +1528,7 @@ namespace pJE
                         if (!list2.Contains(objectLayer))
                         {
                             List<YJv.oJ2> list3 = Wgh.zgc.ITqD<YJv.oJ2>(objectLayer.ObjectsDeep(false));
-                            if (LJz.CJm.W0mb(list3, true))
+                            if (LJz.DiagramObjectExtensions.W0mb(list3, true))
                             {
                                 list.Add(list3);
                             }

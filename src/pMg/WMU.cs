@@ -10,9 +10,9 @@ using YJv;
 
 namespace pMg
 {
-  public class WMU:hSI
+  public class WMU:DiagramMode
   {
-    private VJc.FJB source;
+    private VJc.ProjectDocument source;
     private readonly Dictionary<oJ2, RWS> zonesByObject;
     private pJE.tJh currentDiagram;
 
@@ -28,7 +28,7 @@ namespace pMg
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    public void syTF(VJc.FJB a)
+    public void syTF(VJc.ProjectDocument a)
     {
       if(source!=null)
       {
@@ -108,7 +108,7 @@ namespace pMg
       }
       // Objects with an annotation on the current diagram are wanted, whatever their flag state.
       IEnumerable<Guid> annotatedIds=Enumerable.Select(Diagram.xCcf(), (mJD ann)=>ann.OwnerId);
-      IEnumerable<oJ2> flaggedObjects=Wgh.zgc.KTqA<oJ2>(Wgh.zgc.bTuF<oJ2>(LJz.CJm.S0mU(diagram.DiagramObjects), (oJ2 obj)=>obj.N0Mz()));
+      IEnumerable<oJ2> flaggedObjects=Wgh.zgc.KTqA<oJ2>(Wgh.zgc.bTuF<oJ2>(LJz.DiagramObjectExtensions.S0mU(diagram.DiagramObjects), (oJ2 obj)=>obj.N0Mz()));
       // The wanted set is the union of annotated owner ids and ids of flagged objects, so an
       // object both annotated and flagged is counted once.
       Jr9.brh<Guid> wantedIds=Wgh.zgc.jTqX<Guid>(Wgh.zgc.vTqG<Guid>(annotatedIds, Enumerable.Select(flaggedObjects, (oJ2 obj)=>obj.EmsJ())));
@@ -173,7 +173,7 @@ namespace pMg
       return result;
     }
 
-    public class RWS:ISP.nSl
+    public class RWS:ISP.ModeHotZone
     {
       private readonly WMU owner;
       private oJ2 diagramObject;
@@ -193,7 +193,7 @@ namespace pMg
       {
         owner=a;
         DiagramObject=b;
-        DiagramObject.B0vD(new EventHandler<S2p.i2D<object>>(OnObjectChanged));
+        DiagramObject.B0vD(new EventHandler<S2p.ValueEventArgs<object>>(OnObjectChanged));
         DiagramObject.n0vH(new EventHandler(OnObjectChanged));
         Quaratia.Platform.MovementFreedom movementFreedom;
         // Only objects whose parent is a diagram itself can be dragged; nested objects keep a
@@ -255,7 +255,7 @@ namespace pMg
         NyPK(DiagramObject.R0he().Scale(1.0/Editor.BMAA()));
       }
 
-      public override void eCUB(double a, double b, Vxq4.vxqL c)
+      public override void eCUB(double a, double b, global::Geometry.Vector2D c)
       {
         // Moving a zone selects its object only when that object is unlocked; the base move still
         // runs either way.

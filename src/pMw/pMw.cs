@@ -164,7 +164,7 @@ namespace pMw
             // the action to the parent frame and closes the panel without running the base
             // handling.
             if (fG97() is IxLinkFrameAction linkFrameAction) {
-                if (nGAY().fZq() is CZg.DZS frame) {
+                if (nGAY().fZq() is CZg.PlaceholderTargetNode frame) {
                     // Does nothing while other items are selected or while the frame is disabled,
                     // which keeps a disabled frame from being chosen.
                     if (nGAY().KZ5().Any() ||
@@ -214,7 +214,7 @@ namespace pMw
                 return false;
             }
 
-            var frame = nGAY().fZq() as CZg.DZS;
+            var frame = nGAY().fZq() as CZg.PlaceholderTargetNode;
             if (frame == null) {
                 return true;
             }
@@ -262,7 +262,7 @@ namespace pMw
                 return;
             }
 
-            var view = (AZb.eZV)e.tOUo();
+            var view = (AZb.TargetNode)e.tOUo();
 
             using (fG97().TrapActionChanged(null)) {
                 // A newly selected target first removes a lone placeholder info and then adds the
@@ -355,7 +355,7 @@ namespace pMw
                 return;
             }
 
-            var frame = (CZg.DZS)nGAY().oO9W();
+            var frame = (CZg.PlaceholderTargetNode)nGAY().oO9W();
 
             // The frame link is disabled only for a child-frame action that already has real
             // targets: zero infos, or a single info whose path passes jgcz, leave it enabled. For

@@ -37,8 +37,8 @@ namespace pNWv
             titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(175692));
             nUd5.yUdP searchLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             searchLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(175786));
-            searchLabel.KO99(new OAW4(0d, 0d, 0d, -5d));
-            oUEl searchLayout = new oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, new OAW4());
+            searchLabel.KO99(new BoundingBox(0d, 0d, 0d, -5d));
+            oUEl searchLayout = new oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, new BoundingBox());
             searchLayout.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             searchLayout.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
             jOxd searchWidget = new jOxd();

@@ -10,7 +10,7 @@ namespace pZS {
         private P0y.H0b folderBox;
         private Eff.wfO folderBrowseButton;
         private Htz.utm openInBrowserCheck;
-        private V0H.H0d projectLabel;
+        private V0H.TextLabel projectLabel;
         private readonly yPS.RPy<Quaratia.Platform.Browser, string> browserNames;
         private readonly yPS.RPy<Quaratia.Platform.PrototypeViewOptions, string> viewOptionNames;
         private bool online;
@@ -51,7 +51,7 @@ namespace pZS {
             this.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
             this.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             VnM.jni outputSection = new VnM.jni(true, 0.0, true, null);
-            this.projectLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            this.projectLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
             VnM.jni folderRow = new VnM.jni(true, 0.0, true, null);
             folderRow.zsCZ(8.0);
@@ -63,7 +63,7 @@ namespace pZS {
             } else {
                 top = 5.0;
             }
-            folderRow.XsoH(new QxQd.SxQx(0.0, top, 0.0, 0.0));
+            folderRow.XsoH(new global::Quaratia.RectD(0.0, top, 0.0, 0.0));
             // The same flag, inverted, is passed here, so the folder row starts in opposite states
             // for the two modes.
             folderRow.ts8x(!this.online);
@@ -74,7 +74,7 @@ namespace pZS {
             // including edits made from code.
             this.folderBox.qvzJ(new EventHandler(this.FolderTextChanged));
             this.folderBrowseButton = new QfU.efX();
-            Tto.ftY browseHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx)) {
+            Tto.JnPProvider browseHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD)) {
                 VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far,
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit,
                 Content = this.folderBrowseButton
@@ -96,7 +96,7 @@ namespace pZS {
             VnM.jni browserSection = new VnM.jni(true, 0.0, true, null);
             this.openInBrowserCheck = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             this.openInBrowserCheck.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147462));
-            this.openInBrowserCheck.Selected = ets.Rvz.KvVU() != Quaratia.Platform.Browser.None;
+            this.openInBrowserCheck.Selected = ets.AppSettings.KvVU() != Quaratia.Platform.Browser.None;
             this.openInBrowserCheck.Av6m(new EventHandler(this.OpenInBrowserClicked));
             browserSection.ks7M(new GnV.JnP[] { this.openInBrowserCheck });
             this.Es7T(browserSection, true);
@@ -120,7 +120,7 @@ namespace pZS {
         /// them.
         /// </summary>
         private Qf6.QfZ CreateBrowserSelector() {
-            Dictionary<Quaratia.Platform.Browser, string> dictionary = nvU.jvX.Nv3v().PClq();
+            Dictionary<Quaratia.Platform.Browser, string> dictionary = AppRuntime.AppHost.Services.PClq();
             this.browserNames.Add(Quaratia.Platform.Browser.Default, G2e.a2K.OvR2(Quaratia.Platform.Browser.Default));
             foreach (KeyValuePair<Quaratia.Platform.Browser, string> keyValuePair in dictionary) {
                 this.browserNames.Add(keyValuePair.Key, G2e.a2K.OvR2(keyValuePair.Key));
@@ -135,7 +135,7 @@ namespace pZS {
             selector.ksoA(115.0);
             // The starting item is found by matching display names rather than by enum value,
             // because this list's order depends on what the platform returns.
-            selector.Fsku(Wgh.zgc.ITqD<string>(selector.ls3X()).IndexOf(G2e.a2K.OvR2(ets.Rvz.KvVU())));
+            selector.Fsku(Wgh.zgc.ITqD<string>(selector.ls3X()).IndexOf(G2e.a2K.OvR2(ets.AppSettings.KvVU())));
             selector.Ns1g(new EventHandler(this.BrowserSelectionChanged));
             return selector;
         }
@@ -143,7 +143,7 @@ namespace pZS {
         private void BrowserSelectionChanged(object sender, EventArgs e) {
             // Maps the selected display name back to its browser. This only works while every
             // display name is unique.
-            ets.Rvz.jvVY(this.browserNames.GetKeyFromValue(((Qf6.QfZ) sender).bskG()));
+            ets.AppSettings.jvVY(this.browserNames.GetKeyFromValue(((Qf6.QfZ) sender).bskG()));
         }
 
         private Qf6.QfZ CreateViewOptionSelector() {
@@ -156,26 +156,26 @@ namespace pZS {
             selector.ksoA(115.0);
             // Uses the stored option's integer value directly as the list index. See the
             // constructor.
-            selector.Fsku((int) ets.Rvz.EvVr());
+            selector.Fsku((int) ets.AppSettings.EvVr());
             selector.Ns1g(new EventHandler(this.ViewOptionSelectionChanged));
             return selector;
         }
 
         private void ViewOptionSelectionChanged(object sender, EventArgs e) {
-            ets.Rvz.HvVp(this.viewOptionNames.GetKeyFromValue(((Qf6.QfZ) sender).bskG()));
+            ets.AppSettings.HvVp(this.viewOptionNames.GetKeyFromValue(((Qf6.QfZ) sender).bskG()));
         }
 
         private void BuildLocalCopySection() {
             VnM.jni section = new VnM.jni(true, 0.0, true, null);
-            section.XsoH(new QxQd.SxQx(0.0, 20.0, 0.0, 0.0));
-            V0H.H0d heading = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            section.XsoH(new global::Quaratia.RectD(0.0, 20.0, 0.0, 0.0));
+            V0H.TextLabel heading = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             heading.JvrU(Quaratia.Platform.ControlSize.RegularTall);
             heading.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147524));
 
             VnM.jni row = new VnM.jni(true, 0.0, true, null);
             row.zsCZ(8.0);
             row.Vertical = false;
-            row.XsoH(new QxQd.SxQx(0.0, 8.0, 0.0, 0.0));
+            row.XsoH(new global::Quaratia.RectD(0.0, 8.0, 0.0, 0.0));
             row.ts8x(false);
             this.localCopyRow = row;
 
@@ -184,7 +184,7 @@ namespace pZS {
             this.localCopyFolderBox.qvzJ(new EventHandler(this.LocalCopyFolderTextChanged));
 
             this.localCopyBrowseButton = new QfU.efX();
-            Tto.ftY browseHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx));
+            Tto.JnPProvider browseHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
             browseHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             browseHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             browseHost.Content = this.localCopyBrowseButton;
@@ -192,7 +192,7 @@ namespace pZS {
 
             this.localCopyCheck = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             this.localCopyCheck.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(147564));
-            this.localCopyCheck.XsoH(new QxQd.SxQx(0.0, 10.0, 0.0, 0.0));
+            this.localCopyCheck.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
             this.localCopyCheck.Av6m(new EventHandler(this.LocalCopyCheckClicked));
 
             this.localCopyRow.ks7M(new GnV.JnP[] { this.localCopyFolderBox, browseHost });
@@ -279,7 +279,7 @@ namespace pZS {
             } else {
                 browser = Quaratia.Platform.Browser.None;
             }
-            ets.Rvz.jvVY(browser);
+            ets.AppSettings.jvVY(browser);
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace pZS {
                 this.projectLabel.Text = wxDc.FxDB.bJku(147730);
             }
             string shown = projectName;
-            cxuS.UxuM size = GnV.JnP.AsDf(projectName, this.projectLabel.Font, 10000.0, true);
+            global::Quaratia.SizeD size = GnV.JnP.AsDf(projectName, this.projectLabel.Font, 10000.0, true);
             double width = size.Width;
             int length = shown.Length;
             // The measured width is recomputed on every pass. Each pass removes exactly one

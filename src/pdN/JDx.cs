@@ -26,7 +26,7 @@ namespace pDn
     [System.Serializable]
     public class JDx : MryA.pryg
     {
-        private YDK.QDN references;
+        private YDK.SpecGenPrefs references;
         
         private YDg.ODS layoutStyle;
         
@@ -57,7 +57,7 @@ namespace pDn
         {
             this.fileExtension = "";
             this.SgmN = DfF.nf1.i2JE(fraD.xraI.qESJ(272110));
-            this.references = new YDK.QDN(document);
+            this.references = new YDK.SpecGenPrefs(document);
             this.layoutStyle = new YDg.ODS(document);
             this.Fgm5();
         }
@@ -156,12 +156,12 @@ namespace pDn
             this.qFsK(System.EventArgs.Empty);
         }
         
-        public YDK.QDN Lgmx()
+        public YDK.SpecGenPrefs Lgmx()
         {
             return this.references;
         }
         
-        public void vgm9(YDK.QDN value)
+        public void vgm9(YDK.SpecGenPrefs value)
         {
             this.references = value;
         }
@@ -210,14 +210,14 @@ namespace pDn
         private System.Collections.Generic.IEnumerable<System.Guid> GetCommonIds()
         {
             BGc.IGt<System.Guid> ownIds = new BGc.IGt<System.Guid>(this.references.tg67());
-            BGc.IGt<System.Guid> documentIds = new BGc.IGt<System.Guid>(((CRD.DRI)(this.pFVH())).V2tu());
+            BGc.IGt<System.Guid> documentIds = new BGc.IGt<System.Guid>(((CRD.DesignDocument)(this.pFVH())).V2tu());
             return ownIds.Intersection(documentIds);
         }
         
         private System.Collections.Generic.IEnumerable<System.Guid> GetCommonOtherIds()
         {
             BGc.IGt<System.Guid> ownIds = new BGc.IGt<System.Guid>(this.references.tg66());
-            BGc.IGt<System.Guid> documentIds = new BGc.IGt<System.Guid>(((CRD.DRI)(this.pFVH())).i2tR());
+            BGc.IGt<System.Guid> documentIds = new BGc.IGt<System.Guid>(((CRD.DesignDocument)(this.pFVH())).i2tR());
             return ownIds.Intersection(documentIds);
         }
         
@@ -293,7 +293,7 @@ namespace pDn
         
         public override void LoadObjectData()
         {
-            this.references = ((YDK.QDN)(((Vzv.Ezh)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310834)))))).cFVa()));
+            this.references = ((YDK.SpecGenPrefs)(((Vzv.Ezh)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310834)))))).cFVa()));
             this.layoutStyle = ((YDg.ODS)(((Vzv.Ezh)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310882)))))).cFVa()));
             this.fileExtension = ((string)(this.Fngw().EY8Q(((string)(fraD.xraI.qESJ(310920))))));
             // Data present: the stored bytes are written back to disk. Data absent: the default

@@ -6,10 +6,10 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using QxsL;
 using fqmh;
-using nvU;
-using QxQd;
+using AppRuntime;
+using SxQx = global::Quaratia.RectD;
 using SdV;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using U0ie;
 using GxQJ;
 using Feb;
@@ -1055,7 +1055,7 @@ namespace pdN
       Yv1.ShapeStyle = new lxxp((qzn) null, FxDB.bJku(4064), false);
       Yv1.TextStyle = new lxxp((qzn) null, FxDB.bJku(4088), false);
       Yv1.Fv1I(UiColorMode.Auto);
-      string documentsFolder = jvX.Nv3v().WClC();
+      string documentsFolder = AppHost.Services.WClC();
       Yv1.DefaultSpecificationPath = Path.Combine(documentsFolder, VV2.DT1g(FxDB.bJku(4110)));
       Yv1.DefaultPrototypePath = Path.Combine(documentsFolder, VV2.DT1g(FxDB.bJku(4142)));
       Yv1.DefaultLibraryPath = Path.Combine(documentsFolder, VV2.DT1g(FxDB.bJku(4154)));
@@ -1122,12 +1122,12 @@ namespace pdN
         sizes[FxDB.bJku(4928)] = 500.0;
         Yd3.iBv(sizes);
       }
-      Yd3.ShowPropToolbar = !jvX.Tv3o();
+      Yd3.ShowPropToolbar = !AppHost.Tv3o();
       Yd3.ShowStylePreview = true;
       Yd3.ShowStyleLibrary = false;
       Yd3.PublishDialogExpanded = false;
       Yd3.AutoNameMasters = false;
-      Yd3.BWV = a2K.OvxN(jvX.Qv3D());
+      Yd3.BWV = a2K.OvxN(AppHost.OperatingSystem);
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 namespace pgfX
 {
-    public class kgfW : WUWq.fUWM, Igmq.WgmM
+    public class kgfW : WUWq.GridDefinition, Igmq.WgmM
     {
         private HUwh.IUwm selectAllCheckBox;
         private hlJ.Xl8 itemList;
@@ -14,8 +14,8 @@ namespace pgfX
         public kgfW(TgmW.ygm0 a)
         {
             dLvA.DLvO.MTTr();
-            bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             pUWp(CNUY.lNUB.pNU6);
             wizard = a;
             BuildLayout();
@@ -27,25 +27,25 @@ namespace pgfX
 
         void BuildLayout()
         {
-            WUWq.fUWM panel;
+            WUWq.GridDefinition panel;
 
             // CheckBox
             selectAllCheckBox = new HUwh.IUwm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             selectAllCheckBox.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(97520));
             itemList = new hlJ.Xl8();
             itemList.Aa9(wLKK().GghQ());
-            itemList.KO99(new BAW8.OAW4(1.000, 0.000, 1.000, 0.000));
+            itemList.KO99(new BAW8.BoundingBox(1.000, 0.000, 1.000, 0.000));
             // Handlers are attached only after the list has been filled, so filling it raises no
             // change events.
             selectAllCheckBox.uUtw(OnCheckBoxChanged);
             itemList.eaG(OnItemListChanged);
 
-            panel = new WUWq.fUWM();
-            panel.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            panel.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            panel = new WUWq.GridDefinition();
+            panel.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            panel.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             panel.PUWJ(10.000);
             panel.EUW5(5.000);
-            panel.KO99(new BAW8.OAW4(1.000, 0.000, 1.000, 0.000));
+            panel.KO99(new BAW8.BoundingBox(1.000, 0.000, 1.000, 0.000));
             panel.vOFS(new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(97564)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Small, true), true);
             panel.vOFS(itemList, true);
 

@@ -1,7 +1,7 @@
 using Quaratia.Platform;
 using C20;
 using ctw;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using dFt;
 using dOs;
 using Eff;
@@ -10,7 +10,7 @@ using Lcp;
 using lvt;
 using NHq;
 using Ppf;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using ugr;
 using V0H;
 using x0G;
@@ -124,11 +124,11 @@ namespace pqj
 		{
 			jni iconRow = this.CreateIconRow(out this.iconView, new global::System.EventHandler<a2t>(this.OnImportIcon), new global::System.EventHandler(this.OnResetIcon));
 			jni retinaIconRow = this.CreateIconRow(out this.retinaIconView, new global::System.EventHandler<a2t>(this.OnImportRetinaIcon), new global::System.EventHandler(this.OnClearRetinaIcon));
-			H0d retinaLabel = new H0d(VV2.DT1g(FxDB.bJku(53318)), null, AxStringAlignment.Near, AxStringAlignment.Center, qqC.ItemSize, true);
+			TextLabel retinaLabel = new TextLabel(VV2.DT1g(FxDB.bJku(53318)), null, AxStringAlignment.Near, AxStringAlignment.Center, qqC.ItemSize, true);
 			retinaLabel.XsoH(new SxQx(0.0, 5.0, 0.0, 0.0));
 			jni panel = new jni(true, 7.0, true, new JnP[]
 			{
-				new H0d(VV2.DT1g(FxDB.bJku(53304)), null, AxStringAlignment.Near, AxStringAlignment.Center, qqC.ItemSize, true),
+				new TextLabel(VV2.DT1g(FxDB.bJku(53304)), null, AxStringAlignment.Near, AxStringAlignment.Center, qqC.ItemSize, true),
 				iconRow,
 				retinaLabel,
 				retinaIconRow
@@ -173,12 +173,12 @@ namespace pqj
 			LayoutAlignment a2 = LayoutAlignment.Fit;
 			LayoutAlignment b2 = LayoutAlignment.Fit;
 			SxQx sxQx = default(SxQx);
-			ftY ftY = new ftY(a2, b2, sxQx);
+			JnPProvider ftY = new JnPProvider(a2, b2, sxQx);
 			double width = osmU.Width;
 			ftY.Width = width;
 			ftY.Content = osmU;
 			ftY.VerticalAlignment = LayoutAlignment.Far;
-			ftY ftY2 = ftY;
+			JnPProvider ftY2 = ftY;
 			a.lsmI(c);
 			jni jni = new jni(true, 0.0, true, (global::System.Collections.Generic.IEnumerable<JnP>)null);
 			double spacing = 5.0;
@@ -259,14 +259,14 @@ namespace pqj
 
 		private void ImportImage(double dim, bool retina)
 		{
-			global::System.Nullable<RmP> file = eKU.eyKR(null, false, false, 0, true);
+			global::System.Nullable<ImageAsset> file = eKU.eyKR(null, false, false, 0, true);
 			bool flag = !file.HasValue;
 			if (!flag)
 			{
-				RmP value = file.Value;
+				ImageAsset value = file.Value;
 				// The loaded image is scaled to a square of the given size and disposed once the
 				// command has been issued, whether or not issuing it throws.
-				Jx7R jx7R = dxQC.omri(value.ysLT(), new UxuM(dim, dim), true);
+				IImage jx7R = dxQC.omri(value.ysLT(), new UxuM(dim, dim), true);
 				try
 				{
 					this.RunCommand(new icX(this.iconSettings, gvv.LvCe(jx7R, "", -1.0, true), retina));
@@ -291,7 +291,7 @@ namespace pqj
 
 		private void OnClearRetinaIcon(object a, global::System.EventArgs b)
 		{
-			this.RunCommand(new icX(this.iconSettings, RmP.isLd, true));
+			this.RunCommand(new icX(this.iconSettings, ImageAsset.isLd, true));
 		}
 
 		/// <summary>
@@ -318,7 +318,7 @@ namespace pqj
 		/// </summary>
 		private void RefreshFromSettings()
 		{
-			lUN lUN = lUN.kTWc(new Og1<bool>(this.SetUpdating), this.updating);
+			lUN lUN = lUN.kTWc(new Callback<bool>(this.SetUpdating), this.updating);
 			try
 			{
 				bool custom = this.iconSettings.Custom;
@@ -332,8 +332,8 @@ namespace pqj
 				}
 				// In default mode both icon views show the empty image, even if custom images are
 				// still stored.
-				this.iconView.csmg(custom ? this.iconSettings.b0zw() : RmP.isLd);
-				this.retinaIconView.csmg(custom ? this.iconSettings.H0zM() : RmP.isLd);
+				this.iconView.csmg(custom ? this.iconSettings.b0zw() : ImageAsset.isLd);
+				this.retinaIconView.csmg(custom ? this.iconSettings.H0zM() : ImageAsset.isLd);
 				this.nameBox.Text = this.iconSettings.P0zJ;
 				// Kept in step with the box so an unchanged name raises no command.
 				this.lastName = this.iconSettings.P0zJ;
@@ -352,24 +352,24 @@ namespace pqj
 			this.updating = a;
 		}
 
-		private RmP Preview
+		private ImageAsset Preview
 		{
 			get
 			{
 				bool flag = this.client == null;
 				if (flag)
 				{
-					return RmP.isLd;
+					return ImageAsset.isLd;
 				}
 				yFn.SFf sFf = this.client.cCAx() as yFn.SFf;
 				bool flag2 = sFf == null;
 				if (flag2)
 				{
-					return RmP.isLd;
+					return ImageAsset.isLd;
 				}
 				// The preview is rendered at the normal icon size, 28 by 28, and the bitmap is
 				// disposed once it has been converted.
-				Jx7R jx7R = sFf.g0xe(new UxuM(28.0, 28.0), true);
+				IImage jx7R = sFf.g0xe(new UxuM(28.0, 28.0), true);
 				try
 				{
 					return gvv.LvCe(jx7R, "", -1.0, true);

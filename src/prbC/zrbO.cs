@@ -37,7 +37,7 @@ namespace prbC
 
 		private List<urxe.Urxr> joints;
 
-		private List<CrKj>[] curvePieces;
+		private List<LineInterval>[] curvePieces;
 
 		private readonly double offset;
 
@@ -817,7 +817,7 @@ namespace prbC
 
 		private void BuildCurvePieces(int curveCount)
 		{
-			curvePieces = new List<CrKj>[curveCount + 1];
+			curvePieces = new List<LineInterval>[curveCount + 1];
 			foreach (vrKW curve in curves)
 			{
 				curvePieces[curve.TcO2] = SplitCurve(curve).ToList();
@@ -828,7 +828,7 @@ namespace prbC
 		/// Splits the curve at its rnVy break parameters and trims each span by the cut ranges. A
 		/// piece fully inside a cut becomes NaN and is dropped.
 		/// </summary>
-		private IEnumerable<CrKj> SplitCurve(vrKW curve)
+		private IEnumerable<LineInterval> SplitCurve(vrKW curve)
 		{
 			List<rdV<double, double>> ranges = cutRanges[curve.TcO2];
 			double[] breaks = curve.rnVy();
@@ -849,7 +849,7 @@ namespace prbC
 					pieces.Add(piece);
 				}
 			}
-			return pieces.Select(x => new CrKj(curve, x.First, x.D2ld()));
+			return pieces.Select(x => new LineInterval(curve, x.First, x.D2ld()));
 		}
 
 		/// <summary>
@@ -891,8 +891,8 @@ namespace prbC
 			{
 				return found;
 			}
-			List<CrKj> pieces = curvePieces[thisCurve.TcO2];
-			List<CrKj> otherPieces = curvePieces[other.TcO2];
+			List<LineInterval> pieces = curvePieces[thisCurve.TcO2];
+			List<LineInterval> otherPieces = curvePieces[other.TcO2];
 			int skippedPiece = -1;
 			int skippedOtherPiece = -1;
 			if (previousJoint != null && previousJoint.Unt8 == Elbow.Straight)
@@ -907,10 +907,10 @@ namespace prbC
 			}
 			for (int i = 0; i < pieces.Count; i++)
 			{
-				CrKj piece = pieces[i];
+				LineInterval piece = pieces[i];
 				for (int j = 0; j < otherPieces.Count; j++)
 				{
-					CrKj otherPiece = otherPieces[j];
+					LineInterval otherPiece = otherPieces[j];
 					if (i == skippedPiece && j == skippedOtherPiece)
 					{
 						continue;
@@ -991,7 +991,7 @@ namespace prbC
 		internal List<xrb2> BntG(vrKW curve)
 		{
 			List<xrb2> found = new List<xrb2>();
-			List<CrKj> pieces = curvePieces[curve.TcO2];
+			List<LineInterval> pieces = curvePieces[curve.TcO2];
 			for (int i = 0; i < pieces.Count; i++)
 			{
 				foreach (irbl.Xrbj junction in extensions)
@@ -1000,7 +1000,7 @@ namespace prbC
 					{
 						continue;
 					}
-					CrKj piece = pieces[i];
+					LineInterval piece = pieces[i];
 					LrK2.ErKC line = junction.Anth;
 					DrxM.prxs bounds = piece.dnDC();
 					if (bounds.Yc7q(line.XFQV(), Math.Abs(offset) + 0.5))

@@ -2,7 +2,7 @@ using System;
 using Quaratia.Platform;
 using I2Z;
 using RUk;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace pvQ
 {

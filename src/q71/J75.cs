@@ -4,9 +4,9 @@ using System.Linq;
 
 namespace q71
 {
-    public class J75 : YAR.aA6, fHp.KHW
+    public class J75 : YAR.GridSplitter, fHp.KHW
     {
-        private FAK.kAS dropTarget;
+        private FAK.GridDividerBase dropTarget;
         private gxqi.Qxqy dropHighlight;
 
         public J75() : base(false)
@@ -15,12 +15,12 @@ namespace q71
 
         public override UAM.sAi aC2f()
         {
-            return new qAZ.zA4(true, false, Quaratia.Platform.DockStyle.Left);
+            return new qAZ.GridSplitterDivider(true, false, Quaratia.Platform.DockStyle.Left);
         }
 
         public override UAM.sAi KC2L()
         {
-            return new qAZ.zA4(true, false, Quaratia.Platform.DockStyle.Right);
+            return new qAZ.GridSplitterDivider(true, false, Quaratia.Platform.DockStyle.Right);
         }
 
         public void yttK(v7X.A7p element, GnV.JnP target, bool insertBefore)
@@ -28,7 +28,7 @@ namespace q71
             // The neighbour on the chosen side supplies the dock container whose style the new
             // panel takes.
             int targetIndex = fnN.xn3.AsF1<int>(target, Nom());
-            qAZ.zA4 dockContainer = (qAZ.zA4)Wgh.zgc.uT4I<GnV.JnP>(rs7e(), insertBefore ? (targetIndex - 1) : (targetIndex + 1));
+            qAZ.GridSplitterDivider dockContainer = (qAZ.GridSplitterDivider)Wgh.zgc.uT4I<GnV.JnP>(rs7e(), insertBefore ? (targetIndex - 1) : (targetIndex + 1));
             w7g.t7U panel = new w7g.t7U();
             panel.g7j(element.atwp(), element, Quaratia.Platform.DockStyle.None);
             int insertIndex = 0;
@@ -67,7 +67,7 @@ namespace q71
             IDisposable disposable = element.Rtwz.A4W();
             try
             {
-                qAZ.zA4 dockContainer = (qAZ.zA4)uCMs();
+                qAZ.GridSplitterDivider dockContainer = (qAZ.GridSplitterDivider)uCMs();
                 w7g.t7U panel = new w7g.t7U();
                 panel.g7j(element.atwp(), element, Quaratia.Platform.DockStyle.None);
                 element.Ptwn().Row = 0;
@@ -142,23 +142,23 @@ namespace q71
             }
         }
 
-        public FAK.kAS uCMs()
+        public FAK.GridDividerBase uCMs()
         {
             return dropTarget;
         }
 
-        public void GCMU(FAK.kAS value)
+        public void GCMU(FAK.GridDividerBase value)
         {
             dropTarget = value;
         }
 
-        public fHp.KHW FCM4(Vxq4.vxqL pt)
+        public fHp.KHW FCM4(global::Geometry.Vector2D pt)
         {
-            foreach (qAZ.zA4 dockContainer in Wgh.zgc.ATu5<qAZ.zA4>(rs7e()))
+            foreach (qAZ.GridSplitterDivider dockContainer in Wgh.zgc.ATu5<qAZ.GridSplitterDivider>(rs7e()))
             {
                 // The zone reaches 10 units beyond each side of the container, 20 wider in all, so
                 // a drop just outside a narrow strip still counts.
-                gxqi.Qxqy dropZone = new gxqi.Qxqy(dockContainer.Location - new Vxq4.vxqL(10d, 0d), dockContainer.Size + new cxuS.UxuM(20d, 0d));
+                gxqi.Qxqy dropZone = new gxqi.Qxqy(dockContainer.Location - new global::Geometry.Vector2D(10d, 0d), dockContainer.Size + new global::Quaratia.SizeD(20d, 0d));
                 if (dropZone.Contains(pt))
                 {
                     GCMU(dockContainer);

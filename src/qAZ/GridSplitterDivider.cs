@@ -29,8 +29,8 @@ namespace qAZ
         public override ValueTuple<gxqi.Qxqy, Quaratia.Platform.DockStyle> OC2Z()
         {
             int num = 2;
-            Vxq4.vxqL location;
-            cxuS.UxuM size;
+            global::Geometry.Vector2D location;
+            global::Quaratia.SizeD size;
             if (Vertical)
             {
                 // Right-docked dividers get a 24-wide rectangle reaching 22 before the divider;
@@ -38,25 +38,25 @@ namespace qAZ
                 // side.
                 if (GetDockStyle() == Quaratia.Platform.DockStyle.Right)
                 {
-                    location = ms8t().Location - new Vxq4.vxqL(24 - num, 0.0);
-                    size = new cxuS.UxuM(24.0, ms8t().Height);
+                    location = ms8t().Location - new global::Geometry.Vector2D(24 - num, 0.0);
+                    size = new global::Quaratia.SizeD(24.0, ms8t().Height);
                 }
                 else if (GetDockStyle() == Quaratia.Platform.DockStyle.Left)
                 {
-                    location = ms8t().Location - new Vxq4.vxqL(num, 0.0);
-                    size = new cxuS.UxuM(24.0, ms8t().Height);
+                    location = ms8t().Location - new global::Geometry.Vector2D(num, 0.0);
+                    size = new global::Quaratia.SizeD(24.0, ms8t().Height);
                 }
                 else
                 {
-                    location = ms8t().Location - new Vxq4.vxqL(num, 0.0);
-                    size = new cxuS.UxuM(4.0, ms8t().Height);
+                    location = ms8t().Location - new global::Geometry.Vector2D(num, 0.0);
+                    size = new global::Quaratia.SizeD(4.0, ms8t().Height);
                 }
             }
             else
             {
                 // Horizontal dividers get a 4-high rectangle starting 2 above the divider.
-                location = ms8t().Location - new Vxq4.vxqL(0.0, num);
-                size = new cxuS.UxuM(ms8t().Width, 4.0);
+                location = ms8t().Location - new global::Geometry.Vector2D(0.0, num);
+                size = new global::Quaratia.SizeD(ms8t().Width, 4.0);
             }
             // The rectangle goes through the parent's transform first, so it is returned in the
             // parent's coordinates.
@@ -141,7 +141,7 @@ namespace qAZ
             }
         }
 
-        public bool HitTest(Vxq4.vxqL location)
+        public bool HitTest(global::Geometry.Vector2D location)
         {
             if (IC2u())
             {
@@ -162,7 +162,7 @@ namespace qAZ
             }
             // On release the cursor goes back to the default and the event is marked handled.
             bsoR(false);
-            nvU.jvX.Nv3v().MCtb(bxT8.rxTa.Default);
+            AppRuntime.AppHost.Services.MCtb(bxT8.rxTa.Default);
             tn0.Vnt host = Host;
             if (host != null)
             {

@@ -4,8 +4,8 @@ using System.Linq;
 using Quaratia.Platform;
 using bAaI;
 using dAS7;
-using lMNp;
-using QA5e;
+using Size2D = global::Geometry.Size2D;
+using pA5n = global::Geometry.Rect;
 using xAkU;
 using YAuI;
 using sAKn;
@@ -15,7 +15,7 @@ using AAfl;
 using tVuE;
 using KAvz;
 using AAlH;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using hAJm;
 using xAlO;
 using CAed;
@@ -32,7 +32,7 @@ namespace qAa1
     public class nAay : rAaV
     {
         public readonly List<rASk> HAaE = new List<rASk>();
-        public XMN2 KAaw;
+        public Size2D KAaw;
         public pA5n dAat;
         public string RAad = "";
         public string VAam = "";
@@ -57,7 +57,7 @@ namespace qAa1
             }
         }
 
-        public nAay(XMN2 a, pA5n b)
+        public nAay(Size2D a, pA5n b)
         {
             KAaw = a;
             dAat = b;
@@ -116,9 +116,9 @@ namespace qAa1
             ((PAk1)g).CFgS(pen, shadows);
         }
 
-        static List<fAfK> CreateShadows(List<rASk> nodes)
+        static List<ShapePath> CreateShadows(List<rASk> nodes)
         {
-            var result = new List<fAfK>();
+            var result = new List<ShapePath>();
 
             foreach (var node in nodes)
             {
@@ -150,7 +150,7 @@ namespace qAa1
         /// Curves join each point to the next and the last to the first; HigherSegmentExists
         /// decides whether the segment uses the points themselves or their zABy positions.
         /// </summary>
-        static List<aAet> CreateCurves(List<HAil> seed)
+        static List<aAet> CreateCurves(List<PathAdjuster> seed)
         {
             var newCurves = new List<aAet>();
             // Last throws when seed is empty.
@@ -188,7 +188,7 @@ namespace qAa1
                     .ToList();
         }
 
-        public static fAfK nAaq<TCurve>(List<TCurve> curves, bool closed, bool fadeOut = true)
+        public static ShapePath nAaq<TCurve>(List<TCurve> curves, bool closed, bool fadeOut = true)
             where TCurve : nA8X
         {
             // A null or empty list gives no shadow, and callers add that null to the result list.
@@ -199,8 +199,8 @@ namespace qAa1
             var _curves = !closed
                 ? oMVg.WMVX(curves)
                 : (IEnumerable<nA8X>)curves.Select(curve => (nA8X)curve);
-            var result = new fAfK(null, BoxModel.BorderBox);
-            result.XAvW(new OAW4(1));
+            var result = new ShapePath(null, BoxModel.BorderBox);
+            result.XAvW(new BoundingBox(1));
 
             result.BoxModel = BoxModel.BorderBox;
 

@@ -8,7 +8,7 @@ using Ix7j;
 using norratra;
 using PEo;
 using qdSP;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using rxAc;
 using rvy;
 using System;
@@ -18,7 +18,7 @@ using Yga;
 
 namespace qAc
 {
-    public class kAB : eAF.HAJ
+    public class kAB : eAF.LabeledToolbarItem
     {
         private readonly jxTc.fxTB command;
 
@@ -36,10 +36,10 @@ namespace qAc
             return button;
         }
 
-        private readonly Tto.ftY layout;
+        private readonly Tto.JnPProvider layout;
 
         [System.Runtime.CompilerServices.SpecialName]
-        private Tto.ftY Layout()
+        private Tto.JnPProvider Layout()
         {
             return layout;
         }
@@ -60,10 +60,10 @@ namespace qAc
         private void OnPaintBackground(object a, pvb b)
         {
             Ix7j.jx7C context = b.uvkq();
-            FxAB rect = new FxAB(null, Quaratia.Platform.BoxModel.BorderBox);
+            PathData rect = new PathData(null, Quaratia.Platform.BoxModel.BorderBox);
             // The background shape always rounds all four corners with the button's radius, unlike
             // the grouped buttons whose corners depend on position.
-            rect.Bmc6(new gxqi.Qxqy(Vxq4.vxqL.LWMP, (127d, 32d)), Button().CornerRadius, Quaratia.Platform.Position.All);
+            rect.Bmc6(new gxqi.Qxqy(global::Geometry.Vector2D.Zero, (127d, 32d)), Button().CornerRadius, Quaratia.Platform.Position.All);
             // A disabled command gets one colour, and an enabled one gets a pressed or a normal
             // colour depending on the layout's state.
             context.gCy3((!os8R() ? norratra.HtN.avcn().LvGH() : (Layout().RsoB() ? norratra.HtN.avcn().gvGV() : norratra.HtN.avcn().avG7())).Pm7S(), rect);

@@ -1,11 +1,11 @@
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using oMML;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Linq;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using zAia;
 using Quaratia.Platform.Drawing;
 
@@ -18,7 +18,7 @@ namespace qAup
 		/// must be at least 1E-05 to give rounded corners; otherwise the outline is the four plain
 		/// corners.
 		/// </summary>
-		protected override IEnumerable<HAil> jFNo(pA5n rect)
+		protected override IEnumerable<PathAdjuster> jFNo(pA5n rect)
 		{
 			if (!tVuE.XVuG.NVua(this.iAKr) && tVuE.XVuG.NVua(this.cAKg))
 			{
@@ -52,37 +52,37 @@ namespace qAup
 				List<dAPE> vertices = new List<dAPE>
 				{
 					new dAPE(innerLeft, rect.Top),
-					dAPE.wA5i,
-					dAPE.wA5i,
+					dAPE.NaN,
+					dAPE.NaN,
 					new dAPE(innerRight, rect.Top),
 					new dAPE(rightControl, rect.Top),
 					new dAPE(rect.Right, topControl),
 					new dAPE(rect.Right, innerTop),
-					dAPE.wA5i,
-					dAPE.wA5i,
+					dAPE.NaN,
+					dAPE.NaN,
 					new dAPE(rect.Right, innerBottom),
 					new dAPE(rect.Right, bottomControl),
 					new dAPE(rightControl, rect.Bottom),
 					new dAPE(innerRight, rect.Bottom),
-					dAPE.wA5i,
-					dAPE.wA5i,
+					dAPE.NaN,
+					dAPE.NaN,
 					new dAPE(innerLeft, rect.Bottom),
 					new dAPE(leftControl, rect.Bottom),
 					new dAPE(rect.Left, bottomControl),
 					new dAPE(rect.Left, innerBottom),
-					dAPE.wA5i,
-					dAPE.wA5i,
+					dAPE.NaN,
+					dAPE.NaN,
 					new dAPE(rect.Left, innerTop),
 					new dAPE(rect.Left, topControl),
 					new dAPE(leftControl, rect.Top)
 				};
-				return HAil.IAi4(vertices);
+				return PathAdjuster.IAi4(vertices);
 			}
-			HAil topLeft = new HAil(new dAPE(rect.Left, rect.Top), true);
-			HAil topRight = new HAil(new dAPE(rect.Right, rect.Top), true);
-			HAil bottomRight = new HAil(new dAPE(rect.Right, rect.Bottom), true);
-			HAil bottomLeft = new HAil(new dAPE(rect.Left, rect.Bottom), true);
-			List<HAil> list = new List<HAil>();
+			PathAdjuster topLeft = new PathAdjuster(new dAPE(rect.Left, rect.Top), true);
+			PathAdjuster topRight = new PathAdjuster(new dAPE(rect.Right, rect.Top), true);
+			PathAdjuster bottomRight = new PathAdjuster(new dAPE(rect.Right, rect.Bottom), true);
+			PathAdjuster bottomLeft = new PathAdjuster(new dAPE(rect.Left, rect.Bottom), true);
+			List<PathAdjuster> list = new List<PathAdjuster>();
 			list.Add(topLeft);
 			list.Add(topRight);
 			list.Add(bottomRight);
@@ -94,7 +94,7 @@ namespace qAup
 		{
 		}
 
-		public XAu2(dAPE center, lMNp.XMN2 size, double rotation = double.NaN, kMMq borderStyle = null, double[] dashPattern = null, kMMq fillStyle = null, double rectangleRadiusX = double.NaN, double rectangleRadiusY = double.NaN) : base(center, size, rotation, borderStyle, dashPattern, fillStyle, FillRuleSvg.Unspecified)
+		public XAu2(dAPE center, global::Geometry.Size2D size, double rotation = double.NaN, kMMq borderStyle = null, double[] dashPattern = null, kMMq fillStyle = null, double rectangleRadiusX = double.NaN, double rectangleRadiusY = double.NaN) : base(center, size, rotation, borderStyle, dashPattern, fillStyle, FillRuleSvg.Unspecified)
 		{
 			this.iAKr = rectangleRadiusX;
 			this.cAKg = rectangleRadiusY;
@@ -117,10 +117,10 @@ namespace qAup
 				YAuI.BAuV.IAuy(result, this.UAui());
 			}
 			Dictionary<string, string> attributes = this.MAuO(out sizeNode);
-			attributes["x"] = EVXj.NVXT.nVZr(this.wAux.X);
-			attributes["y"] = EVXj.NVXT.nVZr(this.wAux.Y);
-			attributes["width"] = EVXj.NVXT.nVZr(this.wAux.Width);
-			attributes["height"] = EVXj.NVXT.nVZr(this.wAux.Height);
+			attributes["x"] = EVXj.StringExtensions.ToInvariantString(this.wAux.X);
+			attributes["y"] = EVXj.StringExtensions.ToInvariantString(this.wAux.Y);
+			attributes["width"] = EVXj.StringExtensions.ToInvariantString(this.wAux.Width);
+			attributes["height"] = EVXj.StringExtensions.ToInvariantString(this.wAux.Height);
 			this.aAuA(attributes);
 			YAuI.BAuV.mAuM(attributes, result);
 			return result;

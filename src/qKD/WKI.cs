@@ -38,7 +38,7 @@ namespace qKD
       this.Visible = visible;
       this.UpdateCorners();
       this.panel = new WKI.fZs(this.UoS());
-      this.Content = KKR.bou(new sO9.ROR(LayoutAlignment.Stretch, LayoutAlignment.Stretch, new NrVy.prKz())
+      this.Content = KKR.bou(new sO9.UIBase(LayoutAlignment.Stretch, LayoutAlignment.Stretch, new NrVy.prKz())
       {
         Content = this.ButtonPanel()
       }, this.uol());
@@ -75,7 +75,7 @@ namespace qKD
     /// <summary>
     /// Menu entries are the concatenation of every member button's entries, in button order.
     /// </summary>
-    public override IEnumerable<oK1.XKc> GFrm() => jHD.D2EN<YKi, oK1.XKc>(this.UoS(), button => button.GFrm(), false);
+    public override IEnumerable<oK1.ToolbarCommandButton> GFrm() => jHD.D2EN<YKi, oK1.ToolbarCommandButton>(this.UoS(), button => button.GFrm(), false);
 
     private class fZs : cwp.AwM
     {

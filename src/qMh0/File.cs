@@ -16,11 +16,11 @@ namespace qMh0
         /// <summary>
         /// コマンド追加通知のリスナー
         /// </summary>
-        private readonly QIyF<N15m<HMfC.RMfD>> commandAddedListeners;
+        private readonly WeakEvent<N15m<HMfC.RMfD>> commandAddedListeners;
         /// <summary>
         /// コマンド削除通知のリスナー
         /// </summary>
-        private readonly QIyF<N15m<HMfC.RMfD>> commandRemovedListeners;
+        private readonly WeakEvent<N15m<HMfC.RMfD>> commandRemovedListeners;
 
         /// <summary>
         /// クリア時の特殊処理リスナー
@@ -286,14 +286,14 @@ namespace qMh0
         /// </summary>
         private void OnCommandAdded(N15m<HMfC.RMfD> args)
         {
-            commandAddedListeners.vIyi(this, args);
+            commandAddedListeners.Raise(this, args);
         }
         /// <summary>
         /// コマンド削除検知時
         /// </summary>
         private void OnCommandRemoved(N15m<HMfC.RMfD> args)
         {
-            commandRemovedListeners.vIyi(this, args);
+            commandRemovedListeners.Raise(this, args);
         }
         #endregion
 

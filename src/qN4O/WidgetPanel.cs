@@ -24,9 +24,9 @@ namespace oN4M
 			nN49 = new FUoH.WUo9();
 			nN49.IUoh(new EventHandler<B148.r144>(OnSelectionChanged));
 
-			WUWq.fUWM optionsGrid = new WUWq.fUWM();
-			optionsGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-			optionsGrid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+			WUWq.GridDefinition optionsGrid = new WUWq.GridDefinition();
+			optionsGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+			optionsGrid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
 			optionsGrid.pUWp(10d);
 
 			nUd5.yUdP titleLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -197,7 +197,7 @@ namespace gN4w
 
 namespace CN57
 {
-	public class wN5k : kgcm.lgct<og3Y.Yg3B>
+	public class wN5k : kgcm.lgct<og3Y.IxSetImageAction>
 	{
 		public wN5k(qsM.MsA project)
 		{
@@ -218,11 +218,11 @@ namespace CN57
 			header.jLZp(lLQ0.ELQe.ULf1(31572));
 			headerLabel = header;
 
-			WUWq.fUWM grid = new WUWq.fUWM();
-			grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+			WUWq.GridDefinition grid = new WUWq.GridDefinition();
+			grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
 			// Two columns: the dropdown takes one share between 60 and 200 wide, the second holds
 			// whichever editor the mode shows.
-			grid.iUWR(new iU02.OU0J[] { iU02.OU0J.GU0p(1d, 60d, 200d), iU02.OU0J.PUWI });
+			grid.iUWR(new iU02.GridSize[] { iU02.GridSize.Proportional(1d, 60d, 200d), iU02.GridSize.PUWI });
 			grid.pUWp(18d);
 			contentGrid = grid;
 
@@ -236,8 +236,8 @@ namespace CN57
 			FUkl.dUkK swatchEditor = new FUkl.dUkK(false);
 			swatchButton = swatchEditor.PUk7;
 			swatchButton.Text = "";
-			swatchButton.uUky(new lMNp.XMN2(28d, 28d));
-			swatchButton.MUkO(new lMNp.XMN2(28d, 28d));
+			swatchButton.uUky(new global::Geometry.Size2D(28d, 28d));
+			swatchButton.MUkO(new global::Geometry.Size2D(28d, 28d));
 			swatchPanel = bNgR.TNgC.CNNe(swatchEditor);
 			swatchButton.iUkB(new EventHandler(OnSwatchChanged));
 			swatchButton.sUkG(new EventHandler(OnSwatchCleared));
@@ -248,7 +248,7 @@ namespace CN57
 			browseButton.GOLJ(new EventHandler<b14t.c14w>(OnBrowseClicked));
 			assetRow.WOFX(new XOFN.YOFg[] { assetTextBox, browseButton });
 
-			vUEa.oUEl dropdownHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+			vUEa.oUEl dropdownHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
 			dropdownHost.Content = modeDropdown;
 			contentGrid.WOFX(new XOFN.YOFg[] { dropdownHost, swatchPanel });
 
@@ -267,7 +267,7 @@ namespace CN57
 			// swaps the visible editor through OnModeChanged.
 			if (Wgce().lg33(State))
 			{
-				SOWk.FOWa swatch = Wgce().qg3G(State);
+				SOWk.CacheableImageSource swatch = Wgce().qg3G(State);
 				modeDropdown.MOrh(0);
 				swatchButton.aUk9(swatch);
 			}
@@ -294,7 +294,7 @@ namespace CN57
 			if (modeDropdown.cOrm() == 0)
 			{
 				// Switching to swatch mode resets the swatch to the default value.
-				swatchButton.aUk9(SOWk.FOWa.oOXu);
+				swatchButton.aUk9(SOWk.CacheableImageSource.oOXu);
 				contentGrid.ALWB(eVaz.mVap.Last<XOFN.YOFg>((IEnumerable<XOFN.YOFg>)contentGrid));
 				contentGrid.vOFS(swatchPanel, true);
 			}
@@ -311,7 +311,7 @@ namespace CN57
 
 		private void OnPickRequested(object sender, b14t.c14w e)
 		{
-			SOWk.FOWa? picked = FcC7.kcCk.pcRM(true);
+			SOWk.CacheableImageSource? picked = FcC7.kcCk.pcRM(true);
 			if (picked.HasValue)
 			{
 				swatchButton.aUk9(picked.Value);
@@ -320,7 +320,7 @@ namespace CN57
 
 		private void OnSwatchCleared(object sender, EventArgs e)
 		{
-			swatchButton.aUk9(SOWk.FOWa.oOXu);
+			swatchButton.aUk9(SOWk.CacheableImageSource.oOXu);
 		}
 
 		private void OnSwatchChanged(object sender, EventArgs e)
@@ -362,13 +362,13 @@ namespace CN57
 
 		private BUaS.PUaZ swatchButton;
 
-		private WUWq.fUWM assetRow;
+		private WUWq.GridDefinition assetRow;
 
 		private KUQl.PUQK assetTextBox;
 
 		private EOVT.MOVH browseButton;
 
-		private WUWq.fUWM contentGrid;
+		private WUWq.GridDefinition contentGrid;
 
 		private readonly qsM.MsA project;
 

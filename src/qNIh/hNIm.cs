@@ -11,7 +11,7 @@ namespace qNIh
         private static readonly List<bool> liveInstances;
         private readonly int instanceIndex;
 
-        public hNIm(TNOc.KNON owner) : base(owner)
+        public hNIm(TNOc.DialogControl owner) : base(owner)
         {
             dLvA.DLvO.MTTr();
             // Each instance takes the next index and adds a matching true entry, so the index

@@ -54,7 +54,7 @@ namespace qPP
 			uWV scroller = new uWV();
 			scroller.Content = pageTree;
 			scroller.LYL7(v4s.iGrq);
-			ROR treeHolder = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			UIBase treeHolder = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			treeHolder.VerticalAlignment = LayoutAlignment.Fit;
 			treeHolder.HorizontalAlignment = LayoutAlignment.Fit;
 			treeHolder.Padding = new NrVy.prKz(10d, 0d, 0d, 0d);
@@ -68,7 +68,7 @@ namespace qPP
 			secondOptionCheckBox = secondOption;
 			secondOptionCheckBox.eqvX(new EventHandler(OnSecondOptionChanged));
 			panel.LYU6(new kwG[] { allPagesCheckBox, treeHolder, firstOptionCheckBox, secondOptionCheckBox });
-			ROR outer = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			UIBase outer = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			outer.VerticalAlignment = LayoutAlignment.FitCenter;
 			outer.HorizontalAlignment = LayoutAlignment.Fill;
 			outer.Padding = mEc.hEL.s7Ns + new NrVy.prKz(-5d, 0d, 0d, 0d);
@@ -130,7 +130,7 @@ namespace qPP
 		private void UpdateParent(OVo node)
 		{
 			OVo parent = node.OFmY();
-			if (parent is lnO)
+			if (parent is NamedItemNode)
 			{
 				UpdateParent(parent);
 				return;
@@ -159,8 +159,8 @@ namespace qPP
 				base.Configuration = value;
 				firstOptionCheckBox.Selected = value.AgDT();
 				secondOptionCheckBox.Selected = !value.YgDW();
-				pageTree.Jjhv((DRI)value.pFVH());
-				pageTree.dFIp(((DRI)value.pFVH()).A2tE());
+				pageTree.Jjhv((DesignDocument)value.pFVH());
+				pageTree.dFIp(((DesignDocument)value.pFVH()).A2tE());
 				pageTree.jjQZ(value.cgDo());
 				bool enabled;
 				if (yYLP())

@@ -5,12 +5,12 @@ namespace qSj
     using MS3;
     using PM6;
     using System;
-    using Vxq4;
+    using vxqL = global::Geometry.Vector2D;
     using YUv;
     using cSr;
     using gxqi;
 
-    public class OSC : hSI
+    public class OSC : DiagramMode
     {
         internal UKd.SKx.dWw By4b;
         internal wWk Cy4D;
@@ -21,11 +21,11 @@ namespace qSj
             this.EyiR(this.Cy4D = new wWk(this) { Visible = false });
         }
 
-        public class wWk : ESV
+        public class wWk : DrawingHotZone
         {
             private vxqL startPoint;
             private vxqL endPoint;
-            public wWk(hSI owner)
+            public wWk(DiagramMode owner)
                 : base(owner)
             {
             }

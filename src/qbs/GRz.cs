@@ -29,7 +29,7 @@ namespace qbs
 			outerLayout.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
 			outerLayout.eshP(5d);
 
-			V0H.H0d captionLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel captionLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			captionLabel.Qs8T(true);
 			captionLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(176320));
 
@@ -46,7 +46,7 @@ namespace qbs
 				hVv.VV2.DT1g(wxDc.FxDB.bJku(175154))
 			};
 
-			Tto.ftY buttonHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+			Tto.JnPProvider buttonHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
 			buttonHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 
 			VnM.jni buttonRow = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
@@ -94,7 +94,7 @@ namespace qbs
 		}
 
 		//EVENT HANDLERS
-		private void OnAccepted(object sender, h2J.C2k e)
+		private void OnAccepted(object sender, h2J.VariableEventArgs e)
 		{
 			// An accept with nothing checked leaves the earlier accepted list in place, so callers
 			// never get an empty list from this path.
@@ -124,7 +124,7 @@ namespace qbs
 			{
 				return;
 			}
-			((V0H.H0d)row.Js7m(0)).Text = CheckedMark;
+			((V0H.TextLabel)row.Js7m(0)).Text = CheckedMark;
 			// The guard keeps each id at most once, so checking a row twice leaves a single entry.
 			if (!checkedIds.Contains(itemIds[row]))
 			{
@@ -139,7 +139,7 @@ namespace qbs
 			{
 				return;
 			}
-			((V0H.H0d)row.Js7m(0)).Text = UncheckedMark;
+			((V0H.TextLabel)row.Js7m(0)).Text = UncheckedMark;
 			// Remove on an id that was never checked does nothing, so unchecking an unchecked row
 			// is harmless.
 			checkedIds.Remove(itemIds[row]);
@@ -149,7 +149,7 @@ namespace qbs
 		{
 			foreach (VnM.jni row in itemTable.Items)
 			{
-				((V0H.H0d)row.Js7m(0)).Text = CheckedMark;
+				((V0H.TextLabel)row.Js7m(0)).Text = CheckedMark;
 			}
 			// Replaces the list instead of adding to it, so no duplicates appear; a list accepted
 			// earlier keeps its old contents.
@@ -162,7 +162,7 @@ namespace qbs
 			checkedIds = new List<Guid>();
 			foreach (VnM.jni row in itemTable.Items)
 			{
-				((V0H.H0d)row.Js7m(0)).Text = UncheckedMark;
+				((V0H.TextLabel)row.Js7m(0)).Text = UncheckedMark;
 			}
 		}
 	}

@@ -34,11 +34,11 @@ namespace qbu
 			root.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
 			root.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			root.eshP(10d);
-			V0H.H0d heading = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178086)) };
+			V0H.TextLabel heading = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178086)) };
 			_pinCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178332)) };
-			_pinCheckBox.XsoH(new QxQd.SxQx(0d, 5d, 0d, 0d));
+			_pinCheckBox.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
 			_horizontalPanel = new R02.d09 { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178378)) };
-			_horizontalPanel.XsoH(new QxQd.SxQx(0d, 10d, 0d, 0d));
+			_horizontalPanel.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
 
 			VnM.jni horizontalStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			horizontalStack.zsCZ(10d);
@@ -55,11 +55,11 @@ namespace qbu
 			horizontalOffsetRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			horizontalOffsetRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(50d, double.MinValue), x0g.Y0U.bstI(50d, double.MinValue) });
 			horizontalOffsetRow.eshP(5d);
-			V0H.H0d horizontalOffsetLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172672)) };
+			V0H.TextLabel horizontalOffsetLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172672)) };
 			_horizontalOffset = new R0q.G07(true);
 
 			_verticalPanel = new R02.d09 { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178410)) };
-			_verticalPanel.XsoH(new QxQd.SxQx(0d, 10d, 0d, 0d));
+			_verticalPanel.XsoH(new global::Quaratia.RectD(0d, 10d, 0d, 0d));
 			VnM.jni verticalStack = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
 			verticalStack.zsCZ(10d);
 			x0G.g08 verticalOptions = new x0G.g08();
@@ -75,11 +75,11 @@ namespace qbu
 			verticalOffsetRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
 			verticalOffsetRow.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(50d, double.MinValue), x0g.Y0U.bstI(50d, double.MinValue) });
 			verticalOffsetRow.eshP(5d);
-			V0H.H0d verticalOffsetLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172672)) };
+			V0H.TextLabel verticalOffsetLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(172672)) };
 			_verticalOffset = new R0q.G07(true);
 
 			_extraCheckBox = new Htz.utm("", ControlSize.Regular, true, false, false, true) { Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(178454)) };
-			_extraCheckBox.XsoH(new QxQd.SxQx(0d, 5d, 0d, 0d));
+			_extraCheckBox.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
 
 			// The checkbox takes the stored pin flag, then each panel and the extra checkbox copy
 			// its state, so the sections start in step with the pin setting.

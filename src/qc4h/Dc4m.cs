@@ -11,7 +11,7 @@ namespace qc4h
 	/// out, undo check-out, send changes and get changes. A document is shown through ic4v, and
 	/// Tc40 shows the empty state instead.
 	/// </summary>
-	public class Dc4m : WUWq.fUWM
+	public class Dc4m : WUWq.GridDefinition
 	{
 		private readonly ActionMenu actionMenu;
 		private Guid documentId;
@@ -19,10 +19,10 @@ namespace qc4h
 		private nUd5.yUdP documentNameLabel;
 		private rVnT.aVnH client;
 		private readonly bool showBottomBorder;
-		private readonly lIy9.QIyF<O155.J15P> actionStartingHandlers;
-		private readonly pIyO.UIyU checkedInHandlers;
-		private readonly pIyO.UIyU checkedOutHandlers;
-		private readonly pIyO.UIyU changesReceivedHandlers;
+		private readonly lIy9.WeakEvent<O155.J15P> actionStartingHandlers;
+		private readonly pIyO.SimpleWeakEvent checkedInHandlers;
+		private readonly pIyO.SimpleWeakEvent checkedOutHandlers;
+		private readonly pIyO.SimpleWeakEvent changesReceivedHandlers;
 
 		public bool Nc4l()
 		{
@@ -32,29 +32,29 @@ namespace qc4h
 		public Dc4m()
 		{
 			dLvA.DLvO.MTTr();
-			this.actionStartingHandlers = new lIy9.QIyF<O155.J15P>();
-			this.checkedInHandlers = new pIyO.UIyU();
-			this.checkedOutHandlers = new pIyO.UIyU();
-			this.changesReceivedHandlers = new pIyO.UIyU();
+			this.actionStartingHandlers = new lIy9.WeakEvent<O155.J15P>();
+			this.checkedInHandlers = new pIyO.SimpleWeakEvent();
+			this.checkedOutHandlers = new pIyO.SimpleWeakEvent();
+			this.changesReceivedHandlers = new pIyO.SimpleWeakEvent();
 			this.showBottomBorder = false;
 			ActionButton button = new ActionButton();
 			button.Width = 100d;
-			button.KO99(new BAW8.OAW4(0d, 7d, 10d, 7d));
+			button.KO99(new BAW8.BoundingBox(0d, 7d, 10d, 7d));
 			button.Action = CheckInAction.CheckIn;
 			button.Owner = this;
 			this.actionButton = button;
 			this.actionMenu = new ActionMenu(this);
 			this.actionMenu.VisibleChanged += new EventHandler(this.OnActionMenuVisibleChanged);
 			this.DLlo(lLQ0.ELQe.ULf1(30244));
-			this.KO99(new BAW8.OAW4(0d, 0d, 0d, 5d));
-			this.bUWD(new iU02.OU0J[]
+			this.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 5d));
+			this.bUWD(new iU02.GridSize[]
 			{
-				iU02.OU0J.dU0z(34d, double.MinValue)
+				iU02.GridSize.Fixed(34d, double.MinValue)
 			});
-			this.iUWR(new iU02.OU0J[]
+			this.iUWR(new iU02.GridSize[]
 			{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.dU0z(this.actionButton.Width, double.MinValue)
+				iU02.GridSize.VUWy,
+				iU02.GridSize.Fixed(this.actionButton.Width, double.MinValue)
 			});
 		}
 
@@ -111,7 +111,7 @@ namespace qc4h
 			this.DetachDocument();
 			this.actionMenu.Dispose();
 			this.Client = null;
-			MIyr.CIyx.UIyN(this);
+			MIyr.MemoryCollector.SuppressFinalize(this);
 		}
 
 		private void OnDocumentChanged(object sender, V15o.N15m<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
@@ -165,9 +165,9 @@ namespace qc4h
 				documentName = documentName.Substring(0, index);
 			}
 			nUd5.yUdP captionLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(""), B12G.C123.v128().iUY9().GAo7(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			captionLabel.KO99(new BAW8.OAW4(10d, 0d, 7d, 0d));
+			captionLabel.KO99(new BAW8.BoundingBox(10d, 0d, 7d, 0d));
 			BUaS.PUaZ documentIcon = new BUaS.PUaZ();
-			documentIcon.MUkO(new lMNp.XMN2(10d, 13d));
+			documentIcon.MUkO(new global::Geometry.Size2D(10d, 13d));
 			documentIcon.aUk9(FcC7.kcCk.acRq(pU1q.HU1M.generation, "", 0, true));
 			documentIcon.dUaa(false);
 			documentIcon.SUa2(false);
@@ -183,7 +183,7 @@ namespace qc4h
 				this.documentNameLabel
 			});
 			nUd5.yUdP stateCaptionLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(205732)), B12G.C123.v128().iUY9().GAo7(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			stateCaptionLabel.KO99(new BAW8.OAW4(0d, 0d, 4d, 0d));
+			stateCaptionLabel.KO99(new BAW8.BoundingBox(0d, 0d, 4d, 0d));
 			BUaS.PUaZ stateIcon = new BUaS.PUaZ();
 			stateIcon.dUaa(false);
 			stateIcon.SUa2(false);
@@ -213,7 +213,7 @@ namespace qc4h
 				stateIcon,
 				stateLabel
 			});
-			statePanel.KO99(new BAW8.OAW4(0d, 0d, 15d, 0d));
+			statePanel.KO99(new BAW8.BoundingBox(0d, 0d, 15d, 0d));
 			this.WOFX(new XOFN.YOFg[]
 			{
 				statePanel,
@@ -264,11 +264,11 @@ namespace qc4h
 			base.OnResize(a);
 			// Column 1 is indexed below, so the check above must pass first. The label is 20
 			// narrower than its column: a 180 column gives 160.
-			if (eVaz.mVap.yV7Q<LUWj.OUWH<XOFN.YOFg>.AM4k>(this.Columns))
+			if (eVaz.mVap.yV7Q<LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k>(this.Columns))
 			{
 				if (this.documentNameLabel != null)
 				{
-					LUWj.OUWH<XOFN.YOFg>.AM4k column = this.Columns[1];
+					LUWj.GridLayoutPanel<XOFN.YOFg>.AM4k column = this.Columns[1];
 					this.documentNameLabel.Width = column.Size - 20d;
 				}
 			}
@@ -386,22 +386,22 @@ namespace qc4h
 
 		private void RaiseActionStarting(O155.J15P e)
 		{
-			this.actionStartingHandlers.vIyi(this, e);
+			this.actionStartingHandlers.Raise(this, e);
 		}
 
 		private void RaiseChangesReceived(EventArgs e)
 		{
-			this.changesReceivedHandlers.vIyi(this, e);
+			this.changesReceivedHandlers.Raise(this, e);
 		}
 
 		private void RaiseCheckedIn(EventArgs e)
 		{
-			this.checkedInHandlers.vIyi(this, e);
+			this.checkedInHandlers.Raise(this, e);
 		}
 
 		private void RaiseCheckedOut(EventArgs e)
 		{
-			this.checkedOutHandlers.vIyi(this, e);
+			this.checkedOutHandlers.Raise(this, e);
 		}
 
 		/// <summary>
@@ -476,7 +476,7 @@ namespace qc4h
 			protected override void GL0S(b14t.c14w a)
 			{
 				base.GL0S(a);
-				xAPw.dAPE point = a.g14h();
+				global::Quaratia.Geometry.Vector2D point = a.g14h();
 				// Clicks within 1 unit of the divider line, at Width - 20 + WO9s().Width, on
 				// either side do nothing. This keeps an edge click from being taken for the wrong
 				// half.
@@ -514,19 +514,19 @@ namespace qc4h
 				{
 					state |= ButtonRenderState.Disabled;
 				}
-				renderer.IUih(graphics, state, true, null, xAPw.dAPE.HA5T, this.wO9U(), ControlSize.Regular, ControlContext.Panel, renderer.IU3b(), this.IsActive, false);
+				renderer.IUih(graphics, state, true, null, global::Quaratia.Geometry.Vector2D.Zero, this.wO9U(), ControlSize.Regular, ControlContext.Panel, renderer.IU3b(), this.IsActive, false);
 				// The text box leaves room for the drop-down arrow. With Width 100 and Height 30
 				// it is 82 wide and 26 high, starting at (3, 2).
-				QA5e.pA5n bounds = new QA5e.pA5n(3d, 2d, this.Width - 14d - 4d, this.Height - 4d);
+				global::Geometry.Rect bounds = new global::Geometry.Rect(3d, 2d, this.Width - 14d - 4d, this.Height - 4d);
 				qAoa.nAol font = B12G.C123.v128().TUYB();
-				oABs.RABF brush;
+				oABs.ColorBrush brush;
 				if (this.CO95())
 				{
-					brush = new oABs.RABF(gUig.yUir.zUBD().PrimaryTextColor);
+					brush = new oABs.ColorBrush(gUig.yUir.zUBD().PrimaryTextColor);
 				}
 				else
 				{
-					brush = new oABs.RABF(gUig.yUir.zUBD().MediumTextColor);
+					brush = new oABs.ColorBrush(gUig.yUir.zUBD().MediumTextColor);
 				}
 				graphics.PFgp(this.Text, font, brush, bounds, EAnD.cAn7.TAnP());
 			}
@@ -539,12 +539,12 @@ namespace qc4h
 		private class ActionMenu : tVny.YVnI, IDisposable
 		{
 			private lMoT.MMoH menu;
-			private readonly pIyO.UIyU visibleChangedHandlers;
+			private readonly pIyO.SimpleWeakEvent visibleChangedHandlers;
 
 			public ActionMenu(Dc4m a)
 			{
 				dLvA.DLvO.MTTr();
-				this.visibleChangedHandlers = new pIyO.UIyU();
+				this.visibleChangedHandlers = new pIyO.SimpleWeakEvent();
 				this.Owner = a;
 				this.BuildMenu();
 			}
@@ -563,7 +563,7 @@ namespace qc4h
 
 			private void RaiseVisibleChanged(EventArgs e)
 			{
-				this.visibleChangedHandlers.vIyi(this, e);
+				this.visibleChangedHandlers.Raise(this, e);
 			}
 
 			public bool Visible
@@ -594,7 +594,7 @@ namespace qc4h
 			{
 				// Clears the back reference to the owner so the disposed panel is no longer held.
 				this.Owner = null;
-				MIyr.CIyx.UIyN(this);
+				MIyr.MemoryCollector.SuppressFinalize(this);
 			}
 
 			private void BuildMenu()

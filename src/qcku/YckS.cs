@@ -14,8 +14,8 @@ namespace qcku
 		private readonly zUR5.xURP _arrangeTimer;
 		private readonly Dictionary<SyMy.ByMI, fcDL.fcDq> _proxies;
 		private bool _statesEditable;
-		private xAPw.dAPE _savedScrollLocation;
-		private xAPw.dAPE _savedScrollOrigin;
+		private global::Quaratia.Geometry.Vector2D _savedScrollLocation;
+		private global::Quaratia.Geometry.Vector2D _savedScrollOrigin;
 		private bool _arranged;
 		private bool _disposed;
 
@@ -36,8 +36,8 @@ namespace qcku
 		{
 			dLvA.DLvO.MTTr();
 
-			_savedScrollLocation = xAPw.dAPE.wA5i;
-			_savedScrollOrigin = xAPw.dAPE.wA5i;
+			_savedScrollLocation = global::Quaratia.Geometry.Vector2D.NaN;
+			_savedScrollOrigin = global::Quaratia.Geometry.Vector2D.NaN;
 
 			_arrowZone = new DcDD.scD7(this);
 			_moveZone = new XcD5.TcDP(this);
@@ -131,14 +131,14 @@ namespace qcku
 			}
 		}
 
-		public xAPw.dAPE gc7Q()
+		public global::Quaratia.Geometry.Vector2D gc7Q()
 		{
 			// Margin of 50 by 100 at zoom 1, divided by the zoom factor so it stays the same on
 			// screen; at zoom 2 it becomes 25 by 50.
-			return new xAPw.dAPE(50d, 100d) / Editor.BcTy();
+			return new global::Quaratia.Geometry.Vector2D(50d, 100d) / Editor.BcTy();
 		}
 
-		private xAPw.dAPE GetContentOrigin()
+		private global::Quaratia.Geometry.Vector2D GetContentOrigin()
 		{
 			// The content origin sits that margin above and left of the panel origin, so the first
 			// board is not flush with the view edge.
@@ -164,22 +164,22 @@ namespace qcku
 			QLaw();
 		}
 
-		public xAPw.dAPE Pc7e()
+		public global::Quaratia.Geometry.Vector2D Pc7e()
 		{
 			return _savedScrollLocation;
 		}
 
-		private void SetSavedScrollLocation(xAPw.dAPE value)
+		private void SetSavedScrollLocation(global::Quaratia.Geometry.Vector2D value)
 		{
 			_savedScrollLocation = value;
 		}
 
-		public xAPw.dAPE Oc7X()
+		public global::Quaratia.Geometry.Vector2D Oc7X()
 		{
 			return _savedScrollOrigin;
 		}
 
-		private void SetSavedScrollOrigin(xAPw.dAPE value)
+		private void SetSavedScrollOrigin(global::Quaratia.Geometry.Vector2D value)
 		{
 			_savedScrollOrigin = value;
 		}
@@ -202,7 +202,7 @@ namespace qcku
 			}
 			else
 			{
-				xAPw.dAPE origin = GetContentOrigin();
+				global::Quaratia.Geometry.Vector2D origin = GetContentOrigin();
 				Editor.ScrollOrigin = origin;
 				Editor.ScrollLocation = origin;
 			}
@@ -214,15 +214,15 @@ namespace qcku
 		/// </summary>
 		private void RestoreSavedScroll()
 		{
-			if (!Oc7X().YA5F())
+			if (!Oc7X().HasNaN)
 			{
 				Editor.ScrollOrigin = Oc7X();
-				SetSavedScrollOrigin(xAPw.dAPE.wA5i);
+				SetSavedScrollOrigin(global::Quaratia.Geometry.Vector2D.NaN);
 			}
-			if (!Pc7e().YA5F())
+			if (!Pc7e().HasNaN)
 			{
 				Editor.ScrollLocation = Pc7e();
-				SetSavedScrollLocation(xAPw.dAPE.wA5i);
+				SetSavedScrollLocation(global::Quaratia.Geometry.Vector2D.NaN);
 			}
 		}
 
@@ -259,13 +259,13 @@ namespace qcku
 			if (!Dc73().InAllStatesMode)
 				return false;
 
-			xAPw.dAPE offset;
+			global::Quaratia.Geometry.Vector2D offset;
 			if (!LayoutDiagrams(trackCurrent, out offset))
 				return false;
 
 			// The first arrangement never scrolls; later ones follow the current state by its
 			// offset.
-			if (!offset.QA5A() && _arranged)
+			if (!offset.IsNaN && _arranged)
 				Editor.ScrollLocation += offset;
 
 			Editor.BcA1();
@@ -278,25 +278,25 @@ namespace qcku
 		/// Returns true when any state moved; offset is zero unless trackCurrent is set and the
 		/// current state moved.
 		/// </summary>
-		private bool LayoutDiagrams(bool trackCurrent, out xAPw.dAPE offset)
+		private bool LayoutDiagrams(bool trackCurrent, out global::Quaratia.Geometry.Vector2D offset)
 		{
-			QA5e.pA5n viewBounds = Editor.ycT3();
+			global::Geometry.Rect viewBounds = Editor.ycT3();
 			double viewWidth = viewBounds.Width;
-			xAPw.dAPE contentOrigin = GetContentOrigin();
+			global::Quaratia.Geometry.Vector2D contentOrigin = GetContentOrigin();
 			double rightLimit = contentOrigin.X + viewWidth;
-			xAPw.dAPE panelOrigin = Dc73().nI4W();
+			global::Quaratia.Geometry.Vector2D panelOrigin = Dc73().nI4W();
 			double left = panelOrigin.X;
 			double x = left;
 			double y = panelOrigin.Y;
 			int gap = 70;
 			double rowHeight = 0d;
-			offset = xAPw.dAPE.HA5T;
+			offset = global::Quaratia.Geometry.Vector2D.Zero;
 			bool changed = false;
 
 			foreach (SyMy.ByMI diagram in Dc73().PanelDiagrams)
 			{
-				QA5e.pA5n diagramBounds = diagram.mL6S();
-				lMNp.XMN2 size = diagramBounds.Size;
+				global::Geometry.Rect diagramBounds = diagram.mL6S();
+				global::Geometry.Size2D size = diagramBounds.Size;
 				// Wraps to a new row when this state would pass the right limit, but never before
 				// the first state of a row, so a state wider than the view still gets a row of its
 				// own.
@@ -310,14 +310,14 @@ namespace qcku
 				}
 				rowHeight = tVuE.XVuG.jVu5(rowHeight, size.Height);
 
-				QA5e.pA5n bounds = diagram.BoundingRect;
+				global::Geometry.Rect bounds = diagram.BoundingRect;
 				// A negative bounding X or Y is added back so content drawn left of or above the
 				// state origin still starts at the layout cursor.
 				double locationX = bounds.X < 0d ? x - bounds.X : x;
 				double locationY = bounds.Y < 0d ? y - bounds.Y : y;
 				// Locations are stored relative to the panel origin, so a state at the panel
 				// origin gets zero.
-				xAPw.dAPE location = new xAPw.dAPE(locationX, locationY) - panelOrigin;
+				global::Quaratia.Geometry.Vector2D location = new global::Quaratia.Geometry.Vector2D(locationX, locationY) - panelOrigin;
 
 				if (diagram.qyMS != location)
 				{
@@ -348,12 +348,12 @@ namespace qcku
 				double top = eVaz.mVap.IVC2<SyMy.ByMI, double>(row, panel => panel.lyML().Y);
 				foreach (SyMy.ByMI diagram in row)
 				{
-					QA5e.pA5n rect = diagram.lyML();
+					global::Geometry.Rect rect = diagram.lyML();
 					if (!(rect.Y < top))
 						continue;
 
 					changed = true;
-					xAPw.dAPE delta = new xAPw.dAPE(0d, top - rect.Y);
+					global::Quaratia.Geometry.Vector2D delta = new global::Quaratia.Geometry.Vector2D(0d, top - rect.Y);
 					if (trackCurrent && diagram.EIRL())
 						offset = offset + delta;
 					diagram.qyMS = diagram.qyMS + delta;
@@ -365,7 +365,7 @@ namespace qcku
 
 		private void ResetDiagramLocations()
 		{
-			eVaz.mVap.OVRL<SyMy.ByMI>(Dc73().PanelDiagrams, diagram => diagram.qyMS = xAPw.dAPE.HA5T);
+			eVaz.mVap.OVRL<SyMy.ByMI>(Dc73().PanelDiagrams, diagram => diagram.qyMS = global::Quaratia.Geometry.Vector2D.Zero);
 			_arranged = false;
 		}
 
@@ -413,7 +413,7 @@ namespace qcku
 			_proxies.Clear();
 		}
 
-		internal void jc7r(double percentX, double percentY, xAPw.dAPE location)
+		internal void jc7r(double percentX, double percentY, global::Quaratia.Geometry.Vector2D location)
 		{
 			ResizeZones.ForEach(zone => zone.HcDw(percentX, percentY, location));
 		}
@@ -435,7 +435,7 @@ namespace qcku
 
 			using (Client.n9F(true, null))
 			{
-				v1Gq.v1GM edit = new v1Gq.v1GM(new R1w1.D1wy[] { ActiveResizeZone.KcDo() });
+				v1Gq.CompositeEdit edit = new v1Gq.CompositeEdit(new R1w1.D1wy[] { ActiveResizeZone.KcDo() });
 				ActiveResizeZone.RVEU(true, false, false);
 				foreach (LcDE.OcDG zone in ResizeZones)
 				{
@@ -457,7 +457,7 @@ namespace qcku
 		/// Starts a shared resize: the grabbed handle on this proxy is active, and the same handle
 		/// on every other proxy that passes McDf follows it.
 		/// </summary>
-		public void Nc7V(fcDL.fcDq proxy, Quaratia.Platform.Position selectionPosition, xAPw.dAPE location)
+		public void Nc7V(fcDL.fcDq proxy, Quaratia.Platform.Position selectionPosition, global::Quaratia.Geometry.Vector2D location)
 		{
 			ActiveResizeZone = (object)proxy.WcaV(selectionPosition) as LcDE.OcDG;
 
@@ -494,7 +494,7 @@ namespace qcku
 					if (objects.IsEmpty())
 						continue;
 
-					QA5e.pA5n bounds = eIpl.GIpK.hIpp(objects).mFcV();
+					global::Geometry.Rect bounds = eIpl.DiagramObjectExtensions.hIpp(objects).mFcV();
 					double current = horizontal ? bounds.Width : bounds.Height;
 					double delta = size - current;
 					// Proxies already within 1e-05 of the target size are skipped.
@@ -504,10 +504,10 @@ namespace qcku
 					// Every proxy is resized from its bottom right handle so top and left edges
 					// stay put.
 					LcDE.OcDG resize = (object)proxy.WcaV(Quaratia.Platform.Position.BottomRight) as LcDE.OcDG;
-					resize.OVG4(xAPw.dAPE.HA5T, false, true);
+					resize.OVG4(global::Quaratia.Geometry.Vector2D.Zero, false, true);
 					double deltaX = horizontal ? delta : 0d;
 					double deltaY = horizontal ? 0d : delta;
-					resize.RVGJ(deltaX, deltaY, xAPw.dAPE.HA5T, true, keepRatio, orientation, true);
+					resize.RVGJ(deltaX, deltaY, global::Quaratia.Geometry.Vector2D.Zero, true, keepRatio, orientation, true);
 
 					if (combineEdits)
 						edits.Add(resize.KcDo());
@@ -519,13 +519,13 @@ namespace qcku
 
 				if (combineEdits)
 				{
-					R1w1.D1wy edit = O1GB.o1Gi.Combine(edits);
+					R1w1.D1wy edit = O1GB.CompositeEditExtensions.Combine(edits);
 					LastResizeEdit = edit;
 					Editor.ycM1(edit, false);
 					return;
 				}
 
-				Client.l9T(eIpl.GIpK.IIzZ(resizedObjects));
+				Client.l9T(eIpl.DiagramObjectExtensions.IIzZ(resizedObjects));
 				Editor.Controller.SMdf(new C18p.L18J<Quaratia.Constants.PName>((IEnumerable<Quaratia.Constants.PName>)new Quaratia.Constants.PName[] { Quaratia.Constants.PName.SIZE, Quaratia.Constants.PName.LOCATION }));
 			}
 		}

@@ -69,38 +69,38 @@ namespace qg8D
 			cU05.bU2I(true);
 			cU05.MUJa(false);
 			hideTimer = B12G.C123.h12m(AutoHideDelay, true, new EventHandler(OnHideTimerTick), lLQ0.ELQe.ULf1(131106), false);
-			lMNp.XMN2 unwrappedSize = XOFN.YOFg.bOFb(message, gUig.yUir.Current.TUYB(), 10000d, true);
-			lMNp.XMN2 wrappedSize = XOFN.YOFg.bOFb(message, gUig.yUir.Current.TUYB(), 215d, true);
+			global::Geometry.Size2D unwrappedSize = XOFN.YOFg.bOFb(message, gUig.yUir.Current.TUYB(), 10000d, true);
+			global::Geometry.Size2D wrappedSize = XOFN.YOFg.bOFb(message, gUig.yUir.Current.TUYB(), 215d, true);
 			// Text wider than the 215-unit column wraps, so it gets 45 extra units of height
 			// instead of 30 for a single line.
 			int extraHeight = unwrappedSize.Width > 215d ? 45 : 30;
 			// Width is fixed at 360 and height follows the wrapped text; for example a wrapped
 			// height of 40 with wide text gives 360 by 85.
-			lMNp.XMN2 size = new lMNp.XMN2(360d, wrappedSize.Height + extraHeight);
+			global::Geometry.Size2D size = new global::Geometry.Size2D(360d, wrappedSize.Height + extraHeight);
 			Size = size;
 			BO9L(size);
-			cU05.wUJe(new lMNp.XMN2?(size));
+			cU05.wUJe(new global::Geometry.Size2D?(size));
 			BuildLayout(titleId, message, buttonIsVisible, actionTextId);
 		}
 
 		private void BuildLayout(string titleId, string message, bool buttonIsVisible, string actionTextId)
 		{
-			Padding = new BAW8.OAW4(10d, 7d, 5d, 0d);
+			Padding = new BAW8.BoundingBox(10d, 7d, 5d, 0d);
 			HorizontalAlignment = LayoutAlignment.Fill;
 
-			WUWq.fUWM layout = new WUWq.fUWM();
+			WUWq.GridDefinition layout = new WUWq.GridDefinition();
 			// The single row takes the dialog height minus top and bottom padding, 7 + 0 here.
-			layout.bUWD(new iU02.OU0J[] { iU02.OU0J.dU0z(yO9v() - (Padding.Top + Padding.Bottom), double.MinValue) });
-			layout.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+			layout.bUWD(new iU02.GridSize[] { iU02.GridSize.Fixed(yO9v() - (Padding.Top + Padding.Bottom), double.MinValue) });
+			layout.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
 			layout.PUWJ(10d);
 
 			icon = new BUaS.PUaZ();
 			icon.dUaa(false);
 			icon.SUa2(false);
 			icon.aUk9(FcC7.kcCk.acRq(pU1q.HU1M.valdero_error, "", 0, true));
-			icon.BO9L(new lMNp.XMN2(20d, 20d));
+			icon.BO9L(new global::Geometry.Size2D(20d, 20d));
 
-			vUEa.oUEl iconPanel = new vUEa.oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BAW8.OAW4));
+			vUEa.oUEl iconPanel = new vUEa.oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BAW8.BoundingBox));
 			iconPanel.VerticalAlignment = LayoutAlignment.Near;
 			iconPanel.HorizontalAlignment = LayoutAlignment.Fit;
 			iconPanel.Content = icon;
@@ -123,36 +123,36 @@ namespace qg8D
 
 			textPanel.WOFX(new XOFN.YOFg[] { title, text });
 
-			WUWq.fUWM buttonLayout = new WUWq.fUWM();
-			buttonLayout.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-			buttonLayout.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy });
+			WUWq.GridDefinition buttonLayout = new WUWq.GridDefinition();
+			buttonLayout.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+			buttonLayout.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy });
 
 			closeButton = new POVA.mOVO();
-			closeButton.BO9L(new lMNp.XMN2(20d, 20d));
+			closeButton.BO9L(new global::Geometry.Size2D(20d, 20d));
 			closeButton.UO9S(false);
 			closeButton.Visible = buttonIsVisible;
 			closeButton.GOLJ(new EventHandler<b14t.c14w>(OnCloseClicked));
 
-			vUEa.oUEl closePanel = new vUEa.oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BAW8.OAW4));
+			vUEa.oUEl closePanel = new vUEa.oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BAW8.BoundingBox));
 			closePanel.VerticalAlignment = LayoutAlignment.Fit;
 			closePanel.HorizontalAlignment = LayoutAlignment.Far;
 			closePanel.Content = closeButton;
-			closePanel.Padding = new BAW8.OAW4(0d, 0d, 2d, 0d);
+			closePanel.Padding = new BAW8.BoundingBox(0d, 0d, 2d, 0d);
 
 			actionButton = new oOIL.zOIq();
 			actionButton.CornerRadius = 2d;
 			actionButton.JOyk(true);
-			actionButton.BO9L(new lMNp.XMN2(85d, 20d));
-			actionButton.KO99(new BAW8.OAW4(0d, 0d, 5d, 0d));
+			actionButton.BO9L(new global::Geometry.Size2D(85d, 20d));
+			actionButton.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
 			actionButton.Text = AIVB.sIVi.UIVh(actionTextId);
 			actionButton.GOLJ(new EventHandler<b14t.c14w>(OnActionClicked));
 
-			vUEa.oUEl actionPanel = new vUEa.oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BAW8.OAW4));
+			vUEa.oUEl actionPanel = new vUEa.oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BAW8.BoundingBox));
 			actionPanel.VerticalAlignment = LayoutAlignment.Far;
 			actionPanel.HorizontalAlignment = LayoutAlignment.Fit;
 			actionPanel.UO9S(true);
 			actionPanel.Content = actionButton;
-			actionPanel.Padding = new BAW8.OAW4(0d, 0d, 0d, 8d);
+			actionPanel.Padding = new BAW8.BoundingBox(0d, 0d, 0d, 8d);
 
 			buttonLayout.WOFX(new XOFN.YOFg[] { closePanel, actionPanel });
 			layout.WOFX(new XOFN.YOFg[] { iconPanel, textPanel, buttonLayout });
@@ -174,7 +174,7 @@ namespace qg8D
 			}
 		}
 
-		public override void Show(xAPw.dAPE location)
+		public override void Show(global::Quaratia.Geometry.Vector2D location)
 		{
 			base.Show(location);
 			// The interval is reset on every Show so a changed AutoHideDelay applies.

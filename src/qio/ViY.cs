@@ -24,7 +24,7 @@ namespace qio {
 		/// Builds the editor item from its context c, which must be both an Nbb.Nb6 of Wej.keC and
 		/// a kbm.bbw, or the casts throw.
 		/// </summary>
-		public static tQX.VQp hM29(object a, object b, object c) {
+		public static tQX.ElementBase hM29(object a, object b, object c) {
 			mCZ.fC4 p = new mCZ.fC4();
 			p.Hyl9(((Nbb.Nb6<Wej.keC>)c).iMGV().dyZk());
 			p.DiagramObject = (Gxd9.MxdE)a;

@@ -11,7 +11,7 @@ using Quaratia.Utility;
 using VxDz;
 using wxDc;
 using gxqi;
-using nvU;
+using AppRuntime;
 using V0H;
 using norratra;
 using K4;
@@ -19,17 +19,17 @@ using Quaratia.Platform;
 using Quaratia.Platform.HyperlinkBehavior;
 using nfA;
 using GnV;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using qjG;
 using cZl;
 using AxQ;
 using hKg;
 using hxuX;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using uvO;
 using VnM;
 using y0m;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using pxAF;
 using PxxW;
 using nH;
@@ -56,32 +56,32 @@ zhkg.zsx4(true);
 
 Size = new UxuM(340, 340);
 
-var versionLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
-Font = nvU.jvX.kv34().PvN4(), Text = hVt.hT1f,
+var versionLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+Font = AppRuntime.AppHost.Assets.PvN4(), Text = hVt.hT1f,
             };
 versionLabel.bClt(FxDB.bJku(14756));
-versionLabel.Location = new Vxq4.vxqL(30, 100);
+versionLabel.Location = new global::Geometry.Vector2D(30, 100);
 
-var editionLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
-Font = nvU.jvX.kv34().PvN4(), Text = Quaratia.Platform.Configuration.Configurations.EditionName(),
+var editionLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+Font = AppRuntime.AppHost.Assets.PvN4(), Text = Quaratia.Platform.Configuration.Configurations.EditionName(),
             };
 editionLabel.bClt(FxDB.bJku(14756));
 // Edition sits 18 units above the version label, so the version label must be positioned first.
-editionLabel.Location = new Vxq4.vxqL(30, versionLabel.Location.Y - 18);
+editionLabel.Location = new global::Geometry.Vector2D(30, versionLabel.Location.Y - 18);
 
-var descriptionLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+var descriptionLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
 AttributedString = Y2a.I2u.gv4y(hVt.oT12,
 new gxxD(FxDB.bJku(98692), false) {
-FontSize = nvU.jvX.kv34().lvNM(),
+FontSize = AppRuntime.AppHost.Assets.lvNM(),
 LineSpacing = 16,
 ForeGroundFill = new Dxup(norratra.HtN.avcn().DefaultTextColor)
 }),
-Location = new Vxq4.vxqL(30, 161),
+Location = new global::Geometry.Vector2D(30, 161),
             };
 
-var noticeLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+var noticeLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
 AttributedString = Y2a.I2u.gv4y(FxDB.bJku(98706), new gxxD(FxDB.bJku(98692), false) {
-FontSize = nvU.jvX.kv34().GvNv(),
+FontSize = AppRuntime.AppHost.Assets.GvNv(),
 LineSpacing = 10.5,
 ForeGroundFill = new Dxup(norratra.HtN.avcn().DefaultTextColor),
 }),
@@ -90,9 +90,9 @@ Location = new vxqL(descriptionLabel.Left, descriptionLabel.Bottom) + new vxqL(0
 
 var footerRow = new jni(false, 3, true, (IEnumerable<JnP>)null);
 
-var footerLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
+var footerLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true) {
 AttributedString = Y2a.I2u.gv4y(FxDB.bJku(98990), new gxxD(FxDB.bJku(99070), false) {
-FontSize = nvU.jvX.kv34().GvNv(),
+FontSize = AppRuntime.AppHost.Assets.GvNv(),
 ForeGroundFill = new Dxup(HtN.avcn().DefaultTextColor),
 }),
             };
@@ -102,7 +102,7 @@ footerIcon.Csmq(new UxuM(16, 17));
 footerIcon.csmg(eKU.IyKk(Hv0.palm_tree, "", 0, true));
 footerIcon.zssn(false);
 footerIcon.Wsmt(false);
-footerIcon.XsoH(new QxQd.SxQx(0, 0, 0, 9));
+footerIcon.XsoH(new global::Quaratia.RectD(0, 0, 0, 9));
 
 footerRow.ks7M(new JnP[] { footerLabel, footerIcon });
 // Placed 17 units below the notice label, so the notice text must already be set to get its real
@@ -137,7 +137,7 @@ public void Show(vxqL location = default(vxqL))
 // The host is shown only when this check passes; otherwise the call does nothing.
 if (zhkg.Isx0())
 {
-nvU.jvX.Nv3v().xCti(zhkg, location, null);
+AppRuntime.AppHost.Services.xCti(zhkg, location, null);
 }
 }
 }

@@ -75,7 +75,7 @@ namespace qky
                 // The title is split on every separator. The head keeps one typeface, and the last
                 // part uses another. With no separator present, both the head and the tail come
                 // from the one-element array.
-                string[] strArr = this.Text.Split(lLQ0.ELQe.ULf1(31852), StringSplitOptions.None);
+                string[] strArr = this.Text.Split(new[] { lLQ0.ELQe.ULf1(31852) }, StringSplitOptions.None);
                 Y1ko.g1kh headString = new Y1ko.g1kh(eVaz.mVap.WV7Y<string>(strArr), null)
                 {
                     Typeface = gUig.yUir.Current.PUYh().GAo7().HAQ1(),
@@ -143,7 +143,7 @@ namespace qky
             base.OnPaint(painter);
             // The bounds are shrunk by 2 in height, so the border line stays clear of the bottom
             // edge.
-            QA5e.pA5n bounds = this.wO9U() - new xAPw.dAPE(0.0, 2.0);
+            global::Geometry.Rect bounds = this.wO9U() - new global::Quaratia.Geometry.Vector2D(0.0, 2.0);
             if (this.wkF())
             {
                 xAkU.PAk1 g = painter.a1Jl();

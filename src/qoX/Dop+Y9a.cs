@@ -26,7 +26,7 @@ public partial class Dop
 {
     public partial class Y9a
     {
-        public event noS.AoM Message
+        public event noS.NotifyEventHandler Message
         {
             add
             {
@@ -99,7 +99,7 @@ public partial class Dop
         /// Only a FileLoad action tears down the sync timers and marks the state; other actions are
         /// ignored.
         /// </summary>
-        private void cvsn(object sender, S2p.i2D<DocumentChangeAction> e)
+        private void cvsn(object sender, S2p.ValueEventArgs<DocumentChangeAction> e)
         {
             if (e.Value == DocumentChangeAction.FileLoad)
             {
@@ -278,7 +278,7 @@ public partial class Dop
             {
                 // The event is raised through the AClZ callback instead of on this background
                 // task.
-                nvU.jvX.Nv3v().AClZ(new Lg5.Ogg((sender, args) =>
+                AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg((sender, args) =>
                 {
                     rvsN(new qoW.soD(actions, false));
                 }), true);
@@ -360,7 +360,7 @@ public partial class Dop
         {
             cvWj()?.Reset();
 
-            using (RUk.lUN suspension = RUk.lUN.kTWc(new ugr.Og1<bool>(EvW2), NvBH))
+            using (RUk.lUN suspension = RUk.lUN.kTWc(new ugr.Callback<bool>(EvW2), NvBH))
             {
                 mvsL();
 
@@ -413,7 +413,7 @@ public partial class Dop
                     {
                         if (s != null)
                         {
-                            VJc.FJB loaded = (VJc.FJB)vm4.cmL.Load(KVB.pVo.jT39(s), 96, false);
+                            VJc.ProjectDocument loaded = (VJc.ProjectDocument)vm4.cmL.Load(KVB.pVo.jT39(s), 96, false);
                             VV5.HVg resource = LvBK;
                             nvmF(loaded, resource.Path, ivWS());
                         }
@@ -439,8 +439,8 @@ public partial class Dop
                     System.Threading.Tasks.Task.Factory.StartNew(Nvmh);
                     // LvBl polls at the interval the service reports, and nvsz restarts it
                     // whenever that interval changes; xvBZ runs wvmq every 2000 ms.
-                    LvBl = nvU.jvX.nvkn(service.RsSX(), true, Nvmt, wxDc.FxDB.bJku(361778), true);
-                    xvBZ = nvU.jvX.nvkn(2000, true, wvmq, wxDc.FxDB.bJku(361814), true);
+                    LvBl = AppRuntime.AppHost.TimeoutInvoke(service.RsSX(), true, Nvmt, wxDc.FxDB.bJku(361778), true);
+                    xvBZ = AppRuntime.AppHost.TimeoutInvoke(2000, true, wvmq, wxDc.FxDB.bJku(361814), true);
                 }
 
                 ivWS().Save();
@@ -462,7 +462,7 @@ public partial class Dop
 
             DvBg = null;
         }
-        private void nvsz(object sender, S2p.i2D<int> e)
+        private void nvsz(object sender, S2p.ValueEventArgs<int> e)
         {
             if (LvBl != null)
             {

@@ -11,38 +11,38 @@ namespace qoX {
 				/// Returns the stored dictionary itself, so changes made by a caller show up in
 				/// this object.
 				/// </summary>
-				public System.Collections.Generic.Dictionary<System.Guid, iFk.KFN> Tvut() {
+				public System.Collections.Generic.Dictionary<System.Guid, iFk.TreeMapNode> Tvut() {
 					return  firstNodesById;
 				}
 
-				private void SetFirstNodesById(System.Collections.Generic.Dictionary<System.Guid, iFk.KFN> value) {
+				private void SetFirstNodesById(System.Collections.Generic.Dictionary<System.Guid, iFk.TreeMapNode> value) {
 					this.firstNodesById = value;
 					return ;
 				}
 
-				public System.Collections.Generic.Dictionary<System.Guid, iFk.KFN> uvuy() {
+				public System.Collections.Generic.Dictionary<System.Guid, iFk.TreeMapNode> uvuy() {
 					return  secondNodesById;
 				}
 
-				private void SetSecondNodesById(System.Collections.Generic.Dictionary<System.Guid, iFk.KFN> value) {
+				private void SetSecondNodesById(System.Collections.Generic.Dictionary<System.Guid, iFk.TreeMapNode> value) {
 					this.secondNodesById = value;
 					return ;
 				}
 
-				public System.Collections.Generic.Dictionary<iFk.KFN, System.Guid> Svuv() {
+				public System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid> Svuv() {
 					return  firstIdsByNode;
 				}
 
-				private void SetFirstIdsByNode(System.Collections.Generic.Dictionary<iFk.KFN, System.Guid> value) {
+				private void SetFirstIdsByNode(System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid> value) {
 					this.firstIdsByNode = value;
 					return ;
 				}
 
-				public System.Collections.Generic.Dictionary<iFk.KFN, System.Guid> yvuW() {
+				public System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid> yvuW() {
 					return  secondIdsByNode;
 				}
 
-				private void SetSecondIdsByNode(System.Collections.Generic.Dictionary<iFk.KFN, System.Guid> value) {
+				private void SetSecondIdsByNode(System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid> value) {
 					this.secondIdsByNode = value;
 					return ;
 				}
@@ -60,13 +60,13 @@ namespace qoX {
 					this.SetSecondIdsByNode(wYP.wYl.e0Ks(secondTree));
 				}
 
-				private System.Collections.Generic.Dictionary<System.Guid, iFk.KFN> firstNodesById;
+				private System.Collections.Generic.Dictionary<System.Guid, iFk.TreeMapNode> firstNodesById;
 
-				private System.Collections.Generic.Dictionary<System.Guid, iFk.KFN> secondNodesById;
+				private System.Collections.Generic.Dictionary<System.Guid, iFk.TreeMapNode> secondNodesById;
 
-				private System.Collections.Generic.Dictionary<iFk.KFN, System.Guid> firstIdsByNode;
+				private System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid> firstIdsByNode;
 
-				private System.Collections.Generic.Dictionary<iFk.KFN, System.Guid> secondIdsByNode;
+				private System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid> secondIdsByNode;
 			}
 
 			/// <summary>

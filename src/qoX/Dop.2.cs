@@ -289,7 +289,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 		try
 		{
 			global::System.Threading.Monitor.Enter(syncRoot, ref lockTaken);
-			nvU.jvX.Nv3v().gCtm(A0Ht);
+			AppRuntime.AppHost.Services.gCtm(A0Ht);
 		}
 		finally
 		{
@@ -313,7 +313,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 		bool locked;
 		try
 		{
-			locked = nvU.jvX.Nv3v().mCt3(A0Ht);
+			locked = AppRuntime.AppHost.Services.mCt3(A0Ht);
 		}
 		catch
 		{
@@ -396,7 +396,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 			// succeeds, so a failed load never leaves the document without a store.
 			if (global::IVT.HVG.kTxC(previousFileName))
 			{
-				nvU.jvX.Nv3v().gCtm(previousFileName);
+				AppRuntime.AppHost.Services.gCtm(previousFileName);
 			}
 			previousStore.Close();
 			K08L(global::System.EventArgs.Empty);
@@ -558,7 +558,7 @@ public partial class Dop : global::pxsa.ixsu, global::System.IDisposable
 			}
 			return;
 		}
-		global::System.IO.Stream rawStream = g09R().Dset(global::ewT.HwG.cs55(default(global::System.Guid), default(global::System.Guid), wxDc.FxDB.bJku(223856)));
+		global::System.IO.Stream rawStream = g09R().Dset(global::ewT.ItemReference.Create(default(global::System.Guid), default(global::System.Guid), wxDc.FxDB.bJku(223856)));
 		if (rawStream != null)
 		{
 			global::zzz.yzm settings;

@@ -99,14 +99,14 @@ namespace qoX
                 // BvsF runs first so the step in it is done before uClN is called on the same
                 // path.
                 BvsF();
-                nvU.jvX.Nv3v().uClN(DvBg);
+                AppRuntime.AppHost.Services.uClN(DvBg);
             }
 
             private void BvsF()
             {
                 if (!PUi.uUy.hTsc(DvBg))
                 {
-                    nvU.jvX.Nv3v().gCtm(DvBg);
+                    AppRuntime.AppHost.Services.gCtm(DvBg);
                 }
             }
 
@@ -134,7 +134,7 @@ namespace qoX
                 hvBP = parent;
                 // The handler is registered at construction, so the parent raises change events to
                 // this object from then on.
-                hvBP.o095(new EventHandler<S2p.i2D<DocumentChangeAction>>(cvsn));
+                hvBP.o095(new EventHandler<S2p.ValueEventArgs<DocumentChangeAction>>(cvsn));
             }
 
             public qBP.SBl JvWY()
@@ -169,7 +169,7 @@ namespace qoX
                 }
                 else
                 {
-                    Mwc.qwB qwB = lwp.esSe();
+                    Mwc.ProjectPublishSettings qwB = lwp.esSe();
                     if (qwB == null)
                     {
                         flag = null;
@@ -186,7 +186,7 @@ namespace qoX
                 }
                 else
                 {
-                    Mwc.qwB qwB2 = lwp.esSe();
+                    Mwc.ProjectPublishSettings qwB2 = lwp.esSe();
                     text = qwB2?.Shortcut;
                 }
                 string item;
@@ -196,7 +196,7 @@ namespace qoX
                 }
                 else
                 {
-                    Mwc.qwB qwB3 = lwp.esSe();
+                    Mwc.ProjectPublishSettings qwB3 = lwp.esSe();
                     item = qwB3?.AutoGenUrl;
                 }
                 // Missing shortcut or link becomes an empty string and a missing flag becomes

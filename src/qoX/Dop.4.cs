@@ -17,7 +17,7 @@ namespace qoX
             /// not found by Xv14 is built fresh from the status, and the id and rvUE value are
             /// always passed to osNH before returning.
             /// </summary>
-            public (Guid, TtF.DtJ) TvmT(Guid packageId)
+            public (Guid, TtF.CommunityLoginForQuaratia) TvmT(Guid packageId)
             {
                 if (!HvBV.TryGetValue(packageId, out var status))
                 {
@@ -25,14 +25,14 @@ namespace qoX
                 }
 
                 Guid id;
-                TtF.DtJ info;
+                TtF.CommunityLoginForQuaratia info;
                 if (status.f02h())
                 {
                     id = status.c02l().nsUx();
                     info = DvI.Yv1.Xv14(id);
                     if (info == null)
                     {
-                        info = new TtF.DtJ();
+                        info = new TtF.CommunityLoginForQuaratia();
                         info.svU7(status.c02l().fsU4());
                     }
                 }
@@ -42,7 +42,7 @@ namespace qoX
                     info = DvI.Yv1.Xv14(id);
                     if (info == null)
                     {
-                        info = new TtF.DtJ();
+                        info = new TtF.CommunityLoginForQuaratia();
                         info.svU7(status.c02l().esUd().lsY1());
                     }
                 }
@@ -170,7 +170,7 @@ namespace qoX
             /// </summary>
             /// <param name="commitIds">The package identifiers whose files are committed.</param>
             /// <param name="logMessage">Message describing the commit.</param>
-            public void Commit(IEnumerable<Guid> commitIds, string logMessage, OBr.ABI dDocSyncReport, bool releaseLocalLocks)
+            public void Commit(IEnumerable<Guid> commitIds, string logMessage, OBr.ChangeSet dDocSyncReport, bool releaseLocalLocks)
             {
                 // Saves the design document before collecting files so the latest state is
                 // committed; the design document itself is added only when the sync report asks
@@ -282,7 +282,7 @@ namespace qoX
             /// package references, then recurses only on the ids newly added, so each pass widens
             /// the set until nothing new is found.
             /// </summary>
-            private void nvmW(IEnumerable<Guid> packageIds, Jr9.brh<Guid> result, Jr9.brh<Guid> candidates, Dictionary<Guid, iFk.KFN> nodes, Dictionary<iFk.KFN, Guid> nodeIds)
+            private void nvmW(IEnumerable<Guid> packageIds, Jr9.brh<Guid> result, Jr9.brh<Guid> candidates, Dictionary<Guid, iFk.TreeMapNode> nodes, Dictionary<iFk.TreeMapNode, Guid> nodeIds)
             {
                 List<Guid> added = new List<Guid>();
                 foreach (var id in packageIds)
@@ -349,7 +349,7 @@ namespace qoX
                 while (QvBc)
                 {
                     Thread.Sleep(250);
-                    nvU.jvX.UvkS();
+                    AppRuntime.AppHost.UvkS();
                 }
             }
 
@@ -539,7 +539,7 @@ namespace qoX
             /// are loaded only if that update ran or the updated copy is newer than the reference;
             /// otherwise empty lists and null documents are returned.
             /// </summary>
-            private (IEnumerable<Guid> pkgIds, IEnumerable<vzf.wzO> updatedList, IEnumerable<vzf.wzO> updatedListRef, VJc.FJB _dDocNew, VJc.FJB _dDocRef)
+            private (IEnumerable<Guid> pkgIds, IEnumerable<vzf.wzO> updatedList, IEnumerable<vzf.wzO> updatedListRef, VJc.ProjectDocument _dDocNew, VJc.ProjectDocument _dDocRef)
                 Jvmx()
             {
                 Vvs5(wxDc.FxDB.bJku(362414));

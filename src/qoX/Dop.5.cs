@@ -175,8 +175,8 @@ namespace qoX
 					entries.Add(XvBG[id]);
 				}
 				cvWj().LsS4(IvBQ.Path, ivWS());
-				VJc.FJB loaded = LoadDesignDocFromPath(IvBQ.Path, ivWS());
-				VJc.FJB current = hvBP.Q09P();
+				VJc.ProjectDocument loaded = LoadDesignDocFromPath(IvBQ.Path, ivWS());
+				VJc.ProjectDocument current = hvBP.Q09P();
 				// The loaded copy is merged into the open document and saved, and only then
 				// disposed, so it must stay alive until bvWi has finished.
 				bvWi(packageIds, loaded, current, current);
@@ -206,8 +206,8 @@ namespace qoX
 					entries.Add(XvBG[id]);
 				}
 				cvWj().LsS4(IvBQ.Path, ivWS());
-				VJc.FJB loaded = LoadDesignDocFromPath(IvBQ.Path, ivWS());
-				VJc.FJB current = hvBP.Q09P();
+				VJc.ProjectDocument loaded = LoadDesignDocFromPath(IvBQ.Path, ivWS());
+				VJc.ProjectDocument current = hvBP.Q09P();
 				bvWi(packageIds, loaded, current, current);
 				SaveDesignDocument();
 				loaded.Dispose();
@@ -372,7 +372,7 @@ namespace qoX
 						}
 						foreach (Guid packageId in currentPackagesUnless)
 						{
-							foreach (ewT.HwG item in hvBP.g09R().Kseh(packageId))
+							foreach (ewT.ItemReference item in hvBP.g09R().Kseh(packageId))
 							{
 								string[] path = item.Cs5c().Path;
 								string[] array = AwX.Lwp.MsNc(path);

@@ -49,11 +49,11 @@ namespace qoX
 			/// </summary>
 			private void Fvmo(dVe source, bool keepReserved)
 			{
-				using (IEnumerator<HwG> enumerator = this.hvBP.V0dS().GetEnumerator())
+				using (IEnumerator<ItemReference> enumerator = this.hvBP.V0dS().GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						HwG item = enumerator.Current;
+						ItemReference item = enumerator.Current;
 						HVg key = item.Cs5c();
 						string[] path = Lwp.MsNc(key.Path);
 						if (keepReserved && path.Last<string>() == jvBa)
@@ -159,11 +159,11 @@ namespace qoX
 
 			private void KvmV()
 			{
-				using (IEnumerator<HwG> enumerator = this.hvBP.V0dS().GetEnumerator())
+				using (IEnumerator<ItemReference> enumerator = this.hvBP.V0dS().GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
-						HwG item = enumerator.Current;
+						ItemReference item = enumerator.Current;
 						HVg key = item.Cs5c();
 						string[] pathNames = Lwp.MsNc(key.Path);
 						using (Stream input = this.hvBP.g09R().Dset(item))
@@ -180,7 +180,7 @@ namespace qoX
 			private void Rvm2(string[] path)
 			{
 				EwC saverLoader = this.hvBP.g09R();
-				using (Stream input = saverLoader.Dset(HwG.cs55(Guid.Empty, Guid.Empty, jvBa)))
+				using (Stream input = saverLoader.Dset(ItemReference.Create(Guid.Empty, Guid.Empty, jvBa)))
 				{
 					using (Stream output = this.ivWS().qTgK(path, null))
 					{
@@ -372,7 +372,7 @@ namespace qoX
 				}
 			}
 
-			public string[] tvmn(IEnumerable<Guid> ids, FJB lookup)
+			public string[] tvmn(IEnumerable<Guid> ids, ProjectDocument lookup)
 			{
 				List<string> names = new List<string>();
 				foreach (Guid id in ids)
@@ -385,7 +385,7 @@ namespace qoX
 				return names.ToArray();
 			}
 
-			public void DvmU(IEnumerable<Guid> ids, out ABI result)
+			public void DvmU(IEnumerable<Guid> ids, out ChangeSet result)
 			{
 				this.Vvs5(FxDB.bJku(363446) + ids.Count<Guid>().ToString());
 				List<Guid> collected = new List<Guid>();

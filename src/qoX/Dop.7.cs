@@ -10,7 +10,7 @@ namespace qoX
     {
         public partial class Y9a
         {
-            public string TvmY(string reason, bool dontAdd, IEnumerable<Guid> delIds, OBr.ABI undoAction)
+            public string TvmY(string reason, bool dontAdd, IEnumerable<Guid> delIds, OBr.ChangeSet undoAction)
             {
                 IEnumerable<vzf.wzO> addPackages = undoAction.G0Vv();
 
@@ -129,10 +129,10 @@ namespace qoX
                 return builder.ToString();
             }
 
-            private IEnumerable<vzf.wzO> GetCommonPackages(VJc.FJB baseDoc, VJc.FJB updateDoc, VJc.FJB localDoc)
+            private IEnumerable<vzf.wzO> GetCommonPackages(VJc.ProjectDocument baseDoc, VJc.ProjectDocument updateDoc, VJc.ProjectDocument localDoc)
             {
-                VJc.FJB currentDoc = updateDoc;
-                VJc.FJB newDoc = localDoc;
+                VJc.ProjectDocument currentDoc = updateDoc;
+                VJc.ProjectDocument newDoc = localDoc;
                 IEnumerable<vzf.wzO> diff = Wgh.zgc.bTuF(baseDoc.Dm0R(), delegate (vzf.wzO package)
                 {
                     // Keeps packages from the base document that both the updated document and the
@@ -389,11 +389,11 @@ namespace qoX
             {
                 // tCYG is paired with gCYE in the finally block, so it is undone even when the
                 // export throws.
-                nvU.jvX.Nv3v().eCt4().tCYG();
+                AppRuntime.AppHost.Services.eCt4().tCYG();
                 try
                 {
                     bool isImage = fileParameter == wxDc.FxDB.bJku(23094);
-                    string tempFilePath = isImage ? hvBP.m094() : nvU.jvX.Rvkr(null);
+                    string tempFilePath = isImage ? hvBP.m094() : AppRuntime.AppHost.CreateTemporaryDirectoryForCurrentExecutable(null);
                     string tempFile = tempFilePath;
                     string file2 = Path.Combine(tempFile, Guid.NewGuid().ToString(wxDc.FxDB.bJku(50340)) + wxDc.FxDB.bJku(8480));
                     // Only the image parameter is handled. Every other value throws after the temp
@@ -419,7 +419,7 @@ namespace qoX
                 }
                 finally
                 {
-                    nvU.jvX.Nv3v().eCt4().gCYE();
+                    AppRuntime.AppHost.Services.eCt4().gCYE();
                 }
             }
 
@@ -436,11 +436,11 @@ namespace qoX
                 {
                     return;
                 }
-                (IEnumerable<Guid>, IEnumerable<vzf.wzO>, IEnumerable<vzf.wzO>, VJc.FJB, VJc.FJB) tuple = Jvmx();
+                (IEnumerable<Guid>, IEnumerable<vzf.wzO>, IEnumerable<vzf.wzO>, VJc.ProjectDocument, VJc.ProjectDocument) tuple = Jvmx();
                 IEnumerable<vzf.wzO> item = tuple.Item2;
                 IEnumerable<vzf.wzO> item2 = tuple.Item3;
                 cvWj().Update(ivWS());
-                (IEnumerable<Guid>, IEnumerable<vzf.wzO>, IEnumerable<vzf.wzO>, VJc.FJB, VJc.FJB) tuple2 = Jvmx();
+                (IEnumerable<Guid>, IEnumerable<vzf.wzO>, IEnumerable<vzf.wzO>, VJc.ProjectDocument, VJc.ProjectDocument) tuple2 = Jvmx();
                 IEnumerable<vzf.wzO> item3 = tuple2.Item2;
                 IEnumerable<vzf.wzO> item4 = tuple2.Item3;
                 // Before and after snapshots are compared. When they conflict, LsS4 runs on

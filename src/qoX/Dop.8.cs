@@ -109,7 +109,7 @@ namespace qoX
                                                            : paramPath.c02l().XsU6();
 
             private void SyncDesignDocument(brh<Guid> checkedOutPagesMasters, IEnumerable<Guid> updatedPackages,
-                FJB workingDoc = null, FJB refDoc = null)
+                VJc.ProjectDocument workingDoc = null, VJc.ProjectDocument refDoc = null)
             {
                 this.Vvs5("startsyncwithremotedocuments");
 
@@ -118,8 +118,8 @@ namespace qoX
                 // These copies are taken before EvWP below inserts nodes into latestDoc. IvW3
                 // therefore builds its P9V filter from the server trees as they stood before this
                 // merge.
-                HYU latestSitemap = (HYU)latestDoc.Sitemap.Copy();
-                yFl latestMasters = (yFl)latestDoc.wTz1().Copy();
+                SiteTreeMap latestSitemap = (SiteTreeMap)latestDoc.Sitemap.Copy();
+                VJc.ProjectDocument latestMasters = (VJc.ProjectDocument)latestDoc.wTz1().Copy();
 
                 // Get current file in doc set branch
                 var tempDoc = workingDoc ?? this.LoadDesignDocFromPath(IvBQ.Path, this.ivWS());
@@ -311,14 +311,14 @@ namespace qoX
                 this.Vvs5("endsyncwithremotedocuments");
             }
 
-            private void HvWa(FJB tempDoc, FJB latestDoc, FJB designDocEpoch)
+            private void HvWa(VJc.ProjectDocument tempDoc, VJc.ProjectDocument latestDoc, VJc.ProjectDocument designDocEpoch)
             {
                 var rulerGuidesMap = tempDoc.BTzv();
                 var originalRulerGuidesMap = latestDoc.BTzv();
                 var designRulerGuidesMap = designDocEpoch.BTzv();
 
                 // Get the new ruler guides
-                var newRGs = new List<aYM>();
+                var newRGs = new List<RulerGuideInfo>();
                 // A guide counts as new only if neither the server nor the base has it. It is
                 // rebuilt against latestDoc's adaptive view set and view so that it refers to
                 // server objects.
@@ -337,7 +337,7 @@ namespace qoX
                     var adaptiveViewSet = latestDoc.KmTz(tempRuler.AdaptiveViewSetId);
                     var adaptiveView = latestDoc.qm0h(tempRuler.AdaptiveViewSetId, tempRuler.ViewId, null);
                     newRGs.Add(
-                        new aYM(
+                        new RulerGuideInfo(
                             tempRuler.RulerGuideId,
                             adaptiveViewSet,
                             adaptiveView,
@@ -353,7 +353,7 @@ namespace qoX
                     originalRulerGuidesMap.i01y(newRGs);
                 }
 
-                var updatedRGs = new List<YYy>();
+                var updatedRGs = new List<RulerGuide>();
                 // For guides the base also has, the local side decides while the server value
                 // still equals the base. A guide the local copy no longer has goes to v01v;
                 // otherwise the local value is taken. If the server changed the value, the server
@@ -394,9 +394,9 @@ namespace qoX
             /// </summary>
             private IEnumerable<wzO> bvWi(
                 IEnumerable<Guid> packageIds,
-                FJB dDocSrc,
-                FJB dDocTarget,
-                FJB designDocOfEpoch)
+                VJc.ProjectDocument dDocSrc,
+                VJc.ProjectDocument dDocTarget,
+                VJc.ProjectDocument designDocOfEpoch)
             {
                 var packagesSrc = packageIds.Select(pkgId => new {key = pkgId, val = dDocSrc.Wm04(pkgId)});
                 var packages =
@@ -437,7 +437,7 @@ namespace qoX
             /// Gathers ids from the local sitemap children, the master children and nTza() whose
             /// BvsA entry reports q02J() or H02y().
             /// </summary>
-            private brh<Guid> VvWg(FJB tempDoc)
+            private brh<Guid> VvWg(VJc.ProjectDocument tempDoc)
             {
                 var modifiedServerPages = new brh<Guid>();
                 foreach (var ancestorChildId in tempDoc.Sitemap.Y0xB())
@@ -474,7 +474,7 @@ namespace qoX
             /// The streams are disposed when the block ends, so e0dd must finish reading before
             /// then. Returns null if the loaded document is not an FJB.
             /// </summary>
-            private FJB LoadDesignDocFromPath(string[] curPkgPath, dVe store)
+            private VJc.ProjectDocument LoadDesignDocFromPath(string[] curPkgPath, dVe store)
             {
                 gxsT document;
                 using (d3M.d3i.Time(wxDc.FxDB.bJku(364580)))
@@ -484,7 +484,7 @@ namespace qoX
                     document = this.hvBP.e0dd(documentStream, null, false, null);
                 }
 
-                return document as FJB;
+                return document as VJc.ProjectDocument;
             }
             #endregion
             #region Static Methods
@@ -515,8 +515,8 @@ namespace qoX
                     var nextParentNode =
                         tempNode.IndexInParent != 0 ? tempParentNode.C0OD() : tempParentNode.s0O7(0);
 
-                    var workingUIDoc = (FJB)((gxsT)latestDoc).uCEn();
-                    var tempUIDoc = (FJB)((gxsT)tempDoc).uCEn();
+                    var workingUIDoc = (VJc.ProjectDocument)((gxsT)latestDoc).uCEn();
+                    var tempUIDoc = (VJc.ProjectDocument)((gxsT)tempDoc).uCEn();
                     // Folders are recreated as a new MF5 on latestDoc's Vmsi(), with the local
                     // name and FolderId set to the same id. Other items are inserted by id, and
                     // their package is copied from the local uCEn() document into the server one.
@@ -625,10 +625,10 @@ namespace qoX
             private static IEnumerable<Guid> wvW1(
                 Guid id,
                 brh<Guid> tempSitemap,
-                Dictionary<Guid, KFN> tempElements,
-                Dictionary<Guid, KFN> latestElements,
-                Dictionary<KFN, Guid> parents,
-                Dictionary<KFN, Guid> idMapping)
+                Dictionary<Guid, TreeMapNode> tempElements,
+                Dictionary<Guid, TreeMapNode> latestElements,
+                Dictionary<TreeMapNode, Guid> parents,
+                Dictionary<TreeMapNode, Guid> idMapping)
             {
                 var tElement = tempElements[id];
                 var lElement = latestElements[id];
@@ -711,17 +711,17 @@ namespace qoX
                 object tempDoc,
                 object latestDoc,
                 brh<Guid> tempSitemap,
-                Dictionary<Guid, KFN> tempElements,
-                Dictionary<Guid, KFN> latestElements,
-                Dictionary<KFN, Guid> tempParents,
-                Dictionary<KFN, Guid> idMapping)
+                Dictionary<Guid, TreeMapNode> tempElements,
+                Dictionary<Guid, TreeMapNode> latestElements,
+                Dictionary<TreeMapNode, Guid> tempParents,
+                Dictionary<TreeMapNode, Guid> idMapping)
             {
                 var tElement = tempElements[id];
                 var lElement = latestElements[id];
                 var tparent = tElement.ParentNode;
                 var tIndex = tElement.IndexInParent;
 
-                KFN nextParentNode;
+                TreeMapNode nextParentNode;
                 // The target parent is the one EvWl resolves, or the server tree root when the
                 // local parent is the root.
                 if (!tparent.f0OV())
@@ -766,7 +766,7 @@ namespace qoX
                     return;
                 }
 
-                KFN siblingElement = null;
+                TreeMapNode siblingElement = null;
                 int myPositionInParentIndex;
                 // The loop body is empty on purpose. The condition walks preceding local siblings
                 // backwards and stops at the first one that exists on the server, leaving it in
@@ -818,9 +818,9 @@ namespace qoX
                 brh<Guid> checkedoutIds,
                 brh<Guid> tempSitemap,
                 brh<Guid> ancestorSitemap,
-                Dictionary<Guid, KFN> elements,
-                Dictionary<KFN, Guid> tempParents,
-                Dictionary<KFN, Guid> latestParents)
+                Dictionary<Guid, TreeMapNode> elements,
+                Dictionary<TreeMapNode, Guid> tempParents,
+                Dictionary<TreeMapNode, Guid> latestParents)
             {
                 var restoredPackageIds = new List<Guid>();
 
@@ -856,7 +856,7 @@ namespace qoX
 
                         var newParentParentElement = Y9a.EvWl(latestDoc, tempDoc, myElement);
 
-                        KFN newParentParentElement2;
+                        TreeMapNode newParentParentElement2;
                         if (!newParentParentElement.f0OV())
                         {
                             newParentParentElement2 = elements[tempParents[newParentParentElement]];

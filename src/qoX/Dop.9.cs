@@ -4,7 +4,7 @@ namespace qoX
 	{
 		public partial class Y9a
 		{
-			private void evW7(OBr.ABI changeSet, wxsG.ixs8 source, wxsG.ixs8 original, wxsG.ixs8 target)
+			private void evW7(OBr.ChangeSet changeSet, wxsG.ixs8 source, wxsG.ixs8 original, wxsG.ixs8 target)
 			{
 				Dop.Y9a.aph context = new Dop.Y9a.aph();
 				context.dDocTemp = target;
@@ -51,7 +51,7 @@ namespace qoX
 				context.dDocTemp.Gm0m();
 			}
 
-			private void OvWo(VJc.FJB incoming, VJc.FJB current, VJc.FJB original)
+			private void OvWo(VJc.ProjectDocument incoming, VJc.ProjectDocument current, VJc.ProjectDocument original)
 			{
 				// The default style is taken from incoming only when incoming changed it against
 				// original; otherwise the current choice stays.
@@ -117,16 +117,16 @@ namespace qoX
 			/// the whole set is then replaced by a clone from source rather than merged item by
 			/// item.
 			/// </summary>
-			private void CvW8(OBr.ABI changeSet, wxsG.ixs8 source, wxsG.ixs8 original, wxsG.ixs8 target)
+			private void CvW8(OBr.ChangeSet changeSet, wxsG.ixs8 source, wxsG.ixs8 original, wxsG.ixs8 target)
 			{
-				changeSet.W0FN(this.IsModified<nxH2.nxH9>(source.DiagramObjectAnnotationFieldSet.ImI7(), original.DiagramObjectAnnotationFieldSet.ImI7(), new bgW.igS<nxH2.nxH9, nxH2.nxH9, bool>(wxHE.VxHh.QmI1))
+				changeSet.W0FN(this.IsModified<nxH2.NameManager>(source.DiagramObjectAnnotationFieldSet.ImI7(), original.DiagramObjectAnnotationFieldSet.ImI7(), new bgW.igS<nxH2.NameManager, nxH2.NameManager, bool>(wxHE.VxHh.QmI1))
 					|| this.IsModified<MxHm.CxHw>(source.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), original.DiagramObjectAnnotationFieldSet.jmIH().Ymlb(), new bgW.igS<MxHm.CxHw, MxHm.CxHw, bool>(wxHE.VxHh.fmIK)));
 				if (changeSet.q0Fc())
 				{
 					target.DiagramObjectAnnotationFieldSet = (wxHE.VxHh)source.DiagramObjectAnnotationFieldSet.Xmsh(target, false);
 				}
 
-				changeSet.n0FU(this.IsModified<nxH2.nxH9>(source.PageFragmentAnnotationFieldSet.ImI7(), original.PageFragmentAnnotationFieldSet.ImI7(), new bgW.igS<nxH2.nxH9, nxH2.nxH9, bool>(wxHE.VxHh.QmI1))
+				changeSet.n0FU(this.IsModified<nxH2.NameManager>(source.PageFragmentAnnotationFieldSet.ImI7(), original.PageFragmentAnnotationFieldSet.ImI7(), new bgW.igS<nxH2.NameManager, nxH2.NameManager, bool>(wxHE.VxHh.QmI1))
 					|| this.IsModified<MxHm.CxHw>(source.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), original.PageFragmentAnnotationFieldSet.jmIH().Ymlb(), new bgW.igS<MxHm.CxHw, MxHm.CxHw, bool>(wxHE.VxHh.fmIK)));
 				if (changeSet.L0Fn())
 				{
@@ -134,7 +134,7 @@ namespace qoX
 				}
 			}
 
-			private void svWd(VJc.FJB incoming, VJc.FJB current, VJc.FJB original)
+			private void svWd(VJc.ProjectDocument incoming, VJc.ProjectDocument current, VJc.ProjectDocument original)
 			{
 				Dop.Y9a.api context = new Dop.Y9a.api();
 
@@ -148,20 +148,20 @@ namespace qoX
 				context.hash.Clear();
 				current.DiagramObjectAnnotationFieldSet.jmIH().rmlD(new System.Collections.Generic.List<MxHm.CxHw>(Wgh.zgc.bTuF<MxHm.CxHw>(fields, new YgM.igb<MxHm.CxHw, bool>(context.jfb))));
 
-				System.Collections.Generic.List<nxH2.nxH9> entries = this.lvWF<nxH2.nxH9, System.Guid>(incoming.DiagramObjectAnnotationFieldSet.ImI7(), current.DiagramObjectAnnotationFieldSet.ImI7(), original.DiagramObjectAnnotationFieldSet.ImI7(), current, aon.jav ?? (aon.jav = new YgM.igb<nxH2.nxH9, System.Guid>(aon.izg.jcj)), new bgW.igS<nxH2.nxH9, nxH2.nxH9, bool>(wxHE.VxHh.QmI1));
+				System.Collections.Generic.List<nxH2.NameManager> entries = this.lvWF<nxH2.NameManager, System.Guid>(incoming.DiagramObjectAnnotationFieldSet.ImI7(), current.DiagramObjectAnnotationFieldSet.ImI7(), original.DiagramObjectAnnotationFieldSet.ImI7(), current, aon.jav ?? (aon.jav = new YgM.igb<nxH2.NameManager, System.Guid>(aon.izg.jcj)), new bgW.igS<nxH2.NameManager, nxH2.NameManager, bool>(wxHE.VxHh.QmI1));
 				context.hash.Clear();
 				// The entries are merged after both field lists are in place.
-				current.DiagramObjectAnnotationFieldSet.ymIo(Wgh.zgc.ITqD<nxH2.nxH9>(Wgh.zgc.bTuF<nxH2.nxH9>(entries, new YgM.igb<nxH2.nxH9, bool>(context.jfc))));
+				current.DiagramObjectAnnotationFieldSet.ymIo(Wgh.zgc.ITqD<nxH2.NameManager>(Wgh.zgc.bTuF<nxH2.NameManager>(entries, new YgM.igb<nxH2.NameManager, bool>(context.jfc))));
 			}
 
-			private void SvW9(VJc.FJB incoming, VJc.FJB current, VJc.FJB original)
+			private void SvW9(VJc.ProjectDocument incoming, VJc.ProjectDocument current, VJc.ProjectDocument original)
 			{
 				// Global variables are keyed by a string, not a Guid, unlike the other merged
 				// lists.
 				current.GlobalVariableSet.jsj7(this.lvWF<XmI.zm1, System.String>(Wgh.zgc.ITqD<XmI.zm1>(incoming.GlobalVariableSet.YsjD()), Wgh.zgc.ITqD<XmI.zm1>(current.GlobalVariableSet.YsjD()), Wgh.zgc.ITqD<XmI.zm1>(original.GlobalVariableSet.YsjD()), current, aon.jaw ?? (aon.jaw = new YgM.igb<XmI.zm1, System.String>(aon.izg.jck)), new bgW.igS<XmI.zm1, XmI.zm1, bool>(dml.smr.lsj3)));
 			}
 
-			private void OvWH(OBr.ABI changeSet, wxsG.ixs8 source, wxsG.ixs8 original, wxsG.ixs8 target)
+			private void OvWH(OBr.ChangeSet changeSet, wxsG.ixs8 source, wxsG.ixs8 original, wxsG.ixs8 target)
 			{
 				Dop.Y9a.apk context = new Dop.Y9a.apk();
 				context.dDocTemp = target;

@@ -15,7 +15,7 @@ using Jr9;
 using KVB;
 using Lg5;
 using M3A;
-using nvU;
+using AppRuntime;
 using pxsa;
 using Qoi;
 using RUk;
@@ -43,14 +43,14 @@ namespace qoX
     private string textValue = "";
     private readonly brh<Guid> changedIds = new brh<Guid>();
     private EwC packageFile;
-    private readonly G3d<i2D<DocumentChangeAction>> documentChangedHandlers = new G3d<i2D<DocumentChangeAction>>();
-    private readonly G3d<i2D<DocumentChangeAction>> documentChangingHandlers = new G3d<i2D<DocumentChangeAction>>();
+    private readonly G3d<ValueEventArgs<DocumentChangeAction>> documentChangedHandlers = new G3d<ValueEventArgs<DocumentChangeAction>>();
+    private readonly G3d<ValueEventArgs<DocumentChangeAction>> documentChangingHandlers = new G3d<ValueEventArgs<DocumentChangeAction>>();
     private readonly qVm firstEventHandlers = new qVm();
     private readonly G3d<coy> itemEventHandlers = new G3d<coy>();
     private readonly qVm secondEventHandlers = new qVm();
     private readonly qVm thirdEventHandlers = new qVm();
     private UoC documentSettings;
-    private FJB document;
+    private ProjectDocument document;
     private bool readerCreated;
     private bool refreshPending;
     private SXF fileVersion;
@@ -69,7 +69,7 @@ namespace qoX
     {
       if (this.tempFolderPath != null)
         return this.tempFolderPath;
-      this.tempFolderPath = Path.Combine(jvX.zv3J().AppTemporaryPath, FxDB.bJku(313500));
+      this.tempFolderPath = Path.Combine(AppHost.Storage.AppTemporaryPath, FxDB.bJku(313500));
       if (!Directory.Exists(this.tempFolderPath))
         Directory.CreateDirectory(this.tempFolderPath);
       return this.tempFolderPath;
@@ -176,18 +176,18 @@ namespace qoX
       return new SXF(versionText);
     }
 
-    public void X09V(EventHandler<i2D<DocumentChangeAction>> handler) => this.documentChangedHandlers.Add(handler, true);
+    public void X09V(EventHandler<ValueEventArgs<DocumentChangeAction>> handler) => this.documentChangedHandlers.Add(handler, true);
 
-    public void V092(EventHandler<i2D<DocumentChangeAction>> handler) => this.documentChangedHandlers.Remove(handler);
+    public void V092(EventHandler<ValueEventArgs<DocumentChangeAction>> handler) => this.documentChangedHandlers.Remove(handler);
 
     public void y08X(DocumentChangeAction action)
     {
-      this.documentChangedHandlers.QTKX((object) this, new i2D<DocumentChangeAction>(action));
+      this.documentChangedHandlers.QTKX((object) this, new ValueEventArgs<DocumentChangeAction>(action));
     }
 
-    public void o095(EventHandler<i2D<DocumentChangeAction>> handler) => this.documentChangingHandlers.Add(handler, true);
+    public void o095(EventHandler<ValueEventArgs<DocumentChangeAction>> handler) => this.documentChangingHandlers.Add(handler, true);
 
-    public void l09e(EventHandler<i2D<DocumentChangeAction>> handler) => this.documentChangingHandlers.Remove(handler);
+    public void l09e(EventHandler<ValueEventArgs<DocumentChangeAction>> handler) => this.documentChangingHandlers.Remove(handler);
 
     public void F09N(EventHandler handler)
     {
@@ -283,7 +283,7 @@ namespace qoX
       }
     }
 
-    private Stream OpenSharedStream() => jvX.Nv3v().WClT();
+    private Stream OpenSharedStream() => AppHost.Services.WClT();
 
     /// <summary>
     /// Returns null both when no part exists and when the part is under 22 bytes. The caller cannot
@@ -317,7 +317,7 @@ namespace qoX
       {
         foreach (wzO package in packages)
         {
-          foreach (HwG entry in zgc.ITqD<HwG>(this.g09R().FseT(package.PackageId, default(Guid), null)))
+          foreach (ItemReference entry in zgc.ITqD<ItemReference>(this.g09R().FseT(package.PackageId, default(Guid), null)))
           {
             using (Stream source = this.g09R().Dset(entry))
             {
@@ -351,7 +351,7 @@ namespace qoX
             if (source != null)
             {
               string[] parts = fileInfo.Name.Replace(FxDB.bJku(313590), "").Split('~');
-              HwG entry = parts;
+              ItemReference entry = parts;
               using (Stream target = this.g09R().Create(entry))
               {
                 source.CopyTo(target);
@@ -362,9 +362,9 @@ namespace qoX
       }
     }
 
-    public FJB Q09P() => this.document;
+    public ProjectDocument Q09P() => this.document;
 
-    private void SetDocument(FJB value)
+    private void SetDocument(ProjectDocument value)
     {
       this.document = value;
     }
@@ -373,7 +373,7 @@ namespace qoX
     /// While a reader is active, events are held back for any action but FileLoad, and
     /// refreshPending records this. RaisePendingRefresh later sends a single Refresh pair.
     /// </summary>
-    public void B0dT(FJB newDocument, DocumentChangeAction action, bool value, bool apply = false)
+    public void B0dT(ProjectDocument newDocument, DocumentChangeAction action, bool value, bool apply = false)
     {
       lock (this.syncRoot)
       {
@@ -382,14 +382,14 @@ namespace qoX
         // one refresh.
         this.refreshPending = !notify;
         if (notify)
-          this.documentChangingHandlers.QTKX((object) this, new i2D<DocumentChangeAction>(action));
+          this.documentChangingHandlers.QTKX((object) this, new ValueEventArgs<DocumentChangeAction>(action));
         // The changing event fires before the document is swapped, and the changed event after.
         // Handlers therefore see the old document first and the new one second.
         this.SetDocument(newDocument);
         if (apply)
           this.g0dl(value);
         if (newDocument != null)
-          newDocument.WTzT(new Og1<qzn>(this.H09m));
+          newDocument.WTzT(new Callback<qzn>(this.H09m));
         if (notify)
           this.y08X(action);
       }
@@ -412,7 +412,7 @@ namespace qoX
       {
         if (!this.refreshPending)
           return;
-        this.documentChangingHandlers.QTKX((object) this, new i2D<DocumentChangeAction>(DocumentChangeAction.Refresh));
+        this.documentChangingHandlers.QTKX((object) this, new ValueEventArgs<DocumentChangeAction>(DocumentChangeAction.Refresh));
         this.y08X(DocumentChangeAction.Refresh);
         this.refreshPending = false;
       }

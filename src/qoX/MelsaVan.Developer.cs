@@ -21,7 +21,7 @@ namespace qoX {
                 Jr9.brh<System.Guid> referenceSet = new Jr9.brh<System.Guid>(referenceIds);
                 // Captured before any removal, so every id from targetIds can still be looked up
                 // after earlier removals in this loop.
-                System.Collections.Generic.Dictionary<System.Guid, iFk.KFN> nodes = wYP.wYl.r0Kv(target);
+                System.Collections.Generic.Dictionary<System.Guid, iFk.TreeMapNode> nodes = wYP.wYl.r0Kv(target);
                 Dop.Y9a.P9V placement;
                 System.Collections.Generic.List<System.Guid>.Enumerator enumerator = targetIds.GetEnumerator();
                 try {
@@ -47,11 +47,11 @@ namespace qoX {
                         System.Guid id = enumerator.Current;
                         // A node whose placement changed between baseline and reference is kept.
                         if ((Dop.Y9a.HasPlacementChanged(id, placement) == false)) {
-                            iFk.KFN node = nodes[id];
+                            iFk.TreeMapNode node = nodes[id];
                             // Items that do not resolve as folders get an extra im0x call on the
                             // document before the node itself is removed from the tree.
                             if (((((wYP.wYl)(target)).e01r(id) as CF1.MF5) == null))
-                                ((VJc.FJB)((object)(((pxsC.gxsT)(target)).Vmsi()))).im0x(id);
+                                ((VJc.ProjectDocument)((object)(((pxsC.gxsT)(target)).Vmsi()))).im0x(id);
                             ((wYP.wYl)(target)).a0Kw(node);
                             removed.Add(id);
                         }
@@ -70,18 +70,18 @@ namespace qoX {
             /// </summary>
             private static bool HasPlacementChanged(System.Guid id, object placement) {
                 Dop.Y9a.P9V map = ((Dop.Y9a.P9V)(placement));
-                System.Collections.Generic.Dictionary<System.Guid, iFk.KFN> firstNodes = map.Tvut();
-                System.Collections.Generic.Dictionary<System.Guid, iFk.KFN> secondNodes = map.uvuy();
-                System.Collections.Generic.Dictionary<iFk.KFN, System.Guid> firstIds = map.Svuv();
-                System.Collections.Generic.Dictionary<iFk.KFN, System.Guid> secondIds = map.yvuW();
-                iFk.KFN firstNode;
+                System.Collections.Generic.Dictionary<System.Guid, iFk.TreeMapNode> firstNodes = map.Tvut();
+                System.Collections.Generic.Dictionary<System.Guid, iFk.TreeMapNode> secondNodes = map.uvuy();
+                System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid> firstIds = map.Svuv();
+                System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid> secondIds = map.yvuW();
+                iFk.TreeMapNode firstNode;
                 if ((secondNodes.ContainsKey(id) == false))
                     return true;
                 if ((firstNodes.TryGetValue(id, out firstNode) == false))
                     return true;
-                iFk.KFN secondNode = secondNodes[id];
-                iFk.KFN firstParent = firstNode.ParentNode;
-                iFk.KFN secondParent = secondNode.ParentNode;
+                iFk.TreeMapNode secondNode = secondNodes[id];
+                iFk.TreeMapNode firstParent = firstNode.ParentNode;
+                iFk.TreeMapNode secondParent = secondNode.ParentNode;
                 // A root parent on one side and a non-root parent on the other counts as a move.
                 if ((firstParent.f0OV() != secondParent.f0OV()))
                     return true;
@@ -99,7 +99,7 @@ namespace qoX {
                 // that still exists on the first side but sits after the node there means the
                 // relative order changed. Siblings missing from the first side are ignored.
                 for (int index = (secondIndex - 1); (index >= 0); index = (index - 1)) {
-                    iFk.KFN sibling;
+                    iFk.TreeMapNode sibling;
                     System.Guid siblingId = secondIds[secondParent.Children[index]];
                     if ((firstNodes.TryGetValue(siblingId, out sibling) 
                                 && (firstIndex < sibling.IndexInParent)))
@@ -114,12 +114,12 @@ namespace qoX {
             /// overwritten. Items missing from source or baseline are skipped.
             /// </summary>
             private System.Collections.Generic.List<System.Guid> MergeRenames(wYP.wYl source, wYP.wYl target, wYP.wYl baseline) {
-                System.Collections.Generic.Dictionary<iFk.KFN, System.Guid> nodeIds = wYP.wYl.e0Ks(target);
+                System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid> nodeIds = wYP.wYl.e0Ks(target);
                 System.Collections.Generic.List<System.Guid> renamed = new System.Collections.Generic.List<System.Guid>();
-                VJc.FJB sourceDoc = ((VJc.FJB)((object)(source.uCEn())));
-                VJc.FJB targetDoc = ((VJc.FJB)((object)(target.uCEn())));
-                VJc.FJB baselineDoc = ((VJc.FJB)((object)(baseline.uCEn())));
-                System.Collections.Generic.Dictionary<iFk.KFN, System.Guid>.ValueCollection.Enumerator enumerator = nodeIds.Values.GetEnumerator();
+                VJc.ProjectDocument sourceDoc = ((VJc.ProjectDocument)((object)(source.uCEn())));
+                VJc.ProjectDocument targetDoc = ((VJc.ProjectDocument)((object)(target.uCEn())));
+                VJc.ProjectDocument baselineDoc = ((VJc.ProjectDocument)((object)(baseline.uCEn())));
+                System.Collections.Generic.Dictionary<iFk.TreeMapNode, System.Guid>.ValueCollection.Enumerator enumerator = nodeIds.Values.GetEnumerator();
                 try {
                     while (enumerator.MoveNext()) {
                         System.Guid id = enumerator.Current;
@@ -172,18 +172,18 @@ namespace qoX {
             /// falling back to the target root once the source root is reached. Because the loop
             /// stops at the root, it always returns a node.
             /// </summary>
-            private static iFk.KFN FindMatchingAncestor(object source, object target, object node) {
-                iFk.KFN match = null;
-                iFk.KFN ancestor = ((iFk.KFN)(node)).ParentNode;
+            private static iFk.TreeMapNode FindMatchingAncestor(object source, object target, object node) {
+                iFk.TreeMapNode match = null;
+                iFk.TreeMapNode ancestor = ((iFk.TreeMapNode)(node)).ParentNode;
                 while ((match == null)) {
                     if (ancestor.f0OV())
                         return ((wYP.wYl)(target)).Tree;
                     // Only the direct children returned by A0O6 on the target root are searched,
                     // not the whole tree.
                     System.Guid ancestorId = ((wYP.wYl)(source)).SCay(ancestor);
-                    iFk.KFN[] candidates = ((wYP.wYl)(target)).Tree.A0O6();
+                    iFk.TreeMapNode[] candidates = ((wYP.wYl)(target)).Tree.A0O6();
                     for (int index = 0; (index < candidates.Length); index = (index + 1)) {
-                        iFk.KFN candidate = candidates[index];
+                        iFk.TreeMapNode candidate = candidates[index];
                         if (((candidate.f0OV() == false) 
                                     && (((wYP.wYl)(target)).SCay(candidate) == ancestorId))) {
                             match = candidate;
@@ -201,14 +201,14 @@ namespace qoX {
             /// reports changes. It is then reloaded, but that reloaded copy is not used further
             /// here.
             /// </summary>
-            private OBr.ABI MergeDocuments(System.Collections.Generic.IEnumerable<System.Guid> ids) {
-                OBr.ABI result = new OBr.ABI();
+            private OBr.ChangeSet MergeDocuments(System.Collections.Generic.IEnumerable<System.Guid> ids) {
+                OBr.ChangeSet result = new OBr.ChangeSet();
                 System.Collections.Generic.List<System.Guid> copied = new System.Collections.Generic.List<System.Guid>();
                 string[] savedPath = IvBQ.Path;
                 string[] basePath = LvBK.Path;
-                VJc.FJB current = hvBP.Q09P();
-                VJc.FJB baseline = LoadDesignDocFromPath(basePath, ivWS());
-                VJc.FJB saved = LoadDesignDocFromPath(savedPath, ivWS());
+                VJc.ProjectDocument current = hvBP.Q09P();
+                VJc.ProjectDocument baseline = LoadDesignDocFromPath(basePath, ivWS());
+                VJc.ProjectDocument saved = LoadDesignDocFromPath(savedPath, ivWS());
                 result.p0Vs(ovm6(baseline, current, saved));
                 System.Collections.Generic.IEnumerable<System.Guid> selected = new System.Collections.Generic.List<System.Guid>(hvms(new System.Collections.Generic.List<System.Guid>(ids)));
 
@@ -332,22 +332,22 @@ namespace qoX {
             /// source but still in target are removed. Any change sets a0Fb on result.
             /// </summary>
             private static void MergeRulerGuides(object result, object target, object baseline, object source) {
-                BYW.WYD baselineGuides = ((VJc.FJB)(baseline)).BTzv();
-                BYW.WYD sourceGuides = ((VJc.FJB)(source)).BTzv();
-                BYW.WYD targetGuides = ((VJc.FJB)(target)).BTzv();
-                System.Collections.Generic.List<rYS.aYM> added = new System.Collections.Generic.List<rYS.aYM>();
-                System.Collections.Generic.IEnumerator<TYi.YYy> guides = KYb.jYR.Regular(sourceGuides.X01O()).GetEnumerator();
+                BYW.RulerGuideSpecification baselineGuides = ((VJc.ProjectDocument)(baseline)).BTzv();
+                BYW.RulerGuideSpecification sourceGuides = ((VJc.ProjectDocument)(source)).BTzv();
+                BYW.RulerGuideSpecification targetGuides = ((VJc.ProjectDocument)(target)).BTzv();
+                System.Collections.Generic.List<rYS.RulerGuideInfo> added = new System.Collections.Generic.List<rYS.RulerGuideInfo>();
+                System.Collections.Generic.IEnumerator<TYi.RulerGuide> guides = KYb.jYR.Regular(sourceGuides.X01O()).GetEnumerator();
                 try {
                     while (guides.MoveNext()) {
-                        TYi.YYy guide = guides.Current;
+                        TYi.RulerGuide guide = guides.Current;
                         if ((targetGuides.N01W(guide.RulerGuideId) == true)) {
                             if ((baselineGuides.N01W(guide.RulerGuideId) == true)) {
-                                TYi.YYy baselineGuide = baselineGuides.n01B(guide.RulerGuideId);
+                                TYi.RulerGuide baselineGuide = baselineGuides.n01B(guide.RulerGuideId);
                                 // A value edited only in target is kept when source still matches
                                 // baseline.
                                 if ((guide.Value != baselineGuide.Value)) {
                                     targetGuides.n01B(guide.RulerGuideId).Value = guide.Value;
-                                    ((OBr.ABI)(result)).a0Fb(true);
+                                    ((OBr.ChangeSet)(result)).a0Fb(true);
                                 }
                             }
                         }
@@ -358,7 +358,7 @@ namespace qoX {
                             // value or it is new; otherwise the deletion in target stands.
                             if (((baselineGuides.N01W(guide.RulerGuideId) == false) 
                                         || (baselineGuides.n01B(guide.RulerGuideId).Value != guide.Value)))
-                                added.Add(new rYS.aYM(guide.RulerGuideId, viewSet, view, guide.Orientation, guide.Value, guide.Locked, true));
+                                added.Add(new rYS.RulerGuideInfo(guide.RulerGuideId, viewSet, view, guide.Orientation, guide.Value, guide.Locked, true));
                         }
                     }
                 }
@@ -369,14 +369,14 @@ namespace qoX {
                 }
                 if ((added.Count > 0)) {
                     targetGuides.i01y(added);
-                    ((OBr.ABI)(result)).a0Fb(true);
+                    ((OBr.ChangeSet)(result)).a0Fb(true);
                 }
-                System.Collections.Generic.List<TYi.YYy> removed = new System.Collections.Generic.List<TYi.YYy>();
+                System.Collections.Generic.List<TYi.RulerGuide> removed = new System.Collections.Generic.List<TYi.RulerGuide>();
                 // Only baseline guides passing E01t are checked for removal.
-                guides = Wgh.zgc.aTu2<TYi.YYy>(baselineGuides.X01O(), new YgM.igb<TYi.YYy, bool>(baselineGuides.E01t)).GetEnumerator();
+                guides = Wgh.zgc.aTu2<TYi.RulerGuide>(baselineGuides.X01O(), new YgM.igb<TYi.RulerGuide, bool>(baselineGuides.E01t)).GetEnumerator();
                 try {
                     while (guides.MoveNext()) {
-                        TYi.YYy guide = guides.Current;
+                        TYi.RulerGuide guide = guides.Current;
                         if (((sourceGuides.N01W(guide.RulerGuideId) == false) 
                                     && (targetGuides.N01W(guide.RulerGuideId) == true)))
                             removed.Add(targetGuides.n01B(guide.RulerGuideId));
@@ -391,7 +391,7 @@ namespace qoX {
                 // changed while it is being walked.
                 if ((removed.Count > 0)) {
                     targetGuides.v01v(removed);
-                    ((OBr.ABI)(result)).a0Fb(true);
+                    ((OBr.ChangeSet)(result)).a0Fb(true);
                 }
             }
 
@@ -399,7 +399,7 @@ namespace qoX {
             /// If current's view sets differ from baseline's by CspY, saved's set is replaced with
             /// current's sets, mapped through jeu against saved. Otherwise saved is left as is.
             /// </summary>
-            private void UpdateAdaptiveViewSets(OBr.ABI result, wxsG.ixs8 current, wxsG.ixs8 baseline, wxsG.ixs8 saved) {
+            private void UpdateAdaptiveViewSets(OBr.ChangeSet result, wxsG.ixs8 current, wxsG.ixs8 baseline, wxsG.ixs8 saved) {
                 Dop.Y9a.apg closure = new Dop.Y9a.apg();
                 closure.dDocTemp = saved;
                 result.K0Fo(this.IsModified<gmu.Cmq>(Wgh.zgc.ITqD<gmu.Cmq>(current.AdaptiveViewSets), Wgh.zgc.ITqD<gmu.Cmq>(baseline.AdaptiveViewSets), new bgW.igS<gmu.Cmq, gmu.Cmq, bool>(gmu.Cmq.CspY)));

@@ -4,10 +4,10 @@ using gxAW;
 using gxqi;
 using norratra;
 using nfA;
-using nvU;
+using AppRuntime;
 using nxAg;
 using rvy;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using bxAi;
 
 namespace qq4
@@ -65,7 +65,7 @@ namespace qq4
 
 		public void Show(vxqL location)
 		{
-			nvU.jvX.Nv3v().xCti(this.wtqC(), location, null);
+			AppRuntime.AppHost.Services.xCti(this.wtqC(), location, null);
 		}
 
 		/// <summary>

@@ -13,17 +13,17 @@ namespace qqFq
         private bool _isLayerPushed;
         private bool _endDrawOnDispose;
         private float _opacity;
-        private List<QA5e.pA5n> _clipBoundingRect;
+        private List<global::Geometry.Rect> _clipBoundingRect;
         private Matrix3x2 _transform;
-        public static readonly QA5e.pA5n qqsM;
+        public static readonly global::Geometry.Rect qqsM;
         private bool _isPixelSnappingEnabled;
-        private QA5e.pA5n? _renderBounds;
+        private global::Geometry.Rect? _renderBounds;
         private bool _limitLayerBounds;
         private bool _isPageLayerPushed;
         private bool _isEffectPushed;
         private double _pageLayerOpacity;
         private yAZN.mAZg _colorTransform;
-        public static QA5e.pA5n Rqsj;
+        public static global::Geometry.Rect Rqsj;
         private ShadowLayer _shadowLayer;
         private List<BqfK> _layers;
 
@@ -86,20 +86,20 @@ namespace qqFq
         /// The clip list is copied at construction, and opacity, transforms and the layer stack
         /// start from neutral values.
         /// </summary>
-        public CqFM(DeviceContext deviceContext, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeight, IEnumerable<QA5e.pA5n> clipBoundingRect = null, QA5e.pA5n? renderBounds = null, bool endDrawOnDispose = true, bool limitLayerBounds = false)
+        public CqFM(DeviceContext deviceContext, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeight, IEnumerable<global::Geometry.Rect> clipBoundingRect = null, global::Geometry.Rect? renderBounds = null, bool endDrawOnDispose = true, bool limitLayerBounds = false)
         {
             _opacity = 1f;
             _transform = Matrix3x2.Identity;
             _pageLayerOpacity = 1.0;
             _layers = new List<BqfK>();
-            List<QA5e.pA5n> list;
+            List<global::Geometry.Rect> list;
             if (clipBoundingRect == null)
             {
                 list = null;
             }
             else
             {
-                list = eVaz.mVap.lVD1<QA5e.pA5n>(clipBoundingRect);
+                list = eVaz.mVap.lVD1<global::Geometry.Rect>(clipBoundingRect);
             }
             _clipBoundingRect = list;
             Xqsr(renderBounds);
@@ -109,12 +109,12 @@ namespace qqFq
             _limitLayerBounds = limitLayerBounds;
         }
 
-        public QA5e.pA5n? eqsx()
+        public global::Geometry.Rect? eqsx()
         {
             return _renderBounds;
         }
 
-        public void Xqsr(QA5e.pA5n? value)
+        public void Xqsr(global::Geometry.Rect? value)
         {
             _renderBounds = value;
         }
@@ -124,13 +124,13 @@ namespace qqFq
         /// when none are set, are intersected with each layer's bounds mapped to device space, and
         /// the result is mapped back through the inverse of the current transform.
         /// </summary>
-        public QA5e.pA5n dFgj()
+        public global::Geometry.Rect dFgj()
         {
-            QA5e.pA5n? renderBounds = eqsx();
-            QA5e.pA5n bounds = renderBounds.HasValue ? renderBounds.GetValueOrDefault() : qqsM;
+            global::Geometry.Rect? renderBounds = eqsx();
+            global::Geometry.Rect bounds = renderBounds.HasValue ? renderBounds.GetValueOrDefault() : qqsM;
             foreach (BqfK layer in _layers)
             {
-                QA5e.pA5n layerBounds = layer.Kqf2();
+                global::Geometry.Rect layerBounds = layer.Kqf2();
                 // Layer bounds are recorded without the transform in force at push time, so that
                 // transform is applied here before intersecting.
                 if (!layer.gqvx().IsIdentity)
@@ -142,16 +142,16 @@ namespace qqFq
             return wqsY.aqsB.qqs5(Matrix3x2.Invert((Matrix3x2)JqFu().Transform), bounds);
         }
 
-        public IEnumerable<QA5e.pA5n> KFgb()
+        public IEnumerable<global::Geometry.Rect> KFgb()
         {
             if (_clipBoundingRect == null)
             {
-                return eVaz.mVap.yVDZ<QA5e.pA5n>(dFgj());
+                return eVaz.mVap.yVDZ<global::Geometry.Rect>(dFgj());
             }
             // Clip rectangles are stored in device space; the inverse transform maps them into the
             // caller's current space.
             Matrix3x2 inverseTransform = Matrix3x2.Invert((Matrix3x2)JqFu().Transform);
-            return eVaz.mVap.Select<QA5e.pA5n, QA5e.pA5n>(_clipBoundingRect, new LVaf.gVah<QA5e.pA5n, QA5e.pA5n>(rect => wqsY.aqsB.qqs5(inverseTransform, rect)));
+            return eVaz.mVap.Select<global::Geometry.Rect, global::Geometry.Rect>(_clipBoundingRect, new LVaf.gVah<global::Geometry.Rect, global::Geometry.Rect>(rect => wqsY.aqsB.qqs5(inverseTransform, rect)));
         }
 
         /// <summary>
@@ -212,13 +212,13 @@ namespace qqFq
             _pageLayerOpacity = value;
         }
 
-        public void bFgz(QA5e.pA5n overrideBounds = default)
+        public void bFgz(global::Geometry.Rect overrideBounds = default)
         {
             // A zero-height or zero-width override means no bounds were given, so a 2000 x 2000
             // square centred on the origin is used instead.
             if (tVuE.XVuG.cVuv(overrideBounds.Height, 1e-05) || tVuE.XVuG.cVuv(overrideBounds.Width, 1e-05))
             {
-                overrideBounds = new QA5e.pA5n(new xAPw.dAPE(-1000d, -1000d), 2000d, 2000d);
+                overrideBounds = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(-1000d, -1000d), 2000d, 2000d);
             }
             // The bounds are normalised before this early return, but nothing else happens while
             // an effect is pushed.
@@ -232,11 +232,11 @@ namespace qqFq
             double inverseScale = 1d / scale;
             // The area is the override bounds intersected with the visible bounds grown for blur
             // and offset, plus a 5-unit margin on each side so blur edges are not cut.
-            QA5e.pA5n rect = overrideBounds.Intersection(_shadowLayer.ExpandForShadow(dFgj())) + 5d;
-            QA5e.pA5n clipBounds = rect.WA5K(false);
+            global::Geometry.Rect rect = overrideBounds.Intersection(_shadowLayer.ExpandForShadow(dFgj())) + 5d;
+            global::Geometry.Rect clipBounds = rect.WA5K(false);
             // Only the size is multiplied by the device scale; the location stays in page units
             // because the shadow target's own transform applies the scale later.
-            clipBounds = new QA5e.pA5n(clipBounds.Location, clipBounds.Size * scale);
+            clipBounds = new global::Geometry.Rect(clipBounds.Location, clipBounds.Size * scale);
             // The new transform scales by 1/scale about the clip origin, so page drawing lands in
             // a target that was enlarged by scale. With scale 2 and origin (10,20), point (10,20)
             // stays fixed and (110,20) maps to (60,20).
@@ -314,7 +314,7 @@ namespace qqFq
             SetDeviceContext(null);
         }
 
-        public void aFgW(KAvz.MAvp pen, QA5e.pA5n rectangle)
+        public void aFgW(KAvz.MAvp pen, global::Geometry.Rect rectangle)
         {
             Brush brush = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out JVKG.kVK3? brushTransform);
             try
@@ -357,9 +357,9 @@ namespace qqFq
             _colorTransform = value;
         }
 
-        public void bFg8(EAkj.xAkT img, xAPw.dAPE location)
+        public void bFg8(EAkj.xAkT img, global::Quaratia.Geometry.Vector2D location)
         {
-            bFg8(img, new QA5e.pA5n(location, img.Size), 1.0);
+            bFg8(img, new global::Geometry.Rect(location, img.Size), 1.0);
         }
 
         /// <summary>
@@ -393,7 +393,7 @@ namespace qqFq
             return matrix;
         }
 
-        public void bFg8(EAkj.xAkT img, QA5e.pA5n rect, double[][] colorMatrix)
+        public void bFg8(EAkj.xAkT img, global::Geometry.Rect rect, double[][] colorMatrix)
         {
             dqHE.aqHG image = (dqHE.aqHG)(object)img;
             Effect colorMatrixEffect = CreateColorMatrixEffect(colorMatrix);
@@ -421,7 +421,7 @@ namespace qqFq
                 Effect effect = CreateScaleEffect(rect.Size, image.Size * image.uqHJ(), out float xScale, out float yScale);
                 try
                 {
-                    DrawScaledImage(image, new QA5e.pA5n(xAPw.dAPE.HA5T, img.Size), xScale, yScale, wqsY.aqsB.TqsD(rect.Location), effect, colorMatrixEffect);
+                    DrawScaledImage(image, new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, img.Size), xScale, yScale, wqsY.aqsB.TqsD(rect.Location), effect, colorMatrixEffect);
                 }
                 finally
                 {
@@ -440,7 +440,7 @@ namespace qqFq
             }
         }
 
-        public void bFg8(EAkj.xAkT img, QA5e.pA5n rect, double scale)
+        public void bFg8(EAkj.xAkT img, global::Geometry.Rect rect, double scale)
         {
             if (VUyP.qUy6.UU1c(this, img, rect, scale, (KABK.fABu?)null))
             {
@@ -458,7 +458,7 @@ namespace qqFq
                 bFg8(img, rect, colorMatrix);
                 return;
             }
-            YVS5.dVSP release = AcquireBitmap(image, new lMNp.XMN2?(rect.Size * image.pqTr()), out Bitmap cached);
+            YVS5.dVSP release = AcquireBitmap(image, new global::Geometry.Size2D?(rect.Size * image.pqTr()), out Bitmap cached);
             try
             {
                 ((RenderTarget)JqFu()).DrawBitmap(cached, wqsY.aqsB.yqse(rect), (float)scale, BitmapInterpolationMode.Linear);
@@ -472,7 +472,7 @@ namespace qqFq
             }
         }
 
-        private YVS5.dVSP AcquireBitmap(dqHE.aqHG image, lMNp.XMN2? size, out Bitmap bitmap)
+        private YVS5.dVSP AcquireBitmap(dqHE.aqHG image, global::Geometry.Size2D? size, out Bitmap bitmap)
         {
             // Bitmaps are created on the effect context so they match the device the effects and
             // composite run on.
@@ -489,15 +489,15 @@ namespace qqFq
             }), null);
         }
 
-        public void bFg8(EAkj.xAkT img, QA5e.pA5n rect)
+        public void bFg8(EAkj.xAkT img, global::Geometry.Rect rect)
         {
             bFg8(img, rect, 1.0);
         }
 
-        public void bFg8(EAkj.xAkT img, QA5e.pA5n rect, QA5e.pA5n croppingRect, double[][] colorMatrix = null)
+        public void bFg8(EAkj.xAkT img, global::Geometry.Rect rect, global::Geometry.Rect croppingRect, double[][] colorMatrix = null)
         {
             dqHE.aqHG image = (dqHE.aqHG)(object)img;
-            QA5e.pA5n source = image.PqHo(croppingRect);
+            global::Geometry.Rect source = image.PqHo(croppingRect);
             if (zFgn() != null && !zFgn().JAZ1())
             {
                 colorMatrix = zFgn().xAZI();
@@ -527,14 +527,14 @@ namespace qqFq
         /// with rect.Left 100, src.Left 20 and scale 2, the position is 60, and the crop starting
         /// at 40 then lands at 100. Rounding snaps the result to whole pixels.
         /// </summary>
-        private static RawVector2 GetDrawPosition(QA5e.pA5n rect, QA5e.pA5n src, float x, float y)
+        private static RawVector2 GetDrawPosition(global::Geometry.Rect rect, global::Geometry.Rect src, float x, float y)
         {
             return new RawVector2((float)Math.Round(rect.Left - src.Left * x), (float)Math.Round(rect.Top - src.Top * y));
         }
 
-        private void DrawCroppedImage(dqHE.aqHG image, QA5e.pA5n rect, QA5e.pA5n croppingRect, double[][] colorMatrix)
+        private void DrawCroppedImage(dqHE.aqHG image, global::Geometry.Rect rect, global::Geometry.Rect croppingRect, double[][] colorMatrix)
         {
-            QA5e.pA5n source = image.PqHo(croppingRect);
+            global::Geometry.Rect source = image.PqHo(croppingRect);
             Effect composition = CreateScaleEffect(rect.Size, source.Size, out float xScale, out float yScale);
             try
             {
@@ -577,20 +577,20 @@ namespace qqFq
             }
         }
 
-        private void DrawScaledImage(dqHE.aqHG image, QA5e.pA5n source, float xScale, float yScale, RawVector2 position, Effect composition, Effect effects)
+        private void DrawScaledImage(dqHE.aqHG image, global::Geometry.Rect source, float xScale, float yScale, RawVector2 position, Effect composition, Effect effects)
         {
             // The crop rectangle is given in scaled space, because it follows the scale effect in
             // the chain.
-            QA5e.pA5n scaled = new QA5e.pA5n(source.X * xScale, source.Y * yScale, source.Width * xScale, source.Height * yScale);
+            global::Geometry.Rect scaled = new global::Geometry.Rect(source.X * xScale, source.Y * yScale, source.Width * xScale, source.Height * yScale);
             Effect crop = CreateCropEffect(scaled.WA5K(false));
             try
             {
-                lMNp.XMN2? size;
+                global::Geometry.Size2D? size;
                 // A target size is requested only when the source covers the whole image; partial
                 // sources use the bitmap at its natural size.
                 if (source.Size == image.Size)
                 {
-                    size = new lMNp.XMN2?(source.Size);
+                    size = new global::Geometry.Size2D?(source.Size);
                 }
                 else
                 {
@@ -641,7 +641,7 @@ namespace qqFq
             JqFu().DrawImage(effects[last], position, InterpolationMode.Linear, CompositeMode.SourceOver);
         }
 
-        private void DrawThroughShadow(Bitmap image, RawVector2 position, lMNp.XMN2 size, Effect effect)
+        private void DrawThroughShadow(Bitmap image, RawVector2 position, global::Geometry.Size2D size, Effect effect)
         {
             _shadowLayer.ApplyEffect(effect);
             RawRectangleF rect = new RawRectangleF(position.X, position.Y, position.X + (float)size.Width, position.Y + (float)size.Height);
@@ -650,7 +650,7 @@ namespace qqFq
 
         public void bFg8(EAkj.xAkT img, double top, double left, double height, double width)
         {
-            bFg8(img, new QA5e.pA5n(top, left, height, width), 1.0);
+            bFg8(img, new global::Geometry.Rect(top, left, height, width), 1.0);
         }
 
         private DeviceContext GetEffectContext()
@@ -665,7 +665,7 @@ namespace qqFq
             return JqFu();
         }
 
-        private Effect CreateScaleEffect(lMNp.XMN2 imageSize, lMNp.XMN2 compositionSize, out float xScale, out float yScale)
+        private Effect CreateScaleEffect(global::Geometry.Size2D imageSize, global::Geometry.Size2D compositionSize, out float xScale, out float yScale)
         {
             Effect effect = new Effect(GetEffectContext(), Effect.AffineTransform2D);
             // The scale is the ratio of target size to source size. Drawing a 50 x 40 source into
@@ -684,7 +684,7 @@ namespace qqFq
             return effect;
         }
 
-        private Effect CreateCropEffect(QA5e.pA5n rect)
+        private Effect CreateCropEffect(global::Geometry.Rect rect)
         {
             Effect effect = new Effect(GetEffectContext(), Effect.Crop);
             effect.SetValue(0, wqsY.aqsB.yqse(rect));
@@ -695,9 +695,9 @@ namespace qqFq
         /// The geometries are filled into an offscreen target the size of clipBounds, dilated by
         /// the spread, blurred, and drawn onto the current context at the clip origin.
         /// </summary>
-        public void bFgJ(QA5e.pA5n clipBounds, List<AAfl.fAfK> geometries, double spread, KA2I.bA2V shadow)
+        public void bFgJ(global::Geometry.Rect clipBounds, List<AAfl.ShapePath> geometries, double spread, KA2I.bA2V shadow)
         {
-            oABs.RABF solidColorBrush = new oABs.RABF(shadow.Color);
+            oABs.ColorBrush solidColorBrush = new oABs.ColorBrush(shadow.Color);
             SpreadLayer spreadLayer = new SpreadLayer();
             spreadLayer.Configure(spread, shadow.BlurRadius);
             spreadLayer.ParentContext = JqFu();
@@ -754,10 +754,10 @@ namespace qqFq
 
         public void GFgX(KAvz.MAvp pen, double x1, double y1, double x2, double y2)
         {
-            GFgX(pen, new xAPw.dAPE(x1, y1), new xAPw.dAPE(x2, y2));
+            GFgX(pen, new global::Quaratia.Geometry.Vector2D(x1, y1), new global::Quaratia.Geometry.Vector2D(x2, y2));
         }
 
-        public void sqFE(KAvz.MAvp pen, KABK.fABu color, List<AAfl.fAfK> geometries)
+        public void sqFE(KAvz.MAvp pen, KABK.fABu color, List<AAfl.ShapePath> geometries)
         {
         }
 
@@ -778,7 +778,7 @@ namespace qqFq
             return originalTransform;
         }
 
-        public void CFgS(KAvz.MAvp pen, List<AAfl.fAfK> geometries)
+        public void CFgS(KAvz.MAvp pen, List<AAfl.ShapePath> geometries)
         {
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
             try
@@ -827,20 +827,20 @@ namespace qqFq
             }
         }
 
-        public void nFgu(KAvz.MAvp pen, AAfl.fAfK geometry)
+        public void nFgu(KAvz.MAvp pen, AAfl.ShapePath geometry)
         {
-            CFgS(pen, eVaz.mVap.yVDZ<AAfl.fAfK>(geometry));
+            CFgS(pen, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry));
         }
 
-        public void tFgK(KAvz.MAvp pen, QA5e.pA5n rect)
+        public void tFgK(KAvz.MAvp pen, global::Geometry.Rect rect)
         {
             DrawRectangleOutline(pen, wqsY.aqsB.yqse(rect));
         }
 
         private void DrawRectangleOutline(KAvz.MAvp pen, RawRectangleF rawRect)
         {
-            AAfl.fAfK geometry = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
-            geometry.XAvW(new BAW8.OAW4(pen.Width));
+            AAfl.ShapePath geometry = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
+            geometry.XAvW(new BAW8.BoundingBox(pen.Width));
             geometry.qAvM((NA5v.GA5f)wqsY.aqsB.AqsZ(rawRect));
             geometry.sAvI();
             nFgu(pen, geometry);
@@ -856,12 +856,12 @@ namespace qqFq
             DrawRectangleOutline(pen, new RawRectangleF((float)top, (float)left, (float)(top + width), (float)(left + height)));
         }
 
-        public void PFgp(string text, qAoa.nAol font, uABq.bABM brush, QA5e.pA5n rect)
+        public void PFgp(string text, qAoa.nAol font, uABq.BrushBase brush, global::Geometry.Rect rect)
         {
             PFgp(text, font, brush, rect, EAnD.cAn7.Default);
         }
 
-        public void PFgp(string text, qAoa.nAol font, uABq.bABM brush, QA5e.pA5n rect, EAnD.cAn7 info)
+        public void PFgp(string text, qAoa.nAol font, uABq.BrushBase brush, global::Geometry.Rect rect, EAnD.cAn7 info)
         {
             // A width of 10000 stands in for "unbounded" when the given width is not positive, or
             // when untrimmed near-aligned text needs no box edge.
@@ -884,7 +884,7 @@ namespace qqFq
             {
                 wordWrapping = Quaratia.Platform.AxWordWrapping.WrapWithOverflow;
             }
-            new QqB5.gqBP(new T1Db.L1Dj(text, font, brush.Color, info.HorizontalAlignment, wordWrapping, info.Trimming), pqFa()).BLk5(this, rect, info.VerticalAlignment, trimmed, info.Trimming);
+            new QqB5.gqBP(new T1Db.CompositeTextSpan(text, font, brush.Color, info.HorizontalAlignment, wordWrapping, info.Trimming), pqFa()).BLk5(this, rect, info.VerticalAlignment, trimmed, info.Trimming);
         }
 
         public void OFNx()
@@ -908,7 +908,7 @@ namespace qqFq
             _shadowLayer.Active = false;
         }
 
-        public void LFgl(uABq.bABM brush, QA5e.pA5n rectangle)
+        public void LFgl(uABq.BrushBase brush, global::Geometry.Rect rectangle)
         {
             Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out JVKG.kVK3? brushTransform);
             try
@@ -928,7 +928,7 @@ namespace qqFq
             }
         }
 
-        public void YFga(uABq.bABM brush, List<AAfl.fAfK> geometries)
+        public void YFga(uABq.BrushBase brush, List<AAfl.ShapePath> geometries)
         {
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
             try
@@ -961,12 +961,12 @@ namespace qqFq
             }
         }
 
-        public void QFgk(uABq.bABM brush, AAfl.fAfK geometry)
+        public void QFgk(uABq.BrushBase brush, AAfl.ShapePath geometry)
         {
-            YFga(brush, eVaz.mVap.yVDZ<AAfl.fAfK>(geometry));
+            YFga(brush, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry));
         }
 
-        public void aFg7(uABq.bABM brush, QA5e.pA5n rectangle)
+        public void aFg7(uABq.BrushBase brush, global::Geometry.Rect rectangle)
         {
             Brush sqFP = wqsY.aqsB.qqsa(brush, JqFu(), out JVKG.kVK3? brushTransform);
             try
@@ -975,14 +975,14 @@ namespace qqFq
                 {
                     // A rectangle with a transformed brush is drawn as a four-corner polygon so it
                     // can go through FillWithBrushTransform.
-                    AAfl.fAfK geometry = AAfl.fAfK.UAf6(new xAPw.dAPE[]
+                    AAfl.ShapePath geometry = AAfl.ShapePath.UAf6(new global::Quaratia.Geometry.Vector2D[]
                     {
                         rectangle.rFN8(),
                         rectangle.lFNJ(),
                         rectangle.WFNp(),
                         rectangle.SFN2()
                     });
-                    FillWithBrushTransform(brushTransform.Value, eVaz.mVap.yVDZ<AAfl.fAfK>(geometry), sqFP);
+                    FillWithBrushTransform(brushTransform.Value, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry), sqFP);
                     return;
                 }
                 JqFu().FillRectangle(wqsY.aqsB.yqse(rectangle), sqFP);
@@ -996,7 +996,7 @@ namespace qqFq
             }
         }
 
-        public void fFgD(uABq.bABM brush, params QA5e.pA5n[] rects)
+        public void fFgD(uABq.BrushBase brush, params global::Geometry.Rect[] rects)
         {
             for (int i = 0; i < rects.Length; i++)
             {
@@ -1004,7 +1004,7 @@ namespace qqFq
             }
         }
 
-        private void FillWithBrushTransform(JVKG.kVK3 transform, IEnumerable<AAfl.fAfK> geometries, Brush brush)
+        private void FillWithBrushTransform(JVKG.kVK3 transform, IEnumerable<AAfl.ShapePath> geometries, Brush brush)
         {
             RawMatrix3x2 originalTransform = ApplyBrushTransform(transform, out JVKG.kVK3 inverse);
             PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
@@ -1023,14 +1023,14 @@ namespace qqFq
             JqFu().Transform = originalTransform;
         }
 
-        public void aFg7(uABq.bABM b, double top, double left, double height, double width)
+        public void aFg7(uABq.BrushBase b, double top, double left, double height, double width)
         {
-            aFg7(b, new QA5e.pA5n(top, left, height, width));
+            aFg7(b, new global::Geometry.Rect(top, left, height, width));
         }
 
-        public void aFg7(uABq.bABM b, int top, int left, int height, int width)
+        public void aFg7(uABq.BrushBase b, int top, int left, int height, int width)
         {
-            aFg7(b, new QA5e.pA5n((double)top, (double)left, (double)height, (double)width));
+            aFg7(b, new global::Geometry.Rect((double)top, (double)left, (double)height, (double)width));
         }
 
         /// <summary>
@@ -1039,13 +1039,13 @@ namespace qqFq
         /// it once. For example, bounds (0,0,100,50) with blur 4 and offsetX -2 give X = -8 and
         /// width 114.
         /// </summary>
-        public QA5e.pA5n AFNr(QA5e.pA5n bounds, KA2I.bA2V shadow)
+        public global::Geometry.Rect AFNr(global::Geometry.Rect bounds, KA2I.bA2V shadow)
         {
-            QA5e.pA5n result = bounds;
+            global::Geometry.Rect result = bounds;
             // Empty bounds are reset to a zero rectangle at the origin before expanding.
             if (result.IsEmpty(false))
             {
-                result = default(QA5e.pA5n);
+                result = default(global::Geometry.Rect);
             }
             result.X = result.X - shadow.BlurRadius;
             result.Y = result.Y - shadow.BlurRadius;
@@ -1076,9 +1076,9 @@ namespace qqFq
         /// Only the size is measured. The colour is irrelevant here, and wrapping is always on,
         /// bounded by maxWidth (65000 by default).
         /// </summary>
-        public lMNp.XMN2 dFNg(string text, qAoa.nAol font, double maxWidth = 65000.0, bool allowMultiline = true)
+        public global::Geometry.Size2D dFNg(string text, qAoa.nAol font, double maxWidth = 65000.0, bool allowMultiline = true)
         {
-            return new QqB5.gqBP(new T1Db.L1Dj(text, font, KABK.fABu.Black, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming.None), pqFa()).RLk4(maxWidth, true).Size;
+            return new QqB5.gqBP(new T1Db.CompositeTextSpan(text, font, KABK.fABu.Black, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxWordWrapping.Wrap, Quaratia.Platform.AxStringTrimming.None), pqFa()).RLk4(maxWidth, true).Size;
         }
 
         /// <summary>
@@ -1125,7 +1125,7 @@ namespace qqFq
             return result;
         }
 
-        public void OqFh(QA5e.pA5n rect, Quaratia.Platform.Drawing.CombineMode mode)
+        public void OqFh(global::Geometry.Rect rect, Quaratia.Platform.Drawing.CombineMode mode)
         {
             Size2F size = new Size2F((float)rect.Size.Width, (float)rect.Size.Height);
             // The temporary target has the rect's size. It is filled completely and then used as a
@@ -1136,7 +1136,7 @@ namespace qqFq
                 IDisposable drawScope = wqsY.aqsB.Mq9h(tmpTarget);
                 try
                 {
-                    Brush fill = wqsY.aqsB.qqsa(new oABs.RABF(KABK.fABu.AAGe()), tmpTarget, out _);
+                    Brush fill = wqsY.aqsB.qqsa(new oABs.ColorBrush(KABK.fABu.AAGe()), tmpTarget, out _);
                     try
                     {
                         tmpTarget.FillRectangle(new RawRectangleF(0f, 0f, 10000f, 10000f), fill);
@@ -1159,12 +1159,12 @@ namespace qqFq
                 BitmapBrush image = new BitmapBrush(JqFu(), tmpTarget.Bitmap);
                 try
                 {
-                    AAfl.fAfK geometry = new AAfl.fAfK((NA5v.GA5f)rect);
+                    AAfl.ShapePath geometry = new AAfl.ShapePath((NA5v.GA5f)rect);
                     geometry.sAvI();
                     PathGeometry path = new PathGeometry(cqAG.NqA3.wqAm().OqAD());
                     try
                     {
-                        wqsY.aqsB.eq9x(path, eVaz.mVap.yVDZ<AAfl.fAfK>(geometry), null, true, default(JVKG.kVK3?), FillMode.Winding);
+                        wqsY.aqsB.eq9x(path, eVaz.mVap.yVDZ<AAfl.ShapePath>(geometry), null, true, default(JVKG.kVK3?), FillMode.Winding);
                         JqFu().FillGeometry(path, image);
                     }
                     finally
@@ -1196,12 +1196,12 @@ namespace qqFq
         /// This draws a 3-unit outline into a fresh shadow target and flushes it at once, so the
         /// outline appears with a shadow.
         /// </summary>
-        public void BqFo(QA5e.pA5n r)
+        public void BqFo(global::Geometry.Rect r)
         {
-            bFgz(default(QA5e.pA5n));
+            bFgz(default(global::Geometry.Rect));
             NFNc(3.0, 4.0, 5.0, KABK.fABu.uAGH(), false);
-            QA5e.pA5n bounds = r.mA4m() - 50d;
-            KAvz.MAvp pen = new KAvz.MAvp((uABq.bABM)new oABs.RABF(KABK.fABu.AAGe()));
+            global::Geometry.Rect bounds = r.mA4m() - 50d;
+            KAvz.MAvp pen = new KAvz.MAvp((uABq.BrushBase)new oABs.ColorBrush(KABK.fABu.AAGe()));
             Brush systemStroke = wqsY.aqsB.qqsa(pen.qAnO(), JqFu(), out _);
             try
             {
@@ -1264,7 +1264,7 @@ namespace qqFq
             {
                 return;
             }
-            QA5e.pA5n bounds = dFgj();
+            global::Geometry.Rect bounds = dFgj();
             if (!bounds.xA4n() && bounds.Height < 2000d && bounds.Width < 2000d)
             {
                 // The margin covers the offset and twice the blur. With w=3, d=4, ss=5 it is
@@ -1275,7 +1275,7 @@ namespace qqFq
             }
             // For bounds that are large or fail the check above, the default rectangle makes bFgz
             // fall back to its 2000 x 2000 area.
-            bFgz(default(QA5e.pA5n));
+            bFgz(default(global::Geometry.Rect));
         }
 
         void xAkU.PAk1.hFgC()
@@ -1301,7 +1301,7 @@ namespace qqFq
             JqFu().Transform = (RawMatrix3x2)m;
         }
 
-        public void nFg4(Quaratia.Platform.Drawing.AxCoordinateSpace from, Quaratia.Platform.Drawing.AxCoordinateSpace to, xAPw.dAPE[] points)
+        public void nFg4(Quaratia.Platform.Drawing.AxCoordinateSpace from, Quaratia.Platform.Drawing.AxCoordinateSpace to, global::Quaratia.Geometry.Vector2D[] points)
         {
             if (from == to)
             {
@@ -1339,7 +1339,7 @@ namespace qqFq
             JqFu().Transform = (RawMatrix3x2)newTransform;
         }
 
-        public void jFgP(xAPw.dAPE p)
+        public void jFgP(global::Quaratia.Geometry.Vector2D p)
         {
             jFgP(p.X, p.Y);
         }
@@ -1376,29 +1376,29 @@ namespace qqFq
 
         public void xFg5(NA5v.GA5f g1, NA5v.GA5f g2)
         {
-            YFNV((IEnumerable<AAfl.fAfK>)AAfl.fAfK.KAfP(g1, g2), Quaratia.Platform.Drawing.CombineMode.Replace, false);
+            YFNV((IEnumerable<AAfl.ShapePath>)AAfl.ShapePath.KAfP(g1, g2), Quaratia.Platform.Drawing.CombineMode.Replace, false);
         }
 
-        public void YFNV(IEnumerable<AAfl.fAfK> geometries, Quaratia.Platform.Drawing.CombineMode mode, bool a)
+        public void YFNV(IEnumerable<AAfl.ShapePath> geometries, Quaratia.Platform.Drawing.CombineMode mode, bool a)
         {
             BqfK layer = new BqfK();
-            layer.eqfk(eVaz.mVap.eVCO<AAfl.fAfK>(geometries));
+            layer.eqfk(eVaz.mVap.eVCO<AAfl.ShapePath>(geometries));
             layer.Combine = mode;
             PushLayer(layer, a);
         }
 
-        public void dqFn(IEnumerable<QA5e.pA5n> bounds, Quaratia.Platform.Drawing.CombineMode mode)
+        public void dqFn(IEnumerable<global::Geometry.Rect> bounds, Quaratia.Platform.Drawing.CombineMode mode)
         {
             BqfK layer = new BqfK();
-            layer.cqfC(eVaz.mVap.eVCO<QA5e.pA5n>(bounds));
+            layer.cqfC(eVaz.mVap.eVCO<global::Geometry.Rect>(bounds));
             layer.Combine = mode;
             PushLayer(layer, true);
         }
 
-        public void YFNV(QA5e.pA5n bound, Quaratia.Platform.Drawing.CombineMode mode)
+        public void YFNV(global::Geometry.Rect bound, Quaratia.Platform.Drawing.CombineMode mode)
         {
             BqfK layer = new BqfK();
-            layer.cqfC(new QA5e.pA5n[] { bound });
+            layer.cqfC(new global::Geometry.Rect[] { bound });
             layer.Combine = mode;
             PushLayer(layer, true);
         }
@@ -1438,7 +1438,7 @@ namespace qqFq
                     RawRectangleF contentBounds;
                     if (_limitLayerBounds)
                     {
-                        contentBounds = wqsY.aqsB.yqse(new QA5e.pA5n(Lc1K.Mc1u.vcsg(), Lc1K.Mc1u.dcsL()));
+                        contentBounds = wqsY.aqsB.yqse(new global::Geometry.Rect(Lc1K.Mc1u.vcsg(), Lc1K.Mc1u.dcsL()));
                     }
                     else
                     {
@@ -1473,10 +1473,10 @@ namespace qqFq
             }
         }
 
-        public void YFNV(AAfl.fAfK geo, Quaratia.Platform.Drawing.CombineMode mode)
+        public void YFNV(AAfl.ShapePath geo, Quaratia.Platform.Drawing.CombineMode mode)
         {
             BqfK layer = new BqfK();
-            layer.eqfk(new AAfl.fAfK[] { geo });
+            layer.eqfk(new AAfl.ShapePath[] { geo });
             layer.Combine = mode;
             PushLayer(layer, true);
         }
@@ -1505,7 +1505,7 @@ namespace qqFq
             layer.Dispose();
         }
 
-        public void lFg2(SOWk.FOWa vector, QA5e.pA5n rect, bool m)
+        public void lFg2(SOWk.CacheableImageSource vector, global::Geometry.Rect rect, bool m)
         {
             vector.COXy(this, rect, 1.0, m);
         }
@@ -1513,7 +1513,7 @@ namespace qqFq
         /// <summary>
         /// Only bitmaps not taken from the image's cache are disposed here.
         /// </summary>
-        public void zqFW(EAkj.xAkT image, lMNp.XMN2 size)
+        public void zqFW(EAkj.xAkT image, global::Geometry.Size2D size)
         {
             Bitmap cachedBitmap = ((dqHE.aqHG)(object)image).KqHW(JqFu(), size, out bool cached);
             ((RenderTarget)JqFu()).DrawBitmap(cachedBitmap, 1f, BitmapInterpolationMode.Linear);
@@ -1523,12 +1523,12 @@ namespace qqFq
             }
         }
 
-        public void vqFX(EAkj.xAkT image, QA5e.pA5n location)
+        public void vqFX(EAkj.xAkT image, global::Geometry.Rect location)
         {
-            lqFZ(image, location, new QA5e.pA5n(0.0, 0.0, location.Size));
+            lqFZ(image, location, new global::Geometry.Rect(0.0, 0.0, location.Size));
         }
 
-        public void lqFZ(EAkj.xAkT image, QA5e.pA5n location, QA5e.pA5n rect)
+        public void lqFZ(EAkj.xAkT image, global::Geometry.Rect location, global::Geometry.Rect rect)
         {
             Bitmap img = ((dqHE.aqHG)(object)image).EqHe(JqFu(), location);
             ((RenderTarget)JqFu()).DrawBitmap(img, wqsY.aqsB.yqse(rect), 1f, BitmapInterpolationMode.Linear);
@@ -1539,8 +1539,8 @@ namespace qqFq
             Bitmap img = ((dqHE.aqHG)(object)image).eqH0(JqFu(), scale);
             // The drawn size comes from the image bounds transformed by the scale, using their
             // bounding rectangle.
-            QA5e.pA5n size = FA45.EA4P.JA8x(new QA5e.pA5n(xAPw.dAPE.HA5T, image.Size), scale).BoundingRect;
-            ((RenderTarget)JqFu()).DrawBitmap(img, wqsY.aqsB.yqse(new QA5e.pA5n(0d, 0d, size.Width, size.Height)), 1f, BitmapInterpolationMode.Linear);
+            global::Geometry.Rect size = FA45.EA4P.JA8x(new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, image.Size), scale).BoundingRect;
+            ((RenderTarget)JqFu()).DrawBitmap(img, wqsY.aqsB.yqse(new global::Geometry.Rect(0d, 0d, size.Width, size.Height)), 1f, BitmapInterpolationMode.Linear);
         }
 
         private class SavedState : xAkA.tAkO, uUTa.JUTl
@@ -1566,7 +1566,7 @@ namespace qqFq
             private Effect _compositeEffect;
             private BitmapRenderTarget _target;
             internal DeviceContext ParentContext;
-            internal QA5e.pA5n Bounds;
+            internal global::Geometry.Rect Bounds;
             private double _offsetX;
             private double _offsetY;
             private double _blurRadius;
@@ -1651,16 +1651,16 @@ namespace qqFq
                 ParentContext.DrawImage(_compositeEffect, wqsY.aqsB.TqsD(Bounds.Location), InterpolationMode.Linear, CompositeMode.SourceOver);
             }
 
-            internal QA5e.pA5n ExpandForShadow(QA5e.pA5n bounds)
+            internal global::Geometry.Rect ExpandForShadow(global::Geometry.Rect bounds)
             {
-                QA5e.pA5n shadowBounds;
+                global::Geometry.Rect shadowBounds;
                 if (!Active)
                 {
-                    shadowBounds = QA5e.pA5n.RA4K;
+                    shadowBounds = global::Geometry.Rect.Empty;
                 }
                 else
                 {
-                    shadowBounds = bounds + _blurRadius + new xAPw.dAPE(-_offsetX, -_offsetY);
+                    shadowBounds = bounds + _blurRadius + new global::Quaratia.Geometry.Vector2D(-_offsetX, -_offsetY);
                 }
                 return eAZd.PAZt.zAZk(bounds, shadowBounds, true);
             }
@@ -1707,7 +1707,7 @@ namespace qqFq
             private Effect _blurEffect;
             private BitmapRenderTarget _target;
             internal DeviceContext ParentContext;
-            internal QA5e.pA5n Bounds;
+            internal global::Geometry.Rect Bounds;
             private double _spread;
             private double _blurDeviation;
 
@@ -1794,32 +1794,32 @@ namespace qqFq
 
         public class BqfK : IDisposable
         {
-            private static readonly AAfl.fAfK[] EmptyGeometries;
-            private static readonly QA5e.pA5n[] EmptyRects;
-            private AAfl.fAfK[] _geometries;
-            private QA5e.pA5n[] _rects;
+            private static readonly AAfl.ShapePath[] EmptyGeometries;
+            private static readonly global::Geometry.Rect[] EmptyRects;
+            private AAfl.ShapePath[] _geometries;
+            private global::Geometry.Rect[] _rects;
             private Quaratia.Platform.Drawing.CombineMode _combine;
             private float? _opacity;
             public DeviceContext XqvU;
-            private QA5e.pA5n _bounds;
+            private global::Geometry.Rect _bounds;
             private Matrix3x2 _transform;
 
-            public AAfl.fAfK[] Uqfa()
+            public AAfl.ShapePath[] Uqfa()
             {
                 return _geometries;
             }
 
-            public void eqfk(AAfl.fAfK[] value)
+            public void eqfk(AAfl.ShapePath[] value)
             {
                 _geometries = value;
             }
 
-            public QA5e.pA5n[] QqfD()
+            public global::Geometry.Rect[] QqfD()
             {
                 return _rects;
             }
 
-            public void cqfC(QA5e.pA5n[] value)
+            public void cqfC(global::Geometry.Rect[] value)
             {
                 _rects = value;
             }
@@ -1856,12 +1856,12 @@ namespace qqFq
                 return Uqfa().Length != 0 || QqfD().Length != 0;
             }
 
-            public QA5e.pA5n Kqf2()
+            public global::Geometry.Rect Kqf2()
             {
                 return _bounds;
             }
 
-            private void SetBounds(QA5e.pA5n value)
+            private void SetBounds(global::Geometry.Rect value)
             {
                 _bounds = value;
             }

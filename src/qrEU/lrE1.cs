@@ -42,7 +42,7 @@ namespace qrEU {
         
         private xID2 diagram;
         
-        private readonly UIyU changeHandlers;
+        private readonly SimpleWeakEvent changeHandlers;
         
         private jA9V activeView;
         
@@ -57,7 +57,7 @@ namespace qrEU {
         public lrE1(MsA a) : 
                 base(true, 0, true, (System.Collections.Generic.IEnumerable<YOFg>)null) {
             DLvO.MTTr();
-            this.changeHandlers = new UIyU();
+            this.changeHandlers = new SimpleWeakEvent();
             this.client = a;
             // Read-only tracks sync info: editing is allowed only while DLeb reports true.
             this.Client.qLnu().SyncOuterObject.Info.sMnj(this.OnSyncInfoChanged);
@@ -74,7 +74,7 @@ namespace qrEU {
             this.viewSelector = c;
             this.viewSelector.nON7(this.OnViewSelectionChanged);
             this.IOM4(10);
-            this.KO99(new OAW4(10));
+            this.KO99(new BoundingBox(10));
         }
         
         private MsA Client {
@@ -184,7 +184,7 @@ namespace qrEU {
         }
         
         private void OnChanged(System.EventArgs a) {
-            this.changeHandlers.vIyi(this, a);
+            this.changeHandlers.Raise(this, a);
         }
         
         private void OnChangedRelay(object a, System.EventArgs b) {
@@ -297,7 +297,7 @@ namespace qrEU {
                 this.prEn(null);
             }
 
-            IIDI document = this.Client.hLn7();
+            DesignDocument document = this.Client.hLn7();
             FAso fieldSet = document.DiagramObjectAnnotationFieldSet;
             this.viewCollection = fieldSet.kAsP();
             fieldSet.mAs8(this.OnViewSetChanged);

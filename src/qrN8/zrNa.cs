@@ -103,7 +103,7 @@ using YrNH;
   private void LoadHeader()
   {
     // load the table of contents from page 0
-    ElI.Xl9 header = (ElI.Xl9) vlv.Wlh.Load(new PageStream(0, this, 0), 96d, false);
+    ElI.PersistMap header = (ElI.PersistMap) vlv.Wlh.Load(new PageStream(0, this, 0), 96d, false);
 
     tableOfContents = new TableOfContents();
     tableOfContents.VnkW(header);
@@ -112,7 +112,7 @@ using YrNH;
   private void SaveHeader()
   {
     // get the table of contents
-    ElI.Xl9 header = tableOfContents.enkP();
+    ElI.PersistMap header = tableOfContents.enkP();
 
     // start at page 0
     PageStream headerStream = new PageStream(0, this, 0);

@@ -44,7 +44,7 @@ namespace qreK
 
         public abstract Boolean IsSupported(Capabilities capabilities);
 
-        public abstract Xl9 CreateView(TzV source);
+        public abstract PersistMap CreateView(TzV source);
 
         public abstract void ApplyTo(Vryk target, FJY context);
 
@@ -61,7 +61,7 @@ namespace qreK
         {
             // The create counters only move while this flag is set. The source argument must then
             // be a string, or the cast throws.
-            if (DXA.N2AA)
+            if (DebugSettings.N2AA)
             {
                 CreateCount++;
                 CreateCountByName[name] = FHt.jHD.G21f(CreateCountByName, name, 0L) + 1L;
@@ -132,23 +132,23 @@ namespace qreK
                 case PName.LINE_ENDS:
                     return new GreV<frkh>((frkh) value, name, true);
                 case PName.BULLETED_LIST:
-                    return new GreV<MreX>((MreX) value, name, true);
+                    return new GreV<TextIndent>((TextIndent) value, name, true);
                 case PName.IX_STYLES:
                     // Interaction styles get their own subclass instead of a plain generic
                     // wrapper.
-                    return new zrep((zlY) value, name, true);
+                    return new zrep((StateStyleCollection) value, name, true);
                 case PName.PAGE_ALIGNMENT:
                 case PName.IMAGE_HORIZONTAL_ALIGNMENT:
                 case PName.IMAGE_VERTICAL_ALIGNMENT:
                     return new GreV<LayoutAlignment>((LayoutAlignment) value, name, true);
                 case PName.IMAGE_ALIGNMENT:
-                    return new GreV<drkA>((drkA) value, name, true);
+                    return new GreV<AlignmentPair>((AlignmentPair) value, name, true);
                 case PName.COLOR_STYLE:
                     return new GreV<ColorStyle>((ColorStyle) value, name, true);
                 case PName.IMAGE:
                 case PName.FAVICON:
                 case PName.BACK_IMAGE:
-                    return new GreV<BlG>((BlG) value, name, true);
+                    return new GreV<ImageAsset>((ImageAsset) value, name, true);
                 case PName.IMAGE_REPEAT:
                     return new GreV<ImageRepeat>((ImageRepeat) value, name, true);
                 case PName.OUTER_SHADOW:

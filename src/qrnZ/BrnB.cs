@@ -214,7 +214,7 @@ namespace qrnZ {
                 pF57().YFQM(image, destination, source, null);
             }
         }
-        public void VFQh(Yl3.BlG shape, DrxM.prxs rect, bool flag) {
+        public void VFQh(Yl3.ImageAsset shape, DrxM.prxs rect, bool flag) {
             System.IDisposable outlineDisposable;
             // The effect is only pushed when Saturation is not within 1e-05 of zero. A null
             // disposable is accepted by the using statement and skips disposal.

@@ -164,11 +164,11 @@ namespace qsM
 			this.lHf(item);
 			EsT(EventArgs.Empty);
 		}
-		public void ShowContextMenu(fMol.FMoK owner, xAPw.dAPE location)
+		public void ShowContextMenu(fMol.FMoK owner, global::Quaratia.Geometry.Vector2D location)
 		{
-			k9I(owner, new QA5e.pA5n(location.gAPh(0, MidpointRounding.AwayFromZero), lMNp.XMN2.OMcQ));
+			k9I(owner, new global::Geometry.Rect(location.Round(0, MidpointRounding.AwayFromZero), global::Geometry.Size2D.Zero));
 		}
-		public void k9I(fMol.FMoK owner, QA5e.pA5n position)
+		public void k9I(fMol.FMoK owner, global::Geometry.Rect position)
 		{
 			dTb.ShowContextMenu(owner, position);
 		}
@@ -186,8 +186,8 @@ namespace qsM
 				return;
 			}
 			Jymw.IymE library = new Jymw.IymE();
-			dIDy.IIDI.eIDU(library, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, null);
-			dIDy.IIDI document = library.gyor();
+			dIDy.DesignDocument.CreateNewDocument(library, Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, null);
+			dIDy.DesignDocument document = library.gyor();
 			byyy.NyyI firstNode = eVaz.mVap.WV7Y<byyy.NyyI>(document.Sitemap.Tree.Children);
 			// An empty sitemap gives Guid.Empty, which no page id is expected to match, so all
 			// matching pages are removed.
@@ -221,7 +221,7 @@ namespace qsM
 		}
 		public virtual void yLeU(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType type, bool showStartup = false)
 		{
-			SOWk.FOWa.TOWR();
+			SOWk.CacheableImageSource.ClearAllCaches();
 			if (type == Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary)
 			{
 				Y9y();
@@ -238,7 +238,7 @@ namespace qsM
 				this.QLna().Xyhx();
 				// Standard documents are rebuilt in place after the team link is turned off and
 				// the old content cleared.
-				dIDy.IIDI.eIDU(this.QLna(), Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, null);
+				dIDy.DesignDocument.CreateNewDocument(this.QLna(), Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.Standard, null);
 				this.QLna().FileName = this.qHY();
 				this.QLna().gyor().Name = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(8550));
 			}
@@ -262,14 +262,14 @@ namespace qsM
 		private void r91()
 		{
 			// A document with no file name keeps the current title.
-			if (this.QLna() == null || this.QLna().gyor() == null || EVXj.NVXT.gVXf(QLna().FileName))
+			if (this.QLna() == null || this.QLna().gyor() == null || EVXj.StringExtensions.IsNullOrEmpty(QLna().FileName))
 			{
 				return;
 			}
 			string name = this.QLna().VyoL();
 			this.QLna().gyor().Name = name;
 			string details = Quaratia.Platform.Configuration.Configurations.KMmm(true, true);
-			if (EVXj.NVXT.WVXv(null))
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(null))
 			{
 				details = details + lLQ0.ELQe.ULf1(13082);
 			}

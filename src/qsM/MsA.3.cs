@@ -101,7 +101,7 @@ namespace qsM
 		}
 
 		[SpecialName]
-		public global::QA5e.pA5n LLei()
+		public global::global::Geometry.Rect LLei()
 		{
 			// Throws if the view is null or not a wU6x.
 			return ((global::lU6r.wU6x)this.KLnS()).Rect;
@@ -124,7 +124,7 @@ namespace qsM
 		public void CloseClient()
 		{
 			((global::lU6r.wU6x)this.KLnS()).Close();
-			global::MIyr.CIyx.nIyg();
+			global::MIyr.MemoryCollector.Collect();
 		}
 
 		public bool MLeY(string _externalFileName)

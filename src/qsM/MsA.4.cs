@@ -182,7 +182,7 @@ namespace qsM
 					string[] size = parts[1].Split('x');
 					// Expects "WIDTHxHEIGHT" in whole numbers, such as "1280x720"; a malformed
 					// value throws from int.Parse.
-					pUR2.sURJ.OURz(KLnS(), (lMNp.XMN2)new ValueTuple<double, double>(int.Parse(size[0]), int.Parse(size[1])));
+					pUR2.sURJ.OURz(KLnS(), (global::Geometry.Size2D)new ValueTuple<double, double>(int.Parse(size[0]), int.Parse(size[1])));
 				}
 				else if (key == "/FAILIFMISSING") {
 					zHb().kLvh();

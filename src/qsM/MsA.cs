@@ -6,7 +6,7 @@ namespace qsM
 {
     public abstract partial class MsA : rVnT.aVnH
     {
-        private WUWq.fUWM hostWindow;
+        private WUWq.GridDefinition hostWindow;
         private Nd3.FdY workspace;
         private Quaratia.Platform.Controls.Capabilities capabilities;
         private tA9I.jA9V layoutState;
@@ -17,27 +17,27 @@ namespace qsM
         private readonly IV4S.RV4W<Guid, List<R1w1.D1wy>> appliedChangesById;
         private readonly Dictionary<string, oVno.pVnh> pagesByKey;
         private readonly YMms.mMmF startupMonitor;
-        private readonly pIyO.UIyU forwardedHandlers;
-        private readonly pIyO.UIyU loadHandlers;
-        private readonly pIyO.UIyU readyHandlers;
-        private readonly pIyO.UIyU shownHandlers;
-        private readonly pIyO.UIyU changedHandlers;
-        private readonly pIyO.UIyU savedHandlers;
-        private readonly pIyO.UIyU openedHandlers;
-        private readonly pIyO.UIyU activatedHandlers;
-        private readonly lIy9.QIyF<O155.J15P> beforeCloseHandlers;
-        private readonly pIyO.UIyU closedHandlers;
-        private readonly lIy9.QIyF<I14L.g14q> messageHandlers;
-        private readonly pIyO.UIyU deactivatedHandlers;
-        private readonly pIyO.UIyU focusHandlers;
-        private readonly pIyO.UIyU updatedHandlers;
-        private readonly pIyO.UIyU closingHandlers;
+        private readonly pIyO.SimpleWeakEvent forwardedHandlers;
+        private readonly pIyO.SimpleWeakEvent loadHandlers;
+        private readonly pIyO.SimpleWeakEvent readyHandlers;
+        private readonly pIyO.SimpleWeakEvent shownHandlers;
+        private readonly pIyO.SimpleWeakEvent changedHandlers;
+        private readonly pIyO.SimpleWeakEvent savedHandlers;
+        private readonly pIyO.SimpleWeakEvent openedHandlers;
+        private readonly pIyO.SimpleWeakEvent activatedHandlers;
+        private readonly lIy9.WeakEvent<O155.J15P> beforeCloseHandlers;
+        private readonly pIyO.SimpleWeakEvent closedHandlers;
+        private readonly lIy9.WeakEvent<I14L.g14q> messageHandlers;
+        private readonly pIyO.SimpleWeakEvent deactivatedHandlers;
+        private readonly pIyO.SimpleWeakEvent focusHandlers;
+        private readonly pIyO.SimpleWeakEvent updatedHandlers;
+        private readonly pIyO.SimpleWeakEvent closingHandlers;
         private zUR5.xURP startupTimer;
         private Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType documentType;
         private bool isStarted;
         private bool closeRequested;
         private bool isSilent;
-        public static readonly lMNp.XMN2 OTZ;
+        public static readonly global::Geometry.Size2D OTZ;
         private string startupPath;
         private static KUeR.rUeC sharedCache;
         private mLf.sLQ pendingOperation;
@@ -59,7 +59,7 @@ namespace qsM
         protected static bool GTz;
         private wORE.RORG primaryRegion;
         private wORE.RORG secondaryRegion;
-        private readonly pIyO.UIyU refreshHandlers;
+        private readonly pIyO.SimpleWeakEvent refreshHandlers;
         private bool isDirty;
         private bool isBusy;
         private bool isReadOnly;
@@ -89,9 +89,9 @@ namespace qsM
 
         protected abstract void wLvP();
 
-        public abstract void SLv5(grNJ.KrN8 item, QA5e.pA5n bounds, bool force = false, xAPw.dAPE location = default);
+        public abstract void SLv5(grNJ.ToolBoxPanel item, global::Geometry.Rect bounds, bool force = false, global::Quaratia.Geometry.Vector2D location = default);
 
-        public abstract void fLv4(qc50.hc5e item, QA5e.pA5n bounds);
+        public abstract void fLv4(qc50.hc5e item, global::Geometry.Rect bounds);
 
         protected abstract void mLv8(string key, string value);
 
@@ -101,12 +101,12 @@ namespace qsM
 
         public abstract fVnE.sVnG LLnv();
 
-        public WUWq.fUWM uHx()
+        public WUWq.GridDefinition uHx()
         {
             return hostWindow;
         }
 
-        public void cHr(WUWq.fUWM value)
+        public void cHr(WUWq.GridDefinition value)
         {
             hostWindow = value;
         }
@@ -299,67 +299,67 @@ namespace qsM
         /// </summary>
         private void OnForwardedEvent(object sender, EventArgs e)
         {
-            forwardedHandlers.vIyi(this, new EventArgs());
+            forwardedHandlers.Raise(this, new EventArgs());
         }
 
         private void RaiseLoad(EventArgs e)
         {
-            loadHandlers.vIyi(this, e);
+            loadHandlers.Raise(this, e);
         }
 
         private void RaiseBeforeClose(O155.J15P e)
         {
-            beforeCloseHandlers.vIyi(this, e);
+            beforeCloseHandlers.Raise(this, e);
         }
 
         private void RaiseClosed(EventArgs e)
         {
-            closedHandlers.vIyi(this, e);
+            closedHandlers.Raise(this, e);
         }
 
         private void RaiseReady(EventArgs e)
         {
-            readyHandlers.vIyi(this, e);
+            readyHandlers.Raise(this, e);
         }
 
         private void RaiseChanged(EventArgs e)
         {
-            changedHandlers.vIyi(this, e);
+            changedHandlers.Raise(this, e);
         }
 
         private void RaiseSaved(EventArgs e)
         {
-            savedHandlers.vIyi(this, e);
+            savedHandlers.Raise(this, e);
         }
 
         private void RaiseOpened(EventArgs e)
         {
-            openedHandlers.vIyi(this, e);
+            openedHandlers.Raise(this, e);
         }
 
         private void RaiseActivated(EventArgs e)
         {
-            activatedHandlers.vIyi(this, e);
+            activatedHandlers.Raise(this, e);
         }
 
         private void RaiseMessage(I14L.g14q e)
         {
-            messageHandlers.vIyi(this, e);
+            messageHandlers.Raise(this, e);
         }
 
         private void RaiseFocus(EventArgs e)
         {
-            focusHandlers.vIyi(this, e);
+            focusHandlers.Raise(this, e);
         }
 
         private void RaiseUpdated(EventArgs e)
         {
-            updatedHandlers.vIyi(this, e);
+            updatedHandlers.Raise(this, e);
         }
 
         private void RaiseClosing(EventArgs e)
         {
-            closingHandlers.vIyi(this, e);
+            closingHandlers.Raise(this, e);
         }
 
         protected virtual void pLnY()
@@ -390,9 +390,9 @@ namespace qsM
                 logo = pU1q.HU1M.quaratia_dark_mode_2x;
             }
             xAkU.PAk1 graphics = e.a1Jl();
-            QA5e.pA5n bounds = uHx().wO9U();
-            xAPw.dAPE center = bounds.Center;
-            lMNp.XMN2 size = logo.Size;
+            global::Geometry.Rect bounds = uHx().wO9U();
+            global::Quaratia.Geometry.Vector2D center = bounds.Center;
+            global::Geometry.Size2D size = logo.Size;
             // Subtracting half the logo size from the centre gives the top-left corner. For
             // example, a 200x80 logo centred at (500,300) is drawn from (400,260).
             graphics.bFg8(logo, center - size.hMcA() / 2d);

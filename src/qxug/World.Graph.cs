@@ -12,15 +12,15 @@ namespace qxug {
         /// piece's end does not meet the next piece's start. The walk runs backward when invert is
         /// false and forward when it is true, so the same routine serves both sides of a stroke.
         /// </summary>
-        internal static List<Oxq5.Axqg> QWqu(List<XxAm.rxAw> segments, bool invert, bool closed, int displacementIndex,
+        internal static List<Oxq5.Axqg> QWqu(List<XxAm.OffsetCurve> segments, bool invert, bool closed, int displacementIndex,
             LineJoin lineJoin) {
-            Vxq4.vxqL firstStart = Vxq4.vxqL.lWM1;
+            global::Geometry.Vector2D firstStart = global::Geometry.Vector2D.NaN;
             var result = new List<Oxq5.Axqg>();
             var count = segments.Count;
             var isMiter = lineJoin == LineJoin.Miter;
             double offset = 0;
             var rounded = false;
-            XxAm.rxAw previous = null;
+            XxAm.OffsetCurve previous = null;
             // One empty list per segment, indexed like segments; only non-empty entries take part
             // in the walk below.
             var offsetPaths = (from q in segments
@@ -60,8 +60,8 @@ namespace qxug {
             // Visits pieces in the opposite order to the search above, so the first piece visited
             // joins back to the last one found.
             for (var t = 0; previous != null && t < count; t++) {
-                Vxq4.vxqL tangent, corner;
-                var miterPoint = Vxq4.vxqL.lWM1;
+                global::Geometry.Vector2D tangent, corner;
+                var miterPoint = global::Geometry.Vector2D.NaN;
                 int position;
                 if (!invert) {
                     position = t;
@@ -76,7 +76,7 @@ namespace qxug {
                     // previousIndex always points at a non-empty list here, because it is only set
                     // when that list has entries, so Last() cannot throw.
                     var previousEnd = offsetPaths[previousIndex].Last().VWT5;
-                    Vxq4.vxqL currentStart;
+                    global::Geometry.Vector2D currentStart;
                     if (invert) {
                         if (previous.LmUt) {
                             miterPoint = previous.nmUG[displacementIndex];
@@ -92,12 +92,12 @@ namespace qxug {
 
                         corner = previous.kWTe;
                         var neighbour = previous.emUg();
-                        Vxq4.vxqL neighbourDirection;
+                        global::Geometry.Vector2D neighbourDirection;
                         if (neighbour != null) {
                             neighbourDirection = neighbour.kWTe - neighbour.VWT5;
                         }
                         else {
-                            neighbourDirection = Vxq4.vxqL.lWM1;
+                            neighbourDirection = global::Geometry.Vector2D.NaN;
                         }
 
                         // The corner tangent starts as the direction of the neighbouring segment,
@@ -117,48 +117,48 @@ namespace qxug {
 
                         corner = previous.VWT5;
                         var neighbour = previous.imUk();
-                        Vxq4.vxqL neighbourDirection;
+                        global::Geometry.Vector2D neighbourDirection;
                         if (neighbour != null) {
                             neighbourDirection = neighbour.VWT5 - neighbour.kWTe;
                         }
                         else {
-                            neighbourDirection = Vxq4.vxqL.lWM1;
+                            neighbourDirection = global::Geometry.Vector2D.NaN;
                         }
 
                         tangent = neighbourDirection;
                     }
 
-                    Vxq4.vxqL first;
+                    global::Geometry.Vector2D first;
                     first = offsetPaths[index].First().kWTe;
                     currentStart = first;
-                    if (firstStart.vWMO()) {
+                    if (firstStart.IsNaN()) {
                         firstStart = currentStart;
                     }
 
                     // A join is only added when both the previous end and the corner are set and
                     // the two ends do not already meet.
-                    if (!previousEnd.vWMO() && previousEnd != currentStart && !corner.vWMO()) {
+                    if (!previousEnd.IsNaN() && previousEnd != currentStart && !corner.IsNaN()) {
                         // This test cannot pass inside the block above, which requires previousEnd
                         // to differ from currentStart.
                         if (previousEnd == currentStart) {
                             rounded = true;
-                            miterPoint = Vxq4.vxqL.lWM1;
+                            miterPoint = global::Geometry.Vector2D.NaN;
                         }
 
                         if (invert) {
                             var next = segments[index].imUk();
                             if (next != null) {
                                 var nextDirection = next.VWT5 - next.kWTe;
-                                if (!tangent.vWMO()) {
+                                if (!tangent.IsNaN()) {
                                     var sum = tangent + nextDirection;
                                     var difference = tangent - nextDirection;
-                                    Vxq4.vxqL combined;
+                                    global::Geometry.Vector2D combined;
                                     // Adds or subtracts the next segment's direction, depending on
                                     // which result is larger. Subtraction is chosen only when the
                                     // sum's GWMt is under a hundredth of the difference's. For
                                     // example, 0.5 × 100 = 50 < 60, so the difference is used;
                                     // this avoids a tangent that cancels to near zero.
-                                    if (!(sum.GWMt() * 100 < difference.GWMt())) {
+                                    if (!(sum.LengthSquared() * 100 < difference.LengthSquared())) {
                                         combined = sum;
                                     }
                                     else {
@@ -176,11 +176,11 @@ namespace qxug {
                             var next = segments[index].emUg();
                             if (next != null) {
                                 var nextDirection = next.kWTe - next.VWT5;
-                                if (!tangent.vWMO()) {
+                                if (!tangent.IsNaN()) {
                                     var sum = tangent + nextDirection;
                                     var difference = tangent - nextDirection;
-                                    Vxq4.vxqL combined;
-                                    if (!(sum.GWMt() * 100 < difference.GWMt())) {
+                                    global::Geometry.Vector2D combined;
+                                    if (!(sum.LengthSquared() * 100 < difference.LengthSquared())) {
                                         combined = sum;
                                     }
                                     else {
@@ -228,21 +228,21 @@ namespace qxug {
         /// its square by both GWMt values gives the squared cosine; above about 0.984 the angle
         /// between them is within roughly 7° of a full reversal.
         /// </summary>
-        private static bool AreNearlyOpposite(Vxq4.vxqL first, Vxq4.vxqL second) {
+        private static bool AreNearlyOpposite(global::Geometry.Vector2D first, global::Geometry.Vector2D second) {
             var dot = first * second;
             if (!(dot < 0))
                 return false;
-            return dot * dot / (first.GWMt() * second.GWMt()) > 0.98443603515625;
+            return dot * dot / (first.LengthSquared() * second.LengthSquared()) > 0.98443603515625;
         }
 
-        private static void AddLineJoin(ref List<Oxq5.Axqg> result, LineJoin lineJoin, Vxq4.vxqL start, Vxq4.vxqL end,
-            Vxq4.vxqL corner, double radius, Vxq4.vxqL miterPoint, Vxq4.vxqL tangent) {
+        private static void AddLineJoin(ref List<Oxq5.Axqg> result, LineJoin lineJoin, global::Geometry.Vector2D start, global::Geometry.Vector2D end,
+            global::Geometry.Vector2D corner, double radius, global::Geometry.Vector2D miterPoint, global::Geometry.Vector2D tangent) {
             switch (lineJoin) {
                 case LineJoin.Miter:
                 case LineJoin.MiterClipped:
                     // Without a miter point, the miter join falls back to a straight line between
                     // the two ends.
-                    if (!miterPoint.vWMO()) {
+                    if (!miterPoint.IsNaN()) {
                         result.Add(new NxqP.txql(start, miterPoint));
                         result.Add(new NxqP.txql(miterPoint, end));
                     }
@@ -257,9 +257,9 @@ namespace qxug {
                     break;
                 case LineJoin.Round:
                     var radiusSquared = radius * radius;
-                    Vxq4.vxqL toEnd = end - corner, toStart = start - corner;
-                    var endRatio = toEnd.GWMt() / radiusSquared;
-                    var startRatio = toStart.GWMt() / radiusSquared;
+                    global::Geometry.Vector2D toEnd = end - corner, toStart = start - corner;
+                    var endRatio = toEnd.LengthSquared() / radiusSquared;
+                    var startRatio = toStart.LengthSquared() / radiusSquared;
                     // If either end lies more than about 5% farther from the corner than the
                     // radius (a squared ratio of 1.1 or more), no arc is drawn; the two ends are
                     // bridged with a straight line, or with nothing when they already coincide.
@@ -271,7 +271,7 @@ namespace qxug {
                         break;
                     }
 
-                    var endLead = Vxq4.vxqL.lWM1;
+                    var endLead = global::Geometry.Vector2D.NaN;
                     // An end that is not on the circle is pulled onto it along its direction from
                     // the corner. For example, a ratio of 1.05 divides the offset by about 1.025.
                     // A short lead segment then connects the original point to the arc.
@@ -280,7 +280,7 @@ namespace qxug {
                         end = corner + toEnd / System.Math.Sqrt(endRatio);
                     }
 
-                    var startLead = Vxq4.vxqL.lWM1;
+                    var startLead = global::Geometry.Vector2D.NaN;
                     if (!YUv.eU2.xTBu(startRatio, 1E-05)) {
                         startLead = start;
                         start = corner + toStart / System.Math.Sqrt(startRatio);
@@ -309,12 +309,12 @@ namespace qxug {
 
                     // Leads are added around the arc so the emitted path runs start lead, arc, end
                     // lead without gaps.
-                    if (!startLead.vWMO()) {
+                    if (!startLead.IsNaN()) {
                         result.Add(new NxqP.txql(startLead, start));
                     }
 
                     result.AddRange(arc.OW0l());
-                    if (!endLead.vWMO()) {
+                    if (!endLead.IsNaN()) {
                         result.Add(new NxqP.txql(end, endLead));
                     }
 
@@ -342,7 +342,7 @@ namespace qxug {
         private void DrawBorder(Ix7j.jx7C graphics, IEnumerable<List<Oxq5.Axqg>> paths, IEnumerable<List<Oxq5.Axqg>> arcs,
             IEnumerable<List<LxAn.xxAf>> segments, IEnumerable<List<LxAn.xxAf>> corners) {
             // Outlines are built at the stroke width plus xW40 before any width changes below.
-            var outlines = rxAc.FxAB.JmNT(segments, qW4W.Width + xW40, rW4m);
+            var outlines = rxAc.PathData.JmNT(segments, qW4W.Width + xW40, rW4m);
             var width = qW4W.Width;
             using (RUk.lUN.kTWc(() => LWqA().BorderVisibility == BorderVisibility.All, graphics.sCyU())) {
                 if (outlines.Any()) {
@@ -429,7 +429,7 @@ namespace qxug {
             }
         }
 
-        public rxAc.FxAB gWqk<TSegment>(List<TSegment> segments, bool unmarked, bool finish = true)
+        public rxAc.PathData gWqk<TSegment>(List<TSegment> segments, bool unmarked, bool finish = true)
             where TSegment : lxqe.mxqK {
             // Null and empty inputs both return null, not an empty shape.
             if (segments == null)
@@ -447,10 +447,10 @@ namespace qxug {
 
             // Construction sets BoxModel to BorderBox, which the next lines replace with the
             // stroke width plus xW40 and with rW4m.
-            var shape = new rxAc.FxAB(default(QxQd.SxQx?), BoxModel.BorderBox);
-            shape.VmNu(new QxQd.SxQx(qW4W.Width + xW40));
+            var shape = new rxAc.PathData(default(global::Quaratia.RectD?), BoxModel.BorderBox);
+            shape.VmNu(new global::Quaratia.RectD(qW4W.Width + xW40));
             shape.BoxModel = rW4m;
-            shape.lmNM(converted.Select(q => new rxAc.FxAB.axj8(q)).ToList(), false);
+            shape.lmNM(converted.Select(q => new rxAc.PathData.axj8(q)).ToList(), false);
             if (finish) {
                 shape.gmcH();
             }
@@ -458,7 +458,7 @@ namespace qxug {
             return shape;
         }
 
-        public List<rxAc.FxAB> sWq3() {
+        public List<rxAc.PathData> sWq3() {
             var shapes = iWqz.Select(qWqY).ToList();
             shapes.AddRange(pW4t.Select(QWq6));
             shapes.AddRange(OW4T.Select(RWqr));
@@ -467,7 +467,7 @@ namespace qxug {
             return shapes;
         }
 
-        private void AddLineCaps(List<XxAm.rxAw> segments, VxT4.pxTL capStyle, List<List<Oxq5.Axqg>> result) {
+        private void AddLineCaps(List<XxAm.OffsetCurve> segments, VxT4.pxTL capStyle, List<List<Oxq5.Axqg>> result) {
             // Caps go on the first and last marked segments only; if no segment is marked, no caps
             // are added.
             var marked = segments.Where(q => q.MmUw).ToList();

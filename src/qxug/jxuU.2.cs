@@ -55,10 +55,10 @@ namespace qxug
 			// Angles within 1e-05 of the reference value count as unrotated, which keeps
 			// floating-point noise off the rotated path.
 			bool isRotated = !YUv.eU2.lTBJ(a, 1e-05);
-			List<List<XxAm.rxAw>> groups;
+			List<List<XxAm.OffsetCurve>> groups;
 			if (shapeFlag | isRotated)
 			{
-				groups = Wgh.zgc.ITqD<List<XxAm.rxAw>>(Wgh.zgc.Select<List<LxAn.xxAf>, List<XxAm.rxAw>>((IEnumerable<List<LxAn.xxAf>>)IW4v, jxuU.bvr.ose ?? (jxuU.bvr.ose = jxuU.bvr.osc.ots)));
+				groups = Wgh.zgc.ITqD<List<XxAm.OffsetCurve>>(Wgh.zgc.Select<List<LxAn.xxAf>, List<XxAm.OffsetCurve>>((IEnumerable<List<LxAn.xxAf>>)IW4v, jxuU.bvr.ose ?? (jxuU.bvr.ose = jxuU.bvr.osc.ots)));
 			}
 			else
 			{
@@ -73,8 +73,8 @@ namespace qxug
 			iW4y = new List<List<LxAn.xxAf>>();
 			OW4T = new List<List<LxAn.xxAf>>();
 
-			int segmentCount = fWqH<XxAm.rxAw>(ref groups);
-			BWqV<XxAm.rxAw>(groups);
+			int segmentCount = fWqH<XxAm.OffsetCurve>(ref groups);
+			BWqV<XxAm.OffsetCurve>(groups);
 			// The half-pixel offset is dropped only when qW4W is present and nWuz returns zero.
 			double offset = (qW4W != null && nWuz() == 0) ? 0d : 0.5;
 			if (!isRotated)
@@ -86,20 +86,20 @@ namespace qxug
 
 			// The array is indexed by each segment's wWTS, so those indices must lie below
 			// segmentCount or the store throws.
-			XxAm.rxAw[] segments = new XxAm.rxAw[segmentCount];
-			foreach (XxAm.rxAw segment in Wgh.zgc.ATqM<List<XxAm.rxAw>, XxAm.rxAw>(groups, jxuU.bvr.osf ?? (jxuU.bvr.osf = jxuU.bvr.osc.otu), false))
+			XxAm.OffsetCurve[] segments = new XxAm.OffsetCurve[segmentCount];
+			foreach (XxAm.OffsetCurve segment in Wgh.zgc.ATqM<List<XxAm.OffsetCurve>, XxAm.OffsetCurve>(groups, jxuU.bvr.osf ?? (jxuU.bvr.osf = jxuU.bvr.osc.otu), false))
 			{
 				segments[segment.wWTS] = segment;
 			}
 
-			foreach (List<XxAm.rxAw> group in groups)
+			foreach (List<XxAm.OffsetCurve> group in groups)
 			{
 				// Rotated shapes always write to the primary lists; the secondary lists are filled
 				// only for unrotated groups.
-				bool useSecondary = !Wgh.zgc.WTqi<XxAm.rxAw>(group, jxuU.bvr.osg ?? (jxuU.bvr.osg = jxuU.bvr.osc.otv)) && !isRotated;
+				bool useSecondary = !Wgh.zgc.WTqi<XxAm.OffsetCurve>(group, jxuU.bvr.osg ?? (jxuU.bvr.osg = jxuU.bvr.osc.otv)) && !isRotated;
 				List<List<Oxq5.Axqg>> outerTarget = useSecondary ? secondaryOuter : primaryOuter;
 				List<List<Oxq5.Axqg>> innerTarget = useSecondary ? secondaryInner : primaryInner;
-				bool groupFlag = Wgh.zgc.WTqi<XxAm.rxAw>(group, jxuU.bvr.osh ?? (jxuU.bvr.osh = jxuU.bvr.osc.otw));
+				bool groupFlag = Wgh.zgc.WTqi<XxAm.OffsetCurve>(group, jxuU.bvr.osh ?? (jxuU.bvr.osh = jxuU.bvr.osc.otw));
 
 				if (widthFlag)
 				{
@@ -109,11 +109,11 @@ namespace qxug
 					}
 					else
 					{
-						List<Oxq5.Axqg> path = MWqN(segments, Wgh.zgc.First<XxAm.rxAw>((IEnumerable<XxAm.rxAw>)group).wWTS, Wgh.zgc.Last<XxAm.rxAw>((IList<XxAm.rxAw>)group).wWTS);
+						List<Oxq5.Axqg> path = MWqN(segments, Wgh.zgc.First<XxAm.OffsetCurve>((IEnumerable<XxAm.OffsetCurve>)group).wWTS, Wgh.zgc.Last<XxAm.OffsetCurve>((IList<XxAm.OffsetCurve>)group).wWTS);
 						innerTarget.Add(groupFlag ? path : Oxq5.Axqg.TWTr<Oxq5.Axqg>(path));
 					}
 				}
-				else if (groupFlag && (LWqA().Fill.IsTransparent || hWuj<XxAm.rxAw>(group)))
+				else if (groupFlag && (LWqA().Fill.IsTransparent || hWuj<XxAm.OffsetCurve>(group)))
 				{
 					pWup(group, segments, outerTarget, isRotated);
 				}
@@ -132,8 +132,8 @@ namespace qxug
 							outline.center = oWur(group);
 							outline.halfBorder = borderInfo.allBorderWidth * 0.5;
 							List<LxAn.xxAf> points = new List<LxAn.xxAf>();
-							Vxq4.vxqL previous = Vxq4.vxqL.lWM1;
-							foreach (XxAm.rxAw segment in group)
+							global::Geometry.Vector2D previous = global::Geometry.Vector2D.NaN;
+							foreach (XxAm.OffsetCurve segment in group)
 							{
 								List<LxAn.xxAf> segmentPoints;
 								if (segment.LmUt)
@@ -145,10 +145,10 @@ namespace qxug
 									segmentPoints = new List<LxAn.xxAf> { (LxAn.xxAf)segment };
 								}
 
-								Vxq4.vxqL first = Wgh.zgc.First<LxAn.xxAf>((IEnumerable<LxAn.xxAf>)segmentPoints).kWTe;
+								global::Geometry.Vector2D first = Wgh.zgc.First<LxAn.xxAf>((IEnumerable<LxAn.xxAf>)segmentPoints).kWTe;
 								// A joining edge is inserted only between segments whose endpoints
 								// differ, and never before the first segment of the group.
-								if ((object)segment != (object)Wgh.zgc.First<XxAm.rxAw>((IEnumerable<XxAm.rxAw>)group) && previous != first)
+								if ((object)segment != (object)Wgh.zgc.First<XxAm.OffsetCurve>((IEnumerable<XxAm.OffsetCurve>)group) && previous != first)
 								{
 									points.Add(new LxAn.xxAf(previous, first, -1));
 								}
@@ -163,7 +163,7 @@ namespace qxug
 					}
 					else if (useSimpleOutline)
 					{
-						OW4T.Add(Wgh.zgc.ITqD<LxAn.xxAf>(Wgh.zgc.Select<XxAm.rxAw, LxAn.xxAf>((IEnumerable<XxAm.rxAw>)group, jxuU.bvr.osi ?? (jxuU.bvr.osi = jxuU.bvr.osc.otx))));
+						OW4T.Add(Wgh.zgc.ITqD<LxAn.xxAf>(Wgh.zgc.Select<XxAm.OffsetCurve, LxAn.xxAf>((IEnumerable<XxAm.OffsetCurve>)group, jxuU.bvr.osi ?? (jxuU.bvr.osi = jxuU.bvr.osc.otx))));
 						pWup(group, segments, outerTarget, false);
 					}
 					else
@@ -179,7 +179,7 @@ namespace qxug
 					List<LxAn.xxAf> outerPoints = new List<LxAn.xxAf>();
 					outline.center = oWur(group);
 					outline.halfBorder = outline.orx.allBorderWidth * 0.5;
-					foreach (XxAm.rxAw segment in group)
+					foreach (XxAm.OffsetCurve segment in group)
 					{
 						if (segment.qmUd != null)
 						{
@@ -204,7 +204,7 @@ namespace qxug
 				}
 				else if (SWqh(group, borderInfo.allBorderWidth))
 				{
-					outerTarget.Add(MWqN(segments, Wgh.zgc.First<XxAm.rxAw>((IEnumerable<XxAm.rxAw>)group).wWTS, Wgh.zgc.Last<XxAm.rxAw>((IList<XxAm.rxAw>)group).wWTS));
+					outerTarget.Add(MWqN(segments, Wgh.zgc.First<XxAm.OffsetCurve>((IEnumerable<XxAm.OffsetCurve>)group).wWTS, Wgh.zgc.Last<XxAm.OffsetCurve>((IList<XxAm.OffsetCurve>)group).wWTS));
 				}
 				else if (useSimpleOutline)
 				{

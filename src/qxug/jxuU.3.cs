@@ -15,7 +15,7 @@ using QxQ9;
 using rx7U;
 using Txq7;
 using TxA8;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxT4;
 using Wgh;
 using XxAm;
@@ -35,10 +35,10 @@ namespace qxug
           xW4M = new List<List<xxAf>>();
           iW4y = new List<List<xxAf>>();
         }
-        private void bWuU(List<rxAw> segments)
+        private void bWuU(List<OffsetCurve> segments)
         {
           List<xxAf> outline = new List<xxAf>();
-          foreach (rxAw segment in segments)
+          foreach (OffsetCurve segment in segments)
           {
             if (segment.LmUt)
               outline.AddRange((IEnumerable<xxAf>) segment.qmUd);
@@ -64,7 +64,7 @@ namespace qxug
             return;
           }
           Qxqy oldBounds = source.MB07();
-          SxqR newBounds = dW4s.eChA();
+          IPointQuad newBounds = dW4s.eChA();
           iWqz = nWu6<Axqg>(source.AB04(), (object) oldBounds, newBounds);
           UW4w = nWu6<Axqg>(source.CB0x(), (object) oldBounds, newBounds);
           pW4t = nWu6<Axqg>(source.BB0g(), (object) oldBounds, newBounds);
@@ -76,21 +76,21 @@ namespace qxug
         public static List<List<TShape>> nWu6<TShape>(List<List<TShape>> shapeGroups, object oldBounds, object newBounds) where TShape : mxqK
         {
           jxuU.bvs<TShape> transform = new jxuU.bvs<TShape>();
-          transform.newRect = (SxqR) newBounds;
-          transform.oldRect = (SxqR) oldBounds;
+          transform.newRect = (IPointQuad) newBounds;
+          transform.oldRect = (IPointQuad) oldBounds;
           transform.oldTopCorner = transform.oldRect.wChI();
           List<List<TShape>> result = new List<List<TShape>>();
           foreach (List<TShape> group in shapeGroups)
             result.Add(group.Select<TShape, TShape>(transform.ovj ?? (transform.ovj = new igb<TShape, TShape>(transform.ovk))).ITqD<TShape>());
           return result;
         }
-        internal static vxqL oWur(IEnumerable<rxAw> segments)
+        internal static vxqL oWur(IEnumerable<OffsetCurve> segments)
         {
-          return dxQC.sm6X(segments.Select<rxAw, Qxqy>(jxuU.bvr.osj ?? (jxuU.bvr.osj = new igb<rxAw, Qxqy>(jxuU.bvr.osc.oty))), false).Center;
+          return dxQC.sm6X(segments.Select<OffsetCurve, Qxqy>(jxuU.bvr.osj ?? (jxuU.bvr.osj = new igb<OffsetCurve, Qxqy>(jxuU.bvr.osc.oty))), false).Center;
         }
-        private void pWup(List<rxAw> path, rxAw[] segments, List<List<Axqg>> lineEndShapes, bool expandSubSegments)
+        private void pWup(List<OffsetCurve> path, OffsetCurve[] segments, List<List<Axqg>> lineEndShapes, bool expandSubSegments)
         {
-          List<List<int>> runs = KWqv<rxAw>(path);
+          List<List<int>> runs = KWqv<OffsetCurve>(path);
           pxTL lineEnds = LWqA().LineEnds;
           List<List<xxAf>> outlines = new List<List<xxAf>>();
           foreach (List<int> run in runs)
@@ -104,7 +104,7 @@ namespace qxug
               int lastIndex = run.Last<int>();
               foreach (int index in run)
               {
-                rxAw segment = segments[index];
+                OffsetCurve segment = segments[index];
                 xxAf[] parts = !expandSubSegments || segment.qmUd == null ? new xxAf[1]
                 {
                   (xxAf) segment
@@ -230,15 +230,15 @@ namespace qxug
           // Negative values and values within 1E-05 of zero both count.
           return value < 0.0 || value.lTBJ(1E-05);
         }
-        private void mWqt(List<List<rxAw>> paths, int pathIndex, List<List<Axqg>> strokeShapes, List<List<Axqg>> fillShapes, List<List<xxAf>> outlines)
+        private void mWqt(List<List<OffsetCurve>> paths, int pathIndex, List<List<Axqg>> strokeShapes, List<List<Axqg>> fillShapes, List<List<xxAf>> outlines)
         {
-          List<rxAw> path = paths[pathIndex];
-          if (!path.PTqx<rxAw>())
+          List<OffsetCurve> path = paths[pathIndex];
+          if (!path.PTqx<OffsetCurve>())
             return;
           double strokeWidth = qW4W.Width + xW40;
           bool fitsInStroke = true;
           Qxqy bounds = Qxqy.BWy2;
-          foreach (rxAw segment in path)
+          foreach (OffsetCurve segment in path)
           {
             // The first segment seeds the bounds; later ones are merged in. The loop stops at the
             // first segment that pushes the box past the stroke width in either direction, so one
@@ -260,30 +260,30 @@ namespace qxug
           if (fitsInStroke)
           {
             List<Axqg> shapes = new List<Axqg>();
-            foreach (rxAw segment in path)
+            foreach (OffsetCurve segment in path)
             {
               segment.xmUa(segment, 1);
               List<Axqg> target = shapes;
-              uxqQ[] points = segment.cmUK;
-              igb<uxqQ, Axqg> selector = jxuU.bvr.osm ?? (jxuU.bvr.osm = new igb<uxqQ, Axqg>(jxuU.bvr.osc.oub));
-              IEnumerable<Axqg> collection = ((IEnumerable<uxqQ>) points).Select<uxqQ, Axqg>(selector);
+              OffsetSegment[] points = segment.cmUK;
+              igb<OffsetSegment, Axqg> selector = jxuU.bvr.osm ?? (jxuU.bvr.osm = new igb<OffsetSegment, Axqg>(jxuU.bvr.osc.oub));
+              IEnumerable<Axqg> collection = ((IEnumerable<OffsetSegment>) points).Select<OffsetSegment, Axqg>(selector);
               target.AddRange(collection);
             }
             strokeShapes.Add(shapes);
           }
           else
           {
-            Lx7f.wx7O outliner = new Lx7f.wx7O(paths, pathIndex, strokeWidth);
+            Lx7f.ArcFiller outliner = new Lx7f.ArcFiller(paths, pathIndex, strokeWidth);
             outliner.imzl();
             strokeShapes.AddRange((IEnumerable<List<Axqg>>) outliner.rmzY(outlines));
             fillShapes.AddRange((IEnumerable<List<Axqg>>) outliner.Fill());
           }
         }
-        private static bool SWqh(List<rxAw> path, double size)
+        private static bool SWqh(List<OffsetCurve> path, double size)
         {
           bool result = true;
           Qxqy bounds = Qxqy.BWy2;
-          foreach (rxAw segment in path)
+          foreach (OffsetCurve segment in path)
           {
             Qxqy merged = !bounds.LWyC() ? dxQC.Em6r(bounds, segment.VCxa(), false) : segment.VCxa();
             bounds = merged;
@@ -301,10 +301,10 @@ namespace qxug
           }
           return result;
         }
-        private void PWqM(rxAw[] segments, bool closed, List<rxAw> path, List<List<Axqg>> fillShapes, List<List<Axqg>> strokeShapes)
+        private void PWqM(OffsetCurve[] segments, bool closed, List<OffsetCurve> path, List<List<Axqg>> fillShapes, List<List<Axqg>> strokeShapes)
         {
-          int lastIndex = path.Last<rxAw>().wWTS;
-          int firstIndex = path.First<rxAw>().wWTS;
+          int lastIndex = path.Last<OffsetCurve>().wWTS;
+          int firstIndex = path.First<OffsetCurve>().wWTS;
           bool isSolid = eWuL();
           // Both sides are prepared before the closed and open branches, since each branch reads
           // them.
@@ -347,7 +347,7 @@ namespace qxug
             List<Axqg> outline = MWqN(segments, firstIndex, lastIndex);
             if (!outline.PTqx<Axqg>())
               return;
-            foreach (rxAw segment in path)
+            foreach (OffsetCurve segment in path)
             {
               segment.CmUs();
               segment.TmUm();
@@ -365,7 +365,7 @@ namespace qxug
             strokeShapes.AddRange(list.bTuF<List<Axqg>>(jxuU.bvr.osp ?? (jxuU.bvr.osp = new igb<List<Axqg>, bool>(jxuU.bvr.osc.oud))));
           }
         }
-        private void UWqy(List<rxAw> path, List<List<Axqg>> fillShapes, bool isSolid, List<Axqg> outline)
+        private void UWqy(List<OffsetCurve> path, List<List<Axqg>> fillShapes, bool isSolid, List<Axqg> outline)
         {
           if (!isSolid)
           {

@@ -11,7 +11,7 @@ namespace qxug
 {
     public partial class jxuU
     {
-        private void RemoveOverlaps(rxAw[] shapeIndex, bool isContour, List<rxAw> lines, List<List<Axqg>> differenceContours)
+        private void RemoveOverlaps(OffsetCurve[] shapeIndex, bool isContour, List<OffsetCurve> lines, List<List<Axqg>> differenceContours)
         {            
             // Contour inputs are only recorded. xW4M gets the list with a null appended after it,
             // while OW4T gets the bare list.
@@ -40,7 +40,7 @@ namespace qxug
             OW4T.Add(lines.Select(a => (xxAf)a).ToList());
         }
 
-        private void _混合缓存(rxAw[] shapeIndex, List<rxAw> lines, List<List<Axqg>> resultShapes, List<List<Axqg>> differenceContours)
+        private void _混合缓存(OffsetCurve[] shapeIndex, List<OffsetCurve> lines, List<List<Axqg>> resultShapes, List<List<Axqg>> differenceContours)
         {
             var fillRule = eWuL();
             var line = lines.Last().wWTS;
@@ -197,9 +197,9 @@ namespace qxug
             return map;
         }
 
-        private void Union_1(List<rxAw> a, List<List<Axqg>> c, bool isclose)
+        private void Union_1(List<OffsetCurve> a, List<List<Axqg>> c, bool isclose)
         {
-            var d = new vxq8.Xxqa();
+            var d = new vxq8.LineDashPattern();
             d.EWtS(qW4W, qW4W.Width + xW40);
             foreach (var item in a) item.hmUI = kxqu.uxqq.TWtq(item, d);
             kxqu.uxqq.DWtQ(a, c, isclose);
@@ -210,7 +210,7 @@ namespace qxug
         /// argument false, then true). The paths are joined in the order side, cap, side, cap.
         /// Returns null if either side is empty.
         /// </summary>
-        internal static List<Axqg> GenerateOverlapContour(List<rxAw> a, int i, LineJoin b, double c)
+        internal static List<Axqg> GenerateOverlapContour(List<OffsetCurve> a, int i, LineJoin b, double c)
         {
             var r = new List<Axqg>();
 
@@ -237,7 +237,7 @@ namespace qxug
             return new List<Axqg>() { new NxqP.txql(((mxqK)p0).VWT5, ((mxqK)p1).kWTe) };
         }
 
-        internal static void AdjustContours(ref List<List<rxAw>> contour, bool isClosed, double lineThickness, double overlapSpace)
+        internal static void AdjustContours(ref List<List<OffsetCurve>> contour, bool isClosed, double lineThickness, double overlapSpace)
         {
             // When qWqw holds for the thickness, segments are only prepared and no spacing pass is
             // run.
@@ -263,20 +263,20 @@ namespace qxug
                     // sides, so the spacing is reduced by 2*overlapSpace. With thickness 4 and
                     // overlap 1.5 this gives {4, 1}; it is clamped at 0 and never goes negative.
                     var negativeSpace = new[] { lineThickness, Math.Max(0d, lineThickness - 2d * overlapSpace) };
-                    Txq7.uxqQ.WWwp(shapeIndex, negativeSpace, contourSegmentOffsetValues[0] != -1);
+                    Txq7.OffsetSegment.WWwp(shapeIndex, negativeSpace, contourSegmentOffsetValues[0] != -1);
                 }
                 else
                 {
                     // Open contours lose overlap on one side only. With thickness 4 and overlap
                     // 1.5 this gives {4, 2.5}.
                     var positiveSpace = new[] { lineThickness, Math.Max(0d, lineThickness - overlapSpace) };
-                    Txq7.uxqQ.fWwS(shapeIndex, positiveSpace, contourSegmentOffsetValues[0] == 1);
+                    Txq7.OffsetSegment.fWwS(shapeIndex, positiveSpace, contourSegmentOffsetValues[0] == 1);
                 }
-                rxAw.YmUv(shapeIndex);
+                OffsetCurve.YmUv(shapeIndex);
             }
         }
 
-        internal static void OffsetContours(ref List<List<rxAw>> contour, bool isClosed, double lineThickness, double overlapSpace)
+        internal static void OffsetContours(ref List<List<OffsetCurve>> contour, bool isClosed, double lineThickness, double overlapSpace)
         {
             bool isOpening = qWqw(lineThickness);
             foreach (var positiveContour in contour)
@@ -302,14 +302,14 @@ namespace qxug
                 if (hasMultipleLines || isClosed)
                 {
                     var negativeSpace = new[] { lineThickness, Math.Max(0d, lineThickness - 2d * overlapSpace) };
-                    Txq7.uxqQ.WWwp(copyContour, negativeSpace, contourSegmentOffsetValues[0] != -1);
+                    Txq7.OffsetSegment.WWwp(copyContour, negativeSpace, contourSegmentOffsetValues[0] != -1);
                 }
                 else
                 {
                     var positiveSpace = new[] { lineThickness, Math.Max(0d, lineThickness - overlapSpace) };
-                    Txq7.uxqQ.fWwS(copyContour, positiveSpace, contourSegmentOffsetValues[0] == 1);
+                    Txq7.OffsetSegment.fWwS(copyContour, positiveSpace, contourSegmentOffsetValues[0] == 1);
                 }
-                rxAw.YmUv(copyContour);
+                OffsetCurve.YmUv(copyContour);
             }
         }
     }

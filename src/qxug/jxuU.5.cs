@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Quaratia.Platform.Drawing;
 using Bxqr;
 using CxQ7;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using dxQu;
 using exQj;
 using frU;
@@ -13,7 +13,7 @@ using oP8;
 using Oxq5;
 using rx7U;
 using Txq7;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using XxAm;
 using YgM;
 using YUv;
@@ -23,22 +23,22 @@ namespace qxug
 {
 	public partial class jxuU
 	{
-		internal static List<List<Axqg>> rWqK(List<rxAw> segments, int side, List<Axqg> source, LineJoin lineJoin, out double[] widths)
+		internal static List<List<Axqg>> rWqK(List<OffsetCurve> segments, int side, List<Axqg> source, LineJoin lineJoin, out double[] widths)
 		{
 			jxuU.bwb filter = new jxuU.bwb();
-			List<uxqQ> pieces = new List<uxqQ>();
+			List<OffsetSegment> pieces = new List<OffsetSegment>();
 			widths = null;
 			// The walk runs from the last segment back to the first, so widths comes from the
 			// highest-indexed segment that has LmUt set and at least one piece.
 			for (int index = segments.Count - 1; index >= 0; index--)
 			{
-				rxAw segment = segments[index];
+				OffsetCurve segment = segments[index];
 				if (segment.LmUt)
 				{
 					pieces.AddRange(segment.xmUy(side));
-					if (widths == null && Wgh.zgc.PTqx<uxqQ>(segment.gmUQ))
+					if (widths == null && Wgh.zgc.PTqx<OffsetSegment>(segment.gmUQ))
 					{
-						widths = Wgh.zgc.First<uxqQ>((IEnumerable<uxqQ>)segment.gmUQ).XWts;
+						widths = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.gmUQ).XWts;
 					}
 				}
 			}
@@ -64,7 +64,7 @@ namespace qxug
 			}
 			fWqH<Axqg>(ref sources);
 			BWqV<Axqg>(sources);
-			Mxat<Axqg> sourceIndex = new Mxat<Axqg>(sources, 0.5);
+			Manifold<Axqg> sourceIndex = new Manifold<Axqg>(sources, 0.5);
 			filter.rejected = new List<List<Axqg>>();
 			fWqH<Axqg>(ref candidates);
 			BWqV<Axqg>(candidates);
@@ -89,7 +89,7 @@ namespace qxug
 			{
 				return candidates;
 			}
-			Mxat<Axqg> candidateIndex = new Mxat<Axqg>(candidates, 0.5);
+			Manifold<Axqg> candidateIndex = new Manifold<Axqg>(candidates, 0.5);
 			IEnumerable<sPq<int, int>> overlaps = Jx7X.omjj<Axqg>(candidateIndex.VWg7, sourceIndex.VWg7);
 			bool overlapping = false;
 			Dictionary<int, List<int>> matches = new Dictionary<int, List<int>>();
@@ -169,7 +169,7 @@ namespace qxug
 			return Wgh.zgc.ITqD<List<Axqg>>(Wgh.zgc.bTuF<List<Axqg>>(candidates, new igb<List<Axqg>, bool>(filter.owo)));
 		}
 
-		private static List<List<Axqg>> pWqQ(List<rxAw> segments, int side, List<Axqg> source, LineJoin lineJoin)
+		private static List<List<Axqg>> pWqQ(List<OffsetCurve> segments, int side, List<Axqg> source, LineJoin lineJoin)
 		{
 			List<Axqg> outline = QWqu(segments, true, true, side, lineJoin);
 			List<List<Axqg>> outlines = new List<List<Axqg>>();
@@ -189,7 +189,7 @@ namespace qxug
 			{
 				return sources;
 			}
-			Mxat<Axqg> sourceIndex = new Mxat<Axqg>(sources, 0.5);
+			Manifold<Axqg> sourceIndex = new Manifold<Axqg>(sources, 0.5);
 			// This needs at least one segment whose first piece exists, otherwise indexing throws.
 			double[] widths = segments[0].gmUQ[0].XWts;
 			if (xWqG(source, widths[0]) && !xWqG(outline, widths[side]))
@@ -372,10 +372,10 @@ namespace qxug
 			return result;
 		}
 
-		internal static List<sPq<Qxqy, List<Axqg>>> zWqZ(List<rxAw> segments, int side)
+		internal static List<sPq<Qxqy, List<Axqg>>> zWqZ(List<OffsetCurve> segments, int side)
 		{
 			List<sPq<Qxqy, List<Axqg>>> list = new List<sPq<Qxqy, List<Axqg>>>();
-			uxqQ piece = Wgh.zgc.Last<uxqQ>((IList<uxqQ>)Wgh.zgc.Last<rxAw>((IList<rxAw>)segments).gmUQ);
+			OffsetSegment piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)Wgh.zgc.Last<OffsetCurve>((IList<OffsetCurve>)segments).gmUQ);
 			vxqL lastPoint;
 			bool hasOffset = piece.PWtT[side] != null;
 			if (hasOffset)
@@ -387,18 +387,18 @@ namespace qxug
 				lastPoint = piece.TWtv[side];
 			}
 			vxqL previousPoint = lastPoint;
-			vxqL previousEnd = Wgh.zgc.Last<rxAw>((IList<rxAw>)segments).VWT5;
-			foreach (rxAw segment in segments)
+			vxqL previousEnd = Wgh.zgc.Last<OffsetCurve>((IList<OffsetCurve>)segments).VWT5;
+			foreach (OffsetCurve segment in segments)
 			{
 				// previousEnd starts at the last segment's end, so the first segment counts as
 				// joined only when the path ends where it began.
 				bool disconnected = previousEnd != segment.kWTe;
 				if (disconnected)
 				{
-					previousPoint = vxqL.lWM1;
+					previousPoint = vxqL.NaN;
 				}
 				previousEnd = segment.VWT5;
-				bool needsWedge = !previousPoint.vWMO() && !segment.nmUG[side].vWMO() && previousPoint != segment.nmUG[side];
+				bool needsWedge = !previousPoint.IsNaN() && !segment.nmUG[side].IsNaN() && previousPoint != segment.nmUG[side];
 				if (needsWedge)
 				{
 					List<vxqL> wedge = new List<vxqL>();
@@ -411,7 +411,7 @@ namespace qxug
 					list.Add(entry);
 					previousPoint = segment.nmUG[side];
 				}
-				piece = Wgh.zgc.Last<uxqQ>((IList<uxqQ>)segment.gmUQ);
+				piece = Wgh.zgc.Last<OffsetSegment>((IList<OffsetSegment>)segment.gmUQ);
 				vxqL endPoint;
 				bool hasEndOffset = piece.PWtT[side] != null;
 				if (hasEndOffset)
@@ -422,7 +422,7 @@ namespace qxug
 				{
 					endPoint = piece.TWtv[side];
 				}
-				bool needsClosing = endPoint != previousPoint && !segment.nmUG[side].vWMO();
+				bool needsClosing = endPoint != previousPoint && !segment.nmUG[side].IsNaN();
 				if (needsClosing)
 				{
 					List<vxqL> closing = new List<vxqL>();
@@ -434,7 +434,7 @@ namespace qxug
 					entry.lTR7(Axqg.UWTX(closing));
 					list.Add(entry);
 				}
-				uxqQ[] pieces = segment.gmUQ;
+				OffsetSegment[] pieces = segment.gmUQ;
 				for (int i = 0; i < pieces.Length; i++)
 				{
 					Qxqy bounds;
@@ -446,7 +446,7 @@ namespace qxug
 				}
 				// The next segment's wedge starts from this segment's first piece start, not from
 				// its end.
-				piece = Wgh.zgc.First<uxqQ>((IEnumerable<uxqQ>)segment.gmUQ);
+				piece = Wgh.zgc.First<OffsetSegment>((IEnumerable<OffsetSegment>)segment.gmUQ);
 				vxqL startPoint;
 				if (piece.PWtT[side] != null)
 				{
@@ -461,27 +461,27 @@ namespace qxug
 			return list;
 		}
 
-		internal static bool yWqC(IEnumerable<uxqQ> first, IEnumerable<uxqQ> second, int side)
+		internal static bool yWqC(IEnumerable<OffsetSegment> first, IEnumerable<OffsetSegment> second, int side)
 		{
 			bool result;
 			// This returns false when either list is empty. Otherwise the first piece of each list
 			// must have a non-null PWtT on this side.
-			bool secondEmpty = !Wgh.zgc.PTqx<uxqQ>(second);
+			bool secondEmpty = !Wgh.zgc.PTqx<OffsetSegment>(second);
 			if (secondEmpty)
 			{
 				result = false;
 			}
 			else
 			{
-				bool firstEmpty = !Wgh.zgc.PTqx<uxqQ>(first);
+				bool firstEmpty = !Wgh.zgc.PTqx<OffsetSegment>(first);
 				if (firstEmpty)
 				{
 					result = false;
 				}
 				else
 				{
-					rxAw secondOwner = Wgh.zgc.First<uxqQ>(second).PWtT[side].aWTY;
-					rxAw firstOwner = Wgh.zgc.First<uxqQ>(first).PWtT[side].aWTY;
+					OffsetCurve secondOwner = Wgh.zgc.First<OffsetSegment>(second).PWtT[side].aWTY;
+					OffsetCurve firstOwner = Wgh.zgc.First<OffsetSegment>(first).PWtT[side].aWTY;
 					result = (secondOwner.LmUt && firstOwner.LmUt);
 				}
 			}
@@ -490,8 +490,8 @@ namespace qxug
 
 		private static void xWqb(object a, object b)
 		{
-			rxAw first = (rxAw)a;
-			rxAw second = (rxAw)b;
+			OffsetCurve first = (OffsetCurve)a;
+			OffsetCurve second = (OffsetCurve)b;
 			bool linked = second.umU1 != -1;
 			vxqL incoming = first.emUg().VWT5 - first.kWTe;
 			vxqL outgoing = second.VWT5 - second.imUk().kWTe;
@@ -513,7 +513,7 @@ namespace qxug
 			else
 			{
 				vxqL offset = start - end;
-				double length = offset.IWMh();
+				double length = offset.Length();
 				foreach (vxqL point in points)
 				{
 					// This returns false as soon as any point is near end by Im6z, with the start
@@ -530,18 +530,18 @@ namespace qxug
 			return result;
 		}
 
-		internal static void PWq7(IEnumerable<uxqQ> pieces, int side, object c, vxqL d, object e)
+		internal static void PWq7(IEnumerable<OffsetSegment> pieces, int side, object c, vxqL d, object e)
 		{
 			// When d tests as vWMO, nothing changes.
-			bool empty = d.vWMO();
+			bool empty = d.IsNaN();
 			if (!empty)
 			{
-				uxqQ target = (uxqQ)c;
+				OffsetSegment target = (OffsetSegment)c;
 				Axqg segment = (Axqg)e;
 				bool before = true;
 				// Order matters here. Every piece before c loses its geometry on this side, and if
 				// c is not in pieces then all of them are cleared.
-				foreach (uxqQ piece in pieces)
+				foreach (OffsetSegment piece in pieces)
 				{
 					bool isTarget = c == piece;
 					if (isTarget)
@@ -552,7 +552,7 @@ namespace qxug
 					{
 						piece.mWt0[side] = null;
 						piece.PWtT[side] = null;
-						piece.TWtv[side] = vxqL.lWM1;
+						piece.TWtv[side] = vxqL.NaN;
 					}
 				}
 				Axqg part = Wgh.zgc.Last<Axqg>(segment.bWTp(d));
@@ -572,23 +572,23 @@ namespace qxug
 			}
 		}
 
-		internal static void vWqo(IEnumerable<uxqQ> pieces, int side, object c, vxqL d, object e)
+		internal static void vWqo(IEnumerable<OffsetSegment> pieces, int side, object c, vxqL d, object e)
 		{
-			bool empty = d.vWMO();
+			bool empty = d.IsNaN();
 			if (!empty)
 			{
-				uxqQ target = (uxqQ)c;
+				OffsetSegment target = (OffsetSegment)c;
 				Axqg segment = (Axqg)e;
 				bool after = false;
 				// This mirrors PWq7: pieces after c are cleared and the first part up to d is
 				// kept. If c is absent, nothing is cleared.
-				foreach (uxqQ piece in pieces)
+				foreach (OffsetSegment piece in pieces)
 				{
 					if (after)
 					{
 						piece.mWt0[side] = null;
 						piece.PWtT[side] = null;
-						piece.TWtv[side] = vxqL.lWM1;
+						piece.TWtv[side] = vxqL.NaN;
 					}
 					bool isTarget = c == piece;
 					if (isTarget)

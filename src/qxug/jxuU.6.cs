@@ -8,7 +8,7 @@ using lxqe;
 using NxqP;
 using Oxq5;
 using Txq7;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using XxAm;
 
@@ -22,17 +22,17 @@ namespace qxug
         /// unchecked. forward picks which end of lastOwner is joined: the nmUG slot when forward,
         /// the lmUE slot otherwise.
         /// </summary>
-        private static void jWq8(List<uxqQ> previous, List<uxqQ> next, int displacementIndex, bool forward)
+        private static void jWq8(List<OffsetSegment> previous, List<OffsetSegment> next, int displacementIndex, bool forward)
         {
-            uxqQ last = previous.Last();
-            uxqQ first = next.First();
+            OffsetSegment last = previous.Last();
+            OffsetSegment first = next.First();
             Axqg lastPath = last.PWtT[displacementIndex];
             Axqg firstPath = first.PWtT[displacementIndex];
             // bothUnset is true only when neither end node holds a value for this displacement.
             // The overlap pass below runs only in that case.
-            bool bothUnset = last.TWtv[displacementIndex].vWMO() && first.TWtv[displacementIndex].vWMO();
-            rxAw lastOwner = lastPath.aWTY;
-            rxAw firstOwner = firstPath.aWTY;
+            bool bothUnset = last.TWtv[displacementIndex].IsNaN() && first.TWtv[displacementIndex].IsNaN();
+            OffsetCurve lastOwner = lastPath.aWTY;
+            OffsetCurve firstOwner = firstPath.aWTY;
             bool adjustJoin, checkOverlap;
             vxqL anchor;
             // The two flags swap roles with direction. UmUl drives the join adjustment going
@@ -61,18 +61,18 @@ namespace qxug
                     // in.
                     if (lastOwner.LWTd() != firstOwner)
                     {
-                        firstOwner = lastOwner.LWTd() as rxAw;
+                        firstOwner = lastOwner.LWTd() as OffsetCurve;
                     }
                 }
                 else
                 {
                     if (lastOwner.nWTF() != firstOwner)
                     {
-                        lastOwner = firstOwner.nWTF() as rxAw;
+                        lastOwner = firstOwner.nWTF() as OffsetCurve;
                     }
 
                 }
-                uxqQ outerLast;
+                OffsetSegment outerLast;
                 if (forward == false)
                 {
                     outerLast = lastOwner.cmUK.Last();
@@ -83,7 +83,7 @@ namespace qxug
                 }
 
                 Axqg outerStart = outerLast.MWty[displacementIndex];
-                uxqQ outerFirst;
+                OffsetSegment outerFirst;
                 if (forward == false)
                 {
                     outerFirst = firstOwner.cmUK.First();
@@ -156,16 +156,16 @@ namespace qxug
                         firstOffset = firstOwner.imUk().xChP(spacing, reversed);
                     }
 
-                    // vxqL.lWM1 acts as the "unset" junction, and vWMO() reports it as unset. If
+                    // vxqL.NaN acts as the "unset" junction, and vWMO() reports it as unset. If
                     // no offset crossing is found, the code falls back to firstPath.kWTe further
                     // down.
                     List<AxqI[]> offsetCrossings = lastOffset.zChR(firstOffset, false, true, false);
-                    vxqL junction = vxqL.lWM1;
+                    vxqL junction = vxqL.NaN;
                     if (offsetCrossings.PTqx())
                     {
                         junction = offsetCrossings[0][0].cW0v;
                         //additional check to fix other edge cases
-                        if (junction.vWMO() == false)
+                        if (junction.IsNaN() == false)
                         {
                             // Clamps a far-off crossing back toward the anchor so that it lies at
                             // most 16 spacings away. For example, with spacing 1 and a crossing 32
@@ -173,7 +173,7 @@ namespace qxug
                             // the same direction. A crossing exactly on the anchor gives length 0,
                             // and the ratio becomes infinite, so no clamp is applied.
                             vxqL delta = junction - anchor;
-                            double length = delta.SWMM();
+                            double length = delta.Length();
                             double ratio = 16 * spacing / length;
                             if (ratio < 1)
                             {
@@ -184,7 +184,7 @@ namespace qxug
 
                     // A junction that is still unset means no offset crossing was found. In that
                     // case the start point of the next displaced path is used as the join instead.
-                    if (junction.vWMO() == false)
+                    if (junction.IsNaN() == false)
                     {
                         if (forward)
                         {
@@ -256,23 +256,23 @@ namespace qxug
                 // segments. The threshold grows as the segments become parallel: at 90° it equals
                 // spacing², at 60° it is spacing²/1, and at 0° it divides by zero and becomes
                 // infinite, so every overlap passes.
-                double cosSquared = (dot * dot) / (startDirection.GWMt() * endDirection.GWMt());
+                double cosSquared = (dot * dot) / (startDirection.LengthSquared() * endDirection.LengthSquared());
                 double distanceThreshold2 = (spacing * spacing) / (2 - 2 * Math.Sqrt(cosSquared));
                 // Keeps only those overlap points, on the side nearest the start, that lie within
                 // the angle-based squared distance of the junction.
-                nearPoints.AddRange(overlaps.Select(pair => pair[whichOneIsNearStart].cW0v).bTuF(near => (near - originalJunction).GWMt() < distanceThreshold2));
+                nearPoints.AddRange(overlaps.Select(pair => pair[whichOneIsNearStart].cW0v).bTuF(near => (near - originalJunction).LengthSquared() < distanceThreshold2));
                 // If the two displaced paths already meet end to start, nothing here needs
                 // trimming.
                 if (first.PWtT[displacementIndex].kWTe != last.PWtT[displacementIndex].VWT5)
                 {
-                    uxqQ matchedNext = null;
-                    uxqQ matchedPrevious = null;
+                    OffsetSegment matchedNext = null;
+                    OffsetSegment matchedPrevious = null;
                     bool found = false;
                     AxqI[] match = null;
                     // Pairs next from its front with previous from its back, so the first accepted
                     // crossing is the one nearest the junction. iWqD filters each candidate
                     // against the reference points.
-                    foreach (uxqQ candidate in next)
+                    foreach (OffsetSegment candidate in next)
                     {
                         for (int index = previous.Count - 1; index >= 0; --index)
                         {
@@ -310,20 +310,20 @@ namespace qxug
                         // Gathers the gmUQ nodes of every owner from lastOwner's neighbour up to
                         // firstOwner. This walk assumes firstOwner can be reached by LWTd;
                         // otherwise owner becomes null and the loop throws.
-                        List<uxqQ> branches = lastOwner.gmUQ.ITqD();
-                        rxAw owner = (rxAw)lastOwner.LWTd();
+                        List<OffsetSegment> branches = lastOwner.gmUQ.ITqD();
+                        OffsetCurve owner = (OffsetCurve)lastOwner.LWTd();
                         while (owner != firstOwner)
                         {
                             branches.AddRange(owner.gmUQ.ITqD());
-                            owner = owner.LWTd() as rxAw;
+                            owner = owner.LWTd() as OffsetCurve;
                         }
                         Axqg path = null;
-                        vxqL point = vxqL.lWM1;
+                        vxqL point = vxqL.NaN;
                         // next is scanned from its back, and the first node hit by a branch is
                         // taken. Its mWt0 path takes priority over the PWtT path.
                         for (int index = next.Count - 1; index >= 0; --index)
                         {
-                            uxqQ displaced = next[index];
+                            OffsetSegment displaced = next[index];
                             if (displaced.PWtT[displacementIndex] != null)
                             {
                                 if (displaced.mWt0[displacementIndex] != null)
@@ -370,15 +370,15 @@ namespace qxug
                         // The same walk in reverse, from firstOwner back to lastOwner by nWTF, is
                         // used to trim the front of previous.
                         branches = firstOwner.gmUQ.ITqD();
-                        owner = (rxAw)firstOwner.nWTF();
+                        owner = (OffsetCurve)firstOwner.nWTF();
                         while (owner != lastOwner)
                         {
                             branches.AddRange(owner.gmUQ.ITqD());
-                            owner = owner.nWTF() as rxAw;
+                            owner = owner.nWTF() as OffsetCurve;
                         }
                         path = null;
-                        point = vxqL.lWM1;
-                        foreach (uxqQ displaced in previous)
+                        point = vxqL.NaN;
+                        foreach (OffsetSegment displaced in previous)
                         {
                             if (displaced.PWtT[displacementIndex] != null)
                             {
@@ -438,10 +438,10 @@ namespace qxug
         internal static void zWqd(object owners, int endIndex, int startIndex, int displacementIndex)
         {
             int current = startIndex;
-            List<uxqQ> currentNodes = ((rxAw)((object[])owners)[current]).xmUy(displacementIndex).ITqD();
+            List<OffsetSegment> currentNodes = ((OffsetCurve)((object[])owners)[current]).xmUy(displacementIndex).ITqD();
             for (int other = endIndex; other >= startIndex; --other)
             {
-                List<uxqQ> otherNodes = ((rxAw)((object[])owners)[other]).xmUy(displacementIndex).ITqD();
+                List<OffsetSegment> otherNodes = ((OffsetCurve)((object[])owners)[other]).xmUy(displacementIndex).ITqD();
                 if (yWqC(currentNodes, otherNodes, displacementIndex))
                 {
                     xWqb(((object[])owners)[current], ((object[])owners)[other]);
@@ -455,7 +455,7 @@ namespace qxug
                 {
                     current = current == endIndex ? startIndex : current + 1;
                 }
-                currentNodes = ((rxAw)((object[])owners)[current]).xmUy(displacementIndex).ITqD();
+                currentNodes = ((OffsetCurve)((object[])owners)[current]).xmUy(displacementIndex).ITqD();
             }
         }
 
@@ -466,10 +466,10 @@ namespace qxug
         internal static void eWq9(object owners, int endIndex, int startIndex, int displacementIndex)
         {
             int current = endIndex;
-            List<uxqQ> currentNodes = ((rxAw)((object[])owners)[current]).jmUT(displacementIndex).ITqD();
+            List<OffsetSegment> currentNodes = ((OffsetCurve)((object[])owners)[current]).jmUT(displacementIndex).ITqD();
             for (int other = startIndex; other <= endIndex; ++other)
             {
-                List<uxqQ> otherNodes = ((rxAw)((object[])owners)[other]).jmUT(displacementIndex).ITqD();
+                List<OffsetSegment> otherNodes = ((OffsetCurve)((object[])owners)[other]).jmUT(displacementIndex).ITqD();
                 if (yWqC(currentNodes, otherNodes, displacementIndex))
                 {
                     jWq8(currentNodes, otherNodes, displacementIndex, false);
@@ -482,7 +482,7 @@ namespace qxug
                 {
                     current = current == startIndex ? endIndex : current - 1;
                 }
-                currentNodes = ((rxAw)((object[])owners)[current]).jmUT(displacementIndex).ITqD();
+                currentNodes = ((OffsetCurve)((object[])owners)[current]).jmUT(displacementIndex).ITqD();
             }
         }
 

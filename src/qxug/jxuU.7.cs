@@ -13,7 +13,7 @@ using Oxq5;
 using rxAc;
 using Sxxh;
 using Txq7;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxT4;
 using Wgh;
 using wxDc;
@@ -72,9 +72,9 @@ namespace qxug
                 lxAZ previous = points[previousIndex];
                 // A pair is snapped only when the previous point has a higher segment and both
                 // ends pass vWMO.
-                if (previous.HigherSegmentExists && previous.Gm7u.vWMO())
+                if (previous.HigherSegmentExists && previous.Gm7u.IsNaN())
                 {
-                    if (points[i].ym7J.vWMO())
+                    if (points[i].ym7J.IsNaN())
                     {
                         double x = points[i].Mm7B.X;
                         double previousX = points[previousIndex].Mm7B.X;
@@ -85,12 +85,12 @@ namespace qxug
                         // a horizontal edge only in y.
                         if (previousX.MTBB(x, 0.1))
                         {
-                            x = (previousX = rxAc.FxAB.DmNv(x, origin.X, snapOffset, isBorderBox));
+                            x = (previousX = rxAc.PathData.DmNv(x, origin.X, snapOffset, isBorderBox));
                             changed = true;
                         }
                         if (previousY.MTBB(y, 0.1))
                         {
-                            y = (previousY = rxAc.FxAB.DmNv(y, origin.Y, snapOffset, isBorderBox));
+                            y = (previousY = rxAc.PathData.DmNv(y, origin.Y, snapOffset, isBorderBox));
                             changed = true;
                         }
                         if (changed)
@@ -121,8 +121,8 @@ namespace qxug
             List<lxAZ> list = new List<lxAZ>();
             foreach (TCurve curve in curves)
             {
-                vxqL start = previous.kWTn ? vxqL.lWM1 : previous.Imnn;
-                vxqL end = curve.kWTn ? vxqL.lWM1 : curve.GmnU;
+                vxqL start = previous.kWTn ? vxqL.NaN : previous.Imnn;
+                vxqL end = curve.kWTn ? vxqL.NaN : curve.GmnU;
                 list.Add(new lxAZ(curve.kWTe, start, end, curve.LmUt));
                 previous = curve;
             }
@@ -139,7 +139,7 @@ namespace qxug
             for (int i = first; i <= last; i++)
             {
                 // A wrong element type throws InvalidCastException here.
-                list.AddRange(((rxAw)((object[])items)[i]).cmUK.Select<uxqQ, Axqg>(jxuU.bvr.osc.ovh));
+                list.AddRange(((OffsetCurve)((object[])items)[i]).cmUK.Select<OffsetSegment, Axqg>(jxuU.bvr.osc.ovh));
             }
             return list;
         }
@@ -153,42 +153,42 @@ namespace qxug
             }), true);
         }
 
-        private FxAB MWqS(List<Axqg> a)
+        private PathData MWqS(List<Axqg> a)
         {
             return this.gWqk<Axqg>(a, false, true);
         }
 
-        private FxAB fWqn(List<Axqg> a)
+        private PathData fWqn(List<Axqg> a)
         {
             return this.gWqk<Axqg>(a, true, true);
         }
 
-        private FxAB iWqU(List<xxAf> a)
+        private PathData iWqU(List<xxAf> a)
         {
             return this.gWqk<xxAf>(a, true, true);
         }
 
-        private FxAB qWqY(List<Axqg> a)
+        private PathData qWqY(List<Axqg> a)
         {
             return this.gWqk<Axqg>(a, false, true);
         }
 
-        private FxAB QWq6(List<Axqg> a)
+        private PathData QWq6(List<Axqg> a)
         {
             return this.gWqk<Axqg>(a, true, true);
         }
 
-        private FxAB RWqr(List<xxAf> a)
+        private PathData RWqr(List<xxAf> a)
         {
             return this.gWqk<xxAf>(a, true, true);
         }
 
-        private FxAB RWqp(List<Axqg> a)
+        private PathData RWqp(List<Axqg> a)
         {
             return this.gWqk<Axqg>(a, false, true);
         }
 
-        private FxAB zWqX(List<Axqg> a)
+        private PathData zWqX(List<Axqg> a)
         {
             return this.gWqk<Axqg>(a, true, true);
         }
@@ -492,42 +492,42 @@ namespace qxug
             {
             }
 
-            internal List<rxAw> ots(List<xxAf> x)
+            internal List<OffsetCurve> ots(List<xxAf> x)
             {
-                return x.Select<xxAf, rxAw>(jxuU.bvr.osc.ott).ITqD<rxAw>();
+                return x.Select<xxAf, OffsetCurve>(jxuU.bvr.osc.ott).ITqD<OffsetCurve>();
             }
 
-            internal rxAw ott(xxAf y)
+            internal OffsetCurve ott(xxAf y)
             {
-                return new rxAw(y);
+                return new OffsetCurve(y);
             }
 
-            internal IEnumerable<rxAw> otu(List<rxAw> loop)
+            internal IEnumerable<OffsetCurve> otu(List<OffsetCurve> loop)
             {
                 return loop;
             }
 
             public static readonly jxuU.bvr osc = new jxuU.bvr();
 
-            public static igb<xxAf, rxAw> osd;
+            public static igb<xxAf, OffsetCurve> osd;
 
-            public static igb<List<xxAf>, List<rxAw>> ose;
+            public static igb<List<xxAf>, List<OffsetCurve>> ose;
 
-            public static igb<List<rxAw>, IEnumerable<rxAw>> osf;
+            public static igb<List<OffsetCurve>, IEnumerable<OffsetCurve>> osf;
 
-            public static igb<rxAw, bool> osg;
+            public static igb<OffsetCurve, bool> osg;
 
-            public static igb<rxAw, bool> osh;
+            public static igb<OffsetCurve, bool> osh;
 
-            public static igb<rxAw, xxAf> osi;
+            public static igb<OffsetCurve, xxAf> osi;
 
-            public static igb<rxAw, Qxqy> osj;
+            public static igb<OffsetCurve, Qxqy> osj;
 
             public static Predicate<xxAf> osk;
 
             public static Predicate<xxAf> osl;
 
-            public static igb<uxqQ, Axqg> osm;
+            public static igb<OffsetSegment, Axqg> osm;
 
             public static igb<List<Axqg>, bool> osn;
 
@@ -537,21 +537,21 @@ namespace qxug
 
             public static igb<List<Axqg>, bool> osq;
 
-            public static igb<rxAw, xxAf> osr;
+            public static igb<OffsetCurve, xxAf> osr;
 
-            public static igb<rxAw, xxAf> oss;
+            public static igb<OffsetCurve, xxAf> oss;
 
-            public static igb<rxAw, bool> ost;
+            public static igb<OffsetCurve, bool> ost;
 
-            public static igb<rxAw, double> osu;
+            public static igb<OffsetCurve, double> osu;
 
             public static igb<List<Axqg>, bool> osv;
 
-            public static igb<rxAw, bool> osw;
+            public static igb<OffsetCurve, bool> osw;
 
-            public static igb<rxAw, bool> osx;
+            public static igb<OffsetCurve, bool> osx;
 
-            public static igb<rxAw, bool> osy;
+            public static igb<OffsetCurve, bool> osy;
 
             public static igb<AxqI[], double> osz;
 
@@ -587,7 +587,7 @@ namespace qxug
 
             public static igb<lxAZ, bool> otq;
 
-            public static igb<uxqQ, Axqg> otr;
+            public static igb<OffsetSegment, Axqg> otr;
         }
     }
 }

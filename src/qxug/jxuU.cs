@@ -14,7 +14,7 @@ namespace qxug
         public List<List<LxAn.xxAf>> OW4T;
         public double xW40;
         public List<List<LxAn.xxAf>> IW4v;
-        public nxqb.SxqR dW4s;
+        public nxqb.IPointQuad dW4s;
         public Quaratia.Platform.BoxModel rW4m;
         public TxA2.zxA9 qW4W;
         public Quaratia.Platform.Drawing.LineJoin UW4B;

@@ -54,16 +54,16 @@ namespace r7A
             cshi(6d);
             NshR(10d);
             Eff.wfO button = new Eff.wfO();
-            button.Size = new cxuS.UxuM(20d, 20d);
+            button.Size = new global::Quaratia.SizeD(20d, 20d);
             button.Image = uvO.Hv0.@add;
             button.KsQe(new Func<yxAb.GxAR, yxAb.GxAR>(color => nxAg.NxAU.BmFU().Pm7S()));
             button.esGr(false);
             addButton = button;
             addButton.osDP(new EventHandler<C20.a2t>(OnAddButtonClick));
-            Ks94(new EventHandler<pvQ.PvA>(OnDragEnter));
-            Ts9g(new EventHandler<pvQ.PvA>(OnDragLeave));
-            Os9J(new EventHandler<pvQ.PvA>(OnDragOver));
-            As9x(new EventHandler<pvQ.PvA>(OnDragDrop));
+            Ks94(new EventHandler<pvQ.DragDropEventArgs>(OnDragEnter));
+            Ts9g(new EventHandler<pvQ.DragDropEventArgs>(OnDragLeave));
+            Os9J(new EventHandler<pvQ.DragDropEventArgs>(OnDragOver));
+            As9x(new EventHandler<pvQ.DragDropEventArgs>(OnDragDrop));
             MouseDown += new EventHandler<QvZ.Sv4>(OnMouseDown);
             zsdi(new EventHandler<QvZ.Sv4>(OnMouseUp));
         }
@@ -87,7 +87,7 @@ namespace r7A
             // of the column; column 0 draws at the left edge. For column 2: 40 + 6 + 3 = 49.
             double x = column == 0 ? 0d : 20 * column + 6d * (column - 1) + 3d;
             double y = 30d * row + 4d;
-            norratra.HtN.LveP(a.uvkq(), new Vxq4.vxqL(x, y), y + 20d, true, true);
+            norratra.HtN.LveP(a.uvkq(), new global::Geometry.Vector2D(x, y), y + 20d, true, true);
         }
 
         public event EventHandler<u2I.d25<int>> SwatchMoved
@@ -133,7 +133,7 @@ namespace r7A
                 return;
             }
 
-            Vxq4.vxqL location = e.Location;
+            global::Geometry.Vector2D location = e.Location;
             Swatch swatch = OCGe(ref location) as Swatch;
             if (swatch != null)
             {
@@ -141,7 +141,7 @@ namespace r7A
             }
         }
 
-        private void OnDragDrop(object sender, pvQ.PvA e)
+        private void OnDragDrop(object sender, pvQ.DragDropEventArgs e)
         {
             if (!IsDragging)
             {
@@ -155,7 +155,7 @@ namespace r7A
             // Ending the drag also resets DropIndex through IsDragging, so the values needed for
             // the event are read first.
             IsDragging = false;
-            e.Cvgr(true);
+            e.ShowIndicator = true;
             // Either index being -1 means the pointer never settled on a valid slot, so no move
             // event is raised.
             if (sourceIndex < 0 || targetIndex < 0)
@@ -174,17 +174,17 @@ namespace r7A
             handlers.QTKX(this, new u2I.d25<int>(sourceIndex, targetIndex));
         }
 
-        private void OnDragOver(object sender, pvQ.PvA e)
+        private void OnDragOver(object sender, pvQ.DragDropEventArgs e)
         {
             if (!IsDragging)
             {
-                e.tvgL(Quaratia.Platform.AxDragDropEffects.None);
+                e.DropEffect = Quaratia.Platform.AxDragDropEffects.None;
                 return;
             }
 
-            e.Cvgr(true);
-            e.tvgL(Quaratia.Platform.AxDragDropEffects.Move);
-            Vxq4.vxqL location = e.Location;
+            e.ShowIndicator = true;
+            e.DropEffect = Quaratia.Platform.AxDragDropEffects.Move;
+            global::Geometry.Vector2D location = e.Location;
             Swatch swatch = OCGe(ref location) as Swatch;
             if (swatch == null)
             {
@@ -224,12 +224,12 @@ namespace r7A
             DropIndex = target;
         }
 
-        private void OnDragLeave(object sender, pvQ.PvA e)
+        private void OnDragLeave(object sender, pvQ.DragDropEventArgs e)
         {
             IsDragging = false;
         }
 
-        private void OnDragEnter(object sender, pvQ.PvA e)
+        private void OnDragEnter(object sender, pvQ.DragDropEventArgs e)
         {
             if (!Qs7I())
             {
@@ -244,8 +244,8 @@ namespace r7A
             }
 
             IsDragging = true;
-            e.tvgL(Quaratia.Platform.AxDragDropEffects.Move);
-            e.Cvgr(true);
+            e.DropEffect = Quaratia.Platform.AxDragDropEffects.Move;
+            e.ShowIndicator = true;
         }
 
         public GxQJ.NxQk SelectedFill
@@ -383,7 +383,7 @@ namespace r7A
             Swatch swatch = new Swatch();
             swatch.Fill = fill;
             swatch.Owner = this;
-            swatch.oso8(new cxuS.UxuM(20d, 20d));
+            swatch.oso8(new global::Quaratia.SizeD(20d, 20d));
             swatch.ApplyOnClick = applyOnClick;
             swatch.Index = index;
             swatch.osdD(new EventHandler<QvZ.Sv4>(OnSwatchMouseEvent));
@@ -603,15 +603,15 @@ namespace r7A
             {
                 base.OnPaint(a);
                 Ix7j.jx7C graphics = a.uvkq();
-                rxAc.FxAB outline = new rxAc.FxAB(1d, Quaratia.Platform.BoxModel.BorderBox);
-                outline.Bmc6((nxqb.SxqR)asoC(), 2d, Quaratia.Platform.Position.All);
-                graphics.gCy3(Fill.MCx1((nxqb.SxqR)asoC(), true), outline);
+                rxAc.PathData outline = new rxAc.PathData(1d, Quaratia.Platform.BoxModel.BorderBox);
+                outline.Bmc6((nxqb.IPointQuad)asoC(), 2d, Quaratia.Platform.Position.All);
+                graphics.gCy3(Fill.MCx1((nxqb.IPointQuad)asoC(), true), outline);
                 // Transparent swatches get a diagonal line in the warning colour, drawn between
                 // two corners pulled in by one pixel, so they do not look empty.
                 if (IsTransparent)
                 {
-                    Vxq4.vxqL start = asoC().LChf() - new Vxq4.vxqL(0d, 1d);
-                    Vxq4.vxqL end = asoC().dCh9() - new Vxq4.vxqL(1d, 0d);
+                    global::Geometry.Vector2D start = asoC().LChf() - new global::Geometry.Vector2D(0d, 1d);
+                    global::Geometry.Vector2D end = asoC().dCh9() - new global::Geometry.Vector2D(1d, 0d);
                     graphics.oCyy(new TxA2.zxA9(norratra.HtN.avcn().WarningColor, 2d), start, end);
                 }
 
@@ -642,7 +642,7 @@ namespace r7A
 
             private Swatch contextSwatch;
 
-            private readonly M3A.G3d<S2p.i2D<GxQJ.NxQk>> fillInvokedHandlers;
+            private readonly M3A.G3d<S2p.ValueEventArgs<GxQJ.NxQk>> fillInvokedHandlers;
 
             private yxTX.GxTp MenuContext
             {
@@ -680,7 +680,7 @@ namespace r7A
                 base.BCsl(a);
             }
 
-            public event EventHandler<S2p.i2D<GxQJ.NxQk>> FillInvoked
+            public event EventHandler<S2p.ValueEventArgs<GxQJ.NxQk>> FillInvoked
             {
                 add
                 {
@@ -704,7 +704,7 @@ namespace r7A
                 // fill at most once.
                 GxQJ.NxQk fill = contextSwatch.Fill;
                 contextSwatch = null;
-                fillInvokedHandlers.QTKX(this, new S2p.i2D<GxQJ.NxQk>(fill));
+                fillInvokedHandlers.QTKX(this, new S2p.ValueEventArgs<GxQJ.NxQk>(fill));
             }
 
             protected override void OnSwatchClick(object sender, C20.a2t e)

@@ -71,22 +71,22 @@ namespace rNGb
             // the settings fields
             hOM0.wOMe fieldsPanel = new hOM0.wOMe(true, 5.0, true, (IEnumerable<XOFN.YOFg>)null);
 
-            vUmW.mUm0 fieldsHeader = new vUmW.mUm0("");
+            vUmW.UppercaseButton fieldsHeader = new vUmW.UppercaseButton("");
             fieldsHeader.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(154612));
-            fieldsHeader.KO99(new BAW8.OAW4(0.0, CNUY.lNUB.YNUP, 0.0, 0.0));
+            fieldsHeader.KO99(new BAW8.BoundingBox(0.0, CNUY.lNUB.YNUP, 0.0, 0.0));
 
-            WUWq.fUWM fieldsGrid = new WUWq.fUWM();
+            WUWq.GridDefinition fieldsGrid = new WUWq.GridDefinition();
             fieldsGrid.PUWJ(13.0);
             fieldsGrid.EUW5(10.0);
             // Two columns: labels size to content, and the text boxes start at 215 units wide.
-            fieldsGrid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.dU0z(215.0, double.MinValue) });
+            fieldsGrid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.Fixed(215.0, double.MinValue) });
             // One row per field. Keep this at nine entries, matching the nine label and text box
             // pairs added below.
-            fieldsGrid.bUWD(new iU02.OU0J[]
+            fieldsGrid.bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy
+                iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy
             });
 
             fieldsPanel.WOFX(new XOFN.YOFg[] { fieldsHeader, fieldsGrid });
@@ -171,7 +171,7 @@ namespace rNGb
             buttonsPanel.WOFX(new XOFN.YOFg[] { defaultValuesButton, alternativeValuesButton });
 
             vUEa.oUEl buttonsHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill,
-                Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.OAW4));
+                Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.BoundingBox));
             buttonsHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
             buttonsHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
             buttonsHost.Content = buttonsPanel;
@@ -179,12 +179,12 @@ namespace rNGb
             mainPanel.WOFX(new XOFN.YOFg[] { titleLabel, linksPanel, fieldsPanel, buttonsHost });
 
             vUEa.oUEl layoutControl = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fill,
-                Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.OAW4));
+                Quaratia.Platform.LayoutAlignment.Fill, default(BAW8.BoundingBox));
             layoutControl.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
             layoutControl.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
             // Starts from the shared padding and moves the content 5 units left, offsetting the
             // 5-unit left padding that the qNGJ base sets.
-            layoutControl.Padding = CNUY.lNUB.hNUR + new BAW8.OAW4(-5.0, 0.0, 0.0, 0.0);
+            layoutControl.Padding = CNUY.lNUB.hNUR + new BAW8.BoundingBox(-5.0, 0.0, 0.0, 0.0);
             layoutControl.Content = mainPanel;
             Content = layoutControl;
         }

@@ -164,7 +164,7 @@ namespace rbg
         /// Builds the panel for the three saved swatch lists plus the document colors. When
         /// embedded, no close button is created and the header's last slot stays empty.
         /// </summary>
-        public abS(IEnumerable<drVX> documentFills, IEnumerable<Xrna> solidFills, IEnumerable<lrb0> linearFills, IEnumerable<FrbZ> radialFills, HQ4 diagramEditor, bool embedded = false)
+        public abS(IEnumerable<drVX> documentFills, IEnumerable<Xrna> solidFills, IEnumerable<lrb0> linearFills, IEnumerable<RadialGradient> radialFills, HQ4 diagramEditor, bool embedded = false)
             : base(true, 0.0, true, (IEnumerable<kwG>)null)
         {
             // Every handler collection and Q0J must be set before InitializeComponents runs. It
@@ -274,7 +274,7 @@ namespace rbg
             {
                 // Xrna and qrVY both load into the solid tab (index 0). Other fills change the
                 // controls only when they are WrVD gradients.
-                if (fill is Xrna || fill is qrVY)
+                if (fill is Xrna || fill is IndeterminateFill)
                 {
                     fillTypeSelector.fYS0(0);
                     colorPicker.Cbu(fill.Color);
@@ -311,7 +311,7 @@ namespace rbg
         /// </summary>
         private void LoadGradient(WrVD gradient)
         {
-            if (!(gradient is FrbZ))
+            if (!(gradient is RadialGradient))
             {
                 fillTypeSelector.fYS0(1);
                 gradientEditor.M0x(false);
@@ -330,7 +330,7 @@ namespace rbg
             rbp(false);
         }
 
-        private void InitializeComponents(IEnumerable<drVX> documentFills, IEnumerable<Xrna> solidFills, IEnumerable<lrb0> linearFills, IEnumerable<FrbZ> radialFills)
+        private void InitializeComponents(IEnumerable<drVX> documentFills, IEnumerable<Xrna> solidFills, IEnumerable<lrb0> linearFills, IEnumerable<RadialGradient> radialFills)
         {
             Width = 236.0;
             ENn documentSection;
@@ -399,19 +399,19 @@ namespace rbg
             lYUx(YN7(), true);
             YN7().LYU6(new kwG[4]
             {
-                new ROR(LayoutAlignment.Near, LayoutAlignment.Center, default(prKz))
+                new UIBase(LayoutAlignment.Near, LayoutAlignment.Center, default(prKz))
                 {
                     Content = colorPicker.XbS.pCB
                 },
-                new ROR(LayoutAlignment.Near, LayoutAlignment.Center, default(prKz))
+                new UIBase(LayoutAlignment.Near, LayoutAlignment.Center, default(prKz))
                 {
                     Content = fillTypeSelector
                 },
-                new ROR(LayoutAlignment.Near, LayoutAlignment.Center, default(prKz))
+                new UIBase(LayoutAlignment.Near, LayoutAlignment.Center, default(prKz))
                 {
                     Content = titleLabel
                 },
-                isEmbedded ? new kwG() : new ROR(LayoutAlignment.Far, LayoutAlignment.Center, default(prKz))
+                isEmbedded ? new kwG() : new UIBase(LayoutAlignment.Far, LayoutAlignment.Center, default(prKz))
                 {
                     Content = closeButton
                 }
@@ -442,7 +442,7 @@ namespace rbg
             canvas.YFQo(new ErKs(WrKo.NnTn()), dot + step * 2.0);
         }
 
-        private void CreateSwatchLists(IEnumerable<Xrna> solidFills, IEnumerable<lrb0> linearFills, IEnumerable<FrbZ> radialFills)
+        private void CreateSwatchLists(IEnumerable<Xrna> solidFills, IEnumerable<lrb0> linearFills, IEnumerable<RadialGradient> radialFills)
         {
             ebN.UZo solid = new ebN.UZo(this, 8, 0);
             solid.PYL2(swatchPadding);
@@ -497,7 +497,7 @@ namespace rbg
         private void AddRadialSwatch(object sender, EventArgs e)
         {
             ebN.UZo swatches = (ebN.UZo)sender;
-            drVX.VnN5.Add((FrbZ)BN3());
+            drVX.VnN5.Add((RadialGradient)BN3());
             swatches.NOQw(jHD.j2EX<drVX>(drVX.VnN5));
         }
 
@@ -508,7 +508,7 @@ namespace rbg
         private void RemoveRadialSwatch(object sender, j5B<drVX> e)
         {
             ebN.UZo swatches = (ebN.UZo)sender;
-            drVX.VnN5.Remove((FrbZ)e.Value);
+            drVX.VnN5.Remove((RadialGradient)e.Value);
             swatches.NOQw(drVX.VnN5);
         }
 

@@ -264,7 +264,7 @@ namespace reF
             this.toolboxes.Add("Outline", new Jb5.qbF { Visible = this.xu1("Outline"), Client = this.client });
             this.toolboxes.Add("Preview", new ubD.fbI { Visible = this.xu1("Preview"), Client = this.client });
             this.toolboxes.Add("Page", new jbd.bb3 { Visible = this.xu1("Page"), Client = this.client });
-            this.toolboxes.Add("Masters", new fbE.KbT { Visible = this.xu1("Masters"), Client = this.client });
+            this.toolboxes.Add("Masters", new fbE.NotesPanel { Visible = this.xu1("Masters"), Client = this.client });
             this.toolboxes.Add("Widgets", new CbM.wbs { Visible = this.xu1("Widgets"), Client = this.client });
             this.toolboxes.Add("NotesList", new fb9.ybR { Visible = this.xu1("NotesList"), Client = this.client });
         }

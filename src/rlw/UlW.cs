@@ -7,7 +7,7 @@ namespace rlw {
         /// <summary>
         /// Each Guid value is wrapped as a dryh.Vryk before it goes into the ElI.Xl9 built by PYtO.
         /// </summary>
-        public static ElI.Xl9 jYt2(this IEnumerable<KeyValuePair<Guid,Guid>> pairs) 
+        public static ElI.PersistMap jYt2(this IEnumerable<KeyValuePair<Guid,Guid>> pairs) 
             => PYtO<Guid>(pairs, id => (dryh.Vryk)id);
         
         public static Dictionary<Guid,TValue> MYtq<TValue>( this object dic
@@ -15,7 +15,7 @@ namespace rlw {
             var r = new Dictionary<Guid,TValue>();
             // The argument must be an ElI.Xl9 or the cast throws; a repeated key overwrites the
             // earlier value, so the last one wins.
-            foreach (var kvp in (ElI.Xl9)dic)
+            foreach (var kvp in (ElI.PersistMap)dic)
                 r[(Guid)(dryh.Vryk)kvp.Key] = f (kvp.Value);
             return r;
         }
@@ -28,7 +28,7 @@ namespace rlw {
                                    , kHp.VHP<dryh.Vryk,TValue> f) {
             // Keys are written into the caller's target with the indexer, so entries already there
             // under the same string are overwritten.
-            foreach (var kvp in (ElI.Xl9)dic)
+            foreach (var kvp in (ElI.PersistMap)dic)
                 target[(string)(dryh.Vryk) kvp.Key] = f (kvp.Value);
         }
     }

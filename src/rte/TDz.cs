@@ -169,7 +169,7 @@ namespace rte
             }
             if ((found == null)&&isScoped)
             {
-                found = this.activeEntry.Related.GetValueOrDefault(key);
+                found = (this.activeEntry.Related.TryGetValue(key, out var found172) ? found172 : default);
             }
             if (found == null)
             {

@@ -13,13 +13,13 @@ namespace rvi
         private readonly sQP.HQ4 documentEditor;
 
         private readonly System.Collections.Generic.List<System.Guid> originalOptionGuids;
-        private System.Collections.Generic.List<jryD.VryI> listOptions;
+        private System.Collections.Generic.List<jryD.SelectableObject> listOptions;
 
         private sWC.MWO moveUpButton;
         private sWC.MWO moveDownButton;
         private sWC.MWO deleteButton;
         private sWC.MWO editItemsButton;
-        private DVg.cVS optionsEditor;
+        private DVg.CheckItemList optionsEditor;
         private LOj.XOw syncAllOptionsCheckBox;
 
         private void InitializeControls()
@@ -78,9 +78,9 @@ namespace rvi
                 deleteButton = obj;
             }
 
-            sO9.ROR deleteButtonHolder;
+            sO9.UIBase deleteButtonHolder;
             {
-                sO9.ROR obj = new(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
+                sO9.UIBase obj = new(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(NrVy.prKz));
                 obj.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
                 obj.Content = deleteButton;
                 deleteButtonHolder = obj;
@@ -100,7 +100,7 @@ namespace rvi
             editItemsButton.eYmH(EditItemsButton_Click);
 
             {
-                DVg.cVS obj = new();
+                DVg.CheckItemList obj = new();
                 obj.CYe6(true);
                 optionsEditor = obj;
             }
@@ -182,7 +182,7 @@ namespace rvi
             // listOptions before the option list is copied.
             optionsEditor.Focus();
             
-            var editsWithTheirNewLocations = new yLB.RL0(Array.Empty<CL3.fLG>());
+            var editsWithTheirNewLocations = new yLB.CompositeEdit(Array.Empty<CL3.EditBase>());
             // Maps each option's current index to its index before editing. Options added in this
             // dialog have no original GUID and get no entry. Example: originals [A,B,C] reordered
             // to [C,A,New] give {0:2, 1:0}.
@@ -220,7 +220,7 @@ namespace rvi
             {
                 // The disposable returned here stays alive for the whole notification loop and is
                 // released when the block ends.
-                using var _ = CL3.fLG.bgzu();
+                using var _ = CL3.EditBase.EnableCombining();
                 foreach (Quaratia.DocumentModel.Objects.ListObject item in selectedListObjects)
                 {
                     item.OnOptionsChanged();
@@ -250,7 +250,7 @@ namespace rvi
             if (idx == -1) // If no index selected
                 idx = optionsEditor.cYEQ() - 1;
 
-            optionsEditor.mWH(idx + 1, new jryD.VryI(selectedListObjects[0].TngZ(), name, false));
+            optionsEditor.mWH(idx + 1, new jryD.SelectableObject(selectedListObjects[0].TngZ(), name, false));
             // The inserted option becomes the selection, so repeated adds follow one another.
             optionsEditor.cYeO(idx + 1);
             optionsEditor.oYEW(null);
@@ -303,7 +303,7 @@ namespace rvi
                 int prevItemsLen = optionsEditor.kWz().Count;
                 // Splitting only on '\n' leaves '\r' at the end of the lines, and blank lines are
                 // dropped. Example: "a\n\nb" gives ["a","b"].
-                string[] valueArray = valuesAsNewlineSepStr.Split('\n', StringSplitOptions.RemoveEmptyEntries);
+                string[] valueArray = valuesAsNewlineSepStr.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
                 // Option objects are reused by position, so an option keeps its GUID when only its
                 // text changes. This lets the index map in OkButton_Click track renamed options.
                 SetOptionTexts(listOptions, valueArray);
@@ -329,7 +329,7 @@ namespace rvi
             }
         }
 
-        private void SetOptionTexts(System.Collections.Generic.List<jryD.VryI> a, string[] b)
+        private void SetOptionTexts(System.Collections.Generic.List<jryD.SelectableObject> a, string[] b)
         {
             // Trailing options beyond the new count are dropped. Options at the surviving
             // positions keep their identity.
@@ -341,7 +341,7 @@ namespace rvi
             {
                 // Options are created empty and get their text in the loop below, so every
                 // position is written exactly once.
-                a.Add(new jryD.VryI(selectedListObjects[0].TngZ(), "", false));
+                a.Add(new jryD.SelectableObject(selectedListObjects[0].TngZ(), "", false));
             }
 
             for (int i = 0; i < b.Length; i++)

@@ -19,24 +19,24 @@ namespace rvo
             }
         }
         private doC.coO client;
-        public System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<FRF.sR1, Yl3.BlG>> GetImages()
+        public System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<FRF.sR1, Yl3.ImageAsset>> GetImages()
         {
             return this.images;
         }
-        public void SetImages(System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<FRF.sR1, Yl3.BlG>> value)
+        public void SetImages(System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<FRF.sR1, Yl3.ImageAsset>> value)
         {
             this.images = value;
         }
-        private System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<FRF.sR1, Yl3.BlG>> images;
-        public System.Collections.Generic.Dictionary<FRF.sR1, Yl3.BlG> GetOptimizedImages()
+        private System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<FRF.sR1, Yl3.ImageAsset>> images;
+        public System.Collections.Generic.Dictionary<FRF.sR1, Yl3.ImageAsset> GetOptimizedImages()
         {
             return this.optimizedImages;
         }
-        private void SetOptimizedImages(System.Collections.Generic.Dictionary<FRF.sR1, Yl3.BlG> value)
+        private void SetOptimizedImages(System.Collections.Generic.Dictionary<FRF.sR1, Yl3.ImageAsset> value)
         {
             this.optimizedImages = value;
         }
-        private System.Collections.Generic.Dictionary<FRF.sR1, Yl3.BlG> optimizedImages;
+        private System.Collections.Generic.Dictionary<FRF.sR1, Yl3.ImageAsset> optimizedImages;
         private System.Threading.CancellationTokenSource cancellationSource;
         private System.Threading.Tasks.Task optimizeTask;
         private string failureName;
@@ -115,7 +115,7 @@ namespace rvo
                         continue;
                     }
                     string format;
-                    Yl3.BlG optimized = uBJ.YBo.OptimizeImage(pair.Value, "Quaratia.Images.", out format);
+                    Yl3.ImageAsset optimized = uBJ.YBo.OptimizeImage(pair.Value, "Quaratia.Images.", out format);
                     // An image that fails this check is left out of the results, and its source is
                     // not released.
                     if (!optimized.PYCR())
@@ -146,7 +146,7 @@ namespace rvo
             {
                 if (this.OutOfMemoryOccurred)
                 {
-                    Yl3.BlG.aYCq();
+                    Yl3.ImageAsset.ClearCache();
                 }
                 // On failure partial results are dropped and collection is run, so memory is freed
                 // before the window continues.

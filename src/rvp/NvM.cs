@@ -19,10 +19,10 @@ namespace rvp
         private readonly xrnm.wrnp statusContentSize;
         private readonly eCr.MCy statusTitleLabel;
         private readonly eCr.MCy statusDetailLabel;
-        private readonly sO9.ROR relaunchIndicator;
+        private readonly sO9.UIBase relaunchIndicator;
         private readonly JW3.mWG statusCloseButton;
         private readonly pWq.oWu statusActionButton;
-        private readonly nCx.GCb progressBar;
+        private readonly nCx.RangeSlider progressBar;
         private VgR.ngY checkUpdateOperation;
         private Uri installerUri;
         private string installerArguments;
@@ -226,7 +226,7 @@ namespace rvp
                 case DialogState.ErrorCheckingForUpdate:
                     if (instance != null)
                     {
-                        TeR.UeY.c1D(true);
+                        TeR.ScriptDataUpdater.c1D(true);
                     }
                     break;
                 case DialogState.ErrorDownloading:
@@ -244,7 +244,7 @@ namespace rvp
                         }
                         catch (Exception e)
                         {
-                            Rf4.hfE.e23g(e);
+                            Rf4.Logger.e23g(e);
                             ShowInstallError();
                         }
                     }
@@ -370,7 +370,7 @@ namespace rvp
             }
             dialogState = DialogState.UpdateMessage;
             ShowContent(updateMessageContent);
-            string text = TeR.UeY.t1v();
+            string text = TeR.ScriptDataUpdater.t1v();
             StringBuilder message = new StringBuilder();
             currentVersionLabel.Text = DfF.nf1.K2JI(fraD.xraI.qESJ(101972), new object[] { Sf7.Kf5.n2JL });
             installerUri = null;
@@ -514,7 +514,7 @@ namespace rvp
             {
                 url = Sf7.Kf5.C2JJ(downloadPagePath);
             }
-            Rf4.hfE.l232(fraD.xraI.qESJ(102272) + url);
+            Rf4.Logger.l232(fraD.xraI.qESJ(102272) + url);
             B7o.O78.jq5V().HF7B(url);
             n7l.f7j.DownloadUpdateTime = DateTime.UtcNow.Ticks;
             D7NI().d7NW();
@@ -530,14 +530,14 @@ namespace rvp
             if (xeq.peu.AYg().IFKU())
             {
                 B7o.O78.jq5V().MF7g(new gHU.FHJ(ShowDownloading), true);
-                if (hUM.aUs.Y2qf(OXk.DXA.J2k5()))
+                if (hUM.aUs.Y2qf(OXk.DebugSettings.J2k5()))
                 {
-                    installerPath = OXk.DXA.J2k5();
+                    installerPath = OXk.DebugSettings.J2k5();
                     ShowInstallReady();
                     return;
                 }
                 downloadOperation = new InstallerDownload(installerUri);
-                Rf4.hfE.l232(string.Format(fraD.xraI.qESJ(102302), installerUri));
+                Rf4.Logger.l232(string.Format(fraD.xraI.qESJ(102302), installerUri));
                 downloadOperation.xjDL(new EventHandler(OnDownloadStatusChanged));
                 downloadOperation.OjDm(new EventHandler(OnDownloadProgressChanged));
                 downloadOperation.Finished += OnDownloadCompleted;
@@ -567,8 +567,8 @@ namespace rvp
                 {
                     SetMessageVisible(false);
                     ShowDownloadError();
-                    Rf4.hfE.c23G(fraD.xraI.qESJ(102336));
-                    Rf4.hfE.e23g(downloadOperation.GetError());
+                    Rf4.Logger.c23G(fraD.xraI.qESJ(102336));
+                    Rf4.Logger.e23g(downloadOperation.GetError());
                 }
                 else if (downloadOperation.IsCancelled())
                 {
@@ -577,7 +577,7 @@ namespace rvp
                 else
                 {
                     SetMessageVisible(false);
-                    Rf4.hfE.l232(fraD.xraI.qESJ(102386) + downloadOperation.GetInstallerFile());
+                    Rf4.Logger.l232(fraD.xraI.qESJ(102386) + downloadOperation.GetInstallerFile());
                     ShowInstallReady();
                     installerPath = downloadOperation.GetInstallerFile();
                 }
@@ -590,7 +590,7 @@ namespace rvp
             n7l.f7j.IncludeBetaChannelUpdates = betaUpdatesCheckBox.Selected;
             if (instance != null)
             {
-                TeR.UeY.c1D(true);
+                TeR.ScriptDataUpdater.c1D(true);
             }
         }
 
@@ -770,7 +770,7 @@ namespace rvp
             {
                 try
                 {
-                    string[] directories = Directory.GetDirectories(TeR.UeY.c1b());
+                    string[] directories = Directory.GetDirectories(TeR.ScriptDataUpdater.c1b());
                     foreach (string directory in directories)
                     {
                         try
@@ -779,25 +779,25 @@ namespace rvp
                             TimeSpan timeSpan = new TimeSpan(0, 5, 0);
                             if (DateTime.TryParseExact(directoryInfo.Name, fraD.xraI.qESJ(207088), null, System.Globalization.DateTimeStyles.AssumeUniversal | System.Globalization.DateTimeStyles.AdjustToUniversal, out DateTime created) && DateTime.UtcNow - created > timeSpan)
                             {
-                                Gfg.ffS.I2RH(directory);
+                                Gfg.FileHelper.I2RH(directory);
                             }
                         }
                         catch (Exception e)
                         {
-                            Rf4.hfE.e23g(e);
+                            Rf4.Logger.e23g(e);
                         }
                     }
                 }
                 catch (Exception e2)
                 {
-                    Rf4.hfE.e23g(e2);
+                    Rf4.Logger.e23g(e2);
                 }
             }
 
             private void DownloadInstaller()
             {
                 DeleteOldInstallerDirectories();
-                string installerDir = Path.Combine(TeR.UeY.c1b(), DateTime.UtcNow.ToString(fraD.xraI.qESJ(207088)));
+                string installerDir = Path.Combine(TeR.ScriptDataUpdater.c1b(), DateTime.UtcNow.ToString(fraD.xraI.qESJ(207088)));
                 if (!Directory.Exists(installerDir))
                 {
                     Directory.CreateDirectory(installerDir);
@@ -806,7 +806,7 @@ namespace rvp
                 FileStream fsOut = new FileStream(targetFile, FileMode.Create);
                 try
                 {
-                    sjK.ljN.uYWv(Url.AbsoluteUri, delegate (HttpWebRequest request)
+                    sjK.WebRequests.Request(Url.AbsoluteUri, delegate (HttpWebRequest request)
                     {
                         request.Method = fraD.xraI.qESJ(69086);
                         request.Timeout = 60000;
@@ -828,7 +828,7 @@ namespace rvp
                         if (kjDJ())
                         {
                             SetCancelled(kjDJ());
-                            Gfg.ffS.I2RH(installerDir);
+                            Gfg.FileHelper.I2RH(installerDir);
                             return;
                         }
                         SetInstallerFile(targetFile);

@@ -8,15 +8,15 @@ namespace rvw
   {
     private readonly int row;
     private readonly int column;
-    private readonly JRX.DRf data;
+    private readonly JRX.CellData data;
 
     public int Row => row;
 
     public int Column => column;
 
-    public JRX.DRf Data => data;
+    public JRX.CellData Data => data;
 
-    public AvW(int row, int column, JRX.DRf data)
+    public AvW(int row, int column, JRX.CellData data)
     {
       this.row = row;
       this.column = column;

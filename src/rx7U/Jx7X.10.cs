@@ -57,9 +57,9 @@ namespace rx7U {
           // Only partly overlapping outlines need sampling, at a step of 0.5, to trace the
           // combined boundary.
           var sampler
-              = new Mxat<xxAf>(list1, 0.5);
+              = new Manifold<xxAf>(list1, 0.5);
           var sampler1
-              = new Mxat<xxAf>(list3, 0.5);
+              = new Manifold<xxAf>(list3, 0.5);
           merged = Wgh.zgc.ITqD(zmL9(
               Wgh.zgc.WTqS(token.pB0h),
               Wgh.zgc.WTqS(token1.pB0h), sampler,
@@ -193,9 +193,9 @@ namespace rx7U {
         };
       }
 
-      var sampler = new Mxat<xxAf>(list1, 0.5);
+      var sampler = new Manifold<xxAf>(list1, 0.5);
       var sampler1
-          = new Mxat<xxAf>(list3, 0.5);
+          = new Manifold<xxAf>(list3, 0.5);
       return zmL9(Wgh.zgc.WTqS(a), Wgh.zgc.WTqS(b),
           sampler, sampler1, list4);
     }
@@ -581,9 +581,9 @@ namespace rx7U {
       closure.curveSet2 = b;
       closure.curveSet1 = a;
       var mxat
-          = new Mxat<xxAf>(closure.curveSet1, 0.5);
+          = new Manifold<xxAf>(closure.curveSet1, 0.5);
       var mxat1
-          = new Mxat<xxAf>(closure.curveSet2, 0.5);
+          = new Manifold<xxAf>(closure.curveSet2, 0.5);
       umzM<xxAf>(mxat, mxat1,
           out closure.thisIntersectingPaths,
           out closure.otherIntersectingPaths,

@@ -41,13 +41,13 @@ namespace rx7U
 
             // Both winding shapes are built from the normalised lists with the same 0.5 argument,
             // so their crossing nodes line up with those found by vmLD.
-            var jointureList = new YxaO.Mxat<xxAf>(list, 0.5);
-            var intersectList = new YxaO.Mxat<xxAf>(list2, 0.5);
+            var jointureList = new YxaO.Manifold<xxAf>(list, 0.5);
+            var intersectList = new YxaO.Manifold<xxAf>(list2, 0.5);
 
             return amL6(zgc.WTqS(shape), zgc.WTqS(other), jointureList, intersectList, slices);
         }
 
-        private static IEnumerable<List<xxAf>> amL6(List<List<xxAf>> pathsA, List<List<xxAf>> pathsB, YxaO.Mxat<xxAf> windingShapeA, YxaO.Mxat<xxAf> windingShapeB, List<sPq<int, int>> slices)
+        private static IEnumerable<List<xxAf>> amL6(List<List<xxAf>> pathsA, List<List<xxAf>> pathsB, YxaO.Manifold<xxAf> windingShapeA, YxaO.Manifold<xxAf> windingShapeB, List<sPq<int, int>> slices)
         {
             // Each pass of the outer loop traces at most one outline and consumes its nodes; the
             // loop stops on the first pass that yields no points.
@@ -411,8 +411,8 @@ namespace rx7U
                 return shapes;
             }
 
-            status.thisWindingShape = new YxaO.Mxat<TSegment>(shapes, 0.5);
-            status.otherWindingShape = new YxaO.Mxat<TSegment>(otherShapes, 0.5);
+            status.thisWindingShape = new YxaO.Manifold<TSegment>(shapes, 0.5);
+            status.otherWindingShape = new YxaO.Manifold<TSegment>(otherShapes, 0.5);
 
             List<sPq<int, int>> betweenIndices;
             umzM<TSegment>(status.thisWindingShape, status.otherWindingShape, out status.thisIntersectingPaths, out status.otherIntersectingPaths, out betweenIndices);
@@ -477,8 +477,8 @@ namespace rx7U
                 return list;
             }
 
-            var jointureList = new YxaO.Mxat<xxAf>(list, 0.5);
-            var intersectList = new YxaO.Mxat<xxAf>(list2, 0.5);
+            var jointureList = new YxaO.Manifold<xxAf>(list, 0.5);
+            var intersectList = new YxaO.Manifold<xxAf>(list2, 0.5);
 
             return Rmzt<xxAf>(list, list2, jointureList, intersectList, slices);
         }

@@ -5,7 +5,7 @@ namespace rx7U
 {
     public partial class Jx7X
     {
-        private static List<List<T>> Rmzt<T>(List<List<T>> firstLoops, List<List<T>> secondLoops, YxaO.Mxat<T> firstShape, YxaO.Mxat<T> secondShape, List<oP8.sPq<int, int>> overlaps) where T : lxqe.mxqK
+        private static List<List<T>> Rmzt<T>(List<List<T>> firstLoops, List<List<T>> secondLoops, YxaO.Manifold<T> firstShape, YxaO.Manifold<T> secondShape, List<oP8.sPq<int, int>> overlaps) where T : lxqe.mxqK
         {
             List<Jx7X> nodes = amLP<T>(firstLoops, secondLoops, firstShape, secondShape, overlaps);
             var list = new List<List<T>>();
@@ -145,7 +145,7 @@ namespace rx7U
             return XmLF(list3);
         }
 
-        private static void umzM<T>(YxaO.Mxat<T> thisShape, YxaO.Mxat<T> otherShape, out List<List<T>> thisLoops, out List<List<T>> otherLoops, out List<oP8.sPq<int, int>> overlaps) where T : lxqe.mxqK
+        private static void umzM<T>(YxaO.Manifold<T> thisShape, YxaO.Manifold<T> otherShape, out List<List<T>> thisLoops, out List<List<T>> otherLoops, out List<oP8.sPq<int, int>> overlaps) where T : lxqe.mxqK
         {
             var shapes = new bto<T>();
             shapes.thisWindingShape = thisShape;
@@ -388,13 +388,13 @@ namespace rx7U
 
             public int Compare(Bxqr.AxqI a, Bxqr.AxqI b)
             {
-                Vxq4.vxqL first = a.aW0T.xCxM(a.BW00);
-                Vxq4.vxqL second = b.aW0T.xCxM(b.BW00);
+                global::Geometry.Vector2D first = a.aW0T.xCxM(a.BW00);
+                global::Geometry.Vector2D second = b.aW0T.xCxM(b.BW00);
                 // Crossings are ordered by the xCxM value at their parameter first. The wCx2 value
                 // is the tie-breaker, and it also decides whenever either xCxM value meets WWMq.
-                if (!first.WWMq() && !second.WWMq())
+                if (!first.IsZero() && !second.IsZero())
                 {
-                    int result = new bxAr.uxAI(first).CompareTo(new bxAr.uxAI(second));
+                    int result = new bxAr.DirectionAngle(first).CompareTo(new bxAr.DirectionAngle(second));
                     // When both segments have kWTn set, an equal first key is final and the wCx2
                     // comparison is skipped.
                     if (result != 0 || (a.aW0T.kWTn && b.aW0T.kWTn))
@@ -402,8 +402,8 @@ namespace rx7U
                         return result;
                     }
                 }
-                bxAr.uxAI left = new bxAr.uxAI(a.aW0T.wCx2(a.BW00));
-                bxAr.uxAI right = new bxAr.uxAI(b.aW0T.wCx2(b.BW00));
+                bxAr.DirectionAngle left = new bxAr.DirectionAngle(a.aW0T.wCx2(a.BW00));
+                bxAr.DirectionAngle right = new bxAr.DirectionAngle(b.aW0T.wCx2(b.BW00));
                 return left.CompareTo(right);
             }
 

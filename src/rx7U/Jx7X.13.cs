@@ -127,7 +127,7 @@ namespace rx7U
         {
             public Jx7X node1;
 
-            internal bool oen(oP8.sPq<Vxq4.vxqL, Vxq4.vxqL> pair)
+            internal bool oen(oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D> pair)
             {
                 // Uses a fixed 0.5 instead of the bsh radius used by the other position tests.
                 return exQj.dxQC.Im6z(node1.ymzP, pair.First, 0.5);

@@ -106,9 +106,9 @@ namespace rx7U
 
 			public List<List<T>> otherIntersectingPaths;
 
-			public Mxat<T> thisWindingShape;
+			public Manifold<T> thisWindingShape;
 
-			public Mxat<T> otherWindingShape;
+			public Manifold<T> otherWindingShape;
 		}
 
 		private sealed class ExitCandidateFilter<T> where T : mxqK
@@ -215,9 +215,9 @@ namespace rx7U
 
 			public int[] otherIndex;
 
-			public Mxat<T> thisWindingShape;
+			public Manifold<T> thisWindingShape;
 
-			public Mxat<T> otherWindingShape;
+			public Manifold<T> otherWindingShape;
 		}
 
 		private sealed class LoopPairMatch<T> where T : mxqK

@@ -103,7 +103,7 @@ namespace rx7U
                 // by id still find it.
                 for (int index = 0; index < curves.Count; index++)
                 {
-                    if (curves[index] is Kxq3.kxqV arc && (arc.IW07.vWMO() || YUv.eU2.YTBk(arc.nW08) || YUv.eU2.YTBk(arc.wW0d)))
+                    if (curves[index] is Kxq3.kxqV arc && (arc.IW07.IsNaN() || YUv.eU2.YTBk(arc.nW08) || YUv.eU2.YTBk(arc.wW0d)))
                     {
                         curves[index] = (Tx71)(object)new NxqP.txql(arc.kWTe, arc.VWT5);
                         ((lxqe.mxqK)curves[index]).Link(arc.nWTF());
@@ -119,7 +119,7 @@ namespace rx7U
             {
                 return result;
             }
-            var layout = new YxaO.Mxat<Tx71>(a, closenessThreshold);
+            var layout = new YxaO.Manifold<Tx71>(a, closenessThreshold);
             layout.dWgi();
             Hmj9(a, result);
             var minima = new Dictionary<int, double>();
@@ -297,7 +297,7 @@ namespace rx7U
                     var previousOffset = Wgh.zgc.First(nodes, (Jx7X n) => !n.Tmzk).OmzO;
                     int position = 0;
                     int segmentCount = 0;
-                    var points = new List<Vxq4.vxqL>();
+                    var points = new List<global::Geometry.Vector2D>();
                     var offsets = new List<double>();
                     foreach (var node in nodes)
                     {

@@ -13,7 +13,7 @@ namespace rx7U
         /// same orientation and exit values onto every node of the group under the Shape1Higher
         /// key.
         /// </summary>
-        static void UpdateDirectionRelative<TSegment>(List<Jx7X> nodes, YxaO.Mxat<TSegment> segmentArray)
+        static void UpdateDirectionRelative<TSegment>(List<Jx7X> nodes, YxaO.Manifold<TSegment> segmentArray)
 		where TSegment : lxqe.mxqK
 		{
             {
@@ -85,8 +85,8 @@ namespace rx7U
                         var point = node1.Fmzx.XCxR(middle);
 
 
-                        var dis1 = (point - seg2.kWTe).IWMh();
-                        var dis2 = (point - seg2.VWT5).IWMh();
+                        var dis1 = (point - seg2.kWTe).Length();
+                        var dis2 = (point - seg2.VWT5).Length();
                         // A midpoint more than one unit from both ends of seg2 is taken at once;
                         // otherwise the node whose nearer end is farthest away wins.
                         if (dis1 > 1 && dis2 > 1)
@@ -287,7 +287,7 @@ namespace rx7U
 		/// Collects crossings within each Bezier segment and between segment pairs, drops touching
 		/// and duplicate ones, then adds new nodes where several input nodes share a point.
 		/// </summary>
-		static IEnumerable<Jx7X> CreateHandledSegmentArray<TSegment>(double lineWidth, YxaO.Mxat<TSegment> shape, List<Jx7X> nodes) where TSegment : lxqe.mxqK
+		static IEnumerable<Jx7X> CreateHandledSegmentArray<TSegment>(double lineWidth, YxaO.Manifold<TSegment> shape, List<Jx7X> nodes) where TSegment : lxqe.mxqK
         {
             var collection = new Jx7X.brg<TSegment>();
             var shapeNodeList = new List<Jx7X>();
@@ -347,8 +347,8 @@ namespace rx7U
                 var round2 = YUv.eU2.xTBu(node.OmzO, 1e-5) || (node.ymzP == node.Fmzx.VWT5 && node.OmzO > 0.9);
                 var flag3 = round1 || round2;
 
-                var line1 = Vxq4.vxqL.lWM1;
-                var line2 = Vxq4.vxqL.lWM1;
+                var line1 = global::Geometry.Vector2D.NaN;
+                var line2 = global::Geometry.Vector2D.NaN;
 
                 if (round1)
                 {
@@ -367,8 +367,8 @@ namespace rx7U
                 var round4 = YUv.eU2.xTBu(node.zmzR, 1e-5) || (node.ymzP == node.nmza.VWT5 && node.zmzR > 0.9);
                 var flag4 = round3 || round4;
 
-                var line3 = Vxq4.vxqL.lWM1;
-                var line4 = Vxq4.vxqL.lWM1;
+                var line3 = global::Geometry.Vector2D.NaN;
+                var line4 = global::Geometry.Vector2D.NaN;
 
                 if (round3)
                 {
@@ -413,11 +413,11 @@ namespace rx7U
                 // the two shapes do not alternate, the curves touch without crossing.
                 if (flag3 && flag4)
                 {
-                    var dic = new Dictionary<bxAr.uxAI, ExitDirection>();
-                    dic[new bxAr.uxAI(line2)] = ExitDirection.Shape1Lower;
-                    dic[new bxAr.uxAI(line1)] = ExitDirection.Shape1Higher;
-                    dic[new bxAr.uxAI(line4)] = ExitDirection.Shape2Lower;
-                    dic[new bxAr.uxAI(line3)] = ExitDirection.Shape2Higher;
+                    var dic = new Dictionary<bxAr.DirectionAngle, ExitDirection>();
+                    dic[new bxAr.DirectionAngle(line2)] = ExitDirection.Shape1Lower;
+                    dic[new bxAr.DirectionAngle(line1)] = ExitDirection.Shape1Higher;
+                    dic[new bxAr.DirectionAngle(line4)] = ExitDirection.Shape2Lower;
+                    dic[new bxAr.DirectionAngle(line3)] = ExitDirection.Shape2Higher;
                     var distance = dic.Keys.ToList();
                     distance.Sort();
 
@@ -494,11 +494,11 @@ namespace rx7U
             List<Jx7X> list6 = null;
             foreach (var node in sortedNodeList)
             {
-                if (backupNode2 != null && backupNode2.ymzP.xWhr(node.ymzP))
+                if (backupNode2 != null && backupNode2.ymzP.XEquals(node.ymzP))
                 {
                     list6.Add(node);
                 }
-                else if (backupNode1 != null && backupNode1.ymzP.xWhr(node.ymzP))
+                else if (backupNode1 != null && backupNode1.ymzP.XEquals(node.ymzP))
                 {
                     var list = new List<Jx7X>();
                     list.Add(backupNode1);
@@ -529,7 +529,7 @@ namespace rx7U
                     {
                         for (var j = i + 1; j < list.Count; j++)
                         {
-                            if (list[i].ymzP.kWhX(list[j].ymzP))
+                            if (list[i].ymzP.YEquals(list[j].ymzP))
                             {
                                 index1 = i;
                                 index2 = j;

@@ -6,7 +6,7 @@ using YxaO;
 using YUv;
 using gxqi;
 using exQj;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using Bxqr;
 using Oxq5;
@@ -141,10 +141,10 @@ namespace rx7U {
 		/// </summary>
 		internal static System.Collections.Generic.IEnumerable<oP8.sPq<int, int>> omjj<T>(object firstCurves, object secondCurves) where T : lxqe.mxqK {
 			System.Collections.Generic.List<oP8.sPq<double, int>> firstVerticals;
-			var firstSegments = YxaO.Mxat<T>.gWg1(firstCurves, false, out firstVerticals);
+			var firstSegments = YxaO.Manifold<T>.gWg1(firstCurves, false, out firstVerticals);
 			System.Collections.Generic.List<oP8.sPq<double, int>> secondVerticals;
-			var secondSegments = YxaO.Mxat<T>.gWg1(secondCurves, true, out secondVerticals);
-			var pairs = YxaO.Mxat<T>.DWg3(firstSegments, secondSegments);
+			var secondSegments = YxaO.Manifold<T>.gWg1(secondCurves, true, out secondVerticals);
+			var pairs = YxaO.Manifold<T>.DWg3(firstSegments, secondSegments);
 			foreach(var vertical3 in firstVerticals) {
 				foreach(var vertical4 in secondVerticals) {
 					var closure = new Jx7X.bro<T>();
@@ -211,8 +211,8 @@ namespace rx7U {
 					{
 						// When the signs differ, the intersection is still dropped if both
 						// squared-product ratios fall under 0.001.
-						var tangentRatio = (tangentProduct * tangentProduct) / (firstTangent.GWMt() * secondTangent.GWMt());
-						var endTangentRatio = (endTangentProduct * endTangentProduct) / (firstEndTangent.GWMt() * secondEndTangent.GWMt());
+						var tangentRatio = (tangentProduct * tangentProduct) / (firstTangent.LengthSquared() * secondTangent.LengthSquared());
+						var endTangentRatio = (endTangentProduct * endTangentProduct) / (firstEndTangent.LengthSquared() * secondEndTangent.LengthSquared());
 						if(tangentRatio < 0.001 && endTangentRatio < 0.001)
 						{
 							removed.Add(intersection);
@@ -252,7 +252,7 @@ namespace rx7U {
 				var single = new System.Collections.Generic.List<System.Collections.Generic.List<T>>();
 				single.Add(contour);
 				int first, second;
-				new YxaO.Mxat<T>(single, 0.5).WWgG((lxqe.mxqK)contour[0], 0.5, out first, out second);
+				new YxaO.Manifold<T>(single, 0.5).WWgG((lxqe.mxqK)contour[0], 0.5, out first, out second);
 				// Orientation is true when the smaller WWgG output is -1, and false when the
 				// larger is 1 or neither holds.
 				if(System.Math.Min(first, second) == -1) {
@@ -330,13 +330,13 @@ namespace rx7U {
 			}
 			contours = Wgh.zgc.ITqD<System.Collections.Generic.List<T>>(Wgh.zgc.Select<System.Tuple<System.Collections.Generic.List<T>, gxqi.Qxqy, int>, System.Collections.Generic.List<T>>(entries, toContour));
 			qxug.jxuU.fWqH<T>(ref contours);
-			YxaO.Mxat<T> allContours = new YxaO.Mxat<T>(contours, 0.5);
+			YxaO.Manifold<T> allContours = new YxaO.Manifold<T>(contours, 0.5);
 			int[] windings = new int[contours.Count];
 			for(int l = 0; l < contours.Count; l = l + 1) {
 				System.Collections.Generic.List<T> contour = contours[l];
 				System.Collections.Generic.List<System.Collections.Generic.List<T>> single = new System.Collections.Generic.List<System.Collections.Generic.List<T>>();
 				single.Add(contour);
-				YxaO.Mxat<T> singleContour = new YxaO.Mxat<T>(single, 0.5);
+				YxaO.Manifold<T> singleContour = new YxaO.Manifold<T>(single, 0.5);
 				YgM.igb<T, bool> filter = Jx7X.brp<T>.oat;
 				if(filter == null) {
 					filter = new YgM.igb<T, bool>(Jx7X.brp<T>.oap.oax);
@@ -455,10 +455,10 @@ namespace rx7U {
 					curve.kWTn = true;
 				}
 			}
-			System.Collections.Generic.List<System.Collections.Generic.List<XxAm.rxAw>> outlines = Jx7X.wmL4(toOutline);
-			qxug.jxuU.fWqH<XxAm.rxAw>(ref outlines);
-			qxug.jxuU.BWqV<XxAm.rxAw>(outlines);
-			var result = Jx7X.Outline<LxAn.xxAf>(Jx7X.Wmjf<XxAm.rxAw>(outlines, double.NaN), true);
+			System.Collections.Generic.List<System.Collections.Generic.List<XxAm.OffsetCurve>> outlines = Jx7X.wmL4(toOutline);
+			qxug.jxuU.fWqH<XxAm.OffsetCurve>(ref outlines);
+			qxug.jxuU.BWqV<XxAm.OffsetCurve>(outlines);
+			var result = Jx7X.Outline<LxAn.xxAf>(Jx7X.Wmjf<XxAm.OffsetCurve>(outlines, double.NaN), true);
 			// Contours accepted by hWuj skip outlining and are appended after the outlined ones.
 			result.AddRange(kept);
 			return result;

@@ -7,7 +7,7 @@ using LxAn;
 using lxqe;
 using oP8;
 using Oxq5;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using XxAm;
 using YUv;
 
@@ -184,17 +184,17 @@ namespace rx7U
             return output;
         }
 
-        internal static List<List<rxAw>> wmL4( IEnumerable<List<xxAf>> inputOCF )
+        internal static List<List<OffsetCurve>> wmL4( IEnumerable<List<xxAf>> inputOCF )
         {
             var ocF = new List<List<xxAf>>( );
-            var returnList = new List<List<rxAw>>( );
+            var returnList = new List<List<OffsetCurve>>( );
             foreach ( var segElement in inputOCF )
             {
                 // Segments with a null entry, or exactly two kWTn entries, skip the graph. They
                 // are returned with the default umU1.
                 if ( segElement.Any( s => s == null ) ||
                      ( segElement.Count == 2 && segElement.First().kWTn && segElement.Last().kWTn ) )
-                    returnList.Add( segElement.Select( j => new rxAw( j ) ).ToList() );
+                    returnList.Add( segElement.Select( j => new OffsetCurve( j ) ).ToList() );
                 else
                     ocF.Add( segElement );
             }
@@ -302,7 +302,7 @@ namespace rx7U
             // find next loop...
             node = wmLg( set1 );
 
-            var loopList = new List<List<rxAw>>( );
+            var loopList = new List<List<OffsetCurve>>( );
             // Set the orientation here for each non-loop edge in the graph.
             // ready for declaration of similar parrallel lines below
             while ( node != null )
@@ -311,7 +311,7 @@ namespace rx7U
                 int nextOrientation = 0;
                 xxAf curveEnterShape = null;
 
-                var shapeStack = new List<sPq<Jx7X, rxAw>>( );
+                var shapeStack = new List<sPq<Jx7X, OffsetCurve>>( );
 
                 // follow each bend link
                 while ( node != nodeToStart || nextOrientation == 0 )
@@ -386,8 +386,8 @@ namespace rx7U
                     // An exit with no shape records nothing, but the walk still moves through it.
                     if ( node.imz4[chosenDirection] != null )
                     {
-                        var rxAm = new rxAw( (xxAf)node.imz4[chosenDirection] ) { umU1 = nextOrientation };
-                        shapeStack.Add( new sPq<Jx7X, rxAw>( node, rxAm ) );
+                        var rxAm = new OffsetCurve( (xxAf)node.imz4[chosenDirection] ) { umU1 = nextOrientation };
+                        shapeStack.Add( new sPq<Jx7X, OffsetCurve>( node, rxAm ) );
                     }
 
                     // Records the shape the next node will be entered through. It is read there to

@@ -13,7 +13,7 @@ namespace rx7U
         /// of every loop needs a group in the by-segment maps built below and an end node. Without
         /// them the Dictionary indexer throws KeyNotFoundException.
         /// </summary>
-        internal static List<Jx7X> BuildIntersectionNodes<TSegment>(List<List<TSegment>> shape1Loops, List<List<TSegment>> shape2Loops, YxaO.Mxat<TSegment> shape1, YxaO.Mxat<TSegment> shape2, List<oP8.sPq<int, int>> segmentPairs)
+        internal static List<Jx7X> BuildIntersectionNodes<TSegment>(List<List<TSegment>> shape1Loops, List<List<TSegment>> shape2Loops, YxaO.Manifold<TSegment> shape1, YxaO.Manifold<TSegment> shape2, List<oP8.sPq<int, int>> segmentPairs)
          where TSegment : lxqe.mxqK
         {
             var nodes = new List<Jx7X>();
@@ -158,7 +158,7 @@ namespace rx7U
                     List<Jx7X> ordered = Wgh.zgc.ITqD(Wgh.zgc.bTuF(nodesBySegment1[segment], node => node.Umzi != null));
                     ordered.AddRange(Wgh.zgc.XTqv(Wgh.zgc.bTuF(nodesBySegment1[segment], node => node.Umzi == null), node => node.OmzO));
                     List<Jx7X> splitNodes = Wgh.zgc.ITqD(Wgh.zgc.bTuF(ordered, node => node.Umzi == null));
-                    List<Vxq4.vxqL> splitPoints = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.sLk()));
+                    List<global::Geometry.Vector2D> splitPoints = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.sLk()));
                     List<double> splitParams = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.OmzO));
                     lxqe.mxqK[] pieces = Wgh.zgc.vTqL(segment.SWT7(splitPoints, splitParams, 0.5));
                     Jx7X previous = null;
@@ -205,9 +205,9 @@ namespace rx7U
                         // curve, parameter 1.
                         double nextParam = (next.Fmzx != curve) ? 1 : next.OmzO;
                         double midParam = (node.OmzO + nextParam) / 2;
-                        Vxq4.vxqL midPoint = node.Fmzx.XCxR(midParam);
-                        var startDistance = ((Vxq4.vxqL)(midPoint - curve.VWT5)).IWMh();
-                        var endDistance = ((Vxq4.vxqL)(midPoint - curve.kWTe)).IWMh();
+                        global::Geometry.Vector2D midPoint = node.Fmzx.XCxR(midParam);
+                        var startDistance = ((global::Geometry.Vector2D)(midPoint - curve.VWT5)).Length();
+                        var endDistance = ((global::Geometry.Vector2D)(midPoint - curve.kWTe)).Length();
                         // A link whose midpoint has IWMh above 1 to both curve ends decides the
                         // run at once. Otherwise the link whose midpoint is farthest from its
                         // nearer end wins. If no link qualifies, inside stays true, and first and
@@ -264,7 +264,7 @@ namespace rx7U
                     List<Jx7X> ordered = Wgh.zgc.ITqD(Wgh.zgc.bTuF(nodesBySegment2[segment], node => node.Jmzg != null));
                     ordered.AddRange(Wgh.zgc.XTqv(Wgh.zgc.bTuF(nodesBySegment2[segment], node => node.Jmzg == null), node => node.zmzR));
                     var splitNodes = Wgh.zgc.ITqD(Wgh.zgc.bTuF(ordered, node => node.Jmzg == null));
-                    List<Vxq4.vxqL> splitPoints = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.sLk()));
+                    List<global::Geometry.Vector2D> splitPoints = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.sLk()));
                     List<double> splitParams = Wgh.zgc.ITqD(Wgh.zgc.Select(splitNodes, node => node.zmzR));
                     lxqe.mxqK[] pieces = Wgh.zgc.vTqL(segment.SWT7(splitPoints, splitParams, 0.5));
                     Jx7X previous = null;
@@ -303,9 +303,9 @@ namespace rx7U
                         lxqe.mxqK curve = node.nmza;
                         double nextParam = (next.nmza != node.nmza) ? 1 : next.zmzR;
                         double midParam = (node.zmzR + nextParam) / 2;
-                        Vxq4.vxqL midPoint = node.nmza.XCxR(midParam);
-                        var startDistance = ((Vxq4.vxqL)(midPoint - curve.VWT5)).IWMh();
-                        var endDistance = ((Vxq4.vxqL)(midPoint - curve.kWTe)).IWMh();
+                        global::Geometry.Vector2D midPoint = node.nmza.XCxR(midParam);
+                        var startDistance = ((global::Geometry.Vector2D)(midPoint - curve.VWT5)).Length();
+                        var endDistance = ((global::Geometry.Vector2D)(midPoint - curve.kWTe)).Length();
                         if (startDistance > 1 && endDistance > 1)
                         {
                             inside = shape1.oWgl(node.imz4[Quaratia.Platform.Drawing.ExitDirection.Shape2Higher].XCxR(0.5));

@@ -7,7 +7,7 @@ using LxAn;
 using lxqe;
 using oP8;
 using Oxq5;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using YUv;
 using YxaO;
 
@@ -209,10 +209,10 @@ namespace rx7U
         /// </summary>
         private static bool smLQ(List<sPq<Jx7X, Jx7X>> pairs, object first, object second)
         {
-            bool isNear = ((Jx7X)first).ymzP.xWhr(((Jx7X)second).ymzP);
+            bool isNear = ((Jx7X)first).ymzP.XEquals(((Jx7X)second).ymzP);
             if (isNear)
             {
-                if (((Jx7X)first).ymzP.kWhX(((Jx7X)second).ymzP))
+                if (((Jx7X)first).ymzP.YEquals(((Jx7X)second).ymzP))
                     pairs.Add(new sPq<Jx7X, Jx7X>((Jx7X)first, (Jx7X)second));
             }
             return isNear;
@@ -326,8 +326,8 @@ namespace rx7U
             // Indexing requires secondOutlines to hold at least two lists with the second
             // non-empty, otherwise this throws; the caller's outline is changed in place.
             secondOutlines[1][0].wWTS = 1;
-            Mxat<Axqg> firstShape = new Mxat<Axqg>(firstOutlines, 0.5d);
-            Mxat<Axqg> secondShape = new Mxat<Axqg>(secondOutlines, 0.5d);
+            Manifold<Axqg> firstShape = new Manifold<Axqg>(firstOutlines, 0.5d);
+            Manifold<Axqg> secondShape = new Manifold<Axqg>(secondOutlines, 0.5d);
             List<sPq<int, int>> segmentPairs;
             List<List<Axqg>> firstParts;
             List<List<Axqg>> secondParts;

@@ -199,8 +199,8 @@ namespace rx7U
 
         private static IEnumerable<List<xxAf>> amLd(List<List<xxAf>> curveSet1, List<List<xxAf>> curveSet2)
         {
-            var shape1 = new Mxat<xxAf>(curveSet1, 0.5);
-            var shape2 = new Mxat<xxAf>(curveSet2, 0.5);
+            var shape1 = new Manifold<xxAf>(curveSet1, 0.5);
+            var shape2 = new Manifold<xxAf>(curveSet2, 0.5);
             umzM(shape1, shape2, out var thisIntersectingPaths, out var otherIntersectingPaths, out var intersections);
             var list = curveSet1.bTuF(path => !thisIntersectingPaths.Contains(path)).ITqD();
             var collection = curveSet2.bTuF(path => !otherIntersectingPaths.Contains(path)).ITqD();
@@ -221,7 +221,7 @@ namespace rx7U
         }
 
         private static IEnumerable<List<xxAf>> zmL9(List<List<xxAf>> thisIntersectingPaths,
-            List<List<xxAf>> otherIntersectingPaths, Mxat<xxAf> shape1, Mxat<xxAf> shape2,
+            List<List<xxAf>> otherIntersectingPaths, Manifold<xxAf> shape1, Manifold<xxAf> shape2,
             List<sPq<int, int>> intersections)
         {
             var list = amLP(thisIntersectingPaths, otherIntersectingPaths, shape1, shape2, intersections);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Quaratia.Platform.Drawing;
 using Bxqr;
 using lxqe;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 
 namespace rx7U
@@ -70,10 +70,10 @@ namespace rx7U
 		/// </summary>
 		private void rmjd()
 		{
-			AxqI shape1Lower = new AxqI(Fmzx.SCxP(), 1.0 - OmzO, vxqL.lWM1);
-			AxqI shape2Lower = new AxqI(nmza.SCxP(), 1.0 - zmzR, vxqL.lWM1);
-			AxqI shape1Higher = new AxqI(Fmzx, OmzO, vxqL.lWM1);
-			AxqI shape2Higher = new AxqI(nmza, zmzR, vxqL.lWM1);
+			AxqI shape1Lower = new AxqI(Fmzx.SCxP(), 1.0 - OmzO, vxqL.NaN);
+			AxqI shape2Lower = new AxqI(nmza.SCxP(), 1.0 - zmzR, vxqL.NaN);
+			AxqI shape1Higher = new AxqI(Fmzx, OmzO, vxqL.NaN);
+			AxqI shape2Higher = new AxqI(nmza, zmzR, vxqL.NaN);
 			Dictionary<AxqI, ExitDirection> dictionary = new Dictionary<AxqI, ExitDirection>();
 			dictionary[shape1Lower] = ExitDirection.Shape1Lower;
 			dictionary[shape1Higher] = ExitDirection.Shape1Higher;

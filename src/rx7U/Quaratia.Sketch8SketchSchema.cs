@@ -111,10 +111,10 @@ namespace rx7U
         /// but not including j becomes one loop, and the rest, rotated to start at j, is queued
         /// again. A route with no repeat is emitted unchanged; an empty route gives one empty list.
         /// </summary>
-        private static IEnumerable<List<XxAm.rxAw>> amLx(List<oP8.sPq<Jx7X, XxAm.rxAw>> a)
+        private static IEnumerable<List<XxAm.OffsetCurve>> amLx(List<oP8.sPq<Jx7X, XxAm.OffsetCurve>> a)
         {
-            var queue = new List<List<oP8.sPq<Jx7X, XxAm.rxAw>>> { a };
-            var results = new List<List<XxAm.rxAw>>();
+            var queue = new List<List<oP8.sPq<Jx7X, XxAm.OffsetCurve>>> { a };
+            var results = new List<List<XxAm.OffsetCurve>>();
             while (queue.Any())
             {
                 var list = queue.First();

@@ -5,7 +5,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.Drawing;
 using gxqi;
 using nxqb;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 
 namespace rxAc
 {
@@ -55,7 +55,7 @@ namespace rxAc
         public static PathData FromRoundedRectangle(object rectData, SxQx? standardSize = default, BoxModel boxModel = BoxModel.BorderBox, double radius = 0.0)
         {
             PathData pathData = new PathData(standardSize ?? PathData.StdSize, boxModel);
-            pathData.AddRoundedRectangle((SxqR)rectData, radius, Position.All);
+            pathData.AddRoundedRectangle((IPointQuad)rectData, radius, Position.All);
             pathData.ClosePath();
             return pathData;
         }
@@ -63,7 +63,7 @@ namespace rxAc
         public static PathData FromRectangle(object rectData, double borderWidth, BoxModel boxModel = BoxModel.BorderBox)
         {
             PathData pathData = new PathData(borderWidth, boxModel);
-            pathData.AddRectangle((SxqR)rectData);
+            pathData.AddRectangle((IPointQuad)rectData);
             pathData.ClosePath();
             return pathData;
         }
@@ -71,7 +71,7 @@ namespace rxAc
         public static PathData FromRoundedCorners(object rectData, double radius, SxQx? standardSize = default, BoxModel boxModel = BoxModel.BorderBox, Position position = Position.All)
         {
             PathData pathData = new PathData(standardSize ?? PathData.StdSize, boxModel);
-            pathData.AddRoundedRectangle((SxqR)rectData, radius, position);
+            pathData.AddRoundedRectangle((IPointQuad)rectData, radius, position);
             pathData.ClosePath();
             return pathData;
         }
@@ -79,7 +79,7 @@ namespace rxAc
         public static PathData FromTriangle(object triangleData, double rotation = 0.0, SxQx? standardSize = default)
         {
             PathData pathData = new PathData(standardSize ?? PathData.StdSize, BoxModel.BorderBox);
-            pathData.AddTriangle((SxqR)triangleData, rotation, TurnDirection.None);
+            pathData.AddTriangle((IPointQuad)triangleData, rotation, TurnDirection.None);
             pathData.ClosePath();
             return pathData;
         }
@@ -87,7 +87,7 @@ namespace rxAc
         public static PathData FromDiamond(object diamondData, double borderWidth, BoxModel boxModel = BoxModel.BorderBox)
         {
             PathData pathData = new PathData(borderWidth, boxModel);
-            pathData.AddDiamond((SxqR)diamondData);
+            pathData.AddDiamond((IPointQuad)diamondData);
             pathData.ClosePath();
             return pathData;
         }
@@ -95,12 +95,12 @@ namespace rxAc
         public static PathData FromEllipse(object ellipseData, double borderWidth, BoxModel boxModel = BoxModel.BorderBox)
         {
             PathData pathData = new PathData(borderWidth, boxModel);
-            pathData.AddEllipse((SxqR)ellipseData);
+            pathData.AddEllipse((IPointQuad)ellipseData);
             pathData.ClosePath();
             return pathData;
         }
 
-        public static PathData FromPoints(params Vxq4.vxqL[] points)
+        public static PathData FromPoints(params global::Geometry.Vector2D[] points)
         {
             PathData list = new PathData(points);
             list.ClosePath();
@@ -109,9 +109,9 @@ namespace rxAc
 
         public static List<PathData> FromTwoRectangles(object rectData, object bounds)
         {
-            PathData path2 = new PathData((SxqR)bounds);
+            PathData path2 = new PathData((IPointQuad)bounds);
             path2.ClosePath();
-            PathData path = new PathData((SxqR)rectData);
+            PathData path = new PathData((IPointQuad)rectData);
             path.ClosePath();
             return new List<PathData>
             {
@@ -120,7 +120,7 @@ namespace rxAc
             };
         }
 
-        public static Vxq4.vxqL[] GetArcControlPoints(Vxq4.vxqL startPoint, Vxq4.vxqL endPoint, double centerX, double centerY, bool direction)
+        public static global::Geometry.Vector2D[] GetArcControlPoints(global::Geometry.Vector2D startPoint, global::Geometry.Vector2D endPoint, double centerX, double centerY, bool direction)
         {
             double startVectorX = startPoint.X - centerX;
             double startVectorY = startPoint.Y - centerY;
@@ -141,21 +141,21 @@ namespace rxAc
                 // = 100 and k = 100, so t ≈ 0.552 and the control points sit about 5.52 from their
                 // endpoints along the tangents.
                 double t = 1.3333333333333333 * (Math.Sqrt(2.0 * n * m) - m) / k;
-                return new Vxq4.vxqL[]
+                return new global::Geometry.Vector2D[]
                 {
                     startPoint,
-                    new Vxq4.vxqL(startPoint.X - t * startVectorY, startPoint.Y + t * startVectorX),
-                    new Vxq4.vxqL(endPoint.X + t * endVectorY, endPoint.Y - t * endVectorX),
+                    new global::Geometry.Vector2D(startPoint.X - t * startVectorY, startPoint.Y + t * startVectorX),
+                    new global::Geometry.Vector2D(endPoint.X + t * endVectorY, endPoint.Y - t * endVectorX),
                     endPoint
                 };
             }
             // The 0.56 fallback is applied to the full radius vector, so it matches the exact
             // formula only for about a quarter turn. Longer spans give a less accurate curve.
-            Vxq4.vxqL startTangent = new Vxq4.vxqL(startVectorY * 0.56, -startVectorX * 0.56);
-            Vxq4.vxqL endTangent = new Vxq4.vxqL(-endVectorY * 0.56, endVectorX * 0.56);
-            Vxq4.vxqL controlPoint1 = direction ? startPoint + startTangent : startPoint - startTangent;
-            Vxq4.vxqL controlPoint2 = direction ? endPoint + endTangent : endPoint - endTangent;
-            return new Vxq4.vxqL[]
+            global::Geometry.Vector2D startTangent = new global::Geometry.Vector2D(startVectorY * 0.56, -startVectorX * 0.56);
+            global::Geometry.Vector2D endTangent = new global::Geometry.Vector2D(-endVectorY * 0.56, endVectorX * 0.56);
+            global::Geometry.Vector2D controlPoint1 = direction ? startPoint + startTangent : startPoint - startTangent;
+            global::Geometry.Vector2D controlPoint2 = direction ? endPoint + endTangent : endPoint - endTangent;
+            return new global::Geometry.Vector2D[]
             {
                 startPoint,
                 controlPoint1,
@@ -188,34 +188,34 @@ namespace rxAc
 
         public void AddEllipse(double x, double y, double width, double height)
         {
-            AddEllipse((SxqR)new Qxqy(x, y, width, height));
+            AddEllipse((IPointQuad)new Qxqy(x, y, width, height));
         }
 
-        public void AddEllipse(SxqR rectData)
+        public void AddEllipse(IPointQuad rectData)
         {
             SxqS.SxqM rect = ImportRect(rectData, out _, true, TurnDirection.None);
-            AddBezier(paths, new Vxq4.vxqL[]
+            AddBezier(paths, new global::Geometry.Vector2D[]
             {
                 rect.kChp(),
                 exQj.dxQC.hmr4(rect.kChp(), rect.LChf(), 0.56),
                 exQj.dxQC.hmr4(rect.eChK(), rect.LChf(), 0.56),
                 rect.eChK()
             }, true);
-            AddBezier(paths, new Vxq4.vxqL[]
+            AddBezier(paths, new global::Geometry.Vector2D[]
             {
                 rect.eChK(),
                 exQj.dxQC.hmr4(rect.eChK(), rect.wChI(), 0.56),
                 exQj.dxQC.hmr4(rect.hCho(), rect.wChI(), 0.56),
                 rect.hCho()
             }, true);
-            AddBezier(paths, new Vxq4.vxqL[]
+            AddBezier(paths, new global::Geometry.Vector2D[]
             {
                 rect.hCho(),
                 exQj.dxQC.hmr4(rect.hCho(), rect.dCh9(), 0.56),
                 exQj.dxQC.hmr4(rect.yChj(), rect.dCh9(), 0.56),
                 rect.yChj()
             }, true);
-            AddBezier(paths, new Vxq4.vxqL[]
+            AddBezier(paths, new global::Geometry.Vector2D[]
             {
                 rect.yChj(),
                 exQj.dxQC.hmr4(rect.yChj(), rect.QChL(), 0.56),
@@ -226,17 +226,17 @@ namespace rxAc
 
         public void AddLine(double startX, double startY, double endX, double endY)
         {
-            AddLine(new Vxq4.vxqL(startX, startY), new Vxq4.vxqL(endX, endY));
+            AddLine(new global::Geometry.Vector2D(startX, startY), new global::Geometry.Vector2D(endX, endY));
         }
 
-        public void AddLine(Vxq4.vxqL start, Vxq4.vxqL end)
+        public void AddLine(global::Geometry.Vector2D start, global::Geometry.Vector2D end)
         {
             double borderWidth = StandardSize.Left;
             GetLineFromBorderWidth(start, end, borderWidth, out var offsetStart, out var offsetEnd);
             paths.Add(new PathData.LineData(offsetStart, offsetEnd));
         }
 
-        public static void GetLineFromBorderWidth(Vxq4.vxqL start, Vxq4.vxqL end, double borderWidth, out Vxq4.vxqL newStart, out Vxq4.vxqL newEnd)
+        public static void GetLineFromBorderWidth(global::Geometry.Vector2D start, global::Geometry.Vector2D end, double borderWidth, out global::Geometry.Vector2D newStart, out global::Geometry.Vector2D newEnd)
         {
             // Line snapping applies only when BTBa holds for the border width. In every other case
             // the endpoints are returned unchanged.
@@ -250,36 +250,36 @@ namespace rxAc
             // blurs. Shifting by 0.5 centres it on a pixel. Horizontal lines shift only Y,
             // vertical lines only X, and diagonal lines shift both.
             double d = 0.5;
-            if (start.kWhX(end))
+            if (start.YEquals(end))
             {
-                newStart = new Vxq4.vxqL(start.X, start.Y + d);
+                newStart = new global::Geometry.Vector2D(start.X, start.Y + d);
                 // The end takes start.Y, so a nearly horizontal line comes out exactly level after
                 // snapping.
-                newEnd = new Vxq4.vxqL(end.X, start.Y + d);
+                newEnd = new global::Geometry.Vector2D(end.X, start.Y + d);
                 return;
             }
-            if (start.xWhr(end))
+            if (start.XEquals(end))
             {
-                newStart = new Vxq4.vxqL(start.X + d, start.Y);
-                newEnd = new Vxq4.vxqL(end.X + d, end.Y);
+                newStart = new global::Geometry.Vector2D(start.X + d, start.Y);
+                newEnd = new global::Geometry.Vector2D(end.X + d, end.Y);
                 return;
             }
             newStart = start + d;
             newEnd = end + d;
         }
 
-        public void AddPath(Vxq4.vxqL[] points)
+        public void AddPath(global::Geometry.Vector2D[] points)
         {
             // An empty or null set of points adds nothing. AddPath then needs at least one point
             // from GetBorderPoints, which the non-empty check guarantees.
-            if (!Wgh.zgc.PTqx<Vxq4.vxqL>(points))
+            if (!Wgh.zgc.PTqx<global::Geometry.Vector2D>(points))
             {
                 return;
             }
             SxQx borderWidth = StandardSize;
-            List<Vxq4.vxqL> list = Wgh.zgc.ITqD<Vxq4.vxqL>(GetBorderPoints(points, borderWidth.Left));
-            Vxq4.vxqL startPoint = list[0];
-            foreach (Vxq4.vxqL point in Wgh.zgc.fTqz<Vxq4.vxqL>(list, 1))
+            List<global::Geometry.Vector2D> list = Wgh.zgc.ITqD<global::Geometry.Vector2D>(GetBorderPoints(points, borderWidth.Left));
+            global::Geometry.Vector2D startPoint = list[0];
+            foreach (global::Geometry.Vector2D point in Wgh.zgc.fTqz<global::Geometry.Vector2D>(list, 1))
             {
                 paths.Add(new PathData.LineData(startPoint, point));
                 startPoint = point;
@@ -291,15 +291,15 @@ namespace rxAc
         /// Repeated points are skipped, and the last snapped end is yielded so the point count
         /// stays the same.
         /// </summary>
-        public static IEnumerable<Vxq4.vxqL> GetBorderPoints(object points, double borderWidth)
+        public static IEnumerable<global::Geometry.Vector2D> GetBorderPoints(object points, double borderWidth)
         {
-            // Throws if "points" is not a Vxq4.vxqL[], or if it is empty, because element 0 is
+            // Throws if "points" is not a global::Geometry.Vector2D[], or if it is empty, because element 0 is
             // read at once.
-            var pointArray = (Vxq4.vxqL[])points;
-            Vxq4.vxqL startPoint = pointArray[0];
+            var pointArray = (global::Geometry.Vector2D[])points;
+            global::Geometry.Vector2D startPoint = pointArray[0];
             for (int i = 1; i < pointArray.Length; i++)
             {
-                Vxq4.vxqL point = pointArray[i];
+                global::Geometry.Vector2D point = pointArray[i];
                 if (pointArray[i - 1] == point)
                 {
                     continue;
@@ -311,7 +311,7 @@ namespace rxAc
             yield return startPoint;
         }
 
-        public void AddLines(Vxq4.vxqL[] points, double rotation = 0.0)
+        public void AddLines(global::Geometry.Vector2D[] points, double rotation = 0.0)
         {
             SxQx size = StandardSize;
             // The half-pixel nudge applies only to odd standard widths. Even widths already align
@@ -320,27 +320,27 @@ namespace rxAc
             bool forward = YUv.eU2.BTBs(rotation);
             for (int i = 1; i < points.Length; i++)
             {
-                Vxq4.vxqL start = points[i - 1];
-                Vxq4.vxqL end = points[i];
+                global::Geometry.Vector2D start = points[i - 1];
+                global::Geometry.Vector2D end = points[i];
                 // The last segment is left unextended so the polyline ends exactly on its final
                 // point. Inner segments stretch by the offset so that joints overlap without gaps.
                 if (i != points.Length - 1)
                 {
-                    if (start.kWhX(end))
+                    if (start.YEquals(end))
                     {
-                        end = end + new Vxq4.vxqL(offset, 0.0);
+                        end = end + new global::Geometry.Vector2D(offset, 0.0);
                     }
-                    else if (start.xWhr(end))
+                    else if (start.XEquals(end))
                     {
                         // Vertical segments normally extend in the direction they travel. When
                         // BTBs holds for the rotation they always extend downward.
                         if (end.Y > start.Y || forward)
                         {
-                            end = end + new Vxq4.vxqL(0.0, offset);
+                            end = end + new global::Geometry.Vector2D(0.0, offset);
                         }
                         else
                         {
-                            end = end - new Vxq4.vxqL(0.0, offset);
+                            end = end - new global::Geometry.Vector2D(0.0, offset);
                         }
                     }
                 }
@@ -348,12 +348,12 @@ namespace rxAc
             }
         }
 
-        private void AddLineSegment(List<PathData.PathDataItem> pathList, Vxq4.vxqL start, Vxq4.vxqL end)
+        private void AddLineSegment(List<PathData.PathDataItem> pathList, global::Geometry.Vector2D start, global::Geometry.Vector2D end)
         {
             pathList.Add(new PathData.LineData(start, end));
         }
 
-        private void AddPolyline(List<PathData.PathDataItem> pathList, params Vxq4.vxqL[] points)
+        private void AddPolyline(List<PathData.PathDataItem> pathList, params global::Geometry.Vector2D[] points)
         {
             for (int i = 1; i < points.Length; i++)
             {
@@ -375,12 +375,12 @@ namespace rxAc
             paths.Add(new PathData.TransformData(matrix));
         }
 
-        public void AddCurve(Vxq4.vxqL[] points, bool closed = true)
+        public void AddCurve(global::Geometry.Vector2D[] points, bool closed = true)
         {
             AddBezier(paths, points, closed);
         }
 
-        private void AddBezier(List<PathData.PathDataItem> pathList, Vxq4.vxqL[] points, bool closed = true)
+        private void AddBezier(List<PathData.PathDataItem> pathList, global::Geometry.Vector2D[] points, bool closed = true)
         {
             PathData.BezierData bezier = new PathData.BezierData();
             bezier.ControlPoints = points;
@@ -388,7 +388,7 @@ namespace rxAc
             pathList.Add(bezier);
         }
 
-        private SxqS.SxqM ImportRect(SxqR rect, out SxqS.SxqM innerRect, bool adjustInner = true, TurnDirection direction = TurnDirection.None)
+        private SxqS.SxqM ImportRect(IPointQuad rect, out SxqS.SxqM innerRect, bool adjustInner = true, TurnDirection direction = TurnDirection.None)
         {
             SxqS.SxqM rectData;
             if (rect is SxqS.SxqM)
@@ -442,8 +442,8 @@ namespace rxAc
             }
 
             // Even borders grow the outer box by one pixel on each axis. Odd borders use the
-            // growth from cxuS.UxuM.gWu3 instead.
-            cxuS.UxuM outerGrowth = evenBorder ? new cxuS.UxuM(1.0, 1.0) : cxuS.UxuM.gWu3;
+            // growth from global::Quaratia.SizeD.Zero instead.
+            global::Quaratia.SizeD outerGrowth = evenBorder ? new global::Quaratia.SizeD(1.0, 1.0) : global::Quaratia.SizeD.Zero;
             double outerShiftX = 0.0;
             // A zero Bottom in StandardSize marks an open bottom edge (see
             // AddRoundedRectanglePath). In that case the extra offset goes along the axis that is
@@ -451,7 +451,7 @@ namespace rxAc
             // the same amount.
             if (borderWidth > 0.0 && StandardSize.Bottom == 0.0)
             {
-                outerGrowth = outerGrowth + (direction != TurnDirection.None ? new cxuS.UxuM(outerOffset, 0.0) : new cxuS.UxuM(0.0, outerOffset));
+                outerGrowth = outerGrowth + (direction != TurnDirection.None ? new global::Quaratia.SizeD(outerOffset, 0.0) : new global::Quaratia.SizeD(0.0, outerOffset));
                 if (direction == TurnDirection.Clockwise)
                 {
                     outerShiftX = -outerOffset;
@@ -479,8 +479,8 @@ namespace rxAc
             {
                 shiftY = 0.0;
             }
-            Vxq4.vxqL outerLocation = rectData.Location + outerOffset - flip;
-            outerLocation = new Vxq4.vxqL(outerLocation.X + outerShiftX, outerLocation.Y + shiftY);
+            global::Geometry.Vector2D outerLocation = rectData.Location + outerOffset - flip;
+            outerLocation = new global::Geometry.Vector2D(outerLocation.X + outerShiftX, outerLocation.Y + shiftY);
 
             // The inner rectangle follows the same branch order as the outer offset, but the
             // border parity is ignored, so the shifts are always 0 or ±0.5.
@@ -510,9 +510,9 @@ namespace rxAc
                 innerOffset = 0.0;
             }
 
-            cxuS.UxuM innerGrowth = new cxuS.UxuM(1.0, 1.0);
-            Vxq4.vxqL innerLocation = rectData.Location + innerOffset - flip;
-            innerLocation = new Vxq4.vxqL(innerLocation.X, innerLocation.Y + shiftY);
+            global::Quaratia.SizeD innerGrowth = new global::Quaratia.SizeD(1.0, 1.0);
+            global::Geometry.Vector2D innerLocation = rectData.Location + innerOffset - flip;
+            innerLocation = new global::Geometry.Vector2D(innerLocation.X, innerLocation.Y + shiftY);
 
             // Box-model adjustment: the outer box is pulled in by half the border, rounded by
             // DTBK, so the stroke lies within the shape. For example, a border of 3 gives
@@ -521,29 +521,29 @@ namespace rxAc
             {
                 if (borderWidth <= 0.0)
                 {
-                    innerGrowth = cxuS.UxuM.gWu3;
+                    innerGrowth = global::Quaratia.SizeD.Zero;
                 }
-                cxuS.UxuM size = rect.Size;
+                global::Quaratia.SizeD size = rect.Size;
                 // A negative width means a horizontally mirrored box. Every X correction is
                 // multiplied by this sign, and "mirrored" adds a one-pixel compensation so the
                 // flipped outline lands on the same pixels.
                 double sign = size.Width < 0.0 ? -1.0 : 1.0;
                 double mirrored = sign >= 0.0 ? 0.0 : 1.0;
                 double halfBorder = YUv.eU2.DTBK((borderWidth - 1.0) / 2.0);
-                outerLocation = outerLocation + new Vxq4.vxqL(halfBorder * sign - mirrored, halfBorder);
+                outerLocation = outerLocation + new global::Geometry.Vector2D(halfBorder * sign - mirrored, halfBorder);
                 double shrink = borderWidth != 1.0 ? 2.0 * halfBorder + 1.0 : 1.0;
-                outerGrowth = outerGrowth - new cxuS.UxuM(shrink * sign, shrink);
+                outerGrowth = outerGrowth - new global::Quaratia.SizeD(shrink * sign, shrink);
                 if (adjustInner && borderWidth > 0.0)
                 {
-                    innerLocation = innerLocation - new Vxq4.vxqL(sign + (evenBorder ? mirrored : 0.0), 1.0);
-                    innerGrowth = innerGrowth + new cxuS.UxuM(2.0 * sign - (evenBorder ? 0.0 : 2.0 * mirrored), 2.0);
+                    innerLocation = innerLocation - new global::Geometry.Vector2D(sign + (evenBorder ? mirrored : 0.0), 1.0);
+                    innerGrowth = innerGrowth + new global::Quaratia.SizeD(2.0 * sign - (evenBorder ? 0.0 : 2.0 * mirrored), 2.0);
                 }
                 if (borderWidth > 0.0)
                 {
                     // The inner rectangle lies inside the border. It moves in by the border width
                     // and shrinks by 2·border+1 on each axis, so a border of 2 shrinks it by 5.
-                    innerLocation = innerLocation + new Vxq4.vxqL(borderWidth * sign, borderWidth);
-                    innerGrowth = innerGrowth - new cxuS.UxuM((2.0 * borderWidth + 1.0) * sign, 2.0 * borderWidth + 1.0);
+                    innerLocation = innerLocation + new global::Geometry.Vector2D(borderWidth * sign, borderWidth);
+                    innerGrowth = innerGrowth - new global::Quaratia.SizeD((2.0 * borderWidth + 1.0) * sign, 2.0 * borderWidth + 1.0);
                 }
                 // With an open bottom, both rectangles extend along the unrotated axis by about
                 // half the border (outer) and border−1 (inner), so the missing edge's stroke is
@@ -551,12 +551,12 @@ namespace rxAc
                 if (borderWidth > 0.0 && StandardSize.Bottom == 0.0)
                 {
                     double halfWidth = YUv.eU2.ETB1(borderWidth / 2.0);
-                    outerGrowth = outerGrowth + (direction == TurnDirection.None ? new cxuS.UxuM(0.0, halfWidth) : new cxuS.UxuM(halfWidth, 0.0));
-                    innerGrowth = innerGrowth + (direction == TurnDirection.None ? new cxuS.UxuM(0.0, borderWidth - 1.0) : new cxuS.UxuM(borderWidth - 1.0, 0.0));
+                    outerGrowth = outerGrowth + (direction == TurnDirection.None ? new global::Quaratia.SizeD(0.0, halfWidth) : new global::Quaratia.SizeD(halfWidth, 0.0));
+                    innerGrowth = innerGrowth + (direction == TurnDirection.None ? new global::Quaratia.SizeD(0.0, borderWidth - 1.0) : new global::Quaratia.SizeD(borderWidth - 1.0, 0.0));
                     if (direction == TurnDirection.Clockwise)
                     {
-                        outerLocation = outerLocation - new Vxq4.vxqL(halfWidth, 0.0);
-                        innerLocation = innerLocation - new Vxq4.vxqL(borderWidth - 1.0, 0.0);
+                        outerLocation = outerLocation - new global::Geometry.Vector2D(halfWidth, 0.0);
+                        innerLocation = innerLocation - new global::Geometry.Vector2D(borderWidth - 1.0, 0.0);
                     }
                 }
             }
@@ -568,10 +568,10 @@ namespace rxAc
             return outerRect;
         }
 
-        public void AddRectangle(SxqR rectData)
+        public void AddRectangle(IPointQuad rectData)
         {
             SxqS.SxqM rect = ImportRect(rectData, out _, false, TurnDirection.None);
-            AddPolyline(paths, new Vxq4.vxqL[]
+            AddPolyline(paths, new global::Geometry.Vector2D[]
             {
                 rect.wChI(),
                 rect.dCh9(),
@@ -581,7 +581,7 @@ namespace rxAc
             });
         }
 
-        public void AddTriangle(SxqR rect, double rotation = 0.0, TurnDirection direction = TurnDirection.None)
+        public void AddTriangle(IPointQuad rect, double rotation = 0.0, TurnDirection direction = TurnDirection.None)
         {
             if (!YUv.eU2.lTBJ(rotation, 1e-05))
             {
@@ -591,11 +591,11 @@ namespace rxAc
             AddTrianglePath(paths, rectRound, direction);
         }
 
-        private void AddTrianglePath(List<PathData.PathDataItem> pathList, SxqR rect, TurnDirection direction = TurnDirection.None)
+        private void AddTrianglePath(List<PathData.PathDataItem> pathList, IPointQuad rect, TurnDirection direction = TurnDirection.None)
         {
             GetCorners(rect, direction, out var leftTop, out var rightTop, out var rightBottom, out var leftBottom);
-            Vxq4.vxqL apex = exQj.dxQC.hmr4(leftTop, rightTop, 0.5);
-            AddPolyline(pathList, new Vxq4.vxqL[]
+            global::Geometry.Vector2D apex = exQj.dxQC.hmr4(leftTop, rightTop, 0.5);
+            AddPolyline(pathList, new global::Geometry.Vector2D[]
             {
                 leftBottom,
                 apex,
@@ -603,9 +603,9 @@ namespace rxAc
             });
         }
 
-        private static void GetCorners(object rect, TurnDirection direction, out Vxq4.vxqL leftTop, out Vxq4.vxqL rightTop, out Vxq4.vxqL rightBottom, out Vxq4.vxqL leftBottom)
+        private static void GetCorners(object rect, TurnDirection direction, out global::Geometry.Vector2D leftTop, out global::Geometry.Vector2D rightTop, out global::Geometry.Vector2D rightBottom, out global::Geometry.Vector2D leftBottom)
         {
-            SxqR bounds = (SxqR)rect;
+            IPointQuad bounds = (IPointQuad)rect;
             if (direction == TurnDirection.Clockwise)
             {
                 leftTop = bounds.dCh9();
@@ -632,8 +632,8 @@ namespace rxAc
         private static double SnapRatios(object rect, double ratioX, ref double ratioY)
         {
             SxqS.SxqM rotatedRect = (SxqS.SxqM)rect;
-            Vxq4.vxqL topLeft = rotatedRect.wChI();
-            Vxq4.vxqL point;
+            global::Geometry.Vector2D topLeft = rotatedRect.wChI();
+            global::Geometry.Vector2D point;
             // For rotated rectangles, the fold ratios are re-derived from pixel-snapped points on
             // the edges, so the fold corner lands on whole pixels. The ETB1/DTBK rounding
             // direction depends on the quadrant of the rotation.
@@ -686,7 +686,7 @@ namespace rxAc
             return ratioX;
         }
 
-        public SxqS.SxqM AddFoldedRectangle(SxqR rect, double foldSize)
+        public SxqS.SxqM AddFoldedRectangle(IPointQuad rect, double foldSize)
         {
             SxqS.SxqM rectRound = ImportRect(rect, out _, true, TurnDirection.None);
             AddFoldedRectanglePath(paths, rectRound, foldSize);
@@ -699,7 +699,7 @@ namespace rxAc
             // the top and 0.2 down the right side. A zero width or height makes these infinite.
             double ratioX = foldSize / rect.Width;
             double ratioY = foldSize / rect.Height;
-            AddPolyline(pathList, new Vxq4.vxqL[]
+            AddPolyline(pathList, new global::Geometry.Vector2D[]
             {
                 rect.wChI(),
                 exQj.dxQC.hmr4(rect.dCh9(), rect.wChI(), ratioX),
@@ -710,7 +710,7 @@ namespace rxAc
             });
         }
 
-        public SxqS.SxqM AddRoundedRectangle(SxqR rect, double radius, Position position = Position.All)
+        public SxqS.SxqM AddRoundedRectangle(IPointQuad rect, double radius, Position position = Position.All)
         {
             SxqS.SxqM rectRound = ImportRect(rect, out _, false, TurnDirection.None);
             // Rounding with all corners equal is clamped to half the shorter side, so opposite
@@ -771,7 +771,7 @@ namespace rxAc
             return TurnDirection.None;
         }
 
-        public void AddRoundedTop(SxqR rect, double radius, double rotation = 0.0)
+        public void AddRoundedTop(IPointQuad rect, double radius, double rotation = 0.0)
         {
             TurnDirection direction = getDirectionByRotation(rotation);
             // Quarter turns (90° or 270°) are handled by remapping the corners in GetCorners. Any
@@ -787,7 +787,7 @@ namespace rxAc
             AddRoundedRectanglePath(paths, rectRound, new SxQx(radius, radius, 0.0, 0.0), direction);
         }
 
-        private void AddRoundedCorner(List<PathData.PathDataItem> pathList, Vxq4.vxqL corner, Vxq4.vxqL towardsStart, Vxq4.vxqL towardsEnd, double startRatio, double endRatio)
+        private void AddRoundedCorner(List<PathData.PathDataItem> pathList, global::Geometry.Vector2D corner, global::Geometry.Vector2D towardsStart, global::Geometry.Vector2D towardsEnd, double startRatio, double endRatio)
         {
             // A zero or vTB3 ratio means a square corner, so no curve is emitted and the adjoining
             // edges meet at the corner.
@@ -798,7 +798,7 @@ namespace rxAc
             // Each corner is a cubic curve whose inner control points sit at 0.445 of the radius
             // from the corner, which is about 1 − 0.552. A radius of 10 puts them 4.45 from the
             // corner along each side.
-            AddBezier(pathList, new Vxq4.vxqL[]
+            AddBezier(pathList, new global::Geometry.Vector2D[]
             {
                 exQj.dxQC.hmr4(corner, towardsStart, startRatio),
                 exQj.dxQC.hmr4(corner, towardsStart, startRatio * 0.445),
@@ -807,7 +807,7 @@ namespace rxAc
             }, true);
         }
 
-        private void AddEdge(List<PathData.PathDataItem> pathList, Vxq4.vxqL start, Vxq4.vxqL end, double startRatio, double endRatio)
+        private void AddEdge(List<PathData.PathDataItem> pathList, global::Geometry.Vector2D start, global::Geometry.Vector2D end, double startRatio, double endRatio)
         {
             // vTB3 ratios are treated as 0, so the edge runs to the corner itself. This matches
             // AddRoundedCorner skipping that corner.
@@ -857,7 +857,7 @@ namespace rxAc
             }
         }
 
-        public void AddCurvePoints(SxqR rect, List<CxA6.lxAZ> points, double borderWidth)
+        public void AddCurvePoints(IPointQuad rect, List<CxA6.lxAZ> points, double borderWidth)
         {
             SxqS.SxqM rectData;
             if (!(rect is SxqS.SxqM))
@@ -871,7 +871,7 @@ namespace rxAc
             AddCurvePath(paths, rectData, points);
         }
 
-        public void AddScaled(SxqR rect, List<PathData.PathDataItem> items)
+        public void AddScaled(IPointQuad rect, List<PathData.PathDataItem> items)
         {
             SxqS.SxqM bounds = ImportRect(rect, out _, true, TurnDirection.None);
             // Degrees to radians, used for the angles of TrueArc items. The matrix, however, takes
@@ -894,7 +894,7 @@ namespace rxAc
                     case PathDataType.Arc:
                         {
                             PathData.ArcData arc = (PathData.ArcData)item;
-                            Vxq4.vxqL location = exQj.dxQC.Jmrh(bounds, new Vxq4.vxqL(arc.X, arc.Y));
+                            global::Geometry.Vector2D location = exQj.dxQC.Jmrh(bounds, new global::Geometry.Vector2D(arc.X, arc.Y));
                             AddArc(location.X, location.Y, arc.Width * bounds.Width, arc.Height * bounds.Height, arc.StartAngle, arc.SweepAngle);
                             break;
                         }
@@ -907,11 +907,11 @@ namespace rxAc
                     case PathDataType.TrueArc:
                         {
                             PathData.TrueArcData trueArc = (PathData.TrueArcData)item;
-                            Vxq4.vxqL from = exQj.dxQC.Jmrh(bounds, new Vxq4.vxqL(trueArc.FromX, trueArc.FromY));
-                            Vxq4.vxqL to = exQj.dxQC.Jmrh(bounds, new Vxq4.vxqL(trueArc.ToX, trueArc.ToY));
+                            global::Geometry.Vector2D from = exQj.dxQC.Jmrh(bounds, new global::Geometry.Vector2D(trueArc.FromX, trueArc.FromY));
+                            global::Geometry.Vector2D to = exQj.dxQC.Jmrh(bounds, new global::Geometry.Vector2D(trueArc.ToX, trueArc.ToY));
                             // The centre's Y is pre-multiplied by width/height because the
                             // transform attached below scales Y by height/width.
-                            Vxq4.vxqL center = exQj.dxQC.Jmrh(bounds, new Vxq4.vxqL(trueArc.CenterX, trueArc.CenterY * bounds.Width / bounds.Height));
+                            global::Geometry.Vector2D center = exQj.dxQC.Jmrh(bounds, new global::Geometry.Vector2D(trueArc.CenterX, trueArc.CenterY * bounds.Width / bounds.Height));
                             PathData.TrueArcData scaled = new PathData.TrueArcData(from.X, from.Y, to.X, to.Y, trueArc.Width * bounds.Width, trueArc.Height * bounds.Height, trueArc.IsLarge, trueArc.Rotation);
                             scaled.Transform = transform;
                             scaled.StartAngle = trueArc.StartAngle + angle;
@@ -932,7 +932,7 @@ namespace rxAc
                 if (item.PathType == PathDataType.Arc)
                 {
                     PathData.ArcData arc = (PathData.ArcData)item;
-                    Vxq4.vxqL location = new Vxq4.vxqL(arc.X, arc.Y);
+                    global::Geometry.Vector2D location = new global::Geometry.Vector2D(arc.X, arc.Y);
                     AddArc(location.X, location.Y, arc.Width, arc.Height, arc.StartAngle, arc.SweepAngle);
                 }
                 else if (item.PathType == PathDataType.TrueArc || item.PathType == PathDataType.Bezier || item.PathType == PathDataType.Line)
@@ -1004,17 +1004,17 @@ namespace rxAc
                     previous = current;
                     continue;
                 }
-                Vxq4.vxqL start = exQj.dxQC.Jmrh(rect, previous.Mm7B);
-                Vxq4.vxqL end = exQj.dxQC.Jmrh(rect, current.Mm7B);
+                global::Geometry.Vector2D start = exQj.dxQC.Jmrh(rect, previous.Mm7B);
+                global::Geometry.Vector2D end = exQj.dxQC.Jmrh(rect, current.Mm7B);
                 start = start + offset;
                 end = end + offset;
                 // A missing handle (vWMO) makes the control point collapse onto its endpoint,
                 // which turns that end of the segment straight.
-                Vxq4.vxqL controlPoint1 = !previous.Gm7u.vWMO() ? exQj.dxQC.Jmrh(rect, previous.Gm7u) + offset : start;
-                Vxq4.vxqL controlPoint2 = !current.ym7J.vWMO() ? exQj.dxQC.Jmrh(rect, current.ym7J) + offset : end;
+                global::Geometry.Vector2D controlPoint1 = !previous.Gm7u.IsNaN() ? exQj.dxQC.Jmrh(rect, previous.Gm7u) + offset : start;
+                global::Geometry.Vector2D controlPoint2 = !current.ym7J.IsNaN() ? exQj.dxQC.Jmrh(rect, current.ym7J) + offset : end;
                 if (previous.HigherSegmentExists)
                 {
-                    AddBezier(pathList, new Vxq4.vxqL[] { start, controlPoint1, controlPoint2, end }, false);
+                    AddBezier(pathList, new global::Geometry.Vector2D[] { start, controlPoint1, controlPoint2, end }, false);
                 }
                 else
                 {
@@ -1063,7 +1063,7 @@ namespace rxAc
             return floor + borderWidth;
         }
 
-        public void AddDiamond(SxqR rect)
+        public void AddDiamond(IPointQuad rect)
         {
             SxqS.SxqM rectRound = ImportRect(rect, out _, true, TurnDirection.None);
             AddDiamondPath(paths, rectRound);
@@ -1071,7 +1071,7 @@ namespace rxAc
 
         private void AddDiamondPath(List<PathData.PathDataItem> pathList, SxqS.SxqM rectData)
         {
-            AddPolyline(pathList, new Vxq4.vxqL[]
+            AddPolyline(pathList, new global::Geometry.Vector2D[]
             {
                 rectData.hCho(),
                 rectData.yChj(),
@@ -1080,7 +1080,7 @@ namespace rxAc
             });
         }
 
-        public void AddArrowHead(SxqR bounds, ArrowStyle arrowStyle)
+        public void AddArrowHead(IPointQuad bounds, ArrowStyle arrowStyle)
         {
             SxqS.SxqM rect = ImportRect(bounds, out _, true, TurnDirection.None);
             AddArrowHeadPath(paths, rect, arrowStyle);
@@ -1092,7 +1092,7 @@ namespace rxAc
             {
                 case 2:
                 case 3:
-                    AddPolyline(pathList, new Vxq4.vxqL[]
+                    AddPolyline(pathList, new global::Geometry.Vector2D[]
                     {
                         exQj.dxQC.Imrt(rectData, 1.0 / rectData.Width, 11.0 / rectData.Width),
                         exQj.dxQC.Imrt(rectData, 6.0 / rectData.Width, 6.0 / rectData.Width),
@@ -1100,7 +1100,7 @@ namespace rxAc
                     });
                     break;
                 case 4:
-                    AddPolyline(pathList, new Vxq4.vxqL[]
+                    AddPolyline(pathList, new global::Geometry.Vector2D[]
                     {
                         exQj.dxQC.Imrt(rectData, 6.0 / rectData.Width, 6.0 / rectData.Width),
                         exQj.dxQC.Imrt(rectData, 2.0 / rectData.Width, 11.0 / rectData.Width),
@@ -1109,7 +1109,7 @@ namespace rxAc
                     });
                     break;
                 case 5:
-                    AddPolyline(pathList, new Vxq4.vxqL[]
+                    AddPolyline(pathList, new global::Geometry.Vector2D[]
                     {
                         exQj.dxQC.Imrt(rectData, 6.0 / rectData.Width, 6.0 / rectData.Width),
                         exQj.dxQC.Imrt(rectData, 3.0 / rectData.Width, 9.0 / rectData.Width),
@@ -1119,25 +1119,25 @@ namespace rxAc
                     break;
                 case 6:
                     {
-                        Vxq4.vxqL leftBoundary = exQj.dxQC.Imrt(rectData, 1.0 / rectData.Width, 12.0 / rectData.Width);
-                        Vxq4.vxqL rightBoundary = exQj.dxQC.Imrt(rectData, 11.0 / rectData.Width, 12.0 / rectData.Width);
+                        global::Geometry.Vector2D leftBoundary = exQj.dxQC.Imrt(rectData, 1.0 / rectData.Width, 12.0 / rectData.Width);
+                        global::Geometry.Vector2D rightBoundary = exQj.dxQC.Imrt(rectData, 11.0 / rectData.Width, 12.0 / rectData.Width);
                         SxQx size = StandardSize;
                         // A one-pixel cross-bar is lengthened by half a pixel at each end, so the
                         // snapped stroke covers its end pixels.
                         if (YUv.eU2.BTBa(size.Left))
                         {
-                            if (leftBoundary.xWhr(rightBoundary))
+                            if (leftBoundary.XEquals(rightBoundary))
                             {
-                                leftBoundary = leftBoundary + new Vxq4.vxqL(0.0, -0.5);
-                                rightBoundary = rightBoundary + new Vxq4.vxqL(0.0, 0.5);
+                                leftBoundary = leftBoundary + new global::Geometry.Vector2D(0.0, -0.5);
+                                rightBoundary = rightBoundary + new global::Geometry.Vector2D(0.0, 0.5);
                             }
-                            else if (leftBoundary.kWhX(rightBoundary))
+                            else if (leftBoundary.YEquals(rightBoundary))
                             {
-                                leftBoundary = leftBoundary + new Vxq4.vxqL(-0.5, 0.0);
-                                rightBoundary = rightBoundary + new Vxq4.vxqL(0.5, 0.0);
+                                leftBoundary = leftBoundary + new global::Geometry.Vector2D(-0.5, 0.0);
+                                rightBoundary = rightBoundary + new global::Geometry.Vector2D(0.5, 0.0);
                             }
                         }
-                        AddPolyline(pathList, new Vxq4.vxqL[] { leftBoundary, rightBoundary });
+                        AddPolyline(pathList, new global::Geometry.Vector2D[] { leftBoundary, rightBoundary });
                         break;
                     }
             }
@@ -1147,9 +1147,9 @@ namespace rxAc
         {
             public abstract PathDataType PathType { get; }
 
-            public abstract Vxq4.vxqL GetStartPoint();
+            public abstract global::Geometry.Vector2D GetStartPoint();
 
-            public abstract IEnumerable<Vxq4.vxqL> GetBoundingPoints();
+            public abstract IEnumerable<global::Geometry.Vector2D> GetBoundingPoints();
         }
 
         public class ArcData : PathDataItem
@@ -1222,22 +1222,22 @@ namespace rxAc
                 }
             }
 
-            public override Vxq4.vxqL GetStartPoint()
+            public override global::Geometry.Vector2D GetStartPoint()
             {
                 return PointAt(StartAngle);
             }
 
-            public Vxq4.vxqL GetEndPoint()
+            public global::Geometry.Vector2D GetEndPoint()
             {
                 return PointAt(StartAngle + SweepAngle);
             }
 
-            public override IEnumerable<Vxq4.vxqL> GetBoundingPoints()
+            public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()
             {
-                return PathData.TrueArcData.GetBoundingPoints(YUv.eU2.yTBy(StartAngle), YUv.eU2.yTBy(StartAngle + SweepAngle), SweepAngle < 0.0, new Vxq4.vxqL(X + Width * 0.5, Y + Height * 0.5), new cxuS.UxuM(Width, Height));
+                return PathData.TrueArcData.GetBoundingPoints(YUv.eU2.yTBy(StartAngle), YUv.eU2.yTBy(StartAngle + SweepAngle), SweepAngle < 0.0, new global::Geometry.Vector2D(X + Width * 0.5, Y + Height * 0.5), new global::Quaratia.SizeD(Width, Height));
             }
 
-            private Vxq4.vxqL PointAt(double angle)
+            private global::Geometry.Vector2D PointAt(double angle)
             {
                 // Only the width is used, so an ArcData start or end point is on a circle even
                 // when Height differs.
@@ -1247,7 +1247,7 @@ namespace rxAc
                 double radians = YUv.eU2.yTBy(angle);
                 double pointX = radius * Math.Cos(radians) + centerX;
                 double pointY = radius * Math.Sin(radians) + centerY;
-                return new Vxq4.vxqL(pointX, pointY);
+                return new global::Geometry.Vector2D(pointX, pointY);
             }
 
             public ArcData(double x, double y, double width, double height, double startAngle, double arcAngle)
@@ -1421,17 +1421,17 @@ namespace rxAc
                 }
             }
 
-            public override Vxq4.vxqL GetStartPoint()
+            public override global::Geometry.Vector2D GetStartPoint()
             {
-                return new Vxq4.vxqL(FromX, FromY);
+                return new global::Geometry.Vector2D(FromX, FromY);
             }
 
-            public override IEnumerable<Vxq4.vxqL> GetBoundingPoints()
+            public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()
             {
-                return GetBoundingPoints(StartAngle, EndAngle, IsLarge, new Vxq4.vxqL(CenterX, CenterY), new cxuS.UxuM(Width, Height));
+                return GetBoundingPoints(StartAngle, EndAngle, IsLarge, new global::Geometry.Vector2D(CenterX, CenterY), new global::Quaratia.SizeD(Width, Height));
             }
 
-            internal static IEnumerable<Vxq4.vxqL> GetBoundingPoints(double angleStart, double angleEnd, bool isLarge, Vxq4.vxqL center, cxuS.UxuM size)
+            internal static IEnumerable<global::Geometry.Vector2D> GetBoundingPoints(double angleStart, double angleEnd, bool isLarge, global::Geometry.Vector2D center, global::Quaratia.SizeD size)
             {
                 double start = Kxq3.kxqV.eW0E(angleStart);
                 double end = Kxq3.kxqV.eW0E(angleEnd);
@@ -1475,12 +1475,12 @@ namespace rxAc
                 double right = (!quadrants[0] && !quadrants[3]) ? center.X : center.X + size.Width * 0.5;
                 double top = (!quadrants[2] && !quadrants[3]) ? center.Y : center.Y - size.Height * 0.5;
                 double bottom = (!quadrants[0] && !quadrants[1]) ? center.Y : center.Y + size.Height * 0.5;
-                return new Vxq4.vxqL[4]
+                return new global::Geometry.Vector2D[4]
                 {
-                    new Vxq4.vxqL(left, top),
-                    new Vxq4.vxqL(left, bottom),
-                    new Vxq4.vxqL(right, top),
-                    new Vxq4.vxqL(right, bottom)
+                    new global::Geometry.Vector2D(left, top),
+                    new global::Geometry.Vector2D(left, bottom),
+                    new global::Geometry.Vector2D(right, top),
+                    new global::Geometry.Vector2D(right, bottom)
                 };
             }
 
@@ -1526,14 +1526,14 @@ namespace rxAc
                 }
             }
 
-            public override Vxq4.vxqL GetStartPoint()
+            public override global::Geometry.Vector2D GetStartPoint()
             {
                 throw new NotSupportedException();
             }
 
-            public override IEnumerable<Vxq4.vxqL> GetBoundingPoints()
+            public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()
             {
-                return new List<Vxq4.vxqL>();
+                return new List<global::Geometry.Vector2D>();
             }
         }
 
@@ -1587,19 +1587,19 @@ namespace rxAc
                 }
             }
 
-            public override Vxq4.vxqL GetStartPoint()
+            public override global::Geometry.Vector2D GetStartPoint()
             {
-                return new Vxq4.vxqL(X + Width / 2.0, Y + Height / 2.0);
+                return new global::Geometry.Vector2D(X + Width / 2.0, Y + Height / 2.0);
             }
 
-            public override IEnumerable<Vxq4.vxqL> GetBoundingPoints()
+            public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()
             {
-                return new Vxq4.vxqL[4]
+                return new global::Geometry.Vector2D[4]
                 {
-                    new Vxq4.vxqL(X, Y),
-                    new Vxq4.vxqL(X + Width, Y),
-                    new Vxq4.vxqL(X, Y + Height),
-                    new Vxq4.vxqL(X + Width, Y + Height)
+                    new global::Geometry.Vector2D(X, Y),
+                    new global::Geometry.Vector2D(X + Width, Y),
+                    new global::Geometry.Vector2D(X, Y + Height),
+                    new global::Geometry.Vector2D(X + Width, Y + Height)
                 };
             }
 
@@ -1615,11 +1615,11 @@ namespace rxAc
         [DebuggerDisplay("LineData S:{Start} E:{End}")]
         public class LineData : PathDataItem
         {
-            private readonly Vxq4.vxqL start;
+            private readonly global::Geometry.Vector2D start;
 
-            private readonly Vxq4.vxqL end;
+            private readonly global::Geometry.Vector2D end;
 
-            public Vxq4.vxqL Start
+            public global::Geometry.Vector2D Start
             {
                 get
                 {
@@ -1627,7 +1627,7 @@ namespace rxAc
                 }
             }
 
-            public Vxq4.vxqL End
+            public global::Geometry.Vector2D End
             {
                 get
                 {
@@ -1643,17 +1643,17 @@ namespace rxAc
                 }
             }
 
-            public override Vxq4.vxqL GetStartPoint()
+            public override global::Geometry.Vector2D GetStartPoint()
             {
                 return Start;
             }
 
-            public override IEnumerable<Vxq4.vxqL> GetBoundingPoints()
+            public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()
             {
-                return new Vxq4.vxqL[2] { Start, End };
+                return new global::Geometry.Vector2D[2] { Start, End };
             }
 
-            public LineData(Vxq4.vxqL start, Vxq4.vxqL end)
+            public LineData(global::Geometry.Vector2D start, global::Geometry.Vector2D end)
             {
                 this.start = start;
                 this.end = end;
@@ -1672,14 +1672,14 @@ namespace rxAc
                 }
             }
 
-            public override Vxq4.vxqL GetStartPoint()
+            public override global::Geometry.Vector2D GetStartPoint()
             {
                 throw new NotSupportedException();
             }
 
-            public override IEnumerable<Vxq4.vxqL> GetBoundingPoints()
+            public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()
             {
-                return new List<Vxq4.vxqL>();
+                return new List<global::Geometry.Vector2D>();
             }
 
             public QxAE.GxAh Matrix
@@ -1699,7 +1699,7 @@ namespace rxAc
         [DebuggerDisplay("{DebugString}")]
         public class BezierData : PathDataItem
         {
-            private Vxq4.vxqL[] controlPoints;
+            private global::Geometry.Vector2D[] controlPoints;
 
             public bool EndsFigure;
 
@@ -1711,17 +1711,17 @@ namespace rxAc
                 }
             }
 
-            public override Vxq4.vxqL GetStartPoint()
+            public override global::Geometry.Vector2D GetStartPoint()
             {
                 return controlPoints[0];
             }
 
-            public override IEnumerable<Vxq4.vxqL> GetBoundingPoints()
+            public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()
             {
                 return controlPoints;
             }
 
-            public Vxq4.vxqL[] ControlPoints
+            public global::Geometry.Vector2D[] ControlPoints
             {
                 get
                 {
@@ -1737,7 +1737,7 @@ namespace rxAc
             {
                 get
                 {
-                    return wxDc.FxDB.bJku(558882) + string.Join(wxDc.FxDB.bJku(3172), Wgh.zgc.Select<Vxq4.vxqL, string>(controlPoints, point => point.jWhL()));
+                    return wxDc.FxDB.bJku(558882) + string.Join(wxDc.FxDB.bJku(3172), Wgh.zgc.Select<global::Geometry.Vector2D, string>(controlPoints, point => point.jWhL()));
                 }
             }
 
@@ -1751,7 +1751,7 @@ namespace rxAc
 
         public class PolyBezierData : PathDataItem
         {
-            private Vxq4.vxqL[] controlPoints;
+            private global::Geometry.Vector2D[] controlPoints;
 
             public override PathDataType PathType
             {
@@ -1761,17 +1761,17 @@ namespace rxAc
                 }
             }
 
-            public override Vxq4.vxqL GetStartPoint()
+            public override global::Geometry.Vector2D GetStartPoint()
             {
                 throw new NotSupportedException();
             }
 
-            public override IEnumerable<Vxq4.vxqL> GetBoundingPoints()
+            public override IEnumerable<global::Geometry.Vector2D> GetBoundingPoints()
             {
                 return ControlPoints;
             }
 
-            public Vxq4.vxqL[] ControlPoints
+            public global::Geometry.Vector2D[] ControlPoints
             {
                 get
                 {

@@ -11,7 +11,7 @@ namespace rxLf
 
         uxLV.oxLP Root { get; }
         IPanelRenderer GetParent();
-        Vxq4.vxqL GetOffset();
+        global::Geometry.Vector2D GetOffset();
         gxqi.Qxqy Rect { set;  get; }
         bool Visible { set;  get; }
         int GetDpi();
@@ -29,8 +29,8 @@ namespace rxLf
         /// ClientToPage and PageToClient convert between the two coordinate spaces and are meant to
         /// be inverses.
         /// </summary>
-        Vxq4.vxqL ClientToPage(Vxq4.vxqL point);
-        Vxq4.vxqL PageToClient(Vxq4.vxqL point);
+        global::Geometry.Vector2D ClientToPage(global::Geometry.Vector2D point);
+        global::Geometry.Vector2D PageToClient(global::Geometry.Vector2D point);
         /// <summary>
         /// With no rectangle given, the whole panel is invalidated.
         /// </summary>

@@ -11,7 +11,7 @@ namespace rxZc
 public class vxZB : PxZo.VxZY, IDisposable
 {
     private readonly Ppf.opO _context;
-    private readonly pxZk.dxZN _builder;
+    private readonly pxZk.ICloudApi _builder;
     private uxZi.lxZy _server = null;
     private bool _isRunning = false;
 
@@ -59,14 +59,14 @@ public class vxZB : PxZo.VxZY, IDisposable
         _server = null;
     }
 
-    private void OnDocumentChanged(object sender, S2p.i2D<DocumentChangeAction> e)
+    private void OnDocumentChanged(object sender, S2p.ValueEventArgs<DocumentChangeAction> e)
     {
         if (_isRunning && _server.RBoV() == PreviewServerStatus.Started)
         {
             // Runs before each queued full rebuild on a document change, only while the server is
             // running and started.
             _builder.jCHS();
-            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(Rebuild), true);
+            AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(Rebuild), true);
         }
 
     }
@@ -78,14 +78,14 @@ public class vxZB : PxZo.VxZY, IDisposable
             var url = _builder.xCHF(address);
             try
             {
-                nvU.jvX.Nv3v().YCtR(url, ets.Rvz.PvVA());
+                AppRuntime.AppHost.Services.YCtR(url, ets.AppSettings.PvVA());
             }
             catch (Exception ex)
             {
                 UVR.EV6.RTi4(ex);
                 // When the browser cannot be opened, a message naming the URL is shown through a
                 // queued call.
-                nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(() => nvU.jvX.dv3t(hVv.VV2.IT1i(wxDc.FxDB.bJku(71330), new object[] { url }))), true);
+                AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(71330), new object[] { url }))), true);
             }
         }
     }
@@ -101,7 +101,7 @@ public class vxZB : PxZo.VxZY, IDisposable
         var outputPath = string.Empty;
         // The build runs through the queued call; outputPath is read right after it, so this
         // relies on that call having finished by then.
-        nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(() => {
+        AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(() => {
             outputPath = _builder.XCHU(Guid.Empty);
         }), true);
         await _server.gBoP(new DirectoryInfo(outputPath), default);

@@ -5,7 +5,7 @@ namespace rxaN
 {
     public class Exa3 : gxag
     {
-        internal Vxq4.vxqL RWiS;
+        internal global::Geometry.Vector2D RWiS;
 
         internal static Exa3 odfG;
 
@@ -14,7 +14,7 @@ namespace rxaN
         /// </summary>
         public override XElement qChn()
         {
-            var m = new XElement(sxQR.fxQ6.Rmpt + "RectangularShadowEffect");
+            var m = new XElement(sxQR.CWidgetBase.Rmpt + "RectangularShadowEffect");
             Kxaq.nxa7.hWaC(m, RWiS, "Shadow", "Shadow");
             AWi8(m);
             return m;

@@ -36,17 +36,17 @@ namespace s1G4 {
 		/// </summary>
 		private readonly DiagramEditAction _action;
 
-		private xAPw.dAPE _placement;
+		private global::Quaratia.Geometry.Vector2D _placement;
 
 		private readonly Hashtable _cache;
 
-		private readonly List<QA5e.pA5n> _oldStates;
+		private readonly List<global::Geometry.Rect> _oldStates;
 
-		private readonly List<QA5e.pA5n> _newStates;
+		private readonly List<global::Geometry.Rect> _newStates;
 
-		private List<QA5e.pA5n> _oldRects;
+		private List<global::Geometry.Rect> _oldRects;
 
-		private List<QA5e.pA5n> _newRects;
+		private List<global::Geometry.Rect> _newRects;
 
 		private readonly zVPW.PVPe<eI6b.FI6j> _affectedObjects;
 
@@ -73,10 +73,10 @@ namespace s1G4 {
 			_connectors = new zVPW.PVPe<Connector>();
 			_oldConnectorStates = new zVPW.PVPe<ConnEdit.ConnState>();
 			_newConnectorStates = new zVPW.PVPe<ConnEdit.ConnState>();
-			NewRects = new List<QA5e.pA5n>();
-			OldRects = new List<QA5e.pA5n>();
-			_newStates = new List<QA5e.pA5n>();
-			_oldStates = new List<QA5e.pA5n>();
+			NewRects = new List<global::Geometry.Rect>();
+			OldRects = new List<global::Geometry.Rect>();
+			_newStates = new List<global::Geometry.Rect>();
+			_oldStates = new List<global::Geometry.Rect>();
 
 			_action = action;
 			_diagram = diagram;
@@ -113,7 +113,7 @@ namespace s1G4 {
 			get { return _action; }
 		}
 
-		public xAPw.dAPE Placement {
+		public global::Quaratia.Geometry.Vector2D Placement {
 			get { return _placement; }
 			set { _placement = value; }
 		}
@@ -122,20 +122,20 @@ namespace s1G4 {
 			get { return _cache; }
 		}
 
-		public List<QA5e.pA5n> OldStates {
+		public List<global::Geometry.Rect> OldStates {
 			get { return _oldStates; }
 		}
 
-		public List<QA5e.pA5n> NewStates {
+		public List<global::Geometry.Rect> NewStates {
 			get { return _newStates; }
 		}
 
-		public List<QA5e.pA5n> OldRects {
+		public List<global::Geometry.Rect> OldRects {
 			get { return _oldRects; }
 			private set { _oldRects = value; }
 		}
 
-		public List<QA5e.pA5n> NewRects {
+		public List<global::Geometry.Rect> NewRects {
 			get { return _newRects; }
 			private set { _newRects = value; }
 		}
@@ -160,11 +160,11 @@ namespace s1G4 {
 			// Objects being added have no earlier state worth keeping, so old states are recorded
 			// only for delete and annotation.
 			if (Action != DiagramEditAction.Add)
-				OldStates.AddRange(eVaz.mVap.Select<eI6b.FI6j, QA5e.pA5n>((IEnumerable<eI6b.FI6j>)Objects, obj => obj.oLRw(true)));
+				OldStates.AddRange(eVaz.mVap.Select<eI6b.FI6j, global::Geometry.Rect>((IEnumerable<eI6b.FI6j>)Objects, obj => obj.oLRw(true)));
 
 			OldRects.Clear();
 			NewRects.Clear();
-			OldRects = eVaz.mVap.lVD1<QA5e.pA5n>(eIpl.GIpK.wIzn(Objects));
+			OldRects = eVaz.mVap.lVD1<global::Geometry.Rect>(eIpl.DiagramObjectExtensions.wIzn(Objects));
 			// The repeater's rectangle is recorded with the widget rectangles because adding or
 			// removing widgets inside a repeater can change its bounds.
 			if (TryGetRepeater(out repeater))
@@ -183,7 +183,7 @@ namespace s1G4 {
 			}
 
 			RecordNewStates();
-			NewRects = eVaz.mVap.lVD1<QA5e.pA5n>(eIpl.GIpK.wIzn(Objects));
+			NewRects = eVaz.mVap.lVD1<global::Geometry.Rect>(eIpl.DiagramObjectExtensions.wIzn(Objects));
 			// This reuses the repeater found before the edit rather than looking it up again, so
 			// the old and new rectangle lists refer to the same repeater.
 			if (repeater != null)
@@ -193,7 +193,7 @@ namespace s1G4 {
 		}
 
 		public void RecordNewStates() {
-			NewStates.AddRange(eVaz.mVap.Select<eI6b.FI6j, QA5e.pA5n>((IEnumerable<eI6b.FI6j>)Objects, obj => obj.oLRw(true)));
+			NewStates.AddRange(eVaz.mVap.Select<eI6b.FI6j, global::Geometry.Rect>((IEnumerable<eI6b.FI6j>)Objects, obj => obj.oLRw(true)));
 		}
 
 		/// <summary>
@@ -220,7 +220,7 @@ namespace s1G4 {
 		/// Creates the action which adds the objects to the diagram.
 		/// </summary>
 		public static ObjectsEditAction CreateAddAction(IEnumerable<eI6b.FI6j> objects, object diagram, object parentLayer,
-				xAPw.dAPE placement = default, IEnumerable<Guid> repeaterIds = null) {
+				global::Quaratia.Geometry.Vector2D placement = default, IEnumerable<Guid> repeaterIds = null) {
 			var action = new ObjectsEditAction(DiagramEditAction.Add, (SIDp.xID2)diagram, objects);
 			action.ParentLayer = (Layer)parentLayer;
 			action.Placement = placement;
@@ -234,7 +234,7 @@ namespace s1G4 {
 		public static R1w1.D1wy CreateDeleteAction(IEnumerable<eI6b.FI6j> objects, RetainAnn retainAnn) {
 			// Objects are grouped by diagram so that each diagram gets its own delete action; an
 			// empty grouping gives null rather than an empty combined action.
-			Dictionary<SIDp.xID2, List<eI6b.FI6j>> objectsByDiagram = eIpl.GIpK.nIzC(objects, eIpl.GIpK.IIzv(objects));
+			Dictionary<SIDp.xID2, List<eI6b.FI6j>> objectsByDiagram = eIpl.DiagramObjectExtensions.nIzC(objects, eIpl.DiagramObjectExtensions.IIzv(objects));
 			if (eVaz.mVap.IsEmpty((object)objectsByDiagram))
 				return null;
 
@@ -248,7 +248,7 @@ namespace s1G4 {
 				if (retainAnn != RetainAnn.All) {
 					IEnumerable<eI6b.FI6j> annotated;
 					if (retainAnn != RetainAnn.Children)
-						annotated = eIpl.GIpK.JIzl(diagramObjects, true, true, false, true, false, false, null);
+						annotated = eIpl.DiagramObjectExtensions.Descendants(diagramObjects, true, true, false, true, false, false, null);
 					else
 						annotated = diagramObjects;
 					annotationAction = C1Gg.F1Gr.P1GN(diagram, annotated);
@@ -261,7 +261,7 @@ namespace s1G4 {
 					actions.Add((R1w1.D1wy)annotationAction);
 				actions.Add(new ObjectsEditAction(DiagramEditAction.Delete, diagram, diagramObjects));
 			}
-			return O1GB.o1Gi.Combine(actions);
+			return O1GB.CompositeEditExtensions.Combine(actions);
 		}
 		#endregion
 
@@ -289,7 +289,7 @@ namespace s1G4 {
 			if (!iL5i())
 				RestoreReferencedPackages();
 
-			if (!Placement.QA5A()) {
+			if (!Placement.IsNaN) {
 				foreach (var obj in eVaz.mVap.CVkx<eI6b.FI6j>(Objects, o => !o.IsBackground)) {
 					IEnumerable<eI6b.FI6j> others;
 					// A connector is placed relative to the rest of the diagram, while other
@@ -325,7 +325,7 @@ namespace s1G4 {
 				ReleaseConnectors(movedConnectors);
 				zVPW.PVPe<Connector> diagramConnectors = eVaz.mVap.hVCN<Connector>(eVaz.mVap.qVk1<Connector>(Diagram.DiagramObjects));
 				foreach (var obj in Objects)
-					RecordConnectors(eVaz.mVap.hVCN<Connector>(eIpl.GIpK.CIzA<Connector>(ConnEdit.yylB(diagramConnectors, obj), movedConnectors)));
+					RecordConnectors(eVaz.mVap.hVCN<Connector>(eIpl.DiagramObjectExtensions.CIzA<Connector>(ConnEdit.yylB(diagramConnectors, obj), movedConnectors)));
 				// This releases every recorded connector, including ones attached to existing
 				// widgets, so they reroute against the new objects.
 				ReleaseConnectors(_connectors);
@@ -344,13 +344,13 @@ namespace s1G4 {
 		/// </summary>
 		private void UnAddObjects() {
 			if (ParentLayer != null) {
-				foreach (var obj in eIpl.GIpK.bIzU(Objects, eVaz.mVap.hVCN<eI6b.FI6j>(ParentLayer.DiagramObjects)))
+				foreach (var obj in eIpl.DiagramObjectExtensions.bIzU(Objects, eVaz.mVap.hVCN<eI6b.FI6j>(ParentLayer.DiagramObjects)))
 					ParentLayer.Remove(obj);
 			}
 			Diagram.DiagramObjects.wyx1(Objects);
 			// The placement is reset so that a redo does not reposition objects that already hold
 			// their placed coordinates.
-			Placement = xAPw.dAPE.HA5T;
+			Placement = global::Quaratia.Geometry.Vector2D.Zero;
 			RefreshRepeater();
 			RepeaterFunctions.FyPQ(Objects);
 			// Connectors are reverted after the objects are removed, which also captures their
@@ -469,7 +469,7 @@ namespace s1G4 {
 			Cache[lLQ0.ELQe.ULf1(367148)] = eVaz.mVap.lVD1<uOlo.mOlh>(
 					eVaz.mVap.Select<uOlo.mOlh, uOlo.mOlh>(
 							eVaz.mVap.DVkI<uOlo.mOlh>(
-									eVaz.mVap.Select<ReferenceDiagramObject, uOlo.mOlh>(eIpl.GIpK.uIzK(Objects),
+									eVaz.mVap.Select<ReferenceDiagramObject, uOlo.mOlh>(eIpl.DiagramObjectExtensions.uIzK(Objects),
 											new LVaf.gVah<ReferenceDiagramObject, uOlo.mOlh>(GetReferredPackage))),
 							new LVaf.gVah<uOlo.mOlh, uOlo.mOlh>(CopyPackage)));
 		}
@@ -491,9 +491,9 @@ namespace s1G4 {
 		/// Load again the packages referred by the objects which are not loaded anymore.
 		/// </summary>
 		private void RestoreReferencedPackages() {
-			var site = (dIDy.IIDI)Diagram.rFrX();
+			var site = (dIDy.DesignDocument)Diagram.rFrX();
 			var savedPackages = (List<uOlo.mOlh>)Cache[lLQ0.ELQe.ULf1(367148)];
-			foreach (var reference in eIpl.GIpK.uIzK(Objects)) {
+			foreach (var reference in eIpl.DiagramObjectExtensions.uIzK(Objects)) {
 				var master = reference.ReferredMaster;
 				// Packages that are already loaded, and references without a master, are skipped.
 				if (master == null || site.nIDF(master.PackageId))
@@ -525,7 +525,7 @@ namespace s1G4 {
 		private void RecordConnectors(zVPW.PVPe<Connector> connectors) {
 			// Only connectors not recorded yet are added, so the first recorded state of each
 			// connector is kept across repeated calls.
-			foreach (var conn in eIpl.GIpK.CIzA<Connector>(connectors, _connectors)) {
+			foreach (var conn in eIpl.DiagramObjectExtensions.CIzA<Connector>(connectors, _connectors)) {
 				_connectors.Add(conn);
 				_oldConnectorStates.Add(new ConnEdit.ConnState(conn));
 			}

@@ -5,7 +5,7 @@ using Quaratia.Platform;
 using NMOr;
 using OMAM;
 using qAoa;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using vAK8;
 using YAuI;
 
@@ -94,7 +94,7 @@ namespace sAKn
                 if (fontName.Contains(","))
                 {
                     string[] parts = fontName.Split(',');
-                    font.Family = EVXj.NVXT.VVXt(parts.Last());
+                    font.Family = EVXj.StringExtensions.VVXt(parts.Last());
                     string[] faceParts = parts.First().Split('-');
                     // A face lookup is made only when the family offers faces to choose from.
                     if (faceParts.Length > 1 && eVaz.mVap.yV7Q<eAhI.tAhV>(font.HAQ1().UAos()))

@@ -2,12 +2,12 @@ namespace sCQ
 {
     public static class KCm
     {
-        public static readonly QwD.Uw9<bool> MarkerProperty;
+        public static readonly QwD.Pair<bool> MarkerProperty;
 
         static KCm()
         {
             Lraj.eraw.uYtZJ6();
-            MarkerProperty = new QwD.Uw9<bool>(fraD.xraI.qESJ(392890), false);
+            MarkerProperty = new QwD.Pair<bool>(fraD.xraI.qESJ(392890), false);
         }
 
         public static bool HasMarker(this object target)

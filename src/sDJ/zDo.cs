@@ -12,8 +12,8 @@ namespace sDJ
   {
     private readonly eDa file;
     private readonly bool cachingEnabled;
-    private readonly Dictionary<LzG, rz2> cache;
-    private readonly Stack<LzG> loading;
+    private readonly Dictionary<Machine_, rz2> cache;
+    private readonly Stack<Machine_> loading;
 
     public eDa File
     { get => this.file; }
@@ -34,23 +34,23 @@ namespace sDJ
     {
       get
       {
-        LzG key = new LzG(id, subId);
+        Machine_ key = new Machine_(id, subId);
         if (!this.Igfj())
           return null;
-        return FHt.jHD.G21f<LzG, rz2>(this.cache, key, null);
+        return FHt.jHD.G21f<Machine_, rz2>(this.cache, key, null);
       }
       set
       {
-        this.cache[new LzG(id, subId)] = value;
+        this.cache[new Machine_(id, subId)] = value;
       }
     }
 
     /// <summary>
     /// Loads through the file and caches the result only when caching is enabled.
     /// </summary>
-    private rz2 Load(LzG guidPair, rz2 root)
+    private rz2 Load(Machine_ guidPair, rz2 root)
     {
-      rz2 r = this.File.agoR(guidPair.Key, true, this, guidPair.aYzQ(), root);
+      rz2 r = this.File.agoR(guidPair.Key, true, this, guidPair.Value, root);
       if (this.Igfj())
         this.cache[guidPair] = r;
       return r;
@@ -61,12 +61,12 @@ namespace sDJ
     /// </summary>
     public bool ContainsKey(Guid id, Guid subId = default, bool flag = false)
     {
-      return this.cache.ContainsKey(new LzG(id, subId));
+      return this.cache.ContainsKey(new Machine_(id, subId));
     }
 
     public rz2 yFs3(Guid id, Guid subId = default, rz2 root = null)
     {
-      LzG key = new LzG(id, subId);
+      Machine_ key = new Machine_(id, subId);
       // A key already on the loading stack means a circular load, so null is returned instead of
       // recursing.
       if (this.loading.Contains(key))
@@ -75,7 +75,7 @@ namespace sDJ
       try
       {
         this.loading.Push(key);
-        result = this.Load(new LzG(id, subId), root);
+        result = this.Load(new Machine_(id, subId), root);
       }
       finally
       {

@@ -4,14 +4,14 @@ namespace sNf
 {
 	public class INd : AWp.WWM
 	{
-		private readonly CNI.bN9 popup;
+		private readonly CNI.PopupPropertyEditor popup;
 
-		public CNI.bN9 GUu()
+		public CNI.PopupPropertyEditor GUu()
 		{
 			return popup;
 		}
 
-		public INd(string text, CNI.bN9 popup, ControlSize size = ControlSize.Micro, ControlContext context = ControlContext.Panel, string toolTip = "")
+		public INd(string text, CNI.PopupPropertyEditor popup, ControlSize size = ControlSize.Micro, ControlContext context = ControlContext.Panel, string toolTip = "")
 			: base(text)
 		{
 			Lraj.eraw.uYtZJ6();

@@ -24,7 +24,7 @@ using Quaratia.State;
 using Quaratia.Widgets.Chart;
 using Microsoft.Win32;
 using CeA;
-using nvU;
+using AppRuntime;
 using qoW;
 using UVw;
 using l5k;
@@ -74,7 +74,7 @@ namespace sQ7
 
 		private void SubscribeBannerEvents()
 		{
-			banner.EyIR(new EventHandler<C2k>(OnBannerAction));
+			banner.EyIR(new EventHandler<VariableEventArgs>(OnBannerAction));
 			banner.dyIi(new EventHandler(OnBannerCheckOut));
 			banner.qyIk(new EventHandler(OnBannerGetChanges));
 			banner.ByIK(new EventHandler(OnBannerReload));
@@ -82,7 +82,7 @@ namespace sQ7
 
 		private void UnsubscribeBannerEvents()
 		{
-			banner.YyIx(new EventHandler<C2k>(OnBannerAction));
+			banner.YyIx(new EventHandler<VariableEventArgs>(OnBannerAction));
 			banner.DyIg(new EventHandler(OnBannerCheckOut));
 			banner.nyI3(new EventHandler(OnBannerGetChanges));
 			banner.AyIQ(new EventHandler(OnBannerReload));
@@ -115,7 +115,7 @@ namespace sQ7
 		/// The setter reads Client, so Client must be set before Content is assigned; value must
 		/// also be a JnP or the cast throws.
 		/// </summary>
-		public new rQu.lQq Content
+		public new rQu.ILayoutNode Content
 		{
 			get { return content; }
 			set
@@ -188,7 +188,7 @@ namespace sQ7
 			{
 				banner.gyIM(s2V());
 				EBV team = Client.PCAU().Team.BvsA(s2V());
-				rQu.lQq view = Content;
+				rQu.ILayoutNode view = Content;
 				view.yCRc(!(team.q02J() || team.H02y()));
 			}
 			else
@@ -201,7 +201,7 @@ namespace sQ7
 			}
 		}
 
-		private void OnBannerAction(object a, C2k b)
+		private void OnBannerAction(object a, VariableEventArgs b)
 		{
 			// The content action runs unless the editor's prompt is cancelled.
 			if (B28().uhja() != AxDialogResult.Cancel)
@@ -242,10 +242,10 @@ namespace sQ7
 		/// off, the prompt is suppressed, the item has no pending status, or the item cannot be
 		/// found.
 		/// </summary>
-		public void X2o(C2k a)
+		public void X2o(VariableEventArgs a)
 		{
 			B28().nCsg(a);
-			if (a.Svgh())
+			if (a.Value)
 				return;
 			if (!Client.PCAU().Team.FvBh())
 				return;
@@ -264,7 +264,7 @@ namespace sQ7
 				text = string.Concat(text, hVv.VV2.DT1g(wxDc.FxDB.bJku(32930)));
 			else if (team.H02y())
 				text = string.Concat(text, hVv.VV2.DT1g(wxDc.FxDB.bJku(32966)));
-			if (nvU.jvX.jvkA(string.Concat(text, wxDc.FxDB.bJku(2700), hVv.VV2.DT1g(wxDc.FxDB.bJku(33020))), nvU.jvX.pv1h))
+			if (AppRuntime.AppHost.AskYesQuestion(string.Concat(text, wxDc.FxDB.bJku(2700), hVv.VV2.DT1g(wxDc.FxDB.bJku(33020))), AppRuntime.AppHost.pv1h))
 				banner.FyIs();
 		}
 	}

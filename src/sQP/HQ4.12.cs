@@ -141,7 +141,7 @@ namespace sQP
 
         public void DGp1(IEnumerable<FRF.sR1> components, bool isCombine = false)
         {
-            var images = FHt.jHD.c2ed<ImageBox>(FHt.jHD.S2Eh<ImageBox>(CRj.LRw.jgYs(components, true)));
+            var images = FHt.jHD.c2ed<ImageBox>(FHt.jHD.S2Eh<ImageBox>(CRj.LogicExtensions.jgYs(components, true)));
             if (FHt.jHD.F2en<ImageBox>(images))
             {
                 hGCx().ROSk.lOiQ(images);
@@ -153,12 +153,12 @@ namespace sQP
         public void XGpu(DrxM.prxs cropRect, bool isNew = false, bool isByLoc = false)
         {
             var styles = new th();
-            var changes = new List<CL3.fLG>();
+            var changes = new List<CL3.EditBase>();
             var copies = new Dictionary<FRF.sR1, FRF.sR1>();
             var replacements = new Dictionary<FRF.sR1, FRF.sR1>();
             styles.viewToStyles = new Dictionary<dln.ulx, IDictionary<FRF.sR1, Err8.rrra>>();
             var changed = new List<FRF.sR1>();
-            var diagram = CRj.LRw.Diagram(hGCx().ROSk.vOiU());
+            var diagram = CRj.LogicExtensions.Diagram(hGCx().ROSk.vOiU());
             foreach (var imageBox in hGCx().ROSk.vOiU())
             {
                 DrxM.prxs bounds = imageBox.BoundingRect;
@@ -243,7 +243,7 @@ namespace sQP
                 r8E.vOD2(Client, Diagram, copies.Values, false, false);
                 diagram.DiagramObjects.ugYB(copies.Values);
             }
-            if (!isNew && FHt.jHD.F2en<CL3.fLG>(changes))
+            if (!isNew && FHt.jHD.F2en<CL3.EditBase>(changes))
             {
                 foreach (var viewLink in N9O.N97.ogRF(diagram))
                 {
@@ -262,14 +262,14 @@ namespace sQP
         public void bGpl(bool xScale, bool yScale)
         {
             var styles = new tj();
-            var changes = new List<CL3.fLG>();
+            var changes = new List<CL3.EditBase>();
             var piecesByImage = new Dictionary<FRF.sR1, q9n.i9x>();
             styles.viewToStyles = new Dictionary<dln.ulx, IDictionary<FRF.sR1, Err8.rrra>>();
             // Split lines start from the pGtI() point; for a text-flow diagram the page location
             // is subtracted so the split is measured in the same space as each image's Rect.
             double splitX = pGtI().X;
             double splitY = pGtI().Y;
-            var diagram = CRj.LRw.Diagram(hGCx().ROSk.vOiU());
+            var diagram = CRj.LogicExtensions.Diagram(hGCx().ROSk.vOiU());
             if (diagram != null)
             {
                 var textFlowItem = diagram as EIy.G9z;
@@ -424,7 +424,7 @@ namespace sQP
                 // one change list, so one undo restores it.
                 changes.Add(bGp9(item, RetainAnn.All));
             }
-            if (FHt.jHD.F2en<CL3.fLG>(changes))
+            if (FHt.jHD.F2en<CL3.EditBase>(changes))
             {
                 foreach (var view in N9O.N97.ogRF(diagram))
                 {

@@ -82,10 +82,10 @@ namespace sQP {
 			}
 		}
 
-		public bool SGpA ( CL3.fLG edit , bool getFocus = true ) { 
+		public bool SGpA ( CL3.EditBase edit , bool getFocus = true ) { 
 			// Returns false without applying anything when the check on the edit fails, so callers
 			// can tell a rejected edit from an applied one.
-			if ( !ML6.iLH.kgzg ( edit ) ) {
+			if ( !ML6.EditExtensions.IsValidEdit ( edit ) ) {
 				return false;
 			}
 			// Everything below runs inside the view scope from WGps, which may be null when there
@@ -110,7 +110,7 @@ namespace sQP {
 			}
 		}
 
-		public IDisposable xGp6 ( CL3.fLG edit , bool getFocus = true ) { 
+		public IDisposable xGp6 ( CL3.EditBase edit , bool getFocus = true ) { 
 			HQ4.tk state = new HQ4.tk ( );
 			state.ffc = this;
 			state.edit = edit;
@@ -126,7 +126,7 @@ namespace sQP {
 			return view.PFV5 ( );
 		}
 
-		private void QGpx ( object sender , CL3.fLG.IFH e ) { 
+		private void QGpx ( object sender , CL3.EditBase.IFH e ) { 
 			B7o.O78.bq5P ( e.Message );
 		}
 		
@@ -149,11 +149,11 @@ namespace sQP {
 			}
 			// When the set matches either check, the selection is cleared; otherwise the locked
 			// objects stay selected and only the rest are deleted.
-			if ( CRj.LRw.YgYS ( objects , false ) || CRj.LRw.lgY5 ( objects , false ) ) {
+			if ( CRj.LogicExtensions.YgYS ( objects , false ) || CRj.LogicExtensions.lgY5 ( objects , false ) ) {
 				DGv1 ( false , true );
 			} else {
-				TGvF ( CRj.LRw.Locked ( objects , false ) , false , true );
-				objects = CRj.LRw.QgYF ( objects , false );
+				TGvF ( CRj.LogicExtensions.Locked ( objects , false ) , false , true );
+				objects = CRj.LogicExtensions.QgYF ( objects , false );
 			}
 			if ( Client.bF35 ( ).EditAllAdaptive || allAdaptiveViews ) {
 				SGpA ( dGpm ( objects , true ) );
@@ -163,8 +163,8 @@ namespace sQP {
 				List<FRF.sR1> shared = objects.G2Em ( new VHP<FRF.sR1, bool>( obj => obj.ShouldBeDeleteWithSharedObject ) ).c2ed ( );
 				if ( FHt.jHD.F2en ( shared ) ) {
 					SGpA ( dGpm ( shared , true ) );
-					using ( CL3.fLG.bgzu ( ) ) {
-						Client.riH ( ).wyd ( CRj.LRw.pgYl ( objects , shared ) );
+					using ( CL3.EditBase.EnableCombining ( ) ) {
+						Client.riH ( ).wyd ( CRj.LogicExtensions.pgYl ( objects , shared ) );
 					}
 				} else {
 					Client.riH ( ).wyd ( objects );
@@ -187,21 +187,21 @@ namespace sQP {
 			if ( FHt.jHD.pqo ( objects ) ) {
 				return false;
 			}
-			if ( CRj.LRw.YgYS ( objects , false ) || CRj.LRw.lgY5 ( objects , false ) ) {
+			if ( CRj.LogicExtensions.YgYS ( objects , false ) || CRj.LogicExtensions.lgY5 ( objects , false ) ) {
 				DGv1 ( false , true );
 			} else {
-				TGvF ( CRj.LRw.Locked ( objects , false ) , false , true );
-				objects = CRj.LRw.QgYF ( objects , false ).c2ed ( );
+				TGvF ( CRj.LogicExtensions.Locked ( objects , false ) , false , true );
+				objects = CRj.LogicExtensions.QgYF ( objects , false ).c2ed ( );
 			}
 			( ( BNr.nNy ) Client.jF3w ( ) ).wyd ( objects );
 			return true;
 		}
 		
-		CL3.fLG bGp9 ( FRF.sR1 obj , Quaratia.DocumentModel.RetainAnn retain ) {
+		CL3.EditBase bGp9 ( FRF.sR1 obj , Quaratia.DocumentModel.RetainAnn retain ) {
 			return dGpm ( FHt.jHD.B2eT ( obj ) , false , retain );
 		}
 		
-		internal CL3.fLG dGpm ( IEnumerable<FRF.sR1> objects , bool normalize = true , Quaratia.DocumentModel.RetainAnn retain = Quaratia.DocumentModel.RetainAnn.None ) {
+		internal CL3.EditBase dGpm ( IEnumerable<FRF.sR1> objects , bool normalize = true , Quaratia.DocumentModel.RetainAnn retain = Quaratia.DocumentModel.RetainAnn.None ) {
 			return vGvQ ( normalize ? objects.jgYs ( true ) : objects , nGt7 ( ) , retain );
 		}
 		
@@ -234,20 +234,20 @@ namespace sQP {
 		
 		public void CombineToImage ( bool svg ) { 
 			p9K.U9N selection = Selection;
-			List<FRF.sR1> combineObjects = CRj.LRw.wgYo ( selection , true , true , true , true , false , false , null ).c2ed ( );
-			mRL.NRt diagram = CRj.LRw.Diagram ( selection );
-			Quaratia.DocumentModel.Objects.ImageBox image = Quaratia.DocumentModel.Objects.ImageBox.CombineToImageBox ( diagram , combineObjects , selection , svg , out List<CL3.fLG> undoEdits );
+			List<FRF.sR1> combineObjects = CRj.LogicExtensions.Flattened ( selection , true , true , true , true , false , false , null ).c2ed ( );
+			mRL.NRt diagram = CRj.LogicExtensions.Diagram ( selection );
+			Quaratia.DocumentModel.Objects.ImageBox image = Quaratia.DocumentModel.Objects.ImageBox.CombineToImageBox ( diagram , combineObjects , selection , svg , out List<CL3.EditBase> undoEdits );
 			
 			// Forward order is delete selection, add the image, then the vq2s edit; the undo edits
 			// from CombineToImageBox are appended after them and the whole list runs as one
 			// compound edit.
-			List<CL3.fLG> redoEdits = new List<CL3.fLG> ( );
+			List<CL3.EditBase> redoEdits = new List<CL3.EditBase> ( );
 			redoEdits.Add ( dGpm ( selection , true, Quaratia.DocumentModel.RetainAnn.All ) );
-			redoEdits.Add ( ( CL3.fLG ) uGvL ( image , diagram.Vgrq ( ) , irxv.srxh.BcjK , null ) );
-			redoEdits.Add ( ( CL3.fLG ) c1G.D1q.vq2s ( diagram , image , FHt.jHD.First<FRF.sR1> ( Selection ).wgOr ( ) ) );
-			List<CL3.fLG> edits = redoEdits;
+			redoEdits.Add ( ( CL3.EditBase ) uGvL ( image , diagram.Vgrq ( ) , irxv.srxh.BcjK , null ) );
+			redoEdits.Add ( ( CL3.EditBase ) c1G.D1q.vq2s ( diagram , image , FHt.jHD.First<FRF.sR1> ( Selection ).wgOr ( ) ) );
+			List<CL3.EditBase> edits = redoEdits;
 			edits.AddRange ( undoEdits );
-			SGpA ( new yLB.RL0 ( edits ), true );
+			SGpA ( new yLB.CompositeEdit ( edits ), true );
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -293,13 +293,13 @@ namespace sQP {
 			HQ4.tm state = new HQ4.tm ( );
 			List<FRF.sR1> selection = Selection.c2ed ( );
 			state.selectionDeep = rGDT ( true );
-			mRL.NRt diagram = CRj.LRw.Diagram ( Selection );
+			mRL.NRt diagram = CRj.LogicExtensions.Diagram ( Selection );
 			state.viewToObjectsToStyles = new Dictionary<dln.ulx , IDictionary<FRF.sR1 , Err8.rrra>> ( );
 			N9O.N97.agRR ( diagram , new sHu.JHH<dln.ulx> ( state.fff ) , true , false );
 			state.newLayer = new Quaratia.DocumentModel.Objects.Layer ( diagram.TngZ ( ) );
 			// The new layer and the move of the selection into it form a single kcy edit, so one
 			// undo restores the layout.
-			SGpA ( new ucr.kcy ( diagram , new sHu.JHH<dln.ulx> ( state.ffg ) , new CL3.fLG [ 1 ] { new r1X.q1f ( diagram , selection , state.newLayer , uGvL ( state.newLayer , nGt7 ( ) , default ( irxv.srxh ) , null ) , false , true ) } ) , true );
+			SGpA ( new ucr.kcy ( diagram , new sHu.JHH<dln.ulx> ( state.ffg ) , new CL3.EditBase [ 1 ] { new r1X.q1f ( diagram , selection , state.newLayer , uGvL ( state.newLayer , nGt7 ( ) , default ( irxv.srxh ) , null ) , false , true ) } ) , true );
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -311,8 +311,8 @@ namespace sQP {
 			HQ4.tp state = new HQ4.tp ( );
 			state.ffh = this;
 			UGVW ( );
-			state.parentDiagram = CRj.LRw.Diagram ( Selection );
-			SGpA ( new yLB.RL0 ( FHt.jHD.Select<Quaratia.DocumentModel.Objects.Layer , r1X.q1f> ( FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Layer> ( Selection ) , new VHP<Quaratia.DocumentModel.Objects.Layer , r1X.q1f> ( state.ffj ) ) ) , true );
+			state.parentDiagram = CRj.LogicExtensions.Diagram ( Selection );
+			SGpA ( new yLB.CompositeEdit ( FHt.jHD.Select<Quaratia.DocumentModel.Objects.Layer , r1X.q1f> ( FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Layer> ( Selection ) , new VHP<Quaratia.DocumentModel.Objects.Layer , r1X.q1f> ( state.ffj ) ) ) , true );
 		}
 	}
 }

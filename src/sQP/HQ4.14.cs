@@ -62,12 +62,12 @@ namespace sQP {
 			var state = new HQ4.tq();
 			state.ffk = this;
 			var selection = Selection;
-			var layer = CRj.LRw.zgYm(selection);
+			var layer = CRj.LogicExtensions.zgYm(selection);
 			// The z-order of the first selected object is reused so the new container takes the
 			// selection's place in the stacking order.
 			int order = selection[0].wgOr();
 			state.selectionDeep = FHt.jHD.c2ed<FRF.sR1>(rGDT(true));
-			var diagram = CRj.LRw.Diagram(selection);
+			var diagram = CRj.LogicExtensions.Diagram(selection);
 			string defaultName = Client.bF35().A2tE().DglC();
 			string masterName = defaultName;
 			if (!Gei.deX.AutoNameMasters) {
@@ -79,7 +79,7 @@ namespace sQP {
 				if (dn7.Un5.zjQJ(nameDialog.g7At()))
 					masterName = nameDialog.g7At();
 			}
-			state.boundingRect = CRj.LRw.tgYr(selection);
+			state.boundingRect = CRj.LogicExtensions.tgYr(selection);
 			Guid masterId = Guid.NewGuid();
 			var masterNode = diagram.pFVH().YnO9(masterId, fraD.xraI.qESJ(2338), masterName);
 			state.newMaster = new P9J.f9o(diagram.pFVH(), diagram.TngZ().HF3S());
@@ -111,7 +111,7 @@ namespace sQP {
 
 				// Order matters: remove the originals, insert the instance at the selection's
 				// bounding-box corner, then restore its z-order.
-				List<CL3.fLG> vInterSequence = new List<CL3.fLG> {
+				List<CL3.EditBase> vInterSequence = new List<CL3.EditBase> {
 					dGpm(offset.ffm.selectionDeep, true, Quaratia.DocumentModel.RetainAnn.None),
 					uGvL(offset.rdo, layer, offset.ffm.boundingRect.Location, null),
 					c1G.D1q.vq2s(diagram, offset.rdo, order)
@@ -213,10 +213,10 @@ namespace sQP {
 
 		private void sGpM() {
 			var selection = Selection;
-			var layer = CRj.LRw.zgYm(selection);
+			var layer = CRj.LogicExtensions.zgYm(selection);
 			int num = selection[0].wgOr();
 			var vInterSequence = FHt.jHD.c2ed<FRF.sR1>(rGDT(true));
-			var diagram = CRj.LRw.Diagram(selection);
+			var diagram = CRj.LogicExtensions.Diagram(selection);
 			var boundVar = selection.YgnU();
 			irxv.srxh location = boundVar.Location;
 			var panel = new Quaratia.DocumentModel.Objects.DynamicPanel(diagram.TngZ()) {
@@ -226,7 +226,7 @@ namespace sQP {
 			// corner at (100,40) lands at (50,50) inside the panel.
 			pGpD(eGDi(Diagram, selection, false, out Guid[] copiedIds, true, true), -location, panel.CurrentPanelDiagram, true);
 			var adaptiveViewState = KGpW(diagram, vInterSequence);
-			SGpA(new icN.Hce(FHt.jHD.B2eT<Quaratia.DocumentModel.Objects.DynamicPanel>(panel), diagram, null, new CL3.fLG[] {
+			SGpA(new icN.Hce(FHt.jHD.B2eT<Quaratia.DocumentModel.Objects.DynamicPanel>(panel), diagram, null, new CL3.EditBase[] {
 				dGpm(vInterSequence, false, Quaratia.DocumentModel.RetainAnn.All),
 				uGvL(panel, layer, location, null),
 				c1G.D1q.vq2s(diagram, panel, num)
@@ -253,13 +253,13 @@ namespace sQP {
 			var list2 = FHt.jHD.c2ed<FRF.sR1>(rGDT(true));
 			// A repeater cannot contain another repeater, so a selection that already includes one
 			// only shows a message and nothing is created.
-			if (FHt.jHD.F2en<Quaratia.DocumentModel.Objects.Repeater>(FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Repeater>(CRj.LRw.wgYo(list2, false, true, true, false, true, false, null)))) {
+			if (FHt.jHD.F2en<Quaratia.DocumentModel.Objects.Repeater>(FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Repeater>(CRj.LogicExtensions.Flattened(list2, false, true, true, false, true, false, null)))) {
 				B7o.O78.fq5Z(DfF.nf1.i2JE(fraD.xraI.qESJ(188974)), DfF.nf1.i2JE(fraD.xraI.qESJ(165514)));
 				return;
 			}
-			var layer = CRj.LRw.zgYm(selection);
+			var layer = CRj.LogicExtensions.zgYm(selection);
 			int num = selection[0].wgOr();
-			var diagram = CRj.LRw.Diagram(selection);
+			var diagram = CRj.LogicExtensions.Diagram(selection);
 			var boundVar = selection.YgnU();
 			irxv.srxh location = boundVar.Location;
 			var repeater = new Quaratia.DocumentModel.Objects.Repeater(diagram.TngZ());
@@ -268,7 +268,7 @@ namespace sQP {
 			// objects.
 			repeater.ResetDataSetWith(Quaratia.DocumentModel.Objects.RepeaterFunctions.LinkableDiagramObjectData(repeater), 3);
 			var adaptiveViewState = KGpW(diagram, list2);
-			SGpA(new icV.ycK(FHt.jHD.B2eT<Quaratia.DocumentModel.Objects.Repeater>(repeater), diagram, null, new CL3.fLG[] {
+			SGpA(new icV.ycK(FHt.jHD.B2eT<Quaratia.DocumentModel.Objects.Repeater>(repeater), diagram, null, new CL3.EditBase[] {
 				dGpm(list2, false, Quaratia.DocumentModel.RetainAnn.All),
 				uGvL(repeater, layer, location, null),
 				c1G.D1q.vq2s(diagram, repeater, num)

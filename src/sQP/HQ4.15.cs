@@ -44,9 +44,9 @@ namespace sQP
         yGpn();
       UGVW();
       state.objects = Selection;
-      NRt dia = LRw.Diagram(state.objects);
+      NRt dia = LogicExtensions.Diagram(state.objects);
       List<Connector> connectors = jHD.c2ed(jHD.S2Eh<Connector>(dia.DiagramObjects));
-      var edits = new List<fLG>();
+      var edits = new List<EditBase>();
       // Removal of the originals comes first so the images take their place and order in the same
       // undoable step.
       edits.Add(dGpm(state.objects, true, RetainAnn.All));
@@ -142,7 +142,7 @@ namespace sQP
             sR1 newObj = state.oldToNewDeep[oldObj];
             if (!aUs.D2qK(masterOverrides.Text))
               newObj.Text = masterOverrides.Text;
-            BlG image = masterOverrides.Image;
+            ImageAsset image = masterOverrides.Image;
             // Image overrides only apply to image and text-rectangle objects, and are written into
             // the captured per-view styles rather than onto the object directly.
             if (!image.IsEmpty() && (newObj is ImageBox || newObj is TextRectObject))
@@ -156,7 +156,7 @@ namespace sQP
             }
           }
         }
-        SGpA(new Hce(jHD.S2Eh<DynamicPanel>(newObjects), originalContainer, new JHH<ulx>(state.ffw), new fLG[]
+        SGpA(new Hce(jHD.S2Eh<DynamicPanel>(newObjects), originalContainer, new JHH<ulx>(state.ffw), new EditBase[]
         {
           bGp9(state.rdo, RetainAnn.None),
           iGvh(newObjects, state.rdo.CgO6(), transform, null, false),
@@ -222,7 +222,7 @@ namespace sQP
         YIV copy = eGDi(state.diagram, state.diagram.DiagramObjects, false, out Guid[] _, true, true);
         state.oldToNew = new Dictionary<sR1, sR1>();
         List<sR1> newObjects = jHD.c2ed(copy.Diagram.DiagramObjects.Ygng(originalDiagram.TngZ(), state.oldToNew, true));
-        fLG stateEdit;
+        EditBase stateEdit;
         // A panel with one state is removed outright; otherwise it keeps its remaining states and
         // loses only the first.
         if (state.panel.NumberOfPanelStates <= 1)
@@ -239,7 +239,7 @@ namespace sQP
         }
         // With remaining states the panel stays in place, so the new objects go just after it.
         int index = state.panel.NumberOfPanelStates <= 1 ? state.panel.wgOr() : state.panel.wgOr() + 1;
-        SGpA(new Hce(jHD.S2Eh<DynamicPanel>(newObjects), originalDiagram, new JHH<ulx>(state.fgb), new fLG[]
+        SGpA(new Hce(jHD.S2Eh<DynamicPanel>(newObjects), originalDiagram, new JHH<ulx>(state.fgb), new EditBase[]
         {
           stateEdit,
           iGvh(newObjects, state.panel.CgO6(), state.panel.qgO7(), null, false),
@@ -252,7 +252,7 @@ namespace sQP
     private void dGpB(Func<List<List<frKT>>, List<List<frKT>>, List<List<frKT>>> editPoints)
     {
       UGVW();
-      IEnumerable<VectorShape> shapes = jHD.S2Eh<VectorShape>(LRw.jgYs(Selection, false));
+      IEnumerable<VectorShape> shapes = jHD.S2Eh<VectorShape>(LogicExtensions.jgYs(Selection, false));
       VHP<VectorShape, int> order = sq.fao ?? (sq.fao = new VHP<VectorShape, int>(sq.ezj.fcu));
       List<VectorShape> ordered = jHD.c2ed(jHD.u2Et(shapes, order));
       // Every shape except the first is merged into the first one.

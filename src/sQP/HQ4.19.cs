@@ -7,16 +7,16 @@ namespace sQP
 
     public partial class HQ4 : WCH.TCU
     {
-        public CL3.fLG fGvm(FRF.sR1 obj)
+        public CL3.EditBase fGvm(FRF.sR1 obj)
         {
             return this.QGvU(FHt.jHD.B2eT<FRF.sR1>(obj), default(irxv.srxh), null, null, null, default(int?), false);
         }
 
-        public CL3.fLG QGvU(System.Collections.Generic.IEnumerable<FRF.sR1> objects, irxv.srxh delta = default(irxv.srxh), System.Collections.Generic.IEnumerable<System.Guid> guids = null, CR0.cRQ styles = null, System.Collections.Generic.Dictionary<FRF.sR1, FRF.sR1> map = null, int? index = default(int?), bool ignoreOffset = false)
+        public CL3.EditBase QGvU(System.Collections.Generic.IEnumerable<FRF.sR1> objects, irxv.srxh delta = default(irxv.srxh), System.Collections.Generic.IEnumerable<System.Guid> guids = null, CR0.cRQ styles = null, System.Collections.Generic.Dictionary<FRF.sR1, FRF.sR1> map = null, int? index = default(int?), bool ignoreOffset = false)
         {
             // The sequence is materialised once because it is walked several times below.
             objects = FHt.jHD.c2ed<FRF.sR1>(objects);
-            foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference in CRj.LRw.VgYh(objects))
+            foreach (Quaratia.DocumentModel.Objects.ReferenceDiagramObject reference in CRj.LogicExtensions.VgYh(objects))
             {
                 // References must get a cache service before the move, so their master content can
                 // be resolved on the target page.
@@ -37,7 +37,7 @@ namespace sQP
             {
                 reorder = c1G.D1q.gq2x(diagram, objects, index.Value);
             }
-            CL3.fLG result = move;
+            CL3.EditBase result = move;
             // A plain move is committed on its own. Otherwise the move, style change and reorder
             // are committed as one composite, so a single undo reverts all of them.
             if (styleChange == null && reorder == null)
@@ -46,7 +46,7 @@ namespace sQP
             }
             else
             {
-                yLB.RL0 composite = new yLB.RL0(new CL3.fLG[] { move });
+                yLB.CompositeEdit composite = new yLB.CompositeEdit(new CL3.EditBase[] { move });
                 if (styleChange != null)
                 {
                     composite.Add(styleChange);
@@ -61,9 +61,9 @@ namespace sQP
             return result;
         }
 
-        private CL3.fLG vGvQ(System.Collections.Generic.IEnumerable<FRF.sR1> objects, Quaratia.DocumentModel.Objects.Layer layer, Quaratia.DocumentModel.RetainAnn retain)
+        private CL3.EditBase vGvQ(System.Collections.Generic.IEnumerable<FRF.sR1> objects, Quaratia.DocumentModel.Objects.Layer layer, Quaratia.DocumentModel.RetainAnn retain)
         {
-            mRL.NRt diagram = CRj.LRw.Diagram(objects);
+            mRL.NRt diagram = CRj.LogicExtensions.Diagram(objects);
             return ILU.wLJ.PgtI(objects, diagram, layer, retain);
         }
 
@@ -134,14 +134,14 @@ namespace sQP
 
         private void JGvT(gD8.eDa library, E92.f9C item)
         {
-            CRD.DRI sourceDocument = library.agK7();
-            CRD.DRI targetDocument = Client.bF35();
+            CRD.DesignDocument sourceDocument = library.agK7();
+            CRD.DesignDocument targetDocument = Client.bF35();
             BGc.IGt<string> variableNames = new BGc.IGt<string>();
             BGc.IGt<Err8.rrra> styles = new BGc.IGt<Err8.rrra>();
             BGc.IGt<string> annotationFields = new BGc.IGt<string>();
             // Styles and variables are gathered from every nested object so that merging covers
             // content inside containers too.
-            System.Collections.Generic.IEnumerable<FRF.sR1> allObjects = CRj.LRw.wgYo(item.Diagram.DiagramObjects, true, true, true, true, false, false, null);
+            System.Collections.Generic.IEnumerable<FRF.sR1> allObjects = CRj.LogicExtensions.Flattened(item.Diagram.DiagramObjects, true, true, true, true, false, false, null);
             kHp.VHP<FRF.sR1, bool> objectFilter = HQ4.sq.fbj;
             if (objectFilter == null)
             {
@@ -204,7 +204,7 @@ namespace sQP
                 System.IDisposable suspend = Client.Editor?.xGV4(true);
                 try
                 {
-                    SoF.Yo1.l2OV(Client).UgRV(true, null);
+                    SoF.ClientModelExtensions.l2OV(Client).UgRV(true, null);
                 }
                 finally
                 {
@@ -365,7 +365,7 @@ namespace sQP
                 if (this.SGvM())
                 {
                     this.OGvv(true);
-                    mRL.NRt draggedDiagram = CRj.LRw.Diagram(this.vO7r);
+                    mRL.NRt draggedDiagram = CRj.LogicExtensions.Diagram(this.vO7r);
                     this.QGN7(MryA.pryg.op_Inequality(draggedDiagram, null) && MryA.pryg.op_Inequality(draggedDiagram, BG8H()));
                 }
                 if (this.AGbt())
@@ -480,7 +480,7 @@ namespace sQP
                 this.iGC0(false);
             }
             else if (this.QGty() && !this.UGCX()
-                && (hoveredPanel = CRj.LRw.OgYc(CRj.LRw.ggYi<FRF.sR1>(this.SGNI(), FHt.jHD.I2eH<FRF.sR1>(FHt.jHD.b2e3<FRF.sR1>(this.Selection, this.vO7r))), this.mOj3, this.nGt7()) as Quaratia.DocumentModel.Objects.DynamicPanel) is not null
+                && (hoveredPanel = CRj.LogicExtensions.OgYc(CRj.LogicExtensions.ggYi<FRF.sR1>(this.SGNI(), FHt.jHD.I2eH<FRF.sR1>(FHt.jHD.b2e3<FRF.sR1>(this.Selection, this.vO7r))), this.mOj3, this.nGt7()) as Quaratia.DocumentModel.Objects.DynamicPanel) is not null
                 && MryA.pryg.op_Inequality(hoveredPanel, this.dG8D()))
             {
                 this.jGXQ(hoveredPanel.CurrentPanelDiagram, null);

@@ -14,7 +14,7 @@ namespace sQP
             {
                 // Only Connector items are outlined on this path, after passing through jgYs,
                 // Placed and kgY4; other item types get no outline here.
-                foreach (var item in CRj.LRw.kgY4<Connector>(CRj.LRw.Placed(CRj.LRw.jgYs(items, false))))
+                foreach (var item in CRj.LogicExtensions.kgY4<Connector>(CRj.LogicExtensions.Placed(CRj.LogicExtensions.jgYs(items, false))))
                 {
                     var delta = irxv.srxh.BcjK;
                     // When LGzm holds ids, each id names a ReferenceDiagramObject one level
@@ -41,7 +41,7 @@ namespace sQP
             }
             else
             {
-                foreach (var item in FHt.jHD.G2Em<FRF.sR1>(CRj.LRw.jgYs(items, false), zGBW))
+                foreach (var item in FHt.jHD.G2Em<FRF.sR1>(CRj.LogicExtensions.jgYs(items, false), zGBW))
                     DrawItemOutline(context, item, nested);
             }
 
@@ -149,7 +149,7 @@ namespace sQP
             else if (EGb0())
             {
                 aGDg(context);
-                rect = CRj.LRw.ugYO(WGbh().sO5Z).BoundingRect;
+                rect = CRj.LogicExtensions.ugYO(WGbh().sO5Z).BoundingRect;
             }
             else if (UOjE)
             {
@@ -231,7 +231,7 @@ namespace sQP
 
                 context.jFQu(WGzU / xGCy());
                 var options = default(xrVg.YrVS);
-                options.Ynvv = Orkk.drkA.hcmd;
+                options.Ynvv = Orkk.AlignmentPair.Default;
                 options.AnvB = background.CnS8().Value;
                 options.nnvX = image.Size;
                 lrVk.hrVA.YnXB(context, RGzQ, source, target, options);

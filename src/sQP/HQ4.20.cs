@@ -37,10 +37,10 @@ namespace sQP
             {
                 return;
             }
-            EIy.G9z diagram = CRj.LRw.Diagram(Selection) as EIy.G9z;
+            EIy.G9z diagram = CRj.LogicExtensions.Diagram(Selection) as EIy.G9z;
             if (diagram != null && !diagram.j2zw())
             {
-                uGVd(CRj.LRw.tgYr(Selection));
+                uGVd(CRj.LogicExtensions.tgYr(Selection));
             }
             DGV9(vO7r, context);
         }
@@ -216,7 +216,7 @@ namespace sQP
                 }
                 else if (e.Data.mqub(fraD.xraI.qESJ(66266))
                     || (e.Data.mqub(fraD.xraI.qESJ(189464))
-                        && Gfg.ffS.p2Rm(((string[])e.Data.OquX(fraD.xraI.qESJ(189464)))[0])))
+                        && Gfg.FileHelper.p2Rm(((string[])e.Data.OquX(fraD.xraI.qESJ(189464)))[0])))
                 {
                     gOju = true;
                 }

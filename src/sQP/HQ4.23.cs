@@ -198,13 +198,13 @@ namespace sQP
 			}
 			else if (!this.Selection.HgY8(clicked))
 			{
-				FRF.sR1 hit = this.CRj.LRw.lgYn(this.Selection, this.EG8k(), null);
+				FRF.sR1 hit = CRj.LogicExtensions.lgYn(this.Selection, this.EG8k(), null);
 				if (hit == null || hit.IsLocked || this.FHt.jHD.i2Ef<mRL.NRt>(this.FHt.jHD.First<FRF.sR1>(this.Selection).igOL()))
 				{
 					base.PGv3(clicked, false, true);
 				}
 			}
-			this.vO7r = this.FHt.jHD.I2eH<FRF.sR1>(this.CRj.LRw.FgYe(this.CRj.LRw.QgYF(this.CRj.LRw.jgYs(this.Selection, false), true), this.DiagramObjects));
+			this.vO7r = this.FHt.jHD.I2eH<FRF.sR1>(CRj.LogicExtensions.FgYe(CRj.LogicExtensions.QgYF(CRj.LogicExtensions.jgYs(this.Selection, false), true), this.DiagramObjects));
 			if (this.FHt.jHD.F2en<FRF.sR1>(this.vO7r))
 			{
 				this.NOjz = new Fcc.NcL(this.vO7r, this.FHt.jHD.I2eH<Connector>(this.FHt.jHD.S2Eh<Connector>(this.BG8H().DiagramObjects)));
@@ -362,8 +362,8 @@ namespace sQP
 
 		private void MGXX(eIb.YIV edit)
 		{
-			E9l.U9j u9j = CRj.LRw.Diagram(this.Selection) as E9l.U9j;
-			CL3.fLG snapshot = this.dGpm(CRj.LRw.QgYF(this.Selection, true), true, RetainAnn.All);
+			E9l.U9j u9j = CRj.LogicExtensions.Diagram(this.Selection) as E9l.U9j;
+			CL3.EditBase snapshot = this.dGpm(CRj.LogicExtensions.QgYF(this.Selection, true), true, RetainAnn.All);
 			// The snapshot is registered before Wgzn is set and before the edit is applied inside
 			// the bgzu scope.
 			this.SGpA(snapshot, true);
@@ -371,7 +371,7 @@ namespace sQP
 			{
 				snapshot.ClientState.Wgzn = u9j.vngU();
 			}
-			using (CL3.fLG.bgzu())
+			using (CL3.EditBase.EnableCombining())
 			{
 				this.LGz8.UODJ(edit, false, default(irxv.srxh), false, false);
 			}

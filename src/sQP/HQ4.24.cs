@@ -337,12 +337,12 @@ namespace sQP
             // Zooms instead of scrolls when the modifier check or lGt9 holds, and only if over 200
             // ms of the timestamp unit have passed since the last plain scroll, so a scroll
             // gesture is not turned into a zoom.
-            if ((Dix.Cib.N2ma(B7o.O78.jq5V().TFR2(), B7o.O78.tqy7().FFAv()) || this.lGt9()) && ((e.CqSo() - this.XO7E) > 200.0))
+            if ((Dix.KeyExtensions.HasKeys(B7o.O78.jq5V().TFR2(), B7o.O78.tqy7().FFAv()) || this.lGt9()) && ((e.CqSo() - this.XO7E) > 200.0))
             {
                 // Whole 120-unit notches are scaled by 3, finer deltas by 5; one notch of 120
                 // gives 360, then 360 / 120 * 0.05 = 0.15.
                 int delta = oUF.KU1.h2c7(e.VqS9() % 120.0, 0.0, 1E-05) ? (e.VqS9() * 3) : (e.VqS9() * 5);
-                bool flag = !Dix.Cib.N2ma(B7o.O78.jq5V().TFR2(), B7o.O78.tqy7().FFAv());
+                bool flag = !Dix.KeyExtensions.HasKeys(B7o.O78.jq5V().TFR2(), B7o.O78.tqy7().FFAv());
                 this.KGBl(delta / 120.0 * 0.05, e.Location, flag, true);
                 e.fqSw(true);
                 return;
@@ -352,7 +352,7 @@ namespace sQP
             double dy = e.VqS9();
             // Under this modifier the axes are swapped, so vertical wheel input scrolls
             // horizontally.
-            if (Dix.Cib.a2mH(B7o.O78.jq5V().TFR2()))
+            if (Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2()))
             {
                 dx = e.VqS9();
                 dy = e.WqSU();

@@ -247,12 +247,12 @@ namespace sQP
 		/// </summary>
 		private void NGBm(object sender, EventArgs e)
 		{
-			XGBQ((CL3.fLG)sender, false);
+			XGBQ((CL3.EditBase)sender, false);
 		}
 
 		private void wGBU(object sender, EventArgs e)
 		{
-			XGBQ((CL3.fLG)sender, true);
+			XGBQ((CL3.EditBase)sender, true);
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace sQP
         /// true, repeater edits inside a composite skip re-entering the repeater's base diagram,
         /// and GetObjectsToSelect is asked with that flag.
         /// </summary>
-        private void HandleDocumentEvent(CL3.fLG _event, bool fireEvent = false)
+        private void HandleDocumentEvent(CL3.EditBase _event, bool fireEvent = false)
         {
             // Set by page-state and certain edits to force a preselection refresh instead of the
             // usual selection update at the end.
@@ -43,14 +43,14 @@ namespace sQP
                     EGHZ();
                 }
             }
-            else if (_event is yLB.RL0 compositeEvent && !(_event is tLf.SLd))
+            else if (_event is yLB.CompositeEdit compositeEvent && !(_event is tLf.CompoundModelEdit))
             {
                 // Child events are copied into a list because the list is walked again after the
                 // batch for page-state and copy-paste events.
-                List<CL3.fLG> objs = FHt.jHD.c2ed<CL3.fLG>(compositeEvent.Ag8h());
+                List<CL3.EditBase> objs = FHt.jHD.c2ed<CL3.EditBase>(compositeEvent.Ag8h());
                 using (lrbk.FrbA batch = SGVC(true))
                 {
-                    foreach (CL3.fLG obj in objs)
+                    foreach (CL3.EditBase obj in objs)
                     {
                         if (obj is ILU.wLJ changeSelectionEvent1)
                         {
@@ -101,7 +101,7 @@ namespace sQP
                 if (pageEvent.yqOD() is y90.h9Q page)
                     ShowInteractionsEditor(page.Ig1J());
             }
-            else if (_event is tLf.SLd targetEvent)
+            else if (_event is tLf.CompoundModelEdit targetEvent)
             {
                 ShowInteractionsEditor(targetEvent.Pgzb().wgzz());
             }
@@ -120,7 +120,7 @@ namespace sQP
                 if (guidesEvent.Guides is not null)
                     eGbK().LO2q(guidesEvent.Guides);
             }
-            else if (_event is vL4.jLE || _event is T1r.H1y)
+            else if (_event is vL4.SizeUndoRecord || _event is T1r.H1y)
             {
                 eGbK().yO2u();
                 PGVJ(false);
@@ -222,7 +222,7 @@ namespace sQP
         /// </summary>
         private void DetachEditEventHandlers(object sender, EventArgs e)
         {
-            var editEvent = (CL3.fLG)sender;
+            var editEvent = (CL3.EditBase)sender;
             editEvent.Jgzx(NGBm);
             editEvent.OgzU(wGBU);
             editEvent.qgzh(DetachEditEventHandlers);

@@ -281,7 +281,7 @@ namespace sQP
             // zoom.
             var scaledBounds = bounds / xGCy();
             var attributes = default(xrVg.YrVS);
-            attributes.Ynvv = Orkk.drkA.hcmd;
+            attributes.Ynvv = Orkk.AlignmentPair.Default;
             attributes.AnvB = Quaratia.Platform.ImageRepeat.Repeat;
             lrVk.hrVA.YnXB(g, image, scaledBounds, bounds, attributes);
         }

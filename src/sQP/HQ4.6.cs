@@ -128,7 +128,7 @@ namespace sQP
 
         public void UGVQ(IEnumerable<FRF.sR1> objects, lrbk.FrbA scope = null)
         {
-            TGVL(FHt.jHD.c2ed<DrxM.prxs>(CRj.LRw.hgYQ(objects)), scope);
+            TGVL(FHt.jHD.c2ed<DrxM.prxs>(CRj.LogicExtensions.hgYQ(objects)), scope);
         }
 
         public void TGVL(IReadOnlyCollection<DrxM.prxs> rects, lrbk.FrbA scope = null)
@@ -271,7 +271,7 @@ namespace sQP
                 // single pixel at (0,0) is returned.
                 filter.bounds = new DrxM.prxs(lrVk.hrVA.MnX6(location, ownedScope), 1.0, 1.0);
                 List<FRF.sR1> list = new List<FRF.sR1>();
-                CRj.LRw.DgYY(list, this.WGNd(), new kHp.VHP<FRF.sR1, bool>(filter.feg), this.eGXx(), null);
+                CRj.LogicExtensions.CollectHits(list, this.WGNd(), new kHp.VHP<FRF.sR1, bool>(filter.feg), this.eGXx(), null);
                 BrbP.Jrb4 image = this.Diagram.r2tz(false, this.ShowBackgroundStyles, false, this.oG0O(), filter.bounds, list);
                 try
                 {

@@ -72,7 +72,7 @@ public partial class HQ4 : WCH.TCU
     }
     public bool FGDF(bool a)
     {
-        yLB.RL0 obj;
+        yLB.CompositeEdit obj;
         long num;
         long num2;
         // While text is being edited, the attribute is toggled in place and the caret or selection
@@ -85,7 +85,7 @@ public partial class HQ4 : WCH.TCU
             P5x.t5b a2 = TG8Q().HFSW();
             // The first string is tried first. If it fails lqE3, the whole AttributedString is
             // used instead.
-            if (aFR.wFY.lqE3(a2))
+            if (aFR.InlineExtensions.IsNotBlank(a2))
             {
                 a2.iq1l(a);
                 TG8Q().AFSH(a2);
@@ -93,7 +93,7 @@ public partial class HQ4 : WCH.TCU
             else
             {
                 P5x.t5b attributedString = TG8Q().AttributedString;
-                if (aFR.wFY.lqE3(attributedString))
+                if (aFR.InlineExtensions.IsNotBlank(attributedString))
                 {
                     attributedString.iq1l(a);
                     TG8Q().AttributedString = attributedString;
@@ -102,13 +102,13 @@ public partial class HQ4 : WCH.TCU
             TG8Q().Select(num, num2);
             return true;
         }
-        obj = new yLB.RL0(Array.Empty<CL3.fLG>());
+        obj = new yLB.CompositeEdit(Array.Empty<CL3.EditBase>());
         using var enumerator = FHt.jHD.S2Eh<IHasText>(tG0S()).GetEnumerator();
         while (enumerator.MoveNext())
         {
             IHasText current = enumerator.Current;
             P5x.t5b attributedString2 = current.AttributedString;
-            if (aFR.wFY.lqE3(attributedString2))
+            if (aFR.InlineExtensions.IsNotBlank(attributedString2))
             {
                 P5x.t5b aSq = attributedString2.Tq1O();
                 aSq.iq1l(a);
@@ -266,8 +266,8 @@ public partial class HQ4 : WCH.TCU
         {
             // With nothing selected, the current layer and page views are used. Otherwise both
             // come from the selection, unless tGtf() forces the page views.
-            Layer from = (Selection.IsEmpty() ? nGt7() : CRj.LRw.zgYm(Selection));
-            NRt pageViews = ((Selection.IsEmpty() || tGtf()) ? BG8H() : CRj.LRw.AgYU(Selection));
+            Layer from = (Selection.IsEmpty() ? nGt7() : CRj.LogicExtensions.zgYm(Selection));
+            NRt pageViews = ((Selection.IsEmpty() || tGtf()) ? BG8H() : CRj.LogicExtensions.AgYU(Selection));
             jGXQ(pageViews, from);
             if (!qOjO && q0Y.U0i.Shape(dGCA()))
             {
@@ -338,7 +338,7 @@ public partial class HQ4 : WCH.TCU
             WGbh().mO5m();
             eGbK().CO2I();
             PGVJ(true);
-            TGvF(CRj.LRw.Placed(Selection), false, true);
+            TGvF(CRj.LogicExtensions.Placed(Selection), false, true);
         }
     }
 
@@ -394,9 +394,9 @@ public partial class HQ4 : WCH.TCU
     {
         if (BG8H() == null)
         {
-            return CRj.LRw.pgY9(DiagramObjects, nGt7(), false);
+            return CRj.LogicExtensions.pgY9(DiagramObjects, nGt7(), false);
         }
-        return CRj.LRw.pgY9(BG8H().DiagramObjects, nGt7(), false);
+        return CRj.LogicExtensions.pgY9(BG8H().DiagramObjects, nGt7(), false);
     }
     public NRt Diagram
     {
@@ -430,7 +430,7 @@ public partial class HQ4 : WCH.TCU
                     lGpj();
                     // Screenshots in the new diagram have their image state invalidated so they do
                     // not keep images from the diagram shown before.
-                    foreach (Screenshot screenshot in FHt.jHD.S2Eh<Screenshot>(CRj.LRw.YgYd(CRj.LRw.wgYo(uOrd.DiagramObjects, false, true, true, true, false, false, null))))
+                    foreach (Screenshot screenshot in FHt.jHD.S2Eh<Screenshot>(CRj.LogicExtensions.YgYd(CRj.LogicExtensions.Flattened(uOrd.DiagramObjects, false, true, true, true, false, false, null))))
                     {
                         screenshot.InvalidateImageState();
                     }

@@ -199,9 +199,9 @@ namespace sQP
       SGpA(YGHI(widgets, context, null, -1), true);
     }
 
-    public yLB.RL0 YGHI(IEnumerable<FRF.sR1> widgets, mRL.NRt context, Quaratia.DocumentModel.Objects.Layer layer = null, int index = -1)
+    public yLB.CompositeEdit YGHI(IEnumerable<FRF.sR1> widgets, mRL.NRt context, Quaratia.DocumentModel.Objects.Layer layer = null, int index = -1)
     {
-      var changes = new yLB.RL0(Array.Empty<CL3.fLG>());
+      var changes = new yLB.CompositeEdit(Array.Empty<CL3.EditBase>());
       // Materialized once so later passes over the widgets do not re-run a lazy source; the first
       // widget decides the source diagram, so an empty sequence cannot be handled here.
       widgets = FHt.jHD.c2ed<FRF.sR1>(widgets);
@@ -225,7 +225,7 @@ namespace sQP
         copy.MoveAdaptive(-offset, editingState.Diagram.DiagramObjects, context.pFVH().EditAllAdaptive);
       // Removal of the originals and insertion of the copies are added together, so undo restores
       // both in one step.
-      changes.Add(new CL3.fLG[]
+      changes.Add(new CL3.EditBase[]
       {
         dGpm(widgets, true, Quaratia.DocumentModel.RetainAnn.All),
         ILU.wLJ.qgtY(copies, context, layer, default(irxv.srxh), null)
@@ -233,7 +233,7 @@ namespace sQP
       // An index of -1 leaves the copies where the insert placed them; any other value adds a
       // separate reorder change.
       if (index != -1)
-        changes.Add((CL3.fLG)c1G.D1q.gq2x(context, copies, index));
+        changes.Add((CL3.EditBase)c1G.D1q.gq2x(context, copies, index));
       return changes;
     }
 
@@ -425,7 +425,7 @@ namespace sQP
               AGHX(surfacePoint, FHt.jHD.B2eT<FRF.sR1>(highlighted));
             // The selection-to-hover guide is drawn only when at least one widget is selected.
             if (B7o.O78.EqyY() && !B7o.O78.Yqyc() && dG0k() > 0)
-              FGHB(surfacePoint, CRj.LRw.tgYr(Selection), highlighted.BoundingRect + UGtO(), true, true);
+              FGHB(surfacePoint, CRj.LogicExtensions.tgYr(Selection), highlighted.BoundingRect + UGtO(), true, true);
           }
         }
 
@@ -491,7 +491,7 @@ namespace sQP
     {
       // Each layer among the placed selected widgets gets one outline, then the widgets themselves
       // are outlined.
-      var placed = FHt.jHD.c2ed<FRF.sR1>(CRj.LRw.Placed(Selection));
+      var placed = FHt.jHD.c2ed<FRF.sR1>(CRj.LogicExtensions.Placed(Selection));
       foreach (var layer in FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Layer>(placed))
       {
         mGHF(graphics, layer, false);

@@ -55,11 +55,11 @@ namespace sQP
             {
                 var offset = 0;
                 Tuple<string, string, Point> error = null;
-                Dictionary<FRF.sR1, Yl3.BlG> initialObjects = new Dictionary<FRF.sR1, Yl3.BlG>();
+                Dictionary<FRF.sR1, Yl3.ImageAsset> initialObjects = new Dictionary<FRF.sR1, Yl3.ImageAsset>();
 
                 foreach (var pictureURL in pictureURLs)
                 {
-                    Yl3.BlG? annotationTuple = uBJ.YBo.fO4S(pictureURL, true, checkForLegacy, -1, true);
+                    Yl3.ImageAsset? annotationTuple = uBJ.YBo.fO4S(pictureURL, true, checkForLegacy, -1, true);
                     // One link with no result stops the whole call and places nothing, even images
                     // already read.
                     if (!annotationTuple.HasValue)
@@ -104,9 +104,9 @@ namespace sQP
 
                 // Images that fail conversion here are sent through a second pass; its results
                 // replace the first ones for the same objects.
-                Dictionary<FRF.sR1, Yl3.BlG> failedConversions = uBJ.YBo.tO4o(initialObjects);
+                Dictionary<FRF.sR1, Yl3.ImageAsset> failedConversions = uBJ.YBo.tO4o(initialObjects);
 
-                Dictionary<FRF.sR1, Yl3.BlG> additionalObjects = null;
+                Dictionary<FRF.sR1, Yl3.ImageAsset> additionalObjects = null;
                 if (failedConversions.Count() > 0)
                 {
                     var API = new rvo.Xv8(Client);
@@ -130,7 +130,7 @@ namespace sQP
                 return true;
             }
 
-            private void ApplyLegacyImagesToObjects(Dictionary<FRF.sR1, Yl3.BlG> objectsToValues)
+            private void ApplyLegacyImagesToObjects(Dictionary<FRF.sR1, Yl3.ImageAsset> objectsToValues)
             {
                 foreach (var kvp in objectsToValues)
                 {
@@ -450,12 +450,12 @@ namespace sQP
                     iODs(list, session.EgSq(), session.pgSc(), session.QgFa());
                 }
 
-                foreach (FRF.sR1 item in CRj.LRw.YgYd(CRj.LRw.wgYo(list, true, true, true, true, false, false, null)))
+                foreach (FRF.sR1 item in CRj.LogicExtensions.YgYd(CRj.LogicExtensions.Flattened(list, true, true, true, true, false, false, null)))
                     if (item.Xgj8(session.StyleCache))
                         item.Update(lj5.pjF.pYXz(Editor.UGNy()));
 
                 // The view is scrolled to the bounds of the pasted items including the offset.
-                Editor.IGXE(CRj.LRw.tgYr(list) + offset);
+                Editor.IGXE(CRj.LogicExtensions.tgYr(list) + offset);
 
                 Editor.QGvU(list, offset, session.DgSS(), session.AnnTreeFrag, cloneMap, nextIndex ? (session.QgSO() + 1) : (int?)null, false);
 
@@ -505,7 +505,7 @@ namespace sQP
 
             public void PODA(IEnumerable<MzC.xzO> packages)
             {
-                CRD.DRI outline = Client.bF35();
+                CRD.DesignDocument outline = Client.bF35();
 
                 bool started = false;
 

@@ -16,14 +16,14 @@ namespace sQP
             {
                 return;
             }
-            List<CL3.fLG> actions=new List<CL3.fLG>(shapes.SelectMany(BreakApartActions));
+            List<CL3.EditBase> actions=new List<CL3.EditBase>(shapes.SelectMany(BreakApartActions));
             if (!actions.Any())
             {
                 return;
             }
             // All per-shape actions are wrapped in one composite action, so the whole split is a
             // single step.
-            SGpA(new yLB.RL0(actions), true);
+            SGpA(new yLB.CompositeEdit(actions), true);
         }
 
         /// <summary>
@@ -31,15 +31,15 @@ namespace sQP
         /// keeps the first sub-path, and each later sub-path becomes a new shape. Returns no
         /// actions when the shape has no points.
         /// </summary>
-        private IEnumerable<CL3.fLG> BreakApartActions(Quaratia.DocumentModel.Objects.VectorShape shape)
+        private IEnumerable<CL3.EditBase> BreakApartActions(Quaratia.DocumentModel.Objects.VectorShape shape)
         {
             mRL.NRt owner=shape.EgOy();
             List<List<prKE.frKT>> worldPoints=shape.WorldPoints().ToList();
             if (!worldPoints.Any())
             {
-                return new List<CL3.fLG>();
+                return new List<CL3.EditBase>();
             }
-            List<CL3.fLG> news = new List<CL3.fLG>();
+            List<CL3.EditBase> news = new List<CL3.EditBase>();
             List<Quaratia.DocumentModel.Objects.VectorShape> newShapes = new List<Quaratia.DocumentModel.Objects.VectorShape>();
             // Non-vector shapes are converted to vector first, so the rewritten Bezier points
             // apply to a vector outline.
@@ -84,7 +84,7 @@ namespace sQP
         private void SetScreenPointsAndUndoMethod1(IEnumerable<Quaratia.DocumentModel.Objects.VectorShape> Shapes, List<List<prKE.frKT>> points, Quaratia.DocumentModel.Objects.VectorShape combinedShape)
         {
             bool deleting = points==null;
-            List<CL3.fLG> newActions=Shapes.Select<Quaratia.DocumentModel.Objects.VectorShape, CL3.fLG>(shape =>
+            List<CL3.EditBase> newActions=Shapes.Select<Quaratia.DocumentModel.Objects.VectorShape, CL3.EditBase>(shape =>
                                                     {
                                                         if(deleting && !isNotAttached(shape))
                                                         {
@@ -107,7 +107,7 @@ namespace sQP
                 }
                 newActions.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoBezierPointsEdit(combinedShape, points));
             }
-            SGpA(new yLB.RL0(newActions), true);
+            SGpA(new yLB.CompositeEdit(newActions), true);
             DGv1(false, false);
             // The merged shape is passed to qGvu only when it still exists, which is not the case
             // in delete mode.
@@ -134,19 +134,19 @@ namespace sQP
         /// vector first. The conversion and the per-shape edits go into one composite action, so
         /// they are applied as one step.
         /// </summary>
-        private void ProcessMultipleShapesMethod2(Func<Quaratia.DocumentModel.Objects.VectorShape, CL3.fLG> func)
+        private void ProcessMultipleShapesMethod2(Func<Quaratia.DocumentModel.Objects.VectorShape, CL3.EditBase> func)
         {
             UGVW();
             List<Quaratia.DocumentModel.Objects.VectorShape> shapes=Selection.OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
             if(shapes.Any())
             {
-                yLB.RL0 actions = new yLB.RL0(Array.Empty<CL3.fLG>());
+                yLB.CompositeEdit actions = new yLB.CompositeEdit(Array.Empty<CL3.EditBase>());
                 List<Quaratia.DocumentModel.Objects.VectorShape> nonshapeInstances=shapes.Where(s => s.S5Ix()).ToList();
                 if (nonshapeInstances.Any())
                 {
                     actions.Add(Quaratia.DocumentModel.Objects.VectorShapeEdit.DoShapeChange(nonshapeInstances, Quaratia.Platform.Shape.Vector, false));
                 }
-                actions.Add(new yLB.RL0(shapes.Select(func)));
+                actions.Add(new yLB.CompositeEdit(shapes.Select(func)));
                 SGpA(actions, true);
             }
         }
@@ -155,10 +155,10 @@ namespace sQP
             UGVW();
             List<Quaratia.DocumentModel.Objects.VectorShape> shapes=Selection.OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
             if(!shapes.Any()){return;}
-            yLB.RL0 actions=new yLB.RL0(Array.Empty<CL3.fLG>());
+            yLB.CompositeEdit actions=new yLB.CompositeEdit(Array.Empty<CL3.EditBase>());
             // Shapes whose ygzu() is null produce no action. The command is submitted only if at
             // least one shape produced an action.
-            actions.Add(new yLB.RL0(shapes.Select(shape=>shape.ygzu()==null ? null : Quaratia.DocumentModel.Objects.ObjectPropertiesEdit.DuUJ(shape,ecIy.OD8j.nCeG.Default)).Nonnull()));
+            actions.Add(new yLB.CompositeEdit(shapes.Select(shape=>shape.ygzu()==null ? null : Quaratia.DocumentModel.Objects.ObjectPropertiesEdit.DuUJ(shape,ecIy.OD8j.nCeG.Default)).Nonnull()));
             if(actions.kg8Q().Any()){SGpA(actions, true);}
         }
         public void UGpz(bool isHorizontal)
@@ -184,7 +184,7 @@ namespace sQP
         public void CombineShapes()
         {
             UGVW();
-            List<Quaratia.DocumentModel.Objects.VectorShape> newShapes=CRj.LRw.jgYs(Selection, false).OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
+            List<Quaratia.DocumentModel.Objects.VectorShape> newShapes=CRj.LogicExtensions.jgYs(Selection, false).OfType<Quaratia.DocumentModel.Objects.VectorShape>().ToList();
             if(newShapes.Count > 1)
             {
                 List<Quaratia.DocumentModel.Objects.VectorShape> otherShapes=newShapes.Skip(1).ToList();
@@ -278,26 +278,26 @@ namespace sQP
             if (ShowPageGuides)
             {
                 // page guides
-                iementAndStrengths.Add(AIP.wI4.Lg5f(AIP.wI4.Wg5K(AIP.wI4.Vg5o(Diagram.Xgrr().vgyC(), scaleTransform, rotationTransform), bXAxisGuide), 0));
+                iementAndStrengths.Add(AIP.HorizontalVerticalGuidesCollectionExtension.Lg5f(AIP.HorizontalVerticalGuidesCollectionExtension.Wg5K(AIP.HorizontalVerticalGuidesCollectionExtension.ForView(Diagram.Xgrr().vgyC(), scaleTransform, rotationTransform), bXAxisGuide), 0));
             }
 
             // global guides
-            List<iIM.AIs> globalGuides=AIP.wI4.Wg5K(AIP.wI4.Vg5o(Diagram.pFVH().I28N().vgyC(), scaleTransform, rotationTransform), bXAxisGuide).ToList();
+            List<iIM.AIs> globalGuides=AIP.HorizontalVerticalGuidesCollectionExtension.Wg5K(AIP.HorizontalVerticalGuidesCollectionExtension.ForView(Diagram.pFVH().I28N().vgyC(), scaleTransform, rotationTransform), bXAxisGuide).ToList();
             if (ShowGlobalGuides)
             {
-                iementAndStrengths.Add(AIP.wI4.Lg5f(AIP.wI4.Regular(globalGuides), adaptiveAspectGuideStrength));
+                iementAndStrengths.Add(AIP.HorizontalVerticalGuidesCollectionExtension.Lg5f(AIP.HorizontalVerticalGuidesCollectionExtension.Regular(globalGuides), adaptiveAspectGuideStrength));
             }
 
             if (ShowAdaptiveGuides)
             {
                 // Adaptive guides pass false rather than bXAxisGuide, so they always use the same
                 // axis choice whichever axis is asked for.
-                iementAndStrengths.Add(AIP.wI4.Lg5f(AIP.wI4.Wg5K(AIP.wI4.Adaptive(globalGuides), false), adaptiveAspectGuideStrength));
+                iementAndStrengths.Add(AIP.HorizontalVerticalGuidesCollectionExtension.Lg5f(AIP.HorizontalVerticalGuidesCollectionExtension.Wg5K(AIP.HorizontalVerticalGuidesCollectionExtension.Adaptive(globalGuides), false), adaptiveAspectGuideStrength));
             }
 
             if (ShowPrintGuides)
             {
-                iementAndStrengths.Add(AIP.wI4.Lg5f(AIP.wI4.Print(globalGuides), adaptiveAspectGuideStrength));
+                iementAndStrengths.Add(AIP.HorizontalVerticalGuidesCollectionExtension.Lg5f(AIP.HorizontalVerticalGuidesCollectionExtension.Print(globalGuides), adaptiveAspectGuideStrength));
             }
 
             return iementAndStrengths;
@@ -308,7 +308,7 @@ namespace sQP
 
         public void BGvn(Quaratia.DocumentModel.Edit.ZOrderEditAction action)
         {
-            mRL.NRt diagram=CRj.LRw.Diagram(Selection);
+            mRL.NRt diagram=CRj.LogicExtensions.Diagram(Selection);
             var actions=c1G.D1q.cq2m(action,diagram,Selection);
             // A null result from cq2m means there is no stacking change, so nothing is submitted.
             if(actions!=null)
@@ -334,7 +334,7 @@ namespace sQP
         public void UnlockObjects()
         {
             // When the selection cannot be resolved, a message is reported and nothing is changed.
-            if (!CRj.LRw.xgY3(Selection).ToList().Any()) { B7o.O78.bq5P("Failed to find selection!"); return; }
+            if (!CRj.LogicExtensions.xgY3(Selection).ToList().Any()) { B7o.O78.bq5P("Failed to find selection!"); return; }
             using (xGp6(new CcW.Vc2(Selection), true))
             {
                 foreach (FRF.sR1 selectable in Selection)

@@ -102,9 +102,9 @@ namespace sQP
 					return copyDiagram;
 				rdm.ods<FRF.sR1, FRF.sR1> copyMap = new rdm.ods<FRF.sR1, FRF.sR1>();
 				q9n.i9x diagramObjectGroup =
-					CRj.LRw.agYZ(CRj.LRw.jgYs(
+					CRj.LogicExtensions.agYZ(CRj.LogicExtensions.jgYs(
 						FHt.jHD.G2Em<FRF.sR1>(
-							CRj.LRw.wgYo(((mRL.NRt) diagram).DiagramObjects, false, true, false, true, false, false, null),
+							CRj.LogicExtensions.Flattened(((mRL.NRt) diagram).DiagramObjects, false, true, false, true, false, false, null),
 							filter.eys), true));
 				if (diagramObjectGroup.IsEmpty())
 					return copyDiagram;
@@ -279,7 +279,7 @@ namespace sQP
 							ApplyStyleData(styleData);
 						else if (Selection.Count == 1)
 						{
-							CL3.fLG path = Selection[0].OFi7().Ige0(Client.MF3x(), null, Gei.deX.FIg(), false, false,
+							CL3.EditBase path = Selection[0].OFi7().Ige0(Client.MF3x(), null, Gei.deX.FIg(), false, false,
 								null, null);
 							if (path != null)
 								Editor.SGpA(path, false);
@@ -300,8 +300,8 @@ namespace sQP
 				{
 					// Each selected object receives only the properties of the pasted style that
 					// apply to its own kind; empty edits are skipped.
-					List<qreK.OreN> props = style.GetEdit<Err8.rrra>((errR.jrri<Err8.rrra>) item.Pg2O());
-					if (FHt.jHD.F2en<qreK.OreN>(props))
+					List<qreK.PropertyValue> props = style.GetEdit<Err8.rrra>((errR.jrri<Err8.rrra>) item.Pg2O());
+					if (FHt.jHD.F2en<qreK.PropertyValue>(props))
 						item.SetStyle(props, false);
 				}
 
@@ -312,8 +312,8 @@ namespace sQP
 			{
 				eIb.YIV pasteDiagram = new eIb.YIV(Diagram.TngZ(), Client.pFY0());
 				Quaratia.Axvg.Exports.AddObjectsFromJson(json, pasteDiagram.Diagram, Diagram.TngZ().HF3S());
-				Dictionary<FRF.sR1, Yl3.BlG> mapIdToImages = uBJ.YBo.OO4h(pasteDiagram.Diagram);
-				Dictionary<FRF.sR1, Yl3.BlG> mapIdToImages2 = null;
+				Dictionary<FRF.sR1, Yl3.ImageAsset> mapIdToImages = uBJ.YBo.OO4h(pasteDiagram.Diagram);
+				Dictionary<FRF.sR1, Yl3.ImageAsset> mapIdToImages2 = null;
 				// The dialog runs only if the imported objects have images. Its result replaces
 				// backgrounds on vector shapes and the image on image boxes.
 				if (mapIdToImages.Count > 0)
@@ -327,9 +327,9 @@ namespace sQP
 					mapIdToImages2 = modifyImagesDialog.v7Aj();
 				}
 
-				if (FHt.jHD.L2ec<KeyValuePair<FRF.sR1, Yl3.BlG>>(mapIdToImages2))
+				if (FHt.jHD.L2ec<KeyValuePair<FRF.sR1, Yl3.ImageAsset>>(mapIdToImages2))
 				{
-					foreach (KeyValuePair<FRF.sR1, Yl3.BlG> keyValuePair in mapIdToImages2)
+					foreach (KeyValuePair<FRF.sR1, Yl3.ImageAsset> keyValuePair in mapIdToImages2)
 					{
 						if (keyValuePair.Key is VectorShape vectorShape)
 						{
@@ -430,7 +430,7 @@ namespace sQP
 				if (pasteDiagram.StyleProps == null)
 					return;
 				Err8.rrra style = Client.MF3x().DocumentSettings.FormatPainterStyle;
-				foreach (qreK.OreN prop in pasteDiagram.StyleProps)
+				foreach (qreK.PropertyValue prop in pasteDiagram.StyleProps)
 					style.Onnl(prop, true, null);
 				// Properties listed in YODZ are cleared first. The two override flags are saved
 				// around the typeface assignment because that assignment resets them, and the
@@ -456,7 +456,7 @@ namespace sQP
 
 			private static void ClearNonPastableProps(object style)
 			{
-				foreach (qreK.OreN prop in ((Vrr4.orrE) style).Props)
+				foreach (qreK.PropertyValue prop in ((Vrr4.GroupElement) style).Props)
 				{
 					if (FHt.jHD.D21i<PName>(YODZ, prop.Name))
 						prop.Overridden = false;

@@ -2,7 +2,7 @@ using GnV;
 using LSO;
 using PM6;
 using gxqi;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Ix7j;
 
 namespace sSn

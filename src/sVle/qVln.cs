@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace sVle
 {
-    public partial class qVln : XVl9.nVls
+    public partial class qVln : XVl9.AxisTicks
     {
 
         private readonly Func<double, double> function;
@@ -69,7 +69,7 @@ namespace sVle
             }
 
             // The band reaches one tolerance beyond each end of the zero run.
-            var item = new XVl9.nVls.dIHH
+            var item = new XVl9.AxisTicks.dIHH
             {
                 SIHT = root,
                 oIHj = multiplicity,
@@ -155,7 +155,7 @@ namespace sVle
             }
             else
             {
-                XVl9.nVls.dIHH previous = this.qVlf.First();
+                XVl9.AxisTicks.dIHH previous = this.qVlf.First();
                 double previousSlope = this.derivative(previous.SIHT);
                 if (low < previous.VIHi)
                 {
@@ -178,7 +178,7 @@ namespace sVle
                 }
 
                 // A copy is iterated because SearchInterval appends to the list during the loop.
-                foreach (XVl9.nVls.dIHH current in this.qVlf.Skip(1).ToList())
+                foreach (XVl9.AxisTicks.dIHH current in this.qVlf.Skip(1).ToList())
                 {
                     double position = current.SIHT;
                     double slope = this.derivative(position);

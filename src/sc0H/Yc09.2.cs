@@ -31,9 +31,9 @@ namespace sc0H
             int usedHandles = 0;
             // Handles sit in one flat list, segment after segment. usedHandles is the offset where
             // the current segment starts: segments of 3 and 2 points fill handles 0-2, then 3-4.
-            foreach (List<zAia.HAil> segmentPoints in QcWJ.UypO(0d))
+            foreach (List<zAia.PathAdjuster> segmentPoints in QcWJ.UypO(0d))
             {
-                List<zAia.HAil> placedPoints = CA2X.YA2W.VA2z(sizing, segmentPoints);
+                List<zAia.PathAdjuster> placedPoints = CA2X.YA2W.VA2z(sizing, segmentPoints);
                 for (int i = 0; i < placedPoints.Count; i++)
                 {
                     // GetHandle creates a handle when the index is past the end of the list, so a
@@ -70,9 +70,9 @@ namespace sc0H
         /// The five entries of points are used as: 2, 1 and 3 build the new point, and 0 and 4 go
         /// to its neighbours in the segment when entry 0 passes the YA5F test.
         /// </summary>
-        private void InsertPoint(xAPw.dAPE[] points, MV8j.aV89<int, int> position)
+        private void InsertPoint(global::Quaratia.Geometry.Vector2D[] points, MV8j.aV89<int, int> position)
         {
-            zAia.HAil newPoint = new zAia.HAil(points[2], points[1], points[3], true);
+            zAia.PathAdjuster newPoint = new zAia.PathAdjuster(points[2], points[1], points[3], true);
             // The handle is taken at the slot just past the active points, so a spare handle is
             // reused before a new one is made.
             PV3x handle = GetHandle(eVaz.mVap.Count(ActivePoints));
@@ -85,7 +85,7 @@ namespace sc0H
             PV3x anchor = GetSegmentPoints(position.First)[position.BV8v()];
             int index = ncXq.IndexOf(anchor);
             ncXq.Insert(index, handle);
-            if (!points[0].YA5F())
+            if (!points[0].HasNaN)
             {
                 List<PV3x> segmentPoints = GetSegmentPoints(handle.xV3t);
                 // The neighbours are found only after the insert, so they are the points on either
@@ -266,7 +266,7 @@ namespace sc0H
             NcXL = null;
         }
 
-        internal void SelectPointsIn(QA5e.pA5n rect, bool addToSelection)
+        internal void SelectPointsIn(global::Geometry.Rect rect, bool addToSelection)
         {
             vr context = new vr();
             context.rect = rect;
@@ -335,7 +335,7 @@ namespace sc0H
             }
 
             OcWd(false);
-            dcWn(zAia.HAil.YABA);
+            dcWn(zAia.PathAdjuster.YABA);
             LastPointOfSegment(SelectedSegmentIndex).dV3G.HigherSegmentExists = false;
             DeleteSelectedPoints(false);
             LastPointOfSegment(SelectedSegmentIndex).Selected = true;

@@ -11,10 +11,10 @@ public partial class Yc09 : dctP.uct6
         /// Turns a canvas point into a normalized shape-local position for the active smart point,
         /// constrained by the rule for that point kind; unknown kinds throw.
         /// </summary>
-        private xAPw.dAPE eVYS(xAPw.dAPE a)
+        private global::Quaratia.Geometry.Vector2D eVYS(global::Quaratia.Geometry.Vector2D a)
         {
-            QA5e.pA5n rect = HcdF().Rect.mA4m();
-            xAPw.dAPE point;
+            global::Geometry.Rect rect = HcdF().Rect.mA4m();
+            global::Quaratia.Geometry.Vector2D point;
             // Undoes the shape rotation about its own center first, so every constraint below
             // works in unrotated coordinates.
             point = eAZd.PAZt.FASn(a, rect.Center, -HcdF().Rotation);
@@ -24,7 +24,7 @@ public partial class Yc09 : dctP.uct6
                 case SmartPoint.LeftArrow:
                 case SmartPoint.LeftDoubleArrow:
                 case SmartPoint.RightDoubleArrow:
-                    point = point.WAP0(iVYD);
+                    point = point.Clamp(iVYD);
                     break;
                 case SmartPoint.SpeechAnchor1:
                 case SmartPoint.SpeechAnchor2:
@@ -63,9 +63,9 @@ public partial class Yc09 : dctP.uct6
                         // 0) and scale 0.5 / 0.3, giving (1.0, 0.5). A point exactly at the center
                         // gives a zero length and a non-finite scale.
                         point = point / WVYk.Size;
-                        xAPw.dAPE center = new xAPw.dAPE(0.5, 0.5);
-                        xAPw.dAPE offset = point - center;
-                        double scale = 0.5 / offset.yA5x();
+                        global::Quaratia.Geometry.Vector2D center = new global::Quaratia.Geometry.Vector2D(0.5, 0.5);
+                        global::Quaratia.Geometry.Vector2D offset = point - center;
+                        double scale = 0.5 / offset.Length();
                         point = center + offset * scale;
                         // Returns to shape units only because the common return divides by the
                         // size again.
@@ -82,7 +82,7 @@ public partial class Yc09 : dctP.uct6
         /// Keeps a speech anchor on the edge of the bounds that the flags in vVYC select, choosing
         /// between the vertical and horizontal edge by pixel distance.
         /// </summary>
-        private xAPw.dAPE jVYu(xAPw.dAPE a)
+        private global::Quaratia.Geometry.Vector2D jVYu(global::Quaratia.Geometry.Vector2D a)
         {
             bool snapHorizontally = c1Rc.l1RN.n1Rf(vVYC) || c1Rc.l1RN.q1Rn(vVYC);
             double edgeX = c1Rc.l1RN.n1Rf(vVYC) ? iVYD.Left : iVYD.Right;
@@ -99,7 +99,7 @@ public partial class Yc09 : dctP.uct6
             }
             // Clamping happens before the edge assignment so the coordinate that is not snapped
             // also ends up inside the bounds.
-            a = a.WAP0(iVYD);
+            a = a.Clamp(iVYD);
             if (snapHorizontally)
             {
                 if (c1Rc.l1RN.n1Rf(vVYC))
@@ -167,8 +167,8 @@ public partial class Yc09 : dctP.uct6
                 case SmartPoint.SpeechAnchor2:
                     return ((kMgE.bMgG)this.Info).CMgh(this.JVY7 == SmartPoint.SpeechAnchor1);
                 case SmartPoint.SpeechNotchPoint:
-                    xAPw.dAPE a = Info.hMgY[SmartPoint.SpeechNotchPoint];
-                    QA5e.pA5n bounds = ((kMgE.bMgG)this.Info).JMgQ;
+                    global::Quaratia.Geometry.Vector2D a = Info.hMgY[SmartPoint.SpeechNotchPoint];
+                    global::Geometry.Rect bounds = ((kMgE.bMgG)this.Info).JMgQ;
                     // Bounds Height and Width are compared as if they were the bottom and right
                     // edges, so the checks match only bounds whose origin is at zero.
                     if (a.Y < bounds.Top)
@@ -311,14 +311,14 @@ public partial class Yc09 : dctP.uct6
             return ScalingMode.Scalable;
         }
 
-        public override bool HLaX(xAPw.dAPE a)
+        public override bool HLaX(global::Quaratia.Geometry.Vector2D a)
         {
             // The cursor is chosen only when QyzF is false; otherwise just the base behaviour
             // applies.
             if (!Shape.QyzF())
             {
-                xAPw.dAPE localPoint = Shape.TyzO(a - Ncdj(), Editor.BcTy());
-                bool hit = localPoint.EA5q();
+                global::Quaratia.Geometry.Vector2D localPoint = Shape.TyzO(a - Ncdj(), Editor.BcTy());
+                bool hit = localPoint.IsZero;
                 BMwZ.mMwX cursor;
                 if (Bcum.mcud.mcuo(Pcl9()))
                 {
@@ -340,7 +340,7 @@ public partial class Yc09 : dctP.uct6
             return base.HLaX(a);
         }
 
-        public override bool FLae(xAPw.dAPE a)
+        public override bool FLae(global::Quaratia.Geometry.Vector2D a)
         {
             // Clicks inside the handle area belong to the handle, not to this operation.
             if (ucdG().Contains(a))
@@ -363,7 +363,7 @@ public partial class Yc09 : dctP.uct6
         {
             if (VLaW() == vcX9.pcXs.icXB())
             {
-                xAPw.dAPE[] points;
+                global::Quaratia.Geometry.Vector2D[] points;
                 MV8j.aV89<int, int> range = Shape.QyzA(out points);
                 // A negative First means no segment range is available, so nothing changes and the
                 // click is not consumed.
@@ -401,7 +401,7 @@ public partial class Yc09 : dctP.uct6
             FVY4().wc0n(a);
         }
 
-        public override void VLan(double a, double b, xAPw.dAPE c)
+        public override void VLan(double a, double b, global::Quaratia.Geometry.Vector2D c)
         {
             // The shape is registered with the editor only when it is not locked and mcuo is
             // false.
@@ -421,7 +421,7 @@ public partial class Yc09 : dctP.uct6
             : base(a)
         {
             dLvA.DLvO.MTTr();
-            BV3o = xAPw.dAPE.wA5i;
+            BV3o = global::Quaratia.Geometry.Vector2D.NaN;
             qLaz(vcX9.pcXs.UcXm());
             Gclj(true);
             dLkf(Quaratia.Platform.MovementFreedom.All);
@@ -434,19 +434,19 @@ public partial class Yc09 : dctP.uct6
         #endregion
 
         #region Public
-        internal zAia.HAil dV3G;
+        internal zAia.PathAdjuster dV3G;
 
         internal readonly Yc09.hV3Q xV3E;
         internal readonly Yc09.hV3Q jV3w;
         internal int xV3t;
-        internal xAPw.dAPE zV3m;
+        internal global::Quaratia.Geometry.Vector2D zV3m;
         [System.Runtime.CompilerServices.SpecialName]
-        internal xAPw.dAPE LV3s()
+        internal global::Quaratia.Geometry.Vector2D LV3s()
         {
             return dV3G.zABy;
         }
 
-        public xAPw.dAPE Location
+        public global::Quaratia.Geometry.Vector2D Location
         {
             get
             {
@@ -517,9 +517,9 @@ public partial class Yc09 : dctP.uct6
         }
         protected override void oLa2()
         {
-            xAPw.dAPE f;
+            global::Quaratia.Geometry.Vector2D f;
             f = Location;
-            this.jclM(f.JAPa(8, Quaratia.Platform.Position.Center));
+            this.jclM(f.SquareAt(8, Quaratia.Platform.Position.Center));
             xV3E.Update();
             jV3w.Update();
             // Neighbouring points' companions are redrawn too, since their drawing can depend on
@@ -529,7 +529,7 @@ public partial class Yc09 : dctP.uct6
             // When a higher segment exists BV3o is reset to its default value.
             if (dV3G.HigherSegmentExists)
             {
-                BV3o = xAPw.dAPE.wA5i;
+                BV3o = global::Quaratia.Geometry.Vector2D.NaN;
             }
         }
 
@@ -543,7 +543,7 @@ public partial class Yc09 : dctP.uct6
         #endregion
         #region Private
         private bool JV3h;
-        private xAPw.dAPE BV3o;
+        private global::Quaratia.Geometry.Vector2D BV3o;
         #endregion
     }
 }

@@ -13,11 +13,11 @@ namespace sc0H
                 dLkf(Quaratia.Platform.MovementFreedom.All);
             }
 
-            public xAPw.dAPE Location
+            public global::Quaratia.Geometry.Vector2D Location
             {
                 get
                 {
-                    xAPw.dAPE point = IsOutHandle ? mV3n().PABU : mV3n().HAB1;
+                    global::Quaratia.Geometry.Vector2D point = IsOutHandle ? mV3n().PABU : mV3n().HAB1;
                     return point + Ncdj();
                 }
             }
@@ -90,9 +90,9 @@ namespace sc0H
 
             protected override void oLa2()
             {
-                xAPw.dAPE location = Location;
-                if (!location.YA5F())
-                    jclM(new QA5e.pA5n(Location, lMNp.XMN2.OMcQ) + 3d);
+                global::Quaratia.Geometry.Vector2D location = Location;
+                if (!location.HasNaN)
+                    jclM(new global::Geometry.Rect(Location, global::Geometry.Size2D.Zero) + 3d);
             }
 
             public Quaratia.DocumentModel.Objects.VectorShapeEdit Edit
@@ -108,11 +108,11 @@ namespace sc0H
                 return new Quaratia.DocumentModel.Objects.VectorShapeEdit((eI6b.FI6j)Shape);
             }
 
-            public override void VLan(double horizontal, double vertical, xAPw.dAPE position, xAkU.PAk1 context)
+            public override void VLan(double horizontal, double vertical, global::Quaratia.Geometry.Vector2D position, xAkU.PAk1 context)
             {
                 // The handle is drawn offset by Ncdj(), so that offset is removed here before the
                 // point is handled in path coordinates.
-                xAPw.dAPE point = position - Ncdj();
+                global::Quaratia.Geometry.Vector2D point = position - Ncdj();
                 bool snapping = FVY4().pc0t();
                 // The non-short-circuit | makes sure pc0t() is always called, even when wcdA() is
                 // already true.
@@ -135,7 +135,7 @@ namespace sc0H
                 base.VLan(horizontal, vertical, position);
             }
 
-            public override bool FLae(xAPw.dAPE position)
+            public override bool FLae(global::Quaratia.Geometry.Vector2D position)
             {
                 if (Visible)
                 {
@@ -169,19 +169,19 @@ namespace sc0H
 
             public override void KLZy(xAkU.PAk1 context)
             {
-                xAPw.dAPE location = Location;
+                global::Quaratia.Geometry.Vector2D location = Location;
                 // Nothing is drawn when the location check fails, and the same check in oLa2 skips
                 // setting bounds.
-                if (location.YA5F())
+                if (location.HasNaN)
                     return;
-                QA5e.pA5n bounds = CclF(context);
+                global::Geometry.Rect bounds = CclF(context);
                 DrawHandleLine(context, eAZd.PAZt.RASI(MV3K.Location, context), bounds.Center);
                 eAZd.PAZt.sASb(context, bounds, false, Selected, false);
             }
 
-            internal static void DrawHandleLine(object context, xAPw.dAPE from, xAPw.dAPE to)
+            internal static void DrawHandleLine(object context, global::Quaratia.Geometry.Vector2D from, global::Quaratia.Geometry.Vector2D to)
             {
-                using (eAZd.PAZt.MAZh(context, default(xAPw.dAPE)))
+                using (eAZd.PAZt.MAZh(context, default(global::Quaratia.Geometry.Vector2D)))
                 {
                     ((xAkU.PAk1)context).GFgX(new KAvz.MAvp(KABK.fABu.uAGM(), 1d), from, to);
                 }

@@ -20,14 +20,14 @@ namespace sc0H
                     // of the editor scale, so the close marker keeps a constant on-screen size at
                     // any zoom.
                     double num = 1.0 / Editor.BcTy();
-                    var markerBounds = scXy.zABy.JAPa(15.0 * num, Quaratia.Platform.Position.Center);
-                    AAfl.fAfK markerBox = AAfl.fAfK.OAfa(markerBounds, default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox, 0.0);
+                    var markerBounds = scXy.zABy.SquareAt(15.0 * num, Quaratia.Platform.Position.Center);
+                    AAfl.ShapePath markerBox = AAfl.ShapePath.OAfa(markerBounds, default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox, 0.0);
                     context.nFgu(new KAvz.MAvp(KABK.fABu.nAwY(), 2.0 * num), markerBox);
                 }
             }
         }
 
-        internal void Tc0S(xAPw.dAPE point, xAkU.PAk1 context)
+        internal void Tc0S(global::Quaratia.Geometry.Vector2D point, xAkU.PAk1 context)
         {
             kcXU = false;
             // Incoming points are shifted into the editor's local space before snapping and
@@ -71,11 +71,11 @@ namespace sc0H
             }
         }
 
-        internal void xc0K(xAPw.dAPE point, double value, bool resume, s1G4.S1G5 operation = null)
+        internal void xc0K(global::Quaratia.Geometry.Vector2D point, double value, bool resume, s1G4.ObjectsEditAction operation = null)
         {
             if (resume)
             {
-                QcWJ.Qyph(gMc8.QMc4.iMcJ());
+                QcWJ.Qyph(global::QuaratiaRP.QMc4.iMcJ());
                 lcXO = true;
                 icXA = operation;
             }
@@ -93,7 +93,7 @@ namespace sc0H
                     AcWw();
                     // The earlier operation is closed before a new VectorShapeEdit replaces the
                     // editor's current edit.
-                    s1G4.S1G5 previousOperation = icXA;
+                    s1G4.ObjectsEditAction previousOperation = icXA;
                     if (previousOperation != null)
                     {
                         previousOperation.n1G8();
@@ -108,15 +108,15 @@ namespace sc0H
             }
             tc0p(true);
             WcWF(FcW4());
-            dcWn(zAia.HAil.YABA);
+            dcWn(zAia.PathAdjuster.YABA);
             ec00(value);
             vc0h(point);
         }
 
-        private void Xc0l(xAPw.dAPE point)
+        private void Xc0l(global::Quaratia.Geometry.Vector2D point)
         {
-            scXy = zAia.HAil.YABA;
-            xAPw.dAPE lastPoint = xAPw.dAPE.wA5i;
+            scXy = zAia.PathAdjuster.YABA;
+            global::Quaratia.Geometry.Vector2D lastPoint = global::Quaratia.Geometry.Vector2D.NaN;
             foreach (Yc09.PV3x vertex in kcWl())
             {
                 // Only vertices of the current segment count. The first one found is the start
@@ -138,13 +138,13 @@ namespace sc0H
             if (ecX1)
             {
                 // While closing, the pending point is cleared and nothing more is recorded.
-                dcWn(zAia.HAil.YABA);
+                dcWn(zAia.PathAdjuster.YABA);
                 return;
             }
-            dcWn(new zAia.HAil(point, false));
+            dcWn(new zAia.PathAdjuster(point, false));
             // WcXV is set only when a previous vertex exists in the current segment and the new
             // point actually differs from it.
-            if (!lastPoint.YA5F())
+            if (!lastPoint.HasNaN)
             {
                 if (lastPoint != point)
                 {
@@ -153,11 +153,11 @@ namespace sc0H
             }
         }
 
-        internal void Nc0a(xAPw.dAPE point, xAPw.dAPE anchor, xAkU.PAk1 context)
+        internal void Nc0a(global::Quaratia.Geometry.Vector2D point, global::Quaratia.Geometry.Vector2D anchor, xAkU.PAk1 context)
         {
             // Once mcXN is set, it overrides the caller's anchor for snapping.
             point -= Fct4().HLkw();
-            if (!mcXN.YA5F())
+            if (!mcXN.HasNaN)
             {
                 anchor = mcXN;
             }
@@ -179,7 +179,7 @@ namespace sc0H
         /// Snaps point in place relative to anchor and returns true only when snapping is enabled;
         /// otherwise point is left unchanged and false is returned.
         /// </summary>
-        internal static bool kc0k(ref xAPw.dAPE point, xAPw.dAPE anchor, bool axisOnly)
+        internal static bool kc0k(ref global::Quaratia.Geometry.Vector2D point, global::Quaratia.Geometry.Vector2D anchor, bool axisOnly)
         {
             if (!DcWX())
             {
@@ -224,7 +224,7 @@ namespace sc0H
                     offsetY = flag2 ? num : (-num);
                 }
             }
-            point = anchor + new xAPw.dAPE(offsetX, offsetY);
+            point = anchor + new global::Quaratia.Geometry.Vector2D(offsetX, offsetY);
             return true;
         }
 
@@ -379,11 +379,11 @@ namespace sc0H
                 QcWJ.xI6J(transform.mFcV(), true);
                 QcWJ.hI6p(transform.Rotation, transform.Rotation);
                 R1w1.D1wy lineAction = Quaratia.DocumentModel.Objects.VectorShapeEdit.hypV(QcWJ, Quaratia.Platform.Shape.HorizontalLine, false);
-                Editor.ycM1(new v1Gq.v1GM(new R1w1.D1wy[] { shapeAction, lineAction }), true);
+                Editor.ycM1(new v1Gq.CompositeEdit(new R1w1.D1wy[] { shapeAction, lineAction }), true);
             }
             // The edit is always detached, whether or not the cleanup ran.
             Fct4().Dcuq = null;
-            scXy = zAia.HAil.YABA;
+            scXy = zAia.PathAdjuster.YABA;
             if (xcWp != null)
             {
                 xcWp.qLaz(null);
@@ -392,7 +392,7 @@ namespace sc0H
 
         private void bc0J(bool closePath, int segmentIndex)
         {
-            dcWn(zAia.HAil.YABA);
+            dcWn(zAia.PathAdjuster.YABA);
             ycWN(segmentIndex).dV3G.HigherSegmentExists = !closePath;
             CcWt(false);
             tc0p(true);

@@ -4,7 +4,7 @@ using Quaratia.Platform;
 using eI6b;
 using HyA8;
 using Lc1K;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using SIDp;
 using SyMy;
 using System;
@@ -85,7 +85,7 @@ namespace scKh {
                     return false;
                 }
 
-                FI6j target = eIpl.GIpK.MIzc(Selection, ecKV(), null);
+                FI6j target = eIpl.DiagramObjectExtensions.MIzc(Selection, ecKV(), null);
                 if (target != null) {
                     // When every selected object is a layer, the first of them becomes the menu
                     // target instead of the object under the cursor.
@@ -95,7 +95,7 @@ namespace scKh {
                         FI6j hitAtCursor = Kcuu(ecKV());
                         // With one object selected, a different object under the cursor related to
                         // the target by UIpv is selected and used as the menu target.
-                        if (hitAtCursor != null && hitAtCursor != target && qIpQ.bIpo.UIpv(hitAtCursor, target)) {
+                        if (hitAtCursor != null && hitAtCursor != target && qIpQ.WidgetTreeExtensions.UIpv(hitAtCursor, target)) {
                             McKv(hitAtCursor, true);
                             target = hitAtCursor;
                         }
@@ -104,7 +104,7 @@ namespace scKh {
                     jcKb.mcLB(target);
                     return true;
                 }
-            } else if (!released && eIpl.GIpK.MIzc(Selection, ecKV(), null) != null) {
+            } else if (!released && eIpl.DiagramObjectExtensions.MIzc(Selection, ecKV(), null) != null) {
                 // While dragging over the selection, the press point is refreshed and the release
                 // is not deferred; a plain press defers so the release can act.
                 if (dragging) {
@@ -131,7 +131,7 @@ namespace scKh {
             FI6j preferred = null;
             if (Selection.Count == 1) {
                 FI6j selected = Selection[0];
-                if (selected.cLRQ(ecKV(), false) && hit != null && (hit.iI8B() || !qIpQ.bIpo.UIpv(hit.iLRZ(), selected)) && !selected.IsLocked) {
+                if (selected.cLRQ(ecKV(), false) && hit != null && (hit.iI8B() || !qIpQ.WidgetTreeExtensions.UIpv(hit.iLRZ(), selected)) && !selected.IsLocked) {
                     pA5n bounds = selected.Rect;
                     // Single selected object preferred only while its area stays under 250000
                     // square units, e.g. a 400 x 400 box (160000) qualifies but 600 x 500 (300000)
@@ -311,7 +311,7 @@ namespace scKh {
         private void OnClickTimerTick(object sender, EventArgs e) {
             // The pending target is applied only when QA5A on the stored press point returns
             // false; the timer is disposed on every tick, so it fires at most once.
-            if (!YcKB.QA5A()) {
+            if (!YcKB.IsNaN) {
                 jcKb.HcM2(pendingTarget, false, false);
             }
 
@@ -328,14 +328,14 @@ namespace scKh {
             bool extend = B12G.C123.t1pO();
             // Layers are filtered out first, then objects are kept by touching the band or lying
             // fully inside it, per Intersect.
-            List<FI6j> list = eVaz.mVap.lVD1<FI6j>(eIpl.GIpK.gIzx(eIpl.GIpK.OIzY<Layer>(eIpl.GIpK.IIpR(DiagramObjects)), area, Intersect, Ucu4()));
+            List<FI6j> list = eVaz.mVap.lVD1<FI6j>(eIpl.DiagramObjectExtensions.gIzx(eIpl.DiagramObjectExtensions.OIzY<Layer>(eIpl.DiagramObjectExtensions.IIpR(DiagramObjects)), area, Intersect, Ucu4()));
             list = eVaz.mVap.lVD1<FI6j>(eVaz.mVap.CVkx<FI6j>(list, IsOnCurrentDiagram));
             if (extend) {
-                tyxc existing = eIpl.GIpK.KIzD(ucuZ());
+                tyxc existing = eIpl.DiagramObjectExtensions.KIzD(ucuZ());
                 // With t1pO held, already selected objects in the band go through fcM5 and objects
                 // not yet selected are added.
-                jcKb.fcM5(eIpl.GIpK.jIzO(list, existing), true);
-                jcKb.AddToSelection(eIpl.GIpK.IIzq<FI6j>(list, existing));
+                jcKb.fcM5(eIpl.DiagramObjectExtensions.jIzO(list, existing), true);
+                jcKb.AddToSelection(eIpl.DiagramObjectExtensions.IIzq<FI6j>(list, existing));
             } else {
                 if (eVaz.mVap.owv(list)) {
                     using (jcKb.HcLb()) {
@@ -376,7 +376,7 @@ namespace scKh {
                 RcuD(args, area);
                 // Uses the same filtering as the band selection, so the preview matches what LLkY
                 // will select.
-                List<FI6j> list = eVaz.mVap.lVD1<FI6j>(eIpl.GIpK.gIzx(eIpl.GIpK.OIzY<Layer>(eIpl.GIpK.IIpR(DiagramObjects)), area, Intersect, Ucu4()));
+                List<FI6j> list = eVaz.mVap.lVD1<FI6j>(eIpl.DiagramObjectExtensions.gIzx(eIpl.DiagramObjectExtensions.OIzY<Layer>(eIpl.DiagramObjectExtensions.IIpR(DiagramObjects)), area, Intersect, Ucu4()));
                 list = eVaz.mVap.lVD1<FI6j>(eVaz.mVap.CVkx<FI6j>(list, IsOnActiveDiagram));
                 jcKb.bcUE(args, list);
             }

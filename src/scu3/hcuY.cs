@@ -1,5 +1,5 @@
 using xAkU;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using Mcac.YcaN;
 using IcuF;
 

@@ -41,12 +41,12 @@ VxDz.txDm.oWct5B();
 				var arrowWidth = 7;
 				// The arrow is 7 wide, sits 1 unit in from the right edge, and is 4 tall starting
 				// 12 up from the bottom.
-				var arrowOrigin = asoC().bWyB() - new Vxq4.vxqL(arrowWidth + 1, 0);
-				var arrowArea = new gxqi.Qxqy(arrowOrigin, new cxuS.UxuM(arrowWidth, asoC().Height));
-				var arrow = new rxAc.FxAB(0.0, Quaratia.Platform.BoxModel.BorderBox);
-				var arrowBounds = new gxqi.Qxqy(new Vxq4.vxqL(arrowArea.Left, arrowArea.Bottom - 12), new cxuS.UxuM(arrowArea.Width, 4));
+				var arrowOrigin = asoC().bWyB() - new global::Geometry.Vector2D(arrowWidth + 1, 0);
+				var arrowArea = new gxqi.Qxqy(arrowOrigin, new global::Quaratia.SizeD(arrowWidth, asoC().Height));
+				var arrow = new rxAc.PathData(0.0, Quaratia.Platform.BoxModel.BorderBox);
+				var arrowBounds = new gxqi.Qxqy(new global::Geometry.Vector2D(arrowArea.Left, arrowArea.Bottom - 12), new global::Quaratia.SizeD(arrowArea.Width, 4));
 				// Rotates the arrow by 180 degrees.
-				arrow.Emcc((nxqb.SxqR)arrowBounds, 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
+				arrow.Emcc((nxqb.IPointQuad)arrowBounds, 180.0, Quaratia.Platform.Drawing.TurnDirection.None);
 				g.gCy3(colorScheme, arrow);
 			}
 		}

@@ -32,7 +32,7 @@ using nUd5;
 using oOIL;
 using oyUQ;
 using pVaY;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qAoa;
 using R1w1;
 using SIDp;
@@ -41,7 +41,7 @@ using uOlo;
 using V15o;
 using wORE;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XgTH;
 using YgbA;
 using YVS5;
@@ -490,9 +490,9 @@ namespace sgwh
                     iVAm.Visible = IsPopupOpen() && CO95();
                 }
             }
-            public override QA5e.pA5n pLK3()
+            public override global::Geometry.Rect pLK3()
             {
-                return new QA5e.pA5n(0.0, OwnerNode().Lgbw(), Width, Height - OwnerNode().agbh());
+                return new global::Geometry.Rect(0.0, OwnerNode().Lgbw(), Width, Height - OwnerNode().agbh());
             }
             public override void OnPaint(i1Ju a)
             {
@@ -523,11 +523,11 @@ namespace sgwh
                 // otherwise the full bounds are used.
                 if (c(fgbK()))
                 {
-                    QA5e.pA5n pA5n = pLK3() + Location;
+                    global::Geometry.Rect pA5n = pLK3() + Location;
                     CgbZ(a, b, pA5n, true, !h7t().QCn(), true, true);
                     return;
                 }
-                QA5e.pA5n pA5n2 = GO90();
+                global::Geometry.Rect pA5n2 = GO90();
                 bool flag = false;
                 if (!h7t().QCn() && fgbK().tLKX())
                 {
@@ -615,7 +615,7 @@ namespace sgwh
             {
                 // The sender is assumed to be the popup's visibility source. The pressed look and
                 // the button visibility follow it.
-                sU8l sU8l = (sU8l)a;
+                Popup sU8l = (Popup)a;
                 if (sU8l.Visible)
                 {
                     iVAm.NO1x(true);

@@ -31,7 +31,7 @@ using gmu;
 using hdw;
 using kwH;
 using MsP.zPK;
-using nvU;
+using AppRuntime;
 using o49;
 using O9u;
 using R0q;
@@ -56,7 +56,7 @@ using hVv;
 using Jm8;
 using yFn;
 using wag;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using x0g;
 using Ppf;
 using wxDc;
@@ -154,9 +154,9 @@ namespace sjL
         private P0y.H0b nameBox;
         private R0q.G07 widthBox;
         private R0q.G07 heightBox;
-        private V0H.H0d baseLabel;
+        private V0H.TextLabel baseLabel;
         private Qf6.QfZ baseViewCombo;
-        private V0H.H0d hintLabel;
+        private V0H.TextLabel hintLabel;
         private Eff.wfO duplicateButton;
         private Eff.wfO deleteButton;
 
@@ -283,7 +283,7 @@ namespace sjL
                 if (isCurrent)
                 {
                     System.Guid currentViewId = ((Ppf.opO)editor).rCA5().CurrentAdaptiveView.Id;
-                    VJc.FJB document = ((Ppf.opO)editor).rCA5();
+                    VJc.ProjectDocument document = ((Ppf.opO)editor).rCA5();
                     // The view the document was showing may have been deleted in the dialog. In
                     // that case the default view is shown instead.
                     Jm8.Pma view = ((gmu.Cmq)targetViewSet).FspS(currentViewId, null) ?? ((gmu.Cmq)targetViewSet).DefaultAdaptiveView;
@@ -309,7 +309,7 @@ namespace sjL
                 ((Ppf.opO)editor).CommitOuterObject(true);
             }
 
-            VJc.FJB document = ((Ppf.opO)editor).rCA5();
+            VJc.ProjectDocument document = ((Ppf.opO)editor).rCA5();
             gmu.Cmq newViewSet = new gmu.Cmq((gzw.qzn)document);
             Jm8.Pma baseView = newViewSet.DefaultAdaptiveView;
             if (gzw.qzn.op_Inequality(target, null))
@@ -363,10 +363,10 @@ namespace sjL
             }
         }
 
-        private void OnCommitting(object sender, h2J.C2k e)
+        private void OnCommitting(object sender, h2J.VariableEventArgs e)
         {
             Rs7R();
-            e.FvgM(viewList.mCRX());
+            e.Value = viewList.mCRX();
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace sjL
             root.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
             root.Oshq(new x0g.Y0U[] { x0g.Y0U.IstE(0.5, double.MinValue, double.MaxValue), x0g.Y0U.IstE(0.5, double.MinValue, double.MaxValue) });
             root.eshP(15d);
-            root.XsoH(new QxQd.SxQx(0d, 0d, 0d, 10d));
+            root.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 10d));
 
             d01.H05 toolbar = new d01.H05();
             toolbar.XsoH(norratra.HtN.Current.yvSU());
@@ -403,14 +403,14 @@ namespace sjL
             delete.ts8x(false);
             DeleteButton = delete;
 
-            Tto.ftY deleteHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+            Tto.JnPProvider deleteHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             deleteHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             deleteHost.Content = DeleteButton;
             DeleteButton.osDP(new System.EventHandler<C20.a2t>(OnDeleteClicked));
             toolbarPanel.ks7M(new GnV.JnP[] { addButton, DuplicateButton, deleteHost });
 
             d01.H05 listPanel = new d01.H05();
-            listPanel.XsoH(new QxQd.SxQx(0d, 1d, 0d, 0d));
+            listPanel.XsoH(new global::Quaratia.RectD(0d, 1d, 0d, 0d));
             listPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             listPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 
@@ -425,9 +425,9 @@ namespace sjL
             presets.Cs1s(true);
             presets.ys3i(true);
             presets.zskA(false);
-            presets.VCGd(new QxQd.SxQx(10d, 5d, 10d, 5d));
-            presets.Items = Wgh.zgc.Select<System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>>, V0H.H0d>(oh33, new YgM.igb<System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>>, V0H.H0d>(CreatePresetItem));
-            presets.XsoH(new QxQd.SxQx(0d, 0d, 0d, 5d));
+            presets.VCGd(new global::Quaratia.RectD(10d, 5d, 10d, 5d));
+            presets.Items = Wgh.zgc.Select<System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>>, V0H.TextLabel>(oh33, new YgM.igb<System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>>, V0H.TextLabel>(CreatePresetItem));
+            presets.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 5d));
             presetCombo = presets;
             presetCombo.Bs1I(new System.EventHandler<tvx.evs>(OnPresetSelected));
 
@@ -458,11 +458,11 @@ namespace sjL
             details.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
             // The top margin matches the list's top, so the fields line up with the first list
             // row.
-            details.XsoH(new QxQd.SxQx(0d, viewList.Top, 0d, 0d));
+            details.XsoH(new global::Quaratia.RectD(0d, viewList.Top, 0d, 0d));
             details.NshR(10d);
             detailsPanel = details;
 
-            baseLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99574)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            baseLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(99574)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
             d01.H05 fields = new d01.H05();
             // Compact mode shows only the name and base view. The preset, width and height
@@ -472,31 +472,31 @@ namespace sjL
                 fields.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
                 fields.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(72d, double.MinValue), x0g.Y0U.usto });
                 fields.NshR(17d);
-                fields.ks7M(new GnV.JnP[] { new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(74476)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), nameBox, baseLabel, baseViewCombo });
+                fields.ks7M(new GnV.JnP[] { new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(74476)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), nameBox, baseLabel, baseViewCombo });
             }
             else
             {
                 fields.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
                 fields.Oshq(new x0g.Y0U[] { x0g.Y0U.bstI(72d, double.MinValue), x0g.Y0U.usto });
                 fields.NshR(17d);
-                V0H.H0d presetLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99602)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-                presetLabel.XsoH(new QxQd.SxQx(0d, 0d, 0d, 0d));
+                V0H.TextLabel presetLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(99602)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                presetLabel.XsoH(new global::Quaratia.RectD(0d, 0d, 0d, 0d));
                 fields.ks7M(new GnV.JnP[]
                 {
                     presetLabel,
                     presetCombo,
-                    new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(74476)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
+                    new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(74476)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
                     nameBox,
-                    new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99620)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
+                    new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(99620)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
                     widthBox,
-                    new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99634)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
+                    new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(99634)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true),
                     heightBox,
                     baseLabel,
                     baseViewCombo
                 });
             }
 
-            hintLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(99650)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            hintLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(99650)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             hintLabel.Visible = false;
             detailsPanel.ks7M(new GnV.JnP[] { fields, hintLabel });
             root.ks7M(new GnV.JnP[] { listPanel, detailsPanel });
@@ -696,7 +696,7 @@ namespace sjL
         private void OnDeleteClicked(object sender, C20.a2t e)
         {
             // Nothing changes if the confirmation is declined.
-            if (!nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(100052)), null))
+            if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(100052)), null))
             {
                 return;
             }
@@ -733,7 +733,7 @@ namespace sjL
         /// Marker keys become non-selectable headings. Every other key becomes a selectable size
         /// item, with any negative height clamped to 0.
         /// </summary>
-        private static V0H.H0d CreatePresetItem(System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>> preset)
+        private static V0H.TextLabel CreatePresetItem(System.Collections.Generic.KeyValuePair<string, KxP.KxI<double, double>> preset)
         {
             if (!preset.Key.Contains(wxDc.FxDB.bJku(54606)))
             {

@@ -198,7 +198,7 @@ namespace sqj4
             Editor.pqEB(a);
         }
 
-        public QA5e.pA5n iLzK()
+        public global::Geometry.Rect iLzK()
         {
             return Editor.eq3d();
         }
@@ -386,8 +386,8 @@ namespace sqj4
             b.BackgroundColor = a;
         }
 
-        xAPw.dAPE position;
-        public xAPw.dAPE TLzb()
+        global::Quaratia.Geometry.Vector2D position;
+        public global::Quaratia.Geometry.Vector2D TLzb()
         {
             return position;
         }
@@ -396,19 +396,19 @@ namespace sqj4
         /// Changing position or space asks the container to refresh its layout; with no container
         /// nothing happens.
         /// </summary>
-        public void GLzi(xAPw.dAPE a)
+        public void GLzi(global::Quaratia.Geometry.Vector2D a)
         {
             position = a;
             dqbc();
         }
 
-        lMNp.XMN2 space;
-        public virtual lMNp.XMN2 gLzB()
+        global::Geometry.Size2D space;
+        public virtual global::Geometry.Size2D gLzB()
         {
             return space;
         }
 
-        public virtual void LLzY(lMNp.XMN2 a)
+        public virtual void LLzY(global::Geometry.Size2D a)
         {
             space = a;
             dqbc();
@@ -475,8 +475,8 @@ namespace sqj4
             return a.Hyperlink == null;
         }
 
-        readonly pIyO.UIyU contentChangedHandlers;
-        readonly pIyO.UIyU stateChangedHandlers;
+        readonly pIyO.SimpleWeakEvent contentChangedHandlers;
+        readonly pIyO.SimpleWeakEvent stateChangedHandlers;
 
         void OnEditorKeyDown(object a, O155.J15P b)
         {
@@ -537,7 +537,7 @@ namespace sqj4
             Oqbm[lLQ0.ELQe.ULf1(551694)].Visible = SMtk.XMta.Links(Capabilities);
             // Host is dereferenced without a null check, so a context menu raised with no
             // container attached will throw.
-            Host.LOBZ().ShowContextMenu(Menu, (QA5e.pA5n)(Editor.mqYE(b.Point), lMNp.XMN2.OMcQ));
+            Host.LOBZ().ShowContextMenu(Menu, (global::Geometry.Rect)(Editor.mqYE(b.Point), global::Geometry.Size2D.Zero));
         }
 
         /// <summary>
@@ -546,7 +546,7 @@ namespace sqj4
         /// </summary>
         void OnEditorTextChanged(object a, System.EventArgs b)
         {
-            contentChangedHandlers.vIyi(this, b);
+            contentChangedHandlers.Raise(this, b);
             NotifyStateChanged();
         }
 
@@ -560,7 +560,7 @@ namespace sqj4
         /// </summary>
         void NotifyStateChanged()
         {
-            stateChangedHandlers.vIyi(this, System.EventArgs.Empty);
+            stateChangedHandlers.Raise(this, System.EventArgs.Empty);
             MU4H.IU49 a = JLzs();
             if (a == null)
             {
@@ -623,7 +623,7 @@ namespace sqj4
             {
                 nLzu(b);
             }
-            HqmH.Yqm9 c = rqd1.Aqdy.SqdE(Tqbb().rFrX().StyleSheet.mAO1(lLQ0.ELQe.ULf1(16954), false));
+            HqmH.Yqm9 c = rqd1.DxTextPropsExtensions.FromStyle(Tqbb().rFrX().StyleSheet.mAO1(lLQ0.ELQe.ULf1(16954), false));
             // Adds the hyperlink flag to the existing property set instead of replacing it,
             // keeping the other style properties.
             c.CqmE(c.AqmG() | Quaratia.Platform.Win32.Direct2d.Text.DxTextProps.Hyperlink);

@@ -39,7 +39,7 @@ namespace sxLR
 
 		private readonly rVz.qVm beforeClosedHandlers;
 
-		private readonly M3A.G3d<h2J.C2k> beforeCloseHandlers;
+		private readonly M3A.G3d<h2J.VariableEventArgs> beforeCloseHandlers;
 
 		private M3A.G3d<Cvq.gv7> commandKeyHandlers;
 
@@ -71,7 +71,7 @@ namespace sxLR
 			VxDz.txDm.oWct5B();
 			UserFlag = true;
 			beforeClosedHandlers = new rVz.qVm();
-			beforeCloseHandlers = new M3A.G3d<h2J.C2k>();
+			beforeCloseHandlers = new M3A.G3d<h2J.VariableEventArgs>();
 			commandKeyHandlers = new M3A.G3d<Cvq.gv7>();
 			Color = Sxe0.sxet.jJxq(100u, 0u, 100u);
 			// Reading Handle here creates the native window inside the constructor, so
@@ -82,13 +82,13 @@ namespace sxLR
 			InitializeComponent();
 		}
 
-		public abstract void PushDialogSize(cxuS.UxuM size, bool flag = true);
+		public abstract void PushDialogSize(global::Quaratia.SizeD size, bool flag = true);
 
 		public abstract void PopDialogSize();
 
 		private static string GetFontFile()
 		{
-			return Path.Combine(nvU.jvX.Nv3v().eCt4().rCYa(), "QuaratiaSansPro.ttf");
+			return Path.Combine(AppRuntime.AppHost.Services.eCt4().rCYa(), "QuaratiaSansPro.ttf");
 		}
 
 		public static Font GetFont(float size)
@@ -128,7 +128,7 @@ namespace sxLR
 		{
 			// The theme subscription is removed before the content is disposed, so no theme change
 			// reaches disposed content.
-			nvU.jvX.kv34().Uvne(OnThemeChanged);
+			AppRuntime.AppHost.Assets.Uvne(OnThemeChanged);
 			MenuHost?.Dispose();
 			MenuHost = null;
 			Host?.Dispose();
@@ -172,7 +172,7 @@ namespace sxLR
 			}
 		}
 
-		public virtual void Init(bool startsMaximized, cxuS.UxuM? windowSize = default(cxuS.UxuM?))
+		public virtual void Init(bool startsMaximized, global::Quaratia.SizeD? windowSize = default(global::Quaratia.SizeD?))
 		{
 			this.Content = uxLV.oxLP.Create(this, startsMaximized, this.ContentRect);
 			cxLw.cxLn host = new cxLw.cxLn();
@@ -185,9 +185,9 @@ namespace sxLR
 			this.Content.zCdG(window);
 			if (windowSize.HasValue)
 			{
-				window.Rect = ((gxqi.Qxqy)new ValueTuple<Vxq4.vxqL, cxuS.UxuM>(Vxq4.vxqL.LWMP, windowSize.Value));
+				window.Rect = ((gxqi.Qxqy)new ValueTuple<global::Geometry.Vector2D, global::Quaratia.SizeD>(global::Geometry.Vector2D.Zero, windowSize.Value));
 			}
-			nvU.jvX.kv34().Svn5(OnThemeChanged);
+			AppRuntime.AppHost.Assets.Svn5(OnThemeChanged);
 		}
 
 		private void OnThemeChanged(object? sender, EventArgs e)
@@ -242,7 +242,7 @@ namespace sxLR
 			return new Size((int)(box.Width * scale), (int)(box.Height * scale));
 		}
 
-		private void ScaleNode(rxLf.WxLO node, double ratio)
+		private void ScaleNode(rxLf.IPanelRenderer node, double ratio)
 		{
 			var geo = node.Rect;
 			node.Rect = geo * ratio;
@@ -347,7 +347,7 @@ namespace sxLR
 			}
 		}
 
-		public event EventHandler<h2J.C2k> BeforeClose
+		public event EventHandler<h2J.VariableEventArgs> BeforeClose
 		{
 			add
 			{
@@ -449,7 +449,7 @@ namespace sxLR
 		{
 			get
 			{
-				return (gxqi.Qxqy)new ValueTuple<Vxq4.vxqL, cxuS.UxuM>(mxjo.VxjY.HBsW(base.Location), mxjo.VxjY.SBsJ(base.Size));
+				return (gxqi.Qxqy)new ValueTuple<global::Geometry.Vector2D, global::Quaratia.SizeD>(mxjo.VxjY.HBsW(base.Location), mxjo.VxjY.SBsJ(base.Size));
 			}
 			set
 			{
@@ -461,7 +461,7 @@ namespace sxLR
 			}
 		}
 
-		public cxuS.UxuM Min
+		public global::Quaratia.SizeD Min
 		{
 			get
 			{
@@ -473,7 +473,7 @@ namespace sxLR
 			}
 		}
 
-		public cxuS.UxuM Max
+		public global::Quaratia.SizeD Max
 		{
 			get
 			{
@@ -511,11 +511,11 @@ namespace sxLR
 
 		protected override void OnClosing(CancelEventArgs e)
 		{
-			h2J.C2k closeArgs = new h2J.C2k(false);
+			h2J.VariableEventArgs closeArgs = new h2J.VariableEventArgs(false);
 			beforeCloseHandlers.QTKX(this, closeArgs);
 			// Any BeforeClose handler can veto the close through its argument; the result replaces
 			// any Cancel value set earlier.
-			e.Cancel = closeArgs.Svgh();
+			e.Cancel = closeArgs.Value;
 			base.OnClosing(e);
 		}
 
@@ -546,7 +546,7 @@ namespace sxLR
 			Content?.qBzg();
 		}
 
-		public void ShowToolTip(Vxq4.vxqL pos, string text)
+		public void ShowToolTip(global::Geometry.Vector2D pos, string text)
 		{
 			// Only one tooltip exists at a time; the previous one is hidden and disposed before
 			// the new one is made.

@@ -209,7 +209,7 @@ namespace FxQy
 
         public override void Recalculate(bool full = true)
         {
-            vxQD.jxQe shape = this as vxQD.jxQe;
+            vxQD.Path shape = this as vxQD.Path;
             if (shape != null)
             {
                 shape.bmXB(full);
@@ -229,8 +229,8 @@ namespace FxQy
                 this.RenderedStrokeWidth = this.StrokeWidth;
                 return;
             }
-            qU0.pUt matrix = this.Transform.QWa7();
-            double determinant = matrix.MTJv();
+            global::Geometry.AffineTransform matrix = this.Transform.QWa7();
+            double determinant = matrix.Determinant();
             if (this.StrokeAlignment != StrokeAlignment.Center && full)
             {
                 // When the stroke is not centred and full is true, StrokeWidth itself is halved,
@@ -288,10 +288,10 @@ namespace FxQy
         {
             if (this.Transform != null)
             {
-                qU0.pUt matrix = this.Transform.QWa7();
+                global::Geometry.AffineTransform matrix = this.Transform.QWa7();
                 // The transform attribute is left out when the matrix check passes, so only
                 // non-trivial matrices are exported.
-                if (!matrix.rTJh())
+                if (!matrix.IsIdentity())
                 {
                     attributes[wxDc.FxDB.bJku(317948)] = Txaa.Txau.YWaH(matrix);
                 }

@@ -68,7 +68,7 @@ namespace sye {
 			base.BC23(e);
 		}
 
-		public static tQX.VQp QMDu(object a, object b, object c) {
+		public static tQX.ElementBase QMDu(object a, object b, object c) {
 			kbm.bbw action = (kbm.bbw) c;
 			HTZ.wT4 control = new HTZ.wT4((Gxd9.MxdE) a, action);
 			control.Action = action.LMZo();
@@ -82,7 +82,7 @@ namespace sye {
 			valueEditor.ts8x(false);
 		}
 		
-		private void LoadAction(tQX.VQp a) {
+		private void LoadAction(tQX.ElementBase a) {
 			if (null == Host) {
 				return;
 			}

@@ -13,7 +13,7 @@ using GnV;
 using GxQJ;
 using rVz;
 using M3A;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using VxDz;
 using wxDc;
 using hVv;
@@ -33,7 +33,7 @@ namespace t78
 
 		private QfZ modeSelector;
 
-		private H0d titleLabel;
+		private TextLabel titleLabel;
 
 		private m7q colorPicker;
 
@@ -120,14 +120,14 @@ namespace t78
 			closeHandlers?.Remove(handler);
 		}
 
-		public U7a(IEnumerable<NxQk> presets, IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.Ex7e> secondSwatches, IEnumerable<Jx7p.xx7W> thirdSwatches, PM6.RMZ diagramEditor, bool embedded = false)
+		public U7a(IEnumerable<NxQk> presets, IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.LinearGradient> secondSwatches, IEnumerable<Jx7p.ThreePointGradient> thirdSwatches, PM6.RMZ diagramEditor, bool embedded = false)
 			: base(true, 0.0, true, null)
 		{
 			txDm.oWct5B();
 			changedHandlers = new qVm();
 			listPadding = new SxQx(0.0, 5.0, 0.0, 5.0);
-			fillChangedHandlers = new G3d<S2p.i2D<NxQk>>();
-			stopIndexChangedHandlers = new G3d<S2p.i2D<int>>();
+			fillChangedHandlers = new G3d<S2p.ValueEventArgs<NxQk>>();
+			stopIndexChangedHandlers = new G3d<S2p.ValueEventArgs<int>>();
 			modeChangedHandlers = new qVm();
 			IX8 = new gxqi.Qxqy[0];
 			mXo = diagramEditor;
@@ -179,9 +179,9 @@ namespace t78
 
 		private bool isRefreshing;
 
-		private readonly G3d<S2p.i2D<NxQk>> fillChangedHandlers;
+		private readonly G3d<S2p.ValueEventArgs<NxQk>> fillChangedHandlers;
 
-		private readonly G3d<S2p.i2D<int>> stopIndexChangedHandlers;
+		private readonly G3d<S2p.ValueEventArgs<int>> stopIndexChangedHandlers;
 
 		public void BpQ(int value)
 		{
@@ -258,7 +258,7 @@ namespace t78
 			}
 		}
 
-		public void qr5(nxqb.SxqR value)
+		public void qr5(nxqb.IPointQuad value)
 		{
 			stopEditor.jA1 = value;
 		}
@@ -279,7 +279,7 @@ namespace t78
 		/// </summary>
 		private void LoadGradient(LxQh.JxQc gradient)
 		{
-			if (gradient is Jx7p.xx7W)
+			if (gradient is Jx7p.ThreePointGradient)
 			{
 				modeSelector.Fsku(2);
 				stopEditor.GX2(true);
@@ -298,7 +298,7 @@ namespace t78
 			eph(false);
 		}
 
-		private void BuildLayout(IEnumerable<NxQk> presets, IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.Ex7e> secondSwatches, IEnumerable<Jx7p.xx7W> thirdSwatches)
+		private void BuildLayout(IEnumerable<NxQk> presets, IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.LinearGradient> secondSwatches, IEnumerable<Jx7p.ThreePointGradient> thirdSwatches)
 		{
 			base.Width = 236.0;
 			d01.H05 h05 = new d01.H05();
@@ -362,25 +362,25 @@ namespace t78
 			recentSection.PEC(recentColors);
 			jni sections = new jni(true, 0.0, true, null);
 			sections.XsoH(new SxQx(16.0, 5.0, 16.0, 27.0));
-			titleLabel = new H0d(VV2.DT1g(FxDB.bJku(34556)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			titleLabel = new TextLabel(VV2.DT1g(FxDB.bJku(34556)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			titleLabel.Width = 112.0;
 			Es7T(yp4(), true);
 			JnP[] headerItems = new JnP[4];
-			headerItems[0] = new ftY(LayoutAlignment.Stretch, LayoutAlignment.Center, default(SxQx))
+			headerItems[0] = new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Center, default(SxQx))
 			{
 				Content = colorPicker.Vrb.hjT
 			};
-			headerItems[1] = new ftY(LayoutAlignment.Stretch, LayoutAlignment.Center, default(SxQx))
+			headerItems[1] = new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Center, default(SxQx))
 			{
 				Content = modeSelector
 			};
-			headerItems[2] = new ftY(LayoutAlignment.Stretch, LayoutAlignment.Center, default(SxQx))
+			headerItems[2] = new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Center, default(SxQx))
 			{
 				Content = titleLabel
 			};
 			if (!isEmbedded)
 			{
-				headerItems[3] = new ftY(LayoutAlignment.End, LayoutAlignment.Center, default(SxQx))
+				headerItems[3] = new JnPProvider(LayoutAlignment.End, LayoutAlignment.Center, default(SxQx))
 				{
 					Content = closeButton
 				};
@@ -402,7 +402,7 @@ namespace t78
 			colorPicker.Visible = true;
 		}
 
-		private void CreateSwatchLists(IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.Ex7e> secondSwatches, IEnumerable<Jx7p.xx7W> thirdSwatches)
+		private void CreateSwatchLists(IEnumerable<hxuX.Dxup> firstSwatches, IEnumerable<Gx7D.LinearGradient> secondSwatches, IEnumerable<Jx7p.ThreePointGradient> thirdSwatches)
 		{
 			firstSwatchList = new M7H.KeU(this, 8, 0);
 			firstSwatchList.XsoH(listPadding);
@@ -437,32 +437,32 @@ namespace t78
 		private void AddToSecondSwatches(object sender, EventArgs e)
 		{
 			M7H.KeU list = (M7H.KeU)sender;
-			NxQk.OmAy.Add((Gx7D.Ex7e)JpZ());
+			NxQk.OmAy.Add((Gx7D.LinearGradient)JpZ());
 			list.ly7n(zgc.dTqw<NxQk>(NxQk.OmAy));
 		}
 
 		private void AddToThirdSwatches(object sender, EventArgs e)
 		{
 			M7H.KeU list = (M7H.KeU)sender;
-			NxQk.KmAT.Add((Jx7p.xx7W)JpZ());
+			NxQk.KmAT.Add((Jx7p.ThreePointGradient)JpZ());
 			list.ly7n(zgc.dTqw<NxQk>(NxQk.KmAT));
 		}
 
-		private void RemoveFromThirdSwatches(object sender, S2p.i2D<NxQk> e)
+		private void RemoveFromThirdSwatches(object sender, S2p.ValueEventArgs<NxQk> e)
 		{
 			M7H.KeU list = (M7H.KeU)sender;
-			NxQk.KmAT.Remove((Jx7p.xx7W)e.Value);
+			NxQk.KmAT.Remove((Jx7p.ThreePointGradient)e.Value);
 			list.ly7n(NxQk.KmAT);
 		}
 
-		private void RemoveFromSecondSwatches(object sender, S2p.i2D<NxQk> e)
+		private void RemoveFromSecondSwatches(object sender, S2p.ValueEventArgs<NxQk> e)
 		{
 			M7H.KeU list = (M7H.KeU)sender;
-			NxQk.OmAy.Remove((Gx7D.Ex7e)e.Value);
+			NxQk.OmAy.Remove((Gx7D.LinearGradient)e.Value);
 			list.ly7n(NxQk.OmAy);
 		}
 
-		private void RemoveFromFirstSwatches(object sender, S2p.i2D<NxQk> e)
+		private void RemoveFromFirstSwatches(object sender, S2p.ValueEventArgs<NxQk> e)
 		{
 			M7H.KeU list = (M7H.KeU)sender;
 			NxQk.zmAM.Remove((hxuX.Dxup)e.Value);
@@ -586,7 +586,7 @@ namespace t78
 
 		internal void EpM()
 		{
-			stopIndexChangedHandlers.QTKX(this, new S2p.i2D<int>(opD()));
+			stopIndexChangedHandlers.QTKX(this, new S2p.ValueEventArgs<int>(opD()));
 		}
 
 		/// <summary>
@@ -610,22 +610,22 @@ namespace t78
 			}
 		}
 
-		public void spA(EventHandler<S2p.i2D<NxQk>> handler)
+		public void spA(EventHandler<S2p.ValueEventArgs<NxQk>> handler)
 		{
 			fillChangedHandlers.Add(handler, true);
 		}
 
-		public void apj(EventHandler<S2p.i2D<NxQk>> handler)
+		public void apj(EventHandler<S2p.ValueEventArgs<NxQk>> handler)
 		{
 			fillChangedHandlers.Remove(handler);
 		}
 
-		public void Dpz(EventHandler<S2p.i2D<int>> handler)
+		public void Dpz(EventHandler<S2p.ValueEventArgs<int>> handler)
 		{
 			stopIndexChangedHandlers.Add(handler, true);
 		}
 
-		public void GXw(EventHandler<S2p.i2D<int>> handler)
+		public void GXw(EventHandler<S2p.ValueEventArgs<int>> handler)
 		{
 			stopIndexChangedHandlers.Remove(handler);
 		}
@@ -661,7 +661,7 @@ namespace t78
 
 		internal void Ppv(NxQk fill)
 		{
-			fillChangedHandlers.QTKX(this, new S2p.i2D<NxQk>(fill));
+			fillChangedHandlers.QTKX(this, new S2p.ValueEventArgs<NxQk>(fill));
 		}
 
 		/// <summary>
@@ -749,7 +749,7 @@ namespace t78
 		{
 			UpdateModeFlags();
 			NxQk fill = JpZ();
-			modeChangedHandlers.QTKX(this, new S2p.i2D<NxQk>(fill));
+			modeChangedHandlers.QTKX(this, new S2p.ValueEventArgs<NxQk>(fill));
 			tpT(fill);
 			FsDL(true);
 			stopEditor.Visible = vpN();
@@ -801,12 +801,12 @@ namespace t78
 			swatchSection.PEC(list);
 		}
 
-		public void RXh(EventHandler<S2p.i2D<NxQk>> handler)
+		public void RXh(EventHandler<S2p.ValueEventArgs<NxQk>> handler)
 		{
 			modeChangedHandlers.Add(handler, true);
 		}
 
-		public void OXM(EventHandler<S2p.i2D<NxQk>> handler)
+		public void OXM(EventHandler<S2p.ValueEventArgs<NxQk>> handler)
 		{
 			modeChangedHandlers.Remove(handler);
 		}

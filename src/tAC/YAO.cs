@@ -117,7 +117,7 @@ namespace tAC
     [SpecialName]
     public void qjtb(J9E.k9T value)
     {
-      AZb.eZV listItem = list.SOxE(value);
+      AZb.TargetNode listItem = list.SOxE(value);
       list.jZY(listItem);
     }
 
@@ -181,12 +181,12 @@ namespace tAC
 
     public IEnumerable<J9E.k9T> hjth()
     {
-      return CollectItems(FHt.jHD.j2EX<AZb.eZV>(list.Children));
+      return CollectItems(FHt.jHD.j2EX<AZb.TargetNode>(list.Children));
     }
 
-    private IEnumerable<J9E.k9T> CollectItems(IEnumerable<AZb.eZV> children)
+    private IEnumerable<J9E.k9T> CollectItems(IEnumerable<AZb.TargetNode> children)
     {
-      foreach (AZb.eZV child in children)
+      foreach (AZb.TargetNode child in children)
       {
         var diagramObject = child.DiagramObject;
         bool include;
@@ -221,7 +221,7 @@ namespace tAC
           yield return child.aOsL();
         }
 
-        foreach (J9E.k9T descendant in CollectItems(FHt.jHD.j2EX<AZb.eZV>(child.LHz())))
+        foreach (J9E.k9T descendant in CollectItems(FHt.jHD.j2EX<AZb.TargetNode>(child.LHz())))
         {
           yield return descendant;
         }
@@ -254,7 +254,7 @@ namespace tAC
     /// </summary>
     private void OnListSelectionChanged(object sender, EventArgs e)
     {
-      AZb.eZV selected = list.fZq() as AZb.eZV;
+      AZb.TargetNode selected = list.fZq() as AZb.TargetNode;
 
       if (selected == null)
       {
@@ -307,7 +307,7 @@ namespace tAC
     /// </summary>
     private void ActivateSelectedItem()
     {
-      AZb.eZV selected = list.fZq() as AZb.eZV;
+      AZb.TargetNode selected = list.fZq() as AZb.TargetNode;
 
       if (selected == null)
       {

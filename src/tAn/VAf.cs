@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace tAn
 {
-    public partial class VAf : eAF.HAJ
+    public partial class VAf : eAF.LabeledToolbarItem
     {
         private jxTc.fxTB checkedCommand;
 
@@ -70,13 +70,13 @@ namespace tAn
             // Runs before the split button exists, so it must only touch the command list and this
             // control's own visibility.
             this.UpdateVisibility();
-            this.splitButton = new VAf.SplitButton(HAk.xAN.noz(selectedCommand, Quaratia.Platform.Position.None, true, false));
+            this.splitButton = new VAf.SplitButton(HAk.ToolbarItem.CreateButton(selectedCommand, Quaratia.Platform.Position.None, true, false));
             this.GetSplitButton().GetMainButton().osDP(new System.EventHandler<C20.a2t>(this.OnMainButtonClicked));
             // Must follow the main button's creation, since it sets enabled state, image and
             // tooltip on it.
             this.qdF(selectedCommand);
             this.GetSplitButton().GetCaretButton().osDP(new System.EventHandler<C20.a2t>(this.OnCaretClicked));
-            this.Content = eAF.HAJ.W81(new GnV.JnP[] { this.GetSplitButton(), this.A8K() });
+            this.Content = eAF.LabeledToolbarItem.CreateGroup(new GnV.JnP[] { this.GetSplitButton(), this.A8K() });
         }
 
         public override System.Collections.Generic.IEnumerable<uAE.NAh> RC2q()
@@ -119,8 +119,8 @@ namespace tAn
             this.OdH().oWdD(new System.EventHandler(this.OnCurrentCommandChanged));
             this.GetSplitButton().GetMainButton().ts8x(this.OdH().gWdE());
             this.GetSplitButton().Image = this.OdH().zWd3();
-            this.GetSplitButton().ToolTip = HAk.xAN.z8w(this.OdH());
-            HAk.xAN.poL(this.GetSplitButton().GetMainButton(), norratra.HtN.PvUJ);
+            this.GetSplitButton().ToolTip = HAk.ToolbarItem.GetToolTip(this.OdH());
+            HAk.ToolbarItem.poL(this.GetSplitButton().GetMainButton(), norratra.HtN.PvUJ);
         }
 
         private void OnCurrentCommandChanged(object sender, System.EventArgs e)
@@ -171,7 +171,7 @@ namespace tAn
             foreach (jxTc.fxTB command in this.GetCommands())
             {
                 uAE.NAh item = this.CreateMenuItem(command, forPopup);
-                HAk.xAN.D8t(item, command);
+                HAk.ToolbarItem.D8t(item, command);
                 yield return item;
             }
         }
@@ -257,11 +257,11 @@ namespace tAn
             // Items are rebuilt on every opening so check marks and the default command
             // subscription reflect the present state.
             this.popup.fsxn(new MHD.NHe.yeR(this.popup, this.CreateMenuItems(true)));
-            Vxq4.vxqL size = this.Qso1();
+            global::Geometry.Vector2D size = this.Qso1();
             // Placement is derived from the control's size: with a height of 40 the offset is
             // (-14, 20).
-            Vxq4.vxqL location = this.vsDY((Vxq4.vxqL)(-14d, 60d - size.Y));
-            nvU.jvX.Nv3v().xCti(this.popup, location, null);
+            global::Geometry.Vector2D location = this.vsDY((global::Geometry.Vector2D)(-14d, 60d - size.Y));
+            AppRuntime.AppHost.Services.xCti(this.popup, location, null);
         }
 
         private void OnPopupClosed(object sender, System.EventArgs e)
@@ -354,7 +354,7 @@ namespace tAn
                 }
             }
 
-            public ox7b.Jx7R Image
+            public ox7b.IImage Image
             {
                 get
                 {
@@ -373,7 +373,7 @@ namespace tAn
                 this.cornerVisibility = Quaratia.Platform.Position.All;
                 this.drawsBorder = true;
                 this.mainButton = mainButton;
-                Eff.wfO caret = new Eff.wfO(uvO.Hv0.main_toolbar_caret, cxuS.UxuM.gWu3, false, false, null);
+                Eff.wfO caret = new Eff.wfO(uvO.Hv0.main_toolbar_caret, global::Quaratia.SizeD.Zero, false, false, null);
                 caret.msQ7(Quaratia.Platform.ControlContext.MainToolbar);
                 // The caret has a fixed width of 12; both buttons are added in order, main first,
                 // then caret.

@@ -393,7 +393,7 @@ namespace tAp
             // deleted, as one edit.
             if (this.fZq() is CkD stateNode)
             {
-                fLG edit = this.wjbd(stateNode.Widgets, this.bZc().S2Eh<CkD>().T2ep());
+                EditBase edit = this.wjbd(stateNode.Widgets, this.bZc().S2Eh<CkD>().T2ep());
                 ((Frkt) Client.KF3R().TriggerIxStyleEdit.Info).wcor(edit, true);
                 return true;
             }
@@ -401,7 +401,7 @@ namespace tAp
                 return false;
             // For groups, all their state children are deleted, combined into one edit. If nothing
             // was collected, the method reports not handled.
-            yLB.RL0 edits = new yLB.RL0(Array.Empty<fLG>());
+            yLB.CompositeEdit edits = new yLB.CompositeEdit(Array.Empty<EditBase>());
             foreach (QkL group in this.bZc().S2Eh<QkL>())
                 edits.Add(this.wjbd(group.Widgets, this.AT6(group).S2Eh<CkD>().T2ep()));
             if (!edits.SFsd())
@@ -422,11 +422,11 @@ namespace tAp
             if (edit == null)
                 return false;
             this.tjb6(edit);
-            zlY styles = edit.XnIH().Value;
+            StateStyleCollection styles = edit.XnIH().Value;
             // Counts only the pasted styles that both sryw checks reject.
             IEnumerable<rrra> pastedStyles = styles.G2Em(s => !sryw.pnYI(s) && !sryw.DnYg(s));
             int num = jHD.Count(pastedStyles);
-            yLB.RL0 edits = new yLB.RL0(Array.Empty<fLG>());
+            yLB.CompositeEdit edits = new yLB.CompositeEdit(Array.Empty<EditBase>());
             // A single pasted style is applied to every selected state node, but only when the
             // whole selection is state nodes.
             if (num == 1 && this.bZc().All(node => node is CkD))
@@ -450,7 +450,7 @@ namespace tAp
                     QkL group = stateNode == null ? (QkL)ovo : stateNode.S7co();
                     foreach (sR1 widget in group.Widgets)
                     {
-                        List<OreN> edit1 = edit.GetEdit<rrra>(widget.Pg2O());
+                        List<PropertyValue> edit1 = edit.GetEdit<rrra>(widget.Pg2O());
                         if (edit1.F2en())
                             edits.Add(uc7.mc5.FqGk(widget, edit1));
                     }
@@ -505,7 +505,7 @@ namespace tAp
             if (!this.sZp())
             {
                 kwG host = this.Host?.EYZp();
-                AVQ selectedControl = this.ufq(this.fZq());
+                OwnedItem selectedControl = this.ufq(this.fZq());
                 // Clears the selection when there is no host, or when the host neither is the
                 // selected node's control nor satisfies PYU3 for it.
                 if (host == null || (!ReferenceEquals(host, selectedControl) && !host.PYU3(selectedControl)))

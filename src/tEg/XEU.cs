@@ -12,18 +12,18 @@ namespace tEg
     public class XEU : EventArgs
 	{
 
-		readonly IEnumerable<KFN> items;
+		readonly IEnumerable<TreeMapNode> items;
 
 		
 		bool cancel;
 
-		public XEU(IEnumerable<KFN> source)
+		public XEU(IEnumerable<TreeMapNode> source)
 		{
 			// Items are taken once at construction, so later changes to the source are not seen.
-			items = source.ITqD<KFN>();
+			items = source.ITqD<TreeMapNode>();
 		}
 
-        public IEnumerable<KFN> SvT2()
+        public IEnumerable<TreeMapNode> SvT2()
         {
             return items;
         }

@@ -23,12 +23,12 @@ namespace tHQ
         private yxTX.GxTp toolboxContextMenu;
 
         private mxTP.VxTl aboutMenuItem;
-        private readonly M3A.G3d<h2J.C2k> newDocumentQueue;
-        private readonly M3A.G3d<h2J.C2k> newTeamDocumentQueue;
-        private readonly M3A.G3d<h2J.C2k> getTeamProjectQueue;
-        private readonly M3A.G3d<h2J.C2k> openDocumentQueue;
-        private readonly M3A.G3d<h2J.C2k> openRecentQueue;
-        private readonly M3A.G3d<h2J.C2k> exitQueue;
+        private readonly M3A.G3d<h2J.VariableEventArgs> newDocumentQueue;
+        private readonly M3A.G3d<h2J.VariableEventArgs> newTeamDocumentQueue;
+        private readonly M3A.G3d<h2J.VariableEventArgs> getTeamProjectQueue;
+        private readonly M3A.G3d<h2J.VariableEventArgs> openDocumentQueue;
+        private readonly M3A.G3d<h2J.VariableEventArgs> openRecentQueue;
+        private readonly M3A.G3d<h2J.VariableEventArgs> exitQueue;
 
         public static vLj.KLC PGc;
         public static VjU.BjX OGN;
@@ -41,16 +41,16 @@ namespace tHQ
         private static readonly string EditMenuTitle;
         private static readonly string[] FileToolbarTexts;
         private static readonly string[] FileToolbarKeys;
-        private static readonly ox7b.Jx7R[] FileToolbarIcons;
+        private static readonly ox7b.IImage[] FileToolbarIcons;
         private static readonly string[] EditToolbarTexts;
         private static readonly string[] EditToolbarKeys;
-        private static readonly ox7b.Jx7R[] EditToolbarIcons;
+        private static readonly ox7b.IImage[] EditToolbarIcons;
         private static readonly string[] ViewToolbarTexts;
         private static readonly string[] ViewToolbarKeys;
         private static readonly string[] ViewToolbarExtraKeys;
         private static readonly string[] TeamToolbarTexts;
         private static readonly string[] TeamToolbarKeys;
-        private static readonly ox7b.Jx7R[] TeamToolbarIcons;
+        private static readonly ox7b.IImage[] TeamToolbarIcons;
 
         private FileInfo CurrentFile
         {
@@ -71,29 +71,29 @@ namespace tHQ
             // separator text, an empty or separator key, and a null icon.
             FileToolbarTexts = new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(20938)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20948)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20960)), wxDc.FxDB.bJku(19750), hVv.VV2.DT1g(wxDc.FxDB.bJku(20972)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20982)), hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)), wxDc.FxDB.bJku(19750), hVv.VV2.DT1g(wxDc.FxDB.bJku(21008)), hVv.VV2.DT1g(wxDc.FxDB.bJku(21020)) };
             FileToolbarKeys = new string[] { wxDc.FxDB.bJku(21032), wxDc.FxDB.bJku(21050), wxDc.FxDB.bJku(21070), "", wxDc.FxDB.bJku(20972), wxDc.FxDB.bJku(20982), wxDc.FxDB.bJku(20994), wxDc.FxDB.bJku(19750), wxDc.FxDB.bJku(21008), wxDc.FxDB.bJku(21020) };
-            FileToolbarIcons = new ox7b.Jx7R[] { uvO.Hv0.new_16, uvO.Hv0.open_16, uvO.Hv0.save_16, null, uvO.Hv0.cut_16, uvO.Hv0.copy_16, uvO.Hv0.paste_16, null, uvO.Hv0.undo_16, uvO.Hv0.redo_16, null };
+            FileToolbarIcons = new ox7b.IImage[] { uvO.Hv0.new_16, uvO.Hv0.open_16, uvO.Hv0.save_16, null, uvO.Hv0.cut_16, uvO.Hv0.copy_16, uvO.Hv0.paste_16, null, uvO.Hv0.undo_16, uvO.Hv0.redo_16, null };
             EditToolbarTexts = new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(21090)), wxDc.FxDB.bJku(19750), hVv.VV2.DT1g(wxDc.FxDB.bJku(21102)), hVv.VV2.DT1g(wxDc.FxDB.bJku(21142)), hVv.VV2.DT1g(wxDc.FxDB.bJku(21178)), hVv.VV2.DT1g(wxDc.FxDB.bJku(21210)), hVv.VV2.DT1g(wxDc.FxDB.bJku(21230)) };
             EditToolbarKeys = new string[] { wxDc.FxDB.bJku(21254), "", wxDc.FxDB.bJku(21274), wxDc.FxDB.bJku(21318), wxDc.FxDB.bJku(21360), wxDc.FxDB.bJku(21390), wxDc.FxDB.bJku(21414) };
-            EditToolbarIcons = new ox7b.Jx7R[] { null, null, uvO.Hv0.svHO(), uvO.Hv0.xvHx(), uvO.Hv0.wvHi(), uvO.Hv0.wvHi(), null };
+            EditToolbarIcons = new ox7b.IImage[] { null, null, uvO.Hv0.svHO(), uvO.Hv0.xvHx(), uvO.Hv0.wvHi(), uvO.Hv0.wvHi(), null };
             ViewToolbarTexts = new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(21436)), hVv.VV2.DT1g(wxDc.FxDB.bJku(21460)) };
             ViewToolbarKeys = new string[] { wxDc.FxDB.bJku(21488), wxDc.FxDB.bJku(21510) };
             ViewToolbarExtraKeys = new string[] { wxDc.FxDB.bJku(21536), wxDc.FxDB.bJku(21588) };
             TeamToolbarTexts = new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(21636)), hVv.VV2.DT1g(wxDc.FxDB.bJku(21710)) };
             TeamToolbarKeys = new string[] { wxDc.FxDB.bJku(21752), wxDc.FxDB.bJku(21790) };
-            TeamToolbarIcons = new ox7b.Jx7R[] { uvO.Hv0.gvHP(), uvO.Hv0.team_check_in_everything };
-            recentFiles.AddRange(ets.Rvz.KvF2(10));
+            TeamToolbarIcons = new ox7b.IImage[] { uvO.Hv0.gvHP(), uvO.Hv0.team_check_in_everything };
+            recentFiles.AddRange(ets.AppSettings.KvF2(10));
         }
 
         public iHA()
         {
             VxDz.txDm.oWct5B();
             this.backupFiles = new List<string>();
-            this.newDocumentQueue = new M3A.G3d<h2J.C2k>();
-            this.newTeamDocumentQueue = new M3A.G3d<h2J.C2k>();
-            this.getTeamProjectQueue = new M3A.G3d<h2J.C2k>();
-            this.openDocumentQueue = new M3A.G3d<h2J.C2k>();
-            this.openRecentQueue = new M3A.G3d<h2J.C2k>();
-            this.exitQueue = new M3A.G3d<h2J.C2k>();
+            this.newDocumentQueue = new M3A.G3d<h2J.VariableEventArgs>();
+            this.newTeamDocumentQueue = new M3A.G3d<h2J.VariableEventArgs>();
+            this.getTeamProjectQueue = new M3A.G3d<h2J.VariableEventArgs>();
+            this.openDocumentQueue = new M3A.G3d<h2J.VariableEventArgs>();
+            this.openRecentQueue = new M3A.G3d<h2J.VariableEventArgs>();
+            this.exitQueue = new M3A.G3d<h2J.VariableEventArgs>();
         }
 
         private void BuildToolbars()
@@ -183,7 +183,7 @@ namespace tHQ
 
         private void OnShowClientOptions(object a, EventArgs b)
         {
-            TdI.Xd1.esm().bCs2(this.Client);
+            TdI.AppEngine.esm().bCs2(this.Client);
         }
 
         private void OnAccountStatusChanged(object a, Qvm.Rvw b)
@@ -192,11 +192,11 @@ namespace tHQ
             // The sign-out enable state is refreshed only when the status is missing or zero.
             if (!status.HasValue || b.cvFP() == 0)
             {
-                uxCs.jxTz.SignOutValdeRo.eWdI(ets.Rvz.Tv2y().HvQv());
+                uxCs.jxTz.SignOutValdeRo.eWdI(ets.AppSettings.Tv2y().HvQv());
             }
         }
 
-        private void OnRecentCommandRemoved(object a, S2p.i2D<jxTc.fxTB> b)
+        private void OnRecentCommandRemoved(object a, S2p.ValueEventArgs<jxTc.fxTB> b)
         {
             recentFileCommands.Remove(b.Value);
         }
@@ -214,11 +214,11 @@ namespace tHQ
         protected override void tCQl(EventArgs a)
         {
             Client.Load += new EventHandler(this.OnClientLoad);
-            Client.BeforeClose += new EventHandler<h2J.C2k>(this.OnClientBeforeClose);
+            Client.BeforeClose += new EventHandler<h2J.VariableEventArgs>(this.OnClientBeforeClose);
             Client.Closed += new EventHandler(this.OnClientClosed);
             Client.gCvO(new EventHandler(this.OnClientStateChanged));
             CurrentDocument.F09N(new EventHandler(this.OnDocumentLoaded));
-            CurrentDocument.X09V(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
+            CurrentDocument.X09V(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
             CurrentDocument.U09r(new EventHandler(this.OnDocumentFileChanged));
             Team.UvB4(new EventHandler(this.OnTeamStateChanged));
             Client.DCA6().SyncOuterObject.Info.uW9Q(new EventHandler(this.OnSelectionChanged));
@@ -373,7 +373,7 @@ namespace tHQ
         /// <summary>
         /// Timers are stopped first so no autosave fires during the save prompt.
         /// </summary>
-        private void OnClientBeforeClose(object a, h2J.C2k b)
+        private void OnClientBeforeClose(object a, h2J.VariableEventArgs b)
         {
             this.StopTimers();
             Client.CommitOuterObject(true);
@@ -388,7 +388,7 @@ namespace tHQ
             }
             // The user cancelled the prompt, so the close is vetoed and the timers stopped above
             // run again.
-            b.FvgM(true);
+            b.Value = true;
             this.StartTimers();
         }
 
@@ -421,7 +421,7 @@ namespace tHQ
         private void OnClearRecentFiles(object a, EventArgs b)
         {
             recentFiles.Clear();
-            ets.Rvz.SvFf(recentFiles, 10);
+            ets.AppSettings.SvFf(recentFiles, 10);
             IEnumerable<string> items;
             // When iTGt is false, the list shows a single placeholder entry instead of stored
             // paths. OnOpenRecent ignores a click on that placeholder.
@@ -431,7 +431,7 @@ namespace tHQ
             }
             else
             {
-                items = ets.Rvz.KvF2(10);
+                items = ets.AppSettings.KvF2(10);
             }
             LKg(items);
         }
@@ -447,7 +447,7 @@ namespace tHQ
             {
                 return;
             }
-            if (this.Client.PCAU().FileName.Equals(nvU.jvX.Nv3v().eCt4().VCYn()))
+            if (this.Client.PCAU().FileName.Equals(AppRuntime.AppHost.Services.eCt4().VCYn()))
             {
                 return;
             }
@@ -455,7 +455,7 @@ namespace tHQ
             try
             {
                 // If the path cannot be normalised, the raw argument is stored instead.
-                path = nvU.jvX.Nv3v().rClu(a);
+                path = AppRuntime.AppHost.Services.rClu(a);
             }
             catch
             {
@@ -476,7 +476,7 @@ namespace tHQ
                 recentFiles.RemoveAt(9);
             }
             recentFiles.Insert(0, path);
-            ets.Rvz.SvFf(recentFiles, 10);
+            ets.AppSettings.SvFf(recentFiles, 10);
             LKg(recentFiles);
         }
 
@@ -499,7 +499,7 @@ namespace tHQ
             }
         }
 
-        private void OnDocumentChanged(object a, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> b)
+        private void OnDocumentChanged(object a, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> b)
         {
             this.UpdateCurrentFile();
             // A reload signal keeps the existing backup list and takes no new backup. Every other
@@ -540,12 +540,12 @@ namespace tHQ
 
         private void OnShowInfoDialog(object a, EventArgs b)
         {
-            TdI.Xd1.esm().ACs4(new BZA.WZH());
+            TdI.AppEngine.esm().ACs4(new BZA.ConnectToServerWindow());
         }
 
         private void OnShowAccountDialogAlternate(object a, EventArgs b)
         {
-            HMu.TMq.kMfY(ets.Rvz.Tv2y(), false, true, false);
+            HMu.TMq.kMfY(ets.AppSettings.Tv2y(), false, true, false);
         }
 
         private void OnReservedCommand(object a, EventArgs b)
@@ -576,7 +576,7 @@ namespace tHQ
             }
             // Cancel blocks the action, Yes saves first, and any other answer discards the
             // changes.
-            Quaratia.Platform.AxDialogResult result = nvU.jvX.mvkj(hVv.VV2.DT1g(message), null);
+            Quaratia.Platform.AxDialogResult result = AppRuntime.AppHost.ShowMessage(hVv.VV2.DT1g(message), null);
             if (result == Quaratia.Platform.AxDialogResult.Cancel)
             {
                 return false;
@@ -602,7 +602,7 @@ namespace tHQ
         {
             get
             {
-                return File.Exists(Path.Combine(nvU.jvX.zv3J().SCYc(), wxDc.FxDB.bJku(22958), Thread.CurrentThread.CurrentCulture.Name + wxDc.FxDB.bJku(22970)));
+                return File.Exists(Path.Combine(AppRuntime.AppHost.Storage.SCYc(), wxDc.FxDB.bJku(22958), Thread.CurrentThread.CurrentCulture.Name + wxDc.FxDB.bJku(22970)));
             }
         }
 
@@ -624,13 +624,13 @@ namespace tHQ
             {
                 return false;
             }
-            if (!nvU.jvX.jvkA(hVv.VV2.IT1i(wxDc.FxDB.bJku(22982), new object[] { path }), hVv.VV2.DT1g(wxDc.FxDB.bJku(23072))))
+            if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.IT1i(wxDc.FxDB.bJku(22982), new object[] { path }), hVv.VV2.DT1g(wxDc.FxDB.bJku(23072))))
             {
                 return false;
             }
             // Non-short-circuit OR. Opening proceeds when bCn9 holds or the current document may
             // be closed.
-            if (nvU.jvX.Information.bCn9() | canClose)
+            if (AppRuntime.AppHost.Options.bCn9() | canClose)
             {
                 ((Ppf.opO)client).OpenDocument(path, false);
                 return true;
@@ -658,28 +658,28 @@ namespace tHQ
             return false;
         }
 
-        public void WGq(EventHandler<h2J.C2k> a)
+        public void WGq(EventHandler<h2J.VariableEventArgs> a)
         {
             newDocumentQueue.Add(a, true);
         }
 
-        public void wG4(EventHandler<h2J.C2k> a)
+        public void wG4(EventHandler<h2J.VariableEventArgs> a)
         {
             newDocumentQueue.Remove(a);
         }
 
-        private void RaiseNewDocumentRequested(h2J.C2k a)
+        private void RaiseNewDocumentRequested(h2J.VariableEventArgs a)
         {
             newDocumentQueue.QTKX(this, a);
         }
 
         private void OnNewDocument(object a, EventArgs b)
         {
-            h2J.C2k args = new h2J.C2k(false);
+            h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
             this.RaiseNewDocumentRequested(args);
             // A handler in the queue can set the flag on args to cancel the default action. In
             // that case nothing is closed or created.
-            if (args.Svgh())
+            if (args.Value)
             {
                 return;
             }
@@ -692,9 +692,9 @@ namespace tHQ
 
         private void OnNewWidgetLibrary(object a, EventArgs b)
         {
-            h2J.C2k args = new h2J.C2k(false);
+            h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
             this.RaiseNewDocumentRequested(args);
-            if (args.Svgh())
+            if (args.Value)
             {
                 return;
             }
@@ -705,26 +705,26 @@ namespace tHQ
             Client.QCA8(Quaratia.Platform.ObjectPersistanceContext.DesignDocumentType.WidgetLibrary, false);
         }
 
-        public void VGR(EventHandler<h2J.C2k> a)
+        public void VGR(EventHandler<h2J.VariableEventArgs> a)
         {
             newTeamDocumentQueue.Add(a, true);
         }
 
-        public void rGx(EventHandler<h2J.C2k> a)
+        public void rGx(EventHandler<h2J.VariableEventArgs> a)
         {
             newTeamDocumentQueue.Remove(a);
         }
 
-        private void RaiseNewTeamDocumentRequested(h2J.C2k a)
+        private void RaiseNewTeamDocumentRequested(h2J.VariableEventArgs a)
         {
             newTeamDocumentQueue.QTKX(this, a);
         }
 
         private void OnNewTeamProject(object a, EventArgs b)
         {
-            h2J.C2k args = new h2J.C2k(false);
+            h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
             this.RaiseNewTeamDocumentRequested(args);
-            if (args.Svgh())
+            if (args.Value)
             {
                 return;
             }
@@ -741,9 +741,9 @@ namespace tHQ
 
         private void OnNewTeamLibrary(object a, EventArgs b)
         {
-            h2J.C2k args = new h2J.C2k(false);
+            h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
             this.RaiseNewTeamDocumentRequested(args);
-            if (args.Svgh())
+            if (args.Value)
             {
                 return;
             }
@@ -758,33 +758,33 @@ namespace tHQ
             }
         }
 
-        public void wGi(EventHandler<h2J.C2k> a)
+        public void wGi(EventHandler<h2J.VariableEventArgs> a)
         {
             getTeamProjectQueue.Add(a, true);
         }
 
-        public void qGg(EventHandler<h2J.C2k> a)
+        public void qGg(EventHandler<h2J.VariableEventArgs> a)
         {
             getTeamProjectQueue.Remove(a);
         }
 
-        private void RaiseGetTeamProjectRequested(h2J.C2k a)
+        private void RaiseGetTeamProjectRequested(h2J.VariableEventArgs a)
         {
             getTeamProjectQueue.QTKX(this, a);
         }
 
         private void OnGetTeamProject(object a, EventArgs b)
         {
-            h2J.C2k args = new h2J.C2k(false);
+            h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
             this.RaiseGetTeamProjectRequested(args);
-            if (args.Svgh())
+            if (args.Value)
             {
                 return;
             }
             Client.CommitOuterObject(true);
             // When bCn9 holds, the current document is not checked before the team project
             // replaces it.
-            if (!nvU.jvX.Ev3P().bCn9() && !this.fCQ1())
+            if (!AppRuntime.AppHost.SitePageFileLookup.bCn9() && !this.fCQ1())
             {
                 return;
             }
@@ -811,26 +811,26 @@ namespace tHQ
             AKG(Client, wxDc.FxDB.bJku(23094), null, fileType);
         }
 
-        public void sGk(EventHandler<h2J.C2k> a)
+        public void sGk(EventHandler<h2J.VariableEventArgs> a)
         {
             openDocumentQueue.Add(a, true);
         }
 
-        public void IG3(EventHandler<h2J.C2k> a)
+        public void IG3(EventHandler<h2J.VariableEventArgs> a)
         {
             openDocumentQueue.Remove(a);
         }
 
-        private void RaiseOpenDocumentRequested(h2J.C2k a)
+        private void RaiseOpenDocumentRequested(h2J.VariableEventArgs a)
         {
             openDocumentQueue.QTKX(this, a);
         }
 
         private void OnOpenDocument(object a, EventArgs b)
         {
-            h2J.C2k args = new h2J.C2k(false);
+            h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
             this.RaiseOpenDocumentRequested(args);
-            if (args.Svgh())
+            if (args.Value)
             {
                 return;
             }
@@ -852,7 +852,7 @@ namespace tHQ
         private bool CanCloseDocument()
         {
             Client.CommitOuterObject(true);
-            if (nvU.jvX.Information.bCn9())
+            if (AppRuntime.AppHost.Options.bCn9())
             {
                 return true;
             }
@@ -870,7 +870,7 @@ namespace tHQ
             {
                 dialog.xWXF(new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(23112)), IVT.HVG.GTat, hVv.VV2.DT1g(wxDc.FxDB.bJku(9026)), IVT.HVG.PTaM, hVv.VV2.DT1g(wxDc.FxDB.bJku(23152)), IVT.HVG.tTay, hVv.VV2.DT1g(wxDc.FxDB.bJku(23240)), IVT.HVG.NTav });
             }
-            if (nvU.jvX.Nv3v().VCtd(dialog) != Quaratia.Platform.AxDialogResult.OK)
+            if (AppRuntime.AppHost.Services.VCtd(dialog) != Quaratia.Platform.AxDialogResult.OK)
             {
                 return;
             }
@@ -898,7 +898,7 @@ namespace tHQ
             // gap of zero.
             if (currentVersion.KTvH(documentVersion) >= 3)
             {
-                nvU.jvX.Fv3h(hVv.VV2.IT1i(wxDc.FxDB.bJku(23340), new object[] { iNq.lN7.TTb0().Major }), hVv.VV2.DT1g(wxDc.FxDB.bJku(23540)));
+                AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(23340), new object[] { iNq.lN7.TTb0().Major }), hVv.VV2.DT1g(wxDc.FxDB.bJku(23540)));
                 return this.SaveDocumentAs(false);
             }
             // A document without a file name, or one flagged by X09o, goes straight to Save As
@@ -911,21 +911,21 @@ namespace tHQ
             FileInfo file = new FileInfo(Client.PCAU().FileName);
             if (IVT.HVG.lTx7(file.Name))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(23586)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(23586)));
                 return this.SaveDocumentAs(true);
             }
             this.SetStatus(hVv.VV2.DT1g(wxDc.FxDB.bJku(23752)));
-            nvU.jvX.Nv3v().VCtP(bxT8.rxTa.lWCU());
+            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.lWCU());
             // A missing file and the kv1y case both fall back to Save As. Their result is ignored,
             // and this method still returns true.
             if (!file.Exists)
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(23774)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(23774)));
                 this.SaveDocumentAs(true);
             }
             else if (Lv5.Lvg.kv1y(file))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(23890)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(23890)));
                 this.SaveDocumentAs(true);
             }
             else
@@ -933,7 +933,7 @@ namespace tHQ
                 Client.PCAU().Save();
             }
             this.SetStatus(hVv.VV2.DT1g(wxDc.FxDB.bJku(24016)));
-            nvU.jvX.Nv3v().VCtP(bxT8.rxTa.Default);
+            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.Default);
             return true;
         }
 
@@ -986,7 +986,7 @@ namespace tHQ
                 dialog.xWXF(new string[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(9026)), wxDc.FxDB.bJku(24130) });
                 dialog.rWAy(wxDc.FxDB.bJku(24142));
             }
-            if (nvU.jvX.Nv3v().VCtd(dialog) == Quaratia.Platform.AxDialogResult.OK)
+            if (AppRuntime.AppHost.Services.VCtd(dialog) == Quaratia.Platform.AxDialogResult.OK)
             {
                 pdN.Yd3.Kse(Client.rCA5().sm03(), IVT.HVG.Folder(dialog.FileName));
                 Client.CommitOuterObject(true);
@@ -1004,7 +1004,7 @@ namespace tHQ
                 else
                 {
                     this.SetStatus("");
-                    nvU.jvX.Sv3w(error, null);
+                    AppRuntime.AppHost.ShowWarningMessage(error, null);
                 }
                 // The timers restart whatever the save result. The method returns true whenever
                 // the dialog was accepted, even if the save failed.
@@ -1041,7 +1041,7 @@ namespace tHQ
             }
             if (dialog.FileName.Equals(Client.PCAU().FileName))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(24150)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(24150)));
                 return;
             }
             // This is an early check on the file's version. If reading it throws, the check is
@@ -1072,7 +1072,7 @@ namespace tHQ
                 // follows still decides.
                 if (!string.IsNullOrEmpty(error))
                 {
-                    nvU.jvX.Sv3w(error, null);
+                    AppRuntime.AppHost.ShowWarningMessage(error, null);
                 }
                 version = source.Q09Q();
                 if (!CheckVersionCompatible(version))
@@ -1087,7 +1087,7 @@ namespace tHQ
             }
             catch
             {
-                nvU.jvX.Sv3w(hVv.VV2.DT1g(wxDc.FxDB.bJku(24262)), hVv.VV2.DT1g(wxDc.FxDB.bJku(24622)));
+                AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(24262)), hVv.VV2.DT1g(wxDc.FxDB.bJku(24622)));
                 return;
             }
             bC0.jCt import = new bC0.jCt();
@@ -1105,14 +1105,14 @@ namespace tHQ
             int difference = version.Major - iNq.lN7.TTb0().Major;
             if (difference < 0)
             {
-                nvU.jvX.Sv3w(hVv.VV2.IT1i(wxDc.FxDB.bJku(24650), new object[] { version.iTvd(3), iNq.lN7.TTb0().iTvd(3) }), hVv.VV2.DT1g(wxDc.FxDB.bJku(24910)));
+                AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(24650), new object[] { version.iTvd(3), iNq.lN7.TTb0().iTvd(3) }), hVv.VV2.DT1g(wxDc.FxDB.bJku(24910)));
                 return false;
             }
             if (difference <= 0)
             {
                 return true;
             }
-            nvU.jvX.Sv3w(hVv.VV2.IT1i(wxDc.FxDB.bJku(24938), new object[] { version.iTvd(3), iNq.lN7.TTb0().iTvd(3) }), hVv.VV2.DT1g(wxDc.FxDB.bJku(24622)));
+            AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.IT1i(wxDc.FxDB.bJku(24938), new object[] { version.iTvd(3), iNq.lN7.TTb0().iTvd(3) }), hVv.VV2.DT1g(wxDc.FxDB.bJku(24622)));
             return false;
         }
 
@@ -1122,38 +1122,38 @@ namespace tHQ
 
         private void OnShowPreferencesPage(object a, EventArgs b)
         {
-            TdI.Xd1.esm().dCsD(mLS.RLM.QhVA);
+            TdI.AppEngine.esm().dCsD(mLS.RLM.QhVA);
         }
 
         private void OnOpenPickedFile(object a, EventArgs b)
         {
-            string path = rRe.vRK.JMiR("");
+            string path = rRe.RestoreBackupsForm.ShowRestoreDialog("");
             if (PUi.uUy.cTsN(path) && this.CanCloseDocument())
             {
                 this.OpenDocument(path);
             }
         }
 
-        public void mGK(EventHandler<h2J.C2k> a)
+        public void mGK(EventHandler<h2J.VariableEventArgs> a)
         {
             openRecentQueue.Add(a, true);
         }
 
-        public void VGQ(EventHandler<h2J.C2k> a)
+        public void VGQ(EventHandler<h2J.VariableEventArgs> a)
         {
             openRecentQueue.Remove(a);
         }
 
-        private void RaiseOpenRecentRequested(h2J.C2k a)
+        private void RaiseOpenRecentRequested(h2J.VariableEventArgs a)
         {
             openRecentQueue.QTKX(this, a);
         }
 
         private void OnOpenRecent(object a, EventArgs b)
         {
-            h2J.C2k args = new h2J.C2k(false);
+            h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
             this.RaiseOpenRecentRequested(args);
-            if (args.Svgh())
+            if (args.Value)
             {
                 return;
             }
@@ -1170,26 +1170,26 @@ namespace tHQ
             this.OpenDocument(item.Value.ToString());
         }
 
-        public void iGE(EventHandler<h2J.C2k> a)
+        public void iGE(EventHandler<h2J.VariableEventArgs> a)
         {
             exitQueue.Add(a, true);
         }
 
-        public void XGI(EventHandler<h2J.C2k> a)
+        public void XGI(EventHandler<h2J.VariableEventArgs> a)
         {
             exitQueue.Remove(a);
         }
 
-        private void RaiseExitRequested(h2J.C2k a)
+        private void RaiseExitRequested(h2J.VariableEventArgs a)
         {
             exitQueue.QTKX(this, a);
         }
 
         private void OnExit(object a, EventArgs b)
         {
-            h2J.C2k args = new h2J.C2k(false);
+            h2J.VariableEventArgs args = new h2J.VariableEventArgs(false);
             this.RaiseExitRequested(args);
-            if (args.Svgh())
+            if (args.Value)
             {
                 return;
             }
@@ -1199,7 +1199,7 @@ namespace tHQ
 
         private void OnShowPreferences(object a, EventArgs b)
         {
-            TdI.Xd1.esm().dCsD("");
+            TdI.AppEngine.esm().dCsD("");
         }
 
         private void OnUndo(object a, EventArgs b)
@@ -1239,12 +1239,12 @@ namespace tHQ
 
         private void OnFind(object a, EventArgs b)
         {
-            TdI.Xd1.esm().YCsM(Client, Quaratia.Platform.FindReplaceMode.Search);
+            TdI.AppEngine.esm().YCsM(Client, Quaratia.Platform.FindReplaceMode.Search);
         }
 
         private void OnReplace(object a, EventArgs b)
         {
-            TdI.Xd1.esm().YCsM(Client, Quaratia.Platform.FindReplaceMode.Replace);
+            TdI.AppEngine.esm().YCsM(Client, Quaratia.Platform.FindReplaceMode.Replace);
         }
 
         private void OnSpellCheck(object a, EventArgs b)
@@ -1257,7 +1257,7 @@ namespace tHQ
             }
             if (!SpellCheckDictionaryExists)
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(25100)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(25100)));
                 return;
             }
             Client.ECA2();
@@ -1286,7 +1286,7 @@ namespace tHQ
         {
             if (Wgh.zgc.prs(this.Client.rCA5().Sitemap.Tree.Children))
             {
-                nvU.jvX.dv3t(yV0.hVt.VTKv);
+                AppRuntime.AppHost.ShowInformationMessage(yV0.hVt.VTKv);
                 return;
             }
             await this.Client.FCA7();
@@ -1317,7 +1317,7 @@ namespace tHQ
 
         private void OnGenerateOutput(object a, EventArgs b)
         {
-            Icq.Vc7 settings;
+            Icq.SpecSettings settings;
             Client.CommitOuterObject(true);
             if (DHZ.nH4.rl3(Client, Client.rCA5().fTzu(), out settings, false, null))
             {
@@ -1328,12 +1328,12 @@ namespace tHQ
 
         private void OnShowAccountDialog(object a, EventArgs b)
         {
-            HMu.TMq.kMfY(ets.Rvz.Tv2y(), false, false, false);
+            HMu.TMq.kMfY(ets.AppSettings.Tv2y(), false, false, false);
         }
 
         private void OnAccountAction(object a, EventArgs b)
         {
-            ets.Rvz.Tv2y().HvKK();
+            ets.AppSettings.Tv2y().HvKK();
         }
 
         public static void hQO(object sender, object e)
@@ -1412,36 +1412,36 @@ namespace tHQ
                 author = team.JvWY().H0VK();
             }
             settings.T0Yt(author);
-            nvU.jvX.Nv3v().VCtP(bxT8.rxTa.lWCU());
+            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.lWCU());
             HNo.hNY.fT89(settings, Client.PCAU(), package, true, null, null);
             package.g0x2();
             package.Dispose();
-            nvU.jvX.Nv3v().VCtP(bxT8.rxTa.Default);
+            AppRuntime.AppHost.Services.VCtP(bxT8.rxTa.Default);
         }
 
         private void OnOpenEditionLink(object a, EventArgs b)
         {
-            nvU.jvX.Nv3v().dClV(nvU.jvX.Nv3v().xClA(wxDc.FxDB.bJku(25228) + G2e.a2K.wviu(Quaratia.Platform.Configuration.Configurations.Active.Edition)));
+            AppRuntime.AppHost.Services.dClV(AppRuntime.AppHost.Services.xClA(wxDc.FxDB.bJku(25228) + G2e.a2K.wviu(Quaratia.Platform.Configuration.Configurations.Active.Edition)));
         }
 
         private void OnOpenHelpLink(object a, EventArgs b)
         {
-            nvU.jvX.Nv3v().dClV(nvU.jvX.Nv3v().lClR());
+            AppRuntime.AppHost.Services.dClV(AppRuntime.AppHost.Services.lClR());
         }
 
         private void OnOpenSearchLink(object a, EventArgs b)
         {
-            nvU.jvX.Nv3v().dClV(nvU.jvX.Nv3v().mClQ());
+            AppRuntime.AppHost.Services.dClV(AppRuntime.AppHost.Services.mClQ());
         }
 
         private void OnOpenForumLink(object a, EventArgs b)
         {
-            nvU.jvX.Nv3v().dClV(nvU.jvX.Nv3v().rClM());
+            AppRuntime.AppHost.Services.dClV(AppRuntime.AppHost.Services.rClM());
         }
 
         private void OnOpenFeedbackLink(object a, EventArgs b)
         {
-            nvU.jvX.Nv3v().dClV(nvU.jvX.Nv3v().fCl2());
+            AppRuntime.AppHost.Services.dClV(AppRuntime.AppHost.Services.fCl2());
         }
 
         private void OnShowStartWindow(object a, EventArgs b)
@@ -1467,17 +1467,17 @@ namespace tHQ
 
         private void OnShowClientTools(object a, EventArgs b)
         {
-            TdI.Xd1.esm().tCsR(Client);
+            TdI.AppEngine.esm().tCsR(Client);
         }
 
         private void OnOpenProductLink(object a, EventArgs b)
         {
-            nvU.jvX.Nv3v().dClV(yV0.hVt.IT1e);
+            AppRuntime.AppHost.Services.dClV(yV0.hVt.IT1e);
         }
 
         private void OnShowClientSettings(object a, EventArgs b)
         {
-            TdI.Xd1.esm().cCsA(Client);
+            TdI.AppEngine.esm().cCsA(Client);
         }
 
         private void OnCheckForUpdate(object a, EventArgs b)
@@ -1489,11 +1489,11 @@ namespace tHQ
         {
             Client.CommitOuterObject(true);
             Client.PCAU().g0dO();
-            if (nvU.jvX.Ev3P().bCn9())
+            if (AppRuntime.AppHost.SitePageFileLookup.bCn9())
             {
                 if (Client.PCAU().Team.FvBh())
                 {
-                    nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(25250)));
+                    AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(25250)));
                     return;
                 }
             }
@@ -1511,7 +1511,7 @@ namespace tHQ
         private void OnGetTeamProjectDirect(object a, EventArgs b)
         {
             Client.CommitOuterObject(true);
-            if (!nvU.jvX.Ev3P().bCn9() && !this.fCQ1())
+            if (!AppRuntime.AppHost.SitePageFileLookup.bCn9() && !this.fCQ1())
             {
                 return;
             }
@@ -1574,25 +1574,25 @@ namespace tHQ
 
         private void OnOpenTeamProjectPage(object a, EventArgs b)
         {
-            nvU.jvX.Nv3v().dClV(Client.PCAU().Team.cvWj().PsSN());
+            AppRuntime.AppHost.Services.dClV(Client.PCAU().Team.cvWj().PsSN());
         }
 
         private void OnOpenTeamInvitePage(object a, EventArgs b)
         {
-            nvU.jvX.Nv3v().dClV(Client.PCAU().Team.cvWj().fsSY());
+            AppRuntime.AppHost.Services.dClV(Client.PCAU().Team.cvWj().fsSY());
         }
 
         private void OnRepointTeamProject(object a, EventArgs b)
         {
             if (new I6c.w6B(Client.PCAU().Team.cvWj()).Khp2() == Quaratia.Platform.AxDialogResult.OK)
             {
-                nvU.jvX.Fv3h(hVv.VV2.DT1g(wxDc.FxDB.bJku(25408)), hVv.VV2.DT1g(wxDc.FxDB.bJku(25528)));
+                AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(25408)), hVv.VV2.DT1g(wxDc.FxDB.bJku(25528)));
             }
         }
 
         private void OnOpenTeamManagerPage(object a, EventArgs b)
         {
-            nvU.jvX.Nv3v().dClV(Client.PCAU().Team.cvWj().HsSn());
+            AppRuntime.AppHost.Services.dClV(Client.PCAU().Team.cvWj().HsSn());
         }
 
         private void OnReservedTeamCommand(object a, EventArgs b)
@@ -1608,7 +1608,7 @@ namespace tHQ
             SxTg.ExTU recentMenu = new SxTg.ExTU(hVv.VV2.DT1g(wxDc.FxDB.bJku(25626)), 0);
             recentMenu.aWoN(new mxTP.VxTl[] { new mxTP.VxTl(Client.DCA6().FileRecent, hVv.VV2.DT1g(wxDc.FxDB.bJku(25654)), null), mxTP.VxTl.PW8R, new mxTP.VxTl(Client.DCA6().FileClearRecent, hVv.VV2.DT1g(wxDc.FxDB.bJku(25670)), null) });
             string exitText;
-            if (!nvU.jvX.Ev3P().bCn9())
+            if (!AppRuntime.AppHost.SitePageFileLookup.bCn9())
             {
                 exitText = hVv.VV2.DT1g(wxDc.FxDB.bJku(26224));
             }
@@ -1647,7 +1647,7 @@ namespace tHQ
                 new mxTP.VxTl(Client.DCA6().FileExit, exitText, null)
             });
             fileMenu = menu;
-            if (G2e.a2K.OvxN(nvU.jvX.Information.wCns()))
+            if (G2e.a2K.OvxN(AppRuntime.AppHost.Options.wCns()))
             {
                 fileMenu.OWoi(wxDc.FxDB.bJku(26254)).Visible = false;
             }
@@ -1764,7 +1764,7 @@ namespace tHQ
             menu.IWoT(menuIndex);
             JCQv().AW7G(menu);
 
-            if (nvU.jvX.Ev3P().gCnI())
+            if (AppRuntime.AppHost.SitePageFileLookup.gCnI())
             {
                 // In the gCnI mode these two commands are both disabled and hidden.
                 JCQv().YW7K(wxDc.FxDB.bJku(28150)).eWdI(false);
@@ -1773,7 +1773,7 @@ namespace tHQ
                 JCQv().RW7i(wxDc.FxDB.bJku(28162)).Visible = false;
             }
             this.UpdateTeamMenuVisibility();
-            uxCs.jxTz.SignOutValdeRo.eWdI(ets.Rvz.Tv2y().HvQv());
+            uxCs.jxTz.SignOutValdeRo.eWdI(ets.AppSettings.Tv2y().HvQv());
         }
 
         private void UpdateTeamMenuVisibility()
@@ -1797,22 +1797,22 @@ namespace tHQ
         {
             // The setting is read in minutes and the timer takes milliseconds. For example, 5
             // minutes becomes 5 × 60000 = 300000.
-            autoSaveTimer = nvU.jvX.nvkn(ets.Rvz.UvFj() * 60000, true, new EventHandler(this.OnAutoSave), wxDc.FxDB.bJku(28180), false);
+            autoSaveTimer = AppRuntime.AppHost.TimeoutInvoke(ets.AppSettings.UvFj() * 60000, true, new EventHandler(this.OnAutoSave), wxDc.FxDB.bJku(28180), false);
             // 300000 ms is a fixed five-minute heartbeat, independent of the autosave setting.
-            heartbeatTimer = nvU.jvX.nvkn(300000d, true, new EventHandler(this.OnHeartbeat), wxDc.FxDB.bJku(28200), false);
+            heartbeatTimer = AppRuntime.AppHost.TimeoutInvoke(300000d, true, new EventHandler(this.OnHeartbeat), wxDc.FxDB.bJku(28200), false);
             this.StartTimers();
         }
 
         private void OnHeartbeat(object a, EventArgs b)
         {
-            Hvl.kvr account = ets.Rvz.Tv2m();
-            TtF.DtJ info = DvI.Yv1.Xv14(ets.Rvz.Tv2m().UserId);
+            Hvl.kvr account = ets.AppSettings.Tv2m();
+            TtF.CommunityLoginForQuaratia info = DvI.Yv1.Xv14(ets.AppSettings.Tv2m().UserId);
             DateTime? lastAccess = null;
             if (info != null)
             {
                 lastAccess = info.rvUE();
             }
-            TtF.DtJ.gvUa(account, false, lastAccess, default(Guid), null);
+            TtF.CommunityLoginForQuaratia.GetLoginDetails(account, false, lastAccess, default(Guid), null);
         }
 
         /// <summary>
@@ -1823,7 +1823,7 @@ namespace tHQ
         public void SCQy()
         {
             this.StopTimers();
-            autoSaveTimer.hCG7(ets.Rvz.UvFj() * 60000);
+            autoSaveTimer.hCG7(ets.AppSettings.UvFj() * 60000);
             this.StartTimers();
         }
 
@@ -1837,7 +1837,7 @@ namespace tHQ
         {
             // Autosave runs only when it is enabled and a document object exists. The heartbeat
             // always restarts.
-            if (ets.Rvz.mvFp() && Client.rCA5() != null)
+            if (ets.AppSettings.mvFp() && Client.rCA5() != null)
             {
                 autoSaveTimer.Start();
             }
@@ -1891,7 +1891,7 @@ namespace tHQ
             // DateTime.Now.Ticks goes between the base name and the extension, so repeated backups
             // of the same file get distinct names.
             string fileName = string.Format(wxDc.FxDB.bJku(14038), baseName, DateTime.Now.Ticks, backupExtension);
-            return Path.Combine(nvU.jvX.Nv3v().eCt4().yCY5(), fileName);
+            return Path.Combine(AppRuntime.AppHost.Services.eCt4().yCY5(), fileName);
         }
 
         private void BackupDocument()
@@ -1975,7 +1975,7 @@ namespace tHQ
             return ReferenceEquals(a.SWoF(), Client.DCA6().FileSaveAs);
         }
 
-        private class BackupWorker : H85.P8g
+        private class BackupWorker : H85.BackgroundOperation
         {
             private readonly FileInfo file;
             private readonly iHA owner;

@@ -8,7 +8,7 @@ namespace tLf
 	using yLB;
 	using E92;
 
-	public class CompoundModelEdit : RL0
+	public class CompoundModelEdit : CompositeEdit
 	{
 		public ELX FirstEdit => (ELX)this.First();
 

@@ -4,7 +4,7 @@ using lMo;
 
 namespace tMk
 {
-	public abstract partial class YMN: nSl, Vp0.Gpt
+	public abstract partial class YMN: ModeHotZone, Vp0.Gpt
 	{
 		YJv.oJ2 diagramObject;
 		public YJv.oJ2 SyvF() => diagramObject;
@@ -32,9 +32,9 @@ namespace tMk
 			}
 		}
 
-		protected static readonly cxuS.UxuM Xyvr;
-		protected static readonly cxuS.UxuM Lyvp;
-		protected static readonly Vxq4.vxqL VyvX;
+		protected static readonly global::Quaratia.SizeD Xyvr;
+		protected static readonly global::Quaratia.SizeD Lyvp;
+		protected static readonly global::Geometry.Vector2D VyvX;
 		protected abstract void pCUc();
 
 		internal readonly IMY myvj;
@@ -45,7 +45,7 @@ namespace tMk
 			myvV(obj);
 		}
 
-		void OnObjectModified(object sender, S2p.i2D<object> e)=>Update();
+		void OnObjectModified(object sender, S2p.ValueEventArgs<object> e)=>Update();
 		/// <summary>
 		/// When iyiY holds the refresh is handed to Editor.QMnT instead of running immediately.
 		/// </summary>
@@ -124,11 +124,11 @@ namespace tMk
 			}
 		}
 
-		protected Vxq4.vxqL pyve() => DyiS().CyiQ();
+		protected global::Geometry.Vector2D pyve() => DyiS().CyiQ();
 		protected gxqi.Qxqy VyvN()=>SyvF().Rect+pyve();
-		protected Vxq4.vxqL qyvn()=>SyvF().Location+pyve();
-		protected nxqb.SxqR kyvY()=>SyvF().SizingRect.Translate(pyve());
-		protected gxqi.Qxqy JyvH(Vxq4.vxqL point, double size) => (point+pyve()).gWhS(size, Position.Center);
+		protected global::Geometry.Vector2D qyvn()=>SyvF().Location+pyve();
+		protected nxqb.IPointQuad kyvY()=>SyvF().SizingRect.Translate(pyve());
+		protected gxqi.Qxqy JyvH(global::Geometry.Vector2D point, double size) => (point+pyve()).SquareAt(size, Position.Center);
 
 		public virtual bool gCU1() => false;
 

@@ -14,9 +14,9 @@ namespace tN05
 
 		private void InitializeControls()
 		{
-			var panel = new WUWq.fUWM();
-			panel.iUWR(new[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-			panel.bUWD(new[] { iU02.OU0J.VUWy });
+			var panel = new WUWq.GridDefinition();
+			panel.iUWR(new[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+			panel.bUWD(new[] { iU02.GridSize.VUWy });
 			panel.pUWp(5d);
 			var label = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true){Text = item.Label};
 			textBox = new KUQl.PUQK{Width=160d};
@@ -42,7 +42,7 @@ namespace tN05
 			uNUS(true);
 			InitializeControls();
 			// Fixed popup size in layout units: 270 wide, 52 high.
-			item.rNOe(new lMNp.XMN2(270d, 52d));
+			item.rNOe(new global::Geometry.Size2D(270d, 52d));
 			item.fNAh(new System.EventHandler(FocusTextBox));
 		}
 

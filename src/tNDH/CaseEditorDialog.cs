@@ -11,7 +11,7 @@ namespace tNDH
 		private KUQl.PUQK descriptionBox;
 		private oOIL.zOIq conditionButton;
 		private oOIL.zOIq clearConditionButton;
-		private WUWq.fUWM actionPickerGrid;
+		private WUWq.GridDefinition actionPickerGrid;
 		private nUd5.yUdP addActionLabel;
 		private YUp2.JUpJ actionListScroller;
 		private Rgsq.MgsM actionList;
@@ -37,21 +37,21 @@ namespace tNDH
 		/// </summary>
 		private void BuildLayout()
 		{
-			WUWq.fUWM grid = new WUWq.fUWM();
-			grid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-			grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+			WUWq.GridDefinition grid = new WUWq.GridDefinition();
+			grid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 			grid.pUWp(5d);
-			WUWq.fUWM rootGrid = grid;
+			WUWq.GridDefinition rootGrid = grid;
 
 			hOM0.wOMe header = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
 			header.Vertical = false;
-			header.KO99(new BAW8.OAW4(10d, 10d, 10d, 5d));
+			header.KO99(new BAW8.BoundingBox(10d, 10d, 10d, 5d));
 			header.IOM4(5d);
 			this.headerPanel = header;
 
 			nUd5.yUdP description = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			description.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(183784));
-			description.KO99(new BAW8.OAW4(0d, 3d, 0d, 0d));
+			description.KO99(new BAW8.BoundingBox(0d, 3d, 0d, 0d));
 			description.UO9S(true);
 			this.descriptionLabel = description;
 
@@ -62,36 +62,36 @@ namespace tNDH
 
 			oOIL.zOIq condition = new oOIL.zOIq();
 			condition.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(92286));
-			condition.KO99(new BAW8.OAW4(10d, 0d, 0d, 0d));
+			condition.KO99(new BAW8.BoundingBox(10d, 0d, 0d, 0d));
 			condition.UO9S(true);
 			this.conditionButton = condition;
 			this.conditionButton.GOLJ(new EventHandler<b14t.c14w>(this.OnConditionButtonClick));
 
 			oOIL.zOIq clearCondition = new oOIL.zOIq();
 			clearCondition.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(183806));
-			clearCondition.KO99(new BAW8.OAW4(5d, 0d, 0d, 0d));
+			clearCondition.KO99(new BAW8.BoundingBox(5d, 0d, 0d, 0d));
 			clearCondition.UO9S(true);
 			this.clearConditionButton = clearCondition;
 			this.clearConditionButton.GOLJ(new EventHandler<b14t.c14w>(this.OnClearConditionClick));
 
-			grid = new WUWq.fUWM();
-			grid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.GU0p(4d, double.MinValue, double.MaxValue), iU02.OU0J.GU0p(5d, double.MinValue, double.MaxValue) });
-			grid.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI });
-			grid.KO99(new BAW8.OAW4(10d, 0d, 10d, 5d));
+			grid = new WUWq.GridDefinition();
+			grid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.Proportional(4d, double.MinValue, double.MaxValue), iU02.GridSize.Proportional(5d, double.MinValue, double.MaxValue) });
+			grid.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			grid.KO99(new BAW8.BoundingBox(10d, 0d, 10d, 5d));
 			grid.pUWp(10d);
-			WUWq.fUWM bodyGrid = grid;
+			WUWq.GridDefinition bodyGrid = grid;
 
-			grid = new WUWq.fUWM();
+			grid = new WUWq.GridDefinition();
 			// The action picker column is given 220 as its size argument, with double.MinValue as
 			// the second bound.
-			grid.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(220d, double.MinValue) });
-			grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+			grid.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(220d, double.MinValue) });
+			grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 			grid.pUWp(5d);
 			this.actionPickerGrid = grid;
 
 			nUd5.yUdP addAction = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			addAction.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(183840));
-			addAction.KO99(new BAW8.OAW4(0d, 3d, 0d, 3d));
+			addAction.KO99(new BAW8.BoundingBox(0d, 3d, 0d, 3d));
 			this.addActionLabel = addAction;
 
 			YUp2.JUpJ listScroller = new YUp2.JUpJ();
@@ -104,20 +104,20 @@ namespace tNDH
 			this.actionList = list;
 			this.actionList.UgsB(new EventHandler<Rgsq.MgsM.yVOj>(this.OnActionChosen));
 
-			grid = new WUWq.fUWM();
-			grid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-			grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+			grid = new WUWq.GridDefinition();
+			grid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 			grid.pUWp(5d);
-			grid.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
-			WUWq.fUWM organizeGrid = grid;
+			grid.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
+			WUWq.GridDefinition organizeGrid = grid;
 
 			nUd5.yUdP organize = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			organize.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(183884));
-			organize.KO99(new BAW8.OAW4(0d, 3d, 0d, 3d));
+			organize.KO99(new BAW8.BoundingBox(0d, 3d, 0d, 3d));
 			this.organizeLabel = organize;
 
 			YUp2.JUpJ treeScroller = new YUp2.JUpJ();
-			treeScroller.KO99(new BAW8.OAW4(0d));
+			treeScroller.KO99(new BAW8.BoundingBox(0d));
 			treeScroller.NUzB(false);
 			// Only the tree scroller also gets eUzG(true); the list scroller sets NUzB(false)
 			// alone.
@@ -133,26 +133,26 @@ namespace tNDH
 			this.caseTree.MgHb(new EventHandler(this.OnTreeEditCondition));
 			this.caseTree.crSQ(new EventHandler<V15o.N15m<R1w1.D1wy>>(this.OnNodeEdited));
 
-			grid = new WUWq.fUWM();
-			grid.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-			grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+			grid = new WUWq.GridDefinition();
+			grid.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+			grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 			grid.pUWp(5d);
-			grid.KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
-			WUWq.fUWM configureGrid = grid;
+			grid.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
+			WUWq.GridDefinition configureGrid = grid;
 
 			nUd5.yUdP configure = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			configure.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(183920));
-			configure.KO99(new BAW8.OAW4(0d, 3d, 0d, 3d));
+			configure.KO99(new BAW8.BoundingBox(0d, 3d, 0d, 3d));
 			this.configureLabel = configure;
 
-			vUEa.oUEl host = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+			vUEa.oUEl host = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
 			host.eOsH(Quaratia.Platform.BorderStyle.FixedSingle);
 			host.DLlo(lLQ0.ELQe.ULf1(30244));
 			this.editorHost = host;
 
-			vUEa.oUEl placeholder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+			vUEa.oUEl placeholder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
 			placeholder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near;
-			placeholder.Padding = new BAW8.OAW4(5d);
+			placeholder.Padding = new BAW8.BoundingBox(5d);
 			this.placeholderPanel = placeholder;
 
 			nUd5.yUdP placeholderText = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -533,7 +533,7 @@ namespace tNDH
 			}
 			else if (typeName == lLQ0.ELQe.ULf1(59078))
 			{
-				editor = new hN5c.XN5N(this.Diagram, this.selectedAction, this.Client);
+				editor = new hN5c.ScrollToWidgetActionEditor(this.Diagram, this.selectedAction, this.Client);
 			}
 			else if (typeName == lLQ0.ELQe.ULf1(60282))
 			{
@@ -559,7 +559,7 @@ namespace tNDH
 				// generic one.
 				if (setFunction.SetFunction == lLQ0.ELQe.ULf1(58794))
 				{
-					editor = new FNCF.fNCL(this.Client, this.Diagram, setFunction);
+					editor = new FNCF.SetVariableValueEditor(this.Client, this.Diagram, setFunction);
 				}
 				else
 				{
@@ -634,7 +634,7 @@ namespace tNDH
 			}
 			else if (typeName == lLQ0.ELQe.ULf1(59468))
 			{
-				editor = new PN5T.GN5H(this.Diagram, this.selectedAction, this.Client);
+				editor = new PN5T.SetFocusActionEditor(this.Diagram, this.selectedAction, this.Client);
 			}
 			else if (typeName == lLQ0.ELQe.ULf1(59224))
 			{

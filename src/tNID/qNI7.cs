@@ -40,7 +40,7 @@ namespace tNID
 		/// <summary>
 		/// The main dialog layout
 		/// </summary>
-		private WUWq.fUWM _dialogLayout;
+		private WUWq.GridDefinition _dialogLayout;
 
 		/// <summary>
 		/// The static dialog instance
@@ -202,14 +202,14 @@ namespace tNID
 		/// </summary>
 		private void InitializeComponent()
 		{
-			_dialogLayout = new WUWq.fUWM();
-			_dialogLayout.iUWR(new[] { iU02.OU0J.PUWI });
-			_dialogLayout.bUWD(new[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+			_dialogLayout = new WUWq.GridDefinition();
+			_dialogLayout.iUWR(new[] { iU02.GridSize.PUWI });
+			_dialogLayout.bUWD(new[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
 			_dialogLayout.pUWp(5);
-			_dialogLayout.KO99(new BAW8.OAW4(0, 20, 0, 0));
+			_dialogLayout.KO99(new BAW8.BoundingBox(0, 20, 0, 0));
 
-			var horizonal1 = new WUWq.fUWM();
-			horizonal1.bUWD(new[] { iU02.OU0J.VUWy });
+			var horizonal1 = new WUWq.GridDefinition();
+			horizonal1.bUWD(new[] { iU02.GridSize.VUWy });
 			horizonal1.PUWJ(15);
 
 			_titleLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(""), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
@@ -217,9 +217,9 @@ namespace tNID
 				Font = new qAoa.nAol(B12G.C123.v128().XUBP(), 18),
 			};
 
-			var descRow = new WUWq.fUWM();
-			descRow.iUWR(new[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-			descRow.bUWD(new[] { iU02.OU0J.VUWy });
+			var descRow = new WUWq.GridDefinition();
+			descRow.iUWR(new[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+			descRow.bUWD(new[] { iU02.GridSize.VUWy });
 			descRow.PUWJ(6);
 
 			_descLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
@@ -231,7 +231,7 @@ namespace tNID
 			{
 				Visible = false,
 			};
-			loadingIcon.MUkO(new lMNp.XMN2(17, 17));
+			loadingIcon.MUkO(new global::Geometry.Size2D(17, 17));
 			loadingIcon.aUk9(FcC7.kcCk.acRq(pU1q.HU1M.team_checkedout, "", 0, true));
 			_loadingIcon = loadingIcon;
 
@@ -241,22 +241,22 @@ namespace tNID
 			stack1.WOFX(new XOFN.YOFg[] { _titleLabel, descRow });
 
 			var logo = new XOFN.YOFg();
-			logo.BO9L(new lMNp.XMN2(55, 55));
+			logo.BO9L(new global::Geometry.Size2D(55, 55));
 			logo.OOH6(OnLogoPaint);
 
-			horizonal1.iUWR(new[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+			horizonal1.iUWR(new[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 			horizonal1.WOFX(new XOFN.YOFg[] { logo, stack1 });
 
 			_infoLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
 			{
 				Font = new qAoa.nAol(B12G.C123.v128().XUBP(), 10),
 			};
-			_infoLabel.KO99(new BAW8.OAW4(0, 15, 0, 0));
+			_infoLabel.KO99(new BAW8.BoundingBox(0, 15, 0, 0));
 
 			_progress = new jUoV.gUoc();
-			_progress.BO9L(new lMNp.XMN2(200, gUig.yUir.Current.iU3E()));
-			_progress.Size = new lMNp.XMN2(200, gUig.yUir.Current.iU3E());
-			_progress.KO99(new BAW8.OAW4(0, 5, 0, 0));
+			_progress.BO9L(new global::Geometry.Size2D(200, gUig.yUir.Current.iU3E()));
+			_progress.Size = new global::Geometry.Size2D(200, gUig.yUir.Current.iU3E());
+			_progress.KO99(new BAW8.BoundingBox(0, 5, 0, 0));
 
 			_actionButton = new OOVv.SOVf();
 			_actionButton.UO9S(true);
@@ -267,10 +267,10 @@ namespace tNID
 			};
 			_linkButton.UO9S(true);
 
-			var buttonRow = new WUWq.fUWM();
+			var buttonRow = new WUWq.GridDefinition();
 			buttonRow.pUWp(10);
-			buttonRow.iUWR(new[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-			buttonRow.bUWD(new[] { iU02.OU0J.VUWy });
+			buttonRow.iUWR(new[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+			buttonRow.bUWD(new[] { iU02.GridSize.VUWy });
 			buttonRow.WOFX(new XOFN.YOFg[] { new XOFN.YOFg(), _actionButton, _linkButton });
 
 			_dialogLayout.WOFX(new XOFN.YOFg[] { horizonal1, _infoLabel, _progress, new XOFN.YOFg(), buttonRow });
@@ -295,13 +295,13 @@ namespace tNID
 			SAQD.sAQ7? logo = (object)pU1q.HU1M.rp_logo as SAQD.sAQ7;
 			if (logo == null)
 			{
-				graphics.bFg8(pU1q.HU1M.rp_logo, new QA5e.pA5n(0, 0, 58, 58));
+				graphics.bFg8(pU1q.HU1M.rp_logo, new global::Geometry.Rect(0, 0, 58, 58));
 				return;
 			}
 			// Scales so the image fills the 55 by 55 logo control whatever its own size; a 110 by
 			// 110 image is drawn at half size.
 			graphics.DFg6(55d / logo.Width, 55d / logo.Height);
-			graphics.bFg8((EAkj.xAkT)logo, new xAPw.dAPE(0, 0));
+			graphics.bFg8((EAkj.xAkT)logo, new global::Quaratia.Geometry.Vector2D(0, 0));
 			// Pairs with the scaling set above so later drawing on the same graphics is not
 			// scaled.
 			graphics.hFgC();

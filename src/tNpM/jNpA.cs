@@ -20,7 +20,7 @@ namespace tNpM
         private static readonly MoveBehavior[] allMoveBehaviors = new[] { MoveBehavior.Location, MoveBehavior.Delta, MoveBehavior.WithThis, MoveBehavior.Drag, MoveBehavior.DragX, MoveBehavior.DragY, MoveBehavior.LocationBeforeDrag };
 
         private readonly tOxm.jOxd moveBehaviorDropDown;
-        private readonly WUWq.fUWM moveRow;
+        private readonly WUWq.GridDefinition moveRow;
         private readonly nUd5.yUdP moveLabel;
         private readonly hOM0.wOMe resizeModeSection;
         private readonly tOxm.jOxd resizeModeDropDown;
@@ -30,7 +30,7 @@ namespace tNpM
         private readonly KUQl.PUQK yValueTextBox;
         private readonly EOVT.MOVH yValueEditButton;
         private readonly tOxm.jOxd easingDropDown;
-        private readonly mUmu.QUmS durationEditor;
+        private readonly mUmu.NumericTextBox durationEditor;
         private readonly tOxm.jOxd trajectoryDropDown;
         private readonly hOM0.wOMe boundaryRowsPanel;
         private readonly qsM.MsA project;
@@ -46,8 +46,8 @@ namespace tNpM
 
         public jNpA(qsM.MsA project, mtr.Jtx optionsPanel)
         {
-            WUWq.fUWM xValueRow;
-            WUWq.fUWM yValueRow;
+            WUWq.GridDefinition xValueRow;
+            WUWq.GridDefinition yValueRow;
             hOM0.wOMe animationRow;
             hOM0.wOMe boundarySection;
 
@@ -64,14 +64,14 @@ namespace tNpM
             resizeModeSection = FNaU.aNa1.zNaO(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(186134)), resizeModeDropDown, true);
             Content.vOFS(resizeModeSection, true);
 
-            moveRow = new WUWq.fUWM();
-            moveRow.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.PUWI });
-            moveRow.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            moveRow = new WUWq.GridDefinition();
+            moveRow.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.PUWI });
+            moveRow.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
             moveRow.pUWp(18d);
 
             moveLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             moveLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(186164));
-            moveLabel.KO99(new BAW8.OAW4(0d, 3d, 0d, 0d));
+            moveLabel.KO99(new BAW8.BoundingBox(0d, 3d, 0d, 0d));
 
             moveBehaviorDropDown = new tOxm.jOxd();
             moveBehaviorDropDown.gOgF(false);
@@ -585,7 +585,7 @@ namespace tNpM
         /// rebuilt from the current control values on each read, so the panel holds no cached
         /// expression and always saves what the row shows.
         /// </summary>
-        private class BoundaryRow : WUWq.fUWM
+        private class BoundaryRow : WUWq.GridDefinition
         {
             private readonly qsM.MsA project;
             private readonly mgEx.ogGz widget;
@@ -596,8 +596,8 @@ namespace tNpM
             private static readonly string[] ComparisonNames;
             private static readonly string[] DirectionNames;
             private readonly bool initializing;
-            private readonly pIyO.UIyU removeClickedHandlers;
-            private readonly pIyO.UIyU changedHandlers;
+            private readonly pIyO.SimpleWeakEvent removeClickedHandlers;
+            private readonly pIyO.SimpleWeakEvent changedHandlers;
 
             private cOam.GOad ExpressionOwner
             {
@@ -626,15 +626,15 @@ namespace tNpM
 
             public BoundaryRow(qsM.MsA project, mgEx.ogGz widget, string direction = null, string comparison = null, string value = null, lyIT.IyIH variables = null)
             {
-                removeClickedHandlers = new pIyO.UIyU();
-                changedHandlers = new pIyO.UIyU();
+                removeClickedHandlers = new pIyO.SimpleWeakEvent();
+                changedHandlers = new pIyO.SimpleWeakEvent();
                 this.project = project;
                 this.widget = widget;
                 // Must stay true until every control has been configured, and is cleared as the
                 // last step of the constructor.
                 initializing = true;
                 PUWJ(10d);
-                KO99(new BAW8.OAW4(0d, 4d, 0d, 4d));
+                KO99(new BAW8.BoundingBox(0d, 4d, 0d, 4d));
 
                 directionDropDown = new tOxm.jOxd();
                 directionDropDown.HONE(true);
@@ -648,7 +648,7 @@ namespace tNpM
                 comparisonDropDown = new tOxm.jOxd();
                 comparisonDropDown.HONE(true);
                 comparisonDropDown.gOgF(false);
-                comparisonDropDown.Size = new lMNp.XMN2(130d, 20d);
+                comparisonDropDown.Size = new global::Geometry.Size2D(130d, 20d);
                 comparisonDropDown.fOg0(true);
                 comparisonDropDown.PONF(ComparisonNames);
                 comparisonDropDown.sOrk(comparison ?? DefaultComparison);
@@ -669,22 +669,22 @@ namespace tNpM
 
                 var removeButton = new POVA.mOVO();
                 removeButton.GOLJ(new EventHandler<b14t.c14w>(OnRemoveButtonClicked));
-                var removeButtonSize = new lMNp.XMN2(7d, 7d);
+                var removeButtonSize = new global::Geometry.Size2D(7d, 7d);
                 removeButton.BO9L(removeButtonSize);
                 removeButton.Size = removeButtonSize;
 
-                var removeButtonHost = new vUEa.oUEl(LayoutAlignment.End, LayoutAlignment.Center, default(BAW8.OAW4));
+                var removeButtonHost = new vUEa.oUEl(LayoutAlignment.End, LayoutAlignment.Center, default(BAW8.BoundingBox));
                 removeButtonHost.Content = removeButton;
-                removeButtonHost.KO99(new BAW8.OAW4(0d, 0d, 0d, 3d));
+                removeButtonHost.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 3d));
 
-                bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-                iUWR(new iU02.OU0J[]
+                bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+                iUWR(new iU02.GridSize[]
                 {
-                    iU02.OU0J.dU0z(directionDropDown.Width, double.MinValue),
-                    iU02.OU0J.GU0p(6d, 100d, comparisonDropDown.Width),
-                    iU02.OU0J.GU0p(1d, 10d, double.MaxValue),
-                    iU02.OU0J.VUWy,
-                    iU02.OU0J.dU0z(removeButton.Width, double.MinValue)
+                    iU02.GridSize.Fixed(directionDropDown.Width, double.MinValue),
+                    iU02.GridSize.Proportional(6d, 100d, comparisonDropDown.Width),
+                    iU02.GridSize.Proportional(1d, 10d, double.MaxValue),
+                    iU02.GridSize.VUWy,
+                    iU02.GridSize.Fixed(removeButton.Width, double.MinValue)
                 });
                 WOFX(new XOFN.YOFg[] { directionDropDown, comparisonDropDown, valueTextBox, valueEditor, removeButtonHost });
                 initializing = false;
@@ -812,11 +812,11 @@ namespace tNpM
             /// </summary>
             private void OnEditValueClicked(object sender, b14t.c14w e)
             {
-                var dialog = new TNOc.KNON();
+                var dialog = new TNOc.DialogControl();
                 dialog.Title = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(84148));
                 var diagramContext = (oyUQ.gyUo)ExpressionOwner.PFrl();
                 var editor = new orpe.lrpn(dialog, project, diagramContext.Diagram, variables, valueTextBox.Text, widget.Ggca().ThisObject, widget.DiagramObject);
-                editor.drpJ((dIDy.IIDI)diagramContext.rFrX());
+                editor.drpJ((dIDy.DesignDocument)diagramContext.rFrX());
                 dialog.xLlv(false);
                 if (dialog.GLln() == AxDialogResult.OK)
                 {
@@ -835,7 +835,7 @@ namespace tNpM
 
             private void RaiseRemoveClicked()
             {
-                removeClickedHandlers.vIyi(this, EventArgs.Empty);
+                removeClickedHandlers.Raise(this, EventArgs.Empty);
             }
 
             public event EventHandler Changed
@@ -846,7 +846,7 @@ namespace tNpM
 
             private void RaiseChanged()
             {
-                changedHandlers.vIyi(this, EventArgs.Empty);
+                changedHandlers.Raise(this, EventArgs.Empty);
             }
         }
 

@@ -22,7 +22,7 @@ namespace tQX {
         private bool _isClickable;
         private ButtonState _buttonState;
         private string _name;
-        private readonly cxuS.UxuM _iconSize;
+        private readonly global::Quaratia.SizeD _iconSize;
         private IconModifierType _iconModifier;
         private bool _showsOutline;
         private fQd.wQx _controller;
@@ -225,7 +225,7 @@ namespace tQX {
             return null;
         }
 
-        public cxuS.UxuM GetIconSize() {
+        public global::Quaratia.SizeD GetIconSize() {
             return this._iconSize;
         }
 
@@ -435,7 +435,7 @@ namespace tQX {
         protected ElementBase() {
             VxDz.txDm.oWct5B();
             this._levelMarks = new Jr9.brh<int>();
-            this._iconSize = new cxuS.UxuM(14d, 14d);
+            this._iconSize = new global::Quaratia.SizeD(14d, 14d);
             this.SetName(wxDc.FxDB.bJku(32520));
             this.SetIconModifier(IconModifierType.Unknown);
             this.SetDropTarget(true);
@@ -569,7 +569,7 @@ namespace tQX {
         #region Font
         public virtual pxAF.gxAJ Font {
             get {
-                return nvU.jvX.kv34().BvNx();
+                return AppRuntime.AppHost.Assets.BvNx();
             }
         }
 
@@ -578,7 +578,7 @@ namespace tQX {
         }
 
         public virtual pxAF.gxAJ GetHighlightFont() {
-            return nvU.jvX.kv34().AvNg();
+            return AppRuntime.AppHost.Assets.AvNg();
         }
 
         /// <summary>

@@ -67,15 +67,15 @@ namespace tSp
 			jjKt(sender, e);
 		}
 
-		protected override void WFYV(CL3.fLG node)
+		protected override void WFYV(CL3.EditBase node)
 		{
 			if (!(node is S1d.P13))
 			{
-				var setView = node as yLB.RL0;
+				var setView = node as yLB.CompositeEdit;
 
 				if (setView != null)
 				{
-					FHt.jHD.First<CL3.fLG>(setView.kg8Q());
+					FHt.jHD.First<CL3.EditBase>(setView.kg8Q());
 				}
 			}
 
@@ -140,7 +140,7 @@ namespace tSp
 			// Clear tree
 			Njfz().Clear();
 
-			SjTr(CRj.LRw.agYZ(CjTG.t2tN<FRF.sR1>(true, false, true)));
+			SjTr(CRj.LogicExtensions.agYZ(CjTG.t2tN<FRF.sR1>(true, false, true)));
 			dFdO();
 
 			// ReadOnly is set before events are reattached; with no editor, or one whose vFYk() is

@@ -319,7 +319,7 @@ namespace tSp
             }
             else if (actualTypeName == fraD.xraI.qESJ(16426))
             {
-                foreach (sR1 current2 in CRj.LRw.pgY9(((Quaratia.DocumentModel.Objects.Repeater)obj).BaseDiagram.DiagramObjects, null, IsFrontToBack()))
+                foreach (sR1 current2 in CRj.LogicExtensions.pgY9(((Quaratia.DocumentModel.Objects.Repeater)obj).BaseDiagram.DiagramObjects, null, IsFrontToBack()))
                 {
                     LSn childItem2 = CreateItem(current2, parent);
                     lT7(childItem2);
@@ -545,7 +545,7 @@ namespace tSp
         /// Turns a drop on the tree into a reorder or move of the underlying objects. A null return
         /// means the drop is not performed.
         /// </summary>
-        protected override fLG AFd8(List<OVo> items, OVo target, int position)
+        protected override EditBase AFd8(List<OVo> items, OVo target, int position)
         {
             if (cjfV())
             {

@@ -23,7 +23,7 @@ namespace tSp
             // The closure object ky carries the source and destination diagrams into the
             // predicates used below.
             ky.srcDiagram = this.ujf5(selection);
-            q9n.i9x objects = CRj.LRw.agYZ(FHt.jHD.Select<jVJ.OVo, FRF.sR1>(selection, new kHp.VHP<jVJ.OVo, FRF.sR1>(this.RjfS)));
+            q9n.i9x objects = CRj.LogicExtensions.agYZ(FHt.jHD.Select<jVJ.OVo, FRF.sR1>(selection, new kHp.VHP<jVJ.OVo, FRF.sR1>(this.RjfS)));
             Mret.DreD destDiagram = null;
             // The destination diagram is resolved in order: from a state, then from a page, then
             // from the layer's parent diagram; the first non-null result wins.
@@ -52,7 +52,7 @@ namespace tSp
             }
             // Reference diagram objects are checked first; only the first offending one is
             // reported, so at most one warning appears per drop.
-            ky.badRdo = FHt.jHD.i2e2<ReferenceDiagramObject>(FHt.jHD.S2Eh<ReferenceDiagramObject>(CRj.LRw.wgYo(objects, false, true, false, true, false, false, null)), new rHg.wHn<ReferenceDiagramObject>(ky.dvw));
+            ky.badRdo = FHt.jHD.i2e2<ReferenceDiagramObject>(FHt.jHD.S2Eh<ReferenceDiagramObject>(CRj.LogicExtensions.Flattened(objects, false, true, false, true, false, false, null)), new rHg.wHn<ReferenceDiagramObject>(ky.dvw));
             if (ky.badRdo != null)
             {
                 // A reference that holds an inner repeater gets the same message as the repeater
@@ -71,7 +71,7 @@ namespace tSp
             }
             // Screenshots are checked only when no reference diagram object was flagged, so a drop
             // reports one kind of cycle at most.
-            ky.badScreenshot = FHt.jHD.i2e2<Screenshot>(FHt.jHD.S2Eh<Screenshot>(CRj.LRw.wgYo(objects, false, true, false, true, false, false, null)), new rHg.wHn<Screenshot>(ky.dvy));
+            ky.badScreenshot = FHt.jHD.i2e2<Screenshot>(FHt.jHD.S2Eh<Screenshot>(CRj.LogicExtensions.Flattened(objects, false, true, false, true, false, false, null)), new rHg.wHn<Screenshot>(ky.dvy));
             if (ky.badScreenshot != null)
             {
                 dC8.FCa.lqzn(rfc.RfL.r2yM, rfc.RfL.p2yo(FHt.jHD.Select<Guid, string>(ky.badScreenshot.CircularChainIds, new kHp.VHP<Guid, string>(ky.dvz)), true), DiagramEditor.HYUR(ky.badScreenshot.Location + new irxv.srxh(10.0, 0.0)), true);
@@ -79,7 +79,7 @@ namespace tSp
             }
             // The repeater search passes different flags to the object walk than the reference and
             // screenshot searches do.
-            Repeater repeater = FHt.jHD.i2e2<Repeater>(FHt.jHD.S2Eh<Repeater>(CRj.LRw.wgYo(objects, false, true, true, false, true, false, null)), new rHg.wHn<Repeater>(ky.dwa));
+            Repeater repeater = FHt.jHD.i2e2<Repeater>(FHt.jHD.S2Eh<Repeater>(CRj.LogicExtensions.Flattened(objects, false, true, true, false, true, false, null)), new rHg.wHn<Repeater>(ky.dwa));
             if (repeater != null)
             {
                 // The repeater's bad-reference state is ensured before the warning is shown.
@@ -117,7 +117,7 @@ namespace tSp
             return diagram as XIe.CIr;
         }
 
-        public override void iFd6(CL3.fLG args)
+        public override void iFd6(CL3.EditBase args)
         {
             this.WFYV(args);
         }

@@ -52,7 +52,7 @@ namespace tTy
         {
             K57O area = getFrameOfOneDir(dir, frame);
             #region Draw Border and Shadow
-            a.kFQ9(new VrKB((Erx4)area, hOX.TOf.Uqam().EFUW(), hOX.TOf.Uqam().DFUH(), getDegree(dir)), rrKI.CnMo(area, 0, Quaratia.Platform.BoxModel.BorderBox));
+            a.kFQ9(new LinearGradient((Erx4)area, hOX.TOf.Uqam().EFUW(), hOX.TOf.Uqam().DFUH(), getDegree(dir)), rrKI.CnMo(area, 0, Quaratia.Platform.BoxModel.BorderBox));
             #endregion
         }
         /// <summary>
@@ -223,10 +223,10 @@ namespace tTy
             // The flags mark which cells of the rowCount by columnCount block are selected;
             // unselected cells get the f28x placeholder.
             bool[,] place = pY7m(out int rowOffset, out int columnOffset, out int rowCount, out int columnCount);
-            var pics = new DRf[rowCount][];
+            var pics = new CellData[rowCount][];
             for (int row = 0; row < rowCount; row++)
             {
-                pics[row] = new DRf[columnCount];
+                pics[row] = new CellData[columnCount];
                 for (int column = 0; column < columnCount; column++)
                 {
                     if (!place[row, column])
@@ -235,7 +235,7 @@ namespace tTy
                         continue;
                     }
                     // Block positions are shifted by the offsets to address the real grid cell.
-                    DRf pic = s7LZ().h2C0(row + rowOffset, column + columnOffset);
+                    CellData pic = s7LZ().h2C0(row + rowOffset, column + columnOffset);
                     if (pic.Type == DataType.Image)
                     {
                         pic = OR9.TRR.O2Cp(pic.u20V(), pic.t20a());

@@ -50,7 +50,7 @@ namespace tTy
                 return;
             // Reads stored table data as a jagged array; anything that is not that array, or an
             // empty one, leaves the grid unchanged.
-            JRX.DRf[][] rows = B7o.O78.jq5V().LFRS().gFIG().OquX((fraD.xraI.qESJ(116572))) as JRX.DRf[][];
+            JRX.CellData[][] rows = B7o.O78.jq5V().LFRS().gFIG().OquX((fraD.xraI.qESJ(116572))) as JRX.CellData[][];
             if (rows == null || rows.Length == 0)
                 return;
             int columnOffset = JYO2();
@@ -62,12 +62,12 @@ namespace tTy
                 return;
             for (int row = 0; row < rows.Length; row++)
             {
-                JRX.DRf[] cells = rows[row];
+                JRX.CellData[] cells = rows[row];
                 for (int column = 0; column < cells.Length; column++)
                 {
                     // Each cell is placed at its grid position, shifted by the offsets: with row
                     // offset 2 and column offset 1, rows[0][0] maps to grid cell (2, 1).
-                    System.Nullable<JRX.DRf> value = e7L3(cells[column], row + rowOffset, column + columnOffset);
+                    System.Nullable<JRX.CellData> value = e7L3(cells[column], row + rowOffset, column + columnOffset);
                     // Where e7L3 gives no value, the grid's existing cell at that position is
                     // written back into the array, so the array passed to the region is fully
                     // filled.
@@ -92,7 +92,7 @@ namespace tTy
                 ocs.kcP columnHeader = new ocs.kcP(s7LZ(), firstColumn + n, false);
                 columnHeader.lgzs(new System.EventHandler(this.N7UM));
                 columnHeader.Ngzm(new System.EventHandler(this.e7Uw));
-                elements.Add((CL3.fLG)columnHeader);
+                elements.Add((CL3.EditBase)columnHeader);
             }
             for (int p = 0; p < region.Iq7c; p++)
             {
@@ -101,7 +101,7 @@ namespace tTy
                 xcU.hcJ rowHeader = new xcU.hcJ(s7LZ(), firstRow + p, -1, false);
                 rowHeader.lgzs(new System.EventHandler(this.B7UW));
                 rowHeader.Ngzm(new System.EventHandler(this.f7UP));
-                elements.Add((CL3.fLG)rowHeader);
+                elements.Add((CL3.EditBase)rowHeader);
             }
             foreach (int key in region.sq7Y.Keys)
             {
@@ -110,16 +110,16 @@ namespace tTy
                 if (key < firstColumn && s7LZ().s2Ck(key).v201())
                     elements.WqjH(true);
                 // Header cells sit at row -1, one per key in sq7Y.
-                elements.Add((CL3.fLG)new GcT.ocv(s7LZ(), -1, key, region.sq7Y[key], w7UU(key), c7UQ(key), false));
+                elements.Add((CL3.EditBase)new GcT.ocv(s7LZ(), -1, key, region.sq7Y[key], w7UU(key), c7UQ(key), false));
             }
             for (int v = 0; v < rows.Length; v++)
             {
-                JRX.DRf[] cells = rows[v];
+                JRX.CellData[] cells = rows[v];
                 for (int x = 0; x < cells.Length; x++)
                 {
                     // Data cells are placed from the region's origin (YqjC, Uqjt), not from the
                     // load offsets.
-                    elements.Add((CL3.fLG)new GcT.ocv(s7LZ(), region.YqjC() + v, region.Uqjt() + x, cells[x], w7UU(x), c7UQ(x), false));
+                    elements.Add((CL3.EditBase)new GcT.ocv(s7LZ(), region.YqjC() + v, region.Uqjt() + x, cells[x], w7UU(x), c7UQ(x), false));
                 }
             }
             region.zqjN(elements);
@@ -276,37 +276,37 @@ namespace tTy
         /// </summary>
         private void W7Up()
         {
-            urk9.RrkR menu1 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu1 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu1.ncof(new System.EventHandler(f7Ub));
             C7oe = new irkI(fraD.xraI.qESJ(116586), menu1, null, null, null, null);
-            urk9.RrkR menu2 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu2 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu2.ncof(new System.EventHandler(O7UB));
             x7o1 = new irkI(fraD.xraI.qESJ(116610), menu2, null, null, null, null);
-            urk9.RrkR menu3 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu3 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu3.ncof(new System.EventHandler(D7UN));
             R7ou = new irkI(fraD.xraI.qESJ(116630), menu3, null, null, null, null);
-            urk9.RrkR menu4 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu4 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu4.ncof(new System.EventHandler(f7U0));
             f7ol = new irkI(fraD.xraI.qESJ(116652), menu4, null, null, null, null);
-            urk9.RrkR menu5 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu5 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu5.ncof(new System.EventHandler(k7UC));
             T7oR = new irkI(fraD.xraI.qESJ(116674), menu5, null, null, null, null);
-            urk9.RrkR menu6 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu6 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu6.ncof(new System.EventHandler(J7U8));
             M7oi = new irkI(fraD.xraI.qESJ(116688), menu6, null, null, null, null);
-            urk9.RrkR menu7 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu7 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu7.ncof(new System.EventHandler(c7Ut));
             l7o3 = new irkI(fraD.xraI.qESJ(116706), menu7, null, null, null, null);
-            urk9.RrkR menu8 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu8 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu8.ncof(new System.EventHandler(s7Uz));
             L7oF = new irkI(fraD.xraI.qESJ(116734), menu8, null, null, null, null);
-            urk9.RrkR menu9 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu9 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu9.ncof(new System.EventHandler(b7Qr));
             O7oS = new irkI(fraD.xraI.qESJ(116762), menu9, null, null, null, null);
-            urk9.RrkR menu10 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu10 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu10.ncof(new System.EventHandler(T7Qj));
             L7o5 = new irkI(fraD.xraI.qESJ(116786), menu10, null, null, null, null);
-            urk9.RrkR menu11 = new urk9.RrkR(null, null, System.Array.Empty<Hrkw.crkW>());
+            urk9.EditCommand menu11 = new urk9.EditCommand(null, null, System.Array.Empty<Hrkw.crkW>());
             menu11.ncof(new System.EventHandler(R7Q7));
             o7oy = new irkI(fraD.xraI.qESJ(116812), menu11, null, null, null, null);
         }

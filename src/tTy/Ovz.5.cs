@@ -14,8 +14,8 @@ namespace tTy
 		{
 			Qw3.kwG button = (Qw3.kwG)a;
 			Kdn.rdV<int, int> position = GetCellPosition(button);
-			oRG.eRq column = s7LZ().S2CB(position.First, position.D2ld());
-			KEF.nE1 dialog = new KEF.nE1();
+			oRG.Column column = s7LZ().S2CB(position.First, position.D2ld());
+			KEF.BlazorUCDialog dialog = new KEF.BlazorUCDialog();
 			dialog.Title = DfF.nf1.i2JE(fraD.xraI.qESJ(84676));
 			dialog.N70g(this);
 			E92.f9C repeater = (E92.f9C)s7LZ().FFVG();
@@ -28,16 +28,16 @@ namespace tTy
 			}
 			else
 			{
-				stringLiteral = column.A20d().S20D();
+				stringLiteral = column.GetData().S20D();
 			}
 			Fgc.cgL editor = new Fgc.cgL(dialog, Client, repeater.Diagram, stringLiteral.Scope, stringLiteral.LiteralTextValue, this.T7Ls(), this.k7Lm());
-			editor.hjpF((CRD.DRI)repeater.pFVH());
+			editor.hjpF((CRD.DesignDocument)repeater.pFVH());
 			editor.NjpR(d7h1());
 			dialog.qFEm(false);
 			if (dialog.mFEN() == Quaratia.Platform.AxDialogResult.OK)
 			{
 				Quaratia.DocumentModel.Expressions.StringLiteral value = new Quaratia.DocumentModel.Expressions.StringLiteral(stringLiteral.TngZ(), editor.ijp5(), editor.Ajp4(), P7LK(), v7LL());
-				yLB.RL0 change = O7LR(value, position.First, position.D2ld());
+				yLB.CompositeEdit change = O7LR(value, position.First, position.D2ld());
 				this.r7Ug(change);
 			}
 			// The editor is released whether the dialog was accepted or cancelled.
@@ -67,13 +67,13 @@ namespace tTy
 		private void ShowImagePreview(Qw3.kwG a)
 		{
 			Kdn.rdV<int, int> position = GetCellPosition(a);
-			JRX.DRf cellValue = s7LZ().h2C0(position.First, position.D2ld());
-			Yl3.BlG image = cellValue.u20V();
+			JRX.CellData cellValue = s7LZ().h2C0(position.First, position.D2ld());
+			Yl3.ImageAsset image = cellValue.u20V();
 			if (cellValue.Type != Quaratia.DocumentModel.DataType.Image)
 			{
 				return;
 			}
-			if (image == Yl3.BlG.YYCz)
+			if (image == Yl3.ImageAsset.YYCz)
 			{
 				return;
 			}
@@ -89,7 +89,7 @@ namespace tTy
 				preview.mYqX(true);
 			}
 			preview.dYYG(image);
-			sO9.ROR frame = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+			sO9.UIBase frame = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
 			frame.Padding = new NrVy.prKz(0.0, 0.0, 1.0, 1.0);
 			frame.VerticalAlignment = LayoutAlignment.Fit;
 			frame.HorizontalAlignment = LayoutAlignment.Fit;
@@ -225,7 +225,7 @@ namespace tTy
 			Kdn.rdV<int, int> position = this.AY7S(b.GqF3());
 			pw.row = position.First;
 			pw.column = position.D2ld();
-			yLB.RL0 change = this.Y7Lu(text, pw.row, pw.column);
+			yLB.CompositeEdit change = this.Y7Lu(text, pw.row, pw.column);
 			// A null change means the text produced no edit; the handler is attached to both the
 			// done and the undone paths of the change.
 			if (change != null)

@@ -272,7 +272,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
     /// In insert mode the transaction is committed directly. Otherwise it is handed to the client's
     /// jF3w handler with false.
     /// </summary>
-    private void CommitTransaction(CL3.fLG transaction)
+    private void CommitTransaction(CL3.EditBase transaction)
     {
         if (IsInsertMode())
         {
@@ -363,8 +363,8 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
             // Handlers are removed from the old repeater before the swap, so it cannot call back
             // into this table. They are attached again to the new repeater at the end of this
             // method.
-            GetRepeater().A28y(new EventHandler<aRY.ERi>(Repeater_DragEnding));
-            GetRepeater().l28F(new EventHandler<aRY.ERi>(Repeater_DragEnded));
+            GetRepeater().A28y(new EventHandler<aRY.CellChangedEventArgs>(Repeater_DragEnding));
+            GetRepeater().l28F(new EventHandler<aRY.CellChangedEventArgs>(Repeater_DragEnded));
             GetRepeater().U286(new EventHandler(Repeater_DataChanged));
             JYjM(new EventHandler(d7Qt));
             // Each tracked page reference is detached from its page before the list is cleared.
@@ -372,8 +372,8 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
             // page resolves.
             foreach (Wa0 item in _RepeaterPageReferences)
             {
-                CRD.DRI pages = Client.bF35();
-                JRX.DRf cell = GetRepeater().h2C0(item.Row, item.Column);
+                CRD.DesignDocument pages = Client.bF35();
+                JRX.CellData cell = GetRepeater().h2C0(item.Row, item.Column);
                 MzC.xzO page = pages.UnOh(cell.t20H());
                 if (page != null)
                 {
@@ -415,7 +415,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                     List<string> values = new List<string>(GetRepeater().K2C4());
                     for (int j = 0; j < GetRepeater().K2C4(); j++)
                     {
-                        JRX.DRf cell = GetRepeater().h2C0(i, j);
+                        JRX.CellData cell = GetRepeater().h2C0(i, j);
                         string text = "";
                         switch (cell.Type)
                         {
@@ -435,7 +435,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                                 break;
                             case Quaratia.DocumentModel.DataType.Page:
                                 {
-                                    CRD.DRI pages = Client.bF35();
+                                    CRD.DesignDocument pages = Client.bF35();
                                     MzC.xzO page = pages.UnOh(GetRepeater().h2C0(i, j).t20H());
                                     if (page != null)
                                     {
@@ -448,7 +448,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                             case Quaratia.DocumentModel.DataType.Image:
                                 // An image cell whose u20V equals YYCz contributes empty text and
                                 // is not tracked.
-                                if (!(cell.u20V() != Yl3.BlG.YYCz))
+                                if (!(cell.u20V() != Yl3.ImageAsset.YYCz))
                                 {
                                     break;
                                 }
@@ -508,8 +508,8 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
                 }
             }
         }
-        GetRepeater().j285(new EventHandler<aRY.ERi>(Repeater_DragEnding));
-        GetRepeater().i283(new EventHandler<aRY.ERi>(Repeater_DragEnded));
+        GetRepeater().j285(new EventHandler<aRY.CellChangedEventArgs>(Repeater_DragEnding));
+        GetRepeater().i283(new EventHandler<aRY.CellChangedEventArgs>(Repeater_DragEnded));
         GetRepeater().B28A(new EventHandler(Repeater_DataChanged));
     }
 
@@ -524,7 +524,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
     /// <summary>
     /// Drag-end notifications are ignored while the repeater scope's s28I is true.
     /// </summary>
-    private void Repeater_DragEnding(object sender, aRY.ERi e)
+    private void Repeater_DragEnding(object sender, aRY.CellChangedEventArgs e)
     {
         if (!GetRepeaterScope().s28I())
         {
@@ -532,7 +532,7 @@ public partial class TransformTableViewModel : NC9.ACY<iCD.KCI>
         }
     }
 
-    private void Repeater_DragEnded(object sender, aRY.ERi e)
+    private void Repeater_DragEnded(object sender, aRY.CellChangedEventArgs e)
     {
         if (!GetRepeaterScope().s28I())
         {

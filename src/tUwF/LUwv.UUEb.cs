@@ -2,15 +2,15 @@ using System;
 using System.Collections.Generic;
 using KAvz;
 using oAJZ;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using B12G;
 using AAfl;
 using KABK;
 using f1JK;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using zUR5;
 using Quaratia.Platform;
 
@@ -46,7 +46,7 @@ namespace tUwF {
             // One pixel is reserved so the two-pixel stroke stays inside the bounds; setting a
             // radius of 10 gives a size of 22 by 22.
             get { return Height / 2 - 1; }
-            set { Size = new XMN2((value + 1) * 2, (value + 1) * 2); }
+            set { Size = new Size2D((value + 1) * 2, (value + 1) * 2); }
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ namespace tUwF {
                 end = PointOnCircle(center, Radius, angle + 269);
             }
 
-            var path = new fAfK(2, BoxModel.BorderBox);
+            var path = new ShapePath(2, BoxModel.BorderBox);
             path.vAf8(new dAJX(start, end, center, Radius, !shrinking));
             // At zero while growing the arc is empty, so nothing is drawn.
             if (!shrinking && angle == 0) return;

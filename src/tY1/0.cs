@@ -3,5 +3,5 @@ namespace tY1
     /// <summary>
     /// Event handler signature for message events.
     /// </summary>
-    public delegate void MessageEventHandler(object sender, OYr.hYI e);
+    public delegate void MessageEventHandler(object sender, OYr.SiteTreeMapEventArgs e);
 }

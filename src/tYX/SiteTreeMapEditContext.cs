@@ -14,9 +14,9 @@ namespace tYX {
         private readonly ArrayList _pages;
         private Quaratia.Platform.DiagramType _diagramType;
         private readonly Quaratia.DocumentModel.SiteTreeMapEditType _type;
-        private readonly List<KFN> _nodes;
+        private readonly List<TreeMapNode> _nodes;
 
-        public SiteTreeMapEditContext(yYg.SiteTreeMap siteMap, List<KFN> nodes, Quaratia.DocumentModel.SiteTreeMapEditType type) : base(true) {
+        public SiteTreeMapEditContext(yYg.SiteTreeMap siteMap, List<TreeMapNode> nodes, Quaratia.DocumentModel.SiteTreeMapEditType type) : base(true) {
             _nodes = nodes;
             _type = type;
             _originalDiagramTypes = new Hashtable();
@@ -47,7 +47,7 @@ namespace tYX {
             }
         }
 
-        public List<KFN> Nodes {
+        public List<TreeMapNode> Nodes {
             get {
                 return _nodes;
             }

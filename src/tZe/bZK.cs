@@ -8,7 +8,7 @@ namespace tZe
     using GnV;
     using hVv;
     using norratra;
-    using nvU;
+    using AppRuntime;
     using QfU;
     using QZc;
     using QZE;
@@ -30,9 +30,9 @@ namespace tZe
         /// Its click is passed on to subscribers of the action event, with the button as sender.
         /// </summary>
         private wfO actionButton;
-        private H0d urlLabel;
-        private H0d titleLabel;
-        private ftY urlContainer;
+        private TextLabel urlLabel;
+        private TextLabel titleLabel;
+        private JnPProvider urlContainer;
         private d0T noteTextBox;
         private string workspaceName;
         private string prototypeUrl;
@@ -64,7 +64,7 @@ namespace tZe
             // note box.
             this.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto });
             this.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            this.titleLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            this.titleLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             this.titleLabel.HorizontalAlignment = AxStringAlignment.Center;
             this.titleLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(147832));
             Es7T(this.titleLabel, true);
@@ -73,29 +73,29 @@ namespace tZe
             // holds the button.
             urlPanel.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(36.0, double.MinValue) });
             urlPanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.bstI(31.0, double.MinValue) });
-            this.urlContainer = new ftY(LayoutAlignment.Stretch, LayoutAlignment.Near, new QxQd.SxQx());
-            this.urlLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            this.urlContainer = new JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Near, new global::Quaratia.RectD());
+            this.urlLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             this.urlLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(147950));
             this.urlContainer.Content = this.urlLabel;
             this.urlLabel.vsdj(new EventHandler(this.UrlLabel_Hovered));
             this.urlLabel.osDP(new EventHandler<a2t>(this.UrlLabel_Click));
             this.actionButton = new efX();
-            this.actionButton.XsoH(new QxQd.SxQx(0.0, 5.0, 5.0, 5.0));
+            this.actionButton.XsoH(new global::Quaratia.RectD(0.0, 5.0, 5.0, 5.0));
             this.actionButton.osDP(new EventHandler<a2t>(this.ActionButton_Click));
             urlPanel.ks7M(new JnP[] { this.urlContainer, this.actionButton });
-            urlPanel.XsoH(new QxQd.SxQx(0.0, 15.0, 0.0, 44.0));
+            urlPanel.XsoH(new global::Quaratia.RectD(0.0, 15.0, 0.0, 44.0));
             urlPanel.esd4(new EventHandler<pvb>(this.UrlPanel_Paint));
             Es7T(urlPanel, true);
-            H0d noteLabel = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            TextLabel noteLabel = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             noteLabel.Text = VV2.DT1g(wxDc.FxDB.bJku(147270));
-            noteLabel.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 5.0));
+            noteLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
             this.noteTextBox = new d0T();
             this.noteTextBox.SvAJ(false);
             this.noteTextBox.Font = HtN.Current.yvN3();
             // Fixed height for the multiline note field.
             this.noteTextBox.Gsoz(106.0);
             this.noteTextBox.hs7F(BorderStyle.FixedSingle);
-            this.noteTextBox.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 5.0));
+            this.noteTextBox.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
             this.ks7M(new JnP[] { noteLabel, this.noteTextBox });
         }
 
@@ -121,7 +121,7 @@ namespace tZe
             {
                 // The padding is set before measuring, because the width available for the URL
                 // text is the container width minus this padding.
-                this.urlContainer.Padding = new QxQd.SxQx(8.0, 3.0, 6.0, 3.0);
+                this.urlContainer.Padding = new global::Quaratia.RectD(8.0, 3.0, 6.0, 3.0);
                 this.prototypeUrl = value;
                 this.urlLabel.Font = HtN.Current.BvNx().Pm5K();
                 // The URL is fitted to the width left after padding in the current font, so the
@@ -185,7 +185,7 @@ namespace tZe
             // placeholder text never looks like a link.
             if (PUi.uUy.cTsN(this.prototypeUrl))
             {
-                H0d label = (H0d) sender;
+                TextLabel label = (TextLabel) sender;
                 bool flag = label.RsoB();
                 // The font is swapped on each hover event, based on the label's current font.
                 label.Font = label.Font.rm5E();
@@ -199,7 +199,7 @@ namespace tZe
             // check is opened.
             if (PUi.uUy.cTsN(this.PrototypeUrl))
             {
-                jvX.Nv3v().dClV(this.prototypeUrl);
+                AppHost.Services.dClV(this.prototypeUrl);
             }
         }
 
@@ -249,7 +249,7 @@ namespace tZe
         {
             H05 panel = (H05) sender;
             Ix7j.jx7C graphics = e.uvkq();
-            rxAc.FxAB border = new rxAc.FxAB(1.0, BoxModel.BorderBox);
+            rxAc.PathData border = new rxAc.PathData(1.0, BoxModel.BorderBox);
             // Draws a one-unit border with radius 2 around the panel bounds, in the theme's
             // primary border color.
             border.Bmc6(panel.asoC(), 2.0, Position.All);

@@ -8,10 +8,10 @@ namespace tgPu {
 	/// time.
 	/// </summary>
 	public class ngPS : KUeR.rUeC {
-		private readonly iO8F.LO8L bodyTextStyle;
-		private readonly iO8F.LO8L tipTextStyle;
-		private readonly iO8F.LO8L linkTextStyle;
-		private readonly WUWq.fUWM layoutGrid;
+		private readonly iO8F.FilledTextStyle bodyTextStyle;
+		private readonly iO8F.FilledTextStyle tipTextStyle;
+		private readonly iO8F.FilledTextStyle linkTextStyle;
+		private readonly WUWq.GridDefinition layoutGrid;
 		private readonly nUd5.yUdP titleLabel;
 		private readonly nUd5.yUdP bodyLabel;
 		private readonly nUd5.yUdP tipHeaderLabel;
@@ -46,26 +46,26 @@ namespace tgPu {
 			this.cU05.HU2n(OnPanelVisibleChanged);
 			((lU6r.wU6x)Client.KLnS()).SizeChanged += OnClientSizeChanged;
 			CreateSteps();
-			layoutGrid = new WUWq.fUWM().bUWD(iU02.OU0J.VUWy, iU02.OU0J.dU0z(200, double.MinValue), iU02.OU0J.VUWy).iUWR(iU02.OU0J.PUWI).KO99(new BAW8.OAW4(0, 0, 0, 0));
-			titleLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117774), new qAoa.nAol(B12G.C123.v128().XUBP(), 18), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.OAW4(25, 4));
-			bodyLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117788), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.OAW4(25, 0, 25, 0));
-			tipLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117810), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.OAW4(25, 0, 25, 0));
-			tipHeaderLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117834), B12G.C123.v128().iUY9().GAo7(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.OAW4(25, 20, 0, 2));
-			WUWq.fUWM contentGrid = new WUWq.fUWM().bUWD(iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy).iUWR(iU02.OU0J.PUWI);
+			layoutGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy, iU02.GridSize.Fixed(200, double.MinValue), iU02.GridSize.VUWy).iUWR(iU02.GridSize.PUWI).KO99(new BAW8.BoundingBox(0, 0, 0, 0));
+			titleLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117774), new qAoa.nAol(B12G.C123.v128().XUBP(), 18), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 4));
+			bodyLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117788), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 0, 25, 0));
+			tipLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117810), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 0, 25, 0));
+			tipHeaderLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117834), B12G.C123.v128().iUY9().GAo7(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(25, 20, 0, 2));
+			WUWq.GridDefinition contentGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy).iUWR(iU02.GridSize.PUWI);
 			contentGrid.WOFX(titleLabel, bodyLabel, tipHeaderLabel, tipLabel);
-			WUWq.fUWM buttonsGrid = new WUWq.fUWM().bUWD(iU02.OU0J.VUWy).iUWR(iU02.OU0J.dU0z(80, double.MinValue), iU02.OU0J.PUWI, iU02.OU0J.VUWy).KO99(new BAW8.OAW4(25, 20, 25, 20));
-			backButton = new oOIL.zOIq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(117848)), Quaratia.Platform.ControlSize.Regular, shadow: true, isVisible: true, Quaratia.Platform.ControlContext.Panel).UO9S(defaultEnabled: false).JOyk().hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRect).BO9L(new lMNp.XMN2(80.0, 30.0)).gOIs(BMwZ.mMwX.wMwR());
+			WUWq.GridDefinition buttonsGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy).iUWR(iU02.GridSize.Fixed(80, double.MinValue), iU02.GridSize.PUWI, iU02.GridSize.VUWy).KO99(new BAW8.BoundingBox(25, 20, 25, 20));
+			backButton = new oOIL.zOIq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(117848)), Quaratia.Platform.ControlSize.Regular, shadow: true, isVisible: true, Quaratia.Platform.ControlContext.Panel).UO9S(defaultEnabled: false).JOyk().hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRect).BO9L(new global::Geometry.Size2D(80.0, 30.0)).gOIs(BMwZ.mMwX.wMwR());
 			backButton.GOLJ(OnBackClick);
-			nextButton = new oOIL.zOIq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(117860)), Quaratia.Platform.ControlSize.Regular, shadow: true, isVisible: true, Quaratia.Platform.ControlContext.Panel).UO9S(defaultEnabled: false).JOyk().hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRectPrime).BO9L(new lMNp.XMN2(80.0, 30.0)).gOIs(BMwZ.mMwX.wMwR());
+			nextButton = new oOIL.zOIq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(117860)), Quaratia.Platform.ControlSize.Regular, shadow: true, isVisible: true, Quaratia.Platform.ControlContext.Panel).UO9S(defaultEnabled: false).JOyk().hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.RoundedRectPrime).BO9L(new global::Geometry.Size2D(80.0, 30.0)).gOIs(BMwZ.mMwX.wMwR());
 			nextButton.GOLJ(OnNextClick);
-			nUd5.yUdP stepCountLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117872) + steps.Count, B12G.C123.v128().iUY9().GAo7(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.OAW4(5, 11, 0, 0));
+			nUd5.yUdP stepCountLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117872) + steps.Count, B12G.C123.v128().iUY9().GAo7(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(new BAW8.BoundingBox(5, 11, 0, 0));
 			buttonsGrid.WOFX(backButton, new XOFN.YOFg(), nextButton);
-			WUWq.fUWM headerGrid = new WUWq.fUWM().bUWD(iU02.OU0J.VUWy).iUWR(iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy).DLlo(lLQ0.ELQe.ULf1(29872)).KO99(new BAW8.OAW4(0, 0, 12, 9));
-			WUWq.fUWM stepNumberGrid = new WUWq.fUWM().bUWD(iU02.OU0J.VUWy).iUWR(iU02.OU0J.VUWy).KO99(new BAW8.OAW4(0, 8, 0, 0));
-			BAW8.OAW4 stepNumberMargin = (c1Rc.l1RN.U16i(B12G.C123.Information.oLJQ()) ? new BAW8.OAW4(25, 2, 12, 2) : new BAW8.OAW4(25, 3, 12, 1));
+			WUWq.GridDefinition headerGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy).iUWR(iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy).DLlo(lLQ0.ELQe.ULf1(29872)).KO99(new BAW8.BoundingBox(0, 0, 12, 9));
+			WUWq.GridDefinition stepNumberGrid = new WUWq.GridDefinition().bUWD(iU02.GridSize.VUWy).iUWR(iU02.GridSize.VUWy).KO99(new BAW8.BoundingBox(0, 8, 0, 0));
+			BAW8.BoundingBox stepNumberMargin = (c1Rc.l1RN.U16i(B12G.C123.Information.oLJQ()) ? new BAW8.BoundingBox(25, 2, 12, 2) : new BAW8.BoundingBox(25, 3, 12, 1));
 			stepNumberLabel = new nUd5.yUdP(lLQ0.ELQe.ULf1(117882), new qAoa.nAol(B12G.C123.v128().XUBP(), 13), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, isVisible: true).KO99(stepNumberMargin);
 			stepNumberGrid.vOFS(stepNumberLabel, shrinkage: true);
-			oOIL.zOIq closeButton = new oOIL.zOIq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218)), Quaratia.Platform.ControlSize.Regular, shadow: true, isVisible: true, Quaratia.Platform.ControlContext.Panel).UO9S(defaultEnabled: false).JOyk().hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Close).fOI8(3).BO9L(new lMNp.XMN2(22.0, 22.0)).KO99(new BAW8.OAW4(0, 6, 0, 4)).gOIs(BMwZ.mMwX.wMwR());
+			oOIL.zOIq closeButton = new oOIL.zOIq(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56218)), Quaratia.Platform.ControlSize.Regular, shadow: true, isVisible: true, Quaratia.Platform.ControlContext.Panel).UO9S(defaultEnabled: false).JOyk().hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Close).fOI8(3).BO9L(new global::Geometry.Size2D(22.0, 22.0)).KO99(new BAW8.BoundingBox(0, 6, 0, 4)).gOIs(BMwZ.mMwX.wMwR());
 			closeButton.GOLJ(OnCloseClick);
 			headerGrid.WOFX(stepNumberGrid, stepCountLabel, new XOFN.YOFg(), closeButton);
 			layoutGrid.WOFX(headerGrid, contentGrid, buttonsGrid);
@@ -74,9 +74,9 @@ namespace tgPu {
 			this.WU0q(true);
 			this.vU09(defaultEnabled: false);
 			cU05.bU2I(false);
-			bodyTextStyle = new iO8F.LO8L(lLQ0.ELQe.ULf1(117888)).BXO2(B12G.C123.v128().DUYg()).BXOu(12);
-			tipTextStyle = new iO8F.LO8L(lLQ0.ELQe.ULf1(117916)).BXO2(B12G.C123.v128().DUYg()).BXOu(12).mXOx(new gMc8.QMc4(KABK.fABu.iABR(130, 130, 130)));
-			linkTextStyle = new iO8F.LO8L(lLQ0.ELQe.ULf1(117950)).BXO2(B12G.C123.v128().DUYg()).BXOu(12).mXOx(new gMc8.QMc4(gUig.yUir.zUBD().LinkMouseoverColor));
+			bodyTextStyle = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(117888)).BXO2(B12G.C123.v128().DUYg()).BXOu(12);
+			tipTextStyle = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(117916)).BXO2(B12G.C123.v128().DUYg()).BXOu(12).mXOx(new global::QuaratiaRP.QMc4(KABK.fABu.iABR(130, 130, 130)));
+			linkTextStyle = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(117950)).BXO2(B12G.C123.v128().DUYg()).BXOu(12).mXOx(new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().LinkMouseoverColor));
 			// The first step is shown immediately, so the panel is filled before it is ever
 			// displayed.
 			currentStep = 0;
@@ -122,7 +122,7 @@ namespace tgPu {
 			tVuE.XVuG.TVKN(currentStep, 0, steps.Count - 1);
 			// The view is reset only for steps that have a callout offset. Steps 5 to 8 have an
 			// offset but never set a target, so for them the offset only triggers this reset.
-			if (GetCalloutOffset(currentStep) != xAPw.dAPE.HA5T) {
+			if (GetCalloutOffset(currentStep) != global::Quaratia.Geometry.Vector2D.Zero) {
 				Client.qLnu().ResetView.Info.Value = true;
 				B12G.C123.a12d();
 			}
@@ -136,7 +136,7 @@ namespace tgPu {
 				Ng5A.hg5O step = steps[currentStep];
 				// The tip row and its header are hidden together whenever the step's tip text
 				// fails the gVXf check.
-				bool hasTip = !EVXj.NVXT.gVXf(step.zg5F());
+				bool hasTip = !EVXj.StringExtensions.IsNullOrEmpty(step.zg5F());
 				tipLabel.Visible = hasTip;
 				tipHeaderLabel.Visible = hasTip;
 				titleLabel.Text = step.Title;
@@ -260,28 +260,28 @@ namespace tgPu {
 		/// example, step 1 places it 5 left and 35 above the target. HA5T means the step has no
 		/// callout.
 		/// </summary>
-		private static xAPw.dAPE GetCalloutOffset(int step) {
+		private static global::Quaratia.Geometry.Vector2D GetCalloutOffset(int step) {
 			switch (step) {
 				case 1:
-					return new xAPw.dAPE(-5, -35);
+					return new global::Quaratia.Geometry.Vector2D(-5, -35);
 				case 2:
-					return new xAPw.dAPE(20, 65);
+					return new global::Quaratia.Geometry.Vector2D(20, 65);
 				case 3:
-					return new xAPw.dAPE(-50, -30);
+					return new global::Quaratia.Geometry.Vector2D(-50, -30);
 				case 5:
-					return new xAPw.dAPE(100, 0);
+					return new global::Quaratia.Geometry.Vector2D(100, 0);
 				case 6:
-					return new xAPw.dAPE(30, -40);
+					return new global::Quaratia.Geometry.Vector2D(30, -40);
 				case 7:
-					return new xAPw.dAPE(-2, -30);
+					return new global::Quaratia.Geometry.Vector2D(-2, -30);
 				case 8:
-					return new xAPw.dAPE(-50, -30);
+					return new global::Quaratia.Geometry.Vector2D(-50, -30);
 				case 9:
-					return new xAPw.dAPE(-50, -30);
+					return new global::Quaratia.Geometry.Vector2D(-50, -30);
 				case 13:
-					return new xAPw.dAPE(-50, -30);
+					return new global::Quaratia.Geometry.Vector2D(-50, -30);
 				default:
-					return xAPw.dAPE.HA5T;
+					return global::Quaratia.Geometry.Vector2D.Zero;
 			}
 		}
 

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace tkB
 {
-    public class ActionPathNode : AZb.eZV
+    public class ActionPathNode : AZb.TargetNode
     {
         private IxAction action;
 

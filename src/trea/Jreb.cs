@@ -11,7 +11,7 @@ using Vrr4;
 using Xre0;
 
 namespace trea {
-    public abstract class jreB<TStyle> : MryA.pryg where TStyle : orrE {
+    public abstract class jreB<TStyle> : MryA.pryg where TStyle : GroupElement {
         public abstract TStyle qF5o(TStyle template = null);
 
         protected jreB(SzW.rz2 context) : base(context) {}
@@ -183,7 +183,7 @@ namespace trea {
         /// Sets CnnV before calling Hnnj and Ynn7 with the same names; force is passed only to
         /// Ynn7.
         /// </summary>
-        protected static void gnJ5(orrE style, BGc.IGt<PName> names, bool force = false)
+        protected static void gnJ5(GroupElement style, BGc.IGt<PName> names, bool force = false)
         {
             style.CnnV = true;
             style.Hnnj(names);
@@ -230,7 +230,7 @@ namespace Ere3
 {
     public partial class xreG : Nred
     {
-        public xreG(Xl9 properties)
+        public xreG(PersistMap properties)
             : base(properties)
         {}
         public override string Text
@@ -245,23 +245,23 @@ namespace nref
 {
     public partial class Nred
     {
-        readonly Xl9 initialProperties;
-        public Xl9 onJW()
+        readonly PersistMap initialProperties;
+        public PersistMap onJW()
         {
             return initialProperties;
         }
 
         protected Nred()
         {
-            initialProperties = new Xl9();
+            initialProperties = new PersistMap();
         }
 
-        public Nred(Xl9 properties)
+        public Nred(PersistMap properties)
         {
             initialProperties = properties;
         }
 
-        public Xl9 Properties { get; set; }
+        public PersistMap Properties { get; set; }
     }
 }
 namespace EreC

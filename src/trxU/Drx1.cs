@@ -14,14 +14,14 @@ using KABK;
 using KOa;
 using Lc1K;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using mUmu;
 using NOih;
 using oJ0;
 using pIyO;
 using pU1q;
 using q1JU;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using S18i;
 using System;
 using System.Globalization;
@@ -31,7 +31,7 @@ using tVuE;
 using uJX;
 using vUEa;
 using WUWq;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using yUsD;
 using YVS5;
@@ -44,18 +44,18 @@ namespace trxU
         private GUTu container;
         private readonly MJW owner;
         public j8S Arxa;
-        private fUWM layoutGrid;
+        private GridDefinition layoutGrid;
         private D4d hexBox;
-        private QUmS redBox;
-        private QUmS greenBox;
-        private QUmS blueBox;
+        private NumericTextBox redBox;
+        private NumericTextBox greenBox;
+        private NumericTextBox blueBox;
         private wOMe rgbPanel;
         private jOxd modeDropDown;
         private Mc1u diagramEditor;
-        private readonly UIyU cornerRadiusChangedHandlers = new UIyU();
+        private readonly SimpleWeakEvent cornerRadiusChangedHandlers = new SimpleWeakEvent();
         private bool cornerRadiusEditable = true;
         private bool isUpdating;
-        private readonly UIyU valueChangedHandlers = new UIyU();
+        private readonly SimpleWeakEvent valueChangedHandlers = new SimpleWeakEvent();
         private YOFg relatedControl;
         private fABu originalColor;
         private static readonly xURP pickTimer;
@@ -92,7 +92,7 @@ namespace trxU
                 if (value != this.cornerRadiusEditable)
                 {
                     this.cornerRadiusEditable = value;
-                    this.cornerRadiusChangedHandlers.vIyi(this, EventArgs.Empty);
+                    this.cornerRadiusChangedHandlers.Raise(this, EventArgs.Empty);
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace trxU
 
         private void OnValueChanged(EventArgs a)
         {
-            this.valueChangedHandlers.vIyi(this, a);
+            this.valueChangedHandlers.Raise(this, a);
         }
 
         public fABu WLZ6()
@@ -161,7 +161,7 @@ namespace trxU
             {
                 return;
             }
-            QUmS channelBox = (QUmS)a;
+            NumericTextBox channelBox = (NumericTextBox)a;
             channelBox.QUQ4(3);
             // Clamps the typed value into the box's own range, 0 to 255 as set in
             // CreateChannelBox, before the three channels are combined.
@@ -302,23 +302,23 @@ namespace trxU
             this.Arxa = new j8S
             {
                 Color = fABu.QAY8(),
-                Size = new XMN2(26.0, 26.0)
+                Size = new Size2D(26.0, 26.0)
             };
-            this.layoutGrid = new fUWM();
-            this.layoutGrid.bUWD(new OU0J[]
+            this.layoutGrid = new GridDefinition();
+            this.layoutGrid.bUWD(new GridSize[]
             {
-                OU0J.PUWI
+                GridSize.PUWI
             });
-            this.layoutGrid.iUWR(new OU0J[]
+            this.layoutGrid.iUWR(new GridSize[]
             {
-                OU0J.VUWy,
-                OU0J.VUWy,
-                OU0J.VUWy,
-                OU0J.PUWI
+                GridSize.VUWy,
+                GridSize.VUWy,
+                GridSize.VUWy,
+                GridSize.PUWI
             });
             this.layoutGrid.PUWJ(8.0);
-            this.layoutGrid.Size = new XMN2(205.0, 32.0);
-            this.layoutGrid.BO9L(new XMN2(205.0, 32.0));
+            this.layoutGrid.Size = new Size2D(205.0, 32.0);
+            this.layoutGrid.BO9L(new Size2D(205.0, 32.0));
             this.hexBox = new D4d();
             this.hexBox.FUv8(new EventHandler(this.OnHexTextChanged));
             this.redBox = this.CreateChannelBox();
@@ -344,7 +344,7 @@ namespace trxU
             oOIL.zOIq dropperButton = new oOIL.zOIq();
             dropperButton.Image = HU1M.color_dropper;
             dropperButton.JOyk(false);
-            dropperButton.Size = new XMN2(24.0, 24.0);
+            dropperButton.Size = new Size2D(24.0, 24.0);
             this.layoutGrid.WOFX(new YOFg[]
             {
                 new oUEl(LayoutAlignment.Middle, LayoutAlignment.Center)
@@ -396,15 +396,15 @@ namespace trxU
             this.owner.Close();
             C123.Q12W(sIVi.UIVh(ELQe.ULf1(33676)), sIVi.UIVh(ELQe.ULf1(34248)), AxMessageBoxButtons.OK);
             YUs7.HasShownScreenRecordingWarning = true;
-            C123.O127().rLpO(dAPE.HA5T);
+            C123.O127().rLpO(dAPE.Zero);
         }
 
         /// <summary>
         /// Channel boxes are limited to 0 to 255, so the values handed to fABu.jABk fit in a byte.
         /// </summary>
-        private QUmS CreateChannelBox()
+        private NumericTextBox CreateChannelBox()
         {
-            QUmS qumS = new QUmS(true);
+            NumericTextBox qumS = new NumericTextBox(true);
             qumS.HUm2(0.0);
             qumS.pUhx(255.0);
             qumS.Value = 0.0;

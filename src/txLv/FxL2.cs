@@ -16,10 +16,10 @@ namespace txLv
 		/// </summary>
 		/// <param name="size">The size.</param>
 		/// <returns>The integer size.</returns>
-		public static QxD5.NxDg BBRa(this cxuS.UxuM size)
+		public static QxD5.Size2 BBRa(this global::Quaratia.SizeD size)
 		{
 			// Return.
-			return new QxD5.NxDg((int)size.Width, (int)size.Height);
+			return new QxD5.Size2((int)size.Width, (int)size.Height);
 		}
 
 		/// <summary>
@@ -27,7 +27,7 @@ namespace txLv
 		/// </summary>
 		/// <param name="point">The point.</param>
 		/// <returns>The integer point.</returns>
-		public static cxDy.rxDb bBRi(this Vxq4.vxqL point)
+		public static cxDy.rxDb bBRi(this global::Geometry.Vector2D point)
 		{
 			// Return.
 			return new cxDy.rxDb((int)point.X, (int)point.Y);
@@ -82,10 +82,10 @@ namespace txLv
 		/// </summary>
 		/// <param name="size">The size.</param>
 		/// <returns>The double size.</returns>
-		public static cxuS.UxuM LBR1(this QxD5.NxDg size)
+		public static global::Quaratia.SizeD LBR1(this QxD5.Size2 size)
 		{
 			// Return.
-			return new cxuS.UxuM(size.OJPw, size.eJPt);
+			return new global::Quaratia.SizeD(size.Width, size.Height);
 		}
 
 		/// <summary>
@@ -93,10 +93,10 @@ namespace txLv
 		/// </summary>
 		/// <param name="size">The size.</param>
 		/// <returns>The double size.</returns>
-		public static cxuS.UxuM IBRK(this SharpDX.Size2F size)
+		public static global::Quaratia.SizeD IBRK(this SharpDX.Size2F size)
 		{
 			// Return.
-			return new cxuS.UxuM(size.Width, size.Height);
+			return new global::Quaratia.SizeD(size.Width, size.Height);
 		}
 
 		/// <summary>
@@ -104,10 +104,10 @@ namespace txLv
 		/// </summary>
 		/// <param name="size">The size.</param>
 		/// <returns>The double size.</returns>
-		public static cxuS.UxuM PBRQ(this SharpDX.Size2 size)
+		public static global::Quaratia.SizeD PBRQ(this SharpDX.Size2 size)
 		{
 			// Return.
-			return new cxuS.UxuM(size.Width, size.Height);
+			return new global::Quaratia.SizeD(size.Width, size.Height);
 		}
 
 		/// <summary>
@@ -115,7 +115,7 @@ namespace txLv
 		/// </summary>
 		/// <param name="size">The size.</param>
 		/// <returns>The <see cref="SharpDX.Size2F"/> of the double size.</returns>
-		public static SharpDX.Size2F aBRG(this cxuS.UxuM size)
+		public static SharpDX.Size2F aBRG(this global::Quaratia.SizeD size)
 		{
 			// Return.
 			return new SharpDX.Size2F((float)size.Width, (float)size.Height);
@@ -126,7 +126,7 @@ namespace txLv
 		/// </summary>
 		/// <param name="size">The size.</param>
 		/// <returns>The <see cref="SharpDX.Size2"/> of the double size.</returns>
-		public static SharpDX.Size2 WBRE(this cxuS.UxuM size)
+		public static SharpDX.Size2 WBRE(this global::Quaratia.SizeD size)
 		{
 			// Return.
 			return new SharpDX.Size2((int)size.Width, (int)size.Height);
@@ -137,10 +137,10 @@ namespace txLv
 		/// </summary>
 		/// <param name="point">The point.</param>
 		/// <returns>The double point.</returns>
-		public static Vxq4.vxqL TBRI(this cxDy.rxDb point)
+		public static global::Geometry.Vector2D TBRI(this cxDy.rxDb point)
 		{
 			// Return.
-			return new Vxq4.vxqL(point.SJib, point.XJiD);
+			return new global::Geometry.Vector2D(point.SJib, point.XJiD);
 		}
 
 		/// <summary>
@@ -148,10 +148,10 @@ namespace txLv
 		/// </summary>
 		/// <param name="vector2">The vector 2.</param>
 		/// <returns>The double point.</returns>
-		public static Vxq4.vxqL RBRl(this SharpDX.Vector2 vector2)
+		public static global::Geometry.Vector2D RBRl(this SharpDX.Vector2 vector2)
 		{
 			// Return.
-			return new Vxq4.vxqL(vector2.X, vector2.Y);
+			return new global::Geometry.Vector2D(vector2.X, vector2.Y);
 		}
 
 		/// <summary>
@@ -170,7 +170,7 @@ namespace txLv
 		/// </summary>
 		/// <param name="point">The point.</param>
 		/// <returns>The <see cref="SharpDX.Mathematics.Interop.RawPoint"/> of the point.</returns>
-		public static SharpDX.Mathematics.Interop.RawPoint aBRC(this Vxq4.vxqL point)
+		public static SharpDX.Mathematics.Interop.RawPoint aBRC(this global::Geometry.Vector2D point)
 		{
 			// Return.
 			return new SharpDX.Mathematics.Interop.RawPoint((int)point.X, (int)point.Y);
@@ -265,7 +265,7 @@ namespace txLv
 		/// <param name="radialGradientBrushTransform">The radial gradient brush transform.</param>
 		/// <returns>The brush of the specified brush.</returns>
 		/// <exception cref="System.ArgumentException">Unable to create brush for ", brush.GetType().Name</exception>
-		public static SharpDX.Direct2D1.Brush zBRH(this object brush, object renderTarget, out qU0.pUt? radialGradientBrushTransform)
+		public static SharpDX.Direct2D1.Brush zBRH(this object brush, object renderTarget, out global::Geometry.AffineTransform? radialGradientBrushTransform)
 		{
 			// The out value stays null for every non-radial brush, so callers can tell whether an
 			// extra transform must be applied.
@@ -275,15 +275,15 @@ namespace txLv
 			{
 				// All gradient geometry is made relative to the center, which lets the brush
 				// itself be built at the origin and moved later by the returned transform.
-				Vxq4.vxqL center = radialGradientBrush.Center();
-				Vxq4.vxqL difference = radialGradientBrush.mm7P() - center;
-				Vxq4.vxqL outerRadiusPoint = radialGradientBrush.vm7b() - center;
+				global::Geometry.Vector2D center = radialGradientBrush.Center();
+				global::Geometry.Vector2D difference = radialGradientBrush.mm7P() - center;
+				global::Geometry.Vector2D outerRadiusPoint = radialGradientBrush.vm7b() - center;
 				// The two vectors from the center are turned into a radii vector and an offset
 				// vector; the length of the first becomes the X radius and the length of the
 				// second the Y radius.
-				FxAX.TxAp.jm7C(difference, outerRadiusPoint, out Vxq4.vxqL radii, out Vxq4.vxqL offset);
-				float rx = (float)radii.SWMM();
-				float ry = (float)offset.SWMM();
+				FxAX.TxAp.jm7C(difference, outerRadiusPoint, out global::Geometry.Vector2D radii, out global::Geometry.Vector2D offset);
+				float rx = (float)radii.Length();
+				float ry = (float)offset.Length();
 				// Dividing the radii vector by its own length gives the cosine and sine of its
 				// angle; for radii (3, 4) the length is 5, so cos is 0.6 and sin is 0.8. A
 				// zero-length radii vector makes both values NaN.
@@ -291,12 +291,12 @@ namespace txLv
 				double sinAng = radii.Y / rx;
 				// The rotation matrix is filled as cos, -sin, sin, cos, the standard
 				// two-dimensional rotation by the radii angle.
-				qU0.pUt rotation = default;
-				rotation.XTJW(cosAng);
-				rotation.CTJO(-sinAng);
-				rotation.nTJu(sinAng);
-				rotation.vTJa(cosAng);
-				qU0.pUt translation = qU0.pUt.QTJy(center.X, center.Y);
+				global::Geometry.AffineTransform rotation = default;
+				rotation.SetM11(cosAng);
+				rotation.SetM21(-sinAng);
+				rotation.SetM12(sinAng);
+				rotation.SetM22(cosAng);
+				global::Geometry.AffineTransform translation = global::Geometry.AffineTransform.Translation(center.X, center.Y);
 				// Translation is multiplied before rotation, so the combined transform both
 				// rotates the ellipse and moves it back to the gradient center.
 				radialGradientBrushTransform = translation * rotation;
@@ -383,7 +383,7 @@ namespace txLv
 		/// </summary>
 		/// <param name="vector2">The point.</param>
 		/// <returns>The <see cref="SharpDX.Mathematics.Interop.RawVector2"/> of the point.</returns>
-		public static SharpDX.Mathematics.Interop.RawVector2 wBR2(this Vxq4.vxqL vector2)
+		public static SharpDX.Mathematics.Interop.RawVector2 wBR2(this global::Geometry.Vector2D vector2)
 		{
 			// Return.
 			return new SharpDX.Mathematics.Interop.RawVector2((float)vector2.X, (float)vector2.Y);
@@ -395,11 +395,11 @@ namespace txLv
 		/// <param name="vector2">The point.</param>
 		/// <param name="doubleMatrix">The double matrix.</param>
 		/// <returns>The <see cref="SharpDX.Mathematics.Interop.RawVector2"/> of the transformed point.</returns>
-		public static SharpDX.Mathematics.Interop.RawVector2 zBRf(this Vxq4.vxqL vector2, qU0.pUt doubleMatrix)
+		public static SharpDX.Mathematics.Interop.RawVector2 zBRf(this global::Geometry.Vector2D vector2, global::Geometry.AffineTransform doubleMatrix)
 		{
 			// The double matrix is applied at full precision and only the result is narrowed to
 			// float.
-			Vxq4.vxqL result = doubleMatrix * vector2;
+			global::Geometry.Vector2D result = doubleMatrix * vector2;
 			return new SharpDX.Mathematics.Interop.RawVector2((float)result.X, (float)result.Y);
 		}
 
@@ -464,7 +464,7 @@ namespace txLv
 			}
 			// With shear or rotation, all four corners must be transformed and the min and max
 			// taken to get the enclosing box.
-			List<Vector2> points = new Vxq4.vxqL[] { rect.wChI(), rect.dCh9(), rect.LChf(), rect.QChL() }
+			List<Vector2> points = new global::Geometry.Vector2D[] { rect.wChI(), rect.dCh9(), rect.LChf(), rect.QChL() }
 				.Select(point => new Vector2((float)point.X, (float)point.Y).DBRc(transform)).ToList();
 			float x1 = points.Min(point => point.X);
 			float x2 = points.Max(point => point.X);
@@ -479,7 +479,7 @@ namespace txLv
 		/// <param name="transform">The transform.</param>
 		/// <param name="point">The point.</param>
 		/// <returns>Converted value.</returns>
-		public static Vxq4.vxqL bBRS(this SharpDX.Matrix3x2 transform, Vxq4.vxqL point)
+		public static global::Geometry.Vector2D bBRS(this SharpDX.Matrix3x2 transform, global::Geometry.Vector2D point)
 		{
 			// The point goes through float for the transform, so double precision is lost on the
 			// way.
@@ -502,11 +502,11 @@ namespace txLv
 		/// </summary>
 		/// <param name="doubleMatrix">The double matrix.</param>
 		/// <returns>Converted value.</returns>
-		public static SharpDX.Matrix3x2 aBRU(this qU0.pUt doubleMatrix)
+		public static SharpDX.Matrix3x2 aBRU(this global::Geometry.AffineTransform doubleMatrix)
 		{
 			// The six getters are passed in Matrix3x2 constructor order: M11, M12, M21, M22, M31,
 			// M32.
-			return new SharpDX.Matrix3x2((float)doubleMatrix.LTJm(), (float)doubleMatrix.FTJJ(), (float)doubleMatrix.WTJ4(), (float)doubleMatrix.tTJx(), (float)doubleMatrix.yTJg(), (float)doubleMatrix.oTJ3());
+			return new SharpDX.Matrix3x2((float)doubleMatrix.M11(), (float)doubleMatrix.M12(), (float)doubleMatrix.M21(), (float)doubleMatrix.M22(), (float)doubleMatrix.OffsetX(), (float)doubleMatrix.OffsetY());
 		}
 
 		/// <summary>
@@ -620,20 +620,20 @@ namespace txLv
 		/// <param name="filled">if set to <c>true</c> [filled].</param>
 		/// <param name="transform">The transform.</param>
 		/// <param name="fillMode">The fill mode.</param>
-		public static void kBRp(this object pathGeometry, IEnumerable<rxAc.FxAB> geometries, IEnumerable<gxqi.Qxqy> rectangles = null, bool filled = true, qU0.pUt? transform = default, SharpDX.Direct2D1.FillMode fillMode = SharpDX.Direct2D1.FillMode.Winding)
+		public static void kBRp(this object pathGeometry, IEnumerable<rxAc.PathData> geometries, IEnumerable<gxqi.Qxqy> rectangles = null, bool filled = true, global::Geometry.AffineTransform? transform = default, SharpDX.Direct2D1.FillMode fillMode = SharpDX.Direct2D1.FillMode.Winding)
 		{
 			// Hollow figures are outlined only and are left out of fills.
 			var figure = (!filled) ? SharpDX.Direct2D1.FigureBegin.Hollow : SharpDX.Direct2D1.FigureBegin.Filled;
 			bool hasTransform = transform.HasValue;
 			// Starts from the matrix returned by oTJQ and is replaced only when a transform is
 			// given.
-			qU0.pUt matrix = qU0.pUt.oTJQ();
+			global::Geometry.AffineTransform matrix = global::Geometry.AffineTransform.Identity();
 			if (hasTransform)
 			{
 				matrix = transform.Value;
 				// The transform is dropped when either of these two checks on it holds, and the
 				// untransformed path is used instead.
-				hasTransform &= !matrix.rTJh() && !matrix.yTJt();
+				hasTransform &= !matrix.IsIdentity() && !matrix.HasInvalidComponent();
 			}
 			// Create the geometry sink.
 			SharpDX.Direct2D1.GeometrySink sink = ((SharpDX.Direct2D1.PathGeometry)pathGeometry).Open();
@@ -649,7 +649,7 @@ namespace txLv
 					{
 						// The first entry supplies the figure's start point; a geometry that
 						// begins with a close entry is skipped entirely.
-						rxAc.FxAB.axj8 pd = geometry.qmNR().First();
+						rxAc.PathData.axj8 pd = geometry.qmNR().First();
 						if (pd.PathType != Quaratia.Platform.Drawing.PathDataType.Close)
 						{
 							// A value indicating whether this instance has close.
@@ -721,31 +721,31 @@ namespace txLv
 			switch (pathData)
 			{
 				// If arc.
-				case rxAc.FxAB.MxjG data:
+				case rxAc.PathData.MxjG data:
 					AddArc(data, sink);
 					break;
 				// If closed arc.
-				case rxAc.FxAB.axjj data:
+				case rxAc.PathData.axjj data:
 					AddClosedArc(data, sink);
 					break;
 				// If elliptical arc.
-				case rxAc.FxAB.KxjT data:
+				case rxAc.PathData.KxjT data:
 					AddEllipticalArc(data, sink);
 					break;
 				// If we're dealing with a line.
-				case rxAc.FxAB.fxjL data:
+				case rxAc.PathData.fxjL data:
 					AddLine(data, sink);
 					break;
 				// If we're dealing with a bezier.
-				case rxAc.FxAB.BxjZ data:
+				case rxAc.PathData.BxjZ data:
 					AddBezier(data, sink);
 					break;
 				// If we're dealing with a poly bezier.
-				case rxAc.FxAB.Bxj6 data:
+				case rxAc.PathData.Bxj6 data:
 					AddPolyBezier(data, sink);
 					break;
 				// If closed.
-				case rxAc.FxAB.gxjC _:
+				case rxAc.PathData.gxjC _:
 					// A close entry ends the current figure; any entries after it in the same
 					// geometry go to a figure that was never begun.
 					sink.EndFigure(SharpDX.Direct2D1.FigureEnd.Closed);
@@ -762,32 +762,32 @@ namespace txLv
 		/// <param name="hasClose">A value indicating whether this instance has a closed path.</param>
 		/// <param name="transform">The transform matrix.</param>
 		/// <exception cref="System.ArgumentException">Unknown geometry type</exception>
-		private static void AddTransformedPathData(object pathData, SharpDX.Direct2D1.GeometrySink sink, ref bool hasClose, qU0.pUt transform)
+		private static void AddTransformedPathData(object pathData, SharpDX.Direct2D1.GeometrySink sink, ref bool hasClose, global::Geometry.AffineTransform transform)
 		{
 			// The cast throws for an object that is not a path entry; a type tag that does not
 			// match the real type makes the as cast give null.
-			switch (((rxAc.FxAB.axj8)pathData).PathType)
+			switch (((rxAc.PathData.axj8)pathData).PathType)
 			{
 				// Arcs are turned into beziers before transforming, because an arc segment cannot
 				// carry a general transform.
 				case Quaratia.Platform.Drawing.PathDataType.Arc:
-					AddTransformedArc(pathData as rxAc.FxAB.MxjG, sink, transform);
+					AddTransformedArc(pathData as rxAc.PathData.MxjG, sink, transform);
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.Close:
 					sink.EndFigure(SharpDX.Direct2D1.FigureEnd.Closed);
 					hasClose = true;
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.Line:
-					AddTransformedLine(pathData as rxAc.FxAB.fxjL, sink, transform);
+					AddTransformedLine(pathData as rxAc.PathData.fxjL, sink, transform);
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.Bezier:
-					AddTransformedBezier(pathData as rxAc.FxAB.BxjZ, sink, transform);
+					AddTransformedBezier(pathData as rxAc.PathData.BxjZ, sink, transform);
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.TrueArc:
-					AddTransformedEllipticalArc(pathData as rxAc.FxAB.KxjT, sink, transform);
+					AddTransformedEllipticalArc(pathData as rxAc.PathData.KxjT, sink, transform);
 					break;
 				case Quaratia.Platform.Drawing.PathDataType.PolyBezier:
-					AddTransformedPolyBezier(pathData as rxAc.FxAB.Bxj6, sink, transform);
+					AddTransformedPolyBezier(pathData as rxAc.PathData.Bxj6, sink, transform);
 					break;
 				default:
 					throw new System.ArgumentException("Unknown geometry type", nameof(pathData));
@@ -798,7 +798,7 @@ namespace txLv
 		/// Half the absolute width and height are the arc radii; the sign of the sweep picks the
 		/// direction and a sweep above 180 picks the large arc.
 		/// </summary>
-		private static void AddArc(rxAc.FxAB.MxjG pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddArc(rxAc.PathData.MxjG pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			// Create the arc segment.
 			sink.AddArc(new SharpDX.Direct2D1.ArcSegment
@@ -815,10 +815,10 @@ namespace txLv
 		/// The arc center is the middle of its bounding rectangle, and a negative sweep marks the
 		/// opposite direction in the bezier conversion.
 		/// </summary>
-		private static void AddTransformedArc(rxAc.FxAB.MxjG pathData, SharpDX.Direct2D1.GeometrySink sink, qU0.pUt transform)
+		private static void AddTransformedArc(rxAc.PathData.MxjG pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
-			var bezier = new rxAc.FxAB.BxjZ();
-			bezier.ControlPoints = rxAc.FxAB.emcG(pathData.BCdZ(), pathData.fByQ(), pathData.X + (pathData.Width * 0.5), pathData.Y + (pathData.Height * 0.5), pathData.hByD() < 0d);
+			var bezier = new rxAc.PathData.BxjZ();
+			bezier.ControlPoints = rxAc.PathData.emcG(pathData.BCdZ(), pathData.fByQ(), pathData.X + (pathData.Width * 0.5), pathData.Y + (pathData.Height * 0.5), pathData.hByD() < 0d);
 			AddTransformedBezier(bezier, sink, transform);
 		}
 
@@ -826,7 +826,7 @@ namespace txLv
 		/// A closed arc is always drawn clockwise as the large arc, so it covers more than half the
 		/// ellipse.
 		/// </summary>
-		private static void AddClosedArc(rxAc.FxAB.axjj pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddClosedArc(rxAc.PathData.axjj pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			sink.AddArc(new SharpDX.Direct2D1.ArcSegment
 			{
@@ -842,7 +842,7 @@ namespace txLv
 		/// The sweep is taken as the difference of the two converted angles and then wrapped to
 		/// match the drawing direction.
 		/// </summary>
-		private static void AddEllipticalArc(rxAc.FxAB.KxjT pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddEllipticalArc(rxAc.PathData.KxjT pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			double startAngle = Kxq3.kxqV.eW0E(pathData.GByA());
 
@@ -879,24 +879,24 @@ namespace txLv
 		/// The arc is rebuilt from its start and end points as a bezier so it can be transformed
 		/// point by point.
 		/// </summary>
-		private static void AddTransformedEllipticalArc(rxAc.FxAB.KxjT pathData, SharpDX.Direct2D1.GeometrySink sink, qU0.pUt transform)
+		private static void AddTransformedEllipticalArc(rxAc.PathData.KxjT pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
-			Vxq4.vxqL s = new Vxq4.vxqL(pathData.WByf(), pathData.XBye());
-			Vxq4.vxqL e = new Vxq4.vxqL(pathData.yByN(), pathData.LByn());
-			var seg = new rxAc.FxAB.BxjZ();
-			seg.ControlPoints = rxAc.FxAB.emcG(s, e, pathData.SBTh(), pathData.kBTT(), pathData.EByr());
+			global::Geometry.Vector2D s = new global::Geometry.Vector2D(pathData.WByf(), pathData.XBye());
+			global::Geometry.Vector2D e = new global::Geometry.Vector2D(pathData.yByN(), pathData.LByn());
+			var seg = new rxAc.PathData.BxjZ();
+			seg.ControlPoints = rxAc.PathData.emcG(s, e, pathData.SBTh(), pathData.kBTT(), pathData.EByr());
 			AddTransformedBezier(seg, sink, transform);
 		}
 
 		/// <summary>
 		/// Only the end point is needed; the start is the current point of the figure.
 		/// </summary>
-		private static void AddLine(rxAc.FxAB.fxjL pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddLine(rxAc.PathData.fxjL pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			sink.AddLine(pathData.End.wBR2());
 		}
 
-		private static void AddTransformedLine(rxAc.FxAB.fxjL pathData, SharpDX.Direct2D1.GeometrySink sink, qU0.pUt transform)
+		private static void AddTransformedLine(rxAc.PathData.fxjL pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
 			sink.AddLine(pathData.End.zBRf(transform));
 		}
@@ -904,7 +904,7 @@ namespace txLv
 		/// <summary>
 		/// Control point 0 is the current point and is skipped; points 1 to 3 form the segment.
 		/// </summary>
-		private static void AddBezier(rxAc.FxAB.BxjZ pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddBezier(rxAc.PathData.BxjZ pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			sink.AddBezier(new SharpDX.Direct2D1.BezierSegment
 			{
@@ -914,7 +914,7 @@ namespace txLv
 			});
 		}
 
-		private static void AddTransformedBezier(rxAc.FxAB.BxjZ pathData, SharpDX.Direct2D1.GeometrySink sink, qU0.pUt transform)
+		private static void AddTransformedBezier(rxAc.PathData.BxjZ pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
 			sink.AddBezier(new SharpDX.Direct2D1.BezierSegment
 			{
@@ -928,7 +928,7 @@ namespace txLv
 		/// Points are taken in groups of three; any leftover points after the last full group are
 		/// dropped.
 		/// </summary>
-		private static void AddPolyBezier(rxAc.FxAB.Bxj6 pathData, SharpDX.Direct2D1.GeometrySink sink)
+		private static void AddPolyBezier(rxAc.PathData.Bxj6 pathData, SharpDX.Direct2D1.GeometrySink sink)
 		{
 			// Values.
 			int curves = pathData.ControlPoints.Length / 3;
@@ -949,7 +949,7 @@ namespace txLv
 		/// <summary>
 		/// Same grouping as the untransformed version, with each point transformed first.
 		/// </summary>
-		private static void AddTransformedPolyBezier(rxAc.FxAB.Bxj6 pathData, SharpDX.Direct2D1.GeometrySink sink, qU0.pUt transform)
+		private static void AddTransformedPolyBezier(rxAc.PathData.Bxj6 pathData, SharpDX.Direct2D1.GeometrySink sink, global::Geometry.AffineTransform transform)
 		{
 			// Values.
 			int curves = pathData.ControlPoints.Length / 3;
@@ -1137,7 +1137,7 @@ namespace txLv
 			ff.Am5q = source.FaceNames.Name();
 			// Any simulated bold or oblique sets the same single flag.
 			ff.RmfD(sim.Bold() || sim.Oblique());
-			ff.cm2j(PtU.stX.Jvfg(nvU.jvX.Information.zCne(ff)), string.Empty);
+			ff.cm2j(PtU.PopupHandlerBackend.CleanText(AppRuntime.AppHost.Options.zCne(ff)), string.Empty);
 			return ff;
 		}
 
@@ -1676,7 +1676,7 @@ namespace txLv
 		/// <param name="scale">If not scaling slides the value should be 1.0f.</param>
 		/// <param name="offset">The offset.</param>
 		/// <returns>The mouse event data created from the specified mouse message.</returns>
-		public static QvZ.Sv4 jBx8(this CxMS.gxMM mouse, float scale = 1.0f, Vxq4.vxqL offset = default)
+		public static QvZ.Sv4 jBx8(this CxMS.gxMM mouse, float scale = 1.0f, global::Geometry.Vector2D offset = default)
 		{
 			// The fixed 2 here, 1 in the next overload and 0 or 1 in the third are passed in the
 			// same position and stay apart by message type.
@@ -1692,7 +1692,7 @@ namespace txLv
 		/// <param name="scale">If not scaling slides the value should be 1.0f.</param>
 		/// <param name="offset">The offset.</param>
 		/// <returns>The mouse event data created from the specified mouse message.</returns>
-		public static QvZ.Sv4 HBxd(this pxMi.cxMy mouse, float scale = 1.0f, Vxq4.vxqL offset = default)
+		public static QvZ.Sv4 HBxd(this pxMi.cxMy mouse, float scale = 1.0f, global::Geometry.Vector2D offset = default)
 		{
 			return new QvZ.Sv4(mouse.NJh8().aBxE(), 1,
 				(mouse.Point.TBRI() + offset) / (double)scale,
@@ -1706,7 +1706,7 @@ namespace txLv
 		/// <param name="scale">If not scaling slides the value should be 1.0f.</param>
 		/// <param name="offset">The offset.</param>
 		/// <returns>The mouse event data created from the specified mouse message.</returns>
-		public static QvZ.Sv4 BBx9(this wxMb.gxMR mouse, float scale = 1.0f, Vxq4.vxqL offset = default)
+		public static QvZ.Sv4 BBx9(this wxMb.gxMR mouse, float scale = 1.0f, global::Geometry.Vector2D offset = default)
 		{
 			// The button comes from the key-state flags, so a move with several buttons held
 			// reports only the first by the order above.
@@ -1722,7 +1722,7 @@ namespace txLv
 		/// <param name="point">The point.</param>
 		/// <param name="scale">If not scaling slides the value should be 1.0f.</param>
 		/// <returns>The mouse event data created from the specified mouse wheel message.</returns>
-		public static QvZ.Sv4 fBxH(this JxMe.lxMK wheel, Vxq4.vxqL point, float scale = 1.0f)
+		public static QvZ.Sv4 fBxH(this JxMe.lxMK wheel, global::Geometry.Vector2D point, float scale = 1.0f)
 		{
 			float x;
 			int y;
@@ -1751,7 +1751,7 @@ namespace txLv
 		/// <param name="scale">The scale.</param>
 		/// <param name="isLineWheel">if set to <c>true</c> [is line wheel].</param>
 		/// <returns>The mouse event data created from the specified message.</returns>
-		public static QvZ.Sv4 CBxF(this IxKf.lxKO wheel, Vxq4.vxqL point, double scale, bool isLineWheel = false)
+		public static QvZ.Sv4 CBxF(this IxKf.lxKO wheel, global::Geometry.Vector2D point, double scale, bool isLineWheel = false)
 		{
 			// The wheel deltas are zero and the scale is passed through for gestures.
 			return new QvZ.Sv4(Quaratia.Platform.AxMouseButtons.None, 0, point, 0d, 0d, oxKq.CxK7.sJJC(), scale, isLineWheel);

@@ -10,9 +10,9 @@ using Bitmap = SharpDX.Direct2D1.Bitmap;
 
 namespace txLz
 {
-	public class OxLm : ox7b.Jx7R, IDisposable, ttR.Yt6
+	public class OxLm : ox7b.IImage, IDisposable, ttR.INativeWrapper
 	{
-		private cxuS.UxuM imageSize;
+		private global::Quaratia.SizeD imageSize;
 
 		private int bitsPerPixel;
 
@@ -101,7 +101,7 @@ namespace txLz
 		{
 			// Scale that fits the widest dimension into 4096 pixels, capped at 1; e.g. a 8192-wide
 			// image gives 0.5, a 2000-wide one gives 1.0.
-			return Math.Min(4096.0 / this.imageSize.FWui(), 1.0);
+			return Math.Min(4096.0 / this.imageSize.Largest, 1.0);
 		}
 
 		public object NativeObject
@@ -122,7 +122,7 @@ namespace txLz
 			this.dpi = value;
 		}
 
-		public cxuS.UxuM TBa2()
+		public global::Quaratia.SizeD TBa2()
 		{
 			return lvt.gvv.cvCA(this);
 		}
@@ -134,7 +134,7 @@ namespace txLz
 			return Math.Max(1.0, this.iCx0() / 96.0);
 		}
 
-		public OxLm(cxuS.UxuM size, DeviceContext deviceContext = null)
+		public OxLm(global::Quaratia.SizeD size, DeviceContext deviceContext = null)
 		{
 			this.dpi = 96.0;
 			this.cost = 32L;
@@ -143,7 +143,7 @@ namespace txLz
 			// surface is a CPU-side WIC bitmap in premultiplied BGRA; otherwise only the device
 			// context is kept and no pixels exist until a drawing session creates the render
 			// bitmap.
-			if (deviceContext == null || fXY.SXF.op_LessThan(nvU.jvX.Information.cCnU(), new fXY.SXF(6, 2, 0, 0)))
+			if (deviceContext == null || fXY.SXF.op_LessThan(AppRuntime.AppHost.Options.cCnU(), new fXY.SXF(6, 2, 0, 0)))
 			{
 				this.SetWicBitmap(new SharpDX.WIC.Bitmap(OxLM.RxLi.aBuh().NBkN(), (int)size.Width, (int)size.Height, SharpDX.WIC.PixelFormat.Format32bppPBGRA, BitmapCreateCacheOption.CacheOnLoad));
 				return;
@@ -158,7 +158,7 @@ namespace txLz
 			// The input is copied into a private stream so the caller's stream can be closed; the
 			// copy backs the decoder and is also used to write the original bytes back out
 			// unchanged on save.
-			this.sourceStream = nvU.jvX.Nv3v().WClT();
+			this.sourceStream = AppRuntime.AppHost.Services.WClT();
 			KVB.pVo.dT37(stream, this.sourceStream);
 			this.Load(this.sourceStream);
 		}
@@ -201,7 +201,7 @@ namespace txLz
 			}
 		}
 
-		private cxuS.UxuM GetFrameSize()
+		private global::Quaratia.SizeD GetFrameSize()
 		{
 			using (BitmapFrameDecode frame = this.decoder.GetFrame(0))
 			{
@@ -209,26 +209,26 @@ namespace txLz
 			}
 		}
 
-		private cxuS.UxuM LimitSize(cxuS.UxuM size, cxuS.UxuM pixelSize)
+		private global::Quaratia.SizeD LimitSize(global::Quaratia.SizeD size, global::Quaratia.SizeD pixelSize)
 		{
 			// When the size exceeds 4096, the factor is divided by the DPI ratio as well, so
 			// high-resolution images shrink further; e.g. 8192 pixels wide at 192 DPI gives 4096 /
 			// (8192 * 2) = 0.25.
-			if (size.UWJz(4096.0))
+			if (size.AnyAbove(4096.0))
 			{
-				double factor = 4096.0 / (pixelSize.FWui() * this.nBa5());
-				cxuS.UxuM scaled = size * factor;
-				return scaled.NWJA();
+				double factor = 4096.0 / (pixelSize.Largest * this.nBa5());
+				global::Quaratia.SizeD scaled = size * factor;
+				return scaled.Floor();
 			}
 			return size;
 		}
 
-		private BitmapSource CreateScaledSource(out double scale, cxuS.UxuM? shrinkTo = null)
+		private BitmapSource CreateScaledSource(out double scale, global::Quaratia.SizeD? shrinkTo = null)
 		{
 			using (BitmapFrameDecode frame = this.decoder.GetFrame(0))
 			{
-				cxuS.UxuM frameSize = txLv.FxL2.PBRQ(frame.Size);
-				cxuS.UxuM targetSize;
+				global::Quaratia.SizeD frameSize = txLv.FxL2.PBRQ(frame.Size);
+				global::Quaratia.SizeD targetSize;
 				if (shrinkTo.HasValue)
 				{
 					targetSize = shrinkTo.GetValueOrDefault();
@@ -295,18 +295,18 @@ namespace txLz
 		/// bitmap is returned for every context and size. isCached is false only when the copy was
 		/// made but not stored, and then the caller owns it.
 		/// </summary>
-		public Bitmap gBai(DeviceContext ctx, out bool isCached, cxuS.UxuM? shrinkTo = null)
+		public Bitmap gBai(DeviceContext ctx, out bool isCached, global::Quaratia.SizeD? shrinkTo = null)
 		{
 			isCached = true;
 			if (this.GetRenderBitmap() != null)
 			{
 				return this.GetRenderBitmap();
 			}
-			cxuS.UxuM? scaledDownSize;
+			global::Quaratia.SizeD? scaledDownSize;
 			if (shrinkTo.HasValue && this.decoder != null)
 			{
-				cxuS.UxuM imageSizePixels = this.GetFrameSize();
-				scaledDownSize = new cxuS.UxuM?(this.LimitSize(shrinkTo.Value, imageSizePixels));
+				global::Quaratia.SizeD imageSizePixels = this.GetFrameSize();
+				scaledDownSize = new global::Quaratia.SizeD?(this.LimitSize(shrinkTo.Value, imageSizePixels));
 			}
 			else
 			{
@@ -316,7 +316,7 @@ namespace txLz
 			// only if it is at least as large on both axes.
 			OxLm.CachedBitmap cached = OxLm.bitmapCache.lTOS(this, new Predicate<OxLm.CachedBitmap>(x =>
 			{
-				cxuS.UxuM cachedSize = txLv.FxL2.IBRK(x.Bitmap.Size);
+				global::Quaratia.SizeD cachedSize = txLv.FxL2.IBRK(x.Bitmap.Size);
 				if (x.GetContext() != ctx)
 				{
 					return false;
@@ -417,9 +417,9 @@ namespace txLz
 			}
 		}
 
-		public Bitmap vBak(DeviceContext ctx, cxuS.UxuM shrinkTo, out bool isCached)
+		public Bitmap vBak(DeviceContext ctx, global::Quaratia.SizeD shrinkTo, out bool isCached)
 		{
-			return this.gBai(ctx, out isCached, new cxuS.UxuM?(shrinkTo));
+			return this.gBai(ctx, out isCached, new global::Quaratia.SizeD?(shrinkTo));
 		}
 
 		private IDisposable OpenSource(out BitmapSource frame, out double scale)
@@ -454,7 +454,7 @@ namespace txLz
 			}
 		}
 
-		public cxuS.UxuM Size
+		public global::Quaratia.SizeD Size
 		{
 			get
 			{
@@ -513,7 +513,7 @@ namespace txLz
 
 		public Stream HCxg(AxImageFormat format, bool leaveOpen = false)
 		{
-			Stream stream = nvU.jvX.Nv3v().WClT();
+			Stream stream = AppRuntime.AppHost.Services.WClT();
 			this.Save(stream, format, null);
 			stream.Seek(0L, SeekOrigin.Begin);
 			return stream;
@@ -521,7 +521,7 @@ namespace txLz
 
 		public Stream WBa1(float quality)
 		{
-			Stream stream = nvU.jvX.Nv3v().WClT();
+			Stream stream = AppRuntime.AppHost.Services.WClT();
 			this.Save(stream, AxImageFormat.Jpg, new float?(quality));
 			stream.Seek(0L, SeekOrigin.Begin);
 			return stream;
@@ -646,8 +646,8 @@ namespace txLz
 					// BeginDraw is called here, so the returned session is expected to call
 					// EndDraw.
 					this.yBal().BeginDraw();
-					cxuS.UxuM bitmapSize = txLv.FxL2.IBRK(this.GetRenderBitmap().Size);
-					return new mxL9.QxLE(this.yBal(), options, null, new gxqi.Qxqy?(bitmapSize.lWJn()), true, false);
+					global::Quaratia.SizeD bitmapSize = txLv.FxL2.IBRK(this.GetRenderBitmap().Size);
+					return new mxL9.QxLE(this.yBal(), options, null, new gxqi.Qxqy?(bitmapSize.ToRect()), true, false);
 				}
 			}
 			RenderTargetProperties renderTargetProperties = default(RenderTargetProperties);

@@ -34,15 +34,15 @@ namespace u99 {
 
             // Some constructors take (id, referenceId) and need no context; the rest take
             // (context, id). Keep each entry's argument order when moving lines.
-            if (Is(291694)) return new CRD.DRI(id, referenceId);
+            if (Is(291694)) return new CRD.DesignDocument(id, referenceId);
             if (Is(296666)) return new FDk.BDA(context, id);
             if (Is(296714)) return new XDE.oDT(context, id);
             if (Is(13500)) return new K95.f9F(id, referenceId);
             if (Is(29354)) return new XLx.eLb(id, referenceId);
-            if (Is(29440)) return new GLh.TLk(id, referenceId);
-            if (Is(29542)) return new ELT.ULv(id, referenceId);
+            if (Is(29440)) return new GLh.IconInstanceDefinition(id, referenceId);
+            if (Is(29542)) return new ELT.WikiLinkInstanceDefinition(id, referenceId);
             if (Is(29256)) return new oLN.jLe(id, referenceId);
-            if (Is(29644)) return new NIg.uIS(id, referenceId);
+            if (Is(29644)) return new NIg.PrintConfigReader(id, referenceId);
             if (Is(296756)) return new hrNL.erNt(context, id);
             if (Is(296808)) return new Xre0.zreQ(context, id);
             if (Is(296844)) return new glq.ylu(context, id);
@@ -186,7 +186,7 @@ namespace u99 {
             if (Is(299280)) return new orNl.qrNj(context, id);
             if (Is(299320)) return new prNw.QrNW(context, id);
             if (Is(299366)) return new VrN2.OrNC(context, id);
-            if (Is(299404)) return new jryD.VryI(context, id);
+            if (Is(299404)) return new jryD.SelectableObject(context, id);
             if (Is(299444)) return new Obj.ReferenceDiagramObject(context, id);
             if (Is(299506)) return new olb.ElV(context, id);
             if (Is(299552)) return new dln.ulx(context, id);
@@ -212,7 +212,7 @@ namespace u99 {
             if (Is(18026)) return new Obj.ReferenceDiagramObject(context, id);
             if (Is(16224)) return new Obj.Screenshot(context, id);
             if (Is(299974)) return new hrN1.hrNc(context, id);
-            if (Is(300028)) return new C9D.g9I(context, id);
+            if (Is(300028)) return new C9D.LibraryActionFolder(context, id);
             if (Is(17778)) return new Obj.Connector(context, id);
             if (Is(300074)) return new Obj.ConnectorSegment(context, id);
             if (Is(300122)) return new Qlo.Ml8(context, id);
@@ -249,7 +249,7 @@ namespace u99 {
             if (Is(300644)) return new vrNY.ArNi(context, id);
             if (Is(300712)) return new yDb.TDV(context, id);
             if (Is(300772)) return new GIl.YIj(context, id);
-            if (Is(300854)) return new YDK.QDN(context, id);
+            if (Is(300854)) return new YDK.SpecGenPrefs(context, id);
             if (Is(300926)) return new YDg.ODS(context, id);
             if (Is(300988)) return new pDn.JDx(context, id);
             if (Is(18114)) return new Obj.TreeNodeObject(context, id);
@@ -260,9 +260,9 @@ namespace u99 {
             if (Is(301198)) return new xrNm.XrNp(context, id);
             if (Is(291372)) return new OR9.TRR(context, id);
             if (Is(290368)) return new pRH.CRU(context, id);
-            if (Is(290538)) return new oRG.eRq(context, id);
-            if (Is(290684)) return new ERd.JR3(context, id);
-            if (Is(301246)) return new OIE.XIT(id, referenceId);
+            if (Is(290538)) return new oRG.Column(context, id);
+            if (Is(290684)) return new ERd.ColumnCollection(context, id);
+            if (Is(301246)) return new OIE.Folder(id, referenceId);
             if (Is(18378)) return new jIK.zIN(id, referenceId);
 
             // Every name not matched above ends here. The thrown message includes the offending

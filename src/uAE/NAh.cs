@@ -12,20 +12,20 @@ using YgM;
 
 namespace uAE
 {
-    public partial class NAh : HAk.xAN
+    public partial class NAh : HAk.ToolbarItem
     {
         public readonly jxTc.fxTB Odt;
 
-        private cxuS.UxuM sdy;
+        private global::Quaratia.SizeD sdy;
 
         [System.Runtime.CompilerServices.SpecialName]
-        private cxuS.UxuM Y8U()
+        private global::Quaratia.SizeD Y8U()
         {
             return sdy;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        private void Q8Y(cxuS.UxuM a)
+        private void Q8Y(global::Quaratia.SizeD a)
         {
             sdy = a;
         }
@@ -59,8 +59,8 @@ namespace uAE
                 var logicalSize = NdM.Image.Size + NdM.esGv();
                 // The highlight spans the full control width but only the height of the image plus
                 // its padding, and is centred inside that box.
-                var overallBounds = new gxqi.Qxqy(Vxq4.vxqL.LWMP, (asoC().Width, logicalSize.Height));
-                var rect = Y8U().PWJY(overallBounds.Center);
+                var overallBounds = new gxqi.Qxqy(global::Geometry.Vector2D.Zero, (asoC().Width, logicalSize.Height));
+                var rect = Y8U().CenteredAt(overallBounds.Center);
                 norratra.HtN.qveI(b.uvkq(), rect, NdM.RsoB(), NdM.os8R(),
                     tC27(), true, CornerVisibility, CornerRadius, z8A());
             }
@@ -73,7 +73,7 @@ namespace uAE
                 // The tooltip is empty unless the tooltip flag is set, and clones made for
                 // overflow clear that flag.
                 if (!y8L()) return "";
-                return HAk.xAN.z8w(Odt);
+                return HAk.ToolbarItem.GetToolTip(Odt);
             }
         }
 
@@ -130,7 +130,7 @@ namespace uAE
             obj.Content.ToolTip = "";
             obj.NdM.KsEv(NdM.VsE0());
             obj.b8z(false);
-            HAk.xAN.D8t(obj, Odt);
+            HAk.ToolbarItem.D8t(obj, Odt);
             yield return obj;
         }
 

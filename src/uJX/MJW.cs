@@ -15,16 +15,16 @@ namespace uJX
         private h4P.G46 gridToggle;
         private bool alphaVisible;
         private bool updating;
-        private readonly pIyO.UIyU changeHandlers;
+        private readonly pIyO.SimpleWeakEvent changeHandlers;
 
         public MJW(I2T.D2H host)
             : base(true, 0d, true, (IEnumerable<XOFN.YOFg>)null)
         {
-            changeHandlers = new pIyO.UIyU();
+            changeHandlers = new pIyO.SimpleWeakEvent();
 
             this.host = host;
 
-            Size = new lMNp.XMN2(236d, 320d);
+            Size = new global::Geometry.Size2D(236d, 320d);
             InitializeComponents();
             this.host.MouseDown += new EventHandler<q1JU.P1J1>(OnHostMouseDown);
         }
@@ -35,7 +35,7 @@ namespace uJX
             var marker = selector.l8w;
             // Clicks outside the grid's selector area, extended by half the marker size, are
             // ignored.
-            QA5e.pA5n area = selector.rOs2() + new BAW8.OAW4(tVuE.XVuG.AVuD(marker.Width / 2d), tVuE.XVuG.AVuD(marker.Height / 2d));
+            global::Geometry.Rect area = selector.rOs2() + new BAW8.BoundingBox(tVuE.XVuG.AVuD(marker.Width / 2d), tVuE.XVuG.AVuD(marker.Height / 2d));
             if (!area.Contains(e.Location))
                 return;
 
@@ -108,7 +108,7 @@ namespace uJX
 
         void OnChanged(EventArgs e)
         {
-            changeHandlers.vIyi(this, e);
+            changeHandlers.Raise(this, e);
         }
 
         void OnAlphaChanged(object sender, EventArgs e)
@@ -179,29 +179,29 @@ namespace uJX
             // The spectrum and the grid start in opposite visibility states, which OnGridToggled
             // relies on.
             colorSpectrum.Visible = !ClientSettings.ShowColorGrid;
-            colorSpectrum.KO99(new BAW8.OAW4(0d, 1d, 0d, 2d));
+            colorSpectrum.KO99(new BAW8.BoundingBox(0d, 1d, 0d, 2d));
             colorSpectrum.PJs(new EventHandler(OnSpectrumColorChanged));
             d2U = new trxU.Drx1(this);
             colorGrid = new y4Q.B4o(this);
             colorGrid.Visible = ClientSettings.ShowColorGrid;
-            colorGrid.KO99(new BAW8.OAW4(0d, 2d, 0d, 4d));
+            colorGrid.KO99(new BAW8.BoundingBox(0d, 2d, 0d, 4d));
             gridToggle = new h4P.G46(colorGrid);
             gridToggle.s48(ClientSettings.ShowColorGrid);
             gridToggle.h42(new EventHandler(OnGridToggled));
             alphaSlider = new P6C.i6D(this);
-            alphaSlider.BO9L(new lMNp.XMN2(236d, 16d));
-            alphaSlider.KO99(new BAW8.OAW4(0d, 0d, 0d, 3d));
+            alphaSlider.BO9L(new global::Geometry.Size2D(236d, 16d));
+            alphaSlider.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 3d));
             colorGrid.v4K(new EventHandler(OnGridColorChanged));
             d2U.VrxZ(new EventHandler(OnInputColorChanged));
             alphaSlider.V6p(new EventHandler(OnAlphaChanged));
             var content = new hOM0.wOMe(true, 6d, true, (IEnumerable<XOFN.YOFg>)null);
-            content.KO99(new BAW8.OAW4(0d, 12d, 0d, 0d));
+            content.KO99(new BAW8.BoundingBox(0d, 12d, 0d, 0d));
             content.WOFX(new XOFN.YOFg[] { colorGrid, colorSpectrum, alphaSlider });
             section = new Bdb.Bdj(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(33264)).ToUpper(), lLQ0.ELQe.ULf1(33290), true, false);
             section.Xtt(content);
             section.atG(gridToggle);
             section.ite(false);
-            section.KO99(new BAW8.OAW4(0d, 0d, 0d, 5d));
+            section.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 5d));
             section.nt4(new EventHandler(OnSectionResized));
             // The input is added before the section, so it is laid out above the section.
             vOFS(d2U, true);

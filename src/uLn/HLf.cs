@@ -28,21 +28,21 @@ namespace uLn
 
 		private Htz.utm pageNotesCheckBox;
 
-		private Tto.ftY findButtonsPanel;
+		private Tto.JnPProvider findButtonsPanel;
 
 		private Eff.wfO findNextButton;
 
-		private Tto.ftY replaceButtonsPanel;
+		private Tto.JnPProvider replaceButtonsPanel;
 
 		private Eff.wfO replaceFindNextButton;
 
 		private Eff.wfO replaceButton;
 
-		private Tto.ftY findPage;
+		private Tto.JnPProvider findPage;
 
-		private Tto.ftY replacePage;
+		private Tto.JnPProvider replacePage;
 
-		private Tto.ftY resultsPage;
+		private Tto.JnPProvider resultsPage;
 
 		private k0J.s0k resultsGrid;
 
@@ -98,15 +98,15 @@ namespace uLn
 			UpdateSearchEnabled();
 			qhp5().YhXz(false);
 			qhp5().chAT(false);
-			qhp5().khX8(new cxuS.UxuM(540.0, 350.0));
-			qhp5().yhXZ(new cxuS.UxuM(540.0, 320.0));
+			qhp5().khX8(new global::Quaratia.SizeD(540.0, 350.0));
+			qhp5().yhXZ(new global::Quaratia.SizeD(540.0, 320.0));
 			qhp5().RhAH(OnHostActivated);
 			qhp5().VhA8(OnHostChanged);
 			qhp5().EhAa(Quaratia.Client.Dialogs.DialogButton.None);
-			Padding = new QxQd.SxQx(0.0);
+			Padding = new global::Quaratia.RectD(0.0);
 		}
 
-		private void OnHostChanged(object a, h2J.C2k b)
+		private void OnHostChanged(object a, h2J.VariableEventArgs b)
 		{
 			Rs7R();
 		}
@@ -120,7 +120,7 @@ namespace uLn
 		{
 			findTextBox = new P0y.H0b();
 			findTextBox.qvzJ(OnFindTextChanged);
-			V0H.H0d findLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel findLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			findLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134468));
 			d01.H05 findRow = new d01.H05();
 			findRow.eshP(5.0);
@@ -129,7 +129,7 @@ namespace uLn
 			findRow.Es7T(findLabel, true);
 			findRow.Es7T(findTextBox, true);
 			replaceTextBox = new P0y.H0b();
-			V0H.H0d replaceLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel replaceLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			replaceLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(68862));
 			d01.H05 h = new d01.H05();
 			h.eshP(5.0);
@@ -150,7 +150,7 @@ namespace uLn
 			qfZ.ys3i(true);
 			scopeSelector = qfZ;
 			scopeSelector.Ns1g(OnScopeChanged);
-			V0H.H0d scopeLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+			V0H.TextLabel scopeLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			scopeLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134560));
 			d01.H05 scopeRow = new d01.H05();
 			scopeRow.eshP(5.0);
@@ -204,7 +204,7 @@ namespace uLn
 			R02.d09 optionsGroup = new R02.d09();
 			optionsGroup.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134840));
 			optionsGroup.Content = optionsLayout;
-			optionsGroup.XsoH(new QxQd.SxQx(0.0, H4h.k4c.lhXT, 0.0, 0.0));
+			optionsGroup.XsoH(new global::Quaratia.RectD(0.0, H4h.k4c.lhXT, 0.0, 0.0));
 			VnM.jni jni3 = new VnM.jni(true, 0.0, true, null);
 			jni3.zsCZ(10.0);
 			jni3.Vertical = false;
@@ -218,9 +218,9 @@ namespace uLn
 			wfO2.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(134890));
 			wfO2.osDP(OnFindAllClick);
 			jni3.ks7M(new GnV.JnP[2] { findNextButton, wfO2 });
-			QxQd.SxQx s = default(QxQd.SxQx);
-			findButtonsPanel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
-			findButtonsPanel.Padding = new QxQd.SxQx(0.0, 0.0, 0.0, 1.0);
+			global::Quaratia.RectD s = default(global::Quaratia.RectD);
+			findButtonsPanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
+			findButtonsPanel.Padding = new global::Quaratia.RectD(0.0, 0.0, 0.0, 1.0);
 			findButtonsPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			findButtonsPanel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			findButtonsPanel.Content = jni3;
@@ -247,8 +247,8 @@ namespace uLn
 			jni4.Vertical = false;
 			jni4.zsCZ(10.0);
 			jni4.ks7M(new GnV.JnP[4] { replaceFindNextButton, replaceButton, wfO3, wfO4 });
-			replaceButtonsPanel = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
-			replaceButtonsPanel.Padding = new QxQd.SxQx(0.0, 0.0, 0.0, 1.0);
+			replaceButtonsPanel = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
+			replaceButtonsPanel.Padding = new global::Quaratia.RectD(0.0, 0.0, 0.0, 1.0);
 			replaceButtonsPanel.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			replaceButtonsPanel.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			replaceButtonsPanel.Content = jni4;
@@ -264,20 +264,20 @@ namespace uLn
 			});
 			h2.Oshq(new x0g.Y0U[1] { x0g.Y0U.usto });
 			h2.eshP(H4h.k4c.thXy);
-			h2.XsoH(H4h.k4c.ehXM + new QxQd.SxQx(0.0, 0.0, 0.0, 5.0));
+			h2.XsoH(H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
 			sharedLayout = h2;
 			sharedLayout.Es7T(findRow, true);
 			sharedLayout.Es7T(replaceRow, true);
 			sharedLayout.Es7T(scopeRow, true);
 			sharedLayout.Es7T(optionsGroup, true);
 			resultsGrid = new k0J.s0k();
-			resultsGrid.XsoH(H4h.k4c.ehXM + new QxQd.SxQx(0.0, 0.0, 0.0, 5.0));
+			resultsGrid.XsoH(H4h.k4c.ehXM + new global::Quaratia.RectD(0.0, 0.0, 0.0, 5.0));
 			resultsGrid.vsy1(true);
 			resultsGrid.js0C(OnResultSelected);
-			resultsPage = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
+			resultsPage = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
 			resultsPage.Es7T(resultsGrid, true);
-			findPage = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
-			replacePage = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
+			findPage = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
+			replacePage = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, s);
 			inW.lnD lnD = new inW.lnD(double.MinValue, true, Quaratia.Platform.LayoutAlignment.Center);
 			lnD.asbR(new string[3]
 			{
@@ -544,7 +544,7 @@ namespace uLn
 			{
 				Client.ECA2();
 				Focus();
-				nvU.jvX.Fv3h(hVv.VV2.DT1g(wxDc.FxDB.bJku(135288)), hVv.VV2.DT1g(wxDc.FxDB.bJku(28150)));
+				AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(135288)), hVv.VV2.DT1g(wxDc.FxDB.bJku(28150)));
 				StartSearch();
 			}
 			IsSearchInProgress = false;
@@ -605,7 +605,7 @@ namespace uLn
 				else
 				{
 					vzf.wzO master = Client.rCA5().Wm04(packageState.PackageId);
-					if (nvU.jvX.jvkA(hVv.VV2.IT1i(wxDc.FxDB.bJku(135320), new object[] { master.rmhH() }), nvU.jvX.pv1h))
+					if (AppRuntime.AppHost.AskYesQuestion(hVv.VV2.IT1i(wxDc.FxDB.bJku(135320), new object[] { master.rmhH() }), AppRuntime.AppHost.pv1h))
 					{
 						List<Guid> theMasterIDs = new List<Guid> { packageState.PackageId };
 						le7.feQ.yyIU(Client, theMasterIDs);
@@ -616,7 +616,7 @@ namespace uLn
 			{
 				Client.ECA2();
 				Focus();
-				nvU.jvX.Fv3h(hVv.VV2.DT1g(wxDc.FxDB.bJku(135460)), hVv.VV2.DT1g(wxDc.FxDB.bJku(28162)));
+				AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(135460)), hVv.VV2.DT1g(wxDc.FxDB.bJku(28162)));
 				StartSearch();
 			}
 			IsSearchInProgress = false;
@@ -628,7 +628,7 @@ namespace uLn
 			if (!a.rvPx())
 			{
 				// Each handled key is marked handled, but base.JCQx still runs for every key.
-				if (nvU.jvX.Ev3P().PCnC(a.ivPu(), Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control))
+				if (AppRuntime.AppHost.SitePageFileLookup.PCnC(a.ivPu(), Quaratia.Constants.AxKeys.Cancel | Quaratia.Constants.AxKeys.Back | Quaratia.Constants.AxKeys.ImeAccept | Quaratia.Constants.AxKeys.Delete | Quaratia.Constants.AxKeys.Control))
 				{
 					FhcX(Quaratia.Platform.FindReplaceMode.Replace);
 					a.RvPa(true);
@@ -783,7 +783,7 @@ namespace uLn
 			resultsGrid.csh2();
 		}
 
-		private void OnResultSelected(object a, k2n.s2O<GnV.JnP> b)
+		private void OnResultSelected(object a, k2n.VariableEventArgs<GnV.JnP> b)
 		{
 			Client.ECA2();
 			Client.VCAy().qTvw(resultMatches[b.nvgd()]);
@@ -881,7 +881,7 @@ namespace uLn
 			{
 				return;
 			}
-			if (!nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(135620)), null))
+			if (!AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(135620)), null))
 			{
 				return;
 			}
@@ -918,7 +918,7 @@ namespace uLn
 				}
 				Client.NCQB();
 			}
-			nvU.jvX.Fv3h(hVv.VV2.DT1g(wxDc.FxDB.bJku(135770)), hVv.VV2.DT1g(wxDc.FxDB.bJku(68810)));
+			AppRuntime.AppHost.ShowErrorMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(135770)), hVv.VV2.DT1g(wxDc.FxDB.bJku(68810)));
 		}
 
 		private void OnOptionChanged(object a, EventArgs b)

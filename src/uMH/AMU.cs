@@ -16,7 +16,7 @@ namespace uMH {
 		CwZ.OwB addTabs;
 		w2T.n2h<znZ.VnB.VZ9> eventList;
 		w2T.n2h<eCr.MCy> actionList;
-		sO9.ROR propertiesPanel;
+		sO9.UIBase propertiesPanel;
 		BrbP.Jrb4 emptyIndicator;
 		kWb.uWV propertiesSection;
 		WCH.TCU rootGrid;
@@ -61,7 +61,7 @@ namespace uMH {
 			interactionTree.dFIp(model);
 			interactionTree.NZN((System.EventHandler)OnSelectionChanged);
 			interactionTree.h7qc((System.EventHandler)OnTreeItemsChanged);
-			interactionTree.zjQb((System.EventHandler<C5a.j5B<CL3.fLG>>)OnTreeItemChanged);
+			interactionTree.zjQb((System.EventHandler<C5a.j5B<CL3.EditBase>>)OnTreeItemChanged);
 			interactionTree.SYhT((System.EventHandler<N7s.v7P>)OnPaintEmptyTree);
 
 			emptyIndicator = lrVk.hrVA.XnXh(t7O.c77.empty_ix_indicator, new xrnm.wrnp(13, 13), true);
@@ -150,7 +150,7 @@ namespace uMH {
 			treeHeader.FF7y(fraD.xraI.qESJ(32452));
 			treeGrid.LYU6(new Qw3.kwG[] { treeHeader, treeSection });
 
-			propertiesPanel = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(NrVy.prKz));
+			propertiesPanel = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(NrVy.prKz));
 			propertiesPanel.Padding = new NrVy.prKz(16, 0);
 
 			propertiesSection = new kWb.uWV(fraD.xraI.qESJ(178820), true, false, (s2d.o23)null);
@@ -347,7 +347,7 @@ namespace uMH {
 			interactionTree.Focus();
 		}
 
-		void OnTreeItemChanged(object sender, C5a.j5B<CL3.fLG> e) {
+		void OnTreeItemChanged(object sender, C5a.j5B<CL3.EditBase> e) {
 			var item = e.Value;
 			if (item != null) {
 				// The changed item is committed first, so the event item states and the tree text

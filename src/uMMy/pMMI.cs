@@ -5,7 +5,7 @@ using AAl4;
 using BMMT;
 using JVKG;
 using NA5v;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using lLQ0;
 
 namespace uMMy {
@@ -14,22 +14,22 @@ namespace uMMy {
     /// supplied at draw time.
     /// </summary>
     public class pMMI : yMMH {
-        private dAPE startPoint = dAPE.wA5i;
-        private dAPE endPoint = dAPE.wA5i;
+        private dAPE startPoint = dAPE.NaN;
+        private dAPE endPoint = dAPE.NaN;
 
         /// <summary>
         /// With fewer than two stops a solid color is returned before the bounds are checked, so
         /// null bounds are accepted in that case.
         /// </summary>
         public override gAlY.qAlB wFct(GA5f a) {
-            if (EMMw.Count == 1) return new gMc8.QMc4(eVaz.mVap.First<DAl5>(EMMw).Color);
-            if (EMMw.Count == 0) return new gMc8.QMc4(KABK.fABu.Black);
+            if (EMMw.Count == 1) return new global::QuaratiaRP.QMc4(eVaz.mVap.First<DAl5>(EMMw).Color);
+            if (EMMw.Count == 0) return new global::QuaratiaRP.QMc4(KABK.fABu.Black);
             if (a == null || a.mFcV().xA4n()) throw new ArgumentException(AIVB.sIVi.UIVh(ELQe.ULf1(525746)));
 
             // Unset points fall back to the corresponding points of the supplied bounds.
-            var start = startPoint.YA5F() ? a.rFN8() : startPoint;
-            var end = endPoint.YA5F() ? a.lFNJ() : endPoint;
-            if (start.YA5F() || end.YA5F()) throw new ArgumentException(AIVB.sIVi.UIVh(ELQe.ULf1(525824)));
+            var start = startPoint.HasNaN ? a.rFN8() : startPoint;
+            var end = endPoint.HasNaN ? a.lFNJ() : endPoint;
+            if (start.HasNaN || end.HasNaN) throw new ArgumentException(AIVB.sIVi.UIVh(ELQe.ULf1(525824)));
 
             // Stops are ordered by offset, so index 0 holds the lowest offset and the last index
             // holds the highest.
@@ -98,10 +98,10 @@ namespace uMMy {
 
         internal static pMMI oMMU(object a) {
             var brush = new pMMI();
-            brush.startPoint = ((PAB3.TABY) a).Center();
-            brush.endPoint = ((PAB3.TABY) a).DABG();
+            brush.startPoint = ((PAB3.ShapeBrush) a).Center();
+            brush.endPoint = ((PAB3.ShapeBrush) a).DABG();
             brush.nMMG = false;
-            brush.EMMw.AddRange(((PAB3.TABY) a).AABd());
+            brush.EMMw.AddRange(((PAB3.ShapeBrush) a).AABd());
             return brush;
         }
 
@@ -114,7 +114,7 @@ namespace uMMy {
         }
 
         private static void ValidatePoints(dAPE a, dAPE b, List<XElement> c) {
-            if (a.YA5F() || b.YA5F()) {
+            if (a.HasNaN || b.HasNaN) {
                 XAttribute attribute = HMMj(ELQe.ULf1(52506), c);
                 string id = attribute != null ? NMOr.hMOx.TMOX(attribute, "") : "";
                 throw new ArgumentException(AIVB.sIVi.UIVh(ELQe.ULf1(525940) + id));

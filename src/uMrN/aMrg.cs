@@ -15,8 +15,8 @@ namespace uMrN
 		/// </summary>
 		public override void KFcY()
 		{
-			YAzB = new List<AAfl.fAfK.iqrn>();
-			yAz3 = new List<List<AAfl.fAfK.iqrn>>();
+			YAzB = new List<AAfl.ShapePath.PathSegment>();
+			yAz3 = new List<List<AAfl.ShapePath.PathSegment>>();
 			aAzE = new List<List<iA8Z.nA8X>>();
 			bool isVertical = Type == Quaratia.Platform.Shape.VerticalLine;
 			bool hasBorder;

@@ -73,7 +73,7 @@ namespace uNQD
 		/// <summary>
 		/// The message popup that is currently shown.
 		/// </summary>
-		private qg8D.Cg87 currentMessagePopup;
+		private qg8D.LoadingDialog currentMessagePopup;
 
 		/// <summary>
 		/// Text shown in front of each server in the server list.
@@ -96,9 +96,9 @@ namespace uNQD
 		/// </summary>
 		private void BuildContent()
 		{
-			WUWq.fUWM grid = new WUWq.fUWM();
-			grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
-			grid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy });
+			WUWq.GridDefinition grid = new WUWq.GridDefinition();
+			grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
+			grid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy });
 			Content = grid;
 		}
 
@@ -318,7 +318,7 @@ namespace uNQD
 			// The hidden panel uses a fixed top padding of 30, which also leaves room for the line
 			// drawn by OnPaint.
 			double topPadding = show ? QLag() : 30d;
-			contentHost.Padding = new BAW8.OAW4(0d, topPadding, 0d, 0d);
+			contentHost.Padding = new BAW8.BoundingBox(0d, topPadding, 0d, 0d);
 			contentHost.cOFe();
 		}
 
@@ -332,16 +332,16 @@ namespace uNQD
 			{
 				return;
 			}
-			QA5e.pA5n bounds = wO9U();
+			global::Geometry.Rect bounds = wO9U();
 			// The line sits 29 below the top, one unit inside the 30 padding used while the panel
 			// is hidden.
 			double lineY = bounds.Top + 29d;
 			xAkU.PAk1 graphics = args.a1Jl();
 			KABK.fABu borderColor = gUig.yUir.zUBD().PrimaryBorderColor;
 			KAvz.MAvp pen = borderColor.VABz(1d);
-			xAPw.dAPE startPoint = new xAPw.dAPE(0d, lineY);
+			global::Quaratia.Geometry.Vector2D startPoint = new global::Quaratia.Geometry.Vector2D(0d, lineY);
 			bounds = wO9U();
-			graphics.GFgX(pen, startPoint, new xAPw.dAPE(bounds.Right, lineY));
+			graphics.GFgX(pen, startPoint, new global::Quaratia.Geometry.Vector2D(bounds.Right, lineY));
 		}
 
 		/// <summary>
@@ -490,19 +490,19 @@ namespace uNQD
 				title = lLQ0.ELQe.ULf1(167848);
 			}
 			// A message that gVXf flags is replaced by fixed text before the popup is built.
-			if (EVXj.NVXT.gVXf(message))
+			if (EVXj.StringExtensions.IsNullOrEmpty(message))
 			{
 				message = lLQ0.ELQe.ULf1(3272);
 			}
 			aNQW.hNQ0 popup = new aNQW.hNQ0(title, message, ex, true);
 			popup.Rg85(false);
-			xAPw.dAPE location;
+			global::Quaratia.Geometry.Vector2D location;
 			try
 			{
 				Lc1K.Mc1u editor = (Lc1K.Mc1u)nNfm.DiagramEditor;
 				location = editor.uO9r();
 				double x = location.X;
-				QA5e.pA5n size = editor.GO90();
+				global::Geometry.Rect size = editor.GO90();
 				double right = x + size.Width;
 				size = ((lU6r.wU6x)nNfm.KLnS()).Rect;
 				// With the editor's left at 100, an editor width of 800 and an owner width of
@@ -516,28 +516,28 @@ namespace uNQD
 				popup.cU05.AUJf(Quaratia.Platform.StartupLocationMode.BottomRightOwner);
 				// A further 10 is taken off both axes, so the popup keeps a small gap from the
 				// corner.
-				popup.cU05.cUpM = new xAPw.dAPE(offsetX - 10d, -10d);
+				popup.cU05.cUpM = new global::Quaratia.Geometry.Vector2D(offsetX - 10d, -10d);
 			}
 			catch
 			{
 				popup.cU05.bU2U(nNfm.KLnS());
 				popup.cU05.AUJf(Quaratia.Platform.StartupLocationMode.BottomRightOwner);
-				JU8a.sU8l startup = popup.cU05;
+				JU8a.Popup startup = popup.cU05;
 				location = TNUd().Location;
 				double x2 = location.X;
 				double y = 10d;
 				location = TNUd().Location;
-				startup.cUpM = new xAPw.dAPE(x2, y - location.Y);
+				startup.cUpM = new global::Quaratia.Geometry.Vector2D(x2, y - location.Y);
 			}
 			// Only one popup is shown at a time; the earlier one is hidden before the new one is
 			// kept.
-			qg8D.Cg87 previous = currentMessagePopup;
+			qg8D.LoadingDialog previous = currentMessagePopup;
 			if (previous != null)
 			{
 				previous.Hide();
 			}
 			currentMessagePopup = popup;
-			popup.Show(xAPw.dAPE.HA5T);
+			popup.Show(global::Quaratia.Geometry.Vector2D.Zero);
 		}
 
 		/// <summary>

@@ -25,9 +25,9 @@ NLaq()
             if (obj.DiagramObject == null)
                 return false;
             // Either of the two ULf1 values matching the DiagramObject excludes it.
-            if (qIpQ.bIpo.yIp0(obj.DiagramObject, lLQ0.ELQe.ULf1(16832)))
+            if (qIpQ.WidgetTreeExtensions.yIp0(obj.DiagramObject, lLQ0.ELQe.ULf1(16832)))
                 return false;
-            return !qIpQ.bIpo.yIp0(obj.DiagramObject, lLQ0.ELQe.ULf1(17240));
+            return !qIpQ.WidgetTreeExtensions.yIp0(obj.DiagramObject, lLQ0.ELQe.ULf1(17240));
         }
         internal static bool nF0R()
         {

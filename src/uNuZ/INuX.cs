@@ -25,7 +25,7 @@ namespace uNuZ
 	{
 		private yUdP titleLabel;
 
-		private fUWM listPanel;
+		private GridDefinition listPanel;
 
 		private cUXi itemTable;
 
@@ -53,16 +53,16 @@ namespace uNuZ
 
 		private void BuildLayout()
 		{
-			fUWM rootPanel = new fUWM();
-			rootPanel.iUWR(new OU0J[]
+			GridDefinition rootPanel = new GridDefinition();
+			rootPanel.iUWR(new GridSize[]
 			{
-				OU0J.PUWI
+				GridSize.PUWI
 			});
-			rootPanel.bUWD(new OU0J[]
+			rootPanel.bUWD(new GridSize[]
 			{
-				OU0J.VUWy,
-				OU0J.VUWy,
-				OU0J.PUWI
+				GridSize.VUWy,
+				GridSize.VUWy,
+				GridSize.PUWI
 			});
 			rootPanel.pUWp(5.0);
 
@@ -76,15 +76,15 @@ namespace uNuZ
 			hintLabel.UO9S(true);
 			hintLabel.Text = sIVi.UIVh(ELQe.ULf1(178640));
 
-			fUWM panel = new fUWM();
-			panel.iUWR(new OU0J[]
+			GridDefinition panel = new GridDefinition();
+			panel.iUWR(new GridSize[]
 			{
-				OU0J.PUWI,
-				OU0J.dU0z(180.0, double.MinValue)
+				GridSize.PUWI,
+				GridSize.Fixed(180.0, double.MinValue)
 			});
-			panel.bUWD(new OU0J[]
+			panel.bUWD(new GridSize[]
 			{
-				OU0J.PUWI
+				GridSize.PUWI
 			});
 			panel.pUWp(5.0);
 			this.listPanel = panel;
@@ -97,7 +97,7 @@ namespace uNuZ
 			};
 			this.itemTable = table;
 
-			oUEl buttonHost = new oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+			oUEl buttonHost = new oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
 			buttonHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 
 			wOMe buttonRow = new wOMe();

@@ -107,7 +107,7 @@ namespace uOMZ
                     // counted child has width. In that case only the height is applied.
                     if (crossWidth > 0)
                     {
-                        this.BO9L(new lMNp.XMN2(crossWidth, height));
+                        this.BO9L(new global::Geometry.Size2D(crossWidth, height));
                     }
                     else
                     {
@@ -149,7 +149,7 @@ namespace uOMZ
                     double totalWidth = (control?.Right + control?.WO9s().Right) ?? this.mOM5();
                     if (totalWidth > 0)
                     {
-                        this.BO9L(new lMNp.XMN2(totalWidth, crossHeight));
+                        this.BO9L(new global::Geometry.Size2D(totalWidth, crossHeight));
                     }
                     else
                     {
@@ -177,16 +177,16 @@ namespace uOMZ
             {
                 previous = this.mOFa(index - 1);
             }
-            BAW8.OAW4 margin = control.WO9s();
+            BAW8.BoundingBox margin = control.WO9s();
             if (this.Vertical)
             {
                 // A new child is placed right after the one before it in child order, including
                 // both margins, so it is laid out before the full relayout.
-                control.Location = (previous != null) ? new xAPw.dAPE(margin.Left, previous.Bottom + previous.WO9s().Bottom + margin.Top) : new xAPw.dAPE(margin.Left, margin.Top);
+                control.Location = (previous != null) ? new global::Quaratia.Geometry.Vector2D(margin.Left, previous.Bottom + previous.WO9s().Bottom + margin.Top) : new global::Quaratia.Geometry.Vector2D(margin.Left, margin.Top);
             }
             else
             {
-                control.Location = (previous != null) ? new xAPw.dAPE(previous.Right + previous.WO9s().Right, margin.Top) : new xAPw.dAPE(margin.Left, margin.Top);
+                control.Location = (previous != null) ? new global::Quaratia.Geometry.Vector2D(previous.Right + previous.WO9s().Right, margin.Top) : new global::Quaratia.Geometry.Vector2D(margin.Left, margin.Top);
             }
             // The child is aligned before relayout so that its cross size is settled when the
             // stack extent is computed.

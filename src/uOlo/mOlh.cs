@@ -24,7 +24,7 @@ namespace uOlo
     public class mOlh : RORG
     {
         #region Fields
-        private List<eOlN> dependencies;
+        private List<Dependency> dependencies;
 
         /// <summary>
         /// IDs of screenshot packages that are loaded in this file set
@@ -38,8 +38,8 @@ namespace uOlo
         private DiagramType diagramType;
 
         private string packageName;
-        private UIyU packageInfoChangedHandlers;
-        private UIyU diagramTypeChangedHandlers;
+        private SimpleWeakEvent packageInfoChangedHandlers;
+        private SimpleWeakEvent diagramTypeChangedHandlers;
         private TV0l marker = TV0l.AV0J();
         private Guid packageId;
         private string packageText;
@@ -66,7 +66,7 @@ namespace uOlo
         /// </summary>
         public mOlh(uODH.DOD9 context) : base((cOam.GOad)context)
         {
-            dependencies = new List<eOlN>();
+            dependencies = new List<Dependency>();
             loadedScreenshotPackages = new List<Guid>();
             loadedRdoPackages = new List<Guid>();
             marker = TV0l.AV0J();
@@ -74,7 +74,7 @@ namespace uOlo
 
         public mOlh(cOam.GOad context, Guid id) : base(context, id)
         {
-            dependencies = new List<eOlN>();
+            dependencies = new List<Dependency>();
             loadedScreenshotPackages = new List<Guid>();
             loadedRdoPackages = new List<Guid>();
         }
@@ -86,23 +86,23 @@ namespace uOlo
         /// </summary>
         public void AOaq(EventHandler handler)
         {
-            packageInfoChangedHandlers ??= new UIyU();
+            packageInfoChangedHandlers ??= new SimpleWeakEvent();
             packageInfoChangedHandlers.Add(handler, true);
         }
 
         public void HOaL(EventHandler handler) => packageInfoChangedHandlers?.Remove(handler);
 
-        private void OnPackageInfoChanged(EventArgs e) => packageInfoChangedHandlers?.vIyi(this, e);
+        private void OnPackageInfoChanged(EventArgs e) => packageInfoChangedHandlers?.Raise(this, e);
 
         public void tOas(EventHandler handler)
         {
-            diagramTypeChangedHandlers ??= new UIyU();
+            diagramTypeChangedHandlers ??= new SimpleWeakEvent();
             diagramTypeChangedHandlers.Add(handler, true);
         }
 
         public void COa9(EventHandler handler) => diagramTypeChangedHandlers?.Remove(handler);
 
-        private void OnDiagramTypeChanged(EventArgs e) => diagramTypeChangedHandlers?.vIyi(this, e);
+        private void OnDiagramTypeChanged(EventArgs e) => diagramTypeChangedHandlers?.Raise(this, e);
 
         #region Properties
         // Properties
@@ -217,7 +217,7 @@ namespace uOlo
                     continue;
                 }
                 var pkg = rFrX().gODS(i.eOlL());
-                if (!(pkg is uOSj))
+                if (!(pkg is MasterBlobLink))
                 {
                     continue;
                 }
@@ -226,7 +226,7 @@ namespace uOlo
             }
         }
 
-        public IReadOnlyList<eOlN> hOa1() => dependencies;
+        public IReadOnlyList<Dependency> hOa1() => dependencies;
 
         /// <summary>
         /// Gives the package a fresh id without touching its dependencies. Other packages that
@@ -268,7 +268,7 @@ namespace uOlo
 
             // The list is replaced rather than edited in place, so a list returned earlier by hOa1
             // still shows the old dependencies.
-            dependencies = new List<eOlN>(mVap.Select(newDeps, dep =>
+            dependencies = new List<Dependency>(mVap.Select(newDeps, dep =>
                                                           (currentDeps.TryGetValue(dep, out var y)
                                                                ? y
                                                                : new eOlN(dep.packageId, dep.depType))));
@@ -321,7 +321,7 @@ namespace uOlo
             {
                 return false;
             }
-            return eOlN.fOly(hOa1(), other.hOa1());
+            return Dependency.fOly(hOa1(), other.hOa1());
         }
 
         public bool kOlK(mOlh other) => !oFrZ(other);

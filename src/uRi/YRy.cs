@@ -28,7 +28,7 @@ namespace uRi
 
             var boxModelGroup = new R02.d09();
             boxModelGroup.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166996));
-            boxModelGroup.XsoH(new QxQd.SxQx(10d));
+            boxModelGroup.XsoH(new global::Quaratia.RectD(10d));
 
             var boxModelFrame = new x0G.g08();
 
@@ -41,7 +41,7 @@ namespace uRi
 
             resolutionGroup = new R02.d09();
             resolutionGroup.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(167198));
-            resolutionGroup.XsoH(new QxQd.SxQx(10d, 0d));
+            resolutionGroup.XsoH(new global::Quaratia.RectD(10d, 0d));
 
             var resolutionPanel = new d01.H05();
             resolutionPanel.nshJ(x0g.Y0U.Gst8);

@@ -3,7 +3,7 @@ using YJv;
 using Quaratia.Platform;
 using Quaratia.Constants;
 using Quaratia.DocumentModel.Objects;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Jr9;
 using QvZ;
 using PM6;
@@ -54,7 +54,7 @@ namespace uSF
         {
             return this.editor.yML5();
         }
-        internal jFQ Selection
+        internal SameContainerObjectList Selection
         {
             get
             {
@@ -65,11 +65,11 @@ namespace uSF
         {
             return this.editor.WMn4(true);
         }
-        internal RSh GetStates()
+        internal EditorTools GetStates()
         {
             return this.editor.xMjy();
         }
-        internal IEnumerable<hSI> GetHandles()
+        internal IEnumerable<DiagramMode> GetHandles()
         {
             return this.editor.oyw2;
         }
@@ -100,7 +100,7 @@ namespace uSF
         internal Qxqy GetDragRect()
         {
             // The drag rectangle spans from the start point to the current mouse point.
-            return this.GetMousePoint().eWhN(this.GetStartPoint()); 
+            return this.GetMousePoint().RectTo(this.GetStartPoint()); 
         }
         internal bool IsMouseDown()
         {
@@ -127,7 +127,7 @@ namespace uSF
             bool flag = obj == null;
             if (flag)
             {
-                obj = this.GetStates().gyPv;
+                obj = this.GetStates().FirstTool;
             }
             return obj;
         }
@@ -137,7 +137,7 @@ namespace uSF
         /// </summary>
         public virtual void vCUk(InteractionState state)
         {
-            bool flag = kSN.BygM(state) || kSN.EditConnectorPoints(state) || kSN.fygt(state) || kSN.Shape(state) || kSN.hygT(state);
+            bool flag = DiagramModeExtMethods.BygM(state) || DiagramModeExtMethods.EditConnectorPoints(state) || DiagramModeExtMethods.fygt(state) || DiagramModeExtMethods.Shape(state) || DiagramModeExtMethods.hygT(state);
             if (flag)
             {
                 return;
@@ -167,10 +167,10 @@ namespace uSF
             }
             // Resets the anchor before any selection change so a later drag does not reuse a stale
             // anchor.
-            this.anchorPoint = vxqL.LWMP;
+            this.anchorPoint = vxqL.Zero;
             // The hover object is used only if it is still under the pointer, since it may be
             // stale after the mouse moved.
-            bool flag3 = this.hoverObject != null && this.hoverObject.IsAtPoint(this.GetMousePoint(), false) && DNa.wNu.eTDt(nvU.jvX.Nv3v().yCtE());
+            bool flag3 = this.hoverObject != null && this.hoverObject.IsAtPoint(this.GetMousePoint(), false) && DNa.wNu.eTDt(AppRuntime.AppHost.Services.yCtE());
             if (flag3)
             {
                 this.editor.GMUr(this.hoverObject, false, false);
@@ -181,7 +181,7 @@ namespace uSF
                 bool flag4 = Wgh.zgc.rTqR<Layer>(this.Selection, out layer);
                 if (flag4)
                 {
-                    oJ2 hit = this.GetObjectAtPoint(LJz.CJm.N0mW(layer.ObjectsDeep(false)), this.GetMousePoint());
+                    oJ2 hit = this.GetObjectAtPoint(LJz.DiagramObjectExtensions.N0mW(layer.ObjectsDeep(false)), this.GetMousePoint());
                     bool flag5 = hit != null;
                     if (flag5)
                     {
@@ -229,7 +229,7 @@ namespace uSF
         }
         internal oJ2 GetObjectAtPoint(IEnumerable<oJ2> objects, vxqL point)
         {
-            oJ2 firstAtPoint = LJz.CJm.P0mP(objects, point, this.GetEditContainer());
+            oJ2 firstAtPoint = LJz.DiagramObjectExtensions.P0mP(objects, point, this.GetEditContainer());
             return ResolveDeepest(point, firstAtPoint, firstAtPoint);
         }
         private IEnumerable<oJ2> GetVisiblePanelObjects(DynamicPanel panel)
@@ -254,7 +254,7 @@ namespace uSF
                 bool flag2 = dynamicPanel != null;
                 if (flag2)
                 {
-                    oJ2 oJ = LJz.CJm.P0mP(this.GetVisiblePanelObjects(dynamicPanel), point, null);
+                    oJ2 oJ = LJz.DiagramObjectExtensions.P0mP(this.GetVisiblePanelObjects(dynamicPanel), point, null);
                     bool flag3 = oJ != null;
                     if (flag3)
                     {
@@ -265,7 +265,7 @@ namespace uSF
                     return ResolveDeepest(point, oJ, oJ);
                 }
             }
-            oJ2 oJ3 = LJz.CJm.G0mk(this.GetHitTestObjects(), point, current);
+            oJ2 oJ3 = LJz.DiagramObjectExtensions.G0mk(this.GetHitTestObjects(), point, current);
             return ResolveDeepest(point, oJ3, oJ3);
         }
         /// <summary>
@@ -287,7 +287,7 @@ namespace uSF
             }
             else
             {
-                oJ2 oJ = LJz.CJm.H0mg(diagramObjectContainer.DiagramObjects, point, null);
+                oJ2 oJ = LJz.DiagramObjectExtensions.H0mg(diagramObjectContainer.DiagramObjects, point, null);
                 bool flag3 = oJ == null;
                 bool flag4 = flag3;
                 if (flag4)
@@ -396,7 +396,7 @@ namespace WSo
         {
             // The highlight is kept only when the next state passes kSN.BygM. For any other state
             // it is cleared.
-            bool flag = kSN.BygM(next);
+            bool flag = DiagramModeExtMethods.BygM(next);
             bool flag2 = flag;
             if (!flag2)
             {
@@ -410,7 +410,7 @@ namespace WSo
         /// </summary>
         public override bool gCSu(AxMouseButtons button, bool secondary = false, bool extend = false, bool forwarded = false)
         {
-            bool flag = this.GetStates().gyPv.gCSu(button, secondary, extend, true);
+            bool flag = this.GetStates().FirstTool.gCSu(button, secondary, extend, true);
             bool flag2 = flag;
             bool result;
             if (flag2)

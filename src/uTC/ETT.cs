@@ -86,12 +86,12 @@ namespace uTC
             CreateCaseMenu();
             CreateActionMenu();
             CreateActionInfoMenu();
-            s2x = new Predicate<tQX.VQp>(CanSelectNode);
+            s2x = new Predicate<tQX.ElementBase>(CanSelectNode);
             kFw(true);
             XF0(true);
             ReadOnly = false;
             gVw(true);
-            yhvd = GnV.JnP.AsDf(qhv8, nvU.jvX.kv34().yvN3(), 10000d, true);
+            yhvd = GnV.JnP.AsDf(qhv8, AppRuntime.AppHost.Assets.yvN3(), 10000d, true);
             ID4 picker = new ID4();
             picker.Visible = false;
             uhve = picker;
@@ -109,7 +109,7 @@ namespace uTC
             QCRL();
         }
 
-        private bool CanSelectNode(tQX.VQp a)
+        private bool CanSelectNode(tQX.ElementBase a)
         {
             // If no event in the tree has a type that nTDC accepts, every node can be selected.
             if (!Wgh.zgc.WTqi<IxEvent>(Dhvx().T0qF(), ev => kNG.oN8.nTDC(ev.EventType)))
@@ -126,13 +126,13 @@ namespace uTC
             }
             else
             {
-                tQX.VQp root = a;
-                while (root.DCPw() != null)
+                tQX.ElementBase root = a;
+                while (root.GetParent() != null)
                 {
-                    root = root.DCPw();
+                    root = root.GetParent();
                 }
-                iFk.KFN eventNode = Wgh.zgc.First<iFk.KFN>(
-                    Wgh.zgc.Select<IxEvent, iFk.KFN>(Dhvx().T0qF(), FindEvent),
+                iFk.TreeMapNode eventNode = Wgh.zgc.First<iFk.TreeMapNode>(
+                    Wgh.zgc.Select<IxEvent, iFk.TreeMapNode>(Dhvx().T0qF(), FindEvent),
                     node => node.EmsJ() == root.kCP7());
                 eventType = ((IxEvent)Dhvx().J01S(eventNode)).EventType;
             }
@@ -238,7 +238,7 @@ namespace uTC
             SetActionInfoMenu(menu);
         }
 
-        public override yxTX.GxTp xCR9(tQX.VQp a)
+        public override yxTX.GxTp xCR9(tQX.ElementBase a)
         {
             if (a is aTy.HTb)
             {
@@ -251,8 +251,8 @@ namespace uTC
             YCI.PC1 eventNode = a as YCI.PC1;
             // Copy and cut stay enabled on an event node only when it has child nodes; they are
             // always enabled for any other node.
-            HVl.yW6W().eWdI(eventNode == null || Wgh.zgc.PTqx<iFk.KFN>(eventNode.ltDO().Children));
-            HVl.QW6q().eWdI(eventNode == null || Wgh.zgc.PTqx<iFk.KFN>(eventNode.ltDO().Children));
+            HVl.yW6W().eWdI(eventNode == null || Wgh.zgc.PTqx<iFk.TreeMapNode>(eventNode.ltDO().Children));
+            HVl.QW6q().eWdI(eventNode == null || Wgh.zgc.PTqx<iFk.TreeMapNode>(eventNode.ltDO().Children));
             HVl.sWYA().eWdI(OCUj());
             HVl.qW6y().eWdI(OCUj());
             HVl.CW6J().eWdI(OCUj());
@@ -281,7 +281,7 @@ namespace uTC
             }
             // Clear condition is offered only when the event has exactly one case and that case's
             // row does not meet sCPS().
-            HVl.AW60().eWdI(Wgh.zgc.Count(eventNode.DNJ()) == 1 && !Wgh.zgc.First<tQX.VQp>(eventNode.DNJ()).sCPS());
+            HVl.AW60().eWdI(Wgh.zgc.Count(eventNode.DNJ()) == 1 && !Wgh.zgc.First<tQX.ElementBase>(eventNode.DNJ()).sCPS());
             HVl.AW60().Visible = HVl.AW60().gWdE();
             jxTc.fxTB item = HVl.qW6y();
             // While the panel is locked or bound to a diagram context, delete, the first event
@@ -345,7 +345,7 @@ namespace uTC
             actionInfoMenu = a;
         }
 
-        protected internal override Ou9.euE dCDA(iFk.KFN a, fQd.wQx b)
+        protected internal override Ou9.euE dCDA(iFk.TreeMapNode a, fQd.wQx b)
         {
             object item = CCD8().J01S(a);
             IxEvent ixEvent = item as IxEvent;
@@ -368,7 +368,7 @@ namespace uTC
 
         protected override void LC2a()
         {
-            foreach (tQX.VQp node in nFk())
+            foreach (tQX.ElementBase node in nFk())
             {
                 j9l(node, true);
             }
@@ -381,7 +381,7 @@ namespace uTC
         }
 
         [SpecialName]
-        private uJ0.bJt GetModel()
+        private uJ0.ILifeCycleItem GetModel()
         {
             if (Dhvx() == null)
             {
@@ -394,7 +394,7 @@ namespace uTC
         {
             // While the returned object is alive, switching documents does not reload the model;
             // disposing it restores the previous flag value.
-            return RUk.lUN.kTWc(new ugr.Og1<bool>(SetSuppressReload), suppressReload);
+            return RUk.lUN.kTWc(new ugr.Callback<bool>(SetSuppressReload), suppressReload);
         }
 
         [SpecialName]
@@ -449,8 +449,8 @@ namespace uTC
                 return;
             }
             IFe.lFK copy = dC68();
-            tQX.VQp selected = QFi();
-            rhvf = new Hbg.AbU(copy, Client, selected == null ? Guid.Empty : selected.kCP7(), Mh0j());
+            tQX.ElementBase selected = QFi();
+            rhvf = new Hbg.AbU(copy, Client, selected == null ? Guid.Empty : selected.GetId(), Mh0j());
             using (wh07())
             {
                 // Uax is switched on for as long as the dialog is open and is always switched off
@@ -526,14 +526,14 @@ namespace uTC
             return new Jr9.brh<Guid>();
         }
 
-        public override void xCRC(tQX.VQp a)
+        public override void xCRC(tQX.ElementBase a)
         {
-            DocumentSettings.V07Q(a.kCP7());
+            DocumentSettings.V07Q(a.GetId());
         }
 
-        public override void TCRV(tQX.VQp a)
+        public override void TCRV(tQX.ElementBase a)
         {
-            DocumentSettings.K07G(a.kCP7());
+            DocumentSettings.K07G(a.GetId());
         }
 
         public tcJ.hck Bh0K(IFe.lFK a, IFe.lFK b, Dictionary<Guid, Guid> c, Guid d = default(Guid))
@@ -555,7 +555,7 @@ namespace uTC
         {
             tcJ.hck command = Bh0K(a, b, c, default(Guid));
             command.NvtG(d);
-            JCDQ(new S2p.i2D<acV.LcP>(command));
+            JCDQ(new S2p.ValueEventArgs<acV.LcP>(command));
         }
 
         protected override void xCDM(object a, EventArgs b)
@@ -563,7 +563,7 @@ namespace uTC
             // With no document loaded, the model is taken from the executed command, or from the
             // first matching child of a composite command, so the id map is still updated after an
             // undo or redo.
-            uJ0.bJt model = GetModel();
+            uJ0.ILifeCycleItem model = GetModel();
             if (model == null)
             {
                 tcJ.hck command = a as tcJ.hck;
@@ -576,10 +576,10 @@ namespace uTC
                     gcD.wce composite = a as gcD.wce;
                     if (composite != null)
                     {
-                        xEr.REI first = Wgh.zgc.RTqu<xEr.REI>(Wgh.zgc.ATu5<xEr.REI>(composite));
+                        xEr.TreeEdit first = Wgh.zgc.RTqu<xEr.TreeEdit>(Wgh.zgc.ATu5<xEr.TreeEdit>(composite));
                         if (first != null)
                         {
-                            model = ((IFe.lFK)first.Kv0s()).y047();
+                            model = ((IFe.lFK)first.Document).y047();
                         }
                     }
                 }
@@ -594,14 +594,14 @@ namespace uTC
         private void RestoreView(List<Guid> a, double b, Guid c, Guid d)
         {
             bC25(a);
-            Host.rsFz(new Vxq4.vxqL(Host.GCG9().X, b));
+            Host.rsFz(new global::Geometry.Vector2D(Host.GCG9().X, b));
             AF5(c);
             mFN(d);
         }
 
         public void yh0G(IxEventType a)
         {
-            iFk.KFN eventNode = Dhvx().g0qU(a);
+            iFk.TreeMapNode eventNode = Dhvx().g0qU(a);
             if (eventNode != null)
             {
                 // If the event already exists, it is only selected, and a case is added only when
@@ -616,7 +616,7 @@ namespace uTC
             IFe.lFK copy = FC6m(out Dictionary<Guid, Guid> oldToNewIds);
             // The new event goes to the end of the top-level list, because its index is the
             // current child count.
-            iFk.KFN added = copy.A01L(null, copy.Tree, copy.Tree.t0OU(), new IxEvent(copy.Vmsi(), a));
+            iFk.TreeMapNode added = copy.A01L(null, copy.Tree, copy.Tree.t0OU(), new IxEvent(copy.Vmsi(), a));
             DC6k(Dhvx(), copy, oldToNewIds, false);
             NFg(btDV(added));
             kC4N(QFi());
@@ -629,7 +629,7 @@ namespace uTC
             {
                 return;
             }
-            iFk.KFN eventNode = Dhvx().x0qr(fixedContainer.PackageId, a);
+            iFk.TreeMapNode eventNode = Dhvx().x0qr(fixedContainer.PackageId, a);
             if (eventNode != null)
             {
                 if (eventNode.t0OU() == 0)
@@ -643,21 +643,21 @@ namespace uTC
             IxEvent raised = new IxEvent(copy.Vmsi(), IxEventType.Raised);
             raised.MasterContainingRaisedEvent = fixedContainer;
             raised.RaisedEventInfoId = a;
-            iFk.KFN added = copy.A01L(null, copy.Tree, copy.Tree.t0OU(), raised);
+            iFk.TreeMapNode added = copy.A01L(null, copy.Tree, copy.Tree.t0OU(), raised);
             DC6k(Dhvx(), copy, oldToNewIds, false);
             NFg(btDV(added));
             kC4N(QFi());
         }
 
-        public iFk.KFN Rh0I(IxEvent a)
+        public iFk.TreeMapNode Rh0I(IxEvent a)
         {
             IFe.lFK copy = FC6m(out Dictionary<Guid, Guid> oldToNewIds);
             IxEventType eventType = a.EventType;
             // The event is located again in the copy by type and raised-event ids, because the
             // passed instance belongs to the document and not to the copy.
             a = copy.s0qV(eventType, a.MasterContainingRaisedEventId, a.RaisedEventInfoId);
-            iFk.KFN eventNode = copy.H01Y(a);
-            iFk.KFN result;
+            iFk.TreeMapNode eventNode = copy.H01Y(a);
+            iFk.TreeMapNode result;
             // If L04w gives back cases, the first one is reused and gets its default text;
             // otherwise a new case is added with its description generated.
             if (copy.L04w(eventNode, out IEnumerable<IxCase> cases))
@@ -683,7 +683,7 @@ namespace uTC
             {
                 return;
             }
-            iFk.KFN node = JtDS() != null ? SelectedNode().ltDO() : null;
+            iFk.TreeMapNode node = JtDS() != null ? SelectedNode().ltDO() : null;
             IxEvent ixEvent = null;
             if (node != null)
             {
@@ -718,17 +718,17 @@ namespace uTC
             }
         }
 
-        public static iFk.KFN Mh0l(object a, object b, bool c = false)
+        public static iFk.TreeMapNode Mh0l(object a, object b, bool c = false)
         {
             IxCase ixCase = new IxCase(((pxsC.gxsT)a).Vmsi());
-            Jr9.brh<string> names = ((IFe.lFK)a).k0qj((iFk.KFN)b);
+            Jr9.brh<string> names = ((IFe.lFK)a).k0qj((iFk.TreeMapNode)b);
             // The non-short-circuit & evaluates both sides; the description is generated only when
             // names is empty and c is true.
             if (Wgh.zgc.IsEmpty(names) & c)
             {
                 ixCase.Description = wYP.wYl.D0KM(IxCase.CASE_TEXT, names);
             }
-            return ((wYP.wYl)a).m01A(null, (iFk.KFN)b, ((iFk.KFN)b).t0OU(), ixCase, names, null);
+            return ((wYP.wYl)a).m01A(null, (iFk.TreeMapNode)b, ((iFk.TreeMapNode)b).t0OU(), ixCase, names, null);
         }
 
         public override bool yCDR()
@@ -742,12 +742,12 @@ namespace uTC
             if (QFi() is aTy.HTb)
             {
                 lCp.WCW actionNode = (lCp.WCW)QFi().DCPw();
-                Guid[] ids = Wgh.zgc.vTqL<Guid>(Wgh.zgc.Select<tQX.VQp, Guid>(nFk(), n => n.kCP7()));
-                List<tQX.VQp> range = new List<tQX.VQp>();
+                Guid[] ids = Wgh.zgc.vTqL<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(nFk(), n => n.kCP7()));
+                List<tQX.ElementBase> range = new List<tQX.ElementBase>();
                 range.Add(QFi().cNZ());
                 range.Add(QFi().hNb());
                 range.Add(QFi().DCPw());
-                NFg(Wgh.zgc.RTqu<tQX.VQp>(Wgh.zgc.iTuS<tQX.VQp>(Wgh.zgc.ATuf<tQX.VQp>(range), nFk())));
+                NFg(Wgh.zgc.RTqu<tQX.ElementBase>(Wgh.zgc.iTuS<tQX.ElementBase>(Wgh.zgc.ATuf<tQX.ElementBase>(range), nFk())));
                 actionNode.LhOc(ids);
                 return true;
             }
@@ -771,16 +771,16 @@ namespace uTC
 
         public virtual void jC6z(IxAction a, pxsC.gxsT b, bool c = true)
         {
-            tQX.VQp actionNode = btDV(Dhvx().H01Y(a));
-            tQX.VQp found;
+            tQX.ElementBase actionNode = btDV(Dhvx().H01Y(a));
+            tQX.ElementBase found;
             // Without a target info, the last info row under the action is opened.
             if (b == null)
             {
-                found = Wgh.zgc.RTqu<tQX.VQp>(actionNode.DNJ());
+                found = Wgh.zgc.RTqu<tQX.ElementBase>(actionNode.GetChildren());
             }
             else
             {
-                found = Wgh.zgc.dTqq<tQX.VQp>(actionNode.DNJ(), tn =>
+                found = Wgh.zgc.dTqq<tQX.ElementBase>(actionNode.GetChildren(), tn =>
                 {
                     aTy.HTb node = tn as aTy.HTb;
                     return node != null && node.kCP7() == b.EmsJ();
@@ -830,7 +830,7 @@ namespace uTC
         {
             IFe.lFK copy = dC68();
             IxEvent ixEvent = copy.s0qV(a.EventType, a.MasterContainingRaisedEventId, a.RaisedEventInfoId);
-            iFk.KFN eventNode = copy.H01Y(ixEvent);
+            iFk.TreeMapNode eventNode = copy.H01Y(ixEvent);
             IxCase ixCase = new IxCase(copy.Vmsi());
             // A new empty case is appended to the copy before the editor opens, so cancelling
             // discards it together with the copy.
@@ -848,8 +848,8 @@ namespace uTC
         private void ShowCaseEditor(IxCase a, IFe.lFK b, bool c)
         {
             h49.O4E sizes = new h49.O4E();
-            sizes.khX8(new cxuS.UxuM(790d, 400d));
-            sizes.yhXZ(new cxuS.UxuM(700d, 250d));
+            sizes.khX8(new global::Quaratia.SizeD(790d, 400d));
+            sizes.yhXZ(new global::Quaratia.SizeD(700d, 250d));
             pJE.tJh diagram = Mh0j();
             // Without a diagram context, the diagram comes from the case's package; a sub-package
             // is resolved through the client by its parent package id.
@@ -877,7 +877,7 @@ namespace uTC
                 // or back on the event row when cancelled.
                 if (uhve.Uy2r)
                 {
-                    QCU.JCX caseNode = Xh0rNode(uhve.Iy2j).Hcq(0) as QCU.JCX;
+                    QCU.JCX caseNode = Xh0rNode(uhve.Iy2j).GetChild(0) as QCU.JCX;
                     if (caseNode != null)
                     {
                         Kh0n(caseNode.IhR3());
@@ -908,13 +908,13 @@ namespace uTC
         public static IFe.lFK uh0o(object a, object b, out IxAction c)
         {
             IFe.lFK copy = (IFe.lFK)((pxsC.gxsT)a).Copy(((pxsC.gxsT)a).Vmsi(), out Dictionary<Guid, Guid> oldToNewIds);
-            iFk.KFN clickEvent = copy.X0qY(IxEventType.OnClick);
-            iFk.KFN caseNode;
+            iFk.TreeMapNode clickEvent = copy.X0qY(IxEventType.OnClick);
+            iFk.TreeMapNode caseNode;
             if (copy.L04w(clickEvent, out IEnumerable<IxCase> cases))
             {
                 // The click event's first existing case receives the link action at index 0; a new
                 // case is created only when L04w gives back no cases.
-                caseNode = Wgh.zgc.First<iFk.KFN>((IEnumerable<iFk.KFN>)clickEvent.Children);
+                caseNode = Wgh.zgc.First<iFk.TreeMapNode>((IEnumerable<iFk.TreeMapNode>)clickEvent.Children);
             }
             else
             {
@@ -929,10 +929,10 @@ namespace uTC
         public static IFe.lFK Ch08(object a, out Dictionary<Guid, Guid> b, object c)
         {
             IFe.lFK copy = (IFe.lFK)((pxsC.gxsT)a).Copy(((pxsC.gxsT)a).Vmsi(), out b);
-            iFk.KFN clickEvent = copy.X0qY(IxEventType.OnClick);
+            iFk.TreeMapNode clickEvent = copy.X0qY(IxEventType.OnClick);
             IxCase ixCase = new IxCase(((pxsC.gxsT)a).Vmsi());
             copy.A01L(null, clickEvent, 0, ixCase);
-            iFk.KFN caseNode = copy.H01Y(ixCase);
+            iFk.TreeMapNode caseNode = copy.H01Y(ixCase);
             IxAction ixAction = wue.IuK.PtGx(wxDc.FxDB.bJku(58406), copy.Vmsi());
             copy.A01L(null, caseNode, 0, ixAction);
             return copy;
@@ -940,11 +940,11 @@ namespace uTC
 
         private void OnToggleNewIfGroupClick(object a, EventArgs b)
         {
-            u9F(nFk(), out List<tQX.VQp> selected);
-            List<iFk.KFN> caseNodes = Ruv.du2.qtD9(selected);
+            u9F(nFk(), out List<tQX.ElementBase> selected);
+            List<iFk.TreeMapNode> caseNodes = Ruv.du2.qtD9(selected);
             IFe.lFK copy = FC6m(out Dictionary<Guid, Guid> oldToNewIds);
             List<tcJ.hck> commands = new List<tcJ.hck>();
-            foreach (iFk.KFN node in caseNodes)
+            foreach (iFk.TreeMapNode node in caseNodes)
             {
                 IxCase ixCase;
                 // When the copy kept the same ids, a node maps straight into the copy; otherwise
@@ -963,7 +963,7 @@ namespace uTC
                 // so one undo reverts the whole toggle.
                 commands.Add(Bh0K(Dhvx(), copy, oldToNewIds, node.EmsJ()));
             }
-            JCDQ(new S2p.i2D<acV.LcP>(new YcN.kc3(commands)));
+            JCDQ(new S2p.ValueEventArgs<acV.LcP>(new YcN.kc3(commands)));
         }
 
         protected internal override void JCQx(Cvq.gv7 a)
@@ -1076,7 +1076,7 @@ namespace uTC
 
         public void ph0F()
         {
-            iFk.KFN node = JtDS();
+            iFk.TreeMapNode node = JtDS();
             if (node != null)
             {
                 Dhvx().y04g(node, Tt7T());
@@ -1085,10 +1085,10 @@ namespace uTC
 
         public bool Ah0V()
         {
-            return OCUj() && Dhvx() != null && E2b.M2R.JvRE(nvU.jvX.Nv3v().qCt5().fC6y());
+            return OCUj() && Dhvx() != null && E2b.M2R.JvRE(AppRuntime.AppHost.Services.qCt5().fC6y());
         }
 
-        public void Hh02(iFk.KFN a = null, bool b = false)
+        public void Hh02(iFk.TreeMapNode a = null, bool b = false)
         {
             if (!OCUj() || Dhvx() == null)
             {
@@ -1100,7 +1100,7 @@ namespace uTC
             acV.LcP command = Dhvx().S04v(Client.PCAU(), a ?? JtDS() ?? (phvw() ? gtD6() : null), pdN.Yd3.CB0(), phvw(), b, copy, oldToNewIds);
             if (command != null)
             {
-                JCDQ(new S2p.i2D<acV.LcP>(command));
+                JCDQ(new S2p.ValueEventArgs<acV.LcP>(command));
             }
             else if (phvw())
             {
@@ -1138,7 +1138,7 @@ namespace uTC
             tHO(a);
         }
 
-        protected override void FC28(tQX.VQp a)
+        protected override void FC28(tQX.ElementBase a)
         {
             base.FC28(a);
             j9l(a, true);
@@ -1168,7 +1168,7 @@ namespace uTC
 
         protected override Guid GC2d(int a, int b)
         {
-            tQX.VQp node;
+            tQX.ElementBase node;
             if (a > 0)
             {
                 while (true)
@@ -1179,7 +1179,7 @@ namespace uTC
                     node = b + a >= GH6() - 1 ? F91(GH6() - 1) : F91(b + a);
                     if (IsNavigable(node))
                     {
-                        return node.kCP7();
+                        return node.GetId();
                     }
                     a++;
                     if (b + a > GH6() - 1)
@@ -1195,7 +1195,7 @@ namespace uTC
                 node = b + a > 0 ? F91(b + a) : F91(0);
                 if (IsNavigable(node))
                 {
-                    return node.kCP7();
+                    return node.GetId();
                 }
                 a--;
                 if (b + a < 0)
@@ -1269,20 +1269,20 @@ namespace uTC
         {
         }
 
-        protected override int UC2H(tQX.VQp a)
+        protected override int UC2H(tQX.ElementBase a)
         {
             return (int)a.RCPU();
         }
 
-        public override List<tQX.VQp> XCDP()
+        public override List<tQX.ElementBase> XCDP()
         {
-            List<tQX.VQp> list = new List<tQX.VQp>();
+            List<tQX.ElementBase> list = new List<tQX.ElementBase>();
             // Info rows are created right after their action row, one per ActionInfo, in order;
             // the index grows by one each time so they stay contiguous.
             foreach (lCp.WCW actionNode in Wgh.zgc.ITqD<lCp.WCW>(Wgh.zgc.ATu5<lCp.WCW>(zHS())))
             {
                 IxAction ixAction = actionNode.Action;
-                int index = Wgh.zgc.GT4Z<tQX.VQp>(zHS(), actionNode);
+                int index = Wgh.zgc.GT4Z<tQX.ElementBase>(zHS(), actionNode);
                 foreach (ActionInfo actionInfo in ixAction.GetActionInfos())
                 {
                     aTy.HTb infoNode = ah0c(actionInfo.EmsJ(), actionNode);
@@ -1306,10 +1306,10 @@ namespace uTC
             return node;
         }
 
-        protected override bool FCRr(IEnumerable<tQX.VQp> a)
+        protected override bool FCRr(IEnumerable<tQX.ElementBase> a)
         {
             // A drag that starts on an info row is refused.
-            if (Wgh.zgc.PTqx<tQX.VQp>(a) && Wgh.zgc.First<tQX.VQp>(a) is aTy.HTb)
+            if (Wgh.zgc.PTqx<tQX.ElementBase>(a) && Wgh.zgc.First<tQX.ElementBase>(a) is aTy.HTb)
             {
                 return false;
             }
@@ -1339,13 +1339,13 @@ namespace uTC
             Kh0n(row.oC6x());
         }
 
-        public void fh0S(Vxq4.vxqL a, tQX.VQp b)
+        public void fh0S(global::Geometry.Vector2D a, tQX.ElementBase b)
         {
             uhve.Iy2j = ID4.jpC.fyLr(m9P(b), false);
             Kh0n(a);
         }
 
-        public void Kh0n(Vxq4.vxqL a)
+        public void Kh0n(global::Geometry.Vector2D a)
         {
             uhve.Width = Width;
             uhve.Visible = true;
@@ -1376,8 +1376,8 @@ namespace uTC
         public void kh0Y(string a, ID4.jpC b)
         {
             IFe.lFK copy = FC6m(out Dictionary<Guid, Guid> oldToNewIds);
-            ValueTuple<iFk.KFN, int> target = Dh06(b, copy, oldToNewIds);
-            iFk.KFN parent = target.Item1;
+            ValueTuple<iFk.TreeMapNode, int> target = Dh06(b, copy, oldToNewIds);
+            iFk.TreeMapNode parent = target.Item1;
             int index = target.Item2;
             // Nothing is inserted when no parent was found or the index is -1, for example for an
             // unknown row.
@@ -1397,22 +1397,22 @@ namespace uTC
             {
                 info = ixAction.AddActionInfoWithDummyPath();
             }
-            iFk.KFN added = copy.A01L(null, parent, index, ixAction);
+            iFk.TreeMapNode added = copy.A01L(null, parent, index, ixAction);
             DC6k(Dhvx(), copy, oldToNewIds, false);
             KtDn(added);
             zHT();
             jC6z(ixAction, info, true);
         }
 
-        public ValueTuple<iFk.KFN, int> Dh06(ID4.jpC a, IFe.lFK b, Dictionary<Guid, Guid> c)
+        public ValueTuple<iFk.TreeMapNode, int> Dh06(ID4.jpC a, IFe.lFK b, Dictionary<Guid, Guid> c)
         {
-            tQX.VQp node = Xh0rNode(a);
+            tQX.ElementBase node = Xh0rNode(a);
             int index = -1;
-            iFk.KFN parent = null;
+            iFk.TreeMapNode parent = null;
             YCI.PC1 eventNode = node as YCI.PC1;
             if (eventNode != null)
             {
-                iFk.KFN ixEvent = b.C016(c == null ? eventNode.IxEvent.EmsJ() : c[eventNode.IxEvent.EmsJ()]);
+                iFk.TreeMapNode ixEvent = b.C016(c == null ? eventNode.IxEvent.EmsJ() : c[eventNode.IxEvent.EmsJ()]);
                 IEnumerable<IxCase> cases;
                 // An event with cases from L04w takes the new action at the end of its first case;
                 // with no cases at all a case is created first; otherwise it goes at the end of
@@ -1445,21 +1445,21 @@ namespace uTC
                 }
                 else
                 {
-                    tQX.VQp parentNode;
+                    tQX.ElementBase parentNode;
                     if (node == null)
                     {
                         parentNode = null;
                     }
                     else
                     {
-                        parentNode = node.DCPw();
+                        parentNode = node.GetParent();
                     }
                     QCU.JCX parentCase = parentNode as QCU.JCX;
                     if (parentCase != null)
                     {
                         // On an action row, or on one of its info rows, the new action goes right
                         // after that action in the same case.
-                        index = Wgh.zgc.GT4Z<tQX.VQp>(parentCase.DNJ(), node) + 1;
+                        index = Wgh.zgc.GT4Z<tQX.ElementBase>(parentCase.DNJ(), node) + 1;
                         parent = b.C016(c == null ? parentCase.IxCase.EmsJ() : c[parentCase.IxCase.EmsJ()]);
                     }
                     else
@@ -1467,18 +1467,18 @@ namespace uTC
                         aTy.HTb infoNode = node as aTy.HTb;
                         if (infoNode != null)
                         {
-                            tQX.VQp actionNode = infoNode.DCPw();
-                            QCU.JCX ownerCase = (QCU.JCX)actionNode.DCPw();
+                            tQX.ElementBase actionNode = infoNode.DCPw();
+                            QCU.JCX ownerCase = (QCU.JCX)actionNode.GetParent();
                             parent = b.C016(c == null ? ownerCase.IxCase.EmsJ() : c[ownerCase.IxCase.EmsJ()]);
-                            index = Wgh.zgc.GT4Z<tQX.VQp>(ownerCase.DNJ(), actionNode) + 1;
+                            index = Wgh.zgc.GT4Z<tQX.ElementBase>(ownerCase.DNJ(), actionNode) + 1;
                         }
                     }
                 }
             }
-            return new ValueTuple<iFk.KFN, int>(parent, index);
+            return new ValueTuple<iFk.TreeMapNode, int>(parent, index);
         }
 
-        private tQX.VQp Xh0rNode(ID4.jpC a)
+        private tQX.ElementBase Xh0rNode(ID4.jpC a)
         {
             // A negative row index means "no row"; the first event node in the tree is used
             // instead.
@@ -1489,14 +1489,14 @@ namespace uTC
             return F91(a.byLA);
         }
 
-        protected virtual void kC4N(tQX.VQp a)
+        protected virtual void kC4N(tQX.ElementBase a)
         {
             QCU.JCX caseNode = a as QCU.JCX;
             if (caseNode != null && !caseNode.sCPS())
             {
                 // A new case that does not meet sCPS() is selected with a synthetic left click and
                 // then passed to AHP; for an event the quick pick opens on its row.
-                qHh(caseNode, new QvZ.Sv4(AxMouseButtons.Left, 0L, Vxq4.vxqL.LWMP, 0d, 0d, 0d, 0d, false), true);
+                qHh(caseNode, new QvZ.Sv4(AxMouseButtons.Left, 0L, global::Geometry.Vector2D.Zero, 0d, 0d, 0d, 0d, false), true);
                 AHP(caseNode);
                 return;
             }
@@ -1511,7 +1511,7 @@ namespace uTC
             Kh0n(eventNode.shWm());
         }
 
-        private iFk.KFN FindEvent(IxEvent a)
+        private iFk.TreeMapNode FindEvent(IxEvent a)
         {
             return Dhvx().g0qU(a.EventType);
         }
@@ -1521,7 +1521,7 @@ namespace uTC
             suppressReload = a;
         }
 
-        private bool IsNavigable(tQX.VQp a)
+        private bool IsNavigable(tQX.ElementBase a)
         {
             if (a.sCPS())
             {
@@ -1546,7 +1546,7 @@ namespace uTC
 
         internal readonly string qhv8;
 
-        internal readonly cxuS.UxuM yhvd;
+        internal readonly global::Quaratia.SizeD yhvd;
 
         private yxTX.GxTp eventMenu;
 
@@ -1638,7 +1638,7 @@ namespace uTC
 
             private Eff.wfO targetRow;
 
-            private Tto.ftY overlay;
+            private Tto.JnPProvider overlay;
 
             public ID4.jpC Iy2j;
 

@@ -66,11 +66,11 @@ namespace uVw
             clip.onan((zrxP.Erx4)swatchClipRect, 2d, Quaratia.Platform.Position.All);
             if (hOX.TOf.Current.zqaQ())
             {
-                graphics.kFQ9(new crKZ.VrKB((zrxP.Erx4)swatchRect, XrKJ.WrKo.fnfz().WithAlpha(250), XrKJ.WrKo.Hnf8().WithAlpha(200), 125d), clip);
+                graphics.kFQ9(new crKZ.LinearGradient((zrxP.Erx4)swatchRect, XrKJ.WrKo.fnfz().WithAlpha(250), XrKJ.WrKo.Hnf8().WithAlpha(200), 125d), clip);
             }
             else
             {
-                graphics.kFQ9(new crKZ.VrKB((zrxP.Erx4)swatchRect, XrKJ.WrKo.fnfz().WithAlpha(150), XrKJ.WrKo.Black.WithAlpha(190), 125d), clip);
+                graphics.kFQ9(new crKZ.LinearGradient((zrxP.Erx4)swatchRect, XrKJ.WrKo.fnfz().WithAlpha(150), XrKJ.WrKo.Black.WithAlpha(190), 125d), clip);
             }
             graphics.YFQM(t7O.c77.swatches, swatchesIconRect);
         }

@@ -45,7 +45,7 @@ namespace ubl
 
 			fixPanel.LYU6(new Qw3.kwG[] { fixWidthButton, fixWidthLabel, fixHeightButton, fixHeightLabel });
 
-			sO9.ROR fixHost = new sO9.ROR(LayoutAlignment.FitCenter, LayoutAlignment.Fill, default(NrVy.prKz));
+			sO9.UIBase fixHost = new sO9.UIBase(LayoutAlignment.FitCenter, LayoutAlignment.Fill, default(NrVy.prKz));
 			fixHost.Padding = new NrVy.prKz(0d, 5d, 0d, 6d);
 			fixHost.HorizontalAlignment = LayoutAlignment.FitCenter;
 			fixHost.VerticalAlignment = LayoutAlignment.Fill;
@@ -56,7 +56,7 @@ namespace ubl
 			resetButton.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(51618));
 			resetButton.eYmH(new EventHandler<P57.H55>(OnResetClicked));
 
-			sO9.ROR resetHost = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Far, default(NrVy.prKz));
+			sO9.UIBase resetHost = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Far, default(NrVy.prKz));
 			resetHost.VerticalAlignment = LayoutAlignment.Far;
 			resetHost.HorizontalAlignment = LayoutAlignment.Fit;
 			resetHost.Content = resetButton;

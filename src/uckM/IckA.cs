@@ -3,7 +3,7 @@ using eAZd;
 using f1JK;
 using gUig;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using YOL6;
 
 namespace uckM

@@ -31,7 +31,7 @@ namespace ugNN
 
         private static readonly Dictionary<string, string> InsertTexts;
 
-        private readonly lIy9.QIyF<MgNg.aV1T> itemChosenHandlers;
+        private readonly lIy9.WeakEvent<MgNg.aV1T> itemChosenHandlers;
 
         private static readonly string[] VariableCategories;
 
@@ -54,7 +54,7 @@ namespace ugNN
 
         private void RaiseItemChosen(MgNg.aV1T args)
         {
-            this.itemChosenHandlers.vIyi(this, args);
+            this.itemChosenHandlers.Raise(this, args);
         }
 
         private List<string> GetCollapsedKeys()
@@ -562,7 +562,7 @@ namespace ugNN
         public MgNg()
         {
             dLvA.DLvO.MTTr();
-            this.itemChosenHandlers = new lIy9.QIyF<MgNg.aV1T>();
+            this.itemChosenHandlers = new lIy9.WeakEvent<MgNg.aV1T>();
         }
 
         // Nested Types

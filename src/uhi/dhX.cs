@@ -80,7 +80,7 @@ namespace uhi
       oWu.eYmH(OnNextClick);
       DWP dWP = new DWP(DfF.nf1.i2JE(xraI.qESJ(68598)));
       dWP.eYmH(OnCancelClick);
-      sO9.ROR sOR = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(prKz));
+      sO9.UIBase sOR = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(prKz));
       sOR.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
       sOR.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
       NrVy.prKz padding = Padding;

@@ -6,7 +6,7 @@ namespace uqr
 {
     public class XqI : VnM.jni
     {
-        private readonly S4S.S4M styleEditor;
+        private readonly S4S.ImageStyleInspector styleEditor;
         private readonly tqP.zql mainPanel;
         private readonly tqP.zql alternatePanel;
         private readonly Rq3.kqV overlayPanel;
@@ -30,7 +30,7 @@ namespace uqr
             contentContainer.Es7T(mainPanel);
             mainPanel.btRR(OnPanelToggled);
             styleToolbar = new hqn.Iqf(OnApplyClicked, OnEditStyleClicked, OnManageStylesClicked, true, Quaratia.Platform.ControlSize.Regular);
-            styleEditor = new S4S.S4M(true, styleToolbar)
+            styleEditor = new S4S.ImageStyleInspector(true, styleToolbar)
             {
                 Style = new Rxx1.cxx5((gzw.qzn)null, wxDc.FxDB.bJku(53742), true)
             };
@@ -41,7 +41,7 @@ namespace uqr
             Es7T(contentContainer);
         }
 
-        private void OnPanelToggled(object sender, S2p.i2D<bool> e)
+        private void OnPanelToggled(object sender, S2p.ValueEventArgs<bool> e)
         {
             // The style editor is switched opposite to the main panel's toggle state.
             styleEditor.jhUI(!e.Value);
@@ -90,7 +90,7 @@ namespace uqr
                 SubmitPendingInstruction();
         }
 
-        private void OnStylePropertyChanged(object sender, S2p.i2D<dxd7.YxdQ> e)
+        private void OnStylePropertyChanged(object sender, S2p.ValueEventArgs<dxd7.PropertyValue> e)
         {
             // Property edits are not submitted here; they accumulate in the pending instruction
             // until a reset or a later call submits it.
@@ -228,12 +228,12 @@ namespace uqr
         /// Collects page properties that are set and differ from the base style's value; an empty
         /// list means the page matches its base and there is nothing to apply.
         /// </summary>
-        private List<dxd7.YxdQ> GetChangedProperties()
+        private List<dxd7.PropertyValue> GetChangedProperties()
         {
-            List<dxd7.YxdQ> list = new List<dxd7.YxdQ>();
-            foreach (dxd7.YxdQ item in StyleSheet.mmTO(new Rxx1.cxx5[] { GetBaseStyle() }).Omxv(exsH.dxsd.cmTg))
+            List<dxd7.PropertyValue> list = new List<dxd7.PropertyValue>();
+            foreach (dxd7.PropertyValue item in StyleSheet.mmTO(new Rxx1.cxx5[] { GetBaseStyle() }).Omxv(exsH.dxsd.cmTg))
             {
-                dxd7.YxdQ pageProperty = GetPageStyle()[item.Name];
+                dxd7.PropertyValue pageProperty = GetPageStyle()[item.Name];
                 if (Jxxn.nxxf.Fm3h(pageProperty) && !pageProperty.Gm3u(item))
                     list.Add(pageProperty);
             }
@@ -247,10 +247,10 @@ namespace uqr
 
         private void OnApplyClicked(object sender, C20.a2t e)
         {
-            List<dxd7.YxdQ> list = GetChangedProperties();
+            List<dxd7.PropertyValue> list = GetChangedProperties();
             // Applying is skipped when nothing differs, so no empty instruction reaches the
             // editor.
-            if (Wgh.zgc.PTqx<dxd7.YxdQ>(list))
+            if (Wgh.zgc.PTqx<dxd7.PropertyValue>(list))
             {
                 Client.Editor.mMUh(new PEa.vEu(GetBaseStyle(), list, GtO3()), true);
                 UpdateToolbar();
@@ -302,7 +302,7 @@ namespace uqr
             Rs7R();
         }
 
-        private void OnDocumentChanged(object sender, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
+        private void OnDocumentChanged(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
         {
             // The handler is attached on each document change, so the editor's style list is
             // reloaded whenever the new sheet changes.

@@ -8,7 +8,7 @@ using Quaratia.Platform;
 using Quaratia.Platform.ObjectPersistanceContext;
 using byyy;
 using cy9b;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 
 namespace urKz
 {
@@ -28,7 +28,7 @@ namespace urKz
         private NMoE.tMoG diagramTypeMenu;
         private fMol.FMoK generateFlowItem;
         private fMol.FMoK singleNodeMenuItem;
-        private XMN2 savedSize;
+        private Size2D savedSize;
 
         public OrKp()
         {
@@ -52,7 +52,7 @@ namespace urKz
         {
             // The emptiness test is taken before any change to sKv, but the ALWB call still runs
             // for every text, so the label is refreshed even when the method returns early.
-            bool isEmpty = EVXj.NVXT.gVXf(text);
+            bool isEmpty = EVXj.StringExtensions.IsNullOrEmpty(text);
             this.ALWB(base.sKv);
             // The three-part label is built only when ySD() is zero and the text is non-empty;
             // otherwise sKv keeps whatever ALWB left in it.
@@ -110,7 +110,7 @@ namespace urKz
             // Compares horizontal centres in the coordinate space returned by uOFt, so the panel
             // counts as right of the editor when its centre lies further right than the editor's
             // centre.
-            xAPw.dAPE center = OrKp.GetCenter(this);
+            global::Quaratia.Geometry.Vector2D center = OrKp.GetCenter(this);
             double x1 = center.X;
             center = OrKp.GetCenter(this.DiagramEditor);
             double x2 = center.X;
@@ -127,7 +127,7 @@ namespace urKz
             // The new item is created under the node returned by qrKW, and a change record
             // carrying its PackageId is then sent to that same parent.
             qyUr.IyUx result = new qyUr.IyUx((uODH.DOD9)this.qrKW(), this.Client.GLnl());
-            dIDy.IIDI parent = this.qrKW();
+            dIDy.DesignDocument parent = this.qrKW();
             uOlo.mOlh change = new uOlo.mOlh((uODH.DOD9)this.qrKW());
             change.PackageId = result.PackageId;
             change.GOl4(lLQ0.ELQe.ULf1(12554));
@@ -225,7 +225,7 @@ namespace urKz
             IEnumerable<eI6b.FI6j> flowNodes = flowGenerator.ryDD(node, this.Client.hLn7().Sitemap, page);
             // The flow nodes are inserted at the default point, with no extra targets and the
             // final flag set to true.
-            editor.DcqM(flowNodes, default(xAPw.dAPE), null, null, null, default(int?), true);
+            editor.DcqM(flowNodes, default(global::Quaratia.Geometry.Vector2D), null, null, null, default(int?), true);
         }
 
         private void BuildContextMenu()
@@ -423,7 +423,7 @@ namespace urKz
                     var shape = new VectorShape(this.Client.fLer().FORD(), Quaratia.Platform.Shape.Rectangle, "", VectorLegacyType.FlowShape, true);
                     // A dropped page becomes a 100 by 60 flow shape that refers to the page or
                     // folder by id.
-                    shape.jI6P(new XMN2(100.0, 60.0), false, true);
+                    shape.jI6P(new Size2D(100.0, 60.0), false, true);
                     shape.ReferencePageOrFolderId = (Guid)obj;
                     var shape_conn = new SIDp.xID2(this.Client.fLer().FORD());
                     shape_conn.DiagramObjects.Add(shape);
@@ -521,7 +521,7 @@ namespace urKz
 
         private void ResetSavedSize()
         {
-            this.savedSize = XMN2.OMcQ;
+            this.savedSize = Size2D.Zero;
         }
 
         private void StoreCurrentSize()
@@ -541,26 +541,26 @@ namespace urKz
             }
         }
 
-        private XMN2 GetCurrentSize()
+        private Size2D GetCurrentSize()
         {
             if (this.HasOpenPage)
                 return this.Client.BHv().Size;
             rrK2.xrKJ current = this.GetCurrentNode();
             // With no open page, the size comes from the client's lookup for the current node,
             // falling back to OMcQ.
-            XMN2? nullable = this.Client.HsW(current != null ? current.DLuH() : (uOlo.mOlh)null);
+            Size2D? nullable = this.Client.HsW(current != null ? current.DLuH() : (uOlo.mOlh)null);
             if (nullable.HasValue)
                 return nullable.GetValueOrDefault();
-            return XMN2.OMcQ;
+            return Size2D.Zero;
         }
 
         private void ApplySavedSize()
         {
             // OMcQ marks that no size is stored, so nothing is applied.
-            if (!(this.savedSize == XMN2.OMcQ))
+            if (!(this.savedSize == Size2D.Zero))
             {
                 Lc1K.Mc1u editor = this.Client.Editor;
-                Dictionary<oyUQ.gyUo, XMN2> sizes = new Dictionary<oyUQ.gyUo, XMN2>();
+                Dictionary<oyUQ.gyUo, Size2D> sizes = new Dictionary<oyUQ.gyUo, Size2D>();
                 sizes[this.Client.BHv()] = this.savedSize;
                 editor.ycM1(new K1oJ.b1o8(sizes), false);
             }
@@ -581,11 +581,11 @@ namespace urKz
             return (object)this.JSR() as rrK2.xrKJ;
         }
 
-        internal static xAPw.dAPE GetCenter(object element)
+        internal static global::Quaratia.Geometry.Vector2D GetCenter(object element)
         {
             XOFN.YOFg view = (XOFN.YOFg)element;
-            xAPw.dAPE location = view.uOFt(view.Location);
-            XMN2 size = view.Size;
+            global::Quaratia.Geometry.Vector2D location = view.uOFt(view.Location);
+            Size2D size = view.Size;
             // The centre is the transformed location plus half the size, so a view at (10, 20)
             // sized 100 by 60 has its centre at (60, 50).
             return location + size.hMcA() * 0.5;

@@ -28,16 +28,16 @@ namespace uryR
         private bool namedOnly;
         private bool footnotesOnly;
         private Quaratia.Platform.OrderSort orderSort;
-        private EvlaRel.CR2 filterOptions;
-        private JU8a.sU8l filterMenu;
+        private EvlaRel.WidgetFilterMenu filterOptions;
+        private JU8a.Popup filterMenu;
         private DrNV.VrNc.QVgL searchToggle;
         private oOIL.zOIq filterButton;
-        private dIDy.IIDI pageTree;
+        private dIDy.DesignDocument pageTree;
         private string savedSearchText;
         private bool togglingSearch;
         public override void FL0X()
         {
-            global::WUWq.fUWM filters;
+            global::WUWq.GridDefinition filters;
             {
                 global::Dra3.qraY tree = new Dra3.qraY(Client);
                 tree.wKr(Quaratia.Client.ClientSettings.ShowOutlineToolboxPreview);
@@ -58,7 +58,7 @@ namespace uryR
             // The button does not exist yet, so this call does nothing; the call inside the filter
             // setup sets its state.
             UpdateFilterButton();
-            filterOptions = new EvlaRel.CR2(widgetFilter, visibilityFilter, namedOnly, footnotesOnly, orderSort);
+            filterOptions = new EvlaRel.WidgetFilterMenu(widgetFilter, visibilityFilter, namedOnly, footnotesOnly, orderSort);
             filterOptions.hRW(new System.EventHandler(OnFilterChanged));
             filterOptions.K6H(new System.EventHandler(OnSortChanged));
             filters = CreateFilters();
@@ -66,8 +66,8 @@ namespace uryR
             // box would still be null.
             ApplySearch();
             cr1y().gMCy().dMf6(new System.EventHandler(OnSearchToggled));
-            bUWD(new global::iU02.OU0J[] { global::iU02.OU0J.VUWy, global::iU02.OU0J.PUWI });
-            iUWR(new global::iU02.OU0J[] { global::iU02.OU0J.PUWI });
+            bUWD(new global::iU02.GridSize[] { global::iU02.GridSize.VUWy, global::iU02.GridSize.PUWI });
+            iUWR(new global::iU02.GridSize[] { global::iU02.GridSize.PUWI });
             KO99(DrNV.VrNc.orNh);
             WOFX(new global::XOFN.YOFg[] { filters, YUp2.JUpJ.IUpp(outline, "ObjectDrilldownPageFilter") });
             outline.Host.FOYS(new System.EventHandler<q1JU.P1J1>(ArNM));
@@ -91,7 +91,7 @@ namespace uryR
             return LFT3 == null;
         }
         internal static AryC rFTE() { return LFT3; }
-        private global::WUWq.fUWM CreateFilters()
+        private global::WUWq.GridDefinition CreateFilters()
         {
             {
                 // The box starts hidden and is only shown through the search toggle.
@@ -252,7 +252,7 @@ namespace uryR
                     {
                         if (item == null)
                         {
-                            if (target == null || qIpQ.bIpo.yIpW(target, lLQ0.ELQe.ULf1(15540)))
+                            if (target == null || qIpQ.WidgetTreeExtensions.yIpW(target, lLQ0.ELQe.ULf1(15540)))
                             {
                                 return false;
                             }
@@ -261,7 +261,7 @@ namespace uryR
                     }
                 case 1:
                     {
-                        if (target == null || !qIpQ.bIpo.yIpW(target, "INote"))
+                        if (target == null || !qIpQ.WidgetTreeExtensions.yIpW(target, "INote"))
                         {
                             return false;
                         }
@@ -277,7 +277,7 @@ namespace uryR
                             }
                             // This case drops a target only when both type checks hold; items are
                             // never dropped by kind here.
-                            if (qIpQ.bIpo.yIpW(target, lLQ0.ELQe.ULf1(15540)) && qIpQ.bIpo.yIpW(target, "INote"))
+                            if (qIpQ.WidgetTreeExtensions.yIpW(target, lLQ0.ELQe.ULf1(15540)) && qIpQ.WidgetTreeExtensions.yIpW(target, "INote"))
                             {
                                 return false;
                             }
@@ -388,13 +388,13 @@ namespace uryR
             if (filterMenu == null)
             {
                 {
-                    JU8a.sU8l menu = new JU8a.sU8l(true);
+                    JU8a.Popup menu = new JU8a.Popup(true);
                     menu.mUJ6(filterButton);
                     menu.SUJ4(filterOptions);
                     filterMenu = menu;
                 }
             }
-            filterMenu.XUJh(new global::xAPw.dAPE(0, filterButton.Height));
+            filterMenu.XUJh(new global::Quaratia.Geometry.Vector2D(0, filterButton.Height));
             filterButton.Host.DOiv(filterMenu);
         }
         private void UpdateFilterButton()

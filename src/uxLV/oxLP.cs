@@ -7,7 +7,7 @@ using SharpDX.Direct2D1;
 
 namespace uxLV
 {
-    public class oxLP : CxiR.Nxi6, wxey.dxeb, rxLf.WxLO, LxL0.kxLt, IDisposable
+    public class oxLP : CxiR.Nxi6, wxey.dxeb, rxLf.IPanelRenderer, LxL0.kxLt, IDisposable
     {
         private const int RecreateTargetHResult = unchecked((int)0x8899000C);
         private const uint WM_CHAR = 258;
@@ -32,26 +32,26 @@ namespace uxLV
         private static Random rand;
         private cxLw.cxLn _host;
         private int _repaintFailed;
-        private Vxq4.vxqL _ScrollOffset;
-        private Vxq4.vxqL _ScrollDelta;
+        private global::Geometry.Vector2D _ScrollOffset;
+        private global::Geometry.Vector2D _ScrollDelta;
         private bool _painting;
         private static int _screenshotCounter;
         private bool _mouseDownHandledByChild;
         private ox4y.jx4b _mouseDownChild;
         private QvZ.Sv4 _lastMouseArgs;
         private bool _trackingMouseLeave;
-        private rxLf.WxLO _hoverView;
+        private rxLf.IPanelRenderer _hoverView;
         private bool _zoomGestureStarted;
-        private Vxq4.vxqL _zoomGestureOrigin;
+        private global::Geometry.Vector2D _zoomGestureOrigin;
         private long _lastGestureTimestamp;
         private I2Z.b24 _dragData;
-        private rxLf.WxLO _dragOverView;
+        private rxLf.IPanelRenderer _dragOverView;
         private ox4y.jx4b _capturedChild;
         private LxL0.kxLt _focused;
 
         public oxLP Root => this;
 
-        public rxLf.WxLO PCYZ()
+        public rxLf.IPanelRenderer PCYZ()
         {
             return null;
         }
@@ -118,7 +118,7 @@ namespace uxLV
             _keyHandlers.QTKX(this, args);
         }
 
-        private static double ScrollBarSize => nvU.jvX.Information.kCnR();
+        private static double ScrollBarSize => AppRuntime.AppHost.Options.kCnR();
 
         /// <summary>
         /// Creates the child window under the given parent form control. The parent must be a
@@ -146,7 +146,7 @@ namespace uxLV
             control.Window = (sxLR.dxL6) parent;
             var size = control.EBLz().Size;
             control.iBue(size, supportTransparency);
-            if ((int) xxeK.DxeS.cJ4V(control.VBzK(), control) != 0)
+            if ((int) xxeK.Ole32Methods.RegisterDragDrop(control.VBzK(), control) != 0)
             {
                 throw new Exception(wxDc.FxDB.bJku(561356));
             }
@@ -154,7 +154,7 @@ namespace uxLV
             return control;
         }
 
-        public void iBue(QxD5.NxDg size, bool supportTransparency)
+        public void iBue(QxD5.Size2 size, bool supportTransparency)
         {
             _supportTransparency = supportTransparency;
             _device = new nxLB.mxLo();
@@ -184,7 +184,7 @@ namespace uxLV
             _device.Dispose();
             _device = null;
 
-            xxeK.DxeS.aJ42(VBzK());
+            xxeK.Ole32Methods.RevokeDragDrop(VBzK());
             DetachChildren();
 
             base.Dispose(disposing);
@@ -194,7 +194,7 @@ namespace uxLV
         /// Reduces the size by the scroll bar thickness on each axis that reserves room for a
         /// scroll bar.
         /// </summary>
-        private cxuS.UxuM ExcludeScrollBars(cxuS.UxuM size)
+        private global::Quaratia.SizeD ExcludeScrollBars(global::Quaratia.SizeD size)
         {
             if (_reserveScrollBarWidth)
             {
@@ -235,19 +235,19 @@ namespace uxLV
             return new bxAi.MxAy(eBuS(60));
         }
 
-        public cxuS.UxuM OBqK()
+        public global::Quaratia.SizeD OBqK()
         {
             return txLv.FxL2.LBR1(eBzw());
         }
 
-        public void XBqQ(cxuS.UxuM size)
+        public void XBqQ(global::Quaratia.SizeD size)
         {
             YBL5(txLv.FxL2.BBRa(size));
         }
 
         public gxqi.Qxqy Rect
         {
-            get => new gxqi.Qxqy(Vxq4.vxqL.LWMP, OBqK());
+            get => new gxqi.Qxqy(global::Geometry.Vector2D.Zero, OBqK());
             set => XBL6(txLv.FxL2.BBRP(value));
         }
 
@@ -310,7 +310,7 @@ namespace uxLV
         /// returned bitmap is owned by this control and is replaced on a later call, so callers
         /// must not dispose it or keep it.
         /// </summary>
-        public Bitmap1 FBuU(cxuS.UxuM size)
+        public Bitmap1 FBuU(global::Quaratia.SizeD size)
         {
             var bitmap = _bitmap;
             if (bitmap != null && bitmap.Size.Width >= size.Width && bitmap.Size.Height >= size.Height)
@@ -318,11 +318,11 @@ namespace uxLV
                 return bitmap;
             }
 
-            var currentSize = bitmap != null ? txLv.FxL2.IBRK(bitmap.Size) : cxuS.UxuM.gWu3;
+            var currentSize = bitmap != null ? txLv.FxL2.IBRK(bitmap.Size) : global::Quaratia.SizeD.Zero;
             // The old bitmap is disposed before its replacement is created, so at most one cached
             // bitmap is alive at a time.
             _bitmap?.Dispose();
-            var newSize = new cxuS.UxuM(Math.Max(currentSize.Width, size.Width * 1.1), Math.Max(currentSize.Height, size.Height * 1.1));
+            var newSize = new global::Quaratia.SizeD(Math.Max(currentSize.Width, size.Width * 1.1), Math.Max(currentSize.Height, size.Height * 1.1));
             bitmap = new Bitmap1(_surface.zBuE(), txLv.FxL2.WBRE(newSize), txLv.FxL2.cBx6);
             _bitmap = bitmap;
             return bitmap;
@@ -334,7 +334,7 @@ namespace uxLV
         /// </summary>
         public void ACdE(double x, double y, bool render = true)
         {
-            var delta = new Vxq4.vxqL(x, y);
+            var delta = new global::Geometry.Vector2D(x, y);
             _ScrollDelta = _ScrollDelta + delta;
             _ScrollOffset = KCdx() + delta;
             var rects = new List<gxqi.Qxqy>();
@@ -403,7 +403,7 @@ namespace uxLV
             }
         }
 
-        private void DrawArtboardLayers(ox4y.jx4b view, Vxq4.vxqL parentOffset, gxqi.Qxqy clip)
+        private void DrawArtboardLayers(ox4y.jx4b view, global::Geometry.Vector2D parentOffset, gxqi.Qxqy clip)
         {
             if (!view.Visible)
             {
@@ -426,7 +426,7 @@ namespace uxLV
 
                     // The destination is placed at the view offset rounded to whole units, so the
                     // bitmap lands on pixel boundaries.
-                    var target = source + offset.LWhD(0, MidpointRounding.AwayFromZero);
+                    var target = source + offset.Round(0, MidpointRounding.AwayFromZero);
                     var zoom = artboard.RBgt();
                     // A zoom within 1e-5 of 1 is treated as exactly 1, and the bitmap is copied
                     // unscaled.
@@ -439,12 +439,12 @@ namespace uxLV
                         // target.
                         if (zoom < 1d)
                         {
-                            target.Location = target.Location + artboard.iBgy() * Px4R.Tx46.Scale(view) * (1d - zoom);
+                            target.Location = target.Location + artboard.iBgy() * Px4R.ControlScaleExtensions.Scale(view) * (1d - zoom);
                             target.Size = target.Size * zoom;
                         }
                         else
                         {
-                            source.Location = artboard.iBgy() * Px4R.Tx46.Scale(view) * (1d - 1d / zoom);
+                            source.Location = artboard.iBgy() * Px4R.ControlScaleExtensions.Scale(view) * (1d - 1d / zoom);
                             source.Size = source.Size / zoom;
                         }
                     }
@@ -495,7 +495,7 @@ namespace uxLV
                     }
 
                     UVR.EV6.nTiJ(wxDc.FxDB.bJku(561408) + ex.StackTrace);
-                    nvU.jvX.Nv3v().dCth(
+                    AppRuntime.AppHost.Services.dCth(
                         hVv.VV2.DT1g(wxDc.FxDB.bJku(561540) + UVR.EV6.YTiF() + wxDc.FxDB.bJku(561934)),
                         hVv.VV2.DT1g(wxDc.FxDB.bJku(562022)),
                         Quaratia.Platform.AxMessageBoxButtons.OK,
@@ -530,7 +530,7 @@ namespace uxLV
             using (Yx4Q.Mx4A.hBiI(Quaratia.Platform.Win32.Direct2d.DxEvent.DrawingControlRender, null))
             using (txLv.FxL2.iBxK(_surface.zBuE()))
             using (var context = new mxL9.QxLE(_surface.zBuE(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, rects, Rect, false, false))
-            using (exQj.dxQC.km68(context, default(Vxq4.vxqL), double.NaN, double.NaN))
+            using (exQj.dxQC.km68(context, default(global::Geometry.Vector2D), double.NaN, double.NaN))
             {
                 foreach (var child in _children)
                 {
@@ -555,7 +555,7 @@ namespace uxLV
 
                 foreach (var child in _children)
                 {
-                    DrawArtboardLayers(child, Vxq4.vxqL.LWMP, Rect);
+                    DrawArtboardLayers(child, global::Geometry.Vector2D.Zero, Rect);
                     foreach (var grandChild in child.Children)
                     {
                         grandChild.GBkx(context);
@@ -578,7 +578,7 @@ namespace uxLV
 
             // The accumulated scroll delta is cleared only after a frame completes. A frame that
             // throws leaves it in place for the next render.
-            _ScrollDelta = Vxq4.vxqL.LWMP;
+            _ScrollDelta = global::Geometry.Vector2D.Zero;
         }
 
         public void Update()
@@ -586,7 +586,7 @@ namespace uxLV
             Render(new List<gxqi.Qxqy>());
         }
 
-        public Vxq4.vxqL KCdx()
+        public global::Geometry.Vector2D KCdx()
         {
             return _ScrollOffset;
         }
@@ -667,7 +667,7 @@ namespace uxLV
         /// Returns the deepest view containing the point. The first child that matches wins, and
         /// the view itself is returned when no child does. A point outside the view returns null.
         /// </summary>
-        private rxLf.WxLO HitTest(rxLf.WxLO view, Vxq4.vxqL location)
+        private rxLf.IPanelRenderer HitTest(rxLf.IPanelRenderer view, global::Geometry.Vector2D location)
         {
             if (!view.Rect.Contains(location))
             {
@@ -693,7 +693,7 @@ namespace uxLV
         /// of the display scale before it reaches a host. A view that contains the point returns
         /// true even when it has no host, so the event stops there.
         /// </summary>
-        private bool DispatchToView(rxLf.WxLO view, Action<cxLw.cxLn, QvZ.Sv4> action, QvZ.Sv4 args)
+        private bool DispatchToView(rxLf.IPanelRenderer view, Action<cxLw.cxLn, QvZ.Sv4> action, QvZ.Sv4 args)
         {
             if (!view.Visible)
             {
@@ -719,7 +719,7 @@ namespace uxLV
 
                 if (view.Host != null)
                 {
-                    using (args.bvPf(1d / Px4R.Tx46.Scale(this)))
+                    using (args.bvPf(1d / Px4R.ControlScaleExtensions.Scale(this)))
                     {
                         action(view.Host, args);
                     }
@@ -729,7 +729,7 @@ namespace uxLV
             return true;
         }
 
-        private void ForEachHost(rxLf.WxLO view, Action<cxLw.cxLn> action)
+        private void ForEachHost(rxLf.IPanelRenderer view, Action<cxLw.cxLn> action)
         {
             if (view.Host != null)
             {
@@ -751,7 +751,7 @@ namespace uxLV
             if (UBqF() != null)
             {
                 using (args.QvP2(args.Location - UBqF().KBkZ()))
-                using (args.bvPf(1d / Px4R.Tx46.Scale(this)))
+                using (args.bvPf(1d / Px4R.ControlScaleExtensions.Scale(this)))
                 {
                     action(UBqF().Host, args);
                 }
@@ -773,7 +773,7 @@ namespace uxLV
             ForEachHost(this, action);
         }
 
-        private bool PressChildAt(Vxq4.vxqL location)
+        private bool PressChildAt(global::Geometry.Vector2D location)
         {
             var view = HitTest(this, location);
             _mouseDownChild = view as ox4y.jx4b;
@@ -799,7 +799,7 @@ namespace uxLV
 
         protected internal override void DCdh(ref CxMS.gxMM a)
         {
-            var args = txLv.FxL2.jBx8(a, 1f, default(Vxq4.vxqL));
+            var args = txLv.FxL2.jBx8(a, 1f, default(global::Geometry.Vector2D));
             _lastMouseArgs = args;
             DispatchToView(this, (host, e) => host.asVT(e), args);
             DispatchToView(this, (host, e) => host.UsVq(e), args);
@@ -813,7 +813,7 @@ namespace uxLV
         /// </summary>
         protected internal override void eCSz(ref pxMi.cxMy a)
         {
-            var args = txLv.FxL2.HBxd(a, 1f, default(Vxq4.vxqL));
+            var args = txLv.FxL2.HBxd(a, 1f, default(global::Geometry.Vector2D));
             if (a.RJhH())
             {
                 _mouseDownHandledByChild = PressChildAt(args.Location);
@@ -841,7 +841,7 @@ namespace uxLV
             base.eCSz(ref a);
         }
 
-        private void UpdateHover(Vxq4.vxqL location)
+        private void UpdateHover(global::Geometry.Vector2D location)
         {
             var view = HitTest(this, location);
             if (view is ox4y.jx4b child)
@@ -873,10 +873,10 @@ namespace uxLV
         {
             if (!_trackingMouseLeave)
             {
-                var track = default(vxKV.JxKP);
-                track.fJqT = 24u;
-                track.GJq0 = TrackMouseEventFlags.TME_LEAVE;
-                track.qJqv = VBzK();
+                var track = default(vxKV.TrackMouseEventData);
+                track.Size = 24u;
+                track.Flags = TrackMouseEventFlags.TME_LEAVE;
+                track.Target = VBzK();
                 oxKq.CxK7.PJBM(ref track);
                 _trackingMouseLeave = true;
             }
@@ -887,7 +887,7 @@ namespace uxLV
                 _mouseDownChild.kBkv(txLv.FxL2.TBRI(a.Point));
             }
 
-            var args = txLv.FxL2.BBx9(a, 1f, default(Vxq4.vxqL));
+            var args = txLv.FxL2.BBx9(a, 1f, default(global::Geometry.Vector2D));
             if (a.OJhQ())
             {
                 _lastMouseArgs = args;
@@ -916,18 +916,18 @@ namespace uxLV
             base.jCMY(ref a);
         }
 
-        public Vxq4.vxqL wCdd(Vxq4.vxqL location)
+        public global::Geometry.Vector2D wCdd(global::Geometry.Vector2D location)
         {
-            var bounds = txLv.FxL2.BBRP(new gxqi.Qxqy(location, cxuS.UxuM.gWu3));
+            var bounds = txLv.FxL2.BBRP(new gxqi.Qxqy(location, global::Quaratia.SizeD.Zero));
             var result = oBzP(ref bounds);
-            return new Vxq4.vxqL(result.VJgy, result.sJgT);
+            return new global::Geometry.Vector2D(result.VJgy, result.sJgT);
         }
 
-        public Vxq4.vxqL rCdH(Vxq4.vxqL position)
+        public global::Geometry.Vector2D rCdH(global::Geometry.Vector2D position)
         {
-            var bounds = txLv.FxL2.BBRP(new gxqi.Qxqy(position, new cxuS.UxuM(0d, 0d)));
+            var bounds = txLv.FxL2.BBRP(new gxqi.Qxqy(position, new global::Quaratia.SizeD(0d, 0d)));
             var result = NBzk(ref bounds);
-            return new Vxq4.vxqL(result.VJgy, result.sJgT);
+            return new global::Geometry.Vector2D(result.VJgy, result.sJgT);
         }
 
         /// <summary>
@@ -960,7 +960,7 @@ namespace uxLV
                     _zoomGestureStarted = true;
                     // The zoom origin is fixed at the first zoom step and reused until the gesture
                     // ends, so the anchor does not move during a pinch.
-                    _zoomGestureOrigin = rCdH(new Vxq4.vxqL(info.uJqe.zJi8, info.uJqe.pJid));
+                    _zoomGestureOrigin = rCdH(new global::Geometry.Vector2D(info.uJqe.zJi8, info.uJqe.pJid));
                 }
 
                 // Gesture timestamps are in milliseconds, so the difference is divided by 1000 to
@@ -978,7 +978,7 @@ namespace uxLV
             DispatchToCaptureOrView((host, e) => host.VsVh(e), args);
         }
 
-        private void UpdateDragOver(Vxq4.vxqL point)
+        private void UpdateDragOver(global::Geometry.Vector2D point)
         {
             var location = rCdH(point);
             var view = HitTest(this, location);
@@ -1022,13 +1022,13 @@ namespace uxLV
             {
                 var location = txLv.FxL2.TBRI(point);
                 UpdateDragOver(location);
-                var args = new pvQ.PvA(_dragData, (Quaratia.Platform.AxDragDropEffects) effect, Quaratia.Platform.AxDragDropEffects.None, location);
+                var args = new pvQ.DragDropEventArgs(_dragData, (Quaratia.Platform.AxDragDropEffects) effect, Quaratia.Platform.AxDragDropEffects.None, location);
                 if (_dragOverView != null)
                 {
                     _dragOverView.Host.AsVD(args);
                 }
 
-                effect = (int) args.kvgj();
+                effect = (int) args.DropEffect;
             }
             catch (Exception)
             {
@@ -1066,13 +1066,13 @@ namespace uxLV
             {
                 var location = txLv.FxL2.TBRI(point);
                 UpdateDragOver(location);
-                var args = new pvQ.PvA(_dragData, (Quaratia.Platform.AxDragDropEffects) effect, Quaratia.Platform.AxDragDropEffects.None, location);
+                var args = new pvQ.DragDropEventArgs(_dragData, (Quaratia.Platform.AxDragDropEffects) effect, Quaratia.Platform.AxDragDropEffects.None, location);
                 if (_dragOverView != null)
                 {
                     _dragOverView.Host.jsVC(args);
                 }
 
-                effect = (int) args.kvgj();
+                effect = (int) args.DropEffect;
             }
             catch (Exception)
             {
@@ -1083,7 +1083,7 @@ namespace uxLV
 
         protected internal override void uCdk(ref uxM6.UxMZ a)
         {
-            var focused = _focused as rxLf.WxLO;
+            var focused = _focused as rxLf.IPanelRenderer;
             if (focused == null)
             {
                 base.uCdk(ref a);
@@ -1129,7 +1129,7 @@ namespace uxLV
 
         protected internal override void GCdz(ref SxM4.ixML a)
         {
-            var focused = _focused as rxLf.WxLO;
+            var focused = _focused as rxLf.IPanelRenderer;
             if (focused == null)
             {
                 base.GCdz(ref a);
@@ -1225,7 +1225,7 @@ namespace uxLV
             return true;
         }
 
-        void rxLf.WxLO.XCHI()
+        void rxLf.IPanelRenderer.XCHI()
         {
             cBqm(this);
         }
@@ -1253,7 +1253,7 @@ namespace uxLV
             _screenshotCounter = 0;
         }
 
-        nint rxLf.WxLO.LCH9()
+        nint rxLf.IPanelRenderer.LCH9()
         {
             return VBzK();
         }

@@ -61,7 +61,7 @@ namespace uxQY
             return zmA0().uCxl();
         }
 
-        public override yxAb.GxAR MCx1(nxqb.SxqR imgAtt, bool bEditMode = false)
+        public override yxAb.GxAR MCx1(nxqb.IPointQuad imgAtt, bool bEditMode = false)
         {
             return zmA0().MCx1(imgAtt, bEditMode);
         }

@@ -10,7 +10,7 @@ namespace v1mK
     /// Groups edits under one undo step; after all steps apply or undo, the table is refreshed once
     /// through Finish.
     /// </summary>
-    public class M1mu : v1Gq.v1GM, M1dF.M1dL
+    public class M1mu : v1Gq.CompositeEdit, M1dF.M1dL
     {
         private readonly aV89<int, int>? selectionStart;
         private readonly aV89<int, int>? selectionEnd;

@@ -12,10 +12,10 @@ using dax;
 using uuw;
 using PYj;
 using wfu;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 
 using JnP = GnV.JnP;
-using SxQx = QxQd.SxQx;
+using SxQx = global::Quaratia.RectD;
 using k4c = H4h.k4c;
 
 namespace v6S
@@ -31,9 +31,9 @@ namespace v6S
 			VnM.jni jni = new VnM.jni(true, 0d, true, (IEnumerable<JnP>)null);
 			jni.zsCZ(k4c.thXy);
 			VnM.jni jni2 = jni;
-			H0d h0d = new H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			TextLabel h0d = new TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			h0d.Text = hVv.VV2.DT1g("URL Bar to Widget Key Translation");
-			H0d jnP = h0d;
+			TextLabel jnP = h0d;
 
 			YQa j = new YQa();
 			j.ksoA(250d);
@@ -41,11 +41,11 @@ namespace v6S
 			j.Ws7G(true);
 			j.ifO(ControlSize.Small);
 			widgetKeyList = j;
-			Tto.ftY jnP2 = new Tto.ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
+			Tto.JnPProvider jnP2 = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
 			jnP2.VerticalAlignment = LayoutAlignment.Fit;
 			jnP2.HorizontalAlignment = LayoutAlignment.Fit;
 			jnP2.Content = widgetKeyList;
-			Tto.ftY ftY = jnP2;
+			Tto.JnPProvider ftY = jnP2;
 
 			utm checkBox = new utm("", ControlSize.Regular, true, false, false, true);
 			checkBox.Text = hVv.VV2.DT1g("Only widgets with footnotes");
@@ -57,7 +57,7 @@ namespace v6S
 				ftY,
 				footnotesCheckBox
 			});
-			Tto.ftY jnP3 = new Tto.ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
+			Tto.JnPProvider jnP3 = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
 			jnP3.VerticalAlignment = LayoutAlignment.FitCenter;
 			jnP3.HorizontalAlignment = LayoutAlignment.Fill;
 			jnP3.Padding = k4c.ehXM + new SxQx(-5d, 0d, 0d, 0d);
@@ -108,7 +108,7 @@ namespace T6e
 				int scale = unitValue.Scale;
 				if (scale < 10 || scale > 800)
 				{
-					nvU.jvX.Nv3v().dCth(hVv.VV2.DT1g("Scale has to lie between 10% and 800%!"), hVv.VV2.DT1g("Scale Impossible"), AxMessageBoxButtons.OK, AxMessageBoxIcon.Exclamation);
+					AppRuntime.AppHost.Services.dCth(hVv.VV2.DT1g("Scale has to lie between 10% and 800%!"), hVv.VV2.DT1g("Scale Impossible"), AxMessageBoxButtons.OK, AxMessageBoxIcon.Exclamation);
 					return false;
 				}
 			}
@@ -183,12 +183,12 @@ namespace B6W
 			Ofq jnP = new Ofq();
 			jnP.Content = container;
 			jnP.oso8(new UxuM(370d, 320d));
-			Tto.ftY jnP2 = new Tto.ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
+			Tto.JnPProvider jnP2 = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
 			jnP2.VerticalAlignment = LayoutAlignment.Fit;
 			jnP2.HorizontalAlignment = LayoutAlignment.Fit;
 			jnP2.Padding = new SxQx(0d, 5d, 0d, 0d);
 			jnP2.Content = jnP;
-			Tto.ftY ftY = jnP2;
+			Tto.JnPProvider ftY = jnP2;
 
 			VnM.jni jni = new VnM.jni(true, 0d, true, (IEnumerable<JnP>)null);
 			jni.zsCZ(k4c.thXy);
@@ -198,7 +198,7 @@ namespace B6W
 				printAllCheckBox,
 				ftY
 			});
-			Tto.ftY jnP3 = new Tto.ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
+			Tto.JnPProvider jnP3 = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(SxQx));
 			jnP3.VerticalAlignment = LayoutAlignment.FitCenter;
 			jnP3.HorizontalAlignment = LayoutAlignment.Fill;
 			jnP3.Padding = k4c.ehXM;
@@ -232,19 +232,19 @@ namespace B6W
 				// isUpdating stays set for the whole block, so the Selected assignment and the
 				// container calls below do not echo back into printConfig through
 				// OnPrintAllChanged or OnSelectionChanged.
-				using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), isUpdating))
+				using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), isUpdating))
 				{
 					// Pages and masters keep separate configs. The choice depends on whether the
 					// container is an Oun.
 					printConfig = (!isMasters) ? value.PrintPagesConfig : value.PrintMastersConfig;
-					container.Rt8B((VJc.FJB)value.uCEn());
+					container.Rt8B((VJc.ProjectDocument)value.uCEn());
 					if (!isMasters)
 					{
-						container.QCDk(((VJc.FJB)value.uCEn()).Sitemap);
+						container.QCDk(((VJc.ProjectDocument)value.uCEn()).Sitemap);
 					}
 					else
 					{
-						container.QCDk(((VJc.FJB)value.uCEn()).wTz1());
+						container.QCDk(((VJc.ProjectDocument)value.uCEn()).wTz1());
 					}
 					container.ot7t(printConfig.IdsToPrint);
 					// The tree is enabled only when os8R() is true and PrintAll is off. Checking

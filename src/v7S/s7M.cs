@@ -4,7 +4,7 @@ using Quaratia.Platform;
 using ox7b;
 using QvZ;
 using cd9;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using d01;
 using t7r;
 using oxTW;
@@ -29,7 +29,7 @@ using wxDc;
 
 namespace v7S
 {
-	public abstract partial class s7M : H05, IX7, apm, XXd, IDisposable, WXA
+	public abstract partial class s7M : H05, IX7, apm, XXd, IDisposable, IMasterCacheEntry
 	{
 		private Xdn client;
 
@@ -204,7 +204,7 @@ namespace v7S
 			shortAbbreviation = value;
 		}
 
-		public Jx7R rzZ()
+		public IImage rzZ()
 		{
 			return nzQ(UCMM());
 		}
@@ -461,7 +461,7 @@ namespace v7S
 			return result;
 		}
 
-		public static Jx7R nzQ(object paneName)
+		public static IImage nzQ(object paneName)
 		{
 			string name = (string)paneName;
 			if (name == FxDB.bJku(7862))

@@ -7,7 +7,7 @@ namespace v7X
 {
 	public class A7p : d01.H05, fHp.KHW
 	{
-		public class Tel : FAK.kAS
+		public class Tel : FAK.GridDividerBase
 		{
 			public override void OnPaint(rvy.pvb a)
 			{
@@ -28,8 +28,8 @@ namespace v7X
 				}
 				Ix7j.jx7C graphics = a.uvkq();
 				TxA2.zxA9 stroke = norratra.HtN.avcn().ToolboxBorderColor.lm7n(1.0);
-				Vxq4.vxqL start = new Vxq4.vxqL(YUv.eU2.ETB1(asoC().fWyR()), 16.0);
-				graphics.oCyy(stroke, start, new Vxq4.vxqL(YUv.eU2.ETB1(asoC().fWyR()), Height - 10.0));
+				global::Geometry.Vector2D start = new global::Geometry.Vector2D(YUv.eU2.ETB1(asoC().fWyR()), 16.0);
+				graphics.oCyy(stroke, start, new global::Geometry.Vector2D(YUv.eU2.ETB1(asoC().fWyR()), Height - 10.0));
 			}
 
 			public static Tel vyo6(bool a)
@@ -55,16 +55,16 @@ namespace v7X
 			{
 				GnV.JnP parent = LsoI();
 				double x = ms8t().fWyR() - 2.0;
-				Vxq4.vxqL location = parent.vsDY(new Vxq4.vxqL(x, ms8t().Y + 14.0));
-				return (new gxqi.Qxqy(location, new cxuS.UxuM(4.0, 14.0)), Quaratia.Platform.DockStyle.None);
+				global::Geometry.Vector2D location = parent.vsDY(new global::Geometry.Vector2D(x, ms8t().Y + 14.0));
+				return (new gxqi.Qxqy(location, new global::Quaratia.SizeD(4.0, 14.0)), Quaratia.Platform.DockStyle.None);
 			}
 		}
 
 		public class uer : fAW.TAe<Tel>
 		{
-			private readonly M3A.G3d<S2p.i2D<(i7i.C7y previous, i7i.C7y current)>> selectionChanged;
+			private readonly M3A.G3d<S2p.ValueEventArgs<(i7i.ToolButton previous, i7i.ToolButton current)>> selectionChanged;
 
-			private i7i.C7y selected;
+			private i7i.ToolButton selected;
 
 			private TruncateLevels truncateLevel;
 
@@ -76,7 +76,7 @@ namespace v7X
 
 			private double lastWidth;
 
-			public event EventHandler<S2p.i2D<(i7i.C7y previous, i7i.C7y current)>> qyo5
+			public event EventHandler<S2p.ValueEventArgs<(i7i.ToolButton previous, i7i.ToolButton current)>> qyo5
 			{
 				add
 				{
@@ -91,12 +91,12 @@ namespace v7X
 			public uer()
 				: base(false)
 			{
-				selectionChanged = new M3A.G3d<S2p.i2D<(i7i.C7y, i7i.C7y)>>();
+				selectionChanged = new M3A.G3d<S2p.ValueEventArgs<(i7i.ToolButton, i7i.ToolButton)>>();
 			}
 
 			public void hyo4(string a)
 			{
-				i7i.C7y obj = byog(a);
+				i7i.ToolButton obj = byog(a);
 				// An unknown name falls back to the first tab. First() throws when there are no
 				// tabs.
 				Byoo(obj ?? hyoF().First());
@@ -104,20 +104,20 @@ namespace v7X
 
 			private double GetTabsWidth()
 			{
-				return hyoF().Sum((i7i.C7y t) => t.Width);
+				return hyoF().Sum((i7i.ToolButton t) => t.Width);
 			}
 
-			public i7i.C7y ayo7()
+			public i7i.ToolButton ayo7()
 			{
 				return selected;
 			}
 
-			public void Byoo(i7i.C7y a)
+			public void Byoo(i7i.ToolButton a)
 			{
 				// Selecting the tab that is already selected does nothing and raises no event.
 				if (selected != a)
 				{
-					S2p.i2D<(i7i.C7y previous, i7i.C7y current)> args = new S2p.i2D<(i7i.C7y, i7i.C7y)>((selected, a));
+					S2p.ValueEventArgs<(i7i.ToolButton previous, i7i.ToolButton current)> args = new S2p.ValueEventArgs<(i7i.ToolButton, i7i.ToolButton)>((selected, a));
 					using (FyoO(true))
 					{
 						TruncateLevels level = TruncateLevels.None;
@@ -174,7 +174,7 @@ namespace v7X
 			/// </summary>
 			public IDisposable FyoO(bool? a = null)
 			{
-				return RUk.lUN.kTWc(new ugr.Og1<bool>(delegate(bool value)
+				return RUk.lUN.kTWc(new ugr.Callback<bool>(delegate(bool value)
 				{
 					Hyo9(value);
 					pendingLayout = Tyod() ? a : null;
@@ -270,16 +270,16 @@ namespace v7X
 				}
 			}
 
-			public i7i.C7y Byox(v7S.s7M a, bool b = false)
+			public i7i.ToolButton Byox(v7S.s7M a, bool b = false)
 			{
 				// Count(this) - 1 places the new tab before the last child, which is the trailing
 				// filler the strip adds at the end.
 				return Jyoa(a, Wgh.zgc.Count(this) - 1, b);
 			}
 
-			public i7i.C7y Jyoa(v7S.s7M a, int b, bool c = false)
+			public i7i.ToolButton Jyoa(v7S.s7M a, int b, bool c = false)
 			{
-				i7i.C7y result = new i7i.C7y(a);
+				i7i.ToolButton result = new i7i.ToolButton(a);
 				using (PsDj(false))
 				{
 					ByoK(b, result);
@@ -294,30 +294,30 @@ namespace v7X
 			private void SetTruncateLevel(TruncateLevels a)
 			{
 				truncateLevel = a;
-				foreach (i7i.C7y tab in Wgh.zgc.aTu2(hyoF(), new YgM.igb<i7i.C7y, bool>(IsSelected)))
+				foreach (i7i.ToolButton tab in Wgh.zgc.aTu2(hyoF(), new YgM.igb<i7i.ToolButton, bool>(IsSelected)))
 				{
 					tab.Vzv(truncateLevel);
 				}
 			}
 
-			public i7i.C7y byog(string a)
+			public i7i.ToolButton byog(string a)
 			{
-				return hyoF().FirstOrDefault((i7i.C7y t) => t.WLL() == a);
+				return hyoF().FirstOrDefault((i7i.ToolButton t) => t.WLL() == a);
 			}
 
-			public i7i.C7y YyoP(v7S.s7M a)
+			public i7i.ToolButton YyoP(v7S.s7M a)
 			{
 				return byog(a.UCMM());
 			}
 
-			public i7i.C7y Tyok()
+			public i7i.ToolButton Tyok()
 			{
-				return hyoF().FirstOrDefault((i7i.C7y t) => t.RsoB());
+				return hyoF().FirstOrDefault((i7i.ToolButton t) => t.RsoB());
 			}
 
-			public i7i.C7y ryo3(Vxq4.vxqL a)
+			public i7i.ToolButton ryo3(global::Geometry.Vector2D a)
 			{
-				return hyoF().FirstOrDefault((i7i.C7y t) => t.ms8t().Contains(a));
+				return hyoF().FirstOrDefault((i7i.ToolButton t) => t.ms8t().Contains(a));
 			}
 
 			public override UAM.sAi aC2f()
@@ -330,12 +330,12 @@ namespace v7X
 				return Tel.vyo6(true);
 			}
 
-			public IEnumerable<i7i.C7y> hyoF()
+			public IEnumerable<i7i.ToolButton> hyoF()
 			{
-				return rs7e().OfType<i7i.C7y>();
+				return rs7e().OfType<i7i.ToolButton>();
 			}
 
-			public void Vyo1(i7i.C7y a)
+			public void Vyo1(i7i.ToolButton a)
 			{
 				// At one or two tabs the trailing child's sizing is reset before the change and
 				// reapplied after it, because the one-tab and multi-tab strips size it
@@ -355,7 +355,7 @@ namespace v7X
 				}
 			}
 
-			public void ByoK(int a, i7i.C7y b)
+			public void ByoK(int a, i7i.ToolButton b)
 			{
 				if (hyoF().Count() == 2 || hyoF().Count() == 1)
 				{
@@ -372,7 +372,7 @@ namespace v7X
 				}
 			}
 
-			protected void qyoQ(x0g.Y0U a, i7i.C7y b, int c)
+			protected void qyoQ(x0g.Y0U a, i7i.ToolButton b, int c)
 			{
 				eov(c, a, b, Tel.vyo6(false), true);
 			}
@@ -432,7 +432,7 @@ namespace v7X
 				}
 			}
 
-			private double GetRestoreWidth(i7i.C7y a)
+			private double GetRestoreWidth(i7i.ToolButton a)
 			{
 				if (a == selected)
 				{
@@ -441,7 +441,7 @@ namespace v7X
 				return a.vLr();
 			}
 
-			private bool IsSelected(i7i.C7y a)
+			private bool IsSelected(i7i.ToolButton a)
 			{
 				return a == ayo7();
 			}
@@ -451,21 +451,21 @@ namespace v7X
 
 		public readonly cd9.ydE Rtwz;
 
-		private readonly Tto.ftY closeButtonHost;
+		private readonly Tto.JnPProvider closeButtonHost;
 
 		private bool updating;
 
-		private i7i.C7y pressedTab;
+		private i7i.ToolButton pressedTab;
 
-		private i7i.C7y draggedTab;
+		private i7i.ToolButton draggedTab;
 
-		private FAK.kAS dropTarget;
+		private FAK.GridDividerBase dropTarget;
 
 		private bool dragMoved;
 
-		private Vxq4.vxqL? mouseDownLocation;
+		private global::Geometry.Vector2D? mouseDownLocation;
 
-		private Vxq4.vxqL dragOffset;
+		private global::Geometry.Vector2D dragOffset;
 
 		private LO1.jO5 holdTimer;
 
@@ -505,14 +505,14 @@ namespace v7X
 			});
 			Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
 			Eff.wfO closeButton = new Eff.wfO();
-			closeButton.XsoH(new QxQd.SxQx(10.0, 0.0, 7.0, 1.0));
+			closeButton.XsoH(new global::Quaratia.RectD(10.0, 0.0, 7.0, 1.0));
 			closeButton.EsQz(Quaratia.Platform.WindowlessControls.CustomDrawType.Close);
-			closeButton.Size = new cxuS.UxuM(12.0, 12.0);
-			closeButton.oso8(new cxuS.UxuM(12.0, 12.0));
+			closeButton.Size = new global::Quaratia.SizeD(12.0, 12.0);
+			closeButton.oso8(new global::Quaratia.SizeD(12.0, 12.0));
 			closeButton.esGr(false);
 			closeButton.osDP(OnCloseClicked);
-			Quaratia.Platform.LayoutAlignment alignment = (nvU.jvX.Qv3D() != Quaratia.Platform.OS.PC) ? Quaratia.Platform.LayoutAlignment.Near : Quaratia.Platform.LayoutAlignment.Far;
-			closeButtonHost = new Tto.ftY(alignment, Quaratia.Platform.LayoutAlignment.Center, new QxQd.SxQx(0.0, 0.0))
+			Quaratia.Platform.LayoutAlignment alignment = (AppRuntime.AppHost.OperatingSystem != Quaratia.Platform.OS.PC) ? Quaratia.Platform.LayoutAlignment.Near : Quaratia.Platform.LayoutAlignment.Far;
+			closeButtonHost = new Tto.JnPProvider(alignment, Quaratia.Platform.LayoutAlignment.Center, new global::Quaratia.RectD(0.0, 0.0))
 			{
 				Content = closeButton
 			};
@@ -536,9 +536,9 @@ namespace v7X
 			tCsB(wxDc.FxDB.bJku(31478));
 		}
 
-		private void OnSelectedTabChanged(object a, S2p.i2D<(i7i.C7y previous, i7i.C7y current)> e)
+		private void OnSelectedTabChanged(object a, S2p.ValueEventArgs<(i7i.ToolButton previous, i7i.ToolButton current)> e)
 		{
-			i7i.C7y previous = e.Value.previous;
+			i7i.ToolButton previous = e.Value.previous;
 			v7S.s7M content = previous?.yzJ;
 			if (content != null)
 			{
@@ -582,7 +582,7 @@ namespace v7X
 
 		public void wtw0(v7S.s7M a, bool select)
 		{
-			i7i.C7y existing = ttwb().YyoP(a);
+			i7i.ToolButton existing = ttwb().YyoP(a);
 			if (existing != null)
 			{
 				if (select)
@@ -596,7 +596,7 @@ namespace v7X
 			// in the saved layout is compared so the new tab lands before the first tab that ranks
 			// after it.
 			int insertIndex = 1;
-			foreach (i7i.C7y tab in ttwb().hyoF())
+			foreach (i7i.ToolButton tab in ttwb().hyoF())
 			{
 				int tabIndex = fnN.xn3.AsF1<int>(tab, G0r.W0I.Ast2);
 				if (order < Ptwn().Vtt9(tab.WLL()))
@@ -613,7 +613,7 @@ namespace v7X
 			}
 		}
 
-		private void SaveTabPosition(i7i.C7y a)
+		private void SaveTabPosition(i7i.ToolButton a)
 		{
 			int index = Wgh.zgc.GT4Z(ttwb().hyoF(), a);
 			// Saves the tab's name together with the name of the tab before it, or null when it is
@@ -623,7 +623,7 @@ namespace v7X
 
 		public void Htws(v7S.s7M a, bool select = false, bool savePosition = true)
 		{
-			i7i.C7y tab = ttwb().Byox(a, select);
+			i7i.ToolButton tab = ttwb().Byox(a, select);
 			if (savePosition)
 			{
 				SaveTabPosition(tab);
@@ -650,7 +650,7 @@ namespace v7X
 								Htws(content, false, true);
 								continue;
 							}
-							i7i.C7y tab = ttwb().Jyoa(content, b, false);
+							i7i.ToolButton tab = ttwb().Jyoa(content, b, false);
 							SaveTabPosition(tab);
 							// Each tab added moves the next position on by 2, because every tab is
 							// paired with a separator.
@@ -663,7 +663,7 @@ namespace v7X
 			}
 		}
 
-		public void VtwW(v7S.s7M a, bool hiding, i7i.C7y b = null)
+		public void VtwW(v7S.s7M a, bool hiding, i7i.ToolButton b = null)
 		{
 			if (b == null)
 			{
@@ -745,15 +745,15 @@ namespace v7X
 
 		public IDisposable Xtwu()
 		{
-			return RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), updating);
+			return RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), updating);
 		}
 
-		private i7i.C7y GetPressedTab()
+		private i7i.ToolButton GetPressedTab()
 		{
 			return pressedTab;
 		}
 
-		private void SetPressedTab(i7i.C7y a)
+		private void SetPressedTab(i7i.ToolButton a)
 		{
 			if (pressedTab != null)
 			{
@@ -768,17 +768,17 @@ namespace v7X
 			}
 		}
 
-		public FAK.kAS uCMs()
+		public FAK.GridDividerBase uCMs()
 		{
 			return dropTarget;
 		}
 
-		public void GCMU(FAK.kAS a)
+		public void GCMU(FAK.GridDividerBase a)
 		{
 			dropTarget = a;
 		}
 
-		public fHp.KHW FCM4(Vxq4.vxqL a)
+		public fHp.KHW FCM4(global::Geometry.Vector2D a)
 		{
 			// The drop zone is the tab strip with 13 units trimmed from the top and 2 from the
 			// bottom. A drop point before a tab's left edge targets the separator in front of it,
@@ -790,7 +790,7 @@ namespace v7X
 				return null;
 			}
 			GCMU(null);
-			foreach (i7i.C7y tab in ttwb().hyoF())
+			foreach (i7i.ToolButton tab in ttwb().hyoF())
 			{
 				if (a.X < tab.ms8t().fWyR())
 				{
@@ -807,7 +807,7 @@ namespace v7X
 
 		private void OnTabsMouseMove(object a, QvZ.Sv4 b)
 		{
-			Vxq4.vxqL location = b.Location;
+			global::Geometry.Vector2D location = b.Location;
 			if (updating)
 			{
 				return;
@@ -829,7 +829,7 @@ namespace v7X
 			{
 				SetDragging(true);
 				draggedTab = pressedTab;
-				i7i.C7y target = ttwb().ryo3(location);
+				i7i.ToolButton target = ttwb().ryo3(location);
 				if (target == draggedTab)
 				{
 					return;
@@ -880,9 +880,9 @@ namespace v7X
 			}
 		}
 
-		private void StartWindowDrag(Vxq4.vxqL a)
+		private void StartWindowDrag(global::Geometry.Vector2D a)
 		{
-			Vxq4.vxqL screenLocation = ttwb().vsDY(a);
+			global::Geometry.Vector2D screenLocation = ttwb().vsDY(a);
 			EndTabDrag();
 			w7g.t7U container = LsoI() as w7g.t7U;
 			if (container != null)
@@ -896,7 +896,7 @@ namespace v7X
 			Rtwz.G4Q(this, screenLocation, mouseDownLocation.Value, TtwP());
 		}
 
-		private void MoveTab(i7i.C7y a, i7i.C7y b)
+		private void MoveTab(i7i.ToolButton a, i7i.ToolButton b)
 		{
 			int targetIndex = fnN.xn3.AsF1<int>(a, G0r.W0I.Ast2);
 			int movedIndex = fnN.xn3.AsF1<int>(b, G0r.W0I.Ast2);
@@ -908,7 +908,7 @@ namespace v7X
 			Ptwn().lttC(a.WLL(), b.WLL());
 		}
 
-		private void TearOffTab(Vxq4.vxqL a)
+		private void TearOffTab(global::Geometry.Vector2D a)
 		{
 			v7S.s7M content = draggedTab.yzJ;
 			VtwW(content, false, draggedTab);
@@ -921,7 +921,7 @@ namespace v7X
 			A7p newToolbox = new A7p(Rtwz, newLayout);
 			// The 16-unit offset lines the grab point up with the tab inside the new container's
 			// strip.
-			Vxq4.vxqL offset = dragOffset + new Vxq4.vxqL(16.0, 0.0);
+			global::Geometry.Vector2D offset = dragOffset + new global::Geometry.Vector2D(16.0, 0.0);
 			using (newToolbox.Xtwu())
 			{
 				Rtwz.G4Q(newToolbox, ttwb().vsDY(a), offset, TtwP());
@@ -972,13 +972,13 @@ namespace v7X
 				ttwb().bsoR(true);
 				// Records only the horizontal offset inside the pressed tab, which a tear-off uses
 				// to place the new window.
-				dragOffset = mouseDownLocation.Value - new Vxq4.vxqL(GetPressedTab().Location.X, 0.0);
+				dragOffset = mouseDownLocation.Value - new global::Geometry.Vector2D(GetPressedTab().Location.X, 0.0);
 			}
 			if (holdTimer == null)
 			{
 				// Holding the press for 1000 ms switches on drag mode even if the mouse has not
 				// moved.
-				holdTimer = nvU.jvX.nvkn(1000.0, false, OnHoldTimerTick, wxDc.FxDB.bJku(36188), false);
+				holdTimer = AppRuntime.AppHost.TimeoutInvoke(1000.0, false, OnHoldTimerTick, wxDc.FxDB.bJku(36188), false);
 			}
 			holdTimer.Start();
 		}
@@ -1000,17 +1000,17 @@ namespace v7X
 			SetDragging(false);
 		}
 
-		public cxuS.UxuM TtwP()
+		public global::Quaratia.SizeD TtwP()
 		{
 			// A saved size wins. A collapsed dock falls back to 300x600, and anything else uses
 			// the current size.
-			if (Ptwn().Gthm.Size != cxuS.UxuM.gWu3)
+			if (Ptwn().Gthm.Size != global::Quaratia.SizeD.Zero)
 			{
 				return Ptwn().Gthm.Size;
 			}
 			if (otw6())
 			{
-				return new cxuS.UxuM(300.0, 600.0);
+				return new global::Quaratia.SizeD(300.0, 600.0);
 			}
 			return Size;
 		}
@@ -1117,16 +1117,16 @@ namespace v7X
 			{
 				return;
 			}
-			Vxq4.vxqL screenLocation = ((GnV.JnP)a).vsDY(b.Location);
+			global::Geometry.Vector2D screenLocation = ((GnV.JnP)a).vsDY(b.Location);
 			ktwQ(screenLocation);
 		}
 
-		public void ktwQ(Vxq4.vxqL location)
+		public void ktwQ(global::Geometry.Vector2D location)
 		{
-			Vxq4.vxqL delta = location - Utwc().HeaderMouseDownScreenLoc;
+			global::Geometry.Vector2D delta = location - Utwc().HeaderMouseDownScreenLoc;
 			// The window moves only after the pointer passes the window's moving threshold, so a
 			// click on the header does not nudge it.
-			if (exQj.dxQC.xmrq(delta, Vxq4.vxqL.LWMP) > Utwc().MovingThreshold)
+			if (exQj.dxQC.xmrq(delta, global::Geometry.Vector2D.Zero) > Utwc().MovingThreshold)
 			{
 				Utwc().WindowManager.eI7(Utwc(), location, Utwc().MouseDownWindowRect.Location, delta, Utwc().MouseDownAttachedWindowsForMove);
 				Rtwz.G41(this, location);
@@ -1150,7 +1150,7 @@ namespace v7X
 				return;
 			}
 			Utwc().SetOpacity(1.0);
-			Utwc().HeaderMouseDownScreenLoc = Vxq4.vxqL.LWMP;
+			Utwc().HeaderMouseDownScreenLoc = global::Geometry.Vector2D.Zero;
 			Utwc().MouseDownWindowRect = gxqi.Qxqy.rWyH;
 			Utwc().MouseDownAttachedWindowsForMove = null;
 			Utwc().IsMoving = false;
@@ -1169,7 +1169,7 @@ namespace v7X
 
 		private void OnCloseHostMouseDown(object a, QvZ.Sv4 b)
 		{
-			gxqi.Qxqy buttonBounds = ((Tto.ftY)a).Content.ms8t();
+			gxqi.Qxqy buttonBounds = ((Tto.JnPProvider)a).Content.ms8t();
 			if (!buttonBounds.Contains(b.Location))
 			{
 				AtwZ(((GnV.JnP)a).vsDY(b.Location));
@@ -1187,7 +1187,7 @@ namespace v7X
 			AtwZ(((GnV.JnP)a).vsDY(b.Location));
 		}
 
-		public void AtwZ(Vxq4.vxqL a)
+		public void AtwZ(global::Geometry.Vector2D a)
 		{
 			ttwb().bsoR(true);
 			Utwc().HeaderMouseDownScreenLoc = a;

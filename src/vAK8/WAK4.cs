@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using Quaratia.Platform;
 using OMAM;
 using qAoa;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using sAKn;
 using Y1ko;
 
@@ -28,11 +28,11 @@ namespace vAK8
                 // when the run data has no "X".
                 if (tVuE.XVuG.NVua(this.owner.wAux.Location.X))
                 {
-                    this.owner.wAux.Location = new xAPw.dAPE(num, this.owner.wAux.Location.Y);
+                    this.owner.wAux.Location = new global::Quaratia.Geometry.Vector2D(num, this.owner.wAux.Location.Y);
                 }
                 if (!tVuE.XVuG.NVua(num2) && tVuE.XVuG.NVua(this.owner.wAux.Location.Y))
                 {
-                    this.owner.wAux.Location = new xAPw.dAPE(this.owner.wAux.Location.X, num2);
+                    this.owner.wAux.Location = new global::Quaratia.Geometry.Vector2D(this.owner.wAux.Location.X, num2);
                 }
                 oAlI = num;
                 pAly = num2;
@@ -82,7 +82,7 @@ namespace vAK8
         {
             // Splits the text on literal "<br>" and drops empty pieces, so "a<br><br>b" yields two
             // runs.
-            string[] array = Regex.Split(EVXj.NVXT.IVX3(TAlr), "<br>");
+            string[] array = Regex.Split(EVXj.StringExtensions.IVX3(TAlr), "<br>");
             return eVaz.mVap.Select<string, g1kh>(eVaz.mVap.CVkx<string>(array, line => line.Length > 0), line => CreateRun(magnification, line));
         }
 

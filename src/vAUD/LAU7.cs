@@ -432,7 +432,7 @@ namespace vAUD
                 // Reapplies the built-in defaults and capabilities to every loaded style.
                 foreach (var style in this.LAOb().Values)
                 {
-                    var capabilities = global::hOS0.oOSe.OOSS().rL6d(style.Name);
+                    var capabilities = global::hOS0.ProjectObjectReference.OOSS().rL6d(style.Name);
                     style.pO8Q(global::vAUD.LAU7.BAOq(this.FORD(), style.Name, false), capabilities);
                 }
             }
@@ -528,10 +528,10 @@ namespace vAUD
                     }
                     if (!global::XA19.eA1s.Overridden(roundedStyle.SOJo()))
                     {
-                        var gradient = new global::qAkw.xAkE(new global::xAPw.dAPE[]
+                        var gradient = new global::qAkw.xAkE(new global::Quaratia.Geometry.Vector2D[]
                         {
-                            new global::xAPw.dAPE(0.5, 0.0),
-                            new global::xAPw.dAPE(0.5, 1.0)
+                            new global::Quaratia.Geometry.Vector2D(0.5, 0.0),
+                            new global::Quaratia.Geometry.Vector2D(0.5, 1.0)
                         });
                         // Repeated stop positions at 0.0 and 1.0 make sharp edges at the ends. For
                         // example, the colour at 0.0 is jAt1 and 245,245,245 is first reached at
@@ -796,7 +796,7 @@ namespace vAUD
         private void CreateBuiltInStyle(global::System.String name, global::System.Boolean loaded = false)
         {
             var style = global::vAUD.LAU7.BAOq(this.FORD(), name, loaded);
-            style.Capabilities = global::hOS0.oOSe.OOSS().rL6d(name);
+            style.Capabilities = global::hOS0.ProjectObjectReference.OOSS().rL6d(name);
             this.AssignBuiltInIdentity(style, style.Name);
             if (loaded)
             {
@@ -836,18 +836,18 @@ namespace vAUD
             var name = style.Name;
             if (name == lLQ0.ELQe.ULf1(17016))
             {
-                style.Fill = new global::gMc8.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.BorderWidth = 1.0;
             }
             else if (name == lLQ0.ELQe.ULf1(16954))
             {
                 style.Overrides = false;
-                style.ForeGroundFill = new global::gMc8.QMc4(global::KABK.fABu.KA3L());
+                style.ForeGroundFill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.KA3L());
             }
             else if (name == lLQ0.ELQe.ULf1(15220))
             {
-                style.Fill = new global::gMc8.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
                 style.VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
@@ -856,7 +856,7 @@ namespace vAUD
             {
                 style.Overrides = false;
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.Fill = new global::gMc8.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
                 style.BorderWidth = 1.0;
@@ -864,14 +864,14 @@ namespace vAUD
             else if (name == lLQ0.ELQe.ULf1(16832))
             {
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.BorderFill = new global::gMc8.QMc4(global::KABK.fABu.iABR(0, 153, 204));
+                style.BorderFill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.iABR(0, 153, 204));
                 style.BorderWidth = 2.0;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
             }
             else if (name == lLQ0.ELQe.ULf1(307768) || name == lLQ0.ELQe.ULf1(307700))
             {
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.BorderFill = new global::gMc8.QMc4(global::KABK.fABu.Black);
+                style.BorderFill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.Black);
                 style.BorderWidth = 1.0;
             }
             else if (name == lLQ0.ELQe.ULf1(17168))
@@ -885,7 +885,7 @@ namespace vAUD
             }
             else if (name == lLQ0.ELQe.ULf1(15852))
             {
-                style.Fill = new global::gMc8.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
                 style.VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
@@ -899,7 +899,7 @@ namespace vAUD
             }
             else if (name == lLQ0.ELQe.ULf1(15608) || name == lLQ0.ELQe.ULf1(15666))
             {
-                style.Fill = new global::gMc8.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
                 style.VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Near;
@@ -922,10 +922,10 @@ namespace vAUD
             {
                 style.Overrides = false;
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                var gradient = new global::qAkw.xAkE(new global::xAPw.dAPE[]
+                var gradient = new global::qAkw.xAkE(new global::Quaratia.Geometry.Vector2D[]
                 {
-                    new global::xAPw.dAPE(0.5, 0.0),
-                    new global::xAPw.dAPE(0.5, 1.0)
+                    new global::Quaratia.Geometry.Vector2D(0.5, 0.0),
+                    new global::Quaratia.Geometry.Vector2D(0.5, 1.0)
                 });
                 gradient.WAll(new global::AAl4.DAl5[]
                 {
@@ -942,7 +942,7 @@ namespace vAUD
             else if (name == lLQ0.ELQe.ULf1(83048))
             {
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.Fill = new global::gMc8.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.HorizontalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
                 style.VerticalAlignment = global::Quaratia.Platform.AxStringAlignment.Center;
@@ -969,7 +969,7 @@ namespace vAUD
             else if (name == lLQ0.ELQe.ULf1(214416))
             {
                 style.ForeGroundFill = global::vAUD.LAU7.IAOQ;
-                style.Fill = new global::gMc8.QMc4(global::KABK.fABu.jAt1());
+                style.Fill = new global::global::QuaratiaRP.QMc4(global::KABK.fABu.jAt1());
                 style.BorderFill = global::vAUD.LAU7.HAOf;
                 style.BorderWidth = 1.0;
             }

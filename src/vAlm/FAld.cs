@@ -1,6 +1,6 @@
 using gAlY;
 using uABq;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using NA5v;
 using System;
 
@@ -68,12 +68,12 @@ namespace vAlm
             return NAlh().fFNn();
         }
 
-        public override bABM AFNe(GA5f target, bool force = false)
+        public override BrushBase AFNe(GA5f target, bool force = false)
         {
             return NAlh().AFNe(target, force);
         }
 
-        public override bABM gFN0(pA5n target)
+        public override BrushBase gFN0(pA5n target)
         {
             return NAlh().gFN0(target);
         }

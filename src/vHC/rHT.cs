@@ -69,23 +69,23 @@ namespace vHC {
         private void SplitEdges(gxqi.Qxqy rect, out Edge left, out Edge right, out Edge top, out Edge bottom) {
             left = new Edge {
                 Border = ToolWindowBorders.Left,
-                Start = new Vxq4.vxqL(rect.Left, rect.Top),
-                End = new Vxq4.vxqL(rect.Left, rect.Bottom)
+                Start = new global::Geometry.Vector2D(rect.Left, rect.Top),
+                End = new global::Geometry.Vector2D(rect.Left, rect.Bottom)
             };
             right = new Edge {
                 Border = ToolWindowBorders.Right,
-                Start = new Vxq4.vxqL(rect.Right, rect.Top),
-                End = new Vxq4.vxqL(rect.Right, rect.Bottom)
+                Start = new global::Geometry.Vector2D(rect.Right, rect.Top),
+                End = new global::Geometry.Vector2D(rect.Right, rect.Bottom)
             };
             top = new Edge {
                 Border = ToolWindowBorders.Top,
-                Start = new Vxq4.vxqL(rect.Left, rect.Top),
-                End = new Vxq4.vxqL(rect.Right, rect.Top)
+                Start = new global::Geometry.Vector2D(rect.Left, rect.Top),
+                End = new global::Geometry.Vector2D(rect.Right, rect.Top)
             };
             var edge = new Edge {
                 Border = ToolWindowBorders.Bottom,
-                Start = new Vxq4.vxqL(rect.Left, rect.Bottom),
-                End = new Vxq4.vxqL(rect.Right, rect.Bottom)
+                Start = new global::Geometry.Vector2D(rect.Left, rect.Bottom),
+                End = new global::Geometry.Vector2D(rect.Right, rect.Bottom)
             };
             // When KCMv() is true, the top and bottom edges exchange their roles.
             if (KCMv()) {
@@ -96,10 +96,10 @@ namespace vHC {
             bottom = edge;
         }
 
-        public Vxq4.vxqL yII(MHG.UH8 window) {
+        public global::Geometry.Vector2D yII(MHG.UH8 window) {
             // When KCMv() is true, the returned point is offset by the window height from
             // Location.
-            return window.Location + (KCMv() ? new Vxq4.vxqL(0.0, window.Size.Height) : Vxq4.vxqL.LWMP);
+            return window.Location + (KCMv() ? new global::Geometry.Vector2D(0.0, window.Size.Height) : global::Geometry.Vector2D.Zero);
         }
 
         private IEnumerable<Edge> AllEdges(IEnumerable<gxqi.Qxqy> rects) {
@@ -253,11 +253,11 @@ namespace vHC {
             return winRect;
         }
 
-        protected virtual gxqi.Qxqy dCMA(MHG.UH8 window, Vxq4.vxqL origin, Vxq4.vxqL location, gxqi.Qxqy rect) {
+        protected virtual gxqi.Qxqy dCMA(MHG.UH8 window, global::Geometry.Vector2D origin, global::Geometry.Vector2D location, gxqi.Qxqy rect) {
             return rect;
         }
 
-        public void eI7(MHG.UH8 window, Vxq4.vxqL origin, Vxq4.vxqL location, Vxq4.vxqL offset, IEnumerable<MHG.UH8> attached) {
+        public void eI7(MHG.UH8 window, global::Geometry.Vector2D origin, global::Geometry.Vector2D location, global::Geometry.Vector2D offset, IEnumerable<MHG.UH8> attached) {
             Jr9.brh<MHG.UH8> attachedWindows = new Jr9.brh<MHG.UH8>(attached);
             // Leaves out the moving window and everything carried with it, so the group never
             // snaps to itself. The client rectangle is appended last, so it loses ties against
@@ -272,7 +272,7 @@ namespace vHC {
             // This vector must be taken before the window's Location is assigned below. Otherwise
             // the delta passed to the attached windows would be zero.
             var vector = dropWindow.Location - window.Location;
-            var size = vector.YWhc();
+            var size = vector.ToSize();
             // The height is negated here, and MoveBy negates it again under the same condition. As
             // a result the attached windows move by the same vector as the dragged window.
             if (KCMv())
@@ -352,33 +352,33 @@ namespace vHC {
             }
         }
 
-        private oP8.sPq<Vxq4.vxqL, Vxq4.vxqL> BorderLine(gxqi.Qxqy rect, ToolWindowBorders border) {
+        private oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D> BorderLine(gxqi.Qxqy rect, ToolWindowBorders border) {
             switch (border) {
                 case ToolWindowBorders.Right:
-                    return new oP8.sPq<Vxq4.vxqL, Vxq4.vxqL>(new Vxq4.vxqL(rect.Right, rect.Top), new Vxq4.vxqL(rect.Right, rect.Bottom));
+                    return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Right, rect.Top), new global::Geometry.Vector2D(rect.Right, rect.Bottom));
                 case ToolWindowBorders.Left:
-                    return new oP8.sPq<Vxq4.vxqL, Vxq4.vxqL>(new Vxq4.vxqL(rect.Left, rect.Top), new Vxq4.vxqL(rect.Left, rect.Bottom));
+                    return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Top), new global::Geometry.Vector2D(rect.Left, rect.Bottom));
                 case ToolWindowBorders.Bottom:
                     if (!KCMv())
-                        return new oP8.sPq<Vxq4.vxqL, Vxq4.vxqL>(new Vxq4.vxqL(rect.Left, rect.Bottom), new Vxq4.vxqL(rect.Right, rect.Bottom));
-                    return new oP8.sPq<Vxq4.vxqL, Vxq4.vxqL>(new Vxq4.vxqL(rect.Left, rect.Top), new Vxq4.vxqL(rect.Right, rect.Top));
+                        return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Bottom), new global::Geometry.Vector2D(rect.Right, rect.Bottom));
+                    return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Top), new global::Geometry.Vector2D(rect.Right, rect.Top));
                 case ToolWindowBorders.Top:
                     if (!KCMv())
-                        return new oP8.sPq<Vxq4.vxqL, Vxq4.vxqL>(new Vxq4.vxqL(rect.Left, rect.Top), new Vxq4.vxqL(rect.Right, rect.Top));
-                    return new oP8.sPq<Vxq4.vxqL, Vxq4.vxqL>(new Vxq4.vxqL(rect.Left, rect.Bottom), new Vxq4.vxqL(rect.Right, rect.Bottom));
+                        return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Top), new global::Geometry.Vector2D(rect.Right, rect.Top));
+                    return new oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D>(new global::Geometry.Vector2D(rect.Left, rect.Bottom), new global::Geometry.Vector2D(rect.Right, rect.Bottom));
                 // Also throws for None and for combined flags.
                 default:
                     throw new Exception("wtf?");
             }
         }
 
-        private double Overlap(oP8.sPq<Vxq4.vxqL, Vxq4.vxqL> first, oP8.sPq<Vxq4.vxqL, Vxq4.vxqL> second) {
-            var firstMin = new Vxq4.vxqL(Math.Min(first.First.X, first.OTRD().X), Math.Min(first.First.Y, first.OTRD().Y));
-            var firstMax = new Vxq4.vxqL(Math.Max(first.First.X, first.OTRD().X), Math.Max(first.First.Y, first.OTRD().Y));
-            var secondMin = new Vxq4.vxqL(Math.Min(second.First.X, second.OTRD().X), Math.Min(second.First.Y, second.OTRD().Y));
-            var secondMax = new Vxq4.vxqL(Math.Max(second.First.X, second.OTRD().X), Math.Max(second.First.Y, second.OTRD().Y));
-            var start = new Vxq4.vxqL(Math.Max(firstMin.X, secondMin.X), Math.Max(firstMin.Y, secondMin.Y));
-            var end = new Vxq4.vxqL(Math.Min(firstMax.X, secondMax.X), Math.Min(firstMax.Y, secondMax.Y));
+        private double Overlap(oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D> first, oP8.sPq<global::Geometry.Vector2D, global::Geometry.Vector2D> second) {
+            var firstMin = new global::Geometry.Vector2D(Math.Min(first.First.X, first.OTRD().X), Math.Min(first.First.Y, first.OTRD().Y));
+            var firstMax = new global::Geometry.Vector2D(Math.Max(first.First.X, first.OTRD().X), Math.Max(first.First.Y, first.OTRD().Y));
+            var secondMin = new global::Geometry.Vector2D(Math.Min(second.First.X, second.OTRD().X), Math.Min(second.First.Y, second.OTRD().Y));
+            var secondMax = new global::Geometry.Vector2D(Math.Max(second.First.X, second.OTRD().X), Math.Max(second.First.Y, second.OTRD().Y));
+            var start = new global::Geometry.Vector2D(Math.Max(firstMin.X, secondMin.X), Math.Max(firstMin.Y, secondMin.Y));
+            var end = new global::Geometry.Vector2D(Math.Min(firstMax.X, secondMax.X), Math.Min(firstMax.Y, secondMax.Y));
             double width = end.X - start.X;
             double height = end.Y - start.Y;
             // The two lines are parallel, so one of the two extents is 0. Whichever is non-zero is
@@ -438,7 +438,7 @@ namespace vHC {
             return this.MI2(window, ToolWindowBorders.Right | ToolWindowBorders.Bottom);
         }
 
-        public void KI5(MHG.UH8 window, gxqi.Qxqy rect, ToolWindowBorders borders, Vxq4.vxqL delta, IEnumerable<MHG.UH8> verticalWindows, IEnumerable<MHG.UH8> horizontalWindows) {
+        public void KI5(MHG.UH8 window, gxqi.Qxqy rect, ToolWindowBorders borders, global::Geometry.Vector2D delta, IEnumerable<MHG.UH8> verticalWindows, IEnumerable<MHG.UH8> horizontalWindows) {
 
             var resized = rect;
             if ((borders & ToolWindowBorders.Left) > ToolWindowBorders.None) {
@@ -487,25 +487,25 @@ namespace vHC {
             list = list.Append(((EO3.kOV)this.Client.RCAD()).Rect);
             var snapped = this.SnapResizedRect(resized, list, borders);
             var current = window.Rect;
-            cxuS.UxuM size;
+            global::Quaratia.SizeD size;
             // The change of the right and bottom sides is what the dependent windows follow. With
             // KCMv() the change is measured on the top side instead, with the sign flipped.
             if (KCMv()) {
-                size = new cxuS.UxuM(snapped.Right - current.Right, current.Top - snapped.Top);
+                size = new global::Quaratia.SizeD(snapped.Right - current.Right, current.Top - snapped.Top);
             } else {
-                size = new cxuS.UxuM(snapped.Right - current.Right, snapped.Bottom - current.Bottom);
+                size = new global::Quaratia.SizeD(snapped.Right - current.Right, snapped.Bottom - current.Bottom);
             }
 
             window.SetRectangle(snapped);
             if (dIn()) {
                 // Windows to the side follow only the width change, and windows below follow only
                 // the height change.
-                this.MoveBy(horizontalWindows, new cxuS.UxuM(size.Width, 0.0));
-                this.MoveBy(verticalWindows, new cxuS.UxuM(0.0, size.Height));
+                this.MoveBy(horizontalWindows, new global::Quaratia.SizeD(size.Width, 0.0));
+                this.MoveBy(verticalWindows, new global::Quaratia.SizeD(0.0, size.Height));
             }
         }
 
-        private void MoveBy(IEnumerable<MHG.UH8> windowsToMove, cxuS.UxuM offset) {
+        private void MoveBy(IEnumerable<MHG.UH8> windowsToMove, global::Quaratia.SizeD offset) {
             foreach (var win in windowsToMove) {
                 var location = win.Location;
                 location.X += offset.Width;
@@ -540,7 +540,7 @@ namespace vHC {
             window.SetRectangle(new gxqi.Qxqy(location.X, top, window.Size.Width, height));
         }
 
-        public void RIN(MHG.UH8 window, cxuS.UxuM size) {
+        public void RIN(MHG.UH8 window, global::Quaratia.SizeD size) {
             var location = window.Location;
             if (KCMv()) {
                 // When KCMv() is true, Y is moved by the height change. For height 200 growing to
@@ -553,7 +553,7 @@ namespace vHC {
         public void AIS(MHG.UH8 window) {
             var rect = window.Rect;
             // Does nothing when the rectangle already passes this check.
-            if (nvU.jvX.Nv3v().KCl0(rect)) {
+            if (AppRuntime.AppHost.Services.KCl0(rect)) {
                 return;
             }
 
@@ -563,15 +563,15 @@ namespace vHC {
                 // side, offset by its height.
                 location.Y += rect.Height;
             }
-            window.Location = rect.UWMd(nvU.jvX.Nv3v().XClW(location)).Location;
+            window.Location = rect.UWMd(AppRuntime.AppHost.Services.XClW(location)).Location;
         }
 
         private class Edge {
             public ToolWindowBorders Border { get; set; }
 
-            public Vxq4.vxqL Start { get; set; }
+            public global::Geometry.Vector2D Start { get; set; }
 
-            public Vxq4.vxqL End { get; set; }
+            public global::Geometry.Vector2D End { get; set; }
         }
     }
 }

@@ -8,7 +8,7 @@ namespace vL4
 	/// <summary>
 	/// Undo record for a size change: Commit applies the new size, RollBack restores the old one.
 	/// </summary>
-	public class SizeUndoRecord : fLG
+	public class SizeUndoRecord : EditBase
 	{
 		private wrnp OldSize
 		{

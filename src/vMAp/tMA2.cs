@@ -1,6 +1,6 @@
 using kMAn;
 using gAlY;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using iAkX;
 using JVKG;
 using KMPHD;
@@ -19,7 +19,7 @@ using System.Collections.Generic;
 using dAS7;
 using oM1j;
 using System;
-using gMc8;
+using QMc4 = global::QuaratiaRP.QMc4;
 using iMNNK;
 using iMNNn;
 using iMNNu;
@@ -245,7 +245,7 @@ namespace vMAp
 
         internal static tMA2 FMMr(object source)
         {
-            PAB3.TABY shape = (PAB3.TABY)source;
+            PAB3.ShapeBrush shape = (PAB3.ShapeBrush)source;
             tMA2 gradient = new tMA2
             {
                 cMMg = shape.Center(),
@@ -268,8 +268,8 @@ namespace vMAp
             dAPE xAxis;
             dAPE yAxis;
             jABW.vAB0.rABX(firstAxis, secondAxis, out xAxis, out yAxis);
-            double xLength = xAxis.yA5x();
-            double yLength = yAxis.yA5x();
+            double xLength = xAxis.Length();
+            double yLength = yAxis.Length();
             double radius;
             double scaleX;
             double scaleY;
@@ -298,10 +298,10 @@ namespace vMAp
             // The scale is applied about the centre: translate the centre to the origin, scale,
             // then translate back by the offsets set above.
             kVK3 item = scale * kVK3.eVKd(-cMMg.X, -cMMg.Y);
-            double length = xAxis.yA5x();
+            double length = xAxis.Length();
             // The rotation is about the centre and follows the direction of the x axis. A
             // zero-length x axis divides by zero here.
-            kVK3 rotation = dAPE.FA5V(cMMg, xAxis.Y / length, xAxis.X / length);
+            kVK3 rotation = dAPE.CreateRotation(cMMg, xAxis.Y / length, xAxis.X / length);
             XMAb.jMAG(element, cMMg, ELQe.ULf1(278312), ELQe.ULf1(278320));
             fM1T.FM1S(element, ELQe.ULf1(277290), radius);
             fM1T.eM1l(element, ELQe.ULf1(525676), qMAQ.nMAv(rotation * item));
@@ -314,10 +314,10 @@ namespace vMAp
             // All points start at the same value until they are set from attributes, a shape or a
             // transform.
             DLvO.MTTr();
-            cMMg = dAPE.wA5i;
-            GMMN = dAPE.wA5i;
-            IMMc = dAPE.wA5i;
-            focusPoint = dAPE.wA5i;
+            cMMg = dAPE.NaN;
+            GMMN = dAPE.NaN;
+            IMMc = dAPE.NaN;
+            focusPoint = dAPE.NaN;
         }
     }
 }

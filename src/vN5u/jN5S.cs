@@ -5,7 +5,7 @@ using Quaratia.Platform.ObjectPersistanceContext;
 
 namespace vN5u
 {
-	internal class jN5S : qgcH.dgcs< og3Y.Yg3B>
+	internal class jN5S : qgcH.dgcs< og3Y.IxSetImageAction>
 	{
 		/// <summary>
 		/// Order matters: the first state gets the main shape, the rest follow in this order.
@@ -33,13 +33,13 @@ namespace vN5u
 			var shape = ( CN57.wN5k )BLK1( client );
 			cgcT( shape );
 			shape.State = state;
-			shape.Rgc0( ( og3Y.Yg3B )fNDg().Sus() );
+			shape.Rgc0( ( og3Y.IxSetImageAction )fNDg().Sus() );
 			// A second shape for the same state replaces the earlier entry.
 			styleShapes[ state ] = shape;
 			return shape;
 		}
 
-		protected override kgcm.lgct< og3Y.Yg3B> BLK1( qsM.MsA client )
+		protected override kgcm.lgct< og3Y.IxSetImageAction> BLK1( qsM.MsA client )
 			=> new CN57.wN5k( client );
 
 		protected override XOFN.YOFg wLKU( qsM.MsA client )

@@ -28,7 +28,7 @@ using yxO;
 
 namespace vNC
 {
-public class INO : bN9
+public class INO : PopupPropertyEditor
 {
 	private LOj.XOw _enabledCheckBox;
 
@@ -62,12 +62,12 @@ public class INO : bN9
 		_colorPicker = colorPicker;
 	}
 
-	public ROR xQs()
+	public UIBase xQs()
 	{
-		return hUU as ROR;
+		return hUU as UIBase;
 	}
 
-	public void IQx(ROR a)
+	public void IQx(UIBase a)
 	{
 		hUU = a;
 	}
@@ -107,7 +107,7 @@ public class INO : bN9
 
 	private void InitializeControls(MWO extraControl = null)
 	{
-		IQx(new ROR(LayoutAlignment.Fit, LayoutAlignment.Fit)
+		IQx(new UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit)
 		{
 			VerticalAlignment = LayoutAlignment.Fit,
 			HorizontalAlignment = LayoutAlignment.Fit
@@ -192,15 +192,15 @@ public class INO : bN9
 		TCU spreadField = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31684)), _spreadSpinner, 2, ControlSize.Micro);
 		_grid.LYU6(new kwG[6]
 		{
-			new ROR(LayoutAlignment.Start, LayoutAlignment.Center)
+			new UIBase(LayoutAlignment.Start, LayoutAlignment.Center)
 			{
 				Content = _colorButton
 			},
-			new ROR(LayoutAlignment.End, LayoutAlignment.Center)
+			new UIBase(LayoutAlignment.End, LayoutAlignment.Center)
 			{
 				Content = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31700)), _offsetXSpinner, 2, ControlSize.Micro)
 			},
-			new ROR(LayoutAlignment.End, LayoutAlignment.Center)
+			new UIBase(LayoutAlignment.End, LayoutAlignment.Center)
 			{
 				Content = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31706)), _offsetYSpinner, 2, ControlSize.Micro)
 			},
@@ -245,15 +245,15 @@ public class INO : bN9
 		_grid.vYrz(15.0);
 		_grid.LYU6(new kwG[4]
 		{
-			new ROR(LayoutAlignment.Start, LayoutAlignment.Center)
+			new UIBase(LayoutAlignment.Start, LayoutAlignment.Center)
 			{
 				Content = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31700)), _offsetXSpinner, 2, ControlSize.Micro)
 			},
-			new ROR(LayoutAlignment.End, LayoutAlignment.Center)
+			new UIBase(LayoutAlignment.End, LayoutAlignment.Center)
 			{
 				Content = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31712)), _blurSpinner, 2, ControlSize.Micro)
 			},
-			new ROR(LayoutAlignment.Start, LayoutAlignment.Center)
+			new UIBase(LayoutAlignment.Start, LayoutAlignment.Center)
 			{
 				Content = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31706)), _offsetYSpinner, 2, ControlSize.Micro)
 			},
@@ -297,15 +297,15 @@ public class INO : bN9
 		_grid.vYrz(15.0);
 		_grid.LYU6(new kwG[4]
 		{
-			new ROR(LayoutAlignment.Start, LayoutAlignment.Center)
+			new UIBase(LayoutAlignment.Start, LayoutAlignment.Center)
 			{
 				Content = _colorButton
 			},
-			new ROR(LayoutAlignment.End, LayoutAlignment.Center)
+			new UIBase(LayoutAlignment.End, LayoutAlignment.Center)
 			{
 				Content = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31700)), _offsetXSpinner, 2, ControlSize.Micro)
 			},
-			new ROR(LayoutAlignment.End, LayoutAlignment.Center)
+			new UIBase(LayoutAlignment.End, LayoutAlignment.Center)
 			{
 				Content = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31706)), _offsetYSpinner, 2, ControlSize.Micro)
 			},
@@ -319,7 +319,7 @@ public class INO : bN9
 			_extraControl.PYL2(new prKz(38.0, 0.0, 0.0, 0.0));
 			_grid.LYU6(new kwG[2]
 			{
-				new ROR(LayoutAlignment.End, LayoutAlignment.Center)
+				new UIBase(LayoutAlignment.End, LayoutAlignment.Center)
 				{
 					Content = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31712)), _blurSpinner, 2, ControlSize.Micro)
 				},
@@ -331,7 +331,7 @@ public class INO : bN9
 			_grid.LYU6(new kwG[2]
 			{
 				new kwG(),
-				new ROR(LayoutAlignment.End, LayoutAlignment.Center)
+				new UIBase(LayoutAlignment.End, LayoutAlignment.Center)
 				{
 					Content = zx7.Qj5t(nf1.i2JE(xraI.qESJ(31712)), _blurSpinner, 2, ControlSize.Micro)
 				}
@@ -407,7 +407,7 @@ public class INO : bN9
 		uYl8(uQk().zvR().wYlC());
 	}
 
-	public override void sFr9(OreN a)
+	public override void sFr9(PropertyValue a)
 	{
 		// Loading is skipped while the colour popup is open so an incoming shadow cannot overwrite
 		// the colour being picked.
@@ -454,7 +454,7 @@ public class INO : bN9
 		// While the colour popup is open the picker's own value may lag the live choice, so the
 		// last selected colour is used; a colour of type qrVY is never taken from the selection
 		// and falls back to the picker.
-		drVX color = (_colorPopupOpen && !(_selectedColor is qrVY)) ? _selectedColor : uQk().rv2();
+		drVX color = (_colorPopupOpen && !(_selectedColor is IndeterminateFill)) ? _selectedColor : uQk().rv2();
 		return new brxf(_enabledCheckBox.Selected, _offsetXSpinner.Value, _offsetYSpinner.Value, _blurSpinner.Value, _spreadSpinner.Value, color.Color);
 	}
 

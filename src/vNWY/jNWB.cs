@@ -7,21 +7,21 @@ namespace vNWY
 	/// </summary>
 	public class jNWB : CNUY.lNUB
 	{
-		private mUmu.QUmS valueBox;
+		private mUmu.NumericTextBox valueBox;
 		// backing field
 		private string text;
 
 		private void InitializeControls()
 		{
-			var panel = new WUWq.fUWM();
-			panel.iUWR(new[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-			panel.bUWD(new[] { iU02.OU0J.VUWy });
+			var panel = new WUWq.GridDefinition();
+			panel.iUWR(new[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+			panel.bUWD(new[] { iU02.GridSize.VUWy });
 			panel.pUWp(5d);
 			var label = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
 			{
 				Text = sIVi.UIVh(lLQ0.ELQe.ULf1(85784))
 			};
-			valueBox = new mUmu.QUmS(true){Width=115d};
+			valueBox = new mUmu.NumericTextBox(true){Width=115d};
 			valueBox.Text = ANWw();
 			valueBox.FUv8(new System.EventHandler(OnValueChanged));
 			panel.WOFX(new XOFN.YOFg[] { label, valueBox });

@@ -7,39 +7,39 @@ namespace vNwJ {
 		private readonly cywb.aywj printSettings;
 		private readonly rVnT.aVnH documentHost;
 		private tOxm.jOxd paperSizeCombo;
-		private mUmu.QUmS pageWidthBox;
+		private mUmu.NumericTextBox pageWidthBox;
 		private tOxm.jOxd unitsCombo;
-		private mUmu.QUmS pageHeightBox;
+		private mUmu.NumericTextBox pageHeightBox;
 		private FUoH.WUo9 orientationGroup;
 		private AUwd.kUwt portraitRadio;
 		private AUwd.kUwt landscapeRadio;
-		private mUmu.QUmS topMarginBox;
-		private mUmu.QUmS bottomMarginBox;
-		private mUmu.QUmS leftMarginBox;
-		private mUmu.QUmS rightMarginBox;
-		private mUmu.QUmS pixelWidthBox;
-		private mUmu.QUmS pixelHeightBox;
+		private mUmu.NumericTextBox topMarginBox;
+		private mUmu.NumericTextBox bottomMarginBox;
+		private mUmu.NumericTextBox leftMarginBox;
+		private mUmu.NumericTextBox rightMarginBox;
+		private mUmu.NumericTextBox pixelWidthBox;
+		private mUmu.NumericTextBox pixelHeightBox;
 
 		private void InitializeComponent() {
-			WUWq.fUWM mainGrid = new WUWq.fUWM();
-			mainGrid.iUWR(new iU02.OU0J[]{iU02.OU0J.PUWI});
-			mainGrid.bUWD(new iU02.OU0J[]{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.PUWI,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy});
+			WUWq.GridDefinition mainGrid = new WUWq.GridDefinition();
+			mainGrid.iUWR(new iU02.GridSize[]{iU02.GridSize.PUWI});
+			mainGrid.bUWD(new iU02.GridSize[]{
+				iU02.GridSize.VUWy,
+				iU02.GridSize.PUWI,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy});
 
-			WUWq.fUWM settingsGrid = new WUWq.fUWM();
-			settingsGrid.iUWR(new iU02.OU0J[]{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.PUWI});
-			settingsGrid.bUWD(new iU02.OU0J[]{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy});
+			WUWq.GridDefinition settingsGrid = new WUWq.GridDefinition();
+			settingsGrid.iUWR(new iU02.GridSize[]{
+				iU02.GridSize.VUWy,
+				iU02.GridSize.PUWI});
+			settingsGrid.bUWD(new iU02.GridSize[]{
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy});
 			settingsGrid.PUWJ(25d);
 			settingsGrid.EUW5(CNUY.lNUB.pNU6);
 			settingsGrid.KO99(tNUC);
@@ -53,7 +53,7 @@ namespace vNwJ {
 			this.paperSizeCombo.RO9Q(74d);
 			this.paperSizeCombo.HONE(true);
 			this.paperSizeCombo.nON7(new System.EventHandler<B148.r144>(this.OnPaperSizeChanged));
-			vUEa.oUEl paperSizeHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.OAW4());
+			vUEa.oUEl paperSizeHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.BoundingBox());
 			paperSizeHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
 			paperSizeHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 			paperSizeHost.Content = this.paperSizeCombo;
@@ -71,7 +71,7 @@ namespace vNwJ {
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156946)),
 				AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(156954))});
 			this.unitsCombo.nON7(new System.EventHandler<B148.r144>(this.OnUnitsChanged));
-			vUEa.oUEl unitsHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.OAW4());
+			vUEa.oUEl unitsHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.BoundingBox());
 			unitsHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
 			unitsHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
 			unitsHost.Content = this.unitsCombo;
@@ -101,14 +101,14 @@ namespace vNwJ {
 			sizePanel.IOM4(8d);
 			nUd5.yUdP widthLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			widthLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98704));
-			this.pageWidthBox = new mUmu.QUmS(true);
+			this.pageWidthBox = new mUmu.NumericTextBox(true);
 			this.pageWidthBox.JUhq(false);
 			this.pageWidthBox.RO9Q(50d);
 			this.pageWidthBox.OOjM(new System.EventHandler(this.OnPageWidthChanged));
 			nUd5.yUdP heightLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			heightLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98718));
-			heightLabel.KO99(new BAW8.OAW4(13d, 0d, 0d, 0d));
-			this.pageHeightBox = new mUmu.QUmS(true);
+			heightLabel.KO99(new BAW8.BoundingBox(13d, 0d, 0d, 0d));
+			this.pageHeightBox = new mUmu.NumericTextBox(true);
 			this.pageHeightBox.JUhq(false);
 			this.pageHeightBox.RO9Q(50d);
 			this.pageHeightBox.OOjM(new System.EventHandler(this.OnPageHeightChanged));
@@ -123,14 +123,14 @@ namespace vNwJ {
 			pixelSizePanel.IOM4(8d);
 			nUd5.yUdP pixelWidthLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			pixelWidthLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98704));
-			this.pixelWidthBox = new mUmu.QUmS(true);
+			this.pixelWidthBox = new mUmu.NumericTextBox(true);
 			this.pixelWidthBox.RO9Q(50d);
 			this.pixelWidthBox.JUhq(false);
 			this.pixelWidthBox.OOjM(new System.EventHandler(this.OnPixelWidthChanged));
 			nUd5.yUdP pixelHeightLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			pixelHeightLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(98718));
-			pixelHeightLabel.KO99(new BAW8.OAW4(13d, 0d, 0d, 0d));
-			this.pixelHeightBox = new mUmu.QUmS(true);
+			pixelHeightLabel.KO99(new BAW8.BoundingBox(13d, 0d, 0d, 0d));
+			this.pixelHeightBox = new mUmu.NumericTextBox(true);
 			this.pixelHeightBox.RO9Q(50d);
 			this.pixelHeightBox.JUhq(false);
 			this.pixelHeightBox.OOjM(new System.EventHandler(this.OnPixelHeightChanged));
@@ -148,8 +148,8 @@ namespace vNwJ {
 			topMarginPanel.Vertical = false;
 			nUd5.yUdP topMarginLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			topMarginLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(157116));
-			topMarginLabel.KO99(new BAW8.OAW4(0d, 0d, 5d, 0d));
-			this.topMarginBox = new mUmu.QUmS(true);
+			topMarginLabel.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
+			this.topMarginBox = new mUmu.NumericTextBox(true);
 			this.topMarginBox.RO9Q(35d);
 			this.topMarginBox.JUhq(false);
 			this.topMarginBox.OOjM(new System.EventHandler(this.OnTopMarginChanged));
@@ -158,8 +158,8 @@ namespace vNwJ {
 			bottomMarginPanel.Vertical = false;
 			nUd5.yUdP bottomMarginLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			bottomMarginLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(157122));
-			bottomMarginLabel.KO99(new BAW8.OAW4(0d, 0d, 5d, 0d));
-			this.bottomMarginBox = new mUmu.QUmS(true);
+			bottomMarginLabel.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
+			this.bottomMarginBox = new mUmu.NumericTextBox(true);
 			this.bottomMarginBox.RO9Q(35d);
 			this.bottomMarginBox.JUhq(false);
 			this.bottomMarginBox.OOjM(new System.EventHandler(this.OnBottomMarginChanged));
@@ -168,8 +168,8 @@ namespace vNwJ {
 			leftMarginPanel.Vertical = false;
 			nUd5.yUdP leftMarginLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			leftMarginLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(157128));
-			leftMarginLabel.KO99(new BAW8.OAW4(0d, 0d, 5d, 0d));
-			this.leftMarginBox = new mUmu.QUmS(true);
+			leftMarginLabel.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
+			this.leftMarginBox = new mUmu.NumericTextBox(true);
 			this.leftMarginBox.RO9Q(35d);
 			this.leftMarginBox.JUhq(false);
 			this.leftMarginBox.OOjM(new System.EventHandler(this.OnLeftMarginChanged));
@@ -178,8 +178,8 @@ namespace vNwJ {
 			rightMarginPanel.Vertical = false;
 			nUd5.yUdP rightMarginLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			rightMarginLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56734));
-			rightMarginLabel.KO99(new BAW8.OAW4(0d, 0d, 5d, 0d));
-			this.rightMarginBox = new mUmu.QUmS(true);
+			rightMarginLabel.KO99(new BAW8.BoundingBox(0d, 0d, 5d, 0d));
+			this.rightMarginBox = new mUmu.NumericTextBox(true);
 			this.rightMarginBox.RO9Q(35d);
 			this.rightMarginBox.JUhq(false);
 			this.rightMarginBox.OOjM(new System.EventHandler(this.OnRightMarginChanged));
@@ -192,21 +192,21 @@ namespace vNwJ {
 			settingsGrid.WOFX(new XOFN.YOFg[]{marginsLabel, marginsPanel});
 
 			// Buttons
-			WUWq.fUWM buttonGrid = new WUWq.fUWM();
-			buttonGrid.iUWR(new iU02.OU0J[]{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.PUWI});
-			buttonGrid.bUWD(new iU02.OU0J[]{iU02.OU0J.VUWy});
-			buttonGrid.KO99(new BAW8.OAW4(15d));
+			WUWq.GridDefinition buttonGrid = new WUWq.GridDefinition();
+			buttonGrid.iUWR(new iU02.GridSize[]{
+				iU02.GridSize.VUWy,
+				iU02.GridSize.PUWI});
+			buttonGrid.bUWD(new iU02.GridSize[]{iU02.GridSize.VUWy});
+			buttonGrid.KO99(new BAW8.BoundingBox(15d));
 
 			wOVy.sOVI defaultsButton = new wOVy.sOVI(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(157134)));
 			defaultsButton.GOLJ(new System.EventHandler<b14t.c14w>(this.OnSaveDefaultsClick));
-			vUEa.oUEl defaultsButtonHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.OAW4());
+			vUEa.oUEl defaultsButtonHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.BoundingBox());
 			defaultsButtonHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
 			defaultsButtonHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
 			defaultsButtonHost.Content = defaultsButton;
 
-			vUEa.oUEl dialogButtonsHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.OAW4());
+			vUEa.oUEl dialogButtonsHost = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.BoundingBox());
 			dialogButtonsHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
 			dialogButtonsHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
 			hOM0.wOMe dialogButtonsPanel = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
@@ -305,8 +305,8 @@ namespace vNwJ {
 		/// </summary>
 		public void cNwz()
 		{
-			BAW8.OAW4 margins = new BAW8.OAW4(this.leftMarginBox.Value, this.topMarginBox.Value, this.rightMarginBox.Value, this.bottomMarginBox.Value);
-			lMNp.XMN2 pageSize = new lMNp.XMN2(this.pageWidthBox.Value, this.pageHeightBox.Value);
+			BAW8.BoundingBox margins = new BAW8.BoundingBox(this.leftMarginBox.Value, this.topMarginBox.Value, this.rightMarginBox.Value, this.bottomMarginBox.Value);
+			global::Geometry.Size2D pageSize = new global::Geometry.Size2D(this.pageWidthBox.Value, this.pageHeightBox.Value);
 			// The page size goes in as entered, not swapped for orientation; the portrait flag
 			// travels alongside it.
 			this.printSettings.eywP(this.unitsCombo.cOrm() == 1, pageSize, margins, this.Resolution, this.portraitRadio.Selected);
@@ -335,7 +335,7 @@ namespace vNwJ {
 			this.paperSizeCombo.sOrk(name);
 		}
 
-		public static string GNtN(lMNp.XMN2 size, bool isMetric, out string width, out string height)
+		public static string GNtN(global::Geometry.Size2D size, bool isMetric, out string width, out string height)
 		{
 			width = bNEa.kNEl.wNEC(size.Width, isMetric);
 			height = bNEa.kNEl.wNEC(size.Height, isMetric);
@@ -482,7 +482,7 @@ namespace vNwJ {
 			// Paper sizes carry their own native units; the shown text is converted only when
 			// those differ from the dialog's units.
 			bool sizeIsMetric = c1Rc.l1RN.b16Y(paperSize);
-			lMNp.XMN2 size = c1Rc.l1RN.Size(paperSize);
+			global::Geometry.Size2D size = c1Rc.l1RN.Size(paperSize);
 			if (isMetric && !sizeIsMetric) {
 				return new MV8j.aV89<string, string>(bNEa.kNEl.qNE7(size.Width, false), bNEa.kNEl.qNE7(size.Height, false));
 			}
@@ -519,8 +519,8 @@ namespace vNwJ {
 			// close the dialog.
 			Quaratia.Client.ClientSettings.IsMetric = this.IsMetric;
 			Quaratia.Client.ClientSettings.IsPrintPortrait = this.portraitRadio.Selected;
-			Quaratia.Client.ClientSettings.PrintSize = new lMNp.XMN2(this.pageWidthBox.Value, this.pageHeightBox.Value);
-			Quaratia.Client.ClientSettings.PrintMargins = new BAW8.OAW4(this.leftMarginBox.Value, this.topMarginBox.Value, this.rightMarginBox.Value, this.bottomMarginBox.Value);
+			Quaratia.Client.ClientSettings.PrintSize = new global::Geometry.Size2D(this.pageWidthBox.Value, this.pageHeightBox.Value);
+			Quaratia.Client.ClientSettings.PrintMargins = new BAW8.BoundingBox(this.leftMarginBox.Value, this.topMarginBox.Value, this.rightMarginBox.Value, this.bottomMarginBox.Value);
 			Quaratia.Client.ClientSettings.PrintResolution = this.Resolution;
 		}
 

@@ -26,9 +26,9 @@ namespace vPE
 
 		private XOw secondFileCheckBox;
 
-		private ROR secondFileBrowsePanel;
+		private UIBase secondFileBrowsePanel;
 
-		private ROR firstFileBrowsePanel;
+		private UIBase firstFileBrowsePanel;
 
 		private HCP secondFilePathBox;
 
@@ -54,7 +54,7 @@ namespace vPE
 			firstFilePathBox = firstPath;
 			firstFilePathBox.uq8N(new EventHandler(OnFirstFilePathChanged));
 			HWo.DW8 firstBrowse = new HWo.DW8();
-			ROR firstBrowseHolder = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			UIBase firstBrowseHolder = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			firstBrowseHolder.VerticalAlignment = LayoutAlignment.Far;
 			firstBrowseHolder.HorizontalAlignment = LayoutAlignment.Fit;
 			firstBrowseHolder.Content = firstBrowse;
@@ -76,7 +76,7 @@ namespace vPE
 			secondFilePathBox = secondPath;
 			secondFilePathBox.uq8N(new EventHandler(OnSecondFilePathChanged));
 			HWo.DW8 secondBrowse = new HWo.DW8();
-			ROR secondBrowseHolder = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			UIBase secondBrowseHolder = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			secondBrowseHolder.VerticalAlignment = LayoutAlignment.Far;
 			secondBrowseHolder.HorizontalAlignment = LayoutAlignment.Fit;
 			secondBrowseHolder.Content = secondBrowse;
@@ -85,7 +85,7 @@ namespace vPE
 			secondRow.LYU6(new kwG[] { secondFilePathBox, secondFileBrowsePanel });
 			panel.LYU6(new kwG[] { secondFileCheckBox, secondRow });
 
-			ROR outer = new ROR(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
+			UIBase outer = new UIBase(LayoutAlignment.Fill, LayoutAlignment.Fill, default(NrVy.prKz));
 			outer.VerticalAlignment = LayoutAlignment.FitCenter;
 			outer.HorizontalAlignment = LayoutAlignment.Fill;
 			outer.Padding = mEc.hEL.s7Ns + new NrVy.prKz(-5d, 0d, 0d, 0d);

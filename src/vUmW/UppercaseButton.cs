@@ -22,6 +22,13 @@ namespace vUmW
         /// </summary>
         internal static UppercaseButton instance = null;
 
+        /// <summary>
+        /// A heading label; the base sets the caption through Text, so it is stored in uppercase.
+        /// </summary>
+        public UppercaseButton(string text = "") : base(text)
+        {
+        }
+
         // The Text property stores the caption in uppercase.
         public override string Text
         {

@@ -11,14 +11,14 @@ using gUig;
 using KABK;
 using KAvz;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using mggS;
 using oABs;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qAoa;
 using tVuE;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using YOL6;
 using ygtk;
 
@@ -31,7 +31,7 @@ namespace vggE
         public static readonly int Jggd = 80;
 
         /// <summary>
-        /// Rows bound to an element take their position from it; otherwise the fixed dAPE.HA5T
+        /// Rows bound to an element take their position from it; otherwise the fixed dAPE.Zero
         /// value is used.
         /// </summary>
         public override dAPE MLKV()
@@ -40,7 +40,7 @@ namespace vggE
             {
                 return element.NgbM();
             }
-            return dAPE.HA5T;
+            return dAPE.Zero;
         }
 
         /// <summary>
@@ -72,11 +72,11 @@ namespace vggE
             // Width 332 the box is 300 wide, so X is 16 + 75 = 91.
             var descBounds = new pA5n(rect.X + (rect.Width - 150) / 2, welcomeBounds.Bottom, 96, 20).zA5k();
             canvas.PFgp(AIVB.sIVi.UIVh(ELQe.ULf1(79376)), C123.v128().TUYB(), yUir.zUBD().MediumTextColor.pABp(), descBounds, cAn7.TAnP());
-            var kbdBody = new XMN2(9, 9);
+            var kbdBody = new Size2D(9, 9);
             // The 9x9 key icon is centred in an 11 px wide slot right after the description.
             var kbdBodyBounds = new pA5n(descBounds.Right, descBounds.Y, 11.0, 20);
             var kbdPos = eAZd.PAZt.Center(kbdBody, kbdBodyBounds);
-            Rggw(canvas, kbdPos.zA5k(), yUir.zUBD().MediumTextColor, new OAW4(2), 1);
+            Rggw(canvas, kbdPos.zA5k(), yUir.zUBD().MediumTextColor, new BoundingBox(2), 1);
             var kbdTextBounds = new pA5n(kbdBodyBounds.Right + 2, kbdBodyBounds.Y, 60.0, 20);
             canvas.PFgp(AIVB.sIVi.UIVh(ELQe.ULf1(79414)), C123.v128().TUYB().iAoC(), yUir.zUBD().MediumTextColor.pABp(), kbdTextBounds, cAn7.TAnP());
         }
@@ -85,10 +85,10 @@ namespace vggE
         /// Draws a framed key shape with a horizontal line and a vertical line crossing at the
         /// centre, each inset from the edges by the margin.
         /// </summary>
-        public static void Rggw(object _canvas0, pA5n bounds, fABu stroke, OAW4 margin, int inset = 1)
+        public static void Rggw(object _canvas0, pA5n bounds, fABu stroke, BoundingBox margin, int inset = 1)
         {
             var canvas = (PAk1)_canvas0;
-            canvas.LFgl(new RABF(stroke), bounds);
+            canvas.LFgl(new ColorBrush(stroke), bounds);
             var sepStroke = new MAvp(yUir.zUBD().StrongContrastTextColor, 1);
             canvas.GFgX(sepStroke, bounds.Left + margin.Left, XVuG.XVu7(bounds.IA4B()), bounds.Right - margin.Right, XVuG.XVu7(bounds.IA4B()));
             canvas.GFgX(sepStroke, XVuG.XVu7(bounds.bA4b()), bounds.Top + margin.Top, XVuG.XVu7(bounds.bA4b()), bounds.Bottom - margin.Bottom);

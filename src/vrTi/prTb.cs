@@ -6,9 +6,9 @@ using JU8a;
 using KABK;
 using NA5v;
 using oABs;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using VABn;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 
 namespace vrTi
@@ -19,11 +19,11 @@ namespace vrTi
     /// </summary>
     public class prTb : YOFg
     {
-        private readonly sU8l popup;
+        private readonly Popup popup;
 
         private DockStyle dock;
 
-        public sU8l brTB()
+        public Popup brTB()
         {
             return popup;
         }
@@ -49,7 +49,7 @@ namespace vrTi
         public prTb()
         {
             dLvA.DLvO.MTTr();
-            sU8l newPopup = new sU8l(prune: true);
+            Popup newPopup = new Popup(prune: true);
             newPopup.sUpf = true;
             newPopup.RU2N(value: false);
             newPopup.fUpm = true;
@@ -79,7 +79,7 @@ namespace vrTi
             {
                 // Left dock: a 4 pixel solid bar at the left edge, then the remaining width fades
                 // from alpha 100 to 0 going away from the bar.
-                args.a1Jl().aFg7(new RABF(color), new pA5n(GO90().Location, 4.0, GO90().Height));
+                args.a1Jl().aFg7(new ColorBrush(color), new pA5n(GO90().Location, 4.0, GO90().Height));
                 pA5n gradientBounds = new pA5n(new dAPE(GO90().X + 4.0, GO90().Y), GO90().Width - 4.0, GO90().Height);
                 args.a1Jl().aFg7(new hABv((GA5f)gradientBounds, color.WithAlpha(100), color.WithAlpha(0), 0.0), gradientBounds);
             }
@@ -87,14 +87,14 @@ namespace vrTi
             {
                 // Right dock: the bar sits on the right edge and the gradient uses an angle of 180
                 // so it fades leftward from the bar.
-                args.a1Jl().aFg7(new RABF(color), new pA5n(new dAPE(GO90().Right - 4.0, GO90().Y), 4.0, GO90().Height));
+                args.a1Jl().aFg7(new ColorBrush(color), new pA5n(new dAPE(GO90().Right - 4.0, GO90().Y), 4.0, GO90().Height));
                 pA5n gradientBounds = new pA5n(new dAPE(GO90().X, GO90().Y), GO90().Width - 4.0, GO90().Height);
                 args.a1Jl().aFg7(new hABv((GA5f)gradientBounds, color.WithAlpha(100), color.WithAlpha(0), 180.0), gradientBounds);
             }
             else
             {
                 // Any other dock value fills the whole bounds with the solid color.
-                args.a1Jl().aFg7(new RABF(color), GO90());
+                args.a1Jl().aFg7(new ColorBrush(color), GO90());
             }
         }
     }

@@ -16,9 +16,9 @@ namespace vrr2
     /// </summary>
     public static bool Overridden(this object prop)
     {
-      if((OreN)prop!=null)
+      if((PropertyValue)prop!=null)
       {
-        return ((OreN)prop).Overridden;
+        return ((PropertyValue)prop).Overridden;
       }
 
       return false;
@@ -26,9 +26,9 @@ namespace vrr2
 
     public static void Override(this object prop)
     {
-      if((OreN)prop!=null)
+      if((PropertyValue)prop!=null)
       {
-        ((OreN)prop).Overridden=true;
+        ((PropertyValue)prop).Overridden=true;
       }
     }
 
@@ -36,18 +36,18 @@ namespace vrr2
     /// Overridden and determinate; a mixed (indeterminate) value counts as not set.
     /// </summary>
     public static bool Jn55(this object a) {
-      if((OreN)a!=null && ((OreN)a).Overridden)
+      if((PropertyValue)a!=null && ((PropertyValue)a).Overridden)
       {
-        return !((OreN)a).Indeterminate;
+        return !((PropertyValue)a).Indeterminate;
       }
 
       return false;
     }
 
     public static bool Kn5y(this object a) {
-      if((OreN)a!=null && ((OreN)a).Overridden)
+      if((PropertyValue)a!=null && ((PropertyValue)a).Overridden)
       {
-        return !((OreN)a).Indeterminate;
+        return !((PropertyValue)a).Indeterminate;
       }
 
       return false;
@@ -57,14 +57,14 @@ namespace vrr2
     /// With b false, any overridden property counts, even an indeterminate one.
     /// </summary>
     public static bool Un5J(this object a,bool b) {
-      if((OreN)a!=null && ((OreN)a).Overridden)
+      if((PropertyValue)a!=null && ((PropertyValue)a).Overridden)
       {
         if(!b)
         {
           return true;
         }
 
-        return !((OreN)a).Indeterminate;
+        return !((PropertyValue)a).Indeterminate;
       }
 
       return false;
@@ -75,7 +75,7 @@ namespace vrr2
     /// </summary>
     public static bool Ignore(this object prop)
     {
-      if((OreN)prop==null)
+      if((PropertyValue)prop==null)
       {
         return true;
       }
@@ -100,7 +100,7 @@ namespace vrr2
         return null;
       }
 
-      return ((OreN)a).fF50();
+      return ((PropertyValue)a).fF50();
     }
 
     /// <summary>
@@ -139,29 +139,29 @@ namespace vrr2
     /// </summary>
     public static void hn56(this object a,object b,bool c=false)
     {
-      if((OreN)a==null)
+      if((PropertyValue)a==null)
       {
         return;
       }
 
-      if(!c && !((OreN)a).Overridden)
+      if(!c && !((PropertyValue)a).Overridden)
       {
         return;
       }
 
       bool overridden;
       // When b is mixed, a stays overridden only if a itself has a single value.
-      if(((OreN)b).Indeterminate)
+      if(((PropertyValue)b).Indeterminate)
       {
-        overridden=!((OreN)a).Indeterminate;
+        overridden=!((PropertyValue)a).Indeterminate;
       }
       else
       {
         // Otherwise a is overridden if mixed or its value differs from b.
-        overridden=((OreN)a).Indeterminate || !((OreN)a).fn5U((OreN)b);
+        overridden=((PropertyValue)a).Indeterminate || !((PropertyValue)a).fn5U((PropertyValue)b);
       }
 
-      ((OreN)a).Overridden=overridden;
+      ((PropertyValue)a).Overridden=overridden;
     }
   }
 }

@@ -13,7 +13,7 @@ namespace vuV
         private yFn.SFf currentItem;
         private MxHm.CxHw attachedModel;
         private bool stateFlag;
-        private VJc.FJB documentInfo;
+        private VJc.ProjectDocument documentInfo;
         private readonly rVz.qVm changedHandlers;
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -35,7 +35,7 @@ namespace vuV
             set
             {
                 this.client = value;
-                this.client.PCAU().X09V(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
+                this.client.PCAU().X09V(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentChanged));
                 this.Client.DCA6().SyncOuterObject.Info.uW9Q(new EventHandler(this.OnSelectionChanged));
                 this.Client.dCAI(new EventHandler<L2v.n22>(this.OnClientStateChanged));
             }
@@ -68,7 +68,7 @@ namespace vuV
             // null, so the view is given null.
             yFn.SFf selected = (this.Client.cCAx() is WY7.xYQ) ? null : this.Client.cCAx() as yFn.SFf;
             this.UtZl().btGY(selected == null ? null : selected.jCaS());
-            using (RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetSuspended), false))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspended), false))
             {
                 // This reads the selection's qCEh() result, not the selection itself, so
                 // currentItem can differ from selected.
@@ -160,7 +160,7 @@ namespace vuV
             this.itZE();
         }
 
-        private void OnDocumentChanged(object a, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> b)
+        private void OnDocumentChanged(object a, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> b)
         {
             // Only the cached document info is refreshed. Listeners are not notified here.
             this.documentInfo = this.Client.rCA5();

@@ -6,7 +6,7 @@ using System.Xml.Linq;
 using Quaratia.Platform.Drawing;
 using jxQn;
 using LxAn;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace vxQD
 {
@@ -15,7 +15,7 @@ namespace vxQD
 	/// <summary>
 	/// Represents a logical graphics path built from drawing operations.
 	/// </summary>
-	public class Path : FxQy.lxQb
+	public class Path : FxQy.CPathDataCommon
 	{
 		public readonly List<UxQf> Operations;
 
@@ -67,7 +67,7 @@ namespace vxQD
 			this.Add(new Ix7s.OxQz(x, y));
 		}
 
-		public void ArcTo(cxuS.UxuM s, bool isLargeArc, bool isClockwise, vxqL endPoint, double rotationAngle)
+		public void ArcTo(global::Quaratia.SizeD s, bool isLargeArc, bool isClockwise, vxqL endPoint, double rotationAngle)
 		{
 			this.Add(new vx7d.Vx7x(s, isLargeArc, isClockwise, endPoint, rotationAngle));
 		}
@@ -207,7 +207,7 @@ namespace vxQD
 
 			var result = new List<List<xxAf>>();
 
-			vxqL d = vxqL.LWMP;
+			vxqL d = vxqL.Zero;
 
 			foreach (UxQf op in ops)
 			{
@@ -290,7 +290,7 @@ namespace vxQD
 			// The offset is skipped for inward alignment, for a stroke width near zero (tolerance
 			// 1e-05), and for bounds with no size. Half the width is negated, so a width of 4
 			// gives a displacement of -2 from the center of the bounds.
-			if (applyAlignment && vmpl != Quaratia.Platform.StrokeAlignment.Inwards && !YUv.eU2.lTBJ(WmpP, 1e-05) && !rmpw.Size.XWuq())
+			if (applyAlignment && vmpl != Quaratia.Platform.StrokeAlignment.Inwards && !YUv.eU2.lTBJ(WmpP, 1e-05) && !rmpw.Size.IsEmpty())
 			{
 				displacement = WmpP * -0.5;
 
@@ -311,7 +311,7 @@ namespace vxQD
 					{
 						gxqi.Qxqy loopBounds = exQj.dxQC.sm6X(Wgh.zgc.Select<xxAf, gxqi.Qxqy>(pathLoop, curve => curve.VCxa()), false);
 
-						if (loopBounds.Size.XWuq())
+						if (loopBounds.Size.IsEmpty())
 							offsetLoops.Add(pathLoop);
 						else
 							offsetLoops.Add(Wgh.zgc.ITqD<xxAf>(OffsetLoop(pathLoop, loopBounds.Center, displacement)));
@@ -355,9 +355,9 @@ namespace vxQD
 			}
 		}
 
-		public void AddFillPaths(IEnumerable<rxAc.FxAB> paths, qU0.pUt transform)
+		public void AddFillPaths(IEnumerable<rxAc.PathData> paths, global::Geometry.AffineTransform transform)
 		{
-			foreach (rxAc.FxAB fillpath in paths)
+			foreach (rxAc.PathData fillpath in paths)
 			{
 				this.AddFillPathElements(fillpath.qmNR());
 			}
@@ -370,13 +370,13 @@ namespace vxQD
 			XElement result;
 			Dictionary<string, string> props;
 
-			result = new XElement(sxQR.fxQ6.Rmpt + wxDc.FxDB.bJku(265698));
+			result = new XElement(sxQR.CWidgetBase.Rmpt + wxDc.FxDB.bJku(265698));
 
 			Nxuv.vxu2.DWRv(result, wxDc.FxDB.bJku(442712), this.ToSvgPathData());
 
 			if (bmpi() != FillRuleSvg.Unspecified)
 			{
-				FxQy.lxQb.PmpT(result, bmpi());
+				FxQy.CPathDataCommon.PmpT(result, bmpi());
 			}
 
 			if (isClipPath)
@@ -391,7 +391,7 @@ namespace vxQD
 
 			impm(props);
 
-			FxQy.lxQb.dmpW(props, result);
+			FxQy.CPathDataCommon.dmpW(props, result);
 
 			return result;
 		}
@@ -471,11 +471,11 @@ namespace vxQD
 				this.CubicTo(curve.GmnU, curve.Imnn, curve.VWT5);
 		}
 
-		public void AddRectangle(nxqb.SxqR rectangle, qU0.pUt matrix)
+		public void AddRectangle(nxqb.IPointQuad rectangle, global::Geometry.AffineTransform matrix)
 		{
 			// When the matrix passes this check the corners are used as given and the multiply is
 			// skipped; both branches add the same four corners and close.
-			if (matrix.rTJh())
+			if (matrix.IsIdentity())
 			{
 				this.MoveTo(rectangle.wChI());
 				this.LineTo(rectangle.dCh9());
@@ -493,22 +493,22 @@ namespace vxQD
 			this.Close();
 		}
 
-		private void AddFillPathElements(IEnumerable<rxAc.FxAB.axj8> oldPath)
+		private void AddFillPathElements(IEnumerable<rxAc.PathData.axj8> oldPath)
 		{
 			var newPath = false;
 
-			foreach (rxAc.FxAB.axj8 el in oldPath)
+			foreach (rxAc.PathData.axj8 el in oldPath)
 			{
 				switch (el.PathType)
 				{
 					case PathDataType.Arc:
 					{
-						var elArc = (rxAc.FxAB.MxjG)el;
+						var elArc = (rxAc.PathData.MxjG)el;
 
-						var scale = new cxuS.UxuM(elArc.Width, elArc.Height);
+						var scale = new global::Quaratia.SizeD(elArc.Width, elArc.Height);
 						var arcBounds = new gxqi.Qxqy(elArc.X, elArc.Y, scale);
 
-						qU0.pUt localTransformIn = arcBounds.RChr();
+						global::Geometry.AffineTransform localTransformIn = arcBounds.RChr();
 
 						// Only the first drawing element of the whole sequence starts with a move.
 						// Later elements, even after a close, go on from the current point.
@@ -521,7 +521,7 @@ namespace vxQD
 						vxqL arcEndPoint = CalculateControlPoint(
 							elArc.yByC() + elArc.hByD(), localTransformIn);
 
-						cxuS.UxuM radii = scale * 0.5;
+						global::Quaratia.SizeD radii = scale * 0.5;
 						// A sweep of more than 180 degrees either way needs the large-arc flag;
 						// the sign of the sweep gives the direction.
 						bool largeArcFlag = elArc.hByD() > 180 || elArc.hByD() < -180;
@@ -543,7 +543,7 @@ namespace vxQD
 
 					case PathDataType.Line:
 					{
-						var elLine = (rxAc.FxAB.fxjL)el;
+						var elLine = (rxAc.PathData.fxjL)el;
 
 						if (!newPath)
 						{
@@ -563,7 +563,7 @@ namespace vxQD
 
 					case PathDataType.Bezier:
 					{
-						vxqL[] bcp = ((rxAc.FxAB.BxjZ)el).ControlPoints;
+						vxqL[] bcp = ((rxAc.PathData.BxjZ)el).ControlPoints;
 
 						if (!newPath)
 						{
@@ -577,7 +577,7 @@ namespace vxQD
 
 					case PathDataType.TrueArc:
 					{
-						var trArcEl = (rxAc.FxAB.KxjT)el;
+						var trArcEl = (rxAc.PathData.KxjT)el;
 
 						if (!newPath)
 						{
@@ -589,7 +589,7 @@ namespace vxQD
 
 						bool largeArc = Kxq3.kxqV.eW0E(trArcEl.qByz() - trArcEl.GByA()) > 0d ^ !trArcEl.EByr();
 
-						var trueArcSize = new cxuS.UxuM(trArcEl.Width, trArcEl.Height);
+						var trueArcSize = new global::Quaratia.SizeD(trArcEl.Width, trArcEl.Height);
 
 						var endPoint = new vxqL(trArcEl.yByN(), trArcEl.LByn());
 
@@ -603,7 +603,7 @@ namespace vxQD
 
 					case PathDataType.PolyBezier:
 					{
-						vxqL[] pcp = ((rxAc.FxAB.BxjZ)el).ControlPoints;
+						vxqL[] pcp = ((rxAc.PathData.BxjZ)el).ControlPoints;
 
 						if (!newPath)
 						{
@@ -624,7 +624,7 @@ namespace vxQD
 		}
 
 		private static vxqL CalculateControlPoint(
-			double rotationAngle, qU0.pUt svgTransformMatrix)
+			double rotationAngle, global::Geometry.AffineTransform svgTransformMatrix)
 		{
 			vxqL cp;
 			double angAdjust;
@@ -654,7 +654,7 @@ namespace vxQD
 
 		public void ApplyTransform(Kxaq.nxa7 newTransform)
 		{
-			qU0.pUt combined;
+			global::Geometry.AffineTransform combined;
 
 			if (AmrY() == null)
 			{
@@ -667,7 +667,7 @@ namespace vxQD
 			// check, the transform is cleared rather than stored.
 			combined = newTransform.QWa7() * AmrY().QWa7();
 
-			if (combined.rTJh())
+			if (combined.IsIdentity())
 			{
 				Umr6(null);
 

@@ -44,7 +44,7 @@ namespace vyt
         
         private readonly jni showAnimationPanel;
         
-        private readonly H0d showAnimationLabel;
+        private readonly TextLabel showAnimationLabel;
         
         private readonly QfZ showEasingCombo;
         
@@ -54,7 +54,7 @@ namespace vyt
         
         private readonly jni hideAnimationPanel;
         
-        private readonly H0d hideAnimationLabel;
+        private readonly TextLabel hideAnimationLabel;
 
         private readonly QfZ hideEasingCombo;
         
@@ -113,7 +113,7 @@ namespace vyt
             actionTypeGroup.Dsla(new System.EventHandler(this.OnActionTypeChanged));
             this.Content.Es7T(actionTypeGroup, true);
             this.showAnimationPanel = JbL.sbj.AMGx(out this.showEasingCombo, out this.showSlideEasingCombo, out this.showDurationBox, null);
-            this.showAnimationLabel = Wgh.zgc.First<H0d>(Wgh.zgc.ATu5<H0d>(this.showAnimationPanel));
+            this.showAnimationLabel = Wgh.zgc.First<TextLabel>(Wgh.zgc.ATu5<TextLabel>(this.showAnimationPanel));
             this.showEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAllFadeEasingFriendlyStrings());
             this.showEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnShowEasingChanged));
             this.showSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
@@ -121,7 +121,7 @@ namespace vyt
             this.showDurationBox.pvXv(new System.EventHandler(this.OnShowDurationChanged));
             this.Content.Es7T(this.showAnimationPanel, true);
             this.hideAnimationPanel = JbL.sbj.AMGx(out this.hideEasingCombo, out this.hideSlideEasingCombo, out this.hideDurationBox, null);
-            this.hideAnimationLabel = Wgh.zgc.First<H0d>(Wgh.zgc.ATu5<H0d>(this.hideAnimationPanel));
+            this.hideAnimationLabel = Wgh.zgc.First<TextLabel>(Wgh.zgc.ATu5<TextLabel>(this.hideAnimationPanel));
             this.hideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAllFadeEasingFriendlyStrings());
             this.hideEasingCombo.Bs1I(new System.EventHandler<evs>(this.OnHideEasingChanged));
             this.hideSlideEasingCombo.Ms3A(Quaratia.DocumentModel.Expressions.IxConstants.GetAnimationEasingDisplayStrings());
@@ -162,7 +162,7 @@ namespace vyt
             // The row holds the colour picker followed by its caption label.
             this.lightboxPanel.ks7M(new JnP[] {
                         this.lightboxColorPicker.YUB(),
-                        new H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true) { Text = VV2.DT1g(wxDc.FxDB.bJku(0xD80C)) }});
+                        new TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true) { Text = VV2.DT1g(wxDc.FxDB.bJku(0xD80C)) }});
             this.lightboxColorPicker.nU9(new System.EventHandler(this.OnLightboxColorChanged));
             utm bringToFront = new utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             bringToFront.Text = VV2.DT1g(wxDc.FxDB.bJku(0x2C654));
@@ -284,7 +284,7 @@ namespace vyt
         public System.IDisposable VM8Z()
         {
             // SetSyncing is the setter handed over, and the current flag value goes with it.
-            return RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetSyncing), this.isSyncing);
+            return RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSyncing), this.isSyncing);
         }
         
         private void OnShowEasingChanged(object sender, evs e)

@@ -14,7 +14,7 @@ namespace w4P
 
 		private readonly doC.coO mDocument;
 
-		private uC2.oCC statusIcon;
+		private uC2.ImagePanel statusIcon;
 
 		private eCr.MCy mTitleLabel;
 
@@ -133,15 +133,15 @@ namespace w4P
 			TopLayout.tYj7(10.0);
 			TopLayout.PYL2(new NrVy.prKz(0, 0, 0, 9));
 
-			this.statusIcon = new uC2.oCC(t7O.c77.valdero_upload);
+			this.statusIcon = new uC2.ImagePanel(t7O.c77.valdero_upload);
 
-			sO9.ROR iconFrame;
+			sO9.UIBase iconFrame;
 			{
 				// 3 is cast to LayoutAlignment and then overridden by the two assignments below.
 				int statusIconVerticalAlignment = 3;
 				int statusIconHorizontalAlignment = 3;
 				NrVy.prKz statusIconPadding = new NrVy.prKz();
-				iconFrame = new sO9.ROR((LayoutAlignment)statusIconVerticalAlignment, (LayoutAlignment)statusIconHorizontalAlignment, statusIconPadding);
+				iconFrame = new sO9.UIBase((LayoutAlignment)statusIconVerticalAlignment, (LayoutAlignment)statusIconHorizontalAlignment, statusIconPadding);
 
 				iconFrame.VerticalAlignment = LayoutAlignment.Near;
 				iconFrame.HorizontalAlignment = LayoutAlignment.Fit;
@@ -248,11 +248,11 @@ namespace w4P
 				mCloseIcon.eYmH(new EventHandler<P57.H55>(this.CloseIcon_Click));
 			}
 
-			sO9.ROR closeIconFrame;
+			sO9.UIBase closeIconFrame;
 			{
 				int maxX = 3, minX = 3;
 				NrVy.prKz e8v7S = new NrVy.prKz();
-				closeIconFrame = new sO9.ROR((LayoutAlignment)maxX, (LayoutAlignment)minX, e8v7S);
+				closeIconFrame = new sO9.UIBase((LayoutAlignment)maxX, (LayoutAlignment)minX, e8v7S);
 
 				closeIconFrame.VerticalAlignment = LayoutAlignment.Fit;
 				closeIconFrame.HorizontalAlignment = LayoutAlignment.Far;
@@ -457,7 +457,7 @@ namespace w4P
 		private void ShowUploading()
 		{
 			SetResultLabelsVisible(false);
-			statusIcon.pYqd(t7O.c77.valdero_upload);
+			statusIcon.TextImage = t7O.c77.valdero_upload;
 			mTitleLabel.Text = fraD.xraI.qESJ(146142) + r7xz().Kjaa().xq4A();
 			mMessageLabel.Trimming = AxStringTrimming.EllipsisCharacter;
 			mMessageLabel.Text = r7xz().kjDs();
@@ -468,7 +468,7 @@ namespace w4P
 		private void ShowGenerating()
 		{
 			SetResultLabelsVisible(true);
-			statusIcon.pYqd(t7O.c77.cloud);
+			statusIcon.TextImage = t7O.c77.cloud;
 			mTitleLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(146172));
 			mCloseIcon.Visible = true;
 			mCloseIcon.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(146196));
@@ -484,7 +484,7 @@ namespace w4P
 			xrnm.wrnp oldSize = Size;
 
 			SetResultLabelsVisible(true);
-			statusIcon.pYqd(t7O.c77.valdero_success);
+			statusIcon.TextImage = t7O.c77.valdero_success;
 			mTitleLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(146292));
 			mUrlLabel.Text = f4J.l4o.NG7l(PrototypeUrl, mContentLayout.Width - 20, mUrlLabel.Font);
 			mCloseIcon.Visible = true;
@@ -515,7 +515,7 @@ namespace w4P
 		private void ShowFailure()
 		{
 			SetResultLabelsVisible(false);
-			statusIcon.pYqd(t7O.c77.valdero_error);
+			statusIcon.TextImage = t7O.c77.valdero_error;
 			// mPublishingState still holds the state before this change, so the title tells an
 			// upload failure apart from a failure in any later stage.
 			mTitleLabel.Text = mPublishingState == ValdeRoPublishState.Uploading ? fraD.xraI.qESJ(146374) : fraD.xraI.qESJ(146326);
@@ -544,7 +544,7 @@ namespace w4P
 			// The interval is shortened so a canceled publish disappears after 2 s instead of 10.
 			mHideTimer.YFxK(2000);
 			mHideTimer.Start();
-			statusIcon.pYqd(t7O.c77.valdero_error);
+			statusIcon.TextImage = t7O.c77.valdero_error;
 			mTitleLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(146450));
 			mMessageLabel.Text = DfF.nf1.i2JE(fraD.xraI.qESJ(146486));
 			mCloseIcon.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(56812));

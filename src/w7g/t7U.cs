@@ -6,9 +6,9 @@ namespace w7g
     using x0g;
     using YgM;
 
-    public class t7U : YAR.aA6, fHp.KHW
+    public class t7U : YAR.GridSplitter, fHp.KHW
     {
-        private FAK.kAS dropSplitter;
+        private FAK.GridDividerBase dropSplitter;
         private gxqi.Qxqy dropBounds;
 
         public t7U() : base(true)
@@ -19,16 +19,16 @@ namespace w7g
         {
             v7X.A7p container = a;
             v7X.A7p next = Wgh.zgc.dTqq<v7X.A7p>(Wgh.zgc.ATu5<v7X.A7p>(Vou()), tbc => tbc.Ptwn().Row > container.Ptwn().Row);
-            qAZ.zA4 splitter;
+            qAZ.GridSplitterDivider splitter;
             if (next == null)
             {
-                splitter = (qAZ.zA4)Wgh.zgc.Last<GnV.JnP>(rs7e());
+                splitter = (qAZ.GridSplitterDivider)Wgh.zgc.Last<GnV.JnP>(rs7e());
             }
             else
             {
                 // The splitter just above the next row's panel marks where this panel is inserted;
                 // with no later row it goes after the last splitter.
-                splitter = (qAZ.zA4)Wgh.zgc.uT4I<GnV.JnP>(rs7e(), fnN.xn3.AsF1<int>(next, Nom()) - 1);
+                splitter = (qAZ.GridSplitterDivider)Wgh.zgc.uT4I<GnV.JnP>(rs7e(), fnN.xn3.AsF1<int>(next, Nom()) - 1);
             }
             int iDefaultInsertIndex = fnN.xn3.AsF1<int>(splitter, Nom());
             d7L(iDefaultInsertIndex, container.atwp(), container, Quaratia.Platform.DockStyle.None);
@@ -150,17 +150,17 @@ namespace w7g
             return true;
         }
 
-        public FAK.kAS uCMs()
+        public FAK.GridDividerBase uCMs()
         {
             return this.dropSplitter;
         }
 
-        public void GCMU(FAK.kAS a)
+        public void GCMU(FAK.GridDividerBase a)
         {
             this.dropSplitter = a;
         }
 
-        public fHp.KHW FCM4(Vxq4.vxqL a)
+        public fHp.KHW FCM4(global::Geometry.Vector2D a)
         {
             // Panels are checked first so a nested target wins over this column's splitters; drop
             // state is cleared before delegating so a stale splitter is not kept.
@@ -187,7 +187,7 @@ namespace w7g
             }
             for (int index = 0; index < vs7s(); index++)
             {
-                qAZ.zA4 splitter = Js7m(index) as qAZ.zA4;
+                qAZ.GridSplitterDivider splitter = Js7m(index) as qAZ.GridSplitterDivider;
                 if (splitter == null)
                 {
                     continue;

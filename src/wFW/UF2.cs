@@ -6,21 +6,21 @@ using FHt;
 
 namespace wFW
 {
-	public abstract class UF2 : RFO
+	public abstract class UF2 : InlineElement
 	{
-		List<RFO> _inlines;
+		List<InlineElement> _inlines;
 		/// <summary>
 		/// The group always holds at least one inline. An empty input sequence gets a single empty
 		/// run, so First and Last below never see an empty list.
 		/// </summary>
-		protected UF2(IEnumerable<RFO> inlines, qrr0.BrrQ options = null)
+		protected UF2(IEnumerable<InlineElement> inlines, qrr0.BrrQ options = null)
 		{
 			Inlines = inlines.c2ed();
 			if (((object)Inlines).pqo())
 				Inlines.Add(new U5V.I5K("", null));
 			// Each child is told this group is its parent before options are applied, so children
 			// can already reach their parent.
-			foreach (RFO inline in Inlines)
+			foreach (InlineElement inline in Inlines)
 				inline.nqE5(this);
 			if (options != null)
 				OFYx(options);
@@ -31,11 +31,11 @@ namespace wFW
 			// Options can't be applied once cqEJ() reports true.
 			if (cqEJ())
 				throw new Exception();
-			foreach (RFO inline in Inlines)
+			foreach (InlineElement inline in Inlines)
 				inline.OFYx(options);
 		}
 
-		public override List<RFO> Inlines { get => _inlines; protected set => _inlines = value; }
+		public override List<InlineElement> Inlines { get => _inlines; protected set => _inlines = value; }
 
 		public override IEnumerable<U5V.I5K> OFkl() => Inlines.D2EN(inline => inline.OFkl());
 
@@ -58,7 +58,7 @@ namespace wFW
 
 		public override void HFkr(System.Text.StringBuilder builder)
 		{
-			foreach (RFO inline in Inlines)
+			foreach (InlineElement inline in Inlines)
 				inline.HFkr(builder);
 		}
 		
@@ -69,7 +69,7 @@ namespace wFW
 			// length 3 and 5 with count 4 drop the first and trim 1 from the second.
 			while (true)
 			{
-				RFO first = Inlines.First();
+				InlineElement first = Inlines.First();
 				if (first.Length > count)
 				{
 					first.MFkK(count);
@@ -84,7 +84,7 @@ namespace wFW
 		{
 			while (true)
 			{
-				RFO last = Inlines.Last();
+				InlineElement last = Inlines.Last();
 				if (last.Length > count)
 				{
 					last.AFk3(count);
@@ -96,7 +96,7 @@ namespace wFW
 				{
 					U5V.I5K run = paragraph.SFk9();
 					run.Text = "";
-					paragraph.Inlines = new List<RFO> { run };
+					paragraph.Inlines = new List<InlineElement> { run };
 					return;
 				}
 				count = count - last.Length;
@@ -115,7 +115,7 @@ namespace wFW
 
 		public override bool Equals(object obj) => aqEx(obj as UF2);
 
-		public override bool Equals(RFO other, bool textOnly = false) => aqEx(other as UF2, textOnly);
+		public override bool Equals(InlineElement other, bool textOnly = false) => aqEx(other as UF2, textOnly);
 
 		protected bool aqEx(UF2 other, bool textOnly = false)
 		{
@@ -129,14 +129,14 @@ namespace wFW
 			return true;
 		}
 		
-		protected IEnumerable<RFO> WqE9() => Inlines.Select(inline => (RFO)inline.Clone());
+		protected IEnumerable<InlineElement> WqE9() => Inlines.Select(inline => (RFO)inline.Clone());
 		
-		protected IEnumerable<RFO> oqEm(bool toUpper) => Inlines.Select(inline => inline.UFkY(toUpper));
+		protected IEnumerable<InlineElement> oqEm(bool toUpper) => Inlines.Select(inline => inline.UFkY(toUpper));
 
 		public override void pFkv()
 		{
 			base.pFkv();
-			foreach (RFO inline in Inlines)
+			foreach (InlineElement inline in Inlines)
 				inline.pFkv();
 		}
 
@@ -145,10 +145,10 @@ namespace wFW
 			// Returns early when the list holds only plain runs.
 			if (Inlines.c2eq<U5V.I5K>())
 				return;
-			RFO previous = null;
+			InlineElement previous = null;
 			// This walks over a copy, because merged or empty children are removed from Inlines
 			// during the loop.
-			foreach (RFO inline in Inlines.c2ed())
+			foreach (InlineElement inline in Inlines.c2ed())
 			{
 				if (inline.IsEmpty())
 				{

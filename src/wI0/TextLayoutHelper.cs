@@ -1,6 +1,6 @@
 using System;
 using eI6b;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 
 namespace wI0
 {
@@ -8,15 +8,15 @@ namespace wI0
 	{
 		public static EAkj.xAkT LayoutText(object widget)
 		{
-			QA5e.pA5n bounds = ((eI6b.FI6j)widget).BoundingRect;
-			lMNp.XMN2 size = bounds.Size;
+			global::Geometry.Rect bounds = ((eI6b.FI6j)widget).BoundingRect;
+			global::Geometry.Size2D size = bounds.Size;
 			// Rounds half away from zero, then adds one. A width of 10.5 becomes 11 and then 12.
-			lMNp.XMN2 layoutSize = size.AMcV(0, MidpointRounding.AwayFromZero) + 1.0;
+			global::Geometry.Size2D layoutSize = size.AMcV(0, MidpointRounding.AwayFromZero) + 1.0;
 			EAkj.xAkT layout = B12G.C123.D1px().QFND(layoutSize, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out xAkU.PAk1 geometry, false, true);
 			// Shifts the geometry by minus the widget's location, moving it into widget-local
 			// coordinates before it is applied.
 			geometry.jFgP(-((eI6b.FI6j)widget).Location.X, -((eI6b.FI6j)widget).Location.Y);
-			((eI6b.FI6j)widget).KLZy(new cyNs.qyNF(geometry, false, false, null));
+			((eI6b.FI6j)widget).KLZy(new cyNs.RenderContext(geometry, false, false, null));
 			// Disposed here, after the KLZy call has been given it.
 			geometry.Dispose();
 			return layout;

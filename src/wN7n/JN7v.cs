@@ -13,15 +13,15 @@ namespace wN7n
 		public JN7v(rVnT.aVnH mc, SIDp.xID2 mcEditor, Quaratia.DocumentModel.Interaction.IxFireEventsAction fireEventCommand)
 		{
 			dLvA.DLvO.MTTr();
-			WUWq.fUWM grid = new WUWq.fUWM();
-			grid.iUWR(new iU02.OU0J[1]
+			WUWq.GridDefinition grid = new WUWq.GridDefinition();
+			grid.iUWR(new iU02.GridSize[1]
 			{
-				iU02.OU0J.PUWI
+				iU02.GridSize.PUWI
 			});
-			grid.bUWD(new iU02.OU0J[2]
+			grid.bUWD(new iU02.GridSize[2]
 			{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.dU0z(100.0, double.MinValue)
+				iU02.GridSize.VUWy,
+				iU02.GridSize.Fixed(100.0, double.MinValue)
 			});
 			nUd5.yUdP name = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 			name.NUmr(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(183488)), null, null);

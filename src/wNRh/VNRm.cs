@@ -99,9 +99,9 @@ namespace wNRh
 
         protected int? bN6B;
 
-        private readonly pIyO.UIyU popupHandlers = new pIyO.UIyU();
+        private readonly pIyO.SimpleWeakEvent popupHandlers = new pIyO.SimpleWeakEvent();
 
-        private readonly pIyO.UIyU selectedChangedHandlers = new pIyO.UIyU();
+        private readonly pIyO.SimpleWeakEvent selectedChangedHandlers = new pIyO.SimpleWeakEvent();
         #endregion
 
         #region Filtering/Searching
@@ -216,7 +216,7 @@ namespace wNRh
             {
                 selected = value;
                 UpdateText(hN6r());
-                selectedChangedHandlers.vIyi(this, System.EventArgs.Empty);
+                selectedChangedHandlers.Raise(this, System.EventArgs.Empty);
             }
         }
 
@@ -249,7 +249,7 @@ namespace wNRh
             if (item != null && !item.vygB())
             {
                 // The item's text is passed with a limit of 25.
-                textBox.Text = EVXj.NVXT.First(item.pygT(), 25);
+                textBox.Text = EVXj.StringExtensions.First(item.pygT(), 25);
             }
             else
             {
@@ -330,7 +330,7 @@ namespace wNRh
 
         protected virtual void iLab(object sender, System.EventArgs e)
         {
-            popupHandlers.vIyi(sender, e);
+            popupHandlers.Raise(sender, e);
             // On opening, the search box is reset and the tree shows the current selection; on
             // closing, focus returns to the textbox.
             if (FNa2().Visible)
@@ -370,18 +370,18 @@ namespace wNRh
         /// </summary>
         protected void SNRo()
         {
-            WUWq.fUWM layout = new WUWq.fUWM();
+            WUWq.GridDefinition layout = new WUWq.GridDefinition();
 
-            layout.iUWR(new iU02.OU0J[] {
-                iU02.OU0J.PUWI });
+            layout.iUWR(new iU02.GridSize[] {
+                iU02.GridSize.PUWI });
 
             // Four row entries, one for each child added below: search box, divider, scroller and
             // footer panel.
-            layout.bUWD(new iU02.OU0J[] {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI,
-                iU02.OU0J.VUWy });
+            layout.bUWD(new iU02.GridSize[] {
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI,
+                iU02.GridSize.VUWy });
 
             searchBox = new FgJi(null, true, true, false, ControlSize.RegularTall, true) { sg2I = true };
             searchBox.ygJ7(new gVah<fD0.rDe, string>(mcJZ.FcJu));
@@ -403,7 +403,7 @@ namespace wNRh
             footerLink.Link = true;
 
             footerLink.TOIt(ControlContext.PanelExt);
-            footerLink.KO99(new OAW4(0d, 5d, 0d, 6d));
+            footerLink.KO99(new BoundingBox(0d, 5d, 0d, 6d));
 
             footerLink.GOLJ(new EventHandler<b14t.c14w>(OnFooterLinkClick));
 
@@ -417,10 +417,10 @@ namespace wNRh
 
             footerPanel.WOFX(new YOFg[] {
                 separator,
-                new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Stretch, default(OAW4)) { Content = footerLink } });
+                new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Stretch, default(BoundingBox)) { Content = footerLink } });
 
             MUnC.gUnD divider = new MUnC.gUnD(false);
-            divider.KO99(new OAW4(0d, 0d, 0d, 5d));
+            divider.KO99(new BoundingBox(0d, 0d, 0d, 5d));
             divider.VUn6(lLQ0.ELQe.ULf1(87578));
 
             layout.WOFX(new YOFg[] {
@@ -487,17 +487,17 @@ namespace wNRh
             // with the footer gives 380, and one of 350 gives 400.
             int height = fixedHeight.HasValue ? fixedHeight.GetValueOrDefault() : Math.Min(uNa6().Cuv() + extra, 400);
 
-            WUWq.fUWM content = rNkU.Content;
+            WUWq.GridDefinition content = rNkU.Content;
             double? width = aNkg();
             // Without an explicit width the content is at least 210 wide, or wider to match
             // FNa2().zUJR().Width.
-            content.Size = new lMNp.XMN2(width.HasValue ? width.GetValueOrDefault() : Math.Max(FNa2().zUJR().Width, 210d), height);
+            content.Size = new global::Geometry.Size2D(width.HasValue ? width.GetValueOrDefault() : Math.Max(FNa2().zUJR().Width, 210d), height);
 
             // The difference between FNa2().zUJR().Width and the content width is used as the
             // first coordinate passed to XUJh.
             if (ShouldResizePopup())
             {
-                FNa2().XUJh(new xAPw.dAPE(
+                FNa2().XUJh(new global::Quaratia.Geometry.Vector2D(
                     FNa2().zUJR().Width - rNkU.Content.Size.Width,
                     FNa2().zUJR().Height));
             }

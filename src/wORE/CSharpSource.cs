@@ -15,7 +15,7 @@ namespace wORE
 				private Guid m_uniqueIdentifier;
 				private bool m_isCopyOfOriginal;
 				private cOam.GOad m_owner;
-				private hOS0.oOSe m_projectInterface;
+				private hOS0.ProjectObjectReference m_projectInterface;
 				private tV0a.TV0l m_annotationHolder;
 				private qOZB.iOZi m_extendedDataHolder;
 				#endregion
@@ -194,17 +194,17 @@ namespace wORE
 				}
 				#endregion ##################################################################
 				#region Associated ProjectInterface Object
-				protected hOS0.oOSe qOR6()
+				protected hOS0.ProjectObjectReference qOR6()
 				{
 					return m_projectInterface;
 				}
 
-				private void SetProjectInterface(hOS0.oOSe value)
+				private void SetProjectInterface(hOS0.ProjectObjectReference value)
 				{
 					m_projectInterface = value;
 				}
 
-				protected OOa2.FOaJ lOR4()
+				protected OOa2.PackageContext lOR4()
 				{
 					return this.qOR6().mOSk();
 				}
@@ -313,12 +313,12 @@ namespace wORE
 					{
 						((Stream)stream).Seek(0L, SeekOrigin.Begin);
 					}
-					return RORG.RestoreFromContext((OOa2.FOaJ)fO0g.YO0r.Load(stream, 96d, false), newOwner, out guids, true);
+					return RORG.RestoreFromContext((OOa2.PackageContext)fO0g.YO0r.Load(stream, 96d, false), newOwner, out guids, true);
 				}
 
-				private static OOa2.FOaJ CreateContext(object value, Quaratia.Platform.ObjectPersistanceContext.SubPackageHandling mode = Quaratia.Platform.ObjectPersistanceContext.SubPackageHandling.SaveAllExternally)
+				private static OOa2.PackageContext CreateContext(object value, Quaratia.Platform.ObjectPersistanceContext.SubPackageHandling mode = Quaratia.Platform.ObjectPersistanceContext.SubPackageHandling.SaveAllExternally)
 				{
-					OOa2.FOaJ result = new OOa2.FOaJ((RORG)value, null);
+					OOa2.PackageContext result = new OOa2.PackageContext((RORG)value, null);
 					// The order of the three setup calls matters: the mode must be set before QOkN
 					// captures the object graph.
 					result.lOke(false);
@@ -327,7 +327,7 @@ namespace wORE
 					return result;
 				}
 
-				private static RORG RestoreFromContext(OOa2.FOaJ value, object newOwner, out Dictionary<Guid, Guid> idmap, bool updateGuids = true)
+				private static RORG RestoreFromContext(OOa2.PackageContext value, object newOwner, out Dictionary<Guid, Guid> idmap, bool updateGuids = true)
 				{
 					// With a null owner, both the project context and the owner are passed on as
 					// null.
@@ -335,7 +335,7 @@ namespace wORE
 					value.GOkA((cOam.GOad)newOwner);
 					// The steps are ordered: ids are remapped before the fix-up calls xOkM and
 					// kOkq, and only then is the restored root taken.
-					OOa2.FOaJ.IOks(value, updateGuids, out idmap);
+					OOa2.PackageContext.IOks(value, updateGuids, out idmap);
 					value.xOkM();
 					value.kOkq();
 					return value.jOk6();
@@ -343,7 +343,7 @@ namespace wORE
 
 				#endregion ##################################################################
 				#region ProjectInterface methods
-				public void OORn(hOS0.oOSe value)
+				public void OORn(hOS0.ProjectObjectReference value)
 				{
 					this.SetProjectInterface(value);
 					// The annotation holder is taken from the new interface, so it must not be
@@ -499,7 +499,7 @@ namespace jO6I
 		{
 			// This throws InvalidCastException unless the instance is a zOui and the referenced
 			// object is a T.
-			return (T)(object)((zOuB.zOui)(object)this).rFru();
+			return (T)(object)((zOuB.ObjectReference)(object)this).rFru();
 		}
 
 		public Guid XO6U()
@@ -529,7 +529,7 @@ namespace eO6M
 		/// <summary>
 		/// The types defined here are in sort order
 		/// </summary>
-		private static readonly Type[] sortOrderTypes = new Type[] { typeof(string), typeof(double), typeof(float), typeof(int), typeof(long), typeof(Guid), typeof(bool), typeof(zOuB.zOui), typeof(QOuy.rOuI), typeof(MO7T.DO7H) };
+		private static readonly Type[] sortOrderTypes = new Type[] { typeof(string), typeof(double), typeof(float), typeof(int), typeof(long), typeof(Guid), typeof(bool), typeof(zOuB.ObjectReference), typeof(QOuy.InternalObjectReference), typeof(MO7T.DO7H) };
 		[System.Runtime.CompilerServices.SpecialName]
 		public abstract IComparable qFrS();
 

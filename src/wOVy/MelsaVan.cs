@@ -120,14 +120,14 @@ namespace EOVT
         [System.Runtime.CompilerServices.SpecialName]
         public void wOVj(bool value)
         {
-            BAW8.OAW4 margin;
+            BAW8.BoundingBox margin;
             if (value)
             {
-                margin = new BAW8.OAW4(-3d, 0d, 0d, 0d);
+                margin = new BAW8.BoundingBox(-3d, 0d, 0d, 0d);
             }
             else
             {
-                margin = new BAW8.OAW4(6d, 0d, 0d, 0d);
+                margin = new BAW8.BoundingBox(6d, 0d, 0d, 0d);
             }
             KO99(margin);
         }
@@ -179,7 +179,7 @@ namespace DOV3
             dLvA.DLvO.MTTr();
             Width = 20d;
             Height = 14d;
-            BO9L(new lMNp.XMN2(Width, Height));
+            BO9L(new global::Geometry.Size2D(Width, Height));
             hOIP(Quaratia.Platform.WindowlessControls.CustomDrawType.Browse);
             JOyk(false);
         }
@@ -243,7 +243,7 @@ namespace tOVE
 
         private void UpdateWidth()
         {
-            lMNp.XMN2 size = XOFN.YOFg.bOFb(Text, Font, 10000d, true);
+            global::Geometry.Size2D size = XOFN.YOFg.bOFb(Text, Font, 10000d, true);
             RO9Q(System.Math.Max(size.Width + gUig.yUir.Current.vUYC() * 2d, gUig.yUir.Current.wUY6()));
         }
 
@@ -352,7 +352,7 @@ namespace tOVW
             dLvA.DLvO.MTTr();
             Width = 10d;
             Height = 10d;
-            BO9L(new lMNp.XMN2(Width, Height));
+            BO9L(new global::Geometry.Size2D(Width, Height));
             UO9S(false);
         }
 
@@ -412,7 +412,7 @@ namespace VOVl
                 dotCount = value.Split('.').Length - 1;
                 base.Text = value;
 
-                lMNp.XMN2 textSize = XOFN.YOFg.bOFb(Text, Font, 10000d, true);
+                global::Geometry.Size2D textSize = XOFN.YOFg.bOFb(Text, Font, 10000d, true);
                 if (textSize.Width < 10d)
                 {
                     XUvE(4d + dotCount * 3d + Math.Ceiling((10d - textSize.Width) * 0.5));
@@ -423,8 +423,8 @@ namespace VOVl
                     XUvE(4d + dotCount * 3d);
                 }
 
-                lMNp.XMN2 paddedSize = textSize + new lMNp.XMN2(8d, 0d);
-                lMNp.XMN2 totalSize = new lMNp.XMN2(paddedSize.Width + dotCount * 3d, 20d);
+                global::Geometry.Size2D paddedSize = textSize + new global::Geometry.Size2D(8d, 0d);
+                global::Geometry.Size2D totalSize = new global::Geometry.Size2D(paddedSize.Width + dotCount * 3d, 20d);
                 Size = totalSize;
                 BO9L(totalSize);
             }
@@ -446,22 +446,22 @@ namespace VOVl
 
             for (int i = 0; i < dotCount; i++)
             {
-                QA5e.pA5n region = new QA5e.pA5n(i * 3 + 1, 0d, 2d, wO9U().Height - 2d);
+                global::Geometry.Rect region = new global::Geometry.Rect(i * 3 + 1, 0d, 2d, wO9U().Height - 2d);
                 brush.aFg7(gUig.yUir.zUBD().eL8c().pABp(), region);
             }
 
-            xAPw.dAPE offset;
+            global::Quaratia.Geometry.Vector2D offset;
             if (dotCount > 0d)
             {
-                offset = new xAPw.dAPE(dotCount * 3d + 1d, 0d);
+                offset = new global::Quaratia.Geometry.Vector2D(dotCount * 3d + 1d, 0d);
             }
             else
             {
-                offset = xAPw.dAPE.HA5T;
+                offset = global::Quaratia.Geometry.Vector2D.Zero;
             }
-            QA5e.pA5n internalContent = wO9U() + offset + new QA5e.pA5n(0d, 0d, -dotCount * 3d, -2d);
+            global::Geometry.Rect internalContent = wO9U() + offset + new global::Geometry.Rect(0d, 0d, -dotCount * 3d, -2d);
 
-            uABq.bABM backgroundColor;
+            uABq.BrushBase backgroundColor;
             if (wOVa())
             {
                 backgroundColor = gUig.yUir.zUBD().eL8c().pABp();
@@ -547,7 +547,7 @@ namespace QOV6
                 passiveColor = gUig.yUir.zUBD().PrimaryTextColor;
             }
 
-            uABq.bABM brush = c1Rc.l1RN.t1Pp(state, passiveColor, gUig.yUir.zUBD().LinkMouseoverColor, gUig.yUir.zUBD().SoftContrastUiColor);
+            uABq.BrushBase brush = c1Rc.l1RN.t1Pp(state, passiveColor, gUig.yUir.zUBD().LinkMouseoverColor, gUig.yUir.zUBD().SoftContrastUiColor);
 
             qAoa.nAol drawingFont = font;
             if (!c1Rc.l1RN.Disabled(state) && (pOVP() || c1Rc.l1RN.MouseOver(state)))
@@ -589,7 +589,7 @@ namespace hOVJ
             qAoa.nAol font = Font;
             Quaratia.Platform.ButtonRenderState state = JOIE();
             KABK.fABu textColor = gUig.yUir.zUBD().DefaultTextColor;
-            uABq.bABM internalBrush = c1Rc.l1RN.t1Pp(state, textColor, textColor, gUig.yUir.zUBD().DisabledTextColor);
+            uABq.BrushBase internalBrush = c1Rc.l1RN.t1Pp(state, textColor, textColor, gUig.yUir.zUBD().DisabledTextColor);
 
             if (!c1Rc.l1RN.Disabled(state) && c1Rc.l1RN.MouseOver(state))
             {
@@ -601,12 +601,12 @@ namespace hOVJ
             if (showArrow)
             {
                 int iconPadding = 7;
-                QA5e.pA5n bounds = wO9U();
-                xAPw.dAPE iconLocation = bounds.WA4F() - new xAPw.dAPE(iconPadding + 1, 0d);
-                QA5e.pA5n iconContainerRect = new QA5e.pA5n(iconLocation, new lMNp.XMN2(iconPadding, bounds.Height));
+                global::Geometry.Rect bounds = wO9U();
+                global::Quaratia.Geometry.Vector2D iconLocation = bounds.WA4F() - new global::Quaratia.Geometry.Vector2D(iconPadding + 1, 0d);
+                global::Geometry.Rect iconContainerRect = new global::Geometry.Rect(iconLocation, new global::Geometry.Size2D(iconPadding, bounds.Height));
 
-                AAfl.fAfK geo = new AAfl.fAfK(0d, Quaratia.Platform.BoxModel.BorderBox);
-                QA5e.pA5n iconGeo = new QA5e.pA5n(new xAPw.dAPE(iconContainerRect.Left, iconContainerRect.Bottom - 12d), new lMNp.XMN2(iconContainerRect.Width, 4d));
+                AAfl.ShapePath geo = new AAfl.ShapePath(0d, Quaratia.Platform.BoxModel.BorderBox);
+                global::Geometry.Rect iconGeo = new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(iconContainerRect.Left, iconContainerRect.Bottom - 12d), new global::Geometry.Size2D(iconContainerRect.Width, 4d));
                 geo.TAvq((NA5v.GA5f)iconGeo, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
 
                 brush.QFgk(internalBrush, geo);
@@ -628,7 +628,7 @@ namespace JOVz
 {
     using System;
 
-    public class ROVp : WUWq.fUWM
+    public class ROVp : WUWq.GridDefinition
     {
         private oOIL.zOIq button;
 
@@ -646,8 +646,8 @@ namespace JOVz
         public ROVp()
         {
             dLvA.DLvO.MTTr();
-            bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy });
+            bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy });
             oOIL.zOIq b = new oOIL.zOIq();
             b.Image = pU1q.HU1M.gear_arrow_right;
             b.JOyk(false);
@@ -693,9 +693,9 @@ namespace iOII
             Image = image;
             Text = text;
             JOyk(false);
-            mOIh(new xAPw.dAPE(spacing, 0d));
+            mOIh(new global::Quaratia.Geometry.Vector2D(spacing, 0d));
             XOy3(spacing + 3d);
-            gOyc(new lMNp.XMN2(spacing, 0d));
+            gOyc(new global::Geometry.Size2D(spacing, 0d));
         }
 
         internal static bool IsInstanceNull() =>

@@ -80,7 +80,7 @@ namespace wQl
 
 			private readonly irkj commands;
 
-			private static readonly Uw9<R8d> InstanceKey;
+			private static readonly Pair<R8d> InstanceKey;
 
 			private HQ4 host;
 
@@ -202,9 +202,9 @@ namespace wQl
 				popupView.SYhT(OnPopupViewPaint);
 				// The add button is kept so SOBL can enable or disable it; the row and the button
 				// both get the click handler, so clicks on the row's padding also act.
-				ROR addRow = CreateActionRow(c77.add_state_alt, "Add new state", OnAddStateClick);
+				UIBase addRow = CreateActionRow(c77.add_state_alt, "Add new state", OnAddStateClick);
 				addStateButton = (MWO)addRow.Content;
-				ROR allStatesRow = CreateActionRow(c77.all_states, "Visit ", OnAllStatesClick);
+				UIBase allStatesRow = CreateActionRow(c77.all_states, "Visit ", OnAllStatesClick);
 				actionsLayout = new AwM(true, 0.0, true, null);
 				kwG separator = new kwG();
 				separator.uYL4(1.0);
@@ -243,11 +243,11 @@ namespace wQl
 				host.PGv3(POBT(), false, true);
 			}
 
-			private ROR CreateActionRow(Jrb4 image, string text, EventHandler<H55> handler)
+			private UIBase CreateActionRow(Jrb4 image, string text, EventHandler<H55> handler)
 			{
 				MWO button = CreateActionButton(image, text);
 				button.eYmH(handler);
-				ROR row = new ROR(LayoutAlignment.Near, LayoutAlignment.Stretch, default);
+				UIBase row = new UIBase(LayoutAlignment.Near, LayoutAlignment.Stretch, default);
 				row.Padding = new prKz(18.0, 0.0, 0.0, 0.0);
 				row.Content = button;
 				row.SYhT(OnActionRowPaint);
@@ -346,7 +346,7 @@ namespace wQl
 
 			private void OnStatesTreeLoaded(object sender, g5l e)
 			{
-				foreach (AVQ item in GetStatesTree().IPd)
+				foreach (OwnedItem item in GetStatesTree().IPd)
 				{
 					UVa node = item as UVa;
 					if (node != null && node.qaC())
@@ -417,7 +417,7 @@ namespace wQl
 				wrnp size = Qw3.kwG.cYUn(longestName, hOX.TOf.Current.uqHr(), 10000.0, true);
 				// Width is the longest name plus 75, clamped to 125..270; a name measuring 300
 				// gives 270.
-				return Math.Clamp(size.Width + 75.0, 125.0, 270.0);
+				return Math.Min(Math.Max(size.Width + 75.0, 125.0), 270.0);
 			}
 
 			protected double LimitHeight(double height)
@@ -671,7 +671,7 @@ namespace wQl
 
 			static R8d()
 			{
-				InstanceKey = new Uw9<R8d>("SitemapWidget_Instance", null);
+				InstanceKey = new Pair<R8d>("SitemapWidget_Instance", null);
 				ActionsHeight = 53;
 			}
 

@@ -32,7 +32,7 @@ namespace wRW
 				tempavLabel.Text = hVv.VV2.DT1g("Links");
 				tempavLabel.osDP(OnClearClicked);
 				modeSwitch = new x0G.g08();
-				modeSwitch.XsoH(new QxQd.SxQx(0.0, 10.0, 0.0, 0.0));
+				modeSwitch.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
 				modeSwitch.cvXz(OnModeChanged);
 				VnM.jni tempPanel = new VnM.jni(true, 0.0, true, null);
 				tempPanel.Vertical = false;
@@ -42,11 +42,11 @@ namespace wRW
 				nodeButton = new ctw.ltn("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
 				nodeButton.Text = hVv.VV2.DT1g("Node");
 				searchBox = new GL1.CL5(null, false, false, true, Quaratia.Platform.ControlSize.Small);
-				searchBox.XsoH(new QxQd.SxQx(0.0, 10.0, 0.0, 0.0));
+				searchBox.XsoH(new global::Quaratia.RectD(0.0, 10.0, 0.0, 0.0));
 				searchBox.mhfi(OnSearchChanged);
 				moduleHost = new wfu.Ofq();
 				moduleHost.psgq(false);
-				moduleHost.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 0.0));
+				moduleHost.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 0.0));
 				moduleTree = new QaQ.maA();
 				moduleTree.TVP(OnTreeSelectionChanged);
 				nodeHost = new wfu.Ofq();
@@ -62,7 +62,7 @@ namespace wRW
 			Content = rootPanel;
 		}
 		
-		private void OnAccepted(object a, h2J.C2k b)
+		private void OnAccepted(object a, h2J.VariableEventArgs b)
 		{
 			// Reads from whichever tree is visible, so the stored id always matches the mode the
 			// user was in at acceptance.
@@ -131,7 +131,7 @@ namespace wRW
 
         private void OnTreeSelectionChanged(object a, tvx.evs b)
 		{
-			tQX.VQp v = IsNodeMode
+			tQX.ElementBase v = IsNodeMode
 				? nodeTree.QFi()
 				: moduleTree.QFi();
 
@@ -148,7 +148,7 @@ namespace wRW
 
 		private void ApplySearch()
 		{
-			System.Predicate<tQX.VQp> filter = searchBox.jhfy(null);
+			System.Predicate<tQX.ElementBase> filter = searchBox.jhfy(null);
 			if (IsNodeMode)
 			{
 				// The search box is pointed at the current tree before filtering, keeping box and

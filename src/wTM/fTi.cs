@@ -79,7 +79,7 @@ public class fTi : aT1.wTg<uTC.ETT>
     }
 
 
-    public override bool LC4L(Vxq4.vxqL location)
+    public override bool LC4L(global::Geometry.Vector2D location)
     {
         return this.qC4o().Contains(location);
     }
@@ -135,14 +135,14 @@ public class fTi : aT1.wTg<uTC.ETT>
         TxA2.zxA9 pen = new TxA2.zxA9(norratra.HtN.avcn().nCet(), 1.0, Quaratia.Platform.AxDashStyle.Solid);
         // The first guide line sits at x = 4 and runs one pixel past the bottom so it joins the
         // next row's line.
-        outputContext.oCyy(pen, new Vxq4.vxqL(4.0, this.ms8t().Y), new Vxq4.vxqL(4.0, this.ms8t().Bottom + 1.0));
+        outputContext.oCyy(pen, new global::Geometry.Vector2D(4.0, this.ms8t().Y), new global::Geometry.Vector2D(4.0, this.ms8t().Bottom + 1.0));
 
         // A second, colored guide line at x = 12 is drawn only when YhsE holds, using the action
         // node's color.
         if (this.shs2().YhsE())
         {
             pen.Color = this.GetActionNode().KhRW();
-            outputContext.oCyy(pen, new Vxq4.vxqL(12.0, this.ms8t().Y), new Vxq4.vxqL(12.0, this.ms8t().Bottom + 1.0));
+            outputContext.oCyy(pen, new global::Geometry.Vector2D(12.0, this.ms8t().Y), new global::Geometry.Vector2D(12.0, this.ms8t().Bottom + 1.0));
         }
     }
 
@@ -385,11 +385,11 @@ public class fTi : aT1.wTg<uTC.ETT>
             }
             else if (typeName == wxDc.FxDB.bJku(61802))
             {
-                this.ahsS(new mik.RiN(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new mik.ActionEditorHost(this.Diagram, this.GetAction(), this.EhmQ()));
             }
             else if (typeName == wxDc.FxDB.bJku(61896))
             {
-                this.ahsS(new Mig.RiU(this.Diagram, this.GetAction(), this.EhmQ()));
+                this.ahsS(new Mig.PlainActionEditor(this.Diagram, this.GetAction(), this.EhmQ()));
             }
             else if (typeName == wxDc.FxDB.bJku(2280))
             {
@@ -465,7 +465,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         }
     }
 
-    public override void KCRy(Vxq4.vxqL point)
+    public override void KCRy(global::Geometry.Vector2D point)
     {
         this.Aes().RNO().NFg(this.Aes());
         yxTX.GxTp gxTp = this.UhWH().xCR9(this.Aes());
@@ -503,7 +503,7 @@ public class fTi : aT1.wTg<uTC.ETT>
         this.Height = this.whm3();
         if (this.LhWS())
         {
-            this.ShW6.Location = new Vxq4.vxqL(0.0, this.Height - this.ShW6.Height);
+            this.ShW6.Location = new global::Geometry.Vector2D(0.0, this.Height - this.ShW6.Height);
             this.ShW6.Width = this.Width;
         }
     }
@@ -544,7 +544,7 @@ public class fTi : aT1.wTg<uTC.ETT>
                 this.Xhme.Visible = true;
                 // The x offset is 27 plus 16 when the LhRs node is not sCPS, else plus 8, giving
                 // 43 or 35.
-                this.Xhme.Location = new Vxq4.vxqL(27 + ((!this.shs2().lhsR().LhRs().sCPS()) ? 16 : 8), 6.0);
+                this.Xhme.Location = new global::Geometry.Vector2D(27 + ((!this.shs2().lhsR().LhRs().sCPS()) ? 16 : 8), 6.0);
                 this.mhmC().bClt(wxDc.FxDB.bJku(63758));
                 this.mhmC().Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(92838));
                 this.mhmC().X = this.Xhme.Right + 4.0;

@@ -35,7 +35,7 @@ namespace wZK
             {
                 case ShortcutFileType.TeamRp:
                     document = new eDa();
-                    CRD.DRI.S28w(
+                    CRD.DesignDocument.CreateNew(
                         document,
                         DesignDocumentType.Standard,
                         null
@@ -373,7 +373,7 @@ namespace wZK
             IEnumerable<Guid> packageIds,
             object document)
         {
-            var packages = (CRD.DRI)document;
+            var packages = (CRD.DesignDocument)document;
             foreach (var id in packageIds)
                 yield return packages.UnOh(id);
         }
@@ -966,7 +966,7 @@ namespace wZK
 
             // The chosen folder is remembered for the next export before the read-only check, so
             // it is kept even when the export is refused.
-            Gei.deX.bYa(DesignDocumentType.TeamProjectExport, Gfg.ffS.Folder(saveDialog.FileName));
+            Gei.deX.bYa(DesignDocumentType.TeamProjectExport, Gfg.FileHelper.Folder(saveDialog.FileName));
             var fileInfo = new System.IO.FileInfo(saveDialog.FileName);
             if (fileInfo.Exists && i7U.c7J.LqyM(fileInfo))
             {
@@ -1193,7 +1193,7 @@ namespace wZK
                 if (xiV.HiK.c2mf < version)
                 {
                     using (var stream = team.HqnK()
-                               .uYH0(string.Concat(version.ToString(), ".svnVersion"), Xj0.wjQ.RYaA))
+                               .uYH0(string.Concat(version.ToString(), ".svnVersion"), Xj0.RequestGetIterationDataEventArgs.RYaA))
                     {
                         if (stream == null || stream.Length == 0)
                         {

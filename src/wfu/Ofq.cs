@@ -2,16 +2,16 @@ using System;
 using System.Collections.Generic;
 using FxDB = wxDc.FxDB;
 using JnP = GnV.JnP;
-using SxQx = QxQd.SxQx;
+using SxQx = global::Quaratia.RectD;
 using DvW = Uvp.DvW;
 using Qxqy = gxqi.Qxqy;
-using UxuM = cxuS.UxuM;
-using vxqL = Vxq4.vxqL;
+using UxuM = global::Quaratia.SizeD;
+using vxqL = global::Geometry.Vector2D;
 using Sv4 = QvZ.Sv4;
 using gv7 = Cvq.gv7;
 using qVm = rVz.qVm;
 using kOV = EO3.kOV;
-using pOC = nOj.pOC;
+using pOC = nOj.IWindowlessControlHost;
 
 namespace wfu
 {
@@ -116,7 +116,7 @@ namespace wfu
             isContainer = container;
             // A container host is built around the given owner and takes no name; otherwise the
             // control is created by name, with a fixed default when name is null.
-            CsgF = isContainer ? nvU.jvX.Nv3v().aClL(owner) : nvU.jvX.Nv3v().tClf<pOC>(false, name ?? FxDB.bJku(393706), false);
+            CsgF = isContainer ? AppRuntime.AppHost.Services.aClL(owner) : AppRuntime.AppHost.Services.tClf<pOC>(false, name ?? FxDB.bJku(393706), false);
             #endregion
 
             #region layout

@@ -11,37 +11,37 @@ namespace wgKQ
     {
         private void InitializeLayout()
         {
-            WUWq.fUWM mainPanel = new WUWq.fUWM();
-            mainPanel.bUWD(new iU02.OU0J[]
+            WUWq.GridDefinition mainPanel = new WUWq.GridDefinition();
+            mainPanel.bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
-            mainPanel.iUWR(new iU02.OU0J[]
+            mainPanel.iUWR(new iU02.GridSize[]
             {
-                iU02.OU0J.PUWI
+                iU02.GridSize.PUWI
             });
             mainPanel.EUW5(5.0);
 
             nUd5.yUdP titleLabel = new nUd5.yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             titleLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(113396));
             titleLabel.Font = gUig.yUir.Current.GUY1();
-            titleLabel.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 10.0));
+            titleLabel.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 10.0));
 
-            WUWq.fUWM buttonPanel = new WUWq.fUWM();
+            WUWq.GridDefinition buttonPanel = new WUWq.GridDefinition();
             buttonPanel.PUWJ(10.0);
-            buttonPanel.bUWD(new iU02.OU0J[]
+            buttonPanel.bUWD(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
-            buttonPanel.iUWR(new iU02.OU0J[]
+            buttonPanel.iUWR(new iU02.GridSize[]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.PUWI
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.PUWI
             });
 
             IQw.PQE addButton = new IQw.PQE(pU1q.HU1M.add, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738)), new string[]
@@ -76,7 +76,7 @@ namespace wgKQ
             deleteButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(112114));
             this.deleteButton = deleteButton;
 
-            vUEa.oUEl deleteHolder = new vUEa.oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BAW8.OAW4));
+            vUEa.oUEl deleteHolder = new vUEa.oUEl(LayoutAlignment.Fill, LayoutAlignment.Fill, default(BAW8.BoundingBox));
             deleteHolder.HorizontalAlignment = LayoutAlignment.Far;
             deleteHolder.Content = this.deleteButton;
             this.deleteButton.GOLJ(new EventHandler<b14t.c14w>(this.OnDeleteClicked));
@@ -180,7 +180,7 @@ namespace wgKQ
             // After a removal the first row may be an entry with an empty email. If so, and
             // another account exists, index 1 becomes the default and the selection instead.
             // Otherwise index 0 does, which throws if the list is now empty.
-            if (EVXj.NVXT.gVXf(this.accounts[0].Email) && eVaz.mVap.Count<WUxI.mUxV>(this.accounts) > 1)
+            if (EVXj.StringExtensions.IsNullOrEmpty(this.accounts[0].Email) && eVaz.mVap.Count<WUxI.mUxV>(this.accounts) > 1)
             {
                 this.defaultAccount = this.accounts[1];
                 this.RefreshGrid(1);
@@ -212,7 +212,7 @@ namespace wgKQ
         private string GetAccountText(WUxI.mUxV account)
         {
             // Accounts with an empty email show a blank account column.
-            if (EVXj.NVXT.gVXf(account.Email))
+            if (EVXj.StringExtensions.IsNullOrEmpty(account.Email))
             {
                 return "";
             }
@@ -262,7 +262,7 @@ namespace wgKQ
             // cUu6 receives true only when the selection is past the first row.
             this.accountGrid.cUu6(this.accountGrid.HUuV() > 0);
             // Make-default is disabled only for the first row when its email is empty.
-            this.makeDefaultButton.nO94(this.accountGrid.HUuV() != 0 || !EVXj.NVXT.gVXf(this.SelectedAccount().Email));
+            this.makeDefaultButton.nO94(this.accountGrid.HUuV() != 0 || !EVXj.StringExtensions.IsNullOrEmpty(this.SelectedAccount().Email));
         }
 
         private void OnDeleteClicked(object sender, b14t.c14w e)
@@ -340,7 +340,7 @@ namespace wgKQ
                 this.RefreshGrid(eVaz.mVap.Count<WUxI.mUxV>(this.accounts) - 1);
                 // When this is the second account and the account from aUHv() has an empty email,
                 // the new account becomes the default and row 1 is selected.
-                if (this.accounts.Count == 2 && EVXj.NVXT.gVXf(yUsD.YUs7.aUHv().Email))
+                if (this.accounts.Count == 2 && EVXj.StringExtensions.IsNullOrEmpty(yUsD.YUs7.aUHv().Email))
                 {
                     this.defaultAccount = account;
                     this.RefreshGrid(1);

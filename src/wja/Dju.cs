@@ -7,7 +7,7 @@ using eCh;
 using H4h;
 using Htz;
 using hVv;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using uQ8;
 using V0H;
 using VxDz;
@@ -59,7 +59,7 @@ namespace wja
 			h.cshi(10.0);
 			h.NshR(5.0);
 			h.XsoH(new SxQx(1.0, 0.0, 1.0, 0.0));
-			h.Es7T(new H0d(VV2.DT1g("Complete Import"), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
+			h.Es7T(new TextLabel(VV2.DT1g("Complete Import"), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
 			h.Es7T(this.replaceOption, true);
 			this.Es7T(this.replaceCheckBox, true);
 			this.Es7T(h, true);

@@ -22,15 +22,15 @@ namespace wqc
         private ctw.ltn verticalOption;
         private ctw.ltn horizontalOption;
         private Htz.utm wrapCheckBox;
-        private V0H.H0d wrapLabel;
+        private V0H.TextLabel wrapLabel;
         private R0q.G07 wrapBox;
         private cQt.sQv backColorPicker;
         private Htz.utm altColorCheckBox;
         private cQt.sQv altColorPicker;
         private Htz.utm paginationCheckBox;
-        private V0H.H0d itemsPerPageLabel;
+        private V0H.TextLabel itemsPerPageLabel;
         private R0q.G07 itemsPerPageBox;
-        private V0H.H0d startPageLabel;
+        private V0H.TextLabel startPageLabel;
         private R0q.G07 startPageBox;
         private R0q.G07 verticalSpacingBox;
         private R0q.G07 horizontalSpacingBox;
@@ -195,7 +195,7 @@ namespace wqc
             using (RUk.lUN scope = RUk.lUN.kTWc(SetUpdatingWhileApplying, isUpdating))
             {
                 change();
-                List<dxd7.YxdQ> style = styleChain.GetEdit<Wxxr.ExxI>((nxxY.ExxJ<Wxxr.ExxI>)Repeater.RepeaterChain);
+                List<dxd7.PropertyValue> style = styleChain.GetEdit<Wxxr.ExxI>((nxxY.StyleStack<Wxxr.ExxI>)Repeater.RepeaterChain);
                 Repeater.SetRepeaterStyle(style);
             }
 
@@ -232,7 +232,7 @@ namespace wqc
             BeginEdit();
         }
 
-        private void OnFillColorChanged(object sender, S2p.i2D<GxQJ.NxQk> e)
+        private void OnFillColorChanged(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e)
         {
             // The third argument asks ApplyChange to refresh the editor when Client.cCAx() is a
             // zYA.yYH.
@@ -281,7 +281,7 @@ namespace wqc
             BeginEdit();
         }
 
-        private void OnBorderColorChanged(object sender, S2p.i2D<GxQJ.NxQk> e)
+        private void OnBorderColorChanged(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e)
         {
             ApplyChange(delegate
             {
@@ -422,8 +422,8 @@ namespace wqc
             wrapCheckBox.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(55186));
             wrapCheckBox.Av6m(OnWrapToggled);
 
-            wrapLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(55248)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
-            wrapLabel.XsoH(new QxQd.SxQx(0.0, 0.0, 2.0, 0.0));
+            wrapLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(55248)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
+            wrapLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 2.0, 0.0));
 
             wrapBox = new R0q.G07(true);
             wrapBox.Width = 29.0;
@@ -443,21 +443,21 @@ namespace wqc
             wrapCountRow.ks7M(new GnV.JnP[] { wrapLabel, wrapBox });
 
             VnM.jni wrapRow = new VnM.jni(false, 30.0, true, (IEnumerable<GnV.JnP>)null);
-            wrapRow.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 15.0));
+            wrapRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0));
             wrapRow.ks7M(new GnV.JnP[] { wrapCheckBox, wrapCountRow });
 
             VnM.jni layoutPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             layoutPanel.zsCZ(7.0);
             layoutPanel.Width = 230.0;
-            layoutPanel.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 0.0));
+            layoutPanel.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
             layoutPanel.ks7M(new GnV.JnP[]
             {
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = orientationRow },
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = spacingRow },
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = wrapRow }
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = orientationRow },
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = spacingRow },
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = wrapRow }
             });
 
-            section.PEC(new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = layoutPanel });
+            section.PEC(new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = layoutPanel });
 
             return section;
         }
@@ -544,7 +544,7 @@ namespace wqc
             colorRow.Height = sectionRowHeight;
             colorRow.zsCZ(86.0);
             colorRow.Width = 230.0;
-            colorRow.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 0.0));
+            colorRow.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
 
             backColorPicker = new cQt.sQv((GxQJ.NxQk)hxuX.Dxup.VWuF(), uvO.Hv0.fill_color_12, Quaratia.Platform.ControlSize.RegularWide, false);
             backColorPicker.EUG(true);
@@ -573,7 +573,7 @@ namespace wqc
             VnM.jni toggleRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             toggleRow.Vertical = false;
             toggleRow.Width = 230.0;
-            toggleRow.XsoH(new QxQd.SxQx(140.0, 0.0, 15.0, 12.0));
+            toggleRow.XsoH(new global::Quaratia.RectD(140.0, 0.0, 15.0, 12.0));
             toggleRow.Es7T(altColorCheckBox, true);
 
             colorRow.ks7M(new GnV.JnP[] { backColorPicker.YUB(), altColorPicker.YUB() });
@@ -583,11 +583,11 @@ namespace wqc
             stylePanel.Width = 260.0;
             stylePanel.ks7M(new GnV.JnP[]
             {
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = colorRow },
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = toggleRow }
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = colorRow },
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = toggleRow }
             });
 
-            section.PEC(new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = stylePanel });
+            section.PEC(new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = stylePanel });
 
             return section;
         }
@@ -601,7 +601,7 @@ namespace wqc
             BeginEdit();
         }
 
-        private void OnBackColorChanged(object sender, S2p.i2D<GxQJ.NxQk> e)
+        private void OnBackColorChanged(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e)
         {
             ApplyChange(delegate
             {
@@ -628,7 +628,7 @@ namespace wqc
             BeginEdit();
         }
 
-        private void OnAltColorChanged(object sender, S2p.i2D<GxQJ.NxQk> e)
+        private void OnAltColorChanged(object sender, S2p.ValueEventArgs<GxQJ.NxQk> e)
         {
             ApplyChange(delegate
             {
@@ -643,7 +643,7 @@ namespace wqc
             VnM.jni toggleRow = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             toggleRow.Vertical = false;
             toggleRow.Width = 230.0;
-            toggleRow.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 0.0));
+            toggleRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 0.0));
 
             paginationCheckBox = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             paginationCheckBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(55508));
@@ -658,12 +658,12 @@ namespace wqc
             // The five columns hold the items label, the items box, an empty spacer in the middle
             // column, the start label and the start box, in the order they are added below.
             pageGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8, x0g.Y0U.Gst8 });
-            pageGrid.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 12.0));
+            pageGrid.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 12.0));
 
             string itemsPerPageTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(55540));
 
-            itemsPerPageLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(55620)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
-            itemsPerPageLabel.XsoH(new QxQd.SxQx(0.0, 0.0, 4.0, 0.0));
+            itemsPerPageLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(55620)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
+            itemsPerPageLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
             itemsPerPageLabel.ToolTip = itemsPerPageTip;
 
             itemsPerPageBox = new R0q.G07(true);
@@ -682,8 +682,8 @@ namespace wqc
 
             string startPageTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(55652));
 
-            startPageLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(55710)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
-            startPageLabel.XsoH(new QxQd.SxQx(0.0, 0.0, 4.0, 0.0));
+            startPageLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(55710)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Micro, true);
+            startPageLabel.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
             startPageLabel.ToolTip = startPageTip;
 
             startPageBox = new R0q.G07(true);
@@ -705,14 +705,14 @@ namespace wqc
             VnM.jni paginationPanel = new VnM.jni(true, 0.0, true, (IEnumerable<GnV.JnP>)null);
             paginationPanel.zsCZ(10.0);
             paginationPanel.Width = 230.0;
-            paginationPanel.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 0.0));
+            paginationPanel.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 0.0));
             paginationPanel.ks7M(new GnV.JnP[]
             {
-                new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = toggleRow },
+                new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = toggleRow },
                 pageGrid
             });
 
-            section.PEC(new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx)) { Content = paginationPanel });
+            section.PEC(new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD)) { Content = paginationPanel });
 
             return section;
         }

@@ -83,7 +83,7 @@ namespace wqi
             }
         }
 
-        private readonly V0H.H0d label;
+        private readonly V0H.TextLabel label;
 
         public bool CtqL = false;
 
@@ -95,15 +95,15 @@ namespace wqi
             nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
             Btqn = _Text;
-            label = new V0H.H0d(Btqn, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            label = new V0H.TextLabel(Btqn, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             // The 20-unit horizontal pad keeps the text off the edges.
-            oso8(label.LvrX() + new cxuS.UxuM(20d, 0d));
+            oso8(label.LvrX() + new global::Quaratia.SizeD(20d, 0d));
             // Height is read back after sizing so it matches the width set just above.
             Height = ssoL();
             ks7M(new GnV.JnP[] { label });
         }
 
-        public void gtqV(ox7b.Jx7R source)
+        public void gtqV(ox7b.IImage source)
         {
             y0m.v0w d = new y0m.v0w();
             d.csmg(hKg.eKU.IyKk(source, "", 0, true));
@@ -112,7 +112,7 @@ namespace wqi
             // Each call adds 25 units of width for the icon, so calling twice widens the item
             // twice.
             ksoA(isoX() + 25d);
-            Tto.ftY imageElement = new Tto.ftY(Quaratia.Platform.LayoutAlignment.MinMin, Quaratia.Platform.LayoutAlignment.MaxMin, default(QxQd.SxQx));
+            Tto.JnPProvider imageElement = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.MinMin, Quaratia.Platform.LayoutAlignment.MaxMin, default(global::Quaratia.RectD));
             imageElement.Content = d;
             Es7T(imageElement, true);
         }

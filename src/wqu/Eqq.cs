@@ -72,7 +72,7 @@ namespace wqu
 					int parentIndent = Indent - 1;
 					// The parent becomes the first diagram node one indent level shallower. At
 					// indent 0 the parent is cleared.
-					CCPX(parentIndent == -1 ? null : Wgh.zgc.First<tQX.VQp>(Wgh.zgc.JT4o<tQX.VQp>(RNO().zHS()), parent => parent.Indent == parentIndent));
+					CCPX(parentIndent == -1 ? null : Wgh.zgc.First<tQX.ElementBase>(Wgh.zgc.JT4o<tQX.ElementBase>(RNO().zHS()), parent => parent.Indent == parentIndent));
 					Kq8.Gqa gqa = (Kq8.Gqa)RNO().q9i(this);
 					bool flag2 = gqa != null;
 					if (flag2)

@@ -41,8 +41,8 @@ namespace wuW {
             var stack = new VnM.jni(true, 0, true);
             stack.zsCZ(13);
 
-            var customPreview = new NuD.eec(this, new cxuS.UxuM(32, 32));
-            customPreview.XsoH(new QxQd.SxQx(0, 0, 0, 0));
+            var customPreview = new NuD.eec(this, new global::Quaratia.SizeD(32, 32));
+            customPreview.XsoH(new global::Quaratia.RectD(0, 0, 0, 0));
             wtlf = customPreview;
             wtlf.NydX(new EventHandler<EventArgs>(OnCustomPreviewChanged));
 
@@ -54,8 +54,8 @@ namespace wuW {
                 return;
             }
 
-            BmV.RmP preview = wtlf.Aydr().tsmi();
-            this.ApplySetting<BmV.RmP>(gM2.bM9.eyWv, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(16360)), preview);
+            BmV.ImageAsset preview = wtlf.Aydr().tsmi();
+            this.ApplySetting<BmV.ImageAsset>(gM2.bM9.eyWv, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(16360)), preview);
         }
         private void OnPreviewTypeChanged(object sender, EventArgs e) {
             if (Ktlm) {
@@ -81,8 +81,8 @@ namespace wuW {
             stlc = new NuD.aeh(this);
             stack.ks7M(new GnV.JnP[] { CreateScreenshotActions(), stlc, CreatePaddingEditor(), CreateInteractionSection() });
 
-            var container = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
-            container.XsoH(new QxQd.SxQx(0, 0, 15, 15));
+            var container = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
+            container.XsoH(new global::Quaratia.RectD(0, 0, 15, 15));
             container.Content = stack;
 
             var section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63588)), null, false, false);
@@ -98,8 +98,8 @@ namespace wuW {
             commandButton.esGr(false);
             commandButton.UsGZ(8);
             commandButton.Qs8T(false);
-            commandButton.esQd(new Vxq4.vxqL(5, 0));
-            commandButton.dsGB(new cxuS.UxuM(5, 0));
+            commandButton.esQd(new global::Geometry.Vector2D(5, 0));
+            commandButton.dsGB(new global::Quaratia.SizeD(5, 0));
             // Both screenshot buttons start hidden and share one click handler, which passes every
             // selected screenshot at once.
             commandButton.Visible = false;
@@ -119,7 +119,7 @@ namespace wuW {
         }
         private GnV.JnP CreatePaddingEditor() {
             var section = new VnM.jni(true, 13, true);
-            section.XsoH(new QxQd.SxQx(0, 10, 0, 0));
+            section.XsoH(new global::Quaratia.RectD(0, 10, 0, 0));
 
             var row = new VnM.jni(true, 0, true);
             row.Vertical = false;
@@ -129,25 +129,25 @@ namespace wuW {
             leftSpinner.Width = 29;
             Ptln = leftSpinner;
             Ptln.rs97(new EventHandler(OnPaddingChanged));
-            Ptln.zvz4(new EventHandler<h2J.C2k>(OnPaddingChanged));
+            Ptln.zvz4(new EventHandler<h2J.VariableEventArgs>(OnPaddingChanged));
 
             var rightSpinner = new R0q.G07(true);
             rightSpinner.Width = 29;
             WtlU = rightSpinner;
             WtlU.rs97(new EventHandler(OnPaddingChanged));
-            WtlU.zvz4(new EventHandler<h2J.C2k>(OnPaddingChanged));
+            WtlU.zvz4(new EventHandler<h2J.VariableEventArgs>(OnPaddingChanged));
 
             var topSpinner = new R0q.G07(true);
             topSpinner.Width = 29;
             jtlY = topSpinner;
             jtlY.rs97(new EventHandler(OnPaddingChanged));
-            jtlY.zvz4(new EventHandler<h2J.C2k>(OnPaddingChanged));
+            jtlY.zvz4(new EventHandler<h2J.VariableEventArgs>(OnPaddingChanged));
 
             var bottomSpinner = new R0q.G07(true);
             bottomSpinner.Width = 29;
             Xtl6 = bottomSpinner;
             Xtl6.rs97(new EventHandler(OnPaddingChanged));
-            Xtl6.zvz4(new EventHandler<h2J.C2k>(OnPaddingChanged));
+            Xtl6.zvz4(new EventHandler<h2J.VariableEventArgs>(OnPaddingChanged));
 
             // Each spinner is wrapped in a labelled field with its own tooltip; the row lays them
             // out left, right, top, bottom.
@@ -165,7 +165,7 @@ namespace wuW {
 
             row.ks7M(new GnV.JnP[] { leftField, rightField, topField, bottomField });
 
-            var title = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(63706)).ToUpper(), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            var title = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63706)).ToUpper(), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             title.JvrU(Quaratia.Platform.ControlSize.Micro);
 
             section.ks7M(new GnV.JnP[] { title, row });
@@ -174,7 +174,7 @@ namespace wuW {
         private GnV.JnP CreateInteractionSection() {
             var section = new VnM.jni(true, 0, true);
             section.zsCZ(5);
-            section.XsoH(new QxQd.SxQx(0, 20, 0, 0));
+            section.XsoH(new global::Quaratia.RectD(0, 20, 0, 0));
 
             // btlr holds the interaction labels that ShowInteractionLabels appends below the edit
             // button.
@@ -185,7 +185,7 @@ namespace wuW {
             otlp = editButton;
             otlp.osDP(new EventHandler<C20.a2t>(OnEditInteractionsClicked));
 
-            var buttonHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx));
+            var buttonHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             buttonHost.Es7T(otlp, true);
 
             section.ks7M(new GnV.JnP[] { buttonHost, btlr });
@@ -221,20 +221,20 @@ namespace wuW {
             // in the order o0qc yields them.
             using (CF6.oFZ.f0J0(screenshot.Diagram)) {
                 foreach (var interaction in screenshot.PreviewMap.o0qc()) {
-                    var label = new V0H.H0d(interaction.Description, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                    var label = new V0H.TextLabel(interaction.Description, norratra.HtN.Current.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                     label.bClt(wxDc.FxDB.bJku(63758));
                     btlr.Es7T(label, true);
                 }
             }
         }
-        private void OnActionCreated(object sender, S2p.i2D<acV.LcP> e) {
+        private void OnActionCreated(object sender, S2p.ValueEventArgs<acV.LcP> e) {
             Client.nCA0().OCQ5(e.Value, false);
         }
         private void OnPaddingChanged(object sender, EventArgs e) {
             NuD.jo closure = new NuD.jo();
             ((GnV.JnP)sender).LsoI();
 
-            var padding = default(QxQd.SxQx);
+            var padding = default(global::Quaratia.RectD);
             // Padding fields are filled from the four spinners in left, top, right, bottom order,
             // so each spinner must map to its own edge here even though the row lays them out as
             // left, right, top, bottom.

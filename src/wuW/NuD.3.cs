@@ -10,7 +10,7 @@ namespace wuW
             row.Vertical = false;
             row.Height = Jqt.Jqv.etk5;
             row.zsCZ(11.0);
-            row.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 15.0));
+            row.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0));
 
             Sns.mfz horizontalGroup = new Sns.mfz(true, System.Array.Empty<Eff.wfO>());
             // Each group is registered with the base class before it gets its property key, so one
@@ -28,16 +28,16 @@ namespace wuW
             // which is the order they appear in.
             horizontalGroup.UsI7(new Eff.wfO[4]
             {
-                ztP9(uvO.Hv0.left_align, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(56788)),
-                ztP9(uvO.Hv0.center_align, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(56812)),
-                ztP9(uvO.Hv0.right_align, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(56840)),
-                ztP9(uvO.Hv0.align_center_12, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(37030))
+                ztP9(uvO.Hv0.left_align, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(56788)),
+                ztP9(uvO.Hv0.center_align, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(56812)),
+                ztP9(uvO.Hv0.right_align, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(56840)),
+                ztP9(uvO.Hv0.align_center_12, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(37030))
             });
             verticalGroup.UsI7(new Eff.wfO[3]
             {
-                ztP9(uvO.Hv0.top, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(37048)),
-                ztP9(uvO.Hv0.middle, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(37070)),
-                ztP9(uvO.Hv0.bottom, false, false, default(Vxq4.vxqL), wxDc.FxDB.bJku(37098))
+                ztP9(uvO.Hv0.top, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(37048)),
+                ztP9(uvO.Hv0.middle, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(37070)),
+                ztP9(uvO.Hv0.bottom, false, false, default(global::Geometry.Vector2D), wxDc.FxDB.bJku(37098))
             });
 
             row.ks7M(new GnV.JnP[2]
@@ -56,7 +56,7 @@ namespace wuW
             VnM.jni fieldsRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             fieldsRow.Vertical = false;
             fieldsRow.zsCZ(22.0);
-            fieldsRow.XsoH(new QxQd.SxQx(0.0, 5.0, 15.0, 20.0));
+            fieldsRow.XsoH(new global::Quaratia.RectD(0.0, 5.0, 15.0, 20.0));
 
             d01.H05 leftField = Jqt.Jqv.otka(wxDc.FxDB.bJku(63648), left, 2, Quaratia.Platform.ControlSize.Micro);
             leftField.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63084));
@@ -81,7 +81,7 @@ namespace wuW
             container.Width = 260.0;
             container.Es7T(fieldsRow, true);
 
-            Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             content.Content = container;
             section.PEC(content);
             return section;
@@ -98,14 +98,14 @@ namespace wuW
                 xtPF(0L, 10000L, 29.0, Quaratia.Constants.PName.PADDING_BOTTOM, null, Quaratia.Platform.ControlSize.Regular, false, null));
         }
 
-        private V0H.H0d OtIm(string labelText, string toolTip, Quaratia.Constants.PName property, out R0q.G07 field)
+        private V0H.TextLabel OtIm(string labelText, string toolTip, Quaratia.Constants.PName property, out R0q.G07 field)
         {
-            V0H.H0d label = new V0H.H0d(hVv.VV2.DT1g(labelText), nvU.jvX.kv34().yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            label.XsoH(new QxQd.SxQx(0.0, 0.0, 4.0, 0.0));
+            V0H.TextLabel label = new V0H.TextLabel(hVv.VV2.DT1g(labelText), AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            label.XsoH(new global::Quaratia.RectD(0.0, 0.0, 4.0, 0.0));
             // The field is passed out through field, and only the label is returned, so the caller
             // has to place both.
             field = xtPF(0L, 10000L, 24.0, property, hVv.VV2.DT1g(toolTip), Quaratia.Platform.ControlSize.Regular, false, null);
-            field.XsoH(new QxQd.SxQx(0.0, 0.0, 8.0, 0.0));
+            field.XsoH(new global::Quaratia.RectD(0.0, 0.0, 8.0, 0.0));
             return label;
         }
 
@@ -113,7 +113,7 @@ namespace wuW
         {
             VnM.jni row = new VnM.jni(false, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             row.Width = 230.0;
-            row.XsoH(new QxQd.SxQx(15.0, 0.0, 0.0, 16.0));
+            row.XsoH(new global::Quaratia.RectD(15.0, 0.0, 0.0, 16.0));
             row.zsCZ(8.0);
 
             Qf6.QfZ styleBox = new Qf6.QfZ();
@@ -138,15 +138,15 @@ namespace wuW
             });
 
             NHq.eH7 section = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63878)), null, false, false, -1.0, false);
-            Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             content.Content = row;
             section.PEC(content);
             return section;
         }
 
-        public static QxQd.SxQx KtIX()
+        public static global::Quaratia.RectD KtIX()
         {
-            return new QxQd.SxQx(0.0, 13.0, 0.0, 10.0);
+            return new global::Quaratia.RectD(0.0, 13.0, 0.0, 10.0);
         }
 
         public static double WtIj()
@@ -154,7 +154,7 @@ namespace wuW
             return 145.0;
         }
 
-        public static NHq.eH7 ptIB(object title, object key, object editor, GnV.JnP extra = null, V0H.H0d label = null)
+        public static NHq.eH7 ptIB(object title, object key, object editor, GnV.JnP extra = null, V0H.TextLabel label = null)
         {
             NHq.eH7 section = new NHq.eH7((string)title, (string)key, false, false, -1.0, false);
 
@@ -173,7 +173,7 @@ namespace wuW
                 x0g.Y0U.Gst8,
                 x0g.Y0U.Gst8
             });
-            grid.XsoH(new QxQd.SxQx(0.0, 0.0, 15.0, 14.0));
+            grid.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 14.0));
 
             grid.Es7T((GnV.JnP)editor, true);
             // An empty placeholder always fills the second column, so extra and label still land
@@ -188,11 +188,11 @@ namespace wuW
             {
                 // The negative top margin lifts the label by one unit so it lines up with the
                 // editor.
-                label.XsoH(new QxQd.SxQx(0.0, -1.0, 9.0, 8.0));
+                label.XsoH(new global::Quaratia.RectD(0.0, -1.0, 9.0, 8.0));
                 grid.Es7T(label, true);
             }
 
-            Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             content.Content = grid;
             section.PEC(content);
             return section;
@@ -205,18 +205,18 @@ namespace wuW
 
         public static VnM.jni AtIu(object header, object icon, object picker)
         {
-            ((GnV.JnP)header).XsoH(new QxQd.SxQx(16.0, 13.0, 16.0, 0.0));
+            ((GnV.JnP)header).XsoH(new global::Quaratia.RectD(16.0, 13.0, 16.0, 0.0));
 
             VnM.jni row = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             row.Vertical = false;
-            row.XsoH(new QxQd.SxQx(16.0, 16.0, 16.0, 19.0));
+            row.XsoH(new global::Quaratia.RectD(16.0, 16.0, 16.0, 19.0));
             row.zsCZ(18.0);
 
-            cxuS.UxuM iconSize = new cxuS.UxuM(29.0, 29.0);
+            global::Quaratia.SizeD iconSize = new global::Quaratia.SizeD(29.0, 29.0);
             ((GnV.JnP)icon).Size = iconSize;
             ((GnV.JnP)icon).oso8(iconSize);
 
-            Tto.ftY iconHolder = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            Tto.JnPProvider iconHolder = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             iconHolder.Content = (GnV.JnP)icon;
 
             // As with the bottom item in vtIq, the picker gets the same value through ksoA and
@@ -240,17 +240,17 @@ namespace wuW
             });
             // The fixed 222 x 182 size has to hold the header and the row, so changing the margins
             // or widths above may clip them.
-            panel.Size = new cxuS.UxuM(222.0, 182.0);
+            panel.Size = new global::Quaratia.SizeD(222.0, 182.0);
             return panel;
         }
 
         public static VnM.jni vtIq(object header, object firstItem, object secondItem, object bottomItem)
         {
-            ((GnV.JnP)header).XsoH(new QxQd.SxQx(13.0, 13.0, 0.0, 13.0));
+            ((GnV.JnP)header).XsoH(new global::Quaratia.RectD(13.0, 13.0, 0.0, 13.0));
 
             VnM.jni firstRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             firstRow.Vertical = false;
-            ((GnV.JnP)firstItem).XsoH(new QxQd.SxQx(15.0, 13.0, 0.0, 0.0));
+            ((GnV.JnP)firstItem).XsoH(new global::Quaratia.RectD(15.0, 13.0, 0.0, 0.0));
             firstRow.Es7T((GnV.JnP)firstItem, true);
 
             VnM.jni secondRow = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
@@ -264,7 +264,7 @@ namespace wuW
             // This label key matches the subtitle key of the alignment section, so both show the
             // same localized text.
             VnM.jni labeledItem = Jqt.Jqv.jtkx(secondItem, hVv.VV2.DT1g(wxDc.FxDB.bJku(63810)));
-            labeledItem.XsoH(new QxQd.SxQx(15.0, 3.0, 0.0, 0.0));
+            labeledItem.XsoH(new global::Quaratia.RectD(15.0, 3.0, 0.0, 0.0));
             secondRow.Es7T(labeledItem, true);
 
             VnM.jni column = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
@@ -274,7 +274,7 @@ namespace wuW
             double bottomWidth = 125.0;
             ((GnV.JnP)bottomItem).ksoA(bottomWidth);
             ((GnV.JnP)bottomItem).Width = bottomWidth;
-            ((GnV.JnP)bottomItem).XsoH(new QxQd.SxQx(15.0, 28.0, 13.0, 13.0));
+            ((GnV.JnP)bottomItem).XsoH(new global::Quaratia.RectD(15.0, 28.0, 13.0, 13.0));
 
             column.ks7M(new GnV.JnP[3]
             {
@@ -292,7 +292,7 @@ namespace wuW
             });
             // The fixed 292 x 131 size is sized to the header beside the column, so it must follow
             // any change to the widths or margins above.
-            panel.Size = new cxuS.UxuM(292.0, 131.0);
+            panel.Size = new global::Quaratia.SizeD(292.0, 131.0);
             return panel;
         }
 
@@ -300,7 +300,7 @@ namespace wuW
         {
             // The preview is kept in a field, and the popup is attached to it through Info a few
             // lines below, so the preview's handlers can reach the popup they sit in.
-            rtkj = h4Q.M4A.mhna(new cxuS.UxuM(190.0, 108.0), true);
+            rtkj = h4Q.M4A.mhna(new global::Quaratia.SizeD(190.0, 108.0), true);
             iOd.wOx preview = new iOd.wOx(rtkj);
             rtkj.OsmU.osDP(new System.EventHandler<C20.a2t>(EtPL));
             rtkj.Qsmn.lsmI(new System.EventHandler(ctPz));
@@ -340,14 +340,14 @@ namespace wuW
             VnM.jni row = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             row.Vertical = false;
             row.ksCD(false);
-            row.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 14.0));
+            row.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 14.0));
             row.Es7T((GnV.JnP)editor, true);
 
             VnM.jni container = new VnM.jni(true, 0.0, true, default(System.Collections.Generic.IEnumerable<GnV.JnP>));
             container.Width = 230.0;
             container.Es7T(row, true);
 
-            Tto.ftY content = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            Tto.JnPProvider content = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             content.Content = container;
             section.PEC(content);
             return section;

@@ -8,16 +8,16 @@ namespace wuW
     {
         private GnV.JnP CreateShadowGroup()
         {
-            Eff.wfO overflowButton = new Eff.wfO(uvO.Hv0.overflow_icon, cxuS.UxuM.gWu3, false, false, null);
+            Eff.wfO overflowButton = new Eff.wfO(uvO.Hv0.overflow_icon, global::Quaratia.SizeD.Zero, false, false, null);
             overflowButton.esGr(false);
-            overflowButton.oso8(new cxuS.UxuM(20.0, 20.0));
+            overflowButton.oso8(new global::Quaratia.SizeD(20.0, 20.0));
             overflowButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(63906));
             overflowButton.osDP(new System.EventHandler<C20.a2t>(FtIR));
 
             VnM.jni popupContent = new VnM.jni(true, 0.0, true, null);
             popupContent.zsCZ(5.0);
-            V0H.H0d header = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(63950)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            header.XsoH(new QxQd.SxQx(10.0, 12.0, 0.0, 0.0));
+            V0H.TextLabel header = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(63950)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            header.XsoH(new global::Quaratia.RectD(10.0, 12.0, 0.0, 0.0));
             // The inner shadow editor is built without a button and sits only inside the popup.
             // The outer shadow editor on line 45 gets the overflow button that opens it.
             GnV.JnP innerShadow = StPw(PName.INNER_SHADOW, false, null).ebo;
@@ -29,7 +29,7 @@ namespace wuW
             });
 
             // The constructor sets Stretch, and the two lines below change both alignments to Fit.
-            Tto.ftY popupHost = new Tto.ftY(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(QxQd.SxQx));
+            Tto.JnPProvider popupHost = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             popupHost.HorizontalAlignment = LayoutAlignment.Fit;
             popupHost.VerticalAlignment = LayoutAlignment.Fit;
             popupHost.Es7T(popupContent, true);
@@ -39,7 +39,7 @@ namespace wuW
             popup.qsxc(overflowButton);
             // Offsets the popup down by the button's height, so it opens just below the overflow
             // button and not over it.
-            popup.ssxQ(new Vxq4.vxqL(0.0, overflowButton.Height));
+            popup.ssxQ(new global::Geometry.Vector2D(0.0, overflowButton.Height));
             popup.fsxn(popupHost);
             // Stored so the overflow button's click handler can open this popup later.
             StlX = popup;
@@ -65,7 +65,7 @@ namespace wuW
                 x0g.Y0U.Gst8,
                 x0g.Y0U.Gst8
             });
-            outerGrid.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 17.0));
+            outerGrid.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 17.0));
 
             d01.H05 widthGrid = new d01.H05();
             widthGrid.nshJ(new x0g.Y0U[]
@@ -80,7 +80,7 @@ namespace wuW
             });
             widthGrid.cshi(3.0);
 
-            Eff.wfO widthIcon = new Eff.wfO(uvO.Hv0.border_thickness, cxuS.UxuM.gWu3, false, false, null);
+            Eff.wfO widthIcon = new Eff.wfO(uvO.Hv0.border_thickness, global::Quaratia.SizeD.Zero, false, false, null);
             widthIcon.esGr(false);
             widthIcon.vsGA(false);
             widthIcon.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37206));
@@ -90,10 +90,10 @@ namespace wuW
                 (GnV.JnP)widthEditor
             });
 
-            ((GnV.JnP)trailingControl).XsoH(new QxQd.SxQx(24.0, 0.0, 0.0, 0.0));
+            ((GnV.JnP)trailingControl).XsoH(new global::Quaratia.RectD(24.0, 0.0, 0.0, 0.0));
             // Pinned to the top left, so the colour editor keeps its own size and does not stretch
             // to fill the cell.
-            Tto.ftY colorHost = new Tto.ftY(LayoutAlignment.Left, LayoutAlignment.Top, default(QxQd.SxQx));
+            Tto.JnPProvider colorHost = new Tto.JnPProvider(LayoutAlignment.Left, LayoutAlignment.Top, default(global::Quaratia.RectD));
             colorHost.Content = (GnV.JnP)colorEditor;
             outerGrid.ks7M(new GnV.JnP[]
             {
@@ -103,7 +103,7 @@ namespace wuW
             });
 
             // Right-aligned, so the 230-wide grid sits at the right edge of the group.
-            Tto.ftY content = new Tto.ftY(LayoutAlignment.Right, LayoutAlignment.Top, default(QxQd.SxQx));
+            Tto.JnPProvider content = new Tto.JnPProvider(LayoutAlignment.Right, LayoutAlignment.Top, default(global::Quaratia.RectD));
             content.Content = outerGrid;
             group.PEC(content);
             return group;
@@ -113,7 +113,7 @@ namespace wuW
         {
             // Border width is limited to the range 0 to 10000.
             R0q.G07 borderWidth = xtPF(0L, 10000L, 32.0, PName.BORDER_WIDTH, null, ControlSize.Regular, false, null);
-            V0H.H0d patternLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(64010)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+            V0H.TextLabel patternLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64010)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
             vtlL = ztPl(LineStyle.None, PName.LINE_PATTERN, 0, new GnV.JnP[]
             {
                 ktPb(LineStyle.Solid, uvO.Hv0.linePattern_0),
@@ -125,7 +125,7 @@ namespace wuW
                 ktPb(LineStyle.LongDashShortDash, uvO.Hv0.linePattern_6),
                 ktPb(LineStyle.Dot, uvO.Hv0.linePattern_7)
             }, null);
-            vtlL.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 19.0));
+            vtlL.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 19.0));
             vtlL.ksoA(118.0);
 
             Eff.wfO borderColor = htP4(uvO.Hv0.pencil_with_knockout, norratra.HtN.avcn().PrimaryBorderColor, PName.BORDER_FILL, ControlSize.RegularWide, ControlContext.Panel, "");
@@ -134,7 +134,7 @@ namespace wuW
             Eff.wfO lineEnds = ktPt(null, PName.LINE_ENDS, ControlSize.Micro, ControlContext.Panel, "", hVv.VV2.DT1g(wxDc.FxDB.bJku(64028)), true);
             lineEnds.ksoA(100.0);
             Y0n.Y0f arrowsIcon = new Y0n.Y0f(uvO.Hv0.arrows);
-            V0H.H0d arrowsLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(64056)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+            V0H.TextLabel arrowsLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64056)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
             VnM.jni arrowsRow = new VnM.jni(false, 8.0, true, null);
             arrowsRow.ks7M(new GnV.JnP[]
             {
@@ -142,16 +142,16 @@ namespace wuW
                 arrowsLabel
             });
 
-            Eff.wfO overflowButton = new Eff.wfO(uvO.Hv0.overflow_icon, cxuS.UxuM.gWu3, false, false, null);
+            Eff.wfO overflowButton = new Eff.wfO(uvO.Hv0.overflow_icon, global::Quaratia.SizeD.Zero, false, false, null);
             overflowButton.esGr(false);
-            cxuS.UxuM size = new cxuS.UxuM(20.0, 20.0);
+            global::Quaratia.SizeD size = new global::Quaratia.SizeD(20.0, 20.0);
             oso8(size);
             overflowButton.Size = size;
             overflowButton.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(64072));
             overflowButton.osDP(new System.EventHandler<C20.a2t>(OnBorderOverflowClick));
             overflowButton.qsEc(new System.EventHandler<QvZ.Sv4>(OnBorderOverflowRequested));
 
-            Tto.ftY popupHost = new Tto.ftY(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(QxQd.SxQx));
+            Tto.JnPProvider popupHost = new Tto.JnPProvider(LayoutAlignment.Stretch, LayoutAlignment.Stretch, default(global::Quaratia.RectD));
             popupHost.HorizontalAlignment = LayoutAlignment.Fit;
             popupHost.VerticalAlignment = LayoutAlignment.Fit;
 
@@ -167,13 +167,13 @@ namespace wuW
                 x0g.Y0U.Gst8,
                 x0g.Y0U.Gst8
             });
-            popupGrid.XsoH(new QxQd.SxQx(16.0, 12.0, 20.0, 22.0));
+            popupGrid.XsoH(new global::Quaratia.RectD(16.0, 12.0, 20.0, 22.0));
             popupGrid.NshR(16.0);
 
-            V0H.H0d popupHeader = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(64114)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel popupHeader = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64114)).ToUpper(), norratra.HtN.Current.xvNC(), AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             VnM.jni styleColumn = new VnM.jni(true, 4.0, true, null);
-            styleColumn.XsoH(new QxQd.SxQx(0.0, 0.0, 20.0, 0.0));
-            Tto.ftY lineEndsHost = new Tto.ftY(LayoutAlignment.Left, LayoutAlignment.Top, default(QxQd.SxQx));
+            styleColumn.XsoH(new global::Quaratia.RectD(0.0, 0.0, 20.0, 0.0));
+            Tto.JnPProvider lineEndsHost = new Tto.JnPProvider(LayoutAlignment.Left, LayoutAlignment.Top, default(global::Quaratia.RectD));
             lineEndsHost.Content = lineEnds;
             styleColumn.ks7M(new GnV.JnP[]
             {
@@ -184,7 +184,7 @@ namespace wuW
             });
 
             VnM.jni visibilityColumn = new VnM.jni(true, 10.0, true, null);
-            V0H.H0d visibilityLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(64146)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
+            V0H.TextLabel visibilityLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(64146)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
             visibilityColumn.ks7M(new GnV.JnP[]
             {
                 visibilityLabel,
@@ -206,7 +206,7 @@ namespace wuW
             nfA.afH popup = new nfA.afH(true);
             popup.WsxL(true);
             popup.qsxc(overflowButton);
-            popup.ssxQ(new Vxq4.vxqL(0.0, overflowButton.Height));
+            popup.ssxQ(new global::Geometry.Vector2D(0.0, overflowButton.Height));
             popup.fsxn(popupHost);
             // Kept in a field because ShowBorderOptions reads it to test and open the popup after
             // this method returns.
@@ -259,7 +259,7 @@ namespace wuW
                 VnM.jni toggleField = Jqt.Jqv.jtkx(toggleEditor, hVv.VV2.DT1g(wxDc.FxDB.bJku(64146)));
                 // The left margin of 24 separates the toggle field from the value field. It
                 // matches the spacing given to the trailing control in TtIa.
-                toggleField.XsoH(new QxQd.SxQx(24.0, 0.0, 0.0, 0.0));
+                toggleField.XsoH(new global::Quaratia.RectD(24.0, 0.0, 0.0, 0.0));
                 row.Es7T(toggleField, true);
             }
             VnM.jni content = new VnM.jni(true, 0.0, true, null);
@@ -284,11 +284,11 @@ namespace wuW
             jni.Vertical = true;
             jni.zsCZ(17.0);
             jni.Width = 230.0;
-            jni.XsoH(new QxQd.SxQx(0.0, 0.0, 15.0, 12.0));
+            jni.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 12.0));
             // Opacity is edited on a range from 0 to 100.
-            OAP.OAl oAl = rtP2("", 0.0, 100.0, 10.0, PName.OPACITY);
+            OAP.SliderNumberBox oAl = rtP2("", 0.0, 100.0, 10.0, PName.OPACITY);
             jni.Es7T(oAl, true);
-            Tto.ftY ftY2 = new Tto.ftY(LayoutAlignment.Right, LayoutAlignment.Top, default(QxQd.SxQx));
+            Tto.JnPProvider ftY2 = new Tto.JnPProvider(LayoutAlignment.Right, LayoutAlignment.Top, default(global::Quaratia.RectD));
             ftY2.Content = jni;
             eH.PEC(ftY2);
             return eH;
@@ -298,7 +298,7 @@ namespace wuW
         {
             NHq.eH7 eH = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(64250)), null, false, false, -1.0, false);
             // This group passes no second string to its constructor, while the other groups do.
-            eH.nEI(StPd(PName.STRING_INDENTS, uvO.Hv0.bullets, true, true, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(36886))));
+            eH.nEI(StPd(PName.STRING_INDENTS, uvO.Hv0.bullets, true, true, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(36886))));
             return eH;
         }
 
@@ -339,7 +339,7 @@ namespace wuW
             {
                 // A null result means no colour was picked, and the target keeps its current
                 // value.
-                BmV.RmP? picked = hKg.eKU.OyKP(true);
+                BmV.ImageAsset? picked = hKg.eKU.OyKP(true);
                 if (picked.HasValue)
                 {
                     Target.csmg(picked.Value);
@@ -348,8 +348,8 @@ namespace wuW
 
             private void OnResetClick(object sender, System.EventArgs e)
             {
-                // Reset always writes BmV.RmP.isLd, whatever the target held before.
-                Target.csmg(BmV.RmP.isLd);
+                // Reset always writes BmV.ImageAsset.isLd, whatever the target held before.
+                Target.csmg(BmV.ImageAsset.isLd);
             }
         }
 
@@ -415,7 +415,7 @@ namespace wuW
                 panX.TvjC(false);
                 panXEditor = panX;
                 panXEditor.rs97(new System.EventHandler(Fy9T));
-                panXEditor.zvz4(new System.EventHandler<h2J.C2k>(Fy9T));
+                panXEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(Fy9T));
                 R0q.G07 panY = new R0q.G07(true);
                 panY.nvLH(ControlSize.Regular);
                 panY.hvp5(true);
@@ -423,7 +423,7 @@ namespace wuW
                 panY.TvjC(false);
                 panYEditor = panY;
                 panYEditor.rs97(new System.EventHandler(by9v));
-                panYEditor.zvz4(new System.EventHandler<h2J.C2k>(by9v));
+                panYEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(by9v));
                 R0q.G07 zoom = new R0q.G07(true);
                 zoom.nvLH(ControlSize.Regular);
                 zoom.hvp5(true);
@@ -434,7 +434,7 @@ namespace wuW
                 zoom.GvLq(wxDc.FxDB.bJku(19288));
                 zoomEditor = zoom;
                 zoomEditor.rs97(new System.EventHandler(cy9m));
-                zoomEditor.zvz4(new System.EventHandler<h2J.C2k>(cy9m));
+                zoomEditor.zvz4(new System.EventHandler<h2J.VariableEventArgs>(cy9m));
                 // Each editor is wrapped with a caption at micro size. The order pan X, pan Y,
                 // zoom sets the order they appear in the row.
                 EditorRow.ks7M(new GnV.JnP[]

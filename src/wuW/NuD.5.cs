@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Hg3;
 using Jqt;
 using VnM;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using Wgh;
 using YgM;
 

@@ -35,7 +35,7 @@ namespace wuW
 
         private bool anyInSelection;
 
-        private Tto.ftY htlJ;
+        private Tto.JnPProvider htlJ;
 
         private Eff.wfO Gtlu;
 
@@ -57,7 +57,7 @@ namespace wuW
 
         private Eff.wfO ptlP;
 
-        private V0H.H0d Rtlk;
+        private V0H.TextLabel Rtlk;
 
         private bool allShapes;
 
@@ -95,7 +95,7 @@ namespace wuW
 
         private Htz.utm LtlH;
 
-        private V0H.H0d FtlF;
+        private V0H.TextLabel FtlF;
 
         private Eff.wfO rtlV;
 
@@ -109,7 +109,7 @@ namespace wuW
 
         private NuD.aeh screenshotHandler;
 
-        private V0H.H0d htlN;
+        private V0H.TextLabel htlN;
 
         private Eff.wfO OtlS;
 
@@ -290,9 +290,9 @@ namespace wuW
         {
             Eff.wfO visibilityToggle;
             SetFilterSection(new fqX.Eqp(Client, false, ktPt(uvO.Hv0.color_adjust, Quaratia.Constants.PName.IMAGE_FILTER, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Panel, hVv.VV2.DT1g(wxDc.FxDB.bJku(62640)), "", false)));
-            visibilityToggle = StPd(Quaratia.Constants.PName.VISIBLE, uvO.Hv0.hide, true, false, default(Vxq4.vxqL), hVv.VV2.DT1g(wxDc.FxDB.bJku(37346)));
+            visibilityToggle = StPd(Quaratia.Constants.PName.VISIBLE, uvO.Hv0.hide, true, false, default(global::Geometry.Vector2D), hVv.VV2.DT1g(wxDc.FxDB.bJku(37346)));
             visibilityToggle.QsQA(uvO.Hv0.show);
-            visibilityToggle.XsoH(new QxQd.SxQx(0d, 5d, 12d, 5d));
+            visibilityToggle.XsoH(new global::Quaratia.RectD(0d, 5d, 12d, 5d));
             visibilityToggle.rsEJ(true);
             gtIG().Xt4H = visibilityToggle;
             R0q.G07 cornerRadius = xtPF(0L, 10000L, 29d, Quaratia.Constants.PName.CORNER_RADIUS, null, Quaratia.Platform.ControlSize.Regular, false, null);
@@ -322,15 +322,15 @@ namespace wuW
         
         private GnV.JnP CreateTimelineSection()
         {
-            Tto.ftY timeline;
+            Tto.JnPProvider timeline;
             r7m.d7w editor;
             editor = new r7m.d7w();
             editor.Height = 69d;
-            editor.XsoH(new QxQd.SxQx(0d, 0d, 15d, 10d));
+            editor.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 10d));
             SetTimelineEditor(editor);
             otI5().Ntm8(new System.EventHandler(OnTimelineEditorChanged));
             NHq.eH7 z = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(62668)).ToUpper(), wxDc.FxDB.bJku(62712), false, false, -1, false);
-            timeline = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, new QxQd.SxQx());
+            timeline = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Center, new global::Quaratia.RectD());
             timeline.Content = otI5();
             z.PEC(timeline);
             this.timelineSection = z;
@@ -382,7 +382,7 @@ namespace wuW
             {
                 isUpdating = true;
                 gtIG().DiagramObjects = value;
-                System.Collections.Generic.List<YJv.oJ2> selection = Wgh.zgc.ITqD<YJv.oJ2>(LJz.CJm.d0mF(value, true));
+                System.Collections.Generic.List<YJv.oJ2> selection = Wgh.zgc.ITqD<YJv.oJ2>(LJz.DiagramObjectExtensions.d0mF(value, true));
                 diagramObjects = selection;
                 hGr.jGI.gtAc(Client, selection);
                 if ((selection.Count == 0))

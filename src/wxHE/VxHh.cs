@@ -16,9 +16,9 @@ namespace wxHE
 		/// Order matters: callers and merges look views up by name and the first match wins, so
 		/// duplicate names hide later views.
 		/// </summary>
-		private List<nxH9> views;
+		private List<NameManager> views;
 
-        private RxHf actions;
+        private NamespaceManager actions;
 
 		public override string TypeName => wxDc.FxDB.bJku(297106);
 
@@ -59,24 +59,24 @@ namespace wxHE
 			: base((gzw.qzn)owner)
 		{
             VxDz.txDm.oWct5B();
-            views = new List<nxH9>();
+            views = new List<NameManager>();
 			actionsChanged = new qVm();
 			viewsChanged = new qVm();
 			// Only this constructor creates the variable set; the Guid overload leaves it null
 			// until hmIF assigns one.
-			actions = new RxHf(Vmsi());
+			actions = new NamespaceManager(Vmsi());
 		}
 
 		public VxHh(gzw.qzn owner, Guid id)
 			: base(owner, id)
 		{
 			VxDz.txDm.oWct5B();
-			views = new List<nxH9>();
+			views = new List<NameManager>();
 			actionsChanged = new qVm();
 			viewsChanged = new qVm();
 		}
 
-		public List<nxH9> ImI7()
+		public List<NameManager> ImI7()
 		{
 			return views;
 		}
@@ -85,10 +85,10 @@ namespace wxHE
 		/// Subscribes every view in the new list, but views in the replaced list keep their
 		/// handlers and registrations.
 		/// </summary>
-		public void ymIo(List<nxH9> value)
+		public void ymIo(List<NameManager> value)
 		{
 			views = value;
-			foreach (nxH9 item in views)
+			foreach (NameManager item in views)
 			{
 				item.uCa3(OnViewChanged);
 				jmIH().bmlV(item.qmIz);
@@ -98,15 +98,15 @@ namespace wxHE
 
 		public IEnumerable<string> tmId()
 		{
-			return ImI7().Select((nxH9 view) => view.Name);
+			return ImI7().Select((NameManager view) => view.Name);
 		}
 
-		public RxHf jmIH()
+		public NamespaceManager jmIH()
 		{
 			return actions;
 		}
 
-		public void hmIF(RxHf value)
+		public void hmIF(NamespaceManager value)
 		{
 			actions = value;
 			OnActionsChanged(EventArgs.Empty);
@@ -114,7 +114,7 @@ namespace wxHE
 
 		public override void Dispose()
 		{
-			foreach (nxH9 item in views)
+			foreach (NameManager item in views)
 			{
 				item.rCam(OnViewChanged);
 				jmIH().Xml2(item.qmIz);
@@ -124,7 +124,7 @@ namespace wxHE
 
 		public void amI3(string oldName, string newName)
 		{
-			foreach (nxH9 item in views)
+			foreach (NameManager item in views)
 			{
 				if (item.Name == oldName)
 				{
@@ -149,8 +149,8 @@ namespace wxHE
 			{
 				return false;
 			}
-			nxH9 firstView = (nxH9)first;
-			nxH9 secondView = (nxH9)second;
+			NameManager firstView = (NameManager)first;
+			NameManager secondView = (NameManager)second;
 			if (firstView.Name != secondView.Name)
 			{
 				return false;
@@ -185,13 +185,13 @@ namespace wxHE
 		/// Deep copy in which every view copy is rebuilt against the copied variable set, looked up
 		/// by name, so copies never point at variables of this document.
 		/// </summary>
-		public void EmIQ(out RxHf resourceManager, out List<nxH9> views)
+		public void EmIQ(out NamespaceManager resourceManager, out List<NameManager> views)
 		{
-			resourceManager = (RxHf)jmIH().Copy(Vmsi());
-			views = new List<nxH9>();
-			foreach (nxH9 item in this.views)
+			resourceManager = (NamespaceManager)jmIH().Copy(Vmsi());
+			views = new List<NameManager>();
+			foreach (NameManager item in this.views)
 			{
-				nxH9 copy = (nxH9)item.Copy(Vmsi());
+				NameManager copy = (NameManager)item.Copy(Vmsi());
 				IEnumerable<CxHw> variables = item.jmlw();
 				copy.DmIA();
 				using (IEnumerator<CxHw> enumerator = variables.GetEnumerator())
@@ -210,7 +210,7 @@ namespace wxHE
 		/// Unlike ymIo, this does not call bmlV for the view, so the view's qmIz is not registered
 		/// on the variable set here.
 		/// </summary>
-		public void rmIG(nxH9 view)
+		public void rmIG(NameManager view)
 		{
 			views.Add(view);
 			view.uCa3(OnViewChanged);
@@ -219,14 +219,14 @@ namespace wxHE
 
 		private void SubscribeViews()
 		{
-            foreach (nxH9 item in views)
+            foreach (NameManager item in views)
             {
                 item.uCa3(OnViewChanged);
                 jmIH().bmlV(item.qmIz);
             }
         }
 
-		public void EmII(nxH9 view)
+		public void EmII(NameManager view)
 		{
 			views.Remove(view);
 			view.rCam(OnViewChanged);
@@ -234,9 +234,9 @@ namespace wxHE
 			XmIk(EventArgs.Empty);
 		}
 
-		public nxH9 VmIl(string name)
+		public NameManager VmIl(string name)
 		{
-			return views.FirstOrDefault((nxH9 view) => view.Name == name);
+			return views.FirstOrDefault((NameManager view) => view.Name == name);
 		}
 
 		public IEnumerable<string> imIZ(IEnumerable<string> names)
@@ -284,11 +284,11 @@ namespace wxHE
 			}
 			foreach (string viewName in viewNames)
 			{
-				nxH9 sourceView = source.VmIl(viewName);
-				nxH9 view = VmIl(viewName);
+				NameManager sourceView = source.VmIl(viewName);
+				NameManager view = VmIl(viewName);
 				if (view == null)
 				{
-					view = new nxH9(Vmsi(), viewName, jmIH());
+					view = new NameManager(Vmsi(), viewName, jmIH());
 					rmIG(view);
 				}
 				// The view is cleared and refilled in the source view's order. Variables that are
@@ -322,7 +322,7 @@ namespace wxHE
 			}
 			if (viewNames.Any())
 			{
-				foreach (nxH9 view in Wgh.zgc.XTuU<nxH9, string>(ImI7(), viewNames, (nxH9 candidate) => candidate.Name).ToList())
+				foreach (NameManager view in Wgh.zgc.XTuU<NameManager, string>(ImI7(), viewNames, (NameManager candidate) => candidate.Name).ToList())
 				{
 					EmII(view);
 				}

@@ -27,12 +27,12 @@ namespace wxjk
 
         protected override string YCYy()
         {
-            return uUy.ETsn(Rvz.AppTemporaryPath, Path.GetTempPath());
+            return uUy.ETsn(AppSettings.AppTemporaryPath, Path.GetTempPath());
         }
 
         protected override string pCYx()
         {
-            return uUy.ETsn(Rvz.AppTemporaryPath, Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + FxDB.bJku(558946));
+            return uUy.ETsn(AppSettings.AppTemporaryPath, Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + FxDB.bJku(558946));
         }
 
         public override void uCMR()

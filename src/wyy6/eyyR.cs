@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 
 namespace wyy6
 {
@@ -268,7 +268,7 @@ namespace wyy6
         /// Initializes the edges for the page: its left edge and, for a page with a width, its right edge and center.
         /// </summary>
         /// <param name="size">The page size.</param>
-        public void nyy8(lMNp.XMN2 size)
+        public void nyy8(global::Geometry.Size2D size)
         {
             // A zero-size rectangle at the origin gives the page's top-left lines. The right edge
             // and horizontal center are added only for a positive width.
@@ -1191,7 +1191,7 @@ namespace wyy6
                 return true;
             }
             double weight = 0.0;
-            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.RA4K;
+            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.Empty;
             if (UpdateYGroup(proposed, coord, metricsList, center, CenterY(proposed), threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1231,7 +1231,7 @@ namespace wyy6
                 return true;
             }
             double weight = 0.0;
-            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.RA4K;
+            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.Empty;
             if (UpdateYGroup(proposed, coord, metricsList, sourceEdge, proposedEdge, threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1268,7 +1268,7 @@ namespace wyy6
                 return true;
             }
             double weight = 0.0;
-            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.RA4K;
+            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.Empty;
             if (UpdateYGroup(proposed, coord, metricsList, sourceEdge, proposedEdge, threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1304,7 +1304,7 @@ namespace wyy6
                 snappingLocation = SnappingLocation.End;
                 snapLocation = SnapToLocation.End;
             }
-            pA5n closest = pA5n.MA4k;
+            pA5n closest = pA5n.NaN;
             double closestDistance = double.NaN;
             foreach (SnapLine snap in ActiveYSnaps)
             {
@@ -1563,7 +1563,7 @@ namespace wyy6
                 return true;
             }
             double weight = 0.0;
-            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.RA4K;
+            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.Empty;
             if (UpdateXGroup(proposed, coord, metricsList, center, CenterX(proposed), threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1594,7 +1594,7 @@ namespace wyy6
                 return true;
             }
             double weight = 0.0;
-            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.RA4K;
+            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.Empty;
             if (UpdateXGroup(proposed, coord, metricsList, sourceEdge, proposedEdge, threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1629,7 +1629,7 @@ namespace wyy6
                 return true;
             }
             double weight = 0.0;
-            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.RA4K;
+            pA5n snapRect = snap.HasValue ? snap.GetValueOrDefault().Bounds : pA5n.Empty;
             if (UpdateXGroup(proposed, coord, metricsList, sourceEdge, proposedEdge, threshold, snapRect, ref offset, ref score, ref bestScore, ref bestOffset, ref metrics, ref weight))
             {
                 return false;
@@ -1659,7 +1659,7 @@ namespace wyy6
                 snappingLocation = SnappingLocation.End;
                 snapLocation = SnapToLocation.End;
             }
-            pA5n closest = pA5n.MA4k;
+            pA5n closest = pA5n.NaN;
             double closestDistance = double.NaN;
             foreach (SnapLine snap in ActiveXSnaps)
             {

@@ -35,17 +35,17 @@ namespace x3P
 
 		private fMol.FMoK versionItem;
 
-		private readonly QIyF<J15P> newDocumentHandlers = new QIyF<J15P>();
+		private readonly WeakEvent<J15P> newDocumentHandlers = new WeakEvent<J15P>();
 
-		private readonly QIyF<J15P> newTeamProjectHandlers = new QIyF<J15P>();
+		private readonly WeakEvent<J15P> newTeamProjectHandlers = new WeakEvent<J15P>();
 
-		private readonly QIyF<J15P> getTeamProjectHandlers = new QIyF<J15P>();
+		private readonly WeakEvent<J15P> getTeamProjectHandlers = new WeakEvent<J15P>();
 
-		private readonly QIyF<J15P> openDocumentHandlers = new QIyF<J15P>();
+		private readonly WeakEvent<J15P> openDocumentHandlers = new WeakEvent<J15P>();
 
-		private readonly QIyF<J15P> openRecentHandlers = new QIyF<J15P>();
+		private readonly WeakEvent<J15P> openRecentHandlers = new WeakEvent<J15P>();
 
-		private readonly QIyF<J15P> exitHandlers = new QIyF<J15P>();
+		private readonly WeakEvent<J15P> exitHandlers = new WeakEvent<J15P>();
 
 		public static tgPu.ngPS QwZ;
 
@@ -177,7 +177,7 @@ namespace x3P
 
 		private void UpdateVersionText()
 		{
-			versionItem.Text = GIVS.fIVZ.BIVa(Configurations.KMmm(false, false));
+			versionItem.Text = GIVS.SharedStrings.BIVa(Configurations.KMmm(false, false));
 			UpdateTeamMenus();
 		}
 
@@ -261,7 +261,7 @@ namespace x3P
 		private void UpdateDocumentFile()
 		{
 			string text = Document.FileName;
-			if (EVXj.NVXT.WVXv(text) && text != Client.eLnC() && text != Client.MLnR())
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(text) && text != Client.eLnC() && text != Client.MLnR())
 			{
 				AddRecentFile(text);
 				DocumentFile = new FileInfo(text);
@@ -338,7 +338,7 @@ namespace x3P
 				}
 			}
 
-			text = EVXj.NVXT.First(text, 50);
+			text = EVXj.StringExtensions.First(text, 50);
 			printItem.Text = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(21130), new object[]
 			{
 				text
@@ -376,7 +376,7 @@ namespace x3P
 			NMoE.tMoG teamMenu = hLev().VMhz()[4];
 			CyeG.Rye3 rye = Client.QLna().Team.J10B(gyUo.kFra());
 			// The object name is shortened to 13 characters so it fits in the menu labels.
-			string text = EVXj.NVXT.vVXo(Client.hLn7().gODS(gyUo.kFra()).SOlJ(), 13, false);
+			string text = EVXj.StringExtensions.vVXo(Client.hLn7().gODS(gyUo.kFra()).SOlJ(), 13, false);
 			teamMenu.OMQb()[9].Text = AIVB.sIVi.CIVm(lLQ0.ELQe.ULf1(21266), new object[]
 			{
 				text
@@ -600,10 +600,10 @@ namespace x3P
 			if (yml == DesignDocumentType.Standard)
 			{
 				fMol.FMoK printItem = hLev().qMhK(lLQ0.ELQe.ULf1(21504));
-				nIy6.XIyR.fIyJ(printItem, lLQ0.ELQe.ULf1(21534));
+				nIy6.ExceptionExtensions.ThrowIfNull(printItem, lLQ0.ELQe.ULf1(21534));
 				printItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21564));
 				fMol.FMoK exportItem = hLev().qMhK(lLQ0.ELQe.ULf1(21586));
-				nIy6.XIyR.fIyJ(exportItem, lLQ0.ELQe.ULf1(21632));
+				nIy6.ExceptionExtensions.ThrowIfNull(exportItem, lLQ0.ELQe.ULf1(21632));
 				exportItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21674));
 				Client.qLnu().PageStyleDialog.oMvq(true);
 				return;
@@ -612,10 +612,10 @@ namespace x3P
 			if (yml == DesignDocumentType.WidgetLibrary)
 			{
 				fMol.FMoK printItem = hLev().qMhK(lLQ0.ELQe.ULf1(21504));
-				nIy6.XIyR.fIyJ(printItem, lLQ0.ELQe.ULf1(21534));
+				nIy6.ExceptionExtensions.ThrowIfNull(printItem, lLQ0.ELQe.ULf1(21534));
 				printItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21736));
 				fMol.FMoK exportItem = hLev().qMhK(lLQ0.ELQe.ULf1(21586));
-				nIy6.XIyR.fIyJ(exportItem, lLQ0.ELQe.ULf1(21632));
+				nIy6.ExceptionExtensions.ThrowIfNull(exportItem, lLQ0.ELQe.ULf1(21632));
 				exportItem.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(21782));
 				Client.qLnu().PageStyleDialog.oMvq(false);
 			}
@@ -623,7 +623,7 @@ namespace x3P
 
 		private void OnShowSettingsDialog(object sender, EventArgs e)
 		{
-			KOa.jOl.YO4().qLl7(new BNME.BNMG());
+			KOa.jOl.YO4().qLl7(new BNME.ErrorReportDialog());
 		}
 
 		private void OnManageAccount(object sender, EventArgs e)
@@ -782,7 +782,7 @@ namespace x3P
 		/// </summary>
 		private void RaiseNewDocument(J15P e)
 		{
-			newDocumentHandlers.vIyi(this, e);
+			newDocumentHandlers.Raise(this, e);
 		}
 
 		private void OnNewDocument(object sender, EventArgs e)
@@ -827,7 +827,7 @@ namespace x3P
 
 		private void RaiseNewTeamProject(J15P e)
 		{
-			newTeamProjectHandlers.vIyi(this, e);
+			newTeamProjectHandlers.Raise(this, e);
 		}
 
 		private void OnNewTeamProject(object sender, EventArgs e)
@@ -888,7 +888,7 @@ namespace x3P
 
 		private void RaiseGetTeamProject(J15P e)
 		{
-			getTeamProjectHandlers.vIyi(this, e);
+			getTeamProjectHandlers.Raise(this, e);
 		}
 
 		private void OnGetTeamProject(object sender, EventArgs e)
@@ -943,7 +943,7 @@ namespace x3P
 
 		private void RaiseOpenDocument(J15P e)
 		{
-			openDocumentHandlers.vIyi(this, e);
+			openDocumentHandlers.Raise(this, e);
 		}
 
 		private void OnOpenDocument(object sender, EventArgs e)
@@ -1338,8 +1338,8 @@ namespace x3P
 
 		private void OnOpenFromLocation(object sender, EventArgs e)
 		{
-			string text = TNew.iNeE.RNem("");
-			if (!EVXj.NVXT.WVXv(text))
+			string text = TNew.BackupRecoveryDialog.RestoreBackup("");
+			if (!EVXj.StringExtensions.IsNotNullOrEmpty(text))
 			{
 				return;
 			}
@@ -1364,7 +1364,7 @@ namespace x3P
 
 		private void RaiseOpenRecent(J15P e)
 		{
-			openRecentHandlers.vIyi(this, e);
+			openRecentHandlers.Raise(this, e);
 		}
 
 		private void OnOpenRecent(object sender, EventArgs e)
@@ -1402,7 +1402,7 @@ namespace x3P
 
 		private void RaiseExit(J15P e)
 		{
-			exitHandlers.vIyi(this, e);
+			exitHandlers.Raise(this, e);
 		}
 
 		private void OnExit(object sender, EventArgs e)
@@ -1512,7 +1512,7 @@ namespace x3P
 		{
 			if (eVaz.mVap.owv(Client.hLn7().Sitemap.Tree.Children))
 			{
-				B12G.C123.u12S(GIVS.fIVZ.PIIb);
+				B12G.C123.u12S(GIVS.SharedStrings.PIIb);
 				return;
 			}
 
@@ -1551,7 +1551,7 @@ namespace x3P
 				imG.Bm3.Generate(Client.QLna(), settings, Client);
 			}
 
-			MIyr.CIyx.nIyg();
+			MIyr.MemoryCollector.Collect();
 		}
 
 		private void OnShowAccount(object sender, EventArgs e)
@@ -1715,12 +1715,12 @@ namespace x3P
 
 		private void OnOpenPrimaryLink(object sender, EventArgs e)
 		{
-			B12G.C123.O127().TLpL(GIVS.fIVZ.QIVz);
+			B12G.C123.O127().TLpL(GIVS.SharedStrings.QIVz);
 		}
 
 		private void OnOpenSecondaryLink(object sender, EventArgs e)
 		{
-			B12G.C123.O127().TLpL(GIVS.fIVZ.KIVp);
+			B12G.C123.O127().TLpL(GIVS.SharedStrings.KIVp);
 		}
 
 		private void OnShowControllerDialog(object sender, EventArgs e)
@@ -2035,7 +2035,7 @@ namespace x3P
 			hLev().MMh6(teamMenu);
 			hLev().MMh6(NMoE.tMoG.IMot(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(26520)), publishCommands, menuIndex++));
 
-			versionItem = new fMol.FMoK(Client.qLnu().AboutUbiquity, GIVS.fIVZ.BIVa(Configurations.KMmm(false, false)), null);
+			versionItem = new fMol.FMoK(Client.qLnu().AboutUbiquity, GIVS.SharedStrings.BIVa(Configurations.KMmm(false, false)), null);
 			NMoE.tMoG helpMenu = new NMoE.tMoG(HelpMenuName, 0);
 			helpMenu.uMQi(new fMol.FMoK[]
 			{

@@ -58,7 +58,7 @@ namespace xAN
 					string text = filePaths[elementId];
 					// Files with this one extension show the shared text preview in the panel, but
 					// a download still loads the real file.
-					if (Gfg.ffS.Extension(text).ToLower() == fraD.xraI.qESJ(2606) && !forDownloadOnly)
+					if (Gfg.FileHelper.Extension(text).ToLower() == fraD.xraI.qESJ(2606) && !forDownloadOnly)
 					{
 						result = textThumbnail;
 					}

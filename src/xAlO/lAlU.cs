@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Quaratia.Platform;
 using oMML;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using YAuI;
 using zAia;
 
@@ -19,7 +19,7 @@ namespace xAlO
         /// Bounds grow by the full stroke width when the stroke is outwards and by half of it when
         /// centered; inwards strokes leave them unchanged.
         /// </summary>
-        public IEnumerable<HAil> MAlA(bool includeStroke = true)
+        public IEnumerable<PathAdjuster> MAlA(bool includeStroke = true)
         {
             pA5n bounds = this.wAux;
             if (includeStroke)
@@ -37,7 +37,7 @@ namespace xAlO
                     bounds += this.EAuY * 0.5;
                 }
             }
-            IEnumerable<HAil> enumerable = this.jFNo(bounds);
+            IEnumerable<PathAdjuster> enumerable = this.jFNo(bounds);
             // The transform is applied after the outline is built, so the outline is made in
             // untransformed bounds.
             if (this.DAS6() != null)
@@ -47,6 +47,6 @@ namespace xAlO
             return enumerable;
         }
 
-        protected abstract IEnumerable<HAil> jFNo(pA5n p0);
+        protected abstract IEnumerable<PathAdjuster> jFNo(pA5n p0);
     }
 }

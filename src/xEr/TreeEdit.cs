@@ -7,13 +7,13 @@ namespace xEr
 {
   public class TreeEdit : acV.LcP
   {
-    private IEnumerable<iFk.KFN> addedNodes;
-    private iFk.KFN targetParent;
+    private IEnumerable<iFk.TreeMapNode> addedNodes;
+    private iFk.TreeMapNode targetParent;
     private readonly Hashtable undoState;
     private readonly wYP.wYl document;
     private readonly TreeEditType type;
     private string newName;
-    private readonly List<iFk.KFN> nodes;
+    private readonly List<iFk.TreeMapNode> nodes;
     private List<vzf.wzO> removedPackages;
     private List<vzf.wzO> deletedPackages;
     private List<vzf.wzO> packagesToRestore;
@@ -26,14 +26,14 @@ namespace xEr
     /// The node list is copied, so later changes to the caller's sequence do not affect this edit.
     /// EditNode is always the first node.
     /// </summary>
-    public TreeEdit(TreeEditType type, wYP.wYl document, IEnumerable<iFk.KFN> nodes)
+    public TreeEdit(TreeEditType type, wYP.wYl document, IEnumerable<iFk.TreeMapNode> nodes)
       : base(true)
     {
       this.rollingBackHandlers = new M3A.G3d<tEg.XEU>();
       this.undoState = new Hashtable();
       this.document = document;
       this.type = type;
-      this.nodes = new List<iFk.KFN>(nodes);
+      this.nodes = new List<iFk.TreeMapNode>(nodes);
     }
 
     public override IEnumerable<gzw.qzn> EditedOuterObjects
@@ -100,7 +100,7 @@ namespace xEr
       }
     }
 
-    public iFk.KFN EditNode
+    public iFk.TreeMapNode EditNode
     {
       get
       {
@@ -108,7 +108,7 @@ namespace xEr
       }
     }
 
-    private List<iFk.KFN> Nodes
+    private List<iFk.TreeMapNode> Nodes
     {
       get
       {
@@ -116,7 +116,7 @@ namespace xEr
       }
     }
 
-    public iFk.KFN TargetParent
+    public iFk.TreeMapNode TargetParent
     {
       get
       {
@@ -131,7 +131,7 @@ namespace xEr
       }
     }
 
-    public IEnumerable<iFk.KFN> AddedNodes
+    public IEnumerable<iFk.TreeMapNode> AddedNodes
     {
       get
       {
@@ -142,7 +142,7 @@ namespace xEr
       {
         if (this.Type != TreeEditType.AddNode)
           throw new InvalidOperationException(wxDc.FxDB.bJku(359824));
-        this.addedNodes = Wgh.zgc.ITqD<iFk.KFN>(value);
+        this.addedNodes = Wgh.zgc.ITqD<iFk.TreeMapNode>(value);
       }
     }
 
@@ -209,8 +209,8 @@ namespace xEr
     private void CommitMove()
     {
       ArrayList indices = new ArrayList();
-      List<iFk.KFN> parents = new List<iFk.KFN>();
-      foreach (iFk.KFN node in this.Nodes)
+      List<iFk.TreeMapNode> parents = new List<iFk.TreeMapNode>();
+      foreach (iFk.TreeMapNode node in this.Nodes)
       {
         indices.Add((object) node.IndexInParent);
         parents.Add(node.ParentNode);
@@ -233,7 +233,7 @@ namespace xEr
 
     private void RollBackMove()
     {
-      List<iFk.KFN> parents = (List<iFk.KFN>) this.UndoState[(object) wxDc.FxDB.bJku(359874)];
+      List<iFk.TreeMapNode> parents = (List<iFk.TreeMapNode>) this.UndoState[(object) wxDc.FxDB.bJku(359874)];
       ArrayList indices = (ArrayList) this.UndoState[(object) wxDc.FxDB.bJku(359898)];
       for (int index = 0; index < this.Nodes.Count; ++index)
       {
@@ -252,7 +252,7 @@ namespace xEr
       Jr9.brh<string> childNames = new Jr9.brh<string>();
       if (!this.EditNode.v0Of())
       {
-        foreach (iFk.KFN child in this.EditNode.Children)
+        foreach (iFk.TreeMapNode child in this.EditNode.Children)
           childNames.Add(this.Document.xCFa(child));
       }
       // On a redo after an undo, the packages detached by RollBackAdd are attached again before
@@ -289,7 +289,7 @@ namespace xEr
     private void CollectDeletedPackages()
     {
       List<vzf.wzO> packages = new List<vzf.wzO>();
-      foreach (iFk.KFN node in Wgh.zgc.ITqD<iFk.KFN>(this.EditNode.A0O6()))
+      foreach (iFk.TreeMapNode node in Wgh.zgc.ITqD<iFk.TreeMapNode>(this.EditNode.A0O6()))
       {
         object value = this.Document.J01S(node);
         if (this.Type != TreeEditType.DeleteNode || !(value is Guid))
@@ -310,7 +310,7 @@ namespace xEr
     private void CommitDelete()
     {
       List<vzf.wzO> packages = new List<vzf.wzO>();
-      foreach (Guid packageId in Wgh.zgc.ITqD<Guid>(Wgh.zgc.ATu5<Guid>(Wgh.zgc.Select<iFk.KFN, object>((IEnumerable<iFk.KFN>) this.EditNode.A0O6(), new YgM.igb<iFk.KFN, object>(this.Document.J01S)))))
+      foreach (Guid packageId in Wgh.zgc.ITqD<Guid>(Wgh.zgc.ATu5<Guid>(Wgh.zgc.Select<iFk.TreeMapNode, object>((IEnumerable<iFk.TreeMapNode>) this.EditNode.A0O6(), new YgM.igb<iFk.TreeMapNode, object>(this.Document.J01S)))))
       {
         IEnumerable<vzf.wzO> related = Wgh.zgc.Select<Guid, vzf.wzO>((IEnumerable<Guid>) this.EditNode.uCEn().Wm04(packageId).qmhq(true, false), new YgM.igb<Guid, vzf.wzO>(this.GetPackage));
         foreach (vzf.wzO package in Wgh.zgc.bTuF<vzf.wzO>(related, new YgM.igb<vzf.wzO, bool>(TreeEdit.MatchesPackageType)))
@@ -319,7 +319,7 @@ namespace xEr
       // Must be set before CollectDeletedPackages, which takes entries back out of it.
       this.packagesToRestore = packages;
       this.CollectDeletedPackages();
-      List<iFk.KFN> parents = new List<iFk.KFN>();
+      List<iFk.TreeMapNode> parents = new List<iFk.TreeMapNode>();
       parents.Add(this.EditNode.ParentNode);
       this.UndoState[(object) wxDc.FxDB.bJku(359874)] = (object) parents;
       this.UndoState[(object) wxDc.FxDB.bJku(359932)] = (object) this.EditNode.IndexInParent;
@@ -339,7 +339,7 @@ namespace xEr
     /// </summary>
     private void RollBackDelete()
     {
-      VJc.FJB doc = (VJc.FJB) (object) this.EditNode.uCEn();
+      VJc.ProjectDocument doc = (VJc.ProjectDocument) (object) this.EditNode.uCEn();
       List<vzf.wzO> missingPackages = Wgh.zgc.ITqD<vzf.wzO>(Wgh.zgc.bTuF<vzf.wzO>(this.packagesToRestore, new YgM.igb<vzf.wzO, bool>(info => doc.Wm04(info.PackageId) == null)));
       // Skips the v01p/k01X bracket when nothing is missing.
       if (Wgh.zgc.PTqx<vzf.wzO>(missingPackages))
@@ -348,13 +348,13 @@ namespace xEr
         foreach (vzf.wzO package in missingPackages)
         {
           doc.im0a((vzf.wzO) package.Copy(package.Vmsi()));
-          iFk.KFN packageNode = doc.wTz1().Tree.C0OD();
+          iFk.TreeMapNode packageNode = doc.wTz1().Tree.C0OD();
           doc.wTz1().WCa1(packageNode, (object) package.PackageId);
         }
         doc.wTz1().k01X();
       }
       this.RestoreDeletedPackages();
-      iFk.KFN parent = ((List<iFk.KFN>) this.UndoState[(object) wxDc.FxDB.bJku(359874)])[0];
+      iFk.TreeMapNode parent = ((List<iFk.TreeMapNode>) this.UndoState[(object) wxDc.FxDB.bJku(359874)])[0];
       int index = (int) this.UndoState[(object) wxDc.FxDB.bJku(359932)];
       this.Document.o01z(this.EditNode, parent, index);
     }

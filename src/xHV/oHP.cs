@@ -2,7 +2,7 @@ using Quaratia.Platform;
 using C20;
 using QvZ;
 using THY;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using VxDz;
 using yfM;
 namespace xHV;

@@ -21,7 +21,7 @@ namespace xMMo
         private readonly Dictionary<string, HMMz.oMMp> nodes = new Dictionary<string, HMMz.oMMp>();
         public bool mMMD;
 
-        private QA5e.pA5n filterRegion;
+        private global::Geometry.Rect filterRegion;
 
         /// <summary>
         /// Per base name, the last version number handed out and the name built from it.
@@ -108,7 +108,7 @@ namespace xMMo
         /// </summary>
         public bool eMMv(KABK.fABu a, out KA2I.bA2V b)
         {
-            xAPw.dAPE offset;
+            global::Quaratia.Geometry.Vector2D offset;
             offset = GetOffset();
             List<IMqj.iMqT> composites;
             composites = eVaz.mVap.lVD1<IMqj.iMqT>(eVaz.mVap.qVk1<IMqj.iMqT>(QMMk));
@@ -154,10 +154,10 @@ namespace xMMo
             }
         }
 
-        private xAPw.dAPE GetOffset()
+        private global::Quaratia.Geometry.Vector2D GetOffset()
         {
-            xAPw.dAPE offset;
-            offset = xAPw.dAPE.HA5T;
+            global::Quaratia.Geometry.Vector2D offset;
+            offset = global::Quaratia.Geometry.Vector2D.Zero;
             List<BMqL.RMqq> offsets;
             offsets = eVaz.mVap.lVD1<BMqL.RMqq>(eVaz.mVap.qVk1<BMqL.RMqq>(QMMk));
             if (eVaz.mVap.yV7Q<BMqL.RMqq>(offsets))
@@ -174,8 +174,8 @@ namespace xMMo
         /// </summary>
         public bool gMMW(KABK.fABu a, out KA2I.bA2V b)
         {
-            xAPw.dAPE offset;
-            offset = xAPw.dAPE.HA5T;
+            global::Quaratia.Geometry.Vector2D offset;
+            offset = global::Quaratia.Geometry.Vector2D.Zero;
             List<BMqL.RMqq> offsets;
             offsets = eVaz.mVap.lVD1<BMqL.RMqq>(eVaz.mVap.qVk1<BMqL.RMqq>(QMMk));
             if (eVaz.mVap.yV7Q<BMqL.RMqq>(offsets))
@@ -275,7 +275,7 @@ namespace xMMo
             return filter;
         }
 
-        internal void sMMS(QA5e.pA5n a)
+        internal void sMMS(global::Geometry.Rect a)
         {
             filterRegion = a;
         }

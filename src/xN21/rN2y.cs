@@ -3,25 +3,25 @@ using System.Collections.Generic;
 
 namespace xN21
 {
-    public class rN2y : kgcm.lgct<TgYH.ogY9>
+    public class rN2y : kgcm.lgct<TgYH.IxFadeWidgetAction>
     {
-        readonly UPw.jPE fillColorPicker;
+        readonly UPw.ColorFillSelector fillColorPicker;
         readonly oOIL.zOIq showOption, hideOption, toggleOption;
         readonly hOM0.wOMe showAnimationRow;
         readonly nUd5.yUdP showAnimationLabel;
         readonly tOxm.jOxd showAnimationPicker;
-        readonly mUmu.QUmS showDurationInput;
+        readonly mUmu.NumericTextBox showDurationInput;
         readonly tOxm.jOxd showEasingPicker;
         readonly hOM0.wOMe hideAnimationRow;
         readonly nUd5.yUdP hideAnimationLabel;
         readonly tOxm.jOxd hideAnimationPicker;
-        readonly mUmu.QUmS hideDurationInput;
+        readonly mUmu.NumericTextBox hideDurationInput;
         readonly tOxm.jOxd hideEasingPicker;
         readonly HUwh.IUwm bringToFrontOption;
         readonly tOxm.jOxd showTypePicker;
         readonly hOM0.wOMe placementRow;
         readonly tOxm.jOxd placementPicker;
-        readonly mUmu.QUmS placementInput;
+        readonly mUmu.NumericTextBox placementInput;
         readonly hOM0.wOMe compressRow;
         readonly tOxm.jOxd compressDistancePicker;
         readonly XOFN.YOFg customDistanceRow;
@@ -42,7 +42,7 @@ namespace xN21
             showOption = FNaU.aNa1.tNaw(pU1q.HU1M.ix_show, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(90462)));
             hideOption = FNaU.aNa1.tNaw(pU1q.HU1M.ix_hide, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(90474)));
             toggleOption = FNaU.aNa1.tNaw(pU1q.HU1M.ix_visible_toggle, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(89398)));
-            POUh.aOUm actionTypeGroup = FNaU.aNa1.CNat(new oOIL.zOIq[] { showOption, hideOption, toggleOption });
+            POUh.SimpleButtonGroup actionTypeGroup = FNaU.aNa1.CNat(new oOIL.zOIq[] { showOption, hideOption, toggleOption });
             actionTypeGroup.pOOj(new System.EventHandler(OnActionTypeChanged));
             Content.vOFS(actionTypeGroup, true);
             showAnimationRow = FNaU.aNa1.TNab(out showAnimationPicker, out showEasingPicker, out showDurationInput, null);
@@ -80,7 +80,7 @@ namespace xN21
             fillPanel.Vertical = false;
             fillPanel.IOM4(10d);
             fillRow = fillPanel;
-            var picker = new UPw.jPE((gAlY.qAlB)new gMc8.QMc4(Quaratia.DocumentModel.Interaction.FadeWidgetInfo.s11N), pU1q.HU1M.fill_color_12, Quaratia.Platform.ControlSize.Regular, false);
+            var picker = new UPw.ColorFillSelector((gAlY.qAlB)new global::QuaratiaRP.QMc4(Quaratia.DocumentModel.Interaction.FadeWidgetInfo.s11N), pU1q.HU1M.fill_color_12, Quaratia.Platform.ControlSize.Regular, false);
             picker.W5o(true);
             picker.t5H(Quaratia.Constants.PName.FILL);
             fillColorPicker = picker;
@@ -96,7 +96,7 @@ namespace xN21
             double v;
             var textSize = GOf1.VOfy.IOfM(b.Text, B12G.C123.v128().TUYB(), Quaratia.Platform.RichTextServices.LineHeightOptions.Default, 10000d, true);
             v = textSize.Width + 6d;
-            new kUe9.QUes(b, kUe9.QUes.CalloutId.PushPull, new xAPw.dAPE(v, -3d), new xAPw.dAPE(-kUe9.QUes.AUev / 2d, 10d), tAU.EA1.HAL());
+            new kUe9.QUes(b, kUe9.QUes.CalloutId.PushPull, new global::Quaratia.Geometry.Vector2D(v, -3d), new global::Quaratia.Geometry.Vector2D(-kUe9.QUes.AUev / 2d, 10d), tAU.EA1.HAL());
             Content.vOFS(b, true);
         }
         /// <summary>

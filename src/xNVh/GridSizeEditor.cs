@@ -18,13 +18,13 @@ namespace xNVh
     /// </summary>
     public class GridSizeEditor : lNUB
     {
-        private QUmS RowsNumericUpDown;
-        private QUmS ColumnsNumericUpDown;
+        private NumericTextBox RowsNumericUpDown;
+        private NumericTextBox ColumnsNumericUpDown;
         private int _columns;
         private int _rows;
 
         #region Ctors
-        public GridSizeEditor(TNOc.KNON owner) : base(owner)
+        public GridSizeEditor(TNOc.DialogControl owner) : base(owner)
         {
             CreateContent();
             // Setting these values after CreateContent goes through the change handlers wired
@@ -61,9 +61,9 @@ namespace xNVh
         #region Private methods
         private void CreateContent()
         {
-            var stackpanel = new fUWM();
-            stackpanel.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            stackpanel.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            var stackpanel = new GridDefinition();
+            stackpanel.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            stackpanel.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
             var labeled_sizes = new wOMe(true, 0d, true, (IEnumerable<YOFg>)null) { Vertical = false };
             labeled_sizes.IOM4(5d);
@@ -72,7 +72,7 @@ namespace xNVh
                 new yUdP(AIVB.sIVi.UIVh(ELQe.ULf1(138788)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true),
                 true);
 
-            RowsNumericUpDown = new QUmS(true)
+            RowsNumericUpDown = new NumericTextBox(true)
             {
                 Width = 30d,
             };
@@ -82,10 +82,10 @@ namespace xNVh
             labeled_sizes.vOFS(RowsNumericUpDown, true);
 
             var columns_label = new yUdP(AIVB.sIVi.UIVh(ELQe.ULf1(138802)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-            columns_label.KO99(new OAW4(5d, 0d, 0d, 0d));
+            columns_label.KO99(new BoundingBox(5d, 0d, 0d, 0d));
             labeled_sizes.vOFS(columns_label, true);
 
-            ColumnsNumericUpDown = new QUmS(true)
+            ColumnsNumericUpDown = new NumericTextBox(true)
             {
                 Width = 30d,
             };

@@ -46,8 +46,8 @@ namespace xNdn
     private readonly bool raised;
     private readonly aVnH client;
     private oUEl rootPanel;
-    private fUWM mainGrid;
-    private fUWM buttonGrid;
+    private GridDefinition mainGrid;
+    private GridDefinition buttonGrid;
     private zOIq upButton;
     private zOIq downButton;
     private zOIq deleteButton;
@@ -106,17 +106,17 @@ namespace xNdn
 
     private void BuildLayout()
     {
-      rootPanel = new oUEl(LayoutAlignment.Far, LayoutAlignment.Far, new OAW4());
-      rootPanel.KO99(new OAW4(0.0, 0.0, 0.0, 5.0));
-      mainGrid = new fUWM();
-      mainGrid.iUWR(new[] { OU0J.PUWI });
-      mainGrid.bUWD(new[] { OU0J.VUWy, OU0J.PUWI });
-      mainGrid.KO99(new OAW4(0.0, 5.0, 0.0, 0.0));
-      buttonGrid = new fUWM();
+      rootPanel = new oUEl(LayoutAlignment.Far, LayoutAlignment.Far, new BoundingBox());
+      rootPanel.KO99(new BoundingBox(0.0, 0.0, 0.0, 5.0));
+      mainGrid = new GridDefinition();
+      mainGrid.iUWR(new[] { GridSize.PUWI });
+      mainGrid.bUWD(new[] { GridSize.VUWy, GridSize.PUWI });
+      mainGrid.KO99(new BoundingBox(0.0, 5.0, 0.0, 0.0));
+      buttonGrid = new GridDefinition();
       buttonGrid.KO99(yUir.Current.mU3C());
       buttonGrid.PUWJ(10.0);
-      buttonGrid.bUWD(new[] { OU0J.VUWy });
-      buttonGrid.iUWR(new[] { OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.PUWI });
+      buttonGrid.bUWD(new[] { GridSize.VUWy });
+      buttonGrid.iUWR(new[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.PUWI });
       var addButton = new mOIV(HU1M.add, sIVi.UIVh(ELQe.ULf1(36738)), 5.0);
       addButton.GOLJ(OnAddClick);
       upButton = new mOIV(HU1M.up, sIVi.UIVh(ELQe.ULf1(99346)), 5.0);
@@ -124,7 +124,7 @@ namespace xNdn
       downButton = new mOIV(HU1M.down, sIVi.UIVh(ELQe.ULf1(99354)), 5.0);
       downButton.GOLJ(OnDownClick);
       deleteButton = new mOIV(HU1M.delete, sIVi.UIVh(ELQe.ULf1(36654)), 5.0);
-      var deletePanel = new oUEl(LayoutAlignment.Far, LayoutAlignment.Far, new OAW4())
+      var deletePanel = new oUEl(LayoutAlignment.Far, LayoutAlignment.Far, new BoundingBox())
       {
         HorizontalAlignment = LayoutAlignment.Far,
         Content = deleteButton

@@ -27,7 +27,7 @@ namespace xNqY
         /// </summary>
         public TeamPublishPanel(string text, string tail) : base(true, 0d, true, null)
         {
-            this.KO99(new OAW4(18d, 40d, 18d, 7d));
+            this.KO99(new BoundingBox(18d, 40d, 18d, 7d));
             yUdP intro = new yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             intro.BUmq(Quaratia.Platform.ControlSize.RegularTall);
             intro.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
@@ -35,7 +35,7 @@ namespace xNqY
             yUdP link = new yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             link.BUmq(Quaratia.Platform.ControlSize.RegularTall);
             link.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
-            link.KO99(new OAW4(0d, 2d, 0d, 0d));
+            link.KO99(new BoundingBox(0d, 2d, 0d, 0d));
             // The link starts in the GAo7 font, matching the non-hovered state set in
             // OnLinkHoverChanged.
             link.Font = yUir.Current.iUY9().GAo7();
@@ -48,7 +48,7 @@ namespace xNqY
             this.linkLabel.jOTf(this.OnLinkHoverChanged);
             yUdP footer = new yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             footer.BUmq(Quaratia.Platform.ControlSize.RegularTall);
-            footer.KO99(new OAW4(13d, 38d, 0d, 0d));
+            footer.KO99(new BoundingBox(13d, 38d, 0d, 0d));
             footer.Text = sIVi.UIVh("mAz3LFjoq UZQ3s");
             this.WOFX(new YOFg[] { intro, this.linkLabel, footer });
         }

@@ -46,7 +46,7 @@ namespace xOEy
             {
                 o.SubPackageId = subPkgId;
             }
-            if (!EVXj.NVXT.gVXf(fileName))
+            if (!EVXj.StringExtensions.IsNullOrEmpty(fileName))
             {
                 o.FileName = fileName;
             }
@@ -93,7 +93,7 @@ namespace xOEy
             // expects it.
             bool hasPackageId = PackageId != Guid.Empty;
             bool hasSubPackageId = SubPackageId != Guid.Empty;
-            bool hasFile = !EVXj.NVXT.gVXf(FileName);
+            bool hasFile = !EVXj.StringExtensions.IsNullOrEmpty(FileName);
 
             int length = 0;
             if (hasPackageId)

@@ -10,15 +10,15 @@ using gUig;
 using hOM0;
 using JU8a;
 using lLQ0;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using M08;
 using Nnj;
 using oOIL;
 using pU1q;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using Xc1g;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XOFN;
 using YOL6;
 
@@ -36,7 +36,7 @@ namespace xWJ
 
 		private wOMe accountPanel;
 
-		private static sU8l accountMenu;
+		private static Popup accountMenu;
 
 		public override string DisplayName => base.DisplayName;
 
@@ -73,7 +73,7 @@ namespace xWJ
 				{
 					zOIq button = new zOIq(text, ControlSize.Regular, false, true, ControlContext.Panel);
 					button.UO9S(false);
-					button.BO9L(new XMN2(138.0, 28.0));
+					button.BO9L(new Size2D(138.0, 28.0));
 					button.JOyk(true);
 					button.TOIt(ControlContext.MainToolbar);
 					button.CornerRadius = 4.0;
@@ -94,7 +94,7 @@ namespace xWJ
 					accountLabel = new dnT(style, null, yUir.WUEA);
 					// The right margin reserves the caret's width plus a 4-unit gap, so text in
 					// both the label and W0p() never runs under the caret that OnPaint draws.
-					OAW4 margin = new OAW4(0.0, 0.0, HU1M.toolbar_account_button_caret.Width + 4.0, 0.0);
+					BoundingBox margin = new BoundingBox(0.0, 0.0, HU1M.toolbar_account_button_caret.Width + 4.0, 0.0);
 					W0p().KO99(margin);
 					accountLabel.KO99(margin);
 					accountPanel = Y02(new YOFg[] { accountLabel, W0p() });
@@ -107,7 +107,7 @@ namespace xWJ
 					accountPanel.nOF7(accountLabel, newLabel);
 					accountLabel.Dispose();
 					accountLabel = newLabel;
-					OAW4 margin = new OAW4(0.0, 0.0, HU1M.toolbar_account_button_caret.Width + 4.0, 0.0);
+					BoundingBox margin = new BoundingBox(0.0, 0.0, HU1M.toolbar_account_button_caret.Width + 4.0, 0.0);
 					// The margin is applied again because the replacement label starts without
 					// one.
 					W0p().KO99(margin);
@@ -139,7 +139,7 @@ namespace xWJ
 			// goes on only when jUJA() returns true.
 			if (accountMenu == null)
 			{
-				sU8l menu = new sU8l(true);
+				Popup menu = new Popup(true);
 				menu.RU8z(true);
 				accountMenu = menu;
 			}

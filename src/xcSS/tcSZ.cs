@@ -4,19 +4,19 @@ using ecly;
 using System;
 using System.Collections.Generic;
 using HIz6;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using xAkU;
 using R1w1;
 using WcKk;
 using BcuX;
 using q1JU;
 using k18N;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using qsM;
 using SIDp;
 using LcZV.UcZc;
 using JcwA.mcwO;
-using acE5.pcEP;
+using acE5.MasterOverlayManager;
 using dcnQ.qcno;
 using scu3;
 
@@ -332,7 +332,7 @@ namespace xcSS
 
         #region Selection
 
-        internal uIzR Selection
+        internal TopLevelObjectList Selection
         {
             get
             {

@@ -47,21 +47,21 @@ namespace xcrY
         private void BldControls()
         {
             // Declare references to widgets.
-            WUWq.fUWM rowLayout;
-            WUWq.fUWM combinedColumnLayout;
+            WUWq.GridDefinition rowLayout;
+            WUWq.GridDefinition combinedColumnLayout;
             nUd5.yUdP expressionLabel;
             hOM0.wOMe valueGroup;
-            WUWq.fUWM columnLayout;
+            WUWq.GridDefinition columnLayout;
 
             // Build control hierarchy.
-            rowLayout = new WUWq.fUWM();
-            rowLayout.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            rowLayout.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            rowLayout = new WUWq.GridDefinition();
+            rowLayout.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            rowLayout.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             rowLayout.pUWp(18);
 
-            combinedColumnLayout = new WUWq.fUWM();
-            combinedColumnLayout.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            combinedColumnLayout.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            combinedColumnLayout = new WUWq.GridDefinition();
+            combinedColumnLayout.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            combinedColumnLayout.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             combinedColumnLayout.pUWp(18);
 
             // Build the column selector.
@@ -86,11 +86,11 @@ namespace xcrY
             this.ConditionExpression_TextBox.IgM8(new EventHandler(this.ValueLabel_AliasColumn_Combo_Changed));
 
             // Build the value layout, hidden until a value is chosen.
-            this.ValueLabel_AliasColumn_and_Condition_Layout = new WUWq.fUWM();
+            this.ValueLabel_AliasColumn_and_Condition_Layout = new WUWq.GridDefinition();
             this.ValueLabel_AliasColumn_and_Condition_Layout.bUWD(
-                new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
+                new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
             this.ValueLabel_AliasColumn_and_Condition_Layout.iUWR(
-                new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+                new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy });
             this.ValueLabel_AliasColumn_and_Condition_Layout.pUWp(18);
             // The value layout starts hidden; tLKO and the column selector switch between it and
             // the condition box.
@@ -99,7 +99,7 @@ namespace xcrY
             // Build the value text box.
             this.ValueLabel_TextBox = new KUQl.PUQK();
             this.ValueLabel_TextBox.ILpC(true);
-            this.ValueLabel_TextBox.xUfe(GIVS.fIVZ.pIVP);
+            this.ValueLabel_TextBox.xUfe(GIVS.SharedStrings.pIVP);
             this.ValueLabel_TextBox.FUv8(new EventHandler(this.ValueLabelTextValueChanged));
 
             // Build the value expression button.
@@ -109,7 +109,7 @@ namespace xcrY
             expressionLabel = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near,
                 Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             expressionLabel.BUmq(Quaratia.Platform.ControlSize.Small);
-            expressionLabel.Text = GIVS.fIVZ.nIV6;
+            expressionLabel.Text = GIVS.SharedStrings.nIV6;
 
             this.ValueLabel_AliasColumn_and_Condition_Layout.WOFX(new XOFN.YOFg[] {
                 this.ValueLabel_TextBox,
@@ -132,13 +132,13 @@ namespace xcrY
             valueGroup = FNaU.aNa1.zNaO(sIVi.UIVh(lLQ0.ELQe.ULf1(187822)),
                 combinedColumnLayout, true);
 
-            columnLayout = new WUWq.fUWM();
-            columnLayout.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-            columnLayout.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            columnLayout = new WUWq.GridDefinition();
+            columnLayout.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+            columnLayout.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             columnLayout.pUWp(18);
 
             // Build the filter combination selector.
-            this.ValueLabel_AliasField_Combo = POUh.aOUm.iOUo(eVaz.mVap.eVCO<string>(
+            this.ValueLabel_AliasField_Combo = POUh.SimpleButtonGroup.FromTexts(eVaz.mVap.eVCO<string>(
                 eVaz.mVap.Select<int, string>(
                     Enumerable.Range(0, 3),
                     new LVaf.gVah<int, string>(index => pcrq.scrM.Jcrs(index)))));
@@ -181,7 +181,7 @@ namespace xcrY
             if (!this.egcZ)
             {
                 Quaratia.DocumentModel.Interaction.FilterComboType filterComboType =
-                    pcrq.scrM.GcrF(this.ValueLabel_AliasField_Combo.UOUP());
+                    pcrq.scrM.GcrF(this.ValueLabel_AliasField_Combo.SelectedIndex);
 
                 this.ValueLabel_AliasField_Description.Text =
                     pcrq.scrM.Description(filterComboType);
@@ -258,9 +258,9 @@ namespace xcrY
             this.DefaultFootprintLabel.Visible =
                 !this.Wgce().RemoveOtherFilters;
 
-            this.ValueLabel_AliasField_Combo.OOU5(
+            this.ValueLabel_AliasField_Combo.SelectedIndex = 
                 pcrq.scrM.ocrL(
-                    this.Wgce().FilterComboType));
+                    this.Wgce().FilterComboType);
             this.ValueLabel_AliasField_Description.Text =
                 pcrq.scrM.Description(
                     this.Wgce().FilterComboType);
@@ -445,12 +445,12 @@ namespace xcrY
         private ggAc.pgAN expressionEvaluator_;
         private LgAZ.TgAX ConditionExpression_TextBox;
         private tOxm.jOxd FootprintOptions;
-        private WUWq.fUWM ValueLabel_AliasColumn_and_Condition_Layout;
+        private WUWq.GridDefinition ValueLabel_AliasColumn_and_Condition_Layout;
         private KUQl.PUQK ValueLabel_TextBox;
         private EOVT.MOVH ValueLabel_ReadOperation_Selector;
         private HUwh.IUwm RemoveOtherFilters;
         private hOM0.wOMe DefaultFootprintLabel;
-        private POUh.aOUm ValueLabel_AliasField_Combo;
+        private POUh.SimpleButtonGroup ValueLabel_AliasField_Combo;
         private nUd5.yUdP ValueLabel_AliasField_Description;
     }
 }

@@ -6,7 +6,7 @@ namespace xgQn;
 /// Tree step that selects pages by default; subclasses override HLK7 to switch the tree, title and
 /// stored result to masters.
 /// </summary>
-public class LgQv : WUWq.fUWM, Igmq.WgmM
+public class LgQv : WUWq.GridDefinition, Igmq.WgmM
 {
     private readonly Yrum.trud tree;
 

@@ -10,7 +10,7 @@ namespace xgfF {
     /// Wizard step with two import options and a select-all toggle kept in sync both ways: changing
     /// either option recomputes the toggle, and changing the toggle sets or clears both options.
     /// </summary>
-    public class IgfL : WUWq.fUWM, Igmq.WgmM {
+    public class IgfL : WUWq.GridDefinition, Igmq.WgmM {
         
         private hlJ.Xl8 secondOption;
         
@@ -28,8 +28,8 @@ namespace xgfF {
         
         public IgfL(TgmW.ygm0 context) {
             dLvA.DLvO.MTTr();
-            this.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            this.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            this.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            this.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
             this.pUWp(CNUY.lNUB.pNU6);
             importContext = context;
             // BuildLayout must run before UpdateSelectAll, which reads both options and writes the
@@ -52,12 +52,12 @@ namespace xgfF {
             this.selectAll = new HUwh.IUwm("", ControlSize.Regular, true, false, false, true);
             this.selectAll.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(94212));
             this.selectAll.uUtw(new EventHandler(this.OnSelectAllChanged));
-            WUWq.fUWM options = new WUWq.fUWM();
-            options.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            options.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.PUWI });
+            WUWq.GridDefinition options = new WUWq.GridDefinition();
+            options.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            options.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.PUWI });
             options.PUWJ(15.0);
             options.EUW5(5.0);
-            options.KO99(new BAW8.OAW4(1.0, 0.0, 1.0, 0.0));
+            options.KO99(new BAW8.BoundingBox(1.0, 0.0, 1.0, 0.0));
             options.vOFS(new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(96310)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
             options.vOFS(new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(96400)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Small, true), true);
             options.vOFS(this.firstOption, true);

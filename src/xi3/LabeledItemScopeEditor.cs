@@ -7,7 +7,7 @@ namespace xi3
   /// Scope editor: the action applies to the default target or to one picked by label from the
   /// list.
   /// </summary>
-  public class LabeledItemScopeEditor : Tto.ftY
+  public class LabeledItemScopeEditor : Tto.JnPProvider
   {
     private x0G.g08 scopeGroup;
     private ctw.ltn defaultScope;

@@ -6,7 +6,7 @@ namespace xic {
     /// <summary>
     /// Editor for which column a repeater action targets, with a toggle meaning no column.
     /// </summary>
-    public class OiB : Tto.ftY {
+    public class OiB : Tto.JnPProvider {
         private Htz.utm toggleButton;
         private d01.H05 columnRow;
         private Qf6.QfZ columnList;
@@ -15,7 +15,7 @@ namespace xic {
 
         private void BuildLayout() {
             VnM.jni layout = new VnM.jni(true, 0d, true, (IEnumerable<GnV.JnP>)null);
-            layout.XsoH(new QxQd.SxQx(10d, 0d, 10d, 0d));
+            layout.XsoH(new global::Quaratia.RectD(10d, 0d, 10d, 0d));
             layout.zsCZ(10d);
 
             toggleButton = new Htz.utm("", ControlSize.Regular, true, false, false, true);
@@ -27,7 +27,7 @@ namespace xic {
             row.eshP(10d);
             columnRow = row;
 
-            V0H.H0d caption = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel caption = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             caption.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(184834));
 
             Qf6.QfZ list = new Qf6.QfZ();

@@ -25,7 +25,7 @@ namespace xou
         private static Pen crossPen;
         private static SolidBrush titleBrush;
         private static SolidBrush frameBrush;
-        private KEF.nE1 dialogInfo;
+        private KEF.BlazorUCDialog dialogInfo;
         private bool? modalResult;
         private readonly Stack<(xrnm.wrnp, xrnm.wrnp, xrnm.wrnp)> dialogSizeStack = new Stack<(xrnm.wrnp, xrnm.wrnp, xrnm.wrnp)>();
 
@@ -37,7 +37,7 @@ namespace xou
         public static new Ao6 Create(object info, bool fixedSize = false)
         {
             var wnd = new Ao6();
-            wnd.Text = ((KEF.nE1)info).Title;
+            wnd.Text = ((KEF.BlazorUCDialog)info).Title;
             wnd.FormBorderStyle = fixedSize
                 ? FormBorderStyle.FixedSingle
                 : FormBorderStyle.Sizable;
@@ -46,12 +46,12 @@ namespace xou
             wnd.ShowInTaskbar = false;
             wnd.ShowIcon = false;
 
-            wnd.dialogInfo = (KEF.nE1)info;
-            var size = ((KEF.nE1)info).X707() * wnd.ContentScale;
+            wnd.dialogInfo = (KEF.BlazorUCDialog)info;
+            var size = ((KEF.BlazorUCDialog)info).X707() * wnd.ContentScale;
             wnd.Size = drv9.YrvR.CIg1(size);
             wnd.Init(false, size);
 
-            ((KEF.nE1)info).P70n(wnd);
+            ((KEF.BlazorUCDialog)info).P70n(wnd);
 
             return wnd;
         }

@@ -7,9 +7,9 @@ namespace xqFU
   using QqHV;
   using hqiW;
   using NOih;
-  using lMNp;
+  using Size2D = global::Geometry.Size2D;
   using XUkp;
-  using xAPw;
+  using dAPE = global::Quaratia.Geometry.Vector2D;
 
   public class WqF1 : oqTj, gU7y, FUk2, IDisposable
   {
@@ -22,13 +22,13 @@ namespace xqFU
     }
 
     [SpecialName]
-    public XMN2 uLzz()
+    public Size2D uLzz()
     {
       return this.OqFO().uLzz();
     }
 
     [SpecialName]
-    public XMN2 BFxx()
+    public Size2D BFxx()
     {
       return this.OqFO().BFxx();
     }
@@ -48,13 +48,13 @@ namespace xqFU
     }
 
     [SpecialName]
-    public XMN2 qFxr()
+    public Size2D qFxr()
     {
       return this.OqFO().XOYO();
     }
 
     [SpecialName]
-    public void WFxg(XMN2 value)
+    public void WFxg(Size2D value)
     {
       this.OqFO().LOYA(value);
     }

@@ -60,7 +60,7 @@ namespace xuz
         {
             if (DCPf(b, c))
             {
-                norratra.HtN.Current.Lvco(a, new Vxq4.vxqL(0.0, 0.0), Ct7r());
+                norratra.HtN.Current.Lvco(a, new global::Geometry.Vector2D(0.0, 0.0), Ct7r());
             }
         }
 
@@ -106,7 +106,7 @@ namespace xuz
                 {
                     RNO().NFg(this);
                     Popup().fsxn(CreatePopupContent());
-                    nvU.jvX.Nv3v().xCti(Popup(), RNO().q9i(this).vsDY(b.LChf()), null);
+                    AppRuntime.AppHost.Services.xCti(Popup(), RNO().q9i(this).vsDY(b.LChf()), null);
                 }
             }
         }
@@ -117,9 +117,9 @@ namespace xuz
             return new q45.t4g(Popup(), RNO().HVl, Ct7r(), tuple.Item1, tuple.Item2, tuple.Item3);
         }
 
-        private (TtF.DtJ, Guid, System.Collections.Generic.IEnumerable<mxTP.VxTl>) GetConflictInfo()
+        private (TtF.CommunityLoginForQuaratia, Guid, System.Collections.Generic.IEnumerable<mxTP.VxTl>) GetConflictInfo()
         {
-            TtF.DtJ item1 = null;
+            TtF.CommunityLoginForQuaratia item1 = null;
             var item2 = Guid.Empty;
             System.Collections.Generic.IEnumerable<mxTP.VxTl> item3 = null;
             // Conflict owner and id are fetched only for ExternalCheckedOut or Conflict; otherwise

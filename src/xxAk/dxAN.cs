@@ -498,7 +498,7 @@ namespace xxAk {
 		/// </summary>
 		private void BuildWebFallback(string webName) {
 			if (PUi.uUy.hTsc(webName)) {
-				webName = nvU.jvX.Information.zCne(this);
+				webName = AppRuntime.AppHost.Options.zCne(this);
 			}
 
 			List<string> fonts = new List<string> { webName };
@@ -519,7 +519,7 @@ namespace xxAk {
 				fonts.Add(this.Family);
 			}
 
-			nvU.jvX.Information.aCnt(fonts, this);
+			AppRuntime.AppHost.Options.aCnt(fonts, this);
 			webFallbacks[this] = string.Concat(wxDc.FxDB.bJku(93046), string.Join(wxDc.FxDB.bJku(440078), Wgh.zgc.KTqA<string>(Wgh.zgc.bTuF<string>(fonts, (string font) => PUi.uUy.cTsN(font)))), wxDc.FxDB.bJku(93046));
 		}
 
@@ -567,7 +567,7 @@ namespace xxAk {
 		/// single family.
 		/// </summary>
 		public static string RmfM(object fontList) {
-			if (!((string)fontList).Contains(',')) {
+			if (!(((string)fontList).IndexOf(',') >= 0)) {
 				return PUi.uUy.TTmJ(wxDc.FxDB.bJku(317510), new object[] { ((string)fontList).Trim(' ', '\t', '\'') });
 			}
 
@@ -591,7 +591,7 @@ namespace xxAk {
 				return typefacesByFamily[(string)family];
 			}
 
-			List<dxAN> list = Wgh.zgc.ITqD<dxAN>(nvU.jvX.Information.PCnY((string)family));
+			List<dxAN> list = Wgh.zgc.ITqD<dxAN>(AppRuntime.AppHost.Options.PCnY((string)family));
 			foreach (dxAN item in list) {
 				// Variants in this per-family cache are shared by every caller. Marking them makes
 				// the weight setters throw, which keeps their keys stable; clone one with Smfm
@@ -654,7 +654,7 @@ namespace xxAk {
 			dxAN result = null;
 			int num = int.MinValue;
 			foreach (dxAN current in candidates) {
-				int num2 = nvU.jvX.Information.kCnn(this, current);
+				int num2 = AppRuntime.AppHost.Options.kCnn(this, current);
 				if (num2 > num) {
 					num = num2;
 					result = current;
@@ -705,7 +705,7 @@ namespace xxAk {
 				return "";
 			}
 
-			return nvU.jvX.Information.xCni(this);
+			return AppRuntime.AppHost.Options.xCni(this);
 		}
 
 		public override string ToString() {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace xxax
 {
-	internal class Rxas : Qx74.Nx7L, ttR.Yt6
+	internal class Rxas : Qx74.Nx7L, ttR.INativeWrapper
 	{
 		public Rxas()
 		{
@@ -37,16 +37,16 @@ namespace xxax
             return copy;
         }
 
-		internal IEnumerable<vxQD.jxQe> hWxW()
+		internal IEnumerable<vxQD.Path> hWxW()
 		{
 			// With no clip step at all there are no shapes to produce, so an empty list is
 			// returned.
 			if (!Wgh.zgc.PTqx<exuz.Yxum>(Wgh.zgc.ATu5<exuz.Yxum>(this.lWxJ)))
 			{
-				return new List<vxQD.jxQe>();
+				return new List<vxQD.Path>();
 			}
 			Kxaq.nxa7 transform = null;
-			List<vxQD.jxQe> shapes = new List<vxQD.jxQe>();
+			List<vxQD.Path> shapes = new List<vxQD.Path>();
 			foreach (Uxu0.Cxut step in this.lWxJ)
 			{
 				Rxuf.WxuO transformStep = step as Rxuf.WxuO;
@@ -74,13 +74,13 @@ namespace xxax
 						// and the transform is kept.
 						if (clip.KWxm)
 						{
-							vxQD.jxQe clipShape = clip.AWxs.Copy();
+							vxQD.Path clipShape = clip.AWxs.Copy();
 							clipShape.Umr6(transform);
-							List<vxQD.jxQe> replaced = new List<vxQD.jxQe>();
+							List<vxQD.Path> replaced = new List<vxQD.Path>();
 							replaced.Add(clipShape);
 							shapes = replaced;
 						}
-						else if (clip.VWxv == Quaratia.Platform.Drawing.CombineMode.Replace || !Wgh.zgc.PTqx<vxQD.jxQe>(shapes))
+						else if (clip.VWxv == Quaratia.Platform.Drawing.CombineMode.Replace || !Wgh.zgc.PTqx<vxQD.Path>(shapes))
 						{
 							// Replace mode, or nothing to combine with, restarts from this clip
 							// alone and resets the accumulated transform to null.
@@ -96,12 +96,12 @@ namespace xxax
 						{
 							// Intersect path: the new clip and each existing shape are flattened
 							// into polygons before intersecting.
-							vxQD.jxQe clipShape2 = clip.AWxs.Copy();
+							vxQD.Path clipShape2 = clip.AWxs.Copy();
 							clipShape2.Umr6(transform);
 							clipShape2.jmXm();
 							clipShape2.bmXB(true);
-							List<rxAc.FxAB> regions = new List<rxAc.FxAB>();
-							foreach (vxQD.jxQe existing in shapes)
+							List<rxAc.PathData> regions = new List<rxAc.PathData>();
+							foreach (vxQD.Path existing in shapes)
 							{
 								// Existing shapes are only flattened once; a shape that already
 								// has a polygon is reused.
@@ -112,19 +112,19 @@ namespace xxax
 								}
 								foreach (List<CxA6.lxAZ> intersection in rx7U.Jx7X.Intersection(clipShape2.BmXK, existing.BmXK))
 								{
-									List<rxAc.FxAB.axj8> points = jxqo.yxqY.qWvG(intersection);
-									rxAc.FxAB region = new rxAc.FxAB(default(QxQd.SxQx?), Quaratia.Platform.BoxModel.BorderBox);
+									List<rxAc.PathData.axj8> points = jxqo.yxqY.qWvG(intersection);
+									rxAc.PathData region = new rxAc.PathData(default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox);
 									region.lmNM(points, true);
 									regions.Add(region);
 								}
 							}
-							vxQD.jxQe merged = new vxQD.jxQe(double.NaN, null, null, null, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified);
+							vxQD.Path merged = new vxQD.Path(double.NaN, null, null, null, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified);
 							// An empty intersection leaves no clip shapes rather than keeping the
 							// earlier ones.
-							if (Wgh.zgc.PTqx<rxAc.FxAB>(regions))
+							if (Wgh.zgc.PTqx<rxAc.PathData>(regions))
 							{
-								merged.smXq(regions, qU0.pUt.oTJQ());
-								shapes = Wgh.zgc.WTqS<vxQD.jxQe>(merged);
+								merged.smXq(regions, global::Geometry.AffineTransform.Identity());
+								shapes = Wgh.zgc.WTqS<vxQD.Path>(merged);
 							}
 							else
 							{
@@ -136,11 +136,11 @@ namespace xxax
 			}
 			// The inverse of the final transform is applied to every shape; skipped when there is
 			// no transform or it is identity.
-			if (transform != null && !transform.TWa8.rTJh())
+			if (transform != null && !transform.TWa8.IsIdentity())
 			{
-				qU0.pUt matrix = transform.QWa7();
-				qU0.pUt inverse = matrix.zTJ0();
-				foreach (vxQD.jxQe shape in shapes)
+				global::Geometry.AffineTransform matrix = transform.QWa7();
+				global::Geometry.AffineTransform inverse = matrix.Invert();
+				foreach (vxQD.Path shape in shapes)
 				{
 					shape.nmXk(new Txaa.Txau(inverse, null));
 				}
@@ -148,9 +148,9 @@ namespace xxax
 			return shapes;
 		}
 
-		private static void sWxB(object clip, object transform, List<vxQD.jxQe> shapes)
+		private static void sWxB(object clip, object transform, List<vxQD.Path> shapes)
 		{
-			vxQD.jxQe shape = ((exuz.Yxum)clip).AWxs.Copy();
+			vxQD.Path shape = ((exuz.Yxum)clip).AWxs.Copy();
 			shape.Umr6((Kxaq.nxa7)transform);
 			shapes.Add(shape);
 		}

@@ -1,5 +1,5 @@
 using System;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 #pragma warning disable CS1591
 
 namespace xxq6 {

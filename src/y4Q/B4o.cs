@@ -5,7 +5,7 @@ namespace y4Q
     using d8c;
     using hOM0;
     using KABK;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using LPF;
     using oJ0;
     using pIyO;
@@ -24,19 +24,19 @@ namespace y4Q
         
         private bool ignoreValueChanged;
         
-        private readonly UIyU TextControlManager;
+        private readonly SimpleWeakEvent TextControlManager;
         
         #region Constructors
         public B4o(MJW file) : base(true, 0f, true, (System.Collections.Generic.IEnumerable<YOFg>)null)
         {
-            this.TextControlManager = new UIyU();
+            this.TextControlManager = new SimpleWeakEvent();
             this.Vertical = false;
             this.IOM4(9.0);
             this.UO9S(true);
             this.file = file;
             this.Hue = new QPL();
             // The square is given this widget so it can read hue and listen for its text changes.
-            this.S47 = new e8N(this, new XMN2(178, 122));
+            this.S47 = new e8N(this, new Size2D(178, 122));
             this.WOFX(new YOFg[2]
             {
                 this.S47,
@@ -120,10 +120,10 @@ namespace y4Q
         
         private void OnTextChanged(System.EventArgs e)
         {
-            this.TextControlManager.vIyi(this, e);
+            this.TextControlManager.Raise(this, e);
         }
         
-        public void s4e(PAk1 g, QA5e.pA5n clipRect)
+        public void s4e(PAk1 g, global::Geometry.Rect clipRect)
         {
             this.S47.i8M(g, clipRect);
         }

@@ -47,9 +47,9 @@ namespace y6P
         private Htz.utm fitWidthScaleDownOnlyCheckBox;
         private ctw.ltn fitPageItem;
         private Htz.utm fitPageScaleDownOnlyCheckBox;
-        private V0H.H0d paperSizeLabel;
-        private V0H.H0d orientationLabel;
-        private V0H.H0d marginsLabel;
+        private V0H.TextLabel paperSizeLabel;
+        private V0H.TextLabel orientationLabel;
+        private V0H.TextLabel marginsLabel;
         private Eff.wfO pageSetupButton;
         private Htz.utm fitPrinterCheckBox;
         
@@ -73,7 +73,7 @@ namespace y6P
                 this.fitWidthScaleDownOnlyCheckBox.Selected = scaleDownOnly;
                 // The fit-printer checkbox is only synced on PC; on other platforms it keeps
                 // whatever state it had.
-                if (nvU.jvX.Qv3D() == OS.PC)
+                if (AppRuntime.AppHost.OperatingSystem == OS.PC)
                 {
                     this.fitPrinterCheckBox.Selected = this.printScalingConfig.FitPrinter;
                 }
@@ -120,7 +120,7 @@ namespace y6P
         private void UpdatePageInfo()
         {
             doj.UoC settings = this.document.DocumentSettings;
-            cxuS.UxuM printSize = settings.PrintSize;
+            global::Quaratia.SizeD printSize = settings.PrintSize;
             bool isMetric = settings.IsMetric;
             string unit = isMetric ? wxDc.FxDB.bJku(158926) : wxDc.FxDB.bJku(158918);
             string width;
@@ -139,7 +139,7 @@ namespace y6P
             {
                 unit = wxDc.FxDB.bJku(38276);
             }
-            QxQd.SxQx margins = settings.PrintMargins;
+            global::Quaratia.RectD margins = settings.PrintMargins;
             this.marginsLabel.Text = hVv.VV2.IT1i(wxDc.FxDB.bJku(159610), new object[]
             {
                 margins.Top,

@@ -19,7 +19,7 @@ using NXU;
 using nxH2;
 using pdN;
 using QvZ;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using rJw;
 using Tul;
 using tn0;
@@ -260,7 +260,7 @@ namespace y74
       {
          pur bar = this.Pj2();
          // The header bar gets no selection unless Yd3.YJA holds.
-         jFQ selection = Yd3.YJA ? Client.Editor.mMLO() : null;
+         SameContainerObjectList selection = Yd3.YJA ? Client.Editor.mMLO() : null;
          bar.OtZm(selection);
       }
 
@@ -303,7 +303,7 @@ namespace y74
             {
                this.SelectDiagramObject((oJ2)match.OT03());
             }
-            nxH9 current = this.ij8().itCo();
+            NameManager current = this.ij8().itCo();
             // A field that differs from the one the view is showing clears the current selection
             // first, so the replaced annotation is not shown against a stale object.
             if (current != null && !current.fmIp(field))

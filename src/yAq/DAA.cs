@@ -4,7 +4,7 @@ namespace yAq
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
 
-    public abstract class DAA<TControl, TItem> : Tto.ftY
+    public abstract class DAA<TControl, TItem> : Tto.JnPProvider
       where TControl : GnV.JnP
     {
         private readonly HOe.OOS<TControl> itemStack;
@@ -12,7 +12,7 @@ namespace yAq
         private readonly double minimumHeight;
         private List<TItem> items;
         private TControl draggedControl;
-        private Vxq4.vxqL mouseLocation;
+        private global::Geometry.Vector2D mouseLocation;
 
         protected abstract TControl dCMk(TItem item);
 
@@ -79,7 +79,7 @@ namespace yAq
 
         private void MoveDraggedControl(QvZ.Sv4 mouseEvent)
         {
-            Vxq4.vxqL location = mouseEvent.Location;
+            global::Geometry.Vector2D location = mouseEvent.Location;
             int dropIndex = GetDropIndex(location);
             // Nothing is moved when the drop index equals the current one, which avoids needless
             // relayout.
@@ -102,7 +102,7 @@ namespace yAq
             base.QCMc(mouseEvent);
         }
 
-        private wOM.BOy<TControl> FindControlAt(Vxq4.vxqL location)
+        private wOM.BOy<TControl> FindControlAt(global::Geometry.Vector2D location)
         {
             IEnumerable<GnV.JnP> children = itemStack.rs7e();
             wOM.BOy<TControl> result = (object)Wgh.zgc.dTqq<GnV.JnP>(children, control => control.RsoB()) as wOM.BOy<TControl>;
@@ -121,7 +121,7 @@ namespace yAq
             return result;
         }
 
-        private int GetDropIndex(Vxq4.vxqL location)
+        private int GetDropIndex(global::Geometry.Vector2D location)
         {
             int currentIndex = itemStack.usBy(draggedControl);
             wOM.BOy<TControl> target = FindControlAt(location);
@@ -144,9 +144,9 @@ namespace yAq
             return IsBelowCenter(target, location) ? targetIndex : targetIndex - 1;
         }
 
-        private bool IsBelowCenter(GnV.JnP control, Vxq4.vxqL location)
+        private bool IsBelowCenter(GnV.JnP control, global::Geometry.Vector2D location)
         {
-            Vxq4.vxqL center = control.ms8t().Center;
+            global::Geometry.Vector2D center = control.ms8t().Center;
             // Child centres are relative to the stack, so the stack's offset is added to compare
             // with panel coordinates.
             double centerY = center.Y + itemStack.ms8t().Y;
@@ -189,8 +189,8 @@ namespace yAq
             }
 
             gxqi.Qxqy bounds = target.asoC();
-            Vxq4.vxqL lineStart;
-            Vxq4.vxqL lineEnd;
+            global::Geometry.Vector2D lineStart;
+            global::Geometry.Vector2D lineEnd;
             // The line goes on the target's bottom or top edge, matching the side GetDropIndex
             // would pick for the same pointer position.
             if (IsBelowCenter(target, mouseLocation))

@@ -80,7 +80,7 @@ namespace yIS3
             internal void Write()
             {
                 writer.DVp7(lLQ0.ELQe.ULf1(367844), @event.EventTypeString, false, false);
-                writer.DVp7(lLQ0.ELQe.ULf1(293688), fyuM.uyuA.Qyus(@event.EventTypeDescription, true), false, false);
+                writer.DVp7(lLQ0.ELQe.ULf1(293688), fyuM.TextMarkup.Qyus(@event.EventTypeDescription, true), false, false);
                 if (@event.EventType == IxEventType.Raised)
                 {
                     // The master id is formatted with an explicit format string so the output text
@@ -128,8 +128,8 @@ namespace yIS3
             /// </summary>
             internal void Write()
             {
-                writer.DVp7(lLQ0.ELQe.ULf1(293688), fyuM.uyuA.Qyus(@case.Description, true), false, false);
-                writer.DVp7(lLQ0.ELQe.ULf1(367946), fyuM.uyuA.Qyus(@case.Q1gI(true), true), false, false);
+                writer.DVp7(lLQ0.ELQe.ULf1(293688), fyuM.TextMarkup.Qyus(@case.Description, true), false, false);
+                writer.DVp7(lLQ0.ELQe.ULf1(367946), fyuM.TextMarkup.Qyus(@case.Q1gI(true), true), false, false);
                 writer.BVp6(lLQ0.ELQe.ULf1(367980), @case.IsNewIfGroup, false);
                 KABK.fABu myColor = @case.MyColor;
                 writer.DVp7(lLQ0.ELQe.ULf1(368008), myColor.jAYA(), false, false);

@@ -315,11 +315,11 @@ namespace yIS3
 
                                 switch (prop)
                                 {
-                                    case cAUL.WAUM<lMNp.XMN2> _:
-                                        iISa((lMNp.XMN2)prop.QFgN(), writer);
+                                    case cAUL.WAUM<global::Geometry.Size2D> _:
+                                        iISa((global::Geometry.Size2D)prop.QFgN(), writer);
                                         break;
-                                    case cAUL.WAUM<xAPw.dAPE> _:
-                                        jISl((xAPw.dAPE)prop.QFgN(), writer);
+                                    case cAUL.WAUM<global::Quaratia.Geometry.Vector2D> _:
+                                        jISl((global::Quaratia.Geometry.Vector2D)prop.QFgN(), writer);
                                         break;
                                     case cAUL.WAUM<Quaratia.Platform.Drawing.ColorStyle> _:
                                         ((UVpG.nVp3)writer).tLDj(pIuk((Quaratia.Platform.Drawing.ColorStyle)prop.QFgN()), false);
@@ -335,7 +335,7 @@ namespace yIS3
                                         break;
                                     // These two types write MLDb and never read the property
                                     // value.
-                                    case cAUL.WAUM<SOWk.FOWa> _:
+                                    case cAUL.WAUM<SOWk.CacheableImageSource> _:
                                         ((UVpG.nVp3)writer).MLDb();
                                         break;
                                     case cAUL.WAUM<yAZN.mAZg> _:
@@ -375,7 +375,7 @@ namespace yIS3
             ((UVpG.nVp3)writer).tLDj(pIuk(point.UMdM), false);
         }
 
-        public static void jISl(this xAPw.dAPE point, object writer)
+        public static void jISl(this global::Quaratia.Geometry.Vector2D point, object writer)
         {
             var scope = ((UVpG.nVp3)writer).aVpW();
             try
@@ -389,7 +389,7 @@ namespace yIS3
             }
         }
 
-        public static void iISa(this lMNp.XMN2 size, object writer)
+        public static void iISa(this global::Geometry.Size2D size, object writer)
         {
             var scope = ((UVpG.nVp3)writer).aVpW();
             try

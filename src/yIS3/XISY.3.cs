@@ -16,7 +16,7 @@ namespace yIS3
             UVpG.nVp3.uIHJ objectScope = writer.aVpW();
             try
             {
-                gMc8.QMc4 solidFill = fill as gMc8.QMc4;
+                global::QuaratiaRP.QMc4 solidFill = fill as global::QuaratiaRP.QMc4;
                 if ((object)solidFill != null)
                 {
                     KABK.fABu color = solidFill.Color;

@@ -127,7 +127,7 @@ namespace yIS3
             using (((UVpG.nVp3)b).aVpW())
             {
                 ((UVpG.nVp3)b).DVp7(lLQ0.ELQe.ULf1(49852), a.rISz(), false, false);
-                ((UVpG.nVp3)b).DVp7(lLQ0.ELQe.ULf1(293688), fyuM.uyuA.Qyus(((IxAction)a).Description, true), false, false);
+                ((UVpG.nVp3)b).DVp7(lLQ0.ELQe.ULf1(293688), fyuM.TextMarkup.Qyus(((IxAction)a).Description, true), false, false);
                 ((UVpG.nVp3)b).DVp7(lLQ0.ELQe.ULf1(293714), ((IxAction)a).DisplayName, false, false);
                 // A parameter block is written only when jV7v accepts the action infos.
                 var actionInfos = ((IxAction)a).kLPZ();

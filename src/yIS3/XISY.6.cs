@@ -93,7 +93,7 @@ namespace yIS3
                     // resolved for that key. The output therefore holds one field per key.
                     foreach (string key in context.oySV)
                     {
-                        SOWk.FOWa staticImage = stateInfo.StaticImage;
+                        SOWk.CacheableImageSource staticImage = stateInfo.StaticImage;
                         writer.DVp7(key, context.iyXU(staticImage.nOXB(), key), false, false);
                     }
                 }

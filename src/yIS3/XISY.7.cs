@@ -159,7 +159,7 @@ private static void WriteDescriptionAction(this object action, object writer, ob
 var jsonWriter = (UVpG.nVp3)writer;
 // The description goes through a conversion before it is written; the text is not written as it
 // stands.
-jsonWriter.DVp7(lLQ0.ELQe.ULf1(295912), fyuM.uyuA.Qyus(((Quaratia.DocumentModel.Interaction.IxAction)action).Description, true), false, false);
+jsonWriter.DVp7(lLQ0.ELQe.ULf1(295912), fyuM.TextMarkup.Qyus(((Quaratia.DocumentModel.Interaction.IxAction)action).Description, true), false, false);
 jsonWriter.vLDT(lLQ0.ELQe.ULf1(294130), false);
 // The content is written later through a callback, so it is read when the writer calls it rather
 // than at this point.

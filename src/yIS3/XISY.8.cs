@@ -190,7 +190,7 @@ namespace yIS3
             // Chunks are parsed against the expression's own Scope. The same Scope is written out
             // below, which is what lets the chunks be resolved again on replay.
             IEnumerable<eLxi.mLxb> chunks = XqWo.IqWh.EqWW(richText.Text, ((Expr)a).Scope);
-            string text = fyuM.uyuA.ByuT(richText, state.hrc, null, false, true);
+            string text = fyuM.TextMarkup.DocumentToMarkup(richText, state.hrc, null, false, true);
             // The element opened by aVpW stays open for the whole block and closes on dispose, so
             // every attribute and child below belongs to it.
             using (state.writer.aVpW())

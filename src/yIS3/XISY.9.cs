@@ -274,7 +274,7 @@ namespace yIS3
                             // itself as the property name.
                             foreach (string key in map.oySV)
                             {
-                                SOWk.FOWa reference = cell.AIkI();
+                                SOWk.CacheableImageSource reference = cell.AIkI();
                                 output.DVp7(key, map.iyXU(reference.nOXB(), key), false, false);
                             }
                         }

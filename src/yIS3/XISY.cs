@@ -16,7 +16,7 @@ using StyleValue = UO8i.zO8b;
 using StyleState = Quaratia.Platform.ObjectPersistanceContext.IxStyleState;
 using Sequences = eVaz.mVap;
 using StyleFunctions = VOPp.oOP2;
-using StringFunctions = EVXj.NVXT;
+using StringFunctions = EVXj.StringExtensions;
 using EventFunctions = cOvH.nOv9;
 using ShapeFunctions = c1Rc.l1RN;
 using Tolerance = tVuE.XVuG;
@@ -238,7 +238,7 @@ namespace yIS3
 				string eventId = EventFunctions.fOvT(interactionEvent) ? "" : context.cyW6(interactionEvent.Id);
 				// A prefix, when present, leads the key with its own dash, e.g. "p-" + target +
 				// "-" + event id.
-				string prefixPart = StringFunctions.gVXf(prefix) ? "" : string.Concat(prefix, "-");
+				string prefixPart = StringFunctions.IsNullOrEmpty(prefix) ? "" : string.Concat(prefix, "-");
 				string key = string.Concat(prefixPart, RISw(target), "-", eventId);
 				writer.DVp7(key, value, false, false);
 			}
@@ -278,7 +278,7 @@ namespace yIS3
 				return;
 			}
 			// The placeholder is written when the text test passes or the hint style passes dO5j.
-			if (StringFunctions.WVXv(text.PlaceholderText) || StyleFunctions.dO5j(hintStyle))
+			if (StringFunctions.IsNotNullOrEmpty(text.PlaceholderText) || StyleFunctions.dO5j(hintStyle))
 			{
 				writer.DVp7("placeholderText", text.PlaceholderText, false, false);
 			}

@@ -2,12 +2,12 @@ using System.Collections.Generic;
 
 namespace yMIZ
 {
-    using AAfl = AAfl.fAfK;
+    using AAfl = AAfl.ShapePath;
     using CAed = CAed.aAet;
     using fAJO = fAJO.cAJU;
     using nA0X = nA0X.BA0W;
     using iA8Z = iA8Z.nA8X;
-    using QA5e = QA5e.pA5n;
+    using QA5e = global::Geometry.Rect;
     using KAvz = KAvz.MAvp;
 
     public class JMIX
@@ -52,7 +52,7 @@ namespace yMIZ
         /// Holds up to 50 rendered fill and inner-shadow images; the eviction callback disposes
         /// each image, so a cached image must not be disposed elsewhere.
         /// </summary>
-        private static readonly IV4S.RV4W<OMyv.kMyf, rMgl.OMgK> imageCache = new(50, new JVaR.kVa7<OMyv.kMyf, rMgl.OMgK>((key, entry) => entry.Image.Dispose()), false);
+        private static readonly IV4S.RV4W<OMyv.ImageGridStyle, rMgl.OMgK> imageCache = new(50, new JVaR.kVa7<OMyv.ImageGridStyle, rMgl.OMgK>((key, entry) => entry.Image.Dispose()), false);
 
         [System.Runtime.CompilerServices.SpecialName]
         public double SMyV() => this.iMyi.Width + this.NMy9;
@@ -352,7 +352,7 @@ namespace yMIZ
             return (CAed)curve;
         }
 
-        public void bMIR(rA2Q.vA2o context, gAlY.qAlB fill, SOWk.FOWa image, bool useCache = false)
+        public void bMIR(rA2Q.vA2o context, gAlY.qAlB fill, SOWk.CacheableImageSource image, bool useCache = false)
         {
             xAkU.PAk1 graphics = context.lA2f;
             KA2I.bA2V innerShadow = this.sMyy().InnerShadow;
@@ -376,7 +376,7 @@ namespace yMIZ
             QA5e bounds = CA2X.YA2W.sApZ(origin - this.sMyy().Location, this.cMyj, context.xA2n, out double scale);
             // The key must list every input that changes the rendered pixels, or a stale image
             // would be reused.
-            OMyv.kMyf key = new OMyv.kMyf();
+            OMyv.ImageGridStyle key = new OMyv.ImageGridStyle();
             key.pMgJ(image.nOXB());
             key.CornerRadius = this.sMyy().CornerRadius;
             key.BorderWidth = this.sMyy().BorderWidth;
@@ -468,7 +468,7 @@ namespace yMIZ
 
         private static AAfl CreateBoundsPath(QA5e bounds, double width)
         {
-            AAfl path = new AAfl(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
+            AAfl path = new AAfl(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
             path.qAvM((NA5v.GA5f)(bounds + width));
             return path;
         }
@@ -500,8 +500,8 @@ namespace yMIZ
                 points = QMVN.oMVg.WMVX(curves);
             else
                 points = eVaz.mVap.Select(curves, (T curve) => (iA8Z)curve);
-            AAfl path = new AAfl(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox);
-            path.XAvW(new BAW8.OAW4(this.SMyV()));
+            AAfl path = new AAfl(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox);
+            path.XAvW(new BAW8.BoundingBox(this.SMyV()));
             path.BoxModel = this.vMyb;
             path.wAvd(eVaz.mVap.lVD1(eVaz.mVap.Select(points, (iA8Z point) => point.cFNd())), false);
             if (close)

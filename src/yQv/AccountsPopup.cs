@@ -90,11 +90,11 @@ namespace yQv
 
                 if (login.kq45() == currentLogin.kq45())
                 {
-                    zOY.COi currentUser = B76.u7H.tqy0(currentLogin.UserId);
+                    zOY.UserLoginInfo currentUser = B76.u7H.tqy0(currentLogin.UserId);
                     if (currentUser == null)
                     {
-                        currentUser = new zOY.COi();
-                        currentUser.cqpi(currentLogin.Email);
+                        currentUser = new zOY.UserLoginInfo();
+                        currentUser.email = currentLogin.Email;
                     }
 
                     currentAccountPanel = CreateCurrentAccountRow(currentLogin, currentUser, GFrc());
@@ -102,11 +102,11 @@ namespace yQv
                 }
                 else
                 {
-                    zOY.COi user = B76.u7H.tqy0(login.UserId);
+                    zOY.UserLoginInfo user = B76.u7H.tqy0(login.UserId);
                     if (user == null)
                     {
-                        user = new zOY.COi();
-                        user.cqpi(login.Email);
+                        user = new zOY.UserLoginInfo();
+                        user.email = login.Email;
                     }
 
                     AwM row = CreateAccountRow(user, login, GFrc());
@@ -158,7 +158,7 @@ namespace yQv
             {
                 if (!hUM.aUs.D2qK(login.Email))
                 {
-                    zOY.COi user = B76.u7H.tqy0(login.UserId);
+                    zOY.UserLoginInfo user = B76.u7H.tqy0(login.UserId);
                     // lastSeen stays null when there is no user record for the login.
                     DateTime? lastSeen = null;
                     if (user != null)
@@ -166,7 +166,7 @@ namespace yQv
                         lastSeen = user.PqpI();
                     }
 
-                    zOY.COi.Yqpj(login, false, lastSeen, Guid.Empty, null);
+                    zOY.UserLoginInfo.SwitchTeammateAsync(login, false, lastSeen, Guid.Empty, null);
                 }
             }
 
@@ -233,7 +233,7 @@ namespace yQv
             }), true);
         }
 
-        public AwM CreateAccountRow(zOY.COi user, N7u login, int width)
+        public AwM CreateAccountRow(zOY.UserLoginInfo user, N7u login, int width)
         {
             AwM row = new AwM(false, 14.0, true, null);
             row.PYL2(new prKz(oFrL().Width + 8.5, oFrL().Height + 7.0,
@@ -304,7 +304,7 @@ namespace yQv
             return row;
         }
 
-        public AwM CreateCurrentAccountRow(N7u login, zOY.COi user, int width)
+        public AwM CreateCurrentAccountRow(N7u login, zOY.UserLoginInfo user, int width)
         {
             DrKi font = currentNameFont;
             // With width 290, this gives 290 - 20 - 48 = 222.
@@ -355,9 +355,9 @@ namespace yQv
             return panel;
         }
 
-        public void AddUserName(AwM parent, zOY.COi user, N7u login, double maxWidth, DrKi font)
+        public void AddUserName(AwM parent, zOY.UserLoginInfo user, N7u login, double maxWidth, DrKi font)
         {
-            string name = user.Xqp2();
+            string name = user.userName;
             if (string.IsNullOrWhiteSpace(name))
             {
                 name = login.Iq4U();

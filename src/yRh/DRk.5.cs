@@ -149,19 +149,19 @@ public static partial class DRk {
             
             // A key combination that this check rejects is written with code zero, while its
             // modifier flags are still written below.
-            if (Dix.Cib.j2Uc(expr.Keys)) {
+            if (Dix.KeyExtensions.j2Uc(expr.Keys)) {
                 keyCode = 0;
             }
             else {
-                keyCode = Dix.Cib.H2UI(expr.Keys);
+                keyCode = Dix.KeyExtensions.H2UI(expr.Keys);
             }
             
             writer.o2if(fraD.xraI.qESJ(289064), keyCode, false);
             // Either of the two checks sets the first modifier flag, so both key variants produce
             // the same output.
-            writer.w2iP(fraD.xraI.qESJ(90100), Dix.Cib.d2mD(expr.Keys) || Dix.Cib.r2Ur(expr.Keys), false);
-            writer.w2iP(fraD.xraI.qESJ(90112), Dix.Cib.l2mv(expr.Keys), false);
-            writer.w2iP(fraD.xraI.qESJ(90122), Dix.Cib.a2mH(expr.Keys), false);
+            writer.w2iP(fraD.xraI.qESJ(90100), Dix.KeyExtensions.d2mD(expr.Keys) || Dix.KeyExtensions.r2Ur(expr.Keys), false);
+            writer.w2iP(fraD.xraI.qESJ(90112), Dix.KeyExtensions.l2mv(expr.Keys), false);
+            writer.w2iP(fraD.xraI.qESJ(90122), Dix.KeyExtensions.a2mH(expr.Keys), false);
         }
         finally {
             scope.Dispose();
@@ -369,7 +369,7 @@ public static partial class DRk {
             // Cells are read by row and column index, so the column count must not exceed the
             // number of lowered names passed in.
             for (; column < ((OR9.TRR)b).K2C4(); column = column + 1) {
-                JRX.DRf cell = ((OR9.TRR)b).h2C0(d, column);
+                JRX.CellData cell = ((OR9.TRR)b).h2C0(d, column);
                 WriteTableCell(a, c, e[column], cell);
             }
         }
@@ -378,7 +378,7 @@ public static partial class DRk {
         }
     }
     
-    private static void WriteTableCell(object a, object b, object c, JRX.DRf d) {
+    private static void WriteTableCell(object a, object b, object c, JRX.CellData d) {
         // A cell with neither text nor a page id is skipped entirely, so its column field is never
         // written; a row object can therefore have fewer fields than the table has columns.
         if (string.IsNullOrEmpty(d.t20a()) && d.t20H() == Guid.Empty) {
@@ -423,7 +423,7 @@ public static partial class DRk {
                         try {
                             while (enumerator.MoveNext()) {
                                 string key = enumerator.Current;
-                                Yl3.BlG source = d.u20V();
+                                Yl3.ImageAsset source = d.u20V();
                                 writer.f2iK(key, hrc.Sgwi(source.UYCf(), key), false, false);
                             }
                         }

@@ -56,7 +56,7 @@ namespace yRh
                 else
                 {
                     // This cast throws if the gradient is neither of the two handled kinds.
-                    _ = (Irba.FrbZ)msgObj;
+                    _ = (Irba.RadialGradient)msgObj;
                     writer.f2iK(fraD.xraI.qESJ(285284), fraD.xraI.qESJ(285380), false, false);
                     writer.OF6y(fraD.xraI.qESJ(180428), false);
                     B2Xb(gradient.EnNT[0], outputObj);
@@ -113,7 +113,7 @@ namespace yRh
 
         public static string E2Br(this Quaratia.Platform.ObjectPersistanceContext.IxStyleState a)
         {
-            return r2bu(zli.blX.Name(a));
+            return r2bu(zli.StyleStateExtensions.Name(a));
         }
 
         public static string D2Bj(this Quaratia.Platform.ObjectPersistanceContext.IxStyleState a)

@@ -1,8 +1,8 @@
 namespace ySu {
-	public class zSq : uSF.mSJ {
-		protected Vxq4.vxqL sy41;
-		protected Vxq4.vxqL Cy4K;
-		protected Vxq4.vxqL Xy4Q;
+	public class zSq : uSF.InteractionState {
+		protected global::Geometry.Vector2D sy41;
+		protected global::Geometry.Vector2D Cy4K;
+		protected global::Geometry.Vector2D Xy4Q;
 		protected YJv.oJ2 ey4G;
 		protected gxqi.Qxqy ny4E;
 		/// <summary>string (targetObjName) Value</summary>
@@ -40,7 +40,7 @@ namespace ySu {
 			this.py4P(null);
 		}
 
-		protected virtual MS3.ESV pCU8() {
+		protected virtual MS3.DrawingHotZone pCU8() {
 			return KygN.aMpK().By4b;
 		}
 		public override bool pCUv() {
@@ -55,8 +55,8 @@ namespace ySu {
 		public override bool fCUM() {
 			return true;
 		}
-		public override void vCUk(uSF.mSJ tool) {
-			if (jSk.kSN.pygw(tool)) {
+		public override void vCUk(uSF.InteractionState tool) {
+			if (jSk.DiagramModeExtMethods.pygw(tool)) {
 				return;
 			}
 			base.vCUk(tool);
@@ -70,7 +70,7 @@ namespace ySu {
 			}
 			base.uCMR(area);
 		}
-		public override void xCUR(PM6.RMZ area, uSF.mSJ tool) {
+		public override void xCUR(PM6.RMZ area, uSF.InteractionState tool) {
 			// The guide from pCU8 may be null here; later code in kCUC and NCU3 calls it without a
 			// check.
 			if (this.pCU8() != null) {
@@ -141,7 +141,7 @@ namespace ySu {
 				// by the zoom divisor, so at a divisor of 2.0 the box is 2.5 either side of the
 				// start point, 5.0 wide.
 				double num = 5.0 / area.BMAA();
-				this.ny4E = new gxqi.Qxqy(sy41 - num, new cxuS.UxuM(num * 2.0, num * 2.0));
+				this.ny4E = new gxqi.Qxqy(sy41 - num, new global::Quaratia.SizeD(num * 2.0, num * 2.0));
 				// Hook for subclasses, run once the preview exists.
 				this.wCUz();
 			}
@@ -152,43 +152,43 @@ namespace ySu {
 		}
 
 		/// <summary>Adjustment of the creation start coordinates</summary>
-		protected static void by4i(object area, object graphics, ref Vxq4.vxqL point) {
+		protected static void by4i(object area, object graphics, ref global::Geometry.Vector2D point) {
 			if (((PM6.RMZ)area).iMju() == null) {
 				((PM6.RMZ)area).tMYK(false);
 			}
 			// A zero-size rectangle at the point lets the area snap a single point with no anchor
 			// edge.
-			gxqi.Qxqy bounds = new gxqi.Qxqy(point, cxuS.UxuM.gWu3);
+			gxqi.Qxqy bounds = new gxqi.Qxqy(point, global::Quaratia.SizeD.Zero);
 			// The returned value is an offset added to the point, not an absolute position.
 			point = point + ((PM6.RMZ)area).AMY0(bounds, Quaratia.Platform.Position.None, (Ix7j.jx7C)graphics, true, true);
 		}
 
-		protected virtual YJv.oJ2 wCUH(PM6.RMZ area, Vxq4.vxqL location) {
+		protected virtual YJv.oJ2 wCUH(PM6.RMZ area, global::Geometry.Vector2D location) {
 			YJv.oJ2 obj = jCUh();
 			string name = iy4k();
 			if (name == wxDc.FxDB.bJku(16166)) {
-				obj.j0hZ(new gxqi.Qxqy(location, new cxuS.UxuM(300.0, 25.0)), true);
+				obj.j0hZ(new gxqi.Qxqy(location, new global::Quaratia.SizeD(300.0, 25.0)), true);
 			}
 			else if (name == wxDc.FxDB.bJku(16798)) {
-				obj.j0hZ(new gxqi.Qxqy(location, new cxuS.UxuM(300.0, 170.0)), true);
+				obj.j0hZ(new gxqi.Qxqy(location, new global::Quaratia.SizeD(300.0, 170.0)), true);
 			}
 			else if (name == wxDc.FxDB.bJku(16554)) {
-				obj.j0hZ(new gxqi.Qxqy(location, new cxuS.UxuM(300.0, 170.0)), true);
+				obj.j0hZ(new gxqi.Qxqy(location, new global::Quaratia.SizeD(300.0, 170.0)), true);
 			}
 			else if (name == wxDc.FxDB.bJku(16486)) {
-				obj.j0hZ(new gxqi.Qxqy(location, new cxuS.UxuM(300.0, 170.0)), true);
+				obj.j0hZ(new gxqi.Qxqy(location, new global::Quaratia.SizeD(300.0, 170.0)), true);
 			}
 			else if (name == wxDc.FxDB.bJku(16224)) {
-				obj.j0hZ(new gxqi.Qxqy(location, new cxuS.UxuM(170.0, 300.0)), true);
+				obj.j0hZ(new gxqi.Qxqy(location, new global::Quaratia.SizeD(170.0, 300.0)), true);
 			}
 			else if (name == wxDc.FxDB.bJku(16612)) {
-				obj.j0hZ(new gxqi.Qxqy(location, new cxuS.UxuM(300.0, 22.0)), true);
+				obj.j0hZ(new gxqi.Qxqy(location, new global::Quaratia.SizeD(300.0, 22.0)), true);
 			}
 			else if (name == wxDc.FxDB.bJku(16288)) {
-				obj.j0hZ(new gxqi.Qxqy(location, new cxuS.UxuM(100.0, 100.0)), true);
+				obj.j0hZ(new gxqi.Qxqy(location, new global::Quaratia.SizeD(100.0, 100.0)), true);
 			}
 			else if (name == wxDc.FxDB.bJku(16360)) {
-				obj.j0hZ(new gxqi.Qxqy(location, new cxuS.UxuM(300.0, 170.0)), true);
+				obj.j0hZ(new gxqi.Qxqy(location, new global::Quaratia.SizeD(300.0, 170.0)), true);
 			}
 			else if (name == wxDc.FxDB.bJku(16738) || name == wxDc.FxDB.bJku(16672)) {
 				obj.q0h3(location, true, true);
@@ -240,9 +240,9 @@ namespace ySu {
 			obj.GetAndClearInvalidArea();
 			return obj;
 		}
-		protected virtual void OCUb(ref Vxq4.vxqL point, bool positiveX, double deltaX, bool positiveY, double deltaY) {
+		protected virtual void OCUb(ref global::Geometry.Vector2D point, bool positiveX, double deltaX, bool positiveY, double deltaY) {
 		}
-		protected gxqi.Qxqy ty4g(PM6.RMZ area, Ix7j.jx7C graphics, ref Vxq4.vxqL point) {
+		protected gxqi.Qxqy ty4g(PM6.RMZ area, Ix7j.jx7C graphics, ref global::Geometry.Vector2D point) {
 			if (area.gMUz()) {
 				double deltaX = point.X - sy41.X;
 				double deltaY = point.Y - sy41.Y;
@@ -255,14 +255,14 @@ namespace ySu {
 				// Subclasses may adjust the point here, before snapping, using the drag direction
 				// and the raw deltas.
 				OCUb(ref point, positiveX, deltaX, positiveY, deltaY);
-				gxqi.Qxqy bounds = point.eWhN(sy41).xWM9(cxuS.UxuM.LWu1);
+				gxqi.Qxqy bounds = point.RectTo(sy41).xWM9(global::Quaratia.SizeD.One);
 				// The snap offset is added to the point itself, so the caller's moving point is
 				// updated through the ref parameter.
 				point = point + area.AMY0(bounds, position, graphics, true, true);
 			}
 			// Bounds always run from the start point to the possibly snapped point, with or
 			// without snapping.
-			return point.eWhN(sy41);
+			return point.RectTo(sy41);
 		}
 		public override bool zCUV(PM6.RMZ area, QvZ.Sv4 mouse, Ix7j.jx7C graphics) {
 			if (!area.wMXR()) {

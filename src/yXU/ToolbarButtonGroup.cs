@@ -13,10 +13,10 @@ using KABK;
 using KAvz;
 using N0w;
 using oOIL;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using WUWq;
 using xAkU;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace yXU
 {
@@ -30,7 +30,7 @@ namespace yXU
 			CommandButtons = new Dictionary<zOIq, HMfC.RMfD>();
 			base.VerticalAlignment = LayoutAlignment.Fill;
 			base.HorizontalAlignment = LayoutAlignment.Fit;
-			base.Padding = new OAW4(15.0, 0.0);
+			base.Padding = new BoundingBox(15.0, 0.0);
 			foreach (HMfC.RMfD command in commands)
 			{
 				zOIq button = y0m(command, Position.Left, true, true);
@@ -43,12 +43,12 @@ namespace yXU
 				CommandButtons.Add(button, command);
 				button.GOLJ(new EventHandler<c14w>(OnCommandButtonClick));
 			}
-			fUWM layout = new fUWM(new OU0J[3]
+			GridDefinition layout = new GridDefinition(new GridSize[3]
 			{
-				OU0J.PUWI,
-				OU0J.PUWI,
-				OU0J.PUWI
-			}, new OU0J[1] { OU0J.VUWy });
+				GridSize.PUWI,
+				GridSize.PUWI,
+				GridSize.PUWI
+			}, new GridSize[1] { GridSize.VUWy });
 			layout.jOFZ(CommandButtons.Keys);
 			Content = layout;
 		}

@@ -26,7 +26,7 @@ namespace yYg {
                 foreach (var node in trees)
                 {
                     // KFV nodes are skipped.
-                    if (node is LF3.KFV)
+                    if (node is LF3.TreeMap)
                         continue;
 
                     var xid = J01S(node);

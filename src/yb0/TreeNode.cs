@@ -165,7 +165,7 @@ namespace yb0
                 bOLq = new Cb8.qba(icon);
                 bOLq.MouseDown += OnBackgroundMouseDown;
                 WOLY = content;
-                sO9.ROR alignedContent = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz));
+                sO9.UIBase alignedContent = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(NrVy.prKz));
                 alignedContent.lYUx(WOLY, true);
                 LYU6(new Qw3.kwG[] { bOLq, alignedContent });
             }

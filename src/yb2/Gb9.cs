@@ -7,7 +7,7 @@ using Quaratia.Platform;
 
 namespace yb2
 {
-	public class Gb9 : Tto.ftY
+	public class Gb9 : Tto.JnPProvider
 	{
 		private void BuildLayout()
 		{
@@ -25,7 +25,7 @@ namespace yb2
 				x0g.Y0U.Gst8,
 				x0g.Y0U.Gst8
 			});
-			mainGrid.XsoH(new QxQd.SxQx(5.0, 5.0, 5.0, 5.0));
+			mainGrid.XsoH(new global::Quaratia.RectD(5.0, 5.0, 5.0, 5.0));
 			mainGrid.eshP(5.0);
 			MMlc = mainGrid;
 			d01.H05 headerGrid = new d01.H05();
@@ -39,21 +39,21 @@ namespace yb2
 				x0g.Y0U.Gst8
 			});
 			headerGrid.eshP(5.0);
-			Tto.ftY labelPanel = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			Tto.JnPProvider labelPanel = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
 			{
 				HorizontalAlignment = LayoutAlignment.Near,
 				VerticalAlignment = LayoutAlignment.Fit
 			};
-			labelPanel.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 5.0));
-			V0H.H0d titleLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			labelPanel.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0));
+			V0H.TextLabel titleLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			titleLabel.Text = hVv.VV2.DT1g(180150);
 			titleLabel.Qs8T(true);
-			Tto.ftY linkPanel = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+			Tto.JnPProvider linkPanel = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
 			{
 				HorizontalAlignment = LayoutAlignment.Far,
 				VerticalAlignment = LayoutAlignment.Fit
 			};
-			linkPanel.XsoH(new QxQd.SxQx(0.0, 5.0, 0.0, 5.0));
+			linkPanel.XsoH(new global::Quaratia.RectD(0.0, 5.0, 0.0, 5.0));
 			Eff.wfO variablesLink = new Eff.wfO();
 			variablesLink.Text = hVv.VV2.DT1g(180208);
 			variablesLink.Link = true;
@@ -61,10 +61,10 @@ namespace yb2
 			variablesLink.osDP(new EventHandler<C20.a2t>(OnManageVariablesClicked));
 			listView = new wfu.Ofq();
 			listView.psgq(false);
-			V0H.H0d valueLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel valueLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			valueLabel.Text = hVv.VV2.DT1g(180236);
 			valueLabel.Qs8T(true);
-			valuePanel = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx));
+			valuePanel = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD));
 			valuePanel.Gsoz(50.0);
 			linkPanel.Es7T(variablesLink, true);
 			labelPanel.Es7T(titleLabel, true);
@@ -116,7 +116,7 @@ namespace yb2
 
 		private wfu.Ofq listView;
 
-		private Tto.ftY valuePanel;
+		private Tto.JnPProvider valuePanel;
 
 		internal readonly pJE.tJh BMln;
 
@@ -144,7 +144,7 @@ namespace yb2
 		/// A null item (no selection) clears the value editor and disables it; nothing else is
 		/// loaded.
 		/// </summary>
-		private void LoadItem(tQX.VQp item)
+		private void LoadItem(tQX.ElementBase item)
 		{
 			Obt.fbv entry = (Obt.fbv)item;
 			if (entry == null)
@@ -222,7 +222,7 @@ namespace yb2
 				if (!loadingValue)
 				{
 					Block block = new Block(BMln.Vmsi());
-					foreach (tQX.VQp item in variableList.hFD())
+					foreach (tQX.ElementBase item in variableList.hFD())
 					{
 						Obt.fbv entry = (Obt.fbv)item;
 						// Each entry's Expr is added as it stands, so entries without an
@@ -284,7 +284,7 @@ namespace yb2
 				{
 					TH4(new Obt.fbv(variable));
 				}
-				foreach (tQX.VQp item in zHS())
+				foreach (tQX.ElementBase item in zHS())
 				{
 					Obt.fbv entry = (Obt.fbv)item;
 					FCall call = owner.FindAssignment(entry.LMlA());

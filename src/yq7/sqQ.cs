@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace yq7
 {
-	public class sqQ : Tto.ftY
+	public class sqQ : Tto.JnPProvider
 	{
 		#region Private Fields
 
@@ -26,7 +26,7 @@ namespace yq7
 		private readonly rVz.qVm _layoutChanged;
 
 		private YuN.Wu3.jeE _richTextEditor;
-		private nxH2.nxH9 _view;
+		private nxH2.NameManager _view;
 		private wqu.Eqq _marker;
 		private VnM.jni _rootPanel;
 		private d01.H05 _headerGrid;
@@ -122,7 +122,7 @@ namespace yq7
 		/// Counts the dots in the footnote text: "1" gives 0 and "3.2" gives 1. An empty text still
 		/// gives 0, since Split returns one element.
 		/// </summary>
-		private int Indent => _footnoteBox.Text.Split('.', StringSplitOptions.None).Length - 1;
+		private int Indent => _footnoteBox.Text.Split(new[] { '.' }, StringSplitOptions.None).Length - 1;
 
 		public pJE.tJh Diagram
 		{
@@ -142,7 +142,7 @@ namespace yq7
 
 		private bool IsDiagramObject => Mode == wxDc.FxDB.bJku(52948);
 
-		private AxHn.RxHf FieldSet
+		private AxHn.NamespaceManager FieldSet
 		{
 			get
 			{
@@ -239,15 +239,15 @@ namespace yq7
 			_headerGrid.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
 			_headerGrid.nshJ(new x0g.Y0U[] { x0g.Y0U.bstI(24d, double.MinValue) });
 			_headerGrid.eshP(10d);
-			_headerGrid.XsoH(new QxQd.SxQx(14d, 13d, 14d, 0d));
+			_headerGrid.XsoH(new global::Quaratia.RectD(14d, 13d, 14d, 0d));
 
 			_footnoteBox = new RfY.SfF();
 			_footnoteBox.nvLH(Quaratia.Platform.ControlSize.Micro);
 			_footnoteBox.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(52816));
 			_footnoteBox.bClt(wxDc.FxDB.bJku(52838));
 			_footnoteBox.LvLA(true);
-			_footnoteBox.XsoH(new QxQd.SxQx(0d, 3d, 0d, 1d));
-			_footnoteBox.zvz4(new EventHandler<h2J.C2k>(OnFootnoteCommitted));
+			_footnoteBox.XsoH(new global::Quaratia.RectD(0d, 3d, 0d, 1d));
+			_footnoteBox.zvz4(new EventHandler<h2J.VariableEventArgs>(OnFootnoteCommitted));
 			_footnoteBox.rs97(new EventHandler(OnFootnoteLostFocus));
 
 			_headerSpacer = new GnV.JnP();
@@ -278,15 +278,15 @@ namespace yq7
 		/// </summary>
 		public override void OnPaint(rvy.pvb e)
 		{
-			QxQd.SxQx? margin = default(QxQd.SxQx?);
-			rxAc.FxAB box = new rxAc.FxAB(margin, Quaratia.Platform.BoxModel.BorderBox);
+			global::Quaratia.RectD? margin = default(global::Quaratia.RectD?);
+			rxAc.PathData box = new rxAc.PathData(margin, Quaratia.Platform.BoxModel.BorderBox);
 			gxqi.Qxqy bounds = asoC();
 			int inset = 9;
 			bounds.Width -= 2 * inset;
 			bounds.Height += 5d;
 			bounds.X += inset;
 			bounds.Y += 4d;
-			box.Bmc6((nxqb.SxqR)bounds, 5d, Quaratia.Platform.Position.All);
+			box.Bmc6((nxqb.IPointQuad)bounds, 5d, Quaratia.Platform.Position.All);
 
 			if (IsDiagramObject && (ntBC() == null || ntBC().DCPw() != null || ntBC().pNI() != 0))
 			{
@@ -371,7 +371,7 @@ namespace yq7
 			CommitFootnote();
 		}
 
-		private void OnFootnoteCommitted(object sender, h2J.C2k e)
+		private void OnFootnoteCommitted(object sender, h2J.VariableEventArgs e)
 		{
 			CommitFootnote();
 		}
@@ -542,7 +542,7 @@ namespace yq7
 			_activeEditor = null;
 			Client.JCQq(false);
 			field.ytQ2().cC2p(_toolbarHost);
-			nvU.jvX.nvkn(200d, false, new EventHandler(OnHideEditorTimer), wxDc.FxDB.bJku(52978), true);
+			AppRuntime.AppHost.TimeoutInvoke(200d, false, new EventHandler(OnHideEditorTimer), wxDc.FxDB.bJku(52978), true);
 		}
 
 		/// <summary>
@@ -552,7 +552,7 @@ namespace yq7
 		/// </summary>
 		public void ttWA(string name, Y2a.I2u value)
 		{
-			using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetApplying), _isApplying))
+			using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetApplying), _isApplying))
 			{
 				Guid fieldId = FieldSet.Cml3(name);
 				Y2a.I2u current;
@@ -660,7 +660,7 @@ namespace yq7
 			if (_richTextEditor == null)
 			{
 				_richTextEditor = new YuN.Wu3.jeE(Client, Controller, Quaratia.Platform.Controls.Capabilities.All);
-				_richTextEditor.XsoH(new QxQd.SxQx(0d, 1d, 0d, 0d));
+				_richTextEditor.XsoH(new global::Quaratia.RectD(0d, 1d, 0d, 0d));
 				_richTextEditor.ty9l(wxDc.FxDB.bJku(53008));
 				_editorPanel.Es7T(_richTextEditor, true);
 			}
@@ -721,7 +721,7 @@ namespace yq7
 
 		#region Field Setup
 
-		public void ResetView(nxH2.nxH9 view)
+		public void ResetView(nxH2.NameManager view)
 		{
 			_view = view;
 			ResetView();
@@ -814,18 +814,18 @@ namespace yq7
 			field.XCQA().rs97(new EventHandler(OnFieldLostFocus));
 			field.XCQA().is9d(new EventHandler<Cvq.gv7>(OnFieldKeyDown));
 
-			QxQd.SxQx margin;
+			global::Quaratia.RectD margin;
 			if (_fieldsPanel.vs7s() != 0)
 			{
-				margin = new QxQd.SxQx(0d, 6d, 0d, 0d);
+				margin = new global::Quaratia.RectD(0d, 6d, 0d, 0d);
 			}
 			else if (IsDiagramObject)
 			{
-				margin = new QxQd.SxQx(0d, 3d, 0d, 0d);
+				margin = new global::Quaratia.RectD(0d, 3d, 0d, 0d);
 			}
 			else
 			{
-				margin = new QxQd.SxQx(0d, 0d, 0d, 0d);
+				margin = new global::Quaratia.RectD(0d, 0d, 0d, 0d);
 			}
 			field.XsoH(margin);
 			_fieldsPanel.Es7T(field, true);
@@ -889,7 +889,7 @@ namespace yq7
 			}
 			if (G2e.a2K.Text(ntB8().StaticFields))
 			{
-				Owner.B0vD(new EventHandler<S2p.i2D<object>>(OnOwnerTextChanged));
+				Owner.B0vD(new EventHandler<S2p.ValueEventArgs<object>>(OnOwnerTextChanged));
 			}
 			if (G2e.a2K.Ix(ntB8().StaticFields))
 			{
@@ -912,7 +912,7 @@ namespace yq7
 			}
 			if (G2e.a2K.Text(ntB8().StaticFields))
 			{
-				Owner.h0v7(new EventHandler<S2p.i2D<object>>(OnOwnerTextChanged));
+				Owner.h0v7(new EventHandler<S2p.ValueEventArgs<object>>(OnOwnerTextChanged));
 			}
 			if (G2e.a2K.Ix(ntB8().StaticFields))
 			{
@@ -1020,7 +1020,7 @@ namespace yq7
 			}
 
 			_staticFieldsEditor.SSO();
-			_staticFieldsPopup.ssxQ(new Vxq4.vxqL(0d, _overflowButton.Height));
+			_staticFieldsPopup.ssxQ(new global::Geometry.Vector2D(0d, _overflowButton.Height));
 			_overflowButton.Host.vsF2(_staticFieldsPopup);
 		}
 

@@ -67,8 +67,8 @@ using UayK;
 using fIr3;
 using QtM5;
 using dA1h;
-using lMNp;
-using QA5e;
+using Size2D = global::Geometry.Size2D;
+using pA5n = global::Geometry.Rect;
 using POUh;
 using iU02;
 using hMdF;
@@ -91,8 +91,8 @@ namespace yrEC
         /// </summary>
         private const int MaxPreviewObjects = 25;
 
-        public static readonly lMNp.XMN2 Wrtk;
-        public static readonly lMNp.XMN2 jrt7;
+        public static readonly global::Geometry.Size2D Wrtk;
+        public static readonly global::Geometry.Size2D jrt7;
         public static readonly double brtD;
         private readonly frju.TrjS previewer;
         /// <summary>
@@ -119,14 +119,14 @@ namespace yrEC
         protected Qv5.bvP Xrdg;
         protected jv7.avk drdN;
         protected readonly xV8K.BV8Z<tOxm.jOxd, Quaratia.Constants.PName> rrdc;
-        private readonly xV8K.BV8Z<mUmu.QUmS, Quaratia.Constants.PName> numericBoxes;
+        private readonly xV8K.BV8Z<mUmu.NumericTextBox, Quaratia.Constants.PName> numericBoxes;
         private readonly xV8K.BV8Z<HUwh.IUwm, Quaratia.Constants.PName> toggleButtons;
         private readonly xV8K.BV8Z<fOO0.eOOe, Quaratia.Constants.PName> sliders;
-        protected readonly xV8K.BV8Z<KOUv.WOUQ<oOIL.zOIq>, Quaratia.Constants.PName> ird1;
+        protected readonly xV8K.BV8Z<KOUv.ButtonGroup<oOIL.zOIq>, Quaratia.Constants.PName> ird1;
         private readonly xV8K.BV8Z<oOIL.zOIq, HMfC.RMfD> linkedButtons;
         protected readonly xV8K.BV8Z<XOFN.YOFg, object> CrdO;
-        private readonly Dictionary<Quaratia.Constants.PName, UPw.jPE> colorPickers;
-        private readonly xV8K.BV8Z<AQJ.jQ8, Quaratia.Constants.PName> styleEditors;
+        private readonly Dictionary<Quaratia.Constants.PName, UPw.ColorFillSelector> colorPickers;
+        private readonly xV8K.BV8Z<AQJ.QuaratiaTextBox, Quaratia.Constants.PName> styleEditors;
         private Yrdj.krdT baseStylePanel;
         private readonly hV5t.pV5G<XOFN.YOFg, Quaratia.Constants.PName> controlProperties;
         private List<UOPu.iOPZ<UO8i.zO8b>> baseStyleItems;
@@ -165,14 +165,14 @@ namespace yrEC
         {
             crtz = new xV8K.BV8Z<oOIL.zOIq, PName>();
             rrdc = new xV8K.BV8Z<tOxm.jOxd, PName>();
-            numericBoxes = new xV8K.BV8Z<mUmu.QUmS, PName>();
+            numericBoxes = new xV8K.BV8Z<mUmu.NumericTextBox, PName>();
             toggleButtons = new xV8K.BV8Z<HUwh.IUwm, PName>();
             sliders = new xV8K.BV8Z<fOO0.eOOe, PName>();
-            ird1 = new xV8K.BV8Z<KOUv.WOUQ<oOIL.zOIq>, PName>();
+            ird1 = new xV8K.BV8Z<KOUv.ButtonGroup<oOIL.zOIq>, PName>();
             linkedButtons = new xV8K.BV8Z<oOIL.zOIq, HMfC.RMfD>();
             CrdO = new xV8K.BV8Z<XOFN.YOFg, object>();
-            colorPickers = new Dictionary<PName, UPw.jPE>();
-            styleEditors = new xV8K.BV8Z<AQJ.jQ8, PName>();
+            colorPickers = new Dictionary<PName, UPw.ColorFillSelector>();
+            styleEditors = new xV8K.BV8Z<AQJ.QuaratiaTextBox, PName>();
             controlProperties = new hV5t.pV5G<XOFN.YOFg, PName>();
             baseStyleItems = new List<UOPu.iOPZ<UO8i.zO8b>>();
 
@@ -403,9 +403,9 @@ namespace yrEC
             base.NLXy(a);
         }
 
-        public GfF.rfL Xrwx(Quaratia.Constants.PName property, string label = "")
+        public GfF.QuaratiaValueControl Xrwx(Quaratia.Constants.PName property, string label = "")
         {
-            GfF.rfL button = null;
+            GfF.QuaratiaValueControl button = null;
             switch (property)
             {
                 case PName.BORDER_VISIBILITY:
@@ -425,9 +425,9 @@ namespace yrEC
         /// Only the three shadow properties create an editor. Any other property leaves editor
         /// null, and the dictionary store that follows then fails.
         /// </summary>
-        protected AQJ.jQ8 wrwr(Quaratia.Constants.PName property, bool showHeader = true, oOIL.zOIq owner = null)
+        protected AQJ.QuaratiaTextBox wrwr(Quaratia.Constants.PName property, bool showHeader = true, oOIL.zOIq owner = null)
         {
-            AQJ.jQ8 editor = null;
+            AQJ.QuaratiaTextBox editor = null;
             switch (property)
             {
                 case PName.OUTER_SHADOW:
@@ -448,11 +448,11 @@ namespace yrEC
         /// </summary>
         protected oOIL.zOIq grwg(EAkj.xAkT icon, Quaratia.Constants.PName property, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string toolTip = "", string text = "", bool showArrow = true)
         {
-            AQJ.jQ8 editor = null;
+            AQJ.QuaratiaTextBox editor = null;
             switch (property)
             {
                 case PName.LINE_ENDS:
-                    editor = new Jfw.qfE(property);
+                    editor = new Jfw.RPRadioGroup(property);
                     break;
                 case PName.OUTER_SHADOW:
                 case PName.INNER_SHADOW:
@@ -501,7 +501,7 @@ namespace yrEC
         /// </summary>
         private IEnumerable<eI6b.FI6j> GetPreviewTargets(Quaratia.Constants.PName property)
         {
-            foreach (eI6b.FI6j obj in eIpl.GIpK.iIpk(eIpl.GIpK.OIzd(SelectedObjects(), false), property))
+            foreach (eI6b.FI6j obj in eIpl.DiagramObjectExtensions.iIpk(eIpl.DiagramObjectExtensions.OIzd(SelectedObjects(), false), property))
             {
                 if (obj is Quaratia.DocumentModel.Objects.TreeNodeObject treeNode && treeNode.IsTreeRoot)
                 {
@@ -573,7 +573,7 @@ namespace yrEC
             {
                 foreach (eI6b.FI6j target in GetPreviewTargets(property))
                 {
-                    target.qI6E(System.Array.Empty<QA5e.pA5n>());
+                    target.qI6E(System.Array.Empty<global::Geometry.Rect>());
                 }
             }), null);
         }
@@ -677,7 +677,7 @@ namespace yrEC
 
         private void OnStyleEditorRefresh(object sender, System.EventArgs e)
         {
-            ((AQJ.jQ8)sender).uLWN(Controller.Style[((AQJ.jQ8)sender).oL0p()]);
+            ((AQJ.QuaratiaTextBox)sender).uLWN(Controller.Style[((AQJ.QuaratiaTextBox)sender).oL0p()]);
         }
 
         /// <summary>
@@ -718,9 +718,9 @@ namespace yrEC
             }
         }
 
-        protected UPw.jPE Vrws(EAkj.xAkT icon, KABK.fABu color, Quaratia.Constants.PName property, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string toolTip = "")
+        protected UPw.ColorFillSelector Vrws(EAkj.xAkT icon, KABK.fABu color, Quaratia.Constants.PName property, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext context = Quaratia.Platform.ControlContext.Panel, string toolTip = "")
         {
-            var picker = UPw.jPE.xPt(icon, color, property, size, context, toolTip);
+            var picker = UPw.ColorFillSelector.Create(icon, color, property, size, context, toolTip);
             colorPickers[property] = picker;
             crtz[picker.e5y()] = property;
             picker.A5k(OnColorPickerReset);
@@ -741,7 +741,7 @@ namespace yrEC
 
         private void OnColorPickerReset(object sender, System.EventArgs e)
         {
-            UPw.jPE picker = (UPw.jPE)sender;
+            UPw.ColorFillSelector picker = (UPw.ColorFillSelector)sender;
             picker.TPS((cAUL.WAUM<gAlY.qAlB>)Controller.Style[picker.c59()]);
         }
 
@@ -751,7 +751,7 @@ namespace yrEC
         /// </summary>
         private void OnColorChanged(object sender, V15o.N15m<gAlY.qAlB> e)
         {
-            UPw.jPE picker = (UPw.jPE)sender;
+            UPw.ColorFillSelector picker = (UPw.ColorFillSelector)sender;
             if (rLSd())
             {
                 Crwi(DiagramEditor, e.Value, picker.c59());
@@ -767,7 +767,7 @@ namespace yrEC
 
         private void OnColorCommitted(object sender, V15o.N15m<gAlY.qAlB> e)
         {
-            UPw.jPE picker = (UPw.jPE)sender;
+            UPw.ColorFillSelector picker = (UPw.ColorFillSelector)sender;
             if (rLSd())
             {
                 Crwi(DiagramEditor, e.Value, picker.c59());
@@ -799,7 +799,7 @@ namespace yrEC
             {
                 return;
             }
-            if (value is gMc8.QMc4)
+            if (value is global::QuaratiaRP.QMc4)
             {
                 ((Lc1K.Mc1u)editor).bcAP();
                 return;
@@ -833,7 +833,7 @@ namespace yrEC
         {
             get
             {
-                dIDy.IIDI editor = Client.hLn7();
+                dIDy.DesignDocument editor = Client.hLn7();
                 if (editor == null)
                 {
                     return null;
@@ -990,7 +990,7 @@ namespace yrEC
                 {
                     controlProperties.Add(a, toggleButtons[toggle]);
                 }
-                if (child is mUmu.QUmS box && numericBoxes.ContainsKey(box))
+                if (child is mUmu.NumericTextBox box && numericBoxes.ContainsKey(box))
                 {
                     controlProperties.Add(a, numericBoxes[box]);
                 }
@@ -1093,7 +1093,7 @@ namespace yrEC
             dropDown.eOgK(true);
             dropDown.DOr8(size);
             dropDown.OOrb(context);
-            lMNp.XMN2 controlSize = B12G.C123.v128().MUiP(size);
+            global::Geometry.Size2D controlSize = B12G.C123.v128().MUiP(size);
             dropDown.Width = controlSize.Width;
             dropDown.Items = allItems;
             dropDown.fOg0(true);
@@ -1126,14 +1126,14 @@ namespace yrEC
         /// image from the first item, so items must not be empty and the first item must be a
         /// button.
         /// </summary>
-        protected tOxm.jOxd Xrwe(XOFN.YOFg container, xAPw.dAPE location, string text, double labelWidth, IEnumerable<XOFN.YOFg> items, string toolTip = null)
+        protected tOxm.jOxd Xrwe(XOFN.YOFg container, global::Quaratia.Geometry.Vector2D location, string text, double labelWidth, IEnumerable<XOFN.YOFg> items, string toolTip = null)
         {
             nUd5.yUdP label = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label.UO9S(false);
             label.Font = B12G.C123.v128().TUYB();
             label.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             label.Text = text;
-            label.Size = new lMNp.XMN2(labelWidth, brtD);
+            label.Size = new global::Geometry.Size2D(labelWidth, brtD);
             label.Location = location;
             tOxm.jOxd dropDown = new tOxm.jOxd();
             dropDown.bOrp(gUig.yUir.Current.IU3b());
@@ -1141,7 +1141,7 @@ namespace yrEC
             dropDown.fOg0(true);
             dropDown.qOgZ(true);
             dropDown.Size = jrt7;
-            dropDown.Location = new xAPw.dAPE(location.X + label.Width, location.Y);  // side by side with label
+            dropDown.Location = new global::Quaratia.Geometry.Vector2D(location.X + label.Width, location.Y);  // side by side with label
             dropDown.Items = items;
             dropDown.ToolTip = toolTip;
 
@@ -1166,7 +1166,7 @@ namespace yrEC
         }
         #endregion
 
-        protected oOIL.zOIq yrwX(Quaratia.Constants.PName property, EAkj.xAkT icon, bool toggle = false, bool large = false, xAPw.dAPE location = default, string toolTip = null)
+        protected oOIL.zOIq yrwX(Quaratia.Constants.PName property, EAkj.xAkT icon, bool toggle = false, bool large = false, global::Quaratia.Geometry.Vector2D location = default, string toolTip = null)
         {
             oOIL.zOIq button = GrwZ(icon, toggle, large, location, toolTip);
             crtz.Add(button, property);
@@ -1187,9 +1187,9 @@ namespace yrEC
             return toggle;
         }
 
-        protected mUmu.QUmS erwu(long minimum, long maximum, double width, Quaratia.Constants.PName property, string toolTip = null, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, bool allowDecimals = false, string unit = null)
+        protected mUmu.NumericTextBox erwu(long minimum, long maximum, double width, Quaratia.Constants.PName property, string toolTip = null, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Regular, bool allowDecimals = false, string unit = null)
         {
-            mUmu.QUmS box = new mUmu.QUmS(allowDecimals, true, unit);
+            mUmu.NumericTextBox box = new mUmu.NumericTextBox(allowDecimals, true, unit);
             box.VUvY(size);
             box.HUm2(minimum);
             box.pUhx(maximum);
@@ -1289,15 +1289,15 @@ namespace yrEC
 
         private void OnAlignmentChanged(object sender, System.EventArgs e)
         {
-            KOUv.WOUQ<oOIL.zOIq> alignment = (KOUv.WOUQ<oOIL.zOIq>)sender;
+            KOUv.ButtonGroup<oOIL.zOIq> alignment = (KOUv.ButtonGroup<oOIL.zOIq>)sender;
             PName property = ird1[alignment];
             if (property == PName.HORIZONTAL_ALIGNMENT)
             {
-                Controller.HorizontalAlignment = (Quaratia.Platform.AxStringAlignment)alignment.UOUP();
+                Controller.HorizontalAlignment = (Quaratia.Platform.AxStringAlignment)alignment.SelectedIndex;
             }
             else if (property == PName.VERTICAL_ALIGNMENT)
             {
-                Controller.VerticalAlignment = (Quaratia.Platform.AxStringAlignment)alignment.UOUP();
+                Controller.VerticalAlignment = (Quaratia.Platform.AxStringAlignment)alignment.SelectedIndex;
             }
             CommitChanges();
         }
@@ -1323,8 +1323,8 @@ namespace yrEC
         /// </summary>
         private void OnNumericValueChanged(object sender, System.EventArgs e)
         {
-            mUmu.QUmS box = (mUmu.QUmS)sender;
-            if (!EVXj.NVXT.WVXv(box.Text))
+            mUmu.NumericTextBox box = (mUmu.NumericTextBox)sender;
+            if (!EVXj.StringExtensions.IsNotNullOrEmpty(box.Text))
             {
                 return;
             }
@@ -1476,7 +1476,7 @@ namespace yrEC
             {
                 jrdr.Info.TUJj(false);
             }
-            SOWk.FOWa? image = FcC7.kcCk.pcRM(true);
+            SOWk.CacheableImageSource? image = FcC7.kcCk.pcRM(true);
             if (jrdr.Info != null)
             {
                 jrdr.Info.TUJj(true);
@@ -1489,7 +1489,7 @@ namespace yrEC
 
         protected void Artr(object sender, System.EventArgs e)
         {
-            Controller[PName.IMAGE] = SOWk.FOWa.oOXu;
+            Controller[PName.IMAGE] = SOWk.CacheableImageSource.oOXu;
         }
 
         private void ApplyDropDownValue(tOxm.jOxd dropDown)
@@ -1758,7 +1758,7 @@ namespace yrEC
                         return;
                     case PName.BORDER_VISIBILITY:
                     case PName.CORNER_VISIBILITY:
-                        ((GfF.rfL)button).uLWN(Controller.Style[property]);
+                        ((GfF.QuaratiaValueControl)button).uLWN(Controller.Style[property]);
                         return;
                     case PName.BULLETED_LIST:
                         cAUL.WAUM<DAAo.LAAh> listStyle = (cAUL.WAUM<DAAo.LAAh>)Controller.sMdv(property);
@@ -1819,7 +1819,7 @@ namespace yrEC
             }
             else
             {
-                mUmu.QUmS box = numericBoxes.GetKeyFromValue(property);
+                mUmu.NumericTextBox box = numericBoxes.GetKeyFromValue(property);
                 if (box != null)
                 {
                     box.vLpP((cAUL.WAUM<double>)Controller.sMdv(property), Client.DocumentBaseDpi);
@@ -1834,7 +1834,7 @@ namespace yrEC
                 }
             }
 
-            AQJ.jQ8 editor = styleEditors.GetKeyFromValue(property);
+            AQJ.QuaratiaTextBox editor = styleEditors.GetKeyFromValue(property);
             if (editor != null)
             {
                 editor.uLWN(Controller.sMdv(property));
@@ -1842,14 +1842,14 @@ namespace yrEC
 
             if (property == PName.IMAGE && jrdr != null && Controller[PName.IMAGE] != null)
             {
-                jrdr.PUk7.aUk9((SOWk.FOWa)Controller[PName.IMAGE]);
+                jrdr.PUk7.aUk9((SOWk.CacheableImageSource)Controller[PName.IMAGE]);
                 if (Xrdg != null)
                 {
                     Xrdg.Pvz(jrdr.PUk7.jUks());
                 }
             }
 
-            KOUv.WOUQ<oOIL.zOIq> alignment = ird1.GetKeyFromValue(property);
+            KOUv.ButtonGroup<oOIL.zOIq> alignment = ird1.GetKeyFromValue(property);
             if (alignment != null && (property == PName.HORIZONTAL_ALIGNMENT || property == PName.VERTICAL_ALIGNMENT))
             {
                 // A missing value maps to None, so no alignment option is shown as selected.
@@ -1896,7 +1896,7 @@ namespace yrEC
                         break;
                     case PName.FILL:
                     case PName.BORDER_FILL:
-                        UPw.jPE picker = colorPickers[property];
+                        UPw.ColorFillSelector picker = colorPickers[property];
                         Quaratia.Platform.Controls.Capabilities fillCapability = (Quaratia.Platform.Controls.Capabilities)System.Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), nI9b.oI9j.Name(property) + lLQ0.ELQe.ULf1(55204));
                         picker.W5o(Capabilities.HasFlag(fillCapability));
                         Quaratia.Platform.Controls.Capabilities gradientCapability = (Quaratia.Platform.Controls.Capabilities)System.Enum.Parse(typeof(Quaratia.Platform.Controls.Capabilities), nI9b.oI9j.Name(property) + lLQ0.ELQe.ULf1(55226));
@@ -2032,11 +2032,11 @@ namespace yrEC
             tOxm.jOxd typefaceDropDown = bNgR.TNgC.eNNb(162d, Quaratia.Platform.ControlSize.Regular, Quaratia.Platform.ControlContext.Form);
             rrdc[typefaceDropDown] = PName.TYPEFACE;
             // The font size range comes from the platform limits, cast to long for the number box.
-            mUmu.QUmS fontSizeBox = erwu((long)gUig.yUir.fUGC, (long)gUig.yUir.gUGR, 48d, PName.FONT_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null);
+            mUmu.NumericTextBox fontSizeBox = erwu((long)gUig.yUir.fUGC, (long)gUig.yUir.gUGR, 48d, PName.FONT_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null);
             fontSizeBox.OOjM(OnFontSizeCommitted);
             fontSizeBox.JUhq(false);
-            fontSizeBox.KO99(new BAW8.OAW4(19d, 0d, 0d, 0d));
-            UPw.jPE fontColor = Vrws(pU1q.HU1M.font_color_12, gUig.yUir.zUBD().PrimaryTextColor, PName.FORE_GROUND_FILL, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "");
+            fontSizeBox.KO99(new BAW8.BoundingBox(19d, 0d, 0d, 0d));
+            UPw.ColorFillSelector fontColor = Vrws(pU1q.HU1M.font_color_12, gUig.yUir.zUBD().PrimaryTextColor, PName.FORE_GROUND_FILL, Quaratia.Platform.ControlSize.RegularWide, Quaratia.Platform.ControlContext.Panel, "");
             hOM0.wOMe fontColorGroup = new hOM0.wOMe(false, 11d, true, new XOFN.YOFg[] { fontColor.e5y(), fontColor.X5j() });
             hOM0.wOMe typefaceRow = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null)
             {
@@ -2046,12 +2046,12 @@ namespace yrEC
 
             // font line spacing
             wU6V.JU6c lineSpacingBox = ErwK(60d, null, Quaratia.Platform.ControlSize.Regular);
-            WUWq.fUWM lineSpacingGroup = irtB(pU1q.HU1M.line_spacing, 14d, lineSpacingBox, 48d, 5d, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55666)));
-            WUWq.fUWM colorRow = new WUWq.fUWM();
-            colorRow.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            colorRow.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy });
+            WUWq.GridDefinition lineSpacingGroup = irtB(pU1q.HU1M.line_spacing, 14d, lineSpacingBox, 48d, 5d, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55666)));
+            WUWq.GridDefinition colorRow = new WUWq.GridDefinition();
+            colorRow.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            colorRow.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy });
             colorRow.pUWp(8d);
-            colorRow.KO99(new BAW8.OAW4(0d, 7d, 0d, 0d));
+            colorRow.KO99(new BAW8.BoundingBox(0d, 7d, 0d, 0d));
             colorRow.WOFX(new XOFN.YOFg[] { fontColorGroup, new XOFN.YOFg(), lineSpacingGroup });
 
             mtr.Jtx section = new mtr.Jtx(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55694)),
@@ -2060,7 +2060,7 @@ namespace yrEC
 
             hOM0.wOMe optionsRow = new hOM0.wOMe(false, 3d, true, (IEnumerable<XOFN.YOFg>)null);
             drdN = CreateTextOptionsButton(a);
-            drdN.KO99(new BAW8.OAW4(5d, 0d, 0d, 0d));
+            drdN.KO99(new BAW8.BoundingBox(5d, 0d, 0d, 0d));
             drdN.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55730));
             optionsRow.vOFS(drdN, true);
 
@@ -2068,30 +2068,30 @@ namespace yrEC
             {
                 Vertical = false
             };
-            alignmentRow.KO99(new BAW8.OAW4(0d, 5d, 0d, 0d));
+            alignmentRow.KO99(new BAW8.BoundingBox(0d, 5d, 0d, 0d));
 
-            POUh.aOUm horizontalAlignment = new POUh.aOUm(true, System.Array.Empty<oOIL.zOIq>());
+            POUh.SimpleButtonGroup horizontalAlignment = new POUh.SimpleButtonGroup(true, System.Array.Empty<oOIL.zOIq>());
             lrtT(horizontalAlignment);
             ird1[horizontalAlignment] = Quaratia.Constants.PName.HORIZONTAL_ALIGNMENT;
             horizontalAlignment.qOUn(new oOIL.zOIq[]
             {
-                GrwZ(pU1q.HU1M.left_align, false, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55768))),
-                GrwZ(pU1q.HU1M.center_align, false, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55792))),
-                GrwZ(pU1q.HU1M.right_align, false, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55820))),
-                GrwZ(pU1q.HU1M.justified_align, false, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35884))),
+                GrwZ(pU1q.HU1M.left_align, false, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55768))),
+                GrwZ(pU1q.HU1M.center_align, false, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55792))),
+                GrwZ(pU1q.HU1M.right_align, false, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55820))),
+                GrwZ(pU1q.HU1M.justified_align, false, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35884))),
             });
             alignmentRow.vOFS(horizontalAlignment, true);
 
             if (!a)
             {
-                POUh.aOUm verticalAlignment = new POUh.aOUm(true, System.Array.Empty<oOIL.zOIq>());
+                POUh.SimpleButtonGroup verticalAlignment = new POUh.SimpleButtonGroup(true, System.Array.Empty<oOIL.zOIq>());
                 lrtT(verticalAlignment);
                 ird1[verticalAlignment] = Quaratia.Constants.PName.VERTICAL_ALIGNMENT;
                 verticalAlignment.qOUn(new oOIL.zOIq[]
                 {
-                    GrwZ(pU1q.HU1M.top, false, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35902))),
-                    GrwZ(pU1q.HU1M.middle, false, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35924))),
-                    GrwZ(pU1q.HU1M.bottom, false, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35952))),
+                    GrwZ(pU1q.HU1M.top, false, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35902))),
+                    GrwZ(pU1q.HU1M.middle, false, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35924))),
+                    GrwZ(pU1q.HU1M.bottom, false, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35952))),
                 });
                 alignmentRow.vOFS(verticalAlignment, true);
             }
@@ -2102,11 +2102,11 @@ namespace yrEC
             content.Width = 230d;
             content.WOFX(new XOFN.YOFg[] { fontNameRow, typefaceRow, colorRow, alignmentRow });
 
-            vUEa.oUEl container = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+            vUEa.oUEl container = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
             container.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             // The width leaves room for the section's header indent.
-            container.Size = new lMNp.XMN2(Width - section.HtD(), 150d);
-            container.KO99(new BAW8.OAW4(0d, 0d, 15d, 10d));
+            container.Size = new global::Geometry.Size2D(Width - section.HtD(), 150d);
+            container.KO99(new BAW8.BoundingBox(0d, 0d, 15d, 10d));
             container.Content = content;
             section.Xtt(container);
             return section;
@@ -2114,7 +2114,7 @@ namespace yrEC
 
         private void OnFontSizeCommitted(object sender, System.EventArgs e)
         {
-            mUmu.QUmS box = (mUmu.QUmS)sender;
+            mUmu.NumericTextBox box = (mUmu.NumericTextBox)sender;
             PName property = numericBoxes[box];
             using (CommitScope(property))
             {
@@ -2128,10 +2128,10 @@ namespace yrEC
             }
         }
 
-        protected static void lrtT(KOUv.WOUQ<oOIL.zOIq> a)
+        protected static void lrtT(KOUv.ButtonGroup<oOIL.zOIq> a)
         {
             a.dOOE = true;
-            a.lOUz(Quaratia.Platform.ControlSize.Regular);
+            a.ButtonSize = Quaratia.Platform.ControlSize.Regular;
             a.COOg(Quaratia.Platform.ControlContext.AlignmentControl);
             a.Height = brtD;
             a.PUWJ(3);
@@ -2145,12 +2145,12 @@ namespace yrEC
         {
             XOFN.YOFg content = (XOFN.YOFg)control;
             double contentWidth = content.Width;
-            lMNp.XMN2 labelSize = XOFN.YOFg.bOFb(label, B12G.C123.v128().TUYB(), 10000d, true);
+            global::Geometry.Size2D labelSize = XOFN.YOFg.bOFb(label, B12G.C123.v128().TUYB(), 10000d, true);
             double labelWidth = labelSize.Width;
             if (labelWidth > contentWidth)
             {
-                vUEa.oUEl centered = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
-                centered.Size = new lMNp.XMN2(labelWidth, content.Height);
+                vUEa.oUEl centered = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Center, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
+                centered.Size = new global::Geometry.Size2D(labelWidth, content.Height);
                 centered.Content = content;
                 content = centered;
             }
@@ -2161,22 +2161,22 @@ namespace yrEC
             return panel;
         }
 
-        public static WUWq.fUWM rrti(object label, object control, int spacing = 2, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Micro)
+        public static WUWq.GridDefinition rrti(object label, object control, int spacing = 2, Quaratia.Platform.ControlSize size = Quaratia.Platform.ControlSize.Micro)
         {
-            WUWq.fUWM grid = new WUWq.fUWM();
-            grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            grid.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.dU0z(((XOFN.YOFg)control).Width, double.MinValue) });
+            WUWq.GridDefinition grid = new WUWq.GridDefinition();
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.Fixed(((XOFN.YOFg)control).Width, double.MinValue) });
             grid.PUWJ(spacing);
             nUd5.yUdP caption = new nUd5.yUdP((string)label, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, size, true);
             grid.WOFX(new XOFN.YOFg[] { caption, (XOFN.YOFg)control });
             return grid;
         }
 
-        public static WUWq.fUWM irtB(object icon, double iconWidth, object control, double controlWidth, double spacing = 3d, string toolTip = "")
+        public static WUWq.GridDefinition irtB(object icon, double iconWidth, object control, double controlWidth, double spacing = 3d, string toolTip = "")
         {
-            WUWq.fUWM grid = new WUWq.fUWM();
-            grid.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            grid.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(iconWidth, double.MinValue), iU02.OU0J.dU0z(controlWidth, double.MinValue) });
+            WUWq.GridDefinition grid = new WUWq.GridDefinition();
+            grid.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            grid.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(iconWidth, double.MinValue), iU02.GridSize.Fixed(controlWidth, double.MinValue) });
             grid.PUWJ(spacing);
             SUao.nUah iconImage = new SUao.nUah((EAkj.xAkT)icon)
             {
@@ -2191,7 +2191,7 @@ namespace yrEC
             int sideMargin = 15;
             nUd5.yUdP styleHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55846)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             styleHeader.jLZp(lLQ0.ELQe.ULf1(31070));
-            styleHeader.KO99(new BAW8.OAW4(sideMargin, 10d, sideMargin, 0d));
+            styleHeader.KO99(new BAW8.BoundingBox(sideMargin, 10d, sideMargin, 0d));
 
             hOM0.wOMe styleButtons = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null)
             {
@@ -2200,13 +2200,13 @@ namespace yrEC
             styleButtons.IOM4(3d);
             styleButtons.WOFX(new XOFN.YOFg[]
             {
-                yrwX(PName.BULLETED_LIST, pU1q.HU1M.bullets, true, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35740))),
-                yrwX(PName.BOLD, pU1q.HU1M.bold, true, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(44602))),
-                yrwX(PName.ITALIC, pU1q.HU1M.italic, true, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55880))),
-                yrwX(PName.UNDERLINE, pU1q.HU1M.underline, true, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55896))),
-                yrwX(PName.STRIKE_THROUGH, pU1q.HU1M.strikethrough, true, false, default(xAPw.dAPE), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55408))),
+                yrwX(PName.BULLETED_LIST, pU1q.HU1M.bullets, true, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(35740))),
+                yrwX(PName.BOLD, pU1q.HU1M.bold, true, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(44602))),
+                yrwX(PName.ITALIC, pU1q.HU1M.italic, true, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55880))),
+                yrwX(PName.UNDERLINE, pU1q.HU1M.underline, true, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55896))),
+                yrwX(PName.STRIKE_THROUGH, pU1q.HU1M.strikethrough, true, false, default(global::Quaratia.Geometry.Vector2D), AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55408))),
             });
-            styleButtons.KO99(new BAW8.OAW4(sideMargin, 0d, sideMargin, 0d));
+            styleButtons.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 0d));
 
             tOxm.jOxd baselineDropDown = bNgR.TNgC.nNNB(new xV8K.BV8Z<XOFN.YOFg, Quaratia.Platform.Baseline>());
             nUd5.yUdP baselineHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55918)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
@@ -2214,20 +2214,20 @@ namespace yrEC
             hOM0.wOMe textGroup = new hOM0.wOMe(true, 0d, true, (IEnumerable<XOFN.YOFg>)null);
             textGroup.IOM4(10d);
             textGroup.WOFX(new XOFN.YOFg[] { baselineHeader, baselineDropDown });
-            textGroup.KO99(new BAW8.OAW4(sideMargin, 0d, sideMargin, 15d));
+            textGroup.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 15d));
             rrdc[baselineDropDown] = Quaratia.Constants.PName.TEXT_BASELINE;
 
             // font case
             tOxm.jOxd letterCaseDropDown = bNgR.TNgC.ANNY(new xV8K.BV8Z<XOFN.YOFg, Quaratia.Platform.LetterCasing>());
             nUd5.yUdP letterCaseHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55938)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             letterCaseHeader.jLZp(lLQ0.ELQe.ULf1(31070));
-            letterCaseHeader.KO99(new BAW8.OAW4(0d, 6d, 0d, 0d));
+            letterCaseHeader.KO99(new BAW8.BoundingBox(0d, 6d, 0d, 0d));
             rrdc[letterCaseDropDown] = PName.LETTER_CASE;
 
             nUd5.yUdP spacingHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(55964)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             spacingHeader.jLZp(lLQ0.ELQe.ULf1(31070));
-            spacingHeader.KO99(new BAW8.OAW4(0d, 6d, 0d, 0d));
-            mUmu.QUmS characterSpacing = erwu(-100L, 1000L, 38d, Quaratia.Constants.PName.CHARACTER_SPACING, null, Quaratia.Platform.ControlSize.Regular, true, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31112)));
+            spacingHeader.KO99(new BAW8.BoundingBox(0d, 6d, 0d, 0d));
+            mUmu.NumericTextBox characterSpacing = erwu(-100L, 1000L, 38d, Quaratia.Constants.PName.CHARACTER_SPACING, null, Quaratia.Platform.ControlSize.Regular, true, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(31112)));
             characterSpacing.JUhq(false);
             characterSpacing.jUhE(0.1);
 
@@ -2240,7 +2240,7 @@ namespace yrEC
                 textGroup.WOFX(new XOFN.YOFg[]
                 {
                     spacingHeader,
-                    new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Baseline, default(BAW8.OAW4))
+                    new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Baseline, default(BAW8.BoundingBox))
                     {
                         Content = characterSpacing
                     }
@@ -2251,16 +2251,16 @@ namespace yrEC
             {
                 nUd5.yUdP shadowHeader = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(56002)).ToUpper(), gUig.yUir.Current.PUYh(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 shadowHeader.jLZp(lLQ0.ELQe.ULf1(31070));
-                shadowHeader.KO99(new BAW8.OAW4(sideMargin, 0d, sideMargin, 0d));
+                shadowHeader.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 0d));
                 XOFN.YOFg textShadow = wrwr(Quaratia.Constants.PName.TEXT_SHADOW, true, null).mfU;
-                textShadow.KO99(new BAW8.OAW4(sideMargin, 0d, sideMargin, 10d));
-                textGroup.KO99(new BAW8.OAW4(sideMargin, 0d, sideMargin, 0d));
+                textShadow.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 10d));
+                textGroup.KO99(new BAW8.BoundingBox(sideMargin, 0d, sideMargin, 0d));
                 textGroup.WOFX(new XOFN.YOFg[]
                 {
                     letterCaseHeader,
                     letterCaseDropDown,
                     spacingHeader,
-                    new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Baseline, default(BAW8.OAW4))
+                    new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Baseline, default(BAW8.BoundingBox))
                     {
                         Content = characterSpacing
                     }
@@ -2271,7 +2271,7 @@ namespace yrEC
                 menuContent.vOFS(textShadow, true);
             }
 
-            JU8a.sU8l menu = new JU8a.sU8l(true);
+            JU8a.Popup menu = new JU8a.Popup(true);
             menu.SUJ4(menuContent);
             menu.RU2N(true);
 
@@ -2348,7 +2348,7 @@ namespace yrEC
             {
                 case PName.OPACITY:
                     {
-                        return ((mUmu.QUmS)a).Value / 100d;
+                        return ((mUmu.NumericTextBox)a).Value / 100d;
                     }
                 case PName.CORNER_RADIUS:
                 case PName.CHARACTER_SPACING:
@@ -2359,11 +2359,11 @@ namespace yrEC
                 case PName.PADDING_BOTTOM:
                 case PName.BORDER_WIDTH:
                     {
-                        return ((mUmu.QUmS)a).Value;
+                        return ((mUmu.NumericTextBox)a).Value;
                     }
                 case PName.FONT_SIZE:
                     {
-                        double size = ((mUmu.QUmS)a).Value;
+                        double size = ((mUmu.NumericTextBox)a).Value;
                         var check = gUig.yUir.aUis(size.ToString(), 72d);
                         if (check.Item1)
                         {

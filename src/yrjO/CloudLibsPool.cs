@@ -56,7 +56,7 @@ namespace yrjO
 			yUsD.YUs7.XUTB(new wUsS.MUsZ(this.OnLoginChanged));
 			this.nOxT(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(52412)));
 			this.DOr8(Quaratia.Platform.ControlSize.Regular);
-			this.uOrP().cUpM = new xAPw.dAPE(0.0, 0.0);
+			this.uOrP().cUpM = new global::Quaratia.Geometry.Vector2D(0.0, 0.0);
 		}
 
 		private void OnLoginChanged(object sender, yUsK.uUsu e)
@@ -245,7 +245,7 @@ namespace yrjO
 					this.RemoveUserItems(userId);
 				}
 			}), true);
-			dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(52456) + host + lLQ0.ELQe.ULf1(52472) + nIy6.XIyR.HIyP(nIy6.XIyR.yIy8(e, new StackTrace())));
+			dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(52456) + host + lLQ0.ELQe.ULf1(52472) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(e, new StackTrace())));
 		}
 
 		public void FinishLoading(Guid userId)
@@ -269,7 +269,7 @@ namespace yrjO
 			this.pendingErrors.Clear();
 			B12G.C123.O127().gLpN(new rVaK.dVau(delegate()
 			{
-				xAPw.dAPE position = this.uOFt(new xAPw.dAPE(this.Width, this.Top));
+				global::Quaratia.Geometry.Vector2D position = this.uOFt(new global::Quaratia.Geometry.Vector2D(this.Width, this.Top));
 				KUeR.rUeC popup = new KUeR.rUeC(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(207994)), errors.ToString(), 300.0, Quaratia.Platform.WindowlessControls.PopupShape.Normal);
 				popup.BU0j(true);
 				popup.WU0q(true);
@@ -311,7 +311,7 @@ namespace yrjO
 			else
 			{
 				string text;
-				if (!EVXj.NVXT.gVXf(error))
+				if (!EVXj.StringExtensions.IsNullOrEmpty(error))
 				{
 					text = login.Host + lLQ0.ELQe.ULf1(34912) + error;
 				}
@@ -430,7 +430,7 @@ namespace yrjO
 				{
 					label = sO3u.SO3S.eOGU() + lLQ0.ELQe.ULf1(28644);
 				}
-				else if (login != null && EVXj.NVXT.WVXv(login.Host))
+				else if (login != null && EVXj.StringExtensions.IsNotNullOrEmpty(login.Host))
 				{
 					label = login.Host + lLQ0.ELQe.ULf1(28644);
 				}
@@ -560,7 +560,7 @@ namespace yrjO
 			{
 				return;
 			}
-			if (EVXj.NVXT.WVXv(this.COxF()))
+			if (EVXj.StringExtensions.IsNotNullOrEmpty(this.COxF()))
 			{
 				this.sOrR().bU7z(this.COxF(), false);
 			}
@@ -598,7 +598,7 @@ namespace yrjO
 			string value = s;
 			Quaratia.Platform.ShortcutFileType shortcutFileType;
 			// A missing, empty or unknown file type gives Unknown rather than failing the load.
-			bool flag3 = EVXj.NVXT.WVXv(value) && Enum.TryParse<Quaratia.Platform.ShortcutFileType>(value, out shortcutFileType);
+			bool flag3 = EVXj.StringExtensions.IsNotNullOrEmpty(value) && Enum.TryParse<Quaratia.Platform.ShortcutFileType>(value, out shortcutFileType);
 			if (flag3)
 			{
 				node.TVMG(shortcutFileType);

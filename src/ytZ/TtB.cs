@@ -4,9 +4,9 @@ namespace ytZ
 {
     public abstract class TtB
     {
-		public static ElI.Xl9 BgfT(JRX.DRf data)
+		public static ElI.PersistMap BgfT(JRX.CellData data)
 		{
-			ElI.Xl9 result = new ElI.Xl9();
+			ElI.PersistMap result = new ElI.PersistMap();
 			// Empty data gives an empty object with no type key at all.
 			if (data.IsEmpty())
 			{

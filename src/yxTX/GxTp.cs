@@ -45,7 +45,7 @@ namespace yxTX
     public static GxTp OW7p(object menuName, object entries, Dictionary<string, fxTB> commands, object data)
     {
       int length = ((Array) entries).Length;
-      Jx7R[] arrayGuard = new Jx7R[length];
+      IImage[] arrayGuard = new IImage[length];
       for (int index = 0; index < length; ++index)
         arrayGuard[index] = null;
       return GxTp.HW7r(menuName, entries, commands, data, arrayGuard);

@@ -6,9 +6,9 @@ using nxAg;
 namespace yxah
 {
 
-    public class Bxac : sxQR.fxQ6
+    public class Bxac : sxQR.CWidgetBase
     {
-        public List<FxQy.lxQb> IWgM;
+        public List<FxQy.CPathDataCommon> IWgM;
         internal static Bxac ydfY;
 
         /// <summary>
@@ -16,7 +16,7 @@ namespace yxah
         /// </summary>
         internal void pWiA(IEnumerable<PxQv.NxQ2> a)
         {
-            IWgM = new List<FxQy.lxQb>();
+            IWgM = new List<FxQy.CPathDataCommon>();
             CollectPaths(a, IWgM);
         }
 
@@ -24,11 +24,11 @@ namespace yxah
         /// Walks groups depth-first, keeping paths in document order; an element that is both a
         /// path and a group is added and also searched.
         /// </summary>
-        private static void CollectPaths(IEnumerable<PxQv.NxQ2> a, ICollection<FxQy.lxQb> b)
+        private static void CollectPaths(IEnumerable<PxQv.NxQ2> a, ICollection<FxQy.CPathDataCommon> b)
         {
             foreach (var current in a)
             {
-                if (current is FxQy.lxQb item)
+                if (current is FxQy.CPathDataCommon item)
                 {
                     b.Add(item);
                 }
@@ -67,7 +67,7 @@ namespace yxah
             {
                 name = a
             };
-            return Wgh.zgc.WTqi<FxQy.lxQb>(IWgM, new YgM.igb<FxQy.lxQb, bool>(a2.Matches));
+            return Wgh.zgc.WTqi<FxQy.CPathDataCommon>(IWgM, new YgM.igb<FxQy.CPathDataCommon, bool>(a2.Matches));
         }
 
         /// <summary>
@@ -81,9 +81,9 @@ namespace yxah
                 name = a,
                 sordaOuterFrame = b
             };
-            if (Wgh.zgc.WTqi<FxQy.lxQb>(IWgM, new YgM.igb<FxQy.lxQb, bool>(a3.IsInsideFrame)))
+            if (Wgh.zgc.WTqi<FxQy.CPathDataCommon>(IWgM, new YgM.igb<FxQy.CPathDataCommon, bool>(a3.IsInsideFrame)))
             {
-                return Wgh.zgc.WTqi<FxQy.lxQb>(IWgM, new YgM.igb<FxQy.lxQb, bool>(a3.IsNamedBlack));
+                return Wgh.zgc.WTqi<FxQy.CPathDataCommon>(IWgM, new YgM.igb<FxQy.CPathDataCommon, bool>(a3.IsNamedBlack));
             }
             return false;
         }
@@ -93,7 +93,7 @@ namespace yxah
         /// </summary>
         private static bool HasName(object a, object b)
         {
-            return ((string)a).Equals(((sxQR.fxQ6)b).Pmrj);
+            return ((string)a).Equals(((sxQR.CWidgetBase)b).Pmrj);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace yxah
         /// </summary>
         private static bool HasSolidFill(object a, NxAU b)
         {
-            var w = (a == null ? (SxaK.txaS)null : ((FxQy.lxQb)a).Fill) as Hxap.WxaW;
+            var w = (a == null ? (SxaK.txaS)null : ((FxQy.CPathDataCommon)a).Fill) as Hxap.WxaW;
             if (w == null)
             {
                 return false;
@@ -127,7 +127,7 @@ namespace yxah
 
             private static InnerMatcher instance;
 
-            internal bool Matches(FxQy.lxQb elt)
+            internal bool Matches(FxQy.CPathDataCommon elt)
             {
                 if (HasName(name, elt))
                 {
@@ -159,7 +159,7 @@ namespace yxah
             /// The name is not checked here, so any path passing qWMp with the gmHA() fill meets
             /// this rule.
             /// </summary>
-            internal bool IsInsideFrame(FxQy.lxQb elt)
+            internal bool IsInsideFrame(FxQy.CPathDataCommon elt)
             {
                 if (!elt.rmpw.qWMp(sordaOuterFrame))
                 {
@@ -169,7 +169,7 @@ namespace yxah
                 return HasSolidFill(elt, NxAU.gmHA());
             }
 
-            internal bool IsNamedBlack(FxQy.lxQb elt)
+            internal bool IsNamedBlack(FxQy.CPathDataCommon elt)
             {
                 if (!HasName(name, elt))
                 {

@@ -17,7 +17,7 @@ namespace yxda
     /// determinate flags.
     /// </summary>
     [DebuggerDisplay("{ToString()}")]
-    public class Cxdq<T> : dxd7.YxdQ
+    public class Cxdq<T> : dxd7.PropertyValue
     {
         private T currentValue;
 

@@ -9,13 +9,13 @@ namespace z7f
     /// </summary>
     public abstract class D7Q : l7E.i7G
     {
-        protected QA5e.pA5n jDx;
-        protected QA5e.pA5n pDr;
+        protected global::Geometry.Rect jDx;
+        protected global::Geometry.Rect pDr;
         private bool mousePressed;
         private bool mouseOver;
-        protected List<QA5e.pA5n> pDc;
-        private QA5e.pA5n mouseOverRect;
-        internal QA5e.pA5n bDI;
+        protected List<global::Geometry.Rect> pDc;
+        private global::Geometry.Rect mouseOverRect;
+        internal global::Geometry.Rect bDI;
         private int mouseIndex;
         private int lastMouseIndex;
         private bool wasOverHotItem;
@@ -23,7 +23,7 @@ namespace z7f
 
         public D7Q(fD0.rDe a) : base(a)
         {
-            pDc = new List<QA5e.pA5n>();
+            pDc = new List<global::Geometry.Rect>();
             mouseIndex = -1;
             lastMouseIndex = -1;
         }
@@ -66,12 +66,12 @@ namespace z7f
             set { h7t().YCi(value); }
         }
 
-        public QA5e.pA5n Q74()
+        public global::Geometry.Rect Q74()
         {
             return mouseOverRect;
         }
 
-        protected void K78(QA5e.pA5n a)
+        protected void K78(global::Geometry.Rect a)
         {
             mouseOverRect = a;
         }
@@ -86,7 +86,7 @@ namespace z7f
             mouseIndex = a;
         }
 
-        internal override void KLZN(xAPw.dAPE a)
+        internal override void KLZN(global::Quaratia.Geometry.Vector2D a)
         {
             SZF.TZL.FZ8();
             bool toggled = false;
@@ -123,13 +123,13 @@ namespace z7f
             c7X().KLW4(new zgsV.Fgsc(h7t(), toggled));
         }
 
-        private bool I7v(xAPw.dAPE a)
+        private bool I7v(global::Quaratia.Geometry.Vector2D a)
         {
             // Areas may overlap; the first hit with m7e false does not stop the scan, so a later
             // overlapping area can still report true.
             for (int i = 0; i < pDc.Count; i++)
             {
-                QA5e.pA5n l = pDc[i];
+                global::Geometry.Rect l = pDc[i];
                 if (!l.Contains(a))
                     continue;
                 if (!m7e(i))
@@ -154,12 +154,12 @@ namespace z7f
             return h7t().ADW(a);
         }
 
-        protected void e70(xAkU.PAk1 a, QA5e.pA5n b)
+        protected void e70(xAkU.PAk1 a, global::Geometry.Rect b)
         {
             gUig.yUir.Current.mUBQ(a, b, !i7m(), CO95());
         }
 
-        internal override void nLZx(xAPw.dAPE a)
+        internal override void nLZx(global::Quaratia.Geometry.Vector2D a)
         {
             bool handled = false;
             if (D7u() && pDr.Contains(a) && MouseOver && CO95())
@@ -173,7 +173,7 @@ namespace z7f
             // never fire twice.
             for (int i = 0; i < pDc.Count; i++)
             {
-                QA5e.pA5n item = pDc[i];
+                global::Geometry.Rect item = pDc[i];
                 if (item.Contains(a) && !m7e(i))
                 {
                     h7t().wLZo(i, item);
@@ -193,7 +193,7 @@ namespace z7f
                 }
                 else if (!MousePressed && Current && IsVariationFocused && !c7X().ReadOnly && CO95())
                 {
-                    QA5e.pA5n hotRect = dLZ1();
+                    global::Geometry.Rect hotRect = dLZ1();
                     if (hotRect.Contains(a) && MouseOver)
                         c7X().LZJ(h7t());
                 }
@@ -209,7 +209,7 @@ namespace z7f
             c7X().GLW5(args);
         }
 
-        internal override void nLZr(xAPw.dAPE a)
+        internal override void nLZr(global::Quaratia.Geometry.Vector2D a)
         {
             SZF.TZL.FZ8();
             if (jDx.Contains(a))
@@ -221,7 +221,7 @@ namespace z7f
 
             // The double-click event and ELZm are skipped when the point hits an active item area
             // or a subclass claims it through LLZM.
-            if (eVaz.mVap.eV7W<QA5e.pA5n>(pDc, new Func<QA5e.pA5n, int, bool>((r, i) => r.Contains(a) && !m7e(i))))
+            if (eVaz.mVap.eV7W<global::Geometry.Rect>(pDc, new Func<global::Geometry.Rect, int, bool>((r, i) => r.Contains(a) && !m7e(i))))
                 return;
             if (LLZM(a))
                 return;
@@ -230,11 +230,11 @@ namespace z7f
             h7t().ELZm();
         }
 
-        protected virtual bool LLZM(xAPw.dAPE point) { return false; }
+        protected virtual bool LLZM(global::Quaratia.Geometry.Vector2D point) { return false; }
 
-        public override void XLZg(xAPw.dAPE a) { D7w(a); }
+        public override void XLZg(global::Quaratia.Geometry.Vector2D a) { D7w(a); }
 
-        internal override void BLZc(xAPw.dAPE a)
+        internal override void BLZc(global::Quaratia.Geometry.Vector2D a)
         {
             // Reset first so a point outside every area leaves the index at -1.
             SetMouseIndex(-1);
@@ -264,7 +264,7 @@ namespace z7f
             // only on leaving it.
             hoverTextShown = overButton;
 
-            QA5e.pA5n? hotItem = S7W();
+            global::Geometry.Rect? hotItem = S7W();
             // The hot item counts only once the pointer is at or right of its left edge.
             bool overHotItem = hotItem.HasValue && hotItem.Value.Left <= a.X;
 
@@ -285,7 +285,7 @@ namespace z7f
                 lastMouseIndex = a72();
             }
 
-            QA5e.pA5n bounds = GO90().mA4m();
+            global::Geometry.Rect bounds = GO90().mA4m();
             // Entry is raised once; later moves repaint only when the pointer crosses onto or off
             // the hot item.
             if (bounds.Contains(a) && (!MouseOver || overHotItem != wasOverHotItem))
@@ -302,7 +302,7 @@ namespace z7f
             wasOverHotItem = overHotItem;
         }
 
-        protected QA5e.pA5n? S7W()
+        protected global::Geometry.Rect? S7W()
         {
             for (int i = 0; i < pDc.Count; i++)
             {

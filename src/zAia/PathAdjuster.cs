@@ -2,7 +2,7 @@ namespace zAia;
 
 using System;
 using System.Collections.Generic;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using LVaf;
 using tVuE;
 using eVaz;
@@ -10,7 +10,7 @@ using CAed;
 
 public partial struct PathAdjuster
 {
-    public static readonly PathAdjuster Empty = new PathAdjuster(dAPE.wA5i, dAPE.wA5i, dAPE.wA5i, false);
+    public static readonly PathAdjuster Empty = new PathAdjuster(dAPE.NaN, dAPE.NaN, dAPE.NaN, false);
 
     public dAPE Start;
     public dAPE End;
@@ -24,22 +24,35 @@ public partial struct PathAdjuster
 
     public bool IsZero()
     {
-        return Start.EA5q();
+        return Start.IsZero;
     }
 
     public bool BlocksLeft()
     {
         // Without an End the adjuster never blocks, whatever ConnectorStart holds.
-        if (this.End.EA5q()) return false;
-        return !ConnectorStart.EA5q();
+        if (this.End.IsZero) return false;
+        return !ConnectorStart.IsZero;
     }
 
     public PathAdjuster(dAPE globalStart, bool higherExists)
     {
         this = default;
         Start = globalStart;
-        End = dAPE.wA5i;
-        ConnectorStart = dAPE.wA5i;
+        End = dAPE.NaN;
+        ConnectorStart = dAPE.NaN;
+        HigherSegmentExists = higherExists;
+    }
+
+    /// <summary>
+    /// All three points given: Transform passes (start, end, connector start), and FreezeCorner
+    /// swaps the middle two.
+    /// </summary>
+    public PathAdjuster(dAPE start, dAPE end, dAPE connectorStart, bool higherExists)
+    {
+        this = default;
+        Start = start;
+        End = end;
+        ConnectorStart = connectorStart;
         HigherSegmentExists = higherExists;
     }
 
@@ -50,8 +63,8 @@ public partial struct PathAdjuster
     public static bool operator ==(PathAdjuster a, PathAdjuster b)
     {
         return a.Start == b.Start
-            && a.End.eAPC(b.End)
-            && a.ConnectorStart.eAPC(b.ConnectorStart)
+            && a.End.EqualsOrBothNaN(b.End)
+            && a.ConnectorStart.EqualsOrBothNaN(b.ConnectorStart)
             && a.HigherSegmentExists == b.HigherSegmentExists;
     }
 
@@ -162,15 +175,15 @@ public partial struct PathAdjuster
     {
         var newZeroStart = transform.Invoke(Start);
 
-        var newMiddlePosition = End.EA5q() ? dAPE.wA5i : transform.Invoke(End);
-        var newEndPosition = ConnectorStart.EA5q() ? dAPE.wA5i : transform.Invoke(ConnectorStart);
+        var newMiddlePosition = End.IsZero ? dAPE.NaN : transform.Invoke(End);
+        var newEndPosition = ConnectorStart.IsZero ? dAPE.NaN : transform.Invoke(ConnectorStart);
 
         return new PathAdjuster(newZeroStart, newMiddlePosition, newEndPosition, HigherSegmentExists);
     }
 
     public bool HasNoSignificantLeft()
     {
-        if (ConnectorStart.EA5q())
+        if (ConnectorStart.IsZero)
         {
             return true;
         }
@@ -180,7 +193,7 @@ public partial struct PathAdjuster
 
     public bool HasNoEnd()
     {
-        if (End.EA5q())
+        if (End.IsZero)
         {
             return true;
         }
@@ -217,7 +230,7 @@ public partial struct PathAdjuster
             enumerator.MoveNext();
             var second = enumerator.Current;
 
-            var output = new List<PathAdjuster> { new PathAdjuster(first, dAPE.wA5i, second, true) };
+            var output = new List<PathAdjuster> { new PathAdjuster(first, dAPE.NaN, second, true) };
 
             dAPE corner;
             while (true)
@@ -255,7 +268,7 @@ public partial struct PathAdjuster
             enumerator.MoveNext();
             var second = enumerator.Current;
 
-            var output = new List<PathAdjuster> { new PathAdjuster(first, dAPE.wA5i, second, true) };
+            var output = new List<PathAdjuster> { new PathAdjuster(first, dAPE.NaN, second, true) };
 
             while (true)
             {
@@ -266,7 +279,7 @@ public partial struct PathAdjuster
                 // No point after this vertex means it is the path's last one.
                 if (!enumerator.MoveNext())
                 {
-                    output.Add(new PathAdjuster(vertex, corner, dAPE.wA5i, false));
+                    output.Add(new PathAdjuster(vertex, corner, dAPE.NaN, false));
                     break;
                 }
 
@@ -297,12 +310,12 @@ public partial struct PathAdjuster
             {
                 if (start == end)
                 {
-                    end = dAPE.wA5i;
+                    end = dAPE.NaN;
                 }
 
                 if (start == connectorStart)
                 {
-                    connectorStart = dAPE.wA5i;
+                    connectorStart = dAPE.NaN;
                 }
             }
 

@@ -25,9 +25,9 @@ namespace zCN
 
 		private d01.H05 pageLayout;
 
-		private V0H.H0d titleLabel;
+		private V0H.TextLabel titleLabel;
 
-		private V0H.H0d descriptionLabel;
+		private V0H.TextLabel descriptionLabel;
 
 		private Eff.wfO backButton;
 
@@ -46,8 +46,8 @@ namespace zCN
 			pageLayout = h05;
 			jni headerRow = new jni(true, 0.0, true, (System.Collections.Generic.IEnumerable<JnP>)null);
 			headerRow.zsCZ(k4c.thXy);
-			titleLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
-			V0H.H0d description = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			titleLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel description = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			description.JvrU(ControlSize.Small);
 			descriptionLabel = description;
 			d01.H05 navigationBar = new d01.H05();
@@ -72,10 +72,10 @@ namespace zCN
 			nextButton.osDP(OnNextClicked);
 			nfy.Dfb dfb = new nfy.Dfb(hVv.VV2.DT1g(wxDc.FxDB.bJku(68986)));
 			dfb.osDP(OnCancelClicked);
-			Tto.ftY ftY = new Tto.ftY(LayoutAlignment.Far, LayoutAlignment.Far, default(QxQd.SxQx));
+			Tto.JnPProvider ftY = new Tto.JnPProvider(LayoutAlignment.Far, LayoutAlignment.Far, default(global::Quaratia.RectD));
 			ftY.VerticalAlignment = LayoutAlignment.Fit;
 			ftY.HorizontalAlignment = LayoutAlignment.Far;
-			ftY.XsoH((Padding.Right != 0.0) ? QxQd.SxQx.OmYO() : chX0);
+			ftY.XsoH((Padding.Right != 0.0) ? global::Quaratia.RectD.Zero : chX0);
 			d01.H05 buttonGroup = new d01.H05();
 			buttonGroup.eshP(10.0);
 			buttonGroup.Oshq(x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8);

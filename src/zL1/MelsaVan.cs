@@ -102,7 +102,7 @@ namespace zL1
                 {
                     return false;
                 }
-                SetUpdateInfo(EVXj.NVXT.IVX3(responseStr));
+                SetUpdateInfo(EVXj.StringExtensions.IVX3(responseStr));
                 return true;
             }
             catch (Exception err)
@@ -221,8 +221,8 @@ namespace DLY
     public abstract class ULB
     {
         private static KUQl.PUQK pathBox;
-        private static mUmu.QUmS widthInput;
-        private static mUmu.QUmS heightInput;
+        private static mUmu.NumericTextBox widthInput;
+        private static mUmu.NumericTextBox heightInput;
         private static XOFN.YOFg previewView;
         private static I2T.D2H host;
         private static List<SAQD.sAQ7> variants;
@@ -230,15 +230,15 @@ namespace DLY
         private static void OnPreviewPaint(Object src, Object evnt)
         {
             xAkU.PAk1 g = ((f1JK.i1Ju)evnt).a1Jl();
-            lMNp.XMN2 size = new lMNp.XMN2(widthInput.Value, heightInput.Value);
+            global::Geometry.Size2D size = new global::Geometry.Size2D(widthInput.Value, heightInput.Value);
             Int32 x = 0, y = 0;
             Double w = Math.Max(150d, size.Width);
             foreach (var variant in variants)
             {
-                using (eAZd.PAZt.iAZm(g, new xAPw.dAPE(x, y), double.NaN, double.NaN))
+                using (eAZd.PAZt.iAZm(g, new global::Quaratia.Geometry.Vector2D(x, y), double.NaN, double.NaN))
                 {
-                    variant.TAfs(g, new lMNp.XMN2?(size));
-                    g.PFgp(variant.Name, gUig.yUir.Current.TUYB(), KABK.fABu.Black.pABp(), new QA5e.pA5n(0d, size.Height + 2d, w, 20d));
+                    variant.TAfs(g, new global::Geometry.Size2D?(size));
+                    g.PFgp(variant.Name, gUig.yUir.Current.TUYB(), KABK.fABu.Black.pABp(), new global::Geometry.Rect(0d, size.Height + 2d, w, 20d));
                     g.tFgK(KABK.fABu.rAd9().VABz(1d), 0d, 0d, size.Width, size.Height);
                 }
                 x += (int)w + 5;

@@ -29,15 +29,15 @@ namespace zMxI
             }
         }
 
-        private void BuildGeometry(JVKG.kVK3 matrix, Func<double, IEnumerable<xAPw.dAPE>> func)
+        private void BuildGeometry(JVKG.kVK3 matrix, Func<double, IEnumerable<global::Quaratia.Geometry.Vector2D>> func)
         {
-            List<zAia.HAil> outlinePaths;
+            List<zAia.PathAdjuster> outlinePaths;
             List<iA8Z.nA8X> renderPaths;
             // A shape whose bounds width is within 1e-5 of eAzo is marked collapsed and gets no
             // paths.
             if (c1Rc.l1RN.y1RF(this.sAzW))
             {
-                QA5e.pA5n bounds = this.yAzV();
+                global::Geometry.Rect bounds = this.yAzV();
                 if (tVuE.XVuG.bVuf(bounds.Width, this.eAzo, 1e-5))
                 {
                     this.gAz0 = true;
@@ -50,11 +50,11 @@ namespace zMxI
             this.wAzG = CA2X.YA2W.jA2R(this.IAzw, this.BorderWidth);
             // Render paths reuse the same points through the matrix, so func is called twice and
             // must give the same result both times.
-            List<xAPw.dAPE> temp = eVaz.mVap.lVD1(eVaz.mVap.Select(func(this.iAzm), point => matrix * point));
+            List<global::Quaratia.Geometry.Vector2D> temp = eVaz.mVap.lVD1(eVaz.mVap.Select(func(this.iAzm), point => matrix * point));
             // Adds one more wA5i pair at the end, as inside the point list.
-            temp.Add(xAPw.dAPE.wA5i);
-            temp.Add(xAPw.dAPE.wA5i);
-            renderPaths = eVaz.mVap.lVD1(CA2X.YA2W.pA27(eVaz.mVap.lVD1(zAia.HAil.IAi4(temp)), false));
+            temp.Add(global::Quaratia.Geometry.Vector2D.NaN);
+            temp.Add(global::Quaratia.Geometry.Vector2D.NaN);
+            renderPaths = eVaz.mVap.lVD1(CA2X.YA2W.pA27(eVaz.mVap.lVD1(zAia.PathAdjuster.IAi4(temp)), false));
             if (this.XAzv)
             {
                 this.dApg(renderPaths);
@@ -66,7 +66,7 @@ namespace zMxI
         /// (1,1) spans the shape. size must be NA5v.GA5f or the cast throws; a zero width or height
         /// gives infinities or NaN.
         /// </summary>
-        internal static IEnumerable<xAPw.dAPE> pMx1(object size, double strokeWidth, double offset = 0)
+        internal static IEnumerable<global::Quaratia.Geometry.Vector2D> pMx1(object size, double strokeWidth, double offset = 0)
         {
             double tipLength = ((NA5v.GA5f)size).Height * 0.1;
             double tipLengthX = tipLength / ((NA5v.GA5f)size).Width;
@@ -82,7 +82,7 @@ namespace zMxI
             // Where the slope ends once the curve and stroke are taken off: the curve is 30% of
             // the height, so height 100 and stroke 2 give about (83.9 - 23.0 - 2, 10.7 + 2) =
             // (58.9, 12.7).
-            xAPw.dAPE slopeEnd = new xAPw.dAPE(slopeRun - curveLength * Sin50 - strokeWidth, curveLength * (1 - Cos50) + strokeWidth);
+            global::Quaratia.Geometry.Vector2D slopeEnd = new global::Quaratia.Geometry.Vector2D(slopeRun - curveLength * Sin50 - strokeWidth, curveLength * (1 - Cos50) + strokeWidth);
             double slopeEndX = Math.Abs(slopeEnd.X / ((NA5v.GA5f)size).Width);
             double slopeEndY = Math.Abs(slopeEnd.Y / ((NA5v.GA5f)size).Height);
             double startX = 0;
@@ -97,7 +97,7 @@ namespace zMxI
                 {
                     double offsetX = offset / ((NA5v.GA5f)size).Width;
                     double offsetY = offset / ((NA5v.GA5f)size).Height;
-                    hAJm.XAJd line1 = new hAJm.XAJd(new xAPw.dAPE(0, 1), new xAPw.dAPE(slopeEndX, slopeEndY));
+                    hAJm.XAJd line1 = new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0, 1), new global::Quaratia.Geometry.Vector2D(slopeEndX, slopeEndY));
                     PAps(line1, offsetX, offsetY, out var point1, out var point2, true);
                     startX = HApH(point1, point2, 1);
                     // Extends the curve by however far the slope end moved left, so the point
@@ -115,41 +115,41 @@ namespace zMxI
                 // narrower shapes get a flat top out to rightEdge with no tip.
                 if (slopeEnd.X + curveLength + tipLength + strokeWidth < Math.Abs(((NA5v.GA5f)size).Width))
                 {
-                    List<xAPw.dAPE> points = new List<xAPw.dAPE>
+                    List<global::Quaratia.Geometry.Vector2D> points = new List<global::Quaratia.Geometry.Vector2D>
                     {
-                        new xAPw.dAPE(startX, 1),
-                        xAPw.dAPE.wA5i,
-                        xAPw.dAPE.wA5i,
-                        new xAPw.dAPE(slopeEndX, slopeEndY),
-                        new xAPw.dAPE(slopeEndX * 1.1, slopeEndY * 1.1 - 0.1),
-                        new xAPw.dAPE((slopeEndX + curveLengthX) * 0.8, strokeY),
-                        new xAPw.dAPE(slopeEndX + curveLengthX, strokeY),
-                        xAPw.dAPE.wA5i,
-                        xAPw.dAPE.wA5i,
-                        new xAPw.dAPE(1 - tipLengthX - strokeX, strokeY),
-                        new xAPw.dAPE(1 - tipLengthX*0.56 - strokeX, strokeY),
-                        new xAPw.dAPE(rightEdge, tipLengthY * 0.56 + strokeY),
-                        new xAPw.dAPE(rightEdge, tipLengthY + strokeY),
-                        xAPw.dAPE.wA5i,
-                        xAPw.dAPE.wA5i,
-                        new xAPw.dAPE(rightEdge, 1)
+                        new global::Quaratia.Geometry.Vector2D(startX, 1),
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        new global::Quaratia.Geometry.Vector2D(slopeEndX, slopeEndY),
+                        new global::Quaratia.Geometry.Vector2D(slopeEndX * 1.1, slopeEndY * 1.1 - 0.1),
+                        new global::Quaratia.Geometry.Vector2D((slopeEndX + curveLengthX) * 0.8, strokeY),
+                        new global::Quaratia.Geometry.Vector2D(slopeEndX + curveLengthX, strokeY),
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        new global::Quaratia.Geometry.Vector2D(1 - tipLengthX - strokeX, strokeY),
+                        new global::Quaratia.Geometry.Vector2D(1 - tipLengthX*0.56 - strokeX, strokeY),
+                        new global::Quaratia.Geometry.Vector2D(rightEdge, tipLengthY * 0.56 + strokeY),
+                        new global::Quaratia.Geometry.Vector2D(rightEdge, tipLengthY + strokeY),
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        new global::Quaratia.Geometry.Vector2D(rightEdge, 1)
                     };
                     return points;
                 }
                 else
                 {
-                    List<xAPw.dAPE> points = new List<xAPw.dAPE>
+                    List<global::Quaratia.Geometry.Vector2D> points = new List<global::Quaratia.Geometry.Vector2D>
                     {
-                        new xAPw.dAPE(startX, 1),
-                        xAPw.dAPE.wA5i,
-                        xAPw.dAPE.wA5i,
-                        new xAPw.dAPE(slopeEndX, slopeEndY),
-                        xAPw.dAPE.wA5i,
-                        xAPw.dAPE.wA5i,
-                        new xAPw.dAPE(rightEdge, slopeEndY),
-                        xAPw.dAPE.wA5i,
-                        xAPw.dAPE.wA5i,
-                        new xAPw.dAPE(rightEdge, 1)
+                        new global::Quaratia.Geometry.Vector2D(startX, 1),
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        new global::Quaratia.Geometry.Vector2D(slopeEndX, slopeEndY),
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        new global::Quaratia.Geometry.Vector2D(rightEdge, slopeEndY),
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        global::Quaratia.Geometry.Vector2D.NaN,
+                        new global::Quaratia.Geometry.Vector2D(rightEdge, 1)
                     };
                     return points;
                 }
@@ -162,7 +162,7 @@ namespace zMxI
             {
                 double offsetX = offset / ((NA5v.GA5f)size).Width;
                 double offsetY = offset / ((NA5v.GA5f)size).Height;
-                hAJm.XAJd line2 = new hAJm.XAJd(new xAPw.dAPE(0, 1), new xAPw.dAPE(rightEdge, 1 - slopeHeight));
+                hAJm.XAJd line2 = new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(0, 1), new global::Quaratia.Geometry.Vector2D(rightEdge, 1 - slopeHeight));
                 PAps(line2, offsetX, offsetY, out var start, out var end, true);
                 startX = HApH(start, end, 1);
 
@@ -172,20 +172,20 @@ namespace zMxI
                 var adjustedY = mAp9(start, end, rightEdge);
                 slopeHeight = 1 - adjustedY;
             }
-            List<xAPw.dAPE> points2 = new List<xAPw.dAPE>
+            List<global::Quaratia.Geometry.Vector2D> points2 = new List<global::Quaratia.Geometry.Vector2D>
             {
-                new xAPw.dAPE(startX, 1),
-                xAPw.dAPE.wA5i,
-                xAPw.dAPE.wA5i,
-                new xAPw.dAPE(rightEdge, 1 - slopeHeight),
-                xAPw.dAPE.wA5i,
-                xAPw.dAPE.wA5i,
-                new xAPw.dAPE(rightEdge, 1)
+                new global::Quaratia.Geometry.Vector2D(startX, 1),
+                global::Quaratia.Geometry.Vector2D.NaN,
+                global::Quaratia.Geometry.Vector2D.NaN,
+                new global::Quaratia.Geometry.Vector2D(rightEdge, 1 - slopeHeight),
+                global::Quaratia.Geometry.Vector2D.NaN,
+                global::Quaratia.Geometry.Vector2D.NaN,
+                new global::Quaratia.Geometry.Vector2D(rightEdge, 1)
             };
             return points2;
         }
 
-        private IEnumerable<xAPw.dAPE> GetArrowPoints(double strokeWidth)
+        private IEnumerable<global::Quaratia.Geometry.Vector2D> GetArrowPoints(double strokeWidth)
         {
             return QMxV.pMx1(this.yAzV(), strokeWidth);
         }
@@ -194,17 +194,17 @@ namespace zMxI
         /// The other three variants reuse pMx1 and only transform each point, so shape logic
         /// belongs in pMx1 alone.
         /// </summary>
-        private IEnumerable<xAPw.dAPE> GetSecondArrowPoints(double strokeWidth)
+        private IEnumerable<global::Quaratia.Geometry.Vector2D> GetSecondArrowPoints(double strokeWidth)
         {
             return eVaz.mVap.Select(QMxV.pMx1(this.yAzV(), strokeWidth), point => QAph(point));
         }
 
-        private IEnumerable<xAPw.dAPE> GetThirdArrowPoints(double strokeWidth)
+        private IEnumerable<global::Quaratia.Geometry.Vector2D> GetThirdArrowPoints(double strokeWidth)
         {
             return eVaz.mVap.Select(QMxV.pMx1(this.yAzV(), strokeWidth), point => wApm(point));
         }
 
-        private IEnumerable<xAPw.dAPE> GetFourthArrowPoints(double strokeWidth)
+        private IEnumerable<global::Quaratia.Geometry.Vector2D> GetFourthArrowPoints(double strokeWidth)
         {
             return eVaz.mVap.Select(QMxV.pMx1(this.yAzV(), strokeWidth), point => fApo(point));
         }

@@ -10,7 +10,7 @@ namespace zN74
     {
         private readonly Quaratia.DocumentModel.Interaction.IxWaitAction waitAction;
 
-        private readonly mUmu.QUmS waitTimeField;
+        private readonly mUmu.NumericTextBox waitTimeField;
 
         private static qN75 instance;
 
@@ -18,15 +18,15 @@ namespace zN74
         {
 			dLvA.DLvO.MTTr();
 			// One row; the second column takes the remaining width after the field.
-			WUWq.fUWM batchField = new WUWq.fUWM((IEnumerable<iU02.OU0J>)new iU02.OU0J[1]
+			WUWq.GridDefinition batchField = new WUWq.GridDefinition((IEnumerable<iU02.GridSize>)new iU02.GridSize[1]
 			{
-				iU02.OU0J.VUWy
-			}, (IEnumerable<iU02.OU0J>)new iU02.OU0J[2]
+				iU02.GridSize.VUWy
+			}, (IEnumerable<iU02.GridSize>)new iU02.GridSize[2]
 			{
-				iU02.OU0J.PUWI,
-				iU02.OU0J.VUWy
+				iU02.GridSize.PUWI,
+				iU02.GridSize.VUWy
 			});
-			mUmu.QUmS maxField = new mUmu.QUmS(true);
+			mUmu.NumericTextBox maxField = new mUmu.NumericTextBox(true);
 			maxField.VUvY(Quaratia.Platform.ControlSize.Regular);
 			waitTimeField = maxField;
 			nUd5.yUdP directionLabel = FNaU.aNa1.oNas(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182640)));

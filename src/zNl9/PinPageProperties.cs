@@ -14,7 +14,7 @@ using iU02;
 using lLQ0;
 using mUmu;
 using nUd5;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using WUWq;
 using XOFN;
 namespace zNl9 {
@@ -28,12 +28,12 @@ namespace zNl9 {
         kUwt PinPageLeftRadioButton;
         kUwt PinPageMiddleRadioButton;
         kUwt PinPageRightRadioButton;
-        QUmS PinPageXSpin;
+        NumericTextBox PinPageXSpin;
         cUl4 PinPageVertWhereLabel;
         kUwt PinPageTopRadioButton;
         kUwt PinPageCenterRadioButton;
         kUwt PinPageBottomRadioButton;
-        QUmS PinPageYSpin;
+        NumericTextBox PinPageYSpin;
         IUwm BrowserCheckbox;
         pA5n _lastPosition;
         bool _pinToBrowser;
@@ -42,26 +42,26 @@ namespace zNl9 {
         double _xSpinValue;
         double _ySpinValue;
         private void InitializeLayout() {
-            fUWM w0 = new fUWM();
-            w0.bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.VUWy });
-            w0.iUWR(new OU0J[] { OU0J.PUWI });
+            GridDefinition w0 = new GridDefinition();
+            w0.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
+            w0.iUWR(new GridSize[] { GridSize.PUWI });
             w0.pUWp(10d);
             nUd5.yUdP p0 = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             p0.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182194));
 
             PinPagePropCheckbox = new IUwm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             PinPagePropCheckbox.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182440));
-            PinPagePropCheckbox.KO99(new OAW4(0d, 5d, 0d, 0d));
+            PinPagePropCheckbox.KO99(new BoundingBox(0d, 5d, 0d, 0d));
 
             PinPageHorWhereLabel = new cUl4();
             PinPageHorWhereLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182486));
-            PinPageHorWhereLabel.KO99(new OAW4(0d, 10d, 0d, 0d));
+            PinPageHorWhereLabel.KO99(new BoundingBox(0d, 10d, 0d, 0d));
             hOM0.wOMe w1 = new hOM0.wOMe(true, 0d, true, null);
             w1.IOM4(10d);
             WUo9 w2 = new WUo9();
-            fUWM w3 = new fUWM();
-            w3.bUWD(new OU0J[] { OU0J.VUWy });
-            w3.iUWR(new OU0J[] { OU0J.dU0z(70d, double.MinValue), OU0J.dU0z(70d, double.MinValue), OU0J.dU0z(70d, double.MinValue) });
+            GridDefinition w3 = new GridDefinition();
+            w3.bUWD(new GridSize[] { GridSize.VUWy });
+            w3.iUWR(new GridSize[] { GridSize.Fixed(70d, double.MinValue), GridSize.Fixed(70d, double.MinValue), GridSize.Fixed(70d, double.MinValue) });
             w3.pUWp(10d);
             PinPageLeftRadioButton = new kUwt("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             PinPageLeftRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62102));
@@ -74,23 +74,23 @@ namespace zNl9 {
             PinPageMiddleRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62086));
             PinPageRightRadioButton = new kUwt("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             PinPageRightRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62072));
-            fUWM w4 = new fUWM();
-            w4.bUWD(new OU0J[] { OU0J.VUWy });
-            w4.iUWR(new OU0J[] { OU0J.dU0z(50d, double.MinValue), OU0J.dU0z(50d, double.MinValue) });
+            GridDefinition w4 = new GridDefinition();
+            w4.bUWD(new GridSize[] { GridSize.VUWy });
+            w4.iUWR(new GridSize[] { GridSize.Fixed(50d, double.MinValue), GridSize.Fixed(50d, double.MinValue) });
             w4.pUWp(5d);
             nUd5.yUdP p1 = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             p1.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176792));
-            PinPageXSpin = new QUmS(true);
+            PinPageXSpin = new NumericTextBox(true);
 
             PinPageVertWhereLabel = new cUl4();
             PinPageVertWhereLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182518));
-            PinPageVertWhereLabel.KO99(new OAW4(0d, 10d, 0d, 0d));
+            PinPageVertWhereLabel.KO99(new BoundingBox(0d, 10d, 0d, 0d));
             hOM0.wOMe w5 = new hOM0.wOMe(true, 0d, true, null);
             w5.IOM4(10d);
             WUo9 w6 = new WUo9();
-            fUWM w7 = new fUWM();
-            w7.bUWD(new OU0J[] { OU0J.VUWy });
-            w7.iUWR(new OU0J[] { OU0J.dU0z(70d, double.MinValue), OU0J.dU0z(70d, double.MinValue), OU0J.dU0z(70d, double.MinValue) });
+            GridDefinition w7 = new GridDefinition();
+            w7.bUWD(new GridSize[] { GridSize.VUWy });
+            w7.iUWR(new GridSize[] { GridSize.Fixed(70d, double.MinValue), GridSize.Fixed(70d, double.MinValue), GridSize.Fixed(70d, double.MinValue) });
             w7.pUWp(10d);
             PinPageTopRadioButton = new kUwt("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             PinPageTopRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62690));
@@ -100,17 +100,17 @@ namespace zNl9 {
             PinPageCenterRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182546));
             PinPageBottomRadioButton = new kUwt("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             PinPageBottomRadioButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62708));
-            fUWM w8 = new fUWM();
-            w8.bUWD(new OU0J[] { OU0J.VUWy });
-            w8.iUWR(new OU0J[] { OU0J.dU0z(50d, double.MinValue), OU0J.dU0z(50d, double.MinValue) });
+            GridDefinition w8 = new GridDefinition();
+            w8.bUWD(new GridSize[] { GridSize.VUWy });
+            w8.iUWR(new GridSize[] { GridSize.Fixed(50d, double.MinValue), GridSize.Fixed(50d, double.MinValue) });
             w8.pUWp(5d);
             nUd5.yUdP p2 = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             p2.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(176792));
-            PinPageYSpin = new QUmS(true);
+            PinPageYSpin = new NumericTextBox(true);
 
             BrowserCheckbox = new IUwm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             BrowserCheckbox.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(182562));
-            BrowserCheckbox.KO99(new OAW4(0d, 5d, 0d, 0d));
+            BrowserCheckbox.KO99(new BoundingBox(0d, 5d, 0d, 0d));
 
             // Initial control state is copied from the properties before any handler is attached,
             // so these assignments cannot fire the handlers below and write back into the

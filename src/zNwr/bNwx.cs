@@ -28,7 +28,7 @@ namespace zNwr
 
         hOq9.YOqs tabs;
 
-        WUWq.fUWM configurationRow;
+        WUWq.GridDefinition configurationRow;
 
         hOM0.wOMe newConfigurationPanel;
 
@@ -49,17 +49,17 @@ namespace zNwr
 
         private void BuildLayout()
         {
-            var rootPanel = new WUWq.fUWM();
-            rootPanel.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(400, double.MinValue) });
-            rootPanel.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
+            var rootPanel = new WUWq.GridDefinition();
+            rootPanel.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(400, double.MinValue) });
+            rootPanel.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
 
             XOFN.YOFg settingsContent = CreateSettingsContent();
 
-            var buttonPanel = new WUWq.fUWM();
+            var buttonPanel = new WUWq.GridDefinition();
             buttonPanel.PUWJ(10d);
-            buttonPanel.KO99(new BAW8.OAW4(15d));
-            buttonPanel.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            buttonPanel.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
+            buttonPanel.KO99(new BAW8.BoundingBox(15d));
+            buttonPanel.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            buttonPanel.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
 
             printButton = new NOVQ.nOVo();
             printButton.POVd(true);
@@ -74,10 +74,10 @@ namespace zNwr
             var printLink = new wOVy.sOVI(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(132252)));
             printLink.GOLJ(OnPrintLinkClicked);
 
-            var printLinkHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.OAW4());
+            var printLinkHolder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.BoundingBox());
             printLinkHolder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
             printLinkHolder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
-            printLinkHolder.Padding = new BAW8.OAW4(0, 0, 0, 0);
+            printLinkHolder.Padding = new BAW8.BoundingBox(0, 0, 0, 0);
             printLinkHolder.Content = printLink;
 
             // On PC the print link sits at the far left, followed by Print and then Close.
@@ -91,7 +91,7 @@ namespace zNwr
                 buttonPanel.WOFX(new XOFN.YOFg[] { printLinkHolder, printButton, closeButton });
             }
 
-            rootPanel.WOFX(new XOFN.YOFg[] { settingsContent, new oOL0.rOLe(new BAW8.OAW4(0, 0)), buttonPanel });
+            rootPanel.WOFX(new XOFN.YOFg[] { settingsContent, new oOL0.rOLe(new BAW8.BoundingBox(0, 0)), buttonPanel });
 
             Content = rootPanel;
         }
@@ -110,26 +110,26 @@ namespace zNwr
         {
             scalingPage = new FNtC.uNtD(Client);
             scalingPage.PrintScalingConfig = Quaratia.Client.ClientSettings.DefaultPrintScaling;
-            scalingPage.BO9L(new lMNp.XMN2(378, 335));
+            scalingPage.BO9L(new global::Geometry.Size2D(378, 335));
 
             return scalingPage;
         }
 
-        WUWq.fUWM CreateConfigurationContent()
+        WUWq.GridDefinition CreateConfigurationContent()
         {
-            var content = new WUWq.fUWM();
-            content.iUWR(new iU02.OU0J[] { iU02.OU0J.dU0z(400, double.MinValue) });
-            content.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+            var content = new WUWq.GridDefinition();
+            content.iUWR(new iU02.GridSize[] { iU02.GridSize.Fixed(400, double.MinValue) });
+            content.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 
             newConfigurationPanel = new hOM0.wOMe(true, 0, true);
             newConfigurationPanel.Vertical = false;
             newConfigurationPanel.IOM4(10);
-            newConfigurationPanel.KO99(new BAW8.OAW4(0, 6, 0, 6));
+            newConfigurationPanel.KO99(new BAW8.BoundingBox(0, 6, 0, 6));
 
             newConfigurationTextBox = new KUQl.PUQK();
             newConfigurationTextBox.RO9Q(170);
             newConfigurationTextBox.xUfe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(145036)));
-            newConfigurationTextBox.KO99(new BAW8.OAW4(0, 0, 10, 0));
+            newConfigurationTextBox.KO99(new BAW8.BoundingBox(0, 0, 10, 0));
             newConfigurationTextBox.FUv8(OnNewConfigurationTextChanged);
             newConfigurationTextBox.yOjF(OnNewConfigurationKeyDown);
 
@@ -140,7 +140,7 @@ namespace zNwr
             addConfigurationButton.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(20014));
             addConfigurationButton.CornerRadius = 2;
             addConfigurationButton.JOyk(true);
-            addConfigurationButton.BO9L(new lMNp.XMN2(60, 16));
+            addConfigurationButton.BO9L(new global::Geometry.Size2D(60, 16));
             addConfigurationButton.nO94(false);
             addConfigurationButton.GOLJ(OnAddConfigurationClicked);
 
@@ -154,12 +154,12 @@ namespace zNwr
             configurationCombo.DOr8(Quaratia.Platform.ControlSize.RegularDoubleTall);
             configurationCombo.MOrh(0);
             configurationCombo.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
-            configurationCombo.KO99(new BAW8.OAW4(0, 5, 0, 5));
+            configurationCombo.KO99(new BAW8.BoundingBox(0, 5, 0, 5));
 
-            configurationRow = new WUWq.fUWM();
-            configurationRow.KO99(new BAW8.OAW4(5, 0, 0, 0));
-            configurationRow.bUWD(new iU02.OU0J[] { iU02.OU0J.dU0z(gUig.yUir.Current.QUY2() + 10, double.MinValue) });
-            configurationRow.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+            configurationRow = new WUWq.GridDefinition();
+            configurationRow.KO99(new BAW8.BoundingBox(5, 0, 0, 0));
+            configurationRow.bUWD(new iU02.GridSize[] { iU02.GridSize.Fixed(gUig.yUir.Current.QUY2() + 10, double.MinValue) });
+            configurationRow.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
             configurationRow.vOFS(configurationCombo, true);
 
             configurationCombo.nON7(OnConfigurationSelected);
@@ -180,7 +180,7 @@ namespace zNwr
 
         Jymw.IymE File => Client.QLna();
 
-        dIDy.IIDI Database => File.gyor();
+        dIDy.DesignDocument Database => File.gyor();
 
         void OnPrintClicked(object a, b14t.c14w b)
         {
@@ -469,7 +469,7 @@ namespace zNwr
         {
             // The Add button stays enabled only while this check on the typed name passes. It
             // starts disabled.
-            addConfigurationButton.nO94(EVXj.NVXT.WVXv(newConfigurationTextBox.Text));
+            addConfigurationButton.nO94(EVXj.StringExtensions.IsNotNullOrEmpty(newConfigurationTextBox.Text));
         }
 
         void OnCancelNewConfigurationClicked(object a, EventArgs b) => HideNewConfigurationEditor();
@@ -571,10 +571,10 @@ namespace zNwr
         {
             accessory = a;
 
-            var holder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.OAW4());
+            var holder = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, new BAW8.BoundingBox());
             holder.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             holder.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
-            holder.KO99(new BAW8.OAW4(10, 0, 0, 0));
+            holder.KO99(new BAW8.BoundingBox(10, 0, 0, 0));
             // The holder takes the size of the accessory's first child.
             holder.BO9L(a.mOsB().First<XOFN.YOFg>().Size);
             holder.Content = a;

@@ -79,8 +79,8 @@ namespace zQ6
 
         #endregion
 
-        private ox7b.Jx7R icon;
-        public ox7b.Jx7R Icon
+        private ox7b.IImage icon;
+        public ox7b.IImage Icon
         {
             get
             {
@@ -129,17 +129,17 @@ namespace zQ6
             if (textSize.Width > Width - 4)
             {
                 left = 1;
-                textLabel.Size = new cxuS.UxuM(Width - 4, 28);
+                textLabel.Size = new global::Quaratia.SizeD(Width - 4, 28);
             }
             else
             {
                 left = (int)((Width - textSize.Width) / 2);
-                textLabel.Size = new cxuS.UxuM(textLabel.fvAV().Width, Math.Min(textLabel.fvAV().Height, 28));
+                textLabel.Size = new global::Quaratia.SizeD(textLabel.fvAV().Width, Math.Min(textLabel.fvAV().Height, 28));
             }
 
-            textLabel.Location = new Vxq4.vxqL(left, top);
+            textLabel.Location = new global::Geometry.Vector2D(left, top);
             // The help button hugs the top-right corner with a 1-pixel gap.
-            hintButton.Location = new Vxq4.vxqL(Width - 1 - hintButton.Width, 0);
+            hintButton.Location = new global::Geometry.Vector2D(Width - 1 - hintButton.Width, 0);
 
             // The icon gets the space above the caption less 4 pixels, and is square with side
             // min(available height, width - 4). On a 100x100 tile the caption top is 68, so the
@@ -149,11 +149,11 @@ namespace zQ6
             var iconSize = availableHeight < maxWidth ? availableHeight : maxWidth;
             // The x offset is centred on the available height, not on iconSize, so when the width
             // limit is the smaller one the icon is not centred.
-            var iconLocation = new Vxq4.vxqL((int)((Width - 2 - availableHeight) / 2), 2);
+            var iconLocation = new global::Geometry.Vector2D((int)((Width - 2 - availableHeight) / 2), 2);
 
             // Runs from Text, Icon and OnResize, so any of them recomputes iconBounds, which
             // OnPaint reads.
-            iconBounds = exQj.dxQC.qmrg(icon, new cxuS.UxuM(iconSize, iconSize)) + iconLocation;
+            iconBounds = exQj.dxQC.qmrg(icon, new global::Quaratia.SizeD(iconSize, iconSize)) + iconLocation;
         }
 
         readonly int id;
@@ -175,8 +175,8 @@ namespace zQ6
 
             var text = new N0L.s0j();
             text.pvAe(true);
-            text.Font = nvU.jvX.kv34().yvN3();
-            text.Location = new Vxq4.vxqL(5, 25);
+            text.Font = AppRuntime.AppHost.Assets.yvN3();
+            text.Location = new global::Geometry.Vector2D(5, 25);
             text.Qs8T(false);
             text.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
             text.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Near;
@@ -186,7 +186,7 @@ namespace zQ6
             // Stays hidden until mC2Q shows it, and that only happens for tiles with IsNewButton
             // set.
             button.Visible = false;
-            button.Size = new cxuS.UxuM(14, 14);
+            button.Size = new global::Quaratia.SizeD(14, 14);
             hintButton = button;
 
             hintButton.osDP(new EventHandler<C20.a2t>(OnHintButtonClicked));
@@ -199,7 +199,7 @@ namespace zQ6
             // A link takes priority: the popup is built only for tiles without one.
             if (!string.IsNullOrEmpty(Link))
             {
-                nvU.jvX.Nv3v().dClV(Link);
+                AppRuntime.AppHost.Services.dClV(Link);
                 return;
             }
 
@@ -207,11 +207,11 @@ namespace zQ6
             // DescriptionId do not reach it.
             if (hintHost == null)
             {
-                var label = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+                var label = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
                 label.Xvrd(hVv.VV2.DT1g(LinkValues.yC6E(DescriptionId)));
 
-                var panel = new VnM.jni(true, 20, true, new GnV.JnP[] { new V0H.H0d(Text, nvU.jvX.kv34().yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), label });
-                panel.XsoH(new QxQd.SxQx(10));
+                var panel = new VnM.jni(true, 20, true, new GnV.JnP[] { new V0H.TextLabel(Text, AppRuntime.AppHost.Assets.yvN3(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), label });
+                panel.XsoH(new global::Quaratia.RectD(10));
 
                 // Wide content is capped in two steps: over 900 becomes 400, and over 450 becomes
                 // 300. Widths of 450 or less are kept.
@@ -225,20 +225,20 @@ namespace zQ6
                     width = 300;
                 }
 
-                var border = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new QxQd.SxQx());
+                var border = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Fill, Quaratia.Platform.LayoutAlignment.Fill, new global::Quaratia.RectD());
                 border.hs7F(Quaratia.Platform.BorderStyle.FixedSingle);
                 border.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 border.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
                 // A height of 0 together with Fit vertical alignment lets the border size itself
                 // to the panel content.
-                border.Size = new cxuS.UxuM(width, 0);
+                border.Size = new global::Quaratia.SizeD(width, 0);
                 border.Content = panel;
 
                 var host = new nfA.afH(true);
                 host.fsxn(border);
                 host.qsxc(this);
                 // The popup opens at the tile's right edge, level with its top.
-                host.ssxQ(new Vxq4.vxqL((int)Width, 0));
+                host.ssxQ(new global::Geometry.Vector2D((int)Width, 0));
 
                 hintHost = host;
             }
@@ -320,13 +320,13 @@ namespace zQ6
 
             if (RsoB())
             {
-                parent.gCy3(norratra.HtN.avcn().HighlightColor.Pm7S(), rxAc.FxAB.ymcP(asoC(), 3, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
+                parent.gCy3(norratra.HtN.avcn().HighlightColor.Pm7S(), rxAc.PathData.ymcP(asoC(), 3, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
             }
 
             // The backdrop is drawn 3 pixels larger than the icon on every side, so it still
             // paints when Icon is null.
             var button = iconBounds + new gxqi.Qxqy(-3, -3, 6, 6);
-            parent.gCy3(norratra.HtN.avcn().ICi1().Pm7S(), rxAc.FxAB.ymcP(button, 5, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
+            parent.gCy3(norratra.HtN.avcn().ICi1().Pm7S(), rxAc.PathData.ymcP(button, 5, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All));
 
             if (icon != null)
             {

@@ -4,7 +4,7 @@ namespace zcCs
         , iVn9.sVns
     {
 	private SyMy.ByMI panelState;
-	private static readonly xAPw.dAPE nameOffset;
+	private static readonly global::Quaratia.Geometry.Vector2D nameOffset;
 	private bool isLeftAligned;
 	public override bool Visible {
 	    get
@@ -92,7 +92,7 @@ namespace zcCs
 	/// </summary>
 	public override void KLZy(xAkU.PAk1 canvas)
 	{
-	    QA5e.pA5n bounds = CclF(canvas);
+	    global::Geometry.Rect bounds = CclF(canvas);
 	    KABK.fABu textColor;
 	    if (NcDK() && ALkC())
 	    {
@@ -137,19 +137,19 @@ namespace zcCs
 	/// Only the current state's label widens, up to the left edge of the toolbar buttons less the
 	/// margin, so the rename box never overlaps them.
 	/// </summary>
-	internal lMNp.XMN2 McCT()
+	internal global::Geometry.Size2D McCT()
 	{
 	    if (!IsCurrentState())
 	    {
 		return wclE().Size;
 	    }
-	    QA5e.pA5n toolbarBounds = eAZd.PAZt
+	    global::Geometry.Rect toolbarBounds = eAZd.PAZt
 		.zAZk(
 		    LcDX().Fc7b().wclE()
 		    , LcDX().Tc7T().wclE()
 		    , true);
-	    QA5e.pA5n bounds = wclE();
-	    return new lMNp.XMN2(toolbarBounds.Left - bounds.Left 
+	    global::Geometry.Rect bounds = wclE();
+	    return new global::Geometry.Size2D(toolbarBounds.Left - bounds.Left 
 		    - GetTrailingMargin(), bounds.Height);
 	}
 
@@ -163,7 +163,7 @@ namespace zcCs
 	/// Clicking a state label switches to that state and returns false so further handling still
 	/// runs.
 	/// </summary>
-	public override bool FLae(xAPw.dAPE point)
+	public override bool FLae(global::Quaratia.Geometry.Vector2D point)
 	{
 	    if (ALkC())
 	    {
@@ -180,7 +180,7 @@ namespace zcCs
 	static ccCF()
 	{
 	    dLvA.DLvO.MTTr();
-	    nameOffset = new xAPw.dAPE(0d, 20d);
+	    nameOffset = new global::Quaratia.Geometry.Vector2D(0d, 20d);
 	}
     }
 }

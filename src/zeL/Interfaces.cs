@@ -3,7 +3,7 @@ namespace zeL {
 		bool xLWF();
 		void GLWs(bool enabled);
 
-        iU02.OU0J GridSize { get; }
+        iU02.GridSize GridSize { get; }
 
 		XOFN.YOFg ALWi();
 	}

@@ -63,12 +63,12 @@ namespace zli
             // A style matches under either of two stored names: the string from qESJ or the enum's
             // own ToString text. The cast throws InvalidCastException when the object is not an
             // orrE.
-            return ((orrE)style).Name ==fraD.xraI.qESJ(301478) || (((orrE)style).Name == (IxStyleState.MouseDown.ToString()));
+            return ((GroupElement)style).Name ==fraD.xraI.qESJ(301478) || (((GroupElement)style).Name == (IxStyleState.MouseDown.ToString()));
         }
 
         public static bool Hint(this object style)
         {
-            return ((orrE)style).Name == (IxStyleState.Hint.ToString());
+            return ((GroupElement)style).Name == (IxStyleState.Hint.ToString());
         }
 
         /// <summary>

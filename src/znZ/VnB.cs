@@ -70,7 +70,7 @@ namespace znZ
 		public VnB(iej.eew a, bool b, bool c, bool d) : this(a, b, (Mkh.gkk)null, d)
 		{
 			this.Client.KF3R().SyncOuterObject.Info.ncof(new EventHandler(this.OnSyncChanged));
-			this.MjAR().UjQC(new EventHandler<C5a.j5B<CL3.fLG>>(this.OnEditorChanged));
+			this.MjAR().UjQC(new EventHandler<C5a.j5B<CL3.EditBase>>(this.OnEditorChanged));
 			this.MjAR().sPu(new EventHandler(this.OnEditorSelectionChanged));
 			this.showCommonEvents = c;
 			// The insert-link subscription exists only when common events are shown, because
@@ -421,7 +421,7 @@ namespace znZ
 			return result;
 		}
 
-		private void OnEditorChanged(object a, C5a.j5B<CL3.fLG> b)
+		private void OnEditorChanged(object a, C5a.j5B<CL3.EditBase> b)
 		{
 			this.changedHandlers.C24H(this, EventArgs.Empty);
 		}
@@ -518,8 +518,8 @@ namespace znZ
 			cwp.AwM emptyPanel = new cwp.AwM(true, 12.0, true, (IEnumerable<Qw3.kwG>)null);
 			emptyPanel.PYL2(new NrVy.prKz(16.0, 25.0, 16.0, 0.0));
 			this.emptyStatePanel = emptyPanel;
-			uC2.oCC indicator = new uC2.oCC(t7O.c77.empty_ix_indicator);
-			sO9.ROR indicatorHost = new sO9.ROR(LayoutAlignment.Near, LayoutAlignment.Fit, default(NrVy.prKz));
+			uC2.ImagePanel indicator = new uC2.ImagePanel(t7O.c77.empty_ix_indicator);
+			sO9.UIBase indicatorHost = new sO9.UIBase(LayoutAlignment.Near, LayoutAlignment.Fit, default(NrVy.prKz));
 			indicatorHost.Content = indicator;
 			eCr.MCy hint = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(61914)), B7o.O78.cq50().EqHg(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
 			hint.FF7y(fraD.xraI.qESJ(32452));
@@ -1069,7 +1069,7 @@ namespace znZ
 				}
 				this.helpLink = new VnB.HelpLinkLabel(DfF.nf1.i2JE(fraD.xraI.qESJ(20994)));
 				this.helpLink.eYmH(new EventHandler<P57.H55>(this.OnHelpLinkClick));
-				sO9.ROR host = new sO9.ROR(LayoutAlignment.Far, LayoutAlignment.Far, default(NrVy.prKz))
+				sO9.UIBase host = new sO9.UIBase(LayoutAlignment.Far, LayoutAlignment.Far, default(NrVy.prKz))
 				{
 					VerticalAlignment = LayoutAlignment.Center,
 					HorizontalAlignment = LayoutAlignment.Fit,

@@ -88,7 +88,7 @@ namespace zp9
 
         public static jVJ.OVo DGQB(object diagramObject, object state, object editor)
         {
-            tkB.Ek0 item = new tkB.Ek0();
+            tkB.ActionPathNode item = new tkB.ActionPathNode();
             item.qOsU(((dMM.GMP<OZk.tZA>)editor).nGAY().KOxR());
             item.DiagramObject = (Nrec.ereL)diagramObject;
             item.Action = ((cMl.EMj)editor).fG97();

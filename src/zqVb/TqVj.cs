@@ -29,12 +29,12 @@ namespace zqVb
 
 		protected override string dL5k()
 		{
-			return NVXT.pVXe(YUs7.AppTemporaryPath, Path.GetTempPath());
+			return StringExtensions.IfEmpty(YUs7.AppTemporaryPath, Path.GetTempPath());
 		}
 
 		protected override string tL57()
 		{
-			return NVXT.pVXe(YUs7.AppTemporaryPath, System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + ELQe.ULf1(547194));
+			return StringExtensions.IfEmpty(YUs7.AppTemporaryPath, System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + ELQe.ULf1(547194));
 		}
 
 		public override void FL0X()

@@ -38,12 +38,12 @@ namespace zvV
 
         private void CreateVariablesView()
         {
-            _destination = new cVS();
+            _destination = new CheckItemList();
             _destination.wwr(ImportState.M73D());
 
             _destination.bwn(_destination_CheckedChanged);
 
-            _source = new cVS();
+            _source = new CheckItemList();
             _source.wwr(ImportState.x73X());
 
             _source.bwn(_source_CheckedChanged);
@@ -144,8 +144,8 @@ namespace zvV
 
         #region Backing fields
 
-        private cVS _source;
-        private cVS _destination;
+        private CheckItemList _source;
+        private CheckItemList _destination;
         private XOw _cbOverride;
         private readonly rhO _importState;
         private bool _isUpdating;

@@ -5,11 +5,11 @@ using Quaratia.Platform;
 using DAqb;
 using eI6b;
 using jO6I;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using tA1v;
 using tVuE;
 using UO8i;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using XA19;
 
 namespace zyf6
@@ -112,7 +112,7 @@ namespace zyf6
         /// Same replacement as for points, then the size is passed through GMcg with gMcf before
         /// returning, so a valid size can still change.
         /// </summary>
-        private static XMN2 cyf2(XMN2 size)
+        private static Size2D cyf2(Size2D size)
         {
             if (XVuG.FVuk(size.Width))
             {
@@ -124,7 +124,7 @@ namespace zyf6
                 size.Height = 1d;
             }
 
-            return size.GMcg(XMN2.gMcf);
+            return size.GMcg(Size2D.One);
         }
 
         /// <summary>

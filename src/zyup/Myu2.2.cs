@@ -22,11 +22,11 @@ namespace zyup
         	// Everything inside this scope is measured with the scope active. The Normal styles
         	// and every state pass therefore share the same location and field ids.
         	using (button.ny8T(false, false)) {
-        		QA5e.pA5n locationPt = button.xI4u();
+        		global::Geometry.Rect locationPt = button.xI4u();
         		// The box element gets its own id, derived from the instance id. Its styles are
         		// written next to the widget's own styles for every state.
         		var boxFieldId = origInstanceID + lLQ0.ELQe.ULf1(323768);
-        		QA5e.pA5n boxLocation;
+        		global::Geometry.Rect boxLocation;
         		VyKE(button, context, origInstanceID, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, out boxLocation);
         		((kyWe.nyWn)context).tyXX().Cy0y(boxFieldId, boxLocation, 0.0, 1.0, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
         		((kyWe.nyWn)context).tyXX().Cy0y(origInstanceID, locationPt, 0.0, button.Opacity, styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, null);
@@ -75,7 +75,7 @@ namespace zyup
         	// between field output and Ay0s output.
         	bool showField = pto.ULPs(false);
         	double rotation = pto.Rotation;
-        	QA5e.pA5n locationPt = pto.Rect;
+        	global::Geometry.Rect locationPt = pto.Rect;
         	((kyWe.nyWn)context).tyXX().Xy0t(pto, Fyuz(instanceId), (kyWe.nyWn)context, showField, locationPt.mA4m(), styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
         	if (!showField)
         	{
@@ -141,7 +141,7 @@ namespace zyup
         	bool showField = hasPlacedLabels || shape.ULPs(false, (kyWe.nyWn)context);
         	double rotation = default;
         	rotation = shape.Rotation;
-        	QA5e.pA5n locationPt = default;
+        	global::Geometry.Rect locationPt = default;
         	locationPt = shape.Rect;
         	// This applies only to vector shapes whose Shape passes J1Po and whose rotation is
         	// non-zero per jVum. Only these need their label placements re-expressed through
@@ -174,7 +174,7 @@ namespace zyup
         				lyKo(rotation, locationPt, ref labelTransform, ref labelPlacements);
         			}
         			if (!isHidden) {
-        				List<QA5e.pA5n> labelPoints = null;
+        				List<global::Geometry.Rect> labelPoints = null;
         				cyK2(labelPlacementOwnerShape, context, instanceId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal, out labelPoints);
         				if (isRotatedPath && labelPoints != null) {
         					// Points are remapped from the original placements (Q1xj) onto the
@@ -203,7 +203,7 @@ namespace zyup
         				// State passes reuse the placements computed in the Normal pass. The
         				// rotation transform is not applied again here.
         				if (hasPlacedLabels) {
-        					List<QA5e.pA5n> statePoints = null;
+        					List<global::Geometry.Rect> statePoints = null;
         					if (!isHidden) {
         						cyK2(labelPlacementOwnerShape, context, instanceId, state, out statePoints);
         					}
@@ -221,7 +221,7 @@ namespace zyup
         	// Called after all state passes, with different flags than in the button export.
         	jyKL(shape, context, false, true);
         	// Vector shapes take padding from fyzo; other shapes use sI5V.
-        	BAW8.OAW4 padding = labelPlacementOwnerShape == null ? shape.sI5V() : labelPlacementOwnerShape.fyzo();
+        	BAW8.BoundingBox padding = labelPlacementOwnerShape == null ? shape.sI5V() : labelPlacementOwnerShape.fyzo();
         	Dictionary<string, string> textStyles = new Dictionary<string, string>();
         	// The three-way branch writes one value for Center, one for Far, and the third for any
         	// other alignment.
@@ -234,19 +234,19 @@ namespace zyup
         	 textStyles[lLQ0.ELQe.ULf1(323922)] = lLQ0.ELQe.ULf1(184886);
         	// Padding is passed in top, right, bottom, left order, the same order as the CSS
         	// shorthand.
-        	textStyles[lLQ0.ELQe.ULf1(323990)] = EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(324008), new object[] { padding.Top, padding.Right, padding.Bottom, padding.Left });
+        	textStyles[lLQ0.ELQe.ULf1(323990)] = EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(324008), new object[] { padding.Top, padding.Right, padding.Bottom, padding.Left });
         	((kyWe.nyWn)context).tyXX().ky0U(instanceId, false, ((kyWe.nyWn)context).CyZi(), textStyles);
         }
         /// <summary>
         /// Writes a label element and a label-text element for each placement, indexed from 0. When
         /// points is not null, it must hold at least placements.Count entries.
         /// </summary>
-        static void ByKq(object shape, object context, object instanceId, object styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, List<FA45.EA4P> placements, List<QA5e.pA5n> points) {
+        static void ByKq(object shape, object context, object instanceId, object styleId, Quaratia.Platform.ObjectPersistanceContext.IxStyleState state, List<FA45.EA4P> placements, List<global::Geometry.Rect> points) {
         	int index = 0;
         	string[] labelIds = new string[placements.Count];
         	// Explicit points already give absolute text positions, so no shape offset is added to
         	// them.
-        	QA5e.pA5n offset = points != null ? QA5e.pA5n.MA4k : ((eI6b.FI6j)shape).dIPB(((kyWe.nyWn)context).pyZL(), false, true);
+        	global::Geometry.Rect offset = points != null ? global::Geometry.Rect.NaN : ((eI6b.FI6j)shape).dIPB(((kyWe.nyWn)context).pyZL(), false, true);
         	foreach (FA45.EA4P placement in placements)
         	{
         		labelIds[index] = (string)instanceId + string.Format(lLQ0.ELQe.ULf1(290896), index);
@@ -257,7 +257,7 @@ namespace zyup
         		FA45.EA4P textPlacement = placement.Size.IsEmpty() ? labelPlacement : (points == null ? new FA45.EA4P(((Quaratia.DocumentModel.Objects.VectorShape)shape).Pypl(labelPlacement.UA8i() + offset, placement.Rotation), placement.Rotation) : new FA45.EA4P(points[index] - ((eI6b.FI6j)shape).Location, placement.Rotation));
         		// The difference between text and label is rotated back by the placement rotation,
         		// so the offset is expressed in the label's own unrotated frame.
-        		xAPw.dAPE textOffset = eAZd.PAZt.Rotate(textPlacement.rFN8() - labelPlacement.rFN8(), -placement.Rotation);
+        		global::Quaratia.Geometry.Vector2D textOffset = eAZd.PAZt.Rotate(textPlacement.rFN8() - labelPlacement.rFN8(), -placement.Rotation);
         		((kyWe.nyWn)context).tyXX().Cy0y(labelIds[index], labelPlacement.UA8i(), placement.Rotation, ((eI6b.FI6j)shape).Opacity, (string)styleId, state, null);
         		((kyWe.nyWn)context).tyXX().Cy0y(labelIds[index] + lLQ0.ELQe.ULf1(323768), textPlacement.UA8i().YA50(textOffset), 0.0, ((eI6b.FI6j)shape).Opacity, (string)styleId, state, null);
         		++index;

@@ -137,7 +137,7 @@ namespace zyup
 
                     using (scope.box.RIPP(IxStyleState.Normal, scope.viewToRender, true, false))
                     {
-                        QA5e.pA5n normalBounds;
+                        global::Geometry.Rect normalBounds;
                         normalHtml = VyKE(scope.box, context, id, IxStyleState.Normal, out normalBounds);
                         ((kyWe.nyWn)context).tyXX().ey0M(suffixedId, normalBounds, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
                     }
@@ -148,7 +148,7 @@ namespace zyup
                     {
                         using (scope.box.RIPP(state, scope.viewToRender, true, false))
                         {
-                            QA5e.pA5n stateBounds;
+                            global::Geometry.Rect stateBounds;
                             string stateHtml = VyKE(scope.box, context, id, state, out stateBounds);
                             if (currentState == state)
                                 currentHtml = stateHtml;
@@ -192,7 +192,7 @@ namespace zyup
                 string inputType = scope.box is RadioButton ? lLQ0.ELQe.ULf1(329876) : lLQ0.ELQe.ULf1(329856);
                 string labelFor = ((kyWe.nyWn)context).tyXX().EyWr() ? inputId : "";
                 ((kyWe.nyWn)context).QyXe().GyS3(inputId, inputType, inputType, labelFor, null, scope.box.ToolTip, false, false, int.MaxValue, selected, groupName);
-                ((kyWe.nyWn)context).tyXX().ey0M(inputId, QA5e.pA5n.RA4K, 0d, 0d, null, null, null, false, default(FrameScrollBars), false, false);
+                ((kyWe.nyWn)context).tyXX().ey0M(inputId, global::Geometry.Rect.Empty, 0d, 0d, null, null, null, false, default(FrameScrollBars), false, false);
                 ((kyWe.nyWn)context).QyXe().aySh();
             }
         }
@@ -202,9 +202,9 @@ namespace zyup
         /// Selected flag forces true, state 0 forces false, other states keep the current value.
         /// The previous value is put back afterwards.
         /// </summary>
-        private static string VyKE(this object widget, object context, object id, IxStyleState state, out QA5e.pA5n bounds)
+        private static string VyKE(this object widget, object context, object id, IxStyleState state, out global::Geometry.Rect bounds)
         {
-            QA5e.pA5n innerBounds;
+            global::Geometry.Rect innerBounds;
             // The returned bounds are the input bounds relative to the widget, shifted by the
             // widget's offset in the page.
             bounds = UyKw(widget, out innerBounds) + ((eI6b.FI6j)widget).dIPB(((kyWe.nyWn)context).pyZL(), true, false);
@@ -218,7 +218,7 @@ namespace zyup
             return html;
         }
 
-        private static QA5e.pA5n UyKw(object widget, out QA5e.pA5n inputBounds)
+        private static global::Geometry.Rect UyKw(object widget, out global::Geometry.Rect inputBounds)
         {
             inputBounds = ((SelectionButton)widget).ry8H();
             // Example: input at (110, 205) within a widget at (100, 200) gives (10, 5).

@@ -35,7 +35,7 @@ COnD.eOn7 scopeView=closure.viewToRender;
 System.Nullable<int> previewState=context.eyZA();
 using(IDisposable stateScope=scopeShape.RIPP(scopeState,scopeView,!previewState.HasValue,true)){
 using(Myu2.X1SK textColorScope=Myu2.X1SK.d1Sl(closure.shape,renderContext)){
-QA5e.pA5n bounds=closure.shape.xI4u();
+global::Geometry.Rect bounds=closure.shape.xI4u();
 // With a preview state active, the outer scope holds that state. The bounds are re-read under
 // Normal so the element keeps its normal geometry.
 if(context.eyZA().HasValue)using(IDisposable boundsScope=closure.shape.RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,closure.viewToRender,true,true))bounds=closure.shape.xI4u();
@@ -45,7 +45,7 @@ if(context.LyX4()&&closure.shape.CL6H()){
 Quaratia.DocumentModel.Interaction.IxLinkAction linkAction=closure.shape.fIJ8();
 if(linkAction==null||!linkAction.IsDynamicLink){
 string href=eVaz.mVap.First<mIKp.QIK2>(closure.shape.wIJ2()).GIlc("href");
-if(!string.IsNullOrEmpty(href))linkUrl=fyuM.uyuA.Qyus(href,true);
+if(!string.IsNullOrEmpty(href))linkUrl=fyuM.TextMarkup.Qyus(href,true);
 }}
 string[] partIds=null;
 Dictionary<string,string> textAttributes=null;
@@ -55,7 +55,7 @@ bool selected=forceSelected||closure.shape.Selected;
 Quaratia.Platform.ObjectPersistanceContext.IxStyleState selectedState=SyKx(selected,closure.shape.Error,wasDisabled);
 string textHtml=null;
 List<string> partTextHtml=null;
-QA5e.pA5n textLocation=closure.shape.dIPB(context.pyZL(),true,false);
+global::Geometry.Rect textLocation=closure.shape.dIPB(context.pyZL(),true,false);
 // Save the border fill before lyKm, which may replace it. It is put back after the main element is
 // written.
 gAlY.qAlB borderFill=vectorShape?.BorderFill;
@@ -66,9 +66,9 @@ using(IDisposable textScope=closure.shape.RIPP(default(Quaratia.Platform.ObjectP
 context.tyXX().ey0M(textId,textLocation+closure.shape.Rect.Size,0,1,null,(textColorScope!=null)?new Dictionary<string,string>(){{"TextColor",lLQ0.ELQe.ULf1(277840)}}:null,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
 textHtml=DyKp(closure.shape,renderContext,elementId,Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal);
 }if(isSplitPath){
-textAttributes=new Dictionary<string,string>(){{"height",EVXj.NVXT.nVZr(bounds.Height)},{"width",EVXj.NVXT.nVZr(bounds.Width)},{"vertical-align","middle"}};
+textAttributes=new Dictionary<string,string>(){{"height",EVXj.StringExtensions.ToInvariantString(bounds.Height)},{"width",EVXj.StringExtensions.ToInvariantString(bounds.Width)},{"vertical-align","middle"}};
 int partIndex=0;
-List<QA5e.pA5n> partTextBounds;
+List<global::Geometry.Rect> partTextBounds;
 using(IDisposable partScope=closure.shape.RIPP(Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,closure.viewToRender,true,false))partTextHtml=cyK2(vectorShape,renderContext,elementId,Quaratia.Platform.ObjectPersistanceContext.IxStyleState.Normal,out partTextBounds);
 // Sized from Q1xj. The rotated copy built by lyKo has the same count, so the indexes line up.
 partIds=new string[vectorShape.Q1xj.Count];
@@ -83,7 +83,7 @@ partIds[partIndex]=(elementId+string.Format("_ps_{0}",partIndex));
 FA45.EA4P textPath=new FA45.EA4P(partTextBounds[partIndex],path.Rotation);
 // The text box's offset from its part is turned back by the part's own rotation, so it is
 // expressed in the part's unrotated frame.
-xAPw.dAPE textOffset=eAZd.PAZt.Rotate(textPath.rFN8()-path.rFN8(),-path.Rotation);
+global::Quaratia.Geometry.Vector2D textOffset=eAZd.PAZt.Rotate(textPath.rFN8()-path.rFN8(),-path.Rotation);
 Dictionary<string,string> partStyles=((textColorScope!=null)?new Dictionary<string,string>(){{"TextColor",lLQ0.ELQe.ULf1(277840)}}:null);
 context.tyXX().ey0M(partIds[partIndex],path.UA8i()-vectorShape.Location,path.Rotation,1,null,partStyles,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
 context.tyXX().ey0M(partIds[partIndex]+textSuffix,textPath.UA8i().YA50(textOffset),0,1,null,partStyles,null,false,default(Quaratia.DocumentModel.Objects.FrameScrollBars),false,false);
@@ -109,7 +109,7 @@ string stateTextHtml=DyKp(closure.shape,renderContext,elementId,state);
 if(selectedState==state)textHtml=stateTextHtml;
 context.tyXX().Cy0y(textId,closure.shape.dIPB(context.pyZL(),true,false)+closure.shape.Rect.Size,0,1,"",state,null);
 if(isSplitPath){
-List<QA5e.pA5n> statePartBounds;
+List<global::Geometry.Rect> statePartBounds;
 List<string> statePartHtml=cyK2((Quaratia.DocumentModel.Objects.VectorShape)(object)closure.shape,renderContext,elementId,state,out statePartBounds);
 // As for textHtml: the part texts of the selected state replace the Normal ones.
 if(selectedState==state)partTextHtml=statePartHtml;
@@ -117,7 +117,7 @@ if(rotatePaths)statePartBounds=oyKQ(vectorShape.Q1xj,paths,statePartBounds);
 int statePartIndex=0;
 foreach(FA45.EA4P statePath in paths){
 FA45.EA4P stateTextPath=new FA45.EA4P(statePartBounds[statePartIndex],statePath.Rotation);
-xAPw.dAPE stateTextOffset=eAZd.PAZt.Rotate(stateTextPath.rFN8()-statePath.rFN8(),-statePath.Rotation);
+global::Quaratia.Geometry.Vector2D stateTextOffset=eAZd.PAZt.Rotate(stateTextPath.rFN8()-statePath.rFN8(),-statePath.Rotation);
 context.tyXX().Cy0y(partIds[statePartIndex],statePath.UA8i()-vectorShape.Location,statePath.Rotation,1,"",state,null);
 context.tyXX().Cy0y(partIds[statePartIndex]+textSuffix,stateTextPath.UA8i().YA50(stateTextOffset),0,1,"",state,null);
 statePartIndex++;
@@ -134,22 +134,22 @@ Quaratia.DocumentModel.Objects.VectorShape splitShape=(Quaratia.DocumentModel.Ob
 int partNumber=0;
 foreach(FA45.EA4P part in splitShape.Q1xj){
 Dictionary<string,string> cornerAttributes=new Dictionary<string,string>();
-lMNp.XMN2 partSize=part.Size;
+global::Geometry.Size2D partSize=part.Size;
 // An empty part is skipped and gets no corner attributes, because nyKv divides by the part's width
 // and height.
 if(!partSize.IsEmpty()){
-xAPw.dAPE leftTop=nyKv(splitShape.SizingRect.rFN8(),part);
-xAPw.dAPE rightTop=nyKv(splitShape.SizingRect.lFNJ(),part);
-xAPw.dAPE leftBottom=nyKv(splitShape.SizingRect.SFN2(),part);
-xAPw.dAPE rightBottom=nyKv(splitShape.SizingRect.WFNp(),part);
-cornerAttributes["data-left-Top-x"]=EVXj.NVXT.nVZr(leftTop.X);
-cornerAttributes["data-left-Top-y"]=EVXj.NVXT.nVZr(leftTop.Y);
-cornerAttributes["data-right-Top-x"]=EVXj.NVXT.nVZr(rightTop.X);
-cornerAttributes["data-right-Top-y"]=EVXj.NVXT.nVZr(rightTop.Y);
-cornerAttributes["data-left-Bottom-x"]=EVXj.NVXT.nVZr(leftBottom.X);
-cornerAttributes["data-left-Bottom-y"]=EVXj.NVXT.nVZr(leftBottom.Y);
-cornerAttributes["data-right-Bottom-x"]=EVXj.NVXT.nVZr(rightBottom.X);
-cornerAttributes["data-right-Bottom-y"]=EVXj.NVXT.nVZr(rightBottom.Y);}
+global::Quaratia.Geometry.Vector2D leftTop=nyKv(splitShape.SizingRect.rFN8(),part);
+global::Quaratia.Geometry.Vector2D rightTop=nyKv(splitShape.SizingRect.lFNJ(),part);
+global::Quaratia.Geometry.Vector2D leftBottom=nyKv(splitShape.SizingRect.SFN2(),part);
+global::Quaratia.Geometry.Vector2D rightBottom=nyKv(splitShape.SizingRect.WFNp(),part);
+cornerAttributes["data-left-Top-x"]=EVXj.StringExtensions.ToInvariantString(leftTop.X);
+cornerAttributes["data-left-Top-y"]=EVXj.StringExtensions.ToInvariantString(leftTop.Y);
+cornerAttributes["data-right-Top-x"]=EVXj.StringExtensions.ToInvariantString(rightTop.X);
+cornerAttributes["data-right-Top-y"]=EVXj.StringExtensions.ToInvariantString(rightTop.Y);
+cornerAttributes["data-left-Bottom-x"]=EVXj.StringExtensions.ToInvariantString(leftBottom.X);
+cornerAttributes["data-left-Bottom-y"]=EVXj.StringExtensions.ToInvariantString(leftBottom.Y);
+cornerAttributes["data-right-Bottom-x"]=EVXj.StringExtensions.ToInvariantString(rightBottom.X);
+cornerAttributes["data-right-Bottom-y"]=EVXj.StringExtensions.ToInvariantString(rightBottom.Y);}
 context.QyXe().nySm(partIds[partNumber],lLQ0.ELQe.ULf1(330352)+(context.tyXX().EyWr()?" "+partIds[partNumber]:""),closure.shape.Name,closure.shape.ToolTip,true,TyKt(renderContext,closure.shape.SelectedStyleGroup),false,cornerAttributes);
 context.QyXe().BySW(partIds[partNumber]+textSuffix,partTextHtml[partNumber],linkUrl,lLQ0.ELQe.ULf1(329844)+(context.tyXX().EyWr()?partIds[partNumber]+textSuffix:""));
 // Closes the part element opened by nySm above, so every part stays a sibling inside the shape
@@ -168,7 +168,7 @@ double opacity=((eI6b.FI6j)shapeObject).BorderFill.aFNZ(out adjustedFill);
 if(!tVuE.XVuG.yVun(opacity,0.00001))((eI6b.FI6j)shapeObject).BorderFill=adjustedFill;
 // Plain text box path. It writes a "_tb" child with per-state text styles inside the shape
 // element.
-return opacity;}private static void HyKh(object shapeObject,object renderContext,QA5e.pA5n bounds,object elementId,double rotation,bool disabled,object viewToRender){
+return opacity;}private static void HyKh(object shapeObject,object renderContext,global::Geometry.Rect bounds,object elementId,double rotation,bool disabled,object viewToRender){
 kyWe.nyWn context=(kyWe.nyWn)renderContext;
 Myu2.aqe closure=new Myu2.aqe();
 closure.shape=(eI6b.FI6j)shapeObject;
@@ -192,21 +192,21 @@ if(closure.shape.Error)classNames.Add("error");
 // reduced by the same amount, so the shape can then be drawn unrotated. Example: shape rotation 90
 // and path rotation 90 give a path rotation of 0. The caller's list is replaced, not changed in
 // place.
-context.QyXe().nySm(textBoxId,string.Join(" ",classNames),null,null,true,null,true,fyKf(bounds,context.tyXX().Fy0p(),false,null));}private static void lyKo(double rotation,QA5e.pA5n bounds,ref JVKG.kVK3 matrix,ref List<FA45.EA4P> paths){
+context.QyXe().nySm(textBoxId,string.Join(" ",classNames),null,null,true,null,true,fyKf(bounds,context.tyXX().Fy0p(),false,null));}private static void lyKo(double rotation,global::Geometry.Rect bounds,ref JVKG.kVK3 matrix,ref List<FA45.EA4P> paths){
 double radians=tVuE.XVuG.wVuw(rotation);
-matrix=xAPw.dAPE.FA5V(bounds.Center,-Math.Sin(radians),Math.Cos(radians));
+matrix=global::Quaratia.Geometry.Vector2D.CreateRotation(bounds.Center,-Math.Sin(radians),Math.Cos(radians));
 List<FA45.EA4P> originalPaths=paths;
 paths=new List<FA45.EA4P>();
 foreach(FA45.EA4P path in originalPaths){
-xAPw.dAPE rotatedCenter=matrix*path.Center;
+global::Quaratia.Geometry.Vector2D rotatedCenter=matrix*path.Center;
 paths.Add(new FA45.EA4P(path.mFcV()+(rotatedCenter-path.Center),path.Rotation-rotation));
-}}private static List<QA5e.pA5n> oyKQ(List<FA45.EA4P> originalPaths,List<FA45.EA4P> movedPaths,List<QA5e.pA5n> textBounds){
-List<QA5e.pA5n> result=new List<QA5e.pA5n>();
+}}private static List<global::Geometry.Rect> oyKQ(List<FA45.EA4P> originalPaths,List<FA45.EA4P> movedPaths,List<global::Geometry.Rect> textBounds){
+List<global::Geometry.Rect> result=new List<global::Geometry.Rect>();
 for(int index=0;index<movedPaths.Count;index++)result.Add(textBounds[index]+(movedPaths[index].Center-originalPaths[index].Center));
 // The size style is written only when includeSize is true, and includePosition has no effect
 // without it. Example: 100x40 at (10,5) with position gives "width: 100px; height:40px;left: 10px;
 // top: 5px;". A passed dictionary is changed in place and returned.
-return result;}private static Dictionary<string,string> fyKf(QA5e.pA5n bounds,bool includeSize,bool includePosition,Dictionary<string,string> attributes=null){
+return result;}private static Dictionary<string,string> fyKf(global::Geometry.Rect bounds,bool includeSize,bool includePosition,Dictionary<string,string> attributes=null){
 if(attributes==null)attributes=new Dictionary<string,string>();
 if(includeSize){
 string style=$"width: {bounds.Width}px; height:{bounds.Height}px;";
@@ -214,8 +214,8 @@ if(includePosition)style+=$"left: {bounds.Left}px; top: {bounds.Top}px;";
 // Expresses a point relative to a part's center, undoes the part's rotation, then divides by the
 // part's size. Example: no rotation, an offset of (50,20) and a size of 100x40 give (0.5,0.5). The
 // caller must not pass a part with zero width or height.
-attributes["style"]=style;}return attributes;}private static xAPw.dAPE nyKv(xAPw.dAPE point,object pathObject){
-xAPw.dAPE offset,rotated;
+attributes["style"]=style;}return attributes;}private static global::Quaratia.Geometry.Vector2D nyKv(global::Quaratia.Geometry.Vector2D point,object pathObject){
+global::Quaratia.Geometry.Vector2D offset,rotated;
 JVKG.kVK3 matrix=new JVKG.kVK3();
 matrix.OVK0(((FA45.EA4P)pathObject).DFcU());
 matrix.XVKK(((FA45.EA4P)pathObject).jFcO());
@@ -225,4 +225,4 @@ offset=point-((FA45.EA4P)pathObject).Center;
 rotated=matrix*offset;
 double relativeX=rotated.X/((FA45.EA4P)pathObject).Size.Width;
 double relativeY=rotated.Y/((FA45.EA4P)pathObject).Size.Height;
-return new xAPw.dAPE(relativeX,relativeY);}}}
+return new global::Quaratia.Geometry.Vector2D(relativeX,relativeY);}}}

@@ -78,7 +78,7 @@ namespace zyup
                 text = c17M.P17A.g17T(overrides.Text, widget.wI8D());
             }
 
-            ((kyWe.nyWn) exporter).QyXe().qySX(fyuM.uyuA.ByuT(text, exporter, style, true, false));
+            ((kyWe.nyWn) exporter).QyXe().qySX(fyuM.TextMarkup.DocumentToMarkup(text, exporter, style, true, false));
             ((kyWe.nyWn) exporter).QyXe().aySh();
         }
 
@@ -100,7 +100,7 @@ namespace zyup
                 dictionary[lLQ0.ELQe.ULf1(330556)] = lLQ0.ELQe.ULf1(330578);
             }
 
-            QA5e.pA5n bounds = QA5e.pA5n.RA4K;
+            global::Geometry.Rect bounds = global::Geometry.Rect.Empty;
             // Rotation of the text relative to the widget. For example, text at 30 degrees on a
             // widget at 10 degrees gives 20.
             double textRotation = ((FI6j) widget).TextRotation - ((FI6j) widget).Rotation;
@@ -110,12 +110,12 @@ namespace zyup
                 // transform origin.
                 if (!tVuE.XVuG.cVuv(textRotation, 1E-05))
                 {
-                    QA5e.pA5n rect = ((FI6j) widget).Rect.mA4m();
+                    global::Geometry.Rect rect = ((FI6j) widget).Rect.mA4m();
                     // The origin is the widget's centre relative to the panel's top left, so the
                     // panel rotates about the widget's centre. For example, a centre of (50, 20)
                     // and a panel at (10, 5) give (40, 15).
-                    xAPw.dAPE offset = rect.Center - ((TextPanel) panel).Location;
-                    string origin = EVXj.NVXT.LVZV(offset.X) + lLQ0.ELQe.ULf1(3272) + EVXj.NVXT.LVZV(offset.Y);
+                    global::Quaratia.Geometry.Vector2D offset = rect.Center - ((TextPanel) panel).Location;
+                    string origin = EVXj.StringExtensions.ToInvariantStringWithUnit(offset.X) + lLQ0.ELQe.ULf1(3272) + EVXj.StringExtensions.ToInvariantStringWithUnit(offset.Y);
                     dictionary[lLQ0.ELQe.ULf1(330744)] = origin;
                     dictionary[lLQ0.ELQe.ULf1(330700)] = origin;
                     dictionary[lLQ0.ELQe.ULf1(330654)] = origin;
@@ -159,7 +159,7 @@ namespace zyup
             if (autoBounds)
             {
                 // Auto bounds replaces the whole rectangle, including the height set just before.
-                bounds = QA5e.pA5n.MA4k;
+                bounds = global::Geometry.Rect.NaN;
             }
 
             ((Sy0I.Fy0V) renderer).Ay0w(textFlag, ref dictionary);
@@ -180,8 +180,8 @@ namespace zyup
             // The copy is modified, so the widget's own text is left unchanged.
             c17M.P17A text = widget.AttributedString.t170();
             text.y17S();
-            T1Db.L1Dj lstSources = new T1Db.L1Dj(text, (VMcZ.XMcX) null);
-            ((wySi.sySb) writer).qySX(fyuM.uyuA.Pyu3(lstSources, renderer));
+            T1Db.CompositeTextSpan lstSources = new T1Db.CompositeTextSpan(text, (VMcZ.XMcX) null);
+            ((wySi.sySb) writer).qySX(fyuM.TextMarkup.Pyu3(lstSources, renderer));
             ((wySi.sySb) writer).aySh();
         }
 

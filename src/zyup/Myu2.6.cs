@@ -22,7 +22,7 @@ namespace zyup
 			platform.QyXe().UySd(id, id, ((eI6b.FI6j)nodeObject).Name, node.IsExpanded);
 			Dictionary<string, string> styles = null;
 			platform.tyXX().Ay0w(node.IsExpanded, ref styles);
-			platform.tyXX().ey0M(id, QA5e.pA5n.RA4K, 0d, 1d, null, styles, null, false, default(FrameScrollBars), false, false);
+			platform.tyXX().ey0M(id, global::Geometry.Rect.Empty, 0d, 1d, null, styles, null, false, default(FrameScrollBars), false, false);
 			// Children are visited in their stored order; each one may open and close its own
 			// elements, which must stay balanced inside this folder.
 			foreach (TreeNodeObject child in node.ChildNodes)
@@ -39,18 +39,18 @@ namespace zyup
 			closure.layer = (Layer)layerObject;
 			string id = platform.HyWR(closure.layer);
 			FyKn(closure.layer);
-			lMNp.XMN2 offset;
+			global::Geometry.Size2D offset;
 			// Only when u1RL accepts the layer's box model is the bounds shifted by one unit on
 			// each axis; otherwise the OMcQ offset is used.
 			if (!c1Rc.l1RN.u1RL(closure.layer.rFrX().BoxModel))
 			{
-				offset = lMNp.XMN2.OMcQ;
+				offset = global::Geometry.Size2D.Zero;
 			}
 			else
 			{
-				offset = new lMNp.XMN2(1d, 1d);
+				offset = new global::Geometry.Size2D(1d, 1d);
 			}
-			QA5e.pA5n bounds = QA5e.pA5n.RA4K;
+			global::Geometry.Rect bounds = global::Geometry.Rect.Empty;
 			// The bounds are computed while the scope is active, and the scope ends before the
 			// position styles are built.
 			using (YVS5.dVSP scope = YVS5.dVSP.lVSp<bool>(new bVak.tVal<bool>(closure.jer), closure.layer.YI49(), true))
@@ -59,16 +59,16 @@ namespace zyup
 			}
 			Dictionary<string, string> position = new Dictionary<string, string>
 			{
-				[lLQ0.ELQe.ULf1(331066)] = EVXj.NVXT.nVZr(bounds.Left),
-				[lLQ0.ELQe.ULf1(331088)] = EVXj.NVXT.nVZr(bounds.Top),
-				[lLQ0.ELQe.ULf1(329936)] = EVXj.NVXT.nVZr(bounds.Width),
-				[lLQ0.ELQe.ULf1(329910)] = EVXj.NVXT.nVZr(bounds.Height)
+				[lLQ0.ELQe.ULf1(331066)] = EVXj.StringExtensions.ToInvariantString(bounds.Left),
+				[lLQ0.ELQe.ULf1(331088)] = EVXj.StringExtensions.ToInvariantString(bounds.Top),
+				[lLQ0.ELQe.ULf1(329936)] = EVXj.StringExtensions.ToInvariantString(bounds.Width),
+				[lLQ0.ELQe.ULf1(329910)] = EVXj.StringExtensions.ToInvariantString(bounds.Height)
 			};
 			// When Fy0p is false, disabled, selected and error are always passed as false, so the
 			// layer's own flags do not change the class.
 			bool includeStates = platform.tyXX().Fy0p();
 			platform.QyXe().nySm(id, platform.qyW0(closure.layer, includeStates ? closure.layer.Disabled : false, includeStates ? closure.layer.Selected : false, includeStates ? closure.layer.Error : false, Array.Empty<string>()), closure.layer.Name, closure.layer.ToolTip, JylU(closure.layer), TyKt(platformObject, closure.layer.SelectedStyleGroup), false, position);
-			platform.tyXX().ey0M(id, QA5e.pA5n.RA4K, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+			platform.tyXX().ey0M(id, global::Geometry.Rect.Empty, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
 			// Child objects are written inside this scope, so the setting bound to closure.jes
 			// lasts for every child and ends before the layer element is closed.
 			using (YVS5.dVSP scope = YVS5.dVSP.lVSp<bool>(new bVak.tVal<bool>(closure.jes), closure.layer.YI49(), true))
@@ -158,12 +158,12 @@ namespace zyup
 						// State ids come from the panel id plus the loop index, so they follow the
 						// order of PanelStates.
 						string stateId = id + lLQ0.ELQe.ULf1(329764) + index.ToString();
-						QA5e.pA5n stateBounds;
+						global::Geometry.Rect stateBounds;
 						if (panel.FitToContent)
 						{
 							// The fitted size is state-specific, measured for this index, and the
 							// panel padding is then added to it.
-							lMNp.XMN2 size = panel.by7R(index, true, false, false, false, false, false) + panel.DYNAMIC_PANEL_PADDING;
+							global::Geometry.Size2D size = panel.by7R(index, true, false, false, false, false, false) + panel.DYNAMIC_PANEL_PADDING;
 							stateBounds = size.qMNz();
 							Dictionary<string, string> stateAttributes = new Dictionary<string, string>();
 							YyK7(platformObject, state.nyOu(), false, stateId, stateAttributes);
@@ -196,7 +196,7 @@ namespace zyup
 								stateAttributes[lLQ0.ELQe.ULf1(331290)] = stateAttributes[lLQ0.ELQe.ULf1(331314)] = lLQ0.ELQe.ULf1(325166);
 							}
 							YyK7(platformObject, state.nyOu(), false, stateId, stateAttributes);
-							QA5e.pA5n rect = element.Rect;
+							global::Geometry.Rect rect = element.Rect;
 							// Outside fit-to-content, every state uses the panel's own rectangle
 							// plus padding, so all states have the same size.
 							stateBounds = rect.mA4m() + panel.DYNAMIC_PANEL_PADDING;
@@ -213,7 +213,7 @@ namespace zyup
 						int stateIndex = index;
 						// With Fy0p off, the kMcn size is passed, and WyKk omits the size whenever
 						// YMcw is true for it.
-						lMNp.XMN2 stateSize = platform.tyXX().Fy0p() ? stateBounds.Size : lMNp.XMN2.kMcn;
+						global::Geometry.Size2D stateSize = platform.tyXX().Fy0p() ? stateBounds.Size : global::Geometry.Size2D.Unset;
 						Dictionary<string, string> stateStyle = WyKk(stateIndex, stateSize);
 						platform.QyXe().nySm(stateId, cssClass, state.Name, null, true, null, false, stateStyle);
 
@@ -224,7 +224,7 @@ namespace zyup
 							cssClass = cssClass + lLQ0.ELQe.ULf1(3272) + contentId;
 						}
 						platform.QyXe().nySm(contentId, cssClass, null, null, true, null, false, null);
-						platform.tyXX().ey0M(contentId, new QA5e.pA5n(0d, 0d, 1d, 1d), 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
+						platform.tyXX().ey0M(contentId, new global::Geometry.Rect(0d, 0d, 1d, 1d), 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
 						platform.tyXX().Ky0Y(contentId, state.nyOu());
 						ryK9(state.Diagram, platformObject);
 						platform.QyXe().aySh();
@@ -239,7 +239,7 @@ namespace zyup
 			}
 		}
 
-		static Dictionary<string, string> WyKk(int index, lMNp.XMN2 size)
+		static Dictionary<string, string> WyKk(int index, global::Geometry.Size2D size)
 		{
 			string style = "";
 			// Every state except the first gets the extra style part, so only the first state is
@@ -279,9 +279,9 @@ namespace zyup
 			eVaz.mVap.GV6c<string, string>(attributes, eVaz.mVap.AVRZ<MV8j.aV89<string, string>, string, string>(fillStyles, fillKey, fillValue));
 		}
 
-		static lMNp.XMN2 vyKD(object repeaterObject)
+		static global::Geometry.Size2D vyKD(object repeaterObject)
 		{
-			lMNp.XMN2 size = lMNp.XMN2.OMcQ;
+			global::Geometry.Size2D size = global::Geometry.Size2D.Zero;
 			// With any box model other than 0, borders add nothing to the size.
 			if (((wORE.RORG)repeaterObject).rFrX().BoxModel != 0)
 			{

@@ -27,7 +27,7 @@ namespace zyup
             atc.QyXe().nySm(id, atc.qyW0(re), re.Name, re.ToolTip, JylU(re));
 
             var styles = new List<MV8j.aV89<string, string>>();
-            styles.AddRange(Sy0I.Fy0V.fy0b(re.RepeaterBackColor, VOPp.oOP2.ColorSaturation(atc.pyZL()), QA5e.pA5n.WA4l));
+            styles.AddRange(Sy0I.Fy0V.fy0b(re.RepeaterBackColor, VOPp.oOP2.ColorSaturation(atc.pyZL()), global::Geometry.Rect.Unit));
             styles.AddRange(Sy0I.Fy0V.ey0B(re.BorderWidth, re.BorderStyle, re.BorderColor, re.BorderVisibility, re.CornerRadius, re.CornerVisibility, re.BoxModel, VOPp.oOP2.ColorSaturation(atc.pyZL())));
 
             // The base diagram is written once first as a template, outside any item scope, and
@@ -48,7 +48,7 @@ namespace zyup
                 {
                     var unknown = re.CachedUnknown;
                     var lists = re.ty51(!unknown, null, false);
-                    var offset = xAPw.dAPE.HA5T;
+                    var offset = global::Quaratia.Geometry.Vector2D.Zero;
                     // The inside-border shift applies only when a border is actually drawn: a
                     // non-None style and a non-transparent colour.
                     if (re.rFrX().BoxModel == BoxModelType.InsideBorder && re.BorderStyle != Quaratia.Platform.LineStyle.None && !re.BorderColor.IsTransparent)
@@ -63,7 +63,7 @@ namespace zyup
 
                     var index = 0;
                     // Loop over all the slices
-                    foreach (var sizes in eVaz.mVap.mVkR<List<QA5e.pA5n>, QA5e.pA5n>(lists, c => c.AsEnumerable(), false))
+                    foreach (var sizes in eVaz.mVap.mVkR<List<global::Geometry.Rect>, global::Geometry.Rect>(lists, c => c.AsEnumerable(), false))
                     {
                         // order maps each produced slice to its item index; the slices must not
                         // outnumber the entries in order, or this indexing runs past the end.
@@ -95,11 +95,11 @@ namespace zyup
                     // outer size is rebuilt from the union of every slice plus padding.
                     if (unknown)
                     {
-                        var flattenedSizes = eVaz.mVap.mVkR<List<QA5e.pA5n>, QA5e.pA5n>(lists, c => c.AsEnumerable(), false);
+                        var flattenedSizes = eVaz.mVap.mVkR<List<global::Geometry.Rect>, global::Geometry.Rect>(lists, c => c.AsEnumerable(), false);
                         // Seeding the union with the first slice relies on the item count being
                         // above zero, which the enclosing check guarantees.
                         var firstRect = lists[0][0];
-                        var totalVisibleRegion = eVaz.mVap.NVCd<QA5e.pA5n, QA5e.pA5n>(flattenedSizes, firstRect, (prev, curr) => prev.nVCK(curr));
+                        var totalVisibleRegion = eVaz.mVap.NVCd<global::Geometry.Rect, global::Geometry.Rect>(flattenedSizes, firstRect, (prev, curr) => prev.nVCK(curr));
                         size.Size = totalVisibleRegion.Size + re.PaddingSize;
                     }
                 }
@@ -240,7 +240,7 @@ namespace zyup
             var id = atc.HyWR(con);
             atc.QyXe().nySm(id, atc.qyW0(con), con.Name, con.ToolTip, JylU(con));
 
-            var sizeRect = Sy0I.Fy0V.dy0o(con).KA5W(lMNp.XMN2.OMcQ);
+            var sizeRect = Sy0I.Fy0V.dy0o(con).KA5W(global::Geometry.Size2D.Zero);
             atc.tyXX().ey0M(id, sizeRect, 0, 1, con, null, null, false, default(Quaratia.DocumentModel.Objects.FrameScrollBars), false, false);
 
             var index = 0;
@@ -259,7 +259,7 @@ namespace zyup
             atc.QyXe().aySh();
         }
 
-        static string LyKJ(this object a, object b, object c, object d, QA5e.pA5n e, bool f = true, QA5e.pA5n? g = null, string i = null, double j = Double.NaN)
+        static string LyKJ(this object a, object b, object c, object d, global::Geometry.Rect e, bool f = true, global::Geometry.Rect? g = null, string i = null, double j = Double.NaN)
         {
             var folderName = c + lLQ0.ELQe.ULf1(67674) + d;
             var fileName = Aylr(a, b, e, i ?? folderName, j);
@@ -274,7 +274,7 @@ namespace zyup
             return fileName;
         }
 
-        static System.Collections.Generic.List<string> cyK2(this object a, object b, object c, Quaratia.Platform.ObjectPersistanceContext.IxStyleState d, out System.Collections.Generic.List<QA5e.pA5n> e)
+        static System.Collections.Generic.List<string> cyK2(this object a, object b, object c, Quaratia.Platform.ObjectPersistanceContext.IxStyleState d, out System.Collections.Generic.List<global::Geometry.Rect> e)
         {
             var rimgs = new System.Collections.Generic.List<string>();
             var i = 0;
@@ -305,7 +305,7 @@ namespace zyup
                         var srcPath = Sylc(rv.IyuQ, ((kyWe.nyWn)b).TyXc(labelpath, ((eI6b.FI6j)a).Name), b);
 
                         OylV(a, b, rv, labelpath);
-                        string.Concat(((kyWe.nyWn)b).NyXV(((kyWe.nyWn)b).TyXc(vsFileName, ((eI6b.FI6j)a).Name), default(SOWk.FOWa)), zV2Y.bV2B.Extension(srcPath));
+                        string.Concat(((kyWe.nyWn)b).NyXV(((kyWe.nyWn)b).TyXc(vsFileName, ((eI6b.FI6j)a).Name), default(SOWk.CacheableImageSource)), zV2Y.bV2B.Extension(srcPath));
                         rimgs.Add(srcPath);
                         ((kyWe.nyWn)b).nyXO((eI6b.FI6j)a, srcPath, d, labelid, ((kyWe.nyWn)b).ayZG() != null ? (string)c : null);
                     }

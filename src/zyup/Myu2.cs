@@ -150,7 +150,7 @@ namespace zyup
                 }
                 else if (dynamicPanel.FitToContent)
                 {
-                    QA5e.pA5n bounds = dynamicPanel.xI4u();
+                    global::Geometry.Rect bounds = dynamicPanel.xI4u();
                     ((kyWe.nyWn)context).tyXX().Uy03(elementId, bounds.Location, true, null);
                 }
                 else
@@ -164,8 +164,8 @@ namespace zyup
             if (widget is Connector)
             {
                 // Connectors use their bounds adjusted by KA5W rather than the raw rect.
-                QA5e.pA5n bounds = Sy0I.Fy0V.dy0o(widget);
-                ((kyWe.nyWn)context).tyXX().Cy0y((string)widgetId, bounds.KA5W(lMNp.XMN2.OMcQ), ((eI6b.FI6j)widget).Rotation, ((eI6b.FI6j)widget).Opacity, styleId, IxStyleState.Normal, null);
+                global::Geometry.Rect bounds = Sy0I.Fy0V.dy0o(widget);
+                ((kyWe.nyWn)context).tyXX().Cy0y((string)widgetId, bounds.KA5W(global::Geometry.Size2D.Zero), ((eI6b.FI6j)widget).Rotation, ((eI6b.FI6j)widget).Opacity, styleId, IxStyleState.Normal, null);
                 return;
             }
             // Layers and repeaters register no box here; repeaters are registered by YyK1 with
@@ -189,7 +189,7 @@ namespace zyup
         private static void HyKV(this object screenshot, object context)
         {
             string widgetId = ((kyWe.nyWn)context).HyWR((eI6b.FI6j)screenshot);
-            QA5e.pA5n bounds = Sy0I.Fy0V.dy0o(screenshot);
+            global::Geometry.Rect bounds = Sy0I.Fy0V.dy0o(screenshot);
             string styleId = ((kyWe.nyWn)context).CyZi();
             ((kyWe.nyWn)context).tyXX().ey0M(string.Concat(widgetId, lLQ0.ELQe.ULf1(1512), styleId), bounds, 0d, 1d, null, null, null, false, default(FrameScrollBars), false, false);
             eyK5(screenshot, context, widgetId);
@@ -239,15 +239,15 @@ namespace zyup
                     // Fit-to-content states get bounds measured from that state's own content plus
                     // the panel padding, so each state can differ in size; only state 0 is flagged
                     // as the initially shown one.
-                    lMNp.XMN2 stateBounds = dynamicPanel.by7R(stateIndex, true, false, false, false, false, false) + dynamicPanel.DYNAMIC_PANEL_PADDING;
-                    QA5e.pA5n stateRect = stateBounds.qMNz();
+                    global::Geometry.Size2D stateBounds = dynamicPanel.by7R(stateIndex, true, false, false, false, false, false) + dynamicPanel.DYNAMIC_PANEL_PADDING;
+                    global::Geometry.Rect stateRect = stateBounds.qMNz();
                     ((kyWe.nyWn)context).tyXX().ky0G(string.Concat(stateId, lLQ0.ELQe.ULf1(1512), ((kyWe.nyWn)context).CyZi()), stateRect, stateIndex == 0, styles);
                 }
                 else
                 {
                     // Without fit-to-content every state shares the panel's rect, padded the same
                     // way, so switching states keeps the size fixed.
-                    QA5e.pA5n panelRect = ((eI6b.FI6j)panel).Rect;
+                    global::Geometry.Rect panelRect = ((eI6b.FI6j)panel).Rect;
                     ((kyWe.nyWn)context).tyXX().Cy0y(stateId, panelRect.mA4m() + dynamicPanel.DYNAMIC_PANEL_PADDING, 0d, 1d, ((kyWe.nyWn)context).CyZi(), IxStyleState.Normal, styles);
                 }
                 string contentId = string.Concat(stateId, lLQ0.ELQe.ULf1(329780), ((kyWe.nyWn)context).CyZi());
@@ -268,7 +268,7 @@ namespace zyup
             Dictionary<string, string> styles = new Dictionary<string, string>();
             // Later pairs overwrite earlier ones with the same key, so border styles win over back
             // styles on clashes.
-            foreach (MV8j.aV89<string, string> backStyle in Sy0I.Fy0V.fy0b(((Repeater)repeater).RepeaterBackColor, VOPp.oOP2.ColorSaturation(((kyWe.nyWn)context).pyZL()), QA5e.pA5n.WA4l))
+            foreach (MV8j.aV89<string, string> backStyle in Sy0I.Fy0V.fy0b(((Repeater)repeater).RepeaterBackColor, VOPp.oOP2.ColorSaturation(((kyWe.nyWn)context).pyZL()), global::Geometry.Rect.Unit))
             {
                 styles[backStyle.First] = backStyle.BV8v();
             }

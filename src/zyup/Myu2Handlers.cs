@@ -8,7 +8,7 @@ using kyWe;
 using lLQ0;
 using LVaf;
 using NA5v;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using SIDp;
 using wORE;
 using Quaratia.Platform;
@@ -37,9 +37,9 @@ namespace zyup
                     : richTextPanel.Rotation - referenceDiagramObject.Rotation;
             // A height of -1.0 is passed in place of the panel's height.
             var bounds = new pA5n(richTextPanel.X, richTextPanel.Y, richTextPanel.Width, -1.0);
-            // When d is set, the panel's own position and width are replaced by pA5n.MA4k.
+            // When d is set, the panel's own position and width are replaced by pA5n.NaN.
             if (d)
-                bounds = pA5n.MA4k;
+                bounds = pA5n.NaN;
             ((nyWn) b).tyXX()
                 .Cy0y(id, bounds, rotation, 1.0, ((nyWn) b).CyZi(), ObjectPersistanceContext.IxStyleState.Normal, null);
         }

@@ -5,14 +5,14 @@ using System.Diagnostics;
 namespace AnnotationEditor.Fields
 {
     [DebuggerDisplay("{Name} {GetType().Name} {Location}, {Size}")]
-    public abstract class AnnotationField : WUWq.fUWM
+    public abstract class AnnotationField : WUWq.GridDefinition
     {
-        public static readonly iO8F.LO8L EditorFont = new iO8F.LO8L(lLQ0.ELQe.ULf1(57094), false)
+        public static readonly iO8F.FilledTextStyle EditorFont = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(57094), false)
         {
             FontSize = gUig.yUir.Current.DUYg()
         };
         
-        public static readonly iO8F.LO8L ValueFont = new iO8F.LO8L(lLQ0.ELQe.ULf1(57094), false)
+        public static readonly iO8F.FilledTextStyle ValueFont = new iO8F.FilledTextStyle(lLQ0.ELQe.ULf1(57094), false)
         {
             FontSize = mIKp.QIK2.gIlv.FontSize
         };
@@ -32,17 +32,17 @@ namespace AnnotationEditor.Fields
         /// </summary>
         protected AnnotationField(string head)
         {
-            this.bUWD(new iU02.OU0J[3]
+            this.bUWD(new iU02.GridSize[3]
             {
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy,
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy,
+                iU02.GridSize.VUWy
             });
-            this.iUWR(new iU02.OU0J[1]
+            this.iUWR(new iU02.GridSize[1]
             {
-                iU02.OU0J.PUWI
+                iU02.GridSize.PUWI
             });
-            this.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 8.0));
+            this.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 8.0));
             this.Name = head;
             // CreateEditor runs here, before derived constructors, so overrides must not rely on
             // fields set in a subclass constructor.
@@ -50,38 +50,38 @@ namespace AnnotationEditor.Fields
             // Every editor returned by CreateEditor must implement this text editor type, or
             // construction throws an invalid cast.
             this.textEditor = (EUQn.kUQv) this.GetEditor();
-            this.headerActions = new WUWq.fUWM();
-            this.headerActions.bUWD(new iU02.OU0J[1]
+            this.headerActions = new WUWq.GridDefinition();
+            this.headerActions.bUWD(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
-            this.headerActions.iUWR(new iU02.OU0J[1]
+            this.headerActions.iUWR(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
-            this.detailsPanel = new WUWq.fUWM();
-            this.detailsPanel.bUWD(new iU02.OU0J[1]
+            this.detailsPanel = new WUWq.GridDefinition();
+            this.detailsPanel.bUWD(new iU02.GridSize[1]
             {
-                iU02.OU0J.VUWy
+                iU02.GridSize.VUWy
             });
-            this.detailsPanel.iUWR(new iU02.OU0J[1]
+            this.detailsPanel.iUWR(new iU02.GridSize[1]
             {
-                iU02.OU0J.PUWI
+                iU02.GridSize.PUWI
             });
-            WUWq.fUWM headerRow = new WUWq.fUWM();
-            headerRow.iUWR(new iU02.OU0J[2]
+            WUWq.GridDefinition headerRow = new WUWq.GridDefinition();
+            headerRow.iUWR(new iU02.GridSize[2]
             {
-                iU02.OU0J.PUWI,
-                iU02.OU0J.VUWy
+                iU02.GridSize.PUWI,
+                iU02.GridSize.VUWy
             });
-            headerRow.bUWD(new iU02.OU0J[1]
+            headerRow.bUWD(new iU02.GridSize[1]
             {
-                iU02.OU0J.dU0z(26.0, double.MinValue)
+                iU02.GridSize.Fixed(26.0, double.MinValue)
             });
             headerRow.pUWp(10.0);
-            headerRow.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, gUig.yUir.Current.mUY0()));
+            headerRow.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, gUig.yUir.Current.mUY0()));
             this.headerLabel = new nUd5.yUdP(head, gUig.yUir.Current.HUYG(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            this.headerLabel.KO99(new BAW8.OAW4(14.0, 0.0, 0.0, 0.0));
+            this.headerLabel.KO99(new BAW8.BoundingBox(14.0, 0.0, 0.0, 0.0));
             this.headerLabel.jLZp(lLQ0.ELQe.ULf1(57042));
             headerRow.WOFX(new XOFN.YOFg[2]
             {
@@ -186,21 +186,21 @@ namespace AnnotationEditor.Fields
             }
         }
 
-        private readonly WUWq.fUWM headerActions;
+        private readonly WUWq.GridDefinition headerActions;
 
-        public WUWq.fUWM GetHeaderActions()
+        public WUWq.GridDefinition GetHeaderActions()
         {
             return this.headerActions;
         }
 
-        private readonly WUWq.fUWM detailsPanel;
+        private readonly WUWq.GridDefinition detailsPanel;
         
-        public WUWq.fUWM GetDetailsPanel()
+        public WUWq.GridDefinition GetDetailsPanel()
         {
             return this.detailsPanel;
         }
 
-        private readonly pIyO.UIyU changedHandlers = new pIyO.UIyU();
+        private readonly pIyO.SimpleWeakEvent changedHandlers = new pIyO.SimpleWeakEvent();
 
         public void AddChanged(EventHandler handler)
         {
@@ -219,7 +219,7 @@ namespace AnnotationEditor.Fields
         /// </summary>
         protected void OnEditorChanged(object sender, EventArgs e)
         {
-            this.changedHandlers.vIyi(this, e);
+            this.changedHandlers.Raise(this, e);
         }
     }
 }

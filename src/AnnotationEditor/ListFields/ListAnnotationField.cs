@@ -16,7 +16,7 @@ namespace AnnotationEditor.ListFields
             valueBox.DOr8(Quaratia.Platform.ControlSize.Regular);
             valueBox.BOgM(true);
             valueBox.DOgY(true);
-            valueBox.KO99(new BAW8.OAW4(14.0, 0.0, 14.0, 0.0));
+            valueBox.KO99(new BAW8.BoundingBox(14.0, 0.0, 14.0, 0.0));
             valueBox.kONd(this.Name);
             valueBox.HONE(true);
             valueBox.nOrE(mIKp.QIK2.gIlv);

@@ -20,7 +20,7 @@ namespace AnnotationEditor.PlainTextFields
             textBox.RUve(true);
             // Starts from the shared default string so Value reads non-null before any write.
             textBox.AttributedString = mIKp.QIK2.sIlQ;
-            textBox.KO99(new BAW8.OAW4(14.0, 0.0, 14.0, 0.0));
+            textBox.KO99(new BAW8.BoundingBox(14.0, 0.0, 14.0, 0.0));
             textBox.dUvF(0.7);
             textBox.RUvM(ControlContext.AnnEditor);
             // Forwards editor edits to the field's changed listeners.

@@ -48,8 +48,8 @@ namespace AnnotationEditor.ReadOnlyFields
         {
             c17M.P17A attributedString = mIKp.QIK2.EIlf.t170();
             attributedString.Text = text;
-            LO8L textStyle = new LO8L(lLQ0.ELQe.ULf1(57142), false);
-            textStyle.ForeGroundFill = new gMc8.QMc4(gUig.yUir.zUBD().TextBoxTextColor);
+            FilledTextStyle textStyle = new FilledTextStyle(lLQ0.ELQe.ULf1(57142), false);
+            textStyle.ForeGroundFill = new global::QuaratiaRP.QMc4(gUig.yUir.zUBD().TextBoxTextColor);
             attributedString.w17H(textStyle);
             this.GetTextEditor().AttributedString = attributedString;
             this.UpdateHeaderVisibility();

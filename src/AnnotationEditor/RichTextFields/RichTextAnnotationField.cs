@@ -14,12 +14,12 @@ namespace AnnotationEditor.RichTextFields
 
         protected override XOFN.YOFg CreateEditor()
         {
-            mUmu.QUmS richTextBox = new mUmu.QUmS(true);
+            mUmu.NumericTextBox richTextBox = new mUmu.NumericTextBox(true);
             richTextBox.JUhq(false);
             richTextBox.VUvY(ControlSize.Regular);
             richTextBox.wUfu(true);
             richTextBox.xUfe(this.Name);
-            richTextBox.KO99(new BAW8.OAW4(14.0, 0.0, 14.0, 0.0));
+            richTextBox.KO99(new BAW8.BoundingBox(14.0, 0.0, 14.0, 0.0));
             richTextBox.dUvF(0.7);
             // All other setup mirrors the plain text editor so both look alike in the annotation
             // editor.

@@ -54,7 +54,7 @@ namespace Basic.Common
         {
             var storedStops = (gOKV.POKc)qOR6().rOZE(lLQ0.ELQe.ULf1(291632));
             pendingStops.Clear();
-            foreach (QOuy.rOuI current in storedStops)
+            foreach (QOuy.InternalObjectReference current in storedStops)
             {
                 pendingStops.Add((GradientStop)current.rFru());
             }

@@ -8,8 +8,8 @@ namespace CommandModel.Toggles
         {
         }
 
-        xAPw.dAPE appearance;
-        public xAPw.dAPE Appearance
+        global::Quaratia.Geometry.Vector2D appearance;
+        public global::Quaratia.Geometry.Vector2D Appearance
         {
             get => appearance;
             set => appearance = value;
@@ -27,7 +27,7 @@ namespace CommandModel.Toggles
             }
         }
 
-        readonly pIyO.UIyU imageChanged = new pIyO.UIyU();
+        readonly pIyO.SimpleWeakEvent imageChanged = new pIyO.SimpleWeakEvent();
 
         EAkj.xAkT image;
         public EAkj.xAkT Image
@@ -37,7 +37,7 @@ namespace CommandModel.Toggles
             {
                 image = value;
                 // Raised on every assignment, even when the same image is set again.
-                imageChanged.vIyi(this, new EventArgs());
+                imageChanged.Raise(this, new EventArgs());
             }
         }
 

@@ -81,7 +81,7 @@ namespace Common.Caching
         {
             lock (this)
             {
-                var vlist = rdict.GetValueOrDefault(key);
+                var vlist = (rdict.TryGetValue(key, out var found84) ? found84 : null);
                 // A match needs both key and value. Putting the same key with a different value
                 // adds a second entry instead of replacing the first.
                 if (vlist != null &&
@@ -121,7 +121,7 @@ namespace Common.Caching
             // as we have a node at hand, we can get the key and value
             var (key, val) = first.Value;
             // after getting the key, now get the nodes stored under it
-            var removedNode = rdict.GetValueOrDefault(key);
+            var removedNode = (rdict.TryGetValue(key, out var found124) ? found124 : null);
             // rdict is updated before rlist, and both are updated before the callbacks run, so
             // handlers see the cache without the removed entry.
             if (removedNode.Count == 1)
@@ -146,7 +146,7 @@ namespace Common.Caching
             lock (this)
             {
                 // ToList takes a copy because RemoveNode changes vlist while this loop runs.
-                if (rdict.GetValueOrDefault(key) is { } vlist)
+                if ((rdict.TryGetValue(key, out var found149) ? found149 : null) is { } vlist)
                     foreach (var removedNode in vlist.ToList())
                     {
                         RemoveNode(removedNode);

@@ -47,7 +47,7 @@ namespace Common.Caching
 		{
 			lock (this)
 			{
-				var nodes = _map.GetValueOrDefault(key);
+				var nodes = (_map.TryGetValue(key, out var found50) ? found50 : default);
 
 				if (nodes != null)
 				{
@@ -86,7 +86,7 @@ namespace Common.Caching
 		private void RemoveNode(LinkedListNode<(TKey key, TValue value)> node)
 		{
 			var (key, value) = node.Value;
-			var cacheItemGroup = _map.GetValueOrDefault(key);
+			var cacheItemGroup = (_map.TryGetValue(key, out var found89) ? found89 : default);
 			// The last node of a key removes the whole group, so a key in _map never has an empty
 			// list.
 			if (cacheItemGroup.Count == 1)
@@ -105,7 +105,7 @@ namespace Common.Caching
 		{
 			lock (this)
 			{
-				var cacheItemGroup = _map.GetValueOrDefault(key);
+				var cacheItemGroup = (_map.TryGetValue(key, out var found108) ? found108 : default);
 				if (cacheItemGroup != null)
 				{
 					// Copied first because RemoveNode edits the group being walked.

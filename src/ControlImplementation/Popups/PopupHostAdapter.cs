@@ -5,16 +5,16 @@ namespace ControlImplementation.Popups
 {
     public class PopupHostAdapter : DUR8.YUR4
     {
-        private readonly JU8a.sU8l popup;
+        private readonly JU8a.Popup popup;
         private readonly DUR8.YUR4 parentHost;
 
-        public PopupHostAdapter(JU8a.sU8l popup, DUR8.YUR4 parentHost)
+        public PopupHostAdapter(JU8a.Popup popup, DUR8.YUR4 parentHost)
         {
             this.popup = popup;
             this.parentHost = parentHost;
         }
 
-        public void ShowContextMenu(fMol.FMoK menu, QA5e.pA5n bounds)
+        public void ShowContextMenu(fMol.FMoK menu, global::Geometry.Rect bounds)
         {
             if (parentHost != null) {
                 parentHost.ShowContextMenu(menu, bounds);
@@ -40,7 +40,7 @@ namespace ControlImplementation.Popups
         /// <summary>
         /// Popups have no dialog size stack; calling this always throws.
         /// </summary>
-        public void PushDialogSize(lMNp.XMN2 size, bool animate)
+        public void PushDialogSize(global::Geometry.Size2D size, bool animate)
         {
             throw new NotSupportedException();
         }
@@ -50,10 +50,10 @@ namespace ControlImplementation.Popups
             throw new NotSupportedException();
         }
 
-        public QA5e.pA5n EditorRect
+        public global::Geometry.Rect EditorRect
         {
             // Popups expose no editor area, so a fixed rectangle is returned.
-            get { return QA5e.pA5n.RA4K; }
+            get { return global::Geometry.Rect.Empty; }
         }
     }
 }

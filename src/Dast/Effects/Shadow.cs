@@ -31,7 +31,7 @@ namespace Dast.Effects
             private set { _offsetY = value; }
         }
 
-        public xAPw.dAPE Offset => new xAPw.dAPE(OffsetX, OffsetY);
+        public global::Quaratia.Geometry.Vector2D Offset => new global::Quaratia.Geometry.Vector2D(OffsetX, OffsetY);
 
         private double _blurRadius;
         public double BlurRadius
@@ -123,11 +123,11 @@ namespace Dast.Effects
             return fElement;
         }
 
-        public QA5e.pA5n ExpandBounds(QA5e.pA5n bounds)
+        public global::Geometry.Rect ExpandBounds(global::Geometry.Rect bounds)
         {
             // A switched-off shadow contributes a fixed bounds value instead of the enlarged
             // input.
-            if (!On) return QA5e.pA5n.RA4K;
+            if (!On) return global::Geometry.Rect.Empty;
             return bounds + BlurRadius + Offset;
         }
 
@@ -136,7 +136,7 @@ namespace Dast.Effects
             if (tVuE.XVuG.cVuv(rotation, 1e-05)) return this;
             // The offset is turned into a corner position, its angle is reduced by the converted
             // rotation, and it is turned back into x and y.
-            var cornerPosition = Offset.GAPd();
+            var cornerPosition = Offset.ToPolar();
             cornerPosition.WA5t(cornerPosition.EA5w() -
                                 tVuE.XVuG.wVuw(rotation));
             var offsetPos = cornerPosition.PA5G();

@@ -8,7 +8,7 @@ namespace Dast.Rendering
         public xAkU.PAk1 Source;
         public bool FirstFlag;
         public double Scale;
-        public QA5e.pA5n? Bounds;
+        public global::Geometry.Rect? Bounds;
         public bool SecondFlag;
 
         public RenderOptions() {}

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using NA5v;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using zAia;
 
 namespace DocumentGeneration.Shapes
@@ -14,7 +14,7 @@ namespace DocumentGeneration.Shapes
     {
         internal static BeveledRectangleShapeGenerator instance;
 
-        protected override void Init(SVST.kVS9<gAg0.QAge> s, Quaratia.Platform.Shape _shape, QA5e.pA5n wsCond, double offset, Quaratia.Platform.BoxModel total, double pixelSize, bool selected, NMgO.IMgU settings)
+        protected override void Init(SVST.kVS9<gAg0.QAge> s, Quaratia.Platform.Shape _shape, global::Geometry.Rect wsCond, double offset, Quaratia.Platform.BoxModel total, double pixelSize, bool selected, NMgO.IMgU settings)
         {
             base.Init(s, _shape, wsCond, offset, total, pixelSize, selected, settings);
 
@@ -22,7 +22,7 @@ namespace DocumentGeneration.Shapes
             IMr5 = Outline(BAz1(), mMrC);
             
             if (aFcB())
-                NMr4 = HAil.NAip(Outline(XMr6, mMrC));
+                NMr4 = PathAdjuster.NAip(Outline(XMr6, mMrC));
 
             qMr8 = GetIntersectionLineWithShape(yAzV(), BorderWidth, sAzW, mMrC);
 
@@ -34,7 +34,7 @@ namespace DocumentGeneration.Shapes
         /// Builds a nine-vertex polygon with a diagonal bevel at top-right and a stepped notch at
         /// bottom-left.
         /// </summary>
-        internal static List<HAil> Outline(GA5f rect, double worldOffset)
+        internal static List<PathAdjuster> Outline(GA5f rect, double worldOffset)
         {
             var offsetXDouble = worldOffset / rect.Width;
             var offsetYDouble = worldOffset / rect.Height;
@@ -65,7 +65,7 @@ namespace DocumentGeneration.Shapes
         /// Builds three guide lines: a bevel-to-bottom polyline, an inner stepped polyline, and a
         /// short horizontal tick at the right edge.
         /// </summary>
-        internal static IEnumerable<List<HAil>> GetIntersectionLineWithShape(GA5f rect, double borderWidth, Quaratia.Platform.BoxModel boxModel, double worldOffset)
+        internal static IEnumerable<List<PathAdjuster>> GetIntersectionLineWithShape(GA5f rect, double borderWidth, Quaratia.Platform.BoxModel boxModel, double worldOffset)
         {
             double offsetX = worldOffset / rect.Width;
             double offsetX2 = 2d * offsetX;
@@ -99,7 +99,7 @@ namespace DocumentGeneration.Shapes
             // the stroke.
             var bevelEnd = new dAPE(inverseX - halfStrokeX, offsetY2 + offsetY + strokeY);
             var bevelStart = new dAPE(inverseX2 - halfStrokeX, bevelEnd.Y - halfStrokeY);
-            var lines = new List<List<HAil>>
+            var lines = new List<List<PathAdjuster>>
             {
                 CA2X.YA2W.WApt(new List<dAPE> { bevelStart, bevelEnd, new dAPE(bevelEnd.X, bottomEnd.Y), bottomEnd }).ToList()
             };
@@ -125,7 +125,7 @@ namespace DocumentGeneration.Shapes
             dLvA.DLvO.MTTr();
         }
 
-        private List<AAfl.fAfK.iqrn> GetEX(List<HAil> path)
+        private List<AAfl.ShapePath.PathSegment> GetEX(List<PathAdjuster> path)
         {
             return CA2X.YA2W.cA22(wAzQ, path);
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CAed;
 using NA5v;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using zAia;
 
 namespace DocumentGeneration.Shapes
@@ -16,7 +16,7 @@ namespace DocumentGeneration.Shapes
     {
         static RoundRectangleWithBannerShapeGenerator instance;
 
-        protected override void Init(SVST.kVS9<gAg0.QAge> s, Quaratia.Platform.Shape _shape, QA5e.pA5n wsCond, double offset, Quaratia.Platform.BoxModel total, double pixelSize, bool selected, NMgO.IMgU settings)
+        protected override void Init(SVST.kVS9<gAg0.QAge> s, Quaratia.Platform.Shape _shape, global::Geometry.Rect wsCond, double offset, Quaratia.Platform.BoxModel total, double pixelSize, bool selected, NMgO.IMgU settings)
         {
             base.Init(s, _shape, wsCond, offset, total, pixelSize, selected, settings);
 
@@ -45,7 +45,7 @@ namespace DocumentGeneration.Shapes
             if (aFcB())
             {
                 double minOuRadius = Math.Max(PAz9() - eAzo, 0);
-                NMr4 = HAil.NAip(GetGeometries(XMr6, minOuRadius, mMrC));
+                NMr4 = PathAdjuster.NAip(GetGeometries(XMr6, minOuRadius, mMrC));
             }
 
             qMr8 = GetIntersectionLineWithShape(yAzV(), PAz9(), BorderWidth, sAzW,
@@ -69,7 +69,7 @@ namespace DocumentGeneration.Shapes
         /// Builds the normalized outline: square corners at top-left and bottom-right, and a
         /// two-step staircase at top-right and bottom-left, each step one offset deep.
         /// </summary>
-        internal static List<HAil> GetGeometries(GA5f rect, double radius, double worldOffset)
+        internal static List<PathAdjuster> GetGeometries(GA5f rect, double radius, double worldOffset)
         {
             // Offsets are fractions of each axis. Example: offset 10 on a width of 200 gives
             // offsetX = 0.05, offsetX2 = 0.1, inverseX = 0.95, inverseX2 = 0.9.
@@ -121,7 +121,7 @@ namespace DocumentGeneration.Shapes
             {
                 // The pair of wA5i points sits between every segment. Keep it after each one,
                 // because IAi4 reads the flat list in this spaced form.
-                var separator = new[] { dAPE.wA5i, dAPE.wA5i };
+                var separator = new[] { dAPE.NaN, dAPE.NaN };
                 var segments = new IEnumerable<dAPE>[]
                 {
                     bottomRight,
@@ -146,7 +146,7 @@ namespace DocumentGeneration.Shapes
                     points.AddRange(segment);
                     points.AddRange(separator);
                 }
-                return HAil.IAi4(points).ToList();
+                return PathAdjuster.IAi4(points).ToList();
             }
 
             // With a radius above the offset, adjacent step arcs overlap. Each pair is intersected
@@ -157,23 +157,23 @@ namespace DocumentGeneration.Shapes
             // The intersection results are indexed [0][0] and [0][1] with no check, so this
             // assumes bA8S always finds at least one crossing.
             var topOuterStepCrossing = topRightOuterCurve.bA8S(topRightStepCurve, true, false, false);
-            var topOuterParts = topRightOuterCurve.bA0q(topOuterStepCrossing[0][0].AAJw, dAPE.wA5i, 0.5).ToList();
-            var topStepParts = topRightStepCurve.bA0q(topOuterStepCrossing[0][1].AAJw, dAPE.wA5i, 0.5).ToList();
+            var topOuterParts = topRightOuterCurve.bA0q(topOuterStepCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
+            var topStepParts = topRightStepCurve.bA0q(topOuterStepCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
             // The second split works on topStepParts[1], the step arc left after the first cut,
             // not on the full step curve.
             var topStepInnerCrossing = topStepParts[1].bA8S(topRightInnerCurve, true, false, false);
-            var topStepInnerParts = topStepParts[1].bA0q(topStepInnerCrossing[0][0].AAJw, dAPE.wA5i, 0.5).ToList();
-            var topInnerParts = topRightInnerCurve.bA0q(topStepInnerCrossing[0][1].AAJw, dAPE.wA5i, 0.5).ToList();
+            var topStepInnerParts = topStepParts[1].bA0q(topStepInnerCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
+            var topInnerParts = topRightInnerCurve.bA0q(topStepInnerCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
 
             var bottomLeftInnerCurve = ToBezier(bottomLeftInner.ToList());
             var bottomLeftStepCurve = ToBezier(bottomLeftStep.ToList());
             var bottomLeftOuterCurve = ToBezier(bottomLeftOuter.ToList());
             var bottomOuterStepCrossing = bottomLeftOuterCurve.bA8S(bottomLeftStepCurve, true, false, false);
-            var bottomOuterParts = bottomLeftOuterCurve.bA0q(bottomOuterStepCrossing[0][0].AAJw, dAPE.wA5i, 0.5).ToList();
-            var bottomStepParts = bottomLeftStepCurve.bA0q(bottomOuterStepCrossing[0][1].AAJw, dAPE.wA5i, 0.5).ToList();
+            var bottomOuterParts = bottomLeftOuterCurve.bA0q(bottomOuterStepCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
+            var bottomStepParts = bottomLeftStepCurve.bA0q(bottomOuterStepCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
             var bottomStepInnerCrossing = bottomStepParts[1].bA8S(bottomLeftInnerCurve, true, false, false);
-            var bottomStepInnerParts = bottomStepParts[1].bA0q(bottomStepInnerCrossing[0][0].AAJw, dAPE.wA5i, 0.5).ToList();
-            var bottomInnerParts = bottomLeftInnerCurve.bA0q(bottomStepInnerCrossing[0][1].AAJw, dAPE.wA5i, 0.5).ToList();
+            var bottomStepInnerParts = bottomStepParts[1].bA0q(bottomStepInnerCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
+            var bottomInnerParts = bottomLeftInnerCurve.bA0q(bottomStepInnerCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
 
             var bottomRightPoints = bottomRight.ToArray();
             var topLeftPoints = topLeft.ToArray();
@@ -186,8 +186,8 @@ namespace DocumentGeneration.Shapes
                 bottomRightPoints[1],
                 bottomRightPoints[2],
                 bottomRightPoints[3],
-                dAPE.wA5i,
-                dAPE.wA5i,
+                dAPE.NaN,
+                dAPE.NaN,
                 topOuterParts[0].mAJg,
                 topOuterParts[0].WA0E,
                 topOuterParts[0].yA0G,
@@ -198,14 +198,14 @@ namespace DocumentGeneration.Shapes
                 topInnerParts[1].WA0E,
                 topInnerParts[1].yA0G,
                 topInnerParts[1].SAJr,
-                dAPE.wA5i,
-                dAPE.wA5i,
+                dAPE.NaN,
+                dAPE.NaN,
                 topLeftPoints[0],
                 topLeftPoints[1],
                 topLeftPoints[2],
                 topLeftPoints[3],
-                dAPE.wA5i,
-                dAPE.wA5i,
+                dAPE.NaN,
+                dAPE.NaN,
                 bottomOuterParts[0].mAJg,
                 bottomOuterParts[0].WA0E,
                 bottomOuterParts[0].yA0G,
@@ -216,17 +216,17 @@ namespace DocumentGeneration.Shapes
                 bottomInnerParts[1].WA0E,
                 bottomInnerParts[1].yA0G,
                 bottomInnerParts[1].SAJr,
-                dAPE.wA5i,
-                dAPE.wA5i
+                dAPE.NaN,
+                dAPE.NaN
             };
-            return HAil.IAi4(outline).ToList();
+            return PathAdjuster.IAi4(outline).ToList();
         }
 
         /// <summary>
         /// Builds the two inner guide lines that trace the staircase steps, inset by the stroke so
         /// they sit inside the border.
         /// </summary>
-        internal static IEnumerable<List<HAil>> GetIntersectionLineWithShape(GA5f rect, double radius, double borderWidth, Quaratia.Platform.BoxModel boxModel, double worldOffset)
+        internal static IEnumerable<List<PathAdjuster>> GetIntersectionLineWithShape(GA5f rect, double radius, double borderWidth, Quaratia.Platform.BoxModel boxModel, double worldOffset)
         {
             double offsetX = worldOffset / rect.Width;
             double offsetX2 = 2d * offsetX;
@@ -239,7 +239,7 @@ namespace DocumentGeneration.Shapes
 
             if (tVuE.XVuG.cVuv(radius, 1e-05))
             {
-                var lines = new List<List<HAil>>();
+                var lines = new List<List<PathAdjuster>>();
                 double strokeX, strokeY, halfStrokeX, halfStrokeY;
                 // The stroke inset applies only when y1RF accepts the box model. Otherwise the
                 // lines run on the raw step geometry.
@@ -290,29 +290,29 @@ namespace DocumentGeneration.Shapes
                 var firstStart = new dAPE(inverseX - halfStrokeX, offsetY2 + strokeY);
                 var firstEnd = new dAPE(offsetX2 + strokeX, inverseY - halfStrokeY);
                 var firstCorner = Corner(new dAPE(firstStart.X, firstEnd.Y), -radiusX, -radiusY, false).ToArray();
-                var first = new dAPE[] { firstStart, dAPE.wA5i, dAPE.wA5i, firstCorner[0], firstCorner[1], firstCorner[2], firstCorner[3], dAPE.wA5i, dAPE.wA5i, firstEnd };
+                var first = new dAPE[] { firstStart, dAPE.NaN, dAPE.NaN, firstCorner[0], firstCorner[1], firstCorner[2], firstCorner[3], dAPE.NaN, dAPE.NaN, firstEnd };
 
                 var secondStart = new dAPE(inverseX2 - halfStrokeX, offsetY + strokeY);
                 var secondEnd = new dAPE(offsetX + strokeX, inverseY2 - halfStrokeY);
                 var secondCorner = Corner(new dAPE(secondStart.X, secondEnd.Y), -radiusX, -radiusY, false).ToArray();
-                var second = new dAPE[] { secondStart, dAPE.wA5i, dAPE.wA5i, secondCorner[0], secondCorner[1], secondCorner[2], secondCorner[3], dAPE.wA5i, dAPE.wA5i, secondEnd };
+                var second = new dAPE[] { secondStart, dAPE.NaN, dAPE.NaN, secondCorner[0], secondCorner[1], secondCorner[2], secondCorner[3], dAPE.NaN, dAPE.NaN, secondEnd };
 
-                return new List<List<HAil>> { HAil.MAi8(first).ToList(), HAil.MAi8(second).ToList() };
+                return new List<List<PathAdjuster>> { PathAdjuster.MAi8(first).ToList(), PathAdjuster.MAi8(second).ToList() };
             }
 
             var topRightOuterCurve = ToBezier(topRightOuter.ToList());
             var topRightStepCurve = ToBezier(topRightStep.ToList());
             var topRightInnerCurve = ToBezier(topRightInner.ToList());
             var topOuterStepCrossing = topRightOuterCurve.bA8S(topRightStepCurve, true, false, false);
-            var topStepParts = topRightStepCurve.bA0q(topOuterStepCrossing[0][1].AAJw, dAPE.wA5i, 0.5).ToList();
+            var topStepParts = topRightStepCurve.bA0q(topOuterStepCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
             var topStepInnerCrossing = topStepParts[1].bA8S(topRightInnerCurve, true, false, false);
-            var topInnerParts = topRightInnerCurve.bA0q(topStepInnerCrossing[0][1].AAJw, dAPE.wA5i, 0.5).ToList();
+            var topInnerParts = topRightInnerCurve.bA0q(topStepInnerCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
 
             var bottomLeftStepCurve = ToBezier(bottomLeftStep.ToList());
             var bottomLeftOuterCurve = ToBezier(bottomLeftOuter.ToList());
             var bottomOuterStepCrossing = bottomLeftOuterCurve.bA8S(bottomLeftStepCurve, true, false, false);
-            var bottomOuterParts = bottomLeftOuterCurve.bA0q(bottomOuterStepCrossing[0][0].AAJw, dAPE.wA5i, 0.5).ToList();
-            var bottomStepParts = bottomLeftStepCurve.bA0q(bottomOuterStepCrossing[0][1].AAJw, dAPE.wA5i, 0.5).ToList();
+            var bottomOuterParts = bottomLeftOuterCurve.bA0q(bottomOuterStepCrossing[0][0].AAJw, dAPE.NaN, 0.5).ToList();
+            var bottomStepParts = bottomLeftStepCurve.bA0q(bottomOuterStepCrossing[0][1].AAJw, dAPE.NaN, 0.5).ToList();
 
             double lineStrokeX, lineStrokeY;
             if (c1Rc.l1RN.y1RF(boxModel))
@@ -337,9 +337,9 @@ namespace DocumentGeneration.Shapes
             var firstLine = new dAPE[]
             {
                 topStepOffset[3], topStepOffset[2], topStepOffset[1], topStepOffset[0],
-                dAPE.wA5i, dAPE.wA5i,
+                dAPE.NaN, dAPE.NaN,
                 lineCorner[0], lineCorner[1], lineCorner[2], lineCorner[3],
-                dAPE.wA5i, dAPE.wA5i,
+                dAPE.NaN, dAPE.NaN,
                 bottomStepOffset[3], bottomStepOffset[2], bottomStepOffset[1], bottomStepOffset[0]
             };
 
@@ -355,13 +355,13 @@ namespace DocumentGeneration.Shapes
             var secondLine = new dAPE[]
             {
                 topInnerOffset[3], topInnerOffset[2], topInnerOffset[1], topInnerOffset[0],
-                dAPE.wA5i, dAPE.wA5i,
+                dAPE.NaN, dAPE.NaN,
                 innerCorner[0], innerCorner[1], innerCorner[2], innerCorner[3],
-                dAPE.wA5i, dAPE.wA5i,
+                dAPE.NaN, dAPE.NaN,
                 bottomOuterOffset[3], bottomOuterOffset[2], bottomOuterOffset[1], bottomOuterOffset[0]
             };
 
-            return new List<List<HAil>> { HAil.MAi8(firstLine).ToList(), HAil.MAi8(secondLine).ToList() };
+            return new List<List<PathAdjuster>> { PathAdjuster.MAi8(firstLine).ToList(), PathAdjuster.MAi8(secondLine).ToList() };
         }
 
         /// <summary>
@@ -416,7 +416,7 @@ namespace DocumentGeneration.Shapes
             dLvA.DLvO.MTTr();
         }
 
-        private List<AAfl.fAfK.iqrn> GetEX(List<HAil> path)
+        private List<AAfl.ShapePath.PathSegment> GetEX(List<PathAdjuster> path)
         {
             return CA2X.YA2W.cA22(wAzQ, path);
         }

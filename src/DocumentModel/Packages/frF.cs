@@ -197,12 +197,12 @@ namespace DocumentModel.Documents
 
 		public IEnumerable<string> GetObjectAnnotationFieldNames()
 		{
-			return mVap.Select(f1D<IIDI>().DiagramObjectAnnotationFieldSet.kAsP().hA9p(), (aAHd.DAHt name) => name.Name);
+			return mVap.Select(f1D<DesignDocument>().DiagramObjectAnnotationFieldSet.kAsP().hA9p(), (aAHd.DAHt name) => name.Name);
 		}
 
 		public IEnumerable<string> GetPageAnnotationFieldNames()
 		{
-			return mVap.Select(f1D<IIDI>().PageFragmentAnnotationFieldSet.kAsP().hA9p(), (aAHd.DAHt name) => name.Name);
+			return mVap.Select(f1D<DesignDocument>().PageFragmentAnnotationFieldSet.kAsP().hA9p(), (aAHd.DAHt name) => name.Name);
 		}
 
 		public WOc Sitemap
@@ -252,9 +252,9 @@ namespace DocumentModel.Documents
 			}
 			// Nodes of the uOSj kind get the A1X wrapper and every other node gets a plain KUN.
 			// Callers can type-test the result.
-			if (node is uOSj)
+			if (node is MasterBlobLink)
 			{
-				return new A1X((uOSj)node);
+				return new A1X((MasterBlobLink)node);
 			}
 			return new KUN(node);
 		}

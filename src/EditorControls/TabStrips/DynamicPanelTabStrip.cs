@@ -18,8 +18,8 @@ namespace EditorControls.TabStrips
 {
     public class DynamicPanelTabStrip : QOo.LOY
     {
-        private static readonly QxQd.SxQx TabPadding;
-        private M3A.G3d<S2p.i2D<DynamicPanel>> clickedDynamicPanelHandlers;
+        private static readonly global::Quaratia.RectD TabPadding;
+        private M3A.G3d<S2p.ValueEventArgs<DynamicPanel>> clickedDynamicPanelHandlers;
         private List<DynamicPanel> dynamicPanels;
         private bool hasOverflow;
         private static readonly double MinimumTruncationWidth;
@@ -27,7 +27,7 @@ namespace EditorControls.TabStrips
         static DynamicPanelTabStrip()
         {
             VxDz.txDm.oWct5B();
-            TabPadding = new QxQd.SxQx(10d, 2d, 0d, 2d);
+            TabPadding = new global::Quaratia.RectD(10d, 2d, 0d, 2d);
             // The constant works out to 190 - (118 + TabPadding.Width). With TabPadding of
             // 10,2,0,2, that is 190 - 128 = 62, if Width is the left plus right padding.
             MinimumTruncationWidth = 190d - (118d + TabPadding.Width);
@@ -53,9 +53,9 @@ namespace EditorControls.TabStrips
         /// The handler list is copied to a local first, and the method does nothing when no one has
         /// subscribed.
         /// </summary>
-        private void RaiseClickedDynamicPanel(S2p.i2D<DynamicPanel> args)
+        private void RaiseClickedDynamicPanel(S2p.ValueEventArgs<DynamicPanel> args)
         {
-            M3A.G3d<S2p.i2D<DynamicPanel>> clickedDynamicPanel = clickedDynamicPanelHandlers;
+            M3A.G3d<S2p.ValueEventArgs<DynamicPanel>> clickedDynamicPanel = clickedDynamicPanelHandlers;
             if (clickedDynamicPanel == null)
             {
                 return;
@@ -63,13 +63,13 @@ namespace EditorControls.TabStrips
             clickedDynamicPanel.QTKX(this, args);
         }
 
-        public event EventHandler<S2p.i2D<DynamicPanel>> ClickedDynamicPanel
+        public event EventHandler<S2p.ValueEventArgs<DynamicPanel>> ClickedDynamicPanel
         {
             add
             {
                 if (clickedDynamicPanelHandlers == null)
                 {
-                    clickedDynamicPanelHandlers = new M3A.G3d<S2p.i2D<DynamicPanel>>();
+                    clickedDynamicPanelHandlers = new M3A.G3d<S2p.ValueEventArgs<DynamicPanel>>();
                 }
                 // The list is created lazily on the first subscription. Removing a handler when no
                 // list exists does nothing.
@@ -77,7 +77,7 @@ namespace EditorControls.TabStrips
             }
             remove
             {
-                M3A.G3d<S2p.i2D<DynamicPanel>> clickedDynamicPanel = clickedDynamicPanelHandlers;
+                M3A.G3d<S2p.ValueEventArgs<DynamicPanel>> clickedDynamicPanel = clickedDynamicPanelHandlers;
                 if (clickedDynamicPanel != null)
                 {
                     clickedDynamicPanel.Remove(value);
@@ -100,14 +100,14 @@ namespace EditorControls.TabStrips
             // The visible width is clamped to 190..270, while the inner area below is at least 190
             // and otherwise takes the full RequiredWidth. Overly wide content therefore goes into
             // the inner area rather than widening the pop-up past 270.
-            double width = Math.Clamp(RequiredWidth, 190d, 270d);
+            double width = Math.Min(Math.Max(RequiredWidth, 190d), 270d);
             // Each row is 28 high. For example, 14 panels give a visible height of 10 * 28 = 280
             // and an inner height of 14 * 28 = 392.
-            Size = new cxuS.UxuM(width, Math.Min(Wgh.zgc.Count<DynamicPanel>(dynamicPanels), 10) * 28);
-            Ps4z.Size = new cxuS.UxuM(Math.Max(RequiredWidth, 190d), Wgh.zgc.Count<DynamicPanel>(dynamicPanels) * 28);
+            Size = new global::Quaratia.SizeD(width, Math.Min(Wgh.zgc.Count<DynamicPanel>(dynamicPanels), 10) * 28);
+            Ps4z.Size = new global::Quaratia.SizeD(Math.Max(RequiredWidth, 190d), Wgh.zgc.Count<DynamicPanel>(dynamicPanels) * 28);
             double tabsWidth = RequiredWidth - 2d;
             double tabsHeight = hasOverflow ? Ps4z.Height + 9d : Ps4z.Height - 2d;
-            jsgZ(new cxuS.UxuM(tabsWidth, tabsHeight));
+            jsgZ(new global::Quaratia.SizeD(tabsWidth, tabsHeight));
         }
 
         private string GetDisplayText(YJv.oJ2 item)
@@ -143,10 +143,10 @@ namespace EditorControls.TabStrips
             // offset 13, the spacing 5 and the tab padding.
             RequiredWidth = Math.Max(RequiredWidth, content.Width + index * 10 + 13d + 5d + TabPadding.Width);
 
-            Tto.ftY tab = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
+            Tto.JnPProvider tab = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
             // Indentation grows by 10 per position in the list, so deeper entries sit further
             // right.
-            tab.Padding = new QxQd.SxQx(index * 10, 0d, 0d, 0d);
+            tab.Padding = new global::Quaratia.RectD(index * 10, 0d, 0d, 0d);
             tab.Content = content;
             tab.osDP(new EventHandler<C20.a2t>(OnTabClick));
             return tab;
@@ -164,7 +164,7 @@ namespace EditorControls.TabStrips
             bool nameTruncated = false;
             bool stateTruncated = false;
 
-            cxuS.UxuM measured = GnV.JnP.AsDf(name + ": " + state, Eff.wfO.dsI0, 10000d, true);
+            global::Quaratia.SizeD measured = GnV.JnP.AsDf(name + ": " + state, Eff.wfO.dsI0, 10000d, true);
             double width = measured.Width + indent;
 
             // Truncation starts only when the full line would be at least MinimumTruncationWidth
@@ -211,7 +211,7 @@ namespace EditorControls.TabStrips
             // order as dynamicPanels, so the position maps straight to a panel.
             int index = Wgh.zgc.GT4Z<GnV.JnP>(Items, ((GnV.JnP)sender).LsoI());
             DynamicPanel panel = dynamicPanels[index];
-            RaiseClickedDynamicPanel(new S2p.i2D<DynamicPanel>(panel));
+            RaiseClickedDynamicPanel(new S2p.ValueEventArgs<DynamicPanel>(panel));
         }
 
         private void OnTabClick(object sender, C20.a2t e)
@@ -219,7 +219,7 @@ namespace EditorControls.TabStrips
             // This relies on Items keeping the same order as dynamicPanels.
             int index = Wgh.zgc.GT4Z<GnV.JnP>(Items, (GnV.JnP)sender);
             DynamicPanel panel = dynamicPanels[index];
-            RaiseClickedDynamicPanel(new S2p.i2D<DynamicPanel>(panel));
+            RaiseClickedDynamicPanel(new S2p.ValueEventArgs<DynamicPanel>(panel));
         }
     }
 }

@@ -310,12 +310,12 @@ namespace Editors.Positioning
                 // thin border drawn below.
                 if (IsSelected && os8R())
                 {
-                    var fillBox = rxAc.FxAB.ymcP((object)asoC(), 1d, new QxQd.SxQx(0d), BoxModel.BorderBox, Position.All);
+                    var fillBox = rxAc.PathData.ymcP((object)asoC(), 1d, new global::Quaratia.RectD(0d), BoxModel.BorderBox, Position.All);
                     graphics.gCy3(new bxAi.MxAy(os8R() ? theme.PrimaryUiAccentColor : theme.YvGm()), fillBox);
                     return;
                 }
 
-                var borderBox = rxAc.FxAB.ymcP((object)asoC(), 1d, new QxQd.SxQx(0.5), BoxModel.BorderBox, Position.All);
+                var borderBox = rxAc.PathData.ymcP((object)asoC(), 1d, new global::Quaratia.RectD(0.5), BoxModel.BorderBox, Position.All);
                 graphics.tCyd(new TxA2.zxA9(os8R() ? theme.SoftContrastUiColor : theme.YvGm()), borderBox);
             }
 
@@ -325,7 +325,7 @@ namespace Editors.Positioning
             /// </summary>
             public void Select()
             {
-                UCMD(new C20.a2t(Vxq4.vxqL.LWMP, Vxq4.vxqL.LWMP, AxMouseButtons.Left));
+                UCMD(new C20.a2t(global::Geometry.Vector2D.Zero, global::Geometry.Vector2D.Zero, AxMouseButtons.Left));
             }
         }
     }

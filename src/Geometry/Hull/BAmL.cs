@@ -7,7 +7,7 @@ namespace Geometry.Hull
 {
     using Geometry.Vectors;
     using Geometry.Lines;
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
 
     /// <summary>
     /// Outline built by gift wrapping over the distinct input points; Segments joins consecutive
@@ -29,7 +29,7 @@ namespace Geometry.Hull
         public ConvexHull(IEnumerable<dAPE> points)
         {
             // Сначала удаляем все пустые точки и дубликаты.
-            dAPE[] distinct = points.Where(x => !x.EA5q())
+            dAPE[] distinct = points.Where(x => !x.IsZero)
                 .GroupBy(z => z)
                 .Select(y => y.Key)
                 .ToArray();
@@ -207,7 +207,7 @@ namespace Geometry.Hull
 
 namespace Geometry.Vectors
 {
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
 
     /// <summary>
     /// Orders directions by angle: quadrant first, then tangent within the quadrant.

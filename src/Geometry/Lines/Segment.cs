@@ -1,6 +1,6 @@
 namespace Geometry.Lines
 {
-    using xAPw;
+    using dAPE = global::Quaratia.Geometry.Vector2D;
 
     /// <summary>
     /// Caches side, projection and distances for the last assigned Point; every query needs Point
@@ -23,7 +23,7 @@ namespace Geometry.Lines
             set
             {
                 // Reassigning an equal point keeps all cached results.
-                if (value.rAPD(point)) return;
+                if (value.Equals(point)) return;
 
                 // distanceToLine is not reset here, but Calculate rewrites it whenever parameter
                 // is NaN.
@@ -68,30 +68,30 @@ namespace Geometry.Lines
 
             // Degenerate segments with near-zero direction fall back to the start point as both
             // projection and nearest point.
-            if (!tVuE.XVuG.cVuv(direction.rAPz(), 1e-05))
+            if (!tVuE.XVuG.cVuv(direction.ManhattanLength(), 1e-05))
             {
                 // Parameter is the position along the segment, e.g. direction (4, 0) and relative
                 // point (2, 3) give 8 / 16 = 0.5.
-                parameter = dotProduct / direction.GAPp();
+                parameter = dotProduct / direction.LengthSquared();
                 projection = direction * parameter;
 
                 // Outside 0..1 the nearest point is clamped to the end or the start, both relative
                 // to the start.
                 if (parameter > 1) nearest = direction;
-                else if (parameter < 0) nearest = dAPE.HA5T;
+                else if (parameter < 0) nearest = dAPE.Zero;
                 else nearest = projection;
             }
             else
             {
-                nearest = dAPE.HA5T;
+                nearest = dAPE.Zero;
                 projection = nearest;
             }
 
             // Вычисление смещения от текущей точки до точки пересечения
-            distanceToLine = (relativePoint - projection).yA5x();
+            distanceToLine = (relativePoint - projection).Length();
 
             // Вычисление расстояния от текущей точки до ближайшей точки отрезка
-            distanceToSegment = (relativePoint - nearest).yA5x();
+            distanceToSegment = (relativePoint - nearest).Length();
         }
 
 
@@ -129,7 +129,7 @@ namespace Geometry.Lines
 
         public Segment(dAPE start, dAPE end)
         {
-            point = dAPE.wA5i;
+            point = dAPE.NaN;
             startPoint = start;
             endPoint = end;
 

@@ -1,6 +1,6 @@
-using QA5e;
-using xAPw;
-using lMNp;
+using pA5n = global::Geometry.Rect;
+using dAPE = global::Quaratia.Geometry.Vector2D;
+using Size2D = global::Geometry.Size2D;
 
 namespace Geometry.Rects
 {
@@ -11,13 +11,13 @@ namespace Geometry.Rects
     public struct RectValue 
     {
         private dAPE location;
-        private lMNp.XMN2 size;
+        private global::Geometry.Size2D size;
 
         public RectValue(double x, double y, double width, double height)
         {
             location = new dAPE(x, y);  
 
-            size = new lMNp.XMN2(width, height);
+            size = new global::Geometry.Size2D(width, height);
         }
 
         public double X // Left 

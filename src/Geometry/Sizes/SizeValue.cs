@@ -1,4 +1,4 @@
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 
 namespace Geometry.Sizes
 {
@@ -7,11 +7,11 @@ namespace Geometry.Sizes
     /// </summary>
     public struct SizeValue 
     {
-        private lMNp.XMN2 size;
+        private global::Geometry.Size2D size;
 
         public SizeValue(double width, double height)  
         {
-            size = new lMNp.XMN2(width, height);
+            size = new global::Geometry.Size2D(width, height);
         }
 
         /// <summary>
@@ -19,7 +19,7 @@ namespace Geometry.Sizes
         /// </summary>
         public static SizeValue Empty()
         {
-            return FromSize(lMNp.XMN2.OMcQ);
+            return FromSize(global::Geometry.Size2D.Zero);
         }
 
         public double Height 
@@ -50,7 +50,7 @@ namespace Geometry.Sizes
             return size.ToString();
         }
 
-        internal static SizeValue FromSize(lMNp.XMN2 source)
+        internal static SizeValue FromSize(global::Geometry.Size2D source)
         {
             return new SizeValue(source.Width, source.Height);
         }

@@ -4,7 +4,7 @@ namespace InteractionEditing.EditDataSetItemValues
     /// The data model underlying the viewmodel for showing and editing the properties of
     /// an action that adds items to a dataset or edits their values.
     /// </summary>
-    public class EditDataSetItemValuesModel : qgcH.dgcs<FgYs.kgYF>
+    public class EditDataSetItemValuesModel : qgcH.dgcs<FgYs.IxModifyDataSetEditItemsAction>
     {
         #region Constructor
 
@@ -36,10 +36,10 @@ namespace InteractionEditing.EditDataSetItemValues
         /// Creates the module for the action's dataset and loads it with a copy taken from the
         /// action's current settings; the cast assumes that value is a kgYF.
         /// </summary>
-        protected override kgcm.lgct<FgYs.kgYF> BLK1(qsM.MsA dataContext)
+        protected override kgcm.lgct<FgYs.IxModifyDataSetEditItemsAction> BLK1(qsM.MsA dataContext)
         {
             tcgm.ucgd module = new tcgm.ucgd(dataContext, this.JNDL.DataSet);
-            module.Rgc0((FgYs.kgYF)this.fNDg().Sus());
+            module.Rgc0((FgYs.IxModifyDataSetEditItemsAction)this.fNDg().Sus());
             return module;
         }
 

@@ -26,7 +26,7 @@ namespace Interactions.UIComponents
         public Gnl.Unr AddEventItem;
         private IxRaisedEventListControl _insertLinkSuggestion;
         private Af4.IfL _eventPicker;
-        private V0H.H0d _suggestionsLabel;
+        private V0H.TextLabel _suggestionsLabel;
         private VnM.jni _emptyIndicator;
         private List<YJv.oJ2> _targets;
 
@@ -86,7 +86,7 @@ namespace Interactions.UIComponents
             // Keeps ReadOnly in step with the client: whenever the sync object changes,
             // SyncInteractionPanel recomputes it from Client.NCQo().
             Client.DCA6().SyncOuterObject.Info.uW9Q(new EventHandler(SyncInteractionPanel));
-            InteractionTree.Gt7R(new EventHandler<S2p.i2D<acV.LcP>>(HandleTreeSelectionChanged));
+            InteractionTree.Gt7R(new EventHandler<S2p.ValueEventArgs<acV.LcP>>(HandleTreeSelectionChanged));
             InteractionTree.aVG(new EventHandler(HandleTreeContentChanged));
             _showSuggestions = showSuggestions;
 
@@ -131,7 +131,7 @@ namespace Interactions.UIComponents
             }
         }
 
-        public bool ContainsItem(Vxq4.vxqL item)
+        public bool ContainsItem(global::Geometry.Vector2D item)
         {
             gxqi.Qxqy items = InteractionTree.psok();
             return items.Contains(item);
@@ -449,7 +449,7 @@ namespace Interactions.UIComponents
         /// <summary>
         /// Re-raises the tree's selection change as a plain EventArgs event from this panel.
         /// </summary>
-        private void HandleTreeSelectionChanged(object sender, S2p.i2D<acV.LcP> e)
+        private void HandleTreeSelectionChanged(object sender, S2p.ValueEventArgs<acV.LcP> e)
         {
             _selectionChanged.QTKX(this, EventArgs.Empty);
         }
@@ -520,7 +520,7 @@ namespace Interactions.UIComponents
 
             var newInteractionButton = new Eff.wfO(hVv.VV2.DT1g(wxDc.FxDB.bJku(62226)), ControlSize.Regular, true, false, ControlContext.Panel);
             newInteractionButton.EsQz(Quaratia.Platform.WindowlessControls.CustomDrawType.PrimaryButton);
-            newInteractionButton.XsoH(new QxQd.SxQx(16d, 0d, 16d, 0d));
+            newInteractionButton.XsoH(new global::Quaratia.RectD(16d, 0d, 16d, 0d));
             newInteractionButton.Gsoz(28d);
             _newInteractionButton = newInteractionButton;
             _newInteractionButton.osDP(new EventHandler<C20.a2t>(HandleNewInteractionClicked));
@@ -532,13 +532,13 @@ namespace Interactions.UIComponents
 
             if (_showSuggestions)
             {
-                var suggestionsLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(62260)), nvU.jvX.kv34().yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
-                suggestionsLabel.XsoH(new QxQd.SxQx(0d, 40d, 0d, 5d));
+                var suggestionsLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(62260)), AppRuntime.AppHost.Assets.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
+                suggestionsLabel.XsoH(new global::Quaratia.RectD(0d, 40d, 0d, 5d));
                 suggestionsLabel.bClt(wxDc.FxDB.bJku(32816));
                 _suggestionsLabel = suggestionsLabel;
 
                 var suggestionsList = new VnM.jni(true, 8d, true, (IEnumerable<GnV.JnP>)null);
-                suggestionsList.XsoH(new QxQd.SxQx(15d, 6d, 15d, 40d));
+                suggestionsList.XsoH(new global::Quaratia.RectD(15d, 6d, 15d, 40d));
                 _suggestionsList = suggestionsList;
 
                 _newInteractionPanel.ks7M(new GnV.JnP[] {_newInteractionButton, _eventPicker, _suggestionsLabel, _suggestionsList});
@@ -548,14 +548,14 @@ namespace Interactions.UIComponents
             }
 
             var emptyIndicator = new VnM.jni(true, 12d, true, (IEnumerable<GnV.JnP>)null);
-            emptyIndicator.XsoH(new QxQd.SxQx(16d, 25d, 16d, 0d));
+            emptyIndicator.XsoH(new global::Quaratia.RectD(16d, 25d, 16d, 0d));
             _emptyIndicator = emptyIndicator;
 
             var image = new Y0n.Y0f(uvO.Hv0.empty_ix_indicator);
-            var imageHost = new Tto.ftY(LayoutAlignment.Near, LayoutAlignment.Center, default(QxQd.SxQx));
+            var imageHost = new Tto.JnPProvider(LayoutAlignment.Near, LayoutAlignment.Center, default(global::Quaratia.RectD));
             imageHost.Content = image;
 
-            var emptyLabel = new V0H.H0d(hVv.VV2.DT1g(wxDc.FxDB.bJku(62302)), nvU.jvX.kv34().yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
+            var emptyLabel = new V0H.TextLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(62302)), AppRuntime.AppHost.Assets.yvN3(), AxStringAlignment.Center, AxStringAlignment.Center, ControlSize.Regular, true);
             emptyLabel.bClt(wxDc.FxDB.bJku(32816));
 
             _emptyIndicator.ks7M(new GnV.JnP[] {imageHost, emptyLabel});
@@ -617,14 +617,14 @@ namespace Interactions.UIComponents
 
         private void AddEventSections(IEnumerable<IxEventType> eventTypes, bool showAddButtons)
         {
-            uJ0.bJt owner = Target.y047();
+            uJ0.ILifeCycleItem owner = Target.y047();
             foreach (KeyValuePair<string, IEnumerable<IxEventType>> section in IxEvent.GetIxSections(eventTypes, owner))
             {
                 AddEventSection(owner, section.Key, section.Value, showAddButtons);
             }
         }
 
-        private void AddEventSection(uJ0.bJt owner, string sectionName, IEnumerable<IxEventType> eventTypes, bool showAddButtons)
+        private void AddEventSection(uJ0.ILifeCycleItem owner, string sectionName, IEnumerable<IxEventType> eventTypes, bool showAddButtons)
         {
             // The sequence is copied into a list so it is enumerated once; an empty section adds
             // no header.
@@ -818,7 +818,7 @@ namespace Interactions.UIComponents
             Client.DCA6().InsertLink.Info.Value = true;
         }
 
-        private void HandleEventAddRequested(object sender, k2n.s2O<IxRaisedEventControl> e)
+        private void HandleEventAddRequested(object sender, k2n.VariableEventArgs<IxRaisedEventControl> e)
         {
             _eventPicker.BsPj();
             // The picker is closed first; the tree adds the case made by the target for this event
@@ -826,7 +826,7 @@ namespace Interactions.UIComponents
             InteractionTree.Hh02(Target.X0qY(e.nvgd().EventType), true);
         }
 
-        private void HandleRaisedEventAddRequested(object sender, k2n.s2O<IxRaisedEventControl> e)
+        private void HandleRaisedEventAddRequested(object sender, k2n.VariableEventArgs<IxRaisedEventControl> e)
         {
             _eventPicker.BsPj();
             IxRaisedEventControl item = e.nvgd();
@@ -891,7 +891,7 @@ namespace Interactions.UIComponents
             public override void OnPaint(rvy.pvb args)
             {
                 base.OnPaint(args);
-                rxAc.FxAB bounds = rxAc.FxAB.ymcP(asoC(), 3d, new QxQd.SxQx(1d), BoxModel.BorderBox, Position.All);
+                rxAc.PathData bounds = rxAc.PathData.ymcP(asoC(), 3d, new global::Quaratia.RectD(1d), BoxModel.BorderBox, Position.All);
 
                 if (RsoB() && os8R())
                 {
@@ -926,10 +926,10 @@ namespace Interactions.UIComponents
             public readonly Guid RaisedEventId;
             public readonly Guid PackageId;
             public readonly bool IsHeader;
-            private readonly V0H.H0d _label;
+            private readonly V0H.TextLabel _label;
             private RaisedEventControlItemLabel _addButton;
             private bool _isSelectable;
-            private readonly M3A.G3d<k2n.s2O<IxRaisedEventControl>> _addRequested = new M3A.G3d<k2n.s2O<IxRaisedEventControl>>();
+            private readonly M3A.G3d<k2n.VariableEventArgs<IxRaisedEventControl>> _addRequested = new M3A.G3d<k2n.VariableEventArgs<IxRaisedEventControl>>();
 
             public override string Text
             {
@@ -984,25 +984,25 @@ namespace Interactions.UIComponents
                 IsRaisedEvent = true;
                 RaisedEventId = raisedEventId;
                 PackageId = packageId;
-                _label = new V0H.H0d(name, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                _label = new V0H.TextLabel(name, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 ToolTip = IxEvent.GetRaisedEventToolTip(name, typeName);
                 BuildLayout(showAddButton);
             }
 
-            public IxRaisedEventControl(IxStyleState styleState, bool showAddButton, uJ0.bJt owner)
+            public IxRaisedEventControl(IxStyleState styleState, bool showAddButton, uJ0.ILifeCycleItem owner)
             {
                 IsStyleState = true;
                 StyleState = styleState;
-                _label = new V0H.H0d(YGy.wGb.atpO[styleState], null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                _label = new V0H.TextLabel(YGy.wGb.atpO[styleState], null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 ToolTip = YGy.wGb.atpt(styleState, owner);
                 BuildLayout(showAddButton);
             }
 
-            public IxRaisedEventControl(IxEventType eventType, bool showAddButton, uJ0.bJt owner)
+            public IxRaisedEventControl(IxEventType eventType, bool showAddButton, uJ0.ILifeCycleItem owner)
             {
                 bool isSpecialOwner = owner is yFn.SFf;
                 EventType = eventType;
-                _label = new V0H.H0d(IxEvent.GetEventTypeString(eventType, isSpecialOwner), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+                _label = new V0H.TextLabel(IxEvent.GetEventTypeString(eventType, isSpecialOwner), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
                 ToolTip = IxEvent.GetEventTypeDescription(eventType, owner);
                 BuildLayout(showAddButton);
             }
@@ -1036,9 +1036,9 @@ namespace Interactions.UIComponents
                     Oshq(new x0g.Y0U[] {x0g.Y0U.usto, x0g.Y0U.Gst8});
                 }
 
-                XsoH(new QxQd.SxQx(0d, 1d));
+                XsoH(new global::Quaratia.RectD(0d, 1d));
                 // The preferred size is the label's size plus 20 units of width.
-                oso8(_label.LvrX() + new cxuS.UxuM(20d, 0d));
+                oso8(_label.LvrX() + new global::Quaratia.SizeD(20d, 0d));
                 Height = ssoL();
                 Es7T(_label, true);
 
@@ -1050,7 +1050,7 @@ namespace Interactions.UIComponents
 
                 _addButton = new RaisedEventControlItemLabel(hVv.VV2.DT1g(wxDc.FxDB.bJku(20994)));
                 _addButton.osDP(new EventHandler<C20.a2t>(HandleAddButtonClick));
-                var buttonHost = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit, default(QxQd.SxQx))
+                var buttonHost = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit, default(global::Quaratia.RectD))
                 {
                     VerticalAlignment = LayoutAlignment.Center,
                     HorizontalAlignment = LayoutAlignment.Fit,
@@ -1059,7 +1059,7 @@ namespace Interactions.UIComponents
                 Es7T(buttonHost, true);
             }
 
-            public event EventHandler<k2n.s2O<IxRaisedEventControl>> AddRequested
+            public event EventHandler<k2n.VariableEventArgs<IxRaisedEventControl>> AddRequested
             {
                 add { _addRequested.Add(value, true); }
                 remove { _addRequested.Remove(value); }
@@ -1067,11 +1067,11 @@ namespace Interactions.UIComponents
 
             private void HandleAddButtonClick(object sender, C20.a2t e)
             {
-                _addRequested.QTKX(this, new k2n.s2O<IxRaisedEventControl>(this));
+                _addRequested.QTKX(this, new k2n.VariableEventArgs<IxRaisedEventControl>(this));
             }
         }
 
-        private class RaisedEventControlItemLabel : V0H.H0d
+        private class RaisedEventControlItemLabel : V0H.TextLabel
         {
             public RaisedEventControlItemLabel(string text) : base(text, null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true)
             {

@@ -12,7 +12,7 @@ namespace MelsaVan.DataStructures
     {
         private readonly Dictionary<Guid, bool> dict;
         private readonly zVPW.PVPe<Guid> orderedSet;
-        private readonly pIyO.UIyU selectionChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent selectionChangedHandlers;
 
         public OrderedSelectionManager()
         {
@@ -20,7 +20,7 @@ namespace MelsaVan.DataStructures
 
             dict = new Dictionary<Guid, bool>();
             orderedSet = new zVPW.PVPe<Guid>();
-            selectionChangedHandlers = new pIyO.UIyU();
+            selectionChangedHandlers = new pIyO.SimpleWeakEvent();
         }
 
         public event EventHandler SelectionChanged
@@ -84,7 +84,7 @@ namespace MelsaVan.DataStructures
 
         public void RaiseSelectionChanged()
         {
-            selectionChangedHandlers.vIyi(this, EventArgs.Empty);
+            selectionChangedHandlers.Raise(this, EventArgs.Empty);
         }
 
         public void RefreshSelection<T>(SZF.TZL page, bool notify = true) where T : SZF.TZL

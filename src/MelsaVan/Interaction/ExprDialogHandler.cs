@@ -1051,7 +1051,7 @@ namespace MelsaVan.Interaction
 
                 // A VryI value also forces a reset to the first allowed operation, even when the
                 // current one could be kept.
-                if (!keepOperation || value is jryD.VryI)
+                if (!keepOperation || value is jryD.SelectableObject)
                 {
                     ReadValueOperation operation = FHt.jHD.First<ReadValueOperation>(RightOperations);
                     P5x.t5b richText = value as P5x.t5b;

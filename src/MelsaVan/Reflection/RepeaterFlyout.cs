@@ -16,32 +16,32 @@ namespace MelsaVan.Reflection
 		private readonly qsM.MsA _client;
 		private Q1QV.E1Qc history;
 		private aOzC.eOzD updater;
-		private UPw.jPE borderColorPicker;
-		private mUmu.QUmS borderWidthBox;
+		private UPw.ColorFillSelector borderColorPicker;
+		private mUmu.NumericTextBox borderWidthBox;
 		private tOxm.jOxd borderStyleBox;
-		public mUmu.QUmS CornerRadiusBox;
-		private UPw.jPE fillColorPicker;
-		private mUmu.QUmS paddingLeftBox;
-		private mUmu.QUmS paddingTopBox;
-		private mUmu.QUmS paddingRightBox;
-		private mUmu.QUmS paddingBottomBox;
+		public mUmu.NumericTextBox CornerRadiusBox;
+		private UPw.ColorFillSelector fillColorPicker;
+		private mUmu.NumericTextBox paddingLeftBox;
+		private mUmu.NumericTextBox paddingTopBox;
+		private mUmu.NumericTextBox paddingRightBox;
+		private mUmu.NumericTextBox paddingBottomBox;
 		private AUwd.kUwt verticalButton;
 		private AUwd.kUwt horizontalButton;
 		private HUwh.IUwm wrapCheckBox;
 		private nUd5.yUdP wrapLabel;
-		private mUmu.QUmS wrapBox;
-		private UPw.jPE backColorPicker;
+		private mUmu.NumericTextBox wrapBox;
+		private UPw.ColorFillSelector backColorPicker;
 		private HUwh.IUwm altColorCheckBox;
-		private UPw.jPE altColorPicker;
+		private UPw.ColorFillSelector altColorPicker;
 		private HUwh.IUwm paginationCheckBox;
 		private nUd5.yUdP itemsPerPageLabel;
-		private mUmu.QUmS itemsPerPageBox;
+		private mUmu.NumericTextBox itemsPerPageBox;
 		private nUd5.yUdP startPageLabel;
-		private mUmu.QUmS startPageBox;
-		private mUmu.QUmS verticalSpacingBox;
-		private mUmu.QUmS horizontalSpacingBox;
-		private WUWq.fUWM verticalSpacingRow;
-		private WUWq.fUWM horizontalSpacingRow;
+		private mUmu.NumericTextBox startPageBox;
+		private mUmu.NumericTextBox verticalSpacingBox;
+		private mUmu.NumericTextBox horizontalSpacingBox;
+		private WUWq.GridDefinition verticalSpacingRow;
+		private WUWq.GridDefinition horizontalSpacingRow;
 		private bool updating;
 
 		/// <summary>
@@ -207,11 +207,11 @@ namespace MelsaVan.Reflection
 			{
 				this.Client.Editor.DcMy(false);
 			}
-			this.Repeater.qI6E(Array.Empty<QA5e.pA5n>());
+			this.Repeater.qI6E(Array.Empty<global::Geometry.Rect>());
 		}
 		private mtr.Jtx CreateFillTile()
 		{
-			this.fillColorPicker = new UPw.jPE((gAlY.qAlB)gMc8.QMc4.iMcJ(), pU1q.HU1M.fill_color_12, ControlSize.RegularWide, false);
+			this.fillColorPicker = new UPw.ColorFillSelector((gAlY.qAlB)global::QuaratiaRP.QMc4.iMcJ(), pU1q.HU1M.fill_color_12, ControlSize.RegularWide, false);
 			this.fillColorPicker.W5o(true);
 			this.fillColorPicker.t5H(PName.FILL);
 			this.fillColorPicker.A5k(new EventHandler(this.FillColor_Opening));
@@ -256,7 +256,7 @@ namespace MelsaVan.Reflection
 			this.borderWidthBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
 			this.borderWidthBox.vUhv(new EventHandler(this.BorderWidth_ValueChanged));
 			this.borderWidthBox.OOjM(new EventHandler(this.EditCommitted));
-			this.borderColorPicker = new UPw.jPE((gAlY.qAlB)gMc8.QMc4.iMcJ(), pU1q.HU1M.pencil_with_knockout, ControlSize.RegularWide, false);
+			this.borderColorPicker = new UPw.ColorFillSelector((gAlY.qAlB)global::QuaratiaRP.QMc4.iMcJ(), pU1q.HU1M.pencil_with_knockout, ControlSize.RegularWide, false);
 			this.borderColorPicker.W5o(true);
 			this.borderColorPicker.t5H(PName.BORDER_FILL);
 			this.borderColorPicker.A5k(new EventHandler(this.BorderColor_Opening));
@@ -369,9 +369,9 @@ namespace MelsaVan.Reflection
 		/// Shared factory for the bounded numeric boxes. Every caller here passes 0 and 10000 as
 		/// the limits.
 		/// </summary>
-		protected static mUmu.QUmS CreateNumericBox(long min, long max, double width, string toolTip = null)
+		protected static mUmu.NumericTextBox CreateNumericBox(long min, long max, double width, string toolTip = null)
 		{
-			mUmu.QUmS box = new mUmu.QUmS(true);
+			mUmu.NumericTextBox box = new mUmu.NumericTextBox(true);
 			box.VUvY(ControlSize.Regular);
 			box.HUm2(min);
 			box.pUhx(max);
@@ -442,8 +442,8 @@ namespace MelsaVan.Reflection
 			this.wrapCheckBox.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54204));
 			this.wrapCheckBox.uUtw(new EventHandler(this.Wrap_CheckChanged));
 			this.wrapLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54266)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-			this.wrapLabel.KO99(new BAW8.OAW4(0.0, 0.0, 2.0, 0.0));
-			this.wrapBox = new mUmu.QUmS(true);
+			this.wrapLabel.KO99(new BAW8.BoundingBox(0.0, 0.0, 2.0, 0.0));
+			this.wrapBox = new mUmu.NumericTextBox(true);
 			this.wrapBox.Width = 29.0;
 			this.wrapBox.JUhq(true);
 			// A wrap count below 1 is not accepted. The box starts hidden until wrap is turned on.
@@ -461,7 +461,7 @@ namespace MelsaVan.Reflection
 				this.wrapBox
 			});
 			hOM0.wOMe wrapRow = new hOM0.wOMe(false, 30.0, true, (IEnumerable<XOFN.YOFg>)null);
-			wrapRow.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 15.0));
+			wrapRow.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 15.0));
 			wrapRow.WOFX(new XOFN.YOFg[]
 			{
 				this.wrapCheckBox,
@@ -470,23 +470,23 @@ namespace MelsaVan.Reflection
 			hOM0.wOMe content = new hOM0.wOMe(true, 0.0, true, (IEnumerable<XOFN.YOFg>)null);
 			content.IOM4(7.0);
 			content.Width = 230.0;
-			content.KO99(new BAW8.OAW4(15.0, 0.0, 15.0, 0.0));
+			content.KO99(new BAW8.BoundingBox(15.0, 0.0, 15.0, 0.0));
 			content.WOFX(new XOFN.YOFg[]
 			{
-				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.OAW4))
+				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
 				{
 					Content = orientationRow
 				},
-				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.OAW4))
+				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
 				{
 					Content = spacingPanel
 				},
-				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.OAW4))
+				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
 				{
 					Content = wrapRow
 				}
 			});
-			tile.Xtt(new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Stretch, default(BAW8.OAW4))
+			tile.Xtt(new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
 			{
 				Content = content
 			});
@@ -567,8 +567,8 @@ namespace MelsaVan.Reflection
 			colorRow.Height = rowHeight;
 			colorRow.IOM4(11.0);
 			colorRow.Width = 230.0;
-			colorRow.KO99(new BAW8.OAW4(15.0, 0.0, 15.0, 0.0));
-			this.backColorPicker = new UPw.jPE((gAlY.qAlB)gMc8.QMc4.iMcJ(), pU1q.HU1M.fill_color_12, ControlSize.RegularWide, false);
+			colorRow.KO99(new BAW8.BoundingBox(15.0, 0.0, 15.0, 0.0));
+			this.backColorPicker = new UPw.ColorFillSelector((gAlY.qAlB)global::QuaratiaRP.QMc4.iMcJ(), pU1q.HU1M.fill_color_12, ControlSize.RegularWide, false);
 			this.backColorPicker.W5o(true);
 			this.backColorPicker.t5H(PName.FILL);
 			this.backColorPicker.A5k(new EventHandler(this.BackColor_Opening));
@@ -576,7 +576,7 @@ namespace MelsaVan.Reflection
 			this.backColorPicker.H5K(new EventHandler(this.EditCommitted));
 			this.backColorPicker.j5P(new EventHandler<V15o.N15m<gAlY.qAlB>>(this.BackColor_Selected));
 			this.backColorPicker.y58(new EventHandler<V15o.N15m<gAlY.qAlB>>(this.EditCommitted));
-			this.altColorPicker = new UPw.jPE((gAlY.qAlB)gMc8.QMc4.iMcJ(), pU1q.HU1M.fill_color_12, ControlSize.RegularWide, false);
+			this.altColorPicker = new UPw.ColorFillSelector((gAlY.qAlB)global::QuaratiaRP.QMc4.iMcJ(), pU1q.HU1M.fill_color_12, ControlSize.RegularWide, false);
 			// The alternate color swatch starts hidden and is shown only when the checkbox is
 			// ticked.
 			this.altColorPicker.e5y().nO94(false);
@@ -596,7 +596,7 @@ namespace MelsaVan.Reflection
 			hOM0.wOMe altColorRow = new hOM0.wOMe(true, 0.0, true, (IEnumerable<XOFN.YOFg>)null);
 			altColorRow.Vertical = false;
 			altColorRow.Width = 230.0;
-			altColorRow.KO99(new BAW8.OAW4(140.0, 0.0, 15.0, 12.0));
+			altColorRow.KO99(new BAW8.BoundingBox(140.0, 0.0, 15.0, 12.0));
 			altColorRow.vOFS(this.altColorCheckBox, true);
 			colorRow.WOFX(new XOFN.YOFg[]
 			{
@@ -610,16 +610,16 @@ namespace MelsaVan.Reflection
 			content.Width = 260.0;
 			content.WOFX(new XOFN.YOFg[]
 			{
-				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.OAW4))
+				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
 				{
 					Content = colorRow
 				},
-				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.OAW4))
+				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
 				{
 					Content = altColorRow
 				}
 			});
-			tile.Xtt(new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Stretch, default(BAW8.OAW4))
+			tile.Xtt(new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
 			{
 				Content = content
 			});
@@ -702,34 +702,34 @@ namespace MelsaVan.Reflection
 			hOM0.wOMe checkRow = new hOM0.wOMe(true, 0.0, true, (IEnumerable<XOFN.YOFg>)null);
 			checkRow.Vertical = false;
 			checkRow.Width = 230.0;
-			checkRow.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 0.0));
+			checkRow.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 0.0));
 			this.paginationCheckBox = new HUwh.IUwm("", ControlSize.Regular, true, false, false, true);
 			this.paginationCheckBox.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54526));
 			this.paginationCheckBox.zUtG(ControlSize.Small);
 			this.paginationCheckBox.uUtw(new EventHandler(this.Pagination_CheckChanged));
 			checkRow.vOFS(this.paginationCheckBox, true);
-			WUWq.fUWM grid = new WUWq.fUWM();
+			WUWq.GridDefinition grid = new WUWq.GridDefinition();
 			grid.Width = 230.0;
 			// The five column definitions match the five children added below: label, box, an
 			// empty spacer in the middle column, label, box.
-			grid.bUWD(new iU02.OU0J[]
+			grid.bUWD(new iU02.GridSize[]
 			{
-				iU02.OU0J.VUWy
+				iU02.GridSize.VUWy
 			});
-			grid.iUWR(new iU02.OU0J[]
+			grid.iUWR(new iU02.GridSize[]
 			{
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.PUWI,
-				iU02.OU0J.VUWy,
-				iU02.OU0J.VUWy
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.PUWI,
+				iU02.GridSize.VUWy,
+				iU02.GridSize.VUWy
 			});
-			grid.KO99(new BAW8.OAW4(0.0, 0.0, 0.0, 12.0));
+			grid.KO99(new BAW8.BoundingBox(0.0, 0.0, 0.0, 12.0));
 			string itemsPerPageToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54558));
 			this.itemsPerPageLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54638)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-			this.itemsPerPageLabel.KO99(new BAW8.OAW4(0.0, 0.0, 4.0, 0.0));
+			this.itemsPerPageLabel.KO99(new BAW8.BoundingBox(0.0, 0.0, 4.0, 0.0));
 			this.itemsPerPageLabel.ToolTip = itemsPerPageToolTip;
-			this.itemsPerPageBox = new mUmu.QUmS(true);
+			this.itemsPerPageBox = new mUmu.NumericTextBox(true);
 			this.itemsPerPageBox.RO9Q(30.0);
 			this.itemsPerPageBox.JUhq(true);
 			// Items per page and start page both have a minimum of 1, so 0 cannot be entered. The
@@ -744,9 +744,9 @@ namespace MelsaVan.Reflection
 			this.itemsPerPageBox.OOjM(new EventHandler(this.EditCommitted));
 			string startPageToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54670));
 			this.startPageLabel = new nUd5.yUdP(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(54728)), null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Micro, true);
-			this.startPageLabel.KO99(new BAW8.OAW4(0.0, 0.0, 4.0, 0.0));
+			this.startPageLabel.KO99(new BAW8.BoundingBox(0.0, 0.0, 4.0, 0.0));
 			this.startPageLabel.ToolTip = startPageToolTip;
-			this.startPageBox = new mUmu.QUmS(true);
+			this.startPageBox = new mUmu.NumericTextBox(true);
 			this.startPageBox.RO9Q(30.0);
 			this.startPageBox.JUhq(true);
 			this.startPageBox.HUm2(1.0);
@@ -768,16 +768,16 @@ namespace MelsaVan.Reflection
 			hOM0.wOMe content = new hOM0.wOMe(true, 0.0, true, (IEnumerable<XOFN.YOFg>)null);
 			content.IOM4(10.0);
 			content.Width = 230.0;
-			content.KO99(new BAW8.OAW4(15.0, 0.0, 15.0, 0.0));
+			content.KO99(new BAW8.BoundingBox(15.0, 0.0, 15.0, 0.0));
 			content.WOFX(new XOFN.YOFg[]
 			{
-				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.OAW4))
+				new vUEa.oUEl(LayoutAlignment.Start, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
 				{
 					Content = checkRow
 				},
 				grid
 			});
-			tile.Xtt(new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Stretch, default(BAW8.OAW4))
+			tile.Xtt(new vUEa.oUEl(LayoutAlignment.Center, LayoutAlignment.Stretch, default(BAW8.BoundingBox))
 			{
 				Content = content
 			});
@@ -837,7 +837,7 @@ namespace MelsaVan.Reflection
 			hOM0.wOMe panel = new hOM0.wOMe(true, 0.0, true, (IEnumerable<XOFN.YOFg>)null);
 			panel.Vertical = false;
 			panel.IOM4(22.0);
-			this.verticalSpacingBox = new mUmu.QUmS(true);
+			this.verticalSpacingBox = new mUmu.NumericTextBox(true);
 			this.verticalSpacingBox.Width = 29.0;
 			this.verticalSpacingBox.JUhq(true);
 			// Spacing may be 0, unlike the wrap count and the page fields.
@@ -846,7 +846,7 @@ namespace MelsaVan.Reflection
 			this.verticalSpacingBox.JOjU(new EventHandler(this.Repeater_ReferenceChanged));
 			this.verticalSpacingBox.vUhv(new EventHandler(this.VerticalSpacing_ValueChanged));
 			this.verticalSpacingBox.OOjM(new EventHandler(this.EditCommitted));
-			this.horizontalSpacingBox = new mUmu.QUmS(true);
+			this.horizontalSpacingBox = new mUmu.NumericTextBox(true);
 			this.horizontalSpacingBox.Width = 29.0;
 			this.horizontalSpacingBox.JUhq(true);
 			this.horizontalSpacingBox.HUm2(0.0);

@@ -333,7 +333,7 @@ namespace MelsaVanLib.Edits
     {
       // The returned scope is built from a setter for the static flag and its current value; the
       // flag is shared by all edits.
-      return lUN.kTWc(new Og1<bool>(value => combineEnabled = value), combineEnabled);
+      return lUN.kTWc(new Callback<bool>(value => combineEnabled = value), combineEnabled);
     }
 
     /// <summary>

@@ -67,7 +67,7 @@ namespace MenuActions.Details
         /// <summary>
         /// The function table layout panel.
         /// </summary>
-        private fUWM functionTable;
+        private GridDefinition functionTable;
 
         /// <summary>
         /// The function name text box.

@@ -19,7 +19,7 @@ namespace MotionPrototypeX.Frames
     /// </summary>
     public class AnimationDurationSettingFrame : CNUY.lNUB
     {
-        private QUmS durationBox;
+        private NumericTextBox durationBox;
         private kUwt secondChoiceRadio;
         private double duration;
         private bool secondChoiceSelected;
@@ -33,7 +33,7 @@ namespace MotionPrototypeX.Frames
             durationRow.IOM4(5.0);
             yUdP durationLabel = new yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             durationLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(62724));
-            this.durationBox = new QUmS(true);
+            this.durationBox = new NumericTextBox(true);
             // The box is limited to 0 through 100. Values outside that range are left to the
             // control to handle.
             this.durationBox.HUm2(0.0);
@@ -43,7 +43,7 @@ namespace MotionPrototypeX.Frames
             unitLabel.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(99744));
             cUl4 choiceGroup = new cUl4();
             choiceGroup.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(170906));
-            choiceGroup.KO99(new OAW4(0.0, 10.0, 0.0, 0.0));
+            choiceGroup.KO99(new BoundingBox(0.0, 10.0, 0.0, 0.0));
             WUo9 groupContent = new WUo9();
             wOMe choiceStack = new wOMe(true, 0.0, true, null);
             choiceStack.IOM4(10.0);

@@ -27,18 +27,18 @@ namespace MotionPrototypeX.Frames
 
         private void BuildLayout()
         {
-            fUWM grid = new fUWM();
-            grid.iUWR(new OU0J[]
+            GridDefinition grid = new GridDefinition();
+            grid.iUWR(new GridSize[]
             {
-                OU0J.VUWy,
-                OU0J.PUWI
+                GridSize.VUWy,
+                GridSize.PUWI
             });
-            grid.bUWD(new OU0J[]
+            grid.bUWD(new GridSize[]
             {
-                OU0J.VUWy,
-                OU0J.VUWy,
-                OU0J.VUWy,
-                OU0J.VUWy
+                GridSize.VUWy,
+                GridSize.VUWy,
+                GridSize.VUWy,
+                GridSize.VUWy
             });
             grid.pUWp(5.0);
             // The title, user name and password labels each take their text from a separate

@@ -20,25 +20,25 @@ namespace MotionPrototypeX.Frames
     /// </summary>
     public class PaddingForm : CNUY.lNUB
     {
-        private fUWM layoutGrid;
+        private GridDefinition layoutGrid;
         private yUdP promptLabel;
         private jUo0.bUoe valueBox;
         private string enteredValue;
 
         private void BuildLayout()
         {
-            this.layoutGrid = new fUWM();
-            this.layoutGrid.bUWD(new OU0J[]
+            this.layoutGrid = new GridDefinition();
+            this.layoutGrid.bUWD(new GridSize[]
             {
-                OU0J.VUWy,
-                OU0J.PUWI
+                GridSize.VUWy,
+                GridSize.PUWI
             });
-            this.layoutGrid.iUWR(new OU0J[]
+            this.layoutGrid.iUWR(new GridSize[]
             {
-                OU0J.PUWI
+                GridSize.PUWI
             });
             // The bottom margin is zero, so the grid leaves no bottom margin below the value box.
-            this.layoutGrid.KO99(new OAW4(10.0, 10.0, 10.0, 0.0));
+            this.layoutGrid.KO99(new BoundingBox(10.0, 10.0, 10.0, 0.0));
             this.layoutGrid.pUWp(5.0);
             wOMe labelStack = new wOMe(true, 0.0, true, null);
             labelStack.IOM4(5.0);

@@ -191,7 +191,7 @@ namespace PackageStore.Extensions
         {
             if (key.Path != null)
             {
-                return key.Path.Last<string>().Split('.', StringSplitOptions.None).Last<string>() == lLQ0.ELQe.ULf1(115150);
+                return key.Path.Last<string>().Split(new[] { '.' }, StringSplitOptions.None).Last<string>() == lLQ0.ELQe.ULf1(115150);
             }
 
             return false;
@@ -344,7 +344,7 @@ namespace PackageStore.Extensions
         /// </summary>
         public static List<EntryInfo> GetEntries(this object store, object name, string groupName = null)
         {
-            tIgz root;
+            ItemGroup root;
             if (groupName != null)
             {
                 root = ((HIxT)store).Header.Root.ChildGroups[groupName];
@@ -354,7 +354,7 @@ namespace PackageStore.Extensions
                 root = ((HIxT)store).Header.Root;
             }
 
-            tIgz group = root;
+            ItemGroup group = root;
             if (group.ChildGroups.TryGetValue((string)name, out var childGroup))
             {
                 return childGroup.hINr(true);

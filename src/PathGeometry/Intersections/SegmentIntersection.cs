@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using PathGeometry;
 using System.Drawing;
 using YAWH;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using iA8Z;
 
 namespace PathGeometry.Intersections

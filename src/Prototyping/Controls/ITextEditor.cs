@@ -15,12 +15,12 @@ namespace Prototyping.Controls {
 	/// Selection positions and lengths are longs; Select with the default length of 0 only places
 	/// the caret.
 	/// </summary>
-	public interface ITextEditor : JOH, IDisposable, HxTR {
+	public interface ITextEditor : JOH, IDisposable, INamespaceContainer {
 		event EventHandler LostFocus;
 
 		event EventHandler GotFocus;
 
-		event EventHandler<C2k> BeforeTextChange;
+		event EventHandler<VariableEventArgs> BeforeTextChange;
 
 		bool AcceptsTab { get; set; }
 

@@ -6,7 +6,7 @@ using ttR;
 
 using gxqi;
 using ox7b;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using TxA2;
 using pxAF;
 using yxAb;
@@ -14,7 +14,7 @@ using bxAt;
 using rxAc;
 using nxAg;
 using nxqb;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Qx74;
 using BmV;
 using Uxqk;
@@ -25,7 +25,7 @@ namespace Prototyping.Drawing {
 	/// A painter keeps a stack of saved states and clips; Save and RestoreState should be paired so
 	/// clipping and transforms do not leak between callers.
 	/// </summary>
-	public interface IPainter : Yt6, IDisposable {
+	public interface IPainter : INativeWrapper, IDisposable {
 		Qxqy ClipBounds { get; }
 
 		IEnumerable<Qxqy> StackedClipBounds { get; }
@@ -46,19 +46,19 @@ namespace Prototyping.Drawing {
 
 		void Clear(NxAU color);
 
-		void DrawImage(Jx7R image, vxqL location);
+		void DrawImage(IImage image, vxqL location);
 
-		void DrawImage(Jx7R image, Qxqy destRect, double[][] transform);
+		void DrawImage(IImage image, Qxqy destRect, double[][] transform);
 
-		void DrawImage(Jx7R image, Qxqy destRect, double opacity);
+		void DrawImage(IImage image, Qxqy destRect, double opacity);
 
-		void DrawImage(Jx7R image, Qxqy destRect);
+		void DrawImage(IImage image, Qxqy destRect);
 
-		void DrawImage(Jx7R image, Qxqy destRect, Qxqy srcRect, double[][] transform = null);
+		void DrawImage(IImage image, Qxqy destRect, Qxqy srcRect, double[][] transform = null);
 
-		void DrawImage(Jx7R image, double x, double y, double width, double height);
+		void DrawImage(IImage image, double x, double y, double width, double height);
 
-		void DrawSurface(RmP image, Qxqy source, bool stretch);
+		void DrawSurface(ImageAsset image, Qxqy source, bool stretch);
 
 		void DrawGeometry(zxA9 geometry, vxqL offset, vxqL scale);
 
@@ -66,9 +66,9 @@ namespace Prototyping.Drawing {
 
 		void DrawGeometryPoints(zxA9 geometry, vxqL[] points);
 
-		void StrokeGeometry(zxA9 geometry, FxAB shape);
+		void StrokeGeometry(zxA9 geometry, PathData shape);
 
-		void StrokeGeometryParts(zxA9 geometry, List<FxAB> shapes);
+		void StrokeGeometryParts(zxA9 geometry, List<PathData> shapes);
 
 		void DrawGeometryInRect(zxA9 geometry, Qxqy rect);
 
@@ -80,11 +80,11 @@ namespace Prototyping.Drawing {
 
 		void DrawText(string text, gxAJ font, GxAR brush, Qxqy rect, VxAv alignment);
 
-		void DrawTiledImage(SxqR image, SxqR src);
+		void DrawTiledImage(IPointQuad image, IPointQuad src);
 
-		void DrawShape(GxAR pen, FxAB shape);
+		void DrawShape(GxAR pen, PathData shape);
 
-		void DrawShapes(GxAR pen, List<FxAB> shapes);
+		void DrawShapes(GxAR pen, List<PathData> shapes);
 
 		void DrawRectangle(GxAR pen, Qxqy rect);
 
@@ -114,9 +114,9 @@ namespace Prototyping.Drawing {
 
 		void Clip(Qxqy rect, CombineMode mode);
 
-		void Clip(FxAB geometry, CombineMode mode);
+		void Clip(PathData geometry, CombineMode mode);
 
-		void Clip(IEnumerable<FxAB> geometries, CombineMode mode, bool antialias);
+		void Clip(IEnumerable<PathData> geometries, CombineMode mode, bool antialias);
 
 		void ResetClip();
 
@@ -151,7 +151,7 @@ namespace Prototyping.Drawing {
 
 		Qxqy GetHandleBounds(Qxqy clipBounds, uxqN handle);
 
-		void RepaintRectangles(Qxqy selectedRect, List<FxAB> targetRects, double shrinkBy, uxqN excludedHandle);
+		void RepaintRectangles(Qxqy selectedRect, List<PathData> targetRects, double shrinkBy, uxqN excludedHandle);
 
 		double DevicePixelRatio { get; set; }
 

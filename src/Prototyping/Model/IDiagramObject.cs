@@ -5,8 +5,8 @@ using Quaratia.Constants;
 
 using pxdB;
 using dxdh;
-using cxuS;
-using Vxq4;
+using UxuM = global::Quaratia.SizeD;
+using vxqL = global::Geometry.Vector2D;
 
 namespace Prototyping.Model
 {
@@ -18,7 +18,7 @@ namespace Prototyping.Model
 	{
 		Guid UniqueIdentifier { get; }
 
-		Txdo Info { get; }
+		IPackage Info { get; }
 
 		string TypeName { get; }
 

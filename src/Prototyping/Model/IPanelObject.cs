@@ -13,6 +13,6 @@ namespace Prototyping.Model
 	{
 		IEnumerable<Guid> PanelStateIds { get; }
 
-		IEnumerable<Txdo> PanelStates { get; }
+		IEnumerable<IPackage> PanelStates { get; }
 	}
 }

@@ -2,7 +2,7 @@ using System;
 
 using QvH;
 using VOA;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 
 namespace Prototyping.Windows {
 	/// <summary>

@@ -1,4 +1,4 @@
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using Cvq;
 using gxqi;
 using mxTP;

@@ -30,7 +30,7 @@ namespace Prototyping.Windows
 		/// BeforeClose carries its own event data, unlike BeforeClosed, so handlers can act on the
 		/// close before it happens.
 		/// </summary>
-		event EventHandler<C2k> BeforeClose;
+		event EventHandler<VariableEventArgs> BeforeClose;
 
 		event EventHandler SizeChanged;
 

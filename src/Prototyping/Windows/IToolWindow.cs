@@ -6,8 +6,8 @@ using Jr9;
 using vHC;
 using v7X;
 using gxqi;
-using cxuS;
-using Vxq4;
+using UxuM = global::Quaratia.SizeD;
+using vxqL = global::Geometry.Vector2D;
 
 namespace Prototyping.Windows
 {

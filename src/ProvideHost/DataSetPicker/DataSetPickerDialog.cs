@@ -34,18 +34,18 @@ namespace ProvideHost.DataSetPicker
         /// </summary>
         private void InitializeComponent()
         {
-            WUWq.fUWM propertiesLayout = new WUWq.fUWM();
+            WUWq.GridDefinition propertiesLayout = new WUWq.GridDefinition();
             {
-                propertiesLayout.iUWR(new iU02.OU0J[] {
-                    iU02.OU0J.PUWI});
+                propertiesLayout.iUWR(new iU02.GridSize[] {
+                    iU02.GridSize.PUWI});
 
-                propertiesLayout.bUWD(new iU02.OU0J[] {
-                    iU02.OU0J.VUWy,
-                    iU02.OU0J.VUWy,
-                    iU02.OU0J.PUWI});
+                propertiesLayout.bUWD(new iU02.GridSize[] {
+                    iU02.GridSize.VUWy,
+                    iU02.GridSize.VUWy,
+                    iU02.GridSize.PUWI});
                 propertiesLayout.pUWp(5);
             }
-            WUWq.fUWM properties = propertiesLayout;
+            WUWq.GridDefinition properties = propertiesLayout;
             // 
             // firstTitle
             // 
@@ -62,7 +62,7 @@ namespace ProvideHost.DataSetPicker
             this.searchBox = searchBoxControl;
             {
                 this.searchBox.xUfe(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(34970)));
-                this.searchBox.KO99(new BAW8.OAW4(20, 5, 10, 0));
+                this.searchBox.KO99(new BAW8.BoundingBox(20, 5, 10, 0));
             }
             // 
             // variableSectionHeader1
@@ -71,7 +71,7 @@ namespace ProvideHost.DataSetPicker
             {
                 variableSectionHeader1.NUzB(false);
                 variableSectionHeader1.eOsH(global::Quaratia.Platform.BorderStyle.FixedSingle);
-                variableSectionHeader1.KO99(new BAW8.OAW4(20, 5, 10, 0));
+                variableSectionHeader1.KO99(new BAW8.BoundingBox(20, 5, 10, 0));
                 variableSectionHeader1.DLlo(lLQ0.ELQe.ULf1(30244));
             }
             // 

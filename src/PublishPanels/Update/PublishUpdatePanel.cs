@@ -169,14 +169,14 @@ namespace PublishPanels.Update
         private static (List<string>, bool) SplitUrl(object text)
         {
             List<string> parts = new List<string>();
-            string[] segments = ((string)text).Split('/', StringSplitOptions.None);
+            string[] segments = ((string)text).Split(new[] { '/' }, StringSplitOptions.None);
             string head = string.Concat(segments[0], StringPool.Get(146104));
             string tail;
             string middle;
             bool nameFirst = false;
             if (segments.Length == 3)
             {
-                tail = segments[2].Split('.', StringSplitOptions.None)[0];
+                tail = segments[2].Split(new[] { '.' }, StringSplitOptions.None)[0];
                 // Removing tail.Length + 1 characters also drops the dot itself. This assumes the
                 // segment contains a dot; without one, the removal count is one past the segment
                 // length.

@@ -46,7 +46,7 @@ namespace Quaratia.AxDM {
 
 		private IxStyleBase this[string a] {
 			get {
-				return StateStyles.GetValueOrDefault(a, null);
+				return (StateStyles.TryGetValue(a, out var found49) ? found49 : null);
 			}
 			set {
 				// Removing first means assigning null deletes the entry; a non-null style is

@@ -17,7 +17,7 @@ using qoX;
 using QxQ9;
 using T2Q;
 using VxDz;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 using xt01;
 using x2q;
 using Y2a;

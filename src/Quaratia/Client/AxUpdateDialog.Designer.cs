@@ -42,7 +42,7 @@ namespace Quaratia.Client
 
         private void OnFinished(object sender, System.EventArgs e)
         {
-            nvU.jvX.Nv3v().AClZ(new global::Lg5.Ogg(HandleFinished), true);
+            AppRuntime.AppHost.Services.AClZ(new global::Lg5.Ogg(HandleFinished), true);
         }
     }
 }

@@ -7,11 +7,11 @@ namespace Quaratia.Client
         #region Mark-up
 
         private d01.H05 rootLayout;
-        private readonly cxuS.UxuM preferredSize;
-        private V0H.H0d titleLabel;
-        private V0H.H0d messageLabel;
-        private V0H.H0d statusLabel;
-        private Tto.ftY checkIcon;
+        private readonly global::Quaratia.SizeD preferredSize;
+        private V0H.TextLabel titleLabel;
+        private V0H.TextLabel messageLabel;
+        private V0H.TextLabel statusLabel;
+        private Tto.JnPProvider checkIcon;
         private afV.SfP actionButton;
         private Gfl.ffr secondaryButton;
         private I0a.x0u progressBar;
@@ -68,27 +68,27 @@ namespace Quaratia.Client
             // control, takes the spare height and pushes the footer down.
             root.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.Gst8, x0g.Y0U.usto, x0g.Y0U.Gst8 });
             root.eshP(5d);
-            root.XsoH(new QxQd.SxQx(0d, 20d, 0d, 0d));
+            root.XsoH(new global::Quaratia.RectD(0d, 20d, 0d, 0d));
             rootLayout = root;
 
             var header = new d01.H05();
             header.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             header.cshi(15d);
 
-            titleLabel = new V0H.H0d(hVv.VV2.DT1g(""), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            titleLabel.Font = new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), 18d);
+            titleLabel = new V0H.TextLabel(hVv.VV2.DT1g(""), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            titleLabel.Font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 18d);
 
             var textColumn = new d01.H05();
             textColumn.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             textColumn.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
             textColumn.cshi(6d);
 
-            messageLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            messageLabel.Font = new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), 10d);
+            messageLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            messageLabel.Font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 10d);
 
             var icon = new y0m.v0w();
             icon.Visible = false;
-            icon.Csmq(new cxuS.UxuM(17d, 17d));
+            icon.Csmq(new global::Quaratia.SizeD(17d, 17d));
             icon.csmg(hKg.eKU.IyKk(uvO.Hv0.team_checkedout, "", 0, true));
             checkIcon = icon;
 
@@ -98,22 +98,22 @@ namespace Quaratia.Client
             titleStack.ks7M(new GnV.JnP[] { titleLabel, textColumn });
 
             var logo = new GnV.JnP();
-            logo.oso8(new cxuS.UxuM(55d, 55d));
+            logo.oso8(new global::Quaratia.SizeD(55d, 55d));
             logo.esd4(new System.EventHandler<rvy.pvb>(OnPaintLogo));
 
             header.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             header.ks7M(new GnV.JnP[] { logo, titleStack });
 
-            statusLabel = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-            statusLabel.Font = new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), 10d);
-            statusLabel.XsoH(new QxQd.SxQx(0d, 15d, 0d, 0d));
+            statusLabel = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            statusLabel.Font = new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 10d);
+            statusLabel.XsoH(new global::Quaratia.RectD(0d, 15d, 0d, 0d));
 
             var bar = new I0a.x0u();
             // Both the preferred and the actual size are set, so the bar keeps its width of 200
             // whatever the layout offers.
-            bar.oso8(new cxuS.UxuM(200d, norratra.HtN.Current.FvSG()));
-            bar.Size = new cxuS.UxuM(200d, norratra.HtN.Current.FvSG());
-            bar.XsoH(new QxQd.SxQx(0d, 5d, 0d, 0d));
+            bar.oso8(new global::Quaratia.SizeD(200d, norratra.HtN.Current.FvSG()));
+            bar.Size = new global::Quaratia.SizeD(200d, norratra.HtN.Current.FvSG());
+            bar.XsoH(new global::Quaratia.RectD(0d, 5d, 0d, 0d));
             progressBar = bar;
 
             actionButton = new afV.SfP();
@@ -147,11 +147,11 @@ namespace Quaratia.Client
             // The logo is scaled to fill the 55 by 55 box set above; for a 110 by 110 image the
             // factors are 0.5 and 0.5.
             graphics.LCxJ(55d / image.Width, 55d / image.Height);
-            graphics.yCxI((ox7b.Jx7R)image, new Vxq4.vxqL(0d, 0d));
+            graphics.yCxI((ox7b.IImage)image, new global::Geometry.Vector2D(0d, 0d));
             graphics.jCyk();
         }
 
-        private void OnClosed(object sender, h2J.C2k e)
+        private void OnClosed(object sender, h2J.VariableEventArgs e)
         {
             // Clearing the static reference on close keeps a finished dialog from being reached
             // through it later.
@@ -205,22 +205,22 @@ namespace Quaratia.Client
         /// </summary>
         private void QueueLoadingState()
         {
-            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(ShowLoadingState), true);
+            AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(ShowLoadingState), true);
         }
 
         private void QueueStatusUpdate()
         {
-            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(UpdateStatus), true);
+            AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(UpdateStatus), true);
         }
 
         private void QueueProgressUpdate()
         {
-            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(UpdateProgress), true);
+            AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(UpdateProgress), true);
         }
 
         private void QueueCompletedState()
         {
-            nvU.jvX.Nv3v().AClZ(new Lg5.Ogg(ShowCompletedState), true);
+            AppRuntime.AppHost.Services.AClZ(new Lg5.Ogg(ShowCompletedState), true);
         }
 
         protected internal override void JCQx(Cvq.gv7 args)

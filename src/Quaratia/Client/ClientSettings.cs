@@ -7,10 +7,10 @@ namespace Quaratia.Client {
     using System.Threading;
     using BAW8;
     using jO6I;
-    using lMNp;
+    using Size2D = global::Geometry.Size2D;
     using zVPW;
     using EyLl;
-    using QA5e;
+    using pA5n = global::Geometry.Rect;
     using KABK;
     using qOZB;
     using gOKV;
@@ -24,13 +24,13 @@ namespace Quaratia.Client {
         private static readonly object syncBlock;
         private static readonly string[] extraNamesPrimary;
         private static readonly string[] extraNamesSecondary;
-        private static readonly Dictionary<string/*!*/, QA5e.pA5n/*!*/>/*!*/ namedPositions;
+        private static readonly Dictionary<string/*!*/, global::Geometry.Rect/*!*/>/*!*/ namedPositions;
         private static readonly Dictionary<string/*!*/, bool>/*!*/ flagSettings;
         private static readonly Dictionary<string/*!*/, bool>/*!*/ secondaryFlagSettings;
         private static readonly Dictionary<string/*!*/, string/*!*/>/*!*/ stringSettings;
         private static readonly Dictionary<string/*!*/, string/*!*/>/*!*/ stringValues;
         private static readonly Dictionary<string/*!*/, string/*!*/>/*!*/ removableStringValues;
-        private static QA5e.pA5n clientWindowPosition;
+        private static global::Geometry.Rect clientWindowPosition;
         private static bool clientWindowMaximized;
         private static bool publishDialogExpanded;
         private static bool autoNameMasters;
@@ -62,8 +62,8 @@ namespace Quaratia.Client {
         private static bool showMastersToolboxPreview;
         private static bool showPagesToolboxPreview;
         private static bool isMetric;
-        private static XMN2 printSize;
-        private static OAW4 printMargins;
+        private static Size2D printSize;
+        private static BoundingBox printMargins;
         private static double printResolution;
         private static bool isPrintPortrait;
         private static LyLK defaultPrintScaling;
@@ -88,7 +88,7 @@ namespace Quaratia.Client {
         private static bool maskHyperlinks;
         private static bool maskImageMaps;
         private static bool showBackgroundStyles;
-        private static XMN2 gridSize;
+        private static Size2D gridSize;
         private static Quaratia.Platform.GridStyle gridStyle;
         private static fABu gridDotColor;
         private static fABu gridLineColor;
@@ -157,7 +157,7 @@ namespace Quaratia.Client {
                     lLQ0.ELQe.ULf1(3872)};
             extraNamesSecondary = new string[] {
                     lLQ0.ELQe.ULf1(3908)};
-            namedPositions = new Dictionary<string, QA5e.pA5n>();
+            namedPositions = new Dictionary<string, global::Geometry.Rect>();
             flagSettings = new Dictionary<string, bool>();
             secondaryFlagSettings = new Dictionary<string, bool>();
             stringSettings = new Dictionary<string, string>();
@@ -192,13 +192,13 @@ namespace Quaratia.Client {
 
         public static void CAB() { }
 
-        public static QA5e.pA5n FAY(object key) {
+        public static global::Geometry.Rect FAY(object key) {
             // Returns default(pA5n) for an unknown key rather than throwing. The key must be a
             // string; any other object throws InvalidCastException at the cast.
-            return eVaz.mVap.bV6M<string, QA5e.pA5n>(ClientSettings.namedPositions, (string)key, default(QA5e.pA5n));
+            return eVaz.mVap.bV6M<string, global::Geometry.Rect>(ClientSettings.namedPositions, (string)key, default(global::Geometry.Rect));
         }
 
-        public static void nA3(object key, QA5e.pA5n value) {
+        public static void nA3(object key, global::Geometry.Rect value) {
             ClientSettings.namedPositions[(string)key] = value;
         }
 
@@ -216,7 +216,7 @@ namespace Quaratia.Client {
 
         public static void OAw() { }
 
-        public static void mAd(object key, QA5e.pA5n value) { }
+        public static void mAd(object key, global::Geometry.Rect value) { }
 
         public static void RAQ(object key, Quaratia.Platform.ToolBoxLayoutState value) { }
 
@@ -248,7 +248,7 @@ namespace Quaratia.Client {
             ClientSettings.stringSettings[(string)key] = (string)value;
         }
 
-        public static QA5e.pA5n ClientWindowPosition {
+        public static global::Geometry.Rect ClientWindowPosition {
             get {
                 return ClientSettings.clientWindowPosition;
             }
@@ -659,7 +659,7 @@ namespace Quaratia.Client {
             }
         }
         
-        public static XMN2 PrintSize {
+        public static Size2D PrintSize {
             get {
                 return ClientSettings.printSize;
             }
@@ -668,7 +668,7 @@ namespace Quaratia.Client {
             }
         }
         
-        public static OAW4 PrintMargins {
+        public static BoundingBox PrintMargins {
             get {
                 return ClientSettings.printMargins;
             }
@@ -977,7 +977,7 @@ namespace Quaratia.Client {
             }
         }
         
-        public static XMN2 GridSize {
+        public static Size2D GridSize {
             get {
                 return ClientSettings.gridSize;
             }
@@ -1356,7 +1356,7 @@ namespace Quaratia.Client {
             WidgetManagerVisibilityFilter = Quaratia.Platform.VisibilityFilter.Both;
             WidgetManagerOrderSort = Quaratia.Platform.OrderSort.FrontToBack;
             TeamPackageFilter = Quaratia.Platform.TeamPackageFilter.All;
-            GridSize = new XMN2(10.0, 10.0);
+            GridSize = new Size2D(10.0, 10.0);
             GridStyle = Quaratia.Platform.GridStyle.Dots;
             GridDotColor = fABu.KA3L();
             GridLineColor = fABu.iABR(219, 240, 249);
@@ -1379,7 +1379,7 @@ namespace Quaratia.Client {
             // follow the same choice, 10.0 when metric and 0.5 when not, so PrintSize and
             // PrintMargins must be set before the resolution below.
             PrintSize = IsMetric ? c1Rc.l1RN.Size(Quaratia.Platform.PaperSize.A4) : c1Rc.l1RN.Size(Quaratia.Platform.PaperSize.Letter);
-            PrintMargins = new OAW4(IsMetric ? 10.0 : 0.5);
+            PrintMargins = new BoundingBox(IsMetric ? 10.0 : 0.5);
             // Resolution is 1000 divided by the printable height. For example, a printable height
             // of 250 gives 4.0. If the margins equal the page height, the result is infinity
             // rather than an exception, because this is double division.
@@ -1550,10 +1550,10 @@ namespace Quaratia.Client {
         /// Replaces fLI's contents as a whole under the lock, so readers in mAz never see a
         /// half-filled list.
         /// </summary>
-        public static void mAp(List<ErVo.erVh/*!*/>/*!*/ items) {
+        public static void mAp(List<ErVo.DataDocker/*!*/>/*!*/ items) {
             lock (ClientSettings.SyncBlock) {
                 ClientSettings.fLI.Clear();
-                foreach (erVh item in items) {
+                foreach (DataDocker item in items) {
                     ClientSettings.fLI.Add(item.prVS());
                 }
             }
@@ -1563,10 +1563,10 @@ namespace Quaratia.Client {
         /// Converts under the lock and returns a new list, so the caller may change the result
         /// without touching fLI.
         /// </summary>
-        public static List<erVh/*!*/>/*!*/ mAz() {
-            List<ErVo.erVh> result;
+        public static List<DataDocker/*!*/>/*!*/ mAz() {
+            List<ErVo.DataDocker> result;
             lock (ClientSettings.SyncBlock) {
-                result = eVaz.mVap.lVD1<ErVo.erVh>(eVaz.mVap.Select<qOZB.iOZi, ErVo.erVh>(ClientSettings.fLI, new LVaf.gVah<qOZB.iOZi, ErVo.erVh>(ErVo.erVh.LrVu)));
+                result = eVaz.mVap.lVD1<ErVo.DataDocker>(eVaz.mVap.Select<qOZB.iOZi, ErVo.DataDocker>(ClientSettings.fLI, new LVaf.gVah<qOZB.iOZi, ErVo.DataDocker>(ErVo.DataDocker.LrVu)));
             }
             return result;
         }

@@ -15,7 +15,7 @@ namespace Quaratia.Client
         private mZO.LZ0 _publish;
         private eZn.zZf _codeGeneration;
         private HiddenAdaptiveLayoutOption _styles;
-        private j6u.O6q _workingSetLesc;
+        private j6u.ElementListSpecialControlDetailsPane _workingSetLesc;
         private XZt.AZv _export_dev;
         private I68.J6a _plugins;
         private readonly bool _generateMasters;
@@ -52,7 +52,7 @@ namespace Quaratia.Client
 
             _styles = new HiddenAdaptiveLayoutOption();
 
-            _workingSetLesc = new j6u.O6q();
+            _workingSetLesc = new j6u.ElementListSpecialControlDetailsPane();
 
             _export_dev = new XZt.AZv();
 
@@ -92,7 +92,7 @@ namespace Quaratia.Client
         {
             ((PublishingPanel)LMw7()).Configuration = _registryRecord;
         }
-        protected override void uCsc(Icq.Vc7 configuration)
+        protected override void uCsc(Icq.SpecSettings configuration)
         {
             base.uCsc(configuration);
             _registryRecord = (icZ.dc4)configuration;
@@ -102,7 +102,7 @@ namespace Quaratia.Client
             _registryRecord.T0LB(_workingSetFileName);
             ((PublishingPanel)LMw7()).Configuration = _registryRecord;
         }
-        public override void ECsi(object sender, h2J.C2k w)
+        public override void ECsi(object sender, h2J.VariableEventArgs w)
         {
             base.ECsi(sender, w);
 			// Validation runs only when the dialog closes with OK; any other result closes without
@@ -114,7 +114,7 @@ namespace Quaratia.Client
 			if(!IsExportSettingsValid())
             {
 			    // A failed check calls FvgM(true) on the event argument, which stops the close.
-			    w.FvgM(true);
+			    w.Value = true;
             }
         }
         private bool IsExportSettingsValid()
@@ -122,16 +122,16 @@ namespace Quaratia.Client
             // When generating, the chosen export directory replaces the default one. An empty
             // path, or one that does not end with the required suffix, is rejected before the path
             // is parsed.
-            if(!nvU.jvX.Nv3v().iCt8(_registryRecord.x0Lh().P0bX()))
+            if(!AppRuntime.AppHost.Services.iCt8(_registryRecord.x0Lh().P0bX()))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(155084)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(155084)));
                 return (false);
             }
             if(File.Exists(_registryRecord.c0LO()))
             {
-                if(!nvU.jvX.Nv3v().iCt8(_registryRecord.c0LO()))
+                if(!AppRuntime.AppHost.Services.iCt8(_registryRecord.c0LO()))
                 {
-                    nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(155234)));
+                    AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(155234)));
                     return (false);
                 }
             }
@@ -145,12 +145,12 @@ namespace Quaratia.Client
             }
             if(exportDir.Length == 0)
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(155492)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(155492)));
                 return (false);
             }
             if(!exportDir.EndsWith(wxDc.FxDB.bJku(154834)))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(155624)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(155624)));
                 return (false);
             }
             vvV.MvP normalizedExportPath;
@@ -163,7 +163,7 @@ namespace Quaratia.Client
             }
             catch (Exception)
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(155492)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(155492)));
                 return (false);
             }
             // The parent of the normalized path is the folder that must exist or be created.
@@ -182,7 +182,7 @@ namespace Quaratia.Client
             {
                 // The folder is created only if the user agrees. A refusal or a failed create
                 // returns false, so the dialog stays open.
-                if(nvU.jvX.jvkA(hVv.VV2.DT1g(wxDc.FxDB.bJku(18718)), nvU.jvX.pv1h))
+                if(AppRuntime.AppHost.AskYesQuestion(hVv.VV2.DT1g(wxDc.FxDB.bJku(18718)), AppRuntime.AppHost.pv1h))
                 {
                     try
                     {
@@ -190,7 +190,7 @@ namespace Quaratia.Client
                     }
                     catch
                     {
-                        nvU.jvX.Sv3w(hVv.VV2.DT1g(wxDc.FxDB.bJku(155788)), null);
+                        AppRuntime.AppHost.ShowWarningMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(155788)), null);
                         return false;
                     }
                 }

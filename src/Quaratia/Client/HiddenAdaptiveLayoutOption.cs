@@ -57,14 +57,14 @@ namespace Quaratia.Client
             _viewComboBox = viewComboBox0;
             _viewComboBox.qvzJ(_viewComboBox_SelectedIndexChanged);
 
-            var lengthConstraint0 = new Tto.ftY(
+            var lengthConstraint0 = new Tto.JnPProvider(
                 Quaratia.Platform.LayoutAlignment.Start, 
                 Quaratia.Platform.LayoutAlignment.Start, 
-                default(QxQd.SxQx)
+                default(global::Quaratia.RectD)
             );
             lengthConstraint0.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
             lengthConstraint0.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
-            lengthConstraint0.XsoH(new QxQd.SxQx(20d, 0d, 0d, 0d));
+            lengthConstraint0.XsoH(new global::Quaratia.RectD(20d, 0d, 0d, 0d));
             lengthConstraint0.Content = _viewComboBox;
 
             Htz.utm radioButton30 = new Htz.utm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -114,7 +114,7 @@ namespace Quaratia.Client
 
             VnM.jni panel3 = new VnM.jni(false, 6d, true, null);
 
-            V0H.H0d label0 = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel label0 = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label0.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(154410));
 
             R0q.G07 slider0 = new R0q.G07(true);
@@ -128,7 +128,7 @@ namespace Quaratia.Client
 
             VnM.jni panel4 = new VnM.jni(false, 6d, true, null);
 
-            V0H.H0d label1 = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel label1 = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             label1.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(154486));
 
             R0q.G07 slider1 = new R0q.G07(true);
@@ -148,14 +148,14 @@ namespace Quaratia.Client
             _hiddenAdaptiveLayoutRadioButtonList.ks7M(new GnV.JnP[] { _withSameControls, lengthConstraint0, _applyToMasters, _applyToSelectedMasters, _applyToControls, _applyToSelectedControls, _applyToForeground, _applyToBackground, _showMastersOnTop, _showMastersOnBottom, _referenceMastersWithDefaultView, panel3, panel4, _respectOriginalContainers });
             panel1.ks7M(new GnV.JnP[] { _always, _hiddenAdaptiveLayoutRadioButtonList });
 
-            var lengthConstraint1 = new Tto.ftY(
+            var lengthConstraint1 = new Tto.JnPProvider(
                 Quaratia.Platform.LayoutAlignment.Start, 
                 Quaratia.Platform.LayoutAlignment.Start, 
-                default(QxQd.SxQx)
+                default(global::Quaratia.RectD)
             );
             lengthConstraint1.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
             lengthConstraint1.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fill;
-            lengthConstraint1.Padding = (H4h.k4c.ehXM + new QxQd.SxQx(-5d, 0d, 0d, 0d));
+            lengthConstraint1.Padding = (H4h.k4c.ehXM + new global::Quaratia.RectD(-5d, 0d, 0d, 0d));
             lengthConstraint1.Content = panel1;
             Content = lengthConstraint1;
             #endregion

@@ -14,7 +14,7 @@ namespace Quaratia.Client
             this.TsgB(true);
             this.hs7F(Quaratia.Platform.BorderStyle.None);
             this.MsgR(true);
-            this.hsgv(new QxQd.SxQx(5d, 0d, 0d, 0d));
+            this.hsgv(new global::Quaratia.RectD(5d, 0d, 0d, 0d));
         }
         public virtual icZ.dc4 Configuration
         {

@@ -67,7 +67,7 @@ namespace Quaratia.Controls
                 // over the rest of the width.
                 args.OqSN().FFQD(new FrKM.ErKs(color), new DrxM.prxs(this.xYLk().Location, 4.0, this.xYLk().Height));
                 DrxM.prxs area = new DrxM.prxs(new irxv.srxh(this.xYLk().X + 4.0, this.xYLk().Y), this.xYLk().Width - 4.0, this.xYLk().Height);
-                args.OqSN().FFQD(new crKZ.VrKB(area, color.WithAlpha(100), color.WithAlpha(0), 0.0), area);
+                args.OqSN().FFQD(new crKZ.LinearGradient(area, color.WithAlpha(100), color.WithAlpha(0), 0.0), area);
             }
             else if (this.ShadowSide == DockStyle.Right)
             {
@@ -75,7 +75,7 @@ namespace Quaratia.Controls
                 // gradient runs at 180 degrees so it fades the other way.
                 args.OqSN().FFQD(new FrKM.ErKs(color), new DrxM.prxs(new irxv.srxh(this.xYLk().Right - 4.0, this.xYLk().Y), 4.0, this.xYLk().Height));
                 DrxM.prxs area = new DrxM.prxs(new irxv.srxh(this.xYLk().X, this.xYLk().Y), this.xYLk().Width - 4.0, this.xYLk().Height);
-                args.OqSN().FFQD(new crKZ.VrKB(area, color.WithAlpha(100), color.WithAlpha(0), 180.0), area);
+                args.OqSN().FFQD(new crKZ.LinearGradient(area, color.WithAlpha(100), color.WithAlpha(0), 180.0), area);
             }
             else
             {

@@ -38,7 +38,7 @@ namespace Quaratia.Controls
 				Focus();
 		}
 
-		public void BeginEditNode(tQX.VQp node)
+		public void BeginEditNode(tQX.ElementBase node)
 		{
 			if (!node.JNT())
 				return;
@@ -52,13 +52,13 @@ namespace Quaratia.Controls
 			InvokeNodeEditCell(node, node.HCPg(), row.tCRO());
 		}
 
-		private void InvokeNodeEditCell(tQX.VQp node, string initialVal, gxqi.Qxqy bounds)
+		private void InvokeNodeEditCell(tQX.ElementBase node, string initialVal, gxqi.Qxqy bounds)
 		{
 			// The row bounds are shifted down by the row's vertical offset and narrowed by 3 so
 			// the editor sits over the row cell.
-			E2k.Is8h(bounds + new Vxq4.vxqL(0.0, V9c(m9P(node))) + new cxuS.UxuM(-3.0, 0.0));
+			E2k.Is8h(bounds + new global::Geometry.Vector2D(0.0, V9c(m9P(node))) + new global::Quaratia.SizeD(-3.0, 0.0));
 			o23.Text = initialVal;
-			o23.Font = nvU.jvX.kv34().BvNx();
+			o23.Font = AppRuntime.AppHost.Assets.BvNx();
 			o23.wC1b(norratra.HtN.avcn().NodeTextColor);
 			o23.SelectAll();
 			o23.gC1k();
@@ -72,7 +72,7 @@ namespace Quaratia.Controls
 
 		private void OnCellEditTextChanged(object sender, EventArgs e)
 		{
-			tQX.VQp node = o2P;
+			tQX.ElementBase node = o2P;
 			if (node != null)
 				node.kCPr(o23.Text);
 			UpdateEditingPosition();
@@ -90,11 +90,11 @@ namespace Quaratia.Controls
 			EHm(QFi(), -1);
 		}
 
-		public virtual void OnRowNodeEditComplete(tQX.VQp node, string newCommentText)
+		public virtual void OnRowNodeEditComplete(tQX.ElementBase node, string newCommentText)
 		{
 		}
 
-		public void OnCommentHover(tQX.VQp node, Vxq4.vxqL commentCellPoint, yxTX.GxTp commentTextSize)
+		public void OnCommentHover(tQX.ElementBase node, global::Geometry.Vector2D commentCellPoint, yxTX.GxTp commentTextSize)
 		{
 			if (!XHz())
 				return;
@@ -116,12 +116,12 @@ namespace Quaratia.Controls
 
 		protected virtual bool ShowPopupLeftSide => false;
 
-		protected virtual GnV.JnP NodePreview(tQX.VQp node)
+		protected virtual GnV.JnP NodePreview(tQX.ElementBase node)
 		{
 			return null;
 		}
 
-		public virtual void DisplayToolTip(tQX.VQp node)
+		public virtual void DisplayToolTip(tQX.ElementBase node)
 		{
 			// The previous popup is hidden on every call, even when no new preview is shown, so a
 			// null node clears the preview.
@@ -135,7 +135,7 @@ namespace Quaratia.Controls
 			GnV.JnP preview = NodePreview(node);
 			if (preview == null)
 				return;
-			var container = new Tto.ftY(LayoutAlignment.Fit, LayoutAlignment.Fit)
+			var container = new Tto.JnPProvider(LayoutAlignment.Fit, LayoutAlignment.Fit)
 			{
 				VerticalAlignment = LayoutAlignment.Fit,
 				HorizontalAlignment = LayoutAlignment.Fit,
@@ -156,23 +156,23 @@ namespace Quaratia.Controls
 				left = qy.Left - container.Width;
 			}
 			// Only the X position is set here; ShowPopupControl adds the row offset to Y.
-			popup.ssxQ(new Vxq4.vxqL(left, 0.0));
+			popup.ssxQ(new global::Geometry.Vector2D(left, 0.0));
 			popup.dsRp(true);
 			popup.Psax(false);
 			n2Q = popup;
 			ShowPopupControl(node, popup);
 		}
 
-		private void ShowPopupControl(tQX.VQp node, nfA.afH popUp)
+		private void ShowPopupControl(tQX.ElementBase node, nfA.afH popUp)
 		{
-			Vxq4.vxqL location = popUp.ysxK();
+			global::Geometry.Vector2D location = popUp.ysxK();
 			location.Y = location.Y + V9c(m9P(node));
 			popUp.ssxQ(location);
 			popUp.qsxc(this);
 			Host.vsF2(popUp);
 		}
 
-		internal void ShowInfoDisplayControl(tQX.VQp node, string text, bool alignToRow = false)
+		internal void ShowInfoDisplayControl(tQX.ElementBase node, string text, bool alignToRow = false)
 		{
 			int rowIndex = m9P(node);
 			EQe.wQK row = q9i(node) as EQe.wQK;
@@ -186,11 +186,11 @@ namespace Quaratia.Controls
 			}
 			else
 			{
-				cxuS.UxuM spaceSize = Host.SCGZ();
+				global::Quaratia.SizeD spaceSize = Host.SCGZ();
 				// Without a row anchor, the tip sits 15 in from the host's right edge.
 				x = spaceSize.Width - 15.0;
 			}
-			Host.HCEr(this, new Vxq4.vxqL(x, y), text);
+			Host.HCEr(this, new global::Geometry.Vector2D(x, y), text);
 		}
 
 		internal void HideInfoDisplayControl()
@@ -200,15 +200,15 @@ namespace Quaratia.Controls
 
 		public static bool IsAncestor(object possibleAncestor, object node)
 		{
-			// A node is never its own ancestor. Node must be a tQX.VQp, otherwise the cast throws.
+			// A node is never its own ancestor. Node must be a tQX.ElementBase, otherwise the cast throws.
 			if (possibleAncestor.Equals(node))
 				return false;
-			tQX.VQp parent = ((tQX.VQp) node).DCPw();
+			tQX.ElementBase parent = ((tQX.ElementBase) node).GetParent();
 			while (parent != null)
 			{
 				if (parent.Equals(possibleAncestor))
 					return true;
-				parent = parent.DCPw();
+				parent = parent.GetParent();
 			}
 			return false;
 		}
@@ -217,12 +217,12 @@ namespace Quaratia.Controls
 		{
 			if (node.Equals(possibleAncestor))
 				return false;
-			tQX.VQp parent = ((tQX.VQp) node).DCPw();
+			tQX.ElementBase parent = ((tQX.ElementBase) node).GetParent();
 			while (parent != null)
 			{
 				if (parent.Equals(possibleAncestor))
 					return true;
-				parent = parent.DCPw();
+				parent = parent.GetParent();
 			}
 			return false;
 		}
@@ -231,14 +231,14 @@ namespace Quaratia.Controls
 		{
 			if (!ms71())
 				return base.CreateDragData();
-			tQX.VQp hitNode = k9e(RsD1.Y);
+			tQX.ElementBase hitNode = k9e(RsD1.Y);
 			if (hitNode == null)
 				return base.CreateDragData();
 			// Dragging an unselected row adds it to the selection, so the drag always contains the
 			// row under the pointer.
-			if (!nFk().Contains<tQX.VQp>(hitNode))
+			if (!nFk().Contains<tQX.ElementBase>(hitNode))
 				NFg(hitNode);
-			List<tQX.VQp> result = nFk().ToList<tQX.VQp>();
+			List<tQX.ElementBase> result = nFk().ToList<tQX.ElementBase>();
 			if (!FilterNodes(result))
 				return base.CreateDragData();
 			var data = new I2Z.b24(true);
@@ -248,16 +248,16 @@ namespace Quaratia.Controls
 			return data;
 		}
 
-		protected virtual bool FilterNodes(IEnumerable<tQX.VQp> nodes)
+		protected virtual bool FilterNodes(IEnumerable<tQX.ElementBase> nodes)
 		{
 			return true;
 		}
 
-		protected virtual void CheckFilters(List<tQX.VQp> nodes, I2Z.b24 metrics)
+		protected virtual void CheckFilters(List<tQX.ElementBase> nodes, I2Z.b24 metrics)
 		{
 		}
 
-		protected internal override void OnDragDrop(pvQ.PvA e)
+		protected internal override void OnDragDrop(pvQ.DragDropEventArgs e)
 		{
 			if (sVD)
 			{
@@ -269,13 +269,13 @@ namespace Quaratia.Controls
 			sVD = false;
 			if (!Qs7I())
 				return;
-			tQX.VQp target = RVb == -1 ? null : F91(RVb);
+			tQX.ElementBase target = RVb == -1 ? null : F91(RVb);
 			if (dFh() && CanAcceptExternalData(e.Data))
 			{
 				OnExternalDrop(e.Data, target, GetDropIndex(target));
 				return;
 			}
-			List<tQX.VQp> data = e.Data.wvRJ<List<tQX.VQp>>(wxDc.FxDB.bJku(32882));
+			List<tQX.ElementBase> data = e.Data.wvRJ<List<tQX.ElementBase>>(wxDc.FxDB.bJku(32882));
 			if (data == null)
 				return;
 			// Nodes dragged from another tree are ignored.
@@ -283,12 +283,12 @@ namespace Quaratia.Controls
 				return;
 			if (!BCR6(data, target))
 			{
-				e.tvgL(AxDragDropEffects.None);
+				e.DropEffect = AxDragDropEffects.None;
 				return;
 			}
 			// The first node's Guid is taken before the drop because row indices change; it finds
 			// the node again afterwards.
-			Guid guid = data.First<tQX.VQp>().kCP7();
+			Guid guid = data.First<tQX.ElementBase>().GetId();
 			DropNodes(data, target, GetDropIndex(target));
 			int index = X9k(guid);
 			if (index == -1)
@@ -296,25 +296,25 @@ namespace Quaratia.Controls
 			TH0(F91(index));
 		}
 
-		private int GetDropIndex(tQX.VQp target)
+		private int GetDropIndex(tQX.ElementBase target)
 		{
 			int result = 0;
 			if (SVC == -1)
 				return result;
-			tQX.VQp dropRow = F91(SVC);
-			if (dropRow.DCPw() == target)
-				return dropRow.pNI() + 1;
+			tQX.ElementBase dropRow = F91(SVC);
+			if (dropRow.GetParent() == target)
+				return dropRow.GetIndex() + 1;
 			int start = RVb == -1 ? 0 : m9P(target);
 			for (int i = SVC - 1; i >= start; i--)
 			{
-				tQX.VQp candidate = F91(i);
-				if (candidate.DCPw() == target)
-					return candidate.pNI() + 1;
+				tQX.ElementBase candidate = F91(i);
+				if (candidate.GetParent() == target)
+					return candidate.GetIndex() + 1;
 			}
 			return result;
 		}
 
-		protected virtual acV.LcP CreateDropCommand(List<tQX.VQp> nodes, tQX.VQp target, int index)
+		protected virtual acV.LcP CreateDropCommand(List<tQX.ElementBase> nodes, tQX.ElementBase target, int index)
 		{
 			return null;
 		}
@@ -323,7 +323,7 @@ namespace Quaratia.Controls
 		{
 		}
 
-		private void DropNodes(List<tQX.VQp> nodes, tQX.VQp target, int index)
+		private void DropNodes(List<tQX.ElementBase> nodes, tQX.ElementBase target, int index)
 		{
 			if (nodes == null)
 				return;
@@ -344,13 +344,13 @@ namespace Quaratia.Controls
 			return false;
 		}
 
-		protected virtual void OnExternalDrop(I2Z.b24 data, tQX.VQp target, int index)
+		protected virtual void OnExternalDrop(I2Z.b24 data, tQX.ElementBase target, int index)
 		{
 		}
 
-		protected internal override void OnDragOver(pvQ.PvA e)
+		protected internal override void OnDragOver(pvQ.DragDropEventArgs e)
 		{
-			e.Cvgr(true);
+			e.ShowIndicator = true;
 			if (Qs7I())
 			{
 				sVD = false;
@@ -358,21 +358,21 @@ namespace Quaratia.Controls
 				{
 					sVD = true;
 					// A node list found in the same data overrides this with Move.
-					e.tvgL(AxDragDropEffects.Copy);
+					e.DropEffect = AxDragDropEffects.Copy;
 				}
-				List<tQX.VQp> data = e.Data.wvRJ<List<tQX.VQp>>(wxDc.FxDB.bJku(32882));
+				List<tQX.ElementBase> data = e.Data.wvRJ<List<tQX.ElementBase>>(wxDc.FxDB.bJku(32882));
 				if (data != null)
 				{
 					if (data.Count > 0 && data[0].RNO() != this)
 					{
-						e.tvgL(AxDragDropEffects.None);
+						e.DropEffect = AxDragDropEffects.None;
 						return;
 					}
 					sVD = true;
-					e.tvgL(AxDragDropEffects.Move);
+					e.DropEffect = AxDragDropEffects.Move;
 				}
 			}
-			e.tvgL(AxDragDropEffects.None);
+			e.DropEffect = AxDragDropEffects.None;
 		}
 	}
 }

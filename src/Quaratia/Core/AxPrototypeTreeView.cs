@@ -161,7 +161,7 @@ namespace Quaratia.Core
             if (!imageId.HasValue)
                 return;
             // Only the last path segment is kept as the image's file name.
-            string fileName = path.Split(Path.DirectorySeparatorChar, StringSplitOptions.None).Last();
+            string fileName = path.Split(new[] { Path.DirectorySeparatorChar }, StringSplitOptions.None).Last();
             Pair<ImageId, string> image = DataModel.AddImage(imageId.Value, fileName);
             AxCellCommand command = CreateSetCellCommand(CellContentFactory.Default.FromImage(image.First, image.Second), row, column, false, false, true);
             Show(command);

@@ -86,11 +86,11 @@ namespace Quaratia.Custom
             overridesSection.kEc(true);
             _overridesSection = overridesSection;
 
-            Tto.ftY sectionContent = new Tto.ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(QxQd.SxQx));
+            Tto.JnPProvider sectionContent = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(global::Quaratia.RectD));
             sectionContent.HorizontalAlignment = LayoutAlignment.Far;
             sectionContent.VerticalAlignment = LayoutAlignment.Fit;
             sectionContent.Width = _overridesLayout.Width;
-            sectionContent.XsoH(new QxQd.SxQx(0d, 0d, 15d, 15d));
+            sectionContent.XsoH(new global::Quaratia.RectD(0d, 0d, 15d, 15d));
             sectionContent.Content = _overridesLayout;
             _overridesSection.PEC(sectionContent);
 
@@ -134,7 +134,7 @@ namespace Quaratia.Custom
             // While the view selector and override rows are rebuilt, _isUpdating is held so that
             // filling and selecting in the view selector does not raise ViewSelectorChanged and
             // push an edit; the earlier flag value is passed along with the setter.
-            using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetUpdating), _isUpdating))
+            using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetUpdating), _isUpdating))
             using (PsDj(true))
             {
                 // The order is significant: the id chain, selector items, layout children and key
@@ -155,7 +155,7 @@ namespace Quaratia.Custom
                         _viewSelector.Askx(currentView ?? ReferenceDiagramObjectInstance.MasterViews.DefaultAdaptiveView);
                     }
 
-                    foreach (YJv.oJ2 diagramObject in Wgh.zgc.JT4o<YJv.oJ2>(LJz.CJm.l0mS(ReferenceDiagramObjectInstance.DiagramObjects, false, true, false, false, false, false, null)))
+                    foreach (YJv.oJ2 diagramObject in Wgh.zgc.JT4o<YJv.oJ2>(LJz.DiagramObjectExtensions.FlattenObjects(ReferenceDiagramObjectInstance.DiagramObjects, false, true, false, false, false, false, null)))
                     {
                         AddOverrideRow(diagramObject);
                     }
@@ -184,7 +184,7 @@ namespace Quaratia.Custom
 
             if (cxTT.QxTG.Image(diagramObject.Capabilities))
             {
-                BmV.RmP image = diagramObject.r00O().Image;
+                BmV.ImageAsset image = diagramObject.r00O().Image;
                 if (!image.IsEmpty() || diagramObject is ImageBox)
                 {
                     imageEditor = CreateImageOverrideEditor(diagramObject);
@@ -272,8 +272,8 @@ namespace Quaratia.Custom
         {
             ImageOverrideEditor editor = (ImageOverrideEditor)sender;
             CF6.oFZ key = OverrideKeys[editor];
-            BmV.RmP? imageOverride = ReferenceDiagramObjectInstance.GetImageOverride(key);
-            BmV.RmP image = editor.Image;
+            BmV.ImageAsset? imageOverride = ReferenceDiagramObjectInstance.GetImageOverride(key);
+            BmV.ImageAsset image = editor.Image;
             // A null stored override with a non-null picked image still leads to an edit; only an
             // exact match is skipped.
             if (imageOverride.HasValue && imageOverride.Value == image)
@@ -361,12 +361,12 @@ namespace Quaratia.Custom
                 get { return _imagePicker; }
             }
 
-            public BmV.RmP Image
+            public BmV.ImageAsset Image
             {
                 get { return ImagePicker.tsmi(); }
             }
 
-            public ImageOverrideEditor(BmV.RmP? image)
+            public ImageOverrideEditor(BmV.ImageAsset? image)
             {
                 VxDz.txDm.oWct5B();
 
@@ -376,7 +376,7 @@ namespace Quaratia.Custom
                 Oshq(new x0g.Y0U[] { x0g.Y0U.usto, x0g.Y0U.Gst8 });
 
                 y0m.v0w imagePicker = new y0m.v0w();
-                imagePicker.Csmq(new cxuS.UxuM(16d, 16d));
+                imagePicker.Csmq(new global::Quaratia.SizeD(16d, 16d));
                 imagePicker.zssn(true);
                 imagePicker.Wsmt(true);
                 imagePicker.Wsmy(AxDashStyle.Dash);
@@ -394,7 +394,7 @@ namespace Quaratia.Custom
                 importButton.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(203216));
                 importButton.osDP(new EventHandler<C20.a2t>(ImportButtonClicked));
 
-                Tto.ftY buttonLayout = new Tto.ftY(LayoutAlignment.Fill, LayoutAlignment.Fill, default(QxQd.SxQx));
+                Tto.JnPProvider buttonLayout = new Tto.JnPProvider(LayoutAlignment.Fill, LayoutAlignment.Fill, default(global::Quaratia.RectD));
                 buttonLayout.HorizontalAlignment = LayoutAlignment.Fill;
                 buttonLayout.VerticalAlignment = LayoutAlignment.Center;
                 buttonLayout.Es7T(importButton, true);
@@ -405,7 +405,7 @@ namespace Quaratia.Custom
             {
                 // Clearing sets the picker to the isLd image rather than leaving it without a
                 // value.
-                ImagePicker.csmg(BmV.RmP.isLd);
+                ImagePicker.csmg(BmV.ImageAsset.isLd);
             }
 
             private void ImagePickerChanged(object sender, EventArgs e)
@@ -417,7 +417,7 @@ namespace Quaratia.Custom
             {
                 // Cancelling the import returns null, and in that case the picker is left as it
                 // was.
-                BmV.RmP? image = hKg.eKU.OyKP(true);
+                BmV.ImageAsset? image = hKg.eKU.OyKP(true);
                 if (image.HasValue)
                 {
                     ImagePicker.csmg(image.Value);

@@ -12,9 +12,9 @@ namespace Quaratia.Designer
 
         private OuterObjectTab draggingTab;
         private OuterObjectTab selectedTab;
-        private readonly Dictionary<OuterObjectTab, QA5e.pA5n> tabBounds;
+        private readonly Dictionary<OuterObjectTab, global::Geometry.Rect> tabBounds;
 
-        private xAPw.dAPE mouseDownPos;
+        private global::Quaratia.Geometry.Vector2D mouseDownPos;
 
         // tab under the mouse when the button was pressed
         private OuterObjectTab hotTab;
@@ -32,12 +32,12 @@ namespace Quaratia.Designer
         private readonly List<HistoryTab> historyTabs;
         private readonly wV5s.uV5L<string> tabLog;
 
-        private QA5e.pA5n menuButtonBounds;
+        private global::Geometry.Rect menuButtonBounds;
         private lMoT.MMoH tabListMenu;
         private lMoT.MMoH tabContextMenu;
         private HMfC.RMfD tabListCommand;
 
-        private dIDy.IIDI project;
+        private dIDy.DesignDocument project;
 
         // set while the tab list selection is changed by the viewer itself
         private bool updatingSelection;
@@ -47,8 +47,8 @@ namespace Quaratia.Designer
         {
             tabs = new List<OuterObjectTab>();
             visibleTabs = new List<OuterObjectTab>();
-            tabBounds = new Dictionary<OuterObjectTab, QA5e.pA5n>();
-            mouseDownPos = new xAPw.dAPE(int.MinValue, int.MinValue);
+            tabBounds = new Dictionary<OuterObjectTab, global::Geometry.Rect>();
+            mouseDownPos = new global::Quaratia.Geometry.Vector2D(int.MinValue, int.MinValue);
             historyTabs = new List<HistoryTab>();
             tabLog = new wV5s.uV5L<string>(10);
         }
@@ -63,17 +63,17 @@ namespace Quaratia.Designer
 
         public qsM.MsA Client { get; private set; }
 
-        public QA5e.pA5n TabArea { get; private set; }
+        public global::Geometry.Rect TabArea { get; private set; }
 
         private void ShowTabToolTip(string text, OuterObjectTab tab, bool atRight = false)
         {
-            QA5e.pA5n bounds = tabBounds[tab];
-            ShowToolTip(text, atRight ? new xAPw.dAPE(bounds.Right - 8d, bounds.Y) : bounds.Location);
+            global::Geometry.Rect bounds = tabBounds[tab];
+            ShowToolTip(text, atRight ? new global::Quaratia.Geometry.Vector2D(bounds.Right - 8d, bounds.Y) : bounds.Location);
         }
 
-        private void ShowToolTip(string text, xAPw.dAPE location)
+        private void ShowToolTip(string text, global::Quaratia.Geometry.Vector2D location)
         {
-            Host.IFrj(this, location.CAPt(0d, 39d), text);
+            Host.IFrj(this, location.Offset(0d, 39d), text);
         }
 
         private void SetupContextMenus()
@@ -610,7 +610,7 @@ namespace Quaratia.Designer
         private void LoadTabsFromSettings()
         {
             cywb.aywj settings = Client.QLna().DocumentSettings;
-            dIDy.IIDI currentProject = Client.hLn7();
+            dIDy.DesignDocument currentProject = Client.hLn7();
             MV8j.aV89<Guid, Guid> activeTab = settings.mytQ();
 
             // When the stored active tab's package is gone, the first stored tab whose package
@@ -748,7 +748,7 @@ namespace Quaratia.Designer
 
             foreach (OuterObjectTab tab in stretchedTabs)
             {
-                QA5e.pA5n bounds = tabBounds[tab];
+                global::Geometry.Rect bounds = tabBounds[tab];
                 bounds.X = left;
                 // Each tab is shifted to follow the previous stretched tab, so the visible tabs
                 // fill the area with no gaps.
@@ -766,8 +766,8 @@ namespace Quaratia.Designer
 
             // The menu button occupies the right edge; the tab area takes the remaining width to
             // its left.
-            menuButtonBounds = new QA5e.pA5n(Width - menuButtonWidth + 1d, top, menuButtonWidth, tabHeight);
-            TabArea = new QA5e.pA5n(0d, top, Width - menuButtonWidth, tabHeight);
+            menuButtonBounds = new global::Geometry.Rect(Width - menuButtonWidth + 1d, top, menuButtonWidth, tabHeight);
+            TabArea = new global::Geometry.Rect(0d, top, Width - menuButtonWidth, tabHeight);
 
             CalculateVisibleTabs();
             tabBounds.Clear();
@@ -779,11 +779,11 @@ namespace Quaratia.Designer
                 {
                     // Hidden tabs still get an entry so lookups by tab never miss; TabAtPoint and
                     // drawing rely on it.
-                    tabBounds[tab] = QA5e.pA5n.RA4K;
+                    tabBounds[tab] = global::Geometry.Rect.Empty;
                     continue;
                 }
 
-                tabBounds[tab] = new QA5e.pA5n(left, top, tab.Width, tabHeight);
+                tabBounds[tab] = new global::Geometry.Rect(left, top, tab.Width, tabHeight);
                 left += tab.Width;
             }
 
@@ -826,11 +826,11 @@ namespace Quaratia.Designer
             {
                 // The invalidated rectangle is grown by one unit in height so the tab's bottom
                 // edge is redrawn too.
-                uOFP(tabBounds[tab] + new lMNp.XMN2(0d, 1d));
+                uOFP(tabBounds[tab] + new global::Geometry.Size2D(0d, 1d));
             }
         }
 
-        private OuterObjectTab TabAtPoint(xAPw.dAPE point)
+        private OuterObjectTab TabAtPoint(global::Quaratia.Geometry.Vector2D point)
         {
             foreach (OuterObjectTab tab in tabs)
             {
@@ -995,7 +995,7 @@ namespace Quaratia.Designer
 
         private void DrawBackground(f1JK.i1Ju e)
         {
-            gUig.yUir.Current.NUBo(e.a1Jl(), new QA5e.pA5n(0d, 0d, Width, Height));
+            gUig.yUir.Current.NUBo(e.a1Jl(), new global::Geometry.Rect(0d, 0d, Width, Height));
         }
 
         /// <summary>
@@ -1003,14 +1003,14 @@ namespace Quaratia.Designer
         /// </summary>
         private void DrawTabArea(f1JK.i1Ju e)
         {
-            QA5e.pA5n bounds = new QA5e.pA5n(0d, TabArea.Bottom, Width, (double)gUig.yUir.Current.lUGB());
+            global::Geometry.Rect bounds = new global::Geometry.Rect(0d, TabArea.Bottom, Width, (double)gUig.yUir.Current.lUGB());
             gUig.yUir.Current.IUBh(e.a1Jl(), bounds);
         }
 
         private void DrawMenuButton(f1JK.i1Ju e)
         {
             xAkU.PAk1 graphics = e.a1Jl();
-            QA5e.pA5n clip = e.Q1Jk();
+            global::Geometry.Rect clip = e.Q1Jk();
             if (clip.HFcI(menuButtonBounds))
             {
                 gUig.yUir.Current.rUBt(graphics, menuButtonHovering, menuButtonBounds);
@@ -1025,7 +1025,7 @@ namespace Quaratia.Designer
             xAkU.PAk1 graphics = e.a1Jl();
             foreach (OuterObjectTab tab in visibleTabs)
             {
-                QA5e.pA5n bounds = tabBounds[tab];
+                global::Geometry.Rect bounds = tabBounds[tab];
                 if (!bounds.HFcI(e.Q1Jk()))
                 {
                     continue;
@@ -1035,18 +1035,18 @@ namespace Quaratia.Designer
                 bool highlighted = draggingTab != null ? tab == draggingTab : tab == hoverTab;
                 gUig.yUir.Current.AUBd(graphics, tab.Name, selected, highlighted, bounds);
 
-                QA5e.pA5n closeButtonBounds = GetCloseButtonBounds(tab);
+                global::Geometry.Rect closeButtonBounds = GetCloseButtonBounds(tab);
                 bool closeButtonHovering = tab == hoverCloseButtonTab;
                 gUig.yUir.Current.kUBm(graphics, closeButtonHovering, closeButtonBounds);
             }
         }
 
-        private QA5e.pA5n GetCloseButtonBounds(OuterObjectTab tab)
+        private global::Geometry.Rect GetCloseButtonBounds(OuterObjectTab tab)
         {
-            QA5e.pA5n bounds = tabBounds[tab];
+            global::Geometry.Rect bounds = tabBounds[tab];
             double x = bounds.Right - gUig.yUir.Current.YUGo().Width - 5d;
             double y = bounds.Bottom - gUig.yUir.Current.PUGb() / 2d - gUig.yUir.Current.YUGo().Height / 2d - 1d;
-            return new QA5e.pA5n(new xAPw.dAPE(x, y), gUig.yUir.Current.YUGo());
+            return new global::Geometry.Rect(new global::Quaratia.Geometry.Vector2D(x, y), gUig.yUir.Current.YUGo());
         }
 
         #endregion
@@ -1113,7 +1113,7 @@ namespace Quaratia.Designer
             hotTab = null;
             // The press position is reset to a far-away point so the next move cannot be taken as
             // a drag start.
-            mouseDownPos = new xAPw.dAPE(int.MinValue, int.MinValue);
+            mouseDownPos = new global::Quaratia.Geometry.Vector2D(int.MinValue, int.MinValue);
             menuButtonPressed = false;
         }
 
@@ -1135,7 +1135,7 @@ namespace Quaratia.Designer
                 return;
             }
 
-            QA5e.pA5n closeButtonBounds = GetCloseButtonBounds(tab);
+            global::Geometry.Rect closeButtonBounds = GetCloseButtonBounds(tab);
             // Closing needs both the press and the release on this tab's close button, or a middle
             // button release.
             if (closeButtonTab != null && closeButtonTab == tab &&
@@ -1280,7 +1280,7 @@ namespace Quaratia.Designer
         protected internal override void zLXK(k18N.u18g e)
         {
             e.j18U(true);
-            xAPw.dAPE location = e.Location;
+            global::Quaratia.Geometry.Vector2D location = e.Location;
 
             OuterObjectTab dragTab = (OuterObjectTab)e.Data.g1CQ(typeof(OuterObjectTab));
             if (dragTab == null || !tabs.Contains(dragTab))
@@ -1368,7 +1368,7 @@ namespace Quaratia.Designer
             private string objectName;
             private string objectTypeName;
             private uOlo.mOlh package;
-            private dIDy.IIDI project;
+            private dIDy.DesignDocument project;
             private bool closed;
 
             public OuterObjectTab()
@@ -1412,7 +1412,7 @@ namespace Quaratia.Designer
             /// The handler on the old package is removed before the package is replaced, so a tab
             /// listens to one package at a time.
             /// </summary>
-            public void SetProject(dIDy.IIDI project)
+            public void SetProject(dIDy.DesignDocument project)
             {
                 if (this.project != null)
                 {
@@ -1536,7 +1536,7 @@ namespace Quaratia.Designer
 
             public void UpdateWidth()
             {
-                lMNp.XMN2 textSize = XOFN.YOFg.bOFb(Name, gUig.yUir.Current.SUGf(), 10000d, true);
+                global::Geometry.Size2D textSize = XOFN.YOFg.bOFb(Name, gUig.yUir.Current.SUGf(), 10000d, true);
                 // Example: text 80 wide plus paddings of 12 and 16 gives 110, then clamped between
                 // the minimum and maximum tab widths.
                 int width = (int)(textSize.Width + gUig.yUir.Current.xUGm() + gUig.yUir.Current.IUGt()) + 2;

@@ -298,7 +298,7 @@ namespace Quaratia.Desktop
                 var serverList = servers.ToList();
                 // Duplicates by UniqueId are dropped, keeping the first occurrence. Saving
                 // re-packs the survivors into indices 0..n-1, which the contiguous count requires.
-                var uniqueServers = serverList.DistinctBy(login => login.UniqueId).ToList();
+                var uniqueServers = serverList.GroupBy(login => login.UniqueId).Select(group => group.First()).ToList();
 
                 for (int i = 0; i < uniqueServers.Count; i++)
                 {

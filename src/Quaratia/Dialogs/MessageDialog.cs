@@ -27,7 +27,7 @@ namespace Quaratia.Dialogs {
         /// <param name="message">Message (content) of dialog</param>
         /// <param name="okButton">Text for OK button</param>
         /// <param name="cancelButton">Text for cancel button</param>
-        public static Quaratia.Platform.AxDialogResult ShowMessage(object title, object message, object okButton, object cancelButton, cxuS.UxuM size = default) {
+        public static Quaratia.Platform.AxDialogResult ShowMessage(object title, object message, object okButton, object cancelButton, global::Quaratia.SizeD size = default) {
             // The extra-button text is always empty here. Each argument is cast to string, so a
             // non-string argument throws InvalidCastException.
             MessageDialog messageBox = new MessageDialog((string)title, (string)message, (string)okButton, (string)cancelButton, "", size);
@@ -55,7 +55,7 @@ namespace Quaratia.Dialogs {
                 messagePanel.nshJ(new x0g.Y0U[] { x0g.Y0U.usto });
                 messagePanel.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
                 messagePanel.eshP(10);
-                messagePanel.Es7T(new V0H.H0d(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
+                messagePanel.Es7T(new V0H.TextLabel(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), true);
                 Es7T(messagePanel, true);
                 return;
             }
@@ -70,25 +70,25 @@ namespace Quaratia.Dialogs {
             d01.H05 buttonRow = new d01.H05();
             buttonRow.Oshq(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             buttonRow.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
-            buttonRow.XsoH(new QxQd.SxQx(0, 5, 0, 0));
+            buttonRow.XsoH(new global::Quaratia.RectD(0, 5, 0, 0));
 
             Eff.wfO extraButton = new Eff.wfO();
             extraButton.Qs8T(true);
             extraButton.Text = ExtraButtonText;
             extraButton.osDP(new EventHandler<C20.a2t>(OnExtraButtonClick));
 
-            Tto.ftY buttonHost = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Far, default(QxQd.SxQx));
+            Tto.JnPProvider buttonHost = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Far, Quaratia.Platform.LayoutAlignment.Far, default(global::Quaratia.RectD));
             buttonHost.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             buttonHost.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
-            buttonHost.Padding = new QxQd.SxQx(0, 0, 0, 1);
+            buttonHost.Padding = new global::Quaratia.RectD(0, 0, 0, 1);
 
             VnM.jni buttonStack = new VnM.jni(true, 0, true, (IEnumerable<GnV.JnP>)null);
             buttonStack.Vertical = false;
-            buttonStack.XsoH(new QxQd.SxQx(0, 0, 0, 0));
+            buttonStack.XsoH(new global::Quaratia.RectD(0, 0, 0, 0));
 
             Eff.wfO cancelButton = new Eff.wfO();
             cancelButton.Qs8T(true);
-            cancelButton.XsoH(new QxQd.SxQx(0, 0, 5, 0));
+            cancelButton.XsoH(new global::Quaratia.RectD(0, 0, 5, 0));
             cancelButton.Text = qhp5().IhXU();
             cancelButton.osDP(new EventHandler<C20.a2t>(OnCancelButtonClick));
 
@@ -105,7 +105,7 @@ namespace Quaratia.Dialogs {
             buttonStack.ks7M(new GnV.JnP[] { cancelButton, OkButton });
             buttonHost.Es7T(buttonStack, true);
             buttonRow.ks7M(new GnV.JnP[] { extraButton, buttonHost });
-            mainPanel.ks7M(new GnV.JnP[] { new V0H.H0d(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), buttonRow });
+            mainPanel.ks7M(new GnV.JnP[] { new V0H.TextLabel(Message, null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true), buttonRow });
             Es7T(mainPanel, true);
 
             // The handler is registered only on the path that creates the OK button. The other

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 
 namespace Quaratia.Editing
 {
-    public partial class EditOperationState : WUWq.fUWM
+    public partial class EditOperationState : WUWq.GridDefinition
     {
         private void RefreshSelection(R1w1.D1wy change, bool trimSelectionModeChanges = false)
         {
             bool refreshEditors = false;
             // Selection changes are handled first because each one refreshes every panel in the
             // selection before any later branch can open an editor.
-            if (change is s1G4.S1G5 selectionChange)
+            if (change is s1G4.ObjectsEditAction selectionChange)
             {
                 // If the selection is one dynamic panel whose states include the diagram being
                 // edited, the panel is the container of this view, so selection is rebuilt from
@@ -33,7 +33,7 @@ namespace Quaratia.Editing
                 // final selection.
                 AcUs();
             }
-            else if (change is v1Gq.v1GM objectMoveChange && !(change is x1wR.n1wC))
+            else if (change is v1Gq.CompositeEdit objectMoveChange && !(change is x1wR.n1wC))
             {
                 // The sub-changes are copied into a list first because they are walked again below
                 // to find text and annotation changes.
@@ -42,7 +42,7 @@ namespace Quaratia.Editing
                 {
                     foreach (R1w1.D1wy subChange in subChanges)
                     {
-                        if (subChange is s1G4.S1G5 subSelection)
+                        if (subChange is s1G4.ObjectsEditAction subSelection)
                         {
                             OcOV(subSelection);
                             PcOO(subSelection.g1Em(), sb);
@@ -55,7 +55,7 @@ namespace Quaratia.Editing
                             // The outer change is already known to be a move change here, so a
                             // states edit inside it always reopens its panel and then goes on to
                             // the next sub-change.
-                            if (change is U1dy.r1dI || change is v1Gq.v1GM)
+                            if (change is U1dy.r1dI || change is v1Gq.CompositeEdit)
                             {
                                 if (subChange is Quaratia.DocumentModel.Objects.DynamicPanelStatesEdit statesEdit)
                                 {
@@ -164,7 +164,7 @@ namespace Quaratia.Editing
             List<eI6b.FI6j> justObjects = eVaz.mVap.QVDO<eI6b.FI6j>(change.ELC1(trimSelectionModeChanges));
             if (eVaz.mVap.jV7v<eI6b.FI6j>(justObjects))
             {
-                ncMp(justObjects, false, !eIpl.GIpK.BIzX(justObjects));
+                ncMp(justObjects, false, !eIpl.DiagramObjectExtensions.BIzX(justObjects));
                 // When the last object is a table cell, its parent is opened for editing so the
                 // cell stays reachable.
                 if (eVaz.mVap.WV7Y<eI6b.FI6j>(justObjects) is Quaratia.DocumentModel.Objects.TableCell cell)
@@ -256,7 +256,7 @@ namespace Quaratia.Editing
                 // before that does nothing.
                 if (cc3H == null)
                 {
-                    cc3H = new pIyO.UIyU();
+                    cc3H = new pIyO.SimpleWeakEvent();
                 }
                 cc3H.Add(value, true);
             }
@@ -291,7 +291,7 @@ namespace Quaratia.Editing
                     return;
                 }
                 // Editors are refreshed before the swap, while the old panel is still current.
-                if (eIpl.GIpK.pIzf(Selection))
+                if (eIpl.DiagramObjectExtensions.pIzf(Selection))
                 {
                     WcM4(false, false);
                 }
@@ -462,10 +462,10 @@ namespace Quaratia.Editing
             return null;
         }
 
-        private static void FloatOverMasterBoardsToImages(IEnumerable<eI6b.FI6j> objs, xAPw.dAPE position, ref se state)
+        private static void FloatOverMasterBoardsToImages(IEnumerable<eI6b.FI6j> objs, global::Quaratia.Geometry.Vector2D position, ref se state)
         {
             // Objects at the default position are left where they are.
-            if (position == xAPw.dAPE.HA5T)
+            if (position == global::Quaratia.Geometry.Vector2D.Zero)
             {
                 return;
             }
@@ -520,7 +520,7 @@ namespace Quaratia.Editing
 
         private bool ObjectOutsideViewFromTop(eI6b.FI6j obj)
         {
-            QA5e.pA5n boundingRect = obj.SizingRect.BoundingRect;
+            global::Geometry.Rect boundingRect = obj.SizingRect.BoundingRect;
             // This is true when the top edge is at or below the sum of the two Y offsets. Example:
             // with offsets 100 and 50, a top of 150 counts as outside.
             return boundingRect.Top >= ScjF().Y + bcjC().Y;
@@ -528,7 +528,7 @@ namespace Quaratia.Editing
 
         private bool ObjectOutsideViewFromBottom(eI6b.FI6j obj)
         {
-            QA5e.pA5n boundingRect = obj.SizingRect.BoundingRect;
+            global::Geometry.Rect boundingRect = obj.SizingRect.BoundingRect;
             // This is the mirror of the check above, with the bottom edge at or above the same
             // sum.
             return boundingRect.Bottom <= ScjF().Y + bcjC().Y;
@@ -549,7 +549,7 @@ namespace Quaratia.Editing
             {
                 // If the clone cannot be materialised, no change is produced and the caller gets
                 // null.
-                if (!Eci5.oVH3(diagram, clone, out vyxV.tyxc newRootObject, out List<eI6b.FI6j> newObjects, out Dictionary<eI6b.FI6j, eI6b.FI6j> oldToNew, default(xAPw.dAPE)))
+                if (!Eci5.oVH3(diagram, clone, out vyxV.tyxc newRootObject, out List<eI6b.FI6j> newObjects, out Dictionary<eI6b.FI6j, eI6b.FI6j> oldToNew, default(global::Quaratia.Geometry.Vector2D)))
                 {
                     return null;
                 }
@@ -557,7 +557,7 @@ namespace Quaratia.Editing
                 int nextIndex = clone.uyqo() + 1;
                 // The paste position is ten steps past the default one, so the float-over step
                 // does not skip it.
-                xAPw.dAPE position = xAPw.dAPE.HA5T + 10;
+                global::Quaratia.Geometry.Vector2D position = global::Quaratia.Geometry.Vector2D.Zero + 10;
                 return kcqq(diagram, hostBoardForPasting, newObjects, position, clone.ByqD(), clone.AnnTreeFrag, oldToNew, nextIndex, false);
             }
         }

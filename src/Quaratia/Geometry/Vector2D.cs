@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Geometry.Polar;
 using Quaratia.Platform;
-using lMNp;
-using QA5e;
+using Size2D = global::Geometry.Size2D;
+using pA5n = global::Geometry.Rect;
 
 namespace Quaratia.Geometry
 {
@@ -135,22 +135,22 @@ namespace Quaratia.Geometry
 			return new Vector2D(left.X - right.X, left.Y - right.Y);
 		}
 
-		public static Vector2D operator +(Vector2D left, XMN2 size)
+		public static Vector2D operator +(Vector2D left, Size2D size)
 		{
 			return new Vector2D(left.X + size.Width, left.Y + size.Height);
 		}
 
-		public static Vector2D operator -(Vector2D left, XMN2 size)
+		public static Vector2D operator -(Vector2D left, Size2D size)
 		{
 			return new Vector2D(left.X - size.Width, left.Y - size.Height);
 		}
 
-		public static Vector2D operator *(Vector2D left, XMN2 size)
+		public static Vector2D operator *(Vector2D left, Size2D size)
 		{
 			return new Vector2D(left.X * size.Width, left.Y * size.Height);
 		}
 
-		public static Vector2D operator /(Vector2D left, XMN2 size)
+		public static Vector2D operator /(Vector2D left, Size2D size)
 		{
 			return new Vector2D(left.X / size.Width, left.Y / size.Height);
 		}
@@ -220,7 +220,7 @@ namespace Quaratia.Geometry
 			return new Vector2D(tVuE.XVuG.XVu7(X), tVuE.XVuG.XVu7(Y));
 		}
 
-		public Vector2D Quantize(XMN2 step)
+		public Vector2D Quantize(Size2D step)
 		{
 			return new Vector2D(tVuE.XVuG.gVKy(X, step.Width), tVuE.XVuG.gVKy(Y, step.Height));
 		}
@@ -245,7 +245,7 @@ namespace Quaratia.Geometry
 			return new Vector2D(tVuE.XVuG.lVKg(X, bounds.Left, bounds.Right), tVuE.XVuG.lVKg(Y, bounds.Top, bounds.Bottom));
 		}
 
-		public Vector2D Clamp(Vector2D min, XMN2 max)
+		public Vector2D Clamp(Vector2D min, Size2D max)
 		{
 			return new Vector2D(tVuE.XVuG.lVKg(X, min.X, max.Width), tVuE.XVuG.lVKg(Y, min.Y, max.Height));
 		}
@@ -336,9 +336,9 @@ namespace Quaratia.Geometry
 			return result;
 		}
 
-		public XMN2 ToSize()
+		public Size2D ToSize()
 		{
-			return new XMN2(X, Y);
+			return new Size2D(X, Y);
 		}
 
 		public pA5n RectTo(Vector2D other)
@@ -459,7 +459,7 @@ namespace Quaratia.Geometry
 
 		internal string FormatInvariant()
 		{
-			return EVXj.NVXT.nVXz(lLQ0.ELQe.ULf1(514436), new object[2] { X, Y });
+			return EVXj.StringExtensions.FormatInvariant(lLQ0.ELQe.ULf1(514436), new object[2] { X, Y });
 		}
 
 		public Vector2D Perpendicular(bool counterClockwise)

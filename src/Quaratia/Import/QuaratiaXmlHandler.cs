@@ -66,7 +66,7 @@ namespace Quaratia.Import
         private readonly Dictionary<string, yMqd.kMqt> markers;
         private readonly HashSet<XElement> referencesInProgress;
 
-        private readonly lMNp.XMN2 pageSize;
+        private readonly global::Geometry.Size2D pageSize;
 
         private int largeImageChoice;
 
@@ -76,7 +76,7 @@ namespace Quaratia.Import
             private set => graphic = value;
         }
 
-        public QuaratiaXmlHandler(TextReader reader, lMNp.XMN2 pageSize)
+        public QuaratiaXmlHandler(TextReader reader, global::Geometry.Size2D pageSize)
         {
             var xmlSettings = QMyS.hMyZ.TMy7(true, out var xmlParserContext);
             using var xmlReader = XmlReader.Create(reader, xmlSettings, xmlParserContext);
@@ -110,7 +110,7 @@ namespace Quaratia.Import
             // The graphic has to exist first, because elements such as title and description write
             // into it while the tree is walked.
             Graphic = CreateGraphic(root, pageSize, out var rootTransform);
-            QA5e.pA5n sizeRect = Graphic.dAat;
+            global::Geometry.Rect sizeRect = Graphic.dAat;
             OMAM.jMAA attr = GetAttributes(root, null);
 
             string styleText = attr.YMAL("style");
@@ -144,7 +144,7 @@ namespace Quaratia.Import
         /// 200x200, the width ratio is 2 and the height ratio is 4. The scale is then 2 and offsetY
         /// = (4-2)*50*0.5 = 50.
         /// </summary>
-        internal static qAa1.nAay CreateGraphic(object a, lMNp.XMN2 b, out nMAe.lMAn c)
+        internal static qAa1.nAay CreateGraphic(object a, global::Geometry.Size2D b, out nMAe.lMAn c)
         {
             var element = (XElement)a;
             XAttribute widthAttribute = element.Attribute("width");
@@ -160,8 +160,8 @@ namespace Quaratia.Import
             if (!heightEmpty && widthEmpty)
                 width = height;
 
-            var size = new lMNp.XMN2(width, height);
-            var viewBox = new QA5e.pA5n(xAPw.dAPE.HA5T, size);
+            var size = new global::Geometry.Size2D(width, height);
+            var viewBox = new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, size);
 
             XAttribute viewBoxAttribute = element.Attribute(lLQ0.ELQe.ULf1(516980))
                                           ?? element.Attribute(lLQ0.ELQe.ULf1(518344))
@@ -448,7 +448,7 @@ namespace Quaratia.Import
                     // inherited transform. It is applied before the element's own transform
                     // attribute.
                     if (d == null)
-                        d = new nMAe.lMAn(new lMNp.XMN2(x, y), (TMAi.XMAb)null);
+                        d = new nMAe.lMAn(new global::Geometry.Size2D(x, y), (TMAi.XMAb)null);
                     else
                     {
                         // A new transform object is built here, so the inherited instance shared
@@ -559,7 +559,7 @@ namespace Quaratia.Import
                                     largeImageChoice = B12G.C123.S12e(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(520080)), null) ? 1 : -1;
 
                             var ximage = new UAK7.nAKk();
-                            ximage.wAux = new QA5e.pA5n(CreatePoint(x, y), CreateSize(width, height));
+                            ximage.wAux = new global::Geometry.Rect(CreatePoint(x, y), CreateSize(width, height));
                             ximage.xAKR = image;
                             // Every image gets the current choice, including small ones, which may
                             // carry 0 when no large image came before them.
@@ -711,7 +711,7 @@ namespace Quaratia.Import
                     // A text node contributes a run only when it matches TextContentRegex. Other
                     // text nodes are dropped.
                     if (TextContentRegex.Match(textNode.Value).Success)
-                        b.XAKX(c).TAlr = EVXj.NVXT.DVXE(textNode.Value);
+                        b.XAKX(c).TAlr = EVXj.StringExtensions.DVXE(textNode.Value);
                 }
                 else if (node is XElement childNode)
                 {
@@ -735,7 +735,7 @@ namespace Quaratia.Import
                 if (!tVuE.XVuG.NVua(b))
                 {
                     var attributes = new OMAM.jMAA();
-                    attributes.IMAT = new Dictionary<string, string> {["y"] = EVXj.NVXT.nVZr(b)};
+                    attributes.IMAT = new Dictionary<string, string> {["y"] = EVXj.StringExtensions.ToInvariantString(b)};
                     a = attributes;
                 }
 
@@ -749,7 +749,7 @@ namespace Quaratia.Import
             }
 
             if (tVuE.XVuG.NVua(b)) return;
-            a.wMAq("y", EVXj.NVXT.nVZr(b));
+            a.wMAq("y", EVXj.StringExtensions.ToInvariantString(b));
         }
 
         /// <summary>
@@ -1093,9 +1093,9 @@ namespace Quaratia.Import
                 else if (type == lLQ0.ELQe.ULf1(520612))
                 {
                     if (values.Length >= 3)
-                        transform = new nMAe.lMAn(new lMNp.XMN2(ParseNumber(values[1]), ParseNumber(values[2])), transform);
+                        transform = new nMAe.lMAn(new global::Geometry.Size2D(ParseNumber(values[1]), ParseNumber(values[2])), transform);
                     else if (values.Length >= 2)
-                        transform = new nMAe.lMAn(new lMNp.XMN2(ParseNumber(values[1]), 0d), transform);
+                        transform = new nMAe.lMAn(new global::Geometry.Size2D(ParseNumber(values[1]), 0d), transform);
                     else
                         throw new ArgumentException(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(520764) + part));
                 }
@@ -1103,13 +1103,13 @@ namespace Quaratia.Import
                 {
                     if (values.Length >= 3)
                     {
-                        transform = new CMAZ.SMAX(new lMNp.XMN2(ParseNumber(values[1]), ParseNumber(values[2])), transform);
+                        transform = new CMAZ.SMAX(new global::Geometry.Size2D(ParseNumber(values[1]), ParseNumber(values[2])), transform);
                     }
                     else if (values.Length >= 2)
                     {
                         // A scale with one value is uniform on both axes.
                         var scale = ParseNumber(values[1]);
-                        transform = new CMAZ.SMAX(new lMNp.XMN2(scale, scale), transform);
+                        transform = new CMAZ.SMAX(new global::Geometry.Size2D(scale, scale), transform);
                     }
                     else
                     {
@@ -1132,9 +1132,9 @@ namespace Quaratia.Import
                         // then translate back. It turns about (cx, cy) instead of the origin.
                         var centerX = ParseNumber(values[2]);
                         var centerY = ParseNumber(values[3]);
-                        var toCenter = new nMAe.lMAn(new lMNp.XMN2(centerX, centerY), transform);
+                        var toCenter = new nMAe.lMAn(new global::Geometry.Size2D(centerX, centerY), transform);
                         var rotation = new cMAK.eMAu(angle, toCenter);
-                        transform = new nMAe.lMAn(new lMNp.XMN2(-centerX, -centerY), rotation);
+                        transform = new nMAe.lMAn(new global::Geometry.Size2D(-centerX, -centerY), rotation);
                     }
                 }
                 else if (type == lLQ0.ELQe.ULf1(520648))
@@ -1288,7 +1288,7 @@ namespace Quaratia.Import
             double x = 0d;
             double y = 0d;
             string lastCommand = null;
-            xAPw.dAPE subpathStart = xAPw.dAPE.HA5T;
+            global::Quaratia.Geometry.Vector2D subpathStart = global::Quaratia.Geometry.Vector2D.Zero;
 
             // The cursor x/y is the current point. Relative commands add to it, absolute ones
             // replace it, and every command leaves it at the end point it drew to.
@@ -1296,7 +1296,7 @@ namespace Quaratia.Import
             {
                 string token = data[index];
                 string command;
-                if (EVXj.NVXT.zVZU(token, out double _))
+                if (EVXj.StringExtensions.zVZU(token, out double _))
                 {
                     string lastUpper = lastCommand.ToUpper();
                     // A bare number in command position repeats the previous command when enough
@@ -1335,14 +1335,14 @@ namespace Quaratia.Import
                     if (index + argumentCounts[upperCommand] > count) ThrowInvalidPathData(command, b);
                     ReadPoint(command == moveTo, data, ref x, ref y, ref index);
                     // Remembered so that a later close-path can return the cursor here.
-                    subpathStart = new xAPw.dAPE(x, y);
+                    subpathStart = new global::Quaratia.Geometry.Vector2D(x, y);
                     a.MAKV(subpathStart);
                 }
                 else if (upperCommand == lineTo)
                 {
                     if (index + argumentCounts[upperCommand] > count) ThrowInvalidPathData(command, b);
                     ReadPoint(command == lineTo, data, ref x, ref y, ref index);
-                    a.eAKy(new xAPw.dAPE(x, y));
+                    a.eAKy(new global::Quaratia.Geometry.Vector2D(x, y));
                 }
                 else if (upperCommand == horizontalLineTo)
                 {
@@ -1350,7 +1350,7 @@ namespace Quaratia.Import
                     x = command == horizontalLineTo
                         ? ParseLength(data[index])
                         : x + ParseLength(data[index]);
-                    a.eAKy(new xAPw.dAPE(x, y));
+                    a.eAKy(new global::Quaratia.Geometry.Vector2D(x, y));
                     index++;
                 }
                 else if (upperCommand == verticalLineTo)
@@ -1359,13 +1359,13 @@ namespace Quaratia.Import
                     y = command == verticalLineTo
                         ? ParseLength(data[index])
                         : y + ParseLength(data[index]);
-                    a.eAKy(new xAPw.dAPE(x, y));
+                    a.eAKy(new global::Quaratia.Geometry.Vector2D(x, y));
                     index++;
                 }
                 else if (upperCommand == curveTo)
                 {
                     if (index + argumentCounts[upperCommand] > count) ThrowInvalidPathData(command, b);
-                    xAPw.dAPE firstControl, secondControl;
+                    global::Quaratia.Geometry.Vector2D firstControl, secondControl;
                     if (command == curveTo)
                     {
                         firstControl = ReadAbsolutePoint(data, ref index);
@@ -1379,30 +1379,30 @@ namespace Quaratia.Import
                         MoveRelative(data, ref x, ref y, ref index);
                     }
 
-                    a.oAKO(firstControl, secondControl, new xAPw.dAPE(x, y));
+                    a.oAKO(firstControl, secondControl, new global::Quaratia.Geometry.Vector2D(x, y));
                 }
                 else if (upperCommand == smoothCurveTo)
                 {
                     if (index + argumentCounts[upperCommand] > count) ThrowInvalidPathData(command, b);
                     var control = ReadControlPoint(command == smoothCurveTo, data, ref index, ref x, ref y);
-                    a.HAKM(control, new xAPw.dAPE(x, y));
+                    a.HAKM(control, new global::Quaratia.Geometry.Vector2D(x, y));
                 }
                 else if (upperCommand == quadraticCurveTo)
                 {
                     if (index + argumentCounts[upperCommand] > count) ThrowInvalidPathData(command, b);
                     var control = ReadControlPoint(command == quadraticCurveTo, data, ref index, ref x, ref y);
-                    a.MAKL(control, new xAPw.dAPE(x, y));
+                    a.MAKL(control, new global::Quaratia.Geometry.Vector2D(x, y));
                 }
                 else if (upperCommand == smoothQuadraticCurveTo)
                 {
                     if (index + argumentCounts[upperCommand] > count) ThrowInvalidPathData(command, b);
                     ReadPoint(command == smoothQuadraticCurveTo, data, ref x, ref y, ref index);
-                    a.hAKF(new xAPw.dAPE(x, y));
+                    a.hAKF(new global::Quaratia.Geometry.Vector2D(x, y));
                 }
                 else if (upperCommand == arcTo)
                 {
                     if (index + argumentCounts[upperCommand] > count) ThrowInvalidPathData(command, b);
-                    var radii = new lMNp.XMN2(ParseLength(data[index]), ParseLength(data[index + 1]));
+                    var radii = new global::Geometry.Size2D(ParseLength(data[index]), ParseLength(data[index + 1]));
                     var rotation = ParseLength(data[index + 2]);
                     // The large-arc and sweep flags count as true for any value not near zero, so
                     // "1", "2" and "1.0" all set the flag.
@@ -1412,7 +1412,7 @@ namespace Quaratia.Import
                     // end point, read absolutely or relatively according to the command's case.
                     index += 5;
                     ReadPoint(command == arcTo, data, ref x, ref y, ref index);
-                    a.OAKU(radii, largeArc, sweep, new xAPw.dAPE(x, y), rotation);
+                    a.OAKU(radii, largeArc, sweep, new global::Quaratia.Geometry.Vector2D(x, y), rotation);
                 }
                 else if (upperCommand == closePath)
                 {
@@ -1440,9 +1440,9 @@ namespace Quaratia.Import
         /// Reads one control point and then the end point. Relative coordinates are both measured
         /// from the current point before it moves. The current point ends at the end point.
         /// </summary>
-        private static xAPw.dAPE ReadControlPoint(bool a, object b, ref int c, ref double d, ref double e)
+        private static global::Quaratia.Geometry.Vector2D ReadControlPoint(bool a, object b, ref int c, ref double d, ref double e)
         {
-            xAPw.dAPE control;
+            global::Quaratia.Geometry.Vector2D control;
             if (a)
             {
                 control = ReadAbsolutePoint(b, ref c);
@@ -1470,17 +1470,17 @@ namespace Quaratia.Import
         /// These readers assume the bounds check was already done. Each consumes two tokens and
         /// advances the index by 2.
         /// </summary>
-        private static xAPw.dAPE ReadAbsolutePoint(object a, ref int b)
+        private static global::Quaratia.Geometry.Vector2D ReadAbsolutePoint(object a, ref int b)
         {
-            xAPw.dAPE dAPE = new xAPw.dAPE(ParseLength(((object[])a)[b], Unit.px, 1d),
+            global::Quaratia.Geometry.Vector2D dAPE = new global::Quaratia.Geometry.Vector2D(ParseLength(((object[])a)[b], Unit.px, 1d),
                 ParseLength(((object[])a)[b + 1], Unit.px, 1d));
             b += 2;
             return dAPE;
         }
 
-        private static xAPw.dAPE ReadRelativePoint(object a, double b, double c, ref int d)
+        private static global::Quaratia.Geometry.Vector2D ReadRelativePoint(object a, double b, double c, ref int d)
         {
-            xAPw.dAPE dAPE = new xAPw.dAPE(b + ParseLength(((object[])a)[d], Unit.px, 1d),
+            global::Quaratia.Geometry.Vector2D dAPE = new global::Quaratia.Geometry.Vector2D(b + ParseLength(((object[])a)[d], Unit.px, 1d),
                 c + ParseLength(((object[])a)[d + 1], Unit.px, 1d));
             d += 2;
             return dAPE;
@@ -1519,12 +1519,12 @@ namespace Quaratia.Import
 
             double x = ParseLength(data[0], Unit.px, 1d);
             double y = ParseLength(data[1], Unit.px, 1d);
-            a.MAKV(new xAPw.dAPE(x, y));
+            a.MAKV(new global::Quaratia.Geometry.Vector2D(x, y));
             for (; index < count; index += 2)
-                a.eAKy(new xAPw.dAPE(ParseLength(data[index], Unit.px, 1d), ParseLength(data[index + 1], Unit.px, 1d)));
+                a.eAKy(new global::Quaratia.Geometry.Vector2D(ParseLength(data[index], Unit.px, 1d), ParseLength(data[index + 1], Unit.px, 1d)));
 
             if (c)
-                a.eAKy(new xAPw.dAPE(x, y));
+                a.eAKy(new global::Quaratia.Geometry.Vector2D(x, y));
         }
 
         private static string GetElementValue(object a, string b = "")
@@ -1599,7 +1599,7 @@ namespace Quaratia.Import
                 factor = 0.01;
             }
 
-            if (!EVXj.NVXT.zVZU(text, out double value))
+            if (!EVXj.StringExtensions.zVZU(text, out double value))
                 throw new Exception(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(521432) + (string)a));
 
             if (b != Unit.px && UnitFactors.ContainsKey(b))
@@ -1624,7 +1624,7 @@ namespace Quaratia.Import
                 factor = 0.01;
             }
 
-            if (EVXj.NVXT.zVZU(text, out double value))
+            if (EVXj.StringExtensions.zVZU(text, out double value))
                 return factor * value;
 
             throw new Exception(AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(521432) + (string)a));
@@ -1649,29 +1649,29 @@ namespace Quaratia.Import
         /// <summary>
         /// NaN coordinates become 0, so a missing attribute never puts NaN into the model.
         /// </summary>
-        public static xAPw.dAPE CreatePoint(double a, double b)
+        public static global::Quaratia.Geometry.Vector2D CreatePoint(double a, double b)
         {
             if (tVuE.XVuG.NVua(a)) a = 0d;
             if (tVuE.XVuG.NVua(b)) b = 0d;
-            return new xAPw.dAPE(a, b);
+            return new global::Quaratia.Geometry.Vector2D(a, b);
         }
 
         /// <summary>
         /// A negative or NaN size is clamped to 0.
         /// </summary>
-        private lMNp.XMN2 CreateSize(double a, double b)
+        private global::Geometry.Size2D CreateSize(double a, double b)
         {
             if (IsEmptyLength(a)) a = 0d;
             if (IsEmptyLength(b)) b = 0d;
-            return new lMNp.XMN2(a, b);
+            return new global::Geometry.Size2D(a, b);
         }
 
         /// <summary>
         /// Values may be separated by spaces or commas. Any missing value stays 0.
         /// </summary>
-        internal static QA5e.pA5n ParseViewBox(object a)
+        internal static global::Geometry.Rect ParseViewBox(object a)
         {
-            var rect = default(QA5e.pA5n);
+            var rect = default(global::Geometry.Rect);
             string[] values = ((string)a).Split(new char[] {' ', ','}, StringSplitOptions.RemoveEmptyEntries);
             if (values.Length != 0) rect.X = ParseLength(values[0], Unit.px, 1d);
             if (values.Length > 1) rect.Y = ParseLength(values[1], Unit.px, 1d);

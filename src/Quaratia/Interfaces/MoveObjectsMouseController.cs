@@ -31,7 +31,7 @@ namespace Quaratia.Interfaces
             {
                 if (PGX4(null))
                 {
-                    Rf4.hfE.c23G(string.Format(fraD.xraI.qESJ(189486), HoverTarget, hUM.aUs.l2q0(value)));
+                    Rf4.Logger.c23G(string.Format(fraD.xraI.qESJ(189486), HoverTarget, hUM.aUs.l2q0(value)));
                 }
                 mOjP = value;
             }
@@ -84,10 +84,10 @@ namespace Quaratia.Interfaces
         {
             if (HOjJ)
             {
-                IEnumerable<FRF.sR1> placed = CRj.LRw.Placed(vO7r);
-                return CRj.LRw.tgYr(FHt.jHD.b2e3<FRF.sR1>(placed, FHt.jHD.G2Em<FRF.sR1>(vO7r, sq.ezj.fdv)));
+                IEnumerable<FRF.sR1> placed = CRj.LogicExtensions.Placed(vO7r);
+                return CRj.LogicExtensions.tgYr(FHt.jHD.b2e3<FRF.sR1>(placed, FHt.jHD.G2Em<FRF.sR1>(vO7r, sq.ezj.fdv)));
             }
-            return CRj.LRw.tgYr(CRj.LRw.Placed(vO7r));
+            return CRj.LogicExtensions.tgYr(CRj.LogicExtensions.Placed(vO7r));
         }
 
         private void SetDraggedObjectsFlag(bool value)
@@ -100,7 +100,7 @@ namespace Quaratia.Interfaces
         private IDisposable AdoptTargetStyles(mRL.NRt sourceDiagram)
         {
             uj state = new uj();
-            List<FRF.sR1> objects = FHt.jHD.c2ed<FRF.sR1>(CRj.LRw.wgYo(sourceDiagram.DiagramObjects, true, true, true, true, false, false, null));
+            List<FRF.sR1> objects = FHt.jHD.c2ed<FRF.sR1>(CRj.LogicExtensions.Flattened(sourceDiagram.DiagramObjects, true, true, true, true, false, false, null));
             state.repeaters = FHt.jHD.S2Eh<Quaratia.DocumentModel.Objects.Repeater>(objects);
             state.sourceSheet = sourceDiagram.pFVH().StyleSheet;
             state.targetSheet = Diagram.pFVH().StyleSheet;
@@ -118,7 +118,7 @@ namespace Quaratia.Interfaces
             state.dict = new Dictionary<FRF.sR1, Guid>();
             // Objects whose style id passes the check lose their style reference here; the id is
             // remembered per object so it can be put back when the styles are restored.
-            foreach (FRF.sR1 obj in CRj.LRw.YgYd(objects))
+            foreach (FRF.sR1 obj in CRj.LogicExtensions.YgYd(objects))
             {
                 Trex.GreV<Guid> styleId = obj.MyStyle.nncl();
                 if (vrr2.wrrC.Kn5y(styleId))
@@ -130,7 +130,7 @@ namespace Quaratia.Interfaces
             sourceDiagram.I2tH(new mrrd.brr3(true));
             if (sourceDiagram.pFVH().On2s())
             {
-                foreach (FRF.sR1 obj in CRj.LRw.YgYd(objects))
+                foreach (FRF.sR1 obj in CRj.LogicExtensions.YgYd(objects))
                 {
                     // Each object is translated again only when the source diagram reports it
                     // needs it after the style swap.
@@ -168,7 +168,7 @@ namespace Quaratia.Interfaces
         {
             xGB2();
             DrxM.prxs bounds = lG8g();
-            bool constrain = Dix.Cib.a2mH(B7o.O78.jq5V().TFR2());
+            bool constrain = Dix.KeyExtensions.a2mH(B7o.O78.jq5V().TFR2());
             // When snapping is off or suppressed the location is only rounded to whole units, then
             // axis locked, and any snap state is cleared.
             if (B7o.O78.jq5V().gFR4(B7o.O78.tqy7().yFAY()) || !(SnapToGrid || SnapToGuides || SnapToObjects))
@@ -266,7 +266,7 @@ namespace Quaratia.Interfaces
             }
             catch (Exception ex)
             {
-                Rf4.hfE.e23g(ex);
+                Rf4.Logger.e23g(ex);
             }
         }
 

@@ -1461,7 +1461,7 @@ namespace Quaratia.Pandora2
             public void Set(string label)
             {
                 Text = label;
-                string[] lines = Text.Split('\n', StringSplitOptions.None);
+                string[] lines = Text.Split(new[] { '\n' }, StringSplitOptions.None);
                 int longest = lines.Max(t => t.Length);
                 // Width is 8 per character of the longest line less one, e.g. "120, 45" is 7
                 // characters, giving 48; an empty text gives -8.

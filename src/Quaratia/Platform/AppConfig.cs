@@ -140,7 +140,7 @@ namespace Quaratia.Platform
         /// </summary>
         public static WindowLayout GetLayout(object key)
         {
-            return layouts.GetValueOrDefault((string)key, default(WindowLayout));
+            return (layouts.TryGetValue((string)key, out var found143) ? found143 : default(WindowLayout));
         }
 
         public static void SetLayout(object key, WindowLayout layout)

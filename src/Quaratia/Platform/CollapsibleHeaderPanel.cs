@@ -5,7 +5,7 @@ using GnV;
 using Gnl;
 using Ix7j;
 using pxAF;
-using QxQd;
+using SxQx = global::Quaratia.RectD;
 using Uvp;
 
 namespace Quaratia.Platform {
@@ -174,9 +174,9 @@ namespace Quaratia.Platform {
         private void UpdateHeaderSize() {
             // The header width is two theme spacings plus the measured text width. The height
             // comes from the text only when fitHeightToText is set.
-            cxuS.UxuM textSize = JnP.AsDf(this.Text, this.headerFont, 10000.0, true);
+            global::Quaratia.SizeD textSize = JnP.AsDf(this.Text, this.headerFont, 10000.0, true);
             double height = this.fitHeightToText ? textSize.Height : this.HeaderHeight;
-            this.headerControl.Size = new cxuS.UxuM(norratra.HtN.Current.ivns() + norratra.HtN.Current.ivnW() + textSize.Width, height);
+            this.headerControl.Size = new global::Quaratia.SizeD(norratra.HtN.Current.ivns() + norratra.HtN.Current.ivnW() + textSize.Width, height);
         }
 
         private void OnHeaderMouseAction(object sender, QvZ.Sv4 e) {
@@ -235,7 +235,7 @@ namespace Quaratia.Platform {
                 return;
             }
 
-            cxuS.UxuM oldSize = this.Size;
+            global::Quaratia.SizeD oldSize = this.Size;
             if (this.Collapsed) {
                 this.AccessoryHost.cC2p(this.movableAccessory);
                 this.accessory = this.movableAccessory;
@@ -274,7 +274,7 @@ namespace Quaratia.Platform {
                 // indent 12 and spacing 4 give 284.
                 this.content.Width = this.Width - this.ContentIndent - this.content.pso9().Right;
                 // Content sits directly under the header, offset by its own top spacing.
-                this.content.Location = new Vxq4.vxqL(this.ContentIndent, this.headerControl.Bottom + this.content.pso9().Top);
+                this.content.Location = new global::Geometry.Vector2D(this.ContentIndent, this.headerControl.Bottom + this.content.pso9().Top);
                 if (!this.collapsed) {
                     this.Height = this.content.Bottom + this.content.pso9().Bottom;
                 }
@@ -439,7 +439,7 @@ namespace Quaratia.Platform {
 
             if (PlaceAccessoryOnLeft) {
                 // This branch is never taken while PlaceAccessoryOnLeft returns false.
-                this.accessory.Location = new Vxq4.vxqL(34.0, this.headerControl.Top + (this.Height - this.accessory.Height / 2.0) / 2.0);
+                this.accessory.Location = new global::Geometry.Vector2D(34.0, this.headerControl.Top + (this.Height - this.accessory.Height / 2.0) / 2.0);
             }
             else {
                 // When collapsed or without content, the accessory is centered in the full panel
@@ -447,7 +447,7 @@ namespace Quaratia.Platform {
                 double availableHeight = (this.Collapsed || this.content == null) ? this.Height : this.headerControl.Height;
                 // Max keeps the accessory from going above the top, e.g. Height 24 and accessory
                 // 16 give y = 4.
-                this.accessory.Location = new Vxq4.vxqL(this.Right - this.accessory.Width - this.AccessoryRightPadding, System.Math.Max(0.0, this.headerControl.Top + (availableHeight - this.accessory.Height) / 2.0));
+                this.accessory.Location = new global::Geometry.Vector2D(this.Right - this.accessory.Width - this.AccessoryRightPadding, System.Math.Max(0.0, this.headerControl.Top + (availableHeight - this.accessory.Height) / 2.0));
             }
         }
 

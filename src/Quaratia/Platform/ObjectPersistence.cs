@@ -569,7 +569,7 @@ namespace Quaratia.Platform
                     if (a3j.f3C.yTEP) {
                         memoryStream = new MemoryStream();
                     } else {
-                        memoryStream = nvU.jvX.Nv3v().WClT();
+                        memoryStream = AppRuntime.AppHost.Services.WClT();
                     }
                     CopyStream(reader.BaseStream, memoryStream, length);
                 } else {
@@ -608,7 +608,7 @@ namespace Quaratia.Platform
             public ObjectPersistanceWriter(fXY.SXF schemaVersion)
             {
                 if (!a3j.f3C.yTEP) {
-                    Data = nvU.jvX.Nv3v().WClT();
+                    Data = AppRuntime.AppHost.Services.WClT();
                 } else {
                     Data = new MemoryStream();
                 }

@@ -542,16 +542,16 @@ namespace Quaratia.Platform {
         /// The receiver is the target and the first argument is the source. Each overload therefore
         /// calls source.ConvertTo(target, ...), with the order the other way round.
         /// </summary>
-        public static QA5e.pA5n ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, QA5e.pA5n rectangle) {
-            return new QA5e.pA5n(target.ConvertFrom(source, rectangle.Location), target.ConvertFrom(source, rectangle.Size));
+        public static global::Geometry.Rect ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, global::Geometry.Rect rectangle) {
+            return new global::Geometry.Rect(target.ConvertFrom(source, rectangle.Location), target.ConvertFrom(source, rectangle.Size));
         }
         
-        public static xAPw.dAPE ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, xAPw.dAPE point) {
-            return new xAPw.dAPE(source.ConvertTo(target, point.X), source.ConvertTo(target, point.Y));
+        public static global::Quaratia.Geometry.Vector2D ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, global::Quaratia.Geometry.Vector2D point) {
+            return new global::Quaratia.Geometry.Vector2D(source.ConvertTo(target, point.X), source.ConvertTo(target, point.Y));
         }
         
-        public static lMNp.XMN2 ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, lMNp.XMN2 size) {
-            return new lMNp.XMN2(source.ConvertTo(target, size.Width), source.ConvertTo(target, size.Height));
+        public static global::Geometry.Size2D ConvertFrom(this Quaratia.Platform.DiagramUnits target, Quaratia.Platform.DiagramUnits source, global::Geometry.Size2D size) {
+            return new global::Geometry.Size2D(source.ConvertTo(target, size.Width), source.ConvertTo(target, size.Height));
         }
         
         /// <summary>
@@ -661,16 +661,16 @@ namespace Quaratia.Platform {
         /// Y grows downward, so Down adds and Up subtracts. None, and any combined direction,
         /// returns the point unchanged.
         /// </summary>
-        public static xAPw.dAPE Offset(this xAPw.dAPE point, double distance, Quaratia.Platform.Direction direction) {
+        public static global::Quaratia.Geometry.Vector2D Offset(this global::Quaratia.Geometry.Vector2D point, double distance, Quaratia.Platform.Direction direction) {
             switch (direction) {
                 case Quaratia.Platform.Direction.Right:
-                    return new xAPw.dAPE((point.X + distance), point.Y);
+                    return new global::Quaratia.Geometry.Vector2D((point.X + distance), point.Y);
                 case Quaratia.Platform.Direction.Left:
-                    return new xAPw.dAPE((point.X - distance), point.Y);
+                    return new global::Quaratia.Geometry.Vector2D((point.X - distance), point.Y);
                 case Quaratia.Platform.Direction.Down:
-                    return new xAPw.dAPE(point.X, (point.Y + distance));
+                    return new global::Quaratia.Geometry.Vector2D(point.X, (point.Y + distance));
                 case Quaratia.Platform.Direction.Up:
-                    return new xAPw.dAPE(point.X, (point.Y - distance));
+                    return new global::Quaratia.Geometry.Vector2D(point.X, (point.Y - distance));
                 default:
                     return point;
             }
@@ -1261,29 +1261,29 @@ namespace Quaratia.Platform {
         /// millimetres. Callers have to know which unit applies, and IsMetric separates the two
         /// groups.
         /// </summary>
-        public static lMNp.XMN2 Size(this Quaratia.Platform.PaperSize size) {
+        public static global::Geometry.Size2D Size(this Quaratia.Platform.PaperSize size) {
             switch (size) {
                 case Quaratia.Platform.PaperSize.Letter:
-                    return new lMNp.XMN2(8.5, 11);
+                    return new global::Geometry.Size2D(8.5, 11);
                 case Quaratia.Platform.PaperSize.Legal:
-                    return new lMNp.XMN2(8.5, 14);
+                    return new global::Geometry.Size2D(8.5, 14);
                 case Quaratia.Platform.PaperSize.Tabloid:
-                    return new lMNp.XMN2(11, 17);
+                    return new global::Geometry.Size2D(11, 17);
                 case Quaratia.Platform.PaperSize.A4:
-                    return new lMNp.XMN2(210, 297);
+                    return new global::Geometry.Size2D(210, 297);
                 case Quaratia.Platform.PaperSize.A3:
-                    return new lMNp.XMN2(297, 420);
+                    return new global::Geometry.Size2D(297, 420);
                 case Quaratia.Platform.PaperSize.B5Iso:
-                    return new lMNp.XMN2(176, 250);
+                    return new global::Geometry.Size2D(176, 250);
                 case Quaratia.Platform.PaperSize.B4Iso:
-                    return new lMNp.XMN2(250, 353);
+                    return new global::Geometry.Size2D(250, 353);
                 default:
                     // Custom and unknown sizes return two different XMN2 static values, so callers
                     // can tell them apart.
                     if ((size == Quaratia.Platform.PaperSize.Custom)) {
-                        return lMNp.XMN2.kMcn;
+                        return global::Geometry.Size2D.Unset;
                     }
-                    return lMNp.XMN2.OMcQ;
+                    return global::Geometry.Size2D.Zero;
             }
         }
         
@@ -2213,7 +2213,7 @@ namespace Quaratia.Platform {
         /// <summary>
         /// Disabled takes priority over MouseOver. A new brush is created on every call.
         /// </summary>
-        public static uABq.bABM ToFillBrush(this Quaratia.Platform.ButtonRenderState state, KABK.fABu normalColor, KABK.fABu mouseOverColor, KABK.fABu disabledColor) {
+        public static uABq.BrushBase ToFillBrush(this Quaratia.Platform.ButtonRenderState state, KABK.fABu normalColor, KABK.fABu mouseOverColor, KABK.fABu disabledColor) {
             KABK.fABu selectedColor; if (state.Disabled()) {
                 selectedColor = disabledColor;
             }
@@ -2225,13 +2225,13 @@ namespace Quaratia.Platform {
                     selectedColor = normalColor;
                 }
             }
-            return new oABs.RABF(selectedColor);
+            return new oABs.ColorBrush(selectedColor);
         }
         
         /// <summary>
         /// Mouse-over and focus both use the highlight colour. Disabled still overrides both.
         /// </summary>
-        public static uABq.bABM ToBorderBrush(this Quaratia.Platform.ButtonRenderState state, KABK.fABu normalColor, KABK.fABu highlightColor, KABK.fABu disabledColor) {
+        public static uABq.BrushBase ToBorderBrush(this Quaratia.Platform.ButtonRenderState state, KABK.fABu normalColor, KABK.fABu highlightColor, KABK.fABu disabledColor) {
             KABK.fABu selectedColor; if (state.Disabled()) {
                 selectedColor = disabledColor;
             }
@@ -2248,7 +2248,7 @@ namespace Quaratia.Platform {
                     }
                 }
             }
-            return new oABs.RABF(selectedColor);
+            return new oABs.ColorBrush(selectedColor);
         }
         
         public static bool Disabled(this Quaratia.Platform.ButtonRenderState state) {

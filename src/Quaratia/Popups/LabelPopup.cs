@@ -15,16 +15,16 @@ namespace Quaratia.Popups
       var Content = new d01.H05();
       Content.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8 });
       Content.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-      Content.XsoH(new QxQd.SxQx(0, 0, 0, 0));
+      Content.XsoH(new global::Quaratia.RectD(0, 0, 0, 0));
 
-      var Button = new V0H.H0d(text, new pxAF.gxAJ(nvU.jvX.kv34().Evcr(), 13), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
-      Button.XsoH(new QxQd.SxQx(0, 3, 0, 1));
+      var Button = new V0H.TextLabel(text, new pxAF.gxAJ(AppRuntime.AppHost.Assets.Evcr(), 13), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+      Button.XsoH(new global::Quaratia.RectD(0, 3, 0, 1));
 
       // The width is read from the label before it is placed in the container, and the popup width
       // below depends on it.
       double Width = Button.Width;
 
-      var ButtonContainer = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx));
+      var ButtonContainer = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
       ButtonContainer.Content = Button;
 
       var Stack = new d01.H05();
@@ -38,7 +38,7 @@ namespace Quaratia.Popups
       // clear of the arrow.
       if (shape == Quaratia.Platform.WindowlessControls.PopupShape.ArrowDown)
       {
-        Content.XsoH(new QxQd.SxQx(0, 0, 0, 10));
+        Content.XsoH(new global::Quaratia.RectD(0, 0, 0, 10));
       }
 
       // Eight units are added on each side of the label width, so a 100-wide label gives a popup

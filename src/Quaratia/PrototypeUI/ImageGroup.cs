@@ -9,9 +9,9 @@ using rxLf;
 #nullable disable
 public class ImageGroup : Group
 {
-    private lxqj.LxqC image;
+    private lxqj.DiagramBase image;
 
-    public lxqj.LxqC Image
+    public lxqj.DiagramBase Image
     {
         get
         {
@@ -23,19 +23,19 @@ public class ImageGroup : Group
             // this group's zoom.
             if (image != null)
             {
-                image.PWhP(new EventHandler<QxqT.yxqG>(OnImageZoom));
+                image.PWhP(new EventHandler<QxqT.缩放事件数据>(OnImageZoom));
             }
 
             image = value;
 
             if (image != null)
             {
-                image.RWhg(new EventHandler<QxqT.yxqG>(OnImageZoom));
+                image.RWhg(new EventHandler<QxqT.缩放事件数据>(OnImageZoom));
             }
         }
     }
 
-    private void OnImageZoom(object sender, QxqT.yxqG e)
+    private void OnImageZoom(object sender, QxqT.缩放事件数据 e)
     {
         Zoom(e.Scale, e.Anchor);
     }
@@ -51,7 +51,7 @@ public class ImageGroup : Group
         }
     }
 
-    public ImageGroup(PagePort pagePort, lxqj.LxqC element) : base(pagePort)
+    public ImageGroup(PagePort pagePort, lxqj.DiagramBase element) : base(pagePort)
     {
         Image = element;
     }

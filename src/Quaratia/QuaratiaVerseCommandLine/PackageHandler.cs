@@ -123,7 +123,7 @@ namespace Quaratia.QuaratiaVerseCommandLine
             // The trailing separator stops a sibling folder like "out2" from matching base "out".
             // For example, base "/tmp/out" and name "../x.png" resolve to "/tmp/x.png" and are
             // rejected.
-            string prefix = Path.EndsInDirectorySeparator(baseDir) ? baseDir : baseDir + Path.DirectorySeparatorChar;
+            string prefix = (baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()) || baseDir.EndsWith(Path.AltDirectorySeparatorChar.ToString())) ? baseDir : baseDir + Path.DirectorySeparatorChar;
             if (!fullPath.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
             {
                 throw new InvalidDataException("Resource name '" + fileName + "' does not resolve to a file inside the export directory.");

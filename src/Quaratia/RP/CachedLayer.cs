@@ -7,9 +7,9 @@ namespace Quaratia.RP
 	using SharpDX.Mathematics.Interop;
 	using Quaratia.Platform.Drawing;
 	using Quaratia.Platform.RichTextServices;
-	using SizeD = lMNp.XMN2;
-	using RectD = QA5e.pA5n;
-	using PointD = xAPw.dAPE;
+	using SizeD = global::Geometry.Size2D;
+	using RectD = global::Geometry.Rect;
+	using PointD = global::Quaratia.Geometry.Vector2D;
 	using Painter = qqFq.CqFM;
 
 	/// <summary>
@@ -114,7 +114,7 @@ namespace Quaratia.RP
 				BitmapSize = newSize.GMcg((SizeD)(0d, 0d));
 			}
 			SharpDX.Size2F? bitmapSize = Bitmap?.Size;
-			SizeD capacity = bitmapSize.HasValue ? wqsY.aqsB.lqsh(bitmapSize.Value) : SizeD.OMcQ;
+			SizeD capacity = bitmapSize.HasValue ? wqsY.aqsB.lqsh(bitmapSize.Value) : SizeD.Zero;
 			// The bitmap is only reallocated when the new size exceeds its capacity; shrinking
 			// keeps the larger surface and changes only BitmapSize.
 			if (newSize.Width > capacity.Width || newSize.Height > capacity.Height)
@@ -159,7 +159,7 @@ namespace Quaratia.RP
 			// 220x110, clamped to the device's maximum bitmap size.
 			SizeD allocated = size * 1.1;
 			allocated = allocated.GMcI();
-			SizeD clamped = allocated.nMcc(SizeD.OMcQ, new SizeD(ParentContext.MaximumBitmapSize, ParentContext.MaximumBitmapSize));
+			SizeD clamped = allocated.nMcc(SizeD.Zero, new SizeD(ParentContext.MaximumBitmapSize, ParentContext.MaximumBitmapSize));
 			BitmapSize = size;
 			Bitmap = new Bitmap1(ParentContext, wqsY.aqsB.Yqsf(clamped), properties);
 			Context = new DeviceContext(Host.tFVn().OqMc(), DeviceContextOptions.None);
@@ -317,7 +317,7 @@ namespace Quaratia.RP
 			}
 			Bitmap = null;
 			// Zeroing BitmapSize makes UpdateSize treat the whole surface as new and recreate it.
-			BitmapSize = SizeD.OMcQ;
+			BitmapSize = SizeD.Zero;
 			UpdateSize();
 		}
 	}

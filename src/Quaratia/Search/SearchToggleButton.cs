@@ -19,7 +19,7 @@ namespace Quaratia.Search
             searchSite = site;
             Toggle = true;
             ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(34970));
-            KO99(new BAW8.OAW4(0d, 3d));
+            KO99(new BAW8.BoundingBox(0d, 3d));
         }
 
         protected override void pLSE(EventArgs e)

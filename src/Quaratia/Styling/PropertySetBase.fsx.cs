@@ -7,7 +7,7 @@ using Quaratia.Platform.Controls;
 namespace Quaratia.Styling {
     public class StyleStack<TStyle> : List<TStyle>, fO8A.cO8O where TStyle : CO4U.gO41 {
         private int headIndex;
-        private lIy9.QIyF<C18p.L18J<PName>> changedHandlers;
+        private lIy9.WeakEvent<C18p.L18J<PName>> changedHandlers;
         private zVPW.PVPe<PName> pendingChanges;
         public readonly Dictionary<PName, tA1v.lA1f> Resolved = new Dictionary<Quaratia.Constants.PName, tA1v.lA1f>();
         private bool resolveInheritance = true;
@@ -58,7 +58,7 @@ namespace Quaratia.Styling {
 
         public event EventHandler<C18p.L18J<PName>> PropertiesChanged {
           add {
-            if (changedHandlers == null) changedHandlers = new lIy9.QIyF<C18p.L18J<PName>>();
+            if (changedHandlers == null) changedHandlers = new lIy9.WeakEvent<C18p.L18J<PName>>();
             changedHandlers.Add(value, true);
           }
           remove => changedHandlers?.Remove(value);
@@ -67,7 +67,7 @@ namespace Quaratia.Styling {
         private void OnPropertiesChanged(C18p.L18J<PName> args) {
             var handlers = changedHandlers;
             if (handlers == null) return;
-            handlers.vIyi(this, args);
+            handlers.Raise(this, args);
         }
 
         private IDisposable BeginBatch() {

@@ -375,16 +375,16 @@ namespace Quaratia.Updates {
 				ShowCheckError();
 				return;
 			}
-			string[] lines = updateInfo.Split('\n', StringSplitOptions.None);
+			string[] lines = updateInfo.Split(new[] { '\n' }, StringSplitOptions.None);
 			for (int index = 0; index < lines.Length; index++) {
 				string line = lines[index].TrimStart();
 				if (line.StartsWith(EncryptedStrings.Get(52506))) {
-					string[] parts = line.Split('=', StringSplitOptions.None);
+					string[] parts = line.Split(new[] { '=' }, StringSplitOptions.None);
 					updateBuild = int.Parse(parts[1]);
 				} else if (line.StartsWith(EncryptedStrings.Get(101510))) {
 					downloadPage = GetValue(line);
 				} else if (line.StartsWith(EncryptedStrings.Get(101546))) {
-					string[] parts = GetValue(line).Split('|', StringSplitOptions.None);
+					string[] parts = GetValue(line).Split(new[] { '|' }, StringSplitOptions.None);
 					downloadUri = new Uri(parts[0]);
 					installerChecksum = parts[1];
 					if (UpdateInstaller.Current().CanInstall()) {

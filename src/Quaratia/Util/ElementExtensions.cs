@@ -5,23 +5,23 @@ namespace Quaratia.Util
         /// <summary>
         /// Updates the location of the container while keeping the size the same
         /// </summary>
-        public static void SetLocation(this object element, xAPw.dAPE location)
+        public static void SetLocation(this object element, global::Quaratia.Geometry.Vector2D location)
         {
             // The cast throws InvalidCastException for any element that is not an lU6r.wU6x, and a
             // null element leaves target null.
             lU6r.wU6x target = (lU6r.wU6x)element;
-            target.Rect = (QA5e.pA5n)(location, target.Rect.Size);
+            target.Rect = (global::Geometry.Rect)(location, target.Rect.Size);
         }
 
         /// <summary>
         /// Updates the size of the container while keeping its location the same
         /// </summary>
-        public static void SetSize(this object element, lMNp.XMN2 size)
+        public static void SetSize(this object element, global::Geometry.Size2D size)
         {
             // Only the size changes, and the current Rect.Location is carried into the new
             // rectangle.
             lU6r.wU6x target = (lU6r.wU6x)element;
-            target.Rect = (QA5e.pA5n)(target.Rect.Location, size);
+            target.Rect = (global::Geometry.Rect)(target.Rect.Location, size);
         }
     }
 }

@@ -1,6 +1,6 @@
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using VxDz;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace Quaratia.Views
 {

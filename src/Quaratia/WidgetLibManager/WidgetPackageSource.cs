@@ -98,7 +98,7 @@ namespace Quaratia.WidgetLibManager
 
         public FDk.BDA DocumentSettings { get; private set; }
 
-        public CRD.DRI RepeaterWidgetSet
+        public CRD.DesignDocument RepeaterWidgetSet
         {
             get;
             private set;
@@ -215,7 +215,7 @@ namespace Quaratia.WidgetLibManager
             // The first matching case wins: a readable archive gives the highest version in its
             // histories, then the w2Rd case reads a .v name, then V2la yields major.minor.0.0, and
             // finally the .v lookup is used as a fallback.
-            if (Gfg.ffS.K2RJ(filepath))
+            if (Gfg.FileHelper.K2RJ(filepath))
             {
                 using (var package = new UfB.If0(File.OpenRead((string)filepath), AccessMode.Read, true))
                 {
@@ -224,7 +224,7 @@ namespace Quaratia.WidgetLibManager
                 }
             }
 
-            if (Gfg.ffS.w2Rd(filepath))
+            if (Gfg.FileHelper.w2Rd(filepath))
                 return GetPackageVersion(filepath);
 
             int major, minor;
@@ -262,7 +262,7 @@ namespace Quaratia.WidgetLibManager
         {
             string versionFileName = "";
 
-            if (Gfg.ffS.w2Rd(o))
+            if (Gfg.FileHelper.w2Rd(o))
             {
                 // Version files live in a ".history" folder beside the given path, and each one is
                 // named by its version with a ".v" extension.

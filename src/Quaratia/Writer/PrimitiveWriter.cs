@@ -203,7 +203,7 @@ namespace Quaratia.Writer
         /// after BeginArray has been written, and an exception during enumeration leaves the array
         /// open.
         /// </summary>
-        public void WriteArray<T>(IEnumerable<T> items, ugr.Og1<T> action)
+        public void WriteArray<T>(IEnumerable<T> items, ugr.Callback<T> action)
         {
             var itemWriter = new ItemArrayWriter<T>
             {
@@ -619,7 +619,7 @@ namespace Quaratia.Writer
         {
             public IEnumerable<T> items;
 
-            public ugr.Og1<T> action;
+            public ugr.Callback<T> action;
 
             public ItemArrayWriter()
             {

@@ -30,17 +30,17 @@ namespace QuaratiaRP.Feedback
         private System.Windows.Forms.Label lblWarning;
         private System.Windows.Forms.Label lblCheckLogWarning;
         private readonly System.ComponentModel.Container components = null;
-        private readonly BNME.BNMG submitCommand;
+        private readonly BNME.ErrorReportDialog submitCommand;
 
-        public SubmitMessageForm(BNME.BNMG command)
+        public SubmitMessageForm(BNME.ErrorReportDialog command)
         {
             dLvA.DLvO.MTTr();
             try
             {
-                if (command.cNMw() != null)
+                if (command.GetError() != null)
                 {
-                    B12G.C123.O127().zLp3(command.cNMw());
-                    dVzA.TVzO.cVzH(command.cNMw());
+                    B12G.C123.O127().zLp3(command.GetError());
+                    dVzA.TVzO.cVzH(command.GetError());
                 }
             }
             catch (Exception)
@@ -50,9 +50,9 @@ namespace QuaratiaRP.Feedback
             InitializeComponent();
             this.btnSend.Text = AIVB.sIVi.UIVh(ELQe.ULf1(102026));
             this.btnCancel.Text = AIVB.sIVi.UIVh(ELQe.ULf1(67902));
-            this.chkbxCopyToSender.Text = GIVS.fIVZ.LIIP;
+            this.chkbxCopyToSender.Text = GIVS.SharedStrings.LIIP;
             var last = Quaratia.Client.ClientSettings.Email;
-            if (NVXT.WVXv(last))
+            if (StringExtensions.IsNotNullOrEmpty(last))
             {
                 this.txtEmail.Text = last;
             }
@@ -64,13 +64,13 @@ namespace QuaratiaRP.Feedback
             chkbxCopyToSender.Checked = Quaratia.Client.ClientSettings.CopyToSubmitter;
             // Sending a copy is allowed only while the address passes the same check used on every
             // edit.
-            chkbxCopyToSender.Enabled = NVXT.WVXv(last);
+            chkbxCopyToSender.Enabled = StringExtensions.IsNotNullOrEmpty(last);
             submitCommand = command;
             // A null error means feedback mode. The early return keeps the log warning hidden and
             // the message box empty, so no error text is added.
-            if (command.cNMw() == null)
+            if (command.GetError() == null)
             {
-                this.Text = GIVS.fIVZ.NIIR;
+                this.Text = GIVS.SharedStrings.NIIR;
                 this.gpbxSubmittedMessage.Text = AIVB.sIVi.UIVh(ELQe.ULf1(102082));
                 this.lblMessage.Text = AIVB.sIVi.UIVh(ELQe.ULf1(217866));
                 this.lblSubmittedMessage.ForeColor = System.Drawing.SystemColors.ControlText;
@@ -80,7 +80,7 @@ namespace QuaratiaRP.Feedback
                 return;
             }
 
-            this.Text = GIVS.fIVZ.TII6;
+            this.Text = GIVS.SharedStrings.TII6;
             this.lblEmail.Text = AIVB.sIVi.UIVh(ELQe.ULf1(102822));
             this.gpbxSubmittedMessage.Text = AIVB.sIVi.UIVh(ELQe.ULf1(102042));
             this.lblMessage.Text = AIVB.sIVi.UIVh(ELQe.ULf1(218120));
@@ -93,11 +93,11 @@ namespace QuaratiaRP.Feedback
             this.lblCheckLogWarning.Text = AIVB.sIVi.UIVh(ELQe.ULf1(218586));
             // The error message goes ahead of whatever the message box already holds, joined by a
             // separator string.
-            this.txtSubmittedMessage.Text = command.cNMw().Message + ELQe.ULf1(102070) + this.txtSubmittedMessage.Text;
+            this.txtSubmittedMessage.Text = command.GetError().Message + ELQe.ULf1(102070) + this.txtSubmittedMessage.Text;
         }
         private void txtEmail_TextChanged(object sender, System.EventArgs e)
         {
-            this.chkbxCopyToSender.Enabled = NVXT.WVXv(this.txtEmail.Text);
+            this.chkbxCopyToSender.Enabled = StringExtensions.IsNotNullOrEmpty(this.txtEmail.Text);
         }
         protected override void OnShown(System.EventArgs eventargs)
         {
@@ -327,7 +327,7 @@ namespace QuaratiaRP.Feedback
             this.ResumeLayout(false);
         }
 
-        public BNME.BNMG GetSubmitCommand()
+        public BNME.ErrorReportDialog GetSubmitCommand()
         {
             return submitCommand;
         }
@@ -341,14 +341,14 @@ namespace QuaratiaRP.Feedback
             // Unsent text is kept only in feedback mode when nothing was submitted, so a cancelled
             // or failed send brings it back next time. Error reports and successful sends clear
             // it.
-            if (submitted || GetSubmitCommand().cNMw() != null)
+            if (submitted || GetSubmitCommand().GetError() != null)
                 Quaratia.Client.ClientSettings.Feedback = "";
             else
                 Quaratia.Client.ClientSettings.Feedback = this.txtSubmittedMessage.Text;
 
             // The address is stored in the same trimmed form used for sending and for the empty
             // check.
-            Quaratia.Client.ClientSettings.Email = NVXT.EVXw(this.txtEmail.Text);
+            Quaratia.Client.ClientSettings.Email = StringExtensions.EVXw(this.txtEmail.Text);
             Quaratia.Client.ClientSettings.CopyToSubmitter = this.chkbxCopyToSender.Checked;
         }
 
@@ -359,10 +359,10 @@ namespace QuaratiaRP.Feedback
             var messageMissing = false;
             // Empty-field checks run only in feedback mode. In error mode both flags stay false,
             // so the report is sent even with an empty address or message.
-            if ((GetSubmitCommand().cNMw() == null))
+            if ((GetSubmitCommand().GetError() == null))
             {
-                emailMissing = NVXT.gVXf(NVXT.EVXw(this.txtEmail.Text));
-                messageMissing = NVXT.gVXf(NVXT.EVXw(this.txtSubmittedMessage.Text));
+                emailMissing = StringExtensions.IsNullOrEmpty(StringExtensions.EVXw(this.txtEmail.Text));
+                messageMissing = StringExtensions.IsNullOrEmpty(StringExtensions.EVXw(this.txtSubmittedMessage.Text));
             }
 
             if ((emailMissing || messageMissing))
@@ -392,7 +392,7 @@ namespace QuaratiaRP.Feedback
             // Submit() reads them.
             GetSubmitCommand().aNMF(AxDialogResult.OK);
             GetSubmitCommand().Message = this.txtSubmittedMessage.Text;
-            GetSubmitCommand().Email = NVXT.EVXw(this.txtEmail.Text);
+            GetSubmitCommand().Email = StringExtensions.EVXw(this.txtEmail.Text);
 
             GetSubmitCommand().lNM0(chkbxCopyToSender.Checked);
             // The result of Submit() decides whether the typed text is kept as unsent feedback.

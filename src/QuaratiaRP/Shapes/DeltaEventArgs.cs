@@ -8,12 +8,12 @@ namespace QuaratiaRP.Shapes;
 /// <seealso cref="EventArgs" />
 public class DeltaEventArgs : EventArgs
 {
-    public lMNp.XMN2 Previous { get; private set; }
+    public global::Geometry.Size2D Previous { get; private set; }
 
-    public lMNp.XMN2 Current { get; private set; }
+    public global::Geometry.Size2D Current { get; private set; }
 
     /// <summary>
     /// Recomputed on every read from Current and Previous.
     /// </summary>
-    public lMNp.XMN2 Delta => Current - Previous;
+    public global::Geometry.Size2D Delta => Current - Previous;
 }

@@ -18,7 +18,7 @@ public class MouseButtonEventArgs : EventArgs
     /// <param name="scrollX">The <see cref="_ScrollX"/>.</param>
     /// <param name="scrollY">The <see cref="_ScrollY"/>.</param>
     /// <param name="affectsHistory">The <see cref="AffectsHistory"/>.</param>
-    public MouseButtonEventArgs(AxMouseButtons button, long clickDetail, xAPw.dAPE location, double x, double y, double scrollX, double scrollY = 0, bool affectsHistory = default) : 
+    public MouseButtonEventArgs(AxMouseButtons button, long clickDetail, global::Quaratia.Geometry.Vector2D location, double x, double y, double scrollX, double scrollY = 0, bool affectsHistory = default) : 
         base()
     {
         Button = button;
@@ -69,7 +69,7 @@ public class MouseButtonEventArgs : EventArgs
     /// <returns>An integer that represents the number of times the mouse button was pressed and released.</returns>
     public long ClickDetail { get; }
 
-    public xAPw.dAPE Location { get; set; }
+    public global::Quaratia.Geometry.Vector2D Location { get; set; }
 
     /// <summary>
     /// Gets the X coordinate of the mouse pointer.
@@ -86,7 +86,7 @@ public class MouseButtonEventArgs : EventArgs
     /// <summary>
     /// A new point is built on each read from the rounded cursor values, not from Location.
     /// </summary>
-    public xAPw.dAPE _CursorLocation => new xAPw.dAPE(_CursorX, _CursorY);
+    public global::Quaratia.Geometry.Vector2D _CursorLocation => new global::Quaratia.Geometry.Vector2D(_CursorX, _CursorY);
 
     public double _ScrollX { get; }
 
@@ -103,9 +103,9 @@ public class MouseButtonEventArgs : EventArgs
     /// Location and the handled flag are swapped for the scope's lifetime; dispose the result to
     /// restore them, innermost scope first when nested.
     /// </summary>
-    public IDisposable WithOverlayLocation(xAPw.dAPE aPoint)
+    public IDisposable WithOverlayLocation(global::Quaratia.Geometry.Vector2D aPoint)
     {
-        xAPw.dAPE oldLocation = Location;
+        global::Quaratia.Geometry.Vector2D oldLocation = Location;
         bool oldHandled = _Handled;
         Location = aPoint;
         // The flag is cleared so only handling inside the overlay scope is seen as new handling.

@@ -12,7 +12,7 @@ public class OverlayShowingEventArgs : EventArgs
     /// <param name="href">The <see cref="HRef"/>.</param>
     /// <param name="location">The <see cref="PredefinedPosition"/>.</param>
     /// <exception cref="System.ArgumentNullException">href</exception>
-    public OverlayShowingEventArgs(xAkU.PAk1 href, QA5e.pA5n location) : 
+    public OverlayShowingEventArgs(xAkU.PAk1 href, global::Geometry.Rect location) : 
         base()
     {
         // Only href is null-checked; the position is stored unchecked.
@@ -32,5 +32,5 @@ public class OverlayShowingEventArgs : EventArgs
     /// <summary>
     /// Gets the position with which to place the overlay window.
     /// </summary>
-    public QA5e.pA5n PredefinedPosition { get; }
+    public global::Geometry.Rect PredefinedPosition { get; }
 }

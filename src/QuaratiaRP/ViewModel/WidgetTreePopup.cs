@@ -8,7 +8,7 @@ using eVaz;
 using iygO;
 using kcJS;
 using lIy9;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using QgU9;
 using S18i;
 using SIDp;
@@ -30,10 +30,10 @@ namespace QuaratiaRP.ViewModel
     private mcJZ tree;
     private FI6j thisWidget;
     private NAAJ targetWidget;
-    private readonly QIyF<tgUs> selected =
-      new QIyF<tgUs>();
-    private readonly QIyF<tgUs> chosen =
-      new QIyF<tgUs>();
+    private readonly WeakEvent<tgUs> selected =
+      new WeakEvent<tgUs>();
+    private readonly WeakEvent<tgUs> chosen =
+      new WeakEvent<tgUs>();
 
     public JgJw Search
     {
@@ -71,12 +71,12 @@ namespace QuaratiaRP.ViewModel
     {
       NUzB(false);
       tree = new mcJZ();
-      tree.Size = new XMN2(290.0, 244.0);
+      tree.Size = new Size2D(290.0, 244.0);
       tree.wKr(true);
       tree.Client = client;
       tree.FKN(OnTreeSelectionChanged);
       tree.nKM(OnTreeItemActivated);
-      Size = new XMN2(290.0, 320.0);
+      Size = new Size2D(290.0, 320.0);
       Content = tree;
     }
 
@@ -246,7 +246,7 @@ namespace QuaratiaRP.ViewModel
         return;
       if (node.DiagramObject is Layer && !AllowLayers)
         return;
-      selected.vIyi(this, new tgUs(node.OcJ9()));
+      selected.Raise(this, new tgUs(node.OcJ9()));
     }
 
     /// <summary>
@@ -280,7 +280,7 @@ namespace QuaratiaRP.ViewModel
         return;
       if (node.DiagramObject is Layer && !AllowLayers)
         return;
-      chosen.vIyi(this, new tgUs(node.OcJ9()));
+      chosen.Raise(this, new tgUs(node.OcJ9()));
     }
 
     public bool AllowReferences

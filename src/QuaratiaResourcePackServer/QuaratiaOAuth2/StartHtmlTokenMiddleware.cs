@@ -14,7 +14,7 @@ namespace QuaratiaResourcePackServer.QuaratiaOAuth2
         private readonly RequestDelegate _next;
 
 
-        public async Task InvokeAsync(HttpContext context, pxZk.dxZN pageGenerator)
+        public async Task InvokeAsync(HttpContext context, pxZk.ICloudApi pageGenerator)
         {
 
             var response = context.Response;
@@ -68,7 +68,7 @@ namespace QuaratiaResourcePackServer.QuaratiaOAuth2
 
             // Removes the start.js src attribute from the page before the token script is
             // inserted.
-            origHtml = origHtml.Replace("src=\"start.js\"", string.Empty, StringComparison.OrdinalIgnoreCase);
+            origHtml = System.Text.RegularExpressions.Regex.Replace(origHtml, "src=\"start\\.js\"", string.Empty, System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.CultureInvariant);
 
             var bodyIndex = origHtml.IndexOf(@"<body", StringComparison.OrdinalIgnoreCase);
             var bodyEndIndex = origHtml.IndexOf(@"</body>", StringComparison.OrdinalIgnoreCase);

@@ -17,7 +17,7 @@ namespace QuaratiaResourcePackServer.QuaratiaOAuth2
         /// The status is set before ICHa runs, and _next is never called, so this is where the
         /// branch ends.
         /// </summary>
-        public Task Invoke(HttpContext context, dxZN pageGenerator)
+        public Task Invoke(HttpContext context, ICloudApi pageGenerator)
         {
             context.Response.StatusCode = 200;
             pageGenerator.ICHa();

@@ -10,7 +10,7 @@ namespace RP.Text
     /// </summary>
     public static class DockLayout
     {
-		public static void Arrange<TItem>(lMNp.XMN2 fullArea, IEnumerable<TItem> items, Func<TItem, QA5e.pA5n> getBounds, Func<TItem, Quaratia.Platform.DockStyle> getDockStyle, Action<TItem, QA5e.pA5n> saveBounds)
+		public static void Arrange<TItem>(global::Geometry.Size2D fullArea, IEnumerable<TItem> items, Func<TItem, global::Geometry.Rect> getBounds, Func<TItem, Quaratia.Platform.DockStyle> getDockStyle, Action<TItem, global::Geometry.Rect> saveBounds)
 		{
 			// r is the remaining free area, shrunk after each side-docked item.
 			var r = fullArea.qMNz();
@@ -22,41 +22,41 @@ namespace RP.Text
 				// Side items keep their own width and take the full remaining height.
 				if (style == Quaratia.Platform.DockStyle.Left || style == Quaratia.Platform.DockStyle.Right)
 				{
-					var size = new lMNp.XMN2(b.Width, r.Height);
-					xAPw.dAPE loc;
+					var size = new global::Geometry.Size2D(b.Width, r.Height);
+					global::Quaratia.Geometry.Vector2D loc;
 					if (style == Quaratia.Platform.DockStyle.Left)
 					{
-						loc = new xAPw.dAPE(r.X, r.Y);
+						loc = new global::Quaratia.Geometry.Vector2D(r.X, r.Y);
 						// Left strips move the free area's left edge right by the item width.
-						r = new QA5e.pA5n(r.X + size.Width, r.Y, r.Width - size.Width, r.Height);
+						r = new global::Geometry.Rect(r.X + size.Width, r.Y, r.Width - size.Width, r.Height);
 					}
 					else
 					{
-						loc = new xAPw.dAPE(r.X + r.Width - size.Width, r.Y);
+						loc = new global::Quaratia.Geometry.Vector2D(r.X + r.Width - size.Width, r.Y);
 						// Right strips only narrow the free area; its left edge stays put.
-						r = new QA5e.pA5n(r.X, r.Y, r.Width - size.Width, r.Height);
+						r = new global::Geometry.Rect(r.X, r.Y, r.Width - size.Width, r.Height);
 					}
 
-					var bounds = new QA5e.pA5n(loc.X, loc.Y, size.Width, size.Height);
+					var bounds = new global::Geometry.Rect(loc.X, loc.Y, size.Width, size.Height);
 					saveBounds(component, bounds);
 				}
 				else if (style == Quaratia.Platform.DockStyle.Top || style == Quaratia.Platform.DockStyle.Bottom)
 				{
 					// Top and bottom items keep their own height and span the remaining width.
-					var size = new lMNp.XMN2(r.Width, b.Height);
-					xAPw.dAPE loc;
+					var size = new global::Geometry.Size2D(r.Width, b.Height);
+					global::Quaratia.Geometry.Vector2D loc;
 					if (style == Quaratia.Platform.DockStyle.Top)
 					{
-						loc = new xAPw.dAPE(r.X, r.Y);
-						r = new QA5e.pA5n(r.X, r.Y + size.Height, r.Width, r.Height - size.Height);
+						loc = new global::Quaratia.Geometry.Vector2D(r.X, r.Y);
+						r = new global::Geometry.Rect(r.X, r.Y + size.Height, r.Width, r.Height - size.Height);
 					}
 					else
 					{
-						loc = new xAPw.dAPE(r.X, r.Y + r.Height - size.Height);
-						r = new QA5e.pA5n(r.X, r.Y, r.Width, r.Height - size.Height);
+						loc = new global::Quaratia.Geometry.Vector2D(r.X, r.Y + r.Height - size.Height);
+						r = new global::Geometry.Rect(r.X, r.Y, r.Width, r.Height - size.Height);
 					}
 
-					var bounds = new QA5e.pA5n(loc.X, loc.Y, size.Width, size.Height);
+					var bounds = new global::Geometry.Rect(loc.X, loc.Y, size.Width, size.Height);
 					saveBounds(component, bounds);
 				}
 				else if (style == Quaratia.Platform.DockStyle.Fill)

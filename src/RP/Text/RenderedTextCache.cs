@@ -14,7 +14,7 @@ namespace RP.Text {
 	{
 		private static readonly Dictionary<PAk1, xAkT> RenderedTexts;
 
-		public static PAk1 RenderText(this object source, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeight, lMNp.XMN2 size, bool option = false)
+		public static PAk1 RenderText(this object source, Quaratia.Platform.RichTextServices.LineHeightOptions lineHeight, global::Geometry.Size2D size, bool option = false)
 		{
 			xAkT text;
 			PAk1 result;

@@ -1,24 +1,24 @@
 using System;
 using Quaratia.Platform;
-using AlignedCell = Tto.ftY;
+using AlignedCell = Tto.JnPProvider;
 using BrowseButton = QfU.efX;
-using CellMargin = QxQd.SxQx;
+using CellMargin = global::Quaratia.RectD;
 using ClickArgs = C20.a2t;
-using ClosingArgs = h2J.C2k;
+using ClosingArgs = h2J.VariableEventArgs;
 using EditorPanel = H4h.k4c;
 using FolderDialog = vxCe.XxCK;
 using FormatComboBox = Qf6.QfZ;
 using GridLayout = d01.H05;
-using LabelControl = V0H.H0d;
+using LabelControl = V0H.TextLabel;
 using LayoutChild = GnV.JnP;
 using LocalizedStrings = hVv.VV2;
-using MessageDialog = nvU.jvX;
-using StringTable = wxDc.FxDB;
+using MessageDialog = AppRuntime.AppHost;
 using TextField = P0y.H0b;
 using UnitSize = x0g.Y0U;
 
 namespace RP10.Core
 {
+    using StringTable = wxDc.FxDB;
     /// <summary>
     /// Panel for choosing an export folder and image format; on an OK close it checks both and
     /// publishes them through FolderPath and Extension.
@@ -125,18 +125,18 @@ namespace RP10.Core
             // and it is the format message if both are missing.
             if (GetSelectedExtension().Length == 0)
             {
-                MessageDialog.dv3t(LocalizedStrings.DT1g(StringTable.bJku(171178)));
+                MessageDialog.ShowInformationMessage(LocalizedStrings.DT1g(StringTable.bJku(171178)));
                 // On a failed check the handler calls FvgM(true) on the closing args and returns
                 // before storing anything, so the previous FolderPath and Extension survive.
-                e.FvgM(true);
+                e.Value = true;
                 return;
             }
             string path = folderTextBox.Text;
             // Only emptiness is checked; whitespace or a folder that does not exist passes.
             if (path.Length == 0)
             {
-                MessageDialog.dv3t(LocalizedStrings.DT1g(StringTable.bJku(171278)));
-                e.FvgM(true);
+                MessageDialog.ShowInformationMessage(LocalizedStrings.DT1g(StringTable.bJku(171278)));
+                e.Value = true;
                 return;
             }
             // Both values are assigned only after every check has passed, so they always change

@@ -2,16 +2,16 @@ using System;
 using System.Collections.Generic;
 using Quaratia.Platform;
 using EditorPanel = H4h.k4c;
-using LabelControl = V0H.H0d;
+using LabelControl = V0H.TextLabel;
 using LayoutChild = GnV.JnP;
 using LocalizedStrings = hVv.VV2;
 using NumericField = R0q.G07;
 using OptionCheckBox = Htz.utm;
 using StackLayout = VnM.jni;
-using StringTable = wxDc.FxDB;
 
 namespace RP10.Core
 {
+    using StringTable = wxDc.FxDB;
 	/// <summary>
 	/// Editor for an option flag and an interval. The values change only through the controls,
 	/// because both setters are private.

@@ -2,14 +2,14 @@ using System;
 using Quaratia.Platform;
 using EditorPanel = H4h.k4c;
 using GridLayout = d01.H05;
-using LabelControl = V0H.H0d;
+using LabelControl = V0H.TextLabel;
 using LayoutChild = GnV.JnP;
 using LocalizedStrings = hVv.VV2;
 using NumericField = R0q.G07;
-using StringTable = wxDc.FxDB;
 using UnitSize = x0g.Y0U;
 
 namespace RP10.Core {
+    using StringTable = wxDc.FxDB;
   /// <summary>
   /// Edits a maximum length as text, where blank means unlimited and is exposed as int.MaxValue.
   /// </summary>

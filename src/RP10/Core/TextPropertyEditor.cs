@@ -2,9 +2,9 @@ using System;
 using Quaratia.Platform;
 using EditorPanel = H4h.k4c;
 using GridLayout = d01.H05;
-using LabelControl = V0H.H0d;
+using LabelControl = V0H.TextLabel;
 using LayoutChild = GnV.JnP;
-using PanelSize = cxuS.UxuM;
+using PanelSize = global::Quaratia.SizeD;
 using TextField = P0y.H0b;
 using UnitSize = x0g.Y0U;
 

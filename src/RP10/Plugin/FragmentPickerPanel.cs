@@ -27,7 +27,7 @@ namespace RP10.Plugin;
 
 public class FragmentPickerPanel : lNUB
 {
-    private fUWM layoutGrid;
+    private GridDefinition layoutGrid;
 
     private kUwt primarySourceRadio;
 
@@ -47,9 +47,9 @@ public class FragmentPickerPanel : lNUB
 
     private void InitializeLayout()
     {
-        layoutGrid = new fUWM();
-        layoutGrid.iUWR(OU0J.PUWI);
-        layoutGrid.bUWD(OU0J.VUWy, OU0J.VUWy, OU0J.VUWy, OU0J.PUWI);
+        layoutGrid = new GridDefinition();
+        layoutGrid.iUWR(GridSize.PUWI);
+        layoutGrid.bUWD(GridSize.VUWy, GridSize.VUWy, GridSize.VUWy, GridSize.PUWI);
         layoutGrid.pUWp(2.0);
         WUo9 sourceHost = new WUo9();
         sourceHost.IUoh(OnSourceChanged);
@@ -74,12 +74,12 @@ public class FragmentPickerPanel : lNUB
         clearLink.Text = sIVi.UIVh(ELQe.ULf1(171082));
         clearLink.GOLJ(OnClearSelectionClicked);
         searchBox = new cgJY(null, false, false, true, ControlSize.Small, true);
-        searchBox.KO99(new OAW4(20.0, 5.0, 10.0, 0.0));
+        searchBox.KO99(new BoundingBox(20.0, 5.0, 10.0, 0.0));
         searchBox.sgJP(OnSearchTextChanged);
         primaryTreePanel = new JUpJ();
         primaryTreePanel.NUzB(false);
         primaryTreePanel.eOsH(BorderStyle.FixedSingle);
-        primaryTreePanel.KO99(new OAW4(20.0, 5.0, 10.0, 0.0));
+        primaryTreePanel.KO99(new BoundingBox(20.0, 5.0, 10.0, 0.0));
         primaryTreePanel.DLlo(ELQe.ULf1(30244));
         primaryTree = new OrKp();
         primaryTree.nO94(false);
@@ -88,7 +88,7 @@ public class FragmentPickerPanel : lNUB
         secondaryTreePanel = new JUpJ();
         secondaryTreePanel.NUzB(false);
         secondaryTreePanel.eOsH(BorderStyle.FixedSingle);
-        secondaryTreePanel.KO99(new OAW4(20.0, 5.0, 10.0, 0.0));
+        secondaryTreePanel.KO99(new BoundingBox(20.0, 5.0, 10.0, 0.0));
         secondaryTreePanel.DLlo(ELQe.ULf1(30244));
         secondaryTree = new trSp();
         secondaryTree.nO94(false);

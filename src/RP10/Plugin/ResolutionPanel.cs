@@ -30,7 +30,7 @@ public class ResolutionPanel : lNUB
 
     private kUwt customResolutionRadio;
 
-    private QUmS customResolutionSpinner;
+    private NumericTextBox customResolutionSpinner;
 
     private int resolution;
 
@@ -46,7 +46,7 @@ public class ResolutionPanel : lNUB
         {
             Text = sIVi.UIVh(ELQe.ULf1(171116))
         };
-        boxModelGroup.KO99(new OAW4(10.0));
+        boxModelGroup.KO99(new BoundingBox(10.0));
         WUo9 boxModelHost = new WUo9();
         wOMe boxModelStack = new wOMe(true, 0.0, true, null);
         boxModelStack.IOM4(5.0);
@@ -63,10 +63,10 @@ public class ResolutionPanel : lNUB
         {
             Text = sIVi.UIVh(ELQe.ULf1(171318))
         };
-        resolutionGroup.KO99(new OAW4(10.0, 0.0));
-        fUWM resolutionGrid = new fUWM();
-        resolutionGrid.bUWD(OU0J.VUWy);
-        resolutionGrid.iUWR(OU0J.VUWy);
+        resolutionGroup.KO99(new BoundingBox(10.0, 0.0));
+        GridDefinition resolutionGrid = new GridDefinition();
+        resolutionGrid.bUWD(GridSize.VUWy);
+        resolutionGrid.iUWR(GridSize.VUWy);
         resolutionGrid.pUWp(10.0);
         WUo9 resolutionHost = new WUo9();
         wOMe resolutionStack = new wOMe(true, 0.0, true, null);
@@ -93,7 +93,7 @@ public class ResolutionPanel : lNUB
             Text = sIVi.UIVh(ELQe.ULf1(171406)),
             Selected = true
         };
-        customResolutionSpinner = new QUmS(true)
+        customResolutionSpinner = new NumericTextBox(true)
         {
             Width = 50.0
         };

@@ -27,7 +27,7 @@ namespace RPFileController.XmlConverters
             // pass null and get the filled set back through the ref.
             if (set == null)
             {
-                set = FHt.jHD.I2eH<PName>(FHt.jHD.Select<qreK.OreN, PName>(((Vrr4.orrE)owner).Props, prop => prop.Name));
+                set = FHt.jHD.I2eH<PName>(FHt.jHD.Select<qreK.PropertyValue, PName>(((Vrr4.GroupElement)owner).Props, prop => prop.Name));
             }
 
             // These five are taken out of the set so the general property writer does not emit
@@ -203,11 +203,11 @@ namespace RPFileController.XmlConverters
         /// Each property is written by its name. Bold, italic, line and character spacing and
         /// placement have their own encodings; the rest are written by their value type.
         /// </summary>
-        private static void WritePropertyList(this IEnumerable<qreK.OreN> props, object writer, object page, BGc.IGt<PName> set)
+        private static void WritePropertyList(this IEnumerable<qreK.PropertyValue> props, object writer, object page, BGc.IGt<PName> set)
         {
             ufv.Qfh xml = (ufv.Qfh)writer;
 
-            foreach (qreK.OreN prop in Gryj.sryw.TnYS(Gryj.sryw.lnYR(props, set)))
+            foreach (qreK.PropertyValue prop in Gryj.sryw.TnYS(Gryj.sryw.lnYR(props, set)))
             {
                 switch (prop.Name)
                 {
@@ -290,9 +290,9 @@ namespace RPFileController.XmlConverters
                         {
                             WriteLineStyle(((GreV<LineStyle>)(object)prop).Value, writer);
                         }
-                        else if (prop is GreV<nlR.zlY>)
+                        else if (prop is GreV<nlR.StateStyleCollection>)
                         {
-                            nlR.zlY items = (nlR.zlY)prop.fF50();
+                            nlR.StateStyleCollection items = (nlR.StateStyleCollection)prop.fF50();
                             // Each item in the list is written as a child element named after the
                             // item, all inside one wrapper element that finally closes.
                             ufv.Qfh.fi0 tag = xml.h2ix();
@@ -329,11 +329,11 @@ namespace RPFileController.XmlConverters
                         {
                             xml.eF6a(I2Bb((Enum)(LayoutAlignment)prop.fF50()), false);
                         }
-                        else if (prop is GreV<Orkk.drkA>)
+                        else if (prop is GreV<Orkk.AlignmentPair>)
                         {
-                            WriteAlignment((Orkk.drkA)prop.fF50(), writer);
+                            WriteAlignment((Orkk.AlignmentPair)prop.fF50(), writer);
                         }
-                        else if (prop is GreV<Yl3.BlG>)
+                        else if (prop is GreV<Yl3.ImageAsset>)
                         {
                             xml.jF6f();
                         }
@@ -357,10 +357,10 @@ namespace RPFileController.XmlConverters
         /// <summary>
         /// Writes the two alignment parts one after the other, with no wrapper element.
         /// </summary>
-        public static void WriteAlignment(this Orkk.drkA alignment, object writer)
+        public static void WriteAlignment(this Orkk.AlignmentPair alignment, object writer)
         {
-            ((ufv.Qfh)writer).eF6a(I2Bb((Enum)alignment.AcmJ), false);
-            ((ufv.Qfh)writer).eF6a(I2Bb((Enum)alignment.ocm4), false);
+            ((ufv.Qfh)writer).eF6a(I2Bb((Enum)alignment.Horizontal), false);
+            ((ufv.Qfh)writer).eF6a(I2Bb((Enum)alignment.Vertical), false);
         }
 
         public static void WritePoint(this irxv.srxh point, object writer)

@@ -19,17 +19,17 @@ namespace RendererData.Elements
 
 		private bool isHighlighted;
 
-		private BAW8.OAW4 padding;
+		private BAW8.BoundingBox padding;
 
 		private double indent;
 
 		private double? cachedTextWidth;
 
-		private lIy9.QIyF<ngRu.ggRS> targetChangedHandlers;
+		private lIy9.WeakEvent<ngRu.ggRS> targetChangedHandlers;
 
 		private bool iconClamped;
 
-		private QA5e.pA5n? cachedIconBounds;
+		private global::Geometry.Rect? cachedIconBounds;
 
 		public WidgetTextControl(qsM.MsA owner, uyMC.ayMD document)
 		{
@@ -39,7 +39,7 @@ namespace RendererData.Elements
 			Text = PlaceholderText;
 			widgetPicker = new VgRe.cgRn(owner, this, document);
 			widgetPicker.xN6U(new EventHandler(OnWidgetPicked));
-			oOIL.zOIq button = new oOIL.zOIq(pU1q.HU1M.unlink_widget, (lMNp.XMN2)new ValueTuple<double, double>(5d, 5d), false, false, (Func<uABq.bABM, uABq.bABM>)null);
+			oOIL.zOIq button = new oOIL.zOIq(pU1q.HU1M.unlink_widget, (global::Geometry.Size2D)new ValueTuple<double, double>(5d, 5d), false, false, (Func<uABq.BrushBase, uABq.BrushBase>)null);
 			button.Visible = false;
 			button.eO1n(lLQ0.ELQe.ULf1(115720));
 			button.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(117464));
@@ -52,17 +52,17 @@ namespace RendererData.Elements
 		{
 			add
 			{
-				lIy9.QIyF<ngRu.ggRS> handlers = targetChangedHandlers;
+				lIy9.WeakEvent<ngRu.ggRS> handlers = targetChangedHandlers;
 				if (handlers == null)
 				{
-					handlers = new lIy9.QIyF<ngRu.ggRS>();
+					handlers = new lIy9.WeakEvent<ngRu.ggRS>();
 					targetChangedHandlers = handlers;
 				}
 				handlers.Add(value, true);
 			}
 			remove
 			{
-				lIy9.QIyF<ngRu.ggRS> handlers = targetChangedHandlers;
+				lIy9.WeakEvent<ngRu.ggRS> handlers = targetChangedHandlers;
 				if (handlers == null)
 				{
 					return;
@@ -92,7 +92,7 @@ namespace RendererData.Elements
 			}
 		}
 
-		public BAW8.OAW4 Padding
+		public BAW8.BoundingBox Padding
 		{
 			get
 			{
@@ -254,11 +254,11 @@ namespace RendererData.Elements
 			{
 				state |= Quaratia.Platform.ControlState.Disabled;
 			}
-			QA5e.pA5n bounds = wO9U();
+			global::Geometry.Rect bounds = wO9U();
 			AUV7.yUVk background = new AUV7.yUVk();
 			background.CUIN(bounds.lA5l(0));
 			background.State = state;
-			uABq.bABM fill;
+			uABq.BrushBase fill;
 			if (IsHighlighted)
 			{
 				KABK.fABu highlightColor = gUig.yUir.zUBD().DataGridFullHighlightColor;
@@ -278,7 +278,7 @@ namespace RendererData.Elements
 			format.HorizontalAlignment = Quaratia.Platform.AxStringAlignment.Center;
 			format.VerticalAlignment = Quaratia.Platform.AxStringAlignment.Center;
 			format.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
-			QA5e.pA5n textBounds = bounds - Padding;
+			global::Geometry.Rect textBounds = bounds - Padding;
 			bool disabled = c1Rc.l1RN.n1P5(state);
 			bool hovered = c1Rc.l1RN.O1P6(state) && !disabled;
 			if (HasTarget)
@@ -350,7 +350,7 @@ namespace RendererData.Elements
 		{
 			// This only acts when the name check on the target passes and no argument object came
 			// with the event.
-			if (!EVXj.NVXT.gVXf(targetWidget.Name) || e != null)
+			if (!EVXj.StringExtensions.IsNullOrEmpty(targetWidget.Name) || e != null)
 			{
 				return;
 			}
@@ -375,12 +375,12 @@ namespace RendererData.Elements
 
 		private void RaiseTargetChanged(iygO.AygU path)
 		{
-			lIy9.QIyF<ngRu.ggRS> handlers = targetChangedHandlers;
+			lIy9.WeakEvent<ngRu.ggRS> handlers = targetChangedHandlers;
 			if (handlers != null)
 			{
 				// The event carries this control's position in its parent, so listeners can tell
 				// which row changed.
-				handlers.vIyi(this, new ngRu.ggRS(Index, path));
+				handlers.Raise(this, new ngRu.ggRS(Index, path));
 			}
 		}
 
@@ -413,10 +413,10 @@ namespace RendererData.Elements
 			{
 				return;
 			}
-			QA5e.pA5n bounds = wO9U();
-			xAPw.dAPE center = bounds.aFcr();
+			global::Geometry.Rect bounds = wO9U();
+			global::Quaratia.Geometry.Vector2D center = bounds.aFcr();
 			// The button sits 5 units inside the right edge and is centred vertically.
-			unlinkButton.Location = center.CAPt(-(unlinkButton.Width + 5d), -unlinkButton.Height / 2d);
+			unlinkButton.Location = center.Offset(-(unlinkButton.Width + 5d), -unlinkButton.Height / 2d);
 		}
 
 		private void InvalidateTextLayout()
@@ -430,7 +430,7 @@ namespace RendererData.Elements
 			cachedIconBounds = null;
 		}
 
-		private QA5e.pA5n GetIconBounds(xAkU.PAk1 graphics, QA5e.pA5n textBounds)
+		private global::Geometry.Rect GetIconBounds(xAkU.PAk1 graphics, global::Geometry.Rect textBounds)
 		{
 			// The icon bounds are cached until a resize or a text change. OnPaint reads
 			// iconClamped after this call, so the flag must stay set along with the cache.
@@ -442,15 +442,15 @@ namespace RendererData.Elements
 			{
 				// Text width is measured once per text value with a very wide limit, so the result
 				// is the unwrapped width.
-				lMNp.XMN2 textSize = graphics.dFNg(Text, Font, 65000d, true);
+				global::Geometry.Size2D textSize = graphics.dFNg(Text, Font, 65000d, true);
 				cachedTextWidth = textSize.Width;
 			}
 			double textWidth = cachedTextWidth.Value;
-			xAPw.dAPE center = textBounds.Center;
+			global::Quaratia.Geometry.Vector2D center = textBounds.Center;
 			// Centers the name, then places an 18-wide icon 23 units left of its left edge.
 			// Example: center X 100 and text width 60 put the icon at X 47, with the text starting
 			// at X 70.
-			QA5e.pA5n iconBounds = new QA5e.pA5n(center.CAPt(-(23d + textWidth / 2d), -(Height / 2d)), (lMNp.XMN2)new ValueTuple<double, double>(18d, Height));
+			global::Geometry.Rect iconBounds = new global::Geometry.Rect(center.Offset(-(23d + textWidth / 2d), -(Height / 2d)), (global::Geometry.Size2D)new ValueTuple<double, double>(18d, Height));
 			// When the icon would start left of the padded area, it is pinned to the left edge,
 			// and OnPaint then left-aligns the text after it.
 			iconClamped = iconBounds.X < textBounds.X;

@@ -18,7 +18,7 @@ namespace Rendering.Composition
         {
         }
 
-        public void Initialize(IntPtr windowHandle, QxD5.NxDg size, bool transparent)
+        public void Initialize(IntPtr windowHandle, QxD5.Size2 size, bool transparent)
         {
             FeatureLevel featureLevel = OxLM.RxLi.zBJU().SBuo().FeatureLevel;
             // Without transparency, feature levels 10_0 and 10_1 get no swap chain, so SwapChain
@@ -40,8 +40,8 @@ namespace Rendering.Composition
             // Premultiplied alpha lets the composited window show through, while opaque windows
             // ignore the alpha channel.
             description.AlphaMode = transparent ? AlphaMode.Premultiplied : AlphaMode.Ignore;
-            description.Width = size.OJPw;
-            description.Height = size.eJPt;
+            description.Width = size.Width;
+            description.Height = size.Height;
             description.Stereo = false;
 
             SwapChain1 swapChain;

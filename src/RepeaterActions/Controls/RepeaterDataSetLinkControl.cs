@@ -50,7 +50,7 @@ namespace RepeaterActions.Controls
         /// <summary>
         /// The table
         /// </summary>
-        private fUWM table;
+        private GridDefinition table;
 
         /// <summary>
         /// The data set drop down
@@ -147,15 +147,15 @@ namespace RepeaterActions.Controls
             yUdP label;
 
             layout = new wOMe(true, 0, true, null);
-            layout.KO99(new BAW8.OAW4(10, 0, 10, 0));
+            layout.KO99(new BAW8.BoundingBox(10, 0, 10, 0));
             layout.IOM4(10);
 
             this.useDefaultCheckBox = new IUwm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
             this.useDefaultCheckBox.Text = sIVi.UIVh(ELQe.ULf1(188846));
 
-            this.table = new fUWM();
-            this.table.bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy });
-            this.table.iUWR(new OU0J[] { OU0J.dU0z(200, double.MinValue) });
+            this.table = new GridDefinition();
+            this.table.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy });
+            this.table.iUWR(new GridSize[] { GridSize.Fixed(200, double.MinValue) });
             this.table.pUWp(10);
 
             label = new yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);

@@ -80,7 +80,7 @@ namespace Shapes.Arcs {
         /// The point is a fraction of the bounds. Exact edges are checked first, and otherwise the
         /// angle comes from the arccosine of X in one quadrant and is then placed by the side.
         /// </summary>
-        public static double PointToAngle(Vxq4.vxqL point) {
+        public static double PointToAngle(global::Geometry.Vector2D point) {
             if (YUv.eU2.lTBJ(point.X, 1E-05)) {
                 return 180d;
             }

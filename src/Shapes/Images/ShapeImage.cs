@@ -3,7 +3,7 @@ namespace Shapes.Images {
     /// Holds a shape's image together with the bounds it was drawn in.
     /// </summary>
     public class ShapeImage {
-        public ox7b.Jx7R Image { get; set; }
+        public ox7b.IImage Image { get; set; }
 
         public gxqi.Qxqy Bounds { get; set; }
     }

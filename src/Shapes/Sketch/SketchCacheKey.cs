@@ -6,7 +6,7 @@ namespace Shapes.Sketch {
     public class SketchCacheKey {
         public string ShapeName { get; set; }
 
-        public cxuS.UxuM Size { private get; set; }
+        public global::Quaratia.SizeD Size { private get; set; }
 
         public double BorderWidth { internal get; set; }
 

@@ -22,8 +22,8 @@ namespace Shapes.Speech {
         /// Returns notch positions as fractions of the bounds, with the notch tip on the bottom
         /// edge. The shape argument is cast without a check, so any other type throws.
         /// </summary>
-        public static System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.SmartPoint, Vxq4.vxqL> GetSpeechPoints(object shape, double cornerRadius, bool alignLeft, out double radius) {
-            nxqb.SxqR bounds = (nxqb.SxqR) shape;
+        public static System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.SmartPoint, global::Geometry.Vector2D> GetSpeechPoints(object shape, double cornerRadius, bool alignLeft, out double radius) {
+            nxqb.IPointQuad bounds = (nxqb.IPointQuad) shape;
             double notchHeight = GetNotchHeight(bounds.Height);
             // Both anchors sit where the body ends above the notch; with height 100 and notch 20
             // this is 0.8.
@@ -40,11 +40,11 @@ namespace Shapes.Speech {
                 // Mirrors the notch so it sits the same distance from the right edge.
                 notchStart = 1d - notchStart - notchWidth;
             }
-            System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.SmartPoint, Vxq4.vxqL> points =
-                new System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.SmartPoint, Vxq4.vxqL>();
-            points[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1] = new Vxq4.vxqL(notchStart, anchorY);
-            points[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2] = new Vxq4.vxqL(notchStart + notchWidth, anchorY);
-            points[Quaratia.Platform.Drawing.SmartPoint.SpeechNotchPoint] = new Vxq4.vxqL(notchStart + notchWidth / 2d, 1d);
+            System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.SmartPoint, global::Geometry.Vector2D> points =
+                new System.Collections.Generic.Dictionary<Quaratia.Platform.Drawing.SmartPoint, global::Geometry.Vector2D>();
+            points[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1] = new global::Geometry.Vector2D(notchStart, anchorY);
+            points[Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2] = new global::Geometry.Vector2D(notchStart + notchWidth, anchorY);
+            points[Quaratia.Platform.Drawing.SmartPoint.SpeechNotchPoint] = new global::Geometry.Vector2D(notchStart + notchWidth / 2d, 1d);
             return points;
         }
 
@@ -61,7 +61,7 @@ namespace Shapes.Speech {
         /// them is reported as right.
         /// </summary>
         public Quaratia.Platform.Direction GetAnchorSide(bool firstAnchor) {
-            Vxq4.vxqL anchor = JWBG[firstAnchor
+            global::Geometry.Vector2D anchor = JWBG[firstAnchor
                 ? Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor1
                 : Quaratia.Platform.Drawing.SmartPoint.SpeechAnchor2];
             if (YUv.eU2.MTBB(anchor.Y, Bounds.Bottom, 1E-05)) {

@@ -77,11 +77,11 @@ namespace Sitemap.CloudServices {
 		}
 		
 		public static void InitializeServer() {
-			if (!EVXj.NVXT.gVXf(PIyp.KIy2.bION)) {
-				server = EVXj.NVXT.pVXe(PIyp.KIy2.bION, lLQ0.ELQe.ULf1(39502));
+			if (!EVXj.StringExtensions.IsNullOrEmpty(PIyp.KIy2.bION)) {
+				server = EVXj.StringExtensions.IfEmpty(PIyp.KIy2.bION, lLQ0.ELQe.ULf1(39502));
 				return;
 			}
-			if (!EVXj.NVXT.gVXf(server)) {
+			if (!EVXj.StringExtensions.IsNullOrEmpty(server)) {
 				return;
 			}
 			server = lLQ0.ELQe.ULf1(39502);
@@ -89,7 +89,7 @@ namespace Sitemap.CloudServices {
 		
 		public static string Server {
 			get {
-				if (EVXj.NVXT.gVXf(server)) {
+				if (EVXj.StringExtensions.IsNullOrEmpty(server)) {
 					InitializeServer();
 				}
 				return server;
@@ -103,7 +103,7 @@ namespace Sitemap.CloudServices {
 				}
 				server = value;
 				account.MUxM();
-				if (EVXj.NVXT.gVXf(PIyp.KIy2.XIOq)) {
+				if (EVXj.StringExtensions.IsNullOrEmpty(PIyp.KIy2.XIOq)) {
 					return;
 				}
 				if (!File.Exists(PIyp.KIy2.XIOq)) {
@@ -190,7 +190,7 @@ namespace Sitemap.CloudServices {
 				else {
 					path = lLQ0.ELQe.ULf1(406746);
 				}
-				return EVXj.NVXT.pVXe(configured, serverUrl + path);
+				return EVXj.StringExtensions.IfEmpty(configured, serverUrl + path);
 			}
 		}
 		
@@ -208,19 +208,19 @@ namespace Sitemap.CloudServices {
 		
 		public static string AccountServiceUrl {
 			get {
-				return EVXj.NVXT.pVXe(PIyp.KIy2.SIOc, lLQ0.ELQe.ULf1(406896));
+				return EVXj.StringExtensions.IfEmpty(PIyp.KIy2.SIOc, lLQ0.ELQe.ULf1(406896));
 			}
 		}
 		
 		public static string LoginServiceUrl {
 			get {
-				return EVXj.NVXT.pVXe(PIyp.KIy2.SIOc, lLQ0.ELQe.ULf1(406896));
+				return EVXj.StringExtensions.IfEmpty(PIyp.KIy2.SIOc, lLQ0.ELQe.ULf1(406896));
 			}
 		}
 		
 		public static string CustomServerUrl {
 			get {
-				return EVXj.NVXT.pVXe(PIyp.KIy2.KIOV, lLQ0.ELQe.ULf1(406468));
+				return EVXj.StringExtensions.IfEmpty(PIyp.KIy2.KIOV, lLQ0.ELQe.ULf1(406468));
 			}
 		}
 		
@@ -245,7 +245,7 @@ namespace Sitemap.CloudServices {
 				}, true);
 			}
 			catch (Exception ex) {
-				dVzA.TVzO.zVzF(nIy6.XIyR.HIyP(nIy6.XIyR.yIy8(ex, new StackTrace())));
+				dVzA.TVzO.zVzF(nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
 				string msg = SIc5.eIcP.AIc8(ValderoErrorType.ServerNoResponse, "", "");
 				WebException webException = ex as WebException;
 				if (webException != null) {
@@ -279,7 +279,7 @@ namespace Sitemap.CloudServices {
 					if (fileStore == null) {
 						foreach (KeyValuePair<string, string> file in files) {
 							using (FileStream fileStream = new FileStream(file.Value, FileMode.Open, FileAccess.Read)) {
-								byte[] bytes = lIcW.VIc0.kIcZ(fileStream);
+								byte[] bytes = lIcW.StreamExtensions.kIcZ(fileStream);
 								form.Add(new ByteArrayContent(bytes, 0, bytes.Length), file.Key, file.Value);
 							}
 						}
@@ -287,7 +287,7 @@ namespace Sitemap.CloudServices {
 					else {
 						foreach (KeyValuePair<string, string> file in files) {
 							using (Stream stream = fileStore.EIxe(file.Value)) {
-								byte[] bytes = lIcW.VIc0.kIcZ(stream);
+								byte[] bytes = lIcW.StreamExtensions.kIcZ(stream);
 								form.Add(new ByteArrayContent(bytes, 0, bytes.Length), file.Key, file.Value);
 							}
 						}
@@ -634,7 +634,7 @@ namespace Sitemap.CloudServices {
 			}
 			catch (Exception ex) {
 				try {
-					dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409284) + (string)url + lLQ0.ELQe.ULf1(2700) + nIy6.XIyR.HIyP(nIy6.XIyR.yIy8(ex, new StackTrace())));
+					dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409284) + (string)url + lLQ0.ELQe.ULf1(2700) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
 					PIyp.KIy2.eIUS();
 				}
 				catch {
@@ -699,7 +699,7 @@ namespace Sitemap.CloudServices {
 				return true;
 			}
 			catch (Exception ex) {
-				dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409298) + path + lLQ0.ELQe.ULf1(409326) + nIy6.XIyR.HIyP(nIy6.XIyR.yIy8(ex, new StackTrace())));
+				dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409298) + path + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
 				throw;
 			}
 		}
@@ -797,7 +797,7 @@ namespace Sitemap.CloudServices {
 						Thread.Sleep(wait);
 					}
 					else {
-						dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409326) + nIy6.XIyR.HIyP(nIy6.XIyR.yIy8(ex, new StackTrace())));
+						dVzA.TVzO.zVzF(lLQ0.ELQe.ULf1(409284) + address + lLQ0.ELQe.ULf1(409326) + nIy6.ExceptionExtensions.ToDetailedString(nIy6.ExceptionExtensions.yIy8(ex, new StackTrace())));
 					}
 				}
 			} while (retry-- > 0);
@@ -886,7 +886,7 @@ namespace Sitemap.CloudServices {
 			// the new token, with isRetry keeping it from looping.
 			if (apiResponse.ErrorType == ValderoErrorType.TokenExpired) {
 				string token = apiResponse.AuthToken;
-				if (EVXj.NVXT.gVXf(token) && !isRetry && user.MUx9()) {
+				if (EVXj.StringExtensions.IsNullOrEmpty(token) && !isRetry && user.MUx9()) {
 					VVJB.cVJj<string, object> relogin = WUxI.mUxV.hUxL(login);
 					if ((bool)relogin[lLQ0.ELQe.ULf1(68096)]) {
 						token = (string)relogin[lLQ0.ELQe.ULf1(377580)];
@@ -977,7 +977,7 @@ namespace Sitemap.CloudServices {
 			/// waiting thread sees Error once it wakes.
 			/// </summary>
 			public void Fail(Exception exception) {
-				PIyp.KIy2.vI1O(nIy6.XIyR.HIyP(exception), false);
+				PIyp.KIy2.vI1O(nIy6.ExceptionExtensions.ToDetailedString(exception), false);
 				Error = exception;
 				Fail(exception.Message);
 			}

@@ -55,7 +55,7 @@ namespace SvgImport.Transforms
 		/// </summary>
 		public static string FormatMatrix(kVK3 matrix)
 		{
-			return NVXT.nVXz(ELQe.ULf1(521984), matrix.jVKf(), matrix.iVKX(), matrix.NVKe(), matrix.UVKu(), matrix.DVKa(), matrix.mVKD());
+			return StringExtensions.FormatInvariant(ELQe.ULf1(521984), matrix.jVKf(), matrix.iVKX(), matrix.NVKe(), matrix.UVKu(), matrix.DVKa(), matrix.mVKD());
 		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using lLQ0;
 using tVuE;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace SvgImport.Transforms
 {
@@ -19,7 +19,7 @@ namespace SvgImport.Transforms
 			Angle = angle;
 			double sin = Math.Sin(radians);
 			double cos = Math.Cos(radians);
-			Matrix = dAPE.FA5V(dAPE.HA5T, sin, cos);
+			Matrix = dAPE.CreateRotation(dAPE.Zero, sin, cos);
 		}
 
 		protected override string Describe()

@@ -1,16 +1,16 @@
 using System.Globalization;
 using JVKG;
 using lLQ0;
-using lMNp;
-using xAPw;
+using Size2D = global::Geometry.Size2D;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace SvgImport.Transforms
 {
 	public class ScaleTransform : SvgTransform
 	{
-		public XMN2 Factor;
+		public Size2D Factor;
 
-		public ScaleTransform(XMN2 factor, SvgTransform parent = null)
+		public ScaleTransform(Size2D factor, SvgTransform parent = null)
 			: base(parent)
 		{
 			Factor = factor;

@@ -3,7 +3,7 @@ using eVaz;
 using JVKG;
 using lLQ0;
 using oM1j;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using zAia;
 
 namespace SvgImport.Transforms
@@ -75,9 +75,9 @@ namespace SvgImport.Transforms
 			return Matrix * point;
 		}
 
-		public List<HAil> TransformPolygons(IEnumerable<HAil> polygons)
+		public List<PathAdjuster> TransformPolygons(IEnumerable<PathAdjuster> polygons)
 		{
-			return mVap.lVD1(mVap.Select<HAil, HAil>(polygons, TransformPolygon));
+			return mVap.lVD1(mVap.Select<PathAdjuster, PathAdjuster>(polygons, TransformPolygon));
 		}
 
 		/// <summary>
@@ -119,7 +119,7 @@ namespace SvgImport.Transforms
 			fM1T.FM1S(target, yKey, point.Y);
 		}
 
-		private HAil TransformPolygon(HAil polygon)
+		private PathAdjuster TransformPolygon(PathAdjuster polygon)
 		{
 			return polygon.fAiR(ApplyCombinedMatrix);
 		}

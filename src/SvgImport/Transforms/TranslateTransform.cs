@@ -1,8 +1,8 @@
 using System.Globalization;
 using JVKG;
 using lLQ0;
-using lMNp;
-using xAPw;
+using Size2D = global::Geometry.Size2D;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace SvgImport.Transforms
 {
@@ -10,7 +10,7 @@ namespace SvgImport.Transforms
 	{
 		public dAPE Offset;
 
-		public TranslateTransform(XMN2 size, SvgTransform parent = null)
+		public TranslateTransform(Size2D size, SvgTransform parent = null)
 			: base(parent)
 		{
 			// Width becomes the x offset and height the y offset; for a size of 10 by 20 a point
@@ -46,7 +46,7 @@ namespace SvgImport.Transforms
 
 		public static string FormatTranslate(dAPE offset)
 		{
-			return ELQe.ULf1(522094) + offset.vAPJ() + ELQe.ULf1(21124);
+			return ELQe.ULf1(522094) + offset.FormatInvariant() + ELQe.ULf1(21124);
 		}
 	}
 }

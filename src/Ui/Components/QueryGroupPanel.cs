@@ -55,9 +55,9 @@ namespace Ui.Components
             label1.Text = AIVB.sIVi.UIVh("SampleComponents.QueryGroup.Text1");
 
             // Grid
-            var grid = new fUWM();
-            grid.bUWD(new OU0J[] { OU0J.VUWy });
-            grid.iUWR(new OU0J[] { OU0J.VUWy, OU0J.PUWI });
+            var grid = new GridDefinition();
+            grid.bUWD(new GridSize[] { GridSize.VUWy });
+            grid.iUWR(new GridSize[] { GridSize.VUWy, GridSize.PUWI });
             grid.pUWp(5d);
             var label2 = new yUdP("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label2.Text = AIVB.sIVi.UIVh("SampleComponents.QueryGroup.Add");

@@ -25,7 +25,7 @@ namespace ValueModel.Extensions
 
 		public static ValueList ToReferenceList(this IEnumerable<RORG> items)
 		{
-			return new ValueList(items.Select(item => new rOuI(item)));
+			return new ValueList(items.Select(item => new InternalObjectReference(item)));
 		}
 
 		public static IEnumerable<T> SelectReferences<T>(this object list) where T : RORG
@@ -63,7 +63,7 @@ namespace ValueModel.Extensions
 					valueList.Add(new xO6V[]
 					{
 						mOPL.Create(current.Key),
-						new rOuI(current.Value)
+						new InternalObjectReference(current.Value)
 					});
 				}
 			}

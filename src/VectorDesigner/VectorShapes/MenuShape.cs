@@ -121,7 +121,7 @@ namespace VectorDesigner.VectorShapes
                 {
                     menu.Visible = false;
                 }
-                else if (qIpQ.bIpo.NIpn(menu, Selection[0]))
+                else if (qIpQ.WidgetTreeExtensions.NIpn(menu, Selection[0]))
                 {
                     menu.Visible = true;
                 }

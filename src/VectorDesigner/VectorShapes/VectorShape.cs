@@ -8,9 +8,9 @@ namespace VectorDesigner.VectorShapes
         /// Handle sizes and offset are fixed in the static constructor: 7x7 and 8x8 for handles,
         /// offset (5, 4).
         /// </summary>
-        protected static readonly lMNp.XMN2 SmallHandleSize;
-        protected static readonly lMNp.XMN2 LargeHandleSize;
-        protected static readonly xAPw.dAPE HandleOffset;
+        protected static readonly global::Geometry.Size2D SmallHandleSize;
+        protected static readonly global::Geometry.Size2D LargeHandleSize;
+        protected static readonly global::Quaratia.Geometry.Vector2D HandleOffset;
         private eI6b.FI6j widget;
         internal readonly mcdv.hcdf controller;
 
@@ -146,7 +146,7 @@ namespace VectorDesigner.VectorShapes
             }
         }
 
-        protected xAPw.dAPE GetOrigin()
+        protected global::Quaratia.Geometry.Vector2D GetOrigin()
         {
             // Uses the widget's own placement only when the editor condition holds and OI4z()
             // returns an object whose EIRL() is false; a null result falls back to the edit
@@ -159,12 +159,12 @@ namespace VectorDesigner.VectorShapes
             return ycus().HLkw();
         }
 
-        protected QA5e.pA5n GetRect()
+        protected global::Geometry.Rect GetRect()
         {
             return GetWidget().Rect + GetOrigin();
         }
 
-        protected xAPw.dAPE GetLocation()
+        protected global::Quaratia.Geometry.Vector2D GetLocation()
         {
             return GetWidget().Location + GetOrigin();
         }
@@ -177,9 +177,9 @@ namespace VectorDesigner.VectorShapes
         /// <summary>
         /// Offsets the point by the origin first, then builds a rectangle of size b centred on it.
         /// </summary>
-        protected QA5e.pA5n GetCenteredRect(xAPw.dAPE a, double b)
+        protected global::Geometry.Rect GetCenteredRect(global::Quaratia.Geometry.Vector2D a, double b)
         {
-            return (a + GetOrigin()).JAPa(b, Quaratia.Platform.Position.Center);
+            return (a + GetOrigin()).SquareAt(b, Quaratia.Platform.Position.Center);
         }
 
         public virtual bool wLkV()
@@ -194,9 +194,9 @@ namespace VectorDesigner.VectorShapes
 
         static VectorShape()
         {
-            SmallHandleSize = new lMNp.XMN2(7d, 7d);
-            LargeHandleSize = new lMNp.XMN2(8d, 8d);
-            HandleOffset = new xAPw.dAPE(5d, 4d);
+            SmallHandleSize = new global::Geometry.Size2D(7d, 7d);
+            LargeHandleSize = new global::Geometry.Size2D(8d, 8d);
+            HandleOffset = new global::Quaratia.Geometry.Vector2D(5d, 4d);
         }
     }
 }

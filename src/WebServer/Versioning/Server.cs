@@ -24,7 +24,7 @@ namespace WebServer.Versioning
             version = Regex.Match(request.Path, lLQ0.ELQe.ULf1(553106)).Value;
             ((IDictionary<object, object>)(((HttpContext)a).Items))[lLQ0.ELQe.ULf1(553152)] = version;
 
-            if (EVXj.NVXT.gVXf(version)) return;
+            if (EVXj.StringExtensions.IsNullOrEmpty(version)) return;
 
             HttpRequest target;
             target = request;
@@ -32,7 +32,7 @@ namespace WebServer.Versioning
             path = request.Path;
             // Rewrite the path without the stamp so later routing and file lookup see an
             // unversioned URL.
-            target.Path = (PathString)EVXj.NVXT.SVXl(path.Value, version, lLQ0.ELQe.ULf1(28644), 0);
+            target.Path = (PathString)EVXj.StringExtensions.SVXl(path.Value, version, lLQ0.ELQe.ULf1(28644), 0);
         }
 
         public static bool RedirectToCurrentVersion(this object a, object b)
@@ -175,7 +175,7 @@ namespace WebServer.Injection
         {
             if (string.IsNullOrEmpty(a)) return a;
 
-            a = a.Replace(lLQ0.ELQe.ULf1(71904), string.Empty, StringComparison.OrdinalIgnoreCase);
+            a = Regex.Replace(a, Regex.Escape(lLQ0.ELQe.ULf1(71904)), string.Empty, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
 
             var start = a.IndexOf(lLQ0.ELQe.ULf1(72096), StringComparison.OrdinalIgnoreCase);
             var end = a.IndexOf(lLQ0.ELQe.ULf1(72112), StringComparison.OrdinalIgnoreCase);

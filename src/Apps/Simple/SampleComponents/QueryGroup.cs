@@ -24,10 +24,10 @@ namespace Apps.Simple.SampleComponents
         private void CreateContent()
         {
             // Grid
-            var grid = new fUWM();
-            grid.KO99(new OAW4(10d, 10d, 10d, 10d));
-            grid.bUWD(new OU0J[] { OU0J.VUWy, OU0J.VUWy, OU0J.VUWy });
-            grid.iUWR(new OU0J[] { OU0J.PUWI });
+            var grid = new GridDefinition();
+            grid.KO99(new BoundingBox(10d, 10d, 10d, 10d));
+            grid.bUWD(new GridSize[] { GridSize.VUWy, GridSize.VUWy, GridSize.VUWy });
+            grid.iUWR(new GridSize[] { GridSize.PUWI });
             grid.pUWp(10d);
 
             // Labels

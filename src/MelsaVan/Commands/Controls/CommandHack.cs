@@ -7,15 +7,15 @@ namespace MelsaVan.Commands.Controls
 {
     public class CommandCheckbox : MelsaVan.Commands.Command
     {
-        private Vxq4.vxqL text;
+        private global::Geometry.Vector2D text;
         private readonly rVz.qVm list = new rVz.qVm();
-        private ox7b.Jx7R image;
+        private ox7b.IImage image;
 
         public CommandCheckbox(Quaratia.Platform.Component.Commands.CommandType a) : base(a)
         {
         }
 
-        public Vxq4.vxqL Text
+        public global::Geometry.Vector2D Text
         {
             get
             {
@@ -37,7 +37,7 @@ namespace MelsaVan.Commands.Controls
                 list.Remove(value);
             }
         }
-        public ox7b.Jx7R Image
+        public ox7b.IImage Image
         {
             get
             {
@@ -346,7 +346,7 @@ namespace MelsaVan.Commands.Shortcuts
             }
             // The stored modifiers and key come from this call, not directly from the arguments a
             // and b.
-            nvU.jvX.Ev3P().eCnp(a, b, out modifiers, out key);
+            AppRuntime.AppHost.SitePageFileLookup.eCnp(a, b, out modifiers, out key);
         }
 
         public Quaratia.Constants.AxKeys DisplayKeyData

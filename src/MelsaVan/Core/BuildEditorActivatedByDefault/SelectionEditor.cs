@@ -1255,7 +1255,7 @@ namespace MelsaVan.Core.BuildEditorActivatedByDefault
             public void Set(string label)
             {
                 Text = label;
-                string[] lines = Text.Split('\n', StringSplitOptions.None);
+                string[] lines = Text.Split(new[] { '\n' }, StringSplitOptions.None);
                 int longestLine = lines.Max(line => line.Length);
                 // The width is estimated at 8 units per character, minus one character. For the
                 // empty initial text this is -8.

@@ -830,7 +830,7 @@ namespace MelsaVan.Implementation.Styles
         {
             foreach (var styleName in TextStyleLabels)
             {
-                var style = SystemStyleDictionary.GetValueOrDefault(styleName) ?? PresetStyles[styleName];
+                var style = (SystemStyleDictionary.TryGetValue(styleName, out var found833) ? found833 : null) ?? PresetStyles[styleName];
                 CreateFromSystemStyle(style, true, keepLegacyNames, false);
             }
         }

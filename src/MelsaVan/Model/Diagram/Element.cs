@@ -37,7 +37,7 @@ public class Element : Gxd9.MxdE
   /// Explicit interface implementation that hands back the same package as GetPackage, typed as the
   /// interface's package type.
   /// </summary>
-  pxdB.Txdo Gxd9.MxdE.KCcA() => this.GetPackage();
+  pxdB.IPackage Gxd9.MxdE.KCcA() => this.GetPackage();
 
   /// <summary>
   /// The package that contains this element

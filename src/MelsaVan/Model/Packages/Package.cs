@@ -4,7 +4,7 @@ using System;
 /// <summary>
 /// A package model
 /// </summary>
-public class Package : pxdB.Txdo
+public class Package : pxdB.IPackage
 {
   Guid identifier;
   Guid packageId;

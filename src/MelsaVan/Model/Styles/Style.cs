@@ -7,16 +7,16 @@ public class Style
   /// <summary>
   /// Nullable so an unset position is distinguishable from a zero location.
   /// </summary>
-  Vxq4.vxqL? location;
+  global::Geometry.Vector2D? location;
   /// <summary>
   /// Null means no size has been assigned, as opposed to an explicit zero size.
   /// </summary>
-  cxuS.UxuM? size;
+  global::Quaratia.SizeD? size;
 
   /// <summary>
   /// The element's location
   /// </summary>
-  public Vxq4.vxqL? Location
+  public global::Geometry.Vector2D? Location
   {
     get
     {
@@ -31,7 +31,7 @@ public class Style
   /// <summary>
   /// The element's dimensions (width and height)
   /// </summary>
-  public cxuS.UxuM? Size
+  public global::Quaratia.SizeD? Size
   {
     get
     {

@@ -413,8 +413,8 @@ namespace MelsaVan.Modules.TextEditor
             currentChangeState.hIUb().iIsx(currentChangeState.oIUC(), default);
             orEo.RrE8.lI53(currentChangeState.hIUb(), (float) Data.Width);
             var data1 = Data;
-            (LrEU.urEJ key, int intKey, LrEU.urEJ value, int intValue) = currentChangeState.UIQO;
-            data1.RIxd(key.NI5m());
+            (LrEU.TextPosition key, int intKey, LrEU.TextPosition value, int intValue) = currentChangeState.UIQO;
+            data1.RIxd(key.ParagraphIndex);
             RI5w();
             Data.YIxx();
             // The selection endpoints are restored from the before-state tuple.
@@ -441,8 +441,8 @@ namespace MelsaVan.Modules.TextEditor
             Data.Paragraphs.TIQF(currentChangeState.OIUv());
             currentChangeState.hIUb().iIsx(currentChangeState.MIUz(), default);
             var data1 = Data;
-            (LrEU.urEJ key, int intKey, LrEU.urEJ value, int intValue) = currentChangeState.AIQq;
-            data1.RIxd(key.NI5m());
+            (LrEU.TextPosition key, int intKey, LrEU.TextPosition value, int intValue) = currentChangeState.AIQq;
+            data1.RIxd(key.ParagraphIndex);
             Data.YIxx();
             hIAY = currentChangeState.AIQq.Item1;
             NIAn = currentChangeState.AIQq.Item2;

@@ -250,7 +250,7 @@ namespace MelsaVan.Project.PageGuides
         /// A guide counted in base scope matches every view set and view; otherwise both the view
         /// set id and the view id must match.
         /// </summary>
-        public bool IsInScope(UOnH viewSet, eOn7 view)
+        public bool IsInScope(AdaptiveViewSet viewSet, eOn7 view)
         {
             if (IncludeInBaseScope)
             {
@@ -393,7 +393,7 @@ namespace MelsaVan.Project.PageGuides
                 gyUo settings = PFrl() as gyUo;
                 if (settings != null && settings.vyAn.HasValue && settings.vyAn.Value)
                 {
-                    adaptiveViewSetId = nOv9.eOvb(mVap.WV7Y<UOnH>(rFrX().AdaptiveViewSets));
+                    adaptiveViewSetId = nOv9.eOvb(mVap.WV7Y<AdaptiveViewSet>(rFrX().AdaptiveViewSets));
                     viewId = eOn7.bOeu;
                 }
             }
@@ -401,7 +401,7 @@ namespace MelsaVan.Project.PageGuides
             {
                 if (resetToDefaultViewSet)
                 {
-                    adaptiveViewSetId = nOv9.eOvb(mVap.WV7Y<UOnH>(rFrX().AdaptiveViewSets));
+                    adaptiveViewSetId = nOv9.eOvb(mVap.WV7Y<AdaptiveViewSet>(rFrX().AdaptiveViewSets));
                 }
                 // When the context maps to no view in the chosen set, the guide is passed to its
                 // view configuration instead of having its view id changed.

@@ -111,7 +111,7 @@ namespace MelsaVan.Shape.Basic
             }
         }
 
-        public xAPw.dAPE BottomAnchor()
+        public global::Quaratia.Geometry.Vector2D BottomAnchor()
         {
             // Without bounds the anchor falls back to (0, 0). X is always 0; only y follows the
             // bounds, raised by the border inset.
@@ -121,7 +121,7 @@ namespace MelsaVan.Shape.Basic
             if (bounds != null)
                 y = bounds.Bottom - BorderInset();
 
-            return new xAPw.dAPE(0d, y);
+            return new global::Quaratia.Geometry.Vector2D(0d, y);
         }
     }
 }

@@ -12,11 +12,11 @@ namespace Models.Interactions.Widgets
     public class SetImageActionModel : YG1.kGg<IxSetImageAction>
     {
         public bool IsStaticImage(IxStyleState state) => ntp7().IsStaticImage(VylF(), state);
-        public BmV.RmP GetStaticImage(IxStyleState state) => ntp7().GetStaticImage(VylF(), state);
+        public BmV.ImageAsset GetStaticImage(IxStyleState state) => ntp7().GetStaticImage(VylF(), state);
         public string GetImageLiteralText(IxStyleState state) => ntp7().GetImageLiteralText(VylF(), state);
         public lFX.aFp GetImageLiteralScope(IxStyleState state) => ntp7().GetImageLiteralScope(VylF(), state);
 
-        public void SetImagePathToImage(BmV.RmP image, IxStyleState state)
+        public void SetImagePathToImage(BmV.ImageAsset image, IxStyleState state)
         {
             // The model takes the image before the state, but the action takes the state first, so
             // the arguments are reordered here.

@@ -24,17 +24,17 @@ namespace Prototype.Library.Core
             return eVaz.mVap.CVkx<XOFN.YOFg>(controls, (LVaf.gVah<XOFN.YOFg, bool>)(control => control.Visible));
         }
 
-        public static XOFN.YOFg ChildAt(this IEnumerable<XOFN.YOFg> controls, xAPw.dAPE point)
+        public static XOFN.YOFg ChildAt(this IEnumerable<XOFN.YOFg> controls, global::Quaratia.Geometry.Vector2D point)
         {
             return eVaz.mVap.vV7G<XOFN.YOFg>(eVaz.mVap.JVRQ<XOFN.YOFg>(controls.Visible()), (pVaY.jVai<XOFN.YOFg>)(child => child.GO90().Contains(point)));
         }
 
-        public static XOFN.YOFg DeepChildAt(this IEnumerable<XOFN.YOFg> controls, xAPw.dAPE point)
+        public static XOFN.YOFg DeepChildAt(this IEnumerable<XOFN.YOFg> controls, global::Quaratia.Geometry.Vector2D point)
         {
             return controls.ChildAt(point).DeepHitTest(point);
         }
 
-        public static XOFN.YOFg DeepHitTest(this object control, xAPw.dAPE point)
+        public static XOFN.YOFg DeepHitTest(this object control, global::Quaratia.Geometry.Vector2D point)
         {
             if (control == null)
                 return (XOFN.YOFg)null;
@@ -108,14 +108,14 @@ namespace Prototype.Library.Core
                 child.COF6(true, false);
         }
 
-        public static void Invalidate(this object control, QA5e.pA5n value)
+        public static void Invalidate(this object control, global::Geometry.Rect value)
         {
             if (control == null)
                 return;
             ((XOFN.YOFg)control).Host?.GOi0(value, (XOFN.YOFg)control);
         }
 
-        public static void Paint(this IEnumerable<XOFN.YOFg> controls, object graphics, QA5e.pA5n clipRect)
+        public static void Paint(this IEnumerable<XOFN.YOFg> controls, object graphics, global::Geometry.Rect clipRect)
         {
             foreach (XOFN.YOFg control in controls.Where<XOFN.YOFg>(child =>
            {
@@ -131,22 +131,22 @@ namespace Prototype.Library.Core
             }
         }
 
-        public static bool ContainsPoint(this IEnumerable<XOFN.YOFg> controls, xAPw.dAPE point, bool subMenu)
+        public static bool ContainsPoint(this IEnumerable<XOFN.YOFg> controls, global::Quaratia.Geometry.Vector2D point, bool subMenu)
         {
             foreach (XOFN.YOFg yofg in controls)
             {
-                QA5e.pA5n a = yofg.wO9U();
+                global::Geometry.Rect a = yofg.wO9U();
                 if (yofg.Host != null)
                 {
                     double num = B12G.C123.O127().rLpY(yofg.Host);
                     // Only the size is scaled by the host factor, while the location comes from
                     // uOFt below.
                     a.Size = a.Size * num;
-                    xAPw.dAPE xapwdape;
+                    global::Quaratia.Geometry.Vector2D xapwdape;
                     if (!subMenu)
                         xapwdape = yofg.uOFt(a.Location);
                     else
-                        xapwdape = yofg.uOFt(a.Location) - new xAPw.dAPE(0.0, a.Height);
+                        xapwdape = yofg.uOFt(a.Location) - new global::Quaratia.Geometry.Vector2D(0.0, a.Height);
                     a.Location = xapwdape;
                     if (a.Contains(point))
                         return true;

@@ -29,11 +29,11 @@ namespace Quaratia.Actions.Direct
 
         public R1w1.D1wy AddObject(eI6b.FI6j diagramObject, bool updateButtons = true)
         {
-            return AddObjects(eVaz.mVap.yVDZ<eI6b.FI6j>(diagramObject), default(xAPw.dAPE), null, null, null, null, updateButtons);
+            return AddObjects(eVaz.mVap.yVDZ<eI6b.FI6j>(diagramObject), default(global::Quaratia.Geometry.Vector2D), null, null, null, null, updateButtons);
         }
 
-        public R1w1.D1wy AddObjects(IEnumerable<eI6b.FI6j> objects, xAPw.dAPE location = default,
-            IEnumerable<Guid> guides = null, KIK0.GIKe context = null,
+        public R1w1.D1wy AddObjects(IEnumerable<eI6b.FI6j> objects, global::Quaratia.Geometry.Vector2D location = default,
+            IEnumerable<Guid> guides = null, KIK0.AnnotationCollection context = null,
             Dictionary<eI6b.FI6j, eI6b.FI6j> objectSourceMapping = null, int? layer = null, bool updateButtons = true)
         {
             // Materialized once so the same objects are enumerated for the add, the context copy
@@ -43,7 +43,7 @@ namespace Quaratia.Actions.Direct
         }
 
         public R1w1.D1wy AddObjects(SIDp.xID2 parent, Layer layer, IEnumerable<eI6b.FI6j> objects,
-            xAPw.dAPE location = default, IEnumerable<Guid> guides = null, KIK0.GIKe context = null,
+            global::Quaratia.Geometry.Vector2D location = default, IEnumerable<Guid> guides = null, KIK0.AnnotationCollection context = null,
             Dictionary<eI6b.FI6j, eI6b.FI6j> objectSourceMapping = null, int? layer_index = null, bool updateButtons = true)
         {
             objects = eVaz.mVap.lVD1<eI6b.FI6j>(objects);
@@ -54,17 +54,17 @@ namespace Quaratia.Actions.Direct
         /// Bundles the add command with an optional context copy and layer move into one combined
         /// command, so a single undo reverts all of them; the add command is always first.
         /// </summary>
-        R1w1.D1wy CreateLayerReference(s1G4.S1G5 reference, IEnumerable<eI6b.FI6j> objects,
-            KIK0.GIKe context = null, Dictionary<eI6b.FI6j, eI6b.FI6j> objectSourceMapping = null, int? layer = null, bool updateButtons = true)
+        R1w1.D1wy CreateLayerReference(s1G4.ObjectsEditAction reference, IEnumerable<eI6b.FI6j> objects,
+            KIK0.AnnotationCollection context = null, Dictionary<eI6b.FI6j, eI6b.FI6j> objectSourceMapping = null, int? layer = null, bool updateButtons = true)
         {
             var items = new List<R1w1.D1wy>();
             items.Add((R1w1.D1wy)reference);
-            foreach (var item in eIpl.GIpK.uIzK(objects))
+            foreach (var item in eIpl.DiagramObjectExtensions.uIzK(objects))
                 item.CacheService = Client.GLnl();
             var diag = reference.Diagram;
             // The context is copied with the source-to-copy mapping so its entries point at the
             // newly added objects rather than the originals.
-            if (context != null && context.CIKP())
+            if (context != null && context.HasRoot())
             {
                 context = context.Copy(objectSourceMapping, diag.FORD());
                 items.Add((R1w1.D1wy)C1Gg.F1Gr.d1GV(diag, context, null));
@@ -73,7 +73,7 @@ namespace Quaratia.Actions.Direct
             // the diagram.
             if (layer != null)
                 items.Add((R1w1.D1wy)I1vw.K1vE.f1vd(diag, objects, layer.Value));
-            var result = O1GB.o1Gi.Combine(items);
+            var result = O1GB.CompositeEditExtensions.Combine(items);
             // Passing false leaves execution to the caller, which gets the combined command back
             // unexecuted.
             if (updateButtons)
@@ -83,14 +83,14 @@ namespace Quaratia.Actions.Direct
             return result;
         }
 
-        s1G4.S1G5 GetAddObjectReference(eI6b.FI6j @object, Layer layer,
-          xAPw.dAPE location = default, IEnumerable<Guid> guides = null)
+        s1G4.ObjectsEditAction GetAddObjectReference(eI6b.FI6j @object, Layer layer,
+          global::Quaratia.Geometry.Vector2D location = default, IEnumerable<Guid> guides = null)
         {
             return GetAddObjectsReference(eVaz.mVap.yVDZ<eI6b.FI6j>(@object), layer, location, guides);
         }
 
-        s1G4.S1G5 GetAddObjectsReference(IEnumerable<eI6b.FI6j> objects, Layer layer,
-          xAPw.dAPE location = default, IEnumerable<Guid> guides = null)
+        s1G4.ObjectsEditAction GetAddObjectsReference(IEnumerable<eI6b.FI6j> objects, Layer layer,
+          global::Quaratia.Geometry.Vector2D location = default, IEnumerable<Guid> guides = null)
         {
             var diag = Diagram;
             // When FcYa is set, objects are added to it instead of the page diagram.
@@ -102,13 +102,13 @@ namespace Quaratia.Actions.Direct
                 // (100, 50) lands at (200, 150).
                 location = location - ((HyA8.lyA4)FcYa).jL6X();
             }
-            return s1G4.S1G5.t1Gp(objects, diag, layer, location, guides);
+            return s1G4.ObjectsEditAction.CreateAddAction(objects, diag, layer, location, guides);
         }
 
-        s1G4.S1G5 GetAddObjectsReference(IEnumerable<eI6b.FI6j> objects, SIDp.xID2 diagram, Layer layer,
-          xAPw.dAPE location = default, IEnumerable<Guid> guides = null)
+        s1G4.ObjectsEditAction GetAddObjectsReference(IEnumerable<eI6b.FI6j> objects, SIDp.xID2 diagram, Layer layer,
+          global::Quaratia.Geometry.Vector2D location = default, IEnumerable<Guid> guides = null)
         {
-            return s1G4.S1G5.t1Gp(objects, diagram, layer, location, guides);
+            return s1G4.ObjectsEditAction.CreateAddAction(objects, diagram, layer, location, guides);
         }
 
         private bool DuplicateSelection()
@@ -122,7 +122,7 @@ namespace Quaratia.Actions.Direct
             }
             else
             {
-                ycM1(O1GB.o1Gi.Combine(eVaz.mVap.mVkR<sVPy.lVPc<SIDp.xID2, eI6b.FI6j>, R1w1.D1wy>(eIpl.GIpK.HIz0(Selection), ucFu, false)), true);
+                ycM1(O1GB.CompositeEditExtensions.Combine(eVaz.mVap.mVkR<sVPy.lVPc<SIDp.xID2, eI6b.FI6j>, R1w1.D1wy>(eIpl.DiagramObjectExtensions.HIz0(Selection), ucFu, false)), true);
             }
             return true;
         }
@@ -179,12 +179,12 @@ namespace Quaratia.Actions.Direct
 
         private void ImportLibraryResources(Jymw.IymE library, oyUQ.gyUo item)
         {
-            dIDy.IIDI sourceDocument = library.gyor();
-            dIDy.IIDI document = Client.hLn7();
+            dIDy.DesignDocument sourceDocument = library.gyor();
+            dIDy.DesignDocument document = Client.hLn7();
             zVPW.PVPe<string> variableNames = new zVPW.PVPe<string>();
             zVPW.PVPe<UO8i.zO8b> styles = new zVPW.PVPe<UO8i.zO8b>();
             zVPW.PVPe<string> annotationFields = new zVPW.PVPe<string>();
-            IEnumerable<eI6b.FI6j> allObjects = eIpl.GIpK.JIzl(item.Diagram.DiagramObjects, true, true, true, true, false, false, null);
+            IEnumerable<eI6b.FI6j> allObjects = eIpl.DiagramObjectExtensions.Descendants(item.Diagram.DiagramObjects, true, true, true, true, false, false, null);
             // Only objects passing the filter contribute styles and variable names.
             foreach (eI6b.FI6j diagramObject in eVaz.mVap.CVkx<eI6b.FI6j>(allObjects, (eI6b.FI6j o) => o.pIB1().fIiM()))
             {
@@ -245,7 +245,7 @@ namespace Quaratia.Actions.Direct
                 Eci5.QVHt(depMasterGuids);
                 Eci5.DVHd(masters);
             }
-            QA5e.pA5n bounds = widget.Diagram.Bounds;
+            global::Geometry.Rect bounds = widget.Diagram.Bounds;
             SIDp.xID2 diagram = new SIDp.xID2(Diagram.FORD());
             var objectMapping = new Dictionary<eI6b.FI6j, eI6b.FI6j>();
             // objectMapping is filled with original-to-copy pairs, which the context copy below
@@ -263,7 +263,7 @@ namespace Quaratia.Actions.Direct
                     viewMapping[view.Id] = localView.Id;
                 }
             }
-            KIK0.GIKe context = widget.Diagram.bIC6(objectMapping, diagram.FORD());
+            KIK0.AnnotationCollection context = widget.Diagram.bIC6(objectMapping, diagram.FORD());
             diagram.DLCK(context);
             foreach (eI6b.FI6j diagramObject in diagram.DiagramObjects)
             {
@@ -285,7 +285,7 @@ namespace Quaratia.Actions.Direct
 
         private void DropMaster(MyI3.fyIY master)
         {
-            kOSb.uOSj package = (kOSb.uOSj)master.rFrX().gODS(master.PackageId);
+            kOSb.MasterBlobLink package = (kOSb.MasterBlobLink)master.rFrX().gODS(master.PackageId);
             // Nothing is dropped when the master's package is not available in the local document.
             if (Client.QLna().gyor().gODS(master.PackageId) == null)
             {
@@ -297,7 +297,7 @@ namespace Quaratia.Actions.Direct
             {
                 MyI3.fyIY localMaster = (MyI3.fyIY)Client.QLna().jyh9(master.PackageId, master.TypeName);
                 SIDp.xID2 masterDiagram = localMaster.Diagram;
-                QA5e.pA5n bounds = masterDiagram.DiagramObjects.yyxD();
+                global::Geometry.Rect bounds = masterDiagram.DiagramObjects.yyxD();
                 foreach (eI6b.FI6j diagramObject in masterDiagram.DiagramObjects)
                 {
                     if (diagramObject.IsBackground)
@@ -320,7 +320,7 @@ namespace Quaratia.Actions.Direct
             if (package.LOSY() == Quaratia.Platform.ObjectPersistanceContext.MasterMode.Background)
             {
                 kcL2();
-                JcYL = new xAPw.dAPE(0d, 0d);
+                JcYL = new global::Quaratia.Geometry.Vector2D(0d, 0d);
             }
             SIDp.xID2 diagram = new SIDp.xID2(Diagram.FORD());
             diagram.DiagramObjects.Add(reference);
@@ -374,13 +374,13 @@ namespace Quaratia.Actions.Direct
                     gcqo(true);
                     // When the hit area is empty the feedback flag is always set; otherwise only
                     // when the hit diagram differs from the current one.
-                    if (eIpl.GIpK.pIzf(ScY5))
+                    if (eIpl.DiagramObjectExtensions.pIzf(ScY5))
                     {
                         gcsR(true);
                     }
                     else
                     {
-                        SIDp.xID2 hitDiagram = eIpl.GIpK.fIzu(ScY5);
+                        SIDp.xID2 hitDiagram = eIpl.DiagramObjectExtensions.fIzu(ScY5);
                         gcsR(hitDiagram != null && hitDiagram != Ccjf());
                     }
                 }

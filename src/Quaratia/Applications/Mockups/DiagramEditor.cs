@@ -3,7 +3,7 @@ using Quaratia.DocumentModel.Objects;
 
 namespace Quaratia.Applications.Mockups
 {
-    public partial class DiagramEditor : WUWq.fUWM
+    public partial class DiagramEditor : WUWq.GridDefinition
     {
         #region selection
 
@@ -12,7 +12,7 @@ namespace Quaratia.Applications.Mockups
         /// container and the strategy allow deep selection; the container itself is then never
         /// yielded.
         /// </summary>
-        private IEnumerable<eI6b.FI6j> GetSelectableObjects(HIz6.uIzR selectionFilter, IEnumerable<eI6b.FI6j> objects, qVTE strategy)
+        private IEnumerable<eI6b.FI6j> GetSelectableObjects(HIz6.TopLevelObjectList selectionFilter, IEnumerable<eI6b.FI6j> objects, qVTE strategy)
         {
             foreach (var curr in objects)
             {

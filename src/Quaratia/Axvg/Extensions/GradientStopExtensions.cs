@@ -22,7 +22,7 @@ namespace Quaratia.Axvg.Extensions
             // along this vector.
             var vector = end - start;
             angle = vector.Angle();
-            var length = vector.GAPp();
+            var length = vector.LengthSquared();
             var projectedPoint1 = (start - ((Shape) shape).Center).Dot(vector);
             var point = ((Shape) shape).rFN8() - ((Shape) shape).Center;
             var projectedPoint2 = point.Dot(vector);

@@ -52,7 +52,7 @@ namespace Quaratia.Client.Import
 			fieldsList = new uQ8.YQa();
 			fieldsList.Efu(EC4R().bhiM());
 			
-			V0H.H0d fieldsLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel fieldsLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			fieldsLabel.JvrU(ControlSize.Small);
 			fieldsLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94642));
 			
@@ -63,7 +63,7 @@ namespace Quaratia.Client.Import
 			fieldsPanel.Oshq(new x0g.Y0U[] {x0g.Y0U.usto});
 			fieldsPanel.cshi(10d);
 			fieldsPanel.NshR(5d);
-			fieldsPanel.XsoH(new QxQd.SxQx(1d,0d,1d,0d));
+			fieldsPanel.XsoH(new global::Quaratia.RectD(1d,0d,1d,0d));
 			fieldsPanel.Es7T(fieldsLabel, true);
 			fieldsPanel.Es7T(fieldsList, true);
 			
@@ -152,11 +152,11 @@ namespace Quaratia.Client.Import
 		}
 		
 		private void CreateGui() {
-			V0H.H0d leftLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel leftLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			leftLabel.JvrU(ControlSize.Small);
 			leftLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(94960));
 			
-			V0H.H0d rightLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel rightLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			rightLabel.JvrU(ControlSize.Small);
 			rightLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(95044));
 			
@@ -179,7 +179,7 @@ namespace Quaratia.Client.Import
 			listsPanel.Oshq(new x0g.Y0U[] {x0g.Y0U.usto, x0g.Y0U.usto});
 			listsPanel.cshi(15d);
 			listsPanel.NshR(5d);
-			listsPanel.XsoH(new QxQd.SxQx(1d,0d,1d,0d));
+			listsPanel.XsoH(new global::Quaratia.RectD(1d,0d,1d,0d));
 			listsPanel.Es7T(leftLabel, true);
 			listsPanel.Es7T(rightLabel, true);
 			listsPanel.Es7T(leftStylesList, true);
@@ -293,11 +293,11 @@ namespace Quaratia.Client.Import
 			extraFieldsList = new uQ8.YQa();
 			extraFieldsList.Efu(EC4R().ahiw());
 			
-			V0H.H0d fieldsLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel fieldsLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			fieldsLabel.JvrU(ControlSize.Small);
 			fieldsLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(95666));
 			
-			V0H.H0d extraFieldsLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+			V0H.TextLabel extraFieldsLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
 			extraFieldsLabel.JvrU(ControlSize.Small);
 			extraFieldsLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(95752));
 			
@@ -309,7 +309,7 @@ namespace Quaratia.Client.Import
 			listsPanel.Oshq(new x0g.Y0U[] {x0g.Y0U.usto, x0g.Y0U.usto});
 			listsPanel.cshi(15d);
 			listsPanel.NshR(5d);
-			listsPanel.XsoH(new QxQd.SxQx(1d,0d,1d,0d));
+			listsPanel.XsoH(new global::Quaratia.RectD(1d,0d,1d,0d));
 			// Added in row order: the two labels first, then the two lists beneath them.
 			listsPanel.ks7M(new GnV.JnP[] {fieldsLabel, extraFieldsLabel, fieldsList, extraFieldsList});
 			

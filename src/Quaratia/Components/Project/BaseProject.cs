@@ -125,7 +125,7 @@ namespace Quaratia.Components.Project
 
 		public object GetData(IElementReference node)
 		{
-			return container.GetValueOrDefault(node);
+			return (container.TryGetValue(node, out var found128) ? found128 : default);
 		}
 
 		public IEnumerable<object> GetData(IEnumerable<IElementReference> nodes)

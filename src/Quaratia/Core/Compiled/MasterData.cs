@@ -40,7 +40,7 @@ namespace Quaratia.Core.Compiled
 
         private MasterDataName masterDataName;
 
-        public System.Collections.Generic.IEnumerable<string> GetLines() => GetData().Split( new char[] { '\n', '\r' } ).Where( s => EVXj.NVXT.WVXv( s ) );
+        public System.Collections.Generic.IEnumerable<string> GetLines() => GetData().Split( new char[] { '\n', '\r' } ).Where( s => EVXj.StringExtensions.IsNotNullOrEmpty( s ) );
 
         /// <summary>
         /// Returns TheData

@@ -9,7 +9,7 @@ namespace Quaratia.Core.CoreFacade
 {
     public partial class Project
     {
-        public void MarkDirty(CRD.DRI data, DocumentChangeAction action, bool isOn, bool updateProjectLabel = false)
+        public void MarkDirty(CRD.DesignDocument data, DocumentChangeAction action, bool isOn, bool updateProjectLabel = false)
         {
             lock (wgKT)
             {
@@ -417,7 +417,7 @@ namespace Quaratia.Core.CoreFacade
 
                 // Free the lock on the old file only after the new one has loaded, so a failed
                 // load keeps the old file locked.
-                if (Gfg.ffS.K2RJ(previousFileName))
+                if (Gfg.FileHelper.K2RJ(previousFileName))
                 {
                     B7o.O78.jq5V().BF7L(previousFileName);
                 }

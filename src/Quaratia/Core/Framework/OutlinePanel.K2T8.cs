@@ -7,26 +7,26 @@ namespace Quaratia.Core.Framework
     {
         protected virtual bool MoveNodes(MoveNodesDirection moveNodesDirection, bool majorChange = false)
         {
-            List<tQX.VQp> selected = this.InsertIntoOrderList(Wgh.zgc.ITqD<tQX.VQp>(this.nFk()));
+            List<tQX.ElementBase> selected = this.InsertIntoOrderList(Wgh.zgc.ITqD<tQX.ElementBase>(this.nFk()));
             if (Wgh.zgc.prs(selected))
             {
                 return false;
             }
             List<Guid> selectedIds = Wgh.zgc.ITqD<Guid>(this.xFQ());
-            List<tQX.VQp> roots;
+            List<tQX.ElementBase> roots;
             this.GetRootNodes(selected, out roots);
-            IEnumerable<List<tQX.VQp>> ranges = this.OrderRanges(roots);
+            IEnumerable<List<tQX.ElementBase>> ranges = this.OrderRanges(roots);
             List<acV.LcP> changes = new List<acV.LcP>();
             if (moveNodesDirection == MoveNodesDirection.Up)
             {
-                foreach (List<tQX.VQp> range in ranges)
+                foreach (List<tQX.ElementBase> range in ranges)
                 {
-                    tQX.VQp first = Wgh.zgc.First<tQX.VQp>(range);
+                    tQX.ElementBase first = Wgh.zgc.First<tQX.ElementBase>(range);
                     // A range already at index 0 cannot move up and is skipped. Other ranges are
                     // still moved.
-                    if (first.pNI() > 0)
+                    if (first.GetIndex() > 0)
                     {
-                        acV.LcP change = this.GCRQ(range, first.DCPw(), first.pNI() - 1);
+                        acV.LcP change = this.GCRQ(range, first.GetParent(), first.GetIndex() - 1);
                         if (NcI.Tc1.hvwK(change))
                         {
                             changes.Add(change);
@@ -38,20 +38,20 @@ namespace Quaratia.Core.Framework
             {
                 // The order of the ranges is reversed before moving down, so the lower ranges move
                 // first and do not block the ones above them.
-                ranges = Wgh.zgc.JT4o<List<tQX.VQp>>(ranges);
-                foreach (List<tQX.VQp> range in ranges)
+                ranges = Wgh.zgc.JT4o<List<tQX.ElementBase>>(ranges);
+                foreach (List<tQX.ElementBase> range in ranges)
                 {
-                    tQX.VQp parent = Wgh.zgc.First<tQX.VQp>(range).DCPw();
+                    tQX.ElementBase parent = Wgh.zgc.First<tQX.ElementBase>(range).DCPw();
                     // Top-level nodes have no parent, so their sibling count comes from the
                     // panel's own children.
                     int siblingCount = parent != null ? parent.fN7() : Wgh.zgc.Count(this.Children);
-                    if (Wgh.zgc.Last<tQX.VQp>(range).pNI() < siblingCount - 1)
+                    if (Wgh.zgc.Last<tQX.ElementBase>(range).pNI() < siblingCount - 1)
                     {
                         // Moving down is expressed as an insert index in the pre-move list, so it
                         // is the last index plus two: the range is taken out after the slot it
                         // lands in. With a last index of 3, the target is 5, which leaves the
                         // range one place lower.
-                        acV.LcP change = this.GCRQ(range, parent, Wgh.zgc.Last<tQX.VQp>(range).pNI() + 2);
+                        acV.LcP change = this.GCRQ(range, parent, Wgh.zgc.Last<tQX.ElementBase>(range).pNI() + 2);
                         if (NcI.Tc1.hvwK(change))
                         {
                             changes.Add(change);
@@ -61,12 +61,12 @@ namespace Quaratia.Core.Framework
             }
             else if (moveNodesDirection == MoveNodesDirection.Indent)
             {
-                foreach (List<tQX.VQp> range in ranges)
+                foreach (List<tQX.ElementBase> range in ranges)
                 {
-                    tQX.VQp first = Wgh.zgc.First<tQX.VQp>(range);
+                    tQX.ElementBase first = Wgh.zgc.First<tQX.ElementBase>(range);
                     if (this.BulidLastPageDep(first))
                     {
-                        tQX.VQp newParent = first.hNb();
+                        tQX.ElementBase newParent = first.hNb();
                         acV.LcP change = this.GCRQ(range, newParent, newParent.fN7());
                         if (NcI.Tc1.hvwK(change))
                         {
@@ -78,23 +78,23 @@ namespace Quaratia.Core.Framework
                 // range only.
                 if (this.tC26() && Wgh.zgc.Count<acV.LcP>(changes) > 1)
                 {
-                    List<tQX.VQp> firstRange = Wgh.zgc.First<List<tQX.VQp>>(ranges);
-                    selectedIds = Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.VQp, Guid>(firstRange, new YgM.igb<tQX.VQp, Guid>(eb.cuu.cvg)));
+                    List<tQX.ElementBase> firstRange = Wgh.zgc.First<List<tQX.ElementBase>>(ranges);
+                    selectedIds = Wgh.zgc.ITqD<Guid>(Wgh.zgc.Select<tQX.ElementBase, Guid>(firstRange, new YgM.igb<tQX.ElementBase, Guid>(eb.cuu.cvg)));
                 }
             }
             else if (moveNodesDirection == MoveNodesDirection.Outdent)
             {
                 // Outdent also walks the ranges in reverse order, so an earlier range moved out of
                 // a parent does not shift the indexes of later ranges that are still under it.
-                foreach (List<tQX.VQp> range in Wgh.zgc.JT4o<List<tQX.VQp>>(ranges))
+                foreach (List<tQX.ElementBase> range in Wgh.zgc.JT4o<List<tQX.ElementBase>>(ranges))
                 {
-                    tQX.VQp first = Wgh.zgc.First<tQX.VQp>(range);
+                    tQX.ElementBase first = Wgh.zgc.First<tQX.ElementBase>(range);
                     if (this.AnslestPageDep(first))
                     {
-                        tQX.VQp parent = first.DCPw();
+                        tQX.ElementBase parent = first.GetParent();
                         // The range is placed just after its old parent, under that parent's
                         // parent, so it keeps its place in reading order.
-                        acV.LcP change = this.GCRQ(range, parent.DCPw(), parent.pNI() + 1);
+                        acV.LcP change = this.GCRQ(range, parent.GetParent(), parent.GetIndex() + 1);
                         if (NcI.Tc1.hvwK(change))
                         {
                             changes.Add(change);
@@ -120,32 +120,32 @@ namespace Quaratia.Core.Framework
             return true;
         }
 
-        private bool AnslestPageDep(tQX.VQp node)
+        private bool AnslestPageDep(tQX.ElementBase node)
         {
-            if (node.DCPw() == null)
+            if (node.GetParent() == null)
             {
                 return false;
             }
             OutlinePanel outlinePanel = this;
-            List<tQX.VQp> list = new List<tQX.VQp>();
+            List<tQX.ElementBase> list = new List<tQX.ElementBase>();
             list.Add(node);
-            return outlinePanel.BCR6(list, node.DCPw().DCPw());
+            return outlinePanel.BCR6(list, node.GetParent().GetParent());
         }
 
-        private bool BulidLastPageDep(tQX.VQp node)
+        private bool BulidLastPageDep(tQX.ElementBase node)
         {
-            tQX.VQp vqp = node.hNb();
+            tQX.ElementBase vqp = node.hNb();
             if (vqp != null)
             {
                 OutlinePanel outlinePanel = this;
-                List<tQX.VQp> list = new List<tQX.VQp>();
+                List<tQX.ElementBase> list = new List<tQX.ElementBase>();
                 list.Add(node);
                 return outlinePanel.BCR6(list, vqp);
             }
             return false;
         }
 
-        protected virtual List<tQX.VQp> InsertIntoOrderList(List<tQX.VQp> orderChangeList)
+        protected virtual List<tQX.ElementBase> InsertIntoOrderList(List<tQX.ElementBase> orderChangeList)
         {
             return orderChangeList;
         }
@@ -154,14 +154,14 @@ namespace Quaratia.Core.Framework
         /// Keeps only the nodes that are not beneath another node in the list. A node that covers
         /// roots found earlier replaces them, so moving a parent moves its whole subtree once.
         /// </summary>
-        protected void GetRootNodes(IEnumerable<tQX.VQp> nodeList, out List<tQX.VQp> onlyRoots)
+        protected void GetRootNodes(IEnumerable<tQX.ElementBase> nodeList, out List<tQX.ElementBase> onlyRoots)
         {
-            List<tQX.VQp> covered = new List<tQX.VQp>();
-            onlyRoots = new List<tQX.VQp>();
-            foreach (tQX.VQp node in nodeList)
+            List<tQX.ElementBase> covered = new List<tQX.ElementBase>();
+            onlyRoots = new List<tQX.ElementBase>();
+            foreach (tQX.ElementBase node in nodeList)
             {
                 bool isRoot = true;
-                foreach (tQX.VQp root in onlyRoots)
+                foreach (tQX.ElementBase root in onlyRoots)
                 {
                     if (this.OHZ(node, root))
                     {
@@ -180,7 +180,7 @@ namespace Quaratia.Core.Framework
             }
             // Covered roots are removed only after the scan, because the list cannot be changed
             // while it is being enumerated.
-            foreach (tQX.VQp node in covered)
+            foreach (tQX.ElementBase node in covered)
             {
                 onlyRoots.Remove(node);
             }
@@ -195,23 +195,23 @@ namespace Quaratia.Core.Framework
         /// example, indexes 1, 2, 4 give the runs [1,2] and [4]. Each run is then moved as one
         /// block.
         /// </summary>
-        private IEnumerable<List<tQX.VQp>> OrderRanges(IEnumerable<tQX.VQp> nodes)
+        private IEnumerable<List<tQX.ElementBase>> OrderRanges(IEnumerable<tQX.ElementBase> nodes)
         {
-            IEnumerable<KeyValuePair<Guid, IEnumerable<tQX.VQp>>> siblingGroups = this.N92(nodes);
-            List<List<tQX.VQp>> list2 = new List<List<tQX.VQp>>();
-            foreach (KeyValuePair<Guid, IEnumerable<tQX.VQp>> current in siblingGroups)
+            IEnumerable<KeyValuePair<Guid, IEnumerable<tQX.ElementBase>>> siblingGroups = this.N92(nodes);
+            List<List<tQX.ElementBase>> list2 = new List<List<tQX.ElementBase>>();
+            foreach (KeyValuePair<Guid, IEnumerable<tQX.ElementBase>> current in siblingGroups)
             {
-                IEnumerable<tQX.VQp> value = current.Value;
+                IEnumerable<tQX.ElementBase> value = current.Value;
                 int num = -1;
-                List<tQX.VQp> list3 = null;
-                foreach (tQX.VQp current2 in value)
+                List<tQX.ElementBase> list3 = null;
+                foreach (tQX.ElementBase current2 in value)
                 {
-                    int num2 = current2.pNI();
+                    int num2 = current2.GetIndex();
                     // A new run starts at each gap or at the start of each group. The value -1
                     // makes sure the first node never extends a previous run.
                     if (list3 == null || num != num2 - 1)
                     {
-                        list3 = new List<tQX.VQp>();
+                        list3 = new List<tQX.ElementBase>();
                         list2.Add(list3);
                     }
                     list3.Add(current2);
@@ -233,7 +233,7 @@ namespace Quaratia.Core.Framework
         {
             get
             {
-                cxuS.UxuM size = Host.SCGZ();
+                global::Quaratia.SizeD size = Host.SCGZ();
                 // The visible height is divided by the height of the first row, minus one. This
                 // leaves one row of overlap between pages.
                 return (int)(size.Height / this.RowHeight(this.hVH[0]) - 1.0);
@@ -242,20 +242,20 @@ namespace Quaratia.Core.Framework
 
 	    private void SetCurrentIndex(int direction, bool extend = false)
         {
-            if (!Wgh.zgc.PTqx<tQX.VQp>(this.KF1()))
+            if (!Wgh.zgc.PTqx<tQX.ElementBase>(this.KF1()))
             {
                 return;
             }
-            tQX.VQp anchor;
+            tQX.ElementBase anchor;
             // Moving up or staying still is measured from the first selected row, and moving down
             // from the last. This way extending the selection grows from its outer edge.
             if (direction <= 0)
             {
-                anchor = Wgh.zgc.First<tQX.VQp>(this.KF1());
+                anchor = Wgh.zgc.First<tQX.ElementBase>(this.KF1());
             }
             else
             {
-                anchor = Wgh.zgc.Last<tQX.VQp>(this.KF1());
+                anchor = Wgh.zgc.Last<tQX.ElementBase>(this.KF1());
             }
             int currentIndex = this.m9P(anchor);
             Guid guid = this.GuidForRow(direction, currentIndex);
@@ -264,9 +264,9 @@ namespace Quaratia.Core.Framework
             {
                 return;
             }
-            tQX.VQp node = this.y9g(guid);
+            tQX.ElementBase node = this.y9g(guid);
             this.TH0(node);
-            this.qHh(node, new QvZ.Sv4(Quaratia.Platform.AxMouseButtons.Left, 0L, Vxq4.vxqL.LWMP, 0.0, 0.0, 0.0, 0.0, false), extend);
+            this.qHh(node, new QvZ.Sv4(Quaratia.Platform.AxMouseButtons.Left, 0L, global::Geometry.Vector2D.Zero, 0.0, 0.0, 0.0, 0.0, false), extend);
         }
 
         /// <summary>
@@ -298,15 +298,15 @@ namespace Quaratia.Core.Framework
             return result;
         }
 
-        public IEnumerable<tQX.VQp> Children
+        public IEnumerable<tQX.ElementBase> Children
         {
             get
             {
-                return Wgh.zgc.bTuF<tQX.VQp>(this.zHS(), new YgM.igb<tQX.VQp, bool>(eb.cuu.cvh));
+                return Wgh.zgc.bTuF<tQX.ElementBase>(this.zHS(), new YgM.igb<tQX.ElementBase, bool>(eb.cuu.cvh));
             }
         }
 
-        protected virtual int RowHeight(tQX.VQp node)
+        protected virtual int RowHeight(tQX.ElementBase node)
         {
             if (!G2e.a2K.Wrap(this.PFq()))
             {
@@ -314,7 +314,7 @@ namespace Quaratia.Core.Framework
                 {
                     // Without wrapping, each line in the text adds one line height, plus a padding
                     // of 5. The row height never goes below 26.
-                    return Math.Max(node.Text.Split('\n', StringSplitOptions.None).Length * tQW.oQD.ycJ + 5, 26);
+                    return Math.Max(node.Text.Split(new[] { '\n' }, StringSplitOptions.None).Length * tQW.oQD.ycJ + 5, 26);
                 }
                 return 26;
             }
@@ -336,7 +336,7 @@ namespace Quaratia.Core.Framework
                 return -1;
             }
             double num2 = 0.0;
-            foreach (tQX.VQp node in this.zHS())
+            foreach (tQX.ElementBase node in this.zHS())
             {
                 // The row bands are half-open, so a y value on a boundary belongs to the lower
                 // row.
@@ -349,7 +349,7 @@ namespace Quaratia.Core.Framework
             return -1;
         }
 
-        private tQX.VQp HitTest(double y)
+        private tQX.ElementBase HitTest(double y)
         {
             int num = this.IndexAtY(y, false);
             if (num == -1)
@@ -376,7 +376,7 @@ namespace Quaratia.Core.Framework
                     return Wgh.zgc.Count(this.zHS()) * 26;
                 }
                 double num = 0.0;
-                foreach (tQX.VQp node in this.zHS())
+                foreach (tQX.ElementBase node in this.zHS())
                 {
                     num += this.RowHeight(node);
                 }

@@ -100,7 +100,7 @@ namespace Quaratia.DataModel.Properties
 
         }
 
-        public override qOZB.iOZi mFgA(hOS0.oOSe context)
+        public override qOZB.iOZi mFgA(hOS0.ProjectObjectReference context)
 {
             qOZB.iOZi oAUF = new qOZB.iOZi();
             // The entry stores the name with the determinate and overridden flags; the value goes
@@ -176,7 +176,7 @@ namespace Quaratia.DataModel.Properties
 
         public override string ToString()
         {
-            return string.Format(lLQ0.ELQe.ULf1(419738), new object[] { Name, Value, EVXj.NVXT.uVX5(Overridden), EVXj.NVXT.uVX5(!Indeterminate) });
+            return string.Format(lLQ0.ELQe.ULf1(419738), new object[] { Name, Value, EVXj.StringExtensions.uVX5(Overridden), EVXj.StringExtensions.uVX5(!Indeterminate) });
         }
     }
 }

@@ -168,7 +168,7 @@ namespace Quaratia.DocumentModel.Interaction
                     // "Age", "[[ item.Age == 5 ]]" becomes "Age== 5 ]]" after the replace and
                     // trim.
                     var prefix = $"[[ item.{ColumnName} ";
-                    condition = condition.Replace(prefix, ColumnName, StringComparison.CurrentCulture);
+                    condition = condition.Replace(prefix, ColumnName);
                     condition = condition.TrimEnd();
                 }
                 else

@@ -39,7 +39,7 @@ namespace Quaratia.DocumentModel.Interaction
             // evaluator is not running inside that item and nothing changes.
             if (!scope.Contains(path))
                 return null;
-            if (!EVXj.NVXT.WVXv(path))
+            if (!EVXj.StringExtensions.IsNotNullOrEmpty(path))
                 return null;
             // The new scope is everything before the first ordinal match of the item marker,
             // dropping that item and anything nested under it.
@@ -74,7 +74,7 @@ namespace Quaratia.DocumentModel.Interaction
             // when that check would fail.
             if (guidOnly)
                 return AVSI.pVSV.hVSU(opath);
-            if (!EVXj.NVXT.WVXv(opath))
+            if (!EVXj.StringExtensions.IsNotNullOrEmpty(opath))
                 return null;
             return AVSI.pVSV.rVSO(opath);
         }
@@ -114,21 +114,21 @@ namespace Quaratia.DocumentModel.Interaction
             });
         }
 
-        void Move(iygO.AygU path, eI6b.FI6j obj, Func<xAPw.dAPE?> eval, bool to)
+        void Move(iygO.AygU path, eI6b.FI6j obj, Func<global::Quaratia.Geometry.Vector2D?> eval, bool to)
         {
             q1VU(() =>
             {
-                xAPw.dAPE? location = eval();
+                global::Quaratia.Geometry.Vector2D? location = eval();
                 if (location.HasValue)
                     Move(path, obj, location.Value, to);
             }, path);
         }
 
-        void Move(iygO.AygU path, eI6b.FI6j obj, xAPw.dAPE location, bool to, bool broadcast = true)
+        void Move(iygO.AygU path, eI6b.FI6j obj, global::Quaratia.Geometry.Vector2D location, bool to, bool broadcast = true)
         {
             // Delta is the offset actually applied. Moving to (50,40) from (30,10) gives (20,30);
             // a relative move is its own delta.
-            xAPw.dAPE delta = to ? location - obj.Location : location;
+            global::Quaratia.Geometry.Vector2D delta = to ? location - obj.Location : location;
             if (to)
                 obj.BI6D(location, false, true);
             else
@@ -137,7 +137,7 @@ namespace Quaratia.DocumentModel.Interaction
                 return;
             // R1Iy holds the delta only while OnMove handlers run and is restored afterwards, so
             // nested moves see their own delta.
-            xAPw.dAPE? oldMove = R1Iy;
+            global::Quaratia.Geometry.Vector2D? oldMove = R1Iy;
             R1Iy = delta;
             using (new YVS5.dVSP(() => { R1Iy = oldMove; }, null))
             {
@@ -164,12 +164,12 @@ namespace Quaratia.DocumentModel.Interaction
             q1VU(() => { SetPanelStateInner(path, panel, eval, info, key); }, path);
         }
 
-        void SetSize(iygO.AygU path, eI6b.FI6j obj, Func<lMNp.XMN2?> eval, string anchor)
+        void SetSize(iygO.AygU path, eI6b.FI6j obj, Func<global::Geometry.Size2D?> eval, string anchor)
         {
             q1VU(() => { SetSizeInner(path, obj, eval, anchor); }, path);
         }
 
-        void SetSize(iygO.AygU path, eI6b.FI6j obj, lMNp.XMN2 size, bool broadcast = true)
+        void SetSize(iygO.AygU path, eI6b.FI6j obj, global::Geometry.Size2D size, bool broadcast = true)
         {
             obj.jI6P(size, false, true);
             TextRectObject text = obj as TextRectObject;
@@ -269,7 +269,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
             }
         }
-        void SetStyle(iygO.AygU path, eI6b.FI6j obj, IxStyleState state, Func<SOWk.FOWa> eval)
+        void SetStyle(iygO.AygU path, eI6b.FI6j obj, IxStyleState state, Func<SOWk.CacheableImageSource> eval)
         {
             q1VU(() => { SetStyleInner(obj, state, eval); }, path);
         }

@@ -128,7 +128,7 @@ namespace Quaratia.DocumentModel.Interaction
             return idx;
         }
 
-        private xAPw.dAPE? ResolveMovePosition(IxMoveWidgetAction action, iygO.AygU path, MoveBehavior moveType, eI6b.FI6j obj, iygO.AygU fullPath)
+        private global::Quaratia.Geometry.Vector2D? ResolveMovePosition(IxMoveWidgetAction action, iygO.AygU path, MoveBehavior moveType, eI6b.FI6j obj, iygO.AygU fullPath)
         {
             // WithThis returns R1Iy.Value directly, so R1Iy must hold a value whenever this
             // behavior is used.
@@ -165,10 +165,10 @@ namespace Quaratia.DocumentModel.Interaction
                     return null;
                 }
             }
-            return new xAPw.dAPE(x, y);
+            return new global::Quaratia.Geometry.Vector2D(x, y);
         }
 
-        private lMNp.XMN2? ResolveWidgetSize(IxSetWidgetSizeAction action, iygO.AygU path, eI6b.FI6j obj, iygO.AygU fullPath)
+        private global::Geometry.Size2D? ResolveWidgetSize(IxSetWidgetSizeAction action, iygO.AygU path, eI6b.FI6j obj, iygO.AygU fullPath)
         {
             double width, height;
             using (m1g7(obj, fullPath))
@@ -197,7 +197,7 @@ namespace Quaratia.DocumentModel.Interaction
                     return null;
                 }
             }
-            return new lMNp.XMN2(width, height);
+            return new global::Geometry.Size2D(width, height);
         }
     }
 }

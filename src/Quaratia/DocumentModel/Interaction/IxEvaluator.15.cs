@@ -50,7 +50,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         private sealed class ayg
         {
-            public xAPw.dAPE? oldMove;
+            public global::Quaratia.Geometry.Vector2D? oldMove;
             public ayf kqa;
 
             public ayg()
@@ -67,7 +67,7 @@ namespace Quaratia.DocumentModel.Interaction
         private sealed class ayh
         {
             public IxEvaluator kqc;
-            public xAPw.dAPE? oldMove;
+            public global::Quaratia.Geometry.Vector2D? oldMove;
 
             public ayh()
             {
@@ -156,7 +156,7 @@ namespace Quaratia.DocumentModel.Interaction
 
         private sealed class ayl
         {
-            public Func<lMNp.XMN2?> eval;
+            public Func<global::Geometry.Size2D?> eval;
             public eI6b.FI6j obj;
             public string anchor;
             public IxEvaluator kqi;
@@ -195,7 +195,7 @@ namespace Quaratia.DocumentModel.Interaction
                     // Growing a widget by 40 with a horizontally centred anchor shifts it left by
                     // 20, so its center stays put; a right-side anchor shifts it by the full 40.
                     var delta = size - obj.Size;
-                    var offset = xAPw.dAPE.HA5T;
+                    var offset = global::Quaratia.Geometry.Vector2D.Zero;
                     var horizontal = anchor;
                     if (horizontal == lLQ0.ELQe.ULf1(80002) || horizontal == lLQ0.ELQe.ULf1(184886) || horizontal == lLQ0.ELQe.ULf1(80038))
                         offset.X = offset.X - delta.Width / 2d;
@@ -275,7 +275,7 @@ namespace Quaratia.DocumentModel.Interaction
                 }
                 else
                 {
-                    var pivot = new xAPw.dAPE(offsetX.GetValueOrDefault(), offsetY.GetValueOrDefault());
+                    var pivot = new global::Quaratia.Geometry.Vector2D(offsetX.GetValueOrDefault(), offsetY.GetValueOrDefault());
                     if (anchor.Contains(lLQ0.ELQe.ULf1(80012)))
                         pivot.X = pivot.X - obj.Width / 2d;
                     else if (anchor.Contains(lLQ0.ELQe.ULf1(80024)))
@@ -287,7 +287,7 @@ namespace Quaratia.DocumentModel.Interaction
                     // Here the pivot is relative to the widget's origin, so rotating the origin
                     // about it and adding Location gives the new position; with no anchor and no
                     // offsets the pivot is the origin and the widget keeps its Location.
-                    var location = eAZd.PAZt.FASn(xAPw.dAPE.HA5T, pivot, angle) + obj.Location;
+                    var location = eAZd.PAZt.FASn(global::Quaratia.Geometry.Vector2D.Zero, pivot, angle) + obj.Location;
                     kqk.h1c0(path, obj, location, true, true);
                     kqk.U1cl(path, obj, angle, true);
                 }

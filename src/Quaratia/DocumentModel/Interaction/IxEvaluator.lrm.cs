@@ -58,7 +58,7 @@ namespace Quaratia.DocumentModel.Interaction {
                     // decimal point removes it so integer and fractional digits join into one run.
                     if (digits.Length - 1 > leadIndex)
                     {
-                        string[] parts = digits.Substring(leadIndex + 1).Split('.', StringSplitOptions.None);
+                        string[] parts = digits.Substring(leadIndex + 1).Split(new[] { '.' }, StringSplitOptions.None);
                         fraction = lLQ0.ELQe.ULf1(1512) + eVaz.mVap.yVCi<string>(parts, new LVaf.gVah<string, string>(IxEvaluator.awu.kla.kmi));
                     }
                     // Trailing zeros are dropped from the right; if the fraction becomes only its

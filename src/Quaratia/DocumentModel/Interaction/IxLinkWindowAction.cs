@@ -107,7 +107,7 @@ public class IxLinkWindowAction : IxLinkAction
         string text = TargetText;
         // Quotes the target text only when WVXv accepts it; a "-" separated window label is
         // appended for every type except Current.
-        if (EVXj.NVXT.WVXv(text))
+        if (EVXj.StringExtensions.IsNotNullOrEmpty(text))
         {
             text = "“" + (text) + "”";
         }

@@ -39,7 +39,7 @@ namespace Quaratia.DocumentModel.Interaction
 		{
 			get
 			{
-				return NVXT.pVXe(this.stringValue, AIVB.sIVi.UIVh(ELQe.ULf1(79572)));
+				return StringExtensions.IfEmpty(this.stringValue, AIVB.sIVi.UIVh(ELQe.ULf1(79572)));
 			}
 		}
 

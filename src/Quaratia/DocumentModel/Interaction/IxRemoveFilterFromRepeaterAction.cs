@@ -306,7 +306,7 @@ namespace Quaratia.DocumentModel.Interaction
         {
             // The first entry whose info has the given instance id wins; null means no entry
             // carries it.
-            foreach (var (path, info) in RepeaterPathsToRemoveFilterInfos)
+            foreach (var (path, info) in RepeaterPathsToRemoveFilterInfos.Select(pair => (pair.Key, pair.Value)))
                 if (info.GetInstanceId() == a)
                     return path;
             return null;
@@ -316,7 +316,7 @@ namespace Quaratia.DocumentModel.Interaction
         /// </summary>
         public override Guid GetInstanceForPath(ObjectPath a)
         {
-            foreach (var (key, val) in RepeaterPathsToRemoveFilterInfos)
+            foreach (var (key, val) in RepeaterPathsToRemoveFilterInfos.Select(pair => (pair.Key, pair.Value)))
                 if (PathComparer.AreEqual(key, a))
                     return val.GetInstanceId();
             // Guid.Empty signals that no stored path matches under PathComparer.
@@ -368,7 +368,7 @@ namespace Quaratia.DocumentModel.Interaction
             // entirely, so stored filter names are left untouched for them.
             if (GetDocumentVersion() >= DocumentVersions.VariableRepeaterExpression)
                 return;
-            foreach (var (path, removeInfo) in RepeaterPathsToRemoveFilterInfos)
+            foreach (var (path, removeInfo) in RepeaterPathsToRemoveFilterInfos.Select(pair => (pair.Key, pair.Value)))
             {
                 if (removeInfo.RemoveAll)
                     continue;

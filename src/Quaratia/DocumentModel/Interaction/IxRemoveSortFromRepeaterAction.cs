@@ -247,7 +247,7 @@ namespace Quaratia.DocumentModel.Interaction
             if (Version >= ProjectVersions.LocalVarNames)
                 return;
 
-            foreach (var (path, info) in RepeaterPathsToRemoveSortInfos)
+            foreach (var (path, info) in RepeaterPathsToRemoveSortInfos.Select(pair => (pair.Key, pair.Value)))
                 if (!info.RemoveAll && !string.IsNullOrEmpty(info.Label))
                     info.Label = fixLocalVarName.Fix(GetInsideRepeaterPath(path).TargetId, AddSortToRepeaterInfo.LocalVarGuid, info.Label, info.Label);
         }

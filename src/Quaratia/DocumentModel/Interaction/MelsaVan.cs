@@ -34,7 +34,7 @@ namespace Quaratia.DocumentModel.Interaction {
             if (action == null) {
                 return;
             }
-            if (EVXj.NVXT.gVXf(typeName)) {
+            if (EVXj.StringExtensions.IsNullOrEmpty(typeName)) {
                 TycJ.pyc8 map = IxMap;
                 BIpd.yIpt target = map != null ? map.GyV4() : null;
                 if (target is oyUQ.gyUo) {
@@ -227,7 +227,7 @@ namespace Quaratia.DocumentModel.Interaction {
             if (target == null) {
                 return path;
             }
-            eI6b.FI6j resolved = qIpQ.bIpo.SIpf(target, false);
+            eI6b.FI6j resolved = qIpQ.WidgetTreeExtensions.SIpf(target, false);
             if (resolved == null || resolved == target) {
                 return path;
             }

@@ -15,7 +15,7 @@ using EVXj;
 using wORE;
 using lLQ0;
 using lyIT;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using yIS3;
 using Quaratia.DocumentModel.Expressions;
 using Quaratia.StringFunctionsParser;
@@ -114,14 +114,14 @@ namespace Quaratia.DocumentModel.Interaction
 		}
 
 		/// <summary>
-		/// X and Y that fail to parse as doubles keep the values of dAPE.HA5T, so an expression
+		/// X and Y that fail to parse as doubles keep the values of dAPE.Zero, so an expression
 		/// text yields no numeric offset here.
 		/// </summary>
 		public dAPE NoVarLocationOrDelta
 		{
 			get
 			{
-				dAPE result = dAPE.HA5T;
+				dAPE result = dAPE.Zero;
 				double x;
 				double y;
 				if (double.TryParse(this.xValue.LiteralTextValue, out x))
@@ -338,7 +338,7 @@ namespace Quaratia.DocumentModel.Interaction
 						ELQe.ULf1(12766)
 					});
 				}
-				result = NVXT.BVXa(str, ELQe.ULf1(3172), "");
+				result = StringExtensions.BVXa(str, ELQe.ULf1(3172), "");
 			}
 			return result;
 		}

@@ -40,7 +40,7 @@ namespace Quaratia.DocumentModel.Interaction
 
     private iygO.AygU i1VZ;
 
-    private SOWk.FOWa H1VS;
+    private SOWk.CacheableImageSource H1VS;
 
     private c17M.P17A a1Vu;
 
@@ -455,7 +455,7 @@ namespace Quaratia.DocumentModel.Interaction
 
     private System.Collections.Generic.IEnumerable<eI6b.FI6j> k1gC(SIDp.xID2 diagram)
     {
-      return eVaz.mVap.mVkR<eI6b.FI6j, eI6b.FI6j>(eIpl.GIpK.JIzl(diagram.DiagramObjects, false, true, false, true, false, false, null), new LVaf.gVah<eI6b.FI6j, System.Collections.Generic.IEnumerable<eI6b.FI6j>>(C1gR), false);
+      return eVaz.mVap.mVkR<eI6b.FI6j, eI6b.FI6j>(eIpl.DiagramObjectExtensions.Descendants(diagram.DiagramObjects, false, true, false, true, false, false, null), new LVaf.gVah<eI6b.FI6j, System.Collections.Generic.IEnumerable<eI6b.FI6j>>(C1gR), false);
     }
 
     [System.Runtime.CompilerServices.IteratorStateMachine(typeof(IxEvaluator.awx))]
@@ -597,7 +597,7 @@ namespace Quaratia.DocumentModel.Interaction
 
     private iygO.AygU f1II;
 
-    private System.Nullable<xAPw.dAPE> R1Iy;
+    private System.Nullable<global::Quaratia.Geometry.Vector2D> R1Iy;
 
     private readonly System.Collections.Generic.Dictionary<iygO.AygU, System.Collections.Generic.List<IxEvaluator.Sort>> I1I1;
 

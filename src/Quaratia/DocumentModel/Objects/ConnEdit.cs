@@ -116,11 +116,11 @@ namespace Quaratia.DocumentModel.Objects
             return a.v5nD(p => p.BoundingRect.gA5P(paddedRect));
         }
 
-        static QA5e.pA5n Inflate(QA5e.pA5n rect, double n)
+        static global::Geometry.Rect Inflate(global::Geometry.Rect rect, double n)
         {
             // Example: (5, 5, 20, 10) inflated by 10 becomes (-5, -5, 40, 30), since width and
             // height grow by twice the padding.
-            return new QA5e.pA5n(rect.X - n, rect.Y - n, rect.Width + 2 * n, rect.Height + 2 * n);
+            return new global::Geometry.Rect(rect.X - n, rect.Y - n, rect.Width + 2 * n, rect.Height + 2 * n);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // The offset scales with the chord, so a zero-length connector gets no bend and the
             // point is just its endpoint.
-            var offset = deltaV.DAP2(preferRight) * 0.1;
+            var offset = deltaV.Perpendicular(preferRight) * 0.1;
             return (endPoint + startPoint) * 0.5 + offset;
         }
 
@@ -235,7 +235,7 @@ namespace Quaratia.DocumentModel.Objects
                 var x = StartPoint;
                 var size = EndPoint - StartPoint;
 
-                return new RectangleD(x, size.RAPK());
+                return new RectangleD(x, size.ToSize());
             }
         }
 
@@ -264,7 +264,7 @@ namespace Quaratia.DocumentModel.Objects
             get
             {
                 var pt0 = StartPoint;
-                return pt0.WAPl(EndPoint);
+                return pt0.RectTo(EndPoint);
             }
         }
 
@@ -437,8 +437,8 @@ namespace Quaratia.DocumentModel.Objects
         {
             var startPt = StartPoint;
             var endPt = EndPoint;
-            var firstAligned = startPt.CAPR(endPt);
-            var secondAligned = startPt.JAPP(endPt);
+            var firstAligned = startPt.XEquals(endPt);
+            var secondAligned = startPt.YEquals(endPt);
             var offset = Point.HA5T;
 
             // When the line lies along one axis, it is shifted by half a pixel so that thin lines
@@ -513,7 +513,7 @@ namespace Quaratia.DocumentModel.Objects
                 var point = (StartPoint + EndPoint)/2;
                 // For straight lines the midpoint is rounded with halves going away from zero, so
                 // the label sits on whole units.
-                return point.gAPh(0, MidpointRounding.AwayFromZero);
+                return point.Round(0, MidpointRounding.AwayFromZero);
             }
 
             if (ConnType.p1Rb())

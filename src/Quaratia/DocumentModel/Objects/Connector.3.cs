@@ -5,9 +5,9 @@ using Quaratia.Platform;
 
 namespace Quaratia.DocumentModel.Objects
 {
-    using PointD = xAPw.dAPE;
+    using PointD = global::Quaratia.Geometry.Vector2D;
     using ShapeBounds = NA5v.GA5f;
-    using BoundsRect = QA5e.pA5n;
+    using BoundsRect = global::Geometry.Rect;
     using MathHelper = tVuE.XVuG;
     using ConnectorHelper = c1Rc.l1RN;
     using PointHelper = eAZd.PAZt;
@@ -85,7 +85,7 @@ namespace Quaratia.DocumentModel.Objects
             if (ConnectorHelper.Horizontal(lastSeg.Orientation))
             {
                 double endY = end.Y;
-                if (!end.JAPP(lastSeg.FromPoint))
+                if (!end.YEquals(lastSeg.FromPoint))
                 {
                     lastSeg.Xy7c(endY);
                     lastSegment.ToPoint = new PointD(lastSegment.ToPoint.X, endY);
@@ -94,7 +94,7 @@ namespace Quaratia.DocumentModel.Objects
             else if (ConnectorHelper.Vertical(lastSeg.Orientation))
             {
                 double endX = end.X;
-                if (!end.CAPR(lastSeg.FromPoint))
+                if (!end.XEquals(lastSeg.FromPoint))
                 {
                     lastSeg.jy7N(endX);
                     lastSegment.ToPoint = new PointD(endX, lastSegment.ToPoint.Y);
@@ -123,7 +123,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 // The start and end already line up, so only the segment is moved onto the start's
                 // Y and the attachment points stay where they are.
-                if (start.JAPP(end))
+                if (start.YEquals(end))
                 {
                     firstSegment.Xy7c(start.Y);
                     return;
@@ -167,7 +167,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 return;
             }
-            if (start.CAPR(end))
+            if (start.XEquals(end))
             {
                 firstSegment.jy7N(start.X);
                 return;

@@ -2,7 +2,7 @@ using Quaratia.Platform;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PointF = xAPw.dAPE;
+using PointF = global::Quaratia.Geometry.Vector2D;
 using RectangleF = NA5v.GA5f;
 using GeometryExtensions = c1Rc.l1RN;
 using GeometryHelper = FA45.EA4P;

@@ -31,9 +31,9 @@ namespace Quaratia.DocumentModel.Objects
             if (!startMatches && !endMatches)
                 return true;
 
-            var corner = xAPw.dAPE.wA5i;
-            xAPw.dAPE first;
-            xAPw.dAPE second;
+            var corner = global::Quaratia.Geometry.Vector2D.NaN;
+            global::Quaratia.Geometry.Vector2D first;
+            global::Quaratia.Geometry.Vector2D second;
             bool isVertical;
             Quaratia.Platform.Direction direction;
             bool blocked;
@@ -47,7 +47,7 @@ namespace Quaratia.DocumentModel.Objects
                 blocked = FindPathGrid.mykW(EndObj, second, first, !isVertical)
                           || FindPathGrid.Gykn(StartObj, second, first, direction, AssignedStartPointDirection, ref corner);
 
-                if (corner.YA5F())
+                if (corner.HasNaN)
                     corner = first;
             }
             else
@@ -59,7 +59,7 @@ namespace Quaratia.DocumentModel.Objects
                 blocked = FindPathGrid.mykW(StartObj, first, second, !isVertical)
                           || FindPathGrid.Gykn(EndObj, first, second, direction, AssignedEndPointDirection, ref corner);
 
-                if (corner.YA5F())
+                if (corner.HasNaN)
                     corner = second;
             }
 
@@ -80,7 +80,7 @@ namespace Quaratia.DocumentModel.Objects
                 // Drop the old attached segment when the anchor no longer lines up with
                 // StartPivot, or when it sits on the first segment's end and other segments
                 // remain.
-                if ((!anchor.CAPR(StartPivot) && !anchor.JAPP(StartPivot)) || (anchor == firstEnd && SegmentCount > 1))
+                if ((!anchor.XEquals(StartPivot) && !anchor.YEquals(StartPivot)) || (anchor == firstEnd && SegmentCount > 1))
                     eya4.RemoveAt(0);
 
                 // A zero-length head that already ends at StartPivot is removed; otherwise the
@@ -92,9 +92,9 @@ namespace Quaratia.DocumentModel.Objects
 
                 // When StartPoint and StartPivot share a row or column, a single straight segment
                 // links them, merging with the head if that is collinear.
-                if (first.CAPR(second) || first.JAPP(second))
+                if (first.XEquals(second) || first.YEquals(second))
                 {
-                    if (SegmentCount != 0 && (first.CAPR(eya4[0].ToPoint) || first.JAPP(eya4[0].ToPoint)))
+                    if (SegmentCount != 0 && (first.XEquals(eya4[0].ToPoint) || first.YEquals(eya4[0].ToPoint)))
                         eya4[0].FromPoint = first;
                     else
                         eya4.Insert(0, new ConnectorSegment(FORD(), first, StartPivot));
@@ -104,14 +104,14 @@ namespace Quaratia.DocumentModel.Objects
                     var isEmpty = SegmentCount == 0;
                     var head = isEmpty ? null : eya4[0];
                     var target = isEmpty ? EndPoint : head.FromPoint;
-                    xAPw.dAPE bend;
+                    global::Quaratia.Geometry.Vector2D bend;
 
                     // Otherwise an L-shaped bend is built: a vertical pivot bends at the target's
                     // X on the start's Y, and a horizontal one takes the start's X and the
                     // target's Y.
                     if (isVertical)
                     {
-                        bend = new xAPw.dAPE(target.X, first.Y);
+                        bend = new global::Quaratia.Geometry.Vector2D(target.X, first.Y);
                         if (!isEmpty && c1Rc.l1RN.Vertical(head.Orientation))
                             head.FromPoint = bend;
                         else
@@ -119,7 +119,7 @@ namespace Quaratia.DocumentModel.Objects
                     }
                     else
                     {
-                        bend = new xAPw.dAPE(first.X, target.Y);
+                        bend = new global::Quaratia.Geometry.Vector2D(first.X, target.Y);
                         if (!isEmpty && c1Rc.l1RN.Horizontal(head.Orientation))
                             head.FromPoint = bend;
                         else
@@ -128,7 +128,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     // The corner from Gykn is only used when it lies off the first-to-bend line;
                     // if it equals the start or is already aligned, one segment suffices.
-                    if (corner == first || (isVertical ^ corner.CAPR(first)))
+                    if (corner == first || (isVertical ^ corner.XEquals(first)))
                     {
                         eya4.Insert(0, new ConnectorSegment(FORD(), first, bend));
                     }
@@ -149,7 +149,7 @@ namespace Quaratia.DocumentModel.Objects
 
                 // Mirror of the start side, working on the tail segment and EndPivot instead of
                 // the head.
-                if ((!anchor.CAPR(EndPivot) && !anchor.JAPP(EndPivot)) || (anchor == lastStart && SegmentCount > 1))
+                if ((!anchor.XEquals(EndPivot) && !anchor.YEquals(EndPivot)) || (anchor == lastStart && SegmentCount > 1))
                     eya4.RemoveAt(SegmentCount - 1);
 
                 if (eya4[SegmentCount - 1].FromPoint == EndPivot)
@@ -157,10 +157,10 @@ namespace Quaratia.DocumentModel.Objects
                 else
                     eya4[SegmentCount - 1].ToPoint = EndPivot;
 
-                if (first.CAPR(second) || first.JAPP(second))
+                if (first.XEquals(second) || first.YEquals(second))
                 {
                     var last = SegmentCount != 0 ? eya4[SegmentCount - 1] : null;
-                    if (last != null && (second.CAPR(last.FromPoint) || second.JAPP(last.FromPoint)))
+                    if (last != null && (second.XEquals(last.FromPoint) || second.YEquals(last.FromPoint)))
                         last.ToPoint = second;
                     else
                         eya4.Add(new ConnectorSegment(FORD(), EndPivot, second));
@@ -170,13 +170,13 @@ namespace Quaratia.DocumentModel.Objects
                     var isEmpty = SegmentCount == 0;
                     var tail = isEmpty ? null : eya4[SegmentCount - 1];
                     var origin = isEmpty ? StartPoint : tail.ToPoint;
-                    xAPw.dAPE bend;
+                    global::Quaratia.Geometry.Vector2D bend;
 
                     if (isVertical)
                     {
                         // The bend here takes its Y (or X) from the corner, which was reset to
                         // EndPoint when Gykn gave none.
-                        bend = new xAPw.dAPE(origin.X, corner.Y);
+                        bend = new global::Quaratia.Geometry.Vector2D(origin.X, corner.Y);
                         if (!isEmpty && c1Rc.l1RN.Vertical(tail.Orientation))
                             tail.ToPoint = bend;
                         else
@@ -184,7 +184,7 @@ namespace Quaratia.DocumentModel.Objects
                     }
                     else
                     {
-                        bend = new xAPw.dAPE(corner.X, origin.Y);
+                        bend = new global::Quaratia.Geometry.Vector2D(corner.X, origin.Y);
                         if (!isEmpty && c1Rc.l1RN.Horizontal(tail.Orientation))
                             tail.ToPoint = bend;
                         else
@@ -193,7 +193,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     // Same test as the start side: add two legs through the corner only when it
                     // breaks the straight run to EndPoint.
-                    if (corner == second || (isVertical ^ corner.CAPR(second)))
+                    if (corner == second || (isVertical ^ corner.XEquals(second)))
                     {
                         eya4.Add(new ConnectorSegment(FORD(), bend, second));
                     }
@@ -235,12 +235,12 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     if (isVertical)
                     {
-                        if (StartPivot.CAPR(EndPivot) && SegmentCount <= 3)
-                            EndPivot = new xAPw.dAPE(EndPivot.X, StartPoint.Y);
+                        if (StartPivot.XEquals(EndPivot) && SegmentCount <= 3)
+                            EndPivot = new global::Quaratia.Geometry.Vector2D(EndPivot.X, StartPoint.Y);
                     }
                     else if (tVuE.XVuG.bVuf(StartPivot.Y, EndPivot.Y, 1e-05) && SegmentCount <= 3)
                     {
-                        EndPivot = new xAPw.dAPE(StartPoint.X, EndPivot.Y);
+                        EndPivot = new global::Quaratia.Geometry.Vector2D(StartPoint.X, EndPivot.Y);
                     }
                 }
                 else if (StartPivot != EndPivot && SegmentCount <= 2)
@@ -254,7 +254,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     if (isVertical)
                     {
-                        if (StartPivot.CAPR(EndPivot) && SegmentCount <= 3)
+                        if (StartPivot.XEquals(EndPivot) && SegmentCount <= 3)
                         {
                             var pivot = StartPivot;
                             pivot.Y = EndPoint.Y;
@@ -335,9 +335,9 @@ namespace Quaratia.DocumentModel.Objects
             var state = new aqq();
             state.redoIntersections = redoIntersections;
 
-            if (eIpl.GIpK.pIzf(connectors))
+            if (eIpl.DiagramObjectExtensions.pIzf(connectors))
             {
-                eVaz.mVap.OVRL<sVPy.lVPc<xID2, eI6b.FI6j>>(eIpl.GIpK.HIz0(connectors),
+                eVaz.mVap.OVRL<sVPy.lVPc<xID2, eI6b.FI6j>>(eIpl.DiagramObjectExtensions.HIz0(connectors),
                     new Action<sVPy.lVPc<xID2, eI6b.FI6j>>(state.jhd));
                 return;
             }

@@ -12,7 +12,7 @@ namespace Quaratia.DocumentModel.Objects
         /// segment resumes where this one stopped. Intersections must be ordered by this
         /// connector's segment index for that resumption to work.
         /// </summary>
-        private void BuildSegmentPath(int segmentIndex, List<fAJO.cAJU> segments, ref xAPw.dAPE current, ref int intersectionIndex)
+        private void BuildSegmentPath(int segmentIndex, List<fAJO.cAJU> segments, ref global::Quaratia.Geometry.Vector2D current, ref int intersectionIndex)
         {
             var offset = 0.0;
             // When the border width passes this test, lines are nudged by half a pixel so a
@@ -23,8 +23,8 @@ namespace Quaratia.DocumentModel.Objects
                 offset = 0.5;
             }
 
-            var xOffset = new xAPw.dAPE(offset, 0);
-            var yOffset = new xAPw.dAPE(0, offset);
+            var xOffset = new global::Quaratia.Geometry.Vector2D(offset, 0);
+            var yOffset = new global::Quaratia.Geometry.Vector2D(0, offset);
             var segment = eya4[segmentIndex];
 
             // The last segment is copied before its end is moved to EndPoint, so the stored
@@ -87,14 +87,14 @@ namespace Quaratia.DocumentModel.Objects
                                     var cornerX = !toRight ? vertical.D1u7 + radius : vertical.D1u7 - radius;
                                     if (!tVuE.XVuG.bVuf(cornerX, current.X, 1E-05))
                                     {
-                                        segments.Add(new hAJm.XAJd(current + yOffset, new xAPw.dAPE(cornerX, current.Y + offset)));
+                                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, current.Y + offset)));
                                     }
 
                                     // A radius at or near zero produces no arc, only the straight
                                     // pieces.
                                     if (!tVuE.XVuG.cVuv(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new xAPw.dAPE(cornerX + offset, current.Y), new xAPw.dAPE(vertical.D1u7 + offset, current.Y + radius), new xAPw.dAPE(cornerX + offset, current.Y + radius), radius, !toRight));
+                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y + radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y + radius), radius, !toRight));
                                     }
 
                                     current.X = vertical.D1u7;
@@ -108,7 +108,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // exactly at the current point.
                                 if (!tVuE.XVuG.bVuf(jumpStart, current.Y, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new xAPw.dAPE(vertical.D1u7 + offset, current.Y), new xAPw.dAPE(vertical.D1u7 + offset, jumpStart)));
+                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, jumpStart)));
                                     current.Y = jumpStart;
                                 }
                             }
@@ -125,14 +125,14 @@ namespace Quaratia.DocumentModel.Objects
                                 var height = jumpEnd - jumpStart;
                                 var radius = height / 2.0;
                                 var x = current.X + offset;
-                                var start = new xAPw.dAPE(x, current.Y);
-                                var top = new xAPw.dAPE(x + radius, current.Y + radius);
-                                var end = new xAPw.dAPE(x, current.Y + height);
-                                var center = new xAPw.dAPE(x, current.Y + radius);
+                                var start = new global::Quaratia.Geometry.Vector2D(x, current.Y);
+                                var top = new global::Quaratia.Geometry.Vector2D(x + radius, current.Y + radius);
+                                var end = new global::Quaratia.Geometry.Vector2D(x, current.Y + height);
+                                var center = new global::Quaratia.Geometry.Vector2D(x, current.Y + radius);
 
                                 segments.Add(new oAJZ.dAJX(start, top, center, radius, false));
                                 segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
-                                segments.Add(new hAJm.XAJd(new xAPw.dAPE(x, jumpEnd), new xAPw.dAPE(x, entry)));
+                                segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(x, jumpEnd), new global::Quaratia.Geometry.Vector2D(x, entry)));
 
                                 current.Y = entry;
                                 jumpStart = entry;
@@ -151,10 +151,10 @@ namespace Quaratia.DocumentModel.Objects
                     var height = jumpEnd - jumpStart;
                     var radius = height / 2.0;
                     var x = current.X + offset;
-                    var start = new xAPw.dAPE(x, current.Y);
-                    var top = new xAPw.dAPE(x + radius, current.Y + radius);
-                    var end = new xAPw.dAPE(x, current.Y + height);
-                    var center = new xAPw.dAPE(x, current.Y + radius);
+                    var start = new global::Quaratia.Geometry.Vector2D(x, current.Y);
+                    var top = new global::Quaratia.Geometry.Vector2D(x + radius, current.Y + radius);
+                    var end = new global::Quaratia.Geometry.Vector2D(x, current.Y + height);
+                    var center = new global::Quaratia.Geometry.Vector2D(x, current.Y + radius);
                     segments.Add(new oAJZ.dAJX(start, top, center, radius, false));
                     segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
                     current.Y = jumpEnd;
@@ -174,12 +174,12 @@ namespace Quaratia.DocumentModel.Objects
                     var cornerY = current.Y + offset;
                     if (!tVuE.XVuG.bVuf(cornerX, current.X, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(current + yOffset, new xAPw.dAPE(cornerX, cornerY)));
+                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
                     }
 
                     if (!tVuE.XVuG.cVuv(radius, 1E-05))
                     {
-                        segments.Add(new oAJZ.dAJX(new xAPw.dAPE(cornerX + offset, cornerY), new xAPw.dAPE(segment.FromPoint.X + offset, cornerY + radius), new xAPw.dAPE(cornerX + offset, cornerY + radius), radius, !toRight));
+                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY), new global::Quaratia.Geometry.Vector2D(segment.FromPoint.X + offset, cornerY + radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY + radius), radius, !toRight));
                     }
 
                     current.X = segment.FromPoint.X;
@@ -196,7 +196,7 @@ namespace Quaratia.DocumentModel.Objects
                         // The last segment ends one unit further rather than half a pixel further,
                         // presumably to meet the end cap; other segments just take the usual
                         // offset.
-                        segments.Add(new hAJm.XAJd(current + xOffset, new xAPw.dAPE(current.X + offset, targetY + ((segmentIndex == SegmentCount - 1) ? 1.0 : offset))));
+                        segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, targetY + ((segmentIndex == SegmentCount - 1) ? 1.0 : offset))));
                         current.Y = targetY;
                     }
                 }
@@ -239,12 +239,12 @@ namespace Quaratia.DocumentModel.Objects
                                     var cornerX = !toRight ? vertical.D1u7 + radius : vertical.D1u7 - radius;
                                     if (!tVuE.XVuG.bVuf(cornerX, current.X, 1E-05))
                                     {
-                                        segments.Add(new hAJm.XAJd(current + yOffset, new xAPw.dAPE(cornerX, current.Y + offset)));
+                                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, current.Y + offset)));
                                     }
 
                                     if (!tVuE.XVuG.cVuv(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new xAPw.dAPE(cornerX + offset, current.Y), new xAPw.dAPE(vertical.D1u7 + offset, current.Y - radius), new xAPw.dAPE(cornerX + offset, current.Y - radius), radius, toRight));
+                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y - radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, current.Y - radius), radius, toRight));
                                     }
 
                                     current.X = vertical.D1u7;
@@ -258,7 +258,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // the segment end.
                                 if (!tVuE.XVuG.bVuf(vertical.k1uk, jumpStart, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new xAPw.dAPE(vertical.D1u7 + offset, current.Y), new xAPw.dAPE(vertical.D1u7 + offset, jumpStart)));
+                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, current.Y), new global::Quaratia.Geometry.Vector2D(vertical.D1u7 + offset, jumpStart)));
                                     current.Y = jumpStart;
                                 }
                             }
@@ -272,16 +272,16 @@ namespace Quaratia.DocumentModel.Objects
                                 var radius = height / 2.0;
                                 var x = current.X + offset;
 
-                                var start = new xAPw.dAPE(x, current.Y);
-                                var top = new xAPw.dAPE(x + radius, current.Y - radius);
-                                var end = new xAPw.dAPE(x, current.Y - height);
-                                var center = new xAPw.dAPE(x, current.Y - radius);
+                                var start = new global::Quaratia.Geometry.Vector2D(x, current.Y);
+                                var top = new global::Quaratia.Geometry.Vector2D(x + radius, current.Y - radius);
+                                var end = new global::Quaratia.Geometry.Vector2D(x, current.Y - height);
+                                var center = new global::Quaratia.Geometry.Vector2D(x, current.Y - radius);
 
                                 // Arcs pass true here because travel is reversed; the bump still
                                 // bulges toward +X.
                                 segments.Add(new oAJZ.dAJX(start, top, center, radius, true));
                                 segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
-                                segments.Add(new hAJm.XAJd(new xAPw.dAPE(x, jumpEnd), new xAPw.dAPE(x, entry)));
+                                segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(x, jumpEnd), new global::Quaratia.Geometry.Vector2D(x, entry)));
                                 current.Y = entry;
 
                                 jumpStart = entry;
@@ -299,10 +299,10 @@ namespace Quaratia.DocumentModel.Objects
                     var radius = height / 2.0;
                     var x = current.X + offset;
 
-                    var start = new xAPw.dAPE(x, current.Y);
-                    var top = new xAPw.dAPE(x + radius, current.Y - radius);
-                    var end = new xAPw.dAPE(x, current.Y - height);
-                    var center = new xAPw.dAPE(x, current.Y - radius);
+                    var start = new global::Quaratia.Geometry.Vector2D(x, current.Y);
+                    var top = new global::Quaratia.Geometry.Vector2D(x + radius, current.Y - radius);
+                    var end = new global::Quaratia.Geometry.Vector2D(x, current.Y - height);
+                    var center = new global::Quaratia.Geometry.Vector2D(x, current.Y - radius);
 
                     segments.Add(new oAJZ.dAJX(start, top, center, radius, true));
                     segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
@@ -324,12 +324,12 @@ namespace Quaratia.DocumentModel.Objects
                     var cornerY = current.Y + offset;
                     if (!tVuE.XVuG.bVuf(cornerX, current.X, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(current + yOffset, new xAPw.dAPE(cornerX, cornerY)));
+                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
                     }
 
                     if (!tVuE.XVuG.cVuv(radius, 1E-05))
                     {
-                        segments.Add(new oAJZ.dAJX(new xAPw.dAPE(cornerX + offset, cornerY), new xAPw.dAPE(segment.FromPoint.X + offset, cornerY - radius), new xAPw.dAPE(cornerX + offset, cornerY - radius), radius, toRight));
+                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY), new global::Quaratia.Geometry.Vector2D(segment.FromPoint.X + offset, cornerY - radius), new global::Quaratia.Geometry.Vector2D(cornerX + offset, cornerY - radius), radius, toRight));
                     }
 
                     current.X = segment.FromPoint.X;
@@ -346,15 +346,15 @@ namespace Quaratia.DocumentModel.Objects
                         // middle segments get the half-pixel extension at the far end.
                         if (segmentIndex == 0)
                         {
-                            segments.Add(new hAJm.XAJd(new xAPw.dAPE(current.X + offset, current.Y + 1.0), new xAPw.dAPE(current.X + offset, targetY + offset)));
+                            segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(current.X + offset, current.Y + 1.0), new global::Quaratia.Geometry.Vector2D(current.X + offset, targetY + offset)));
                         }
                         else if (segmentIndex == SegmentCount - 1)
                         {
-                            segments.Add(new hAJm.XAJd(current + xOffset, new xAPw.dAPE(current.X + offset, targetY)));
+                            segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, targetY)));
                         }
                         else
                         {
-                            segments.Add(new hAJm.XAJd(current + xOffset, new xAPw.dAPE(current.X + offset, targetY + offset)));
+                            segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, targetY + offset)));
                         }
 
                         current.Y = targetY;
@@ -400,12 +400,12 @@ namespace Quaratia.DocumentModel.Objects
                                     var cornerY = !downward ? horizontal.A1uS + radius : horizontal.A1uS - radius;
                                     if (!tVuE.XVuG.bVuf(cornerY, current.Y, 1E-05))
                                     {
-                                        segments.Add(new hAJm.XAJd(current + xOffset, new xAPw.dAPE(current.X + offset, cornerY)));
+                                        segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, cornerY)));
                                     }
 
                                     if (!tVuE.XVuG.cVuv(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new xAPw.dAPE(current.X, cornerY + offset), new xAPw.dAPE(current.X + radius, horizontal.A1uS), new xAPw.dAPE(current.X + radius, cornerY + offset), radius, downward));
+                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X + radius, horizontal.A1uS), new global::Quaratia.Geometry.Vector2D(current.X + radius, cornerY + offset), radius, downward));
                                     }
 
                                     current.X += radius;
@@ -416,7 +416,7 @@ namespace Quaratia.DocumentModel.Objects
                                 jumpEnd = exit;
                                 if (!tVuE.XVuG.bVuf(jumpStart, current.X, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new xAPw.dAPE(current.X, horizontal.A1uS + offset), new xAPw.dAPE(jumpStart, horizontal.A1uS + offset)));
+                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(current.X, horizontal.A1uS + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.A1uS + offset)));
                                     current.X = jumpStart;
                                 }
                             }
@@ -429,16 +429,16 @@ namespace Quaratia.DocumentModel.Objects
                                 var width = jumpEnd - jumpStart;
                                 var radius = width / 2.0;
                                 var y = current.Y + offset;
-                                var start = new xAPw.dAPE(current.X, y);
+                                var start = new global::Quaratia.Geometry.Vector2D(current.X, y);
                                 // Horizontal hops bulge toward -Y, which is upward on screen, with
                                 // the offset applied to Y instead of X.
-                                var top = new xAPw.dAPE(current.X + radius, y - radius);
-                                var end = new xAPw.dAPE(current.X + width, y);
-                                var center = new xAPw.dAPE(current.X + radius, y);
+                                var top = new global::Quaratia.Geometry.Vector2D(current.X + radius, y - radius);
+                                var end = new global::Quaratia.Geometry.Vector2D(current.X + width, y);
+                                var center = new global::Quaratia.Geometry.Vector2D(current.X + radius, y);
 
                                 segments.Add(new oAJZ.dAJX(start, top, center, radius, false));
                                 segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
-                                segments.Add(new hAJm.XAJd(new xAPw.dAPE(jumpEnd, y), new xAPw.dAPE(entry, y)));
+                                segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(jumpEnd, y), new global::Quaratia.Geometry.Vector2D(entry, y)));
 
                                 current.X = entry;
                                 jumpStart = entry;
@@ -456,10 +456,10 @@ namespace Quaratia.DocumentModel.Objects
                     var radius = width / 2.0;
                     var y = current.Y + offset;
 
-                    var start = new xAPw.dAPE(current.X, y);
-                    var top = new xAPw.dAPE(current.X + radius, y - radius);
-                    var end = new xAPw.dAPE(current.X + width, y);
-                    var center = new xAPw.dAPE(current.X + radius, y);
+                    var start = new global::Quaratia.Geometry.Vector2D(current.X, y);
+                    var top = new global::Quaratia.Geometry.Vector2D(current.X + radius, y - radius);
+                    var end = new global::Quaratia.Geometry.Vector2D(current.X + width, y);
+                    var center = new global::Quaratia.Geometry.Vector2D(current.X + radius, y);
 
                     segments.Add(new oAJZ.dAJX(start, top, center, radius, false));
                     segments.Add(new oAJZ.dAJX(top, end, center, radius, false));
@@ -482,12 +482,12 @@ namespace Quaratia.DocumentModel.Objects
                     var cornerX = current.X + offset;
                     if (!tVuE.XVuG.bVuf(cornerY, current.Y, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(new xAPw.dAPE(cornerX, current.Y), new xAPw.dAPE(cornerX, cornerY)));
+                        segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(cornerX, current.Y), new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
                     }
 
                     if (!tVuE.XVuG.cVuv(radius, 1E-05))
                     {
-                        segments.Add(new oAJZ.dAJX(new xAPw.dAPE(cornerX, cornerY + offset), new xAPw.dAPE(cornerX + radius, segment.FromPoint.Y + offset), new xAPw.dAPE(cornerX + radius, cornerY + offset), radius, downward));
+                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX, cornerY + offset), new global::Quaratia.Geometry.Vector2D(cornerX + radius, segment.FromPoint.Y + offset), new global::Quaratia.Geometry.Vector2D(cornerX + radius, cornerY + offset), radius, downward));
                     }
 
                     current.X += radius;
@@ -499,7 +499,7 @@ namespace Quaratia.DocumentModel.Objects
                     var targetX = segment.ToPoint.X;
                     if (!tVuE.XVuG.bVuf(targetX, current.X, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(current + yOffset, new xAPw.dAPE(targetX + offset, current.Y + offset)));
+                        segments.Add(new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(targetX + offset, current.Y + offset)));
                         current.X = targetX;
                     }
                 }
@@ -540,12 +540,12 @@ namespace Quaratia.DocumentModel.Objects
                                     var cornerY = !downward ? horizontal.A1uS + radius : horizontal.A1uS - radius;
                                     if (!tVuE.XVuG.bVuf(cornerY, current.Y, 1E-05))
                                     {
-                                        segments.Add(new hAJm.XAJd(current + xOffset, new xAPw.dAPE(current.X + offset, cornerY)));
+                                        segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(current.X + offset, cornerY)));
                                     }
 
                                     if (!tVuE.XVuG.cVuv(radius, 1E-05))
                                     {
-                                        segments.Add(new oAJZ.dAJX(new xAPw.dAPE(current.X, cornerY + offset), new xAPw.dAPE(current.X - radius, horizontal.A1uS + offset), new xAPw.dAPE(current.X - radius, cornerY + offset), radius, !downward));
+                                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(current.X, cornerY + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, horizontal.A1uS + offset), new global::Quaratia.Geometry.Vector2D(current.X - radius, cornerY + offset), radius, !downward));
                                     }
 
                                     current.X -= radius;
@@ -558,7 +558,7 @@ namespace Quaratia.DocumentModel.Objects
                                 // current.X.
                                 if (!tVuE.XVuG.bVuf(horizontal.W1uZ, jumpStart, 1E-05))
                                 {
-                                    segments.Add(new hAJm.XAJd(new xAPw.dAPE(horizontal.W1uZ, horizontal.A1uS + offset), new xAPw.dAPE(jumpStart, horizontal.A1uS + offset)));
+                                    segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(horizontal.W1uZ, horizontal.A1uS + offset), new global::Quaratia.Geometry.Vector2D(jumpStart, horizontal.A1uS + offset)));
                                     current.X = jumpStart;
                                 }
                             }
@@ -571,14 +571,14 @@ namespace Quaratia.DocumentModel.Objects
                                 var width = jumpStart - jumpEnd;
                                 var radius = width / 2.0;
                                 var y = current.Y + offset;
-                                var start = new xAPw.dAPE(current.X, y);
-                                var top = new xAPw.dAPE(current.X - radius, y - radius);
-                                var end = new xAPw.dAPE(current.X - width, y);
-                                var center = new xAPw.dAPE(current.X - radius, y);
+                                var start = new global::Quaratia.Geometry.Vector2D(current.X, y);
+                                var top = new global::Quaratia.Geometry.Vector2D(current.X - radius, y - radius);
+                                var end = new global::Quaratia.Geometry.Vector2D(current.X - width, y);
+                                var center = new global::Quaratia.Geometry.Vector2D(current.X - radius, y);
 
                                 segments.Add(new oAJZ.dAJX(start, top, center, radius, true));
                                 segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
-                                segments.Add(new hAJm.XAJd(new xAPw.dAPE(jumpEnd, y), new xAPw.dAPE(entry, y)));
+                                segments.Add(new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(jumpEnd, y), new global::Quaratia.Geometry.Vector2D(entry, y)));
                                 current.X = entry;
 
                                 jumpStart = entry;
@@ -595,10 +595,10 @@ namespace Quaratia.DocumentModel.Objects
                     var width = jumpStart - jumpEnd;
                     var radius = width / 2.0;
                     var y = current.Y + offset;
-                    var start = new xAPw.dAPE(current.X, y);
-                    var top = new xAPw.dAPE(current.X - radius, y - radius);
-                    var end = new xAPw.dAPE(current.X - width, y);
-                    var center = new xAPw.dAPE(current.X - radius, y);
+                    var start = new global::Quaratia.Geometry.Vector2D(current.X, y);
+                    var top = new global::Quaratia.Geometry.Vector2D(current.X - radius, y - radius);
+                    var end = new global::Quaratia.Geometry.Vector2D(current.X - width, y);
+                    var center = new global::Quaratia.Geometry.Vector2D(current.X - radius, y);
 
                     segments.Add(new oAJZ.dAJX(start, top, center, radius, true));
                     segments.Add(new oAJZ.dAJX(top, end, center, radius, true));
@@ -619,12 +619,12 @@ namespace Quaratia.DocumentModel.Objects
                     var cornerX = current.X + offset;
                     if (!tVuE.XVuG.bVuf(cornerY, current.Y, 1E-05))
                     {
-                        segments.Add(new hAJm.XAJd(current + xOffset, new xAPw.dAPE(cornerX, cornerY)));
+                        segments.Add(new hAJm.XAJd(current + xOffset, new global::Quaratia.Geometry.Vector2D(cornerX, cornerY)));
                     }
 
                     if (!tVuE.XVuG.cVuv(radius, 1E-05))
                     {
-                        segments.Add(new oAJZ.dAJX(new xAPw.dAPE(cornerX, cornerY + offset), new xAPw.dAPE(cornerX - radius, segment.FromPoint.Y + offset), new xAPw.dAPE(cornerX - radius, cornerY + offset), radius, !downward));
+                        segments.Add(new oAJZ.dAJX(new global::Quaratia.Geometry.Vector2D(cornerX, cornerY + offset), new global::Quaratia.Geometry.Vector2D(cornerX - radius, segment.FromPoint.Y + offset), new global::Quaratia.Geometry.Vector2D(cornerX - radius, cornerY + offset), radius, !downward));
                     }
 
                     current.X -= radius;
@@ -639,8 +639,8 @@ namespace Quaratia.DocumentModel.Objects
                         // The first segment starts one unit in, matching the first-segment rule
                         // for downward runs.
                         var line = (segmentIndex == 0)
-                                        ? new hAJm.XAJd(new xAPw.dAPE(current.X + 1.0, current.Y + offset), new xAPw.dAPE(targetX + offset, current.Y + offset))
-                                        : new hAJm.XAJd(current + yOffset, new xAPw.dAPE(targetX + offset, current.Y + offset));
+                                        ? new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(current.X + 1.0, current.Y + offset), new global::Quaratia.Geometry.Vector2D(targetX + offset, current.Y + offset))
+                                        : new hAJm.XAJd(current + yOffset, new global::Quaratia.Geometry.Vector2D(targetX + offset, current.Y + offset));
 
                         segments.Add(line);
                         current.X = targetX;
@@ -696,7 +696,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             lists.Add(new List<fAJO.cAJU>
     {
-        new hAJm.XAJd(new xAPw.dAPE(x1, y1), new xAPw.dAPE(x2, y2))
+        new hAJm.XAJd(new global::Quaratia.Geometry.Vector2D(x1, y1), new global::Quaratia.Geometry.Vector2D(x2, y2))
     });
         }
 

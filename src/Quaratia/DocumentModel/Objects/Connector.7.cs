@@ -25,7 +25,7 @@ using System.Collections.Generic;
 using qV3_;
 using tVuE;
 using pVuc;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using ZA5B;
 using ASdc;
 using akNt;
@@ -72,7 +72,7 @@ using Newtonsoft.Json.Linq;
 using mA0L;
 using FA7p;
 using jO6I;
-using lMNp;
+using Size2D = global::Geometry.Size2D;
 using QdCN;
 using mAv4;
 using Quaratia.Model;
@@ -171,7 +171,7 @@ using KodA;
 using Quaratia.Widgets.AxTreeNode;
 using Image = System.Drawing.Image;
 using Rectangle = NA5v.GA5f;
-using DocPoint = xAPw.dAPE;
+using DocPoint = global::Quaratia.Geometry.Vector2D;
 
 namespace Quaratia.DocumentModel.Objects
 {

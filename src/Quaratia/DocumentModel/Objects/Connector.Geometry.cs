@@ -6,17 +6,17 @@ using c1Rc;
 using eIpl;
 using eVaz;
 using lLQ0;
-using ConnectorPainter = AAbz.fAbp;
+using ConnectorPainter = AAbz.ArrowHeadEndpointCalculator;
 using CornerArc = oAJZ.dAJX;
 using DoubleUtil = tVuE.XVuG;
 using Graphics = xAkU.PAk1;
 using PathElement = fAJO.cAJU;
 using Pen = KAvz.MAvp;
-using Point = xAPw.dAPE;
-using Rect = QA5e.pA5n;
-using ShapeOutline = AAfl.fAfK;
+using Point = global::Quaratia.Geometry.Vector2D;
+using Rect = global::Geometry.Rect;
+using ShapeOutline = AAfl.ShapePath;
 using StraightSegment = hAJm.XAJd;
-using StrokeThickness = BAW8.OAW4;
+using StrokeThickness = BAW8.BoundingBox;
 
 namespace Quaratia.DocumentModel.Objects
 {
@@ -85,7 +85,7 @@ namespace Quaratia.DocumentModel.Objects
                 I1uw = c.StartObj,
                 n1ut = c.EndObj
             }));
-            var grid = GIpK.fIzu(connectorList);
+            var grid = DiagramObjectExtensions.fIzu(connectorList);
 
             var routedPaths = ConnectorGrid.MykO(grid, queries, default(Point));
             // Direct paths are merged into the router's result so the loop below can look up every
@@ -351,7 +351,7 @@ namespace Quaratia.DocumentModel.Objects
                 double bottom;
                 DoubleUtil.wVKj(startPoint.Y, endPoint.Y, out top, out bottom);
                 // Without overlap along the line's axis there is nothing to cut out.
-                if (!Rect.GA58(bounds.Bottom, bounds.Top, bottom, top))
+                if (!Rect.RangesIntersect(bounds.Bottom, bounds.Top, bottom, top))
                 {
                     return Qyan(segments);
                 }
@@ -376,7 +376,7 @@ namespace Quaratia.DocumentModel.Objects
                 double left;
                 double right;
                 DoubleUtil.wVKj(startPoint.X, endPoint.X, out left, out right);
-                if (!Rect.GA58(bounds.Right, bounds.Left, right, left))
+                if (!Rect.RangesIntersect(bounds.Right, bounds.Left, right, left))
                 {
                     return Qyan(segments);
                 }
@@ -419,8 +419,8 @@ namespace Quaratia.DocumentModel.Objects
 
             startPoint = line.mAJg;
             endPoint = line.SAJr;
-            bool isHorizontal = startPoint.JAPP(endPoint);
-            isVertical = startPoint.CAPR(endPoint);
+            bool isHorizontal = startPoint.YEquals(endPoint);
+            isVertical = startPoint.XEquals(endPoint);
             return !isHorizontal && !isVertical;
         }
 
@@ -518,7 +518,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         static void AlignEndToPixel(ref Point point, Point otherPoint)
         {
-            bool isVertical = point.CAPR(otherPoint);
+            bool isVertical = point.XEquals(otherPoint);
             bool isHorizontal = DoubleUtil.bVuf(point.Y, otherPoint.Y, 1e-05);
 
             if (isVertical && !isHorizontal)

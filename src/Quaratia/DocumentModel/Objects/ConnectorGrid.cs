@@ -6,8 +6,8 @@ using eAZd;
 using tVuE;
 using BoundedObject = eI6b.FI6j;
 using GridSource = SIDp.xID2;
-using XPoint = xAPw.dAPE;
-using XRect = QA5e.pA5n;
+using XPoint = global::Quaratia.Geometry.Vector2D;
+using XRect = global::Geometry.Rect;
 namespace Quaratia.DocumentModel.Objects;
 public partial class ConnectorGrid
 {

@@ -73,7 +73,7 @@ namespace Quaratia.DocumentModel.Objects
                 List<PanelState> collection = this._panel.PanelStates.Except(result).ToList();
                 // Clamping keeps an index past the end, or a negative one, from throwing; moved
                 // states then go to the end or the front, in the order the caller passed them.
-                collection.InsertRange(Math.Clamp(num, 0, collection.Count), result);
+                collection.InsertRange(Math.Min(Math.Max(num, 0), collection.Count), result);
                 this._after = new List<KVPair<string, PanelState>>();
                 using (List<PanelState>.Enumerator enumerator = collection.GetEnumerator())
                 {

@@ -175,7 +175,7 @@ namespace Quaratia.DocumentModel.Objects
         /// The writer mode depends on the object kind. Orthogonal connectors, and vector shapes
         /// when letterBox is set, use LetterBox. Other vector shapes and image boxes stretch.
         /// </summary>
-        public Yl3.BlG Export(zrxP.Erx4 position, NtI.rt9 exportContext, bool letterBox = false)
+        public Yl3.ImageAsset Export(zrxP.Erx4 position, NtI.rt9 exportContext, bool letterBox = false)
         {
             KrrO.Orr7 context = exportContext.CgMy();
             MrnF.Trn1 writer = new MrnF.Trn1(Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
@@ -207,7 +207,7 @@ namespace Quaratia.DocumentModel.Objects
                 string text = exportContext.fgwX()[screenshot.ReferredPackageId] as string;
                 if (text != null)
                 {
-                    rendering.ogec.kgeS = Gfg.ffS.p2RT(new string[]
+                    rendering.ogec.kgeS = Gfg.FileHelper.p2RT(new string[]
                     {
                         fraD.xraI.qESJ(293100),
                         text

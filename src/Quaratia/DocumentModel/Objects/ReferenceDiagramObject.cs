@@ -46,7 +46,7 @@ namespace Quaratia.DocumentModel.Objects {
 		public static readonly Dictionary<Guid, bool> MyPq;
 
 		private readonly Dictionary<int, int> updateCounters = new Dictionary<int, int>();
-		private static readonly lMNp.XMN2 defaultSize;
+		private static readonly global::Geometry.Size2D defaultSize;
 		private Guid trackedId;
 
 
@@ -59,7 +59,7 @@ namespace Quaratia.DocumentModel.Objects {
 	{
 		dLvA.DLvO.MTTr();
 		MyPq = new Dictionary<System.Guid, bool>();
-		defaultSize = new lMNp.XMN2(300.0d, 170.0d);
+		defaultSize = new global::Geometry.Size2D(300.0d, 170.0d);
 	}
 
 	public override Quaratia.Platform.Controls.Capabilities Capabilities {
@@ -247,7 +247,7 @@ namespace Quaratia.DocumentModel.Objects {
 	}
 
 	/// <summary>The Bounds of the content of the referred page.</summary>
-	public QA5e.pA5n Bounds {
+	public global::Geometry.Rect Bounds {
 		get {
 			using (Interaction.IxEvaluator.h1cf(this.bORZ(), null)) {
 				return this.Diagram.Bounds;
@@ -439,7 +439,7 @@ namespace Quaratia.DocumentModel.Objects {
 	}
 
 	public COnD.eOn7 qy6u(COnD.eOn7 view) {
-		iOnT.UOnH masterViews = this.MasterViews;
+		iOnT.AdaptiveViewSet masterViews = this.MasterViews;
 		if (masterViews == null) {
 			return null;
 		}
@@ -462,7 +462,7 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 	}
 
-	public iOnT.UOnH MasterViews {
+	public iOnT.AdaptiveViewSet MasterViews {
 		get {
 			return lyUF.QyUL.AdaptiveViewSet(this.ReferredPage);
 		}
@@ -482,7 +482,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// Each contained object is resized from the content bounds size to this object's size.
 	/// </summary>
 	private void ResizeDiagramObjects() {
-		lMNp.XMN2 contentSize = this.Bounds.WFNp().RAPK();
+		global::Geometry.Size2D contentSize = this.Bounds.WFNp().ToSize();
 		foreach (eI6b.FI6j diagramObject in this.DiagramObjects) {
 			diagramObject.eIPS(contentSize, this.Size);
 		}
@@ -609,7 +609,7 @@ namespace Quaratia.DocumentModel.Objects {
 	public override IEnumerable<YAA2.NAAJ> SubObjects {
 		get {
 			if (this.Diagram != null) {
-				return eIpl.GIpK.wIzh(this.Diagram.DiagramObjects, null, false);
+				return eIpl.DiagramObjectExtensions.wIzh(this.Diagram.DiagramObjects, null, false);
 			} else {
 				return new YAA2.NAAJ[0];
 			}
@@ -641,7 +641,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// Returns the Size of the Diagram.
 	/// </summary>
-	public override lMNp.XMN2 Size {
+	public override global::Geometry.Size2D Size {
 		get {
 			return this.ComputeSize(false);
 		}
@@ -652,7 +652,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// respectLimits is not read here; the size comes only from the state checks below. A bad or
 	/// missing diagram yields 300 by 170, and an empty diagram yields hMcv.
 	/// </summary>
-	private lMNp.XMN2 ComputeSize(bool respectLimits = false) {
+	private global::Geometry.Size2D ComputeSize(bool respectLimits = false) {
 		if (this.BadMaster)
 			return ReferenceDiagramObject.defaultSize;
 
@@ -660,9 +660,9 @@ namespace Quaratia.DocumentModel.Objects {
 			return ReferenceDiagramObject.defaultSize;
 
 		if (!eVaz.mVap.IsEmpty(this.PlacedObjects)) {
-			return this.Bounds.WFNp().RAPK();
+			return this.Bounds.WFNp().ToSize();
 		} else {
-			return lMNp.XMN2.hMcv;
+			return global::Geometry.Size2D.Ten;
 		}
 	}
 
@@ -685,12 +685,12 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <summary>
 	/// This version doesn't limit the max width/height (this breaks border drawing bounds)
 	/// </summary>
-	protected override QA5e.pA5n RectInDiagramInternal {
+	protected override global::Geometry.Rect RectInDiagramInternal {
 		// vy6K must run before Size is read so that bounds reflect the current view. The page is
 		// then updated with a null view after the rectangle has been captured.
 		get {
 			this.vy6K();
-			QA5e.pA5n rect = new QA5e.pA5n(this.LocationInDiagram, this.Size);
+			global::Geometry.Rect rect = new global::Geometry.Rect(this.LocationInDiagram, this.Size);
 			this.UpdateReferredPage(cOf5.oOfP.Normal(null, true, false, false, true));
 			return rect;
 		}
@@ -710,7 +710,7 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 
 		this.vy6K();
-		xAPw.dAPE location = this.LocationInDiagram;
+		global::Quaratia.Geometry.Vector2D location = this.LocationInDiagram;
 
 		using (Interaction.IxEvaluator.h1cf(bORZ(), null)) {
 			bool hasCommands = false;
@@ -725,7 +725,7 @@ namespace Quaratia.DocumentModel.Objects {
 				}
 
 				if (hasCommands)
-					yield return (NA5v.GA5f)QA5e.pA5n.WA4l;
+					yield return (NA5v.GA5f)global::Geometry.Rect.Unit;
 			} else {
 				foreach (NA5v.GA5f command in eVaz.mVap.mVkR<eI6b.FI6j, NA5v.GA5f>(this.PlacedObjects, obj =>
 					obj.IIPy(shadow, border, false, hidden, @fixed), false)) {
@@ -734,7 +734,7 @@ namespace Quaratia.DocumentModel.Objects {
 				}
 
 				if (hasCommands)
-					yield return (NA5v.GA5f)new QA5e.pA5n(location, lMNp.XMN2.gMcf);
+					yield return (NA5v.GA5f)new global::Geometry.Rect(location, global::Geometry.Size2D.One);
 			}
 
 			if (footnote) {
@@ -803,11 +803,11 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="renderer">
 	/// The renderer to mask with.
 	/// </param>
-	public override void RLRf(cyNs.qyNF renderer) {
+	public override void RLRf(cyNs.RenderContext renderer) {
 		if (renderer.MaskHiddenObjects) {
 			using (eAZd.PAZt.iAZm(renderer.EyNG(), LocationInDiagram, double.NaN, double.NaN))
 			{
-				foreach (eI6b.FI6j diagramObject in eIpl.GIpK.IIpR(DiagramObjects)) {
+				foreach (eI6b.FI6j diagramObject in eIpl.DiagramObjectExtensions.IIpR(DiagramObjects)) {
 					diagramObject.RLRf(renderer);
 				}
 			}
@@ -815,7 +815,7 @@ namespace Quaratia.DocumentModel.Objects {
 	}
 
 
-	public void qy6C(cyNs.qyNF renderer, QA5e.pA5n rect) {
+	public void qy6C(cyNs.RenderContext renderer, global::Geometry.Rect rect) {
 		if (this.pI4L() || this.JIPs(renderer))
 		{
 			if (renderer.lyNd())
@@ -829,7 +829,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// Renders this object on the specified canvas.
 	/// </summary>
 	/// <param name="renderer">The canvas to render upon</param>
-	public override void KLZy(cyNs.qyNF renderer)
+	public override void KLZy(cyNs.RenderContext renderer)
 	{
 		this.vy6K();
 
@@ -844,7 +844,7 @@ namespace Quaratia.DocumentModel.Objects {
 			renderer.AyNZ(true);
 
 		xAkU.PAk1 canvas = renderer.EyNG();
-		QA5e.pA5n rect = this.Rect;
+		global::Geometry.Rect rect = this.Rect;
 
 		if (this.ContainsCircularChain)
 		{
@@ -869,7 +869,7 @@ namespace Quaratia.DocumentModel.Objects {
 		}
 		else if (eVaz.mVap.IsEmpty(this.PlacedObjects) && this.IsBackground)
 		{
-			canvas.aFg7((uABq.bABM)eI6b.FI6j.yI2p, rect);
+			canvas.aFg7((uABq.BrushBase)eI6b.FI6j.yI2p, rect);
 		}
 		else if (this.ReferredPage != null)
 		{
@@ -901,8 +901,8 @@ namespace Quaratia.DocumentModel.Objects {
 	/// The rect that should be seen in the designer. This can be bigger than Bounds
 	/// when overridden text does not fit into its text area.
 	/// </summary>
-	public override QA5e.pA5n oLRw(bool considerRotation = true) {
-		QA5e.pA5n val = base.oLRw(considerRotation);
+	public override global::Geometry.Rect oLRw(bool considerRotation = true) {
+		global::Geometry.Rect val = base.oLRw(considerRotation);
 		return this.IncludeOverriddenText(val, this, this.nI4W());
 	}
 
@@ -911,22 +911,22 @@ namespace Quaratia.DocumentModel.Objects {
 	/// overrides deep in the chain are placed in this object's coordinates. The top level adds no
 	/// location of its own.
 	/// </summary>
-	private QA5e.pA5n IncludeOverriddenText(QA5e.pA5n val, ReferenceDiagramObject refObj, xAPw.dAPE offset) {
+	private global::Geometry.Rect IncludeOverriddenText(global::Geometry.Rect val, ReferenceDiagramObject refObj, global::Quaratia.Geometry.Vector2D offset) {
 		foreach (KeyValuePair<iygO.AygU, MasterOverrides> current in refObj.VyP9) {
 			iygO.AygU key = current.Key;
 			MasterOverrides value = current.Value;
 
 			// Entries without override text are skipped; image and view overrides do not widen the
 			// rectangle.
-			if (EVXj.NVXT.gVXf(value.Text))
+			if (EVXj.StringExtensions.IsNullOrEmpty(value.Text))
 				continue;
 
 			string text = value.Text;
 			TextRectObject textRectObject = key.fygi(refObj.Diagram) as TextRectObject;
 
 			if (textRectObject != null) {
-				QA5e.pA5n textRect = textRectObject.RichTextPanel.Uy49(text, null) + textRectObject.LocationInDiagram;
-				xAPw.dAPE location = refObj != this ? refObj.LocationInDiagram : xAPw.dAPE.HA5T;
+				global::Geometry.Rect textRect = textRectObject.RichTextPanel.Uy49(text, null) + textRectObject.LocationInDiagram;
+				global::Quaratia.Geometry.Vector2D location = refObj != this ? refObj.LocationInDiagram : global::Quaratia.Geometry.Vector2D.Zero;
 
 				val = eAZd.PAZt.zAZk(val, textRect + location + offset, true);
 			}
@@ -934,7 +934,7 @@ namespace Quaratia.DocumentModel.Objects {
 
 
 		foreach (ReferenceDiagramObject refObj2 in eVaz.mVap.qVk1<ReferenceDiagramObject>(refObj.DiagramObjects)) {
-			xAPw.dAPE location = refObj != this ? refObj.LocationInDiagram : xAPw.dAPE.HA5T;
+			global::Quaratia.Geometry.Vector2D location = refObj != this ? refObj.LocationInDiagram : global::Quaratia.Geometry.Vector2D.Zero;
 
 			val = this.IncludeOverriddenText(val, refObj2, offset + location);
 		}
@@ -975,15 +975,15 @@ namespace Quaratia.DocumentModel.Objects {
 
 		//If nothing to override, then don't
 		if (masterOverrides == null) {
-			if (EVXj.NVXT.gVXf(text))
+			if (EVXj.StringExtensions.IsNullOrEmpty(text))
 				return null;
 
-			SOWk.FOWa image = default(SOWk.FOWa);
+			SOWk.CacheableImageSource image = default(SOWk.CacheableImageSource);
 			Guid? viewId = default(Guid?);
 			return new MasterOverrides(text, image, viewId);
 		}
 
-		if (EVXj.NVXT.gVXf(text) && masterOverrides.Image.IsEmpty())
+		if (EVXj.StringExtensions.IsNullOrEmpty(text) && masterOverrides.Image.IsEmpty())
 			return null;
 
 		MasterOverrides newMasterOverrides = masterOverrides.Copy();
@@ -996,12 +996,12 @@ namespace Quaratia.DocumentModel.Objects {
 	/// </summary>
 	/// <param name="id">The identifier.</param>
 	/// <returns></returns>
-	public SOWk.FOWa? qy64(iygO.AygU id) {
+	public SOWk.CacheableImageSource? qy64(iygO.AygU id) {
 
 		MasterOverrides masterOverrides = ry66(id);
 
 		if (masterOverrides == null) {
-			return default(SOWk.FOWa?);
+			return default(SOWk.CacheableImageSource?);
 		}
 
 		return masterOverrides.Image;
@@ -1013,7 +1013,7 @@ namespace Quaratia.DocumentModel.Objects {
 	/// <param name="id">The identifier.</param>
 	/// <param name="img">The img.</param>
 	/// <returns>The new MasterOverrides</returns>
-	public MasterOverrides qy68(iygO.AygU id, SOWk.FOWa img) {
+	public MasterOverrides qy68(iygO.AygU id, SOWk.CacheableImageSource img) {
 
 		//If nothing to override, then don't
 		MasterOverrides masterOverrides = this.ry66(id);
@@ -1023,12 +1023,12 @@ namespace Quaratia.DocumentModel.Objects {
 				return null;
 
 			string text = "";
-			SOWk.FOWa image = img;
+			SOWk.CacheableImageSource image = img;
 			Guid? viewId = default(Guid?);
 			return new MasterOverrides(text, image, viewId);
 		}
 
-		if (img.IsEmpty() && EVXj.NVXT.gVXf(masterOverrides.Text))
+		if (img.IsEmpty() && EVXj.StringExtensions.IsNullOrEmpty(masterOverrides.Text))
 			return null;
 
 		MasterOverrides newMasterOverrides = masterOverrides.Copy();
@@ -1073,7 +1073,7 @@ namespace Quaratia.DocumentModel.Objects {
 			return newMasterOverrides;
 		}
 
-		return new MasterOverrides("", default(SOWk.FOWa), viewId);
+		return new MasterOverrides("", default(SOWk.CacheableImageSource), viewId);
 	}
 
 	private System.IDisposable EnterRepeaterScope(Interaction.IxEvaluator evaluator) {

@@ -992,7 +992,7 @@ namespace Quaratia.DocumentModel.Objects
             if (base.HasAdaptiveStyle(view))
                 return true;
 
-            if (view != null && !StyleExtensions.IsNullOrEmpty(AdaptiveStyles.GetValueOrDefault(view.Id)))
+            if (view != null && !StyleExtensions.IsNullOrEmpty((AdaptiveStyles.TryGetValue(view.Id, out var found995) ? found995 : null)))
                 return true;
 
             return DiagramObjects.Any(obj => obj.HasAdaptiveStyle(view));

@@ -8,10 +8,10 @@ namespace Quaratia.DocumentModel.Objects
 {
     public class Screenshot : eI6b.FI6j, IContainsReference, tOlG.cOl3
     {
-        readonly pIyO.UIyU PreviewMapChangedEvent = new pIyO.UIyU();
-        readonly pIyO.UIyU PanChangedEvent = new pIyO.UIyU();
-        readonly pIyO.UIyU ZoomChangedEvent = new pIyO.UIyU();
-        readonly SVST.kVS9<xAPw.dAPE> pan = new SVST.kVS9<xAPw.dAPE>(xAPw.dAPE.HA5T, true);
+        readonly pIyO.SimpleWeakEvent PreviewMapChangedEvent = new pIyO.SimpleWeakEvent();
+        readonly pIyO.SimpleWeakEvent PanChangedEvent = new pIyO.SimpleWeakEvent();
+        readonly pIyO.SimpleWeakEvent ZoomChangedEvent = new pIyO.SimpleWeakEvent();
+        readonly SVST.kVS9<global::Quaratia.Geometry.Vector2D> pan = new SVST.kVS9<global::Quaratia.Geometry.Vector2D>(global::Quaratia.Geometry.Vector2D.Zero, true);
         readonly int overrideId = AVSI.pVSV.cVSy();
 
         Guid referredPackageId;
@@ -19,23 +19,23 @@ namespace Quaratia.DocumentModel.Objects
         double zoom;
         bool scaleToFit;
         bool autoUpdate;
-        BAW8.OAW4 padding;
+        BAW8.BoundingBox padding;
 
-        xAPw.dAPE prevPan;
+        global::Quaratia.Geometry.Vector2D prevPan;
         double prevZoom;
         bool prevScaleToFit;
         Guid prevReferredPackageId;
-        lMNp.XMN2 prevSize;
-        BAW8.OAW4 prevPadding;
+        global::Geometry.Size2D prevSize;
+        BAW8.BoundingBox prevPadding;
 
         TycJ.pyc8 previewMap;
         bool previewOverridesActive;
         bool previewRendering;
-        nycW.Ayc0 renderParent;
+        nycW.RichTextExporter renderParent;
         bool circularChainDirty = true;
         public List<Guid> CircularChainDiagramIds;
         bool containsCircularChain;
-        SOWk.FOWa image;
+        SOWk.CacheableImageSource image;
         oM1j.fM1T deferredContext;
 
         static readonly IxEventType[] imageMapEventTypes = new IxEventType[]
@@ -110,7 +110,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected virtual void OnPreviewMapChanged()
         {
-            PreviewMapChangedEvent.vIyi(this, EventArgs.Empty);
+            PreviewMapChangedEvent.Raise(this, EventArgs.Empty);
         }
 
         public event EventHandler PreviewMapChanged
@@ -227,7 +227,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public xAPw.dAPE Pan
+        public global::Quaratia.Geometry.Vector2D Pan
         {
             get { return pan.Value; }
             set
@@ -236,20 +236,20 @@ namespace Quaratia.DocumentModel.Objects
                 if (Pan == value)
                     return;
                 pan.Value = value;
-                PanChangedEvent.vIyi(this, EventArgs.Empty);
+                PanChangedEvent.Raise(this, EventArgs.Empty);
             }
         }
 
         public double PanX
         {
             get { return Pan.X; }
-            set { Pan = new xAPw.dAPE(value, Pan.Y); }
+            set { Pan = new global::Quaratia.Geometry.Vector2D(value, Pan.Y); }
         }
 
         public double PanY
         {
             get { return Pan.Y; }
-            set { Pan = new xAPw.dAPE(Pan.X, value); }
+            set { Pan = new global::Quaratia.Geometry.Vector2D(Pan.X, value); }
         }
 
         public event EventHandler ZoomChanged
@@ -278,7 +278,7 @@ namespace Quaratia.DocumentModel.Objects
                     return;
 
                 zoom = value;
-                ZoomChangedEvent.vIyi(this, EventArgs.Empty);
+                ZoomChangedEvent.Raise(this, EventArgs.Empty);
             }
         }
 
@@ -310,7 +310,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public BAW8.OAW4 Padding
+        public BAW8.BoundingBox Padding
         {
             get
             {
@@ -513,7 +513,7 @@ namespace Quaratia.DocumentModel.Objects
         private IEnumerable<MV8j.aV89<List<ReferenceDiagramObject>, Repeater>> CollectRepeaterStates(
             IEnumerable<eI6b.FI6j> diagramObjects, List<ReferenceDiagramObject> rdoList)
         {
-            foreach (eI6b.FI6j obj in eIpl.GIpK.JIzl(diagramObjects, false, true, false, false, false, false, null))
+            foreach (eI6b.FI6j obj in eIpl.DiagramObjectExtensions.Descendants(diagramObjects, false, true, false, false, false, false, null))
             {
                 var repeater = obj as Repeater;
                 var refDiagObj = obj as ReferenceDiagramObject;
@@ -655,7 +655,7 @@ namespace Quaratia.DocumentModel.Objects
         /// on. renderParent is only set for the length of this call so that nested renders can see
         /// it.
         /// </summary>
-        public override void KLZy(cyNs.qyNF a)
+        public override void KLZy(cyNs.RenderContext a)
         {
             renderParent = a.Xycv;
             xAkU.PAk1 renderContext = a.EyNG();
@@ -666,11 +666,11 @@ namespace Quaratia.DocumentModel.Objects
             if (a.rycA())
                 baseRenderEnv = rc.WMUx();
 
-            IDisposable outerState = eAZd.PAZt.iAZm(renderContext, default(xAPw.dAPE), double.NaN, double.NaN);
+            IDisposable outerState = eAZd.PAZt.iAZm(renderContext, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN);
             try
             {
                 iA1F.HA1L fillStyle = wrapper != null ? wrapper.Style : null;
-                QA5e.pA5n pA5n3;
+                global::Geometry.Rect pA5n3;
                 EAkj.xAkT diplayImage = UpdateDisplayAsBitmap(fillStyle, cI5c(), CornerVisibility,
                     renderContext.GFgt(), out pA5n3, rc);
                 // On the direct path, a missing image means there is nothing to draw, so the
@@ -678,20 +678,20 @@ namespace Quaratia.DocumentModel.Objects
                 if (diplayImage == null && !a.rycA())
                     return;
 
-                QA5e.pA5n rect = screeshotrect.mFcV();
-                lMNp.XMN2 size = rect.Size;
-                xAPw.dAPE halfSize = size.hMcA() / 2.0;
-                xAPw.dAPE center = halfSize.qAPQ();
+                global::Geometry.Rect rect = screeshotrect.mFcV();
+                global::Geometry.Size2D size = rect.Size;
+                global::Quaratia.Geometry.Vector2D halfSize = size.hMcA() / 2.0;
+                global::Quaratia.Geometry.Vector2D center = halfSize.Truncate();
                 renderContext.jFgP(screeshotrect.mFcV().rFN8() + center);
                 renderContext.SetOpacity(Opacity);
-                System.IDisposable context2 = eAZd.PAZt.iAZm(renderContext, default(xAPw.dAPE), double.NaN, Rotation);
+                System.IDisposable context2 = eAZd.PAZt.iAZm(renderContext, default(global::Quaratia.Geometry.Vector2D), double.NaN, Rotation);
                 try
                 {
                     var shadow = OuterShadow;
                     if (shadow.On)
                         renderContext.NFNc(shadow.OffsetX, shadow.OffsetY, shadow.BlurRadius,
                             shadow.Color, true);
-                    var imageRenderer = new QA5e.pA5n(-center, screeshotrect.Size) + pA5n3;
+                    var imageRenderer = new global::Geometry.Rect(-center, screeshotrect.Size) + pA5n3;
                     // On the deferred path the commands recorded by CreateCachedImage are
                     // replayed, then dropped so they are never replayed twice.
                     if (a.rycA())
@@ -728,7 +728,7 @@ namespace Quaratia.DocumentModel.Objects
         /// dispose. Otherwise it draws into deferredContext and returns null.
         /// </summary>
         private EAkj.xAkT UpdateDisplayAsBitmap(iA1F.HA1L hA1L, double c, Quaratia.Platform.Position quaratiaCornerVisibility,
-            bool renderForCanvas, out QA5e.pA5n rect, oM1j.fM1T renderContext)
+            bool renderForCanvas, out global::Geometry.Rect rect, oM1j.fM1T renderContext)
         {
             if (ReferredPackageInfo != null)
             {
@@ -739,12 +739,12 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
             else
-                Image = default(SOWk.FOWa);
+                Image = default(SOWk.CacheableImageSource);
 
             rect = dIPB(hA1L, false, false);
-            xAPw.dAPE origin = new xAPw.dAPE(0d, 0d);
-            QA5e.pA5n r = new QA5e.pA5n(origin, Rect.Size);
-            QA5e.pA5n pA5n4 = r + rect.Size;
+            global::Quaratia.Geometry.Vector2D origin = new global::Quaratia.Geometry.Vector2D(0d, 0d);
+            global::Geometry.Rect r = new global::Geometry.Rect(origin, Rect.Size);
+            global::Geometry.Rect pA5n4 = r + rect.Size;
             double num = BorderWidth;
 
             EAkj.xAkT screenshotSurface;
@@ -764,17 +764,17 @@ namespace Quaratia.DocumentModel.Objects
             }
             C.jFgP(-rect.Location);
 
-            IDisposable outerState = eAZd.PAZt.iAZm(C, default(xAPw.dAPE), double.NaN, double.NaN);
+            IDisposable outerState = eAZd.PAZt.iAZm(C, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN);
             try
             {
-                var brdrFillAttrs = AAfl.fAfK.JAf7(pA5n4, c, new BAW8.OAW4(num), BoxModel, quaratiaCornerVisibility);
+                var brdrFillAttrs = AAfl.ShapePath.JAf7(pA5n4, c, new BAW8.BoundingBox(num), BoxModel, quaratiaCornerVisibility);
 
                 var hideBorder = wI8D().TAgu(renderForCanvas);
-                IDisposable clipState = eAZd.PAZt.iAZm(C, default(xAPw.dAPE), double.NaN, double.NaN);
+                IDisposable clipState = eAZd.PAZt.iAZm(C, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN);
                 try
                 {
-                    AAfl.fAfK cliptofittedrectattr = new AAfl.fAfK(
-                        new BAW8.OAW4(hideBorder ? 0 : 1),
+                    AAfl.ShapePath cliptofittedrectattr = new AAfl.ShapePath(
+                        new BAW8.BoundingBox(hideBorder ? 0 : 1),
                         Quaratia.Platform.BoxModel.BorderBox);
 
                     cliptofittedrectattr.rAvT((NA5v.GA5f)r, c, quaratiaCornerVisibility);
@@ -786,7 +786,7 @@ namespace Quaratia.DocumentModel.Objects
                         C.bFg8(DisplayImage, r);
                     else if (renderContext == null)
                     {
-                        C.QFgk(new oABs.RABF(KABK.fABu.iABR(204, 204, 204)), brdrFillAttrs);
+                        C.QFgk(new oABs.ColorBrush(KABK.fABu.iABR(204, 204, 204)), brdrFillAttrs);
                         DrawErrorImage(C, r);
                     }
                 }
@@ -797,7 +797,7 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 if (!hideBorder)
                 {
-                    IDisposable borderState = eAZd.PAZt.iAZm(C, default(xAPw.dAPE), double.NaN, double.NaN);
+                    IDisposable borderState = eAZd.PAZt.iAZm(C, default(global::Quaratia.Geometry.Vector2D), double.NaN, double.NaN);
                     try
                     {
                         oM1j.fM1T fM1T = deferredContext;
@@ -828,11 +828,11 @@ namespace Quaratia.DocumentModel.Objects
         /// Draws a placeholder icon sized to 30% of the area, with a width-to-height ratio of 0.8,
         /// and centers it.
         /// </summary>
-        private void DrawErrorImage(xAkU.PAk1 context, QA5e.pA5n r)
+        private void DrawErrorImage(xAkU.PAk1 context, global::Geometry.Rect r)
         {
             // For example, a 100x200 area scales to 30x60. Width is not greater than height, so
             // the height becomes 36.
-            QA5e.pA5n imageRect = r.Scale(0.3);
+            global::Geometry.Rect imageRect = r.Scale(0.3);
             if (imageRect.Width > imageRect.Height)
             {
                 imageRect.Width = imageRect.Height * 0.8;
@@ -845,20 +845,20 @@ namespace Quaratia.DocumentModel.Objects
 
             var size = imageRect.Height * 0.3;
 
-            AAfl.fAfK frameAttrs = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
-            frameAttrs.XAvW(new BAW8.OAW4(1.0));
+            AAfl.ShapePath frameAttrs = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
+            frameAttrs.XAvW(new BAW8.BoundingBox(1.0));
             FA45.EA4P frame = frameAttrs.PAv9((NA5v.GA5f)imageRect, size);
             frameAttrs.sAvI();
 
-            AAfl.fAfK strokeAttrs = new AAfl.fAfK(null, Quaratia.Platform.BoxModel.BorderBox);
-            strokeAttrs.XAvW(new BAW8.OAW4(1.0));
+            AAfl.ShapePath strokeAttrs = new AAfl.ShapePath(null, Quaratia.Platform.BoxModel.BorderBox);
+            strokeAttrs.XAvW(new BAW8.BoundingBox(1.0));
             var widthRatio = size / frame.Width;
             var heightRatio = size / frame.Height;
             strokeAttrs.rAvN(new[]
                 {
-                    eAZd.PAZt.jAS1(frame.lFNJ(), frame.rFN8(), widthRatio).gAPh(0, MidpointRounding.AwayFromZero),
-                    eAZd.PAZt.JAZ4(frame, 1 - widthRatio, heightRatio).gAPh(0, MidpointRounding.AwayFromZero),
-                    eAZd.PAZt.jAS1(frame.lFNJ(), frame.WFNp(), heightRatio).gAPh(0, MidpointRounding.AwayFromZero)
+                    eAZd.PAZt.jAS1(frame.lFNJ(), frame.rFN8(), widthRatio).Round(0, MidpointRounding.AwayFromZero),
+                    eAZd.PAZt.JAZ4(frame, 1 - widthRatio, heightRatio).Round(0, MidpointRounding.AwayFromZero),
+                    eAZd.PAZt.jAS1(frame.lFNJ(), frame.WFNp(), heightRatio).Round(0, MidpointRounding.AwayFromZero)
                 },
                 Rotation);
             context.nFgu(
@@ -929,7 +929,7 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (IsNullOrBadScreenshot || ReferredPage == null)
             {
-                Image = default(SOWk.FOWa);
+                Image = default(SOWk.CacheableImageSource);
                 return;
             }
             EAkj.xAkT surface = CreateCachedImage(ScaleToFit, 1, renderContext);
@@ -953,7 +953,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private SOWk.FOWa Image
+        private SOWk.CacheableImageSource Image
         {
             get
             {
@@ -972,7 +972,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         EAkj.xAkT CreateCachedImage(bool scale, int verticalAlignment, oM1j.fM1T rc)
         {
-            QA5e.pA5n size = Rect.mA4m();
+            global::Geometry.Rect size = Rect.mA4m();
             IxEvaluator evaluator = new IxEvaluator();
             IDisposable trap = GetPreviewOverridesIfPossible(evaluator);
             try
@@ -993,10 +993,10 @@ namespace Quaratia.DocumentModel.Objects
                     }
                 }
 
-                QA5e.pA5n pageInvalidParameter = Diagram.rICB(true);
+                global::Geometry.Rect pageInvalidParameter = Diagram.rICB(true);
                 double pageWidth = pageInvalidParameter.Width;
                 double pageHeight = pageInvalidParameter.Height;
-                QA5e.pA5n size2 = size;
+                global::Geometry.Rect size2 = size;
                 // The padding is taken off the available area before any fitting. For example, a
                 // 420x320 element with 10 padding on each side leaves 400x300.
                 size2.Width -= Padding.Left + Padding.Right;
@@ -1047,7 +1047,7 @@ namespace Quaratia.DocumentModel.Objects
                 else
                     fill = Diagram.pLCv();
                 gAlY.qAlB backgroundFill = fill;
-                context.QFgk(backgroundFill.gFN0(size), AAfl.fAfK.mAfk(size, 0d, Quaratia.Platform.BoxModel.BorderBox));
+                context.QFgk(backgroundFill.gFN0(size), AAfl.ShapePath.mAfk(size, 0d, Quaratia.Platform.BoxModel.BorderBox));
                 Diagram.NICv(context, size);
                 context.DFg6(zoom, zoom);
                 if (scale)
@@ -1059,7 +1059,7 @@ namespace Quaratia.DocumentModel.Objects
                     context.jFgP(-con, -con1);
                     // Centers horizontally in page units. For example, a width of 400 with no
                     // padding at zoom 0.5 against a 600-wide page gives (800-600)/2 = 100.
-                    var pa = new xAPw.dAPE(((size.Width + Padding.Left - Padding.Right) / zoom -
+                    var pa = new global::Quaratia.Geometry.Vector2D(((size.Width + Padding.Left - Padding.Right) / zoom -
                                            pageInvalidParameter.Width) / 2.0, 0.0);
                     // verticalAlignment 0 aligns to the top padding, 1 centers and 2 aligns to the
                     // bottom. Any other value leaves Y at 0.
@@ -1078,10 +1078,10 @@ namespace Quaratia.DocumentModel.Objects
                     context.jFgP(pa);
                 }
                 else
-                    context.jFgP(Pan + new xAPw.dAPE(Padding.Left, Padding.Top));
+                    context.jFgP(Pan + new global::Quaratia.Geometry.Vector2D(Padding.Left, Padding.Top));
 
                 xAkU.PAk1 wrap = VMcZ.XMcX.zMcS(context, Diagram.TIRU(), true);
-                var renderer = new cyNs.qyNF(wrap, false, false, evaluator);
+                var renderer = new cyNs.RenderContext(wrap, false, false, evaluator);
                 renderer.Xycv = renderParent;
                 renderer.iyND(rc == null);
                 wrap.aFgQ(zoom);

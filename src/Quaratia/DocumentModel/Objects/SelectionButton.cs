@@ -29,7 +29,7 @@ namespace Quaratia.DocumentModel.Objects
 
         protected abstract Shape GetButtonShape();
 
-        protected abstract void PaintSelectionMark(xAkU.PAk1 graphics, QA5e.pA5n buttonRect);
+        protected abstract void PaintSelectionMark(xAkU.PAk1 graphics, global::Geometry.Rect buttonRect);
 
         public override Capabilities Capabilities
         {
@@ -88,9 +88,9 @@ namespace Quaratia.DocumentModel.Objects
             get { return wI8D().ButtonSize; }
         }
 
-        private lMNp.XMN2 SELECTION_BUTTON_SIZE
+        private global::Geometry.Size2D SELECTION_BUTTON_SIZE
         {
-            get { return new lMNp.XMN2(ButtonSize, ButtonSize); }
+            get { return new global::Geometry.Size2D(ButtonSize, ButtonSize); }
         }
 
         public override bool NaturalFocus
@@ -120,7 +120,7 @@ namespace Quaratia.DocumentModel.Objects
             // button plus the existing text width before the base class handles the change.
             if (changedProperties.e1JN(PName.BUTTON_SIZE) && !IsEmpty && ButtonSize > Width)
             {
-                jI6P(new lMNp.XMN2(ButtonSize + RichTextPanel.Width, Height), false, true);
+                jI6P(new global::Geometry.Size2D(ButtonSize + RichTextPanel.Width, Height), false, true);
             }
             base.JLC6(changedProperties, update);
         }
@@ -152,12 +152,12 @@ namespace Quaratia.DocumentModel.Objects
             // When the button sits on the left, the text is moved right by the button width so
             // that the two do not overlap.
             double textLeft = AlignRight ? PaddingLeft : PaddingLeft + AdditionalWidthPadding;
-            panel.ey4L(new xAPw.dAPE(textLeft, textTop));
+            panel.ey4L(new global::Quaratia.Geometry.Vector2D(textLeft, textTop));
 
-            QA5e.pA5n buttonRect = GetButtonRect();
+            global::Geometry.Rect buttonRect = GetButtonRect();
             // The union of the button rect and the text panel rect gives the content extent, but
             // the width is then forced back to the current width so that layout never changes it.
-            QA5e.pA5n bounds = eAZd.PAZt.zAZk(buttonRect, panel.Size.PMcx(Location - panel.Location), true);
+            global::Geometry.Rect bounds = eAZd.PAZt.zAZk(buttonRect, panel.Size.PMcx(Location - panel.Location), true);
             bounds.Width = Size.Width;
             // When the text is shorter than the button, the button alone sets the height, so the
             // union height is replaced by ButtonSize.
@@ -167,9 +167,9 @@ namespace Quaratia.DocumentModel.Objects
             jI6P(bounds.Size, false, true);
         }
 
-        protected QA5e.pA5n CalculateButtonRect(xAkU.PAk1 graphics)
+        protected global::Geometry.Rect CalculateButtonRect(xAkU.PAk1 graphics)
         {
-            lMNp.XMN2 offset = eAZd.PAZt.EASg(new lMNp.XMN2(2d, 2d), graphics);
+            global::Geometry.Size2D offset = eAZd.PAZt.EASg(new global::Geometry.Size2D(2d, 2d), graphics);
             double top;
 
             // An empty label or text shorter than the button pins the button to the top of the
@@ -180,7 +180,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                QA5e.pA5n textRect = RichTextPanel.Rect + LocationInDiagram;
+                global::Geometry.Rect textRect = RichTextPanel.Rect + LocationInDiagram;
                 AxStringAlignment alignment = VerticalAlignment;
                 if (alignment == AxStringAlignment.Near)
                     top = textRect.Y + offset.Height;
@@ -192,13 +192,13 @@ namespace Quaratia.DocumentModel.Objects
 
             if (AlignRight)
             {
-                QA5e.pA5n rect = Rect;
-                return new QA5e.pA5n(rect.Right - ButtonSize, top, SELECTION_BUTTON_SIZE);
+                global::Geometry.Rect rect = Rect;
+                return new global::Geometry.Rect(rect.Right - ButtonSize, top, SELECTION_BUTTON_SIZE);
             }
-            return new QA5e.pA5n(X, top, SELECTION_BUTTON_SIZE);
+            return new global::Geometry.Rect(X, top, SELECTION_BUTTON_SIZE);
         }
 
-        public QA5e.pA5n GetButtonRect()
+        public global::Geometry.Rect GetButtonRect()
         {
             using (xAkU.PAk1 graphics = B12G.C123.D1px().wFN6(LineHeightOptions.Default))
             {
@@ -207,16 +207,16 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void KLZy(cyNs.qyNF ctx)
+        public override void KLZy(cyNs.RenderContext ctx)
         {
             using (YVS5.dVSP.QVS4(new bVak.tVal<bool>(val => ctx.VyNY().pFgE(val)), ctx.VyNY().LFgG()))
             {
                 xAkU.PAk1 graphics = ctx.VyNY();
                 var style = rI8k();
-                using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), style.Value.Opacity, double.NaN))
+                using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), style.Value.Opacity, double.NaN))
                 {
-                    SOWk.FOWa image = wI8D().Image;
-                    QA5e.pA5n buttonRect = CalculateButtonRect(graphics);
+                    SOWk.CacheableImageSource image = wI8D().Image;
+                    global::Geometry.Rect buttonRect = CalculateButtonRect(graphics);
                     // The graphics state is saved here and restored after the button and mark are
                     // painted, before the base class draws the text.
                     xAkA.tAkO savedState = graphics.Save();
@@ -240,7 +240,7 @@ namespace Quaratia.DocumentModel.Objects
                     // preview is running. During a preview, only the forced Selected value counts.
                     if (Selected || !previewingState && GI5z())
                     {
-                        SOWk.FOWa normalImage;
+                        SOWk.CacheableImageSource normalImage;
                         using (iIP6(IxStyleState.Normal))
                         {
                             normalImage = wI8D().Image;

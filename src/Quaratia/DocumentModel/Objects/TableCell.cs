@@ -302,7 +302,7 @@ namespace Quaratia.DocumentModel.Objects
                 this.oI55(),
                 a,
                 num,
-                EVXj.NVXT.pVXe(this.Text, lLQ0.ELQe.ULf1(337964))
+                EVXj.StringExtensions.IfEmpty(this.Text, lLQ0.ELQe.ULf1(337964))
             });
         }
 
@@ -539,7 +539,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 return 0d;
             }
-            lMNp.XMN2 size = this.Size;
+            global::Geometry.Size2D size = this.Size;
             // A cell with zero or negative width reports a height of 0.
             if (!(size.Width > 0d))
             {
@@ -577,7 +577,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void KLZy(cyNs.qyNF a)
+        public override void KLZy(cyNs.RenderContext a)
         {
             // The fill and borders are drawn before the base class draws its content, so the text
             // sits on top.
@@ -590,7 +590,7 @@ namespace Quaratia.DocumentModel.Objects
             // The graphics state is saved before the origin moves to the cell's location. It is
             // restored at the end, so the translation does not leak into base.KLZy.
             xAkA.tAkO state = a.Save();
-            QA5e.pA5n rect = this.Rect;
+            global::Geometry.Rect rect = this.Rect;
             a.jFgP(rect.Location);
             double leftOffset = 0d;
             double topOffset = 0d;
@@ -608,7 +608,7 @@ namespace Quaratia.DocumentModel.Objects
             // The same rule applies to the bottom edge: only the last row or a solo-drawn cell
             // draws it, and other cells rely on the top border of the cell below.
             bool drawBottom = row == this.ContainingTable.Rows - 1 || this.SoloDraw;
-            QA5e.pA5n fillRect = rect.mA4m();
+            global::Geometry.Rect fillRect = rect.mA4m();
             // When the check on BoxModel fails, all offsets stay zero and the fill covers the
             // whole rect.
             if (c1Rc.l1RN.y1RF(this.BoxModel))
@@ -625,7 +625,7 @@ namespace Quaratia.DocumentModel.Objects
                 topOffset = tVuE.XVuG.AVuD((top - 1d) / 2d);
                 // Moves the fill origin past the left and top borders and shrinks it by the same
                 // amount, so the fill never paints under those strokes.
-                fillRect = fillRect + new xAPw.dAPE(left, top) - new lMNp.XMN2(left, top);
+                fillRect = fillRect + new global::Quaratia.Geometry.Vector2D(left, top) - new global::Geometry.Size2D(left, top);
                 rightInset = right - tVuE.XVuG.AVuD((right - 1d) / 2d);
                 bottomInset = bottom - tVuE.XVuG.AVuD((bottom - 1d) / 2d);
                 // Vertical strokes start below the top border. With a top width of 3 this is 1 +
@@ -636,11 +636,11 @@ namespace Quaratia.DocumentModel.Objects
                 if (drawBottom)
                 {
                     verticalEndInset = bottom;
-                    fillRect = fillRect - new lMNp.XMN2(0d, bottom);
+                    fillRect = fillRect - new global::Geometry.Size2D(0d, bottom);
                 }
                 if (drawRight)
                 {
-                    fillRect = fillRect - new lMNp.XMN2(right, 0d);
+                    fillRect = fillRect - new global::Geometry.Size2D(right, 0d);
                 }
             }
             a.aFg7(this.Fill.AFNe((NA5v.GA5f)fillRect, false), fillRect);

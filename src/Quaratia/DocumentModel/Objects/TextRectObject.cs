@@ -13,20 +13,20 @@ namespace Quaratia.DocumentModel.Objects
     private string _originalText;
     private bool _isOriginalTextOverriden;
     private bool _autoFitHeight;
-    public QA5e.pA5n ResizeRect;
+    public global::Geometry.Rect ResizeRect;
     private bool _updating;
-    private QA5e.pA5n _computedRect;
+    private global::Geometry.Rect _computedRect;
 
     protected TextRectObject(cOam.GOad doc, string name = null) : base(doc, name, false)
     {
       _richTextPanel = new SVST.kVS9<RichTextPanel>(null, true);
-      ResizeRect = QA5e.pA5n.MA4k;
+      ResizeRect = global::Geometry.Rect.NaN;
     }
 
     protected TextRectObject(cOam.GOad doc, Guid id) : base(doc, id)
     {
       _richTextPanel = new SVST.kVS9<RichTextPanel>(null, true);
-      ResizeRect = QA5e.pA5n.MA4k;
+      ResizeRect = global::Geometry.Rect.NaN;
     }
 
     public override RichTextPanel RichTextPanel
@@ -142,13 +142,13 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    internal virtual QA5e.pA5n OriginalRect()
+    internal virtual global::Geometry.Rect OriginalRect()
     {
-      lMNp.XMN2 size = Size;
+      global::Geometry.Size2D size = Size;
       return size.qMNz();
     }
 
-    protected override lMNp.XMN2 XLRH(lMNp.XMN2 a)
+    protected override global::Geometry.Size2D XLRH(global::Geometry.Size2D a)
     {
       return GetMinSize(a);
     }
@@ -166,7 +166,7 @@ namespace Quaratia.DocumentModel.Objects
       }
     }
 
-    private lMNp.XMN2 GetMinSize(lMNp.XMN2 a)
+    private global::Geometry.Size2D GetMinSize(global::Geometry.Size2D a)
     {
       double width;
 
@@ -196,7 +196,7 @@ namespace Quaratia.DocumentModel.Objects
         height = a.Height;
       }
 
-      return new lMNp.XMN2(width, height);
+      return new global::Geometry.Size2D(width, height);
     }
 
     protected override void GLRL(EventArgs a)
@@ -229,7 +229,7 @@ namespace Quaratia.DocumentModel.Objects
       {
         // When ResizeRect holds a pending resize target, its size is used instead of the current
         // Size, so fitting works against the box the user is dragging to.
-        lMNp.XMN2 rect = !ResizeRect.PA4f() ? ResizeRect.Size : Size;
+        global::Geometry.Size2D rect = !ResizeRect.PA4f() ? ResizeRect.Size : Size;
 
         if (AutoFitWidth)
         {
@@ -240,10 +240,10 @@ namespace Quaratia.DocumentModel.Objects
           // With only height auto-fit, lines are laid out at the usable width, which is the
           // rotated layout width minus horizontal padding. The height of 1 is a minimal
           // placeholder, because height comes from the laid-out lines.
-          this.RichTextPanel.yy4q(new lMNp.XMN2(TextLayoutWidth() - WidthPadding, 1d));
+          this.RichTextPanel.yy4q(new global::Geometry.Size2D(TextLayoutWidth() - WidthPadding, 1d));
         }
 
-        lMNp.XMN2 size = GetMinSize(rect);
+        global::Geometry.Size2D size = GetMinSize(rect);
 
         double left = ResizeRect.PA4f() ? X : ResizeRect.X;
         // When the fitted width differs from the target box width by more than 1e-05, the new left
@@ -278,7 +278,7 @@ namespace Quaratia.DocumentModel.Objects
           }
         }
 
-        xI6J(new QA5e.pA5n(left, top, size), false);
+        xI6J(new global::Geometry.Rect(left, top, size), false);
       }
       // This runs even when remeasureLines is false, so the panel width and vertical offset always
       // follow the current rect.
@@ -288,7 +288,7 @@ namespace Quaratia.DocumentModel.Objects
 
     internal void ApplyRichTextPanelSizing()
     {
-      this.RichTextPanel.yy4q(new lMNp.XMN2(TextLayoutWidth() - WidthPadding, 1d));
+      this.RichTextPanel.yy4q(new global::Geometry.Size2D(TextLayoutWidth() - WidthPadding, 1d));
       ApplyVerticalAlignment();
     }
 
@@ -307,7 +307,7 @@ namespace Quaratia.DocumentModel.Objects
       {
         return _computedRect.Width;
       }
-      QA5e.pA5n bounds = new FA45.EA4P(_computedRect, rotation - textRotation).BoundingRect;
+      global::Geometry.Rect bounds = new FA45.EA4P(_computedRect, rotation - textRotation).BoundingRect;
       return bounds.Width;
     }
 
@@ -321,16 +321,16 @@ namespace Quaratia.DocumentModel.Objects
       switch (VerticalAlignment)
       {
         case Quaratia.Platform.AxStringAlignment.Near:
-          this.RichTextPanel.ey4L(new xAPw.dAPE(num2, _computedRect.Top + PaddingTop));
+          this.RichTextPanel.ey4L(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + PaddingTop));
           break;
         case Quaratia.Platform.AxStringAlignment.Center:
           // Center places the panel in the middle of the height left after padding. For a box 100
           // high with padding 10 and 10 and a panel 40 high, the top offset is (100-20-40)/2+10 =
           // 30.
-          this.RichTextPanel.ey4L(new xAPw.dAPE(num2, _computedRect.Top + (_computedRect.Height - HeightPadding - this.RichTextPanel.Height) / 2d + PaddingTop));
+          this.RichTextPanel.ey4L(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + (_computedRect.Height - HeightPadding - this.RichTextPanel.Height) / 2d + PaddingTop));
           break;
         default:
-          this.RichTextPanel.ey4L(new xAPw.dAPE(num2, _computedRect.Top + _computedRect.Height - this.RichTextPanel.Height - PaddingBottom));
+          this.RichTextPanel.ey4L(new global::Quaratia.Geometry.Vector2D(num2, _computedRect.Top + _computedRect.Height - this.RichTextPanel.Height - PaddingBottom));
           break;
       }
     }
@@ -347,7 +347,7 @@ namespace Quaratia.DocumentModel.Objects
         yield break;
       }
 
-      QA5e.pA5n panelRect = this.RichTextPanel.RectInDiagram;
+      global::Geometry.Rect panelRect = this.RichTextPanel.RectInDiagram;
       var sizingRect = SizingRect;
       // With no text rotation the panel rect is used as is. Otherwise it is turned around the
       // sizing rect's center by the sizing rotation.
@@ -482,11 +482,11 @@ namespace Quaratia.DocumentModel.Objects
       Func<string, string> casingFunction;
       casingFunction = GetCasingFunction(wI8D().LetterCase);
 
-      lMNp.XMN2 textBlockLimits = new lMNp.XMN2(
+      global::Geometry.Size2D textBlockLimits = new global::Geometry.Size2D(
           textBlock.Width - PaddingLeft - PaddingRight,
           textBlock.Height - PaddingTop - PaddingBottom);
 
-      lMNp.XMN2 measured = StretchMeasure(casingFunction,
+      global::Geometry.Size2D measured = StretchMeasure(casingFunction,
                    textBlockLimits,
                    out var scaleFactor,
                    out var numberOfLines,
@@ -517,7 +517,7 @@ namespace Quaratia.DocumentModel.Objects
       return BuildAttributedString(overrideText + lLQ0.ELQe.ULf1(246096).Substring(0, visibleLength), wI8D());
     }
 
-    private lMNp.XMN2 StretchMeasure(Func<string, string> casingFunction, lMNp.XMN2 textBlockLimits, out double scaleFactor, out int numberOfLines, out int newlineLimit)
+    private global::Geometry.Size2D StretchMeasure(Func<string, string> casingFunction, global::Geometry.Size2D textBlockLimits, out double scaleFactor, out int numberOfLines, out int newlineLimit)
     {
       GOf1.VOfy layout = CreateTextLayout(casingFunction.Invoke(lLQ0.ELQe.ULf1(246096)));
 
@@ -562,11 +562,11 @@ namespace Quaratia.DocumentModel.Objects
     {
       Func<string, string> casingFunction;
       casingFunction = GetCasingFunction(wI8D().LetterCase);
-      lMNp.XMN2 textBlockLimits = new lMNp.XMN2(
+      global::Geometry.Size2D textBlockLimits = new global::Geometry.Size2D(
           limitWidth - PaddingLeft - PaddingRight,
           10000d);
 
-      lMNp.XMN2 stretchAndScalingInfo = StretchMeasure(casingFunction,
+      global::Geometry.Size2D stretchAndScalingInfo = StretchMeasure(casingFunction,
                      textBlockLimits,
                      out var scaleFactor,
                      out var numberOfLines,
@@ -575,12 +575,12 @@ namespace Quaratia.DocumentModel.Objects
       if (numberOfLines > 1)
       {
         var linesNeeded = Math.Ceiling(stretchAndScalingInfo.Height / scaleFactor);
-        jI6P(new lMNp.XMN2(limitWidth, ((linesNeeded) + PaddingTop + PaddingBottom)), true, true);
+        jI6P(new global::Geometry.Size2D(limitWidth, ((linesNeeded) + PaddingTop + PaddingBottom)), true, true);
         AttributedString = BuildAttributedString(lLQ0.ELQe.ULf1(246096).Substring(0, newlineLimit), wI8D());
       }
       else
       {
-        jI6P(new lMNp.XMN2(limitWidth, stretchAndScalingInfo.Height + PaddingTop + PaddingBottom), true, true);
+        jI6P(new global::Geometry.Size2D(limitWidth, stretchAndScalingInfo.Height + PaddingTop + PaddingBottom), true, true);
         AttributedString = FitTextToHeight();
       }
 
@@ -629,7 +629,7 @@ namespace Quaratia.DocumentModel.Objects
 
     private GOf1.VOfy CreateTextLayout(string text)
     {
-      T1Db.L1Dj textSource = new T1Db.L1Dj(c17M.P17A.g17T(text, wI8D()), (VMcZ.XMcX)null);
+      T1Db.CompositeTextSpan textSource = new T1Db.CompositeTextSpan(c17M.P17A.g17T(text, wI8D()), (VMcZ.XMcX)null);
       return B12G.C123.O127().hL2k(textSource, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser);
     }
 
@@ -680,9 +680,9 @@ namespace Quaratia.DocumentModel.Objects
       // the scope is disposed.
       using (this.tI62(0d))
       {
-        result = this.NIPi(this.Rect + (c1Rc.l1RN.y1RF(this.BoxModel) ? lMNp.XMN2.OMcQ : lMNp.XMN2.gMcf),
+        result = this.NIPi(this.Rect + (c1Rc.l1RN.y1RF(this.BoxModel) ? global::Geometry.Size2D.Zero : global::Geometry.Size2D.One),
                            null,
-                           default(QA5e.pA5n),
+                           default(global::Geometry.Rect),
                            double.NaN,
                            this.Rect.Size * scale,
                            relativePositionAndSize);
@@ -690,9 +690,9 @@ namespace Quaratia.DocumentModel.Objects
       return result;
     }
 
-    public virtual SOWk.FOWa Image { get { return this.wI8D().Image; } set { this.wI8D().Image = value; } }
+    public virtual SOWk.CacheableImageSource Image { get { return this.wI8D().Image; } set { this.wI8D().Image = value; } }
 
-    internal static System.IDisposable PushRotation(object a, xAPw.dAPE b, double c)
+    internal static System.IDisposable PushRotation(object a, global::Quaratia.Geometry.Vector2D b, double c)
     {
       xAkU.PAk1 gfx = (xAkU.PAk1)a;
       // Rotation is done about point b by translating to it, rotating, and translating back. The

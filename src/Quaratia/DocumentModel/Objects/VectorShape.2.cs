@@ -80,23 +80,23 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        protected override lMNp.XMN2 XLRH(lMNp.XMN2 a)
+        protected override global::Geometry.Size2D XLRH(global::Geometry.Size2D a)
         {
             Quaratia.Platform.Shape shape = Shape;
             // Line shapes keep their thickness equal to BorderWidth along the thin axis, whatever
             // size is requested.
             if (shape == Quaratia.Platform.Shape.HorizontalLine)
             {
-                return new lMNp.XMN2(a.Width, BorderWidth);
+                return new global::Geometry.Size2D(a.Width, BorderWidth);
             }
             if (shape == Quaratia.Platform.Shape.VerticalLine)
             {
-                return new lMNp.XMN2(BorderWidth, a.Height);
+                return new global::Geometry.Size2D(BorderWidth, a.Height);
             }
             return base.XLRH(a);
         }
 
-        internal void syp3(xAPw.dAPE origin, xAPw.dAPE delta)
+        internal void syp3(global::Quaratia.Geometry.Vector2D origin, global::Quaratia.Geometry.Vector2D delta)
         {
             if (OI4z() == null)
             {
@@ -104,12 +104,12 @@ namespace Quaratia.DocumentModel.Objects
             }
             // A call with both origin and delta passing the QA5A check changes nothing, so it
             // returns before any property write or change event.
-            if (origin.QA5A() && delta.QA5A())
+            if (origin.IsNaN && delta.IsNaN)
             {
                 return;
             }
-            var dictionary = new Dictionary<COnD.eOn7, xAPw.dAPE>();
-            var dictionary2 = new Dictionary<COnD.eOn7, lMNp.XMN2>();
+            var dictionary = new Dictionary<COnD.eOn7, global::Quaratia.Geometry.Vector2D>();
+            var dictionary2 = new Dictionary<COnD.eOn7, global::Geometry.Size2D>();
             foreach (var view in lyUF.QyUL.WyUi(this))
             {
                 var info = aIPK(view);
@@ -126,9 +126,9 @@ namespace Quaratia.DocumentModel.Objects
                 }
                 // Each view's rect is scaled in its own rotated frame, so rotated instances scale
                 // along their own axes.
-                var bounds = new QA5e.pA5n(info.Location, info.Size);
+                var bounds = new global::Geometry.Rect(info.Location, info.Size);
                 FA45.EA4P transform = bounds.KFcM(info.Rotation);
-                QA5e.pA5n scaled = transform.VFcF(origin, delta);
+                global::Geometry.Rect scaled = transform.VFcF(origin, delta);
                 QypG(ref scaled, transform, origin, delta);
                 dictionary[view] = scaled.Location;
                 dictionary2[view] = scaled.Size;
@@ -146,7 +146,7 @@ namespace Quaratia.DocumentModel.Objects
             GLRL(EventArgs.Empty);
         }
 
-        private void QypG(ref QA5e.pA5n rect, FA45.EA4P transform, xAPw.dAPE origin, xAPw.dAPE delta)
+        private void QypG(ref global::Geometry.Rect rect, FA45.EA4P transform, global::Quaratia.Geometry.Vector2D origin, global::Quaratia.Geometry.Vector2D delta)
         {
             // Rects wider or taller than 20000 are clamped; below that limit the scaled rect from
             // the first transform is kept unchanged.
@@ -187,26 +187,26 @@ namespace Quaratia.DocumentModel.Objects
             }
             // The rect is recomputed from the same transform with the clamped origin and delta, so
             // only the ref result changes.
-            rect = transform.VFcF(new xAPw.dAPE(num, num2), new xAPw.dAPE(num3, num4));
+            rect = transform.VFcF(new global::Quaratia.Geometry.Vector2D(num, num2), new global::Quaratia.Geometry.Vector2D(num3, num4));
         }
 
-        public IEnumerable<List<zAia.HAil>> CypE()
+        public IEnumerable<List<zAia.PathAdjuster>> CypE()
         {
             return Wypw(SizingRect);
         }
 
-        public IEnumerable<List<zAia.HAil>> Wypw(NA5v.GA5f sizingRect)
+        public IEnumerable<List<zAia.PathAdjuster>> Wypw(NA5v.GA5f sizingRect)
         {
             var closure = new VectorShape.avo
             {
                 sizingRect = sizingRect
             };
-            return eVaz.mVap.Select<List<zAia.HAil>, List<zAia.HAil>>(UypO(0.0), new LVaf.gVah<List<zAia.HAil>, List<zAia.HAil>>(closure.khi));
+            return eVaz.mVap.Select<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(UypO(0.0), new LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(closure.khi));
         }
 
         private void kypt(yMIZ.JMIX target, double outset, double offset)
         {
-            QA5e.pA5n rect = SizingRect.mFcV();
+            global::Geometry.Rect rect = SizingRect.mFcV();
             target.cMyj = rect.mA4m();
             target.vMyb = BoxModel;
             target.uMIS(rI8k());
@@ -269,7 +269,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public override void RLRf(cyNs.qyNF args)
+        public override void RLRf(cyNs.RenderContext args)
         {
             if (args.MaskHiddenObjects)
             {
@@ -288,16 +288,16 @@ namespace Quaratia.DocumentModel.Objects
                     // brush itself is drawn fully opaque so overlapping parts do not add up alpha.
                     double opacity = color.DAYo();
                     color = eI6b.FI6j.sI22.Color;
-                    oABs.RABF brush = new oABs.RABF(color.WithAlpha(255));
-                    using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), opacity, double.NaN))
+                    oABs.ColorBrush brush = new oABs.ColorBrush(color.WithAlpha(255));
+                    using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), opacity, double.NaN))
                     {
                         CA2X.YA2W geometry = CA2X.YA2W.YA2Z(this.rI8k(), this.Shape, this._CachedInternalSizingRect.mFcV(), closure.augmentedBorderWidth, this.BoxModel, this.A1xd, scale, true);
                         geometry.KFcY();
-                        bool hasFirstPaths = eVaz.mVap.yV7Q<List<AAfl.fAfK.iqrn>>(geometry.yAz3);
-                        bool hasSecondPaths = eVaz.mVap.yV7Q<List<AAfl.fAfK.iqrn>>(geometry.wAzG);
+                        bool hasFirstPaths = eVaz.mVap.yV7Q<List<AAfl.ShapePath.PathSegment>>(geometry.yAz3);
+                        bool hasSecondPaths = eVaz.mVap.yV7Q<List<AAfl.ShapePath.PathSegment>>(geometry.wAzG);
                         using (TextRectObject.LyJ5(graphics, rect.Center, rect.Rotation))
                         {
-                            var outline = new AAfl.fAfK(default(BAW8.OAW4?), Quaratia.Platform.BoxModel.BorderBox)
+                            var outline = new AAfl.ShapePath(default(BAW8.BoundingBox?), Quaratia.Platform.BoxModel.BorderBox)
                             {
                                 BoxModel = this.BoxModel
                             };
@@ -305,12 +305,12 @@ namespace Quaratia.DocumentModel.Objects
                             graphics.QFgk(brush, outline);
                             if (hasFirstPaths)
                             {
-                                graphics.YFga(brush, eVaz.mVap.lVD1<AAfl.fAfK>(eVaz.mVap.Select<List<AAfl.fAfK.iqrn>, AAfl.fAfK>(geometry.yAz3, new LVaf.gVah<List<AAfl.fAfK.iqrn>, AAfl.fAfK>(closure.khj))));
+                                graphics.YFga(brush, eVaz.mVap.lVD1<AAfl.ShapePath>(eVaz.mVap.Select<List<AAfl.ShapePath.PathSegment>, AAfl.ShapePath>(geometry.yAz3, new LVaf.gVah<List<AAfl.ShapePath.PathSegment>, AAfl.ShapePath>(closure.khj))));
                             }
 
                             if (hasSecondPaths)
                             {
-                                graphics.YFga(brush, eVaz.mVap.lVD1<AAfl.fAfK>(eVaz.mVap.Select<List<AAfl.fAfK.iqrn>, AAfl.fAfK>(geometry.wAzG, new LVaf.gVah<List<AAfl.fAfK.iqrn>, AAfl.fAfK>(closure.khk))));
+                                graphics.YFga(brush, eVaz.mVap.lVD1<AAfl.ShapePath>(eVaz.mVap.Select<List<AAfl.ShapePath.PathSegment>, AAfl.ShapePath>(geometry.wAzG, new LVaf.gVah<List<AAfl.ShapePath.PathSegment>, AAfl.ShapePath>(closure.khk))));
                             }
                         }
                     }
@@ -325,16 +325,16 @@ namespace Quaratia.DocumentModel.Objects
                         Mypd(0.0, outset, -1, 0);
                         using (TextRectObject.LyJ5(graphics, rect.Center - rect.Location, rect.Rotation))
                         {
-                            List<AAfl.fAfK> fills = qyzp.gMIz();
-                            if (eVaz.mVap.yV7Q<AAfl.fAfK>(fills))
+                            List<AAfl.ShapePath> fills = qyzp.gMIz();
+                            if (eVaz.mVap.yV7Q<AAfl.ShapePath>(fills))
                             {
                                 graphics.YFga(eI6b.FI6j.sI22, fills);
                             }
 
-                            List<AAfl.fAfK> list = AAfl.fAfK.RAvh(qyzp.MMyL, BorderWidth + outset, BoxModel);
-                            if (eVaz.mVap.yV7Q<AAfl.fAfK>(list))
+                            List<AAfl.ShapePath> list = AAfl.ShapePath.RAvh(qyzp.MMyL, BorderWidth + outset, BoxModel);
+                            if (eVaz.mVap.yV7Q<AAfl.ShapePath>(list))
                             {
-                                graphics.CFgS(new KAvz.MAvp((uABq.bABM)eI6b.FI6j.sI22, BorderWidth), list);
+                                graphics.CFgS(new KAvz.MAvp((uABq.BrushBase)eI6b.FI6j.sI22, BorderWidth), list);
                             }
                         }
                     }

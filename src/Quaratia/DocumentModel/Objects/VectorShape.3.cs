@@ -35,7 +35,7 @@ namespace Quaratia.DocumentModel.Objects
             gAlY.qAlB frameFill = BorderFill;
             if (frameFill.IsTransparent)
             {
-                frameFill = new gMc8.QMc4(context);
+                frameFill = new global::QuaratiaRP.QMc4(context);
                 needsFrame = true;
             }
 
@@ -52,7 +52,7 @@ namespace Quaratia.DocumentModel.Objects
             X1xL = null;
         }
 
-        public override void KLZy(cyNs.qyNF context)
+        public override void KLZy(cyNs.RenderContext context)
         {
             NA5v.GA5f sizingRect = SizingRect;
             xAkU.PAk1 graphics = context.VyNY();
@@ -66,13 +66,13 @@ namespace Quaratia.DocumentModel.Objects
             else
                 drawInnerShadow = false;
 
-            SOWk.FOWa image = Image;
+            SOWk.CacheableImageSource image = Image;
             if (!Image.IsEmpty())
                 image = context.tyN9(bORZ()).xyPB(image);
 
             double opacity = tVuE.XVuG.NVua(R1xq) ? Opacity : R1xq;
 
-            QA5e.pA5n shadowMargin;
+            global::Geometry.Rect shadowMargin;
             if (OuterShadow.On)
             {
                 iA1F.HA1L owner = OI4z() != null ? OI4z().bIRy() : null;
@@ -80,7 +80,7 @@ namespace Quaratia.DocumentModel.Objects
             }
             else
             {
-                shadowMargin = QA5e.pA5n.RA4K;
+                shadowMargin = global::Geometry.Rect.Empty;
             }
 
             rA2Q.vA2o clip = context.fyNj();
@@ -91,7 +91,7 @@ namespace Quaratia.DocumentModel.Objects
 
             if (Shape != Shape.Vector)
             {
-                using (eAZd.PAZt.iAZm(graphics, default(xAPw.dAPE), opacity, double.NaN))
+                using (eAZd.PAZt.iAZm(graphics, default(global::Quaratia.Geometry.Vector2D), opacity, double.NaN))
                 {
                     // _CachedInternalSizingRect is only valid inside this block and is reset to
                     // null at the end of it.
@@ -104,7 +104,7 @@ namespace Quaratia.DocumentModel.Objects
                     painter.KFcY();
                     painter.YA2S(O1xM);
 
-                    QA5e.pA5n shadowRect = _CachedInternalSizingRect.mFcV();
+                    global::Geometry.Rect shadowRect = _CachedInternalSizingRect.mFcV();
                     if (Shape == Shape.HorizontalLine || Shape == Shape.VerticalLine)
                     {
                         // Straight lines with line ends enlarge the shadow rectangle by the border
@@ -154,7 +154,7 @@ namespace Quaratia.DocumentModel.Objects
                     // The vector branch draws relative to Location, which iAZm applies, so the
                     // rotation centre is taken relative to Location too.
                     using (TextRectObject.LyJ5(graphics, sizingRect.Center - sizingRect.Location, sizingRect.Rotation))
-                    using (eAZd.PAZt.bAZv(graphics, rotatedShadow, new QA5e.pA5n(xAPw.dAPE.HA5T, Size) + shadowMargin))
+                    using (eAZd.PAZt.bAZv(graphics, rotatedShadow, new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, Size) + shadowMargin))
                     {
                         qyzp.bMIR(clip, O1xM, image, true);
                         if (X1xL != null)
@@ -168,14 +168,14 @@ namespace Quaratia.DocumentModel.Objects
             zIPU(graphics);
         }
 
-        public static AAfl.fAfK Jypf(List<zAia.HAil> lines, object RotatedSizingRect, double padding, BoxModel boxModel, double maxWidth)
+        public static AAfl.ShapePath Jypf(List<zAia.PathAdjuster> lines, object RotatedSizingRect, double padding, BoxModel boxModel, double maxWidth)
         {
             // Returns null when jV7v reports no lines, so callers must handle the null result.
-            if (!eVaz.mVap.jV7v<zAia.HAil>(lines))
+            if (!eVaz.mVap.jV7v<zAia.PathAdjuster>(lines))
                 return null;
 
             var rect = (NA5v.GA5f)RotatedSizingRect;
-            xAPw.dAPE size;
+            global::Quaratia.Geometry.Vector2D size;
             // For this box model the size is derived from two corners, with 1 subtracted from the
             // far corner, using 0.5 in jAS1.
             if (c1Rc.l1RN.y1RF(boxModel))
@@ -185,9 +185,9 @@ namespace Quaratia.DocumentModel.Objects
 
             var layoutRect = new FA45.EA4P(rect.mFcV(), size, rect.Rotation);
 
-            BAW8.OAW4? noMargin = null;
-            var layout = new AAfl.fAfK(noMargin, BoxModel.BorderBox);
-            layout.XAvW(new BAW8.OAW4(padding));
+            BAW8.BoundingBox? noMargin = null;
+            var layout = new AAfl.ShapePath(noMargin, BoxModel.BorderBox);
+            layout.XAvW(new BAW8.BoundingBox(padding));
             layout.BoxModel = boxModel;
             layout.hAvE(layoutRect, lines, maxWidth);
             return layout;
@@ -201,11 +201,11 @@ namespace Quaratia.DocumentModel.Objects
         {
             if (Shape != Shape.Placeholder)
                 return null;
-            if (!EVXj.NVXT.WVXv(Text))
+            if (!EVXj.StringExtensions.IsNotNullOrEmpty(Text))
                 return null;
 
             NA5v.GA5f sizingRect = SizingRect;
-            QA5e.pA5n textRect = this.RichTextPanel.Rect;
+            global::Geometry.Rect textRect = this.RichTextPanel.Rect;
             var textBox = new FA45.EA4P(textRect, TextRotation);
             double textWidth = TextFullWidth;
 
@@ -221,17 +221,17 @@ namespace Quaratia.DocumentModel.Objects
             // axis-aligned hull of the shape inset by 4 at that relative rotation.
             if (!tVuE.XVuG.cVuv(relativeRotation, 1e-05))
             {
-                var innerBox = new FA45.EA4P(sizingRect.mFcV().YA50(xAPw.dAPE.HA5T) - 4d, relativeRotation);
-                var corners = new List<xAPw.dAPE>();
+                var innerBox = new FA45.EA4P(sizingRect.mFcV().YA50(global::Quaratia.Geometry.Vector2D.Zero) - 4d, relativeRotation);
+                var corners = new List<global::Quaratia.Geometry.Vector2D>();
                 corners.Add(innerBox.rFN8());
                 corners.Add(innerBox.lFNJ());
                 corners.Add(innerBox.SFN2());
                 corners.Add(innerBox.WFNp());
 
-                double minX = eVaz.mVap.NVCk<xAPw.dAPE, double>(corners, kex);
-                double maxX = eVaz.mVap.IVC2<xAPw.dAPE, double>(corners, kez);
-                double minY = eVaz.mVap.NVCk<xAPw.dAPE, double>(corners, kfa);
-                double maxY = eVaz.mVap.IVC2<xAPw.dAPE, double>(corners, kfb);
+                double minX = eVaz.mVap.NVCk<global::Quaratia.Geometry.Vector2D, double>(corners, kex);
+                double maxX = eVaz.mVap.IVC2<global::Quaratia.Geometry.Vector2D, double>(corners, kez);
+                double minY = eVaz.mVap.NVCk<global::Quaratia.Geometry.Vector2D, double>(corners, kfa);
+                double maxY = eVaz.mVap.IVC2<global::Quaratia.Geometry.Vector2D, double>(corners, kfb);
 
                 left = Math.Max(left, minX);
                 right = Math.Min(right, maxX);
@@ -259,11 +259,11 @@ namespace Quaratia.DocumentModel.Objects
                 }
             }
 
-            xAPw.dAPE offset = xAPw.dAPE.EA5j;
+            global::Quaratia.Geometry.Vector2D offset = global::Quaratia.Geometry.Vector2D.One;
             if (VerticalAlignment != AxStringAlignment.Center)
             {
-                QA5e.pA5n area = sizingRect.mFcV().YA50(xAPw.dAPE.HA5T);
-                xAPw.dAPE shift = area.Center - textRect.Center;
+                global::Geometry.Rect area = sizingRect.mFcV().YA50(global::Quaratia.Geometry.Vector2D.Zero);
+                global::Quaratia.Geometry.Vector2D shift = area.Center - textRect.Center;
                 // When vertical alignment is not centre, this offset corrects for rotation about
                 // the text centre instead of the area centre.
                 offset = shift - eAZd.PAZt.Rotate(shift, textRotation);
@@ -276,8 +276,8 @@ namespace Quaratia.DocumentModel.Objects
 
             // The bounds are converted into fractions of the text rectangle, so VFcF can apply
             // them in the rotated text box.
-            var topLeft = new xAPw.dAPE((left - textRect.Left) / textRect.Width, (top - textRect.Top) / textRect.Height);
-            var bottomRight = new xAPw.dAPE((right - textRect.Right) / textRect.Width, (bottom - textRect.Bottom) / textRect.Height);
+            var topLeft = new global::Quaratia.Geometry.Vector2D((left - textRect.Left) / textRect.Width, (top - textRect.Top) / textRect.Height);
+            var bottomRight = new global::Quaratia.Geometry.Vector2D((right - textRect.Right) / textRect.Width, (bottom - textRect.Bottom) / textRect.Height);
             return new FA45.EA4P(textBox.VFcF(topLeft, bottomRight) + (sizingRect.Location + offset), -relativeRotation);
         }
 
@@ -304,7 +304,7 @@ namespace Quaratia.DocumentModel.Objects
             // The border term is never below 0.5, so even zero-width borders get a half-unit
             // margin.
             double delta = (rotatedBox.Height + rotatedBox.Width) * tVuE.XVuG.wVuw(rotationError) + Math.Max(borderOut, 0.5);
-            QA5e.pA5n twistRect = rotatedBox.mFcV() + delta;
+            global::Geometry.Rect twistRect = rotatedBox.mFcV() + delta;
             return new FA45.EA4P(twistRect.WA5K(true), roundedRotation);
         }
 
@@ -379,7 +379,7 @@ namespace Quaratia.DocumentModel.Objects
 
                     if (first.UA0e && !degenerate[first])
                     {
-                        FA45.EA4P startCap = AAbz.fAbp.iAiN(first, LineEnds.rMdT, BorderWidth);
+                        FA45.EA4P startCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(first, LineEnds.rMdT, BorderWidth);
                         if (startCap != null)
                         {
                             // Caps whose rectangle satisfies xA4n are dropped and never enter the
@@ -393,7 +393,7 @@ namespace Quaratia.DocumentModel.Objects
                     {
                         // The end cap takes last.SFNb() while the start cap takes first as it is,
                         // so each cap is computed from its own end of the path.
-                        FA45.EA4P endCap = AAbz.fAbp.iAiN(last.SFNb(), LineEnds.nMdj, BorderWidth);
+                        FA45.EA4P endCap = AAbz.ArrowHeadEndpointCalculator.GetStartArrowHeadBounds(last.SFNb(), LineEnds.nMdj, BorderWidth);
                         if (endCap != null)
                         {
                             if (!endCap.mFcV().xA4n())

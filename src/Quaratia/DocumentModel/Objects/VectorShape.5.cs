@@ -49,7 +49,7 @@ namespace Quaratia.DocumentModel.Objects
             return pyzr(start, end);
         }
 
-        public FA45.EA4P pyzr(xAPw.dAPE start, xAPw.dAPE end)
+        public FA45.EA4P pyzr(global::Quaratia.Geometry.Vector2D start, global::Quaratia.Geometry.Vector2D end)
         {
             // Marker radius is half the border but never below 1, so a 6-wide border gives radius
             // 3 and a 0.5 border still gives 1.
@@ -79,18 +79,18 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        private zAia.HAil TransformSegment(zAia.HAil segment)
+        private zAia.PathAdjuster TransformSegment(zAia.PathAdjuster segment)
         {
             return segment.fAiR(HI6n);
         }
 
-        private static zAia.HAil TransformSegmentToSizing(zAia.HAil segment, object sizing)
+        private static zAia.PathAdjuster TransformSegmentToSizing(zAia.PathAdjuster segment, object sizing)
         {
             var sizingToUse = (NA5v.GA5f)sizing;
             return segment.fAiR(pt => BR9e.tjXHK70(pt, sizingToUse));
         }
 
-        private static IEnumerable<zAia.HAil> TransformSegmentsToSizing(IEnumerable<zAia.HAil> segments, object sizing)
+        private static IEnumerable<zAia.PathAdjuster> TransformSegmentsToSizing(IEnumerable<zAia.PathAdjuster> segments, object sizing)
         {
             var sizingToUse = (NA5v.GA5f)sizing;
             return eVaz.mVap.Select(segments, segment => TransformSegmentToSizing(segment, sizingToUse));
@@ -101,7 +101,7 @@ namespace Quaratia.DocumentModel.Objects
         /// hit count, so one disagreeing test still reads as outside; edge-grazing points are
         /// judged by majority.
         /// </summary>
-        internal static bool byzy(xAPw.dAPE point, List<CAed.aAet> edges)
+        internal static bool byzy(global::Quaratia.Geometry.Vector2D point, List<CAed.aAet> edges)
         {
             var outSideCheck = 0;
             if (eVaz.mVap.lVCQ(eVaz.mVap.Select(eVaz.mVap.Select(edges, edge => edge.HsccH70(point)), hits => hits.Count)) % 2 == 0)
@@ -149,7 +149,7 @@ namespace Quaratia.DocumentModel.Objects
                 if (keepRotation)
                     _CachedInternalSizingRect = (NA5v.GA5f)_CachedInternalSizingRect.mFcV();
 
-                var corners = new List<xAPw.dAPE>();
+                var corners = new List<global::Quaratia.Geometry.Vector2D>();
 
                 corners.Add(_CachedInternalSizingRect.rFN8());
                 corners.Add(_CachedInternalSizingRect.SFN2());
@@ -237,7 +237,7 @@ namespace Quaratia.DocumentModel.Objects
             {
                 var edges = new List<CAed.aAet>();
                 var segments = eVaz.mVap.lVD1(eVaz.mVap.CVkx(path, segment => segment.LwpaX70));
-                zAia.HAil[] scaled = eVaz.mVap.eVCO(TransformSegmentsToSizing(segments, _CachedInternalSizingRect));
+                zAia.PathAdjuster[] scaled = eVaz.mVap.eVCO(TransformSegmentsToSizing(segments, _CachedInternalSizingRect));
                 double centerX = _CachedInternalSizingRect.Center.X, centerY = _CachedInternalSizingRect.Center.Y;
                 // Starting at the last segment pairs each segment with its predecessor, closing
                 // the loop from the final point back to the first.
@@ -251,7 +251,7 @@ namespace Quaratia.DocumentModel.Objects
                         var segment = segments[previous];
                         // Only edges whose end handles test true under EA5q are snapped, so curved
                         // joins keep their control geometry.
-                        if (segment.HigherSegmentExists && scaled[previous].PABU.EA5q() && scaled[index].HAB1.EA5q())
+                        if (segment.HigherSegmentExists && scaled[previous].PABU.IsZero && scaled[index].HAB1.IsZero)
                         {
                             double x1 = scaled[index].zABy.X, x0 = scaled[previous].zABy.X;
                             double y1 = scaled[index].zABy.Y, y0 = scaled[previous].zABy.Y;
@@ -262,7 +262,7 @@ namespace Quaratia.DocumentModel.Objects
                             if (tVuE.XVuG.bVuf(x0, x1, 0.1) && !tVuE.XVuG.bVuf(y0, y1, 10.0))
                                 if (!contain || isOpen || (x0 > leftest && x0 < rightest))
                                 {
-                                    var snappedX = AAfl.fAfK.DAvQ(x1, centerX, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
+                                    var snappedX = AAfl.ShapePath.DAvQ(x1, centerX, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
                                     if (tVuE.XVuG.bVuf(x1, snappedX, tol))
                                     {
                                         double value = snappedX;
@@ -275,7 +275,7 @@ namespace Quaratia.DocumentModel.Objects
                             if (tVuE.XVuG.bVuf(y0, y1, 0.1) && !tVuE.XVuG.bVuf(x0, x1, 10.0))
                                 if (!contain || isOpen || (y0 > upest && y0 < downest))
                                 {
-                                    var snappedY = AAfl.fAfK.DAvQ(y1, centerY, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
+                                    var snappedY = AAfl.ShapePath.DAvQ(y1, centerY, 0.0, c1Rc.l1RN.y1RF(BoxModel)) + offset;
                                     if (tVuE.XVuG.bVuf(y1, snappedY, tol2))
                                     {
                                         double value = snappedY;
@@ -290,11 +290,11 @@ namespace Quaratia.DocumentModel.Objects
                             if (changed)
                             {
                                 var updated = scaled[index];
-                                updated.zABy = new xAPw.dAPE(x1, y1);
+                                updated.zABy = new global::Quaratia.Geometry.Vector2D(x1, y1);
                                 scaled[index] = updated;
 
                                 updated = scaled[previous];
-                                updated.zABy = new xAPw.dAPE(x0, y0);
+                                updated.zABy = new global::Quaratia.Geometry.Vector2D(x0, y0);
                                 scaled[previous] = updated;
                             }
                         }

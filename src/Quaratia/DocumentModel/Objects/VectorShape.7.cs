@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using FA45;
 using mAlW;
-using QA5e;
+using pA5n = global::Geometry.Rect;
 using UO8i;
 using zAia;
 using NA5v;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 using BAW8;
 using COnD;
 using tA1v;
@@ -32,7 +32,7 @@ namespace Quaratia.DocumentModel.Objects
 
             // A rotation difference within 1e-05 of zero, or a failed check on Text, means there
             // is nothing to bake in, so only the text rotation is cleared.
-            if (tVuE.XVuG.cVuv(rotationDelta, 1e-05) || EVXj.NVXT.gVXf(Text))
+            if (tVuE.XVuG.cVuv(rotationDelta, 1e-05) || EVXj.StringExtensions.IsNullOrEmpty(Text))
             {
                 MyStyle.TO4i(PName.TEXT_ROTATION);
                 return;
@@ -41,7 +41,7 @@ namespace Quaratia.DocumentModel.Objects
             var bounds = SizingRect;
             // Per-view bounds must be captured before hI6p and cypF change the geometry, because
             // each child is later remapped from these old values.
-            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, OAW4, double>>();
+            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, BoundingBox, double>>();
 
             var adaptiveViews = rFrX().AdaptiveViewSets.First().AdaptiveViews;
 
@@ -129,14 +129,14 @@ namespace Quaratia.DocumentModel.Objects
             dAPE corner,
             dAPE versor,
             double oldRotation,
-            OAW4 oldPadding,
+            BoundingBox oldPadding,
             kVK3 newRectToUnit,
             pA5n newBoundsExtents,
             object rule)
         {
             // Zero corner and versor mean the rect maps onto itself, so the padding is left
             // unchanged.
-            if (corner.QA5A() && versor.QA5A())
+            if (corner.IsNaN && versor.IsNaN)
                 return;
 
             var shapeBounds = (GA5f)bounds;
@@ -204,9 +204,9 @@ namespace Quaratia.DocumentModel.Objects
                 rule.InnerShadow = rule.InnerShadow.Rotate(rotationDelta);
         }
 
-        private Dictionary<Guid, Tuple<EA4P, OAW4, double>> nyzB(IEnumerable<eOn7> V, double baseRotation)
+        private Dictionary<Guid, Tuple<EA4P, BoundingBox, double>> nyzB(IEnumerable<eOn7> V, double baseRotation)
         {
-            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, OAW4, double>>();
+            var oldPathRendererBoundingPolys = new Dictionary<Guid, Tuple<EA4P, BoundingBox, double>>();
             var sorted = V.ToList();
 
             // Each call removes its root and any descendants found in the list, so the loop ends
@@ -218,7 +218,7 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         private void iyzY(List<eOn7> target, eOn7 n, QAge basePadding,
-            Dictionary<Guid, Tuple<EA4P, OAW4, double>> oldPathRendererBoundingPolys, double parentRotation)
+            Dictionary<Guid, Tuple<EA4P, BoundingBox, double>> oldPathRendererBoundingPolys, double parentRotation)
         {
             // A child that is absent from the list is not an error, because Remove then does
             // nothing.
@@ -227,7 +227,7 @@ namespace Quaratia.DocumentModel.Objects
             var ancestorPadding = basePadding;
 
             EA4P padded;
-            OAW4 mergedPadding;
+            BoundingBox mergedPadding;
 
             if (xIpA.ContainsKey(n.Id))
             {
@@ -247,10 +247,10 @@ namespace Quaratia.DocumentModel.Objects
             }
 
             padded = new EA4P(new pA5n(ancestorPadding.Location, ancestorPadding.Size), ancestorPadding.Rotation);
-            mergedPadding = new OAW4(ancestorPadding.PaddingLeft, ancestorPadding.PaddingTop,
+            mergedPadding = new BoundingBox(ancestorPadding.PaddingLeft, ancestorPadding.PaddingTop,
                 ancestorPadding.PaddingRight, ancestorPadding.PaddingBottom);
 
-            oldPathRendererBoundingPolys[n.Id] = new Tuple<EA4P, OAW4, double>(padded, mergedPadding, parentRotation);
+            oldPathRendererBoundingPolys[n.Id] = new Tuple<EA4P, BoundingBox, double>(padded, mergedPadding, parentRotation);
 
             foreach (var child in n.Children) iyzY(target, child, ancestorPadding, oldPathRendererBoundingPolys, parentRotation);
         }
@@ -300,13 +300,13 @@ namespace Quaratia.DocumentModel.Objects
         }
 
         public mOlh ReferencePagePackageInfo =>
-            ReferencePageOrFolderId != Guid.Empty && ((IIDI)rFrX()).eIDq(ReferencePageOrFolderId)
+            ReferencePageOrFolderId != Guid.Empty && ((DesignDocument)rFrX()).eIDq(ReferencePageOrFolderId)
                 ? rFrX().gODS(ReferencePageOrFolderId)
                 : null;
 
         private tyIX ReferenceFolder => 
-            ReferencePageOrFolderId != Guid.Empty && Array.IndexOf(((IIDI) rFrX()).XIDL(true), ReferencePageOrFolderId) > -1 
-                ? ((IIDI)rFrX()).Sitemap.oy9h(ReferencePageOrFolderId) as tyIX
+            ReferencePageOrFolderId != Guid.Empty && Array.IndexOf(((DesignDocument) rFrX()).XIDL(true), ReferencePageOrFolderId) > -1 
+                ? ((DesignDocument)rFrX()).Sitemap.oy9h(ReferencePageOrFolderId) as tyIX
                 : null;
 
         private void Myz3()

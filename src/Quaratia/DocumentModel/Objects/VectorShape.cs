@@ -15,15 +15,15 @@ namespace Quaratia.DocumentModel.Objects
         public bool IsHorizontalLine;
         public bool IsVerticalLine;
         private NA5v.GA5f cachedInternalSizingRect;
-        private List<List<zAia.HAil>> vectorPoints;
+        private List<List<zAia.PathAdjuster>> vectorPoints;
         private double pointsLeft;
         private double pointsRight;
         private double pointsTop;
         private double pointsBottom;
         private readonly Y1pD.T1p7.RememberedStyle rememberedStyle;
-        public static readonly MV8j.aV89<zAia.HAil, int> PointIndex;
-        private readonly pIyO.UIyU pointsEditedHandlers;
-        private lMNp.XMN2 lastSize;
+        public static readonly MV8j.aV89<zAia.PathAdjuster, int> PointIndex;
+        private readonly pIyO.SimpleWeakEvent pointsEditedHandlers;
+        private global::Geometry.Size2D lastSize;
         private double lastScale;
         private gAlY.qAlB styleState;
         private double lastRotation;
@@ -31,17 +31,17 @@ namespace Quaratia.DocumentModel.Objects
         private bool pendingLayout;
         private bool pendingPoints;
         private bool pendingStyle;
-        public static lMNp.XMN2 DefaultOffset;
-        public static lMNp.XMN2 DefaultScale;
+        public static global::Geometry.Size2D DefaultOffset;
+        public static global::Geometry.Size2D DefaultScale;
         public List<FA45.EA4P> Handles;
         private List<List<CAed.aAet>> cachedPolyLines;
         private IAJY.aAJB cachedPath;
-        private List<xAPw.dAPE> cachedOutlinePoints;
-        private List<xAPw.dAPE> cachedHandlePoints;
+        private List<global::Quaratia.Geometry.Vector2D> cachedOutlinePoints;
+        private List<global::Quaratia.Geometry.Vector2D> cachedHandlePoints;
         public VectorLegacyType LegacyType;
-        private readonly QA5e.pA5n originalBounds;
+        private readonly global::Geometry.Rect originalBounds;
         private Guid pointsId;
-        private readonly pIyO.UIyU shapeChangedHandlers;
+        private readonly pIyO.SimpleWeakEvent shapeChangedHandlers;
         private Shape shape;
         public NMgO.IMgU CrossHairOffset;
 
@@ -120,7 +120,7 @@ namespace Quaratia.DocumentModel.Objects
             }
         }
 
-        public List<List<zAia.HAil>> VectorPointsInternal(double increaseBorderSizeTemporaryBy = 0.0)
+        public List<List<zAia.PathAdjuster>> VectorPointsInternal(double increaseBorderSizeTemporaryBy = 0.0)
         {
             // Only shapes for which d1PB is false regenerate their points from the shape geometry
             // on every call; the others keep their stored vector points.
@@ -133,7 +133,7 @@ namespace Quaratia.DocumentModel.Objects
         /// Equality is by position: same ring count, same lengths, and pairwise equal points in
         /// order.
         /// </summary>
-        public static bool VectorsTheSame(List<List<zAia.HAil>> v1, List<List<zAia.HAil>> v2)
+        public static bool VectorsTheSame(List<List<zAia.PathAdjuster>> v1, List<List<zAia.PathAdjuster>> v2)
         {
             if (v1.Count != v2.Count)
                 return false;
@@ -150,12 +150,12 @@ namespace Quaratia.DocumentModel.Objects
             return true;
         }
 
-        public static bool VectorIsUniformBorder(List<zAia.HAil> l1)
+        public static bool VectorIsUniformBorder(List<zAia.PathAdjuster> l1)
         {
             return l1.TrueForAll(p => p.IsUniformBorder);
         }
 
-        private List<List<zAia.HAil>> GenerateVectorPoints(NA5v.GA5f sizingRect = null, double increaseBorderSizeTemporaryBy = 0.0)
+        private List<List<zAia.PathAdjuster>> GenerateVectorPoints(NA5v.GA5f sizingRect = null, double increaseBorderSizeTemporaryBy = 0.0)
         {
             var rect = sizingRect ?? SizingRect;
             // The corner radius is capped at the smaller side of the rect, so corners never exceed
@@ -208,7 +208,7 @@ namespace Quaratia.DocumentModel.Objects
         /// The outline, handle and polyline caches all come from the points and are dropped
         /// whenever the points are replaced.
         /// </summary>
-        public void SetVectorPoints(IEnumerable<List<zAia.HAil>> points)
+        public void SetVectorPoints(IEnumerable<List<zAia.PathAdjuster>> points)
         {
             cachedHandlePoints = null;
             cachedOutlinePoints = null;
@@ -221,7 +221,7 @@ namespace Quaratia.DocumentModel.Objects
         /// </summary>
         /// <param name="corners"></param>
         /// <param name="suppressUpdates"></param>
-        public void SetVectorPointsAndBounds(List<List<zAia.HAil>> corners, bool suppressUpdates = false)
+        public void SetVectorPointsAndBounds(List<List<zAia.PathAdjuster>> corners, bool suppressUpdates = false)
         {
             // The rect is taken with updates applied, so it is at least the minimum size before
             // location and size are set.
@@ -241,10 +241,10 @@ namespace Quaratia.DocumentModel.Objects
 
         public void RaisePointsEdited()
         {
-            pointsEditedHandlers.vIyi(this, EventArgs.Empty);
+            pointsEditedHandlers.Raise(this, EventArgs.Empty);
         }
 
-        private xAPw.dAPE GlobalPointToRectPercentageCoords(xAPw.dAPE p, QA5e.pA5n localRect)
+        private global::Quaratia.Geometry.Vector2D GlobalPointToRectPercentageCoords(global::Quaratia.Geometry.Vector2D p, global::Geometry.Rect localRect)
         {
             var width = localRect.Width;
             // Zero width would divide by zero, so the point is placed at the horizontal middle,
@@ -256,7 +256,7 @@ namespace Quaratia.DocumentModel.Objects
             var localY = tVuE.XVuG.cVuv(height, 1e-05)
                 ? 0.5
                 : (p.Y - localRect.Top) / height;
-            return new xAPw.dAPE(localX, localY);
+            return new global::Quaratia.Geometry.Vector2D(localX, localY);
         }
 
         /// <summary>
@@ -266,8 +266,8 @@ namespace Quaratia.DocumentModel.Objects
         /// <param name="suppressUpdates"></param>
         /// <param name="points"></param>
         /// <returns></returns>
-        internal QA5e.pA5n CalculateRectAndPercentagePoints(List<List<zAia.HAil>> corners, bool suppressUpdates,
-            out List<List<zAia.HAil>> points)
+        internal global::Geometry.Rect CalculateRectAndPercentagePoints(List<List<zAia.PathAdjuster>> corners, bool suppressUpdates,
+            out List<List<zAia.PathAdjuster>> points)
         {
             NA5v.GA5f r = SizingRect;
             // A near-zero rotation takes the simpler axis-aligned path; the rotated path below
@@ -276,19 +276,19 @@ namespace Quaratia.DocumentModel.Objects
             var lineWidth = Math.Max(BorderWidth, 1);
             // Inverse of the shape's rotation about its centre, so the points can be measured in
             // the shape's own unrotated frame.
-            var aroundCenterInverseMatrix = xAPw.dAPE.FA5V(r.PFcc(), -r.DFcU(), r.jFcO());
+            var aroundCenterInverseMatrix = global::Quaratia.Geometry.Vector2D.CreateRotation(r.PFcc(), -r.DFcU(), r.jFcO());
 
             //remove the rotation from the set of points and take the rect containing them
             var unrotatedPolyLines = QMVN.oMVg.vMIO(corners
                 .Select(ring => ring.Select(p => p.Transform(aroundCenterInverseMatrix)).ToList())
                 .ToList());
             var containingRect = eAZd.PAZt.BAZD(
-                eVaz.mVap.mVkR<List<CAed.aAet>, QA5e.pA5n>(unrotatedPolyLines, poly => poly.Select(segment => segment.Bounds), false),
+                eVaz.mVap.mVkR<List<CAed.aAet>, global::Geometry.Rect>(unrotatedPolyLines, poly => poly.Select(segment => segment.Bounds), false),
                 false);
 
             //rotate the corners of the containing rect back around the center by the 
             //rotation in this shape
-            var rotateAround = xAPw.dAPE.FA5V(r.PFcc(), r.DFcU(), r.jFcO());
+            var rotateAround = global::Quaratia.Geometry.Vector2D.CreateRotation(r.PFcc(), r.DFcU(), r.jFcO());
             // The containing rect was found in the unrotated frame, so its corners are rotated
             // back to find where that rect sits on the page.
             var rotatedBackTopLeft = rotateAround * containingRect.rFN8();
@@ -302,7 +302,7 @@ namespace Quaratia.DocumentModel.Objects
             var translatedAroundCenterTopLeft = eAZd.PAZt.zASv(rotatedBackTopLeft, centerPoint, -r.DFcU(), r.jFcO());
 
             var unnormalizedUnrotatedRect =
-                new QA5e.pA5n(translatedAroundCenterTopLeft, containingRect.Size);
+                new global::Geometry.Rect(translatedAroundCenterTopLeft, containingRect.Size);
 
             var normalized = unnormalizedUnrotatedRect.WA5K(false);
             var minimumSized = EnsureMinimumSize(normalized, lineWidth);
@@ -311,7 +311,7 @@ namespace Quaratia.DocumentModel.Objects
             // returned.
             var fitRect = suppressUpdates ? normalized : minimumSized;
 
-            var rotateAroundFitRect = xAPw.dAPE.FA5V(fitRect.Center, r.DFcU(), r.jFcO());
+            var rotateAroundFitRect = global::Quaratia.Geometry.Vector2D.CreateRotation(fitRect.Center, r.DFcU(), r.jFcO());
             var rotatedYetAgainTopLeft = rotateAroundFitRect * fitRect.rFN8();
             var rotatedTopRight = rotateAroundFitRect * fitRect.lFNJ();
             var rotatedBottomRight = rotateAroundFitRect * fitRect.WFNp();
@@ -320,7 +320,7 @@ namespace Quaratia.DocumentModel.Objects
             var quoteUnquoteHorizontal = rotatedTopRight - rotatedYetAgainTopLeft;
             var quoteUnquoteVertical = rotatedBottomRight - rotatedTopRight;
 
-            points = new List<List<zAia.HAil>>();
+            points = new List<List<zAia.PathAdjuster>>();
 
             foreach (var ring in corners)
             {
@@ -340,7 +340,7 @@ namespace Quaratia.DocumentModel.Objects
                     var localY = tVuE.XVuG.cVuv(verticalLengthSquared, 1e-05)
                         ? 0.5
                         : (offset.X * quoteUnquoteVertical.X + offset.Y * quoteUnquoteVertical.Y) / verticalLengthSquared;
-                    return p.WithLocation(new xAPw.dAPE(localX, localY));
+                    return p.WithLocation(new global::Quaratia.Geometry.Vector2D(localX, localY));
                 }).ToList();
 
                 points.Add(vectorPointsForRing);
@@ -355,24 +355,24 @@ namespace Quaratia.DocumentModel.Objects
             return minimumSized;
         }
 
-        private QA5e.pA5n CalculateUnrotatedRectAndPercentagePoints(List<List<zAia.HAil>> corners, bool suppressUpdates,
-            out List<List<zAia.HAil>> points)
+        private global::Geometry.Rect CalculateUnrotatedRectAndPercentagePoints(List<List<zAia.PathAdjuster>> corners, bool suppressUpdates,
+            out List<List<zAia.PathAdjuster>> points)
         {
             var lineWidth = Math.Max(BorderWidth, 1.0);
             var polyLines = QMVN.oMVg.vMIO(corners);
-            QA5e.pA5n pointsRect, boundsRect;
+            global::Geometry.Rect pointsRect, boundsRect;
             // Polylines can be empty while a lone point exists; the rect is then a zero-sized rect
             // at that point rather than the bounds of no segments.
             if (!polyLines.Any() && corners.Any() && corners.First().Any())
             {
                 // This is also the only case where pointsRect and boundsRect are the same object.
-                pointsRect = new QA5e.pA5n(corners[0][0].zABy, lMNp.XMN2.OMcQ);
+                pointsRect = new global::Geometry.Rect(corners[0][0].zABy, global::Geometry.Size2D.Zero);
                 boundsRect = pointsRect;
             }
             else
             {
                 boundsRect = eAZd.PAZt.BAZD(
-                    eVaz.mVap.mVkR<List<CAed.aAet>, QA5e.pA5n>(polyLines, poly => poly.Select(segment => segment.Bounds), false),
+                    eVaz.mVap.mVkR<List<CAed.aAet>, global::Geometry.Rect>(polyLines, poly => poly.Select(segment => segment.Bounds), false),
                     false);
                 pointsRect = boundsRect.WA5K(false);
             }
@@ -387,7 +387,7 @@ namespace Quaratia.DocumentModel.Objects
             return minimumSized;
         }
 
-        private void UpdatePointExtents(QA5e.pA5n pointsRect, QA5e.pA5n fitRect)
+        private void UpdatePointExtents(global::Geometry.Rect pointsRect, global::Geometry.Rect fitRect)
         {
             // Division by width and height assumes fitRect has passed EnsureMinimumSize, which
             // makes both at least the line width, and that width is at least 1.
@@ -437,7 +437,7 @@ namespace Quaratia.DocumentModel.Objects
             IsHorizontalLine = (pointsBottom - pointsTop) * size.Height <= 0.9;
         }
 
-        private static QA5e.pA5n EnsureMinimumSize(QA5e.pA5n rect, double minimumSize)
+        private static global::Geometry.Rect EnsureMinimumSize(global::Geometry.Rect rect, double minimumSize)
         {
             var x = rect.X;
             var width = rect.Width;
@@ -455,7 +455,7 @@ namespace Quaratia.DocumentModel.Objects
                 y = Math.Floor(y + (height - minimumSize) / 2.0);
                 height = minimumSize;
             }
-            return new QA5e.pA5n(x, y, width, height);
+            return new global::Geometry.Rect(x, y, width, height);
         }
 
         #endregion

@@ -35,7 +35,7 @@ public class VectorShapeEdit : UnitOfWorkManyItemsUpdate
 
             // Each shape gets the loops it had before the edit, not ones shared across the
             // selection.
-            List<List<zAia.HAil>> list = vectorShapeState.originalLoops;
+            List<List<zAia.PathAdjuster>> list = vectorShapeState.originalLoops;
             vectorShapeItem.zyzu(b, list);
         }
         return edit;
@@ -43,29 +43,29 @@ public class VectorShapeEdit : UnitOfWorkManyItemsUpdate
 
     public static IMqliteUnitOfWork? Typy(object a, bool b)
     {
-        LVaf.gVah<xAPw.dAPE, xAPw.dAPE> flip = new LVaf.gVah<xAPw.dAPE, xAPw.dAPE>(CA2X.YA2W.wApm);
+        LVaf.gVah<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D> flip = new LVaf.gVah<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(CA2X.YA2W.wApm);
         // b picks the second flip transform; false keeps the first.
         if (b)
         {
-            flip = new LVaf.gVah<xAPw.dAPE, xAPw.dAPE>(CA2X.YA2W.QAph);
+            flip = new LVaf.gVah<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(CA2X.YA2W.QAph);
         }
         // Created before any path change so each state captures the unflipped outline and text.
         IMqliteUnitOfWork result = new VectorShapeEdit((IEnumerable<ModelObject>)(object)a);
-        LVaf.gVah<List<zAia.HAil>, List<zAia.HAil>> flipLoop = new LVaf.gVah<List<zAia.HAil>, List<zAia.HAil>>(
-            loop => eVaz.mVap.lVD1<zAia.HAil>(eVaz.mVap.Select<zAia.HAil, zAia.HAil>(loop, new LVaf.gVah<zAia.HAil, zAia.HAil>(x => x.fAiR(flip)))));
-        List<List<zAia.HAil>> list = eVaz.mVap.lVD1<List<zAia.HAil>>(eVaz.mVap.Select<List<zAia.HAil>, List<zAia.HAil>>(((VectorShape)a).UypO(0.0), flipLoop));
+        LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>> flipLoop = new LVaf.gVah<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(
+            loop => eVaz.mVap.lVD1<zAia.PathAdjuster>(eVaz.mVap.Select<zAia.PathAdjuster, zAia.PathAdjuster>(loop, new LVaf.gVah<zAia.PathAdjuster, zAia.PathAdjuster>(x => x.fAiR(flip)))));
+        List<List<zAia.PathAdjuster>> list = eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(eVaz.mVap.Select<List<zAia.PathAdjuster>, List<zAia.PathAdjuster>>(((VectorShape)a).UypO(0.0), flipLoop));
         // Only loops in which every pair has a higher segment are written back; the rest are
         // dropped.
-        LVaf.gVah<List<zAia.HAil>, bool> isComplete = new LVaf.gVah<List<zAia.HAil>, bool>(
-            loop => eVaz.mVap.AV7e<zAia.HAil>(loop, new LVaf.gVah<zAia.HAil, bool>(pair => pair.HigherSegmentExists)));
-        ((VectorShape)a).cypF(eVaz.mVap.lVD1<List<zAia.HAil>>(eVaz.mVap.CVkx<List<zAia.HAil>>(list, isComplete)));
+        LVaf.gVah<List<zAia.PathAdjuster>, bool> isComplete = new LVaf.gVah<List<zAia.PathAdjuster>, bool>(
+            loop => eVaz.mVap.AV7e<zAia.PathAdjuster>(loop, new LVaf.gVah<zAia.PathAdjuster, bool>(pair => pair.HigherSegmentExists)));
+        ((VectorShape)a).cypF(eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(eVaz.mVap.CVkx<List<zAia.PathAdjuster>>(list, isComplete)));
         ((VectorShape)a).Uyzg();
         ((VectorShape)a).Jyp9();
 
         return result;
     }
 
-    public static IMqliteUnitOfWork? ryp1(object a, List<List<zAia.HAil>> b)
+    public static IMqliteUnitOfWork? ryp1(object a, List<List<zAia.PathAdjuster>> b)
     {
         VectorShapeEdit vectorShape = new((IEnumerable<ModelObject>)(object)a);
         // vypT may change these two flags, so they are saved first and put back afterwards.
@@ -73,7 +73,7 @@ public class VectorShapeEdit : UnitOfWorkManyItemsUpdate
         bool wasCyzz = ((VectorShape)a).cyzz;
         // Taken before refitting so the new bounds can be mapped into the old sizing rectangle.
         NA5v.GA5f sizingRect = ((ModelObject)(object)a).SizingRect;
-        QA5e.pA5n newBounds = ((VectorShape)a).vypT(b, true, out List<List<zAia.HAil>> b2);
+        global::Geometry.Rect newBounds = ((VectorShape)a).vypT(b, true, out List<List<zAia.PathAdjuster>> b2);
         ((VectorShape)a).P1xx = wasP1xx;
         ((VectorShape)a).cyzz = wasCyzz;
         using YVS5.dVSP _ = vectorShape.a1oB((ModelObject)(object)a, true);
@@ -83,7 +83,7 @@ public class VectorShapeEdit : UnitOfWorkManyItemsUpdate
         // Combines the new bounds with the current rotation; EA81 then yields the two corner
         // points passed to syp3.
         FA45.EA4P transform = new FA45.EA4P(newBounds, ((ModelObject)(object)a).Rotation);
-        FA45.EA4P.EA81(sizingRect, transform, out xAPw.dAPE first, out xAPw.dAPE second);
+        FA45.EA4P.EA81(sizingRect, transform, out global::Quaratia.Geometry.Vector2D first, out global::Quaratia.Geometry.Vector2D second);
         ((VectorShape)a).syp3(first, second);
         ((VectorShape)a).iypi(true);
 
@@ -94,7 +94,7 @@ public class VectorShapeEdit : UnitOfWorkManyItemsUpdate
     {
         private readonly Shape originalShape;
 
-        internal readonly List<List<zAia.HAil>> originalLoops;
+        internal readonly List<List<zAia.PathAdjuster>> originalLoops;
 
         private readonly i1hH.u1h9 textState;
 
@@ -109,7 +109,7 @@ public class VectorShapeEdit : UnitOfWorkManyItemsUpdate
         {
             p1tt.OIPr();
             this.originalShape = p1tt.Shape;
-            this.originalLoops = eVaz.mVap.lVD1<List<zAia.HAil>>(p1tt.UypO(0.0));
+            this.originalLoops = eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(p1tt.UypO(0.0));
             this.textState = new i1hH.u1h9(p1tt);
             NMgO.IMgU a2 = p1tt.A1xd;
             NMgO.IMgU? copy;

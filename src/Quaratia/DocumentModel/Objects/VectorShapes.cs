@@ -8,16 +8,16 @@ namespace Quaratia.DocumentModel.Objects
         /// Maps against the cached sizing rectangle, so the result is only as current as
         /// _CachedInternalSizingRect; refresh that cache before mapping after the shape resizes.
         /// </summary>
-        private xAPw.dAPE MapPointToCachedSizingRect(xAPw.dAPE a) => eI6b.FI6j.bI6e(a, _CachedInternalSizingRect);
+        private global::Quaratia.Geometry.Vector2D MapPointToCachedSizingRect(global::Quaratia.Geometry.Vector2D a) => eI6b.FI6j.bI6e(a, _CachedInternalSizingRect);
         /// <summary>
         /// Same mapping as MapPointToCachedSizingRect.
         /// </summary>
-        private xAPw.dAPE MapPointToCachedSizingRectAlternate(xAPw.dAPE a) => eI6b.FI6j.bI6e(a, _CachedInternalSizingRect);
-        private List<zAia.HAil> CopyControlPoints(List<zAia.HAil> a) => eVaz.mVap.lVD1<zAia.HAil>(eVaz.mVap.Select<zAia.HAil, zAia.HAil>((IEnumerable<zAia.HAil>)a, CopyControlPoint));
+        private global::Quaratia.Geometry.Vector2D MapPointToCachedSizingRectAlternate(global::Quaratia.Geometry.Vector2D a) => eI6b.FI6j.bI6e(a, _CachedInternalSizingRect);
+        private List<zAia.PathAdjuster> CopyControlPoints(List<zAia.PathAdjuster> a) => eVaz.mVap.lVD1<zAia.PathAdjuster>(eVaz.mVap.Select<zAia.PathAdjuster, zAia.PathAdjuster>((IEnumerable<zAia.PathAdjuster>)a, CopyControlPoint));
         /// <summary>
         /// Builds a new point from zABy and HigherSegmentExists only, then passes it through eyzc.
         /// </summary>
-        private zAia.HAil CopyControlPoint(zAia.HAil a) => eyzc(new zAia.HAil(a.zABy, a.HigherSegmentExists));
+        private zAia.PathAdjuster CopyControlPoint(zAia.PathAdjuster a) => eyzc(new zAia.PathAdjuster(a.zABy, a.HigherSegmentExists));
         internal static bool IsCurrentInstanceNull() => (object)lsJK == null;
         internal static VectorShape GetCurrentInstance() => lsJK;
     }

@@ -531,7 +531,7 @@ namespace Quaratia.DocumentModel.Objects
 
         public bool HasAdaptiveStyleFor(AdaptiveView view)
         {
-            if (view != null && !StyleExtensions.IsNullOrEmpty(_gUIDtoBaseStyleUnfiltered.GetValueOrDefault(view.Id, null)))
+            if (view != null && !StyleExtensions.IsNullOrEmpty((_gUIDtoBaseStyleUnfiltered.TryGetValue(view.Id, out var found534) ? found534 : null)))
                 return true;
             return Diagram.HasAdaptiveStyleFor(view);
         }
@@ -1043,7 +1043,7 @@ namespace Quaratia.DocumentModel.Objects
                 {
                     foreach (AdaptiveView view in AdaptiveViewSet)
                     {
-                        AxStyle style = _gUIDtoBaseStyleUnfiltered.GetValueOrDefault(view.Id, null);
+                        AxStyle style = (_gUIDtoBaseStyleUnfiltered.TryGetValue(view.Id, out var found1046) ? found1046 : null);
                         if (StyleExtensions.HasProperties(style))
                             Stylesheet.FixImageAlignment(style, GetStyles(view).ImageAlignment);
                     }

@@ -158,7 +158,7 @@ namespace Quaratia.DocumentModel.Person
         /// </summary>
         public IDisposable BeginCollectErrors(bool throwEx = true)
         {
-            if (IsCollectingErrors || OXk.DXA.I2kc())
+            if (IsCollectingErrors || OXk.DebugSettings.I2kc())
             {
                 return null;
             }

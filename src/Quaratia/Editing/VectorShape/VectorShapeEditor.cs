@@ -17,12 +17,12 @@ namespace Quaratia.Editing.VectorShape
 				return;
 
 			// Default step is the small per-direction offset; a large step replaces it below.
-			xAPw.dAPE offset = xAPw.dAPE.WA5B[d];
+			global::Quaratia.Geometry.Vector2D offset = global::Quaratia.Geometry.Vector2D.DirectionVectors[d];
 			if (large)
 			{
 				// A large step is sized from the combined bounds of every selected point, so all
 				// points move by the same amount.
-				QA5e.pA5n bounds = eAZd.PAZt.lAZC(eVaz.mVap.lVD1<xAPw.dAPE>(eVaz.mVap.Select<PV3x, xAPw.dAPE>(presenters, new LVaf.gVah<PV3x, xAPw.dAPE>(presenter => presenter.LV3s()))));
+				global::Geometry.Rect bounds = eAZd.PAZt.lAZC(eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(eVaz.mVap.Select<PV3x, global::Quaratia.Geometry.Vector2D>(presenters, new LVaf.gVah<PV3x, global::Quaratia.Geometry.Vector2D>(presenter => presenter.LV3s()))));
 				offset = Editor.ocqI(bounds, d, out _);
 			}
 
@@ -54,7 +54,7 @@ namespace Quaratia.Editing.VectorShape
 		/// resizeProcess is called once per presenter with the same s, and OnChanged runs once
 		/// after all of them have moved.
 		/// </summary>
-		void ResizeHandling(double s, List<PV3x> presenters, Func<double, PV3x, xAPw.dAPE> resizeProcess, bool autoFix)
+		void ResizeHandling(double s, List<PV3x> presenters, Func<double, PV3x, global::Quaratia.Geometry.Vector2D> resizeProcess, bool autoFix)
 		{
 			foreach(PV3x presenter in presenters)
 			{
@@ -68,16 +68,16 @@ namespace Quaratia.Editing.VectorShape
 		/// Gives the offset that brings the point's X to s. For example, s = 100 and X = 40 gives
 		/// (60, 0).
 		/// </summary>
-		private static xAPw.dAPE HorizontalOffset(double s, object o)
+		private static global::Quaratia.Geometry.Vector2D HorizontalOffset(double s, object o)
 		{
-			return new xAPw.dAPE(s - ((PV3x)o).LV3s().X, 0);
+			return new global::Quaratia.Geometry.Vector2D(s - ((PV3x)o).LV3s().X, 0);
 		}
 		/// <summary>
 		/// Gives the offset that brings the point's Y to s, with X unchanged.
 		/// </summary>
-		private static xAPw.dAPE VerticalOffset(double s, object o)
+		private static global::Quaratia.Geometry.Vector2D VerticalOffset(double s, object o)
 		{
-			return new xAPw.dAPE(0, s - ((PV3x)o).LV3s().Y);
+			return new global::Quaratia.Geometry.Vector2D(0, s - ((PV3x)o).LV3s().Y);
 		}
 
 		internal void Mouse(bool down)
@@ -111,9 +111,9 @@ namespace Quaratia.Editing.VectorShape
 			this.Update();
         }
 
-		internal void ResizePresenter(PV3x presenter, xAPw.dAPE delta, bool constrain, bool horizontal, bool vertical)
+		internal void ResizePresenter(PV3x presenter, global::Quaratia.Geometry.Vector2D delta, bool constrain, bool horizontal, bool vertical)
 		{
-			zAia.HAil boundingElement = Quaratia.DocumentModel.Objects.VectorShape.KyzU(delta, constrain, horizontal, vertical, presenter.dV3G);
+			zAia.PathAdjuster boundingElement = Quaratia.DocumentModel.Objects.VectorShape.KyzU(delta, constrain, horizontal, vertical, presenter.dV3G);
 			presenter.KV3q(boundingElement.HAB1, boundingElement.PABU);
 		}
 
@@ -125,18 +125,18 @@ namespace Quaratia.Editing.VectorShape
 			// When CcWS holds, lcXO is reset before the groups are rebuilt.
 			if (CcWS())
 				lcXO = false;
-			var dictionary = new Dictionary<int, List<zAia.HAil>>();
+			var dictionary = new Dictionary<int, List<zAia.PathAdjuster>>();
 			foreach (PV3x item in kcWl())
 			{
 				int key = item.xV3t;
 				if (!dictionary.ContainsKey(key))
 				{
-					dictionary[key] = new List<zAia.HAil>();
+					dictionary[key] = new List<zAia.PathAdjuster>();
 				}
 				dictionary[key].Add(item.dV3G);
 			}
 			
-			if (!eVaz.mVap.yV7Q<KeyValuePair<int, List<zAia.HAil>>>(dictionary))
+			if (!eVaz.mVap.yV7Q<KeyValuePair<int, List<zAia.PathAdjuster>>>(dictionary))
 				return;
 			
 			if (attach)
@@ -147,15 +147,15 @@ namespace Quaratia.Editing.VectorShape
 			}
 			else
 			{
-				zAia.HAil.GAiz(dictionary[FcW4()]);
+				zAia.PathAdjuster.GAiz(dictionary[FcW4()]);
 			}
 			
-			QcWJ.Vyps(eVaz.mVap.lVD1<List<zAia.HAil>>(dictionary.Values), false);
+			QcWJ.Vyps(eVaz.mVap.lVD1<List<zAia.PathAdjuster>>(dictionary.Values), false);
 		}
 
 		public class VectorShape_MoveHandle : wcdI.zcdV
 		{
-			private readonly JU8a.sU8l owner;
+			private readonly JU8a.Popup owner;
 			private bool hovered;
 
 			protected override Quaratia.Platform.ScalingMode gLav()
@@ -172,12 +172,12 @@ namespace Quaratia.Editing.VectorShape
 
 			protected override void oLa2()
 			{
-				xAPw.dAPE corner = Ucdi().lFNJ();
-				QA5e.pA5n bounds = corner.GAPk(8d, wcdI.zcdV.rcdd, Quaratia.Platform.Position.BottomRight);
+				global::Quaratia.Geometry.Vector2D corner = Ucdi().lFNJ();
+				global::Geometry.Rect bounds = corner.SquareAtOffset(8d, wcdI.zcdV.rcdd, Quaratia.Platform.Position.BottomRight);
 				xclA(new FA45.EA4P(bounds, Ucdi().Center, HcdF().Rotation));
 			}
 
-			public override bool FLae(xAPw.dAPE position)
+			public override bool FLae(global::Quaratia.Geometry.Vector2D position)
 			{
 				return true;
 			}
@@ -197,17 +197,17 @@ namespace Quaratia.Editing.VectorShape
 			public override bool sLkx(Quaratia.Platform.AxMouseButtons mouseButton = Quaratia.Platform.AxMouseButtons.Left)
 			{
 				// The popup opens 3 units below the handle's bounding rect.
-				Editor.JcLY(owner, ccl3().BoundingRect.SFN2() + new xAPw.dAPE(0.0, 3.0));
+				Editor.JcLY(owner, ccl3().BoundingRect.SFN2() + new global::Quaratia.Geometry.Vector2D(0.0, 3.0));
 				return true;
 			}
 
 			public override void KLZy(xAkU.PAk1 g)
 			{
 				FA45.EA4P transform = ccl3();
-				QA5e.pA5n bounds = transform.UA8i();
+				global::Geometry.Rect bounds = transform.UA8i();
 				// The area is recentred on the transformed centre so it stays upright while
 				// keeping the handle's size.
-				AAfl.fAfK globalArea = AAfl.fAfK.PAfR(new QA5e.pA5n(new FA45.EA4P(bounds, transform.PFcc(), transform.Rotation).Center - bounds.Size / 2d, bounds.Size), 1d, Quaratia.Platform.BoxModel.BorderBox);
+				AAfl.ShapePath globalArea = AAfl.ShapePath.PAfR(new global::Geometry.Rect(new FA45.EA4P(bounds, transform.PFcc(), transform.Rotation).Center - bounds.Size / 2d, bounds.Size), 1d, Quaratia.Platform.BoxModel.BorderBox);
 				KABK.fABu color = hovered ? gUig.yUir.zUBD().PrimaryBackgroundColor : gUig.yUir.zUBD().SoftContrastUiColor;
 				g.QFgk(color.pABp(), globalArea);
 				KAvz.MAvp stroke = new KAvz.MAvp(KABK.fABu.Black, 1d / Editor.BcTy());
@@ -219,10 +219,10 @@ namespace Quaratia.Editing.VectorShape
 		{
 			private readonly Quaratia.DocumentModel.Objects.VectorShape shape;
 			public Quaratia.Platform.Drawing.SmartPoint Id;
-			private QA5e.pA5n startBounds;
+			private global::Geometry.Rect startBounds;
 			private Quaratia.Platform.Direction direction;
-			private xAPw.dAPE anchor1Offset;
-			private xAPw.dAPE anchor2Offset;
+			private global::Quaratia.Geometry.Vector2D anchor1Offset;
+			private global::Quaratia.Geometry.Vector2D anchor2Offset;
 			NMgO.IMgU Info { get { return shape.A1xd; } }
 			
 			protected override Quaratia.Platform.ScalingMode gLav()
@@ -239,12 +239,12 @@ namespace Quaratia.Editing.VectorShape
 
 			protected override void oLa2()
 			{
-				xAPw.dAPE point = Info.hMgY[Id];
-				xAPw.dAPE location = eAZd.PAZt.HAZ8(ucdG(), point);
+				global::Quaratia.Geometry.Vector2D point = Info.hMgY[Id];
+				global::Quaratia.Geometry.Vector2D location = eAZd.PAZt.HAZ8(ucdG(), point);
 				// The speech notch handle sits 3 units further inside along its direction; other
 				// handles use no gap.
 				double gap = Id == Quaratia.Platform.Drawing.SmartPoint.SpeechNotchPoint ? 3d : 0d;
-				QA5e.pA5n bounds = new QA5e.pA5n(location.X, location.Y, 8d, 8d);
+				global::Geometry.Rect bounds = new global::Geometry.Rect(location.X, location.Y, 8d, 8d);
 				// Handles are 8 by 8, and each case shifts the box to centre it on its side of the
 				// point.
 				switch (iVYl())
@@ -306,7 +306,7 @@ namespace Quaratia.Editing.VectorShape
 				return new Quaratia.DocumentModel.Objects.VectorShapeEdit(shape);
 			}
 			
-			public override void VLan(double dx, double dy, xAPw.dAPE moveSocket)
+			public override void VLan(double dx, double dy, global::Quaratia.Geometry.Vector2D moveSocket)
 			{
 				// On the first move, state is captured that later moves reuse.
 				if (wcdA())

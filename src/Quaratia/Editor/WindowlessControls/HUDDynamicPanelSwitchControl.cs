@@ -453,7 +453,7 @@ namespace Quaratia.Editor.WindowlessControls
                 AxSize size = WindowlessElement.MeasureText(longest, ThemeManager.Current.MenuFont, 10000, true);
                 // A name 100 units wide gives 190. Short names still get 150, and long ones stop
                 // at 270.
-                return Math.Clamp(size.Width + 90, 150, 270);
+                return Math.Min(Math.Max(size.Width + 90, 150), 270);
             }
 
             protected double FitToScreen(double height)

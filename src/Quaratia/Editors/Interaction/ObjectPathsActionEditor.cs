@@ -29,7 +29,7 @@ namespace Quaratia.Editors.Interaction
 {
   public class ObjectPathsActionEditor : oUEl
   {
-    protected fUWM layout;
+    protected GridDefinition layout;
     protected yUdP titleLabel;
     private FgJi searchBox;
     public mcJZ Tree;
@@ -44,10 +44,10 @@ namespace Quaratia.Editors.Interaction
 
     private void InitializeComponent()
     {
-      fUWM panel = new fUWM();
-      panel.iUWR(new OU0J[1] { OU0J.PUWI });
-      panel.bUWD(new OU0J[4] { OU0J.VUWy, OU0J.VUWy, OU0J.PUWI, OU0J.VUWy });
-      panel.KO99(new OAW4(5.0, 5.0, 5.0, 5.0));
+      GridDefinition panel = new GridDefinition();
+      panel.iUWR(new GridSize[1] { GridSize.PUWI });
+      panel.bUWD(new GridSize[4] { GridSize.VUWy, GridSize.VUWy, GridSize.PUWI, GridSize.VUWy });
+      panel.KO99(new BoundingBox(5.0, 5.0, 5.0, 5.0));
       panel.pUWp(5.0);
       this.layout = panel;
 
@@ -123,7 +123,7 @@ namespace Quaratia.Editors.Interaction
 
     private bool IsPathsAction() => this.TargetAction is IxDiagramObjectPathsAction;
 
-    private bool IsSupported(NAAJ a) => this.typeFilter(bIpo.GIpe(a));
+    private bool IsSupported(NAAJ a) => this.typeFilter(WidgetTreeExtensions.GIpe(a));
 
     private void OnSearchChanged(object a, EventArgs b)
     {

@@ -24,7 +24,7 @@ namespace Quaratia.Generators.FormattedDocument
                     return;
                 }
                 // Object images accept only the rendered type; any other pairing throws.
-                if (Source == ImageSource.Object && value is ox7b.Jx7R)
+                if (Source == ImageSource.Object && value is ox7b.IImage)
                 {
                     data = value;
                     return;

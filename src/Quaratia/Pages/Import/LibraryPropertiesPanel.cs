@@ -34,7 +34,7 @@ namespace Quaratia.Pages.Import
                 this.Client.KF3R().SyncOuterObject.Info.ncof(new EventHandler(this.OnClientChanged));
             }
         }
-        private Yl3.BlG Preview
+        private Yl3.ImageAsset Preview
         {
             get
             {
@@ -42,7 +42,7 @@ namespace Quaratia.Pages.Import
                 // empty image is returned.
                 if (this.client == null || !(this.client.sFYo() is E92.f9C canvas))
                 {
-                    return Yl3.BlG.YYCz;
+                    return Yl3.ImageAsset.YYCz;
                 }
                 using (BrbP.Jrb4 imageRetriever = canvas.TgRQ(new xrnm.wrnp(28.0, 28.0), true))
                 {
@@ -114,7 +114,7 @@ namespace Quaratia.Pages.Import
             this.defaultIconItem = new wOW.HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(53046)), itemSize, true, false, false, true);
             this.customIconItem = new wOW.HO2(DfF.nf1.i2JE(fraD.xraI.qESJ(53084)), itemSize, true, false, false, true);
             cwp.AwM itemRow = new cwp.AwM(false, 15.0, true, new Qw3.kwG[] { this.defaultIconItem, this.customIconItem });
-            lCS.nCn group = new lCS.nCn();
+            lCS.RadioButtonSet group = new lCS.RadioButtonSet();
             group.HorizontalAlignment = LayoutAlignment.Fit;
             group.VerticalAlignment = LayoutAlignment.Fit;
             group.Content = new cwp.AwM(true, 10.0, true, new Qw3.kwG[] { itemRow, this.customIconPanel });
@@ -134,7 +134,7 @@ namespace Quaratia.Pages.Import
             imageButton = importImageItem.gYYm;
             sWC.MWO image = importImageItem.xYYU;
             image.eYmH(clickHandler);
-            sO9.ROR box = new sO9.ROR(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
+            sO9.UIBase box = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, default(NrVy.prKz));
             box.Width = image.Width;
             box.Content = image;
             box.VerticalAlignment = LayoutAlignment.Far;
@@ -214,7 +214,7 @@ namespace Quaratia.Pages.Import
         private void ImportImage(double dim, bool retina)
         {
             // A null result means the user cancelled the dialog, and nothing is recorded.
-            Yl3.BlG? image = uBJ.YBo.fO4S(null, false, false, 0, true);
+            Yl3.ImageAsset? image = uBJ.YBo.fO4S(null, false, false, 0, true);
             if (!image.HasValue)
             {
                 return;
@@ -235,7 +235,7 @@ namespace Quaratia.Pages.Import
         {
             // Double-clicking the retina icon clears it to the empty image instead of taking the
             // preview.
-            this.Execute(new ILo.LL8(this.settings, Yl3.BlG.YYCz, true));
+            this.Execute(new ILo.LL8(this.settings, Yl3.ImageAsset.YYCz, true));
         }
 
         /// <summary>
@@ -271,8 +271,8 @@ namespace Quaratia.Pages.Import
                 }
                 // In default mode the buttons show the empty image even when custom images are
                 // stored.
-                this.iconButton.dYYG(custom ? this.settings.zg8Z() : Yl3.BlG.YYCz);
-                this.retinaIconButton.dYYG(custom ? this.settings.Bg8w() : Yl3.BlG.YYCz);
+                this.iconButton.dYYG(custom ? this.settings.zg8Z() : Yl3.ImageAsset.YYCz);
+                this.retinaIconButton.dYYG(custom ? this.settings.Bg8w() : Yl3.ImageAsset.YYCz);
                 this.textBox.Text = this.settings.jg8B;
                 // Keeps lastText in step with the loaded text so the TextChanged raised by the
                 // line above is not read as an edit.

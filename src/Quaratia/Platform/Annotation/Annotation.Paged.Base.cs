@@ -140,27 +140,27 @@ namespace Quaratia.Platform.Annotation
 		{
 			// The pen is thick and in the accent color only while this handle is selected.
 			TxA2.zxA9 pen = PinHandle.CreateAxisPen(this.SelectedPosition == this.handlePosition, this.os8R());
-			Vxq4.vxqL start = Vxq4.vxqL.LWMP;
-			Vxq4.vxqL end = Vxq4.vxqL.LWMP;
+			global::Geometry.Vector2D start = global::Geometry.Vector2D.Zero;
+			global::Geometry.Vector2D end = global::Geometry.Vector2D.Zero;
 			switch (this.handlePosition)
 			{
 			case Position.Left:
 				// Start and end are rounded to whole units and pulled in by 3 on the inner side
 				// and 1 on the outer, so the line sits off-center toward the outer edge.
-				start = this.asoC().eChK().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(3d, 0d);
-				end = this.asoC().yChj().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(1d, 0d);
+				start = this.asoC().eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(3d, 0d);
+				end = this.asoC().yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(1d, 0d);
 				break;
 			case Position.Top:
-				start = this.asoC().hCho().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(0d, 3d);
-				end = this.asoC().kChp().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(0d, 1d);
+				start = this.asoC().hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 3d);
+				end = this.asoC().kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 1d);
 				break;
 			case Position.Right:
-				start = this.asoC().eChK().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(1d, 0d);
-				end = this.asoC().yChj().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(3d, 0d);
+				start = this.asoC().eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(1d, 0d);
+				end = this.asoC().yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(3d, 0d);
 				break;
 			case Position.Bottom:
-				start = this.asoC().hCho().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(0d, 1d);
-				end = this.asoC().kChp().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(0d, 3d);
+				start = this.asoC().hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 1d);
+				end = this.asoC().kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 3d);
 				break;
 			}
 			// The hover line is drawn first so the axis pen paints over it, and it is stretched
@@ -170,7 +170,7 @@ namespace Quaratia.Platform.Annotation
 				Orientation orientation = G2e.a2K.svaJ(this.handlePosition);
 				double right = G2e.a2K.Vertical(orientation) ? 0d : 1d;
 				double bottom = G2e.a2K.Vertical(orientation) ? 1d : 0d;
-				Vxq4.vxqL inflate = new Vxq4.vxqL(right, bottom);
+				global::Geometry.Vector2D inflate = new global::Geometry.Vector2D(right, bottom);
 				graphics.uvkq().oCyy(this.HoverPen, start - inflate, end + inflate);
 			}
 			graphics.uvkq().oCyy(pen, start, end);

@@ -31,7 +31,7 @@ namespace Quaratia.Platform.Annotation
 			}
 		}
 
-		private bool IsOverHorizontalAxis(Vxq4.vxqL location)
+		private bool IsOverHorizontalAxis(global::Geometry.Vector2D location)
 		{
 			// The horizontal axis is hit-tested as two separate areas, each meeting at the center.
 			if (exQj.dxQC.WmrO(location, this.asoC().wChI(), this.asoC().Center, this.asoC().LChf()))
@@ -133,11 +133,11 @@ namespace Quaratia.Platform.Annotation
 			graphics.uvkq().JCyH(background.lm7n(1d), this.asoC());
 			if (this.os8R() && this.hoverHorizontal)
 			{
-				graphics.uvkq().oCyy(this.HoverPen, this.asoC().eChK().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(2d, 0d), this.asoC().yChj().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(2d, 0d));
+				graphics.uvkq().oCyy(this.HoverPen, this.asoC().eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(2d, 0d), this.asoC().yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(2d, 0d));
 			}
 			else if (this.os8R() && this.hoverVertical)
 			{
-				graphics.uvkq().oCyy(this.HoverPen, this.asoC().hCho().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(0d, 2d), this.asoC().kChp().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(0d, 2d));
+				graphics.uvkq().oCyy(this.HoverPen, this.asoC().hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 2d), this.asoC().kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 2d));
 			}
 			// The selected axis is drawn second so its thicker pen ends up on top where the two
 			// lines cross.
@@ -155,13 +155,13 @@ namespace Quaratia.Platform.Annotation
 			void DrawHorizontalAxis()
 			{
 				TxA2.zxA9 pen = PinHandle.CreateAxisPen(PinHandle.AffectsHorizontalAxis(this.SelectedPosition), this.os8R());
-				graphics.uvkq().oCyy(pen, this.asoC().eChK().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(3d, 0d), this.asoC().yChj().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(3d, 0d));
+				graphics.uvkq().oCyy(pen, this.asoC().eChK().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(3d, 0d), this.asoC().yChj().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(3d, 0d));
 			}
 
 			void DrawVerticalAxis()
 			{
 				TxA2.zxA9 pen = PinHandle.CreateAxisPen(PinHandle.AffectsVerticalAxis(this.SelectedPosition), this.os8R());
-				graphics.uvkq().oCyy(pen, this.asoC().hCho().LWhD(0, MidpointRounding.AwayFromZero) + new Vxq4.vxqL(0d, 3d), this.asoC().kChp().LWhD(0, MidpointRounding.AwayFromZero) - new Vxq4.vxqL(0d, 3d));
+				graphics.uvkq().oCyy(pen, this.asoC().hCho().Round(0, MidpointRounding.AwayFromZero) + new global::Geometry.Vector2D(0d, 3d), this.asoC().kChp().Round(0, MidpointRounding.AwayFromZero) - new global::Geometry.Vector2D(0d, 3d));
 			}
 		}
 

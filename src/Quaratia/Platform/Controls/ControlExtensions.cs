@@ -6,12 +6,12 @@ namespace Quaratia.Platform.Controls
 {
     public static class ControlExtensions
     {
-        public static void SetProperty<T>(this object control, QwD.Uw9<T> property, T value)
+        public static void SetProperty<T>(this object control, QwD.Pair<T> property, T value)
         {
             ((Qw3.kwG) control).dYfV[property] = value;
         }
 
-        public static T GetProperty<T>(this object control, QwD.Uw9<T> property)
+        public static T GetProperty<T>(this object control, QwD.Pair<T> property)
         {
             // A null stored value falls back to the property's default from oYTj.
             object o = ((Qw3.kwG) control).dYfV[property];

@@ -33,16 +33,16 @@ namespace Quaratia.Platform.Controls
 
 		static WidgetControl()
 		{
-			TI28 = new lMNp.XMN2(14d, 14d);
+			TI28 = new global::Geometry.Size2D(14d, 14d);
 			var color = gUig.yUir.zUBD().vUNZ();
 			EI2J = color.WithAlpha(25);
-			sI22 = new oABs.RABF(EI2J);
+			sI22 = new oABs.ColorBrush(EI2J);
 			color = KABK.fABu.OAtR();
-			yI2p = new oABs.RABF(color.WithAlpha(48));
+			yI2p = new oABs.ColorBrush(color.WithAlpha(48));
 			color = KABK.fABu.Edit;
-			LI2z = new oABs.RABF(color.WithAlpha(85));
+			LI2z = new oABs.ColorBrush(color.WithAlpha(85));
 			color = KABK.fABu.Edit;
-			QIpx = new oABs.RABF(color.WithAlpha(85));
+			QIpx = new oABs.ColorBrush(color.WithAlpha(85));
 			// Both event type lists start empty.
 			kIpY = new IxEventType[0];
 			PIp3 = new IxEventType[0];

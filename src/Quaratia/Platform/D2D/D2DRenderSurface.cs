@@ -53,7 +53,7 @@ namespace Quaratia.Platform.D2D
 		/// With a swap chain, the device wraps that chain's DXGI device and Target stays null;
 		/// otherwise the device comes from the window target's context.
 		/// </summary>
-		public void Initialize(IntPtr windowHandle, nxLB.mxLo host, QxD5.NxDg size)
+		public void Initialize(IntPtr windowHandle, nxLB.mxLo host, QxD5.Size2 size)
 		{
 			if (host.RBOt() != null)
 			{
@@ -70,7 +70,7 @@ namespace Quaratia.Platform.D2D
 			// Starts at 1x1 and is resized straight to the requested size on the next lines.
 			hwndRenderTargetProperties.PixelSize = new Size2(1, 1);
 			Target = new WindowRenderTarget(D2DRuntime.GetFactories().GetFactory(), renderTargetProperties, hwndRenderTargetProperties);
-			Target.Resize(new Size2(size.OJPw, size.eJPt));
+			Target.Resize(new Size2(size.Width, size.Height));
 			SetDeviceContext(Target.QueryInterface<DeviceContext>());
 			SetDevice(GetDeviceContext().Device);
 		}

@@ -50,27 +50,27 @@ namespace Quaratia.Platform.Tools
         public static SharpDX.Direct2D1.PixelFormat s_pixelFormat;
 
 
-        public static ULo0.pLoe IntSize(this lMNp.XMN2 a)
+        public static ULo0.pLoe IntSize(this global::Geometry.Size2D a)
         {
             return new ULo0.pLoe((int)a.Width, (int)a.Height);
         }
 
-        public static dLmz.oLmp Point(this xAPw.dAPE a)
+        public static dLmz.oLmp Point(this global::Quaratia.Geometry.Vector2D a)
         {
             return new dLmz.oLmp((int)a.X, (int)a.Y);
         }
 
-        public static QA5e.pA5n Rect(this gLh9.lLhs a)
+        public static global::Geometry.Rect Rect(this gLh9.lLhs a)
         {
-            return new QA5e.pA5n((double)a.iLhW, (double)a.wLhX, (double)a.Width, (double)a.Height);
+            return new global::Geometry.Rect((double)a.iLhW, (double)a.wLhX, (double)a.Width, (double)a.Height);
         }
 
-        public static gLh9.lLhs IntRect(this QA5e.pA5n a)
+        public static gLh9.lLhs IntRect(this global::Geometry.Rect a)
         {
             return new gLh9.lLhs((int)a.Left, (int)a.Top, (int)a.Right, (int)a.Bottom);
         }
 
-        public static System.Drawing.Rectangle Rectangle(this QA5e.pA5n a)
+        public static System.Drawing.Rectangle Rectangle(this global::Geometry.Rect a)
         {
 
             return new System.Drawing.Rectangle((int)a.X, (int)a.Y, (int)a.Width, (int)a.Height);
@@ -81,69 +81,69 @@ namespace Quaratia.Platform.Tools
             return new SharpDX.Mathematics.Interop.RawBool(a);
         }
 
-        public static lMNp.XMN2 pSize(this ULo0.pLoe a)
+        public static global::Geometry.Size2D pSize(this ULo0.pLoe a)
         {
-            return new lMNp.XMN2(a.VLoZ, a.ILoS);
+            return new global::Geometry.Size2D(a.VLoZ, a.ILoS);
         }
 
-        public static lMNp.XMN2 pSize(this Size2F a)
+        public static global::Geometry.Size2D pSize(this Size2F a)
         {
-            return new lMNp.XMN2(a.Width, a.Height);
+            return new global::Geometry.Size2D(a.Width, a.Height);
         }
 
-        public static lMNp.XMN2 pSize(this Size2 a)
+        public static global::Geometry.Size2D pSize(this Size2 a)
         {
-            return new lMNp.XMN2(a.Width, a.Height);
+            return new global::Geometry.Size2D(a.Width, a.Height);
         }
 
-        public static Size2F Size(this lMNp.XMN2 a)
+        public static Size2F Size(this global::Geometry.Size2D a)
         {
             return new Size2F((float)a.Width, (float)a.Height);
         }
 
-        public static Size2 TSize(this lMNp.XMN2 a)
+        public static Size2 TSize(this global::Geometry.Size2D a)
         {
             return new Size2((int)a.Width, (int)a.Height);
         }
 
-        public static xAPw.dAPE ToPointD(this dLmz.oLmp a)
+        public static global::Quaratia.Geometry.Vector2D ToPointD(this dLmz.oLmp a)
         {
-            return new xAPw.dAPE(a.dLhg, a.eLhN);
+            return new global::Quaratia.Geometry.Vector2D(a.dLhg, a.eLhN);
         }
 
-        public static xAPw.dAPE ToPointD(this Vector2 a)
+        public static global::Quaratia.Geometry.Vector2D ToPointD(this Vector2 a)
         {
-            return new xAPw.dAPE(a.X, a.Y);
+            return new global::Quaratia.Geometry.Vector2D(a.X, a.Y);
         }
 
-        public static SharpDX.Mathematics.Interop.RawRectangleF ToRawRectangleF(this QA5e.pA5n a)
+        public static SharpDX.Mathematics.Interop.RawRectangleF ToRawRectangleF(this global::Geometry.Rect a)
         {
             return new SharpDX.Mathematics.Interop.RawRectangleF((float)a.X, (float)a.Y, (float)a.Right, (float)a.Bottom);
         }
 
-        public static SharpDX.Mathematics.Interop.RawPoint ToRawPoint(this xAPw.dAPE a)
+        public static SharpDX.Mathematics.Interop.RawPoint ToRawPoint(this global::Quaratia.Geometry.Vector2D a)
         {
             return new SharpDX.Mathematics.Interop.RawPoint((int)a.X, (int)a.Y);
         }
 
-        public static SharpDX.Mathematics.Interop.RawRectangle ToRawRectangle(this QA5e.pA5n a)
+        public static SharpDX.Mathematics.Interop.RawRectangle ToRawRectangle(this global::Geometry.Rect a)
         {
             return new SharpDX.Mathematics.Interop.RawRectangle((int)a.X, (int)a.Y, (int)a.Right, (int)a.Bottom);
         }
 
-        public static SharpDX.Mathematics.Interop.RawBox Box(this QA5e.pA5n a)
+        public static SharpDX.Mathematics.Interop.RawBox Box(this global::Geometry.Rect a)
         {
             return new SharpDX.Mathematics.Interop.RawBox((int)a.X, (int)a.Y, (int)a.Right, (int)a.Bottom);
         }
 
-        public static QA5e.pA5n Rect(this SharpDX.Mathematics.Interop.RawRectangleF a)
+        public static global::Geometry.Rect Rect(this SharpDX.Mathematics.Interop.RawRectangleF a)
         {
-            return new QA5e.pA5n((double)a.Left, (double)a.Top, (double)(a.Right - a.Left), (double)(a.Bottom - a.Top));
+            return new global::Geometry.Rect((double)a.Left, (double)a.Top, (double)(a.Right - a.Left), (double)(a.Bottom - a.Top));
         }
 
-        public static QA5e.pA5n Rect(this SharpDX.DirectWrite.HitTestMetrics a)
+        public static global::Geometry.Rect Rect(this SharpDX.DirectWrite.HitTestMetrics a)
         {
-            return new QA5e.pA5n((double)a.Left, (double)a.Top, (double)a.Width, (double)a.Height);
+            return new global::Geometry.Rect((double)a.Left, (double)a.Top, (double)a.Width, (double)a.Height);
         }
 
         public static SharpDX.Mathematics.Interop.RawColor4 Color4(this KABK.fABu a)
@@ -177,14 +177,14 @@ namespace Quaratia.Platform.Tools
                 return Brush(value, resource);
             }
 
-            xAPw.dAPE center = radialGradient.Center();
-            xAPw.dAPE xAxis = radialGradient.DABG() - center;
-            xAPw.dAPE yAxis = radialGradient.SABZ() - center;
-            xAPw.dAPE major;
-            xAPw.dAPE minor;
+            global::Quaratia.Geometry.Vector2D center = radialGradient.Center();
+            global::Quaratia.Geometry.Vector2D xAxis = radialGradient.DABG() - center;
+            global::Quaratia.Geometry.Vector2D yAxis = radialGradient.SABZ() - center;
+            global::Quaratia.Geometry.Vector2D major;
+            global::Quaratia.Geometry.Vector2D minor;
             jABW.vAB0.rABX(xAxis, yAxis, out major, out minor);
-            float radiusX = (float)major.yA5x();
-            float radiusY = (float)minor.yA5x();
+            float radiusX = (float)major.Length();
+            float radiusY = (float)minor.Length();
             // The major axis gives the ellipse's direction. Its unit vector (cos, sin) builds a
             // rotation, so the brush can be made axis-aligned at the origin and then placed by the
             // returned matrix.
@@ -219,7 +219,7 @@ namespace Quaratia.Platform.Tools
         /// </summary>
         public static SharpDX.Direct2D1.Brush Brush(this object value, object resource)
         {
-            if (value is oABs.RABF solidBrush)
+            if (value is oABs.ColorBrush solidBrush)
             {
                 return new SharpDX.Direct2D1.SolidColorBrush((SharpDX.Direct2D1.RenderTarget)resource, Color4(solidBrush.Color));
             }
@@ -250,14 +250,14 @@ namespace Quaratia.Platform.Tools
         }
 
 
-        public static SharpDX.Mathematics.Interop.RawVector2 Vector(this xAPw.dAPE a)
+        public static SharpDX.Mathematics.Interop.RawVector2 Vector(this global::Quaratia.Geometry.Vector2D a)
         {
             return new SharpDX.Mathematics.Interop.RawVector2((float)a.X, (float)a.Y);
         }
 
-        public static SharpDX.Mathematics.Interop.RawVector2 Vector(this xAPw.dAPE a, JVKG.kVK3 m)
+        public static SharpDX.Mathematics.Interop.RawVector2 Vector(this global::Quaratia.Geometry.Vector2D a, JVKG.kVK3 m)
         {
-            xAPw.dAPE vector = m * a;
+            global::Quaratia.Geometry.Vector2D vector = m * a;
             return new SharpDX.Mathematics.Interop.RawVector2((float)vector.X, (float)vector.Y);
         }
 
@@ -281,13 +281,13 @@ namespace Quaratia.Platform.Tools
             return new Vector2(a.X * b.M11 + a.Y * b.M21 + b.M31, a.X * b.M12 + a.Y * b.M22 + b.M32);
         }
 
-        public static QA5e.pA5n Transform(this Matrix3x2 a, QA5e.pA5n b)
+        public static global::Geometry.Rect Transform(this Matrix3x2 a, global::Geometry.Rect b)
         {
             // Under rotation, all four corners are transformed and their axis-aligned bounding box
             // is returned.
             if (IsRotated(a))
             {
-                List<Vector2> vector = (from point in new xAPw.dAPE[4]
+                List<Vector2> vector = (from point in new global::Quaratia.Geometry.Vector2D[4]
                                           {
                             b.rFN8(),
                             b.lFNJ(),
@@ -299,23 +299,23 @@ namespace Quaratia.Platform.Tools
                 float num2 = vector.Max((Vector2 point) => point.X);
                 float num3 = vector.Min((Vector2 point) => point.Y);
                 float num4 = vector.Max((Vector2 point) => point.Y);
-                return new QA5e.pA5n(num, num3, num2 - num, num4 - num3);
+                return new global::Geometry.Rect(num, num3, num2 - num, num4 - num3);
             }
 
             // Without rotation, two opposite corners are enough. Min and Abs keep the width and
             // height positive when a negative scale flips the axes.
             Vector2 vector2 = new Vector2((float)b.X, (float)b.Y).Transform(a);
             Vector2 vector3 = new Vector2((float)b.Right, (float)b.Bottom).Transform(a);
-            return new QA5e.pA5n(Math.Min(vector2.X, vector3.X), Math.Min(vector2.Y, vector3.Y), Math.Abs(vector3.X - vector2.X), Math.Abs(vector3.Y - vector2.Y));
+            return new global::Geometry.Rect(Math.Min(vector2.X, vector3.X), Math.Min(vector2.Y, vector3.Y), Math.Abs(vector3.X - vector2.X), Math.Abs(vector3.Y - vector2.Y));
 
         }
 
-        public static xAPw.dAPE Transform(this Matrix3x2 a, xAPw.dAPE b)
+        public static global::Quaratia.Geometry.Vector2D Transform(this Matrix3x2 a, global::Quaratia.Geometry.Vector2D b)
         {
             return new Vector2((float)b.X, (float)b.Y).Transform(a).ToPointD();
         }
 
-        public static SharpDX.Direct2D1.Ellipse Ellipse(this QA5e.pA5n a)
+        public static SharpDX.Direct2D1.Ellipse Ellipse(this global::Geometry.Rect a)
         {
             // D2D ellipses take radii, so each one is half the size. A 10 x 6 rectangle gives
             // radii 5 and 3.
@@ -397,7 +397,7 @@ namespace Quaratia.Platform.Tools
             }
         }
 
-        public static void FillGeometry(this object a, IEnumerable<AAfl.fAfK> vals, IEnumerable<QA5e.pA5n> rs = null, bool filled = true, JVKG.kVK3? ctm = default(JVKG.kVK3?), SharpDX.Direct2D1.FillMode mode = SharpDX.Direct2D1.FillMode.Winding)
+        public static void FillGeometry(this object a, IEnumerable<AAfl.ShapePath> vals, IEnumerable<global::Geometry.Rect> rs = null, bool filled = true, JVKG.kVK3? ctm = default(JVKG.kVK3?), SharpDX.Direct2D1.FillMode mode = SharpDX.Direct2D1.FillMode.Winding)
         {
             // The fill mode is set before any figure begins. The sink is closed, then disposed,
             // after all figures are added.
@@ -415,7 +415,7 @@ namespace Quaratia.Platform.Tools
             ((SharpDX.Direct2D1.SimplifiedGeometrySink)geometrySink).SetFillMode(mode);
             if (vals != null)
             {
-                foreach (AAfl.fAfK item in vals)
+                foreach (AAfl.ShapePath item in vals)
                 {
                     // Figures with no segments, or whose first segment is Close, are skipped, so
                     // BeginFigure is never called for them.
@@ -423,7 +423,7 @@ namespace Quaratia.Platform.Tools
                     {
                         continue;
                     }
-                    AAfl.fAfK.iqrn first = item.tAvu().First();
+                    AAfl.ShapePath.PathSegment first = item.tAvu().First();
                     if (first.PathType == Quaratia.Platform.Drawing.PathDataType.Close)
                     {
                         continue;
@@ -435,7 +435,7 @@ namespace Quaratia.Platform.Tools
                     if (flag)
                     {
                         ((SharpDX.Direct2D1.SimplifiedGeometrySink)geometrySink).BeginFigure(Vector(matrix * first.HFc5()), figureBegin);
-                        foreach (AAfl.fAfK.iqrn item2 in item.tAvu())
+                        foreach (AAfl.ShapePath.PathSegment item2 in item.tAvu())
                         {
                             AddSegment(item2, geometrySink, ref flag2, matrix);
                         }
@@ -443,7 +443,7 @@ namespace Quaratia.Platform.Tools
                     else
                     {
                         ((SharpDX.Direct2D1.SimplifiedGeometrySink)geometrySink).BeginFigure(Vector(first.HFc5()), figureBegin);
-                        foreach (AAfl.fAfK.iqrn item3 in item.tAvu())
+                        foreach (AAfl.ShapePath.PathSegment item3 in item.tAvu())
                         {
                             AddSegment(item3, geometrySink, ref flag2);
                         }
@@ -457,7 +457,7 @@ namespace Quaratia.Platform.Tools
             }
             if (rs != null)
             {
-                foreach (QA5e.pA5n r in rs)
+                foreach (global::Geometry.Rect r in rs)
                 {
                     ((SharpDX.Direct2D1.SimplifiedGeometrySink)geometrySink).BeginFigure(Vector(r.Location), figureBegin);
                     // Each rectangle is drawn as four lines back to its start corner, closed. The
@@ -477,49 +477,49 @@ namespace Quaratia.Platform.Tools
         /// </summary>
         private static void AddSegment(object a, object sink, ref bool closed)
         {
-            AAfl.fAfK.uqre val = a as AAfl.fAfK.uqre;
+            AAfl.ShapePath.ArcSegment val = a as AAfl.ShapePath.ArcSegment;
             if (val != null)
             {
                 AddArc(val, sink);
                 return;
             }
 
-            AAfl.fAfK.qqge val2 = a as AAfl.fAfK.qqge;
+            AAfl.ShapePath.EllipseSegment val2 = a as AAfl.ShapePath.EllipseSegment;
             if (val2 != null)
             {
                 AddEllipse(val2, sink);
                 return;
             }
 
-            AAfl.fAfK.Bqr5 val3 = a as AAfl.fAfK.Bqr5;
+            AAfl.ShapePath.EllipticalArcSegment val3 = a as AAfl.ShapePath.EllipticalArcSegment;
             if (val3 != null)
             {
                 AddTrueArc(val3, sink);
                 return;
             }
 
-            AAfl.fAfK.wqga val4 = a as AAfl.fAfK.wqga;
+            AAfl.ShapePath.LineSegment val4 = a as AAfl.ShapePath.LineSegment;
             if (val4 != null)
             {
                 AddLine(val4, sink);
                 return;
             }
 
-            AAfl.fAfK.Qqg4 val5 = a as AAfl.fAfK.Qqg4;
+            AAfl.ShapePath.BezierSegment val5 = a as AAfl.ShapePath.BezierSegment;
             if (val5 != null)
             {
                 AddBezier(val5, sink);
                 return;
             }
 
-            AAfl.fAfK.eqNr val6 = a as AAfl.fAfK.eqNr;
+            AAfl.ShapePath.PolyBezierSegment val6 = a as AAfl.ShapePath.PolyBezierSegment;
             if (val6 != null)
             {
                 AddPolyBezier(val6, sink);
                 return;
             }
 
-            if (a is AAfl.fAfK.nqgn)
+            if (a is AAfl.ShapePath.CloseSegment)
             {
                 ((SharpDX.Direct2D1.SimplifiedGeometrySink)sink).EndFigure(SharpDX.Direct2D1.FigureEnd.Closed);
                 closed = true;
@@ -528,26 +528,26 @@ namespace Quaratia.Platform.Tools
 
         private static void AddSegment(object a, object sink, ref bool closed, JVKG.kVK3 ctm)
         {
-            switch (((AAfl.fAfK.iqrn)a).PathType)
+            switch (((AAfl.ShapePath.PathSegment)a).PathType)
             {
                 case Quaratia.Platform.Drawing.PathDataType.Arc:
-                    AddArc(a as AAfl.fAfK.uqre, sink, ctm);
+                    AddArc(a as AAfl.ShapePath.ArcSegment, sink, ctm);
                     return;
                 case Quaratia.Platform.Drawing.PathDataType.Close:
                     ((SharpDX.Direct2D1.SimplifiedGeometrySink)sink).EndFigure(SharpDX.Direct2D1.FigureEnd.Closed);
                     closed = true;
                     return;
                 case Quaratia.Platform.Drawing.PathDataType.Line:
-                    AddLine(a as AAfl.fAfK.wqga, sink, ctm);
+                    AddLine(a as AAfl.ShapePath.LineSegment, sink, ctm);
                     return;
                 case Quaratia.Platform.Drawing.PathDataType.Bezier:
-                    AddBezier(a as AAfl.fAfK.Qqg4, sink, ctm);
+                    AddBezier(a as AAfl.ShapePath.BezierSegment, sink, ctm);
                     return;
                 case Quaratia.Platform.Drawing.PathDataType.TrueArc:
-                    AddTrueArc(a as AAfl.fAfK.Bqr5, sink, ctm);
+                    AddTrueArc(a as AAfl.ShapePath.EllipticalArcSegment, sink, ctm);
                     return;
                 case Quaratia.Platform.Drawing.PathDataType.PolyBezier:
-                    AddPolyBezier(a as AAfl.fAfK.eqNr, sink, ctm);
+                    AddPolyBezier(a as AAfl.ShapePath.PolyBezierSegment, sink, ctm);
                     return;
                 default:
                     throw new ArgumentException("Unsupported path segment", nameof(a));
@@ -556,34 +556,34 @@ namespace Quaratia.Platform.Tools
 
         private static void AddLine(object a, object sink)
         {
-            ((SharpDX.Direct2D1.GeometrySink)sink).AddLine(Vector(((AAfl.fAfK.wqga)a).End));
+            ((SharpDX.Direct2D1.GeometrySink)sink).AddLine(Vector(((AAfl.ShapePath.LineSegment)a).End));
         }
 
         private static void AddLine(object a, object sink, JVKG.kVK3 ctm)
         {
-            ((SharpDX.Direct2D1.GeometrySink)sink).AddLine(Vector(((AAfl.fAfK.wqga)a).End, ctm));
+            ((SharpDX.Direct2D1.GeometrySink)sink).AddLine(Vector(((AAfl.ShapePath.LineSegment)a).End, ctm));
         }
 
         private static void AddArc(object a, object sink)
         {
             SharpDX.Direct2D1.ArcSegment arc = default(SharpDX.Direct2D1.ArcSegment);
-            arc.Point = Vector(((AAfl.fAfK.uqre)a).sqr0());
+            arc.Point = Vector(((AAfl.ShapePath.ArcSegment)a).sqr0());
             // The radii are half the absolute width and height. The sign of the sweep picks the
             // direction and its size above 180 picks Large. For example, -270 gives
             // CounterClockwise and Large.
-            arc.Size = new Size2F((float)Math.Abs(((AAfl.fAfK.uqre)a).Width) / 2f, (float)Math.Abs(((AAfl.fAfK.uqre)a).Height) / 2f);
+            arc.Size = new Size2F((float)Math.Abs(((AAfl.ShapePath.ArcSegment)a).Width) / 2f, (float)Math.Abs(((AAfl.ShapePath.ArcSegment)a).Height) / 2f);
             arc.RotationAngle = 0f;
-            arc.SweepDirection = ((((AAfl.fAfK.uqre)a).cqra() > 0.0) ? SharpDX.Direct2D1.SweepDirection.Clockwise : SharpDX.Direct2D1.SweepDirection.CounterClockwise);
-            arc.ArcSize = ((Math.Abs(((AAfl.fAfK.uqre)a).cqra()) > 180.0) ? SharpDX.Direct2D1.ArcSize.Large : SharpDX.Direct2D1.ArcSize.Small);
+            arc.SweepDirection = ((((AAfl.ShapePath.ArcSegment)a).cqra() > 0.0) ? SharpDX.Direct2D1.SweepDirection.Clockwise : SharpDX.Direct2D1.SweepDirection.CounterClockwise);
+            arc.ArcSize = ((Math.Abs(((AAfl.ShapePath.ArcSegment)a).cqra()) > 180.0) ? SharpDX.Direct2D1.ArcSize.Large : SharpDX.Direct2D1.ArcSize.Small);
             ((SharpDX.Direct2D1.GeometrySink)sink).AddArc(arc);
         }
 
         private static void AddArc(object a, object sink, JVKG.kVK3 ctm)
         {
-            AAfl.fAfK.Qqg4 val = new AAfl.fAfK.Qqg4();
+            AAfl.ShapePath.BezierSegment val = new AAfl.ShapePath.BezierSegment();
             // Under a matrix, the arc is replaced by a cubic Bezier whose control points are
             // transformed one by one. An ArcSegment's radii cannot take an arbitrary transform.
-            val.ControlPoints = AAfl.fAfK.cAf5(((AAfl.fAfK.iqrn)a).HFc5(), ((AAfl.fAfK.uqre)a).sqr0(), ((AAfl.fAfK.uqre)a).X + ((AAfl.fAfK.uqre)a).Width * 0.5, ((AAfl.fAfK.uqre)a).Y + ((AAfl.fAfK.uqre)a).Height * 0.5, ((AAfl.fAfK.uqre)a).cqra() < 0.0);
+            val.ControlPoints = AAfl.ShapePath.cAf5(((AAfl.ShapePath.PathSegment)a).HFc5(), ((AAfl.ShapePath.ArcSegment)a).sqr0(), ((AAfl.ShapePath.ArcSegment)a).X + ((AAfl.ShapePath.ArcSegment)a).Width * 0.5, ((AAfl.ShapePath.ArcSegment)a).Y + ((AAfl.ShapePath.ArcSegment)a).Height * 0.5, ((AAfl.ShapePath.ArcSegment)a).cqra() < 0.0);
             AddBezier(val, sink, ctm);
         }
 
@@ -591,8 +591,8 @@ namespace Quaratia.Platform.Tools
         {
             // The ellipse is drawn as one large clockwise arc ending at the segment's start point.
             SharpDX.Direct2D1.ArcSegment arc = default(SharpDX.Direct2D1.ArcSegment);
-            arc.Point = Vector(((AAfl.fAfK.iqrn)a).HFc5());
-            arc.Size = new Size2F((float)((AAfl.fAfK.qqge)a).Width / 2f, (float)((AAfl.fAfK.qqge)a).Height / 2f);
+            arc.Point = Vector(((AAfl.ShapePath.PathSegment)a).HFc5());
+            arc.Size = new Size2F((float)((AAfl.ShapePath.EllipseSegment)a).Width / 2f, (float)((AAfl.ShapePath.EllipseSegment)a).Height / 2f);
             arc.RotationAngle = 0f;
             arc.SweepDirection = SharpDX.Direct2D1.SweepDirection.Clockwise;
             arc.ArcSize = SharpDX.Direct2D1.ArcSize.Large;
@@ -603,31 +603,31 @@ namespace Quaratia.Platform.Tools
         {
             // The angular span is moved so that its sign matches the arc's direction. For example,
             // a span of -pi/2 on a clockwise arc becomes 3pi/2, so the arc is Large.
-            double num = oAJZ.dAJX.wAJ5(((AAfl.fAfK.Bqr5)a).RqgU());
-            double num2 = oAJZ.dAJX.wAJ5(((AAfl.fAfK.Bqr5)a).EqgM()) - num;
-            if (num2 < 0.0 && !((AAfl.fAfK.Bqr5)a).uqgI())
+            double num = oAJZ.dAJX.wAJ5(((AAfl.ShapePath.EllipticalArcSegment)a).RqgU());
+            double num2 = oAJZ.dAJX.wAJ5(((AAfl.ShapePath.EllipticalArcSegment)a).EqgM()) - num;
+            if (num2 < 0.0 && !((AAfl.ShapePath.EllipticalArcSegment)a).uqgI())
             {
                 num2 += Math.PI * 2.0;
             }
-            if (num2 > 0.0 && ((AAfl.fAfK.Bqr5)a).uqgI())
+            if (num2 > 0.0 && ((AAfl.ShapePath.EllipticalArcSegment)a).uqgI())
             {
                 num2 -= Math.PI * 2.0;
             }
             SharpDX.Direct2D1.ArcSegment arc = default(SharpDX.Direct2D1.ArcSegment);
-            arc.Point = new SharpDX.Mathematics.Interop.RawVector2((float)((AAfl.fAfK.Bqr5)a).lqgx(), (float)((AAfl.fAfK.Bqr5)a).xqgg());
-            arc.Size = new Size2F((float)((AAfl.fAfK.Bqr5)a).Width / 2f, (float)((AAfl.fAfK.Bqr5)a).Height / 2f);
-            arc.RotationAngle = (float)((AAfl.fAfK.Bqr5)a).Rotation;
-            arc.SweepDirection = (((AAfl.fAfK.Bqr5)a).uqgI() ? SharpDX.Direct2D1.SweepDirection.CounterClockwise : SharpDX.Direct2D1.SweepDirection.Clockwise);
+            arc.Point = new SharpDX.Mathematics.Interop.RawVector2((float)((AAfl.ShapePath.EllipticalArcSegment)a).lqgx(), (float)((AAfl.ShapePath.EllipticalArcSegment)a).xqgg());
+            arc.Size = new Size2F((float)((AAfl.ShapePath.EllipticalArcSegment)a).Width / 2f, (float)((AAfl.ShapePath.EllipticalArcSegment)a).Height / 2f);
+            arc.RotationAngle = (float)((AAfl.ShapePath.EllipticalArcSegment)a).Rotation;
+            arc.SweepDirection = (((AAfl.ShapePath.EllipticalArcSegment)a).uqgI() ? SharpDX.Direct2D1.SweepDirection.CounterClockwise : SharpDX.Direct2D1.SweepDirection.Clockwise);
             arc.ArcSize = ((Math.Abs(num2) > Math.PI) ? SharpDX.Direct2D1.ArcSize.Large : SharpDX.Direct2D1.ArcSize.Small);
             ((SharpDX.Direct2D1.GeometrySink)sink).AddArc(arc);
         }
 
         private static void AddTrueArc(object a, object sink, JVKG.kVK3 ctm)
         {
-            xAPw.dAPE b = new xAPw.dAPE(((AAfl.fAfK.Bqr5)a).uqrJ(), ((AAfl.fAfK.Bqr5)a).uqrp());
-            xAPw.dAPE point = new xAPw.dAPE(((AAfl.fAfK.Bqr5)a).lqgx(), ((AAfl.fAfK.Bqr5)a).xqgg());
-            AAfl.fAfK.Qqg4 val = new AAfl.fAfK.Qqg4();
-            val.ControlPoints = AAfl.fAfK.cAf5(b, point, ((AAfl.fAfK.Bqr5)a).RqgF(), ((AAfl.fAfK.Bqr5)a).RqgH(), ((AAfl.fAfK.Bqr5)a).uqgI());
+            global::Quaratia.Geometry.Vector2D b = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).uqrJ(), ((AAfl.ShapePath.EllipticalArcSegment)a).uqrp());
+            global::Quaratia.Geometry.Vector2D point = new global::Quaratia.Geometry.Vector2D(((AAfl.ShapePath.EllipticalArcSegment)a).lqgx(), ((AAfl.ShapePath.EllipticalArcSegment)a).xqgg());
+            AAfl.ShapePath.BezierSegment val = new AAfl.ShapePath.BezierSegment();
+            val.ControlPoints = AAfl.ShapePath.cAf5(b, point, ((AAfl.ShapePath.EllipticalArcSegment)a).RqgF(), ((AAfl.ShapePath.EllipticalArcSegment)a).RqgH(), ((AAfl.ShapePath.EllipticalArcSegment)a).uqgI());
             AddBezier(val, sink, ctm);
         }
 
@@ -635,7 +635,7 @@ namespace Quaratia.Platform.Tools
         {
             // Each segment uses three points; leftover points are dropped. Seven points give two
             // segments, and the seventh point is ignored.
-            int num = ((AAfl.fAfK.eqNr)a).ControlPoints.Length / 3;
+            int num = ((AAfl.ShapePath.PolyBezierSegment)a).ControlPoints.Length / 3;
             SharpDX.Direct2D1.BezierSegment[] array = new SharpDX.Direct2D1.BezierSegment[num];
 
             for (int i = 0; i < num; i++)
@@ -643,9 +643,9 @@ namespace Quaratia.Platform.Tools
                 int num2 = i * 3;
                 array[i] = new SharpDX.Direct2D1.BezierSegment
                 {
-                    Point1 = Vector(((AAfl.fAfK.eqNr)a).ControlPoints[num2]),
-                    Point2 = Vector(((AAfl.fAfK.eqNr)a).ControlPoints[num2 + 1]),
-                    Point3 = Vector(((AAfl.fAfK.eqNr)a).ControlPoints[num2 + 2])
+                    Point1 = Vector(((AAfl.ShapePath.PolyBezierSegment)a).ControlPoints[num2]),
+                    Point2 = Vector(((AAfl.ShapePath.PolyBezierSegment)a).ControlPoints[num2 + 1]),
+                    Point3 = Vector(((AAfl.ShapePath.PolyBezierSegment)a).ControlPoints[num2 + 2])
                 };
             }
 
@@ -654,16 +654,16 @@ namespace Quaratia.Platform.Tools
 
         private static void AddPolyBezier(object a, object sink, JVKG.kVK3 ctm)
         {
-            int num = ((AAfl.fAfK.eqNr)a).ControlPoints.Length / 3;
+            int num = ((AAfl.ShapePath.PolyBezierSegment)a).ControlPoints.Length / 3;
             SharpDX.Direct2D1.BezierSegment[] array = new SharpDX.Direct2D1.BezierSegment[num];
             for (int i = 0; i < num; i++)
             {
                 int num2 = i * 3;
                 array[i] = new SharpDX.Direct2D1.BezierSegment
                 {
-                    Point1 = Vector(((AAfl.fAfK.eqNr)a).ControlPoints[num2], ctm),
-                    Point2 = Vector(((AAfl.fAfK.eqNr)a).ControlPoints[num2 + 1], ctm),
-                    Point3 = Vector(((AAfl.fAfK.eqNr)a).ControlPoints[num2 + 2], ctm)
+                    Point1 = Vector(((AAfl.ShapePath.PolyBezierSegment)a).ControlPoints[num2], ctm),
+                    Point2 = Vector(((AAfl.ShapePath.PolyBezierSegment)a).ControlPoints[num2 + 1], ctm),
+                    Point3 = Vector(((AAfl.ShapePath.PolyBezierSegment)a).ControlPoints[num2 + 2], ctm)
                 };
             }
 
@@ -675,18 +675,18 @@ namespace Quaratia.Platform.Tools
             SharpDX.Direct2D1.BezierSegment bezier = default(SharpDX.Direct2D1.BezierSegment);
             // Index 0 is the start point, which is already the sink's current point, so only
             // points 1 to 3 are added.
-            bezier.Point1 = Vector(((AAfl.fAfK.Qqg4)a).ControlPoints[1]);
-            bezier.Point2 = Vector(((AAfl.fAfK.Qqg4)a).ControlPoints[2]);
-            bezier.Point3 = Vector(((AAfl.fAfK.Qqg4)a).ControlPoints[3]);
+            bezier.Point1 = Vector(((AAfl.ShapePath.BezierSegment)a).ControlPoints[1]);
+            bezier.Point2 = Vector(((AAfl.ShapePath.BezierSegment)a).ControlPoints[2]);
+            bezier.Point3 = Vector(((AAfl.ShapePath.BezierSegment)a).ControlPoints[3]);
             ((SharpDX.Direct2D1.GeometrySink)sink).AddBezier(bezier);
         }
 
         private static void AddBezier(object a, object sink, JVKG.kVK3 ctm)
         {
             SharpDX.Direct2D1.BezierSegment bezier = default(SharpDX.Direct2D1.BezierSegment);
-            bezier.Point1 = Vector(((AAfl.fAfK.Qqg4)a).ControlPoints[1], ctm);
-            bezier.Point2 = Vector(((AAfl.fAfK.Qqg4)a).ControlPoints[2], ctm);
-            bezier.Point3 = Vector(((AAfl.fAfK.Qqg4)a).ControlPoints[3], ctm);
+            bezier.Point1 = Vector(((AAfl.ShapePath.BezierSegment)a).ControlPoints[1], ctm);
+            bezier.Point2 = Vector(((AAfl.ShapePath.BezierSegment)a).ControlPoints[2], ctm);
+            bezier.Point3 = Vector(((AAfl.ShapePath.BezierSegment)a).ControlPoints[3], ctm);
             ((SharpDX.Direct2D1.GeometrySink)sink).AddBezier(bezier);
         }
 
@@ -788,7 +788,7 @@ namespace Quaratia.Platform.Tools
             if (textFont.Weight < 1 || textFont.Weight > 999)
             {
                 throw new Exception(string.Format("a磎青{0},Size={1},Weight={2},IsItalic={3},磫磢璕ŵ磖",
-                        a, textFont.yAhQ(), EVXj.NVXT.uVX5(textFont.pAhn()), EVXj.NVXT.uVX5(!textFont.mAhW())));
+                        a, textFont.yAhQ(), EVXj.StringExtensions.uVX5(textFont.pAhn()), EVXj.StringExtensions.uVX5(!textFont.mAhW())));
             }
             return cqAG.NqA3.tqAn().JqLv(textFont.Family, textFont.Style, textFont.Weight, textFont.Stretch, textFont.oAof);
         }
@@ -1126,24 +1126,24 @@ namespace Quaratia.Platform.Tools
             return a.HasFlag(Quaratia.Win32Wrapper.User32.MouseInputKeyStateFlags.MK_XBUTTON2);
         }
 
-        public static q1JU.P1J1 ActionContext(this KLOb.nLOj a, float zoom = 1f, xAPw.dAPE ptOffset = default(xAPw.dAPE))
+        public static q1JU.P1J1 ActionContext(this KLOb.nLOj a, float zoom = 1f, global::Quaratia.Geometry.Vector2D ptOffset = default(global::Quaratia.Geometry.Vector2D))
         {
             // The point is offset first, then divided by zoom. For example, (100, 50) plus (20, 0)
             // at zoom 2 gives (60, 25).
             return new q1JU.P1J1(AxMouseButton(a.WLOd()), 2L, (ToPointD(a.Point) + ptOffset) / (double)zoom, 0.0, 0.0, (double)hLHR.dLHC.zLb7(), 0.0, false);
         }
 
-        public static q1JU.P1J1 ActionContext(this wLUp.ALU2 a, float zoom = 1f, xAPw.dAPE ptOffset = default(xAPw.dAPE))
+        public static q1JU.P1J1 ActionContext(this wLUp.ALU2 a, float zoom = 1f, global::Quaratia.Geometry.Vector2D ptOffset = default(global::Quaratia.Geometry.Vector2D))
         {
             return new q1JU.P1J1(AxMouseButton(a.MLOy()), 1L, (ToPointD(a.Point) + ptOffset) / (double)zoom, 0.0, 0.0, (double)hLHR.dLHC.zLb7(), 0.0, false);
         }
 
-        public static q1JU.P1J1 ActionContext(this XLUl.nLUK a, float zoom = 1f, xAPw.dAPE ptOffset = default(xAPw.dAPE))
+        public static q1JU.P1J1 ActionContext(this XLUl.nLUK a, float zoom = 1f, global::Quaratia.Geometry.Vector2D ptOffset = default(global::Quaratia.Geometry.Vector2D))
         {
             return new q1JU.P1J1(AxMouseButton(a.dLU6()), a.JLU4() ? 1L : 0L, (ToPointD(a.Point) + ptOffset) / (double)zoom, 0.0, 0.0, (double)hLHR.dLHC.zLb7(), 0.0, false);
         }
 
-        public static q1JU.P1J1 ActionContext(this CLOX.VLOW a, xAPw.dAPE pt, float zoom = 1f)
+        public static q1JU.P1J1 ActionContext(this CLOX.VLOW a, global::Quaratia.Geometry.Vector2D pt, float zoom = 1f)
         {
             float delta;
             int num;
@@ -1163,7 +1163,7 @@ namespace Quaratia.Platform.Tools
             return new q1JU.P1J1(Quaratia.Platform.AxMouseButtons.None, 0L, pt, (double)delta, (double)num, (double)hLHR.dLHC.zLb7(), 0.0, false);
         }
 
-        public static q1JU.P1J1 ActionContext(this gLYl.OLYK a, xAPw.dAPE pt, double time, bool isPressed = false)
+        public static q1JU.P1J1 ActionContext(this gLYl.OLYK a, global::Quaratia.Geometry.Vector2D pt, double time, bool isPressed = false)
         {
             return new q1JU.P1J1(Quaratia.Platform.AxMouseButtons.None, 0L, pt, 0.0, 0.0, (double)hLHR.dLHC.zLb7(), time, isPressed);
         }

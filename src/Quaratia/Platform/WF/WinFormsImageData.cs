@@ -1,4 +1,4 @@
-using nvU;
+using AppRuntime;
 using NxZH;
 using ox7b;
 using wxDc;
@@ -39,17 +39,17 @@ namespace Quaratia.Platform.WF
 				source.Read(row, 0, stride);
 				pixels.Write(row, 0, stride);
 			}
-			return jvX.ev3i().rCxk(pixels, false, true);
+			return AppHost.ev3i().rCxk(pixels, false, true);
 		}
-		protected override void GCdF(string format, Jx7R image)
+		protected override void GCdF(string format, IImage image)
 		{
-			AxImageFormat axImageFormat = image.rCxX();
+			AxImageFormat axImageFormat = image.GetFormat();
 			// Only JPEG is kept; every other format is written out as PNG.
 			if (axImageFormat != AxImageFormat.Jpg)
 			{
 				axImageFormat = AxImageFormat.Png;
 			}
-			Stream stream = image.HCxg(axImageFormat, false);
+			Stream stream = image.GetStream(axImageFormat, false);
 			try
 			{
 				stream.Seek(0L, SeekOrigin.Begin);
@@ -81,14 +81,14 @@ namespace Quaratia.Platform.WF
 				MemoryStream memoryStream = data as MemoryStream;
 				if (memoryStream != null)
 				{
-					return jvX.ev3i().rCxk(memoryStream, false, true);
+					return AppHost.ev3i().rCxk(memoryStream, false, true);
 				}
 				return null;
 			}
 			using (MemoryStream pngStream = new MemoryStream())
 			{
 				bitmap.Save(pngStream, ImageFormat.Png);
-				return jvX.ev3i().rCxk(pngStream, false, true);
+				return AppHost.ev3i().rCxk(pngStream, false, true);
 			}
 		}
 	}

@@ -23,15 +23,15 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
         public override void Dispose()
         {
             qhp5().ehAF(new EventHandler(OnHostShown));
-            qhp5().vhAd(new EventHandler<h2J.C2k>(OnHostClosing));
+            qhp5().vhAd(new EventHandler<h2J.VariableEventArgs>(OnHostClosing));
             // Without this the document would keep the disposed view alive and call InitSpecList
             // on every save.
-            Client.PCAU().V092(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentSave));
+            Client.PCAU().V092(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(OnDocumentSave));
             Client = null;
             base.Dispose();
         }
 
-        private void OnHostClosing(object sender, h2J.C2k e)
+        private void OnHostClosing(object sender, h2J.VariableEventArgs e)
         {
             SpecTree.Rs7R();
             IsCloseInExport = true;
@@ -40,7 +40,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             // DisplaySpecificPackageConfigDialog sees it.
             if (qhp5().uhja() == Quaratia.Platform.AxDialogResult.OK)
             {
-                e.FvgM(true);
+                e.Value = true;
                 toolBarButtonEditSpec_ButtonClick(this, EventArgs.Empty);
             }
         }
@@ -59,7 +59,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             SpecTree.csh2();
         }
 
-        public VJc.FJB Project
+        public VJc.ProjectDocument Project
         {
             get { return Client.rCA5(); }
         }
@@ -74,7 +74,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
         /// Every document save rebuilds the whole list, so names and default markers always reflect
         /// the saved model.
         /// </summary>
-        private void OnDocumentSave(object sender, S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
+        private void OnDocumentSave(object sender, S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction> e)
         {
             InitSpecList();
         }
@@ -89,7 +89,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             var line1 = new d01.H05();
             line1.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             line1.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            line1.XsoH(new QxQd.SxQx(0, 0, 0, 5));
+            line1.XsoH(new global::Quaratia.RectD(0, 0, 0, 5));
             line1.NshR(5);
             line1.cshi(10);
 
@@ -118,7 +118,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             this.CopySpec = new gfv.Wf2(uvO.Hv0.duplicate, hVv.VV2.DT1g(wxDc.FxDB.bJku(99532)), 5) { ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(99532)) };
             CopySpec.osDP(new EventHandler<C20.a2t>(toolBarButtonCopySpec_ButtonClick));
             this.DeleteSpec = new gfv.Wf2(uvO.Hv0.delete, hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)), 5) { ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(37800)) };
-            var deleteButton = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(QxQd.SxQx))
+            var deleteButton = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(global::Quaratia.RectD))
             {
                 HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far,
                 Content = DeleteSpec
@@ -142,7 +142,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
                 Header = new[] { hVv.VV2.DT1g(wxDc.FxDB.bJku(130024)), hVv.VV2.DT1g(wxDc.FxDB.bJku(130054)) }
             };
             SpecTree.vsy1(true);
-            SpecTree.js0C(new EventHandler<k2n.s2O<GnV.JnP>>(SpecTree_ItemDoubleClick));
+            SpecTree.js0C(new EventHandler<k2n.VariableEventArgs<GnV.JnP>>(SpecTree_ItemDoubleClick));
             SpecTree.ks9n(new EventHandler<tvx.evs>(SpecTree_ItemRenamed));
             SpecTree.Bs0I(new EventHandler(SpecTree_ItemSelectionChangeCommited));
             SpecTree.gs0F(new EventHandler(SpecTree_HasSelectionChanged));
@@ -180,7 +180,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             // Delete button in UpdateButtons.
             if (IsDefaultSpec(configId))
             {
-                nvU.jvX.dv3t(hVv.VV2.DT1g(wxDc.FxDB.bJku(130076)));
+                AppRuntime.AppHost.ShowInformationMessage(hVv.VV2.DT1g(wxDc.FxDB.bJku(130076)));
                 return;
             }
             Project.rTLL(configId);
@@ -230,7 +230,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
 
         private void SelectList_ItemClick(object sender, tvx.evs e)
         {
-            AddSpecOfType(hmT.NmG.asAu(((V0H.H0d)e.nvgd()).Text));
+            AddSpecOfType(hmT.NmG.asAu(((V0H.TextLabel)e.nvgd()).Text));
             // Resets the drop-down caption after each pick so it reads as an add command rather
             // than the last chosen type.
             SelectList.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(37884));
@@ -288,7 +288,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
 
         private void SpecTree_ItemRenamed(object sender, tvx.evs e)
         {
-            var item = (V0H.H0d)e.nvgd();
+            var item = (V0H.TextLabel)e.nvgd();
             if (item == null)
             {
                 throw new Exception(string.Format(wxDc.FxDB.bJku(130386), ItemLinkedArtifact[(GnV.JnP)SpecTree.usTS()], Project.Wm04(ItemLinkedArtifact[(GnV.JnP)SpecTree.usTS()])));
@@ -312,7 +312,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
             item.Text = GetDisplayName(configId);
         }
 
-        private void SpecTree_ItemDoubleClick(object sender, k2n.s2O<GnV.JnP> e)
+        private void SpecTree_ItemDoubleClick(object sender, k2n.VariableEventArgs<GnV.JnP> e)
         {
             e.IvgF(true);
             DisplaySpecificPackageConfigDialog(ItemLinkedArtifact[e.nvgd()]);
@@ -320,7 +320,7 @@ namespace Quaratia.ProjectManagerViewer.SpecManager
 
         void DisplaySpecificPackageConfigDialog(Guid configId)
         {
-            Icq.Vc7 config;
+            Icq.SpecSettings config;
             if (DHZ.nH4.rl3(Client, configId, out config, false, qhp5()))
             {
                 DHZ.nH4.Generate(File, config, Client);

@@ -20,7 +20,7 @@ namespace Quaratia.RP.Publish
         /// </summary>
         private static bool styleScopeActive;
 
-        private static Vrr4.orrE linkStyle;
+        private static Vrr4.GroupElement linkStyle;
 
         #region Utils
         #region Number Conversions
@@ -62,7 +62,7 @@ namespace Quaratia.RP.Publish
             if (fill != null)
                 return nndL(fill, ownerFlag);
 
-            nlR.zlY styles = boxed as nlR.zlY;
+            nlR.StateStyleCollection styles = boxed as nlR.StateStyleCollection;
             if (styles != null)
                 return pnd9(styles);
 
@@ -85,16 +85,16 @@ namespace Quaratia.RP.Publish
             if (boxed is Rrkv.frkh border)
                 return borderToValue(border);
 
-            if (boxed is Orkk.drkA scaling)
+            if (boxed is Orkk.AlignmentPair scaling)
                 return scalingToValue(scaling);
 
             if (boxed is NrVy.prKz insets)
                 return insetsToValue(insets);
 
-            if (boxed is Yl3.BlG brush)
+            if (boxed is Yl3.ImageAsset brush)
                 return brushToValue(brush);
 
-            if (boxed is zalrevo.MreX listInfo)
+            if (boxed is zalrevo.TextIndent listInfo)
                 return listInfoToValue(listInfo);
 
             return null;
@@ -146,14 +146,14 @@ namespace Quaratia.RP.Publish
             if (d == e || d.IsSubclassOf(e))
                 return (T)(object)Pndh(a, b);
 
-            if (d == typeof(nlR.zlY))
+            if (d == typeof(nlR.StateStyleCollection))
                 return (T)(object)toStyleTable(a, b);
 
             if (d == typeof(VrxX.brxf))
-                return (T)(object)yndf((ElI.Xl9)a, b);
+                return (T)(object)yndf((ElI.PersistMap)a, b);
 
             if (d == typeof(OrVn.SrVx))
-                return (T)(object)bndZ((ElI.Xl9)a, b);
+                return (T)(object)bndZ((ElI.PersistMap)a, b);
 
             if (d == typeof(irxv.srxh))
                 return (T)(object)jnd4(a);
@@ -162,26 +162,26 @@ namespace Quaratia.RP.Publish
                 return (T)(object)gndk(a);
 
             if (d == typeof(Rrkv.frkh))
-                return (T)(object)nndE((ElI.Xl9)a);
+                return (T)(object)nndE((ElI.PersistMap)a);
 
-            if (d == typeof(Orkk.drkA))
-                return (T)(object)Mnde((ElI.Xl9)a);
+            if (d == typeof(Orkk.AlignmentPair))
+                return (T)(object)Mnde((ElI.PersistMap)a);
 
             if (d == typeof(NrVy.prKz))
-                return (T)(object)Andu((ElI.Xl9)a);
+                return (T)(object)Andu((ElI.PersistMap)a);
 
-            if (d == typeof(Yl3.BlG))
+            if (d == typeof(Yl3.ImageAsset))
                 return (T)(object)bndR(a, true);
 
-            if (d == typeof(zalrevo.MreX))
+            if (d == typeof(zalrevo.TextIndent))
                 return (T)(object)znd3(a);
 
             return default(T);
         }
 
-        private static ElI.Xl9 borderToValue(Rrkv.frkh a)
+        private static ElI.PersistMap borderToValue(Rrkv.frkh a)
         {
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(412470), (dryh.Vryk)(int)a.Icms);
 
@@ -190,20 +190,20 @@ namespace Quaratia.RP.Publish
             return b;
         }
 
-        private static dryh.Vryk scalingToValue(Orkk.drkA a)
+        private static dryh.Vryk scalingToValue(Orkk.AlignmentPair a)
         {
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
-            b.Add(fraD.xraI.qESJ(259904), (dryh.Vryk)(int)a.AcmJ);
+            b.Add(fraD.xraI.qESJ(259904), (dryh.Vryk)(int)a.Horizontal);
 
-            b.Add(fraD.xraI.qESJ(259946), (dryh.Vryk)(int)a.ocm4);
+            b.Add(fraD.xraI.qESJ(259946), (dryh.Vryk)(int)a.Vertical);
 
             return b;
         }
 
-        private static ElI.Xl9 insetsToValue(NrVy.prKz a)
+        private static ElI.PersistMap insetsToValue(NrVy.prKz a)
         {
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(62696), (dryh.Vryk)a.Left.getInBetweenDouble());
 
@@ -220,16 +220,16 @@ namespace Quaratia.RP.Publish
         /// An empty brush stores only the single key it shares with the full form, so readers must
         /// not expect the other two keys to be present.
         /// </summary>
-        public static ElI.Xl9 brushToValue(this Yl3.BlG a)
+        public static ElI.PersistMap brushToValue(this Yl3.ImageAsset a)
         {
             if (a.IsEmpty())
             {
-                ElI.Xl9 c = new ElI.Xl9();
+                ElI.PersistMap c = new ElI.PersistMap();
                 c.Add(fraD.xraI.qESJ(412510), (dryh.Vryk)a.UYCf());
                 return c;
             }
 
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
             b.Add(fraD.xraI.qESJ(412494), (dryh.Vryk)new ulk.elA(a.pYC6()));
 
             b.Add(fraD.xraI.qESJ(269458), (dryh.Vryk)a.lYCx());
@@ -239,9 +239,9 @@ namespace Quaratia.RP.Publish
             return b;
         }
 
-        public static ElI.Xl9 listInfoToValue(this zalrevo.MreX a)
+        public static ElI.PersistMap listInfoToValue(this zalrevo.TextIndent a)
         {
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(412522), (dryh.Vryk)a.IndentLevel);
 
@@ -250,10 +250,10 @@ namespace Quaratia.RP.Publish
             return b;
         }
 
-        public static ElI.Xl9 fontToValue(this object a)
+        public static ElI.PersistMap fontToValue(this object a)
         {
             NrKX.CrKf font = (NrKX.CrKf)a;
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(366494), (dryh.Vryk)font.Family);
 
@@ -268,9 +268,9 @@ namespace Quaratia.RP.Publish
             return b;
         }
 
-        public static ElI.Xl9 rectToValue(this DrxM.prxs a)
+        public static ElI.PersistMap rectToValue(this DrxM.prxs a)
         {
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(31700), (dryh.Vryk)a.Left.getInBetweenDouble());
 
@@ -283,9 +283,9 @@ namespace Quaratia.RP.Publish
             return b;
         }
 
-        public static ElI.Xl9 pointToValue(this irxv.srxh a)
+        public static ElI.PersistMap pointToValue(this irxv.srxh a)
         {
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(31700), (dryh.Vryk)a.X.getInBetweenDouble());
 
@@ -294,9 +294,9 @@ namespace Quaratia.RP.Publish
             return b;
         }
 
-        public static ElI.Xl9 sizeToValue(this xrnm.wrnp a)
+        public static ElI.PersistMap sizeToValue(this xrnm.wrnp a)
         {
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(99270), (dryh.Vryk)a.Width.getInBetweenDouble());
 
@@ -305,9 +305,9 @@ namespace Quaratia.RP.Publish
             return b;
         }
 
-        public static ElI.Xl9 thicknessToValue(this NrVy.prKz a)
+        public static ElI.PersistMap thicknessToValue(this NrVy.prKz a)
         {
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(62696), (dryh.Vryk)a.Left.getInBetweenDouble());
 
@@ -320,10 +320,10 @@ namespace Quaratia.RP.Publish
             return b;
         }
 
-        public static ElI.Xl9 versionToValue(this object a)
+        public static ElI.PersistMap versionToValue(this object a)
         {
             wJR.FJY version = (wJR.FJY)a;
-            ElI.Xl9 b = new ElI.Xl9();
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(412568), (dryh.Vryk)version.Major);
 
@@ -340,14 +340,14 @@ namespace Quaratia.RP.Publish
         /// Style tables saved before version Y2m5 are read through the older path; newer ones are a
         /// dictionary that maps each style name to its style.
         /// </summary>
-        private static nlR.zlY toStyleTable(object a, object b)
+        private static nlR.StateStyleCollection toStyleTable(object a, object b)
         {
             if ((wJR.FJY)b < xiV.HiK.Y2m5)
-                return new nlR.zlY(Vzs.bzP.XYzR<Err8.rrra>(a));
+                return new nlR.StateStyleCollection(Vzs.bzP.XYzR<Err8.rrra>(a));
 
-            ElI.Xl9 dict = (ElI.Xl9)a;
+            ElI.PersistMap dict = (ElI.PersistMap)a;
 
-            return new nlR.zlY(FHt.jHD.Select<KeyValuePair<Yry4.WryE, dryh.Vryk>, Kdn.rdV<string, Err8.rrra>>(
+            return new nlR.StateStyleCollection(FHt.jHD.Select<KeyValuePair<Yry4.WryE, dryh.Vryk>, Kdn.rdV<string, Err8.rrra>>(
                 (IEnumerable<KeyValuePair<Yry4.WryE, dryh.Vryk>>)dict,
                 x => new Kdn.rdV<string, Err8.rrra>((string)x.Key, x.Value.Ing8<Err8.rrra>())));
         }
@@ -432,22 +432,22 @@ namespace Quaratia.RP.Publish
         /// The version stamped into the record depends on the owner flag, so the same text gives a
         /// different version entry for flagged owners.
         /// </summary>
-        public static ElI.Xl9 textToValue(this object a, nzb.TzV b = null)
+        public static ElI.PersistMap textToValue(this object a, nzb.TzV b = null)
         {
-            ElI.Xl9 c = new ElI.Xl9();
+            ElI.PersistMap c = new ElI.PersistMap();
 
             wJR.FJY version = b != null && b.cYtx() ? xiV.HiK.E2mj() : xiV.HiK.V29b();
             c.Add(fraD.xraI.qESJ(4998), (dryh.Vryk)versionToValue(version));
 
-            c.Add(fraD.xraI.qESJ(367080), (dryh.Vryk)new LzU.lzJ(FHt.jHD.Select<YFc.zFL, dryh.Vryk>(((KFt.jFD)a).Paragraphs, paragraphToValue)));
+            c.Add(fraD.xraI.qESJ(367080), (dryh.Vryk)new LzU.lzJ(FHt.jHD.Select<YFc.ITextBlock, dryh.Vryk>(((KFt.jFD)a).Paragraphs, paragraphToValue)));
 
             return c;
         }
 
         private static dryh.Vryk paragraphToValue(object a)
         {
-            YFc.zFL paragraph = (YFc.zFL)a;
-            ElI.Xl9 b = new ElI.Xl9();
+            YFc.ITextBlock paragraph = (YFc.ITextBlock)a;
+            ElI.PersistMap b = new ElI.PersistMap();
 
             b.Add(fraD.xraI.qESJ(413158), (dryh.Vryk)(int)paragraph.Wrapping);
 
@@ -459,12 +459,12 @@ namespace Quaratia.RP.Publish
 
             b.Add(fraD.xraI.qESJ(56240), (dryh.Vryk)listInfoToValue(paragraph.ListInfo));
 
-            b.Add(fraD.xraI.qESJ(367166), (dryh.Vryk)new LzU.lzJ((IEnumerable<dryh.Vryk>)FHt.jHD.Select<yF7.kF5, ElI.Xl9>(((yF7.kF5)a).Inlines, inlineToValue)));
+            b.Add(fraD.xraI.qESJ(367166), (dryh.Vryk)new LzU.lzJ((IEnumerable<dryh.Vryk>)FHt.jHD.Select<yF7.kF5, ElI.PersistMap>(((yF7.kF5)a).Inlines, inlineToValue)));
 
             return b;
         }
 
-        private static ElI.Xl9 inlineToValue(object a)
+        private static ElI.PersistMap inlineToValue(object a)
         {
             QFF.yF1 run = a as QFF.yF1;
             if (run != null)
@@ -483,7 +483,7 @@ namespace Quaratia.RP.Publish
         /// wrapped into a new uzg.SzS. Any other style object makes this throw instead of writing a
         /// partial record.
         /// </summary>
-        private static ElI.Xl9 spanToValue(object a)
+        private static ElI.PersistMap spanToValue(object a)
         {
             QFz.WFl span = (QFz.WFl)a;
             bool scopeActive = isStyleScopeActive();
@@ -496,7 +496,7 @@ namespace Quaratia.RP.Publish
             if (!supported)
                 throw new Exception(fraD.xraI.qESJ(413178));
 
-            ElI.Xl9 c = new ElI.Xl9();
+            ElI.PersistMap c = new ElI.PersistMap();
             c.Add(fraD.xraI.qESJ(95924), (dryh.Vryk)fraD.xraI.qESJ(413266));
 
             uzg.SzS style = scopeActive
@@ -504,7 +504,7 @@ namespace Quaratia.RP.Publish
                 : new uzg.SzS((MryA.pryg)span.WqEo());
             c.Add(fraD.xraI.qESJ(109462), (dryh.Vryk)style);
 
-            c.Add(fraD.xraI.qESJ(367166), (dryh.Vryk)new LzU.lzJ((IEnumerable<dryh.Vryk>)FHt.jHD.Select<zFC.RFO, ElI.Xl9>((IEnumerable<zFC.RFO>)((zFC.RFO)a).Inlines, inlineToValue)));
+            c.Add(fraD.xraI.qESJ(367166), (dryh.Vryk)new LzU.lzJ((IEnumerable<dryh.Vryk>)FHt.jHD.Select<zFC.InlineElement, ElI.PersistMap>((IEnumerable<zFC.InlineElement>)((zFC.InlineElement)a).Inlines, inlineToValue)));
 
             return c;
         }
@@ -580,14 +580,14 @@ namespace Quaratia.RP.Publish
         /// empty style table. setLinkStyle replaces it for every later caller, and passing null
         /// makes the next get build it again.
         /// </summary>
-        public static Vrr4.orrE getLinkStyle()
+        public static Vrr4.GroupElement getLinkStyle()
         {
             if (linkStyle == null)
             {
                 Err8.rrra style = new Err8.rrra((SzW.rz2)null, fraD.xraI.qESJ(413612), false);
                 style.Underline = true;
                 style.ForeGroundFill = new Mrn8.Xrna(XrKJ.WrKo.qnL4());
-                style.dneA(new nlR.zlY());
+                style.dneA(new nlR.StateStyleCollection());
                 linkStyle = style;
             }
 
@@ -596,7 +596,7 @@ namespace Quaratia.RP.Publish
 
         public static void setLinkStyle(object value)
         {
-            linkStyle = (Vrr4.orrE)value;
+            linkStyle = (Vrr4.GroupElement)value;
         }
         #endregion
 

@@ -244,16 +244,16 @@ namespace Quaratia.Rapid.Exporting
       Dictionary<string, string> dictionary = new Dictionary<string, string>();
       // Font properties are produced only when forced by e or when the element requires a
       // generated typeface; otherwise the dictionary comes back empty.
-      if (e || ((txxe.hxxK) a).MustGenerateTypeface)
+      if (e || ((txxe.IMaster) a).MustGenerateTypeface)
       {
-        xxAk.dxAN typeface = d ?? ((txxe.hxxK) a).Typeface;
+        xxAk.dxAN typeface = d ?? ((txxe.IMaster) a).Typeface;
         xxAk.dxAN typeface1 = typeface.Tmfw();
         dictionary["font-family"] = WithFallbackFont(typeface1.xmfy());
         typeface1 = typeface1.emfh();
-        int a1 = typeface1.Xm2S((BoolOverride?) ((txxe.hxxK) a).ValueAsObject(PName.BOLD));
+        int a1 = typeface1.Xm2S((BoolOverride?) ((txxe.IMaster) a).ValueAsObject(PName.BOLD));
         if (!xxAk.dxAN.jm2p(a1))
           dictionary["font-weight"] = ToCssIdentifier(PUi.uUy.ATm4(a1));
-        AxFontStyle fontStyle = typeface1.Am2U((BoolOverride?) ((txxe.hxxK) a).ValueAsObject(PName.ITALIC));
+        AxFontStyle fontStyle = typeface1.Am2U((BoolOverride?) ((txxe.IMaster) a).ValueAsObject(PName.ITALIC));
         if (!G2e.a2K.None(fontStyle))
           dictionary["font-style"] = ToCssIdentifier(fontStyle.ToString());
         // A non-null match replaces the family from the typeface; its weight and style replace the
@@ -272,7 +272,7 @@ namespace Quaratia.Rapid.Exporting
         // style derived from the typeface and any match found above.
         if (c)
         {
-          BoolOverride? nullable = (BoolOverride?) ((txxe.hxxK) a).ValueAsObject(PName.BOLD);
+          BoolOverride? nullable = (BoolOverride?) ((txxe.IMaster) a).ValueAsObject(PName.BOLD);
           if (KNC.iNT.BT7K(nullable))
           {
             Dictionary<string, string> dictionary1 = dictionary;
@@ -284,7 +284,7 @@ namespace Quaratia.Rapid.Exporting
               str = "bold";
             dictionary1[index] = str;
           }
-          BoolOverride? nullable1 = (BoolOverride?) ((txxe.hxxK) a).ValueAsObject(PName.ITALIC);
+          BoolOverride? nullable1 = (BoolOverride?) ((txxe.IMaster) a).ValueAsObject(PName.ITALIC);
           if (KNC.iNT.BT7K(nullable1))
           {
             Dictionary<string, string> dictionary1 = dictionary;
@@ -306,29 +306,29 @@ namespace Quaratia.Rapid.Exporting
       // e is not passed on; font styles are always built without forcing. Here e only suppresses
       // the paragraph-level properties below.
       Dictionary<string, string> dictionary = a.GetFontStyles(b, c, d, false);
-      object a1 = ((txxe.hxxK) a).ValueAsObject(PName.FONT_SIZE);
+      object a1 = ((txxe.IMaster) a).ValueAsObject(PName.FONT_SIZE);
       if (a1 != null)
         dictionary["font-size"] = ToCssPoints((double) a1, b);
-      bool? nullable = (bool?) ((txxe.hxxK) a).ValueAsObject(PName.UNDERLINE);
+      bool? nullable = (bool?) ((txxe.IMaster) a).ValueAsObject(PName.UNDERLINE);
       // A null decoration value counts as false; text-decoration is written only if at least one
       // is true, so runs never get an explicit "none" here.
       bool underLine = nullable == true;
-      nullable = (bool?) ((txxe.hxxK) a).ValueAsObject(PName.STRIKETHROUGH);
+      nullable = (bool?) ((txxe.IMaster) a).ValueAsObject(PName.STRIKETHROUGH);
       bool strikeThrough = nullable == true;
       if (underLine | strikeThrough)
         SetTextDecoration(dictionary, underLine, strikeThrough);
-      object obj1 = ((txxe.hxxK) a).ValueAsObject(PName.CHARACTER_SPACING);
+      object obj1 = ((txxe.IMaster) a).ValueAsObject(PName.CHARACTER_SPACING);
       if (obj1 != null)
         dictionary["letter-spacing"] = ToCssLetterSpacing(obj1);
-      object obj2 = ((txxe.hxxK) a).ValueAsObject(PName.FORE_GROUND_FILL);
+      object obj2 = ((txxe.IMaster) a).ValueAsObject(PName.FORE_GROUND_FILL);
       if (obj2 != null)
         dictionary["color"] = ToCssColor((GxQJ.NxQk) obj2);
-      object a2 = ((txxe.hxxK) a).ValueAsObject(PName.TEXT_BASELINE);
+      object a2 = ((txxe.IMaster) a).ValueAsObject(PName.TEXT_BASELINE);
       if (a2 != null)
         dictionary["vertical-align"] = ToCssBaseline((Baseline) a2);
       if (!e)
       {
-        object a3 = ((txxe.hxxK) a).ValueAsObject(PName.HORIZONTAL_ALIGNMENT);
+        object a3 = ((txxe.IMaster) a).ValueAsObject(PName.HORIZONTAL_ALIGNMENT);
         if (a3 != null)
         {
           AxStringAlignment a4 = (AxStringAlignment) a3;
@@ -338,10 +338,10 @@ namespace Quaratia.Rapid.Exporting
           if (a4 == AxStringAlignment.Justify)
             dictionary["text-justify"] = "inter-word";
         }
-        object a5 = ((txxe.hxxK) a).ValueAsObject(PName.LINE_SPACING);
+        object a5 = ((txxe.IMaster) a).ValueAsObject(PName.LINE_SPACING);
         if (a5 != null)
           dictionary["line-height"] = ToCssLineHeight(a5);
-        object a6 = ((txxe.hxxK) a).ValueAsObject(PName.LETTER_CASE);
+        object a6 = ((txxe.IMaster) a).ValueAsObject(PName.LETTER_CASE);
         if (a6 != null)
           dictionary["text-transform"] = ((LetterCasing) a6).ToCssTextTransform();
       }

@@ -724,7 +724,7 @@ namespace Quaratia.Reusable.Packaging
         /// When an image is given, a numbered variant is tried until the path matches no file
         /// already in FileMap.
         /// </summary>
-        public string GetImagePath(string fileName, BmV.RmP image = default)
+        public string GetImagePath(string fileName, BmV.ImageAsset image = default)
         {
             string path = IVT.HVG.tTxS(new string[] { _imagesFolder, fileName })
                 .Replace(wxDc.FxDB.bJku(45918), wxDc.FxDB.bJku(318860))
@@ -871,7 +871,7 @@ namespace Quaratia.Reusable.Packaging
                     {
                         if (setImageAction.IsStaticImage(objectPath, state))
                         {
-                            BmV.RmP image = setImageAction.GetStaticImage(objectPath, state);
+                            BmV.ImageAsset image = setImageAction.GetStaticImage(objectPath, state);
                             if (image.IsEmpty())
                             {
                                 continue;
@@ -889,9 +889,9 @@ namespace Quaratia.Reusable.Packaging
             CollectDataImages(repeater.Data);
         }
 
-        public void CollectDataImages(UJo.BJY data)
+        public void CollectDataImages(UJo.SearchResultEventArgs data)
         {
-            foreach (BmV.RmP image in Wgh.zgc.Select<string, BmV.RmP>(data.VTjP(), new YgM.igb<string, BmV.RmP>(data.VTjK)))
+            foreach (BmV.ImageAsset image in Wgh.zgc.Select<string, BmV.ImageAsset>(data.VTjP(), new YgM.igb<string, BmV.ImageAsset>(data.VTjK)))
             {
                 RegisterImage(image);
             }
@@ -901,7 +901,7 @@ namespace Quaratia.Reusable.Packaging
         /// Each registered image gets a new sequential name. The counter is never reset, so names
         /// stay distinct across pages.
         /// </summary>
-        private void RegisterImage(BmV.RmP image)
+        private void RegisterImage(BmV.ImageAsset image)
         {
             Ecx.Rcs.r0na(image, string.Format(wxDc.FxDB.bJku(318876), _nextImage++), this);
         }
@@ -1017,7 +1017,7 @@ namespace Quaratia.Reusable.Packaging
         {
             public string Path { get; set; }
 
-            public cxuS.UxuM Value { get; set; }
+            public global::Quaratia.SizeD Value { get; set; }
         }
 
         private struct ViewKey

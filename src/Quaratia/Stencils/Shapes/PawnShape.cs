@@ -8,7 +8,7 @@ namespace Quaratia.Stencils.Shapes
     /// </summary>
     internal class PawnShape : CA2X.YA2W
     {
-        protected override void Init(SVST.kVS9<gAg0.QAge> geometries, Quaratia.Platform.Shape shapeData, QA5e.pA5n vectorSize, double strokeMiterLimit, Quaratia.Platform.BoxModel defaultBoxColors, double scale, bool dropShadow, NMgO.IMgU fill)
+        protected override void Init(SVST.kVS9<gAg0.QAge> geometries, Quaratia.Platform.Shape shapeData, global::Geometry.Rect vectorSize, double strokeMiterLimit, Quaratia.Platform.BoxModel defaultBoxColors, double scale, bool dropShadow, NMgO.IMgU fill)
         {
             base.Init(geometries, shapeData, vectorSize, strokeMiterLimit, defaultBoxColors, scale, dropShadow, fill);
             // A zero border width takes the first branch so border bounds fall back to the full
@@ -49,7 +49,7 @@ namespace Quaratia.Stencils.Shapes
                 this.yAz3.Add(CA2X.YA2W.cA22(this.borderBounds.VFcL(), this.borderPath));
             }
             this.aAzE.Add(eVaz.mVap.lVD1<iA8Z.nA8X>(CA2X.YA2W.HA2D(this.outlinePath, this.TAzf, false)));
-            this.IAzw = eVaz.mVap.lVD1<List<iA8Z.nA8X>>(eVaz.mVap.Select<List<zAia.HAil>, List<iA8Z.nA8X>>(this.strokePaths, path => eVaz.mVap.lVD1<iA8Z.nA8X>(CA2X.YA2W.HA2D(path, this.TAzf, false))));
+            this.IAzw = eVaz.mVap.lVD1<List<iA8Z.nA8X>>(eVaz.mVap.Select<List<zAia.PathAdjuster>, List<iA8Z.nA8X>>(this.strokePaths, path => eVaz.mVap.lVD1<iA8Z.nA8X>(CA2X.YA2W.HA2D(path, this.TAzf, false))));
         }
 
         /// <summary>
@@ -72,12 +72,12 @@ namespace Quaratia.Stencils.Shapes
 
         protected NA5v.GA5f borderBounds;
 
-        protected List<zAia.HAil> fillPath;
+        protected List<zAia.PathAdjuster> fillPath;
 
-        protected List<zAia.HAil> outlinePath;
+        protected List<zAia.PathAdjuster> outlinePath;
 
-        protected IEnumerable<zAia.HAil> borderPath;
+        protected IEnumerable<zAia.PathAdjuster> borderPath;
 
-        protected IEnumerable<List<zAia.HAil>> strokePaths;
+        protected IEnumerable<List<zAia.PathAdjuster>> strokePaths;
     }
 }

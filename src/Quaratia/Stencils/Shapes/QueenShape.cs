@@ -8,7 +8,7 @@ namespace Quaratia.Stencils.Shapes
     /// </summary>
     internal class QueenShape : CA2X.YA2W
     {
-        protected override void Init(SVST.kVS9<gAg0.QAge> geometries, Quaratia.Platform.Shape shapeData, QA5e.pA5n vectorSize, double strokeMiterLimit, Quaratia.Platform.BoxModel defaultBoxColors, double scale, bool dropShadow, NMgO.IMgU fill)
+        protected override void Init(SVST.kVS9<gAg0.QAge> geometries, Quaratia.Platform.Shape shapeData, global::Geometry.Rect vectorSize, double strokeMiterLimit, Quaratia.Platform.BoxModel defaultBoxColors, double scale, bool dropShadow, NMgO.IMgU fill)
         {
             base.Init(geometries, shapeData, vectorSize, strokeMiterLimit, defaultBoxColors, scale, dropShadow, fill);
             this.faceWidth = CA2X.YA2W.EApG(vectorSize, 0.2);
@@ -17,7 +17,7 @@ namespace Quaratia.Stencils.Shapes
 
         public override void TFc3()
         {
-            this.IAzw = eVaz.mVap.lVD1<List<iA8Z.nA8X>>(eVaz.mVap.Select<List<xAPw.dAPE>, List<iA8Z.nA8X>>(QueenShape.GetFrameLines(this.faceWidth, this.chinHeight), new LVaf.gVah<List<xAPw.dAPE>, List<iA8Z.nA8X>>(this.QA2C)));
+            this.IAzw = eVaz.mVap.lVD1<List<iA8Z.nA8X>>(eVaz.mVap.Select<List<global::Quaratia.Geometry.Vector2D>, List<iA8Z.nA8X>>(QueenShape.GetFrameLines(this.faceWidth, this.chinHeight), new LVaf.gVah<List<global::Quaratia.Geometry.Vector2D>, List<iA8Z.nA8X>>(this.QA2C)));
             this.wAzG = CA2X.YA2W.jA2R(this.IAzw, this.BorderWidth);
             if (this.XAzv)
             {
@@ -25,7 +25,7 @@ namespace Quaratia.Stencils.Shapes
                 // space first.
                 this.dApg(CA2X.YA2W.UA28(this.wAzQ, this.GetFaceOutline(this.EAzh)));
             }
-            List<xAPw.dAPE> innerOutline = this.GetFaceOutline(this.iAzm);
+            List<global::Quaratia.Geometry.Vector2D> innerOutline = this.GetFaceOutline(this.iAzm);
             this.yAz3.Add(CA2X.YA2W.hA2P(this.wAzQ, innerOutline));
             // The border outline is added only when the face is wider in pixels than the border,
             // since a thinner face would invert once inset.
@@ -38,7 +38,7 @@ namespace Quaratia.Stencils.Shapes
             this.aAzE.Add(eVaz.mVap.lVD1<iA8Z.nA8X>(eVaz.mVap.Select<CAed.aAet, iA8Z.nA8X>(strokeRuns[0], segment => segment.CFNi(p => this.wAzQ * p))));
         }
 
-        private List<xAPw.dAPE> GetFaceOutline(double borderSize)
+        private List<global::Quaratia.Geometry.Vector2D> GetFaceOutline(double borderSize)
         {
             // Shrinks the face box by the border size per axis; a zero border keeps the box from 0
             // to twice chinHeight vertically.
@@ -53,47 +53,47 @@ namespace Quaratia.Stencils.Shapes
                 chin -= num;
                 halfFace -= num2;
             }
-            return eVaz.mVap.lVD1<xAPw.dAPE>(eVaz.mVap.Select<xAPw.dAPE, xAPw.dAPE>(CAed.aAet.gA00, x => CA2X.YA2W.BApv(x, topOfHead, chin, 0.5 - halfFace, 0.5 + halfFace)));
+            return eVaz.mVap.lVD1<global::Quaratia.Geometry.Vector2D>(eVaz.mVap.Select<global::Quaratia.Geometry.Vector2D, global::Quaratia.Geometry.Vector2D>(CAed.aAet.gA00, x => CA2X.YA2W.BApv(x, topOfHead, chin, 0.5 - halfFace, 0.5 + halfFace)));
         }
 
         /// <summary>
         /// Crown line at three times the border height, a vertical centre line, and two diagonals
         /// from the bottom corners meeting at the head point.
         /// </summary>
-        internal static IEnumerable<List<xAPw.dAPE>> GetFrameLines(double faceWidth, double borderWidth)
+        internal static IEnumerable<List<global::Quaratia.Geometry.Vector2D>> GetFrameLines(double faceWidth, double borderWidth)
         {
             double num = borderWidth * 2.0;
             double num2 = borderWidth * 3.0;
             double num3 = faceWidth / 2.0;
 
-            List<xAPw.dAPE> crown = new List<xAPw.dAPE>
+            List<global::Quaratia.Geometry.Vector2D> crown = new List<global::Quaratia.Geometry.Vector2D>
             {
-                new xAPw.dAPE(0.0, num2),
-                new xAPw.dAPE(1.0, num2)
+                new global::Quaratia.Geometry.Vector2D(0.0, num2),
+                new global::Quaratia.Geometry.Vector2D(1.0, num2)
             };
 
             // The head point never rises above four border heights, even when 1 - 2.5 border would
             // be smaller.
             double num4 = System.Math.Max(borderWidth * 4.0, 1.0 - borderWidth * 2.5);
-            List<xAPw.dAPE> farHead = new List<xAPw.dAPE>
+            List<global::Quaratia.Geometry.Vector2D> farHead = new List<global::Quaratia.Geometry.Vector2D>
             {
-                new xAPw.dAPE(0.5, num),
-                new xAPw.dAPE(0.5, num4)
+                new global::Quaratia.Geometry.Vector2D(0.5, num),
+                new global::Quaratia.Geometry.Vector2D(0.5, num4)
             };
 
-            List<xAPw.dAPE> leftHead = new List<xAPw.dAPE>
+            List<global::Quaratia.Geometry.Vector2D> leftHead = new List<global::Quaratia.Geometry.Vector2D>
             {
-                new xAPw.dAPE(num3, 1.0),
-                new xAPw.dAPE(0.5, num4)
+                new global::Quaratia.Geometry.Vector2D(num3, 1.0),
+                new global::Quaratia.Geometry.Vector2D(0.5, num4)
             };
 
-            List<xAPw.dAPE> rightHead = new List<xAPw.dAPE>
+            List<global::Quaratia.Geometry.Vector2D> rightHead = new List<global::Quaratia.Geometry.Vector2D>
             {
-                new xAPw.dAPE(0.5, num4),
-                new xAPw.dAPE(1.0 - num3, 1.0)
+                new global::Quaratia.Geometry.Vector2D(0.5, num4),
+                new global::Quaratia.Geometry.Vector2D(1.0 - num3, 1.0)
             };
 
-            return new List<List<xAPw.dAPE>>
+            return new List<List<global::Quaratia.Geometry.Vector2D>>
             {
                 crown,
                 farHead,

@@ -8,7 +8,7 @@ namespace Quaratia.Stencils.Shapes
     /// </summary>
     internal class RookShape : CA2X.YA2W
     {
-        protected override void Init(SVST.kVS9<gAg0.QAge> geometries, Quaratia.Platform.Shape shapeData, QA5e.pA5n vectorSize, double strokeMiterLimit, Quaratia.Platform.BoxModel defaultBoxColors, double scale, bool dropShadow, NMgO.IMgU fill)
+        protected override void Init(SVST.kVS9<gAg0.QAge> geometries, Quaratia.Platform.Shape shapeData, global::Geometry.Rect vectorSize, double strokeMiterLimit, Quaratia.Platform.BoxModel defaultBoxColors, double scale, bool dropShadow, NMgO.IMgU fill)
         {
             base.Init(geometries, shapeData, vectorSize, strokeMiterLimit, defaultBoxColors, scale, dropShadow, fill);
             // Brackets reach a tenth of the width in from each side; the inner corners are offset
@@ -18,28 +18,28 @@ namespace Quaratia.Stencils.Shapes
             this.top = this.iAzm / vectorSize.Height;
             this.right = 1.0 - this.left;
             this.bottom = 1.0 - this.top;
-            this.topLeft = new xAPw.dAPE(this.left + num, this.top);
-            this.bottomLeft = new xAPw.dAPE(this.left + num, this.bottom);
-            this.topRight = new xAPw.dAPE(this.right - num, this.top);
-            this.bottomRight = new xAPw.dAPE(this.right - num, this.bottom);
+            this.topLeft = new global::Quaratia.Geometry.Vector2D(this.left + num, this.top);
+            this.bottomLeft = new global::Quaratia.Geometry.Vector2D(this.left + num, this.bottom);
+            this.topRight = new global::Quaratia.Geometry.Vector2D(this.right - num, this.top);
+            this.bottomRight = new global::Quaratia.Geometry.Vector2D(this.right - num, this.bottom);
         }
 
         public override void TFc3()
         {
             // Right bracket runs from the inner top corner out to the edge, down, and back in; the
             // left bracket mirrors it from the bottom.
-            List<xAPw.dAPE> rightSide = new List<xAPw.dAPE>
+            List<global::Quaratia.Geometry.Vector2D> rightSide = new List<global::Quaratia.Geometry.Vector2D>
             {
                 this.topRight,
-                new xAPw.dAPE(this.right, this.top),
-                new xAPw.dAPE(this.right, this.bottom),
+                new global::Quaratia.Geometry.Vector2D(this.right, this.top),
+                new global::Quaratia.Geometry.Vector2D(this.right, this.bottom),
                 this.bottomRight
             };
-            List<xAPw.dAPE> leftSide = new List<xAPw.dAPE>
+            List<global::Quaratia.Geometry.Vector2D> leftSide = new List<global::Quaratia.Geometry.Vector2D>
             {
                 this.bottomLeft,
-                new xAPw.dAPE(this.left, this.bottom),
-                new xAPw.dAPE(this.left, this.top),
+                new global::Quaratia.Geometry.Vector2D(this.left, this.bottom),
+                new global::Quaratia.Geometry.Vector2D(this.left, this.top),
                 this.topLeft
             };
             this.IAzw = eVaz.mVap.yVDZ<List<iA8Z.nA8X>>(this.QA2C(rightSide));
@@ -52,19 +52,19 @@ namespace Quaratia.Stencils.Shapes
             double num2 = 1.0 - num;
             // Fill outline traces the full tower: the inner top edge, out to the inset side, down,
             // and back in at the bottom, so the fill covers both brackets.
-            List<xAPw.dAPE> fillOutline = new List<xAPw.dAPE>
+            List<global::Quaratia.Geometry.Vector2D> fillOutline = new List<global::Quaratia.Geometry.Vector2D>
             {
                 this.topRight,
-                new xAPw.dAPE(this.topRight.X, num),
-                new xAPw.dAPE(num4, num),
-                new xAPw.dAPE(num4, num2),
-                new xAPw.dAPE(this.bottomRight.X, num2),
+                new global::Quaratia.Geometry.Vector2D(this.topRight.X, num),
+                new global::Quaratia.Geometry.Vector2D(num4, num),
+                new global::Quaratia.Geometry.Vector2D(num4, num2),
+                new global::Quaratia.Geometry.Vector2D(this.bottomRight.X, num2),
                 this.bottomRight,
                 this.bottomLeft,
-                new xAPw.dAPE(this.bottomLeft.X, num2),
-                new xAPw.dAPE(num3, num2),
-                new xAPw.dAPE(num3, num),
-                new xAPw.dAPE(this.topLeft.X, num),
+                new global::Quaratia.Geometry.Vector2D(this.bottomLeft.X, num2),
+                new global::Quaratia.Geometry.Vector2D(num3, num2),
+                new global::Quaratia.Geometry.Vector2D(num3, num),
+                new global::Quaratia.Geometry.Vector2D(this.topLeft.X, num),
                 this.topLeft
             };
             if (this.XAzv)
@@ -86,12 +86,12 @@ namespace Quaratia.Stencils.Shapes
 
         private double bottom;
 
-        private xAPw.dAPE topLeft;
+        private global::Quaratia.Geometry.Vector2D topLeft;
 
-        private xAPw.dAPE bottomLeft;
+        private global::Quaratia.Geometry.Vector2D bottomLeft;
 
-        private xAPw.dAPE topRight;
+        private global::Quaratia.Geometry.Vector2D topRight;
 
-        private xAPw.dAPE bottomRight;
+        private global::Quaratia.Geometry.Vector2D bottomRight;
     }
 }

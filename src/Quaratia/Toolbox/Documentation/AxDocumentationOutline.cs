@@ -420,7 +420,7 @@ namespace Quaratia.Toolbox.Documentation
 
             // Splitting keeps empty entries, and an empty word matches any string, so repeated
             // spaces do not reject a node.
-            foreach (string word in Seq.ToSeq<string>(Text.Split(' ', StringSplitOptions.None)))
+            foreach (string word in Seq.ToSeq<string>(Text.Split(new[] { ' ' }, StringSplitOptions.None)))
             {
                 if (!node.Contains(word.ToLower()))
                 {

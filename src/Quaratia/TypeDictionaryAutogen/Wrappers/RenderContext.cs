@@ -83,7 +83,7 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
             List<Guid> path = Enumerable.ToList<Guid>(Enumerable.Select<ReferenceDiagramObject, Guid>(references, x => x.EmsJ()));
             path.Add(objectId);
             string text = null;
-            RmP image = default(RmP);
+            ImageAsset image = default(ImageAsset);
             Guid? viewId = null;
             foreach (ReferenceDiagramObject reference in references)
             {
@@ -105,7 +105,7 @@ namespace Quaratia.TypeDictionaryAutogen.Wrappers
                         }
                         // Image and view have no such check: the first matching override fixes
                         // them even if its values are default or empty.
-                        if (image == default(RmP))
+                        if (image == default(ImageAsset))
                         {
                             image = overrides.Image;
                         }

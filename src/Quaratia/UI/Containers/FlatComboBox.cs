@@ -7,7 +7,7 @@ namespace Quaratia.UI.Containers
     {
         #region Private Data
 
-        private readonly lIy9.QIyF<P14K.o14S<TItem>> selectionChanged;
+        private readonly lIy9.WeakEvent<P14K.o14S<TItem>> selectionChanged;
 
         private void OnItemsAdded( object sender , B148.r144 e )
         {
@@ -30,7 +30,7 @@ namespace Quaratia.UI.Containers
         public bool AllSelected => eVaz.mVap.All<TItem>( Items , x => x.Selected );
 
         private void OnItemSelectionChanged( object sender , System.EventArgs e )=>
-            this.selectionChanged.vIyi(this, new P14K.o14S<TItem>((TItem)sender));
+            this.selectionChanged.Raise(this, new P14K.o14S<TItem>((TItem)sender));
 
 
         /// <summary>Selects every item in <see cref="Items"/>.</summary>

@@ -4,7 +4,7 @@ using System.Linq;
 namespace Quaratia.UI.Containers
 {
     /// <summary>Provides the interactive footprint for a line spacing input that also accepts keywords.</summary>
-    public class LineSpacingBox : mUmu.QUmS
+    public class LineSpacingBox : mUmu.NumericTextBox
     {
             #region Private Data
 
@@ -110,12 +110,12 @@ namespace Quaratia.UI.Containers
             {
                 // A keyword that is confirmed or passes gVXf becomes zero, and otherwise the value
                 // held before typing comes back.
-                if ( this.capture || EVXj.NVXT.gVXf( this.Text ) )
+                if ( this.capture || EVXj.StringExtensions.IsNullOrEmpty( this.Text ) )
                     this.Value = 0.0;
                 else
                     this.Value = this.result;
             }
-            else if ( EVXj.NVXT.gVXf( this.Text ) )
+            else if ( EVXj.StringExtensions.IsNullOrEmpty( this.Text ) )
             {
                 this.Value = 0.0;
             }

@@ -11,47 +11,47 @@ namespace Quaratia.UI.Controls
 		private XOFN.YOFg m_ownerControl;
 		public static bool GlobalFlag;
 		private bool m_visible;
-		private pIyO.UIyU m_changed;
+		private pIyO.SimpleWeakEvent m_changed;
 		public WAPr.LAPx InvalidationRecorder;
 		private bool m_active;
 		private readonly List<XOFN.YOFg> m_controls = new List<XOFN.YOFg>();
 		private XOFN.YOFg m_capturedControl;
-		private lMNp.XMN2 m_contentSize;
-		private xAPw.dAPE m_contentOrigin;
+		private global::Geometry.Size2D m_contentSize;
+		private global::Quaratia.Geometry.Vector2D m_contentOrigin;
 		private bool m_scrollEnabled;
-		private lIy9.QIyF<o12O.T12U> m_scrolled;
-		private pIyO.UIyU m_layout;
-		private pIyO.UIyU m_contentSizeChanged;
-		private lIy9.QIyF<EventArgs> m_visibleChanged;
-		private xAPw.dAPE m_scrollOrigin;
-		private lIy9.QIyF<q1JU.P1J1> m_mouseDown;
-		private lIy9.QIyF<q1JU.P1J1> m_previewMouseDown;
+		private lIy9.WeakEvent<o12O.T12U> m_scrolled;
+		private pIyO.SimpleWeakEvent m_layout;
+		private pIyO.SimpleWeakEvent m_contentSizeChanged;
+		private lIy9.WeakEvent<EventArgs> m_visibleChanged;
+		private global::Quaratia.Geometry.Vector2D m_scrollOrigin;
+		private lIy9.WeakEvent<q1JU.P1J1> m_mouseDown;
+		private lIy9.WeakEvent<q1JU.P1J1> m_previewMouseDown;
 		private readonly zVPW.PVPe<YOL6.TOLR> m_dismissables = new zVPW.PVPe<YOL6.TOLR>();
 		private bool m_hoverSuspended;
 		private bool m_hoverRefreshPending;
-		private lIy9.QIyF<q1JU.P1J1> m_mouseMove;
+		private lIy9.WeakEvent<q1JU.P1J1> m_mouseMove;
 		private XOFN.YOFg m_hoveredControl;
 		public List<kUe9.QUes> Callouts = new List<kUe9.QUes>();
-		private pIyO.UIyU m_focusedControlChanged;
+		private pIyO.SimpleWeakEvent m_focusedControlChanged;
 		private XOFN.YOFg m_focusedControl;
 		public static ControlHost FocusedHost;
 		private XOFN.YOFg m_dragOverControl;
 
-		protected abstract xAPw.dAPE AdjustScrollLocation(xAPw.dAPE location);
+		protected abstract global::Quaratia.Geometry.Vector2D AdjustScrollLocation(global::Quaratia.Geometry.Vector2D location);
 
-		public abstract xAPw.dAPE ScrollLocation { get; set; }
+		public abstract global::Quaratia.Geometry.Vector2D ScrollLocation { get; set; }
 
-		protected abstract void ApplyScroll(xAPw.dAPE newLocation, xAPw.dAPE oldLocation);
+		protected abstract void ApplyScroll(global::Quaratia.Geometry.Vector2D newLocation, global::Quaratia.Geometry.Vector2D oldLocation);
 
-		public abstract lMNp.XMN2 ViewportSize { get; }
+		public abstract global::Geometry.Size2D ViewportSize { get; }
 
-		public abstract lMNp.XMN2 Size { get; }
+		public abstract global::Geometry.Size2D Size { get; }
 
-		public abstract xAPw.dAPE PointToScreen(xAPw.dAPE point);
+		public abstract global::Quaratia.Geometry.Vector2D PointToScreen(global::Quaratia.Geometry.Vector2D point);
 
-		public abstract xAPw.dAPE PointToClient(xAPw.dAPE point);
+		public abstract global::Quaratia.Geometry.Vector2D PointToClient(global::Quaratia.Geometry.Vector2D point);
 
-		public abstract void ShowToolTip(XOFN.YOFg control, xAPw.dAPE location, string text);
+		public abstract void ShowToolTip(XOFN.YOFg control, global::Quaratia.Geometry.Vector2D location, string text);
 
 		public abstract void HideToolTip();
 
@@ -63,11 +63,11 @@ namespace Quaratia.UI.Controls
 
 		public abstract void Refresh();
 
-		public abstract void Invalidate(QA5e.pA5n bounds);
+		public abstract void Invalidate(global::Geometry.Rect bounds);
 
 		public abstract void Render(WAPr.LAPx recorder);
 
-		public abstract void Invalidate(WAPr.LAPx recorder, QA5e.pA5n? bounds = null);
+		public abstract void Invalidate(WAPr.LAPx recorder, global::Geometry.Rect? bounds = null);
 
 		protected abstract void CaptureMouse();
 
@@ -77,7 +77,7 @@ namespace Quaratia.UI.Controls
 
 		public abstract xAkU.PAk1 CreateGraphics(Quaratia.Platform.RichTextServices.LineHeightOptions options);
 
-		public abstract xAPw.dAPE MousePosition { get; }
+		public abstract global::Quaratia.Geometry.Vector2D MousePosition { get; }
 
 		public abstract bool HasFocus { get; set; }
 
@@ -169,13 +169,13 @@ namespace Quaratia.UI.Controls
 			{
 				if (this.m_changed == null)
 				{
-					this.m_changed = new pIyO.UIyU();
+					this.m_changed = new pIyO.SimpleWeakEvent();
 				}
 				this.m_changed.Add(value, true);
 			}
 			remove
 			{
-				pIyO.UIyU handlers = this.m_changed;
+				pIyO.SimpleWeakEvent handlers = this.m_changed;
 				if (handlers == null)
 				{
 					return;
@@ -186,10 +186,10 @@ namespace Quaratia.UI.Controls
 
 		public void NotifyChanged()
 		{
-			pIyO.UIyU handlers = this.m_changed;
+			pIyO.SimpleWeakEvent handlers = this.m_changed;
 			if (handlers != null)
 			{
-				handlers.vIyi(this, EventArgs.Empty);
+				handlers.Raise(this, EventArgs.Empty);
 			}
 		}
 
@@ -209,7 +209,7 @@ namespace Quaratia.UI.Controls
 			}
 		}
 
-		public void BeginDrag(JU8a.sU8l drag)
+		public void BeginDrag(JU8a.Popup drag)
 		{
 			B12G.C123.O127().dL2S(drag, drag.zUJR().uOFt(drag.VUJm()), this);
 		}
@@ -219,7 +219,7 @@ namespace Quaratia.UI.Controls
 			B12G.C123.O127().wL2u(this);
 		}
 
-		public virtual QA5e.pA5n GetControlBounds(XOFN.YOFg control, bool extended = false)
+		public virtual global::Geometry.Rect GetControlBounds(XOFN.YOFg control, bool extended = false)
 		{
 			return control.wO9U();
 		}
@@ -233,7 +233,7 @@ namespace Quaratia.UI.Controls
 		/// With no recorder, the invalidated bounds are passed through WA5K. With a recorder, the
 		/// bounds are recorded in scrolled content coordinates.
 		/// </summary>
-		public void InvalidateBounds(QA5e.pA5n bounds, XOFN.YOFg control)
+		public void InvalidateBounds(global::Geometry.Rect bounds, XOFN.YOFg control)
 		{
 			if (control.zOHg())
 			{
@@ -411,18 +411,18 @@ namespace Quaratia.UI.Controls
 			this.ReleaseMouse();
 		}
 
-		public void ShowContextMenu(XOFN.YOFg control, xAPw.dAPE location, lMoT.MMoH menu)
+		public void ShowContextMenu(XOFN.YOFg control, global::Quaratia.Geometry.Vector2D location, lMoT.MMoH menu)
 		{
-			this.ShowContextMenu(control, new QA5e.pA5n(location, lMNp.XMN2.OMcQ), menu);
+			this.ShowContextMenu(control, new global::Geometry.Rect(location, global::Geometry.Size2D.Zero), menu);
 		}
 
-		public void ShowContextMenu(XOFN.YOFg control, QA5e.pA5n bounds, lMoT.MMoH menu)
+		public void ShowContextMenu(XOFN.YOFg control, global::Geometry.Rect bounds, lMoT.MMoH menu)
 		{
 			bounds.Location = control.uOFt(bounds.Location);
 			this.View.ShowContextMenu(menu, bounds);
 		}
 
-		public xAPw.dAPE ContentOrigin
+		public global::Quaratia.Geometry.Vector2D ContentOrigin
 		{
 			get
 			{
@@ -446,15 +446,15 @@ namespace Quaratia.UI.Controls
 			}
 		}
 
-		public QA5e.pA5n ViewportBounds
+		public global::Geometry.Rect ViewportBounds
 		{
 			get
 			{
-				return new QA5e.pA5n(this.ScrollLocation, this.ViewportSize);
+				return new global::Geometry.Rect(this.ScrollLocation, this.ViewportSize);
 			}
 		}
 
-		public lMNp.XMN2 ContentSize
+		public global::Geometry.Size2D ContentSize
 		{
 			get
 			{
@@ -479,13 +479,13 @@ namespace Quaratia.UI.Controls
 			{
 				if (this.m_scrolled == null)
 				{
-					this.m_scrolled = new lIy9.QIyF<o12O.T12U>();
+					this.m_scrolled = new lIy9.WeakEvent<o12O.T12U>();
 				}
 				this.m_scrolled.Add(value, true);
 			}
 			remove
 			{
-				lIy9.QIyF<o12O.T12U> handlers = this.m_scrolled;
+				lIy9.WeakEvent<o12O.T12U> handlers = this.m_scrolled;
 				if (handlers == null)
 				{
 					return;
@@ -496,10 +496,10 @@ namespace Quaratia.UI.Controls
 
 		protected virtual void OnScrolled(o12O.T12U e)
 		{
-			lIy9.QIyF<o12O.T12U> handlers = this.m_scrolled;
+			lIy9.WeakEvent<o12O.T12U> handlers = this.m_scrolled;
 			if (handlers != null)
 			{
-				handlers.vIyi(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -509,13 +509,13 @@ namespace Quaratia.UI.Controls
 			{
 				if (this.m_layout == null)
 				{
-					this.m_layout = new pIyO.UIyU();
+					this.m_layout = new pIyO.SimpleWeakEvent();
 				}
 				this.m_layout.Add(value, true);
 			}
 			remove
 			{
-				pIyO.UIyU handlers = this.m_layout;
+				pIyO.SimpleWeakEvent handlers = this.m_layout;
 				if (handlers == null)
 				{
 					return;
@@ -526,10 +526,10 @@ namespace Quaratia.UI.Controls
 
 		protected void OnLayout(EventArgs e)
 		{
-			pIyO.UIyU handlers = this.m_layout;
+			pIyO.SimpleWeakEvent handlers = this.m_layout;
 			if (handlers != null)
 			{
-				handlers.vIyi(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -539,13 +539,13 @@ namespace Quaratia.UI.Controls
 			{
 				if (this.m_contentSizeChanged == null)
 				{
-					this.m_contentSizeChanged = new pIyO.UIyU();
+					this.m_contentSizeChanged = new pIyO.SimpleWeakEvent();
 				}
 				this.m_contentSizeChanged.Add(value, true);
 			}
 			remove
 			{
-				pIyO.UIyU handlers = this.m_contentSizeChanged;
+				pIyO.SimpleWeakEvent handlers = this.m_contentSizeChanged;
 				if (handlers == null)
 				{
 					return;
@@ -556,10 +556,10 @@ namespace Quaratia.UI.Controls
 
 		protected virtual void OnContentSizeChanged(EventArgs e)
 		{
-			pIyO.UIyU handlers = this.m_contentSizeChanged;
+			pIyO.SimpleWeakEvent handlers = this.m_contentSizeChanged;
 			if (handlers != null)
 			{
-				handlers.vIyi(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -569,13 +569,13 @@ namespace Quaratia.UI.Controls
 			{
 				if (this.m_visibleChanged == null)
 				{
-					this.m_visibleChanged = new lIy9.QIyF<EventArgs>();
+					this.m_visibleChanged = new lIy9.WeakEvent<EventArgs>();
 				}
 				this.m_visibleChanged.Add(value, true);
 			}
 			remove
 			{
-				lIy9.QIyF<EventArgs> handlers = this.m_visibleChanged;
+				lIy9.WeakEvent<EventArgs> handlers = this.m_visibleChanged;
 				if (handlers == null)
 				{
 					return;
@@ -586,10 +586,10 @@ namespace Quaratia.UI.Controls
 
 		protected virtual void OnVisibleChanged(EventArgs e)
 		{
-			lIy9.QIyF<EventArgs> handlers = this.m_visibleChanged;
+			lIy9.WeakEvent<EventArgs> handlers = this.m_visibleChanged;
 			if (handlers != null)
 			{
-				handlers.vIyi(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -599,9 +599,9 @@ namespace Quaratia.UI.Controls
 		/// edge is only pulled into view when includeLeft is set. An empty viewport makes this a
 		/// no-op.
 		/// </summary>
-		public void ScrollIntoView(QA5e.pA5n bounds, bool includeLeft = false)
+		public void ScrollIntoView(global::Geometry.Rect bounds, bool includeLeft = false)
 		{
-			QA5e.pA5n viewport = this.ViewportBounds;
+			global::Geometry.Rect viewport = this.ViewportBounds;
 			if (viewport.BA4o())
 			{
 				return;
@@ -628,7 +628,7 @@ namespace Quaratia.UI.Controls
 			this.ScrollIntoView(control.rOs2() + 10d, false);
 		}
 
-		public xAPw.dAPE ScrollOrigin
+		public global::Quaratia.Geometry.Vector2D ScrollOrigin
 		{
 			get
 			{
@@ -646,13 +646,13 @@ namespace Quaratia.UI.Controls
 		/// of 400, Y stays within 0..600 when the origins are zero. Scrolled and a hover refresh
 		/// fire only on a real change.
 		/// </summary>
-		public void ScrollTo(xAPw.dAPE location)
+		public void ScrollTo(global::Quaratia.Geometry.Vector2D location)
 		{
-			xAPw.dAPE clamped = location.NAPW(this.ScrollOrigin + this.ContentOrigin, this.ContentSize - this.ViewportSize);
-			location = this.AdjustScrollLocation(clamped.gAPh(0, MidpointRounding.AwayFromZero));
+			global::Quaratia.Geometry.Vector2D clamped = location.Clamp(this.ScrollOrigin + this.ContentOrigin, this.ContentSize - this.ViewportSize);
+			location = this.AdjustScrollLocation(clamped.Round(0, MidpointRounding.AwayFromZero));
 			if (this.ScrollLocation != location)
 			{
-				xAPw.dAPE oldLocation = this.ScrollLocation;
+				global::Quaratia.Geometry.Vector2D oldLocation = this.ScrollLocation;
 				this.ApplyScroll(location, oldLocation);
 				this.OnScrolled(new o12O.T12U(oldLocation, location));
 				this.RefreshHover();
@@ -664,7 +664,7 @@ namespace Quaratia.UI.Controls
 		/// </summary>
 		private void ClampScrollLocation()
 		{
-			this.ScrollLocation = this.ScrollLocation.NAPW(this.ContentOrigin, this.ContentSize - this.ViewportSize);
+			this.ScrollLocation = this.ScrollLocation.Clamp(this.ContentOrigin, this.ContentSize - this.ViewportSize);
 		}
 
 		/// <summary>
@@ -702,13 +702,13 @@ namespace Quaratia.UI.Controls
 			{
 				if (this.m_mouseDown == null)
 				{
-					this.m_mouseDown = new lIy9.QIyF<q1JU.P1J1>();
+					this.m_mouseDown = new lIy9.WeakEvent<q1JU.P1J1>();
 				}
 				this.m_mouseDown.Add(value, true);
 			}
 			remove
 			{
-				lIy9.QIyF<q1JU.P1J1> handlers = this.m_mouseDown;
+				lIy9.WeakEvent<q1JU.P1J1> handlers = this.m_mouseDown;
 				if (handlers == null)
 				{
 					return;
@@ -719,10 +719,10 @@ namespace Quaratia.UI.Controls
 
 		public void RaiseMouseDown(q1JU.P1J1 e)
 		{
-			lIy9.QIyF<q1JU.P1J1> handlers = this.m_mouseDown;
+			lIy9.WeakEvent<q1JU.P1J1> handlers = this.m_mouseDown;
 			if (handlers != null)
 			{
-				handlers.vIyi(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -732,13 +732,13 @@ namespace Quaratia.UI.Controls
 			{
 				if (this.m_previewMouseDown == null)
 				{
-					this.m_previewMouseDown = new lIy9.QIyF<q1JU.P1J1>();
+					this.m_previewMouseDown = new lIy9.WeakEvent<q1JU.P1J1>();
 				}
 				this.m_previewMouseDown.Add(value, true);
 			}
 			remove
 			{
-				lIy9.QIyF<q1JU.P1J1> handlers = this.m_previewMouseDown;
+				lIy9.WeakEvent<q1JU.P1J1> handlers = this.m_previewMouseDown;
 				if (handlers == null)
 				{
 					return;
@@ -749,10 +749,10 @@ namespace Quaratia.UI.Controls
 
 		public void RaisePreviewMouseDown(q1JU.P1J1 e)
 		{
-			lIy9.QIyF<q1JU.P1J1> handlers = this.m_previewMouseDown;
+			lIy9.WeakEvent<q1JU.P1J1> handlers = this.m_previewMouseDown;
 			if (handlers != null)
 			{
-				handlers.vIyi(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
@@ -796,7 +796,7 @@ namespace Quaratia.UI.Controls
 			{
 				if (callout.WUet() != null && !callout.vUeh() && callout.WUet().Visible)
 				{
-					QA5e.pA5n bounds = callout.KUeY();
+					global::Geometry.Rect bounds = callout.KUeY();
 					if (bounds.Contains(e.Location + this.ScrollLocation))
 					{
 						callout.JUeB();
@@ -881,15 +881,15 @@ namespace Quaratia.UI.Controls
 				this.m_hoverRefreshPending = true;
 				return;
 			}
-			xAPw.dAPE location = this.PointToClient(this.MousePosition);
-			lMNp.XMN2 size = this.ViewportSize;
+			global::Quaratia.Geometry.Vector2D location = this.PointToClient(this.MousePosition);
+			global::Geometry.Size2D size = this.ViewportSize;
 			if (size.XMcY())
 			{
 				return;
 			}
 			if (location.X >= 0d && location.Y >= 0d && location.Y <= size.Height && location.X <= size.Width)
 			{
-				this.ProcessMouseMove(new q1JU.P1J1(Quaratia.Platform.AxMouseButtons.None, 0L, location.gAPh(0, MidpointRounding.AwayFromZero), 0d, 0d, 0d, 0d, false));
+				this.ProcessMouseMove(new q1JU.P1J1(Quaratia.Platform.AxMouseButtons.None, 0L, location.Round(0, MidpointRounding.AwayFromZero), 0d, 0d, 0d, 0d, false));
 			}
 		}
 
@@ -899,13 +899,13 @@ namespace Quaratia.UI.Controls
 			{
 				if (this.m_mouseMove == null)
 				{
-					this.m_mouseMove = new lIy9.QIyF<q1JU.P1J1>();
+					this.m_mouseMove = new lIy9.WeakEvent<q1JU.P1J1>();
 				}
 				this.m_mouseMove.Add(value, true);
 			}
 			remove
 			{
-				lIy9.QIyF<q1JU.P1J1> handlers = this.m_mouseMove;
+				lIy9.WeakEvent<q1JU.P1J1> handlers = this.m_mouseMove;
 				if (handlers == null)
 				{
 					return;
@@ -918,16 +918,16 @@ namespace Quaratia.UI.Controls
 		{
 			this.UpdateHoveredControl(e);
 			this.DispatchMouseEvent(e, (control, args) => control.aFrA(args), (control, args) => control.TL0C(args));
-			lIy9.QIyF<q1JU.P1J1> handlers = this.m_mouseMove;
+			lIy9.WeakEvent<q1JU.P1J1> handlers = this.m_mouseMove;
 			if (handlers != null)
 			{
-				handlers.vIyi(this, e);
+				handlers.Raise(this, e);
 			}
 		}
 
 		public void ProcessMouseLeave()
 		{
-			q1JU.P1J1 e = new q1JU.P1J1(Quaratia.Platform.AxMouseButtons.None, 0L, xAPw.dAPE.wA5i, 0d, 0d, 0d, 0d, false);
+			q1JU.P1J1 e = new q1JU.P1J1(Quaratia.Platform.AxMouseButtons.None, 0L, global::Quaratia.Geometry.Vector2D.NaN, 0d, 0d, 0d, 0d, false);
 			this.UpdateHoveredControl(e);
 			this.HideToolTip();
 		}
@@ -957,10 +957,10 @@ namespace Quaratia.UI.Controls
 		/// edge. For example, with bounds Right at 500, a width of 100 and a right margin of 10, X
 		/// becomes 390.
 		/// </summary>
-		public static void ApplyAnchor(object control, QA5e.pA5n bounds)
+		public static void ApplyAnchor(object control, global::Geometry.Rect bounds)
 		{
 			XOFN.YOFg item = (XOFN.YOFg)control;
-			QA5e.pA5n rect = item.GO90();
+			global::Geometry.Rect rect = item.GO90();
 			Quaratia.Platform.Position anchor = item.Anchor;
 			if (c1Rc.l1RN.c16o(anchor))
 			{
@@ -1025,7 +1025,7 @@ namespace Quaratia.UI.Controls
 		/// that control can be hit. A miss falls back to OwnerControl, which is null for a root
 		/// host.
 		/// </summary>
-		public XOFN.YOFg HitTest(xAPw.dAPE location)
+		public XOFN.YOFg HitTest(global::Quaratia.Geometry.Vector2D location)
 		{
 			location = location + this.ScrollLocation;
 			XOFN.YOFg found;
@@ -1035,7 +1035,7 @@ namespace Quaratia.UI.Controls
 			}
 			else
 			{
-				QA5e.pA5n bounds = this.CapturedControl.rOs2();
+				global::Geometry.Rect bounds = this.CapturedControl.rOs2();
 				found = bounds.Contains(location) ? this.CapturedControl : null;
 			}
 			if (found == null)
@@ -1048,7 +1048,7 @@ namespace Quaratia.UI.Controls
 		/// <summary>
 		/// Unlike HitTest, a captured control is returned regardless of where the point lies.
 		/// </summary>
-		private XOFN.YOFg FindTarget(xAPw.dAPE location)
+		private XOFN.YOFg FindTarget(global::Quaratia.Geometry.Vector2D location)
 		{
 			XOFN.YOFg captured = this.CapturedControl;
 			if (captured != null)
@@ -1064,10 +1064,10 @@ namespace Quaratia.UI.Controls
 		/// </summary>
 		private void UpdateHoveredControl(q1JU.P1J1 e)
 		{
-			xAPw.dAPE location = e.Location;
+			global::Quaratia.Geometry.Vector2D location = e.Location;
 			// A location for which YA5F() is true gives no target. ProcessMouseLeave relies on
 			// this to clear hover.
-			XOFN.YOFg target = !location.YA5F() ? this.HitTest(e.Location) : null;
+			XOFN.YOFg target = !location.HasNaN ? this.HitTest(e.Location) : null;
 			// The enter handlers get the event location offset by ContentOrigin, and the offset is
 			// undone when the scope exits.
 			using (e.F1JO(e.Location + this.ContentOrigin))
@@ -1097,7 +1097,7 @@ namespace Quaratia.UI.Controls
 			XOFN.YOFg owner = this.OwnerControl;
 			// A nested host converts the point through its owner control first, so the root sees a
 			// location in its own coordinates.
-			xAPw.dAPE location = owner == null ? e.Location : owner.OOFG(e.Location, true);
+			global::Quaratia.Geometry.Vector2D location = owner == null ? e.Location : owner.OOFG(e.Location, true);
 			XOFN.YOFg.WOjC = location;
 			// The target is resolved on the root host, so capture held at the root wins even when
 			// the event arrives through a nested host.
@@ -1113,7 +1113,7 @@ namespace Quaratia.UI.Controls
 		/// then the child chain, then "after" bottom-up. Once the event is marked handled, neither
 		/// the remaining child recursion nor this target's "after" step runs.
 		/// </summary>
-		private static void DispatchMouseEventTo(xAPw.dAPE location, XOFN.YOFg target, q1JU.P1J1 e, JVaR.kVa7<XOFN.YOFg, q1JU.P1J1> before, JVaR.kVa7<XOFN.YOFg, q1JU.P1J1> after)
+		private static void DispatchMouseEventTo(global::Quaratia.Geometry.Vector2D location, XOFN.YOFg target, q1JU.P1J1 e, JVaR.kVa7<XOFN.YOFg, q1JU.P1J1> before, JVaR.kVa7<XOFN.YOFg, q1JU.P1J1> after)
 		{
 			// Each using scope rewrites the event location and restores it on exit, so the
 			// location is reconverted for every level. Changing the order of these scopes changes
@@ -1122,7 +1122,7 @@ namespace Quaratia.UI.Controls
 			{
 				// Handlers see the location shifted by the owning host's content origin. A control
 				// with no host falls back to a fixed offset.
-				using (e.F1JO(e.Location + (target.Host == null ? xAPw.dAPE.HA5T : target.Host.ContentOrigin)))
+				using (e.F1JO(e.Location + (target.Host == null ? global::Quaratia.Geometry.Vector2D.Zero : target.Host.ContentOrigin)))
 				{
 					before.Invoke(target, e);
 				}
@@ -1130,7 +1130,7 @@ namespace Quaratia.UI.Controls
 				{
 					return;
 				}
-				xAPw.dAPE childLocation = e.Location;
+				global::Quaratia.Geometry.Vector2D childLocation = e.Location;
 				XOFN.YOFg child = target.xFxX(ref childLocation);
 				if (child != null)
 				{
@@ -1140,7 +1140,7 @@ namespace Quaratia.UI.Controls
 						return;
 					}
 				}
-				using (e.F1JO(e.Location + (target.Host == null ? xAPw.dAPE.HA5T : target.Host.ContentOrigin)))
+				using (e.F1JO(e.Location + (target.Host == null ? global::Quaratia.Geometry.Vector2D.Zero : target.Host.ContentOrigin)))
 				{
 					after.Invoke(target, e);
 				}
@@ -1177,13 +1177,13 @@ namespace Quaratia.UI.Controls
 					if (callout.WUet().Visible)
 					{
 						xAkU.PAk1 graphics = e.a1Jl();
-						QA5e.pA5n bounds = callout.KUeY();
-						using (eAZd.PAZt.bAZo(graphics, bounds, Quaratia.Platform.Drawing.CombineMode.Intersect, default(xAPw.dAPE)))
+						global::Geometry.Rect bounds = callout.KUeY();
+						using (eAZd.PAZt.bAZo(graphics, bounds, Quaratia.Platform.Drawing.CombineMode.Intersect, default(global::Quaratia.Geometry.Vector2D)))
 						{
 							graphics.NFNc(0d, 0d, 3d, KABK.fABu.jABk(150, 0, 0, 0), true);
-							graphics.aFgW(new KAvz.MAvp(KABK.fABu.jAt1()), bounds + new xAPw.dAPE(3d, 3d) - new lMNp.XMN2(6d, 6d));
+							graphics.aFgW(new KAvz.MAvp(KABK.fABu.jAt1()), bounds + new global::Quaratia.Geometry.Vector2D(3d, 3d) - new global::Geometry.Size2D(6d, 6d));
 						}
-						graphics.bFg8(pU1q.HU1M.callout_icon, bounds + new xAPw.dAPE(2d, 2d) - new lMNp.XMN2(4d, 4d));
+						graphics.bFg8(pU1q.HU1M.callout_icon, bounds + new global::Quaratia.Geometry.Vector2D(2d, 2d) - new global::Geometry.Size2D(4d, 4d));
 					}
 				}
 			}
@@ -1295,13 +1295,13 @@ namespace Quaratia.UI.Controls
 			{
 				if (this.m_focusedControlChanged == null)
 				{
-					this.m_focusedControlChanged = new pIyO.UIyU();
+					this.m_focusedControlChanged = new pIyO.SimpleWeakEvent();
 				}
 				this.m_focusedControlChanged.Add(value, true);
 			}
 			remove
 			{
-				pIyO.UIyU handlers = this.m_focusedControlChanged;
+				pIyO.SimpleWeakEvent handlers = this.m_focusedControlChanged;
 				if (handlers == null)
 				{
 					return;
@@ -1322,10 +1322,10 @@ namespace Quaratia.UI.Controls
 			private set
 			{
 				this.m_focusedControl = value;
-				pIyO.UIyU handlers = this.m_focusedControlChanged;
+				pIyO.SimpleWeakEvent handlers = this.m_focusedControlChanged;
 				if (handlers != null)
 				{
-					handlers.vIyi(this, EventArgs.Empty);
+					handlers.Raise(this, EventArgs.Empty);
 				}
 			}
 		}
@@ -1411,7 +1411,7 @@ namespace Quaratia.UI.Controls
 
 		private void DispatchDragEvent(k18N.u18g e, JVaR.kVa7<XOFN.YOFg, k18N.u18g> before, JVaR.kVa7<XOFN.YOFg, k18N.u18g> after)
 		{
-			xAPw.dAPE location = this.RootHost.PointToClient(e.Location);
+			global::Quaratia.Geometry.Vector2D location = this.RootHost.PointToClient(e.Location);
 			XOFN.YOFg target = this.RootHost.FindTarget(location);
 			if (target != null)
 			{
@@ -1423,7 +1423,7 @@ namespace Quaratia.UI.Controls
 		/// Unlike mouse dispatch, "before" cannot stop the child recursion. Only a flag set during
 		/// the child recursion skips "after". target.Host must not be null here.
 		/// </summary>
-		private static void DispatchDragEventTo(xAPw.dAPE location, XOFN.YOFg target, k18N.u18g e, JVaR.kVa7<XOFN.YOFg, k18N.u18g> before, JVaR.kVa7<XOFN.YOFg, k18N.u18g> after)
+		private static void DispatchDragEventTo(global::Quaratia.Geometry.Vector2D location, XOFN.YOFg target, k18N.u18g e, JVaR.kVa7<XOFN.YOFg, k18N.u18g> before, JVaR.kVa7<XOFN.YOFg, k18N.u18g> after)
 		{
 			using (e.g18c(target.UOFw(location)))
 			{
@@ -1431,7 +1431,7 @@ namespace Quaratia.UI.Controls
 				{
 					before.Invoke(target, e);
 				}
-				xAPw.dAPE childLocation = e.Location;
+				global::Quaratia.Geometry.Vector2D childLocation = e.Location;
 				XOFN.YOFg child = target.xFxX(ref childLocation);
 				if (child != null)
 				{
@@ -1496,7 +1496,7 @@ namespace Quaratia.UI.Controls
 		/// </summary>
 		private void UpdateDragOverControl(k18N.u18g e)
 		{
-			xAPw.dAPE location = this.PointToClient(e.Location) + this.ScrollLocation;
+			global::Quaratia.Geometry.Vector2D location = this.PointToClient(e.Location) + this.ScrollLocation;
 			XOFN.YOFg target = ROir.COix.iOiU(this.m_controls, location);
 			if (target != this.DragOverControl)
 			{
@@ -1633,7 +1633,7 @@ namespace Quaratia.UI.Controls
 		}
 
 		[Conditional("DEBUG")]
-		public static void DebugInvalidate(object recorder, QA5e.pA5n? bounds = null, bool all = false)
+		public static void DebugInvalidate(object recorder, global::Geometry.Rect? bounds = null, bool all = false)
 		{
 			string message;
 			if (!PIyp.KIy2.EIOE)
@@ -1646,7 +1646,7 @@ namespace Quaratia.UI.Controls
 				string detail;
 				if (!all)
 				{
-					detail = string.Concat(lLQ0.ELQe.ULf1(406104), EVXj.NVXT.LVX6(bounds));
+					detail = string.Concat(lLQ0.ELQe.ULf1(406104), EVXj.StringExtensions.LVX6(bounds));
 				}
 				else
 				{

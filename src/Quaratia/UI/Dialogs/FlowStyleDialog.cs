@@ -21,7 +21,7 @@ namespace Quaratia.UI.Dialogs
         {
             VnM.jni mainPanel = new VnM.jni(true, 0d, true, null);
             mainPanel.zsCZ(10d);
-            V0H.H0d titleLabel = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel titleLabel = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             titleLabel.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166290));
             R02.d09 styleGroup = new R02.d09();
             styleGroup.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166342));
@@ -41,7 +41,7 @@ namespace Quaratia.UI.Dialogs
         }
 
         //样式选择变化
-        private void OnStyleSelectionChanged(object sender, h2J.C2k e)
+        private void OnStyleSelectionChanged(object sender, h2J.VariableEventArgs e)
         {
             // Two radios only, so first not selected means the second is.
             SelectedStyle = firstStyleRadio.Selected ? FlowStyle.Standard : FlowStyle.ReferencePage;

@@ -41,12 +41,12 @@ namespace Quaratia.UI.Dialogs
             clearLink.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166962));
             clearLink.osDP(new EventHandler<C20.a2t>(OnClearSelection));
             searchBox = new gLg.yLU(null, false, false, true, ControlSize.Small, true);
-            searchBox.XsoH(new QxQd.SxQx(20d, 5d, 10d, 0d));
-            searchBox.mhfi(new EventHandler<S2p.i2D<bool>>(OnSearchChanged));
+            searchBox.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
+            searchBox.mhfi(new EventHandler<S2p.ValueEventArgs<bool>>(OnSearchChanged));
             firstScrollPanel = new wfu.Ofq();
             firstScrollPanel.psgq(false);
             firstScrollPanel.hs7F(BorderStyle.FixedSingle);
-            firstScrollPanel.XsoH(new QxQd.SxQx(20d, 5d, 10d, 0d));
+            firstScrollPanel.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
             firstScrollPanel.tCsB(wxDc.FxDB.bJku(31478));
             firstTree = new QaQ.maA();
             firstTree.ts8x(false);
@@ -55,7 +55,7 @@ namespace Quaratia.UI.Dialogs
             secondScrollPanel = new wfu.Ofq();
             secondScrollPanel.psgq(false);
             secondScrollPanel.hs7F(BorderStyle.FixedSingle);
-            secondScrollPanel.XsoH(new QxQd.SxQx(20d, 5d, 10d, 0d));
+            secondScrollPanel.XsoH(new global::Quaratia.RectD(20d, 5d, 10d, 0d));
             secondScrollPanel.tCsB(wxDc.FxDB.bJku(31478));
             secondTree = new uuw.Oun();
             secondTree.ts8x(false);
@@ -154,7 +154,7 @@ namespace Quaratia.UI.Dialogs
         private void ApplySearch()
         {
             // One filter from the search box applies to whichever list is visible.
-            Predicate<tQX.VQp> filter = searchBox.jhfy(null);
+            Predicate<tQX.ElementBase> filter = searchBox.jhfy(null);
             if (SecondSourceSelected)
                 secondTree.Search(filter, "", false);
             else
@@ -163,7 +163,7 @@ namespace Quaratia.UI.Dialogs
 
         private void OnItemActivated(object sender, tvx.evs e)
         {
-            tQX.VQp item;
+            tQX.ElementBase item;
             if (!SecondSourceSelected)
                 item = firstTree.QFi();
             else

@@ -9,7 +9,7 @@ namespace Quaratia.UI.Dialogs
     public class TextEntryDialog : H4h.k4c
     {
         private d01.H05 layoutGrid;
-        private V0H.H0d promptLabel;
+        private V0H.TextLabel promptLabel;
         private W0C.d0T inputBox;
         private string enteredText;
 
@@ -20,12 +20,12 @@ namespace Quaratia.UI.Dialogs
             d01.H05 grid = new d01.H05();
             grid.nshJ(new x0g.Y0U[] { x0g.Y0U.Gst8, x0g.Y0U.usto });
             grid.Oshq(new x0g.Y0U[] { x0g.Y0U.usto });
-            grid.XsoH(new QxQd.SxQx(10d, 10d, 10d, 0d));
+            grid.XsoH(new global::Quaratia.RectD(10d, 10d, 10d, 0d));
             grid.eshP(5d);
             layoutGrid = grid;
             labelPanel = new VnM.jni(true, 0d, true, null);
             labelPanel.zsCZ(5d);
-            V0H.H0d label = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+            V0H.TextLabel label = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
             label.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(166420));
             label.Qs8T(true);
             promptLabel = label;

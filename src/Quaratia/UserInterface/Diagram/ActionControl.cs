@@ -108,7 +108,7 @@ namespace Quaratia.UserInterface.Diagram {
 				return;
 			}
 			RefreshEditPanel(false);
-			System.Collections.Generic.List<tQX.VQp> controls = Wgh.zgc.ITqD<tQX.VQp>(DNJ());
+			System.Collections.Generic.List<tQX.ElementBase> controls = Wgh.zgc.ITqD<tQX.ElementBase>(DNJ());
 			bool changed = EhWq();
 			System.Collections.Generic.List<ActionInfo> infos = Wgh.zgc.ITqD<ActionInfo>(Action.GetActionInfos());
 			for (int index = 0; index < infos.Count; index++) {
@@ -153,7 +153,7 @@ namespace Quaratia.UserInterface.Diagram {
 			if (IsRefreshing) {
 				return;
 			}
-			using (RUk.lUN.kTWc(new ugr.Og1<bool>(value => IsRefreshing = value), IsRefreshing)) {
+			using (RUk.lUN.kTWc(new ugr.Callback<bool>(value => IsRefreshing = value), IsRefreshing)) {
 				if (phWW().phvw() || EhWq()) {
 					if (resetSelection) {
 						phWW().SHR(System.Guid.Empty);
@@ -166,7 +166,7 @@ namespace Quaratia.UserInterface.Diagram {
 				editArgs.avTU(_editedActionCopy);
 				_editedActionCopy = (IxAction)Action.XCaG();
 				editArgs.yv0l(resetSelection);
-				phWW().JCDQ(new S2p.i2D<acV.LcP>(editArgs));
+				phWW().JCDQ(new S2p.ValueEventArgs<acV.LcP>(editArgs));
 			}
 		}
 
@@ -190,11 +190,11 @@ namespace Quaratia.UserInterface.Diagram {
 		}
 
 		public aTy.HTb FindInfoControl(System.Guid id) {
-			return (aTy.HTb)(object)Wgh.zgc.dTqq<tQX.VQp>(DNJ(), new HgT.ag8<tQX.VQp>(control => control is aTy.HTb infoControl && infoControl.kCP7() == id));
+			return (aTy.HTb)(object)Wgh.zgc.dTqq<tQX.ElementBase>(DNJ(), new HgT.ag8<tQX.ElementBase>(control => control is aTy.HTb infoControl && infoControl.kCP7() == id));
 		}
 
 		public aTy.HTb FindAnyInfoControl(System.Guid id) {
-			return (aTy.HTb)(object)Wgh.zgc.dTqq<tQX.VQp>(INq(), new HgT.ag8<tQX.VQp>(control => control is aTy.HTb infoControl && infoControl.kCP7() == id));
+			return (aTy.HTb)(object)Wgh.zgc.dTqq<tQX.ElementBase>(INq(), new HgT.ag8<tQX.ElementBase>(control => control is aTy.HTb infoControl && infoControl.kCP7() == id));
 		}
 
 		#endregion
@@ -344,7 +344,7 @@ namespace Quaratia.UserInterface.Diagram {
 		}
 		#endregion
 
-		public override pxAF.gxAJ Font => nvU.jvX.kv34().yvN3();
+		public override pxAF.gxAJ Font => AppRuntime.AppHost.Assets.yvN3();
 
 		#region Helpers
 
@@ -366,7 +366,7 @@ namespace Quaratia.UserInterface.Diagram {
 		#endregion
 
 		public class ActionHeader : OTJ.ATN<uTC.ETT> {
-			public readonly V0H.H0d TitleLabel;
+			public readonly V0H.TextLabel TitleLabel;
 
 			public readonly Eff.wfO ActionButton;
 
@@ -407,9 +407,9 @@ namespace Quaratia.UserInterface.Diagram {
 				}
 			}
 
-			public ActionHeader(tQX.VQp a) : base(a) {
+			public ActionHeader(tQX.ElementBase a) : base(a) {
 				VxDz.txDm.oWct5B();
-				var title = new V0H.H0d(a.Text, nvU.jvX.kv34().AvNg(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+				var title = new V0H.TextLabel(a.Text, AppRuntime.AppHost.Assets.AvNg(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 				title.Trimming = Quaratia.Platform.AxStringTrimming.EllipsisCharacter;
 				title.bClt(wxDc.FxDB.bJku(93160));
 				TitleLabel = title;
@@ -457,10 +457,10 @@ namespace Quaratia.UserInterface.Diagram {
 			}
 			public override void cC4j(Ix7j.jx7C a) {
 				var linePen = new TxA2.zxA9(norratra.HtN.avcn().nCet(), 1d, Quaratia.Platform.AxDashStyle.Solid);
-				a.oCyy(linePen, new Vxq4.vxqL(4d, ms8t().Y), new Vxq4.vxqL(4d, ms8t().Bottom + 1d));
+				a.oCyy(linePen, new global::Geometry.Vector2D(4d, ms8t().Y), new global::Geometry.Vector2D(4d, ms8t().Bottom + 1d));
 				if (Owner.IsLinkedControlIdle()) {
 					linePen.Color = Owner.LinkedControlColor();
-					a.oCyy(linePen, new Vxq4.vxqL(12d, ms8t().Y), new Vxq4.vxqL(12d, ms8t().Bottom + 1d));
+					a.oCyy(linePen, new global::Geometry.Vector2D(12d, ms8t().Y), new global::Geometry.Vector2D(12d, ms8t().Bottom + 1d));
 				}
 			}
 
@@ -501,7 +501,7 @@ namespace Quaratia.UserInterface.Diagram {
 				TitleLabel.X = 27 + (Owner.LinkedControl().sCPS() ? 1 : 9);
 				TitleLabel.Y = JhWo(TitleLabel.Height);
 				if (ActionButton != null) {
-					ActionButton.Location = new Vxq4.vxqL(cex().Width - Owner.fC4W() - ActionButton.Width, JhWo(ActionButton.Height));
+					ActionButton.Location = new global::Geometry.Vector2D(cex().Width - Owner.fC4W() - ActionButton.Width, JhWo(ActionButton.Height));
 					if (!Owner.EhWq()) {
 						// Pinning is driven by active infos only when EhWq is false. Otherwise the
 						// picker's visibility events own it.
@@ -510,7 +510,7 @@ namespace Quaratia.UserInterface.Diagram {
 				}
 				base.PCRH();
 				if (ShW6 != null) {
-					ShW6.Location = new Vxq4.vxqL(0d, Height - ShW6.Height);
+					ShW6.Location = new global::Geometry.Vector2D(0d, Height - ShW6.Height);
 					ShW6.Width = Width;
 				}
 			}

@@ -155,7 +155,7 @@ namespace Quaratia.ValdeRo.Core
 
         public static string[] SplitPath(object p)
         {
-            return ((string)p).Split('/', StringSplitOptions.None);
+            return ((string)p).Split(new[] { '/' }, StringSplitOptions.None);
         }
 
 

@@ -13,7 +13,7 @@ namespace Quaratia.View.Core
         private MrSQ.brSm line;
         public Quaratia.Platform.StrokeAlignment Alignment;
         private MrSQ.brSm fill;
-        private NrSo.vrS8 filter;
+        private NrSo.FilterDefinition filter;
         public VrxX.brxf StartMarker;
         public VrxX.brxf EndMarker;
         public double[] DashArray;
@@ -38,7 +38,7 @@ namespace Quaratia.View.Core
             }
         }
 
-        public NrSo.vrS8 Filter
+        public NrSo.FilterDefinition Filter
         {
             get { return filter; }
             set {

@@ -21,9 +21,9 @@ namespace Quaratia.Viewer.Components {
 
     private bool showPageActions = true;
 
-    private readonly pIyO.UIyU targetChangedHandlers = new pIyO.UIyU();
+    private readonly pIyO.SimpleWeakEvent targetChangedHandlers = new pIyO.SimpleWeakEvent();
 
-    public JU8a.sU8l GetPopupHost() => Popup.PopupHost;
+    public JU8a.Popup GetPopupHost() => Popup.PopupHost;
 
     public EgJ3.cgJY Search => Popup.SearchBox;
 
@@ -189,7 +189,7 @@ namespace Quaratia.Viewer.Components {
     }
 
     public void OnTargetChanged(System.EventArgs e) {
-      targetChangedHandlers.vIyi(this, e);
+      targetChangedHandlers.Raise(this, e);
     }
 
     private void SetUpdating(bool value) {
@@ -200,8 +200,8 @@ namespace Quaratia.Viewer.Components {
       isUpdating = value;
     }
 
-    public class TargetPopup : WUWq.fUWM {
-      public readonly JU8a.sU8l PopupHost;
+    public class TargetPopup : WUWq.GridDefinition {
+      public readonly JU8a.Popup PopupHost;
 
       public readonly EgJ3.cgJY SearchBox;
 
@@ -228,24 +228,24 @@ namespace Quaratia.Viewer.Components {
         treePanel.NUzB(false);
         treePanel.eOsH(Quaratia.Platform.BorderStyle.None);
         treePanel.Content = PageTree;
-        treePanel.Size = new lMNp.XMN2(260d, 260d);
-        KO99(new BAW8.OAW4(0d, 0d, 0d, 0d));
-        iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+        treePanel.Size = new global::Geometry.Size2D(260d, 260d);
+        KO99(new BAW8.BoundingBox(0d, 0d, 0d, 0d));
+        iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
         EUW5(B12G.C123.v128().QUYX());
         if (withTargetButtons) {
-          bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
+          bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
           XOFN.YOFg webUrlItem = CreateLinkButton(GetTargetTypeText(IxTargetType.WebUrl), out WebUrlButton);
           XOFN.YOFg reloadPageItem = CreateLinkButton(GetTargetTypeText(IxTargetType.ReloadPage), out ReloadPageButton);
           XOFN.YOFg backItem = CreateLinkButton(GetTargetTypeText(IxTargetType.BackUrl), out BackButton);
           WOFX(new XOFN.YOFg[] { SearchBox, treePanel, webUrlItem, reloadPageItem, backItem });
         } else {
-          bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+          bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
           WOFX(new XOFN.YOFg[] { SearchBox, treePanel });
         }
 
-        JU8a.sU8l host = new JU8a.sU8l(true);
+        JU8a.Popup host = new JU8a.Popup(true);
         host.RU2N(true);
-        host.XUJh(new xAPw.dAPE(0d, anchor.Height));
+        host.XUJh(new global::Quaratia.Geometry.Vector2D(0d, anchor.Height));
         host.mUJ6(anchor);
         host.SUJ4(this);
         PopupHost = host;
@@ -259,7 +259,7 @@ namespace Quaratia.Viewer.Components {
         // Draws a separator under every child except the last, so no line sits at the bottom edge
         // of the popup.
         foreach (XOFN.YOFg child in mOsB().Take(mOsB().Count() - 1)) {
-          graphics.GFgX(gUig.yUir.zUBD().PopupBorderColor.VABz(B12G.C123.v128().QUYX()), new xAPw.dAPE(1d, child.Bottom), new xAPw.dAPE(Right - 1d, child.Bottom));
+          graphics.GFgX(gUig.yUir.zUBD().PopupBorderColor.VABz(B12G.C123.v128().QUYX()), new global::Quaratia.Geometry.Vector2D(1d, child.Bottom), new global::Quaratia.Geometry.Vector2D(Right - 1d, child.Bottom));
         }
       }
 
@@ -270,9 +270,9 @@ namespace Quaratia.Viewer.Components {
         linkButton.mOyP(true);
         linkButton.EOyF(Quaratia.Platform.AxStringAlignment.Center);
         button = linkButton;
-        vUEa.oUEl container = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.OAW4));
+        vUEa.oUEl container = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Center, default(BAW8.BoundingBox));
         container.Content = button;
-        container.Padding = new BAW8.OAW4(15d, 0d);
+        container.Padding = new BAW8.BoundingBox(15d, 0d);
         return container;
       }
 
@@ -326,7 +326,7 @@ namespace Quaratia.Viewer.Components {
           extraHeight += 26;
         }
 
-        Size = new lMNp.XMN2(System.Math.Max(PopupHost.zUJR().Width, 210d), System.Math.Min(PageTree.Cuv() + extraHeight, 400));
+        Size = new global::Geometry.Size2D(System.Math.Max(PopupHost.zUJR().Width, 210d), System.Math.Min(PageTree.Cuv() + extraHeight, 400));
         PopupHost.Show();
         SearchBox.rLSC();
       }

@@ -130,14 +130,14 @@ namespace Quaratia.Widgets.Chrome
             if (node is vSs.PSP)
                 return true;
 
-            var item = node as AZb.eZV;
+            var item = node as AZb.TargetNode;
             if (item != null && item.VOs1())
                 return true;
             if (item.TOs6())
                 return true;
 
             Nrec.ereL diagramObject = item != null ? item.DiagramObject : null;
-            bool isChildNode = node is BZn.dZx;
+            bool isChildNode = node is BZn.DiagramTargetNode;
 
             // A node is hidden when any ancestor object is not placed, so everything under an
             // unplaced object drops out as a whole. The walk stops when GetParentObject returns
@@ -325,7 +325,7 @@ namespace Quaratia.Widgets.Chrome
                 return true;
             // With StringSplitOptions.None, repeated spaces produce empty words. An empty word is
             // contained in every string, so it never rejects a node.
-            foreach (string word in FHt.jHD.I2eH<string>(Text.Split(' ', StringSplitOptions.None)))
+            foreach (string word in FHt.jHD.I2eH<string>(Text.Split(new[] { ' ' }, StringSplitOptions.None)))
             {
                 if (!a.Contains(word.ToLower()))
                     return false;
@@ -472,7 +472,7 @@ namespace Quaratia.Widgets.Chrome
                 return;
             // Keys pressed while either of these modifier checks holds are left to the tree and
             // not treated as typed text.
-            if (Dix.Cib.d2mD(B7o.O78.jq5V().TFR2()) || Dix.Cib.l2mv(B7o.O78.jq5V().TFR2()))
+            if (Dix.KeyExtensions.d2mD(B7o.O78.jq5V().TFR2()) || Dix.KeyExtensions.l2mv(B7o.O78.jq5V().TFR2()))
                 return;
             var ch = args.XqFC();
             // Only printable input starts a search. Control keys and whitespace stay with the

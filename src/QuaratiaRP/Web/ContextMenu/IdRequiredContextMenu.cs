@@ -110,7 +110,7 @@ namespace QuaratiaRP.Web.ContextMenu
 
 		private double opacity;
 
-		private WUWq.fUWM treePanel;
+		private WUWq.GridDefinition treePanel;
 		private urKz.OrKp tree;
 		private oOIL.zOIq selectAllButton;
 		private oOIL.zOIq selectNoneButton;
@@ -119,8 +119,8 @@ namespace QuaratiaRP.Web.ContextMenu
 		private AUwd.kUwt placeInBackgroundCheck;
 		private AUwd.kUwt valuesCheck;
 		private hOM0.wOMe valuesPanel;
-		private mUmu.QUmS widthInput;
-		private mUmu.QUmS opacityInput;
+		private mUmu.NumericTextBox widthInput;
+		private mUmu.NumericTextBox opacityInput;
 		private HUwh.IUwm sendToBackCheck;
 		private HUwh.IUwm addCommentCheck;
 
@@ -130,18 +130,18 @@ namespace QuaratiaRP.Web.ContextMenu
 		/// </summary>
 		private void BuildContent()
 		{
-			var a = new WUWq.fUWM();
+			var a = new WUWq.GridDefinition();
 			// Layout of the outer panel; its children are added in the last steps: scope label,
 			// tree panel, the two option groups and the closing label.
-			a.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
-			a.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+			a.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
+			a.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 			a.pUWp(CNUY.lNUB.pNU6);
 
 			var b = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true) { Text = GetScope() };
 
-			var b2 = new WUWq.fUWM();
-			b2.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-			b2.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+			var b2 = new WUWq.GridDefinition();
+			b2.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+			b2.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 			this.treePanel = b2;
 
 			var c = new YUp2.JUpJ();
@@ -155,13 +155,13 @@ namespace QuaratiaRP.Web.ContextMenu
 			tree.VKU(OnTreeEvent);
 			tree.FKN(OnTreeChanged);
 
-			var d = new WUWq.fUWM();
+			var d = new WUWq.GridDefinition();
 			d.KO99(gUig.yUir.Current.mU3C());
 			d.PUWJ(5.0);
-			d.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
+			d.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
 			// The button row has a 5.0 spacing and holds the four selection buttons in the order
 			// added at the end.
-			d.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy });
+			d.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy });
 
 			this.selectAllButton = new iOII.mOIV(pU1q.HU1M.select_all, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(99562)), 5.0);
 			selectAllButton.GOLJ(OnSelectAllClick);
@@ -180,7 +180,7 @@ namespace QuaratiaRP.Web.ContextMenu
 				Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(99612)),
 				Visible = GetIsInternal()
 			};
-			e.KO99(new BAW8.OAW4(0, CNUY.lNUB.YNUP, 0, 0));
+			e.KO99(new BAW8.BoundingBox(0, CNUY.lNUB.YNUP, 0, 0));
 
 			var f = new hOM0.wOMe(true, 0.0, true);
 			f.IOM4(CNUY.lNUB.pNU6);
@@ -208,9 +208,9 @@ namespace QuaratiaRP.Web.ContextMenu
 			{
 				Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(99730))
 			};
-			t.KO99(new BAW8.OAW4(23.0, 0.0, 0.0, 0.0));
+			t.KO99(new BAW8.BoundingBox(23.0, 0.0, 0.0, 0.0));
 
-			this.widthInput = new mUmu.QUmS(true);
+			this.widthInput = new mUmu.NumericTextBox(true);
 			// Width and opacity inputs share the same bounds, -1000 to 10000, and the same size,
 			// so a change to one range usually belongs in both.
 			this.widthInput.pUhx(10000.0);
@@ -226,9 +226,9 @@ namespace QuaratiaRP.Web.ContextMenu
 			{
 				Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(99752))
 			};
-			l.KO99(new BAW8.OAW4(5.0, 0.0, 0.0, 0.0));
+			l.KO99(new BAW8.BoundingBox(5.0, 0.0, 0.0, 0.0));
 
-			this.opacityInput = new mUmu.QUmS(true);
+			this.opacityInput = new mUmu.NumericTextBox(true);
 			this.opacityInput.pUhx(10000.0);
 			this.opacityInput.HUm2(-1000.0);
 			this.opacityInput.RO9Q(40.0);
@@ -245,16 +245,16 @@ namespace QuaratiaRP.Web.ContextMenu
 				Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(99792)),
 				Visible = GetIsInternal()
 			};
-			n.KO99(new BAW8.OAW4(0, CNUY.lNUB.YNUP, 0, 0));
+			n.KO99(new BAW8.BoundingBox(0, CNUY.lNUB.YNUP, 0, 0));
 
 			this.addCommentCheck = new HUwh.IUwm("", Quaratia.Platform.ControlSize.Regular, true, false, false, true) { Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(99810)) };
 
-			var o = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.OAW4)) { HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near, VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit };
+			var o = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(BAW8.BoundingBox)) { HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near, VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit };
 			var p = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true)
 			{
 				Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(99932))
 			};
-			p.KO99(new BAW8.OAW4(0, 5, 0, 0));
+			p.KO99(new BAW8.BoundingBox(0, 5, 0, 0));
 
 			c.Content = tree;
 			tree.lLuq(GetId());

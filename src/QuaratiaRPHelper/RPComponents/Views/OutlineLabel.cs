@@ -38,7 +38,7 @@ namespace QuaratiaRPHelper.RPComponents.Views
             }
             set
             {
-                depth = value.Split('.', System.StringSplitOptions.None).Length - 1;
+                depth = value.Split(new[] { '.' }, System.StringSplitOptions.None).Length - 1;
                 base.Text = value;
                 xrnm.wrnp size = Qw3.kwG.cYUn(Text, Font, 10000d, true);
                 if (size.Width < 10d)

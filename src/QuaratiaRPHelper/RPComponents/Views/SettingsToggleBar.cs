@@ -3,8 +3,8 @@ namespace QuaratiaRPHelper.RPComponents.Views
     public class SettingsToggleBar : WCH.TCU
     {
         private sWC.MWO settingsButton;
-        private uC2.oCC lessSettingsIcon;
-        private uC2.oCC moreSettingsIcon;
+        private uC2.ImagePanel lessSettingsIcon;
+        private uC2.ImagePanel moreSettingsIcon;
 
         public sWC.MWO SettingsButton
         {
@@ -38,8 +38,8 @@ namespace QuaratiaRPHelper.RPComponents.Views
             button.vYdR(Quaratia.Platform.ControlContext.PublishDialog);
             SettingsButton = button;
             SettingsButton.gYAi(new System.EventHandler(OnSettingsToggled));
-            lessSettingsIcon = new uC2.oCC(t7O.c77.less_settings);
-            moreSettingsIcon = new uC2.oCC(t7O.c77.more_settings);
+            lessSettingsIcon = new uC2.ImagePanel(t7O.c77.less_settings);
+            moreSettingsIcon = new uC2.ImagePanel(t7O.c77.more_settings);
             lessSettingsIcon.Visible = false;
             LYU6(new Qw3.kwG[] { lessSettingsIcon, SettingsButton, moreSettingsIcon });
         }

@@ -10,7 +10,7 @@ namespace Rp.Core.Elements
         {
         }
 
-        public abstract Vxq4.vxqL GetEndPoint();
+        public abstract global::Geometry.Vector2D GetEndPoint();
 
         public abstract string Serialize();
     }

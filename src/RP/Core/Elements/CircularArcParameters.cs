@@ -2,16 +2,16 @@ namespace Rp.Core.Elements
 {
     public class CircularArcParameters : ArcParameters
     {
-        public Vxq4.vxqL Location;
+        public global::Geometry.Vector2D Location;
 
-        public CircularArcParameters(Vxq4.vxqL location)
+        public CircularArcParameters(global::Geometry.Vector2D location)
         {
             // Stored through lWhj rather than as passed, so later changes to the caller's value
             // are not seen here.
-            Location = location.lWhj();
+            Location = location.Sanitize();
         }
 
-        public override Vxq4.vxqL GetEndPoint()
+        public override global::Geometry.Vector2D GetEndPoint()
         {
             return Location;
         }
@@ -19,7 +19,7 @@ namespace Rp.Core.Elements
         public override string Serialize()
         {
             return wxDc.FxDB.bJku(526240) +
-                (Location).AWhz() + wxDc.FxDB.bJku(3272);
+                (Location).ToShortString() + wxDc.FxDB.bJku(3272);
         }
     }
 }

@@ -7,14 +7,14 @@ namespace Rp.Core.Elements
     /// </summary>
     public static class DockLayout
     {
-        public static void Arrange<TChild>(cxuS.UxuM availableSize, 
+        public static void Arrange<TChild>(global::Quaratia.SizeD availableSize, 
             System.Collections.Generic.IEnumerable<TChild> children, 
             YgM.igb<TChild, gxqi.Qxqy> getDesiredBounds, 
             YgM.igb<TChild, DockStyle> getDockStyle, 
             Hg3.agl<TChild, gxqi.Qxqy> arrangeChild)
         {
             // Starts from the whole size; each docked child shrinks this rectangle.
-            gxqi.Qxqy freeRect = availableSize.lWJn();
+            gxqi.Qxqy freeRect = availableSize.ToRect();
 
             // Order matters: an earlier Left child spans the full remaining height, so later Top
             // children are narrower.
@@ -27,14 +27,14 @@ namespace Rp.Core.Elements
                 if (childDockStyle == DockStyle.Left || childDockStyle == DockStyle.Right)
                 {
                     // Side-docked children take their own width and the full remaining height.
-                    cxuS.UxuM childSize = new cxuS.UxuM(
+                    global::Quaratia.SizeD childSize = new global::Quaratia.SizeD(
                             bounds.Width,
                             freeRect.Height);
 
-                    Vxq4.vxqL loc;
+                    global::Geometry.Vector2D loc;
                     if (childDockStyle == DockStyle.Left)
                     { // Left
-                        loc = new Vxq4.vxqL(
+                        loc = new global::Geometry.Vector2D(
                                 freeRect.X,
                                 freeRect.Y);
 
@@ -46,7 +46,7 @@ namespace Rp.Core.Elements
                     }
                     else
                     { // Right
-                        loc = new Vxq4.vxqL(
+                        loc = new global::Geometry.Vector2D(
                                 freeRect.X + freeRect.Width - childSize.Width,
                                 freeRect.Y);
 
@@ -69,14 +69,14 @@ namespace Rp.Core.Elements
                 else if (childDockStyle == DockStyle.Top || childDockStyle == DockStyle.Bottom)
                 {
                     // Top or bottom children take the full remaining width and their own height.
-                    cxuS.UxuM childSize = new cxuS.UxuM(
+                    global::Quaratia.SizeD childSize = new global::Quaratia.SizeD(
                             freeRect.Width,
                             bounds.Height);
 
-                    Vxq4.vxqL loc;
+                    global::Geometry.Vector2D loc;
                     if (childDockStyle == DockStyle.Top)
                     { // Top
-                        loc = new Vxq4.vxqL(
+                        loc = new global::Geometry.Vector2D(
                                 freeRect.X,
                                 freeRect.Y);
 
@@ -90,7 +90,7 @@ namespace Rp.Core.Elements
                     }
                     else
                     { // Bottom
-                        loc = new Vxq4.vxqL(
+                        loc = new global::Geometry.Vector2D(
                                 freeRect.X,
                                 freeRect.Y + freeRect.Height - childSize.Height);
 

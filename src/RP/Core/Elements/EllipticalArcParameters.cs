@@ -2,20 +2,20 @@ namespace Rp.Core.Elements
 {
     public class EllipticalArcParameters : ArcParameters
     {
-        public Vxq4.vxqL Location;
+        public global::Geometry.Vector2D Location;
 
-        public EllipticalArcParameters(Vxq4.vxqL location)
+        public EllipticalArcParameters(global::Geometry.Vector2D location)
         {
             // Kept as the far end; the start comes from the previous segment when converting.
-            Location = location.lWhj();
+            Location = location.Sanitize();
         }
 
-        public override Vxq4.vxqL GetEndPoint()
+        public override global::Geometry.Vector2D GetEndPoint()
         {
             return Location;
         }
 
-        public LxAn.xxAf ToBezier(ref Vxq4.vxqL cpPntPrev)
+        public LxAn.xxAf ToBezier(ref global::Geometry.Vector2D cpPntPrev)
         {
             NxqP.txql ellipseProvider = new NxqP.txql(cpPntPrev, Location);
             // The caller's running point is moved to this segment's end so the next segment starts
@@ -27,7 +27,7 @@ namespace Rp.Core.Elements
         public override string Serialize()
         {
             return wxDc.FxDB.bJku(526248) +
-                (Location).AWhz() + wxDc.FxDB.bJku(3272);
+                (Location).ToShortString() + wxDc.FxDB.bJku(3272);
         }
     }
 }

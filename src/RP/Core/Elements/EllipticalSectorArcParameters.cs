@@ -5,34 +5,34 @@ namespace Rp.Core.Elements
 {
     public class EllipticalSectorArcParameters : ArcParameters
     {
-        private cxuS.UxuM size;
+        private global::Quaratia.SizeD size;
 
         private readonly bool isLargeArc;
         private readonly bool isClockwise;
-        private Vxq4.vxqL location;
+        private global::Geometry.Vector2D location;
         private readonly double rotation;
 
-        public EllipticalSectorArcParameters(cxuS.UxuM size, bool isLargeArc, bool isClockwise, 
-            Vxq4.vxqL location, double rotation)
+        public EllipticalSectorArcParameters(global::Quaratia.SizeD size, bool isLargeArc, bool isClockwise, 
+            global::Geometry.Vector2D location, double rotation)
         {
             // Size, location and rotation are kept as passed through their helpers; the flags are
             // stored as given.
-            this.size = size.wWuM();
+            this.size = size.Abs();
             this.isLargeArc = isLargeArc;
             this.isClockwise = isClockwise;
-            this.location = location.lWhj();
+            this.location = location.Sanitize();
             this.rotation = YUv.eU2.STBR(rotation);
         }
 
-        public override Vxq4.vxqL GetEndPoint()
+        public override global::Geometry.Vector2D GetEndPoint()
         {
             return location;
         }
 
-        public void FindCenters(Vxq4.vxqL pnStartIn,
-            out Vxq4.vxqL startPnOut, out Vxq4.vxqL endPnOut)
+        public void FindCenters(global::Geometry.Vector2D pnStartIn,
+            out global::Geometry.Vector2D startPnOut, out global::Geometry.Vector2D endPnOut)
         {
-            Vxq4.vxqL halfStartVectorRotated, halfEndVector, 
+            global::Geometry.Vector2D halfStartVectorRotated, halfEndVector, 
                 cpPnt, vHalfEndRotatedToStart;
             double vHalfEndRotatedToStartModule;
 
@@ -57,14 +57,14 @@ namespace Rp.Core.Elements
             }
 
             vHalfEndRotatedToStart = halfEndVector - halfStartVectorRotated;
-            vHalfEndRotatedToStartModule = vHalfEndRotatedToStart.SWMM();
+            vHalfEndRotatedToStartModule = vHalfEndRotatedToStart.Length();
 
             double distance = vHalfEndRotatedToStartModule;
-            Vxq4.vxqL sizeVector = new Vxq4.vxqL(
+            global::Geometry.Vector2D sizeVector = new global::Geometry.Vector2D(
                 size.Width, size.Height);
             // A chord longer than twice the length of the (Width, Height) vector is rejected
             // before any square root is taken.
-            if (distance > 2.0 * sizeVector.SWMM())
+            if (distance > 2.0 * sizeVector.Length())
             {
                 throw new Exception(wxDc.FxDB.bJku(526432));
             }
@@ -82,13 +82,13 @@ namespace Rp.Core.Elements
                 heightSquared - halfOfDistanceSquared);
             // The two candidates lie on either side of the chord midpoint, offset along the
             // chord's perpendicular, one scaled by vSqrt2 and the other by vSqrt1.
-            startPnOut = new Vxq4.vxqL(
+            startPnOut = new global::Geometry.Vector2D(
                 cpPnt.X - vSqrt2 * 
                 vHalfEndRotatedToStart.Y / chord,
                 cpPnt.Y + 
                 vSqrt1 * 
                 vHalfEndRotatedToStart.X / chord);
-            endPnOut = new Vxq4.vxqL(
+            endPnOut = new global::Geometry.Vector2D(
                 cpPnt.X + vSqrt2 * 
                 vHalfEndRotatedToStart.Y / chord,
                 cpPnt.Y -
@@ -96,9 +96,9 @@ namespace Rp.Core.Elements
                 vHalfEndRotatedToStart.X / chord);
         }
 
-        public IEnumerable<LxAn.xxAf> ToBeziers(ref Vxq4.vxqL previousCpPnt)
+        public IEnumerable<LxAn.xxAf> ToBeziers(ref global::Geometry.Vector2D previousCpPnt)
         {
-            qU0.pUt rotationMatrix;
+            global::Geometry.AffineTransform rotationMatrix;
             Kxq3.kxqV arc;
             List<Kxq3.kxqV> ArcPartSplittedByModules;
 
@@ -106,9 +106,9 @@ namespace Rp.Core.Elements
             // circle.
             if (YUv.eU2.lTBJ(rotation, 1e-05))
             {
-                qU0.pUt scaleMatrix = default(qU0.pUt);
-                scaleMatrix.XTJW(1.0 / size.Width);
-                scaleMatrix.vTJa(1.0 / size.Height);
+                global::Geometry.AffineTransform scaleMatrix = default(global::Geometry.AffineTransform);
+                scaleMatrix.SetM11(1.0 / size.Width);
+                scaleMatrix.SetM22(1.0 / size.Height);
                 rotationMatrix = scaleMatrix;
             }
             else
@@ -116,20 +116,20 @@ namespace Rp.Core.Elements
                 double angleRad = YUv.eU2.yTBy(rotation);
                 double sin = Math.Sin(angleRad);
                 double cos = Math.Cos(angleRad);
-                Vxq4.vxqL axis1 = new Vxq4.vxqL(cos, sin);
-                Vxq4.vxqL axis2 = new Vxq4.vxqL(-sin, cos);
+                global::Geometry.Vector2D axis1 = new global::Geometry.Vector2D(cos, sin);
+                global::Geometry.Vector2D axis2 = new global::Geometry.Vector2D(-sin, cos);
                 // Rotates into the ellipse axes and scales each axis by its inverse radius, so the
                 // arc becomes part of a unit circle.
-                rotationMatrix = Vxq4.vxqL.uWMm(axis1, axis2, 
+                rotationMatrix = global::Geometry.Vector2D.CreateAxisScale(axis1, axis2, 
                     1.0 / size.Width,
                     1.0 / size.Height);
             }
 
-            Vxq4.vxqL startPnt = rotationMatrix * previousCpPnt;
-            Vxq4.vxqL endPnt = rotationMatrix * location;
-            Vxq4.vxqL midPnt = (startPnt + endPnt) * 0.5;
-            Vxq4.vxqL vGtoBOffset = endPnt - startPnt;
-            double vGtoBOffsetSqrModule = vGtoBOffset.GWMt();
+            global::Geometry.Vector2D startPnt = rotationMatrix * previousCpPnt;
+            global::Geometry.Vector2D endPnt = rotationMatrix * location;
+            global::Geometry.Vector2D midPnt = (startPnt + endPnt) * 0.5;
+            global::Geometry.Vector2D vGtoBOffset = endPnt - startPnt;
+            double vGtoBOffsetSqrModule = vGtoBOffset.LengthSquared();
             // For a unit circle, w is the squared distance from chord midpoint to centre divided
             // by the squared chord. Chord 1 gives w = 0.75; chord above 2 makes w negative.
             double w = (1.0 - vGtoBOffsetSqrModule / 4.0) / vGtoBOffsetSqrModule;
@@ -144,8 +144,8 @@ namespace Rp.Core.Elements
             else
             {
                 double x = Math.Sqrt(w);
-                Vxq4.vxqL cpPoffs = midPnt +
-                    vGtoBOffset.PWMw(isClockwise ^ isLargeArc) * x;
+                global::Geometry.Vector2D cpPoffs = midPnt +
+                    vGtoBOffset.Perpendicular(isClockwise ^ isLargeArc) * x;
                 arc = new Kxq3.kxqV(startPnt, endPnt, cpPoffs, 1.0, !isClockwise);
             }
 
@@ -166,7 +166,7 @@ namespace Rp.Core.Elements
 
             // The Bezier points are built in unit-circle space and mapped back by the inverse
             // matrix; the weight is kept as is.
-            qU0.pUt eigenInverse = rotationMatrix.zTJ0();
+            global::Geometry.AffineTransform eigenInverse = rotationMatrix.Invert();
 
             // Updated before the returned sequence is enumerated, so the caller sees the new end
             // point at once.

@@ -6,30 +6,30 @@ namespace Rp.Core.Elements
         /// Location is the end of the curve; the end point reported is Location reflected through
         /// MiddlePointOffset.
         /// </summary>
-        public Vxq4.vxqL MiddlePoint, MiddlePointOffset, Location;
+        public global::Geometry.Vector2D MiddlePoint, MiddlePointOffset, Location;
 
-        public ParabolicArcParameters(Vxq4.vxqL middlePnt, Vxq4.vxqL middlePntOffs, Vxq4.vxqL location)
+        public ParabolicArcParameters(global::Geometry.Vector2D middlePnt, global::Geometry.Vector2D middlePntOffs, global::Geometry.Vector2D location)
         {
-            MiddlePoint = middlePnt.lWhj();
-            MiddlePointOffset = middlePntOffs.lWhj();
-            Location = location.lWhj();
+            MiddlePoint = middlePnt.Sanitize();
+            MiddlePointOffset = middlePntOffs.Sanitize();
+            Location = location.Sanitize();
         }
 
-        public override Vxq4.vxqL GetEndPoint()
+        public override global::Geometry.Vector2D GetEndPoint()
         {
             // Reflection of MiddlePointOffset through Location: with offset (4,0) and location
             // (5,0) this gives (6,0).
-            Vxq4.vxqL a = MiddlePointOffset - Location;
-            Vxq4.vxqL b = Location - (a);
+            global::Geometry.Vector2D a = MiddlePointOffset - Location;
+            global::Geometry.Vector2D b = Location - (a);
 
             return b;
         }
 
-        public LxAn.xxAf ToBezier(ref Vxq4.vxqL vStart)
+        public LxAn.xxAf ToBezier(ref global::Geometry.Vector2D vStart)
         {
-            Vxq4.vxqL vEnd1 = new Vxq4.vxqL(Location.X, Location.Y);
-            Vxq4.vxqL vEnd2 = new Vxq4.vxqL(MiddlePointOffset.X, MiddlePointOffset.Y);
-            Vxq4.vxqL vEnd3 = new Vxq4.vxqL(MiddlePoint.X, MiddlePoint.Y);
+            global::Geometry.Vector2D vEnd1 = new global::Geometry.Vector2D(Location.X, Location.Y);
+            global::Geometry.Vector2D vEnd2 = new global::Geometry.Vector2D(MiddlePointOffset.X, MiddlePointOffset.Y);
+            global::Geometry.Vector2D vEnd3 = new global::Geometry.Vector2D(MiddlePoint.X, MiddlePoint.Y);
 
             // Control points go in the order MiddlePoint, then MiddlePointOffset, ending at
             // Location.
@@ -44,11 +44,11 @@ namespace Rp.Core.Elements
         public override string Serialize()
         {
             string u0 = wxDc.FxDB.bJku(526562);
-            u0 += (MiddlePoint).AWhz();
+            u0 += (MiddlePoint).ToShortString();
             u0 += wxDc.FxDB.bJku(3272);
-            u0 += (MiddlePointOffset).AWhz();
+            u0 += (MiddlePointOffset).ToShortString();
             u0 += wxDc.FxDB.bJku(3272);
-            u0 += (Location).AWhz() + 
+            u0 += (Location).ToShortString() + 
                 wxDc.FxDB.bJku(3272);
 
             return u0;

@@ -2,24 +2,24 @@ namespace Rp.Core.Elements
 {
     public class QuadraticArcParameters : ArcParameters
     {
-        public Vxq4.vxqL MiddlePoint, Location;
+        public global::Geometry.Vector2D MiddlePoint, Location;
 
-        public QuadraticArcParameters(Vxq4.vxqL middlePnt, Vxq4.vxqL location)
+        public QuadraticArcParameters(global::Geometry.Vector2D middlePnt, global::Geometry.Vector2D location)
         {
-            MiddlePoint = middlePnt.lWhj();
-            Location = location.lWhj();
+            MiddlePoint = middlePnt.Sanitize();
+            Location = location.Sanitize();
         }
 
-        public override Vxq4.vxqL GetEndPoint()
+        public override global::Geometry.Vector2D GetEndPoint()
         {
             // MiddlePoint reflected through Location; middle (2,2) and location (3,3) give (4,4).
-            Vxq4.vxqL a = MiddlePoint - Location;
-            Vxq4.vxqL vOffMidPoint = Location - (a);
+            global::Geometry.Vector2D a = MiddlePoint - Location;
+            global::Geometry.Vector2D vOffMidPoint = Location - (a);
 
             return vOffMidPoint;
         }
 
-        public LxAn.xxAf ToBezier(ref Vxq4.vxqL vStart)
+        public LxAn.xxAf ToBezier(ref global::Geometry.Vector2D vStart)
         {
             // Builds the cubic form of a quadratic curve from start through control MiddlePoint to
             // Location.
@@ -31,9 +31,9 @@ namespace Rp.Core.Elements
         public override string Serialize()
         {
             string u0 = wxDc.FxDB.bJku(526570);
-            u0 += (MiddlePoint).AWhz();
+            u0 += (MiddlePoint).ToShortString();
             u0 += wxDc.FxDB.bJku(3272);
-            u0 += (Location).AWhz() + 
+            u0 += (Location).ToShortString() + 
                 wxDc.FxDB.bJku(3272);
 
             return u0;

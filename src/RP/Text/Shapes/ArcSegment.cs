@@ -6,28 +6,28 @@ namespace RP.Text.Shapes
 
 	public class ArcSegment : PathSegment
 	{
-		private lMNp.XMN2 radius;
-		private xAPw.dAPE end;
+		private global::Geometry.Size2D radius;
+		private global::Quaratia.Geometry.Vector2D end;
 		private readonly bool isLargeArc;
 		private readonly bool isSweep;
 		private readonly double rotation;
 
-		public ArcSegment(lMNp.XMN2 radiusVector, bool largeArc, bool sweep, xAPw.dAPE endPoint, double rotationOrAngle)
+		public ArcSegment(global::Geometry.Size2D radiusVector, bool largeArc, bool sweep, global::Quaratia.Geometry.Vector2D endPoint, double rotationOrAngle)
 		{
 			radius = radiusVector.gMcq();
 			isLargeArc = largeArc;
 			isSweep = sweep;
-			end = endPoint.RAP4();
+			end = endPoint.ApplyPrecision();
 			rotation = tVuE.XVuG.mVuX(rotationOrAngle);
 		}
 
-		public override xAPw.dAPE ReflectedControlPoint() { return end; }
+		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint() { return end; }
 
 		/// <summary>
 		/// Raises on a zero radius, coinciding end points, or a chord longer than twice the length
 		/// of the (width, height) vector.
 		/// </summary>
-		public void FindCenters(xAPw.dAPE ellipseStart, out xAPw.dAPE firstCenter, out xAPw.dAPE secondCenter)
+		public void FindCenters(global::Quaratia.Geometry.Vector2D ellipseStart, out global::Quaratia.Geometry.Vector2D firstCenter, out global::Quaratia.Geometry.Vector2D secondCenter)
 		{
 			if (radius.Width == 0)
 			{
@@ -45,10 +45,10 @@ namespace RP.Text.Shapes
 				throw new Exception("The arc start and end points coincide.");
 			}
 			var deltaVector = ellipseEnd1 - ellipseStart1;
-			var deletaLength = deltaVector.yA5x();
+			var deletaLength = deltaVector.Length();
 
-			var vector1 = new xAPw.dAPE(radius.Width, radius.Height);
-			if (deletaLength > 2 * vector1.yA5x())
+			var vector1 = new global::Quaratia.Geometry.Vector2D(radius.Width, radius.Height);
+			if (deletaLength > 2 * vector1.Length())
 			{
 				throw new Exception("The arc radius is too small for its end points.");
 			}
@@ -58,11 +58,11 @@ namespace RP.Text.Shapes
 			var kScale = Math.Sqrt(radius.Width * radius.Width - deletaLength / 2 * (deletaLength / 2));
 			var lScale = Math.Sqrt(radius.Height * radius.Height - deletaLength / 2 * (deletaLength / 2));
 
-			firstCenter = new xAPw.dAPE(internalVector.X - lScale * deltaVector.Y / deletaLength, internalVector.Y + kScale * deltaVector.X / deletaLength);
-			secondCenter = new xAPw.dAPE(internalVector.X + lScale * deltaVector.Y / deletaLength, internalVector.Y - kScale * deltaVector.X / deletaLength);
+			firstCenter = new global::Quaratia.Geometry.Vector2D(internalVector.X - lScale * deltaVector.Y / deletaLength, internalVector.Y + kScale * deltaVector.X / deletaLength);
+			secondCenter = new global::Quaratia.Geometry.Vector2D(internalVector.X + lScale * deltaVector.Y / deletaLength, internalVector.Y - kScale * deltaVector.X / deletaLength);
 		}
 
-		public IEnumerable<CAed.aAet> ToCurves(ref xAPw.dAPE startPoint)
+		public IEnumerable<CAed.aAet> ToCurves(ref global::Quaratia.Geometry.Vector2D startPoint)
 		{
 			JVKG.kVK3 matrix;
 			// Unrotated case uses a pure scale; otherwise the matrix rotates by the angle and then
@@ -78,15 +78,15 @@ namespace RP.Text.Shapes
 				var angleInRadians = tVuE.XVuG.wVuw(rotation);
 				var showAngle = Math.Sin(angleInRadians);
 				var cosAngle = Math.Cos(angleInRadians);
-				var i = new xAPw.dAPE(cosAngle, showAngle);
-				var j = new xAPw.dAPE(-showAngle, cosAngle);
-				matrix = xAPw.dAPE.pA5I(i, j, 1.0 / radius.Width, 1.0 / radius.Height);
+				var i = new global::Quaratia.Geometry.Vector2D(cosAngle, showAngle);
+				var j = new global::Quaratia.Geometry.Vector2D(-showAngle, cosAngle);
+				matrix = global::Quaratia.Geometry.Vector2D.CreateAxisScale(i, j, 1.0 / radius.Width, 1.0 / radius.Height);
 			}
 			var startPt1 = matrix * startPoint;
 			var endPt1 = matrix * end;
 			var center = (startPt1 + endPt1) * 0.5;
 			var diff = endPt1 - startPt1;
-			var dist = diff.GAPp();
+			var dist = diff.LengthSquared();
 			// In unit-circle space dist is the squared chord length; hyp is negative when the
 			// chord exceeds the diameter of 2, e.g. dist 5 gives (1 - 1.25) / 5 = -0.05.
 			var hyp = (1 - dist / 4.0) / dist;
@@ -101,7 +101,7 @@ namespace RP.Text.Shapes
 			{
 				// The large-arc and sweep flags together pick which of the two possible centers is
 				// used.
-				var ccenter = center + diff.DAP2(isSweep ^ isLargeArc) * Math.Sqrt(hyp);
+				var ccenter = center + diff.Perpendicular(isSweep ^ isLargeArc) * Math.Sqrt(hyp);
 				trueArc = new oAJZ.dAJX(startPt1, endPt1, ccenter, 1, !isSweep);
 			}
 			List<oAJZ.dAJX> allNeededArcs;

@@ -2,16 +2,16 @@ namespace RP.Text.Shapes
 {
 	public class CubicSegment : PathSegment
 	{
-		public xAPw.dAPE FirstControl, SecondControl, EndPoint;
+		public global::Quaratia.Geometry.Vector2D FirstControl, SecondControl, EndPoint;
 
-		public CubicSegment(xAPw.dAPE c1, xAPw.dAPE c2, xAPw.dAPE c3)
+		public CubicSegment(global::Quaratia.Geometry.Vector2D c1, global::Quaratia.Geometry.Vector2D c2, global::Quaratia.Geometry.Vector2D c3)
 		{
-			FirstControl = c1.RAP4();
-			SecondControl = c2.RAP4();
-			EndPoint = c3.RAP4();
+			FirstControl = c1.ApplyPrecision();
+			SecondControl = c2.ApplyPrecision();
+			EndPoint = c3.ApplyPrecision();
 		}
 
-		public override xAPw.dAPE ReflectedControlPoint()
+		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint()
 		{
 			// Mirrors the second control through the end point, giving the first control for a
 			// following smooth cubic.
@@ -19,11 +19,11 @@ namespace RP.Text.Shapes
 			return EndPoint - v;
 		}
 
-		public CAed.aAet ToCurve(ref xAPw.dAPE startPoint)
+		public CAed.aAet ToCurve(ref global::Quaratia.Geometry.Vector2D startPoint)
 		{
-			var endPt1 = new xAPw.dAPE(EndPoint.X, EndPoint.Y);
-			var first = new xAPw.dAPE(FirstControl.X, FirstControl.Y);
-			var second = new xAPw.dAPE(SecondControl.X, SecondControl.Y);
+			var endPt1 = new global::Quaratia.Geometry.Vector2D(EndPoint.X, EndPoint.Y);
+			var first = new global::Quaratia.Geometry.Vector2D(FirstControl.X, FirstControl.Y);
+			var second = new global::Quaratia.Geometry.Vector2D(SecondControl.X, SecondControl.Y);
 			// The trailing 0 matches the value the line conversion is built without, not a derived
 			// weight.
 			var result = new CAed.aAet(startPoint, first, second, endPt1, 0);
@@ -33,7 +33,7 @@ namespace RP.Text.Shapes
 
 		public override string Serialize()
 		{
-			return "pol " + FirstControl.vAPJ() + ";" + SecondControl.vAPJ() + ";" + EndPoint.vAPJ() + ";";
+			return "pol " + FirstControl.FormatInvariant() + ";" + SecondControl.FormatInvariant() + ";" + EndPoint.FormatInvariant() + ";";
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace RP.Text.Shapes
 		/// <summary>
 		/// An empty segment has no points, so asking for a reflection always throws.
 		/// </summary>
-		public override xAPw.dAPE ReflectedControlPoint()
+		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint()
 		{
 			throw new NotSupportedException();
 		}

@@ -1,19 +1,19 @@
 namespace RP.Text.Shapes {
 	public class LineSegment : PathSegment
 	{
-		public xAPw.dAPE EndPoint;
+		public global::Quaratia.Geometry.Vector2D EndPoint;
 
-		public LineSegment(xAPw.dAPE endPoint)
+		public LineSegment(global::Quaratia.Geometry.Vector2D endPoint)
 		{
-			EndPoint = endPoint.RAP4();
+			EndPoint = endPoint.ApplyPrecision();
 		}
 
-		public override xAPw.dAPE ReflectedControlPoint()
+		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint()
 		{
 			return EndPoint;
 		}
 
-		public CAed.aAet ToCurve(ref xAPw.dAPE startPoint)
+		public CAed.aAet ToCurve(ref global::Quaratia.Geometry.Vector2D startPoint)
 		{
 			hAJm.XAJd result = new hAJm.XAJd(startPoint, EndPoint);
 			// Advances the caller's current point so the next segment starts where this one ends.
@@ -23,7 +23,7 @@ namespace RP.Text.Shapes {
 
 		public override string Serialize()
 		{
-			return "line " + EndPoint.vAPJ() + ";";
+			return "line " + EndPoint.FormatInvariant() + ";";
 		}
 	}
 }

@@ -1,21 +1,21 @@
 namespace RP.Text.Shapes {
 	public class MoveSegment : PathSegment
 	{
-		public xAPw.dAPE EndPoint;
+		public global::Quaratia.Geometry.Vector2D EndPoint;
 
-		public MoveSegment(xAPw.dAPE endPoint)
+		public MoveSegment(global::Quaratia.Geometry.Vector2D endPoint)
 		{
-			EndPoint = endPoint.RAP4();
+			EndPoint = endPoint.ApplyPrecision();
 		}
 
 		/// <summary>
 		/// A move has no control point, so the reflection is just where the pen lands.
 		/// </summary>
-		public override xAPw.dAPE ReflectedControlPoint() { return EndPoint; }
+		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint() { return EndPoint; }
 
 		public override string Serialize()
 		{
-			return "ellipse " + EndPoint.vAPJ() + ";";
+			return "ellipse " + EndPoint.FormatInvariant() + ";";
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace RP.Text.Shapes {
 		{
 		}
 
-		public abstract xAPw.dAPE ReflectedControlPoint();
+		public abstract global::Quaratia.Geometry.Vector2D ReflectedControlPoint();
 		public abstract string Serialize();
 	}
 }

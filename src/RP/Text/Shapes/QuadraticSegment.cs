@@ -4,23 +4,23 @@ namespace RP.Text.Shapes
 
 	public class QuadraticSegment : PathSegment
 	{
-		public xAPw.dAPE Control;
-		public xAPw.dAPE EndPoint;
+		public global::Quaratia.Geometry.Vector2D Control;
+		public global::Quaratia.Geometry.Vector2D EndPoint;
 
-		public QuadraticSegment(xAPw.dAPE c1, xAPw.dAPE c2)
+		public QuadraticSegment(global::Quaratia.Geometry.Vector2D c1, global::Quaratia.Geometry.Vector2D c2)
 		{
-			Control = c1.RAP4();
-			EndPoint = c2.RAP4();
+			Control = c1.ApplyPrecision();
+			EndPoint = c2.ApplyPrecision();
 		}
 
-		public override xAPw.dAPE ReflectedControlPoint()
+		public override global::Quaratia.Geometry.Vector2D ReflectedControlPoint()
 		{
 			// Mirrors the control through the end point for a following smooth quadratic.
 			var v = Control - EndPoint;
 			return EndPoint - v;
 		}
 
-		public CAed.aAet ToCurve(ref xAPw.dAPE startPoint)
+		public CAed.aAet ToCurve(ref global::Quaratia.Geometry.Vector2D startPoint)
 		{
 			// Builds a cubic from the quadratic's start, control and end.
 			var result = CAed.aAet.NAe0(startPoint, Control, EndPoint);
@@ -30,7 +30,7 @@ namespace RP.Text.Shapes
 
 		public override string Serialize()
 		{
-			return "squ " + Control.vAPJ() + ";" + EndPoint.vAPJ() + ";";
+			return "squ " + Control.FormatInvariant() + ";" + EndPoint.FormatInvariant() + ";";
 		}
 	}
 }

@@ -31,7 +31,7 @@ keepOriginal = true;
             // measurement units before it is added to the bounds.
             var padding =
                 c1Rc.l1RN.q1Ro(Quaratia.Platform.DiagramUnits.Inches,
-                    columnRender.rFrX().MeasurementUnits, new lMNp.XMN2(.14,.14));
+                    columnRender.rFrX().MeasurementUnits, new global::Geometry.Size2D(.14,.14));
             var columnBounds = GetColumnBounds(sourceRendersInline);
             columnBounds = InflateBounds(columnBounds, padding);
             // This temporary bitmap is used only to convert the bounds into pixel size at the
@@ -49,10 +49,10 @@ keepOriginal = true;
                 inflatedBounds.Size +=1;
             }
 
-            var columnImageSize = inflatedBounds.Size.GMcg(lMNp.XMN2.gMcf).GMcI();
+            var columnImageSize = inflatedBounds.Size.GMcg(global::Geometry.Size2D.One).GMcI();
             var bmp = TAkr.fAkN(B12G.C123.D1px(), Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, columnImageSize, true);
 
-            using (var gr = new oABs.RABF(fABu.jAt1()))
+            using (var gr = new oABs.ColorBrush(fABu.jAt1()))
             {
                 var translateToColumn = new KAvz.MAvp(gr);
                 bmp.aFg7(gr,0,0, columnImageSize.Width, columnImageSize.Height);
@@ -65,7 +65,7 @@ keepOriginal = true;
             ApplyScale(bmp, columnRender);
 
             var colimageForRender = keepOriginal? bmp : VMcZ.XMcX.zMcS(bmp, ((oyUQ.gyUo)columnRender.FORD()).nyOu(), true);
-            cyNs.qyNF rp = new cyNs.qyNF(colimageForRender, false, false, null);
+            cyNs.RenderContext rp = new cyNs.RenderContext(colimageForRender, false, false, null);
 
             // Shifting by the negative column origin maps diagram coordinates onto the bitmap,
             // with the column's top-left corner at pixel zero.
@@ -108,12 +108,12 @@ keepOriginal = true;
 ((xAkU.PAk1)image).DFg6(((SIDp.xID2)render).gIR3(), ((SIDp.xID2)render).gIR3());
         }
 
-        private static QA5e.pA5n InflateBounds(QA5e.pA5n bounds, lMNp.XMN2 padding)
+        private static global::Geometry.Rect InflateBounds(global::Geometry.Rect bounds, global::Geometry.Size2D padding)
         {
 return bounds+padding/2;
         }
 
-        private static QA5e.pA5n GetColumnBounds(IEnumerable<Uyl<FI6j, nOj>> renders)
+        private static global::Geometry.Rect GetColumnBounds(IEnumerable<Uyl<FI6j, nOj>> renders)
         {
 return PAZt.BAZD(eVaz.mVap.Select(renders, (pair)=>pair.Vy4.BoundingRect),true);
         }

@@ -6,7 +6,7 @@ namespace RPE.GeneratedCode.Controls
     /// <summary>
     /// Wraps a document checkbox so that its selection state can be read.
     /// </summary>
-    public class CheckboxWidget : DIY.YIB
+    public class CheckboxWidget : DIY.TextWidget
     {
         internal CheckboxWidget (Quaratia.DocumentModel.Objects.Checkbox checkbox):base(checkbox)
         {

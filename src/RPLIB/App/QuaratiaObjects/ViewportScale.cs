@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using xAPw;
+using dAPE = global::Quaratia.Geometry.Vector2D;
 
 namespace RPLIB.App.QuaratiaObjects
 {

@@ -13,7 +13,7 @@ namespace DesktopRP.Prototype.UI.Views
         /// <summary>
         /// A uniform 15-unit margin shared by the list and side panels.
         /// </summary>
-        private static readonly BAW8.OAW4 PagePadding = new BAW8.OAW4(15d);
+        private static readonly BAW8.BoundingBox PagePadding = new BAW8.BoundingBox(15d);
 
         private FAsQ.FAso ownerWidget;
         private RA9f.tA9Q properties;
@@ -41,13 +41,13 @@ namespace DesktopRP.Prototype.UI.Views
         private oOIL.zOIq moveViewDownButton;
         private oOIL.zOIq deleteViewButton;
         private yU6B.OU6i viewsList;
-        private WUWq.fUWM viewPropertiesPanel;
+        private WUWq.GridDefinition viewPropertiesPanel;
         private tOxm.jOxd addViewPropertyList;
         private oOIL.zOIq moveViewPropertyUpButton;
         private oOIL.zOIq moveViewPropertyDownButton;
         private oOIL.zOIq removeViewPropertyButton;
         private VUXB.cUXi viewPropertiesGrid;
-        private readonly lIy9.QIyF<EventArgs> dataChangedHandlers;
+        private readonly lIy9.WeakEvent<EventArgs> dataChangedHandlers;
         private bool isLocked;
 
         public FAsQ.FAso OwnerWidget
@@ -94,7 +94,7 @@ namespace DesktopRP.Prototype.UI.Views
             this.ownerPropertiesPage = this.CreateOwnerPropertiesPage();
             this.viewsPage = this.CreateViewsPage();
             hOq9.YOqs tabControl = new hOq9.YOqs(double.MinValue, true, Quaratia.Platform.LayoutAlignment.Center);
-            tabControl.BO9L(new lMNp.XMN2(800d, 485d));
+            tabControl.BO9L(new global::Geometry.Size2D(800d, 485d));
             // The three titles are matched to the pages by position, so this array and the Pages
             // array below must keep the same order: properties, views, owner properties.
             tabControl.hOq7(new string[]
@@ -114,25 +114,25 @@ namespace DesktopRP.Prototype.UI.Views
         /// Left column holds the property grid with its toolbar. The right column holds either the
         /// placeholder panel or the options panel, and the two are swapped by selection.
         /// </summary>
-        private WUWq.fUWM CreatePropertiesPage()
+        private WUWq.GridDefinition CreatePropertiesPage()
         {
-            WUWq.fUWM page = this.CreatePageLayout(0.5, 0.5);
+            WUWq.GridDefinition page = this.CreatePageLayout(0.5, 0.5);
 
             nUd5.yUdP title = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             title.BUmq(Quaratia.Platform.ControlSize.RegularDoubleTall);
             title.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(107896));
-            title.KO99(new BAW8.OAW4(0d, 0d, 0d, 10d));
+            title.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 10d));
 
-            WUWq.fUWM toolbar = new WUWq.fUWM();
+            WUWq.GridDefinition toolbar = new WUWq.GridDefinition();
             toolbar.KO99(gUig.yUir.Current.mU3C());
             toolbar.PUWJ(10d);
-            toolbar.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            toolbar.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+            toolbar.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            toolbar.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 
-            WUWq.fUWM listPanel = new WUWq.fUWM();
+            WUWq.GridDefinition listPanel = new WUWq.GridDefinition();
             listPanel.KO99(PagePadding);
-            listPanel.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            listPanel.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            listPanel.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            listPanel.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
             // The three entries are matched by display text in OnAddPropertySelected, so any
             // change here must be made there too.
@@ -159,7 +159,7 @@ namespace DesktopRP.Prototype.UI.Views
             deleteButton.ToolTip = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36654));
             this.deletePropertyButton = deleteButton;
 
-            vUEa.oUEl deleteAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+            vUEa.oUEl deleteAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
             deleteAlignment.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             deleteAlignment.Content = this.deletePropertyButton;
             this.deletePropertyButton.GOLJ(new EventHandler<b14t.c14w>(this.OnDeleteProperty));
@@ -197,17 +197,17 @@ namespace DesktopRP.Prototype.UI.Views
             nUd5.yUdP optionsTitle = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             optionsTitle.BUmq(Quaratia.Platform.ControlSize.RegularDoubleTall);
             optionsTitle.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(107986));
-            optionsTitle.KO99(new BAW8.OAW4(0d, 0d, 0d, 10d));
+            optionsTitle.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 10d));
 
             nUd5.yUdP optionsDescription = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             optionsDescription.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(108028));
-            optionsDescription.KO99(new BAW8.OAW4(0d, 5d, 0d, 0d));
+            optionsDescription.KO99(new BAW8.BoundingBox(0d, 5d, 0d, 0d));
 
             jUo0.bUoe optionsText = new jUo0.bUoe();
             // The options box is given a fixed size of 210 by 208.
             optionsText.dUoa(false);
-            optionsText.BO9L(new lMNp.XMN2(210d, 208d));
-            optionsText.KO99(new BAW8.OAW4(0d, 12d, 0d, 0d));
+            optionsText.BO9L(new global::Geometry.Size2D(210d, 208d));
+            optionsText.KO99(new BAW8.BoundingBox(0d, 12d, 0d, 0d));
             this.optionsTextBox = optionsText;
             this.optionsTextBox.mUQc(new EventHandler(this.OnOptionsTextChanged));
             this.optionsPanel.WOFX(new XOFN.YOFg[] { optionsTitle, optionsDescription, this.optionsTextBox });
@@ -225,14 +225,14 @@ namespace DesktopRP.Prototype.UI.Views
             nUd5.yUdP placeholderDescription = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             placeholderDescription.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(108112));
             placeholderDescription.jLZp(lLQ0.ELQe.ULf1(52374));
-            placeholderDescription.KO99(new BAW8.OAW4(0d, 5d, 0d, 0d));
+            placeholderDescription.KO99(new BAW8.BoundingBox(0d, 5d, 0d, 0d));
 
             BUaS.PUaZ placeholderImage = new BUaS.PUaZ();
             placeholderImage.aUk9(VUyP.qUy6.YUyp(pU1q.HU1M.list_items_placeholder, "", -1d, true));
-            placeholderImage.MUkO(new lMNp.XMN2(275d, 208d));
+            placeholderImage.MUkO(new global::Geometry.Size2D(275d, 208d));
             placeholderImage.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Near;
             placeholderImage.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Center;
-            placeholderImage.KO99(new BAW8.OAW4(0d, 2d, 0d, 0d));
+            placeholderImage.KO99(new BAW8.BoundingBox(0d, 2d, 0d, 0d));
 
             this.placeholderPanel.WOFX(new XOFN.YOFg[] { placeholderTitle, placeholderDescription, placeholderImage });
             // Only the placeholder is placed at first, so the page opens with no options editor
@@ -518,14 +518,14 @@ namespace DesktopRP.Prototype.UI.Views
         /// <summary>
         /// Single-column page: CreatePageLayout(1, 0) gives one column.
         /// </summary>
-        private WUWq.fUWM CreateOwnerPropertiesPage()
+        private WUWq.GridDefinition CreateOwnerPropertiesPage()
         {
-            WUWq.fUWM page = this.CreatePageLayout(1d, 0d);
+            WUWq.GridDefinition page = this.CreatePageLayout(1d, 0d);
 
-            WUWq.fUWM listPanel = new WUWq.fUWM();
-            listPanel.KO99(new BAW8.OAW4(15d));
-            listPanel.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            listPanel.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            WUWq.GridDefinition listPanel = new WUWq.GridDefinition();
+            listPanel.KO99(new BAW8.BoundingBox(15d));
+            listPanel.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            listPanel.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
             nUd5.yUdP title = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             title.BUmq(Quaratia.Platform.ControlSize.RegularDoubleTall);
@@ -535,13 +535,13 @@ namespace DesktopRP.Prototype.UI.Views
             description.BUmq(Quaratia.Platform.ControlSize.Small);
             description.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(109188));
             description.jLZp(lLQ0.ELQe.ULf1(31572));
-            description.KO99(new BAW8.OAW4(0d, 5d, 0d, 10d));
+            description.KO99(new BAW8.BoundingBox(0d, 5d, 0d, 10d));
 
-            WUWq.fUWM toolbar = new WUWq.fUWM();
+            WUWq.GridDefinition toolbar = new WUWq.GridDefinition();
             toolbar.KO99(gUig.yUir.Current.mU3C());
             toolbar.PUWJ(10d);
-            toolbar.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            toolbar.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+            toolbar.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            toolbar.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 
             // This page has no type picker; owner properties are always added as text.
             iOII.mOIV addButton = new iOII.mOIV(pU1q.HU1M.@add, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738)), 5d);
@@ -553,7 +553,7 @@ namespace DesktopRP.Prototype.UI.Views
             this.moveOwnerPropertyDownButton.GOLJ(new EventHandler<b14t.c14w>(this.OnMoveOwnerPropertyDown));
             this.deleteOwnerPropertyButton = new iOII.mOIV(pU1q.HU1M.delete, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36654)), 5d);
 
-            vUEa.oUEl deleteAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+            vUEa.oUEl deleteAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
             deleteAlignment.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             deleteAlignment.Content = this.deleteOwnerPropertyButton;
             this.deleteOwnerPropertyButton.GOLJ(new EventHandler<b14t.c14w>(this.OnDeleteOwnerProperty));
@@ -722,14 +722,14 @@ namespace DesktopRP.Prototype.UI.Views
         /// <summary>
         /// Left column lists views; right column edits the properties of the selected view.
         /// </summary>
-        private WUWq.fUWM CreateViewsPage()
+        private WUWq.GridDefinition CreateViewsPage()
         {
-            WUWq.fUWM page = this.CreatePageLayout(0.5, 0.5);
+            WUWq.GridDefinition page = this.CreatePageLayout(0.5, 0.5);
 
-            WUWq.fUWM listPanel = new WUWq.fUWM();
+            WUWq.GridDefinition listPanel = new WUWq.GridDefinition();
             listPanel.KO99(PagePadding);
-            listPanel.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
-            listPanel.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            listPanel.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
+            listPanel.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
 
             nUd5.yUdP title = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             title.BUmq(Quaratia.Platform.ControlSize.RegularDoubleTall);
@@ -739,13 +739,13 @@ namespace DesktopRP.Prototype.UI.Views
             description.BUmq(Quaratia.Platform.ControlSize.Small);
             description.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(109942));
             description.jLZp(lLQ0.ELQe.ULf1(31572));
-            description.KO99(new BAW8.OAW4(0d, 5d, 0d, 10d));
+            description.KO99(new BAW8.BoundingBox(0d, 5d, 0d, 10d));
 
-            WUWq.fUWM toolbar = new WUWq.fUWM();
+            WUWq.GridDefinition toolbar = new WUWq.GridDefinition();
             toolbar.KO99(gUig.yUir.Current.mU3C());
             toolbar.PUWJ(10d);
-            toolbar.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            toolbar.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+            toolbar.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            toolbar.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 
             this.addViewButton = new iOII.mOIV(pU1q.HU1M.@add, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36738)), 5d);
             this.addViewButton.GOLJ(new EventHandler<b14t.c14w>(this.OnAddView));
@@ -755,7 +755,7 @@ namespace DesktopRP.Prototype.UI.Views
             this.moveViewDownButton.GOLJ(new EventHandler<b14t.c14w>(this.OnMoveViewDown));
             this.deleteViewButton = new iOII.mOIV(pU1q.HU1M.delete, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36654)), 5d);
 
-            vUEa.oUEl deleteAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+            vUEa.oUEl deleteAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
             deleteAlignment.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             deleteAlignment.Content = this.deleteViewButton;
             this.deleteViewButton.GOLJ(new EventHandler<b14t.c14w>(this.OnDeleteView));
@@ -779,25 +779,25 @@ namespace DesktopRP.Prototype.UI.Views
             return page;
         }
 
-        private WUWq.fUWM CreateViewPropertiesPanel()
+        private WUWq.GridDefinition CreateViewPropertiesPanel()
         {
-            WUWq.fUWM panel = new WUWq.fUWM();
-            panel.KO99(new BAW8.OAW4(15d, 15d, 15d, 0d));
-            panel.iUWR(new iU02.OU0J[] { iU02.OU0J.PUWI });
-            panel.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+            WUWq.GridDefinition panel = new WUWq.GridDefinition();
+            panel.KO99(new BAW8.BoundingBox(15d, 15d, 15d, 0d));
+            panel.iUWR(new iU02.GridSize[] { iU02.GridSize.PUWI });
+            panel.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
             // Starts disabled; it is enabled only while a view is selected.
             panel.nO94(false);
 
             nUd5.yUdP title = new nUd5.yUdP("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             title.BUmq(Quaratia.Platform.ControlSize.RegularDoubleTall);
             title.Text = AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(110062));
-            title.KO99(new BAW8.OAW4(0d, 0d, 0d, 10d));
+            title.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 10d));
 
-            WUWq.fUWM toolbar = new WUWq.fUWM();
+            WUWq.GridDefinition toolbar = new WUWq.GridDefinition();
             toolbar.KO99(gUig.yUir.Current.mU3C());
             toolbar.PUWJ(10d);
-            toolbar.bUWD(new iU02.OU0J[] { iU02.OU0J.VUWy });
-            toolbar.iUWR(new iU02.OU0J[] { iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.VUWy, iU02.OU0J.PUWI });
+            toolbar.bUWD(new iU02.GridSize[] { iU02.GridSize.VUWy });
+            toolbar.iUWR(new iU02.GridSize[] { iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.VUWy, iU02.GridSize.PUWI });
 
             // Starts with no entries; ReloadViewProperties fills it with the properties the
             // selected view does not yet hold.
@@ -811,7 +811,7 @@ namespace DesktopRP.Prototype.UI.Views
             this.moveViewPropertyDownButton.GOLJ(new EventHandler<b14t.c14w>(this.OnMoveViewPropertyDown));
             this.removeViewPropertyButton = new iOII.mOIV(pU1q.HU1M.delete, AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(36654)), 5d);
 
-            vUEa.oUEl removeAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.OAW4));
+            vUEa.oUEl removeAlignment = new vUEa.oUEl(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Stretch, default(BAW8.BoundingBox));
             removeAlignment.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
             removeAlignment.Content = this.removeViewPropertyButton;
             this.removeViewPropertyButton.GOLJ(new EventHandler<b14t.c14w>(this.OnRemoveViewProperty));
@@ -822,7 +822,7 @@ namespace DesktopRP.Prototype.UI.Views
                 AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(107972)),
                 AIVB.sIVi.UIVh(lLQ0.ELQe.ULf1(95358))
             };
-            grid.KO99(new BAW8.OAW4(0d, 0d, 0d, 15d));
+            grid.KO99(new BAW8.BoundingBox(0d, 0d, 0d, 15d));
             this.viewPropertiesGrid = grid;
             this.viewPropertiesGrid.YUKF(new EventHandler(this.OnViewPropertySelectionChanged));
             this.moveViewPropertyUpButton.nO94(this.viewPropertiesGrid.oUul());
@@ -1123,22 +1123,22 @@ namespace DesktopRP.Prototype.UI.Views
         /// Builds a one-row grid with one or two proportional columns 20 units apart. The second
         /// column is added only when its width is above 0.
         /// </summary>
-        private WUWq.fUWM CreatePageLayout(double columnWidth1, double columnWidth2)
+        private WUWq.GridDefinition CreatePageLayout(double columnWidth1, double columnWidth2)
         {
-            WUWq.fUWM layout = new WUWq.fUWM();
-            layout.bUWD(new iU02.OU0J[] { iU02.OU0J.PUWI });
+            WUWq.GridDefinition layout = new WUWq.GridDefinition();
+            layout.bUWD(new iU02.GridSize[] { iU02.GridSize.PUWI });
             layout.PUWJ(20d);
             if (columnWidth2 > 0d)
             {
-                layout.iUWR(new iU02.OU0J[]
+                layout.iUWR(new iU02.GridSize[]
                 {
-                    iU02.OU0J.GU0p(columnWidth1, double.MinValue, double.MaxValue),
-                    iU02.OU0J.GU0p(columnWidth2, double.MinValue, double.MaxValue)
+                    iU02.GridSize.Proportional(columnWidth1, double.MinValue, double.MaxValue),
+                    iU02.GridSize.Proportional(columnWidth2, double.MinValue, double.MaxValue)
                 });
             }
             else
             {
-                layout.iUWR(new iU02.OU0J[] { iU02.OU0J.GU0p(columnWidth1, double.MinValue, double.MaxValue) });
+                layout.iUWR(new iU02.GridSize[] { iU02.GridSize.Proportional(columnWidth1, double.MinValue, double.MaxValue) });
             }
             return layout;
         }
@@ -1165,7 +1165,7 @@ namespace DesktopRP.Prototype.UI.Views
 
         private void OnDataChanged(EventArgs e)
         {
-            this.dataChangedHandlers.vIyi(this, e);
+            this.dataChangedHandlers.Raise(this, e);
         }
 
         /// <summary>

@@ -93,7 +93,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             }
         }
 
-        public QxQd.SxQx ListPadding
+        public global::Quaratia.RectD ListPadding
         {
             get
             {
@@ -105,7 +105,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             }
         }
 
-        public QxQd.SxQx? ItemPadding
+        public global::Quaratia.RectD? ItemPadding
         {
             get
             {
@@ -238,14 +238,14 @@ namespace MelsaVan.DotNet.Forms.Controls
                     double width = this.Width;
                     // Every row takes one measured text height and the full panel width, so all
                     // rows are the same size. The 10000 limit is the measuring width passed here.
-                    cxuS.UxuM measured = GnV.JnP.AsDf(wxDc.FxDB.bJku(33518), font, 10000d, true);
-                    cxuS.UxuM size = new cxuS.UxuM(width, measured.Height);
+                    global::Quaratia.SizeD measured = GnV.JnP.AsDf(wxDc.FxDB.bJku(33518), font, 10000d, true);
+                    global::Quaratia.SizeD size = new global::Quaratia.SizeD(width, measured.Height);
                     foreach (string text in value)
                     {
-                        V0H.H0d item = new V0H.H0d(text, font, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, false);
+                        V0H.TextLabel item = new V0H.TextLabel(text, font, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, false);
                         item.Size = size;
                         item.Trimming = AxStringTrimming.EllipsisCharacter;
-                        // This cast requires TLine to accept V0H.H0d; for any other line type it
+                        // This cast requires TLine to accept V0H.TextLabel; for any other line type it
                         // fails at runtime.
                         this.AddItem((TLine)(object)item);
                     }
@@ -474,7 +474,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             }
         }
 
-        public event EventHandler<k2n.s2O<TLine>> ItemRemoving
+        public event EventHandler<k2n.VariableEventArgs<TLine>> ItemRemoving
         {
             add
             {
@@ -562,24 +562,24 @@ namespace MelsaVan.DotNet.Forms.Controls
             HOe.OOS<TLine> listBox = new HOe.OOS<TLine>(false);
             listBox.esBS(true);
             listBox.rCEj(true);
-            listBox.NsBg(new QxQd.SxQx(7d, 5d, 2d, 5d));
+            listBox.NsBg(new global::Quaratia.RectD(7d, 5d, 2d, 5d));
             listBox.UsBD(true);
             this.InternalListBox = listBox;
             this.Content = listBox;
             this.InternalListBox.SsJ8(new EventHandler(this.OnListSelectionChanged));
             // Row paint handlers are attached when a row is added and detached when it is removed,
             // so the drop marker can be drawn on any row without leaking handlers.
-            this.InternalListBox.OsJe(new EventHandler<S2p.i2D<wOM.BOy<TLine>>>(this.OnRowAdded));
-            this.InternalListBox.msJS(new EventHandler<S2p.i2D<wOM.BOy<TLine>>>(this.OnRowRemoved));
+            this.InternalListBox.OsJe(new EventHandler<S2p.ValueEventArgs<wOM.BOy<TLine>>>(this.OnRowAdded));
+            this.InternalListBox.msJS(new EventHandler<S2p.ValueEventArgs<wOM.BOy<TLine>>>(this.OnRowRemoved));
             this.ShowBorder = true;
         }
 
-        private void OnRowRemoved(object sender, S2p.i2D<wOM.BOy<TLine>> e)
+        private void OnRowRemoved(object sender, S2p.ValueEventArgs<wOM.BOy<TLine>> e)
         {
             e.Value.YsdO(new EventHandler<rvy.pvb>(this.OnRowPaint));
         }
 
-        private void OnRowAdded(object sender, S2p.i2D<wOM.BOy<TLine>> e)
+        private void OnRowAdded(object sender, S2p.ValueEventArgs<wOM.BOy<TLine>> e)
         {
             e.Value.esd4(new EventHandler<rvy.pvb>(this.OnRowPaint));
         }
@@ -595,7 +595,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             // The row at the drop index draws the marker along its top edge.
             if (rowIndex == insertionIndex)
             {
-                norratra.HtN.fveg(e.uvkq(), new Vxq4.vxqL(4d, 0d), this.Width, true, true);
+                norratra.HtN.fveg(e.uvkq(), new global::Geometry.Vector2D(4d, 0d), this.Width, true, true);
             }
             // The row just above the drop index draws the marker along its bottom edge, so the
             // line shows on both sides of the gap.
@@ -603,7 +603,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             {
                 return;
             }
-            norratra.HtN.fveg(e.uvkq(), new Vxq4.vxqL(4d, this.Height), this.Width, true, true);
+            norratra.HtN.fveg(e.uvkq(), new global::Geometry.Vector2D(4d, this.Height), this.Width, true, true);
         }
 
         public int GetItemCount()
@@ -710,7 +710,7 @@ namespace MelsaVan.DotNet.Forms.Controls
             {
                 return;
             }
-            ((JOT.cOG)(tOu.COq)editor.FsOb()).Text = fnN.xn3.AsF1<string>(editor.LsoI(), GnV.JnP.ksFi);
+            ((JOT.cOG)(tOu.ICachedVectorSource)editor.FsOb()).Text = fnN.xn3.AsF1<string>(editor.LsoI(), GnV.JnP.ksFi);
             e.RvPa(e.rvPx() || e.ivPu() == AxKeys.Enter || e.ivPu() == AxKeys.Escape);
             if (e.rvPx())
             {
@@ -976,32 +976,32 @@ namespace MelsaVan.DotNet.Forms.Controls
             return base.lCRg();
         }
 
-        protected internal override void NCRP(pvQ.PvA e)
+        protected internal override void NCRP(pvQ.DragDropEventArgs e)
         {
             // Only drags carrying this panel's own data key start an internal reorder; other drag
             // data is passed on to the base handler.
             if (this.Qs7I() && e.Data.BvRB(wxDc.FxDB.bJku(393498)) != null)
             {
                 this.IsDragging = true;
-                e.tvgL(AxDragDropEffects.Move);
-                e.Cvgr(true);
+                e.DropEffect = AxDragDropEffects.Move;
+                e.ShowIndicator = true;
             }
             base.NCRP(e);
         }
 
-        protected internal override void mCR4(pvQ.PvA e)
+        protected internal override void mCR4(pvQ.DragDropEventArgs e)
         {
             this.IsDragging = false;
             base.mCR4(e);
         }
 
-        protected internal override void VCRD(pvQ.PvA e)
+        protected internal override void VCRD(pvQ.DragDropEventArgs e)
         {
             if (this.IsDragging)
             {
-                e.Cvgr(true);
-                e.tvgL(AxDragDropEffects.Move);
-                Vxq4.vxqL location = e.Location + this.Isg3();
+                e.ShowIndicator = true;
+                e.DropEffect = AxDragDropEffects.Move;
+                global::Geometry.Vector2D location = e.Location + this.Isg3();
                 wOM.BOy<TLine> row = fnN.xn3.hsFK(this.InternalListBox, location) as wOM.BOy<TLine>;
                 if (row != null)
                 {
@@ -1021,12 +1021,12 @@ namespace MelsaVan.DotNet.Forms.Controls
             }
             else
             {
-                e.tvgL(AxDragDropEffects.None);
+                e.DropEffect = AxDragDropEffects.None;
             }
             base.VCRD(e);
         }
 
-        protected internal override void yCRA(pvQ.PvA e)
+        protected internal override void yCRA(pvQ.DragDropEventArgs e)
         {
             if (this.IsDragging)
             {
@@ -1039,7 +1039,7 @@ namespace MelsaVan.DotNet.Forms.Controls
                 {
                     this.MoveSelectedItemsTo(targetIndex);
                 }
-                e.Cvgr(true);
+                e.ShowIndicator = true;
             }
             base.yCRA(e);
         }

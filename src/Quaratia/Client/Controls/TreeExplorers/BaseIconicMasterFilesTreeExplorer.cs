@@ -11,7 +11,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
         private urkG.hrkq undoCheckOutItem;
         private urkG.hrkq checkInItem;
         private urkG.hrkq checkInKeepLockItem;
-        private erkJ.Frko branchMenu;
+        private erkJ.MenuItem branchMenu;
         private urkG.hrkq updateBranchItem;
         private urkG.hrkq checkOutBranchItem;
         private urkG.hrkq undoCheckOutBranchItem;
@@ -20,7 +20,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
         private bool isDuplicating;
         private bool handlesShortcuts;
         private bool optionEnabled;
-        private CRD.DRI packageStore;
+        private CRD.DesignDocument packageStore;
 
         protected abstract inz.nnl gFIe();
 
@@ -90,13 +90,13 @@ namespace Quaratia.Client.Controls.TreeExplorers
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public erkJ.Frko ijhJ()
+        public erkJ.MenuItem ijhJ()
         {
             return branchMenu;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public void vjh4(erkJ.Frko menu)
+        public void vjh4(erkJ.MenuItem menu)
         {
             branchMenu = menu;
         }
@@ -218,7 +218,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
                 DfF.nf1.i2JE("Check_In_diagram"),
                 t7O.c77.team_check_in
             ));
-            vjh4(new erkJ.Frko(DfF.nf1.i2JE("TEAM_SET_ROOT"), 0));
+            vjh4(new erkJ.MenuItem(DfF.nf1.i2JE("TEAM_SET_ROOT"), 0));
             HjhA(new urkG.hrkq(
                 cPi.KcvX(),
                 DfF.nf1.i2JE("Update_Team_Project"),
@@ -300,7 +300,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
                 return false;
 
             foreach (string x in listStr) {
-                if (!Gfg.ffS.i2RA(x))
+                if (!Gfg.FileHelper.i2RA(x))
                     return false;
             }
             return true;
@@ -335,13 +335,13 @@ namespace Quaratia.Client.Controls.TreeExplorers
 
         private E92.f9C CreateImagePackage(string path)
         {
-            Yl3.BlG? image = uBJ.YBo.fO4S(path, true, false, 0, true);
+            Yl3.ImageAsset? image = uBJ.YBo.fO4S(path, true, false, 0, true);
             // No package is created when the image cannot be loaded.
             if (!image.HasValue) {
                 return null;
             }
             // The package name comes from the file name alone, passed through i2RQ.
-            E92.f9C package = AFIO(Gfg.ffS.i2RQ(Path.GetFileName(path)));
+            E92.f9C package = AFIO(Gfg.FileHelper.i2RQ(Path.GetFileName(path)));
             BrbP.Jrb4 source = image.Value.IYCk();
             // The size is 200 by 200 when the image has no source. qYCl overrides it whenever OYCF
             // holds.
@@ -364,7 +364,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
             m9H.C9U folder = SFIc().agJs(treeNode) as m9H.C9U;
             // Folders get their own node type and need no package lookup.
             if (folder != null) {
-                JnC.lnO folderNode = new JnC.lnO(folder);
+                JnC.NamedItemNode folderNode = new JnC.NamedItemNode(folder);
                 folderNode.rVO(selection);
                 return folderNode;
             }
@@ -413,9 +413,9 @@ namespace Quaratia.Client.Controls.TreeExplorers
             try {
                 Client.CommitOuterObject(true);
                 DuplicateSelection(false);
-            } catch (XVK.VVN n) {
+            } catch (XVK.XVKResourceNotFoundException n) {
                 // The caught exception is kept as the inner exception of the one rethrown.
-                throw new XVK.VVN(
+                throw new XVK.XVKResourceNotFoundException(
                     string.Format(
                         "Widget_name_numbers_wrapped_in_brackets_or_parentherees_can_cause_fix1%1_fix2%2_fix3%3_fix4%4_fix5%5",
                         VWg,
@@ -513,7 +513,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
                 }
             }
             retVal.mqu0("ids", items);
-            C9D.g9I pkgLoader = new C9D.g9I(Client.bF35());
+            C9D.LibraryActionFolder pkgLoader = new C9D.LibraryActionFolder(Client.bF35());
             pkgLoader.xguN(pkgs);
             Qzj.ezw loaderCopier = new Qzj.ezw(pkgLoader, null);
             loaderCopier.Dn7n();
@@ -546,9 +546,9 @@ namespace Quaratia.Client.Controls.TreeExplorers
                 return;
             }
 
-            s91.V9c childToPaste;
+            s91.ActionFolder childToPaste;
             using (MemoryStream ms = new MemoryStream(nodes, false)) {
-                childToPaste = (s91.V9c)Client.MF3x().Ego3(ms, Client.bF35(), false, null);
+                childToPaste = (s91.ActionFolder)Client.MF3x().Ego3(ms, Client.bF35(), false, null);
             }
 
             // Clipboard content whose TypeName or vngU differs from this tree's model is ignored.
@@ -563,7 +563,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
             }
             else {
                 using (MemoryStream ms = new MemoryStream(pkg, false)) {
-                    C9D.g9I pkgCol = (C9D.g9I)Client.MF3x().Ego3(ms, Client.bF35(), false, null);
+                    C9D.LibraryActionFolder pkgCol = (C9D.LibraryActionFolder)Client.MF3x().Ego3(ms, Client.bF35(), false, null);
                     pkgs = FHt.jHD.c2ed<MzC.xzO>(FHt.jHD.S2Eh<MzC.xzO>(pkgCol.Ugub()));
                 }
             }
@@ -1160,7 +1160,7 @@ namespace Quaratia.Client.Controls.TreeExplorers
             }
             catch (System.Exception e) {
                 // Errors while building the preview are logged and the node gets null instead.
-                Rf4.hfE.P23l(e);
+                Rf4.Logger.P23l(e);
             }
             return null;
         }
@@ -1230,13 +1230,13 @@ namespace Quaratia.Client.Controls.TreeExplorers
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public CRD.DRI Wjhp()
+        public CRD.DesignDocument Wjhp()
         {
             return packageStore;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public void Jjhv(CRD.DRI store)
+        public void Jjhv(CRD.DesignDocument store)
         {
             // The handler comes off the previous store before switching, so a replaced store no
             // longer refreshes this tree.

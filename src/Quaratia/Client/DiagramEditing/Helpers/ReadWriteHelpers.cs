@@ -23,7 +23,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             foreach (var box in imageBoxes)
             {
                 var boxRect = box.SizingRect;
-                JVKG.kVK3 sizing = xAPw.dAPE.FA5V(boxRect.Center, boxRect.DFcU(), boxRect.jFcO());
+                JVKG.kVK3 sizing = global::Quaratia.Geometry.Vector2D.CreateRotation(boxRect.Center, boxRect.DFcU(), boxRect.jFcO());
 
                 try
                 {
@@ -43,7 +43,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     }
 
                     var decoder = new NMOr.hMOx(reader, box.Size);
-                    commands.Add(s1G4.S1G5.Q1Er(new List<ImageBox> { box }, Quaratia.DocumentModel.RetainAnn.All));
+                    commands.Add(s1G4.ObjectsEditAction.CreateDeleteAction(new List<ImageBox> { box }, Quaratia.DocumentModel.RetainAnn.All));
 
                     AddLayeredObjects(decoder.Graphic, box, boxRect, sizing, commands);
                 }
@@ -54,7 +54,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     KUeR.rUeC.RUe4(AIVB.sIVi.UIVh("Vector Conversion Error"), AIVB.sIVi.UIVh("The vector data could not be extracted: " + ex.Message), ((XOFN.YOFg)editor).uOFt(boxRect.Location), true);
                 }
             }
-            ((Lc1K.Mc1u)editor).ycM1(new v1Gq.v1GM(commands), true);
+            ((Lc1K.Mc1u)editor).ycM1(new v1Gq.CompositeEdit(commands), true);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 .Select(sameStyleGroup => CreateObject(imageBox2.FORD(), sameStyleGroup, imageBoxSizing2, rotationMatrix3))
                 .ToList();
 
-            commands.Add(s1G4.S1G5.t1Gp(objects, imageBox2.OI4z(), imageBox2.yI8y(), default(xAPw.dAPE), null));
+            commands.Add(s1G4.ObjectsEditAction.CreateAddAction(objects, imageBox2.OI4z(), imageBox2.yI8y(), default(global::Quaratia.Geometry.Vector2D), null));
         }
 
         public static void AddLayeredObjects(object tree, object imageBox, object imageBoxSizing, JVKG.kVK3 rotationMatrix, List<R1w1.D1wy> commands)
@@ -97,7 +97,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             using (var reader = File.OpenText((string)filePath))
             {
                 // The file's graphic is decoded with the kMcn size instead of a box size.
-                var decoder = new NMOr.hMOx(reader, lMNp.XMN2.kMcn);
+                var decoder = new NMOr.hMOx(reader, global::Geometry.Size2D.Unset);
                 group = decoder.Graphic;
             }
             var textBoxes = new List<dAS7.rASk>();
@@ -151,7 +151,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             ((dAS7.rASk)graphic).eFNh(true);
             var result = CreateObject(((wORE.RORG)imageBox).FORD(), new List<dAS7.rASk>() { (dAS7.rASk)graphic }, imageBoxSizing, rotationMatrix);
 
-            edits.Add(s1G4.S1G5.t1Gp(new List<TextRectObject> { result }, ((eI6b.FI6j)imageBox).OI4z(), ((eI6b.FI6j)imageBox).yI8y(), default(xAPw.dAPE), null));
+            edits.Add(s1G4.ObjectsEditAction.CreateAddAction(new List<TextRectObject> { result }, ((eI6b.FI6j)imageBox).OI4z(), ((eI6b.FI6j)imageBox).yI8y(), default(global::Quaratia.Geometry.Vector2D), null));
             return result;
         }
 
@@ -199,7 +199,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         private static Quaratia.DocumentModel.Objects.Layer CreateLayer(object imageBox, List<R1w1.D1wy> edits, List<eI6b.FI6j> listLayers)
         {
             var result = new Quaratia.DocumentModel.Objects.Layer(((wORE.RORG)imageBox).FORD());
-            var createLayer = s1G4.S1G5.t1Gp(new List<Quaratia.DocumentModel.Objects.Layer> { result }, ((eI6b.FI6j)imageBox).OI4z(), ((eI6b.FI6j)imageBox).yI8y(), default(xAPw.dAPE), null);
+            var createLayer = s1G4.ObjectsEditAction.CreateAddAction(new List<Quaratia.DocumentModel.Objects.Layer> { result }, ((eI6b.FI6j)imageBox).OI4z(), ((eI6b.FI6j)imageBox).yI8y(), default(global::Quaratia.Geometry.Vector2D), null);
             // The layer's create command is handed to the A1nN command along with the objects to
             // move into it. Only A1nN is added to edits.
             edits.Add(new R1nc.A1nN(((eI6b.FI6j)imageBox).OI4z(), listLayers, result, ((eI6b.FI6j)imageBox).yI8y(), createLayer, false, false));
@@ -231,8 +231,8 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                     SetPaths(graphics, shapePath);
 
                     // A null fill or border becomes a new QMc4 fill built from QAY8.
-                    shapePath.Fill = fill == null ? new gMc8.QMc4(KABK.fABu.QAY8()) : fill.wFct(shapePath.SizingRect);
-                    shapePath.BorderFill = borderFill == null ? new gMc8.QMc4(KABK.fABu.QAY8()) : borderFill.wFct(shapePath.SizingRect);
+                    shapePath.Fill = fill == null ? new global::QuaratiaRP.QMc4(KABK.fABu.QAY8()) : fill.wFct(shapePath.SizingRect);
+                    shapePath.BorderFill = borderFill == null ? new global::QuaratiaRP.QMc4(KABK.fABu.QAY8()) : borderFill.wFct(shapePath.SizingRect);
 
                     double[] dashes = null;
                     // Dash lengths are divided by the border width, so a dash of 6 with a width of
@@ -328,7 +328,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 vectorSizing = ((NA5v.GA5f)vectorSizing).mFcV();
             }
 
-            FA45.EA4P.EA81(imageBoxSizing, vectorSizing, out xAPw.dAPE scale, out xAPw.dAPE offset);
+            FA45.EA4P.EA81(imageBoxSizing, vectorSizing, out global::Quaratia.Geometry.Vector2D scale, out global::Quaratia.Geometry.Vector2D offset);
 
             // With dAK5 at its default, the whole image is re-encoded to its own size and no
             // fitting is done. The replaced image is always disposed.
@@ -337,7 +337,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 var original = image.xAKR;
                 try
                 {
-                    image.xAKR = B12G.C123.D1px().uFNP(VUyP.qUy6.YUyp(original, "", -1, true), new QA5e.pA5n(xAPw.dAPE.HA5T, original.Size));
+                    image.xAKR = B12G.C123.D1px().uFNP(VUyP.qUy6.YUyp(original, "", -1, true), new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, original.Size));
                 }
                 finally
                 {
@@ -347,9 +347,9 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 return;
             }
 
-            var scaled = scale.WAP0(QA5e.pA5n.WA4l);
+            var scaled = scale.Clamp(global::Geometry.Rect.Unit);
             var negated = -offset;
-            var shifted = -negated.WAP0(QA5e.pA5n.WA4l);
+            var shifted = -negated.Clamp(global::Geometry.Rect.Unit);
             double maxScale = Math.Max(scaled.X, scaled.Y);
             double minShift = Math.Min(shifted.X, shifted.Y);
 
@@ -361,20 +361,20 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 var current = image.xAKR;
                 try
                 {
-                    image.xAKR = B12G.C123.D1px().uFNP(VUyP.qUy6.YUyp(current, "", -1, true), QA5e.pA5n.WA4l);
+                    image.xAKR = B12G.C123.D1px().uFNP(VUyP.qUy6.YUyp(current, "", -1, true), global::Geometry.Rect.Unit);
                 }
                 finally
                 {
                     if (current != null)
                         current.Dispose();
                 }
-                imageBoxSizing = (NA5v.GA5f)new QA5e.pA5n(imageBoxSizing.Location, lMNp.XMN2.gMcf);
+                imageBoxSizing = (NA5v.GA5f)new global::Geometry.Rect(imageBoxSizing.Location, global::Geometry.Size2D.One);
                 return;
             }
 
             // Otherwise the same scale and shift crop both the pixels and the box. The box is then
             // rotated back by its original rotation.
-            var imageRect = new QA5e.pA5n(xAPw.dAPE.HA5T, image.xAKR.Size);
+            var imageRect = new global::Geometry.Rect(global::Quaratia.Geometry.Vector2D.Zero, image.xAKR.Size);
             var crop = imageRect.VFcF(scaled, shifted);
             var bounds = imageBoxSizing.VFcF(scaled, shifted);
             var cropped = image.xAKR;
@@ -390,7 +390,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             imageBoxSizing = FA45.EA4P.JA8x(bounds, rotation);
         }
 
-        private static xAPw.dAPE GetLocation(object rect, object imageBoxSizing, JVKG.kVK3 sizing)
+        private static global::Quaratia.Geometry.Vector2D GetLocation(object rect, object imageBoxSizing, JVKG.kVK3 sizing)
         {
             var vector = (NA5v.GA5f)rect;
             var boxSizing = (NA5v.GA5f)imageBoxSizing;
@@ -400,7 +400,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 return vector.Location + boxSizing.Location;
 
             var center = vector.Center + boxSizing.Location;
-            return sizing * center - new xAPw.dAPE(vector.Width * 0.5, vector.Height * 0.5);
+            return sizing * center - new global::Quaratia.Geometry.Vector2D(vector.Width * 0.5, vector.Height * 0.5);
         }
 
         private static void SetPaths(List<dAS7.rASk> graphics, object shapePath)
@@ -413,7 +413,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 return;
             }
 
-            var points2 = new List<List<zAia.HAil>>();
+            var points2 = new List<List<zAia.PathAdjuster>>();
             foreach (var graphic in graphics)
             {
                 // The type checks are not exclusive, so a graphic matching several types adds
@@ -432,7 +432,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 {
                     // A rectangle is reduced to two points, its top-left and bottom-right corners.
                     rectVector.OAlT(out var TopLeft, out var BottomRight);
-                    points2.Add(new List<zAia.HAil>() { new zAia.HAil(TopLeft, true), new zAia.HAil(BottomRight, false) });
+                    points2.Add(new List<zAia.PathAdjuster>() { new zAia.PathAdjuster(TopLeft, true), new zAia.PathAdjuster(BottomRight, false) });
                 }
             }
 
@@ -583,7 +583,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             // added to the page.
             var measureShape = new VectorShape((cOam.GOad)page, Quaratia.Platform.Shape.Paragraph, "", Quaratia.DocumentModel.Objects.VectorLegacyType.None, true);
             measureShape.uyza(firstRun.wAKJ(1));
-            var runSize = new lMNp.XMN2(measureShape.Width, firstRun.Font.oAQs());
+            var runSize = new global::Geometry.Size2D(measureShape.Width, firstRun.Font.oAQs());
             var newTextRenderer = new List<sAKn.dAKv>();
             var runBounds = LineRuns.GetBounds(firstRun, runSize.Width);
             textRecOrigLocation.Add(firstRun, runBounds);
@@ -593,7 +593,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             {
                 var continuesBlock = false;
                 measureShape.uyza(currRun.wAKJ(1));
-                runSize = new lMNp.XMN2(measureShape.Width, currRun.Font.oAQs());
+                runSize = new global::Geometry.Size2D(measureShape.Width, currRun.Font.oAQs());
                 runBounds = LineRuns.GetBounds(currRun, runSize.Width);
 
                 // Runs of different font height never join a block, so a size change always starts
@@ -727,7 +727,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 lineSpacing = firstRun.Font.oAQs();
             }
 
-            newTextRenderer.Add(new sAKn.dAKv(new QA5e.pA5n(left, firstRun.pAly, 1, 1), firstRun.Font, textAlignment, double.NaN, null, null, null, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
+            newTextRenderer.Add(new sAKn.dAKv(new global::Geometry.Rect(left, firstRun.pAly, 1, 1), firstRun.Font, textAlignment, double.NaN, null, null, null, Quaratia.Platform.Drawing.FillRuleSvg.Unspecified)
             {
                 HAKS = linePerRuns,
                 EAKa = lineSpacing,
@@ -755,18 +755,18 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
         #region Image paste
 
-        public static SOWk.FOWa? PickImage(bool onlyVector = false)
+        public static SOWk.CacheableImageSource? PickImage(bool onlyVector = false)
         {
             return LoadImage(null, onlyVector, false, 0, true);
         }
 
-        public static SOWk.FOWa? LoadImage(object source, bool onlyVector, bool silent = false, int forceOptimize = 0, bool ignoreLimits = true)
+        public static SOWk.CacheableImageSource? LoadImage(object source, bool onlyVector, bool silent = false, int forceOptimize = 0, bool ignoreLimits = true)
         {
             // A missing source opens the file dialog. Cancelling it returns null without an error
             // message.
-            if (EVXj.NVXT.gVXf(source))
+            if (EVXj.StringExtensions.IsNullOrEmpty(source))
                 source = ShowImageFileDialog(onlyVector);
-            if (EVXj.NVXT.gVXf(source))
+            if (EVXj.StringExtensions.IsNullOrEmpty(source))
                 return null;
 
             try
@@ -786,7 +786,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                         QMyS.hMyZ.UMya(stream, out System.Xml.XmlReader xameXmlList);
                         file.Close();
                         file.Dispose();
-                        return new SOWk.FOWa(stream, extension, null, ignoreLimits);
+                        return new SOWk.CacheableImageSource(stream, extension, null, ignoreLimits);
                     }
                     else
                         return null;
@@ -817,7 +817,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             var finalImage = B12G.C123.D1px().QFND(((EAkj.xAkT)image).Size, Quaratia.Platform.RichTextServices.LineHeightOptions.Browser, out xAkU.PAk1 context, false, true);
             using (var c = context)
             {
-                c.bFg8((EAkj.xAkT)image, xAPw.dAPE.HA5T);
+                c.bFg8((EAkj.xAkT)image, global::Quaratia.Geometry.Vector2D.Zero);
             }
 
             return finalImage;
@@ -841,7 +841,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             {
                 context.jFgP(0, -source.Height);
             }
-            context.bFg8(source, xAPw.dAPE.HA5T);
+            context.bFg8(source, global::Quaratia.Geometry.Vector2D.Zero);
             context.Dispose();
             return result;
         }
@@ -870,7 +870,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                         flipped.Dispose();
                 }
             }
-            ((Lc1K.Mc1u)editor).ycM1(new v1Gq.v1GM(edits), true);
+            ((Lc1K.Mc1u)editor).ycM1(new v1Gq.CompositeEdit(edits), true);
         }
 
         /// <summary>
@@ -891,7 +891,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 imageEditor.ycM1(SetImage(imageEditor.Selection.OfType<ImageBox>(), image.Value, editor), true);
         }
 
-        public static R1w1.D1wy SetImage<T>(IEnumerable<T> objects, SOWk.FOWa image, object editor) where T : eI6b.FI6j
+        public static R1w1.D1wy SetImage<T>(IEnumerable<T> objects, SOWk.CacheableImageSource image, object editor) where T : eI6b.FI6j
         {
             objects = objects.ToList();
             // The warning from oOWp is shown at the first object, offset by GA5b, and only when
@@ -900,16 +900,16 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             {
                 var message = image.oOWp();
                 if (message != null)
-                    KUeR.rUeC.RUe4(message.Item1, message.Item2, ((XOFN.YOFg)editor).uOFt(objects.First().Location + xAPw.dAPE.GA5b), true);
+                    KUeR.rUeC.RUe4(message.Item1, message.Item2, ((XOFN.YOFg)editor).uOFt(objects.First().Location + global::Quaratia.Geometry.Vector2D.Ten), true);
             }
 
-            return new v1Gq.v1GM(objects.Select(obj => CreateImageCommand(obj, image)));
+            return new v1Gq.CompositeEdit(objects.Select(obj => CreateImageCommand(obj, image)));
         }
 
-        public static K1oZ.c1oX CreateImageCommand<T>(T imageBox, SOWk.FOWa image) where T : eI6b.FI6j
+        public static K1oZ.c1oX CreateImageCommand<T>(T imageBox, SOWk.CacheableImageSource image) where T : eI6b.FI6j
         {
             var command = new K1oZ.c1oX(new List<eI6b.FI6j> { imageBox }, false);
-            ((eI6b.FI6j)imageBox).wIPe(Quaratia.Constants.PName.IMAGE, image.TOXW() ? SOWk.FOWa.wOXK : image, true, true);
+            ((eI6b.FI6j)imageBox).wIPe(Quaratia.Constants.PName.IMAGE, image.TOXW() ? SOWk.CacheableImageSource.wOXK : image, true, true);
             return command;
         }
 
@@ -1013,7 +1013,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         {
             string message = "";
             var selection = ((Lc1K.Mc1u)editor).Selection;
-            var command = new K1oZ.c1oX(false, eIpl.GIpK.BIzS(selection));
+            var command = new K1oZ.c1oX(false, eIpl.DiagramObjectExtensions.BIzS(selection));
             foreach (var obj in selection)
             {
                 var props = new UO8i.zO8b((cOam.GOad)null, "Image", false);
@@ -1041,7 +1041,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         /// Converts an image to image data, optimizing it when it exceeds the size limits
         /// and redrawing images with 48 or 64 bits per pixel.
         /// </summary>
-        public static SOWk.FOWa PrepareImage(object image, string imageName = "", int forceOptimize = 0, bool ignoreLimits = true)
+        public static SOWk.CacheableImageSource PrepareImage(object image, string imageName = "", int forceOptimize = 0, bool ignoreLimits = true)
         {
             var resolution = ((EAkj.xAkT)image).lFNA();
             // Images with an unset format or an in-memory bitmap format are converted first. The
@@ -1055,7 +1055,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 imageName = "image";
             }
 
-            var finalImage = SOWk.FOWa.oOXu;
+            var finalImage = SOWk.CacheableImageSource.oOXu;
             // -1 skips the size check entirely. 0 and 1 are passed on to OptimizeIfTooLarge.
             if (forceOptimize != -1)
             {
@@ -1090,13 +1090,13 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             return VUyP.qUy6.YUyp(image, "", -1, true);
         }
 
-        private static SOWk.FOWa OptimizeIfTooLarge(SOWk.FOWa image, int forceOptimize = 0)
+        private static SOWk.CacheableImageSource OptimizeIfTooLarge(SOWk.CacheableImageSource image, int forceOptimize = 0)
         {
             // The limits are 500000 for length, 2000 for width and 4000 for height. Exceeding any
             // one of them counts as too large. The same limits are repeated in FindLargeImages and
             // FilterLargeImages and must stay in step.
             if (!(image.Length > 500000 || image.Width > 2000 || image.Height > 4000))
-                return SOWk.FOWa.oOXu;
+                return SOWk.CacheableImageSource.oOXu;
 
             // forceOptimize 0 asks the user, 1 optimizes without asking, and any other value
             // skips. A refusal turns into -1.
@@ -1104,7 +1104,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 forceOptimize = B12G.C123.S12e(AIVB.sIVi.UIVh("The image is too large. Do you wish to optimize it? This may degrade the quality of the image."), null) ? 1 : -1;
 
             if (forceOptimize != 1)
-                return SOWk.FOWa.oOXu;
+                return SOWk.CacheableImageSource.oOXu;
 
             var result = OptimizeImage(image, AIVB.sIVi.UIVh("image"), out string message);
             ReportOptimization(message);
@@ -1114,12 +1114,12 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         /// <summary>
         /// Collect the images on the page that exceed the size limits, after asking the user once.
         /// </summary>
-        public static Dictionary<eI6b.FI6j, SOWk.FOWa> FindLargeImages(object page)
+        public static Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> FindLargeImages(object page)
         {
-            var sendImageBoxes = new Dictionary<eI6b.FI6j, SOWk.FOWa>();
+            var sendImageBoxes = new Dictionary<eI6b.FI6j, SOWk.CacheableImageSource>();
             foreach (var obj in ((SIDp.xID2)page).DiagramObjects)
             {
-                var image = SOWk.FOWa.oOXu;
+                var image = SOWk.CacheableImageSource.oOXu;
                 if (obj is VectorShape vectorShape)
                     image = vectorShape.wI8D().BackImage;
                 else if (obj is ImageBox imageBox)
@@ -1144,9 +1144,9 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             return sendImageBoxes;
         }
 
-        public static Dictionary<eI6b.FI6j, SOWk.FOWa> FilterLargeImages(Dictionary<eI6b.FI6j, SOWk.FOWa> oldMap)
+        public static Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> FilterLargeImages(Dictionary<eI6b.FI6j, SOWk.CacheableImageSource> oldMap)
         {
-            var sendImageBoxes = new Dictionary<eI6b.FI6j, SOWk.FOWa>();
+            var sendImageBoxes = new Dictionary<eI6b.FI6j, SOWk.CacheableImageSource>();
             foreach (var kvp in oldMap)
             {
                 var image = kvp.Value;
@@ -1171,7 +1171,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         /// <returns>
         /// The optimized image, with a message describing the result.
         /// </returns>
-        public static SOWk.FOWa OptimizeImage(SOWk.FOWa image, object imageName, out string message)
+        public static SOWk.CacheableImageSource OptimizeImage(SOWk.CacheableImageSource image, object imageName, out string message)
         {
             // When optimization does not yield data, the unoptimized result is still returned,
             // with a message saying it stays too large.
@@ -1190,7 +1190,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         {
             try
             {
-                string param1 = ImageBox.KyCG(objects, editorViewModel, wrappedEvent, IxStyleState.Normal, out QA5e.pA5n _);
+                string param1 = ImageBox.KyCG(objects, editorViewModel, wrappedEvent, IxStyleState.Normal, out global::Geometry.Rect _);
                 var dictionary = new G1Ch.m1Cm(false);
                 if (!string.IsNullOrEmpty(param1))
                     dictionary.Q1CZ("InspectorImages", param1);
@@ -1208,7 +1208,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
 
         #region Image editing
 
-        public static void CropImage(object imageBox, QA5e.pA5n sizingRect, QA5e.pA5n crop)
+        public static void CropImage(object imageBox, global::Geometry.Rect sizingRect, global::Geometry.Rect crop)
         {
             CropImageForState(imageBox, sizingRect, crop, IxStyleState.Normal);
             CropImageForState(imageBox, sizingRect, crop, IxStyleState.MouseOver);
@@ -1217,7 +1217,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             CropImageForState(imageBox, sizingRect, crop, IxStyleState.Disabled);
         }
 
-        public static void CropImageForState(object imageBox, QA5e.pA5n sizingRect, QA5e.pA5n crop, IxStyleState state)
+        public static void CropImageForState(object imageBox, global::Geometry.Rect sizingRect, global::Geometry.Rect crop, IxStyleState state)
         {
             // States that YIP4 rejects are left untouched, so only the states in use get cropped.
             if (!((eI6b.FI6j)imageBox).YIP4(state))
@@ -1236,17 +1236,17 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             double width = tVuE.XVuG.jVu5(tVuE.XVuG.rVul(crop.Width / sizingRect.Width * originalSize.Width, 0), 1);
             double height = tVuE.XVuG.jVu5(tVuE.XVuG.rVul(crop.Height / sizingRect.Height * originalSize.Height, 0), 1);
 
-            var cropBounds = new QA5e.pA5n(left, top, width, height);
+            var cropBounds = new global::Geometry.Rect(left, top, width, height);
             using (var image = B12G.C123.D1px().uFNP(oldImage, cropBounds))
             {
                 var imageProperty = style.IO2r();
                 // A null crop result clears the image of this state instead of keeping the old
                 // one.
-                imageProperty.Value = image == null ? SOWk.FOWa.oOXu : VUyP.qUy6.uUyz(image, oldImage.cOXT());
+                imageProperty.Value = image == null ? SOWk.CacheableImageSource.oOXu : VUyP.qUy6.uUyz(image, oldImage.cOXT());
             }
         }
 
-        public static void CropImageEdge(object imageBox, QA5e.pA5n sizingRect, double amount, CropDirection direction)
+        public static void CropImageEdge(object imageBox, global::Geometry.Rect sizingRect, double amount, CropDirection direction)
         {
             CropImageEdgeForState(imageBox, sizingRect, amount, direction, IxStyleState.Selected);
             CropImageEdgeForState(imageBox, sizingRect, amount, direction, IxStyleState.Disabled);
@@ -1255,7 +1255,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             CropImageEdgeForState(imageBox, sizingRect, amount, direction, IxStyleState.Normal);
         }
 
-        public static void CropImageEdgeForState(object iBox, QA5e.pA5n sizingRect, double amount, CropDirection direction, IxStyleState state)
+        public static void CropImageEdgeForState(object iBox, global::Geometry.Rect sizingRect, double amount, CropDirection direction, IxStyleState state)
         {
             if (!((eI6b.FI6j)iBox).YIP4(state))
                 return;
@@ -1291,18 +1291,18 @@ namespace Quaratia.Client.DiagramEditing.Helpers
             crop.Dispose();
         }
 
-        private static EAkj.xAkT CropRight(SOWk.FOWa imageData, QA5e.pA5n sizingRect, double amount)
+        private static EAkj.xAkT CropRight(SOWk.CacheableImageSource imageData, global::Geometry.Rect sizingRect, double amount)
         {
             var original = imageData.VOXO().Size;
             // The kept width is the share of the sizing width that remains, mapped to pixels and
             // never below 1. Sizing width 200, amount 50 and image width 400 give 300, cut from X
             // 100.
             double width = Math.Max(1, tVuE.XVuG.CVuK((1 - amount / sizingRect.Width) * original.Width, 0, MidpointRounding.AwayFromZero));
-            var crop = new QA5e.pA5n(original.Width - width, 0, width, original.Height);
+            var crop = new global::Geometry.Rect(original.Width - width, 0, width, original.Height);
             return B12G.C123.D1px().uFNP(imageData, crop);
         }
 
-        public static EAkj.xAkT CropLeft(SOWk.FOWa imageData, QA5e.pA5n sizingRect, double amount)
+        public static EAkj.xAkT CropLeft(SOWk.CacheableImageSource imageData, global::Geometry.Rect sizingRect, double amount)
         {
             var original = imageData.VOXO().Size;
             // Amount maps from sizing units to pixels. Sizing width 200, amount 50 and image width
@@ -1313,11 +1313,11 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 width = 1;
             }
 
-            var crop = new QA5e.pA5n(0, 0, width, original.Height);
+            var crop = new global::Geometry.Rect(0, 0, width, original.Height);
             return B12G.C123.D1px().uFNP(imageData, crop);
         }
 
-        public static EAkj.xAkT CropTop(SOWk.FOWa imageData, QA5e.pA5n sizingRect, double amount)
+        public static EAkj.xAkT CropTop(SOWk.CacheableImageSource imageData, global::Geometry.Rect sizingRect, double amount)
         {
             var original = imageData.VOXO().Size;
             double height = tVuE.XVuG.CVuK(amount / sizingRect.Height * original.Height, 0, MidpointRounding.AwayFromZero);
@@ -1326,11 +1326,11 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 height = 1;
             }
 
-            var crop = new QA5e.pA5n(0, 0, original.Width, height);
+            var crop = new global::Geometry.Rect(0, 0, original.Width, height);
             return B12G.C123.D1px().uFNP(imageData, crop);
         }
 
-        public static EAkj.xAkT CropBottom(SOWk.FOWa imageData, QA5e.pA5n sizingRect, double amount)
+        public static EAkj.xAkT CropBottom(SOWk.CacheableImageSource imageData, global::Geometry.Rect sizingRect, double amount)
         {
             var original = imageData.VOXO().Size;
             // Same scaling as CropRight, but vertical. The kept rows are taken from the bottom of
@@ -1341,7 +1341,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 height = 1;
             }
 
-            var crop = new QA5e.pA5n(0, original.Height - height, original.Width, height);
+            var crop = new global::Geometry.Rect(0, original.Height - height, original.Width, height);
             return B12G.C123.D1px().uFNP(imageData, crop);
         }
 
@@ -1350,7 +1350,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
         private class LineRuns
         {
             internal readonly List<vAK8.WAK4> Runs;
-            internal QA5e.pA5n Bounds;
+            internal global::Geometry.Rect Bounds;
             internal double Left;
 
             internal LineRuns()
@@ -1358,7 +1358,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 Runs = new List<vAK8.WAK4>();
             }
 
-            internal void Add(vAK8.WAK4 run, QA5e.pA5n bounds)
+            internal void Add(vAK8.WAK4 run, global::Geometry.Rect bounds)
             {
                 // Bounds always hold the last run, so Bounds.Right is the current line end. Left
                 // is fixed by the first run.
@@ -1368,7 +1368,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 Runs.Add(run);
             }
 
-            internal static QA5e.pA5n GetBounds(vAK8.WAK4 run, double width)
+            internal static global::Geometry.Rect GetBounds(vAK8.WAK4 run, double width)
             {
                 double left;
                 var alignment = run.YAlV;
@@ -1381,7 +1381,7 @@ namespace Quaratia.Client.DiagramEditing.Helpers
                 else
                     left = run.oAlI;
 
-                return new QA5e.pA5n(left, 0, width, 0);
+                return new global::Geometry.Rect(left, 0, width, 0);
             }
         }
     }

@@ -3,11 +3,11 @@ using Quaratia.DocumentModel.Objects;
 
 namespace Quaratia.CrossPlatform.WindowlessControls.States
 {
-    public class DynamicPanelToolbar : cSr.hSI
+    public class DynamicPanelToolbar : cSr.DiagramMode
     {
         private readonly cKE.rKh navigatorHost;
 
-        public override void BCUs(pvQ.PvA args)
+        public override void BCUs(pvQ.DragDropEventArgs args)
         {
             navigatorHost.CyQj();
         }
@@ -54,7 +54,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
 
         private void HideHotzoneMarkers()
         {
-            foreach (LSO.hS0 zone in HotZones)
+            foreach (LSO.Zone zone in HotZones)
             {
                 zone.Visible = false;
             }
@@ -71,7 +71,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             }
             navigatorHost.gyQp(panel);
             navigatorHost.Visible = true;
-            Wgh.zgc.IT4E<LSO.hS0>(HotZones, zone => zone.Visible = true);
+            Wgh.zgc.IT4E<LSO.Zone>(HotZones, zone => zone.Visible = true);
         }
 
         public override void PCUK()
@@ -268,16 +268,16 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 PreviousButton = previous;
                 PreviousButton.osDP(new EventHandler<C20.a2t>(PreviousClicked));
 
-                var frame = new nth.VtB<d01.H05>(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(QxQd.SxQx));
+                var frame = new nth.VtB<d01.H05>(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(global::Quaratia.RectD));
                 frame.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 frame.VerticalAlignment = Quaratia.Platform.LayoutAlignment.Fit;
                 dropDownFrame = frame;
                 dropDownFrame.esd4(new EventHandler<rvy.pvb>(PaintDropDownFrame));
 
                 // Keep the add-state button so CanEdit can enable or disable it.
-                Tto.ftY addStateItem = CreateMenuItem(uvO.Hv0.add_state_alt, wxDc.FxDB.bJku(67902), new EventHandler<C20.a2t>(AddStateClicked));
+                Tto.JnPProvider addStateItem = CreateMenuItem(uvO.Hv0.add_state_alt, wxDc.FxDB.bJku(67902), new EventHandler<C20.a2t>(AddStateClicked));
                 addStateButton = (Eff.wfO)addStateItem.Content;
-                Tto.ftY allStatesItem = CreateMenuItem(uvO.Hv0.all_states, wxDc.FxDB.bJku(209116), new EventHandler<C20.a2t>(AllStatesClicked));
+                Tto.JnPProvider allStatesItem = CreateMenuItem(uvO.Hv0.all_states, wxDc.FxDB.bJku(209116), new EventHandler<C20.a2t>(AllStatesClicked));
 
                 actionList = new VnM.jni(true, 0d, true, null);
                 var separator = new GnV.JnP();
@@ -317,12 +317,12 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 editor.GMUr(CurrentPanel, false, true);
             }
 
-            private Tto.ftY CreateMenuItem(ox7b.Jx7R icon, string text, EventHandler<C20.a2t> click)
+            private Tto.JnPProvider CreateMenuItem(ox7b.IImage icon, string text, EventHandler<C20.a2t> click)
             {
                 Eff.wfO button = CreateMenuButton(icon, text);
                 button.osDP(click);
-                var item = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(QxQd.SxQx));
-                item.Padding = new QxQd.SxQx(18d, 0d, 0d, 0d);
+                var item = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Start, Quaratia.Platform.LayoutAlignment.Center, default(global::Quaratia.RectD));
+                item.Padding = new global::Quaratia.RectD(18d, 0d, 0d, 0d);
                 item.Content = button;
                 item.esd4(new EventHandler<rvy.pvb>(PaintMenuItem));
                 item.vsdj(new EventHandler(MenuItemChanged));
@@ -349,7 +349,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 graphics.tCym(color.Pm7S(), ((GnV.JnP)sender).asoC());
             }
 
-            private Eff.wfO CreateMenuButton(ox7b.Jx7R icon, string text)
+            private Eff.wfO CreateMenuButton(ox7b.IImage icon, string text)
             {
                 var button = new Eff.wfO(icon, hVv.VV2.DT1g(text), Quaratia.Platform.Position.Left, 5, Quaratia.Platform.ControlSize.Regular);
                 button.bClt(wxDc.FxDB.bJku(143190));
@@ -427,7 +427,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 nxAg.NxAU color = norratra.HtN.avcn().PopupBorderColor;
                 TxA2.zxA9 pen = color.lm7n(norratra.HtN.Current.MvN7());
                 var bounds = dropDownFrame.ms8t();
-                graphics.tCyd(pen, rxAc.FxAB.cmci(bounds, default(QxQd.SxQx?), Quaratia.Platform.BoxModel.BorderBox, 0d));
+                graphics.tCyd(pen, rxAc.PathData.cmci(bounds, default(global::Quaratia.RectD?), Quaratia.Platform.BoxModel.BorderBox, 0d));
             }
 
             private void TreeLoaded(object sender, tvx.evs e)
@@ -477,9 +477,9 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 }
                 // Size is recomputed on every opening, since state names and count may have
                 // changed.
-                dropDownFrame.Content.Size = new cxuS.UxuM(GetDropDownWidth(), GetDropDownHeight());
+                dropDownFrame.Content.Size = new global::Quaratia.SizeD(GetDropDownWidth(), GetDropDownHeight());
                 // Anchor the drop-down just below the label.
-                DropDown.ssxQ(new Vxq4.vxqL(0d, StateLabel.Height));
+                DropDown.ssxQ(new global::Geometry.Vector2D(0d, StateLabel.Height));
                 DropDown.Show();
                 // Key handling is attached only while open; DropDownVisibleChanged detaches it
                 // when hidden.
@@ -505,10 +505,10 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 // Picks the state name with the most characters, not the widest when drawn; with
                 // proportional fonts the measured width may not be the true maximum.
                 string longestName = Wgh.zgc.RTqu<string>(Wgh.zgc.HTqs<string, int>(CurrentPanel.PanelStateNames, name => name.Length));
-                cxuS.UxuM size = GnV.JnP.AsDf(longestName, norratra.HtN.Current.BvNx(), 10000d, true);
+                global::Quaratia.SizeD size = GnV.JnP.AsDf(longestName, norratra.HtN.Current.BvNx(), 10000d, true);
                 // Pad the longest state name by 75 and keep the width within 125 to 270; a name
                 // measuring 300 yields 270, one measuring 20 yields 125.
-                return Math.Clamp(size.Width + 75d, 125d, 270d);
+                return Math.Min(Math.Max(size.Width + 75d, 125d), 270d);
             }
 
             protected double LimitToScreen(double height)
@@ -517,10 +517,10 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 // screen edge the drop-down can exceed the space below the label rather than
                 // collapse.
                 int minimum = 52 + ActionListHeight;
-                Vxq4.vxqL location = StateLabel.vsDY(DropDown.ysxK());
+                global::Geometry.Vector2D location = StateLabel.vsDY(DropDown.ysxK());
                 // Leave a 10-pixel margin below the label's screen position, but never go under
                 // the minimum.
-                double maximum = Math.Max(nvU.jvX.Nv3v().TClg(location, location.Y, StateLabel.Host) - 10d, (double)minimum);
+                double maximum = Math.Max(AppRuntime.AppHost.Services.TClg(location, location.Y, StateLabel.Host) - 10d, (double)minimum);
                 if (height > maximum)
                 {
                     height = maximum;
@@ -559,12 +559,12 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
             public void SearchTree()
             {
                 StateTree.St9l(CurrentPanel);
-                StateTree.Search(new Predicate<tQX.VQp>(Filter), "", false);
+                StateTree.Search(new Predicate<tQX.ElementBase>(Filter), "", false);
                 // After filtering, focus moves to the panel's current state.
                 StateTree.fFE(CurrentPanel.CurrentPanelState.PackageId);
             }
 
-            private bool Filter(tQX.VQp node)
+            private bool Filter(tQX.ElementBase node)
             {
                 // Nodes of this type always pass the filter.
                 if (node is haR.za6)
@@ -622,7 +622,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                 if (DropDown.Visible)
                 {
                     DropDown.gsxS().Focus();
-                    using (RUk.lUN.kTWc(new ugr.Og1<bool>(SetSyncing), IsSyncing))
+                    using (RUk.lUN.kTWc(new ugr.Callback<bool>(SetSyncing), IsSyncing))
                     {
                         PopulateTree();
                     }
@@ -807,7 +807,7 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                     nxAg.NxAU textColor = RsoB() ? norratra.HtN.avcn().GvEz() : norratra.HtN.avcn().wvIt();
                     yxAb.GxAR brush = G2e.a2K.Qvik(renderState, textColor, textColor, norratra.HtN.avcn().DisabledTextColor);
 
-                    cxuS.UxuM textSize = GnV.JnP.AsDf(text, font, 10000d, true);
+                    global::Quaratia.SizeD textSize = GnV.JnP.AsDf(text, font, 10000d, true);
                     double textWidth = textSize.Width;
                     gxqi.Qxqy bounds = asoC();
                     // Text bounds use the measured text width so the arrow can follow the text
@@ -822,18 +822,18 @@ namespace Quaratia.CrossPlatform.WindowlessControls.States
                     int arrowWidth = 7;
                     // The arrow sits 4 pixels to the right of the measured text, not the full
                     // button width.
-                    var arrowArea = new gxqi.Qxqy(textBounds.dCh9() + new Vxq4.vxqL(4d, 0d), new cxuS.UxuM(arrowWidth, asoC().Height));
-                    var arrow = new rxAc.FxAB(0d, Quaratia.Platform.BoxModel.BorderBox);
+                    var arrowArea = new gxqi.Qxqy(textBounds.dCh9() + new global::Geometry.Vector2D(4d, 0d), new global::Quaratia.SizeD(arrowWidth, asoC().Height));
+                    var arrow = new rxAc.PathData(0d, Quaratia.Platform.BoxModel.BorderBox);
                     // The arrow rectangle is 4 high and placed by subtracting arrowWidth / 2,
                     // which is integer division (7 / 2 = 3), from the area's vertical reference.
-                    var arrowBounds = new gxqi.Qxqy(new Vxq4.vxqL(arrowArea.Left, arrowArea.fWya() - arrowWidth / 2), new cxuS.UxuM(arrowArea.Width, 4d));
-                    arrow.Emcc((nxqb.SxqR)arrowBounds, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
+                    var arrowBounds = new gxqi.Qxqy(new global::Geometry.Vector2D(arrowArea.Left, arrowArea.fWya() - arrowWidth / 2), new global::Quaratia.SizeD(arrowArea.Width, 4d));
+                    arrow.Emcc((nxqb.IPointQuad)arrowBounds, 180d, Quaratia.Platform.Drawing.TurnDirection.None);
                     graphics.gCy3(brush, arrow);
                 }
 
                 public void FitWidth(double maxWidth)
                 {
-                    cxuS.UxuM size = GnV.JnP.AsDf(Text, Font, 10000d, true);
+                    global::Quaratia.SizeD size = GnV.JnP.AsDf(Text, Font, 10000d, true);
                     // Width is text width plus 15 padding, capped by the space the navigator
                     // leaves after both arrows.
                     double width = YUv.eU2.STBC(size.Width + 15d, maxWidth);

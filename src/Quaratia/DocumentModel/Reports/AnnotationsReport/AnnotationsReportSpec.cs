@@ -17,8 +17,8 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
     public partial class AnnotationsReportSpec : oLK
     {
         private List<Guid> selectedPageIds = new List<Guid>();
-        private List<VryI> pageFragmentAnnotationFields = new List<VryI>();
-        private List<VryI> widgetAnnotationOrder = new List<VryI>();
+        private List<SelectableObject> pageFragmentAnnotationFields = new List<SelectableObject>();
+        private List<SelectableObject> widgetAnnotationOrder = new List<SelectableObject>();
         private bool addAllPages;
         private string addPageByName;
         private bool addCurrentPage;
@@ -197,7 +197,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
 
         public bool OnlyWidgetsWithFootnotes { get; set; }
 
-        public List<VryI> PageFragmentAnnotationFields {
+        public List<SelectableObject> PageFragmentAnnotationFields {
             get {
                 // Each read brings the stored list into line with the page spec's current
                 // page-fragment field set, so the returned list can differ from what was last
@@ -210,7 +210,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
             }
         }
 
-        public List<VryI> WidgetAnnotationOrder {
+        public List<SelectableObject> WidgetAnnotationOrder {
             get {
                 // Each read brings the widget field order into line with the page spec's current
                 // diagram-object field set, so the returned list can differ from what was
@@ -227,9 +227,9 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
         /// Casts the result of pFVH to DRI. The field updates and page pruning all depend on this
         /// cast.
         /// </summary>
-        public DRI PageSpec {
+        public DesignDocument PageSpec {
             get {
-                return (DRI)this.pFVH();
+                return (DesignDocument)this.pFVH();
             }
         }
 
@@ -300,7 +300,7 @@ namespace Quaratia.DocumentModel.Reports.AnnotationsReport
         /// </summary>
         protected override void OnLoadComplete() {
             this.SyncAnnotationFields(this.widgetAnnotationOrder, this.pageFragmentAnnotationFields);
-            foreach (VryI field in this.widgetAnnotationOrder) {
+            foreach (SelectableObject field in this.widgetAnnotationOrder) {
                 if (field.PnqN() == DfF.nf1.i2JE(fraD.xraI.qESJ(109462)))
                     field.nnq0(DfF.nf1.i2JE(fraD.xraI.qESJ(36214)));
             }

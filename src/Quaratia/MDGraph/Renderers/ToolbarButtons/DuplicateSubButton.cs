@@ -1,12 +1,12 @@
 using Quaratia.DocumentModel.Objects;
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using G2e;
 using Ix7j;
 using norratra;
 using KKj;
 using uvO;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 {
@@ -28,7 +28,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
             var bounds = XyPE(context);
             var state = GetRenderState();
             using var _ = Editor.cMSb(context, false);
-            HtN.Current.rvce(context, dxQC.Center(IconSize, bounds), a2K.MouseOver(state), vxqL.LWMP, a2K.Disabled(state), true);
+            HtN.Current.rvce(context, dxQC.Center(IconSize, bounds), a2K.MouseOver(state), vxqL.Zero, a2K.Disabled(state), true);
         }
 
         public override bool xCUT(vxqL location)

@@ -1,11 +1,11 @@
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using G2e;
 using Ix7j;
 using norratra;
 using KKj;
 using uvO;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 {
@@ -31,7 +31,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
             using var _ = Editor.cMSb(context, false);
             // The icon is shifted up 2 pixels from centre to line up visually with its sibling
             // buttons.
-            HtN.Current.ovcc(context, dxQC.Center(IconSize, bounds) - new vxqL(0, 2), a2K.MouseOver(state), vxqL.LWMP, a2K.Disabled(state), true);
+            HtN.Current.ovcc(context, dxQC.Center(IconSize, bounds) - new vxqL(0, 2), a2K.MouseOver(state), vxqL.Zero, a2K.Disabled(state), true);
         }
 
         public override bool xCUT(vxqL location)

@@ -1,11 +1,11 @@
-using cxuS;
+using UxuM = global::Quaratia.SizeD;
 using exQj;
 using Ix7j;
 using norratra;
 using KKj;
 using nxAg;
 using pxAF;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 {
@@ -35,7 +35,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
             var bounds = XyPE(context);
             using (var _ = dxQC.fm6d(context, default(vxqL)))
             {
-                var box = rxAc.FxAB.ymcP(bounds, 4, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
+                var box = rxAc.PathData.ymcP(bounds, 4, null, Quaratia.Platform.BoxModel.BorderBox, Quaratia.Platform.Position.All);
                 // The fill goes from 0.5 alpha when enabled to 0.2 when disabled, and there is no
                 // hover variant.
                 context.gCy3(NxAU.gmHA().WithAlpha(DCSr() ? 0.5 : 0.2).Pm7S(), box);

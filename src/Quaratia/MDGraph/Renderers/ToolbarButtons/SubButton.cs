@@ -3,7 +3,7 @@ using G2e;
 using Ix7j;
 using norratra;
 using KKj;
-using Vxq4;
+using vxqL = global::Geometry.Vector2D;
 
 namespace Quaratia.MDGraph.Renderers.ToolbarButtons
 {
@@ -12,7 +12,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
     /// </summary>
     public class SubButton : ToolbarButton
     {
-        public static readonly cxuS.UxuM IconSize = cxuS.UxuM.gWu3;
+        public static readonly global::Quaratia.SizeD IconSize = global::Quaratia.SizeD.Zero;
 
         protected override Quaratia.Platform.ScalingMode YCUX() => Quaratia.Platform.ScalingMode.FixedSize | Quaratia.Platform.ScalingMode.FixedLowerRight;
 
@@ -32,7 +32,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
             var state = GetRenderState();
             using var _ = Editor.cMSb(context, false);
             // The icon is shifted up 1 pixel from centre.
-            HtN.Current.TvcN(context, dxQC.Center(IconSize, bounds) - new vxqL(0, 1), a2K.MouseOver(state), vxqL.LWMP, a2K.Disabled(state), true);
+            HtN.Current.TvcN(context, dxQC.Center(IconSize, bounds) - new vxqL(0, 1), a2K.MouseOver(state), vxqL.Zero, a2K.Disabled(state), true);
         }
 
         public override bool xCUT(vxqL location)

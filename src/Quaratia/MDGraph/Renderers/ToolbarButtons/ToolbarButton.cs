@@ -9,7 +9,7 @@ namespace Quaratia.MDGraph.Renderers.ToolbarButtons
     /// Base for the state-editing toolbar buttons. It tracks hover and turns enabled state and
     /// hover into a render state that the subclasses draw from.
     /// </summary>
-    public abstract class ToolbarButton : ISP.nSl
+    public abstract class ToolbarButton : ISP.ModeHotZone
     {
         private bool isHovered = false;
 

@@ -435,9 +435,9 @@ namespace Quaratia.MasterDocumentModel.Exporter.Reports {
             case FilterComparitor.IsOneOf:
                 // IsOneOf splits on ';' with no trimming, so " a" does not match "a". Empty
                 // entries match an empty value.
-                return filterValue.Split(';', StringSplitOptions.None).Contains(value);
+                return filterValue.Split(new[] { ';' }, StringSplitOptions.None).Contains(value);
             case FilterComparitor.IsNotOneOf:
-                return !filterValue.Split(';', StringSplitOptions.None).Contains(value);
+                return !filterValue.Split(new[] { ';' }, StringSplitOptions.None).Contains(value);
             default:
                 return false;
             }

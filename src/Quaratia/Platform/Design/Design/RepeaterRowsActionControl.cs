@@ -14,7 +14,7 @@ namespace Quaratia.Platform.Design.Design
         private Q98.Q9a ruleScope;
         private List<Guid> sortedLinks;
 
-        private lCS.nCn targetGroup;
+        private lCS.RadioButtonSet targetGroup;
         private WCH.TCU targetGrid;
         private wOW.HO2 thisOption;
         private wOW.HO2 rowsOption;
@@ -43,7 +43,7 @@ namespace Quaratia.Platform.Design.Design
             Content = new cwp.AwM(true, 14d, true, (IEnumerable<Qw3.kwG>)null);
             cwp.AwM targetSection = rMT.uMv.OGkU(DfF.nf1.i2JE(fraD.xraI.qESJ(184786)), null, true);
 
-            targetGroup = new lCS.nCn();
+            targetGroup = new lCS.RadioButtonSet();
             targetGroup.aqNP(new EventHandler<B5z.g5l>(OnTargetChanged));
 
             targetGrid = new WCH.TCU();
@@ -117,7 +117,7 @@ namespace Quaratia.Platform.Design.Design
             addColumnRun.Color = hOX.TOf.Uqam().PrimaryUiAccentColor;
             addColumnLink.AttributedString = new P5x.t5b(new H5N.B5e[]
             {
-                new H5N.B5e(new U5V.I5K[] { addColumnRun }, AxStringAlignment.Near, 0d, default(zalrevo.MreX))
+                new H5N.B5e(new U5V.I5K[] { addColumnRun }, AxStringAlignment.Near, 0d, default(zalrevo.TextIndent))
             });
             addColumnLink.eYmH(new EventHandler<P57.H55>(OnAddColumnClick));
 
@@ -168,7 +168,7 @@ namespace Quaratia.Platform.Design.Design
             valuesTable = BjNc().a71L();
             UpdateColumnChoices();
             int row = FindRow(columnName);
-            JRX.DRf value = valuesTable.h2C0(row, 1);
+            JRX.CellData value = valuesTable.h2C0(row, 1);
             ColumnValueRow rowControl = CreateRow(value, columnName);
             // Inserting at the row found keeps the row controls in the same order as the table
             // rows. If the name were not found, row would be -1.
@@ -197,14 +197,14 @@ namespace Quaratia.Platform.Design.Design
             columnRows.oFSc();
             for (int row = 0; row < valuesTable.I2CZ(); row++)
             {
-                JRX.DRf value = valuesTable.h2C0(row, 1);
+                JRX.CellData value = valuesTable.h2C0(row, 1);
                 string columnName = valuesTable.h2C0(row, 0).t20a();
                 ColumnValueRow rowControl = CreateRow(value, columnName);
                 columnRows.lYUx(rowControl, true);
             }
         }
 
-        private ColumnValueRow CreateRow(JRX.DRf value, string columnName)
+        private ColumnValueRow CreateRow(JRX.CellData value, string columnName)
         {
             ColumnValueRow row = new ColumnValueRow(this, value, columnName);
             row.ValueChanged += new EventHandler(OnRowValueChanged);
@@ -412,9 +412,9 @@ namespace Quaratia.Platform.Design.Design
             private cwp.AwM imageEditor;
             private pCw.ECW imagePicker;
             private readonly RepeaterRowsActionControl owner;
-            private JRX.DRf textValue;
-            private JRX.DRf imageValue;
-            private JRX.DRf currentValue;
+            private JRX.CellData textValue;
+            private JRX.CellData imageValue;
+            private JRX.CellData currentValue;
             private MzC.xzO page;
             private readonly dfj.Ffw valueChangedHandlers = new dfj.Ffw();
             private readonly dfj.Ffw removeRequestedHandlers = new dfj.Ffw();
@@ -450,7 +450,7 @@ namespace Quaratia.Platform.Design.Design
             /// value into the model and the local table. The constructor sets currentValue
             /// directly, so no event fires before any handler is attached.
             /// </summary>
-            public JRX.DRf Value
+            public JRX.CellData Value
             {
                 get { return currentValue; }
                 private set
@@ -472,7 +472,7 @@ namespace Quaratia.Platform.Design.Design
                 remove { removeRequestedHandlers.Remove(value); }
             }
 
-            public ColumnValueRow(RepeaterRowsActionControl owner, JRX.DRf value, string columnName)
+            public ColumnValueRow(RepeaterRowsActionControl owner, JRX.CellData value, string columnName)
             {
                 this.owner = owner;
                 currentValue = value;
@@ -488,7 +488,7 @@ namespace Quaratia.Platform.Design.Design
                 xrnm.wrnp iconSize = new xrnm.wrnp(7d, 7d);
                 removeIcon.LYL7(iconSize);
                 removeIcon.Size = iconSize;
-                sO9.ROR removeIconHolder = new sO9.ROR(LayoutAlignment.Right, LayoutAlignment.Center, default(NrVy.prKz));
+                sO9.UIBase removeIconHolder = new sO9.UIBase(LayoutAlignment.Right, LayoutAlignment.Center, default(NrVy.prKz));
                 removeIconHolder.Content = removeIcon;
                 removeIconHolder.PYL2(new NrVy.prKz(0d, 0d, 0d, 3d));
                 header.LYU6(new Qw3.kwG[] { nameLabel, removeIconHolder });
@@ -506,7 +506,7 @@ namespace Quaratia.Platform.Design.Design
                     DfF.nf1.i2JE(fraD.xraI.qESJ(84760)),
                     DfF.nf1.i2JE(fraD.xraI.qESJ(36348))
                 });
-                sO9.ROR typeHolder = new sO9.ROR(LayoutAlignment.Left, LayoutAlignment.Top, default(NrVy.prKz));
+                sO9.UIBase typeHolder = new sO9.UIBase(LayoutAlignment.Left, LayoutAlignment.Top, default(NrVy.prKz));
                 typeHolder.Content = typeCombobox;
                 valueGrid.lYUx(typeHolder, true);
 
@@ -652,7 +652,7 @@ namespace Quaratia.Platform.Design.Design
 
             private void OnExpressionClick(object sender, EventArgs e)
             {
-                KEF.nE1 dialog = new KEF.nE1();
+                KEF.BlazorUCDialog dialog = new KEF.BlazorUCDialog();
                 dialog.Title = DfF.nf1.i2JE(fraD.xraI.qESJ(84676));
                 dialog.i70G(new xrnm.wrnp(700d, 350d));
                 dialog.d7N8(new xrnm.wrnp(700d, 300d));
@@ -660,7 +660,7 @@ namespace Quaratia.Platform.Design.Design
                 E92.f9C diagram = (E92.f9C)Diagram;
                 StringLiteral literal = Value.S20D() ?? new StringLiteral(diagram, "", null, Scope, TargetRepeater);
                 Fgc.cgL editor = new Fgc.cgL(dialog, Package, diagram.Diagram, literal.Scope, literal.LiteralTextValue, ThisObject, DiagramObject);
-                editor.hjpF((CRD.DRI)diagram.pFVH());
+                editor.hjpF((CRD.DesignDocument)diagram.pFVH());
                 editor.NjpR(true);
                 dialog.qFEm(false);
                 if (dialog.mFEN() == AxDialogResult.OK)
@@ -691,7 +691,7 @@ namespace Quaratia.Platform.Design.Design
                 }
                 else
                 {
-                    imageValue = OR9.TRR.O2Cp(Yl3.BlG.YYCz, "");
+                    imageValue = OR9.TRR.O2Cp(Yl3.ImageAsset.YYCz, "");
                 }
                 imagePicker.nYYE(new EventHandler(OnImageChanged));
                 imageBox.xYYU.eYmH(new EventHandler<P57.H55>(OnImageBrowseClick));
@@ -706,7 +706,7 @@ namespace Quaratia.Platform.Design.Design
                 {
                     return;
                 }
-                Yl3.BlG? format = uBJ.YBo.fO4S(path, true, false, 0, true);
+                Yl3.ImageAsset? format = uBJ.YBo.fO4S(path, true, false, 0, true);
                 if (!format.HasValue)
                 {
                     return;
@@ -719,12 +719,12 @@ namespace Quaratia.Platform.Design.Design
 
             private void OnImageChanged(object sender, EventArgs e)
             {
-                if (imagePicker.oYY7() == Yl3.BlG.YYCz)
+                if (imagePicker.oYY7() == Yl3.ImageAsset.YYCz)
                 {
                     return;
                 }
-                imagePicker.dYYG(Yl3.BlG.YYCz);
-                imageValue = OR9.TRR.O2Cp(Yl3.BlG.YYCz, "");
+                imagePicker.dYYG(Yl3.ImageAsset.YYCz);
+                imageValue = OR9.TRR.O2Cp(Yl3.ImageAsset.YYCz, "");
                 Value = imageValue;
             }
 
@@ -741,7 +741,7 @@ namespace Quaratia.Platform.Design.Design
                 }
                 else
                 {
-                    CRD.DRI pages = Package.bF35();
+                    CRD.DesignDocument pages = Package.bF35();
                     selectedPage = pages.UnOh(Value.t20H());
                 }
                 Page = selectedPage;

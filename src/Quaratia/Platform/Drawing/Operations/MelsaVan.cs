@@ -208,7 +208,7 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 					clipPath.DASP(transform);
 					clipPath.vAK9();
 					clipPath.cAKT(true);
-					List<fAfK> shapes = new List<fAfK>();
+					List<ShapePath> shapes = new List<ShapePath>();
 					foreach (HAKN existing in list)
 					{
 						// Regions added by Replace or Union may not have their contour data built
@@ -218,16 +218,16 @@ namespace Quaratia.Platform.Drawing.Operations.Lists
 							existing.vAK9();
 							existing.cAKT(true);
 						}
-						foreach (List<HAil> contour in HAk7.Intersection(clipPath.iAKQ, existing.iAKQ))
+						foreach (List<PathAdjuster> contour in HAk7.Intersection(clipPath.iAKQ, existing.iAKQ))
 						{
-							List<fAfK.iqrn> segments = YA2W.MA2p(contour);
-							fAfK item = new fAfK(null, BoxModel.BorderBox);
+							List<ShapePath.PathSegment> segments = YA2W.MA2p(contour);
+							ShapePath item = new ShapePath(null, BoxModel.BorderBox);
 							item.wAvd(segments, true);
 							shapes.Add(item);
 						}
 					}
 					HAKN intersection = new HAKN(double.NaN, (kMMq)null, (double[])null, (kMMq)null, FillRuleSvg.Unspecified);
-					if (mVap.yV7Q<fAfK>(shapes))
+					if (mVap.yV7Q<ShapePath>(shapes))
 					{
 						intersection.SAKi(shapes, kVK3.BVK6());
 						list = mVap.yVDZ<HAKN>(intersection);

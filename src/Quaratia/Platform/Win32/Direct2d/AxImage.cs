@@ -2,8 +2,8 @@ using System;
 using System.IO;
 using SharpDX.Direct2D1;
 using SharpDX.WIC;
-using QA5e;
-using lMNp;
+using pA5n = global::Geometry.Rect;
+using Size2D = global::Geometry.Size2D;
 using RAki;
 using EAkj;
 using uUTa;
@@ -29,7 +29,7 @@ namespace Quaratia.Platform.Win32.Direct2d
 {
     public partial class AxImage : AxGraphic, IDisposable, IAssetProvider
     {
-        private XMN2 _Size;
+        private Size2D _Size;
         private int bpp;
         private Stream memStream;
         private BitmapDecoder d2dDecoder;
@@ -112,7 +112,7 @@ namespace Quaratia.Platform.Win32.Direct2d
             private set { density = value; }
         }
 
-        public XMN2 DisplaySize
+        public Size2D DisplaySize
         {
             get { return qUy6.pU1U(this); }
         }
@@ -123,7 +123,7 @@ namespace Quaratia.Platform.Win32.Direct2d
             get { return Math.Max(1d, Density / 96d); }
         }
 
-        public AxImage(XMN2 size, DeviceContext ctx = null)
+        public AxImage(Size2D size, DeviceContext ctx = null)
         {
             density = 96;
             _zoomSize = 32;
@@ -173,7 +173,7 @@ namespace Quaratia.Platform.Win32.Direct2d
             }
         }
 
-        private XMN2 WicDecoderSize()
+        private Size2D WicDecoderSize()
         {
             using (var frame = this.d2dDecoder.GetFrame(0))
             {
@@ -181,9 +181,9 @@ namespace Quaratia.Platform.Win32.Direct2d
             }
         }
 
-        private XMN2 DetermineScaledDownSize(XMN2 maxSize, XMN2 originalImageSize, out double scale)
+        private Size2D DetermineScaledDownSize(Size2D maxSize, Size2D originalImageSize, out double scale)
         {
-            XMN2 effectiveMaxSize;
+            Size2D effectiveMaxSize;
             // When the requested box fits within MaxAssetDimension, it is shrunk by
             // MaxAssetDimension over the image's largest side times DensityScale. Example:
             // MaxAssetDimension 2048, a 4096x2048 image at 192 dpi (DensityScale 2) and maxSize
@@ -200,10 +200,10 @@ namespace Quaratia.Platform.Win32.Direct2d
             scale = drawScale;
             // Each side is rounded up so that a nonzero scale never gives a zero-pixel side.
             // 4096*0.061 = 249.9 becomes 250.
-            return new XMN2(Math.Ceiling(originalImageSize.Width * scale), Math.Ceiling(originalImageSize.Height * scale));
+            return new Size2D(Math.Ceiling(originalImageSize.Width * scale), Math.Ceiling(originalImageSize.Height * scale));
         }
 
-        private BitmapSource WicCreateScaledDownBitmapSource(out double scale, XMN2? maxSize = null)
+        private BitmapSource WicCreateScaledDownBitmapSource(out double scale, Size2D? maxSize = null)
         {
             using (var firstFrame = d2dDecoder.GetFrame(0))
             {
@@ -236,7 +236,7 @@ namespace Quaratia.Platform.Win32.Direct2d
         /// Zoom keys are in scaled space, so images within MaxAssetDimension keep their original
         /// rectangle.
         /// </summary>
-        internal QA5e.Rectangle BuildZoomKey(QA5e.Rectangle orig)
+        internal global::Geometry.Rect BuildZoomKey(global::Geometry.Rect orig)
         {
             if (Scale >= 1.0)
                 return orig;
@@ -280,7 +280,7 @@ namespace Quaratia.Platform.Win32.Direct2d
             replicas.Remove(d => d.Rt == ctx);
         }
 
-        public Bitmap GetBitmapPart(DeviceContext context, QA5e.Rectangle region)
+        public Bitmap GetBitmapPart(DeviceContext context, global::Geometry.Rect region)
         {
             using (var wicClip = new BitmapClipper(AxWin.SharedWicFactory.GetFactory()))
             using (var toRender = GetWicBitmapOrFrame(out var bitmap, out var scale))
@@ -336,7 +336,7 @@ namespace Quaratia.Platform.Win32.Direct2d
         /// <param name="context">Target of your draw commands.</param>
         /// <param name="newSize">Desired size of the image.</param>
         /// <returns>Resource suitable for calling DrawImage on.</returns>
-        public Bitmap FastReplica(DeviceContext context, XMN2 newSize, out bool success)
+        public Bitmap FastReplica(DeviceContext context, Size2D newSize, out bool success)
         {
             var ret = CreateResourceInternal(context, out success, newSize);
             return ret;
@@ -380,7 +380,7 @@ namespace Quaratia.Platform.Win32.Direct2d
         /// <summary>
         /// Size of the bitmap in pixels.
         /// </summary>
-        public XMN2 Size
+        public Size2D Size
         {
             get { return _Size; }
         }
@@ -463,7 +463,7 @@ namespace Quaratia.Platform.Win32.Direct2d
                 // re-encoded and quality is ignored.
                 if (Format == format || format == AxImageFormat.Svg)
                 {
-                    VIc0.wIcX(memStream, stream);
+                    StreamExtensions.wIcX(memStream, stream);
                     return;
                 }
             }

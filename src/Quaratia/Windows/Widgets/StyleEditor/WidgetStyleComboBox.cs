@@ -28,14 +28,14 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     private bool booleanAsText;
     private readonly Qf6.QfZ adaptiveViewCombo;
     private readonly P0y.H0b textBox;
-    private readonly V0H.H0d keyPressBox;
+    private readonly V0H.TextLabel keyPressBox;
     private readonly d01.H05 textPanel;
     private readonly Eff.wfO editTextButton;
     private readonly Eff.wfO richTextButton;
     private readonly VnM.jni contentPanel;
     private readonly VnM.jni operationPanel;
-    private readonly V0H.H0d valueLabel;
-    private readonly V0H.H0d operationLabel;
+    private readonly V0H.TextLabel valueLabel;
+    private readonly V0H.TextLabel operationLabel;
     private yFn.SFf editorContext;
     private List<ReadValueOperation> operations = new List<ReadValueOperation>();
     private readonly sPO.LPv<Guid, int> variableIndexById = new sPO.LPv<Guid, int>();
@@ -46,7 +46,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     private bool suspendValueChanged;
     private bool valueChangedPending;
     private WidgetStyleComboBox.DataSource dataProvider;
-    private UJo.BJY data;
+    private UJo.SearchResultEventArgs data;
     private Gxd9.MxdE targetObject;
     private EGw.qGn widgetPicker;
     private ReadValueOperation operation;
@@ -97,7 +97,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     {
       // Restores the suspend flag to its value at scope entry when disposed, so nested scopes do
       // not resume notifications early.
-      return RUk.lUN.kTWc(new ugr.Og1<bool>(this.SetSuspendValueChanged), this.SuspendValueChanged);
+      return RUk.lUN.kTWc(new ugr.Callback<bool>(this.SetSuspendValueChanged), this.SuspendValueChanged);
     }
 
     protected void OnValueChanged(EventArgs a)
@@ -118,19 +118,19 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       set { this.dataProvider = value; }
     }
 
-    public UJo.BJY Data
+    public UJo.SearchResultEventArgs Data
     {
       get
       {
         // An explicitly assigned value wins; the provider delegate is consulted only when nothing
         // was assigned, and its result is not cached.
-        UJo.BJY result = this.data;
+        UJo.SearchResultEventArgs result = this.data;
         if (result != null)
           return result;
         WidgetStyleComboBox.DataSource provider = this.DataProvider;
         if (provider != null)
           return provider();
-        return (UJo.BJY) null;
+        return (UJo.SearchResultEventArgs) null;
       }
       set
       {
@@ -138,13 +138,13 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       }
     }
 
-    public uJ0.bJt PickerOwner
+    public uJ0.ILifeCycleItem PickerOwner
     {
       get
       {
         EGw.qGn picker = this.WidgetPicker;
         if (picker == null)
-          return (uJ0.bJt) null;
+          return (uJ0.ILifeCycleItem) null;
         return picker.OhwH();
       }
     }
@@ -210,15 +210,15 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
       this.buttonValues = new Dictionary<Eff.wfO, string>();
       this.firstValueButton = JbL.sbj.XMG3(hVv.VV2.DT1g(wxDc.FxDB.bJku(90240)));
-      this.firstValueButton.XsoH(new QxQd.SxQx(0.0, 6.0, 0.0, 9.0));
+      this.firstValueButton.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 9.0));
       // Each boolean button maps to a stored string value; OnValueButtonSelected reads the value
       // back through this dictionary, so every button must be registered here.
       this.buttonValues.Add(this.firstValueButton, wxDc.FxDB.bJku(1678));
       this.secondValueButton = JbL.sbj.XMG3(hVv.VV2.DT1g(wxDc.FxDB.bJku(90274)));
-      this.secondValueButton.XsoH(new QxQd.SxQx(0.0, 6.0, 0.0, 9.0));
+      this.secondValueButton.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 9.0));
       this.buttonValues.Add(this.secondValueButton, wxDc.FxDB.bJku(62178));
       this.thirdValueButton = JbL.sbj.XMG3(hVv.VV2.DT1g(wxDc.FxDB.bJku(90314)));
-      this.thirdValueButton.XsoH(new QxQd.SxQx(0.0, 6.0, 0.0, 6.0));
+      this.thirdValueButton.XsoH(new global::Quaratia.RectD(0.0, 6.0, 0.0, 6.0));
       this.buttonValues.Add(this.thirdValueButton, wxDc.FxDB.bJku(1690));
       this.valueButtons = JbL.sbj.WMGK(new Eff.wfO[3]
       {
@@ -270,7 +270,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       Kfp.bfW functionButton = new Kfp.bfW();
       functionButton.Width = 22.0;
       functionButton.ksoA(22.0);
-      functionButton.XsoH(new QxQd.SxQx(2.0, 0.0, 0.0, 0.0));
+      functionButton.XsoH(new global::Quaratia.RectD(2.0, 0.0, 0.0, 0.0));
       this.editTextButton = functionButton;
       this.editTextButton.osDP(new EventHandler<C20.a2t>(this.OnEditText));
 
@@ -282,7 +282,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       this.textBox.tvjr(yV0.hVt.xT1H);
       this.textBox.qvzJ(new EventHandler(this.OnTextBoxChanged));
 
-      this.keyPressBox = new V0H.H0d("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
+      this.keyPressBox = new V0H.TextLabel("", null, AxStringAlignment.Near, AxStringAlignment.Center, ControlSize.Regular, true);
       this.keyPressBox.ksoA(141.0);
       this.keyPressBox.hs7F(BorderStyle.FixedSingle);
       this.keyPressBox.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(90358));
@@ -419,14 +419,14 @@ namespace Quaratia.Windows.Widgets.StyleEditor
         // never leaves duplicate document subscriptions.
         if (this.client != null)
         {
-          this.Client.PCAU().l09e(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentClosing));
-          this.Client.PCAU().V092(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentOpened));
+          this.Client.PCAU().l09e(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentClosing));
+          this.Client.PCAU().V092(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentOpened));
         }
         this.client = value;
         if (this.client == null)
           return;
-        this.Client.PCAU().o095(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentClosing));
-        this.Client.PCAU().X09V(new EventHandler<S2p.i2D<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentOpened));
+        this.Client.PCAU().o095(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentClosing));
+        this.Client.PCAU().X09V(new EventHandler<S2p.ValueEventArgs<Quaratia.DocumentModel.Saving.DocumentChangeAction>>(this.OnDocumentOpened));
       }
     }
 
@@ -591,7 +591,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       int index = this.operations.IndexOf(ReadValueOperation.TextLiteral);
       if (index < 0)
         return;
-      ((V0H.H0d) Wgh.zgc.uT4I<GnV.JnP>(this.operationCombo.Items, index)).Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(80906));
+      ((V0H.TextLabel) Wgh.zgc.uT4I<GnV.JnP>(this.operationCombo.Items, index)).Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(80906));
       this.operationCombo.csP4(false);
     }
 
@@ -724,7 +724,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
               oP8.sPq<CF6.oFZ, Guid> wanted = (oP8.sPq<CF6.oFZ, Guid>) value;
               // Literals match on the same panel path and the same diagram id. If nothing matches,
               // Value is left unchanged.
-              if (iF4.PFL.z0BL(literalValue.First, wanted.First) && literalValue.OTRD() == wanted.OTRD())
+              if (iF4.SelectionStateExtensions.IsEquivalentTo(literalValue.First, wanted.First) && literalValue.OTRD() == wanted.OTRD())
               {
                 this.panelDiagramCombo.SskE(literal.ToString());
                 this.Value = (object) literal;
@@ -1091,7 +1091,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
 
     private void OnPickWidget(object sender, EventArgs e)
     {
-      Vxq4.vxqL offset = new Vxq4.vxqL(0.0, (int) (this.widgetPathBox.Height + 1.0));
+      global::Geometry.Vector2D offset = new global::Geometry.Vector2D(0.0, (int) (this.widgetPathBox.Height + 1.0));
       this.WidgetPicker.fhwZ();
       // The handler is added for each pick and removed in OnWidgetPicked, so one pick fires it
       // once.
@@ -1120,23 +1120,23 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       set { this.scope = value; }
     }
 
-    public UJo.BJY PickerOwnerRepeaterData
+    public UJo.SearchResultEventArgs PickerOwnerRepeaterData
     {
       get
       {
         if (this.PickerOwnerRepeater != null)
           return this.PickerOwnerRepeater.Data;
-        return (UJo.BJY) null;
+        return (UJo.SearchResultEventArgs) null;
       }
     }
 
-    public UJo.BJY TargetRepeaterScope
+    public UJo.SearchResultEventArgs TargetRepeaterScope
     {
       get
       {
         if (this.TargetRepeater != null)
           return this.TargetRepeater.Data;
-        return (UJo.BJY) null;
+        return (UJo.SearchResultEventArgs) null;
       }
     }
 
@@ -1197,7 +1197,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       dialog.ShXH(this);
       dialog.Title = hVv.VV2.DT1g(wxDc.FxDB.bJku(90586));
       w8h.B8c editor = new w8h.B8c(dialog, this.Client, ((yFn.SFf) this.EditorContext.qCEh()).Diagram, this.Scope, this.Value, this.PickerOwner, this.TargetObject);
-      editor.KtnH((VJc.FJB) this.EditorContext.uCEn());
+      editor.KtnH((VJc.ProjectDocument) this.EditorContext.uCEn());
       dialog.bCs0(false);
       if (dialog.TCsW() == AxDialogResult.OK)
       {
@@ -1249,9 +1249,9 @@ namespace Quaratia.Windows.Widgets.StyleEditor
     private void OnEditRichText(object sender, C20.a2t e)
     {
       h49.O4E dialog = new h49.O4E();
-      B4B.X4o editor = new B4B.X4o(dialog, this.Client, this.WidgetPicker.Mhwe(), this.Scope, this.PickerOwner, this.TargetObject);
+      B4B.FontControl editor = new B4B.FontControl(dialog, this.Client, this.WidgetPicker.Mhwe(), this.Scope, this.PickerOwner, this.TargetObject);
       editor.ghpk((Y2a.I2u) this.Value);
-      editor.ghpi((VJc.FJB) this.EditorContext.uCEn());
+      editor.ghpi((VJc.ProjectDocument) this.EditorContext.uCEn());
       dialog.bCs0(false);
       if (dialog.TCsW() == AxDialogResult.OK)
       {
@@ -1307,7 +1307,7 @@ namespace Quaratia.Windows.Widgets.StyleEditor
           return (Expr) errorStateCall;
         case ReadValueOperation.BooleanLiteral:
           if (this.AllowToggle)
-            return (Expr) new StringLiteral(context, (string) this.Value, (lFX.aFp) null, (UJo.BJY) null, (UJo.BJY) null);
+            return (Expr) new StringLiteral(context, (string) this.Value, (lFX.aFp) null, (UJo.SearchResultEventArgs) null, (UJo.SearchResultEventArgs) null);
           // Without toggle the stored text must parse as a bool, since Value comes from
           // unlocalized combo text.
           return (Expr) new BooleanLiteral(context, bool.Parse((string) this.Value));
@@ -1536,6 +1536,6 @@ namespace Quaratia.Windows.Widgets.StyleEditor
       return XTx.YTs.lhMw(valueOperation, this.EditorContext is xFg.gFU);
     }
 
-    public delegate UJo.BJY DataSource();
+    public delegate UJo.SearchResultEventArgs DataSource();
   }
 }

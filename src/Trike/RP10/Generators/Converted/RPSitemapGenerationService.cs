@@ -189,7 +189,7 @@ namespace Trike.RP10.Generators.Converted
 			}
 		}
 
-		public QDN Options { get; set; }
+		public SpecGenPrefs Options { get; set; }
 
 		public eh Sitemap { get; set; }
 

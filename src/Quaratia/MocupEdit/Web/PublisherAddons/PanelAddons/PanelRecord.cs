@@ -10,7 +10,7 @@ namespace Quaratia.MocupEdit.Web.PublisherAddons.PanelAddons
 	public class PanelRecord : MxHq.TxH7, GxHH.HxHd, Gxd9.MxdE
 	{
 		private readonly IEnumerable<Guid> _panelStateIds;
-		private readonly Dictionary<Guid, pxdB.Txdo> _panelStates;
+		private readonly Dictionary<Guid, pxdB.IPackage> _panelStates;
 		private readonly List<MxdE> _subObjects;
 		public IEnumerable<Guid> PanelStateIds
 		{
@@ -19,7 +19,7 @@ namespace Quaratia.MocupEdit.Web.PublisherAddons.PanelAddons
 				return _panelStateIds;
 			}
 		}
-		public IEnumerable<pxdB.Txdo> PanelStates
+		public IEnumerable<pxdB.IPackage> PanelStates
 		{
 			get
 			{

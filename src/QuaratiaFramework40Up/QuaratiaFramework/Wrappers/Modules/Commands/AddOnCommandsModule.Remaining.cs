@@ -12,7 +12,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             // The same panel sequence is read again after the dialog closes, both to build one
             // edit per panel and to refresh the summary, so it must stay the set the dialog was
             // opened with.
-            System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> dynamicPanels = LJz.CJm.Y0m7<Quaratia.DocumentModel.Objects.DynamicPanel>(TtlW, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(16486)));
+            System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> dynamicPanels = LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.DynamicPanel>(TtlW, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(16486)));
             qbu.Tbq panelPropertiesWindow = new qbu.Tbq(dynamicPanels);
             // Edits are built and applied only when the dialog returns OK. The summary below is
             // refreshed on every exit, including cancel.
@@ -119,7 +119,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             // The selected list value is cast straight to PanelScrollbars, so the list's values
             // have to line up with that enum. The same type-name list is used both to filter the
             // panels and as the call's first argument.
-            gM2.bM9.Bymo(typeNames, (Quaratia.Platform.PanelScrollbars)scrollbarsList.sskJ(), LJz.CJm.Y0m7<Quaratia.DocumentModel.Objects.DynamicPanel>(DiagramObjects, typeNames));
+            gM2.bM9.Bymo(typeNames, (Quaratia.Platform.PanelScrollbars)scrollbarsList.sskJ(), LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.DynamicPanel>(DiagramObjects, typeNames));
         }
 
         protected System.Collections.Generic.IEnumerable<Quaratia.DocumentModel.Objects.Repeater> Repeaters
@@ -150,12 +150,12 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             VnM.jni groupBody = new VnM.jni(true, 0.0, true, null);
             groupBody.Width = 230.0;
             // Padding of 15 on the left and right and 12 at the bottom around the repeater group.
-            groupBody.XsoH(new QxQd.SxQx(15.0, 0.0, 15.0, 12.0));
-            Tto.ftY showAllMargin = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(QxQd.SxQx));
+            groupBody.XsoH(new global::Quaratia.RectD(15.0, 0.0, 15.0, 12.0));
+            Tto.JnPProvider showAllMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             showAllMargin.Content = showAllRow;
             groupBody.Es7T(showAllMargin, true);
             NHq.eH7 repeaterGroup = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63308)), null, false, false, -1.0, false);
-            Tto.ftY groupMargin = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(QxQd.SxQx));
+            Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             groupMargin.Content = groupBody;
             repeaterGroup.PEC(groupMargin);
             Dtl1 = repeaterGroup;
@@ -180,13 +180,13 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
         {
             VnM.jni fitRow = new VnM.jni(true, 0.0, true, null);
             fitRow.Vertical = false;
-            fitRow.XsoH(new QxQd.SxQx(14.0, 0.0, 0.0, 11.0));
+            fitRow.XsoH(new global::Quaratia.RectD(14.0, 0.0, 0.0, 11.0));
             // The size field runs from 0 to 10000 with a step of 32.
             d01.H05 sizeControl = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(63328)), xtPF(0L, 10000L, 32.0, Quaratia.Constants.PName.BUTTON_SIZE, null, Quaratia.Platform.ControlSize.Regular, false, null), 4, Quaratia.Platform.ControlSize.Micro);
 
             Eff.wfO btnStartBack = new Eff.wfO();
             btnStartBack.Text = wxDc.FxDB.bJku(3272);
-            btnStartBack.esQd(new Vxq4.vxqL(10.0, 0.0));
+            btnStartBack.esQd(new global::Geometry.Vector2D(10.0, 0.0));
             btnStartBack.Image = uvO.Hv0.left_radio;
             btnStartBack.Width = 45.0;
             btnStartBack.CornerRadius = 0.0;
@@ -199,7 +199,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             btnEndBack.Text = wxDc.FxDB.bJku(3272);
             btnEndBack.CornerRadius = 0.0;
             btnEndBack.Image = uvO.Hv0.right_radio;
-            btnEndBack.esQd(new Vxq4.vxqL(10.0, 0.0));
+            btnEndBack.esQd(new global::Geometry.Vector2D(10.0, 0.0));
             btnEndBack.Width = 45.0;
             btnEndBack.msQ7(Quaratia.Platform.ControlContext.Tab);
             btnEndBack.ToolTip = hVv.VV2.DT1g(wxDc.FxDB.bJku(56840));
@@ -215,15 +215,15 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             btnWithPadding.Width = 90.0;
 
             d01.H05 sizingAlignmentContainer = Jqt.Jqv.otka(hVv.VV2.DT1g(wxDc.FxDB.bJku(17600)), btnWithPadding, 5, Quaratia.Platform.ControlSize.Micro);
-            sizingAlignmentContainer.XsoH(new QxQd.SxQx(22.0, 0.0, 0.0, 0.0));
+            sizingAlignmentContainer.XsoH(new global::Quaratia.RectD(22.0, 0.0, 0.0, 0.0));
 
             fitRow.ks7M(new GnV.JnP[] { sizeControl, sizingAlignmentContainer });
-            Tto.ftY sizingWithPaddingMargin = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(QxQd.SxQx));
+            Tto.JnPProvider sizingWithPaddingMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             sizingWithPaddingMargin.Width = 260.0;
             sizingWithPaddingMargin.Es7T(fitRow, true);
 
             NHq.eH7 fitGroup = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63392)), null, false, false, -1.0, false);
-            Tto.ftY groupMargin = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(QxQd.SxQx));
+            Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             groupMargin.Content = sizingWithPaddingMargin;
             fitGroup.PEC(groupMargin);
             rtlG = fitGroup;
@@ -252,7 +252,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             firstLink.Qs8T(true);
             firstLink.Text = hVv.VV2.DT1g(wxDc.FxDB.bJku(63408));
             // A right margin of 162 is placed after the first link.
-            firstLink.XsoH(new QxQd.SxQx(0.0, 0.0, 162.0, 0.0));
+            firstLink.XsoH(new global::Quaratia.RectD(0.0, 0.0, 162.0, 0.0));
             xtlC = firstLink;
             xtlC.osDP(new System.EventHandler<C20.a2t>(FirstLink_Click));
 
@@ -267,11 +267,11 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             VnM.jni linksColumn = new VnM.jni(true, 0.0, true, null);
             linksColumn.zsCZ(12.0);
             linksColumn.Width = 260.0;
-            linksColumn.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 15.0));
+            linksColumn.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 15.0));
             linksColumn.ks7M(new GnV.JnP[] { xtlC, ltlb });
 
             NHq.eH7 linksGroup = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63464)), null, false, false, -1.0, false);
-            Tto.ftY groupMargin = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(QxQd.SxQx));
+            Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             groupMargin.Content = linksColumn;
             linksGroup.PEC(groupMargin);
             ptlZ = linksGroup;
@@ -287,7 +287,7 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
         {
             // Only objects whose type names come from the given list are passed, cast to
             // TreeNodeObject.
-            hGr.jGI.JtA0(DiagramEditor, LJz.CJm.Y0m7<Quaratia.DocumentModel.Objects.TreeNodeObject>(DiagramObjects, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(18114))));
+            hGr.jGI.JtA0(DiagramEditor, LJz.DiagramObjectExtensions.Y0m7<Quaratia.DocumentModel.Objects.TreeNodeObject>(DiagramObjects, Wgh.zgc.WTqS<string>(wxDc.FxDB.bJku(18114))));
         }
 
         private GnV.JnP BuildBottomLinkGroup()
@@ -295,21 +295,21 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             Eff.wfO bottomLink = new Eff.wfO();
             bottomLink.Link = true;
             bottomLink.Qs8T(true);
-            bottomLink.XsoH(new QxQd.SxQx(16.0, 0.0, 0.0, 0.0));
+            bottomLink.XsoH(new global::Quaratia.RectD(16.0, 0.0, 0.0, 0.0));
             Ytlo = bottomLink;
             Ytlo.osDP(new System.EventHandler<C20.a2t>(BottomLink_Click));
 
             VnM.jni linkRow = new VnM.jni(true, 0.0, true, null);
             linkRow.Vertical = false;
-            linkRow.XsoH(new QxQd.SxQx(0.0, 0.0, 0.0, 8.0));
+            linkRow.XsoH(new global::Quaratia.RectD(0.0, 0.0, 0.0, 8.0));
             linkRow.Es7T(Ytlo, true);
 
-            Tto.ftY linkMargin = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(QxQd.SxQx));
+            Tto.JnPProvider linkMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Left, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             linkMargin.Width = 260.0;
             linkMargin.Es7T(linkRow, true);
 
             NHq.eH7 linkGroup = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63476)), null, false, false, -1.0, false);
-            Tto.ftY groupMargin = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(QxQd.SxQx));
+            Tto.JnPProvider groupMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
             groupMargin.Content = linkMargin;
             linkGroup.PEC(groupMargin);
             mtl7 = linkGroup;
@@ -357,8 +357,8 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             // Child order fixes the vertical order: the manage-content row, the checkbox, the
             // scrollbar list, then the last element.
             ucBody.ks7M(new GnV.JnP[] { BuildManageContentRow(), LtlH, ztl9, QtE6() });
-            Tto.ftY ucMargin = new Tto.ftY(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(QxQd.SxQx));
-            ucMargin.XsoH(new QxQd.SxQx(0.0, 0.0, 15.0, 17.0));
+            Tto.JnPProvider ucMargin = new Tto.JnPProvider(Quaratia.Platform.LayoutAlignment.Stretch, Quaratia.Platform.LayoutAlignment.Top, default(global::Quaratia.RectD));
+            ucMargin.XsoH(new global::Quaratia.RectD(0.0, 0.0, 15.0, 17.0));
             ucMargin.Content = ucBody;
             qtld = new NHq.eH7(hVv.VV2.DT1g(wxDc.FxDB.bJku(63532)), null, false, false, -1.0, false);
             qtld.PEC(ucMargin);
@@ -373,8 +373,8 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             refreshButton.esGr(false);
             refreshButton.UsGZ(8.0);
             refreshButton.Qs8T(false);
-            refreshButton.esQd(new Vxq4.vxqL(5.0, 0.0));
-            refreshButton.dsGB(new cxuS.UxuM(5.0, 0.0));
+            refreshButton.esQd(new global::Geometry.Vector2D(5.0, 0.0));
+            refreshButton.dsGB(new global::Quaratia.SizeD(5.0, 0.0));
             // The button and the link label both start hidden. Because they share one click
             // handler, whichever is shown behaves the same way.
             refreshButton.Visible = false;
@@ -387,9 +387,9 @@ namespace QuaratiaFramework40Up.QuaratiaFramework.Wrappers.Modules.Commands
             return clientRow;
         }
 
-        private static V0H.H0d CreateLinkLabel()
+        private static V0H.TextLabel CreateLinkLabel()
         {
-            V0H.H0d client = new V0H.H0d("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
+            V0H.TextLabel client = new V0H.TextLabel("", null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
             client.JvrU(Quaratia.Platform.ControlSize.Small);
             // The link color is read from the current theme when the label is built, so later
             // theme changes do not reach it.

@@ -7,7 +7,7 @@ using nxxY;
 
 namespace ViewModels.Runtime.Elements.Styled.Repeater
 {
-    public class WidgetRepeaterStyle : ExxJ<Rt.ExxI>
+    public class WidgetRepeaterStyle : StyleStack<Rt.ExxI>
     {
         /// <summary>
         /// Called with no arguments, this receives an empty array, not null, which Create relies
@@ -20,7 +20,7 @@ namespace ViewModels.Runtime.Elements.Styled.Repeater
         public WidgetRepeaterStyle(IEnumerable<Rt.ExxI> styles) : base(styles)
         {
         }
-        public override ExxJ<Rt.ExxI> Create()
+        public override StyleStack<Rt.ExxI> Create()
         {
             // Builds an empty style by calling the params constructor with no arguments, so no
             // source styles are passed to the base.

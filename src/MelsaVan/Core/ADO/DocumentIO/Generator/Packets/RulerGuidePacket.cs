@@ -85,7 +85,7 @@ namespace MelsaVan.Core.ADO.DocumentIO.Generator.Packets
         /// A null view set is stored as Guid.Empty and a null view as eOn7.bOeu, the same defaults
         /// a new RulerGuide starts with.
         /// </summary>
-        public RulerGuidePacket(Guid guideId, UOnH viewSet, eOn7 view, Orientation guideOrientation, int position, bool isLocked, bool shared)
+        public RulerGuidePacket(Guid guideId, AdaptiveViewSet viewSet, eOn7 view, Orientation guideOrientation, int position, bool isLocked, bool shared)
         {
             DLvO.MTTr();
             rulerGuideId = guideId;

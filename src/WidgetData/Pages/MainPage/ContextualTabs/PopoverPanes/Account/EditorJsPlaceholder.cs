@@ -46,7 +46,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Account {
       // The feature link has no text here; callers set it through Feature.
       Feature = o;
 
-      var featureItem = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.FitCenter, default(NrVy.prKz));
+      var featureItem = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Near, Quaratia.Platform.LayoutAlignment.FitCenter, default(NrVy.prKz));
       featureItem.Content = Feature;
 
       var link = new sWC.MWO();
@@ -58,7 +58,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Account {
 
       ServerLink = link;
 
-      var serverItem = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
+      var serverItem = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
       serverItem.HorizontalAlignment = Quaratia.Platform.LayoutAlignment.Far;
       serverItem.VerticalAlignment = Quaratia.Platform.LayoutAlignment.FitCenter;
       serverItem.Content = ServerLink;

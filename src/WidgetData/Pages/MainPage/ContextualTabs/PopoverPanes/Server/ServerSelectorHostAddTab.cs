@@ -8,7 +8,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
         private readonly wWE.mWT _serverList;
         private readonly dfj.Ffw _serverChanged;
         private G7q.N7u _server;
-        private readonly sO9.ROR _serverLabelItem;
+        private readonly sO9.UIBase _serverLabelItem;
         private readonly sWC.MWO _addHostUrlLabel;
 
         public event EventHandler ServerChanged
@@ -60,7 +60,7 @@ namespace WidgetData.Pages.MainPage.ContextualTabs.PopoverPanes.Server
 
             var serverLabel = new eCr.MCy(DfF.nf1.i2JE(fraD.xraI.qESJ(114328)), null, Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true);
 
-            var serverLabelItem = new sO9.ROR(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
+            var serverLabelItem = new sO9.UIBase(Quaratia.Platform.LayoutAlignment.Fit, Quaratia.Platform.LayoutAlignment.Fit, default(NrVy.prKz));
             serverLabelItem.eYL5(80d);
             _serverLabelItem = serverLabelItem;
             _serverLabelItem.lYUx(serverLabel, true);

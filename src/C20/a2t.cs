@@ -1,0 +1,6 @@
+namespace C20
+{
+    public class a2t : System.EventArgs
+    {
+    }
+}

@@ -1,0 +1,246 @@
+namespace DrxM
+{
+    using System;
+    using irxv;
+    using xrnm;
+
+    /// <summary>
+    /// Build B's axis-aligned rectangle: location and size in doubles. The empty rect (Pc7C) has
+    /// infinite location and negative infinite size, so it unions and intersects as "nothing".
+    /// </summary>
+    public struct prxs : IEquatable<prxs>
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+        public double Width { get; set; }
+        public double Height { get; set; }
+
+        public prxs(double x, double y, double width, double height)
+        {
+            X = x;
+            Y = y;
+            Width = width;
+            Height = height;
+        }
+
+        public prxs(srxh location, wrnp size) : this(location.X, location.Y, size.Width, size.Height) { }
+
+        public prxs(double x, double y, wrnp size) : this(x, y, size.Width, size.Height) { }
+
+        public prxs(srxh location, double width, double height) : this(location.X, location.Y, width, height) { }
+
+        /// <summary>The empty rect.</summary>
+        public static readonly prxs Pc7C = new prxs(double.PositiveInfinity, double.PositiveInfinity, double.NegativeInfinity, double.NegativeInfinity);
+
+        /// <summary>The empty rect, the starting value of a bounds being accumulated.</summary>
+        public static readonly prxs tc7z = Pc7C;
+
+        /// <summary>The zero rect at the origin.</summary>
+        public static readonly prxs Mc7t = new prxs(0d, 0d, 0d, 0d);
+
+        /// <summary>The unit square at the origin.</summary>
+        public static readonly prxs rc78 = new prxs(0d, 0d, 1d, 1d);
+
+        public double Left => X;
+        public double Top => Y;
+        public double Right => X + Width;
+        public double Bottom => Y + Height;
+
+        public srxh Location { get => new srxh(X, Y); set { X = value.X; Y = value.Y; } }
+        public wrnp Size { get => new wrnp(Width, Height); set { Width = value.Width; Height = value.Height; } }
+        public srxh Center => new srxh(X + Width / 2d, Y + Height / 2d);
+
+        /// <summary>True for the empty rect; with allowZeroSize false a rect with no area counts
+        /// as empty too.</summary>
+        public bool IsEmpty(bool allowZeroSize) => Width < 0d || Height < 0d || (!allowZeroSize && (Width == 0d || Height == 0d));
+
+        /// <summary>True for the empty rect.</summary>
+        public bool Kc7H() => Width < 0d || Height < 0d;
+
+        /// <summary>True for the empty rect.</summary>
+        public bool Sc7D() => Width < 0d || Height < 0d;
+
+        /// <summary>True for the empty rect.</summary>
+        public bool jc7M() => Width < 0d || Height < 0d;
+
+        public srxh OFWM() => new srxh(Left, Top);
+        public srxh lFWF() => new srxh(Right, Top);
+        public srxh GFWh() => new srxh(Left, Bottom);
+        public srxh YFWe() => new srxh(Right, Bottom);
+        public srxh dc7A() => new srxh(Right, Top);
+        public srxh qc7s() => new srxh(Left, Bottom);
+        public srxh yc79() => new srxh(Right, Bottom);
+        public srxh TFW0() => new srxh(X + Width / 2d, Top);
+        public srxh YFWT() => new srxh(X + Width / 2d, Bottom);
+        public srxh vFWO() => new srxh(Left, Y + Height / 2d);
+        public srxh mFWP() => new srxh(Right, Y + Height / 2d);
+        public srxh Vc7o() => new srxh(Right, Y + Height / 2d);
+
+        /// <summary>Vertical centre.</summary>
+        public double Cc7L() => Y + Height / 2d;
+        /// <summary>Horizontal centre.</summary>
+        public double wc7U() => X + Width / 2d;
+        /// <summary>Vertical centre.</summary>
+        public double sc7d() => Y + Height / 2d;
+        /// <summary>Horizontal centre.</summary>
+        public double kc7J() => X + Width / 2d;
+
+        /// <summary>Area.</summary>
+        public double gc7Z() => Kc7H() ? 0d : Width * Height;
+
+        public bool Contains(srxh p) => !Kc7H() && p.X >= Left && p.X <= Right && p.Y >= Top && p.Y <= Bottom;
+
+        /// <summary>True when other lies wholly inside this rect.</summary>
+        public bool Tc7I(prxs other) => !Kc7H() && !other.Kc7H() && other.Left >= Left && other.Right <= Right && other.Top >= Top && other.Bottom <= Bottom;
+
+        /// <summary>True when the two rects overlap or touch.</summary>
+        public bool EFWK(prxs other) => !Kc7H() && !other.Kc7H() && other.Left <= Right && other.Right >= Left && other.Top <= Bottom && other.Bottom >= Top;
+
+        /// <summary>True when the two rects overlap or touch.</summary>
+        public bool bc7g(prxs other) => EFWK(other);
+
+        /// <summary>True when the two rects come within reach of each other.</summary>
+        public bool Yc7q(prxs other, double reach) => (this + reach).EFWK(other);
+
+        /// <summary>True when the ranges [a0, a1] and [b0, b1] overlap.</summary>
+        public static bool oc7n(double a1, double a0, double b1, double b0) => Math.Max(a0, b0) <= Math.Min(a1, b1);
+
+        /// <summary>True when the segment p0-p1 meets this rect.</summary>
+        public bool Vc7e(srxh p0, srxh p1)
+        {
+            if (Kc7H())
+            {
+                return false;
+            }
+            if (Contains(p0) || Contains(p1))
+            {
+                return true;
+            }
+            // Liang-Barsky clipping of the segment against the four sides.
+            double t0 = 0d, t1 = 1d;
+            double dx = p1.X - p0.X, dy = p1.Y - p0.Y;
+            double[] p = { -dx, dx, -dy, dy };
+            double[] q = { p0.X - Left, Right - p0.X, p0.Y - Top, Bottom - p0.Y };
+            for (int i = 0; i < 4; i++)
+            {
+                if (p[i] == 0d)
+                {
+                    if (q[i] < 0d)
+                    {
+                        return false;
+                    }
+                    continue;
+                }
+                double t = q[i] / p[i];
+                if (p[i] < 0d)
+                {
+                    t0 = Math.Max(t0, t);
+                }
+                else
+                {
+                    t1 = Math.Min(t1, t);
+                }
+                if (t0 > t1)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>The overlap of the two rects, or the empty rect when they do not overlap.</summary>
+        public prxs Intersection(prxs other)
+        {
+            if (!EFWK(other))
+            {
+                return Pc7C;
+            }
+            double left = Math.Max(Left, other.Left);
+            double top = Math.Max(Top, other.Top);
+            return new prxs(left, top, Math.Max(Math.Min(Right, other.Right) - left, 0d), Math.Max(Math.Min(Bottom, other.Bottom) - top, 0d));
+        }
+
+        /// <summary>Location and size multiplied by factor.</summary>
+        public prxs Scale(double factor) => new prxs(X * factor, Y * factor, Width * factor, Height * factor);
+
+        /// <summary>The same size at location.</summary>
+        public prxs BcjX(srxh location) => new prxs(location, Size);
+
+        /// <summary>The same size at location.</summary>
+        public prxs VcjN(srxh location) => new prxs(location, Size);
+
+        /// <summary>The same size at the origin.</summary>
+        public prxs Jc7W() => new prxs(0d, 0d, Width, Height);
+
+        /// <summary>The same rect with a negative width or height turned positive.</summary>
+        public prxs Gc7G() => new prxs(Math.Min(X, X + Width), Math.Min(Y, Y + Height), Math.Abs(Width), Math.Abs(Height));
+
+        /// <summary>The same rect with a negative width or height turned positive.</summary>
+        public prxs Yc77() => Gc7G();
+
+        /// <summary>The rect grown outward to whole units.</summary>
+        public prxs pFWB() => wcj8(false);
+
+        /// <summary>The rect grown outward to whole units.</summary>
+        public prxs bc7r() => wcj8(false);
+
+        /// <summary>The rect snapped to whole units: shrunk inward when inward is true, grown
+        /// outward otherwise.</summary>
+        public prxs wcj8(bool inward)
+        {
+            if (Kc7H())
+            {
+                return this;
+            }
+            double left = inward ? Math.Ceiling(Left) : Math.Floor(Left);
+            double top = inward ? Math.Ceiling(Top) : Math.Floor(Top);
+            double right = inward ? Math.Floor(Right) : Math.Ceiling(Right);
+            double bottom = inward ? Math.Floor(Bottom) : Math.Ceiling(Bottom);
+            return new prxs(left, top, Math.Max(right - left, 0d), Math.Max(bottom - top, 0d));
+        }
+
+        /// <summary>Location and size rounded to digits.</summary>
+        public prxs Vcjt(int digits) => new prxs(Math.Round(X, digits), Math.Round(Y, digits), Math.Round(Width, digits), Math.Round(Height, digits));
+
+        /// <summary>Location and size rounded to digits.</summary>
+        public prxs xcjz(int digits) => Vcjt(digits);
+
+        /// <summary>The same rect, at least as large as size (grown from its top-left).</summary>
+        public prxs Xcj0(wrnp size) => new prxs(X, Y, Math.Max(Width, size.Width), Math.Max(Height, size.Height));
+
+        /// <summary>The transform that maps the unit square onto this rect.</summary>
+        public NU7.LU5 qFWI()
+        {
+            NU7.LU5 m = default(NU7.LU5);
+            m.L2Ij(Width);
+            m.W2Ic(Height);
+            m.A2Ie(X);
+            m.q2Il(Y);
+            return m;
+        }
+
+        /// <summary>Grown by d on every side.</summary>
+        public static prxs operator +(prxs r, double d) => new prxs(r.X - d, r.Y - d, r.Width + 2d * d, r.Height + 2d * d);
+        /// <summary>Shrunk by d on every side.</summary>
+        public static prxs operator -(prxs r, double d) => r + (-d);
+        public static prxs operator +(prxs r, srxh p) => new prxs(r.X + p.X, r.Y + p.Y, r.Width, r.Height);
+        public static prxs operator -(prxs r, srxh p) => new prxs(r.X - p.X, r.Y - p.Y, r.Width, r.Height);
+        /// <summary>Grown by size: the width to the right, the height downward.</summary>
+        public static prxs operator +(prxs r, wrnp s) => new prxs(r.X, r.Y, r.Width + s.Width, r.Height + s.Height);
+        /// <summary>Shrunk by a thickness on each side.</summary>
+        public static prxs operator -(prxs r, NrVy.prKz t) => new prxs(r.X + t.Left, r.Y + t.Top, r.Width - t.Left - t.Right, r.Height - t.Top - t.Bottom);
+        public static prxs operator *(prxs r, double d) => r.Scale(d);
+        public static prxs operator /(prxs r, double d) => r.Scale(1d / d);
+
+        public static bool operator ==(prxs a, prxs b) => a.X == b.X && a.Y == b.Y && a.Width == b.Width && a.Height == b.Height;
+        public static bool operator !=(prxs a, prxs b) => !(a == b);
+
+        public static implicit operator prxs(ValueTuple<double, double, double, double> t) => new prxs(t.Item1, t.Item2, t.Item3, t.Item4);
+        public static explicit operator prxs(ValueTuple<srxh, wrnp> t) => new prxs(t.Item1, t.Item2);
+
+        public bool Equals(prxs other) => X.Equals(other.X) && Y.Equals(other.Y) && Width.Equals(other.Width) && Height.Equals(other.Height);
+        public override bool Equals(object obj) => obj is prxs r && Equals(r);
+        public override int GetHashCode() => ((X.GetHashCode() * 397 ^ Y.GetHashCode()) * 397 ^ Width.GetHashCode()) * 397 ^ Height.GetHashCode();
+        public override string ToString() => Location.xcju() + " " + Size.ToString();
+    }
+}

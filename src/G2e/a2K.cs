@@ -1,0 +1,6 @@
+namespace G2e
+{
+    public static class a2K
+    {
+    }
+}

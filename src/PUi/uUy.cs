@@ -1,0 +1,6 @@
+namespace PUi
+{
+    public static class uUy
+    {
+    }
+}

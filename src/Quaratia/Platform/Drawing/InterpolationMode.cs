@@ -1,0 +1,11 @@
+namespace Quaratia.Platform.Drawing
+{
+    /// <summary>
+    /// Image resampling mode (the values of System.Drawing.Drawing2D.InterpolationMode).
+    /// </summary>
+    public enum InterpolationMode
+    {
+        Invalid = -1,
+        Default = 0
+    }
+}

@@ -1,0 +1,14 @@
+namespace Quaratia.Platform.Drawing
+{
+    /// <summary>
+    /// CSS overflow of a box's content.
+    /// </summary>
+    public enum Overflow
+    {
+        Visible,
+        Hidden,
+        Scroll,
+        Auto,
+        Inherit
+    }
+}

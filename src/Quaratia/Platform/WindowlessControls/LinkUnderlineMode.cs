@@ -1,0 +1,11 @@
+namespace Quaratia.Platform.WindowlessControls
+{
+    /// <summary>
+    /// When a link is underlined.
+    /// </summary>
+    public enum LinkUnderlineMode
+    {
+        Mouseover,
+        Never
+    }
+}

@@ -1,0 +1,6 @@
+namespace RUk
+{
+    public class lUN
+    {
+    }
+}

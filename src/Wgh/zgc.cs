@@ -1,0 +1,6 @@
+namespace Wgh
+{
+    public static class zgc
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace exQj
+{
+    public static class dxQC
+    {
+    }
+}

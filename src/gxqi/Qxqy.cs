@@ -1,0 +1,6 @@
+namespace gxqi
+{
+    public struct Qxqy
+    {
+    }
+}

@@ -1,0 +1,190 @@
+namespace irxv
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Globalization;
+    using Quaratia.Platform;
+
+    /// <summary>
+    /// Build B's point and vector type: two doubles, with the vector arithmetic the geometry code
+    /// uses (sum, difference, scaling, dot product with *, cross product with ^).
+    /// </summary>
+    public struct srxh : IEquatable<srxh>
+    {
+        public double X { get; set; }
+        public double Y { get; set; }
+
+        public srxh(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        /// <summary>The origin (and the zero vector).</summary>
+        public static readonly srxh BcjK = new srxh(0d, 0d);
+
+        /// <summary>The "not set" point: both coordinates NaN. Kcjm tells it apart.</summary>
+        public static readonly srxh TcjZ = new srxh(double.NaN, double.NaN);
+
+        /// <summary>One unit to the right and one unit down.</summary>
+        public static readonly srxh EcjT = new srxh(1d, 1d);
+
+        /// <summary>
+        /// The unit step of each direction (diagonals combine both axes); Up is negative Y, as on
+        /// the screen.
+        /// </summary>
+        public static readonly IReadOnlyDictionary<Direction, srxh> ycjP = new Dictionary<Direction, srxh>
+        {
+            { Direction.None, new srxh(0d, 0d) },
+            { Direction.Left, new srxh(-1d, 0d) },
+            { Direction.Right, new srxh(1d, 0d) },
+            { Direction.Up, new srxh(0d, -1d) },
+            { Direction.Down, new srxh(0d, 1d) },
+            { Direction.Left | Direction.Up, new srxh(-1d, -1d) },
+            { Direction.Right | Direction.Up, new srxh(1d, -1d) },
+            { Direction.Left | Direction.Down, new srxh(-1d, 1d) },
+            { Direction.Right | Direction.Down, new srxh(1d, 1d) },
+        };
+
+        /// <summary>True for the "not set" point TcjZ (both coordinates NaN).</summary>
+        public bool Kcjm() => double.IsNaN(X) && double.IsNaN(Y);
+
+        /// <summary>True when either coordinate is NaN.</summary>
+        public bool jcjQ() => double.IsNaN(X) || double.IsNaN(Y);
+
+        /// <summary>True for the zero vector.</summary>
+        public bool Ncjx() => X == 0d && Y == 0d;
+
+        /// <summary>Squared length.</summary>
+        public double Vcji() => X * X + Y * Y;
+
+        /// <summary>Length.</summary>
+        public double VcjF() => Math.Sqrt(X * X + Y * Y);
+
+        /// <summary>Length (Euclidean norm).</summary>
+        public double Kcj3() => Math.Sqrt(X * X + Y * Y);
+
+        /// <summary>Exact equality of both coordinates.</summary>
+        public bool Jcjc(srxh p) => X == p.X && Y == p.Y;
+
+        /// <summary>Equality within a small tolerance on each coordinate.</summary>
+        public bool McjE(srxh p) => Math.Abs(X - p.X) < 1E-09 && Math.Abs(Y - p.Y) < 1E-09;
+
+        /// <summary>Equality as Equals sees it: NaN coordinates equal NaN coordinates.</summary>
+        public bool ycjY(srxh p) => Equals(p);
+
+        public srxh kcrv(int digits, MidpointRounding mode) => new srxh(Math.Round(X, digits, mode), Math.Round(Y, digits, mode));
+
+        /// <summary>"x,y" with the invariant culture, as SVG point lists write it.</summary>
+        public string Icjl() => X.ToString(CultureInfo.InvariantCulture) + "," + Y.ToString(CultureInfo.InvariantCulture);
+
+        /// <summary>"(x, y)" for debug text.</summary>
+        public string xcju() => "(" + X.ToString(CultureInfo.InvariantCulture) + ", " + Y.ToString(CultureInfo.InvariantCulture) + ")";
+
+        /// <summary>
+        /// The perpendicular of the same length: turned a quarter clockwise on the screen, or
+        /// counter-clockwise when neg is true.
+        /// </summary>
+        public srxh IcjR(bool neg) => neg ? new srxh(Y, -X) : new srxh(-Y, X);
+
+        /// <summary>A copy of the point.</summary>
+        public srxh Bcj1() => new srxh(X, Y);
+
+        /// <summary>The vector as a size (width X, height Y).</summary>
+        public xrnm.wrnp qcjG() => new xrnm.wrnp(X, Y);
+
+        /// <summary>True when the two vectors are parallel: their cross product, taken on unit
+        /// vectors, is within tolerance.</summary>
+        public bool bcjS(srxh v, double tolerance)
+        {
+            double a = VcjF();
+            double b = v.VcjF();
+            if (a == 0d || b == 0d)
+            {
+                return true;
+            }
+            return Math.Abs((X * v.Y - Y * v.X) / (a * b)) <= tolerance;
+        }
+
+        /// <summary>Cross product (the z of the 3D cross product).</summary>
+        public double Ucj5(srxh v) => X * v.Y - Y * v.X;
+
+        /// <summary>The rectangle spanned by this point and p, whatever their order.</summary>
+        public DrxM.prxs LcjO(srxh p) => new DrxM.prxs(Math.Min(X, p.X), Math.Min(Y, p.Y), Math.Abs(p.X - X), Math.Abs(p.Y - Y));
+
+        public srxh ocrV(double dx, double dy) => new srxh(X + dx, Y + dy);
+
+        /// <summary>Componentwise maximum.</summary>
+        public srxh ccr0(srxh p) => new srxh(Math.Max(X, p.X), Math.Max(Y, p.Y));
+
+        /// <summary>Componentwise minimum with the width and height of a size.</summary>
+        public srxh McrC(xrnm.wrnp limit) => new srxh(Math.Min(X, limit.Width), Math.Min(Y, limit.Height));
+
+        /// <summary>
+        /// A square of the given side next to this point: on the side(s) that position names
+        /// (Right puts it right of the point, Left left of it), centred on an axis it names no side
+        /// of.
+        /// </summary>
+        public DrxM.prxs Qcj2(double size, Position position)
+        {
+            double x = (position & Position.Right) != 0 ? X : (position & Position.Left) != 0 ? X - size : X - size / 2d;
+            double y = (position & Position.Bottom) != 0 ? Y : (position & Position.Top) != 0 ? Y - size : Y - size / 2d;
+            return new DrxM.prxs(x, y, size, size);
+        }
+
+        /// <summary>Rotation by the angle given as sin and cos about center.</summary>
+        public static NU7.LU5 Gcj4(srxh center, double sin, double cos)
+        {
+            NU7.LU5 m = default(NU7.LU5);
+            m.L2Ij(cos);
+            m.U2IO(-sin);
+            m.e2Iq(sin);
+            m.W2Ic(cos);
+            m.A2Ie(center.X - (cos * center.X - sin * center.Y));
+            m.q2Il(center.Y - (sin * center.X + cos * center.Y));
+            return m;
+        }
+
+        /// <summary>
+        /// The transform into the frame whose axes are p and q, scaled by sx along p and sy along
+        /// q: a point v goes to (sx * (p·v), sy * (q·v)).
+        /// </summary>
+        public static NU7.LU5 Acjd(srxh p, srxh q, double sx, double sy)
+        {
+            NU7.LU5 m = default(NU7.LU5);
+            m.L2Ij(sx * p.X);
+            m.U2IO(sx * p.Y);
+            m.e2Iq(sy * q.X);
+            m.W2Ic(sy * q.Y);
+            return m;
+        }
+
+        public static srxh operator +(srxh a, srxh b) => new srxh(a.X + b.X, a.Y + b.Y);
+        public static srxh operator -(srxh a, srxh b) => new srxh(a.X - b.X, a.Y - b.Y);
+        public static srxh operator -(srxh a) => new srxh(-a.X, -a.Y);
+        public static srxh operator +(srxh a, double d) => new srxh(a.X + d, a.Y + d);
+        public static srxh operator *(srxh a, double d) => new srxh(a.X * d, a.Y * d);
+        public static srxh operator *(double d, srxh a) => new srxh(a.X * d, a.Y * d);
+        public static srxh operator /(srxh a, double d) => new srxh(a.X / d, a.Y / d);
+
+        /// <summary>Dot product.</summary>
+        public static double operator *(srxh a, srxh b) => a.X * b.X + a.Y * b.Y;
+
+        /// <summary>Cross product.</summary>
+        public static double operator ^(srxh a, srxh b) => a.X * b.Y - a.Y * b.X;
+
+        public static srxh operator +(srxh a, xrnm.wrnp s) => new srxh(a.X + s.Width, a.Y + s.Height);
+        public static srxh operator *(srxh a, xrnm.wrnp s) => new srxh(a.X * s.Width, a.Y * s.Height);
+        public static srxh operator /(srxh a, xrnm.wrnp s) => new srxh(a.X / s.Width, a.Y / s.Height);
+
+        public static bool operator ==(srxh a, srxh b) => a.X == b.X && a.Y == b.Y;
+        public static bool operator !=(srxh a, srxh b) => !(a == b);
+
+        public static explicit operator srxh(ValueTuple<double, double> t) => new srxh(t.Item1, t.Item2);
+
+        public bool Equals(srxh other) => X.Equals(other.X) && Y.Equals(other.Y);
+        public override bool Equals(object obj) => obj is srxh p && Equals(p);
+        public override int GetHashCode() => X.GetHashCode() * 397 ^ Y.GetHashCode();
+        public override string ToString() => xcju();
+    }
+}

@@ -1,0 +1,6 @@
+namespace x0g
+{
+    public class Y0U
+    {
+    }
+}

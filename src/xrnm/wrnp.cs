@@ -1,0 +1,121 @@
+namespace xrnm
+{
+    using System;
+    using Quaratia.Platform;
+
+    /// <summary>
+    /// Build B's size type: a width and a height in doubles. The empty size (qcIW) has negative
+    /// infinite sides and stands for "no size set".
+    /// </summary>
+    public struct wrnp : IEquatable<wrnp>
+    {
+        public double Width { get; set; }
+        public double Height { get; set; }
+
+        public wrnp(double width, double height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        /// <summary>The zero size.</summary>
+        public static readonly wrnp ncIT = new wrnp(0d, 0d);
+
+        /// <summary>The unit size, the smallest size an interactive rect is given.</summary>
+        public static readonly wrnp qcIZ = new wrnp(1d, 1d);
+
+        /// <summary>The floor size used where a size must stay visible.</summary>
+        public static readonly wrnp HcIP = new wrnp(1d, 1d);
+
+        /// <summary>The empty size: no size set.</summary>
+        public static readonly wrnp qcIW = new wrnp(double.NegativeInfinity, double.NegativeInfinity);
+
+        /// <summary>True for the empty size.</summary>
+        public bool IsEmpty() => Width < 0d || Height < 0d;
+
+        /// <summary>True for the empty size.</summary>
+        public bool vcIx() => IsEmpty();
+
+        /// <summary>True for the empty size or a size with no area.</summary>
+        public bool XcIQ() => IsEmpty() || Width == 0d || Height == 0d || double.IsNaN(Width) || double.IsNaN(Height);
+
+        /// <summary>Componentwise maximum.</summary>
+        public wrnp EcIn(wrnp other) => new wrnp(Math.Max(Width, other.Width), Math.Max(Height, other.Height));
+
+        /// <summary>Componentwise minimum.</summary>
+        public wrnp zcIc(wrnp other) => new wrnp(Math.Min(Width, other.Width), Math.Min(Height, other.Height));
+
+        /// <summary>The size as a vector.</summary>
+        public irxv.srxh zcIi() => new irxv.srxh(Width, Height);
+
+        /// <summary>Half the size: the radii of the ellipse that fills it.</summary>
+        public wrnp zcIF() => new wrnp(Width / 2d, Height / 2d);
+
+        /// <summary>A rect of this size at the origin.</summary>
+        public DrxM.prxs CcIg() => new DrxM.prxs(0d, 0d, Width, Height);
+
+        /// <summary>A rect of this size at location.</summary>
+        public DrxM.prxs hcIq(irxv.srxh location) => new DrxM.prxs(location, this);
+
+        /// <summary>A rect of this size centred on center.</summary>
+        public DrxM.prxs BcIY(irxv.srxh center) => new DrxM.prxs(center.X - Width / 2d, center.Y - Height / 2d, Width, Height);
+
+        /// <summary>Rounded to whole units (halves away from zero).</summary>
+        public wrnp HcIe() => new wrnp(Math.Round(Width, MidpointRounding.AwayFromZero), Math.Round(Height, MidpointRounding.AwayFromZero));
+
+        /// <summary>Rounded up to whole units.</summary>
+        public wrnp CcIu() => new wrnp(Math.Ceiling(Width), Math.Ceiling(Height));
+
+        public wrnp IcIE(int digits, MidpointRounding mode) => new wrnp(Math.Round(Width, digits, mode), Math.Round(Height, digits, mode));
+
+        /// <summary>Each side rounded up to a whole multiple of the grid's side.</summary>
+        public wrnp BcI1(wrnp grid)
+        {
+            double w = grid.Width > 0d ? Math.Ceiling(Width / grid.Width) * grid.Width : Width;
+            double h = grid.Height > 0d ? Math.Ceiling(Height / grid.Height) * grid.Height : Height;
+            return new wrnp(w, h);
+        }
+
+        /// <summary>The larger side.</summary>
+        public double mcIh() => Math.Max(Width, Height);
+
+        /// <summary>True when either side is larger than limit.</summary>
+        public bool CcIl(double limit) => Width > limit || Height > limit;
+
+        /// <summary>
+        /// This size scaled to fit target (keeping its aspect ratio) and placed in a target-sized
+        /// rect at the origin as position says.
+        /// </summary>
+        public DrxM.prxs dcIS(wrnp target, Position position)
+        {
+            double scale = Width > 0d && Height > 0d ? Math.Min(target.Width / Width, target.Height / Height) : 0d;
+            wrnp fitted = new wrnp(Width * scale, Height * scale);
+            return fitted.ocI5(new DrxM.prxs(0d, 0d, target.Width, target.Height), position);
+        }
+
+        /// <summary>A rect of this size placed in bounds as position says (centred on an axis it
+        /// names no side of).</summary>
+        public DrxM.prxs ocI5(DrxM.prxs bounds, Position position)
+        {
+            double x = (position & Position.Left) != 0 ? bounds.X : (position & Position.Right) != 0 ? bounds.Right - Width : bounds.X + (bounds.Width - Width) / 2d;
+            double y = (position & Position.Top) != 0 ? bounds.Y : (position & Position.Bottom) != 0 ? bounds.Bottom - Height : bounds.Y + (bounds.Height - Height) / 2d;
+            return new DrxM.prxs(x, y, Width, Height);
+        }
+
+        public System.Drawing.Size ToSize() => new System.Drawing.Size((int)Math.Round(Width), (int)Math.Round(Height));
+
+        public static wrnp operator +(wrnp a, wrnp b) => new wrnp(a.Width + b.Width, a.Height + b.Height);
+        public static wrnp operator -(wrnp a, wrnp b) => new wrnp(a.Width - b.Width, a.Height - b.Height);
+        public static wrnp operator *(wrnp a, double d) => new wrnp(a.Width * d, a.Height * d);
+        public static wrnp operator /(wrnp a, double d) => new wrnp(a.Width / d, a.Height / d);
+        public static bool operator ==(wrnp a, wrnp b) => a.Width == b.Width && a.Height == b.Height;
+        public static bool operator !=(wrnp a, wrnp b) => !(a == b);
+
+        public static explicit operator wrnp(ValueTuple<double, double> t) => new wrnp(t.Item1, t.Item2);
+
+        public bool Equals(wrnp other) => Width.Equals(other.Width) && Height.Equals(other.Height);
+        public override bool Equals(object obj) => obj is wrnp s && Equals(s);
+        public override int GetHashCode() => Width.GetHashCode() * 397 ^ Height.GetHashCode();
+        public override string ToString() => Width.ToString(System.Globalization.CultureInfo.InvariantCulture) + " x " + Height.ToString(System.Globalization.CultureInfo.InvariantCulture);
+    }
+}
