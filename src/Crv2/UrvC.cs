@@ -187,7 +187,7 @@ namespace Crv2
       // scale 1.5 becomes 600x450.
       xrnm.wrnp size = controlHost.ContainerInfo.cYR9().Size * host.ContentScale;
       host.WindowlessControlHost.SYZP(size);
-      host.Size = drv9.YrvR.CIg1(size);
+      host.Size = drv9.YrvR.GetSize(size);
     }
 
     protected override void aFRZ(dOB.tO0 controlHost)
@@ -233,14 +233,14 @@ namespace Crv2
       }
       if (mode == StartupLocationMode.CenterScreen)
       {
-        DrxM.prxs screenBounds = drv9.YrvR.KIgJ(Screen.FromControl((Control) host.Owner).Bounds);
+        DrxM.prxs screenBounds = drv9.YrvR.ToAxRectangle(Screen.FromControl((Control) host.Owner).Bounds);
         location.X = screenBounds.Center.X - size.Width / 2 + container.eYip.X;
         location.Y = screenBounds.Center.Y - size.Height / 2 + container.eYip.Y;
         return location;
       }
       if (mode == StartupLocationMode.CursorPosition)
       {
-        irxv.srxh cursorPosition = drv9.YrvR.GIgy(Cursor.Position);
+        irxv.srxh cursorPosition = drv9.YrvR.ToAxPoint(Cursor.Position);
         DrxM.prxs workingArea = B7o.O78.jq5V().YF7N(location);
         // Clamps the cursor position into the working area of the monitor holding location: first
         // against the right/bottom edge so the whole dialog fits, then against the left/top edge.
@@ -867,12 +867,12 @@ namespace Crv2
       // Sums the overlap of the bounds with every screen's working area. The bounds count as
       // visible when over 95% of their area is covered; for example, 960 of 1000 square units is
       // 0.96.
-      return FHt.jHD.J217<Screen>(Screen.AllScreens, new kHp.VHP<Screen, double>(screen => screenBounds.Intersection(drv9.YrvR.KIgJ(screen.WorkingArea)).gc7Z())) / screenBounds.gc7Z() > 0.95;
+      return FHt.jHD.J217<Screen>(Screen.AllScreens, new kHp.VHP<Screen, double>(screen => screenBounds.Intersection(drv9.YrvR.ToAxRectangle(screen.WorkingArea)).gc7Z())) / screenBounds.gc7Z() > 0.95;
     }
 
     public DrxM.prxs YF7N(irxv.srxh p)
     {
-      return drv9.YrvR.KIgJ(Screen.FromPoint(drv9.YrvR.uIge(p)).WorkingArea);
+      return drv9.YrvR.ToAxRectangle(Screen.FromPoint(drv9.YrvR.GetPoint(p)).WorkingArea);
     }
 
     public double IF7I(irxv.srxh p, double pad, iw7.tw5 view)

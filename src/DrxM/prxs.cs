@@ -208,6 +208,14 @@ namespace DrxM
         /// <summary>The same rect, at least as large as size (grown from its top-left).</summary>
         public prxs Xcj0(wrnp size) => new prxs(X, Y, Math.Max(Width, size.Width), Math.Max(Height, size.Height));
 
+        public void ecjb(out double x, out double y, out double width, out double height)
+        {
+            x = X;
+            y = Y;
+            width = Width;
+            height = Height;
+        }
+
         /// <summary>The transform that maps the unit square onto this rect.</summary>
         public NU7.LU5 qFWI()
         {

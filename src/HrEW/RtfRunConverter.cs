@@ -108,7 +108,7 @@ namespace HrEW
                     run.Text += lines[line].Substring(start, pos - start + 1);
                 }
                 runs.Add(run);
-                paragraphs.Add(new H5N.B5e(runs, drv9.YrvR.hIgd(richTextBox.SelectionAlignment), 0d, default(zalrevo.TextIndent)));
+                paragraphs.Add(new H5N.B5e(runs, drv9.YrvR.ToAxStringAlignment(richTextBox.SelectionAlignment), 0d, default(zalrevo.TextIndent)));
                 runs.Clear();
                 run = null;
                 line++;

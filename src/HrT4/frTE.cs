@@ -469,7 +469,7 @@ namespace HrT4
     {
       get
       {
-        return YrvR.KIgJ(this.ClientRectangle);
+        return YrvR.ToAxRectangle(this.ClientRectangle);
       }
     }
 
@@ -549,36 +549,36 @@ namespace HrT4
     {
       get
       {
-        return (prxs) new ValueTuple<srxh, wrnp>(YrvR.GIgy(this.Location), YrvR.EIg4(this.Size));
+        return (prxs) new ValueTuple<srxh, wrnp>(YrvR.ToAxPoint(this.Location), YrvR.ToAxSize(this.Size));
       }
       set
       {
         using (this.BeginSetRect())
         {
-          this.Location = YrvR.uIge(value.Location);
-          this.Size = YrvR.CIg1(value.Size);
+          this.Location = YrvR.GetPoint(value.Location);
+          this.Size = YrvR.GetSize(value.Size);
         }
       }
     }
 
     public wrnp tIcx()
     {
-      return YrvR.EIg4(this.MinimumSize);
+      return YrvR.ToAxSize(this.MinimumSize);
     }
 
     public void iIc9(wrnp value)
     {
-      this.MinimumSize = YrvR.CIg1(value);
+      this.MinimumSize = YrvR.GetSize(value);
     }
 
     public wrnp bIcU()
     {
-      return YrvR.EIg4(this.MaximumSize);
+      return YrvR.ToAxSize(this.MaximumSize);
     }
 
     public void CIcQ(wrnp value)
     {
-      this.MaximumSize = YrvR.CIg1(value);
+      this.MaximumSize = YrvR.GetSize(value);
     }
 
     protected override void OnSizeChanged(EventArgs e)
@@ -601,7 +601,7 @@ namespace HrT4
       // real work area.
       br0D.jEgH(erBK.lEqt(this.Handle, Quaratia.Win32Wrapper.User32.MonitorFlag.MONITOR_DEFAULTTONEAREST), out monitorInfo);
       prxs workArea = GrT1.CIu9(monitorInfo.zEEW);
-      this.DesktopBounds = YrvR.BIgu(hrVA.Center(YrvR.KIgJ(this.DesktopBounds), workArea));
+      this.DesktopBounds = YrvR.GetRectangle(hrVA.Center(YrvR.ToAxRectangle(this.DesktopBounds), workArea));
     }
 
     protected override void OnClosing(CancelEventArgs e)
@@ -665,7 +665,7 @@ namespace HrT4
       this.RIc8.ForeColor = System.Drawing.Color.FromArgb(TOf.Uqam().VqA7().VnQg());
       this.RIc8.Draw += new DrawToolTipEventHandler(this.OnToolTipDraw);
       // location is in screen coordinates and is converted to client coordinates for ToolTip.Show.
-      System.Drawing.Point client = this.PointToClient(YrvR.uIge(location));
+      System.Drawing.Point client = this.PointToClient(YrvR.GetPoint(location));
       this.RIc8.Show(text, this, client);
     }
 

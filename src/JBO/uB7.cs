@@ -69,7 +69,7 @@ public class uB7 : H29.T2R
     /// </summary>
     public void wOkl(IEnumerable<Quaratia.DocumentModel.Objects.DynamicPanel> a)
     {
-        jYEh();
+        Clear();
         SetContentWidth(0.0);
         panels = FHt.jHD.c2ed(FHt.jHD.B21A(a));
         // More than 10 panels makes the list scroll; the visible height is capped at 10 rows of 28
@@ -77,7 +77,7 @@ public class uB7 : H29.T2R
         isScrollable = panels.Count > 10;
 
         IEnumerable<Qw3.kwG> b = FHt.jHD.Select<Quaratia.DocumentModel.Objects.DynamicPanel, Qw3.kwG>(panels, CreateItem);
-        HYEM(b);
+        InsertItemRange(b);
         // The list is kept between 190 and 270 wide. With 3 panels it is 3 * 28 = 84 high; with 15
         // panels it is 10 * 28 = 280.
         double listWidth = Math.Min(Math.Max(HOk5(), 190.0), 270.0);

@@ -44,7 +44,7 @@ namespace JrTh
 			{
 				// Screen coordinates are used for both samples so the distance check and the new
 				// location stay in one space even while the panel itself moves under the pointer.
-				srxh srxh = YrvR.GIgy(Control.MousePosition);
+				srxh srxh = YrvR.ToAxPoint(Control.MousePosition);
 				// Moves of one pixel or less are ignored, so jitter at the grab point does not
 				// start a drag.
 				if (lrVk.hrVA.snXx(srxh, this.lastMousePosition) > 1.0)
@@ -64,7 +64,7 @@ namespace JrTh
 		{
 			this.isDragging = true;
 			this.grabOffset = e.Location;
-			this.lastMousePosition = YrvR.GIgy(Control.MousePosition);
+			this.lastMousePosition = YrvR.ToAxPoint(Control.MousePosition);
 		}
 
 		protected override void Dispose(bool disposing)

@@ -733,7 +733,7 @@ namespace NAW {
 					}
 
 					if (index < 0) {
-						index = _rowsTable.cYEQ() - 1;
+						index = _rowsTable.GetItemCount() - 1;
 					}
 
 					ConditionRow row = new ConditionRow(editor);

@@ -365,7 +365,7 @@ namespace NC9
         protected int EYGN()
         {
             // One less than cYEQ() on the item list, so an empty list gives -1.
-            return bYG2().cYEQ() - 1;
+            return bYG2().GetItemCount() - 1;
         }
 
         /// <summary>

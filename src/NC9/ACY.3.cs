@@ -190,7 +190,7 @@ namespace NC9
                 return;
             }
             // Enter moves to the next row, except on the last row.
-            if (args.sqFb() == AxKeys.Enter && EYO7() < bYG2().cYEQ() - 1)
+            if (args.sqFb() == AxKeys.Enter && EYO7() < bYG2().GetItemCount() - 1)
             {
                 FYOG(EYO7() + 1);
             }
@@ -254,7 +254,7 @@ namespace NC9
                 rY7i(value, JYO2());
                 return;
             }
-            bYG2().cYeO(value);
+            bYG2().SelectedIndex = value;
         }
 
         [System.Runtime.CompilerServices.SpecialName]

@@ -196,7 +196,7 @@ namespace NC9
             bool allColumns = firstColumn == 0 && columnSpan == columnCount;
             // A whole-column selection spans the header row (-1) plus every data row, so the span
             // is the data row count + 1.
-            bool allRows = firstRow == -1 && rowSpan == this.bYG2().cYEQ() + 1;
+            bool allRows = firstRow == -1 && rowSpan == this.bYG2().GetItemCount() + 1;
             for (int i = 0; i < rowSpan; i++)
             {
                 bool wholeRow = true;
@@ -331,7 +331,7 @@ namespace NC9
                 {
                     return null;
                 }
-                if (row < this.bYG2().cYEQ())
+                if (row < this.bYG2().GetItemCount())
                 {
                     kwG rowItem = jHD.S21S<kwG>(this.bYG2(), row);
                     if (column < 0)
@@ -436,7 +436,7 @@ namespace NC9
             {
                 return;
             }
-            if (row >= this.bYG2().cYEQ())
+            if (row >= this.bYG2().GetItemCount())
             {
                 return;
             }
@@ -488,7 +488,7 @@ namespace NC9
             {
                 return null;
             }
-            if (row >= this.bYG2().cYEQ())
+            if (row >= this.bYG2().GetItemCount())
             {
                 return null;
             }
@@ -530,7 +530,7 @@ namespace NC9
             {
                 return null;
             }
-            if (row < this.bYG2().cYEQ() && column < count)
+            if (row < this.bYG2().GetItemCount() && column < count)
             {
                 AwM stack = jHD.S21S<kwG>(this.bYG2(), row).YYUQ(column).YYUQ(0) as AwM;
                 if (stack == null)

@@ -71,16 +71,16 @@ namespace NC9
 			kY2m.Clear();
 			RY2f.oFSc();
 			yYgc.Xc8u(PYjU);
-			if (bYG2().cYEQ() == 0)
+			if (bYG2().GetItemCount() == 0)
 			{
 				return;
 			}
-			bYG2().jYEh();
+			bYG2().Clear();
 		}
 
 		public int FY7w()
 		{
-			return bYG2().cYEQ();
+			return bYG2().GetItemCount();
 		}
 
 		public cwp.AwM wY7M(int index)
@@ -95,7 +95,7 @@ namespace NC9
 
 		public cwp.AwM bYO9()
 		{
-			return (cwp.AwM)bYG2().pYeY();
+			return (cwp.AwM)bYG2().SelectedItem;
 		}
 
 		public void cYOm(cwp.AwM item)

@@ -28,7 +28,7 @@ namespace NC9 {
     // Every row is taken out and added back in comparer order, because the item list is rebuilt
     // instead of sorted in place. The selection is saved first and restored after the rows return.
     bYG2().tYEo();
-    Qw3.kwG selected = bYG2().pYeY();
+    Qw3.kwG selected = bYG2().SelectedItem;
     System.Collections.Generic.List<cwp.AwM> rows = FHt.jHD.c2ed<cwp.AwM>(Items);
     foreach (cwp.AwM row in rows)
       bYG2().RemoveItem(row);

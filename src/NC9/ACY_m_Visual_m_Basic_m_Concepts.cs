@@ -104,8 +104,8 @@ namespace NC9
 			GridList.tYhy(new EventHandler(OnGridHeightChanged));
 			GridList.Content.SYhT(new EventHandler<N7s.v7P>(kYjf));
 			GridList.Scrolled += new EventHandler(vYjK);
-			GridList.TY1l(new EventHandler(XY7K));
-			GridList.nY14(new EventHandler<M52.L5O<Qw3.kwG>>(OY7T));
+			GridList.SelectionChanged += new EventHandler(XY7K);
+			GridList.ItemChanged += new EventHandler<M52.L5O<Qw3.kwG>>(OY7T);
 			GridList.qY1A(new EventHandler(cY7N));
 			GridList.dY1x(new EventHandler(FY7b));
 			GridList.MY1U(new EventHandler(cY7X));

@@ -152,7 +152,7 @@ namespace Nod {
 		/// </summary>
 		public override Size MinimumSize {
 			get {
-				return (new wrnp (MinimumContentSizeWidth, MinimumContentSizeHeight) * ContentScale).CIg1 ();
+				return (new wrnp (MinimumContentSizeWidth, MinimumContentSizeHeight) * ContentScale).GetSize ();
 			}
 		}
 
@@ -183,14 +183,14 @@ namespace Nod {
 			window.ShowIcon = false;
 			((eNh.WNk)manager).zsJ (window);
 			window.Owner = (System.Windows.Forms.Form)owner;
-			window.Location = rect.Location.uIge ();
+			window.Location = rect.Location.GetPoint ();
 			// The rectangle size is in unscaled content units and is multiplied by the scale to
 			// get the window's pixel size.
 			var size = rect.Size * window.ContentScale;
 			window.Init (false, size);
 			window.Host.tYTu ((Qw3.kwG)content);
 			window.Host.SYZP (size);
-			window.Size = size.CIg1 ();
+			window.Size = size.GetSize ();
 			window.Host.bYZo (false);
 			window.Content.bICp = new ooa.WoZ (window);
 			window.CommandKeyPressed += window.OnCommandKeyPressed;
@@ -208,7 +208,7 @@ namespace Nod {
 		/// </summary>
 		protected override void OnLocationChanged (EventArgs e) {
 			if (this.ToolboxContainer != null)
-				this.ToolboxContainer.qjro ().TjjC.Location = this.Location.GIgy ();
+				this.ToolboxContainer.qjro ().TjjC.Location = this.Location.ToAxPoint ();
 			base.OnLocationChanged (e);
 		}
 
@@ -220,7 +220,7 @@ namespace Nod {
 		void UpdateContentSize () {
 			// The client size is divided by the content scale, so the panel gets unscaled units,
 			// e.g. a client width of 300 at scale 1.5 gives 200.
-			var contentSize = base.ClientSize.EIg4 () / (double)Content.Scale ();
+			var contentSize = base.ClientSize.ToAxSize () / (double)Content.Scale ();
 			if (Host != null && Host.gYZ6 ().Any ()) {
 				Host.gYZ6 ().First ().Size = contentSize;
 			}
@@ -232,22 +232,22 @@ namespace Nod {
 
 		irxv.srxh MNA.vNg.Location {
 			get {
-				return this.Location.GIgy ();
+				return this.Location.ToAxPoint ();
 			}
 			set {
-				this.Location = value.uIge ();
+				this.Location = value.GetPoint ();
 			}
 		}
 
 		xrnm.wrnp MNA.vNg.Size {
 			get {
-				return this.Size.EIg4 ();
+				return this.Size.ToAxSize ();
 			}
 		}
 
 		xrnm.wrnp MNA.vNg.ClientSize {
 			get {
-				return this.ClientSize.EIg4 ();
+				return this.ClientSize.ToAxSize ();
 			}
 		}
 
@@ -405,8 +405,8 @@ namespace Nod {
 			var size = a.Size * scale;
 
 			Host.SYZP (size);
-			base.Size = size.CIg1 ();
-			base.Location = a.Location.uIge ();
+			base.Size = size.GetSize ();
+			base.Location = a.Location.GetPoint ();
 		}
 
 		public void SetMinSize (wrnp a) {

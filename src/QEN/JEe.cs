@@ -125,9 +125,9 @@ namespace QEN
             list.CYe6(true);
             list.rYeb(1);
             stateList = list;
-            stateList.nY14(OnItemDoubleClick);
+            stateList.ItemChanged += OnItemDoubleClick;
             stateList.dYKu(OnItemRenamed);
-            stateList.TY1l(OnItemsChanged);
+            stateList.SelectionChanged += OnItemsChanged;
 
             // The name is filled in before the change handler is attached, so this initial
             // assignment does not pass through SetPanelName.
@@ -164,7 +164,7 @@ namespace QEN
         {
             // The alternate tooltip is shown only when the dialog is editable, an item is selected
             // and at most one item remains, the case where delete is refused.
-            if (stateList.pYeY() != null && stateList.cYEQ() <= 1 && B7VT())
+            if (stateList.SelectedItem != null && stateList.GetItemCount() <= 1 && B7VT())
             {
                 deleteButton.ToolTip = DfF.nf1.i2JE(fraD.xraI.qESJ(136622));
             }
@@ -211,7 +211,7 @@ namespace QEN
             // states list and the item list at the same index.
             O7Vw().Insert(index, new rdV(name, null));
             stateList.qY1P.OYnT(index, name);
-            stateList.cYeO(index);
+            stateList.SelectedIndex = index;
             stateList.oYEW(null);
         }
 
@@ -243,7 +243,7 @@ namespace QEN
 
             O7Vw().Insert(index, new rdV(name, copy));
             stateList.qY1P.OYnT(index, name);
-            stateList.cYeO(index);
+            stateList.SelectedIndex = index;
             stateList.oYEW(null);
         }
 
@@ -286,7 +286,7 @@ namespace QEN
         {
             // The last remaining state can never be deleted; the user gets a message and nothing
             // changes.
-            if (stateList.cYEQ() == 1)
+            if (stateList.GetItemCount() == 1)
             {
                 B7o.O78.bq5P(DfF.nf1.i2JE(fraD.xraI.qESJ(136744)));
                 return;
@@ -311,7 +311,7 @@ namespace QEN
             // The entry is taken out of the states list while the selected index still refers to
             // it; removing the list item afterwards changes the selection.
             O7Vw().RemoveAt(stateList.HYeG());
-            stateList.RemoveItem(stateList.pYeY());
+            stateList.RemoveItem(stateList.SelectedItem);
             stateList.aYEL(false, false);
             // Deleting can bring the list down to one item, so the delete tooltip is refreshed
             // here.

@@ -268,7 +268,7 @@ namespace RSq
             }
             this.currentText = blurb.Text;
             this.contextTextBox.Text = this.currentText;
-            this.suggestionsList.jYEh();
+            this.suggestionsList.Clear();
             // The errors come from the text as it was before any edit. Their positions are
             // corrected later by AdjustPosition.
             this.currentErrors = new List<ESa.SpellingError>(this.spellChecker.SpellCheck(this.currentText, out this.checkedLength));
@@ -311,11 +311,11 @@ namespace RSq
             {
                 this.ShowError(this.currentText, error.GetWord(), position);
                 this.ignoreAllButton.VYLW(true);
-                this.suggestionsList.dYeT(this.spellChecker.CjZq(error.GetWord()));
-                this.suggestionsList.cYeO(-1);
+                this.suggestionsList.ItemTexts = this.spellChecker.CjZq(error.GetWord());
+                this.suggestionsList.SelectedIndex = -1;
                 if (FHt.jHD.F2en<eCr.MCy>(this.suggestionsList.Items))
                 {
-                    this.suggestionsList.cYeO(0);
+                    this.suggestionsList.SelectedIndex = 0;
                     foreach (eCr.MCy item in this.suggestionsList.Items)
                     {
                         item.DYhv(new EventHandler<K7T.C7v>(this.OnSuggestionActivated));
@@ -393,7 +393,7 @@ namespace RSq
         {
             if (this.suggestionsList.HYeG() >= 0)
             {
-                this.changeToTextBox.Text = this.suggestionsList.pYeY().Text;
+                this.changeToTextBox.Text = this.suggestionsList.SelectedItem.Text;
             }
         }
 
@@ -528,7 +528,7 @@ namespace RSq
             this.suggestionsList.yFVP(true);
             this.Height = 105d;
             this.suggestionsList.uYL4(105d);
-            this.suggestionsList.TY1l(new EventHandler(this.OnSuggestionSelected));
+            this.suggestionsList.SelectionChanged += new EventHandler(this.OnSuggestionSelected);
             this.changeToTextBox = new nCs.HCP();
             this.changeToTextBox.Xq8y(ControlSize.Regular);
             this.changeToTextBox.uq8N(new EventHandler(this.OnChangeToTextChanged));
@@ -644,7 +644,7 @@ namespace RSq
             {
                 this.contextTextBox.Text = this.contextTextBox.Text + A_0;
             }
-            this.suggestionsList.jYEh();
+            this.suggestionsList.Clear();
             // Clearing this box triggers OnChangeToTextChanged, so the Change buttons follow the
             // new contents.
             this.changeToTextBox.Text = string.Empty;

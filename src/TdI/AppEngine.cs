@@ -93,6 +93,21 @@ namespace TdI
             Task.Run(() => AppHost.GetServices().Preload());
         }
 
+        private static mZd.INodeTree dialogService;
+
+        /// <summary>
+        /// The shared dialog service (np5.Epg) that shows the welcome screen, find and replace,
+        /// and the other dialogs; it is created on first use, so it is there even before Start.
+        /// </summary>
+        public static mZd.INodeTree esm()
+        {
+            if (dialogService == null)
+            {
+                dialogService = new np5.Epg();
+            }
+            return dialogService;
+        }
+
         public static DocumentView ActiveView
         {
             get

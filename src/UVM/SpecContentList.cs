@@ -101,10 +101,10 @@ namespace UVM
             int newIndex = index + offset;
             if (newIndex > -1 && newIndex < this.qY1P.SYUU())
             {
-                Qw3.kwG item = this.pYeY();
+                Qw3.kwG item = this.SelectedItem;
                 this.RemoveItem(item);
                 this.InsertItem(newIndex, item);
-                this.cYeO(newIndex);
+                this.SelectedIndex = newIndex;
                 // The backing list is reordered with the same remove-and-insert as the rows, so
                 // row index and entry index stay aligned.
                 Kdn.rdV<ContentType, object> entry = this.contentItems[index];

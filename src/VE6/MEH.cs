@@ -129,7 +129,7 @@ namespace VE6
             qL1 = new cwp.AwM(true, 0d, true, (IEnumerable<Qw3.kwG>)null);
 
             var collection = zLq(4);
-            collection.nY14(OnLabelClicked);
+            collection.ItemChanged += OnLabelClicked;
 
             // The modifier value is shifted down by one, so case 0 is modifier value 1. Values
             // that fall outside 0 to 5 build no header or info lines, only the tags and the
@@ -138,15 +138,15 @@ namespace VE6
             {
                 case 0:
                     qL1.lYUx(CreateIconRow(HLE, DfF.nf1.i2JE(fraD.xraI.qESJ(140114))), true);
-                    collection.JYEa(new[]{CreatePageNameLabel(), CheckOut()});
+                    collection.AddRange(new[]{CreatePageNameLabel(), CheckOut()});
                     break;
                 case 1:
                     qL1.lYUx(CreateIconRow(HLE, DfF.nf1.i2JE(fraD.xraI.qESJ(139814))), true);
-                    collection.JYEa(new[]{CreateCheckoutStatusLabel(), CreateViewCountLabel(), CreateLastModifiedLabel()});
+                    collection.AddRange(new[]{CreateCheckoutStatusLabel(), CreateViewCountLabel(), CreateLastModifiedLabel()});
                     break;
                 case 2:
                     qL1.lYUx(CreateIconRow(HLE, DfF.nf1.i2JE(fraD.xraI.qESJ(139754))), true);
-                    collection.JYEa(new[]{CreateLastModifiedLabel()});
+                    collection.AddRange(new[]{CreateLastModifiedLabel()});
                     break;
                 case 3:
                     // Subscribes only for a real page id. R7vw also ignores events whose id does
@@ -158,11 +158,11 @@ namespace VE6
                     JLI = DfF.nf1.i2JE(fraD.xraI.qESJ(139780));
                     pLe = BLg(JLI, zip, GFrc(), HLE);
                     qL1.lYUx(pLe, true);
-                    collection.JYEa(new[]{CreatePageNameLabel(), CheckOut()});
+                    collection.AddRange(new[]{CreatePageNameLabel(), CheckOut()});
                     break;
                 case 4:
                     qL1.lYUx(CreateIconRow(HLE, DfF.nf1.i2JE(fraD.xraI.qESJ(140156))), true);
-                    collection.JYEa(new[]{CreatePageNameLabel(), CheckOut(), CreateLastModifiedLabel(), CreateViewCountLabel()});
+                    collection.AddRange(new[]{CreatePageNameLabel(), CheckOut(), CreateLastModifiedLabel(), CreateViewCountLabel()});
                     break;
                 case 5:
                     if (zip != null && hUM.aUs.Y2qf(zip.email))
@@ -203,7 +203,7 @@ namespace VE6
                     mcyLabel2.PYL2(new prKz(oFrL().Width + RFr1(), 0d, oFrL().Width, 7d));
                     qL1.lYUx(mcyLabel2, true);
 
-                    collection.JYEa(new[]{CreatePageNameLabel(), CreateViewCountLabel(), CreateLastModifiedLabel()});
+                    collection.AddRange(new[]{CreatePageNameLabel(), CreateViewCountLabel(), CreateLastModifiedLabel()});
                     break;
             }
             if (tags is not null && tags.Any())
@@ -215,12 +215,12 @@ namespace VE6
                 {
                     var control = CreateInfoLabel(tag.Text.Replace(fraD.xraI.qESJ(32078), ""), tag.acQb());
                     num2 = Math.Max(num2, control.Width);
-                    mcyCollection.JYEa(new[]{control});
+                    mcyCollection.AddRange(new[]{control});
                 }
                 // The tag list is at least the card width, or wider if the widest tag plus its
                 // padding needs more room. The extra 2 keeps the border from clipping the content.
-                mcyCollection.Size = new wrnp(Math.Max(GFrc(), num2 + mcyCollection.QYee().Width + 2d), mcyCollection.bYev() + 2d);
-                mcyCollection.nY14(OnLabelClicked);
+                mcyCollection.Size = new wrnp(Math.Max(GFrc(), num2 + mcyCollection.QYee().Width + 2d), mcyCollection.ContentHeight + 2d);
+                mcyCollection.ItemChanged += OnLabelClicked;
 
                 sO9.UIBase border = new sO9.UIBase(LayoutAlignment.Fit, LayoutAlignment.Fit, new prKz(0d, 1d));
                 border.Content = mcyCollection;
@@ -229,12 +229,12 @@ namespace VE6
                 // The expander is subscribed to focus changes below so it opens when it is focused
                 // and closes when another label gets focus.
                 tagsExpander = new HEq.zEu(tagsCaption, GFrc() - collection.QYee().Width, border, B7o.O78.cq50().EqHg(), gLc);
-                collection.JYEa(new eCr.MCy[]{tagsExpander});
+                collection.AddRange(new eCr.MCy[]{tagsExpander});
 
-                collection.TY1l(OnTagsFocusChanged);
+                collection.SelectionChanged += OnTagsFocusChanged;
             }
 
-            collection.Size = new wrnp(GFrc(), collection.bYev() + 2d);
+            collection.Size = new wrnp(GFrc(), collection.ContentHeight + 2d);
             qL1.LYU6(new Qw3.kwG[]{CKr.OKy.BLY(), collection});
             
             Width = GFrc();
@@ -279,7 +279,7 @@ namespace VE6
                 return;
             }
 
-            eCr.MCy currentFocus = ((f21.ListWidget<eCr.MCy>)sender).pYeY();
+            eCr.MCy currentFocus = ((f21.ListWidget<eCr.MCy>)sender).SelectedItem;
             if (currentFocus == null) {
                 return;
             }

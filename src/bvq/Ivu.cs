@@ -605,7 +605,7 @@ namespace bvq
 			list.rYeb(1);
 			this.columnList = list;
 			this.columnList.dYKu(new EventHandler<g5l>(this.OnColumnRenamed));
-			this.columnList.TY1l(new EventHandler(this.OnColumnSelectionChanged));
+			this.columnList.SelectionChanged += new EventHandler(this.OnColumnSelectionChanged);
 			this.moveColumnUpButton.VYLW(this.columnList.FYe0());
 			this.moveColumnDownButton.VYLW(this.columnList.zYet());
 			this.deleteColumnButton.VYLW(this.columnList.pY1j());
@@ -654,7 +654,7 @@ namespace bvq
 		{
 			this.v7sg().Dn6r().xn6L(hOX.TOf.QqwV(nf1.i2JE(xraI.qESJ(108756)), this.v7sg().Dn6r().un6C(), false, false), DocumentDataType.Text, "");
 			this.RefreshColumnList();
-			this.columnList.cYeO(this.columnList.cYEQ() - 1);
+			this.columnList.SelectedIndex = this.columnList.GetItemCount() - 1;
 			this.columnList.oYEW(null);
 		}
 
@@ -663,20 +663,20 @@ namespace bvq
 			// The index is read before RefreshColumnList rebuilds the list, so the selection can
 			// be restored after the move.
 			int index = this.columnList.HYeG();
-			if (this.v7sg().Dn6r().kn6h(((eCr.MCy)this.columnList.pYeY()).Text, -1))
+			if (this.v7sg().Dn6r().kn6h(((eCr.MCy)this.columnList.SelectedItem).Text, -1))
 			{
 				this.RefreshColumnList();
-				this.columnList.cYeO(index - 1);
+				this.columnList.SelectedIndex = index - 1;
 			}
 		}
 
 		private void OnMoveColumnDown(object sender, H55 args)
 		{
 			int index = this.columnList.HYeG();
-			if (this.v7sg().Dn6r().kn6h(((eCr.MCy)this.columnList.pYeY()).Text, 1))
+			if (this.v7sg().Dn6r().kn6h(((eCr.MCy)this.columnList.SelectedItem).Text, 1))
 			{
 				this.RefreshColumnList();
-				this.columnList.cYeO(index + 1);
+				this.columnList.SelectedIndex = index + 1;
 			}
 		}
 
@@ -684,7 +684,7 @@ namespace bvq
 		{
 			if (B7o.O78.Pq5o(nf1.i2JE(xraI.qESJ(109834)), null))
 			{
-				this.v7sg().Dn6r().pn6K(((eCr.MCy)this.columnList.pYeY()).Text);
+				this.v7sg().Dn6r().pn6K(((eCr.MCy)this.columnList.SelectedItem).Text);
 				this.RefreshColumnList();
 				// After a delete, the column list selection and the delete hint are reset.
 				this.columnList.aYEL(false, false);
@@ -695,14 +695,14 @@ namespace bvq
 		private void RefreshColumnList()
 		{
 			this.columnList.tYEo();
-			this.columnList.jYEh();
-			this.columnList.dYeT(this.v7sg().Dn6r().un6C());
+			this.columnList.Clear();
+			this.columnList.ItemTexts = this.v7sg().Dn6r().un6C();
 			this.columnList.bYEK();
 		}
 
 		private void UpdateDeleteColumnToolTip()
 		{
-			if (this.columnList.pYeY() != null && this.columnList.cYEQ() <= 1)
+			if (this.columnList.SelectedItem != null && this.columnList.GetItemCount() <= 1)
 			{
 				this.deleteColumnButton.ToolTip = nf1.i2JE(xraI.qESJ(109974));
 			}
@@ -818,7 +818,7 @@ namespace bvq
 			T2R list = new T2R();
 			list.CYe6(true);
 			this.viewList = list;
-			this.viewList.TY1l(new EventHandler(this.OnViewSelectionChanged));
+			this.viewList.SelectionChanged += new EventHandler(this.OnViewSelectionChanged);
 			this.viewList.dYKu(new EventHandler<g5l>(this.OnViewRenamed));
 			this.moveViewUpButton.VYLW(this.viewList.FYe0());
 			this.moveViewDownButton.VYLW(this.viewList.zYet());
@@ -933,13 +933,13 @@ namespace bvq
 			hrNc value = new hrNc(this.fields.TngZ(), hOX.TOf.QqwV(nf1.i2JE(xraI.qESJ(110634)), this.GetViewNames(), false, false), this.fields);
 			this.views.Add(value);
 			this.RefreshViewList();
-			this.viewList.cYeO(this.viewList.cYEQ() - 1);
+			this.viewList.SelectedIndex = this.viewList.GetItemCount() - 1;
 			this.viewList.oYEW(null);
 		}
 
 		private void OnMoveViewUp(object sender, H55 args)
 		{
-			hrNc view = this.FindView(((eCr.MCy)this.viewList.pYeY()).Text);
+			hrNc view = this.FindView(((eCr.MCy)this.viewList.SelectedItem).Text);
 			int index = this.views.IndexOf(view);
 			// Index 0 is already first, and -1 means the name was not found; both leave the list
 			// unchanged.
@@ -951,13 +951,13 @@ namespace bvq
 				this.views.Remove(view);
 				this.views.Insert(newIndex, view);
 				this.RefreshViewList();
-				this.viewList.cYeO(newIndex);
+				this.viewList.SelectedIndex = newIndex;
 			}
 		}
 
 		private void OnMoveViewDown(object sender, H55 args)
 		{
-			hrNc view = this.FindView(((eCr.MCy)this.viewList.pYeY()).Text);
+			hrNc view = this.FindView(((eCr.MCy)this.viewList.SelectedItem).Text);
 			int index = this.views.IndexOf(view);
 			// The last view has nowhere to move, so it is left as is.
 			if (index < this.views.Count - 1)
@@ -969,7 +969,7 @@ namespace bvq
 				this.views.Remove(view);
 				this.views.Insert(newIndex, view);
 				this.RefreshViewList();
-				this.viewList.cYeO(newIndex);
+				this.viewList.SelectedIndex = newIndex;
 			}
 		}
 
@@ -977,7 +977,7 @@ namespace bvq
 		{
 			if (B7o.O78.Pq5o(nf1.i2JE(xraI.qESJ(110652)), null))
 			{
-				this.views.Remove(this.FindView(((eCr.MCy)this.viewList.pYeY()).Text));
+				this.views.Remove(this.FindView(((eCr.MCy)this.viewList.SelectedItem).Text));
 				this.RefreshViewList();
 				this.viewList.aYEL(false, false);
 			}
@@ -990,7 +990,7 @@ namespace bvq
 			bool hasSelection = this.viewList.HYeG() >= 0;
 			if (hasSelection)
 			{
-				this.currentView = this.FindView(((eCr.MCy)this.viewList.pYeY()).Text);
+				this.currentView = this.FindView(((eCr.MCy)this.viewList.SelectedItem).Text);
 				this.RefreshViewFieldGrid();
 			}
 			else
@@ -1151,8 +1151,8 @@ namespace bvq
 		private void RefreshViewList()
 		{
 			this.viewList.tYEo();
-			this.viewList.jYEh();
-			this.viewList.dYeT(this.GetViewNames());
+			this.viewList.Clear();
+			this.viewList.ItemTexts = this.GetViewNames();
 			this.viewList.bYEK();
 		}
 

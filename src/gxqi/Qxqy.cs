@@ -1,6 +1,801 @@
+using System;
+using Quaratia.Platform;
+using nxqb;
+
 namespace gxqi
 {
-    public struct Qxqy
+    /// <summary>
+    /// The axis-aligned rectangle of build C: a location and a size, in doubles. Build A's
+    /// Geometry.Rect is the same type; this follows it member for member under the names build C's
+    /// callers use. The point and transform members named *Ch* are the IPointQuad shape members
+    /// (SxqS.SxqM, the rotated rectangle, carries the same names); for a rect they have no rotation.
+    /// </summary>
+    public struct Qxqy : IPointQuad
     {
+        private double x;
+        private double y;
+        private double width;
+        private double height;
+
+        /// <summary>The empty rect (0, 0, 0, 0).</summary>
+        public static readonly Qxqy rWyH;
+        /// <summary>The unit rect (0, 0, 1, 1).</summary>
+        public static readonly Qxqy LWyF;
+        /// <summary>The rect whose every component is NaN, used as "no bounds yet".</summary>
+        public static readonly Qxqy BWy2;
+        /// <summary>The largest rect, centred on the origin, whose left plus width stays finite.</summary>
+        public static readonly Qxqy PWyV;
+        private static readonly Qxqy Default;
+
+        public Qxqy(double x, double y, double width, double height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+
+        public Qxqy(global::Geometry.Vector2D location, global::Quaratia.SizeD size)
+            : this(location.X, location.Y, size.Width, size.Height)
+        {
+        }
+
+        public Qxqy(global::Geometry.Vector2D location, double width, double height)
+            : this(location.X, location.Y, width, height)
+        {
+        }
+
+        public Qxqy(double x, double y, global::Quaratia.SizeD size)
+            : this(x, y, size.Width, size.Height)
+        {
+        }
+
+        /// <summary>
+        /// Position is a flag set, so corners are asked for by combining an edge with Top or
+        /// Bottom. Any other combination, including None, gives the NaN point.
+        /// </summary>
+        public global::Geometry.Vector2D this[Position position]
+        {
+            get
+            {
+                switch (position)
+                {
+                    case Position.Left:
+                        return eChK();
+                    case Position.Top:
+                        return hCho();
+                    case Position.Top | Position.Left:
+                        return wChI();
+                    case Position.Right:
+                        return yChj();
+                    case Position.Top | Position.Right:
+                        return dCh9();
+                    case Position.Bottom:
+                        return kChp();
+                    case Position.Bottom | Position.Left:
+                        return LChf();
+                    case Position.Bottom | Position.Right:
+                        return QChL();
+                    case Position.Center:
+                        return Center;
+                    default:
+                        return global::Geometry.Vector2D.NaN;
+                }
+            }
+        }
+
+        public double X
+        {
+            readonly get { return x; }
+            set { x = value; }
+        }
+
+        public double Y
+        {
+            readonly get { return y; }
+            set { y = value; }
+        }
+
+        public double Width
+        {
+            readonly get { return width; }
+            set { width = value; }
+        }
+
+        public double Height
+        {
+            readonly get { return height; }
+            set { height = value; }
+        }
+
+        public double Left => X;
+
+        public double Top => Y;
+
+        public double Right => X + Width;
+
+        public double Bottom => Y + Height;
+
+        /// <summary>
+        /// The last pixel column inside the rect: X 0 and Width 10 give 9.
+        /// </summary>
+        public double RWyv()
+        {
+            return X + Width - 1d;
+        }
+
+        /// <summary>
+        /// The last pixel row inside the rect: Y 0 and Height 10 give 9.
+        /// </summary>
+        public double fWym()
+        {
+            return Y + Height - 1d;
+        }
+
+        public global::Geometry.Vector2D wChI()
+        {
+            return new global::Geometry.Vector2D(Left, Top);
+        }
+
+        public global::Geometry.Vector2D dCh9()
+        {
+            return new global::Geometry.Vector2D(Right, Top);
+        }
+
+        /// <summary>The top-right pixel inside the rect (one unit left of the right edge).</summary>
+        public global::Geometry.Vector2D bWyB()
+        {
+            return new global::Geometry.Vector2D(RWyv(), Top);
+        }
+
+        public global::Geometry.Vector2D LChf()
+        {
+            return new global::Geometry.Vector2D(Left, Bottom);
+        }
+
+        public global::Geometry.Vector2D QChL()
+        {
+            return new global::Geometry.Vector2D(Right, Bottom);
+        }
+
+        /// <summary>The bottom-left pixel inside the rect (one unit above the bottom edge).</summary>
+        public global::Geometry.Vector2D mWyu()
+        {
+            return new global::Geometry.Vector2D(Left, fWym());
+        }
+
+        /// <summary>The bottom-right pixel inside the rect.</summary>
+        public global::Geometry.Vector2D rWy4()
+        {
+            return new global::Geometry.Vector2D(RWyv(), fWym());
+        }
+
+        /// <summary>The horizontal centre.</summary>
+        public double fWyR()
+        {
+            return Left + Width / 2d;
+        }
+
+        /// <summary>The vertical centre.</summary>
+        public double fWya()
+        {
+            return Top + Height / 2d;
+        }
+
+        /// <summary>The middle of the left edge.</summary>
+        public global::Geometry.Vector2D eChK()
+        {
+            return new global::Geometry.Vector2D(Left, fWya());
+        }
+
+        /// <summary>The middle of the top edge.</summary>
+        public global::Geometry.Vector2D hCho()
+        {
+            return new global::Geometry.Vector2D(fWyR(), Top);
+        }
+
+        /// <summary>The middle of the right edge.</summary>
+        public global::Geometry.Vector2D yChj()
+        {
+            return new global::Geometry.Vector2D(Right, fWya());
+        }
+
+        /// <summary>The middle of the last pixel column inside the rect.</summary>
+        public global::Geometry.Vector2D oWyg()
+        {
+            return new global::Geometry.Vector2D(RWyv(), fWya());
+        }
+
+        /// <summary>The middle of the bottom edge.</summary>
+        public global::Geometry.Vector2D kChp()
+        {
+            return new global::Geometry.Vector2D(fWyR(), Bottom);
+        }
+
+        public global::Geometry.Vector2D Center => new global::Geometry.Vector2D(Left + Width / 2d, Top + Height / 2d);
+
+        public global::Geometry.Vector2D Location
+        {
+            get
+            {
+                return new global::Geometry.Vector2D(X, Y);
+            }
+            set
+            {
+                X = value.X;
+                Y = value.Y;
+            }
+        }
+
+        public global::Quaratia.SizeD Size
+        {
+            get
+            {
+                return new global::Quaratia.SizeD(Width, Height);
+            }
+            set
+            {
+                Height = value.Height;
+                Width = value.Width;
+            }
+        }
+
+        /// <summary>The area, width times height.</summary>
+        public double pWy1()
+        {
+            return Height * Width;
+        }
+
+        /// <summary>The same rect moved so its location is given.</summary>
+        public Qxqy FWM7(global::Geometry.Vector2D location)
+        {
+            return new Qxqy(location, Size);
+        }
+
+        /// <summary>The same rect with the size given; the location stays.</summary>
+        public Qxqy mWMo(global::Quaratia.SizeD size)
+        {
+            return new Qxqy(Location, size);
+        }
+
+        /// <summary>
+        /// By default, a rect counts as empty when either side is within 1e-05 of zero. With both
+        /// set, both sides must be near zero.
+        /// </summary>
+        public bool IsEmpty(bool both = false)
+        {
+            if (both)
+            {
+                return YUv.eU2.lTBJ(Width, 1e-05) && YUv.eU2.lTBJ(Height, 1e-05);
+            }
+            return YUv.eU2.lTBJ(Width, 1e-05) || YUv.eU2.lTBJ(Height, 1e-05);
+        }
+
+        /// <summary>Equal to the empty rect within the 1e-05 tolerance.</summary>
+        public bool aWyE()
+        {
+            return this == rWyH;
+        }
+
+        /// <summary>Every component is NaN (the BWy2 rect); one NaN alone is not enough.</summary>
+        public bool LWyC()
+        {
+            return double.IsNaN(X) && double.IsNaN(Y) && double.IsNaN(Width) && double.IsNaN(Height);
+        }
+
+        /// <summary>Any component is NaN.</summary>
+        public bool jWyl()
+        {
+            return double.IsNaN(X) || double.IsNaN(Y) || double.IsNaN(Width) || double.IsNaN(Height);
+        }
+
+        /// <summary>
+        /// The scale comes from the size and the translation from the location, so unit
+        /// coordinates map into this rect.
+        /// </summary>
+        public global::Geometry.AffineTransform RChr()
+        {
+            global::Geometry.AffineTransform matrix = default(global::Geometry.AffineTransform);
+            matrix.SetM11(Width);
+            matrix.SetM12(0d);
+            matrix.SetM21(0d);
+            matrix.SetM22(Height);
+            matrix.SetOffsetX(X);
+            matrix.SetOffsetY(Y);
+            return matrix;
+        }
+
+        public static implicit operator Qxqy((double Item1, double Item2, double Item3, double Item4) a)
+        {
+            return new Qxqy(a.Item1, a.Item2, a.Item3, a.Item4);
+        }
+
+        public static implicit operator Qxqy((global::Geometry.Vector2D Item1, global::Quaratia.SizeD Item2) a)
+        {
+            return new Qxqy(a.Item1, a.Item2);
+        }
+
+        public void tWM8(out double x, out double y, out double width, out double height)
+        {
+            x = X;
+            y = Y;
+            width = Width;
+            height = Height;
+        }
+
+        public static Qxqy operator +(Qxqy a, Qxqy b)
+        {
+            return new Qxqy(a.Location + b.Location, a.Size + b.Size);
+        }
+
+        public static Qxqy operator -(Qxqy a, Qxqy b)
+        {
+            return new Qxqy(a.Location - b.Location, a.Size - b.Size);
+        }
+
+        public static Qxqy operator +(Qxqy a, global::Geometry.Vector2D b)
+        {
+            return new Qxqy(a.Location + b, a.Size);
+        }
+
+        public static Qxqy operator -(Qxqy a, global::Geometry.Vector2D b)
+        {
+            return new Qxqy(a.Location - b, a.Size);
+        }
+
+        public static Qxqy operator +(Qxqy a, global::Quaratia.SizeD b)
+        {
+            return new Qxqy(a.Location, a.Size + b);
+        }
+
+        public static Qxqy operator -(Qxqy a, global::Quaratia.SizeD b)
+        {
+            return new Qxqy(a.Location, a.Size - b);
+        }
+
+        /// <summary>
+        /// Grows the rect by b on every side, so width and height each grow by 2b:
+        /// (10,10,20,20) + 2 gives (8,8,24,24). A negative b shrinks it.
+        /// </summary>
+        public static Qxqy operator +(Qxqy a, double b)
+        {
+            return new Qxqy(a.Location - b, a.Size + b * 2d);
+        }
+
+        /// <summary>
+        /// Shrinks the rect by b on every side; nothing clamps a size that turns negative.
+        /// </summary>
+        public static Qxqy operator -(Qxqy a, double b)
+        {
+            return new Qxqy(a.Location + b, a.Size - b * 2d);
+        }
+
+        public IPointQuad Plus(double delta)
+        {
+            return this + delta;
+        }
+
+        public IPointQuad Minus(double delta)
+        {
+            return this - delta;
+        }
+
+        public static Qxqy operator *(Qxqy a, double b)
+        {
+            return new Qxqy(a.X * b, a.Y * b, a.Width * b, a.Height * b);
+        }
+
+        public static Qxqy operator /(Qxqy a, double b)
+        {
+            return new Qxqy(a.X / b, a.Y / b, a.Width / b, a.Height / b);
+        }
+
+        /// <summary>
+        /// Scales the size by factor and centres the result on this rect's centre.
+        /// </summary>
+        public Qxqy Scale(double factor)
+        {
+            global::Quaratia.SizeD size = Size * factor;
+            return new Qxqy(new global::Geometry.Vector2D(X + (Width - size.Width) / 2d, Y + (Height - size.Height) / 2d), size);
+        }
+
+        /// <summary>The size grown to at least the given size on each axis.</summary>
+        public Qxqy xWM9(global::Quaratia.SizeD size)
+        {
+            return new Qxqy(Location, Size.Max(size));
+        }
+
+        /// <summary>
+        /// Left and top are rounded down and right and bottom up (values already within 1e-05 of
+        /// a whole number stay), then width and height are worked out again from the edges. With
+        /// pad, each edge that lands on an even number moves one unit outward.
+        /// </summary>
+        public Qxqy lWMF(bool pad = false)
+        {
+            double left = FloorPixel(X);
+            double top = FloorPixel(Y);
+            double right = CeilingPixel(Right);
+            double bottom = CeilingPixel(Bottom);
+            if (pad)
+            {
+                if (YUv.eU2.OTBx(left))
+                {
+                    left = left - 1d;
+                }
+                if (YUv.eU2.OTBx(top))
+                {
+                    top = top - 1d;
+                }
+                if (YUv.eU2.OTBx(right))
+                {
+                    right = right + 1d;
+                }
+                if (YUv.eU2.OTBx(bottom))
+                {
+                    bottom = bottom + 1d;
+                }
+            }
+            return new Qxqy(left, top, right - left, bottom - top);
+        }
+
+        private static double FloorPixel(double value)
+        {
+            double floor = Math.Floor(value);
+            return YUv.eU2.lTBJ(value - floor, 1e-05) ? value : floor;
+        }
+
+        private static double CeilingPixel(double value)
+        {
+            double ceiling = Math.Ceiling(value);
+            return YUv.eU2.lTBJ(ceiling - value, 1e-05) ? value : ceiling;
+        }
+
+        /// <summary>Every component rounded to the digits, halves away from zero.</summary>
+        public Qxqy MWMV(int digits = 0)
+        {
+            return new Qxqy(YUv.eU2.sTBg(X, digits), YUv.eU2.sTBg(Y, digits), YUv.eU2.sTBg(Width, digits), YUv.eU2.sTBg(Height, digits));
+        }
+
+        /// <summary>Every component rounded to the digits (the quantized rect).</summary>
+        public Qxqy vWM2(int digits = 0)
+        {
+            return new Qxqy(YUv.eU2.sTBg(X, digits, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(Y, digits, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(Width, digits, MidpointRounding.AwayFromZero), YUv.eU2.sTBg(Height, digits, MidpointRounding.AwayFromZero));
+        }
+
+        /// <summary>Every component rounded down to a whole number.</summary>
+        public Qxqy mWMf()
+        {
+            return new Qxqy(Math.Floor(X), Math.Floor(Y), Math.Floor(Width), Math.Floor(Height));
+        }
+
+        /// <summary>The same rect moved by the offset.</summary>
+        public Qxqy UWMd(global::Geometry.Vector2D offset)
+        {
+            return this + offset;
+        }
+
+        public IPointQuad Translate(global::Geometry.Vector2D offset)
+        {
+            return this + offset;
+        }
+
+        /// <summary>
+        /// The anchor point stays fixed while the size changes by delta: (0,0,10,10) with delta
+        /// (4,2) and anchor BottomRight becomes (-4,-2,14,12).
+        /// </summary>
+        public Qxqy tWM5(global::Quaratia.SizeD delta, Position anchor)
+        {
+            Qxqy resized = this + delta;
+            return resized + (this[anchor] - resized[anchor]);
+        }
+
+        /// <summary>
+        /// The union of this rect with the default 10 x 10 rect at the origin; an empty or NaN rect
+        /// gives the default rect itself.
+        /// </summary>
+        public Qxqy WWyQ()
+        {
+            return Union(this, Default);
+        }
+
+        /// <summary>
+        /// Grows the rect so it reaches the origin: the bottom-right corner stays and the size
+        /// grows by the location.
+        /// </summary>
+        public Qxqy pWMe()
+        {
+            global::Geometry.Vector2D location = Location;
+            return tWM5(location.ToSize(), Position.BottomRight);
+        }
+
+        private static Qxqy Union(Qxqy a, Qxqy b)
+        {
+            if (a == rWyH || a.jWyl() || a.IsEmpty(false))
+            {
+                return b;
+            }
+            if (b == rWyH || b.jWyl() || b.IsEmpty(false))
+            {
+                return a;
+            }
+            double left = Math.Min(a.Left, b.Left);
+            double top = Math.Min(a.Top, b.Top);
+            return new Qxqy(left, top, Math.Max(a.Right, b.Right) - left, Math.Max(a.Bottom, b.Bottom) - top);
+        }
+
+        public static bool operator ==(Qxqy a, Qxqy b)
+        {
+            return a.Equals(b);
+        }
+
+        public static bool operator !=(Qxqy a, Qxqy b)
+        {
+            return !(a == b);
+        }
+
+        public override bool Equals(object obj)
+        {
+            if (obj is Qxqy rect)
+            {
+                return Equals(rect);
+            }
+            return false;
+        }
+
+        /// <summary>Components are compared with a tolerance of 1e-05 each.</summary>
+        public bool Equals(Qxqy other)
+        {
+            return YUv.eU2.MTBB(X, other.X, 1e-05)
+                && YUv.eU2.MTBB(Y, other.Y, 1e-05)
+                && YUv.eU2.MTBB(Width, other.Width, 1e-05)
+                && YUv.eU2.MTBB(Height, other.Height, 1e-05);
+        }
+
+        public override int GetHashCode()
+        {
+            int hash = X.GetHashCode() * 397;
+            hash = (hash ^ Y.GetHashCode()) * 397;
+            hash = (hash ^ Width.GetHashCode()) * 397;
+            return hash ^ Height.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", X, Y, Width, Height);
+        }
+
+        /// <summary>Edges count as inside.</summary>
+        public bool Contains(global::Geometry.Vector2D point)
+        {
+            return YUv.eU2.zTB8(point.X, Left, Right, true) && YUv.eU2.zTB8(point.Y, Top, Bottom, true);
+        }
+
+        /// <summary>
+        /// Only the top-left and bottom-right corners of other are tested, so other should have a
+        /// non-negative size.
+        /// </summary>
+        public bool Contains(Qxqy other)
+        {
+            if (!Contains(other.wChI()))
+            {
+                return false;
+            }
+            return Contains(other.QChL());
+        }
+
+        /// <summary>Whether other lies within this rect (see Contains).</summary>
+        public bool qWMp(Qxqy other)
+        {
+            return Contains(other);
+        }
+
+        /// <summary>The rect is its own bounding rect.</summary>
+        public Qxqy RCh7()
+        {
+            return this;
+        }
+
+        public Qxqy BoundingRect => this;
+
+        /// <summary>A copy of the rect moved to the origin, as a shape.</summary>
+        public IPointQuad eChA()
+        {
+            return new Qxqy(global::Geometry.Vector2D.Zero, Size);
+        }
+
+        public double Rotation => 0d;
+
+        /// <summary>
+        /// Rects that only touch give a zero-width or zero-height result at the shared edge; the
+        /// empty rect comes back only when the overlap would be negative on some axis.
+        /// </summary>
+        public Qxqy Intersection(Qxqy rect)
+        {
+            double left = Math.Max(Left, rect.Left);
+            double top = Math.Max(Top, rect.Top);
+            double width = Math.Min(Right, rect.Right) - left;
+            double height = Math.Min(Bottom, rect.Bottom) - top;
+            if (width >= 0d && height >= 0d)
+            {
+                return new Qxqy(left, top, width, height);
+            }
+            return rWyH;
+        }
+
+        public bool MChw(Qxqy other)
+        {
+            return RWMn(other);
+        }
+
+        /// <summary>
+        /// The vertical ranges are tested first, and the horizontal test runs only when they meet.
+        /// </summary>
+        public bool RWMn(Qxqy other)
+        {
+            if (!zWM6(Bottom, Top, other.Bottom, other.Top))
+            {
+                return false;
+            }
+            return zWM6(Right, Left, other.Right, other.Left);
+        }
+
+        /// <summary>
+        /// The tolerance widens both ranges: a positive value lets rects close together count as
+        /// overlapping, a negative one demands overlap deeper than that.
+        /// </summary>
+        public bool qWMU(Qxqy other, double tolerance)
+        {
+            if (!RangesOverlapWithin(Bottom, Top, other.Bottom, other.Top, tolerance))
+            {
+                return false;
+            }
+            return RangesOverlapWithin(Right, Left, other.Right, other.Left, tolerance);
+        }
+
+        private static bool RangesOverlapWithin(double end1, double start1, double end2, double start2, double tolerance)
+        {
+            return end1 + tolerance > start2 && end2 + tolerance > start1;
+        }
+
+        /// <summary>
+        /// A strict overlap passes first. After that, a range of near-zero length still counts when
+        /// it lies on an endpoint of the other range, so zero-width rects on an edge intersect.
+        /// </summary>
+        public static bool zWM6(double end1, double start1, double end2, double start2)
+        {
+            if (RangesOverlap(end1, start1, end2, start2))
+            {
+                return true;
+            }
+            if (YUv.eU2.MTBB(end1, start1, 1e-05))
+            {
+                if (YUv.eU2.MTBB(end1, start2, 1e-05))
+                {
+                    return true;
+                }
+                if (YUv.eU2.MTBB(end1, end2, 1e-05))
+                {
+                    return true;
+                }
+            }
+            if (YUv.eU2.MTBB(end2, start2, 1e-05))
+            {
+                if (YUv.eU2.MTBB(end2, start1, 1e-05))
+                {
+                    return true;
+                }
+                return YUv.eU2.MTBB(end2, end1, 1e-05);
+            }
+            return false;
+        }
+
+        private static bool RangesOverlap(double end1, double start1, double end2, double start2)
+        {
+            return end1 > start2 && end2 > start1;
+        }
+
+        /// <summary>
+        /// Whether the segment from start to end crosses the rect. Segments whose ends both lie
+        /// beyond one edge are rejected first; the rest are clipped against both axes.
+        /// </summary>
+        public bool sWMA(global::Geometry.Vector2D start, global::Geometry.Vector2D end)
+        {
+            bool startLeft = start.X <= Left;
+            bool endLeft = end.X <= Left;
+            bool startRight = start.X >= Right;
+            bool endRight = end.X >= Right;
+            bool startAbove = start.Y <= Top;
+            bool endAbove = end.Y <= Top;
+            bool startBelow = start.Y >= Bottom;
+            bool endBelow = end.Y >= Bottom;
+            if (startLeft & endLeft)
+            {
+                return false;
+            }
+            if (startRight & endRight)
+            {
+                return false;
+            }
+            if (startAbove & endAbove)
+            {
+                return false;
+            }
+            if (startBelow & endBelow)
+            {
+                return false;
+            }
+            double dx = end.X - start.X;
+            double tx1;
+            double tx2;
+            if (YUv.eU2.lTBJ(dx, 1e-05))
+            {
+                if (startLeft | startRight)
+                {
+                    return false;
+                }
+                tx1 = 0d;
+                tx2 = 1d;
+            }
+            else
+            {
+                tx1 = (Left - start.X) / dx;
+                tx2 = (Right - start.X) / dx;
+            }
+            double dy = end.Y - start.Y;
+            double ty1;
+            double ty2;
+            if (YUv.eU2.lTBJ(dy, 1e-05))
+            {
+                if (startAbove | startBelow)
+                {
+                    return false;
+                }
+                ty1 = 0d;
+                ty2 = 1d;
+            }
+            else
+            {
+                ty1 = (Top - start.Y) / dy;
+                ty2 = (Bottom - start.Y) / dy;
+            }
+            YUv.eU2.eTBA(tx1, tx2, out double xMin, out double xMax);
+            YUv.eU2.eTBA(ty1, ty2, out double yMin, out double yMax);
+            double enter = Math.Max(Math.Max(xMin, yMin), 0d);
+            double leave = Math.Min(Math.Min(xMax, yMax), 1d);
+            return enter <= leave;
+        }
+
+        // The IPointQuad members under the interface's own names. A rect is never rotated, so
+        // its corners are its own and its transforms carry no turn.
+        global::Geometry.Vector2D IPointQuad.GetTopLeft() => wChI();
+        global::Geometry.Vector2D IPointQuad.GetTopRight() => dCh9();
+        global::Geometry.Vector2D IPointQuad.GetBottomRight() => QChL();
+        global::Geometry.Vector2D IPointQuad.GetBottomLeft() => LChf();
+        global::Geometry.Vector2D IPointQuad.GetTopHalf() => hCho();
+        global::Geometry.Vector2D IPointQuad.GetRight() => yChj();
+        global::Geometry.Vector2D IPointQuad.GetRightHalf() => eChK();
+        global::Geometry.Vector2D IPointQuad.GetBottom() => kChp();
+        global::Geometry.Vector2D IPointQuad.GetBottomHalf() => Center;
+        Qxqy IPointQuad.GetRect() => this;
+        bool IPointQuad.IntersectsWith(Qxqy rect) => RWMn(rect);
+        IPointQuad IPointQuad.Resize(global::Quaratia.SizeD size, Position anchor) => tWM5(size, anchor);
+        global::Geometry.Vector2D IPointQuad.MapPoint(global::Geometry.Vector2D point) => point;
+        double IPointQuad.GetRotationAngle() => 0d;
+        double IPointQuad.GetArea() => pWy1();
+        bool IPointQuad.GetIsDegenerate() => IsEmpty(false);
+        SxqS.SxqM IPointQuad.ToRotatedRect(double inflate) => new SxqS.SxqM(this + inflate, Center, 0d);
+        global::Geometry.AffineTransform IPointQuad.GetToClient() => global::Geometry.AffineTransform.Translation(-X, -Y);
+        global::Geometry.AffineTransform IPointQuad.GetToWindow() => global::Geometry.AffineTransform.Translation(X, Y);
+        Qxqy IPointQuad.GetCursorRect(global::Geometry.Vector2D start, global::Geometry.Vector2D end) => start.RectTo(end);
+        IPointQuad IPointQuad.GetClone() => this;
+
+        static Qxqy()
+        {
+            rWyH = new Qxqy(0d, 0d, 0d, 0d);
+            LWyF = new Qxqy(0d, 0d, 1d, 1d);
+            Default = new Qxqy(0d, 0d, 10d, 10d);
+            BWy2 = new Qxqy(double.NaN, double.NaN, double.NaN, double.NaN);
+            PWyV = new Qxqy(-4.4942328371557893E+307, -4.4942328371557893E+307, 8.988465674311579E+307, 8.988465674311579E+307);
+        }
     }
 }

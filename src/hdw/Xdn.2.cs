@@ -16,7 +16,7 @@ namespace hdw
 		
 		public void Sxl(string a)
 		{
-			this.Cit = a;
+			this.startupArgument = a;
 		}
 
 		public static void ROA()
@@ -69,7 +69,7 @@ namespace hdw
 
 		private static void zOL(object sender, object e)
 		{
-			Xdn.Dih.Hide();
+			Xdn.sharedState.Hide();
 		}
 
 		/// <summary>
@@ -84,37 +84,37 @@ namespace hdw
 		
 		protected XdB.rdo KxC()
 		{
-			return this.iiM;
+			return this.pendingTimer;
 		}
 
 		
 		protected void Rxb(XdB.rdo value)
 		{
-			this.iiM = value;
+			this.pendingTimer = value;
 		}
 
 		
 		public AXa.EXu nCA0()
 		{
-			return this.yiy;
+			return this.activeListener;
 		}
 
 		
 		private void Rx7(AXa.EXu value)
 		{
-			this.yiy = value;
+			this.activeListener = value;
 		}
 
 		
 		public kXC.dXT DCAW()
 		{
-			return this.niT;
+			return this.mainState;
 		}
 
 		
 		public void UCAg(kXC.dXT value)
 		{
-			this.niT = value;
+			this.mainState = value;
 		}
 
 		
@@ -216,7 +216,7 @@ namespace hdw
 			Xdn xdn;
 			// Held through a weak reference, so this returns null once the last current client has
 			// been collected.
-			bool flag = Xdn.oi0.TryGetTarget(out xdn);
+			bool flag = Xdn.instanceReference.TryGetTarget(out xdn);
 			Xdn result;
 			if (flag)
 			{
@@ -235,14 +235,14 @@ namespace hdw
 		{
 			
 			// Throws InvalidCastException when the argument is not an Xdn.
-			Xdn.oi0.SetTarget((Xdn)a);
+			Xdn.instanceReference.SetTarget((Xdn)a);
 		}
 
 		
 		
 		public uXQ.IMasterCacheEntry nCAP()
 		{
-			return this.piv;
+			return this.watcher;
 		}
 
 		
@@ -250,10 +250,10 @@ namespace hdw
 		private void axF(uXQ.IMasterCacheEntry a)
 		{
 			// Assigning the same document again raises no change notification and does no refresh.
-			bool flag = this.piv == a;
+			bool flag = this.watcher == a;
 			if (!flag)
 			{
-				this.piv = a;
+				this.watcher = a;
 				// Refresh runs before subscribers are told, so handlers see the updated state.
 				this.tRn();
 				this.VaY.QTKX(this, EventArgs.Empty);
@@ -324,8 +324,8 @@ namespace hdw
 		
 		private void hRy()
 		{
-			this.Nis = new MHH.dHd();
-			this.Components.Add(this.Nis);
+			this.hotkeyManager = new MHH.dHd();
+			this.Components.Add(this.hotkeyManager);
 			tHQ.iHA ihA = new tHQ.iHA();
 			ihA.WGq(new EventHandler<h2J.VariableEventArgs>(this.oRT));
 			this.Components.Add(ihA);
@@ -349,7 +349,7 @@ namespace hdw
 			{
 				// A later editor claiming the same key replaces the earlier one; the controller
 				// always ends up with the most recently added editor.
-				this.wa9[key] = value;
+				this.listenersByName[key] = value;
 			}
 			this.Controller.IWDz = value;
 			foreach (SxTg.ExTU pxTU in value.JCQv().uW77())
@@ -361,13 +361,13 @@ namespace hdw
 		
 		public WXG.XX8 RCAD()
 		{
-			return this.Bim;
+			return this.uiTimer;
 		}
 
 		
 		public uxCs.jxTz DCA6()
 		{
-			return this.QiW;
+			return this.syncLock;
 		}
 
 		
@@ -386,14 +386,14 @@ namespace hdw
 		
 		public cd9.ydE fxV()
 		{
-			return this.xiB;
+			return this.preferenceSaver;
 		}
 
 		
 		
 		private void tx2(cd9.ydE value)
 		{
-			this.xiB = value;
+			this.preferenceSaver = value;
 		}
 
 		
@@ -484,7 +484,7 @@ namespace hdw
 		{
 			get
 			{
-				return this.Oiu;
+				return this.keyStates;
 			}
 		}
 

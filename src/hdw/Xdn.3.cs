@@ -56,7 +56,7 @@ namespace hdw
         private void Pxy(object obj, EventArgs e)
         {
             this.iaD.Clear();
-            g0X.r0p window = Xdn.Dih;
+            g0X.r0p window = Xdn.sharedState;
             if (window != null)
             {
                 window.Hide();
@@ -177,7 +177,7 @@ namespace hdw
             {
                 // For a Refresh, AiZ holds the current page id only when RvW4 accepts it, and
                 // Guid.Empty otherwise. rxu later reads AiZ and always clears it.
-                this.AiZ = (flag ? this.cCAx().WCEd() : Guid.Empty);
+                this.activeDocumentId = (flag ? this.cCAx().WCEd() : Guid.Empty);
             }
             if (flag)
             {
@@ -225,17 +225,17 @@ namespace hdw
                 }
                 this.JxG(false);
             }
-            else if (Guid.Empty != this.AiZ && this.PCAU().Team.RvW4(this.AiZ))
+            else if (Guid.Empty != this.activeDocumentId && this.PCAU().Team.RvW4(this.activeDocumentId))
             {
-                if (this.rCA5().Wm04(this.AiZ) != null)
+                if (this.rCA5().Wm04(this.activeDocumentId) != null)
                 {
-                    Guid firstPageId = this.AiZ;
+                    Guid firstPageId = this.activeDocumentId;
                     Guid guid = default(Guid);
                     base.DCAH(firstPageId, guid, false);
                 }
                 this.JxG(true);
             }
-            this.AiZ = Guid.Empty;
+            this.activeDocumentId = Guid.Empty;
         }
 
         public void exq()

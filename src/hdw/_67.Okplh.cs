@@ -243,7 +243,7 @@ namespace hdw
         {
             AXa.EXu handler = null;
             if (document != null)
-                handler = wa9[document.TypeName];
+                handler = listenersByName[document.TypeName];
 
             Vxp(document);
             if (document != null && handler != null)

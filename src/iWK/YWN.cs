@@ -49,11 +49,11 @@ namespace iWK
         private Qw3.kwG BuildList(System.Collections.Generic.IEnumerable<string> items) {
             System.Collections.Generic.List<eCr.MCy> list = FHt.jHD.c2ed<eCr.MCy>(FHt.jHD.Select<string, eCr.MCy>(items, new kHp.VHP<string, eCr.MCy>(CreateItem)));
             gY3i(6);
-            itemList.HYEM(list);
+            itemList.InsertItemRange(list);
             // Sizes the list 2 larger than its content in each direction; the same padding is
             // reapplied after a rename and in lY3S.
-            itemList.Size = new xrnm.wrnp(itemList.qY1P.GYIg() + 2.0, itemList.bYev() + 2.0);
-            itemList.nY14(new EventHandler<M52.L5O<eCr.MCy>>(OnItemClicked));
+            itemList.Size = new xrnm.wrnp(itemList.qY1P.GYIg() + 2.0, itemList.ContentHeight + 2.0);
+            itemList.ItemChanged += new EventHandler<M52.L5O<eCr.MCy>>(OnItemClicked);
             return itemList;
         }
 
@@ -125,7 +125,7 @@ namespace iWK
                 // A renamed item takes the style from B7o.O78.cq50().uqHr(), not itemStyle, so a
                 // style passed to the constructor is not kept for it.
                 itemList.InsertItem(index, new eCr.MCy(newText, B7o.O78.cq50().uqHr(), Quaratia.Platform.AxStringAlignment.Near, Quaratia.Platform.AxStringAlignment.Center, Quaratia.Platform.ControlSize.Regular, true));
-                itemList.Size = new xrnm.wrnp(itemList.qY1P.GYIg() + 2.0, itemList.bYev() + 2.0);
+                itemList.Size = new xrnm.wrnp(itemList.qY1P.GYIg() + 2.0, itemList.ContentHeight + 2.0);
             }
         }
 

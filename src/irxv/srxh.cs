@@ -117,8 +117,11 @@ namespace irxv
         /// <summary>Componentwise maximum.</summary>
         public srxh ccr0(srxh p) => new srxh(Math.Max(X, p.X), Math.Max(Y, p.Y));
 
-        /// <summary>Componentwise minimum with the width and height of a size.</summary>
-        public srxh McrC(xrnm.wrnp limit) => new srxh(Math.Min(X, limit.Width), Math.Min(Y, limit.Height));
+        /// <summary>Componentwise minimum.</summary>
+        public srxh McrC(srxh limit) => new srxh(Math.Min(X, limit.X), Math.Min(Y, limit.Y));
+
+        /// <summary>The point moved to the nearest place inside r.</summary>
+        public srxh Ccr8(DrxM.prxs r) => new srxh(Math.Min(Math.Max(X, r.Left), r.Right), Math.Min(Math.Max(Y, r.Top), r.Bottom));
 
         /// <summary>
         /// A square of the given side next to this point: on the side(s) that position names

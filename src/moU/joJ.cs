@@ -35,7 +35,7 @@ namespace moU
             // Example: with a working area of 1920 by 1080 and ContentScale 1.5, the area becomes
             // 1280 by 720, the dialog is centred in those units, and the location is scaled back
             // by 1.5 when shown.
-            DrxM.prxs workingArea = drv9.YrvR.KIgJ(Screen.FromPoint(drv9.YrvR.uIge(clientRect.Center)).WorkingArea) / contentScale;
+            DrxM.prxs workingArea = drv9.YrvR.ToAxRectangle(Screen.FromPoint(drv9.YrvR.GetPoint(clientRect.Center)).WorkingArea) / contentScale;
             irxv.srxh location = workingArea.Center + new irxv.srxh(-dialog.Width / 2.0D, -dialog.Height / 2.0D);
             dialog.Show(location * contentScale);
         }
@@ -113,7 +113,7 @@ namespace moU
             {
                 return irxv.srxh.TcjZ;
             }
-            return drv9.YrvR.GIgy(F.Location);
+            return drv9.YrvR.ToAxPoint(F.Location);
         }
 
         private static void OnAcceptClicked(object sender, object e)
@@ -201,14 +201,14 @@ namespace moU
                 case Quaratia.Platform.StartupLocationMode.Manual:
                     // Keeps a manual position only when the form's desktop bounds pass the UF7m
                     // check; otherwise the form is centred on its parent.
-                    form.StartPosition = B7o.O78.jq5V().UF7m(drv9.YrvR.KIgJ(form.DesktopBounds)) ? FormStartPosition.Manual : FormStartPosition.CenterParent;
+                    form.StartPosition = B7o.O78.jq5V().UF7m(drv9.YrvR.ToAxRectangle(form.DesktopBounds)) ? FormStartPosition.Manual : FormStartPosition.CenterParent;
                     return;
                 case Quaratia.Platform.StartupLocationMode.TopRightOwner:
                     {
                         form.StartPosition = FormStartPosition.Manual;
                         // Places the form 100 units in from the owner's top-right corner. Example:
                         // an owner at x 0, 1000 wide, and a form 300 wide give Left 600.
-                        System.Drawing.Point owner_TL = form.Owner.PointToScreen(drv9.YrvR.uIge(irxv.srxh.BcjK));
+                        System.Drawing.Point owner_TL = form.Owner.PointToScreen(drv9.YrvR.GetPoint(irxv.srxh.BcjK));
                         form.Left = owner_TL.X + form.Owner.Width - form.Width - 100;
                         form.Top = owner_TL.Y + 100;
                         return;
@@ -218,7 +218,7 @@ namespace moU
                         form.StartPosition = FormStartPosition.Manual;
                         // Places the form 20 units in from the owner's bottom-right corner,
                         // measured from that corner in screen coordinates.
-                        System.Drawing.Point owner_BR = form.Owner.PointToScreen(drv9.YrvR.uIge(new irxv.srxh(form.Owner.Width, form.Owner.Height)));
+                        System.Drawing.Point owner_BR = form.Owner.PointToScreen(drv9.YrvR.GetPoint(new irxv.srxh(form.Owner.Width, form.Owner.Height)));
                         form.Left = owner_BR.X - form.Width - 20;
                         form.Top = owner_BR.Y - form.Height - 20;
                         return;

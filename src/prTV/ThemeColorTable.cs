@@ -24,7 +24,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().PrimaryBackgroundColor);
+                return YrvR.GetDrawingColor(Theme().PrimaryBackgroundColor);
             }
         }
 
@@ -32,7 +32,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().PrimaryBackgroundColor);
+                return YrvR.GetDrawingColor(Theme().PrimaryBackgroundColor);
             }
         }
 
@@ -44,7 +44,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().eFks());
+                return YrvR.GetDrawingColor(Theme().eFks());
             }
         }
 
@@ -52,7 +52,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().eFks());
+                return YrvR.GetDrawingColor(Theme().eFks());
             }
         }
 
@@ -60,7 +60,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().eFks());
+                return YrvR.GetDrawingColor(Theme().eFks());
             }
         }
 
@@ -68,7 +68,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().eFks());
+                return YrvR.GetDrawingColor(Theme().eFks());
             }
         }
 
@@ -80,7 +80,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().HighlightColor);
+                return YrvR.GetDrawingColor(Theme().HighlightColor);
             }
         }
 
@@ -88,7 +88,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().HighlightColor);
+                return YrvR.GetDrawingColor(Theme().HighlightColor);
             }
         }
 
@@ -96,7 +96,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().HighlightColor);
+                return YrvR.GetDrawingColor(Theme().HighlightColor);
             }
         }
                
@@ -105,7 +105,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().PrimaryBorderColor);
+                return YrvR.GetDrawingColor(Theme().PrimaryBorderColor);
             }
         }
                 
@@ -113,7 +113,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().HighlightColor);
+                return YrvR.GetDrawingColor(Theme().HighlightColor);
             }
         }
 
@@ -121,7 +121,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().HighlightColor);
+                return YrvR.GetDrawingColor(Theme().HighlightColor);
             }
         }
 
@@ -129,7 +129,7 @@ namespace prTV
         {
             get
             {
-                return YrvR.jIg3(Theme().HighlightColor);
+                return YrvR.GetDrawingColor(Theme().HighlightColor);
             }
         }
 
@@ -141,7 +141,7 @@ namespace prTV
             get
             {
                     WrKo color = Theme().PrimaryUiAccentColor;                    
-                    return YrvR.jIg3(color.WithAlpha(120));   
+                    return YrvR.GetDrawingColor(color.WithAlpha(120));   
             }
         }
 

@@ -105,7 +105,7 @@ namespace qrTA
             // The requested size is scaled by the popup's content scale before converting to a
             // form size.
             xrnm.wrnp size = ((nWe.TWr)info).nYRR() * popup.ContentScale;
-            popup.Size = drv9.YrvR.CIg1(size);
+            popup.Size = drv9.YrvR.GetSize(size);
             popup.Init(((nWe.TWr)info).mYRb(), new xrnm.wrnp?(size));
             popup.SetAnchorForm(frTE);
             if (((nWe.TWr)info).mYRb())
@@ -134,7 +134,7 @@ namespace qrTA
         {
             // Keeps the popup at a fixed offset from the anchor; the offset is refreshed in
             // OnMove, so the popup's own move here just re-stores the same offset.
-            this.Location = drv9.YrvR.uIge(drv9.YrvR.GIgy(this.GetAnchorForm().Location) + this.anchorOffset);
+            this.Location = drv9.YrvR.GetPoint(drv9.YrvR.ToAxPoint(this.GetAnchorForm().Location) + this.anchorOffset);
         }
 
         protected override CreateParams CreateParams
@@ -203,7 +203,7 @@ namespace qrTA
 
             // The hook sees clicks across the desktop; a click inside the anchor content area,
             // this popup or a tracked child window keeps the popup open.
-            irxv.srxh point = drv9.YrvR.GIgy(e.YINT().Location);
+            irxv.srxh point = drv9.YrvR.ToAxPoint(e.YINT().Location);
             DrxM.prxs bounds = new DrxM.prxs(base.Left, base.Top, base.Width, base.Height);
 
             if (anchorContentBounds.Contains(point))

@@ -26,17 +26,17 @@ namespace rrTx
 
         private Pen BorderPen()
         {
-            return YrvR.QIgF(Theme().PrimaryBorderColor);
+            return YrvR.GetDrawingPen(Theme().PrimaryBorderColor);
         }
 
         private Pen OutlinePen()
         {
-            return YrvR.QIgF(Theme().PrimaryBorderColor);
+            return YrvR.GetDrawingPen(Theme().PrimaryBorderColor);
         }
                
         private SolidBrush BackgroundBrush()
         {
-            return YrvR.tIgS(Theme().PrimaryBackgroundColor);
+            return YrvR.GetDrawingBrush(Theme().PrimaryBackgroundColor);
         }
 
         private frTE Scaling()
@@ -46,32 +46,32 @@ namespace rrTx
 
         private SolidBrush MenuBackgroundBrush()
         {
-            return YrvR.tIgS(Theme().PrimaryBackgroundColor);
+            return YrvR.GetDrawingBrush(Theme().PrimaryBackgroundColor);
         }
 
         private SolidBrush AccentBrush()
         {
-            return YrvR.tIgS(Theme().PrimaryUiAccentColor);
+            return YrvR.GetDrawingBrush(Theme().PrimaryUiAccentColor);
         }
 
         private SolidBrush TextBrush()
         {
-            return YrvR.tIgS(Theme().PrimaryTextColor);
+            return YrvR.GetDrawingBrush(Theme().PrimaryTextColor);
         }
 
         private SolidBrush MediumTextBrush()
         {
-            return YrvR.tIgS(Theme().MediumTextColor);
+            return YrvR.GetDrawingBrush(Theme().MediumTextColor);
         }
 
         private SolidBrush DisabledTextBrush()
         {
-            return YrvR.tIgS(Theme().DisabledTextColor);
+            return YrvR.GetDrawingBrush(Theme().DisabledTextColor);
         }
 
         private SolidBrush MenuDisabledTextBrush()
         {
-            return YrvR.tIgS(Theme().DisabledTextColor);
+            return YrvR.GetDrawingBrush(Theme().DisabledTextColor);
         }
 
         /// <summary>

@@ -105,7 +105,7 @@ namespace rvi
                 optionsEditor = obj;
             }
             optionsEditor.dYKu(OptionsEditor_CellEdited);
-            optionsEditor.TY1l(OptionsEditor_SelectionChanged);
+            optionsEditor.SelectionChanged += OptionsEditor_SelectionChanged;
 
             {
                 LOj.XOw obj = new("", Quaratia.Platform.ControlSize.Regular, true, false, false, true);
@@ -248,11 +248,11 @@ namespace rvi
             // With no selection, idx becomes the last index, so the insert at idx + 1 appends. An
             // empty list gives -1, and the insert then goes at 0.
             if (idx == -1) // If no index selected
-                idx = optionsEditor.cYEQ() - 1;
+                idx = optionsEditor.GetItemCount() - 1;
 
             optionsEditor.mWH(idx + 1, new jryD.SelectableObject(selectedListObjects[0].TngZ(), name, false));
             // The inserted option becomes the selection, so repeated adds follow one another.
-            optionsEditor.cYeO(idx + 1);
+            optionsEditor.SelectedIndex = idx + 1;
             optionsEditor.oYEW(null);
             UpdateItems();
         }
@@ -269,7 +269,7 @@ namespace rvi
 
         private void DeleteButton_Click(object sender, P57.H55 e)
         {
-            optionsEditor.RemoveItem(optionsEditor.pYeY());
+            optionsEditor.RemoveItem(optionsEditor.SelectedItem);
             // Deleting changes what is selected, so the editor state is refreshed right after the
             // removal.
             optionsEditor.aYEL(false, false);
@@ -278,7 +278,7 @@ namespace rvi
 
         private void ClearOptions_Click(object sender, P57.H55 e)
         {
-            optionsEditor.jYEh();
+            optionsEditor.Clear();
             optionsEditor.aYEL(false, false);
             UpdateItems();
         }
@@ -313,7 +313,7 @@ namespace rvi
                 // selection moves to the last item. Example: 5 items with index 4 selected, shrunk
                 // to 3, selects index 2.
                 if (newLen > prevItemsLen || newLen <= optionsEditor.HYeG())
-                    optionsEditor.cYeO(newLen - 1);
+                    optionsEditor.SelectedIndex = newLen - 1;
                 optionsEditor.RWv();
 
                 // Rows are matched by text, so when texts repeat, only the first matching row is

@@ -93,8 +93,8 @@ namespace toD
 		{
 			PageSettings defaultPageSettings = printDocument.DefaultPageSettings;
 			oDT result = new oDT((rz2)null);
-			result.AgLN(YrvR.kIgk(defaultPageSettings.Margins));
-			result.Mghr(YrvR.FIgA(defaultPageSettings.PaperSource));
+			result.AgLN(YrvR.ToAxMargin(defaultPageSettings.Margins));
+			result.Mghr(YrvR.ToAxPageSource(defaultPageSettings.PaperSource));
 			result.Landscape = defaultPageSettings.Landscape;
 			result.sghY(int.Parse(scaleTextBox.Text));
 			if (scaleRadioButton.Checked)
@@ -123,8 +123,8 @@ namespace toD
 			// mode below is still applied either way.
 			if (pageSetup.QgLC().Height != 0 && pageSetup.QgLC().Width != 0)
 			{
-				pageSettings.Margins = YrvR.rIgl(pageSetup.hgLb());
-				pageSettings.PaperSource = YrvR.aIgR(pageSetup.ggLz());
+				pageSettings.Margins = YrvR.GetDrawingMargin(pageSetup.hgLb());
+				pageSettings.PaperSource = YrvR.GetDrawingPageSource(pageSetup.ggLz());
 				pageSettings.Landscape = pageSetup.Landscape;
 				printDocument.DefaultPageSettings = pageSettings;
 			}

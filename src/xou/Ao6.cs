@@ -48,7 +48,7 @@ namespace xou
 
             wnd.dialogInfo = (KEF.BlazorUCDialog)info;
             var size = ((KEF.BlazorUCDialog)info).X707() * wnd.ContentScale;
-            wnd.Size = drv9.YrvR.CIg1(size);
+            wnd.Size = drv9.YrvR.GetSize(size);
             wnd.Init(false, size);
 
             ((KEF.BlazorUCDialog)info).P70n(wnd);

@@ -54,7 +54,7 @@ namespace MelsaVan.GenericCollection
 
                 bool moved = true;
                 int colCount = FHt.jHD.Count((object) Columns);
-                int rowCount = bYG2().cYEQ();
+                int rowCount = bYG2().GetItemCount();
 
                 if (keyParame.sqFb() == AxKeys.Tab)
                 {
@@ -180,7 +180,7 @@ namespace MelsaVan.GenericCollection
                 case AxKeys.Down:
                 {
                     int row = useSelection ? selection.First : EYO7();
-                    if (row >= bYG2().cYEQ() - 1)
+                    if (row >= bYG2().GetItemCount() - 1)
                         return;
 
                     if (useSelection)
@@ -337,7 +337,7 @@ namespace MelsaVan.GenericCollection
 
             // Every row's cell at from is moved to to, so all rows must have the same cell layout
             // as the header.
-            for (int i = 0; i < bYG2().cYEQ(); i++)
+            for (int i = 0; i < bYG2().GetItemCount(); i++)
             {
                 var row = (cwp.AwM) FHt.jHD.S21S<Qw3.kwG>(bYG2(), i);
                 Qw3.kwG cell = row.YYUQ(from);
@@ -377,7 +377,7 @@ namespace MelsaVan.GenericCollection
         public cwp.AwM AddRowValues(IEnumerable<string> values, bool flag = false)
         {
             // New rows are always appended after the current last row.
-            return LYj8(values, bYG2().cYEQ(), flag);
+            return LYj8(values, bYG2().GetItemCount(), flag);
         }
     }
 }

@@ -416,7 +416,7 @@ namespace Quaratia.International
 					}
 					if (File.Exists(path2))
 					{
-						keyMap = KeyMapLoader.Load(path2, out var errorStr2);
+						keyMap = KeyMapping.KeyMapFile.Load(path2, out var errorStr2);
 						if (errorStr2 != null)
 						{
 							throw new Exception(errorStr2);

@@ -67,7 +67,7 @@ namespace Quaratia.Localization {
 					{
 						string a;
 						// keyMappings keeps its previous contents when no mapping file exists.
-						keyMappings = RVf.YVO.WTKV(path, out a);
+						keyMappings = KeyMapping.KeyMapFile.Load(path, out a);
 						if (a != null)
 						{
 							throw new Exception(a);

@@ -1,0 +1,6 @@
+namespace Ppf
+{
+    public interface opO
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace PtI
+{
+    public interface Ft1
+    {
+    }
+}
